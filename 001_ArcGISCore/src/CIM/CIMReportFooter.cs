@@ -1,0 +1,117 @@
+using System;
+using ArcGIS.Shared.Internal.CIM;
+
+namespace ArcGIS.Core.CIM
+{
+  /// <summary>
+  /// A report footer section. AlignSubsectionToBottom is its only setting beyond those of
+  /// CIMReportSectionElement.
+  /// </summary>
+  public  class CIMReportFooter : CIMReportSectionElement  {
+    
+    #region Static
+    internal static readonly Guid CLSID = new Guid("40d1e143-e336-4acc-ab02-c042f1af9033");
+    #endregion Static
+
+    #region XmlElements
+    private const string _xml_element_AlignSubsectionToBottom = "AlignSubsectionToBottom";
+    #endregion XmlElements
+
+    #region JsonProperties
+    private const string _json_property_alignSubsectionToBottom = "alignSubsectionToBottom";
+    #endregion JsonProperties
+
+    private bool _alignSubsectionToBottom;
+
+    public bool AlignSubsectionToBottom
+    {
+      get { return _alignSubsectionToBottom; }
+      set
+      {
+        _alignSubsectionToBottom = value;
+        RaisePropertyChanged(_xml_element_AlignSubsectionToBottom);
+      }
+    }
+
+    protected override bool ReadXmlElement(System.Xml.XmlReader reader)
+    {
+      if (base.ReadXmlElement(reader))
+        return true;
+
+      if (reader.Name == _xml_element_AlignSubsectionToBottom)
+      {
+        _alignSubsectionToBottom = reader.ReadBasicElement<bool>();
+        return true;
+      }
+
+      return false;
+    }
+
+    protected override void WriteXmlElements(System.Xml.XmlWriter writer)
+    {
+      base.WriteXmlElements(writer);
+
+      writer.WriteElement(_xml_element_AlignSubsectionToBottom, _alignSubsectionToBottom, false);
+    }
+
+    internal override void Serialize(Newtonsoft.Json.Linq.JObject jObject, JsonSerializationSettings settings)
+    {
+      base.Serialize(jObject, settings);
+
+      // The false given here matches the value an unset bool field already holds.
+      jObject.AddValueProperty(_json_property_alignSubsectionToBottom, _alignSubsectionToBottom, new bool?(false), settings);
+    }
+
+    internal override void Deserialize(Newtonsoft.Json.Linq.JObject jObject, JsonDeserializationSettings settings)
+    {
+      base.Deserialize(jObject, settings);
+      ArcGIS.Shared.Internal.CIM.JsonUtils.TrySetSimpleMember<bool>(jObject, _json_property_alignSubsectionToBottom, ref _alignSubsectionToBottom);
+    }
+
+    #region ReportFooter From/To JSON
+
+    public static CIMReportFooter FromJson(string json, JsonDeserializationSettings settings = null)
+    {
+      return ArcGIS.Shared.Internal.CIM.JsonUtils.FromJson<CIMReportFooter>(json, settings);
+    }
+
+    public override string ToJson(JsonSerializationSettings settings = null)
+    {
+      return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
+    }
+
+    public CIMReportFooter Clone()
+    {
+      return ProJsonUtils.Clone<CIMReportFooter>(this);
+    }
+    #endregion ReportFooter From/To JSON
+
+        #region Binary Serialization Support
+        /// <summary>
+        /// Reads the base part first, then one variant bool, matching the order Serialize writes.
+        /// </summary>
+        internal override void Deserialize(System.IO.BinaryReader reader)
+        {
+            base.Deserialize(reader);
+
+            // Uses the variant-bool encoding that WriteVariantBool produces in Serialize; the two
+            // calls must change together.
+            _alignSubsectionToBottom = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader, true);
+        }
+
+        /// <summary>
+        /// At most one CLSID is written, because the base is always called with writeCLSID set to
+        /// false.
+        /// </summary>
+        internal override void Serialize(System.IO.BinaryWriter writer, bool writeCLSID = true)
+        {
+            if (writeCLSID)
+                ArcGIS.Core.Internal.CIM.BinaryUtil.WriteGuid(ArcGIS.Core.CIM.CIMReportFooter.CLSID, writer);
+            
+            base.Serialize(writer, false);
+
+            ArcGIS.Core.Internal.CIM.BinaryUtil.WriteVariantBool(_alignSubsectionToBottom, writer);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,708 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+using System.Xml.Serialization;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Core.Internal.CIM;
+
+namespace ArcGIS.Core.CIM
+{
+	internal static class XmlSerializationUtils
+	{
+		/// <summary>
+		/// Unwraps every array level, e.g. int[][] gives int. Non-array types come back unchanged.
+		/// </summary>
+		public static Type GetArrayElementType(Type type)
+		{
+			if (type.IsArray)
+			{
+				return GetArrayElementType(type.GetElementType());
+			}
+			return type;
+		}
+		/// <summary>
+		/// Describes an array for writing. Nested arrays are unwrapped to the innermost element
+		/// first, so int[][] reports "Int" just like int[]. The item names here are capitalised,
+		/// unlike the lower-case names in GetPrimitiveTypeName.
+		/// </summary>
+		public static ArrayTypeInfo GetArrayTypeInfo(Type type)
+		{
+			type = GetArrayElementType(type);
+			ArrayTypeInfo arrayTypeInfo = new ArrayTypeInfo();
+			arrayTypeInfo.IsArrayOf = true;
+			arrayTypeInfo.IsSimple = true;
+			arrayTypeInfo.Type = type;
+			if (type == typeof(int))
+			{
+				arrayTypeInfo.ItemTypeName = "Int";
+			}
+			else if (type == typeof(long))
+			{
+				arrayTypeInfo.ItemTypeName = "Long";
+			}
+			else if (type == typeof(double))
+			{
+				arrayTypeInfo.ItemTypeName = "Double";
+			}
+			else if (type == typeof(string))
+			{
+				arrayTypeInfo.ItemTypeName = "String";
+			}
+			else if (type == typeof(CompositeHVDatumTransformation))
+			{
+				arrayTypeInfo.ItemTypeName = "HVCompositeDatumTransformation";
+				arrayTypeInfo.IsSimple = false;
+				arrayTypeInfo.IsIXmlSerializable = IsIXmlSerializable(type);
+				arrayTypeInfo.IsCartoXSerializable = IsCartoXSerializable(type);
+				arrayTypeInfo.IsGeometry = IsCoreGeometryType(type);
+			}
+			else if (type == typeof(object))
+			{
+				arrayTypeInfo.ItemTypeName = "AnyType";
+				arrayTypeInfo.IsSimple = false;
+			}
+			else if (type == typeof(esriFieldType))
+			{
+				// This branch replaces the object built above. IsArrayOf and IsSimple therefore
+				// come from EnumArrayTypeInfo's constructor, not from the defaults set before.
+				arrayTypeInfo = new EnumArrayTypeInfo("ArrayOfFieldType");
+				arrayTypeInfo.Type = type;
+				arrayTypeInfo.ItemTypeName = "FieldType";
+			}
+			else
+			{
+				// Any other element type is written under its CLR type name and described by its
+				// serialization interfaces.
+				arrayTypeInfo.ItemTypeName = type.Name;
+				arrayTypeInfo.IsSimple = false;
+				arrayTypeInfo.IsIXmlSerializable = IsIXmlSerializable(type);
+				arrayTypeInfo.IsCartoXSerializable = IsCartoXSerializable(type);
+				arrayTypeInfo.IsGeometry = IsCoreGeometryType(type);
+			}
+			return arrayTypeInfo;
+		}
+		/// <summary>
+		/// Maps a CLR type to its XML Schema type name. Byte is "unsignedByte" and SByte is "byte",
+		/// following the schema naming. Type.GetTypeCode reports an enum as its underlying integer
+		/// type, so an int-based enum yields "int".
+		/// </summary>
+		public static string GetPrimitiveTypeName(Type type, out bool isSimple)
+		{
+			isSimple = true;
+			switch (Type.GetTypeCode(type))
+			{
+			case TypeCode.String:
+				return "string";
+			case TypeCode.Int32:
+				return "int";
+			case TypeCode.Boolean:
+				return "boolean";
+			case TypeCode.Int16:
+				return "short";
+			case TypeCode.Int64:
+				return "long";
+			case TypeCode.Single:
+				return "float";
+			case TypeCode.Double:
+				return "double";
+			case TypeCode.Decimal:
+				return "decimal";
+			case TypeCode.DateTime:
+				return "dateTime";
+			case TypeCode.Byte:
+				return "unsignedByte";
+			case TypeCode.SByte:
+				return "byte";
+			case TypeCode.UInt16:
+				return "unsignedShort";
+			case TypeCode.UInt32:
+				return "unsignedInt";
+			case TypeCode.UInt64:
+				return "unsignedLong";
+			case TypeCode.Char:
+				return "char";
+			default:
+				// QName, base64Binary and guid have names but are reported as not simple. Any
+				// other type yields null.
+				isSimple = false;
+				if (type == typeof(XmlQualifiedName))
+				{
+					return "QName";
+				}
+				if (type == typeof(byte[]))
+				{
+					return "base64Binary";
+				}
+				if (type == typeof(Guid))
+				{
+					return "guid";
+				}
+				return null;
+			}
+		}
+		/// <summary>
+		/// Reverse of GetPrimitiveTypeName for the names it produces, except "char", which has no
+		/// entry here. Unknown names give null.
+		/// </summary>
+		public static Type GetPrimitiveTypeFromName(string typeName)
+		{
+			Type result = null;
+			switch (typeName)
+			{
+			case "string":
+				result = typeof(string);
+				break;
+			case "int":
+				result = typeof(int);
+				break;
+			case "boolean":
+				result = typeof(bool);
+				break;
+			case "short":
+				result = typeof(short);
+				break;
+			case "long":
+				result = typeof(long);
+				break;
+			case "float":
+				result = typeof(float);
+				break;
+			case "double":
+				result = typeof(double);
+				break;
+			case "decimal":
+				result = typeof(decimal);
+				break;
+			case "dateTime":
+				result = typeof(DateTime);
+				break;
+			case "unsignedByte":
+				result = typeof(byte);
+				break;
+			case "byte":
+				result = typeof(sbyte);
+				break;
+			case "unsignedShort":
+				result = typeof(ushort);
+				break;
+			case "unsignedInt":
+				result = typeof(uint);
+				break;
+			case "unsignedLong":
+				result = typeof(ulong);
+				break;
+			case "QName":
+				result = typeof(XmlQualifiedName);
+				break;
+			case "base64Binary":
+				result = typeof(byte[]);
+				break;
+			case "guid":
+				result = typeof(Guid);
+				break;
+			}
+			return result;
+		}
+		/// <summary>
+		/// Maps document type names to the external data and geometry classes. Unknown names give
+		/// null. The same names also appear in GetGeometryTypeFromName, which maps them to
+		/// different classes, so callers choose the table by context.
+		/// </summary>
+		public static Type GetExternalTypeFromName(string typeName)
+		{
+			Type result = null;
+			switch (typeName)
+			{
+            case "UpdateGram":
+                return typeof(Core.Internal.CIM.UpdateGram);
+            case "UpdateGramGeodatabaseRelease":
+                return typeof(Core.Internal.CIM.UpdateGramGeodatabaseRelease);
+            case "LasFilter":
+                return typeof(LasFilter);
+            case "Envelope":
+                return typeof(Core.Internal.CIM.Envelope);
+            case "Geometry":
+                return typeof(Core.Internal.CIM.Geometry);
+            case "TriangleStrip":
+                return typeof(Core.Internal.CIM.TriangleStrip);
+            case "Point":
+                return typeof(Core.Internal.CIM.Point);
+            case "PointB":
+                return typeof(Core.Internal.CIM.PointB);
+            case "PointN":
+                return typeof(Core.Internal.CIM.PointN);
+            case "SpatialReference":
+                return typeof(Core.Internal.CIM.SpatialReference);
+            case "UnknownCoordinateSystem":
+                return typeof(Core.Internal.CIM.UnknownCoordinateSystem);
+            case "GeographicCoordinateSystem":
+                return typeof(Core.Internal.CIM.GeographicCoordinateSystem);
+            case "ProjectedCoordinateSystem":
+                return typeof(Core.Internal.CIM.ProjectedCoordinateSystem);
+            case "ImageCoordinateSystem":
+                return typeof(Core.Internal.CIM.ImageCoordinateSystem);
+            case "TriangleFan":
+                return typeof(Core.Internal.CIM.TriangleFan);
+            case "Triangles":
+                return typeof(Core.Internal.CIM.Triangles);
+            case "MultiPatch":
+                return typeof(Core.Internal.CIM.MultiPatch);
+            case "MultiPatchN":
+                return typeof(Core.Internal.CIM.MultiPatchN);
+            case "MultiPatchB":
+                return typeof(Core.Internal.CIM.MultiPatchB);
+            case "Multipoint":
+                return typeof(Core.Internal.CIM.Multipoint);
+            case "MultipointN":
+                return typeof(Core.Internal.CIM.MultipointN);
+            case "MultipointB":
+                return typeof(Core.Internal.CIM.MultipointB);
+            case "Curve":
+                return typeof(Core.Internal.CIM.Curve);
+            case "Path":
+                return typeof(Core.Internal.CIM.Path);
+            case "Segment":
+                return typeof(Core.Internal.CIM.Segment);
+            case "BezierCurve":
+                return typeof(Core.Internal.CIM.BezierCurve);
+            case "CircularArc":
+                return typeof(Core.Internal.CIM.CircularArc);
+            case "EllipticArc":
+                return typeof(Core.Internal.CIM.EllipticArc);
+            case "Line":
+                return typeof(Core.Internal.CIM.Line);
+            case "Ring":
+                return typeof(Core.Internal.CIM.Ring);
+            case "Polycurve":
+                return typeof(Core.Internal.CIM.Polycurve);
+            case "Polyline":
+                return typeof(Core.Internal.CIM.Polyline);
+            case "PolylineB":
+                return typeof(Core.Internal.CIM.PolylineB);
+            case "PolylineN":
+                return typeof(Core.Internal.CIM.PolylineN);
+            case "Polygon":
+                return typeof(Core.Internal.CIM.Polygon);
+            case "PolygonB":
+                return typeof(Core.Internal.CIM.PolygonB);
+            case "PolygonN":
+                return typeof(Core.Internal.CIM.PolygonN);
+            case "EnvelopeB":
+                return typeof(Core.Internal.CIM.EnvelopeB);
+            case "EnvelopeN":
+                return typeof(Core.Internal.CIM.EnvelopeN);
+            case "XMLSerialize":
+                return typeof(Core.Internal.CIM.XMLSerialize);
+            case "Area":
+                return typeof(Core.Internal.CIM.Area);
+            case "BGLPattern":
+                return typeof(Core.Internal.CIM.BGLPattern);
+            case "StatsHistogram":
+                return typeof(StatsHistogram);
+            case "PolygonErrorExceptions":
+                return typeof(Core.Internal.CIM.PolygonErrorExceptions);
+            case "ChangedRecordSet":
+                return typeof(Core.Internal.CIM.ChangedRecordSet);
+            case "RecordSet":
+                return typeof(Core.Internal.CIM.RecordSet);
+            case "Fields":
+                return typeof(Core.Internal.CIM.Fields);
+            case "Field":
+                return typeof(Core.Internal.CIM.Field);
+            case "GeometryDef":
+                return typeof(Core.Internal.CIM.GeometryDef);
+            case "Domain":
+                return typeof(Core.Internal.CIM.Domain);
+            case "CodedValueDomain":
+                return typeof(Core.Internal.CIM.CodedValueDomain);
+            case "CodedValue":
+                return typeof(Core.Internal.CIM.CodedValue);
+            case "BitMaskCodedValueDomain":
+                return typeof(Core.Internal.CIM.BitMaskCodedValueDomain);
+            case "RangeDomain":
+                return typeof(Core.Internal.CIM.RangeDomain);
+            case "RasterDef":
+                return typeof(Core.Internal.CIM.RasterDef);
+            case "Record":
+                return typeof(Core.Internal.CIM.Record);
+            case "LineErrorExceptions":
+                return typeof(Core.Internal.CIM.LineErrorExceptions);
+            case "PointErrorExceptions":
+                return typeof(Core.Internal.CIM.PointErrorExceptions);
+            case "ChangedTopologyData":
+                return typeof(Core.Internal.CIM.ChangedTopologyData);
+            case "GDSQueryResultPortion":
+                return typeof(Core.Internal.CIM.GDSQueryResultPortion);
+            case "ResultPortionInfo":
+                return typeof(Core.Internal.CIM.ResultPortionInfo);
+            case "GDSData":
+                return typeof(Core.Internal.CIM.GDSData);
+            case "PropertySet":
+                return typeof(Core.Internal.CIM.PropertySet);
+            case "PropertySetProperty":
+                return typeof(Core.Internal.CIM.PropertySetProperty);
+            case "GDSExportOptions":
+                return typeof(Core.Internal.CIM.GDSExportOptions);
+            case "ImageServerForceDeriveFromAnyType":
+                return typeof(Core.Internal.CIM.ImageServerForceDeriveFromAnyType);
+            case "RasterFunctionTemplate":
+                return typeof(Core.Internal.CIM.RasterFunctionTemplate);
+            case "RasterFunction":
+                return typeof(Core.Internal.CIM.RasterFunction);
+            case "TrendFunction":
+                return typeof(Core.Internal.CIM.TrendFunction);
+            case "StretchFunction":
+                return typeof(Core.Internal.CIM.StretchFunction);
+            case "StatisticsFunction":
+                return typeof(Core.Internal.CIM.StatisticsFunction);
+            case "SpectralConversionFunction":
+                return typeof(Core.Internal.CIM.SpectralConversionFunction);
+            case "SlopeFunction":
+                return typeof(Core.Internal.CIM.SlopeFunction);
+            case "ShadedReliefFunction":
+                return typeof(Core.Internal.CIM.ShadedReliefFunction);
+            case "RasterInfoFunction":
+                return typeof(Core.Internal.CIM.RasterInfoFunction);
+            case "PansharpeningFunction":
+                return typeof(Core.Internal.CIM.PansharpeningFunction);
+            case "NDVIFunction":
+                return typeof(Core.Internal.CIM.NDVIFunction);
+            case "MaskFunction":
+                return typeof(Core.Internal.CIM.MaskFunction);
+            case "IdentityFunction":
+                return typeof(Core.Internal.CIM.IdentityFunction);
+            case "HillshadeFunction":
+                return typeof(Core.Internal.CIM.HillshadeFunction);
+            case "GrayscaleFunction":
+                return typeof(Core.Internal.CIM.GrayscaleFunction);
+            case "GeometricFunction":
+                return typeof(Core.Internal.CIM.GeometricFunction);
+            case "ExtractBandFunction":
+                return typeof(Core.Internal.CIM.ExtractBandFunction);
+            case "ConvolutionFunction":
+                return typeof(Core.Internal.CIM.ConvolutionFunction);
+            case "ConstantFunction":
+                return typeof(Core.Internal.CIM.ConstantFunction);
+            case "ComplexFunction":
+                return typeof(Core.Internal.CIM.ComplexFunction);
+            case "ColorspaceConversionFunction":
+                return typeof(Core.Internal.CIM.ColorspaceConversionFunction);
+            case "ColormapToRGBFunction":
+                return typeof(Core.Internal.CIM.ColormapToRGBFunction);
+            case "ColormapFunction":
+                return typeof(Core.Internal.CIM.ColormapFunction);
+            case "ClipFunction":
+                return typeof(Core.Internal.CIM.ClipFunction);
+            case "AspectFunction":
+                return typeof(Core.Internal.CIM.AspectFunction);
+            case "ArithmeticFunction":
+                return typeof(Core.Internal.CIM.ArithmeticFunction);
+            case "RasterFunctionArguments":
+                return typeof(Core.Internal.CIM.RasterFunctionArguments);
+            case "RasterFunctionTemplateArguments":
+                return typeof(Core.Internal.CIM.RasterFunctionTemplateArguments);
+            case "TrendFunctionArguments":
+                return typeof(Core.Internal.CIM.TrendFunctionArguments);
+            case "StretchFunctionArguments":
+                return typeof(Core.Internal.CIM.StretchFunctionArguments);
+            case "StatisticsFunctionArguments":
+                return typeof(Core.Internal.CIM.StatisticsFunctionArguments);
+            case "SpectralConversionFunctionArguments":
+                return typeof(Core.Internal.CIM.SpectralConversionFunctionArguments);
+            case "SlopeFunctionArguments":
+                return typeof(Core.Internal.CIM.SlopeFunctionArguments);
+            case "ShadedReliefFunctionArguments":
+                return typeof(Core.Internal.CIM.ShadedReliefFunctionArguments);
+            case "RasterInfoFunctionArguments":
+                return typeof(Core.Internal.CIM.RasterInfoFunctionArguments);
+            case "PansharpeningFunctionArguments":
+                return typeof(Core.Internal.CIM.PansharpeningFunctionArguments);
+            case "NDVIFunctionArguments":
+                return typeof(Core.Internal.CIM.NDVIFunctionArguments);
+            case "MaskFunctionArguments":
+                return typeof(Core.Internal.CIM.MaskFunctionArguments);
+            case "HillshadeFunctionArguments":
+                return typeof(Core.Internal.CIM.HillshadeFunctionArguments);
+            case "GrayscaleFunctionArguments":
+                return typeof(Core.Internal.CIM.GrayscaleFunctionArguments);
+            case "GeometricFunctionArguments":
+                return typeof(Core.Internal.CIM.GeometricFunctionArguments);
+            case "ExtractBandFunctionArguments":
+                return typeof(Core.Internal.CIM.ExtractBandFunctionArguments);
+            case "ConvolutionFunctionArguments":
+                return typeof(Core.Internal.CIM.ConvolutionFunctionArguments);
+            case "ConstantFunctionArguments":
+                return typeof(Core.Internal.CIM.ConstantFunctionArguments);
+            case "ColorspaceConversionFunctionArguments":
+                return typeof(Core.Internal.CIM.ColorspaceConversionFunctionArguments);
+            case "ColormapFunctionArguments":
+                return typeof(Core.Internal.CIM.ColormapFunctionArguments);
+            case "ClipFunctionArguments":
+                return typeof(Core.Internal.CIM.ClipFunctionArguments);
+            case "ArithmeticFunctionArguments":
+                return typeof(Core.Internal.CIM.ArithmeticFunctionArguments);
+            case "RasterFunctionVariable":
+                return typeof(Core.Internal.CIM.RasterFunctionVariable);
+            case "RasterStatistics":
+                return typeof(Core.Internal.CIM.RasterStatistics);
+            case "PolynomialXform":
+                return typeof(Core.Internal.CIM.PolynomialXform);
+            case "GeodataXform":
+                return typeof(Core.Internal.CIM.GeodataXform);
+            case "LSRXform":
+                return typeof(Core.Internal.CIM.LSRXform);
+            case "FrameXform":
+                return typeof(Core.Internal.CIM.FrameXform);
+            case "ProjectiveXform":
+                return typeof(Core.Internal.CIM.ProjectiveXform);
+            case "RPCXform":
+                return typeof(Core.Internal.CIM.RPCXform);
+            case "IdentityXform":
+                return typeof(Core.Internal.CIM.IdentityXform);
+            case "GeometricXform":
+                return typeof(Core.Internal.CIM.GeometricXform);
+            case "CompositeXform":
+                return typeof(Core.Internal.CIM.CompositeXform);
+            case "CoordinateXform":
+                return typeof(Core.Internal.CIM.CoordinateXform);
+            case "RasterInfo":
+                return typeof(Core.Internal.CIM.RasterInfo);
+            case "RasterHistogram":
+                return typeof(Core.Internal.CIM.RasterHistogram);
+            case "RasterColormap":
+                return typeof(RasterColormap);
+            case "RasterUniqueValues":
+                return typeof(Core.Internal.CIM.RasterUniqueValues);
+            case "OwnershipBasedAccessControl":
+                return typeof(Core.Internal.CIM.OwnershipBasedAccessControl);
+            case "EditorTrackingInfo":
+                return typeof(Core.Internal.CIM.EditorTrackingInfo);
+            case "TimeReference":
+                return typeof(TimeReference);
+            case "GPDatasetExtension":
+                return typeof(Core.Internal.CIM.GPDatasetExtension);
+            case "GPWorkspaceExtension":
+                return typeof(Core.Internal.CIM.GPWorkspaceExtension);
+            case "GPHistoricalMarker":
+                return typeof(Core.Internal.CIM.GPHistoricalMarker);
+            case "GPDomain2":
+                return typeof(Core.Internal.CIM.GPDomain2);
+            case "GPRangeDomain2":
+                return typeof(Core.Internal.CIM.GPRangeDomain2);
+            case "GPCodedValueDomain2":
+                return typeof(Core.Internal.CIM.GPCodedValueDomain2);
+            case "AttachmentData":
+                return typeof(Core.Internal.CIM.AttachmentData);
+            case "AttachmentInfo":
+                return typeof(Core.Internal.CIM.AttachmentInfo);
+            case "GeoDataServerForceDeriveFromAnyType":
+                return typeof(Core.Internal.CIM.GeoDataServerForceDeriveFromAnyType);
+            case "NetworkGlobalTurnDelayCategory":
+                return typeof(Core.Internal.CIM.NetworkGlobalTurnDelayCategory);
+            case "GPReplicaOptions":
+                return typeof(Core.Internal.CIM.GPReplicaOptions);
+            case "GPVersionInfo":
+                return typeof(Core.Internal.CIM.GPVersionInfo);
+            case "GPReplicaDataset":
+                return typeof(Core.Internal.CIM.GPReplicaDataset);
+			}
+			return result;
+		}
+
+        /// <summary>
+        /// The plain, B and N variants of a geometry name all collapse to a single geometry class.
+        /// Every coordinate system name maps to SpatialReference. Unknown names give null.
+        /// </summary>
+        public static Type GetGeometryTypeFromName(string typeName)
+        {
+			Type result = null;
+			switch(typeName)
+			{
+				case "EnvelopeB":
+				case "EnvelopeN":
+				case "Envelope":
+					return typeof(Core.Geometry.Envelope);
+				case "Point":
+				case "PointB":
+				case "PointN":
+					return typeof(MapPoint);
+				case "UnknownCoordinateSystem":
+				case "GeographicCoordinateSystem":
+				case "ProjectedCoordinateSystem":
+				case "ImageCoordinateSystem":
+				case "SpatialReference":
+					return typeof(Core.Geometry.SpatialReference);
+				case "PolylineB":
+				case "PolylineN":
+				case "Polyline":
+					return typeof(Core.Geometry.Polyline);
+				case "PolygonB":
+				case "PolygonN":
+				case "Polygon":
+					return typeof(Core.Geometry.Polygon);
+				case "GeoTransformation":
+					return typeof(GeographicTransformation);
+				case "CompositeGeoTransformation":
+					return typeof(CompositeGeographicTransformation);
+				case "HVCompositeDatumTransformation":
+					return typeof(CompositeHVDatumTransformation);
+				case "Multipoint":
+				case "MultipointN":
+				case "MultipointB":
+					return typeof(Core.Geometry.Multipoint);
+				case "GeometryBag":
+				case "GeometryBagN":
+				case "GeometryBagB":
+					return typeof(Core.Geometry.GeometryBag);
+			}
+			return result;
+		}
+		/// <summary>
+		/// Only names with a case-sensitive "CIM" prefix are looked up. The lookup ignores case and
+		/// returns null rather than throwing when no type matches.
+		/// </summary>
+		public static Type GetCIMObjectTypeFromName(string typeName)
+		{
+			if (!typeName.StartsWith("CIM"))
+			{
+				return null;
+			}
+			return Assembly.GetExecutingAssembly().GetType(typeName, false, true);
+		}
+		/// <summary>
+		/// Checks the innermost element type for arrays, so Foo[] counts if Foo implements
+		/// IXmlSerializable.
+		/// </summary>
+		public static bool IsIXmlSerializable(Type type)
+		{
+			if (type.IsArray)
+			{
+				return IsIXmlSerializable(type.GetElementType());
+			}
+			return typeof(IXmlSerializable).IsAssignableFrom(type);
+		}
+		/// <summary>
+		/// Returns true only for serializable classes carrying an XmlType attribute that has named
+		/// arguments. Value types and interfaces always give false.
+		/// </summary>
+		public static bool IsCartoXSerializable(Type type)
+		{
+			if (!type.IsClass)
+			{
+				return false;
+			}
+			bool result = false;
+			IEnumerable<CustomAttributeData> customAttributes = type.CustomAttributes;
+			if (customAttributes != null)
+			{
+				CustomAttributeData customAttributeData = customAttributes.Where((CustomAttributeData ca) => ca.AttributeType == typeof(XmlTypeAttribute) && ca.NamedArguments != null).FirstOrDefault<CustomAttributeData>();
+				if (customAttributeData != null)
+				{
+					customAttributeData.NamedArguments.Where(delegate(CustomAttributeNamedArgument na)
+					{
+						if (na.MemberName == "Namespace")
+						{
+							string text = (string)na.TypedValue.Value;
+							return string.Compare(text, "http://www.esri.com/schemas/ArcGIS/3.7.0", true) == 0;
+						}
+						return false;
+					}).FirstOrDefault<CustomAttributeNamedArgument>();
+					result = true;
+				}
+			}
+			return result && type.IsSerializable;
+		}
+		/// <summary>
+		/// Resolves a type name found in a document. Empty or null gives null. The lookups run in a
+		/// fixed order: primitive XML names first, then names starting with "CIM", then the
+		/// external data and geometry classes. A name matching an earlier table never reaches a
+		/// later one.
+		/// </summary>
+		public static XmlTypeInfo GetTypeForAnyType(string typeName)
+		{
+			if (string.IsNullOrEmpty(typeName))
+			{
+				return null;
+			}
+			XmlTypeInfo xmlTypeInfo = new XmlTypeInfo();
+			xmlTypeInfo.ItemTypeName = typeName;
+			// "ArrayOf" prefixes are stripped recursively, so "ArrayOfArrayOfint" resolves to int.
+			// The result keeps the full name in ItemTypeName but takes the element's type and
+			// flags. An unknown element makes the whole array unknown.
+			if (typeName.StartsWith("ArrayOf"))
+			{
+				XmlTypeInfo typeForAnyType = GetTypeForAnyType(typeName.Substring("ArrayOf".Length));
+				if (typeForAnyType == null)
+				{
+					return null;
+				}
+				xmlTypeInfo.IsArrayOf = true;
+				xmlTypeInfo.IsSimple = typeForAnyType.IsSimple;
+				xmlTypeInfo.IsCartoXSerializable = typeForAnyType.IsCartoXSerializable;
+				xmlTypeInfo.IsIXmlSerializable = typeForAnyType.IsIXmlSerializable;
+				xmlTypeInfo.Type = typeForAnyType.Type;
+				return xmlTypeInfo;
+			}
+			xmlTypeInfo.Type = GetPrimitiveTypeFromName(typeName);
+			if (xmlTypeInfo.Type != null)
+			{
+				xmlTypeInfo.IsSimple = true;
+				return xmlTypeInfo;
+			}
+			xmlTypeInfo.Type = GetCIMObjectTypeFromName(typeName);
+			if (xmlTypeInfo.Type != null)
+			{
+				// Names starting with "CIM" resolve to classes in this assembly, which are handled
+				// as IXmlSerializable.
+				xmlTypeInfo.IsIXmlSerializable = true;
+				return xmlTypeInfo;
+			}
+			xmlTypeInfo.Type = GetExternalTypeFromName(typeName);
+			if (xmlTypeInfo.Type != null)
+			{
+				// Types from the external table are marked for the CartoX path rather than
+				// IXmlSerializable.
+				xmlTypeInfo.IsCartoXSerializable = true;
+				return xmlTypeInfo;
+			}
+			return null;
+		}
+
+        /// <summary>
+        /// Matches by namespace prefix of the full type name, so every type in ArcGIS.Core.Geometry
+        /// and its sub-namespaces counts.
+        /// </summary>
+        public static bool IsCoreGeometryType(Type type)
+        {
+			return type.FullName.StartsWith("ArcGIS.Core.Geometry.");
+        }
+
+		/// <summary>
+		/// Renames the root element while keeping its attributes and content. It assumes the first
+		/// space ends the root tag's name, e.g. "&lt;Foo a='1'&gt;x&lt;/Foo&gt;" gives 4.
+		/// </summary>
+		public static string RenameRootElement(string xml, string name)
+		{
+			if (string.IsNullOrWhiteSpace(xml))
+			{
+				return xml;
+			}
+			int num = xml.IndexOf(' ');
+			// For a non-self-closing root, the closing tag "</Foo>" is num + 2 characters long. So
+			// the cut runs from the space and drops that many trailing characters: "<Foo
+			// a='1'>x</Foo>" (18 chars) keeps 18 - 8 - 2 = 8 chars, " a='1'>x", and yields "<Bar
+			// a='1'>x</Bar>".
+			if (!xml.EndsWith("/>"))
+			{
+				string text = xml.Substring(num, xml.Length - num * 2 - 2);
+				return string.Format("<{0}{1}</{2}>", name, text, name);
+			}
+			// A self-closing root has no closing tag, so everything from the space on, including
+			// "/>", is kept as is.
+			return string.Format("<{0}{1}", name, xml.Substring(num));
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System.Xml.Serialization;
+using System.CodeDom.Compiler;
+namespace ArcGIS.Core.CIM {
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.esri.com/schemas/ArcGIS/3.7.0")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+    [System.Serializable()]
+    public enum esriUnits {
+        esriUnknownUnits,
+        esriInches,
+        esriPoints,
+        esriFeet,
+        esriYards,
+        esriMiles,
+        esriNauticalMiles,
+        esriMillimeters,
+        esriCentimeters,
+        esriMeters,
+        esriKilometers,
+        esriDecimalDegrees,
+        esriDecimeters,
+        esriIntInches,
+        esriIntFeet,
+        esriIntYards,
+        esriIntMiles,
+        esriIntNauticalMiles,
+        esriUnitsLast,
+    }
+}

@@ -1,0 +1,11 @@
+namespace ArcGIS.Core.Data.Analyst3D {
+  /// <summary>
+  /// ZMinimum is 0 and is the default. ZAverage is 3.
+  /// </summary>
+  public enum TerrainWindowSizeMethod {
+    ZMinimum,
+    ZMaximum,
+    ZMinZMax,
+    ZAverage,
+  }
+}

@@ -1,0 +1,10 @@
+namespace ArcGIS.Core.Data {
+  /// <summary>
+  /// Starts at 1: Date 1, Time 2, Timestamp 3.
+  /// </summary>
+  public enum SQLDateTimeType {
+    Date = 1,
+    Time,
+    Timestamp,
+  }
+}

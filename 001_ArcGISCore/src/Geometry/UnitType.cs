@@ -1,0 +1,39 @@
+using ArcGIS.Core.Geometry.Internal;
+using ArcGIS.Core.SystemCore;
+
+namespace ArcGIS.Core.Geometry
+{
+	/// <summary>
+	/// Describes the type of unit.
+	/// This value should never be Grid since we dont
+	/// support grid projections yet.
+	/// </summary>
+	[GISEnum]
+	public enum UnitType
+	{
+		/// <summary>
+		/// No Unit.
+		/// </summary>
+		None = -1,
+
+		/// <summary>
+		/// Angular Unit.
+		/// </summary>
+		Angular = 0,
+
+		/// <summary>
+		/// Area Unit.
+		/// </summary>
+		Area = 1,
+
+		/// <summary>
+		/// Linear Unit.
+		/// </summary>
+		Linear = 2,
+
+		/// <summary>
+		/// Grid Unit (Do not use).
+		/// </summary>
+		Grid = 3
+	}
+}

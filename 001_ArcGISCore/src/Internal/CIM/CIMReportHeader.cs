@@ -1,0 +1,33 @@
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Core.Internal.CIM
+{
+	/// <summary>
+	/// Report header. Adds nothing to the section element, and the subclass alone sets it apart on
+	/// save and load.
+	/// </summary>
+	public class CIMReportHeader : CIMReportSectionElement
+	{
+		#region XMLReader
+		/// <summary>
+		/// Returns false for any name the base does not handle.
+		/// </summary>
+		protected override bool ReadXmlElement(System.Xml.XmlReader reader)
+		{
+			if (base.ReadXmlElement(reader))
+				return true;
+			return false;
+		}
+		#endregion XMLReader
+		#region XMLWriter
+		protected override void WriteXmlElements(System.Xml.XmlWriter writer)
+		{
+			base.WriteXmlElements(writer);
+		}
+		#endregion XMLWriter
+		#region XMLStatic
+		public static new CIMReportHeader FromXml(string xml) { return xml.FromXml<CIMReportHeader>(); }
+		public override string ToXml() { return this.ToXml<CIMReportHeader>(); }
+		#endregion XMLStatic
+	}
+}

@@ -1,0 +1,33 @@
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Core.Internal.CIM
+{
+	/// <summary>
+	/// Page header. Adds nothing to the section element, and the subclass alone sets it apart on
+	/// save and load.
+	/// </summary>
+	public class CIMReportPageHeader : CIMReportSectionElement
+	{
+		#region XMLReader
+		/// <summary>
+		/// Returns false for any name the base does not handle.
+		/// </summary>
+		protected override bool ReadXmlElement(System.Xml.XmlReader reader)
+		{
+			if (base.ReadXmlElement(reader))
+				return true;
+			return false;
+		}
+		#endregion XMLReader
+		#region XMLWriter
+		protected override void WriteXmlElements(System.Xml.XmlWriter writer)
+		{
+			base.WriteXmlElements(writer);
+		}
+		#endregion XMLWriter
+		#region XMLStatic
+		public static new CIMReportPageHeader FromXml(string xml) { return xml.FromXml<CIMReportPageHeader>(); }
+		public override string ToXml() { return this.ToXml<CIMReportPageHeader>(); }
+		#endregion XMLStatic
+	}
+}

@@ -1,0 +1,5 @@
+using ArcGIS.Core.Data.Raster;
+
+namespace ArcGIS.Core.Internal
+{
+}

@@ -1,0 +1,12 @@
+namespace ArcGIS.Core.Internal.Threading.Tasks
+{
+	/// <summary>
+	/// Member order sets the underlying values. normal is value zero.
+	/// </summary>
+	public enum TaskPriority
+	{
+		normal,
+		high,
+		single
+	}
+}

@@ -1,0 +1,5 @@
+using System.Runtime.CompilerServices;
+
+namespace ArcGIS.Desktop.Analyst3D.lasx
+{
+}

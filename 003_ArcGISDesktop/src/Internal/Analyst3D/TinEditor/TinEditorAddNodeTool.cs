@@ -1,0 +1,88 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Controls;
+using ArcGIS.Desktop.Framework.Events;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Mapping.Events;
+using ArcGIS.Desktop.Editing;
+using ArcGIS.Desktop.Editing.Events;
+using ArcGIS.Desktop.Internal.Analyst3DDataset;
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
+{
+	/// <summary>
+	/// Sketches a point and adds it as a node with the panel's height source and height.
+	/// </summary>
+	internal class TinEditorAddNodeTool : TinEditorTool
+	{
+		private TinEditorAddNodeOverlayModel _overlayModel;
+		private bool _inInterpolateZ;
+
+		/// <summary>
+		/// Model is built once per tool; its height starts at the surface maximum when a session is
+		/// active.
+		/// </summary>
+		protected override ITinEditorOverlayModel OverlayModel()
+		{
+			if (_overlayModel == null)
+			{
+				_overlayModel = new TinEditorAddNodeOverlayModel();
+				var tds = TinEditor.Instance.ActiveEditionSession?.TinDatasetInterop;
+				if (tds != null)
+				{
+					_overlayModel.Height = tds.GetMaxZ();
+				}
+			}
+
+			return _overlayModel;
+		}
+
+
+		protected async override Task OnSketchFinished(MapSketchFinishedEventArgs e)
+		{
+			// No model means the panel was never created, so there are no settings to apply.
+			if (_overlayModel == null) return;
+
+			TinEditingSession es = TinEditor.Instance.ActiveEditionSession;
+			if (es != null)
+			{
+				var mp = e.GeometryString as MapPoint;
+				if (mp != null)
+				{
+					await es.AddNode(e.MapView, _overlayModel.SelectedHeightSource, mp, _overlayModel.Height);
+				}
+			}
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			// Skips while an interpolation is running so mouse moves do not pile up work.
+			if (_inInterpolateZ) return;
+
+			var vm = _overlayModel;
+			if (_inInterpolateZ || vm == null || vm.SelectedHeightSource != TinPointHeightSource.FromSurface) return;
+			TinEditingSession es = TinEditor.Instance.ActiveEditionSession;
+			if (es == null) return;
+			// The flag is set inside the queued task, so several moves before it starts can still
+			// queue extra runs.
+			QueuedTask.Run(() =>
+			{
+				_inInterpolateZ = true;
+				double z = es.InterpolateZ();
+				// NaN from InterpolateZ leaves the last height in place.
+				if (!double.IsNaN(z))
+				{
+					vm.Height = z;
+				}
+				_inInterpolateZ = false;
+			});
+		}
+
+	}
+}

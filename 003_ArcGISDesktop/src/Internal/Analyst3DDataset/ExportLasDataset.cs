@@ -1,0 +1,7 @@
+namespace ArcGIS.Desktop.Internal.Analyst3DDataset
+{
+  #region ILASDatasetInterop
+
+  #endregion
+
+}

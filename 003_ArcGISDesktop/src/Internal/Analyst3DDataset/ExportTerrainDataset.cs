@@ -1,0 +1,6 @@
+namespace ArcGIS.Desktop.Internal.Analyst3DDataset
+{
+  #region ITerrainDatasetInterop
+
+  #endregion
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace ArcGIS.Desktop.Internal.Aviation
+{
+	/// <summary>
+	/// Resolves aviation data source members by path.
+	/// </summary>
+	public interface IInternalAviationModule
+	{
+		ArcGIS.Desktop.Mapping.DataSourceMember GetAviationDataSourceMember(string dataSourceMemberPath);
+		List<string> GetAviationDataSourcePaths();
+    }
+}

@@ -1,0 +1,23 @@
+using Automation = System.Windows.Automation;
+
+namespace QuaneniaSoftware.Windows.Controls.Bars.Automation.Peers {
+/// <summary>
+/// Exposes <see cref="RibbonOptionsButton"/> types to UI automation.
+/// </summary>
+	public class RibbonOptionsButtonAutomationPeer : BarPopupButtonBaseAutomationPeer {
+		/// <summary>
+		/// Initializes a new instance of the <see cref="RibbonOptionsButtonAutomationPeer"/> class.
+		/// </summary>
+		public RibbonOptionsButtonAutomationPeer(QuaneniaSoftware.Windows.Controls.Bars.Primitives.RibbonOptionsButton owner) : base (owner) {}
+		
+		/// <summary>
+		/// Gets the localized control type for the associated element.
+		/// </summary>
+		/// <returns>The localized control type.</returns>
+		protected override string GetLocalizedControlTypeCore() {
+			// This is a fixed English caption, and all other automation properties are left to
+			// BarPopupButtonBaseAutomationPeer.
+			return "ribbon options button";
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using System.Windows;
+using System.Windows.Automation;
+using System.Windows.Automation.Peers;
+using System.Windows.Automation.Provider;
+using System.Windows.Controls;
+using System.Windows.Threading;
+
+namespace QuaneniaSoftware.Windows.Controls.Bars.Automation.Peers
+{
+	/// <summary>
+	/// Represents the user interface (UI) item that corresponds to the <see cref="RibbonTabRowToolBar"/> control for UI Automation.
+	/// </summary>
+	public class RibbonTabRowToolBarAutomationPeer : FrameworkElementAutomationPeer
+	{
+		/// <summary>
+		/// Initializes a new instance of the <see cref="RibbonTabRowToolBarAutomationPeer"/> class.
+		/// </summary>
+		/// <param name="owner">The element associated with this automation peer.</param>
+		public RibbonTabRowToolBarAutomationPeer(RibbonTabRowToolBar owner) : base(owner) { }
+
+		/// <summary>
+		/// Gets the control type for the element that is associated with the automation peer.
+		/// </summary>
+		/// <returns>A value of the enumeration.</returns>
+		protected override AutomationControlType GetAutomationControlTypeCore() => AutomationControlType.ToolBar;
+
+		/// <summary>
+		/// Gets the name of the underlying control type that the automation peer represents.
+		/// </summary>
+		/// <returns>The type name.</returns>
+		protected override string GetClassNameCore() => this.Owner.GetType().Name;
+
+		/// <summary>
+		/// Gets the control type for the element that is associated with the UI Automation peer.
+		/// </summary>
+		/// <returns>The localized control type.</returns>
+		protected override string GetLocalizedControlTypeCore() => "ribbon tab row toolbar";
+	}
+}

@@ -1,0 +1,24 @@
+using ArcGIS.Desktop.Core;
+namespace ArcGIS.Desktop.Internal.Catalog
+{
+    internal class LaunchCreateSceneLayerWizardCmd : BaseCmd
+    {
+        protected override void OnUpdate()
+        {
+          // Always enabled; no catalog selection or state is checked.
+          Enabled = true;
+        }
+        protected override void OnClick()
+        {
+            try
+            {
+                // Any exception from opening the wizard is swallowed, so a failed launch leaves no
+                // message or log.
+                ArcGIS.Desktop.Core.CoreModule.Current.MappingItemInfo.CreateSceneLayerWizard();
+            }
+            catch
+            {
+            }
+  }
+}
+}

@@ -1,0 +1,18 @@
+using System.Runtime.CompilerServices;
+using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
+using ESRI.ArcGIS.Geoprocessing;
+
+namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
+{
+	internal static class SchemaSourceItemStructExtensions
+	{
+		/// <summary>
+		/// Callers get whatever default the struct factory builds; nothing is set here.
+		/// </summary>
+		public static NDSchemaSource QueryDefault()
+		{
+			return NDStructFactory.NDSchemaSourceFactory();
+		}
+	}
+}

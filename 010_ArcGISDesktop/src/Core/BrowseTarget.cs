@@ -1,0 +1,15 @@
+namespace ArcGIS.Desktop.Core
+{
+	/// <summary>
+	/// Members take implicit values 0 to 5 in declaration order.
+	/// </summary>
+	internal enum BrowseTarget
+	{
+        Project,
+		Computer,
+		ComputerTemplate,
+        Online,
+        LocalAndOnline,
+        All
+	}
+}

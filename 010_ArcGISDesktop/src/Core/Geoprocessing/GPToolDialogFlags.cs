@@ -1,0 +1,41 @@
+namespace ArcGIS.Desktop.Core.Geoprocessing
+{
+    using System;
+
+    /// <summary>
+    /// IGeoprocessing.OpenDialogAsync flags
+    /// </summary>
+    [Flags]
+    public enum GPToolDialogFlags
+    {
+        /// <summary>
+        /// Opens in a the GP pane
+        /// </summary>
+        GPPane = 0x1,
+
+        /// <summary>
+        /// Opens in the GP pane in a new sub-pane
+        /// </summary>
+        GPPaneNewSubPane = 0x2 | GPPane,
+
+        /// <summary>
+        /// Opens in a floating window
+        /// </summary>
+        Floating = 0x4,
+
+        /// <summary>
+        /// Opens in a floating window with the 'Apply' button
+        /// </summary>
+        FloatingAddApplyButton = 0x8 | Floating,
+
+        /// <summary>
+        /// Environment is visible
+        /// </summary>
+        ShowEnvironment = 0x10,
+
+        /// <summary>
+        /// GPPane | ShowEnv
+        /// </summary>
+        Default = GPPane | ShowEnvironment
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using ArcGIS.Desktop.Internal.Catalog.Activities;
+
+namespace ArcGIS.Desktop.Core
+{
+    internal partial class StartPageRecent : UserControl
+    {
+        /// <summary>
+        /// Recent projects list with an Open button beneath it.
+        /// </summary>
+        public StartPageRecent()
+        {
+            InitializeComponent();
+        }
+    }
+ }

@@ -1,0 +1,12 @@
+namespace ArcGIS.Desktop.Internal.Core
+{
+    /// <summary>
+    /// Unknown is 0, so an unset detail level reads as Unknown.
+    /// </summary>
+    public enum BrowseViewDetail // #ArcGIS #ProjectItems
+    {
+        Unknown = 0,
+        Brief = 1,
+        Details = 2,
+    }
+}

@@ -1,0 +1,11 @@
+namespace ArcGIS.Desktop.Internal.Core
+{
+    /// <summary>
+    /// BrowsingObjects is 0, so it is the default mode.
+    /// </summary>
+    public enum BrowseViewMode // #ArcGIS #ProjectItems
+    {
+        BrowsingObjects = 0,
+        BrowsingFiles = 1,
+    }
+}

@@ -1,0 +1,13 @@
+namespace ArcGIS.Desktop.Internal.Core
+{
+    /// <summary>
+    /// 0 to 2 match ViewName; 3 is ViewGallery here, OutlineSearch there.
+    /// </summary>
+    public enum BrowseViewName // #ArcGIS #ProjectItems
+    {
+        Unknown = 0,
+        Outline = 1,
+        Gallery = 2,
+        ViewGallery = 3,
+    }
+}

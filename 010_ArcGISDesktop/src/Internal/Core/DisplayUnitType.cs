@@ -1,0 +1,14 @@
+namespace ArcGIS.Desktop.Internal.Core
+{
+    /// <summary>
+    /// Any is 0, the default; the values are implicit, so order matters.
+    /// </summary>
+    public enum DisplayUnitType
+    {
+        Any,
+        Linear,
+        Page,
+        Angular,
+        Location
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Forms;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using Point = System.Drawing.Point;
+
+namespace ArcGIS.Desktop.Internal.Core.DragDrop
+{
+	public enum DragDropType
+	{
+		/// <summary>
+		/// None is last, so it is not the default value; default(DragDropType) is CopyTo.
+		/// </summary>
+		CopyTo, MoveTo, AddToProject, AddAndOpen, ImportAndOpen, Custom, None
+	};
+}

@@ -1,0 +1,10 @@
+namespace ArcGIS.Desktop.Internal.Core
+{
+	/// <summary>
+	/// Opens the Extract Locations pane.
+	/// </summary>
+	public interface IInternalExtractLocationsModule
+	{
+		void OpenExtractLocationsPane();
+	}
+}

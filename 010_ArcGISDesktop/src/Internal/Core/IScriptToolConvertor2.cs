@@ -1,0 +1,24 @@
+namespace ArcGIS.Desktop.Internal.Core
+{
+  /// <summary>
+  /// Where a search looks.
+  /// </summary>
+  public enum SearchContainer
+  {
+    CurrentProject,
+    CurrentContainer,
+    AbsolutePath,
+    None
+  }
+
+  /// <summary>
+  /// Which sources a search covers.
+  /// </summary>
+  public enum SearchTargetType
+  {
+    Local,
+    Online,
+    Enterprise,
+    All
+  }
+}

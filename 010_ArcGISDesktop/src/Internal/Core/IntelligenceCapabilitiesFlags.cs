@@ -1,0 +1,15 @@
+using System;
+
+namespace ArcGIS.Desktop.Internal.Core
+{
+  /// <summary>
+  /// Bit flags, so values combine, e.g. 0b11 sets both modules.
+  /// </summary>
+  [Flags]
+  public enum IntelligenceCapabilitiesFlags : int
+  {
+    None = 0b0,
+    TimelineBasicNextGen = 0b1,
+    UseTimelineModule = 0b10,
+  }
+}

@@ -1,0 +1,58 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace ArcGIS.Desktop.Internal.Core
+{
+	/// <summary>
+	/// Attached behavior: setting ClearSelectedItemsByClick on a ListBox makes a mouse click clear
+	/// its selected items.
+	/// </summary>
+	public sealed class ListBoxBehavior
+	{
+		#region Fields
+
+		public static readonly DependencyProperty ClearSelectedItemsByClickProperty =
+			DependencyProperty.RegisterAttached("ClearSelectedItemsByClick", typeof(bool),
+				typeof(ListBoxBehavior),
+				new FrameworkPropertyMetadata(OnPropertyChanged));
+
+		#endregion
+
+		#region Methods
+
+		public static void SetClearSelectedItemsByClick(FrameworkElement element, bool value)
+		{
+			element.SetValue(ClearSelectedItemsByClickProperty, value);
+		}
+
+		public static bool GetClearSelectedItemsByClick(UIElement element)
+		{
+			return (bool)element.GetValue(ClearSelectedItemsByClickProperty);
+		}
+
+		/// <summary>
+		/// Runs on every value change, including a change to false, so each change adds another
+		/// MouseDown handler; the new value is never checked.
+		/// </summary>
+		private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			if (d is ListBox lb)
+			{
+				lb.MouseDown += OnMouseDown;
+			}
+		}
+
+		private static void OnMouseDown(object sender, MouseButtonEventArgs e)
+		{
+			if (sender is ListBox lb)
+			{
+				// MouseDown bubbles, so clicks the ListBoxItems already handle for selection do
+				// not reach this handler.
+				lb.SelectedItems?.Clear();
+			}
+		}
+
+		#endregion
+	}
+}

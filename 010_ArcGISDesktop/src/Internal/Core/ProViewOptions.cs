@@ -1,0 +1,38 @@
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Core.IO;
+using ArcGIS.Desktop.Framework.Contracts;
+
+namespace ArcGIS.Desktop.Internal.Core
+{
+#pragma warning disable SA1107 // Code must not contain multiple statements on one line
+
+	internal class ProjectViewOptionsSearchOrg : Button
+	{
+		protected internal override void OnClick()
+		{
+			// Both buttons flip the same flag, so clicking either one always switches the search
+			// scope, even if it is already checked.
+			CoreModule.Current.IsOrganizationSearch = !CoreModule.Current.IsOrganizationSearch;
+		}
+
+		protected internal override void OnUpdate()
+		{
+			IsChecked = CoreModule.Current.IsOrganizationSearch;
+		}
+	}
+
+	internal class ProjectViewOptionsSearchAll : Button
+	{
+		protected internal override void OnClick()
+		{
+			CoreModule.Current.IsOrganizationSearch = !CoreModule.Current.IsOrganizationSearch;
+		}
+
+		protected internal override void OnUpdate()
+		{
+			// Checked state is the inverse of the organization button, so exactly one of the pair
+			// shows checked at any time.
+			IsChecked = !CoreModule.Current.IsOrganizationSearch;
+		}
+	}
+}

@@ -1,0 +1,336 @@
+namespace ArcGIS.Desktop.Internal.Core.Sharing
+{
+    /// <summary>
+    /// Explicit values run to 30; later members are numbered one after the previous one, so new
+    /// types have to be added at the end or every later value moves.
+    /// </summary>
+    public enum SharingType
+    {
+        /// <summary>
+        /// Zero, so a default SharingTypeInfo holds this value.
+        /// </summary>
+        SharingTypeUnknown = 0,
+
+        // web applications
+        SharingTypeWebMap = 1,
+        SharingTypeWebLayer = 2,
+        SharingTypeWebLayerNew = 3,
+        SharingTypeSelectionWebLayer = 4,
+        SharingTypeSelectionWebLayerNew = 5,
+        SharingTypeWebImageLayer = 6,
+
+        // resource packages
+        SharingTypePackage = 7,
+        SharingTypeLayerPackage = 8,
+        SharingTypeBaseMapPackage = 9,
+        SharingTypeProjectPackage = 10,
+        SharingTypeProjectTemplate = 11,
+
+        // Both above and below the line
+        SharingTypeOverwriteWebLayer = 12,
+
+        SharingTypeOverwriteSelectionWebLayer = 13,
+
+        // gp package
+        SharingTypeGPPackage = 14,
+
+        // geocode service
+        SharingTypeGeocodeService = 15,
+
+        // this is used by deeplink
+        // there are cases where you just want to go to the sharing pane and select no item
+        SharingTypeEmpty = 16,
+
+        // web tools
+        SharingTypeWebTool = 17,
+
+        SharingTypeWebStyle = 18,
+
+        SharingTypeMobileMapPackage = 19,
+
+        SharingTypeTaskItem = 20,
+
+        SharingTypeElevationService = 21,
+
+        // Hosted Services
+        SharingTypeMapService = 22, // Desktop only
+        SharingTypeGPService = 23, // Desktop only
+        SharingTypeImageService = 24, // Desktop only
+
+        SharingTypeOverwriteMapService = 25, 
+
+        // SDCX
+        SharingTypeSDCX = 26,
+
+        //TDS
+        SharingTypeTDS = 27,
+
+        // layer package with deep learning model
+        SharingTypeDeepLearningPackage = 28,
+
+        SharingTypeSelectionWebTable = 29,
+
+        SharingTypeOverwriteSelectionWebTable = 30,
+
+        /// <summary>
+        /// Takes 31 by following the previous member.
+        /// </summary>
+        SharingTypeOverwriteGeocodeService,
+        SharingTypeHostedMapImageLayer,
+        SharingTypeSaveWebMap,
+        SharingTypeOverwriteWebTool,
+        SharingTypeOverwriteImageService,
+        SharingTypeOverwriteWebImageLayer, 
+        SharingTypeStageOfflineSDToPortal, 
+        SharingTypeSelectionLayerStageOfflineSDToPortal,
+        SharingTypeStageOfflineSDToStandaloneServer,
+        SharingTypeStageLocatorOfflineSDToPortal,
+        SharingTypeStageLocatorOfflineSDToStandalone,
+        SharingTypeStageWebToolOfflineSDToPortal,
+        SharingTypeStageGPServiceOfflineSDToStandalone,
+        SharingTypeOverwriteGPService,
+        SharingTypeGeodataService,
+        SharingTypeOverwriteGeodataService,
+        SharingTypeStageGeodataOfflineSDToStandalone,
+        SharingTypeStageGeodataOfflineSDToPortal,
+        SharingTypeSaveWebLayer,
+        SharingTypePublishExtractedCache,
+        //KPackage/KService
+        SharingTypeSaveNewKnowledgeGraphLayer,
+
+        SharingTypePublishVideoService
+    };
+
+    /// <summary>
+    /// From PublishHostedMapService on, values follow on from 39, giving 40 and upward; insert only
+    /// at the end.
+    /// </summary>
+    public enum eSharingOperation
+    {
+        /// <summary>
+        /// -1 so that it stays apart from every real operation, which begins at 1.
+        /// </summary>
+        Unknown = -1,
+        // packages
+        CreateAndUploadMapPackage = 1,
+
+        // these two are for integrated
+        CreateAndSaveMapPackage = 2,
+
+        CreateAndUploadRuntimePackage = 3,
+
+        // these four are for integrated
+        CreateAndSaveRuntimePackage = 4,
+
+        CreateAndUploadTilePackage = 5,
+
+        // these four are for integrated
+        CreateAndSaveTilePackage = 6,
+
+        CreateAndUploadLayerPackage = 7,
+
+        // these four are for integrated
+        CreateAndSaveLayerPackage = 8,
+
+        CreateAndUploadProjectPackage = 9,
+
+        // these four are for integrated
+        CreateAndSaveProjectPackage = 10,
+
+        // map
+        StageAndUploadWebMap = 11,
+        // scene
+        StageAndUploadWebScene = 12,
+
+        // feature layer
+        StageAndUploadWebFeatureLayer = 13,
+
+        // tile layer
+        StageAndUploadWebTileLayer = 14,
+        // scene layer
+        StageAndUploadWebSceneLayer = 15,
+        // basemap
+        StageAndUploadBasemap = 16,
+
+        // local scene layer
+        StageAndUploadLocalWebSceneLayer = 17,
+        // local scene
+        StageAndUploadLocalWebScene = 18,
+
+        StageAndUploadWebMapImageLayer = 19,
+        StageAndUploadWebImageLayer = 20,
+
+        CreateAndSaveGPPackage = 21,
+        CreateAndUploadGPPackage = 22,
+        // Multipatch, point cloud
+        StageAndUploadPointCloudLayer = 23,
+        StageAndUploadElevationLayer = 24,
+
+        StageAndUploadVectorTileLayer = 25,
+        // KML
+        StageAndUploadKMLLayer = 26,
+        StageAndUploadLocator = 27,
+        StageAndUploadWebTool = 28,
+
+        StageAndUploadFGDB = 29,
+
+        StageAndUploadWebStyle = 30,
+        CreateAndUploadMobileMapPackage = 31,
+
+        // these four are for integrated
+        CreateAndSaveMobileMapPackage = 32,
+
+        StageAndUploadMapService = 33,
+        StageAndUploadGPService = 34,
+        StageAndUploadImageService = 35,
+        StageAndUploadLocatorService = 36,
+
+        // SDCX
+        StageAndUploadSDCX = 37,
+
+        CreateAndUploadDeepLearningPackage = 38,
+
+        // these operations are for integrated
+        CreateAndSaveDeepLearningPackage = 39,
+
+        // Publish Hosted(Dynamic) map service
+        PublishHostedMapService,
+
+        StageAndUploadTerritoryDesignSolution,
+
+        PublishSDSFeatureService,
+
+        StageAndUploadGeodata,
+
+        StageAndUploadGeodataService,
+
+        SaveWebLayer,
+
+        PublishExtractCacheService,
+
+        StageAndUploadWebLinkChart,
+
+        StageAndUploadTiles3DLayer,
+
+        // Knowledge Graph Layers
+        SaveKnowledgeGraphLayer,
+
+        PublishVideoService
+    };
+
+    /// <summary>
+    /// Unknown is -1 and real server types begin at 0.
+    /// </summary>
+    public enum eSVCServerType
+    {
+        esriSVCServerType_Unknown = -1,
+        esriSVCServerType_FullServer = 0,
+        esriSVCServerType_LightweightOnline = 1,
+        esriSVCServerType_SDS = 2,
+        esriSVCServerType_Classic = 3
+    };
+
+    /// <summary>
+    /// Only GeocodeServer has an explicit value; the rest count upward from it, so order sets each
+    /// value.
+    /// </summary>
+    public enum eSVCServiceType
+    {
+        Unknown = -1,
+        GeocodeServer = 0,
+        GeoDataServer,
+        GeometryServer,
+        GlobeServer,
+        GPServer,
+        ImageServer,
+        MapServer,
+        SearchServer,
+        FeatureServer,
+        WorkFlowManagerServer,
+        SceneServer,
+        VectorTileServer,
+        KMLServer,
+        Tiles3DServer,
+        VideoServer
+    };
+
+    /// <summary>
+    /// Only sharingType applies to every kind; fields that don't apply to a given kind may stay
+    /// null.
+    /// </summary>
+    public struct SharingTypeInfo
+    {
+        public SharingType sharingType;
+
+        public string dataPath; // used for any link type
+
+        // when it is a service
+        public string targetServer;
+
+        public string targetServerUrl;
+
+        public string serviceDefinitionSaveLocation;
+
+        // for sds publishing
+        public string sessionID;
+    };
+
+    public struct PublishInfo
+    {
+        public eSharingOperation eSharingOp;
+
+        /// <summary>
+        /// The name is written this way and used under it; renaming it breaks every reference.
+        /// </summary>
+        public string tagrgetURL;
+
+        public string userName;
+
+        public string webItemName;
+
+        /// <summary>
+        /// Plain bool with no MarshalAs, unlike the interop structs above.
+        /// </summary>
+        public bool    processExternally;
+
+        public string[] manifestPaths;
+
+        public string configurationJSON;
+
+        public string publishingResult;
+
+        public string processingFolder;
+
+    }
+
+    public enum SharingJobStatus
+    {
+        /// <summary>
+        /// -1 marks a job that has not been submitted; tracked jobs begin at Submitted, 0.
+        /// </summary>
+        JobStatusUnknown = -1, // unknown job, sharingDesignerFramwork should Submit.
+
+        JobStatusSubmitted = 0,
+        JobStatusInProgress = 1,
+        JobStatusSucceeded = 2,
+        JobStatusFailed = 3,
+        JobStatusCancelled = 4,
+        JobStatusCancelling = 5,
+        JobStatusPending = 6
+    };
+
+    public enum SharingPaneStatus
+    {
+        SharingPaneStatusUnknown = -1,
+        SharingPaneStatusClosed = 0,
+        /// <summary>
+        /// Takes 1 by following Closed.
+        /// </summary>
+        SharingPaneStatusSubmitJob
+    };
+
+    public struct FGDBConfigProps
+    {
+        public bool    waitForPublishToComplete;
+    };
+}

@@ -1,0 +1,15 @@
+namespace ArcGIS.Desktop.Internal.DesktopService
+{
+    /// <summary>
+    /// Values are implicit, so UnknownCoordinateSystem stays last at 4, and new categories must not
+    /// shift the existing numbers.
+    /// </summary>
+    public enum CoordinateSystemCategories
+    {
+        GeographicCoordinateSystem,
+        ProjectedCoordinateSystem,
+        VerticalCoordinateSystem,
+        ImageCoordinateSystem,
+        UnknownCoordinateSystem
+    }
+}

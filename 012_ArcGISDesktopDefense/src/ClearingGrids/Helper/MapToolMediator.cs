@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Defense.Common.GlobalVariable;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
+using System.Windows;
+using ArcGIS.Desktop.Framework.Utilities;
+using ArcGIS.Desktop.Defense.Common.Constant;
+
+namespace ArcGIS.Desktop.Defense.ClearingGrids.Helper;
+
+internal class MapToolMediator
+{
+    /// <summary>
+    /// Callbacks per token, shared process-wide. Nothing here locks, so registration and
+    /// notification are expected on one thread.
+    /// </summary>
+    private static readonly IDictionary<string, List<Action<object>>> Dict = new Dictionary<string, List<Action<object>>>();
+
+    public static void Register(string token, Action<object> callback)
+    {
+        if (!Dict.ContainsKey(token))
+        {
+            var actions = new List<Action<object>> { callback };
+            Dict.Add(token, actions);
+        }
+        else
+        {
+            // Duplicates are judged by method and target text, not by delegate identity, so a
+            // second callback from an equal-looking target is dropped.
+            bool flag = false;
+            foreach (var item in Dict[token])
+            {
+                if (item.Method.ToString() == callback.Method.ToString() && item.Target.ToString() == callback.Target.ToString()) { flag = true; }
+            }
+            if (!flag) { Dict[token].Add(callback); }
+        }
+    }
+
+    public static void Unregister(string token, Action<object> callback)
+    {
+        if (Dict.ContainsKey(token))
+        {
+            Dict[token].Remove(callback);
+        }
+    }
+
+    public static void Notify(string token, object args)
+    {
+        if (Dict.ContainsKey(token))
+        {
+            // Callbacks run in registration order. Notify on an unregistered token does nothing.
+            foreach (var action in Dict[token])
+            {
+                action(args);
+            }
+        }
+    }
+}

@@ -1,0 +1,118 @@
+namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
+	using System;
+	using System.Collections.Generic;
+	using System.Diagnostics.CodeAnalysis;
+	using System.Globalization;
+	using System.Windows;
+	using System.Windows.Controls;
+	using System.Windows.Input;
+	using QuaneniaSoftware.Windows.Extensions;
+	using Manipulation = QuaneniaSoftware.Text.Utility.Manipulation;
+
+	/// <summary>
+	/// Represents a part of a <see cref="DateTimeEditBox"/>.
+	/// </summary>
+	internal class DateTimeDayPart : FormattedPartBase<int?>, ISpinnablePart<DateTime?> {
+
+		/////////////////////////////////////////////////////////////////////////////////////////
+		// Implementation
+		/////////////////////////////////////////////////////////////////////////////////////////
+		
+		#region ApplyIncrementalChange
+
+		/// <summary>
+		/// Applies an incremental change request.
+		/// </summary>
+		/// <param name="request">An <see cref="IncrementalChangeRequest{T}"/>.</param>
+		public bool ApplyIncrementalChange(IncrementalChangeRequest<DateTime?> request) {
+			// Validate
+			if (request == null)
+				throw new ArgumentNullException("request");
+
+			// The previous value is kept so the result can report whether the spin changed
+			// anything.
+			DateTime? oldDateTime = null;
+
+			if (request.Value == null)
+				return false;
+
+			oldDateTime = request.Value;
+
+			// A multiple step moves seven days, the same as the weekday part, rather than a fixed
+			// fraction of the month.
+			switch (request.Kind) { 
+				case IncrementalChangeRequestKind.Decrease:
+					request.Value = DateTimeHelper.IncrementDays(request.Value.Value, -1, request.Minimum, request.Maximum, request.SpinWrapping);
+					break;
+				case IncrementalChangeRequestKind.Increase:
+					request.Value = DateTimeHelper.IncrementDays(request.Value.Value, 1, request.Minimum, request.Maximum, request.SpinWrapping);
+					break;
+				case IncrementalChangeRequestKind.MultipleDecrease:
+					request.Value = DateTimeHelper.IncrementDays(request.Value.Value, -7, request.Minimum, request.Maximum, request.SpinWrapping);
+					break;
+				case IncrementalChangeRequestKind.MultipleIncrease:
+					request.Value = DateTimeHelper.IncrementDays(request.Value.Value, 7, request.Minimum, request.Maximum, request.SpinWrapping);
+					break;
+			}
+			// A change between null and non-null counts as a change even though the dates cannot
+			// be compared.
+			if ((oldDateTime == null) != (request.Value == null))
+				return true;
+			if (oldDateTime == null)
+				return false;
+			return (oldDateTime.Value != request.Value.Value);
+		}
+		
+		#endregion
+
+		#region CoerceFormat
+		
+		/// <summary>
+		/// Returns a correct formatted value.
+		/// </summary>
+		/// <param name="value">The string to coerce into a valid format.</param>
+		/// <returns>A valid formatted value.</returns>
+		protected override string CoerceFormat(string value) {
+			// Only the exact format "dd" keeps two digits; every other value, including null,
+			// falls back to "%d", whose "%" lets a single specifier stand on its own as a custom
+			// format.
+			return ((value != null) && ("dd" == value) ? "dd" : "%d");
+		}
+		
+		#endregion
+
+		#region TryParseText
+
+		/// <summary>
+		/// Attempts to parse the specified text.
+		/// </summary>
+		/// <param name="parts">A collection of <see cref="IPart"/> objects.</param>
+		/// <param name="text">The text to parse.</param>
+		/// <param name="startOffset">The start index of the text to parse.</param>
+		/// <param name="culture">The culture to use.</param>
+		/// <param name="offset">The offset after the parse operation, if successful.</param>
+		/// <returns><see langword="true"/> if the text was successfully parsed; otherwise, <see langword="false"/>.</returns>
+		public override bool TryParseText(IList<IPart> parts, string text, int startOffset, CultureInfo culture, out int offset) {
+			offset = startOffset;
+
+			int usedCharCount = 0;
+			// The padded format needs exactly two digits, while "%d" takes one or two, so "7" is
+			// accepted only when the format is "%d".
+			if (this.Format == "dd")
+				usedCharCount = ((text.IsNumberAt(startOffset)) && (text.IsNumberAt(startOffset + 1)) ? 2 : 0);
+			else if (text.IsNumberAt(startOffset))
+				usedCharCount = (text.IsNumberAt(startOffset + 1) ? 2 : 1);
+			// A result of zero consumes nothing and fails the parse, leaving offset at
+			// startOffset.
+			if (usedCharCount > 0) {
+				offset = startOffset + usedCharCount;
+				return true;
+			}
+
+			return false;
+		}
+		
+		#endregion
+
+	}
+}

@@ -1,0 +1,9 @@
+namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    internal class ToolBarHelpers
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using ArcGIS.Desktop.Editing.Templates;
+
+namespace ArcGIS.Desktop.Indoors
+{
+    /// <summary>
+    /// Holds no state; it only supplies the interface the wizard depends on.
+    /// </summary>
+    public class CreateCategoryWizardDependencyModel : ICreateCategoryWizardDependencyModel
+    {
+        public CreateCategoryWizardDependencyModel() { }
+    }
+}

@@ -1,0 +1,16 @@
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Internal.Indoors
+{
+    /// <summary>
+    /// State shared by the create-category wizard steps.
+    /// </summary>
+    internal interface ICreateCategoryWizardModel
+    {
+        FeatureLayer SelectedLayer { get; set; }
+
+        GroupId GroupName { get; set; }
+
+        string CategoryName { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
+
+/// <summary>
+/// Ribbon button for the hierarchic flowchart layout, right to left.
+/// </summary>
+internal sealed class LinkChartLayoutHierarchicFlowchartRightToLeftButton
+    : LinkChartChangeLayoutButtonBase
+{
+    public LinkChartLayoutHierarchicFlowchartRightToLeftButton()
+        : base(LinkChartLayoutAlgorithm.HierarchicFlowchartRightToLeft)
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
+
+/// <summary>
+/// Ribbon button for the compact tree layout, right to left.
+/// </summary>
+internal sealed class LinkChartLayoutTreeCompactRightToLeftButton
+    : LinkChartChangeLayoutButtonBase
+{
+    public LinkChartLayoutTreeCompactRightToLeftButton()
+        : base(LinkChartLayoutAlgorithm.TreeCompactRightToLeft)
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
+
+/// <summary>
+/// Ribbon button for the mindmap tree layout, top to bottom.
+/// </summary>
+internal sealed class LinkChartLayoutTreeMindmapTopToBottomButton
+    : LinkChartChangeLayoutButtonBase
+{
+    public LinkChartLayoutTreeMindmapTopToBottomButton()
+        : base(LinkChartLayoutAlgorithm.TreeMindmap)
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
+
+/// <summary>
+/// Ribbon button for the multi-parent tree layout, right to left.
+/// </summary>
+internal sealed class LinkChartLayoutTreeMultiParentTreeRightToLeftButton
+    : LinkChartChangeLayoutButtonBase
+{
+    public LinkChartLayoutTreeMultiParentTreeRightToLeftButton()
+        : base(LinkChartLayoutAlgorithm.TreeMultiParentRightToLeft)
+    {
+    }
+}

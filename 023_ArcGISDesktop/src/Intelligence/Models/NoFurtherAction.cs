@@ -1,0 +1,9 @@
+namespace ArcGIS.Desktop.Intelligence.Models
+{
+    internal class NoFurtherAction
+    {
+        public NoFurtherAction() : base()
+        {
+        }
+    }
+}

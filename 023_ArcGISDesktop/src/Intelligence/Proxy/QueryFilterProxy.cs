@@ -1,0 +1,19 @@
+using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Intelligence.Interfaces;
+
+namespace ArcGIS.Desktop.Intelligence.Proxy
+{
+  /// <summary>
+  /// Exposes the wrapped filter both as ProxyTarget and as Filter.
+  /// </summary>
+  internal class QueryFilterProxy : IQueryFilter
+  {
+    internal QueryFilter ProxyTarget { get; }
+
+    internal QueryFilterProxy(QueryFilter queryFilter)
+    {
+      ProxyTarget = queryFilter;
+    }
+    public QueryFilter Filter => ProxyTarget;
+  }
+}

@@ -1,0 +1,10 @@
+namespace ArcGIS.Desktop.Intelligence.Views
+{
+    internal partial class LinkChartPropertiesEditEntityRelationMapSymbologyView
+    {
+        public LinkChartPropertiesEditEntityRelationMapSymbologyView()
+        {
+            InitializeComponent();
+        }
+    }
+}

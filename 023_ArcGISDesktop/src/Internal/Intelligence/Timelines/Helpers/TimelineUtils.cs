@@ -1,0 +1,36 @@
+using System;
+
+namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
+{
+	internal static class TimelineUtils
+	{
+		/// <summary>
+		/// Keeps only the date and hour minus one, so minutes and seconds are dropped.
+		/// </summary>
+		internal static DateTime SubtractHourWithErrorHandling(DateTime startDate)
+		{
+			var num = startDate.Hour - 1;
+			// Guards against going below tick zero. At hour 0, num is -1, and on the first day the
+			// sum is negative, so MinValue is returned instead of AddHours throwing.
+			if (startDate.Date.Ticks + TimeSpan.FromHours(num).Ticks < 0L)
+			{
+				return DateTime.MinValue;
+			}
+			return startDate.Date.AddHours(num);
+		}
+
+		/// <summary>
+		/// Rebuilds from the date plus minute minus one, so the hour component is dropped as well
+		/// as seconds.
+		/// </summary>
+		internal static DateTime SubtractMinuteWithErrorHandling(DateTime startDate)
+		{
+			var num = startDate.Minute - 1;
+			if (startDate.Date.Ticks + TimeSpan.FromMinutes(num).Ticks < 0L)
+			{
+				return DateTime.MinValue;
+			}
+			return startDate.Date.AddMinutes(num);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace ArcGIS.Desktop.Intelligence.Configuration.Models
+{
+
+    public enum RecurrenceRateType
+    {
+        Rate = 1
+    }
+}

@@ -1,0 +1,20 @@
+using ArcGIS.Desktop.Internal.Framework.Metro;
+using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
+using MessageBox = System.Windows.MessageBox;
+using MessageBoxButton = System.Windows.MessageBoxButton;
+using MessageBoxImage = System.Windows.MessageBoxImage;
+
+namespace ArcGIS.Desktop.Internal.KnowledgeGraph
+{
+  /// <summary>
+  /// Interaction logic for CreateEntityTypeView.xaml
+  /// </summary>
+  internal partial class CreateEntityTypeView : MetroWindow
+  {
+    public CreateEntityTypeView()
+    {
+      // Loads the window markup; call before touching anything the markup sets.
+      InitializeComponent();
+    }
+  }
+}

@@ -1,0 +1,23 @@
+namespace ArcGIS.Desktop.Internal.KnowledgeGraph
+{
+  /// <summary>
+  /// The reason for refreshing a designer model
+  /// </summary>
+  public enum DesignerRefreshOperation
+  {
+    #region Values
+    /// <summary>
+    /// Refresh to initialize a model
+    /// </summary>
+    Initialize,
+    /// <summary>
+    /// Refresh on existing configuration
+    /// </summary>
+    RefreshOnExistingConfig,
+    /// <summary>
+    /// Refresh to a new configuration
+    /// </summary>
+    RefreshOnNewConfig
+    #endregion
+  }
+}

@@ -1,0 +1,30 @@
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data.KnowledgeGraph;
+using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using ArcGIS.Desktop.Internal.KnowledgeGraph.Views;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Views
+{
+	internal class LinkChartView : MapViewInternal, ArcGIS.Desktop.Internal.Mapping.IKnowledgeLinkChartView
+	{
+		public bool IsGeographicLayout
+		{
+			get
+			{
+				// Null when the module is not loaded or no link chart matches this view's map URI;
+				// both cases report a non-geographic layout.
+				LinkChart linkChart = KnowledgeGraphModule.Current?.GetLinkChartByMapPath(base.MapURI);
+				if (linkChart == null)
+					return false;
+				return KnowledgeGraphModule.GetIsLinkChartGeographicLayout(linkChart.ActiveLayout.Algorithm);
+			}
+		}
+
+		public LinkChartView(int projectID, Map map, CIMMapView cimMapView, bool isEmbedded = false)
+			: base(projectID, map, cimMapView, isEmbedded)
+		{
+		}
+	}
+}

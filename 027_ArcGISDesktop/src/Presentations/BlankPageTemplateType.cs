@@ -1,0 +1,12 @@
+namespace ArcGIS.Desktop.Presentations
+{
+  /// <summary>
+  /// Template used for a new blank page.
+  /// </summary>
+  public enum BlankPageTemplateType
+  {
+    Blank = 0,
+    Title = 1,
+    TitleAndParagraph = 2,
+  }
+}

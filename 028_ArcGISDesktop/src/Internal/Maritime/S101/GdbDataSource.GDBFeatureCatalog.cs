@@ -1,0 +1,3 @@
+namespace ArcGIS.Desktop.Internal.Maritime.S101
+{
+}

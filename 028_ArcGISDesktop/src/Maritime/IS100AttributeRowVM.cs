@@ -1,0 +1,13 @@
+using ArcGIS.Desktop.Maritime.S101;
+using ArcGIS.Desktop.Maritime.ViewModels;
+
+namespace ArcGIS.Desktop.Maritime
+{
+    /// <summary>
+    /// Row view models that expose the attribute group they belong to.
+    /// </summary>
+    interface IS100AttributeRowVM
+    {
+        AttributeGroup AttributeGroup { get; }
+    }
+}

@@ -1,0 +1,21 @@
+namespace ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Pages
+{
+    internal class KeywordsSidebarLabel : ISidebarLabel
+    {
+        /// <summary>
+        /// Forwards to the static property, so pages can read the title without an instance.
+        /// </summary>
+        string ISidebarLabel.SidebarLabel
+        {
+            get { return SidebarLabel; }
+        }
+
+        public static string SidebarLabel
+        {
+            get
+            {
+                return Desktop.Internal.Metadata.Properties.Resources.CFG_LBL_KEYWORDS;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ArcGIS.Desktop.NationalImagery.ImageSupportData
+{
+	/// <summary>
+	/// Exposes a settable view model that can be swapped on the implementer.
+	/// </summary>
+	internal interface IImageSupportDataViewModel
+	{
+		ImageSupportDataViewModel ImageSupportDataViewModel { get; set; }
+	}
+}

@@ -1,0 +1,15 @@
+using ArcGIS.Desktop.NetworkAnalysis.Utils.Controls.Search;
+
+
+/// <summary>
+/// Module entry point for opening an options sheet.
+/// </summary>
+public interface IInternalNetworkAnalysisFacilityModule
+{
+
+	/// <summary>
+	/// Opens the sheet by ID, optionally on a chosen page.
+	/// </summary>
+	void ShowOptionsSheet(string optionsSheetID, string defaultPageID = "");
+
+}

@@ -1,0 +1,15 @@
+namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
+{
+  /// <summary>
+  /// Zero is Undefined, separate from None.
+  /// </summary>
+  internal enum NDDataSourceType
+  {
+    Undefined = 0,
+    None = 1,
+    AGOL = 2,
+    Portal = 3,
+    Geodatabase = 4,
+    Enterprise  = 5
+  }
+}

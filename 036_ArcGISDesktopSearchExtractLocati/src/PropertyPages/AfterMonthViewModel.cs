@@ -1,0 +1,28 @@
+using ArcGIS.Desktop.Framework.Contracts;
+using System.Threading.Tasks;
+
+namespace ArcGIS.Desktop.Search.ExtractLocations.PropertyPages
+{
+  /// <summary>
+  /// Page for terms after a month. It sets no comparison lists, so only this list is compared.
+  /// </summary>
+  internal class AfterMonthViewModel : BaseCustomizeViewModel
+  {
+    protected override Task InitializeAsync()
+    {
+      if (Data != null && Data.Length > 0)
+      {
+        CustomizableSettings cs = Data[0] as CustomizableSettings;
+        if (cs != null)
+        {
+          TermsColl = cs.AfterMonth_TermsColl;
+        }
+      }
+
+      GridLabelText = ExtractLocationsRes.AllowedTerms_AfterMonth;
+
+      // Called after TermsColl is assigned so the base works on the shared list.
+      return base.InitializeAsync();
+    }
+  }
+}

@@ -1,0 +1,28 @@
+namespace QuaneniaSoftware.Windows.Media.Animation {
+
+	/// <summary>
+	/// Stores the animation duration identifiers.
+	/// </summary>
+	internal enum ControlAnimationDurationIdentifier {
+
+		/// <summary>
+		/// No animation duration.
+		/// </summary>
+		None,
+
+		/// <summary>
+		/// Normal animation duration.
+		/// </summary>
+		Normal,
+
+		/// <summary>
+		/// Faster animation duration.
+		/// </summary>
+		Faster,
+
+		/// <summary>
+		/// Fastest animation duration.
+		/// </summary>
+		Fastest
+	}
+}

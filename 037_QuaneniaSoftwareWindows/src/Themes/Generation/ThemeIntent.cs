@@ -1,0 +1,33 @@
+namespace QuaneniaSoftware.Windows.Themes.Generation {
+
+	/// <summary>
+	/// Provides theme intent options used during theme generation.
+	/// </summary>
+	public enum ThemeIntent {
+
+		/// <summary>
+		/// Indicates a white theme.
+		/// </summary>
+		White,
+
+		/// <summary>
+		/// Indicates a light theme.
+		/// </summary>
+		Light,
+
+		/// <summary>
+		/// Indicates a dark theme.
+		/// </summary>
+		Dark,
+
+		/// <summary>
+		/// Indicates a black theme.
+		/// </summary>
+		Black,
+
+		/// <summary>
+		/// Indicates a high contrast theme.
+		/// </summary>
+		HighContrast
+	}
+}

@@ -1,0 +1,23 @@
+namespace QuaneniaSoftware.Windows.Themes.Generation {
+	
+	/// <summary>
+	/// Specifies a border kind for a window.
+	/// </summary>
+	public enum WindowBorderKind {
+
+		/// <summary>
+		/// A solid background.
+		/// </summary>
+		LowContrast,
+
+		/// <summary>
+		/// A border using the window background style.
+		/// </summary>
+		MidContrast,
+
+		/// <summary>
+		/// A border using the window background accent style.
+		/// </summary>
+		Accent
+	}
+}

@@ -1,0 +1,44 @@
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using System;
+
+namespace ArcGIS.Desktop.Sharing
+{
+    /// <summary>
+    /// Shows Save As Offline Service Definition context menu
+    /// </summary>
+    internal class SaveAsOfflineServiceDefinitionDynamicMenu : ArcGIS.Desktop.Framework.Contracts.DynamicMenu
+    {
+        public SaveAsOfflineServiceDefinitionDynamicMenu()
+        {
+        }
+
+        /// <summary>
+        /// Adds the offline service definition entry for a layer selection in a map view that is
+        /// not a link chart.
+        /// </summary>
+        protected override void OnPopup()
+        {
+            Pane pane = FrameworkApplication.Panes.ActivePane;
+            if (pane == null)
+                return;
+            if (SharingModule.MappingInternal?.ActiveMapView == null)
+                return;
+            if (SharingModule.MappingInternal?.ActiveMapView?.Map.MapType == ArcGIS.Core.CIM.MapType.LinkChart)
+                return;
+            // An empty selection adds nothing.
+            if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count > 0)
+            {
+                // Check if this is the Knowledge Graph layer
+                if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count == 1 && SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is ArcGIS.Desktop.Mapping.KnowledgeGraphLayer)
+                    return;
+
+                // Feature service selections, hosted or not, are excluded, as in the web layer
+                // menu.
+                if (pane.State.Contains("esri_mapping_AllSameHostedFSLayersSelectedState") || pane.State.Contains("esri_mapping_AllSameFSLayersSelectedState"))
+                    return;
+                AddReference("esri_sharing_OfflineSDSelectionCXMUBtn");
+            }
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.Framework;
+using ServiceContracts;
+using System.Windows;
+
+namespace ArcGIS.Desktop.Sharing
+{
+  /// <summary>
+  /// Shows properties of the model package item under the context menu.
+  /// </summary>
+  internal class ShowDLPKProperties : Button
+  {
+    private IInternalCoreModule _coreModule = null;
+
+    public ShowDLPKProperties()
+    {
+    }
+
+    protected override void OnClick()
+    {
+      // The core module is looked up on first use and then cached.
+      if (_coreModule == null)
+        _coreModule = FrameworkApplication.FindModule("esri_core_module") as IInternalCoreModule;
+
+      Item item = _coreModule.GetContextItem();
+      // Nothing happens when no item is under the context menu.
+      if (item == null)
+        return;
+
+      SharingUtilities.ShowProperties(item);
+    }
+  }
+}

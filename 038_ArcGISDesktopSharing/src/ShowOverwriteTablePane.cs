@@ -1,0 +1,50 @@
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.Core.Sharing;
+using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Sharing;
+using ArcGIS.Desktop.Sharing.Properties;
+using ESRI.ArcGIS.ItemIndex;
+using System;
+using ArcGIS.Core.Internal.CIM;
+
+namespace ArcGIS.Desktop.Sharing
+{
+  /// <summary>
+  /// Button that opens the overwrite-table pane after making sure the user is signed in.
+  /// </summary>
+  internal class ShowOverwriteTablePane : Button
+  {
+    public ShowOverwriteTablePane()
+    {
+    }
+    protected override async void OnClick()
+    {
+      await ApplyAsync();
+    }
+		/// <summary>
+		/// Outside test mode, one sign-in attempt is offered; a cancelled sign-in or missing
+		/// sign-on ends the click without opening the pane.
+		/// </summary>
+		public async System.Threading.Tasks.Task ApplyAsync()
+		{
+			// if not sign in, invite user to sign in
+			if (!FrameworkApplication.TestMode)
+			{
+			  Internal.Core.SignOn signOn = SharingModule.CoreInternal.GetSignOn();
+				if (signOn == null)
+					return;
+				if (!await signOn.GetIsSignedInAsync())
+					await signOn.SignInAsync(IntPtr.Zero);
+				if (!await signOn.GetIsSignedInAsync())
+					return;
+			}
+
+      await SharingUtilities.OpenSharingPane(ArcGIS.Desktop.Internal.Core.Sharing.SharingType.Overwrite_Table,
+        "", "", "", null, "", "", false);
+    }
+  }
+}

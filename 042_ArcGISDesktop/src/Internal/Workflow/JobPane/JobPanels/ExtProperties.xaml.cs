@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using ArcGIS.Desktop.Internal.Workflow.Core.Execution;
+using ArcGIS.Desktop.Internal.Workflow.Extended;
+
+namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
+{
+	/// <summary>
+	/// Interaction logic for ExtProperties.xaml
+	/// </summary>
+	internal partial class ExtProperties : UserControl
+	{
+
+		/// <summary>
+		/// Code-behind only builds the markup; the scrollViewer named in XAML holds the job's
+		/// extended properties.
+		/// </summary>
+		public ExtProperties()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using System.Windows;
+
+namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.Ribbon
+{
+    internal class DeleteMapButton : Button
+    {
+        public DeleteMapButton() { }
+
+        protected override void OnClick()
+        {
+            WorkflowPaneViewModel workflowView = FrameworkApplication.Panes.ActivePane as WorkflowPaneViewModel;
+            // Does nothing when no workflow pane is active or when the map delete command can't
+            // run.
+            if (workflowView != null && workflowView.DeleteMapsCommand.CanExecute(null))
+            {
+                // Selected maps are deleted on the UI dispatcher.
+                Application.Current.Dispatcher.Invoke(() => workflowView.DeleteMapsCommand.Execute(null));
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows;
+
+namespace ArcGIS.Desktop.Workflow.Dialogs
+{
+    /// <summary>
+    /// Interaction logic for NotesView.xaml
+    /// </summary>
+    internal partial class NotesView : FloatingWindow
+    {
+        /// <summary>
+        /// Content and appearance are defined entirely in the XAML.
+        /// </summary>
+        public NotesView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using ArcGIS.Desktop.Editing;
+using ArcGIS.Desktop.Workflow.Client.ViewModels;
+using System.Windows.Controls;
+
+namespace ArcGIS.Desktop.Workflow.Client.Controls
+{
+    /// <summary>
+    /// Interaction logic for NormalCard.xaml
+    /// </summary>
+    internal partial class NormalCard : UserControl
+    {
+        public NormalCard()
+        {
+            InitializeComponent();
+        }
+    }
+}

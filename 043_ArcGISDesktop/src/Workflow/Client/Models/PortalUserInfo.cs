@@ -1,0 +1,15 @@
+using ArcGIS.Desktop.Core.Security;
+using ArcGIS.Desktop.Internal.Workflow.Client.Models;
+using System.Collections.Generic;
+
+namespace ArcGIS.Desktop.Workflow.Client.Models
+{
+    /// <summary>
+    /// Privileges and user level for a portal user; either may be null until assigned.
+    /// </summary>
+    class PortalUserInfo
+    {
+        public List<string> Privileges { get; set; }
+        public UserLevel Level { get; set; }
+    }
+}

@@ -1,0 +1,70 @@
+using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Workflow.Client.Enums;
+using ArcGIS.Desktop.Workflow.Client.Models;
+using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
+using ArcGIS.Desktop.Workflow.Client.Swagger.Api;
+using ArcGIS.Desktop.Workflow.Client.Swagger.Model;
+using ArcGIS.Desktop.Workflow.Client.Utilities;
+using ArcGIS.Desktop.Workflow.Client.Views;
+using ArcGIS.Desktop.Workflow.Client.WorkflowPane;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Layouts;
+using System.Runtime.ConstrainedExecution;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Framework.Dialogs;
+using ArcGIS.Desktop.Editing;
+using ArcGIS.Core.Data.UtilityNetwork;
+using ArcGIS.Desktop.Workflow.Client.Properties;
+using ArcGIS.Desktop.Workflow.Client.Events;
+
+namespace ArcGIS.Desktop.Workflow.Client.Steps
+{
+    internal interface IProjectHelper
+    {
+        /// <summary>
+        /// Resolves project items of the given type into mapping items with their paths.
+        /// </summary>
+        List<ProMappingItem> GetProjectPaths(ProItemType itemType, List<ProItem> items);
+
+        Task<List<string>> GetMapsInLayout(string layoutPath);
+
+        /// <summary>
+        /// Version flags decide whether layers are repointed to the job's active versions or reset;
+        /// errorInspector defaults to false.
+        /// </summary>
+        Task<bool> OpenMap(string jobId, ProItemType mapType, string mapName, string mapPath, List<Models.Version> jobActiveVersions, bool repointVersion, bool resetVersions, 
+            bool zoomToLocation, bool errorInspector = false);
+        /// <summary>
+        /// Same version and zoom options as OpenMap, applied to the maps inside a layout.
+        /// </summary>
+        Task<bool> OpenLayout(string jobId, string layoutName, string layoutPath, List<Models.Version> jobActiveVersions, bool repointVersion, 
+            bool resetVersions, bool zoomToLocation);
+        /// <summary>
+        /// Returns two lists from the requested task names, one per outcome.
+        /// </summary>
+        Tuple<List<string>, List<string>> OpenTasks(List<string> taskNames);
+        Task<bool> CloseLayout(string layoutPath, LayoutLockDescriptor descriptor);
+        Task<bool> CloseMap(string mapPath, MapLockDescriptor descriptor);
+        /// <summary>
+        /// Checks for unsaved map edits for the step; paused defaults to false.
+        /// </summary>
+        Task<bool> CheckForMapEdits(string jobId, string stepId, bool paused = false);
+        /// <summary>
+        /// Creates a map for the job that is not kept as a project item.
+        /// </summary>
+        Task<ArcGIS.Desktop.Mapping.Map> CreateTransientMap(string jobId);
+        ArcGIS.Desktop.Workflow.Client.Views.OpenAppPaneViewModel GetActiveOpenAppPane();
+        void ShowNotification(string msg);
+        void ShowNotification(string title, string msg, string imageUrl);
+        MapViewInternal GetActiveMapView();
+        Task<ArcGIS.Desktop.Mapping.Map> GetMapByURI(string mapUri);
+        Task SaveEdits();
+        Task DiscardEdits();
+        Task<bool> ClearLocation();
+    }
+}

@@ -1,0 +1,3 @@
+namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
+{
+}

@@ -1,0 +1,33 @@
+namespace ArcGIS.Desktop.Internal.Framework.Controls
+{
+    /// <summary>
+    /// Type of the message.
+    /// </summary>    
+    public enum MessageType
+    {
+        /// <summary>
+        /// Error message type.
+        /// </summary>
+        Error = 0,
+        /// <summary>
+        /// Warning message type.
+        /// </summary>
+        Warning = 1,
+        /// <summary>
+        /// Confirmation message type.
+        /// </summary>
+        Confirmation = 2,
+        /// <summary>
+        /// Information message type.
+        /// </summary>
+        Information = 3,
+        /// <summary>
+        /// Lock message type.
+        /// </summary>
+        Lock = 4,
+        /// <summary>
+        /// None message type.
+        /// </summary>
+        None = 5
+    }
+}

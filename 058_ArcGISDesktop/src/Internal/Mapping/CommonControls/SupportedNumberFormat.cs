@@ -1,0 +1,72 @@
+using System;
+
+namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
+{
+  /// <summary>
+  /// Supported Number Format
+  /// </summary>
+  public enum SupportedNumberFormat
+  {
+    /// <summary>
+    /// No Number Format. Will return the passed
+    /// value as a string without applying any formatting
+    /// </summary>
+    None = 0,
+    /// <summary>
+    /// Numeric Number Format
+    /// </summary>
+    Numeric = 1,
+    /// <summary>
+    /// Percentage Number Format
+    /// </summary>
+    Percentage = 2,
+    /// <summary>
+    /// Currency Number Format
+    /// </summary>
+    Currency = 3,
+    /// <summary>
+    /// Rate Number Format
+    /// </summary>
+    Rate = 4,
+    /// <summary>
+    /// Fraction Number Format
+    /// </summary>
+    Fraction = 5,
+    /// <summary>
+    /// Scientific Number Format
+    /// </summary>
+    Scientific = 6,
+    /// <summary>
+    /// Direction Number Format
+    /// </summary>
+    Direction = 7,
+    /// <summary>
+    /// Angle Number Format
+    /// </summary>
+    Angle = 8,
+    /// <summary>
+    /// Date Number Format
+    /// </summary>
+    Date = 9,
+    /// <summary>
+    /// Date Only Number Format
+    /// </summary>
+    DateOnly = 10,
+    /// <summary>
+    /// Time Only Number Format
+    /// </summary>
+    TimeOnly = 11,
+    /// <summary>
+    /// Timestamp Offset Number Format
+    /// </summary>
+    TimestampOffset = 12,
+    /// <summary>
+    /// Custom Number Format
+    /// </summary>
+    Custom = 13,
+    /// <summary>
+    /// All Number Formats
+    /// </summary>
+    All = 14
+  }
+}

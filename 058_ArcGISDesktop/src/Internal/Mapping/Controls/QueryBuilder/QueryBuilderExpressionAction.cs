@@ -1,0 +1,37 @@
+namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
+{
+  /// <summary>
+  /// Actions performed against the Query Expression.
+  /// </summary>
+  public enum QueryBuilderExpressionAction
+  {
+    /// <summary>
+    /// The apply expression action
+    /// </summary>
+    ApplyExpression,
+    /// <summary>
+    /// The cancel expression action
+    /// </summary>
+    CancelExpression,
+    /// <summary>
+    /// The clear expression action
+    /// </summary>
+    ClearExpression,
+    /// <summary>
+    /// The remove expression action
+    /// </summary>
+    RemoveExpression,
+    /// <summary>
+    /// The clause removed action
+    /// </summary>
+    ClauseRemoved,
+    /// <summary>
+    /// The expression loaded action
+    /// </summary>
+    ExpressionLoaded,
+    /// <summary>
+    /// The expression modified action
+    /// </summary>
+    ExpressionModified
+  }
+}

@@ -1,0 +1,14 @@
+namespace ArcGIS.Desktop.Internal.Mapping.DesignView
+{
+  /// <summary>
+  /// Unchanged is 0, so a new item defaults to no pending edit until it is set to New, Modified or
+  /// Deleted.
+  /// </summary>
+  internal enum DesignViewEditState
+  {
+    Unchanged,
+    New,
+    Modified,
+    Deleted,
+  }
+}

@@ -1,0 +1,12 @@
+using ArcGIS.Core.Internal.CIM;
+
+namespace ArcGIS.Desktop.Internal.Mapping
+{
+	public interface IInternalKnowledgeGraphModule
+	{
+		/// <summary>
+		/// Returns the internal knowledge graph handle.
+		/// </summary>
+		IKGInternal GetKGInternal();
+	}
+}

@@ -1,0 +1,19 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+/// <summary>
+/// The values are implicit and follow declaration order, so append new actions rather than
+/// inserting them.
+/// </summary>
+public enum InputMouseAction
+{
+	DoNothing,
+	Pan,
+	SuperPan,
+	ZoomOut,
+	ZoomInRectangle,
+	ZoomContinuous,
+	Rotate,
+	Look,
+	FirstPerson,
+	ZoomOutRectangle
+}

@@ -1,0 +1,54 @@
+using ArcGIS.Desktop.Core.Internal.Mapping.MapFind;
+using ArcGIS.Desktop.Framework;
+
+namespace ArcGIS.Desktop.Internal.Mapping
+{
+	/// <summary>CompositePresentationEvent provides inter-object loosely-coupled communication services and allows subscribers to receive notification when changes occur.
+	/// In turn, publishers provide a view onto events and dispatch notification to clients when an event occurs.
+	/// </summary>
+	public sealed class MapFindProvidersChangedEvents : ArcGIS.Core.Events.CompositePresentationEvent<MapFindProvidersEventArgs>
+	{
+		#region Subscribe -/ Unsubscribe methods
+		/// <summary>Subscribes a delegate with parameters to the composite event.
+		/// Subscriptions are automatically canceled when the subscriber is garbage collected.
+		/// Note that delivery is repeatable if supporting object is alive. The listener will receive notifications as long as the subscriber is alive</summary>
+		/// <returns>Returns a subscription token which allow the caller to unsubscribe.</returns>
+		/// <param name="action">Delegate to execute with parameters when the event is published.</param>
+		/// <param name="keepSubscriberAlive">Flag whether the subscriber should be kept alive by adding a hard reference to it. </param>
+		public static ArcGIS.Core.Events.SubscriptionToken Subscribe(System.Action<MapFindProvidersEventArgs> action, bool keepSubscriberAlive = false)
+		{
+			// All members resolve the event through the same GetEvent call, so subscribers and
+			// Publish share one event type. Store the returned token when subscribing with an
+			// inline lambda.
+			return FrameworkApplication.EventAggregator.GetEvent<MapFindProvidersChangedEvents>().Register(action, keepSubscriberAlive);
+		}
+
+		/// <summary>Removes the matching subscriber from the list.</summary>
+		/// <param name="action">Delegate to remove from the composite event.</param>
+		public static void Unsubscribe(System.Action<MapFindProvidersEventArgs> action)
+		{
+			// Removes only a subscription whose delegate matches this one; a lambda written again
+			// elsewhere is a different delegate.
+			FrameworkApplication.EventAggregator.GetEvent<MapFindProvidersChangedEvents>().Unregister(action);
+		}
+
+		/// <summary>Removes the matching subscriber from the list.</summary>
+		/// <param name="token">The subscription token.</param>
+		public static void Unsubscribe(ArcGIS.Core.Events.SubscriptionToken token)
+		{
+			// Uses the token returned by Subscribe, so the original delegate need not be kept.
+			FrameworkApplication.EventAggregator.GetEvent<MapFindProvidersChangedEvents>()
+				.Unregister(token);
+		}
+		#endregion
+
+		#region Publish 
+		// publish - gets the event and broadcasts it (all those listening to it will get the update)
+		internal static void Publish(MapFindProvidersEventArgs mapFindResultsEventArgs)
+		{
+			// Internal, so only this assembly can announce a provider change.
+			FrameworkApplication.EventAggregator.GetEvent<MapFindProvidersChangedEvents>().Broadcast(mapFindResultsEventArgs);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,9 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+public enum MapTransportationNetworkAttributeUsageType
+{
+	Cost,
+	Descriptor,
+	Restriction,
+	Hierarchy
+}

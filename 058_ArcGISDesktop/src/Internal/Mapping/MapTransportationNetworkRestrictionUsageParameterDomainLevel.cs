@@ -1,0 +1,8 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+public enum MapTransportationNetworkRestrictionUsageParameterDomainLevel
+{
+	Low,
+	Medium,
+	High
+}

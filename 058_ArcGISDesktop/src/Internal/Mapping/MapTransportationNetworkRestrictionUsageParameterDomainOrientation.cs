@@ -1,0 +1,8 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+public enum MapTransportationNetworkRestrictionUsageParameterDomainOrientation
+{
+	Prohibited,
+	Avoid,
+	Prefer
+}

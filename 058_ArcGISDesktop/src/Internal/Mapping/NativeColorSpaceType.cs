@@ -1,0 +1,16 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+/// <summary>
+/// The numbering starts at 1, so default(NativeColorSpaceType), which is 0, is not a named member.
+/// </summary>
+public enum NativeColorSpaceType
+{
+	ColorSpaceTypeRGB = 1,
+	ColorSpaceTypeCMYK,
+	ColorSpaceTypeHSV,
+	ColorSpaceTypeHSL,
+	ColorSpaceTypeGray,
+	ColorSpaceTypeLAB,
+	ColorSpaceTypeXYZ,
+	ColorSpaceTypeSpot
+}

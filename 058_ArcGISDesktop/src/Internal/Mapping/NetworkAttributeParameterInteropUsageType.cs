@@ -1,0 +1,7 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+public enum NetworkAttributeParameterInteropUsageType
+{
+	General,
+	Restriction
+}

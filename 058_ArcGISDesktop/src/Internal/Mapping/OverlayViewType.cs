@@ -1,0 +1,9 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+public enum OverlayViewType
+{
+	Overview,
+	CursorMagnifier,
+	ViewMagnifier,
+	BackgroundView
+}

@@ -1,0 +1,10 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+public enum RendererTarget
+{
+	Default,
+	PreviousObservations,
+	TrackLines,
+	Bins,
+	Clusters
+}

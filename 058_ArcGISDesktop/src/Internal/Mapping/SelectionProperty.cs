@@ -1,0 +1,26 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+/// <summary>
+/// The values are implicit and follow declaration order, so add new properties at the end only.
+/// </summary>
+public enum SelectionProperty
+{
+	SelectionMethod,
+	CombinationMethod,
+	AutoSelectRelatedRecords,
+	SaveSelectionWithMaps,
+	ShowInteractiveSelectionGraphic,
+	ShowSelectionChip,
+	ScaleSelectionSymbols,
+	ClearInvisibleFeaturesOnNewSelection,
+	InteractivePixelTolerance,
+	DefaultSelectionColor,
+	LeftToRightMouseOption,
+	RightToLeftMouseOption,
+	SelectFeatureGeometry,
+	DefaultSelectionFillColor,
+	DefaultSelectionFillHatched,
+	DefaultHighlightColor,
+	EnableClickTolerance,
+	UseFeatureGeometryForSelection
+}

@@ -1,0 +1,9 @@
+namespace ArcGIS.Desktop.Internal.Mapping;
+
+public enum ServiceSubLayerSourceLayerType
+{
+	ServiceSubLayerSourceLayerType_FeatureLayer,
+	ServiceSubLayerSourceLayerType_RasterLayer,
+	ServiceSubLayerSourceLayerType_NetworkAnalysisLayer,
+	ServcieSubLayerSourceLayerType_OtherLayer
+}

@@ -1,0 +1,8 @@
+namespace ArcGIS.Desktop.Internal.Mapping.Symbology;
+
+public enum FeatureSortInfoType
+{
+    None,
+    Default,
+    Field
+}

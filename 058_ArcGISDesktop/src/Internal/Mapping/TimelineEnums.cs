@@ -1,0 +1,68 @@
+namespace ArcGIS.Desktop.Internal.Mapping
+{
+  /// <summary>
+  /// Any = 0 matches every property of a lane data source.
+  /// </summary>
+  public enum TimelineLaneDataSourceProperty
+  {
+    Any = 0,
+    Id = 1,
+    DataSourceType = 2,
+    MapMemberURI = 3,
+    DisplayField = 4,
+    CategoryField = 5,
+    CategoryValueType = 6,
+    CategoryValue = 7
+  }
+
+  /// <summary>
+  /// From 4 onward the numbers differ from TimelineSwimlaneProperty for same-named members, for
+  /// example DrawingInfo_ViewType is 8 here and 9 there. Never cast between the two enums.
+  /// </summary>
+  public enum TimelineLayerProperty
+  {
+    Any = 0,
+    Id = 1,
+    Name = 2,
+    Visibility = 3,
+    InvalidateSymbologyCache = 4,
+    InvalidateTemporalItemCache = 5,
+    LayerType = 6,
+    DataSources = 7,
+    DrawingInfo_ViewType = 8,
+    DrawingInfo_MaxNumberOfCascadeRows = 9,
+    DrawingInfo_TimespanSymbology_Type = 10,
+    DrawingInfo_TimespanSymbology_Boundaries = 11,
+    DrawingInfo_TimespanSymbology_Thickness = 12,
+    DrawingInfo_TimespanSymbology_SingleColor = 13,
+    DrawingInfo_TimespanSymbology_ColorRamp = 14,
+    DrawingInfo_TimespanSymbology_Transparency = 15,
+    DrawingInfo_TimespanSymbology_TimespanSymbol = 16
+  }
+
+  /// <summary>
+  /// Swimlane numbering has Expanded, SwimlaneExpanded and Layers, which shifts every shared
+  /// DrawingInfo member up by one compared with TimelineLayerProperty.
+  /// </summary>
+  public enum TimelineSwimlaneProperty
+  {
+    Any = 0,
+    Id = 1,
+    Name = 2,
+    Visibility = 3,
+    Expanded = 4,
+    SwimlaneExpanded = 5,
+    Layers = 6,
+    InvalidateSymbologyCache = 7,
+    InvalidateTemporalItemCache = 8,
+    DrawingInfo_ViewType = 9,
+    DrawingInfo_MaxNumberOfCascadeRows = 10,
+    DrawingInfo_TimespanSymbology_Type = 11,
+    DrawingInfo_TimespanSymbology_Boundaries = 12,
+    DrawingInfo_TimespanSymbology_Thickness = 13,
+    DrawingInfo_TimespanSymbology_SingleColor = 14,
+    DrawingInfo_TimespanSymbology_ColorRamp = 15,
+    DrawingInfo_TimespanSymbology_Transparency = 16,
+    DrawingInfo_TimespanSymbology_TimespanSymbol = 17
+  }
+}

@@ -1,0 +1,52 @@
+using System;
+
+namespace ArcGIS.Desktop.Internal.Mapping
+{
+  [Flags]
+  public enum UserInputMode
+  {
+    /// <summary>
+    /// Default = 31 combines all five flags: 1 | 2 | 4 | 8 | 16.
+    /// </summary>
+    CursorsEnabled = 1,
+    TouchEnabled = 2,
+    KeyboardEnabled = 4,
+    MouseEnabled = 8,
+    Connex3DDeviceEnabled = 16,
+    Default = 31
+  }
+
+  [Flags]
+  public enum ViewLocking
+  {
+    /// <summary>
+    /// LockNone = 0 is the empty flag set, and locks combine, for example pan and zoom give 3.
+    /// </summary>
+    LockNone = 0,
+    LockPan = 1,
+    LockZoom = 2,
+    LockRotation = 4,
+    LockAspect = 8
+  }
+
+  /// <summary>
+  /// Modifiers holds Win32KeyModifiers bits as a byte, for example CONTROL | SHIFT = 6.
+  /// </summary>
+  public struct Win32Key
+  {
+    public int VirtualKey;
+    public byte Modifiers;
+  }
+
+  /// <summary>
+  /// The byte base type matches the Modifiers field of Win32Key.
+  /// </summary>
+  [Flags]
+  internal enum Win32KeyModifiers : byte
+  {
+    NONE = 0,
+    ALT = 1,
+    CONTROL = 2,
+    SHIFT = 4
+  }
+}

@@ -1,0 +1,164 @@
+namespace ArcGIS.Desktop.Mapping.Events
+{
+	/// <summary>
+	/// Specifies which property of a map member changed.
+	/// </summary>
+    public enum MapMemberEventHint
+	{
+		/// <summary>
+		/// Any single property of the layer changed.
+		/// </summary>
+		Any = 0,
+		/// <summary>
+		/// Name property changed.
+		/// </summary>
+		Name = 3,
+
+		/// <summary>
+		/// A property of a connection to a layer or layers changed.
+		/// </summary>
+		ConnectionStatus = 6,
+
+		/// <summary>
+		/// IsExpanded or IsGroupExpanded changed.
+		/// </summary>
+		Expansion = 19,
+
+		/// <summary>
+		/// Visibility property changed.
+		/// </summary>
+		Visibility = 20,
+
+		/// <summary>
+		/// Transparency property changed.
+		/// </summary>
+		Transparency = 21,
+
+		/// <summary>
+		/// MinScale property changed.
+		/// </summary>
+		MinScale = 22,
+
+		/// <summary>
+		/// MaxScale property changed.
+		/// </summary>
+		MaxScale = 23,
+
+		/// <summary>
+		/// MinDistance property changed.
+		/// </summary>
+		MinDistance = 24,
+
+		/// <summary>
+		/// MaxDistance property changed.
+		/// </summary>
+		MaxDistance = 25,
+
+		/// <summary>
+		/// SavedMinScale property changed.
+		/// </summary>
+		SavedMinScale = 249,
+
+		/// <summary>
+		/// SavedMaxScale property changed.
+		/// </summary>
+		SavedMaxScale = 250,
+
+		/// <summary>
+		/// A reference to the layer or networked layers changed.
+		/// </summary>
+		SceneLayerType = 31,
+
+		/// <summary>
+		/// Url associated with the layer changed.
+		/// </summary>
+		URL = 32,
+
+		/// <summary>
+		/// Brightness associated with the layer changed.
+		/// </summary>
+		Brightness = 33,
+
+		/// <summary>
+		/// Contrast associated with the layer changed.
+		/// </summary>
+		Contrast = 34,
+
+		/// <summary>
+		/// DefinitionQuery associated with the layer changed.
+		/// </summary>
+		DefinitionQuery = 39,
+
+		/// <summary>
+		/// Selectability associated with the layer changed.
+		/// </summary>
+		Selectability = 40,
+
+		/// <summary>
+		/// Editability associated with the layer changed.
+		/// </summary>
+		Editability = 41,
+
+		/// <summary>
+		/// ShowPopups associated with the layer changed.
+		/// </summary>
+		ShowPopups = 42,
+
+		/// <summary>
+		/// ShowLabels associated with the layer changed.
+		/// </summary>
+		LabelVisibility = 48,
+
+		/// <summary>
+		/// Snappability associated with the layer changed.
+		/// </summary>
+		Snappability = 49,
+
+		/// <summary>
+		/// Renderer associated with the layer changed.
+		/// </summary>
+		Renderer = 56,
+
+		/// <summary>
+		/// LabelClasses associated with the layer changed.
+		/// </summary>
+		LabelClasses = 57,
+
+		/// <summary>
+		/// Datasource associated with the layer changed.
+		/// </summary>
+		DataSource = 16,
+
+		/// <summary>
+		/// Text for defining automatic one-to-many and many-to-many layer relationships.
+		/// </summary>
+		SelectRelatedData = 78,
+
+		/// <summary>
+		/// Extrusion of the layer changed.
+		/// </summary>
+		Extrusion = 127,
+
+		/// <summary>
+		/// The selected variable's name or range in the source map changed, or the layer has been moved to a different map
+		/// that does not contain any variable with same name.
+		/// </summary>
+        VoxelSelectedVariable = 136,
+
+		/// <summary>
+		/// The Feature Reduction of a CIMBaseLayer can further simplify its displayed renderer.
+		/// </summary>
+		FeatureReduction = 122,
+
+        /// <summary>
+        /// Indicates if the layer's children are visible all of the time, only at the scales defined by the layer, or only at the scales defined by their individual scale
+        /// ranges.
+        /// </summary>
+        SublayerVisibilityMode = 234,
+
+		/// <summary>
+		/// DisplayFilter associated with the layer changed.
+		/// </summary>
+		DisplayFilter = 254,
+	}
+}

@@ -1,0 +1,88 @@
+namespace ServiceContracts
+{
+	/// <summary>
+	/// Defines a list of ExpressionType associated with an expression.
+	/// </summary>
+	public enum ExpressionType
+	{
+		/// <summary>
+		/// When used in FieldInfo Class specifies that an expression is used for alias property.
+		/// </summary>
+		Alias = 0,
+
+		/// <summary>
+		/// When used in ILayerDefinition Class specifies that an expresion is used for labeling properties.
+		/// </summary>
+		Labeling,
+
+		/// <summary>
+		/// When used in CalculateFieldParameters Class specifies that an Arcade expression is used.
+		/// </summary>
+		CalcField,
+
+		/// <summary>
+		/// When used in CIMVisualVariable Class specifies that an expresion is used for Visual Variable
+		/// </summary>
+		VisualVariable,
+
+		/// <summary>
+		/// Used for displaying attributes of a feature in a popup.
+		/// </summary>
+		Popup,
+
+		/// <summary>
+		/// Used for calculating the value of an output field from input fields.
+		/// </summary>
+		FieldMapping,
+		/// <summary>
+		/// Used for calculating attribute values when features are created or updated.
+		/// </summary>
+		AttributeRule,
+
+		/// <summary>
+		/// When used in Report Class specifies that an expression is used for Layout.
+		/// </summary>
+		Layout,
+
+		/// <summary>
+		/// The Arcade expression is used in the workflow optimization portion
+		/// of task designer.
+		/// </summary>
+		Tasks,
+
+		/// <summary>
+		/// The Arcade expression is used in GeoAnalytics.
+		/// </summary>
+		GeoAnalytics,
+
+		/// <summary>
+		/// The Arcade expression is used in ModelBuilder.
+		/// </summary>
+		ModelBuilder,
+
+		/// <summary>
+		/// The Arcade expression is used in Charts.
+		/// </summary>
+		Charts,
+
+		/// <summary>
+		/// The Arcade expression is used in any Popup element that requires a x and y parameter. This includes RelationshipElement, FieldElement, and CodedValuelement.
+		/// </summary>
+		PopupElement,
+
+		/// <summary>
+		/// Used for voxel layer's popup display, in which the variate has value objects.
+		/// </summary>
+		VoxelPopup,
+
+		/// <summary>
+		/// Used for defining popup element that requires a x and y parameter in voxel layer's popup display.
+		/// </summary>
+		VoxelPopupElement,
+
+		/// <summary>
+		/// The Arcade expression is used for measure visualization.
+		/// </summary>
+		MeasureVisualization
+	}
+}

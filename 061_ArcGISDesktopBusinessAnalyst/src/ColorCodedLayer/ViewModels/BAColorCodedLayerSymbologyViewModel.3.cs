@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.BusinessAnalyst.Common.MVVM.ViewModels;
+using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
+using ArcGIS.Desktop.BusinessAnalyst.Results.Common;
+using ArcGIS.Desktop.BusinessAnalyst.Results.ViewModels;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Internal.Mapping.Symbology;
+using ArcGIS.Desktop.Mapping.Events;
+
+namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
+{
+	internal partial class BAColorCodedLayerSymbologyViewModel : DefaultViewModelBase, IResultsPaneSync
+	{
+		internal async Task UpdateSymbologyControlAsync()
+		{
+			try
+			{
+				if (_dataSourceSettings?.SourceType == DataSourceType.Online)
+				{
+					Calculating = true;
+					// Online sources pause map-contents selection tracking while recalculating;
+					// the finally block re-subscribes and clears Calculating.
+					TOCSelectionChangedEvent.Unsubscribe(OnTocSelectionChanged);
+				}
+				// Serializes overlapping refreshes so two runs never rebuild breaks or ramp colors
+				// at once.
+				using (await _updateSymbologyLock.Lock())
+				{
+					FeatureRendererType? rendererType = _selectedStyleItem?.RendererType;
+					// Standard deviation needs an interval; with none chosen the first entry of
+					// AllInvervalSizes is used, so that list must not be empty.
+					if (SelectedClassificationMethod?.Method == ClassificationMethod.StandardDeviation)
+					{
+						if (_stdDevIntervalInfo == null)
+						{
+							_stdDevIntervalInfo = AllInvervalSizes[0];
+						}
+						NotifyPropertyChanged(() => SelectedStdDevIntervalInfo);
+						_ = _stdDevIntervalInfo.Interval;
+					}
+					// Classification is refreshed before the breaks are read so the ramp is sized
+					// to the current break count.
+					UpdateClassificationMethod(rendererType);
+					bool updatedColorRamp = false;
+					// Field lookup and ramp retrieval run on the MCT; only the updatedColorRamp
+					// flag is carried back.
+					await QueuedTask.Run(delegate
+					{
+						string fixedFieldName = SymbolizerUtils.GetFixedFieldName(_selectedValueField.FieldName);
+						// With no fixed field name, no breaks or ramp are touched and
+						// updatedColorRamp stays false.
+						if (fixedFieldName != null)
+						{
+							bool context = false;
+							switch (_selectedStyleItem?.RendererType)
+							{
+							case FeatureRendererType.UniqueValue:
+							{
+								ObservableCollection<ClassBreakItem> breaksToDisplayWithNullOrNa2 = GetBreaksToDisplayWithNullOrNa((SelectedClassificationMethod as UniqueValueClassificationMethod).GetBreaks());
+								IEnumerable<ColorRampItem> source2 = _colorRampService.RetrieveColorRamps(context);
+								ColorRampItem selectedColorRamp2 = _selectedColorRamp;
+								// Keeps the user's ramp when it is still offered by the service,
+								// else falls back to the default ramp.
+								ColorRampItem colorRampItem = ((selectedColorRamp2 != null) ? source2.FirstOrDefault((ColorRampItem r) => r.Id == selectedColorRamp2.Id) : null) ?? source2.FirstOrDefault((ColorRampItem r) => r.IsDefault);
+								// An empty break list leaves the ramp colors untouched.
+								if (breaksToDisplayWithNullOrNa2.Count > 0 && colorRampItem.UpdateColors(breaksToDisplayWithNullOrNa2.Count))
+								{
+									updatedColorRamp = true;
+								}
+								// The first fill takes the new list as is; later fills reconcile
+								// into the existing collection.
+								if (_breaksToDisplayWithNullOrNa == null || _breaksToDisplayWithNullOrNa.Count == 0)
+								{
+									_breaksToDisplayWithNullOrNa = breaksToDisplayWithNullOrNa2;
+								}
+								else
+								{
+									Reconcile(breaksToDisplayWithNullOrNa2, ref _breaksToDisplayWithNullOrNa);
+								}
+								break;
+							}
+							case FeatureRendererType.ClassBreaks:
+							{
+								IEnumerable<ColorRampItem> source = _colorRampService.RetrieveColorRamps(context);
+								ColorRampItem selectedColorRamp = _selectedColorRamp;
+								ColorRampItem colorRampItem = ((selectedColorRamp != null) ? source.FirstOrDefault((ColorRampItem r) => r.Id == selectedColorRamp.Id) : null) ?? source.FirstOrDefault((ColorRampItem r) => r.IsDefault);
+								if (_classBreaksToDisplayWithNullOrNa.Count > 0 && colorRampItem.UpdateColors(_classBreaksToDisplayWithNullOrNa.Count))
+								{
+									updatedColorRamp = true;
+								}
+								break;
+							}
+							}
+						}
+					});
+					// The ramp change is raised only after the MCT work returns.
+					if (updatedColorRamp)
+					{
+						NotifyPropertyChanged(() => SelectedColorRamp);
+					}
+				}
+				// Runs outside the lock so the results refresh does not hold up the next symbology
+				// update.
+				await ResultsPaneViewModel.UpdateResultsPaneActivewTabAsync();
+			}
+			finally
+			{
+				// Same condition as on entry, so tracking is only restored where it was paused.
+				if (_dataSourceSettings.SourceType == DataSourceType.Online)
+				{
+					TOCSelectionChangedEvent.Subscribe(OnTocSelectionChanged);
+					Calculating = false;
+				}
+			}
+		}
+	}
+}

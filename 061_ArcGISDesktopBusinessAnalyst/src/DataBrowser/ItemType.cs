@@ -1,0 +1,11 @@
+namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser
+{
+  /// <summary>
+  /// Kind of item the browser lists.
+  /// </summary>
+  internal enum ItemType
+  {
+    Variable,
+    Profile
+  }
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Data;
+
+namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.Extensions
+{
+  public class SplitButton : QuaneniaSoftware.Windows.Controls.Ribbon.Controls.SplitButton
+  {
+    /// <summary>
+    /// Holds a Binding object, not a checked value. Whenever it changes, the binding is attached to
+    /// IsChecked, so the checked state follows the bound source.
+    /// </summary>
+    public static readonly DependencyProperty IsCheckedExternalProperty = DependencyProperty.Register("IsCheckedExternal", typeof(Binding), typeof(SplitButton), new FrameworkPropertyMetadata(null, OnIsCheckedExternalChanged));
+
+    public Binding IsCheckedExternal
+    {
+      get { return (Binding)GetValue(IsCheckedExternalProperty); }
+      set { SetValue(IsCheckedExternalProperty, value); }
+    }
+
+    private static void OnIsCheckedExternalChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+      (d as SplitButton)?.SetBinding(IsCheckedProperty, e.NewValue as Binding);
+    }
+  }
+}

@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+
+namespace ArcGIS.Desktop.MotionImagery.Controls
+{
+    internal partial class MeasureResultsControl : UserControl
+    {
+        public MeasureResultsControl(MeasureResultsViewModel vm)
+        {
+            InitializeComponent();
+            // XAML bindings resolve against vm once InitializeComponent has built the visual tree.
+            DataContext = vm;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+namespace AvDLL
+{
+    /// <summary>
+    /// Defines the PlaybackState flags, which collectively describe the annotator's current playback state.
+    /// </summary>
+    [Flags]
+    public enum PlaybackState
+    {
+        /// <summary>
+        /// Single-bit values, so several states can be set together.
+        /// </summary>
+        PLAYBACK_NONE = 0x00,           // Nothing
+        PLAYBACK_UNLOADED = 0x01,       // Nothing loaded, may be attempting to load
+        PLAYBACK_STOPPED = 0x02,        // Playback Stopped/Buffering
+        PLAYBACK_PAUSED = 0x04,         // Playback Paused
+        PLAYBACK_PLAYING = 0x08,        // Playback In Progress 
+        /// <summary>
+        /// Can combine with a transport state such as PLAYING.
+        /// </summary>
+        PLAYBACK_SCALED = 0x10,         // Annotated frames scaled as needed
+        PLAYBACK_DISCONNECTED = 0x20,   // Server/Service is unreachable/disconnected
+        /// <summary>
+        /// Set at the end of a clip alongside other state bits.
+        /// </summary>
+        PLAYBACK_EOM = 0x40,            // Marks the end of a clip
+    }
+}

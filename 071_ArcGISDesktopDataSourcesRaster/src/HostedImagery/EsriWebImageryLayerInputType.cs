@@ -1,0 +1,15 @@
+namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
+{
+    /// <summary>
+    /// Used in the Publish Imagery Layer GP tool as input_data_type parameter
+    /// </summary>
+    internal enum esriWebImageryLayerInputType
+    {
+        /// <summary>
+        /// The order gives each value its number; add new values only at the end.
+        /// </summary>
+        OneImage = 0,
+        CollectionOfImages,
+        PreparedDynamicImageCollection
+    }
+}

@@ -1,0 +1,5 @@
+namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification;
+
+internal partial class ReclassifierViewModel : ImageClassificationContentsProviderBase
+{
+}

@@ -1,0 +1,6 @@
+namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
+{
+    internal partial class DroneImageCollectionViewModel : ImageCollectionViewModelBase
+    {
+    }
+}

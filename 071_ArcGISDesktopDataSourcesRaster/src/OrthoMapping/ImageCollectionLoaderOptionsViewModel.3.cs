@@ -1,0 +1,24 @@
+using ArcGIS.Desktop.Catalog;
+using ArcGIS.Desktop.Catalog.Filters;
+using ArcGIS.Desktop.Core.Geoprocessing;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Dialogs;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
+using System.Collections.Immutable;
+using System.Runtime.CompilerServices;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using System.Windows.Controls;
+
+namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
+{
+  internal partial class ImageCollectionLoaderOptionsViewModel : ViewModelBase, IContentProviderSubPage
+  {
+    /// <summary>
+    /// Typed as object, so the page holds and binds whatever settings instance it is given; only
+    /// this class can replace it.
+    /// </summary>
+    public object Settings { get; private set; }
+  }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
+{
+	internal partial class OrthoMapper : _IOrthoMappingServiceCallback
+	{
+		private partial class OrthoMapperSession : IInspectionViewerConfigProvider, IOrthoMapperSession, IBlockGeoreferencingSupport, IFiducialSupport
+		{
+			public async Task<Tuple<List<GPToolInfo>, IDictionary<esriOrthoWksItemType, string>, string>> PreparePostEditToolInfos(INativePropertySet blkAdjParams, INativePropertySet compGCPsParams)
+			{
+				string text = string.Empty;
+				string text2 = string.Empty;
+				esriOrthoWksType type = WorkspaceInfo.GetType();
+				// The state after this run is Adjustment_Refined if the workspace has already
+				// reached Adjustment_Initial, otherwise Adjustment_Initial.
+				esriOrthoWksState nextState = ((WorkspaceInfo.GetState() >= esriOrthoWksState.Adjustment_Initial) ? esriOrthoWksState.Adjustment_Refined : esriOrthoWksState.Adjustment_Initial);
+				Dictionary<esriOrthoWksItemType, string> itemPaths = new Dictionary<esriOrthoWksItemType, string>();
+				// Item paths are the recommended paths for the next state, not the current one.
+				Action<esriOrthoWksItemType> addItemPath = itemType => itemPaths[itemType] = WorkspaceInfo.GetRecommendedPathForProcessData(nextState, itemType);
+				addItemPath(esriOrthoWksItemType.ControlPoints);
+				addItemPath(esriOrthoWksItemType.SolutionPoints);
+				addItemPath(esriOrthoWksItemType.SolutionTable);
+				bool isExternallyAdjusted = type == esriOrthoWksType.AerialDigital && AreSourceImagesExternallyAdjusted;
+				List<GPToolInfo> mdlPst = new List<GPToolInfo>();
+				// && binds tighter than ||, so externally adjusted aerial workspaces enter this
+				// block even on the first adjustment.
+				if ((type == esriOrthoWksType.Satellite || type == esriOrthoWksType.AerialDigital) && nextState == esriOrthoWksState.Adjustment_Refined || isExternallyAdjusted)
+				{
+					string text3 = string.Empty;
+					string input = itemPaths[esriOrthoWksItemType.ControlPoints];
+					// Tie points are computed only with more than one source image and
+					// GenerateTiePoints not turned off, or always when the sources are externally
+					// adjusted.
+					if (((OrthoUtils.GetSourceCollectionSize(WorkspaceInfo) > 1 && OrthoUtils.GetValue(blkAdjParams, "GenerateTiePoints", defaultVal: true)) ? true : false) || isExternallyAdjusted)
+					{
+						// With existing GCPs, tie points go to a temporary shapefile and text2
+						// receives its path; without GCPs they are written straight to the control
+						// points path.
+						text3 = (OrthoUtils.HasGCPs(WorkspaceInfo) ? OrthoUtils.GetTempShapeFilePath(WorkspaceInfo, genTempAlways: true, out text2) : null);
+						mdlPst.Add(PrepareComputeTiePointsToolInfo(blkAdjParams, text3 ?? input, false));
+					}
+					string referenceImage = (compGCPsParams == null) ? null : OrthoUtils.GetValue(compGCPsParams, "ReferenceImage", "");
+					if (string.IsNullOrWhiteSpace(referenceImage))
+					{
+						if (!string.IsNullOrEmpty(text3))
+						{
+							// Merges the temporary tie points into the control points so the
+							// adjustment sees both.
+							mdlPst.Add(PrepareAppendControlPointsToolInfo(input, text3, string.Empty, string.Empty, getsCalc: true, addsCorresGCPOverlay: false, "", ""));
+						}
+					}
+					else
+					{
+						// This out argument replaces any temporary path set above, so text2 ends
+						// up holding the last one assigned.
+						mdlPst.AddRange(PrepareComputeAndAppendGCPsToolInfos(compGCPsParams, input, out text2));
+					}
+				}
+				// The adjustment must come after every step that writes control points.
+				mdlPst.Add(PrepareComputeBlockAdjustmentToolInfo(blkAdjParams, itemPaths[esriOrthoWksItemType.ControlPoints], itemPaths[esriOrthoWksItemType.SolutionTable], itemPaths[esriOrthoWksItemType.SolutionPoints]));
+				IDictionary<esriOrthoWksItemType, string> dictionary;
+				if (nextState == esriOrthoWksState.Adjustment_RefinedPlus)
+				{
+					if (type == esriOrthoWksType.AerialScanned)
+					{
+						text = string.Empty;
+					}
+					else if (type == esriOrthoWksType.Drone && GenerateSolutionDSM)
+					{
+						text = WorkspaceInfo.GetRecommendedPathForProcessData(nextState, esriOrthoWksItemType.SolutionDSM);
+						INativePropertySet dEMParams = await DataSourcesRasterModule.CreatePropertySetAsync();
+						dEMParams.AddKeyValue("Cellsize", 5.0);
+						dEMParams.AddKeyValue("Compression", "NONE");
+						dEMParams.AddKeyValue("InterpolationMethod", "TRIANGULATION");
+						dEMParams.AddKeyValue("SmoothingMethod", "GAUSS5x5");
+						dEMParams.AddKeyValue("FillDEM", "");
+						mdlPst.Add(PrepareInterpolateDEMFromPointCloudToolInfo(dEMParams, outputAppxDEM: true, itemPaths[esriOrthoWksItemType.SolutionPoints], "", text));
+					}
+				}
+				// An empty text means no solution DSM is passed to the apply step.
+				mdlPst.Add(PrepareApplyBlockAdjustmentToolInfo("ADJUST", itemPaths[esriOrthoWksItemType.SolutionTable], text, itemPaths[esriOrthoWksItemType.ControlPoints], itemPaths[esriOrthoWksItemType.SolutionPoints], isApplyAttitude: false, "#", "#", OrthoUtils.GetValue(blkAdjParams, "AdjustTiePoints", defaultVal: false)));
+				dictionary = itemPaths;
+				// text2 stays empty when no temporary file was made.
+				return Tuple.Create(mdlPst, dictionary, text2);
+			}
+		}
+	}
+}

@@ -1,0 +1,5 @@
+namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping;
+
+internal partial class OrthoProdMosaicViewModel : OrthoProdProviderBase
+{
+}

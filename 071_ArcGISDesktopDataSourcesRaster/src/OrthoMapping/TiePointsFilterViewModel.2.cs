@@ -1,0 +1,8 @@
+using ArcGIS.Desktop.Framework.Contracts;
+
+namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
+{
+  internal partial class TiePointsFilterViewModel : ViewModelBase
+  {
+  }
+}

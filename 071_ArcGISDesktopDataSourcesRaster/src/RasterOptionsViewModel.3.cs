@@ -1,0 +1,6 @@
+namespace ArcGIS.Desktop.DataSourcesRaster
+{
+  internal partial class RasterOptionsViewModel : Framework.Contracts.Page
+  {
+  }
+}

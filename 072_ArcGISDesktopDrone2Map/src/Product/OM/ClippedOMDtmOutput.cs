@@ -1,0 +1,17 @@
+using ArcGIS.Desktop.Drone2Map.Product.Model;
+using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Drone2Map.Project.OM;
+
+namespace ArcGIS.Desktop.Drone2Map.Product.OM
+{
+    /// <summary>
+    /// Adds nothing to the base clipped DTM output; the type exists only to be an OM-specific
+    /// output.
+    /// </summary>
+    internal class ClippedOMDtmOutput : ClippedDtmOutput
+    {
+        public ClippedOMDtmOutput()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using ArcGIS.Desktop.Drone2Map.Product.Model;
+using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Drone2Map.Project.OM;
+
+namespace ArcGIS.Desktop.Drone2Map.Product.OM
+{
+    /// <summary>
+    /// Adds nothing to the base contours output; the type exists only to be an OM-specific output.
+    /// </summary>
+    internal class OMDsmContoursOutput : DsmContoursOutput
+    {
+        public OMDsmContoursOutput()
+        {
+        }
+    }
+}

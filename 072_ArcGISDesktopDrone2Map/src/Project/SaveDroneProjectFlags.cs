@@ -1,0 +1,8 @@
+namespace ArcGIS.Desktop.Drone2Map.Project
+{
+  internal enum SaveDroneProjectFlags
+  {
+    None,
+    SkipAllControl
+  }
+}

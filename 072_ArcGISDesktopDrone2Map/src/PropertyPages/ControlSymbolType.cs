@@ -1,0 +1,9 @@
+namespace ArcGIS.Desktop.Drone2Map.PropertyPages
+{
+  internal enum ControlSymbolType
+  { 
+    GCP,
+    CheckPoint,
+    ImageLink
+  }
+}

@@ -1,0 +1,11 @@
+namespace com.esri.tool
+{
+	/// <summary>
+	/// Notified when the selection changes.
+	/// </summary>
+	public interface ISelectionChangedListener
+	{
+		void selectionChanged(SelectionChangedEvent sce);
+
+	}
+}

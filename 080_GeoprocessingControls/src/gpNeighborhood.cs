@@ -1,0 +1,3 @@
+namespace Geoprocessing.Controls
+{
+} // Geoprocessing.Controls
