@@ -35,17 +35,9 @@ namespace seldaRex.TDExcelWrapper {
                 throw new InvalidOperationException();
             }
             try {
-                _currentAssemblyPath = Assembly.GetExecutingAssembly().CodeBase;
-                var domainSetup = new AppDomainSetup() {
-                    ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
-                };
-                var processorEvidence = new Evidence(AppDomain.CurrentDomain.Evidence);
-                processorEvidence.AddHostEvidence(new Zone(SecurityZone.MyComputer));
-                _app = AppDomain.CreateDomain("Processor AppDomain", processorEvidence, domainSetup);
-                // Returns this assembly when resolution of its types, such as the unwrapped proxy
-                // type, fails in this domain.
-                AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
-                _writer = (seldaRex.TDExcelWriter.TDExcelWriterInternal)_app.CreateInstanceFromAndUnwrap(_currentAssemblyPath, typeof(seldaRex.TDExcelWriter.TDExcelWriterInternal).FullName, true, BindingFlags.Default, null, null, null, null);
+                // This runtime has a single application domain, so the internal writer is made
+                // in the current one.
+                _writer = new seldaRex.TDExcelWriter.TDExcelWriterInternal();
                 _writer.Init(bookPath, sheetName, overwriteOutput);
             } catch (Exception) {
                 if (_writer != null) {
