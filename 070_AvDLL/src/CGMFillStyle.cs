@@ -8,7 +8,7 @@ namespace AvDLL
         /// <summary>
         /// Written directly as CGM interior style codes; reordering changes the output.
         /// </summary>
-        NONE,
+        NO_FILL,
         SOLID,
         PATTERN,
         HATCH,

@@ -8,6 +8,7 @@ namespace AvDLL
     /// </summary>
     internal enum KLVDataType
     {
+        KLV_UNK = -1,
         KLV_INT,
         KLV_LONGINT,
         KLV_DOUBLE,
@@ -156,6 +157,7 @@ namespace AvDLL
         /// <summary>
         /// Despite Flags, these are 0 and 1, so SOURCE_KLV cannot be combined or tested as a flag.
         /// </summary>
+        UNKNOWN = -1,
         SOURCE_KLV,
         SOURCE_ESD
     }
