@@ -257,7 +257,7 @@ namespace AvDLL.Renderer
                 isError |= Module1.AvDLL_D3DRendererImpl_release(this.opaque) != 0;
                 // Setting every size to -1 makes the next RenderFrame see a mismatch and recreate
                 // the surface. For example, a 1280 by 720 window never equals -1 by -1.
-                this.state.pixfmt = VideoPixelFormat.RGBX;
+                this.state.pixfmt = AvDLL_D3DRendererImpl_PixelFormat.RGBX;
                 this.state.frameWidth = -1;
                 this.state.frameHeight = -1;
                 this.state.surfaceWidth = -1;
@@ -425,7 +425,7 @@ namespace AvDLL.Renderer
         /// </summary>
         private struct RendererConfig
         {
-            public VideoPixelFormat pixfmt;
+            public AvDLL_D3DRendererImpl_PixelFormat pixfmt;
 
             public int frameWidth;
 
