@@ -207,7 +207,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 		{
 			return
 				(TryAnalyzeViewDefinitionInternal(GetViewDefinitionRaw(viewSchema, viewName), out var visitor, out _, out _))
-				? visitor.BuildCreateStatement(QualifyTableName(viewSchema, viewName, true), hasIntegerIdColumnAlias: false)
+				? visitor.BuildCreateStatement(QualifyTableName(viewSchema, viewName, true), temporary: false)
 				: string.Empty;
 		}
 
@@ -284,7 +284,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
 				if (TryAnalyzeViewDefinitionInternal(sql, out var visitor, out _, out _))
 				{
-					sql = visitor.BuildCreateStatement(QualifyTableName(viewSchema, viewName, true), hasIntegerIdColumnAlias: false);
+					sql = visitor.BuildCreateStatement(QualifyTableName(viewSchema, viewName, true), temporary: false);
 
 					return Tuple.Create(
 						sql,
@@ -318,7 +318,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
 							// The throwaway view is created inside a transaction so that a failed
 							// check can be rolled back and leaves nothing behind.
-							using (var cmd = CreateCommand(out commitTransaction, true, visitor.BuildCreateStatement(tempViewName, hasIntegerIdColumnAlias: true)))
+							using (var cmd = CreateCommand(out commitTransaction, true, visitor.BuildCreateStatement(tempViewName, temporary: true)))
 							{
 								// Creating the view makes the server check column references,
 								// types and ambiguity, which a parse alone cannot do.

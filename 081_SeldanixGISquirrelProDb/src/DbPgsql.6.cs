@@ -10,7 +10,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Mapping;
 using Seldanix.GISquirrel.Pro.Db.Properties;
-using Seldanix.PostgreSqlParser;
+using PostgreSqlParser;
 using NetTopologySuite.IO;
 using Npgsql;
 using NpgsqlTypes;
