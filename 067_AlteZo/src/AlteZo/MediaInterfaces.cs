@@ -1,11 +1,5 @@
 namespace AlteZo
 {
-public enum SnapShotFileType
-{
-	JPEG=0,
-	PNG=1
-};
-
 /// <summary>
 /// Values are passed to the native library as plain integers, so each explicit number must stay as
 /// it is.
@@ -165,10 +159,6 @@ public enum MediaPixelFormat  {
   PIXELS_NV21=6,	// 2-channel plane + data, packed uint8 V-U + Y luma plane
   PIXELS_NV12=7,	// 2-channel plane + data, Y luma plane + packed uint8 U-V
   PIXELS_YUYV=8   	// Alternative format of PIXELS_YUV_422J
-};
-
-public enum MediaFileType  {
-  MEDIATYPE_NATIVE=0
 };
 
 public enum MediaAnnotationType {
