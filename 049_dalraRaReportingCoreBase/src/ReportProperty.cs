@@ -174,6 +174,15 @@ namespace dalraRa.ReportingCoreBase
         }
 
         /// <summary>
+        /// Registers a property with a changed callback and a coerce callback.
+        /// </summary>
+        public static ReportProperty Register(string name, Type type, Type ownerType, Object defaultValue,
+            PropertyChangedCallback changedCallback, CoerceCallback coerceCallback)
+        {
+            return Register(name, type, ownerType, defaultValue, changedCallback, coerceCallback, null, PropertyOptions.None);
+        }
+
+        /// <summary>
         /// Registers a property.
         /// </summary>
         /// <param name="name">The name.</param>
