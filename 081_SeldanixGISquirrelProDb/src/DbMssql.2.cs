@@ -187,7 +187,7 @@ namespace Seldanix.GISquirrel.Pro.Db
               continue;
             }
             // Nullability, default and size details are not read here; callers that need them must
-            // use another source. An index type outside the enum becomes NonUnique, and a null or
+            // use another source. An index type outside the enum becomes Other, and a null or
             // unknown special-column value becomes None.
             ColumnInfo info = new()
             {
@@ -200,7 +200,7 @@ namespace Seldanix.GISquirrel.Pro.Db
               CharacterMaximumLength = null,
               CharacterOctetLength = null,
               NumericPrecision = null,
-              IndexType = Enum.IsDefined(typeof(IndexType), reader.GetInt32(2)) ? (IndexType)reader.GetInt32(2) : IndexType.NonUnique,
+              IndexType = Enum.IsDefined(typeof(IndexType), reader.GetInt32(2)) ? (IndexType)reader.GetInt32(2) : IndexType.Other,
               SpecialColumn = reader.IsDBNull(3) ? SpecialColumn.None : Enum.IsDefined(typeof(SpecialColumn), reader.GetInt32(3)) ? (SpecialColumn)reader.GetInt32(3) : SpecialColumn.None,
               OrdinalPosition = reader.GetInt32(4)
             };
