@@ -1,0 +1,147 @@
+using System;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Framework.StateManagement;
+
+namespace ArcGIS.Desktop.Framework.Contracts
+{
+  /// <summary>
+  /// The view model of a pane (a document view). The framework creates it from its configuration
+  /// record (FrameworkApplication.Panes.Create), gives it an ID and an instance ID, and keeps
+  /// track of which pane is active.
+  /// </summary>
+  public abstract class Pane : ViewModelBase
+  {
+    private string _caption = string.Empty;
+    private bool _isActive;
+
+    protected Pane()
+    {
+      State = new State(new StateSet("Pane"));
+    }
+
+    /// <summary>The pane's ID in the configuration.</summary>
+    public string ID { get; internal set; }
+
+    /// <summary>Tells this pane apart from other panes of the same ID.</summary>
+    public int InstanceID { get; internal set; }
+
+    /// <summary>The ID of the content (e.g. the map) that the pane shows.</summary>
+    public string ContentID { get; set; }
+
+    public string Caption { get => _caption; set => SetProperty(ref _caption, value); }
+
+    public bool IsActive { get => _isActive; internal set => SetProperty(ref _isActive, value); }
+
+    public bool IsClosed { get; internal set; }
+
+    /// <summary>The pane's own states, which conditions see while the pane is active.</summary>
+    public State State { get; }
+
+    /// <summary>Any object the owner keeps with the pane.</summary>
+    public object Tag { get; set; }
+
+    /// <summary>Makes this the active pane.</summary>
+    public void Activate() => Owner?.Activate(this);
+
+    /// <summary>Closes the pane.</summary>
+    public void Close() => Owner?.ClosePane(InstanceID);
+
+    internal PaneCollection Owner { get; set; }
+
+    protected internal virtual Task InitializeAsync() => Task.CompletedTask;
+
+    protected internal virtual Task UninitializeAsync() => Task.CompletedTask;
+
+    protected internal virtual void OnActivate(bool isActive) { }
+  }
+
+  /// <summary>
+  /// The view model of a dock pane. The framework creates one per configuration record the first
+  /// time it is asked for (FrameworkApplication.DockPaneManager.Find) and keeps it.
+  /// </summary>
+  public abstract class DockPane : ViewModelBase
+  {
+    private string _caption = string.Empty;
+    private bool _isVisible;
+
+    public string ID { get; internal set; }
+
+    public string Caption { get => _caption; set => SetProperty(ref _caption, value); }
+
+    /// <summary>True while the dock pane is shown.</summary>
+    public bool IsVisible
+    {
+      get => _isVisible;
+      private set
+      {
+        if (!SetProperty(ref _isVisible, value))
+          return;
+        if (value)
+          OnShow(true);
+        else
+        {
+          OnShow(false);
+          OnHidden();
+        }
+      }
+    }
+
+    /// <summary>Shows the dock pane and makes it active.</summary>
+    public void Activate(bool focus = false)
+    {
+      IsVisible = true;
+      OnActivate(true);
+    }
+
+    /// <summary>Hides the dock pane.</summary>
+    public void Hide()
+    {
+      IsVisible = false;
+    }
+
+    protected internal virtual Task InitializeAsync() => Task.CompletedTask;
+
+    protected internal virtual Task UninitializeAsync() => Task.CompletedTask;
+
+    protected internal virtual void OnShow(bool isVisible) { }
+
+    protected internal virtual void OnHidden() { }
+
+    protected internal virtual void OnActivate(bool isActive) { }
+
+    protected internal virtual void OnUpdate() { }
+  }
+
+  /// <summary>A page of a property sheet: it is modified by the user and committed by OK.</summary>
+  public abstract class Page : ViewModelBase
+  {
+    private bool _isModified;
+    private bool _isValid = true;
+
+    /// <summary>The arguments the sheet was opened with.</summary>
+    public object[] Data { get; internal set; }
+
+    public bool IsModified { get => _isModified; set => SetProperty(ref _isModified, value); }
+
+    public bool IsValid { get => _isValid; set => SetProperty(ref _isValid, value); }
+
+    protected internal virtual Task InitializeAsync() => Task.CompletedTask;
+
+    protected internal virtual Task CommitAsync() => Task.CompletedTask;
+
+    protected internal virtual void Uninitialize() { }
+
+    /// <summary>Commits the page when it was modified; a page that isn't valid is not committed.</summary>
+    internal async Task<bool> ApplyAsync()
+    {
+      if (!IsValid)
+        return false;
+      if (IsModified)
+      {
+        await CommitAsync();
+        IsModified = false;
+      }
+      return true;
+    }
+  }
+}

@@ -1,0 +1,351 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Framework.StateManagement;
+
+namespace ArcGIS.Desktop.Framework.Contracts
+{
+  /// <summary>
+  /// Base class of the framework's commands and controls (buttons, tools, menus, galleries...).
+  /// The framework creates each one from its configuration record, sets its ID, caption and
+  /// condition, and refreshes it: <see cref="Update"/> disables it while its condition is false,
+  /// else lets <see cref="OnUpdate"/> decide.
+  /// </summary>
+  public abstract class PlugIn : PropertyChangedBase
+  {
+    private string _caption = string.Empty;
+    private string _tooltip = string.Empty;
+    private string _tooltipHeading = string.Empty;
+    private string _disabledTooltip = string.Empty;
+    private bool _enabled = true;
+    private bool _isChecked;
+    private object _largeImage;
+    private object _smallImage;
+
+    /// <summary>The ID given in the configuration.</summary>
+    public string ID { get; internal set; }
+
+    /// <summary>The condition (an ID of the configuration's conditions or a state) that enables it.</summary>
+    public string Condition { get; internal set; }
+
+    public string Caption { get => _caption; set => SetProperty(ref _caption, value); }
+    public string Tooltip { get => _tooltip; set => SetProperty(ref _tooltip, value); }
+    public string TooltipHeading { get => _tooltipHeading; set => SetProperty(ref _tooltipHeading, value); }
+    public string DisabledTooltip { get => _disabledTooltip; set => SetProperty(ref _disabledTooltip, value); }
+    public bool Enabled { get => _enabled; set => SetProperty(ref _enabled, value); }
+    public bool IsChecked { get => _isChecked; set => SetProperty(ref _isChecked, value); }
+    public object LargeImage { get => _largeImage; set => SetProperty(ref _largeImage, value); }
+    public object SmallImage { get => _smallImage; set => SetProperty(ref _smallImage, value); }
+
+    /// <summary>Called when the framework refreshes its commands; sets Enabled, IsChecked, Caption...</summary>
+    protected internal virtual void OnUpdate()
+    {
+    }
+
+    /// <summary>
+    /// Refreshes the plug-in: while its condition is false it is disabled and OnUpdate is not
+    /// called; else it is enabled and OnUpdate may change that.
+    /// </summary>
+    internal void Update(Func<string, bool> isConditionTrue)
+    {
+      if (!string.IsNullOrEmpty(Condition) && isConditionTrue != null && !isConditionTrue(Condition))
+      {
+        Enabled = false;
+        return;
+      }
+      Enabled = true;
+      OnUpdate();
+    }
+
+    /// <summary>Runs the plug-in's action (a click) when it is enabled.</summary>
+    internal virtual void Execute(object parameter)
+    {
+    }
+  }
+
+  /// <summary>A ribbon or menu button; a click calls OnClick.</summary>
+  public abstract class Button : PlugIn
+  {
+    protected internal virtual void OnClick()
+    {
+    }
+
+    internal override void Execute(object parameter)
+    {
+      if (Enabled)
+        OnClick();
+    }
+  }
+
+  /// <summary>A check box on the ribbon; a click calls OnClick.</summary>
+  public abstract class CheckBox : Button
+  {
+  }
+
+  /// <summary>
+  /// A tool: the framework makes it the current tool (see FrameworkApplication.SetCurrentToolAsync);
+  /// OnActivateAsync is called when it becomes or stops being current.
+  /// </summary>
+  public abstract class Tool : PlugIn
+  {
+    /// <summary>The cursor shown while the tool is current.</summary>
+    public object Cursor { get; set; }
+
+    protected internal virtual Task OnActivateAsync(bool active)
+    {
+      return Task.CompletedTask;
+    }
+  }
+
+  /// <summary>A control of the add-in's own design on the ribbon.</summary>
+  public abstract class CustomControl : PlugIn
+  {
+    protected internal virtual void OnDropDownOpened() { }
+
+    protected internal virtual void OnDropDownClosed() { }
+  }
+
+  /// <summary>A text box on the ribbon; Enter calls OnEnter, each change OnTextChange.</summary>
+  public abstract class EditBox : PlugIn
+  {
+    private string _text = string.Empty;
+
+    public string Text
+    {
+      get => _text;
+      set
+      {
+        if (SetProperty(ref _text, value ?? string.Empty))
+          OnTextChange(_text);
+      }
+    }
+
+    protected internal virtual void OnEnter() { }
+
+    protected internal virtual void OnTextChange(string text) { }
+  }
+
+  /// <summary>An item of a ribbon combo box.</summary>
+  public class ComboBoxItem
+  {
+    public ComboBoxItem(string text, object icon = null, string tooltip = null)
+    {
+      Text = text;
+      Icon = icon;
+      Tooltip = tooltip;
+    }
+
+    public string Text { get; }
+    public object Icon { get; }
+    public string Tooltip { get; }
+
+    public override string ToString() => Text;
+  }
+
+  /// <summary>A combo box on the ribbon; choosing an item calls OnSelectionChange.</summary>
+  public abstract class ComboBox : PlugIn
+  {
+    private ComboBoxItem _selectedItem;
+    private string _text = string.Empty;
+    private bool _isEditable;
+
+    public ObservableCollection<ComboBoxItem> ItemCollection { get; } = new ObservableCollection<ComboBoxItem>();
+
+    public bool IsEditable { get => _isEditable; set => SetProperty(ref _isEditable, value); }
+
+    public string Text { get => _text; set => SetProperty(ref _text, value ?? string.Empty); }
+
+    public ComboBoxItem SelectedItem
+    {
+      get => _selectedItem;
+      set
+      {
+        if (!SetProperty(ref _selectedItem, value))
+          return;
+        NotifyPropertyChanged(nameof(SelectedIndex));
+        Text = value?.ToString() ?? string.Empty;
+        OnSelectionChange(value);
+      }
+    }
+
+    /// <summary>The index of the selected item, -1 for none.</summary>
+    public int SelectedIndex
+    {
+      get => _selectedItem == null ? -1 : ItemCollection.IndexOf(_selectedItem);
+      set => SelectedItem = value >= 0 && value < ItemCollection.Count ? ItemCollection[value] : null;
+    }
+
+    public void Add(ComboBoxItem item) => ItemCollection.Add(item);
+
+    public void Clear()
+    {
+      ClearSelectedItem();
+      ItemCollection.Clear();
+    }
+
+    /// <summary>Clears the selection without calling OnSelectionChange.</summary>
+    public void ClearSelectedItem()
+    {
+      _selectedItem = null;
+      _text = string.Empty;
+      NotifyPropertyChanged(nameof(SelectedItem));
+      NotifyPropertyChanged(nameof(SelectedIndex));
+      NotifyPropertyChanged(nameof(Text));
+    }
+
+    protected internal virtual void OnSelectionChange(ComboBoxItem item) { }
+
+    protected internal virtual void OnDropDownOpened() { }
+  }
+
+  /// <summary>An item that a <see cref="DynamicMenu"/> builds when it opens.</summary>
+  public sealed class DynamicMenuItem
+  {
+    internal DynamicMenuItem(string caption, object image, bool isChecked, bool isEnabled, bool isDefault,
+      Delegate onClick, object[] args, string referenceID, bool isSeparator)
+    {
+      Caption = caption;
+      Image = image;
+      IsChecked = isChecked;
+      IsEnabled = isEnabled;
+      IsDefault = isDefault;
+      OnClickDelegate = onClick;
+      Arguments = args;
+      ReferenceID = referenceID;
+      IsSeparator = isSeparator;
+    }
+
+    public string Caption { get; }
+    public object Image { get; }
+    public bool IsChecked { get; }
+    public bool IsEnabled { get; }
+    public bool IsDefault { get; }
+    public Delegate OnClickDelegate { get; }
+    public object[] Arguments { get; }
+    /// <summary>The ID of a configured command shown in its place, or null.</summary>
+    public string ReferenceID { get; }
+    public bool IsSeparator { get; }
+  }
+
+  /// <summary>
+  /// A menu whose items are made each time it opens: OnPopup adds them. Choosing an item calls
+  /// its delegate with its arguments, else OnClick with its index.
+  /// </summary>
+  public abstract class DynamicMenu : PlugIn
+  {
+    private readonly List<DynamicMenuItem> _items = new List<DynamicMenuItem>();
+
+    public IReadOnlyList<DynamicMenuItem> Items => _items;
+
+    public void Add(string caption, object image = null, bool isChecked = false, bool isEnabled = true,
+      bool isDefault = false, Delegate onClick = null, params object[] args)
+    {
+      _items.Add(new DynamicMenuItem(caption, image, isChecked, isEnabled, isDefault, onClick, args, null, false));
+    }
+
+    /// <summary>Shows the configured command with the given ID as an item.</summary>
+    public void AddReference(string damlID)
+    {
+      _items.Add(new DynamicMenuItem(null, null, false, true, false, null, null, damlID, false));
+    }
+
+    public void AddSeparator()
+    {
+      _items.Add(new DynamicMenuItem(null, null, false, false, false, null, null, null, true));
+    }
+
+    protected internal virtual void OnPopup() { }
+
+    protected internal virtual void OnClick(int index) { }
+
+    /// <summary>Rebuilds the items, as when the menu opens.</summary>
+    internal void Popup()
+    {
+      _items.Clear();
+      OnPopup();
+    }
+
+    /// <summary>Runs the item at the index: its delegate when it has one, else OnClick.</summary>
+    internal void Click(int index)
+    {
+      DynamicMenuItem item = _items[index];
+      if (item.IsSeparator || !item.IsEnabled)
+        return;
+      if (item.OnClickDelegate != null)
+        item.OnClickDelegate.DynamicInvoke(item.OnClickDelegate.Method.GetParameters().Length == 0 ? null : item.Arguments);
+      else
+        OnClick(index);
+    }
+  }
+
+  /// <summary>An item of a gallery.</summary>
+  public class GalleryItem : PropertyChangedBase
+  {
+    public GalleryItem(string text, object icon = null, string tooltip = null, string group = null)
+    {
+      Text = text;
+      Icon = icon;
+      Tooltip = tooltip;
+      Group = group;
+    }
+
+    public string Text { get; set; }
+    public object Icon { get; set; }
+    public string Tooltip { get; set; }
+    public string Group { get; set; }
+
+    public override string ToString() => Text;
+  }
+
+  /// <summary>A gallery of items on the ribbon; choosing one calls OnClick with it.</summary>
+  public abstract class Gallery<T> : PlugIn
+  {
+    private T _selectedItem;
+    private bool _isInitialized;
+    private string _loadingMessage = string.Empty;
+
+    public ObservableCollection<T> ItemCollection { get; } = new ObservableCollection<T>();
+
+    /// <summary>When true OnClick is called even when the chosen item was already selected.</summary>
+    public bool AlwaysFireOnClick { get; set; }
+
+    public bool IsInitialized { get => _isInitialized; set => SetProperty(ref _isInitialized, value); }
+
+    public string LoadingMessage { get => _loadingMessage; set => SetProperty(ref _loadingMessage, value); }
+
+    public T SelectedItem
+    {
+      get => _selectedItem;
+      set
+      {
+        bool changed = SetProperty(ref _selectedItem, value);
+        if (changed)
+          NotifyPropertyChanged(nameof(SelectedIndex));
+        if ((changed || AlwaysFireOnClick) && value != null)
+          OnClick(value);
+      }
+    }
+
+    public int SelectedIndex
+    {
+      get => _selectedItem == null ? -1 : ItemCollection.IndexOf(_selectedItem);
+      set => SelectedItem = value >= 0 && value < ItemCollection.Count ? ItemCollection[value] : default(T);
+    }
+
+    public void Add(T item) => ItemCollection.Add(item);
+
+    public void Insert(int index, T item) => ItemCollection.Insert(index, item);
+
+    public void Clear() => ItemCollection.Clear();
+
+    protected internal virtual void OnClick(T item) { }
+
+    protected internal virtual void OnDropDownOpened() { }
+  }
+
+  /// <summary>A gallery of any items.</summary>
+  public abstract class Gallery : Gallery<object>
+  {
+  }
+}

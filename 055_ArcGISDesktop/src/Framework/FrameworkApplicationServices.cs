@@ -1,0 +1,60 @@
+using System.Threading.Tasks;
+using System.Windows;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Registry;
+using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Internal.Framework.StateManagement;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
+
+namespace ArcGIS.Desktop.Framework
+{
+  /// <summary>
+  /// The application object's access to the framework's model (modules, commands, states,
+  /// panes, tools), which ArcGIS.Desktop.Internal.Framework.FrameworkApplication holds.
+  /// </summary>
+  public partial class FrameworkApplication : Application
+  {
+    /// <summary>True when the application runs under tests.</summary>
+    public static bool TestMode => Model.TestMode;
+
+    /// <summary>The application's name.</summary>
+    public static string AppName => Model.AppName;
+
+    /// <summary>The product ID of the running application.</summary>
+    public static string ProductID => Model.ProductID;
+
+    /// <summary>The application's states, which conditions test.</summary>
+    public static State State => Model.State;
+
+    /// <summary>The open panes and the active one.</summary>
+    public static PaneCollection Panes => Model.Panes;
+
+    /// <summary>The dock panes.</summary>
+    public static DockPaneManager DockPaneManager => Model.DockPaneManager;
+
+    /// <summary>The module of the ID, created from its configuration on first use; null if none.</summary>
+    public static Module FindModule(string id) => Model.FindModule(id);
+
+    /// <summary>The current tool's ID, or null.</summary>
+    public static string CurrentTool => Model.CurrentTool?.ID;
+
+    /// <summary>Makes the tool of the ID current (null: none).</summary>
+    public static Task<bool> SetCurrentToolAsync(string toolID) => Model.SetCurrentToolAsync(toolID);
+
+    internal static CustomizationRegistry CustomizationRegistry => Model.CustomizationRegistry;
+
+    internal static Commands Commands => Model.Commands;
+
+    /// <summary>Creates the object of a component record.</summary>
+    internal static object CreateInstance(Record record, params object[] args) => CustomizationRegistry.CreateInstance(record, args);
+
+    /// <summary>Creates the object of the sub-component of a record that its attribute 'name' names.</summary>
+    internal static object CreateInstance(Record record, string name, params object[] args)
+    {
+      string className = record.ReadAttribute(name);
+      var type = CustomizationRegistry.ResolveType(className, record._containerType)
+        ?? throw new System.TypeLoadException($"The class '{className}' of '{record.ID}' was not found.");
+      return args == null || args.Length == 0 ? System.Activator.CreateInstance(type, true) : System.Activator.CreateInstance(type, args);
+    }
+  }
+}

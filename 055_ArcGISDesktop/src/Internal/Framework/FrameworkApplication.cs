@@ -1,0 +1,160 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Registry;
+using ArcGIS.Desktop.Internal.Framework.StateManagement;
+
+namespace ArcGIS.Desktop.Internal.Framework
+{
+  /// <summary>
+  /// The framework's application model, which needs no window: the configuration, the modules
+  /// made from it, the commands and their conditions, the application state, the panes and dock
+  /// panes, the current tool and the administrator's settings. The application object
+  /// (ArcGIS.Desktop.Framework.FrameworkApplication) exposes it.
+  /// </summary>
+  public static class FrameworkApplication
+  {
+    /// <summary>Creates the view model of a pane for a configuration record.</summary>
+    public delegate Pane CreatePaneDelegate(string paneID, params object[] args);
+
+    private static readonly object _lock = new object();
+    private static CustomizationRegistry _registry;
+    private static ModuleCollection _modules;
+    private static Commands _commands;
+    private static State _state;
+    private static PaneCollection _panes;
+    private static DockPaneManager _dockPanes;
+    private static AdministratorSettings _adminSettings;
+    private static bool _testMode;
+
+    static FrameworkApplication()
+    {
+      Reset();
+    }
+
+    /// <summary>Starts the model afresh: an empty configuration, no modules, no states, no panes.</summary>
+    internal static void Reset()
+    {
+      lock (_lock)
+      {
+        _modules?.UnloadAll();
+        _registry = new CustomizationRegistry();
+        _modules = new ModuleCollection(_registry);
+        _commands = new Commands(_registry, _modules);
+        _state = new State(new StateSet("Application"));
+        _panes = new PaneCollection(_registry, _modules);
+        _dockPanes = new DockPaneManager(_registry, _modules);
+        CurrentTool = null;
+      }
+    }
+
+    /// <summary>True when the application runs under tests: no message boxes, no UI waits.</summary>
+    public static bool TestMode
+    {
+      get => _testMode;
+      internal set => _testMode = value;
+    }
+
+    /// <summary>The application's name, from the entry assembly's product attribute.</summary>
+    public static string AppName =>
+      (Assembly.GetEntryAssembly() ?? typeof(FrameworkApplication).Assembly).GetCustomAttribute<AssemblyProductAttribute>()?.Product
+      ?? AppShortName;
+
+    /// <summary>The application's short name: the name of its executable.</summary>
+    public static string AppShortName =>
+      (Assembly.GetEntryAssembly() ?? typeof(FrameworkApplication).Assembly).GetName().Name;
+
+    /// <summary>The product ID of the running application; the launcher sets it.</summary>
+    public static string ProductID { get; internal set; } = string.Empty;
+
+    /// <summary>The folder the application runs from.</summary>
+    public static string InstallPath => AppContext.BaseDirectory;
+
+    /// <summary>The administrator's settings (read by the application at start).</summary>
+    public static AdministratorSettings AdministratorSettings
+    {
+      get
+      {
+        lock (_lock)
+          return _adminSettings ??= new AdministratorSettings();
+      }
+    }
+
+    internal static CustomizationRegistry CustomizationRegistry => _registry;
+
+    internal static Commands Commands => _commands;
+
+    internal static ModuleCollection Modules => _modules;
+
+    /// <summary>The application's states, which conditions test.</summary>
+    public static State State => _state;
+
+    public static PaneCollection Panes => _panes;
+
+    public static DockPaneManager DockPaneManager => _dockPanes;
+
+    /// <summary>The module of the ID, created from its configuration on first use; null if none.</summary>
+    public static global::ArcGIS.Desktop.Framework.Contracts.Module FindModule(string id) => _modules.Find(id);
+
+    /// <summary>
+    /// True when the condition (a configured condition, or else a state of that ID) holds, with
+    /// the states of the application and of the active pane.
+    /// </summary>
+    public static bool IsConditionTrue(string conditionID)
+    {
+      Pane active = _panes.ActivePane;
+      return _registry.IsConditionTrue(conditionID, s => _state.Contains(s) || (active != null && active.State.Contains(s)));
+    }
+
+    /// <summary>Refreshes every command made so far against its condition.</summary>
+    internal static void UpdateCommands() => _commands.Update(IsConditionTrue);
+
+    /// <summary>Runs the command of the ID when its condition and OnUpdate let it; returns whether it ran.</summary>
+    internal static bool ExecuteCommand(string id, object parameter = null) => _commands.Execute(id, IsConditionTrue, parameter);
+
+    /// <summary>The current tool, or null.</summary>
+    public static Tool CurrentTool { get; private set; }
+
+    /// <summary>
+    /// Makes the tool of the ID current: the previous tool is deactivated first. A tool whose
+    /// condition is false is not activated. Returns whether the tool became current.
+    /// </summary>
+    public static async Task<bool> SetCurrentToolAsync(string toolID)
+    {
+      Tool next = null;
+      if (!string.IsNullOrEmpty(toolID))
+      {
+        next = _commands.GetPlugIn(toolID) as Tool;
+        if (next == null)
+          return false;
+        next.Update(IsConditionTrue);
+        if (!next.Enabled)
+          return false;
+      }
+      Tool previous = CurrentTool;
+      if (previous == next)
+        return true;
+      if (previous != null)
+      {
+        previous.IsChecked = false;
+        await previous.OnActivateAsync(false);
+      }
+      CurrentTool = next;
+      if (next != null)
+      {
+        next.IsChecked = true;
+        await next.OnActivateAsync(true);
+      }
+      return true;
+    }
+
+    /// <summary>Reads each extension's configuration file (Config.daml beside its assembly).</summary>
+    internal static void AddConfiguration(string configPath, string containerPath)
+    {
+      _registry.AddConfiguration(configPath, containerPath);
+    }
+  }
+}
