@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Framework;
 using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Internal.Framework

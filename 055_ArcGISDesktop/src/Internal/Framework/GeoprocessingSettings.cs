@@ -1,3 +1,5 @@
+using ArcGIS.Desktop.Framework;
+
 namespace ArcGIS.Desktop.Internal.Framework
 {
   /// <summary>

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Framework;
 using System.Runtime.CompilerServices;
 
 namespace ArcGIS.Desktop.Internal.Framework
