@@ -97,7 +97,10 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     {
       Progressor = new Progressor(progDlg);
       if (progDlg != null)
+      {
+        Progressor.Max = progDlg.Max;
         Progressor.Message = progDlg.Message;
+      }
     }
 
     internal ProgressorSource(Progressor progressor)
@@ -137,6 +140,7 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
       CancellationTokenSource = source;
       if (progDlg != null)
       {
+        Progressor.Max = progDlg.Max;
         Progressor.Message = progDlg.Message;
         progDlg.CancelRequested += (s, e) => source.Cancel();
       }

@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
       => Run(action, null, creationFlags);
 
     public static Task Run(Action action, Progressor progressor, TaskCreationOptions creationFlags = TaskCreationOptions.None)
-      => Run<object>(() => { action(); return null; }, progressor, creationFlags);
+      => Run(new Func<object>(() => { action(); return null; }), progressor, creationFlags);
 
     public static Task<T> Run<T>(Func<T> function, TaskCreationOptions creationFlags = TaskCreationOptions.None)
       => Run(function, null, creationFlags);

@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Framework.StateManagement;
+using Xunit;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
+
+namespace Tests.ArcGISDesktop
+{
+  // The framework's model is one per process, so these tests run one after another.
+  [Collection("Framework model")]
+  public class FrameworkModelTests
+  {
+    public class TestModule : Module
+    {
+      public static int Created;
+      public static bool Refuse;
+      public readonly List<string> Heard = new List<string>();
+
+      public TestModule() { Created++; }
+
+      protected internal override bool Initialize() => !Refuse;
+
+      protected internal override void OnPaneActivated(Pane pane) => Heard.Add("activated " + pane.Caption);
+
+      protected internal override void OnPaneClosed(Pane pane) => Heard.Add("closed " + pane.Caption);
+    }
+
+    public class SaveButton : Button
+    {
+      public static int Clicks;
+      public static bool Busy;
+
+      protected internal override void OnUpdate() => Enabled = !Busy;
+
+      protected internal override void OnClick() => Clicks++;
+    }
+
+    public class TestTool : Tool
+    {
+      public readonly List<bool> Activations = new List<bool>();
+
+      protected internal override Task OnActivateAsync(bool active)
+      {
+        Activations.Add(active);
+        return Task.CompletedTask;
+      }
+    }
+
+    public class TestPane : Pane
+    {
+      public TestPane(string caption) { Caption = caption; }
+    }
+
+    public class TestDockPane : DockPane
+    {
+      public static int Created;
+
+      public TestDockPane() { Created++; }
+    }
+
+    private static string Name<T>() => typeof(T).FullName;
+
+    private static void Configure()
+    {
+      Model.Reset();
+      TestModule.Created = 0;
+      TestModule.Refuse = false;
+      SaveButton.Clicks = 0;
+      SaveButton.Busy = false;
+      TestDockPane.Created = 0;
+      var config = XDocument.Parse($@"
+<ArcGIS>
+  <conditions>
+    <insertCondition id='canSave'>
+      <and><state id='projectOpen'/><not><state id='readOnly'/></not></and>
+    </insertCondition>
+  </conditions>
+  <modules>
+    <insertModule id='test_module' className='{Name<TestModule>()}'>
+      <controls>
+        <button id='test_save' className='{Name<SaveButton>()}' caption='Save' condition='canSave'/>
+        <tool id='test_tool_a' className='{Name<TestTool>()}'/>
+        <tool id='test_tool_b' className='{Name<TestTool>()}' condition='mapOpen'/>
+      </controls>
+      <panes><pane id='test_pane' className='{Name<TestPane>()}'/></panes>
+      <dockPanes><dockPane id='test_dock' className='{Name<TestDockPane>()}' caption='Contents'/></dockPanes>
+    </insertModule>
+  </modules>
+</ArcGIS>");
+      Model.CustomizationRegistry.AddConfiguration(config, null);
+    }
+
+    [Fact]
+    public void FindModule_CreatesTheConfiguredModuleOnceOnFirstUse()
+    {
+      Configure();
+
+      Module first = Model.FindModule("test_module");
+      Module second = Model.FindModule("test_module");
+
+      Assert.IsType<TestModule>(first);
+      Assert.Same(first, second);
+      Assert.Equal("test_module", first.ID);
+      Assert.Equal(1, TestModule.Created);
+      Assert.Null(Model.FindModule("no_such_module"));
+    }
+
+    [Fact]
+    public void FindModule_DoesNotKeepAModuleThatFailsToStart()
+    {
+      Configure();
+      TestModule.Refuse = true;
+
+      Assert.Null(Model.FindModule("test_module"));
+      TestModule.Refuse = false;
+      Assert.NotNull(Model.FindModule("test_module"));
+      Assert.Equal(2, TestModule.Created);
+    }
+
+    [Fact]
+    public void Command_RunsOnlyWhileItsConditionHoldsAndItsUpdateAllows()
+    {
+      Configure();
+
+      Assert.False(Model.ExecuteCommand("test_save"));
+      Model.State.Activate("projectOpen");
+      Assert.True(Model.ExecuteCommand("test_save"));
+      Model.State.Activate("readOnly");
+      Assert.False(Model.ExecuteCommand("test_save"));
+      Model.State.Deactivate("readOnly");
+      SaveButton.Busy = true;
+      Assert.False(Model.ExecuteCommand("test_save"));
+
+      Assert.Equal(1, SaveButton.Clicks);
+    }
+
+    [Fact]
+    public void Condition_CombinesStatesWithAndOrNot()
+    {
+      var condition = new Condition(XElement.Parse(
+        "<insertCondition id='c'><and><or><state id='a'/><state id='b'/></or><not><state id='c'/><state id='d'/></not></and><state id='e'/></insertCondition>"));
+      bool Eval(params string[] on) => condition.Evaluate(s => Array.IndexOf(on, s) >= 0);
+
+      Assert.True(Eval("b"));
+      Assert.False(Eval("b", "d"));
+      Assert.False(Eval());
+      Assert.True(Eval("c", "e"));
+      Assert.Throws<FormatException>(() => new Condition(XElement.Parse("<c><xor/></c>")).Evaluate(s => true));
+    }
+
+    [Fact]
+    public void Panes_CreateActivatesAndCloseActivatesThePaneOpenedBefore()
+    {
+      Configure();
+      var module = (TestModule)Model.FindModule("test_module");
+
+      Pane map = Model.Panes.Create("test_pane", "Map");
+      Pane layout = Model.Panes.Create("test_pane", "Layout");
+      Assert.Same(layout, Model.Panes.ActivePane);
+      Assert.NotEqual(map.InstanceID, layout.InstanceID);
+
+      layout.Close();
+
+      Assert.Same(map, Model.Panes.ActivePane);
+      Assert.True(layout.IsClosed);
+      Assert.Single(Model.Panes.Find("test_pane"));
+      Assert.Equal(new[] { "activated Map", "activated Layout", "closed Layout", "activated Map" }, module.Heard);
+      Assert.Throws<ArgumentException>(() => Model.Panes.Create("no_such_pane"));
+    }
+
+    [Fact]
+    public void PaneState_CountsForConditionsOnlyWhileThePaneIsActive()
+    {
+      Configure();
+      Pane map = Model.Panes.Create("test_pane", "Map");
+      map.State.Activate("mapOpen");
+      Assert.True(Model.IsConditionTrue("mapOpen"));
+
+      Model.Panes.Create("test_pane", "Table");
+
+      Assert.False(Model.IsConditionTrue("mapOpen"));
+    }
+
+    [Fact]
+    public void DockPane_IsMadeOnceWithItsConfiguredCaption()
+    {
+      Configure();
+
+      DockPane dockPane = Model.DockPaneManager.Find("test_dock");
+
+      Assert.Same(dockPane, Model.DockPaneManager.Find("test_dock"));
+      Assert.Equal("Contents", dockPane.Caption);
+      Assert.Equal(1, TestDockPane.Created);
+      Assert.True(Model.DockPaneManager.IsDockPaneCreated("test_dock"));
+      Assert.Null(Model.DockPaneManager.Find("no_such_dock"));
+    }
+
+    [Fact]
+    public async Task SetCurrentTool_DeactivatesThePreviousToolAndRefusesAToolWhoseConditionIsFalse()
+    {
+      Configure();
+
+      Assert.True(await Model.SetCurrentToolAsync("test_tool_a"));
+      var toolA = (TestTool)Model.CurrentTool;
+      Assert.False(await Model.SetCurrentToolAsync("test_tool_b"));
+      Assert.Same(toolA, Model.CurrentTool);
+
+      Model.State.Activate("mapOpen");
+      Assert.True(await Model.SetCurrentToolAsync("test_tool_b"));
+
+      Assert.Equal(new[] { true, false }, toolA.Activations);
+      Assert.Equal(new[] { true }, ((TestTool)Model.CurrentTool).Activations);
+      Assert.Equal("test_tool_b", Model.CurrentTool.ID);
+    }
+  }
+}

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using ArcGIS.Desktop.Framework.Contracts;
+using Xunit;
+
+namespace Tests.ArcGISDesktop
+{
+  public class PlugInTests
+  {
+    private class RecentMenu : DynamicMenu
+    {
+      public readonly List<string> Opened = new List<string>();
+      public int ClickedIndex = -1;
+
+      protected internal override void OnPopup()
+      {
+        Add("Open A", null, false, true, false, new System.Action<string>(p => Opened.Add(p)), "a.aprx");
+        AddSeparator();
+        Add("Clear list");
+      }
+
+      protected internal override void OnClick(int index) => ClickedIndex = index;
+    }
+
+    private class Item : PropertyChangedBase
+    {
+      private string _name;
+
+      public string Name { get => _name; set => SetProperty(ref _name, value, () => Name); }
+    }
+
+    [Fact]
+    public void DynamicMenu_RebuildsItsItemsOnPopupAndRunsTheChosenOne()
+    {
+      var menu = new RecentMenu();
+
+      menu.Popup();
+      menu.Popup();
+      menu.Click(0);
+      menu.Click(1);
+      menu.Click(2);
+
+      Assert.Equal(3, menu.Items.Count);
+      Assert.Equal(new[] { "a.aprx" }, menu.Opened);
+      Assert.Equal(2, menu.ClickedIndex);
+    }
+
+    [Fact]
+    public void SetProperty_RaisesPropertyChangedOnlyWhenTheValueChanges()
+    {
+      var item = new Item();
+      var raised = new List<string>();
+      ((INotifyPropertyChanged)item).PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+
+      item.Name = "Roads";
+      item.Name = "Roads";
+      item.Name = "Rivers";
+
+      Assert.Equal(new[] { "Name", "Name" }, raised);
+    }
+  }
+}
