@@ -60,6 +60,15 @@ namespace dalraRa.ReportingCoreBase
     /// </summary>
     public class ImageObject : ExternalObject
     {
+        public static readonly ReportProperty NameProperty = ReportProperty.Register(
+            "Name", typeof(string), typeof(ImageObject), "Image");
+
+        public string Name
+        {
+            get { return (string)GetValue(NameProperty); }
+            set { SetValue(NameProperty, value); }
+        }
+
         /// <summary>
         /// An image in a cell; one in a section's objects floats.
         /// </summary>

@@ -66,12 +66,19 @@ namespace dalraRa.ReportingCoreBase
     public enum SectionType
     {
         Details,
-        Natural = Details,
         Group,
         PageHeader,
         PageFooter,
         DetailsHeader,
-        Tabular = DetailsHeader,
+        /// <summary>
+        /// Rows of a query laid out one after another, at the depth of the group of that query.
+        /// </summary>
+        Tabular,
+        /// <summary>
+        /// A section that follows the data as it comes, such as the empty section of a report
+        /// without data.
+        /// </summary>
+        Natural,
     }
 
     public enum SortOrder
@@ -115,12 +122,20 @@ namespace dalraRa.ReportingCoreBase
         NoPageHeaderFooter = 2,
     }
 
+    /// <summary>
+    /// The horizontal alignment of text. The names with a vertical part are the codes of the page
+    /// exporter; the first three stand for Left, Center and Right.
+    /// </summary>
     public enum TextAlignment
     {
         Left,
         Right,
         Center,
         Justify,
+        Left_Top = Left,
+        Center_Center = Center,
+        Right_Bottom = Right,
+        Left_Bottom = 4,
     }
 
     public enum HorizontalAlignment

@@ -27,6 +27,27 @@ namespace dalraRa.ReportingCoreBase
         }
 
         /// <summary>
+        /// Cuts a sequence into arrays of size items; the last may be shorter.
+        /// </summary>
+        public static IEnumerable<T[]> Split<T>(this IEnumerable<T> items, int size)
+        {
+            if (size <= 0)
+                throw new ArgumentOutOfRangeException(nameof(size));
+            var chunk = new List<T>(size);
+            foreach (T item in items)
+            {
+                chunk.Add(item);
+                if (chunk.Count == size)
+                {
+                    yield return chunk.ToArray();
+                    chunk.Clear();
+                }
+            }
+            if (chunk.Count > 0)
+                yield return chunk.ToArray();
+        }
+
+        /// <summary>
         /// The position of the first item equal to value, or -1.
         /// </summary>
         public static int IndexOf<T>(this IEnumerable<T> items, T value)

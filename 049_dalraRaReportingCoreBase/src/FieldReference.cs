@@ -10,6 +10,14 @@ namespace dalraRa.ReportingCoreBase
     {
         public static readonly FieldReference Empty = new FieldReference();
 
+        /// <summary>
+        /// A field of the main table.
+        /// </summary>
+        public FieldReference(string name)
+            : this(null, name)
+        {
+        }
+
         public FieldReference(string table, string name)
         {
             Table = table;

@@ -40,6 +40,34 @@ namespace dalraRa.ReportingCoreBase
             }
         }
 
+        /// <summary>
+        /// A name like the given one that no file of the container has yet: "image.bin", then
+        /// "image1.bin", "image2.bin"...
+        /// </summary>
+        public string GetFreeName(string name)
+        {
+            string baseName = Path.GetFileNameWithoutExtension(name);
+            string extension = Path.GetExtension(name);
+            string result = name;
+            for (int i = 1; Contains(result); i++)
+            {
+                result = baseName + i.ToString(System.Globalization.CultureInfo.InvariantCulture) + extension;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Copies a file of another container into this one under a name of its own.
+        /// </summary>
+        public void Copy(FileContainer source, string sourceName, string targetName)
+        {
+            using (Stream input = source.OpenRead(sourceName))
+            using (Stream output = Create(targetName))
+            {
+                input.CopyTo(output);
+            }
+        }
+
         public void WriteAllBytes(string name, byte[] bytes)
         {
             using (Stream stream = Create(name))

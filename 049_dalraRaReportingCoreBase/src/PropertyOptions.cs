@@ -45,15 +45,4 @@ namespace dalraRa.ReportingCoreBase
     {
         void OnPropertyChanged(ReportElement sender, ReportProperty property);
     }
-
-    /// <summary>
-    /// Lets the host cancel a report that is being written; the writers ask it between rows.
-    /// </summary>
-    public interface IBAReportingCancelTrackerManaged
-    {
-        /// <summary>
-        /// Throws when the host has asked to cancel.
-        /// </summary>
-        void CheckCancelAndThrow();
-    }
 }

@@ -30,6 +30,94 @@ namespace dalraRa.ReportingCoreBase
 
         public IDictionary<string, string> Variables { get; private set; }
 
+        // The report's settings are report variables of these names.
+
+        public string Title
+        {
+            get { return GetVariable("Title"); }
+            set { Variables["Title"] = value; }
+        }
+
+        public string Subtitle
+        {
+            get { return GetVariable("Subtitle"); }
+            set { Variables["Subtitle"] = value; }
+        }
+
+        public string Subtitle2
+        {
+            get { return GetVariable("Subtitle2"); }
+            set { Variables["Subtitle2"] = value; }
+        }
+
+        public string TemplateName
+        {
+            get { return GetVariable("TemplateName"); }
+            set { Variables["TemplateName"] = value; }
+        }
+
+        public string ReportType
+        {
+            get { return GetVariable("ReportType"); }
+            set { Variables["ReportType"] = value; }
+        }
+
+        /// <summary>
+        /// The format of currency values, e.g. "$0.00;($0.00)"; its '0' stands for the number.
+        /// </summary>
+        public string CurrencyFormat
+        {
+            get { return GetVariable("CurrencyFormat"); }
+            set { Variables["CurrencyFormat"] = value; }
+        }
+
+        /// <summary>
+        /// The culture of dates and numbers, from the "Culture" variable (e.g. "en-US"); null
+        /// when the data names none.
+        /// </summary>
+        public System.Globalization.CultureInfo Culture
+        {
+            get
+            {
+                string name = GetVariable("Culture");
+                return string.IsNullOrEmpty(name) ? null : System.Globalization.CultureInfo.GetCultureInfo(name);
+            }
+            set { Variables["Culture"] = value?.Name; }
+        }
+
+        /// <summary>
+        /// The resolution of page output, 96 unless the data sets one.
+        /// </summary>
+        public uint ReportPageDPI
+        {
+            get { return uint.TryParse(GetVariable("ReportPageDPI"), out uint dpi) ? dpi : 96; }
+            set { Variables["ReportPageDPI"] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+        }
+
+        /// <summary>
+        /// The resolution of chart images, 96 unless the data sets one.
+        /// </summary>
+        public int ChartImageDpi
+        {
+            get { return int.TryParse(GetVariable("ChartImageDpi"), out int dpi) ? dpi : 96; }
+            set { Variables["ChartImageDpi"] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+        }
+
+        /// <summary>
+        /// The image format of charts, "png" unless the data sets one.
+        /// </summary>
+        public string ChartImageFormat
+        {
+            get { return GetVariable("ChartImageFormat") ?? "png"; }
+            set { Variables["ChartImageFormat"] = value; }
+        }
+
+        private string GetVariable(string name)
+        {
+            string value;
+            return Variables.TryGetValue(name, out value) ? value : null;
+        }
+
         /// <summary>
         /// Gets a table by name; throws when the data has no such table.
         /// </summary>
@@ -132,6 +220,8 @@ namespace dalraRa.ReportingCoreBase
                 rows.TryGetValue(string.IsNullOrEmpty(field.Table) ? main.Name : field.Table, out row);
                 return row;
             }
+
+            public override IEnumerable<ReportDataColumn> Columns => rows.Values.SelectMany(r => r.Table.Columns);
         }
     }
 
@@ -140,6 +230,20 @@ namespace dalraRa.ReportingCoreBase
     /// </summary>
     public abstract class DataRecord
     {
+        /// <summary>
+        /// The columns of the record's rows, the main table's first.
+        /// </summary>
+        public virtual IEnumerable<ReportDataColumn> Columns => Enumerable.Empty<ReportDataColumn>();
+
+        /// <summary>
+        /// The column of a field, or null when the record has no such column.
+        /// </summary>
+        public ReportDataColumn GetColumn(FieldReference field)
+        {
+            var row = GetRow(field);
+            return row == null ? null : row.Table.Columns[field.Name];
+        }
+
         /// <summary>
         /// The row that holds the field's table, or null.
         /// </summary>
@@ -159,6 +263,17 @@ namespace dalraRa.ReportingCoreBase
         {
             var row = GetRow(field);
             return row == null ? null : row.GetValue(field.Name);
+        }
+    }
+
+    /// <summary>
+    /// A record without rows: every field is missing from it.
+    /// </summary>
+    public class EmptyRecord : DataRecord
+    {
+        protected override ReportDataRow GetRow(FieldReference field)
+        {
+            return null;
         }
     }
 
@@ -185,6 +300,8 @@ namespace dalraRa.ReportingCoreBase
             }
             return null;
         }
+
+        public override IEnumerable<ReportDataColumn> Columns => row.Table.Columns;
     }
 
     /// <summary>

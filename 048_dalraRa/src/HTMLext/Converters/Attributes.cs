@@ -70,7 +70,7 @@ public class Attributes
 
 		// Parsing goes through the shared reporting utility, so the accepted float format is
 		// whatever that method allows.
-		return !dalraRa.ReportingCoreBase.Utilities.TryParse(diction[name], out var value) ? def : value;
+		return !dalraRa.ReportingCoreBase.Utilities.TryParse(diction[name], out float value) ? def : value;
 	}
 
 	public int GetInt(string name, int def)

@@ -37,7 +37,7 @@ public class CalcData
 				// Raw text is keyed in lower case for GetString, while numeric values keep the
 				// original case for GetValue.
 				sourData[name.ToLower()] = value;
-				if (dalraRa.ReportingCoreBase.Utilities.TryParse(value, out var d) &&
+				if (dalraRa.ReportingCoreBase.Utilities.TryParse(value, out double d) &&
 				    !calcData.ContainsKey(name))
 				{
 					// The catch skips any element that throws, so one bad field does not stop the
@@ -100,7 +100,7 @@ public class CalcData
 		}
 
 		// A key that is neither a known variable nor a number yields 0.
-		return !dalraRa.ReportingCoreBase.Utilities.TryParse(key, out var r) ? 0.0 : r;
+		return !dalraRa.ReportingCoreBase.Utilities.TryParse(key, out double r) ? 0.0 : r;
 	}
 
 	/// <summary>

@@ -4,6 +4,10 @@ namespace HTMLext.Converters;
 
 public static class Utilities
 {
+	public static bool TryParse(string s, out double result) => dalraRa.ReportingCoreBase.Utilities.TryParse(s, out result);
+
+	public static bool TryParse(string s, out float result) => dalraRa.ReportingCoreBase.Utilities.TryParse(s, out result);
+
 	public static string TextToXml(string result)
 	{
 		// Text replacements are applied in order to the raw string, so an existing "&" is not

@@ -94,7 +94,7 @@ public class ExcelStyleSheetHelper
         m_cellFormat2Idx = new Cache<CellFormatKey, uint>(CreateCellFormatId);
     }
 
-    public void SetCellStyle(Cell excelCell, TableCell tableCell, string numberFormat)
+    public void SetCellStyle(Cell excelCell, TableCell tableCell, string numberFormat = null)
     {
         excelCell.StyleIndex = GetCellFormatID(tableCell, numberFormat);
     }
@@ -359,7 +359,7 @@ public class ExcelStyleSheetHelper
         return id;
     }
 
-    private Border CreateBorder(Thick cellBorder, BorderStyleValues style = BorderStyleValues.Thick)
+    private Border CreateBorder(Thick cellBorder, BorderStyleValues? style = null)
     {
         Border border = new Border();
 
@@ -374,7 +374,7 @@ public class ExcelStyleSheetHelper
             // same style and is black.
             if (thick != 0)
             {
-                borderSide.Style = style;
+                borderSide.Style = style ?? BorderStyleValues.Thick;
                 borderSide.Append(new DocumentFormat.OpenXml.Spreadsheet.Color() { Rgb = "FF000000" });
                 border.Append(borderSide);
             }
@@ -407,7 +407,7 @@ public class ExcelStyleSheetHelper
         return id;
     }
 
-    private uint GetBorderID(Thick cellBorder, BorderStyleValues style = BorderStyleValues.Thick)
+    private uint GetBorderID(Thick cellBorder, BorderStyleValues? style = null)
     {
         var hash = (uint)cellBorder.GetHashCode();
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using dalraRa.ReportingCoreBase;
-using dalraRa.ReportingCoreBase.Xml;
 
 namespace dalraRa.ReportingCore
 {

@@ -86,7 +86,7 @@ namespace dalraRa.ReportingCore
         FinalizeWorksheetPart(m_worksheetPart);
       }
 
-      m_excelDoc.Close();
+      m_excelDoc.Dispose();
       m_excelDoc = null;
 
       m_output.Close();
@@ -797,7 +797,7 @@ namespace dalraRa.ReportingCore
         new OneCellAnchor( 
             //Marks the starting position: column&row in terms of cell index, X&Y in terms pixels
             //beginning of new cell in terms of pixels        
-          new FromMarker( new ColumnId(colIdx.ToString()), new ColumnOffset(TwipsToEMUs(colOffset).ToString()),
+          new DocumentFormat.OpenXml.Drawing.Spreadsheet.FromMarker( new ColumnId(colIdx.ToString()), new ColumnOffset(TwipsToEMUs(colOffset).ToString()),
                           new RowId(rowIdx.ToString()), new RowOffset(TwipsToEMUs(rowOffset).ToString())),
         
           //Extent if an actual size of an image

@@ -116,7 +116,7 @@ namespace dalraRa.ReportingCore
         FinalizeWorksheetPart(m_worksheetPart);
       }
 
-      m_excelDoc.Close();
+      m_excelDoc.Dispose();
       m_excelDoc = null;
 
       m_output.Close();

@@ -124,7 +124,7 @@ namespace dalraRa.ReportingCore
 
             m_styleHelper.ApplyStyles();
 
-            document.Close();
+            document.Dispose();
             m_output.Close();
         }
 

@@ -542,9 +542,14 @@ namespace HTMLext.Converters.Excel
 
         public ExcelNode Father => father;
 
-        public IEnumerator GetEnumerator()
+        public List<ExcelNode>.Enumerator GetEnumerator()
         {
             return nodes.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         public ExcelNode this[int i]

@@ -1,5 +1,4 @@
 using HTMLext.Converters.Excel;
-using HTMLext.Converters.Utils;
 using Microsoft.Win32;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,5 @@
 using dalraRa.ReportingCoreBase;
 using HTMLext.Base;
-using HTMLext.Converters.Text;
-using HTMLext.Converters.Word;
 using System;
 using System.Xml.XPath;
 
