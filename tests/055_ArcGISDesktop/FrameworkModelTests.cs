@@ -13,7 +13,7 @@ namespace Tests.ArcGISDesktop
   [Collection("Framework model")]
   public class FrameworkModelTests
   {
-    public class TestModule : Module
+    internal class TestModule : Module
     {
       public static int Created;
       public static bool Refuse;
@@ -28,7 +28,7 @@ namespace Tests.ArcGISDesktop
       protected internal override void OnPaneClosed(Pane pane) => Heard.Add("closed " + pane.Caption);
     }
 
-    public class SaveButton : Button
+    internal class SaveButton : Button
     {
       public static int Clicks;
       public static bool Busy;
@@ -38,7 +38,7 @@ namespace Tests.ArcGISDesktop
       protected internal override void OnClick() => Clicks++;
     }
 
-    public class TestTool : Tool
+    internal class TestTool : Tool
     {
       public readonly List<bool> Activations = new List<bool>();
 
@@ -49,12 +49,12 @@ namespace Tests.ArcGISDesktop
       }
     }
 
-    public class TestPane : Pane
+    internal class TestPane : Pane
     {
       public TestPane(string caption) { Caption = caption; }
     }
 
-    public class TestDockPane : DockPane
+    internal class TestDockPane : DockPane
     {
       public static int Created;
 

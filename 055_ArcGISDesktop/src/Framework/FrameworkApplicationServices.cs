@@ -35,11 +35,18 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>The module of the ID, created from its configuration on first use; null if none.</summary>
     public static Module FindModule(string id) => Model.FindModule(id);
 
+    /// <summary>The direction of the application's text: right to left for a right-to-left UI language.</summary>
+    public static FlowDirection FlowDirection =>
+      System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
+
     /// <summary>The current tool's ID, or null.</summary>
     public static string CurrentTool => Model.CurrentTool?.ID;
 
     /// <summary>Makes the tool of the ID current (null: none).</summary>
     public static Task<bool> SetCurrentToolAsync(string toolID) => Model.SetCurrentToolAsync(toolID);
+
+    /// <summary>The configured command of the ID as a wrapper (its plug-in, made on first use); null if none.</summary>
+    public static IPlugInWrapper GetPlugInWrapper(string id, bool searchSubcomponents = false) => Model.GetPlugInWrapper(id, searchSubcomponents);
 
     internal static CustomizationRegistry CustomizationRegistry => Model.CustomizationRegistry;
 

@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// condition, and refreshes it: <see cref="Update"/> disables it while its condition is false,
   /// else lets <see cref="OnUpdate"/> decide.
   /// </summary>
-  public abstract class PlugIn : PropertyChangedBase
+  public abstract class PlugIn : PropertyChangedBase, IPlugInWrapper
   {
     private string _caption = string.Empty;
     private string _tooltip = string.Empty;
@@ -37,6 +37,8 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public bool IsChecked { get => _isChecked; set => SetProperty(ref _isChecked, value); }
     public object LargeImage { get => _largeImage; set => SetProperty(ref _largeImage, value); }
     public object SmallImage { get => _smallImage; set => SetProperty(ref _smallImage, value); }
+
+    bool IPlugInWrapper.Checked { get => IsChecked; set => IsChecked = value; }
 
     /// <summary>Called when the framework refreshes its commands; sets Enabled, IsChecked, Caption...</summary>
     protected internal virtual void OnUpdate()

@@ -68,8 +68,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
     }
   }
 
-  /// <summary>Base class of the framework's view models.</summary>
-  public abstract class ViewModelBase : PropertyChangedBase
+  /// <summary>Base class of the framework's view models; the dialog manager links each to its view.</summary>
+  public abstract class ViewModelBase : PropertyChangedBase, IView
   {
+    private System.Windows.Controls.ContentControl _view;
+
+    System.Windows.Controls.ContentControl IView.View { get => _view; set => _view = value; }
   }
 }

@@ -109,6 +109,12 @@ namespace ArcGIS.Desktop.Internal.Framework
       return _registry.IsConditionTrue(conditionID, s => _state.Contains(s) || (active != null && active.State.Contains(s)));
     }
 
+    /// <summary>
+    /// The plug-in of the configured command (made on first use) as a wrapper; null when no
+    /// command of the ID is configured.
+    /// </summary>
+    public static IPlugInWrapper GetPlugInWrapper(string id, bool searchSubcomponents = false) => _commands.GetPlugIn(id);
+
     /// <summary>Refreshes every command made so far against its condition.</summary>
     internal static void UpdateCommands() => _commands.Update(IsConditionTrue);
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 
@@ -9,9 +12,40 @@ namespace ArcGIS.Desktop.Internal.Framework.Metro
   /// </summary>
   public class MetroWindow : Window
   {
+    private static readonly Dictionary<string, Rect> _savedPositions = new Dictionary<string, Rect>();
+
     public MetroWindow()
     {
       ShowInTaskbar = false;
+    }
+
+    /// <summary>
+    /// When true the window opens where a window of its kind was last closed (for the rest of
+    /// the session); a position set in code turns it off.
+    /// </summary>
+    public bool SaveWindowPosition { get; set; } = true;
+
+    protected override void OnSourceInitialized(EventArgs e)
+    {
+      base.OnSourceInitialized(e);
+      if (SaveWindowPosition && _savedPositions.TryGetValue(GetType().FullName, out Rect bounds))
+      {
+        WindowStartupLocation = WindowStartupLocation.Manual;
+        Left = bounds.Left;
+        Top = bounds.Top;
+        if (SizeToContent == SizeToContent.Manual)
+        {
+          Width = bounds.Width;
+          Height = bounds.Height;
+        }
+      }
+    }
+
+    protected override void OnClosing(CancelEventArgs e)
+    {
+      base.OnClosing(e);
+      if (!e.Cancel && SaveWindowPosition)
+        _savedPositions[GetType().FullName] = new Rect(Left, Top, ActualWidth, ActualHeight);
     }
 
     /// <summary>
