@@ -1,6 +1,5 @@
 using System;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Interop;
 using ArcGIS.Core.Internal.Arcade;
 
 namespace ArcGIS.Core.Arcade

@@ -13,7 +13,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core;
 using ArcGIS.Core.Internal;
-using ArcGIS.Shared.Internal.Events;
 namespace ArcGIS.Core.CIM
 {
 	/// <summary>

@@ -12,7 +12,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Information;
 using WinColor = System.Windows.Media.Color;
 using WinBrush = System.Windows.Media.Brush;
 using WPFrames = System.Windows;

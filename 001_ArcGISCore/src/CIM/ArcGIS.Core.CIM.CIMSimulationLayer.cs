@@ -4,7 +4,6 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Information;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;

@@ -12,10 +12,8 @@ using ArcGIS.Core.Data;
 using ArcGIS.Shared.Internal;
 using ArcGIS.Core.Internal;
 using ArcGIS.Shared.Internal.CIM;
-using ArcGIS.Core.Internal.DAML;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Time;
 using ArcGIS.Core.CIM;
 namespace ArcGIS.Core.CIM
 {

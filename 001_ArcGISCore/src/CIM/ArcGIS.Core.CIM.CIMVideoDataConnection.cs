@@ -5,10 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Xml = System.Xml;
-using ArcGIS.Core.CIM.Extensions;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.ProObjectModelUtilities;
 
 namespace ArcGIS.Core.CIM
 {

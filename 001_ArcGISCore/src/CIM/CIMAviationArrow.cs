@@ -5,7 +5,6 @@ using System.Xml;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Shared.Internal.CIM;
-using ArcGIS.Shared.Internal.MapDisplay.ViewShare;
 
 namespace ArcGIS.Core.CIM
 {

@@ -9,9 +9,8 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Events.Publish;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Shared.Internal.CIM;
 
 namespace ArcGIS.Core.CIM

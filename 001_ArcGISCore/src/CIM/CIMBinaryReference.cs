@@ -3,7 +3,6 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
-using ESRI.ArcGIS.Client.Geometry;
 using System;
 using System.IO;
 using System.Xml;

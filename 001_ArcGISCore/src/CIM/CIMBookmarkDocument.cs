@@ -2,7 +2,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
-using ESRI.ArcGIS.Client.Geometry;
 using System;
 using System.IO;
 using System.Xml;

@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Framework;
 using ArcGIS.Shared.Internal.CIM;
 
 

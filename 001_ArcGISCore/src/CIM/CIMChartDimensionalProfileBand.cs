@@ -3,16 +3,11 @@ using System.Xml;
 
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Shared.Interop;
 using Newtonsoft.Json.Linq;
 
 using ArcGIS.Shared;
-using ArcGIS.Shared.Data;
-using ArcGIS.Shared.Geometry;
-using ArcGIS.Core.Internal.CompilerServices;
 using ArcGIS.Shared.Internal.CIM;
 
-using ArcGIS.Core.CIM.Helpers;
 using System.IO;
 using System.Linq.Expressions;
 using ArcGIS.Core.Internal.CIM;

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Newtonsoft.Json.Linq;
 
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Serialization;
 using ArcGIS.Shared.Internal.CIM;
 
 namespace ArcGIS.Core.CIM

@@ -108,9 +108,9 @@ namespace ArcGIS.Core.CIM
 			// output.
 			base.WriteXmlElements(writer);
 
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.CIMColor>(writer, _xml_element_FromColor, _fromColor, false);
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.CIMColor>(writer, _xml_element_ToColor, _toColor, false);
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_PrimitiveName, _primitiveName, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.CIMColor>(writer, _xml_element_FromColor, _fromColor, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.CIMColor>(writer, _xml_element_ToColor, _toColor, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_PrimitiveName, _primitiveName, false);
 		}
 
 		#endregion

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Xml;
 using ArcGIS.Shared.Internal.CIM;
-using ArcGIS.Shared.Internal.MapAuthoring;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.CIM;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Shared.Data;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
 

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Xml; //Needed for XML Serialization
 using Newtonsoft.Json.Linq; //For serialization
-using ArcGIS.Core.CIM.Internal;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM; 
 

@@ -9,15 +9,11 @@ using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ArcGIS.Core.Data.UtilityNetwork.CIM;
 using ArcGIS.Core.Geometry;
-using ESRI.ArcGIS.Client.Geometry;
 using System.Security.Cryptography;
 using System.Runtime.InteropServices;
-using ArcGIS.Core.Internal.CIM.ClientDependencies;
 using ArcGIS.Core.Data.NetworkDiagrams;
 using ArcGIS.Core.Events;
-using ArcGIS.Core.Internal.CIM.JSONConverters;
 
 namespace ArcGIS.Core.CIM
 {

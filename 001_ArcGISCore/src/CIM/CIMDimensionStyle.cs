@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.CIM.Internal;
 
 using ProJsonUtils = ArcGIS.Core.Internal.CIM.JsonUtils;
 using SharedJObjectExtensions = ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions;

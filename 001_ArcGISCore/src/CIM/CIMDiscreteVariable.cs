@@ -100,7 +100,7 @@ namespace ArcGIS.Core.CIM
             writer.WriteElement(_xml_element_AllowMultiple, _allowMultiple);
         }
 
-        internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+        internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
         {
             base.Serialize(jObject, settings);
 
@@ -111,7 +111,7 @@ namespace ArcGIS.Core.CIM
             jObject.AddValueProperty(_json_property_allowMultiple, _allowMultiple, default(bool), settings);
         }
 
-        internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+        internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
         {
             base.Deserialize(jObject, settings);
 
@@ -121,12 +121,12 @@ namespace ArcGIS.Core.CIM
             JsonUtils.TrySetSimpleMember(jObject, _json_property_allowMultiple, ref _allowMultiple);
         }
 
-        public static CIMDiscreteVariable FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+        public static CIMDiscreteVariable FromJson(string json, JsonDeserializationSettings settings = null)
         {
             return JsonUtils.FromJson<CIMDiscreteVariable>(json, settings);
         }
 
-        public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+        public override string ToJson(JsonSerializationSettings settings = null)
         {
             return JsonUtils.ToJson(this, settings);
         }

@@ -116,7 +116,7 @@ namespace ArcGIS.Core.CIM
             writer.WriteElement(_xml_element_MaxScale, _maxScale);
         }
 
-        internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+        internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
         {
             base.Serialize(jObject, settings);
 
@@ -128,7 +128,7 @@ namespace ArcGIS.Core.CIM
             jObject.AddValueProperty(_json_property_maxScale, _maxScale, default(double), settings);
         }
 
-        internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+        internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
         {
             base.Deserialize(jObject, settings);
 
@@ -140,12 +140,12 @@ namespace ArcGIS.Core.CIM
             JsonUtils.TrySetSimpleMember(jObject, _json_property_maxScale, ref _maxScale);
         }
 
-        public static CIMDisplayFilter FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+        public static CIMDisplayFilter FromJson(string json, JsonDeserializationSettings settings = null)
         {
             return JsonUtils.FromJson<CIMDisplayFilter>(json, settings);
         }
 
-        public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+        public override string ToJson(JsonSerializationSettings settings = null)
         {
             return JsonUtils.ToJson(this, settings);
         }

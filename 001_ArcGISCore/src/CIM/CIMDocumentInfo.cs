@@ -9,7 +9,6 @@ using System.ComponentModel;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Data.UtilityNetwork;
-using ArcGIS.Core.HostingServices;
 using ArcGIS.Core.Internal.Data;
 
 namespace ArcGIS.Core.CIM

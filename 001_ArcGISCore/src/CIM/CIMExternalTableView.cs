@@ -8,7 +8,6 @@ using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Data.UtilityNetwork;
-using ArcGIS.Core.HostingServices;
 using ArcGIS.Core.Internal.Data;
 
 namespace ArcGIS.Core.CIM

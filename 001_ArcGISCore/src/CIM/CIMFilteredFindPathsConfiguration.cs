@@ -3,8 +3,6 @@ using System.Xml;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
-using ArcGIS.Shared.Internal.Framework;
-using ArcGIS.Shared.Internal.Geometry;
 using Convert = System.Convert;
 using System.Collections.Concurrent;
 using System.Runtime.CompilerServices;

@@ -90,8 +90,8 @@ namespace ArcGIS.Core.CIM
 		{
 			base.WriteXmlElements(writer);
 
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteArrayElement<ArcGIS.Core.CIM.CIMColor>(writer, _xml_element_Colors, _colors, false);
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.FixedColorRampArrangementType>(writer, _xml_element_Arrangement, _arrangement, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteArrayElement<ArcGIS.Core.CIM.CIMColor>(writer, _xml_element_Colors, _colors, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.FixedColorRampArrangementType>(writer, _xml_element_Arrangement, _arrangement, false);
 		}
 
 		#endregion

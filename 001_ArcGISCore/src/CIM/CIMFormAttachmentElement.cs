@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Runtime.InteropServices.WindowsRuntime;
 using System.Xml;
 using System.Xml.Serialization;
 using ArcGIS.Shared.Internal.CIM;

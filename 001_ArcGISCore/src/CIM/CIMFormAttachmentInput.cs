@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 using System.IO;
-using System.Runtime.InteropServices.WindowsRuntime;
 using System.Xml;
 using System.Xml.Serialization;
 using ArcGIS.Shared.Internal.CIM;

@@ -1,5 +1,4 @@
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Shared.Interop;
 using Newtonsoft.Json.Linq;
 using System.IO;
 using System.Xml;

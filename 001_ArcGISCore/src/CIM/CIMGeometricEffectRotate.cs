@@ -5,7 +5,6 @@ using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Internal.Geometry; 
 using System.Runtime.InteropServices;
-using ArcGIS.Core.Internal.InteropServices;
 using ArcGIS.Core.Internal;
 using ArcGIS.Shared.Internal; 
 

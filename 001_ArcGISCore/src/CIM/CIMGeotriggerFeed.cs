@@ -8,8 +8,6 @@ using Newtonsoft.Json.Linq;
 using System.Xml;
 using ArcGIS.Shared.Internal.CIM;
 using System.IO;
-using ArcGIS.Core.Internal.Serialization;
-using ArcGIS.Core.Serialization;
 
 namespace ArcGIS.Core.CIM
 {

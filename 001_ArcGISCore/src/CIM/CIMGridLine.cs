@@ -4,7 +4,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Data;
 using System;
-using ArcGIS.Core.Internal.Geometry.ExtensionMethods;
 using ArcGIS.Shared.Internal.CIM;
 
 namespace ArcGIS.Core.CIM

@@ -9,13 +9,9 @@ using ProtoBuf;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data.UtilityNetwork;
-using ArcGIS.Core.Data.UtilityNetwork.Analysis;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.Raster;
-using ArcGIS.Core.SystemAndEnvironment;
-using ArcGIS.Core.Scripting;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Scripting.Attributes;
 
 namespace ArcGIS.Core.CIM
 {

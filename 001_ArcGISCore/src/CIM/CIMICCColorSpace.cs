@@ -59,7 +59,7 @@ namespace ArcGIS.Core.CIM
 		{
 			base.WriteXmlElements(writer);
 
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_URL, _uRL, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_URL, _uRL, false);
 		}
 
 		#endregion

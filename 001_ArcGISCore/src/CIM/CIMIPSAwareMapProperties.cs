@@ -196,7 +196,7 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Writes the derived members to a JSON Object.
 	  /// </summary>
-	  internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+	  internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
 	  {
 		base.Serialize(jObject, settings);
 
@@ -214,7 +214,7 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Reads the derived members from a JSON Object.
 	  /// </summary>
-	  internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+	  internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
 	  {
 		// Members whose JSON property is absent keep their current value, so a fresh object keeps
 		// its field initializers.
@@ -233,12 +233,12 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Hides the base FromJson so callers get this concrete type without casting.
 	  /// </summary>
-	  public static new CIMIPSAwareMapProperties FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+	  public static new CIMIPSAwareMapProperties FromJson(string json, JsonDeserializationSettings settings = null)
 	  {
 		  return ArcGIS.Shared.Internal.CIM.JsonUtils.FromJson<CIMIPSAwareMapProperties>(json, settings);
 		}
 
-	  public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+	  public override string ToJson(JsonSerializationSettings settings = null)
 	  {
 	    return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 	  }

@@ -176,7 +176,7 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Writes the derived members to a JSON Object.
 	  /// </summary>
-	  internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+	  internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
 	  {
 		// Each sub-configuration is added under its JSON name; settings are passed down so nested
 		// objects use the same options.
@@ -192,7 +192,7 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Reads the derived members from a JSON Object.
 	  /// </summary>
-	  internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+	  internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
 	  {
 		// Absent JSON properties leave the corresponding field unchanged.
 		base.Deserialize(jObject, settings);
@@ -203,12 +203,12 @@ namespace ArcGIS.Core.CIM
 		ArcGIS.Shared.Internal.CIM.JsonUtils.TrySetCIMObjectMember<CIMIPSGNSSConfiguration>(jObject, _json_property_gNSS, ref _gNSS, settings);
 		ArcGIS.Shared.Internal.CIM.JsonUtils.TrySetCIMObjectMember<CIMIPSAppleIPSConfiguration>(jObject, _json_property_appleIPS, ref _appleIPS, settings);
 	  }
-	  public static new CIMIPSConfiguration FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+	  public static new CIMIPSConfiguration FromJson(string json, JsonDeserializationSettings settings = null)
 	  {
 		  return ArcGIS.Shared.Internal.CIM.JsonUtils.FromJson<CIMIPSConfiguration>(json, settings);
 		}
 
-	  public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+	  public override string ToJson(JsonSerializationSettings settings = null)
 	  {
 	    return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 	  }

@@ -102,7 +102,7 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Writes the derived members to a JSON Object.
 	  /// </summary>
-	  internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+	  internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
 	  {
 		base.Serialize(jObject, settings);
 
@@ -113,19 +113,19 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Reads the derived members from a JSON Object.
 	  /// </summary>
-	  internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+	  internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
 	  {
 		base.Deserialize(jObject, settings);
 
 		// Set value type members.
 		ArcGIS.Shared.Internal.CIM.JsonUtils.TrySetSimpleMember<bool>(jObject, _json_property_enabled, ref _enabled);
 	  }
-	  public static new CIMIPSGNSSConfiguration FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+	  public static new CIMIPSGNSSConfiguration FromJson(string json, JsonDeserializationSettings settings = null)
 	  {
 		  return ArcGIS.Shared.Internal.CIM.JsonUtils.FromJson<CIMIPSGNSSConfiguration>(json, settings);
 		}
 
-	  public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+	  public override string ToJson(JsonSerializationSettings settings = null)
 	  {
 	    return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 	  }

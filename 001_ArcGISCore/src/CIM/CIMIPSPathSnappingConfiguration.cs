@@ -152,7 +152,7 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Writes the derived members to a JSON Object.
 	  /// </summary>
-	  internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+	  internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
 	  {
 		base.Serialize(jObject, settings);
 
@@ -169,7 +169,7 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Reads the derived members from a JSON Object.
 	  /// </summary>
-	  internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+	  internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
 	  {
 		base.Deserialize(jObject, settings);
 
@@ -181,12 +181,12 @@ namespace ArcGIS.Core.CIM
 		// External object members.
 		ProJsonUtils.TrySetExternalObjectMember<ArcGIS.Core.Geometry.LinearUnit>(jObject, _json_property_distanceUnit, ref _distanceUnit);
 	  }
-	  public static new CIMIPSPathSnappingConfiguration FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+	  public static new CIMIPSPathSnappingConfiguration FromJson(string json, JsonDeserializationSettings settings = null)
 	  {
 		  return ArcGIS.Shared.Internal.CIM.JsonUtils.FromJson<CIMIPSPathSnappingConfiguration>(json, settings);
 		}
 
-	  public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+	  public override string ToJson(JsonSerializationSettings settings = null)
 	  {
 	    return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 	  }

@@ -131,7 +131,7 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Writes the derived members to a JSON Object.
 	  /// </summary>
-	  internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+	  internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
 	  {
 		base.Serialize(jObject, settings);
 
@@ -143,7 +143,7 @@ namespace ArcGIS.Core.CIM
 	  /// <summary>
 	  /// Reads the derived members from a JSON Object.
 	  /// </summary>
-	  internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+	  internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
 	  {
 		// Absent properties leave the existing source unchanged instead of clearing it.
 		base.Deserialize(jObject, settings);
@@ -152,12 +152,12 @@ namespace ArcGIS.Core.CIM
 		ArcGIS.Shared.Internal.CIM.JsonUtils.TrySetCIMObjectMember<CIMPortalItem>(jObject, _json_property_portalItem, ref _portalItem, settings);
 		ArcGIS.Shared.Internal.CIM.JsonUtils.TrySetCIMObjectMember<CIMWorkspaceConnection>(jObject, _json_property_workspaceConnection, ref _workspaceConnection, settings);
 	  }
-	  public static new CIMIPSPositioningDataServiceProperties FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+	  public static new CIMIPSPositioningDataServiceProperties FromJson(string json, JsonDeserializationSettings settings = null)
 	  {
 		  return ArcGIS.Shared.Internal.CIM.JsonUtils.FromJson<CIMIPSPositioningDataServiceProperties>(json, settings);
 		}
 
-	  public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+	  public override string ToJson(JsonSerializationSettings settings = null)
 	  {
 	    return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 	  }

@@ -97,9 +97,9 @@ namespace ArcGIS.Core.CIM
 		protected override void WriteXmlElements(System.Xml.XmlWriter writer)
 		{
 			base.WriteXmlElements(writer);
-			ArcGIS.Shared.Internal.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_ImageURI, _imageURI, false);
-			ArcGIS.Shared.Internal.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_SourceURL, _sourceURL, false);
-			ArcGIS.Shared.Internal.CIM.XmlWriterExtensions.WriteElement<PresentationMediaContentFitType>(writer, _xml_element_FitType, _fitType, false);
+			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_ImageURI, _imageURI, false);
+			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_SourceURL, _sourceURL, false);
+			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<PresentationMediaContentFitType>(writer, _xml_element_FitType, _fitType, false);
 		}
 
 		internal override void Serialize(JObject jObject, JsonSerializationSettings settings)

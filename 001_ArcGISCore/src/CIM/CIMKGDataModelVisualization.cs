@@ -5,7 +5,6 @@ using System.IO;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.RuntimeCommon.CIM;
 
 namespace ArcGIS.Core.CIM
 {

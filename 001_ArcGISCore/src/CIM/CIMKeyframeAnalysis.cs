@@ -3,7 +3,6 @@ using System.Xml;
 using Newtonsoft.Json.Linq;
 using System;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Shared.Scripting;
 using ArcGIS.Shared.Internal.CIM;
 namespace ArcGIS.Core.CIM
 {

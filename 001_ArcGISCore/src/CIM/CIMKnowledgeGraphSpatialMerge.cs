@@ -5,11 +5,9 @@ using ArcGIS.Core.Internal.CIM;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Data.Relationship;
 using System.Linq.Expressions;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Data.UtilityNetwork;
-using ArcGIS.Core.Data.UtilityNetwork.Graph;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 
 namespace ArcGIS.Core.CIM

@@ -149,7 +149,7 @@ namespace ArcGIS.Core.CIM
 		#endregion Constants
 
 		#region Serialize/Deserialize
-		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, global::ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonSerializationSettings settings)
 		{
 			base.Serialize(jObject, settings);
 			jObject.AddValueProperty(_json_property_computationTimeBudget, _computationTimeBudget, 2D, settings);
@@ -159,7 +159,7 @@ namespace ArcGIS.Core.CIM
 			jObject.AddValueProperty(_json_property_autoComputeRepulsionRadius, _autoComputeRepulsionRadius, true, settings);
 			jObject.AddValueProperty(_json_property_repulsionRadiusMultiplier, _repulsionRadiusMultiplier, 1D, settings);
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, global::ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonDeserializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetSimpleMember(_json_property_computationTimeBudget, ref _computationTimeBudget);
@@ -172,11 +172,11 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMKnowledgeLinkChartOrganicLayoutSettings FromJson(string json, global::ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+		public static CIMKnowledgeLinkChartOrganicLayoutSettings FromJson(string json, global::JsonDeserializationSettings settings = null)
 		{
 			return json.FromJson<CIMKnowledgeLinkChartOrganicLayoutSettings>(settings);
 		}
-		public override string ToJson(global::ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+		public override string ToJson(global::JsonSerializationSettings settings = null)
 		{
 			return global::ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 		}

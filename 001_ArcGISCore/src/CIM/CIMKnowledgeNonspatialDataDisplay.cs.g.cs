@@ -44,12 +44,12 @@ namespace ArcGIS.Core.CIM
 		#endregion Constants
 
 		#region Serialize/Deserialize
-		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, global::ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonSerializationSettings settings)
 		{
 			base.Serialize(jObject, settings);
 			jObject[_json_property_mode] = _mode.ToString();
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, global::ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonDeserializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetEnumMember(_json_property_mode, ref _mode);
@@ -57,11 +57,11 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMKnowledgeNonspatialDataDisplay FromJson(string json, global::ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+		public static CIMKnowledgeNonspatialDataDisplay FromJson(string json, global::JsonDeserializationSettings settings = null)
 		{
 			return json.FromJson<CIMKnowledgeNonspatialDataDisplay>(settings);
 		}
-		public override string ToJson(global::ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+		public override string ToJson(global::JsonSerializationSettings settings = null)
 		{
 			return global::ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.IO;
 using Newtonsoft.Json.Linq;
-using ArcGIS.Shared.Internal.Framework;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
 

@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Data.Exceptions;
-using ArcGIS.Core.Rpc;
 using ArcGIS.Shared;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;

@@ -5,7 +5,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Shared.Internal.CIM;
-using ArcGIS.Shared.Internal.Geometry;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Xml;

@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json.Linq;
-using ArcGIS.Core.CIM.Internal;
 
 namespace ArcGIS.Core.CIM
 {

@@ -96,9 +96,9 @@ namespace ArcGIS.Core.CIM
 		protected override void WriteXmlElements(System.Xml.XmlWriter writer)
 		{
 			base.WriteXmlElements(writer);
-			ArcGIS.Shared.Internal.CIM.XmlWriterExtensions.WriteElement<CIMPresentationMapView>(writer, _xml_element_MapView ,  _mapView, false);
-			ArcGIS.Shared.Internal.CIM.XmlWriterExtensions.WriteElement<CIMPresentationMapRestingState>(writer, _xml_element_RestingState ,  _restingState, false);
-			ArcGIS.Shared.Internal.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_AutoPlayAnimationName, _autoPlayAnimationName, false);
+			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<CIMPresentationMapView>(writer, _xml_element_MapView ,  _mapView, false);
+			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<CIMPresentationMapRestingState>(writer, _xml_element_RestingState ,  _restingState, false);
+			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_AutoPlayAnimationName, _autoPlayAnimationName, false);
 		}
 
 		internal override void Serialize(JObject jObject, JsonSerializationSettings settings)

@@ -91,8 +91,8 @@ namespace ArcGIS.Core.CIM
 		{
 			base.WriteXmlElements(writer);
 
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteArrayElement<ArcGIS.Core.CIM.CIMColorRamp>(writer, _xml_element_ColorRamps, _colorRamps, false);
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteArrayElement<double>(writer, _xml_element_Weights, _weights, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteArrayElement<ArcGIS.Core.CIM.CIMColorRamp>(writer, _xml_element_ColorRamps, _colorRamps, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteArrayElement<double>(writer, _xml_element_Weights, _weights, false);
 		}
 
 		#endregion

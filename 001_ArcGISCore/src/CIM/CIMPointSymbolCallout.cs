@@ -1,8 +1,6 @@
 using System;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.CIM.Internal;
 using Newtonsoft.Json.Linq;
-using ArcGIS.Core.Internal.CompilerServices;
 using ArcGIS.Shared.Internal.CIM;
 using System.Xml.Serialization;
 using System.Xml;

@@ -85,8 +85,8 @@ namespace ArcGIS.Core.CIM
 		{
 			base.WriteXmlElements(writer);
 
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.ColorSpaceType>(writer, _xml_element_InterpolationSpace, _interpolationSpace, false);
-		    ArcGIS.Core.Internal.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.PolarDirection>(writer, _xml_element_PolarDirection, _polarDirection, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.ColorSpaceType>(writer, _xml_element_InterpolationSpace, _interpolationSpace, false);
+		    ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.PolarDirection>(writer, _xml_element_PolarDirection, _polarDirection, false);
 		}
 
 		#endregion

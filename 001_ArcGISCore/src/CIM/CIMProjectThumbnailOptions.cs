@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml;
 using System.IO;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Shared.Interop;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Shared.Internal.CIM;
 namespace ArcGIS.Core.CIM

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using ArcGIS.Shared.Interop;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
 using System.Diagnostics.CodeAnalysis;

@@ -3,7 +3,6 @@ using System.Xml;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ArcGIS.Core.Utility;
 using ArcGIS.Shared.Internal.CIM;
 
 namespace ArcGIS.Core.CIM

@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.CompilerServices;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Xml;
-using ArcGIS.Core.Internal.IO;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using JsonUtils = ArcGIS.Shared.Internal.CIM.JsonUtils;

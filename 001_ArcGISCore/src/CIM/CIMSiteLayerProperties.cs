@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Shared.Internal.Miscellaneous;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json.Linq;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.ComponentModel;
 
 using System.Diagnostics.CodeAnalysis;
-using ArcGIS.Shared.Attributes;
 
 using ArcGIS.Core.Internal.CIM;
 

@@ -4,7 +4,6 @@ using System.IO;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core;
-using ArcGIS.Core.CIM.ProJson;
 using ArcGIS.Shared.Internal.CIM;
 
 namespace ArcGIS.Core.CIM

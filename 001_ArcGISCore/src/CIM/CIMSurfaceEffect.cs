@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using ArcGIS.Shared.Attributes;
 using ArcGIS.Core.Internal.CIM;
 using ReflectionExtensions = ArcGIS.Shared.Internal.CIM.ReflectionExtensions;
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using System.IO;
-using ArcGIS.Core.CIM.IO;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 

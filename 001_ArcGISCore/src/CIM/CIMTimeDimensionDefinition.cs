@@ -6,7 +6,6 @@ using ArcGIS.Core.Data;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
-using ArcGIS.Shared.IO;
 using System.Runtime.Serialization.Json;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;

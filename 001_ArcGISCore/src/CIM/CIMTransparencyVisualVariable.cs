@@ -201,7 +201,7 @@ namespace ArcGIS.Core.CIM
     ///<param name="jObject">A <see href="http://www.newtonsoft.com/json/help/html/CreatingJObject.htm">JSON object</see> that should be used to store CIM members</param>
     ///<param name="settings">Controls the serialization process</param>
     ///<remarks>base method should be invoked first</remarks> 
-    internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+    internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
     {
       base.Serialize(jObject, settings);
       jObject.AddValueProperty(_json_property_field, _field, true);
@@ -221,7 +221,7 @@ namespace ArcGIS.Core.CIM
     ///<param name="jObject">A <see href="http://www.newtonsoft.com/json/help/html/CreatingJObject.htm">JSON object</see> that should be used to restore CIM members</param>
     ///<param name="settings">Controls the de-serialization process</param>
     ///<remarks>base method should be invoked first</remarks> 
-    internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+    internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
     {
       // Each TrySet call leaves the field unchanged when its property is absent, so missing
       // members keep their constructor defaults.
@@ -240,7 +240,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     /// <param name="json">A string containing the JSON representation of a CIMTransparencyVisualVariable instance</param>
     /// <param name="settings">Controls the de-serialization process</param>
-    public static CIMTransparencyVisualVariable FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+    public static CIMTransparencyVisualVariable FromJson(string json, JsonDeserializationSettings settings = null)
     {
       return ArcGIS.Shared.Internal.CIM.JsonUtils.FromJson<CIMTransparencyVisualVariable>(json, settings);
     }
@@ -250,7 +250,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     /// <param name="settings">Controls the serialization process</param>
     /// <returns>A string containing the JSON representation of a CIMTransparencyVisualVariable instance</returns> 
-    public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+    public override string ToJson(JsonSerializationSettings settings = null)
     {
       return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
     }

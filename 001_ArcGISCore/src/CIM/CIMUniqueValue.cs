@@ -79,7 +79,7 @@ namespace ArcGIS.Core.CIM
     ///<param name="jObject">A <see href="http://www.newtonsoft.com/json/help/html/CreatingJObject.htm">JSON object</see> that should be used to store CIM members</param>
     ///<param name="settings">Controls the serialization process</param>
     ///<remarks>base method should be invoked first</remarks> 
-    internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+    internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
     {
       base.Serialize(jObject, settings);
       // Serialized as a plain array of strings, not as CIM objects with their own type
@@ -91,7 +91,7 @@ namespace ArcGIS.Core.CIM
     ///<param name="jObject">A <see href="http://www.newtonsoft.com/json/help/html/CreatingJObject.htm">JSON object</see> that should be used to restore CIM members</param>
     ///<param name="settings">Controls the de-serialization process</param>
     ///<remarks>base method should be invoked first</remarks> 
-    internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+    internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
     {
       base.Deserialize(jObject, settings);
       jObject.TrySetSimpleArrayMember(_json_property_fieldValues, ref _fieldValues);
@@ -102,7 +102,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     /// <param name="json">A string containing the JSON representation of a CIMUniqueValue instance</param>
     /// <param name="settings">Controls the de-serialization process</param>
-    public static CIMUniqueValue FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+    public static CIMUniqueValue FromJson(string json, JsonDeserializationSettings settings = null)
     {
       return ArcGIS.Shared.Internal.CIM.JsonUtils.FromJson<CIMUniqueValue>(json, settings);
     }
@@ -112,7 +112,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     /// <param name="settings">Controls the serialization process</param>
     /// <returns>A string containing the JSON representation of a CIMUniqueValue instance</returns> 
-    public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+    public override string ToJson(JsonSerializationSettings settings = null)
     {
       return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
     }

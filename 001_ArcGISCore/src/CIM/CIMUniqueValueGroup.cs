@@ -87,7 +87,7 @@ namespace ArcGIS.Core.CIM
     ///<param name="jObject">A <see href="http://www.newtonsoft.com/json/help/html/CreatingJObject.htm">JSON object</see> that should be used to store CIM members</param>
     ///<param name="settings">Controls the serialization process</param>
     ///<remarks>base method should be invoked first</remarks> 
-    internal override void Serialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings)
+    internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
     {
       base.Serialize(jObject, settings);
       // Each class is serialized by its own Serialize override, including nested values and
@@ -101,7 +101,7 @@ namespace ArcGIS.Core.CIM
     ///<param name="jObject">A <see href="http://www.newtonsoft.com/json/help/html/CreatingJObject.htm">JSON object</see> that should be used to restore CIM members</param>
     ///<param name="settings">Controls the de-serialization process</param>
     ///<remarks>base method should be invoked first</remarks> 
-    internal override void Deserialize(JObject jObject, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings)
+    internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
     {
       base.Deserialize(jObject, settings);
       jObject.TrySetCIMObjectArrayMember(_json_property_classes, ref _classes, settings);
@@ -113,7 +113,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     /// <param name="json">A string containing the JSON representation of a CIMUniqueValueGroup instance</param>
     /// <param name="settings">Controls the de-serialization process</param>
-    public static CIMUniqueValueGroup FromJson(string json, ArcGIS.Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+    public static CIMUniqueValueGroup FromJson(string json, JsonDeserializationSettings settings = null)
     {
       return ArcGIS.Shared.Internal.CIM.JsonUtils.FromJson<CIMUniqueValueGroup>(json, settings);
     }
@@ -123,7 +123,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     /// <param name="settings">Controls the serialization process</param>
     /// <returns>A string containing the JSON representation of a CIMUniqueValueGroup instance</returns> 
-    public override string ToJson(ArcGIS.Shared.Internal.CIM.JsonSerializationSettings settings = null)
+    public override string ToJson(JsonSerializationSettings settings = null)
     {
       return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
     }

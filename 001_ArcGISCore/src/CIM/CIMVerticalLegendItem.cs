@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml;
 
-using ArcGIS.Core.CIM.Shared;
 using ArcGIS.Shared.Internal.CIM;
 using A = ArcGIS.Core.Internal.CIM;
 using N = Newtonsoft.Json.Linq;

@@ -1,4 +1,3 @@
-using ArcGIS.Core.CIM.Shared.Video;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;

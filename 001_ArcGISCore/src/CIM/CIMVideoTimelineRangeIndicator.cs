@@ -1,4 +1,3 @@
-using ArcGIS.Core.CIM.Shared.Video;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json.Linq;

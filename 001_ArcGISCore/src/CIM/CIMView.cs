@@ -7,7 +7,6 @@ using System.Xml;
 using ArcGIS.Core.Data;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Shared.Interop;
 using ArcGIS.Shared.Internal.CIM;
 
 namespace ArcGIS.Core.CIM

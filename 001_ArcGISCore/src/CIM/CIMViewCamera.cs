@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using System.Diagnostics.CodeAnalysis;
-using ArcGIS.Shared.Attributes;
 
 using ArcGIS.Core.Internal.CIM;
 

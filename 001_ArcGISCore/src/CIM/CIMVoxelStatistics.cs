@@ -1,6 +1,5 @@
 using ArcGIS.Core;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Serialization.Json;
 using Newtonsoft.Json.Linq;
 
 namespace ArcGIS.Core.CIM

@@ -12,7 +12,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using ArcGIS.Core;
 using System.IO;
-using ArcGIS.Shared.CIM.Internal;
 
 
 

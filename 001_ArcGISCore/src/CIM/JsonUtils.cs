@@ -2,6 +2,7 @@ using ArcGIS.Core.Geometry;
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
+using ArcGIS.Shared.Internal.CIM;
 using System.Xml.Serialization;
 using ArcGIS.Core.Internal.CIM;
 using System.Xml;
@@ -115,7 +116,7 @@ namespace ArcGIS.Core.CIM
         #region Simple
 
         // Simple property
-        public static bool TrySetSimpleMember<T>(JObject jObject, string memberName, ref T member)
+        public static bool TrySetSimpleMember<T>(this JObject jObject, string memberName, ref T member)
         {
             JToken memberVal;
             // Member lookup ignores case. A missing member or a JSON null leaves member as it was
@@ -131,7 +132,7 @@ namespace ArcGIS.Core.CIM
         // Object Properties. Used for Properties where the type of the Property 
         // cannot be defined at compile-time (ex: PropertiySet.Properties["value"])
         // The information needed to determine the type is stored in the json
-        public static bool TrySetObjectMember(JObject jObject, string memberName, ref object member)
+        public static bool TrySetObjectMember(this JObject jObject, string memberName, ref object member)
         {
             JToken memberVal;
             jObject.TryGetValue(memberName, StringComparison.OrdinalIgnoreCase, out memberVal);
@@ -148,7 +149,7 @@ namespace ArcGIS.Core.CIM
             return true;
         }
 
-        public static bool TrySetEnumMember<T>(JObject jObject, string memberName, ref T enumMember) where T : Enum
+        public static bool TrySetEnumMember<T>(this JObject jObject, string memberName, ref T enumMember) where T : Enum
         {
             string memberString = jObject.TryGetStringMember(memberName);
             if (String.IsNullOrEmpty(memberString))
@@ -159,7 +160,7 @@ namespace ArcGIS.Core.CIM
             return true;
         }
 
-        public static bool TrySetDateMember(JObject jObject, string memberName, ref DateTime member)
+        public static bool TrySetDateMember(this JObject jObject, string memberName, ref DateTime member)
         {
             JToken memberVal;
             jObject.TryGetValue(memberName, StringComparison.OrdinalIgnoreCase, out memberVal);
@@ -178,7 +179,7 @@ namespace ArcGIS.Core.CIM
 
         #region Object 
 
-        public static bool TrySetCIMObjectMember<T>(JObject jObject, string memberName, ref T objectMember, JsonDeserializationSettings settings)
+        public static bool TrySetCIMObjectMember<T>(this JObject jObject, string memberName, ref T objectMember, JsonDeserializationSettings settings)
             where T : CIMObject, ArcGIS.Core.Internal.CIM.IJsonSerializable
         {
             var member = jObject.TryGetCIMObjectMember<T>(memberName, settings);
@@ -189,7 +190,7 @@ namespace ArcGIS.Core.CIM
             return true;
         }
 
-        public static bool TrySetExternalObjectMember<T>(JObject jObject, string memberName, ref T objectMember) where T : class
+        public static bool TrySetExternalObjectMember<T>(this JObject jObject, string memberName, ref T objectMember) where T : class
         {
             var member = jObject.TryGetExternalObjectMember<T>(memberName);
             if (member == null)
@@ -204,7 +205,7 @@ namespace ArcGIS.Core.CIM
         #region Array
 
         // Simple arrays
-        public static bool TrySetSimpleArrayMember<T>(JObject jObject, string memberName, ref T[] arrayMember)
+        public static bool TrySetSimpleArrayMember<T>(this JObject jObject, string memberName, ref T[] arrayMember)
         {
             T[] val = jObject.TryGetSimpleArrayMember<T>(memberName);
             if (val == null)
@@ -215,7 +216,7 @@ namespace ArcGIS.Core.CIM
         }
 
         // Object array
-        public static bool TrySetCIMObjectArrayMember<T>(JObject jObject, string memberName, ref T[] arrayMember, JsonDeserializationSettings settings)
+        public static bool TrySetCIMObjectArrayMember<T>(this JObject jObject, string memberName, ref T[] arrayMember, JsonDeserializationSettings settings)
             where T : CIMObject, ArcGIS.Core.Internal.CIM.IJsonSerializable
         {
             T[] val = jObject.TryGetCIMObjectArrayMember<T>(memberName, settings);
@@ -227,7 +228,7 @@ namespace ArcGIS.Core.CIM
         }
 
         // Object array
-        public static bool TrySetExternalObjectArrayMember<T>(JObject jObject, string memberName, ref T[] arrayMember) where T : class
+        public static bool TrySetExternalObjectArrayMember<T>(this JObject jObject, string memberName, ref T[] arrayMember) where T : class
         {
             var val = jObject.TryGetExternalObjectArrayMember<T>(memberName);
             if (val == null)
@@ -241,7 +242,7 @@ namespace ArcGIS.Core.CIM
         // array of objects but without a single type. We return an array of objects and 
         // rely on the json info to know the concrete type of the object in the property value.
         // Users are on the hook for doing the casting.
-        public static bool TrySetObjectArrayMember(JObject jObject, string memberName, ref object[] arrayMember, JsonDeserializationSettings settings)
+        public static bool TrySetObjectArrayMember(this JObject jObject, string memberName, ref object[] arrayMember, JsonDeserializationSettings settings)
         {
             JToken memberVal = null;
             jObject.TryGetValue(memberName, StringComparison.OrdinalIgnoreCase, out memberVal);
@@ -264,7 +265,7 @@ namespace ArcGIS.Core.CIM
         }
 
         // Enum arrays
-        public static void TrySetEnumArrayMember<T>(JObject jObject, string memberName, ref T[] arrayMember) where T : struct, IConvertible
+        public static void TrySetEnumArrayMember<T>(this JObject jObject, string memberName, ref T[] arrayMember) where T : struct, IConvertible
         {
             JToken memberVal = null;
             jObject.TryGetValue(memberName, StringComparison.OrdinalIgnoreCase, out memberVal);
@@ -294,7 +295,7 @@ namespace ArcGIS.Core.CIM
 
         #region Dictionary
 
-        public static bool TrySetDictionaryMember(JObject jObject, string memberName, ref Dictionary<string, object> dictionaryMember, JsonDeserializationSettings settings)
+        public static bool TrySetDictionaryMember(this JObject jObject, string memberName, ref Dictionary<string, object> dictionaryMember, JsonDeserializationSettings settings)
         {
             JToken memberVal;
             jObject.TryGetValue(memberName, StringComparison.OrdinalIgnoreCase, out memberVal);
@@ -369,6 +370,31 @@ namespace ArcGIS.Core.CIM
         /// becomes null, so a bad payload cannot be told apart from a missing one. A type with no
         /// branch also returns null.
         /// </summary>
+        public static CIMColor TryGetCIMColorMember(this JObject jObject, string memberName, JsonDeserializationSettings settings)
+        {
+            return jObject.TryGetCIMObjectMember<CIMColor>(memberName, settings);
+        }
+
+        // External objects (geometries, spatial references, units, transformations) are stored in
+        // their own JSON form and read back through DeserializeExternalObject.
+        public static T TryGetExternalObjectMember<T>(this JObject jObject, string memberName) where T : class
+        {
+            JToken memberVal;
+            jObject.TryGetValue(memberName, StringComparison.OrdinalIgnoreCase, out memberVal);
+            var memberObject = memberVal as JObject;
+            return memberObject == null ? null : DeserializeExternalObject<T>(memberObject);
+        }
+
+        public static T[] TryGetExternalObjectArrayMember<T>(this JObject jObject, string memberName) where T : class
+        {
+            JToken memberVal;
+            jObject.TryGetValue(memberName, StringComparison.OrdinalIgnoreCase, out memberVal);
+            var memberArray = memberVal as JArray;
+            if (memberArray == null)
+                return null;
+            return memberArray.Select(item => item is JObject itemObject ? DeserializeExternalObject<T>(itemObject) : null).ToArray();
+        }
+
         public static T DeserializeExternalObject<T>(JObject jObject) where T : class
         {
             string json_str = jObject.ToString(Newtonsoft.Json.Formatting.None);

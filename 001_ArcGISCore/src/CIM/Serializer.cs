@@ -3,7 +3,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Xml;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.CIM
 {

@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.CIM.Usables;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Core.Data.LinearReferencing;
@@ -7,10 +6,9 @@ using ArcGIS.Core.Data.Mapping;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Data.Realtime;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.GeoProcessing;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Data;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using System;
 using System.Collections.Generic;
 using System.Data;

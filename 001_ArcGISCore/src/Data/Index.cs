@@ -1,6 +1,6 @@
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.Data;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

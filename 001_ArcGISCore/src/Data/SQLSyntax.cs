@@ -4,7 +4,7 @@ using System.ComponentModel;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Data;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Data
 {

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Core.Internal.Data;
 using SelectionInterop = ArcGIS.Core.Internal.Interop.Selection;
 

@@ -7,7 +7,7 @@ namespace ArcGIS.Core.Data
   using ArcGIS.Core.Data.Topology;
   using ArcGIS.Core.Data.UtilityNetwork;
   using ArcGIS.Core.Data.Mapping;
-  using ArcGIS.Core.Internal.Interop;
+  using static ArcGIS.Core.Internal.Interop;
   using ArcGIS.Core.Data.Parcels;
 
   /// <summary>

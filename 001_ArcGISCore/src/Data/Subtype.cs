@@ -1,13 +1,11 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using ArcGIS.Core.CodeAnalysis;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.Mapping;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Data;
-using ArcGIS.Core.Internal.Geodatabase;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using SubtypeInterop = ArcGIS.Core.Internal.Interop.Subtype;
 using GeodatabaseInterop = ArcGIS.Core.Internal.Interop.Geodatabase;
 

@@ -1,6 +1,6 @@
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using System;
 using System.Collections.Generic;
 using System.Linq;

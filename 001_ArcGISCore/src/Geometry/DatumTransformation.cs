@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ArcGIS.Core.Internal;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Core.Geometry

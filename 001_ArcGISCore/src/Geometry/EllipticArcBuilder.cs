@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Media.Media3D;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Geometry
 {

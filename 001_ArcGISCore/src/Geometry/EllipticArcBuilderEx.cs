@@ -1,7 +1,6 @@
 using System;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Geometry.Extensions;
 using ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Core.Geometry

@@ -1,6 +1,5 @@
 using System;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.IO;
 using ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Core.Geometry

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices.ComTypes;
 using ArcGIS.Core.Internal;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Core.Geometry

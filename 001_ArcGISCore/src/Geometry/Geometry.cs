@@ -4,67 +4,10 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Geometry
 {
-  /// <summary>
-  /// Specifies the reasons for being a non-simple geometry
-  /// </summary>
-  [Flags]
-  public enum NonSimpleReason
-  {
-    /// <summary>
-    /// Geometry is simple 
-    /// </summary>
-    Simple = 0,
-
-    /// <summary>
-    /// Undetermined reason, because geometry is unknown simple.
-    /// </summary>
-    Undetermined = 1,
-
-    /// <summary>
-    /// The geometry's empty
-    /// </summary>
-    Empty = 2,
-
-    /// <summary>
-    /// The geometry contains repeated vertices.
-    /// </summary>
-    RepeatedVertex = 4,
-
-    /// <summary>
-    /// The geometry contains adjacent repeated vertices.
-    /// </summary>
-    AdjacentRepeatedVertex = 8,
-
-    /// <summary>
-    /// The geometry has self intersections.
-    /// </summary>
-    SelfIntersection = 16,
-
-    /// <summary>
-    /// The geometry requires a coordinate system which is was not assigned.
-    /// </summary>
-    CoordinateSystemNeeded = 32,
-
-    /// <summary>
-    /// The geometry is not ogc simple because it contains self tangents.
-    /// </summary>
-    SelfTangents = 64,
-
-    /// <summary>
-    /// The geometry is not ogc simple because it is not closed.
-    /// </summary>
-    RepeatedFirstLastPoint = 128,
-
-    /// <summary>
-    /// The geometry's m values are not monotonic.
-    /// </summary>
-    NonMonotonic = 256
-  }
-
   /// <summary>
   /// Represents the abstract <see cref="Geometry"/> class.
   /// </summary>

@@ -7,7 +7,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using GeometryEng = ArcGIS.Core.Internal.Interop.GeometryEngine;
 using Utilities = ArcGIS.Core.Internal.Utilities;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using GeometryEngine_AOP = ArcGIS.Core.Internal.Interop.GeometryEngine;
 
 namespace ArcGIS.Core.Geometry

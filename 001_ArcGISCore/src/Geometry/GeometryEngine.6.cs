@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Geometry.Exceptions;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using MitaDorEngine = ArcGIS.Core.Internal.Interop.GeometryEngine;
 using COMException = System.Runtime.InteropServices.COMException;
 

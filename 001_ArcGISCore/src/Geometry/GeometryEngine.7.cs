@@ -4,7 +4,7 @@ using ArcGIS.Core.CIM;
 using ComAlias = ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core.Geometry.Exceptions;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using System.Linq;
 using ArcGIS.Core.Geometry.Exceptions;
 using ArcGIS.Core.Internal.Geometry;
 using System.Runtime.InteropServices;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Core.Geometry.Internal;
 using System.Collections;
 using GeometryEngineInterop = ArcGIS.Core.Internal.Interop.GeometryEngine;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Geometry
 {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Geometry
 {

@@ -8,7 +8,7 @@ namespace ArcGIS.Core.Geometry
   using global::System.Runtime.InteropServices;
   using ArcGIS.Core;
   using ArcGIS.Core.Internal;
-  using ArcGIS.Core.Internal.Interop;
+  using static ArcGIS.Core.Internal.Interop;
 
   /// <summary>
   /// MultipartBuilder is an abstract class for all types that can handle multiple parts.

@@ -6,7 +6,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry.Internal;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Geometry
 {

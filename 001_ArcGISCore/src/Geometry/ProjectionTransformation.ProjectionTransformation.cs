@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Geometry
 {

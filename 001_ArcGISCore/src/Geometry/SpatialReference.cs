@@ -1,7 +1,7 @@
 using ArcGIS.Core.Geometry.Exceptions;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;

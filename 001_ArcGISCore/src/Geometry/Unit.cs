@@ -6,7 +6,7 @@ using System.Runtime.InteropServices.ComTypes;
 using ArcGIS.Core.Geometry.Exceptions;
 using ArcGIS.Core.Geometry.Internal;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using static ArcGIS.Core.Internal.Interop.GeometryUnits;
 
 namespace ArcGIS.Core.Geometry

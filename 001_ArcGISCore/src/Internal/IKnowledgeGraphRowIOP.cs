@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using ArcGIS.Core.SystemInternal;
 
 namespace ArcGIS.Core.Internal;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Internal;
-using ArcGIS.Core.SystemInternal;
 
 namespace ArcGIS.Core.Internal;
 

@@ -1,4 +1,3 @@
-using ArcGIS.Core.Exceptions;
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;

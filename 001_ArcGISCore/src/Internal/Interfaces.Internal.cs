@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Resources;
 using System.Runtime.InteropServices;
-using ArcGIS.Core.CommonInterop;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Geometry.Internal;
-using ArcGIS.Core.Localization;
-using ArcGIS.Core.Search;
 
 namespace ArcGIS.Core.Internal
 {

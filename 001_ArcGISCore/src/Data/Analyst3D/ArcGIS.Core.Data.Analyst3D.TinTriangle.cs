@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using CIM = ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.CIM;
 namespace ArcGIS.Core.Data.Analyst3D

@@ -1,5 +1,5 @@
 using ArcGIS.Core.Data.Analyst3D;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Data.Analyst3D
 {

@@ -1,7 +1,7 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Data.Analyst3D
 {

@@ -12,7 +12,7 @@ using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.DDL.Knowledge;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Data.DDL;
 

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using ArcGIS.Core.CoreHost;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 

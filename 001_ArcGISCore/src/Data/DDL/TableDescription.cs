@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using ArcGIS.Core.CoreHost;
 using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Core.Data.DDL

@@ -1,5 +1,5 @@
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.Data.Knowledge;

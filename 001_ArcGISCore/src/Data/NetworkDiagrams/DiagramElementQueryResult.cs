@@ -3,7 +3,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 using Diag = System.Diagnostics;
-using GDBCore = ArcGIS.Core.CIM.ErrorCode;
 
 namespace ArcGIS.Core.Data.NetworkDiagrams
 {

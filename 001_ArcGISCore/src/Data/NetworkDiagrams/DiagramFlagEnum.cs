@@ -2,9 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Data.Exceptions;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Litedb;
 
 namespace ArcGIS.Core.Data.NetworkDiagrams
 {

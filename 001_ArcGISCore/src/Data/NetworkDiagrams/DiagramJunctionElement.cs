@@ -1,7 +1,6 @@
 using System;
 using ArcGIS.Core.Geometry;
 using System.ComponentModel;
-using ArcGIS.Core.Litedb;
 using ArcGIS.Core.Data;
 
 namespace ArcGIS.Core.Data.NetworkDiagrams

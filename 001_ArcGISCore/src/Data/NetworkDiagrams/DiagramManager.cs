@@ -8,7 +8,7 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Data.NetworkDiagrams
 {

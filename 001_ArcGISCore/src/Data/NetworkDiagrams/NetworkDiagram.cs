@@ -7,7 +7,7 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using EsriNetworkDiagram = ArcGIS.Core.Internal.Interop.NetworkDiagram;
 
 namespace ArcGIS.Core.Data.NetworkDiagrams

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Data.UtilityNetwork
 {

@@ -8,7 +8,7 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Data;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Data.UtilityNetwork
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Data.UtilityNetwork
 {

@@ -5,8 +5,7 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Interop;
-using ArcGIS.Core.Interop;
+using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Data.UtilityNetwork
 {

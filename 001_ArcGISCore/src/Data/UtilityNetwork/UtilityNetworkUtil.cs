@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Core.Data.UtilityNetwork

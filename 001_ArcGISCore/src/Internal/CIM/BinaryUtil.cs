@@ -228,7 +228,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// This method assumes that the stream is positioned at the beginning of the next CIM object to parse,
     /// and validates that the next object type matches the expected type "T".
     /// </summary>
-    internal static T ReadCIMStream<T>(BinaryReader reader) where T : CIMObject
+    internal static T ReadCIMStream<T>(this BinaryReader reader) where T : CIMObject
     {
       // check that we're not burried in other array or object
       // - this call is only supported from the entry level (nav from the entry object)
@@ -260,7 +260,7 @@ namespace ArcGIS.Core.Internal.CIM
       }
     }
 
-    internal static T[] ReadArrayOfCIMStream<T>(BinaryReader reader) where T : CIMObject
+    internal static T[] ReadArrayOfCIMStream<T>(this BinaryReader reader) where T : CIMObject
     {
       // check that we're not burried in other array or object
       // - this call is only supported from the entry level (nav from the entry object)
@@ -299,7 +299,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Method which allow optional / nullable class properties to be parsed. 
     /// </summary>
-    internal static CIMObject ReadCIMObject(BinaryReader reader)
+    internal static CIMObject ReadCIMObject(this BinaryReader reader)
     {
       Guid cimType = ReadGuid(reader);
       // null CIMObject is serialized as a guid of zero
@@ -365,7 +365,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// This method decodes a variant bool value.  In strict mode VARIANT_TRUE_VAL and VARIANT_FALSE_VAL
     /// are matched explicitly; any other value is treated as true when it is non-zero.
     /// </summary>
-    internal static bool ReadVariantBool(BinaryReader reader, bool strict = true)
+    internal static bool ReadVariantBool(this BinaryReader reader, bool strict = true)
     {
       // This reads 2 bytes. In both modes any nonzero value, not only -1, yields true.
       Int16 value = reader.ReadInt16();
@@ -399,7 +399,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// size prefix encoded in the steam.  
     /// In legacy handling of IPropertySet's, etc, the size is encoded as a byte count.
     /// </summary>
-    internal static string ReadString(BinaryReader reader, StringSizeType sizeType = StringSizeType.CharacterCount)
+    internal static string ReadString(this BinaryReader reader, StringSizeType sizeType = StringSizeType.CharacterCount)
     {
       // A zero count means null, and no terminator follows it.
       uint charactersToRead = reader.ReadUInt32();
@@ -445,7 +445,7 @@ namespace ArcGIS.Core.Internal.CIM
       int count = reader.ReadInt32();
       return new T[count];
     }
-    internal static double[] ReadDoubleArray(BinaryReader reader)
+    internal static double[] ReadDoubleArray(this BinaryReader reader)
     {
       // Every typed array starts with a 16-byte CLSID. Guid.Empty stands for a null array and
       // nothing else follows it.
@@ -463,7 +463,7 @@ namespace ArcGIS.Core.Internal.CIM
 
       return array;
     }
-    internal static int[] ReadIntArray(BinaryReader reader)
+    internal static int[] ReadIntArray(this BinaryReader reader)
     {
       Guid clsid = ReadGuid(reader);
       // null is valid, copy over all the values
@@ -480,7 +480,7 @@ namespace ArcGIS.Core.Internal.CIM
       return array;
     }
 
-    internal static long[] ReadLongArray(BinaryReader reader)
+    internal static long[] ReadLongArray(this BinaryReader reader)
     {
       Guid clsid = ReadGuid(reader);
       // null is valid, copy over all the values
@@ -497,7 +497,7 @@ namespace ArcGIS.Core.Internal.CIM
       return array;
     }
 
-    internal static string[] ReadStringArray(BinaryReader reader)
+    internal static string[] ReadStringArray(this BinaryReader reader)
     {
       Guid clsid = ReadGuid(reader);
       // null is valid, copy over all the values
@@ -521,7 +521,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// This function is used by the native API to read arrays of Variant (CPersistedVariantArray).  
     /// Need to make sure that the byte count qualifier is taken into account.
     /// </summary>
-    internal static object[] ReadVariantArray(BinaryReader reader)
+    internal static object[] ReadVariantArray(this BinaryReader reader)
     {
       Guid clsid = ReadGuid(reader);
       // null is valid, copy over all the values
@@ -540,7 +540,7 @@ namespace ArcGIS.Core.Internal.CIM
       return array;
     }
 
-    internal static ArcGIS.Core.Geometry.Geometry[] ReadGeometryArray(BinaryReader reader)
+    internal static ArcGIS.Core.Geometry.Geometry[] ReadGeometryArray(this BinaryReader reader)
     {
       Guid clsid = ReadGuid(reader);
       // null is valid, copy over all the values
@@ -566,7 +566,7 @@ namespace ArcGIS.Core.Internal.CIM
       return array;
     }
 
-    internal static Fields ReadFields(BinaryReader reader)
+    internal static Fields ReadFields(this BinaryReader reader)
     {
       Guid clsid = ReadGuid(reader);
       // null is valid, copy over all the values
@@ -609,7 +609,7 @@ namespace ArcGIS.Core.Internal.CIM
       return new Fields() { FieldArray = array };
     }
 
-    internal static CompositeHVDatumTransformation[] ReadCompositeHVDatumTransformationArray(BinaryReader reader)
+    internal static CompositeHVDatumTransformation[] ReadCompositeHVDatumTransformationArray(this BinaryReader reader)
     {
       Guid clsid = ReadGuid(reader);
       // null is valid, copy over all the values
@@ -695,7 +695,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Version of the Variant.ReadVariant method, but tweaked for managed code / internal logic
     /// </summary>
-    internal static object ReadVariant(BinaryReader reader, VariantFlags flags = VariantFlags.Default)
+    internal static object ReadVariant(this BinaryReader reader, VariantFlags flags = VariantFlags.Default)
     {
       // read the variant type
       VarEnum vt = (VarEnum)Enum.ToObject(typeof(VarEnum), reader.ReadUInt16());
@@ -744,7 +744,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// Read back an IPropertySet, which is equivalent to the managed CIM CIMPropertySet class.
     /// This serailization format doesn't seem to be like the regular Guid CLSID + data format
     /// </summary>
-    internal static Dictionary<string, object> ReadPropertySet(BinaryReader reader)
+    internal static Dictionary<string, object> ReadPropertySet(this BinaryReader reader)
     {
       Guid clsid = ReadGuid(reader);
       // null is valid, copy over all the values
@@ -793,7 +793,7 @@ namespace ArcGIS.Core.Internal.CIM
         throw new Exception("Unexpected stream type for CIM serialization.");
       unit = ArcGIS.Core.Geometry.Unit.ConstructFromStream(cimStream.NativeStream) as T;
     }
-    internal static ArcGIS.Core.Geometry.SpatialReference ReadSpatialReference(BinaryReader reader)
+    internal static ArcGIS.Core.Geometry.SpatialReference ReadSpatialReference(this BinaryReader reader)
     {
       CIMStream cimStream = reader.BaseStream as CIMStream;
       if (cimStream == null)
@@ -804,15 +804,14 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Version of ReadSpatialReference for CIM managed SpatialReference objects.
     /// </summary>
-    internal static void ReadSpatialReference<T>(ref T spatialRef, BinaryReader reader) where T : SpatialReference
+    internal static void ReadSpatialReference<T>(ref T spatialRef, BinaryReader reader) where T : class
     {
-      ArcGIS.Core.Geometry.SpatialReference coreSpatialReference = ReadSpatialReference(reader);
-      // The cast gives null when the converted reference is not a T; the stream has advanced
+      // The cast gives null when the reference read is not a T; the stream has advanced
       // either way.
-      spatialRef = CIMGeomertyHelper.ToCIMSpatialReference(coreSpatialReference) as T;
+      spatialRef = ReadSpatialReference(reader) as T;
     }
 
-    internal static DatumTransformation ReadDatumTransformation(BinaryReader reader)
+    internal static DatumTransformation ReadDatumTransformation(this BinaryReader reader)
     {
       CIMStream cimStream = reader.BaseStream as CIMStream;
       if (cimStream == null)
@@ -827,7 +826,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// This a temporary Json-serialization-based-path for external CIMObjects.
     /// </summary>
-    internal static void DeserializeExternalCIMObjectImpl(CIMObject externalObject, BinaryReader reader)
+    internal static void DeserializeExternalCIMObjectImpl(this CIMObject externalObject, BinaryReader reader)
     {
       // This reads the character-count string written by SerializeExternalCIMObjectImpl;
       // ReadCIMObject already consumed the CLSID in front of it.
@@ -973,7 +972,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// Serializes the top level object along with the current native version and is meant to be called
     /// via 'ToStream'.  The stream is expected to be at the start.
     /// </summary>
-    internal static void WriteCIMStream(CIMObject cimObject, BinaryWriter writer)
+    internal static void WriteCIMStream(this CIMObject cimObject, BinaryWriter writer)
     {
       // The top-level layout is an Int32 version followed by the object's Serialize output, which
       // starts with its CLSID. ReadCIMStream expects exactly this.
@@ -987,7 +986,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// Serializes an Array of top level object along with the current native version and is meant to be called
     /// via 'ToStream'.  The stream is expected to be at the start.
     /// </summary>
-    internal static void WriteCIMStream(CIMObject[] cimObjects, BinaryWriter writer)
+    internal static void WriteCIMStream(this CIMObject[] cimObjects, BinaryWriter writer)
     {
       if (writer.BaseStream.Position != 0)
         throw new Exception("WriteObject is meant to write top-level objects, at the start of the stream.");
@@ -1000,7 +999,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Method which allow optional / nullable class properties to be handled. 
     /// </summary>
-    internal static void WriteCIMObject(CIMObject cimObject, BinaryWriter writer)
+    internal static void WriteCIMObject(this CIMObject cimObject, BinaryWriter writer)
     {
       // A null object is a bare Guid.Empty with no body. Non-null objects write their own CLSID
       // inside Serialize.
@@ -1013,12 +1012,12 @@ namespace ArcGIS.Core.Internal.CIM
     }
 
 
-    internal static void WriteVariantBool(bool value, BinaryWriter writer)
+    internal static void WriteVariantBool(this bool value, BinaryWriter writer)
     {
       writer.Write(value ? NativeConstants.VARIANT_TRUE_VAL : NativeConstants.VARIANT_FALSE_VAL);
     }
     
-    internal static void WriteString(string str, BinaryWriter writer, StringSizeType sizeType = StringSizeType.CharacterCount)
+    internal static void WriteString(this string str, BinaryWriter writer, StringSizeType sizeType = StringSizeType.CharacterCount)
     {
       // In CharacterCount form an empty string is written like null, as a bare zero count with no
       // terminator, so it reads back as null. In ByteCount form "" gets a prefix of 2 plus a
@@ -1044,7 +1043,7 @@ namespace ArcGIS.Core.Internal.CIM
       writer.Write('\0');
     }
 
-    internal static void WriteGuid(Guid guid, BinaryWriter writer)
+    internal static void WriteGuid(this Guid guid, BinaryWriter writer)
     {
       var buf = guid.ToByteArray();
       writer.Write(buf);
@@ -1061,7 +1060,7 @@ namespace ArcGIS.Core.Internal.CIM
         writer.Write(array.Length);
     }
 
-    internal static void WriteSimpleArray(double[] array, BinaryWriter writer)
+    internal static void WriteSimpleArray(this double[] array, BinaryWriter writer)
     {
       if (array == null)
       {
@@ -1073,7 +1072,7 @@ namespace ArcGIS.Core.Internal.CIM
       foreach (double d in array)
         writer.Write(d);
     }
-    internal static void WriteSimpleArray(int[] array, BinaryWriter writer)
+    internal static void WriteSimpleArray(this int[] array, BinaryWriter writer)
     {
       if (array == null)
       {
@@ -1086,7 +1085,7 @@ namespace ArcGIS.Core.Internal.CIM
         writer.Write(i);
     }
 
-    internal static void WriteSimpleArray(long[] array, BinaryWriter writer)
+    internal static void WriteSimpleArray(this long[] array, BinaryWriter writer)
     {
       if (array == null)
       {
@@ -1098,7 +1097,7 @@ namespace ArcGIS.Core.Internal.CIM
       foreach (long l in array)
         writer.Write(l);
     }
-    internal static void WriteSimpleArray(string[] array, BinaryWriter writer)
+    internal static void WriteSimpleArray(this string[] array, BinaryWriter writer)
     {
       if (array == null)
       {
@@ -1115,7 +1114,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// This function writes an array of object variants - this is expected to be parsed by the native API, which
     /// is why use native variant serialization code.
     /// </summary>
-    internal static void WriteSimpleArray(object[] array, BinaryWriter writer)
+    internal static void WriteSimpleArray(this object[] array, BinaryWriter writer)
     {
       if (array == null)
       {
@@ -1127,7 +1126,7 @@ namespace ArcGIS.Core.Internal.CIM
       foreach (object o in array)
         WriteVariant(o, writer, VariantFlags.FillerBytes | VariantFlags.ByteCountStrings);
     }
-    internal static void WriteGeometryArray(ArcGIS.Core.Geometry.Geometry[] array, BinaryWriter writer)
+    internal static void WriteGeometryArray(this ArcGIS.Core.Geometry.Geometry[] array, BinaryWriter writer)
     {
       if (array == null)
       {
@@ -1141,7 +1140,7 @@ namespace ArcGIS.Core.Internal.CIM
         WriteGeometry(g, writer);
     }
 
-    internal static void WriteFields(Fields fields, BinaryWriter writer)
+    internal static void WriteFields(this Fields fields, BinaryWriter writer)
     {
       // The stream type is checked before the null test, so even a null Fields needs a
       // CIMStream-backed writer.
@@ -1172,7 +1171,7 @@ namespace ArcGIS.Core.Internal.CIM
         writer.Write(i);
     }
 
-    internal static void WriteCompositeHVDatumTransformationArray(CompositeHVDatumTransformation[] array, BinaryWriter writer)
+    internal static void WriteCompositeHVDatumTransformationArray(this CompositeHVDatumTransformation[] array, BinaryWriter writer)
     {
       if (array == null)
       {
@@ -1189,7 +1188,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// This functions naively uses the CIM type map to prefix array elements with the correct array serialization
     /// prefix.
     /// </summary>
-    internal static void WriteCIMObjectArray<T>(T[] theArray, BinaryWriter writer) where T : CIMObject
+    internal static void WriteCIMObjectArray<T>(this T[] theArray, BinaryWriter writer) where T : CIMObject
     {
       if (theArray == null)
       {
@@ -1225,7 +1224,7 @@ namespace ArcGIS.Core.Internal.CIM
         WriteCIMObject(obj, writer);
     }
 
-    internal static void WriteEnumArray<T>(T[] theArray, BinaryWriter writer) where T: Enum
+    internal static void WriteEnumArray<T>(this T[] theArray, BinaryWriter writer) where T: Enum
     {
       if (theArray == null)
       {
@@ -1351,7 +1350,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Write a dictionary similar to a native property set (CIMPropertySet).
     /// </summary>
-    internal static void WritePropertySet(Dictionary<string, object> props, BinaryWriter writer)
+    internal static void WritePropertySet(this Dictionary<string, object> props, BinaryWriter writer)
     {
       if (props == null)
       {
@@ -1375,7 +1374,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// write geometries out to managed data
     /// </summary>
-    internal static void WriteGeometry<T>(T geometry, BinaryWriter writer) where T : ArcGIS.Core.Geometry.Geometry
+    internal static void WriteGeometry<T>(this T geometry, BinaryWriter writer) where T : ArcGIS.Core.Geometry.Geometry
     {
       // A null geometry is a bare Guid.Empty. A non-null one is written entirely by the native
       // saver.
@@ -1391,7 +1390,7 @@ namespace ArcGIS.Core.Internal.CIM
       Utilities.SaveGeometryToStream(geometry, cimStream.NativeStream);
     }
 
-    internal static void WriteUnit(ArcGIS.Core.Geometry.Unit unit, BinaryWriter writer)
+    internal static void WriteUnit(this ArcGIS.Core.Geometry.Unit unit, BinaryWriter writer)
     {
       if (unit == null)
       {
@@ -1405,7 +1404,7 @@ namespace ArcGIS.Core.Internal.CIM
       unit.SaveToStream(cimStream.NativeStream);
     }
 
-    internal static void WriteSpatialReference(ArcGIS.Core.Geometry.SpatialReference spatialRef, BinaryWriter writer)
+    internal static void WriteSpatialReference(this ArcGIS.Core.Geometry.SpatialReference spatialRef, BinaryWriter writer)
     {
       if (spatialRef == null)
       {
@@ -1419,15 +1418,8 @@ namespace ArcGIS.Core.Internal.CIM
       spatialRef.SaveToStream(cimStream.NativeStream);
     }
 
-    /// <summary>
-    /// Version that wraps ArcGIS.Core.Geometry.SpatialReference's CIM version
-    /// </summary>
-    internal static void WriteSpatialReference(SpatialReference spatialRef, BinaryWriter writer)
-    {
-      WriteSpatialReference(CIMGeomertyHelper.ToCoreSpatialReference(spatialRef), writer);
-    }
 
-    internal static void WriteDatumTransformation(DatumTransformation datumTransformation, BinaryWriter writer)
+    internal static void WriteDatumTransformation(this DatumTransformation datumTransformation, BinaryWriter writer)
     {
       if (datumTransformation == null)
       {
@@ -1448,7 +1440,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// This a temporary Json-serialization-based-path for external CIMObjects.
     /// - Not immediately ready for arrays. 
     /// </summary>
-    internal static void SerializeExternalCIMObjectImpl(CIMObject externalCIMObject, BinaryWriter writer, Guid clsid)
+    internal static void SerializeExternalCIMObjectImpl(this CIMObject externalCIMObject, BinaryWriter writer, Guid clsid)
     {
       if (externalCIMObject == null)
       {
@@ -1594,5 +1586,20 @@ namespace ArcGIS.Core.Internal.CIM
     }
 
     #endregion //End Serialization
+
+    // The same writers with the writer first, for calls made as writer.WriteX(value).
+    internal static void WriteCIMObject(this BinaryWriter writer, CIMObject cimObject) => WriteCIMObject(cimObject, writer);
+    internal static void WriteCIMObjectArray<T>(this BinaryWriter writer, T[] theArray) where T : CIMObject => WriteCIMObjectArray(theArray, writer);
+    internal static void WriteVariantBool(this BinaryWriter writer, bool value) => WriteVariantBool(value, writer);
+    internal static void WriteGuid(this BinaryWriter writer, Guid guid) => WriteGuid(guid, writer);
+    internal static void WriteSimpleArray(this BinaryWriter writer, double[] array) => WriteSimpleArray(array, writer);
+    internal static void WriteSimpleArray(this BinaryWriter writer, int[] array) => WriteSimpleArray(array, writer);
+    internal static void WriteSimpleArray(this BinaryWriter writer, long[] array) => WriteSimpleArray(array, writer);
+    internal static void WriteSimpleArray(this BinaryWriter writer, string[] array) => WriteSimpleArray(array, writer);
+    internal static void WriteSimpleArray(this BinaryWriter writer, object[] array) => WriteSimpleArray(array, writer);
+    internal static void WriteGeometry<T>(this BinaryWriter writer, T geometry) where T : ArcGIS.Core.Geometry.Geometry => WriteGeometry(geometry, writer);
+    internal static void WritePropertySet(this BinaryWriter writer, Dictionary<string, object> props) => WritePropertySet(props, writer);
+    internal static void DeserializeExternalCIMObjectImpl(this BinaryReader reader, CIMObject externalObject) => DeserializeExternalCIMObjectImpl(externalObject, reader);
+    internal static void SerializeExternalCIMObjectImpl(this BinaryWriter writer, CIMObject externalCIMObject, Guid clsid) => SerializeExternalCIMObjectImpl(externalCIMObject, writer, clsid);
   }
 }

@@ -10,7 +10,6 @@ using System.Linq;
 using System.Windows.Media;
 using System.Security.Principal;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Data.Simulation;
 
 using Encoding = ArcGIS.Core.Geometry.Encoding;
 using XmlElementAttribute = System.Xml.Serialization.XmlElementAttribute;

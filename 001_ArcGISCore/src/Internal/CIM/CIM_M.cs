@@ -4,7 +4,6 @@ using System.Xml;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.DataSourceProviders;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.CIM;

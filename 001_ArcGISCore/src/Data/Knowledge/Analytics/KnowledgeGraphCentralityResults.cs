@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Internal.Knowledge.Analytics;
 
 namespace ArcGIS.Core.Data.Knowledge.Analytics
 {

@@ -1,6 +1,4 @@
-using ArcGIS.Core.Internal.CG;
-using ArcGIS.Core.Internal.Geodatabase;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

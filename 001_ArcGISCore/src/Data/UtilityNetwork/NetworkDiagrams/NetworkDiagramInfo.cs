@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using ArcGIS.Core.CoreHost;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Geometry;
 

@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using Newtonsoft.Json;
 
 namespace ArcGIS.Core.Data.UtilityNetwork.Telecom

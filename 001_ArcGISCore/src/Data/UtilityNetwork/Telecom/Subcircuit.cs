@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.Data;
 using ArcGIS.Core.Internal.Data.UtilityNetwork;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using CircuitManager_InteropAdapter = ArcGIS.Core.Internal.Interop.CircuitManager;
 using Subcircuit_InteropAdapter = ArcGIS.Core.Internal.Interop.Subcircuit;
 

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.Data;
 using ArcGIS.Core.Internal.Data.UtilityNetwork;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using Circuit_InteropAdapter = ArcGIS.Core.Internal.Interop.Circuit;
 using CircuitSection_InteropAdapter = ArcGIS.Core.Internal.Interop.CircuitSection;
 

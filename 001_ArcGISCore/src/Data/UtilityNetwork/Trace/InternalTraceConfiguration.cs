@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using System.Runtime.InteropServices;
 
 namespace ArcGIS.Core.Data.UtilityNetwork.Trace

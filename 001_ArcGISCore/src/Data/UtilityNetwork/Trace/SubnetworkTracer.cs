@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using ArcGIS.Core.Data.UtilityNetwork.Trace.Configurations;
 
 namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using ArcGIS.Core.Data.UtilityNetwork.Server;
 using ArcGIS.Core.Data.UtilityNetwork.Telecom;
 
 namespace ArcGIS.Core.Data.UtilityNetwork.Trace

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using ArcGIS.Core.Data.UtilityNetwork.Server;
-using ArcGIS.Core.Data.UtilityNetwork.Server.Internal;
 
 namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 {

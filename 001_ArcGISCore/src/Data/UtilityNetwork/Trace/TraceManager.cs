@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Data.UtilityNetwork.Telecom;
 using ArcGIS.Core.Data.Exceptions;
-using ArcGIS.Core.Data.Internal.UtilityNetwork.Trace;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using UtilityNetwork = ArcGIS.Core.Data.UtilityNetwork.UtilityNetwork;

@@ -1,6 +1,4 @@
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.UI.Impl.Common;
-using ArcGIS.Core.Utility.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,3 @@
-using ArcGIS.Core.Data.UtilityNetwork.Trace.Internal;
 using ArcGIS.Core.Internal;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json.Linq;
 using System.Runtime.InteropServices;
 using System.Xml;
-using ArcGIS.Shared.Localization;
 using ArcGIS.Core.CIM;
 using static ArcGIS.Core.CIM.XmlReaderExtensions;
 using static ArcGIS.Core.CIM.XmlWriterExtensions;

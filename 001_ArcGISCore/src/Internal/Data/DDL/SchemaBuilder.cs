@@ -1,5 +1,4 @@
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Internal.Data.Interop;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

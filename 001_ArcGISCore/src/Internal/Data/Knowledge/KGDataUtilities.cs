@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Interop.Core.Interfaces;
 using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Core.Data;
 

@@ -6,7 +6,6 @@ using ArcGIS.Core.Data.PluginDatastore;
 using ArcGIS.Core.Geometry;
 using ComponentModel = System.ComponentModel;
 using CoreData = ArcGIS.Core.Data;
-using CoreDataPluginDatastore = ArcGIS.Core.Data.PluginDatastore;
 
 namespace ArcGIS.Core.Internal.Data.PluginDatastore
 {

@@ -5,8 +5,6 @@ using System.Linq;
 using ArcGIS.Core.Data.PluginDatastore;
 using ComponentModel = System.ComponentModel;
 using CoreData = ArcGIS.Core.Data;
-using CoreDataPluginDatastore = ArcGIS.Core.Data.PluginDatastore;
-using CoreDataUtils = ArcGIS.Core.Internal.Data.Utilities;
 
 namespace ArcGIS.Core.Internal.Data.PluginDatastore
 {

@@ -1,4 +1,3 @@
-using ArcGIS.Core.CommonInterop;
 using System;
 using System.Runtime.InteropServices;
 using System.Text;

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.CIM;
 
 namespace ArcGIS.Shared.Internal.CIM

@@ -1,6 +1,7 @@
 using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using ArcGIS.Core.Internal.CIM;
 using System.Linq;
 using ArcGIS.Core.CIM;
 
@@ -67,45 +68,45 @@ namespace ArcGIS.Shared.Internal.CIM
     }
 
 
-    public static void AddValueProperty(this JObject jObject, string memberName, int value,int? defaultValueForMember, JsonSerializationSettings settings)
+    public static void AddValueProperty(this JObject jObject, string memberName, int value, int? defaultValue = null, JsonSerializationSettings settings = null)
     {
       // Null settings counts as omitting defaults. A zero value is dropped only when the member's
       // default is also zero; a zero with any other default is written, because readers would
       // otherwise fall back to that default.
       if ((settings == null) || settings.OmitDefaults)
       {
-        if (value == 0 && defaultValueForMember != null && defaultValueForMember == 0)
+        if (value == 0 && defaultValue != null && defaultValue == 0)
           return;
       }
       jObject[memberName] = value;
     }
 
-    public static void AddValueProperty(this JObject jObject, string memberName, short value, short? defaultValueForMember, JsonSerializationSettings settings)
+    public static void AddValueProperty(this JObject jObject, string memberName, short value, short? defaultValue = null, JsonSerializationSettings settings = null)
     {
       if ((settings == null) || settings.OmitDefaults)
       {
-        if (value == 0 && defaultValueForMember != null && defaultValueForMember == 0)
+        if (value == 0 && defaultValue != null && defaultValue == 0)
           return;
       }
       jObject[memberName] = value;
     }
 
-    public static void AddValueProperty(this JObject jObject, string memberName, double value, double? defaultValueForMember, JsonSerializationSettings settings)
+    public static void AddValueProperty(this JObject jObject, string memberName, double value, double? defaultValue = null, JsonSerializationSettings settings = null)
     {
       if ((settings == null) || settings.OmitDefaults)
       {
-        if (value == 0.0 && defaultValueForMember != null && defaultValueForMember == 0.0)
+        if (value == 0.0 && defaultValue != null && defaultValue == 0.0)
           return;
       }
       jObject[memberName] = CreateTokenForDouble(value);
     }
 
-    public static void AddValueProperty(this JObject jObject, string memberName, bool value, bool? defaultValueForMember, JsonSerializationSettings settings)
+    public static void AddValueProperty(this JObject jObject, string memberName, bool value, bool? defaultValue = null, JsonSerializationSettings settings = null)
     {
       if ((settings == null) || settings.OmitDefaults)
       {
         // Only false is ever omitted, and only when the default is false.
-        if (defaultValueForMember != null && (defaultValueForMember.Value == false) && (value == false))
+        if (defaultValue != null && (defaultValue.Value == false) && (value == false))
           return;
       }
       jObject[memberName] = value;
@@ -194,6 +195,110 @@ namespace ArcGIS.Shared.Internal.CIM
         jArray.Add(addThis);
       }
       jObject[memberName] = jArray;
+    }
+
+    public static void AddValueProperty(this JObject jObject, string memberName, bool value, JsonSerializationSettings settings)
+    {
+      AddValueProperty(jObject, memberName, value, null, settings);
+    }
+
+    public static void AddCIMObjectProperty<T>(this JObject jObject, string memberName, T theObject, JsonSerializationSettings settings) where T : IJsonSerializable
+    {
+      AddCIMObjectProperty(jObject, memberName, (IJsonSerializable)theObject, settings);
+    }
+
+    public static void AddCIMObjectArrayProperty<T>(this JObject jObject, string memberName, T[] cimObjects, JsonSerializationSettings settings) where T : IJsonSerializable
+    {
+      AddCIMObjectArrayProperty(jObject, memberName, cimObjects?.Cast<IJsonSerializable>().ToArray(), settings);
+    }
+
+    /// <summary>
+    /// Writes a geometry, spatial reference, unit or datum transformation in its own JSON form,
+    /// the form that JsonUtils.DeserializeExternalObject reads back. A null value writes nothing.
+    /// </summary>
+    public static void AddExternalObjectProperty(this JObject jObject, string memberName, object value, JsonSerializationSettings settings)
+    {
+      JToken token = CreateTokenForExternalObject(value, settings);
+      if (token != null)
+        jObject[memberName] = token;
+    }
+
+    public static void AddExternalObjectArrayProperty(this JObject jObject, string memberName, System.Collections.IEnumerable values, JsonSerializationSettings settings)
+    {
+      if (values == null)
+        return;
+      var jArray = new JArray();
+      foreach (var value in values)
+        jArray.Add(CreateTokenForExternalObject(value, settings) ?? JValue.CreateNull());
+      if (jArray.Count > 0)
+        jObject[memberName] = jArray;
+    }
+
+    private static JToken CreateTokenForExternalObject(object value, JsonSerializationSettings settings)
+    {
+      string json = value switch
+      {
+        ArcGIS.Core.Geometry.Geometry geometry => geometry.ToJson(),
+        ArcGIS.Core.Geometry.SpatialReference spatialReference => spatialReference.ToJson(),
+        ArcGIS.Core.Geometry.Unit unit => unit.ToJson(),
+        ArcGIS.Core.Geometry.DatumTransformation datumTransformation => datumTransformation.ToJson(),
+        CIMObject cimObject => cimObject.ToJson(settings),
+        _ => null
+      };
+      return string.IsNullOrEmpty(json) ? null : JToken.Parse(json);
+    }
+
+    /// <summary>
+    /// Writes a property set as {"type":"PropertySet","propertySetItems":[key1, value1, ...]}, the
+    /// form TrySetDictionaryMember reads: CIM objects as their JSON objects, string and integer
+    /// arrays as {"type":"array","valueType":...,"values":[...]}, other values as plain tokens.
+    /// </summary>
+    public static void AddDictionaryProperty(this JObject jObject, string memberName, System.Collections.Generic.Dictionary<string, object> dictionary, JsonSerializationSettings settings)
+    {
+      if (dictionary == null || dictionary.Count == 0)
+        return;
+      var items = new JArray();
+      foreach (var pair in dictionary)
+      {
+        items.Add(pair.Key);
+        items.Add(CreateTokenForPropertySetValue(pair.Value, settings));
+      }
+      jObject[memberName] = new JObject
+      {
+        [JsonUtils.TypePropertyName] = JsonUtils.PropertySetConstants.Type,
+        [JsonUtils.PropertySetConstants.Items] = items
+      };
+    }
+
+    private static JToken CreateTokenForPropertySetValue(object value, JsonSerializationSettings settings)
+    {
+      switch (value)
+      {
+        case null:
+          return JValue.CreateNull();
+        case IJsonSerializable serializable:
+          var jObject = new JObject();
+          serializable.Serialize(jObject, settings);
+          return jObject;
+        case string[] strings:
+          return CreateArrayToken(JsonUtils.PropertySetConstants.String, new JArray(strings));
+        case int[] numbers:
+          return CreateArrayToken(JsonUtils.PropertySetConstants.Number, new JArray(numbers));
+        case double d:
+          return CreateTokenForDouble(d);
+        default:
+          return CreateToken(value, settings);
+      }
+    }
+
+    private static JObject CreateArrayToken(string valueType, JArray values)
+    {
+      return new JObject
+      {
+        [JsonUtils.TypePropertyName] = JsonUtils.PropertySetConstants.ArrayType,
+        [JsonUtils.PropertySetConstants.ValueType] = valueType,
+        [JsonUtils.PropertySetConstants.Values] = values
+      };
     }
 
     private static JToken CreateTokenForDouble(double value)

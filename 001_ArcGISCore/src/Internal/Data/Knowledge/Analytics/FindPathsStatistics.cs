@@ -2,7 +2,6 @@ using System;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Knowledge.Analytics;
-using ArcGIS.Core.Data.Knowledge.Construction;
 
 namespace ArcGIS.Core.Internal.Data.Knowledge.Analytics
 {
