@@ -65,20 +65,20 @@ namespace dalraRa.ReportingCoreBase
 
     public enum SectionType
     {
+        /// <summary>
+        /// Repeated for each row of its query; the renderer calls it Tabular.
+        /// </summary>
         Details,
+        Tabular = Details,
+        /// <summary>
+        /// Written once for a group of rows at its Level (0 for the whole report); the renderer
+        /// calls it Natural.
+        /// </summary>
         Group,
+        Natural = Group,
         PageHeader,
         PageFooter,
         DetailsHeader,
-        /// <summary>
-        /// Rows of a query laid out one after another, at the depth of the group of that query.
-        /// </summary>
-        Tabular,
-        /// <summary>
-        /// A section that follows the data as it comes, such as the empty section of a report
-        /// without data.
-        /// </summary>
-        Natural,
     }
 
     public enum SortOrder

@@ -133,7 +133,9 @@ namespace dalraRa.ReportingCoreBase.IO
         private void WriteSection(Section section)
         {
             writer.WriteStartElement("section");
-            writer.WriteAttributeString("type", section.Type.ToString());
+            // Details and Group have second names, so they are written by the names the reader knows.
+            writer.WriteAttributeString("type", section.Type == SectionType.Details ? "Details"
+                : section.Type == SectionType.Group ? "Group" : section.Type.ToString());
             if (section.Level != 0)
                 writer.WriteAttributeString("level", section.Level.ToString(CultureInfo.InvariantCulture));
             if (section.GetLocalValue(Section.QueryProperty) != ReportProperty.UnsetValue)
