@@ -356,7 +356,7 @@ namespace buffers
                 return String.Concat("Edge:", (relativePositionInFace), ": Face:", (faceIndex), " (", (getContainer()), ")");
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            com.esri.tool.IVertex com.esri.tool.IEdge.getVertex(int i)
+            com.esri.tool.IVertex com.esri.tool.IComponent.getVertex(int i)
             {
                 return getVertex(i);
             }
@@ -1088,7 +1088,7 @@ namespace buffers
                 return String.Concat("Face:", (faceIndex), " (", (getContainer()), ")");
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            com.esri.tool.IVertex com.esri.tool.IFace.getVertex(int i)
+            com.esri.tool.IVertex com.esri.tool.IComponent.getVertex(int i)
             {
                 return getVertex(i);
             }

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using java = global::java;
 
 namespace com.esri.filegdb
 {

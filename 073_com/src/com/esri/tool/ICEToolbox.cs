@@ -4,7 +4,6 @@ using java.lang;
 using com.esri.prt.clients.ce;
 using IKVM.Attributes;
 using org.renleza.util;
-using procedural.cemodel;
 using com.procedural.cemodel;
 
 namespace com.esri.tool

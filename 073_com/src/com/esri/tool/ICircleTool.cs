@@ -4,10 +4,7 @@ using java.lang;
 using com.esri.tool.@internal;
 using IKVM.Attributes;
 using org.renleza.ui.hid;
-using com.esri.tool.math;
 using java.lang.reflect;
-using scala.runtime;
-
 namespace com.esri.tool
 {
     /// <summary>

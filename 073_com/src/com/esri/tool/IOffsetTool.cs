@@ -3,10 +3,7 @@ using java.io;
 using java.lang;
 using com.esri.tool.@internal;
 using IKVM.Attributes;
-using org.renleza.lib3d1.builders;
 using org.renleza.ui.hid;
-using scala.runtime;
-using com.esri.tool.math;
 using java.lang.reflect;
 
 namespace com.esri.tool

@@ -5,10 +5,7 @@ using com.esri.tool.@internal;
 using IKVM.Attributes;
 using org.renleza.math;
 using org.renleza.ui.hid;
-using com.esri.tool.math;
 using java.lang.reflect;
-using scala.runtime;
-
 namespace com.esri.tool
 {
     /// <summary>

@@ -5,8 +5,6 @@ using com.esri.tool.@internal;
 using IKVM.Attributes;
 using org.renleza.ui.hid;
 using java.lang.reflect;
-using scala.runtime;
-
 namespace com.esri.tool
 {
     /// <summary>

@@ -10,8 +10,6 @@ using org.renleza.lib3d2.buffers;
 using org.renleza.lib3d2.snapper;
 using org.renleza.lib3d2.ui.tools;
 using org.renleza.ui.hid;
-using sun.misc;
-using com.esri.tool.math;
 using java.lang.reflect;
 using java.util;
 

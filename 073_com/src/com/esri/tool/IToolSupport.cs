@@ -1,5 +1,4 @@
 using System;
-using java = global::java;
 
 namespace com.esri.tool
 {

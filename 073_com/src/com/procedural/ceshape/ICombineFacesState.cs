@@ -5,7 +5,7 @@ namespace com.procedural.ceshape
 	/// <summary>
 	/// State of an operation that merges faces into a new shape.
 	/// </summary>
-	internal interface ICombineFacesState : org.renleza.lib3d2.IShapeOperationState
+	internal interface ICombineFacesState
 	{
         com.procedural.cemodel.IShape newShape();
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ikvm.runtime;
 using ikvm.@internal;
 using com.procedural.ceshape;
-using com.esri.pushpull;
 using org.renleza.math;
 
 namespace com.procedural.ceshape {

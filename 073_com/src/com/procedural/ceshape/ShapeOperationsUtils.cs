@@ -20,7 +20,7 @@ namespace com.procedural.ceshape
 		/// Built once in the static constructor from default mapper params and the default
 		/// multipatch material id, then reused for every UV reassignment.
 		/// </summary>
-		private static com.esri.texture.UVMapperParams DEFAULT_UVPARAMS;
+		private static com.esri.tool.UVMapperParams DEFAULT_UVPARAMS;
 
 		public const string GENERATED = "tmp";
 
@@ -28,7 +28,7 @@ namespace com.procedural.ceshape
 		{
 			com.esri.tool.UVMapperParams uVMapperParams = new com.esri.tool.UVMapperParams();
 			int materialId = MultipatchMaterial.getDefaultMaterial().getMaterialId();
-			ShapeOperationsUtils.DEFAULT_UVPARAMS = new com.esri.texture.UVMapperParams(uVMapperParams, materialId, false, true);
+			ShapeOperationsUtils.DEFAULT_UVPARAMS = new com.esri.tool.UVMapperParams(uVMapperParams, materialId, false, true);
 		}
 
 		/// <summary>

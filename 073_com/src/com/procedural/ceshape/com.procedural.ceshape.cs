@@ -3,18 +3,10 @@ namespace com.procedural.ceshape
 {
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
-using CollectionsUtilities = org.renleza.collections.CollectionsUtilities;
 using IntList = org.renleza.collections.IntList;
-using IntMap = org.renleza.collections.IntMap;
 using SortedIntMap = org.renleza.collections.SortedIntMap;
-using StringUtilities = org.renleza.content.StringUtilities;
-using ExceptionUtilities = org.renleza.lang.ExceptionUtilities;
 using MathUtilities = org.renleza.math.MathUtilities;
-using Plane3D = org.renleza.math.Plane3D;
-using Range1f = org.renleza.math.Range1f;
 using Vector3Df = org.renleza.math.Vector3Df;
-using PntMark3DBufferPrinting = org.renleza.lib3d2.buffers.PntMark3DBufferPrinting;
-using C3DBufferEngine = org.renleza.lib3d2.buffers.C3DBufferEngine;
 using C3DBufferGeometry = org.renleza.lib3d2.buffers.C3DBufferGeometry;
 using IntersectionUtilities = org.renleza.math.IntersectionUtilities;
 using IShape = com.procedural.cemodel.IShape;

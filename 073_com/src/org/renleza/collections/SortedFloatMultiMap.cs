@@ -47,7 +47,7 @@ namespace org.renleza.collections {
         }
 
         [LineNumberTable(53)]
-        protected internal float[] allocKeys(int size)
+        protected internal override float[] allocKeys(int size)
         {
             return new float[size];
         }
@@ -283,14 +283,6 @@ namespace org.renleza.collections {
         protected internal sealed override object copyKeys(object obj, int i)
         {
             return copyKeys((float[])obj, i);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [LineNumberTable(10)]
-        [Modifiers(Modifiers.Protected | Modifiers.Synthetic | Modifiers.Bridge)]
-        protected internal sealed override object allocKeys(int i)
-        {
-            return allocKeys(i);
         }
 
         [InnerClass(null, Modifiers.Public | Modifiers.Static)]

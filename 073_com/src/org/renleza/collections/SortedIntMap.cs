@@ -41,6 +41,11 @@ namespace org.renleza.collections {
         [MethodImpl(MethodImplOptions.NoInlining)]
         [Signature("(I)TT;")]
         [LineNumberTable(23)]
+        public new int[] keySet()
+        {
+            return (int[])base.keySet();
+        }
+
         public object get(int key)
         {
             return base._get(java.util.Arrays.binarySearch((int[])keys, 0, od, key));
@@ -88,7 +93,7 @@ namespace org.renleza.collections {
         }
 
         [LineNumberTable(41)]
-        protected internal int[] allocKeys(int size)
+        protected internal override int[] allocKeys(int size)
         {
             return new int[size];
         }
@@ -136,14 +141,6 @@ namespace org.renleza.collections {
         protected internal sealed override object copyKeys(object obj, int i)
         {
             return copyKeys((int[])obj, i);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [Modifiers(Modifiers.Protected | Modifiers.Synthetic | Modifiers.Bridge)]
-        [LineNumberTable(7)]
-        protected internal sealed override object allocKeys(int i)
-        {
-            return allocKeys(i);
         }
     }
 }

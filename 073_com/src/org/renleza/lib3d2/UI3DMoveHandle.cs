@@ -14,8 +14,6 @@ namespace org.renleza.lib3d2
 		using org.renleza.math;
 		using IntersectionUtilities = org.renleza.math.IntersectionUtilities;
 		using OverlapUtilities = org.renleza.math.OverlapUtilities;
-		using IRenderableHandle = org.renleza.lib3d2.ui3d.IRenderableHandle;
-		using UI3DAbstractHandle = org.renleza.lib3d2.ui3d.UI3DAbstractHandle;
 		using IToolOptions = org.renleza.ui.hid.IToolOptions;
 
 		/// <summary>

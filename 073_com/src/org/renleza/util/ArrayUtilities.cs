@@ -2,7 +2,6 @@ namespace org.renleza.util
 {
 	using global::IKVM.Runtime;
 	using global::java.lang;
-	using global::java.lang.annotation;
 	using global::java.util;
 	
 	

@@ -2,7 +2,6 @@ namespace org.renleza.util
 {
 	using global::IKVM.Attributes;
 	using global::java.io;
-	using global::java.lang.annotation;
 	using global::java.lang.reflect;
 	using global::java.util;
 	

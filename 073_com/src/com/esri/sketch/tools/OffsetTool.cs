@@ -7,7 +7,6 @@ namespace com.esri.sketch.tools
 	using com.esri.sketch.ui3d;
 	using com.esri.tool;
 	using com.esri.tool.@internal;
-	using com.procedural.ce.esri;
 	using com.procedural.cemodel;
 	using com.procedural.ceshape;
 	using com.procedural.ceshape.mouse;

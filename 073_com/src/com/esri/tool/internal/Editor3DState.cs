@@ -10,19 +10,19 @@ namespace com.esri.tool.@internal
 
 		private global::java.util.List selectionListeners;
 
-		private com.esri.tool.@internal.IToolSupport ts;
+		private com.esri.tool.IToolSupport ts;
 
 		private global::org.renleza.lib3d2.IC3DIntersectableObject hoverObj;
 
-		private com.esri.tool.@internal.ICEToolbox cetb;
+		private com.esri.tool.ICEToolbox cetb;
 
 		private int lastHandle;
 
 		private float handleSize;
 
-		private com.esri.tool.@internal.ITool activeTool;
+		private com.esri.tool.ITool activeTool;
 
-		private com.esri.tool.@internal.ITool prevTool;
+		private com.esri.tool.ITool prevTool;
 
 		private com.esri.tool.@internal.ToolStack toolStack;
 
@@ -50,7 +50,7 @@ namespace com.esri.tool.@internal
 
 		private float defaultHeight;
 
-		private com.esri.tool.@internal.Editor3DConfig config;
+		private com.esri.tool.Editor3DConfig config;
 
 		public com.esri.tool.@internal.SceneRoot VIEWPORT_LINE;
 
@@ -442,7 +442,7 @@ namespace com.esri.tool.@internal
 			selectionListeners.remove(((object) listener));
 		}
 
-		public virtual com.esri.tool.@internal.ICEToolbox getCEToolbox()
+		public virtual com.esri.tool.ICEToolbox getCEToolbox()
 		{
 			return cetb;
 		}
@@ -464,7 +464,7 @@ namespace com.esri.tool.@internal
 			return new org.renleza.collections.IdentityHashSet(((global::java.util.Collection) selection));
 		}
 
-		public virtual com.esri.tool.@internal.Editor3DConfig getConfig()
+		public virtual com.esri.tool.Editor3DConfig getConfig()
 		{
 			return config;
 		}
@@ -576,7 +576,7 @@ namespace com.esri.tool.@internal
 			return state;
 		}
 
-		public Editor3DState(com.esri.tool.@internal.IToolSupport toolSupport, com.esri.tool.@internal.ICEToolbox cetb, com.esri.tool.@internal.Editor3DConfig config)
+		public Editor3DState(com.esri.tool.IToolSupport toolSupport, com.esri.tool.ICEToolbox cetb, com.esri.tool.Editor3DConfig config)
 		{
 			{
 				this.selectionListeners = new global::java.util.ArrayList();
@@ -953,7 +953,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 			history.purge();
 		}
 
-		public virtual com.esri.tool.@internal.ITool getActiveTool()
+		public virtual com.esri.tool.ITool getActiveTool()
 		{
 			return activeTool;
 		}
@@ -967,10 +967,10 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 		/// The outgoing tool is remembered as the previous tool only if its deactivate reports
 		/// true.
 		/// </summary>
-		public virtual void setActiveTool(com.esri.tool.@internal.ITool tool)
+		public virtual void setActiveTool(com.esri.tool.ITool tool)
 		{
 			if ((object) tool != (object) activeTool) {
-				com.esri.tool.@internal.ITool lastTool = activeTool;
+				com.esri.tool.ITool lastTool = activeTool;
 				activeTool = tool;
 				if ((object) lastTool != null && lastTool.deactivate()) {
 					prevTool = lastTool;
@@ -1048,7 +1048,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 			return snapper;
 		}
 
-		public virtual void toolCursorInfo(com.esri.tool.@internal.ITool tool, org.renleza.lib3d2.ui.tools.IToolCallback.ToolState state)
+		public virtual void toolCursorInfo(com.esri.tool.ITool tool, org.renleza.lib3d2.ui.tools.IToolCallback.ToolState state)
 		{
 			toolCursorInfo(tool, org.renleza.math.Vector3Df.ZERO, org.renleza.math.Vector3Df.ZERO, 0.0f, state);
 			info(new java.lang.StringBuilder().append(tool.getName()).append(" tool ").append(java.lang.String.instancehelper_toLowerCase(state.toString())).toString());
@@ -1430,7 +1430,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 		private void setShape(long nativeHandle, com.procedural.ceshape.ToolShape shape)
 		{
 			if (!com.procedural.ceshape.ShapeOperationsUtils.isGenerated(shape) && shape.hasPRTMaterials()) {
-				com.esri.tool.@internal.MultipatchMaterial[] mms = shape.getMultipatchMaterials();
+				com.esri.tool.MultipatchMaterial[] mms = shape.getMultipatchMaterials();
 				org.renleza.collections.SortedIntMap faceQuadsMap = new org.renleza.collections.SortedIntMap();
 				org.renleza.collections.SortedIntMap faceQuadsAttrS_Map = new org.renleza.collections.SortedIntMap();
 				global::java.util.BitSet setFaceToMeshPreRestore = shape.setFaceToMeshPre();
@@ -1438,7 +1438,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 					shieldUpdates();
 					for (int m = 0; m < mms.Length; m++)
 					{
-						com.esri.tool.@internal.PRTParams params0 = mms[m].getPRTParams();
+						com.esri.tool.PRTParams params0 = mms[m].getPRTParams();
 						if ((object) params0 != null) {
 							global::java.util.BitSet bSet = shape.getFacesForMaterial(m);
 							int faceIndex = bSet.nextSetBit(0);
@@ -1534,7 +1534,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 					history.redo();
 				}
 				else {
-					com.esri.tool.@internal.ITool currentTool = activeTool;
+					com.esri.tool.ITool currentTool = activeTool;
 					bool toolRestored = activeTool.deactivate();
 					history.redo();
 					if (toolRestored) currentTool.activate();
@@ -1556,7 +1556,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 					history.undo(trans0);
 				}
 				else {
-					com.esri.tool.@internal.ITool currentTool = activeTool;
+					com.esri.tool.ITool currentTool = activeTool;
 					bool toolRestored = activeTool.deactivate();
 					history.undo(trans0);
 					if (toolRestored) currentTool.activate();
@@ -1923,12 +1923,12 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 		/// synthetic BEGIN. A BEGIN that arrives while a gesture is still open first closes it with
 		/// END. A repeated END is dropped.
 		/// </summary>
-		private void toolCursorInfo(com.esri.tool.@internal.ITool tool, org.renleza.math.Vector3Df position, org.renleza.math.Vector3Df displacement, float relAngleDeg, org.renleza.lib3d2.ui.tools.IToolCallback.ToolState state)
+		private void toolCursorInfo(com.esri.tool.ITool tool, org.renleza.math.Vector3Df position, org.renleza.math.Vector3Df displacement, float relAngleDeg, org.renleza.lib3d2.ui.tools.IToolCallback.ToolState state)
 		{
 			// Move tools report displacement in grid axes, so it is converted to world axes with
 			// the normalized grid basis. For example, (2, 0, 0) becomes 2 × the grid's x
 			// direction.
-			if (tool is com.esri.tool.@internal.IMoveTool) {
+			if (tool is com.esri.tool.IMoveTool) {
 				org.renleza.math.Vector3Df x = new org.renleza.math.Vector3Df();
 				org.renleza.math.Vector3Df y = new org.renleza.math.Vector3Df();
 				org.renleza.math.Vector3Df z = new org.renleza.math.Vector3Df();
@@ -2516,7 +2516,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 			return coordSystemMode;
 		}
 
-		public virtual com.esri.tool.@internal.ITool getPreviousTool()
+		public virtual com.esri.tool.ITool getPreviousTool()
 		{
 			return prevTool;
 		}

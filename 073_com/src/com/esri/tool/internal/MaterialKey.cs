@@ -133,7 +133,7 @@ namespace com.esri.tool.@internal
 			global::java.nio.ByteBuffer data = null;
 			if (prtParams != null)
 			{
-				global::com.esri.tool.@internal.MultipatchMaterial material = global::com.esri.tool.@internal.MultipatchMaterial.getMaterial(currentMaterial);
+				global::com.esri.tool.MultipatchMaterial material = global::com.esri.tool.MultipatchMaterial.getMaterial(currentMaterial);
 				byte[] texture = (material != null) ? ((material.getPRTParams() != null) ? material.getXColorMapAndAlpha() : (global::com.esri.filegdb.MultipatchUtilities.hasColorMap(material) ? material.getColorMapAndAlpha() : null)) : null;
 				// Size estimate for the blob: a 4-byte count after MPMX, an 8-byte tag and count
 				// per section, 20 bytes of texture header, and 12 bytes for RGBA.
@@ -222,7 +222,7 @@ namespace com.esri.tool.@internal
 			107, 108
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private global::java.nio.ByteBuffer encode(int width, int height, byte[] prtParams, byte[] rpk, global::com.esri.tool.@internal.MultipatchMaterial mpm)
+		private global::java.nio.ByteBuffer encode(int width, int height, byte[] prtParams, byte[] rpk, global::com.esri.tool.MultipatchMaterial mpm)
 		{
 			global::java.nio.ByteBuffer byteBuffer = global::java.nio.ByteBuffer.allocateDirect(width * height * 3);
 			byteBuffer.order(global::java.nio.ByteOrder.LITTLE_ENDIAN);

@@ -12,7 +12,7 @@ using org.renleza.ui.hid;
 namespace com.esri.tool.@internal
 {
 	[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Super, true)]
-	internal class MaterialTool : global::com.esri.tool.@internal.IMaterialTool
+	internal class MaterialTool : global::com.esri.tool.IMaterialTool
 	{
 		private global::com.procedural.cemodel.IShape hoverShape;
 

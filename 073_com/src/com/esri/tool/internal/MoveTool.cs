@@ -5,7 +5,7 @@ using org.renleza.ui.hid;
 namespace com.esri.tool.@internal
 {
 	[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Super, true)]
-	internal class MoveTool : com.esri.tool.@internal.IMoveTool
+	internal class MoveTool : com.esri.tool.IMoveTool
 	{
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Private | global::IKVM.Attributes.Modifiers.Final)]
 		private com.procedural.ceui.tools.MoveTool tool;

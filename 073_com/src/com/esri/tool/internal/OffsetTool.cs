@@ -7,7 +7,7 @@ using org.renleza.ui.hid;
 namespace com.esri.tool.@internal
 {
 	[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Super, true)]
-	internal class OffsetTool : com.esri.tool.@internal.IOffsetTool
+	internal class OffsetTool : com.esri.tool.IOffsetTool
 	{
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Private | global::IKVM.Attributes.Modifiers.Final)]
 		private com.esri.sketch.tools.OffsetTool tool;

@@ -6,7 +6,7 @@ namespace com.esri.tool.@internal {
     {
         private const long serialVersionUID = 2704484246156040503L;
         [IKVM.Attributes.ModifiersAttribute((IKVM.Attributes.Modifiers)18)]
-        private com.esri.tool.@internal.ICEToolbox cetb;
+        private com.esri.tool.ICEToolbox cetb;
         [IKVM.Attributes.ModifiersAttribute((IKVM.Attributes.Modifiers)17)]
         public com.esri.prt.clients.ce.MeshWrapper mesh;
         [IKVM.Attributes.ModifiersAttribute((IKVM.Attributes.Modifiers)17)]
@@ -17,7 +17,7 @@ namespace com.esri.tool.@internal {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 159, 131, 130, 109 })]
-        public PRTJob(com.esri.tool.@internal.ICEToolbox cetb, com.esri.prt.clients.ce.MeshWrapper mesh, string rpkURL) :
+        public PRTJob(com.esri.tool.ICEToolbox cetb, com.esri.prt.clients.ce.MeshWrapper mesh, string rpkURL) :
             this(cetb, mesh, rpkURL, (string)null)
         {
         }
@@ -48,7 +48,7 @@ namespace com.esri.tool.@internal {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 159, 130, 98, 105, 104, 104, 104, 109, 109 })]
-        public PRTJob(com.esri.tool.@internal.ICEToolbox cetb, com.esri.prt.clients.ce.MeshWrapper mesh, string rpkURL, string
+        public PRTJob(com.esri.tool.ICEToolbox cetb, com.esri.prt.clients.ce.MeshWrapper mesh, string rpkURL, string
             startRule)
         {
             this.cetb = cetb;
@@ -64,7 +64,7 @@ namespace com.esri.tool.@internal {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 159, 137, 130, 119, 109, 109, 127, 10, 120, 155, 255, 15, 61,
             232, 69, 111 })]
-        public PRTJob(com.esri.tool.@internal.ICEToolbox cetb, com.esri.prt.clients.ce.MeshWrapper mesh, com.esri.tool.@internal.PRTParams
+        public PRTJob(com.esri.tool.ICEToolbox cetb, com.esri.prt.clients.ce.MeshWrapper mesh, com.esri.tool.PRTParams
             @params) :
             this(cetb, mesh, @params.gz, @params.ha)
         {
@@ -105,7 +105,7 @@ namespace com.esri.tool.@internal {
         }
 
         [IKVM.Attributes.LineNumberTableAttribute((ushort)76)]
-        public virtual com.esri.tool.@internal.ICEToolbox getCEToolbox()
+        public virtual com.esri.tool.ICEToolbox getCEToolbox()
         {
             return cetb;
         }

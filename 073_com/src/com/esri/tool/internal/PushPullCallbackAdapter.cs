@@ -183,12 +183,12 @@ namespace com.esri.tool.@internal
 		/// The handle is attached under the given root. remove takes the same pair, so a handle
 		/// added under one root is removed by naming that root again.
 		/// </summary>
-		public void add(int handle, com.procedural.ceui.tools.IToolCallback.Root root)
+		public void add(int handle, com.esri.tool.@internal.SceneRoot root)
 		{
 			est.add(handle, root);
 		}
 
-		public void remove(int handle, com.procedural.ceui.tools.IToolCallback.Root root)
+		public void remove(int handle, com.esri.tool.@internal.SceneRoot root)
 		{
 			est.remove(handle, root);
 		}
@@ -391,9 +391,9 @@ namespace com.esri.tool.@internal
 		/// Undo, redo, marks and commit go straight to the editor's history, so a tool that sets
 		/// undoMark before a drag can roll back to that point with undoResetToMark.
 		/// </summary>
-		public void commit(org.renleza.lib3d2.IShapeOperationState state)
+		public org.renleza.lib3d2.IShapeOperationState commit(org.renleza.lib3d2.IShapeOperationState state)
 		{
-			est.commit(state);
+			return est.commit(state);
 		}
 
 		public void redo()

@@ -146,7 +146,7 @@ namespace com.esri.tool.@internal
 			// applied in one pass with fresh UVs.
 			if (!material.hasPRTParams() || material.hasColor() || material.hasColorMap())
 			{
-				applyMaterial(uvWriter, @params, global::com.esri.tool.@internal.MultipatchMaterial.getMaterial(material, (string)null), objects, commit, keepUVs: false);
+				applyMaterial(uvWriter, @params, global::com.esri.tool.MultipatchMaterial.getMaterial(material, (string)null), objects, commit, keepUVs: false);
 				return;
 			}
 			string text = null;
@@ -158,7 +158,7 @@ namespace com.esri.tool.@internal
 				global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Face face = (global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Face)iterator.next();
 				global::org.renleza.lib3d2.buffers.IC3DSuperGeometryContainer container = face.getContainer();
 				int materialIndex = global::org.renleza.lib3d2.buffers.C3DMaterialUtilities.getMaterialIndex(container.getFaces()[1], face.getIndex());
-				global::com.esri.tool.@internal.MultipatchMaterial multipatchMaterial = ((materialIndex >= 0) ? global::com.esri.tool.@internal.MultipatchMaterial.getMaterial(container.getMaterials()[materialIndex]) : null);
+				global::com.esri.tool.MultipatchMaterial multipatchMaterial = ((materialIndex >= 0) ? global::com.esri.tool.MultipatchMaterial.getMaterial(container.getMaterials()[materialIndex]) : null);
 				string text2 = null;
 				if (multipatchMaterial != null)
 				{
@@ -176,7 +176,7 @@ namespace com.esri.tool.@internal
 					// On a change of id the collected run is applied with the earlier id and the
 					// set is cleared; the face that caused the change is not added to the next
 					// run.
-					applyMaterial(uvWriter, @params, global::com.esri.tool.@internal.MultipatchMaterial.getMaterial(material, text), identityHashSet, commit, keepUVs: true);
+					applyMaterial(uvWriter, @params, global::com.esri.tool.MultipatchMaterial.getMaterial(material, text), identityHashSet, commit, keepUVs: true);
 					((global::java.util.Set)identityHashSet).clear();
 				}
 				else
@@ -187,7 +187,7 @@ namespace com.esri.tool.@internal
 			// Apply the last run, which the loop leaves pending.
 			if (!((global::java.util.Set)identityHashSet).isEmpty())
 			{
-				applyMaterial(uvWriter, @params, global::com.esri.tool.@internal.MultipatchMaterial.getMaterial(material, text), identityHashSet, commit, keepUVs: true);
+				applyMaterial(uvWriter, @params, global::com.esri.tool.MultipatchMaterial.getMaterial(material, text), identityHashSet, commit, keepUVs: true);
 			}
 		}
 

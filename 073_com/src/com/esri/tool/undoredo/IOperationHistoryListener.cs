@@ -1,6 +1,5 @@
 namespace com.esri.tool.undoredo
 {
-	using global::java.util.concurrent.locks;
 	using global::org.renleza.collections;
 	using global::org.renleza.lib3d2;
 	using global::org.renleza.lib3d2.buffers;

@@ -15,7 +15,6 @@ using AbstractEditTool = com.procedural.ceui.tools.AbstractEditTool;
 
 using Editor3DState = com.esri.tool.@internal.Editor3DState;
 
-using IC3D = org.renleza.lib3d2.IC3D;
 
 using IC3DDisposable = org.renleza.lib3d2.IC3DDisposable;
 
@@ -41,7 +40,6 @@ using MouseEvent = com.esri.tool.@internal.MouseEvent;
 
 using Options = com.esri.tool.@internal.Options;
 
-using ShapeExtrudeTool = com.procedural.ceshape.mouse.ShapeExtrudeTool;
 
 using SnapTargets = org.renleza.lib3d2.snapper.SnapTargets;
 using SnapTarget = org.renleza.lib3d2.snapper.SnapTargets.SnapTarget;

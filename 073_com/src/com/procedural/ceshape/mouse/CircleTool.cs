@@ -1,6 +1,5 @@
 using System;
 using com.esri.tool.@internal;
-using com.procedural.cejava.external;
 using com.procedural.cemodel;
 using com.procedural.ceui.tools;
 using IKVM.Attributes;

@@ -7,7 +7,6 @@ using com.procedural.ceui.tools;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using java.lang;
-using org.renleza.lib;
 using org.renleza.lib3d2;
 using org.renleza.lib3d2.buffers;
 using org.renleza.lib3d2.snapper;
@@ -542,7 +541,7 @@ namespace com.procedural.ceshape.mouse
 			"java.lang.Runnable",
 			"com.procedural.ceui.tools.IEventThreadFunction"
 		})]
-		internal class EventThreadFunction : java.lang.Object, Runnable, IEventThreadFunction
+		internal class EventThreadFunction : java.lang.Object, Runnable, com.procedural.ceui.tools.IEventThreadFunction
 		{
 			[LineNumberTable(31)]
 			[MethodImpl(MethodImplOptions.NoInlining)]

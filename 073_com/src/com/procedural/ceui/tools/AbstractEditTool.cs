@@ -3,7 +3,6 @@ using com.esri.tool.@internal;
 using com.procedural.ceshape.mouse;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using org.renleza.lib;
 using org.renleza.lib3d2;
 using org.renleza.lib3d2.snapper;
 using org.renleza.lib3d2.ui.tools;

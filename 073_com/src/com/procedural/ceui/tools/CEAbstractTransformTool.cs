@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using com.esri.tool.@internal;
-using com.procedural.ceui.component;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using java.util;
@@ -8,7 +7,6 @@ using org.renleza.lib3d2;
 using org.renleza.lib3d2.buffers;
 using org.renleza.lib3d2.ui.tools;
 using org.renleza.lib3d2.ui3d;
-using org.renleza.lib3d2.ui3d.interactive;
 using org.renleza.ui.hid;
 using HashSet = java.util.HashSet;
 using Iterator = java.util.Iterator;

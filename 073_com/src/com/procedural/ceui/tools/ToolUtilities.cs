@@ -6,8 +6,6 @@ using com.esri.tool.@internal;
 using com.procedural.cemodel;
 using com.procedural.ceui;
 using com.procedural.cga;
-using com.procedural.cgaunits;
-
 using org.renleza.math;
 using org.renleza.lib3d2;
 using org.renleza.lib3d2.snapper;

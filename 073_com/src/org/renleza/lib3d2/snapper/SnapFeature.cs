@@ -36,7 +36,7 @@ sealed class SnapFeature : Object{
 		}
 
 		private SnapFeatureType(string str, int i) : base(str, i){
-			System.GC.KeepAlive(this);
+			global::System.GC.KeepAlive(this);
 		}
 
 		/// <summary>

@@ -32,7 +32,7 @@ public sealed class SnapResult : Object{
 		}
 
 		private SnapType(string str, int i) : base(str, i){
-			System.GC.KeepAlive(this);
+			global::System.GC.KeepAlive(this);
 		}
 
 		public static SnapType[] values(){

@@ -21,7 +21,7 @@ public class SnapTargets : Object{
 		}
 
 		private SnapTarget(string str, int i) : base(str, i){
-			System.GC.KeepAlive(this);
+			global::System.GC.KeepAlive(this);
 		}
 
 		public static SnapTarget valueOf(string name){

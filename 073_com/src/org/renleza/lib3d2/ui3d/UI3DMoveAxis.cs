@@ -1,5 +1,5 @@
 using System;
-using C3DPickRay = org.renleza.lib3d2.pick.PickResult.C3DPickRay;
+using C3DPickRay = org.renleza.lib3d2.C3DPickRay;
 
 namespace org.renleza.lib3d2.ui3d
 {

@@ -30,7 +30,7 @@ namespace org.renleza.lib3d2.ui3d
 
 		public const float PLANAR_RAD = 25f;
 
-		internal readonly UI3DAbstractHandle.Axis axis;
+		internal readonly UI3DMoveAxis axis;
 
 		private int offsetX;
 
@@ -75,7 +75,7 @@ namespace org.renleza.lib3d2.ui3d
 			this.pointToRenderSpace(end, end);
 		}
 
-		public UI3DMoveHandleX(IToolCallback tcb, UI3DAbstractComponent component, UI3DAbstractHandle.Axis axis)
+		public UI3DMoveHandleX(IToolCallback tcb, UI3DAbstractComponent component, UI3DMoveAxis axis)
             : base(component)
 		{
 			this.axis = axis;
@@ -137,7 +137,7 @@ namespace org.renleza.lib3d2.ui3d
 			this.directionToRenderSpace(this.axis.direction, this.handleD);
 			x += this.offsetX;
 			y += this.offsetY;
-			if (this.axis != UI3DAbstractHandle.Axis.FREE)
+			if (this.axis != UI3DMoveAxis.FREE)
 			{
                 // Crossing twice with the axis gives a plane containing the axis that faces the
                 // viewer as well as possible, so the cursor ray meets it at a usable angle.
@@ -198,7 +198,7 @@ namespace org.renleza.lib3d2.ui3d
 			}
             Vector3Df v4 = this.component.getRoot().getTransform().t().sub(this.component.getRoot().getTransform().getOrigin());
 			// Signed move for axial handles: axis projection times distance; free moves report 0.
-			float num4 = (this.axis != UI3DAbstractHandle.Axis.FREE) ? this.axis.direction.dot(v4) : 0f;
+			float num4 = (this.axis != UI3DMoveAxis.FREE) ? this.axis.direction.dot(v4) : 0f;
 			this.echo(this.tcb, this.component.getRoot().getTransform().t(), (float)(num4 * v4.length()), this.component.getRoot().getTransform(), IToolCallback.ToolState.DRAG);
         }
 

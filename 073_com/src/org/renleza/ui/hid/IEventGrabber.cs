@@ -3,11 +3,7 @@ namespace org.renleza.ui.hid
 	using System;
 	using System.Runtime.CompilerServices;
 	using global::com.esri.tool.@internal;
-	using global::ikvm.lang;
 	using global::java.lang;
-	using global::java.lang.annotation;
-	
-	
 	/// <summary>
 	/// Contract for a handler that receives key, generic and mouse events while a tool or the
 	/// camera is in use. Each handle returns a bool; what true means is up to the caller.

@@ -2,11 +2,7 @@ namespace org.renleza.ui.hid
 {
 	using System;
 	using System.Runtime.CompilerServices;
-	using global::ikvm.lang;
 	using global::java.lang;
-	using global::java.lang.annotation;
-	
-	
 	[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Interface | global::IKVM.Attributes.Modifiers.Abstract, true)]
 	[global::IKVM.Attributes.Implements(new string[] {
 		"org.renleza.ui.hid.ITarget"})]

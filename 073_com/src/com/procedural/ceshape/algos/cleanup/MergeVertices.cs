@@ -2,7 +2,6 @@ using System;
 
 namespace com.procedural.ceshape.algos.cleanup
 {
-    using com.procedural.ceshape.model;
     using java.lang;
     using java.util;
     using java.util.function;

@@ -10,7 +10,7 @@ namespace org.renleza.lib3d2.ui.tools
     /// operation.
     /// </summary>
     [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Abstract | global::IKVM.Attributes.Modifiers.Super, true)]
-    internal abstract class AbstractTransformTool : global::com.esri.tool.@internal.AbstractTool
+    internal abstract class AbstractTransformTool : global::org.renleza.lib3d2.ui.tools.AbstractTool
     {
         /// <summary>
         /// This is null when no handle is picked. In that case begin, drag and end do nothing.
@@ -28,7 +28,7 @@ namespace org.renleza.lib3d2.ui.tools
         /// <summary>
         /// This is null after a commit until the next bind.
         /// </summary>
-        protected internal global::org.renleza.lib3d2.ui.tools.MutableObjectsState state;
+        protected internal global::org.renleza.lib3d2.MutableObjectsState state;
         [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Protected | global::IKVM.Attributes.Modifiers.Final)]
         protected internal global::org.renleza.lib3d2.ui3d.UI3DAbstractComponent ui;
 
@@ -190,7 +190,7 @@ namespace org.renleza.lib3d2.ui.tools
         protected internal virtual void bindTransform(global::org.renleza.ui.hid.IToolOptions options)
         {
             // The state is a snapshot of the selected mutable objects, taken at bind time.
-            this.state = new global::org.renleza.lib3d2.ui.tools.MutableObjectsState(this.est.getSelectedMutableObjects());
+            this.state = new global::org.renleza.lib3d2.MutableObjectsState(this.est.getSelectedMutableObjects());
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -357,7 +357,7 @@ namespace org.renleza.lib3d2.ui.tools
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 87, 66, 104, 104, 104 })]
         protected internal virtual void resetStateAndBases()
         {
-            this.state = (global::org.renleza.lib3d2.ui.tools.MutableObjectsState)null;
+            this.state = (global::org.renleza.lib3d2.MutableObjectsState)null;
             // The bases belong to one bound state, so they are cleared together with it.
             this.boundBases = this.boundInverseBases = (global::org.renleza.math.Matrix4x4f[])null;
         }
@@ -373,7 +373,7 @@ namespace org.renleza.lib3d2.ui.tools
         }
 
         [global::IKVM.Attributes.LineNumberTable((ushort)226)]
-        protected internal virtual global::org.renleza.lib3d2.ui.tools.MutableObjectsState getState()
+        protected internal virtual global::org.renleza.lib3d2.MutableObjectsState getState()
         {
             return this.state;
         }

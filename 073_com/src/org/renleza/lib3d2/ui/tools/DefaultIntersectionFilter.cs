@@ -8,7 +8,7 @@ namespace org.renleza.lib3d2.ui.tools
 	/// Filter that never rejects a candidate, so every intersectable object stays pickable.
 	/// </summary>
 	[Modifiers(Modifiers.Super | Modifiers.Synchronized)]
-	internal class DefaultIntersectionFilter : global::java.lang.Object, global::org.renleza.lib3d2.ui.tools.IC3DIntersectionFilter
+	internal class DefaultIntersectionFilter : global::java.lang.Object, global::org.renleza.lib3d2.IC3DIntersectionFilter
 	{
 
 		[LineNumberTable(6)]
