@@ -41,6 +41,11 @@ namespace seldaRex.TDExcelWriter {
                     Close(false);
                     GC.SuppressFinalize(this);
                 } catch (Exception) { }
+            } else if (_spreadsheet != null) {
+                // Init failed after opening the book (the sheet name was taken), so the book is
+                // released here, where the wrapper disposes the failed writer.
+                _spreadsheet.Dispose();
+                _spreadsheet = null;
             }
         }
 
