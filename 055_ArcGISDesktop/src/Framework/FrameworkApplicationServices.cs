@@ -39,6 +39,33 @@ namespace ArcGIS.Desktop.Framework
     public static FlowDirection FlowDirection =>
       System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
 
+    /// <summary>The application's theme: high contrast while Windows uses it, else the user's choice.</summary>
+    public static ApplicationTheme ApplicationTheme => SystemParameters.HighContrast ? ApplicationTheme.HighContrast : Model.Theme;
+
+    /// <summary>True while the task queue runs or has work waiting.</summary>
+    public static bool IsBusy => ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Busy;
+
+    /// <summary>The application's active window, else its main window.</summary>
+    public static Window ActiveWindow
+    {
+      get
+      {
+        Application application = Current;
+        if (application == null)
+          return null;
+        foreach (Window window in application.Windows)
+        {
+          if (window.IsActive)
+            return window;
+        }
+        return application.MainWindow;
+      }
+    }
+
+    /// <summary>Runs the action on the UI thread once the application is idle.</summary>
+    public static void QueueIdleAction(System.Action action, Model.IdleActionPriority priority = Model.IdleActionPriority.Normal)
+      => Model.QueueIdleAction(action, priority);
+
     /// <summary>The current tool's ID, or null.</summary>
     public static string CurrentTool => Model.CurrentTool?.ID;
 

@@ -20,6 +20,13 @@ namespace ArcGIS.Desktop.Internal.Framework
     /// <summary>Creates the view model of a pane for a configuration record.</summary>
     public delegate Pane CreatePaneDelegate(string paneID, params object[] args);
 
+    /// <summary>How soon an idle action runs once the application is idle.</summary>
+    public enum IdleActionPriority
+    {
+      Normal,
+      Low,
+    }
+
     private static readonly object _lock = new object();
     private static CustomizationRegistry _registry;
     private static ModuleCollection _modules;
@@ -154,6 +161,32 @@ namespace ArcGIS.Desktop.Internal.Framework
         next.IsChecked = true;
         await next.OnActivateAsync(true);
       }
+      return true;
+    }
+
+    /// <summary>The theme the user chose (high contrast, when Windows uses it, overrides it).</summary>
+    internal static ApplicationTheme Theme { get; set; } = ApplicationTheme.Default;
+
+    /// <summary>
+    /// Runs the action on the UI thread once the application is idle (after input and rendering;
+    /// Low after the other idle work). In test mode, and before the application has a
+    /// dispatcher, it runs on the test UI scheduler.
+    /// </summary>
+    public static void QueueIdleAction(Action action, IdleActionPriority priority = IdleActionPriority.Normal)
+    {
+      if (action == null)
+        throw new ArgumentNullException(nameof(action));
+      if (TestMode || !QueueOnDispatcher(action, priority))
+        Task.Factory.StartNew(action, System.Threading.CancellationToken.None, TaskCreationOptions.None, ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.UIScheduler);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private static bool QueueOnDispatcher(Action action, IdleActionPriority priority)
+    {
+      var dispatcher = System.Windows.Application.Current?.Dispatcher;
+      if (dispatcher == null)
+        return false;
+      dispatcher.BeginInvoke(priority == IdleActionPriority.Low ? System.Windows.Threading.DispatcherPriority.SystemIdle : System.Windows.Threading.DispatcherPriority.ApplicationIdle, action);
       return true;
     }
 
