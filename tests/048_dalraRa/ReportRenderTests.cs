@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text;
 using dalraRa.ReportingCore;
 using dalraRa.ReportingCoreBase;
 using DocumentFormat.OpenXml.Packaging;
@@ -14,25 +15,18 @@ namespace Tests.dalraRa
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "report_" + Guid.NewGuid().ToString("N"));
 
+        private static readonly byte[] Template = Encoding.UTF8.GetBytes(
+            "<report version=\"10.1\" pagesize=\"letter\" mainTable=\"stores\">" +
+            "<queries><query name=\"default\" table=\"stores\"/></queries>" +
+            "<section type=\"DetailsHeader\"><table width=\"200\" widths=\"100;100\">" +
+            "<tr height=\"15\"><td>Store</td><td>Sales</td></tr></table></section>" +
+            "<section type=\"Details\"><table width=\"200\" widths=\"100;100\">" +
+            "<tr height=\"15\"><td><d f=\"NAME\"/></td><td><d f=\"SALES\"/></td></tr></table></section>" +
+            "</report>");
+
         public ReportRenderTests()
         {
-            Directory.CreateDirectory(Path.Combine(folder, "in"));
-            Directory.CreateDirectory(Path.Combine(folder, "out"));
-            File.WriteAllText(Path.Combine(folder, "in", "report.xml"),
-                "<report version=\"10.1\" pagesize=\"letter\" mainTable=\"stores\">" +
-                "<queries><query name=\"default\" table=\"stores\"/></queries>" +
-                "<section type=\"DetailsHeader\"><table width=\"200\" widths=\"100;100\">" +
-                "<tr height=\"15\"><td>Store</td><td>Sales</td></tr></table></section>" +
-                "<section type=\"Details\"><table width=\"200\" widths=\"100;100\">" +
-                "<tr height=\"15\"><td><d f=\"NAME\"/></td><td><d f=\"SALES\"/></td></tr></table></section>" +
-                "</report>");
-            var data = new DataSet("data");
-            var stores = data.Tables.Add("stores");
-            stores.Columns.Add("NAME", typeof(string));
-            stores.Columns.Add("SALES", typeof(double));
-            stores.Rows.Add("North", 120.5);
-            stores.Rows.Add("South", 80.0);
-            data.WriteXml(Path.Combine(folder, "in", ReportDataSource.DataFileName), XmlWriteMode.WriteSchema);
+            Directory.CreateDirectory(folder);
         }
 
         public void Dispose()
@@ -40,23 +34,44 @@ namespace Tests.dalraRa
             Directory.Delete(folder, true);
         }
 
+        private static byte[] Data()
+        {
+            var data = new DataSet("data");
+            var stores = data.Tables.Add("stores");
+            stores.Columns.Add("NAME", typeof(string));
+            stores.Columns.Add("SALES", typeof(double));
+            stores.Rows.Add("North", 120.5);
+            stores.Rows.Add("South", 80.0);
+            using var stream = new MemoryStream();
+            data.WriteXml(stream, XmlWriteMode.WriteSchema);
+            return stream.ToArray();
+        }
+
+        private string[] Create(ReportingWrapper wrapper, string format, int reports = 1)
+        {
+            for (int i = 0; i < reports; i++)
+            {
+                wrapper.AddReport();
+                wrapper.AddFileAt(i, "report.xml", Template);
+                wrapper.AddFileAt(i, ReportDataSource.DataFileName, Data());
+            }
+            return wrapper.CreateReport(format);
+        }
+
         [Fact]
         public void ReportWithTableIsWrittenToCsvHtmlAndWorkbook()
         {
-            var template = new ReportTemplateInfo { DataDirectory = new FileBasedFileContainer(Path.Combine(folder, "in")) };
-            string outDir = Path.Combine(folder, "out");
-            foreach (var format in new[] { "csv", "html", "xlsx" })
-            {
-                Renderer.CreateReport(new[] { template }, new IReportOutput[] { ReportFileOutput.Create(outDir, "stores", format) });
-            }
+            var wrapper = new ReportingWrapper(folder, "stores");
 
-            var csv = File.ReadAllLines(Path.Combine(outDir, "stores.csv"));
+            var csv = File.ReadAllLines(Create(wrapper, "csv").Single());
             Assert.Equal(new[] { "\"Store\",\"Sales\",", "\"North\",\"120.5\",", "\"South\",\"80\"," }, csv);
 
-            string html = File.ReadAllText(Path.Combine(outDir, "stores.html"));
+            string html = File.ReadAllText(Create(wrapper, "html").Single());
             Assert.True(html.IndexOf("Store") < html.IndexOf("North") && html.IndexOf("North") < html.IndexOf("South"));
 
-            using (var workbook = SpreadsheetDocument.Open(Path.Combine(outDir, "stores.xlsx"), false))
+            string book = Create(wrapper, "xlsx").Single();
+            Assert.Equal(Path.Combine(folder, "stores.xlsx"), book);
+            using (var workbook = SpreadsheetDocument.Open(book, false))
             {
                 var sheet = workbook.WorkbookPart.WorksheetParts.Single().Worksheet;
                 var cells = sheet.Descendants<Cell>().Where(c => c.CellValue != null).Select(c => c.CellValue.Text).ToArray();
@@ -65,11 +80,13 @@ namespace Tests.dalraRa
         }
 
         [Fact]
-        public void SeveralTemplatesAreRefusedForAFormatWithoutPages()
+        public void ReportsKeepEarlierFilesAndRefuseStitchingWithoutPages()
         {
-            var template = new ReportTemplateInfo { DataDirectory = new FileBasedFileContainer(Path.Combine(folder, "in")) };
-            var output = ReportFileOutput.Create(Path.Combine(folder, "out"), "stores", "xml");
-            Assert.Throws<NotSupportedException>(() => Renderer.CreateReport(new[] { template, template }, new IReportOutput[] { output }));
+            var wrapper = new ReportingWrapper(folder, "stores");
+            Create(wrapper, "csv");
+            Assert.Equal(Path.Combine(folder, "stores1.csv"), Create(wrapper, "csv").Single());
+
+            Assert.Throws<NotSupportedException>(() => Create(wrapper, "xml", 2));
         }
     }
 }
