@@ -17,11 +17,17 @@ namespace Tests.ArcGISDesktop
     {
       public static int Created;
       public static bool Refuse;
+      public static bool KeepOpen;
+      public static int Uninitialized;
       public readonly List<string> Heard = new List<string>();
 
       public TestModule() { Created++; }
 
       protected internal override bool Initialize() => !Refuse;
+
+      protected internal override bool CanUnload() => !KeepOpen;
+
+      protected internal override void Uninitialize() => Uninitialized++;
 
       protected internal override void OnPaneActivated(Pane pane) => Heard.Add("activated " + pane.Caption);
 
@@ -68,6 +74,8 @@ namespace Tests.ArcGISDesktop
       Model.Reset();
       TestModule.Created = 0;
       TestModule.Refuse = false;
+      TestModule.KeepOpen = false;
+      TestModule.Uninitialized = 0;
       SaveButton.Clicks = 0;
       SaveButton.Busy = false;
       TestDockPane.Created = 0;
@@ -214,6 +222,23 @@ namespace Tests.ArcGISDesktop
       Assert.Equal(new[] { true, false }, toolA.Activations);
       Assert.Equal(new[] { true }, ((TestTool)Model.CurrentTool).Activations);
       Assert.Equal("test_tool_b", Model.CurrentTool.ID);
+    }
+  
+    [Fact]
+    public void Shutdown_ClosesOnlyWhenEveryModuleAgrees()
+    {
+      Configure();
+      Model.FindModule("test_module");
+      Pane map = Model.Panes.Create("test_pane", "Map");
+      TestModule.KeepOpen = true;
+
+      Assert.False(Model.Shutdown());
+      Assert.False(map.IsClosed);
+
+      TestModule.KeepOpen = false;
+      Assert.True(Model.Shutdown());
+      Assert.True(map.IsClosed);
+      Assert.Equal(1, TestModule.Uninitialized);
     }
   }
 }

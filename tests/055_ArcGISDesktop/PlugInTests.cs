@@ -22,6 +22,13 @@ namespace Tests.ArcGISDesktop
       protected internal override void OnClick(int index) => ClickedIndex = index;
     }
 
+    private class LayoutGallery : Gallery
+    {
+      public readonly List<string> Clicked = new List<string>();
+
+      protected internal override void OnClick(GalleryItem item) => Clicked.Add(item.Text);
+    }
+
     private class Item : PropertyChangedBase
     {
       private string _name;
@@ -43,6 +50,23 @@ namespace Tests.ArcGISDesktop
       Assert.Equal(3, menu.Items.Count);
       Assert.Equal(new[] { "a.aprx" }, menu.Opened);
       Assert.Equal(2, menu.ClickedIndex);
+    }
+
+    [Fact]
+    public void Gallery_CallsOnClickForAChosenItemAndAgainOnlyWhenAlwaysFireOnClick()
+    {
+      var gallery = new LayoutGallery();
+      var portrait = new GalleryItem("Portrait");
+      gallery.Add(portrait);
+      gallery.Add(new GalleryItem("Landscape"));
+
+      gallery.SelectedItem = portrait;
+      gallery.SelectedItem = portrait;
+      gallery.AlwaysFireOnClick = true;
+      gallery.SelectedIndex = 0;
+      gallery.SelectedIndex = 1;
+
+      Assert.Equal(new[] { "Portrait", "Portrait", "Landscape" }, gallery.Clicked);
     }
 
     [Fact]

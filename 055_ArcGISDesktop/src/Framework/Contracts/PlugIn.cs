@@ -45,6 +45,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
     {
     }
 
+    /// <summary>Called when the application closes.</summary>
+    protected internal virtual void Uninitialize()
+    {
+    }
+
     /// <summary>
     /// Refreshes the plug-in: while its condition is false it is disabled and OnUpdate is not
     /// called; else it is enabled and OnUpdate may change that.
@@ -148,17 +153,17 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// <summary>A combo box on the ribbon; choosing an item calls OnSelectionChange.</summary>
   public abstract class ComboBox : PlugIn
   {
-    private ComboBoxItem _selectedItem;
+    private object _selectedItem;
     private string _text = string.Empty;
     private bool _isEditable;
 
-    public ObservableCollection<ComboBoxItem> ItemCollection { get; } = new ObservableCollection<ComboBoxItem>();
+    public ObservableCollection<object> ItemCollection { get; } = new ObservableCollection<object>();
 
     public bool IsEditable { get => _isEditable; set => SetProperty(ref _isEditable, value); }
 
     public string Text { get => _text; set => SetProperty(ref _text, value ?? string.Empty); }
 
-    public ComboBoxItem SelectedItem
+    public object SelectedItem
     {
       get => _selectedItem;
       set
@@ -178,7 +183,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
       set => SelectedItem = value >= 0 && value < ItemCollection.Count ? ItemCollection[value] : null;
     }
 
-    public void Add(ComboBoxItem item) => ItemCollection.Add(item);
+    public void Add(object item) => ItemCollection.Add(item);
 
     public void Clear()
     {
@@ -194,6 +199,13 @@ namespace ArcGIS.Desktop.Framework.Contracts
       NotifyPropertyChanged(nameof(SelectedItem));
       NotifyPropertyChanged(nameof(SelectedIndex));
       NotifyPropertyChanged(nameof(Text));
+    }
+
+    /// <summary>Called when an item is chosen; for a ComboBoxItem it calls OnSelectionChange(ComboBoxItem).</summary>
+    protected internal virtual void OnSelectionChange(object item)
+    {
+      if (item is ComboBoxItem comboBoxItem)
+        OnSelectionChange(comboBoxItem);
     }
 
     protected internal virtual void OnSelectionChange(ComboBoxItem item) { }
@@ -346,8 +358,15 @@ namespace ArcGIS.Desktop.Framework.Contracts
     protected internal virtual void OnDropDownOpened() { }
   }
 
-  /// <summary>A gallery of any items.</summary>
+  /// <summary>A gallery of any items; choosing a GalleryItem also calls OnClick(GalleryItem).</summary>
   public abstract class Gallery : Gallery<object>
   {
+    protected internal override void OnClick(object item)
+    {
+      if (item is GalleryItem galleryItem)
+        OnClick(galleryItem);
+    }
+
+    protected internal virtual void OnClick(GalleryItem item) { }
   }
 }

@@ -58,6 +58,20 @@ namespace ArcGIS.Desktop.Internal.Framework
       }
     }
 
+    /// <summary>
+    /// Asks every loaded module whether the application may close; when all agree, closes the
+    /// panes and uninitializes the plug-ins and then the modules. Returns whether it closed.
+    /// </summary>
+    internal static bool Shutdown()
+    {
+      if (!_modules.CanUnload())
+        return false;
+      _panes.CloseAllPanes();
+      _commands.UninitializeAll();
+      _modules.UnloadAll();
+      return true;
+    }
+
     /// <summary>True when the application runs under tests: no message boxes, no UI waits.</summary>
     public static bool TestMode
     {

@@ -152,6 +152,19 @@ namespace ArcGIS.Desktop.Internal.Framework
       return created;
     }
 
+    /// <summary>Uninitializes and drops every plug-in made so far.</summary>
+    internal void UninitializeAll()
+    {
+      List<PlugIn> plugIns;
+      lock (_lock)
+      {
+        plugIns = _plugIns.Values.ToList();
+        _plugIns.Clear();
+      }
+      foreach (PlugIn plugIn in plugIns)
+        plugIn.Uninitialize();
+    }
+
     /// <summary>Refreshes each plug-in made so far; isConditionTrue evaluates a condition ID.</summary>
     internal void Update(Func<string, bool> isConditionTrue)
     {
