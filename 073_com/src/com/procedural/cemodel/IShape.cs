@@ -18,6 +18,9 @@ namespace com.procedural.cemodel
 		global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Vertex getVertex(int i);
 		
 		int getEdgeCount();
+		global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Face getFace(int faceIndex);
+		global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge getEdge(int edgeIndex);
+		global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge getEdge(int faceIndex, int edgeIndex);
 		
 		global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Components getComponents();
 		
