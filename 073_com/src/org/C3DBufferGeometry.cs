@@ -22,7 +22,7 @@ namespace buffers
         {
             private C3DBufferGeometry owner;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public org.renleza.lib3d2.buffers.C3DBufferGeometry.Vertex getVertex(int i)
+            public override org.renleza.lib3d2.buffers.C3DBufferGeometry.Vertex getVertex(int i)
             {
                 return owner.getComponents().vertices[((i == 0) ? vertex0Index : vertex1Index)];
             }
@@ -130,7 +130,7 @@ namespace buffers
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override org.renleza.math.Matrix4x4f getBasisTransformation(org.renleza.lib3d2.trans.IC3DBasisProvider.CoordinateSystemMode mode)
             {
-                if (mode == org.renleza.lib3d2.trans.IC3DBasisProvider.CoordinateSystemMode.LOCAL)
+                if (mode == org.renleza.lib3d2.trans.IC3DBasisProvider.CoordinateSystemMode.OBJECT)
                 {
                     // Positions are packed as xyz triples, so vertex k starts at 3*k in attribute
                     // buffer 0.
@@ -441,7 +441,7 @@ namespace buffers
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override org.renleza.math.Matrix4x4f getBasisTransformation(org.renleza.lib3d2.trans.IC3DBasisProvider.CoordinateSystemMode mode)
             {
-                if (mode == org.renleza.lib3d2.trans.IC3DBasisProvider.CoordinateSystemMode.LOCAL)
+                if (mode == org.renleza.lib3d2.trans.IC3DBasisProvider.CoordinateSystemMode.OBJECT)
                 {
                     return owner.getBasis(faceIndex, edgeIndex, edgeIndex);
                 }
@@ -491,7 +491,7 @@ namespace buffers
              * equal getEdgeCount()-1.
              */
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public C3DBufferGeometry.Vertex getVertex(int relIndex)
+            public override C3DBufferGeometry.Vertex getVertex(int relIndex)
             {
                 return owner.getComponents().getVertices()[owner.container.getIndices()[0][edgeIndex + relIndex]];
             }
