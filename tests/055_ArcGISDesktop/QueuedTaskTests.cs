@@ -110,5 +110,27 @@ namespace Tests.ArcGISDesktop
       Assert.Equal(10u, dialog.Value);
       Assert.Equal("half", dialog.Status);
     }
+  
+    [Fact]
+    public async Task QueueIdleAction_RunsTheActionsInOrderOffTheCallersThreadWithoutADispatcher()
+    {
+      var seen = new List<(int Index, int Thread)>();
+      var done = new TaskCompletionSource<bool>();
+
+      for (int i = 0; i < 3; i++)
+      {
+        int index = i;
+        ArcGIS.Desktop.Internal.Framework.FrameworkApplication.QueueIdleAction(() =>
+        {
+          lock (seen) seen.Add((index, Environment.CurrentManagedThreadId));
+          if (index == 2) done.SetResult(true);
+        });
+      }
+      await done.Task.WaitAsync(TimeSpan.FromSeconds(5));
+
+      Assert.Equal(new[] { 0, 1, 2 }, seen.ConvertAll(s => s.Index));
+      Assert.Single(new HashSet<int>(seen.ConvertAll(s => s.Thread)));
+      Assert.NotEqual(Environment.CurrentManagedThreadId, seen[0].Thread);
+    }
   }
 }

@@ -190,7 +190,19 @@ namespace ArcGIS.Desktop.Internal.Framework
     {
       if (action == null)
         throw new ArgumentNullException(nameof(action));
-      if (TestMode || !QueueOnDispatcher(action, priority))
+      bool queued = false;
+      if (!TestMode)
+      {
+        try
+        {
+          queued = QueueOnDispatcher(action, priority);
+        }
+        catch (System.IO.FileNotFoundException)
+        {
+          // No WPF runtime here: there is no dispatcher.
+        }
+      }
+      if (!queued)
         Task.Factory.StartNew(action, System.Threading.CancellationToken.None, TaskCreationOptions.None, ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.UIScheduler);
     }
 

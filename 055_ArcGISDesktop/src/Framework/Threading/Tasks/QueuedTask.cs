@@ -15,7 +15,6 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     private static readonly Lazy<FrameworkScheduler> _worker =
       new Lazy<FrameworkScheduler>(() => new FrameworkScheduler("QueuedTask"), LazyThreadSafetyMode.ExecutionAndPublication);
     private static TaskScheduler _uiScheduler;
-    private static Thread _uiThread;
 
     private static FrameworkScheduler Worker => _worker.Value;
 
@@ -29,7 +28,7 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
       {
         if (FrameworkScheduler.IsTestMode)
           return Thread.CurrentThread == FrameworkScheduler.TestUIScheduler.Thread;
-        return _uiThread != null && Thread.CurrentThread == _uiThread;
+        return WithoutWpf(DispatcherCheckAccess, false);
       }
     }
 
@@ -37,8 +36,8 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     public static bool Busy => _worker.IsValueCreated && _worker.Value.IsBusy;
 
     /// <summary>
-    /// The scheduler of the UI thread: the application dispatcher's, or in test mode (or before
-    /// the application has a dispatcher) a <see cref="FrameworkScheduler"/> of its own.
+    /// The scheduler of the UI thread: the application dispatcher's, or in test mode (or while
+    /// there is no application) a <see cref="FrameworkScheduler"/> of its own.
     /// </summary>
     public static TaskScheduler UIScheduler
     {
@@ -46,21 +45,48 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
       {
         if (FrameworkScheduler.IsTestMode)
           return FrameworkScheduler.TestUIScheduler;
+        if (_uiScheduler == null)
+          _uiScheduler = WithoutWpf(DispatcherScheduler, null);
         return _uiScheduler ?? FrameworkScheduler.TestUIScheduler;
       }
     }
 
-    /// <summary>Called by the application on its UI thread once the dispatcher runs.</summary>
-    internal static void SetUIThread()
+    /// <summary>Runs a call that needs WPF; where the WPF runtime is absent it gives the fallback.</summary>
+    private static T WithoutWpf<T>(Func<T> call, T fallback)
     {
-      _uiThread = Thread.CurrentThread;
-      _uiScheduler = CurrentSynchronizationContextScheduler();
+      try
+      {
+        return call();
+      }
+      catch (System.IO.FileNotFoundException)
+      {
+        return fallback;
+      }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static TaskScheduler CurrentSynchronizationContextScheduler()
+    private static bool DispatcherCheckAccess()
     {
-      return SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : null;
+      var dispatcher = System.Windows.Application.Current?.Dispatcher;
+      return dispatcher != null && dispatcher.CheckAccess();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private static TaskScheduler DispatcherScheduler()
+    {
+      var dispatcher = System.Windows.Application.Current?.Dispatcher;
+      if (dispatcher == null)
+        return null;
+      SynchronizationContext previous = SynchronizationContext.Current;
+      try
+      {
+        SynchronizationContext.SetSynchronizationContext(new System.Windows.Threading.DispatcherSynchronizationContext(dispatcher));
+        return TaskScheduler.FromCurrentSynchronizationContext();
+      }
+      finally
+      {
+        SynchronizationContext.SetSynchronizationContext(previous);
+      }
     }
 
     /// <summary>Returns a finished task with the given result.</summary>
