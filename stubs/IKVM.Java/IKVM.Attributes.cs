@@ -181,6 +181,10 @@ namespace ikvm.@internal
         }
         protected object getValue(string name) => values.TryGetValue(name, out object v) ? v : null;
         protected void setValue(string name, object value) => values[name] = value;
+        protected double getDoubleValue(string name) => Convert.ToDouble(getValue(name) ?? 0.0);
+        protected int getIntValue(string name) => Convert.ToInt32(getValue(name) ?? 0);
+        protected void setDoubleValue(string name, double value) => values[name] = value;
+        protected void setIntValue(string name, int value) => values[name] = value;
         public global::java.lang.Class annotationType() => type;
     }
 

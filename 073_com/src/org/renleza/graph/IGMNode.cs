@@ -1,0 +1,26 @@
+namespace org.renleza.graph
+{
+	/// <summary>
+	/// A node of a directed graph model with its incoming and outgoing edges.
+	/// </summary>
+	public interface IGMNode
+	{
+		global::java.util.List getIn();
+
+		global::java.util.List getOut();
+
+		void addIn(IGMEdge edge);
+
+		void addOut(IGMEdge edge);
+	}
+
+	/// <summary>
+	/// A directed edge of a graph model, from one node to another.
+	/// </summary>
+	public interface IGMEdge
+	{
+		IGMNode getFromGMNode();
+
+		IGMNode getToGMNode();
+	}
+}
