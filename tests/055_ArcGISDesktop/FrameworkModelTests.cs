@@ -80,7 +80,7 @@ namespace Tests.ArcGISDesktop
       SaveButton.Busy = false;
       TestDockPane.Created = 0;
       var config = XDocument.Parse($@"
-<ArcGIS>
+<ArcGIS xmlns='urn:test-config'>
   <conditions>
     <insertCondition id='canSave'>
       <and><state id='projectOpen'/><not><state id='readOnly'/></not></and>

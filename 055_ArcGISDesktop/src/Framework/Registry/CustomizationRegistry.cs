@@ -193,7 +193,7 @@ namespace ArcGIS.Desktop.Framework.Registry
         {
           var moduleRecord = new ModuleRecord(module, containerPath);
           Put(esriCustomizationRecordType.esriRecTypeModule, moduleRecord);
-          foreach (XElement control in module.Elements("controls").Elements())
+          foreach (XElement control in Named(module.Elements(), "controls").Elements())
           {
             if (CommandElements.Contains(control.Name.LocalName))
               Put(esriCustomizationRecordType.esriRecTypeCommand, new CommandRecord(control, containerPath, moduleRecord.ID));
@@ -211,15 +211,18 @@ namespace ArcGIS.Desktop.Framework.Registry
             found = new CategoryRecord(new XElement("insertCategory", new XAttribute("id", categoryID)), containerPath);
             Put(esriCustomizationRecordType.esriRecTypeCategory, found);
           }
-          foreach (XElement component in update.Elements("insertComponent"))
+          foreach (XElement component in Named(update.Elements(), "insertComponent"))
             ((CategoryRecord)found).Add(new ComponentRecord(component, containerPath));
         }
-        foreach (XElement qat in root.Elements("quickAccessToolbar").Elements())
+        foreach (XElement qat in Named(root.Elements(), "quickAccessToolbar").Elements())
           Put(esriCustomizationRecordType.esriRecTypeQuickAccessToolbar, new QuickAccessToolbarRecord(qat, containerPath));
       }
     }
 
-    private static IEnumerable<XElement> Children(XElement parent, string group, string name) => parent.Elements(group).Elements(name);
+    /// <summary>The children of the groups of that name; names are matched whatever XML namespace the file uses.</summary>
+    private static IEnumerable<XElement> Children(XElement parent, string group, string name) => Named(Named(parent.Elements(), group).Elements(), name);
+
+    private static IEnumerable<XElement> Named(IEnumerable<XElement> elements, string localName) => elements.Where(e => e.Name.LocalName == localName);
 
     /// <summary>A later configuration replaces a record of the same ID.</summary>
     private void Put(esriCustomizationRecordType type, Record record)
