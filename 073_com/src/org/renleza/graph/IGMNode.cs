@@ -5,9 +5,9 @@ namespace org.renleza.graph
 	/// </summary>
 	public interface IGMNode
 	{
-		global::java.util.List getIn();
+		IGMEdge[] getIn();
 
-		global::java.util.List getOut();
+		IGMEdge[] getOut();
 
 		void addIn(IGMEdge edge);
 
