@@ -1,0 +1,158 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework.Contracts;
+
+namespace ArcGIS.Desktop.Internal.Framework.Utilities
+{
+  /// <summary>
+  /// The selected items of a tree view model. Selecting an item marks it and calls its
+  /// ItemSelected; unselecting calls ItemUnSelected. A read-only selection does not change.
+  /// </summary>
+  public class TreeViewSelection
+  {
+    public ObservableCollection<TreeViewItemViewModel> SelectedItems { get; } = new ObservableCollection<TreeViewItemViewModel>();
+
+    /// <summary>The item selected last.</summary>
+    public TreeViewItemViewModel AnchorItem { get; set; }
+
+    public bool ReadOnly { get; set; }
+
+    public bool HasFocus { get; set; }
+
+    /// <summary>Adds the item to the selection or takes it out.</summary>
+    public void SelectItem(TreeViewItemViewModel item, bool select)
+    {
+      if (item == null || ReadOnly)
+        return;
+      if (select)
+      {
+        AnchorItem = item;
+        if (SelectedItems.Contains(item))
+          return;
+        SelectedItems.Add(item);
+        item.SetSelected(true);
+      }
+      else if (SelectedItems.Remove(item))
+      {
+        if (AnchorItem == item)
+          AnchorItem = null;
+        item.SetSelected(false);
+      }
+    }
+
+    /// <summary>Unselects every selected item.</summary>
+    public void ClearSelection()
+    {
+      if (ReadOnly)
+        return;
+      while (SelectedItems.Count > 0)
+        SelectItem(SelectedItems[SelectedItems.Count - 1], false);
+      AnchorItem = null;
+    }
+  }
+
+  /// <summary>
+  /// A node of a tree view model. With lazy loading a node starts with a placeholder child and
+  /// loads its children (LoadChildren, then LoadChildrenAsync) the first time it is expanded.
+  /// Its selection goes through the tree's <see cref="TreeViewSelection"/>.
+  /// </summary>
+  public class TreeViewItemViewModel : PropertyChangedBase, IDisposable
+  {
+    private static readonly TreeViewItemViewModel DummyChild = new TreeViewItemViewModel();
+    private bool _isExpanded;
+    private bool _isSelected;
+    private bool _isLoaded;
+
+    protected TreeViewItemViewModel()
+    {
+      Children = new ObservableCollection<TreeViewItemViewModel>();
+    }
+
+    protected TreeViewItemViewModel(ITreeViewRootNode root, TreeViewItemViewModel parent, bool lazyLoadChildren = false) : this()
+    {
+      Root = root;
+      Parent = parent;
+      if (lazyLoadChildren)
+        Children.Add(DummyChild);
+      else
+        _isLoaded = true;
+    }
+
+    /// <summary>The tree this node belongs to.</summary>
+    public ITreeViewRootNode Root { get; protected set; }
+
+    public TreeViewItemViewModel Parent { get; protected set; }
+
+    public ObservableCollection<TreeViewItemViewModel> Children { get; protected set; }
+
+    /// <summary>True until a lazily loaded node has loaded its children.</summary>
+    public bool HasDummyChild => Children.Count == 1 && Children[0] == DummyChild;
+
+    public bool IsLoaded => _isLoaded;
+
+    /// <summary>Expanding a node loads its children the first time.</summary>
+    public bool IsExpanded
+    {
+      get => _isExpanded;
+      set
+      {
+        if (SetProperty(ref _isExpanded, value) && value)
+          _ = EnsureLoaded();
+      }
+    }
+
+    /// <summary>Selects or unselects the node through its tree's selection.</summary>
+    public bool IsSelected
+    {
+      get => _isSelected;
+      set
+      {
+        TreeViewSelection selection = Root?.ItemSelection;
+        if (selection != null)
+          selection.SelectItem(this, value);
+        else
+          SetSelected(value);
+      }
+    }
+
+    internal void SetSelected(bool selected)
+    {
+      if (!SetProperty(ref _isSelected, selected, nameof(IsSelected)))
+        return;
+      if (selected)
+        ItemSelected();
+      else
+        ItemUnSelected();
+    }
+
+    /// <summary>Loads the children of a lazily loaded node, once.</summary>
+    public virtual async Task EnsureLoaded()
+    {
+      if (_isLoaded)
+        return;
+      _isLoaded = true;
+      if (HasDummyChild)
+        Children.Remove(DummyChild);
+      LoadChildren();
+      await LoadChildrenAsync();
+    }
+
+    protected virtual void LoadChildren() { }
+
+    protected virtual Task LoadChildrenAsync() => Task.CompletedTask;
+
+    protected virtual void ItemSelected() { }
+
+    protected virtual void ItemUnSelected() { }
+
+    public virtual void Dispose()
+    {
+      foreach (TreeViewItemViewModel child in Children)
+      {
+        if (child != DummyChild)
+          child.Dispose();
+      }
+    }
+  }
+}

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
+using Xunit;
+
+namespace Tests.ArcGISDesktop
+{
+  public class TreeViewTests
+  {
+    private class Tree : ITreeViewRootNode
+    {
+      public TreeViewSelection ItemSelection { get; } = new TreeViewSelection();
+      public bool HasSeperateFocus => false;
+      public bool ExpandAncestors => false;
+      public void ActivateState(string state) { }
+      public void DeactivateState(string state) { }
+    }
+
+    private class Node : TreeViewItemViewModel
+    {
+      public readonly List<string> Events;
+      public readonly string Name;
+
+      public Node(Tree tree, Node parent, string name, List<string> events, bool lazy = false) : base(tree, parent, lazy)
+      {
+        Name = name;
+        Events = events;
+      }
+
+      protected override Task LoadChildrenAsync()
+      {
+        Events.Add("load " + Name);
+        Children.Add(new Node((Tree)Root, this, Name + "/child", Events));
+        return Task.CompletedTask;
+      }
+
+      protected override void ItemSelected() => Events.Add("selected " + Name);
+
+      protected override void ItemUnSelected() => Events.Add("unselected " + Name);
+    }
+
+    [Fact]
+    public async Task Node_LoadsItsChildrenOnceWhenFirstExpanded()
+    {
+      var events = new List<string>();
+      var layers = new Node(new Tree(), null, "layers", events, lazy: true);
+      Assert.True(layers.HasDummyChild);
+
+      layers.IsExpanded = true;
+      layers.IsExpanded = false;
+      layers.IsExpanded = true;
+      await layers.EnsureLoaded();
+
+      Assert.Equal(new[] { "load layers" }, events);
+      Assert.Single(layers.Children);
+      Assert.False(layers.HasDummyChild);
+    }
+
+    [Fact]
+    public void Selection_MarksItemsAndCallsTheirHooksUnlessReadOnly()
+    {
+      var events = new List<string>();
+      var tree = new Tree();
+      var roads = new Node(tree, null, "roads", events);
+      var rivers = new Node(tree, null, "rivers", events);
+
+      roads.IsSelected = true;
+      tree.ItemSelection.SelectItem(rivers, true);
+      tree.ItemSelection.SelectItem(rivers, true);
+      tree.ItemSelection.ReadOnly = true;
+      tree.ItemSelection.ClearSelection();
+      Assert.Equal(2, tree.ItemSelection.SelectedItems.Count);
+      tree.ItemSelection.ReadOnly = false;
+      tree.ItemSelection.ClearSelection();
+
+      Assert.Equal(new[] { "selected roads", "selected rivers", "unselected rivers", "unselected roads" }, events);
+      Assert.False(roads.IsSelected);
+      Assert.Null(tree.ItemSelection.AnchorItem);
+    }
+  }
+}
