@@ -65,7 +65,7 @@ namespace com.esri.lib3d
 		/// </summary>
 		internal static float compDist(Entry entry, Vector3Df rayOrig, Vector3Df rayDir, bool usePreferences)
 		{
-			entry.isect.sub(rayOrig, tmpDir);
+			entry.isect.Sub(rayOrig, tmpDir);
 			return Math.Max(rayDir.Dot(tmpDir) - (usePreferences ? entry.preference : 0), 0);
 		}
 
