@@ -20,6 +20,12 @@ namespace java.io
         public FileNotFoundException(string message) : base(message) { }
     }
 
+    public class EOFException : IOException
+    {
+        public EOFException() { }
+        public EOFException(string message) : base(message) { }
+    }
+
     public class UTFDataFormatException : IOException
     {
         public UTFDataFormatException() { }

@@ -533,6 +533,7 @@ namespace java.lang
         public RuntimeException(string message) : base(message) { }
         public RuntimeException(string message, global::System.Exception cause) : base(message, cause) { }
         public RuntimeException(global::System.Exception cause) : base(cause) { }
+        protected RuntimeException(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
     }
 
     public class IllegalArgumentException : RuntimeException
@@ -610,11 +611,17 @@ namespace java.lang.reflect
 
 namespace java.lang.@ref
 {
-    public class WeakReference : global::java.lang.Object
+    public abstract class Reference : global::java.lang.Object
+    {
+        public abstract object get();
+        public abstract void clear();
+    }
+
+    public class WeakReference : Reference
     {
         private readonly global::System.WeakReference<object> target;
         public WeakReference(object referent) { target = new global::System.WeakReference<object>(referent); }
-        public object get() => target.TryGetTarget(out object o) ? o : null;
-        public void clear() => target.SetTarget(null);
+        public override object get() => target.TryGetTarget(out object o) ? o : null;
+        public override void clear() => target.SetTarget(null);
     }
 }

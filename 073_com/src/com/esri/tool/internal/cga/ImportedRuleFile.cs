@@ -9,7 +9,7 @@ namespace com.esri.tool.@internal.cga {
 		/// of the compilation unit and into this file, renumbering each from zero in order of
 		/// discovery.
 		/// </summary>
-		public ImportedRuleFile(RuleFileInfo compilationUnit, RuleFileInfo parentInfo, string uri, string fullPrefix, string[] styles) : base(uri, null) {
+		public ImportedRuleFile(RuleFileInfo compilationUnit, RuleFileInfo parentInfo, string uri, string fullPrefix, string[] styles) : base(uri, (string)null) {
 			importedStyles = new java.util.ArrayList();
 			attributes = new java.util.ArrayList();
 			rules = new java.util.ArrayList();
