@@ -116,6 +116,11 @@ namespace org.renleza.math
 			return this.set(v.c[0], v.c[1], v.c[2]);
 		}
 
+		public virtual Vector3Df set(Vector3D v)
+		{
+			return this.set((float)v.c[0], (float)v.c[1], (float)v.c[2]);
+		}
+
 		public virtual Vector3Df set(float[] v)
 		{
 			return this.set(v[0], v[1], v[2]);
