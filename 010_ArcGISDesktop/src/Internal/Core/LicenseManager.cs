@@ -7,24 +7,14 @@ using System.Windows;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.AGOLContent;
-using ArcGIS.Desktop.Internal.Core.Categories;
-using ArcGIS.Desktop.Internal.Core.Catalog;
-using ArcGIS.Desktop.Internal.Core.Catalog.QueryFilters;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.Core.Licensing;
-using ArcGIS.Desktop.Internal.Core.MetadataEditor;
-using ArcGIS.Desktop.Internal.Core.MetadataEditor.Definition;
-using ArcGIS.Desktop.Internal.Core.PortalProxy;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.KnowledgeGraph;
-using ArcGIS.Desktop.Internal.Mapping.TableCreation;
 namespace ArcGIS.Desktop.Internal.Core
 {
   internal sealed class LicenseManager : PropertyChangedBase, ILicensingSync

@@ -3,7 +3,6 @@ using System;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Core.Installer;
 using ArcGIS.Desktop.Framework.Utilities;
 using System.Windows;
 using System.ComponentModel;
