@@ -5,13 +5,11 @@ namespace QuaneniaSoftware.Windows.Controls
 	using System.Windows.Automation.Peers;
 	using System.Windows.Controls;
 	using System.Windows.Data;
-	using QuaneniaSoftware.Properties.Shared;
 	using QuaneniaSoftware.Windows.Controls.Automation.Peers;
 	using QuaneniaSoftware.Windows.Controls.Primitives;
 	using QuaneniaSoftware.Windows.Extensions;
 	using QuaneniaSoftware.Windows.Interop;
 	using QuaneniaSoftware.Windows.Themes;
-	using QuaneniaSoftware.Windows.Threading;
 
 	/// <summary>
 	/// Represents a control that can be used to display a group of <see cref="Avatar"/> controls.

@@ -9,7 +9,6 @@ namespace QuaneniaSoftware.Windows.Controls
 	using QuaneniaSoftware.Windows.Media.Animation;
 	using QuaneniaSoftware.Windows.Media.Animation.Builders;
 	using QuaneniaSoftware.Windows.Themes;
-	using QuaneniaSoftware.Windows.Threading;
 
 	/// <summary>
 	/// Represents a content control with a mechanism to display a ribbon-like badge for certain content kinds.

@@ -4,7 +4,6 @@ namespace QuaneniaSoftware.Windows.Controls
 	using System.Collections.Generic;
 	using System.Windows;
 	using System.Windows.Media;
-	using QuaneniaSoftware.Properties.Shared;
 	using QuaneniaSoftware.Windows.Controls;
 	using QuaneniaSoftware.Windows.Controls.Primitives;
 

@@ -3,11 +3,9 @@ using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using System.Windows.Media;
-using QuaneniaSoftware.ComponentModel;
 using QuaneniaSoftware.Windows.Controls.Automation.Peers;
 using QuaneniaSoftware.Windows.Controls.Primitives;
 using QuaneniaSoftware.Windows.Themes;
-using QuaneniaSoftware.Windows.Utilities;
 
 namespace QuaneniaSoftware.Windows.Controls
 {

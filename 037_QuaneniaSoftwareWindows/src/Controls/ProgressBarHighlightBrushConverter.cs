@@ -1,5 +1,6 @@
 namespace QuaneniaSoftware.Windows.Controls;
 
+using System;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;

@@ -1,7 +1,7 @@
-using QuaneniaSoftware.Shared;
 using QuaneniaSoftware.Windows;
 using QuaneniaSoftware.Windows.Data;
 using QuaneniaSoftware.Windows.Extensions;
+using QuaneniaSoftware.Windows.Controls.Primitives;
 using QuaneniaSoftware.Windows.Interop;
 using QuaneniaSoftware.Windows.Themes;
 using System;

@@ -1907,7 +1907,7 @@ public sealed class UserPromptBuilder
   {
     // When no owner is configured, the default owner is used, which may itself be null. Callers
     // here must handle a null result.
-    return this.Owner ?? UserPromptWindow.GetDefaultOwner()!;
+    return this.Owner ?? UserPromptWindow.GetDefaultOwner(null)!;
   }
 
   private UserPromptStandardResult ShowDialog()

@@ -19,7 +19,6 @@ namespace QuaneniaSoftware.Windows.Controls
 	using QuaneniaSoftware.Windows.Extensions;
 	using QuaneniaSoftware.Windows.Input;
 	using QuaneniaSoftware.Windows.Media;
-	using QuaneniaSoftware.Windows.Media.Imaging;
 	using QuaneniaSoftware.Windows.Themes;
 	using System.Media;
 

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
-using QuaneniaSoftware.Properties.Shared;
 using QuaneniaSoftware.Windows.Controls.Automation.Peers;
 using QuaneniaSoftware.Windows.Extensions;
 using QuaneniaSoftware.Windows.Input;

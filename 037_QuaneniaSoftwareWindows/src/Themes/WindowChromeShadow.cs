@@ -12,6 +12,7 @@ using System.Windows.Shell;
 using System.Windows.Threading;
 using QuaneniaSoftware.Windows.Controls;
 using QuaneniaSoftware.Windows.Controls.Automation.Peers;
+using QuaneniaSoftware.Windows.Controls.Primitives;
 using QuaneniaSoftware.Windows.Interop;
 
 namespace QuaneniaSoftware.Windows.Themes

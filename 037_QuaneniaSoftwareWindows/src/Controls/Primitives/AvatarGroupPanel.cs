@@ -11,7 +11,6 @@ namespace QuaneniaSoftware.Windows.Controls.Primitives {
 	using QuaneniaSoftware.Windows.Automation;
 	using QuaneniaSoftware.Windows.Controls;
 	using QuaneniaSoftware.Windows.Data;
-	using QuaneniaSoftware.Windows.Diagnostics;
 	using QuaneniaSoftware.Windows.Extensions;
 
 	/// <summary>

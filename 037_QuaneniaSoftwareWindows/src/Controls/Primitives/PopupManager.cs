@@ -2,6 +2,8 @@ namespace QuaneniaSoftware.Windows.Controls.Primitives;
 
 using QuaneniaSoftware.Products.Logging;
 using QuaneniaSoftware.Windows.Media;
+using System;
+using System.Collections.Generic;
 using System.Security;
 using System.Windows;
 using System.Windows.Controls;
@@ -241,7 +243,7 @@ public static class PopupManager
 		if (popupAnchor != null && e != null)
 		{
 			var popupHost = GetPopupHost(popupAnchor);
-			if (popupHost != null && popupHost.IsMouseOver(e))
+			if (popupHost != null && popupHost.IsMouseOverElement(e))
 				return true;
 
 			// The popup child is only checked while open, since a closed popup takes no space on
@@ -249,7 +251,7 @@ public static class PopupManager
 			if (popupAnchor.IsPopupOpen)
 			{
 				var popupChild = popupAnchor.PopupChild;
-				if (popupChild != null && popupChild.IsMouseOver(e))
+				if (popupChild != null && popupChild.IsMouseOverElement(e))
 					return true;
 			}
 		}
@@ -446,14 +448,14 @@ public static class PopupManager
 			var currentContextMenu = currentElement.GetAncestor<ContextMenu>();
 			if (currentContextMenu != null)
 			{
-				if (currentContextMenu.IsMouseOver(e))
+				if (currentContextMenu.IsMouseOverElement(e))
 					return;
 				currentElement = currentContextMenu.PlacementTarget;
 			}
 			else
 			{
 				var currentPopup = currentElement.GetAncestorPopup();
-				if (currentPopup != null && currentPopup.Child.IsMouseOver(e))
+				if (currentPopup != null && currentPopup.Child.IsMouseOverElement(e))
 					return;
 
 				if (currentPopup?.TemplatedParent is not MenuItem parentMenuItem)

@@ -23,6 +23,11 @@ namespace QuaneniaSoftware.Windows.Media.Animation {
 		/// <summary>
 		/// Fastest animation duration.
 		/// </summary>
-		Fastest
+		Fastest,
+
+		/// <summary>
+		/// No duration: the change is applied at once.
+		/// </summary>
+		Immediate
 	}
 }

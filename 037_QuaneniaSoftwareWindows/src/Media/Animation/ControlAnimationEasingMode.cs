@@ -23,6 +23,18 @@ namespace QuaneniaSoftware.Windows.Media.Animation {
 		/// <summary>
 		/// Pop animation easing mode.
 		/// </summary>
-        Pop
+        Pop,
+        
+        /// <summary>Constant speed.</summary>
+        Linear,
+
+        /// <summary>Slow start.</summary>
+        EaseIn,
+
+        /// <summary>Slow end.</summary>
+        EaseOut,
+
+        /// <summary>Slow start and end.</summary>
+        EaseInOut
     }
 }

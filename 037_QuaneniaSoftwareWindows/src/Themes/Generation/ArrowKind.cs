@@ -13,6 +13,11 @@ namespace QuaneniaSoftware.Windows.Themes.Generation {
 		/// <summary>
 		/// A filled triangle.
 		/// </summary>
-		FilledTriangle
+		FilledTriangle,
+
+		/// <summary>
+		/// A right-pointing arrow.
+		/// </summary>
+		RightArrow
 	}
 }

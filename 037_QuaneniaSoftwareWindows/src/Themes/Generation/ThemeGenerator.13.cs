@@ -15,7 +15,7 @@ namespace QuaneniaSoftware.Windows.Themes.Generation {
 		/// Per-run state for one theme generation; the brush cache is per instance, so nothing
 		/// carries over between runs.
 		/// </summary>
-		private class ThemeGeneratorData {
+		private partial class ThemeGeneratorData {
 
 			public ThemeDefinition Definition { get; set; }
 			public ResourceDictionary ResourceDictionary { get; set; }

@@ -5,7 +5,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using QuaneniaSoftware.Windows.Media;
 using QuaneniaSoftware.Windows.Themes;
-using QuaneniaSoftware.Windows.Xml.Serialization;
 
 namespace QuaneniaSoftware.Windows.Themes.Generation;
 

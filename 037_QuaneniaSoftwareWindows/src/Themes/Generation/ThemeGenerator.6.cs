@@ -1,6 +1,3 @@
-using QuaneniaSoftware.Shared;
-using QuaneniaSoftware.Shared.Media;
-using QuaneniaSoftware.Utilities;
 using QuaneniaSoftware.Windows.Data;
 using System.Windows;
 using System.Windows.Media;

@@ -1,5 +1,4 @@
 using QuaneniaSoftware.Windows.Media;
-using QuaneniaSoftware.Windows.Media.Assets;
 using System.Windows;
 using System.Windows.Media;
 

@@ -139,6 +139,26 @@ namespace QuaneniaSoftware.Windows.Themes.Generation {
 			/// This bit lies outside ShadeStepMask, so adding it leaves the step index unchanged.
 			/// </summary>
 			ShadeHalfStep = 0x0020,
+
+			/// <summary>
+			/// One step lighter.
+			/// </summary>
+			Tint1 = Tint | Shade1,
+
+			/// <summary>
+			/// A half step lighter: the subtlest change.
+			/// </summary>
+			Subtle1 = Tint | ShadeHalfStep,
+
+			/// <summary>
+			/// One and a half steps lighter.
+			/// </summary>
+			Subtle2 = Tint | Shade1 | ShadeHalfStep,
+
+			/// <summary>
+			/// Two and a half steps lighter.
+			/// </summary>
+			Subtle3 = Tint | Shade2 | ShadeHalfStep,
 		}
 
 		/// <summary>

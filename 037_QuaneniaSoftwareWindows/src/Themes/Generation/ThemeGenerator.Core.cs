@@ -24,7 +24,7 @@ namespace QuaneniaSoftware.Windows.Themes.Generation
 			// Any contrast kind other than the enum default gives 1, the default gives 0. The
 			// value doubles as a border width in pixels and as a minimum padding, so every popup
 			// border drawn from it is either 1 or absent.
-			int popupBorderContrast = (data.Definition.PopupBorderContrastKind != default(PopupBorderContrastKind) ? 1 : 0);
+			int popupBorderContrast = (data.Definition.PopupBorderContrastKind != default(BorderContrastKind) ? 1 : 0);
 			// The inner radius is one less than the outer radius so content sits inside the border
 			// curve, but it never drops below the border width. For example, a menu popup radius
 			// of 4 gives 3; a radius of 0 with a visible border gives max(1, -1) = 1; with no

@@ -1,4 +1,3 @@
-using QuaneniaSoftware.Text.Utility;
 using System.Windows;
 using System.Windows.Media;
 

@@ -484,8 +484,6 @@ namespace QuaneniaSoftware.Windows.Themes.Generation
 
 		private partial class ThemeGeneratorData
 		{
-			public ThemeDefinition Definition { get; set; }
-
 			public ColorPalette Palette { get; set; }
 		}
 	}

@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using QuaneniaSoftware.Windows.Controls.Docking;
-using QuaneniaSoftware.Windows.Controls.Docking.Serialization;
 using QuaneniaSoftware.Windows.Controls.Primitives;
 
 namespace QuaneniaSoftware.Windows.Themes.Generation {

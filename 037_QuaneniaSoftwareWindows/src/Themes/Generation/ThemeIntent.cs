@@ -28,6 +28,16 @@ namespace QuaneniaSoftware.Windows.Themes.Generation {
 		/// <summary>
 		/// Indicates a high contrast theme.
 		/// </summary>
-		HighContrast
+		HighContrast,
+
+		/// <summary>
+		/// Indicates a blue theme.
+		/// </summary>
+		Blue,
+
+		/// <summary>
+		/// Indicates a theme for galleries, drawn as dark.
+		/// </summary>
+		Gallery
 	}
 }

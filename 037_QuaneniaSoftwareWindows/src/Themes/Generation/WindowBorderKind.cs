@@ -18,6 +18,11 @@ namespace QuaneniaSoftware.Windows.Themes.Generation {
 		/// <summary>
 		/// A border using the window background accent style.
 		/// </summary>
-		Accent
+		Accent,
+
+		/// <summary>
+		/// A flat border in the window color.
+		/// </summary>
+		Flat
 	}
 }

@@ -1,4 +1,3 @@
-using QuaneniaSoftware.Windows.Media.Animation.Builders.Providers;
 
 namespace QuaneniaSoftware.Windows.Media.Animation.Builders;
 

@@ -1,0 +1,7 @@
+using System.Windows.Markup;
+
+// The XAML namespace under which other assemblies' XAML names this library's controls.
+[assembly: XmlnsPrefix("http://schemas.quaneniasoftware.com/winfx/xaml/shared", "shared")]
+[assembly: XmlnsDefinition("http://schemas.quaneniasoftware.com/winfx/xaml/shared", "QuaneniaSoftware.Windows.Controls")]
+[assembly: XmlnsDefinition("http://schemas.quaneniasoftware.com/winfx/xaml/shared", "QuaneniaSoftware.Windows.Controls.Primitives")]
+[assembly: XmlnsDefinition("http://schemas.quaneniasoftware.com/winfx/xaml/shared", "QuaneniaSoftware.Windows.Themes")]

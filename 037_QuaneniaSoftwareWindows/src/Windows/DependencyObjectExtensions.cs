@@ -1,0 +1,171 @@
+using System;
+using System.Windows;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Media3D;
+
+namespace QuaneniaSoftware.Windows
+{
+	/// <summary>
+	/// Extension methods over the visual and logical trees, focus scopes and bindings.
+	/// </summary>
+	public static class DependencyObjectExtensions
+	{
+		/// <summary>Binds <paramref name="targetProperty"/> of the target to <paramref name="sourceProperty"/> of <paramref name="source"/>.</summary>
+		public static BindingExpressionBase BindToProperty(this DependencyObject target, DependencyProperty targetProperty, object source, DependencyProperty sourceProperty, BindingMode mode)
+		{
+			if (target == null)
+				throw new ArgumentNullException(nameof(target));
+			var binding = new Binding { Source = source, Path = new PropertyPath(sourceProperty), Mode = mode };
+			return BindingOperations.SetBinding(target, targetProperty, binding);
+		}
+
+		/// <summary>Binds <paramref name="targetProperty"/> of the target to <paramref name="sourceProperty"/> of <paramref name="source"/> through a converter.</summary>
+		public static BindingExpressionBase BindToProperty(this DependencyObject target, DependencyProperty targetProperty, object source, DependencyProperty sourceProperty, BindingMode mode, IValueConverter converter, object converterParameter)
+		{
+			if (target == null)
+				throw new ArgumentNullException(nameof(target));
+			var binding = new Binding { Source = source, Path = new PropertyPath(sourceProperty), Mode = mode, Converter = converter, ConverterParameter = converterParameter };
+			return BindingOperations.SetBinding(target, targetProperty, binding);
+		}
+
+		/// <summary>Returns whether the mouse position of <paramref name="e"/> is within the bounds of the element.</summary>
+		public static bool IsMouseOverElement(this UIElement element, MouseEventArgs e)
+		{
+			if (element == null || e == null)
+				return false;
+			var position = e.GetPosition(element);
+			return position.X >= 0 && position.Y >= 0 && position.X < element.RenderSize.Width && position.Y < element.RenderSize.Height;
+		}
+
+		/// <summary>Returns a one-way binding to <paramref name="property"/> of the source.</summary>
+		public static Binding CreateBinding(this DependencyObject source, DependencyProperty property)
+		{
+			return new Binding { Source = source, Path = new PropertyPath(property), Mode = BindingMode.OneWay };
+		}
+
+		/// <summary>Returns the nearest ancestor of type <typeparamref name="T"/>, following the visual tree and then the logical tree; <c>null</c> if none.</summary>
+		public static T GetAncestor<T>(this DependencyObject obj) where T : class
+		{
+			for (var node = GetParent(obj); node != null; node = GetParent(node))
+			{
+				if (node is T match)
+					return match;
+			}
+			return null;
+		}
+
+		/// <summary>Returns the nearest ancestor of type <paramref name="type"/> or a type derived from it; <c>null</c> if none.</summary>
+		public static DependencyObject GetAncestor(this DependencyObject obj, Type type)
+		{
+			for (var node = GetParent(obj); node != null; node = GetParent(node))
+			{
+				if (type.IsInstanceOfType(node))
+					return node;
+			}
+			return null;
+		}
+
+		/// <summary>Returns the popup that hosts the element, if it is in one.</summary>
+		public static Popup GetAncestorPopup(this DependencyObject obj)
+		{
+			for (var node = obj; node != null; node = GetParent(node))
+			{
+				if (node is Popup popup)
+					return popup;
+				if (node is FrameworkElement element && element.Parent is Popup parentPopup)
+					return parentPopup;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Returns the visual descendant of type <typeparamref name="T"/> at <paramref name="index"/>
+		/// in breadth-first order (0 is the nearest); <c>null</c> if there are fewer.
+		/// </summary>
+		public static T GetDescendant<T>(this DependencyObject obj, int index) where T : DependencyObject
+		{
+			if (obj == null)
+				return null;
+
+			var queue = new System.Collections.Generic.Queue<DependencyObject>();
+			queue.Enqueue(obj);
+			var found = 0;
+			while (queue.Count > 0)
+			{
+				var node = queue.Dequeue();
+				if (!IsVisual(node))
+					continue;
+				var count = VisualTreeHelper.GetChildrenCount(node);
+				for (int i = 0; i < count; i++)
+				{
+					var child = VisualTreeHelper.GetChild(node, i);
+					if (child is T match && found++ == index)
+						return match;
+					queue.Enqueue(child);
+				}
+			}
+			return null;
+		}
+
+		/// <summary>Returns the first focusable element below the element, depth first; <c>null</c> if none.</summary>
+		public static UIElement GetFirstFocusableDescendant(this DependencyObject obj)
+		{
+			if (obj == null || !IsVisual(obj))
+				return null;
+			var count = VisualTreeHelper.GetChildrenCount(obj);
+			for (int i = 0; i < count; i++)
+			{
+				var child = VisualTreeHelper.GetChild(obj, i);
+				if (child is UIElement element && element.Focusable && element.IsVisible && element.IsEnabled)
+					return element;
+				var descendant = GetFirstFocusableDescendant(child);
+				if (descendant != null)
+					return descendant;
+			}
+			return null;
+		}
+
+		/// <summary>Returns whether <paramref name="descendant"/> is the element or lies below it in the visual or logical tree.</summary>
+		public static bool IsDescendant(this DependencyObject obj, DependencyObject descendant)
+		{
+			if (obj == null)
+				return false;
+			for (var node = descendant; node != null; node = GetParent(node))
+			{
+				if (node == obj)
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>Returns whether the element's focus scope is the window's main focus scope.</summary>
+		public static bool IsInMainFocusScope(this DependencyObject obj)
+		{
+			if (obj == null)
+				return false;
+			var scope = FocusManager.GetFocusScope(obj);
+			return scope == null || VisualTreeHelper.GetParent(scope) == null;
+		}
+
+		/// <summary>Returns whether the object is part of a visual tree (a <see cref="Visual"/> or <see cref="Visual3D"/>).</summary>
+		public static bool IsVisual(this DependencyObject obj) => obj is Visual || obj is Visual3D;
+
+		private static DependencyObject GetParent(DependencyObject node)
+		{
+			if (node == null)
+				return null;
+			if (IsVisual(node))
+			{
+				var parent = VisualTreeHelper.GetParent(node);
+				if (parent != null)
+					return parent;
+			}
+			if (node is FrameworkElement element && element.Parent == null && element.TemplatedParent != null)
+				return element.TemplatedParent;
+			return LogicalTreeHelper.GetParent(node);
+		}
+	}
+}
