@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Extensions;
 using QuaneniaSoftware.Windows.Input;
-using QuaneniaSoftware.Windows.Input.Primitives;
 
 namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 	/// <summary>

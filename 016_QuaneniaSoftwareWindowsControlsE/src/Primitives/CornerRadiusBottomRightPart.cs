@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using QuaneniaSoftware.Windows.Extensions;
 using QuaneniaSoftware.Windows.Input;
-using QuaneniaSoftware.Windows.Input.Primitives;
 using QuaneniaSoftware.Windows.Media;
 
 namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows;
 using QuaneniaSoftware.Windows.Extensions;
 using QuaneniaSoftware.Windows.Input;
-using QuaneniaSoftware.Windows.Input.Primitives;
 
 namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 	/// <summary>

@@ -7,7 +7,6 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 	using System.Windows.Controls;
 	using System.Windows.Input;
 	using QuaneniaSoftware.Windows.Extensions;
-	using Manipulation = QuaneniaSoftware.Text.Utility.Manipulation;
 
 	/// <summary>
 	/// Represents a part of a <see cref="DateTimeEditBox"/>.

@@ -105,8 +105,8 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 			try {
 				if (delta >= 0) {
 					// Compares against max - delta rather than value + delta, so a step past the
-					// limit lands on max first and only wraps to min from max itself when
-					// spinWrapping is Continuous.
+					// limit lands on max first and only wraps to min from max itself, and only when
+					// the spin wraps (Continuous stops at the bound).
 					if (value > max - delta)
 						value = ((value < max) || (spinWrapping == SpinWrapping.Continuous)) ? max : min;
 					else

@@ -79,7 +79,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 				if (delta >= 0) {
 					// Testing against maxValue - delta in int arithmetic avoids overflow of the
 					// short; reaching past the limit lands on maxValue first and wraps to minValue
-					// only from maxValue when Continuous.
+					// only from maxValue, and only when the spin wraps (Continuous stops at the bound).
 					if (value > maxValue - delta)
 						value = ((value < maxValue) || (spinWrapping == SpinWrapping.Continuous)) ? maxValue : minValue;
 					else

@@ -79,7 +79,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.Primitives {
 				if (delta >= 0) {
 					// Comparing with maxValue - delta before adding keeps a step past the limit
 					// from overflowing; it lands on maxValue first and wraps to minValue only from
-					// maxValue when Continuous.
+					// maxValue, and only when the spin wraps (Continuous stops at the bound).
 					if (value > maxValue - delta)
 						value = ((value < maxValue) || (spinWrapping == SpinWrapping.Continuous)) ? maxValue : minValue;
 					else

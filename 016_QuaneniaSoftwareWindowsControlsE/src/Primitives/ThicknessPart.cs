@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using QuaneniaSoftware.Windows.Markup;
 
 using System;
 
