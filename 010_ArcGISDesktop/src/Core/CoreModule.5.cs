@@ -22,7 +22,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Models;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Navigation;
 using ArcGIS.Desktop.Shared.Events;
 using ESRI.ArcGIS.ItemIndex;

@@ -37,7 +37,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Xml.Linq;
 using ArcGIS.Core.Utils;
-using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Editors;
 using ArcGIS.Desktop.Core.Attributes;
 using ArcGIS.Desktop.Internal.Core.Properties;
