@@ -18,7 +18,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 			set => SetValue(IsThousandsSeparatedProperty, value);
 		}
 
-		private string ResolveFormat(string format) => format ?? (this.IsThousandsSeparated ? "N0" : null);
+		private string ResolveFormat(string format) => Int32Helper.GetResolvedFormat(format ?? (this.IsThousandsSeparated ? "N0" : null), this.Culture);
 
 		/// <inheritdoc/>
 		protected override string ConvertToString(int? value, string format) => Int32Helper.ConvertToString(value, this.ResolveFormat(format));
@@ -42,10 +42,10 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 	public class Int64EditBox : PartEditBoxBase<long>
 	{
 		/// <inheritdoc/>
-		protected override string ConvertToString(long? value, string format) => Int64Helper.ConvertToString(value, format);
+		protected override string ConvertToString(long? value, string format) => Int64Helper.ConvertToString(value, Int64Helper.GetResolvedFormat(format, this.Culture));
 
 		/// <inheritdoc/>
-		protected override bool TryConvertFromString(string text, string format, out long? value) => Int64Helper.TryConvertFromString(text, format, out value);
+		protected override bool TryConvertFromString(string text, string format, out long? value) => Int64Helper.TryConvertFromString(text, Int64Helper.GetResolvedFormat(format, this.Culture), out value);
 
 		/// <inheritdoc/>
 		protected override long Coerce(long value, long? minimum, long? maximum) => Int64Helper.Range(value, minimum ?? long.MinValue, maximum ?? long.MaxValue);
@@ -63,10 +63,10 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 	public class DoubleEditBox : PartEditBoxBase<double>
 	{
 		/// <inheritdoc/>
-		protected override string ConvertToString(double? value, string format) => DoubleHelper.ConvertToString(value, format);
+		protected override string ConvertToString(double? value, string format) => DoubleHelper.ConvertToString(value, DoubleHelper.GetResolvedFormat(format, this.Culture));
 
 		/// <inheritdoc/>
-		protected override bool TryConvertFromString(string text, string format, out double? value) => DoubleHelper.TryConvertFromString(text, format, out value);
+		protected override bool TryConvertFromString(string text, string format, out double? value) => DoubleHelper.TryConvertFromString(text, DoubleHelper.GetResolvedFormat(format, this.Culture), out value);
 
 		/// <inheritdoc/>
 		protected override double Coerce(double value, double? minimum, double? maximum) => DoubleHelper.Range(value, minimum ?? double.MinValue, maximum ?? double.MaxValue, null, true, true, true);
@@ -84,7 +84,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 	public class GuidEditBox : PartEditBoxBase<Guid>
 	{
 		/// <inheritdoc/>
-		protected override string ConvertToString(Guid? value, string format) => GuidHelper.ConvertToString(value, format);
+		protected override string ConvertToString(Guid? value, string format) => GuidHelper.ConvertToString(value, GuidHelper.GetResolvedFormat(format));
 
 		/// <inheritdoc/>
 		protected override bool TryConvertFromString(string text, string format, out Guid? value) => GuidHelper.TryConvertFromString(text, out value);
