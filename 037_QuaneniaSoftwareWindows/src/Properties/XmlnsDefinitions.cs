@@ -5,3 +5,5 @@ using System.Windows.Markup;
 [assembly: XmlnsDefinition("http://schemas.quaneniasoftware.com/winfx/xaml/shared", "QuaneniaSoftware.Windows.Controls")]
 [assembly: XmlnsDefinition("http://schemas.quaneniasoftware.com/winfx/xaml/shared", "QuaneniaSoftware.Windows.Controls.Primitives")]
 [assembly: XmlnsDefinition("http://schemas.quaneniasoftware.com/winfx/xaml/shared", "QuaneniaSoftware.Windows.Themes")]
+[assembly: XmlnsDefinition("http://schemas.quaneniasoftware.com/winfx/xaml/grids", "QuaneniaSoftware.Windows.Controls.Grids")]
+[assembly: XmlnsDefinition("http://schemas.quaneniasoftware.com/winfx/xaml/datagrid", "QuaneniaSoftware.Windows.Controls.DataGrid")]
