@@ -310,7 +310,7 @@ namespace com.esri.filegdb
 				// Without material runs, {0} makes all faces start in a single material run. That
 				// run uses the default material set just below.
 				int[][] counts = new int[][] {iidxs.toSimpleArray(), materialIndices.isEmpty() ? new int[] {0} : materialIndices.toSimpleArray(), holes.createArray()};
-				IC3DMaterial[] materials = new IC3DMaterial[] {com.esri.tool.MultipatchMaterial.gv};
+				IC3DMaterial[] materials = new IC3DMaterial[] {com.esri.tool.MultipatchMaterial.defaultMaterial};
 				if (!matMapArr.isEmpty())
 				{
 					materials = (IC3DMaterial[])(matMapArr.toArray(new IC3DMaterial[matMapArr.size()]));

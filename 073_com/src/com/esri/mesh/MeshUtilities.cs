@@ -120,7 +120,7 @@ namespace com.esri.mesh{
 					if (num != face.materialIdx)
 					{
 						// A negative material index falls back to a fixed default material.
-						arrayList.add((face.materialIdx >= 0) ? materials[face.materialIdx] : com.esri.tool.MultipatchMaterial.cr);
+						arrayList.add((face.materialIdx >= 0) ? materials[face.materialIdx] : com.esri.tool.MultipatchMaterial.defaultMaterial);
 						// Records the face offset where this material group starts.
 						intList2.add(intList.size());
 						num = face.materialIdx;

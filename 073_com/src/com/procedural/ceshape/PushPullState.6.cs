@@ -16,6 +16,11 @@ namespace com.procedural.ceshape
 		internal partial class IntegerComparator
 			: Object, Comparator
 		{
+			public virtual int compare(object o1, object o2)
+			{
+				return ((Comparable)o1).compareTo(o2);
+			}
+
 			[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
 			public virtual Comparator thenComparingInt(ToIntFunction a)
 			{

@@ -27,7 +27,7 @@ namespace com.procedural.ceshape
 		static ShapeOperationsUtils()
 		{
 			com.esri.tool.UVMapperParams uVMapperParams = new com.esri.tool.UVMapperParams();
-			int materialId = MultipatchMaterial.getDefaultMaterial().getMaterialId();
+			string materialId = MultipatchMaterial.getDefaultMaterial().getMaterialId();
 			ShapeOperationsUtils.DEFAULT_UVPARAMS = new com.esri.tool.UVMapperParams(uVMapperParams, materialId, false, true);
 		}
 

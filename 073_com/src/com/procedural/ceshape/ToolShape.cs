@@ -117,7 +117,7 @@ namespace com.procedural.ceshape
 			holes
 		}, new IC3DMaterial[]
 		{
-			MultipatchMaterial.gv
+			MultipatchMaterial.defaultMaterial
 		})
 		{
 		}
@@ -408,7 +408,7 @@ namespace com.procedural.ceshape
 				materials = ToolShape.NO_MAT;
 			}
 			// Materials are padded or cut to one per run start in faces[1], and any empty slot
-			// falls back to MultipatchMaterial.gv. A null argument becomes NO_MAT first, and
+			// falls back to MultipatchMaterial.defaultMaterial. A null argument becomes NO_MAT first, and
 			// copyOf then gives a fresh array, so the shared empty array is never written.
 			if (materials.Length != faces[1].Length)
 			{
@@ -418,7 +418,7 @@ namespace com.procedural.ceshape
 			{
 				if (materials[num] == null)
 				{
-					materials[num] = MultipatchMaterial.gv;
+					materials[num] = MultipatchMaterial.defaultMaterial;
 				}
 			}
 			this.setMaterialsNoRefresh(materials);

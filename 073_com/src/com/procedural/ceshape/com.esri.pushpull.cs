@@ -32,6 +32,7 @@ namespace  com.procedural.ceshape
 		public abstract void setReverseInitialFaces(bool b);
         public abstract void extrude(Vector3Df vd);
         public abstract ArrayList getNewZeroFaces();
+        public abstract SortedIntMap getInitialNewFacePlane();
     }
 	
 	internal class InsertVerticesState:IShapeOperationState

@@ -208,6 +208,26 @@ namespace com.esri.tool.@internal
 			est.destroy(handle, num != 0);
 		}
 
+		public int dispose(int handle, bool recursive)
+		{
+			return est.dispose(handle, recursive);
+		}
+
+		public IMaterialFactory materialResolver()
+		{
+			return est.materialResolver();
+		}
+
+		public void runOnEventThread(com.procedural.ceui.tools.IEventThreadFunction function)
+		{
+			est.runOnEventThread(function);
+		}
+
+		public void setUndoMark()
+		{
+			est.setUndoMark();
+		}
+
 		public void setCursor(com.procedural.ceui.tools.IToolCallback.Cursor cursor)
 		{
 			est.setCursor(cursor);

@@ -197,7 +197,7 @@ namespace com.esri.tool.@internal
 			uvWriter.init(objects);
 			// A call without commit is passed on as a preview, which is what the negated flag
 			// expresses.
-			global::com.esri.texture.UVMapperParams uVMapperParams = new global::com.esri.texture.UVMapperParams(@params, material, !commit, keepUVs);
+			global::com.esri.tool.UVMapperParams uVMapperParams = new global::com.esri.tool.UVMapperParams(@params, material, !commit, keepUVs);
 			uvWriter.setGeorefBounds(uVMapperParams.worldBounds);
 			// Coplanar faces are grouped only when new UVs are computed and the parameters ask for
 			// it.

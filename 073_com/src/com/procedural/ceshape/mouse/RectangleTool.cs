@@ -489,7 +489,7 @@ namespace com.procedural.ceshape.mouse {
                     }
                     // The undo mark is set before the shape commits that follow.
                     this.est.setUndoMark();
-                    com.procedural.ceshape.mouse.CreateShapeState command;
+                    com.procedural.ceshape.CreateShapeState command;
                     // The face's own material is used only when no material is currently chosen in
                     // the editor. Otherwise the shape is created without texcoords or material.
                     if (texcoords != null && !this.est.material.hasMaterial()) {

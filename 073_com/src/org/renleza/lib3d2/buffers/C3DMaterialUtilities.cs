@@ -124,7 +124,7 @@ namespace org.renleza.lib3d2.buffers {
 			public C3DSimpleMaterial(System.String id) {
 				// A null id falls back to the default material id, so the id used for hashing and
 				// equality is not null.
-				this.id = id != null?id:com.esri.tool.MultipatchMaterial.gv.id;
+				this.id = id != null?id:com.esri.tool.MultipatchMaterial.defaultMaterial.id;
 			}
 
 			/// <seealso cref= org.renleza.lib3d2.buffers.IC3DMaterial#getWSTexturePath() </seealso>

@@ -1,0 +1,6 @@
+namespace com.esri.mesh
+{
+	public class Mesh : java.lang.Object
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace com.esri.texture.preparation.texturing
+{
+	public class UVWriter : java.lang.Object
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace com.esri.tool
+{
+	public class UVMapperParams : java.lang.Object
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace com.procedural.ceshape
+{
+	public class CreateShapeState : java.lang.Object
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace org.renleza.lib3d2.snapper
+{
+	public abstract class PushPullSnapper : Snapper
+	{
+	}
+}
