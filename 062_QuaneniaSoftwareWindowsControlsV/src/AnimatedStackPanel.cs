@@ -7,10 +7,10 @@ namespace QuaneniaSoftware.Windows.Controls.Views {
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
     using System.Windows.Media;
-    using QuaneniaSoftware.Products.Views;
     using QuaneniaSoftware.Windows.Controls.Views.Primitives;
     using QuaneniaSoftware.Windows.Data;
     using QuaneniaSoftware.Windows.Extensions;
+    using QuaneniaSoftware.Products.Views;
 
     /// <summary>
     /// Represents a panel that stacks children vertically or horizontally.

@@ -11,8 +11,8 @@ using QuaneniaSoftware.Windows.Controls.Views.Primitives;
 using QuaneniaSoftware.Windows.Data;
 using QuaneniaSoftware.Windows.Extensions;
 using QuaneniaSoftware.Windows.Media;
-using System.Windows.Data;
 using QuaneniaSoftware.Products.Views;
+using System.Windows.Data;
 
 #pragma warning disable 0809
 

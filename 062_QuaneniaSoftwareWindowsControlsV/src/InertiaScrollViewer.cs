@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using QuaneniaSoftware.Extensions;
 using QuaneniaSoftware.Windows;
 using QuaneniaSoftware.Windows.Controls.Views.Primitives;
 using QuaneniaSoftware.Windows.Input;

@@ -41,6 +41,10 @@ namespace QuaneniaSoftware.Windows.Controls
 		public static double GetSizeAscent(this IOrientedElement element, Size size)
 			=> IsHorizontal(element) ? size.Height : size.Width;
 
+		/// <summary>Returns the length of a rectangle along the orientation.</summary>
+		public static double GetSizeExtent(this IOrientedElement element, Rect rect)
+			=> IsHorizontal(element) ? rect.Width : rect.Height;
+
 		/// <summary>Returns the length of a size along the orientation.</summary>
 		public static double GetSizeExtent(this IOrientedElement element, Size size)
 			=> IsHorizontal(element) ? size.Width : size.Height;

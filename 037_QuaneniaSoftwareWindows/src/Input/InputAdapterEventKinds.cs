@@ -43,6 +43,16 @@ namespace QuaneniaSoftware.Windows.Input {
 		KeyUp = 1024,
 		
 		/// <summary>Indicates all events.</summary>
+		/// <summary>
+		/// The pointer button events: pressed and released.
+		/// </summary>
+		PointerButton = PointerPressed | PointerReleased,
+
+		/// <summary>
+		/// Every pointer event.
+		/// </summary>
+		Pointer = PointerCaptureLost | PointerEntered | PointerExited | PointerMoved | PointerPressed | PointerReleased | PointerWheelChanged,
+
 		All = 2047		
 	}
 }

@@ -22,6 +22,18 @@ namespace QuaneniaSoftware.Windows.Input
 			set => this.WrappedEventArgs.Handled = value;
 		}
 
+		/// <summary>Gets the kind of device the event came from.</summary>
+		public InputDeviceKind DeviceKind => this.WrappedEventArgs switch
+		{
+			TouchEventArgs => InputDeviceKind.Touch,
+			StylusEventArgs => InputDeviceKind.Stylus,
+			MouseEventArgs mouseArgs when mouseArgs.StylusDevice != null => InputDeviceKind.Stylus,
+			_ => InputDeviceKind.Mouse,
+		};
+
+		/// <summary>Gets the element the event was first raised on.</summary>
+		public object OriginalSource => this.WrappedEventArgs.OriginalSource;
+
 		/// <summary>Gets the wrapped event data.</summary>
 		public InputEventArgs WrappedEventArgs { get; }
 

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
@@ -19,6 +20,23 @@ namespace QuaneniaSoftware.Windows
 			if (target == null)
 				throw new ArgumentNullException(nameof(target));
 			var binding = new Binding { Source = source, Path = new PropertyPath(sourceProperty), Mode = mode };
+			return BindingOperations.SetBinding(target, targetProperty, binding);
+		}
+
+		/// <summary>Binds <paramref name="targetProperty"/> of the target one way to <paramref name="sourceProperty"/> of <paramref name="source"/>.</summary>
+		public static BindingExpressionBase BindToProperty(this DependencyObject target, DependencyProperty targetProperty, object source, DependencyProperty sourceProperty)
+			=> BindToProperty(target, targetProperty, source, sourceProperty, BindingMode.OneWay);
+
+		/// <summary>Binds <paramref name="targetProperty"/> of the target one way to the property at <paramref name="sourcePath"/> of <paramref name="source"/>.</summary>
+		public static BindingExpressionBase BindToProperty(this DependencyObject target, DependencyProperty targetProperty, object source, string sourcePath)
+			=> BindToProperty(target, targetProperty, source, sourcePath, BindingMode.OneWay);
+
+		/// <summary>Binds <paramref name="targetProperty"/> of the target to the property at <paramref name="sourcePath"/> of <paramref name="source"/>.</summary>
+		public static BindingExpressionBase BindToProperty(this DependencyObject target, DependencyProperty targetProperty, object source, string sourcePath, BindingMode mode)
+		{
+			if (target == null)
+				throw new ArgumentNullException(nameof(target));
+			var binding = new Binding(sourcePath) { Source = source, Mode = mode };
 			return BindingOperations.SetBinding(target, targetProperty, binding);
 		}
 
@@ -66,6 +84,46 @@ namespace QuaneniaSoftware.Windows
 					return node;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Animates the named double property of the element to <paramref name="toValue"/> over
+		/// <paramref name="durationSeconds"/>; a duration of 0 sets the value at once.
+		/// </summary>
+		public static void AnimateDoubleProperty(this FrameworkElement element, string propertyName, double toValue, double durationSeconds)
+		{
+			if (element == null)
+				throw new ArgumentNullException(nameof(element));
+			var property = DependencyPropertyDescriptor.FromName(propertyName, element.GetType(), element.GetType())?.DependencyProperty;
+			if (property == null)
+				throw new ArgumentException($"The element has no dependency property named '{propertyName}'.", nameof(propertyName));
+
+			if (durationSeconds <= 0)
+			{
+				element.BeginAnimation(property, null);
+				element.SetValue(property, toValue);
+				return;
+			}
+
+			var animation = new System.Windows.Media.Animation.DoubleAnimation(toValue, new Duration(TimeSpan.FromSeconds(durationSeconds)))
+			{
+				EasingFunction = new System.Windows.Media.Animation.QuadraticEase { EasingMode = System.Windows.Media.Animation.EasingMode.EaseOut },
+			};
+			element.BeginAnimation(property, animation);
+		}
+
+		/// <summary>Returns the first visual descendant of type <typeparamref name="T"/>, breadth first; <c>null</c> if none.</summary>
+		public static T FindVisualChild<T>(this DependencyObject obj) where T : DependencyObject => GetDescendant<T>(obj, 0);
+
+		/// <summary>Returns the first visual descendant of type <typeparamref name="T"/> named <paramref name="name"/>, breadth first; <c>null</c> if none.</summary>
+		public static T FindVisualChild<T>(this DependencyObject obj, string name) where T : FrameworkElement
+		{
+			for (int index = 0; ; index++)
+			{
+				var child = GetDescendant<T>(obj, index);
+				if (child == null || child.Name == name)
+					return child;
+			}
 		}
 
 		/// <summary>Returns the popup that hosts the element, if it is in one.</summary>

@@ -1,4 +1,5 @@
 using QuaneniaSoftware.Windows.Extensions;
+using QuaneniaSoftware.Windows.Controls.Primitives;
 using QuaneniaSoftware.Windows.Media;
 using System;
 using System.Collections.Generic;
