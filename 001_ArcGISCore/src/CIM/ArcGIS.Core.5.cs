@@ -1,3 +1,5 @@
+using ArcGIS.Shared.Internal.CIM;
+
 namespace ArcGIS.Core.CIM
 {
   [System.CodeDom.Compiler.GeneratedCodeAttribute("CIMClassGenerator", "1.0.0.0"), System.SerializableAttribute(), System.Runtime.Serialization.DataContractAttribute(IsReference=true), System.Xml.Serialization.XmlIncludeAttribute(typeof(global::ArcGIS.Core.CIM.CIMIsosurfaceGroupContainer))]

@@ -1,3 +1,4 @@
+using ArcGIS.Shared.Internal.CIM;
 using System;
 using System.Xml;
 using System.Runtime.Serialization.Json;

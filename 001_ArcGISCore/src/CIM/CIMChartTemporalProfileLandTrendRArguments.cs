@@ -1,3 +1,4 @@
+using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json.Linq;
 using System.Linq;
 using System.Xml;

@@ -1,3 +1,4 @@
+using ArcGIS.Shared.Internal.CIM;
 using System.Xml;
 using ComImport = System.Runtime.InteropServices.ComImportAttribute;
 using MethodImplAttribute = System.Runtime.CompilerServices.MethodImplAttribute;

@@ -78,19 +78,19 @@ namespace ArcGIS.Core.CIM
 
 			if (reader.Name == _xml_element_FromColor)
 			{
-			    _fromColor = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadCIMElement<ArcGIS.Core.CIM.CIMColor>(reader);
+			    _fromColor = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<ArcGIS.Core.CIM.CIMColor>(reader);
 				return true;
 			}
 
 			if (reader.Name == _xml_element_ToColor)
 			{
-			    _toColor = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadCIMElement<ArcGIS.Core.CIM.CIMColor>(reader);
+			    _toColor = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<ArcGIS.Core.CIM.CIMColor>(reader);
 				return true;
 			}
 
 			if (reader.Name == _xml_element_PrimitiveName)
 			{
-			    _primitiveName = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
+			    _primitiveName = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
 				return true;
 			}
 

@@ -69,13 +69,13 @@ namespace ArcGIS.Core.CIM
 
 			if (reader.Name == _xml_element_Colors)
 			{
-			    _colors = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadCIMArrayElement<ArcGIS.Core.CIM.CIMColor>(reader);
+			    _colors = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMArrayElement<ArcGIS.Core.CIM.CIMColor>(reader);
 				return true;
 			}
 
 			if (reader.Name == _xml_element_Arrangement)
 			{
-			    _arrangement = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadBasicElement<ArcGIS.Core.CIM.FixedColorRampArrangementType>(reader);
+			    _arrangement = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<ArcGIS.Core.CIM.FixedColorRampArrangementType>(reader);
 				return true;
 			}
 

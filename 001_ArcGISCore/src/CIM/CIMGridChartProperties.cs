@@ -1,3 +1,4 @@
+using ArcGIS.Shared.Internal.CIM;
 using System.Xml;
 using MethodImplAttribute = System.Runtime.CompilerServices.MethodImplAttribute;
 using MethodImplOptions = System.Runtime.CompilerServices.MethodImplOptions;

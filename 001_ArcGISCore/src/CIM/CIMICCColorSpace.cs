@@ -44,7 +44,7 @@ namespace ArcGIS.Core.CIM
 
 			if (reader.Name == _xml_element_URL)
 			{
-			    _uRL = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
+			    _uRL = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
 				return true;
 			}
 

@@ -75,19 +75,19 @@ namespace ArcGIS.Core.CIM
 			
 			if (reader.Name == _xml_element_ImageURI)
 			{
-				_imageURI = ArcGIS.Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
+				_imageURI = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
 				return true;
 			}
 
 			if (reader.Name == _xml_element_SourceURL)
 			{
-				_sourceURL = ArcGIS.Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
+				_sourceURL = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
 				return true;
 			}
 
 			if (reader.Name == _xml_element_FitType)
 			{
-				_fitType = ArcGIS.Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<PresentationMediaContentFitType>(reader);
+				_fitType = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<PresentationMediaContentFitType>(reader);
 				return true;
 			}
 					

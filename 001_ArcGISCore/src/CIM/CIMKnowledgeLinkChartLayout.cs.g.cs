@@ -1,3 +1,6 @@
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Shared.Internal.CIM;
+
 namespace ArcGIS.Core.CIM
 {
 	public  class CIMKnowledgeLinkChartLayout : CIMObject

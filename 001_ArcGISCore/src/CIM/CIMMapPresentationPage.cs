@@ -74,19 +74,19 @@ namespace ArcGIS.Core.CIM
 			
 			if (reader.Name == _xml_element_MapView)
 			{
-				_mapView = ArcGIS.Shared.Internal.CIM.XmlReaderExtensions.ReadCIMElement<CIMPresentationMapView>(reader);
+				_mapView = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<CIMPresentationMapView>(reader);
 				return true;
 			}
 
 			if (reader.Name == _xml_element_RestingState)
 			{
-				_restingState = ArcGIS.Shared.Internal.CIM.XmlReaderExtensions.ReadCIMElement<CIMPresentationMapRestingState>(reader);
+				_restingState = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<CIMPresentationMapRestingState>(reader);
 				return true;
 			}
 
 			if (reader.Name == _xml_element_AutoPlayAnimationName)
 			{
-				_autoPlayAnimationName = ArcGIS.Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
+				_autoPlayAnimationName = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
 				return true;
 			}
 					

@@ -69,14 +69,14 @@ namespace ArcGIS.Core.CIM
 			{
 			    // The element type is the abstract ramp, so each entry can be any ramp kind,
 			    // nested multipart ramps included.
-			    _colorRamps = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadCIMArrayElement<ArcGIS.Core.CIM.CIMColorRamp>(reader);
+			    _colorRamps = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMArrayElement<ArcGIS.Core.CIM.CIMColorRamp>(reader);
 				return true;
 			}
 
 			if (reader.Name == _xml_element_Weights)
 			{
 			    // Read as a simple double array, not as CIM objects.
-			    _weights = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadCIMSimpleArrayElement<double>(reader);
+			    _weights = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMSimpleArrayElement<double>(reader);
 				return true;
 			}
 

@@ -1,3 +1,4 @@
+using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core;
 using ArcGIS.Core.Internal.CIM;
 using Newtonsoft.Json;

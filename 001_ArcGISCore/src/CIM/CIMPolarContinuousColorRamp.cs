@@ -64,13 +64,13 @@ namespace ArcGIS.Core.CIM
 
 			if (reader.Name == _xml_element_InterpolationSpace)
 			{
-			    _interpolationSpace = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadBasicElement<ArcGIS.Core.CIM.ColorSpaceType>(reader);
+			    _interpolationSpace = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<ArcGIS.Core.CIM.ColorSpaceType>(reader);
 				return true;
 			}
 
 			if (reader.Name == _xml_element_PolarDirection)
 			{
-			    _polarDirection = ArcGIS.Core.Internal.CIM.XmlReaderExtensions.ReadBasicElement<ArcGIS.Core.CIM.PolarDirection>(reader);
+			    _polarDirection = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<ArcGIS.Core.CIM.PolarDirection>(reader);
 				return true;
 			}
 

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,3 +1,4 @@
+using ArcGIS.Shared.Internal.CIM;
 using System.Xml;
 using System.Xml.Serialization;
 using Newtonsoft.Json;

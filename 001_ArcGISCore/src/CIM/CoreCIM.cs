@@ -1,3 +1,5 @@
+using ArcGIS.Shared.Internal.CIM;
+
 namespace ArcGIS.Core.CIM
 {
   #region CIMKnowledgeGraphList

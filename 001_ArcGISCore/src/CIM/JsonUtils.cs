@@ -27,7 +27,7 @@ namespace ArcGIS.Core.CIM
         /// <param name="json">The object represented in JSON.</param>
         /// <returns>The corresponding ArcGIS.Core.CIM object.</returns>
         /// <param name="settings">The settings to use for deserialization.</param>
-        public static T FromJson<T>(string json, JsonDeserializationSettings settings = null)
+        public static T FromJson<T>(this string json, JsonDeserializationSettings settings = null)
             where T : class, ArcGIS.Core.Internal.CIM.IJsonSerializable, new()
         {
             // A null settings argument falls back to the defaults.
@@ -84,7 +84,7 @@ namespace ArcGIS.Core.CIM
         /// that already starts lower-case, or one that starts with two capitals such as "XMin" is
         /// returned unchanged.
         /// </summary>
-        public static String AsJsonName(String name)
+        public static String AsJsonName(this String name)
         {
             if (name.Length == 0 || Char.IsLower(name[0]) ||
                  ((name.Length >= 2) && Char.IsUpper(name[0]) && Char.IsUpper(name[1])))

@@ -20,7 +20,7 @@ namespace ArcGIS.Core.CIM
 		/// Resolves a type name as written in a document. Empty or null gives null. Names not
 		/// handled here are passed on to JsonUtils.
 		/// </summary>
-		public static Type GetTypeFromTypename(string typeName)
+		public static Type GetTypeFromTypename(this string typeName)
 		{
 			if (string.IsNullOrEmpty(typeName))
 			{
@@ -59,7 +59,7 @@ namespace ArcGIS.Core.CIM
 				return typeof(CompositeHVDatumTransformation);
 			}
 
-			return JsonUtils.GetTypeFromTypename(typeName);
+			return ArcGIS.Shared.Internal.CIM.JsonUtils.GetTypeFromTypename(typeName);
 		}
 
 		/// <summary>

@@ -647,7 +647,7 @@ namespace ArcGIS.Core.CIM
 			return items.ToArray();
 		}
 
-		static public T FromXml<T>(string xml) where T : class, IXmlSerializable, new()
+		static public T FromXml<T>(this string xml) where T : class, IXmlSerializable, new()
 		{
 			if (string.IsNullOrWhiteSpace(xml))
 				return null;
@@ -729,7 +729,7 @@ namespace ArcGIS.Core.CIM
 			}
 		}
 
-		static public CIMObject ReadCIMobjectByTypeFromXml(string xml)
+		static public CIMObject ReadCIMobjectByTypeFromXml(this string xml)
 		{
 			using (StringReader sr = new StringReader(xml))
 				using (XmlTextReader reader = new XmlTextReader(sr))
@@ -752,6 +752,49 @@ namespace ArcGIS.Core.CIM
 				return default(T);
 
 			return (T)obj;
+		}
+			internal const string PropertyArrayElement = "PropertyArray";
+		internal const string PropertySetPropertyElement = "PropertySetProperty";
+		internal const string KeyElement = "Key";
+		internal const string ValueElement = "Value";
+
+		/// <summary>
+		/// Reads a property set written by XmlWriterExtensions.WritePropertySet: a PropertyArray of
+		/// PropertySetProperty items, each a Key and an AnyType Value. An empty element gives null.
+		/// </summary>
+		static public Dictionary<string, object> ReadCIMPropertySetElement(this XmlReader reader)
+		{
+			reader.MoveToContent();
+			if (reader.IsEmptyElement)
+			{
+				reader.Read();
+				return null;
+			}
+
+			var result = new Dictionary<string, object>();
+			int depth = reader.Depth;
+			string key = null;
+			reader.Read();
+			while (!reader.EOF && !(reader.NodeType == XmlNodeType.EndElement && reader.Depth == depth))
+			{
+				if (reader.NodeType == XmlNodeType.Element && reader.Name == KeyElement)
+				{
+					key = reader.ReadBasicElement<string>();
+					continue;
+				}
+				if (reader.NodeType == XmlNodeType.Element && reader.Name == ValueElement)
+				{
+					object value = reader.ReadAnyTypeElement();
+					if (key != null)
+						result[key] = value;
+					key = null;
+					continue;
+				}
+				reader.Read();
+			}
+			if (!reader.EOF)
+				reader.Read();
+			return result;
 		}
 	}
 

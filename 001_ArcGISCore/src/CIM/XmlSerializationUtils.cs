@@ -15,7 +15,7 @@ namespace ArcGIS.Core.CIM
 		/// <summary>
 		/// Unwraps every array level, e.g. int[][] gives int. Non-array types come back unchanged.
 		/// </summary>
-		public static Type GetArrayElementType(Type type)
+		public static Type GetArrayElementType(this Type type)
 		{
 			if (type.IsArray)
 			{
@@ -28,7 +28,7 @@ namespace ArcGIS.Core.CIM
 		/// first, so int[][] reports "Int" just like int[]. The item names here are capitalised,
 		/// unlike the lower-case names in GetPrimitiveTypeName.
 		/// </summary>
-		public static ArrayTypeInfo GetArrayTypeInfo(Type type)
+		public static ArrayTypeInfo GetArrayTypeInfo(this Type type)
 		{
 			type = GetArrayElementType(type);
 			ArrayTypeInfo arrayTypeInfo = new ArrayTypeInfo();
@@ -211,312 +211,63 @@ namespace ArcGIS.Core.CIM
 		/// null. The same names also appear in GetGeometryTypeFromName, which maps them to
 		/// different classes, so callers choose the table by context.
 		/// </summary>
+		/// <summary>
+		/// The names of the schema's XML-serializer classes of ArcGIS.Core.Internal.CIM (geometries,
+		/// spatial references, domains, fields and the like), each the name of its class.
+		/// </summary>
+		private static readonly HashSet<string> _internalExternalTypeNames = new HashSet<string>
+		{
+			"UpdateGram", "UpdateGramGeodatabaseRelease", "Envelope", "Geometry", "TriangleStrip", "Point",
+			"PointB", "PointN", "SpatialReference", "UnknownCoordinateSystem", "GeographicCoordinateSystem", "ProjectedCoordinateSystem",
+			"ImageCoordinateSystem", "TriangleFan", "Triangles", "MultiPatch", "MultiPatchN", "MultiPatchB",
+			"Multipoint", "MultipointN", "MultipointB", "Curve", "Path", "Segment",
+			"BezierCurve", "CircularArc", "EllipticArc", "Line", "Ring", "Polycurve",
+			"Polyline", "PolylineB", "PolylineN", "Polygon", "PolygonB", "PolygonN",
+			"EnvelopeB", "EnvelopeN", "XMLSerialize", "Area", "BGLPattern", "PolygonErrorExceptions",
+			"ChangedRecordSet", "RecordSet", "Fields", "Field", "GeometryDef", "Domain",
+			"CodedValueDomain", "CodedValue", "BitMaskCodedValueDomain", "RangeDomain", "RasterDef", "Record",
+			"LineErrorExceptions", "PointErrorExceptions", "ChangedTopologyData", "GDSQueryResultPortion", "ResultPortionInfo", "GDSData",
+			"PropertySet", "PropertySetProperty", "GDSExportOptions", "ImageServerForceDeriveFromAnyType", "RasterFunctionTemplate", "RasterFunction",
+			"TrendFunction", "StretchFunction", "StatisticsFunction", "SpectralConversionFunction", "SlopeFunction", "ShadedReliefFunction",
+			"RasterInfoFunction", "PansharpeningFunction", "NDVIFunction", "MaskFunction", "IdentityFunction", "HillshadeFunction",
+			"GrayscaleFunction", "GeometricFunction", "ExtractBandFunction", "ConvolutionFunction", "ConstantFunction", "ComplexFunction",
+			"ColorspaceConversionFunction", "ColormapToRGBFunction", "ColormapFunction", "ClipFunction", "AspectFunction", "ArithmeticFunction",
+			"RasterFunctionArguments", "RasterFunctionTemplateArguments", "TrendFunctionArguments", "StretchFunctionArguments", "StatisticsFunctionArguments", "SpectralConversionFunctionArguments",
+			"SlopeFunctionArguments", "ShadedReliefFunctionArguments", "RasterInfoFunctionArguments", "PansharpeningFunctionArguments", "NDVIFunctionArguments", "MaskFunctionArguments",
+			"HillshadeFunctionArguments", "GrayscaleFunctionArguments", "GeometricFunctionArguments", "ExtractBandFunctionArguments", "ConvolutionFunctionArguments", "ConstantFunctionArguments",
+			"ColorspaceConversionFunctionArguments", "ColormapFunctionArguments", "ClipFunctionArguments", "ArithmeticFunctionArguments", "RasterFunctionVariable", "RasterStatistics",
+			"PolynomialXform", "GeodataXform", "LSRXform", "FrameXform", "ProjectiveXform", "RPCXform",
+			"IdentityXform", "GeometricXform", "CompositeXform", "CoordinateXform", "RasterInfo", "RasterHistogram",
+			"RasterUniqueValues", "OwnershipBasedAccessControl", "EditorTrackingInfo", "GPDatasetExtension", "GPWorkspaceExtension", "GPHistoricalMarker",
+			"GPDomain2", "GPRangeDomain2", "GPCodedValueDomain2", "AttachmentData", "AttachmentInfo", "GeoDataServerForceDeriveFromAnyType",
+			"NetworkGlobalTurnDelayCategory", "GPReplicaOptions", "GPVersionInfo", "GPReplicaDataset"
+		};
+
 		public static Type GetExternalTypeFromName(string typeName)
 		{
-			Type result = null;
 			switch (typeName)
 			{
-            case "UpdateGram":
-                return typeof(Core.Internal.CIM.UpdateGram);
-            case "UpdateGramGeodatabaseRelease":
-                return typeof(Core.Internal.CIM.UpdateGramGeodatabaseRelease);
-            case "LasFilter":
-                return typeof(LasFilter);
-            case "Envelope":
-                return typeof(Core.Internal.CIM.Envelope);
-            case "Geometry":
-                return typeof(Core.Internal.CIM.Geometry);
-            case "TriangleStrip":
-                return typeof(Core.Internal.CIM.TriangleStrip);
-            case "Point":
-                return typeof(Core.Internal.CIM.Point);
-            case "PointB":
-                return typeof(Core.Internal.CIM.PointB);
-            case "PointN":
-                return typeof(Core.Internal.CIM.PointN);
-            case "SpatialReference":
-                return typeof(Core.Internal.CIM.SpatialReference);
-            case "UnknownCoordinateSystem":
-                return typeof(Core.Internal.CIM.UnknownCoordinateSystem);
-            case "GeographicCoordinateSystem":
-                return typeof(Core.Internal.CIM.GeographicCoordinateSystem);
-            case "ProjectedCoordinateSystem":
-                return typeof(Core.Internal.CIM.ProjectedCoordinateSystem);
-            case "ImageCoordinateSystem":
-                return typeof(Core.Internal.CIM.ImageCoordinateSystem);
-            case "TriangleFan":
-                return typeof(Core.Internal.CIM.TriangleFan);
-            case "Triangles":
-                return typeof(Core.Internal.CIM.Triangles);
-            case "MultiPatch":
-                return typeof(Core.Internal.CIM.MultiPatch);
-            case "MultiPatchN":
-                return typeof(Core.Internal.CIM.MultiPatchN);
-            case "MultiPatchB":
-                return typeof(Core.Internal.CIM.MultiPatchB);
-            case "Multipoint":
-                return typeof(Core.Internal.CIM.Multipoint);
-            case "MultipointN":
-                return typeof(Core.Internal.CIM.MultipointN);
-            case "MultipointB":
-                return typeof(Core.Internal.CIM.MultipointB);
-            case "Curve":
-                return typeof(Core.Internal.CIM.Curve);
-            case "Path":
-                return typeof(Core.Internal.CIM.Path);
-            case "Segment":
-                return typeof(Core.Internal.CIM.Segment);
-            case "BezierCurve":
-                return typeof(Core.Internal.CIM.BezierCurve);
-            case "CircularArc":
-                return typeof(Core.Internal.CIM.CircularArc);
-            case "EllipticArc":
-                return typeof(Core.Internal.CIM.EllipticArc);
-            case "Line":
-                return typeof(Core.Internal.CIM.Line);
-            case "Ring":
-                return typeof(Core.Internal.CIM.Ring);
-            case "Polycurve":
-                return typeof(Core.Internal.CIM.Polycurve);
-            case "Polyline":
-                return typeof(Core.Internal.CIM.Polyline);
-            case "PolylineB":
-                return typeof(Core.Internal.CIM.PolylineB);
-            case "PolylineN":
-                return typeof(Core.Internal.CIM.PolylineN);
-            case "Polygon":
-                return typeof(Core.Internal.CIM.Polygon);
-            case "PolygonB":
-                return typeof(Core.Internal.CIM.PolygonB);
-            case "PolygonN":
-                return typeof(Core.Internal.CIM.PolygonN);
-            case "EnvelopeB":
-                return typeof(Core.Internal.CIM.EnvelopeB);
-            case "EnvelopeN":
-                return typeof(Core.Internal.CIM.EnvelopeN);
-            case "XMLSerialize":
-                return typeof(Core.Internal.CIM.XMLSerialize);
-            case "Area":
-                return typeof(Core.Internal.CIM.Area);
-            case "BGLPattern":
-                return typeof(Core.Internal.CIM.BGLPattern);
-            case "StatsHistogram":
-                return typeof(StatsHistogram);
-            case "PolygonErrorExceptions":
-                return typeof(Core.Internal.CIM.PolygonErrorExceptions);
-            case "ChangedRecordSet":
-                return typeof(Core.Internal.CIM.ChangedRecordSet);
-            case "RecordSet":
-                return typeof(Core.Internal.CIM.RecordSet);
-            case "Fields":
-                return typeof(Core.Internal.CIM.Fields);
-            case "Field":
-                return typeof(Core.Internal.CIM.Field);
-            case "GeometryDef":
-                return typeof(Core.Internal.CIM.GeometryDef);
-            case "Domain":
-                return typeof(Core.Internal.CIM.Domain);
-            case "CodedValueDomain":
-                return typeof(Core.Internal.CIM.CodedValueDomain);
-            case "CodedValue":
-                return typeof(Core.Internal.CIM.CodedValue);
-            case "BitMaskCodedValueDomain":
-                return typeof(Core.Internal.CIM.BitMaskCodedValueDomain);
-            case "RangeDomain":
-                return typeof(Core.Internal.CIM.RangeDomain);
-            case "RasterDef":
-                return typeof(Core.Internal.CIM.RasterDef);
-            case "Record":
-                return typeof(Core.Internal.CIM.Record);
-            case "LineErrorExceptions":
-                return typeof(Core.Internal.CIM.LineErrorExceptions);
-            case "PointErrorExceptions":
-                return typeof(Core.Internal.CIM.PointErrorExceptions);
-            case "ChangedTopologyData":
-                return typeof(Core.Internal.CIM.ChangedTopologyData);
-            case "GDSQueryResultPortion":
-                return typeof(Core.Internal.CIM.GDSQueryResultPortion);
-            case "ResultPortionInfo":
-                return typeof(Core.Internal.CIM.ResultPortionInfo);
-            case "GDSData":
-                return typeof(Core.Internal.CIM.GDSData);
-            case "PropertySet":
-                return typeof(Core.Internal.CIM.PropertySet);
-            case "PropertySetProperty":
-                return typeof(Core.Internal.CIM.PropertySetProperty);
-            case "GDSExportOptions":
-                return typeof(Core.Internal.CIM.GDSExportOptions);
-            case "ImageServerForceDeriveFromAnyType":
-                return typeof(Core.Internal.CIM.ImageServerForceDeriveFromAnyType);
-            case "RasterFunctionTemplate":
-                return typeof(Core.Internal.CIM.RasterFunctionTemplate);
-            case "RasterFunction":
-                return typeof(Core.Internal.CIM.RasterFunction);
-            case "TrendFunction":
-                return typeof(Core.Internal.CIM.TrendFunction);
-            case "StretchFunction":
-                return typeof(Core.Internal.CIM.StretchFunction);
-            case "StatisticsFunction":
-                return typeof(Core.Internal.CIM.StatisticsFunction);
-            case "SpectralConversionFunction":
-                return typeof(Core.Internal.CIM.SpectralConversionFunction);
-            case "SlopeFunction":
-                return typeof(Core.Internal.CIM.SlopeFunction);
-            case "ShadedReliefFunction":
-                return typeof(Core.Internal.CIM.ShadedReliefFunction);
-            case "RasterInfoFunction":
-                return typeof(Core.Internal.CIM.RasterInfoFunction);
-            case "PansharpeningFunction":
-                return typeof(Core.Internal.CIM.PansharpeningFunction);
-            case "NDVIFunction":
-                return typeof(Core.Internal.CIM.NDVIFunction);
-            case "MaskFunction":
-                return typeof(Core.Internal.CIM.MaskFunction);
-            case "IdentityFunction":
-                return typeof(Core.Internal.CIM.IdentityFunction);
-            case "HillshadeFunction":
-                return typeof(Core.Internal.CIM.HillshadeFunction);
-            case "GrayscaleFunction":
-                return typeof(Core.Internal.CIM.GrayscaleFunction);
-            case "GeometricFunction":
-                return typeof(Core.Internal.CIM.GeometricFunction);
-            case "ExtractBandFunction":
-                return typeof(Core.Internal.CIM.ExtractBandFunction);
-            case "ConvolutionFunction":
-                return typeof(Core.Internal.CIM.ConvolutionFunction);
-            case "ConstantFunction":
-                return typeof(Core.Internal.CIM.ConstantFunction);
-            case "ComplexFunction":
-                return typeof(Core.Internal.CIM.ComplexFunction);
-            case "ColorspaceConversionFunction":
-                return typeof(Core.Internal.CIM.ColorspaceConversionFunction);
-            case "ColormapToRGBFunction":
-                return typeof(Core.Internal.CIM.ColormapToRGBFunction);
-            case "ColormapFunction":
-                return typeof(Core.Internal.CIM.ColormapFunction);
-            case "ClipFunction":
-                return typeof(Core.Internal.CIM.ClipFunction);
-            case "AspectFunction":
-                return typeof(Core.Internal.CIM.AspectFunction);
-            case "ArithmeticFunction":
-                return typeof(Core.Internal.CIM.ArithmeticFunction);
-            case "RasterFunctionArguments":
-                return typeof(Core.Internal.CIM.RasterFunctionArguments);
-            case "RasterFunctionTemplateArguments":
-                return typeof(Core.Internal.CIM.RasterFunctionTemplateArguments);
-            case "TrendFunctionArguments":
-                return typeof(Core.Internal.CIM.TrendFunctionArguments);
-            case "StretchFunctionArguments":
-                return typeof(Core.Internal.CIM.StretchFunctionArguments);
-            case "StatisticsFunctionArguments":
-                return typeof(Core.Internal.CIM.StatisticsFunctionArguments);
-            case "SpectralConversionFunctionArguments":
-                return typeof(Core.Internal.CIM.SpectralConversionFunctionArguments);
-            case "SlopeFunctionArguments":
-                return typeof(Core.Internal.CIM.SlopeFunctionArguments);
-            case "ShadedReliefFunctionArguments":
-                return typeof(Core.Internal.CIM.ShadedReliefFunctionArguments);
-            case "RasterInfoFunctionArguments":
-                return typeof(Core.Internal.CIM.RasterInfoFunctionArguments);
-            case "PansharpeningFunctionArguments":
-                return typeof(Core.Internal.CIM.PansharpeningFunctionArguments);
-            case "NDVIFunctionArguments":
-                return typeof(Core.Internal.CIM.NDVIFunctionArguments);
-            case "MaskFunctionArguments":
-                return typeof(Core.Internal.CIM.MaskFunctionArguments);
-            case "HillshadeFunctionArguments":
-                return typeof(Core.Internal.CIM.HillshadeFunctionArguments);
-            case "GrayscaleFunctionArguments":
-                return typeof(Core.Internal.CIM.GrayscaleFunctionArguments);
-            case "GeometricFunctionArguments":
-                return typeof(Core.Internal.CIM.GeometricFunctionArguments);
-            case "ExtractBandFunctionArguments":
-                return typeof(Core.Internal.CIM.ExtractBandFunctionArguments);
-            case "ConvolutionFunctionArguments":
-                return typeof(Core.Internal.CIM.ConvolutionFunctionArguments);
-            case "ConstantFunctionArguments":
-                return typeof(Core.Internal.CIM.ConstantFunctionArguments);
-            case "ColorspaceConversionFunctionArguments":
-                return typeof(Core.Internal.CIM.ColorspaceConversionFunctionArguments);
-            case "ColormapFunctionArguments":
-                return typeof(Core.Internal.CIM.ColormapFunctionArguments);
-            case "ClipFunctionArguments":
-                return typeof(Core.Internal.CIM.ClipFunctionArguments);
-            case "ArithmeticFunctionArguments":
-                return typeof(Core.Internal.CIM.ArithmeticFunctionArguments);
-            case "RasterFunctionVariable":
-                return typeof(Core.Internal.CIM.RasterFunctionVariable);
-            case "RasterStatistics":
-                return typeof(Core.Internal.CIM.RasterStatistics);
-            case "PolynomialXform":
-                return typeof(Core.Internal.CIM.PolynomialXform);
-            case "GeodataXform":
-                return typeof(Core.Internal.CIM.GeodataXform);
-            case "LSRXform":
-                return typeof(Core.Internal.CIM.LSRXform);
-            case "FrameXform":
-                return typeof(Core.Internal.CIM.FrameXform);
-            case "ProjectiveXform":
-                return typeof(Core.Internal.CIM.ProjectiveXform);
-            case "RPCXform":
-                return typeof(Core.Internal.CIM.RPCXform);
-            case "IdentityXform":
-                return typeof(Core.Internal.CIM.IdentityXform);
-            case "GeometricXform":
-                return typeof(Core.Internal.CIM.GeometricXform);
-            case "CompositeXform":
-                return typeof(Core.Internal.CIM.CompositeXform);
-            case "CoordinateXform":
-                return typeof(Core.Internal.CIM.CoordinateXform);
-            case "RasterInfo":
-                return typeof(Core.Internal.CIM.RasterInfo);
-            case "RasterHistogram":
-                return typeof(Core.Internal.CIM.RasterHistogram);
-            case "RasterColormap":
-                return typeof(RasterColormap);
-            case "RasterUniqueValues":
-                return typeof(Core.Internal.CIM.RasterUniqueValues);
-            case "OwnershipBasedAccessControl":
-                return typeof(Core.Internal.CIM.OwnershipBasedAccessControl);
-            case "EditorTrackingInfo":
-                return typeof(Core.Internal.CIM.EditorTrackingInfo);
-            case "TimeReference":
-                return typeof(TimeReference);
-            case "GPDatasetExtension":
-                return typeof(Core.Internal.CIM.GPDatasetExtension);
-            case "GPWorkspaceExtension":
-                return typeof(Core.Internal.CIM.GPWorkspaceExtension);
-            case "GPHistoricalMarker":
-                return typeof(Core.Internal.CIM.GPHistoricalMarker);
-            case "GPDomain2":
-                return typeof(Core.Internal.CIM.GPDomain2);
-            case "GPRangeDomain2":
-                return typeof(Core.Internal.CIM.GPRangeDomain2);
-            case "GPCodedValueDomain2":
-                return typeof(Core.Internal.CIM.GPCodedValueDomain2);
-            case "AttachmentData":
-                return typeof(Core.Internal.CIM.AttachmentData);
-            case "AttachmentInfo":
-                return typeof(Core.Internal.CIM.AttachmentInfo);
-            case "GeoDataServerForceDeriveFromAnyType":
-                return typeof(Core.Internal.CIM.GeoDataServerForceDeriveFromAnyType);
-            case "NetworkGlobalTurnDelayCategory":
-                return typeof(Core.Internal.CIM.NetworkGlobalTurnDelayCategory);
-            case "GPReplicaOptions":
-                return typeof(Core.Internal.CIM.GPReplicaOptions);
-            case "GPVersionInfo":
-                return typeof(Core.Internal.CIM.GPVersionInfo);
-            case "GPReplicaDataset":
-                return typeof(Core.Internal.CIM.GPReplicaDataset);
+			case "LasFilter":
+				return typeof(LasFilter);
+			case "StatsHistogram":
+				return typeof(StatsHistogram);
+			case "RasterColormap":
+				return typeof(RasterColormap);
+			case "TimeReference":
+				return typeof(TimeReference);
 			}
-			return result;
+			// The classes are found by name, so that a name whose class this build lacks gives
+			// null, like any other unknown name.
+			if (typeName != null && _internalExternalTypeNames.Contains(typeName))
+				return typeof(XmlSerializationUtils).Assembly.GetType("ArcGIS.Core.Internal.CIM." + typeName, false);
+			return null;
 		}
 
         /// <summary>
         /// The plain, B and N variants of a geometry name all collapse to a single geometry class.
         /// Every coordinate system name maps to SpatialReference. Unknown names give null.
         /// </summary>
-        public static Type GetGeometryTypeFromName(string typeName)
+        public static Type GetGeometryTypeFromName(this string typeName)
         {
 			Type result = null;
 			switch(typeName)
@@ -621,7 +372,7 @@ namespace ArcGIS.Core.CIM
 		/// external data and geometry classes. A name matching an earlier table never reaches a
 		/// later one.
 		/// </summary>
-		public static XmlTypeInfo GetTypeForAnyType(string typeName)
+		public static XmlTypeInfo GetTypeForAnyType(this string typeName)
 		{
 			if (string.IsNullOrEmpty(typeName))
 			{

@@ -62,6 +62,19 @@ namespace ArcGIS.Core.Geometry
             get { return true; }
         }
 
+        /// <summary>
+        /// The transformation as JSON, the form CreateFromJson reads. A single step is written as a
+        /// composite of that one step; the composite classes write their own steps.
+        /// </summary>
+        public virtual string ToJson()
+        {
+            if (this is GeographicTransformation geographicTransformation)
+                return CompositeGeographicTransformation.Create(new[] { geographicTransformation }).ToJson();
+            if (this is HVDatumTransformation hvTransformation)
+                return CompositeHVDatumTransformation.Create(new[] { hvTransformation }).ToJson();
+            throw new NotSupportedException(GetType().Name);
+        }
+
         #region Interop methods
 
         internal abstract void SaveToStream(System.Runtime.InteropServices.ComTypes.IStream stream);

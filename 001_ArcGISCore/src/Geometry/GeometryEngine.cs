@@ -5,7 +5,6 @@ using ArcGIS.Core.Geometry.Exceptions;
 using ArcGIS.Core.Internal.Geometry;
 using System.Runtime.InteropServices;
 using static ArcGIS.Core.Internal.Interop;
-using ArcGIS.Core.Geometry.Internal;
 using System.Collections;
 using GeometryEngineInterop = ArcGIS.Core.Internal.Interop.GeometryEngine;
 using Utilities = ArcGIS.Core.Internal.Utilities;

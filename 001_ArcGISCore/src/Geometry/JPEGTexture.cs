@@ -1,4 +1,3 @@
-using ArcGIS.Core.Geometry.Internal;
 using System;
 
 namespace ArcGIS.Core.Geometry

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Geometry.Internal;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Geometry;
 using static ArcGIS.Core.Internal.Interop;

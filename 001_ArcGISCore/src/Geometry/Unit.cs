@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices.ComTypes;
 using ArcGIS.Core.Geometry.Exceptions;
-using ArcGIS.Core.Geometry.Internal;
 using ArcGIS.Core.Internal.CIM;
 using static ArcGIS.Core.Internal.Interop;
 using static ArcGIS.Core.Internal.Interop.GeometryUnits;

@@ -1,5 +1,4 @@
 using System;
-using ArcGIS.Core.Geometry.Internal;
 
 namespace ArcGIS.Core.Geometry
 {

@@ -1,4 +1,3 @@
-using ArcGIS.Core.Geometry.Internal;
 using ArcGIS.Core.SystemCore;
 
 namespace ArcGIS.Core.Geometry

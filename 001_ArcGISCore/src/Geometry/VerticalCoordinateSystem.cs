@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using ArcGIS.Core.Geometry.Exceptions;
-using ArcGIS.Core.Geometry.Internal;
 using static ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Core.Geometry

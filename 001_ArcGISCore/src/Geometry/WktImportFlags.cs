@@ -1,5 +1,4 @@
 using System.Linq;
-using ArcGIS.Core.Geometry.Internal;
 
 namespace ArcGIS.Core.Geometry
 {

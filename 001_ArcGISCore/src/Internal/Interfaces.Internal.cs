@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Resources;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Geometry.Internal;
 
 namespace ArcGIS.Core.Internal
 {

@@ -6,6 +6,7 @@ using ArcGIS.Core.CIM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Shared.Internal.CIM;
+using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 
 namespace ArcGIS.Core.Internal.CIM
 {

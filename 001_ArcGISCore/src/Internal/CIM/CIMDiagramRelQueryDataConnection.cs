@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 using ArcGIS.Core;
 using ArcGIS.Core.CIM;
 using ArcGIS.Shared.Internal.CIM;
+using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 using JsonIgnoreAttribute = ArcGIS.Core.JsonIgnoreAttribute;
 using JsonPropertyNameAttribute = ArcGIS.Core.JsonPropertyNameAttribute;
 

@@ -1,3 +1,5 @@
+using ArcGIS.Shared.Internal.CIM;
+
 namespace ArcGIS.Core.Internal.CIM
 {
 	/// <summary>Abstract class for core flood simulation objects representing water.</summary>

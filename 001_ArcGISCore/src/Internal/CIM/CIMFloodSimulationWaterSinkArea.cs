@@ -1,3 +1,5 @@
+using ArcGIS.Shared.Internal.CIM;
+
 namespace ArcGIS.Core.Internal.CIM
 {
 	/// <summary>Object that represents a polygonal area within the flood simulation, where the water flow is removed from the model. This object is not represented in the geodatabase.</summary>

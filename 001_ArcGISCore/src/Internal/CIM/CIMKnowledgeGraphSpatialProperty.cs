@@ -1,3 +1,4 @@
+using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.CIM;
 
 namespace ArcGIS.Core.Internal.CIM

@@ -1,3 +1,4 @@
+using ArcGIS.Shared.Internal.CIM;
 using System.IO;
 using System.ComponentModel;
 using System.Runtime.Serialization;

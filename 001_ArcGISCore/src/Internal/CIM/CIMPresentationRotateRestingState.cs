@@ -1,3 +1,5 @@
+using ArcGIS.Shared.Internal.CIM;
+using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 using System;
 using System.IO;
 using ArcGIS.Core.CIM;

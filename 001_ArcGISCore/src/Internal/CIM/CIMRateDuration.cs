@@ -1,5 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Shared.Internal.CIM;
+using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

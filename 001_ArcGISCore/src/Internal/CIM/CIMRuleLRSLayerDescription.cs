@@ -1,3 +1,5 @@
+using ArcGIS.Shared.Internal.CIM;
+using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 using Newtonsoft.Json;
 using System.Xml;
 using Newtonsoft.Json.Linq;

@@ -1,3 +1,5 @@
+using ArcGIS.Shared.Internal.CIM;
+using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 using ArcGIS.Core.CIM;
 using System;
 using System.Diagnostics.CodeAnalysis;

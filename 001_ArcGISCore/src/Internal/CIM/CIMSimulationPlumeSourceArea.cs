@@ -2,6 +2,7 @@ using System.Xml;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Shared.Internal.CIM;
+using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 using System.Xml.Serialization;
 using System;
 using System.Runtime.InteropServices;

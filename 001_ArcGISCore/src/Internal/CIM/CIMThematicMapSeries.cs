@@ -1,6 +1,7 @@
 using System;
 using ArcGIS.Core.CIM;
 using ArcGIS.Shared.Internal.CIM;
+using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 
 namespace ArcGIS.Core.Internal.CIM
 {

@@ -3,6 +3,7 @@ using System.Net.Mail;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Shared.Internal.CIM;
+using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.InteropServices;
-using Utilities = ArcGIS.Core.Geometry.Internal.Utilities;
+using Utilities = ArcGIS.Core.Internal.Utilities;
 
 namespace ArcGIS.Core.Internal.Geometry
 {

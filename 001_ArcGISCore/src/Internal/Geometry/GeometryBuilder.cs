@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using Utilities = ArcGIS.Core.Geometry.Internal.Utilities;
+using Utilities = ArcGIS.Core.Internal.Utilities;
 
 namespace ArcGIS.Core.Internal.Geometry
 {
