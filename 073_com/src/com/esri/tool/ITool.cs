@@ -15,6 +15,8 @@ namespace com.esri.tool
 		protected internal bool active;
 		protected internal ITool fallback;
 		protected internal ITool fallbackTool;
+		/// <summary>What was hovered when the tool was activated.</summary>
+		protected internal org.renleza.lib3d2.IC3DIntersectableObject hoverOnActivate;
 
 		protected internal ITool(Editor3DState est)
 		{
@@ -28,6 +30,7 @@ namespace com.esri.tool
 		/// <summary>Makes this the editor's active tool and activates it.</summary>
 		public virtual void activate()
 		{
+			hoverOnActivate = gt.getHoverObj();
 			gt.setActiveTool(this);
 			activate(new Options(gt));
 		}
@@ -59,6 +62,26 @@ namespace com.esri.tool
 			{
 				fallback.delete(cx, cy, x, y, z, modifiers);
 			}
+		}
+
+		/// <summary>The modifiers without the selection-mode bits (0x40, 0x80).</summary>
+		protected internal static int maskSelectionMode(int modifiers)
+		{
+			return modifiers & ~0xC0;
+		}
+
+		/// <summary>When the tool didn't take the press, hands it to the fallback tool, which then owns the gesture.</summary>
+		protected internal virtual bool beginWithFallback(bool result, int cx, int cy, float x, float y, float z, int modifiers, int clickCount)
+		{
+			if (!result)
+			{
+				fallback = fallbackTool;
+				if (fallback != null)
+				{
+					result = fallback.begin(cx, cy, x, y, z, modifiers, clickCount);
+				}
+			}
+			return result;
 		}
 
 		public abstract string getName();

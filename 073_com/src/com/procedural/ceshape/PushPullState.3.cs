@@ -283,7 +283,7 @@ namespace com.procedural.ceshape
 
                         // The three face indices are sorted so the plane intersection and the
                         // coplanar choice below see them in a fixed order, whatever the fan order.
-                        java.util.Arrays.sort(ps, new au(this, newFacePlanes));
+                        java.util.Arrays.sort(ps, new ContainedFirstComparator(this, newFacePlanes));
 
                         IntersectionUtilities.RayPlane3DResult res = PushPullState.intersectPlanesEdgedragAware(planes, newFacePlanesRotationDesc, vp, ps);
 
@@ -601,7 +601,7 @@ namespace com.procedural.ceshape
                     // The descriptors are sorted first because inc only adds the growth from
                     // descriptors already applied. This is only correct when those lie at earlier
                     // positions in the list.
-                    java.util.Collections.sort(vDescs, new at(this));
+                    java.util.Collections.sort(vDescs, new VertexModifyDescComparator(this));
 
                     int inc = 0;
                     if (DBGALGOVERBOSE)

@@ -137,7 +137,7 @@ namespace com.procedural.ceshape
 			}
 			// Faces are sorted before emission so that the per-material start index recorded below
 			// is meaningful; the first face seen for a material gives its start.
-			java.util.Collections.sort(faceModifiers, new av());
+			java.util.Collections.sort(faceModifiers, new MaterialComparator());
 			for (int l = 0; l < faceModifiers.size(); l++)
 			{
 				PushPullState.FaceModifyDesc faceModifyDesc = (PushPullState.FaceModifyDesc)faceModifiers.get(l);

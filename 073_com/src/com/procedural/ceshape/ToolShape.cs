@@ -876,6 +876,11 @@ namespace com.procedural.ceshape
 			return obj is ToolShape && ((ToolShape)obj).nativeHandle == this.nativeHandle;
 		}
 		private ShapeBufferWrapper shapeBuffer;
+		private SortedIntMap face2shape;
+		private SortedIntMap face2reports;
+		private bool disposed;
+		private bool hasPRTMaterial;
+		private C3DBufferGeometry.Face sourceFace;
 		private int[] vertSel;
 		private int[] edgeSel;
 		private int[] faceSel;

@@ -29,7 +29,7 @@ namespace com.procedural.cga
             MeshWrapper[] array = new MeshWrapper[prtResult.Length];
             for (int i = 0; i < prtResult.Length; i++)
             {
-                array[i] = prtResult[i].hb;
+                array[i] = prtResult[i].meshWrapper;
             }
             return array;
         }

@@ -210,6 +210,16 @@ namespace org.renleza.collections
 			return arrayList;
 		}
 
+		public static List toList(object[] array)
+		{
+			ArrayList arrayList = new ArrayList();
+			foreach (object o in array)
+			{
+				arrayList.add(o);
+			}
+			return arrayList;
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			159,

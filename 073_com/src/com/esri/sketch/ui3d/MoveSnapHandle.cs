@@ -129,7 +129,7 @@ namespace com.esri.sketch.ui3d
 			{
 				// In snap mode the point comes from the screen ray against scene geometry. When
 				// nothing is hit it stays at the caller's pos.
-				vector3Df = ToolUtilities.checkedScreenToWorldPoint(est, x, y, ((MoveSnapComponent)component).dg, options);
+				vector3Df = ToolUtilities.checkedScreenToWorldPoint(est, x, y, ((MoveSnapComponent)component).currentSnapTargets, options);
 				if (vector3Df == null)
 				{
 					vector3Df = pos;

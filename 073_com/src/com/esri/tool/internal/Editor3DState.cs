@@ -100,6 +100,12 @@ namespace com.esri.tool.@internal
 
 		private int deferredHoverFace;
 
+		private com.procedural.ceshape.ToolShape hoverShape;
+
+		private com.procedural.ceshape.ToolShape deferredHoverShape;
+
+		private org.renleza.collections.SortedIntMap h2node;
+
 		private int[] deferredEdge;
 
 		private int[] deferredVertex;
@@ -189,7 +195,7 @@ namespace com.esri.tool.@internal
 					job.put("/ce/rule/cleanupEdges", java.lang.Float.valueOf(minMergeAngleDegrees/10.0f));
 					job.put("/ce/rule/cleanupFaces", java.lang.Float.valueOf(minMergeAngleDegrees/10.0f));
 				}
-				com.esri.tool.@internal.PRTResult[] prtResults = PRTGenerator.runPRT(job);
+				com.esri.tool.PRTResult[] prtResults = PRTGenerator.runPRT(job);
 				if ((object) prtResults != null && prtResults.Length > 0) {
 					// Several results are merged into one mesh. A single result is used as it is.
 					input.set(com.esri.prt.clients.ce.MeshWrapper.getGeometryData((prtResults.Length != 1 ? (com.esri.prt.clients.ce.IMeshWrapper) com.esri.prt.clients.ce.MeshWrapper.merge(this, input.getName(), com.procedural.cga.CGAUtilities.getGeometry(prtResults), true) : (com.esri.prt.clients.ce.IMeshWrapper) prtResults[0].mesh), materialResolver()));
@@ -2565,7 +2571,7 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 				com.procedural.cemodel.IShape inputShape = newShape("Convexify", vertices);
 				com.esri.prt.clients.ce.MeshWrapper mw = new com.esri.prt.clients.ce.MeshWrapper((org.renleza.lib3d2.buffers.IC3DGeometryContainer) inputShape);
 				com.esri.tool.@internal.PRTJob job = new com.esri.tool.@internal.PRTJob(cetb, mw, getEditorRPKURL(), "Convexify");
-				com.esri.tool.@internal.PRTResult[] results = PRTGenerator.runPRT(job);
+				com.esri.tool.PRTResult[] results = PRTGenerator.runPRT(job);
 				if (results != null) {
 					com.esri.prt.clients.ce.MeshWrapper convexified = com.esri.prt.clients.ce.MeshWrapper.merge(this, "Convexify", com.procedural.cga.CGAUtilities.getGeometry(results), true);
 					vertices = convexified.getVertices();

@@ -343,7 +343,7 @@ namespace com.esri.tool.@internal
 			byte[] rulePackage = null;
 			try
 			{
-				rulePackage = global::org.renleza.util.IOUtilities.readFully(new global::java.net.URL(@params.gz).openStream());
+				rulePackage = global::org.renleza.util.IOUtilities.readFully(new global::java.net.URL(@params.rpkUrlField).openStream());
 			}
 			catch (global::System.Exception)
 			{

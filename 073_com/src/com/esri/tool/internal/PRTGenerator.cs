@@ -100,13 +100,13 @@ namespace com.esri.tool.@internal
 			for (int i = 0; i < array2.Length; i++)
 			{
 				// One mesh per result, in result order.
-				array2[i] = array[i].hb;
+				array2[i] = array[i].meshWrapper;
 			}
 			PRTResult[] array3 = array;
 			for (int j = 0; j < array3.Length; j++)
 			{
 				PRTResult result = array3[j];
-				global::java.util.Iterator iterator = result.hc.entrySet().iterator();
+				global::java.util.Iterator iterator = result.reportMap.entrySet().iterator();
 				while (iterator.hasNext())
 				{
 					global::java.util.Map.Entry entry = (global::java.util.Map.Entry)iterator.next();

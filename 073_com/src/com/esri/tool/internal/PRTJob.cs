@@ -66,7 +66,7 @@ namespace com.esri.tool.@internal {
             232, 69, 111 })]
         public PRTJob(com.esri.tool.ICEToolbox cetb, com.esri.prt.clients.ce.MeshWrapper mesh, com.esri.tool.PRTParams
             @params) :
-            this(cetb, mesh, @params.gz, @params.ha)
+            this(cetb, mesh, @params.rpkUrlField, @params.startRuleField)
         {
             java.util.Iterator i1 = null;
             java.util.Map.Entry me1 = null;

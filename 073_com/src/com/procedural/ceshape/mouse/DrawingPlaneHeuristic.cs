@@ -602,6 +602,12 @@ namespace com.procedural.ceshape.mouse
 		}
 
 		[LineNumberTable(336)]
+		/// <summary>Forgets the shared terrain hit before a new drawing starts: it is back at the origin.</summary>
+		internal static void md()
+		{
+			DrawingPlaneHeuristic.lastTerrainMap = new Vector3Df();
+		}
+
 		public static Vector3Df getLastTerrainMap()
 		{
 			return DrawingPlaneHeuristic.lastTerrainMap;

@@ -77,19 +77,19 @@ namespace com.esri.tool.@internal.cga
 			else if (state == AnnotationInfo.State.argument)
 			{
 				// The value attribute is parsed according to the declared type; a type other than
-				// ho, hp or hq leaves all three values at their defaults.
+				// BOOL, FLOAT or STR leaves all three values at their defaults.
 				this._arg = new CGAAnnotArgument(RuleFileInfo.Type.valueOfcgaType(attributes.getValue("type")), attributes.getValue("key"));
-				if (this._arg.type == RuleFileInfo.Type.ho)
+				if (this._arg.type == RuleFileInfo.Type.BOOL)
 				{
 					this._arg.bval = Boolean.parseBoolean(attributes.getValue("value"));
 				}
-				else if (this._arg.type == RuleFileInfo.Type.hp)
+				else if (this._arg.type == RuleFileInfo.Type.FLOAT)
 				{
 					// Double.parseDouble throws on a missing or malformed value, which aborts the
 					// parse.
 					this._arg.dval = Double.parseDouble(attributes.getValue("value"));
 				}
-				else if (this._arg.type == RuleFileInfo.Type.hq)
+				else if (this._arg.type == RuleFileInfo.Type.STR)
 				{
 					this._arg.sval = attributes.getValue("value");
 				}

@@ -18,20 +18,20 @@ namespace com.esri.tool.@internal.cga
 		public string sval;
 
 		/// <summary>
-		/// Returns the value as text for the declared type, or null when the type is none of ho, hp
+		/// Returns the value as text for the declared type, or null when the type is none of BOOL, FLOAT
 		/// or hq.
 		/// </summary>
 		public virtual string evalStr()
 		{
-			if (this.type == RuleFileInfo.Type.ho)
+			if (this.type == RuleFileInfo.Type.BOOL)
 			{
 				return Boolean.toString(this.bval);
 			}
-			if (this.type == RuleFileInfo.Type.hp)
+			if (this.type == RuleFileInfo.Type.FLOAT)
 			{
 				return Double.toString(this.dval);
 			}
-			if (this.type == RuleFileInfo.Type.hq)
+			if (this.type == RuleFileInfo.Type.STR)
 			{
 				return this.sval;
 			}
@@ -50,15 +50,15 @@ namespace com.esri.tool.@internal.cga
 		public override string toString()
 		{
 			string str = new StringBuilder().append(" type=").append(this.type).append(" key=").append(this.key).append(" value=").toString();
-			if (this.type == RuleFileInfo.Type.ho)
+			if (this.type == RuleFileInfo.Type.BOOL)
 			{
 				str = new StringBuilder().append(str).append(this.bval).toString();
 			}
-			else if (this.type == RuleFileInfo.Type.hp)
+			else if (this.type == RuleFileInfo.Type.FLOAT)
 			{
 				str = new StringBuilder().append(str).append(this.dval).toString();
 			}
-			else if (this.type == RuleFileInfo.Type.hq)
+			else if (this.type == RuleFileInfo.Type.STR)
 			{
 				str = new StringBuilder().append(str).append(this.sval).toString();
 			}
