@@ -1,3 +1,4 @@
+using ArcGIS.Core.Internal.Geometry;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -466,7 +466,7 @@ namespace ArcGIS.Core.Geometry
                 // method that uses _handle.
                 ValidateGeometryCall();
 
-                Internal.Coordinate startPoint;
+                Internal.Geometry.Coordinate startPoint;
 
                 try
                 {
@@ -490,7 +490,7 @@ namespace ArcGIS.Core.Geometry
 
                 // Only the coordinate is used; the spatial reference of the incoming point is
                 // ignored.
-                Internal.Coordinate startPt = value.Coordinate;
+                Internal.Geometry.Coordinate startPt = value.Coordinate;
 
                 try
                 {
@@ -512,7 +512,7 @@ namespace ArcGIS.Core.Geometry
             {
                 ValidateGeometryCall();
 
-                Internal.Coordinate endPt;
+                Internal.Geometry.Coordinate endPt;
 
                 try
                 {
@@ -532,7 +532,7 @@ namespace ArcGIS.Core.Geometry
                 if (value == null)
                     throw new ArgumentNullException();
 
-                Internal.Coordinate endPt = value.Coordinate;
+                Internal.Geometry.Coordinate endPt = value.Coordinate;
 
                 try
                 {
@@ -554,7 +554,7 @@ namespace ArcGIS.Core.Geometry
             {
                 ValidateGeometryCall();
 
-                Internal.Coordinate centerPt;
+                Internal.Geometry.Coordinate centerPt;
 
                 try
                 {
@@ -844,7 +844,7 @@ namespace ArcGIS.Core.Geometry
             ValidateGeometryCall();
 
             double semiMinorMajorRatio;
-            Internal.Coordinate center;
+            Internal.Geometry.Coordinate center;
 
             try
             {
@@ -1279,7 +1279,7 @@ namespace ArcGIS.Core.Geometry
         internal EllipticArcSegment ToSegment(SpatialReference sr)
         {
             ValidateGeometryCall();
-            Internal.Coordinate startPt, endPt;
+            Internal.Geometry.Coordinate startPt, endPt;
             byte[] buffer = null;
 
             try

@@ -36,8 +36,8 @@ namespace ArcGIS.Core.Geometry
     /// These are the managed corners. They hold the extent whenever _handle is IntPtr.Zero; once a
     /// native handle exists, ToGeometry reads the handle instead.
     /// </summary>
-    private Internal.Coordinate _minCoord = Internal.Coordinate.CreateDefault();
-    private Internal.Coordinate _maxCoord = Internal.Coordinate.CreateDefault();
+    private Internal.Geometry.Coordinate _minCoord = Internal.Geometry.Coordinate.CreateDefault();
+    private Internal.Geometry.Coordinate _maxCoord = Internal.Geometry.Coordinate.CreateDefault();
 
     #region Constructors
     
@@ -182,7 +182,7 @@ namespace ArcGIS.Core.Geometry
     /// <remarks>Envelope created with this method will not be Z/M-aware.</remarks>
     public static Envelope CreateEnvelope(double xMin, double yMin, double xMax, double yMax, SpatialReference spatialReference = null)
     {
-      return new Envelope(new Internal.Coordinate(xMin, yMin), new Internal.Coordinate(xMax, yMax), spatialReference);
+      return new Envelope(new Internal.Geometry.Coordinate(xMin, yMin), new Internal.Geometry.Coordinate(xMax, yMax), spatialReference);
     }
 
     /// <summary>

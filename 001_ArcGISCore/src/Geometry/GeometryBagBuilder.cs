@@ -215,7 +215,7 @@ namespace ArcGIS.Core.Geometry
     /// <returns>An empty GeometryBag.</returns>
     public static GeometryBag CreateGeometryBag(SpatialReference spatialReference = null)
     {
-      return new GeometryBag(Internal.ShapeBufferHelper.CreateEmptyGeometryBagBuffer(), spatialReference, true); // okay to skip the complexity check,since we know it is simple
+      return new GeometryBag(Internal.Geometry.ShapeBufferHelper.CreateEmptyGeometryBagBuffer(), spatialReference, true); // okay to skip the complexity check,since we know it is simple
     }
 
     /// <summary>

@@ -89,7 +89,7 @@ namespace ArcGIS.Core.Geometry
 		{
 			get
 			{
-				return _coord;
+				return (Coordinate3D)_coord;
 			}
 		}
 

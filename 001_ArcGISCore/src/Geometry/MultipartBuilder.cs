@@ -184,7 +184,7 @@ namespace ArcGIS.Core.Geometry
     /// <summary>
     /// Creates a polyline or a polygon parts from a collection of points. 
     /// </summary>
-    internal void ConstructMultipartBuilder(IEnumerable<Internal.Coordinate> coordinates, SpatialReference spatialReference = null)
+    internal void ConstructMultipartBuilder(IEnumerable<Internal.Geometry.Coordinate> coordinates, SpatialReference spatialReference = null)
     {
       if (coordinates == null)
         throw new ArgumentNullException();
@@ -439,7 +439,7 @@ namespace ArcGIS.Core.Geometry
       }
     }
 
-    private void ConstructPart(int beforePartIndex, IEnumerable<Internal.Coordinate> coordinates)
+    private void ConstructPart(int beforePartIndex, IEnumerable<Internal.Geometry.Coordinate> coordinates)
     {
       if (coordinates == null)
         throw new ArgumentNullException();
@@ -447,9 +447,9 @@ namespace ArcGIS.Core.Geometry
       // we don't need to copy when pointers on the stack, just validate thread
       ValidateGeometryCall(true);
 
-      Internal.Coordinate[] coordsArr;
+      Internal.Geometry.Coordinate[] coordsArr;
 
-      coordsArr = new Internal.Coordinate[coordinates.Count()];
+      coordsArr = new Internal.Geometry.Coordinate[coordinates.Count()];
       coordsArr = coordinates.ToArray();
 
       try
@@ -524,7 +524,7 @@ namespace ArcGIS.Core.Geometry
       ValidateGeometryCall(true);
 
       // Getting the coordinates.
-      List<Internal.Coordinate> coordinatesList = new List<Internal.Coordinate>();
+      List<Internal.Geometry.Coordinate> coordinatesList = new List<Internal.Geometry.Coordinate>();
       foreach (MapPoint mapPoint in points)
       {
         // A null point stops the method before the native call, so no partial part is ever built
@@ -535,7 +535,7 @@ namespace ArcGIS.Core.Geometry
 
         // Points are collected into a list first, so the whole sequence is validated before the
         // native geometry changes.
-        coordinatesList.Add((Internal.Coordinate)mapPoint);
+        coordinatesList.Add((Internal.Geometry.Coordinate)mapPoint);
       }
 
       try

@@ -404,7 +404,7 @@ namespace ArcGIS.Core.Geometry
 
             // Every coordinate is gathered first and then passed in a single native call. An
             // exception from the enumerator therefore adds nothing.
-            List<Internal.Coordinate> coordList = new List<Internal.Coordinate>();
+            List<Internal.Geometry.Coordinate> coordList = new List<Internal.Geometry.Coordinate>();
             foreach (var p in points)
             {
                 coordList.Add(p);
@@ -423,7 +423,7 @@ namespace ArcGIS.Core.Geometry
             if (points == null)
                 throw new ArgumentNullException();
 
-            List<Internal.Coordinate> coordList = new List<Internal.Coordinate>();
+            List<Internal.Geometry.Coordinate> coordList = new List<Internal.Geometry.Coordinate>();
             foreach (var p in points)
             {
                 coordList.Add(p);
@@ -683,7 +683,7 @@ namespace ArcGIS.Core.Geometry
         public MapPoint GetMapPoint(int pointIndex)
         {
             ValidateGeometryCall(true);
-            Internal.Coordinate coord;
+            Internal.Geometry.Coordinate coord;
             try
             {
                 coord = Interop.Geometry.GetMapPointFromMultipoint(_handle, pointIndex);
@@ -816,7 +816,7 @@ namespace ArcGIS.Core.Geometry
         /// The handle parameter is not read, and all work goes through _handle. The coordinate
         /// overloads pass a null sr because bare coordinates have none.
         /// </summary>
-        private void InsertPointForMultipoint(IntPtr handle, int beforePointIndex, Internal.Coordinate point, SpatialReference sr = null)
+        private void InsertPointForMultipoint(IntPtr handle, int beforePointIndex, Internal.Geometry.Coordinate point, SpatialReference sr = null)
         {
             ValidateGeometryCall(true);
 
@@ -834,11 +834,11 @@ namespace ArcGIS.Core.Geometry
             }
         }
 
-        private void ConstructPointsForMultipoint(IntPtr handle, int beforePointIndex, IEnumerable<Internal.Coordinate> coordinates, SpatialReference sr = null)
+        private void ConstructPointsForMultipoint(IntPtr handle, int beforePointIndex, IEnumerable<Internal.Geometry.Coordinate> coordinates, SpatialReference sr = null)
         {
             ValidateGeometryCall(true);
 
-            Internal.Coordinate[] cs = new Internal.Coordinate[coordinates.Count()];
+            Internal.Geometry.Coordinate[] cs = new Internal.Geometry.Coordinate[coordinates.Count()];
             cs = coordinates.ToArray();
 
             try
@@ -890,7 +890,7 @@ namespace ArcGIS.Core.Geometry
         {
             ValidateGeometryCall(true);
 
-            List<Internal.Coordinate> coordList = new List<Internal.Coordinate>();
+            List<Internal.Geometry.Coordinate> coordList = new List<Internal.Geometry.Coordinate>();
 
             // Each point's spatial reference is ignored here. Callers that need a check must do it
             // before this call.
@@ -963,16 +963,16 @@ namespace ArcGIS.Core.Geometry
                 // Each segment adds at most two points, so count * 2 is the upper bound: three
                 // disjoint segments give six points. Connected chains use fewer, e.g. three joined
                 // segments give four.
-                var coordArray = new List<Internal.Coordinate>(count * 2);  //think segment count * 2 will be the max number of points
+                var coordArray = new List<Internal.Geometry.Coordinate>(count * 2);  //think segment count * 2 will be the max number of points
 
                 bool firstTime = true;
                 // prev holds the end of the last segment seen and is only read after the first
                 // segment has set it.
-                Internal.Coordinate prev = new Internal.Coordinate();
+                Internal.Geometry.Coordinate prev = new Internal.Geometry.Coordinate();
                 foreach (Segment s in segments)
                 {
-                    Internal.Coordinate start = s.StartPoint.Coordinate;
-                    Internal.Coordinate end = s.EndPoint.Coordinate;
+                    Internal.Geometry.Coordinate start = s.StartPoint.Coordinate;
+                    Internal.Geometry.Coordinate end = s.EndPoint.Coordinate;
                     if (firstTime)
                     {
                         coordArray.Add(start);
@@ -983,7 +983,7 @@ namespace ArcGIS.Core.Geometry
                     {
                         // Only joints between consecutive segments are merged. A point that
                         // repeats further along the chain is still added again.
-                        if (!Internal.Coordinate.AreEqual(start, prev))
+                        if (!Internal.Geometry.Coordinate.AreEqual(start, prev))
                             coordArray.Add(start);
                         coordArray.Add(end);
                     }

@@ -96,15 +96,15 @@ namespace ArcGIS.Core.Geometry
 				zOfUR = (envelope.ZMin + envelope.ZMax) / 2.0;
 
 			// This corner is (XMin, YMax) and takes the Z chosen above.
-			Internal.Coordinate upperLeft = new Internal.Coordinate(envelope.MinCoordinate.X, envelope.MaxCoordinate.Y, zOfUR);
+			Internal.Geometry.Coordinate upperLeft = new Internal.Geometry.Coordinate(envelope.MinCoordinate.X, envelope.MaxCoordinate.Y, zOfUR);
 			// This corner is (XMax, YMin), whatever its name says, and takes the same Z.
-			Internal.Coordinate upperRight = new Internal.Coordinate(envelope.MaxCoordinate.X, envelope.MinCoordinate.Y, zOfUR);
+			Internal.Geometry.Coordinate upperRight = new Internal.Geometry.Coordinate(envelope.MaxCoordinate.X, envelope.MinCoordinate.Y, zOfUR);
 
 			// The ring visits the min corner, (XMin, YMax), the max corner and (XMax, YMin). It
 			// repeats the min corner as a fifth point to close. With Y growing upward it runs
 			// clockwise. The min and max corners keep whatever Z the envelope's own coordinates
 			// carry; only the two built corners use zOfUR.
-			Internal.Coordinate[] points = new Internal.Coordinate[] { envelope.MinCoordinate, upperLeft, envelope.MaxCoordinate, upperRight, envelope.MinCoordinate };
+			Internal.Geometry.Coordinate[] points = new Internal.Geometry.Coordinate[] { envelope.MinCoordinate, upperLeft, envelope.MaxCoordinate, upperRight, envelope.MinCoordinate };
 
 			// The spatial reference always comes from the envelope. This constructor has no
 			// argument to override it.
@@ -235,7 +235,7 @@ namespace ArcGIS.Core.Geometry
 		{
 			// The true argument asks for the polygon form of the empty buffer; PolylineBuilder
 			// passes false. An empty result is not marked known simple.
-			return new Polygon(Internal.ShapeBufferHelper.CreateEmptyMultipartBuffer(true), spatialReference, false);
+			return new Polygon(Internal.Geometry.ShapeBufferHelper.CreateEmptyMultipartBuffer(true), spatialReference, false);
 		}
 
 		/// <summary>
@@ -301,7 +301,7 @@ namespace ArcGIS.Core.Geometry
 
 			// An envelope ring is marked known simple outright. The empty, multipoint and
 			// coordinate overloads pass false instead.
-			return new Polygon(Internal.ShapeBufferHelper.CreateMultipartBufferFromEnvelope(envelope, true), sr, true);
+			return new Polygon(Internal.Geometry.ShapeBufferHelper.CreateMultipartBufferFromEnvelope(envelope, true), sr, true);
 		}
 
 		/// <summary>
@@ -318,7 +318,7 @@ namespace ArcGIS.Core.Geometry
 				throw new ArgumentNullException();
 
 			SpatialReference sr = spatialReference ?? multipoint.SpatialReference;
-			return new Polygon(Internal.ShapeBufferHelper.CreateMultipartBufferFromMultipoint(multipoint, true), sr, false);
+			return new Polygon(Internal.Geometry.ShapeBufferHelper.CreateMultipartBufferFromMultipoint(multipoint, true), sr, false);
 		}
 
 		/// <summary>
@@ -336,7 +336,7 @@ namespace ArcGIS.Core.Geometry
 
 			// The argument is not compared with anything. A null reference stays null on the
 			// result.
-			return new Polygon(Internal.ShapeBufferHelper.CreateMultipartBufferFromPoints(coordinates, true), spatialReference, false);
+			return new Polygon(Internal.Geometry.ShapeBufferHelper.CreateMultipartBufferFromPoints(coordinates, true), spatialReference, false);
 		}
 
 		/// <summary>
@@ -352,7 +352,7 @@ namespace ArcGIS.Core.Geometry
 			if (coordinates == null)
 				throw new ArgumentNullException();
 
-			return new Polygon(Internal.ShapeBufferHelper.CreateMultipartBufferFromPoints(coordinates, true), spatialReference, false);
+			return new Polygon(Internal.Geometry.ShapeBufferHelper.CreateMultipartBufferFromPoints(coordinates, true), spatialReference, false);
 		}
 
 		/// <summary>
@@ -373,7 +373,7 @@ namespace ArcGIS.Core.Geometry
 			// CheckForEqualSpatialReferences over the points.
 			SpatialReference sr = spatialReference ?? Internal.Utilities.CheckForEqualSpatialReferences(points);
 
-			return new Polygon(Internal.ShapeBufferHelper.CreateMultipartBufferFromPoints(points, true), sr, false);
+			return new Polygon(Internal.Geometry.ShapeBufferHelper.CreateMultipartBufferFromPoints(points, true), sr, false);
 		}
 
 		/// <summary>

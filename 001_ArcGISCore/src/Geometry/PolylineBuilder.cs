@@ -286,7 +286,7 @@ namespace ArcGIS.Core.Geometry
 		{
 			// The false argument asks for the polyline form of the empty buffer; PolygonBuilder
 			// passes true.
-			return new Polyline(Internal.ShapeBufferHelper.CreateEmptyMultipartBuffer(false), spatialReference, false);
+			return new Polyline(Internal.Geometry.ShapeBufferHelper.CreateEmptyMultipartBuffer(false), spatialReference, false);
 		}
 
 		/// <summary>
@@ -328,7 +328,7 @@ namespace ArcGIS.Core.Geometry
 			SpatialReference sr = spatialReference ?? polygon.SpatialReference;
 			// Rings become paths through the shape buffer helper. The result is not marked known
 			// simple.
-			return new Polyline(Internal.ShapeBufferHelper.CreatePolylineBufferFromPolygon(polygon), sr, false);
+			return new Polyline(Internal.Geometry.ShapeBufferHelper.CreatePolylineBufferFromPolygon(polygon), sr, false);
 		}
 
 		/// <summary>
@@ -346,7 +346,7 @@ namespace ArcGIS.Core.Geometry
 
 			SpatialReference sr = spatialReference ?? multipoint.SpatialReference;
 			// The false argument asks for the polyline form; the polygon path passes true.
-			return new Polyline(Internal.ShapeBufferHelper.CreateMultipartBufferFromMultipoint(multipoint, false), sr, false);
+			return new Polyline(Internal.Geometry.ShapeBufferHelper.CreateMultipartBufferFromMultipoint(multipoint, false), sr, false);
 		}
 
 		/// <summary>
@@ -370,7 +370,7 @@ namespace ArcGIS.Core.Geometry
 			//take out unnecessary checking, such as m and z agreement between segments,
 			//and WktRange checking.
 			if (Internal.Utilities.IsLineSegment(segment))
-				return new Polyline(Internal.ShapeBufferHelper.CreatePolylineBufferFromLineSegment((LineSegment)segment), sr, true);
+				return new Polyline(Internal.Geometry.ShapeBufferHelper.CreatePolylineBufferFromLineSegment((LineSegment)segment), sr, true);
 			else
 			{
 				// A segment that is not a line segment goes through a temporary builder, so
@@ -400,7 +400,7 @@ namespace ArcGIS.Core.Geometry
 
 			// The argument is not compared with anything. A null reference stays null on the
 			// result.
-			return new Polyline(Internal.ShapeBufferHelper.CreateMultipartBufferFromPoints(coordinates, false), spatialReference, false);
+			return new Polyline(Internal.Geometry.ShapeBufferHelper.CreateMultipartBufferFromPoints(coordinates, false), spatialReference, false);
 		}
 
 		/// <summary>
@@ -416,7 +416,7 @@ namespace ArcGIS.Core.Geometry
 			if (coordinates == null)
 				throw new ArgumentNullException();
 
-			return new Polyline(Internal.ShapeBufferHelper.CreateMultipartBufferFromPoints(coordinates, false), spatialReference, false);
+			return new Polyline(Internal.Geometry.ShapeBufferHelper.CreateMultipartBufferFromPoints(coordinates, false), spatialReference, false);
 		}
 
 		/// <summary>
@@ -437,7 +437,7 @@ namespace ArcGIS.Core.Geometry
 			// CheckForEqualSpatialReferences over the points.
 			SpatialReference sr = spatialReference ?? Internal.Utilities.CheckForEqualSpatialReferences(points);
 
-			return new Polyline(Internal.ShapeBufferHelper.CreateMultipartBufferFromPoints(points, false), sr, false);
+			return new Polyline(Internal.Geometry.ShapeBufferHelper.CreateMultipartBufferFromPoints(points, false), sr, false);
 		}
 
 		/// <summary>
@@ -745,7 +745,7 @@ namespace ArcGIS.Core.Geometry
 			// radius gives 0. A NaN radius gives NaN.
 			double startCurvature = double.IsInfinity(startRadius) ? 0.0 : 1.0 / startRadius;
 			double endCurvature = double.IsInfinity(endRadius) ? 0.0 : 1.0 / endRadius;
-			Internal.Coordinate outPoint;
+			Internal.Geometry.Coordinate outPoint;
 			double outEndCurvature;
 
 			try

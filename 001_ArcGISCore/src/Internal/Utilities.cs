@@ -874,7 +874,7 @@ namespace ArcGIS.Core.Internal
 
 		// this is a specialized getter that fills up the SpatialReferenceTiny
 		// and copies the WKT string in the wkt and the vertical WKT string in the vWkt
-		internal static SpatialReferenceTiny GetSRTinyAndWkt(SpatialReference sr, out string wkt, out string vWkt)
+		internal static SpatialReferenceTiny GetSRTinyAndWkt(this SpatialReference sr, out string wkt, out string vWkt)
 		{
 			wkt = "";
 			vWkt = "";
@@ -895,7 +895,7 @@ namespace ArcGIS.Core.Internal
 
 
 		// get the SpatialReferenceTiny of a spatial reference
-	    internal static SpatialReferenceTiny GetSRTiny(SpatialReference sr)
+	    internal static SpatialReferenceTiny GetSRTiny(this SpatialReference sr)
 		{
 			if (sr != null && sr.SpatialReferenceProps.HasValue)
 				return sr.SpatialReferenceTiny;
@@ -1223,7 +1223,7 @@ namespace ArcGIS.Core.Internal
                 : Math.Abs(a)) * relEpsilon;
         }
 
-	    internal static bool DoublesAreEqualOrNaN(double d1, double d2)
+	    internal static bool DoublesAreEqualOrNaN(this double d1, double d2)
 	    {
 		    // NaN never equals itself with ==, so both-NaN is tested separately. This makes two
 		    // unset Z or M values compare equal.
@@ -1403,7 +1403,7 @@ namespace ArcGIS.Core.Internal
 		/// The array is changed in place and also returned. Coordinate3D is modified through the
 		/// array element, so the caller's values change.
 		/// </summary>
-		internal static Coordinate3D[] MoveVertices(Coordinate3D[] vertices, MapPoint translate)
+		internal static Coordinate3D[] MoveVertices(this Coordinate3D[] vertices, MapPoint translate)
 	    {
 		    for (int i = 0; i < vertices.Length; i++)
 		    {
@@ -1414,7 +1414,7 @@ namespace ArcGIS.Core.Internal
 		    return vertices;
 	    }
 
-	    internal static List<Coordinate3D> MoveVertices(List<Coordinate3D> vertices, MapPoint translate)
+	    internal static List<Coordinate3D> MoveVertices(this List<Coordinate3D> vertices, MapPoint translate)
 	    {
 		    for (int i = 0; i < vertices.Count; i++)
 		    {

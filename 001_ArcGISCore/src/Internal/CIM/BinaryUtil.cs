@@ -842,7 +842,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// - in the native C++ API fewer attributes are defined in esriTypes.h than in the managed API, and the bulk of the
     /// enumeration lists in the CIM come from ArcObjects.esriConstants.h
     /// </summary>
-    internal static int TranslateNativeEnumValue(int nativeValue, Type enumType)
+    internal static int TranslateNativeEnumValue(this int nativeValue, Type enumType)
     {
       if (enumType == typeof(esriDatasetType))
       {
@@ -1465,7 +1465,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// format as closely as possible.  Native C++ and managed Enum values are often different, therefore we need
     /// to translate them.
     /// </summary>
-    internal static int TranslateManagedEnumValue(int managedValue, Type enumType)
+    internal static int TranslateManagedEnumValue(this int managedValue, Type enumType)
     {
       if (enumType == typeof(esriDatasetType))
       {

@@ -434,7 +434,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return new Coordinate(x, y, z, m, id, hasz, hasm, hasId);
       }
 
-      internal static ArcGIS.Core.Geometry.Envelope GetExtentFromBuffer(byte[] buffer, SpatialReference sr)
+      internal static ArcGIS.Core.Geometry.Envelope GetExtentFromBuffer(this byte[] buffer, SpatialReference sr)
       {
         switch (ShapeBufferHelper.GetGeometryType(buffer))
         {
