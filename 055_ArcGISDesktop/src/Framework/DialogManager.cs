@@ -4,13 +4,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 using Microsoft.Win32;
 
-namespace ArcGIS.Desktop.Framework
+namespace ArcGIS.Desktop.Internal.Framework
 {	
 	/// <summary>
 	/// DialogManager helpers
@@ -227,7 +228,7 @@ namespace ArcGIS.Desktop.Framework
       if (dialog == null)
         return null;
 
-      dialog.FlowDirection = FrameworkApplication.FlowDirection;
+      dialog.FlowDirection = ArcGIS.Desktop.Framework.FrameworkApplication.FlowDirection;
       // The view model is assigned before showing, so bindings resolve on the first layout pass.
       dialog.DataContext = viewModel;
 
@@ -358,7 +359,7 @@ namespace ArcGIS.Desktop.Framework
         return MessageBoxResult.Cancel;
 
       // OK is passed as the default result.
-      return Dialogs.MessageBox.Show(text, caption, button, image, MessageBoxResult.OK);
+      return ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(text, caption, button, image, MessageBoxResult.OK);
     }
 
     /// <summary>
@@ -385,7 +386,7 @@ namespace ArcGIS.Desktop.Framework
     {
       if (FrameworkApplication.TestMode)
         return MessageBoxResult.Cancel;
-      return Dialogs.MessageBox.Show(
+      return ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(
         text, 
         caption, 
         button, 
