@@ -213,7 +213,51 @@ namespace java.io
         public override bool equals(object obj) => obj is File f && f.path == path;
         public override int hashCode() => path.GetHashCode();
     }
+    /// <summary>Random access to a file, as far as reading it whole.</summary>
+    public class RandomAccessFile : global::java.lang.Object, Closeable
+    {
+        private readonly FileStream stream;
+        public RandomAccessFile(File file, string mode)
+        {
+            stream = new FileStream(file.getPath(), mode.Contains('w') ? FileMode.OpenOrCreate : FileMode.Open, mode.Contains('w') ? FileAccess.ReadWrite : FileAccess.Read);
+        }
+        public long length() => stream.Length;
+        public void readFully(byte[] b)
+        {
+            int off = 0;
+            while (off < b.Length)
+            {
+                int n = stream.Read(b, off, b.Length - off);
+                if (n <= 0) throw new EOFException();
+                off += n;
+            }
+        }
+        public void close() => stream.Dispose();
+    }
 }
+
+namespace java.net
+{
+    /// <summary>A URL; file URLs and plain paths are opened from disk, others over HTTP.</summary>
+    public class URL : global::java.lang.Object
+    {
+        private readonly string spec;
+        public URL(string spec) { this.spec = spec; }
+        public global::java.io.InputStream openStream()
+        {
+            if (global::System.Uri.TryCreate(spec, global::System.UriKind.Absolute, out global::System.Uri uri) && !uri.IsFile)
+            {
+                var client = new global::System.Net.Http.HttpClient();
+                return new global::java.io.StreamInputStream(client.GetStreamAsync(uri).GetAwaiter().GetResult());
+            }
+            string path = uri != null && uri.IsFile ? uri.LocalPath : spec;
+            return new global::java.io.StreamInputStream(global::System.IO.File.OpenRead(path));
+        }
+        public override string toString() => spec;
+    }
+}
+
+
 
 namespace java.nio
 {

@@ -34,10 +34,28 @@ namespace java.lang
     public interface Runnable { void run(); }
     public interface Cloneable { }
     public interface Iterable { global::java.util.Iterator iterator(); }
+    /// <summary>Lets C# foreach walk a Java Iterable.</summary>
+    public static class IterableExtensions
+    {
+        public static global::System.Collections.Generic.IEnumerator<object> GetEnumerator(this Iterable iterable)
+        {
+            for (global::java.util.Iterator it = iterable.iterator(); it.hasNext();) yield return it.next();
+        }
+    }
     public interface CharSequence
     {
         int length();
         char charAt(int index);
+        /// <summary>The converter's view of a string as a CharSequence.</summary>
+        static CharSequence Cast(object o) => o as CharSequence ?? new StringSequence(o.ToString());
+        private sealed class StringSequence : CharSequence
+        {
+            private readonly string s;
+            internal StringSequence(string s) { this.s = s; }
+            public int length() => s.Length;
+            public char charAt(int index) => s[index];
+            public override string ToString() => s;
+        }
     }
 
     /// <summary>The class object of a .NET type: its Java-style name and assignability.</summary>
@@ -272,6 +290,7 @@ namespace java.lang
         public static Integer valueOf(int i) => i >= -128 && i <= 127 ? cache[i + 128] : new Integer(i);
         public static Integer valueOf(string s) => valueOf(parseInt(s));
         public static int parseInt(string s) => int.Parse(s, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture);
+        public static int parseInt(string s, int radix) => global::System.Convert.ToInt32(s, radix);
         public static string toString(int i) => i.ToString(CultureInfo.InvariantCulture);
         public static string toHexString(int i) => i.ToString("x");
         public static string toBinaryString(int i) => Convert.ToString(i, 2);
@@ -483,8 +502,12 @@ namespace java.lang
         public static string lineSeparator() => Environment.NewLine;
     }
 
-    public static class Thread
+    public class Thread : Object
     {
+        private readonly global::System.Threading.Thread thread;
+        public Thread(Runnable target) { thread = new global::System.Threading.Thread(target.run); }
+        public void setDaemon(bool on) => thread.IsBackground = on;
+        public void start() => thread.Start();
         public static void sleep(long millis) => global::System.Threading.Thread.Sleep((int)millis);
     }
 

@@ -549,6 +549,14 @@ namespace java.util
             entries.Add(new MapEntry(key, value));
             return null;
         }
+        /// <summary>Puts value, or the function of the old value and value; a null result removes the key.</summary>
+        public virtual object merge(object key, object value, global::java.util.function.BiFunction remapping)
+        {
+            object old = get(key);
+            object now = old == null ? value : remapping.apply(old, value);
+            if (now == null) remove(key); else put(key, now);
+            return now;
+        }
         public virtual object putIfAbsent(object key, object value)
         {
             object v = get(key);
@@ -1051,7 +1059,21 @@ namespace java.util
 namespace java.util.function
 {
     public interface Function { object apply(object t); }
-    public interface BiFunction { object apply(object t, object u); }
+    public interface BiFunction
+    {
+        object apply(object t, object u);
+        public static class __DefaultMethods
+        {
+            public static BiFunction andThen(BiFunction f, Function after) => new Then(f, after);
+            private sealed class Then : global::java.lang.Object, BiFunction
+            {
+                private readonly BiFunction f;
+                private readonly Function after;
+                internal Then(BiFunction f, Function after) { this.f = f; this.after = after; }
+                public object apply(object t, object u) => after.apply(f.apply(t, u));
+            }
+        }
+    }
     public interface Consumer { void accept(object t); }
     public interface BiConsumer { void accept(object t, object u); }
     public interface Supplier { object get(); }
@@ -1061,4 +1083,40 @@ namespace java.util.function
     public interface ToDoubleFunction { double applyAsDouble(object t); }
     public interface IntFunction { object apply(int i); }
     public interface UnaryOperator : Function { }
+}
+
+namespace java.util
+{
+    /// <summary>A value that may be absent.</summary>
+    public sealed class Optional : global::java.lang.Object
+    {
+        private static readonly Optional EMPTY = new Optional(null);
+        private readonly object value;
+        private Optional(object value) { this.value = value; }
+        public static Optional empty() => EMPTY;
+        public static Optional ofNullable(object value) => value == null ? EMPTY : new Optional(value);
+        public bool isPresent() => value != null;
+        public object get() => value ?? throw new NoSuchElementException();
+    }
+
+    public static class CollectionStreams
+    {
+        /// <summary>A sequential stream over the collection's elements.</summary>
+        public static global::java.util.stream.Stream stream(this Collection c) => new global::java.util.stream.Stream(c);
+    }
+}
+
+namespace java.util.stream
+{
+    /// <summary>The elements of a collection, in its iteration order.</summary>
+    public sealed class Stream : global::java.lang.Object
+    {
+        private readonly global::java.util.Collection source;
+        internal Stream(global::java.util.Collection source) { this.source = source; }
+        public global::java.util.Optional findFirst()
+        {
+            global::java.util.Iterator it = source.iterator();
+            return it.hasNext() ? global::java.util.Optional.ofNullable(it.next()) : global::java.util.Optional.empty();
+        }
+    }
 }

@@ -6,6 +6,11 @@ namespace com.esri.filegdb
 	[Modifiers(Modifiers.Interface | Modifiers.Abstract), Implements(new string[] { "com.esri.filegdb.IFileGDBObject" })]
 	internal partial interface IShapeBuffer : IFileGDBObject
 	{
+		/// <summary>The geometry and shape types by their id, filled as the types are made.</summary>
+		static readonly java.util.HashMap id2GeometryType = new java.util.HashMap();
+
+		static readonly java.util.HashMap id2ShapeType = new java.util.HashMap();
+
 		// The high byte holds feature flags and the low byte the basic shape type; shapeHasZs is
 		// the sign bit, so a raw value with Zs set is negative.
 		public const int shapeHasZs = -2147483648;

@@ -5,6 +5,7 @@ using com.esri.prt.clients.ce;
 using IKVM.Attributes;
 using org.renleza.util;
 using com.procedural.cemodel;
+using org.renleza.lib3d2.buffers;
 
 namespace com.esri.tool
 {

@@ -1121,6 +1121,9 @@ namespace com.procedural.ceshape
 			return generatedData;
 		}
 
+		private SortedIntMap vertexClassificationCached;
+		private C3DBufferGeometry.Face currentlyCachedFace;
+
 		public ExtrudeFaceState(IShape shape, int faceIdx, bool forceFaceCreation, bool useLowTreshhold)
 		{
 			int unboxedForceFaceCreation = ((int)(forceFaceCreation ? 1 : 0));

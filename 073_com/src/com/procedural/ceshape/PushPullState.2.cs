@@ -52,7 +52,7 @@ namespace com.procedural.ceshape
 			// Faces are processed in comparator order. Sorting with the hole helper decides
 			// whether a parent outer face is already recorded in sortedIntSet when its holes are
 			// visited.
-			Arrays.sort(array, new FaceIndexComparator(this, helper));
+			Arrays.sort(array, new OuterFirstDescendingComparator(this, helper));
 
 			int[] array2 = ArrayUtilities.toIntArray(array);
 			IntList intList = new IntList();
@@ -92,7 +92,7 @@ namespace com.procedural.ceshape
 					}
 				}
 			}
-			int[] array3 = intList._getArray();
+			int[] array3 = (int[])intList._getArray();
 			for (int num10 = intList.size() - 1; num10 >= 0; num10--)
 			{
 				newFacePlanes.remove(array3[num10]);
@@ -102,7 +102,7 @@ namespace com.procedural.ceshape
 			{
 				int index = ((java.lang.Integer)enumerator.next()).intValue();
 				Face face2 = shape.getFace(index);
-				Planef planeDescFromFace = getPlaneDescFromFace(face2, newFacePlanes, estraspola: false);
+				Planef planeDescFromFace = getPlaneDescFromFace(face2, newFacePlanes, useOld: false);
 				FacePlanes value2 = new FacePlanes(face2.getEdgeCount());
 				sortedIntMap.put(face2.getIndex(), value2);
 				value2.p1 = planeDescFromFace;
@@ -123,8 +123,8 @@ namespace com.procedural.ceshape
 					continue;
 				}
 				int edgeCount2 = face3.getEdgeCount();
-				Planef planeDescFromFace2 = getPlaneDescFromFace(face3, newFacePlanes, estraspola: true);
-				Planef planeDescFromFace3 = getPlaneDescFromFace(face3, newFacePlanes, estraspola: false);
+				Planef planeDescFromFace2 = getPlaneDescFromFace(face3, newFacePlanes, useOld: true);
+				Planef planeDescFromFace3 = getPlaneDescFromFace(face3, newFacePlanes, useOld: false);
 				int num13 = 1;
 				Vector3Df normal2 = face3.getNormal();
 				if (DBG && planeDescFromFace3.normal.length() == 0f)
@@ -173,7 +173,7 @@ namespace com.procedural.ceshape
 					}
 					if (num14 != -1 && forceFaces == 0)
 					{
-						Planef planeDescFromFace4 = getPlaneDescFromFace(shape.getFace(num14), newFacePlanes, estraspola: false);
+						Planef planeDescFromFace4 = getPlaneDescFromFace(shape.getFace(num14), newFacePlanes, useOld: false);
 						Vector3Df vector3Df2 = ((num6 == 0) ? planeDescFromFace4.normal : shape.getFace(num14).getNormal());
 						int num18 = num17;
 						if (refDirection != null && num18 == 0)
@@ -202,7 +202,7 @@ namespace com.procedural.ceshape
 						}
 						else if (refDirection == null && !flag && num14 != -1)
 						{
-							Planef planeDescFromFace5 = getPlaneDescFromFace(shape.getFace(num14), newFacePlanes, estraspola: false);
+							Planef planeDescFromFace5 = getPlaneDescFromFace(shape.getFace(num14), newFacePlanes, useOld: false);
 							Planef safePlaneDescFromEdge = getSafePlaneDescFromEdge(edge, vector3Df3);
 							Vector3Df normal4 = planeDescFromFace5.normal.add(shape.getFace(num14).getNormal()).normalize();
 							Planef safePlaneDescFromEdge2 = getSafePlaneDescFromEdge(edge, normal4);
@@ -239,7 +239,7 @@ namespace com.procedural.ceshape
 						{
 							Vector3Df normalize = edge.getDirection(null).normalize();
 							Planef planef3 = new Planef(normalize, vector3Df4);
-							Planef planeDescFromFace6 = getPlaneDescFromFace(shape.getFace(num14), newFacePlanes, estraspola: false);
+							Planef planeDescFromFace6 = getPlaneDescFromFace(shape.getFace(num14), newFacePlanes, useOld: false);
 							IntersectionUtilities.RayPlane3DResult rayPlane3D = IntersectionUtilities.threePlaneIntersect3D(planef3.normal, planef3.d, planef2.normal, planef2.d, planeDescFromFace3.normal, planeDescFromFace3.d, null);
 							if (rayPlane3D.type == IntersectionUtilities.RayPlane3DResult.Type.INTERSECTING)
 							{
@@ -567,7 +567,7 @@ namespace com.procedural.ceshape
 			extrAlgo0b_findFans(shape, c, newFacePlanes.keySet(), conn, sortedIntMap3);
 			SortedIntMap sortedIntMap4 = new SortedIntMap();
 			ArrayList arrayList = new ArrayList();
-			extrAlgo2_UpdateMeshDetermine(shape, sortedIntMap, newFacePlanes, newFacePlanesRotationDesc, arrayList, sortedIntMap3, sortedIntMap4, renderUnrelated: true);
+			extrAlgo2_UpdateMeshDetermine(shape, sortedIntMap, newFacePlanes, newFacePlanesRotationDesc, arrayList, sortedIntMap3, sortedIntMap4, enableIntermediateFaces: true);
 			extrAlgo3_UpdateMeshApply(shape, newFacePlanes, arrayList, sortedIntMap4);
 			IntList intList5 = new IntList();
 			HashSet hashSet3 = new HashSet();
@@ -736,7 +736,7 @@ namespace com.procedural.ceshape
 				// The rebuilt hole array is written back into slot 2 before cleanup.
 				shape.getFaces()[2] = helper.createArray();
 			}
-			cleanupMesh(shape, num4 != 0, num2 != 0, swapFaces: false, remappedFaces, intList5);
+			cleanupMesh(shape, num4 != 0, num2 != 0, onlySimpleMerge: false, remappedFaces, intList5);
 			generatedData.set(shape);
 			shape.refresh();
 			if (DBG)

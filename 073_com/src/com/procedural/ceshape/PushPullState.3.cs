@@ -285,7 +285,7 @@ namespace com.procedural.ceshape
                         // coplanar choice below see them in a fixed order, whatever the fan order.
                         java.util.Arrays.sort(ps, new ContainedFirstComparator(this, newFacePlanes));
 
-                        IntersectionUtilities.RayPlane3DResult res = PushPullState.intersectPlanesEdgedragAware(planes, newFacePlanesRotationDesc, vp, ps);
+                        IntersectionUtilities.RayPlane3DResult res = this.intersectPlanesEdgedragAware(planes, newFacePlanesRotationDesc, vp, ps);
 
                         if (res.type == IntersectionUtilities.RayPlane3DResult.Type.INTERSECTING)
                         {

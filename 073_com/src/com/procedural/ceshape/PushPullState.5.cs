@@ -372,6 +372,8 @@ internal partial class PushPullState : global::com.procedural.ceshape.IPushPullS
     internal partial class ContainedFirstComparator : global::java.lang.Object, global::java.util.Comparator {
         
         internal global::com.procedural.ceshape.PushPullState owner;
+
+        private global::org.renleza.collections.SortedIntMap kv;
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal ContainedFirstComparator(global::com.procedural.ceshape.PushPullState a, global::org.renleza.collections.SortedIntMap sim)

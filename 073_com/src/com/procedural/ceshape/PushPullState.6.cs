@@ -130,6 +130,11 @@ namespace com.procedural.ceshape
 		internal partial class Connectivity : Object
 		{
 			internal C3DBufferGeometry.Components components;
+			internal SortedIntMap edges2faces;
+			internal SortedIntMap vertices2edges;
+			internal SortedIntMap vertices2edgesAll;
+			internal SortedIntMap coincidingFaces;
+			internal SortedIntMap notCoincidingFaces;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable(new byte[] { 157, 190, 162, 105, 106 })]
@@ -582,6 +587,8 @@ namespace com.procedural.ceshape
 
 				[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
 				internal PushPullState.Connectivity outer;
+
+				private SortedIntMap planes;
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				[LineNumberTable(new byte[]

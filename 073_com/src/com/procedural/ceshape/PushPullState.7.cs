@@ -42,6 +42,7 @@ namespace com.procedural.ceshape {
             }
         }
         internal sealed partial class EventType : java.lang.Enum {
+            private static EventType[] lc;
             static EventType() {
                 // The ordinals must match the order of lc so that values() stays in ordinal order.
                 NO_EVENT = new EventType("NO_EVENT", 0);
@@ -141,6 +142,7 @@ namespace com.procedural.ceshape {
             internal int edgeIdx2;
             internal Vector3Df v0;
             internal Vector3Df v1;
+            internal org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge e;
             /// <summary>
             /// Every index starts at -1, which marks it as not yet assigned, so an unset field
             /// cannot be taken for index 0.

@@ -45,6 +45,9 @@ namespace com.procedural.ceshape
         internal Connectivity initialConnectivity;
 
         internal int objectIdxRemapped;
+        internal SortedIntMap newFacePlanes;
+        internal SortedIntMap newFacePlanesRotationDesc;
+        internal SortedIntMap initialNewFacePlanes;
 
         internal C3DGeometryData sourceData;
 

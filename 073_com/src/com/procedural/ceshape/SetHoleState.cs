@@ -17,6 +17,8 @@ namespace com.procedural.ceshape
         internal int[] oldHoleData;
         internal int[] newHoleData;
         internal IShape geometry;
+        internal C3DBufferGeometry.Face outerFace;
+        internal C3DBufferGeometry.Face holeFace;
         [MethodImpl(MethodImplOptions.NoInlining)]public SetHoleState(IShape geometry, int outerFace, int holeFace, bool fillHole)
         {
 	        this.geometry = geometry;

@@ -21,6 +21,7 @@ namespace com.procedural.ceshape {
         private Editor3DState est;
 
         internal SplitShapeState splitState;
+        internal C3DBufferGeometry.Face splitFace;
 
         internal InsertVerticesState insertState1;
 

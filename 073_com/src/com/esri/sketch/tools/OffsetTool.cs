@@ -1,5 +1,7 @@
 namespace com.esri.sketch.tools
 {
+	using PRTJob = com.esri.tool.@internal.PRTJob;
+	using PRTGenerator = com.esri.tool.@internal.PRTGenerator;
 	using com.esri.prt.clients.ce;
 	using java.lang;
 	using java.util;
@@ -609,6 +611,9 @@ namespace com.esri.sketch.tools
 		
 		internal sealed partial class Selection : Object
 		{
+			
+			
+			internal C3DBufferGeometry.Face offsetFace;
 			
 			
 			internal MeshWrapper offsetFaceMesh;

@@ -343,7 +343,7 @@ public class MoveSnapComponent : UI3DAbstractComponent
 		base.render();
 	}
 	[global::IKVM.Attributes.HideFromJavaAttribute(global::IKVM.Attributes.HideFromJavaFlags.Reflection | global::IKVM.Attributes.HideFromJavaFlags.StackWalk | global::IKVM.Attributes.HideFromJavaFlags.StackTrace)]
-	new public object getRoot()
+	new public global::org.renleza.lib3d2.ui3d.UI3DRoot getRoot()
 	{
 		return ((UI3DAbstractComponent)this).getRoot();
 	}

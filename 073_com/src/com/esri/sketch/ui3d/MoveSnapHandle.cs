@@ -61,7 +61,7 @@ namespace com.esri.sketch.ui3d
 				{
 					break;
 				}
-				IToolCallback.Style style = (IToolCallback.Style)iterator.next();
+				org.renleza.lib3d2.ui.tools.IToolCallback.Style style = (org.renleza.lib3d2.ui.tools.IToolCallback.Style)iterator.next();
 				est.setStyle(handle, style);
 			}
 		}

@@ -116,7 +116,7 @@ namespace com.procedural.ceshape.algos
             // leaves them out of step with the mesh.
             if ((faceCountIn - faceCountOut) != removedFaces.size())
             {
-                Console.WriteLine("WARNING: Cleanup removed faces array incorrect! deleted in mesh: " + faceCountChange + ", in array: " + numReportedFaces);
+                global::System.Console.WriteLine("WARNING: Cleanup removed faces array incorrect! deleted in mesh: " + faceCountChange + ", in array: " + numReportedFaces);
             }
         }
 

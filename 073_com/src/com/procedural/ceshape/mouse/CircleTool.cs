@@ -543,7 +543,7 @@ namespace com.procedural.ceshape.mouse
 			{
 				// In 3D input mode the click is routed through execute. The typed centre is used
 				// for the first point, and the current radius point is used for the second.
-				return base.execute(options, false, false, idCurrentPoint != 1 ? options.xyz() : points[1].c);
+				return this.execute(options, false, false, idCurrentPoint != 1 ? options.xyz() : points[1].c);
 			}
 			
 			this.placeNextPoint(options);

@@ -605,7 +605,7 @@ namespace com.procedural.ceshape.mouse {
                 this.newPoint.set(this.snapper.getSnapPosition());
             }
             else if (this.clickNumber == 0) {
-                this.newPoint.set(this.est.taldaFenTerrain((float)cx, (float)cy, false));
+                this.newPoint.set(this.est.taldaFenTerrain((int)cx, (int)cy, false));
             }
             else {
                 this.newPoint.set(this.drawingPlane.getPositionOnPlane((float)cx, (float)cy));

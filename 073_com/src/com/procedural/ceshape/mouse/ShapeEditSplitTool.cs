@@ -166,7 +166,7 @@ namespace com.procedural.ceshape.mouse
             this.snappingFilterIndex = -1;
             this.allSnapResults = new ArrayList();
             this.operations = new LinkedList();
-            this.operationInfos = new IdentityHashMap();
+            this.operationInfos = new org.renleza.collections.IdentityHashMap();
             this.toolUndo = false;
             this.tangentUI = new ShapeEditSplitTool.TangentHandleComponent(est);
             this.tangentHandle = new UI3DDirectionHandle(est, false);
@@ -597,7 +597,7 @@ namespace com.procedural.ceshape.mouse
                     this.est.undo((IShapeOperationState)this.operations.get(i));
                     this.est.deleteOperation((IShapeOperationState)this.operations.get(i));
                 }
-                catch (System.Exception exception)
+                catch (global::System.Exception exception)
                 {
                     this.est.severe(exception);
                 }

@@ -142,7 +142,7 @@ namespace org.renleza.graph.utilities
 				{
 					return result;
 				}
-				else if (GeometryUtilities.area3D(floatList._getArray(), floatList.size()) > minArea)
+				else if (GeometryUtilities.area3D((float[])floatList._getArray(), floatList.size()) > minArea)
 				{
 					return result;
 				}

@@ -193,6 +193,13 @@ namespace org.renleza.lib3d2.buffers
 			/// Drops every relation that involves one of the faces and renumbers the faces after
 			/// them, as the faces are removed from the shape.
 			/// </summary>
+			public virtual void removeFaces(global::java.util.BitSet faces)
+			{
+				IntList list = new IntList();
+				for (int f = faces.nextSetBit(0); f >= 0; f = faces.nextSetBit(f + 1)) list.add(f);
+				this.removeFaces(list);
+			}
+
 			public virtual void removeFaces(IntList faces)
 			{
 				int[] sorted = faces.toSimpleArray();

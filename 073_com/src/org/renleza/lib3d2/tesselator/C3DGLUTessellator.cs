@@ -23,6 +23,18 @@ namespace org.renleza.lib3d2.tesselator
 			internal float[] addTexCoords;
 		}
 
+		/// <summary>Triangulates one polygon given as its vertex positions in order.</summary>
+		internal static Result tessellate(float[] polygon, float[] normal)
+		{
+			int n = polygon.Length / 3;
+			int[] order = new int[n];
+			for (int i = 0; i < n; i++)
+			{
+				order[i] = i;
+			}
+			return tessellate(polygon, order, 0, n, null, normal, null, null);
+		}
+
 		internal static Result tessellate(float[] vertices, int[] vertexIndices, int start, int end, int[] holesStartEnd, float[] normal)
 		{
 			return tessellate(vertices, vertexIndices, start, end, holesStartEnd, normal, null, null);

@@ -72,7 +72,7 @@ namespace org.renleza.lib3d2.ui3d
 			return handle.getAlpha(tcb, direction, planar);
 		}
 
-		private UI3DMoveAxis(string str, int i, Vector3Df position, Vector3Df direction, Vector3Df rotateFromX, IToolCallback.Style color, bool fade, bool planar, bool snap, float rotateFromXAngle) : base(str, i)
+		private UI3DMoveAxis(string str, int i, Vector3Df position, Vector3Df direction, Vector3Df rotateFromX, IToolCallback.Style color, bool fade, bool planar, bool snap, float rotateFromXAngle = 0f) : base(str, i)
 		{
 			this.position = position;
 			this.direction = direction;

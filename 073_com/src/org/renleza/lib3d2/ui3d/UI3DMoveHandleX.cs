@@ -89,7 +89,7 @@ namespace org.renleza.lib3d2.ui3d
         public override float intersects(int x, int y, float minIsect)
 		{
 			// Handles that are nearly transparent cannot be picked.
-			if (this.axis.getAlpha(this, this.tcb) < 0.1f)
+			if (this.axis.getAlpha(this.tcb, this) < 0.1f)
 			{
                 return float.MaxValue;
 			}

@@ -206,7 +206,7 @@ namespace org.renleza.lib3d2.ui.tools
             // Otherwise the arrays stay as they were and doTransform does not use them.
             if (this.est.getLockedCoordSystemBasis() == null && this.est.getCoordSystemMode() != global::org.renleza.lib3d2.trans.IC3DBasisProvider.CoordinateSystemMode.WORLD)
             {
-                global::org.renleza.lib3d2.trans.IC3DMutableObject[] i3DOs = this.state.getBoundObjects();
+                global::org.renleza.lib3d2.IC3DMutableObject[] i3DOs = this.state.getBoundObjects();
                 // These arrays are indexed in step with the state's bound objects. That state must
                 // come from the bindTransform call just before this one.
                 this.boundBases = new global::org.renleza.math.Matrix4x4f[i3DOs.Length];
@@ -342,7 +342,7 @@ namespace org.renleza.lib3d2.ui.tools
         protected internal virtual void commitTransform(global::org.renleza.ui.hid.IToolOptions options)
         {
             // The state is handed to the editor's history. The tool then keeps no reference to it.
-            this.est.commit((global::org.renleza.lib3d2.ui.tools.IShapeOperationState)this.state);
+            this.est.commit((global::org.renleza.lib3d2.IShapeOperationState)this.state);
             this.resetStateAndBases();
         }
 

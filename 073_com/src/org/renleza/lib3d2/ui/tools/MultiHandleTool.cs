@@ -8,7 +8,6 @@ namespace org.renleza.lib3d2.ui.tools
 	using IUI3DHandle = org.renleza.lib3d2.ui3d.IUI3DHandle;
 	using Vector3Df = org.renleza.math.Vector3Df;
 	using Editor3DState = com.esri.tool.@internal.Editor3DState;
-	using IToolCallback = com.procedural.ceui.tools.IToolCallback;
 	using IHandleCreator = org.renleza.lib3d2.ui3d.IHandleCreator;
 	using IToolOptions = org.renleza.ui.hid.IToolOptions;
 
@@ -191,7 +190,7 @@ namespace org.renleza.lib3d2.ui.tools
 			}
 			else
 			{
-				est.setCursor(IToolCallback.Cursor.HANDLE);
+				est.setCursor(com.procedural.ceui.tools.IToolCallback.Cursor.HANDLE);
 				if (currentHandle != null)
 				{
 					if (nearest != currentHandle)
