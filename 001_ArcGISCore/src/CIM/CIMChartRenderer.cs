@@ -584,7 +584,7 @@ namespace ArcGIS.Core.CIM
     {
       base.Serialize(jObject, settings);
 
-      jObject.AddValueProperty(_json_property_normalizationField, _normalizationField, allowEmpty: true);
+      jObject.AddValueProperty(_json_property_normalizationField, _normalizationField, skipNullOrEmptyValue: false);
       jObject.AddValueProperty(_json_property_normalizationTotal, _normalizationTotal, 0, settings: settings);
       // Enums are written by name rather than by number, so renaming a member changes the JSON
       // text. TrySetEnumMember reads the property back in Deserialize(JObject).
@@ -601,13 +601,13 @@ namespace ArcGIS.Core.CIM
       jObject.AddCIMObjectProperty(_json_property_colorRamp, _colorRamp, settings);
       jObject.AddSimpleArrayProperty(_json_property_fieldLabels, _fieldLabels);
       jObject.AddValueProperty(_json_property_showSizeLegend, _showSizeLegend, true, settings: settings);
-      jObject.AddValueProperty(_json_property_sizeLegendHeading, _sizeLegendHeading, allowEmpty: true);
+      jObject.AddValueProperty(_json_property_sizeLegendHeading, _sizeLegendHeading, skipNullOrEmptyValue: false);
       jObject.AddCIMObjectProperty(_json_property_sizeLegendOutlineColor, _sizeLegendOutlineColor, settings);
       jObject.AddCIMObjectProperty(_json_property_sizeLegendLeaderlineColor, _sizeLegendLeaderlineColor, settings);
       jObject.AddValueProperty(_json_property_drawChartSymbolsAboveAllLayers, _drawChartSymbolsAboveAllLayers, true, settings: settings);
-      jObject.AddValueProperty(_json_property_exclusionClause, _exclusionClause, allowEmpty: true);
-      jObject.AddValueProperty(_json_property_exclusionDescription, _exclusionDescription, allowEmpty: true);
-      jObject.AddValueProperty(_json_property_exclusionLabel, _exclusionLabel, allowEmpty: true);
+      jObject.AddValueProperty(_json_property_exclusionClause, _exclusionClause, skipNullOrEmptyValue: false);
+      jObject.AddValueProperty(_json_property_exclusionDescription, _exclusionDescription, skipNullOrEmptyValue: false);
+      jObject.AddValueProperty(_json_property_exclusionLabel, _exclusionLabel, skipNullOrEmptyValue: false);
       jObject.AddCIMObjectProperty(_json_property_exclusionSymbol, _exclusionSymbol, settings);
       jObject.AddValueProperty(_json_property_useExclusionSymbol, _useExclusionSymbol, true, settings: settings);
       // Written by name like the other enums, and read back with TrySetEnumMember.

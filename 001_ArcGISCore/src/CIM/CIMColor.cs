@@ -19,6 +19,12 @@ namespace ArcGIS.Core.CIM
   /// </remarks>
 	public abstract partial class CIMColor : CIMObject, IEquatable<CIMColor>
   {
+    /// <summary>The index of the alpha component in this color model's values.</summary>
+    protected abstract short AlphaIndex();
+
+    /// <summary>Fills Values with this color model's default components when it is empty.</summary>
+    protected abstract void CreateDefaultValues();
+
     private const string _xml_element_ColorSpace = "ColorSpace";
     private const string _xml_element_Values = "Values";
 
@@ -779,11 +785,11 @@ namespace ArcGIS.Core.CIM
       base.Serialize(jObject, settings);
 
       // Null strings are still written as JSON properties, so a round trip keeps them as null.
-      jObject.AddValueProperty(_json_property_description, _description, canSerializeNull: true);
-      jObject.AddValueProperty(_json_property_name, _name, canSerializeNull: true);
+      jObject.AddValueProperty(_json_property_description, _description, skipNullOrEmptyValue: false);
+      jObject.AddValueProperty(_json_property_name, _name, skipNullOrEmptyValue: false);
       jObject.AddCIMObjectProperty(_json_property_alternativeColor, _alternativeColor, settings);
       jObject.AddCIMObjectProperty(_json_property_bookColor, _bookColor, settings);
-      jObject.AddValueProperty(_json_property_bookID, _bookID, canSerializeNull: true);
+      jObject.AddValueProperty(_json_property_bookID, _bookID, skipNullOrEmptyValue: false);
       // The reference flag passes false as its default value, the same as the field's default.
       jObject.AddValueProperty(_json_property_isReferencedColor, _isReferencedColor, defaultValue: false, settings: settings);
     }

@@ -9,7 +9,6 @@ using Newtonsoft.Json.Linq;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
 
-using ProJsonUtils = ArcGIS.Core.Internal.CIM.JsonUtils;
 using SharedJObjectExtensions = ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions;
 using Ext = ArcGIS.Core.Internal.CIM.BinaryUtil;
 using ArcGIS.Core.Geometry;

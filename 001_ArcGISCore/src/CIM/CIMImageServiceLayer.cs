@@ -325,7 +325,7 @@ namespace ArcGIS.Core.CIM
 			// Compression is written as required, so the property is present even when the value
 			// is null, while the value properties below pass their defaults (0, false, true) with
 			// the settings.
-			jObject.AddValueProperty(_json_property_compression, _compression, required: true);
+			jObject.AddValueProperty(_json_property_compression, _compression, skipNullOrEmptyValue: false);
 			jObject.AddValueProperty(_json_property_compressionQuality, _compressionQuality, 0, settings);
 			jObject.AddValueProperty(_json_property_drawFootprints, _drawFootprints, false, settings);
 			jObject.AddCIMObjectProperty(_json_property_featureTable, _featureTable, settings);

@@ -116,7 +116,7 @@ namespace ArcGIS.Core.CIM
       base.Serialize(jObject, settings);
       // The name is emitted even when null because it is marked required, while empty activity or
       // condition arrays are left to the helper.
-      jObject.AddValueProperty(_json_property_name, _name, required: true);
+      jObject.AddValueProperty(_json_property_name, _name, skipNullOrEmptyValue: false);
       jObject.AddCIMObjectArrayProperty(_json_property_activities, _activities, settings);
       jObject.AddCIMObjectArrayProperty(_json_property_conditions, _conditions, settings);
     }

@@ -167,8 +167,8 @@ namespace ArcGIS.Core.CIM
       base.Serialize(jObject, settings);
       // Layer URI and range name are always written because they are required; the exclusion flag
       // is written only when it differs from its default of false.
-      jObject.AddValueProperty(_json_property_layerURI, _layerURI, required: true);
-      jObject.AddValueProperty(_json_property_rangeName, _rangeName, required: true);
+      jObject.AddValueProperty(_json_property_layerURI, _layerURI, skipNullOrEmptyValue: false);
+      jObject.AddValueProperty(_json_property_rangeName, _rangeName, skipNullOrEmptyValue: false);
       jObject.AddCIMObjectProperty(_json_property_currentRange, _currentRange, settings);
       // The relation is stored by enum name in JSON, so renaming an enum member changes the JSON
       // output and breaks reading older JSON, while the binary form keeps the numeric value.

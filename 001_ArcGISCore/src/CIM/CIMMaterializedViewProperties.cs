@@ -90,7 +90,7 @@ namespace ArcGIS.Core.CIM
       base.Serialize(jObject, settings);
       // The query is always emitted, even when null, because it is required; the expiration is
       // left out of the JSON when it equals 0.
-      jObject.AddValueProperty(_json_property_materializedViewQuery, _materializedViewQuery, required: true);
+      jObject.AddValueProperty(_json_property_materializedViewQuery, _materializedViewQuery, skipNullOrEmptyValue: false);
       jObject.AddValueProperty(_json_property_materializedViewExpiration, _materializedViewExpiration, 0, settings);
     }
 

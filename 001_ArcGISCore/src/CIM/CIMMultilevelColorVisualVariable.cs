@@ -187,7 +187,7 @@ namespace ArcGIS.Core.CIM
             jObject.AddCIMObjectProperty(_json_property_colorRamp, _colorRamp, settings);
             // serializeDefaultValue true keeps the property in the output even when the field is
             // null or empty.
-            jObject.AddValueProperty(_json_property_normalizationField, _normalizationField, serializeDefaultValue: true);
+            jObject.AddValueProperty(_json_property_normalizationField, _normalizationField, skipNullOrEmptyValue: false);
             // The enum is written as its name rather than its number. Renaming a member therefore
             // breaks JSON that is read back through TrySetEnumMember.
             jObject[_json_property_normalizationType] = _normalizationType.ToString();

@@ -471,7 +471,7 @@ namespace ArcGIS.Core.CIM
     internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
     {
       base.Serialize(jObject, settings);
-      jObject.AddValueProperty(_json_property_normalizationField, _normalizationField, writeEmptyCollection: true);
+      jObject.AddValueProperty(_json_property_normalizationField, _normalizationField, skipNullOrEmptyValue: false);
       // The default of 0.0 matches the field's implicit zero.
       jObject.AddValueProperty(_json_property_normalizationTotal, _normalizationTotal, defaultValue: 0.0, settings);
       jObject[_json_property_normalizationType] = _normalizationType.ToString();
@@ -479,11 +479,11 @@ namespace ArcGIS.Core.CIM
       jObject[_json_property_classificationMethod] = _classificationMethod.ToString();
       jObject.AddCIMObjectProperty(_json_property_colorRamp, _colorRamp, settings);
       jObject.AddCIMObjectProperty(_json_property_exclusionColor, _exclusionColor, settings);
-      jObject.AddValueProperty(_json_property_exclusionDescription, _exclusionDescription, writeEmptyCollection: true);
-      jObject.AddValueProperty(_json_property_exclusionLabel, _exclusionLabel, writeEmptyCollection: true);
+      jObject.AddValueProperty(_json_property_exclusionDescription, _exclusionDescription, skipNullOrEmptyValue: false);
+      jObject.AddValueProperty(_json_property_exclusionLabel, _exclusionLabel, skipNullOrEmptyValue: false);
       jObject.AddSimpleArrayProperty(_json_property_exclusionRanges, _exclusionRanges);
       jObject.AddSimpleArrayProperty(_json_property_exclusionValues, _exclusionValues);
-      jObject.AddValueProperty(_json_property_field, _field, writeEmptyCollection: true);
+      jObject.AddValueProperty(_json_property_field, _field, skipNullOrEmptyValue: false);
       jObject.AddValueProperty(_json_property_minimumBreak, _minimumBreak, defaultValue: 0.0, settings);
       jObject.AddValueProperty(_json_property_showClassGaps, _showClassGaps, defaultValue: false, settings);
       // The default of true mirrors the initializer of _showInAscendingOrder; if one changes
@@ -491,7 +491,7 @@ namespace ArcGIS.Core.CIM
       jObject.AddValueProperty(_json_property_showInAscendingOrder, _showInAscendingOrder, defaultValue: true, settings);
       jObject.AddValueProperty(_json_property_useExclusionColor, _useExclusionColor, defaultValue: false, settings);
       jObject.AddCIMObjectProperty(_json_property_numberFormat, _numberFormat, settings);
-      jObject.AddValueProperty(_json_property_heading, _heading, writeEmptyCollection: true);
+      jObject.AddValueProperty(_json_property_heading, _heading, skipNullOrEmptyValue: false);
       jObject.AddValueProperty(_json_property_alwaysUpdateClassLabels, _alwaysUpdateClassLabels, defaultValue: true, settings);
     }
 

@@ -67,7 +67,7 @@ namespace ArcGIS.Core.CIM
         /// Deep-copies the object by serializing it to XML and reading it back, so only members
         /// that survive XML serialization are copied.
         /// </summary>
-        public static T Clone<T>(CIMObject objectToClone) where T : class
+        public static T Clone<T>(this CIMObject objectToClone) where T : class
         {
             if (objectToClone == null)
                 return default(T);

@@ -82,7 +82,7 @@ namespace ArcGIS.Core.CIM
 		}
 
 		/// <summary>The XML document of a CIM object; FromXml reads it back.</summary>
-		static public string ToXml<T>(T value) where T : IXmlSerializable
+		static public string ToXml<T>(this T value) where T : IXmlSerializable
 		{
 			return XmlUtil.ToXml(value);
 		}

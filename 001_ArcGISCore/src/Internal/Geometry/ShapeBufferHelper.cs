@@ -38,7 +38,7 @@ namespace ArcGIS.Core.Internal.Geometry
         EsriAttributeAll = 0xFF
       };
 
-      internal static int GetCountOfParts(byte[] buffer)
+      internal static int GetCountOfParts(this byte[] buffer)
       {
         if (buffer == null)
           return 0;
@@ -146,7 +146,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return ByteBuffer.ReadInt32(buffer, offset);
       }
 
-      internal static int GetPatchTextureVertexCount(byte[] buffer, int patchIndex)
+      internal static int GetPatchTextureVertexCount(this byte[] buffer, int patchIndex)
       {
         int numTexturesOffset = ShapeBufferHelper.GetNumTexturesOffset(buffer);
         int num = ByteBuffer.ReadInt32(buffer, numTexturesOffset);
@@ -166,7 +166,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return num - num2;
       }
 
-      internal static int GetPatchPointCount(byte[] buffer, int patchIndex)
+      internal static int GetPatchPointCount(this byte[] buffer, int patchIndex)
       {
         int patchIndex1 = 44 + patchIndex * 4;
         int num1 = ByteBuffer.ReadInt32(buffer, patchIndex1);
@@ -287,7 +287,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return shapeType;
       }
 
-      internal static bool GetIsZAware(byte[] buffer)
+      internal static bool GetIsZAware(this byte[] buffer)
       {
         if (buffer == null)
           return false;
@@ -323,7 +323,7 @@ namespace ArcGIS.Core.Internal.Geometry
         }
       }
 
-      internal static bool GetIsMAware(byte[] buffer)
+      internal static bool GetIsMAware(this byte[] buffer)
       {
         if (buffer == null)
           return false;
@@ -366,7 +366,7 @@ namespace ArcGIS.Core.Internal.Geometry
         }
       }
 
-      internal static bool GetIsIDAware(byte[] buffer)
+      internal static bool GetIsIDAware(this byte[] buffer)
       {
         if (buffer == null)
           return false;
@@ -383,7 +383,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return false;
       }
 
-      internal static bool GetHasCurves(byte[] buffer)
+      internal static bool GetHasCurves(this byte[] buffer)
       {
         int uType = ByteBuffer.ReadInt32(buffer, 0);
         return ((uType & 0x20000000) != 0x0);
@@ -469,7 +469,7 @@ namespace ArcGIS.Core.Internal.Geometry
         ShapeBufferHelper.GetAttributesMinMax(buffer, attributeStartingOffset, countOfPoints, ref minCoord, ref maxCoord);
       }
 
-      internal static bool IsCompressed(byte[] buffer)
+      internal static bool IsCompressed(this byte[] buffer)
       {
         int uType = ByteBuffer.ReadInt32(buffer, 0);
         return ((uType & 0x00800000) != 0x0);
@@ -493,7 +493,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return ((uType & 0x01000000) != 0x0);
       }
 
-      internal static PatchType GetPatchType(byte[] buffer, int patchIndex)
+      internal static PatchType GetPatchType(this byte[] buffer, int patchIndex)
       {
         int descriptor = ShapeBufferHelper.GetPatchDescriptor(buffer, patchIndex);
         int patchType = descriptor & 15;
@@ -504,7 +504,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return (PatchType)patchType;
       }
 
-      internal static int GetPatchMaterialIndex(byte[] buffer, int patchIndex)
+      internal static int GetPatchMaterialIndex(this byte[] buffer, int patchIndex)
       {
 
         int descriptor = ShapeBufferHelper.GetPatchDescriptor(buffer, patchIndex);
@@ -514,19 +514,19 @@ namespace ArcGIS.Core.Internal.Geometry
         return materialIndex;
       }
 
-      internal static int GetPatchPriority(byte[] buffer, int patchIndex)
+      internal static int GetPatchPriority(this byte[] buffer, int patchIndex)
       {
         int descriptor = ShapeBufferHelper.GetPatchDescriptor(buffer, patchIndex);
         return (descriptor >> 10) & 0x3F;
       }
 
-      internal static int GetPatchStartPointIndex(byte[] buffer, int patchIndex)
+      internal static int GetPatchStartPointIndex(this byte[] buffer, int patchIndex)
       {
         int patchIndex1 = 44 + patchIndex * 4;
         return ByteBuffer.ReadInt32(buffer, patchIndex1);
       }
 
-      internal static Coordinate3D GetPatchNormal(byte[] buffer, int patchIndex, int pointIndex)
+      internal static Coordinate3D GetPatchNormal(this byte[] buffer, int patchIndex, int pointIndex)
       {
         int normalsoffset = ShapeBufferHelper.GetPatchNormalsOffset(buffer, patchIndex);
         normalsoffset += ShapeBufferHelper.zOffsetKey * pointIndex;
@@ -539,7 +539,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return new Coordinate3D(dX, dY, dZ);
       }
 
-      internal static void GetPatchNormals(byte[] buffer, int patchIndex, ref ICollection<Coordinate3D> normals)
+      internal static void GetPatchNormals(this byte[] buffer, int patchIndex, ref ICollection<Coordinate3D> normals)
       {
         if (normals != null)
           normals.Clear();
@@ -562,7 +562,7 @@ namespace ArcGIS.Core.Internal.Geometry
         }
       }
 
-      internal static bool IsMaterialTextured(byte[] buffer, int materialIndex)
+      internal static bool IsMaterialTextured(this byte[] buffer, int materialIndex)
       {
         int nextOffset;
         int  matBlockOffset = GetMaterialBlockOffset(buffer, materialIndex, out nextOffset);
@@ -578,7 +578,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return false; // none found?
       }
 
-      internal static byte[] GetMaterialTexture(byte[] buffer, int materialIndex)
+      internal static byte[] GetMaterialTexture(this byte[] buffer, int materialIndex)
       {
         if (!IsMaterialTextured(buffer, materialIndex))
           return new byte[0];
@@ -596,7 +596,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return result;
       }
 
-      internal static TextureCompressionType GetMaterialTextureCompressionType(byte[] buffer, int materialIndex)
+      internal static TextureCompressionType GetMaterialTextureCompressionType(this byte[] buffer, int materialIndex)
       {
         if (!IsMaterialTextured(buffer, materialIndex))
           return TextureCompressionType.CompressionNone;
@@ -611,7 +611,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return TextureCompressionType.CompressionJPEG;
       }
 
-      internal static Color GetMaterialColor(byte[] buffer, int materialIndex)
+      internal static Color GetMaterialColor(this byte[] buffer, int materialIndex)
       {
         int nextOffset;
         int matBlockOffset = GetMaterialBlockOffset(buffer, materialIndex, out nextOffset);
@@ -635,7 +635,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return Color.FromArgb(255, 0, 0, 0);
       }
 
-      internal static bool IsMaterialCullBackface(byte[] buffer, int materialIndex)
+      internal static bool IsMaterialCullBackface(this byte[] buffer, int materialIndex)
       {
         if (GetGeometryType(buffer) != GeometryType.Multipatch)						 
           throw new ArgumentException(GeometryResources.GeometryWrongType);
@@ -655,7 +655,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return false;
       }
 
-      internal static int GetMaterialTextureBytesPerPixel(byte[] buffer, int materialIndex)
+      internal static int GetMaterialTextureBytesPerPixel(this byte[] buffer, int materialIndex)
       {
         int nextOffset;
         int matBlockOffset = GetMaterialBlockOffset(buffer, materialIndex, out nextOffset);
@@ -683,7 +683,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return 0;
       }
 
-      internal static int GetMaterialTextureColumnCount(byte[] buffer, int materialIndex)
+      internal static int GetMaterialTextureColumnCount(this byte[] buffer, int materialIndex)
       {
         int nextOffset;
         int matBlockOffset = GetMaterialBlockOffset(buffer, materialIndex, out nextOffset);
@@ -711,7 +711,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return 0;
       }
 
-      internal static int GetMaterialTextureRowCount(byte[] buffer, int materialIndex)
+      internal static int GetMaterialTextureRowCount(this byte[] buffer, int materialIndex)
       {
         int nextOffset;
         int  matBlockOffset = GetMaterialBlockOffset(buffer, materialIndex, out nextOffset);
@@ -739,7 +739,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return 0;
       }
 
-      internal static int GetMaterialTransparencyPercent(byte[] buffer, int materialIndex)
+      internal static int GetMaterialTransparencyPercent(this byte[] buffer, int materialIndex)
       {
         int nextOffset;
         int matBlockOffset = GetMaterialBlockOffset(buffer, materialIndex, out nextOffset);
@@ -759,7 +759,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return 0;
       }
 
-      internal static int GetMaterialShininess(byte[] buffer, int materialIndex)
+      internal static int GetMaterialShininess(this byte[] buffer, int materialIndex)
       {
         int nextOffset;
         int matBlockOffset = GetMaterialBlockOffset(buffer, materialIndex, out nextOffset);
@@ -779,7 +779,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return 0;
       }
 
-      internal static int GetMaterialEdgeWidth(byte[] buffer, int materialIndex)
+      internal static int GetMaterialEdgeWidth(this byte[] buffer, int materialIndex)
       {
         int nextOffset;
         int matBlockOffset = GetMaterialBlockOffset(buffer, materialIndex, out nextOffset);
@@ -799,7 +799,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return 0;
       }
 
-      internal static Color GetMaterialEdgeColor(byte[] buffer, int materialIndex)
+      internal static Color GetMaterialEdgeColor(this byte[] buffer, int materialIndex)
       {
         int nextOffset;
         int matBlockOffset = GetMaterialBlockOffset(buffer, materialIndex, out nextOffset);
@@ -822,7 +822,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return Color.FromArgb(255, 0, 0, 0);
       }
 
-      internal static Coordinate2D GetPatchTextureCoordinate(byte[] buffer, int patchIndex, int pointIndex)
+      internal static Coordinate2D GetPatchTextureCoordinate(this byte[] buffer, int patchIndex, int pointIndex)
       {
         var dimension = GetTextureDimension(buffer);
         int offset = GetPatchTexturePointsOffset(buffer, patchIndex);
@@ -837,7 +837,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return new Coordinate2D(u, v);
       }
 
-      internal static void GetPatchTextureCoordinates(byte[] buffer, int patchIndex, ref ICollection<Coordinate2D> textureCoordinates)
+      internal static void GetPatchTextureCoordinates(this byte[] buffer, int patchIndex, ref ICollection<Coordinate2D> textureCoordinates)
       {
         if (textureCoordinates != null) 
           textureCoordinates.Clear();
@@ -2392,7 +2392,7 @@ namespace ArcGIS.Core.Internal.Geometry
         }
       }
 
-      internal static void GetAllSegments(byte[] buffer, SpatialReference sr, ref ICollection<Segment> segments)
+      internal static void GetAllSegments(this byte[] buffer, SpatialReference sr, ref ICollection<Segment> segments)
       {
         GeometryType geomType = GetGeometryType(buffer);
         if (geomType != GeometryType.Polygon && geomType != GeometryType.Polyline)
@@ -2519,7 +2519,7 @@ namespace ArcGIS.Core.Internal.Geometry
         return bufferSize;
       }
 
-      internal static byte[] FixPartDescriptors(byte[] buffer)
+      internal static byte[] FixPartDescriptors(this byte[] buffer)
       {
         int numParts = ShapeBufferHelper.GetCountOfParts(buffer);
         int descriptorsOffset = 44 + (4 * numParts);
