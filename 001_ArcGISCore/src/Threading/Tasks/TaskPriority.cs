@@ -1,4 +1,4 @@
-namespace ArcGIS.Core.Internal.Threading.Tasks
+namespace ArcGIS.Core.Threading.Tasks
 {
 	/// <summary>
 	/// Member order sets the underlying values. normal is value zero.
@@ -7,6 +7,11 @@ namespace ArcGIS.Core.Internal.Threading.Tasks
 	{
 		normal,
 		high,
-		single
+		single,
+		low,
+		Default,
+		UI,
+		UserInteractive,
+		QueuedWorker
 	}
 }
