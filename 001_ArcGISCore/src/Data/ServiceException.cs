@@ -1,3 +1,4 @@
+using ArcGIS.Core.Data.Exceptions;
 using System;
 
 namespace ArcGIS.Core.Data

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Data.Exceptions;
 using System;
 using System.Linq;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using static ArcGIS.Core.Internal.Interop;
+using ArcGIS.Core.Data.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data;
 using System;
 using System.Collections.Generic;
