@@ -218,7 +218,7 @@ namespace com.esri.mesh
 
 		/// <summary>
 		/// Keeps only the half-edges, edges and vertices of the faces left; half-edges of removed
-		/// faces are unlinked from their pairs.
+		/// faces are unlinked from their pairs (pairHalfedges lists the edges again).
 		/// </summary>
 		internal void cleanUnusedElementsByFace()
 		{
@@ -243,7 +243,8 @@ namespace com.esri.mesh
 			foreach (HalfEdge he in halfedges)
 			{
 				if (he.pair != null && !used.Contains(he.pair)) he.clearPair();
-				he.clearEdge();
+				// An edge whose half-edge went with a removed face is kept by the half-edge left.
+				if (he.edge != null && !used.Contains(he.edge.halfedge)) he.edge.setHalfedge(he);
 				add(he.vertex);
 				he.vertex.setHalfedge(he);
 			}
