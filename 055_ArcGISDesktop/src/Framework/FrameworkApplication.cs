@@ -19,7 +19,6 @@ using System.Windows.Interop;
 using System.Drawing.Imaging;
 
 using QuaneniaSoftware.Products.Docking;
-using QuaneniaSoftware.Products.Docking.Settings;
 using QuaneniaSoftware.Windows.Controls.Docking;
 using QuaneniaSoftware.Windows.Controls.Docking.Serialization;
 
@@ -30,19 +29,16 @@ using System.Xml.Linq;
 using System.Xml;
 
 using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Internal.Framework.StateManagement;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Ribbon;
 using ArcGIS.Desktop.Internal.Framework.DAML;
-using ArcGIS.Desktop.Internal.Framework.Native;
-using ArcGIS.Desktop.Internal.Framework.Toolbars;
 using ArcGIS.Desktop.Internal.Framework.Shortcuts;
-using ArcGIS.Desktop.Internal.Framework.Announcements;
 
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Toolbars;
-using ArcGIS.Desktop.Framework.Gallery;
 using ArcGIS.Desktop.Framework.Registry;
 using ArcGIS.Desktop.Framework.Wrappers;
 using ArcGIS.Desktop.Framework.Dialogs;
@@ -53,15 +49,9 @@ using ArcGIS.Core.Events;
 
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Core.Licensing;
-using ArcGIS.Desktop.Internal.Framework.Controls.PopupControl;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Core;
 
-using ArcGIS.Desktop.Framework.Utilities.TypeCollections;
-using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.Internal.Ribbon.DataStore;
 using System.Reflection.Metadata;
 using System.Text.Json;
 using ArcGIS.Desktop.Internal.Framework.Diagnostics;

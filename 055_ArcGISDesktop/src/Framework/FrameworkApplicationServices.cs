@@ -18,7 +18,11 @@ namespace ArcGIS.Desktop.Framework
     public static bool TestMode => Model.TestMode;
 
     /// <summary>The application's name.</summary>
-    public static string AppName => Model.AppName;
+    public static string AppName
+    {
+      get => Model.AppName;
+      set => Model.AppName = value;
+    }
 
     /// <summary>The product ID of the running application.</summary>
     public static string ProductID => Model.ProductID;
@@ -40,7 +44,11 @@ namespace ArcGIS.Desktop.Framework
       System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
 
     /// <summary>The application's theme: high contrast while Windows uses it, else the user's choice.</summary>
-    public static ApplicationTheme ApplicationTheme => SystemParameters.HighContrast ? ApplicationTheme.HighContrast : Model.Theme;
+    public static ApplicationTheme ApplicationTheme
+    {
+      get => SystemParameters.HighContrast ? ApplicationTheme.HighContrast : Model.Theme;
+      set => Model.Theme = value;
+    }
 
     /// <summary>True while the task queue runs or has work waiting.</summary>
     public static bool IsBusy => ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Busy;

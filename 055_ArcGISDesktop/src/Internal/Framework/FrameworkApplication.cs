@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Internal.Framework
   /// panes, the current tool and the administrator's settings. The application object
   /// (ArcGIS.Desktop.Framework.FrameworkApplication) exposes it.
   /// </summary>
-  public static class FrameworkApplication
+  public static partial class FrameworkApplication
   {
     /// <summary>Creates the view model of a pane for a configuration record.</summary>
     public delegate Pane CreatePaneDelegate(string paneID, params object[] args);
@@ -79,14 +79,34 @@ namespace ArcGIS.Desktop.Internal.Framework
       internal set => _testMode = value;
     }
 
-    /// <summary>The application's name, from the entry assembly's product attribute.</summary>
-    public static string AppName =>
-      (Assembly.GetEntryAssembly() ?? typeof(FrameworkApplication).Assembly).GetCustomAttribute<AssemblyProductAttribute>()?.Product
-      ?? AppShortName;
+    private static string _appName;
+    private static string _appShortName;
 
-    /// <summary>The application's short name: the name of its executable.</summary>
-    public static string AppShortName =>
-      (Assembly.GetEntryAssembly() ?? typeof(FrameworkApplication).Assembly).GetName().Name;
+    /// <summary>The application's name: the one the application sets, else the entry assembly's product.</summary>
+    public static string AppName
+    {
+      get => _appName
+        ?? (Assembly.GetEntryAssembly() ?? typeof(FrameworkApplication).Assembly).GetCustomAttribute<AssemblyProductAttribute>()?.Product
+        ?? AppShortName;
+      set => _appName = value;
+    }
+
+    /// <summary>The application's short name: the one the application sets, else the name of its executable.</summary>
+    public static string AppShortName
+    {
+      get => _appShortName ?? (Assembly.GetEntryAssembly() ?? typeof(FrameworkApplication).Assembly).GetName().Name;
+      set => _appShortName = value;
+    }
+
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
+    private static extern int GetSystemMetrics(int index);
+
+    /// <summary>1 when the application runs in a remote (terminal) session, else 0.</summary>
+    public static int QuerySessionInformation()
+    {
+      const int SM_REMOTESESSION = 0x1000;
+      return OperatingSystem.IsWindows() && GetSystemMetrics(SM_REMOTESESSION) != 0 ? 1 : 0;
+    }
 
     /// <summary>The product ID of the running application; the launcher sets it.</summary>
     public static string ProductID { get; internal set; } = string.Empty;

@@ -1,0 +1,7 @@
+namespace ArcGIS.Desktop.Framework
+{
+  /// <summary>Sees the commands the user runs (e.g. to record them); the application keeps the registered filters.</summary>
+  public abstract class CustomizationFilter
+  {
+  }
+}

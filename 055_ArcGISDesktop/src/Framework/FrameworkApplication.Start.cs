@@ -1,0 +1,490 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Interop;
+using System.Windows.Threading;
+using System.Xml.Linq;
+using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Internal.Framework.Diagnostics;
+using ArcGIS.Desktop.Internal.Framework.Ribbon;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
+
+namespace ArcGIS.Desktop.Framework
+{
+  /// <summary>
+  /// The start, configuration and shutdown of the application object: the application (the
+  /// launcher's ProApp) makes its list of configurations (AddInList), calls PreInitialize and
+  /// Initialize, which read them; Run then shows the main window (OnStartup), waits for the
+  /// licence (OnCheckLicenseAsync) and loads the modules (ContinueInitializing).
+  /// </summary>
+  public partial class FrameworkApplication
+  {
+    private static FrameworkApplication _this;
+    private static bool _restartRequred;
+    private static readonly List<string> _tellMeSearchTermFiles = new List<string>();
+    private bool _splashShown;
+
+    [DllImport("DADFLib.dll", EntryPoint = "ShutdownServices")]
+    private static extern void ShutdownServicesNative();
+
+    #region The application object
+
+    /// <summary>The running application object (null before it is made).</summary>
+    internal static FrameworkApplication ProCurrent => _this;
+
+    /// <summary>The name the application shows (its title); the application name until a configuration sets one.</summary>
+    public static string Name
+    {
+      get => _this?._name ?? AppName;
+      set
+      {
+        if (_this == null)
+          return;
+        _this._name = value;
+        if (_this.MainWindow != null)
+          _this.MainWindow.Title = value;
+      }
+    }
+
+    /// <summary>True once the modules are loaded and the application is ready.</summary>
+    public static bool Initialized => _this != null && _this._isAppReady;
+
+    /// <summary>The command search term files of the extensions (CommandSearchTerms.xml), which the start collects.</summary>
+    public static List<string> TellMeSearchTermFiles => _tellMeSearchTermFiles;
+
+    /// <summary>Finds the extensions' assemblies, which the start registers by name.</summary>
+    public static AssemblyResolver AssemblyResolver => _this?._assemblyResolver;
+
+    /// <summary>The module that keeps the application's state with the project.</summary>
+    public static IPersistModule PersistenceManager
+    {
+      get => _this?._persistenceObject;
+      set
+      {
+        if (_this != null)
+          _this._persistenceObject = value;
+      }
+    }
+
+    /// <summary>True to look for updates at start: the user's choice, unless the administrator turned it off.</summary>
+    public static bool CheckForUpdatesAtStartup
+    {
+      get => (_this == null || _this._adminCheckForUpdatesAtStarup) && ArcGIS.Desktop.Framework.Properties.Settings.Default.CheckForUpdatesAtStartup;
+      set => ArcGIS.Desktop.Framework.Properties.Settings.Default.CheckForUpdatesAtStartup = value;
+    }
+
+    /// <summary>The configurations the application reads at start, in order (the core's first).</summary>
+    public List<AddInEntry> AddInList => _addIns;
+
+    /// <summary>The add-in security level the administrator set (0 when none).</summary>
+    public int AdminSecurityLevel { get; set; }
+
+    /// <summary>The add-in security level the user set.</summary>
+    public int UserSecurityLevel { get; set; }
+
+    /// <summary>The add-in security level the running configuration asks for.</summary>
+    public int ConfigSecurityLevel { get; set; }
+
+    /// <summary>True when the administrator locked the add-in security level.</summary>
+    public bool BlockUserAddInOverrides { get; set; }
+
+    /// <summary>True when the performance meter may not be shown.</summary>
+    public bool BlockPerfMeter { get; set; }
+
+    /// <summary>True when the add-in tab is hidden.</summary>
+    public bool BlockAddInTab { get; set; }
+
+    /// <summary>True when the user may not customize the ribbon.</summary>
+    public bool BlockCustomizationDialog { get; set; }
+
+    /// <summary>False when the administrator turned off the check for updates at start.</summary>
+    public bool AdminCheckForUpdatesAtStartup
+    {
+      get => _adminCheckForUpdatesAtStarup;
+      set => _adminCheckForUpdatesAtStarup = value;
+    }
+
+    /// <summary>The running configuration's class; null when the application runs without one.</summary>
+    public ConfigurationManager ConfigurationManager { get; internal set; }
+
+    /// <summary>The quick access toolbar's commands.</summary>
+    internal List<QuickAccessItem> QuickAccessItems { get; set; }
+
+    #endregion
+
+    #region What the application overrides
+
+    /// <summary>Shows (true) or closes (false) the splash screen.</summary>
+    protected virtual void OnShowSplashScreen(bool show)
+    {
+    }
+
+    /// <summary>The page shown when the application is ready; null for none.</summary>
+    protected virtual UIElement OnShowStartPage() => null;
+
+    /// <summary>Asked before the application closes; false keeps it open.</summary>
+    protected virtual Task<bool> OnPrepareForShutdownAsync() => Task.FromResult(true);
+
+    /// <summary>The file that keeps the window's layout between sessions.</summary>
+    protected virtual string LayoutFile =>
+      Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ESRI", Model.AppShortName + "Settings.xml");
+
+    /// <summary>Lets the application add configuration of its own after the list's.</summary>
+    protected virtual void OnConfigure(IConfigureCustomizations configure)
+    {
+    }
+
+    /// <summary>Checks the application's licence; the application waits for it before it loads its modules.</summary>
+    protected internal virtual Task OnCheckLicenseAsync() => Task.CompletedTask;
+
+    /// <summary>Prepares the sign-in that the licence check may need.</summary>
+    protected internal virtual void InitializeSignOn()
+    {
+    }
+
+    /// <summary>The controls shown in the window's title bar; null for none.</summary>
+    protected internal virtual UIElement OnUpdateWindowControls() => null;
+
+    /// <summary>The popup of the window's title.</summary>
+    protected internal virtual FrameworkElement TitleBarControlPopup => null;
+
+    /// <summary>True when the application handles DDE commands of the topic.</summary>
+    protected internal virtual bool DDEIsTopicSupported(string topic) => false;
+
+    /// <summary>Runs a DDE command; returns whether it ran.</summary>
+    protected internal virtual bool DDEExecuteCommand(string topic, string commandString) => false;
+
+    #endregion
+
+    #region Start
+
+    /// <summary>
+    /// Called by the application before it lists its configurations: shows the splash screen
+    /// and resets the framework's model, so that the list's configurations are the only ones.
+    /// </summary>
+    protected void PreInitialize()
+    {
+      Model.Reset();
+      _installationDir = new DirectoryInfo(AppContext.BaseDirectory);
+      if (!_splashShown)
+      {
+        _splashShown = true;
+        OnShowSplashScreen(true);
+      }
+    }
+
+    /// <summary>
+    /// Reads the configurations of AddInList in order, then the application's own
+    /// (OnConfigure), and prepares the sign-in; the start may then go on (OnStartup).
+    /// </summary>
+    protected void Initialize()
+    {
+      foreach (AddInEntry entry in _addIns.ToList())
+      {
+        try
+        {
+          ReadConfiguration(entry);
+        }
+        catch (Exception e) when (e is IOException || e is System.Xml.XmlException || e is InvalidDataException || e is UnauthorizedAccessException)
+        {
+          Utilities.EventLog.Write(Utilities.EventLog.EventType.Error, $"Configuration not read: {entry.Path}. {e.Message}", false);
+        }
+      }
+      OnConfigure(new ConfigureCustomizations(daml => Model.CustomizationRegistry.AddConfiguration(daml, ContainerOf(daml, _installationDir?.FullName ?? AppContext.BaseDirectory))));
+      InitializeSignOn();
+
+      _isStartupSafe = true;
+      if (_redoStartup)
+      {
+        _redoStartup = false;
+        OnStartup(_startUpEventArgs);
+      }
+    }
+
+    /// <summary>
+    /// Reads one configuration: an extension's DAML, whose classes are in the assembly its root
+    /// names (defaultAssembly) in the same folder; or an add-in or configuration archive, which is
+    /// unpacked to the user's assembly cache first (its Config.daml, and the assemblies under Install).
+    /// </summary>
+    internal void ReadConfiguration(AddInEntry entry)
+    {
+      if (string.IsNullOrEmpty(entry.Path) || !File.Exists(entry.Path))
+        return;
+      var script = new Registry.Script(entry.Path, null);
+      XDocument daml = script.XMLDoc();
+      if (daml == null)
+        return;
+      bool archive = !string.Equals(Path.GetExtension(entry.Path), ".daml", StringComparison.OrdinalIgnoreCase);
+      if (archive && !_assemblyCacheFolders.Contains(script.CacheFolder))
+        _assemblyCacheFolders.Add(script.CacheFolder);
+      Model.CustomizationRegistry.AddConfiguration(daml, ContainerOf(daml, archive ? Path.Combine(script.CacheFolder, "Install") : script.CacheFolder));
+    }
+
+    /// <summary>The path of the assembly that a configuration's root names (defaultAssembly) in the folder; null when it names none.</summary>
+    private static string ContainerOf(XDocument daml, string folder)
+    {
+      string assembly = (string)daml.Root?.Attribute("defaultAssembly");
+      return string.IsNullOrEmpty(assembly) ? null : Path.Combine(folder, assembly);
+    }
+
+    [DllImport("DADFLib.dll", CharSet = CharSet.Unicode, EntryPoint = "SetCrashDumpComment")]
+    private static extern void SetCrashDumpCommentNative(string key, string comment);
+
+    /// <summary>Adds a note (key and text) to the crash report that the engine writes if the application fails.</summary>
+    public static void SetCrashDumpComment(string key, string comment) => SetCrashDumpCommentNative(key, comment);
+
+    /// <summary>
+    /// Lets the web browser controls of the application render as the current browser engine
+    /// does (the per-program browser emulation setting of the user).
+    /// </summary>
+    private static void WriteInternetExplorerKey()
+    {
+      if (TestMode || !OperatingSystem.IsWindows())
+        return;
+      try
+      {
+        string exe = Path.GetFileName(Environment.ProcessPath ?? string.Empty);
+        using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION"))
+          key?.SetValue(exe, 11001, Microsoft.Win32.RegistryValueKind.DWord);
+      }
+      catch (UnauthorizedAccessException)
+      {
+      }
+    }
+
+    /// <summary>Runs the application in the culture of the name (null: the system's).</summary>
+    protected void SetCurrentCulture(string cultureName)
+    {
+      CultureInfo culture = string.IsNullOrEmpty(cultureName) ? CultureInfo.InstalledUICulture : CultureInfo.GetCultureInfo(cultureName);
+      _localeName = culture.Name;
+      CultureInfo.DefaultThreadCurrentUICulture = culture;
+      CultureInfo.DefaultThreadCurrentCulture = culture;
+      Thread.CurrentThread.CurrentUICulture = culture;
+      Thread.CurrentThread.CurrentCulture = culture;
+      _flowDirection = culture.TextInfo.IsRightToLeft ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
+      if (!TestMode && OperatingSystem.IsWindows())
+        SetThreadUILanguage((ushort)culture.LCID);
+    }
+
+    /// <summary>Shows the main window (from OnStartup).</summary>
+    private void ShowWindow()
+    {
+      var window = new FrameworkWindow
+      {
+        Title = Name,
+        FlowDirection = _flowDirection,
+        TitleBarControls = OnUpdateWindowControls(),
+        TitleBarPopup = TitleBarControlPopup,
+      };
+      MainWindow = window;
+      _wpfWndHandle = new WindowInteropHelper(window).EnsureHandle();
+      window.Show();
+    }
+
+    /// <summary>
+    /// Loads the modules that load at start, closes the splash screen, shows the start page and
+    /// marks the application ready (after the licence; from OnApplicationReady).
+    /// </summary>
+    private void ContinueInitializing()
+    {
+      Model.Modules.LoadAutoLoadModules();
+      Model.UpdateCommands();
+      OnShowSplashScreen(false);
+      _startPage = OnShowStartPage();
+      if (_startPage != null && MainWindow is FrameworkWindow window)
+        window.StartPage = _startPage;
+      _appReadyTime = DateTime.Now;
+      _isAppReady = true;
+      _appReadyEvent.Set();
+    }
+
+    /// <summary>Waits until the application is ready (the modules loaded).</summary>
+    protected void WaitForReady()
+    {
+      _appReadyEvent.WaitOne();
+    }
+
+    /// <summary>The result of the look for a newer version at start.</summary>
+    internal enum UpdateStatus
+    {
+      /// <summary>Not looked for: the user or the administrator turned it off.</summary>
+      NotChecked,
+      /// <summary>Looked for; no source of updates answered.</summary>
+      NoUpdate,
+    }
+
+    /// <summary>
+    /// Looks for a newer version when the settings ask for it. The program ships no source of
+    /// updates, so the answer is that there is none.
+    /// </summary>
+    private Task<UpdateStatus> CheckForUpdateAsync() =>
+      Task.FromResult(CheckForUpdatesAtStartup ? UpdateStatus.NoUpdate : UpdateStatus.NotChecked);
+
+    #endregion
+
+    #region Products and licensing
+
+    /// <summary>
+    /// Registers the products that need no licence: each configured product without a licence
+    /// code is available, and its state (its ID) is turned on.
+    /// </summary>
+    public static void RegisterUnlicensedProducts()
+    {
+      if (_this == null)
+        return;
+      foreach (Registry.Record record in CustomizationRegistry.GetCustomizationRecords(Registry.esriCustomizationRecordType.esriCustomizationRecordTypeMonetizedExtension).Values)
+      {
+        if (record is Registry.ProductRecord product && string.IsNullOrEmpty(product.Code) && _this._unlicensedProducts.Add(product.ID))
+          State.Activate(product.ID);
+      }
+    }
+
+    /// <summary>
+    /// Registers the products that the signed-in portal user is licensed for. Nobody signed in:
+    /// none, and any earlier ones are turned off.
+    /// </summary>
+    public static void RegisterPortalProducts(bool signedOn, bool notify)
+    {
+      if (_this == null)
+        return;
+      foreach (Registry.Record record in CustomizationRegistry.GetCustomizationRecords(Registry.esriCustomizationRecordType.esriCustomizationRecordTypeMonetizedExtension).Values)
+      {
+        if (record is Registry.ProductRecord product && !string.IsNullOrEmpty(product.Code) && !signedOn)
+          State.Deactivate(product.ID);
+      }
+      if (notify)
+        Model.UpdateCommands();
+    }
+
+    #endregion
+
+    #region Shutdown
+
+    /// <summary>Closes the application: asks the application and the modules, then shuts down.</summary>
+    public static async void Close()
+    {
+      FrameworkApplication app = _this;
+      if (app == null)
+        return;
+      if (!await app.OnPrepareForShutdownAsync())
+        return;
+      if (!Model.Shutdown())
+        return;
+      app.Dispatcher.Invoke(() => app.Shutdown());
+    }
+
+    /// <summary>Shuts down the engine's services (geoprocessing and the other native services).</summary>
+    protected void ShutdownServices()
+    {
+      ShutdownServicesNative();
+    }
+
+    /// <summary>Ends the display's graphics (after the viewers closed).</summary>
+    protected void ShutdownBGLGraphics()
+    {
+      ShutdownGraphicsLifetime();
+    }
+
+    #endregion
+
+    #region Native host (IManagedHost, ISystemWarningHandler)
+
+    void IManagedHost.LoadModule(string moduleID) => Dispatcher.Invoke(() => FindModule(moduleID));
+
+    unsafe void IManagedHost.InvokeOnGUI(nint funcPtr) => Dispatcher.Invoke(() => ((delegate* unmanaged<void>)funcPtr)());
+
+    nint IManagedHost.GetMainWindow() => _wpfWndHandle;
+
+    void IManagedHost.Shutdown(bool restart)
+    {
+      _restartRequred = restart;
+      Dispatcher.BeginInvoke(new Action(Close));
+    }
+
+    /// <summary>Shows an engine's warning: modal ones at once, the others when the UI is free.</summary>
+    void ISystemWarningHandler.HandleWarning(string id, string message, SystemWarningSeverity severity, uint helpContext)
+    {
+      Action show = () => MessageBox.Show(message, Name, MessageBoxButton.OK, MessageBoxImage.Warning);
+      if (severity == SystemWarningSeverity.warningCriticalModal || severity == SystemWarningSeverity.warningModal)
+        Dispatcher.Invoke(show);
+      else
+        Dispatcher.BeginInvoke(show, DispatcherPriority.ApplicationIdle);
+    }
+
+    void ISystemWarningHandler.ShowToast(string title, string message, uint helpContext) =>
+      Dispatcher.BeginInvoke(new Action(() => MessageBox.Show(message, title, MessageBoxButton.OK, MessageBoxImage.Information)), DispatcherPriority.ApplicationIdle);
+
+    void ISystemWarningHandler.AddNotification(string id, string message, string details, bool showInfo, uint helpContext) =>
+      Dispatcher.BeginInvoke(new Action(() => MessageBox.Show(string.IsNullOrEmpty(details) ? message : message + Environment.NewLine + details, Name,
+        MessageBoxButton.OK, MessageBoxImage.Information)), DispatcherPriority.ApplicationIdle);
+
+    #endregion
+
+    #region Metrics (IFrameworkMetrics)
+
+    [DllImport("DADFLib.dll", EntryPoint = "GetFrameworkCounter")]
+    private static extern uint GetFrameworkCounter([MarshalAs(UnmanagedType.LPWStr)] string counterName);
+
+    [DllImport("DADFLib.dll", EntryPoint = "GetActiveHTTPRequests")]
+    private static extern void GetActiveHTTPRequestsNative([MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_RECORD)] out ActiveHTTPRequest[] requests);
+
+    TimeSpan IFrameworkMetrics.StartupTime => _isAppReady ? _appReadyTime - Process.GetCurrentProcess().StartTime : TimeSpan.Zero;
+    TimeSpan IFrameworkMetrics.LicenseTime => _licenseAcquireTime;
+    int IFrameworkMetrics.StartupDLLCount => _startupDLLCount;
+    int IFrameworkMetrics.StartupLocalDLLCount => _startupLocalDLLCount;
+    long IFrameworkMetrics.StartupMemoryUsage => _startupMemoryUsage;
+    int IFrameworkMetrics.StartupThreadCount => _startupThreadCount;
+    int IFrameworkMetrics.CurrentDLLCount => Process.GetCurrentProcess().Modules.Count;
+    int IFrameworkMetrics.CurrentLocalDLLCount => Process.GetCurrentProcess().Modules.Cast<ProcessModule>()
+      .Count(m => m.FileName.StartsWith(AppContext.BaseDirectory, StringComparison.OrdinalIgnoreCase));
+    int IFrameworkMetrics.CurrentThreadCount => Process.GetCurrentProcess().Threads.Count;
+    long IFrameworkMetrics.CurrentMemoryUsage => Process.GetCurrentProcess().PrivateMemorySize64;
+    uint IFrameworkMetrics.GetCIMReadCounter => GetFrameworkCounter("CIMRead");
+    uint IFrameworkMetrics.GetCIMUpdateCounter => GetFrameworkCounter("CIMUpdate");
+    uint IFrameworkMetrics.GetUICIMReadCounter => GetFrameworkCounter("UICIMRead");
+    uint IFrameworkMetrics.GetUICIMUpdateCounter => GetFrameworkCounter("UICIMUpdate");
+    uint IFrameworkMetrics.TotalHungTime => GetFrameworkCounter("HungTime");
+    uint IFrameworkMetrics.TotalTaskTime => GetFrameworkCounter("TaskTime");
+    uint IFrameworkMetrics.TotalBlockedTime => GetFrameworkCounter("BlockedTime");
+    uint IFrameworkMetrics.TotalPaneConstructTime => GetFrameworkCounter("PaneConstructTime");
+    uint IFrameworkMetrics.TotalRequestCount => GetFrameworkCounter("RequestCount");
+    uint IFrameworkMetrics.TotalRequestCancelCount => GetFrameworkCounter("RequestCancelCount");
+    uint IFrameworkMetrics.HTTPRequestCount => GetFrameworkCounter("HTTPRequestCount");
+    uint IFrameworkMetrics.HTTPRequestCancelCount => GetFrameworkCounter("HTTPRequestCancelCount");
+    uint IFrameworkMetrics.HTTPRequestTimeoutCount => GetFrameworkCounter("HTTPRequestTimeoutCount");
+
+    ActiveHTTPRequest[] IFrameworkMetrics.GetActiveHTTPRequests()
+    {
+      GetActiveHTTPRequestsNative(out ActiveHTTPRequest[] requests);
+      return requests ?? Array.Empty<ActiveHTTPRequest>();
+    }
+
+    long IFrameworkMetrics.ReadNamedMetric(string metricName)
+    {
+      lock (_namedMetrics)
+        return _namedMetrics.TryGetValue(metricName, out long value) ? value : 0;
+    }
+
+    void IFrameworkMetrics.WriteNamedMetric(string metricName, long value)
+    {
+      lock (_namedMetrics)
+        _namedMetrics[metricName] = value;
+    }
+
+    IList<string> IFrameworkMetrics.GetNamedMetricNames()
+    {
+      lock (_namedMetrics)
+        return _namedMetrics.Keys.ToList();
+    }
+
+    #endregion
+  }
+}

@@ -1,0 +1,18 @@
+using System.Runtime.InteropServices;
+using ArcGIS.Desktop.Framework;
+
+namespace ArcGIS.Desktop.Internal.Framework
+{
+  /// <summary>The model's access to the running application object's settings and to the native viewers.</summary>
+  public static partial class FrameworkApplication
+  {
+    /// <summary>The framework's registry settings (the application object's).</summary>
+    internal static RegistrySettings RegSettings => ArcGIS.Desktop.Framework.FrameworkApplication.RegSettings;
+
+    [DllImport("GraphicsDisplayInteraction.dll", EntryPoint = "WaitForViewersToClose")]
+    private static extern int WaitForViewersToCloseNative(int timeoutMilliseconds);
+
+    /// <summary>Waits for the map viewers to close; 258 (WAIT_TIMEOUT) when they did not in time.</summary>
+    internal static int WaitForViewersToClose(int timeoutMilliseconds) => WaitForViewersToCloseNative(timeoutMilliseconds);
+  }
+}
