@@ -1538,7 +1538,7 @@ namespace ArcGIS.Core.Data.Exceptions
                                           { FDO_E_ATTRIBUTE_RULE_VIEW_IMPORT_FAILED, "Import Attribute Rules from Attribute Rules View has failed."},
                                           { FDO_E_REVIEWER_ATTRIBUTE_RULE_INVALID_ISEXCEPTION_FIELD_UPDATE_FROM_ACCEPTABLE_STATUS, "Invalid update. Cannot update the IsException field for an error with an Acceptable status."},
                                           { FDO_E_RETURN_TYPE_NOT_COMPATIBLE_WITH_FIELD_TYPE, "Return type is not compatible with the field type."},
-                                          { 14149, "Attribute Rules FeatureSet functions require literal text string for table names."},
+                                          { FDO_E_ATTRIBUTE_RULE_FEATURE_SET_LITERAL_STRING_REQUIRED, "Attribute Rules FeatureSet functions require literal text string for table names."},
                                           { 14673, "Portal username does not exist."},
 
                                           //geodatabase TIN
