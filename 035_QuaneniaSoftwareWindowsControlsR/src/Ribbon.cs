@@ -20,7 +20,6 @@ using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Automation.Peers;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Collections;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;
-using Primitives = QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Customization;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Input;
 using QuaneniaSoftware.Windows.Controls.Ribbon.UI;
@@ -31,6 +30,7 @@ using System.Windows.Threading;
 
 #pragma warning disable IDE0107 // Use 'new' expression
 namespace QuaneniaSoftware.Windows.Controls.Ribbon {
+	using Primitives = QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 
 	/// <summary>
 	/// Represents the ribbon control.
@@ -1016,7 +1016,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon {
 			return newSelectedTab!;
 		}
 
-		internal Primitives.QuickAccessToolBar? ExternalQuickAccessToolBar { get; set; }
+		internal QuickAccessToolBar? ExternalQuickAccessToolBar { get; set; }
 
 		/// <summary>
 		/// Returns the ancestor <see cref="RibbonWindow"/> for the current context.
@@ -1066,12 +1066,12 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon {
 			Controls.Button? button;
 			// A Hidden quick access toolbar suppresses every toolbar-related entry. Only the
 			// ribbon customization and minimize entries stay.
-			var showCustomizeQuickAccessToolBarMenuItem = IsCustomizeQuickAccessToolBarMenuItemVisible && this.QuickAccessToolBarLocation != QuickAccessToolBarLocation.Hidden;
-			var showQuickAccessToolBarLocationMenuItem = this.QuickAccessToolBarLocation != QuickAccessToolBarLocation.Hidden;
+			var showCustomizeQuickAccessToolBarMenuItem = IsCustomizeQuickAccessToolBarMenuItemVisible && this.QuickAccessToolBarLocation != QuickAccessToolBarLocation.None;
+			var showQuickAccessToolBarLocationMenuItem = this.QuickAccessToolBarLocation != QuickAccessToolBarLocation.None;
 			var showMinimizeRibbonMenuItem = IsMinimizable;
-			var showQuickAccessToolBarItemMenuItem = IsQuickAccessToolBarCustomizationEnabled && this.QuickAccessToolBarLocation != QuickAccessToolBarLocation.Hidden;
+			var showQuickAccessToolBarItemMenuItem = IsQuickAccessToolBarCustomizationEnabled && this.QuickAccessToolBarLocation != QuickAccessToolBarLocation.None;
 
-			if (owner is Primitives.QuickAccessToolBarCustomizeButton) {
+			if (owner is QuickAccessToolBarCustomizeButton) {
 				// The header separator is added only when at least one section follows it. The
 				// header is item 0, which is why the next checks compare against 1 and not 0.
 				if (QuickAccessToolBarCommonItems.Count > 0 || showCustomizeQuickAccessToolBarMenuItem || showQuickAccessToolBarLocationMenuItem) {
@@ -2122,7 +2122,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon {
 						return ribbon;
 					}
 
-					var toolBar = fe as Primitives.QuickAccessToolBar;
+					var toolBar = fe as QuickAccessToolBar;
 					if (toolBar is not null) {
 						return toolBar.Ribbon;
 					}

@@ -1,9 +1,7 @@
 namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
 {
-    using QuaneniaSoftware.Windows.Automation.Peers;
     using QuaneniaSoftware.Windows.Controls.Ribbon.Automation.Peers;
     using QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives;
-    using QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Scoping;
     using QuaneniaSoftware.Windows.Controls.Ribbon.Input;
     using QuaneniaSoftware.Windows.Controls.Ribbon.UI;
     using QuaneniaSoftware.Windows.Input;

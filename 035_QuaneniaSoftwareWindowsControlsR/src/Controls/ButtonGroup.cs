@@ -173,7 +173,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
 				DependencyObject dependencyObject = element as DependencyObject;
 				if (dependencyObject != null)
 				{
-					DependencyPropertyValueSource valueSource = DependencyPropertyHelper.GetValueSource(dependencyObject, RibbonControlService.VariantSizeProperty);
+					ValueSource valueSource = DependencyPropertyHelper.GetValueSource(dependencyObject, RibbonControlService.VariantSizeProperty);
 					// Only a local value is protected. Values that come from styles or templates
 					// are overwritten.
 					if (valueSource.BaseValueSource == BaseValueSource.Local)

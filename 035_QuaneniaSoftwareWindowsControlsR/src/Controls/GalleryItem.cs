@@ -16,7 +16,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 	/// Represents an item of a gallery control.
 	/// </summary>
 	[ToolboxItem(false)]
-	public class GalleryItem : Button {
+	public class GalleryItem : System.Windows.Controls.Button {
 		/// <summary>
 		/// Identifies the <c>ScreenTipClosing</c> routed event.
 		/// </summary>

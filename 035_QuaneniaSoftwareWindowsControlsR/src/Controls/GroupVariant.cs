@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using QuaneniaSoftware.ComponentModel;
 
 namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
 {

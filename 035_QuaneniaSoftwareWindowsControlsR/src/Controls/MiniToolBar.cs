@@ -58,7 +58,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
             UIElement.FocusableProperty.OverrideMetadata(typeof(MiniToolBar), new FrameworkPropertyMetadata(false));
 
             // Register the default event handlers.
-            EventManager.RegisterClassHandler(typeof(MiniToolBar), ButtonBase.ClickEvent, new RoutedEventHandler(OnChildButtonClick));
+            EventManager.RegisterClassHandler(typeof(MiniToolBar), System.Windows.Controls.Primitives.ButtonBase.ClickEvent, new RoutedEventHandler(OnChildButtonClick));
             // Class handlers run for these events bubbling up from any child. They leave the event
             // unhandled, so it keeps routing after the service is notified.
             EventManager.RegisterClassHandler(typeof(MiniToolBar), RibbonControlService.PreviewClickEvent, new RoutedEventHandler(OnChildControlPreviewClick));

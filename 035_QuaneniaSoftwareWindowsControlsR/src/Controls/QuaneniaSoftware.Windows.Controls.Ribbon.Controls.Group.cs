@@ -227,7 +227,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
         /// <returns>The coordinates of where to place the KeyTip.</returns>
         private static Point DialogLauncherCustomKeyTipPlacementCallback(Size keyTipSize, UIElement ownerElement, Point defaultLocation)
         {
-            ButtonBase item = (ButtonBase)ownerElement;
+            Primitives.ButtonBase item = (Primitives.ButtonBase)ownerElement;
             if (item.TemplatedParent is Group group)
             {
                 Point newLocation = defaultLocation;

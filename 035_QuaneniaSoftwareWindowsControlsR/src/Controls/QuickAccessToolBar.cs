@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
+using QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 using QuaneniaSoftware.Windows.Controls.Ribbon.UI;
 using QuaneniaSoftware.Windows.Media;
 using QuaneniaSoftware.Windows.Themes;

@@ -23,6 +23,11 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 		/// <summary>
 		/// Combines <see cref="RibbonGalleryVariantBehavior.NoCollapse"/> and <see cref="RibbonGalleryVariantBehavior.NoAutoSize"/>.
 		/// </summary>
-		NoCollapseNoAutoSize
+		NoCollapseNoAutoSize,
+
+		/// <summary>
+		/// The gallery shrinks as the available space contracts, but doesn't grow past its size.
+		/// </summary>
+		ShrinkOnly
 	}
 }

@@ -76,7 +76,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
         /// Called when the <see cref="QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives.ButtonBase.Click"/> event occurs.
         /// </summary>
         /// <param name="e">An <see cref="QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives.ExecuteRoutedEventArgs"/> object.</param>
-        protected override void OnClick(QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives.ExecuteRoutedEventArgs e)
+        protected override void OnClick(QuaneniaSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs e)
         {
             // The typed text is placed in the parameter before the command runs. UpdatedValue
             // starts equal to it, so a handler that changes nothing does not alter the text.
@@ -133,7 +133,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
                     // Execute the command when Enter is pressed...
 
                     this.originalText = this.Text;
-                    this.RaiseClickEvent(new QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives.ExecuteRoutedEventArgs(QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives.ExecuteReason.Keyboard));
+                    this.RaiseClickEvent(new QuaneniaSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs(QuaneniaSoftware.Windows.Controls.Ribbon.Controls.ExecuteReason.Keyboard));
                     break;
                 case Key.Escape:
                     // Revert the value back to what it was when focus was received...
@@ -161,7 +161,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
             if (this.originalText != this.Text)
             {
                 this.originalText = this.Text;
-                this.RaiseClickEvent(new QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives.ExecuteRoutedEventArgs(QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives.ExecuteReason.LostKeyboardFocus));
+                this.RaiseClickEvent(new QuaneniaSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs(QuaneniaSoftware.Windows.Controls.Ribbon.Controls.ExecuteReason.LostKeyboardFocus));
             }
         }
 
@@ -178,7 +178,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
             if (this.originalText != this.Text)
             {
                 this.originalText = this.Text;
-                this.RaiseClickEvent(new QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives.ExecuteRoutedEventArgs(QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives.ExecuteReason.Keyboard));
+                this.RaiseClickEvent(new QuaneniaSoftware.Windows.Controls.Ribbon.Controls.ExecuteRoutedEventArgs(QuaneniaSoftware.Windows.Controls.Ribbon.Controls.ExecuteReason.Keyboard));
             }
         }
 

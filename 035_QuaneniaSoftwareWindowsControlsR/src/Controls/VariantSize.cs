@@ -15,6 +15,11 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 		Medium,
 
 		/// <summary>The control is large.</summary>
-		Large
+		Large,
+
+		/// <summary>
+		/// No size is set; the control shows as large.
+		/// </summary>
+		NotSet
 	}
 }

@@ -1,5 +1,3 @@
-using QuaneniaSoftware.ComponentModel;
-using QuaneniaSoftware.Windows.Controls.Ribbon.Media;
 using QuaneniaSoftware.Windows.Controls.Ribbon.UI;
 using System;
 using System.ComponentModel;

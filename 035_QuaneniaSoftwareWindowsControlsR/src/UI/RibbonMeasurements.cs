@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using QuaneniaSoftware.Windows;
+using QuaneniaSoftware.Windows.Interop;
 
 namespace QuaneniaSoftware.Windows.Controls.Ribbon.UI
 {

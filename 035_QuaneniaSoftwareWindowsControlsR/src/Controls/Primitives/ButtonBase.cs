@@ -245,7 +245,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives {
             Point result = defaultLocation;
             switch (button.Context) {
                 case ControlContext.QuickAccessToolBarItem:
-                case ControlContext.RibbonGroupItem:
+                case ControlContext.RibbonTabGroupItem:
                     // Small buttons get a fixed X of 10 while Y stays at the default.
                     if (button.VariantSize < VariantSize.Medium)
                         result.X = 10;
@@ -467,7 +467,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives {
         /// <summary>
         /// Gets or sets the description used for menu items.
         /// </summary>
-        [Localizability(LocalizationCategory.LongString)]
+        [Localizability(LocalizationCategory.Text)]
         public string MenuItemDescription {
             get { return (string)this.GetValue(MenuItemDescriptionProperty); }
             set { this.SetValue(MenuItemDescriptionProperty, value); }

@@ -17,7 +17,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives {
 	/// <summary>
 	/// Represents the base class that is the foundation of all <see cref="RibbonComboBox"/> delegate classes.
 	/// </summary>
-	public abstract class ComboBoxBase : ComboBox, ICommandSource, IRibbonControl, IKeyTipTarget, IVariantControl {
+	public abstract class ComboBoxBase : System.Windows.Controls.ComboBox, ICommandSource, IRibbonControl, IKeyTipTarget, IVariantControl {
 
 		// Fields
 		private RibbonControlService.RibbonControlFlagManager flags = new RibbonControlService.RibbonControlFlagManager();

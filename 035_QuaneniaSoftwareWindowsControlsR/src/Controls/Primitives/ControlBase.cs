@@ -7,8 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using QuaneniaSoftware.Properties.Shared;
-using QuaneniaSoftware.Text.Utility;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Automation.Peers;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Collections;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;

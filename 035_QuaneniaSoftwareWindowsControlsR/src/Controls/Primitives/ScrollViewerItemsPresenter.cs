@@ -17,7 +17,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives {
 			//
 			// Make the UIElement focusable, but prevent its use as a tab destination with the TabStop property
 			//
-			IsTabStopProperty.OverrideMetadata(typeof(ScrollViewerItemsPresenter), new FrameworkPropertyMetadata(false));
+			KeyboardNavigation.IsTabStopProperty.OverrideMetadata(typeof(ScrollViewerItemsPresenter), new FrameworkPropertyMetadata(false));
 			// Focusable lets arrow-key handling land on the presenter itself while IsTabStop false
 			// keeps Tab from stopping here.
 			FocusableProperty.OverrideMetadata(typeof(ScrollViewerItemsPresenter), new FrameworkPropertyMetadata(true));

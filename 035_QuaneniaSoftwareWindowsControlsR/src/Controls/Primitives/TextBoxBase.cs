@@ -16,7 +16,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives
 	/// <summary>
     /// Represents an editable text control with the text box look-and-feel.
     /// </summary>
-	public abstract class TextBoxBase : TextBox, ICommandSource, IRibbonControl, IKeyTipTarget, IVariantControl
+	public abstract class TextBoxBase : System.Windows.Controls.TextBox, ICommandSource, IRibbonControl, IKeyTipTarget, IVariantControl
 	{
 		#region Events
 

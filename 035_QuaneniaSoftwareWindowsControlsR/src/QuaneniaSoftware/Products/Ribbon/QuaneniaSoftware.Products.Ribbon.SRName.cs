@@ -42,6 +42,8 @@ namespace QuaneniaSoftware.Products.Ribbon {
 		UIScreenTipToggleMinimizationDownDescription,
 		UIScreenTipToggleMinimizationDownHeader,
 		UIScreenTipToggleMinimizationUpDescription,
-		UIScreenTipToggleMinimizationUpHeader
+		UIScreenTipToggleMinimizationUpHeader,
+		UIAddToQatTooltip,
+		UIRemoveFromQATTooltip
 	}
 }
