@@ -86,7 +86,7 @@ namespace com.esri.tool
         void History_HistoryChanged(object sender, AbstractShapeOperationState evt, AbstractShapeOperationState.OperationHistoryEvent operation)
         {
             // store last SetMaterial operation in history for rule testing
-            if (operation == AbstractShapeOperationState.OperationHistoryEvent.DONE && evt.Commit == AbstractShapeOperationState.CommitType.COMMIT && evt is UVWriter.SetMaterialState && !active)
+            if (operation == AbstractShapeOperationState.OperationHistoryEvent.DONE && evt.Commit == CommitType.COMMIT && evt is UVWriter.SetMaterialState && !active)
             {
                 lastSetMaterial = est.history.LastOperation;
             }
@@ -506,7 +506,7 @@ namespace com.esri.tool
                 // save selection when the tool was activated from a 3d tool operation
                 if (selectionShape != null)
                 {
-                    if (est.history.LastOperation != null && est.history.LastOperation.Commit == AbstractShapeOperationState.CommitType.COMMIT)
+                    if (est.history.LastOperation != null && est.history.LastOperation.Commit == CommitType.COMMIT)
                     {
                         bool cgaMat = false;
                         if (est.material != null)
