@@ -20,5 +20,8 @@ namespace QuaneniaSoftware.Windows.Data
 
 		/// <summary>Returns whether the value is a <see cref="System.Windows.Duration"/> with a time span of 0 or more.</summary>
 		public static bool ValidateDurationIsPositiveTimeSpan(object value) => value is System.Windows.Duration duration && duration.HasTimeSpan && duration.TimeSpan >= System.TimeSpan.Zero;
-	}
+	
+		/// <summary>Returns whether the value is a number at least the minimum.</summary>
+		public static bool ValidateDoubleIsGreaterThanOrEqual(object value, double minimum) => value is double number && number >= minimum;
+}
 }

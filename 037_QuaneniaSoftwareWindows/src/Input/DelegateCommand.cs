@@ -29,6 +29,9 @@ namespace QuaneniaSoftware.Windows.Input
 			remove { CommandManager.RequerySuggested -= value; }
 		}
 
+		/// <summary>Asks the command manager to requery the state of the commands.</summary>
+		public void RaiseCanExecuteChanged() => CommandManager.InvalidateRequerySuggested();
+
 		/// <summary>Returns whether the command can execute with the parameter.</summary>
 		public bool CanExecute(object parameter)
 		{

@@ -84,11 +84,14 @@ namespace QuaneniaSoftware.Windows.Interop
 			return new Point(dpi.DpiScaleX, dpi.DpiScaleY);
 		}
 
-		/// <summary>Sets the size of the element's window, in device-independent units.</summary>
-		public static void SetSize(Window window, double width, double height)
+		/// <summary>Sets the size of the element's window, in device-independent units; returns whether the size changed.</summary>
+		public static bool SetSize(Window window, double width, double height)
 		{
+			if (window.Width == width && window.Height == height)
+				return false;
 			window.Width = width;
 			window.Height = height;
+			return true;
 		}
 	}
 }

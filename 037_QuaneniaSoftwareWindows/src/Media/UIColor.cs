@@ -63,6 +63,9 @@ namespace QuaneniaSoftware.Windows.Media
 		}
 
 		/// <summary>Gets or sets the HSB brightness.</summary>
+		public double W3CBrightness => (this.R * 299.0 + this.G * 587.0 + this.B * 114.0) / 1000.0;
+
+		/// <summary>Gets or sets the HSB brightness.</summary>
 		public double HsbBrightness
 		{
 			get => Math.Max(this.red, Math.Max(this.green, this.blue));

@@ -23,10 +23,10 @@ namespace QuaneniaSoftware.Windows.Media
 				var node = queue.Dequeue();
 				if (!(node is System.Windows.Media.Visual || node is System.Windows.Media.Media3D.Visual3D))
 					continue;
-				var count = System.Windows.Media.VisualTreeHelper.GetChildrenCount(node);
+				var count = global::System.Windows.Media.VisualTreeHelper.GetChildrenCount(node);
 				for (int i = 0; i < count; i++)
 				{
-					var child = System.Windows.Media.VisualTreeHelper.GetChild(node, i);
+					var child = global::System.Windows.Media.VisualTreeHelper.GetChild(node, i);
 					if (type.IsInstanceOfType(child))
 						return child;
 					queue.Enqueue(child);
@@ -34,5 +34,53 @@ namespace QuaneniaSoftware.Windows.Media
 			}
 			return null;
 		}
-	}
+	
+		/// <summary>Returns the topmost ancestor of the element, through visual parents and, where there is none, logical ones.</summary>
+		public static DependencyObject GetRoot(DependencyObject obj)
+		{
+			DependencyObject root = obj;
+			for (DependencyObject current = obj; current != null; current = (current.IsVisual() ? global::System.Windows.Media.VisualTreeHelper.GetParent(current) : null) ?? LogicalTreeHelper.GetParent(current))
+				root = current;
+			return root;
+		}
+
+		/// <summary>Returns the element itself when it is of the type, else its nearest ancestor of the type.</summary>
+		public static DependencyObject GetCurrentOrAncestor(DependencyObject obj, System.Type type)
+		{
+			if (obj == null)
+				return null;
+			return type.IsInstanceOfType(obj) ? obj : GetAncestor(obj, type);
+		}
+
+		/// <summary>Returns whether the element is a visual or a 3-D visual.</summary>
+		public static bool IsVisual(DependencyObject obj) => obj.IsVisual();
+
+		/// <summary>Returns whether the keyboard focus is inside the element on its last tab stop (direction Next) or its
+		/// first (direction Previous), so that moving on would leave the element.</summary>
+		public static bool IsAtFocusEdgeWithin(UIElement element, System.Windows.Input.FocusNavigationDirection direction)
+		{
+			if (element == null || !element.IsKeyboardFocusWithin || !(System.Windows.Input.Keyboard.FocusedElement is DependencyObject focused))
+				return false;
+			var stops = new System.Collections.Generic.List<UIElement>();
+			CollectTabStops(element, stops);
+			if (stops.Count == 0)
+				return true;
+			UIElement edge = direction == System.Windows.Input.FocusNavigationDirection.Previous || direction == System.Windows.Input.FocusNavigationDirection.First ? stops[0] : stops[stops.Count - 1];
+			return edge == focused || edge.IsAncestorOf(focused);
+		}
+
+		private static void CollectTabStops(DependencyObject parent, System.Collections.Generic.List<UIElement> stops)
+		{
+			int count = global::System.Windows.Media.VisualTreeHelper.GetChildrenCount(parent);
+			for (int i = 0; i < count; i++)
+			{
+				if (!(global::System.Windows.Media.VisualTreeHelper.GetChild(parent, i) is UIElement child) || !child.IsVisible || !child.IsEnabled)
+					continue;
+				if (child.Focusable && System.Windows.Input.KeyboardNavigation.GetIsTabStop(child))
+					stops.Add(child);
+				else
+					CollectTabStops(child, stops);
+			}
+		}
+}
 }

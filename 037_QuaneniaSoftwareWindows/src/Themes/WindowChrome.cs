@@ -66,6 +66,21 @@ namespace QuaneniaSoftware.Windows.Themes
 		/// <summary>Gets or sets whether the window has a close button.</summary>
 		public bool HasCloseButton { get; set; } = true;
 
+		/// <summary>Gets or sets the key of the style of the chrome's window; <c>null</c> keeps the window's own.</summary>
+		public object StyleKey { get; set; }
+
+		/// <summary>Gets or sets how the title bar header is aligned.</summary>
+		public HorizontalAlignment TitleBarHeaderAlignment { get; set; }
+
+		/// <summary>Gets or sets the template of the title bar header.</summary>
+		public DataTemplate TitleBarHeaderTemplate { get; set; }
+
+		/// <summary>Gets or sets the share of the width that overflows which the title bar's left content may take.</summary>
+		public double TitleBarLeftContentMaxWidthOverflowPercentage { get; set; }
+
+		/// <summary>Gets or sets the template of the title bar's left content.</summary>
+		public DataTemplate TitleBarLeftContentTemplate { get; set; }
+
 		/// <summary>Gets or sets whether the window has a maximize button.</summary>
 		public bool HasMaximizeButton { get; set; } = true;
 

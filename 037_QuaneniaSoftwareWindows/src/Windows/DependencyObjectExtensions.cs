@@ -90,6 +90,19 @@ namespace QuaneniaSoftware.Windows
 		/// Animates the named double property of the element to <paramref name="toValue"/> over
 		/// <paramref name="durationSeconds"/>; a duration of 0 sets the value at once.
 		/// </summary>
+		public static void AnimateDoubleProperty(this FrameworkElement element, string propertyPath, double toValue, double durationSeconds, double beginTimeSeconds, System.Windows.Media.Animation.IEasingFunction easingFunction, double? fromValue)
+		{
+			if (element == null)
+				throw new ArgumentNullException(nameof(element));
+			var animation = new System.Windows.Media.Animation.DoubleAnimation(toValue, new Duration(TimeSpan.FromSeconds(durationSeconds))) { BeginTime = TimeSpan.FromSeconds(beginTimeSeconds), EasingFunction = easingFunction, From = fromValue };
+			System.Windows.Media.Animation.Storyboard.SetTarget(animation, element);
+			System.Windows.Media.Animation.Storyboard.SetTargetProperty(animation, new PropertyPath(propertyPath));
+			var storyboard = new System.Windows.Media.Animation.Storyboard();
+			storyboard.Children.Add(animation);
+			storyboard.Begin();
+		}
+
+		/// <summary>Animates the named double property.</summary>
 		public static void AnimateDoubleProperty(this FrameworkElement element, string propertyName, double toValue, double durationSeconds)
 		{
 			if (element == null)

@@ -9,6 +9,9 @@ namespace QuaneniaSoftware.Windows
 	public class PropertyChangedRoutedEventArgs<T> : RoutedEventArgs
 	{
 		/// <summary>Initializes a new instance for the routed event and the two values.</summary>
+		public PropertyChangedRoutedEventArgs(T oldValue, T newValue) : this(null, oldValue, newValue) { }
+
+		/// <summary>Initializes a new instance for the routed event and the two values.</summary>
 		public PropertyChangedRoutedEventArgs(RoutedEvent routedEvent, T oldValue, T newValue) : base(routedEvent)
 		{
 			this.OldValue = oldValue;
@@ -35,6 +38,9 @@ namespace QuaneniaSoftware.Windows
 	/// <typeparam name="T">The type of the property.</typeparam>
 	public class PropertyChangingRoutedEventArgs<T> : CancelRoutedEventArgs
 	{
+		/// <summary>Initializes a new instance for the routed event and the two values.</summary>
+		public PropertyChangingRoutedEventArgs(T oldValue, T newValue) : this(null, oldValue, newValue) { }
+
 		/// <summary>Initializes a new instance for the routed event and the two values.</summary>
 		public PropertyChangingRoutedEventArgs(RoutedEvent routedEvent, T oldValue, T newValue) : base(routedEvent)
 		{
