@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Core;
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Core.Interop;
 using ArcGIS.Desktop.Framework.Properties;
 
 namespace ArcGIS.Desktop.Framework
