@@ -84,36 +84,12 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>The configurations the application reads at start, in order (the core's first).</summary>
     public List<AddInEntry> AddInList => _addIns;
 
-    /// <summary>The add-in security level the administrator set (0 when none).</summary>
-    public int AdminSecurityLevel { get; set; }
-
-    /// <summary>The add-in security level the user set.</summary>
-    public int UserSecurityLevel { get; set; }
-
-    /// <summary>The add-in security level the running configuration asks for.</summary>
-    public int ConfigSecurityLevel { get; set; }
-
-    /// <summary>True when the administrator locked the add-in security level.</summary>
-    public bool BlockUserAddInOverrides { get; set; }
-
-    /// <summary>True when the performance meter may not be shown.</summary>
-    public bool BlockPerfMeter { get; set; }
-
-    /// <summary>True when the add-in tab is hidden.</summary>
-    public bool BlockAddInTab { get; set; }
-
-    /// <summary>True when the user may not customize the ribbon.</summary>
-    public bool BlockCustomizationDialog { get; set; }
-
     /// <summary>False when the administrator turned off the check for updates at start.</summary>
     public bool AdminCheckForUpdatesAtStartup
     {
       get => _adminCheckForUpdatesAtStarup;
       set => _adminCheckForUpdatesAtStarup = value;
     }
-
-    /// <summary>The running configuration's class; null when the application runs without one.</summary>
-    public ConfigurationManager ConfigurationManager { get; internal set; }
 
     /// <summary>The quick access toolbar's commands.</summary>
     internal List<QuickAccessItem> QuickAccessItems { get; set; }

@@ -98,5 +98,29 @@ namespace ArcGIS.Desktop.Framework
         ?? throw new System.TypeLoadException($"The class '{className}' of '{record.ID}' was not found.");
       return args == null || args.Length == 0 ? System.Activator.CreateInstance(type, true) : System.Activator.CreateInstance(type, args);
     }
+
+    /// <summary>The add-in security level the administrator set (0 when none).</summary>
+    public int AdminSecurityLevel { get; set; }
+
+    /// <summary>The add-in security level the user set.</summary>
+    public int UserSecurityLevel { get; set; }
+
+    /// <summary>The add-in security level the running configuration asks for.</summary>
+    public int ConfigSecurityLevel { get; set; }
+
+    /// <summary>True when the administrator locked the add-in security level.</summary>
+    public bool BlockUserAddInOverrides { get; set; }
+
+    /// <summary>True when the performance meter may not be shown.</summary>
+    public bool BlockPerfMeter { get; set; }
+
+    /// <summary>True when the add-in tab is hidden.</summary>
+    public bool BlockAddInTab { get; set; }
+
+    /// <summary>True when the user may not customize the ribbon.</summary>
+    public bool BlockCustomizationDialog { get; set; }
+
+    /// <summary>The running configuration's class; null when the application runs without one.</summary>
+    public ConfigurationManager ConfigurationManager { get; internal set; }
   }
 }
