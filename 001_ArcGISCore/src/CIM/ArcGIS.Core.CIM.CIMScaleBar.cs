@@ -729,9 +729,9 @@ namespace ArcGIS.Core.CIM
             // Units and ZeroPoint are geometry library objects. They are written by the
             // external-object helper, not as CIM objects, and are read back by
             // ProJsonUtils.TrySetExternalObjectMember.
-            JObjectExtensions.AddExternalObjectProperty(jObject, _json_property_units, _units, settings);
+            ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddExternalObjectProperty(jObject, _json_property_units, _units, settings);
             SharedJObjectExtensions.AddValueProperty(jObject, _json_property_useFractionCharacters, _useFractionCharacters, false, settings);
-            JObjectExtensions.AddExternalObjectProperty(jObject, _json_property_zeroPoint, _zeroPoint, settings);
+            ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddExternalObjectProperty(jObject, _json_property_zeroPoint, _zeroPoint, settings);
             SharedJObjectExtensions.AddValueProperty(jObject, _json_property_computeAtCenter, _computeAtCenter, false, settings);
             SharedJObjectExtensions.AddValueProperty(jObject, _json_property_displayFirstOutside, _displayFirstOutside, false, settings);
             SharedJObjectExtensions.AddValueProperty(jObject, _json_property_displayLastOutside, _displayLastOutside, false, settings);

@@ -203,7 +203,7 @@ namespace ArcGIS.Core.CIM
       _marginType = (UnitType)reader.ReadInt32();
       BinaryUtil.ReadUnit<Geometry.Unit>(ref _marginUnits, reader);
       _source = (AutoCameraSource)reader.ReadInt32();
-      _syncRotation = BinaryUtil.ReadVariantBool(reader, throwOnJaggedData: true);
+      _syncRotation = BinaryUtil.ReadVariantBool(reader);
     }
 
     internal override void Serialize(System.IO.BinaryWriter writer, bool writeCLSID = true)

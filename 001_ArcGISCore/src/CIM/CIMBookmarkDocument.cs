@@ -1,3 +1,4 @@
+using System.Diagnostics.CodeAnalysis;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;

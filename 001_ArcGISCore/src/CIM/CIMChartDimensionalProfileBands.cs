@@ -121,7 +121,7 @@ set
     /// </summary>
     public override string ToJson(JsonSerializationSettings settings = null) 
     {
-        return JsonUtils.ToJson<CIMChartDimensionalProfileBands>(this,settings);
+        return JsonUtils.ToJson(this,settings);
     }
     
     /// <summary>

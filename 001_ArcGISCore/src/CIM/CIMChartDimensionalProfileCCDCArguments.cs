@@ -167,7 +167,7 @@ set
     /// </summary>
     public override string ToJson(JsonSerializationSettings settings = null) 
     {
-        return JsonUtils.ToJson<CIMChartDimensionalProfileCCDCArguments>(this,settings);
+        return JsonUtils.ToJson(this,settings);
     }
     
     /// <summary>

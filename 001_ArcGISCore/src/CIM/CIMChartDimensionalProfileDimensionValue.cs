@@ -163,7 +163,7 @@ set
     /// </summary>
     public override string ToJson(JsonSerializationSettings settings = null) 
     {
-        return JsonUtils.ToJson<CIMChartDimensionalProfileDimensionValue>(this,settings);
+        return JsonUtils.ToJson(this,settings);
     }
     
     /// <summary>

@@ -140,7 +140,7 @@ set
     /// </summary>
     public override string ToJson(JsonSerializationSettings settings = null) 
     {
-        return JsonUtils.ToJson<CIMChartDimensionalProfileDimensionValues>(this,settings);
+        return JsonUtils.ToJson(this,settings);
     }
     
     /// <summary>

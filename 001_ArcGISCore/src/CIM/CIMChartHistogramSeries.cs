@@ -257,67 +257,67 @@ namespace ArcGIS.Core.CIM
 			{
 				// BinCount is assigned to the field directly, so loading raises no
 				// property-changed notifications. The other fields below are read the same way.
-				this._binCount = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<int>(reader);
+				this._binCount = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<int>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_ShowMean)
 			{
-				this._showMean = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<Boolean>(reader);
+				this._showMean = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<Boolean>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_ShowMedian)
 			{
-				this._showMedian = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<Boolean>(reader);
+				this._showMedian = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<Boolean>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_ShowStandardDeviation)
 			{
-				this._showStandardDeviation = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<Boolean>(reader);
+				this._showStandardDeviation = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<Boolean>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_FillSymbolProperties)
 			{
-				this._fillSymbolProperties = Shared.Internal.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartFillSymbolProperties>(reader);
+				this._fillSymbolProperties = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartFillSymbolProperties>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_MeanLineSymbolProperties)
 			{
-				this._meanLineSymbolProperties = Shared.Internal.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartLineSymbolProperties>(reader);
+				this._meanLineSymbolProperties = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartLineSymbolProperties>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_MedianLineSymbolProperties)
 			{
-				this._medianLineSymbolProperties = Shared.Internal.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartLineSymbolProperties>(reader);
+				this._medianLineSymbolProperties = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartLineSymbolProperties>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_StandardDeviationLineSymbolProperties)
 			{
-				this._standardDeviationLineSymbolProperties = Shared.Internal.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartLineSymbolProperties>(reader);
+				this._standardDeviationLineSymbolProperties = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartLineSymbolProperties>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_ShowComparisonDistribution)
 			{
-				this._showComparisonDistribution = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<Boolean>(reader);
+				this._showComparisonDistribution = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<Boolean>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_DataTransformationType)
 			{
-				this._dataTransformationType = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<ChartDataTransformationType>(reader);
+				this._dataTransformationType = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<ChartDataTransformationType>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_DataTransformationParameters)
 			{
-				this._dataTransformationParameters = Shared.Internal.CIM.XmlReaderExtensions.ReadCIMSimpleArrayElement<double>(reader);
+				this._dataTransformationParameters = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMSimpleArrayElement<double>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_DistributionLineSymbolProperties)
 			{
-				this._distributionLineSymbolProperties = Shared.Internal.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartLineSymbolProperties>(reader);
+				this._distributionLineSymbolProperties = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartLineSymbolProperties>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_CountField)
 			{
-				this._countField = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<String>(reader);
+				this._countField = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<String>(reader);
 				return true;
 			}
 			return false;

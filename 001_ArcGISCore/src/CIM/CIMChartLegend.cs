@@ -160,37 +160,37 @@ namespace ArcGIS.Core.CIM
 			{
 				// Assigns the field directly, so no property-changed notification is raised while
 				// loading.
-				this._visible = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<bool>(reader);
+				this._visible = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<bool>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_Title)
 			{
-				this._title = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
+				this._title = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_ShowTitle)
 			{
-				this._showTitle = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<bool>(reader);
+				this._showTitle = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<bool>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_Alignment)
 			{
-				this._alignment = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<ChartLegendAlignment>(reader);
+				this._alignment = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<ChartLegendAlignment>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_ValueFormat)
 			{
-				this._valueFormat = Shared.Internal.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
+				this._valueFormat = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<string>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_LegendText)
 			{
-				this._legendText = Shared.Internal.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartTextProperties>(reader);
+				this._legendText = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartTextProperties>(reader);
 				return true;
 			}
 			if (reader.Name == _xml_element_LegendTitle)
 			{
-				this._legendTitle = Shared.Internal.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartTextProperties>(reader);
+				this._legendTitle = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMElement<CIM.CIMChartTextProperties>(reader);
 				return true;
 			}
 			return false;

@@ -109,7 +109,7 @@ namespace ArcGIS.Core.CIM
       jObject.TrySetSimpleMember(_json_property_label, ref _label);
       jObject.TrySetSimpleMember(_json_property_description, ref _description);
       // The colour is overwritten directly, so a missing "color" replaces any colour already set.
-      _color = JObjectExtensions.TryGetCIMColorMember(jObject, _json_property_color, settings);
+      _color = ProJsonUtils.TryGetCIMColorMember(jObject, _json_property_color, settings);
     }
 
     public static CIMColorClassBreak FromJson(string json, JsonDeserializationSettings settings = null)

@@ -95,9 +95,9 @@ namespace ArcGIS.Core.CIM
     internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
     {
       base.Serialize(jObject, settings);
-      jObject.AddValueProperty<string>(_json_property_layerURI, _layerURI, true); 
+      jObject.AddValueProperty(_json_property_layerURI, _layerURI, true); 
       jObject.AddCIMObjectArrayProperty(_json_property_gridLines, _gridLines, settings); 
-      jObject.AddValueProperty<bool>(_json_property_useMapClipShape, _useMapClipShape,true, settings); 
+      jObject.AddValueProperty(_json_property_useMapClipShape, _useMapClipShape,true, settings); 
     }
  
     // JSON utilities.

@@ -14,6 +14,12 @@ namespace ArcGIS.Core.CIM
   /// </summary>
   public abstract class CIMDataConnection : CIMObject
   {
+    /// <summary>
+    /// Item element name of the string arrays that hold data connection paths (CIMMap.Layers and
+    /// the like).
+    /// </summary>
+    internal const string ElementName = "String";
+
 
         #region Xml Deserialization
         /// <summary>

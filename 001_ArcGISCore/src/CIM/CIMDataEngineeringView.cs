@@ -1,3 +1,4 @@
+using System.Diagnostics.CodeAnalysis;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal;

@@ -150,7 +150,7 @@ namespace ArcGIS.Core.CIM
             _boundValue = reader.ReadVariantArray();
             // A missing or unreadable flag is read as true here, while a newly constructed object
             // starts with false.
-            _allowMultiple = reader.ReadVariantBool(defaultValue: true);
+            _allowMultiple = reader.ReadVariantBool();
         }
         internal override void Serialize(BinaryWriter writer, bool writeCLSID = true)
         {

@@ -151,7 +151,7 @@ namespace ArcGIS.Core.CIM
       // The format is stored as a 32-bit integer, so the enum values must not be renumbered.
       _imageFormat = (esriImageFormat)reader.ReadInt32();
       // The default of true is the value used by the helper when the stored variant yields none.
-      _useTime = BinaryUtil.ReadVariantBool(reader, defaultBool: true);
+      _useTime = BinaryUtil.ReadVariantBool(reader);
     }
 
     /// <summary>

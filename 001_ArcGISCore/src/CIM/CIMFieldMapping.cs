@@ -17,6 +17,11 @@ namespace ArcGIS.Core.CIM
 
 public class CIMFieldMapping : CIMObject
 {
+    /// <summary>
+    /// Element name of one field mapping in an array (CIMMap.FieldMappings).
+    /// </summary>
+    internal const string ElementName = "CIMFieldMapping";
+
 
 	#region XML Element(s)
 	private const string _xml_element_SourceURI = "SourceURI";

@@ -127,7 +127,7 @@ namespace ArcGIS.Core.CIM
       ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_dataConnections, _dataConnections, settings);
       // Written as an external object property because the spatial reference lies outside the CIM
       // type hierarchy.
-      JObjectExtensions.AddExternalObjectProperty(jObject, _json_property_spatialReference, _spatialReference, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddExternalObjectProperty(jObject, _json_property_spatialReference, _spatialReference, settings);
       ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_metaData, _metaData, true);
     }
 

@@ -190,7 +190,7 @@ namespace ArcGIS.Core.CIM
       // A stored object that is not a CIMDataConnection becomes null here rather than throwing.
       _dataConnection = BinaryUtil.ReadCIMObject(reader) as CIMDataConnection;
       // The default of true is the value used by the helper when the stored variant yields none.
-      _snappable = BinaryUtil.ReadVariantBool(reader, defaultBool: true);
+      _snappable = BinaryUtil.ReadVariantBool(reader);
     }
 
     internal override void Serialize(BinaryWriter writer, bool writeCLSID = true)

@@ -73,8 +73,8 @@ namespace ArcGIS.Core.CIM
 			base.Deserialize(jObject, settings);
 			// Absent members keep the field's current value, so a fresh object falls back to its
 			// initializers.
-			jObject.TrySetEnumMember(_json_property_rule, out _rule);
-			jObject.TrySetSimpleMember(_json_property_width, out _width);
+			jObject.TrySetEnumMember(_json_property_rule, ref _rule);
+			jObject.TrySetSimpleMember(_json_property_width, ref _width);
 
 		}
 		public static new CIMGeometricEffectControlMeasureLine FromJson(string json, JsonDeserializationSettings settings = null)

@@ -105,10 +105,10 @@ namespace ArcGIS.Core.CIM
 		{
 			base.Deserialize(jObject, settings);
 			// Missing JSON members leave the constructor defaults in place.
-			jObject.TrySetSimpleMember(_json_property_beginCut, out _beginCut);
-			jObject.TrySetSimpleMember(_json_property_endCut, out _endCut);
-			jObject.TrySetSimpleMember(_json_property_middleCut, out _middleCut);
-			jObject.TrySetSimpleMember(_json_property_invert, out _invert);
+			jObject.TrySetSimpleMember(_json_property_beginCut, ref _beginCut);
+			jObject.TrySetSimpleMember(_json_property_endCut, ref _endCut);
+			jObject.TrySetSimpleMember(_json_property_middleCut, ref _middleCut);
+			jObject.TrySetSimpleMember(_json_property_invert, ref _invert);
 
 		}
 		public static new CIMGeometricEffectCut FromJson(string json, JsonDeserializationSettings settings = null)

@@ -117,12 +117,12 @@ namespace ArcGIS.Core.CIM
 		internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
-			jObject.TrySetSimpleMember(_json_property_customEndingOffset, out _customEndingOffset);
+			jObject.TrySetSimpleMember(_json_property_customEndingOffset, ref _customEndingOffset);
 			// If the member is absent the current template, possibly null, is kept.
-			jObject.TrySetSimpleArrayMember(_json_property_dashTemplate, out _dashTemplate);
-			jObject.TrySetEnumMember(_json_property_lineDashEnding, out _lineDashEnding);
-			jObject.TrySetSimpleMember(_json_property_offsetAlongLine, out _offsetAlongLine);
-			jObject.TrySetEnumMember(_json_property_controlPointEnding, out _controlPointEnding);
+			jObject.TrySetSimpleArrayMember(_json_property_dashTemplate, ref _dashTemplate);
+			jObject.TrySetEnumMember(_json_property_lineDashEnding, ref _lineDashEnding);
+			jObject.TrySetSimpleMember(_json_property_offsetAlongLine, ref _offsetAlongLine);
+			jObject.TrySetEnumMember(_json_property_controlPointEnding, ref _controlPointEnding);
 
 		}
 		public static new CIMGeometricEffectDashes FromJson(string json, JsonDeserializationSettings settings = null)

@@ -81,9 +81,9 @@ namespace ArcGIS.Core.CIM
 		{
 			base.Deserialize(jObject, settings);
 			// Enum members not present in the JSON leave the field unchanged.
-			jObject.TrySetEnumMember(_json_property_method, out _method);
-			jObject.TrySetEnumMember(_json_property_option, out _option);
-			jObject.TrySetSimpleMember(_json_property_width, out _width);
+			jObject.TrySetEnumMember(_json_property_method, ref _method);
+			jObject.TrySetEnumMember(_json_property_option, ref _option);
+			jObject.TrySetSimpleMember(_json_property_width, ref _width);
 
 		}
 		public static new CIMGeometricEffectDonut FromJson(string json, JsonDeserializationSettings settings = null)

@@ -53,7 +53,7 @@ namespace ArcGIS.Core.CIM
 		internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
-			jObject.TrySetEnumMember(_json_property_method, out _method);
+			jObject.TrySetEnumMember(_json_property_method, ref _method);
 		}
 		public static new CIMGeometricEffectEnclosingPolygon FromJson(string json, JsonDeserializationSettings settings = null)
 		{

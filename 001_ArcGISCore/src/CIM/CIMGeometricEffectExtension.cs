@@ -84,9 +84,9 @@ namespace ArcGIS.Core.CIM
 		{
 			base.Deserialize(jObject, settings);
 			// Absent members keep the values set by the initializers.
-			jObject.TrySetSimpleMember(_json_property_deflection, out _deflection);
-			jObject.TrySetEnumMember(_json_property_origin, out _origin);
-			jObject.TrySetSimpleMember(_json_property_length, out _length);
+			jObject.TrySetSimpleMember(_json_property_deflection, ref _deflection);
+			jObject.TrySetEnumMember(_json_property_origin, ref _origin);
+			jObject.TrySetSimpleMember(_json_property_length, ref _length);
 
 		}
 		public static new CIMGeometricEffectExtension FromJson(string json, JsonDeserializationSettings settings = null)

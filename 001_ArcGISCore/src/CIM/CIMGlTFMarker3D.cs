@@ -275,7 +275,7 @@ namespace ArcGIS.Core.CIM
       jObject.TrySetSimpleMember(_json_property_depth, ref _depth);
       // The tint colour is assigned directly rather than through a ref member, so a missing
       // "tintColor" replaces any existing colour with whatever TryGetCIMColorMember returns.
-      _tintColor = JObjectExtensions.TryGetCIMColorMember(jObject, _json_property_tintColor, settings);
+      _tintColor = ProJsonUtils.TryGetCIMColorMember(jObject, _json_property_tintColor, settings);
       jObject.TrySetSimpleMember(_json_property_isRestricted, ref _isRestricted);
       jObject.TrySetSimpleMember(_json_property_thumbnail, ref _thumbnail);
       jObject.TrySetSimpleMember(_json_property_useAnchorPoint, ref _useAnchorPoint);

@@ -163,7 +163,7 @@ namespace ArcGIS.Core.CIM
 		ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_distance, _distance, 5d, settings);
 
 		// Add external object properties.
-		JObjectExtensions.AddExternalObjectProperty(jObject, _json_property_distanceUnit, _distanceUnit, settings);
+		ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddExternalObjectProperty(jObject, _json_property_distanceUnit, _distanceUnit, settings);
 	  }	
 
 	  /// <summary>

@@ -386,7 +386,7 @@ namespace ArcGIS.Core.CIM
       json.FromJson<CIMKGPaths>(settings);
 
     public override string ToJson(JsonSerializationSettings settings = null) =>
-      JsonUtils.ToJson<CIMKGPaths>(this, settings);
+      JsonUtils.ToJson(this, settings);
 
     /// <summary>
     /// Cloning goes through the JSON round trip, so the copy holds new arrays rather than shared

@@ -88,7 +88,7 @@ namespace ArcGIS.Core.CIM
       json.FromJson<CIMKGRelationshipType>(settings);
 
     public override string ToJson(JsonSerializationSettings settings = null) =>
-      JsonUtils.ToJson<CIMKGRelationshipType>(this, settings);
+      JsonUtils.ToJson(this, settings);
 
     public CIMKGRelationshipType Clone() => ProJsonUtils.Clone<CIMKGRelationshipType>(this);
     #endregion

@@ -113,7 +113,7 @@ namespace ArcGIS.Core.CIM
       json.FromJson<CIMKGRelationshipTypeEndpoint>(settings);
 
     public override string ToJson(JsonSerializationSettings settings = null) =>
-      JsonUtils.ToJson<CIMKGRelationshipTypeEndpoint>(this, settings);
+      JsonUtils.ToJson(this, settings);
 
     public CIMKGRelationshipTypeEndpoint Clone() => ProJsonUtils.Clone<CIMKGRelationshipTypeEndpoint>(this);
     #endregion

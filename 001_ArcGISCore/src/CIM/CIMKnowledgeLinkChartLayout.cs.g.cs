@@ -131,7 +131,7 @@ namespace ArcGIS.Core.CIM
 		#endregion Constants
 
 		#region Serialize/Deserialize
-		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonSerializationSettings settings)
+		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonSerializationSettings settings)
 		{
 			base.Serialize(jObject, settings);
 			jObject[_json_property_algorithm] = _algorithm.ToString();
@@ -140,7 +140,7 @@ namespace ArcGIS.Core.CIM
 			jObject.AddValueProperty(_json_property_autoApply, _autoApply, false, settings);
 			jObject.AddValueProperty(_json_property_preserveExtent, _preserveExtent, false, settings);
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonDeserializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeSerializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetEnumMember(_json_property_algorithm, ref _algorithm);
@@ -152,11 +152,11 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMKnowledgeLinkChartLayout FromJson(string json, global::JsonDeserializationSettings settings = null)
+		public static CIMKnowledgeLinkChartLayout FromJson(string json, ArcGIS.Core.CIM.JsonDeSerializationSettings settings = null)
 		{
 			return json.FromJson<CIMKnowledgeLinkChartLayout>(settings);
 		}
-		public override string ToJson(global::JsonSerializationSettings settings = null)
+		public override string ToJson(ArcGIS.Core.CIM.JsonSerializationSettings settings = null)
 		{
 			return global::ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 		}

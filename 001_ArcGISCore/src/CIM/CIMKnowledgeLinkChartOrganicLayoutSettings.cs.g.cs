@@ -152,7 +152,7 @@ namespace ArcGIS.Core.CIM
 		#endregion Constants
 
 		#region Serialize/Deserialize
-		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonSerializationSettings settings)
+		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonSerializationSettings settings)
 		{
 			base.Serialize(jObject, settings);
 			jObject.AddValueProperty(_json_property_computationTimeBudget, _computationTimeBudget, 2D, settings);
@@ -162,7 +162,7 @@ namespace ArcGIS.Core.CIM
 			jObject.AddValueProperty(_json_property_autoComputeRepulsionRadius, _autoComputeRepulsionRadius, true, settings);
 			jObject.AddValueProperty(_json_property_repulsionRadiusMultiplier, _repulsionRadiusMultiplier, 1D, settings);
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonDeserializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeSerializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetSimpleMember(_json_property_computationTimeBudget, ref _computationTimeBudget);
@@ -175,11 +175,11 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMKnowledgeLinkChartOrganicLayoutSettings FromJson(string json, global::JsonDeserializationSettings settings = null)
+		public static CIMKnowledgeLinkChartOrganicLayoutSettings FromJson(string json, ArcGIS.Core.CIM.JsonDeSerializationSettings settings = null)
 		{
 			return json.FromJson<CIMKnowledgeLinkChartOrganicLayoutSettings>(settings);
 		}
-		public override string ToJson(global::JsonSerializationSettings settings = null)
+		public override string ToJson(ArcGIS.Core.CIM.JsonSerializationSettings settings = null)
 		{
 			return global::ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 		}

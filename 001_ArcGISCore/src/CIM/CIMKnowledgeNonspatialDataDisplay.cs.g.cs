@@ -44,12 +44,12 @@ namespace ArcGIS.Core.CIM
 		#endregion Constants
 
 		#region Serialize/Deserialize
-		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonSerializationSettings settings)
+		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonSerializationSettings settings)
 		{
 			base.Serialize(jObject, settings);
 			jObject[_json_property_mode] = _mode.ToString();
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonDeserializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeSerializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetEnumMember(_json_property_mode, ref _mode);
@@ -57,11 +57,11 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMKnowledgeNonspatialDataDisplay FromJson(string json, global::JsonDeserializationSettings settings = null)
+		public static CIMKnowledgeNonspatialDataDisplay FromJson(string json, ArcGIS.Core.CIM.JsonDeSerializationSettings settings = null)
 		{
 			return json.FromJson<CIMKnowledgeNonspatialDataDisplay>(settings);
 		}
-		public override string ToJson(global::JsonSerializationSettings settings = null)
+		public override string ToJson(ArcGIS.Core.CIM.JsonSerializationSettings settings = null)
 		{
 			return global::ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 		}

@@ -696,7 +696,7 @@ namespace ArcGIS.Core.CIM
       // This line assigns _selectionColor directly from the result of TryGetCIMColorMember. The
       // field therefore takes whatever that call returns, even when the property is absent, rather
       // than going through a TrySet call like the other members.
-      _selectionColor = JObjectExtensions.TryGetCIMColorMember(jObject, _json_property_selectionColor, settings);
+      _selectionColor = ProJsonUtils.TryGetCIMColorMember(jObject, _json_property_selectionColor, settings);
       JsonUtils.TrySetSimpleMember(jObject, _json_property_useSelectionColor, ref _useSelectionColor);
     }
     #endregion

@@ -404,15 +404,15 @@ namespace ArcGIS.Core.CIM
       // The third argument here is a flag, not a default value, unlike the typed calls below whose
       // third argument is the value the helper compares against.
       jObject.AddValueProperty(_json_property_graphMLURI, _graphMLURI, true);
-      jObject.AddValueProperty<bool>(_json_property_expanded, _expanded, false, settings);
-      jObject.AddValueProperty<bool>(_json_property_locked, _locked, false, settings);
+      jObject.AddValueProperty(_json_property_expanded, _expanded, false, settings);
+      jObject.AddValueProperty(_json_property_locked, _locked, false, settings);
       // The default passed for each value must match the field initializer: true for this flag,
       // false or 0 for the others. Otherwise a value that is omitted on write comes back as a
       // different value on read.
-      jObject.AddValueProperty<bool>(_json_property_interactiveLayoutMode, _interactiveLayoutMode, true, settings);
+      jObject.AddValueProperty(_json_property_interactiveLayoutMode, _interactiveLayoutMode, true, settings);
       jObject.AddCIMObjectProperty<CIMLinkChartViewport>(_json_property_viewport, _viewport, settings);
-      jObject.AddValueProperty<bool>(_json_property_filterByMinLinks, _filterByMinLinks, false, settings);
-      jObject.AddValueProperty<int>(_json_property_minLinks, _minLinks, 0, settings);
+      jObject.AddValueProperty(_json_property_filterByMinLinks, _filterByMinLinks, false, settings);
+      jObject.AddValueProperty(_json_property_minLinks, _minLinks, 0, settings);
       jObject.AddCIMObjectArrayProperty<CIMLinkChartFilterGroup>(_json_property_filterGroups, _filterGroups, settings);
     }
 

@@ -55,14 +55,14 @@ namespace ArcGIS.Core.CIM
 		#endregion Constants
 
 		#region Serialize/Deserialize
-		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonSerializationSettings settings)
+		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonSerializationSettings settings)
 		{
 			base.Serialize(jObject, settings);
 			// The trailing true argument is passed to AddValueProperty for this string;
 			// Deserialize leaves the field unchanged when the JSON property is absent.
 			jObject.AddValueProperty(_json_property_aggregationLayerURI, _aggregationLayerURI, true);
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, global::JsonDeserializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeSerializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetSimpleMember(_json_property_aggregationLayerURI, ref _aggregationLayerURI);
@@ -70,11 +70,11 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMLinkChartFeatureLayer FromJson(string json, global::JsonDeserializationSettings settings = null)
+		public static CIMLinkChartFeatureLayer FromJson(string json, ArcGIS.Core.CIM.JsonDeSerializationSettings settings = null)
 		{
 			return json.FromJson<CIMLinkChartFeatureLayer>(settings);
 		}
-		public override string ToJson(global::JsonSerializationSettings settings = null)
+		public override string ToJson(ArcGIS.Core.CIM.JsonSerializationSettings settings = null)
 		{
 			return global::ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 		}

@@ -135,20 +135,20 @@ namespace ArcGIS.Core.CIM
 			jObject.AddCIMObjectProperty(_json_property_currentTimeExtent, _currentTimeExtent, settings);
 			// The 0.0 passed here is the default for the defaulting helper; whether a zero
 			// interval is left out depends on the settings passed in.
-			jObject.AddValueProperty<double>(_json_property_defaultTimeInterval, _defaultTimeInterval, 0.0, settings);
+			jObject.AddValueProperty(_json_property_defaultTimeInterval, _defaultTimeInterval, 0.0, settings);
 			// Enum values are stored by name, and TrySetEnumMember reads them back by name, so
 			// renaming an enum member breaks existing JSON.
 			jObject[_json_property_defaultTimeIntervalUnits] = _defaultTimeIntervalUnits.ToString();
-			jObject.AddValueProperty<double>(_json_property_defaultTimeWindow, _defaultTimeWindow, 0.0, settings);
+			jObject.AddValueProperty(_json_property_defaultTimeWindow, _defaultTimeWindow, 0.0, settings);
 			jObject.AddCIMObjectProperty(_json_property_fullTimeExtent, _fullTimeExtent, settings);
 			jObject.AddCIMObjectProperty(_json_property_timeReference, _timeReference, settings);
 			jObject.AddCIMObjectProperty(_json_property_timeValue, _timeValue, settings);
-			jObject.AddValueProperty<bool>(_json_property_hasLiveData, _hasLiveData, false, settings);
+			jObject.AddValueProperty(_json_property_hasLiveData, _hasLiveData, false, settings);
 			// The relation is also stored as a name, unlike the binary form, which stores the
 			// integer value.
 			jObject[_json_property_timeRelation] = _timeRelation.ToString();
 			jObject.AddSimpleArrayProperty<double>(_json_property_uniqueTimes, _uniqueTimes);
-			jObject.AddValueProperty<bool>(_json_property_displayDatesInMapTimeZone, _displayDatesInMapTimeZone, false, settings);
+			jObject.AddValueProperty(_json_property_displayDatesInMapTimeZone, _displayDatesInMapTimeZone, false, settings);
 		}
 
 		/// <summary>

@@ -103,7 +103,7 @@ namespace ArcGIS.Core.CIM
       base.Deserialize(jObject, settings);
       // The field is assigned outright rather than through a ref, so the returned value replaces
       // whatever color was set before.
-      _color = JObjectExtensions.TryGetCIMColorMember(jObject, _json_property_color, settings);
+      _color = ProJsonUtils.TryGetCIMColorMember(jObject, _json_property_color, settings);
       jObject.TrySetEnumMember(_json_property_materialMode, ref _materialMode);
     }
 

@@ -159,7 +159,7 @@ namespace ArcGIS.Core.CIM
       jObject.TrySetSimpleMember(_json_property_width, ref _width);
       // The field is assigned outright, so the returned value replaces any color present before
       // Deserialize ran.
-      _color = JObjectExtensions.TryGetCIMColorMember(jObject, _json_property_color, settings);
+      _color = ProJsonUtils.TryGetCIMColorMember(jObject, _json_property_color, settings);
       jObject.TrySetSimpleMember(_json_property_thresholdAngle, ref _thresholdAngle);
       jObject.TrySetSimpleMember(_json_property_applyThresholdAngleToBothSidesOfFaces, ref _applyThresholdAngleToBothSidesOfFaces);
     }

@@ -446,7 +446,7 @@ namespace ArcGIS.Core.CIM
             // The colour is assigned directly from the helper rather than through a TrySet call,
             // so unlike the other members it is always overwritten by the result of
             // TryGetCIMColorMember.
-            _lineCasingsColor = JObjectExtensions.TryGetCIMColorMember(jObject, _json_property_lineCasingsColor, settings);
+            _lineCasingsColor = ProJsonUtils.TryGetCIMColorMember(jObject, _json_property_lineCasingsColor, settings);
             jObject.TrySetSimpleArrayMember<double>(_json_property_scaleFilters, ref _scaleFilters);
             jObject.TrySetSimpleMember<bool>(_json_property_useDerivedLineCasingsColor, ref _useDerivedLineCasingsColor);
             jObject.TrySetSimpleMember<bool>(_json_property_useLineCasings, ref _useLineCasings);

@@ -201,13 +201,21 @@ namespace ArcGIS.Core.CIM
         /// The method that raises the PropertyChanged event
         /// </summary>
         /// <param name="propertyName">The name of the property changed</param>
-        protected void RaisePropertyChanged(String propertyName)
+        protected void RaisePropertyChanged([System.Runtime.CompilerServices.CallerMemberName] String propertyName = null)
         {
             // Copying the delegate to a local keeps it from becoming null between the check and
             // the call if the last handler unsubscribes.
             PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
                 handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// Writes one member as an XML element (the form the CIM classes call from WriteXml).
+        /// </summary>
+        protected static void WriteElement<T>(System.Xml.XmlWriter writer, string name, T value)
+        {
+            writer.WriteElement(name, value);
         }
 
         #endregion

@@ -476,7 +476,7 @@ namespace ArcGIS.Core.CIM
         /// <returns>JSON string to serialized <see cref="T:CIMExtentIndicator" /></returns>
         public override string ToJson(JsonSerializationSettings settings = null)
         {
-            return JsonUtils.ToJson<CIMExtentIndicator>(this, settings);
+            return JsonUtils.ToJson(this, settings);
         }
 
         /// <summary>
@@ -700,7 +700,7 @@ namespace ArcGIS.Core.CIM
         /// <returns>JSON string to serialized <see cref="T:CIMExteriorTick" /></returns>
         public override string ToJson(JsonSerializationSettings settings = null)
         {
-            return JsonUtils.ToJson<CIMExteriorTick>(this, settings);
+            return JsonUtils.ToJson(this, settings);
         }
 
         /// <summary>

@@ -372,9 +372,9 @@ namespace ArcGIS.Core.CIM
       // reading a missing property keeps the initializer value, so a mismatch would silently
       // change a value across a round trip.
       SharedJObjectExtensions.AddValueProperty(jObject, _json_property_horizontalScale, _horizontalScale, 300d, settings);
-      JObjectExtensions.AddExternalObjectProperty(jObject, _json_property_horizontalScaleUnits, _horizontalScaleUnits, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddExternalObjectProperty(jObject, _json_property_horizontalScaleUnits, _horizontalScaleUnits, settings);
       SharedJObjectExtensions.AddValueProperty(jObject, _json_property_verticalScale, _verticalScale, 30d, settings);
-      JObjectExtensions.AddExternalObjectProperty(jObject, _json_property_verticalScaleUnits, _verticalScaleUnits, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddExternalObjectProperty(jObject, _json_property_verticalScaleUnits, _verticalScaleUnits, settings);
       SharedJObjectExtensions.AddValueProperty(jObject, _json_property_autoGridExtent, _autoGridExtent, true, settings);
       SharedJObjectExtensions.AddValueProperty(jObject, _json_property_yMin, _yMin, 0d, settings);
       SharedJObjectExtensions.AddValueProperty(jObject, _json_property_yMax, _yMax, 1000d, settings);

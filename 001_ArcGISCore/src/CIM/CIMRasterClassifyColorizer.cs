@@ -577,12 +577,12 @@ namespace ArcGIS.Core.CIM
       _minimumBreak = reader.ReadDouble();
       // Booleans use the variant-bool encoding on both sides; reading one with reader.ReadBoolean
       // would take the wrong number of bytes and misalign every later field.
-      _showClassGaps = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader, suppressJSONType: true);
-      _showInAscendingOrder = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader, suppressJSONType: true);
-      _useExclusionColor = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader, suppressJSONType: true);
+      _showClassGaps = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader);
+      _showInAscendingOrder = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader);
+      _useExclusionColor = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader);
       _numberFormat = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadCIMObject(reader) as CIMNumberFormat;
       _heading = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadString(reader, ArcGIS.Core.Internal.CIM.BinaryUtil.StringSizeType.CharacterCount);
-      _alwaysUpdateClassLabels = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader, suppressJSONType: true);
+      _alwaysUpdateClassLabels = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader);
     }
 
     /// <summary>

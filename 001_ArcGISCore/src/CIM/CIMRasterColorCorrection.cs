@@ -221,11 +221,11 @@ namespace ArcGIS.Core.CIM
             jObject[_json_property_colorMatchingMethod] = _colorMatchingMethod.ToString();
             // A false value matches the default and is left out, depending on the settings. It
             // still reads back as false because the field starts out false.
-            jObject.AddValueProperty<bool>(_json_property_needContrastAdjustment, _needContrastAdjustment, false, settings);
+            jObject.AddValueProperty(_json_property_needContrastAdjustment, _needContrastAdjustment, false, settings);
             jObject[_json_property_targetColorSurfaceType] = _targetColorSurfaceType.ToString();
             jObject.AddCIMObjectProperty(_json_property_targetColorRaster, _targetColorRaster, settings);
-            jObject.AddValueProperty<bool>(_json_property_userDefinedReference, _userDefinedReference, false, settings);
-            jObject.AddValueProperty<int>(_json_property_referenceOID, _referenceOID, -1, settings);
+            jObject.AddValueProperty(_json_property_userDefinedReference, _userDefinedReference, false, settings);
+            jObject.AddValueProperty(_json_property_referenceOID, _referenceOID, -1, settings);
         }
 
         /// <summary>

@@ -186,11 +186,11 @@ namespace ArcGIS.Core.CIM
             // The arrays are written without a default value to compare against, unlike the int
             // fields around them.
             jObject.AddCIMObjectArrayProperty(_json_property_colors, _colors, settings);
-            jObject.AddValueProperty<int>(_json_property_bandID, _bandID, -1, settings);
+            jObject.AddValueProperty(_json_property_bandID, _bandID, -1, settings);
             jObject.AddSimpleArrayProperty(_json_property_labels, _labels);
-            jObject.AddValueProperty<int>(_json_property_min, _min, 0, settings);
+            jObject.AddValueProperty(_json_property_min, _min, 0, settings);
             // A Max equal to 255 is treated as the default and may be left out of the JSON.
-            jObject.AddValueProperty<int>(_json_property_max, _max, 255, settings);
+            jObject.AddValueProperty(_json_property_max, _max, 255, settings);
             jObject.AddCIMObjectProperty(_json_property_numberFormat, _numberFormat, settings);
             jObject.AddSimpleArrayProperty(_json_property_values, _values);
         }

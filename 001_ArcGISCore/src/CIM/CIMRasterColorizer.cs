@@ -137,8 +137,8 @@ namespace ArcGIS.Core.CIM
         {
             base.Serialize(jObject, settings);
             jObject[_json_property_resamplingType] = _resamplingType.ToString();
-            jObject.AddValueProperty<int>(_json_property_contrast, _contrast, 0, settings);
-            jObject.AddValueProperty<int>(_json_property_brightness, _brightness, 0, settings);
+            jObject.AddValueProperty(_json_property_contrast, _contrast, 0, settings);
+            jObject.AddValueProperty(_json_property_brightness, _brightness, 0, settings);
             jObject.AddCIMObjectProperty(_json_property_noDataColor, _noDataColor, settings);
             // Name is added through a different overload with a true flag, unlike the typed int
             // overloads that take a default value.

@@ -83,8 +83,8 @@ namespace ArcGIS.Core.CIM
             base.Serialize(jObject, settings);
             // Both values are left out of the JSON when they are 0, and they read back as 0
             // because the fields start at 0.
-            jObject.AddValueProperty<int>(_json_property_rasterOID, _rasterOID, 0, settings);
-            jObject.AddValueProperty<int>(_json_property_colorizerIndex, _colorizerIndex, 0, settings);
+            jObject.AddValueProperty(_json_property_rasterOID, _rasterOID, 0, settings);
+            jObject.AddValueProperty(_json_property_colorizerIndex, _colorizerIndex, 0, settings);
         }
 
         internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)

@@ -132,9 +132,9 @@ namespace ArcGIS.Core.CIM
       base.Serialize(jObject, settings);
       // The default passed here (0.0) matches the field's implicit initial value. Keep the two
       // equal if either changes.
-      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty<double>(jObject, _json_property_height, _height, 0.0, settings);
+      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_height, _height, 0.0, settings);
       // The default of 1 mirrors the field initializer for StartPage.
-      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty<int>(jObject, _json_property_startPage, _startPage, 1, settings);
+      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_startPage, _startPage, 1, settings);
       Shared.Internal.CIM.SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_watermarks, _watermarks, settings);
     }
 

@@ -184,7 +184,7 @@ namespace ArcGIS.Core.CIM
       Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_mapMemberURI, _mapMemberURI, true);
       // False is passed as the default for UseSelectionSet, matching the bool field's initial
       // value.
-      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty<bool>(jObject, _json_property_useSelectionSet, _useSelectionSet, false, settings);
+      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_useSelectionSet, _useSelectionSet, false, settings);
     }
 
     internal override void Deserialize(Newtonsoft.Json.Linq.JObject jObject, JsonDeserializationSettings settings)

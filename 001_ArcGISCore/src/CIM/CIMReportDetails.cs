@@ -202,13 +202,13 @@ namespace ArcGIS.Core.CIM
     {
       base.Serialize(jObject, settings);
       // The default 1 matches the field initializer for _columns.
-      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty<int>(jObject, _json_property_columns, _columns, 1, settings);
+      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_columns, _columns, 1, settings);
       Shared.Internal.CIM.SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_rowBackgroundColors, _rowBackgroundColors, settings);
       // The default 0 matches the implicit initial value of _rowBackgroundCount.
-      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty<int>(jObject, _json_property_rowBackgroundCount, _rowBackgroundCount, 0, settings);
-      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty<bool>(jObject, _json_property_keepRecordTogether, _keepRecordTogether, false, settings);
+      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_rowBackgroundCount, _rowBackgroundCount, 0, settings);
+      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_keepRecordTogether, _keepRecordTogether, false, settings);
       // The default 0.2 must equal the _columnGap initializer, or defaults would not round-trip.
-      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty<double>(jObject, _json_property_columnGap, _columnGap, 0.2, settings);
+      Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_columnGap, _columnGap, 0.2, settings);
       // The column direction is always written as its enum name, with no default check. For
       // example, DownAcross is written as "DownAcross", not as a number.
       jObject[_json_property_columnDirection] = _columnDirection.ToString();

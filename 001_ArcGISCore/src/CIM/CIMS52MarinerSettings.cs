@@ -339,23 +339,23 @@ namespace ArcGIS.Core.CIM
 			base.Serialize(jObject, settings);
 			jObject[_json_property_areaSymbolizationType] = _areaSymbolizationType.ToString();
 			jObject[_json_property_colorScheme] = _colorScheme.ToString();
-			jObject.AddValueProperty<bool>(_json_property_showDataQuality, _showDataQuality, false, settings);
-			jObject.AddValueProperty<double>(_json_property_deepContour, _deepContour, 30.0, settings);
-			jObject.AddValueProperty<bool>(_json_property_showDisplayBase, _showDisplayBase, true, settings);
-			jObject.AddValueProperty<bool>(_json_property_showOtherDisplay, _showOtherDisplay, true, settings);
-			jObject.AddValueProperty<bool>(_json_property_showStandardDisplay, _showStandardDisplay, true, settings);
+			jObject.AddValueProperty(_json_property_showDataQuality, _showDataQuality, false, settings);
+			jObject.AddValueProperty(_json_property_deepContour, _deepContour, 30.0, settings);
+			jObject.AddValueProperty(_json_property_showDisplayBase, _showDisplayBase, true, settings);
+			jObject.AddValueProperty(_json_property_showOtherDisplay, _showOtherDisplay, true, settings);
+			jObject.AddValueProperty(_json_property_showStandardDisplay, _showStandardDisplay, true, settings);
 			jObject[_json_property_depthDisplayUnits] = _depthDisplayUnits.ToString();
-			jObject.AddValueProperty<bool>(_json_property_showNOBJNM, _showNOBJNM, true, settings);
-			jObject.AddValueProperty<bool>(_json_property_honorSCAMIN, _honorSCAMIN, true, settings);
-			jObject.AddValueProperty<bool>(_json_property_showIsolatedDangers, _showIsolatedDangers, false, settings);
-			jObject.AddValueProperty<bool>(_json_property_labelContours, _labelContours, true, settings);
-			jObject.AddValueProperty<bool>(_json_property_labelSafetyContours, _labelSafetyContours, true, settings);
-			jObject.AddValueProperty<bool>(_json_property_showLowAccuracy, _showLowAccuracy, true, settings);
+			jObject.AddValueProperty(_json_property_showNOBJNM, _showNOBJNM, true, settings);
+			jObject.AddValueProperty(_json_property_honorSCAMIN, _honorSCAMIN, true, settings);
+			jObject.AddValueProperty(_json_property_showIsolatedDangers, _showIsolatedDangers, false, settings);
+			jObject.AddValueProperty(_json_property_labelContours, _labelContours, true, settings);
+			jObject.AddValueProperty(_json_property_labelSafetyContours, _labelSafetyContours, true, settings);
+			jObject.AddValueProperty(_json_property_showLowAccuracy, _showLowAccuracy, true, settings);
 			jObject[_json_property_pointSymbolizationType] = _pointSymbolizationType.ToString();
-			jObject.AddValueProperty<double>(_json_property_safetyContour, _safetyContour, 30.0, settings);
-			jObject.AddValueProperty<double>(_json_property_shallowContour, _shallowContour, 2.0, settings);
-			jObject.AddValueProperty<bool>(_json_property_showShallowDepthPattern, _showShallowDepthPattern, false, settings);
-			jObject.AddValueProperty<bool>(_json_property_showTwoDepthShades, _showTwoDepthShades, true, settings);
+			jObject.AddValueProperty(_json_property_safetyContour, _safetyContour, 30.0, settings);
+			jObject.AddValueProperty(_json_property_shallowContour, _shallowContour, 2.0, settings);
+			jObject.AddValueProperty(_json_property_showShallowDepthPattern, _showShallowDepthPattern, false, settings);
+			jObject.AddValueProperty(_json_property_showTwoDepthShades, _showTwoDepthShades, true, settings);
 		}
 
 		/// <summary>
@@ -443,24 +443,24 @@ namespace ArcGIS.Core.CIM
 			// The defaultValue passed here is true for every flag, including the ones whose field
 			// initializer is false (ShowDataQuality, ShowIsolatedDangers,
 			// ShowShallowDepthPattern).
-			this._showDataQuality = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
+			this._showDataQuality = BinaryUtil.ReadVariantBool(reader);
 			// Depths are stored as 8-byte doubles, matching writer.Write(double) in Serialize.
 			this._deepContour = reader.ReadDouble();
-			this._showDisplayBase = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
-			this._showOtherDisplay = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
-			this._showStandardDisplay = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
+			this._showDisplayBase = BinaryUtil.ReadVariantBool(reader);
+			this._showOtherDisplay = BinaryUtil.ReadVariantBool(reader);
+			this._showStandardDisplay = BinaryUtil.ReadVariantBool(reader);
 			this._depthDisplayUnits = (S52DepthDisplayUnits)reader.ReadInt32();
-			this._showNOBJNM = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
-			this._honorSCAMIN = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
-			this._showIsolatedDangers = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
-			this._labelContours = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
-			this._labelSafetyContours = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
-			this._showLowAccuracy = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
+			this._showNOBJNM = BinaryUtil.ReadVariantBool(reader);
+			this._honorSCAMIN = BinaryUtil.ReadVariantBool(reader);
+			this._showIsolatedDangers = BinaryUtil.ReadVariantBool(reader);
+			this._labelContours = BinaryUtil.ReadVariantBool(reader);
+			this._labelSafetyContours = BinaryUtil.ReadVariantBool(reader);
+			this._showLowAccuracy = BinaryUtil.ReadVariantBool(reader);
 			this._pointSymbolizationType = (S52PointSymbolizationType)reader.ReadInt32();
 			this._safetyContour = reader.ReadDouble();
 			this._shallowContour = reader.ReadDouble();
-			this._showShallowDepthPattern = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
-			this._showTwoDepthShades = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
+			this._showShallowDepthPattern = BinaryUtil.ReadVariantBool(reader);
+			this._showTwoDepthShades = BinaryUtil.ReadVariantBool(reader);
 		}
 
 		/// <summary>

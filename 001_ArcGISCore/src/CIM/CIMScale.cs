@@ -73,9 +73,9 @@ namespace ArcGIS.Core.CIM
 			base.Serialize(jObject, settings);
 			// The 0.0 given here is the default handed to the helper, which together with the
 			// settings decides whether a zero scale is written.
-			jObject.AddValueProperty<double>(_json_property_value, _value, 0.0, settings);
+			jObject.AddValueProperty(_json_property_value, _value, 0.0, settings);
 			// The alias is added with a flag and without settings, unlike the double value above.
-			jObject.AddValueProperty<string>(_json_property_alias, _alias, true);
+			jObject.AddValueProperty(_json_property_alias, _alias, true);
 		}
 
 		/// <summary>

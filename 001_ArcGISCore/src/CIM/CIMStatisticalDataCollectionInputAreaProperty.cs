@@ -107,7 +107,7 @@ namespace ArcGIS.Core.CIM
       
       // AreaUnit is not a CIM object, so it is written as an external object, and Deserialize
       // reads it back the same way.
-      JObjectExtensions.AddExternalObjectProperty(jObject, _json_property_units, _units, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddExternalObjectProperty(jObject, _json_property_units, _units, settings);
     }
 
     /// <summary>

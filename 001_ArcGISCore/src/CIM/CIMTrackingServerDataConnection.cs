@@ -442,7 +442,7 @@ namespace ArcGIS.Core.CIM
 			_datasetType = (esriDatasetType)BinaryUtil.TranslateNativeEnumValue(reader.ReadInt32(), typeof(esriDatasetType));
 			// AutoPurge uses a variant bool encoding rather than a single byte, so it must be read
 			// with the matching helper.
-			_autoPurge = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
+			_autoPurge = BinaryUtil.ReadVariantBool(reader);
 			_purgeThreshold = reader.ReadInt32();
 			_purgePercentage = reader.ReadDouble();
 			_keepPerTrack = reader.ReadInt32();

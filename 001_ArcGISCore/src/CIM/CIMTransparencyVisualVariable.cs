@@ -302,8 +302,8 @@ namespace ArcGIS.Core.CIM
         BinaryUtil.WriteGuid(CLSID, writer);
       base.Serialize(writer, false);
       BinaryUtil.WriteString(_field, writer, BinaryUtil.StringSizeType.CharacterCount);
-      BinaryUtil.WriteSimpleArray<double>(_transparencyValues, writer);
-      BinaryUtil.WriteSimpleArray<double>(_dataValues, writer);
+      BinaryUtil.WriteSimpleArray(_transparencyValues, writer);
+      BinaryUtil.WriteSimpleArray(_dataValues, writer);
       BinaryUtil.WriteString(_normalizationField, writer, BinaryUtil.StringSizeType.CharacterCount);
       // Written as a raw 8-byte double, matching reader.ReadDouble in Deserialize.
       writer.Write(_normalizationTotal);

@@ -155,7 +155,7 @@ namespace ArcGIS.Core.CIM
       if (writeCLSID)
         BinaryUtil.WriteGuid(CLSID, writer);
       base.Serialize(writer, false);
-      BinaryUtil.WriteSimpleArray<string>(_fieldValues, writer);
+      BinaryUtil.WriteSimpleArray(_fieldValues, writer);
     }
 
     #endregion

@@ -194,7 +194,7 @@ namespace ArcGIS.Core.CIM
 		} 
 		public override string ToJson(JsonSerializationSettings settings = null) 
 		{ 
-			return JsonUtils.ToJson<CIMViewKeyframe>(this, settings); 
+			return JsonUtils.ToJson(this, settings); 
 		} 
 		/// <summary>
 		/// The copy is made through a serialization round trip, so only members that the
@@ -491,7 +491,7 @@ namespace ArcGIS.Core.CIM
 		} 
 		public override string ToJson(JsonSerializationSettings settings = null) 
 		{ 
-			return JsonUtils.ToJson<CIMViewTrack>(this, settings); 
+			return JsonUtils.ToJson(this, settings); 
 		} 
 		/// <summary>
 		/// Deep copy through serialization; keyframes and screen graphics come back as new objects,

@@ -174,7 +174,7 @@ namespace ArcGIS.Core.CIM
 
 		public override string ToJson(JsonSerializationSettings settings = default)
 		{
-			return JsonUtils.ToJson<CIMVoxelLighting>(this, settings);
+			return JsonUtils.ToJson(this, settings);
 		}
 
 		public CIMVoxelLighting Clone()

@@ -195,7 +195,7 @@ namespace ArcGIS.Core.CIM
 
 		public override string ToJson(JsonSerializationSettings settings = default)
 		{
-			return JsonUtils.ToJson<CIMVoxelPlane>(this, settings);
+			return JsonUtils.ToJson(this, settings);
 		}
 
 		public CIMVoxelPlane Clone()

@@ -118,7 +118,7 @@ namespace ArcGIS.Core.CIM
 
 		public override string ToJson(JsonSerializationSettings settings = default)
 		{
-			return JsonUtils.ToJson<CIMVoxelRangeValueFilter>(this, settings);
+			return JsonUtils.ToJson(this, settings);
 		}
 
 		public CIMVoxelRangeValueFilter Clone()

@@ -482,19 +482,19 @@ namespace ArcGIS.Core.CIM
             _maxLabel = BinaryUtil.ReadString(reader, BinaryUtil.StringSizeType.CharacterCount);
             // A variant bool is read, not a single byte, matching WriteVariantBool on the write
             // side; a null variant is reported as a warning instead of raising an error.
-            _isDataFilterEnabled = BinaryUtil.ReadVariantBool(reader, warnIfNull: true);
+            _isDataFilterEnabled = BinaryUtil.ReadVariantBool(reader);
             _dataFilterMin = reader.ReadDouble();
             _dataFilterMax = reader.ReadDouble();
             _colorRangeMin = reader.ReadDouble();
             _colorRangeMax = reader.ReadDouble();
-            _useTransparencyStops = BinaryUtil.ReadVariantBool(reader, warnIfNull: true);
+            _useTransparencyStops = BinaryUtil.ReadVariantBool(reader);
             _transparencyStopPositions = BinaryUtil.ReadDoubleArray(reader);
             _transparencyStopValues = BinaryUtil.ReadDoubleArray(reader);
             _heading = BinaryUtil.ReadString(reader, BinaryUtil.StringSizeType.CharacterCount);
             // Mirrors the Int32 written by Serialize; any integer is accepted, including one that
             // matches no named member.
             _interpolation = (VoxelInterpolationMode) reader.ReadInt32();
-            _showFullDataRange = BinaryUtil.ReadVariantBool(reader, warnIfNull: true);
+            _showFullDataRange = BinaryUtil.ReadVariantBool(reader);
             // As with the color ramp, a stored object of another type becomes null here.
             _numberFormat = BinaryUtil.ReadCIMObject(reader) as CIMNumberFormat;
         }

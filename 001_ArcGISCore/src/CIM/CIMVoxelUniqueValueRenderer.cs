@@ -287,12 +287,12 @@ namespace ArcGIS.Core.CIM
       // The same holds for the CIMColor below.
       _colorRamp = BinaryUtil.ReadCIMObject(reader) as CIMColorRamp;
       _heading = BinaryUtil.ReadString(reader, BinaryUtil.StringSizeType.CharacterCount);
-      _useDefaultColor = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
+      _useDefaultColor = BinaryUtil.ReadVariantBool(reader);
       _defaultColor = BinaryUtil.ReadCIMObject(reader) as CIMColor;
       _defaultLabel = BinaryUtil.ReadString(reader, BinaryUtil.StringSizeType.CharacterCount);
       _defaultDescription = BinaryUtil.ReadString(reader, BinaryUtil.StringSizeType.CharacterCount);
       _unlistedValues = BinaryUtil.ReadIntArray(reader);
-      _showClassVisibility = BinaryUtil.ReadVariantBool(reader, defaultValue: true);
+      _showClassVisibility = BinaryUtil.ReadVariantBool(reader);
     }
     internal override void Serialize(System.IO.BinaryWriter writer, bool writeCLSID = true)
     {

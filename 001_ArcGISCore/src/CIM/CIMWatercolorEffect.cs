@@ -195,9 +195,9 @@ namespace ArcGIS.Core.CIM
 
       // Members of this class
 
-      jObject.AddValueProperty<double>(_json_property_marginWidth, _marginWidth, 0.1, settings);
-      jObject.AddValueProperty<double>(_json_property_marginGradient, _marginGradient, 0.5, settings);
-      jObject.AddValueProperty<bool>(_json_property_drawMarginOutlines, _drawMarginOutlines, true, settings);
+      jObject.AddValueProperty(_json_property_marginWidth, _marginWidth, 0.1, settings);
+      jObject.AddValueProperty(_json_property_marginGradient, _marginGradient, 0.5, settings);
+      jObject.AddValueProperty(_json_property_drawMarginOutlines, _drawMarginOutlines, true, settings);
       jObject.AddCIMObjectProperty(_json_property_backgroundColor, _backgroundColor, settings);
     }
 
@@ -234,7 +234,7 @@ namespace ArcGIS.Core.CIM
 
     public override string ToJson(JsonSerializationSettings settings = null)
     {
-      return JsonUtils.ToJson<CIMWatercolorEffect>(this, settings);
+      return JsonUtils.ToJson(this, settings);
     }
 
     /// <summary>

@@ -123,8 +123,8 @@ namespace ArcGIS.Core.CIM
 
       // Members of this class
 
-      jObject.AddValueProperty<bool>(_json_property_isActive, _isActive, false, settings);
-      jObject.AddValueProperty<int>(_json_property_seed, _seed, 0, settings);
+      jObject.AddValueProperty(_json_property_isActive, _isActive, false, settings);
+      jObject.AddValueProperty(_json_property_seed, _seed, 0, settings);
     }
 
     #endregion

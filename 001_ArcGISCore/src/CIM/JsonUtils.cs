@@ -75,6 +75,14 @@ namespace ArcGIS.Core.CIM
             return XmlUtil.DeserializeXML<T>(XmlUtil.SerializeCartoXObject(objectToClone), false);
         }
 
+        /// <summary>
+        /// Deep-copies the object as its own type (the form the CIM classes call: Clone(this)).
+        /// </summary>
+        public static T Clone<T>(this T objectToClone) where T : CIMObject
+        {
+            return Clone<T>((CIMObject)objectToClone);
+        }
+
         #endregion
 
         #region Name utils

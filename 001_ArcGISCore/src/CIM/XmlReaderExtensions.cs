@@ -8,6 +8,13 @@ using System.Linq;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 
+using EnvelopeBuilder = ArcGIS.Core.Geometry.EnvelopeBuilder;
+using PolylineBuilder = ArcGIS.Core.Geometry.PolylineBuilder;
+using PolygonBuilder = ArcGIS.Core.Geometry.PolygonBuilder;
+using MultipointBuilder = ArcGIS.Core.Geometry.MultipointBuilder;
+using MultipatchBuilder = ArcGIS.Core.Geometry.MultipatchBuilder;
+using MapPointBuilder = ArcGIS.Core.Geometry.MapPointBuilder;
+using GeometryBagBuilder = ArcGIS.Core.Geometry.GeometryBagBuilder;
 namespace ArcGIS.Core.CIM
 {
 	static class XmlReaderExtensions

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal;

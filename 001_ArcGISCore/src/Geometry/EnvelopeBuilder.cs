@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry.Exceptions;
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
@@ -302,7 +303,7 @@ namespace ArcGIS.Core.Geometry
     /// <param name="esriShapeBuffer">The Esri shape representing the geometry. Also see <see cref="ArcGIS.Core.Geometry.GeometryEngine.QueryEsriShape"/></param>
     /// <param name="spatialReference">The spatial reference. If null, defaults to the specified geometry's spatial reference.</param>
     /// <returns>The newly created envelope geometry.</returns>
-    /// <exception cref="T:ArcGIS.Core.Geometry.GeometryObjectException">Thrown if the geometry cannot be created, for example if the geometry is invalid or if the buffer corrupt or not recognized</exception>
+    /// <exception cref="T:ArcGIS.Core.Geometry.Exceptions.GeometryObjectException">Thrown if the geometry cannot be created, for example if the geometry is invalid or if the buffer corrupt or not recognized</exception>
     public static Envelope FromEsriShape(byte[] esriShapeBuffer, SpatialReference spatialReference = null)
     {
         // The buffer is read as a polygon and only its extent is returned, so the vertices are
@@ -326,7 +327,7 @@ namespace ArcGIS.Core.Geometry
     /// <summary>
     ///Initializes the envelope with minimum and maximum coordinates NaN.
     /// </summary>
-    /// <exception cref="T:ArcGIS.Core.Geometry.GeometryException">Thrown if an envelope internal exception is encountered.</exception>
+    /// <exception cref="T:ArcGIS.Core.Geometry.Exceptions.GeometryException">Thrown if an envelope internal exception is encountered.</exception>
     /// <remarks>Use SetEmpty to initialize the geometry to 'None' state. If SetEmpty is called after setting the geometry value, the query to determine the geometry type will always return 'None'.</remarks>
     public override void SetEmpty()
     {
@@ -702,8 +703,8 @@ namespace ArcGIS.Core.Geometry
     /// <param name="dy">Expansion factor along y axis. If asRatio is true, then the specified expansion is applied as a ratio of the envelope's height. If asRatio is false, the envelope is expanded by dy above and below, where negative values are allowed for contracting the envelope. If the resulting height is negative, the envelope is set inside-out. </param>
     /// <param name="asRatio">If True, multiply width by dx and height by dy. If False, expand envelope by dx and dy.</param>
     /// <exception cref="T:System.ArgumentException">Thrown if envelope is empty.</exception>
-    /// <exception cref="T:ArcGIS.Core.Geometry.GeometryObjectException">Thrown if the geometry is empty or of the wrong geometry type</exception>
-    /// <exception cref="T:ArcGIS.Core.Geometry.GeometryException">Thrown if an envelope internal exception is encountered.</exception>
+    /// <exception cref="T:ArcGIS.Core.Geometry.Exceptions.GeometryObjectException">Thrown if the geometry is empty or of the wrong geometry type</exception>
+    /// <exception cref="T:ArcGIS.Core.Geometry.Exceptions.GeometryException">Thrown if an envelope internal exception is encountered.</exception>
     public void Expand(double dx, double dy, bool asRatio)
     {
       ValidateThread();
@@ -728,8 +729,8 @@ namespace ArcGIS.Core.Geometry
     /// <param name="dz">Expansion factor along z axis. If asRatio is true, then the specified expansion is applied as a ratio of the envelope's depth. If asRatio is false, the envelope is expanded by dz in front and behind, where negative values are allowed for contracting the envelope. If the resulting depth is negative, the envelope is set inside-out.</param>
     /// <param name="asRatio">If True, multiply width by dx and height by dy and depth by dz. If False, expand envelope by dx and dy and dz.</param>
     /// <exception cref="T:System.ArgumentException">Thrown if envelope is empty.</exception>
-    /// <exception cref="T:ArcGIS.Core.Geometry.GeometryObjectException">Thrown if the geometry is empty or of the wrong geometry type</exception>
-    /// <exception cref="T:ArcGIS.Core.Geometry.GeometryException">Thrown if an envelope internal exception is encountered.</exception>
+    /// <exception cref="T:ArcGIS.Core.Geometry.Exceptions.GeometryObjectException">Thrown if the geometry is empty or of the wrong geometry type</exception>
+    /// <exception cref="T:ArcGIS.Core.Geometry.Exceptions.GeometryException">Thrown if an envelope internal exception is encountered.</exception>
     public void Expand(double dx, double dy, double dz, bool asRatio)
     {
       ValidateThread();
@@ -788,7 +789,7 @@ namespace ArcGIS.Core.Geometry
     /// <summary>
     /// Converts the builder representation object to an instance of the corresponding immutable class.
     /// </summary>
-    /// <exception cref="T:ArcGIS.Core.Geometry.GeometryObjectException">Thrown if the geometry is empty or of the wrong geometry type</exception>
+    /// <exception cref="T:ArcGIS.Core.Geometry.Exceptions.GeometryObjectException">Thrown if the geometry is empty or of the wrong geometry type</exception>
     /// <remarks>Use this method when you want to discard the mutable builder and get a non-mutable geometry object.</remarks>
     public override Envelope ToGeometry()
     {

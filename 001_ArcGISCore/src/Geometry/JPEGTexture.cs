@@ -1,3 +1,4 @@
+using ArcGIS.Core.Graphics;
 using System;
 
 namespace ArcGIS.Core.Geometry

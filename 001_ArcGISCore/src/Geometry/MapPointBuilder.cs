@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry.Exceptions;
 using System.ComponentModel;
 using System;
 using System.Runtime.InteropServices;

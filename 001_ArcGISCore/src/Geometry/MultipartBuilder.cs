@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry.Exceptions;
 namespace ArcGIS.Core.Geometry
 {
   using global::System;

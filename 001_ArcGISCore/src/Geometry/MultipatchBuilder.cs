@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry.Exceptions;
 using System;
 using System.ComponentModel;
 using System.Linq;

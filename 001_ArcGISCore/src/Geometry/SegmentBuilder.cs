@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry.Exceptions;
 using System;
 using System.Collections.Generic;
 using ArcGIS.Core.Internal;

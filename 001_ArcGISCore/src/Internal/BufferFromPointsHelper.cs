@@ -207,7 +207,7 @@ namespace ArcGIS.Core.Internal
 			if (listMapPoint != null)
 			{
 				if (listMapPoint[index] == null)
-					throw new ArcGIS.Core.Geometry.NullGeometryObjectException();
+					throw new ArcGIS.Core.Geometry.Exceptions.NullGeometryObjectException();
 				return (Coordinate)listMapPoint[index];
 			}
 			return Coordinate.CreateDefault();

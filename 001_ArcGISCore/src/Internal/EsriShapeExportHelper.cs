@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry.Exceptions;
 using ArcGIS.Core.Geometry;
 using System.Collections.Generic;
 using System.IO;

@@ -7,7 +7,7 @@ using ArcGIS.Core.Geometry;
 
 using GT = ArcGIS.Core.Geometry.GeometryType;
 using RES = ArcGIS.Core.Geometry.GeometryResources;
-using EX = ArcGIS.Core.Geometry.GeometryObjectException;
+using EX = ArcGIS.Core.Geometry.Exceptions.GeometryObjectException;
 using G = ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Core.Internal

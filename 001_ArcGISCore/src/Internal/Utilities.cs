@@ -8,6 +8,15 @@ using ArcGIS.Core.Internal.Geometry;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
+using EnvelopeBuilder = ArcGIS.Core.Geometry.EnvelopeBuilder;
+using PolylineBuilder = ArcGIS.Core.Geometry.PolylineBuilder;
+using PolygonBuilder = ArcGIS.Core.Geometry.PolygonBuilder;
+using MultipointBuilder = ArcGIS.Core.Geometry.MultipointBuilder;
+using MultipatchBuilder = ArcGIS.Core.Geometry.MultipatchBuilder;
+using MapPointBuilder = ArcGIS.Core.Geometry.MapPointBuilder;
+using GeometryBagBuilder = ArcGIS.Core.Geometry.GeometryBagBuilder;
+using SegmentBuilder = ArcGIS.Core.Geometry.SegmentBuilder;
+using LineBuilder = ArcGIS.Core.Geometry.LineBuilder;
 namespace ArcGIS.Core.Internal
 {
 	internal static class Utilities

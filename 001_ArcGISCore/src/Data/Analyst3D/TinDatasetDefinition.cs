@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using InteropTinDatasetDefinition = ArcGIS.Core.Internal.Interop.TinDatasetDefinition;
 
+using EnvelopeBuilder = ArcGIS.Core.Geometry.EnvelopeBuilder;
 namespace ArcGIS.Core.Data.Analyst3D
 {
   /// <summary>Describes a <see cref="Tin"/>.</summary>

@@ -20,6 +20,14 @@ namespace ArcGIS.Core.Geometry.Exceptions
     /// The message is the prefix plus the detail for the code, so a code with no case gets the bare
     /// prefix "GeometryObjectException".
     /// </summary>
+    internal GeometryObjectException() : this(0, null)
+    {
+    }
+
+    internal GeometryObjectException(int code) : this(code, null)
+    {
+    }
+
     internal GeometryObjectException(int code, Exception inExc)
       : base(GeometryObjectException._exMessage + GeometryObjectException.DetailFromHR(code), code, inExc)
     {

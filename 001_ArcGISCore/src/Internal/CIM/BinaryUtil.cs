@@ -1017,6 +1017,14 @@ namespace ArcGIS.Core.Internal.CIM
       writer.Write(value ? NativeConstants.VARIANT_TRUE_VAL : NativeConstants.VARIANT_FALSE_VAL);
     }
     
+    /// <summary>
+    /// Writes a string with the writer as receiver (the form writer.WriteString(str, sizeType)).
+    /// </summary>
+    internal static void WriteString(this BinaryWriter writer, string str, StringSizeType sizeType = StringSizeType.CharacterCount)
+    {
+      WriteString(str, writer, sizeType);
+    }
+
     internal static void WriteString(this string str, BinaryWriter writer, StringSizeType sizeType = StringSizeType.CharacterCount)
     {
       // In CharacterCount form an empty string is written like null, as a bare zero count with no

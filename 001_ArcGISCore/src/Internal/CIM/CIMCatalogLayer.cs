@@ -102,11 +102,11 @@ namespace ArcGIS.Core.Internal.CIM
 		{
 			base.Serialize(jObject, settings);
 
-			jObject.AddValueProperty<string>(_json_property_footprintLayer, _footprintLayer, true);
-			jObject.AddValueProperty<double>(_json_property_thresholdScale, _thresholdScale, 0d);
+			jObject.AddValueProperty(_json_property_footprintLayer, _footprintLayer, true);
+			jObject.AddValueProperty(_json_property_thresholdScale, _thresholdScale, 0d);
 			// Written with 10 as the default argument, matching the field initializer; if one of
 			// the two changes without the other, a cleared value will no longer round-trip.
-			jObject.AddValueProperty<int>( _json_property_maximumVisibleSublayers, _maximumVisibleSublayers, 10);
+			jObject.AddValueProperty( _json_property_maximumVisibleSublayers, _maximumVisibleSublayers, 10);
 
 		}
 		internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)

@@ -168,11 +168,11 @@ namespace ArcGIS.Core.Internal.CIM
     {
       base.Serialize(jObject, settings);
 
-      ArcGIS.Core.CIM.JObjectExtensions.AddSimpleArrayProperty<string>(jObject, _json_property_fieldNames, _fieldNames);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddSimpleArrayProperty<string>(jObject, _json_property_fieldNames, _fieldNames);
       // In JSON the same value goes through the external-object helpers, the counterparts of the
       // geometry helpers used for XML.
-      ArcGIS.Core.CIM.JObjectExtensions.AddExternalObjectProperty(jObject, _json_property_spatialReference, _spatialReference, settings);
-      ArcGIS.Core.CIM.JObjectExtensions.AddValueProperty(jObject, _json_property_interpretAsLongitudeLatitude, _interpretAsLongitudeLatitude, false);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddExternalObjectProperty(jObject, _json_property_spatialReference, _spatialReference, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_interpretAsLongitudeLatitude, _interpretAsLongitudeLatitude, false);
     }
 
     /// <summary>
@@ -366,9 +366,9 @@ namespace ArcGIS.Core.Internal.CIM
     {
       base.Serialize(jObject, settings);
 
-      ArcGIS.Core.CIM.JObjectExtensions.AddValueProperty(jObject, _json_property_name, _name, true);
-      ArcGIS.Core.CIM.JObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_entities, _entities, settings);
-      ArcGIS.Core.CIM.JObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_relationships, _relationships, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_name, _name, true);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_entities, _entities, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_relationships, _relationships, settings);
     }
 
     /// <summary>
@@ -612,11 +612,11 @@ namespace ArcGIS.Core.Internal.CIM
     {
       base.Serialize(jObject, settings);
 
-      ArcGIS.Core.CIM.JObjectExtensions.AddValueProperty(jObject, _json_property_name, _name, true);
-      ArcGIS.Core.CIM.JObjectExtensions.AddValueProperty(jObject, _json_property_entityType, _entityType, true);
-      ArcGIS.Core.CIM.JObjectExtensions.AddValueProperty(jObject, _json_property_typeIsFieldName, _typeIsFieldName, false);
-      ArcGIS.Core.CIM.JObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_properties, _properties, settings);
-      ArcGIS.Core.CIM.JObjectExtensions.AddValueProperty(jObject, _json_property_merge, _merge, false);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_name, _name, true);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_entityType, _entityType, true);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_typeIsFieldName, _typeIsFieldName, false);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_properties, _properties, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddValueProperty(jObject, _json_property_merge, _merge, false);
     }
 
     /// <summary>

@@ -280,7 +280,7 @@ namespace ArcGIS.Core.Internal.CIM
       JsonUtils.TrySetSimpleMember(jObject, _json_property_depth, ref _depth);
       // Assigned outright rather than through a Try call, so tint always takes whatever this
       // returns for the member, including when it is absent.
-      _tintColor = ArcGIS.Core.CIM.JObjectExtensions.TryGetCIMColorMember(jObject, _json_property_tintColor, settings);
+      _tintColor = ProJsonUtils.TryGetCIMColorMember(jObject, _json_property_tintColor, settings);
       JsonUtils.TrySetSimpleMember(jObject, _json_property_isRestricted, ref _isRestricted);
       JsonUtils.TrySetSimpleMember(jObject, _json_property_thumbnail, ref _thumbnail);
       JsonUtils.TrySetSimpleMember(jObject, _json_property_useAnchorPoint, ref _useAnchorPoint);

@@ -348,7 +348,7 @@ namespace ArcGIS.Core.Internal.CIM
       // Written by name, like the temperature unit above.
       jObject["mode"] = (JToken) this._mode.ToString();
       jObject.AddCIMObjectProperty("plumeRenderer", (CIMObject) this._plumeRenderer, settings);
-      jObject.AddValueProperty<string>("storageURI", this._storageURI, true);
+      jObject.AddValueProperty("storageURI", this._storageURI, true);
     }
     /// <summary>
     /// Each TrySet call changes its field only when the property is present, so missing properties
@@ -445,7 +445,7 @@ namespace ArcGIS.Core.Internal.CIM
       writer.Write(this._roughnessLength);
       BinaryUtil.WriteCIMObject((CIMObject) this._plumeVerticalRange, writer);
       writer.Write(this._verticalCellHeight);
-      BinaryUtil.WriteSimpleArray<string>(this._dEMSourceLayers, writer);
+      BinaryUtil.WriteSimpleArray(this._dEMSourceLayers, writer);
       writer.Write(Convert.ToInt32((object) this._mode));
       BinaryUtil.WriteCIMObject((CIMObject) this._plumeRenderer, writer);
       BinaryUtil.WriteString(this._storageURI, writer, BinaryUtil.StringSizeType.CharacterCount);

@@ -86,7 +86,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Serializes the members of this object to a json object
     /// </summary>
-    /// <param name="jObject">The Json object to add members to. Use the extension function JObjectExtensions.AddProperty to add members to the Json object </param>
+    /// <param name="jObject">The Json object to add members to. Use the extension function ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddProperty to add members to the Json object </param>
     /// <param name="settings">The json serialization settings</param>
     internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
     {

@@ -257,7 +257,7 @@ namespace ArcGIS.Core.Internal.CIM
 
     public override string ToJson(JsonSerializationSettings settings = null)
     {
-          return JsonUtils.ToJson<CIMVoxelSection>(this, settings);
+          return JsonUtils.ToJson(this, settings);
     }
 
     #endregion

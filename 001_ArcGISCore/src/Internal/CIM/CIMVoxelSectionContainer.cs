@@ -138,7 +138,7 @@ namespace ArcGIS.Core.Internal.CIM
 
     public override string ToJson(JsonSerializationSettings settings = null)
     {
-          return JsonUtils.ToJson<CIMVoxelSectionContainer>(this, settings);
+          return JsonUtils.ToJson(this, settings);
     }
 
     #endregion

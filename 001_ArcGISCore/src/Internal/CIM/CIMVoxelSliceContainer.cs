@@ -136,7 +136,7 @@ namespace ArcGIS.Core.Internal.CIM
 
     public override string ToJson(JsonSerializationSettings settings = null)
     {
-          return JsonUtils.ToJson<CIMVoxelSliceContainer>(this, settings);
+          return JsonUtils.ToJson(this, settings);
     }
 
     #endregion

@@ -125,7 +125,7 @@ namespace ArcGIS.Core.Internal.CIM
 
     public override string ToJson(JsonSerializationSettings settings = null)
     {
-          return JsonUtils.ToJson<CIMVoxelStandardSlice>(this, settings);
+          return JsonUtils.ToJson(this, settings);
     }
 
     #endregion

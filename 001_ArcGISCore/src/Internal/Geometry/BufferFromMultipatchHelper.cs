@@ -1,3 +1,4 @@
+using ArcGIS.Core.Graphics;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Geometry.Exceptions;
 using System;

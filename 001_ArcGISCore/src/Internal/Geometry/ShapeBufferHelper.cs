@@ -1,3 +1,4 @@
+using ArcGIS.Core.Graphics;
 using System;
 using System.Buffers;
 using System.Collections.Generic;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Core.CIM;
 
 namespace ArcGIS.Core.Data.Knowledge.Analytics

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ArcGIS.Core.CIM;
 
 namespace ArcGIS.Core.Data.Knowledge.Analytics

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ArcGIS.Core.Internal.Data.Knowledge.Analytics;
 
 namespace ArcGIS.Core.Data.Knowledge.Analytics

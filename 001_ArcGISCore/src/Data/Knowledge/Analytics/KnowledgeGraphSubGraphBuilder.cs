@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using ArcGIS.Core.CIM;
 namespace ArcGIS.Core.Data.Knowledge.Analytics;
 

@@ -1,3 +1,4 @@
+using System;
 using ArcGIS.Core.Internal.Data.Knowledge.Analytics;
 
 namespace ArcGIS.Core.Data.Knowledge.Analytics

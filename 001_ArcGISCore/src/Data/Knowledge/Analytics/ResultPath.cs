@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace ArcGIS.Core.Data.Knowledge.Analytics
 {
     /// <summary>
