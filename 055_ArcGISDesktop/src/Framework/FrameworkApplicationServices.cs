@@ -90,6 +90,9 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>Creates the object of a component record.</summary>
     internal static object CreateInstance(Record record, params object[] args) => CustomizationRegistry.CreateInstance(record, args);
 
+    /// <summary>Creates the object of a configuration record.</summary>
+    internal static object CreateInstance(ICustomizationRecord record, params object[] args) => CreateInstance((Record)record, args);
+
     /// <summary>Creates the object of the sub-component of a record that its attribute 'name' names.</summary>
     internal static object CreateInstance(Record record, string name, params object[] args)
     {
@@ -122,5 +125,31 @@ namespace ArcGIS.Desktop.Framework
 
     /// <summary>The running configuration's class; null when the application runs without one.</summary>
     public ConfigurationManager ConfigurationManager { get; internal set; }
+
+    /// <summary>The drop handlers of the configuration, by ID.</summary>
+    internal static System.Collections.Generic.Dictionary<string, DropHandlerRecord> DropHandlerRecords =>
+      System.Linq.Enumerable.ToDictionary(CustomizationRegistry.GetCustomizationRecords(esriCustomizationRecordType.esriRecTypeDropHandler), r => r.Key, r => (DropHandlerRecord)r.Value);
+
+    private static readonly System.Collections.Generic.Dictionary<string, DragDrop.DropHandler> _dropHandlers = new System.Collections.Generic.Dictionary<string, DragDrop.DropHandler>();
+
+    /// <summary>
+    /// The configuration's drop handlers, which DragDrop offers what is dropped; each made once per
+    /// record (its object only on first use).
+    /// </summary>
+    internal static System.Collections.Generic.Dictionary<string, DragDrop.DropHandler> Drophandlers
+    {
+      get
+      {
+        lock (_dropHandlers)
+        {
+          foreach (var record in DropHandlerRecords.Values)
+          {
+            if (!_dropHandlers.ContainsKey(record.ID))
+              _dropHandlers.Add(record.ID, new DragDrop.DropHandler(record.ID, record.ClassName, record.DataType));
+          }
+          return _dropHandlers;
+        }
+      }
+    }
   }
 }

@@ -88,6 +88,7 @@ namespace ArcGIS.Desktop.Framework
       }
       ActivePane = pane;
       pane.IsActive = true;
+      pane.HasBeenActivated = true;
       pane.OnActivate(true);
       _modules.ForEach(m => m.OnPaneActivated(pane));
       ActivePaneChanged?.Invoke(this, EventArgs.Empty);

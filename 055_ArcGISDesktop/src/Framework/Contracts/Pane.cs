@@ -34,6 +34,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public bool IsClosed { get; internal set; }
 
+    /// <summary>True once the pane has been active.</summary>
+    public bool HasBeenActivated { get; internal set; }
+
     /// <summary>The pane's own states, which conditions see while the pane is active.</summary>
     public State State { get; }
 

@@ -18,6 +18,7 @@ namespace ArcGIS.Desktop.Framework.Registry
     esriRecTypeCondition,
     esriRecTypeQuickAccessToolbar,
     esriCustomizationRecordTypeMonetizedExtension,
+    esriRecTypeDropHandler,
   }
 
   /// <summary>Something the configuration declares.</summary>
@@ -127,6 +128,14 @@ namespace ArcGIS.Desktop.Framework.Registry
   }
 
   /// <summary>A licensed product or extension.</summary>
+  /// <summary>A drop handler of the configuration: its class and the data types it takes (dataType: "*" or '|'-separated).</summary>
+  public class DropHandlerRecord : ComponentRecord
+  {
+    internal DropHandlerRecord(XElement element, string containerType) : base(element, containerType) { }
+
+    public string DataType => ReadAttribute("dataType");
+  }
+
   public class ProductRecord : Record
   {
     internal ProductRecord(XElement element, string containerType) : base(element, containerType) { }
@@ -214,6 +223,8 @@ namespace ArcGIS.Desktop.Framework.Registry
           foreach (XElement component in Named(update.Elements(), "insertComponent"))
             ((CategoryRecord)found).Add(new ComponentRecord(component, containerPath));
         }
+        foreach (XElement handler in Children(root, "dropHandlers", "insertHandler").Concat(Children(root, "modules", "insertModule").SelectMany(m => Children(m, "dropHandlers", "insertHandler"))))
+          Put(esriCustomizationRecordType.esriRecTypeDropHandler, new DropHandlerRecord(handler, containerPath));
         foreach (XElement qat in Named(root.Elements(), "quickAccessToolbar").Elements())
           Put(esriCustomizationRecordType.esriRecTypeQuickAccessToolbar, new QuickAccessToolbarRecord(qat, containerPath));
       }
