@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 using System.Xml.Linq;
@@ -119,6 +120,22 @@ namespace Tests.ArcGISDesktop
       {
         context.Unload();
       }
+    }
+
+    // A configuration's drop handlers (at the root or in a module) are registered with the data
+    // types they take, which DragDrop matches against what is dropped.
+    [Fact]
+    public void Configuration_RegistersItsDropHandlers()
+    {
+      Model.Reset();
+      Model.CustomizationRegistry.AddConfiguration(XDocument.Parse(
+        "<ArcGIS><dropHandlers><insertHandler id=\"any\" className=\"A\" dataType=\"*\"/></dropHandlers>" +
+        "<modules><insertModule id=\"m\" className=\"M\"><dropHandlers><insertHandler id=\"layers\" className=\"L\" dataType=\".lyrx|.shp\"/></dropHandlers></insertModule></modules></ArcGIS>"), null);
+
+      var handlers = Model.CustomizationRegistry.GetCustomizationRecords(esriCustomizationRecordType.esriRecTypeDropHandler);
+      Assert.Equal(new[] { "any", "layers" }, handlers.Keys.OrderBy(k => k));
+      Assert.Equal(".lyrx|.shp", ((DropHandlerRecord)handlers["layers"]).DataType);
+      Assert.Equal("L", handlers["layers"].ClassName);
     }
   }
 }
