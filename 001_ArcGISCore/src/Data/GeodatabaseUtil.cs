@@ -682,7 +682,7 @@ namespace ArcGIS.Core.Data
       }
 
       var hasFilterGeometry = spatialQueryFilter.FilterGeometry != null;
-      var hasSpatialRelationship = spatialQueryFilter.SpatialRelationship != SpatialRelationship.Unknown;
+      var hasSpatialRelationship = spatialQueryFilter.SpatialRelationship != SpatialRelationship.Undefined;
 
       // FilterGeometry and SpatialRelationship must be set together or left unset together;
       // Unknown counts as unset.

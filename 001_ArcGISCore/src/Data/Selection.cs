@@ -8,8 +8,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Core.Internal.Data;
-using SelectionInterop = ArcGIS.Core.Internal.Interop.Selection;
-
 namespace ArcGIS.Core.Data
 {
 /// <summary>
@@ -125,7 +123,7 @@ public sealed class Selection : CoreObjectsBase
       {
         // Only COMException is translated into the geodatabase exception types. Any other
         // exception from the native call propagates as is.
-        SelectionInterop.Selection_AddObjectIDs(Handle, objectIDs.ToArray());
+        ArcGIS.Core.Internal.Interop.Selection.Selection_AddObjectIDs(Handle, objectIDs.ToArray());
         return;
       }
       catch (COMException comEx)
@@ -176,7 +174,7 @@ public sealed class Selection : CoreObjectsBase
           index++;
         }
 
-        SelectionInterop.Selection_AddGlobalIDs(Handle, ids);
+        ArcGIS.Core.Internal.Interop.Selection.Selection_AddGlobalIDs(Handle, ids);
         return;
       }
       catch (COMException comEx)
@@ -221,7 +219,7 @@ public sealed class Selection : CoreObjectsBase
 
       try
       {
-        SelectionInterop.Selection_RemoveObjectIDs(Handle, objectIDs.ToArray());
+        ArcGIS.Core.Internal.Interop.Selection.Selection_RemoveObjectIDs(Handle, objectIDs.ToArray());
         return;
       }
       catch (COMException comEx)
@@ -270,7 +268,7 @@ public sealed class Selection : CoreObjectsBase
           index++;
         }
 
-        SelectionInterop.Selection_RemoveGlobalIDs(Handle, ids);
+        ArcGIS.Core.Internal.Interop.Selection.Selection_RemoveGlobalIDs(Handle, ids);
         return;
       }
       catch (COMException comEx)
@@ -297,7 +295,7 @@ public sealed class Selection : CoreObjectsBase
 
       try
       {
-        long[] oids = SelectionInterop.Selection_GetObjectIDs(Handle);
+        long[] oids = ArcGIS.Core.Internal.Interop.Selection.Selection_GetObjectIDs(Handle);
 
         // A null native result means an empty selection and becomes an empty list, so callers
         // never get null.
@@ -336,7 +334,7 @@ public sealed class Selection : CoreObjectsBase
 
       try
       {
-        string[] ids = SelectionInterop.Selection_GetGlobalIDs(Handle);
+        string[] ids = ArcGIS.Core.Internal.Interop.Selection.Selection_GetGlobalIDs(Handle);
 
         if (ids == null)
           return new List<Guid>(0).AsReadOnly(); //Return an empty list.
@@ -420,7 +418,7 @@ public sealed class Selection : CoreObjectsBase
           if (cimThreadBoundFilter != null) { cimThreadBoundFilterHandle = cimThreadBoundFilter.Handle; }
 
           // The cursor receives this selection's spatial reference, which may be null.
-          return new RowCursor(SelectionInterop.Selection_Search(Handle, cimThreadBoundFilterHandle, useRecyclingCursor), _spatialReference);
+          return new RowCursor(ArcGIS.Core.Internal.Interop.Selection.Selection_Search(Handle, cimThreadBoundFilterHandle, useRecyclingCursor), _spatialReference);
         }
       }
       catch (COMException comEx)
@@ -478,7 +476,7 @@ public sealed class Selection : CoreObjectsBase
 
           // selectionType may differ from this selection's type. The result is built with the
           // requested type plus this selection's shape field name and spatial reference.
-          IntPtr selectionHandle = SelectionInterop.Selection_Select(Handle, cimThreadBoundFilterHandle, selectionType, selectionOption);
+          IntPtr selectionHandle = ArcGIS.Core.Internal.Interop.Selection.Selection_Select(Handle, cimThreadBoundFilterHandle, selectionType, selectionOption);
           return new Selection(selectionHandle, selectionType, _shapeFieldName, _spatialReference);
         }
       }
@@ -511,7 +509,7 @@ public sealed class Selection : CoreObjectsBase
 
       try
       {
-        IntPtr selectionHandle = SelectionInterop.Selection_Combine(Handle, otherSelection.Handle, setOperation);
+        IntPtr selectionHandle = ArcGIS.Core.Internal.Interop.Selection.Selection_Combine(Handle, otherSelection.Handle, setOperation);
         // The result takes this selection's type, shape field name and spatial reference, whatever
         // those of otherSelection are.
         return new Selection(selectionHandle, SelectionType, _shapeFieldName, _spatialReference);
@@ -537,7 +535,7 @@ public sealed class Selection : CoreObjectsBase
 
       try
       {
-        return SelectionInterop.Selection_GetCount(Handle);
+        return ArcGIS.Core.Internal.Interop.Selection.Selection_GetCount(Handle);
       }
       catch (COMException comEx)
       {

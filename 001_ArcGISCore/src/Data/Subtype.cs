@@ -6,9 +6,6 @@ using ArcGIS.Core.Data.Mapping;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Data;
 using static ArcGIS.Core.Internal.Interop;
-using SubtypeInterop = ArcGIS.Core.Internal.Interop.Subtype;
-using GeodatabaseInterop = ArcGIS.Core.Internal.Interop.Geodatabase;
-
 namespace ArcGIS.Core.Data
 {
   /// <summary>
@@ -77,7 +74,7 @@ namespace ArcGIS.Core.Data
 
       try
       {
-        return SubtypeInterop.Subtype_GetCode(Handle);
+        return ArcGIS.Core.Internal.Interop.Subtype.Subtype_GetCode(Handle);
       }
       catch (COMException comEx)
       {
@@ -98,7 +95,7 @@ namespace ArcGIS.Core.Data
 
       try
       {
-        return SubtypeInterop.Subtype_GetName(Handle);
+        return ArcGIS.Core.Internal.Interop.Subtype.Subtype_GetName(Handle);
       }
       catch (COMException comEx)
       {
@@ -124,14 +121,14 @@ namespace ArcGIS.Core.Data
 
       try
       {
-        string domainName = SubtypeInterop.Subtype_GetDomainName(Handle, trimmedFieldName);
+        string domainName = ArcGIS.Core.Internal.Interop.Subtype.Subtype_GetDomainName(Handle, trimmedFieldName);
         // A missing domain name for the field means no domain, which is returned as null.
         if (string.IsNullOrEmpty(domainName))
           return null;
 
         bool isEsriType;
         // Domains are resolved by name through the owning datastore, not through the subtype.
-        IntPtr ptr = GeodatabaseInterop.Geodatabase_GetDomainByName(_datastore.Handle, domainName, out isEsriType);
+        IntPtr ptr = ArcGIS.Core.Internal.Interop.Geodatabase.Geodatabase_GetDomainByName(_datastore.Handle, domainName, out isEsriType);
         return GeodatabaseUtil.CreateSpecificDomainWrapper(ptr, isEsriType);
       }
       catch (COMException comEx)
@@ -156,7 +153,7 @@ namespace ArcGIS.Core.Data
 
       try
       {
-        GDBObject item = SubtypeInterop.Subtype_GetDefaultValue(Handle, trimmedFieldName, fieldType);
+        GDBObject item = ArcGIS.Core.Internal.Interop.Subtype.Subtype_GetDefaultValue(Handle, trimmedFieldName, fieldType);
         // The native value is converted according to fieldType, so the fieldType the caller passes
         // must match the field.
         return GeodatabaseUtil.GetObjectByFieldType(item, fieldType);

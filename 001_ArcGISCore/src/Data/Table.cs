@@ -12,10 +12,6 @@ using ArcGIS.Core.Data.Parcels;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Data;
-using TableCore = ArcGIS.Core.Internal.Interop.Table;
-using JoinCore = ArcGIS.Core.Internal.Interop.Join;
-using GeodatabaseCore = ArcGIS.Core.Internal.Interop.Geodatabase;
-
 namespace ArcGIS.Core.Data
 {
     /// <summary>
@@ -241,7 +237,7 @@ namespace ArcGIS.Core.Data
                     bool synchronous = serviceSynchronizationType == ServiceSynchronizationType.Asynchronous;
 
                     return new DifferenceCursor(
-                        TableCore.Table_Differences(Handle, targetTable.Handle, (int)differenceType,
+                        ArcGIS.Core.Internal.Interop.Table.Table_Differences(Handle, targetTable.Handle, (int)differenceType,
                         internalQueryFilterHandle, synchronous),
                         CreateRowHandleWrapper());
                 }
@@ -430,7 +426,7 @@ namespace ArcGIS.Core.Data
                     objectIDs[index] = row.GetObjectID();
                     index++;
                 }
-                TableCore.Table_Validate(Handle, objectIDs, out invalidRecordIDs,
+                ArcGIS.Core.Internal.Interop.Table.Table_Validate(Handle, objectIDs, out invalidRecordIDs,
                                          out errorMessages);
 
                 // A null id array from the native call means no row failed.
@@ -501,7 +497,7 @@ namespace ArcGIS.Core.Data
 
             try
             {
-                TableCore.Table_Truncate(Handle);
+                ArcGIS.Core.Internal.Interop.Table.Table_Truncate(Handle);
             }
             catch (COMException comException)
             {
@@ -546,7 +542,7 @@ namespace ArcGIS.Core.Data
         [EditorBrowsable(EditorBrowsableState.Never)]
         protected virtual Row CreateSpecificRow(RowBuffer rowBuffer)
         {
-            return new Row(TableCore.Table_CreateRow(Handle, rowBuffer.Handle), Definition);
+            return new Row(ArcGIS.Core.Internal.Interop.Table.Table_CreateRow(Handle, rowBuffer.Handle), Definition);
         }
 
         /// <summary>
@@ -595,7 +591,7 @@ namespace ArcGIS.Core.Data
                 subtypeHandle = subtype.Handle;
             }
 
-            IntPtr rowBufferHandle = TableCore.Table_CreateRowBuffer(Handle, subtypeHandle);
+            IntPtr rowBufferHandle = ArcGIS.Core.Internal.Interop.Table.Table_CreateRowBuffer(Handle, subtypeHandle);
 
             // With no cached definition, the row layout is read from the table handle. Otherwise
             // the cached definition's fields are used.
@@ -628,7 +624,7 @@ namespace ArcGIS.Core.Data
                     {
                         throw new InvalidOperationException("The template row must belong to the same table.");
                     }
-                    IntPtr rowBufferHandle = TableCore.Table_CreateRowBufferFromRow(Handle, row.Handle);
+                    IntPtr rowBufferHandle = ArcGIS.Core.Internal.Interop.Table.Table_CreateRowBufferFromRow(Handle, row.Handle);
 
                     return Definition == null ? new RowBuffer(rowBufferHandle, GeodatabaseUtil.CreateRowInfo(Handle))
                                 : new RowBuffer(rowBufferHandle, GeodatabaseUtil.CreateRowInfo(Definition.GetFieldsInternal()));
@@ -652,7 +648,7 @@ namespace ArcGIS.Core.Data
 
             try
             {
-                return new InsertCursor(TableCore.Table_CreateInsertCursor(Handle));
+                return new InsertCursor(ArcGIS.Core.Internal.Interop.Table.Table_CreateInsertCursor(Handle));
             }
             catch (COMException comException)
             {
@@ -681,7 +677,7 @@ namespace ArcGIS.Core.Data
                 using (InternalQueryFilter internalQueryFilter = ConvertToMainCIMThreadBoundFilter(queryFilter))
                 {
                     IntPtr queryFilterHandle = internalQueryFilter != null ? internalQueryFilter.Handle : IntPtr.Zero;
-                    IntPtr updateCursorHandle = TableCore.Table_CreateUpdateCursor(Handle, queryFilterHandle,
+                    IntPtr updateCursorHandle = ArcGIS.Core.Internal.Interop.Table.Table_CreateUpdateCursor(Handle, queryFilterHandle,
                                                                                    useRecyclingCursor);
                     // This is virtual so derived tables can return their own update cursor type
                     // for the same handle.
@@ -723,7 +719,7 @@ namespace ArcGIS.Core.Data
                 using (InternalQueryFilter internalQueryFilter = ConvertToMainCIMThreadBoundFilter(queryFilter))
                 {
                     IntPtr queryFilterHandle = internalQueryFilter != null ? internalQueryFilter.Handle : IntPtr.Zero;
-                    IntPtr rowCursorHandle = TableCore.Table_Search(Handle, queryFilterHandle, useRecyclingCursor);
+                    IntPtr rowCursorHandle = ArcGIS.Core.Internal.Interop.Table.Table_Search(Handle, queryFilterHandle, useRecyclingCursor);
                     // With no definition, the cursor gets no field list and reads its fields on
                     // its own.
                     return Definition == null ? new RowCursor(rowCursorHandle, GetSpatialReference(internalQueryFilter))
@@ -785,7 +781,7 @@ namespace ArcGIS.Core.Data
             {
                 IntPtr queryFilterHandle = internalQueryFilter != null ? internalQueryFilter.Handle : IntPtr.Zero;
                 return new Selection(
-                    TableCore.Table_Select(Handle, queryFilterHandle, selectionType, selectionOption),
+                    ArcGIS.Core.Internal.Interop.Table.Table_Select(Handle, queryFilterHandle, selectionType, selectionOption),
                     selectionType, GetShapeFieldName(), GetSpatialReference());
             }
             catch (COMException comException)
@@ -853,7 +849,7 @@ namespace ArcGIS.Core.Data
 
             try
             {
-                return TableCore.Table_IsAttachmentsEnabled(Handle);
+                return ArcGIS.Core.Internal.Interop.Table.Table_IsAttachmentsEnabled(Handle);
             }
             catch (COMException)
             {
@@ -888,7 +884,7 @@ namespace ArcGIS.Core.Data
                         internalQueryFilterHandle = internalQueryFilter.Handle;
                     }
 
-                    TableCore.Table_DeleteRows(Handle, internalQueryFilterHandle);
+                    ArcGIS.Core.Internal.Interop.Table.Table_DeleteRows(Handle, internalQueryFilterHandle);
                 }
             }
             catch (NotImplementedException)
@@ -925,7 +921,7 @@ namespace ArcGIS.Core.Data
                 // object. A COM failure leaves it unset, so the next call tries again.
                 if (!_isJoinedTableVariableSet)
                 {
-                    _isJoinedTable = JoinCore.Join_IsJoinedTable(Handle);
+                    _isJoinedTable = ArcGIS.Core.Internal.Interop.Join.Join_IsJoinedTable(Handle);
                     _isJoinedTableVariableSet = true;
                 }
 
@@ -961,7 +957,7 @@ namespace ArcGIS.Core.Data
             {
                 bool isLeftJoin;
                 JoinType joinType;
-                return new Join(JoinCore.Join_GetRelQueryTable(Handle, out isLeftJoin, out joinType), isLeftJoin,
+                return new Join(ArcGIS.Core.Internal.Interop.Join.Join_GetRelQueryTable(Handle, out isLeftJoin, out joinType), isLeftJoin,
                                 joinType);
             }
             catch (COMException comException)
@@ -1004,7 +1000,7 @@ namespace ArcGIS.Core.Data
             string forwardPathLabel = description.ForwardPathLabel != null ? description.ForwardPathLabel.Trim() : string.Empty;
             string backwardPathLabel = description.BackwardPathLabel != null ? description.BackwardPathLabel.Trim() : string.Empty;
 
-            return new RelationshipClass(GeodatabaseCore.Geodatabase_CreateVirtualRelationshipClass(name, Handle, description.PrimaryKeyInOriginTable.Name, destinationTable.Handle, description.ForeignKeyInDestinationTable.Name, forwardPathLabel, backwardPathLabel, description.Cardinality), null);
+            return new RelationshipClass(ArcGIS.Core.Internal.Interop.Geodatabase.Geodatabase_CreateVirtualRelationshipClass(name, Handle, description.PrimaryKeyInOriginTable.Name, destinationTable.Handle, description.ForeignKeyInDestinationTable.Name, forwardPathLabel, backwardPathLabel, description.Cardinality), null);
         }
         /// <summary>
         /// Determines whether or not the table or feature class is associated with one or more controller datasets.
@@ -1028,7 +1024,7 @@ namespace ArcGIS.Core.Data
             {
                 try
                 {
-                    TableCore.Table_IsControllerDatasetSupported(Handle, out _isControllerDatasetSupported);
+                    ArcGIS.Core.Internal.Interop.Table.Table_IsControllerDatasetSupported(Handle, out _isControllerDatasetSupported);
                 }
                 catch (Exception)
                 {
@@ -1072,7 +1068,7 @@ namespace ArcGIS.Core.Data
 
                 DatasetType[] datasetTypes;
                 string[] datasetNames;
-                TableCore.Table_GetControllerMemberships(Definition.Handle, out datasetTypes, out datasetNames);
+                ArcGIS.Core.Internal.Interop.Table.Table_GetControllerMemberships(Definition.Handle, out datasetTypes, out datasetNames);
                 // Type and name arrays are paired by index. Missing or mismatched arrays give an
                 // empty result.
                 if (datasetTypes == null || datasetNames == null || (datasetTypes.Length != datasetNames.Length))
@@ -1183,7 +1179,7 @@ namespace ArcGIS.Core.Data
                         queryFilterHandle = internalQueryFilter.Handle;
                     }
 
-                    return TableCore.Table_GetCount(Handle, queryFilterHandle);
+                    return ArcGIS.Core.Internal.Interop.Table.Table_GetCount(Handle, queryFilterHandle);
                 }
             }
             catch (COMException comException)
@@ -1201,7 +1197,7 @@ namespace ArcGIS.Core.Data
 
             try
             {
-                return TableCore.Table_GetID(Handle);
+                return ArcGIS.Core.Internal.Interop.Table.Table_GetID(Handle);
             }
             catch (COMException comException)
             {
@@ -1262,7 +1258,7 @@ namespace ArcGIS.Core.Data
                 // The joined field-name string is split back on commas. This assumes
                 // ConvertFieldNamesToString separates names with commas and that no field name
                 // contains one.
-                return new RowCursor(TableCore.Table_Sort(Handle, queryFilterHandle, sortByFieldString,
+                return new RowCursor(ArcGIS.Core.Internal.Interop.Table.Table_Sort(Handle, queryFilterHandle, sortByFieldString,
                                                           sortByFieldString.Split(','),
                                                           ascendingOrder.ToArray(), caseSensitiveOrder.ToArray()),
                                      GetSpatialReference());
@@ -1359,7 +1355,7 @@ namespace ArcGIS.Core.Data
         [EditorBrowsable(EditorBrowsableState.Never)]
         private bool CanStatisticsBeCalculatedUsingAdvancedImplementation()
         {
-            return TableCore.Table_CanStatisticsBeCalculatedUsingAdvancedImplementation(Handle);
+            return ArcGIS.Core.Internal.Interop.Table.Table_CanStatisticsBeCalculatedUsingAdvancedImplementation(Handle);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1431,7 +1427,7 @@ namespace ArcGIS.Core.Data
                     // single empty clause.
                     internalQueryFilter?.SetWhereClause(whereClause);
 
-                    using (RowCursor rowCursor = new RowCursor(TableCore.Table_CalculateStatisticsUsingAdvancedImplementation(Handle, pList.ToArray(), statisticsFunctions.ToArray(), fieldNames.ToArray(), groupByFields, orderByFields, queryFilterHandle), null))
+                    using (RowCursor rowCursor = new RowCursor(ArcGIS.Core.Internal.Interop.Table.Table_CalculateStatisticsUsingAdvancedImplementation(Handle, pList.ToArray(), statisticsFunctions.ToArray(), fieldNames.ToArray(), groupByFields, orderByFields, queryFilterHandle), null))
                     {
                         allTableResultLists.Add(ProcessStatisticsOutput(rowCursor, tableStatisticsDescription));
                     }
@@ -1825,7 +1821,7 @@ namespace ArcGIS.Core.Data
                     if (whereClauseList.Count == 1)
                     {
                         internalQueryFilter?.SetWhereClause(whereClauseList[0]);
-                        TableCore.Table_CalculateStatisticsUsingBasicImplementation(Handle, statisticsDescription.Field.Name, tableStatisticsDescription.MaxSampleSize, queryFilterHandle, out totalCount, out totalSum, out totalMin, out totalMax, out totalAverage, out totalStdDev);
+                        ArcGIS.Core.Internal.Interop.Table.Table_CalculateStatisticsUsingBasicImplementation(Handle, statisticsDescription.Field.Name, tableStatisticsDescription.MaxSampleSize, queryFilterHandle, out totalCount, out totalSum, out totalMin, out totalMax, out totalAverage, out totalStdDev);
                     }
                     else
                     {
@@ -1838,7 +1834,7 @@ namespace ArcGIS.Core.Data
                             double max = Double.NegativeInfinity;
                             double average = 0;
                             double stdDev = 0;
-                            TableCore.Table_CalculateStatisticsUsingBasicImplementation(Handle, statisticsDescription.Field.Name, tableStatisticsDescription.MaxSampleSize, queryFilterHandle, out count, out sum, out min, out max, out average, out stdDev);
+                            ArcGIS.Core.Internal.Interop.Table.Table_CalculateStatisticsUsingBasicImplementation(Handle, statisticsDescription.Field.Name, tableStatisticsDescription.MaxSampleSize, queryFilterHandle, out count, out sum, out min, out max, out average, out stdDev);
 
                             // Chunks with no rows are skipped so they do not disturb the Min, Max
                             // or average.
@@ -2062,7 +2058,7 @@ namespace ArcGIS.Core.Data
 
             try
             {
-                return TableCore.Table_GetAliasName(Handle);
+                return ArcGIS.Core.Internal.Interop.Table.Table_GetAliasName(Handle);
             }
             catch (COMException comException)
             {
@@ -2152,7 +2148,7 @@ namespace ArcGIS.Core.Data
 
             try
             {
-                TableCore.Table_GetContingentValuesByFieldName(Handle, rowBuffer.Handle, fieldName, out constraintNames, out constraintTypeIsAnd, out operatorsAndValues, out fieldNames, out contingentValueKinds, out contingentValueValues, out contingentValueMinValues, out contingentValueMaxValues);
+                ArcGIS.Core.Internal.Interop.Table.Table_GetContingentValuesByFieldName(Handle, rowBuffer.Handle, fieldName, out constraintNames, out constraintTypeIsAnd, out operatorsAndValues, out fieldNames, out contingentValueKinds, out contingentValueValues, out contingentValueMinValues, out contingentValueMaxValues);
                 // -1 marks a missing array, so the length checks below turn it into an empty
                 // result.
                 int constraints = constraintNames != null ? constraintNames.Length : -1;
@@ -2266,7 +2262,7 @@ namespace ArcGIS.Core.Data
                 string[] validatorNames;
                 bool[] validatorTypeIsAnd;
                 string[] validatorCodes;
-                TableCore.Table_GetContingentValueViolations(Handle, rowBuffer.Handle, out validatorNames, out validatorTypeIsAnd, out validatorCodes, out constraintHandles, out violationHandles);
+                ArcGIS.Core.Internal.Interop.Table.Table_GetContingentValueViolations(Handle, rowBuffer.Handle, out validatorNames, out validatorTypeIsAnd, out validatorCodes, out constraintHandles, out violationHandles);
                 // A null validator name array passes this check, because the null-conditional
                 // comparisons then compare null with null.
                 if (constraintHandles == null || violationHandles == null
@@ -2355,7 +2351,7 @@ namespace ArcGIS.Core.Data
                     queryFilterHandle = sqlInternalQueryFilter.Handle;
                 }
 
-                IntPtr rowCursorHandle = TableCore.Table_Search(Handle, queryFilterHandle, useRecyclingCursor);
+                IntPtr rowCursorHandle = ArcGIS.Core.Internal.Interop.Table.Table_Search(Handle, queryFilterHandle, useRecyclingCursor);
                 // Unlike the public Search, a null definition here passes no spatial reference.
                 return Definition == null ? new RowCursor(rowCursorHandle, null)
                            : new RowCursor(rowCursorHandle, Definition.GetFieldsInternal(), GetSpatialReference(internalQueryFilter));

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 using static ArcGIS.Core.Internal.Interop;
-using GeometryEng = ArcGIS.Core.Internal.Interop.GeometryEngine;
 using Utilities = ArcGIS.Core.Internal.Utilities;
 
 namespace ArcGIS.Core.Geometry
@@ -54,7 +53,7 @@ namespace ArcGIS.Core.Geometry
 			
 			try
 			{
-				using (var geomH = GeometryHandle.Create(GeometryEng.GEImportFromEsriShape((int)importFlags, buffer)))
+				using (var geomH = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEImportFromEsriShape((int)importFlags, buffer)))
 				{
 					return Geometry.GeometryFromAOHandle(geomH.GetIntPtr(), spatialReference);
 				}
@@ -80,7 +79,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (var handle = GeometryHandle.CreateWithUnknownSR(geometry))
 				{
-					return GeometryEng.GEGetEsriShapeSize((int)exportFlags, handle.GetIntPtr());
+					return ArcGIS.Core.Internal.Interop.GeometryEngine.GEGetEsriShapeSize((int)exportFlags, handle.GetIntPtr());
 				}
 			}
 			catch (COMException e)
@@ -99,7 +98,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (var handle = GeometryHandle.CreateWithUnknownSR(geometry))
 				{
-					return GeometryEng.GEExportToEsriShape((int)exportFlags, handle.GetIntPtr());
+					return ArcGIS.Core.Internal.Interop.GeometryEngine.GEExportToEsriShape((int)exportFlags, handle.GetIntPtr());
 				}
 			}
 			catch (COMException e)
@@ -120,7 +119,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (var handle = GeometryHandle.CreateWithUnknownSR(geometry))
 				{
-					return Utilities.CloneBuffer(GeometryEng.GEExportToEsriShape((int)exportFlags, handle.GetIntPtr()), ref buffer);
+					return Utilities.CloneBuffer(ArcGIS.Core.Internal.Interop.GeometryEngine.GEExportToEsriShape((int)exportFlags, handle.GetIntPtr()), ref buffer);
 				}
 			}
 			catch (COMException e)
@@ -147,7 +146,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (var handle = GeometryHandle.CreateWithUnknownSR(geometry))
-				using (var outputGeometry = GeometryHandle.Create(GeometryEng.GEDensifyByDeviation(handle.GetIntPtr(), maxDeviationMeters)))
+				using (var outputGeometry = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEDensifyByDeviation(handle.GetIntPtr(), maxDeviationMeters)))
 				{
 					return Geometry.GeometryFromAOHandle(outputGeometry.GetIntPtr(), geometry.SpatialReference);
 				}
@@ -204,7 +203,7 @@ namespace ArcGIS.Core.Geometry
 				// geodetic curves depend on it. The planar paths use an unknown spatial reference
 				// and put the input's reference back onto the result.
 				using (var handle = GeometryHandle.CreateWithSR(geometry))
-				using (var outputGeometry = GeometryHandle.Create(GeometryEng.GEGeodeticDensify(handle.GetIntPtr(), lengthOrDeviationInMeter, (int)curveType, (int)densifyMethod)))
+				using (var outputGeometry = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGeodeticDensify(handle.GetIntPtr(), lengthOrDeviationInMeter, (int)curveType, (int)densifyMethod)))
 				{
 					return Geometry.GeometryFromAOHandle(outputGeometry.GetIntPtr(), sr);
 				}
@@ -236,7 +235,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (var handle = GeometryHandle.CreateWithUnknownSR(geometry))
-				using (var outputGeometry = GeometryHandle.Create(GeometryEng.GEDensifyByLength(handle.GetIntPtr(), use3D, maxSegmentLength)))
+				using (var outputGeometry = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEDensifyByLength(handle.GetIntPtr(), use3D, maxSegmentLength)))
 				{
 					return Geometry.GeometryFromAOHandle(outputGeometry.GetIntPtr(), geometry.SpatialReference);
 				}
@@ -274,7 +273,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (var handle = GeometryHandle.CreateWithUnknownSR(geometry))
-				using (var outputGeometry = GeometryHandle.Create(GeometryEng.GEGeneralize(handle.GetIntPtr(), use3D, maxDeviation, removeDegenerateParts, preserveCurves)))
+				using (var outputGeometry = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGeneralize(handle.GetIntPtr(), use3D, maxDeviation, removeDegenerateParts, preserveCurves)))
 				{
 					return Geometry.GeometryFromAOHandle(outputGeometry.GetIntPtr(), geometry.SpatialReference);
 				}
@@ -298,7 +297,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (var inputGeometry = GeometryHandle.CreateWithUnknownSR(multipart))
-				using (var outputGeometry = GeometryHandle.Create(GeometryEng.GESmooth(inputGeometry.GetIntPtr(), maxDeviation)))
+				using (var outputGeometry = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GESmooth(inputGeometry.GetIntPtr(), maxDeviation)))
 				{
 					return Geometry.GeometryFromAOHandle(outputGeometry.GetIntPtr(), multipart.SpatialReference) as Multipart;
 				}
@@ -321,7 +320,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (var inputGeometry = GeometryHandle.CreateWithUnknownSR(multipart))
-				using (var outputGeometry = GeometryHandle.Create(GeometryEng.GEWeed(inputGeometry.GetIntPtr(), maxDeviation)))
+				using (var outputGeometry = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEWeed(inputGeometry.GetIntPtr(), maxDeviation)))
 				{
 					return Geometry.GeometryFromAOHandle(outputGeometry.GetIntPtr(), multipart.SpatialReference) as Multipart;
 				}
@@ -369,7 +368,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (var geomHandle = GeometryHandle.CreateWithUnknownSR(geometry))
 				{
-					Coordinate coord = GeometryEng.GENearestPoint(geomHandle.GetIntPtr(), point, is3D, out distanceAlongCurve, out partIndex, out index, out rightSide);
+					Coordinate coord = ArcGIS.Core.Internal.Interop.GeometryEngine.GENearestPoint(geomHandle.GetIntPtr(), point, is3D, out distanceAlongCurve, out partIndex, out index, out rightSide);
 					//The index has the geometry index. For points and multipoints,
 					//this is the point index. For all other multi-parts, it's
 					//the segment index.
@@ -418,7 +417,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (var geomHandle = GeometryHandle.CreateWithUnknownSR(geometry))
 				{
-					Coordinate coord = GeometryEng.GENearestVertex(geomHandle.GetIntPtr(), point, out distanceAlongCurve, out partIndex, out index);
+					Coordinate coord = ArcGIS.Core.Internal.Interop.GeometryEngine.GENearestVertex(geomHandle.GetIntPtr(), point, out distanceAlongCurve, out partIndex, out index);
 					var pResult = new ProximityResult();
 					pResult._point = new MapPoint(coord, sr);
 					pResult._distance = distanceAlongCurve;
@@ -507,7 +506,7 @@ namespace ArcGIS.Core.Geometry
 				using (var geomHandle = GeometryHandle.CreateWithUnknownSR(multipart))
 				{
 					bool rightSide;
-					Coordinate resultPoint = GeometryEng.GEQueryPointAndDistance(geomHandle.GetIntPtr(), use3D, (int)extension, inPoint, useRatio, out distanceAlongCurve,
+					Coordinate resultPoint = ArcGIS.Core.Internal.Interop.GeometryEngine.GEQueryPointAndDistance(geomHandle.GetIntPtr(), use3D, (int)extension, inPoint, useRatio, out distanceAlongCurve,
 																				   out distanceFromCurve, out rightSide);
 					// This maps true to 1 and false to 0 in the LeftOrRightSide enum.
 					whichSide = (LeftOrRightSide)(rightSide ? 1 : 0); //due to sense of isLeft parameter in AO method
@@ -540,7 +539,7 @@ namespace ArcGIS.Core.Geometry
 				using (var ucsSrHandle = SpatialReferenceHandle.CreateUCS(sr))
 				{
 					bool rightSide;
-					Coordinate result = GeometryEng.GEQuerySegmentPointAndDistance(segment.ShapeBuffer, segment.StartPoint, segment.EndPoint, use3D, ucsSrHandle.GetIntPtr(), 
+					Coordinate result = ArcGIS.Core.Internal.Interop.GeometryEngine.GEQuerySegmentPointAndDistance(segment.ShapeBuffer, segment.StartPoint, segment.EndPoint, use3D, ucsSrHandle.GetIntPtr(), 
 						(int)extension, inPoint, useRatio, out distanceAlongCurve, out distanceFromCurve, out rightSide);
 					whichSide = (LeftOrRightSide)(rightSide ? 1 : 0);//due to sense of isLeft parameter in AO method
 					return new MapPoint(result, sr);
@@ -561,7 +560,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (var ucsSrHandle = SpatialReferenceHandle.CreateUCS(segment.SpatialReference))
 				{
-					Coordinate result = GeometryEng.GEQuerySegmentPoint(segment.ShapeBuffer, segment.StartPoint, segment.EndPoint, ucsSrHandle.GetIntPtr(), (int)extensionType, distanceAlongCurve, useRatio);
+					Coordinate result = ArcGIS.Core.Internal.Interop.GeometryEngine.GEQuerySegmentPoint(segment.ShapeBuffer, segment.StartPoint, segment.EndPoint, ucsSrHandle.GetIntPtr(), (int)extensionType, distanceAlongCurve, useRatio);
 					return new MapPoint(result, segment.SpatialReference);
 				}
 			}
@@ -580,7 +579,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (var geomHandle = GeometryHandle.CreateWithUnknownSR(multipart))
 				{
-					Coordinate result = GeometryEng.GEQueryPoint(geomHandle.GetIntPtr(), (int)extensionType, distanceAlongCurve, useRatio);
+					Coordinate result = ArcGIS.Core.Internal.Interop.GeometryEngine.GEQueryPoint(geomHandle.GetIntPtr(), (int)extensionType, distanceAlongCurve, useRatio);
 					return new MapPoint(result, multipart.SpatialReference);
 				}
 			}
@@ -608,7 +607,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (var ucsSrHandle = SpatialReferenceHandle.CreateUCS(sr))
-				using (var outputGeometry = GeometryHandle.Create(GeometryEng.GEQuerySegmentPoints(segment.ShapeBuffer, segment.StartPoint, segment.EndPoint, ucsSrHandle.GetIntPtr(), (int)extensionType, temp, useRatio)))
+				using (var outputGeometry = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEQuerySegmentPoints(segment.ShapeBuffer, segment.StartPoint, segment.EndPoint, ucsSrHandle.GetIntPtr(), (int)extensionType, temp, useRatio)))
 				{
 					// Extract geometry from outputGeometry handle.
 					// QueryPoints always returns a geometry as a series of points.
@@ -635,7 +634,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (var geomHandle = GeometryHandle.CreateWithUnknownSR(multipart))
-				using (var outputGeometry = GeometryHandle.Create(GeometryEng.GEQueryPoints(geomHandle.GetIntPtr(), (int)extensionType, temp, useRatio)))
+				using (var outputGeometry = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEQueryPoints(geomHandle.GetIntPtr(), (int)extensionType, temp, useRatio)))
 				{
 					// The native result is read as a multipoint, and its points are copied into a
 					// new list in the order the engine returns them.
@@ -673,7 +672,7 @@ namespace ArcGIS.Core.Geometry
 					// polyline.
 					Coordinate inPoint, outPoint;
 					//Get the start and endpoints
-					GeometryEng.GEQueryTangent(geomHandle.GetIntPtr(), (int)extensionType, distanceAlongCurve, useRatio, tangentLength, out inPoint, out outPoint);
+					ArcGIS.Core.Internal.Interop.GeometryEngine.GEQueryTangent(geomHandle.GetIntPtr(), (int)extensionType, distanceAlongCurve, useRatio, tangentLength, out inPoint, out outPoint);
 					//make a line from start-endpoints
 					return new Polyline(ShapeBufferHelper.CreateMultipartBufferFromPoints(new List<MapPoint>(){inPoint.ToMapPoint(null), outPoint.ToMapPoint(null)}, false), multipart.SpatialReference, false);
 				}
@@ -705,7 +704,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (var geomHandle = GeometryHandle.CreateWithUnknownSR(multipart))
-				using (var outputGeometry = GeometryHandle.Create(GeometryEng.GEQueryNormal(geomHandle.GetIntPtr(), (int)extensionType, distanceAlongCurve, useRatio, normalLength)))
+				using (var outputGeometry = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEQueryNormal(geomHandle.GetIntPtr(), (int)extensionType, distanceAlongCurve, useRatio, normalLength)))
 				{
 					return Geometry.GeometryFromAOHandle(outputGeometry.GetIntPtr(), multipart.SpatialReference) as Polyline;
 				}

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Internal.Geometry;
 using static ArcGIS.Core.Internal.Interop;
-using GeometryEngine_AOP = ArcGIS.Core.Internal.Interop.GeometryEngine;
-
 namespace ArcGIS.Core.Geometry
 {
 	public sealed partial class GeometryEngine : IGeometryEngine
@@ -296,7 +294,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle h = GeometryHandle.CreateWithSR(geometry))
 				using (SpatialReferenceHandle srh = SpatialReferenceHandle.Create(outputSpatialReference))
-				using (var gh = GeometryHandle.Create(GeometryEngine_AOP.GEProject(h.GetIntPtr(), srh.GetIntPtr())))
+				using (var gh = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEProject(h.GetIntPtr(), srh.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(gh.GetIntPtr(), outputSpatialReference);
 				}
@@ -352,7 +350,7 @@ namespace ArcGIS.Core.Geometry
 					// A null datum transformation counts as forward.
 					bool forward = geodetic == null || geodetic.Forward;
 
-					using (var gh = GeometryHandle.Create(GeometryEngine_AOP.GEProjectEx(h.GetIntPtr(), srh.GetIntPtr(), geodh.GetIntPtr(), forward, useAffineVerticalTransformation)))
+					using (var gh = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEProjectEx(h.GetIntPtr(), srh.GetIntPtr(), geodh.GetIntPtr(), forward, useAffineVerticalTransformation)))
 					{
 						return Geometry.GeometryFromAOHandle(gh.GetIntPtr(), outputSpatialReference);                        
 					}                                
@@ -393,7 +391,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (GeometryHandle h = GeometryHandle.CreateWithSR(geometry))
-				using (GeometryHandle gh = GeometryHandle.Create(GeometryEngine_AOP.GENormalize(h.GetIntPtr())))
+				using (GeometryHandle gh = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GENormalize(h.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(gh.GetIntPtr(), sr);
 				}
@@ -426,7 +424,7 @@ namespace ArcGIS.Core.Geometry
 			}
 			try
 			{
-				GeometryEngine_AOP.GEGetCoordinateSystemList((int)filter, out coordSysIds, out names, out wkts);
+				ArcGIS.Core.Internal.Interop.GeometryEngine.GEGetCoordinateSystemList((int)filter, out coordSysIds, out names, out wkts);
 			}
 			catch (COMException comExc)
 			{
@@ -459,7 +457,7 @@ namespace ArcGIS.Core.Geometry
 			int[] srTo = null;
 			try
 			{
-				GeometryEngine_AOP.GEGetGeographicTransformationList(out names, out transIds, out srFrom, out srTo);
+				ArcGIS.Core.Internal.Interop.GeometryEngine.GEGetGeographicTransformationList(out names, out transIds, out srFrom, out srTo);
 			}
 			catch (COMException comExc)
 			{
@@ -522,7 +520,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (SpatialReferenceHandle isr = SpatialReferenceHandle.Create(projectionTransformation.InputSpatialReference), osr = SpatialReferenceHandle.Create(projectionTransformation.OutputSpatialReference))
 				{
-					int numTransformed = GeometryEngine_AOP.GETransform2D(inCoordinates, numCoords, removeClippedCoordinates, isr.GetIntPtr(), osr.GetIntPtr(), transformIds, inCoordSystemStr, forward, outCoordinates);
+					int numTransformed = ArcGIS.Core.Internal.Interop.GeometryEngine.GETransform2D(inCoordinates, numCoords, removeClippedCoordinates, isr.GetIntPtr(), osr.GetIntPtr(), transformIds, inCoordSystemStr, forward, outCoordinates);
 					// With clipping on, the output is cut to the number actually transformed. For
 					// example, 10 inputs with 2 clipped leave an array of length 8.
 					if (removeClippedCoordinates && numTransformed < numCoords)
@@ -581,7 +579,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (SpatialReferenceHandle isr = SpatialReferenceHandle.Create(inSpatialReference), osr = SpatialReferenceHandle.Create(outSpatialReference))
 				{
-					int numTransformed = GeometryEngine_AOP.GETransform3D(inCoordinates, numCoords, removeClippedCoordinates, isr.GetIntPtr(), osr.GetIntPtr(), transformIds, inCoordSystemStr, forward, transformedToVertical, outCoordinates);
+					int numTransformed = ArcGIS.Core.Internal.Interop.GeometryEngine.GETransform3D(inCoordinates, numCoords, removeClippedCoordinates, isr.GetIntPtr(), osr.GetIntPtr(), transformIds, inCoordSystemStr, forward, transformedToVertical, outCoordinates);
 					// The same trim as the 2D case: the array length matches the returned count
 					// only when clipping is on.
 					if (removeClippedCoordinates && numTransformed < numCoords)
@@ -650,7 +648,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle g1 = GeometryHandle.CreateWithUnknownSR(geometry1, spatialReference), g2 = GeometryHandle.CreateWithUnknownSR(geometry2, spatialReference))
 				{
-					containsResult = GeometryEngine_AOP.GEContains(g1.GetIntPtr(), g2.GetIntPtr());
+					containsResult = ArcGIS.Core.Internal.Interop.GeometryEngine.GEContains(g1.GetIntPtr(), g2.GetIntPtr());
 				}
 			}
 			catch (COMException comExc)
@@ -691,7 +689,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle g1 = GeometryHandle.CreateWithUnknownSR(geometry1, spatialReference), g2 = GeometryHandle.CreateWithUnknownSR(geometry2, spatialReference))
 				{
-					crossesResult = GeometryEngine_AOP.GECrosses(g1.GetIntPtr(), g2.GetIntPtr());
+					crossesResult = ArcGIS.Core.Internal.Interop.GeometryEngine.GECrosses(g1.GetIntPtr(), g2.GetIntPtr());
 				}
 			}
 			catch (COMException comExc)
@@ -732,7 +730,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle g1 = GeometryHandle.CreateWithUnknownSR(geometry1, spatialReference), g2 = GeometryHandle.CreateWithUnknownSR(geometry2, spatialReference))
 				{
-					disjointResult = GeometryEngine_AOP.GEDisjoint(g1.GetIntPtr(), g2.GetIntPtr());
+					disjointResult = ArcGIS.Core.Internal.Interop.GeometryEngine.GEDisjoint(g1.GetIntPtr(), g2.GetIntPtr());
 				}
 			}
 			catch (COMException comExc)
@@ -780,7 +778,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle g1 = GeometryHandle.CreateWithUnknownSR(geometry1, spatialReference), g2 = GeometryHandle.CreateWithUnknownSR(geometry2, spatialReference))
 				{
-					return GeometryEngine_AOP.GEDisjoint3D(g1.GetIntPtr(), g2.GetIntPtr());
+					return ArcGIS.Core.Internal.Interop.GeometryEngine.GEDisjoint3D(g1.GetIntPtr(), g2.GetIntPtr());
 				}
 			}
 			catch (COMException comExc)
@@ -828,7 +826,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle g1 = GeometryHandle.CreateWithUnknownSR(geometry1, spatialReference), g2 = GeometryHandle.CreateWithUnknownSR(geometry2, spatialReference))
 				{
-					equalityResult = GeometryEngine_AOP.GEEquals(g1.GetIntPtr(), g2.GetIntPtr());
+					equalityResult = ArcGIS.Core.Internal.Interop.GeometryEngine.GEEquals(g1.GetIntPtr(), g2.GetIntPtr());
 				}
 			}
 			catch (COMException comExc)
@@ -888,7 +886,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle g1 = GeometryHandle.CreateWithUnknownSR(geometry1, spatialReference), g2 = GeometryHandle.CreateWithUnknownSR(geometry2, spatialReference))
 				{
-					overlapsResult = GeometryEngine_AOP.GEOverlaps(g1.GetIntPtr(), g2.GetIntPtr());
+					overlapsResult = ArcGIS.Core.Internal.Interop.GeometryEngine.GEOverlaps(g1.GetIntPtr(), g2.GetIntPtr());
 				}
 			}
 			catch (COMException comExc)
@@ -928,7 +926,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle g1 = GeometryHandle.CreateWithUnknownSR(geometry1, spatialReference), g2 = GeometryHandle.CreateWithUnknownSR(geometry2, spatialReference))
 				{
-					touchesResult = GeometryEngine_AOP.GETouches(g1.GetIntPtr(), g2.GetIntPtr());
+					touchesResult = ArcGIS.Core.Internal.Interop.GeometryEngine.GETouches(g1.GetIntPtr(), g2.GetIntPtr());
 				}
 			}
 			catch (COMException comExc)
@@ -967,7 +965,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle g1 = GeometryHandle.CreateWithUnknownSR(geometry1, spatialReference), g2 = GeometryHandle.CreateWithUnknownSR(geometry2, spatialReference))
 				{
-					withinResult = GeometryEngine_AOP.GEWithin(g1.GetIntPtr(), g2.GetIntPtr());
+					withinResult = ArcGIS.Core.Internal.Interop.GeometryEngine.GEWithin(g1.GetIntPtr(), g2.GetIntPtr());
 				}
 			}
 			catch (COMException comExc)
@@ -1015,7 +1013,7 @@ namespace ArcGIS.Core.Geometry
 				using (GeometryHandle g1 = GeometryHandle.CreateWithUnknownSR(geometry1, spatialReference),
 									  g2 = GeometryHandle.CreateWithUnknownSR(geometry2, spatialReference))
 				{
-					bool ret = GeometryEngine_AOP.GERelate(g1.GetIntPtr(), g2.GetIntPtr(), relateString, out badCharacters);
+					bool ret = ArcGIS.Core.Internal.Interop.GeometryEngine.GERelate(g1.GetIntPtr(), g2.GetIntPtr(), relateString, out badCharacters);
 					// The native call reports invalid matrix characters through badCharacters
 					// instead of an HRESULT, so this is checked even when the call succeeds.
 					if (badCharacters != null)
@@ -1097,7 +1095,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (GeometryHandle h = GeometryHandle.CreateWithUnknownSR(geometry))
-				using (GeometryHandle gh = GeometryHandle.Create(GeometryEngine_AOP.GEBoundary(h.GetIntPtr())))
+				using (GeometryHandle gh = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEBoundary(h.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(gh.GetIntPtr(), spatialReference);
 				}

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Geometry.Exceptions;
 using static ArcGIS.Core.Internal.Interop;
-using MitaDorEngine = ArcGIS.Core.Internal.Interop.GeometryEngine;
 using COMException = System.Runtime.InteropServices.COMException;
 
 namespace ArcGIS.Core.Geometry
@@ -71,7 +70,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (GeometryHandle buffer = GeometryHandle.CreateWithSR(geometry))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEGeodeticBuffer(
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGeodeticBuffer(
 					buffer.GetIntPtr(),
 					distance,
 					maxDeviation,
@@ -148,7 +147,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (SpatialReferenceHandle spatialReference = SpatialReferenceHandle.Create(sr))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEGeodeticBufferArray(
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGeodeticBufferArray(
 					aoGeometries,
 					spatialReference.GetIntPtr(),
 					distancesInMeters,
@@ -190,7 +189,7 @@ namespace ArcGIS.Core.Geometry
 				// The geometry is passed without its spatial reference, so the distance is in the
 				// geometry's own coordinate units; the reference is attached again to the result.
 				using (GeometryHandle aoGeometry = GeometryHandle.CreateWithUnknownSR(geometry))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEGraphicBuffer(
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGraphicBuffer(
 					aoGeometry.GetIntPtr(),
 					distance,
 					(int)joinType,
@@ -237,7 +236,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (SpatialReferenceHandle spatialReference = SpatialReferenceHandle.Create(sr))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEGraphicBufferArray(
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGraphicBufferArray(
 					aoGeometries,
 					spatialReference.GetIntPtr(),
 					distance,
@@ -282,7 +281,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (GeometryHandle handle = GeometryHandle.CreateWithUnknownSR(polyline))
-				using (GeometryHandle output = GeometryHandle.Create(MitaDorEngine.GESideBuffer(
+				using (GeometryHandle output = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GESideBuffer(
 					handle.GetIntPtr(),
 					distance,
 					(int)side,
@@ -315,7 +314,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (SpatialReferenceHandle spatialReference = SpatialReferenceHandle.Create(sr))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GESideBufferArray(
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GESideBufferArray(
 					apolylines,
 					spatialReference.GetIntPtr(),
 					distance,
@@ -364,7 +363,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle aoGeom = GeometryHandle.CreateWithUnknownSR(g, sr))
 				using (GeometryHandle aoEnv = GeometryHandle.CreateWithUnknownSR(envelope, sr))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEClip(aoGeom.GetIntPtr(), aoEnv.GetIntPtr())))
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEClip(aoGeom.GetIntPtr(), aoEnv.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(handle.GetIntPtr(), sr);
 				}
@@ -389,7 +388,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (GeometryHandle aoGeom = GeometryHandle.CreateWithUnknownSR(geometry))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEConvexHull(aoGeom.GetIntPtr())))
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConvexHull(aoGeom.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(handle.GetIntPtr(), geometry.SpatialReference);
 				}
@@ -420,7 +419,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle multipartGeom = GeometryHandle.CreateWithUnknownSR(multipart, sr))
 				using (GeometryHandle cutterPolyline = GeometryHandle.CreateWithUnknownSR(cutter, sr))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GECut(
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GECut(
 					multipartGeom.GetIntPtr(),
 					cutterPolyline.GetIntPtr(),
 					considerTouch)))
@@ -456,7 +455,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle aoGeom1 = GeometryHandle.CreateWithUnknownSR(g1, sr))
 				using (GeometryHandle aoGeom2 = GeometryHandle.CreateWithUnknownSR(g2, sr))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEDifference(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr())))
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEDifference(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(handle.GetIntPtr(), sr);
 				}
@@ -511,7 +510,7 @@ namespace ArcGIS.Core.Geometry
 				// it is only attached to the result.
 				using (GeometryHandle aoGeom1 = GeometryHandle.CreateWithUnknownSR(g1))
 				using (GeometryHandle aoGeom2 = GeometryHandle.CreateWithUnknownSR(g2))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEIntersection(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr())))
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEIntersection(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(handle.GetIntPtr(), sr);
 				}
@@ -536,7 +535,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle aoGeom1 = GeometryHandle.CreateWithUnknownSR(g1, sr))
 				using (GeometryHandle aoGeom2 = GeometryHandle.CreateWithUnknownSR(g2, sr))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEIntersectionWithDimension(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr(), resultDimensionType)))
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEIntersectionWithDimension(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr(), resultDimensionType)))
 				{
 					return Geometry.GeometryFromAOHandle(handle.GetIntPtr(), sr);
 				}
@@ -569,7 +568,7 @@ namespace ArcGIS.Core.Geometry
 				using (GeometryHandle handle = GeometryHandle.CreateWithUnknownSR(geometry))
 				{
 					int nsr;
-					isKnownSimple = MitaDorEngine.GEIsSimpleOGC(handle.GetIntPtr(), forceIsSimple, out nsr);
+					isKnownSimple = ArcGIS.Core.Internal.Interop.GeometryEngine.GEIsSimpleOGC(handle.GetIntPtr(), forceIsSimple, out nsr);
 					nonSimpleReason = (NonSimpleReason)nsr;
 					// Cache the results if applicable
 					geometry._knownSimpleOgc = isKnownSimple;
@@ -606,7 +605,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (GeometryHandle handle = GeometryHandle.CreateWithUnknownSR(geometry))
-				using (GeometryHandle outHandle = GeometryHandle.Create(MitaDorEngine.GESimplifyAsFeature(handle.GetIntPtr(), forceSimplify)))
+				using (GeometryHandle outHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GESimplifyAsFeature(handle.GetIntPtr(), forceSimplify)))
 				{
 					return Geometry.GeometryFromAOHandle(outHandle.GetIntPtr(), geometry.SpatialReference);
 				}
@@ -638,7 +637,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (GeometryHandle hSeed = GeometryHandle.CreateWithUnknownSR(geometry))
-				using (GeometryHandle hOut = GeometryHandle.Create(MitaDorEngine.GESimplifyOGC(hSeed.GetIntPtr(), forceSimplify)))
+				using (GeometryHandle hOut = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GESimplifyOGC(hSeed.GetIntPtr(), forceSimplify)))
 				{
 					Geometry g = Geometry.GeometryFromAOHandle(hOut.GetIntPtr(), geometry.SpatialReference);
 					// The simplified result is flagged OGC-simple so later checks on it can skip
@@ -668,7 +667,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				using (GeometryHandle handle = GeometryHandle.CreateWithUnknownSR(polyline))
-				using (GeometryHandle outHandle = GeometryHandle.Create(MitaDorEngine.GESimplifyPolyline(
+				using (GeometryHandle outHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GESimplifyPolyline(
 					handle.GetIntPtr(),
 					(int)simplifyType,
 					forceSimplify)))
@@ -710,7 +709,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle aoGeom1 = GeometryHandle.CreateWithUnknownSR(g1, sr))
 				using (GeometryHandle aoGeom2 = GeometryHandle.CreateWithUnknownSR(g2, sr))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GESymmetricDifference(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr())))
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GESymmetricDifference(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(handle.GetIntPtr(), sr);
 				}
@@ -744,7 +743,7 @@ namespace ArcGIS.Core.Geometry
 			{
 				using (GeometryHandle aoGeom1 = GeometryHandle.CreateWithUnknownSR(g1, sr))
 				using (GeometryHandle aoGeom2 = GeometryHandle.CreateWithUnknownSR(g2, sr))
-				using (GeometryHandle handle = GeometryHandle.Create(MitaDorEngine.GEUnion(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr())))
+				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEUnion(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(handle.GetIntPtr(), sr);
 				}

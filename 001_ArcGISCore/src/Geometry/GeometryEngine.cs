@@ -6,7 +6,6 @@ using ArcGIS.Core.Internal.Geometry;
 using System.Runtime.InteropServices;
 using static ArcGIS.Core.Internal.Interop;
 using System.Collections;
-using GeometryEngineInterop = ArcGIS.Core.Internal.Interop.GeometryEngine;
 using Utilities = ArcGIS.Core.Internal.Utilities;
 
 namespace ArcGIS.Core.Geometry
@@ -75,7 +74,7 @@ namespace ArcGIS.Core.Geometry
         // read in the polygon's coordinate space whatever reference it carries itself.
         using (var inputPolyginGeom = GeometryHandle.CreateWithUnknownSR(inputPolygon, sr))
         using (var completionLineGeom = GeometryHandle.CreateWithUnknownSR(completionLine, sr))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEAutoComplete(inputPolyginGeom.GetIntPtr(), completionLineGeom.GetIntPtr())))
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEAutoComplete(inputPolyginGeom.GetIntPtr(), completionLineGeom.GetIntPtr())))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), sr) as Polygon;
       }
       catch (COMException ex)
@@ -123,7 +122,7 @@ namespace ArcGIS.Core.Geometry
       try
       {
         using (var spatialReferenceHandle = SpatialReferenceHandle.Create(spatialReference))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEConstructGeodesicEllipse(
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConstructGeodesicEllipse(
                                       elType, spatialReferenceHandle.GetIntPtr(),
                                       parameter.Center, smA1, smA2, parameter.AxisDirection, parameter.VertexCount)))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), spatialReference);
@@ -172,7 +171,7 @@ namespace ArcGIS.Core.Geometry
       try
       {
         using (var spatialReferenceHandle = SpatialReferenceHandle.Create(spatialReference))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEConstructGeodesicSector(
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConstructGeodesicSector(
                                       shapeType, spatialReferenceHandle.GetIntPtr(),
                                       parameter.Center, smA1, smA2, parameter.AxisDirection,
                                       parameter.StartDirection, parameter.SectorAngle, parameter.ArcVertexCount, parameter.RadiusVertexCount)))
@@ -201,7 +200,7 @@ namespace ArcGIS.Core.Geometry
         // The handle is built with no explicit spatial reference, and the centroid gets the
         // input's spatial reference afterwards.
         using (var geomHandle = GeometryHandle.CreateWithUnknownSR(geometry))
-          return new MapPoint(GeometryEngineInterop.GECentroid(geomHandle.GetIntPtr()), geometry.SpatialReference);
+          return new MapPoint(ArcGIS.Core.Internal.Interop.GeometryEngine.GECentroid(geomHandle.GetIntPtr()), geometry.SpatialReference);
       }
       catch (COMException ex)
       {
@@ -280,7 +279,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var geomHandle = GeometryHandle.CreateWithUnknownSR(multipart))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEGetSubCurveBetweenMs(geomHandle.GetIntPtr(), fromM, toM)))
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGetSubCurveBetweenMs(geomHandle.GetIntPtr(), fromM, toM)))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), sr) as Polyline;
       }
       catch (COMException ex)
@@ -353,7 +352,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
                     // to MSubCurveRelation, so the enum values must match the native codes one for
                     // one.
                     int fromErr, toErr;
-                    using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEGetSubCurveBetweenMsEx(geomHandle.GetIntPtr(), fromM, toM, out fromErr, out toErr)))
+                    using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGetSubCurveBetweenMsEx(geomHandle.GetIntPtr(), fromM, toM, out fromErr, out toErr)))
                     {
                         fromMDetail = (MSubCurveRelation)fromErr;
                         toMDetail = (MSubCurveRelation)toErr;
@@ -395,7 +394,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var geomHandle = GeometryHandle.CreateWithUnknownSR(geometry))
-          return new MapPoint(GeometryEngineInterop.GELabelPoint(geomHandle.GetIntPtr()), geometry.SpatialReference);
+          return new MapPoint(ArcGIS.Core.Internal.Interop.GeometryEngine.GELabelPoint(geomHandle.GetIntPtr()), geometry.SpatialReference);
       }
       catch (COMException ex)
       {
@@ -453,7 +452,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var geomHandle = GeometryHandle.CreateWithUnknownSR(workingGeom))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEOffset(geomHandle.GetIntPtr(), distance, offsetTypeInt, bevelRatio)))
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEOffset(geomHandle.GetIntPtr(), distance, offsetTypeInt, bevelRatio)))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), geometry.SpatialReference);
       }
       catch (COMException ex)
@@ -496,7 +495,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       {
         using (var opHandle = GeometryHandle.CreateWithUnknownSR(multipart, sr))
         using (var reshaperHandle = GeometryHandle.CreateWithUnknownSR(reshaper, sr))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEReshape(opHandle.GetIntPtr(), reshaperHandle.GetIntPtr(), out bool modified)))
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEReshape(opHandle.GetIntPtr(), reshaperHandle.GetIntPtr(), out bool modified)))
         {
           // The native call reports whether anything changed. When nothing changed the result
           // handle is still disposed but null is returned instead of an unchanged copy.
@@ -552,7 +551,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var geomHandle = GeometryHandle.CreateWithUnknownSR(multipart))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEConstructMultipatchExtrudeFromToZ(geomHandle.GetIntPtr(), fromZ, toZ)))
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConstructMultipatchExtrudeFromToZ(geomHandle.GetIntPtr(), fromZ, toZ)))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), multipart.SpatialReference) as Multipatch;
       }
       catch (COMException ex)
@@ -579,7 +578,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var geomHandle = GeometryHandle.CreateWithUnknownSR(multipart))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEConstructMultipatchExtrudeAlongLine(
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConstructMultipatchExtrudeAlongLine(
                                       geomHandle.GetIntPtr(), fromCoordinate, toCoordinate)))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), multipart.SpatialReference) as Multipatch;
       }
@@ -606,7 +605,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var geomHandle = GeometryHandle.CreateWithUnknownSR(multipart))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEConstructMultipatchExtrudeAlongVector3D(geomHandle.GetIntPtr(), coordinate)))
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConstructMultipatchExtrudeAlongVector3D(geomHandle.GetIntPtr(), coordinate)))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), multipart.SpatialReference) as Multipatch;
       }
       catch (COMException ex)
@@ -645,7 +644,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var spatialReferenceHandle = SpatialReferenceHandle.Create(sr))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEConstructPolygonsFromPolylines(
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConstructPolygonsFromPolylines(
                                       polylineHandles, spatialReferenceHandle.GetIntPtr())))
         {
           // The handle array and the object list are both cleared once the native call has
@@ -742,13 +741,13 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
           //block slicing is the default method
           if (sliceType == SliceType.Strips)
           {
-            using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GESlicePolygonIntoStrips(
+            using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GESlicePolygonIntoStrips(
                                           geomHandle.GetIntPtr(), numParts, angle, 0)))
               results = Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), sr) as GeometryBag;
           }
           else
           {
-            using (var reshaperHandle = GeometryHandle.Create(GeometryEngineInterop.GESlicePolygonIntoBlocks(
+            using (var reshaperHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GESlicePolygonIntoBlocks(
                                                 geomHandle.GetIntPtr(), numParts, angle)))
               results = Geometry.GeometryFromAOHandle(reshaperHandle.GetIntPtr(), sr) as GeometryBag;
           }
@@ -807,7 +806,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var spatialReferenceHandle = SpatialReferenceHandle.Create(sr))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEConstructGeodeticLineFromPoints((int)curveType,
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConstructGeodeticLineFromPoints((int)curveType,
                                              fromPoint.Coordinate, toPoint.Coordinate, spatialReferenceHandle.GetIntPtr(),
                                               lUnit, (int)densifyMode, densifyParameter)))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), sr) as Polyline;
@@ -863,7 +862,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var spatialReferenceHandle = SpatialReferenceHandle.Create(fromPoint.SpatialReference))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEConstructGeodeticLineFromDistance((int)curveType,
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConstructGeodeticLineFromDistance((int)curveType,
                                              fromPoint.Coordinate, spatialReferenceHandle.GetIntPtr(),
                                              length, azimuth,
                                               lUnit, (int)densifyMode, densifyParameter)))
@@ -903,10 +902,10 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
           // when is3D is false.
           if (is3D)
           {
-            using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEGetSubCurve3D(geomHandle.GetIntPtr(), fromDistance, toDistance, asRatio)))
+            using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGetSubCurve3D(geomHandle.GetIntPtr(), fromDistance, toDistance, asRatio)))
               return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), sr) as Polyline;
           }
-          using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEGetSubCurve(geomHandle.GetIntPtr(), fromDistance, toDistance, asRatio)))
+          using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEGetSubCurve(geomHandle.GetIntPtr(), fromDistance, toDistance, asRatio)))
             return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), sr) as Polyline;
         }
       }
@@ -930,7 +929,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
         // This helper builds the handle with its spatial reference attached, unlike the other
         // native calls here, which use CreateWithUnknownSR.
         using (var geomHandle = GeometryHandle.CreateWithSR(multipart))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEConstructMultipatchExtrude(geomHandle.GetIntPtr(), z, isAbsolute)))
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEConstructMultipatchExtrude(geomHandle.GetIntPtr(), z, isAbsolute)))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), multipart.SpatialReference) as Multipatch;
       }
       catch (COMException ex)
@@ -967,7 +966,7 @@ public Polyline GetSubCurveBetweenMs(Multipart multipart, double fromM, double t
       try
       {
         using (var geomHandle = GeometryHandle.CreateWithUnknownSR(multipart))
-        using (var resultHandle = GeometryHandle.Create(GeometryEngineInterop.GEDensifyByAngle(geomHandle.GetIntPtr(), maxAngleDeviation)))
+        using (var resultHandle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEDensifyByAngle(geomHandle.GetIntPtr(), maxAngleDeviation)))
           return Geometry.GeometryFromAOHandle(resultHandle.GetIntPtr(), multipart.SpatialReference);
       }
       catch (COMException ex)

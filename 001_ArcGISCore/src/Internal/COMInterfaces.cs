@@ -54,8 +54,8 @@ internal interface IDomainIOP
   string Domain_GetName(System.IntPtr domainHandle);
   string Domain_GetDescription(System.IntPtr domainHandle);
   int Domain_GetFieldType(System.IntPtr domainHandle);
-  Data.MergePolicy Domain_GetMergePolicy(System.IntPtr domainHandle);
-  Data.SplitPolicy Domain_GetSplitPolicy(System.IntPtr domainHandle);
+  ArcGIS.Core.Data.MergePolicy Domain_GetMergePolicy(System.IntPtr domainHandle);
+  ArcGIS.Core.Data.SplitPolicy Domain_GetSplitPolicy(System.IntPtr domainHandle);
 }
 
 [EditorBrowsable(EditorBrowsableState.Never)]
@@ -272,7 +272,7 @@ internal interface IFeatureClassDefinitionIOP
   /// The feature type is identified by a GUID, not an enum.
   /// </summary>
   System.Guid FeatureClassDefinition_GetFeatureType(IntPtr featureClassDefinitionHandle);
-  Data.SplitModel FeatureClassDefinition_GetSplitModel(IntPtr featureClassDefinitionHandle);
+  ArcGIS.Core.Data.SplitModel FeatureClassDefinition_GetSplitModel(IntPtr featureClassDefinitionHandle);
   bool FeatureClassDefinition_HasSpatialIndex(IntPtr featureClassDefinitionHandle);
 }
 
@@ -324,8 +324,8 @@ internal interface IFeatureDatasetIOP
   IntPtr FeatureDataset_GetTopology(IntPtr featureDatasetHandle, string name);
   IntPtr FeatureDataset_GetParcelFabric(IntPtr featureDatasetHandle, string name);
   IntPtr FeatureDataset_GetTerrain(IntPtr featureDatasetHandle, string name);
-  IntPtr FeatureDataset_GetDefinition(IntPtr featureDatasetHandle, Data.DatasetType datasetType, string name);
-  IntPtr[] FeatureDataset_GetDefinitions(IntPtr featureDatasetHandle, Data.DatasetType datasetType);
+  IntPtr FeatureDataset_GetDefinition(IntPtr featureDatasetHandle, ArcGIS.Core.Data.DatasetType datasetType, string name);
+  IntPtr[] FeatureDataset_GetDefinitions(IntPtr featureDatasetHandle, ArcGIS.Core.Data.DatasetType datasetType);
 }
 
 [EditorBrowsable(EditorBrowsableState.Never)]
@@ -415,11 +415,11 @@ internal interface IGeodatabaseIOP
   IntPtr Geodatabase_GetTable(IntPtr workspaceHandle, string name, out bool isFeatureClass, out System.Guid extensionCLSID);
   IntPtr Geodatabase_GetRelationshipClass(IntPtr workspaceHandle, string name);
   IntPtr Geodatabase_GetAttributedRelationshipClass(IntPtr workspaceHandle, string name);
-  IntPtr Geodatabase_CreateVirtualRelationshipClass(string name, IntPtr originTableHandle, string primaryKeyInOriginTable, IntPtr destinationTableHandle, string foreignKeyInDestinationTable, string forwardPathLabel, string backwardPathLabel, Data.RelationshipCardinality cardinality);
+  IntPtr Geodatabase_CreateVirtualRelationshipClass(string name, IntPtr originTableHandle, string primaryKeyInOriginTable, IntPtr destinationTableHandle, string foreignKeyInDestinationTable, string forwardPathLabel, string backwardPathLabel, ArcGIS.Core.Data.RelationshipCardinality cardinality);
   IntPtr Geodatabase_GetUtilityNetwork(IntPtr workspaceHandle, string name);
   IntPtr Geodatabase_GetTopology(IntPtr workspaceHandle, string name);
   IntPtr Geodatabase_GetParcelFabric(IntPtr workspaceHandle, string name);
-  IntPtr Geodatabase_GetDefinition(IntPtr workspaceHandle, Data.DatasetType type, string name);
+  IntPtr Geodatabase_GetDefinition(IntPtr workspaceHandle, ArcGIS.Core.Data.DatasetType type, string name);
   IntPtr Geodatabase_GetFullDefinition(IntPtr workspaceHandle, IntPtr definitionHandle);
   /// <summary>
   /// Dataset type is taken as an int here, while Geodatabase_GetDefinition takes the DatasetType
@@ -445,7 +445,7 @@ internal interface IGeodatabaseIOP
   bool Geodatabase_IsMobileGeodatabase(IntPtr workspaceHandle);
   bool Geodatabase_IsMemoryGeodatabase(IntPtr workspaceHandle);
   string Geodatabase_GetPath(IntPtr workspaceHandle);
-  Data.EnterpriseDatabaseType Geodatabase_GetDatabaseType(IntPtr workspaceHandle);
+  ArcGIS.Core.Data.EnterpriseDatabaseType Geodatabase_GetDatabaseType(IntPtr workspaceHandle);
   bool Geodatabase_IsVersioningSupported(IntPtr workspaceHandle);
   bool Geodatabase_IsBranchVersioningModelSupported(IntPtr workspaceHandle);
   IntPtr Geodatabase_GetVersionedWorkspace(IntPtr workspaceOrVersionHandle);

@@ -23,7 +23,7 @@ namespace ArcGIS.Core.Internal
   /// <summary>
   /// Interop class to be used by Geometry library.
   /// </summary>
-  public class Interop
+  public partial class Interop
   {
     #region core interop calls
     [DllImport("CoreInterop.dll", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
@@ -1610,10 +1610,10 @@ namespace ArcGIS.Core.Internal
           else if (extensionCLSID == GeodatabaseUtil.DIMENSION_EXTENSION_11X)
             row = new ArcGIS.Core.Data.Mapping.DimensionFeature(rowHandle);
           else
-            row = new ArcGIS.Core.Data.Feature(rowHandle);
+            row = new ArcGIS.Core.Data.Feature(rowHandle, (ArcGIS.Core.Data.TableDefinition)null);
         }
         else
-          row = new ArcGIS.Core.Data.Row(rowHandle);
+          row = new ArcGIS.Core.Data.Row(rowHandle, (ArcGIS.Core.Data.TableDefinition)null);
 
         if (addRef)
           Interop.IncrementReference(rowHandle);

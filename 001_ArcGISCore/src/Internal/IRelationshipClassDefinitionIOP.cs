@@ -27,7 +27,7 @@ namespace ArcGIS.Core.Internal
     bool RelationshipClassDefinition_IsAttachmentRelationship(IntPtr relationshipClassDefinitionHandle);
     string[] RelationshipClassDefinition_GetOriginClasses(IntPtr relationshipClassDefinitionHandle);
     string[] RelationshipClassDefinition_GetDestinationClasses(IntPtr relationshipClassDefinitionHandle);
-    Data.RelationshipSplitPolicy RelationshipClassDefinition_GetRelationshipSplitPolicy(IntPtr relationshipClassDefinitionHandle);
+    ArcGIS.Core.Data.RelationshipSplitPolicy RelationshipClassDefinition_GetRelationshipSplitPolicy(IntPtr relationshipClassDefinitionHandle);
     /// <summary>
     /// Rules come back as parallel arrays per side. For a given side, the subtype code, minimum and
     /// maximum cardinality arrays share an index.
@@ -45,7 +45,7 @@ namespace ArcGIS.Core.Internal
     /// with its dataset type.
     /// </summary>
     void RelationshipClassDefinition_GetOriginAndDestinationClassDefinitions(IntPtr relationshipClassDefinitionHandle,
-      IntPtr workspaceHandle, out IntPtr originClassHandle, out Data.DatasetType originDatasetType,
-      out IntPtr destClassHandle, out Data.DatasetType destDatasetType);
+      IntPtr workspaceHandle, out IntPtr originClassHandle, out ArcGIS.Core.Data.DatasetType originDatasetType,
+      out IntPtr destClassHandle, out ArcGIS.Core.Data.DatasetType destDatasetType);
   }
 }

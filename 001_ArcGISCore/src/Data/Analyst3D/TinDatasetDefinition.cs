@@ -3,8 +3,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Geometry;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using InteropTinDatasetDefinition = ArcGIS.Core.Internal.Interop.TinDatasetDefinition;
-
 using EnvelopeBuilder = ArcGIS.Core.Geometry.EnvelopeBuilder;
 namespace ArcGIS.Core.Data.Analyst3D
 {
@@ -32,7 +30,7 @@ namespace ArcGIS.Core.Data.Analyst3D
       ValidateCall();
       try
       {
-        using var builder = new EnvelopeBuilder(InteropTinDatasetDefinition.TinDatasetDefinition_GetExtent(this.Handle));
+        using var builder = new EnvelopeBuilder(ArcGIS.Core.Internal.Interop.TinDatasetDefinition.TinDatasetDefinition_GetExtent(this.Handle));
         return builder.ToGeometry();
       }
       catch (System.Runtime.InteropServices.COMException ex)
@@ -50,7 +48,7 @@ namespace ArcGIS.Core.Data.Analyst3D
       ValidateCall();
       try
       {
-        var spatialRefHandle = InteropTinDatasetDefinition.TinDatasetDefinition_GetSpatialReference(Handle);
+        var spatialRefHandle = ArcGIS.Core.Internal.Interop.TinDatasetDefinition.TinDatasetDefinition_GetSpatialReference(Handle);
         // A zero handle means the dataset has no spatial reference, so null is returned instead of
         // building one from a null pointer.
         if (spatialRefHandle == System.IntPtr.Zero)

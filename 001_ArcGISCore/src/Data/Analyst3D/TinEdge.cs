@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using InteropTinEdge = ArcGIS.Core.Internal.Interop.TinEdge;
-
 namespace ArcGIS.Core.Data.Analyst3D
 {
   /// <summary>
@@ -41,7 +39,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         {
           // This is the planar length from X and Y only; Length3D also counts the change in Z, so
           // on a sloped edge it is the larger of the two.
-          return InteropTinEdge.TinEdge_GetLength(_handle);
+          return ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetLength(_handle);
         }
         catch (COMException ex)
         {
@@ -60,7 +58,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         ValidateCall();
         try
         {
-          return InteropTinEdge.TinEdge_GetLength3D(_handle);
+          return ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetLength3D(_handle);
         }
         catch (COMException ex)
         {
@@ -79,7 +77,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         ValidateCall();
         try
         {
-          return InteropTinEdge.TinEdge_IsEmpty(_handle);
+          return ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_IsEmpty(_handle);
         }
         catch (COMException ex)
         {
@@ -98,7 +96,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         ValidateCall();
         try
         {
-          return InteropTinEdge.TinEdge_GetAzimuth(_handle);
+          return ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetAzimuth(_handle);
         }
         catch (COMException ex)
         {
@@ -118,7 +116,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         int edgeType = 0;
         try
         {
-          edgeType = InteropTinEdge.TinEdge_GetEdgeType(_handle);
+          edgeType = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetEdgeType(_handle);
         }
         catch (COMException ex)
         {
@@ -143,7 +141,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         {
           // Reads through Handle where the other members use _handle; both refer to the same
           // native edge.
-          tagValue = InteropTinEdge.TinEdge_GetTagValue(this.Handle);
+          tagValue = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetTagValue(this.Handle);
         }
         catch (COMException ex)
         {
@@ -164,7 +162,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         bool isInsideDataArea = false;
         try
         {
-          isInsideDataArea = InteropTinEdge.TinEdge_IsInsideDataArea(_handle);
+          isInsideDataArea = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_IsInsideDataArea(_handle);
         }
         catch (COMException ex)
         {
@@ -196,7 +194,7 @@ namespace ArcGIS.Core.Data.Analyst3D
       {
         // The extent crosses the interop boundary as XML, so the envelope is serialized on every
         // call.
-        intersect = InteropTinEdge.TinEdge_IsInsideExtent(_handle, extent.ToXml());
+        intersect = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_IsInsideExtent(_handle, extent.ToXml());
       }
       catch (COMException ex)
       {
@@ -216,7 +214,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         bool hasVoidZ = false;
         try
         {
-          hasVoidZ = InteropTinEdge.TinEdge_HasVoidZ(_handle);
+          hasVoidZ = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_HasVoidZ(_handle);
         }
         catch (COMException ex)
         {
@@ -236,7 +234,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         ValidateCall();
         try
         {
-          var nativeNodes = InteropTinEdge.TinEdge_GetNodes(_handle);
+          var nativeNodes = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetNodes(_handle);
           // A null native array yields an empty read-only list, so callers never get null back
           // from this property.
           if (nativeNodes is null)
@@ -313,7 +311,7 @@ namespace ArcGIS.Core.Data.Analyst3D
 
       try
       {
-        var nativePointer = InteropTinEdge.TinEdge_GetNeighbor(_handle);
+        var nativePointer = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetNeighbor(_handle);
         // A zero pointer means there is no edge across, as on the outer boundary, so the result
         // stays null.
         if (nativePointer != nint.Zero)
@@ -352,7 +350,7 @@ namespace ArcGIS.Core.Data.Analyst3D
       try
       {
         // A zero pointer leaves the result null, as with the other edge walks below.
-        var nativePointer = InteropTinEdge.TinEdge_GetGetNextCCW(_handle);
+        var nativePointer = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetGetNextCCW(_handle);
         if (nativePointer != nint.Zero)
         {
           nextCCW = new TinEdge(nativePointer);
@@ -376,7 +374,7 @@ namespace ArcGIS.Core.Data.Analyst3D
       TinEdge nextCW = null;
       try
       {
-        var nativePointer = InteropTinEdge.TinEdge_GetNextCW(_handle);
+        var nativePointer = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetNextCW(_handle);
         if (nativePointer != nint.Zero)
         {
           nextCW = new TinEdge(nativePointer);
@@ -400,7 +398,7 @@ namespace ArcGIS.Core.Data.Analyst3D
       TinEdge nextInTriangle = null;
       try
       {
-        var nativePointer = InteropTinEdge.TinEdge_GetNextInTriangle(_handle);
+        var nativePointer = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetNextInTriangle(_handle);
         if (nativePointer != nint.Zero)
         {
           nextInTriangle = new TinEdge(nativePointer);
@@ -424,7 +422,7 @@ namespace ArcGIS.Core.Data.Analyst3D
       TinEdge prevInTriangle = null;
       try
       {
-        var nativePointer = InteropTinEdge.TinEdge_GetPreviousInTriangle(_handle);
+        var nativePointer = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetPreviousInTriangle(_handle);
         if (nativePointer != nint.Zero)
         {
           prevInTriangle = new TinEdge(nativePointer);
@@ -452,7 +450,7 @@ namespace ArcGIS.Core.Data.Analyst3D
 
         try
         {
-          var nativePointer = InteropTinEdge.TinEdge_GetLeftTriangle(_handle);
+          var nativePointer = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetLeftTriangle(_handle);
           // A boundary edge has a triangle on one side only, so the missing side comes back as a
           // zero pointer and maps to null.
           if (nativePointer != nint.Zero)
@@ -484,7 +482,7 @@ namespace ArcGIS.Core.Data.Analyst3D
 
         try
         {
-          var nativePointer = InteropTinEdge.TinEdge_GetRightTriangle(_handle);
+          var nativePointer = ArcGIS.Core.Internal.Interop.TinEdge.TinEdge_GetRightTriangle(_handle);
           // Same as LeftTriangle: for a boundary edge at most one of the two sides is non-null.
           if (nativePointer != nint.Zero)
           {

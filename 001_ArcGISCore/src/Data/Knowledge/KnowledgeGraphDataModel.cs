@@ -5,8 +5,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using COMException = System.Runtime.InteropServices.COMException;
-using DataModelInterop = ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel;
-
 namespace ArcGIS.Core.Data.Knowledge;
 
 /// <summary>
@@ -52,7 +50,7 @@ public abstract class KnowledgeGraphNamedObjectType : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_NamedObjectTypeGetName(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_NamedObjectTypeGetName(Handle);
     }
     catch (COMException ex)
     {
@@ -69,7 +67,7 @@ public abstract class KnowledgeGraphNamedObjectType : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_NamedObjectTypeGetHasOID(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_NamedObjectTypeGetHasOID(Handle);
     }
     catch (COMException ex)
     {
@@ -86,7 +84,7 @@ public abstract class KnowledgeGraphNamedObjectType : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_NamedObjectTypeGetOIDPropertyName(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_NamedObjectTypeGetOIDPropertyName(Handle);
     }
     catch (COMException ex)
     {
@@ -103,7 +101,7 @@ public abstract class KnowledgeGraphNamedObjectType : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_NamedObjectTypeGetAliasName(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_NamedObjectTypeGetAliasName(Handle);
     }
     catch (COMException ex)
     {
@@ -120,7 +118,7 @@ public abstract class KnowledgeGraphNamedObjectType : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_NamedObjectTypeGetRole(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_NamedObjectTypeGetRole(Handle);
     }
     catch (COMException ex)
     {
@@ -139,7 +137,7 @@ public abstract class KnowledgeGraphNamedObjectType : CoreObjectsBase
     {
       // The native collection is copied into a managed list by index, 0 to count-1. The result is
       // a snapshot and does not track later schema changes.
-      var properties = new KnowledgeGraphProperties(DataModelInterop.KnowledgeGraphDataModel_NamedObjectTypeGetProperties(Handle));
+      var properties = new KnowledgeGraphProperties(ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_NamedObjectTypeGetProperties(Handle));
       var propertyList = new List<KnowledgeGraphProperty>();
 
       // The count is read once, before the loop. A count of zero yields an empty list.
@@ -164,7 +162,7 @@ public abstract class KnowledgeGraphNamedObjectType : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_NamedObjectTypeGetIsStrict(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_NamedObjectTypeGetIsStrict(Handle);
     }
     catch (COMException ex)
     {
@@ -201,7 +199,7 @@ public abstract class KnowledgeGraphNamedObjectType : CoreObjectsBase
       var geomType = 0;
       // SpatialReference.Create wraps the handle returned by the shape-definition call, and this
       // happens only for types that have a shape field.
-      var sr = SpatialReference.Create(DataModelInterop.KnowledgeGraphDataModel_NamedObjectTypeGetShapeDef(Handle, out geomType));
+      var sr = SpatialReference.Create(ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_NamedObjectTypeGetShapeDef(Handle, out geomType));
 
       return new (GeodatabaseUtil.TranslateGeometryType(geomType), sr);
     }
@@ -220,7 +218,7 @@ public abstract class KnowledgeGraphNamedObjectType : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_NamedObjectTypeGetShapeField(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_NamedObjectTypeGetShapeField(Handle);
     }
     catch (COMException ex)
     {
@@ -277,7 +275,7 @@ internal sealed class KnowledgeGraphEntityTypes : CoreObjectsBase
     {
       // A null array from native code becomes an empty list, so an empty schema produces an empty
       // dictionary rather than a NullReferenceException.
-      return DataModelInterop.KnowledgeGraphDataModel_EntityTypesGetNames(Handle)?.ToList() ?? new List<string>();
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_EntityTypesGetNames(Handle)?.ToList() ?? new List<string>();
     }
     catch (COMException ex)
     {
@@ -295,7 +293,7 @@ internal sealed class KnowledgeGraphEntityTypes : CoreObjectsBase
       ValidateCall();
       try
       {
-        var entityTypeHandle = DataModelInterop.KnowledgeGraphDataModel_EntityTypesGetEntityType(Handle, typeName);
+        var entityTypeHandle = ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_EntityTypesGetEntityType(Handle, typeName);
         return new KnowledgeGraphEntityType(entityTypeHandle);
       }
       catch (COMException ex)
@@ -344,7 +342,7 @@ public sealed class KnowledgeGraphEndPoint : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_EndPointGetOriginEntityTypeName(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_EndPointGetOriginEntityTypeName(Handle);
     }
     catch (COMException ex)
     {
@@ -361,7 +359,7 @@ public sealed class KnowledgeGraphEndPoint : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_EndPointGetDestinationEntityTypeName(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_EndPointGetDestinationEntityTypeName(Handle);
     }
     catch (COMException ex)
     {
@@ -401,7 +399,7 @@ internal sealed class KnowledgeGraphEndPoints : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_EndPointsGetCount(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_EndPointsGetCount(Handle);
     }
     catch (COMException ex)
     {
@@ -419,7 +417,7 @@ internal sealed class KnowledgeGraphEndPoints : CoreObjectsBase
       ValidateCall();
       try
       {
-        var endPointHandle = DataModelInterop.KnowledgeGraphDataModel_EndPointsGetEndPoint(Handle, index);
+        var endPointHandle = ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_EndPointsGetEndPoint(Handle, index);
         return new KnowledgeGraphEndPoint(endPointHandle);
       }
       catch (COMException ex)
@@ -455,7 +453,7 @@ public sealed class KnowledgeGraphRelationshipType : KnowledgeGraphNamedObjectTy
     {
       // Endpoints are copied the same way as properties: read the count once, then fetch each
       // endpoint by index into a new list.
-      var endPoints = new KnowledgeGraphEndPoints(DataModelInterop.KnowledgeGraphDataModel_RelationshipTypeGetEndPoints(Handle));
+      var endPoints = new KnowledgeGraphEndPoints(ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_RelationshipTypeGetEndPoints(Handle));
       var endPointList = new List<KnowledgeGraphEndPoint>();
 
       // A relationship type with no endpoints yields an empty list, not null.
@@ -505,7 +503,7 @@ internal sealed class KnowledgeGraphRelationshipTypes : CoreObjectsBase
     {
       // A null array from native code becomes an empty list, just as it does for entity type
       // names.
-      return DataModelInterop.KnowledgeGraphDataModel_RelationshipTypesGetNames(Handle)?.ToList() ?? new List<string>();
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_RelationshipTypesGetNames(Handle)?.ToList() ?? new List<string>();
     }
     catch (COMException ex)
     {
@@ -523,7 +521,7 @@ internal sealed class KnowledgeGraphRelationshipTypes : CoreObjectsBase
       ValidateCall();
       try
       {
-        var relTypeHandle = DataModelInterop.KnowledgeGraphDataModel_RelationshipTypesGetRelationshipType(Handle, typeName);
+        var relTypeHandle = ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_RelationshipTypesGetRelationshipType(Handle, typeName);
         return new KnowledgeGraphRelationshipType(relTypeHandle);
       }
       catch (COMException ex)
@@ -572,7 +570,7 @@ public sealed class KnowledgeGraphIdentifierGeneration : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_IdentifierGenerationGetMethodHint(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_IdentifierGenerationGetMethodHint(Handle);
     }
     catch (COMException ex)
     {
@@ -621,7 +619,7 @@ public abstract class KnowledgeGraphIdentifierInfo : CoreObjectsBase
     {
       // A zero generation handle makes the constructor throw ArgumentNullException, which is not
       // translated.
-      return new KnowledgeGraphIdentifierGeneration(DataModelInterop.KnowledgeGraphDataModel_IdentifierInfoGetIdentifierGeneration(Handle));
+      return new KnowledgeGraphIdentifierGeneration(ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_IdentifierInfoGetIdentifierGeneration(Handle));
     }
     catch (COMException ex)
     {
@@ -668,7 +666,7 @@ public sealed class KnowledgeGraphUniformIdentifier : KnowledgeGraphIdentifierIn
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_UniformIdentifierGetIdentifierName(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_UniformIdentifierGetIdentifierName(Handle);
     }
     catch (COMException ex)
     {
@@ -716,7 +714,7 @@ public sealed class KnowledgeGraphDataModel : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_GetTimestamp(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_GetTimestamp(Handle);
     }
     catch (COMException ex)
     {
@@ -735,7 +733,7 @@ public sealed class KnowledgeGraphDataModel : CoreObjectsBase
     {
       // The native spatial reference handle is wrapped through SpatialReference.Create rather than
       // returned raw.
-      return SpatialReference.Create(DataModelInterop.KnowledgeGraphDataModel_GetSpatialReference(Handle));
+      return SpatialReference.Create(ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_GetSpatialReference(Handle));
     }
     catch (COMException ex)
     {
@@ -752,7 +750,7 @@ public sealed class KnowledgeGraphDataModel : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_GetIsStrict(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_GetIsStrict(Handle);
     }
     catch (COMException ex)
     {
@@ -787,7 +785,7 @@ public sealed class KnowledgeGraphDataModel : CoreObjectsBase
     ValidateCall();
     try
     {
-      return GetDictFromEntityTypesHandle(DataModelInterop.KnowledgeGraphDataModel_GetEntityTypes(Handle));
+      return GetDictFromEntityTypesHandle(ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_GetEntityTypes(Handle));
     }
     catch (COMException ex)
     {
@@ -804,7 +802,7 @@ public sealed class KnowledgeGraphDataModel : CoreObjectsBase
     ValidateCall();
     try
     {
-      var relTypes = new KnowledgeGraphRelationshipTypes(DataModelInterop.KnowledgeGraphDataModel_GetRelationshipTypes(Handle));
+      var relTypes = new KnowledgeGraphRelationshipTypes(ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_GetRelationshipTypes(Handle));
       var relTypeDict = new Dictionary<string, KnowledgeGraphRelationshipType>();
 
       // Same rule as entity types: relationship types are keyed by name, and a duplicate name
@@ -855,7 +853,7 @@ public sealed class KnowledgeGraphDataModel : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_GetOIDPropertyName(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_GetOIDPropertyName(Handle);
     }
     catch (COMException ex)
     {
@@ -872,7 +870,7 @@ public sealed class KnowledgeGraphDataModel : CoreObjectsBase
     ValidateCall();
     try
     {
-      return GetDictFromEntityTypesHandle(DataModelInterop.KnowledgeGraphDataModel_GetMetaEntityTypes(Handle));
+      return GetDictFromEntityTypesHandle(ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_GetMetaEntityTypes(Handle));
     }
     catch (COMException ex)
     {
@@ -889,7 +887,7 @@ public sealed class KnowledgeGraphDataModel : CoreObjectsBase
     ValidateCall();
     try
     {
-      return DataModelInterop.KnowledgeGraphDataModel_GetIsArcGISManaged(Handle);
+      return ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_GetIsArcGISManaged(Handle);
     }
     catch (COMException ex)
     {
@@ -909,7 +907,7 @@ public sealed class KnowledgeGraphDataModel : CoreObjectsBase
       // The out parameter decides which wrapper class is built around the same handle. A zero
       // handle for a known kind makes the constructor throw ArgumentNullException, which is not a
       // COMException and so is not translated.
-      var infoHandle = DataModelInterop.KnowledgeGraphDataModel_GetIdentifierInfo(Handle, out IdentifierInfoType identifierType);
+      var infoHandle = ArcGIS.Core.Internal.Interop.KnowledgeGraphDataModel.KnowledgeGraphDataModel_GetIdentifierInfo(Handle, out IdentifierInfoType identifierType);
 
       // Only the Native and Uniform identifier kinds get a wrapper. Any other kind returns null
       // and leaves the returned handle unwrapped, so callers must expect a null result.

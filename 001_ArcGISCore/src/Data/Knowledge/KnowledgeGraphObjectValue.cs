@@ -7,8 +7,6 @@ using System.Linq;
 using System.Collections.Generic;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Data.Knowledge;
-using GraphObject = ArcGIS.Core.Internal.Interop.KnowledgeGraphValue;
-
 namespace ArcGIS.Core.Data.Knowledge
 {
   public class KnowledgeGraphObjectValue : KnowledgeGraphValue
@@ -70,7 +68,7 @@ namespace ArcGIS.Core.Data.Knowledge
       try
       {
         // A null key list from the native side becomes an empty list, so callers never get null.
-        return GraphObject.KnowledgeGraphValue_GraphObjectGetKeys(this.Handle)?.ToList() ?? new List<string>();
+        return ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_GraphObjectGetKeys(this.Handle)?.ToList() ?? new List<string>();
       }
       catch (COMException ce)
       {
@@ -116,7 +114,7 @@ namespace ArcGIS.Core.Data.Knowledge
     {
       // Reads the value and its variant type in one native call, and TranslateValue uses that type
       // to convert it.
-      var value = GraphObject.KnowledgeGraphValue_GraphObjectQueryValue(Handle, key, out var varType);
+      var value = ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_GraphObjectQueryValue(Handle, key, out var varType);
 
       // The key is passed on, so a nested value knows which property of the parent it came from.
       return KGDataUtilities.TranslateValue(Handle, GraphHandleType.Object, value, varType, _spatialReference, 0, key, -1);
@@ -128,7 +126,7 @@ namespace ArcGIS.Core.Data.Knowledge
 
       // Writes the value under the given key. The code here does not check whether the key is
       // already among GetKeys().
-      GraphObject.KnowledgeGraphValue_GraphObjectSetValue(Handle, key, val, extVal, varType);
+      ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_GraphObjectSetValue(Handle, key, val, extVal, varType);
     }
   }
 }

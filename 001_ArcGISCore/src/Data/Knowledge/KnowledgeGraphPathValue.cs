@@ -4,8 +4,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Data.Knowledge;
-using GraphPath = ArcGIS.Core.Internal.Interop.KnowledgeGraphValue;
-
 namespace ArcGIS.Core.Data.Knowledge
 {
   /// <summary>
@@ -33,7 +31,7 @@ namespace ArcGIS.Core.Data.Knowledge
       {
         // The entity and relationship counts are reported separately. Use each one as the bound
         // for GetEntity and GetRelationship.
-        return GraphPath.KnowledgeGraphValue_PathGetEntityCount(Handle);
+        return ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_PathGetEntityCount(Handle);
       }
       catch (COMException ce)
       {
@@ -52,7 +50,7 @@ namespace ArcGIS.Core.Data.Knowledge
 
       try
       {
-        return GraphPath.KnowledgeGraphValue_PathGetRelationshipCount(Handle);
+        return ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_PathGetRelationshipCount(Handle);
       }
       catch (COMException ce)
       {

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using ArcGIS.Core.Data.Exceptions;
-using InteropDiagramTemplate = ArcGIS.Core.Internal.Interop.DiagramTemplate;
-
 namespace ArcGIS.Core.Data.NetworkDiagrams
 {
 
@@ -79,7 +77,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       try
       {
         // Each call returns a new manager wrapper; the caller owns it and should dispose it.
-        return new DiagramManager(InteropDiagramTemplate.DiagramTemplate_GetDiagramDataset(Handle));
+        return new DiagramManager(ArcGIS.Core.Internal.Interop.DiagramTemplate.DiagramTemplate_GetDiagramDataset(Handle));
       }
       catch (COMException ex)
       {
@@ -105,7 +103,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        return InteropDiagramTemplate.DiagramTemplate_GetName(Handle);
+        return ArcGIS.Core.Internal.Interop.DiagramTemplate.DiagramTemplate_GetName(Handle);
       }
       catch (COMException ex)
       {
@@ -200,7 +198,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        IntPtr[] handles = InteropDiagramTemplate.DiagramTemplate_GetNetworkDiagrams(Handle);
+        IntPtr[] handles = ArcGIS.Core.Internal.Interop.DiagramTemplate.DiagramTemplate_GetNetworkDiagrams(Handle);
         // A null handle array from the native call means the template has no diagrams and gives an
         // empty list.
         if (handles == null)

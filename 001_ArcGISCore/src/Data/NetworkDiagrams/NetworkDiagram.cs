@@ -8,8 +8,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
 using static ArcGIS.Core.Internal.Interop;
-using EsriNetworkDiagram = ArcGIS.Core.Internal.Interop.NetworkDiagram;
-
 namespace ArcGIS.Core.Data.NetworkDiagrams
 {
   ///<summary>A NetworkDiagram is a model of a network that is independent of the actual geometry of the underlying features. </summary>
@@ -100,7 +98,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
 			try
 			{
-				return EsriNetworkDiagram.NetworkDiagram_GetName(Handle);
+				return ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetName(Handle);
 			}
 			catch (COMException ex)
 			{
@@ -148,7 +146,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
 			try
 			{
-				IntPtr handle = EsriNetworkDiagram.NetworkDiagram_GetDiagramDataset(Handle);
+				IntPtr handle = ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetDiagramDataset(Handle);
 				// A zero native handle is reported as a null manager rather than an exception.
 				return (handle == IntPtr.Zero) ? null : new DiagramManager(handle);
 			}
@@ -176,7 +174,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
 			try
 			{
-				IntPtr handle = EsriNetworkDiagram.NetworkDiagram_GetDiagramTemplate(Handle);
+				IntPtr handle = ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetDiagramTemplate(Handle);
 				// A null template is returned when the native handle is zero.
 				return (handle == IntPtr.Zero) ? null : new DiagramTemplate(handle);
 			}
@@ -206,7 +204,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
 				// The enumerator is drained until Next returns null and is disposed on exit,
 				// including when a COMException is thrown during iteration.
-				using (var enumerator = new DiagramAggregationEnum(EsriNetworkDiagram.NetworkDiagram_GetAggregationEnum(Handle)))
+				using (var enumerator = new DiagramAggregationEnum(ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetAggregationEnum(Handle)))
 				{
 					var aggregation = enumerator.Next();
 					while (aggregation != null)
@@ -262,7 +260,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
 			try
 			{
-				EsriNetworkDiagram.NetworkDiagram_Update(Handle);
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Update(Handle);
 			}
 			catch (COMException ex)
 			{
@@ -336,7 +334,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         var globalIdsString = new string[globalIDs.Count()];
         for (int i = 0; i < globalIDs.Count(); i++)
           globalIdsString[i] = globalIDs.ElementAt(i).ToString("B").ToUpper(); // convert Guid to brace enclosed upper case representation of Guid which is what the core layer is expecting
-				EsriNetworkDiagram.NetworkDiagram_Overwrite(Handle, globalIdsString);
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Overwrite(Handle, globalIdsString);
 			}
 			catch (COMException ex)
 			{
@@ -407,7 +405,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         var globalIdsString = new string[globalIDs.Count()];
         for (int i = 0; i < globalIDs.Count(); i++)
           globalIdsString[i] = globalIDs.ElementAt(i).ToString("B").ToUpper(); // convert Guid to brace enclosed upper case representation of Guid which is what the core layer is expecting
-				EsriNetworkDiagram.NetworkDiagram_Append(Handle, globalIdsString);
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Append(Handle, globalIdsString);
 			}
 			catch (COMException ex)
 			{
@@ -490,7 +488,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
 				// The enum is passed as its integer value, so the native layer must use the same
 				// numbering as NetworkDiagramExtendType.
-				EsriNetworkDiagram.NetworkDiagram_Extend(Handle, (int)extendType, globalIdsString);
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Extend(Handle, (int)extendType, globalIdsString);
 			}
 			catch (COMException ex)
 			{
@@ -557,7 +555,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 			try
 			{
 				// A null ID array tells the native layer there is no explicit seed set.
-				EsriNetworkDiagram.NetworkDiagram_Extend(Handle, (int)extendType, null);
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Extend(Handle, (int)extendType, null);
 			}
 			catch (COMException ex)
 			{
@@ -603,7 +601,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
 			try
 			{
-				EsriNetworkDiagram.NetworkDiagram_Delete(Handle);
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Delete(Handle);
 			}
 			catch (COMException ex)
 			{
@@ -677,7 +675,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 				// The diagram is stored under the given name first. The stored diagram is then
 				// looked up again by that name and reattached, so this object afterwards refers to
 				// the stored diagram rather than the previous in-memory one.
-				EsriNetworkDiagram.NetworkDiagram_Store(Handle, name, (int)accessType, tag);
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Store(Handle, name, (int)accessType, tag);
 				diagramManager = GetDiagramManager();
 				// A null manager becomes a zero handle, so the lookup call is still made.
 				var diaMgrHandle = (diagramManager != null) ? diagramManager.Handle : IntPtr.Zero;
@@ -767,29 +765,29 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 				// Saving is bracketed by StartSavingLayout and FinishSavingLayout. Each
 				// per-element save must fall between them, and keepVertices is applied only at the
 				// finish.
-				EsriNetworkDiagram.NetworkDiagram_StartSavingLayout(Handle);
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_StartSavingLayout(Handle);
 
         if (subset.DiagramJunctionElements != null)
         {
           foreach (var djp in subset.DiagramJunctionElements)
-            EsriNetworkDiagram.NetworkDiagram_SaveJunctionLayout(Handle, djp.ID, djp.Shape.Handle, djp.Rotation);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_SaveJunctionLayout(Handle, djp.ID, djp.Shape.Handle, djp.Rotation);
         }
 
         if (subset.DiagramEdgeElements != null)
         {
           foreach (var dep in subset.DiagramEdgeElements)
-            EsriNetworkDiagram.NetworkDiagram_SaveEdgeLayout(Handle, dep.ID, dep.Shape.Handle);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_SaveEdgeLayout(Handle, dep.ID, dep.Shape.Handle);
         }
 
 				if (subset.DiagramContainerElements != null)
 				{
           foreach (var dcp in subset.DiagramContainerElements)
-            EsriNetworkDiagram.NetworkDiagram_SaveContainerLayout(Handle, dcp.ID, dcp.Shape.Handle);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_SaveContainerLayout(Handle, dcp.ID, dcp.Shape.Handle);
 				}
 
 				// If a per-element save throws, this finish call is not reached, and the exception
 				// is translated instead.
-				EsriNetworkDiagram.NetworkDiagram_FinishSavingLayout(Handle, keepVertices);
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_FinishSavingLayout(Handle, keepVertices);
 			}
 			catch (COMException ex)
 			{
@@ -1054,7 +1052,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
           }
         }
 
-        EsriNetworkDiagram.NetworkDiagram_ApplyLayout(Handle, layoutParameters.LayoutName, layoutParameters.LayoutParameters,
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_ApplyLayout(Handle, layoutParameters.LayoutName, layoutParameters.LayoutParameters,
           subsetJunctionIDs, subsetContainerIDs, subsetEdgeIDs, asynchronousApplyLayout);
       }
       catch (COMException ex)
@@ -1087,7 +1085,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       {
         // The native integer is cast directly, so it must match the NetworkDiagramConsistencyState
         // numbering.
-        return (NetworkDiagramConsistencyState)EsriNetworkDiagram.NetworkDiagram_GetConsistencyState(Handle);
+        return (NetworkDiagramConsistencyState)ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetConsistencyState(Handle);
       }
       catch (COMException ex)
       {
@@ -1117,7 +1115,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         var flagList = new List<DiagramFlag>();
         // The flag type is passed as its integer value. The enumerator is drained until Next
         // returns null and is then disposed.
-        using (var enumerator = new DiagramFlagEnum(EsriNetworkDiagram.NetworkDiagram_GetFlagEnum(Handle, (int)flagType)))
+        using (var enumerator = new DiagramFlagEnum(ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetFlagEnum(Handle, (int)flagType)))
         {
           var flag = enumerator.Next();
           while (flag != null)
@@ -1247,7 +1245,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        return EsriNetworkDiagram.NetworkDiagram_GetContent(Handle, addDiagramInfo, addGeometries, addAttributes, addAggregations, useCodedValueNames);
+        return ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetContent(Handle, addDiagramInfo, addGeometries, addAttributes, addAggregations, useCodedValueNames);
       }
       catch (COMException ex)
       {
@@ -1283,7 +1281,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        return EsriNetworkDiagram.NetworkDiagram_GetAttributesBySource(Handle, sourceName, attributeNames, useCodedValueNames);
+        return ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetAttributesBySource(Handle, sourceName, attributeNames, useCodedValueNames);
       }
       catch (COMException ex)
       {
@@ -1333,7 +1331,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       {
         // The flag type is passed as an integer and must match the enum's numbering. The version
         // refresh runs only after success.
-        EsriNetworkDiagram.NetworkDiagram_AddFlag(Handle, (int)flagType, diagramElementID);
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_AddFlag(Handle, (int)flagType, diagramElementID);
       }
       catch (COMException ex)
       {
@@ -1367,7 +1365,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       try
       {
         // All flags of the given type are cleared in one native call.
-        EsriNetworkDiagram.NetworkDiagram_ClearFlags(Handle, (int)flagType);
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_ClearFlags(Handle, (int)flagType);
       }
       catch (COMException ex)
       {
@@ -1403,7 +1401,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        EsriNetworkDiagram.NetworkDiagram_RemoveFlag(Handle, (int)flagType, diagramElementID);
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_RemoveFlag(Handle, (int)flagType, diagramElementID);
       }
       catch (COMException ex)
       {
@@ -1444,7 +1442,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        EsriNetworkDiagram.NetworkDiagram_ApplyTemplateLayouts(Handle);
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_ApplyTemplateLayouts(Handle);
       }
       catch (COMException ex)
       {
@@ -1472,7 +1470,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       {
         DiagramInfo diagramInfo = new DiagramInfo();
         // The native call fills the struct in place, and a snapshot wrapper is returned.
-        EsriNetworkDiagram.NetworkDiagram_GetDiagramInfo(Handle, ref diagramInfo);
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetDiagramInfo(Handle, ref diagramInfo);
         return new NetworkDiagramInfo(diagramInfo);
       }
       catch (COMException ex)
@@ -1524,7 +1522,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         // Guids are sent as braced upper-case strings, as the native layer expects.
         for (int i = 0; i < query.DiagramFeatureGlobalIDs.Count; i++)
           globalIDStringRep[i] = query.DiagramFeatureGlobalIDs[i].ToString("B").ToUpper(); // convert Guid to brace enclosed upper case representation of Guid which is what the core layer is expecting
-        EsriNetworkDiagram.NetworkDiagram_FindNetworkObjects(Handle, globalIDStringRep, query.AddAggregations,
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_FindNetworkObjects(Handle, globalIDStringRep, query.AddAggregations,
           out var GUIDs, out var OIDs, out var featureOIDs, out var geometryTypes);
 
         // A null GUID array from native code means no matches. The other output arrays are indexed
@@ -1575,7 +1573,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        EsriNetworkDiagram.NetworkDiagram_FindInitialNetworkObjects(Handle,
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_FindInitialNetworkObjects(Handle,
           out var GUIDs, out var OIDs, out var featureOIDs, out var geometryTypes);
 
         // A null GUID array means no initial rows. OIDs, featureOIDs and geometryTypes are assumed
@@ -1641,7 +1639,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         for (int i = 0; i < query.NetworkRowGlobalIDs.Count; i++)
           globalIDSStringRepresentation[i] = query.NetworkRowGlobalIDs[i].ToString("B").ToUpper();  // convert Guid to brace enclosed upper case representation of Guid which is what the core layer is expecting
 
-        EsriNetworkDiagram.NetworkDiagram_FindDiagramFeatures(Handle, globalIDSStringRepresentation,
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_FindDiagramFeatures(Handle, globalIDSStringRepresentation,
           query.AddAggregations, query.AddConnectivityAssociations, query.AddStructuralAttachments,
           out var GUIDs, out var OIDs, out var featureOIDs, out var geometryTypes);
 
@@ -1794,7 +1792,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
             subsetEdgeOIDs[i] = query.EdgeObjectIDs[i];
 				}
 
-				EsriNetworkDiagram.NetworkDiagram_QueryDiagramElementsByObjectIDs(
+				ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_QueryDiagramElementsByObjectIDs(
 						Handle,
 						query.AddContents,
 						query.AddConnected,
@@ -1836,7 +1834,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       {
         // Cached element info is cleared for the whole diagram, so later reads return no elements
         // until the info is set again.
-        EsriNetworkDiagram.NetworkDiagram_ClearDiagramElementInfo(Handle);
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_ClearDiagramElementInfo(Handle);
       }
       catch (COMException ex)
       {
@@ -1857,7 +1855,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        EsriNetworkDiagram.NetworkDiagram_GetDiagramElementInfo(Handle, filter.BrowseJunctions,
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetDiagramElementInfo(Handle, filter.BrowseJunctions,
           filter.BrowseEdges, filter.BrowseContainers, out var diagramElementIDs, out var diagramElementInfos);
 
         // A null array on either side means no elements, and an empty read-only list is returned.
@@ -1895,7 +1893,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        EsriNetworkDiagram.NetworkDiagram_GetDiagramElementInfoByOIDs(Handle, selection.SelectedJunctions,
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetDiagramElementInfoByOIDs(Handle, selection.SelectedJunctions,
           selection.SelectedEdges, selection.SelectedContainers, out var diagramElementIDs, out var diagramElementInfos);
 
         if (diagramElementIDs == null || diagramElementInfos == null) // Return empty list
@@ -1946,7 +1944,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
             diagramElementInfos[i] = diagramElementsInfo[i].Info;
             diagramElementIDs[i] = diagramElementsInfo[i].ElementID;
           }
-          EsriNetworkDiagram.NetworkDiagram_SetDiagramElementInfo(Handle, filter.BrowseJunctions,
+          ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_SetDiagramElementInfo(Handle, filter.BrowseJunctions,
             filter.BrowseEdges, filter.BrowseContainers, diagramElementIDs, diagramElementInfos);
         }
       }
@@ -1972,7 +1970,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        EsriNetworkDiagram.NetworkDiagram_GetFeatureAttributes(
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetFeatureAttributes(
             Handle,
             filter.BrowseJunctions,
             filter.BrowseEdges,
@@ -2073,7 +2071,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       try
       {
-        EsriNetworkDiagram.NetworkDiagram_GetFeatureAttributesByOIDs(
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetFeatureAttributesByOIDs(
             Handle,
             selection.SelectedJunctions,
             selection.SelectedEdges,
@@ -2157,7 +2155,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 			  // The envelope is serialized to a byte buffer for the native call. A null envelope
 			  // stays null.
 			  var extentBytes = extentOfInterest == null ? null : Utilities.BufferFromGeometry(extentOfInterest);
-        EsriNetworkDiagram.NetworkDiagram_QueryDiagramElementsByExtent(Handle, extentBytes, addContents, queryJunctions,
+        ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_QueryDiagramElementsByExtent(Handle, extentBytes, addContents, queryJunctions,
 					queryEdges, queryContainers, out var junctionsHandle, out var edgesHandle, out var containersHandle);
 
 				return BuildResultInternal(

@@ -8,13 +8,6 @@ using ArcGIS.Core.Data.UtilityNetwork.Telecom;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 using ArcGIS.Core.Geometry;
 using ArcGISInterop = ArcGIS.Core.Internal.Interop;
-using UtilityNetworkDefinitionInterop = ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition;
-using UtilityNetworkInterop = ArcGIS.Core.Internal.Interop.UtilityNetwork;
-using DomainNetworkInterop = ArcGIS.Core.Internal.Interop.DomainNetwork;
-using TelecomDomainNetworkInterop = ArcGIS.Core.Internal.Interop.TelecomDomainNetwork;
-using FeatureServiceInterop = ArcGIS.Core.Internal.Interop.FeatureService;
-using RuleInterop = ArcGIS.Core.Internal.Interop.Rule;
-
 namespace ArcGIS.Core.Data.UtilityNetwork
 {
 	/// <summary>
@@ -149,7 +142,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			{
 				// Native COM failures are turned into geodatabase exceptions here and in every
 				// other catch below, so callers only see the documented exception types.
-				return UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetSchemaVersion(Handle);
+				return ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetSchemaVersion(Handle);
 			}
 			catch (COMException exception)
 			{
@@ -173,7 +166,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			{
 				// The builder wraps the native extent and is disposed once the immutable envelope
 				// has been produced from it.
-				using (var envelopeBuilder = new ArcGIS.Core.Internal.Geometry.EnvelopeBuilder(UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetExtent(Handle)))
+				using (var envelopeBuilder = new ArcGIS.Core.Internal.Geometry.EnvelopeBuilder(ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetExtent(Handle)))
 				{
 					return envelopeBuilder.ToGeometry();
 				}
@@ -200,7 +193,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			{
 				// Not cached: each call wraps a fresh set of native handles.
 				// GetNetworkSourcesInternal keeps the first result for lookups.
-				return CreateWrapperForNetworkSourceHandle(UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetNetworkSources(Handle));
+				return CreateWrapperForNetworkSourceHandle(ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetNetworkSources(Handle));
 			}
 			catch (COMException exception)
 			{
@@ -349,7 +342,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			}
 			try
 			{
-				FeatureServiceInterop.FeatureService_GetFeatureLayerNamesAndIDs(Datastore.Handle, out var datasetNames, out var aliasNames, out var IDs);
+				ArcGIS.Core.Internal.Interop.FeatureService.FeatureService_GetFeatureLayerNamesAndIDs(Datastore.Handle, out var datasetNames, out var aliasNames, out var IDs);
 				// The three arrays describe the same layers by index. If any array is missing or
 				// the lengths differ, no pairing can be trusted, so all tables are left empty. For
 				// example, with 3 names, 3 aliases and 2 IDs, every table stays empty.
@@ -449,7 +442,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 
 			try
 			{
-				var terminalConfigurationHandles = UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetTerminalConfigurations(Handle);
+				var terminalConfigurationHandles = ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetTerminalConfigurations(Handle);
 				if (terminalConfigurationHandles == null)
 				{
 					// A null native result is treated as having no configurations. Both the list
@@ -502,7 +495,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		private TerminalConfiguration CreateTerminalConfiguration(IntPtr terminalConfigurationHandle)
 		{
-			UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetTerminalConfigurationInfo(terminalConfigurationHandle, out var ID, out var name, out var directionality, out var terminalCount, out var validConfigurationPathHandles, out var defaultTerminalConfigurationPathName);
+			ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetTerminalConfigurationInfo(terminalConfigurationHandle, out var ID, out var name, out var directionality, out var terminalCount, out var validConfigurationPathHandles, out var defaultTerminalConfigurationPathName);
 
 			var terminalConfiguration = new TerminalConfiguration(ID, name, directionality);
 
@@ -525,7 +518,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			var terminals = new List<Terminal>(terminalCount);
 			for (int i = 0; i < terminalCount; ++i)
 			{
-				UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetTerminalInfo(terminalConfigurationHandle, i, out var ID, out var name, out var isUpTerminal);
+				ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetTerminalInfo(terminalConfigurationHandle, i, out var ID, out var name, out var isUpTerminal);
 				terminals.Add(new Terminal(ID, name, isUpTerminal));
 			}
 			terminalConfiguration.SetTerminals(terminals);
@@ -546,7 +539,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 				try
 				{
 					ptrValidConfigurationPath = validConfigurationPathHandles[j];
-					UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetValidConfigurationPathInfo(ptrValidConfigurationPath, out var validConfigurationPathName, out var defaultTerminalPathName, out var arrayOfFromTerminalIDs, out var arrayOfToTerminalIDs);
+					ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetValidConfigurationPathInfo(ptrValidConfigurationPath, out var validConfigurationPathName, out var defaultTerminalPathName, out var arrayOfFromTerminalIDs, out var arrayOfToTerminalIDs);
 					var validConfigurationPath = new ConfigurationPath(validConfigurationPathName, defaultTerminalPathName);
 					// The from and to ID arrays pair up by index. If either is missing or their
 					// lengths differ, the path is kept but has no terminal paths.
@@ -654,7 +647,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			{
 				// Rules are read from the utility network rather than the definition handle, so
 				// this may reopen the network through GetUtilityNetwork.
-				var ruleHandles = UtilityNetworkInterop.UtilityNetwork_GetRules(GetUtilityNetwork().Handle);
+				var ruleHandles = ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetRules(GetUtilityNetwork().Handle);
 				if (ruleHandles == null)
 				{
 					_rules = new List<Rule>(0).AsReadOnly();
@@ -718,7 +711,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		private Rule CreateRule(IntPtr ruleHandle)
 		{
-			RuleInterop.Rule_GetRuleInfo(ruleHandle, out RuleType type, out int ID, out int fromNetworkSourceID, out int fromAssetGroupCode, out int fromAssetTypeCode, out int fromTerminalID, out int toNetworkSourceID, out int toAssetGroupCode, out int toAssetTypeCode, out int toTerminalID, out int throughNetworkSourceID, out int throughAssetGroupCode, out int throughAssetTypeCode, out int throughTerminalID);
+			ArcGIS.Core.Internal.Interop.Rule.Rule_GetRuleInfo(ruleHandle, out RuleType type, out int ID, out int fromNetworkSourceID, out int fromAssetGroupCode, out int fromAssetTypeCode, out int fromTerminalID, out int toNetworkSourceID, out int toAssetGroupCode, out int toAssetTypeCode, out int toTerminalID, out int throughNetworkSourceID, out int throughAssetGroupCode, out int throughAssetTypeCode, out int throughTerminalID);
 			
 			// Each end is resolved by source, then asset group, then asset type, then terminal. A
 			// code that does not resolve yields null for that level, and every level below it is
@@ -787,7 +780,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			ValidateCall();
 			try
 			{
-				IntPtr[] ptrNetworkAttributeArray = UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetNetworkAttributes(Handle);
+				IntPtr[] ptrNetworkAttributeArray = ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetNetworkAttributes(Handle);
 				if (ptrNetworkAttributeArray == null)
 				{
 					return new List<NetworkAttribute>(0).AsReadOnly();
@@ -909,7 +902,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 
 			try
 			{
-				IntPtr[] ptrDomainNetworkArray = UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetDomainNetworks(Handle);
+				IntPtr[] ptrDomainNetworkArray = ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetDomainNetworks(Handle);
 				// A null native result returns an empty list without caching it, so the next call
 				// asks the native side again.
 				if (ptrDomainNetworkArray == null)
@@ -1019,7 +1012,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		private DomainNetwork CreateDomainNetwork(IntPtr domainNetworkHandle)
 		{
-			DomainNetworkInterop.DomainNetwork_GetDomainNetworkInfo(domainNetworkHandle, out bool isPriorityJunction, out var name, out var alias, out int ID, out var subnetworkControllerCategory, out var subnetworkNameFieldName, out var tierDefinition,
+			ArcGIS.Core.Internal.Interop.DomainNetwork.DomainNetwork_GetDomainNetworkInfo(domainNetworkHandle, out bool isPriorityJunction, out var name, out var alias, out int ID, out var subnetworkControllerCategory, out var subnetworkNameFieldName, out var tierDefinition,
 				out var tierHandles, out var networkSourceHandles, out var tierGroupHandles, out var traceConfigurationHandle, out var telecomNamesArray, out bool canDivide, out bool canCombine,
 				out int[] dividePolicySourceIDs, out var dividePolicyNamesArray, out int[] dividePolicyTypes, out int[] combinePolicySourceIDs, out var combinePolicyNamesArray, out int[] combinePolicyTypes, out bool isTelecom);
 
@@ -1175,7 +1168,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		private Tier CreateTier(IntPtr tierHandle, IReadOnlyList<NetworkSource> networkSources)
 		{
-			DomainNetworkInterop.DomainNetwork_GetTierInfo(tierHandle, out string name, out int isRoot, out TierTopologyType tierTopology, out bool physicallyTraced, out string validatePathsConstraintSQL,
+			ArcGIS.Core.Internal.Interop.DomainNetwork.DomainNetwork_GetTierInfo(tierHandle, out string name, out int isRoot, out TierTopologyType tierTopology, out bool physicallyTraced, out string validatePathsConstraintSQL,
 				out string subnetworkControllerName, out EditMode edgeFeatureEditingMode, out EditMode junctionFeatureEditingMode, out bool includeNetworkSourcesInDownstreamTrace,
 				out bool containsJunctionFeatures, out var deviceSourceAssetGroupCodes, out var deviceSourceAssetTypeCodes,
 				out var lineSourceAssetGroupCodes, out var lineSourceAssetTypeCodes,
@@ -1298,7 +1291,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		{
 			// A tier group carries only its name here. Its tiers are attached afterwards in
 			// InitializeTierGroupIfApplicable.
-			DomainNetworkInterop.DomainNetwork_GetTierGroupInfo(tierGroupHandle, out var name);
+			ArcGIS.Core.Internal.Interop.DomainNetwork.DomainNetwork_GetTierGroupInfo(tierGroupHandle, out var name);
 			return new TierGroup(name);
 		}
 
@@ -1414,7 +1407,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		private static IReadOnlyList<ColorSet> GetColorSets(IntPtr telecomDomainNetworkHandle)
 		{
 			List<ColorSet> typedList;
-			var colorSetHandles = TelecomDomainNetworkInterop.TelecomDomainNetwork_GetColorSets(telecomDomainNetworkHandle);
+			var colorSetHandles = ArcGIS.Core.Internal.Interop.TelecomDomainNetwork.TelecomDomainNetwork_GetColorSets(telecomDomainNetworkHandle);
 			if (colorSetHandles == null)
 			{
 				typedList = new List<ColorSet>(0);
@@ -1424,7 +1417,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 				typedList = new List<ColorSet>(colorSetHandles.Length);
 				foreach (var ptrColorSet in colorSetHandles)
 				{
-					TelecomDomainNetworkInterop.TelecomDomainNetwork_GetColorSetInfo(ptrColorSet, out var ID, out var name, out var codeHandles);
+					ArcGIS.Core.Internal.Interop.TelecomDomainNetwork.TelecomDomainNetwork_GetColorSetInfo(ptrColorSet, out var ID, out var name, out var codeHandles);
 					List<ColorCode> colorCodes;
 					if (codeHandles == null)
 					{
@@ -1435,7 +1428,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 						colorCodes = new List<ColorCode>(codeHandles.Length);
 						foreach (var ptrColorCode in codeHandles)
 						{
-							TelecomDomainNetworkInterop.TelecomDomainNetwork_GetColorCodeInfo(ptrColorCode, out var colorCodeID, out var code, out var description, out var outlineStyles);
+							ArcGIS.Core.Internal.Interop.TelecomDomainNetwork.TelecomDomainNetwork_GetColorCodeInfo(ptrColorCode, out var colorCodeID, out var code, out var description, out var outlineStyles);
 							// Outline styles stay null when the native side returns none, unlike
 							// the other lists, which fall back to empty.
 							colorCodes.Add(new ColorCode(colorCodeID, code, description, outlineStyles?.ToList().AsReadOnly()));
@@ -1451,7 +1444,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		private static IReadOnlyList<ColorScheme> GetColorSchemes(IntPtr telecomDomainNetworkHandle, IReadOnlyList<ColorSet> colorSets)
 		{
 			List<ColorScheme> typedList;
-			var colorSchemeHandles = TelecomDomainNetworkInterop.TelecomDomainNetwork_GetColorSchemes(telecomDomainNetworkHandle);
+			var colorSchemeHandles = ArcGIS.Core.Internal.Interop.TelecomDomainNetwork.TelecomDomainNetwork_GetColorSchemes(telecomDomainNetworkHandle);
 			if (colorSchemeHandles == null)
 			{
 				typedList = new List<ColorScheme>(0);
@@ -1461,7 +1454,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 				typedList = new List<ColorScheme>(colorSchemeHandles.Length);
 				foreach (var ptrColorScheme in colorSchemeHandles)
 				{
-					TelecomDomainNetworkInterop.TelecomDomainNetwork_GetColorSchemeInfo(ptrColorScheme, out var iD, out var name, out var groupHandles, out var category, out var colorSetID);
+					ArcGIS.Core.Internal.Interop.TelecomDomainNetwork.TelecomDomainNetwork_GetColorSchemeInfo(ptrColorScheme, out var iD, out var name, out var groupHandles, out var category, out var colorSetID);
 					// First throws InvalidOperationException when the scheme names a color set ID
 					// that is not in the list. The telecom domain network read fails with it.
 					var colorSet = colorSets.First(cs => cs.ID == colorSetID);
@@ -1475,7 +1468,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 						colorSchemeGroups = new List<ColorSchemeGroup>(groupHandles.Length);
 						foreach (var ptrGroup in groupHandles)
 						{
-							TelecomDomainNetworkInterop.TelecomDomainNetwork_GetColorSchemeGroupInfo(ptrGroup, out string groupName, out int[] objectClasses, out int subtypeCode, out string controller, out int[] groupColorCodeValues);
+							ArcGIS.Core.Internal.Interop.TelecomDomainNetwork.TelecomDomainNetwork_GetColorSchemeGroupInfo(ptrGroup, out string groupName, out int[] objectClasses, out int subtypeCode, out string controller, out int[] groupColorCodeValues);
 							// Missing object class IDs become an empty list, so consumers can
 							// iterate without a null check.
 							var objectClassIDs = objectClasses?.ToList().AsReadOnly() ?? new List<int>(0).AsReadOnly();
@@ -1509,7 +1502,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			try
 			{
 				List<WavelengthScheme> result;
-				var ptrWavelengthSchemeArray = TelecomDomainNetworkInterop.TelecomDomainNetwork_GetWavelengthSchemes(telecomDomainNetworkHandle);
+				var ptrWavelengthSchemeArray = ArcGIS.Core.Internal.Interop.TelecomDomainNetwork.TelecomDomainNetwork_GetWavelengthSchemes(telecomDomainNetworkHandle);
 				if (ptrWavelengthSchemeArray == null)
 				{
 					result = new List<WavelengthScheme>(0);
@@ -1519,7 +1512,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 					result = new List<WavelengthScheme>(ptrWavelengthSchemeArray.Length);
 					for (int i = 0; i < ptrWavelengthSchemeArray.Length; ++i)
 					{
-						TelecomDomainNetworkInterop.TelecomDomainNetwork_GetWavelengthSchemeInfo(ptrWavelengthSchemeArray[i], out int iD, out string name, out var wavelengths);
+						ArcGIS.Core.Internal.Interop.TelecomDomainNetwork.TelecomDomainNetwork_GetWavelengthSchemeInfo(ptrWavelengthSchemeArray[i], out int iD, out string name, out var wavelengths);
 						List<Wavelength> wavelengthList;
 						// The wavelength array is read without a null check, unlike the scheme
 						// array above. An empty array produces a scheme with no wavelengths.
@@ -1533,7 +1526,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 							wavelengthList = new List<Wavelength>(wavelengthCount);
 							for (int j = 0; j < wavelengthCount; ++j)
 							{
-								TelecomDomainNetworkInterop.TelecomDomainNetwork_GetWavelengthInfo(wavelengths[j], out var wavelengthID, out var wavelengthName, out var value);
+								ArcGIS.Core.Internal.Interop.TelecomDomainNetwork.TelecomDomainNetwork_GetWavelengthInfo(wavelengths[j], out var wavelengthID, out var wavelengthName, out var value);
 								wavelengthList.Add(new Wavelength(wavelengthID, wavelengthName, value));
 							}
 						}
@@ -1566,7 +1559,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			}
 			try
 			{
-				string[] tmpAvailableCategories = UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetAvailableCategories(Handle);
+				string[] tmpAvailableCategories = ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetAvailableCategories(Handle);
 				// The native array is wrapped rather than copied, and the wrapper is cached. A
 				// null result is cached as an empty list.
 				_availableCategories = tmpAvailableCategories != null ? Array.AsReadOnly(tmpAvailableCategories) : new List<string>(0).AsReadOnly();
@@ -1604,7 +1597,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			}
 			try
 			{
-				_assetGroupFieldName = UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetAssetGroupField(Handle);
+				_assetGroupFieldName = ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetAssetGroupField(Handle);
 				return _assetGroupFieldName;
 			}
 			catch (COMException exception)
@@ -1637,7 +1630,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			}
 			try
 			{
-				_assetTypeFieldName = UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetAssetTypeField(Handle);
+				_assetTypeFieldName = ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetAssetTypeField(Handle);
 				return _assetTypeFieldName;
 			}
 			catch (COMException exception)
@@ -1670,7 +1663,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			}
 			try
 			{
-				_associationStatusFieldName = UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetAssociationStatusField(Handle);
+				_associationStatusFieldName = ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetAssociationStatusField(Handle);
 				return _associationStatusFieldName;
 			}
 			catch (COMException exception)
@@ -1816,7 +1809,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			// next call.
 			if (_firstUnitFieldName == null || _lastUnitFieldName == null)
 			{
-				UtilityNetworkDefinitionInterop.UtilityNetworkDefinition_GetTelecomFieldNames(Handle, out _firstUnitFieldName, out _lastUnitFieldName);
+				ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetTelecomFieldNames(Handle, out _firstUnitFieldName, out _lastUnitFieldName);
 			}
 			return (_firstUnitFieldName, _lastUnitFieldName);
 		}

@@ -4,10 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.InteropServices;
-using NetworkDiagram_c = ArcGIS.Core.Internal.Interop.NetworkDiagram;
-using Versions_Version_c = ArcGIS.Core.Internal.Interop.Version;
-using DiagramDataset_c = ArcGIS.Core.Internal.Interop.DiagramDataset;
-
 namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
 {
   /// <summary>Object that represents a network diagram.</summary>
@@ -70,7 +66,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           ValidateCall();
           try
           {
-            return NetworkDiagram_c.NetworkDiagram_GetName(this.Handle);
+            return ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetName(this.Handle);
           }
           catch (COMException comExc)
           {
@@ -91,7 +87,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
               Geodatabase diagramParentGDB = (Geodatabase)DiagramManager.GetDatastoreInternal();
 
               if (diagramParentGDB.GetGeodatabaseType() == GeodatabaseType.Service)
-                Versions_Version_c.Version_Refresh(diagramParentGDB.Handle);
+                ArcGIS.Core.Internal.Interop.Version.Version_Refresh(diagramParentGDB.Handle);
             }
           }
           catch (Exception) { }
@@ -114,7 +110,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           ValidateCall();
           try
           {
-            IntPtr handle = NetworkDiagram_c.NetworkDiagram_GetDiagramDataset(this.Handle);
+            IntPtr handle = ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetDiagramDataset(this.Handle);
             // A zero handle yields null instead of a wrapper around nothing. Each call creates a
             // new DiagramManager that the caller owns.
             return handle == IntPtr.Zero ? null : new DiagramManager(handle);
@@ -142,7 +138,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           ValidateCall();
           try
           {
-            IntPtr handle = NetworkDiagram_c.NetworkDiagram_GetDiagramTemplate(this.Handle);
+            IntPtr handle = ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetDiagramTemplate(this.Handle);
             // A zero handle yields null; a diagram may have no template.
             return handle == IntPtr.Zero ? null : new DiagramTemplate(handle);
           }
@@ -169,7 +165,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             List<DiagramAggregation> daggs = new List<DiagramAggregation>();
             // The enumerator is drained until Next returns null, then disposed; the returned list
             // is a detached snapshot.
-            using (DiagramAggregationEnum daggsEnum = new DiagramAggregationEnum(NetworkDiagram_c.NetworkDiagram_GetAggregationEnum(this.Handle)))
+            using (DiagramAggregationEnum daggsEnum = new DiagramAggregationEnum(ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetAggregationEnum(this.Handle)))
             {
               DiagramAggregation dagg = daggsEnum.Next();
               while (dagg != null)
@@ -206,7 +202,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           GeodatabaseUtil.ThrowIfEditingIsInProgress((Geodatabase)DiagramManager.GetDatastoreInternal());
           try
           {
-            NetworkDiagram_c.NetworkDiagram_Update(this.Handle);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Update(this.Handle);
           }
           catch (COMException comExc)
           {
@@ -253,7 +249,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             for (int i = 0; i < globalIDs.Count; i++)
               strGUIDS[i] = globalIDs[i].ToString("B").ToUpper();
 
-            NetworkDiagram_c.NetworkDiagram_Overwrite(this.Handle, strGUIDS);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Overwrite(this.Handle, strGUIDS);
           }
           catch (COMException comExc)
           {
@@ -291,7 +287,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             for (int i = 0; i < globalIDs.Count; i++)
               strGUIDS[i] = globalIDs[i].ToString("B").ToUpper();
 
-            NetworkDiagram_c.NetworkDiagram_Append(this.Handle, strGUIDS);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Append(this.Handle, strGUIDS);
           }
           catch (COMException comExc)
           {
@@ -335,7 +331,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             for (int i = 0; i < globalIDs.Count; i++)
               strGUIDS[i] = globalIDs[i].ToString("B").ToUpper();
 
-            NetworkDiagram_c.NetworkDiagram_Extend(this.Handle, (int)extendType, strGUIDS);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Extend(this.Handle, (int)extendType, strGUIDS);
           }
           catch (COMException comExc)
           {
@@ -367,7 +363,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           {
             // A null GUID array tells the native extend to work from the parent diagram's existing
             // content.
-            NetworkDiagram_c.NetworkDiagram_Extend(this.Handle, (int)extendType, null);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Extend(this.Handle, (int)extendType, null);
           }
           catch (COMException comExc)
           {
@@ -393,7 +389,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           bool isStored = GetDiagramInfo().IsStored;
           try
           {
-            NetworkDiagram_c.NetworkDiagram_Delete(this.Handle);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Delete(this.Handle);
           }
           catch (COMException comExc)
           {
@@ -408,7 +404,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             {
               Geodatabase diagramParentGDB = (Geodatabase)DiagramManager.GetDatastoreInternal();
               if (diagramParentGDB.GetGeodatabaseType() == GeodatabaseType.Service)
-                Versions_Version_c.Version_Refresh(diagramParentGDB.Handle);
+                ArcGIS.Core.Internal.Interop.Version.Version_Refresh(diagramParentGDB.Handle);
             }
           }
           catch (Exception) { }
@@ -437,13 +433,13 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           {
             // Storing produces a new persisted diagram; the handle held so far still refers to the
             // transient one, so it is replaced below.
-            NetworkDiagram_c.NetworkDiagram_Store(this.Handle, name, (int)accessType, tag);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_Store(this.Handle, name, (int)accessType, tag);
 
             diagramManager = GetDiagramManager();
             IntPtr diagramManagerHandle = diagramManager == null ? IntPtr.Zero : diagramManager.Handle;
 
             //Attach to the new Disk-Based network diagram
-            this.Attach(DiagramDataset_c.DiagramDataset_GetNetworkDiagram(diagramManagerHandle, name));
+            this.Attach(ArcGIS.Core.Internal.Interop.DiagramDataset.DiagramDataset_GetNetworkDiagram(diagramManagerHandle, name));
           }
           catch (COMException comExc)
           {
@@ -484,23 +480,23 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           {
             // Start and Finish bracket every per-element save call; the element layouts are only
             // committed as a whole when FinishSavingLayout receives keepVertices.
-            NetworkDiagram_c.NetworkDiagram_StartSavingLayout(this.Handle);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_StartSavingLayout(this.Handle);
 
             // Junction layouts carry their rotation as well as their shape; edges and containers
             // pass only their shape.
             if (subset.DiagramJunctionElements != null)
               foreach (DiagramJunctionElement junctionElement in subset.DiagramJunctionElements)
-                NetworkDiagram_c.NetworkDiagram_SaveJunctionLayout(this.Handle, junctionElement.ID, junctionElement.Shape.Handle, junctionElement.Rotation);
+                ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_SaveJunctionLayout(this.Handle, junctionElement.ID, junctionElement.Shape.Handle, junctionElement.Rotation);
 
             if (subset.DiagramEdgeElements != null)
               foreach (DiagramEdgeElement edgeElement in subset.DiagramEdgeElements)
-                NetworkDiagram_c.NetworkDiagram_SaveEdgeLayout(this.Handle, edgeElement.ID, edgeElement.Shape.Handle);
+                ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_SaveEdgeLayout(this.Handle, edgeElement.ID, edgeElement.Shape.Handle);
 
             if (subset.DiagramContainerElements != null)
               foreach (DiagramContainerElement containerElement in subset.DiagramContainerElements)
-                NetworkDiagram_c.NetworkDiagram_SaveContainerLayout(this.Handle, containerElement.ID, containerElement.Shape.Handle);
+                ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_SaveContainerLayout(this.Handle, containerElement.ID, containerElement.Shape.Handle);
 
-            NetworkDiagram_c.NetworkDiagram_FinishSavingLayout(this.Handle, keepVertices);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_FinishSavingLayout(this.Handle, keepVertices);
           }
           catch (COMException comExc)
           {
@@ -615,7 +611,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
               }
             }
 
-            NetworkDiagram_c.NetworkDiagram_ApplyLayout(Handle, 
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_ApplyLayout(Handle, 
                                                         layoutParameters.LayoutName, 
                                                         layoutParameters.LayoutParameters, 
                                                         junctionOids, 
@@ -654,7 +650,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           ValidateCall();
           try
           {
-            return (NetworkDiagramConsistencyState)NetworkDiagram_c.NetworkDiagram_GetConsistencyState(this.Handle);
+            return (NetworkDiagramConsistencyState)ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetConsistencyState(this.Handle);
           }
           catch (COMException comExc)
           {
@@ -675,7 +671,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             List<DiagramFlag> dfs = new List<DiagramFlag>();
             // Only flags of the requested type are enumerated; an empty result is an empty
             // read-only list.
-            using (DiagramFlagEnum dfColl = new DiagramFlagEnum(NetworkDiagram_c.NetworkDiagram_GetFlagEnum(this.Handle, (int)flagType)))
+            using (DiagramFlagEnum dfColl = new DiagramFlagEnum(ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetFlagEnum(this.Handle, (int)flagType)))
             {
               DiagramFlag df = dfColl.Next();
               while (df != null)
@@ -708,7 +704,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           {
             // This overload always sends false for coded value names, so raw coded values appear
             // in the JSON.
-            return NetworkDiagram_c.NetworkDiagram_GetContent(Handle, addDiagramInfo, addGeometries, addAttributes, addAggregations, false);
+            return ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetContent(Handle, addDiagramInfo, addGeometries, addAttributes, addAggregations, false);
           }
           catch (COMException comExc)
           {
@@ -730,7 +726,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           ValidateCall();
           try
           {
-            return NetworkDiagram_c.NetworkDiagram_GetContent(Handle, addDiagramInfo, addGeometries, addAttributes, addAggregations, useCodedValueNames);
+            return ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetContent(Handle, addDiagramInfo, addGeometries, addAttributes, addAggregations, useCodedValueNames);
           }
           catch (COMException comExc)
           {
@@ -749,7 +745,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           ValidateCall();
           try
           {
-            return NetworkDiagram_c.NetworkDiagram_GetAttributesValues(Handle, sourceName, attributeNames, useCodedValueNames);
+            return ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetAttributesValues(Handle, sourceName, attributeNames, useCodedValueNames);
           }
           catch (COMException comExc)
           {
@@ -769,7 +765,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
 
           try
           {
-            NetworkDiagram_c.NetworkDiagram_AddFlag(this.Handle, (int)flagType, diagramElementID);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_AddFlag(this.Handle, (int)flagType, diagramElementID);
           }
           catch (COMException comExc)
           {
@@ -791,7 +787,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
 
           try
           {
-            NetworkDiagram_c.NetworkDiagram_ClearFlags(this.Handle, (int)flagType);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_ClearFlags(this.Handle, (int)flagType);
           }
           catch (COMException comExc)
           {
@@ -813,7 +809,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
 
           try
           {
-            NetworkDiagram_c.NetworkDiagram_RemoveFlag(this.Handle, (int)flagType, diagramElementID);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_RemoveFlag(this.Handle, (int)flagType, diagramElementID);
           }
           catch (COMException comExc)
           {
@@ -837,7 +833,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
 
           try
           {
-            NetworkDiagram_c.NetworkDiagram_ApplyTemplateLayouts(this.Handle);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_ApplyTemplateLayouts(this.Handle);
           }
           catch (COMException comExc)
           {
@@ -860,7 +856,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             // The native call fills a struct passed by reference, and the managed info object is
             // built from it.
             ArcGIS.Core.Internal.DiagramInfo diagramInfo = new ArcGIS.Core.Internal.DiagramInfo();
-            NetworkDiagram_c.NetworkDiagram_GetDiagramInfo(Handle, ref diagramInfo);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_GetDiagramInfo(Handle, ref diagramInfo);
 
             return new NetworkDiagramInfo(diagramInfo);
           }
@@ -889,7 +885,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             string[] outGuids;
             int[] tableObjectIDs, oids;
             int[] geometryTypes;
-            NetworkDiagram_c.NetworkDiagram_FindNetworkObjects(this.Handle, guids, query.AddAggregations, out outGuids, out tableObjectIDs, out oids, out geometryTypes);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_FindNetworkObjects(this.Handle, guids, query.AddAggregations, out outGuids, out tableObjectIDs, out oids, out geometryTypes);
             // A null GUID array means no match; it yields an empty list rather than null.
             if (outGuids == null)
               return new List<FindResultItem>(0).AsReadOnly();
@@ -921,7 +917,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             string[] outGuids;
             int[] tableObjectIDs, oids;
             int[] geometryTypes;
-            NetworkDiagram_c.NetworkDiagram_FindInitialNetworkObjects(this.Handle, out outGuids, out tableObjectIDs, out oids, out geometryTypes);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_FindInitialNetworkObjects(this.Handle, out outGuids, out tableObjectIDs, out oids, out geometryTypes);
             if (outGuids == null)
               return new List<FindResultItem>(0).AsReadOnly();
             List<FindResultItem> ret = new List<FindResultItem>(outGuids.Length);
@@ -957,7 +953,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
             string[] outGuids;
             int[] tableObjectIDs, oids;
             int[] geometryTypes;
-            NetworkDiagram_c.NetworkDiagram_FindDiagramFeatures(this.Handle, guids, query.AddAggregations, query.AddConnectivityAssociations, query.AddStructuralAttachments, out outGuids, out tableObjectIDs, out oids, out geometryTypes);
+            ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_FindDiagramFeatures(this.Handle, guids, query.AddAggregations, query.AddConnectivityAssociations, query.AddStructuralAttachments, out outGuids, out tableObjectIDs, out oids, out geometryTypes);
             if (outGuids == null)
               return new List<FindResultItem>(0).AsReadOnly();
             List<FindResultItem> ret = new List<FindResultItem>(outGuids.Length);
@@ -1057,7 +1053,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           IntPtr jSet, eSet, cSet;
           // The native call returns its sets in junction, edge, container order, while the IDs are
           // passed in junction, container, edge order.
-          NetworkDiagram_c.NetworkDiagram_QueryDiagramElementsByObjectIDs(this.Handle,
+          ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_QueryDiagramElementsByObjectIDs(this.Handle,
                                                                           query.AddContents, 
                                                                           query.AddConnected, 
                                                                           jOids, 
@@ -1089,7 +1085,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
           byte[] bytes = extentOfInterest == null ? null : ArcGIS.Core.Internal.Utilities.BufferFromGeometry(extentOfInterest);
 
           IntPtr junctions, edges, containers;
-          NetworkDiagram_c.NetworkDiagram_QueryDiagramElementsByExtent(this.Handle,
+          ArcGIS.Core.Internal.Interop.NetworkDiagram.NetworkDiagram_QueryDiagramElementsByExtent(this.Handle,
                                                                         bytes,
                                                                         addContents,
                                                                         queryJunctions,

@@ -5,9 +5,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.Data;
 using ArcGIS.Core.Internal.Data.UtilityNetwork;
 using static ArcGIS.Core.Internal.Interop;
-using CircuitManager_InteropAdapter = ArcGIS.Core.Internal.Interop.CircuitManager;
-using Subcircuit_InteropAdapter = ArcGIS.Core.Internal.Interop.Subcircuit;
-
 namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
 {
   /// <summary>
@@ -40,7 +37,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
       {
         // Ownership of the new native subcircuit passes to this instance through Attach;
         // duplicates of an existing global ID are not detected here.
-        Attach(CircuitManager_InteropAdapter.CircuitManager_ConstructSubcircuit(circuitManager.Handle));
+        Attach(ArcGIS.Core.Internal.Interop.CircuitManager.CircuitManager_ConstructSubcircuit(circuitManager.Handle));
       }
       catch (COMException e)
       {
@@ -80,7 +77,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
       ValidateCall();
       try
       {
-        return Subcircuit_InteropAdapter.Subcircuit_GetGlobalID(Handle);
+        return ArcGIS.Core.Internal.Interop.Subcircuit.Subcircuit_GetGlobalID(Handle);
       }
       catch (COMException exception)
       {
@@ -105,7 +102,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
 
       try
       {
-        Subcircuit_InteropAdapter.Subcircuit_SetGlobalID(Handle, globalID);
+        ArcGIS.Core.Internal.Interop.Subcircuit.Subcircuit_SetGlobalID(Handle, globalID);
       }
       catch (COMException exception)
       {
@@ -123,7 +120,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
       ValidateCall();
       try
       {
-        return Subcircuit_InteropAdapter.Subcircuit_GetName(Handle);
+        return ArcGIS.Core.Internal.Interop.Subcircuit.Subcircuit_GetName(Handle);
       }
       catch (COMException exception)
       {
@@ -141,7 +138,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
       ValidateCall();
       try
       {
-        Subcircuit_InteropAdapter.Subcircuit_SetName(Handle, name);
+        ArcGIS.Core.Internal.Interop.Subcircuit.Subcircuit_SetName(Handle, name);
       }
       catch (COMException exception)
       {
@@ -159,7 +156,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
       ValidateCall();
       try
       {
-        return Subcircuit_InteropAdapter.Subcircuit_GetProviderID(Handle);
+        return ArcGIS.Core.Internal.Interop.Subcircuit.Subcircuit_GetProviderID(Handle);
       }
       catch (COMException exception)
       {
@@ -178,7 +175,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
       try
       {
         // Guid.Empty is passed through unchanged and means that no provider is set.
-        Subcircuit_InteropAdapter.Subcircuit_SetProviderID(Handle, providerID);
+        ArcGIS.Core.Internal.Interop.Subcircuit.Subcircuit_SetProviderID(Handle, providerID);
       }
       catch (COMException exception)
       {
@@ -196,7 +193,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
       ValidateCall();
       try
       {
-        return Subcircuit_InteropAdapter.Subcircuit_GetConsumerID(Handle);
+        return ArcGIS.Core.Internal.Interop.Subcircuit.Subcircuit_GetConsumerID(Handle);
       }
       catch (COMException exception)
       {
@@ -216,7 +213,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
       {
         // The native integer is cast without range checks, so an unknown native value comes back
         // as an undefined enum member.
-        return (SubcircuitState)Subcircuit_InteropAdapter.Subcircuit_GetSubcircuitState(Handle);
+        return (SubcircuitState)ArcGIS.Core.Internal.Interop.Subcircuit.Subcircuit_GetSubcircuitState(Handle);
       }
       catch (COMException exception)
       {
@@ -239,7 +236,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
 
       try
       {
-        Subcircuit_InteropAdapter.Subcircuit_SetSubcircuitState(Handle, (int)state);
+        ArcGIS.Core.Internal.Interop.Subcircuit.Subcircuit_SetSubcircuitState(Handle, (int)state);
       }
       catch (COMException exception)
       {

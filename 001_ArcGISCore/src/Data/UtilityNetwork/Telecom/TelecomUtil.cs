@@ -7,9 +7,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.Data;
 using ArcGIS.Core.Internal.Data.UtilityNetwork;
 using static ArcGIS.Core.Internal.Interop;
-using Circuit_InteropAdapter = ArcGIS.Core.Internal.Interop.Circuit;
-using CircuitSection_InteropAdapter = ArcGIS.Core.Internal.Interop.CircuitSection;
-
 namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
 {
   /// <summary>
@@ -112,9 +109,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
         short networkSourceIndex, firstUnit, lastUnit;
         Guid globalID;
         if (isCircuit)
-          Circuit_InteropAdapter.Circuit_GetCircuitLocation(handle, isStartLocation, out networkSourceIndex, out globalID, out firstUnit, out lastUnit);
+          ArcGIS.Core.Internal.Interop.Circuit.Circuit_GetCircuitLocation(handle, isStartLocation, out networkSourceIndex, out globalID, out firstUnit, out lastUnit);
         else
-          CircuitSection_InteropAdapter.CircuitSection_GetCircuitLocation(handle, isStartLocation, out networkSourceIndex, out globalID, out firstUnit, out lastUnit);
+          ArcGIS.Core.Internal.Interop.CircuitSection.CircuitSection_GetCircuitLocation(handle, isStartLocation, out networkSourceIndex, out globalID, out firstUnit, out lastUnit);
 
         // An empty global ID from native code means that no location is set, so null is returned
         // instead of a location.
@@ -163,9 +160,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
           lastUnit = circuitLocation.LastUnit ?? -1;
         }
         if (isCircuit)
-          Circuit_InteropAdapter.Circuit_SetCircuitLocation(handle, isStartLocation, networkSourceIndex, globalID, firstUnit, lastUnit);
+          ArcGIS.Core.Internal.Interop.Circuit.Circuit_SetCircuitLocation(handle, isStartLocation, networkSourceIndex, globalID, firstUnit, lastUnit);
         else
-          CircuitSection_InteropAdapter.CircuitSection_SetCircuitLocation(handle, isStartLocation, networkSourceIndex, globalID, firstUnit, lastUnit);
+          ArcGIS.Core.Internal.Interop.CircuitSection.CircuitSection_SetCircuitLocation(handle, isStartLocation, networkSourceIndex, globalID, firstUnit, lastUnit);
       }
       catch (COMException exception)
       {
@@ -184,7 +181,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
     {
       try
       {
-        var tempValue = Circuit_InteropAdapter.Circuit_GetUserAttributeByIndex(handle, index, out int fieldTypeInteger);
+        var tempValue = ArcGIS.Core.Internal.Interop.Circuit.Circuit_GetUserAttributeByIndex(handle, index, out int fieldTypeInteger);
         return GetConvertedManagedAttributeValue(tempValue, fieldTypeInteger);
       }
       catch (COMException exception)
@@ -204,7 +201,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
     {
       try
       {
-        var tempValue = Circuit_InteropAdapter.Circuit_GetUserAttributeByFieldName(handle, field, out int fieldTypeInteger);
+        var tempValue = ArcGIS.Core.Internal.Interop.Circuit.Circuit_GetUserAttributeByFieldName(handle, field, out int fieldTypeInteger);
         return GetConvertedManagedAttributeValue(tempValue, fieldTypeInteger);
       }
       catch (COMException exception)
@@ -248,7 +245,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
     {
       try
       {
-        Circuit_InteropAdapter.Circuit_SetUserAttributeByIndex(handle, index, GetConvertedNativeAttributeValue(value));
+        ArcGIS.Core.Internal.Interop.Circuit.Circuit_SetUserAttributeByIndex(handle, index, GetConvertedNativeAttributeValue(value));
       }
       catch (COMException exception)
       {
@@ -260,7 +257,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
     {
       try
       {
-        Circuit_InteropAdapter.Circuit_SetUserAttributeByFieldName(handle, field, GetConvertedNativeAttributeValue(value));
+        ArcGIS.Core.Internal.Interop.Circuit.Circuit_SetUserAttributeByFieldName(handle, field, GetConvertedNativeAttributeValue(value));
       }
       catch (COMException exception)
       {
