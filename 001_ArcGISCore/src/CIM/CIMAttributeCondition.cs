@@ -7,7 +7,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Realtime;
-using Path = ArcGIS.Core.Geometry.Path;
+using Path = ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.Path;
 using Polygon = ArcGIS.Core.Geometry.Polygon;
 
 namespace ArcGIS.Core.CIM

@@ -70,7 +70,7 @@ namespace ArcGIS.Core.CIM
 		/// <summary>
 		/// XML Field Definition: Point of rotation on the page or parent element.
 		/// </summary>
-		public Shared.MapPoint RotationCenter
+		public ArcGIS.Core.Geometry.MapPoint RotationCenter
 		{
 			get => _rotationCenter;
 			set { _rotationCenter = value; RaisePropertyChanged(_xml_element_RotationCenter); }
@@ -144,7 +144,7 @@ namespace ArcGIS.Core.CIM
 
 			if (reader.Name == _xml_element_RotationCenter)
 			{
-				_rotationCenter = (Shared.MapPoint)reader.ReadGeometryElement<Shared.MapPoint>();
+				_rotationCenter = (ArcGIS.Core.Geometry.MapPoint)reader.ReadGeometryElement<ArcGIS.Core.Geometry.MapPoint>();
 				return true;
 			}
 
@@ -185,7 +185,7 @@ namespace ArcGIS.Core.CIM
 
 			writer.WriteElement<double>(_xml_element_Rotation, _rotation);
 
-			writer.WriteGeometryElement<Shared.MapPoint>(_xml_element_RotationCenter, _rotationCenter);
+			writer.WriteGeometryElement<ArcGIS.Core.Geometry.MapPoint>(_xml_element_RotationCenter, _rotationCenter);
 
 			writer.WriteElement<bool>(_xml_element_LockedAspectRatio, _lockedAspectRatio);
 
@@ -233,7 +233,7 @@ namespace ArcGIS.Core.CIM
 			jObject.TrySetSimpleMember(_json_property_name, ref _name);
 			jObject.TrySetSimpleMember(_json_property_visible, ref _visible);
 			jObject.TrySetSimpleMember(_json_property_rotation, ref _rotation);
-			jObject.TrySetExternalObjectMember<Shared.MapPoint>(_json_property_rotationCenter, ref _rotationCenter);
+			jObject.TrySetExternalObjectMember<ArcGIS.Core.Geometry.MapPoint>(_json_property_rotationCenter, ref _rotationCenter);
 			jObject.TrySetSimpleMember(_json_property_lockedAspectRatio, ref _lockedAspectRatio);
 			jObject.TrySetCIMObjectArrayMember<CIMStringMap>(_json_property_customProperties, ref _customProperties, settings);
 			jObject.TrySetSimpleMember(_json_property_expanded, ref _expanded);
@@ -311,7 +311,7 @@ namespace ArcGIS.Core.CIM
 		private string _name;
 		private bool _visible = true;
 		private double _rotation = 0;
-		private Shared.MapPoint _rotationCenter;
+		private ArcGIS.Core.Geometry.MapPoint _rotationCenter;
 		private bool _lockedAspectRatio = false;
 		private CIMStringMap[] _customProperties;
 		private bool _expanded = false;

@@ -140,7 +140,7 @@ namespace ArcGIS.Core.CIM
 			jObject.AddValueProperty(_json_property_autoApply, _autoApply, false, settings);
 			jObject.AddValueProperty(_json_property_preserveExtent, _preserveExtent, false, settings);
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeSerializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeserializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetEnumMember(_json_property_algorithm, ref _algorithm);
@@ -152,7 +152,7 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMKnowledgeLinkChartLayout FromJson(string json, ArcGIS.Core.CIM.JsonDeSerializationSettings settings = null)
+		public static CIMKnowledgeLinkChartLayout FromJson(string json, ArcGIS.Core.CIM.JsonDeserializationSettings settings = null)
 		{
 			return json.FromJson<CIMKnowledgeLinkChartLayout>(settings);
 		}

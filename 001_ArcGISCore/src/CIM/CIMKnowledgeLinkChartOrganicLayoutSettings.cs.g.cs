@@ -162,7 +162,7 @@ namespace ArcGIS.Core.CIM
 			jObject.AddValueProperty(_json_property_autoComputeRepulsionRadius, _autoComputeRepulsionRadius, true, settings);
 			jObject.AddValueProperty(_json_property_repulsionRadiusMultiplier, _repulsionRadiusMultiplier, 1D, settings);
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeSerializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeserializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetSimpleMember(_json_property_computationTimeBudget, ref _computationTimeBudget);
@@ -175,7 +175,7 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMKnowledgeLinkChartOrganicLayoutSettings FromJson(string json, ArcGIS.Core.CIM.JsonDeSerializationSettings settings = null)
+		public static CIMKnowledgeLinkChartOrganicLayoutSettings FromJson(string json, ArcGIS.Core.CIM.JsonDeserializationSettings settings = null)
 		{
 			return json.FromJson<CIMKnowledgeLinkChartOrganicLayoutSettings>(settings);
 		}

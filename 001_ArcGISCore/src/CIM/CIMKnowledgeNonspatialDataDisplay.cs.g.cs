@@ -49,7 +49,7 @@ namespace ArcGIS.Core.CIM
 			base.Serialize(jObject, settings);
 			jObject[_json_property_mode] = _mode.ToString();
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeSerializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeserializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetEnumMember(_json_property_mode, ref _mode);
@@ -57,7 +57,7 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMKnowledgeNonspatialDataDisplay FromJson(string json, ArcGIS.Core.CIM.JsonDeSerializationSettings settings = null)
+		public static CIMKnowledgeNonspatialDataDisplay FromJson(string json, ArcGIS.Core.CIM.JsonDeserializationSettings settings = null)
 		{
 			return json.FromJson<CIMKnowledgeNonspatialDataDisplay>(settings);
 		}

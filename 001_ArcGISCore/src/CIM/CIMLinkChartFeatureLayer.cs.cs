@@ -62,7 +62,7 @@ namespace ArcGIS.Core.CIM
 			// Deserialize leaves the field unchanged when the JSON property is absent.
 			jObject.AddValueProperty(_json_property_aggregationLayerURI, _aggregationLayerURI, true);
 		}
-		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeSerializationSettings settings)
+		internal override void Deserialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeserializationSettings settings)
 		{
 			base.Deserialize(jObject, settings);
 			jObject.TrySetSimpleMember(_json_property_aggregationLayerURI, ref _aggregationLayerURI);
@@ -70,7 +70,7 @@ namespace ArcGIS.Core.CIM
 		#endregion Serialize/Deserialize
 
 		#region FromJson/ToJson
-		public static CIMLinkChartFeatureLayer FromJson(string json, ArcGIS.Core.CIM.JsonDeSerializationSettings settings = null)
+		public static CIMLinkChartFeatureLayer FromJson(string json, ArcGIS.Core.CIM.JsonDeserializationSettings settings = null)
 		{
 			return json.FromJson<CIMLinkChartFeatureLayer>(settings);
 		}

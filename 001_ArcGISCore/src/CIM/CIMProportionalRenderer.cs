@@ -352,7 +352,7 @@ namespace ArcGIS.Core.CIM
     /// above all layers, and false for the other flags. If an initializer changes, the matching
     /// argument here should change with it.
     /// </summary>
-    internal override void Serialize(Newtonsoft.Json.Linq.JObject jObject, Shared.Internal.CIM.JsonSerializationSettings settings)
+    internal override void Serialize(Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonSerializationSettings settings)
     {
       base.Serialize(jObject, settings);
 
@@ -400,7 +400,7 @@ namespace ArcGIS.Core.CIM
     /// own property name, so the order here is free. A property that the helper does not set leaves
     /// the field at whatever value it already held, such as its initializer on a new instance.
     /// </summary>
-    internal override void Deserialize(Newtonsoft.Json.Linq.JObject jObject, Shared.Internal.CIM.JsonDeserializationSettings settings)
+    internal override void Deserialize(Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonDeserializationSettings settings)
     {
       base.Deserialize(jObject, settings);
 
@@ -442,12 +442,12 @@ namespace ArcGIS.Core.CIM
     /// Builds a new renderer from JSON text. A null settings argument is passed straight through to
     /// the generic helper.
     /// </summary>
-    public static CIMProportionalRenderer FromJson(string json, Shared.Internal.CIM.JsonDeserializationSettings settings = null)
+    public static CIMProportionalRenderer FromJson(string json, ArcGIS.Core.CIM.JsonDeserializationSettings settings = null)
     {
       return json.FromJson<CIMProportionalRenderer>(settings);
     }
 
-    public override string ToJson(Shared.Internal.CIM.JsonSerializationSettings settings = null)
+    public override string ToJson(ArcGIS.Core.CIM.JsonSerializationSettings settings = null)
     {
       return this.ToJson<CIMProportionalRenderer>(settings);
     }

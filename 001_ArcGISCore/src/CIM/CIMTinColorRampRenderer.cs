@@ -372,22 +372,22 @@ namespace ArcGIS.Core.CIM
     {
       base.Deserialize(reader);
 
-      Internal.BinaryUtil.ReadCIMObjectArray<CIMClassBreak>(ref _breaks, reader);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.ReadCIMObjectArray<CIMClassBreak>(ref _breaks, reader);
       // Enums travel as Int32, so renumbering ClassificationMethod or TerrainDrawCursorType
       // changes the meaning of stored data; an unknown number is cast through without a check.
       _classificationMethod = (ClassificationMethod)reader.ReadInt32();
       // A stored object of another type becomes null here rather than throwing, because of the
       // 'as' cast.
-      _colorRamp = Internal.BinaryUtil.ReadCIMObject(reader) as CIMColorRamp;
+      _colorRamp = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadCIMObject(reader) as CIMColorRamp;
       _cursorType = (TerrainDrawCursorType)reader.ReadInt32();
-      _description = Internal.BinaryUtil.ReadString(reader);
-      _heading = Internal.BinaryUtil.ReadString(reader);
-      _label = Internal.BinaryUtil.ReadString(reader);
+      _description = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadString(reader);
+      _heading = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadString(reader);
+      _label = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadString(reader);
       _minimumBreak = reader.ReadDouble();
-      _numberFormat = Internal.BinaryUtil.ReadCIMObject(reader) as CIMNumberFormat;
-      _showClassGaps = Internal.BinaryUtil.ReadVariantBool(reader);
-      _sortClassesAscending = Internal.BinaryUtil.ReadVariantBool(reader);
-      _symbol = Internal.BinaryUtil.ReadCIMObject(reader) as CIMSymbolReference;
+      _numberFormat = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadCIMObject(reader) as CIMNumberFormat;
+      _showClassGaps = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader);
+      _sortClassesAscending = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadVariantBool(reader);
+      _symbol = ArcGIS.Core.Internal.CIM.BinaryUtil.ReadCIMObject(reader) as CIMSymbolReference;
     }
     internal override void Serialize(BinaryWriter writer, bool writeCLSID = true)
     {
@@ -396,20 +396,20 @@ namespace ArcGIS.Core.CIM
       // this before the object body.
       base.Serialize(writer, false);
 
-      Internal.BinaryUtil.WriteCIMObjectArray<CIMClassBreak>(_breaks, writer);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.WriteCIMObjectArray<CIMClassBreak>(_breaks, writer);
       // Convert.ToInt32 gives the underlying enum number, which is what Deserialize(BinaryReader)
       // casts back.
       writer.Write(Convert.ToInt32(_classificationMethod));
-      Internal.BinaryUtil.WriteCIMObject(_colorRamp, writer);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.WriteCIMObject(_colorRamp, writer);
       writer.Write(Convert.ToInt32(_cursorType));
-      Internal.BinaryUtil.WriteString(_description, writer);
-      Internal.BinaryUtil.WriteString(_heading, writer);
-      Internal.BinaryUtil.WriteString(_label, writer);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.WriteString(_description, writer);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.WriteString(_heading, writer);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.WriteString(_label, writer);
       writer.Write(_minimumBreak);
-      Internal.BinaryUtil.WriteCIMObject(_numberFormat, writer);
-      Internal.BinaryUtil.WriteVariantBool(_showClassGaps, writer);
-      Internal.BinaryUtil.WriteVariantBool(_sortClassesAscending, writer);
-      Internal.BinaryUtil.WriteCIMObject(_symbol, writer);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.WriteCIMObject(_numberFormat, writer);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.WriteVariantBool(_showClassGaps, writer);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.WriteVariantBool(_sortClassesAscending, writer);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.WriteCIMObject(_symbol, writer);
     }
 
     #endregion Binary

@@ -1708,4 +1708,42 @@ namespace ArcGIS.Core.CIM
   public enum esriNADateTimeSynchronizeUsage
   {
   }
+
+  /// <summary>Values of the SwipeDirection member of the CIM schema.</summary>
+  public enum SwipeDirection
+  {
+    Right = 0
+  }
+
+  /// <summary>Values of the SnapRequestType member of the CIM schema.</summary>
+  public enum SnapRequestType
+  {
+    SnapRequestType_GeometricAndVisualSnapping = 0
+  }
+
+  /// <summary>Values of the VisualVariableType member of the CIM schema.</summary>
+  public enum VisualVariableType
+  {
+    Color = 0
+  }
+
+  /// <summary>Values of the EmptyChartDisplay member of the CIM schema.</summary>
+  public enum EmptyChartDisplay
+  {
+  }
+
+  /// <summary>Values of the ChartGeometryType member of the CIM schema.</summary>
+  public enum ChartGeometryType
+  {
+  }
+
+  /// <summary>Values of the CentralityScoresNormalization member of the CIM schema.</summary>
+  public enum CentralityScoresNormalization
+  {
+  }
+
+  /// <summary>Values of the CentralityRelationshipInterpretation member of the CIM schema.</summary>
+  public enum CentralityRelationshipInterpretation
+  {
+  }
 }

@@ -332,7 +332,7 @@ namespace ArcGIS.Core.Geometry
       if (!_isRecycling)
         throw new Exceptions.GeometryRecyclingException(_isRecycling);
       if (GeometryType != ShapeBufferHelper.GetGeometryType(buffer, 0))
-        throw new ArgumentException(ArcGIS.Core.GeometryResources.UnsupportedGeometryType);
+        throw new ArgumentException(ArcGIS.Core.Geometry.GeometryResources.UnsupportedGeometryType);
       _sr = sr;
       _isZAware = _isMAware = false;
     }
@@ -391,7 +391,7 @@ namespace ArcGIS.Core.Geometry
         case MitaDorType.esriNull:
           break;
         default:
-          throw new ArgumentException(ArcGIS.Core.GeometryResources.UnsupportedGeometryType);
+          throw new ArgumentException(ArcGIS.Core.Geometry.GeometryResources.UnsupportedGeometryType);
       }
 
       return geomCIM;

@@ -233,7 +233,7 @@ namespace ArcGIS.Core.Geometry
 			return Geometry.GeometryFromBuffer(geometryData, spatialRefProperties, hasZ, hasM);
 		}
 
-		protected static Geometry FromCIMGeometry(Internal.CIM.Geometry cimGeom)
+		protected static Geometry FromCIMGeometry(ArcGIS.Core.Internal.CIM.Geometry cimGeom)
 		{
 			// The CIM geometry goes through XML serialization, so it meets the same checks and
 			// failures as FromXML.

@@ -852,7 +852,7 @@ namespace ArcGIS.Core.Geometry
       }
     }
 
-    internal static MapPoint FromCIMGeometry(Internal.CIM.Geometry CIMGeom)
+    internal static MapPoint FromCIMGeometry(ArcGIS.Core.Internal.CIM.Geometry CIMGeom)
     {
       var result = GeometryBuilder<MapPoint>.FromCIMGeometry(CIMGeom);
       // This applies the same type check to geometry read from CIM.

@@ -799,7 +799,7 @@ namespace ArcGIS.Core.Geometry
                                 sr, isKnownSimple);
         }
 
-        internal static new Multipoint FromCIMGeometry(Internal.CIM.Geometry CIMGeom)
+        internal static new Multipoint FromCIMGeometry(ArcGIS.Core.Internal.CIM.Geometry CIMGeom)
         {
             Geometry geom = GeometryBuilder<Multipoint>.FromCIMGeometry(CIMGeom);
             // Same rule as FromJson: a CIM geometry of another type throws

@@ -565,7 +565,7 @@ namespace ArcGIS.Core.Geometry
 
 		#region Static Constructors
 
-		internal static Polygon FromCIMGeometry(Internal.CIM.Geometry CIMGeom)
+		internal static Polygon FromCIMGeometry(ArcGIS.Core.Internal.CIM.Geometry CIMGeom)
 		{
 			// Same rule as FromJson: a null result or a non-Polygon throws.
 			Geometry geom = GeometryBuilder<Polygon>.FromCIMGeometry(CIMGeom);

@@ -861,7 +861,7 @@ namespace ArcGIS.Core.Geometry
 
 		#region Static Constructors
 
-		internal static Polyline FromCIMGeometry(Internal.CIM.Geometry CIMGeom)
+		internal static Polyline FromCIMGeometry(ArcGIS.Core.Internal.CIM.Geometry CIMGeom)
 		{
 			// A null result or any type other than Polyline throws the same exception as the other
 			// parsers.

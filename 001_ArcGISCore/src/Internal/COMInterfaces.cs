@@ -31,14 +31,14 @@ internal interface IDimensionFeatureIOP
   void DimensionFeature_SetCustomLength(System.IntPtr dimensionFeatureHandle, double length);
   bool DimensionFeature_GetUseCustomLength(System.IntPtr dimensionFeatureHandle);
   void DimensionFeature_SetUseCustomLength(System.IntPtr dimensionFeatureHandle, bool useCustomLength);
-  CIM.DimensionPartOptions DimensionFeature_GetDimensionLineOption(System.IntPtr dimensionFeatureHandle);
-  void DimensionFeature_SetDimensionLineOption(System.IntPtr dimensionFeatureHandle, CIM.DimensionPartOptions option);
-  CIM.DimensionPartOptions DimensionFeature_GetDimensionExtensionOption(System.IntPtr dimensionFeatureHandle);
-  void DimensionFeature_SetDimensionExtensionOption(System.IntPtr dimensionFeatureHandle, CIM.DimensionPartOptions option);
-  CIM.DimensionPartOptions DimensionFeature_GetMarkerOption(System.IntPtr dimensionFeatureHandle);
-  void DimensionFeature_SetMarkerOption(System.IntPtr dimensionFeatureHandle, CIM.DimensionPartOptions option);
-  CIM.DimensionType DimensionFeature_GetDimensionType(System.IntPtr dimensionFeatureHandle);
-  void DimensionFeature_SetDimensionType(System.IntPtr dimensionFeatureHandle, CIM.DimensionType type);
+  ArcGIS.Core.CIM.DimensionPartOptions DimensionFeature_GetDimensionLineOption(System.IntPtr dimensionFeatureHandle);
+  void DimensionFeature_SetDimensionLineOption(System.IntPtr dimensionFeatureHandle, ArcGIS.Core.CIM.DimensionPartOptions option);
+  ArcGIS.Core.CIM.DimensionPartOptions DimensionFeature_GetDimensionExtensionOption(System.IntPtr dimensionFeatureHandle);
+  void DimensionFeature_SetDimensionExtensionOption(System.IntPtr dimensionFeatureHandle, ArcGIS.Core.CIM.DimensionPartOptions option);
+  ArcGIS.Core.CIM.DimensionPartOptions DimensionFeature_GetMarkerOption(System.IntPtr dimensionFeatureHandle);
+  void DimensionFeature_SetMarkerOption(System.IntPtr dimensionFeatureHandle, ArcGIS.Core.CIM.DimensionPartOptions option);
+  ArcGIS.Core.CIM.DimensionType DimensionFeature_GetDimensionType(System.IntPtr dimensionFeatureHandle);
+  void DimensionFeature_SetDimensionType(System.IntPtr dimensionFeatureHandle, ArcGIS.Core.CIM.DimensionType type);
 }
 
 /// <summary>
@@ -73,7 +73,7 @@ internal interface IDomainNetworkIOP
   void DomainNetwork_GetDomainNetworkInfo(System.IntPtr domainNetworkHandle, 
       out bool isStructureNetwork, out string name, out string aliasName,
       out int ID, out string subnetworkControllerType, out string subnetworkFieldName, 
-      out Data.UtilityNetwork.TierDefinition tierDefinition, 
+      out ArcGIS.Core.Data.UtilityNetwork.TierDefinition tierDefinition, 
       out IntPtr[] arrayOfTiers, out IntPtr[] arrayOfNetworkSources, out IntPtr[] arrayOfTierGroups,
       out IntPtr traceConfigurationHandle, out string[] diagramTemplates, 
       out bool shareCircuitLocations, out bool importCircuitAsClean, 
@@ -89,11 +89,11 @@ internal interface IDomainNetworkIOP
   /// together.
   /// </summary>
   void DomainNetwork_GetTierInfo(System.IntPtr tierHandle, out string tierName, out int tierRank,
-                                          out Data.UtilityNetwork.TierTopologyType tierTopologyType,
+                                          out ArcGIS.Core.Data.UtilityNetwork.TierTopologyType tierTopologyType,
                                           out bool isDisjointSubnetworkSupported, out string tierGroupName,
                                           out string subnetworkFieldName,
-                                          out Data.UtilityNetwork.EditMode editModeForDefaultVersion, 
-                                          out Data.UtilityNetwork.EditMode editModeForNamedVersion, 
+                                          out ArcGIS.Core.Data.UtilityNetwork.EditMode editModeForDefaultVersion, 
+                                          out ArcGIS.Core.Data.UtilityNetwork.EditMode editModeForNamedVersion, 
                                           out bool isUpdateSubnetworkOnStructures,
                                           out bool isUpdateSubnetworkOnContainers,
                                           //Device Classes
@@ -485,9 +485,9 @@ internal interface IGeodatabaseIOP
   void Geodatabase_ParseColumnName(IntPtr sqlSyntaxHandle, string columnFullName, out string databaseName, out string ownerName, out string tableName, out string columnName);
   string Geodatabase_QualifyTableName(IntPtr sqlSyntaxHandle, string databaseName, string ownerName, string tableName);
   string Geodatabase_QualifyColumnName(IntPtr sqlSyntaxHandle, string tableName, string columnName);
-  string Geodatabase_FormatDateTime(IntPtr sqlSyntaxHandle, object dateTime, Data.SQLDateTimeType dateTimeType);
-  string Geodatabase_GetFunctionName(IntPtr sqlSyntaxHandle, Data.SQLFunction sqlFunction);
-  string Geodatabase_GetSpecialCharacter(IntPtr sqlSyntaxHandle, Data.SQLSpecialCharacter sqlSpecialCharacter);
+  string Geodatabase_FormatDateTime(IntPtr sqlSyntaxHandle, object dateTime, ArcGIS.Core.Data.SQLDateTimeType dateTimeType);
+  string Geodatabase_GetFunctionName(IntPtr sqlSyntaxHandle, ArcGIS.Core.Data.SQLFunction sqlFunction);
+  string Geodatabase_GetSpecialCharacter(IntPtr sqlSyntaxHandle, ArcGIS.Core.Data.SQLSpecialCharacter sqlSpecialCharacter);
   /// <summary>
   /// Supported clauses and predicates come back as int bit sets.
   /// </summary>
@@ -511,14 +511,14 @@ internal interface IGeodatabaseIOP
   /// limit which features are evaluated.
   /// </summary>
   void Geodatabase_EvaluateAttributeRules(IntPtr workspaceAttributeRulesHandle, int[] attributeRuleTypes, IntPtr extentHandle, IntPtr[] selectionHandles, bool changesInVersion, bool useAsynchronousService, out int numberOfErrors);
-  IntPtr Geodatabase_GetErrorTable(IntPtr workspaceAttributeRulesHandle, Data.ValidationErrorType validationErrorType);
+  IntPtr Geodatabase_GetErrorTable(IntPtr workspaceAttributeRulesHandle, ArcGIS.Core.Data.ValidationErrorType validationErrorType);
   /// <summary>
   /// Error updates are built in three steps. First create an array, then add one property set per
   /// error type, then add features to the handle that step returns, and finally pass the top-level
   /// array to UpdateAttributeRuleErrors.
   /// </summary>
   IntPtr Geodatabase_CreateArray();
-  IntPtr Geodatabase_AddErrorTypeAsPropertySet(IntPtr allErrorFeaturesArrayHandle, Data.ValidationErrorType errorType);
+  IntPtr Geodatabase_AddErrorTypeAsPropertySet(IntPtr allErrorFeaturesArrayHandle, ArcGIS.Core.Data.ValidationErrorType errorType);
   /// <summary>
   /// fieldsToUpdate and valuesToUpdate are parallel arrays, so they must have the same length and
   /// order.

@@ -1864,7 +1864,7 @@ namespace ArcGIS.Core.Internal
       // is loaded in this process.
       if (_isRunningInElraVo == null)
       {
-        IntPtr h = GetModuleHandle(ArcGIS.Core.Internal.InstallationInfo.ExecutableName);
+        IntPtr h = GetModuleHandle(ArcGIS.Core.InstallationInfo.ExecutableName);
         _isRunningInElraVo = h != IntPtr.Zero;
       }
 

@@ -21,9 +21,9 @@ namespace ArcGIS.Core.Internal
 			out String name,
 			out Int32 terminalConfigurationID,
 			out Boolean isLinearConnectivityPolicySupported,
-			out Data.UtilityNetwork.ConnectivityPolicy connectivityPolicy,
-			out Data.UtilityNetwork.AssociationRoleType associationRoleType,
-			out Data.UtilityNetwork.AssociationDeleteType associationDeleteSemantics,
+			out ArcGIS.Core.Data.UtilityNetwork.ConnectivityPolicy connectivityPolicy,
+			out ArcGIS.Core.Data.UtilityNetwork.AssociationRoleType associationRoleType,
+			out ArcGIS.Core.Data.UtilityNetwork.AssociationDeleteType associationDeleteSemantics,
 			out Double containerViewScale,
 			out String[] arrayOfCategories,
 			out Boolean splitContent);

@@ -23,7 +23,7 @@ namespace ArcGIS.Core.Internal
     /// </summary>
     void RealtimeCursor_RegisterListenerSingle(IntPtr realtimeCursorHandle, IRealtimeCursorListener listener);
     void RealtimeCursor_DeregisterListener(IntPtr realtimeCursorHandle);
-    Data.Realtime.RealtimeCursorState RealtimeCursor_GetState(IntPtr realtimeCursorHandle);
+    ArcGIS.Core.Data.Realtime.RealtimeCursorState RealtimeCursor_GetState(IntPtr realtimeCursorHandle);
     /// <summary>
     /// Reading the flag also resets it, so two back-to-back calls can see true and then false.
     /// </summary>

@@ -17,7 +17,7 @@ namespace ArcGIS.Core.Internal
   internal interface IRealtimeDatasetDefinitionIOP
   {
     string RealtimeDatasetDefinition_GetTrackIDField(IntPtr datasetDefinitionHandle);
-    Data.TrackType RealtimeDatasetDefinition_GetTrackType(IntPtr datasetDefinitionHandle);
+    ArcGIS.Core.Data.TrackType RealtimeDatasetDefinition_GetTrackType(IntPtr datasetDefinitionHandle);
     /// <summary>
     /// Lists the fields a realtime filter may reference. Its output bounds what
     /// SetFilterWhereClause can use.

@@ -19,12 +19,12 @@ namespace ArcGIS.Core.Internal
     /// Reports both the realtime flag and the datastore type through out parameters, so one round
     /// trip answers both.
     /// </summary>
-    void RealtimeDataset_IsRealtimeDataset(IntPtr datasetHandle, out bool isRealtimeDataset, out Data.Realtime.RealtimeDatastoreType realtimeWorkspaceType);
+    void RealtimeDataset_IsRealtimeDataset(IntPtr datasetHandle, out bool isRealtimeDataset, out ArcGIS.Core.Data.Realtime.RealtimeDatastoreType realtimeWorkspaceType);
     void RealtimeDataset_StartStreaming(IntPtr datasetHandle);
     void RealtimeDataset_StopStreaming(IntPtr datasetHandle);
-    Data.Realtime.StreamingConnectionState RealtimeDataset_GetStreamingConnectionState(IntPtr datasetHandle);
-    Data.Realtime.RowExpirationMethod RealtimeDataset_GetRowExpirationMethod(IntPtr datasetHandle);
-    void RealtimeDataset_SetRowExpirationMethod(IntPtr datasetHandle, Data.Realtime.RowExpirationMethod expirationMethod);
+    ArcGIS.Core.Data.Realtime.StreamingConnectionState RealtimeDataset_GetStreamingConnectionState(IntPtr datasetHandle);
+    ArcGIS.Core.Data.Realtime.RowExpirationMethod RealtimeDataset_GetRowExpirationMethod(IntPtr datasetHandle);
+    void RealtimeDataset_SetRowExpirationMethod(IntPtr datasetHandle, ArcGIS.Core.Data.Realtime.RowExpirationMethod expirationMethod);
     /// <summary>
     /// Max count and max age are unsigned 64-bit values, so negative values cannot be passed.
     /// </summary>

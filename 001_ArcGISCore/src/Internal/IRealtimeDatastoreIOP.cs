@@ -18,12 +18,12 @@ namespace ArcGIS.Core.Internal
     /// <summary>
     /// The credentials cross into native code as plain strings.
     /// </summary>
-    IntPtr RealtimeDatastore_Open(Data.Realtime.RealtimeDatastoreType type, string serviceURL, string instanceID, string user, string password);
+    IntPtr RealtimeDatastore_Open(ArcGIS.Core.Data.Realtime.RealtimeDatastoreType type, string serviceURL, string instanceID, string user, string password);
     /// <summary>
     /// The out values are the URL, instance and user. The password is never returned.
     /// </summary>
     void RealtimeDatastore_GetConnectionProperties(IntPtr workspaceHandle, out string serviceURL, out string instanceID, out string user);
-    void RealtimeDatastore_IsRealtimeWorkspace(IntPtr workspaceHandle, out bool isRealtimeWorkspace, out Data.Realtime.RealtimeDatastoreType realtimeWorkspaceType);
+    void RealtimeDatastore_IsRealtimeWorkspace(IntPtr workspaceHandle, out bool isRealtimeWorkspace, out ArcGIS.Core.Data.Realtime.RealtimeDatastoreType realtimeWorkspaceType);
     IntPtr RealtimeDatastore_GetFilterSQLSyntax(IntPtr workspaceHandle);
     string[] RealtimeDatastore_GetTableNames(IntPtr workspaceHandle);
   }

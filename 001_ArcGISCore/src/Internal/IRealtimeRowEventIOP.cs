@@ -15,7 +15,7 @@ namespace ArcGIS.Core.Internal
   [ComImport()]
   internal interface IRealtimeRowEventIOP
   {
-    Data.Realtime.RealtimeRowSource RealtimeRowEvent_GetSource(IntPtr realtimeRowHandle);
+    ArcGIS.Core.Data.Realtime.RealtimeRowSource RealtimeRowEvent_GetSource(IntPtr realtimeRowHandle);
    
   }
 

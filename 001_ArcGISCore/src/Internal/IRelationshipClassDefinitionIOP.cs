@@ -39,7 +39,7 @@ namespace ArcGIS.Core.Internal
       out int[] destMinimumCardinalities, out int[] destMaximumCardinalities);
     string RelationshipClassDefinition_GetForwardPathLabel(IntPtr relationshipClassDefinitionHandle);
     string RelationshipClassDefinition_GetBackwardPathLabel(IntPtr relationshipClassDefinitionHandle);
-    Data.RelationshipMessageDirection RelationshipClassDefinition_GetMessageDirection(IntPtr relationshipClassDefinitionHandle);
+    ArcGIS.Core.Data.RelationshipMessageDirection RelationshipClassDefinition_GetMessageDirection(IntPtr relationshipClassDefinitionHandle);
     /// <summary>
     /// The workspace handle lets the engine resolve both class definitions. Each handle is paired
     /// with its dataset type.

@@ -38,7 +38,7 @@ namespace ArcGIS.Core.Internal
     void UtilityNetworkDefinition_GetTerminalConfigurationInfo(IntPtr terminalConfigurationHandle,
       out int terminalConfigurationID,
       out string terminalConfigurationName,
-      out Data.UtilityNetwork.Directionality directionality, out int terminalCount,
+      out ArcGIS.Core.Data.UtilityNetwork.Directionality directionality, out int terminalCount,
       out IntPtr[] validConfigurationPathHandles, out string defaultConfigurationPathName);
 
     /// <summary>

@@ -39,10 +39,10 @@ namespace ArcGIS.Core.Internal
     /// <summary>
     /// Connectivity add and delete share a from/to signature; only add carries percentAlong.
     /// </summary>
-    void UtilityNetwork_AddConnectivityAssociation(IntPtr utilityNetworkHandle, Data.UtilityNetwork.AssociationType associationType,
+    void UtilityNetwork_AddConnectivityAssociation(IntPtr utilityNetworkHandle, ArcGIS.Core.Data.UtilityNetwork.AssociationType associationType,
       int fromSourceID, Guid fromGlobalID, int fromTerminalID, int toSourceID, Guid toGlobalID, int toTerminalID, double percentAlong);
 
-    void UtilityNetwork_DeleteConnectivityAssociation(IntPtr utilityNetworkHandle, Data.UtilityNetwork.AssociationType associationType,
+    void UtilityNetwork_DeleteConnectivityAssociation(IntPtr utilityNetworkHandle, ArcGIS.Core.Data.UtilityNetwork.AssociationType associationType,
       int fromSourceID, Guid fromGlobalID, int fromTerminalID, int toSourceID, Guid toGlobalID, int toTerminalID);
 
     void UtilityNetwork_AddContainmentAssociation(IntPtr utilityNetworkHandle, int containerSourceID, Guid containerGlobalID,
@@ -65,12 +65,12 @@ namespace ArcGIS.Core.Internal
     /// Global IDs are strings here but Guid in DeleteTelecomAssociation, so each caller has to
     /// format them to suit its target. Unit ranges are short.
     /// </summary>
-    void UtilityNetwork_AddTelecomAssociation(IntPtr utilityNetworkHandle, Data.UtilityNetwork.AssociationType associationType,
+    void UtilityNetwork_AddTelecomAssociation(IntPtr utilityNetworkHandle, ArcGIS.Core.Data.UtilityNetwork.AssociationType associationType,
       int fromSourceID, string fromGlobalID, int fromTerminalID, short fromFirstUnit, short fromLastUnit,
       int toSourceID, string toGlobalID, int toTerminalID, short toFirstUnit, short toLastUnit,
       bool isContentVisible, double percentAlong);
 
-    void UtilityNetwork_DeleteTelecomAssociation(IntPtr utilityNetworkHandle, Data.UtilityNetwork.AssociationType associationType,
+    void UtilityNetwork_DeleteTelecomAssociation(IntPtr utilityNetworkHandle, ArcGIS.Core.Data.UtilityNetwork.AssociationType associationType,
       int fromSourceID, Guid fromGlobalID, int fromTerminalID, short fromFirstUnit, short fromLastUnit,
       int toSourceID, Guid toGlobalID, int toTerminalID, short toFirstUnit, short toLastUnit);
 
@@ -104,7 +104,7 @@ namespace ArcGIS.Core.Internal
     /// </summary>
     void UtilityNetwork_GetAssociationFeatures(IntPtr utilityNetworkHandle, IntPtr envelopeHandle,
       bool includeConnectivity, bool includeAttachments, bool includeContainment, IntPtr spatialReferenceHandle,
-      out Data.UtilityNetwork.AssociationType[] associationTypes,
+      out ArcGIS.Core.Data.UtilityNetwork.AssociationType[] associationTypes,
       out IntPtr[] geometryHandles,
       out long[] associationObjectIDs,
       out string[] associationGlobalIDs,
@@ -123,8 +123,8 @@ namespace ArcGIS.Core.Internal
     /// </summary>
     void UtilityNetwork_TraverseAssociations(IntPtr utilityNetworkHandle,
       int[] sourceIDs, string[] globalIDs,
-      int[] terminalIDs, Data.UtilityNetwork.TraversalDirection traversalDirection, int maxDepth,
-      out Data.UtilityNetwork.AssociationType[] associationTypes,
+      int[] terminalIDs, ArcGIS.Core.Data.UtilityNetwork.TraversalDirection traversalDirection, int maxDepth,
+      out ArcGIS.Core.Data.UtilityNetwork.AssociationType[] associationTypes,
       out long[] associationObjectIDs,
       out string[] associationGlobalIDs,
       out int[] fromNetworkSourceIDs,

@@ -20,7 +20,7 @@ namespace ArcGIS.Core.Internal
     /// </summary>
     void UtilityNetworkTopology_GetNetworkElements(IntPtr utilityNetworkTopologyHandle, Guid globalID, out long[] elementIDs, out int[] elementTypes);
 
-    void UtilityNetworkTopology_GetElement(IntPtr utilityNetworkTopologyHandle, Data.UtilityNetwork.ElementType elementType, long elementID,
+    void UtilityNetworkTopology_GetElement(IntPtr utilityNetworkTopologyHandle, ArcGIS.Core.Data.UtilityNetwork.ElementType elementType, long elementID,
       out int sourceID, out int assetGroupCode, out int assetTypeCode, out Guid globalID, out int terminalID);
 
     /// <summary>
@@ -40,16 +40,16 @@ namespace ArcGIS.Core.Internal
     /// parallel.
     /// </summary>
     void UtilityNetworkTopology_GetContainers(IntPtr utilityNetworkTopologyHandle, Int64 containedElementEID,
-      Data.UtilityNetwork.ElementType containedElementType, out Int64[] containerEIDs, out int[] containerTypes);
+      ArcGIS.Core.Data.UtilityNetwork.ElementType containedElementType, out Int64[] containerEIDs, out int[] containerTypes);
 
     void UtilityNetworkTopology_GetContents(IntPtr utilityNetworkTopologyHandle, Int64 containerElementEID,
-      Data.UtilityNetwork.ElementType containerElementType, out Int64[] containedEIDs, out int[] containedTypes);
+      ArcGIS.Core.Data.UtilityNetwork.ElementType containerElementType, out Int64[] containedEIDs, out int[] containedTypes);
 
     void UtilityNetworkTopology_GetStructures(IntPtr utilityNetworkTopologyHandle, Int64 attachedElementEID,
-      Data.UtilityNetwork.ElementType attachedElementType, out Int64[] structureEIDs, out int[] structureTypes);
+      ArcGIS.Core.Data.UtilityNetwork.ElementType attachedElementType, out Int64[] structureEIDs, out int[] structureTypes);
 
     void UtilityNetworkTopology_GetAttachedFeatures(IntPtr utilityNetworkTopologyHandle, Int64 structureElementEID,
-      Data.UtilityNetwork.ElementType structureElementType, out Int64[] attachedFeatureEIDs, out int[] attachedFeatureTypes);
+      ArcGIS.Core.Data.UtilityNetwork.ElementType structureElementType, out Int64[] attachedFeatureEIDs, out int[] attachedFeatureTypes);
 
     void UtilityNetworkTopology_GetCircuitSourceByCircuitName(IntPtr utilityNetworkTopologyHandle,
       string circuitName, out int circuitLevel, out Guid sourceGlobalID, out string sourceAssetGroup,
@@ -61,7 +61,7 @@ namespace ArcGIS.Core.Internal
     /// <summary>
     /// The value comes back boxed as object, so callers must cast it to the attribute's type.
     /// </summary>
-    object UtilityNetworkTopology_GetNetworkAttributeValue(IntPtr utilityNetworkTopologyHandle, Data.UtilityNetwork.ElementType elementType,
+    object UtilityNetworkTopology_GetNetworkAttributeValue(IntPtr utilityNetworkTopologyHandle, ArcGIS.Core.Data.UtilityNetwork.ElementType elementType,
       Int64 elementID, string networkAttributeName, out int networkSourceID, out int assetGroupCode);
   }
 }

@@ -51,7 +51,7 @@ namespace ArcGIS.Core.Internal.CIM
 		/// MapSelectionHandling is the required property and defaults to Highlight, so a chart read
 		/// without it still has a defined value.
 		/// </summary>
-		private Internal.CIM.ChartMapSelectionHandling _mapSelectionHandling = Internal.CIM.ChartMapSelectionHandling.Highlight;
+		private ArcGIS.Core.CIM.ChartMapSelectionHandling _mapSelectionHandling = ArcGIS.Core.CIM.ChartMapSelectionHandling.Highlight;
 		private string _metaData = default;
 		#endregion
 		#region XML Properties
@@ -135,7 +135,7 @@ namespace ArcGIS.Core.Internal.CIM
 		/// <summary>
 		/// Gets or sets the MapSelectionHandling.
 		/// </summary>
-		public Internal.CIM.ChartMapSelectionHandling MapSelectionHandling
+		public ArcGIS.Core.CIM.ChartMapSelectionHandling MapSelectionHandling
 		{
 			get
 			{
@@ -205,7 +205,7 @@ namespace ArcGIS.Core.Internal.CIM
 			}
 			else if (reader.Name == _xml_element_MapSelectionHandling)
 			{
-				_mapSelectionHandling = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<Internal.CIM.ChartMapSelectionHandling>(reader);
+				_mapSelectionHandling = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<ArcGIS.Core.CIM.ChartMapSelectionHandling>(reader);
 				return true;
 			}
 			else if (reader.Name == _xml_element_MetaData)
@@ -231,7 +231,7 @@ namespace ArcGIS.Core.Internal.CIM
 			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<CIMChartGeneralProperties>(writer, _xml_element_GeneralProperties, _generalProperties);
 			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<CIMChartLegend>(writer, _xml_element_Legend, _legend);
 			ArcGIS.Core.CIM.XmlWriterExtensions.WriteArrayElement<CIMChartAxis>(writer, _xml_element_Axes, _axes);
-			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<Internal.CIM.ChartMapSelectionHandling>(writer, _xml_element_MapSelectionHandling, _mapSelectionHandling);
+			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.ChartMapSelectionHandling>(writer, _xml_element_MapSelectionHandling, _mapSelectionHandling);
 			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<string>(writer, _xml_element_MetaData, _metaData);
 		}
 		/// <summary> Create an instance of <see cref="CIMChart"/> from its XML string.</summary>

@@ -31,7 +31,7 @@ namespace ArcGIS.Core.Internal.CIM
 		/// Defaults apply whenever the XML has no element for a field: bars side by side, size 90,
 		/// vertical.
 		/// </summary>
-		private Internal.CIM.ChartMultiBarType _multipleBarType = Internal.CIM.ChartMultiBarType.SideBySide;
+		private ArcGIS.Core.CIM.ChartMultiBarType _multipleBarType = ArcGIS.Core.CIM.ChartMultiBarType.SideBySide;
 		/// <summary>
 		/// BarSize has no range check; zero, negative or very large values are stored and saved
 		/// unchanged.
@@ -44,7 +44,7 @@ namespace ArcGIS.Core.Internal.CIM
 		/// <summary>
 		/// Gets or sets the MultipleBarType.
 		/// </summary>
-		public Internal.CIM.ChartMultiBarType MultipleBarType
+		public ArcGIS.Core.CIM.ChartMultiBarType MultipleBarType
 		{
 			get
 			{
@@ -118,7 +118,7 @@ namespace ArcGIS.Core.Internal.CIM
 			}
 			else if (reader.Name == _xml_element_MultipleBarType)
 			{
-				_multipleBarType = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<Internal.CIM.ChartMultiBarType>(reader);
+				_multipleBarType = ArcGIS.Core.CIM.XmlReaderExtensions.ReadBasicElement<ArcGIS.Core.CIM.ChartMultiBarType>(reader);
 				return true;
 			}
 			else if (reader.Name == _xml_element_BarSize)
@@ -147,7 +147,7 @@ namespace ArcGIS.Core.Internal.CIM
 			// The base series is written before the bar settings, so the base elements come first
 			// in the output.
 			base.WriteXmlElements(writer);
-			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<Internal.CIM.ChartMultiBarType>(writer, _xml_element_MultipleBarType, _multipleBarType);
+			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<ArcGIS.Core.CIM.ChartMultiBarType>(writer, _xml_element_MultipleBarType, _multipleBarType);
 			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<int>(writer, _xml_element_BarSize, _barSize);
 			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<CIMChartFillSymbolProperties>(writer, _xml_element_FillSymbolProperties, _fillSymbolProperties);
 			ArcGIS.Core.CIM.XmlWriterExtensions.WriteElement<bool>(writer, _xml_element_VerticalOrientation, _verticalOrientation);

@@ -24,7 +24,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// The type is qualified as Geometry.Geometry because the property is also named Geometry.
     /// </summary>
-    private Geometry.Geometry _geometry;
+    private ArcGIS.Core.Geometry.Geometry _geometry;
     private CIMSymbolReference _symbol;
     private string _label;
     /// <summary>
@@ -39,7 +39,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Sets or gets the geometry of the chart location. 
     /// </summary>
-    public Geometry.Geometry Geometry
+    public ArcGIS.Core.Geometry.Geometry Geometry
     {
       get { return _geometry; }
       set
@@ -104,7 +104,7 @@ namespace ArcGIS.Core.Internal.CIM
       if (reader.Name == _xml_element_Geometry)
       {
         // Geometry uses the geometry-specific reader and writer rather than the CIM element ones.
-        _geometry = reader.ReadGeometryElement<Geometry.Geometry>();
+        _geometry = reader.ReadGeometryElement<ArcGIS.Core.Geometry.Geometry>();
         return true;
       }
 
@@ -136,7 +136,7 @@ namespace ArcGIS.Core.Internal.CIM
     {
       base.WriteXmlElements(writer);
 
-      writer.WriteGeometryElement<Geometry.Geometry>(_xml_element_Geometry, _geometry);
+      writer.WriteGeometryElement<ArcGIS.Core.Geometry.Geometry>(_xml_element_Geometry, _geometry);
 
       writer.WriteElement<CIMSymbolReference>(_xml_element_Symbol, _symbol);
 

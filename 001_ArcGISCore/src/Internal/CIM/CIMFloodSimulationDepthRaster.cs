@@ -26,8 +26,8 @@ namespace ArcGIS.Core.Internal.CIM
       }
     }
 
-    private Geometry.LinearUnit _linearUnit = null;
-    public Geometry.LinearUnit LinearUnit
+    private ArcGIS.Core.Geometry.LinearUnit _linearUnit = null;
+    public ArcGIS.Core.Geometry.LinearUnit LinearUnit
     {
       get { return _linearUnit; }
       set
@@ -52,7 +52,7 @@ namespace ArcGIS.Core.Internal.CIM
       }
       if (reader.Name == _xml_element_LinearUnit)
       {
-        _linearUnit = reader.ReadGeometryElement<Geometry.LinearUnit>();
+        _linearUnit = reader.ReadGeometryElement<ArcGIS.Core.Geometry.LinearUnit>();
         return true;
       }
       // Returning false reports an unrecognised element to the caller.
@@ -123,7 +123,7 @@ namespace ArcGIS.Core.Internal.CIM
       // An object that reads back as something other than a CIMDataConnection becomes null here
       // rather than throwing.
       _rasterDataConnection = BinaryUtil.ReadCIMObject(reader) as CIMDataConnection;
-      BinaryUtil.ReadUnit<Geometry.LinearUnit>(ref _linearUnit, reader);
+      BinaryUtil.ReadUnit<ArcGIS.Core.Geometry.LinearUnit>(ref _linearUnit, reader);
     }
 
     /// <summary>

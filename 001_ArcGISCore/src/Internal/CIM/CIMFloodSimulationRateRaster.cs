@@ -79,7 +79,7 @@ namespace ArcGIS.Core.Internal.CIM
 			return ArcGIS.Shared.Internal.CIM.JsonUtils.ToJson(this, settings);
 		}
 		public CIMFloodSimulationRateRaster Clone() {
-			return ArcGIS.Core.CIM.ProJsonUtils.Clone<CIMFloodSimulationRateRaster>(this);
+			return ArcGIS.Core.CIM.JsonUtils.Clone<CIMFloodSimulationRateRaster>(this);
 		}
 		internal static readonly System.Guid CLSID = new System.Guid(2101452558, 7559, 16794, 143, 188, 166, 79, 173, 0, 135, 69);
 

@@ -84,7 +84,7 @@ namespace ArcGIS.Core.Internal.CIM
 
 			// A missing area property leaves _area as it was, so a sink area read from JSON can
 			// have no polygon.
-			ArcGIS.Core.CIM.ProJsonUtils.TrySetExternalObjectMember<ArcGIS.Core.Geometry.Polygon>(jObject, _json_property_area, ref _area);
+			ArcGIS.Core.CIM.JsonUtils.TrySetExternalObjectMember<ArcGIS.Core.Geometry.Polygon>(jObject, _json_property_area, ref _area);
 
 			ArcGIS.Shared.Internal.CIM.JsonUtils.TrySetSimpleMember(jObject, _json_property_maximumIntake, ref _maximumIntake);
 		}
@@ -109,7 +109,7 @@ namespace ArcGIS.Core.Internal.CIM
 		/// shares no array or geometry instances with the source.
 		/// </summary>
 		public CIMFloodSimulationWaterSinkArea Clone() {
-			return ArcGIS.Core.CIM.ProJsonUtils.Clone<CIMFloodSimulationWaterSinkArea>(this);
+			return ArcGIS.Core.CIM.JsonUtils.Clone<CIMFloodSimulationWaterSinkArea>(this);
 		}
 		internal static readonly System.Guid CLSID = new System.Guid(805760034, 22574, 20429, 183, 147, 207, 99, 227, 253, 93, 122);
 

@@ -17,7 +17,7 @@ namespace ArcGIS.Core.Internal.CIM
 		/// The property remarks require this to be set before Value, but the setter does not check
 		/// that order.
 		/// </summary>
-		private Geometry.SpatialReference _spatialReference;
+		private ArcGIS.Core.Geometry.SpatialReference _spatialReference;
 		/// <summary>
 		/// Defaults to mitaDorPoint, so a property whose geometry type is never set still
 		/// reports and serializes Point.
@@ -32,7 +32,7 @@ namespace ArcGIS.Core.Internal.CIM
 		/// When used, <see cref="SpatialReference"/> must be set
 		/// before <see cref="Value"/>.
 		/// </remarks>
-		public Geometry.SpatialReference SpatialReference
+		public ArcGIS.Core.Geometry.SpatialReference SpatialReference
 		{
 			get
 			{
@@ -79,7 +79,7 @@ namespace ArcGIS.Core.Internal.CIM
 			{
 				// SpatialReference is a Geometry type, not a CIM object, so it is read through the
 				// geometry reader.
-				_spatialReference = reader.ReadGeometryElement<Geometry.SpatialReference>();
+				_spatialReference = reader.ReadGeometryElement<ArcGIS.Core.Geometry.SpatialReference>();
 				return true;
 			}
 

@@ -299,7 +299,7 @@ namespace ArcGIS.Core.Internal.CIM
     }
     public CIMObjectMarker3D Clone()
     {
-      return ArcGIS.Core.CIM.ProJsonUtils.Clone<CIMObjectMarker3D>(this);
+      return ArcGIS.Core.CIM.JsonUtils.Clone<CIMObjectMarker3D>(this);
     }
 
     #endregion Json
@@ -467,7 +467,7 @@ namespace ArcGIS.Core.Internal.CIM
     }
     public CIMObjectMarker3DLOD Clone()
     {
-      return ArcGIS.Core.CIM.ProJsonUtils.Clone<CIMObjectMarker3DLOD>(this);
+      return ArcGIS.Core.CIM.JsonUtils.Clone<CIMObjectMarker3DLOD>(this);
     }
 
     #endregion Json
@@ -631,7 +631,7 @@ namespace ArcGIS.Core.Internal.CIM
     }
     public CIMDiagramLayer Clone()
     {
-      return ArcGIS.Core.CIM.ProJsonUtils.Clone<CIMDiagramLayer>(this);
+      return ArcGIS.Core.CIM.JsonUtils.Clone<CIMDiagramLayer>(this);
     }
     #endregion Json
 

@@ -1,4 +1,4 @@
-namespace ArcGIS.Core.Internal.CIM
+namespace ArcGIS.Core.CIM
 {
 	// Summary:
 	//     Enum to specify a color type.

@@ -938,7 +938,7 @@ namespace ArcGIS.Core.Internal.Geometry
         /// A CIM geometry that converts to something other than an Envelope is reported with the
         /// same exception as the JSON and XML readers.
         /// </summary>
-        internal static ArcGIS.Core.Geometry.Envelope FromCIMGeometry(CIM.Geometry CIMGeom)
+        internal static ArcGIS.Core.Geometry.Envelope FromCIMGeometry(ArcGIS.Core.Internal.CIM.Geometry CIMGeom)
         {
             ArcGIS.Core.Geometry.Envelope result = GeometryBuilder<ArcGIS.Core.Geometry.Envelope>.FromCIMGeometry(CIMGeom) as ArcGIS.Core.Geometry.Envelope;
             if (result != null)

@@ -995,7 +995,7 @@ namespace ArcGIS.Core.Internal.Geometry
       return new Multipoint(GetBufferFromHandle(ref sr, out isKnownSimple), sr, isKnownSimple);
     }
 
-    internal static Multipoint FromCIMGeometry(Internal.CIM.Geometry CIMGeom)
+    internal static Multipoint FromCIMGeometry(ArcGIS.Core.Internal.CIM.Geometry CIMGeom)
     {
       // Same type rule as the parsing methods: a CIM geometry that is not a Multipoint throws.
       return Core.Internal.Geometry.GeometryBuilder<Multipoint>.FromCIMGeometry(CIMGeom) as Multipoint ?? throw new GeometryObjectException(E_ENGINE_BAD_TYPE, null);

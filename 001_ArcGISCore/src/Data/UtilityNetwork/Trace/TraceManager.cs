@@ -1572,7 +1572,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 
       var size = pathIDArray?.Length ?? 0;
 
-      var pathHelpers = new List<Telecom.PathHelper>(size);
+      var pathHelpers = new List<ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper>(size);
 
       var sourceIDToGlobalIDDictionary = new Dictionary<int, List<string>>();
 
@@ -1706,7 +1706,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
                                   jLastUnit));
           }
 
-          pathHelpers.Add(new Telecom.PathHelper(pathIDArray[i], pathOrderArray[i],
+          pathHelpers.Add(new ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper(pathIDArray[i], pathOrderArray[i],
                                         startSourceIDArray[i], startGlobalID,
                                         startTerminalIDArray[i], startPercentAlongArray[i],
                                         startFirstUnitArray[i], startLastUnitArray[i],
@@ -1967,8 +1967,8 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 
       var sourceIDToGlobalIDDictionary = new Dictionary<int, List<string>>();
 
-      var paths = new List<Telecom.PathHelper>(size);
-      var circuitSectionPaths = new List<(int orderID, Telecom.PathHelper pathHelper)>();
+      var paths = new List<ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper>(size);
+      var circuitSectionPaths = new List<(int orderID, ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper pathHelper)>();
 
       // The number of sections for each circuit is recorded so the flat circuitSectionPaths list
       // can be split back into per-circuit groups in the second loop. For example, sizes {2, 3}
@@ -2071,7 +2071,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
     /// <param name="sourceIDToGlobalIDDictionary"></param>
     /// <returns>Returns a ValueTuple of Circuit Section PathHelper</returns>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    private (int orderID, Telecom.PathHelper pathHelper) CreateCircuitSectionPathHelper(nint circuitSectionHandle,
+    private (int orderID, ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper pathHelper) CreateCircuitSectionPathHelper(nint circuitSectionHandle,
       ref Dictionary<int, List<string>> sourceIDToGlobalIDDictionary)
     {
       Interop.UtilityNetworkTracer.UtilityNetworkTracer_GetCircuitSectionPath(
@@ -2090,7 +2090,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
-    private static Telecom.PathHelper CreatePathHelper(ref Dictionary<int, List<string>> sourceIDToGlobalIDDictionary,
+    private static ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper CreatePathHelper(ref Dictionary<int, List<string>> sourceIDToGlobalIDDictionary,
       int pathID, int pathOrderID,
       int startSourceID, Guid startGlobalID, int startTerminalID, double startPercentAlong, short startFirstUnit,
       short startLastUnit, int stopSourceID, Guid stopGlobalID, int stopTerminalID,
@@ -2197,14 +2197,14 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
         }
       }
 
-      return new Telecom.PathHelper(pathID, pathOrderID, startSourceID, startGlobalID, startTerminalID,
+      return new ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper(pathID, pathOrderID, startSourceID, startGlobalID, startTerminalID,
                            startPercentAlong, startFirstUnit, startLastUnit, stopSourceID,
                            stopGlobalID, stopTerminalID, stopPercentAlong, stopFirstUnit,
                            stopLastUnit, geometry, edgeHelpers, junctionHelpers);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
-    private TracePath CreatePath(Telecom.PathHelper pathHelper,
+    private TracePath CreatePath(ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper pathHelper,
       Dictionary<int, List<Element>> sourceIDToElementsDictionary)
     {
       // Both null and a -1 start source yield no trace path, matching the placeholders that

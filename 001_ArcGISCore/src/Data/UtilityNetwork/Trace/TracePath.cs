@@ -16,7 +16,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
     /// <param name="stopLocation">The stop location of the path.</param>
     /// <param name="pathConnectivities">The connectivity along the path.</param>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    internal TracePath(Telecom.PathHelper pathHelper, Element startLocation, Element stopLocation, IReadOnlyList<PathConnectivity> pathConnectivities)
+    internal TracePath(ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper pathHelper, Element startLocation, Element stopLocation, IReadOnlyList<PathConnectivity> pathConnectivities)
     {
       // Only the geometry is taken from the helper; the helper itself is not kept, so nothing else
       // on it is reachable from this path afterwards.

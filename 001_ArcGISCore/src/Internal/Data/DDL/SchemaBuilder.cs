@@ -70,7 +70,7 @@ namespace ArcGIS.Core.Internal.Data.DDL
 			}
 			try
 			{
-				IntPtr geodatabaseHandle = global::ArcGIS.Core.Internal.Data.Interop.SchemaBuilder.SchemaBuilder_CreateGeodatabase(directory, geodatabaseName);
+				IntPtr geodatabaseHandle = ArcGIS.Core.Internal.Interop.SchemaBuilder.SchemaBuilder_CreateGeodatabase(directory, geodatabaseName);
 				return new Geodatabase(geodatabaseHandle, false);
 			}
 			catch (COMException ex)
@@ -93,7 +93,7 @@ namespace ArcGIS.Core.Internal.Data.DDL
 			}
 			try
 			{
-				global::ArcGIS.Core.Internal.Data.Interop.SchemaBuilder.SchemaBuilder_DeleteGeodatabase(localPath);
+				ArcGIS.Core.Internal.Interop.SchemaBuilder.SchemaBuilder_DeleteGeodatabase(localPath);
 			}
 			catch (COMException ex)
 			{
@@ -131,7 +131,7 @@ namespace ArcGIS.Core.Internal.Data.DDL
 			_errorMessages.Clear();
 			try
 			{
-				global::ArcGIS.Core.Internal.Data.Interop.SchemaBuilder.SchemaBuilder_Build(_geodatabase.Handle, xmlNode.OuterXml, out var operation_results_xml);
+				ArcGIS.Core.Internal.Interop.SchemaBuilder.SchemaBuilder_Build(_geodatabase.Handle, xmlNode.OuterXml, out var operation_results_xml);
 				ProcessOperationResults(operation_results_xml);
 				// Every result adds an entry to ErrorMessages, so true only when the engine
 				// returns no results at all.

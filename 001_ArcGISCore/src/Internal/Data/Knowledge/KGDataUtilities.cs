@@ -137,7 +137,7 @@ namespace ArcGIS.Core.Internal.Data.Knowledge
 				// here.
 				return (null, value_as_knowledge_graph_value.Handle, GraphVarTypeStatus.AnyUnknownValue);
 			}
-			else if (value is Geometry.Geometry value_as_geometry)
+			else if (value is ArcGIS.Core.Geometry.Geometry value_as_geometry)
 			{
 				return (null, value_as_geometry.Handle, GraphVarTypeStatus.PrimitiveUnknownGeometry);
 			}

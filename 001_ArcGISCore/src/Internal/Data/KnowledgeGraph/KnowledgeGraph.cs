@@ -5,8 +5,10 @@ using System.Runtime.InteropServices;
 
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Exceptions;
+using ArcGIS.Core.Internal;
+using ArcGIS.Core.Internal.Data;
 
-namespace ArcGIS.Core.Internal.Data.KnowledgeGraph
+namespace ArcGIS.Core.Data.Knowledge
 {
   /// <summary>
   /// Represents a connection to a knowledge graph.
@@ -279,7 +281,7 @@ namespace ArcGIS.Core.Internal.Data.KnowledgeGraph
           Guid rowIdGuid;
           IntPtr tableHandle = Interop.Geodatabase.Geodatabase_GetTable(Handle, name, out isRowIdSet, out rowIdGuid);
 
-          return GeodatabaseUtil.CreateTableWrapper(tableHandle, isRowIdSet, rowIdGuid, this, (QueryLayerInfo)null) as T;
+          return GeodatabaseUtil.CreateTableWrapper(tableHandle, isRowIdSet, rowIdGuid, false, this, (QueryLayerInfo)null) as T;
         }
 
         // The FeatureDataset branch is reachable only through OpenDatasetImpl directly, because

@@ -92,7 +92,7 @@ namespace ArcGIS.Core.Internal.Data.PluginDatastore
 
 			// The cast yields null for a missing shape or for a value that is not a Geometry, and
 			// both give an empty handle.
-			var shapeValue = row.Values[_shapeFieldIndex] as Geometry.Geometry;
+			var shapeValue = row.Values[_shapeFieldIndex] as ArcGIS.Core.Geometry.Geometry;
 			if (shapeValue == null)
 				return new HandleRef();
 

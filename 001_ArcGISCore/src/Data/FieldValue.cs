@@ -1,4 +1,4 @@
-namespace ArcGIS.Core.Data.UtilityNetwork
+namespace ArcGIS.Core.Data
 {
   /// <summary>
   /// The value of one field of a network element, with the field's name and type.
