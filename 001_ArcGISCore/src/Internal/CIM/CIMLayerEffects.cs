@@ -1,0 +1,102 @@
+using System;
+using ArcGIS.Core.Internal;
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Core.Internal.CIM
+{
+  /// <summary>A visual effect applied to a layer's drawing.</summary>
+  public class CIMLayerEffect : CIMObject
+  {
+    internal static Guid CLSID { get; } = new Guid(3525765877u, 56085, 17423, 152, 151, 111, 91, 21, 210, 195, 124);
+  }
+
+  /// <summary>The bloom layer effect.</summary>
+  public class CIMBloomEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMBloomEffect");
+  }
+
+  /// <summary>The blur layer effect.</summary>
+  public class CIMBlurEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMBlurEffect");
+  }
+
+  /// <summary>The brightness layer effect.</summary>
+  public class CIMBrightnessEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMBrightnessEffect");
+  }
+
+  /// <summary>The contrast layer effect.</summary>
+  public class CIMContrastEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMContrastEffect");
+  }
+
+  /// <summary>The drop shadow layer effect.</summary>
+  public class CIMDropShadowEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMDropShadowEffect");
+  }
+
+  /// <summary>The gray scale layer effect.</summary>
+  public class CIMGrayScaleEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMGrayScaleEffect");
+  }
+
+  /// <summary>The hue rotate layer effect.</summary>
+  public class CIMHueRotateEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMHueRotateEffect");
+  }
+
+  /// <summary>The invert layer effect.</summary>
+  public class CIMInvertEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMInvertEffect");
+  }
+
+  /// <summary>The saturate layer effect.</summary>
+  public class CIMSaturateEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMSaturateEffect");
+  }
+
+  /// <summary>The sepia layer effect.</summary>
+  public class CIMSepiaEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMSepiaEffect");
+  }
+
+  /// <summary>The transparency layer effect.</summary>
+  public class CIMTransparencyEffect : CIMLayerEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMTransparencyEffect");
+  }
+
+  /// <summary>A display effect.</summary>
+  public class CIMDisplayEffect : CIMObject
+  {
+    internal static Guid CLSID { get; } = new Guid(3651837288u, 47376, 16734, 134, 145, 186, 2, 161, 181, 92, 183);
+  }
+
+  /// <summary>A layer effect that applies within a scale range.</summary>
+  public class CIMScaleDependentLayerEffect : CIMObject
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMScaleDependentLayerEffect");
+  }
+}
