@@ -22,6 +22,8 @@ namespace ArcGIS.Core.CIM
   [CLSIDAttribute("3fc892c4-8930-404d-9384-9af59f6bbbd1")]
   public class CIMSnappingProperties : CIMObject
   {
+    internal static Guid CLSID { get; } = new Guid("3fc892c4-8930-404d-9384-9af59f6bbbd1");
+
     #region Constructors
 
     public CIMSnappingProperties()

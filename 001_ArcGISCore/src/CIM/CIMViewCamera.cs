@@ -22,6 +22,8 @@ namespace ArcGIS.Core.CIM
   [CLSIDAttribute("5BA96DBC-AF70-4250-8BFC-EA47B21509F2")]
   public class CIMViewCamera : CIMObject
   {
+    internal static Guid CLSID { get; } = new Guid("5BA96DBC-AF70-4250-8BFC-EA47B21509F2");
+
     #region Xml Element Name Constants
 
     private const String _xml_element_Heading = "Heading";

@@ -58,7 +58,7 @@ namespace ArcGIS.Core.Geometry
       Coordinate startCoord, endCoord;
       try
       {
-        Line.QueryLineCoords(Handle, out startCoord, out endCoord);
+        Interop.Line.QueryLineCoords(Handle, out startCoord, out endCoord);
       }
       catch (COMException comEx)
       {
@@ -74,7 +74,7 @@ namespace ArcGIS.Core.Geometry
     {
       try
       {
-        Line.SetLineCoords(Handle, startCoord, endCoord);
+        Interop.Line.SetLineCoords(Handle, startCoord, endCoord);
       }
       catch (COMException comEx)
       {
@@ -263,7 +263,7 @@ namespace ArcGIS.Core.Geometry
         try
         {
           // Only the start coordinate is used; the end is discarded.
-          Line.QueryLineCoords(Handle, out startCoord, out _);
+          Interop.Line.QueryLineCoords(Handle, out startCoord, out _);
         }
         catch (COMException comEx)
         {
@@ -316,7 +316,7 @@ namespace ArcGIS.Core.Geometry
         Coordinate endCoord;
         try
         {
-          Line.QueryLineCoords(Handle, out _, out endCoord);
+          Interop.Line.QueryLineCoords(Handle, out _, out endCoord);
         }
         catch (COMException comEx)
         {
@@ -362,7 +362,7 @@ namespace ArcGIS.Core.Geometry
       Coordinate startCoord, endCoord;
       try
       {
-        Line.QueryLineCoords(Handle, out startCoord, out endCoord);
+        Interop.Line.QueryLineCoords(Handle, out startCoord, out endCoord);
       }
       catch (COMException comEx)
       {
@@ -394,7 +394,7 @@ namespace ArcGIS.Core.Geometry
 
       try
       {
-        Line.SetLineCoords(Handle, (Coordinate)startPt, (Coordinate)endPt);
+        Interop.Line.SetLineCoords(Handle, (Coordinate)startPt, (Coordinate)endPt);
       }
       catch (COMException comEx)
       {

@@ -109,7 +109,7 @@ namespace ArcGIS.Core.Data.Knowledge
 
       // The graph opened here is disposed when the method returns. That is safe because the ID set
       // keeps only the Uri, never the graph object.
-      using var kg = new KnowledgeGraph(new(knowledgeGraphPathOrServiceUri));
+      using var kg = new KnowledgeGraph(new KnowledgeGraphConnectionProperties(knowledgeGraphPathOrServiceUri));
       return FromDictionary(kg, dict);
     }
 
@@ -145,7 +145,7 @@ namespace ArcGIS.Core.Data.Knowledge
       ThrowIfNullObj(dict);
       Internal.Interop.ThrowOnWrongThread();
 
-      using var kg = new KnowledgeGraph(new(knowledgeGraphPathOrServiceUri));
+      using var kg = new KnowledgeGraph(new KnowledgeGraphConnectionProperties(knowledgeGraphPathOrServiceUri));
       return FromDictionary(kg, dict);
     }
 
@@ -181,7 +181,7 @@ namespace ArcGIS.Core.Data.Knowledge
       ThrowIfNull(knowledgeGraphPathOrServiceUri);
       Internal.Interop.ThrowOnWrongThread();
 
-      using var knowledgeGraph = new KnowledgeGraph(new(knowledgeGraphPathOrServiceUri));
+      using var knowledgeGraph = new KnowledgeGraph(new KnowledgeGraphConnectionProperties(knowledgeGraphPathOrServiceUri));
       return FromKnowledgeGraph(knowledgeGraph, filterMethod);
     }
 

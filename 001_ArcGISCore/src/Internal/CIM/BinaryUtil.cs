@@ -299,6 +299,12 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Method which allow optional / nullable class properties to be parsed. 
     /// </summary>
+    /// <summary>Reads a CIM object and returns it as T (null when it is another type).</summary>
+    internal static T ReadCIMObject<T>(this BinaryReader reader) where T : CIMObject
+    {
+      return ReadCIMObject(reader) as T;
+    }
+
     internal static CIMObject ReadCIMObject(this BinaryReader reader)
     {
       Guid cimType = ReadGuid(reader);

@@ -230,7 +230,7 @@ namespace ArcGIS.Core.Internal.Geometry
       return new Coordinate3D(coordinate.X, coordinate.Y, coordinate.Z);
     }
 
-    public static explicit operator Coordinate(MapPoint point)
+    public static implicit operator Coordinate(MapPoint point)
     {
       return new Coordinate(point);
     }

@@ -39,7 +39,7 @@ namespace ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom
         #endregion Constants
 
         #region Internal Methods
-        internal static TelecomUnitValues GetTelecomUnitValues(UtilityNetwork utilityNetwork, NetworkSource networkSource, Guid globalID)
+        internal static TelecomUnitValues GetTelecomUnitValues(ArcGIS.Core.Data.UtilityNetwork.UtilityNetwork utilityNetwork, NetworkSource networkSource, Guid globalID)
         {
             using Table dataTable = utilityNetwork.GetTable(networkSource);
 
@@ -107,7 +107,7 @@ namespace ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom
             return new TelecomUnitValues(fromUnit, toUnit, objectID, globalID);
         }
 
-        internal static List<TelecomUnitValues> GetListOfTelecomUnitValues(UtilityNetwork utilityNetwork, NetworkSource networkSource, IEnumerable<string> globalIDs)
+        internal static List<TelecomUnitValues> GetListOfTelecomUnitValues(ArcGIS.Core.Data.UtilityNetwork.UtilityNetwork utilityNetwork, NetworkSource networkSource, IEnumerable<string> globalIDs)
         {
             List<TelecomUnitValues> telecomUnitValueList = new();
 
@@ -154,7 +154,7 @@ namespace ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom
             return telecomUnitValueList;
         }
 
-        internal static void ThrowIfEditingIsNotInProgress(UtilityNetwork utilityNetwork)
+        internal static void ThrowIfEditingIsNotInProgress(ArcGIS.Core.Data.UtilityNetwork.UtilityNetwork utilityNetwork)
         {
             bool editOperationInProgress = GeodatabaseUtil.IsEditOperationInProgress(utilityNetwork.Geodatabase);
             if (!editOperationInProgress)
@@ -166,7 +166,7 @@ namespace ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom
         /// the same circuit.
         /// </summary>
         internal static List<Circuit> ConstructCircuitList(
-            UtilityNetwork utilityNetwork,
+            ArcGIS.Core.Data.UtilityNetwork.UtilityNetwork utilityNetwork,
             TelecomDomainNetwork telecomDomainNetwork,
             string[] circuitGlobalIDs,
             string[] circuitNames,
@@ -279,7 +279,7 @@ namespace ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom
             return circuitList;
         }
 
-        private static Dictionary<CircuitSection, List<CircuitSection>> ConstructCircuitSectionsDictionary(UtilityNetwork utilityNetwork, TelecomDomainNetwork telecomDomainNetwork, string semicolonDelimitedSectionProperties, Guid circuitID, string serializedSectionOrder)
+        private static Dictionary<CircuitSection, List<CircuitSection>> ConstructCircuitSectionsDictionary(ArcGIS.Core.Data.UtilityNetwork.UtilityNetwork utilityNetwork, TelecomDomainNetwork telecomDomainNetwork, string semicolonDelimitedSectionProperties, Guid circuitID, string serializedSectionOrder)
         {
             // Sections are separated by ';' and their fields by '|'; 11 fields describe a
             // contributor section and 6 fields a subcircuit section.
