@@ -29,7 +29,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 		public  BarContextMenu() {
 			this.DefaultStyleKey = typeof(BarContextMenu);
 			// Keeps BarControlService's selector in step with the menu's own selector, one way.
-			global::QuaneniaSoftware.Windows.Extensions.FrameworkElementExtensions.BindToProperty(this, BarControlService.ItemContainerTemplateSelectorProperty, this, MenuBase.ItemContainerTemplateSelectorProperty, System.Windows.Data.BindingMode.OneWay, (System.Windows.Data.IValueConverter)null, (object)null);
+			global::QuaneniaSoftware.Windows.DependencyObjectExtensions.BindToProperty(this, BarControlService.ItemContainerTemplateSelectorProperty, this, MenuBase.ItemContainerTemplateSelectorProperty, System.Windows.Data.BindingMode.OneWay, (System.Windows.Data.IValueConverter)null, (object)null);
 		}
 		internal ContentPresenter MiniToolBarPresenter { get; private set; }
 		private static void OnMenuItemClickEvent(object sender, RoutedEventArgs e) {
@@ -62,9 +62,9 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 				// The new toolbar follows the menu's root bar control, drop shadow, text
 				// formatting mode and MiniToolBarStyle.
 				BarsHelper.BindToCommonPropertiesFromParentElement(newMiniToolBar, menu, new DependencyProperty[] { BarControlService.RootBarControlProperty });
-				global::QuaneniaSoftware.Windows.Extensions.FrameworkElementExtensions.BindToProperty(newMiniToolBar, MiniToolBar.HasDropShadowProperty, menu, ContextMenu.HasDropShadowProperty, System.Windows.Data.BindingMode.OneWay, (System.Windows.Data.IValueConverter)null, (object)null);
-				global::QuaneniaSoftware.Windows.Extensions.FrameworkElementExtensions.BindToProperty(newMiniToolBar, FrameworkElement.StyleProperty, menu, BarContextMenu.MiniToolBarStyleProperty, System.Windows.Data.BindingMode.OneWay, (System.Windows.Data.IValueConverter)null, (object)null);
-				global::QuaneniaSoftware.Windows.Extensions.FrameworkElementExtensions.BindToProperty(newMiniToolBar, TextOptions.TextFormattingModeProperty, menu, TextOptions.TextFormattingModeProperty, System.Windows.Data.BindingMode.OneWay, (System.Windows.Data.IValueConverter)null, (object)null);
+				global::QuaneniaSoftware.Windows.DependencyObjectExtensions.BindToProperty(newMiniToolBar, MiniToolBar.HasDropShadowProperty, menu, ContextMenu.HasDropShadowProperty, System.Windows.Data.BindingMode.OneWay, (System.Windows.Data.IValueConverter)null, (object)null);
+				global::QuaneniaSoftware.Windows.DependencyObjectExtensions.BindToProperty(newMiniToolBar, FrameworkElement.StyleProperty, menu, BarContextMenu.MiniToolBarStyleProperty, System.Windows.Data.BindingMode.OneWay, (System.Windows.Data.IValueConverter)null, (object)null);
+				global::QuaneniaSoftware.Windows.DependencyObjectExtensions.BindToProperty(newMiniToolBar, TextOptions.TextFormattingModeProperty, menu, TextOptions.TextFormattingModeProperty, System.Windows.Data.BindingMode.OneWay, (System.Windows.Data.IValueConverter)null, (object)null);
 			}
 		}
 		private void UpdateMiniToolBarFromMiniToolBarContent() {

@@ -21,7 +21,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 	/// Represents a control that should appear on the <see cref="Menu"/>.
 	/// </summary>
 		[System.Windows.TemplatePartAttribute(Name = "PART_Popup", Type = typeof(System.Windows.Controls.Primitives.Popup))]
-	[System.Windows.TemplatePartAttribute(Name = "PART_PopupContentHost", Type = typeof(QuaneniaSoftware.Windows.Controls.Primitives.ResizablePopupContentHost))]
+	[System.Windows.TemplatePartAttribute(Name = "PART_PopupContentHost", Type = typeof(QuaneniaSoftware.Windows.Controls.ResizablePopupContentHost))]
 	[ToolboxItem(false)]
 public class BarMenuItem : MenuItem, ISupportsCoerceKeyTipText, ISupportsCoerceLabel {
 
@@ -577,9 +577,9 @@ public class BarMenuItem : MenuItem, ISupportsCoerceKeyTipText, ISupportsCoerceL
 				try {
 					FieldInfo[] fields = typeof(MenuItem).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 					if (fields != null) {
-						foreach (FieldInfo field in fields) {
-							if (field.Name == "PreviewClickEvent") {
-								previewClickEvent = field.GetValue(null) as RoutedEvent;
+						foreach (FieldInfo @field in fields) {
+							if (@field.Name == "PreviewClickEvent") {
+								previewClickEvent = @field.GetValue(null) as RoutedEvent;
 								break;
 							}
 						}

@@ -11,6 +11,12 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 		/// <summary>The submenu of a menu item.</summary>
 		MenuItemSubmenu,
 		/// <summary>The menu of a popup button.</summary>
-		PopupButtonMenu
+		PopupButtonMenu,
+		/// <summary>The drop-down menu of the Quick Access ToolBar's customize button.</summary>
+		QuickAccessToolBarDropDown,
+		/// <summary>The drop-down menu of the controls that overflowed a ribbon tab or group.</summary>
+		TabGroupDropDown,
+		/// <summary>The drop-down menu of the ribbon's options button.</summary>
+		RibbonOptionsDropDown
 	}
 }

@@ -234,17 +234,17 @@ namespace QuaneniaSoftware.Windows.Controls.Bars
 				// toward the submenu.
 				if (this.FlowDirection == FlowDirection.RightToLeft)
 				{
-					if (key == Key.Left) 
-						key = Key.Right;
-					else if (key == Key.Right) 
-					key = Key.Left;
+					if (key == System.Windows.Input.Key.Left) 
+						key = System.Windows.Input.Key.Right;
+					else if (key == System.Windows.Input.Key.Right) 
+					key = System.Windows.Input.Key.Left;
 				}
 				
 				// Handle key
 				switch (key)
 				{
 					// Enter
-					case Key.Enter:
+					case System.Windows.Input.Key.Enter:
 						// Enter always runs the main part and is marked handled, so the base class
 						// never opens the submenu for it.
 						this.ClickItem();
@@ -252,8 +252,8 @@ namespace QuaneniaSoftware.Windows.Controls.Bars
 						return;
 
 					// Up or down
-					case Key.Up:
-					case Key.Down:
+					case System.Windows.Input.Key.Up:
+					case System.Windows.Input.Key.Down:
 						// Up and Down get the header role only while the submenu is open, so arrow
 						// navigation moves into the submenu items.
 						if ((this.Role == MenuItemRole.SubmenuItem) && (this.IsSubmenuOpen))
@@ -270,7 +270,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars
 						break;
 
 					// Right
-					case Key.Right:
+					case System.Windows.Input.Key.Right:
 						if ((this.Role == MenuItemRole.SubmenuItem) && (this.CanEffectivelyOpenSubMenu) && (!this.IsSubmenuOpen))
 						{
 							// Let the base class handle the key, but treat the MenuItem as if it were a top-level item to allow for arrow navigation

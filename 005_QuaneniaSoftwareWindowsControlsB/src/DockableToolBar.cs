@@ -121,7 +121,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 		/// <summary>
 		/// Identifies the <see cref="UserInterfaceDensity"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty UserInterfaceDensityProperty = ThemeProperties.UserInterfaceDensityProperty.AddOwner(typeof(DockableToolBar), new FrameworkPropertyMetadata(UserInterfaceDensity.Default));
+		public static readonly DependencyProperty UserInterfaceDensityProperty = ThemeProperties.UserInterfaceDensityProperty.AddOwner(typeof(DockableToolBar), new FrameworkPropertyMetadata(UserInterfaceDensity.Normal));
 
 		/// <summary>
 		/// Initializes the <see cref="DockableToolBar"/> type.

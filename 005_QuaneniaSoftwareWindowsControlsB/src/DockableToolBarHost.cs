@@ -578,7 +578,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 				// Line items are flat, and each sub-container item marks the start of the items
 				// that belong to it. Only items after this tool bar's marker and before the next
 				// marker are considered.
-				foreach (var item in currentLine.Items) {
+				foreach (var item in ((IVariantSizeItemContainer)currentLine).Items) {
 					var variantSizeItem = item as ISubContainerVariantSizeItem;
 					if ((variantSizeItem != null) && variantSizeItem.IsSubContainer) {
 						parent = variantSizeItem;

@@ -357,7 +357,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 			base.OnMouseDown(e);
 
 			// Do not allow MiniToolBar which is not actively focused to propagate (#171196).
-			if (!e.Handled && this.IsMouseOver(e)) {
+			if (!e.Handled && VisualTreeHelperExtended.IsMouseOver(this, e)) {
 				// Marked handled so the mouse down does not travel to the context menu or other
 				// ancestors underneath.
 				e.Handled = true;

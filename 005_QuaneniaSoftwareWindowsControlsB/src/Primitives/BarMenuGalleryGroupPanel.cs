@@ -3,6 +3,13 @@ using QuaneniaSoftware.Windows.Themes;
 
 namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives;
 
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
 /// <summary>
 /// Represents the panel that contains individual gallery items for the <see cref="BarMenuGallery"/> type.
 /// </summary>

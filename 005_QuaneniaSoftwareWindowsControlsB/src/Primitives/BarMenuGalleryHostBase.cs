@@ -1,6 +1,14 @@
 namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives;
 
 using QuaneniaSoftware.Windows.Data;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows.Data;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 
 /// <summary>
 /// Represents gallery that appears in a menu for invocation and to pick predefined values.

@@ -3,7 +3,6 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media;
-    using QuaneniaSoftware.ComponentModel;
     using QuaneniaSoftware.Products.Bars;
     using QuaneniaSoftware.Windows.Controls;
     using QuaneniaSoftware.Windows.Media;

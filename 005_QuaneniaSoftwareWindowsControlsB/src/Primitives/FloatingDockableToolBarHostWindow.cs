@@ -82,7 +82,7 @@ internal class FloatingDockableToolBarHostWindow : Window, IVariantLayoutHost {
 		var windowChrome = new WindowChrome {
 			BackdropKind = WindowChromeBackdropKind.None,
 			CanMouseActivateOverToolBar = false,
-			CornerKind = WindowChromeCornerKind.Round,
+			CornerKind = WindowChromeCornerKind.Rounded,
 			StyleKey = typeof(FloatingDockableToolBarHostWindow),
 		};
 		WindowChrome.SetChrome(this, windowChrome);
@@ -322,9 +322,8 @@ internal class FloatingDockableToolBarHostWindow : Window, IVariantLayoutHost {
 			this.BindToProperty(IsOverflowedProperty, newToolBar, DockableToolBar.IsOverflowedProperty, BindingMode.OneWay);
 			this.BindToProperty(TitleProperty, newToolBar, DockableToolBar.TitleProperty, BindingMode.OneWay);
 
-			// Needs a tool bar that already has a host; the line keeps the tool bar through a weak
-			// reference.
-			_line = new DockableToolBarLine(newToolBar.Host!, Dock.Top, new WeakReference<DockableToolBar>(newToolBar));
+			// Needs a tool bar that already has a host; the line holds just this tool bar.
+			_line = new DockableToolBarLine(newToolBar.Host!, Dock.Top, new[] { newToolBar });
 			newToolBar.Line = _line;
 		}
 	}

@@ -3,7 +3,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
 	/// <summary>
 	/// A bar items control that moves the items that don't fit into an overflow menu.
 	/// </summary>
-	public interface IOverflowingBarItemsControl {
+	public interface IOverflowingBarItemsControl : IOrientedElement {
 
 		/// <summary>Gets whether some items are in the overflow menu.</summary>
 		bool IsOverflowed { get; }

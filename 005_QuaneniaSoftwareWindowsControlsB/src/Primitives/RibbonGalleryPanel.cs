@@ -339,7 +339,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
 			var retval = new Size(Math.Round(actualWidth, MidpointRounding.AwayFromZero), Math.Round(actualHeight, MidpointRounding.AwayFromZero));
 
 			// Align the height to a 6-pixel grid
-			if ((owner != null) && (owner.LayoutMode == RibbonLayoutMode.Default) && (owner.UserInterfaceDensity == Themes.UserInterfaceDensity.Default) && (owner.VariantSize != VariantSize.Small)) {
+			if ((owner != null) && (owner.LayoutMode == RibbonLayoutMode.Default) && (owner.UserInterfaceDensity == Themes.UserInterfaceDensity.Normal) && (owner.VariantSize != VariantSize.Small)) {
 				var remainder = (retval.Height % 6);
 				if (remainder > 0)
 					retval.Height += 6 - remainder;

@@ -24,7 +24,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
             .UserInterfaceDensityProperty.AddOwner(
                 typeof(RibbonGroupOverflowButton),
                 new FrameworkPropertyMetadata(
-                    UserInterfaceDensity.Default
+                    UserInterfaceDensity.Normal
                 )
             );
 

@@ -25,7 +25,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars.Primitives {
     /// </summary>
     static RibbonOptionsButton() {
       // Register properties
-      RibbonOptionsButton.UserInterfaceDensityProperty = ThemeProperties.UserInterfaceDensityProperty.AddOwner(typeof(RibbonOptionsButton), new FrameworkPropertyMetadata(UserInterfaceDensity.Standard));
+      RibbonOptionsButton.UserInterfaceDensityProperty = ThemeProperties.UserInterfaceDensityProperty.AddOwner(typeof(RibbonOptionsButton), new FrameworkPropertyMetadata(UserInterfaceDensity.Normal));
 
       // Configure ScreenTip properties
       ScreenTipService.ConfigureScreenTipProperties<RibbonOptionsButton>();

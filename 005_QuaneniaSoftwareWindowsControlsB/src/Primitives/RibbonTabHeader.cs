@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using QuaneniaSoftware.Windows.Controls.Bars.Automation.Peers;
-using QuaneniaSoftware.Windows.Controls.Bars.ComponentModel;
 using QuaneniaSoftware.Windows.Input;
 using QuaneniaSoftware.Windows.Themes;
 

@@ -29,6 +29,14 @@ namespace QuaneniaSoftware.Windows.Controls
 		public static double GetLocationExtent(this IOrientedElement element, Point location)
 			=> IsHorizontal(element) ? location.X : location.Y;
 
+		/// <summary>Returns the position of a rectangle's near edge along the orientation.</summary>
+		public static double GetLocationExtent(this IOrientedElement element, Rect rect)
+			=> IsHorizontal(element) ? rect.X : rect.Y;
+
+		/// <summary>Returns the value of <paramref name="horizontalValue"/> for a horizontal element, else that of <paramref name="verticalValue"/>; only the one returned is evaluated.</summary>
+		public static T GetOrientedValue<T>(this IOrientedElement element, System.Func<T> horizontalValue, System.Func<T> verticalValue)
+			=> IsHorizontal(element) ? horizontalValue() : verticalValue();
+
 		/// <summary>Returns <paramref name="horizontalValue"/> for a horizontal element, else <paramref name="verticalValue"/>.</summary>
 		public static T GetOrientedValue<T>(this IOrientedElement element, T horizontalValue, T verticalValue)
 			=> IsHorizontal(element) ? horizontalValue : verticalValue;

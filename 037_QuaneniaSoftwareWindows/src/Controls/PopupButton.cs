@@ -100,6 +100,9 @@ namespace QuaneniaSoftware.Windows.Controls
 			set => SetValue(PopupMenuProperty, value);
 		}
 
+		/// <summary>Gets the popup of the template, if it has one.</summary>
+		protected Popup Popup => this.popup;
+
 		bool IPopupAnchor.IsKeyboardFocusWithinPopup => (this.PopupMenu?.IsKeyboardFocusWithin ?? false) || (this.popup?.Child?.IsKeyboardFocusWithin ?? false);
 
 		bool IPopupAnchor.IsPopupOpen
@@ -148,6 +151,9 @@ namespace QuaneniaSoftware.Windows.Controls
 		/// <inheritdoc/>
 		protected override AutomationPeer OnCreateAutomationPeer() => new PopupButtonAutomationPeer(this);
 
+		/// <summary>Raises the <see cref="PopupOpened"/> event; derived buttons act on the opened popup here.</summary>
+		protected virtual void OnPopupOpened(RoutedEventArgs e) => this.RaiseEvent(e);
+
 		private static void OnIsPopupOpenPropertyValueChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
 			var button = (PopupButton)obj;
@@ -171,7 +177,7 @@ namespace QuaneniaSoftware.Windows.Controls
 				}
 
 				PopupManager.OpenPopup(button);
-				button.RaiseEvent(new RoutedEventArgs(PopupOpenedEvent, button));
+				button.OnPopupOpened(new RoutedEventArgs(PopupOpenedEvent, button));
 			}
 			else
 			{

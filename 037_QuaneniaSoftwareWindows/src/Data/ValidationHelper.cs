@@ -22,6 +22,9 @@ namespace QuaneniaSoftware.Windows.Data
 		public static bool ValidateDurationIsPositiveTimeSpan(object value) => value is System.Windows.Duration duration && duration.HasTimeSpan && duration.TimeSpan >= System.TimeSpan.Zero;
 	
 		/// <summary>Returns whether the value is a number at least the minimum.</summary>
+		public static bool ValidateInt32IsGreaterThanOrEqual(this object value, int minimum) => value is int number && number >= minimum;
+
+		/// <summary>Returns whether the value is a double no less than the minimum.</summary>
 		public static bool ValidateDoubleIsGreaterThanOrEqual(object value, double minimum) => value is double number && number >= minimum;
 }
 }

@@ -174,6 +174,54 @@ namespace QuaneniaSoftware.Windows.Interop
 			return (IntPtr)MA.NOACTIVATE;
 		}
 
+		/// <summary>Returns the DPI multiplier of the monitor nearest the window, else the system's.</summary>
+		public static Point GetWindowDpiMultiplier(Window window)
+		{
+			var handle = (window != null) ? new WindowInteropHelper(window).Handle : IntPtr.Zero;
+			if (handle != IntPtr.Zero && GetNearestMonitorInfo(handle, out _, out _, out var multiplier))
+				return multiplier;
+			return GetSystemDpiMultiplier();
+		}
+
+		/// <summary>Converts a point in device-independent units to screen pixels.</summary>
+		public static Point LogicalUnitsToScreenUnits(Point point, double dpiMultiplier) => new Point(point.X * dpiMultiplier, point.Y * dpiMultiplier);
+
+		/// <summary>Converts a size in device-independent units to screen pixels.</summary>
+		public static Size LogicalUnitsToScreenUnits(Size size, double dpiMultiplier) => new Size(size.Width * dpiMultiplier, size.Height * dpiMultiplier);
+
+		/// <summary>Moves the window to a location in screen pixels, keeping its size and z-order.</summary>
+		public static void MoveWindowTo(Window window, Point screenLocation)
+		{
+			var handle = new WindowInteropHelper(window).Handle;
+			if (handle == IntPtr.Zero)
+				return;
+			NativeMethods.SetWindowPos(handle, IntPtr.Zero, (int)Math.Round(screenLocation.X), (int)Math.Round(screenLocation.Y), 0, 0, SWP.NOSIZE | SWP.NOZORDER | SWP.NOACTIVATE);
+		}
+
+		/// <summary>Brings the window to the top of the z-order without activating it.</summary>
+		public static void MoveWindowToFront(Window window)
+		{
+			var handle = new WindowInteropHelper(window).Handle;
+			if (handle != IntPtr.Zero)
+				NativeMethods.SetWindowPos(handle, IntPtr.Zero, 0, 0, 0, 0, SWP.NOMOVE | SWP.NOSIZE | SWP.NOACTIVATE);
+		}
+
+		/// <summary>
+		/// Returns the bounds, in screen pixels, moved so that at least <paramref name="minimumVisibleExtent"/> pixels
+		/// of them (or all of them, if smaller) lie on the virtual screen.
+		/// </summary>
+		public static Rect EnsureBoundsOnScreen(Rect bounds, double minimumVisibleExtent)
+		{
+			var dpi = GetSystemDpiMultiplier();
+			var screen = new Rect(SystemParameters.VirtualScreenLeft * dpi.X, SystemParameters.VirtualScreenTop * dpi.Y,
+				SystemParameters.VirtualScreenWidth * dpi.X, SystemParameters.VirtualScreenHeight * dpi.Y);
+			var visibleX = Math.Min(minimumVisibleExtent, bounds.Width);
+			var visibleY = Math.Min(minimumVisibleExtent, bounds.Height);
+			var x = Math.Min(Math.Max(bounds.X, screen.Left - bounds.Width + visibleX), screen.Right - visibleX);
+			var y = Math.Min(Math.Max(bounds.Y, screen.Top), screen.Bottom - visibleY);
+			return new Rect(x, y, bounds.Width, bounds.Height);
+		}
+
 		private static Rect ToLogicalRect(RECT rect, Point dpiMultiplier)
 			=> new Rect(rect.left / dpiMultiplier.X, rect.top / dpiMultiplier.Y, (rect.right - rect.left) / dpiMultiplier.X, (rect.bottom - rect.top) / dpiMultiplier.Y);
 	}

@@ -66,6 +66,15 @@ namespace QuaneniaSoftware.Windows.Themes
 		/// <summary>Gets or sets whether the window has a close button.</summary>
 		public bool HasCloseButton { get; set; } = true;
 
+		/// <summary>Gets or sets the backdrop the system draws behind the window.</summary>
+		public WindowChromeBackdropKind BackdropKind { get; set; }
+
+		/// <summary>Gets or sets whether a click on a tool window activates it.</summary>
+		public bool CanMouseActivateOverToolBar { get; set; } = true;
+
+		/// <summary>Gets or sets the corners of the window.</summary>
+		public WindowChromeCornerKind CornerKind { get; set; }
+
 		/// <summary>Gets or sets the key of the style of the chrome's window; <c>null</c> keeps the window's own.</summary>
 		public object StyleKey { get; set; }
 

@@ -40,6 +40,15 @@ namespace QuaneniaSoftware.Windows
 			return BindingOperations.SetBinding(target, targetProperty, binding);
 		}
 
+		/// <summary>Binds <paramref name="targetProperty"/> of the target to the property at <paramref name="sourcePath"/> of <paramref name="source"/> through a converter.</summary>
+		public static BindingExpressionBase BindToProperty(this DependencyObject target, DependencyProperty targetProperty, object source, string sourcePath, BindingMode mode, IValueConverter converter, object converterParameter = null)
+		{
+			if (target == null)
+				throw new ArgumentNullException(nameof(target));
+			var binding = new Binding(sourcePath) { Source = source, Mode = mode, Converter = converter, ConverterParameter = converterParameter };
+			return BindingOperations.SetBinding(target, targetProperty, binding);
+		}
+
 		/// <summary>Binds <paramref name="targetProperty"/> of the target to <paramref name="sourceProperty"/> of <paramref name="source"/> through a converter.</summary>
 		public static BindingExpressionBase BindToProperty(this DependencyObject target, DependencyProperty targetProperty, object source, DependencyProperty sourceProperty, BindingMode mode, IValueConverter converter, object converterParameter)
 		{
@@ -219,6 +228,36 @@ namespace QuaneniaSoftware.Windows
 				return false;
 			var scope = FocusManager.GetFocusScope(obj);
 			return scope == null || VisualTreeHelper.GetParent(scope) == null;
+		}
+
+		/// <summary>Moves keyboard focus into the element: to its first focusable descendant, else to the element; returns whether focus moved.</summary>
+		public static bool FocusWithin(this UIElement element)
+		{
+			if (element == null)
+				return false;
+			if (element.IsKeyboardFocusWithin)
+				return true;
+			var target = element.GetFirstFocusableDescendant();
+			return (target != null && target.Focus()) || element.Focus();
+		}
+
+		/// <summary>Returns the DPI scale of the visual as a multiplier of 96 DPI in each direction.</summary>
+		public static Point GetVisualDpiMultiplier(this Visual visual) => QuaneniaSoftware.Windows.Interop.NativeMethods.GetVisualDpiMultiplier(visual);
+
+		/// <summary>Invalidates the measure of every element made by the same template as this one, and of the element itself.</summary>
+		public static void InvalidateMeasureForAllVisualsInSameTemplate(this FrameworkElement element)
+		{
+			if (element == null)
+				return;
+			element.InvalidateMeasure();
+			if (element.TemplatedParent is FrameworkElement templatedParent)
+			{
+				foreach (var item in QuaneniaSoftware.Windows.Media.VisualTreeHelperExtended.GetAllDescendants<FrameworkElement>(templatedParent))
+				{
+					if (item.TemplatedParent == templatedParent)
+						item.InvalidateMeasure();
+				}
+			}
 		}
 
 		/// <summary>Returns whether the object is part of a visual tree (a <see cref="Visual"/> or <see cref="Visual3D"/>).</summary>

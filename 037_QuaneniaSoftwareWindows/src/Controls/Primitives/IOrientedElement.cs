@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace QuaneniaSoftware.Windows.Controls.Primitives
+namespace QuaneniaSoftware.Windows.Controls
 {
 	/// <summary>An element that has an orientation.</summary>
 	public interface IOrientedElement

@@ -49,6 +49,20 @@ namespace QuaneniaSoftware.Windows.Controls.Primitives
 			set => SetValue(ShadowOpacityProperty, value);
 		}
 
+		/// <summary>Gets how far the shadow reaches beyond each side of the chrome; zero while no shadow is drawn.</summary>
+		public Thickness ShadowThickness
+		{
+			get
+			{
+				var elevation = this.Elevation;
+				if (!this.IsShadowEnabled || elevation <= 0 || this.ShadowOpacity <= 0)
+					return new Thickness();
+				var blur = elevation * 2;
+				var depth = elevation / 2;
+				return new Thickness(blur, System.Math.Max(0, blur - depth), blur, blur + depth);
+			}
+		}
+
 		private static void OnShadowPropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
 			((ShadowChrome)obj).UpdateEffect();
