@@ -69,11 +69,11 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 			return null;
 		}
 
-		/// <summary>Returns whether a key tip text is valid: none, or one to three letters and digits.</summary>
+		/// <summary>Returns whether a key tip text is valid: none, or text without white space (typed keys can't spell a space).</summary>
 		public static bool ValidateKeyTipTextPropertyValue(object value) {
 			if (value == null)
 				return true;
-			return (value is string text) && (text.Length == 0 || (text.Length <= 3 && text.All(char.IsLetterOrDigit)));
+			return (value is string text) && !text.Any(char.IsWhiteSpace);
 		}
 
 		/// <summary>Asks the element to coerce its key tip text again.</summary>
