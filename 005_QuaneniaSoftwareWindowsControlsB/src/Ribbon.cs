@@ -402,9 +402,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 		/// <inheritdoc/>
 		protected override void OnItemsChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e) {
 			base.OnItemsChanged(e);
-			// A ribbon always shows a tab: the first one, when the selected one went away.
-			if ((this.SelectedTabItem == null) || !this.Items.Contains(this.SelectedTabItem) && (this.ItemContainerGenerator.ContainerFromItem(this.SelectedTabItem) == null))
-				this.SetCurrentValue(SelectedTabItemProperty, Enumerable.Range(0, this.Items.Count).Select(i => (this.ItemContainerGenerator.ContainerFromIndex(i) ?? this.Items[i]) as RibbonTabItem).FirstOrDefault(t => t != null));
+			this.EnsureSelectedTabItem();
 		}
 
 		/// <summary>Called before a menu the ribbon built opens; a derived class may change or cancel it.</summary>
@@ -454,6 +452,15 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 				menu.Items.Add(MenuHelper.CreateBarMenuItem(null, SR.GetString(SRName.UIRibbonMenuItemAlwaysShowRibbonText), new DelegateCommand<object>(_ => this.IsMinimized = false), null, !this.IsMinimized));
 				menu.Items.Add(MenuHelper.CreateBarMenuItem(null, SR.GetString(SRName.UIRibbonMenuItemCollapseRibbonText), new DelegateCommand<object>(_ => this.IsMinimized = true), null, this.IsMinimized));
 			}
+		}
+
+		/// <summary>A ribbon always shows a tab: the first one, when none is selected or the selected one went away.</summary>
+		private void EnsureSelectedTabItem() {
+			var selected = this.SelectedTabItem;
+			if ((selected != null) && (this.Items.Contains(selected) || (this.ItemContainerGenerator.ContainerFromItem(selected) != null) || (ItemsControl.ItemsControlFromItemContainer(selected) == this)))
+				return;
+			var first = Enumerable.Range(0, this.Items.Count).Select(i => (this.ItemContainerGenerator.ContainerFromIndex(i) ?? this.Items[i]) as RibbonTabItem).FirstOrDefault(t => t != null);
+			this.SetCurrentValue(SelectedTabItemProperty, first);
 		}
 
 		private static object CoerceIsBackstageOpenPropertyValue(DependencyObject obj, object value) => (((Ribbon)obj).Backstage == null) ? false : value;
@@ -508,8 +515,7 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 		private void OnLoaded(object sender, RoutedEventArgs e) {
 			(Window.GetWindow(this) as RibbonWindow)?.UpdateAttachedRibbon(this, true);
 			KeyTipService.UpdateIsActiveRootKeyTipScope(this);
-			if (this.SelectedTabItem == null)
-				this.OnItemsChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
+			this.EnsureSelectedTabItem();
 			this.QuickAccessToolBar?.CoerceVisibility();
 		}
 
