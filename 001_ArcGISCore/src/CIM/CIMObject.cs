@@ -43,6 +43,14 @@ namespace ArcGIS.Core.CIM
         /// </summary>
         /// <param name="settings">The JSON serialization settings.</param>
         /// <returns>A JSON string.</returns>
+        /// <summary>
+        /// Serializes the object to an XML document (the form FromXml reads back).
+        /// </summary>
+        public virtual string ToXml()
+        {
+            return XmlUtil.ToXml(this);
+        }
+
         public virtual string ToJson(JsonSerializationSettings settings = null)
         {
             return String.Empty;

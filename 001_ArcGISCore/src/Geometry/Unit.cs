@@ -1,3 +1,4 @@
+using ArcGIS.Core.CIM;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;

@@ -126,6 +126,11 @@ namespace ArcGIS.Core.CIM
 		EqualIntervalsFromEndTime = 2,
 		CalendarIntervals = 3,
 	}
+}
+
+// The CIM namespace has this enum already (CIM/Enums.cs); this copy keeps its first namespace.
+namespace ArcGIS.Core.Internal.CIM
+{
 
 	// Summary:
 	//     Enum to specify a CIMChartStatisticsAggregatedQueryCalculation calculation
@@ -148,6 +153,10 @@ namespace ArcGIS.Core.CIM
 		Mode = 128,
 		StandardDeviation = 256
 	}
+}
+
+namespace ArcGIS.Core.CIM
+{
 
 	// Summary:
 	//     Enum to specify a CIMChartQueryDescription SortOrderType.

@@ -1,3 +1,4 @@
+using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Geometry.Exceptions;
 using ArcGIS.Core.Internal.CIM;

@@ -1,0 +1,67 @@
+using System;
+using System.ComponentModel;
+using ArcGIS.Core.Internal;
+
+namespace ArcGIS.Core.Data
+{
+  /// <summary>
+  /// A folder of data files of one kind: shapefiles, rasters, CAD drawings, TINs or LAS datasets.
+  /// </summary>
+  public sealed class FileSystemDatastore : Datastore
+  {
+    private readonly FileSystemDatastoreType _type;
+
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    internal FileSystemDatastore(IntPtr workspaceHandle, FileSystemDatastoreType type) : base(workspaceHandle)
+    {
+      _type = type;
+    }
+
+    public override Connector GetConnector()
+    {
+      ValidateCall();
+      return new FileSystemConnectionPath(GetPath(), _type);
+    }
+  }
+
+  /// <summary>The folder of a file system data store and the kind of files in it.</summary>
+  public sealed class FileSystemConnectionPath : Connector
+  {
+    public FileSystemConnectionPath(Uri path, FileSystemDatastoreType type)
+    {
+      Path = path;
+      Type = type;
+    }
+
+    public Uri Path { get; }
+    public FileSystemDatastoreType Type { get; }
+  }
+
+  /// <summary>
+  /// A database without geodatabase schema; its tables are read through queries.
+  /// </summary>
+  public sealed class Database : Datastore
+  {
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    internal Database(IntPtr workspaceHandle) : base(workspaceHandle)
+    {
+    }
+
+    public override Connector GetConnector()
+    {
+      ValidateCall();
+      ConnectionInfo info = Interop.Geodatabase.Geodatabase_GetConnectionProperties(Handle);
+      return new DatabaseConnectionProperties((EnterpriseDatabaseType)info.dbms)
+      {
+        Instance = info.instance,
+        Database = info.database,
+        User = info.user,
+        Password = info.password,
+        AuthenticationMode = (AuthenticationMode)info.authenticationMode,
+        Version = info.version,
+        Branch = info.branch,
+        ProjectInstance = info.projectInstance
+      };
+    }
+  }
+}
