@@ -6,7 +6,6 @@ using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Data;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
-using CoreTypeExtensions = ArcGIS.Shared.Internal.CIM.CoreTypeExtensions;
 using SharedJObjectExtensions = ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions;
 using JsonUtils = ArcGIS.Shared.Internal.CIM.JsonUtils;
 using ArcGIS.Core.Geometry;

@@ -6,8 +6,6 @@ using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ProtoBuf;
-using ThrowHelper = ArcGIS.Core.Internal.CIM.ThrowHelper;
-using ArgumentValidation = ArcGIS.Core.Internal.Validation.ArgumentValidation;
 
 namespace ArcGIS.Core.CIM
 {

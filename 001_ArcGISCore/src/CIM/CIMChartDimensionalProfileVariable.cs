@@ -4,7 +4,6 @@ using System.Xml;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json.Linq;
-using JsonConstants = ArcGIS.Core.Internal.CIM.JsonConstants;
 
 namespace ArcGIS.Core.CIM
 {

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Internal.CIM;
 using System.Xml;
 using ArcGIS.Shared.Internal.CIM;
-using CommonInterfaces = ArcGIS.Core.Internal.CIM.CommonInterfaces;
 
 namespace ArcGIS.Core.CIM
 {

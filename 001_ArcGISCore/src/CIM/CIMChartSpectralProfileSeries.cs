@@ -6,7 +6,6 @@ using ArcGIS.Core.Internal.CIM;
 using System.Xml;
 using System.Linq;
 using ArcGIS.Shared.Internal.CIM;
-using CommonInterfaces = ArcGIS.Core.Internal.CIM.CommonInterfaces;
 
 namespace ArcGIS.Core.CIM
 {

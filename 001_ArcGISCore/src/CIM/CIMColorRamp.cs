@@ -6,16 +6,12 @@ using MethodImplOptions = System.Runtime.CompilerServices.MethodImplOptions;
 using Guid = System.Guid;
 using Convert = System.Convert;
 using BinaryUtil = ArcGIS.Core.Internal.CIM.BinaryUtil;
-using QuarreledList = ArcGIS.Core.Internal.CIM.QuarreledList;
 using SharedJObjectExtensions = ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions;
 using JProperty = Newtonsoft.Json.Linq.JProperty;
 using JObject = Newtonsoft.Json.Linq.JObject;
 using JArray = Newtonsoft.Json.Linq.JArray;
 using JToken = Newtonsoft.Json.Linq.JToken;
 using JsonUtils = ArcGIS.Shared.Internal.CIM.JsonUtils;
-using RuntimeHelpers = ArcGIS.Core.Internal.CIM.RuntimeHelpers;
-using SafeList = ArcGIS.Core.Internal.CIM.SafeList;
-using Reference = ArcGIS.Core.Data.Reference;
 
 namespace ArcGIS.Core.CIM
 {

@@ -11,7 +11,6 @@ using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using System.Runtime.InteropServices;
-using ArcGIS.Core.Data.PluginDatastore;
 using ArcGIS.Core.CIM;
 using Newtonsoft.Json;
 using System.IO;

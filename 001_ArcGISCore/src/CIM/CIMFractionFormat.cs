@@ -10,7 +10,6 @@ using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ExtensionMethods = ArcGIS.Core.Geometry.ExtensionMethods;
 namespace ArcGIS.Core.CIM
 {
   /// <summary>Represents a fraction formatting class for numbers presented as fractions.</summary>

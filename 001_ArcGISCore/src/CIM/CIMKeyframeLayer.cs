@@ -5,7 +5,6 @@ using System.IO;
 using System.Xml;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
-using JsonPropertyNames = ArcGIS.Shared.Internal.CIM.JsonPropertyNames;
 
 namespace ArcGIS.Core.CIM
 {

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
-using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Core.CIM
 {

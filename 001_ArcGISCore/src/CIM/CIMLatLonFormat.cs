@@ -4,13 +4,11 @@ using System.Xml;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Hosting;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ExtensionMethods = ArcGIS.Core.Geometry.ExtensionMethods;
 namespace ArcGIS.Core.CIM
 {
   /// <summary>Represents a decimal number as an angle. It includes properties to control the display of the angle to show Latitude or Longitude, to include a Directional suffix, and to include minute or second values.</summary>

@@ -5,7 +5,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ExtensionMethods = ArcGIS.Core.Geometry.ExtensionMethods;
 
 namespace ArcGIS.Core.CIM
 {

@@ -8,7 +8,6 @@ using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ExtensionMethods = ArcGIS.Core.Geometry.ExtensionMethods;
 namespace ArcGIS.Core.CIM
 {
   /// <summary>Represents the class that formats numbers as percentages for presentation during table and other interactive interactions.</summary>

@@ -4,13 +4,11 @@ using System.Xml;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Hosting;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ExtensionMethods = ArcGIS.Core.Geometry.ExtensionMethods;
 
 namespace ArcGIS.Core.CIM
 {

@@ -4,18 +4,6 @@ using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Core.CIM
 {
-  /// <summary>The effects of a feature layer.</summary>
-  public class CIMFeatureLayerEffect : CIMObject
-  {
-    internal static Guid CLSID { get; } = new Guid(1643592541, 24074, 18257, 172, 89, 2, 251, 233, 218, 175, 220);
-  }
-
-  /// <summary>An air flow rate of a plume simulation.</summary>
-  public class CIMAirFlowRate : CIMObject
-  {
-    internal static Guid CLSID { get; } = new Guid(326091894u, 48272, 19617, 134, 110, 186, 214, 91, 173, 164, 232);
-  }
-
   /// <summary>The class styles of an annotation table.</summary>
   public class CIMAnnoClassStyleCollection : CIMObject
   {
@@ -56,20 +44,6 @@ namespace ArcGIS.Core.CIM
     internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMKnowledgeGraphMultipleTypeLookup");
   }
 
-  /// <summary>A connection to a server on the local network.</summary>
-  public class CIMLANServerConnection : CIMObject
-  {
-    // Placeholder class id (name-based): the native id of this class is not given in the code.
-    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMLANServerConnection");
-  }
-
-  /// <summary>A raster catalog layer.</summary>
-  public class CIMRasterCatalogLayer : CIMObject
-  {
-    // Placeholder class id (name-based): the native id of this class is not given in the code.
-    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMRasterCatalogLayer");
-  }
-
   /// <summary>A symbol class of a restriction status renderer.</summary>
   public class CIMRestrictionStatusSymbolClass : CIMObject
   {
@@ -87,5 +61,123 @@ namespace ArcGIS.Core.CIM
   {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMKnowledgeGraphNamedTypeFilterByType");
+  }
+
+  /// <summary>The toon visual effect.</summary>
+  public class CIMToonEffect : CIMVisualEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMToonEffect");
+  }
+
+  /// <summary>The tilt shift visual effect.</summary>
+  public class CIMTiltShiftEffect : CIMVisualEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMTiltShiftEffect");
+  }
+
+  /// <summary>The pixelated visual effect.</summary>
+  public class CIMPixelatedEffect : CIMVisualEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMPixelatedEffect");
+  }
+
+  /// <summary>The pencil sketch visual effect.</summary>
+  public class CIMPencilSketchEffect : CIMVisualEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMPencilSketchEffect");
+  }
+
+  /// <summary>The cross mosaic visual effect.</summary>
+  public class CIMCrossMosaicEffect : CIMVisualEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMCrossMosaicEffect");
+  }
+
+  /// <summary>The borderlands visual effect.</summary>
+  public class CIMBorderlandsEffect : CIMVisualEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMBorderlandsEffect");
+  }
+
+  /// <summary>The blueprint visual effect.</summary>
+  public class CIMBlueprintEffect : CIMVisualEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMBlueprintEffect");
+  }
+
+  /// <summary>The bloom postprocessing effect.</summary>
+  public class CIMBloomPostprocessingEffect : CIMPostprocessingEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMBloomPostprocessingEffect");
+  }
+
+  /// <summary>The color grading postprocessing effect.</summary>
+  public class CIMColorGradingPostprocessingEffect : CIMPostprocessingEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMColorGradingPostprocessingEffect");
+  }
+
+  /// <summary>The vignette postprocessing effect.</summary>
+  public class CIMVignettePostprocessingEffect : CIMPostprocessingEffect
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMVignettePostprocessingEffect");
+  }
+
+  /// <summary>A scale bar with two units, one on each side.</summary>
+  public class CIMDualScaleBar : CIMScaleBar
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMDualScaleBar");
+  }
+
+  /// <summary>A scale bar whose divisions are filled in two rows.</summary>
+  public class CIMDoubleFillScaleBar : CIMScaleBar
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMDoubleFillScaleBar");
+  }
+
+  /// <summary>A label template of a custom grid.</summary>
+  public class CIMCustomGridLabelTemplate : CIMObject
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMCustomGridLabelTemplate");
+  }
+
+  /// <summary>A frame that shows attachments of features.</summary>
+  public class CIMAttachmentFrame : CIMObject
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMAttachmentFrame");
+  }
+
+  /// <summary>The result of a filtered find paths query.</summary>
+  public class CIMFilteredFindPathsResult : CIMObject
+  {
+    internal static Guid CLSID { get; } = new Guid(1698509625u, 45354, 18549, 156, 171, 111, 17, 86, 9, 199, 205);
+  }
+
+  /// <summary>The statistics of a filtered find paths query.</summary>
+  public class CIMFilteredFindPathsStatistics : CIMObject
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMFilteredFindPathsStatistics");
+  }
+
+  /// <summary>An error of a filtered find paths query.</summary>
+  public class CIMFilteredFindPathsError : CIMObject
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMFilteredFindPathsError");
   }
 }

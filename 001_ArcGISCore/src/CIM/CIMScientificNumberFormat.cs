@@ -5,7 +5,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ExtensionMethods = ArcGIS.Core.Geometry.ExtensionMethods;
 namespace ArcGIS.Core.CIM
 {
   /// <summary>Represents the scientific number formatting class for presentation of numbers in a table or presentation where scientific number formatting is required.</summary>

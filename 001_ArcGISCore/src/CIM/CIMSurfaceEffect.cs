@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using ArcGIS.Core.Internal.CIM;
-using ReflectionExtensions = ArcGIS.Shared.Internal.CIM.ReflectionExtensions;
 
 #pragma warning disable CA1416
 

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Geometry;
-using EnumRange = ArcGIS.Shared.Internal.CIM.EnumRange;
 
 namespace ArcGIS.Core.CIM
 {

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using ArcGIS.Core.Internal.CIM;
 
-using ReflectionExtensions = ArcGIS.Shared.Internal.CIM.ReflectionExtensions;
 #pragma warning disable CA1416
 
 namespace ArcGIS.Core.CIM

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using ArcGIS.Core.Internal.CIM;
-using ReflectionExtensions = ArcGIS.Shared.Internal.CIM.ReflectionExtensions;
 #pragma warning disable CA1416
 
 namespace ArcGIS.Core.CIM
@@ -14,6 +13,8 @@ namespace ArcGIS.Core.CIM
   [CLSIDAttribute("B417084B-9F2D-4DAE-AC44-AC29DBF60D35")]
   public class CIMViewDomeEADefinition : CIMExploratoryAnalysisDefinition
   {
+    internal static System.Guid CLSID { get; } = new Guid("B417084B-9F2D-4DAE-AC44-AC29DBF60D35");
+
     #region Constructors
 
     public CIMViewDomeEADefinition()

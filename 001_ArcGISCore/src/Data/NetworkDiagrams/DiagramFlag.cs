@@ -5,7 +5,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
-using ErrorCode = ArcGIS.Core.CIM.ErrorCode;
 
 namespace ArcGIS.Core.Data.NetworkDiagrams
 {

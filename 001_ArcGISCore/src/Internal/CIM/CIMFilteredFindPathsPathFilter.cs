@@ -12,6 +12,8 @@ namespace ArcGIS.Core.Internal.CIM
   /// </summary>
   public class CIMFilteredFindPathsPathFilter : CIMObject
   {
+    internal static System.Guid CLSID { get; } = new Guid(1248764784u, 38089, 17921, 188, 186, 241, 242, 238, 196, 17, 197);
+
     #region Private fields
     private const string _xml_element_ID = "ID";
     private const string _xml_element_ItemTypeName = "ItemTypeName";

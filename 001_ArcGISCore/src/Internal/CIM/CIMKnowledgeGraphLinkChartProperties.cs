@@ -11,6 +11,9 @@ namespace ArcGIS.Core.Internal.CIM
 	/// </summary>
 	public class CIMKnowledgeGraphLinkChartProperties : CIMObject
 	{
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMKnowledgeGraphLinkChartProperties");
+
 		private const string _xml_element_NodesURI = "NodesURI";
 		private const string _xml_element_LinksURI = "LinksURI";
 		private const string _xml_element_AggregatedNodesURI = "AggregatedNodesURI";

@@ -99,4 +99,30 @@ namespace ArcGIS.Core.Internal.CIM
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMScaleDependentLayerEffect");
   }
+
+  /// <summary>The effects of a feature layer.</summary>
+  public class CIMFeatureLayerEffect : CIMObject
+  {
+    internal static Guid CLSID { get; } = new Guid(1643592541, 24074, 18257, 172, 89, 2, 251, 233, 218, 175, 220);
+  }
+
+  /// <summary>An air flow rate of a plume simulation.</summary>
+  public class CIMAirFlowRate : CIMObject
+  {
+    internal static Guid CLSID { get; } = new Guid(326091894u, 48272, 19617, 134, 110, 186, 214, 91, 173, 164, 232);
+  }
+
+  /// <summary>A connection to a server on the local network.</summary>
+  public class CIMLANServerConnection : CIMObject
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMLANServerConnection");
+  }
+
+  /// <summary>A raster catalog layer.</summary>
+  public class CIMRasterCatalogLayer : CIMObject
+  {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMRasterCatalogLayer");
+  }
 }

@@ -10,8 +10,6 @@ using ArcGIS.Core;
 using ArcGIS.Core.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
-using JsonIgnoreAttribute = ArcGIS.Core.JsonIgnoreAttribute;
-using JsonPropertyNameAttribute = ArcGIS.Core.JsonPropertyNameAttribute;
 
 namespace ArcGIS.Core.Internal.CIM
 {

@@ -12,7 +12,6 @@ using System.Windows.Media;
 using System.Security.Principal;
 using ArcGIS.Core.Geometry;
 
-using Encoding = ArcGIS.Core.Geometry.Encoding;
 using XmlElementAttribute = System.Xml.Serialization.XmlElementAttribute;
 using XmlInclude = System.Xml.Serialization.XmlIncludeAttribute;
 using XmlRootAttribute = System.Xml.Serialization.XmlRootAttribute;

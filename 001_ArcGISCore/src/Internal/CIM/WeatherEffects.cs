@@ -70,6 +70,9 @@ namespace ArcGIS.Core.Internal.CIM {
 
 namespace ArcGIS.Core.Internal.CIM {
     public class CIMCloudyWeatherEffect : CIMWeatherEffect {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMCloudyWeatherEffect");
+
         #region Properties
         private const string _xml_element_CloudCover = "CloudCover";
 
@@ -234,6 +237,9 @@ namespace ArcGIS.Core.Internal.CIM {
 
 namespace ArcGIS.Core.Internal.CIM {
     public class CIMRainyWeatherEffect : CIMWeatherEffect {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMRainyWeatherEffect");
+
         #region Properties
         private const string _xml_element_CloudCover = "CloudCover";
 
@@ -339,6 +345,9 @@ namespace ArcGIS.Core.Internal.CIM {
 
 namespace ArcGIS.Core.Internal.CIM {
     public class CIMSnowyWeatherEffect : CIMWeatherEffect {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMSnowyWeatherEffect");
+
         #region Properties
         private const string _xml_element_CloudCover = "CloudCover";
 
@@ -467,6 +476,9 @@ namespace ArcGIS.Core.Internal.CIM {
 
 namespace ArcGIS.Core.Internal.CIM {
     public class CIMSunnyWeatherEffect : CIMWeatherEffect {
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMSunnyWeatherEffect");
+
         #region Properties
         private const string _xml_element_CloudCover = "CloudCover";
 

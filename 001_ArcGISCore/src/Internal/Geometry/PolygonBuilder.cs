@@ -5,7 +5,6 @@ using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Geometry.Exceptions;
-using ArcGIS.Core.Hosting;
 
 namespace ArcGIS.Core.Internal.Geometry
 {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.InteropServices;
-using ArcGIS.Core.Data.PluginDatastore;
 using ArcGIS.Core.Geometry;
 using ComponentModel = System.ComponentModel;
 using CoreData = ArcGIS.Core.Data;

@@ -2,7 +2,6 @@ using System;
 using ArcGIS.Core.Data;
 using System.Diagnostics;
 using System.Linq;
-using ArcGIS.Core.Data.PluginDatastore;
 using ComponentModel = System.ComponentModel;
 using CoreData = ArcGIS.Core.Data;
 

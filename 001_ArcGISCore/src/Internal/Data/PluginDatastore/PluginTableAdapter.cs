@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Diagnostics;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.PluginDatastore;
 using ArcGIS.Core.Internal.Geometry;
 namespace ArcGIS.Core.Internal.Data.PluginDatastore
 {
