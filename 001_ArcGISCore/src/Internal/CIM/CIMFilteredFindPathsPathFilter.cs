@@ -1,3 +1,4 @@
+using System;
 using ArcGIS.Shared.Internal.CIM;
 using JsonUtils = ArcGIS.Core.CIM.JsonUtils;
 using System.Xml;

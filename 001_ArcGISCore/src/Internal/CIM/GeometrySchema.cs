@@ -40,6 +40,65 @@ namespace ArcGIS.Core.Internal.CIM
     }
   }
 
+  /// <summary>
+  /// A spatial reference in its CIM XML form (ProjectedCoordinateSystem or
+  /// GeographicCoordinateSystem), kept as the element it was read from.
+  /// </summary>
+  public abstract class CoordinateSystem : IXmlSerializable
+  {
+    private string _xml;
+
+    /// <summary>The XML element of the coordinate system.</summary>
+    internal string Xml => _xml;
+
+    public XmlSchema GetSchema()
+    {
+      return null;
+    }
+
+    public void ReadXml(XmlReader reader)
+    {
+      reader.MoveToContent();
+      _xml = reader.ReadOuterXml();
+    }
+
+    public void WriteXml(XmlWriter writer)
+    {
+      if (string.IsNullOrEmpty(_xml))
+        return;
+      using (var reader = XmlReader.Create(new StringReader(_xml)))
+      {
+        reader.MoveToContent();
+        writer.WriteNode(reader, true);
+      }
+    }
+  }
+
+  /// <summary>A projected coordinate system in CIM XML form.</summary>
+  public sealed class ProjectedCoordinateSystem : CoordinateSystem
+  {
+  }
+
+  /// <summary>A geographic coordinate system in CIM XML form.</summary>
+  public sealed class GeographicCoordinateSystem : CoordinateSystem
+  {
+  }
+
+  /// <summary>Turns geometry library objects into their CIM XML forms.</summary>
+  internal static class CIMGeomertyHelper
+  {
+    /// <summary>The CIM form of a spatial reference: projected or geographic, from its XML.</summary>
+    internal static CoordinateSystem ToCIMSpatialReference(ArcGIS.Core.Geometry.SpatialReference spatialReference)
+    {
+      if (spatialReference == null)
+        return null;
+      string xml = spatialReference.ToXml();
+      if (spatialReference.IsProjected)
+        return ArcGIS.Core.CIM.XmlUtil.DeserializeXML<ProjectedCoordinateSystem>(xml, false);
+      return ArcGIS.Core.CIM.XmlUtil.DeserializeXML<GeographicCoordinateSystem>(xml, false);
+    }
+  }
+
   /// <summary>An envelope in CIM XML form.</summary>
   public sealed class EnvelopeN : Geometry
   {
