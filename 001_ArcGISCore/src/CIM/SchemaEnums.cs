@@ -1746,4 +1746,9 @@ namespace ArcGIS.Core.CIM
   public enum CentralityRelationshipInterpretation
   {
   }
+
+  /// <summary>Values of the BAVariableListValueType member of the CIM schema.</summary>
+  public enum BAVariableListValueType
+  {
+  }
 }

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Data.NetworkDiagrams;
 using ArcGIS.Core.Data.Exceptions;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Data.NetworkDiagrams;
 using System;
 using System.ComponentModel;
 using ArcGIS.Core.Internal;
