@@ -16,7 +16,6 @@ using ArcGIS.Core.Data.KnowledgeGraph.Internal;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Data.KnowledgeGraph;
 using ArcGIS.Core.Internal.Data.Synchronization;
 using ArcGIS.Core.Internal.Exceptions;
 using ArcGIS.Core.Threading.Tasks;
