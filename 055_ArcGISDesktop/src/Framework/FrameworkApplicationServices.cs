@@ -53,22 +53,12 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>True while the task queue runs or has work waiting.</summary>
     public static bool IsBusy => ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Busy;
 
-    /// <summary>The application's active window, else its main window.</summary>
-    public static Window ActiveWindow
-    {
-      get
-      {
-        Application application = Current;
-        if (application == null)
-          return null;
-        foreach (Window window in application.Windows)
-        {
-          if (window.IsActive)
-            return window;
-        }
-        return application.MainWindow;
-      }
-    }
+    /// <summary>The pane or dock pane activated last, or null.</summary>
+    public static IFrameworkWindow ActiveWindow => Model.ActiveWindow;
+
+    /// <summary>The events of the application and of its parts (GetEvent hands out the one instance of an event type).</summary>
+    public static ArcGIS.Desktop.Internal.Framework.EventAggregator EventAggregator => Model.EventAggregator;
+
 
     /// <summary>Runs the action on the UI thread once the application is idle.</summary>
     public static void QueueIdleAction(System.Action action, Model.IdleActionPriority priority = Model.IdleActionPriority.Normal)

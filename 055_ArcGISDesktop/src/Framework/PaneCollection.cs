@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Registry;
 using ArcGIS.Desktop.Internal.Framework;
 
@@ -80,6 +81,8 @@ namespace ArcGIS.Desktop.Framework
       Pane previous = ActivePane;
       if (previous == pane || pane.IsClosed)
         return;
+      var args = new PaneEventArgs(pane, previous);
+      ActivePaneChangingEvent.Publish(args);
       if (previous != null)
       {
         previous.IsActive = false;
@@ -92,6 +95,8 @@ namespace ArcGIS.Desktop.Framework
       pane.OnActivate(true);
       _modules.ForEach(m => m.OnPaneActivated(pane));
       ActivePaneChanged?.Invoke(this, EventArgs.Empty);
+      ActivePaneChangedEvent.Publish(args);
+      ArcGIS.Desktop.Internal.Framework.FrameworkApplication.SetActiveWindow(pane);
     }
 
     /// <summary>Closes the pane of the instance ID; the pane opened last before it becomes active.</summary>
@@ -107,6 +112,7 @@ namespace ArcGIS.Desktop.Framework
       }
       if (ActivePane == pane)
       {
+        ActivePaneChangingEvent.Publish(new PaneEventArgs(null, pane));
         pane.IsActive = false;
         pane.OnActivate(false);
         _modules.ForEach(m => m.OnPaneDeactivated(pane));
@@ -121,7 +127,12 @@ namespace ArcGIS.Desktop.Framework
       if (next != null && ActivePane == null)
         Activate(next);
       else if (ActivePane == null)
+      {
         ActivePaneChanged?.Invoke(this, EventArgs.Empty);
+        ActivePaneChangedEvent.Publish(new PaneEventArgs(null, pane));
+        if (ReferenceEquals(ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ActiveWindow, pane))
+          ArcGIS.Desktop.Internal.Framework.FrameworkApplication.SetActiveWindow(null);
+      }
     }
 
     public void CloseAllPanes()

@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// record (FrameworkApplication.Panes.Create), gives it an ID and an instance ID, and keeps
   /// track of which pane is active.
   /// </summary>
-  public abstract class Pane : ViewModelBase
+  public abstract class Pane : ViewModelBase, IFrameworkWindow
   {
     private string _caption = string.Empty;
     private bool _isActive;
@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// The view model of a dock pane. The framework creates one per configuration record the first
   /// time it is asked for (FrameworkApplication.DockPaneManager.Find) and keeps it.
   /// </summary>
-  public abstract class DockPane : ViewModelBase
+  public abstract class DockPane : ViewModelBase, IFrameworkWindow
   {
     private string _caption = string.Empty;
     private bool _isVisible;
@@ -94,7 +94,10 @@ namespace ArcGIS.Desktop.Framework.Contracts
     {
       IsVisible = true;
       OnActivate(true);
+      ArcGIS.Desktop.Internal.Framework.FrameworkApplication.SetActiveWindow(this);
     }
+
+    void IFrameworkWindow.Activate() => Activate(false);
 
     /// <summary>Hides the dock pane.</summary>
     public void Hide()

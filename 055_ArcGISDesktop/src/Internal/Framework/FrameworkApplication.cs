@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Registry;
 using ArcGIS.Desktop.Internal.Framework.StateManagement;
 
@@ -36,6 +37,8 @@ namespace ArcGIS.Desktop.Internal.Framework
     private static DockPaneManager _dockPanes;
     private static AdministratorSettings _adminSettings;
     private static bool _testMode;
+    private static readonly EventAggregator _eventAggregator = new EventAggregator();
+    private static IFrameworkWindow _activeWindow;
 
     static FrameworkApplication()
     {
@@ -55,7 +58,23 @@ namespace ArcGIS.Desktop.Internal.Framework
         _panes = new PaneCollection(_registry, _modules);
         _dockPanes = new DockPaneManager(_registry, _modules);
         CurrentTool = null;
+        _activeWindow = null;
       }
+    }
+
+    /// <summary>The events of the application and of its parts, one instance of each event type.</summary>
+    public static EventAggregator EventAggregator => _eventAggregator;
+
+    /// <summary>The pane or dock pane activated last, or null.</summary>
+    public static IFrameworkWindow ActiveWindow => _activeWindow;
+
+    /// <summary>Makes the pane or dock pane the active window and tells the subscribers of ActiveWindowChangedEvent.</summary>
+    internal static void SetActiveWindow(IFrameworkWindow window)
+    {
+      if (ReferenceEquals(_activeWindow, window))
+        return;
+      _activeWindow = window;
+      ActiveWindowChangedEvent.Publish(new WindowEventArgs(window));
     }
 
     /// <summary>
@@ -184,6 +203,7 @@ namespace ArcGIS.Desktop.Internal.Framework
       Tool previous = CurrentTool;
       if (previous == next)
         return true;
+      string previousID = previous?.ID;
       if (previous != null)
       {
         previous.IsChecked = false;
@@ -195,6 +215,7 @@ namespace ArcGIS.Desktop.Internal.Framework
         next.IsChecked = true;
         await next.OnActivateAsync(true);
       }
+      ActiveToolChangedEvent.Publish(new ToolEventArgs(previousID, next?.ID));
       return true;
     }
 
