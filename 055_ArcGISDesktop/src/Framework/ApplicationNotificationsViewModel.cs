@@ -1,15 +1,17 @@
 using ArcGIS.Desktop.Framework.Contracts;
-using System.Windows;
+using System.Collections.ObjectModel;
 
 namespace ArcGIS.Desktop.Framework
 {
     /// <summary>
-    /// Notifications page with no content or behaviour of its own.
+    /// The page of the application's notifications: the list the notification manager keeps.
     /// </summary>
     internal class ApplicationNotificationsViewModel : Page
     {
         public ApplicationNotificationsViewModel()
         {
         }
+
+        public ObservableCollection<NotificationItem> NotificationItems => NotificationManager.Current.NotificationItems;
     }
 }

@@ -38,6 +38,23 @@ namespace ArcGIS.Desktop.Framework
 
     /// <summary>The configuration's start page; null shows the application's.</summary>
     public virtual FrameworkElement OnShowStartPage() => null;
+
+    /// <summary>True to start with the ribbon collapsed.</summary>
+    public virtual bool IsRibbonCollapsed => false;
+
+    /// <summary>The commands of the quick access toolbar (ID, shown on the toolbar); null keeps the configured ones.</summary>
+    protected internal virtual System.Collections.Generic.List<Tuple<string, bool>> OnCreateQuickAccessToolbar() => null;
+
+    /// <summary>The quick access toolbar the configuration keeps ("id;id;..."), null when it keeps none.</summary>
+    public virtual string QatCommandIDs => _qatCommandIDs;
+
+    private string _qatCommandIDs;
+
+    /// <summary>Keeps the quick access toolbar ("id;id;..."), its position and whether the ribbon is minimized.</summary>
+    public virtual void WriteXML(string qatCommandIDs, int qatPosition, bool ribbonMinimized)
+    {
+      _qatCommandIDs = qatCommandIDs;
+    }
   }
 
   /// <summary>Hands DAML to the framework's configuration registry, for classes of the assembly at containerPath.</summary>

@@ -3,7 +3,13 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Media;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework.Representations;
+using ArcGIS.Desktop.Framework.Utilities;
+using QuaneniaSoftware.Windows.Controls.Bars;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Framework
 {
@@ -22,8 +28,11 @@ namespace ArcGIS.Desktop.Framework
     public FrameworkWindow()
     {
       Current = this;
+      NewRibbon = new Ribbon { QuickAccessToolBarContent = new RibbonQuickAccessToolBar() };
       DockPanel.SetDock(_titleBar, Dock.Top);
+      DockPanel.SetDock(NewRibbon, Dock.Top);
       _root.Children.Add(_titleBar);
+      _root.Children.Add(NewRibbon);
       _root.Children.Add(_content);
       Content = _root;
       Width = 1280;
@@ -57,6 +66,87 @@ namespace ArcGIS.Desktop.Framework
 
     /// <summary>True while the backstage (the application menu's full view) is open.</summary>
     public bool IsBackStageOpen { get; private set; }
+
+    /// <summary>The window's ribbon, with its quick access toolbar.</summary>
+    public Ribbon NewRibbon { get; }
+
+    /// <summary>A button that opens the backstage on the tab of the ID.</summary>
+    internal FrameworkElement CreateBackstageItem(string tabID, bool forQuickAccess)
+    {
+      var button = new BarButton { Tag = "backstageID|" + tabID, Label = tabID };
+      button.Click += (s, e) => OpenBackstage(tabID);
+      return button;
+    }
+
+    /// <summary>A button that opens the property sheet of the ID on its page.</summary>
+    internal FrameworkElement CreatePropertyPageItem(string sheetID, string pageID, bool forQuickAccess)
+    {
+      var button = new BarButton { Tag = sheetID + "|" + pageID, Label = pageID };
+      button.Click += (s, e) => Model.ExecuteCommand(sheetID, pageID);
+      return button;
+    }
+
+    /// <summary>A button for a command that a customization adds (one the configuration gives no representation); null when no such command is configured.</summary>
+    internal Task<FrameworkElement> CreateCustomCommandElement(string commandID, bool forQuickAccess)
+    {
+      if (Model.GetPlugInWrapper(commandID) == null)
+        return Task.FromResult<FrameworkElement>(null);
+      FrameworkElement element = CreateElement(new CommandRepresentation(commandID), forQuickAccess);
+      BindControl(element, false, forQuickAccess);
+      return Task.FromResult(element);
+    }
+
+    /// <summary>The button of the command.</summary>
+    internal FrameworkElement CreateElement(CommandRepresentation representation, bool forQuickAccess)
+    {
+      string id = representation.ID;
+      var button = new BarButton { Tag = id };
+      button.Click += (s, e) => Model.ExecuteCommand(id);
+      return button;
+    }
+
+    /// <summary>Binds the command's button to its plug-in: caption, images, tooltip and whether it is enabled and checked.</summary>
+    internal void BindControl(FrameworkElement element, bool showLargeImage, bool forQuickAccess)
+    {
+      if (!(element is BarButton button) || !(button.Tag is string id) || !(Model.GetPlugInWrapper(id) is IPlugInWrapper plugIn))
+        return;
+      button.DataContext = plugIn;
+      button.SetBinding(BarButton.LabelProperty, new Binding(nameof(IPlugInWrapper.Caption)));
+      button.SetBinding(BarButton.SmallImageSourceProperty, new Binding(nameof(IPlugInWrapper.SmallImage)));
+      button.SetBinding(BarButton.LargeImageSourceProperty, new Binding(nameof(IPlugInWrapper.LargeImage)));
+      button.SetBinding(ToolTipProperty, new Binding(nameof(IPlugInWrapper.Tooltip)));
+      button.SetBinding(IsEnabledProperty, new Binding(nameof(IPlugInWrapper.Enabled)));
+    }
+
+    /// <summary>The ID of the backstage tab shown while the backstage is open.</summary>
+    public string BackstageTabID { get; private set; }
+
+    /// <summary>Opens the backstage on the tab of the ID.</summary>
+    internal void OpenBackstage(string tabID)
+    {
+      BackstageTabID = tabID;
+      IsBackStageOpen = true;
+    }
+
+    /// <summary>Closes the backstage.</summary>
+    internal void CloseBackstage()
+    {
+      IsBackStageOpen = false;
+      BackstageTabID = null;
+    }
+
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
+    private static extern uint GetQueueStatus(uint flags);
+
+    /// <summary>True when no keyboard or mouse input waits in the window's thread queue.</summary>
+    public bool IsInputIdle
+    {
+      get
+      {
+        const uint QS_INPUT = 0x0407;
+        return (GetQueueStatus(QS_INPUT) >> 16) == 0;
+      }
+    }
 
     protected override void OnClosing(CancelEventArgs e)
     {

@@ -12,6 +12,7 @@ using System.Windows.Documents;
 using System.Windows.Navigation;
 using System.Media;
 using System.IO;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 
 namespace ArcGIS.Desktop.Framework
 {

@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Framework
 	/// <summary>
 	/// Both constructors turn off cloning into the Quick Access Toolbar, whose default is on.
 	/// </summary>
-	internal class ProRibbonGroup : RibbonGroup
+	internal class ProRibbonGroup : QuaneniaSoftware.Windows.Controls.Bars.RibbonGroup
 	{
 		public ProRibbonGroup()
 		{

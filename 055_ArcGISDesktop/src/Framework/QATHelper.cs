@@ -7,12 +7,12 @@ using System.Threading.Tasks;
 using System.Windows;
 using QuaneniaSoftware.Windows.Controls.Bars;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Framework.Internal.Extensibility;
 using ArcGIS.Desktop.Framework.Registry;
 using ArcGIS.Desktop.Framework.Representations;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Framework.Wrappers;
 using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Internal.Framework.DAML;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using Microsoft.Win32;
 

@@ -30,5 +30,53 @@ namespace ArcGIS.Desktop.Framework.Properties
       get => (string)this[nameof(MainWindowPlacement)];
       set => this[nameof(MainWindowPlacement)] = value;
     }
+
+    /// <summary>Plays a sound when a notification appears.</summary>
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool NotificationPlaySound
+    {
+      get => (bool)this[nameof(NotificationPlaySound)];
+      set => this[nameof(NotificationPlaySound)] = value;
+    }
+
+    /// <summary>The quick access toolbar's commands ("id;id;...").</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string QATSetting
+    {
+      get => (string)this[nameof(QATSetting)];
+      set => this[nameof(QATSetting)] = value;
+    }
+
+    /// <summary>Where the quick access toolbar shows (above or below the ribbon).</summary>
+    [UserScopedSetting, DefaultSettingValue("0")]
+    public int QATPositionBars
+    {
+      get => (int)this[nameof(QATPositionBars)];
+      set => this[nameof(QATPositionBars)] = value;
+    }
+
+    /// <summary>The ribbon is minimized.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool IsRibbonMinimized
+    {
+      get => (bool)this[nameof(IsRibbonMinimized)];
+      set => this[nameof(IsRibbonMinimized)] = value;
+    }
+
+    /// <summary>The ribbon shows in its simplified layout.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool IsRibbonSimplified
+    {
+      get => (bool)this[nameof(IsRibbonSimplified)];
+      set => this[nameof(IsRibbonSimplified)] = value;
+    }
+
+    /// <summary>The quick access toolbar below the ribbon shows its commands' captions.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool QatCaptionsOn
+    {
+      get => (bool)this[nameof(QatCaptionsOn)];
+      set => this[nameof(QatCaptionsOn)] = value;
+    }
   }
 }

@@ -6,7 +6,11 @@ namespace ArcGIS.Desktop.Internal.Framework
   /// <summary>The model's access to the running application object's settings and to the native viewers.</summary>
   public static partial class FrameworkApplication
   {
+    /// <summary>The running application object (null before it is made).</summary>
+    internal static ArcGIS.Desktop.Framework.FrameworkApplication ProCurrent => ArcGIS.Desktop.Framework.FrameworkApplication.ProCurrent;
+
     /// <summary>The framework's registry settings (the application object's).</summary>
+
     internal static RegistrySettings RegSettings => ArcGIS.Desktop.Framework.FrameworkApplication.RegSettings;
 
     [DllImport("GraphicsDisplayInteraction.dll", EntryPoint = "WaitForViewersToClose")]

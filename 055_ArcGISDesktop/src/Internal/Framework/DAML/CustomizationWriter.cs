@@ -30,6 +30,40 @@ namespace ArcGIS.Desktop.Internal.Framework.DAML
       }
     }
 
+    /// <summary>
+    /// Adds a button for an add-in's command to the document's custom commands (replacing one of
+    /// the same ID); returns the element written, or null when the command has no ID or class.
+    /// </summary>
+    internal XElement CreateCustomElement(string id, string caption, string smallImagePath, string largeImagePath, string tooltip,
+      string disabledTooltip, string helpContextID, XElement args, string extendedCaption, string assemblyPath, string className)
+    {
+      if (string.IsNullOrEmpty(id) || string.IsNullOrEmpty(className))
+        return null;
+      XNamespace ns = _document.Root.Name.Namespace;
+      XElement controls = _document.Root.Elements().FirstOrDefault(e => e.Name.LocalName == "customControls");
+      if (controls == null)
+        _document.Root.Add(controls = new XElement(ns + "customControls"));
+      controls.Elements().Where(e => (string)e.Attribute("id") == id).Remove();
+      var button = new XElement(ns + "button", new XAttribute("id", id), new XAttribute("className", className));
+      void Add(string name, string value)
+      {
+        if (!string.IsNullOrEmpty(value))
+          button.Add(new XAttribute(name, value));
+      }
+      Add("caption", caption);
+      Add("extendedCaption", extendedCaption);
+      Add("smallImage", smallImagePath);
+      Add("largeImage", largeImagePath);
+      Add("helpContextID", helpContextID);
+      Add("assembly", assemblyPath);
+      if (!string.IsNullOrEmpty(tooltip) || !string.IsNullOrEmpty(disabledTooltip))
+        button.Add(new XElement(ns + "tooltip", new XElement(ns + "content", tooltip ?? string.Empty), new XElement(ns + "disabledText", disabledTooltip ?? string.Empty)));
+      if (args != null)
+        button.Add(new XElement(args));
+      controls.Add(button);
+      return button;
+    }
+
     internal void Save(string path) => _document.Save(path);
   }
 }

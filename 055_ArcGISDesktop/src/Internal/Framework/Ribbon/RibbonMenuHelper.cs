@@ -4,9 +4,4 @@ namespace ArcGIS.Desktop.Internal.Framework.Ribbon
   internal sealed class RibbonMenuHelper
   {
   }
-
-  /// <summary>A command on the quick access toolbar.</summary>
-  internal sealed class QuickAccessItem
-  {
-  }
 }
