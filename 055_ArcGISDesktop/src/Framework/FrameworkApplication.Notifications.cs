@@ -1,12 +1,10 @@
 using System;
-using System.Diagnostics;
 using System.Windows;
 using System.Windows.Threading;
-using ArcGIS.Desktop.Internal.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Framework
 {
-  /// <summary>The application's notifications (the toasts of the notification window), its backstage and its help.</summary>
+  /// <summary>The application's notifications (the toasts of the notification window).</summary>
   public partial class FrameworkApplication
   {
     /// <summary>Seconds during which a notification of the same title and text is not shown again.</summary>
@@ -18,13 +16,6 @@ namespace ArcGIS.Desktop.Framework
         if (_this != null)
           _this._notificationInterval = value;
       }
-    }
-
-    /// <summary>Plays a sound when a notification appears (the user's setting).</summary>
-    public static bool NotificationPlaySound
-    {
-      get => ArcGIS.Desktop.Framework.Properties.Settings.Default.NotificationPlaySound;
-      set => ArcGIS.Desktop.Framework.Properties.Settings.Default.NotificationPlaySound = value;
     }
 
     /// <summary>Shows the notification in the notification window (on the UI thread).</summary>
@@ -68,37 +59,5 @@ namespace ArcGIS.Desktop.Framework
       window.Top = area.Bottom - (window.ActualHeight > 0 ? window.ActualHeight : 120);
     }
 
-    /// <summary>Opens the backstage on the tab of the ID (its first tab when the ID is empty).</summary>
-    public static void OpenBackstage(string tabID = "")
-    {
-      FrameworkWindow.Current?.OpenBackstage(tabID);
-    }
-
-    /// <summary>Closes the backstage.</summary>
-    public static void CloseBackstage()
-    {
-      FrameworkWindow.Current?.CloseBackstage();
-    }
-
-    /// <summary>
-    /// Opens the help on the topic: the configuration's help address (IConfigurationHelp) followed
-    /// by the topic, or by its start page for "home" or no topic.
-    /// </summary>
-    public static void ShowHelpTopic(string helpContextID)
-    {
-      string address = GetHelpAddress(_this?.ConfigurationManager as IConfigurationHelp, helpContextID);
-      if (address == null || TestMode)
-        return;
-      Process.Start(new ProcessStartInfo(address) { UseShellExecute = true });
-    }
-
-    /// <summary>The help address of the topic: the help's base address with the topic, or with its start page for "home" or no topic.</summary>
-    internal static string GetHelpAddress(IConfigurationHelp help, string helpContextID)
-    {
-      if (help == null || string.IsNullOrEmpty(help.WebHelpURL))
-        return null;
-      string page = string.IsNullOrEmpty(helpContextID) || helpContextID == "home" ? help.HelpStartPage : Uri.EscapeDataString(helpContextID);
-      return help.WebHelpURL.TrimEnd('/') + "/" + (page ?? string.Empty).TrimStart('/');
-    }
   }
 }

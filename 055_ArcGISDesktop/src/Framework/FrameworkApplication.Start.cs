@@ -344,7 +344,7 @@ namespace ArcGIS.Desktop.Framework
 
     #region Shutdown
 
-    /// <summary>Closes the application: asks the application and the modules, then shuts down.</summary>
+    /// <summary>Closes the application: asks the application, the closing event's subscribers and the modules, then shuts down.</summary>
     public static async void Close()
     {
       FrameworkApplication app = _this;
@@ -352,7 +352,7 @@ namespace ArcGIS.Desktop.Framework
         return;
       if (!await app.OnPrepareForShutdownAsync())
         return;
-      if (!Model.Shutdown())
+      if (!await Model.ShutdownAsync())
         return;
       app.Dispatcher.Invoke(() => app.Shutdown());
     }

@@ -141,5 +141,36 @@ namespace ArcGIS.Desktop.Framework
         }
       }
     }
+
+    /// <summary>Plays a sound when a notification appears (the user's setting).</summary>
+    public static bool NotificationPlaySound
+    {
+      get => ArcGIS.Desktop.Framework.Properties.Settings.Default.NotificationPlaySound;
+      set => ArcGIS.Desktop.Framework.Properties.Settings.Default.NotificationPlaySound = value;
+    }
+
+    /// <summary>Opens the backstage on the tab of the ID (its first tab when the ID is empty).</summary>
+    public static void OpenBackstage(string tabID = "")
+    {
+      FrameworkWindow.Current?.OpenBackstage(tabID);
+    }
+
+    /// <summary>Closes the backstage.</summary>
+    public static void CloseBackstage()
+    {
+      FrameworkWindow.Current?.CloseBackstage();
+    }
+
+    /// <summary>
+    /// Opens the help on the topic: the configuration's help address (IConfigurationHelp) followed
+    /// by the topic, or by its start page for "home" or no topic.
+    /// </summary>
+    public static void ShowHelpTopic(string helpContextID)
+    {
+      string address = Model.GetHelpAddress((Current as FrameworkApplication)?.ConfigurationManager as ArcGIS.Desktop.Internal.Framework.Contracts.IConfigurationHelp, helpContextID);
+      if (address == null || TestMode)
+        return;
+      System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(address) { UseShellExecute = true });
+    }
   }
 }

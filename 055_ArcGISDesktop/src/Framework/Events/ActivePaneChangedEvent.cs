@@ -1,5 +1,6 @@
 using System;
 using ArcGIS.Core.Events;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Framework.Events
 {
@@ -13,25 +14,25 @@ namespace ArcGIS.Desktop.Framework.Events
     /// <summary>Registers the callback; keepSubscriberAlive true keeps it referenced until it is unsubscribed.</summary>
     public static SubscriptionToken Subscribe(Action<PaneEventArgs> action, bool keepSubscriberAlive = false)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<ActivePaneChangedEvent>().Register(action, keepSubscriberAlive);
+      return Model.EventAggregator.GetEvent<ActivePaneChangedEvent>().Register(action, keepSubscriberAlive);
     }
 
     /// <summary>Removes the subscription of the callback.</summary>
     public static void Unsubscribe(Action<PaneEventArgs> action)
     {
-      FrameworkApplication.EventAggregator.GetEvent<ActivePaneChangedEvent>().Unregister(action);
+      Model.EventAggregator.GetEvent<ActivePaneChangedEvent>().Unregister(action);
     }
 
     /// <summary>Removes the subscription of the token.</summary>
     public static void Unsubscribe(SubscriptionToken token)
     {
-      FrameworkApplication.EventAggregator.GetEvent<ActivePaneChangedEvent>().Unregister(token);
+      Model.EventAggregator.GetEvent<ActivePaneChangedEvent>().Unregister(token);
     }
 
     /// <summary>Calls the subscribers with the arguments.</summary>
     internal static void Publish(PaneEventArgs args)
     {
-      FrameworkApplication.EventAggregator.GetEvent<ActivePaneChangedEvent>().Broadcast(args);
+      Model.EventAggregator.GetEvent<ActivePaneChangedEvent>().Broadcast(args);
     }
   }
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using ArcGIS.Core.Events;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Framework.Events
 {
@@ -16,25 +17,25 @@ namespace ArcGIS.Desktop.Framework.Events
     /// <summary>Registers the callback; keepSubscriberAlive true keeps it referenced until it is unsubscribed.</summary>
     public static SubscriptionToken Subscribe(Func<CancelEventArgs, Task> action, bool keepSubscriberAlive = false)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<ApplicationClosingEvent>().Register(action, keepSubscriberAlive);
+      return Model.EventAggregator.GetEvent<ApplicationClosingEvent>().Register(action, keepSubscriberAlive);
     }
 
     /// <summary>Removes the subscription of the callback.</summary>
     public static void Unsubscribe(Func<CancelEventArgs, Task> action)
     {
-      FrameworkApplication.EventAggregator.GetEvent<ApplicationClosingEvent>().Unregister(action);
+      Model.EventAggregator.GetEvent<ApplicationClosingEvent>().Unregister(action);
     }
 
     /// <summary>Removes the subscription of the token.</summary>
     public static void Unsubscribe(SubscriptionToken token)
     {
-      FrameworkApplication.EventAggregator.GetEvent<ApplicationClosingEvent>().Unregister(token);
+      Model.EventAggregator.GetEvent<ApplicationClosingEvent>().Unregister(token);
     }
 
     /// <summary>Calls the subscribers one after the other and waits for them.</summary>
     internal static Task PublishAsync(CancelEventArgs args)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<ApplicationClosingEvent>().BroadcastAsync(args);
+      return Model.EventAggregator.GetEvent<ApplicationClosingEvent>().BroadcastAsync(args);
     }
   }
 }

@@ -91,6 +91,19 @@ namespace ArcGIS.Desktop.Internal.Framework
       return true;
     }
 
+    /// <summary>
+    /// Tells the subscribers of ApplicationClosingEvent that the application is to close; when
+    /// none cancels, shuts down as Shutdown does. Returns whether it closed.
+    /// </summary>
+    public static async Task<bool> ShutdownAsync()
+    {
+      var args = new System.ComponentModel.CancelEventArgs();
+      await ApplicationClosingEvent.PublishAsync(args);
+      if (args.Cancel)
+        return false;
+      return Shutdown();
+    }
+
     /// <summary>True when the application runs under tests: no message boxes, no UI waits.</summary>
     public static bool TestMode
     {
@@ -261,6 +274,15 @@ namespace ArcGIS.Desktop.Internal.Framework
     internal static void AddConfiguration(string configPath, string containerPath)
     {
       _registry.AddConfiguration(configPath, containerPath);
+    }
+
+    /// <summary>The help address of the topic: the help's base address with the topic, or with its start page for "home" or no topic.</summary>
+    internal static string GetHelpAddress(ArcGIS.Desktop.Internal.Framework.Contracts.IConfigurationHelp help, string helpContextID)
+    {
+      if (help == null || string.IsNullOrEmpty(help.WebHelpURL))
+        return null;
+      string page = string.IsNullOrEmpty(helpContextID) || helpContextID == "home" ? help.HelpStartPage : Uri.EscapeDataString(helpContextID);
+      return help.WebHelpURL.TrimEnd('/') + "/" + (page ?? string.Empty).TrimStart('/');
     }
   }
 }
