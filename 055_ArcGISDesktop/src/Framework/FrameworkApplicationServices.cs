@@ -172,5 +172,34 @@ namespace ArcGIS.Desktop.Framework
         return;
       System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(address) { UseShellExecute = true });
     }
+
+    /// <summary>The application's short name (the name of its executable unless the application sets one).</summary>
+    public static string AppShortName => Model.AppShortName;
+
+    /// <summary>The nearest ancestor of the type in the visual (then logical) tree.</summary>
+    public static T FindAncestor<T>(DependencyObject element) where T : DependencyObject =>
+      ArcGIS.Desktop.Internal.Framework.Utilities.UIHelper.FindAncestor<T>(element);
+
+    /// <summary>The current tool, or null.</summary>
+    public static Contracts.Tool ActiveTool => Model.CurrentTool;
+
+    /// <summary>The ID of the ribbon tab shown, or null.</summary>
+    public static string ActiveTab => (FrameworkWindow.Current?.NewRibbon.SelectedTabItem?.Tag as string) ?? FrameworkWindow.Current?.NewRibbon.SelectedTabItem?.Name;
+
+    /// <summary>Shows the ribbon tab of the ID (a tab made from the configuration keeps its ID in Tag or Name).</summary>
+    public static void ActivateTab(string tabID)
+    {
+      QuaneniaSoftware.Windows.Controls.Bars.Ribbon ribbon = FrameworkWindow.Current?.NewRibbon;
+      if (ribbon == null || string.IsNullOrEmpty(tabID))
+        return;
+      foreach (object item in ribbon.Items)
+      {
+        if (item is QuaneniaSoftware.Windows.Controls.Bars.RibbonTabItem tab && (tab.Tag as string == tabID || tab.Name == tabID))
+        {
+          ribbon.SelectedTabItem = tab;
+          return;
+        }
+      }
+    }
   }
 }
