@@ -345,16 +345,20 @@ namespace ArcGIS.Desktop.Framework
     #region Shutdown
 
     /// <summary>Closes the application: asks the application, the closing event's subscribers and the modules, then shuts down.</summary>
-    public static async void Close()
+    public static async void Close() => await ShutdownAsync();
+
+    /// <summary>Closes the application as Close does; returns false when the application, a subscriber of the closing event or a module keeps it open.</summary>
+    public static async Task<bool> ShutdownAsync()
     {
       FrameworkApplication app = _this;
       if (app == null)
-        return;
+        return false;
       if (!await app.OnPrepareForShutdownAsync())
-        return;
+        return false;
       if (!await Model.ShutdownAsync())
-        return;
+        return false;
       app.Dispatcher.Invoke(() => app.Shutdown());
+      return true;
     }
 
     /// <summary>Shuts down the engine's services (geoprocessing and the other native services).</summary>

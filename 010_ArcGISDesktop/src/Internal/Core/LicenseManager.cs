@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.Core.Licensing;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 namespace ArcGIS.Desktop.Internal.Core
 {
   internal sealed class LicenseManager : PropertyChangedBase, ILicensingSync
@@ -1260,7 +1261,7 @@ namespace ArcGIS.Desktop.Internal.Core
     private async void OnPortalAvailableStateEvent(EventArgs eventArgs)
     {
       string portalUrl = ((PortalAvailableStateEventArgs)eventArgs).PortalURL;
-      bool bAvailable = ((PortalAvailableStateEventArgs)eventArgs).Available;
+      bool bAvailable = ((PortalAvailableStateEventArgs)eventArgs).IsAvailable;
       await PerformHealthCheck(portalUrl, bAvailable);
     }
 

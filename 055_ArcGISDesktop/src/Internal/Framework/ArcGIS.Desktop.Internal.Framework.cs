@@ -128,6 +128,33 @@ namespace ArcGIS.Desktop.Internal.Framework
         // a product can define.
         GPEvent = 100,
         UserDefined = 1000,
+
+        // The event types that the parts log beyond these (product-defined, after UserDefined).
+        AddingSpectralIndexLayer = 1001,
+        AppShutdown = Shutdown,
+        AppStartup = Startup,
+        Change = 1004,
+        Clicked = 1005,
+        Command = 1006,
+        Discretionary = 1007,
+        ExecuteCommand = 1008,
+        Feature = 1009,
+        General = 1010,
+        GenericSearchFilterDatasetTypes = 1011,
+        HelpViewed = 1012,
+        InvokeTool = 1013,
+        Log = 1014,
+        OpenProject = 1015,
+        Park = 1016,
+        STARTUP_BEHAVIORAL_DATA = 1017,
+        StartPage_ChooseCommand = 1018,
+        StartPage_FilterType = 1019,
+        UIClick = 1020,
+        UsageLog = 1021,
+        UserInterfaceAction = 1022,
+        Uwo_UserAction = 1023,
+        VL_SAVE = 1024,
+        Workflow = 1025,
     }
     #endregion
 }

@@ -41,5 +41,8 @@ namespace ArcGIS.Desktop.Internal.Framework
       if (EUEIIsLoggingEnabled())
         LogNative((int)eventType, values ?? new string[0]);
     }
+
+    /// <summary>Logs an event with its two values (what and which), when the user takes part.</summary>
+    public static void EUEILog3(UserExperienceEventType eventType, string value1, string value2) => Log(eventType, value1, value2);
   }
 }
