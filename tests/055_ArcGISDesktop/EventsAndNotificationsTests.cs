@@ -219,5 +219,27 @@ namespace Tests.ArcGISDesktop
       Assert.Equal("Run again", (string)button.Attribute("caption"));
       Assert.Null(button.Element(XName.Get("tooltip", "urn:cfg")));
     }
+
+    [Fact]
+    public void SpellingDictionary_AddsOnlyNewWordsAndTellsTheSubscribersWhenItChanged()
+    {
+      string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "t055_" + Guid.NewGuid().ToString("N"), "custom.lex");
+      var dictionary = new ArcGIS.Desktop.Internal.Framework.SpellingHelper(path);
+      int changes = 0;
+      Action<EventArgs> onChanged = e => changes++;
+      DictionaryChangedEvent.Subscribe(onChanged, true);
+      try
+      {
+        dictionary.AddWordsToDictionary(new[] { "geodatabase", "Raster" });
+        dictionary.AddWordsToDictionary(new[] { "GeoDatabase", " ", null });
+        dictionary.AddWordsToDictionary(new[] { "raster", "basemap" });
+      }
+      finally
+      {
+        DictionaryChangedEvent.Unsubscribe(onChanged);
+      }
+      Assert.Equal(new[] { "geodatabase", "Raster", "basemap" }, dictionary.Words);
+      Assert.Equal(2, changes);
+    }
   }
 }

@@ -201,5 +201,8 @@ namespace ArcGIS.Desktop.Framework
         }
       }
     }
+
+    /// <summary>The user's spelling dictionary.</summary>
+    public static SpellingHelper SpellingHelper => Model.SpellingHelper;
   }
 }
