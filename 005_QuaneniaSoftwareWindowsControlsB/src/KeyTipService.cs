@@ -27,6 +27,12 @@ namespace QuaneniaSoftware.Windows.Controls.Bars {
 		/// <summary>Identifies the KeyTipInvoked routed event, raised on the control whose key tip was typed.</summary>
 		public static readonly RoutedEvent KeyTipInvokedEvent = EventManager.RegisterRoutedEvent("KeyTipInvoked", RoutingStrategy.Bubble, typeof(EventHandler<KeyTipInvokedEventArgs>), typeof(KeyTipService));
 
+		/// <summary>Adds a handler of the KeyTipInvoked attached event, as XAML does for <c>KeyTipService.KeyTipInvoked</c>.</summary>
+		public static void AddKeyTipInvokedHandler(DependencyObject element, EventHandler<KeyTipInvokedEventArgs> handler) => (element as UIElement)?.AddHandler(KeyTipInvokedEvent, handler);
+
+		/// <summary>Removes a handler of the KeyTipInvoked attached event.</summary>
+		public static void RemoveKeyTipInvokedHandler(DependencyObject element, EventHandler<KeyTipInvokedEventArgs> handler) => (element as UIElement)?.RemoveHandler(KeyTipInvokedEvent, handler);
+
 		/// <summary>Identifies the KeyTipOpening routed event, raised on a control before its key tip shows.</summary>
 		public static readonly RoutedEvent KeyTipOpeningEvent = EventManager.RegisterRoutedEvent("KeyTipOpening", RoutingStrategy.Bubble, typeof(EventHandler<KeyTipOpeningEventArgs>), typeof(KeyTipService));
 

@@ -32,6 +32,10 @@ namespace QuaneniaSoftware.Windows.Controls
 		public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register(nameof(PopupContent), typeof(object), typeof(PopupButton),
 			new FrameworkPropertyMetadata(null));
 
+		/// <summary>Identifies the <see cref="IsTransparencyModeEnabled"/> dependency property.</summary>
+		public static readonly DependencyProperty IsTransparencyModeEnabledProperty = DependencyProperty.Register(nameof(IsTransparencyModeEnabled), typeof(bool), typeof(PopupButton),
+			new FrameworkPropertyMetadata(false));
+
 		/// <summary>Identifies the <see cref="PopupMenu"/> dependency property.</summary>
 		public static readonly DependencyProperty PopupMenuProperty = DependencyProperty.Register(nameof(PopupMenu), typeof(ContextMenu), typeof(PopupButton),
 			new FrameworkPropertyMetadata(null));
@@ -98,6 +102,13 @@ namespace QuaneniaSoftware.Windows.Controls
 		{
 			get => (ContextMenu)GetValue(PopupMenuProperty);
 			set => SetValue(PopupMenuProperty, value);
+		}
+
+		/// <summary>Whether the button draws with a transparent background until the pointer is over it (read by its style).</summary>
+		public bool IsTransparencyModeEnabled
+		{
+			get => (bool)GetValue(IsTransparencyModeEnabledProperty);
+			set => SetValue(IsTransparencyModeEnabledProperty, value);
 		}
 
 		/// <summary>Gets the popup of the template, if it has one.</summary>

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-namespace QuaneniaSoftware.Windows.Controls.Primitives
+namespace QuaneniaSoftware.Windows.Controls
 {
 	/// <summary>
 	/// A decorator that draws a drop shadow around the area inside its border thickness; the shadow
