@@ -722,7 +722,7 @@ namespace ArcGIS.Core.CIM
             // Unlike the other value properties, this one takes no settings and no default, and it
             // explicitly allows a null value. A null UnitLabel is therefore still passed through
             // as a property.
-            SharedJObjectExtensions.AddValueProperty(jObject, _json_property_unitLabel, _unitLabel, allowNullValue: true);
+            SharedJObjectExtensions.AddValueProperty(jObject, _json_property_unitLabel, _unitLabel, skipNullOrEmptyValue: false);
             SharedJObjectExtensions.AddValueProperty(jObject, _json_property_unitLabelGap, _unitLabelGap, 3d, settings);
             jObject[_json_property_unitLabelPosition] = _unitLabelPosition.ToString();
             SharedJObjectExtensions.AddCIMObjectProperty(jObject, _json_property_unitLabelSymbol, _unitLabelSymbol, settings);

@@ -263,8 +263,8 @@ namespace ArcGIS.Core.CIM
             jObject.AddValueProperty(_json_property_depth3D, _depth3D, defaultValue: 0.0, settings: settings);
             // Null font names are left out of the JSON entirely, and reading then keeps whatever
             // the field already holds.
-            jObject.AddValueProperty(_json_property_fontFamilyName, _fontFamilyName, suppressNull: true);
-            jObject.AddValueProperty(_json_property_fontStyleName, _fontStyleName, suppressNull: true);
+            jObject.AddValueProperty(_json_property_fontFamilyName, _fontFamilyName, skipNullOrEmptyValue: true);
+            jObject.AddValueProperty(_json_property_fontStyleName, _fontStyleName, skipNullOrEmptyValue: true);
             // FontType is always written, as its enum name rather than its number, so renaming an
             // enum member changes the stored JSON.
             jObject[_json_property_fontType] = _fontType.ToString();

@@ -109,7 +109,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     public CIMChartSurfaceProfileBand Clone()
     {
-      return Internal.ProJsonUtils.Clone(this);
+      return ProJsonUtils.Clone(this);
     }
     #endregion
 #region Binary Serialization

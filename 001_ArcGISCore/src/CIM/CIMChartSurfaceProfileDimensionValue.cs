@@ -113,7 +113,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     public CIMChartSurfaceProfileDimensionValue Clone()
     {
-      return Internal.ProJsonUtils.Clone(this);
+      return ProJsonUtils.Clone(this);
     }
     #endregion
 #region Binary Serialization

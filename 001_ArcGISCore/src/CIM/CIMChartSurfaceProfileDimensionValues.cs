@@ -105,7 +105,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     public CIMChartSurfaceProfileDimensionValues Clone()
     {
-      return Internal.ProJsonUtils.Clone(this);
+      return ProJsonUtils.Clone(this);
     }
     #endregion
 #region Binary Serialization

@@ -132,7 +132,7 @@ namespace ArcGIS.Core.CIM
     /// </summary>
     public CIMChartSurfaceProfileLayer Clone()
     {
-      return Internal.ProJsonUtils.Clone(this);
+      return ProJsonUtils.Clone(this);
     }
     #endregion
 #region Binary Serialization

@@ -122,7 +122,6 @@ namespace ArcGIS.Core.CIM
             }
         }
 
-        [Unit]
         [JsonProperty(PropertyName = _json_property_distanceUnits, DefaultValueHandling = DefaultValueHandling.Ignore)]
         public LinearUnit DistanceUnits
         {
@@ -342,7 +341,7 @@ namespace ArcGIS.Core.CIM
             WriteElement(writer, _xml_element_DataSource, _dataSource);
             // Paired with ReadGeometryElement in ReadXmlElement; both sides must keep using the
             // geometry form.
-            WriteGeometryElement(writer, _xml_element_DistanceUnits, _distanceUnits);
+            writer.WriteGeometryElement(_xml_element_DistanceUnits, _distanceUnits);
             WriteElement(writer, _xml_element_UseTimeUnits, _useTimeUnits);
             WriteElement(writer, _xml_element_TimeUnits, _timeUnits);
             WriteElement(writer, _xml_element_UseNetworkDistance, _useNetworkDistance);

@@ -106,7 +106,7 @@ namespace ArcGIS.Core.CIM
 			{
 				// Columns is read as a whole string array. An element with no items gives whatever
 				// ReadArrayElement returns for an empty array.
-				_columns = reader.ReadArrayElement<string>();
+				_columns = reader.ReadCIMSimpleArrayElement<string>();
 				return true;
 			}
 			else if (reader.Name == _xml_element_Description)

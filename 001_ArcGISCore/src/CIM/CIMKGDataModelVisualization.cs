@@ -164,8 +164,8 @@ namespace ArcGIS.Core.CIM
       _configurationName = reader.ReadString(BinaryUtil.StringSizeType.CharacterCount);
       // The arrays are filled through ref in the same order Serialize writes them: entity types,
       // then relationship types.
-      reader.ReadCIMObjectArray(ref _entityTypes);
-      reader.ReadCIMObjectArray(ref _relationshipTypes);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.ReadCIMObjectArray(ref _entityTypes, reader);
+      ArcGIS.Core.Internal.CIM.BinaryUtil.ReadCIMObjectArray(ref _relationshipTypes, reader);
     }
 
     internal override void Serialize(BinaryWriter writer, bool writeCLSID = true)

@@ -100,7 +100,7 @@ namespace ArcGIS.Core.CIM
 			jObject[_json_property_scope] = this._scope.ToString();
 			// The type names are written from the field as it stands, which may be null when no
 			// names were ever set.
-			this._typeNames.AddSimpleArrayProperty(jObject, _json_property_typeNames);
+			jObject.AddSimpleArrayProperty(_json_property_typeNames, this._typeNames);
 		}
 
 		internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)

@@ -86,7 +86,7 @@ namespace ArcGIS.Core.CIM
 		{
 			if (writeCLSID)
 			{
-				BinaryUtil.WriteGuid(CLSID, writer);
+				ArcGIS.Core.Internal.CIM.BinaryUtil.WriteGuid(CLSID, writer);
 			}
 			base.Serialize(writer, false);
 			writer.Write((int) _mode);

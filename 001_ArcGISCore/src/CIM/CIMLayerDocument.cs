@@ -339,8 +339,8 @@ namespace ArcGIS.Core.CIM
       jObject.AddCIMObjectArrayProperty(_json_property_tableDefinitions, _tableDefinitions, settings);
       // The colour profile strings are left out of the JSON when null or empty, so on reading back
       // a missing property leaves the field at whatever it held.
-      jObject.AddValueProperty(_json_property_rGBColorProfile, _rGBColorProfile, hideIfNullOrEmpty: true);
-      jObject.AddValueProperty(_json_property_cMYKColorProfile, _cMYKColorProfile, hideIfNullOrEmpty: true);
+      jObject.AddValueProperty(_json_property_rGBColorProfile, _rGBColorProfile, skipNullOrEmptyValue: true);
+      jObject.AddValueProperty(_json_property_cMYKColorProfile, _cMYKColorProfile, skipNullOrEmptyValue: true);
       jObject.AddCIMObjectArrayProperty(_json_property_elevationSurfaceLayerDefinitions, _elevationSurfaceLayerDefinitions, settings);
     }
 

@@ -489,7 +489,7 @@ namespace ArcGIS.Core.CIM
 			_bandDimension = reader.ReadString(BinaryUtil.StringSizeType.CharacterCount);
 			// The geometry reader fills the extent through a reference argument rather than
 			// returning it.
-			reader.ReadGeometry(ref _extent);
+			ArcGIS.Core.Internal.CIM.BinaryUtil.ReadGeometry(ref _extent, reader);
 			_invertRows = reader.ReadVariantBool();
 			_selectedDimensionIndexes = reader.ReadIntArray();
 			_selectedDimensions = reader.ReadStringArray();

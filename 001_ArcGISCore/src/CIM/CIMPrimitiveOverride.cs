@@ -146,7 +146,7 @@ namespace ArcGIS.Core.CIM
 
             // All three strings are written even when null, because serializeDefaultValue is true.
             // The expression info goes through the CIM object path, which takes settings.
-            jObject.AddValueProperty(_json_property_primitiveName, _primitiveName, skipNullOrEmptyValue: false);            jObject.AddValueProperty(_json_property_propertyName, _propertyName, serializeDefaultValue: true);            jObject.AddValueProperty(_json_property_expression, _expression, serializeDefaultValue: true);            jObject.AddCIMObjectProperty(_json_property_valueExpressionInfo, _valueExpressionInfo, settings);        }
+            jObject.AddValueProperty(_json_property_primitiveName, _primitiveName, skipNullOrEmptyValue: false);            jObject.AddValueProperty(_json_property_propertyName, _propertyName, skipNullOrEmptyValue: false);            jObject.AddValueProperty(_json_property_expression, _expression, skipNullOrEmptyValue: false);            jObject.AddCIMObjectProperty(_json_property_valueExpressionInfo, _valueExpressionInfo, settings);        }
 
         /// <summary>
         /// Populates the class instance  with JSON from the supplied Newtonsoft JObject

@@ -341,7 +341,7 @@ namespace ArcGIS.Core.CIM
 		/// This fixed GUID tags the type in binary data. Changing it stops data written earlier
 		/// from being recognised as this type.
 		/// </summary>
-		internal override Guid CLSID => _clsid;
+		internal new static Guid CLSID => _clsid;
 		private static Guid _clsid { get; } = new Guid("6B21437F-E72C-42A8-9104-56A7EC0FD804");
 		
 		///<inheritdoc/>

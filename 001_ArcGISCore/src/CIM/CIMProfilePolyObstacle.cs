@@ -148,7 +148,7 @@ namespace ArcGIS.Core.CIM
 		
 		#region Binary
 		
-		internal override Guid CLSID => _clsid;
+		internal new static Guid CLSID => _clsid;
 		/// <summary>
 		/// Identifies this type in binary data and must not change once data has been written.
 		/// </summary>

@@ -449,7 +449,7 @@ namespace ArcGIS.Core.CIM
 
     public override string ToJson(ArcGIS.Core.CIM.JsonSerializationSettings settings = null)
     {
-      return this.ToJson<CIMProportionalRenderer>(settings);
+      return JsonUtils.ToJson(this, settings);
     }
 
     /// <summary>

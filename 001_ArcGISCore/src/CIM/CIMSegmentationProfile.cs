@@ -300,8 +300,8 @@ namespace ArcGIS.Core.CIM
             WriteElement(writer, _xml_element_CreationDate, _creationDate);
             WriteElement(writer, _xml_element_LastRevisionDate, _lastRevisionDate);
             // Arrays are written on every call even when null, as with the other members.
-            WriteArrayElement(writer, _xml_element_Counts, _counts);
-            WriteArrayElement(writer, _xml_element_VolumetricValues, _volumetricValues);
+            writer.WriteArrayElement(_xml_element_Counts, _counts);
+            writer.WriteArrayElement(_xml_element_VolumetricValues, _volumetricValues);
         }
 
         #endregion XML Methods

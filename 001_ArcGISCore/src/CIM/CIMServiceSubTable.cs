@@ -132,7 +132,7 @@ namespace ArcGIS.Core.CIM
 
         public override string ToJson(JsonSerializationSettings settings = null)
         {
-            return this.ToJson<CIMServiceSubTable>(settings);
+            return JsonUtils.ToJson(this, settings);
         }
 
         public CIMServiceSubTable Clone()

@@ -796,19 +796,19 @@ namespace ArcGIS.Core.CIM
       jObject[_json_property_stepOption] = _stepOption.ToString();
       // This overload takes no settings, and it keeps an empty string as a value rather than
       // treating it as absent.
-      jObject.AddValueProperty(_json_property_stepLayerURI, _stepLayerURI, acceptEmptyString: true);
+      jObject.AddValueProperty(_json_property_stepLayerURI, _stepLayerURI, skipNullOrEmptyValue: false);
       jObject.AddValueProperty(_json_property_playWaitSeconds, _playWaitSeconds, 0.3, settings);
       jObject.AddValueProperty(_json_property_playForward, _playForward, true, settings);
       jObject.AddValueProperty(_json_property_playRepeats, _playRepeats, false, settings);
       jObject.AddValueProperty(_json_property_playReverses, _playReverses, false, settings);
       jObject[_json_property_fullExtentOption] = _fullExtentOption.ToString();
-      jObject.AddValueProperty(_json_property_fullExtentLayerURI, _fullExtentLayerURI, acceptEmptyString: true);
+      jObject.AddValueProperty(_json_property_fullExtentLayerURI, _fullExtentLayerURI, skipNullOrEmptyValue: false);
       jObject.AddCIMObjectProperty(_json_property_fullExtentCustomRange, _fullExtentCustomRange, settings);
       jObject[_json_property_interactionMode] = _interactionMode.ToString();
       jObject.AddValueProperty(_json_property_useTimeSnapping, _useTimeSnapping, false, settings);
       jObject[_json_property_timeSnapMode] = _timeSnapMode.ToString();
       jObject[_json_property_singleTimeSnapUnit] = _singleTimeSnapUnit.ToString();
-      jObject.AddValueProperty(_json_property_aliasExpressionLayerURI, _aliasExpressionLayerURI, acceptEmptyString: true);
+      jObject.AddValueProperty(_json_property_aliasExpressionLayerURI, _aliasExpressionLayerURI, skipNullOrEmptyValue: false);
       jObject.AddValueProperty(_json_property_isMinimized, _isMinimized, false, settings);
       jObject.AddValueProperty(_json_property_ignoreInactiveValues, _ignoreInactiveValues, false, settings);
       jObject.AddValueProperty(_json_property_liveMode, _liveMode, false, settings);

@@ -27,7 +27,7 @@ namespace ArcGIS.Core.CIM
 
     public CIMSnappingProperties()
     //DO NOT CHANGE THE constructor ancestry
-      : base(CLSID)
+      : base()
     {
     }
 

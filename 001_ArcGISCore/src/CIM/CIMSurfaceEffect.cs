@@ -13,7 +13,7 @@ namespace ArcGIS.Core.CIM
   {
     protected CIMSurfaceEffect()
     //DO NOT CHANGE THE constructor ancestry
-      : base(null)
+      : base()
     {
     }
 

@@ -325,9 +325,9 @@ namespace ArcGIS.Core.CIM
       jObject[_json_property_classificationMethod] = _classificationMethod.ToString();
       jObject.AddCIMObjectProperty(_json_property_colorRamp, _colorRamp, settings);
       jObject[_json_property_cursorType] = _cursorType.ToString();
-      jObject.AddValueProperty(_json_property_description, _description, emitDefaultValue:true);
-      jObject.AddValueProperty(_json_property_heading, _heading, emitDefaultValue:true);
-      jObject.AddValueProperty(_json_property_label, _label, emitDefaultValue:true);
+      jObject.AddValueProperty(_json_property_description, _description, skipNullOrEmptyValue: false);
+      jObject.AddValueProperty(_json_property_heading, _heading, skipNullOrEmptyValue: false);
+      jObject.AddValueProperty(_json_property_label, _label, skipNullOrEmptyValue: false);
       // MinimumBreak, ShowClassGaps and SortClassesAscending pass their default (0 or false) to
       // AddValueProperty, whereas the strings pass emitDefaultValue:true, so the strings are
       // always written and these three depend on the helper and settings.

@@ -41,7 +41,7 @@ namespace ArcGIS.Core.CIM
 
     public CIMViewCamera()
     //DO NOT CHANGE THE constructor ancestry
-      : base(CLSID)
+      : base()
     {
     }
 

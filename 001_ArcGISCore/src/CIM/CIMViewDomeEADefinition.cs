@@ -19,7 +19,7 @@ namespace ArcGIS.Core.CIM
 
     public CIMViewDomeEADefinition()
     //DO NOT CHANGE THE constructor ancestry
-      : base(CLSID)
+      : base()
     {
     }
 

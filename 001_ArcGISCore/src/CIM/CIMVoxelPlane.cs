@@ -217,8 +217,8 @@ namespace ArcGIS.Core.CIM
 			_visible = reader.ReadVariantBool(true);
 			// Geometry is read through a ref so the helper can assign the field directly; order
 			// must mirror WriteGeometry below.
-			reader.ReadGeometry(ref _position);
-			reader.ReadGeometry(ref _normal);
+			ArcGIS.Core.Internal.CIM.BinaryUtil.ReadGeometry(ref _position, reader);
+			ArcGIS.Core.Internal.CIM.BinaryUtil.ReadGeometry(ref _normal, reader);
 		}
 
 		internal override void Serialize(BinaryWriter writer, bool writeCLSID = true)

@@ -118,7 +118,7 @@ namespace ArcGIS.Core.CIM
 
 			if (reader.Name == _xml_element_CapabilitiesParameters)
 			{
-				_capabilitiesParameters = XmlPropertySetExtensions.ReadCIMPropertySetElement(reader);
+				_capabilitiesParameters = reader.ReadCIMPropertySetElement();
 				return true;
 			}
 

@@ -434,11 +434,11 @@ namespace ArcGIS.Core.CIM
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.Polygon))
                 {
-                    obj = ArcGIS.Core.Internal.Geometry.PolygonBuilder.FromJson(json_str) as T;
+                    obj = ArcGIS.Core.Geometry.PolygonBuilder.FromJson(json_str) as T;
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.Polyline))
                 {
-                    obj = ArcGIS.Core.Internal.Geometry.PolylineBuilder.FromJson(json_str) as T;
+                    obj = ArcGIS.Core.Geometry.PolylineBuilder.FromJson(json_str) as T;
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.Multipoint))
                 {

@@ -163,7 +163,7 @@ namespace ArcGIS.Core.CIM
       base.Serialize(jObject, settings);
       jObject.AddValueProperty(JsonElementNameAttributeName, _attributeName);
       jObject.AddValueProperty(JsonElementNameParameterName, _parameterName);
-      jObject.AddValueProperty(JsonElementNameVarType, _varType, serializationSettings: settings);
+      jObject.AddValueProperty(JsonElementNameVarType, _varType, settings: settings);
       VarEnum varEnum = (VarEnum)VarType;
       // Dates are written as OLE automation numbers, e.g. noon on 1900-01-01 becomes 2.5. If
       // conversion fails, no value property is written.
@@ -173,7 +173,7 @@ namespace ArcGIS.Core.CIM
         {
           DateTime dt = (DateTime)outValue;
           double d = dt.ToOADate();
-          jObject.AddValueProperty(JsonElementNameValue, d, serializationSettings: settings);
+          jObject.AddValueProperty(JsonElementNameValue, d, settings: settings);
         }
       }
       else VariantSerializer.Serialize(jObject, JsonElementNameValue, _value, (VarEnum)VarType, settings);

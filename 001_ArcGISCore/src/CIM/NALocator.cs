@@ -225,11 +225,11 @@ namespace ArcGIS.Core.CIM
       // The unit is written as its enum member name, not its number, and the reader parses it back
       // by name through TrySetEnumMember.
       jObject[JsonElementNameSnapToleranceUnits] = _snapToleranceUnitsEnumValue.ToString();
-      jObject.AddValueProperty(JsonElementNameSnapTolerance, _snapTolerance, settings);
-      jObject.AddValueProperty(JsonElementNameMaxSnapTolerance, _maxSnapTolerance, settings);
-      jObject.AddValueProperty(JsonElementNameFindClosest, _isFindClosestMode, settings);
-      jObject.AddValueProperty(JsonElementNameExcludeRestrictedElements, _isExcludeRestrictedElementsMode, settings);
-      jObject.AddValueProperty(JsonElementNameAllowAutoRelocate, _isAllowAutoRelocateMode, settings);
+      jObject.AddValueProperty(JsonElementNameSnapTolerance, _snapTolerance, settings: settings);
+      jObject.AddValueProperty(JsonElementNameMaxSnapTolerance, _maxSnapTolerance, settings: settings);
+      jObject.AddValueProperty(JsonElementNameFindClosest, _isFindClosestMode, settings: settings);
+      jObject.AddValueProperty(JsonElementNameExcludeRestrictedElements, _isExcludeRestrictedElementsMode, settings: settings);
+      jObject.AddValueProperty(JsonElementNameAllowAutoRelocate, _isAllowAutoRelocateMode, settings: settings);
       jObject.AddCIMObjectArrayProperty(JsonElementNameLocatorOverrides, _cimNALocatorOverrideClasses, settings);
       jObject.AddCIMObjectArrayProperty(JsonElementNameNALocatorAgents, _naLocatorAgents, settings);
       jObject.AddExternalObjectProperty(JsonElementNameOutputSpatialReference, _outputSpatialReference, settings);
@@ -534,8 +534,8 @@ namespace ArcGIS.Core.CIM
     {
       base.Serialize(jObject, settings);
 
-      jObject.AddValueProperty(JsonElementNameDisplayTime, _isDisplayTimeMode, settings);
-      jObject.AddValueProperty(JsonElementNameAutoShowDirections, _isAutoShowDirectionsMode, settings);
+      jObject.AddValueProperty(JsonElementNameDisplayTime, _isDisplayTimeMode, settings: settings);
+      jObject.AddValueProperty(JsonElementNameAutoShowDirections, _isAutoShowDirectionsMode, settings: settings);
     }
 
     internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)

@@ -26,24 +26,6 @@ namespace ArcGIS.Core.CIM
   /// <seealso cref="NASolverLayerDocument" />, <seealso cref="NASolverAnalysisResult" />.<para />
   /// </remarks>
   [Serializable] [DataContract] [XmlType]
-  [XmlInclude(typeof(NASolverLayerDocument))]
-  [XmlInclude(typeof(NASolverAnalysisResult))]
-  [XmlInclude(typeof(NAClosestFacilitySolverLayerDocument))]
-  [XmlInclude(typeof(NAClosestFacilitySolverAnalysisResult))]
-  [XmlInclude(typeof(NALocationAllocationSolverLayerDocument))]
-  [XmlInclude(typeof(NALocationAllocationSolverAnalysisResult))]
-  [XmlInclude(typeof(NARouteSolverLayerDocument))]
-  [XmlInclude(typeof(NARouteSolverAnalysisResult))]
-  [XmlInclude(typeof(NAServiceAreaSolverLayerDocument))]
-  [XmlInclude(typeof(NAServiceAreaSolverAnalysisResult))]
-  [XmlInclude(typeof(NAODCostMatrixSolverLayerDocument))]
-  [XmlInclude(typeof(NAODCostMatrixSolverAnalysisResult))]
-  [XmlInclude(typeof(NAVehicleRoutingProblemSolverLayerDocument))]
-  [XmlInclude(typeof(NAVehicleRoutingProblemSolverAnalysisResult))]
-  [XmlInclude(typeof(NATraceSolverAnalysisResult))]
-  [XmlInclude(typeof(NATraceSolverLayerDocument))]
-  [XmlInclude(typeof(NALocationAllocationAnalysisResult))]
-  [XmlInclude(typeof(NALocationAllocationLayerDocument))]
   public abstract class NASolverDefinition : CIMObject
   {
     #region Cim XML element name constants

@@ -1026,9 +1026,16 @@ namespace ArcGIS.Core.CIM
   {
   }
 
+  /// <summary>Values of the ValueType member of the CIM schema (the type of a parameter's value).</summary>
+  public enum ValueType
+  {
+    Double = 0
+  }
+
   /// <summary>Values of the SceneServiceLayerType member of the CIM schema.</summary>
   public enum SceneServiceLayerType
   {
+    Point = 0
   }
 
   /// <summary>Values of the SchematicAttributeEvaluationMode member of the CIM schema.</summary>

@@ -53,7 +53,7 @@ namespace ArcGIS.Core.CIM
 			return (T)reader.ReadBasicElementByType(type);
 		}
 
-		static public DateTime ReadDateTime(this XmlReader reader, bool ignoreDateTimeOffset)
+		static public DateTime ReadDateTime(this XmlReader reader, bool ignoreDateTimeOffset = false)
 		{
 			if (reader.IsEmptyElement)
 			{
@@ -325,6 +325,39 @@ namespace ArcGIS.Core.CIM
 				return (xml.DeserializeCIMObject() as ArcGIS.Core.Internal.CIM.GeoTransformation).ToDatumTransformation();
 
 			return null;
+		}
+
+		/// <summary>
+		/// Reads an object of a class from outside the CIM schema from its XML document: the geometry
+		/// library's classes (geometries, spatial references, units, transformations) through their
+		/// builders, other classes through their own XML reading. With upgrade set, documents of an
+		/// older schema are upgraded first.
+		/// </summary>
+		static public T DeserializeExternalXML<T>(this string xml, bool upgrade) where T : class
+		{
+			return xml.DeserializeExternalXMLByType(typeof(T), upgrade) as T;
+		}
+
+		static public object DeserializeExternalXMLByType(this string xml, Type type, bool upgrade)
+		{
+			if (string.IsNullOrWhiteSpace(xml))
+				return null;
+			var external = ReadGeometryElementByType(xml, type, null);
+			if (external != null)
+				return external;
+			if (upgrade)
+				xml = Serializer.UpgradeXML(xml);
+			using (var stringReader = new System.IO.StringReader(xml))
+			using (var reader = new XmlTextReader(stringReader) { XmlResolver = null })
+			{
+				if (typeof(IXmlSerializable).IsAssignableFrom(type) && !type.IsAbstract)
+				{
+					var item = (IXmlSerializable)Activator.CreateInstance(type);
+					item.ReadXml(reader);
+					return item;
+				}
+				return new XmlSerializer(type, XmlConstants.TypeNs).Deserialize(reader);
+			}
 		}
 
 		static public T ReadExternalElement<T>(this XmlReader reader) where T : class

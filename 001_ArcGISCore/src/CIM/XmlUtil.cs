@@ -43,7 +43,7 @@ namespace ArcGIS.Core.CIM
 		/// classes go through XmlSerializer. With upgrade set, documents of an older schema are
 		/// upgraded first.
 		/// </summary>
-		public static T DeserializeXML<T>(string xml, bool upgrade) where T : class
+		public static T DeserializeXML<T>(string xml, bool upgrade = false) where T : class
 		{
 			if (string.IsNullOrWhiteSpace(xml))
 				return null;

@@ -24,7 +24,7 @@ namespace ArcGIS.Core.Data
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
-    protected Datastore Datastore { get; set; }
+    protected internal Datastore Datastore { get; set; }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
     protected internal abstract Definition Clone();

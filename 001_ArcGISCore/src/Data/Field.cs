@@ -10,7 +10,7 @@ namespace ArcGIS.Core.Data
   /// A field of a table, feature class or row. Its properties are read once from the native
   /// field when the wrapper is made; the domain and the default value are asked for on each call.
   /// </summary>
-  public sealed class Field : CoreObjectsBase
+  public class Field : CoreObjectsBase
   {
     private readonly FieldInfo _fieldInfo;
 
@@ -26,6 +26,30 @@ namespace ArcGIS.Core.Data
         throw new ArgumentNullException("fieldHandle");
       _fieldInfo = fieldInfo;
       Attach(fieldHandle);
+    }
+
+    /// <summary>
+    /// A field on a native field handle, as the JSON reader makes it; the field takes its own
+    /// reference on the handle.
+    /// </summary>
+    internal static Field GetFieldFromHandle(IntPtr fieldHandle)
+    {
+      if (fieldHandle == IntPtr.Zero)
+        return null;
+      var fieldInfo = new FieldInfo();
+      Interop.Row.Row_GetFieldInfo(fieldHandle, ref fieldInfo);
+      Interop.IncrementReference(fieldHandle);
+      return new Field(fieldHandle, fieldInfo);
+    }
+
+    /// <summary>The type of the field as the CIM schema names it.</summary>
+    internal ArcGIS.Core.CIM.esriFieldType Type => Enum.Parse<ArcGIS.Core.CIM.esriFieldType>("esriFieldType" + FieldType);
+
+    /// <summary>The handle of the field with a reference of its own, which the caller releases.</summary>
+    internal IntPtr ToHandle()
+    {
+      Interop.IncrementReference(Handle);
+      return Handle;
     }
 
     /// <summary>The name of the field.</summary>

@@ -187,12 +187,12 @@ namespace ArcGIS.Core.Data
       {
         bool isNativeGeodatabaseTable, isServiceGeodatabaseTable;
         Guid itemGUID;
-        // Wraps the native table with the flags the call reports, so the right table type is built
-        // for native, service or other tables.
-        return GeodatabaseUtil.CreateTableWrapper(Core.Internal.Interop.Join.Join_GetOriginTable(Handle,
+        // The wrapper type (table, feature class, annotation or realtime class) is read from the
+        // native table.
+        return Core.Internal.Interop.CreateWrapperOnDataHandle<Table>(Core.Internal.Interop.Join.Join_GetOriginTable(Handle,
                                                    out isNativeGeodatabaseTable,
                                                    out itemGUID,
-                                                   out isServiceGeodatabaseTable), isNativeGeodatabaseTable, itemGUID, isServiceGeodatabaseTable);
+                                                   out isServiceGeodatabaseTable));
       }
       catch (COMException e)
       {
@@ -214,10 +214,10 @@ namespace ArcGIS.Core.Data
       {
         bool isNativeGeodatabaseTable, isServiceGeodatabaseTable;
         Guid itemGUID;
-        return GeodatabaseUtil.CreateTableWrapper(Core.Internal.Interop.Join.Join_GetDestinationTable(Handle,
+        return Core.Internal.Interop.CreateWrapperOnDataHandle<Table>(Core.Internal.Interop.Join.Join_GetDestinationTable(Handle,
                                                    out isNativeGeodatabaseTable,
                                                    out itemGUID,
-                                                   out isServiceGeodatabaseTable), isNativeGeodatabaseTable, itemGUID, isServiceGeodatabaseTable);
+                                                   out isServiceGeodatabaseTable));
       }
       catch (COMException e)
       {
@@ -283,11 +283,11 @@ namespace ArcGIS.Core.Data
       {
         bool isNativeGeodatabaseTable, isServiceGeodatabaseTable;
         Guid itemGUID;
-        return GeodatabaseUtil.CreateTableWrapper(Core.Internal.Interop.Join.Join_GetTableAssociatedWithField(Handle,
+        return Core.Internal.Interop.CreateWrapperOnDataHandle<Table>(Core.Internal.Interop.Join.Join_GetTableAssociatedWithField(Handle,
                                                                                             field.Name,
                                                                                             out isNativeGeodatabaseTable,
                                                                                             out itemGUID,
-                                                                                            out isServiceGeodatabaseTable), isNativeGeodatabaseTable, itemGUID, isServiceGeodatabaseTable);
+                                                                                            out isServiceGeodatabaseTable));
       }
       catch (COMException e)
       {

@@ -153,7 +153,7 @@ namespace ArcGIS.Core.Data
 
       try
       {
-        GDBObject item = ArcGIS.Core.Internal.Interop.Subtype.Subtype_GetDefaultValue(Handle, trimmedFieldName, fieldType);
+        object item = ArcGIS.Core.Internal.Interop.Subtype.Subtype_GetDefaultValue(Handle, trimmedFieldName, fieldType);
         // The native value is converted according to fieldType, so the fieldType the caller passes
         // must match the field.
         return GeodatabaseUtil.GetObjectByFieldType(item, fieldType);

@@ -801,8 +801,8 @@ namespace ArcGIS.Core.Data
         private void ThrowIfArgumentsAreInvalid(SelectionType selectionType, SelectionOption selectionOption)
         {
             // These range checks depend on the enum members being declared in order from ObjectID
-            // to OnlyOne and from Normal to Empty.
-            if (selectionType < SelectionType.ObjectID || selectionType > SelectionType.OnlyOne)
+            // to GlobalID and from Normal to Empty.
+            if (selectionType < SelectionType.ObjectID || selectionType > SelectionType.GlobalID)
             {
                 throw new ArgumentOutOfRangeException("selectionType");
             }

@@ -250,7 +250,7 @@ namespace ArcGIS.Core.Data
 			{
 				// Only values from Count through Stddev are accepted; this relies on those members
 				// bounding a contiguous enum range.
-				if (statisticsFunction < StatisticsFunction.Count || statisticsFunction > StatisticsFunction.Stddev)
+				if (statisticsFunction < StatisticsFunction.Count || statisticsFunction > StatisticsFunction.StandardDeviation)
 				{
 					throw new ArgumentOutOfRangeException(nameof(statisticsFunctions));
 				}

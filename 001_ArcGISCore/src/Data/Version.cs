@@ -442,7 +442,7 @@ public sealed class Version : VersionBase
                     return null;
                 // The temporary Feature wrapper is disposed right after the shape is extracted, so
                 // only the shape outlives this call.
-                using (var feature = new Feature(esriGeomHandle))
+                using (var feature = new Feature(esriGeomHandle, (TableDefinition)null))
                     value = feature.GetShapeInternal();
             }
             else

@@ -48,10 +48,10 @@ namespace ArcGIS.Core.Data
 
       VersionBaseType versionBaseType = Interop.VersionManager.VersionManager_GetVersionBaseType(Handle);
 
-      // The test relies on the enum order: any native value outside Compressed through
-      // Uncompressed is reported as a version exception rather than returned as an undefined enum
+      // The test relies on the enum order: any native value outside Version through
+      // HistoricalVersion is reported as a version exception rather than returned as an undefined enum
       // value.
-      if (versionBaseType < VersionBaseType.Compressed || versionBaseType > VersionBaseType.Uncompressed)
+      if (versionBaseType < VersionBaseType.Version || versionBaseType > VersionBaseType.HistoricalVersion)
         throw new Exceptions.GeodatabaseVersionException("The current VersionBase is invalid.");
 
       return versionBaseType;

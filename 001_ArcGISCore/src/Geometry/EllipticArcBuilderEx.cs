@@ -340,7 +340,7 @@ namespace ArcGIS.Core.Geometry
 				y = (chordLength * Math.Sin(chordBearing)) + startPt.Y;
 			}
 
-			_endPoint = new MapPoint(new Internal.Geometry.Coordinate(x, y));
+			_endPoint = new MapPoint(new Internal.Geometry.Coordinate(x, y), null);
 
 			// That radius is a max/min for the arc - so gives it a size and shape really.
 			_semiMajorAxis = radius;
@@ -2504,7 +2504,7 @@ namespace ArcGIS.Core.Geometry
 				}
 				else
 				{
-					perpendicular = diff.GetPerpendicular();
+					perpendicular = diff.GetPerpendicular(false);
 				}
 
 				// diff was halved to distanceFromLine in length, so scaling by
@@ -3263,7 +3263,7 @@ namespace ArcGIS.Core.Geometry
 			if (_startPoint == null || _endPoint == null || _startPoint.IsEmpty || _endPoint.IsEmpty)
 			{
 				const int hr = /*E_INVALIDARG*/-2147188935;
-				throw new Core.Geometry.Exceptions.GeometryException(hr);
+				throw new Core.Geometry.Exceptions.GeometryException(hr, null);
 			}
 		}
 
@@ -3275,7 +3275,7 @@ namespace ArcGIS.Core.Geometry
 			if (_startPoint == null || _endPoint == null || _startPoint.IsEmpty || _endPoint.IsEmpty || _center.IsEmpty)
 			{
 				const int hr = /*E_INVALIDARG*/-2147188935;
-				throw new Core.Geometry.Exceptions.GeometryException(hr);
+				throw new Core.Geometry.Exceptions.GeometryException(hr, null);
 			}
 		}
 

@@ -461,8 +461,8 @@ namespace ArcGIS.Core.Geometry
         {
             double semiMajorAxis = SemiMajorAxis;
             double angle = distance / semiMajorAxis;
-            ArcOrientation direction = IsCounterClockwise ? ArcOrientation.OrientationCounterClockwise : ArcOrientation.OrientationClockwise;
-            if (direction == ArcOrientation.OrientationClockwise)
+            ArcOrientation direction = IsCounterClockwise ? ArcOrientation.ArcCounterClockwise : ArcOrientation.ArcClockwise;
+            if (direction == ArcOrientation.ArcClockwise)
             {
                 angle = -angle;
             }
@@ -491,7 +491,7 @@ namespace ArcGIS.Core.Geometry
             // own sweep, measured in the unrotated frame.
             if (_isMinor)
             {
-                isMinor2 = isMinor1 = MinorOrMajor.kMinor;
+                isMinor2 = isMinor1 = MinorOrMajor.Minor;
             }
             else
             {
@@ -500,10 +500,10 @@ namespace ArcGIS.Core.Geometry
                 Coordinate2D other2 = end - _center;
                 other2.Rotate(-_rotationAngle);
                 double num2 = Coordinate2D.AngleBetween(other1, other2);
-                isMinor1 = Math.Abs(num2) < Math.PI ? MinorOrMajor.kMinor : MinorOrMajor.kMajor;
-                isMinor2 = Math.Abs(_centralAngle) - Math.Abs(num2) < Math.PI ? MinorOrMajor.kMinor : MinorOrMajor.kMajor;
+                isMinor1 = Math.Abs(num2) < Math.PI ? MinorOrMajor.Minor : MinorOrMajor.Major;
+                isMinor2 = Math.Abs(_centralAngle) - Math.Abs(num2) < Math.PI ? MinorOrMajor.Minor : MinorOrMajor.Major;
             }
-            ArcOrientation direction = IsCounterClockwise ? ArcOrientation.OrientationCounterClockwise : ArcOrientation.OrientationClockwise;
+            ArcOrientation direction = IsCounterClockwise ? ArcOrientation.ArcCounterClockwise : ArcOrientation.ArcClockwise;
             segment1 = EllipticArcBuilderEx.CreateEllipticArcSegment(_startPoint, middlePoint, _semiMajorAxis, _minorMajorRatio, _rotationAngle, isMinor1, direction, null);
             segment2 = EllipticArcBuilderEx.CreateEllipticArcSegment(middlePoint, _endPoint, _semiMajorAxis, _minorMajorRatio, _rotationAngle, isMinor2, direction, null);
         }

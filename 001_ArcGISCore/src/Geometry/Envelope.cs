@@ -41,7 +41,7 @@ namespace ArcGIS.Core.Geometry
         /// fills them from a shape buffer.
         /// </summary>
         internal Envelope(bool isRecycling = false)
-            : base(sr: null, isKnownSimple: true)
+            : base(sr: null, knownSimple: true)
         {
             _isRecycling = isRecycling;
         }

@@ -640,7 +640,7 @@ namespace ArcGIS.Core.Geometry
           throw new GeometryObjectException(-2147220990, null);
 
         ValidateThread();
-        CenterCoordinate = value;
+        CenterCoordinate = value.Coordinate2D;
       }
     }
 
@@ -870,7 +870,7 @@ namespace ArcGIS.Core.Geometry
             // supplies the one stored in the buffer.
             var res = (sr == null) ? Internal.Utilities.BufferFromHandle(_handle, out sr) : Internal.Utilities.BufferFromHandle(_handle);
 
-            return new Envelope(res, sr);
+            return new Envelope(res, sr, false);
     }
 
     protected override bool IsEmptyImpl

@@ -428,7 +428,7 @@ namespace ArcGIS.Core.Geometry
                 GeographicTransformationIOP.SaveDatumTransformationToStream(
                     new int[] { _wkid }, new string[] { _wkt }, new bool[] { IsForward }, false,
                     inSR, inWkt, inVcsWkt, outSR, outWkt, outVcsWkt,
-                    isHV: false, stream: stream);
+                    isVertical: false, stream: stream);
             }
             catch (System.Runtime.InteropServices.COMException comExc)
             {

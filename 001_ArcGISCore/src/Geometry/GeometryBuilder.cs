@@ -211,7 +211,7 @@ namespace ArcGIS.Core.Geometry
 			// An empty string is rejected with ArgumentNullException, the same as null.
 			if (string.IsNullOrEmpty(JSONString))
 				throw new ArgumentNullException();
-			return GeometryEngine.Instance.ImportFromJSON(JSONImportFlags.jsonImportDefaults, JSONString);
+			return GeometryEngine.Instance.ImportFromJson(JsonImportFlags.JsonImportDefaults, JSONString);
 		}
 
 		protected static Geometry FromXML(string XMLString)
@@ -348,7 +348,7 @@ namespace ArcGIS.Core.Geometry
 				throw new ArgumentNullException();
 			// Same as FromJson, except the calling thread is validated before the import.
 			ValidateThread();
-			return GeometryEngine.Instance.ImportFromJSON(JSONImportFlags.jsonImportDefaults, JSONString);
+			return GeometryEngine.Instance.ImportFromJson(JsonImportFlags.JsonImportDefaults, JSONString);
 		}
 
 		/// <summary>

@@ -73,7 +73,7 @@ namespace ArcGIS.Core.Geometry
 			ThrowIfGeometryBag(geometry);
 			// With the normal flag, the geometry's own shape buffer is used directly and no native
 			// handle is created. Only the other flags go through the engine.
-			if (exportFlags == EsriShapeExportFlags.esriShapeExportNormal)
+			if (exportFlags == EsriShapeExportFlags.EsriShapeExportDefaults)
 				return (int)geometry.BufferSize;
 			try
 			{
@@ -92,7 +92,7 @@ namespace ArcGIS.Core.Geometry
         {
             ThrowIfNullGeometry(geometry);
 			ThrowIfGeometryBag(geometry);
-			if (exportFlags == EsriShapeExportFlags.esriShapeExportNormal)
+			if (exportFlags == EsriShapeExportFlags.EsriShapeExportDefaults)
 				return geometry.ToEsriShape();
 			try
 			{
@@ -113,7 +113,7 @@ namespace ArcGIS.Core.Geometry
 			ThrowIfGeometryBag(geometry);
 			// Either way, the bytes are copied into the caller's buffer through CloneBuffer, which
 			// supplies the returned int.
-			if (exportFlags == EsriShapeExportFlags.esriShapeExportNormal)
+			if (exportFlags == EsriShapeExportFlags.EsriShapeExportDefaults)
 				return Utilities.CloneBuffer(geometry.ToEsriShape(), ref buffer);
 			try
 			{

@@ -178,8 +178,6 @@ namespace ArcGIS.Core.Geometry
 		// if the given sr1 and sr2 are the same, return sr1 (note: if they're the same, not just equal, one of them will be sr1);
 		// if they're equal (but not the same), return whichever is unknown or highest res
 		// if neither is unknown and the differ in other ways, it's an exception
-		[DllImport("CoreInterop.dll", EntryPoint = "g_SpatialReferencesAreEqualIgnoreVCS", ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern int g_SpatialReferencesAreEqualIgnoreVCS(IntPtr srHandle1, IntPtr srHandle2);
 		/// <summary>
 		/// Picks the spatial reference two geometries share, or throws InvalidOperationException if
 		/// they differ. Used by the relational tests before they build native handles.

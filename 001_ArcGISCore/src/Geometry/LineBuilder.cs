@@ -292,7 +292,7 @@ namespace ArcGIS.Core.Geometry
         {
           Coordinate startCoord = (Coordinate)value;
           // Only the start moves; the end coordinate stays as it was.
-          Line.SetLineStartPoint(Handle, ref startCoord);
+          Interop.Line.SetLineStartPoint(Handle, ref startCoord);
         }
         catch (COMException comEx)
         {
@@ -341,7 +341,7 @@ namespace ArcGIS.Core.Geometry
         {
           Coordinate endCoord = (Coordinate)value;
           // Only the end moves; the start coordinate stays as it was.
-          Line.SetLineEndPoint(Handle, ref endCoord);
+          Interop.Line.SetLineEndPoint(Handle, ref endCoord);
         }
         catch (COMException comEx)
         {

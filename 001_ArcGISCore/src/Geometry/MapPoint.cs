@@ -78,7 +78,7 @@ namespace ArcGIS.Core.Geometry
 		{
 			get
 			{
-				return _coord;
+				return (Coordinate2D)_coord;
 			}
 		}
 

@@ -6,14 +6,14 @@ namespace ArcGIS.Core.Geometry
 	/// <summary>
 	/// The true argument makes any use of this type a compile error, not just a warning.
 	/// </summary>
-	[Obsolete(MaterialApi.DeprecateMessage, true)]
+	[Obsolete(MaterialApi.DeprecateMessage)]
 	public abstract class Material
 	{
 		public abstract bool IsEqual( Material other );
 		internal abstract void CollectUniqueReference( Dictionary<ReferenceHelper, Object> helper );
 	}
 
-	[Obsolete(MaterialApi.DeprecateMessage, true)]
+	[Obsolete(MaterialApi.DeprecateMessage)]
 	internal class NamedMaterial : Material
 	{
 		public String Name 

@@ -153,7 +153,7 @@ namespace ArcGIS.Core.Geometry
         {
           // dont provide spatial reference
           using (GeometryHandle handle = GeometryHandle.CreateWithUnknownSR(this))
-            dlength = GeometryEngine.GELength3D(handle.GetIntPtr());
+            dlength = ArcGIS.Core.Internal.Interop.GeometryEngine.GELength3D(handle.GetIntPtr());
         }
         catch (System.Runtime.InteropServices.COMException comExc)
         {

@@ -431,7 +431,7 @@ namespace ArcGIS.Core.Geometry
       {
         // Segment handles are passed in enumeration order, so that order becomes the vertex order
         // of the new path. -1 appends the path; a value of 0 or more inserts it before that part.
-        ArcGIS.Core.Internal.Interop.Geometry.ConstructPathWithSegments(_handle, beforePartIndex, segmentHandles);
+        ArcGIS.Core.Internal.Interop.Geometry.ConstructPathWithSegments(_handle, beforePartIndex, segmentHandles, segmentHandles.Length);
       }
       catch (COMException comException)
       {
@@ -456,7 +456,7 @@ namespace ArcGIS.Core.Geometry
       try
       {
         ArcGIS.Core.Internal.Interop.Geometry.ConstructPathWithPoints(_handle,
-          beforePartIndex, coordsArr);
+          beforePartIndex, coordsArr, coordsArr.Length);
       }
       catch (COMException comException)
       {
@@ -480,7 +480,7 @@ namespace ArcGIS.Core.Geometry
       try
       {
         ArcGIS.Core.Internal.Interop.Geometry.ConstructPathWithCoordinate2DArray(
-            _handle, beforePartIndex, coordsArr);
+            _handle, beforePartIndex, coordsArr, coordsArr.Length);
       }
       catch (COMException comException)
       {
@@ -503,7 +503,7 @@ namespace ArcGIS.Core.Geometry
       try
       {
         ArcGIS.Core.Internal.Interop.Geometry.ConstructPathWithCoordinate3DArray(
-            _handle, beforePartIndex, coordsArr);
+            _handle, beforePartIndex, coordsArr, coordsArr.Length);
       }
       catch (COMException comException)
       {
@@ -542,7 +542,7 @@ namespace ArcGIS.Core.Geometry
       try
       {
         ArcGIS.Core.Internal.Interop.Geometry.ConstructPathWithPoints(_handle, beforePartIndex,
-          coordinatesList.ToArray());
+          coordinatesList.ToArray(), coordinatesList.Count);
       }
       catch (COMException comException)
       {

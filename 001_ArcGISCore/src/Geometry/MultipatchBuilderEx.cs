@@ -1353,8 +1353,8 @@ namespace ArcGIS.Core.Geometry
         List<Coordinate3D> holderNormals = new List<Coordinate3D>();
         for (int j = idx0; j < idx1; j++)
         {
-          holderCoords.Add(new Coordinate3D(xyzPatch[j]));
-          holderNormals.Add(new Coordinate3D(normals[j]));
+          holderCoords.Add(xyzPatch[j]);
+          holderNormals.Add(normals[j]);
         }
         var patch = MakePatch(PatchType.TriangleStrip);
         patch.Coords = holderCoords.MoveVertices(centerPt);

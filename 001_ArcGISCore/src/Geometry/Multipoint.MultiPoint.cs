@@ -204,7 +204,7 @@ namespace ArcGIS.Core.Geometry
       }
       else
       {
-        _buffer = Utilities.BufferFromHandle(handle, out var knownSimple);
+        _buffer = Utilities.BufferFromHandle(handle, out bool knownSimple);
         _knownSimple = knownSimple;
       }
 

@@ -150,7 +150,7 @@ namespace ArcGIS.Core.Geometry
             // without one.
             return new Multipoint(
                             ShapeBufferHelper.CreateEmptyMultipointBuffer(),
-                            spatialReference);
+                            spatialReference, false);
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace ArcGIS.Core.Geometry
 
             SpatialReference sr = spatialReference ?? polyline.SpatialReference;
             byte[] buffer = ShapeBufferHelper.CreateMultipointBufferFromMultipart(polyline);
-            return new Multipoint(buffer, sr);
+            return new Multipoint(buffer, sr, false);
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace ArcGIS.Core.Geometry
 
             SpatialReference sr = spatialReference ?? polygon.SpatialReference;
             byte[] buffer = ShapeBufferHelper.CreateMultipointBufferFromMultipart(polygon);
-            return new Multipoint(buffer, sr);
+            return new Multipoint(buffer, sr, false);
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace ArcGIS.Core.Geometry
             SpatialReference sr = spatialReference ?? Utilities.CheckForEqualSpatialReferences(points);
             byte[] buffer = ShapeBufferHelper.CreateMultipointBufferFromPoints(points);
 
-            return new Multipoint(buffer, sr);
+            return new Multipoint(buffer, sr, false);
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace ArcGIS.Core.Geometry
 
             // Bare coordinates carry no spatial reference, so the parameter alone decides it. Null
             // gives a multipoint without one.
-            return new Multipoint(buffer, spatialReference);
+            return new Multipoint(buffer, spatialReference, false);
         }
 
         /// <summary>
@@ -290,7 +290,7 @@ namespace ArcGIS.Core.Geometry
 
             byte[] buffer = ShapeBufferHelper.CreateMultipointBufferFromPoints(coordinates);
             // As with the 2D overload, the spatial reference comes only from the parameter.
-            return new Multipoint(buffer, spatialReference);
+            return new Multipoint(buffer, spatialReference, false);
         }
 
         /// <summary>
@@ -844,7 +844,7 @@ namespace ArcGIS.Core.Geometry
 
             try
             {
-                Interop.Geometry.ConstructPointsForMultipoint(_handle, beforePointIndex, cs);
+                Interop.Geometry.ConstructPointsForMultipoint(_handle, beforePointIndex, cs, cs.Length);
             }
             catch (COMException ce)
             {
@@ -862,7 +862,7 @@ namespace ArcGIS.Core.Geometry
 
             try
             {
-                Interop.Geometry.Construct2DPointsForMultipoint(_handle, beforePointIndex, cs);
+                Interop.Geometry.Construct2DPointsForMultipoint(_handle, beforePointIndex, cs, cs.Length);
             }
             catch (COMException ce)
             {
@@ -879,7 +879,7 @@ namespace ArcGIS.Core.Geometry
 
             try
             {
-                Interop.Geometry.Construct3DPointsForMultipoint(_handle, beforePointIndex, cs);
+                Interop.Geometry.Construct3DPointsForMultipoint(_handle, beforePointIndex, cs, cs.Length);
             }
             catch (COMException ce)
             {
@@ -901,7 +901,7 @@ namespace ArcGIS.Core.Geometry
             }
             try
             {
-                Interop.Geometry.ConstructPointsForMultipoint(_handle, beforePointIndex, coordList.ToArray());
+                Interop.Geometry.ConstructPointsForMultipoint(_handle, beforePointIndex, coordList.ToArray(), coordList.Count);
             }
             catch (COMException ce)
             {

@@ -39,6 +39,9 @@ namespace ArcGIS.Core.Geometry
         const int initialCapacity = 10;
 
         private List<Coordinate2D> coords_;
+
+        /// <summary>The XY coordinates of the points, as the shape buffer writer reads them.</summary>
+        internal List<Coordinate2D> Coords => coords_;
         private List<double> zs_;
         private List<double> ms_;
         private List<int> ids_;

@@ -219,7 +219,7 @@ namespace ArcGIS.Core.Geometry
 
 			// Whole polygons are merged as parts through ConstructParts, not flattened into
 			// segment lists.
-			ConstructParts(polygons, GeometryType.Polygon, true, true);
+			ConstructParts<Polygon>(polygons, GeometryType.Polygon, true, true);
 		}
 
 		#endregion
@@ -629,7 +629,7 @@ namespace ArcGIS.Core.Geometry
 			if (polygons == null)
 				throw new ArgumentNullException();
 
-			ConstructParts(polygons, GeometryType.Polygon, validateThread, setSpatialReference);
+			ConstructParts<Polygon>(polygons, GeometryType.Polygon, validateThread, setSpatialReference);
 		}
 
 		/// <summary>

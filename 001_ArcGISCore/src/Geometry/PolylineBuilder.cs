@@ -194,7 +194,7 @@ namespace ArcGIS.Core.Geometry
 
 			// Polylines are merged as parts through ConstructParts. The remarks give the Z and M
 			// rules for mixed inputs.
-			ConstructParts(polylines, GeometryType.Polyline, true, true);
+			ConstructParts<Polyline>(polylines, GeometryType.Polyline, true, true);
 		}
 
 		/// <summary>
@@ -821,7 +821,7 @@ namespace ArcGIS.Core.Geometry
 			if (polylines == null)
 				throw new ArgumentNullException();
 
-			ConstructParts(polylines, GeometryType.Polyline, validateThread, setSpatialReference);
+			ConstructParts<Polyline>(polylines, GeometryType.Polyline, validateThread, setSpatialReference);
 		}
 
 		/// <summary>

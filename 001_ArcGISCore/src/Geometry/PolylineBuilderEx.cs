@@ -156,7 +156,7 @@ namespace ArcGIS.Core.Geometry
       // The clothoid path is computed by the classic builder first, then its parts and attributes
       // are loaded into this builder.
       Polyline polyline = PolylineBuilder.CreatePolyline(startPoint, startTangentDirection, startRadius,
-        endRadius, (esriArcOrientation)orientation, createMethod, lengthOrAngle, densifyMethod, curveDensity, spatialReference);
+        endRadius, (esriArcOrientation)orientation, (esriClothoidCreateMethod)createMethod, lengthOrAngle, (esriCurveDensifyMethod)densifyMethod, curveDensity, spatialReference);
       SetPropertiesFromMultipart(polyline);
     }
 
@@ -447,7 +447,7 @@ namespace ArcGIS.Core.Geometry
       CurveDensifyMethod densify = densifyMethod;
       double density = curveDensity;
 
-      return PolylineBuilder.CreatePolyline(start, direction, radius, endRad, (esriArcOrientation)arcOrientation, method, value, densify, 
+      return PolylineBuilder.CreatePolyline(start, direction, radius, endRad, (esriArcOrientation)arcOrientation, (esriClothoidCreateMethod)method, value, (esriCurveDensifyMethod)densify, 
         density, spatialReference);
     }
 
@@ -509,7 +509,7 @@ namespace ArcGIS.Core.Geometry
     {
       // All outputs are filled by the classic builder's clothoid query.
       PolylineBuilder.QueryClothoidParameters(queryPoint, startPoint, startTangentDirection, startRadius, endRadius, (esriArcOrientation)orientation, 
-        createMethod, lengthOrAngle, out pointOnPath, out radiusOut, out tangentDirectionOut, out lengthOut, out angleOut, 
+        (esriClothoidCreateMethod)createMethod, lengthOrAngle, out pointOnPath, out radiusOut, out tangentDirectionOut, out lengthOut, out angleOut, 
         spatialReference);
     }
 

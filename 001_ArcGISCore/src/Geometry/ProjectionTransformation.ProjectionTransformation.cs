@@ -377,7 +377,7 @@ namespace ArcGIS.Core.Geometry
         //
         // Don't use the new transformation if it is not a GeographicTransformation.
         //
-        _transformation = (datumTransformation as CompositeGeographicTransformation)
+        _transformation = (DatumTransformation)(datumTransformation as CompositeGeographicTransformation)
            ?? (datumTransformation as CompositeHVDatumTransformation);
 
         if (_transformation == null)

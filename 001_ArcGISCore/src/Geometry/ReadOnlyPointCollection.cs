@@ -276,7 +276,7 @@ namespace ArcGIS.Core.Geometry
       {
         get
         {
-          return (Coordinate3D)this._points[index];
+          return this._points[index].Coordinate3D;
         }
       }
 
@@ -318,7 +318,7 @@ namespace ArcGIS.Core.Geometry
           {
             try
             {
-              return (Coordinate3D)_points[index];
+              return _points[index].Coordinate3D;
             }
             catch (IndexOutOfRangeException)
             {

@@ -131,12 +131,12 @@ namespace ArcGIS.Core.Geometry
     /// <summary>
     /// Gets the start coordinate.
     /// </summary>
-    public Coordinate2D StartCoordinate => _startPoint;
+    public Coordinate2D StartCoordinate => _startPoint.Coordinate2D;
 
     /// <summary>
     /// Gets the end coordinate.
     /// </summary>
-    public Coordinate2D EndCoordinate => _endPoint;
+    public Coordinate2D EndCoordinate => _endPoint.Coordinate2D;
 
     #region Equality
 

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices.ComTypes;
 using ArcGIS.Core.Geometry.Exceptions;
 using ArcGIS.Core.Internal.CIM;
 using static ArcGIS.Core.Internal.Interop;
-using static ArcGIS.Core.Internal.Interop.GeometryUnits;
 
 namespace ArcGIS.Core.Geometry
 {
@@ -48,7 +47,7 @@ namespace ArcGIS.Core.Geometry
 				// The struct itself and its name and wkt fields are all written by the interop
 				// call; the name and wkt outs land after the struct copy, so they win over
 				// whatever the struct carried.
-				GetUnitPropertiesFromJson(jsonString, out unitProperties, out unitProperties._name, out unitProperties._wkt);
+				ArcGIS.Core.Internal.Interop.GeometryUnits.GetUnitPropertiesFromJson(jsonString, out unitProperties, out unitProperties._name, out unitProperties._wkt);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
@@ -159,7 +158,7 @@ namespace ArcGIS.Core.Geometry
 			var json = string.Empty;
 			try
 			{
-				json = UnitPropertiesToJson(_unitProperties, _unitProperties._name);
+				json = ArcGIS.Core.Internal.Interop.GeometryUnits.UnitPropertiesToJson(_unitProperties, _unitProperties._name);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
@@ -205,7 +204,7 @@ namespace ArcGIS.Core.Geometry
 			_unitProperties._conversionFactor = factor;
 			try
 			{
-				GetUnitPropertiesFromNameAndFactor(name, factor, (int)unitType, out _unitProperties._wkid, out _unitProperties._wkt);
+				ArcGIS.Core.Internal.Interop.GeometryUnits.GetUnitPropertiesFromNameAndFactor(name, factor, (int)unitType, out _unitProperties._wkid, out _unitProperties._wkt);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
@@ -219,7 +218,7 @@ namespace ArcGIS.Core.Geometry
 			try
 			{
 				// A code of 0 makes the lookup rely on the well-known text alone.
-				GetUnitProperties(0, unitWkt, (int)unitType, out _unitProperties, out _unitProperties._name, out _unitProperties._wkt);
+				ArcGIS.Core.Internal.Interop.GeometryUnits.GetUnitProperties(0, unitWkt, (int)unitType, out _unitProperties, out _unitProperties._name, out _unitProperties._wkt);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
@@ -254,7 +253,7 @@ namespace ArcGIS.Core.Geometry
 			UnitProperties unitProperties = new UnitProperties();
 			try
 			{
-				GetUnitProperties(code, wkt, (int)unitType, out unitProperties, out unitProperties._name, out unitProperties._wkt);
+				ArcGIS.Core.Internal.Interop.GeometryUnits.GetUnitProperties(code, wkt, (int)unitType, out unitProperties, out unitProperties._name, out unitProperties._wkt);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
@@ -273,7 +272,7 @@ namespace ArcGIS.Core.Geometry
 			UnitProperties unitProperties = new UnitProperties();
 			try
 			{
-				GetUnitPropertiesFromXml(xmlString, out unitProperties, out unitProperties._name, out unitProperties._wkt);
+				ArcGIS.Core.Internal.Interop.GeometryUnits.GetUnitPropertiesFromXml(xmlString, out unitProperties, out unitProperties._name, out unitProperties._wkt);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
@@ -293,7 +292,7 @@ namespace ArcGIS.Core.Geometry
 			bool empty = false;
 			try
 			{
-				LoadUnitPropertiesFromStream(stream, out properties, out properties._name, out properties._wkt, out empty);
+				ArcGIS.Core.Internal.Interop.GeometryUnits.LoadUnitPropertiesFromStream(stream, out properties, out properties._name, out properties._wkt, out empty);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
@@ -319,7 +318,7 @@ namespace ArcGIS.Core.Geometry
 		{
 			try
 			{
-				return GetXmlFromUnitProperties(_unitProperties, _unitProperties._name);
+				return ArcGIS.Core.Internal.Interop.GeometryUnits.GetXmlFromUnitProperties(_unitProperties, _unitProperties._name);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
@@ -331,7 +330,7 @@ namespace ArcGIS.Core.Geometry
 		{
 			try
 			{
-				SaveUnitPropertiesToStream(_unitProperties, _unitProperties._name, stream);
+				ArcGIS.Core.Internal.Interop.GeometryUnits.SaveUnitPropertiesToStream(_unitProperties, _unitProperties._name, stream);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
@@ -425,7 +424,7 @@ namespace ArcGIS.Core.Geometry
 			UnitProperties properties = new UnitProperties();
 			try
 			{
-				GetUnitPropertiesFromID(getCode, out properties, out properties._name, out properties._wkt);
+				ArcGIS.Core.Internal.Interop.GeometryUnits.GetUnitPropertiesFromID(getCode, out properties, out properties._name, out properties._wkt);
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{

@@ -1578,7 +1578,7 @@ namespace ArcGIS.Core.Internal
       // Those outputs choose the wrapper type.
       if (Table.Table_IsDerivedFromTable(tableHandle, out isDerivedFromFeatureClass, out isRasterTable, out extensionCLSID))
       {
-        var retObj = GeodatabaseUtil.CreateTableWrapper(tableHandle, isDerivedFromFeatureClass, extensionCLSID, isRasterTable);
+        var retObj = GeodatabaseUtil.CreateTableWrapper(tableHandle, isDerivedFromFeatureClass, extensionCLSID, false, null);
         // The reference is incremented only when a wrapper was built.
         if (addRef)
           Interop.IncrementReference(tableHandle);

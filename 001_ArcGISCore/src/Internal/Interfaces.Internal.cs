@@ -16,6 +16,20 @@ namespace ArcGIS.Core.Internal
   public struct SpatialReferenceProperties
   {
     /// <summary>
+    /// The bits of _properties that tell the kind of a coordinate system; a value can carry more
+    /// than one. Their values stand for the absent engine's.
+    /// </summary>
+    [System.Flags]
+    internal enum SpatialReferencePropertyTypes
+    {
+      spatialReferencePropGeographic = 1,
+      spatialReferencePropProjected = 2,
+      spatialReferencePropImage = 4,
+      spatialReferencePropUnknownCS = 8,
+      spatialReferencePropPannable = 16,
+    }
+
+    /// <summary>
     /// Field order and the MarshalAs attributes define the layout the native side fills in, so
     /// fields must not be reordered, inserted or retyped.
     /// </summary>

@@ -539,7 +539,7 @@ namespace ArcGIS.Core.Data.Analyst3D
         ValidateCall();
         // Unknown is the starting value; on a native failure the exception is rethrown, so this
         // value never reaches the caller in that case.
-        int nodeSourceType = (int)TinNodeSourceType.TinNodeSourceUnknown;
+        int nodeSourceType = (int)TinNodeSourceType.Unknown;
         try
         {
           nodeSourceType = ArcGIS.Core.Internal.Interop.TinNode.TinNode_GetSource(_handle);

@@ -304,7 +304,7 @@ namespace ArcGIS.Core.Data.Analyst3D
 					vcsWkt,
 					false,
 					multipoint.IsKnownSimple,
-					(int)TinSurfaceType.MassPoints,
+					(int)TinSurfaceType.MassPoint,
 					tagValue,
 					double.NaN,
 					true);
@@ -476,7 +476,7 @@ namespace ArcGIS.Core.Data.Analyst3D
 		/// <seealso cref="AddPolylines(System.Collections.Generic.IEnumerable{ArcGIS.Core.Geometry.Polyline}, TinSurfaceType, int, ArcGIS.Core.Geometry.SpatialReference)"/>
 		/// <seealso cref="AddPolylinesZ"/>
 		/// <seealso cref="TinSurfaceType"/>
-		public void AddGeometry(Geometry geometry, TinSurfaceType tinSurfaceType, int tagValue, double z)
+		public void AddGeometry(ArcGIS.Core.Geometry.Geometry geometry, TinSurfaceType tinSurfaceType, int tagValue, double z)
         {
 			// With addShapeZ false, z supplies the height, and Z values on the geometry are not
 			// required.
@@ -514,7 +514,7 @@ namespace ArcGIS.Core.Data.Analyst3D
 		/// <seealso cref="AddPolylines(System.Collections.Generic.IEnumerable{ArcGIS.Core.Geometry.Polyline}, TinSurfaceType, int, ArcGIS.Core.Geometry.SpatialReference)"/>
 		/// <seealso cref="AddPolylinesZ"/>
 		/// <seealso cref="TinSurfaceType"/>
-		public void AddGeometryZ(Geometry geometry, TinSurfaceType tinSurfaceType, int tagValue)
+		public void AddGeometryZ(ArcGIS.Core.Geometry.Geometry geometry, TinSurfaceType tinSurfaceType, int tagValue)
 		{
 			// addShapeZ true makes AddGeometry_ reject geometry without Z, and z is passed as NaN.
 			AddGeometry_(geometry, tinSurfaceType, tagValue, double.NaN, true);
@@ -959,7 +959,7 @@ namespace ArcGIS.Core.Data.Analyst3D
 		/// Shared path for AddGeometry and AddGeometryZ. With addShapeZ true, the geometry must
 		/// have Z and z is ignored in favour of the geometry's own values.
 		/// </summary>
-		private void AddGeometry_(Geometry geometry, TinSurfaceType tinSurfaceType, int tagValue, double z, bool addShapeZ)
+		private void AddGeometry_(ArcGIS.Core.Geometry.Geometry geometry, TinSurfaceType tinSurfaceType, int tagValue, double z, bool addShapeZ)
         {
 			ValidateCall();
 
@@ -1129,7 +1129,7 @@ namespace ArcGIS.Core.Data.Analyst3D
 					vcsWkt,
 					false,
 					multipoint.IsKnownSimple,
-					(int)TinSurfaceType.MassPoints,
+					(int)TinSurfaceType.MassPoint,
 					tagValue,
 					z,
 					addShapeZ);

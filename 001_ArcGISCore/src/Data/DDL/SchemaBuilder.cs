@@ -1896,7 +1896,7 @@ public sealed class SchemaBuilder
   [EditorBrowsable(EditorBrowsableState.Never)]
   private void ThrowIfKnowledgeGraphNull()
   {
-    if (this.Datastore is not KnowledgeGraph)
+    if (this.Datastore is not ArcGIS.Core.Data.Knowledge.KnowledgeGraph)
     {
       throw new InvalidOperationException("A KnowledgeGraph must be set as the datasource for this operation");
     }

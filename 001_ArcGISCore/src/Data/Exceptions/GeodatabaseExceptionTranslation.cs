@@ -55,6 +55,12 @@ namespace ArcGIS.Core.Data.Exceptions
     /// code is the data store's own and known, otherwise the native message; the native error is
     /// the inner exception.
     /// </summary>
+    /// <summary>The message of a failure that the data store reported as an HRESULT.</summary>
+    internal static string GetErrorMessageFromHResult(int hResult)
+    {
+      return GetDetailedErrorIfApplicable(ParseSCodeFromHResult(hResult));
+    }
+
     internal static GeodatabaseException TranslateException(COMException exception)
     {
       string message;

@@ -53,6 +53,23 @@ namespace ArcGIS.Core.Data.Exceptions
     }
   }
 
+  /// <summary>The exception thrown when an operation on a version fails.</summary>
+  [Serializable]
+  public class GeodatabaseVersionException : GeodatabaseException
+  {
+    public GeodatabaseVersionException()
+    {
+    }
+
+    public GeodatabaseVersionException(string message) : base(message)
+    {
+    }
+
+    public GeodatabaseVersionException(string message, Exception innerException) : base(message, innerException)
+    {
+    }
+  }
+
   /// <summary>The exception thrown when an operation on a utility network fails.</summary>
   [Serializable]
   public class GeodatabaseUtilityNetworkException : GeodatabaseException

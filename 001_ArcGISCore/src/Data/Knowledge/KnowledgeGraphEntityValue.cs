@@ -33,7 +33,7 @@ public class KnowledgeGraphEntityValue : KnowledgeGraphNamedObjectValue
         try
         {
             // The label may be empty; callers should not treat an empty string as a failure.
-            return KnowledgeGraphValue.KnowledgeGraphValue_EntityGetLabel(Handle);
+            return ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_EntityGetLabel(Handle);
         }
         catch (COMException ex)
         {

@@ -295,7 +295,7 @@ namespace ArcGIS.Core.Data.Knowledge
       var dict = new Dictionary<string, List<object>>();
       // Opens a fresh graph from the stored Uri for every call, so each call makes one round of
       // translation per type.
-      using var kg = new KnowledgeGraph(new(_serviceUri));
+      using var kg = new KnowledgeGraph(new KnowledgeGraphConnectionProperties(_serviceUri));
       foreach ((var key, var ids) in _oidsByType)
       {
         var rows = kg.TransformToIDs(key, ids);
@@ -401,7 +401,7 @@ namespace ArcGIS.Core.Data.Knowledge
 
       // This loads the whole data model to list every type name in the graph, not only the names
       // held in this set.
-      using var knowledgeGraph = new KnowledgeGraph(new(_serviceUri));
+      using var knowledgeGraph = new KnowledgeGraph(new KnowledgeGraphConnectionProperties(_serviceUri));
 
       var dataModel = knowledgeGraph.GetDataModel();
       var entityTypes = dataModel.GetEntityTypes();

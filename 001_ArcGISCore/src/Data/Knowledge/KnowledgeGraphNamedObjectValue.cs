@@ -36,7 +36,7 @@ public abstract class KnowledgeGraphNamedObjectValue : KnowledgeGraphObjectValue
         {
             // The native call returns the raw ID plus a status; both are passed on so the ID's
             // underlying type decides whether a string or an integer comes back.
-            object id = KnowledgeGraphValue.KnowledgeGraphValue_NamedObjectGetID(Handle, out var status);
+            object id = ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_NamedObjectGetID(Handle, out var status);
 
             return KGDataUtilities.TranslateValue(Handle, 
                 Internal.GraphHandleType.NamedObjectID, 
@@ -62,7 +62,7 @@ public abstract class KnowledgeGraphNamedObjectValue : KnowledgeGraphObjectValue
 
         try
         {
-            return KnowledgeGraphValue.KnowledgeGraphValue_NamedObjectHasObjectID(Handle);
+            return ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_NamedObjectHasObjectID(Handle);
         }
         catch (COMException ex)
         {
@@ -82,7 +82,7 @@ public abstract class KnowledgeGraphNamedObjectValue : KnowledgeGraphObjectValue
         {
             // Unlike GetID, this always returns a long; check GetHasObjectID first when the ID
             // might be absent.
-            return KnowledgeGraphValue.KnowledgeGraphValue_NamedObjectGetObjectID(Handle);
+            return ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_NamedObjectGetObjectID(Handle);
         }
         catch (COMException ex)
         {
@@ -101,7 +101,7 @@ public abstract class KnowledgeGraphNamedObjectValue : KnowledgeGraphObjectValue
 
         try
         {
-            return KnowledgeGraphValue.KnowledgeGraphValue_NamedObjectGetTypeName(Handle);
+            return ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_NamedObjectGetTypeName(Handle);
         }
         catch (COMException ex)
         {

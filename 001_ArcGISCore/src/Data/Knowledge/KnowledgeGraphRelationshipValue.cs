@@ -29,7 +29,7 @@ public class KnowledgeGraphRelationshipValue : KnowledgeGraphNamedObjectValue
 
         try
         {
-            return KnowledgeGraphValue.KnowledgeGraphValue_RelationshipHasRelatedEntityIDs(Handle);
+            return ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_RelationshipHasRelatedEntityIDs(Handle);
         }
         catch (COMException ex)
         {
@@ -49,7 +49,7 @@ public class KnowledgeGraphRelationshipValue : KnowledgeGraphNamedObjectValue
         {
             // The origin ID is translated with its status just like the named object ID, so its
             // runtime type follows the underlying ID type.
-            object id = KnowledgeGraphValue.KnowledgeGraphValue_RelationshipGetOriginID(Handle, out var status);
+            object id = ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_RelationshipGetOriginID(Handle, out var status);
 
             return KGDataUtilities.TranslateValue(Handle, 
                 Internal.GraphHandleType.RelationshipOriginID,
@@ -74,7 +74,7 @@ public class KnowledgeGraphRelationshipValue : KnowledgeGraphNamedObjectValue
         try
         {
             // Same translation as the origin ID, but tagged as a destination ID handle type.
-            object id = KnowledgeGraphValue.KnowledgeGraphValue_RelationshipGetDestinationID(Handle, out var status);
+            object id = ArcGIS.Core.Internal.Interop.KnowledgeGraphValue.KnowledgeGraphValue_RelationshipGetDestinationID(Handle, out var status);
             
             return KGDataUtilities.TranslateValue(Handle, 
                 Internal.GraphHandleType.RelationshipDestinationID, 

@@ -3,7 +3,6 @@ using ArcGIS.Core.Data.Exceptions;
 using System.Diagnostics.CodeAnalysis;
 using System;
 using static ArcGIS.Core.Internal.Interop;
-using static ArcGIS.Core.Internal.Interop.LinearReferencing;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 namespace ArcGIS.Core.Data.LinearReferencing
@@ -107,7 +106,7 @@ namespace ArcGIS.Core.Data.LinearReferencing
 			{
 				// The native call returns two parallel arrays. The entry at the same index in each
 				// array describes one failed event: its object ID and its error code.
-				LinearReferencing_GetRouteEventSourceErrors(_handle, out objectIds, out errorTypes);
+				ArcGIS.Core.Internal.Interop.LinearReferencing.LinearReferencing_GetRouteEventSourceErrors(_handle, out objectIds, out errorTypes);
 			}
 			catch (COMException comExc)
 			{
@@ -232,7 +231,7 @@ namespace ArcGIS.Core.Data.LinearReferencing
 				var routeFeatureClassHandle = _routeInfo._featureClass.Handle;
 				var eventTableHandle = _eventInfo._eventTable.Handle;
 
-				return LinearReferencing_CreateRouteEventSource(routeIDFieldName, eventRouteIDFieldName, positionFieldName, endPositionFieldName, offsetFieldName, asPointEvent, hasOffsetDirectionField, offsetApproxNormal, offsetApproxNormalComplement, asMultiPoint, addErrorField, isOffsetPositiveRight, routeFeatureClassHandle, eventTableHandle);
+				return ArcGIS.Core.Internal.Interop.LinearReferencing.LinearReferencing_CreateRouteEventSource(routeIDFieldName, eventRouteIDFieldName, positionFieldName, endPositionFieldName, offsetFieldName, asPointEvent, hasOffsetDirectionField, offsetApproxNormal, offsetApproxNormalComplement, asMultiPoint, addErrorField, isOffsetPositiveRight, routeFeatureClassHandle, eventTableHandle);
 			}
 			catch (COMException comExc)
 			{
@@ -247,7 +246,7 @@ namespace ArcGIS.Core.Data.LinearReferencing
 			{
 				// The flags read back here are used exactly as the native call returns them. They
 				// are not inverted back the way CreateRouteEventSource inverts its inputs.
-				LinearReferencing_GetRouteEventSourceProperties(Handle, out IntPtr routeFeatureClassHandle, out string routeIDFieldName, out IntPtr eventTableHandle, out string eventRouteIDFieldName, out string positionFieldName, out string endPositionFieldName, out bool asMultiPoint, out bool hasOffsetDirectionField, out bool offsetApproxNormal, out bool offsetApproxNormalComplement, out string offsetFieldName, out bool isOffsetPositiveRight);
+				ArcGIS.Core.Internal.Interop.LinearReferencing.LinearReferencing_GetRouteEventSourceProperties(Handle, out IntPtr routeFeatureClassHandle, out string routeIDFieldName, out IntPtr eventTableHandle, out string eventRouteIDFieldName, out string positionFieldName, out string endPositionFieldName, out bool asMultiPoint, out bool hasOffsetDirectionField, out bool offsetApproxNormal, out bool offsetApproxNormalComplement, out string offsetFieldName, out bool isOffsetPositiveRight);
 
 				var routeFeatureClass = new FeatureClass(routeFeatureClassHandle, GetDatastoreInternal());
 				_routeInfo = new RouteInfo(routeFeatureClass, routeIDFieldName);
@@ -264,8 +263,8 @@ namespace ArcGIS.Core.Data.LinearReferencing
 					if (hasOffsetDirectionField)
 					{
 						// A direction field exists, so the angle type is chosen from the normal
-						// flag: Normal if it is set, otherwise Approximation.
-						pointEventSourceOptions = new PointEventSourceOptions(offsetApproxNormal ? AngleType.Normal : AngleType.Approximation);
+						// flag: Normal if it is set, otherwise Tangent.
+						pointEventSourceOptions = new PointEventSourceOptions(offsetApproxNormal ? AngleType.Normal : AngleType.Tangent);
 					}
 					else
 					{
@@ -460,7 +459,7 @@ namespace ArcGIS.Core.Data.LinearReferencing
 		{
 			try
 			{
-				var validationDiagnostics = LinearReferencing_ValidateRouteFeatureClass(_featureClass.Handle, _routeIDFieldName);
+				var validationDiagnostics = ArcGIS.Core.Internal.Interop.LinearReferencing.LinearReferencing_ValidateRouteFeatureClass(_featureClass.Handle, _routeIDFieldName);
 				// The native validator returns null or empty when the input is valid. Any other
 				// text is the failure message.
 				if (!string.IsNullOrEmpty(validationDiagnostics))
@@ -510,7 +509,7 @@ namespace ArcGIS.Core.Data.LinearReferencing
 				var routeFeatureClass = _featureClass.Handle;
 
 				// check that all of the inputs are fine
-				var validationDiagnostics = LinearReferencing_ValidateInputFeatures(isSelection, inputFeatures, isPointEvents);
+				var validationDiagnostics = ArcGIS.Core.Internal.Interop.LinearReferencing.LinearReferencing_ValidateInputFeatures(isSelection, inputFeatures, isPointEvents);
 				if (!string.IsNullOrEmpty(validationDiagnostics))
 				{
 					throw new ArgumentException(validationDiagnostics);
@@ -519,7 +518,7 @@ namespace ArcGIS.Core.Data.LinearReferencing
 				// The native call writes a new event table named eventTableName and returns
 				// nothing. COM failures, including cancellation, are translated into geodatabase
 				// exceptions.
-				LinearReferencing_LocateFeatures(eventTableName, routeIDFieldName, eventRouteIDFieldName, offsetTolerance, isPointEvents, measureField, toMeasureField, keepAllFields, mDomainDirection, isSelection, inputFeatures, routeFeatureClass);
+				ArcGIS.Core.Internal.Interop.LinearReferencing.LinearReferencing_LocateFeatures(eventTableName, routeIDFieldName, eventRouteIDFieldName, offsetTolerance, isPointEvents, measureField, toMeasureField, keepAllFields, mDomainDirection, isSelection, inputFeatures, routeFeatureClass);
 			}
 			catch (COMException comExc)
 			{

@@ -61,9 +61,9 @@ namespace ArcGIS.Core.Data.Topology
       }
       set
       {
-        // Only enum values that fall from Error through ErrorAndException are accepted, so casting
+        // Only enum values that fall from ErrorOnly through ErrorAndException are accepted, so casting
         // an undefined number throws.
-        if (value < ErrorType.Error || value > ErrorType.ErrorAndException)
+        if (value < ErrorType.ErrorOnly || value > ErrorType.ErrorAndException)
         {
           throw new ArgumentOutOfRangeException(nameof(value));
         }

@@ -146,7 +146,7 @@ namespace ArcGIS.Core.Data.Topology
 			ValidateCall();
 			try
 			{
-				using (ArcGIS.Core.Internal.Geometry.PolygonBuilder polygonBuilder = new ArcGIS.Core.Internal.Geometry.PolygonBuilder(ArcGIS.Core.Internal.Interop.Topology.Topology_GetDirtyArea(Handle)))
+				using (ArcGIS.Core.Geometry.PolygonBuilder polygonBuilder = new ArcGIS.Core.Geometry.PolygonBuilder(ArcGIS.Core.Internal.Interop.Topology.Topology_GetDirtyArea(Handle)))
 				{
 					return polygonBuilder.ToGeometry();
 				}
@@ -263,9 +263,9 @@ namespace ArcGIS.Core.Data.Topology
 				// -1 stands for no rule filter. A null rule asks for errors from every rule.
 				int ruleId = (description.TopologyRule != null) ? description.TopologyRule.ID : -1;
 
-				// ErrorAndException sets both flags. ErrorsOnly sets only this one and
+				// ErrorAndException sets both flags. ErrorOnly sets only this one and
 				// ExceptionOnly sets only the next one.
-				bool includeErrors = ((description.ErrorType == ErrorType.ErrorsOnly) || (description.ErrorType == ErrorType.ErrorAndException));
+				bool includeErrors = ((description.ErrorType == ErrorType.ErrorOnly) || (description.ErrorType == ErrorType.ErrorAndException));
 
 				bool includeExceptions = ((description.ErrorType == ErrorType.ExceptionOnly) || (description.ErrorType == ErrorType.ErrorAndException));
 

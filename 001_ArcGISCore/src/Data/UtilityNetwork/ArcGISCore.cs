@@ -816,6 +816,14 @@ namespace ArcGIS.Core.Geometry
 
         GarsCenter = 65,
 
+        // The flags below ask for a coarser reading of a coordinate of one kind; their values
+        // stand for the absent engine's and only need to be bits that the modes above don't use.
+        MGRSOnlyGZD = 256,
+
+        UTMOnlyOneZone = 512,
+
+        OnlyMinutePrecision = 1024,
+
     }
     /// <summary>
     /// Values are neither in declaration order nor bit flags: DDM (5) equals DMS (4) | USNG (1).

@@ -110,8 +110,8 @@ namespace ArcGIS.Core.Data.UtilityNetwork
       _isTerminalConfigurationSupported = assetGroup.NetworkSource.SupportedProperties
         .Any(property => property == NetworkSourceSupportedProperty.Terminals);
       // When the native flag is set, splitting is disallowed. When it is unset, the policy maps to
-      // Allow.
-      _containerSplitPolicy = isContainerSplitPolicySet ? ContainerSplitPolicy.Disallow : ContainerSplitPolicy.Allow;
+      // SplitContent.
+      _containerSplitPolicy = isContainerSplitPolicySet ? ContainerSplitPolicy.DoNotSplitContent : ContainerSplitPolicy.SplitContent;
       // A SimpleConnectivity role overrides the delete semantics read from the native call with
       // None.
       if (_associationRoleType == AssociationRoleType.SimpleConnectivity)

@@ -3,6 +3,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork {
   /// Starts at 1. The three JunctionEdge kinds are 4, 5 and 6.
   /// </summary>
   public enum AssociationType {
+    Undefined = 0,
     JunctionJunctionConnectivity = 1,
     Containment,
     Attachment,

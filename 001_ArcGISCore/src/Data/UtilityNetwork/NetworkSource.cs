@@ -333,7 +333,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		internal NetworkSource Clone()
 		{
-			NetworkSource obj = Interop.CreateWrapperOnHandle<NetworkSource>(Handle, needToAddReference: true);
+			NetworkSource obj = Interop.CreateWrapperOnHandle<NetworkSource>(Handle, addRef: true);
 			obj.Definition = Definition;
 			obj._ID = _ID;
 			obj._name = _name;

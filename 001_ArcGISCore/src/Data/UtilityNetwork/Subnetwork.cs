@@ -289,7 +289,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
         // The order of the checks matters. Invalid is tested before deletion, and deletion is
         // tested before the timestamp comparison.
         if (containsInvalidSubnetworksRecord)
-          return containsCleanSubnetworksRecord ? SubnetworkStates.InvalidAndDeleted : SubnetworkStates.Invalid;
+          return containsCleanSubnetworksRecord ? SubnetworkStates.DirtyAndDeleted : SubnetworkStates.Dirty;
 
         //If all the rows in the subnetworks table for this subnetwork has isDelete flag set, then the subnetwork is deleted and clean.
         if (containsCleanSubnetworksRecord)

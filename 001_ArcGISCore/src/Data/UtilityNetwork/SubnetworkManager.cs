@@ -502,15 +502,15 @@ namespace ArcGIS.Core.Data.UtilityNetwork
         {
           var states = new Dictionary<SubnetworkStates, string>
           {
-            { SubnetworkStates.DirtyAreas, string.Format("({0} = {1} AND {2} = {3})",
+            { SubnetworkStates.Dirty, string.Format("({0} = {1} AND {2} = {3})",
               "ISDIRTY", 1, "ISDELETED", 0) },
             { SubnetworkStates.Clean, string.Format("({0} = {1} AND {2} = {3})",
               "ISDIRTY", 0, "ISDELETED", 0) },
-            { SubnetworkStates.DirtyTopology, string.Format("({0} = {1} AND {2} = {3} AND {4} < {5})",
+            { SubnetworkStates.CleanAndAcknowledged, string.Format("({0} = {1} AND {2} = {3} AND {4} < {5})",
               "ISDIRTY", 0, "ISDELETED", 0, "LASTUPDATESUBNETWORK", "LASTACKEXPORTSUBNETWORK") },
-            { SubnetworkStates.Deleted, string.Format("({0} = {1} AND {2} = {3})",
+            { SubnetworkStates.DirtyAndDeleted, string.Format("({0} = {1} AND {2} = {3})",
               "ISDIRTY", 1, "ISDELETED", 1) },
-            { SubnetworkStates.NotDeleted, string.Format("({0} = {1} AND {2} = {3})",
+            { SubnetworkStates.CleanAndDeleted, string.Format("({0} = {1} AND {2} = {3})",
               "ISDIRTY", 0, "ISDELETED", 1)},
             { SubnetworkStates.InvalidWithErrors, string.Format("({0} = {1})", "ISDIRTY", 2) }
           };

@@ -9,7 +9,6 @@ using ArcGIS.Core.Data.NetworkDiagrams;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Geometry;
-using static ArcGIS.Core.Internal.Interop.UtilityNetwork;
 using ArcGIS.Core.Data.UtilityNetwork.Telecom;
 using Table = ArcGIS.Core.Data.Table;
 
@@ -226,7 +225,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
         bool creationInfoPresent;
         double createdDate;
         double lastSchemaUpdate;
-        UtilityNetwork_GetState(this.Handle, out networkID, out sourceID, out creationInfoPresent, out createdDate, out lastSchemaUpdate);
+        ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetState(this.Handle, out networkID, out sourceID, out creationInfoPresent, out createdDate, out lastSchemaUpdate);
 
         // The native state returns both timestamps as Unix time values. They are converted here to
         // local DateTime values.
@@ -493,7 +492,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
         // can then tell extent validation apart by the count alone.
         IntPtr[] selectionHandles = selections != null ? selections.Select(s => s.Handle).ToArray() : Array.Empty<IntPtr>();
 
-        UtilityNetwork_ValidateNetworkTopology(Handle, geometryHandle, isAsynchronous,
+        ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_ValidateNetworkTopology(Handle, geometryHandle, isAsynchronous,
           areUncommittedEditsIgnored, areTopologyRulesIgnored, selectionHandles, out var timeStamp, out var hasErrors, out var hasExceptions,
           out var hasNetworkExceptions, out var subnetworkNames, out var tierNames, out var domainNamesArray);
 
@@ -755,7 +754,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 							Int16 toFirstUnit = toElement.FirstUnit ?? -1;
 							Int16 toLastUnit = toElement.LastUnit ?? -1;
 
-							UtilityNetwork_AddTelecomAssociation(Handle, association.Type,
+							ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_AddTelecomAssociation(Handle, association.Type,
 								fromElement.NetworkSource.ID, fromElement.GlobalID.ToString("B").ToUpperInvariant(), 1 /*nonNullTerminalID*/, fromFirstUnit, fromLastUnit,
 								toElement.NetworkSource.ID, toElement.GlobalID.ToString("B").ToUpperInvariant(), 1 /*nonNullTerminalID*/, toFirstUnit, toLastUnit,
 								association.IsContainmentVisible, association.PercentAlong);
@@ -766,7 +765,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 							// A junction end passes its actual terminal ID.
 							var toTerminal = association.ToElement.NetworkSource.Type == SourceType.Edge ? 1 : association.ToElement.TerminalID;
 
-							UtilityNetwork_AddConnectivityAssociation(Handle, association.Type,
+							ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_AddConnectivityAssociation(Handle, association.Type,
 							association.FromElement.NetworkSource.ID, association.FromElement.GlobalID, association.FromElement.TerminalID,
 							association.ToElement.NetworkSource.ID, association.ToElement.GlobalID, toTerminal, association.PercentAlong);
 						}
@@ -787,14 +786,14 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 							Int16 toFirstUnit = toElement.FirstUnit ?? -1;
 							Int16 toLastUnit = toElement.LastUnit ?? -1;
 
-							UtilityNetwork_AddTelecomAssociation(Handle, association.Type,
+							ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_AddTelecomAssociation(Handle, association.Type,
 								fromElement.NetworkSource.ID, fromElement.GlobalID.ToString("B").ToUpperInvariant(), 1 /*nonNullTerminalID*/, fromFirstUnit, fromLastUnit,
 								toElement.NetworkSource.ID, toElement.GlobalID.ToString("B").ToUpperInvariant(), 1 /*nonNullTerminalID*/, toFirstUnit, toLastUnit,
 								association.IsContainmentVisible, association.PercentAlong);
 						}
 						else
 						{
-							UtilityNetwork_AddContainmentAssociation(Handle,
+							ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_AddContainmentAssociation(Handle,
 							association.FromElement.NetworkSource.ID, association.FromElement.GlobalID,
 							association.ToElement.NetworkSource.ID, association.ToElement.GlobalID, association.IsContainmentVisible);
 						}
@@ -804,7 +803,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 					// Attachment has no telecom variant, so telecom elements take the same path as
 					// any other element.
 					case AssociationType.Attachment:
-						UtilityNetwork_AddStructuralAttachmentAssociation(Handle,
+						ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_AddStructuralAttachmentAssociation(Handle,
 							association.FromElement.NetworkSource.ID, association.FromElement.GlobalID,
 							association.ToElement.NetworkSource.ID, association.ToElement.GlobalID);
 						break;
@@ -879,13 +878,13 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 							Int16 toFirstUnit = toElement.FirstUnit ?? -1;
 							Int16 toLastUnit = toElement.LastUnit ?? -1;
 
-							UtilityNetwork_DeleteTelecomAssociation(Handle, association.Type,
+							ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_DeleteTelecomAssociation(Handle, association.Type,
 								fromElement.NetworkSource.ID, fromElement.GlobalID, fromElement.TerminalID, fromFirstUnit, fromLastUnit,
 								toElement.NetworkSource.ID, toElement.GlobalID, toElement.TerminalID, toFirstUnit, toLastUnit);
 						}
 						else
 						{
-							UtilityNetwork_DeleteConnectivityAssociation(Handle, association.Type,
+							ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_DeleteConnectivityAssociation(Handle, association.Type,
 								association.FromElement.NetworkSource.ID, association.FromElement.GlobalID, association.FromElement.TerminalID,
 								association.ToElement.NetworkSource.ID, association.ToElement.GlobalID, association.ToElement.TerminalID);
 						}
@@ -903,7 +902,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 							Int16 toFirstUnit = toElement.FirstUnit ?? -1;
 							Int16 toLastUnit = toElement.LastUnit ?? -1;
 
-							UtilityNetwork_DeleteTelecomAssociation(Handle, association.Type,
+							ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_DeleteTelecomAssociation(Handle, association.Type,
 								fromElement.NetworkSource.ID, fromElement.GlobalID, fromElement.TerminalID, fromFirstUnit, fromLastUnit,
 								toElement.NetworkSource.ID, toElement.GlobalID, toElement.TerminalID, toFirstUnit, toLastUnit);
 						}
@@ -912,14 +911,14 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 							// The containment delete takes the contained global IDs as an array of
 							// upper-case braced strings. Here that array always holds exactly one
 							// ID.
-							UtilityNetwork_DeleteContainmentAssociation(Handle,
+							ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_DeleteContainmentAssociation(Handle,
 							association.FromElement.NetworkSource.ID, association.FromElement.GlobalID,
 							association.ToElement.NetworkSource.ID, new string[] { association.ToElement.GlobalID.ToString("B").ToUpper() });
 						}
 						break;
 
 					case AssociationType.Attachment:
-						UtilityNetwork_DeleteStructuralAttachmentAssociation(Handle,
+						ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_DeleteStructuralAttachmentAssociation(Handle,
 							association.FromElement.NetworkSource.ID, association.FromElement.GlobalID,
 							association.ToElement.NetworkSource.ID, association.ToElement.GlobalID);
 						break;
@@ -972,7 +971,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			ValidateCall();
 			try
 			{
-				var nativeHandle = UtilityNetwork_GetNetworkTopology(Handle);
+				var nativeHandle = ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetNetworkTopology(Handle);
 				return new UtilityNetworkTopology(nativeHandle, this);
 			}
 			catch(COMException exc)
@@ -993,7 +992,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
       ValidateCall();
       try
       {
-        var nativeHandle = UtilityNetwork_GetDiagramDataset(Handle);
+        var nativeHandle = ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetDiagramDataset(Handle);
         return new DiagramManager(nativeHandle);
       }
       catch(COMException exc)
@@ -1072,7 +1071,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
         // Global IDs go to the native call in the braced "B" form, for example
         // "{xxxxxxxx-xxxx-...}". The association type is passed as its integer value, and
         // Undefined means all types.
-        UtilityNetwork_GetAssociations(Handle, element.NetworkSource.ID, element.GlobalID.ToString("B"), terminalId, (int)associationType,
+        ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetAssociations(Handle, element.NetworkSource.ID, element.GlobalID.ToString("B"), terminalId, (int)associationType,
           out var objectIDsArray, out var globalIDsArray, out var associationTypesArray, out var isContentVisiblesArray,
           out var percentAlongsArray, out var fromNetworkSourceIdsArray, out var fromGlobalIDsArray, out var fromTerminalIDsArray,
           out var fromFirstUnitsArray, out var fromLastUnitsArray, out var fromIsTelecomElementsArray,
@@ -1403,7 +1402,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
           geometryHandle = geometryAsCoreObjectsBase.Handle;
         }
 
-        UtilityNetwork_GetAssociationFeatures(Handle, extent.Handle, retrievedAssociationTypes.Item1, retrievedAssociationTypes.Item2, retrievedAssociationTypes.Item3,
+        ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetAssociationFeatures(Handle, extent.Handle, retrievedAssociationTypes.Item1, retrievedAssociationTypes.Item2, retrievedAssociationTypes.Item3,
           geometryHandle, out var associationTypes, out var geometryHandles, out var associationObjectIDs, out var associationGlobalIDs,
           out var fromNetworkSourceIDs, out var fromGlobalIDs, out var fromTerminalIDs, out var toNetworkSourceIDs, out var toGlobalIDs, out var toTerminalIDs);
 
@@ -1718,7 +1717,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 
       try
       {
-        UtilityNetwork_TraverseAssociations(Handle, networkSourceIDs, globalIDs, terminalIDs,
+        ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_TraverseAssociations(Handle, networkSourceIDs, globalIDs, terminalIDs,
         traverseAssociationsDescription.TraversalDirection, traverseAssociationsDescription.MaximumDepth,
         out var associationTypes, out var associationObjectIDs, out var associationGlobalIDs,
         out var fromNetworkSourceIDs, out var fromGlobalIDs, out var fromTerminalIDs, out var fromFirstUnits, out var fromLastUnits,
@@ -2017,7 +2016,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
       ValidateCall();
       try
       {
-        var nativeHandle = UtilityNetwork_GetTraceManager(Handle);
+        var nativeHandle = ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetTraceManager(Handle);
         return new TraceManager(nativeHandle, this);
       }
       catch(COMException exc)
@@ -2038,7 +2037,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
       ValidateCall();
       try
       {
-        var nativeHandle = UtilityNetwork_GetSubnetworkManager(Handle);
+        var nativeHandle = ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetSubnetworkManager(Handle);
         return new SubnetworkManager(nativeHandle, this);
       }
       catch(COMException exc)
@@ -2069,32 +2068,32 @@ namespace ArcGIS.Core.Data.UtilityNetwork
         // Associations and Subnetworks are plain tables. The caller owns each new wrapper.
         if(systemTableType == SystemTableType.DirtyAreas)
         {
-          return new FeatureClass(UtilityNetwork_GetDirtyAreaTable(Handle), this.Geodatabase, null);
+          return new FeatureClass(ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetDirtyAreaTable(Handle), this.Geodatabase, null);
         }
 
         if(systemTableType == SystemTableType.Associations)
         {
-          return new Table(UtilityNetwork_GetAssociationsTable(Handle), this.Geodatabase, null);
+          return new Table(ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetAssociationsTable(Handle), this.Geodatabase, null);
         }
 
         if(systemTableType == SystemTableType.Subnetworks)
         {
-          return new Table(UtilityNetwork_GetSubnetworksTable(Handle), this.Geodatabase, null);
+          return new Table(ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetSubnetworksTable(Handle), this.Geodatabase, null);
         }
 
         if(systemTableType == SystemTableType.PointErrors)
         {
-          return new FeatureClass(UtilityNetwork_GetPointErrorsTable(Handle), this.Geodatabase, null);
+          return new FeatureClass(ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetPointErrorsTable(Handle), this.Geodatabase, null);
         }
 
         if(systemTableType == SystemTableType.LineErrors)
         {
-          return new FeatureClass(UtilityNetwork_GetLineErrorsTable(Handle), this.Geodatabase, null);
+          return new FeatureClass(ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetLineErrorsTable(Handle), this.Geodatabase, null);
         }
 
         if(systemTableType == SystemTableType.PolygonErrors)
         {
-          return new FeatureClass(UtilityNetwork_GetPolygonErrorsTable(Handle), this.Geodatabase, null);
+          return new FeatureClass(ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetPolygonErrorsTable(Handle), this.Geodatabase, null);
         }
 
         throw new NotSupportedException($"The specified system table type '{systemTableType}' is not supported.");
@@ -2161,7 +2160,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
     {
       try
       {
-        UtilityNetwork_EnableNetworkTopology(Handle);
+        ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_EnableNetworkTopology(Handle);
       }
       catch(COMException exc)
       {
@@ -2174,7 +2173,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
     {
       try
       {
-        UtilityNetwork_DisableNetworkTopology(Handle);
+        ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_DisableNetworkTopology(Handle);
       }
       catch(COMException exc)
       {
@@ -2291,7 +2290,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
       {
         // The schema version is passed along so the capabilities object can tell which
         // capabilities apply to this network.
-        return new UtilityNetworkServerCapabilities(UtilityNetwork_GetSupportedServerCapabilities(Handle), CurrentSchemaVersion);
+        return new UtilityNetworkServerCapabilities(ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetSupportedServerCapabilities(Handle), CurrentSchemaVersion);
       }
       catch(COMException exc)
       {
@@ -2342,7 +2341,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
       try
       {
         // The circuit manager is looked up by the domain network name.
-        var nativeHandle = UtilityNetwork_GetCircuitManager(Handle, telecomDomainNetwork.Name);
+        var nativeHandle = ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetCircuitManager(Handle, telecomDomainNetwork.Name);
         return new CircuitManager(nativeHandle, this, telecomDomainNetwork);
       }
       catch(COMException exc)
@@ -2368,7 +2367,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 
       try
       {
-        var nativeHandle = UtilityNetwork_GetUnitIdentifierManager(Handle);
+        var nativeHandle = ArcGIS.Core.Internal.Interop.UtilityNetwork.UtilityNetwork_GetUnitIdentifierManager(Handle);
         return new UnitIdentifierManager(nativeHandle, this);
       }
       catch(COMException exc)

@@ -532,9 +532,8 @@ public sealed class NetworkAttribute : CoreObjectsBase
   {
     get
     {
-      // Looked up on every read; suppressExceptions is false here, so a missing attribute may
-      // surface as an exception rather than null.
-      return Definition.GetNetworkAttributeInternal(_networkAttributeToSubstitute, suppressExceptions: false);
+      // Looked up on every read; a name with no attribute gives null.
+      return Definition.GetNetworkAttributeInternal(_networkAttributeToSubstitute);
     }
   }
 
@@ -645,9 +644,9 @@ public sealed class NetworkAttribute : CoreObjectsBase
   [EditorBrowsable(EditorBrowsableState.Never)]
   internal NetworkAttribute Clone()
   {
-    // The native side is deep copied, but the managed fields below are copied by reference, so the
-    // clone shares the assignment list and lookup table with this instance.
-    NetworkAttribute networkAttribute = Interop.CreateWrapperOnHandle<NetworkAttribute>(Handle, makeDeepCopy: true);
+    // The clone takes its own reference on the native object, and the managed fields below are
+    // copied by reference, so it shares the assignment list and lookup table with this instance.
+    NetworkAttribute networkAttribute = Interop.CreateWrapperOnHandle<NetworkAttribute>(Handle, addRef: true);
 
     networkAttribute.Definition = Definition;
 

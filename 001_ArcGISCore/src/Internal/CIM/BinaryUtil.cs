@@ -1418,6 +1418,16 @@ namespace ArcGIS.Core.Internal.CIM
       unit.SaveToStream(cimStream.NativeStream);
     }
 
+    /// <summary>
+    /// Writes a coordinate system held in its CIM XML form as the spatial reference it describes.
+    /// </summary>
+    internal static void WriteSpatialReference(this CoordinateSystem coordinateSystem, BinaryWriter writer)
+    {
+      WriteSpatialReference(string.IsNullOrEmpty(coordinateSystem?.Xml)
+                              ? null
+                              : ArcGIS.Core.Geometry.SpatialReferenceBuilder.FromXml(coordinateSystem.Xml), writer);
+    }
+
     internal static void WriteSpatialReference(this ArcGIS.Core.Geometry.SpatialReference spatialRef, BinaryWriter writer)
     {
       if (spatialRef == null)

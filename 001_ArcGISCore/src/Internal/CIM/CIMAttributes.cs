@@ -20,7 +20,7 @@ namespace ArcGIS.Core.Internal.CIM
   }
 
   /// <summary>Marks a member as a property of the CIM schema.</summary>
-  [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Class, AllowMultiple = false)]
+  [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Method, AllowMultiple = false)]
   public sealed class CIMPropertyAttribute : Attribute
   {
     public CIMPropertyAttribute() : this(true, true) { }

@@ -112,7 +112,7 @@ namespace ArcGIS.Core.Internal.CIM
 				RaisePropertyChanged(_xml_element_FixedLevel);
 			}
 		}
-		private esriFeatureBinType _binType = esriFeatureBinType.esriFeatureBinTypeGeohex;
+		private esriFeatureBinType _binType = esriFeatureBinType.esriFeatureBinTypeGeohexFlat;
 		public esriFeatureBinType BinType
 		{
 			get { return _binType; }

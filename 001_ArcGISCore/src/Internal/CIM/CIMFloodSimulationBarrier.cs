@@ -143,7 +143,7 @@ namespace ArcGIS.Core.Internal.CIM
 		/// Convert this instance to JSON
 		/// </summary>
 		/// <returns></returns>
-		public override string ToJson(JsonSerializationSettings settings = null) => this.ToJson<CIMFloodSimulationBarrier>(settings);
+		public override string ToJson(JsonSerializationSettings settings = null) => ArcGIS.Core.CIM.JsonUtils.ToJson(this, settings);
 
 		/// <summary>
 		/// Make a deep clone of this instance.

@@ -183,7 +183,7 @@ namespace ArcGIS.Core.Internal.CIM
 		/// Convert this instance to JSON
 		/// </summary>
 		/// <returns></returns>
-		public override string ToJson(JsonSerializationSettings settings = null) => this.ToJson<CIMFloodSimulationCulvert>(settings);
+		public override string ToJson(JsonSerializationSettings settings = null) => ArcGIS.Core.CIM.JsonUtils.ToJson(this, settings);
 
 		/// <summary>
 		/// Make a deep clone of this instance.

@@ -1,3 +1,4 @@
+using ArcGIS.Core.CIM;
 namespace ArcGIS.Core.Internal.CIM
 {
 	/// <summary>Rate raster for flooding summarized at specified time interval. Typically, this raster is managed internally in Pro, or created as the result of specific geoennabling operations. There is normally no need to for externally defined clients to construct or access this object.</summary>

@@ -187,7 +187,7 @@ namespace ArcGIS.Core.Internal.CIM
 
     public CIMFloodSimulationStorage Clone()
     {
-      return this.ProJsonClone<CIMFloodSimulationStorage>();
+      return ProJsonUtils.Clone<CIMFloodSimulationStorage>(this);
     }
     #endregion
 

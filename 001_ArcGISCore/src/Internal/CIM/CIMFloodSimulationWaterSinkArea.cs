@@ -1,3 +1,4 @@
+using ArcGIS.Core.CIM;
 using ArcGIS.Shared.Internal.CIM;
 
 namespace ArcGIS.Core.Internal.CIM

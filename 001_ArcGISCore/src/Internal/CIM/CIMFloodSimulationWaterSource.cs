@@ -95,7 +95,7 @@ namespace ArcGIS.Core.Internal.CIM
 
     public CIMFloodSimulationWaterSource Clone()
     {
-      return this.ProJsonClone<CIMFloodSimulationWaterSource>();
+      return ProJsonUtils.Clone<CIMFloodSimulationWaterSource>(this);
     }
     #endregion
 

@@ -95,7 +95,7 @@ namespace ArcGIS.Core.Internal.CIM
 
     public CIMFloodSimulationWaterSourceArea Clone()
     {
-      return this.ProJsonClone<CIMFloodSimulationWaterSourceArea>();
+      return ProJsonUtils.Clone<CIMFloodSimulationWaterSourceArea>(this);
     }
     #endregion
 

@@ -266,7 +266,7 @@ namespace ArcGIS.Core.Internal.CIM
       jObject.AddValueProperty(_json_property_isRestricted, _isRestricted, (bool?)false, settings);
       jObject.AddSimpleArrayProperty(_json_property_shapeVertices, _shapeVertices);
       jObject.AddSimpleArrayProperty(_json_property_textures, _textures);
-      jObject.AddValueProperty(_json_property_thumbnail, _thumbnail, skipDefault:true);
+      jObject.AddValueProperty(_json_property_thumbnail, _thumbnail, skipNullOrEmptyValue: true);
     }
 
     /// <summary>

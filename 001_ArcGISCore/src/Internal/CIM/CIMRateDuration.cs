@@ -115,7 +115,7 @@ namespace ArcGIS.Core.Internal.CIM
 
     public CIMRateDuration Clone()
     {
-      return this.ProJsonClone<CIMRateDuration>();
+      return ProJsonUtils.Clone<CIMRateDuration>(this);
     }
     #endregion
 

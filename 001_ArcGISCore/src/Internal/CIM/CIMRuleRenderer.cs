@@ -164,7 +164,7 @@ namespace ArcGIS.Core.Internal.CIM
 
 		private double _minScale;
 		private double _maxScale;
-		private QueryFilter _filter;
+		private ArcGIS.Core.Data.QueryFilter _filter;
 		private CIMSymbolReference _symbol;
 		private string _label;
 		private string _description;
@@ -181,7 +181,7 @@ namespace ArcGIS.Core.Internal.CIM
 			set { _maxScale = value; RaisePropertyChanged(_xml_element_MaxScale); }
 		}
 
-		public QueryFilter Filter
+		public ArcGIS.Core.Data.QueryFilter Filter
 		{
 			get => _filter;
 			set { _filter = value; RaisePropertyChanged(_xml_element_Filter); }
@@ -229,7 +229,7 @@ namespace ArcGIS.Core.Internal.CIM
 			}
 			if (reader.Name == _xml_element_Filter)
 			{
-				_filter = reader.ReadExternalElement<QueryFilter>();
+				_filter = reader.ReadExternalElement<ArcGIS.Core.Data.QueryFilter>();
 				return true;
 			}
 			if (reader.Name == _xml_element_Symbol)

@@ -129,3 +129,86 @@ namespace ArcGIS.Core.Internal.CIM
   {
   }
 }
+
+namespace ArcGIS.Core.Internal.CIM
+{
+  /// <summary>
+  /// The CIM XML form of a geographic transformation: its well-known ID or text and direction.
+  /// </summary>
+  public class GeoTransformation : ArcGIS.Core.CIM.CIMObject
+  {
+    /// <summary>The well-known ID of the transformation; 0 when it is given by its text.</summary>
+    public int WKID { get; set; }
+
+    /// <summary>The well-known text of the transformation.</summary>
+    public string WKT { get; set; }
+
+    /// <summary>Whether the transformation runs forward.</summary>
+    public bool Forward { get; set; } = true;
+
+    protected override bool ReadXmlElement(XmlReader reader)
+    {
+      switch (reader.Name)
+      {
+        case "WKID": WKID = reader.ReadElementContentAsInt(); return true;
+        case "WKT": WKT = reader.ReadElementContentAsString(); return true;
+        case "Forward": Forward = reader.ReadElementContentAsBoolean(); return true;
+      }
+      return false;
+    }
+
+    protected override void WriteXmlElements(XmlWriter writer)
+    {
+      if (WKID > 0)
+        writer.WriteElementString("WKID", WKID.ToString(System.Globalization.CultureInfo.InvariantCulture));
+      if (!string.IsNullOrEmpty(WKT))
+        writer.WriteElementString("WKT", WKT);
+      writer.WriteElementString("Forward", Forward ? "true" : "false");
+    }
+
+    /// <summary>The transformation of the geometry library that this form describes.</summary>
+    internal virtual ArcGIS.Core.Geometry.DatumTransformation ToDatumTransformation()
+    {
+      return WKID > 0
+               ? ArcGIS.Core.Geometry.GeographicTransformation.Create(WKID, Forward)
+               : ArcGIS.Core.Geometry.GeographicTransformation.Create(WKT, Forward);
+    }
+  }
+
+  /// <summary>
+  /// The CIM XML form of a composite geographic transformation: its steps in order.
+  /// </summary>
+  public sealed class CompositeGeoTransformation : GeoTransformation
+  {
+    /// <summary>The steps of the transformation.</summary>
+    public TransformationItem[] Transformations { get; set; }
+
+    protected override bool ReadXmlElement(XmlReader reader)
+    {
+      if (reader.Name != "Transformations")
+        return base.ReadXmlElement(reader);
+      Transformations = ArcGIS.Core.CIM.XmlReaderExtensions.ReadCIMArrayElement<TransformationItem>(reader);
+      return true;
+    }
+
+    protected override void WriteXmlElements(XmlWriter writer)
+    {
+      ArcGIS.Core.CIM.XmlWriterExtensions.WriteArrayElement(writer, "Transformations", Transformations);
+    }
+
+    internal override ArcGIS.Core.Geometry.DatumTransformation ToDatumTransformation()
+    {
+      var steps = new System.Collections.Generic.List<ArcGIS.Core.Geometry.GeographicTransformation>();
+      foreach (var item in Transformations ?? new TransformationItem[0])
+        steps.Add((ArcGIS.Core.Geometry.GeographicTransformation)item.ToDatumTransformation());
+      return ArcGIS.Core.Geometry.CompositeGeographicTransformation.Create(steps);
+    }
+  }
+
+  /// <summary>
+  /// One step of a composite transformation in its CIM XML form.
+  /// </summary>
+  public sealed class TransformationItem : GeoTransformation
+  {
+  }
+}

@@ -23,6 +23,9 @@ namespace ArcGIS.Core.Internal.Data
     protected override Guid GetCLSID() => PlaceholderGuid.For("ArcGIS.Core.Internal.Data.InternalQueryFilter");
 
     [EditorBrowsable(EditorBrowsableState.Never)]
+    /// <summary>The query filter this native filter was made from; null when made empty.</summary>
+    internal QueryFilter QueryFilter { get; }
+
     internal InternalQueryFilter(string shapeFieldName = null)
     {
       _shapeFieldName = shapeFieldName;
@@ -32,6 +35,7 @@ namespace ArcGIS.Core.Internal.Data
     [EditorBrowsable(EditorBrowsableState.Never)]
     public InternalQueryFilter(QueryFilter queryFilter, string shapeFieldName) : this(shapeFieldName)
     {
+      QueryFilter = queryFilter;
       if (queryFilter == null)
         return;
       try

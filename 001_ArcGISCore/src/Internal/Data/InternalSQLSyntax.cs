@@ -170,7 +170,7 @@ namespace ArcGIS.Core.Internal.Data
 		internal string GetSpecialCharacter(SQLSpecialCharacter sqlSpecialCharacter)
 		{
 			ValidateCall();
-			if (sqlSpecialCharacter < SQLSpecialCharacter.DatabaseSeparator || sqlSpecialCharacter > SQLSpecialCharacter.Separator)
+			if (sqlSpecialCharacter < SQLSpecialCharacter.WildcardManyMatch || sqlSpecialCharacter > SQLSpecialCharacter.EscapeKeySuffix)
 			{
 				throw new ArgumentOutOfRangeException("sqlSpecialCharacter");
 			}
@@ -258,7 +258,7 @@ namespace ArcGIS.Core.Internal.Data
 		internal bool GetProperty(SQLProperty sqlProperty)
 		{
 			ValidateCall();
-			if (sqlProperty < SQLProperty.DescribeTableByQueryOnly || sqlProperty > SQLProperty.IsSQLCorrelationNameRequired)
+			if (sqlProperty < SQLProperty.DoesCurrentDateRequireParentheses || sqlProperty > SQLProperty.IsStringComparisonCaseSensitive)
 			{
 				throw new ArgumentOutOfRangeException("sqlProperty");
 			}
@@ -268,10 +268,11 @@ namespace ArcGIS.Core.Internal.Data
 			}
 			catch (ArgumentException)
 			{
-				// An ArgumentException for a property strictly between EscapeCharacterRequired and
-				// NoORFunctions is reported as out of range. For any other property the original
+				// An ArgumentException for a property strictly between DoesCorrelationNameAllowAsKeyword
+				// and IsIdentifierCaseSensitive (the values the enumeration skips) is reported as out
+				// of range. For any other property the original
 				// exception is rethrown.
-				if (sqlProperty > SQLProperty.EscapeCharacterRequired && sqlProperty < SQLProperty.NoORFunctions)
+				if (sqlProperty > SQLProperty.DoesCorrelationNameAllowAsKeyword && sqlProperty < SQLProperty.IsIdentifierCaseSensitive)
 				{
 					throw new ArgumentOutOfRangeException("sqlProperty");
 				}
@@ -290,7 +291,7 @@ namespace ArcGIS.Core.Internal.Data
 		internal IReadOnlyList<string> GetSupportedStrings(SQLStringType sqlStringType)
 		{
 			ValidateCall();
-			if (sqlStringType < SQLStringType.EscapeCharacter1 || sqlStringType > SQLStringType.NationalStringPrefix)
+			if (sqlStringType < SQLStringType.InvalidCharacters || sqlStringType > SQLStringType.NationalStringPrefix)
 			{
 				throw new ArgumentOutOfRangeException("sqlStringType");
 			}
@@ -389,7 +390,7 @@ namespace ArcGIS.Core.Internal.Data
 		internal string Format(object dateTime, SQLDateTimeType dateTimeType)
 		{
 			ValidateCall();
-			if (dateTimeType < SQLDateTimeType.Date || dateTimeType > SQLDateTimeType.TimeStamp)
+			if (dateTimeType < SQLDateTimeType.Date || dateTimeType > SQLDateTimeType.Timestamp)
 			{
 				throw new ArgumentOutOfRangeException("dateTimeType");
 			}

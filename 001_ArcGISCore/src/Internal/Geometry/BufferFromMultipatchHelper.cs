@@ -34,7 +34,7 @@ namespace ArcGIS.Core.Internal.Geometry
 		/// </summary>
 		internal BufferFromMultipatchHelper(MultipatchBuilderEx builder)
 		{
-			var fixedBuilder = new MultipatchBuilderEx(null);
+			var fixedBuilder = new MultipatchBuilderEx((SpatialReference)null);
 
 			fixedBuilder.SpatialReference = builder.SpatialReference;
 			fixedBuilder.HasM = builder.HasM;

@@ -901,15 +901,15 @@ namespace ArcGIS.Core.Internal.Geometry
                 break;
               case MaterialType.materialEdgeWidth:
                 int edgeWidth = ByteBuffer.ReadByte(buffer, offset++);
-                currentMaterial.EdgeWidth = edgeWidth;
+                currentMaterial.EdgeWidth = (byte)edgeWidth;
                 break;
               case MaterialType.materialShininess:
                 int shininess = ByteBuffer.ReadByte(buffer, offset++);
-                currentMaterial.Shininess = shininess;
+                currentMaterial.Shininess = (byte)shininess;
                 break;
               case MaterialType.materialTransparency:
                 int transPercent = ByteBuffer.ReadByte(buffer, offset++);
-                currentMaterial.TransparencyPercent = transPercent;
+                currentMaterial.TransparencyPercent = (byte)transPercent;
                 break;
               case MaterialType.materialTextureMap:
                 byte numBytesPerPixel = ByteBuffer.ReadByte(buffer, offset);

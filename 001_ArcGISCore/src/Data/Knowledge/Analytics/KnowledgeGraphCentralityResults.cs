@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.Knowledge.Analytics;
 
 namespace ArcGIS.Core.Data.Knowledge.Analytics
 {

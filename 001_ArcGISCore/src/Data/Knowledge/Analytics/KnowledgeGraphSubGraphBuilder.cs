@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Core.CIM;
 namespace ArcGIS.Core.Data.Knowledge.Analytics;
 

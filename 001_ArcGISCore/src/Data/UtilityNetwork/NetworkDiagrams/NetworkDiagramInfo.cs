@@ -4,7 +4,7 @@ using System.ComponentModel;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Geometry;
 
-namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
+namespace ArcGIS.Core.Data.NetworkDiagrams
 {
   /// <summary>
   /// Represents metadata associated with a specific <see cref="NetworkDiagram"/>.

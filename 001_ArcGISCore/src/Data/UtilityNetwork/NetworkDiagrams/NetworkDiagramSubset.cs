@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
+namespace ArcGIS.Core.Data.NetworkDiagrams
 {
   /// <summary>
   /// Represents a diagram subset. One or more of its properties must be assigned non-null and non-empty values 

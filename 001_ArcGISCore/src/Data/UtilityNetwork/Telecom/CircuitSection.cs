@@ -197,7 +197,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
 		public CircuitLocation GetStartLocation()
 		{
 			ValidateCall();
-			return TelecomUtil.GetCircuitLocation(Handle, _utilityNetwork, isCircuit: false, isStart: true);
+			return TelecomUtil.GetCircuitLocation(Handle, _utilityNetwork, isCircuit: false, isStartLocation: true);
 		}
 
 		/// <summary>
@@ -213,7 +213,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
 		public void SetStartLocation(CircuitLocation startLocation)
 		{
 			// The handle is used without a ValidateCall here, unlike the getter.
-			TelecomUtil.SetCircuitLocation(Handle, startLocation, isCircuit: false, isStart: true);
+			TelecomUtil.SetCircuitLocation(Handle, startLocation, isCircuit: false, isStartLocation: true);
 		}
 
 		/// <summary>
@@ -229,7 +229,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
 		public CircuitLocation GetStopLocation()
 		{
 			ValidateCall();
-			return TelecomUtil.GetCircuitLocation(Handle, _utilityNetwork, isCircuit: false, isStart: false);
+			return TelecomUtil.GetCircuitLocation(Handle, _utilityNetwork, isCircuit: false, isStartLocation: false);
 		}
 
 		/// <summary>
@@ -244,7 +244,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
 		/// <since>1.7</since>
 		public void SetStopLocation(CircuitLocation stopLocation)
 		{
-			TelecomUtil.SetCircuitLocation(Handle, stopLocation, isCircuit: false, isStart: false);
+			TelecomUtil.SetCircuitLocation(Handle, stopLocation, isCircuit: false, isStartLocation: false);
 		}
 
 		/// <summary>

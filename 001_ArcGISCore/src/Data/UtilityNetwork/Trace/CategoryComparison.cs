@@ -79,7 +79,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 			// The category operator is mapped onto the general Operator, so category conditions
 			// share the same internal condition type as attribute comparisons.
 			var op = (_operator == CategoryOperator.IsEqual) ?
-				global::ArcGIS.Core.Data.UtilityNetwork.Trace.Operator.IsEqual : global::ArcGIS.Core.Data.UtilityNetwork.Trace.Operator.IsNotEqual;
+				global::ArcGIS.Core.Data.UtilityNetwork.Trace.Operator.Equal : global::ArcGIS.Core.Data.UtilityNetwork.Trace.Operator.NotEqual;
 
 			// The condition is always a literal comparison (isValue true) against the trimmed
 			// category.

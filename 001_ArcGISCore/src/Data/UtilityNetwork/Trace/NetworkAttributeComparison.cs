@@ -36,8 +36,8 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 			// check, so conversion errors are raised first.
 			object convertedValue = UtilityNetworkUtil.ConvertValueToCorrectType(networkAttribute, value);
 
-			// Only operators from IsEqual through IsNull in enum order are accepted.
-			if (comparisonOperator < Operator.IsEqual || comparisonOperator > Operator.IsNull)
+			// Only operators from Equal through DoesNotIncludeAny in enum order are accepted.
+			if (comparisonOperator < Operator.Equal || comparisonOperator > Operator.DoesNotIncludeAny)
 				throw new ArgumentOutOfRangeException("comparisonOperator");
 
 			_networkAttribute = networkAttribute;
@@ -57,7 +57,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 			GeodatabaseUtil.ThrowIfArgumentIsNull(networkAttribute, "networkAttribute");
 			GeodatabaseUtil.ThrowIfArgumentIsNull(otherNetworkAttribute, "otherNetworkAttribute");
 
-			if (comparisonOperator < Operator.IsEqual || comparisonOperator > Operator.IsNull)
+			if (comparisonOperator < Operator.Equal || comparisonOperator > Operator.DoesNotIncludeAny)
 				throw new ArgumentOutOfRangeException("comparisonOperator");
 
 			_networkAttribute = networkAttribute;

@@ -15,7 +15,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 		/// a null helper throws here.
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		internal OrderedTracePath(PathHelper pathHelper, Element startLocation, Element stopLocation, IReadOnlyList<PathConnectivity> pathConnectivities)
+		internal OrderedTracePath(ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.PathHelper pathHelper, Element startLocation, Element stopLocation, IReadOnlyList<PathConnectivity> pathConnectivities)
 			: base(pathHelper, startLocation, stopLocation, pathConnectivities)
 		{
 			ID = pathHelper.ID;

@@ -1634,9 +1634,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
                            ? Interop.CreateGeometryWrapperOnHandle(geometryHandle, false)
                            : null;
 
-          var edgeHelpers = new List<EdgeElementHelper>();
+          var edgeHelpers = new List<ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.EdgeElementHelper>();
 
-          var junctionHelpers = new List<JunctionElementHelper>();
+          var junctionHelpers = new List<ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.JunctionElementHelper>();
 
           foreach (var edgeOrJunctionString in
                    serializedPathConnectivityArray[i].Split(new[] { ';' }))
@@ -1697,11 +1697,11 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 
             // The edge and junction helpers are always added as a pair, even when a source ID is
             // zero or negative, so index i in both lists describes the same step of the path.
-            edgeHelpers.Add(new EdgeElementHelper(
+            edgeHelpers.Add(new ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.EdgeElementHelper(
                               sourceID, new Guid(sourceIDString), percentAlong,
                               positionFrom, firstUnit, lastUnit));
 
-            junctionHelpers.Add(new JunctionElementHelper(
+            junctionHelpers.Add(new ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.JunctionElementHelper(
                                   either, new Guid(eitherSourceIDString), terminalID, jFirstUnit,
                                   jLastUnit));
           }
@@ -2129,9 +2129,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
                        ? Interop.CreateGeometryWrapperOnHandle(geometryHandle, false)
                        : null;
 
-      var edgeHelpers = new List<EdgeElementHelper>();
+      var edgeHelpers = new List<ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.EdgeElementHelper>();
 
-      var junctionHelpers = new List<JunctionElementHelper>();
+      var junctionHelpers = new List<ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.JunctionElementHelper>();
 
       // An empty or null connectivity string gives a path with only start and stop and no
       // intermediate steps.
@@ -2187,11 +2187,11 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
             }
           }
 
-          edgeHelpers.Add(new EdgeElementHelper(
+          edgeHelpers.Add(new ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.EdgeElementHelper(
                             sourceID, new Guid(sourceIDString), percentAlong,
                             positionFrom, firstUnit, lastUnit));
 
-          junctionHelpers.Add(new JunctionElementHelper(
+          junctionHelpers.Add(new ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.JunctionElementHelper(
                                 either, new Guid(eitherSourceIDString), terminalID, jFirstUnit,
                                 jLastUnit));
         }

@@ -476,9 +476,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
 			else
 			{
 				// Any condition that is not a network attribute is treated as a category. Only
-				// Equal maps to IsEqual; every other operator becomes DoesNotHave. The value must
+				// Equal maps to IsEqual; every other operator becomes IsNotEqual. The value must
 				// not be null, because ToString is called on it.
-				expressionToAdd = new CategoryComparison(op == Operator.Equal ? CategoryOperator.IsEqual : CategoryOperator.DoesNotHave, value.ToString());
+				expressionToAdd = new CategoryComparison(op == Operator.Equal ? CategoryOperator.IsEqual : CategoryOperator.IsNotEqual, value.ToString());
 			}
 
 			return expressionToAdd;

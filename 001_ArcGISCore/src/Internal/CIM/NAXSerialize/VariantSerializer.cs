@@ -284,10 +284,9 @@ namespace ArcGIS.Core.Internal.CIM.NAXSerialize
 						break;
 
 					case VarEnum.VT_BSTR:
-						// For string types, we have to support pass-through escaped JSON,
-						// so we can't use the highly efficient escaping function here 
-						// which will escape all the special characters. Instead, pass 'true'.
-						jObject.AddValueProperty(jsonName, (string)value, forceNoEscaping: true);
+						// The string is stored as it is; the JSON writer escapes it when the object is
+						// written.
+						jObject.AddValueProperty(jsonName, (string)value);
 						break;
 
 					case VarEnum.VT_BOOL:

@@ -39,7 +39,7 @@ namespace ArcGIS.Core.Internal.Data.DDL
 			// This reloads the same document with the spatial reference XML, discarding its
 			// earlier content. The elements built above stay detached but usable, and firstChild
 			// still holds the operation node.
-			xmlDocument.LoadXml(featureClassDescription.ShapeDescription.SpatialReference.ToXML());
+			xmlDocument.LoadXml(featureClassDescription.ShapeDescription.SpatialReference.ToXml());
 			XmlElement newChild = xmlDocument.FirstChild as XmlElement;
 			spatialReferenceElement.AppendChild(newChild);
 			shapeDescriptionElement.AppendChild(spatialReferenceElement);

@@ -70,7 +70,7 @@ namespace ArcGIS.Core.Internal.Data.DDL
 			}
 			try
 			{
-				IntPtr geodatabaseHandle = ArcGIS.Core.Internal.Interop.SchemaBuilder.SchemaBuilder_CreateGeodatabase(directory, geodatabaseName);
+				IntPtr geodatabaseHandle = ArcGIS.Core.Internal.Interop.SchemaBuilder.SchemaBuilder_CreateFileGeodatabase(directory, geodatabaseName);
 				return new Geodatabase(geodatabaseHandle, false);
 			}
 			catch (COMException ex)
@@ -93,7 +93,7 @@ namespace ArcGIS.Core.Internal.Data.DDL
 			}
 			try
 			{
-				ArcGIS.Core.Internal.Interop.SchemaBuilder.SchemaBuilder_DeleteGeodatabase(localPath);
+				ArcGIS.Core.Internal.Interop.SchemaBuilder.SchemaBuilder_DeleteFileGeodatabase(localPath);
 			}
 			catch (COMException ex)
 			{

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using System.ComponentModel;

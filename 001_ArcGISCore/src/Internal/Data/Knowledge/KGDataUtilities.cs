@@ -158,7 +158,7 @@ namespace ArcGIS.Core.Internal.Data.Knowledge
 		}
 
 		/// <summary>
-		/// Builds an empty OID list for each type the filter covers. Undefined means entity types
+		/// Builds an empty OID list for each type the filter covers. AllEntities means entity types
 		/// only, AllRelationships means relationship types only, and AllNamedObjects means both.
 		/// </summary>
 		public static Dictionary<string, List<long>> GetOidsByTypeForFilter(KnowledgeGraph knowledgeGraph, KnowledgeGraphFilterMethod filterMethod)
@@ -171,7 +171,7 @@ namespace ArcGIS.Core.Internal.Data.Knowledge
 				return type_lists;
 			}
 
-			if (filterMethod == KnowledgeGraphFilterMethod.Undefined ||
+			if (filterMethod == KnowledgeGraphFilterMethod.AllEntities ||
 				filterMethod == KnowledgeGraphFilterMethod.AllNamedObjects)
 			{
 				foreach (string name in data_model.GetEntityTypes().Keys.Safe())

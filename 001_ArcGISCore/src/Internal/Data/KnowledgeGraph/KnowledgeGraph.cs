@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
@@ -77,7 +78,7 @@ namespace ArcGIS.Core.Data.Knowledge
       GeodatabaseUtil.ThrowIfArgumentIsNull(connectionProperties, nameof(connectionProperties));
 
       // This stays reachable even though the connection properties constructor rejects a null URL.
-      if (connectionProperties.URL == null)
+      if (connectionProperties.PathOrURL == null)
       {
         throw new ArgumentNullException(@"The provided URL is null.");
       }
@@ -88,7 +89,7 @@ namespace ArcGIS.Core.Data.Knowledge
       {
         // Attach binds the native datastore handle to this object. A COM failure during open
         // becomes GeodatabaseNotFoundOrOpenedException.
-        Attach(Interop.KnowledgeGraph.KnowledgeGraphDatastore_Open(connectionProperties.URL.ToString()));
+        Attach(Interop.KnowledgeGraph.KnowledgeGraphDatastore_Open(connectionProperties.PathOrURL.ToString()));
       }
       catch (COMException e)
       {
@@ -119,6 +120,51 @@ namespace ArcGIS.Core.Data.Knowledge
       {
         throw GeodatabaseExceptionUtil.TranslateException(e);
       }
+    }
+
+    /// <summary>
+    /// Gets a copy of the data model of the knowledge graph: its entity types and relationship types.
+    /// </summary>
+    public KnowledgeGraphDataModel GetDataModel()
+    {
+      ValidateCall();
+      try
+      {
+        return new KnowledgeGraphDataModel(Interop.KnowledgeGraph.KnowledgeGraphDatastore_GetDataModelCopy(Handle));
+      }
+      catch (COMException e)
+      {
+        throw GeodatabaseExceptionUtil.TranslateException(e);
+      }
+    }
+
+    /// <summary>
+    /// Converts the identifiers (UIDs) of the rows of a named object type to their object IDs.
+    /// </summary>
+    public IReadOnlyList<long> TransformToObjectIDs(string typeName, IEnumerable<object> ids)
+    {
+      ValidateCall();
+      return Interop.TransformIDsToObjectIDs(Handle, typeName, ids?.ToArray());
+    }
+
+    /// <summary>
+    /// Converts the identifiers (UIDs) of the rows of each named object type to their object IDs.
+    /// </summary>
+    public Dictionary<string, List<long>> TransformToObjectIDs(Dictionary<string, List<object>> idsByType)
+    {
+      var objectIDsByType = new Dictionary<string, List<long>>();
+      foreach (var (typeName, ids) in idsByType)
+        objectIDsByType.Add(typeName, TransformToObjectIDs(typeName, ids).ToList());
+      return objectIDsByType;
+    }
+
+    /// <summary>
+    /// Converts the object IDs of the rows of a named object type to their identifiers (UIDs).
+    /// </summary>
+    public IReadOnlyList<object> TransformToIDs(string typeName, IEnumerable<long> objectIDs)
+    {
+      ValidateCall();
+      return Interop.TransformObjectIDsToIDs(Handle, typeName, objectIDs?.ToArray());
     }
 
     #endregion
@@ -401,7 +447,7 @@ namespace ArcGIS.Core.Data.Knowledge
     /// The URL endpoint to connect to the knowledge graph (typically a service URL
     /// of the form {http://Your.Host.Name/ArcGIS/rest/services/{serviceName}/KnowledgeGraphServer}).
     /// </summary>
-    public Uri URL
+    public Uri PathOrURL
     {
       get
       {
@@ -418,7 +464,7 @@ namespace ArcGIS.Core.Data.Knowledge
     {
       // The URL is copied by reference. Uri is immutable, so the clone and the original cannot
       // diverge.
-      return new KnowledgeGraphConnectionProperties(URL);
+      return new KnowledgeGraphConnectionProperties(PathOrURL);
     }
   }
 }

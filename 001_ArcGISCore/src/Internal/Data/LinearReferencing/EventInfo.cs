@@ -2,7 +2,7 @@ using System.ComponentModel;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.CIM;
 
-namespace ArcGIS.Core.Internal.Data.LinearReferencing
+namespace ArcGIS.Core.Data.LinearReferencing
 {
     /// <summary>
     /// Base for route events: holds the event table, the route ID field name and the offset field
@@ -11,7 +11,7 @@ namespace ArcGIS.Core.Internal.Data.LinearReferencing
     public abstract class EventInfo
     {
         [EditorBrowsable(EditorBrowsableState.Never)] 
-        private Table _eventTable;
+        internal Table _eventTable;
 
         [EditorBrowsable(EditorBrowsableState.Never)] 
         private string _offsetFieldName;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 
-namespace ArcGIS.Core.Internal.Data.LinearReferencing
+namespace ArcGIS.Core.Data.LinearReferencing
 {
     /// <summary>
     /// Line event setup: a route ID field plus from and to measure fields, and optionally an offset
@@ -80,7 +80,7 @@ namespace ArcGIS.Core.Internal.Data.LinearReferencing
                 {
                     // The field list is disposed even when validation throws. The definition is
                     // released by the enclosing using.
-                    Interop.Dispose(fields);
+                    Internal.Interop.Dispose(fields);
                 }
             }
         }
@@ -132,7 +132,7 @@ namespace ArcGIS.Core.Internal.Data.LinearReferencing
                 }
                 finally
                 {
-                    Interop.Dispose(fields);
+                    Internal.Interop.Dispose(fields);
                 }
             }
         }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 
-namespace ArcGIS.Core.Internal.Data.LinearReferencing
+namespace ArcGIS.Core.Data.LinearReferencing
 {
     /// <summary>
     /// Point event setup: a route ID field and one measure field, optionally with an offset field.
@@ -62,7 +62,7 @@ namespace ArcGIS.Core.Internal.Data.LinearReferencing
                 finally
                 {
                     // The field list is disposed whether or not validation throws.
-                    Interop.Dispose(fields);
+                    Internal.Interop.Dispose(fields);
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace ArcGIS.Core.Internal.Data.LinearReferencing
                 }
                 finally
                 {
-                    Interop.Dispose(fields);
+                    Internal.Interop.Dispose(fields);
                 }
             }
         }

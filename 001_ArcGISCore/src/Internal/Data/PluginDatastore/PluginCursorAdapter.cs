@@ -83,7 +83,7 @@ namespace ArcGIS.Core.Internal.Data.PluginDatastore
 
 		#region Utils
 
-		private HandleRef ConvertShapeFromManagedToNativeTypeIfNecessary(PluginRow row)
+		private HandleRef ConvertShapeFromManagedToNativeTypeIfNecessary(CoreData.PluginDatastore.PluginRow row)
 		{
 			// A cursor with no shape field returns an empty HandleRef for every row.
 			if (_shapeFieldIndex == -1)

@@ -5,6 +5,7 @@ using System.Text;
 using System.Diagnostics;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.Geometry;
+using ArcGIS.Core.Data.PluginDatastore;
 namespace ArcGIS.Core.Internal.Data.PluginDatastore
 {
   [EditorBrowsable(EditorBrowsableState.Never)]
@@ -121,7 +122,7 @@ namespace ArcGIS.Core.Internal.Data.PluginDatastore
         var env = _pluginTable.GetExtent();
         if (env != null)
         {
-          var envBuilder = new EnvelopeBuilder(env, true);
+          var envBuilder = new ArcGIS.Core.Geometry.EnvelopeBuilder(env, true);
           // The HandleRef holds the builder so it stays alive while its handle is in use.
           return new System.Runtime.InteropServices.HandleRef(envBuilder, envBuilder.Handle);
         }

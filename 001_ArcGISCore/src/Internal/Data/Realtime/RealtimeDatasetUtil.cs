@@ -195,11 +195,11 @@ namespace ArcGIS.Core.Internal.Data.Realtime
 				throw new InvalidOperationException("Method not supported for current data store type.");
 			}
 			IntPtr intPtr = ServiceCall(() => Interop.Geodatabase.Geodatabase_GetDefinition(realtimeDatastore.Handle, dsType, _table.GetName()));
-			// Only streaming-and-queriable services get a definition object, which takes the
+			// Only stream services get a definition object, which takes the
 			// native reference.
 			switch (realtimeServiceConnectionProperties.Type)
 			{
-			case ServiceType.StreamingAndQueriable:
+			case RealtimeDatastoreType.StreamService:
 				if (dsType == DatasetType.FeatureClass)
 				{
 					return new StreamServiceFeatureClassDefinition(intPtr, realtimeDatastore);
