@@ -700,7 +700,7 @@ namespace OBVOZO.ElraVo.DMImporter
 								// example, 90 becomes π/2.
 								p2 = (MapPoint)ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(p2, p1, (e.dblAngle / 180.0) * Math.PI);
 							}
-							agf.Shape = ArcGIS.Core.Internal.Geometry.PolylineBuilder.CreatePolyline(new List<MapPoint>() { p1, p2 }, sr);
+							agf.Shape = ArcGIS.Core.Geometry.PolylineBuilder.CreatePolyline(new List<MapPoint>() { p1, p2 }, sr);
 
 							agf.Text = e.strText;
 							//本来の大きさ

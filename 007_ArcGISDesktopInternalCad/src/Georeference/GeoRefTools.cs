@@ -239,7 +239,7 @@ namespace ArcGIS.Desktop.Internal.Cad.Georeference
                 // discards the points the move needs.
                 if (_sketchId > -1)
                 {
-                    var geometry = ArcGIS.Core.Internal.Geometry.PolylineBuilder.FromXML(_view.GetEditSketchGeometryXML());
+                    var geometry = ArcGIS.Core.Geometry.PolylineBuilder.FromXML(_view.GetEditSketchGeometryXML());
                     _view.InvalidateEditSketch(_sketchId);
                     _view.ClearEditSketch();
                     _sketchId = -1;

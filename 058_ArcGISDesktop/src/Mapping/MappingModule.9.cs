@@ -268,7 +268,7 @@ namespace ArcGIS.Desktop.Mapping
           coords.Add(new Coordinate2D(dx, 0));
           coords.Add(new Coordinate2D(dx, dy));
           coords.Add(new Coordinate2D(0, dy));
-          extent = global::ArcGIS.Core.Internal.Geometry.PolygonBuilder.CreatePolygon(coords, null);
+          extent = global::ArcGIS.Core.Geometry.PolygonBuilder.CreatePolygon(coords, null);
         }
         // Polls every 100 ms while the view is both busy and selecting. If the view starts
         // closing, the method returns and the selectability reset at the end does not run.

@@ -315,7 +315,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 						switch (geometryType)
 						{
 							case GeometryType.Polyline:
-								geometry = ArcGIS.Core.Internal.Geometry.PolylineBuilder.FromJson(locationString);
+								geometry = ArcGIS.Core.Geometry.PolylineBuilder.FromJson(locationString);
 								break;
 
 							// Multipoint locations may be stored as a single point, so a failed
@@ -333,7 +333,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 								break;
 
 							case GeometryType.Polygon:
-								geometry = ArcGIS.Core.Internal.Geometry.PolygonBuilder.FromJson(locationString);
+								geometry = ArcGIS.Core.Geometry.PolygonBuilder.FromJson(locationString);
 								break;
 
 							default:
