@@ -50,6 +50,7 @@ using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Core.Licensing;
 using ArcGIS.Core.Data;
+using Version = System.Version;
 
 using ArcGIS.Desktop.Internal.Core;
 using System.Reflection.Metadata;

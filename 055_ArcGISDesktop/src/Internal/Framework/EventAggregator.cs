@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Framework
   /// publishers and subscribers of an event meet on it. The event types hide their constructors,
   /// so the instance is made here on first request.
   /// </summary>
-  public sealed class EventAggregator
+  public sealed class EventAggregator : IEventAggregator
   {
     private readonly ConcurrentDictionary<Type, EventBase> _events = new ConcurrentDictionary<Type, EventBase>();
 
