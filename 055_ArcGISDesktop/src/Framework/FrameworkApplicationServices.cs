@@ -46,8 +46,8 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>The application's theme: high contrast while Windows uses it, else the user's choice.</summary>
     public static ApplicationTheme ApplicationTheme
     {
-      get => SystemParameters.HighContrast ? ApplicationTheme.HighContrast : Model.Theme;
-      set => Model.Theme = value;
+      get => Model.ApplicationTheme;
+      set => Model.ApplicationTheme = value;
     }
 
     /// <summary>True while the task queue runs or has work waiting.</summary>
@@ -178,7 +178,7 @@ namespace ArcGIS.Desktop.Framework
 
     /// <summary>The nearest ancestor of the type in the visual (then logical) tree.</summary>
     public static T FindAncestor<T>(DependencyObject element) where T : DependencyObject =>
-      ArcGIS.Desktop.Internal.Framework.Utilities.UIHelper.FindAncestor<T>(element);
+      UIHelper.FindAncestor<T>(element);
 
     /// <summary>The current tool, or null.</summary>
     public static Contracts.Tool ActiveTool => Model.CurrentTool;

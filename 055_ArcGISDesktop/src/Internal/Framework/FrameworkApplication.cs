@@ -232,8 +232,14 @@ namespace ArcGIS.Desktop.Internal.Framework
       return true;
     }
 
-    /// <summary>The theme the user chose (high contrast, when Windows uses it, overrides it).</summary>
-    internal static ApplicationTheme Theme { get; set; } = ApplicationTheme.Default;
+    private static ApplicationTheme _theme = ApplicationTheme.Default;
+
+    /// <summary>The application's theme: high contrast while Windows uses it, else the user's choice.</summary>
+    public static ApplicationTheme ApplicationTheme
+    {
+      get => System.Windows.SystemParameters.HighContrast ? ApplicationTheme.HighContrast : _theme;
+      set => _theme = value;
+    }
 
     /// <summary>
     /// Runs the action on the UI thread once the application is idle (after input and rendering;

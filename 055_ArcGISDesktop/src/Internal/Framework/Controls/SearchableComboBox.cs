@@ -268,7 +268,6 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
                 }
               // Swallowed so IME input does not reach the text box past the splice logic.
               case Key.ImeProcessed: // ideographic, virtual, and some other keys
-              case Key.ImeProcessed2: // ideographic, virtual, and some other keys
                 {
                   e.Handled = true;
                   break;

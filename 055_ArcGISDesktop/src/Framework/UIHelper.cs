@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 
-namespace ArcGIS.Desktop.Internal.Framework.Utilities
+namespace ArcGIS.Desktop.Framework
 {
   /// <summary>Finds elements up and down the visual tree, and binds one element's property to another's.</summary>
   public static class UIHelper
