@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Core.DragDrop;
 

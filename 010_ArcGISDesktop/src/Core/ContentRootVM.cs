@@ -15,8 +15,6 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Internal.Navigation;
-using ArcGIS.Core.Internal.RequestsFx;
 
 namespace ArcGIS.Desktop.Core
 {

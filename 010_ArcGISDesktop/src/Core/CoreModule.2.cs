@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
-using ArcGIS.Desktop.Internal.Core.Workspace;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ESRI.ArcGIS.ItemIndex;
 using Newtonsoft.Json;

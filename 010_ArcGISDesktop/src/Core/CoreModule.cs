@@ -14,14 +14,12 @@ using System.Windows.Threading;
 using ArcGIS.Core;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Threading.Tasks;
-using ArcGIS.Desktop.Editors.Wpf;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.IO;
 using ArcGIS.Desktop.Internal.Core.Metadata;
 using ArcGIS.Desktop.Internal.Core.Properties;
 using ArcGIS.Desktop.Internal.Core.Utilities;
@@ -35,8 +33,6 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using ProjectWindow = ArcGIS.Desktop.Framework.ProjectWindow;
 using Microsoft.Web.WebView2.Core;
-using ArcGIS.Desktop.Internal.Core.Dialogs;
-using static ArcGIS.Desktop.Internal.Core.Utilities.Constants;
 using static ArcGIS.Desktop.Internal.Core.Utilities.ProjectUtil;
 
 namespace ArcGIS.Desktop.Core

@@ -11,9 +11,7 @@ using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Core.Operations;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Core.DockPanes.Project;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.Core.IO;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Threading.Tasks;
 

@@ -1,23 +1,15 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Geodatabase.History;
 using ArcGIS.Core.Hosting;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Framework.Updater;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.KnowledgeGraph;
-using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.Lineage;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.KnowledgeGraph;
-using ArcGIS.Desktop.Mapping;
 using System.Collections.Generic;
 using System.Xml.XPath;
 using QuaneniaSoftware.Windows.Data;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Core
 {

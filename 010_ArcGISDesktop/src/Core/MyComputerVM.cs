@@ -7,8 +7,6 @@ using System.Windows.Controls;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Core.CustomItems;
-using ArcGIS.Desktop.AddIns;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Core.Geometry;

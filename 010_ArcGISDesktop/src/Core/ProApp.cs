@@ -106,6 +106,13 @@ namespace ArcGIS.Desktop.Core
 
 		private void Init()
 		{
+			// Without the native engine the start gets the stand-ins of the licence and sign-in
+			// services, which refuse: no licence, nobody signed in.
+			if (ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Find<ArcGIS.Desktop.Internal.Core.Licensing.ILicensingService>() == null)
+				ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Register<ArcGIS.Desktop.Internal.Core.Licensing.ILicensingService>(new ArcGIS.Desktop.Internal.Core.Licensing.NoEngineLicensingService());
+			if (ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Find<ArcGIS.Desktop.Internal.Framework.IAGOSignOnService>() == null)
+				ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Register<ArcGIS.Desktop.Internal.Framework.IAGOSignOnService>(new ArcGIS.Desktop.Internal.Framework.NoEngineSignOnService());
+
 			AppName = "ArcGIS Pro";
 			FrameworkApplication.AppShortName = "ArcGIS";
 

@@ -6,18 +6,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Catalog;
-using ArcGIS.Core.Settings;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Core.Geodatabase;
-using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Editing.Events;
 using System.Windows.Controls;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Internal.Catalog.Events;
-using ArcGIS.Desktop.Framework.Messaging;
 using QuaneniaSoftware.Windows.Data;
 using ArcGIS.Core.Hosting;
 using System.Linq.Expressions;
@@ -27,10 +19,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Core.Threading.Tasks;
 using QuaneniaSoftware.Windows.Extensions;
-using ArcGIS.Desktop.Internal.Core.CustomItems;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.CustomItems;
 using ArcGIS.Desktop.Core.Portal;
-using ArcGIS.Desktop.AddIns;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Core.Portal;
-using ArcGIS.Core.UI;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Catalog;
 using System.Windows.Media;
 using System.Windows.Shapes;
 

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Core.Raster.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using System.Collections.Generic;

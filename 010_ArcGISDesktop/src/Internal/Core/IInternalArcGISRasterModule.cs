@@ -1,7 +1,6 @@
 using System;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Config;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;

@@ -6,7 +6,6 @@ using ESRI.ArcGIS.ItemIndex;
 
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Config;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Threading.Tasks;

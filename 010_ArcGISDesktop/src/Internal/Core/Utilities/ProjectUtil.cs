@@ -2,12 +2,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Core.CatalogAPI;
-using ArcGIS.Desktop.Internal.Core.Project;
-using ArcGIS.Desktop.Internal.Core.Project.DataDiscovery;
 using ArcGIS.Desktop.Internal.Core.Properties;
-using ArcGIS.Desktop.Internal.Core.Project.Items;
-using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +14,6 @@ using System.Runtime.Versioning;
 using System.Text.Json;
 using System.Threading.Tasks;
 using System.Windows;
-using ArcGIS.Desktop.Shared.Utilities;
 using Microsoft.Win32;
 
 namespace ArcGIS.Desktop.Internal.Core.Utilities
