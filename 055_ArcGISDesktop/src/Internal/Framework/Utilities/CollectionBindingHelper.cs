@@ -1,0 +1,23 @@
+using System.Collections;
+using System.Windows;
+using System.Windows.Data;
+
+namespace ArcGIS.Desktop.Internal.Framework.Utilities
+{
+  /// <summary>
+  /// Lets the views bind to a collection that other threads change: the collection is registered
+  /// with its lock for the binding system on the UI thread, where the registration must be made.
+  /// </summary>
+  public class CollectionBindingHelper
+  {
+    /// <summary>Registers the collection and the lock that guards its changes.</summary>
+    public void EnableCollectionSynchronization(IEnumerable collection, object lockObject)
+    {
+      var dispatcher = Application.Current?.Dispatcher;
+      if (dispatcher == null || dispatcher.CheckAccess())
+        BindingOperations.EnableCollectionSynchronization(collection, lockObject);
+      else
+        dispatcher.Invoke(() => BindingOperations.EnableCollectionSynchronization(collection, lockObject));
+    }
+  }
+}
