@@ -183,6 +183,35 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>The current tool, or null.</summary>
     public static Contracts.Tool ActiveTool => Model.CurrentTool;
 
+    /// <summary>The keyboard shortcuts of the configurations (null before the application object is made).</summary>
+    internal static ArcGIS.Desktop.Internal.Framework.Shortcuts.ShortcutManager ShortcutManager => _this?._shortcutManager;
+
+    /// <summary>The wrapper of the current tool, or null.</summary>
+    internal static ArcGIS.Desktop.Framework.Wrappers.CommandWrapper ActiveToolWrapper =>
+      Model.CurrentTool == null ? null : GetCommandWrapper(Model.CurrentTool.ID);
+
+    /// <summary>The wrapper of the configured command (one per command), or null when none is configured.</summary>
+    internal static ArcGIS.Desktop.Framework.Wrappers.CommandWrapper GetCommandWrapper(string id)
+    {
+      if (string.IsNullOrEmpty(id) || !(Model.GetPlugInWrapper(id) is Contracts.PlugIn plugIn))
+        return null;
+      var app = _this;
+      if (app != null)
+      {
+        app._commandWrappers ??= new System.Collections.Generic.Dictionary<string, ArcGIS.Desktop.Framework.Wrappers.CommandWrapper>();
+        if (app._commandWrappers.TryGetValue(id, out var known))
+          return known;
+      }
+      var wrapper = new ArcGIS.Desktop.Framework.Wrappers.CommandWrapper(plugIn,
+        Model.CustomizationRegistry.Find(Registry.esriCustomizationRecordType.esriRecTypeCommand, id));
+      if (app != null)
+        app._commandWrappers[id] = wrapper;
+      return wrapper;
+    }
+
+    /// <summary>Opens the help on the topic (F1 on a control, or the help link of its screen tip).</summary>
+    protected internal virtual void OnShowF1Help(string helpTopic) => ShowHelpTopic(helpTopic);
+
     /// <summary>The ID of the ribbon tab shown, or null.</summary>
     public static string ActiveTab => (FrameworkWindow.Current?.NewRibbon.SelectedTabItem?.Tag as string) ?? FrameworkWindow.Current?.NewRibbon.SelectedTabItem?.Name;
 

@@ -43,6 +43,37 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>The application's main window (the last one made).</summary>
     public static FrameworkWindow Current { get; private set; }
 
+    /// <summary>True to show the command's ID in its screen tip (for those who write configurations).</summary>
+    public bool ShowIdOnTooltip { get; set; }
+
+    /// <summary>
+    /// Puts the command's keyboard shortcut after its heading in the element's screen tip: the
+    /// shortcut of the current tool's tables, then the active pane's, the active dock pane's, then
+    /// the global one; just the heading when none is enabled.
+    /// </summary>
+    internal void UpdateTooltipWithShortcut(ArcGIS.Desktop.Framework.Wrappers.CommandWrapper wrapper, DependencyObject element)
+    {
+      if (wrapper == null || element == null)
+        return;
+      var manager = FrameworkApplication.ShortcutManager;
+      string heading = string.IsNullOrEmpty(wrapper.TooltipHeading) ? wrapper.Caption : wrapper.TooltipHeading;
+      ArcGIS.Desktop.Internal.Framework.Shortcuts.ShortCut shortcut = null;
+      if (manager != null)
+      {
+        var scopes = new System.Collections.Generic.List<string>();
+        if (Model.CurrentTool != null)
+          scopes.AddRange(manager.GetActiveTableIDs(Model.CurrentTool.ID));
+        if (FrameworkApplication.Panes.ActivePane != null)
+          scopes.AddRange(manager.GetActiveTableIDs(FrameworkApplication.Panes.ActivePane.ID));
+        if (FrameworkApplication.ActiveWindow is Contracts.DockPane dockPane)
+          scopes.AddRange(manager.GetActiveTableIDs(dockPane.ID));
+        shortcut = System.Linq.Enumerable.FirstOrDefault(manager.GetShortcutList(scopes), s => s.CommandRefID == wrapper.ID)
+          ?? manager.GetGlobalShortcut(wrapper.ID);
+      }
+      QuaneniaSoftware.Windows.Controls.Ribbon.UI.ScreenTipService.SetScreenTipHeader(element,
+        shortcut == null || shortcut.IsDisabled ? heading : heading + " (" + shortcut.DisplayString + ")");
+    }
+
     /// <summary>The controls the application puts in the title bar (e.g. the sign-in status).</summary>
     public UIElement TitleBarControls
     {

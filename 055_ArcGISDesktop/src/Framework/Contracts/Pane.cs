@@ -22,6 +22,23 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>The pane's ID in the configuration.</summary>
     public string ID { get; internal set; }
 
+    private System.Collections.Generic.List<string> _activeShortcutTables;
+
+    /// <summary>True when the pane's shortcut tables that count now differ from those taken last (or none were taken).</summary>
+    internal bool HasShortcutStateChanged()
+    {
+      var now = FrameworkApplication.ShortcutManager?.GetActiveTableIDs(ID) ?? new System.Collections.Generic.List<string>();
+      return _activeShortcutTables == null || !System.Linq.Enumerable.SequenceEqual(_activeShortcutTables, now);
+    }
+
+    /// <summary>Takes the pane's shortcut tables whose conditions are true now.</summary>
+    internal void SetActiveShortcutTables() =>
+      _activeShortcutTables = FrameworkApplication.ShortcutManager?.GetActiveTableIDs(ID) ?? new System.Collections.Generic.List<string>();
+
+    /// <summary>The shortcut tables taken last (SetActiveShortcutTables).</summary>
+    internal System.Collections.Generic.IEnumerable<string> GetCurrentShortcuts() =>
+      _activeShortcutTables ?? new System.Collections.Generic.List<string>();
+
     /// <summary>Tells this pane apart from other panes of the same ID.</summary>
     public int InstanceID { get; internal set; }
 
@@ -68,6 +85,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     private bool _isVisible;
 
     public string ID { get; internal set; }
+
+    /// <summary>The dock pane's shortcut tables whose conditions are true now.</summary>
+    internal System.Collections.Generic.IEnumerable<string> ShortcutRecords => FrameworkApplication.ShortcutManager?.GetActiveTableIDs(ID);
 
     public string Caption { get => _caption; set => SetProperty(ref _caption, value); }
 

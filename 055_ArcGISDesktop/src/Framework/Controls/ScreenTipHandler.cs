@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
-using QuaneniaSoftware.Windows.Controls.Common;
 using QuaneniaSoftware.Windows.Themes;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -18,7 +17,6 @@ using Image = System.Windows.Controls.Image;
 using Point = System.Windows.Point;
 using TextBlock = System.Windows.Controls.TextBlock;
 using ToolTipService = System.Windows.Controls.ToolTipService;
-using ArcGIS.Desktop.Framework.Commands;
 using System.Windows.Controls;
 
 

@@ -230,6 +230,13 @@ namespace ArcGIS.Desktop.Framework.Registry
       }
     }
 
+    /// <summary>The shortcut tables of the configurations (shortcutTables/insertShortcutTable), in the order read.</summary>
+    internal List<XElement> GetShortcutTables()
+    {
+      lock (_lock)
+        return _configurations.Where(c => c.Document.Root != null).SelectMany(c => Children(c.Document.Root, "shortcutTables", "insertShortcutTable")).ToList();
+    }
+
     /// <summary>The children of the groups of that name; names are matched whatever XML namespace the file uses.</summary>
     private static IEnumerable<XElement> Children(XElement parent, string group, string name) => Named(Named(parent.Elements(), group).Elements(), name);
 

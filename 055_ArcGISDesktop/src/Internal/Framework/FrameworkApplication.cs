@@ -282,6 +282,10 @@ namespace ArcGIS.Desktop.Internal.Framework
       _registry.AddConfiguration(configPath, containerPath);
     }
 
+    /// <summary>The direction of the help's text: right to left for a right-to-left UI language.</summary>
+    internal static System.Windows.FlowDirection HelpFlowDirection =>
+      System.Globalization.CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? System.Windows.FlowDirection.RightToLeft : System.Windows.FlowDirection.LeftToRight;
+
     /// <summary>The help address of the topic: the help's base address with the topic, or with its start page for "home" or no topic.</summary>
     internal static string GetHelpAddress(ArcGIS.Desktop.Internal.Framework.Contracts.IConfigurationHelp help, string helpContextID)
     {

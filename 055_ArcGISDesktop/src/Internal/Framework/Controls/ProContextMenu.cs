@@ -10,7 +10,6 @@ using System.Windows.Automation.Provider;
 using System.Windows.Controls.Primitives;
 using QuaneniaSoftware.Windows.Controls.Bars;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Text;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework.Win32;
 using System.Windows.Interop;
