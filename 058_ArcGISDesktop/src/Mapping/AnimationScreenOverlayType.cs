@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Mapping.TimeAwareness;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 

@@ -178,11 +178,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         string GetDescription();
         void SetDescription(string description);
 
-        ArcGIS.Core.CIM.VoxelVariableDataType GetDataType();
-        void SetDataType(ArcGIS.Core.CIM.VoxelVariableDataType dataType);
+        ArcGIS.Core.Internal.CIM.VoxelVariableDataType GetDataType();
+        void SetDataType(ArcGIS.Core.Internal.CIM.VoxelVariableDataType dataType);
 
-        ArcGIS.Core.CIM.VoxelVariablePrecision GetPrecision();
-        void SetPrecision(ArcGIS.Core.CIM.VoxelVariablePrecision precision);
+        ArcGIS.Core.Internal.CIM.VoxelVariablePrecision GetPrecision();
+        void SetPrecision(ArcGIS.Core.Internal.CIM.VoxelVariablePrecision precision);
 
         double GetLowPrecisionEstimation();
         void SetLowPrecisionEstimation(double precisionEstimation);

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Mapping.Internal.Events;
 using System.Threading.Tasks;
 using System.Windows;
 

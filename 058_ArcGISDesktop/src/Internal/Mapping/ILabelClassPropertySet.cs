@@ -5,8 +5,6 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Mapping.Utility;
-using ArcGIS.Desktop.Internal.QA;
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;

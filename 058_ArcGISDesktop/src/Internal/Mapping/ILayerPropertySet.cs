@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Mapping.Utility;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using System;
 
-using ArcGIS.Common.Sketching;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Core.CoreModules;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {

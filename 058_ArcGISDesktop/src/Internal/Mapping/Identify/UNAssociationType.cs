@@ -3,10 +3,8 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Core.UtilityNetwork.Trace;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Identify;
 using System.Collections.Concurrent;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Identify

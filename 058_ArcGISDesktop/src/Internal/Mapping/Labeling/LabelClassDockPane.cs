@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Panes;
 using System.Windows.Threading;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder.SqlEditor;

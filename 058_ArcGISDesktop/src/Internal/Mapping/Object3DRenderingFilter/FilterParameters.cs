@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Object3DRenderingFilter;

@@ -1,8 +1,6 @@
 using System.Text.Json;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Mapping.SplitUI;
-using ArcGIS.Desktop.Internal.Mapping.Utils;
 using ArcGIS.Desktop.Mapping;
 using Newtonsoft.Json;
 

@@ -4,12 +4,10 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Core.Data.Relationship;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Desktop.Internal.Mapping.Popups.ArcadeConfig;
 using ArcGIS.Desktop.Internal.Mapping.Popups.Pages;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Popups;

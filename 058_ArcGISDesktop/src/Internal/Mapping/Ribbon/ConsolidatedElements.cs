@@ -5,15 +5,11 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Websites;
-using ArcGIS.Desktop.Core.Http;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Internal.Mapping.DynamicAttributeValueLookup;
 using ArcGIS.Core.Events;
 using Geom = ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Internal.Core.Bookmark;
 using ArcGIS.Desktop.Core.Events;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Ribbon;

@@ -1,7 +1,6 @@
 using System;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Core.Xml;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology;

@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Controls.ChartControl;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;

@@ -8,17 +8,13 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using System.Windows.Automation.Peers;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Editing.UI;
-using ArcGIS.Desktop.Internal.Mapping.KnowledgeGraph;
 using ArcGIS.Core.Events;
 using System.Windows.Controls.Primitives;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using Thread = System.Threading.Thread;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
-using ArcGIS.Desktop.Catalog.ViewModels;
 using System.Threading.Tasks.Dataflow;
 using System.Windows.Threading;
 

@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Networks;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Networks.Panes
 {

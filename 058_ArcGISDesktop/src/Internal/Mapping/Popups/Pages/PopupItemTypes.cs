@@ -3,7 +3,6 @@ using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Core.UndoRedo;
 using ArcGIS.Core.Data.Exceptions;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages;

@@ -1,0 +1,96 @@
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>
+  /// A layer that draws features of a feature class: whether its features can be edited and
+  /// selected, and their geometry type, as the engine reports them.
+  /// </summary>
+  public abstract class BasicFeatureLayer : Layer
+  {
+    private bool _isEditable = true;
+    private bool _isSelectable = true;
+    private mitaDorType _shapeType = mitaDorType.mitaDorNull;
+
+    internal BasicFeatureLayer() { }
+
+    /// <summary>Whether the layer's features can be edited.</summary>
+    public bool IsEditable
+    {
+      get => _isEditable;
+      internal set => SetProperty(ref _isEditable, value, nameof(IsEditable));
+    }
+
+    /// <summary>Whether the layer's features can be selected.</summary>
+    public bool IsSelectable
+    {
+      get => _isSelectable;
+      internal set => SetProperty(ref _isSelectable, value, nameof(IsSelectable));
+    }
+
+    /// <summary>The geometry type of the layer's features.</summary>
+    public mitaDorType ShapeType => _shapeType;
+
+    protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
+    {
+      base.Initialize(properties, managedProperties, creating, fireAny);
+      TrySetProperty(properties, LayerProperty.Editability, ref _isEditable, !creating, () => IsEditable);
+      TrySetProperty(properties, LayerProperty.Selectability, ref _isSelectable, !creating, () => IsSelectable);
+      TrySetProperty(properties, LayerProperty.ShapeType, ref _shapeType, false);
+    }
+
+    protected internal override bool CanSetProperty(LayerProperty prop)
+    {
+      switch (prop)
+      {
+        case LayerProperty.Editability:
+        case LayerProperty.Selectability:
+          return true;
+      }
+      return base.CanSetProperty(prop);
+    }
+
+    protected internal override void SyncProperty(LayerProperty prop, object value)
+    {
+      switch (prop)
+      {
+        case LayerProperty.Editability:
+          if (value != null) IsEditable = System.Convert.ToBoolean(value);
+          break;
+        case LayerProperty.Selectability:
+          if (value != null) IsSelectable = System.Convert.ToBoolean(value);
+          break;
+        case LayerProperty.ShapeType:
+          if (value != null) _shapeType = (mitaDorType)System.Convert.ToInt32(value);
+          break;
+        default:
+          base.SyncProperty(prop, value);
+          break;
+      }
+    }
+
+    protected internal override object GetProperty(LayerProperty prop)
+    {
+      switch (prop)
+      {
+        case LayerProperty.Editability:
+          return _isEditable;
+        case LayerProperty.Selectability:
+          return _isSelectable;
+        case LayerProperty.ShapeType:
+          return _shapeType;
+      }
+      return base.GetProperty(prop);
+    }
+  }
+
+  /// <summary>A layer that draws the features of one feature class.</summary>
+  public class FeatureLayer : BasicFeatureLayer
+  {
+    internal FeatureLayer() { }
+
+    /// <summary>Whether the features can be drawn in an order set by a field.</summary>
+    public virtual bool GetIsFeatureDrawOrderSupported() => true;
+  }
+}

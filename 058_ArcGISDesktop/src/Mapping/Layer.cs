@@ -1,0 +1,133 @@
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>
+  /// A layer of a map, or a sublayer of a composite layer. Its drawing properties (visibility,
+  /// transparency, scale range, expansion in the contents) are kept as the engine reports them.
+  /// </summary>
+  public abstract class Layer : MapMember
+  {
+    private bool _isVisible = true;
+    private bool _isExpanded;
+    private double _transparency;
+    private double _minScale;
+    private double _maxScale;
+    private string _mapLayerType;
+
+    internal Layer() { }
+
+    /// <summary>The map or composite layer that holds this layer.</summary>
+    public ILayerContainer Parent { get; internal set; }
+
+    /// <summary>Whether the layer is switched on (it may still be hidden by its parent or its scale range).</summary>
+    public bool IsVisible
+    {
+      get => _isVisible;
+      internal set => SetProperty(ref _isVisible, value, nameof(IsVisible));
+    }
+
+    /// <summary>Whether the layer is expanded in the contents pane.</summary>
+    public bool IsExpanded
+    {
+      get => _isExpanded;
+      internal set => SetProperty(ref _isExpanded, value, nameof(IsExpanded));
+    }
+
+    /// <summary>Transparency in percent, 0 (opaque) to 100.</summary>
+    public double Transparency
+    {
+      get => _transparency;
+      internal set => SetProperty(ref _transparency, value, nameof(Transparency));
+    }
+
+    /// <summary>The smallest scale (largest denominator) the layer draws at; 0 for no limit.</summary>
+    public double MinScale
+    {
+      get => _minScale;
+      internal set => SetProperty(ref _minScale, value, nameof(MinScale));
+    }
+
+    /// <summary>The largest scale (smallest denominator) the layer draws at; 0 for no limit.</summary>
+    public double MaxScale
+    {
+      get => _maxScale;
+      internal set => SetProperty(ref _maxScale, value, nameof(MaxScale));
+    }
+
+    internal string MapLayerType => _mapLayerType;
+
+    protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
+    {
+      base.Initialize(properties, managedProperties, creating, fireAny);
+      TrySetProperty(properties, LayerProperty.Visibility, ref _isVisible, !creating, () => IsVisible);
+      TrySetProperty(properties, LayerProperty.Expansion, ref _isExpanded, !creating, () => IsExpanded);
+      TrySetProperty(properties, LayerProperty.Transparency, ref _transparency, !creating, () => Transparency);
+      TrySetProperty(properties, LayerProperty.MinScale, ref _minScale, !creating, () => MinScale);
+      TrySetProperty(properties, LayerProperty.MaxScale, ref _maxScale, !creating, () => MaxScale);
+      TrySetProperty(properties, LayerProperty.MapLayerType, ref _mapLayerType, false);
+    }
+
+    protected internal override bool CanSetProperty(LayerProperty prop)
+    {
+      switch (prop)
+      {
+        case LayerProperty.Visibility:
+        case LayerProperty.Expansion:
+        case LayerProperty.Transparency:
+        case LayerProperty.MinScale:
+        case LayerProperty.MaxScale:
+          return true;
+      }
+      return base.CanSetProperty(prop);
+    }
+
+    protected internal override void SyncProperty(LayerProperty prop, object value)
+    {
+      switch (prop)
+      {
+        case LayerProperty.Visibility:
+          if (value != null) IsVisible = System.Convert.ToBoolean(value);
+          break;
+        case LayerProperty.Expansion:
+          if (value != null) IsExpanded = System.Convert.ToBoolean(value);
+          break;
+        case LayerProperty.Transparency:
+          if (value != null) Transparency = System.Convert.ToDouble(value);
+          break;
+        case LayerProperty.MinScale:
+          if (value != null) MinScale = System.Convert.ToDouble(value);
+          break;
+        case LayerProperty.MaxScale:
+          if (value != null) MaxScale = System.Convert.ToDouble(value);
+          break;
+        case LayerProperty.MapLayerType:
+          _mapLayerType = value as string;
+          break;
+        default:
+          base.SyncProperty(prop, value);
+          break;
+      }
+    }
+
+    protected internal override object GetProperty(LayerProperty prop)
+    {
+      switch (prop)
+      {
+        case LayerProperty.Visibility:
+          return _isVisible;
+        case LayerProperty.Expansion:
+          return _isExpanded;
+        case LayerProperty.Transparency:
+          return _transparency;
+        case LayerProperty.MinScale:
+          return _minScale;
+        case LayerProperty.MaxScale:
+          return _maxScale;
+        case LayerProperty.MapLayerType:
+          return _mapLayerType;
+      }
+      return base.GetProperty(prop);
+    }
+  }
+}

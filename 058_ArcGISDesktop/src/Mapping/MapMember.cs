@@ -1,0 +1,201 @@
+using System;
+using System.Linq.Expressions;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>
+  /// A member of a map: a layer, a standalone table or an elevation surface. The engine owns the
+  /// member; this object keeps the copy of its properties that the engine hands over in a
+  /// property set when the member is created and each time one of them changes.
+  /// </summary>
+  public abstract class MapMember : PropertyChangedBase
+  {
+    /// <summary>The connection status the engine last reported for the member's data.</summary>
+    protected internal ConnectionStatus _connectionStatus = ConnectionStatus.OK;
+
+    private string _name;
+    private string _uri;
+    private int _id = -1;
+    private int _projectID = -1;
+    private CIMDataConnection _dataConnection;
+
+    internal MapMember() { }
+
+    /// <summary>The member's name, as shown in the contents pane.</summary>
+    public string Name
+    {
+      get => _name;
+      internal set => SetProperty(ref _name, value, nameof(Name));
+    }
+
+    /// <summary>The member's URI, unique within its project.</summary>
+    public string URI
+    {
+      get => _uri;
+      internal set => SetProperty(ref _uri, value, nameof(URI));
+    }
+
+    /// <summary>The map that holds the member.</summary>
+    public Map Map { get; internal set; }
+
+    /// <summary>Whether the member's data source could be opened.</summary>
+    public ConnectionStatus ConnectionStatus => _connectionStatus;
+
+    /// <summary>Whether metadata can be read and written for the member.</summary>
+    public virtual bool SupportsMetadata => true;
+
+    internal int ID
+    {
+      get => _id;
+      set => _id = value;
+    }
+
+    internal int ProjectID
+    {
+      get => _projectID;
+      set => _projectID = value;
+    }
+
+    internal CIMDataConnection DataConnection
+    {
+      get => _dataConnection;
+      set => _dataConnection = value;
+    }
+
+    /// <summary>
+    /// The connection to the member's data source, or null for a member without one (a group
+    /// layer, a graphics layer).
+    /// </summary>
+    public CIMDataConnection GetDataConnection() => _dataConnection;
+
+    /// <summary>
+    /// Takes the member's properties from the engine's property set. When <paramref name="creating"/>
+    /// is false an existing member is being brought up to date and every change is announced.
+    /// </summary>
+    protected internal virtual void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
+    {
+      TrySetProperty(properties, LayerProperty.URI, ref _uri, !creating, () => URI);
+      TrySetProperty(properties, LayerProperty.Name, ref _name, !creating, () => Name);
+      TrySetProperty(properties, LayerProperty.ID, ref _id, false);
+      TrySetProperty(properties, LayerProperty.ProjectID, ref _projectID, false);
+      if (properties != null && properties.ContainsKey(LayerProperty.ConnectionStatus))
+        SyncProperty(LayerProperty.ConnectionStatus, properties.GetValue(LayerProperty.ConnectionStatus));
+      if (managedProperties != null && managedProperties.Properties.TryGetValue(LayerProperty.DataConnection, out object connection))
+        _dataConnection = ToDataConnection(connection);
+      else if (properties != null && properties.ContainsKey(LayerProperty.DataConnection))
+        _dataConnection = ToDataConnection(properties.GetValue(LayerProperty.DataConnection));
+    }
+
+    /// <summary>
+    /// Elevation surfaces are not layers: the map builds them from its CIM definition.
+    /// </summary>
+    protected internal virtual void InitializeAsElevationSurface(CIMMapElevationSurface elevationSurface, Map map, string[] invalidElevationSourceIDs)
+    {
+      Map = map;
+      _name = elevationSurface.Name;
+      _uri = elevationSurface.MapElevationID;
+      _connectionStatus = ConnectionStatus.OK;
+    }
+
+    /// <summary>Whether the member takes the property from the engine.</summary>
+    protected internal virtual bool CanSetProperty(LayerProperty prop)
+    {
+      switch (prop)
+      {
+        case LayerProperty.Name:
+        case LayerProperty.ConnectionStatus:
+        case LayerProperty.DataConnection:
+          return true;
+      }
+      return false;
+    }
+
+    /// <summary>Applies a property the engine reports as changed.</summary>
+    protected internal virtual void SyncProperty(LayerProperty prop, object value)
+    {
+      switch (prop)
+      {
+        case LayerProperty.Name:
+          Name = value as string;
+          break;
+        case LayerProperty.URI:
+          URI = value as string;
+          break;
+        case LayerProperty.ConnectionStatus:
+          if (value != null)
+          {
+            _connectionStatus = value is ConnectionStatus status ? status : (ConnectionStatus)Convert.ToInt32(value);
+            NotifyPropertyChanged(nameof(ConnectionStatus));
+          }
+          break;
+        case LayerProperty.DataConnection:
+          _dataConnection = ToDataConnection(value);
+          break;
+      }
+    }
+
+    /// <summary>Reads back a property for the engine.</summary>
+    protected internal virtual object GetProperty(LayerProperty prop)
+    {
+      switch (prop)
+      {
+        case LayerProperty.URI:
+          return _uri;
+        case LayerProperty.ID:
+          return _id;
+        case LayerProperty.Name:
+          return _name;
+        case LayerProperty.ProjectID:
+          return _projectID;
+        case LayerProperty.ConnectionStatus:
+          return _connectionStatus;
+        case LayerProperty.DataConnection:
+          return _dataConnection;
+      }
+      return null;
+    }
+
+    /// <summary>
+    /// Copies a property from the set into <paramref name="field"/> when the set holds it with a
+    /// value of the field's type. Returns whether it did; with <paramref name="notify"/> the change
+    /// is announced under the property the expression names (or the property's own name).
+    /// </summary>
+    protected bool TrySetProperty<T>(ILayerPropertySet properties, LayerProperty prop, ref T field, bool notify, Expression<Func<T>> propertyExpression = null)
+    {
+      if (properties == null || !properties.ContainsKey(prop))
+        return false;
+      object value = properties.GetValue(prop);
+      if (value is T typed)
+        field = typed;
+      else if (value != null && value is IConvertible && typeof(IConvertible).IsAssignableFrom(typeof(T)) && !typeof(T).IsEnum)
+        field = (T)Convert.ChangeType(value, typeof(T));
+      else if (value != null && typeof(T).IsEnum)
+        field = (T)Enum.ToObject(typeof(T), value);
+      else
+        return false;
+      if (notify)
+      {
+        if (propertyExpression != null)
+          NotifyPropertyChanged(propertyExpression);
+        else
+          NotifyPropertyChanged(prop.ToString());
+      }
+      return true;
+    }
+
+    private static CIMDataConnection ToDataConnection(object value)
+    {
+      if (value is CIMDataConnection connection)
+        return connection;
+      if (value is string json && json.TrimStart().StartsWith("{"))
+        return CIMObject.FromJson(json) as CIMDataConnection;
+      return null;
+    }
+
+    public override string ToString() => _name ?? base.ToString();
+  }
+}
