@@ -1,6 +1,5 @@
 using com.esri.collections;
 using ArcGIS.Core.CIM;
-using com.esri.json;
 
 namespace com.esri.filegdb
 {

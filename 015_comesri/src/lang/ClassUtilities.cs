@@ -78,14 +78,14 @@ namespace com.esri.lang
 			IS_PRIMITIVE.Add(CLS_double);
 		}
 
-		internal static bool isPrimitive(Type cls)
+		internal static bool IsPrimitive(Type cls)
 		{
 			return IS_PRIMITIVE.Contains(cls);
 		}
 
-		internal static bool isNumber(object o)
+		internal static bool IsNumber(object o)
 		{
-			// Unlike isPrimitive, this checks boxed values and includes signed and unsigned
+			// Unlike IsPrimitive, this checks boxed values and includes signed and unsigned
 			// integer widths; char, bool and decimal are excluded.
 			return o is sbyte || o is byte || o is short || o is ushort || o is int || o is uint || o is long || o is ulong || o is float || o is double;
 		}

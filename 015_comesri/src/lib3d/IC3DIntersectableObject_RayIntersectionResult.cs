@@ -12,10 +12,8 @@ namespace com.esri.lib3d
 	/// Collects the objects hit by a pick ray, together with each hit point, so they can be ordered
 	/// by distance along the ray.
 	/// </summary>
-	internal sealed class IC3DIntersectableObject_RayIntersectionResult
+	internal sealed class RayIntersectionResult : List<RayIntersectionResult.Entry>
 	{
-		
-		internal List<Entry> data = new List<Entry>();
 
 		
 		internal sealed class Entry
@@ -37,18 +35,18 @@ namespace com.esri.lib3d
 			}
 		}
 
-		internal void add(IC3DIntersectableObject obj, Vector3Df isect)
+		internal void Add(IC3DIntersectableObject obj, Vector3Df isect)
 		{
-			add(obj, isect, 0);
+			Add(obj, isect, 0);
 		}
 
-		internal void add(IC3DIntersectableObject obj, Vector3Df isect, float preference)
+		internal void Add(IC3DIntersectableObject obj, Vector3Df isect, float preference)
 		{
 			// Objects for which IsGenerated returns true are never recorded, so they can never be
 			// picked.
 			if (!ShapeOperationsUtils.IsGenerated(obj))
 			{
-				data.Add(new Entry(obj, isect, preference));
+				Add(new Entry(obj, isect, preference));
 			}
 		}
 
@@ -71,13 +69,13 @@ namespace com.esri.lib3d
 
 		internal sealed class ComparatorAnonymousInnerClass : IComparer<Entry>
 		{
-			private readonly IC3DIntersectableObject_RayIntersectionResult outerInstance;
+			private readonly RayIntersectionResult outerInstance;
 
 			private Vector3Df rayOrig;
 			private Vector3Df rayDir;
 			private bool usePreferences;
 
-			public ComparatorAnonymousInnerClass(IC3DIntersectableObject_RayIntersectionResult outerInstance, Vector3Df rayOrig, Vector3Df rayDir, bool usePreferences)
+			public ComparatorAnonymousInnerClass(RayIntersectionResult outerInstance, Vector3Df rayOrig, Vector3Df rayDir, bool usePreferences)
 			{
 				this.outerInstance = outerInstance;
 				this.rayOrig = rayOrig;
@@ -96,14 +94,14 @@ namespace com.esri.lib3d
 		/// <summary>
 		/// List.Sort is not stable, so entries with equal keys may come out in any order.
 		/// </summary>
-		internal void sortEntries(Vector3Df rayOrig, Vector3Df rayDir, bool usePreferences)
+		internal void SortEntries(Vector3Df rayOrig, Vector3Df rayDir, bool usePreferences)
 		{
-			data.Sort(new ComparatorAnonymousInnerClass(this, rayOrig, rayDir, usePreferences));
+			Sort(new ComparatorAnonymousInnerClass(this, rayOrig, rayDir, usePreferences));
 		}
 
 		public override string ToString()
 		{
-			return TextUtilities.ToString(data);
+			return TextUtilities.ToString(this);
 		}
 	}
 

@@ -1,7 +1,6 @@
 using com.esri.collections;
 
 using System;
-using com.esri.fastmath;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -3,7 +3,6 @@ using com.esri.lib3d ;
 using com.esri.lib3d.buffers ;
 using com.esri.prt ;
 using com.esri.tool ;
-using com.esri.tool.cmd ;
 using System;
 using System.Collections.Generic ;
 

@@ -2,7 +2,6 @@ using com.esri.collections ;
 using com.esri.lib3d ;
 using com.esri.lib3d.buffers ;
 using com.esri.tool ;
-using com.esri.tool.cmd ;
 using com.esri.util ;
 using System.Collections.Generic ;
 

@@ -3,7 +3,6 @@ using com.esri.lib3d ;
 using com.esri.lib3d.buffers ;
 using com.esri.math ;
 using com.esri.tool ;
-using com.esri.tool.cmd ;
 using com.esri.util ;
 using System;
 using System.Collections.Generic ;

@@ -1,7 +1,6 @@
 using com.esri.lib3d ;
 using com.esri.lib3d.buffers ;
 using com.esri.math ;
-using com.esri.tool.cmd ;
 using com.esri.util ;
 using System.Collections.Generic ;
 using System.Linq;

@@ -599,6 +599,7 @@ namespace com.esri.shape
         public float[] Vertices
         {
             get => VertexAttr[0];
+            set => vertexAttr[0] = value;
         }
 
         internal int[] VertexIndices => Indices[0];
@@ -1153,21 +1154,25 @@ namespace com.esri.shape
         public float[] TexCoords
         {
             get => vertexAttr[1];
+            set => vertexAttr[1] = value;
         }
 
         public int[] VIndices
         {
             get => indices[0];
+            set => indices[0] = value;
         }
 
         public int[] TcIndices
         {
             get => indices[1];
+            set => indices[1] = value;
         }
 
         public int[] Counts
         {
             get => faces[0];
+            set => faces[0] = value;
         }
 
         public int[] Holes => faces[2];
@@ -1175,6 +1180,7 @@ namespace com.esri.shape
         public int[] MaterialStartFaces
         {
             get => faces[1];
+            set => faces[1] = value;
         }
 
         public string[] MaterialNames

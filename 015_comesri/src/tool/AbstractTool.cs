@@ -2,10 +2,7 @@ using System.Windows;
 using com.esri.lib3d;
 using com.esri.lib3d.ui3d;
 using com.esri.util;
-using com.esri.mapping;
 using com.esri.collections;
-using com.esri.map;
-using com.esri.snapping;
 using ArcGIS.Desktop.Editing;
 
 namespace com.esri.tool

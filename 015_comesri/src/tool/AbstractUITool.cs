@@ -2,14 +2,10 @@ using com.esri.lib3d;
 using com.esri.lib3d.trans;
 using com.esri.lib3d.ui3d;
 using com.esri.lib3d.snapper;
-using com.esri.lib3d.image;
 using com.esri.math;
-using com.esri.mapping;
 using com.esri.util;
-using com.esri.map;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
-using com.esri.lib3d.exception;
 
 namespace com.esri.tool
 {

@@ -1,6 +1,4 @@
 using com.esri.lib3d;
-using com.esri.lib3d.exception;
-using com.esri.lib3d.image;
 using com.esri.lib3d.trans;
 using com.esri.lib3d.ui3d;
 using com.esri.math;

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using com.esri.lib3d;
-using com.esri.lib3d.annotations;
 using com.esri.math;
 using com.esri.util;
 
@@ -14,7 +13,7 @@ namespace com.esri.tool
   {
     private bool hasHeight = false;
 
-    [Nonnull] private readonly C3DIntersectionInfo lastMappedCursor = new C3DIntersectionInfo();
+    private readonly C3DIntersectionInfo lastMappedCursor = new C3DIntersectionInfo();
 
     internal DefaultPlane(Editor3DState est) : base(est, "DEF", Vector3Df.C_Y, 0.0f) {}
 

@@ -13,8 +13,8 @@ using com.esri.lib3d.ui3d;
 using com.esri.math;
 using com.esri.prt;
 using com.esri.shape;
-using com.esri.shape.compatibility;
 using com.esri.util;
+using com.esri.texture;
 using ArcGIS.Desktop.Internal.Editing.PushPull;
 
 namespace com.esri.tool;

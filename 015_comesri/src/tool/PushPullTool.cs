@@ -3,9 +3,7 @@ using com.esri.lib3d;
 using com.esri.lib3d.snapper;
 using com.esri.lib3d.ui3d;
 using com.esri.shape;
-using static Pro.Constants;
-using static com.esri.tool.Constants;
-using static com.esri.lib3d.snapper.Snapper;
+using static com.esri.lib3d.snapper.AbstractSnapper;
 
 namespace com.esri.tool
 {

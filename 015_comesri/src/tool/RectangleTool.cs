@@ -2,8 +2,7 @@ using ArcGIS.Desktop.Mapping;
 using com.esri.lib3d;
 using com.esri.lib3d.snapper;
 using com.esri.lib3d.ui3d;
-using static com.esri.lib3d.snapper.Snapper;
-using static Pro.Constants;
+using static com.esri.lib3d.snapper.AbstractSnapper;
 
 namespace com.esri.tool
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace com.esri.tool
 {
-    using Style = com.esri.visual.Style;
 
     /// <summary>
     /// Converts between Style enum values and packed int style flags. Each group (colour, alpha,

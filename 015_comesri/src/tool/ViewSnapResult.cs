@@ -1,6 +1,4 @@
 using com.esri.lib3d;
-using com.esri.map;
-using com.esri.map.util;
 using com.esri.math;
 using com.esri.util;
 using System.Collections.Generic;

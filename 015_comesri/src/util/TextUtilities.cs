@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Text;
 using System.Windows;
 using com.esri.nio;
+using com.esri.lang;
 namespace com.esri.util
 {
 	/// <summary>
@@ -20,7 +21,7 @@ namespace com.esri.util
 		internal const int FORMAT_NUMBERS = 2;
 		internal const int INDENT = 0x08;
 
-		internal static readonly Charset UTF8 = Charset.ForName("UTF-8");
+		internal static readonly Encoding UTF8 = Encoding.UTF8;
 		internal static readonly CultureInfo EN_US = CultureInfo.CreateSpecificCulture("en-US");
 		private const string HEXTAB = "0123456789ABCDEF";
 
@@ -66,8 +67,8 @@ namespace com.esri.util
 
 			if (o is Point)
 			{
-				Point v = (Point) o;
-				return "(" + v.X.ToString("0.00", EN_US) + "," + v.Y.ToString("0.00", EN_US) + ")";
+				Point pt = (Point) o;
+				return "(" + pt.X.ToString("0.00", EN_US) + "," + pt.Y.ToString("0.00", EN_US) + ")";
 			}
 
 			if (o.GetType().IsArray)

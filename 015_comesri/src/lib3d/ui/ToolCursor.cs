@@ -1,4 +1,4 @@
-namespace com.esri.lib3d.ui
+namespace com.esri.tool
 {
   /// <summary>
   /// Members are implicitly numbered from zero, so inserting one shifts every later value sent
