@@ -123,6 +123,16 @@ namespace ArcGIS.Desktop.Internal.Framework
       set => _appName = value;
     }
 
+    /// <summary>The application's name and version, e.g. "Name 3.4.0" (the version of the application's assembly).</summary>
+    public static string ProductAndVersion
+    {
+      get
+      {
+        Version version = (Assembly.GetEntryAssembly() ?? typeof(FrameworkApplication).Assembly).GetName().Version;
+        return version == null ? AppName : AppName + " " + version.ToString(3);
+      }
+    }
+
     /// <summary>The application's short name: the one the application sets, else the name of its executable.</summary>
     public static string AppShortName
     {
