@@ -31,7 +31,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		{
 			// This overload passes a null extent and Synchronous service synchronization. The
 			// other short overloads default to Asynchronous.
-			return ValidateNetworkTopologyInEditOperation(utilityNetwork, null, ServiceSynchronizationType.Synchronous);
+			return ValidateNetworkTopologyInEditOperation(utilityNetwork, (ArcGIS.Core.Geometry.Geometry)null, ServiceSynchronizationType.Synchronous);
 		}
 
 		/// <summary>
@@ -102,9 +102,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			// The result is captured by the callback and stays null unless op.Execute runs it. A
 			// caller that gets null back should assume the validation did not run, for example
 			// because the operation failed or was cancelled, and not that nothing was found.
-			// ValidationType.FullExtent is passed even though an extent is supplied, so the extent
-			// is what limits the area.
-			ArcGIS.Desktop.Internal.Editing.EditingModuleInternal.AddCallback(op, () => { result = utilityNetwork.ValidateNetworkTopologyInternal(extent, serviceSynchronizationType, ValidationType.FullExtent, null); return new Tuple<bool, string>(true, string.Empty); }, layer, null);
+			// ValidationType.Normal is the core's own default, and the extent is what limits the
+			// area.
+			ArcGIS.Desktop.Internal.Editing.EditingModuleInternal.AddCallback(op, () => { result = utilityNetwork.ValidateNetworkTopologyInternal(extent, serviceSynchronizationType, ValidationType.Normal, null); return new Tuple<bool, string>(true, string.Empty); }, layer, null);
 			// Execute runs the registered callback. How it runs depends on the calling thread, as
 			// the remarks describe.
 			op.Execute();
@@ -174,9 +174,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 
 			ValidationResult result = null;
 			// This path passes a null extent, so the selections alone decide what is validated.
-			// The same FullExtent type is used as in the extent overload. As in that overload,
+			// The same Normal type is used as in the extent overload. As in that overload,
 			// result stays null if the callback never runs.
-			ArcGIS.Desktop.Internal.Editing.EditingModuleInternal.AddCallback(op, () => { result = utilityNetwork.ValidateNetworkTopologyInternal(null, serviceSynchronizationType, ValidationType.FullExtent, selections); return new Tuple<bool, string>(true, string.Empty); }, layer, null);
+			ArcGIS.Desktop.Internal.Editing.EditingModuleInternal.AddCallback(op, () => { result = utilityNetwork.ValidateNetworkTopologyInternal(null, serviceSynchronizationType, ValidationType.Normal, selections); return new Tuple<bool, string>(true, string.Empty); }, layer, null);
 			op.Execute();
 
 			return result;

@@ -1,10 +1,8 @@
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Internal.Core.Persist;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Editing.Topology;
 
-namespace ArcGIS.Desktop.Internal.Mapping
+namespace ArcGIS.Desktop.Mapping
 {
 	/// <summary>
 	/// Composite layer that also implements ITopologyLayerContainer; it adds no members of its own.
