@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.UI;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Mapping
