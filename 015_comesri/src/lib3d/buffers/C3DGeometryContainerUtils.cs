@@ -1,0 +1,543 @@
+using System;
+using System.Collections.Generic;
+using com.esri.collections;
+using com.esri.math;
+using com.esri.util;
+
+namespace com.esri.lib3d.buffers
+{
+    /// <summary>
+    /// Helpers on the arrays of a geometry container: VertexAttr = {positions xyz, texcoords uv},
+    /// Indices = {position indices, texcoord indices} listed face after face, Faces = {vertex
+    /// count per face, first face of each material, hole relation (see HoleHelper)}.
+    /// </summary>
+    internal static class C3DGeometryContainerUtils
+    {
+        /// <summary>
+        /// Collects the hole relation of faces while a geometry is built.
+        /// </summary>
+        internal sealed class HoleBuilder
+        {
+            private readonly HoleHelper helper = new HoleHelper();
+
+            internal void AddHole(int outerFace, int holeFace)
+            {
+                helper.SetHoleRelation(outerFace, holeFace, false);
+            }
+
+            internal int[] CreateArray()
+            {
+                return helper.CreateArray();
+            }
+        }
+
+        /// <summary>
+        /// The hole relation of a geometry. Its array form lists, for each outer face, the outer
+        /// face, then its holes, then -1; a filled hole h is written as -h - 2.
+        /// </summary>
+        internal sealed class HoleHelper
+        {
+            private readonly SortedIntMap<IntList> outerToHoles = new SortedIntMap<IntList>();
+            private readonly SortedIntMap<int> holeToOuter = new SortedIntMap<int>();
+            private SortedIntSet filled = new SortedIntSet();
+
+            internal HoleHelper()
+            {
+            }
+
+            internal HoleHelper(int[] holes)
+            {
+                Read(holes);
+            }
+
+            private void Read(int[] holes)
+            {
+                if (holes == null)
+                    return;
+                int outer = -1;
+                foreach (int h in holes)
+                {
+                    if (h == -1)
+                        outer = -1;
+                    else if (outer == -1)
+                        outer = h;
+                    else
+                        SetHoleRelation(outer, h >= 0 ? h : -h - 2, h < -1);
+                }
+            }
+
+            internal void SetHoleRelation(int outerFace, int holeFace, bool fillHole)
+            {
+                if (!outerToHoles.TryGetValue(outerFace, out IntList holes))
+                    outerToHoles[outerFace] = holes = new IntList();
+                holes.AddIfUnique(holeFace);
+                holeToOuter[holeFace] = outerFace;
+                if (fillHole)
+                    filled.Add(holeFace);
+            }
+
+            internal bool HasHoles => outerToHoles.Count != 0;
+
+            internal bool FaceHasHoles(int face)
+            {
+                return outerToHoles.TryGetValue(face, out IntList holes) && holes.Count > 0;
+            }
+
+            internal IntList GetHoles(int face)
+            {
+                return outerToHoles.GetOrDefault(face);
+            }
+
+            /// <summary>
+            /// The outer face of a hole; any other face is its own outer face.
+            /// </summary>
+            internal int GetParentOuter(int face)
+            {
+                return holeToOuter.TryGetValue(face, out int outer) ? outer : face;
+            }
+
+            internal bool IsInner(int face) => holeToOuter.ContainsKey(face);
+
+            internal bool IsOuter(int face) => outerToHoles.ContainsKey(face);
+
+            internal bool IsFilledHole(int face) => IsInner(face) && filled.Contains(face);
+
+            internal bool IsUnfilledHole(int face) => IsInner(face) && !filled.Contains(face);
+
+            /// <summary>
+            /// Takes the hole out of the relation of its outer face.
+            /// </summary>
+            internal void RemoveHole(int holeFace)
+            {
+                if (!holeToOuter.TryGetValue(holeFace, out int outerFace))
+                    return;
+                IntList holes = outerToHoles.GetOrDefault(outerFace);
+                if (holes != null)
+                {
+                    holes.Remove(holeFace);
+                    if (holes.Count == 0)
+                        outerToHoles.Remove(outerFace);
+                }
+                holeToOuter.Remove(holeFace);
+                RemoveFilled(holeFace);
+            }
+
+            /// <summary>
+            /// Drops an outer face with the relation to all its holes.
+            /// </summary>
+            internal void RemoveOuter(int face)
+            {
+                if (outerToHoles.Remove(face, out IntList holes))
+                {
+                    foreach (int h in holes)
+                    {
+                        holeToOuter.Remove(h);
+                        RemoveFilled(h);
+                    }
+                }
+            }
+
+            private void RemoveFilled(int face)
+            {
+                if (!filled.Contains(face))
+                    return;
+                var rest = new SortedIntSet();
+                foreach (int f in filled.ToArray())
+                    if (f != face)
+                        rest.Add(f);
+                filled = rest;
+            }
+
+            /// <summary>
+            /// Removes the faces whose bits are set and renumbers the faces after them.
+            /// </summary>
+            internal void RemoveFaces(BitSet faces)
+            {
+                int faceCount = MaxFace() + 1;
+                int[] map = new int[faceCount];
+                for (int f = 0, removed = 0; f < faceCount; f++)
+                {
+                    if (faces[f])
+                    {
+                        map[f] = -1;
+                        removed++;
+                    }
+                    else
+                    {
+                        map[f] = f - removed;
+                    }
+                }
+                RemapFaces(map);
+            }
+
+            /// <summary>
+            /// A face was split in two and the new part follows it: the faces after it move up
+            /// by one, its holes stay with it.
+            /// </summary>
+            internal void SplitFace(int face)
+            {
+                int[] map = new int[MaxFace() + 1];
+                for (int f = 0; f < map.Length; f++)
+                    map[f] = f <= face ? f : f + 1;
+                RemapFaces(map);
+            }
+
+            /// <summary>
+            /// counts[i] new faces were inserted before the face positions[i] (positions of the
+            /// old numbering); the faces after each insertion move up.
+            /// </summary>
+            internal void AddedFaces(int[] positions, int[] counts)
+            {
+                int[] map = new int[MaxFace() + 1];
+                for (int f = 0; f < map.Length; f++)
+                {
+                    int shift = 0;
+                    for (int i = 0; i < positions.Length; i++)
+                        if (positions[i] <= f)
+                            shift += counts[i];
+                    map[f] = f + shift;
+                }
+                RemapFaces(map);
+            }
+
+            private int MaxFace()
+            {
+                int max = -1;
+                foreach (int f in outerToHoles.Keys)
+                    max = Math.Max(max, f);
+                foreach (int f in holeToOuter.Keys)
+                    max = Math.Max(max, f);
+                return max;
+            }
+
+            /// <summary>
+            /// Renumbers every face f to map[f]; a relation with a face mapped to -1 is dropped.
+            /// </summary>
+            private void RemapFaces(int[] map)
+            {
+                int[] relation = CreateArray();
+                outerToHoles.Clear();
+                holeToOuter.Clear();
+                filled = new SortedIntSet();
+                // -2 while the next entry is an outer face; -1 after an outer face that is gone.
+                int outer = -2;
+                foreach (int h in relation)
+                {
+                    if (h == -1)
+                    {
+                        outer = -2;
+                        continue;
+                    }
+                    int old = h >= 0 ? h : -h - 2;
+                    int now = old < map.Length ? map[old] : old;
+                    if (outer == -2)
+                        outer = now;
+                    else if (outer >= 0 && now >= 0)
+                        SetHoleRelation(outer, now, h < -1);
+                }
+            }
+
+            internal int[] CreateArray()
+            {
+                IntList result = new IntList();
+                foreach (int outer in outerToHoles.Keys)
+                {
+                    result.Add(outer);
+                    foreach (int h in outerToHoles[outer])
+                        result.Add(filled.Contains(h) ? -h - 2 : h);
+                    result.Add(-1);
+                }
+                return result.ToArray();
+            }
+        }
+
+        internal static Vector3Df GetVertexPosition(int index, float[] positions)
+        {
+            return new Vector3Df(positions[3 * index], positions[3 * index + 1], positions[3 * index + 2]);
+        }
+
+        internal static Vector2Df GetTextureCoordinates(int index, float[] texcoords)
+        {
+            return new Vector2Df(texcoords[2 * index], texcoords[2 * index + 1]);
+        }
+
+        /// <summary>
+        /// The index of the first corner of each face.
+        /// </summary>
+        internal static int[] GetFirstEdgeIndices(IC3DGeometryContainer c)
+        {
+            int[] counts = c.Faces[0];
+            int[] result = new int[counts.Length];
+            for (int i = 1; i < counts.Length; i++)
+                result[i] = result[i - 1] + counts[i - 1];
+            return result;
+        }
+
+        /// <summary>
+        /// The index of the first corner of a face; the face count gives the corner count.
+        /// </summary>
+        internal static int GetFirstEdgeIndex(int face, IC3DGeometryContainer c)
+        {
+            int[] counts = c.Faces[0];
+            int first = 0;
+            for (int i = 0; i < face; i++)
+                first += counts[i];
+            return first;
+        }
+
+        internal static int[] GetFaceIndices(int face, IC3DGeometryContainer c, int[] firstEdgeIndices)
+        {
+            int first = firstEdgeIndices[face];
+            return ArrayUtilities.CopyOfRange(c.Indices[0], first, first + c.Faces[0][face]);
+        }
+
+        /// <summary>
+        /// The position of vertex in indices[from..to), or -1.
+        /// </summary>
+        internal static int FindVertexIndex(int[] indices, int vertex, int from, int to)
+        {
+            for (int i = from; i < to; i++)
+                if (indices[i] == vertex)
+                    return i;
+            return -1;
+        }
+
+        internal static List<Vector3Df> GetFacePositions(int face, IC3DGeometryContainer c)
+        {
+            var result = new List<Vector3Df>();
+            float[] positions = c.VertexAttr[0];
+            int first = GetFirstEdgeIndex(face, c);
+            for (int i = 0; i < c.Faces[0][face]; i++)
+                result.Add(GetVertexPosition(c.Indices[0][first + i], positions));
+            return result;
+        }
+
+        /// <summary>
+        /// The unit normal of a face by Newell's method (zero for a face without area).
+        /// </summary>
+        internal static Vector3Df CalcNormal(IC3DGeometryContainer c, int face)
+        {
+            List<Vector3Df> points = GetFacePositions(face, c);
+            float nx = 0f, ny = 0f, nz = 0f;
+            for (int i = 0; i < points.Count; i++)
+            {
+                float[] a = points[i].c;
+                float[] b = points[(i + 1) % points.Count].c;
+                nx += (a[1] - b[1]) * (a[2] + b[2]);
+                ny += (a[2] - b[2]) * (a[0] + b[0]);
+                nz += (a[0] - b[0]) * (a[1] + b[1]);
+            }
+            return new Vector3Df(nx, ny, nz).Normalize();
+        }
+
+        /// <summary>
+        /// The texture coordinate at pos on the edge between the corners start and end, by its
+        /// share of the edge length; null without texture coordinates.
+        /// </summary>
+        internal static Vector3Df InterpolateTexcoord(int start, int end, Vector3Df pos, IC3DGeometryContainer c)
+        {
+            if (c.Indices.Length < 2 || c.VertexAttr.Length < 2 || c.Indices[1] == null || c.VertexAttr[1] == null)
+                return null;
+            float[] positions = c.VertexAttr[0];
+            int[] indices = c.Indices[0];
+            Vector3Df a = GetVertexPosition(indices[start], positions);
+            Vector3Df b = GetVertexPosition(indices[end], positions);
+            float length = a.Distance(b);
+            float t = length == 0f ? 0f : a.Distance(pos) / length;
+            float[] tc = c.VertexAttr[1];
+            int ia = c.Indices[1][start], ib = c.Indices[1][end];
+            return new Vector3Df(tc[2 * ia] + (tc[2 * ib] - tc[2 * ia]) * t, tc[2 * ia + 1] + (tc[2 * ib + 1] - tc[2 * ia + 1]) * t, 0f);
+        }
+
+        internal static void SwapVertexPositions(int a, int b, float[] attributes, int size)
+        {
+            for (int i = 0; i < size; i++)
+            {
+                (attributes[a * size + i], attributes[b * size + i]) = (attributes[b * size + i], attributes[a * size + i]);
+            }
+        }
+
+        /// <summary>
+        /// A vertex used twice in one face gets a copy of its own for the second use; returns the
+        /// positions with the copies appended.
+        /// </summary>
+        internal static float[] FixDuplicateIndicesInFaces(float[] positions, int[] indices, int[] counts)
+        {
+            var added = new List<float>();
+            int next = positions.Length / 3;
+            for (int f = 0, first = 0; f < counts.Length; first += counts[f], f++)
+            {
+                for (int i = 1; i < counts[f]; i++)
+                {
+                    for (int j = 0; j < i; j++)
+                    {
+                        if (indices[first + i] == indices[first + j])
+                        {
+                            int v = indices[first + i];
+                            added.Add(positions[3 * v]);
+                            added.Add(positions[3 * v + 1]);
+                            added.Add(positions[3 * v + 2]);
+                            indices[first + i] = next++;
+                            break;
+                        }
+                    }
+                }
+            }
+            return added.Count == 0 ? positions : ArrayUtilities.Append(positions, added.ToArray());
+        }
+
+        private static void SetIndexLayers(IC3DGeometryContainer c, int[] positions, int[] texcoords)
+        {
+            c.Indices[0] = positions;
+            if (c.Indices.Length > 1 && texcoords != null)
+                c.Indices[1] = texcoords;
+        }
+
+        private static int[] TexIndices(IC3DGeometryContainer c) => c.Indices.Length > 1 ? c.Indices[1] : null;
+
+        /// <summary>
+        /// Removes the corner at the absolute index from the face; false when it isn't one of the
+        /// face's corners.
+        /// </summary>
+        internal static bool RemoveIndexFromFaceAbsIdx(int face, int index, IC3DGeometryContainer c)
+        {
+            int first = GetFirstEdgeIndex(face, c);
+            if (index < first || index >= first + c.Faces[0][face])
+                return false;
+            int[] tex = TexIndices(c);
+            SetIndexLayers(c, ArrayUtilities.Remove(c.Indices[0], index), tex != null ? ArrayUtilities.Remove(tex, index) : null);
+            c.Faces[0][face]--;
+            return true;
+        }
+
+        /// <summary>
+        /// Removes the corner of the face that uses the vertex.
+        /// </summary>
+        internal static void RemoveIndexFromFaceAbsVId(int face, int vertex, IC3DGeometryContainer c)
+        {
+            int first = GetFirstEdgeIndex(face, c);
+            int at = FindVertexIndex(c.Indices[0], vertex, first, first + c.Faces[0][face]);
+            if (at >= 0)
+                RemoveIndexFromFaceAbsIdx(face, at, c);
+        }
+
+        /// <summary>
+        /// Replaces the corners of the face that start at firstIndex by the given ones (texture
+        /// indices too when given).
+        /// </summary>
+        internal static void ReplaceFace(int face, int firstIndex, int[] indices, int[] texIndices, IC3DGeometryContainer c)
+        {
+            int count = c.Faces[0][face];
+            int[] tex = TexIndices(c);
+            SetIndexLayers(c, ArrayUtilities.Splice(c.Indices[0], firstIndex, count, indices),
+                tex != null && texIndices != null ? ArrayUtilities.Splice(tex, firstIndex, count, texIndices) : null);
+            c.Faces[0][face] = indices.Length;
+        }
+
+        /// <summary>
+        /// Takes all corners out of the face; the face stays with a count of 0.
+        /// </summary>
+        internal static void MakeFaceEmpty(int face, IC3DGeometryContainer c)
+        {
+            int first = GetFirstEdgeIndex(face, c);
+            int count = c.Faces[0][face];
+            int[] tex = TexIndices(c);
+            SetIndexLayers(c, ArrayUtilities.Splice(c.Indices[0], first, count, Array.Empty<int>()),
+                tex != null ? ArrayUtilities.Splice(tex, first, count, Array.Empty<int>()) : null);
+            c.Faces[0][face] = 0;
+        }
+
+        /// <summary>
+        /// Removes every face without corners, last first, and adds each removed index.
+        /// </summary>
+        internal static void RemoveEmptyFaces(IC3DGeometryContainer c, IntList removed)
+        {
+            int[] counts = c.Faces[0];
+            for (int f = counts.Length - 1; f >= 0; f--)
+            {
+                if (counts[f] == 0)
+                {
+                    RemoveFace(f, c);
+                    removed.Add(f);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Removes a face with its corners; the material starts and the hole relation follow.
+        /// </summary>
+        internal static void RemoveFace(int face, IC3DGeometryContainer c)
+        {
+            MakeFaceEmpty(face, c);
+            int[][] faces = c.Faces;
+            faces[0] = ArrayUtilities.Remove(faces[0], face);
+            int[] materialStarts = faces[1];
+            for (int m = 0; m < materialStarts.Length; m++)
+            {
+                if (materialStarts[m] > face)
+                    materialStarts[m]--;
+            }
+            if (faces.Length > 2 && faces[2] != null)
+            {
+                var helper = new HoleHelper(faces[2]);
+                var gone = new BitSet();
+                gone[face] = true;
+                helper.RemoveFaces(gone);
+                faces[2] = helper.CreateArray();
+            }
+        }
+
+        /// <summary>
+        /// Whether every point of the polyline lies inside the polygon face (in the plane of the
+        /// normal); points on the border count when onBorder is set.
+        /// </summary>
+        internal static bool IsPolylineInsideFace(List<Vector3Df> polyline, List<Vector3Df> face, Vector3Df normal, bool onBorder, float eps)
+        {
+            Vector3Df n = new Vector3Df(normal).Normalize();
+            Vector3Df u = n.Cross(Math.Abs(n.Y) < 0.9f ? Vector3Df.C_Y : Vector3Df.C_X).Normalize();
+            Vector3Df v = n.Cross(u);
+            var ring = new List<Vector2Df>(face.Count);
+            foreach (Vector3Df p in face)
+                ring.Add(new Vector2Df(p.Dot(u), p.Dot(v)));
+            foreach (Vector3Df p in polyline)
+            {
+                var q = new Vector2Df(p.Dot(u), p.Dot(v));
+                if (OnBorder(ring, q, eps))
+                {
+                    if (!onBorder)
+                        return false;
+                    continue;
+                }
+                if (!Inside(ring, q))
+                    return false;
+            }
+            return true;
+        }
+
+        private static bool OnBorder(List<Vector2Df> ring, Vector2Df q, float eps)
+        {
+            for (int i = 0; i < ring.Count; i++)
+            {
+                Vector2Df a = ring[i], b = ring[(i + 1) % ring.Count];
+                float dx = b.X - a.X, dy = b.Y - a.Y;
+                float len2 = dx * dx + dy * dy;
+                float t = len2 == 0f ? 0f : Math.Clamp(((q.X - a.X) * dx + (q.Y - a.Y) * dy) / len2, 0f, 1f);
+                if (q.Distance(a.X + t * dx, a.Y + t * dy) <= eps)
+                    return true;
+            }
+            return false;
+        }
+
+        private static bool Inside(List<Vector2Df> ring, Vector2Df q)
+        {
+            bool inside = false;
+            for (int i = 0, j = ring.Count - 1; i < ring.Count; j = i++)
+            {
+                if ((ring[i].Y > q.Y) != (ring[j].Y > q.Y)
+                    && q.X < (ring[j].X - ring[i].X) * (q.Y - ring[i].Y) / (ring[j].Y - ring[i].Y) + ring[i].X)
+                    inside = !inside;
+            }
+            return inside;
+        }
+    }
+}
