@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+
+namespace ArcGIS.Desktop.Internal.Framework.Utilities
+{
+  /// <summary>
+  /// An observable collection that changes in bulk: while its notifications are suspended it tells
+  /// nothing, and tells one reset when they resume after changes; AddRange_FireReset adds many items
+  /// with one reset.
+  /// </summary>
+  public class BulkObservableCollection<T> : ObservableCollection<T>, ISuspendableObservableCollection
+  {
+    private bool _suspended;
+    private bool _changedWhileSuspended;
+
+    public BulkObservableCollection()
+    {
+    }
+
+    public BulkObservableCollection(IEnumerable<T> collection) : base(collection)
+    {
+    }
+
+    /// <summary>True while the collection tells no changes; set back to false, it tells one reset if it changed.</summary>
+    public bool IsNotificationSuspended
+    {
+      get => _suspended;
+      set
+      {
+        if (_suspended == value)
+          return;
+        _suspended = value;
+        if (!value && _changedWhileSuspended)
+        {
+          _changedWhileSuspended = false;
+          FireReset();
+        }
+      }
+    }
+
+    /// <summary>Adds the items, then tells one reset (when notifications are not suspended).</summary>
+    public void AddRange_FireReset(IEnumerable<T> items)
+    {
+      if (items == null)
+        return;
+      CheckReentrancy();
+      foreach (T item in items)
+        Items.Add(item);
+      if (_suspended)
+        _changedWhileSuspended = true;
+      else
+        FireReset();
+    }
+
+    protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+    {
+      if (_suspended)
+      {
+        _changedWhileSuspended = true;
+        return;
+      }
+      base.OnCollectionChanged(e);
+    }
+
+    protected override void OnPropertyChanged(PropertyChangedEventArgs e)
+    {
+      if (!_suspended)
+        base.OnPropertyChanged(e);
+    }
+
+    private void FireReset()
+    {
+      base.OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
+      base.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+      base.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+    }
+  }
+}
