@@ -161,7 +161,8 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>
     /// Copies a property from the set into <paramref name="field"/> when the set holds it with a
-    /// value of the field's type. Returns whether it did; with <paramref name="notify"/> the change
+    /// value of the field's type (a number or flag of another width is converted, a number is
+    /// taken as an enumeration's value). Returns whether it did; with <paramref name="notify"/> the change
     /// is announced under the property the expression names (or the property's own name).
     /// </summary>
     protected bool TrySetProperty<T>(ILayerPropertySet properties, LayerProperty prop, ref T field, bool notify, Expression<Func<T>> propertyExpression = null)
@@ -171,7 +172,7 @@ namespace ArcGIS.Desktop.Mapping
       object value = properties.GetValue(prop);
       if (value is T typed)
         field = typed;
-      else if (value != null && value is IConvertible && typeof(IConvertible).IsAssignableFrom(typeof(T)) && !typeof(T).IsEnum)
+      else if (value != null && value.GetType().IsPrimitive && typeof(T).IsPrimitive)
         field = (T)Convert.ChangeType(value, typeof(T));
       else if (value != null && typeof(T).IsEnum)
         field = (T)Enum.ToObject(typeof(T), value);

@@ -55,7 +55,7 @@ namespace ArcGIS.Desktop.Editing
     {
       if (QueuedTask.OnWorker)
         return ExecuteOnWorker();
-      return QueuedTask.Run(ExecuteOnWorker).Result;
+      return QueuedTask.Run(ExecuteOnWorker).GetAwaiter().GetResult();
     }
 
     /// <summary>Runs the queued edits on the worker thread.</summary>
@@ -101,9 +101,13 @@ namespace ArcGIS.Desktop.Editing
           _running = null;
       }
       if (!IsSucceeded && ShowModalMessageAfterFailure && !IsEmpty)
-        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ErrorMessage ?? string.Empty, Name ?? string.Empty);
+        ShowFailure();
       return IsSucceeded;
     }
+
+    // Kept apart so that running an operation loads no window types unless a message is shown.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void ShowFailure() => ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ErrorMessage ?? string.Empty, Name ?? string.Empty);
 
     private bool RunEdits()
     {
