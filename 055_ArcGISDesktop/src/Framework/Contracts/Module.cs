@@ -30,5 +30,29 @@ namespace ArcGIS.Desktop.Framework.Contracts
     protected internal virtual void OnPaneDeactivated(Pane pane) { }
 
     protected internal virtual void OnPaneClosed(Pane pane) { }
+
+    /// <summary>The IDs of the module's commands to suggest while the ribbon tab is active; null for none.</summary>
+    public virtual string[] GetSuggestedCMDIDs(string activeTabID) => null;
+
+    /// <summary>The module's action for the command ID, run with the command's arguments; null when the module has none.</summary>
+    protected internal virtual System.Func<object[], System.Threading.Tasks.Task> ExecuteCommandArgs(string id) => null;
+
+    /// <summary>Whether the module can copy the selection of its active view (no view: false).</summary>
+    protected internal virtual System.Threading.Tasks.Task<bool> CanCopyAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task CopyAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanCutAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task CutAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanPasteAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task PasteAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanDeleteAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task DeleteAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanDuplicateAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task DuplicateAsync() => System.Threading.Tasks.Task.CompletedTask;
+
+    /// <summary>Whether the module can copy the paths of its selected items (no view: false).</summary>
+    protected internal virtual System.Threading.Tasks.Task<bool> CanCopyPathAsync() => System.Threading.Tasks.Task.FromResult(false);
+
+    /// <summary>The paths of the module's selected items, as copied; empty when none.</summary>
+    protected internal virtual System.Threading.Tasks.Task<string> CopyPathAsync() => System.Threading.Tasks.Task.FromResult(string.Empty);
   }
 }

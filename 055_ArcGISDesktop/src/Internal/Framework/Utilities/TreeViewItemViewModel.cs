@@ -30,6 +30,17 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
         AnchorItem = item;
         if (SelectedItems.Contains(item))
           return;
+        // An item that cannot join the items selected now is selected alone.
+        if (SelectedItems.Count > 0 && !item.IsCompatibleWithSelection)
+        {
+          while (SelectedItems.Count > 0)
+          {
+            TreeViewItemViewModel other = SelectedItems[SelectedItems.Count - 1];
+            SelectedItems.RemoveAt(SelectedItems.Count - 1);
+            other.SetSelected(false);
+          }
+          AnchorItem = item;
+        }
         SelectedItems.Add(item);
         item.SetSelected(true);
       }
@@ -84,7 +95,10 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
 
     public TreeViewItemViewModel Parent { get; protected set; }
 
-    public ObservableCollection<TreeViewItemViewModel> Children { get; protected set; }
+    public virtual ObservableCollection<TreeViewItemViewModel> Children { get; set; }
+
+    /// <summary>Whether the item can be selected together with the items selected now (else it is selected alone).</summary>
+    public virtual bool IsCompatibleWithSelection => true;
 
     /// <summary>True until a lazily loaded node has loaded its children.</summary>
     public bool HasDummyChild => Children.Count == 1 && Children[0] == DummyChild;
@@ -92,7 +106,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     public bool IsLoaded => _isLoaded;
 
     /// <summary>Expanding a node loads its children the first time.</summary>
-    public bool IsExpanded
+    public virtual bool IsExpanded
     {
       get => _isExpanded;
       set
