@@ -1,3 +1,4 @@
+using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Core.Licensing;
@@ -155,15 +156,6 @@ namespace ArcGIS.Desktop.Core
       public string Path;
       public string ID;
       public bool IsCancelled;
-    }
-
-    internal enum ShellAddToRecentDocsFlags
-    {
-      /// <summary>
-      /// These values match the shell's flags for a PIDL or a path argument.
-      /// </summary>
-      Pidl = 0x001,
-      Path = 0x002,
     }
 
     private enum VersionMisMatchOnSaveAction

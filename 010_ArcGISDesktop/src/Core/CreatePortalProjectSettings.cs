@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Core
 {
-  internal class CreatePortalProjectSettings
+  public class CreatePortalProjectSettings
   {
     internal CreatePortalProjectSettings()
     {

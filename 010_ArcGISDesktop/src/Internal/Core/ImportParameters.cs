@@ -1,7 +1,7 @@
 using ArcGIS.Desktop.Core;
 using ESRI.ArcGIS.ItemIndex;
 
-namespace ArcGIS.Desktop.Internal.Core
+namespace ArcGIS.Desktop.Internal.DesktopService
 {
 	public class ImportParameters
 	{

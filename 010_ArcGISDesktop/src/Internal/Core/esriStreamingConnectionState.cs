@@ -1,4 +1,4 @@
-namespace ArcGIS.Desktop.Internal.Core {
+namespace ArcGIS.Desktop.Internal.Framework {
   public enum esriStreamingConnectionState {
     esriStreamingConnectionReady = 1,
     esriStreamingConnectionConnecting = 2,
