@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Core
   /// </summary>
   internal enum ProjectSaveAsResultStatus
   {
-    Yes = 0,
+    Save = 0,
     No = 1,
     Cancel = 2
   }
