@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Internal.Core
   /// <summary>
   /// Associated with IProjectWindow (implements ICopyPaste), and a drag drag implementation.
   /// </summary>
-  internal class ProjectPaneDropHandler : Framework.Contracts.DropHandlerBase, IDragSource
+  internal class ProjectPaneDropHandler : ArcGIS.Desktop.Framework.Contracts.DropHandlerBase, IDragSource
   {
 		#region Private Private
 

@@ -10,5 +10,13 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     /// <summary>Takes what is dropped (DropInfo.Items).</summary>
     public abstract void OnDrop(DropInfo dropInfo);
+
+    /// <summary>Called when what is dragged leaves the target.</summary>
+    public virtual void OnDragLeave()
+    {
+    }
+
+    /// <summary>What to show under the pointer while dragging over the target (the adorner's template given); null for the default.</summary>
+    public virtual System.Windows.UIElement CreateDragAdorner(System.Windows.DataTemplate template) => null;
   }
 }

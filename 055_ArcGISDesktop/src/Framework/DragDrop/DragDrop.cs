@@ -250,11 +250,12 @@ namespace ArcGIS.Desktop.Framework.DragDrop
                     adornedElement = (UIElement)((ContentControl)Application.Current.MainWindow).Content;
                 }
 
-                UIElement dragAdornerContent = null;
+                // A drop handler may draw what is dragged itself.
+                UIElement dragAdornerContent = (GetDropHandler(dropInfo.VisualTarget) as ArcGIS.Desktop.Framework.Contracts.DropHandlerBase)?.CreateDragAdorner(dataTemplate);
                 // A collection is shown as a list with the template applied per item, and an empty
                 // collection gives no adorner. A string is shown as a single item even though it
                 // is IEnumerable.
-                if (dropInfo.Data is IEnumerable && !(dropInfo.Data is string))
+                if (dragAdornerContent == null && dropInfo.Data is IEnumerable && !(dropInfo.Data is string))
                 {
                     if (((IEnumerable)dropInfo.Data).Cast<object>().Count() > 0)
                     {
@@ -264,7 +265,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
                         dragAdornerContent = new Border() { Child = content };
                     }
                 }
-                else
+                else if (dragAdornerContent == null)
                 {
                     dragAdornerContent = new ContentPresenter
                     {
@@ -662,6 +663,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
 
         private static void DropTarget_PreviewDragLeave(object sender, DragEventArgs e)
         {
+            (GetDropHandler(sender as UIElement) as ArcGIS.Desktop.Framework.Contracts.DropHandlerBase)?.OnDragLeave();
             DragAdorner = null;
             DropTargetAdorner = null;
         }
