@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Desktop.Core.Raster;
 using ArcGIS.Desktop.Core.Portal;
-using ArcGIS.Desktop.Core.Project.GeoProcessing;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;

@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Core
     /// View model for one listed OAuth connection: holds its settings and sign-in state and exposes
     /// the commands bound to each row.
     /// </summary>
-    public class OAuthItemViewModel : PropertyChangedBase
+    internal class OAuthItemViewModel : PropertyChangedBase
     {
         private string _username;
         private string _email;

@@ -1,4 +1,4 @@
-using ArcGIS.Core.Internal.Interop;
+using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core.Utilities;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
