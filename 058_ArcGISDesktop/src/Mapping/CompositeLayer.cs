@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A layer made of sublayers (a group layer, a service layer, a topology layer).</summary>
   public abstract class CompositeLayer : Layer, ILayerContainer
   {
-    private readonly ObservableCollection<Layer> _layers = new ObservableCollection<Layer>();
+    private readonly BulkObservableCollection<Layer> _layers = new BulkObservableCollection<Layer>();
     private readonly ReadOnlyObservableCollection<Layer> _readOnlyLayers;
 
     internal CompositeLayer()
@@ -19,7 +20,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The sublayers, top of the drawing order first.</summary>
     public ReadOnlyObservableCollection<Layer> Layers => _readOnlyLayers;
 
-    internal ObservableCollection<Layer> InternalLayers => _layers;
+    internal BulkObservableCollection<Layer> InternalLayers => _layers;
 
     /// <summary>Whether sublayers may be removed from this layer.</summary>
     internal virtual bool CanRemoveSublayers => true;
@@ -40,7 +41,7 @@ namespace ArcGIS.Desktop.Mapping
   /// <summary>A composite layer that may also hold standalone tables.</summary>
   public abstract class CompositeLayerWithTables : CompositeLayer, IStandaloneTableContainer
   {
-    private readonly ObservableCollection<StandaloneTable> _tables = new ObservableCollection<StandaloneTable>();
+    private readonly BulkObservableCollection<StandaloneTable> _tables = new BulkObservableCollection<StandaloneTable>();
     private readonly ReadOnlyObservableCollection<StandaloneTable> _readOnlyTables;
 
     internal CompositeLayerWithTables()
@@ -51,7 +52,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The standalone tables the layer holds.</summary>
     public ReadOnlyObservableCollection<StandaloneTable> StandaloneTables => _readOnlyTables;
 
-    internal ObservableCollection<StandaloneTable> InternalStandaloneTables => _tables;
+    internal BulkObservableCollection<StandaloneTable> InternalStandaloneTables => _tables;
 
     public StandaloneTable FindStandaloneTable(string tableURI) => _tables.FirstOrDefault(t => t.URI == tableURI);
 

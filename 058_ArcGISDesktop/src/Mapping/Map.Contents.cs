@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Mapping
@@ -11,8 +12,8 @@ namespace ArcGIS.Desktop.Mapping
   /// </summary>
   public sealed partial class Map : PropertyChangedBase, ILayerContainer, IStandaloneTableContainer
   {
-    private readonly ObservableCollection<Layer> _layers = new ObservableCollection<Layer>();
-    private readonly ObservableCollection<StandaloneTable> _standaloneTables = new ObservableCollection<StandaloneTable>();
+    private readonly BulkObservableCollection<Layer> _layers = new BulkObservableCollection<Layer>();
+    private readonly BulkObservableCollection<StandaloneTable> _standaloneTables = new BulkObservableCollection<StandaloneTable>();
     private ReadOnlyObservableCollection<Layer> _readOnlyLayers;
     private ReadOnlyObservableCollection<StandaloneTable> _readOnlyTables;
     private string _name;
@@ -35,9 +36,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The top-level standalone tables.</summary>
     public ReadOnlyObservableCollection<StandaloneTable> StandaloneTables => _readOnlyTables ??= new ReadOnlyObservableCollection<StandaloneTable>(_standaloneTables);
 
-    internal ObservableCollection<Layer> InternalLayers => _layers;
+    internal BulkObservableCollection<Layer> InternalLayers => _layers;
 
-    internal ObservableCollection<StandaloneTable> InternalStandaloneTables => _standaloneTables;
+    internal BulkObservableCollection<StandaloneTable> InternalStandaloneTables => _standaloneTables;
 
     /// <summary>Every layer at any depth, each composite layer before its own sublayers.</summary>
     public IReadOnlyList<Layer> GetLayersAsFlattenedList() => LayerContainerUtil.Flatten(_layers);
