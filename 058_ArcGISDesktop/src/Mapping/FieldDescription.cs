@@ -1,0 +1,57 @@
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>
+  /// How a layer or table shows one of its fields: the field's name and type, and the alias,
+  /// visibility, editability, highlighting and number format its CIM field description holds.
+  /// </summary>
+  public class FieldDescription
+  {
+    internal FieldDescription(CIMFieldDescription cimFieldDescription, FieldType type)
+    {
+      CIMFieldDescription = cimFieldDescription ?? new CIMFieldDescription();
+      Type = type;
+    }
+
+    /// <summary>The CIM description the other properties read and write.</summary>
+    public CIMFieldDescription CIMFieldDescription { get; }
+
+    /// <summary>The field's name in its table.</summary>
+    public string Name => CIMFieldDescription.FieldName;
+
+    /// <summary>The field's type.</summary>
+    public FieldType Type { get; }
+
+    public string Alias
+    {
+      get => CIMFieldDescription.Alias;
+      set => CIMFieldDescription.Alias = value;
+    }
+
+    public bool IsVisible
+    {
+      get => CIMFieldDescription.Visible;
+      set => CIMFieldDescription.Visible = value;
+    }
+
+    public bool IsReadOnly
+    {
+      get => CIMFieldDescription.ReadOnly;
+      set => CIMFieldDescription.ReadOnly = value;
+    }
+
+    public bool IsHighlighted
+    {
+      get => CIMFieldDescription.Highlight;
+      set => CIMFieldDescription.Highlight = value;
+    }
+
+    public CIMNumberFormat NumberFormat
+    {
+      get => CIMFieldDescription.NumberFormat;
+      set => CIMFieldDescription.NumberFormat = value;
+    }
+  }
+}
