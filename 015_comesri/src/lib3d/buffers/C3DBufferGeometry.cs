@@ -639,6 +639,20 @@ namespace com.esri.lib3d.buffers
                     Vertices[v] = new Vertex(g, v);
             }
 
+            /// <summary>
+            /// Whether the component is one of this geometry's.
+            /// </summary>
+            internal bool Contains(Component c)
+            {
+                return c switch
+                {
+                    Face f => f.Index < Faces.Length && Faces[f.Index].Equals(f),
+                    Edge e => e.AbsoluteIndex < Edges.Length && Edges[e.AbsoluteIndex].Equals(e),
+                    Vertex v => v.Index < Vertices.Length && Vertices[v.Index].Equals(v),
+                    _ => false
+                };
+            }
+
             internal IEnumerable<Component> All
             {
                 get
