@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Data.Plugin;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Framework;
