@@ -89,7 +89,7 @@ namespace com.esri.collections
             return ret;
         }
 
-        internal static bool RemoveIdentity<T>(List<T> c, T e)
+        internal static bool RemoveIdentity<T>(this List<T> c, T e)
         {
             int before = c.Count;
             c.RemoveAll(x => ReferenceEquals(x, e));
@@ -101,7 +101,7 @@ namespace com.esri.collections
         /// Precondition: the collection is non-empty; on an empty one Current is not a valid
         /// element.
         /// </summary>
-        internal static T GetFirst<T>(ICollection<T> c)
+        internal static T GetFirst<T>(this ICollection<T> c)
         {
             IEnumerator<T> iter = c.GetEnumerator();
             iter.MoveNext();
@@ -180,7 +180,7 @@ namespace com.esri.collections
         /// The callback may call Remove on the current element; all removals happen only after the
         /// loop ends.
         /// </summary>
-        internal static void ForEachWithRemoveEnumerator<T>(ICollection<T> c, Action<Remover<T>> toRemove)
+        internal static void ForEachWithRemoveEnumerator<T>(this ICollection<T> c, Action<Remover<T>> toRemove)
         {
             IEnumerator<T> iter = c.GetEnumerator();
             Remover<T> remover = new Remover<T>(c, iter);
@@ -202,7 +202,7 @@ namespace com.esri.collections
         /// <summary>
         /// With no comparer, every element must implement IComparable of T or the cast throws.
         /// </summary>
-        internal static void StableSort<T>(List<T> l, IComparer<T> comp = null)
+        internal static void StableSort<T>(this List<T> l, IComparer<T> comp = null)
         {
             if (comp == null)
             {
@@ -235,7 +235,7 @@ namespace com.esri.collections
             }
         }
 
-        internal static void StableSort<T>(List<T> l, Comparison<T> comparison)
+        internal static void StableSort<T>(this List<T> l, Comparison<T> comparison)
         {
             // Two elements need at most one swap; lists of zero or one element are left unchanged.
             if (l.Count == 2)

@@ -108,6 +108,8 @@ namespace com.esri.collections
         /// Returns emptyPrototype when the key is missing; its element type fixes the type of the
         /// returned array.
         /// </summary>
+        internal V[] GetAll(float key) => GetAll(key, Array.Empty<V>());
+
         internal V[] GetAll(float key, V[] emptyPrototype)
         {
             int idx = Array.BinarySearch(mKeys, 0, mSize, key);

@@ -45,7 +45,7 @@ namespace com.esri.graph
       }
     }
 
-    internal static void AddGeometryToGraph(GraphModel g, IC3DGeometryContainer geometry, bool closeLoop, ISet<C3DBufferGeometry.Edge> edgesToTrack, Dictionary<object, GraphEdge> edgeMap)
+    internal static void AddGeometryToGraph(GraphModel g, IC3DGeometryContainer geometry, bool closeLoop, ISet<C3DBufferGeometry.Edge> edgesToTrack = null, Dictionary<object, GraphEdge> edgeMap = null)
     {
       AddGeometryToGraph(g, geometry, closeLoop, edgesToTrack, edgeMap, null);
     }

@@ -99,6 +99,14 @@ namespace com.esri.lib3d
 			Sort(new ComparatorAnonymousInnerClass(this, rayOrig, rayDir, usePreferences));
 		}
 
+		/// <summary>
+		/// Orders the hits along the ray.
+		/// </summary>
+		internal void Sort(C3DRay ray, bool usePreferences)
+		{
+			SortEntries(ray.origin, ray.direction, usePreferences);
+		}
+
 		public override string ToString()
 		{
 			return TextUtilities.ToString(this);

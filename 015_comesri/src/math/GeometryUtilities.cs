@@ -55,7 +55,7 @@ namespace com.esri.math
 		/// <param name="c">vertex c</param>
 		/// <param name="n">normal vector</param>
 		/// <returns>twice the area of the triangle</returns>
-		internal static float AreaTriangle(Vector3Df a, Vector3Df b, Vector3Df c, Vector3Df n)
+		internal static float AreaTriangle(Vector3Df a, Vector3Df b, Vector3Df c, Vector3Df n = null)
 		{
 			if (n == null)
 			{

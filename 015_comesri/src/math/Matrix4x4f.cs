@@ -161,7 +161,7 @@ internal sealed class Matrix4x4f
 	/// Writes the inverse of this into m, or into a new matrix when m is null, and returns it. m
 	/// may be this: every cofactor argument is read before any field is assigned.
 	/// </summary>
-	internal Matrix4x4f CreateInverse(Matrix4x4f m)
+	internal Matrix4x4f CreateInverse(Matrix4x4f m = null)
 	{
 		if (m == null)
 		{

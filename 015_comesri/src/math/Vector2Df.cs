@@ -169,6 +169,8 @@ namespace com.esri.math
         /// <param name="x">X of the point that is compared</param>
         /// <param name="y">Y of the point that is compared</param>
         /// <returns> The distance between the two points </returns>
+        internal float Distance(double x, double y) => Distance((float)x, (float)y);
+
         internal float Distance(float x, float y)
         {
             return MathF.Sqrt(DistanceSquared(x, y));

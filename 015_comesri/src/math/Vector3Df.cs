@@ -30,6 +30,10 @@ namespace com.esri.math
 			c = new[] { x, y, z };
 		}
 
+		internal Vector3Df(double x, double y, double z) : this((float)x, (float)y, (float)z)
+		{
+		}
+
 		internal Vector3Df(Vector3Df v) : this(v.c[0], v.c[1], v.c[2])
 		{
 		}
@@ -85,6 +89,15 @@ namespace com.esri.math
 		private static Vector3Df Target(Vector3Df result) => result ?? new Vector3Df();
 
 		internal Vector3Df Clone() => new Vector3Df(this);
+
+		internal Vector3Df Set(float[] v) => Set(v[0], v[1], v[2]);
+
+		/// <summary>
+		/// This vector made unit length into result (a new vector when null); zero stays zero.
+		/// </summary>
+		internal Vector3Df Normalize(Vector3Df result) => Target(result).Set(this).Normalize();
+
+		internal string ToString(string format) => "(" + c[0].ToString(format, System.Globalization.CultureInfo.InvariantCulture) + "," + c[1].ToString(format, System.Globalization.CultureInfo.InvariantCulture) + "," + c[2].ToString(format, System.Globalization.CultureInfo.InvariantCulture) + ")";
 
 		internal Vector3Df Set(float x, float y, float z)
 		{

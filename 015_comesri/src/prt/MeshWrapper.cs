@@ -329,7 +329,7 @@ namespace com.esri.prt {
 
 		public string Name => this.name;
 
-		internal static C3DGeometryData GetGeometryData(MeshWrapper mesh, bool copy) {
+		internal static C3DGeometryData GetGeometryData(MeshWrapper mesh, bool copy = false) {
 			return new C3DGeometryData(mesh.Vertices, mesh.TexCoords, mesh.VIndices,
 				mesh.TcIndices, mesh.Counts, mesh.Holes, mesh.MaterialStartFaces,
 				ToMaterials(mesh.MaterialNames), copy);

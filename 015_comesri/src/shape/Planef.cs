@@ -91,6 +91,15 @@ namespace com.esri.shape
       this.d = d;
     }
 
+    /// <summary>
+    /// The plane through three points.
+    /// </summary>
+    internal void Set(Vector3Df p1, Vector3Df p2, Vector3Df p3)
+    {
+      var p = new Plane3D(p1, p2, p3);
+      Set(p.normal, p.d);
+    }
+
     internal void Set(Vector3Df n, Vector3Df ptOnPlane)
     {
       Set(n, n.Dot(ptOnPlane));

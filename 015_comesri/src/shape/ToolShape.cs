@@ -88,7 +88,7 @@ namespace com.esri.shape
             data.VertexAttr, data.Indices, data.Faces, data.Materials, transient) { }
 
         internal ToolShape(com.esri.tool.Editor3DState est, long nativeHandle, string name, float[][] vertexAttr, int[][] indices, int[][] faces,
-             C3DMaterial[] materials, bool transient)
+             C3DMaterial[] materials, bool transient = false)
         {
             this.est = est;
             this.nativeHandle = nativeHandle;

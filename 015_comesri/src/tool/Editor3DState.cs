@@ -849,7 +849,7 @@ internal sealed class Editor3DState : IDisposable
     }
 
     internal void SetArc(int handle, float radius,
-            Vector3Df center, Vector3Df dirStart, Vector3Df dirEnd, bool fullCircle)
+            Vector3Df center, Vector3Df dirStart, Vector3Df dirEnd, bool fullCircle = false)
     {
         const int n = N_ARC_POINTS - 1;
         // n = 16 segments. A full circle steps 2π/16, and a partial arc splits the start-to-end
@@ -932,7 +932,7 @@ internal sealed class Editor3DState : IDisposable
     /// Children are disposed before the parent, and the native object is disabled before it is
     /// destroyed. The caller's handle is always set to 0, even when it was unknown.
     /// </summary>
-    internal void Dispose(ref int handle, bool recursive)
+    internal void Dispose(ref int handle, bool recursive = false)
     {
         var p = ToNode(handle);
         if (p != null)

@@ -23,7 +23,7 @@ namespace com.esri.util
         /// <summary>
         /// A copy of the given length, cut off or padded with default values.
         /// </summary>
-        internal static T[] CopyOf<T>(T[] array, int newLength)
+        internal static T[] CopyOf<T>(this T[] array, int newLength)
         {
             T[] r = new T[newLength];
             Array.Copy(array, r, Math.Min(newLength, array.Length));
@@ -33,7 +33,7 @@ namespace com.esri.util
         /// <summary>
         /// A copy of [from, to); past the end of the source it is padded with default values.
         /// </summary>
-        internal static T[] CopyOfRange<T>(T[] array, int from, int to)
+        internal static T[] CopyOfRange<T>(this T[] array, int from, int to)
         {
             T[] r = new T[to - from];
             Array.Copy(array, from, r, 0, Math.Min(to, array.Length) - from);
@@ -43,10 +43,20 @@ namespace com.esri.util
         /// <summary>
         /// A new array with the elements added at the end.
         /// </summary>
-        internal static T[] Append<T>(T[] array, params T[] elems)
+        internal static T[] Append<T>(this T[] array, params T[] elems)
         {
             T[] r = CopyOf(array ?? Array.Empty<T>(), (array?.Length ?? 0) + elems.Length);
             Array.Copy(elems, 0, r, r.Length - elems.Length, elems.Length);
+            return r;
+        }
+
+        /// <summary>
+        /// A new array with the element added at the end.
+        /// </summary>
+        internal static T[] Append<T>(this T[] array, T elem)
+        {
+            T[] r = CopyOf(array ?? Array.Empty<T>(), (array?.Length ?? 0) + 1);
+            r[r.Length - 1] = elem;
             return r;
         }
 
@@ -115,7 +125,7 @@ namespace com.esri.util
         /// <summary>
         /// Reverses [start, end) in place; reversing [1,4) of {0,1,2,3,4} gives {0,3,2,1,4}.
         /// </summary>
-        internal static void ReverseArrayRange<T>(T[] array, int start, int end)
+        internal static void ReverseArrayRange<T>(this T[] array, int start, int end)
         {
             Array.Reverse(array, start, end - start);
         }
@@ -124,7 +134,7 @@ namespace com.esri.util
         /// Rotates [from, to) in place so the element at i moves to i + n (wrapping inside the
         /// range); n = -1 turns 0,3,2,1 into 3,2,1,0.
         /// </summary>
-        internal static void RotateArrayRange<T>(T[] array, int from, int to, int n)
+        internal static void RotateArrayRange<T>(this T[] array, int from, int to, int n)
         {
             int len = to - from;
             if (len <= 0)
@@ -134,7 +144,7 @@ namespace com.esri.util
                 array[from + (((i + n) % len) + len) % len] = copy[i];
         }
 
-        internal static void Fill<T>(T[] array, T value)
+        internal static void Fill<T>(this T[] array, T value)
         {
             Array.Fill(array, value);
         }
@@ -155,9 +165,9 @@ namespace com.esri.util
         /// <summary>
         /// Whether a holds exactly the length bytes of b that start at offset.
         /// </summary>
-        internal static bool Equals(byte[] a, byte[] b, int offset, int length)
+        internal static bool Equals(byte[] a, byte[] b, long offset, long length)
         {
-            return a.Length == length && offset + length <= b.Length && a.AsSpan().SequenceEqual(b.AsSpan(offset, length));
+            return a.Length == length && offset + length <= b.Length && a.AsSpan().SequenceEqual(b.AsSpan((int)offset, (int)length));
         }
 
         internal static int HashCode<T>(T[] array)

@@ -123,6 +123,11 @@ namespace com.esri.lib3d.buffers
         internal Vertex GetVertex(int index) => Components.Vertices[index];
 
         /// <summary>
+        /// The vertex at a corner of a face.
+        /// </summary>
+        internal Vertex GetVertex(int face, int relIndex) => GetFace(face).GetVertex(relIndex);
+
+        /// <summary>
         /// True when every edge is shared by exactly two faces (counted without direction).
         /// </summary>
         internal bool IsClosedSurface
@@ -1084,10 +1089,10 @@ namespace com.esri.lib3d.buffers
             /// </summary>
             internal Vector3Df InterpolateTexcoords(Vector3Df p, Vector3Df interpolated)
             {
-                Vector3Df t = C3DGeometryContainerUtils.InterpolateTexcoord(Corner(0), Corner(1), p, owner.container);
-                if (t == null || interpolated == null)
-                    return t;
-                return interpolated.Set(t);
+                Vector2Df t = C3DGeometryContainerUtils.InterpolateTexcoord(Corner(0), Corner(1), p, owner.container);
+                if (t == null)
+                    return null;
+                return (interpolated ?? new Vector3Df()).Set(t.X, t.Y, 0f);
             }
 
             public override Matrix4x4f GetBasisTransformation(IC3DBasisProvider.CoordinateSystemMode mode)

@@ -334,7 +334,7 @@ namespace com.esri.lib3d.buffers
         /// The texture coordinate at pos on the edge between the corners start and end, by its
         /// share of the edge length; null without texture coordinates.
         /// </summary>
-        internal static Vector3Df InterpolateTexcoord(int start, int end, Vector3Df pos, IC3DGeometryContainer c)
+        internal static Vector2Df InterpolateTexcoord(int start, int end, Vector3Df pos, IC3DGeometryContainer c)
         {
             if (c.Indices.Length < 2 || c.VertexAttr.Length < 2 || c.Indices[1] == null || c.VertexAttr[1] == null)
                 return null;
@@ -346,7 +346,7 @@ namespace com.esri.lib3d.buffers
             float t = length == 0f ? 0f : a.Distance(pos) / length;
             float[] tc = c.VertexAttr[1];
             int ia = c.Indices[1][start], ib = c.Indices[1][end];
-            return new Vector3Df(tc[2 * ia] + (tc[2 * ib] - tc[2 * ia]) * t, tc[2 * ia + 1] + (tc[2 * ib + 1] - tc[2 * ia + 1]) * t, 0f);
+            return new Vector2Df(tc[2 * ia] + (tc[2 * ib] - tc[2 * ia]) * t, tc[2 * ia + 1] + (tc[2 * ib + 1] - tc[2 * ia + 1]) * t);
         }
 
         internal static void SwapVertexPositions(int a, int b, float[] attributes, int size)

@@ -21,6 +21,13 @@ namespace com.esri.lib3d.buffers
             Id = id;
         }
 
+        /// <summary>
+        /// A material by its id written as a number (a generated mesh names its materials so).
+        /// </summary>
+        internal C3DMaterial(string id) : this(long.Parse(id, System.Globalization.CultureInfo.InvariantCulture))
+        {
+        }
+
         internal long Id { get; }
 
         /// <summary>
