@@ -1,10 +1,7 @@
 using ArcGIS.Core;
-using ArcGIS.Core.Attributes;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Events;
-using ArcGIS.Core.Utilities;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Internal.Mapping;
 using System;
 using System.Linq;

@@ -3,18 +3,10 @@ using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Masking;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Editing.Masking;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
-using ArcGIS.Desktop.Internal.Mapping.ProUtilityNetwork;
-using ArcGIS.Desktop.Layouts.Utility;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.UtilityNetwork;
-using ArcGIS.Desktop.Mapping.UtilityNetwork.Trace.Common;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Mapping

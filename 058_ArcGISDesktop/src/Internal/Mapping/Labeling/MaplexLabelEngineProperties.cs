@@ -1,9 +1,7 @@
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Catalog;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Controls;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

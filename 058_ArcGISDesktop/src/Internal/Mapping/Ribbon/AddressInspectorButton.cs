@@ -6,15 +6,11 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Popups;
 using ArcGIS.Desktop.Internal.Mapping.Ribbon;
 using ArcGIS.Desktop.Internal.Core.Events;
-using ArcGIS.Core.Geodatabase;
-using ArcGIS.Desktop.Mapping.Locate;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Layouts;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Ribbon;
 

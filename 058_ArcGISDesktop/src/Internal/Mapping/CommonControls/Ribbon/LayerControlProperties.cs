@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Utilities;
 using System.Windows;
-using ArcGIS.Desktop.Catalog;
 
 
 namespace ArcGIS.Desktop.Internal.Mapping.CommonControls.Ribbon
