@@ -567,7 +567,7 @@ namespace com.esri.lib3d.buffers
         /// <summary>
         /// The faces that have the edge's two vertices as neighbouring corners.
         /// </summary>
-        internal static ICollection<Face> FindFacesFromEdge(C3DBufferGeometry shape, Edge e)
+        internal static List<Face> FindFacesFromEdge(C3DBufferGeometry shape, Edge e)
         {
             var faces = new List<Face>();
             foreach (int f in FindFacesFromEdge(shape, e.GetVertexIndex(0), e.GetVertexIndex(1)))
@@ -1159,9 +1159,9 @@ namespace com.esri.lib3d.buffers
             /// <summary>
             /// The faces that use this vertex.
             /// </summary>
-            internal ICollection<Face> FindFaces()
+            internal HashSet<Face> FindFaces()
             {
-                var faces = new List<Face>();
+                var faces = new HashSet<Face>();
                 foreach (Face f in owner.Components.Faces)
                     if (f.HasVertexIdx(vertexIndex))
                         faces.Add(f);

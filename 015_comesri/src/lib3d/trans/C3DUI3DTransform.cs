@@ -54,7 +54,7 @@ internal class C3DUI3DTransform
     {
         set
         {
-            _ = basis.Set(value);
+            basis.Set(value);
             // The inverse is kept next to the basis so tR2LSpace needs no inversion per rebuild.
             _ = basis.CreateInverse(inverseBasis);
             update = true;
@@ -163,17 +163,17 @@ internal class C3DUI3DTransform
             _ = tL2RSpace.Multiply(basis);
             _ = tL2RSpace.ToArrayColumnFirst(tLocalSpaceA);
             // - local to R
-            _ = tR2LSpace.Set(inverseBasis);
+            tR2LSpace.Set(inverseBasis);
             // Inverse basis, then minus origin, undoes the local-to-world mapping above.
-            _ = tR2LSpace.Translate(-origin.c[0], -origin.c[1], -origin.c[2], tmpMatrix);
+            tR2LSpace.Translate(-origin.c[0], -origin.c[1], -origin.c[2], tmpMatrix);
 
             // local space to element
-            _ = tElement.Set(tL2RSpace);
-            _ = tElement.Translate(trn.c[0], trn.c[1], trn.c[2], tmpMatrix);
+            tElement.Set(tL2RSpace);
+            tElement.Translate(trn.c[0], trn.c[1], trn.c[2], tmpMatrix);
             _ = tElement.Rotate(Math.PI * rot.c[0] / 180.0d, 1, 0, 0, tmpMatrix);
             _ = tElement.Rotate(Math.PI * rot.c[1] / 180.0d, 0, 1, 0, tmpMatrix);
             _ = tElement.Rotate(Math.PI * rot.c[2] / 180.0d, 0, 0, 1, tmpMatrix);
-            _ = tElement.Scale(scl.c[0], scl.c[1], scl.c[2], tmpMatrix);
+            tElement.Scale(scl.c[0], scl.c[1], scl.c[2], tmpMatrix);
             // - to local
             _ = tElement.Multiply(tR2LSpace);
         }

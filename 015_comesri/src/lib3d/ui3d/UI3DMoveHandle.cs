@@ -219,7 +219,7 @@ internal class UI3DMoveHandle : UI3DAbstractHandle, IRenderableHandle
         // FREE handles use a point handle node and keep their own style.
         if (axis != UI3DMoveAxis.FREE)
         {
-            _ = est.SetStyle(renderNode, style);
+            est.SetStyle(renderNode, style);
         }
     }
 
@@ -243,7 +243,7 @@ internal class UI3DMoveHandle : UI3DAbstractHandle, IRenderableHandle
         // plain line.
         _ = renderNode = axis == UI3DMoveAxis.FREE ? est.CreateHandle(new Vector3Df(), est.ONE_PIXEL, true) : (axis == UI3DMoveAxis.OFFSET ? est.CreateLine(Style.GIZMO_LARGE)
                 : est.CreateLine([]));
-        _ = est.SetStyle(renderNode, axis.color);
+        est.SetStyle(renderNode, axis.color);
         return renderNode;
     }
 
@@ -277,11 +277,11 @@ internal class UI3DMoveHandle : UI3DAbstractHandle, IRenderableHandle
         CalcHandle(est, handleS, handleE);
         if (axis == UI3DMoveAxis.FREE)
         {
-            _ = est.SetHandle(renderNode, handleE, est.HANDLE_SIZE);
+            est.SetHandle(renderNode, handleE, est.HANDLE_SIZE);
         }
         else
         {
-            _ = est.SetPoints(renderNode, [handleE, handleS]);
+            est.SetPoints(renderNode, [handleE, handleS]);
         }
     }
 
@@ -302,13 +302,13 @@ internal class UI3DMoveHandle : UI3DAbstractHandle, IRenderableHandle
                     {
                         renderNode = CreateRenderNodeHandle();
                     }
-                    _ = est.AddChild(visibilityNode, renderNode);
+                    est.AddChild(visibilityNode, renderNode);
                     est.HideSnapOverlay();
                 }
                 else
                 {
-                    _ = est.SetStyle(renderNode, -49153, 49152); // clear hover flag and "don't mask" flag.
-                    _ = est.RemoveChild(visibilityNode, renderNode);
+                    est.SetStyle(renderNode, -49153, 49152); // clear hover flag and "don't mask" flag.
+                    est.RemoveChild(visibilityNode, renderNode);
                 }
             }
         }
@@ -316,7 +316,7 @@ internal class UI3DMoveHandle : UI3DAbstractHandle, IRenderableHandle
 
     public override void Dispose()
     {
-        _ = est.Dispose(ref visibilityNode, true);
+        est.Dispose(ref visibilityNode, true);
         base.Dispose();
     }
 

@@ -30,7 +30,7 @@ internal sealed class UI3DRoot : IDisposable
         // The render node wraps the transform node, and only the render node is added to the
         // scene.
         this.render = est.CreateNode(transform);
-        _ = est.AddSceneNode(render);
+        est.AddSceneNode(render);
     }
 
     internal C3DUI3DTransform SharedTransform => sharedTransform;
@@ -46,7 +46,7 @@ internal sealed class UI3DRoot : IDisposable
         // A node id of 0 is treated as no node, and these calls then do nothing.
         if (this.render != 0)
         {
-            _ = est.AddChild(render, node);
+            est.AddChild(render, node);
         }
     }
 
@@ -55,7 +55,7 @@ internal sealed class UI3DRoot : IDisposable
         // Line nodes go straight into the scene, outside the render node.
         if (this.render != 0)
         {
-            _ = est.AddSceneNode(node);
+            est.AddSceneNode(node);
         }
     }
 
@@ -63,7 +63,7 @@ internal sealed class UI3DRoot : IDisposable
     {
         if (render != 0)
         {
-            _ = est.RemoveChild(render, node);
+            est.RemoveChild(render, node);
         }
     }
 
@@ -71,7 +71,7 @@ internal sealed class UI3DRoot : IDisposable
     {
         if (render != 0)
         {
-            _ = est.RemoveSceneNode(node);
+            est.RemoveSceneNode(node);
         }
     }
 
@@ -181,6 +181,6 @@ internal sealed class UI3DRoot : IDisposable
 
     public void Dispose()
     {
-        _ = est.RemoveSceneNode(render);
+        est.RemoveSceneNode(render);
     }
 }
