@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Core.Geometry;
 
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Core.Data;
 using System.Windows;
 using ArcGIS.Desktop.Core;

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Editing.ViewModels;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Editing
