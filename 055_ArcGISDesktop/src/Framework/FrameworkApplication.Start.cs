@@ -280,6 +280,7 @@ namespace ArcGIS.Desktop.Framework
       _appReadyTime = DateTime.Now;
       _isAppReady = true;
       _appReadyEvent.Set();
+      ArcGIS.Desktop.Framework.Events.ApplicationReadyEvent.Publish(EventArgs.Empty);
     }
 
     /// <summary>Waits until the application is ready (the modules loaded).</summary>
