@@ -1,6 +1,5 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Knowledge;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using System.Collections.Generic;
