@@ -75,6 +75,64 @@ namespace ArcGIS.Desktop.Framework
 
     internal static CustomizationRegistry CustomizationRegistry => Model.CustomizationRegistry;
 
+    /// <summary>
+    /// Builds the context menu of the configured menu: one item a command of the menu (its caption,
+    /// enabled state and check), a click runs the command; an inner menu becomes a submenu. Null when
+    /// no menu of the ID is configured.
+    /// </summary>
+    public static System.Windows.Controls.ContextMenu CreateContextMenu(string menuID, System.Func<System.Windows.Point?> getLocation = null)
+    {
+      var record = CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, menuID);
+      if (record == null || record.GetContent().Name.LocalName != "menu")
+        return null;
+      var menu = new System.Windows.Controls.ContextMenu { Tag = menuID };
+      foreach (var item in CreateMenuItems(record))
+        menu.Items.Add(item);
+      System.Windows.Point? location = getLocation?.Invoke();
+      if (location.HasValue)
+      {
+        menu.Placement = System.Windows.Controls.Primitives.PlacementMode.AbsolutePoint;
+        menu.HorizontalOffset = location.Value.X;
+        menu.VerticalOffset = location.Value.Y;
+      }
+      return menu;
+    }
+
+    private static System.Collections.Generic.IEnumerable<object> CreateMenuItems(Record menuRecord)
+    {
+      foreach (System.Xml.Linq.XElement entry in menuRecord.GetContent().Elements())
+      {
+        string refID = (string)entry.Attribute("refID");
+        if (entry.Name.LocalName == "separator" || (string)entry.Attribute("separator") == "true")
+          yield return new System.Windows.Controls.Separator();
+        if (string.IsNullOrEmpty(refID))
+          continue;
+        var refRecord = CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, refID);
+        if (refRecord?.GetContent().Name.LocalName == "menu")
+        {
+          var submenu = new System.Windows.Controls.MenuItem { Header = refRecord.Caption };
+          foreach (var child in CreateMenuItems(refRecord))
+            submenu.Items.Add(child);
+          yield return submenu;
+          continue;
+        }
+        var wrapper = GetPlugInWrapper(refID) as ArcGIS.Desktop.Framework.Wrappers.CommandWrapper;
+        if (wrapper == null)
+          continue;
+        var menuItem = new System.Windows.Controls.MenuItem
+        {
+          Header = wrapper.Caption ?? refRecord?.Caption,
+          IsEnabled = wrapper.Enabled,
+          IsChecked = wrapper.Checked,
+          ToolTip = wrapper.Tooltip,
+          Tag = refID
+        };
+        menuItem.Click += (sender, args) => wrapper.PlugIn?.Execute(null);
+        yield return menuItem;
+      }
+    }
+
+
     internal static Commands Commands => Model.Commands;
 
     /// <summary>Creates the object of a component record.</summary>
