@@ -70,8 +70,12 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
   /// </summary>
   public class TreeViewItemViewModel : PropertyChangedBase, IDisposable
   {
-    private static readonly TreeViewItemViewModel DummyChild = new TreeViewItemViewModel();
+    /// <summary>The placeholder child of a node whose children are not loaded yet (so that it shows as expandable).</summary>
+    protected static readonly TreeViewItemViewModel DummyChild = new TreeViewItemViewModel();
+    /// <summary>The children; derived nodes change them under their own lock.</summary>
+    protected ObservableCollection<TreeViewItemViewModel> _children;
     private bool _isExpanded;
+    private bool _inEditMode;
     private bool _isSelected;
     private bool _isLoaded;
 
@@ -95,7 +99,26 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
 
     public TreeViewItemViewModel Parent { get; protected set; }
 
-    public virtual ObservableCollection<TreeViewItemViewModel> Children { get; set; }
+    public virtual ObservableCollection<TreeViewItemViewModel> Children
+    {
+      get => _children;
+      set => _children = value;
+    }
+
+    /// <summary>Gives the node the placeholder child, so that it shows as expandable until it loads.</summary>
+    public void AddDummyNode()
+    {
+      if (!Children.Contains(DummyChild))
+        Children.Add(DummyChild);
+      _isLoaded = false;
+    }
+
+    /// <summary>True while the node's name is being edited in the tree.</summary>
+    public bool InEditMode
+    {
+      get => _inEditMode;
+      set => SetProperty(ref _inEditMode, value);
+    }
 
     /// <summary>Whether the item can be selected together with the items selected now (else it is selected alone).</summary>
     public virtual bool IsCompatibleWithSelection => true;
