@@ -1,4 +1,4 @@
-// Stand-in for the C1.WPF.Core namespace of the ComponentOne WPF library (not served by the package
+// Stand-in for the C1.WPF.Core namespace of the WPF grid control library (not served by the package
 // registry): the scroll viewer and border that the grids' templates hold, as plain WPF controls.
 using System.Windows.Controls;
 

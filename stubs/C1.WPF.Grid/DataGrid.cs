@@ -1,4 +1,4 @@
-// Stand-in for the C1.WPF.DataGrid namespace of the ComponentOne WPF library (not served by the package
+// Stand-in for the C1.WPF.DataGrid namespace of the WPF grid control library (not served by the package
 // registry): a plain WPF data grid with the members that the program's files call.
 using System.Windows.Controls;
 

@@ -1,4 +1,4 @@
-// Stand-in for the C1.WPF.Grid namespace of the ComponentOne WPF library (not served by the package
+// Stand-in for the C1.WPF.Grid namespace of the WPF grid control library (not served by the package
 // registry): the flex grid as a plain WPF control. It keeps the rows (one per item of ItemsSource),
 // the columns, the selection, the cursor, the editor and the cell factory that the program's files
 // use; it draws no cells of its own.
