@@ -11,6 +11,22 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// </summary>
   public abstract class Pane : ViewModelBase, IFrameworkWindow
   {
+    /// <summary>Whether the pane can copy its selection; a pane without a clipboard answers false and does nothing.</summary>
+    protected internal virtual System.Threading.Tasks.Task<bool> CanCopyAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task CopyAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanCutAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task CutAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanPasteAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task PasteAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanPasteSpecialAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task PasteSpecialAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanDeleteAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task DeleteAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanDuplicateAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task DuplicateAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanCopyPathAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task<string> CopyPathAsync() => System.Threading.Tasks.Task.FromResult(string.Empty);
+
     private string _caption = string.Empty;
     private bool _isActive;
 
@@ -81,6 +97,22 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// </summary>
   public abstract class DockPane : ViewModelBase, IFrameworkWindow
   {
+    /// <summary>Whether the pane can copy its selection; a pane without a clipboard answers false and does nothing.</summary>
+    protected internal virtual System.Threading.Tasks.Task<bool> CanCopyAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task CopyAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanCutAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task CutAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanPasteAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task PasteAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanPasteSpecialAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task PasteSpecialAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanDeleteAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task DeleteAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanDuplicateAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task DuplicateAsync() => System.Threading.Tasks.Task.CompletedTask;
+    protected internal virtual System.Threading.Tasks.Task<bool> CanCopyPathAsync() => System.Threading.Tasks.Task.FromResult(false);
+    protected internal virtual System.Threading.Tasks.Task<string> CopyPathAsync() => System.Threading.Tasks.Task.FromResult(string.Empty);
+
     private string _caption = string.Empty;
     private bool _isVisible;
 
