@@ -1,3 +1,4 @@
+using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

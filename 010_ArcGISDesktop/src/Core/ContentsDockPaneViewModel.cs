@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Core.Core.MabToolActivator;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 namespace ArcGIS.Desktop.Core
 {
+  using ArcGIS.Core.Geometry;
   using System;
   using System.ComponentModel;
   using System.Diagnostics;

@@ -1,7 +1,7 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Core.SettingsHelper;
+using static ArcGIS.Desktop.Internal.Core.SettingsHelper;
 using System;
 
 namespace ArcGIS.Desktop.Core

@@ -1,4 +1,4 @@
-using ArcGIS.Desktop.Internal.Core.SettingsHelper;
+using static ArcGIS.Desktop.Internal.Core.SettingsHelper;
 using ArcGIS.Desktop.Internal.Core.Properties;
 
 namespace ArcGIS.Desktop.Core

@@ -25,48 +25,48 @@ namespace ArcGIS.Desktop.Core
 
     public bool HideAddNewRow
     {
-      get => SettingsHelper.EditingSettings.HideAddNewRow;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.HideAddNewRow;
       set
       {
-        if (value != SettingsHelper.EditingSettings.HideAddNewRow)
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.HideAddNewRow)
         {
-          SettingsHelper.EditingSettings.HideAddNewRow = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.HideAddNewRow = value;
         }
       }
     }
 
     public bool ActivateMapViewAfterOperations
     {
-      get => SettingsHelper.EditingSettings.ActivateMapViewAfterOperations;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ActivateMapViewAfterOperations;
       set
       {
-        if (value != SettingsHelper.EditingSettings.ActivateMapViewAfterOperations)
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ActivateMapViewAfterOperations)
         {
-          SettingsHelper.EditingSettings.ActivateMapViewAfterOperations = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ActivateMapViewAfterOperations = value;
         }
       }
     }
 
     public bool AutoRefreshAfterChanges
     {
-      get => SettingsHelper.EditingSettings.AutoRefreshTableAfterChanges;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.AutoRefreshTableAfterChanges;
       set
       {
-        if (value != SettingsHelper.EditingSettings.AutoRefreshTableAfterChanges)
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.AutoRefreshTableAfterChanges)
         {
-          SettingsHelper.EditingSettings.AutoRefreshTableAfterChanges = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.AutoRefreshTableAfterChanges = value;
         }
       }
     }
 
     public bool HonorSelectionColorOverrides
     {
-      get => SettingsHelper.EditingSettings.HonorSelectionColorOverrides;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.HonorSelectionColorOverrides;
       set
       {
-        if (value != SettingsHelper.EditingSettings.HonorSelectionColorOverrides)
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.HonorSelectionColorOverrides)
         {
-          SettingsHelper.EditingSettings.HonorSelectionColorOverrides = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.HonorSelectionColorOverrides = value;
         }
       }
     }
@@ -84,19 +84,19 @@ namespace ArcGIS.Desktop.Core
       SettingsHelper.MappingSettings.SetHighlightColor(highlightColor);
     }
 
-    public string DefaultFontName => SettingsHelper.EditingSettings.DefaultFontName;
+    public string DefaultFontName => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.DefaultFontName;
 
-    public double DefaultFontSize => SettingsHelper.EditingSettings.DefaultFontSize;
+    public double DefaultFontSize => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.DefaultFontSize;
 
     public string FontName
     {
-      get => SettingsHelper.EditingSettings.FontName;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FontName;
       set
       {
         // An unknown font name is dropped without any error, so the previous font stays in effect.
-        if (value != SettingsHelper.EditingSettings.FontName && IsValidFontName(value))
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FontName && IsValidFontName(value))
         {
-          SettingsHelper.EditingSettings.FontName = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FontName = value;
         }
       }
     }
@@ -112,14 +112,14 @@ namespace ArcGIS.Desktop.Core
 
     public double FontSize
     {
-      get => SettingsHelper.EditingSettings.FontSize;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FontSize;
       set
       {
         // Sizes outside the fixed list are ignored. The match uses exact double equality, so
         // 10.0001 is rejected.
-        if (value != SettingsHelper.EditingSettings.FontSize && IsValidFontSize(value))
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FontSize && IsValidFontSize(value))
         {
-          SettingsHelper.EditingSettings.FontSize = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FontSize = value;
         }
       }
     }
@@ -131,60 +131,60 @@ namespace ArcGIS.Desktop.Core
 
     public TableRowHeightType ColumnHeaderHeightType
     {
-      get => SettingsHelper.EditingSettings.ColumnHeaderHeightType;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ColumnHeaderHeightType;
       set
       {
-        if (value != SettingsHelper.EditingSettings.ColumnHeaderHeightType)
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ColumnHeaderHeightType)
         {
-          SettingsHelper.EditingSettings.ColumnHeaderHeightType = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ColumnHeaderHeightType = value;
         }
       }
     }
 
     public TableRowHeightType RowHeightType
     {
-      get => SettingsHelper.EditingSettings.RowHeightType;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.RowHeightType;
       set
       {
-        if (value != SettingsHelper.EditingSettings.RowHeightType)
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.RowHeightType)
         {
-          SettingsHelper.EditingSettings.RowHeightType = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.RowHeightType = value;
         }
       }
     }
 
     public bool FilterByTime
     {
-      get => SettingsHelper.EditingSettings.FilterByTime;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FilterByTime;
       set
       {
-        if (value != SettingsHelper.EditingSettings.FilterByTime)
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FilterByTime)
         {
-          SettingsHelper.EditingSettings.FilterByTime = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FilterByTime = value;
         }
       }
     }
 
     public bool FilterByRange
     {
-      get => SettingsHelper.EditingSettings.FilterByRange;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FilterByRange;
       set
       {
-        if (value != SettingsHelper.EditingSettings.FilterByRange)
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FilterByRange)
         {
-          SettingsHelper.EditingSettings.FilterByRange = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FilterByRange = value;
         }
       }
     }
 
     public bool FilterByExtent
     {
-      get => SettingsHelper.EditingSettings.FilterByExtent;
+      get => ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FilterByExtent;
       set
       {
-        if (value != SettingsHelper.EditingSettings.FilterByExtent)
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FilterByExtent)
         {
-          SettingsHelper.EditingSettings.FilterByExtent = value;
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.FilterByExtent = value;
         }
       }
     }
@@ -228,15 +228,15 @@ namespace ArcGIS.Desktop.Core
           _defineConflicts = setting.Matches(_adminInputByRow) ? ConflictDetectionType.ByRow : ConflictDetectionType.ByColumn;
           return _defineConflicts.Value;
         }
-        return SettingsHelper.EditingSettings.DefineConflicts;
+        return ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.DefineConflicts;
       }
       set
       {
         // A cached locked value blocks user changes, so the setter returns without writing.
         if (_defineConflicts.HasValue)
           return;
-        if (value != SettingsHelper.EditingSettings.DefineConflicts)
-          SettingsHelper.EditingSettings.DefineConflicts = value;
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.DefineConflicts)
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.DefineConflicts = value;
       }
     }
 
@@ -254,14 +254,14 @@ namespace ArcGIS.Desktop.Core
           _conflictResolution = setting.Matches(_adminInputFavorTargetVersion) ? ConflictResolutionType.FavorTargetVersion : ConflictResolutionType.FavorEditVersion;
           return _conflictResolution.Value;
         }
-        return SettingsHelper.EditingSettings.ResolveConflicts;
+        return ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ResolveConflicts;
       }
       set
       {
         if (_conflictResolution.HasValue)
           return;
-        if (value != SettingsHelper.EditingSettings.ResolveConflicts)
-          SettingsHelper.EditingSettings.ResolveConflicts = value;
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ResolveConflicts)
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ResolveConflicts = value;
       }
     }
 
@@ -281,15 +281,15 @@ namespace ArcGIS.Desktop.Core
           return _showReconcileDialog.Value;
         }
 
-        return SettingsHelper.EditingSettings.ShowReconcileDialog;
+        return ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ShowReconcileDialog;
       }
       set
       {
 
         if (_showReconcileDialog.HasValue)
           return;
-        if (value != SettingsHelper.EditingSettings.ShowReconcileDialog)
-          SettingsHelper.EditingSettings.ShowReconcileDialog = value;
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ShowReconcileDialog)
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ShowReconcileDialog = value;
       }
     }
 
@@ -306,14 +306,14 @@ namespace ArcGIS.Desktop.Core
           _showConflictsDialog = setting.GetValue();
           return _showConflictsDialog.Value;
         }
-        return SettingsHelper.EditingSettings.ShowConflictsDialog;
+        return ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ShowConflictsDialog;
       }
       set
       {
         if (_showConflictsDialog.HasValue)
           return;
-        if (value != SettingsHelper.EditingSettings.ShowConflictsDialog)
-          SettingsHelper.EditingSettings.ShowConflictsDialog = value;
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ShowConflictsDialog)
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.ShowConflictsDialog = value;
       }
     }
 
@@ -335,7 +335,7 @@ namespace ArcGIS.Desktop.Core
         }
         // The null-conditional check makes a missing EditingSettings read as false here, unlike
         // the other getters, which would throw.
-        return SettingsHelper.EditingSettings?.IsTraditional == true;
+        return ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings?.IsTraditional == true;
       }
       set
       {
@@ -344,8 +344,8 @@ namespace ArcGIS.Desktop.Core
         // locked.
         if (_isTraditional.HasValue)
           return;
-        if (value != SettingsHelper.EditingSettings.IsTraditional)
-          SettingsHelper.EditingSettings.IsTraditional = value;
+        if (value != ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.IsTraditional)
+          ArcGIS.Desktop.Internal.Core.SettingsHelper.EditingSettings.IsTraditional = value;
       }
     }
 

@@ -107,11 +107,14 @@ namespace ArcGIS.Desktop.Core
 		private void Init()
 		{
 			// Without the native engine the start gets the stand-ins of the licence and sign-in
-			// services, which refuse: no licence, nobody signed in.
+			// services, which refuse: no licence, nobody signed in, and the
+			// session's own list of portal connections.
 			if (ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Find<ArcGIS.Desktop.Internal.Core.Licensing.ILicensingService>() == null)
 				ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Register<ArcGIS.Desktop.Internal.Core.Licensing.ILicensingService>(new ArcGIS.Desktop.Internal.Core.Licensing.NoEngineLicensingService());
 			if (ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Find<ArcGIS.Desktop.Internal.Framework.IAGOSignOnService>() == null)
 				ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Register<ArcGIS.Desktop.Internal.Framework.IAGOSignOnService>(new ArcGIS.Desktop.Internal.Framework.NoEngineSignOnService());
+			if (ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Find<ArcGIS.Desktop.Internal.DesktopService.IPortalManagerService>() == null)
+				ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Register<ArcGIS.Desktop.Internal.DesktopService.IPortalManagerService>(new ArcGIS.Desktop.Internal.Framework.NoEnginePortalManagerService());
 
 			AppName = "ArcGIS Pro";
 			FrameworkApplication.AppShortName = "ArcGIS";

@@ -1,6 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal;
-using ArcGIS.Desktop.Internal.Core.SettingsHelper;
+using static ArcGIS.Desktop.Internal.Core.SettingsHelper;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Data;
 using ArcGIS.Core;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Knowledge;

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry;
 using System;
 using System.Linq;
 using System.Xml.Serialization;

@@ -1,3 +1,4 @@
+using ESRI.ArcGIS.ItemIndex;
 namespace ArcGIS.Desktop.Internal.Core
 {
   /// <summary>
