@@ -115,6 +115,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     private string _caption = string.Empty;
     private bool _isVisible;
+    private DockPaneState _dockState = DockPaneState.Docked;
 
     public string ID { get; internal set; }
 
@@ -138,6 +139,29 @@ namespace ArcGIS.Desktop.Framework.Contracts
           OnShow(false);
           OnHidden();
         }
+      }
+    }
+
+    /// <summary>
+    /// Where the dock pane is: hidden while it isn't shown (unless it is unpinned to an edge), else
+    /// where it was put (docked at first). Setting Hidden hides it; another place shows it there.
+    /// </summary>
+    public DockPaneState DockState
+    {
+      get => IsVisible || _dockState == DockPaneState.Unpinned ? _dockState : DockPaneState.Hidden;
+      set
+      {
+        if (value == DockPaneState.Hidden)
+        {
+          Hide();
+        }
+        else
+        {
+          _dockState = value;
+          if (value != DockPaneState.Unpinned)
+            IsVisible = true;
+        }
+        NotifyPropertyChanged(nameof(DockState));
       }
     }
 
