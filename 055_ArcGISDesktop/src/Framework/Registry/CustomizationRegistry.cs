@@ -19,6 +19,7 @@ namespace ArcGIS.Desktop.Framework.Registry
     esriRecTypeQuickAccessToolbar,
     esriCustomizationRecordTypeMonetizedExtension,
     esriRecTypeDropHandler,
+    esriRecTypePropertySheet,
   }
 
   /// <summary>Something the configuration declares.</summary>
@@ -129,6 +130,18 @@ namespace ArcGIS.Desktop.Framework.Registry
 
   /// <summary>A licensed product or extension.</summary>
   /// <summary>A drop handler of the configuration: its class and the data types it takes (dataType: "*" or '|'-separated).</summary>
+  /// <summary>A property sheet: its caption and its pages (each with its class and view), in order.</summary>
+  public class PropertySheetRecord : Record
+  {
+    private readonly List<Record> _pages = new List<Record>();
+
+    internal PropertySheetRecord(XElement element, string containerType) : base(element, containerType) { }
+
+    internal void AddPage(Record page) => _pages.Add(page);
+
+    public IReadOnlyList<Record> Pages => _pages;
+  }
+
   public class DropHandlerRecord : ComponentRecord
   {
     internal DropHandlerRecord(XElement element, string containerType) : base(element, containerType) { }
@@ -222,6 +235,19 @@ namespace ArcGIS.Desktop.Framework.Registry
           }
           foreach (XElement component in Named(update.Elements(), "insertComponent"))
             ((CategoryRecord)found).Add(new ComponentRecord(component, containerPath));
+        }
+        foreach (XElement sheet in Children(root, "propertySheets", "insertSheet"))
+        {
+          var record = new PropertySheetRecord(sheet, containerPath);
+          foreach (XElement page in Named(sheet.Elements(), "page"))
+            record.AddPage(new Record(page, containerPath));
+          Put(esriCustomizationRecordType.esriRecTypePropertySheet, record);
+        }
+        foreach (XElement update in Children(root, "propertySheets", "updateSheet"))
+        {
+          if (TryGet(esriCustomizationRecordType.esriRecTypePropertySheet, (string)update.Attribute("refID"), out Record sheet))
+            foreach (XElement page in Named(update.Elements(), "insertPage"))
+              ((PropertySheetRecord)sheet).AddPage(new Record(page, containerPath));
         }
         foreach (XElement handler in Children(root, "dropHandlers", "insertHandler").Concat(Children(root, "modules", "insertModule").SelectMany(m => Children(m, "dropHandlers", "insertHandler"))))
           Put(esriCustomizationRecordType.esriRecTypeDropHandler, new DropHandlerRecord(handler, containerPath));
