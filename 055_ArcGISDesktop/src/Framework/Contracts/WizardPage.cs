@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
+
+namespace ArcGIS.Desktop.Framework.Contracts
+{
+  /// <summary>
+  /// A page of a wizard: it holds the wizard's shared data, tells whether its input is valid (the
+  /// wizard moves on only from a valid page), and is initialized the first time it becomes current.
+  /// </summary>
+  public abstract class WizardPage : PropertyChangedBase
+  {
+    private bool _isValid = true;
+    private bool _isCurrentPage;
+    private string _caption = string.Empty;
+    private string _description = string.Empty;
+
+    /// <summary>The data the pages of the wizard share.</summary>
+    public object Data { get; set; }
+
+    public virtual bool IsValid
+    {
+      get => _isValid;
+      set => SetProperty(ref _isValid, value);
+    }
+
+    /// <summary>True while the page is the wizard's current page.</summary>
+    public bool IsCurrentPage
+    {
+      get => _isCurrentPage;
+      internal set => SetProperty(ref _isCurrentPage, value);
+    }
+
+    public string Caption
+    {
+      get => _caption;
+      set => SetProperty(ref _caption, value);
+    }
+
+    public string Description
+    {
+      get => _description;
+      set => SetProperty(ref _description, value);
+    }
+
+    /// <summary>True once the page has been initialized.</summary>
+    public bool IsInitialized { get; private set; }
+
+    /// <summary>The help topic of the page (a topic ID or an address); empty when it has none.</summary>
+    protected virtual string HelpContextId => string.Empty;
+
+    /// <summary>The control that gets the focus when the page is shown; null for none.</summary>
+    protected virtual FrameworkElement FirstFocusControl => null;
+
+    /// <summary>Called the first time the page becomes current.</summary>
+    protected virtual void OnInitialize() { }
+
+    /// <summary>Called when the wizard closes.</summary>
+    protected virtual void Dispose() { }
+
+    internal void Initialize()
+    {
+      if (IsInitialized)
+        return;
+      IsInitialized = true;
+      OnInitialize();
+    }
+
+    internal void Close() => Dispose();
+
+    internal string HelpTopic => HelpContextId;
+  }
+
+  /// <summary>
+  /// A wizard: its pages in order and the current one. It moves to the next page only from a valid
+  /// page; the current page is initialized when it is first shown; closing disposes the pages.
+  /// </summary>
+  public class WizardViewModel : PropertyChangedBase
+  {
+    private WizardPage _currentPage;
+
+    public WizardViewModel(IEnumerable<WizardPage> pages, object data = null)
+    {
+      var list = pages.ToList();
+      foreach (WizardPage page in list)
+        if (data != null)
+          page.Data = data;
+      Pages = new ReadOnlyCollection<WizardPage>(list);
+      MoveNextCommand = new RelayCommand(() => MoveBy(1), () => CanMoveNext);
+      MovePreviousCommand = new RelayCommand(() => MoveBy(-1), () => CanMovePrevious);
+      CurrentPage = list.FirstOrDefault();
+    }
+
+    public ReadOnlyCollection<WizardPage> Pages { get; }
+
+    public WizardPage CurrentPage
+    {
+      get => _currentPage;
+      set
+      {
+        if (value != null && !Pages.Contains(value))
+          throw new ArgumentException("The page is not a page of this wizard.", nameof(value));
+        if (_currentPage != null)
+          _currentPage.IsCurrentPage = false;
+        _currentPage = value;
+        if (value != null)
+        {
+          value.Initialize();
+          value.IsCurrentPage = true;
+        }
+        NotifyPropertyChanged(nameof(CurrentPage));
+        NotifyPropertyChanged(nameof(CanMoveNext));
+        NotifyPropertyChanged(nameof(CanMovePrevious));
+        NotifyPropertyChanged(nameof(IsLastPage));
+      }
+    }
+
+    public bool CanMoveNext => _currentPage != null && _currentPage.IsValid && Pages.IndexOf(_currentPage) < Pages.Count - 1;
+
+    public bool CanMovePrevious => _currentPage != null && Pages.IndexOf(_currentPage) > 0;
+
+    public bool IsLastPage => _currentPage != null && Pages.IndexOf(_currentPage) == Pages.Count - 1;
+
+    /// <summary>True when every page is valid (the wizard can finish).</summary>
+    public bool CanFinish => Pages.All(p => p.IsValid);
+
+    public ICommand MoveNextCommand { get; }
+
+    public ICommand MovePreviousCommand { get; }
+
+    private void MoveBy(int step)
+    {
+      if ((step > 0 && CanMoveNext) || (step < 0 && CanMovePrevious))
+        CurrentPage = Pages[Pages.IndexOf(_currentPage) + step];
+    }
+
+    /// <summary>Closes the wizard: every page is disposed.</summary>
+    public void Close()
+    {
+      foreach (WizardPage page in Pages)
+        page.Close();
+    }
+  }
+}
