@@ -1,4 +1,3 @@
-using SharedUtil;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -368,7 +367,7 @@ internal class DM
 
     /// <summary>行を読む</summary>
     /// <param name="blSkip">空白行を無視する</param>
-    public bool ReadLine(bool blSkip)
+    public bool ReadLine(bool blSkip = false)
     {
         try
         {
