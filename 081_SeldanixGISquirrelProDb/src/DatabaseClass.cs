@@ -399,7 +399,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                     try
                     {
                         WindowsIdentity identity = WindowsIdentity.GetCurrent();
-                        if (_connectionFile.AuthenticationType == AuthenticationType.Windows || string.IsNullOrEmpty(_connectionFile.Username))
+                        if (_connectionFile.AuthenticationType == AuthenticationType.WindowsAuthentication || string.IsNullOrEmpty(_connectionFile.Username))
                         {
                             _fullUserName = identity.Name;
                             GetUserGroups(identity);

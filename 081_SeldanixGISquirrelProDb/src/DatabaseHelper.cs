@@ -325,20 +325,20 @@ namespace Seldanix.GISquirrel.Pro.Db
                     // Polygons and polylines are exported again as multi types, so the column
                     // always receives one geometry kind. Multipoints and geometry bags keep the
                     // default export.
-                    var wkb = ArcGIS.Core.Geometry.GeometryEngine.Instance.ExportToWKB(ArcGIS.Core.Geometry.WkbExportFlags.wkbExportDefaults, geometry);
+                    var wkb = ArcGIS.Core.Geometry.GeometryEngine.Instance.ExportToWKB(ArcGIS.Core.Geometry.WkbExportFlags.WkbExportDefaults, geometry);
                     switch (geometry.GeometryType)
                     {
                         case ArcGIS.Core.Geometry.GeometryType.GeometryBag:
                         case ArcGIS.Core.Geometry.GeometryType.Multipoint:
-                            wkb = ArcGIS.Core.Geometry.GeometryEngine.Instance.ExportToWKB(ArcGIS.Core.Geometry.WkbExportFlags.wkbExportDefaults, geometry);
+                            wkb = ArcGIS.Core.Geometry.GeometryEngine.Instance.ExportToWKB(ArcGIS.Core.Geometry.WkbExportFlags.WkbExportDefaults, geometry);
                             break;
 
                         case ArcGIS.Core.Geometry.GeometryType.Polygon:
-                            wkb = ArcGIS.Core.Geometry.GeometryEngine.Instance.ExportToWKB(ArcGIS.Core.Geometry.WkbExportFlags.wkbExportMultiPolygon, geometry);
+                            wkb = ArcGIS.Core.Geometry.GeometryEngine.Instance.ExportToWKB(ArcGIS.Core.Geometry.WkbExportFlags.WkbExportMultiPolygon, geometry);
                             break;
 
                         case ArcGIS.Core.Geometry.GeometryType.Polyline:
-                            wkb = ArcGIS.Core.Geometry.GeometryEngine.Instance.ExportToWKB(ArcGIS.Core.Geometry.WkbExportFlags.wkbExportMultiLineString, geometry);
+                            wkb = ArcGIS.Core.Geometry.GeometryEngine.Instance.ExportToWKB(ArcGIS.Core.Geometry.WkbExportFlags.WkbExportMultiLineString, geometry);
                             break;
                     }
                     var gm = reader.Read(wkb);

@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using GISquirrel.Pro.Shared;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
+using GeometryType = ArcGIS.Core.Geometry.GeometryType;
 using Seldanix.GISquirrel.Pro.Db.Properties;
 using Microsoft.Data.SqlClient;
 using Microsoft.SqlServer.TransactSql.ScriptDom;

@@ -174,7 +174,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                             spatialFunc = "STIntersects";
                             // Z and M values are stripped so the WKB stays two-dimensional, which
                             // is the form this STGeomFromWKB call is given.
-                            prmWkb = new SqlParameter(ParameterName("geom"), GeometryEngine.Instance.ExportToWKB(WkbExportFlags.wkbExportStripZs | WkbExportFlags.wkbExportStripMs, geom.Extent));
+                            prmWkb = new SqlParameter(ParameterName("geom"), GeometryEngine.Instance.ExportToWKB(WkbExportFlags.WkbExportStripZs | WkbExportFlags.WkbExportStripMs, geom.Extent));
                             break;
                         case SpatialRelationship.Contains:
                             spatialFunc = "STContains";
@@ -195,7 +195,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                     // Every case except the envelope one exports the full geometry here.
                     if (prmWkb == null)
                     {
-                        prmWkb = new SqlParameter(ParameterName("geom"), GeometryEngine.Instance.ExportToWKB(WkbExportFlags.wkbExportStripZs | WkbExportFlags.wkbExportStripMs, geom));
+                        prmWkb = new SqlParameter(ParameterName("geom"), GeometryEngine.Instance.ExportToWKB(WkbExportFlags.WkbExportStripZs | WkbExportFlags.WkbExportStripMs, geom));
                     }
                     // Relationships with no mapped method leave spatialFunc empty. Nothing is
                     // added to the list and an empty clause is returned, so the query runs without

@@ -243,7 +243,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
 						case SpatialRelationship.EnvelopeIntersects:
 							spatialFunctionB = tableInfo.HasZ ? "ST_3DIntersects" : "ST_Intersects";
-							var tgeomB = _wkbReader.Read(GeometryEngine.Instance.ExportToWKB(WkbExportFlags.wkbExportDefaults, geometry.Extent));
+							var tgeomB = _wkbReader.Read(GeometryEngine.Instance.ExportToWKB(WkbExportFlags.WkbExportDefaults, geometry.Extent));
 							// An unknown or missing spatial reference falls back to the table
 							// SRID, so the parameter never carries an empty SRID when the table
 							// has one.
@@ -274,7 +274,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
 					if (geomParameter == null)
 					{
-						var tgeom = _wkbReader.Read(GeometryEngine.Instance.ExportToWKB(WkbExportFlags.wkbExportDefaults, geometry));
+						var tgeom = _wkbReader.Read(GeometryEngine.Instance.ExportToWKB(WkbExportFlags.WkbExportDefaults, geometry));
 						tgeom.SRID = geometry.SpatialReference == null || geometry.SpatialReference.IsUnknown ? tableInfo.Srid : geometry.SpatialReference.Wkid;
 						geomParameter = CreateParameter("geom", tgeom);
 					}

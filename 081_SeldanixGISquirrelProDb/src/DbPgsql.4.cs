@@ -20,6 +20,7 @@ using NetTopologySuite.Geometries;
 using NetTopologySuite.Utilities;
 using NetTopologySuite.Algorithm;
 using NetTopologySuite.IO;
+using GeometryType = ArcGIS.Core.Geometry.GeometryType;
 using Ogr = OSGeo.OGR.Ogr;
 using Osr = OSGeo.OSR.Osr;
 using Gdal = OSGeo.GDAL.Gdal;

@@ -2,6 +2,7 @@ using ArcGIS.Core.Geometry;
 using Npgsql;
 using NpgsqlTypes;
 using NetTopologySuite.IO;
+using GeometryType = ArcGIS.Core.Geometry.GeometryType;
 using Npgsql.Schema;
 using NpgsqlTypes;
 using System;

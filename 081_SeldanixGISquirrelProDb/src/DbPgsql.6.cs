@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Mapping;
 using Seldanix.GISquirrel.Pro.Db.Properties;
 using PostgreSqlParser;
 using NetTopologySuite.IO;
+using GeometryType = ArcGIS.Core.Geometry.GeometryType;
 using Npgsql;
 using NpgsqlTypes;
 using System;

@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using Seldanix.GISquirrel.Pro.Db.Properties;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
+using GeometryType = ArcGIS.Core.Geometry.GeometryType;
 using Npgsql;
 using Npgsql.Schema;
 using NpgsqlTypes;
