@@ -7,7 +7,7 @@ namespace OBVOZO.ElraVo.MOJImporter
     /// <summary>
     /// Static helpers that copy XML values into RowBuffer fields by field name.
     /// </summary>
-    class Xml2Gdb
+    static class Xml2Gdb
     {
         /// <summary>
         /// 指定したノードからXPathを使って要素ノードを取得する。
@@ -16,7 +16,7 @@ namespace OBVOZO.ElraVo.MOJImporter
         /// <param name="xpath">XPath。</param>
         /// <param name="mgr">名前空間管理。</param>
         /// <returns>取得した要素ノード。取得ノードが無い場合はnullを返す。</returns>
-        public static XPathNavigator? SelectSingleNodeFast(XPathNavigator node, string xpath, XmlNamespaceManager mgr)
+        public static XPathNavigator? SelectSingleNodeFast(this XPathNavigator node, string xpath, XmlNamespaceManager mgr)
         {
             XPathNodeIterator? nodies = node.Select(xpath, mgr);
             if (nodies == null)
