@@ -173,6 +173,20 @@ namespace ArcGIS.Core.Data
       }
     }
 
+    /// <summary>The manager that evaluates the geodatabase's attribute rules and updates their errors.</summary>
+    public AttributeRuleManager GetAttributeRuleManager()
+    {
+      ValidateCall();
+      try
+      {
+        return new AttributeRuleManager(Interop.Geodatabase.Geodatabase_GetAttributeRuleManager(Handle), this);
+      }
+      catch (COMException comException)
+      {
+        throw GeodatabaseExceptionUtil.TranslateException(comException);
+      }
+    }
+
     /// <summary>
     /// Runs the edits in one native edit operation (or edit session, in a versioned workspace).
     /// An exception from the edits is thrown here after the native call returns.
