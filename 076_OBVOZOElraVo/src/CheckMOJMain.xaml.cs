@@ -13,7 +13,7 @@ namespace OBVOZO.ElraVo
     /// <summary>
     /// CheckMOJMain.xaml の相互作用ロジック
     /// </summary>
-    public partial class CheckMOJMain : Page
+    public partial class CheckMOJMain : System.Windows.Controls.Page
     {
         public CheckMOJMain()
         {
