@@ -20,6 +20,7 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using Newtonsoft.Json;
 
 using Newtonsoft.Json.Linq;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -24,6 +24,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Core.DragDrop;
 using ArcGIS.Desktop.Internal.Core.Properties;
 using TreeView = ArcGIS.Desktop.Internal.Framework.Controls.TreeView;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -15,6 +15,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using ESRI.ArcGIS.ItemIndex;
 using Properties = ArcGIS.Desktop.Internal.Core.Properties;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -53,6 +53,7 @@ using System.Windows.Threading;
 using MessageBoxButtons = System.Windows.MessageBoxButton;
 using MessageBoxResult = System.Windows.MessageBoxResult;
 using Application = System.Windows.Application;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -33,6 +33,7 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using ProjectWindow = ArcGIS.Desktop.Framework.ProjectWindow;
 using Microsoft.Web.WebView2.Core;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using static ArcGIS.Desktop.Internal.Core.Utilities.ProjectUtil;
 
 namespace ArcGIS.Desktop.Core

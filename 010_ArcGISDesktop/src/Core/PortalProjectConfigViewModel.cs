@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Windows.Threading;
 using ArcGIS.Desktop.Framework.Utilities;
 using Properties = ArcGIS.Desktop.Internal.Core.Properties;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -11,6 +11,7 @@ using System.Windows.Input;
 using System.Collections;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Internal.Core.Properties;
 using ArcGIS.Desktop.Internal.Framework;
 using System.Windows.Media;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core
 {

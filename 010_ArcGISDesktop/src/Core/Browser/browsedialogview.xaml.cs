@@ -38,6 +38,7 @@ using PopupButton = QuaneniaSoftware.Windows.Controls.PopupButton;
 using Settings = ArcGIS.Desktop.Internal.Core.Properties.Settings;
 using TextBox = System.Windows.Controls.TextBox;
 using TreeView = System.Windows.Controls.TreeView;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core.Browser
 {

@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.Framework;
 using Newtonsoft.Json;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Core
 {

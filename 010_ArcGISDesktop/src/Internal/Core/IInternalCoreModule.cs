@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Internal.Core
 		IEnumerable<Item> GetContextMenuProjectItems<T>();
 		Item GetContextItem();
 		Task RefreshParentAsync(string itemURI);
-		FavoritesManager GetFavoritesManager();
+		ArcGIS.Desktop.Core.FavoritesManager GetFavoritesManager();
 		LivingAtlasManager GetLivingAtlasManager();
 		void ReSortProjectView(IComparer<Item> comparer);
 		void ShowHistory(string controlID);

@@ -10,6 +10,7 @@ using System.Windows;
 using ArcGIS.Desktop.Internal.Core.Properties;
 using System.Threading.Tasks;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 
 

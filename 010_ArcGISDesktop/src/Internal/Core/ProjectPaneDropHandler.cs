@@ -21,6 +21,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using FavoritesManager = ArcGIS.Desktop.Core.FavoritesManager;
 
 namespace ArcGIS.Desktop.Internal.Core
 {

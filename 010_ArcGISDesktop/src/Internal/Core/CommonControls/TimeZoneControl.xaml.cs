@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core.Properties;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using static ArcGIS.Desktop.Core.ProApp;
 
 namespace ArcGIS.Desktop.Internal.Core.CommonControls;

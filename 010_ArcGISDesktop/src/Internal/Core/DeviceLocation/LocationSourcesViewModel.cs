@@ -19,6 +19,7 @@ using System.Runtime;
 using System.Management;
 using System.Runtime.Versioning;
 using System.IO.Ports;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
 {
