@@ -1,8 +1,6 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Mapping.Symbol.PrimitiveOverrides;
 using Seldanix.GISquirrel.Pro.Db.Properties;
-using Microsoft.SqlServer.Management.SqlParser.SqlCodeDom;
 using NetTopologySuite.Geometries;
 using Npgsql;
 using Npgsql.Schema;
@@ -19,7 +17,6 @@ using System.Reflection.Metadata.Ecma335;
 using System.Threading.Tasks;
 using System.Windows;
 using static Npgsql.Replication.PgOutput.Messages.RelationMessage;
-using static OSGeo.ogr.ogr;
 
 namespace Seldanix.GISquirrel.Pro.Db
 {
@@ -78,11 +75,11 @@ namespace Seldanix.GISquirrel.Pro.Db
                 {
                     // get domain information for codedLutName from Information_Schema
                     // Parameter
-                    var paramSchemaName = CreateParameter(_lutSchemaColumn, NpgsqlDbType.Varchar, value: UnquoteIdentifier(lutSchema), dataTypeName: default);
+                    var paramSchemaName = CreateParameter(_lutSchemaColumn, NpgsqlDbType.Varchar, columnValue: UnquoteIdentifier(lutSchema), udtTypeName: default);
                     // Identifiers are unquoted because the catalog and domains table store bare
                     // names, while lutSchema and lutName may arrive quoted.
-                    var paramDomainName = CreateParameter("lutName", NpgsqlDbType.Varchar, value: UnquoteIdentifier(lutName), dataTypeName: default);
-                    var paramColumnName = CreateParameter("columName", NpgsqlDbType.Varchar, value: UnquoteIdentifier(_codedDomainValueColumn), dataTypeName: default);
+                    var paramDomainName = CreateParameter("lutName", NpgsqlDbType.Varchar, columnValue: UnquoteIdentifier(lutName), udtTypeName: default);
+                    var paramColumnName = CreateParameter("columName", NpgsqlDbType.Varchar, columnValue: UnquoteIdentifier(_codedDomainValueColumn), udtTypeName: default);
                     cmdInformationSchema.Parameters.AddRange(new[] { paramSchemaName, paramDomainName, paramColumnName });
 
                     // Returns basic information on target domain (split, merge policies and field type)
@@ -93,7 +90,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                         $"JOIN pg_class c ON n.oid = c.relnamespace ",
                         $"JOIN pg_attribute a ON c.oid = a.attrelid ",
                         $"JOIN pg_type t ON a.atttypid = t.oid ",
-                        $"JOIN {QualifyTableName(DomainsTableSchema, _domainsTableName, forSelect: true)} d ",
+                        $"JOIN {QualifyTableName(DomainsTableSchema, _domainsTableName, quote: true)} d ",
                         $"ON n.nspname = d.{_lutSchemaColumn} AND c.relname = d.{_lutNameColumn} ",
                         $"WHERE a.attname = {paramColumnName.ParameterName} ",
                         $"AND d.{_lutSchemaColumn} = {paramSchemaName.ParameterName} ",
@@ -133,9 +130,9 @@ namespace Seldanix.GISquirrel.Pro.Db
 
                 // Rows are read in sort order, although the comparison below does not depend on
                 // order.
-                using (var cmd = CreateCommand(out _, cmdText: string.Concat(
+                using (var cmd = CreateCommand(out _, sql: string.Concat(
                 $"SELECT {QuoteIdentifier(_codedDomainValueColumn)},{QuoteIdentifier(_codedDomainNameColumn)} ",
-                $"FROM {QualifyTableName(lutSchema, tableName, forSelect: true)} ",
+                $"FROM {QualifyTableName(lutSchema, tableName, quote: true)} ",
                 $"ORDER BY {QuoteIdentifier(_codedDomainSortOrderColumn)}")))
                 {
                     using (var reader = cmd.ExecuteReader())
@@ -176,7 +173,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                             return;
                         }
 
-                        msg = string.Format(Resources.MessageSameLookupTable, QualifyTableName(lutSchema, tableName, forSelect: true), newCodedDomain.GetName(), fClass?.GetDefinition()?.GetName());
+                        msg = string.Format(Resources.MessageSameLookupTable, QualifyTableName(lutSchema, tableName, quote: true), newCodedDomain.GetName(), fClass?.GetDefinition()?.GetName());
                     }
                     else
                     {
@@ -191,7 +188,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                             return;
                         }
 
-                        msg = string.Format(Resources.MessageSameDomain, newCodedDomain.GetName(), fClass?.GetDefinition()?.GetName(), QualifyTableName(lutSchema, tableName, forSelect: true));
+                        msg = string.Format(Resources.MessageSameDomain, newCodedDomain.GetName(), fClass?.GetDefinition()?.GetName(), QualifyTableName(lutSchema, tableName, quote: true));
                     }
                 }, TaskCreationOptions.None);
 
@@ -199,7 +196,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 {
                     // When showMsg is false a matching table is reused without asking. The default
                     // button is No, so a dismissed prompt gets a new name instead of reuse.
-                    if (!showMsg || MapHelpers.ShowMessageBox(msg + "\n\n" + string.Format(Resources.PromptReuseLookupTable, QualifyTableName(lutSchema, lutName, forSelect: true), field.Name),
+                    if (!showMsg || MapHelpers.ShowMessageBox(msg + "\n\n" + string.Format(Resources.PromptReuseLookupTable, QualifyTableName(lutSchema, lutName, quote: true), field.Name),
                         null, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                     {
                         return Tuple.Create(true, lutName);
@@ -297,7 +294,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                         valueFieldType += "(128)";
 
                     cmdLutExists.CommandText = string.Concat(
-                        "CREATE TABLE ", QualifyTableName(schemaName, lutName, forSelect: true),
+                        "CREATE TABLE ", QualifyTableName(schemaName, lutName, quote: true),
                         " (",
                         $"{QuoteIdentifier(_codedDomainValueColumn)} {valueFieldType} NOT NULL,",
                         $"{QuoteIdentifier(_codedDomainNameColumn)} {_rxTextFieldTypeReplaceLength.Replace(TextFieldType, "")}(128) NOT NULL,",
@@ -309,7 +306,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                     // Create unique index on sort order
                     cmdLutExists.CommandText = string.Concat(
                         $"CREATE UNIQUE INDEX {QuoteIdentifier("ix_" + prefix + lutName)} ",
-                        $"ON {QualifyTableName(schemaName, lutName, forSelect: true)}({QuoteIdentifier(_codedDomainSortOrderColumn)})");
+                        $"ON {QualifyTableName(schemaName, lutName, quote: true)}({QuoteIdentifier(_codedDomainSortOrderColumn)})");
                     cmdLutExists.ExecuteNonQuery();
 
                     //Success commit transaction

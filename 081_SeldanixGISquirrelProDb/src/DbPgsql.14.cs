@@ -479,7 +479,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
 					// ST_Extent scans every row. On an empty table the aggregate is NULL, the null
 					// checks fail, and the method returns null.
-					var cmd = CreateCommand(out var ownsCmd, false, commandText: $"WITH cte AS (SELECT ST_Extent({QuoteIdentifier(tableInfo.GeometryColumn)}) AS envelope FROM {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)}) SELECT ST_XMin(envelope),ST_YMin(envelope),ST_XMax(envelope),ST_YMax(envelope) FROM cte");
+					var cmd = CreateCommand(out var ownsCmd, false, sql: $"WITH cte AS (SELECT ST_Extent({QuoteIdentifier(tableInfo.GeometryColumn)}) AS envelope FROM {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)}) SELECT ST_XMin(envelope),ST_YMin(envelope),ST_XMax(envelope),ST_YMax(envelope) FROM cte");
 					try
 					{
 						using (var dr = cmd.ExecuteReader(CommandBehavior.Default))
@@ -530,7 +530,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
 					// Same as the 2D aggregate, but it reads Z min/max as well, and the envelope
 					// is always marked HasZ.
-					var cmd = CreateCommand(out var ownsCmd, false, commandText: $"WITH cte AS (SELECT ST_3DExtent({QuoteIdentifier(tableInfo.GeometryColumn)}) AS envelope FROM {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)}) SELECT ST_XMin(envelope) AS x_min,ST_YMin(envelope) AS y_min,ST_Zmin(envelope) AS z_min,ST_XMax(envelope) AS x_max,ST_YMax(envelope) AS y_max,ST_Zmax(envelope) AS z_max FROM cte");
+					var cmd = CreateCommand(out var ownsCmd, false, sql: $"WITH cte AS (SELECT ST_3DExtent({QuoteIdentifier(tableInfo.GeometryColumn)}) AS envelope FROM {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)}) SELECT ST_XMin(envelope) AS x_min,ST_YMin(envelope) AS y_min,ST_Zmin(envelope) AS z_min,ST_XMax(envelope) AS x_max,ST_YMax(envelope) AS y_max,ST_Zmax(envelope) AS z_max FROM cte");
 					try
 					{
 						using (var dr = cmd.ExecuteReader(CommandBehavior.Default))

@@ -423,7 +423,7 @@ namespace Seldanix.GISquirrel.Pro.Db
         string lutName = null;
 
         await QueuedTask.Run(() => {
-          lutName = codedDomain.Name.Replace(" ", string.Empty);
+          lutName = codedDomain.GetName().Replace(" ", string.Empty);
         });
 
         // If IsSameDomain reports a match, the existing lookup table is reused and not created.

@@ -8,7 +8,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using SELDANIX.GISquirrel.Pro.LoaderInterface;
 using PostgreSqlParser;
 using Npgsql;
 using Npgsql.Schema;
@@ -173,7 +172,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                     // query reads the named code list table.
                     if (ObjectExists(ObjectTypes.Table, DomainsTableSchema, _domainsTableName))
                     {
-                        using (var cmd = CreateCommand(out _, sqlText:
+                        using (var cmd = CreateCommand(out _, sql:
                             $"SELECT {QuoteIdentifier(_codedDomainValueColumn)},{QuoteIdentifier(_codedDomainNameColumn)} " +
                             $"FROM {QualifyTableName(lutSchema, lutName, true)} " +
                             $"ORDER BY {QuoteIdentifier(_codedDomainSortOrderColumn)}"))

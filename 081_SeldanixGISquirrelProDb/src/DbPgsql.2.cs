@@ -124,9 +124,9 @@ namespace Seldanix.GISquirrel.Pro.Db
 						// query is built with the same IsNullOrEmpty test, so these two choices
 						// must stay in step.
 						if (string.IsNullOrEmpty(schemaName))
-							cmd.Parameters.AddRange([prTableName, prGeomType, prRuleTableName]);
+							cmd.Parameters.AddRange(new[] { prTableName, prGeomType, prRuleTableName });
 						else
-							cmd.Parameters.AddRange([prSchemaName, prTableName, prGeomType, prRuleTableName]);
+							cmd.Parameters.AddRange(new[] { prSchemaName, prTableName, prGeomType, prRuleTableName });
 
 						// Содержимое запроса
 						cmd.CommandText = "WITH ctet AS " +

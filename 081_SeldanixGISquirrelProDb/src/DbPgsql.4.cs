@@ -21,11 +21,6 @@ using NetTopologySuite.Utilities;
 using NetTopologySuite.Algorithm;
 using NetTopologySuite.IO;
 using GeometryType = ArcGIS.Core.Geometry.GeometryType;
-using Ogr = OSGeo.OGR.Ogr;
-using Osr = OSGeo.OSR.Osr;
-using Gdal = OSGeo.GDAL.Gdal;
-using OgrDataSource = OSGeo.OGR.DataSource;
-using OgrLayer = OSGeo.OGR.Layer;
 using Oid = System.Int64;
 
 namespace Seldanix.GISquirrel.Pro.Db
@@ -822,7 +817,7 @@ namespace Seldanix.GISquirrel.Pro.Db
         /// <param name="fieldType">ESRI data type.</param>
         /// <param name="fieldLength">Length specification (applicable to <see cref="ArcGIS.Core.Data.FieldType.String"/> values).</param>
         /// <returns>Database data type understood by the underlying DBMS.</returns>
-        public override string EsriToDbFieldType(FieldType fieldType, int fieldLength)
+        public override string EsriToDbFieldType(FieldType fieldType, int fieldLength = 0)
         {
             // Produces the DDL type name used when creating columns. Raster and unmapped types
             // give an empty string, which callers must handle.

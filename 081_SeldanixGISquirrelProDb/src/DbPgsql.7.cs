@@ -1,5 +1,4 @@
 using ArcGIS.Core.Data;
-using Seldanix.GISquirrel.Pro.Db.Exceptions;
 using Seldanix.GISquirrel.Pro.Db.Properties;
 using Npgsql;
 using NpgsqlTypes;

@@ -300,7 +300,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                                         }
                                                     }
 
-                                                    if (!string.Equals(geometryType, tableInfo.GeometryType, StringComparison.OrdinalIgnoreCase))
+                                                    if (geometryType.GeometryTypeStringToGeometryType() != tableInfo.GeometryType)
                                                     {
                                                         continue;
                                                     }
@@ -459,7 +459,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                                         // defer processing until transaction is committed later via CommitTransaction()
                                         TransactionCommittedEventHandler handler = null;
 
-                                        handler = (sender, e) =>
+                                        handler = () =>
                                         {
                                             VacuumTable(tableInfo);
 

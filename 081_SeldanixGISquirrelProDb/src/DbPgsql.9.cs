@@ -3,14 +3,12 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Framework.Exceptions;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using Npgsql;
 using NpgsqlTypes;
 using PostgreSqlParser;
 using System;
 using System.Collections.Generic;
-using Seldanix.GISquirrel.Pro.Util;
 using System.Data;
 using System.Data.Common;
 using System.Threading.Tasks;
@@ -30,7 +28,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 {
                     OpenConnectionInternal();
 
-                    using (NpgsqlCommand cmd = CreateCommand(out bool newTransaction, createTransaction: true))
+                    using (NpgsqlCommand cmd = CreateCommand(out bool newTransaction, beginTransaction: true))
                     {
                         try
                         {
