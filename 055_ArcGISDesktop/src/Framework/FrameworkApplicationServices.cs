@@ -77,16 +77,16 @@ namespace ArcGIS.Desktop.Framework
 
     /// <summary>
     /// Builds the context menu of the configured menu: one item a command of the menu (its caption,
-    /// enabled state and check), a click runs the command; an inner menu becomes a submenu. Null when
-    /// no menu of the ID is configured.
+    /// enabled state and check, taken again each time the menu opens), a click runs the command; an
+    /// inner menu becomes a submenu. Null when no menu of the ID is configured.
     /// </summary>
     public static System.Windows.Controls.ContextMenu CreateContextMenu(string menuID, System.Func<System.Windows.Point?> getLocation = null)
     {
       var record = CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, menuID);
       if (record == null || record.GetContent().Name.LocalName != "menu")
         return null;
-      var menu = new System.Windows.Controls.ContextMenu { Tag = menuID };
-      foreach (var item in CreateMenuItems(record))
+      var menu = new ArcGIS.Desktop.Internal.Framework.Controls.ProContextMenu(menuID) { Tag = menuID };
+      foreach (var item in CreateMenuItems(record, menu))
         menu.Items.Add(item);
       System.Windows.Point? location = getLocation?.Invoke();
       if (location.HasValue)
@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Framework
       return menu;
     }
 
-    private static System.Collections.Generic.IEnumerable<object> CreateMenuItems(Record menuRecord)
+    private static System.Collections.Generic.IEnumerable<object> CreateMenuItems(Record menuRecord, ArcGIS.Desktop.Internal.Framework.Controls.ProContextMenu menu)
     {
       foreach (System.Xml.Linq.XElement entry in menuRecord.GetContent().Elements())
       {
@@ -111,7 +111,7 @@ namespace ArcGIS.Desktop.Framework
         if (refRecord?.GetContent().Name.LocalName == "menu")
         {
           var submenu = new System.Windows.Controls.MenuItem { Header = refRecord.Caption };
-          foreach (var child in CreateMenuItems(refRecord))
+          foreach (var child in CreateMenuItems(refRecord, menu))
             submenu.Items.Add(child);
           yield return submenu;
           continue;
@@ -119,15 +119,24 @@ namespace ArcGIS.Desktop.Framework
         var wrapper = GetPlugInWrapper(refID) as ArcGIS.Desktop.Framework.Wrappers.CommandWrapper;
         if (wrapper == null)
           continue;
-        var menuItem = new System.Windows.Controls.MenuItem
+        var menuItem = new ArcGIS.Desktop.Internal.Framework.Controls.ProMenuItem
         {
+          DamlID = refID,
           Header = wrapper.Caption ?? refRecord?.Caption,
           IsEnabled = wrapper.Enabled,
           IsChecked = wrapper.Checked,
           ToolTip = wrapper.Tooltip,
           Tag = refID
         };
-        menuItem.Click += (sender, args) => wrapper.PlugIn?.Execute(null);
+        // The click runs after the menu has closed: the command reads what the menu was opened on,
+        // and the menu remembers it as its last command.
+        menuItem.Click += (sender, args) =>
+        {
+          ProCurrent?.SetContextItem(menu.DataContext);
+          ProCurrent?.SetContextItemVM(menu.DataContext);
+          Model.SetLastCommand(menu.DamlID, refID);
+          wrapper.PlugIn?.Execute(null);
+        };
         yield return menuItem;
       }
     }

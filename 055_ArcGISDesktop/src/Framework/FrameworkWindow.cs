@@ -43,6 +43,9 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>The application's main window (the last one made).</summary>
     public static FrameworkWindow Current { get; private set; }
 
+    /// <summary>True while one of the framework's context menus is open.</summary>
+    public bool IsContextMenuOpen { get; set; }
+
     /// <summary>True to show the command's ID in its screen tip (for those who write configurations).</summary>
     public bool ShowIdOnTooltip { get; set; }
 

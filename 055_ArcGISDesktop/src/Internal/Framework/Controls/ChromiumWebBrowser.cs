@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
 		private static void InitCef()
 		{
 			// Initialize Cef if required
-			((System.Windows.Application.Current as FrameworkApplication)).InitializeCef();
+			((System.Windows.Application.Current as ArcGIS.Desktop.Framework.FrameworkApplication)).InitializeCef();
 		}
 	}
 }

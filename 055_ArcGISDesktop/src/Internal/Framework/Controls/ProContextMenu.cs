@@ -327,7 +327,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
 				var screenHeight = this.GetScreenHeight();
 				if (screenHeight == 0)
 					screenHeight = SystemParameters.PrimaryScreenHeight * dpi.Y;
-				var cursorPointY = pt.Y;
+				double cursorPointY = pt.Y;
 				if (cursorPointY < 0)
 					cursorPointY += screenHeight;
 

@@ -21,6 +21,18 @@ namespace ArcGIS.Desktop.Internal.Framework.Win32
     public int dwFlags;
   }
 
+  /// <summary>MONITORINFO with the monitor's device name, as GetMonitorInfo fills it (cbSize set).</summary>
+  [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+  internal class MONITORINFOEX
+  {
+    public int cbSize = Marshal.SizeOf(typeof(MONITORINFOEX));
+    public MONITORRECT rcMonitor;
+    public MONITORRECT rcWork;
+    public int dwFlags;
+    [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+    public string szDevice;
+  }
+
   /// <summary>A rectangle of MONITORINFO, in pixels.</summary>
   [StructLayout(LayoutKind.Sequential)]
   internal struct MONITORRECT
@@ -76,6 +88,9 @@ namespace ArcGIS.Desktop.Internal.Framework.Win32
 
     [DllImport("user32.dll", CharSet = CharSet.Auto)]
     internal static extern bool GetMonitorInfo(HandleRef monitor, [In, Out] MONITORINFO info);
+
+    [DllImport("user32.dll", CharSet = CharSet.Auto)]
+    internal static extern bool GetMonitorInfo(HandleRef monitor, [In, Out] MONITORINFOEX info);
 
     /// <summary>
     /// True when Windows has the update (KB2533623) that the program's safe loading of native
