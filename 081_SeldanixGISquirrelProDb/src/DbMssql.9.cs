@@ -5,7 +5,11 @@ using System.Text;
 using Microsoft.Data.SqlClient;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 
-using OSGeo.OGR;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
 
 namespace Seldanix.GISquirrel.Pro.Db
 {

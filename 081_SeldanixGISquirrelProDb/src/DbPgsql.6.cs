@@ -524,7 +524,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                     {
                         // The extent is read only when none was passed in, and it must be read on
                         // the ArcGIS worker thread.
-                        await QueuedTask.Run(() => envelope = tableInfo.FC.GetDefinition().GetExtent());
+                        await QueuedTask.Run(() => envelope = Extent(tableInfo));
                     }
 
                     var previousConnectionState = Connection.State;
