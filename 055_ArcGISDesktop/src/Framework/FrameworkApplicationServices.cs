@@ -82,12 +82,10 @@ namespace ArcGIS.Desktop.Framework
     /// </summary>
     public static System.Windows.Controls.ContextMenu CreateContextMenu(string menuID, System.Func<System.Windows.Point?> getLocation = null)
     {
-      var record = CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, menuID);
-      if (record == null || record.GetContent().Name.LocalName != "menu")
+      var ids = GetMenuItemIDs(menuID);
+      if (ids == null)
         return null;
-      var menu = new ArcGIS.Desktop.Internal.Framework.Controls.ProContextMenu(menuID) { Tag = menuID };
-      foreach (var item in CreateMenuItems(record, menu))
-        menu.Items.Add(item);
+      var menu = CreateContextMenu(menuID, ids);
       System.Windows.Point? location = getLocation?.Invoke();
       if (location.HasValue)
       {
@@ -98,47 +96,79 @@ namespace ArcGIS.Desktop.Framework
       return menu;
     }
 
-    private static System.Collections.Generic.IEnumerable<object> CreateMenuItems(Record menuRecord, ArcGIS.Desktop.Internal.Framework.Controls.ProContextMenu menu)
+    /// <summary>A context menu of the ID with one item an ID of the list ("separator": a separator).</summary>
+    internal static ArcGIS.Desktop.Internal.Framework.Controls.ProContextMenu CreateContextMenu(string menuID, System.Collections.Generic.IEnumerable<string> itemIDs)
     {
-      foreach (System.Xml.Linq.XElement entry in menuRecord.GetContent().Elements())
+      var menu = new ArcGIS.Desktop.Internal.Framework.Controls.ProContextMenu(menuID) { Tag = menuID };
+      foreach (string itemID in itemIDs)
+      {
+        object item = CreateMenuItem(itemID, menu);
+        if (item != null)
+          menu.Items.Add(item);
+      }
+      return menu;
+    }
+
+    /// <summary>
+    /// The IDs of the configured menu's entries in order, "separator" where a separator stands (before an
+    /// entry marked separator="true"); null when no menu of the ID is configured.
+    /// </summary>
+    internal static System.Collections.Generic.List<string> GetMenuItemIDs(string menuID)
+    {
+      var record = CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, menuID);
+      if (record == null || record.GetContent().Name.LocalName != "menu")
+        return null;
+      var ids = new System.Collections.Generic.List<string>();
+      foreach (System.Xml.Linq.XElement entry in record.GetContent().Elements())
       {
         string refID = (string)entry.Attribute("refID");
         if (entry.Name.LocalName == "separator" || (string)entry.Attribute("separator") == "true")
-          yield return new System.Windows.Controls.Separator();
-        if (string.IsNullOrEmpty(refID))
-          continue;
-        var refRecord = CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, refID);
-        if (refRecord?.GetContent().Name.LocalName == "menu")
-        {
-          var submenu = new System.Windows.Controls.MenuItem { Header = refRecord.Caption };
-          foreach (var child in CreateMenuItems(refRecord, menu))
-            submenu.Items.Add(child);
-          yield return submenu;
-          continue;
-        }
-        var wrapper = GetPlugInWrapper(refID) as ArcGIS.Desktop.Framework.Wrappers.CommandWrapper;
-        if (wrapper == null)
-          continue;
-        var menuItem = new ArcGIS.Desktop.Internal.Framework.Controls.ProMenuItem
-        {
-          DamlID = refID,
-          Header = wrapper.Caption ?? refRecord?.Caption,
-          IsEnabled = wrapper.Enabled,
-          IsChecked = wrapper.Checked,
-          ToolTip = wrapper.Tooltip,
-          Tag = refID
-        };
-        // The click runs after the menu has closed: the command reads what the menu was opened on,
-        // and the menu remembers it as its last command.
-        menuItem.Click += (sender, args) =>
-        {
-          ProCurrent?.SetContextItem(menu.DataContext);
-          ProCurrent?.SetContextItemVM(menu.DataContext);
-          Model.SetLastCommand(menu.DamlID, refID);
-          wrapper.PlugIn?.Execute(null);
-        };
-        yield return menuItem;
+          ids.Add("separator");
+        if (!string.IsNullOrEmpty(refID))
+          ids.Add(refID);
       }
+      return ids;
+    }
+
+    /// <summary>The item of an entry of the menu: a separator, the submenu of an inner menu, or the command's item; null when the command is not configured.</summary>
+    private static object CreateMenuItem(string refID, ArcGIS.Desktop.Internal.Framework.Controls.ProContextMenu menu)
+    {
+      if (refID == "separator")
+        return new System.Windows.Controls.Separator();
+      var innerIDs = GetMenuItemIDs(refID);
+      if (innerIDs != null)
+      {
+        var submenu = new System.Windows.Controls.MenuItem { Header = CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, refID).Caption };
+        foreach (string innerID in innerIDs)
+        {
+          object child = CreateMenuItem(innerID, menu);
+          if (child != null)
+            submenu.Items.Add(child);
+        }
+        return submenu;
+      }
+      var wrapper = GetPlugInWrapper(refID) as ArcGIS.Desktop.Framework.Wrappers.CommandWrapper;
+      if (wrapper == null)
+        return null;
+      var menuItem = new ArcGIS.Desktop.Internal.Framework.Controls.ProMenuItem
+      {
+        DamlID = refID,
+        Header = wrapper.Caption ?? CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, refID)?.Caption,
+        IsEnabled = wrapper.Enabled,
+        IsChecked = wrapper.Checked,
+        ToolTip = wrapper.Tooltip,
+        Tag = refID
+      };
+      // The click runs after the menu has closed: the command reads what the menu was opened on,
+      // and the menu remembers it as its last command.
+      menuItem.Click += (sender, args) =>
+      {
+        ProCurrent?.SetContextItem(menu.DataContext);
+        ProCurrent?.SetContextItemVM(menu.DataContext);
+        Model.SetLastCommand(menu.DamlID, refID);
+        wrapper.PlugIn?.Execute(null);
+      };
+      return menuItem;
     }
 
 

@@ -89,6 +89,15 @@ namespace ArcGIS.Desktop.Framework.Contracts
     protected internal virtual Task UninitializeAsync() => Task.CompletedTask;
 
     protected internal virtual void OnActivate(bool isActive) { }
+
+    /// <summary>The undo stack of the pane's content; null when the pane has none.</summary>
+    public virtual OperationManager OperationManager => null;
+
+    /// <summary>True for a second pane opened on content that another pane already shows.</summary>
+    public bool Secondary { get; internal set; }
+
+    /// <summary>The horizontal mouse wheel turned over the pane (screen position, key state, wheel delta); a pane that scrolls sideways overrides it.</summary>
+    public virtual void OnMouseHWheel(short xPos, short yPos, short keyState, short wheelDelta) { }
   }
 
   /// <summary>
@@ -192,6 +201,12 @@ namespace ArcGIS.Desktop.Framework.Contracts
     protected internal virtual void OnActivate(bool isActive) { }
 
     protected internal virtual void OnUpdate() { }
+
+    /// <summary>The undo stack of the dock pane's content; null when the dock pane has none.</summary>
+    public virtual OperationManager OperationManager => null;
+
+    /// <summary>The horizontal mouse wheel turned over the dock pane (screen position, key state, wheel delta); a dock pane that scrolls sideways overrides it.</summary>
+    public virtual void OnMouseHWheel(short xPos, short yPos, short keyState, short wheelDelta) { }
   }
 
   /// <summary>A page of a property sheet: it is modified by the user and committed by OK.</summary>

@@ -1,10 +1,14 @@
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Internal.Framework
 {
   /// <summary>The context menu that is open, and the command last run from each menu.</summary>
   public static partial class FrameworkApplication
   {
+    /// <summary>Changes the command IDs of a context menu before its items are made ("separator" for a separator).</summary>
+    public delegate IEnumerable<string> CreateContextMenuDelegate(string[] cmdIDs);
+
     private static readonly ConcurrentDictionary<string, string> _lastCommands = new ConcurrentDictionary<string, string>();
 
     /// <summary>The ID of the context menu that is open; empty when none.</summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework.Wrappers;
 
@@ -8,6 +10,25 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
   {
     /// <summary>True when the user chose menus that stay open after a command runs.</summary>
     internal bool AreStickyContextMenusEnabled() => FrameworkApplication.RegSettings.StickyMenus;
+
+    /// <summary>
+    /// One context menu of the commands of the menus and then of the merged menus (each command once),
+    /// whose list of IDs the caller may change ("separator" for a separator) before the items are made.
+    /// </summary>
+    internal ContextMenu CreateContextMenu(List<string> menuIDs, FrameworkApplication.CreateContextMenuDelegate createFn, string[] mergeMenuIDs)
+    {
+      var ids = new List<string>();
+      foreach (string menuID in menuIDs.Concat(mergeMenuIDs ?? new string[0]))
+      {
+        foreach (string id in ArcGIS.Desktop.Framework.FrameworkApplication.GetMenuItemIDs(menuID) ?? new List<string>())
+        {
+          if (id == "separator" || !ids.Contains(id))
+            ids.Add(id);
+        }
+      }
+      IEnumerable<string> itemIDs = createFn != null ? createFn(ids.ToArray()) : ids;
+      return ArcGIS.Desktop.Framework.FrameworkApplication.CreateContextMenu(menuIDs.FirstOrDefault(), itemIDs);
+    }
 
     /// <summary>
     /// On opening: the menu becomes the open one, what it was opened on becomes the context item, and
