@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using GISquirrel.Pro.Shared;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
 using GeometryType = ArcGIS.Core.Geometry.GeometryType;
@@ -147,6 +146,27 @@ namespace Seldanix.GISquirrel.Pro.Db
       return sql;
     }
 
+    /// <summary>
+    /// The view's stored definition as an ALTER VIEW statement; empty when the view is not found.
+    /// </summary>
+    public override string GetViewDefinition(string viewSchema, string viewName)
+    {
+      return CreateToAlterViewStatement(GetViewDefinitionRaw(viewSchema, viewName));
+    }
+
+    public override string GetViewSelectStatement(string viewSchema, string viewName)
+    {
+      return GetViewSelectStatement(GetViewDefinitionRaw(viewSchema, viewName));
+    }
+
+    /// <summary>
+    /// The SELECT of a view definition or of a bare SELECT; empty when it does not parse.
+    /// </summary>
+    public override string GetViewSelectStatement(string sql)
+    {
+      return GetViewSelectStatementAndWhereClause(sql).Item1 ?? string.Empty;
+    }
+
     private Tuple<TSqlParser, SqlScriptGenerator>
       CreateSqlParserAndGenerator()
     {
@@ -263,7 +283,7 @@ namespace Seldanix.GISquirrel.Pro.Db
         if (_dbTransaction is null || _dbTransaction.Connection != Connection)
         {
           _dbTransaction =
-            Connection.BeginTransaction(IsolationLevel.ReadCommitted);
+            Connection.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
           commitTransaction = true;
         }
         else

@@ -5,6 +5,7 @@
 using Seldanix.GISquirrel.Pro.Db.Properties;
 
 using Microsoft.Data.SqlClient;
+using System;
 
 using System.Data;
 using System.Data.Common;

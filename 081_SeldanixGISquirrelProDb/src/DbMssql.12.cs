@@ -292,7 +292,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                     tableInfo.LutSchema = tableInfo.DataSourceSchema;
 
                 string lutName = null;
-                await QueuedTask.Run(() => { lutName = domainLutName(null, fClass, field); });
+                await QueuedTask.Run(() => { lutName = codedDomain.GetName().Replace(" ", string.Empty); });
                 // Item1 tells whether a matching lookup table is already in use, in which case no
                 // new table is created; Item2 is the lookup name to store, which may differ from
                 // the one built from the field.
@@ -380,10 +380,10 @@ namespace Seldanix.GISquirrel.Pro.Db
                         #region Insert the rows into lut table
 
                         // Sort order follows the order of CodedValues in the domain.
-                        foreach (CodedValue codedValue in codedDomain.CodedValues)
+                        foreach (var codedValue in codedDomain.GetCodedValuePairs())
                         {
-                            pCodedDomainValue.Value = codedValue.Code;
-                            pCodedDomainName.Value = codedValue.Name;
+                            pCodedDomainValue.Value = codedValue.Key;
+                            pCodedDomainName.Value = codedValue.Value;
                             pCodedDomainSortOrder.Value = maxSortCode;
 
                             cmd.ExecuteNonQuery();

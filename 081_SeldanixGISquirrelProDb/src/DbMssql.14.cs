@@ -518,7 +518,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 // before they are joined.
                 var sqlTc2 = new SqlParameter(ParameterName("entityName"), $"{UnquoteIdentifier(viewSchema)}.{UnquoteIdentifier(viewName)}");
                 using SqlCommand cmd = CreateCommand(out _, false,
-                    cmdText:
+                    sql:
                     $"IF(((SELECT OBJECTPROPERTY(OBJECT_ID({sqlTc1.ParameterName}),'IsSchemaBound')) = 0) AND "+
                     $"((SELECT COUNT(*) WHERE HAS_PERMS_BY_NAME({sqlTc1.ParameterName},'OBJECT','ALTER') = 1) = 1)) "+
                     $"EXEC sp_refreshview {sqlTc2.ParameterName}"

@@ -232,7 +232,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 									{
 										geom = GeometryEngine.Instance.Project(geom, outSpatRef);
 									}
-									NetTopologySuite.Geometries.Geometry theGeom = GetNtsGeometry(geom, _wkbReader);
+									NetTopologySuite.Geometries.Geometry theGeom = DbParametersMssql.GetNtsGeometry(geom, _wkbReader);
 									itemsArray[i] = _sqlBytesWriter.Write(theGeom);
 								}
 								else

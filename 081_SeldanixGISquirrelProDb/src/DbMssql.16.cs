@@ -12,23 +12,6 @@ namespace Seldanix.GISquirrel.Pro.Db
 {
     public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringBuilder, SqlTransaction, SqlCommand, SqlParameter, SqlDataReader, SqlDataAdapter, DbColumn, SqlDbType>
     {
-        #region internal structures
-
-        protected enum MssqlVersion
-        {
-            SqlServer2000,
-            SqlServer2005,
-            SqlServer2008,
-            SqlServer2012,
-            SqlServer2014,
-            SqlServer2016,
-            SqlServer2017,
-            SqlServer2019,
-            UnknownVersion
-        }
-
-        #endregion
-
         /// <summary>
         /// Copies each source table row by row into the temporary table, running one INSERT per
         /// record. A cancel request throws, so rows already inserted stay unless an outer

@@ -259,7 +259,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 
             // TOP 0 returns no rows, only the result set's schema, so reading an object of any
             // size costs the same.
-            using var cmd = CreateCommand(out _, sqlCommand: "SELECT TOP 0 * FROM " + QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true));
+            using var cmd = CreateCommand(out _, sql: "SELECT TOP 0 * FROM " + QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true));
             // KeyInfo asks the provider for key metadata; without it IsKey is not filled in and no
             // ObjectIdField would be found.
             using var reader = cmd.ExecuteReader(CommandBehavior.KeyInfo);
@@ -337,7 +337,7 @@ namespace Seldanix.GISquirrel.Pro.Db
             //open connection
             OpenConnectionInternal();
 
-            using var cmd = CreateCommand(out _, sqlCommand: "SELECT TOP 0 * FROM " + QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true));
+            using var cmd = CreateCommand(out _, sql: "SELECT TOP 0 * FROM " + QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true));
             // KeyInfo is needed here as well for IsKey to be filled in.
             using var reader = await cmd.ExecuteReaderAsync(CommandBehavior.KeyInfo);
 

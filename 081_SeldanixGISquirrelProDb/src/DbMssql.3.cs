@@ -610,7 +610,7 @@ namespace Seldanix.GISquirrel.Pro.Db
         /// Maps an ArcGIS field type to a SQL Server column type string. An empty result means the
         /// type has no mapping, as with blobs, rasters and unknown types.
         /// </summary>
-        public override string EsriToDbFieldType(FieldType fieldType, int fieldLength)
+        public override string EsriToDbFieldType(FieldType fieldType, int fieldLength = 0)
         {
             try
             {

@@ -321,7 +321,7 @@ namespace Seldanix.GISquirrel.Pro.Db {
 											var numInserted = Convert.ToInt32(cmd.ExecuteNonQuery());
 											// Spatial index optimizations.
 											if (numInserted > 0) {
-												await RebuildSpatialIndexAfterEditing(tableInfo);
+												await RebuildSpatialIndexAfterEditing(tableInfo, null);
 											}
 											// Commits only when CreateCommand started the
 											// transaction. Otherwise the caller's transaction owns

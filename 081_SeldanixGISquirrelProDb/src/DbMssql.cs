@@ -52,6 +52,23 @@ namespace Seldanix.GISquirrel.Pro.Db
         private readonly Regex _rxWhere = new Regex(@"\bWHERE\b", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.CultureInvariant);
         private readonly CultureInfo _ciUS = new CultureInfo("en-us");
 
+        #region internal structures
+
+        protected enum MssqlVersion
+        {
+            SqlServer2000,
+            SqlServer2005,
+            SqlServer2008,
+            SqlServer2012,
+            SqlServer2014,
+            SqlServer2016,
+            SqlServer2017,
+            SqlServer2019,
+            UnknownVersion
+        }
+
+        #endregion
+
         private MssqlVersion _databaseVersion = MssqlVersion.UnknownVersion;
         private string _userName;
         private string _fullUserName;

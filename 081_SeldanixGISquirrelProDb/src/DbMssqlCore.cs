@@ -560,7 +560,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                 }
 
                 using var cmd = CreateCommand(out _,
-                    commandText: $"CREATE TABLE {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource)} ({string.Join(",", columnSpecs.ToArray())})");
+                    sql: $"CREATE TABLE {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource)} ({string.Join(",", columnSpecs.ToArray())})");
                 try
                 {
                     cmd.ExecuteNonQuery();
@@ -708,7 +708,7 @@ public partial class DbMssql : DatabaseClass<SqlConnection, SqlConnectionStringB
                 if (Connection.State == ConnectionState.Open)
                 {
                     using (var cmd = CreateCommand(out _,
-                               commandText: "SET IDENTITY_INSERT " +
+                               sql: "SET IDENTITY_INSERT " +
                                             QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource) + " " +
                                             (value ? "ON" : "OFF")))
                     {

@@ -483,11 +483,10 @@ namespace Seldanix.GISquirrel.Pro.Db
                         {
                             while (dr.Read())
                             {
-                                // Column 0 holds the catalog, not the schema, so each pair is
-                                // catalog and schema, and the table name in column 2 is not read.
-                                if (!dr.IsDBNull(0) && !dr.IsDBNull(1))
+                                // Each pair is the schema (column 1) and the table name (column 2).
+                                if (!dr.IsDBNull(1) && !dr.IsDBNull(2))
                                 {
-                                    tables.Add(new KeyValuePair<string, string>(dr.GetString(0), dr.GetString(1)));
+                                    tables.Add(new KeyValuePair<string, string>(dr.GetString(1), dr.GetString(2)));
                                 }
                             }
                         }
