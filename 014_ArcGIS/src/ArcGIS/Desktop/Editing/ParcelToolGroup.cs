@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Topology;
 using ArcGIS.Desktop.Core;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Mapping;
@@ -9,6 +10,8 @@ namespace ArcGIS.Desktop.Internal.Editing
   /// <summary>The editing entry points other parts of the application call.</summary>
   public static class EditingModuleInternal
   {
+    private static readonly ActivationExtensions _activationExtensions = new ActivationExtensions();
+
     /// <summary>
     /// Queues on the operation an edit made by a callback, which returns whether it succeeded and
     /// its message when it did not. The map members (and datastores) are those the edit changes.
@@ -18,6 +21,68 @@ namespace ArcGIS.Desktop.Internal.Editing
       if (editOperation == null)
         throw new ArgumentNullException(nameof(editOperation));
       editOperation.AddCallback(callback, mapMembers, datastores);
+    }
+
+    /// <summary>Adds an activation extension id to the table; an id the table already has is refused.</summary>
+    public static void AddActivationExtension(Table table, Guid extensionId) => _activationExtensions.Add(TableKey(table), extensionId);
+
+    /// <summary>Removes an activation extension id from the table; an id the table does not have is refused.</summary>
+    public static void RemoveActivationExtension(Table table, Guid extensionId) => _activationExtensions.Remove(TableKey(table), extensionId);
+
+    /// <summary>Whether the table has the activation extension id.</summary>
+    public static bool GetHasActivationExtension(Table table, Guid extensionId) => _activationExtensions.Has(TableKey(table), extensionId);
+
+    /// <summary>The activation extension ids of the table, in the order they were added.</summary>
+    public static IEnumerable<Guid> GetActivationExtensions(Table table) => _activationExtensions.Get(TableKey(table));
+
+    // A table is the same table whichever wrapper opened it: its datastore and its name tell it.
+    private static string TableKey(Table table)
+    {
+      if (table == null)
+        throw new ArgumentNullException(nameof(table));
+      using (var datastore = table.GetDatastore())
+        return datastore.GetConnectionString() + "|" + table.GetName();
+    }
+
+    /// <summary>The activation extension ids of the tables, by table.</summary>
+    internal sealed class ActivationExtensions
+    {
+      private readonly Dictionary<string, List<Guid>> _ids = new Dictionary<string, List<Guid>>(StringComparer.OrdinalIgnoreCase);
+
+      internal void Add(string table, Guid extensionId)
+      {
+        lock (_ids)
+        {
+          if (!_ids.TryGetValue(table, out var ids))
+            _ids[table] = ids = new List<Guid>();
+          if (ids.Contains(extensionId))
+            throw new ArgumentException($"The extension id {extensionId} was not added: the table has it already.", nameof(extensionId));
+          ids.Add(extensionId);
+        }
+      }
+
+      internal void Remove(string table, Guid extensionId)
+      {
+        lock (_ids)
+        {
+          if (!_ids.TryGetValue(table, out var ids) || !ids.Remove(extensionId))
+            throw new ArgumentException($"The extension id {extensionId} cannot be removed: the table does not have it.", nameof(extensionId));
+          if (ids.Count == 0)
+            _ids.Remove(table);
+        }
+      }
+
+      internal bool Has(string table, Guid extensionId)
+      {
+        lock (_ids)
+          return _ids.TryGetValue(table, out var ids) && ids.Contains(extensionId);
+      }
+
+      internal IEnumerable<Guid> Get(string table)
+      {
+        lock (_ids)
+          return _ids.TryGetValue(table, out var ids) ? ids.ToList() : new List<Guid>();
+      }
     }
   }
 }
