@@ -78,5 +78,21 @@ namespace ArcGIS.Desktop.Framework.Properties
       get => (bool)this[nameof(QatCaptionsOn)];
       set => this[nameof(QatCaptionsOn)] = value;
     }
+
+    /// <summary>The event log pane's level check boxes, "warn,info,debug" as 1 or 0.</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string LogLevelFilterSettings
+    {
+      get => (string)this[nameof(LogLevelFilterSettings)];
+      set => this[nameof(LogLevelFilterSettings)] = value;
+    }
+
+    /// <summary>The event log pane's recent filter texts, latest first.</summary>
+    [UserScopedSetting]
+    public System.Collections.Specialized.StringCollection DiagMonitorSearches
+    {
+      get => (System.Collections.Specialized.StringCollection)this[nameof(DiagMonitorSearches)];
+      set => this[nameof(DiagMonitorSearches)] = value;
+    }
   }
 }

@@ -6,6 +6,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities.PerfMeter
     /// Sort direction for the performance meter list.
     /// </summary>
     decending,
-    ascending
+    ascending,
+    unspecified
   }
 }
