@@ -5,7 +5,6 @@ using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using Seldanix.GISquirrel.Pro.Db.Properties;
-using Seldanix.GISquirrel.Pro.Shared;
 using Microsoft.Data.SqlClient;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
@@ -18,8 +17,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using static Seldanix.GISquirrel.Pro.Db.MapHelpers;
-using static Seldanix.GISquirrel.Pro.Shared.GISquirrel_Pro_Shared;
-using static Seldanix.GISquirrel.Pro.Shared.ShowMessageBoxHelpers;
 
 namespace Seldanix.GISquirrel.Pro.Db
 {
@@ -42,7 +39,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                 if (envelope == null)
                 {
                     await QueuedTask.Run(() => {
-                        _ = MapHelpers.CalculateSpatialExtent(this, tableInfo.DataSourceSchema, tableInfo.DataSource, tableInfo.GeometryColumn, out envelope, out _);
+                        envelope = Extent(tableInfo);
                         return envelope; 
                     });
                 }

@@ -1,7 +1,6 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.PluginDatastore;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Mapping.Behaviours;
 using ArcGIS.Desktop.Mapping;
 using Microsoft.Data.SqlClient;
 using System;

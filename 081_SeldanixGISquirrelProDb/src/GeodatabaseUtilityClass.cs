@@ -7,7 +7,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Extensions;
+using FieldDescription = ArcGIS.Core.Data.DDL.FieldDescription;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using System;

@@ -114,7 +114,7 @@ namespace Seldanix.GISquirrel.Pro.Db
         /// <summary>
         /// Displays an error message box with the specific exception message.
         /// </summary>
-        public static void ShowErrorMessage(Exception ex, Window? owner = null)
+        public static void ShowErrorMessage(this Exception ex, Window? owner = null)
         {
             if (ex != null)
             {
