@@ -543,6 +543,24 @@ namespace Seldanix.GISquirrel.Pro.Db
             }
         }
 
+        /// <summary>
+        /// Each pair is a schema and table name used by the view.
+        /// </summary>
+        public override List<KeyValuePair<string, string>> GetViewTables(string viewSchema, string viewName)
+        {
+            SqlCommand cmd = null;
+            try
+            {
+                return GetViewTables(new GISquirrelTableInfo { DataSourceSchema = viewSchema, DataSource = viewName }, ref cmd)
+                    .Select(t => new KeyValuePair<string, string>(t.DataSourceSchema, t.DataSource))
+                    .ToList();
+            }
+            finally
+            {
+                cmd?.Dispose();
+            }
+        }
+
         protected override List<GISquirrelTableInfo> GetViewTables(GISquirrelTableInfo tableInfo, SqlCommand cmd)
         {
             return GetViewTables(tableInfo, ref cmd);

@@ -144,6 +144,33 @@ namespace Seldanix.GISquirrel.Pro.Db {
 		}
 
 		/// <summary>
+		/// Converts a source value to the .NET type of a target column's server type.
+		/// </summary>
+		protected delegate object CoerceDelegate(object value);
+
+		/// <summary>
+		/// The conversion of each server type whose values need one; DBNull passes unchanged.
+		/// </summary>
+		protected static readonly Dictionary<SqlDbType, CoerceDelegate> CoerceMap = new Dictionary<SqlDbType, CoerceDelegate>
+		{
+			{ SqlDbType.Bit, v => v is DBNull ? v : Convert.ToBoolean(v) },
+			{ SqlDbType.TinyInt, v => v is DBNull ? v : Convert.ToByte(v) },
+			{ SqlDbType.SmallInt, v => v is DBNull ? v : Convert.ToInt16(v) },
+			{ SqlDbType.Int, v => v is DBNull ? v : Convert.ToInt32(v) },
+			{ SqlDbType.BigInt, v => v is DBNull ? v : Convert.ToInt64(v) },
+			{ SqlDbType.Real, v => v is DBNull ? v : Convert.ToSingle(v) },
+			{ SqlDbType.Float, v => v is DBNull ? v : Convert.ToDouble(v) },
+			{ SqlDbType.Decimal, v => v is DBNull ? v : Convert.ToDecimal(v) },
+			{ SqlDbType.Money, v => v is DBNull ? v : Convert.ToDecimal(v) },
+			{ SqlDbType.Date, v => v is DBNull ? v : Convert.ToDateTime(v) },
+			{ SqlDbType.DateTime, v => v is DBNull ? v : Convert.ToDateTime(v) },
+			{ SqlDbType.DateTime2, v => v is DBNull ? v : Convert.ToDateTime(v) },
+			{ SqlDbType.UniqueIdentifier, v => v is DBNull || v is Guid ? v : Guid.Parse(v.ToString()) },
+			{ SqlDbType.NVarChar, v => v is DBNull ? v : v.ToString() },
+			{ SqlDbType.VarChar, v => v is DBNull ? v : v.ToString() },
+		};
+
+		/// <summary>
 		/// Copies rows from the source tables into a session temporary table, then merges them into
 		/// the target by id. It returns the MERGE row count, or -1 on any failure, cancellation,
 		/// missing table, no usable columns or an empty field map. Errors are swallowed here.
