@@ -67,6 +67,14 @@ namespace ArcGIS.Desktop.Framework
 					 {
 						 if (MainDocumentWindow != null && _cascadeFloatingDWs.Contains(MainDocumentWindow))
 							 _cascadeFloatingDWs.Remove(MainDocumentWindow);
+						 // The next secondary window of the pane opens where this one was.
+						 Pane closingPane = FrameworkWindow.Current.DocumentWindowToPane(MainDocumentWindow);
+						 if (closingPane != null && closingPane.Secondary)
+						 {
+							 var placements = ArcGIS.Desktop.Framework.Properties.Settings.Default.SecondaryFloatingWindowPlacement;
+							 placements[closingPane.ID] = WindowPlacement.GetPlacement(hWnd);
+							 ArcGIS.Desktop.Framework.Properties.Settings.Default.SecondaryFloatingWindowPlacement = placements;
+						 }
 						 mainWindowSrc.RemoveHook(FWProc);
 					 };
 				 }
@@ -103,7 +111,7 @@ namespace ArcGIS.Desktop.Framework
 					 if (PreviousWindow != null)// use last placement for Secondary floating window
 					 {
 						 IsLoaded = true;
-						 windowPlacement = Win32.WindowPlacement.GetPlacement(new System.Windows.Interop.WindowInteropHelper(PreviousWindow).Handle);
+						 windowPlacement = WindowPlacement.GetPlacement(new System.Windows.Interop.WindowInteropHelper(PreviousWindow).Handle);
 					 }
 					 else
 					 {
@@ -114,7 +122,7 @@ namespace ArcGIS.Desktop.Framework
 							 windowPlacement = _key[paneID];
 						 }
 					 }
-					 Win32.WindowPlacement.SetPlacement(new System.Windows.Interop.WindowInteropHelper(window).Handle, windowPlacement, IsLoaded);
+					 WindowPlacement.SetPlacement(new System.Windows.Interop.WindowInteropHelper(window).Handle, windowPlacement, IsLoaded);
 					 // Added after placement so the next window of this pane starts from this one.
 					 _cascadeFloatingDWs.Add(MainDocumentWindow);
 				 }

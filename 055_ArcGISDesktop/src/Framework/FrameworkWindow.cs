@@ -25,6 +25,9 @@ namespace ArcGIS.Desktop.Framework
     private readonly ContentControl _content = new ContentControl();
     private UIElement _startPage;
 
+    /// <summary>The docking site of the window's working area.</summary>
+    internal readonly FrameworkDockSite dockSite = new FrameworkDockSite();
+
     public FrameworkWindow()
     {
       Current = this;
@@ -33,7 +36,9 @@ namespace ArcGIS.Desktop.Framework
       DockPanel.SetDock(NewRibbon, Dock.Top);
       _root.Children.Add(_titleBar);
       _root.Children.Add(NewRibbon);
-      _root.Children.Add(_content);
+      // The window's working area is the docking site: it hosts the content and floats panes in windows of their own.
+      dockSite.Content = _content;
+      _root.Children.Add(dockSite);
       Content = _root;
       Width = 1280;
       Height = 800;
@@ -42,6 +47,10 @@ namespace ArcGIS.Desktop.Framework
 
     /// <summary>The application's main window (the last one made).</summary>
     public static FrameworkWindow Current { get; private set; }
+
+    /// <summary>The pane a docking window shows (its Tag holds the pane's instance ID); null for none.</summary>
+    internal Contracts.Pane DocumentWindowToPane(QuaneniaSoftware.Windows.Controls.Docking.DocumentWindow documentWindow) =>
+      documentWindow?.Tag is uint instanceID ? FrameworkApplication.Panes.FindPane(instanceID) : null;
 
     /// <summary>True while one of the framework's context menus is open.</summary>
     public bool IsContextMenuOpen { get; set; }

@@ -76,6 +76,9 @@ namespace ArcGIS.Desktop.Framework
         return _panes.FirstOrDefault(p => p.InstanceID == instanceID);
     }
 
+    /// <summary>The open pane of the instance ID that a docking window keeps in its Tag.</summary>
+    internal Pane FindPane(uint instanceID) => FindPane((int)instanceID);
+
     internal void Activate(Pane pane)
     {
       Pane previous = ActivePane;

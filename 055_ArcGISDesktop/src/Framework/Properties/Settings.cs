@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Configuration;
+using System.Globalization;
+using System.Linq;
 
 namespace ArcGIS.Desktop.Framework.Properties
 {
@@ -79,6 +84,14 @@ namespace ArcGIS.Desktop.Framework.Properties
       set => this[nameof(QatCaptionsOn)] = value;
     }
 
+    /// <summary>The last placement (WindowPlacement text) of each pane's secondary floating window, by pane ID.</summary>
+    [UserScopedSetting, SettingsSerializeAs(SettingsSerializeAs.String)]
+    public PanePlacements SecondaryFloatingWindowPlacement
+    {
+      get => (PanePlacements)this[nameof(SecondaryFloatingWindowPlacement)] ?? (SecondaryFloatingWindowPlacement = new PanePlacements());
+      set => this[nameof(SecondaryFloatingWindowPlacement)] = value;
+    }
+
     /// <summary>The event log pane's level check boxes, "warn,info,debug" as 1 or 0.</summary>
     [UserScopedSetting, DefaultSettingValue("")]
     public string LogLevelFilterSettings
@@ -94,5 +107,34 @@ namespace ArcGIS.Desktop.Framework.Properties
       get => (System.Collections.Specialized.StringCollection)this[nameof(DiagMonitorSearches)];
       set => this[nameof(DiagMonitorSearches)] = value;
     }
+  }
+
+  /// <summary>Window placements by pane ID, saved as lines of "ID&lt;tab&gt;placement".</summary>
+  [TypeConverter(typeof(PanePlacementsConverter))]
+  internal sealed class PanePlacements : Dictionary<string, string>
+  {
+    public override string ToString() => string.Join("\n", this.Select(p => p.Key + "\t" + p.Value));
+  }
+
+  internal sealed class PanePlacementsConverter : TypeConverter
+  {
+    public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+
+    public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+    {
+      if (!(value is string text))
+        return base.ConvertFrom(context, culture, value);
+      var placements = new PanePlacements();
+      foreach (string line in text.Split('\n'))
+      {
+        int tab = line.IndexOf('\t');
+        if (tab > 0)
+          placements[line.Substring(0, tab)] = line.Substring(tab + 1);
+      }
+      return placements;
+    }
+
+    public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType) =>
+      destinationType == typeof(string) && value is PanePlacements placements ? placements.ToString() : base.ConvertTo(context, culture, value, destinationType);
   }
 }
