@@ -37,6 +37,8 @@ namespace ArcGIS.Desktop.Framework
       _root.Children.Add(_titleBar);
       _root.Children.Add(NewRibbon);
       // The window's working area is the docking site: it hosts the content and floats panes in windows of their own.
+      // The docking library gives the site no look of its own (no theme style): it shows its content.
+      dockSite.Template = new ControlTemplate(typeof(FrameworkDockSite)) { VisualTree = new FrameworkElementFactory(typeof(ContentPresenter)) };
       dockSite.Content = _content;
       _root.Children.Add(dockSite);
       Content = _root;
