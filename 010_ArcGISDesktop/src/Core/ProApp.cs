@@ -941,17 +941,17 @@ namespace ArcGIS.Desktop.Core
 				{
 					// Only shown if user attempts to open a portable project that cannot be modified
 					DialogManager.ShowMessageBox(
-						string.Format(Resources.ProjectErrorOnOpenFMT, projectName) +
-						Resources.ProjectErrorOnOpenUnableToOpenReadOnlyPortalProject,
-						Resources.ProjectOpenPortalProjectCaption, MessageBoxButton.OK, MessageBoxImage.Error);
+						string.Format(ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectErrorOnOpenFMT, projectName) +
+						ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectErrorOnOpenUnableToOpenReadOnlyPortalProject,
+						ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectOpenPortalProjectCaption, MessageBoxButton.OK, MessageBoxImage.Error);
 					return;
 				}
 				catch
 				{
 					DialogManager.ShowMessageBox(
-						string.Format(Resources.ProjectErrorOnOpenFMT, projectName) +
-						Resources.ProjectErrorOnOpenUnableToDetermineProjectType,
-						Resources.ProjectOpenFailure, MessageBoxButton.OK, MessageBoxImage.Error);
+						string.Format(ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectErrorOnOpenFMT, projectName) +
+						ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectErrorOnOpenUnableToDetermineProjectType,
+						ArcGIS.Desktop.Internal.Core.Properties.Resources.ProjectOpenFailure, MessageBoxButton.OK, MessageBoxImage.Error);
 					return;
 				}
 			}

@@ -30,6 +30,9 @@ namespace ArcGIS.Desktop.Core.Licensing
     private bool _techPreviewTimedOut = false;
     protected bool _userClosingExplicitly = false;
 
+    /// <summary>When set, a closing project closes without the save prompt (and without saving).</summary>
+    internal bool BlockSavePromptOnProjectClose { get; set; }
+
     protected bool _enableAdvLicense = true;
 
     protected static bool _showESLFOption = false;
@@ -163,7 +166,7 @@ namespace ArcGIS.Desktop.Core.Licensing
       //  SINGLE_USE_RLM fulfillment mode is only used for bundled Arc on the RMS
       if (licenseFulfillment == LicenseManager.FulfillmentCodes.NAMED_USER_AUTH_AGOL ||
           licenseFulfillment == LicenseManager.FulfillmentCodes.NAMED_USER_AUTH_ONPREMISE ||
-          licenseFulfillment == LicenseManager.FulfillmentCodes.LICENSE_NOT_AUTHORIZED)
+          licenseFulfillment == LicenseManager.FulfillmentCodes.NOT_AUTHORIZED)
       {
         // for any on prem attempt or AGOL attempt, sign on
         licenseSuccess = await PerformSignOn(licenseMgr, signOnModel, authorizationPortalUrl);
@@ -229,7 +232,7 @@ namespace ArcGIS.Desktop.Core.Licensing
 
           if (newFulfillment == LicenseManager.FulfillmentCodes.NAMED_USER_AUTH_AGOL ||
             newFulfillment == LicenseManager.FulfillmentCodes.NAMED_USER_AUTH_ONPREMISE || 
-            newFulfillment == LicenseManager.FulfillmentCodes.LICENSE_NOT_AUTHORIZED)
+            newFulfillment == LicenseManager.FulfillmentCodes.NOT_AUTHORIZED)
           {
             signedInWithLicPortal = false;
             authorizationPortalUrl = licenseMgr.GetAuthorizationPortal();
@@ -763,7 +766,7 @@ namespace ArcGIS.Desktop.Core.Licensing
 
           // The extension manager is initialized again after startup for the configured concurrent
           // mode, so the borrow days and extension errors reflect the final state.
-          if (LicenseManager.LicensingService.AuthConfiguration_GetAttemptedAuthorizationMode() == (int)Configuration.AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORUZATION_CONCURRENT_USE)
+          if (LicenseManager.LicensingService.AuthConfiguration_GetAttemptedAuthorizationMode() == (int)Configuration.AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORIZATION_CONCURRENT_USE)
           {
             _isConcurrentUse = true;
 
@@ -807,7 +810,7 @@ namespace ArcGIS.Desktop.Core.Licensing
       string strDateExpire;
 
       bool noConnect = false;   // needed to boil down to two calls
-      if (LicenseManager.LicensingService.AuthConfiguration_GetAttemptedAuthorizationMode() == (int)Configuration.AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORUZATION_CONCURRENT_USE)
+      if (LicenseManager.LicensingService.AuthConfiguration_GetAttemptedAuthorizationMode() == (int)Configuration.AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORIZATION_CONCURRENT_USE)
       {
         bool workingMode = LicenseManager.LicensingService.GetWorkingMode();
         if (workingMode)
@@ -841,7 +844,7 @@ namespace ArcGIS.Desktop.Core.Licensing
       }
 
       int expirationWarningTime = 15; // This is the default for ArcGIS Single Use
-      if (LicenseManager.LicensingService.AuthConfiguration_GetAttemptedAuthorizationMode() == (int)Configuration.AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORUZATION_SINGLE_USE)
+      if (LicenseManager.LicensingService.AuthConfiguration_GetAttemptedAuthorizationMode() == (int)Configuration.AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORIZATION_SINGLE_USE)
       {
         // check if the warning time settings are set from the configuration json file
         if (!LicenseManager.LicensingService.GetWorkingMode())  //not disconnected workmode
@@ -972,7 +975,7 @@ namespace ArcGIS.Desktop.Core.Licensing
     {
       Configuration.AuthorizationInfo configChoice = new Configuration.AuthorizationInfo() { optionToAuthorize = Configuration.AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORUZATION_UNKNOWN };
 
-      ConfigureView configWindow = new ConfigureView(errorCode, configChoice, _showESLFOption, true)
+      Configuration.ConfigureView configWindow = new Configuration.ConfigureView(errorCode, configChoice, _showESLFOption, true)
       {
         ShowInTaskbar = true
       };
@@ -1078,7 +1081,7 @@ namespace ArcGIS.Desktop.Core.Licensing
       {
         try
         {
-          FrameworkApplication.RegisterPortalProducts(SignOn.SignOnNativeService.IsSignedOn(),true);
+          FrameworkApplication.RegisterPortalProducts(ArcGISPortalManager.Current.GetActivePortal().IsSignedOn(),true);
         }
         catch
         { }

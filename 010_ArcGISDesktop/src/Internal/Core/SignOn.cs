@@ -146,7 +146,7 @@ namespace ArcGIS.Desktop.Internal.Core
         // and licensing comes from an on-premises portal. The licensing file name depends on the
         // product type being run.
         if (bWorkingOffline == false &&          
-          initialLicenseState != LicenseManager.LicensingErrorCodes.LICENSE_CODE_LICENSED &&
+          initialLicenseState != LicenseManager.LicensingErrorCodes.LICENSE_CODE_SUCCESS &&
           initialLicenseState != LicenseManager.LicensingErrorCodes.LICENSE_CODE_HARD_APPLICATION_TIMEOUT &&
           portalSrc == LicenseManager.PortalSource.PortalSrcOnPremPortal)
         {

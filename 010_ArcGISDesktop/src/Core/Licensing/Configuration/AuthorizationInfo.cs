@@ -18,5 +18,14 @@ namespace ArcGIS.Desktop.Core.Licensing.Configuration
             SOFTWARE_AUTHORIZATION_SINGLE_USE = 3,
             SOFTWARE_AUTHORIZATION_CONCURRENT_USE = 4
         };
+
+        /// <summary>
+        /// The on-premises licence mode the engine reports (AuthConfiguration_GetOnPremMode); 0 is
+        /// no on-premises mode.
+        /// </summary>
+        public enum OnPremiseLicenseMode
+        {
+            E4FA = 1
+        };
     }
 }

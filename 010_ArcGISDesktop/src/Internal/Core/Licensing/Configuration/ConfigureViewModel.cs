@@ -22,6 +22,7 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ProApp = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using AuthorizationInfo = ArcGIS.Desktop.Core.Licensing.Configuration.AuthorizationInfo;
 
 // ReSharper disable InconsistentNaming
 // ReSharper disable CommentTypo
