@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
 using Xunit;
 
@@ -12,6 +13,9 @@ namespace Tests.ArcGISDesktop
       public SamplePage(List<string> calls, string caption) { Calls = calls; Caption = caption; }
       protected override void OnInitialize() => Calls.Add("init " + Caption);
       protected override void Dispose() => Calls.Add("dispose " + Caption);
+      public bool AgreesToFinish = true;
+      public override void OnAllPagesInitialized() => Calls.Add("all " + Caption);
+      public override Task<bool> OnFinish() { Calls.Add("finish " + Caption); return Task.FromResult(AgreesToFinish); }
     }
 
     // A wizard starts at its first page, moves on only from a valid page, initializes a page the
@@ -41,7 +45,34 @@ namespace Tests.ArcGISDesktop
       wizard.MoveNextCommand.Execute(null);
 
       wizard.Close();
-      Assert.Equal(new[] { "init first", "init second", "dispose first", "dispose second" }, calls);
+      Assert.Equal(new[] { "init first", "init second", "all first", "all second", "dispose first", "dispose second" }, calls);
+    }
+
+    // Finish asks every page in order; a page that refuses keeps the wizard open. Finishing or
+    // cancelling completes the wizard (with or without success) and disposes its pages.
+    [Fact]
+    public async Task Wizard_FinishesWhenEveryPageAgreesAndCancelCompletesWithout()
+    {
+      var calls = new List<string>();
+      var first = new SamplePage(calls, "first") { AgreesToFinish = false };
+      var second = new SamplePage(calls, "second");
+      var wizard = new WizardViewModel(new WizardPage[] { first, second });
+      var results = new List<bool>();
+      wizard.Completed += results.Add;
+
+      Assert.False(await wizard.FinishAsync());
+      Assert.Empty(results);
+
+      first.AgreesToFinish = true;
+      Assert.True(await wizard.FinishAsync());
+      Assert.Equal(new[] { true }, results);
+      Assert.Equal(new[] { "init first", "finish first", "finish first", "finish second", "dispose first", "dispose second" }, calls);
+
+      var cancelled = new WizardViewModel(new WizardPage[] { new SamplePage(calls, "third") });
+      cancelled.Completed += results.Add;
+      cancelled.CancelCommand.Execute(null);
+      Assert.Equal(new[] { true, false }, results);
+      Assert.Equal("dispose third", calls[calls.Count - 1]);
     }
   }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 
@@ -72,25 +73,46 @@ namespace ArcGIS.Desktop.Framework.Contracts
     internal void Close() => Dispose();
 
     internal string HelpTopic => HelpContextId;
+
+    /// <summary>The wizard the page belongs to.</summary>
+    internal WizardViewModel Wizard { get; set; }
+
+    /// <summary>The pages of the page's wizard, in order.</summary>
+    protected IReadOnlyList<WizardPage> GetWizardPages() => (IReadOnlyList<WizardPage>)Wizard?.Pages ?? new WizardPage[0];
+
+    /// <summary>Called on every page once all the wizard's pages have been initialized.</summary>
+    public virtual void OnAllPagesInitialized() { }
+
+    /// <summary>Called on every page when the user finishes the wizard; false keeps the wizard open.</summary>
+    public virtual Task<bool> OnFinish() => Task.FromResult(true);
   }
 
   /// <summary>
   /// A wizard: its pages in order and the current one. It moves to the next page only from a valid
-  /// page; the current page is initialized when it is first shown; closing disposes the pages.
+  /// page; the current page is initialized when it is first shown; once all are, every page hears it.
+  /// Finish asks every page, then completes with success; Cancel completes without. Completing closes
+  /// the wizard, which disposes the pages.
   /// </summary>
   public class WizardViewModel : PropertyChangedBase
   {
     private WizardPage _currentPage;
+    private bool _allPagesInitialized;
+    private readonly Dictionary<WizardPage, object> _views = new Dictionary<WizardPage, object>();
 
     public WizardViewModel(IEnumerable<WizardPage> pages, object data = null)
     {
       var list = pages.ToList();
       foreach (WizardPage page in list)
+      {
+        page.Wizard = this;
         if (data != null)
           page.Data = data;
+      }
       Pages = new ReadOnlyCollection<WizardPage>(list);
       MoveNextCommand = new RelayCommand(() => MoveBy(1), () => CanMoveNext);
       MovePreviousCommand = new RelayCommand(() => MoveBy(-1), () => CanMovePrevious);
+      FinishCommand = new RelayCommand(async () => await FinishAsync(), () => CanFinish);
+      CancelCommand = new RelayCommand(() => Complete(false), () => true);
       CurrentPage = list.FirstOrDefault();
     }
 
@@ -110,8 +132,15 @@ namespace ArcGIS.Desktop.Framework.Contracts
         {
           value.Initialize();
           value.IsCurrentPage = true;
+          if (!_allPagesInitialized && Pages.All(p => p.IsInitialized))
+          {
+            _allPagesInitialized = true;
+            foreach (WizardPage page in Pages)
+              page.OnAllPagesInitialized();
+          }
         }
         NotifyPropertyChanged(nameof(CurrentPage));
+        NotifyPropertyChanged(nameof(CurrentView));
         NotifyPropertyChanged(nameof(CanMoveNext));
         NotifyPropertyChanged(nameof(CanMovePrevious));
         NotifyPropertyChanged(nameof(IsLastPage));
@@ -130,6 +159,36 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public ICommand MoveNextCommand { get; }
 
     public ICommand MovePreviousCommand { get; }
+
+    public ICommand FinishCommand { get; }
+
+    public ICommand CancelCommand { get; }
+
+    /// <summary>The wizard was finished (true) or cancelled (false).</summary>
+    public event Action<bool> Completed;
+
+    /// <summary>What shows the current page: its view, or the page itself when it has none.</summary>
+    public object CurrentView => _currentPage != null && _views.TryGetValue(_currentPage, out object view) ? view : _currentPage;
+
+    internal void SetView(WizardPage page, object view) => _views[page] = view;
+
+    /// <summary>Finishes when every page is valid and agrees (OnFinish); false leaves the wizard open.</summary>
+    public async Task<bool> FinishAsync()
+    {
+      if (!CanFinish)
+        return false;
+      foreach (WizardPage page in Pages)
+        if (!await page.OnFinish())
+          return false;
+      Complete(true);
+      return true;
+    }
+
+    private void Complete(bool success)
+    {
+      Completed?.Invoke(success);
+      Close();
+    }
 
     private void MoveBy(int step)
     {

@@ -20,6 +20,7 @@ namespace ArcGIS.Desktop.Framework.Registry
     esriCustomizationRecordTypeMonetizedExtension,
     esriRecTypeDropHandler,
     esriRecTypePropertySheet,
+    esriRecTypeWizard,
   }
 
   /// <summary>Something the configuration declares.</summary>
@@ -142,6 +143,12 @@ namespace ArcGIS.Desktop.Framework.Registry
     public IReadOnlyList<Record> Pages => _pages;
   }
 
+  /// <summary>A wizard: its caption and its pages (each with its class and view), in order.</summary>
+  public class WizardRecord : PropertySheetRecord
+  {
+    internal WizardRecord(XElement element, string containerType) : base(element, containerType) { }
+  }
+
   public class DropHandlerRecord : ComponentRecord
   {
     internal DropHandlerRecord(XElement element, string containerType) : base(element, containerType) { }
@@ -242,6 +249,13 @@ namespace ArcGIS.Desktop.Framework.Registry
           foreach (XElement page in Named(sheet.Elements(), "page"))
             record.AddPage(new Record(page, containerPath));
           Put(esriCustomizationRecordType.esriRecTypePropertySheet, record);
+        }
+        foreach (XElement wizard in Children(root, "wizards", "insertWizard"))
+        {
+          var record = new WizardRecord(wizard, containerPath);
+          foreach (XElement page in Named(wizard.Elements(), "page"))
+            record.AddPage(new Record(page, containerPath));
+          Put(esriCustomizationRecordType.esriRecTypeWizard, record);
         }
         foreach (XElement update in Children(root, "propertySheets", "updateSheet"))
         {
