@@ -23,6 +23,7 @@ namespace ArcGIS.Desktop.Framework
     private readonly DockPanel _root = new DockPanel();
     private readonly ContentControl _titleBar = new ContentControl();
     private readonly ContentControl _content = new ContentControl();
+    private readonly Border _footer = new Border { Visibility = Visibility.Collapsed, Padding = new Thickness(6, 3, 6, 3) };
     private UIElement _startPage;
 
     /// <summary>The docking site of the window's working area.</summary>
@@ -36,6 +37,8 @@ namespace ArcGIS.Desktop.Framework
       DockPanel.SetDock(NewRibbon, Dock.Top);
       _root.Children.Add(_titleBar);
       _root.Children.Add(NewRibbon);
+      DockPanel.SetDock(_footer, Dock.Top);
+      _root.Children.Add(_footer);
       // The window's working area is the docking site: it hosts the content and floats panes in windows of their own.
       // The docking library gives the site no look of its own (no theme style): it shows its content.
       dockSite.Template = new ControlTemplate(typeof(FrameworkDockSite)) { VisualTree = new FrameworkElementFactory(typeof(ContentPresenter)) };
@@ -108,6 +111,29 @@ namespace ArcGIS.Desktop.Framework
         _content.Content = value;
       }
     }
+
+    /// <summary>Shows the bar below the ribbon with the message (and its image), fading in when animated.</summary>
+    internal void ShowFooter(string message, ImageSource image, bool animate)
+    {
+      var panel = new StackPanel { Orientation = Orientation.Horizontal };
+      if (image != null)
+        panel.Children.Add(new Image { Source = image, Width = 16, Height = 16, Margin = new Thickness(0, 0, 6, 0) });
+      panel.Children.Add(new TextBlock { Text = message, VerticalAlignment = VerticalAlignment.Center });
+      _footer.Child = panel;
+      _footer.Visibility = Visibility.Visible;
+      if (animate)
+        _footer.BeginAnimation(OpacityProperty, new System.Windows.Media.Animation.DoubleAnimation(0, 1, TimeSpan.FromMilliseconds(400)));
+    }
+
+    /// <summary>Hides the bar below the ribbon.</summary>
+    internal void HideFooter()
+    {
+      _footer.Visibility = Visibility.Collapsed;
+      _footer.Child = null;
+    }
+
+    /// <summary>Whether the backstage closes by itself once a project opens (false keeps it open, e.g. after a failed open).</summary>
+    internal bool BackstageAutoCloses { get; set; } = true;
 
     /// <summary>True while the backstage (the application menu's full view) is open.</summary>
     public bool IsBackStageOpen { get; private set; }

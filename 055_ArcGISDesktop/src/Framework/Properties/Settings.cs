@@ -92,6 +92,22 @@ namespace ArcGIS.Desktop.Framework.Properties
       set => this[nameof(SecondaryFloatingWindowPlacement)] = value;
     }
 
+    /// <summary>The undo and redo lists keep the filter the user chose between sessions.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool PersistUndoRedoFilter
+    {
+      get => (bool)this[nameof(PersistUndoRedoFilter)];
+      set => this[nameof(PersistUndoRedoFilter)] = value;
+    }
+
+    /// <summary>Features are not flashed on the map when they are pointed at.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool DisableFlashEffect
+    {
+      get => (bool)this[nameof(DisableFlashEffect)];
+      set => this[nameof(DisableFlashEffect)] = value;
+    }
+
     /// <summary>The event log pane's level check boxes, "warn,info,debug" as 1 or 0.</summary>
     [UserScopedSetting, DefaultSettingValue("")]
     public string LogLevelFilterSettings

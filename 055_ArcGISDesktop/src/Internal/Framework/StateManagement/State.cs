@@ -47,6 +47,19 @@ namespace ArcGIS.Desktop.Internal.Framework.StateManagement
       }
     }
 
+    /// <summary>Turns every state off; true when any was on.</summary>
+    internal bool Clear()
+    {
+      lock (_lock)
+      {
+        if (_active.Count == 0)
+          return false;
+        _active.Clear();
+        _version++;
+        return true;
+      }
+    }
+
     internal bool Contains(string id)
     {
       lock (_lock)
@@ -88,6 +101,13 @@ namespace ArcGIS.Desktop.Internal.Framework.StateManagement
     public bool Contains(string stateID)
     {
       return !string.IsNullOrEmpty(stateID) && _set.Contains(stateID);
+    }
+
+    /// <summary>Turns every state off.</summary>
+    internal void Clear()
+    {
+      if (_set.Clear())
+        Changed?.Invoke(this, EventArgs.Empty);
     }
 
     internal int Version => _set.Version;
