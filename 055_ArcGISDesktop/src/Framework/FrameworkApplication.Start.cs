@@ -138,6 +138,20 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>Runs a DDE command; returns whether it ran.</summary>
     protected internal virtual bool DDEExecuteCommand(string topic, string commandString) => false;
 
+    /// <summary>Checks the application's configuration manager (its licence) once the configurations are read; false stops the application.</summary>
+    protected virtual bool ValidateConfigurationManager() => true;
+
+    /// <summary>True for an application whose extensions are licensed through the portal (products with a licence code).</summary>
+    protected virtual bool ApplicationHasMonetizedExtensions => false;
+
+    /// <summary>The framework's part of the exit, which the application runs from its own: the user settings are saved and the event log closed.</summary>
+    protected virtual void InternalOnExit()
+    {
+      ArcGIS.Desktop.Framework.Properties.Settings.Default.Save();
+      if (IsDiagnosticsEnabled)
+        ArcGIS.Desktop.Internal.Framework.Win32.UnsafeNativeMethods.EventLogClose();
+    }
+
     #endregion
 
     #region Start
@@ -175,6 +189,11 @@ namespace ArcGIS.Desktop.Framework
         }
       }
       OnConfigure(new ConfigureCustomizations(daml => Model.CustomizationRegistry.AddConfiguration(daml, ContainerOf(daml, _installationDir?.FullName ?? AppContext.BaseDirectory))));
+      if (!ValidateConfigurationManager())
+      {
+        Shutdown();
+        return;
+      }
       InitializeSignOn();
 
       _isStartupSafe = true;
@@ -325,12 +344,12 @@ namespace ArcGIS.Desktop.Framework
     }
 
     /// <summary>
-    /// Registers the products that the signed-in portal user is licensed for. Nobody signed in:
-    /// none, and any earlier ones are turned off.
+    /// Registers the products that the signed-in portal user is licensed for, in an application whose
+    /// extensions are licensed through the portal. Nobody signed in: none, and any earlier ones are turned off.
     /// </summary>
     public static void RegisterPortalProducts(bool signedOn, bool notify)
     {
-      if (_this == null)
+      if (_this == null || !_this.ApplicationHasMonetizedExtensions)
         return;
       foreach (Registry.Record record in CustomizationRegistry.GetCustomizationRecords(Registry.esriCustomizationRecordType.esriCustomizationRecordTypeMonetizedExtension).Values)
       {
