@@ -226,6 +226,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     protected internal virtual Task CommitAsync() => Task.CompletedTask;
 
+    /// <summary>Called when the sheet closes without OK: the page drops its changes.</summary>
+    protected internal virtual Task CancelAsync() => Task.CompletedTask;
+
     protected internal virtual void Uninitialize() { }
 
     /// <summary>Commits the page when it was modified; a page that isn't valid is not committed.</summary>
