@@ -32,6 +32,10 @@ namespace ArcGIS.Desktop.Framework
         FrameworkWindow.Current.BackstageAutoCloses = autoCloseBackstage;
     }
 
+    /// <summary>True when a configuration declares the backstage tab of the ID.</summary>
+    public static bool BackstageTabExists(string id) =>
+      Model.CustomizationRegistry?.Find(Registry.esriCustomizationRecordType.esriRecTypeBackstageTab, id) != null;
+
     /// <summary>True when the dock pane of the ID is made and shown.</summary>
     public static bool IsDockPaneVisible(string id) => DockPaneManager.IsVisible(id);
 

@@ -21,6 +21,7 @@ namespace ArcGIS.Desktop.Framework.Registry
     esriRecTypeDropHandler,
     esriRecTypePropertySheet,
     esriRecTypeWizard,
+    esriRecTypeBackstageTab,
   }
 
   /// <summary>Something the configuration declares.</summary>
@@ -250,6 +251,8 @@ namespace ArcGIS.Desktop.Framework.Registry
             record.AddPage(new Record(page, containerPath));
           Put(esriCustomizationRecordType.esriRecTypePropertySheet, record);
         }
+        foreach (XElement tab in Children(root, "backstage", "insertTab"))
+          Put(esriCustomizationRecordType.esriRecTypeBackstageTab, new Record(tab, containerPath));
         foreach (XElement wizard in Children(root, "wizards", "insertWizard"))
         {
           var record = new WizardRecord(wizard, containerPath);
