@@ -28,6 +28,22 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         /// <summary>
         /// None message type.
         /// </summary>
-        None = 5
+        None = 5,
+        /// <summary>
+        /// A message that only needs to be acknowledged (OK).
+        /// </summary>
+        OK = 6,
+        /// <summary>
+        /// A tip.
+        /// </summary>
+        Tip = 7,
+        /// <summary>
+        /// A critical error.
+        /// </summary>
+        Critical = 8,
+        /// <summary>
+        /// Information message type (the other name of Information).
+        /// </summary>
+        Info = Information
     }
 }

@@ -12,6 +12,10 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         /// <summary>
         /// Low severity means that error isn't breakable.
         /// </summary>
-        Low
+        Low,
+        /// <summary>
+        /// No error.
+        /// </summary>
+        None
     }
 }
