@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Core
     /// View model for one listed OAuth connection: holds its settings and sign-in state and exposes
     /// the commands bound to each row.
     /// </summary>
-    internal class OAuthItemViewModel : PropertyChangedBase
+    public class OAuthItemViewModel : PropertyChangedBase
     {
         private string _username;
         private string _email;
@@ -39,6 +39,36 @@ namespace ArcGIS.Desktop.Core
         public string AuthorizeURL { get; set; }
 
         public string TokenURL { get; set; }
+
+        public string[] Scopes { get; set; }
+
+        /// <summary>The local port that receives the provider's answer (Google connections).</summary>
+        public int PortNumber { get; set; }
+
+        /// <summary>The cloud drive the connection serves (OAuthConnectionViewModel.TypeOneDrive), else empty.</summary>
+        public string CloudDriveType { get; set; }
+
+        /// <summary>The cloud drive account (its e-mail) of a cloud drive connection.</summary>
+        public string OneDriveUser { get; set; }
+
+        private bool _firstItem;
+        private bool _lastItem;
+
+        /// <summary>First in the manager's list (set by the manager's UpdateItemsPosition).</summary>
+        public bool FirstItem
+        {
+            get { return _firstItem; }
+            set { SetProperty(ref _firstItem, value, () => FirstItem); }
+        }
+
+        /// <summary>Last in the manager's list.</summary>
+        public bool LastItem
+        {
+            get { return _lastItem; }
+            set { SetProperty(ref _lastItem, value, () => LastItem); }
+        }
+
+        public bool IsOneDriveConnection() => CloudDriveType == OAuthConnectionViewModel.TypeOneDrive;
 
         public string Username
         {
@@ -134,6 +164,10 @@ namespace ArcGIS.Desktop.Core
                 IsEditable = item.isEditable;
                 IsSignedIn = item.isSignedIn;
                 FromAdmin = item.fromAdmin;
+                Scopes = item.scopes;
+                PortNumber = item.portNumber;
+                CloudDriveType = item.cloudDriveType;
+                OneDriveUser = item.onedriveUser;
             }
             else
             {
@@ -171,7 +205,10 @@ namespace ArcGIS.Desktop.Core
             IsEditable = item.IsEditable;
             IsSignedIn = item.IsSignedIn;
             FromAdmin = item.FromAdmin;
-
+            Scopes = item.Scopes;
+            PortNumber = item.PortNumber;
+            CloudDriveType = item.CloudDriveType;
+            OneDriveUser = item.OneDriveUser;
         }
 
         #endregion Constructors

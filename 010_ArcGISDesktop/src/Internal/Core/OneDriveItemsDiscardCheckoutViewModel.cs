@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using OAuthItemViewModel = ArcGIS.Desktop.Core.OAuthItemViewModel;
 
 namespace ArcGIS.Desktop.Internal.Core
 {

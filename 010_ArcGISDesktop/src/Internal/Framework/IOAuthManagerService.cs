@@ -21,6 +21,8 @@ namespace ArcGIS.Desktop.Internal.Framework
     /// <summary>Signs out of the connection; returns its JSON after the sign-out.</summary>
     string OAuthSignOut(string connectionName, ref string errorMessage);
     void EnableCloudDriveSupport(bool enable);
+    /// <summary>The cloud drive accounts of this machine, a JSON array of OneDriveItem; script is the engine's own.</summary>
+    string ListOneDriveConn(ref string script);
   }
 
   /// <summary>
