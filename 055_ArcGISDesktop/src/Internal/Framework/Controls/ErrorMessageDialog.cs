@@ -56,7 +56,8 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         case MessageType.Confirmation: return System.Drawing.SystemIcons.Question;
         case MessageType.Information: return System.Drawing.SystemIcons.Information;
         case MessageType.Lock: return System.Drawing.SystemIcons.Shield;
-        case MessageType.Critical: return System.Drawing.SystemIcons.Error;
+        case MessageType.Critical:
+        case MessageType.Error_OK: return System.Drawing.SystemIcons.Error;
         case MessageType.OK:
         case MessageType.Tip: return System.Drawing.SystemIcons.Information;
         default: return null;

@@ -44,6 +44,10 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         /// <summary>
         /// Information message type (the other name of Information).
         /// </summary>
-        Info = Information
+        Info = Information,
+        /// <summary>
+        /// An error that only needs to be acknowledged (OK).
+        /// </summary>
+        Error_OK = 9
     }
 }
