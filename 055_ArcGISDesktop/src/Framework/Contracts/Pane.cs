@@ -93,8 +93,8 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>The undo stack of the pane's content; null when the pane has none.</summary>
     public virtual OperationManager OperationManager => null;
 
-    /// <summary>True for a second pane opened on content that another pane already shows.</summary>
-    public bool Secondary { get; internal set; }
+    /// <summary>True for a secondary pane (a pane that goes with another, e.g. docked below it); a pane of that kind overrides it.</summary>
+    public virtual bool Secondary => false;
 
     /// <summary>The horizontal mouse wheel turned over the pane (screen position, key state, wheel delta); a pane that scrolls sideways overrides it.</summary>
     public virtual void OnMouseHWheel(short xPos, short yPos, short keyState, short wheelDelta) { }
