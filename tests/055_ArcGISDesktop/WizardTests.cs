@@ -42,7 +42,12 @@ namespace Tests.ArcGISDesktop
       Assert.Same(second, wizard.CurrentPage);
       Assert.False(first.IsCurrentPage);
       wizard.MovePreviousCommand.Execute(null);
-      wizard.MoveNextCommand.Execute(null);
+      Assert.True(wizard.MoveToCommand.CanExecute(second));
+      first.IsValid = false;
+      Assert.False(wizard.MoveToCommand.CanExecute(second));
+      first.IsValid = true;
+      wizard.MoveToCommand.Execute(second);
+      Assert.Same(second, wizard.CurrentPage);
 
       wizard.Close();
       Assert.Equal(new[] { "init first", "init second", "all first", "all second", "dispose first", "dispose second" }, calls);

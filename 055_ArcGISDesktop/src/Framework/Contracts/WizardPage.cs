@@ -112,6 +112,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
       MoveNextCommand = new RelayCommand(() => MoveBy(1), () => CanMoveNext);
       MovePreviousCommand = new RelayCommand(() => MoveBy(-1), () => CanMovePrevious);
       FinishCommand = new RelayCommand(async () => await FinishAsync(), () => CanFinish);
+      MoveToCommand = new RelayCommand(page => CurrentPage = (WizardPage)page, page => CanMoveTo(page as WizardPage));
       CancelCommand = new RelayCommand(() => Complete(false), () => true);
       CurrentPage = list.FirstOrDefault();
     }
@@ -160,6 +161,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public ICommand MovePreviousCommand { get; }
 
+    /// <summary>Goes to the page (the parameter): an earlier page, or a later one when every page before it is valid.</summary>
+    public ICommand MoveToCommand { get; }
+
     public ICommand FinishCommand { get; }
 
     public ICommand CancelCommand { get; }
@@ -188,6 +192,12 @@ namespace ArcGIS.Desktop.Framework.Contracts
     {
       Completed?.Invoke(success);
       Close();
+    }
+
+    private bool CanMoveTo(WizardPage page)
+    {
+      int index = page == null ? -1 : Pages.IndexOf(page);
+      return index >= 0 && page != _currentPage && Pages.Take(index).All(p => p.IsValid);
     }
 
     private void MoveBy(int step)
