@@ -161,7 +161,7 @@ namespace ArcGIS.Desktop.Mapping
     public interface ITablePane
     {
         MapMember MapMember { get; }
-        ArcGIS.Core.Internal.CIM.Field ActiveColumn { get; }
+        ArcGIS.Core.Data.Field ActiveColumn { get; }
         /// <summary>
         /// This is nullable, so code must handle a missing value before using the ID.
         /// </summary>
