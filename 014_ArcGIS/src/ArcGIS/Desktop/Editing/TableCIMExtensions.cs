@@ -1,6 +1,7 @@
 using ArcGIS.Core.CIM;
 using System;
 using System.Linq;
+using ArcGIS.Desktop.Internal.Framework.Controls;
 
 namespace ArcGIS.Desktop.Editing
 {
@@ -441,8 +442,8 @@ namespace ArcGIS.Desktop.Editing
     /// </summary>
     public static bool IsCaseSensitive(this FieldSortInfo fieldInfo)
     {
-      return fieldInfo == FieldSortInfo.CaseSensitiveAscending ||
-        fieldInfo == FieldSortInfo.CaseSensitiveDescending;
+      return fieldInfo == FieldSortInfo.AscCase ||
+        fieldInfo == FieldSortInfo.DescCase;
     }
 
     /// <summary>
@@ -452,13 +453,13 @@ namespace ArcGIS.Desktop.Editing
     {
       switch (fieldInfo)
       {
-        case FieldSortInfo.Descending:
+        case FieldSortInfo.Desc:
           return FieldSortProperty.eDesc;
 
-        case FieldSortInfo.CaseSensitiveAscending:
+        case FieldSortInfo.AscCase:
           return FieldSortProperty.eAscCase;
 
-        case FieldSortInfo.CaseSensitiveDescending:
+        case FieldSortInfo.DescCase:
           return FieldSortProperty.eDescCase;
 
         default:

@@ -1,6 +1,5 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Events;
 using System;
 
 namespace ArcGIS.Desktop.Internal.Editing.COGO
