@@ -6,12 +6,21 @@ internal static class CollectionsExtension
   /// Removes every element of c2 from c1 and returns true if at least one removal succeeded;
   /// duplicates in c2 just fail their later Remove.
   /// </summary>
-  internal static bool RemoveAll<T>(this ICollection<T> c1, ICollection<T> c2)
+  internal static bool RemoveAll<T>(this ICollection<T> c1, IEnumerable<T> c2)
   {
     var b = false;
     foreach (var e in c2)
       b |= c1.Remove(e);
     return b;
+  }
+
+  /// <summary>
+  /// Puts every entry of d2 into d1, replacing the values of keys d1 already has.
+  /// </summary>
+  internal static void AddAll<K, V>(this IDictionary<K, V> d1, IDictionary<K, V> d2)
+  {
+    foreach (var e in d2)
+      d1[e.Key] = e.Value;
   }
 
   /// <summary>

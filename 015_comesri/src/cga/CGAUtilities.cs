@@ -320,7 +320,7 @@ namespace com.esri.cga {
       this.rpkURL = rpkURL;
       if (xml != null && xml.Length > 0) {
         try {
-          new SAXParser().Parse(xml, this);
+          new com.esri.util.SAXParser().Parse(xml, this);
         } catch (Exception e) {
           ToolSupport.WriteLine(e.ToString());
           ToolSupport.Write(e.StackTrace);
@@ -537,7 +537,7 @@ namespace com.esri.cga {
     internal virtual IDictionary<string, RuleFileInfo> Imports {
       get {
         if (imports == null) {
-          imports = new com.util.LinkedHashMap<string, RuleFileInfo>();
+          imports = new OrderedDictionary<string, RuleFileInfo>();
           CGAAnnot ia = GetAnnotation(IMPORTS);
           if (ia != null) {
             // Parameters come in triples [URI, alias, styles]. Any trailing remainder is ignored

@@ -670,7 +670,7 @@ namespace com.esri.filegdb
                         bb.Get(bytes);
                         // Names and texture URLs are stored with a 4-byte length followed by UTF-8
                         // bytes, and there is no terminator.
-                        this.nameOrTexture = TextUtilities.CreateString(bytes, Charset.UTF_8);
+                        this.nameOrTexture = TextUtilities.CreateString(bytes, Encoding.UTF8);
                         break;
                     case MATERIAL_UNUSED:
                         break;

@@ -12,5 +12,8 @@ namespace com.esri.lib3d
         /// </summary>
         void UpdateVertices(float[] vertices, int offset);
         void AddVertex(Vector3Df p);
+        int VertexCount { get; }
+        void CopyVertices(float[] vertices, int offset);
+        Matrix4x4f GetBasisTransformation(IC3DBasisProvider.CoordinateSystemMode mode);
     }
 }

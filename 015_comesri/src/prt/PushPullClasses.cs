@@ -1,3 +1,4 @@
+using com.esri.lang;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -284,7 +284,7 @@ namespace com.esri.shape
                         }
                         else
                         {
-                            cgaMeshes.Add(new prt.MeshWrapper(child));
+                            cgaMeshes.Add(new prt.MeshWrapper((IC3DGeometryContainer)child));
                         }
                     }
                 }

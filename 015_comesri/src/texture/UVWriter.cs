@@ -1023,7 +1023,7 @@ namespace com.esri.texture {
                 }
             }
             if (currentFaceSelection.Count > 0) {
-                currentGeometriesSelection = null;
+                this.currentGeometriesSelection = null;
                 return;
             }
             foreach (ISelectable selectable in selection) {

@@ -88,7 +88,7 @@ namespace com.esri.tool
 		}
 		internal void InitSnapTargets()
 		{
-			snapTargets = new SnapTargetsAnonymousInnerClass(this, SnapTargets.SnapTarget.SHAPE, SnapTargets.SnapTarget.FACE, SnapTargets.SnapTarget.GUIDE, SnapTargets.SnapTarget.CENTER).AllowDisable().AllowAdHocGuides();
+			snapTargets = new SnapTargetsAnonymousInnerClass(this, com.esri.lib3d.snapper.SnapTargets.SnapTarget.SHAPE, com.esri.lib3d.snapper.SnapTargets.SnapTarget.FACE, com.esri.lib3d.snapper.SnapTargets.SnapTarget.GUIDE, com.esri.lib3d.snapper.SnapTargets.SnapTarget.CENTER).AllowDisable().AllowAdHocGuides();
 		}
 		internal override void Activate(C3DCursor cursor)
 		{
@@ -125,7 +125,7 @@ namespace com.esri.tool
 						case 16777218:
 							ChangeDrawingResolution(ANGLE_DELTA, false);
 							break;
-						case com.esri.java.awt.KeyEvent.VK_ESCAPE:
+						case Event.ESC:
 							ForceDistance(est.CRSR_NONE, float.NaN);
 							break;
 						default:

@@ -305,7 +305,7 @@ namespace com.esri.tool
         {
             get
             {
-                foreach (com.esri.lib3d.snapper.SnapInfo sInfo in snapInfos)
+                foreach (SnapInfo sInfo in snapInfos)
                 {
                     if (sInfo.snapType == SnapType.Z_HISTORY)
                     {

@@ -61,7 +61,7 @@ namespace com.esri.tool
                 }
             }
             // Start rules ending in "Roof" (any case) are roof rules; all others are mass rules.
-            type = material.StartRule.EndsWith("Roof", StringComparison.OrdinalIgnoreCase) ? CGARuleType.ROOF : CGARuleType.MASS;
+            type = material.StartRule.EndsWith("Roof", StringComparison.OrdinalIgnoreCase) ? CGARuleType.Roof : CGARuleType.Shape;
             this.template = template;
         }
 

@@ -9,7 +9,6 @@ using com.esri.lib3d.snapper;
 using com.esri.lib3d.trans;
 using com.esri.lib3d.ui3d;
 using com.esri.math;
-using com.esri.mf.createfeatures;
 using com.esri.prt;
 using com.esri.shape;
 
@@ -191,7 +190,7 @@ namespace com.esri.tool
 			if (cursor.IsStereo || cursor.Use3DPosition)
 			{
 				// Bit 4096 is added to the cursor's modifiers for this snap only.
-				if (est.Snapper.Snap(est.NewCursorModifiers(false, cursor, cursor.modifiers | 4096), SnapTargets.FACES(cursor)))
+				if (est.Snapper.Snap(est.NewCursorModifiers(false, cursor, cursor.modifiers | 4096), com.esri.lib3d.snapper.SnapTargets.FACES(cursor)))
 				{
 					bool flag = false;
 					foreach (IC3DMutableObject ic3DMutableObject in objectsState.BoundObjects)

@@ -178,11 +178,11 @@ namespace com.esri.tool
             {
                 if (idCurrentPoint == 0)
                 {
-                    est.ToolCursorInfo(points[0], Vector3Df.C_ZERO, 0, (ToolState) (dragged ? ToolState.TSTATE_DRAG : ToolState.TSTATE_SELECT));
+                    est.ToolCursorInfo(points[0], Vector3Df.C_ZERO, 0, (ToolState) (dragged ? ToolState.DRAG : ToolState.MOVE));
                 }
                 else if (idCurrentPoint == 1)
                 {
-                    est.ToolCursorInfo(points[0], points[1].Sub(points[0]), circle.SpanAngle, (ToolState) (dragged ? ToolState.TSTATE_DRAG : ToolState.TSTATE_SELECT));
+                    est.ToolCursorInfo(points[0], points[1].Sub(points[0]), circle.SpanAngle, (ToolState) (dragged ? ToolState.DRAG : ToolState.MOVE));
                 }
             }
             if (idCurrentPoint == 0) SetHoveredObject(cursor);
@@ -312,7 +312,7 @@ namespace com.esri.tool
                 // offered instead.
                 if (faces.Count == 0)
                 {
-                    AbstractSnapper.AddGlobalAxes(est, snapFeatures, cursor.HasMainAxis ? cursor.mainAxis : Vector3Df.C_X, points[0], cursor.IsStereo ? SnapGuide.SnapGuideType.RadialY : SnapGuide.SnapGuideType.GlobalXZ);
+                    AbstractSnapper.AddGlobalAxes(est, snapFeatures, cursor.HasMainAxis ? cursor.mainAxis : Vector3Df.C_X, points[0], SnapGuide.SnapGuideType.GLOBAL_AXIS);
                 }
                 // use the plane for the snapper
                 DrawingToolsUtils.CreateFeaturesForSnapper(snapper, snapFeatures, faces, edges, currPlaneNormal, points[0], points[0]);

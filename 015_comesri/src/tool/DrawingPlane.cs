@@ -39,7 +39,7 @@ namespace com.esri.tool
     /// Copies normal and distance; Init then runs a second time.
     /// </summary>
     internal DrawingPlane(Editor3DState est, String label, DrawingPlane p)
-      : this(est, label, p.normal, p.distance)
+      : this(est, label, p.normal, p.d)
     {
       Init();
     }

@@ -52,7 +52,7 @@ namespace com.esri.tool
 
         foreach (C3DBufferGeometry.Vertex v in snappedVertices)
         {
-          List<C3DBufferGeometry.Edge> vEdges = ShapeOperationsUtils.FindEdgesFromVertex(v.Geometry, v, false);
+          ISet<C3DBufferGeometry.Edge> vEdges = ShapeOperationsUtils.FindEdgesFromVertex(v.Geometry, v, false);
           foreach (C3DBufferGeometry.Edge e in vEdges)
           {
             // Edges shared by several snapped vertices are added once.

@@ -1,3 +1,4 @@
+using com.esri.lang;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -2545,7 +2546,7 @@ internal sealed class Editor3DState : IDisposable
 
     internal void Wheel(int delta)
     {
-        EventGrabber?.Invoke(this, new Event((int)KeyCodes.TAB, delta));
+        EventGrabber?.Invoke(this, new Event(Event.MouseVerticalWheel, delta));
     }
 
     internal AbstractSnapper Snapper
@@ -2619,7 +2620,7 @@ internal sealed class Editor3DState : IDisposable
         return NewCursor(updateLastCursor, cursor, modifiers, cursor.clickCount);
     }
 
-    internal C3DCursor NewCursor(int modifiers, uint snapType)
+    internal C3DCursor NewCursor(int modifiers, uint snapType = 0)
     {
         return NewCursor(false,
             new System.Windows.Point(), Vector3Df.C_NaN,
@@ -2698,7 +2699,16 @@ internal sealed class Editor3DState : IDisposable
                 modifiers,
                 snapTypes, clickCount);
     }
-    internal C3DCursor NewCursor(bool updateLastCursor, System.Windows.Point cursor2D, Vector3Df pos3D, int modifiers, uint snapTypes, int clickCount)
+    /// <summary>
+    /// A new cursor where the last one stands, with its modifiers and snap types.
+    /// </summary>
+    internal C3DCursor NewCursor(bool updateLastCursor)
+    {
+        return NewCursor(updateLastCursor, lastCursor.cursor2D, lastCursor.Cursor3D,
+                lastCursor.modifiers, lastCursor.snapTypes, lastCursor.clickCount);
+    }
+
+    internal C3DCursor NewCursor(bool updateLastCursor, System.Windows.Point cursor2D, Vector3Df pos3D, int modifiers = 0, uint snapTypes = 0, int clickCount = 0)
     {
         return NewCursor(updateLastCursor, cursor2D,
                 pos3D?.c[0] ?? float.NaN,
@@ -3191,7 +3201,7 @@ internal sealed class Editor3DState : IDisposable
     {
         var start = new SceneNode(
             this, NextId(), ts.CreateHandle(
-                point.X, point.Y, point.Z, size.World(new(point))),
+                point.X, point.Y, point.Z, size.World(new Vector3Df(point.X, point.Y, point.Z))),
             SceneNode.Type.HANDLE, style, 1);
         AddNode(start);
         SetStyle(start.handle, -1, style | 49152);

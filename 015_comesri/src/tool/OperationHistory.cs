@@ -66,7 +66,7 @@ namespace com.esri.tool
         est.UpdateForSnapping = true;
       }
 
-      if ( commit == CommitType.READY )
+      if ( commit == CommitType.COMMIT )
         est.ToolCursorInfoEnd();
     }
 

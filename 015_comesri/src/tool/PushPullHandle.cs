@@ -991,7 +991,7 @@ namespace com.esri.tool
       get { return base.Selected; }
       set {
         base.Selected = value;
-        SetStyle(value ? Style.HANDLE_HOVER : Style.HANDLE);
+        SetStyle(value ? Style.HANDLE_HOVER : Style.HANDLE_NORMAL);
         est.HideSnapOverlay();
       }
     }

@@ -202,11 +202,11 @@ namespace com.esri.tool
 			{
 				if (idCurrentPoint == 1)
 				{
-					ToolCursorInfo(line, dragged ? ToolState.ADD : ToolState.REMOVE);
+					ToolCursorInfo(line, dragged ? ToolState.DRAG : ToolState.MOVE);
 				}
 				else if (idCurrentPoint == 2)
 				{
-					ToolCursorInfo(quadLines[3], dragged ? ToolState.ADD : ToolState.REMOVE);
+					ToolCursorInfo(quadLines[3], dragged ? ToolState.DRAG : ToolState.MOVE);
 				}
 			}
 
@@ -344,7 +344,7 @@ namespace com.esri.tool
 
 		private void UpdateLinesAndQuadPositions(C3DCursor cursor)
 		{
-			Style style = HasForcedDistance ? Style.COL_HIGHLIGHT_LINE : Style.COL_LINE;
+			Style style = HasForcedDistance ? Style.COL_FORCED : Style.COL_SELECTION;
 			if (idCurrentPoint == 1)
 			{
 				Vector3Df actualPoint1 = points[1];
@@ -470,7 +470,7 @@ namespace com.esri.tool
 
 				if (faces.Count == 0)
 				{
-					AbstractSnapper.AddGlobalAxes(est, snapFeatures, cursor.HasMainAxis ? cursor.mainAxis : Vector3Df.C_X, points[0], cursor.IsStereo ? SnapGuideType.XY_XZ_YZ : SnapGuideType.YZ_XZ);
+					AbstractSnapper.AddGlobalAxes(est, snapFeatures, cursor.HasMainAxis ? cursor.mainAxis : Vector3Df.C_X, points[0], SnapGuideType.GLOBAL_AXIS);
 				}
 
 				DrawingToolsUtils.CreateFeaturesForSnapper(snapper, snapFeatures, faces, edges, normal, points[0], points[0]);
@@ -509,7 +509,7 @@ namespace com.esri.tool
 					Vector3Df dir1 = points[1].Sub(points[0]).Normalize();
 					// The plane passes through oppCorner with the first edge direction as its
 					// normal, so the hit point lies on the line the rectangle side can reach.
-					SegmentPlane3DResult intersection = IntersectionUtilities.SegmentPlane(e.GetVertex(0).Position, e.GetVertex(1).Position, dir1, oppCorner);
+					SegmentPlane3DResult intersection = IntersectionUtilities.SegmentPlane(e.GetVertex(0).Position, e.GetVertex(1).Position, dir1, oppCorner, null);
 					// The hit is accepted only if it lands within the snapping area on screen, so
 					// distant edge crossings do not jump the corner.
 					if (intersection.type == IntersectionUtilities.SegmentPlane3DResult.Type.INTERSECTING && est.TaldaFenViewport(intersection.point).Sub(corner2D).Length < est.SNAPPING_AREA_SIZE.Pixel(intersection.point))
@@ -703,7 +703,7 @@ namespace com.esri.tool
 			{
 				// A rectangle fully inside the snapped face becomes a hole in it; in that case
 				// normals are not realigned, since the last argument is the inverse of this flag.
-				hasInteriorRing = DrawingToolsUtils.IsPolylineInsideFaceCapped(p.ToList(), snappedFace);
+				hasInteriorRing = DrawingToolsUtils.IsPolylineInsideFaceCapped(p.ToList(), snappedFace, false);
 			}
 			// Commit all states
 			est.SetUndoMark();

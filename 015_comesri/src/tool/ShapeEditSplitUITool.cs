@@ -715,7 +715,7 @@ namespace com.esri.tool
 		internal override void InitUI()
 		{
 			base.InitUI();
-			Style styleForceDistance = HasForcedDistance ? Style.COL_DIST : Style.LINE;
+			Style styleForceDistance = HasForcedDistance ? Style.COL_FORCED : Style.COL_SELECTION;
 			if (dragLine == 0)
 			{
 				dragLine = est.CreateLine(styleForceDistance);
@@ -746,7 +746,7 @@ namespace com.esri.tool
 			Vector3Df normal = p1.Sub(p0, null).Cross(planeNormal).Normalize();
 			var intersectionLineResult = IntersectionUtilities.LineLine3D(p0, normal0, midPoint, normal, null);
 
-			if (intersectionLineResult.type != IntersectionUtilities.LineLineType.PARALLEL)
+			if (intersectionLineResult.type != IntersectionUtilities.LineLine3DResult.Type.PARALLEL)
 			{
 				var mid = intersectionLineResult.GetMidPoint(null);
 				var dir1 = p0.Sub(mid, null).Normalize();
@@ -835,7 +835,7 @@ namespace com.esri.tool
 			// was snapped.
 			if (faces.Count == 0 && clickNumber == 1)
 			{
-				AbstractSnapper.AddGlobalAxes(est, features, cursor.HasMainAxis ? cursor.mainAxis : Vector3Df.C_X, currentPosition, cursor.IsStereo ? SnapGuide.SnapGuideType.STEREO : (AbstractSnapper.SnapFace(allsnaps) != null ? SnapGuide.SnapGuideType.LOCAL_AXES : SnapGuide.SnapGuideType.GLOBAL_AXES));
+				AbstractSnapper.AddGlobalAxes(est, features, cursor.HasMainAxis ? cursor.mainAxis : Vector3Df.C_X, currentPosition, SnapGuide.SnapGuideType.GLOBAL_AXIS);
 			}
 
 			C3DBufferGeometry.Face currentShapeInProgressFace = null;
@@ -941,8 +941,8 @@ namespace com.esri.tool
 				AbstractSnapper.AddTangentParallelAndNinetyDegree(est, features, p0, currentTangent0, current, endPoint, normal);
 				foreach (C3DLine guideLine in est.Snapper.AdhocGuides)
 				{
-					var g0 = DrawingPlanes.Current.CalcDrawingPlaneProjectionFromWorld(guideLine.V0);
-					var g1 = DrawingPlanes.Current.CalcDrawingPlaneProjectionFromWorld(guideLine.V1);
+					var g0 = DrawingPlanes.Current.Project(guideLine.V0);
+					var g1 = DrawingPlanes.Current.Project(guideLine.V1);
 					AbstractSnapper.AddTangentParallelAndNinetyDegree(est, features, p0, currentTangent0, g0, g1, normal);
 				}
 			}
@@ -1643,7 +1643,7 @@ namespace com.esri.tool
 
 				// Guide snapping is paused so the forced clicks at the crossing snap to the point
 				// itself and not to a guide line; it is re-enabled only if this call paused it.
-				bool guidePaused = snapTargets.PauseSnappingTo(SnapTargets.SnapTarget.GUIDE);
+				bool guidePaused = snapTargets.PauseSnappingTo(com.esri.lib3d.snapper.SnapTargets.SnapTarget.GUIDE);
 				C3DCursor intersectionPoint2D = est.NewCursor(false, ViewSnapResult.NewPointSnap(est, est.TaldaFenViewport(newIntersectionPoint), newIntersectionPoint), 0, 1);
 				// The drawing type is saved so the forced clicks cannot leave the tool in a
 				// different mode.
@@ -1674,7 +1674,7 @@ namespace com.esri.tool
 				}
 
 				if (guidePaused)
-					snapTargets.SnapTo(cursor, SnapTargets.SnapTarget.GUIDE);
+					snapTargets.SnapTo(cursor, com.esri.lib3d.snapper.SnapTargets.SnapTarget.GUIDE);
 				
 				return true;
 			}
@@ -1902,7 +1902,7 @@ namespace com.esri.tool
 					// Stops adding neighbours once the graph holds more than three times the limit
 					// in nodes. With the limit of 200 that is 600 nodes, counted over the whole
 					// graph and not per shape.
-					if (m.Nodes.Count > maxVertexCount * 3)
+					if (m.Nodes.Count() > maxVertexCount * 3)
 					{ //Test agains the sum of tested faces, not single faces so multiply with 3 due to max 4 face test
 						return;
 					}
@@ -2138,7 +2138,7 @@ namespace com.esri.tool
 		{
 			if (base.ForceDistance(cursor, l))
 			{
-				Style s = HasForcedDistance ? Style.COL_DIST : Style.LINE;
+				Style s = HasForcedDistance ? Style.COL_FORCED : Style.COL_SELECTION;
 				if (dragLine != 0)
 					est.SetStyle(dragLine, s);
 				if (endTangentLine != 0)

@@ -208,12 +208,12 @@ namespace com.esri.tool
 
         internal void ApplyMaterialToSelection(bool commit)
         {
-            ApplyMaterial(uvWriter, uvParams, currentMaterial, est.SelectionSet, commit ? CommitType.COMMIT : CommitType.PREVIEW);
+            ApplyMaterial(uvWriter, uvParams, currentMaterial, est.SelectionSet, commit ? CommitType.COMMIT : CommitType.TRANSIENT);
         }
 
         internal void ApplyMaterialToObjects(IdentityHashSet<ISelectable> os, bool commit)
         {
-            ApplyMaterialToObjects(os, commit ? CommitType.COMMIT : CommitType.PREVIEW);
+            ApplyMaterialToObjects(os, commit ? CommitType.COMMIT : CommitType.TRANSIENT);
         }
 
         internal void ApplyMaterialToObjects(IdentityHashSet<ISelectable> os, CommitType commit)

@@ -21,6 +21,17 @@ namespace com.esri.util
         }
 
         /// <summary>
+        /// A copy of the outer array and of every inner array (null rows stay null).
+        /// </summary>
+        internal static T[][] DeepClone<T>(this T[][] array)
+        {
+            T[][] r = new T[array.Length][];
+            for (int i = 0; i < r.Length; i++)
+                r[i] = (T[])array[i]?.Clone();
+            return r;
+        }
+
+        /// <summary>
         /// A copy of the given length, cut off or padded with default values.
         /// </summary>
         internal static T[] CopyOf<T>(this T[] array, int newLength)

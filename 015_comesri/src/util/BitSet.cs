@@ -75,6 +75,28 @@ namespace com.esri.util
         }
 
         /// <summary>
+        /// Sets every bit that is set in other.
+        /// </summary>
+        internal void Or(BitSet other)
+        {
+            if (other.words.Length > words.Length)
+                System.Array.Resize(ref words, other.words.Length);
+            for (int w = 0; w < other.words.Length; w++)
+                words[w] |= other.words[w];
+            if (other.size > size)
+                size = other.size;
+        }
+
+        /// <summary>
+        /// Clears every bit that is set in other.
+        /// </summary>
+        internal void AndNot(BitSet other)
+        {
+            for (int w = 0; w < System.Math.Min(words.Length, other.words.Length); w++)
+                words[w] &= ~other.words[w];
+        }
+
+        /// <summary>
         /// The first set bit at or after from, or -1 when there is none.
         /// </summary>
         internal int NextSetBit(int from)

@@ -267,6 +267,29 @@ namespace com.esri.lib3d.buffers
 
         private float U(int corner, Vector3Df u) => Pos(corner).Dot(u);
 
+        /// <summary>
+        /// A point on the face where a handle can sit: the centre of its largest triangle, since
+        /// the centroid of a concave face can lie outside it; the centroid for a face without
+        /// triangles (a point or a line).
+        /// </summary>
+        internal Vector3Df GetSamplingPosOnFace(int face, Editor3DState est)
+        {
+            int[] tri = Triangulation[face];
+            Vector3Df best = null;
+            float bestArea = -1f;
+            for (int i = 0; i < tri.Length; i += 3)
+            {
+                Vector3Df p0 = Pos(tri[i]), p1 = Pos(tri[i + 1]), p2 = Pos(tri[i + 2]);
+                float area = p1.Sub(p0).Cross(p2.Sub(p0)).Length;
+                if (area > bestArea)
+                {
+                    bestArea = area;
+                    best = p0.Add(p1).AddEq(p2).MulEq(1f / 3f);
+                }
+            }
+            return best ?? GetFace(face).Centroid;
+        }
+
         private Vector3Df Pos(int corner) => C3DGeometryContainerUtils.GetVertexPosition(CornerIndices[corner], Positions);
 
         /// <summary>
@@ -656,6 +679,20 @@ namespace com.esri.lib3d.buffers
                     Vertex v => v.Index < Vertices.Length && Vertices[v.Index].Equals(v),
                     _ => false
                 };
+            }
+
+            /// <summary>
+            /// This geometry's own component standing where c stands (same kind and index), or
+            /// null when c is none of this geometry's.
+            /// </summary>
+            internal IC3DComponentObject Contains(IC3DComponentObject c)
+            {
+                return c is Component k && Contains(k) ? k switch
+                {
+                    Face f => Faces[f.Index],
+                    Edge e => Edges[e.AbsoluteIndex],
+                    _ => Vertices[((Vertex)k).Index]
+                } : null;
             }
 
             internal IEnumerable<Component> All

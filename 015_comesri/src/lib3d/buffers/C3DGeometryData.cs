@@ -45,6 +45,27 @@ namespace com.esri.lib3d.buffers
         }
 
         /// <summary>
+        /// Takes the given arrays in place of the current ones (no copies).
+        /// </summary>
+        internal void Set(float[][] vertexAttr, int[][] indices, int[][] faces, C3DMaterial[] materials)
+        {
+            this.vertexAttr = vertexAttr;
+            this.indices = indices;
+            this.faces = faces;
+            this.materials = materials;
+        }
+
+        /// <summary>
+        /// New materials with the first face of each (faces[1]); the face counts and holes stay.
+        /// </summary>
+        internal void SetMaterialsAndFaces(int[] materialStartFaces, C3DMaterial[] materials)
+        {
+            faces = (int[][])faces.Clone();
+            faces[1] = materialStartFaces;
+            this.materials = materials;
+        }
+
+        /// <summary>
         /// Replaces the arrays by copies of themselves (null slots stay null); the materials stay
         /// shared.
         /// </summary>

@@ -853,7 +853,7 @@ namespace com.esri.lib3d.snapper
                             v0, v1, preservedLengthOrigin, preservedLength);
 
                         bool satisfied = false;
-                        if (result.type != IntersectionUtilities.SegmentSphereResult.Type.NO_INTERSECTION)
+                        if (result.type != IntersectionUtilities.SegmentSphereResult.Type.NOT_INTERSECTING)
                         {
                             foreach (Vector3Df isect in result.intersecions)
                             {

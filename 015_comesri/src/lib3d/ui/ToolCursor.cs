@@ -22,5 +22,12 @@ namespace com.esri.tool
     SELECTION_SUB,
     SELECTION_INV,
     APPLY_MATERIAL,
+    AXIS_X,
+    AXIS_Y,
+    AXIS_Z,
+    PLANE_XY,
+    PLANE_XZ,
+    PLANE_YZ,
+    ROTATE,
   };
 }

@@ -130,13 +130,13 @@ namespace com.esri.lib3d.ui3d {
             int entityTypeIndex = -1;
             foreach (IC3DMutableObject o in state.BoundObjects) {
                 if (o is C3DBufferGeometry.Vertex) {
-                    entityTypeIndex = Math.Max(entityTypeIndex, (int)Style.COL_VERTEX);
+                    entityTypeIndex = Math.Max(entityTypeIndex, (int)Style.MOVE_VERTEX);
                 } else if (o is C3DBufferGeometry.Edge) {
-                    entityTypeIndex = Math.Max(entityTypeIndex, (int)Style.COL_EDGE);
+                    entityTypeIndex = Math.Max(entityTypeIndex, (int)Style.MOVE_EDGE);
                 } else if (o is C3DBufferGeometry.Face) {
-                    entityTypeIndex = Math.Max(entityTypeIndex, (int)Style.COL_FACE);
+                    entityTypeIndex = Math.Max(entityTypeIndex, (int)Style.MOVE_FACE);
                 } else if (o is ToolShape) {
-                    entityTypeIndex = Math.Max(entityTypeIndex, (int)Style.COL_SHAPE);
+                    entityTypeIndex = Math.Max(entityTypeIndex, (int)Style.MOVE_SHAPE);
                 }
             }
             // This stays at -1 when no bound object matches, and then the handle colors are left

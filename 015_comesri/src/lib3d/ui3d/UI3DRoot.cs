@@ -144,7 +144,7 @@ internal sealed class UI3DRoot : IDisposable
                 uiTransform.Basis = tmp;
                 uiTransform.Origin = centroidOrigin;
             }
-            else if (coordSysMode == ICoordinateSystemMode.CARTESIAN || selected == null || selected is not IC3DMutableObject cbufo)
+            else if (coordSysMode == ICoordinateSystemMode.WORLD || selected == null || selected is not IC3DMutableObject cbufo)
             {
                 var current = state.CurrentVertices;
                 _ = com.esri.math.GeometryUtilities.Centroid3D(current, 0, current.Length, centroidOrigin.c);

@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.Internal.Editing.PushPull
                 foreach (var i in shape.MultipatchMaterials)
                 {
                     // just a sanity check..
-                    EditUtil.Assert(shape.GetMultipatchMaterialIndex((com.esri.tool.MultipatchMaterial)i) == i.GetMultipatchMaterialIndex(shape));
+                    EditUtil.Assert(shape.GetMultipatchMaterialIndex((com.esri.tool.MultipatchMaterial)i, false) == i.GetMultipatchMaterialIndex(shape));
 
                     var id = i.MaterialId.Id;
                     if (!_materialIndexes.Contains(id))
@@ -288,7 +288,7 @@ namespace ArcGIS.Desktop.Internal.Editing.PushPull
                         {
                             Service.AddMaterial(MapViewID, (int)id, 255, 255, 255, 0);
                         }
-                        else if (i.HasProperty(com.esri.toolkit.PropertySet.Property.TEXTURE))
+                        else if (i.HasProperty((int)com.esri.filegdb.MaterialType.materialTextureMap))
                         {
                             byte[] arr = i.ColorMapAndAlpha;
 
