@@ -4,6 +4,7 @@ using System.Windows.Media;
 using Newtonsoft.Json;
 using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Desktop.Internal.Core;
+using Properties = ArcGIS.Desktop.Internal.Core.Properties;
 
 namespace ArcGIS.Desktop.Core
 {
