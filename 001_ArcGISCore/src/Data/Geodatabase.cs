@@ -31,6 +31,11 @@ namespace ArcGIS.Core.Data
     {
     }
 
+    public Geodatabase(DatabaseConnectionFile databaseConnectionFile)
+      : this(Open(() => Interop.Geodatabase.Geodatabase_OpenFromEnterpriseGeodatabase(PathOf(databaseConnectionFile?.Path))), false)
+    {
+    }
+
     public Geodatabase(DatabaseConnectionProperties databaseConnectionProperties)
       : this(Open(() =>
       {
@@ -259,6 +264,9 @@ namespace ArcGIS.Core.Data
           return new FileGeodatabaseConnectionPath(new Uri(Interop.Geodatabase.Geodatabase_GetPath(handle)));
         if (Interop.Geodatabase.Geodatabase_IsMobileGeodatabase(handle))
           return new MobileGeodatabaseConnectionPath(new Uri(Interop.Geodatabase.Geodatabase_GetPath(handle)));
+        string path = Interop.Geodatabase.Geodatabase_GetPath(handle);
+        if (path != null && path.EndsWith(GeodatabaseUtil.SDE_EXTENSION, StringComparison.OrdinalIgnoreCase))
+          return new DatabaseConnectionFile(new Uri(path));
         ConnectionInfo info = Interop.Geodatabase.Geodatabase_GetConnectionProperties(handle);
         return new DatabaseConnectionProperties((EnterpriseDatabaseType)info.dbms)
         {
@@ -297,6 +305,7 @@ namespace ArcGIS.Core.Data
             { typeof(RelationshipClass), DatasetType.RelationshipClass },
             { typeof(AttributedRelationshipClass), DatasetType.AttributedRelationshipClass },
             { typeof(RasterDataset), DatasetType.RasterDataset },
+            { typeof(MosaicDataset), DatasetType.MosaicDataset },
             { typeof(UtilityNetwork.UtilityNetwork), DatasetType.UtilityNetwork },
             { typeof(Topology.Topology), DatasetType.Topology },
             { typeof(ParcelFabric), DatasetType.ParcelFabric },
@@ -404,6 +413,9 @@ namespace ArcGIS.Core.Data
             break;
           case DatasetType.RasterDataset:
             dataset = new RasterDataset(Interop.Geodatabase.Geodatabase_GetRasterDataset(handle, trimmedName), Geodatabase);
+            break;
+          case DatasetType.MosaicDataset:
+            dataset = new MosaicDataset(Interop.Geodatabase.Geodatabase_GetMosaicDataset(handle, trimmedName), Geodatabase);
             break;
           case DatasetType.UtilityNetwork:
             dataset = new UtilityNetwork.UtilityNetwork(Interop.Geodatabase.Geodatabase_GetUtilityNetwork(handle, trimmedName), Geodatabase);

@@ -531,4 +531,5 @@ internal interface IGeodatabaseIOP
   /// </summary>
   bool Geodatabase_AreDatastorePropertiesSupported(IntPtr workspaceHandle);
   object[] Geodatabase_GetDatastoreProperties(IntPtr workspaceHandle);
+  IntPtr Geodatabase_GetMosaicDataset(IntPtr workspaceHandle, string name);
 }
