@@ -469,7 +469,7 @@ namespace ArcGIS.Desktop.Core
 
     public static void ClearPinnedProjectTemplates()
     {
-      CoreModule.Current.ClearRecentProjectTemplates();
+      CoreModule.Current.ClearRecentProjectTemplates(false, true);
     }
 
     internal static IReadOnlyList<string> GetProjectOrTemplates(StringCollection pathStrings)
