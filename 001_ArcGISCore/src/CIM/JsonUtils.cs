@@ -426,11 +426,11 @@ namespace ArcGIS.Core.CIM
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.Envelope))
                 {
-                    obj = ArcGIS.Core.Internal.Geometry.EnvelopeBuilder.FromJson(json_str) as T;
+                    obj = ArcGIS.Core.Geometry.EnvelopeBuilder.FromJson(json_str) as T;
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.MapPoint))
                 {
-                    obj = ArcGIS.Core.Internal.Geometry.MapPointBuilder.FromJson(json_str) as T;
+                    obj = ArcGIS.Core.Geometry.MapPointBuilder.FromJson(json_str) as T;
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.Polygon))
                 {
@@ -442,15 +442,15 @@ namespace ArcGIS.Core.CIM
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.Multipoint))
                 {
-                    obj = ArcGIS.Core.Internal.Geometry.MultipointBuilder.FromJson(json_str) as T;
+                    obj = ArcGIS.Core.Geometry.MultipointBuilder.FromJson(json_str) as T;
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.GeometryBag))
                 {
-                    obj = ArcGIS.Core.Internal.Geometry.GeometryBagBuilder.FromJson(json_str) as T;
+                    obj = ArcGIS.Core.Geometry.GeometryBagBuilder.FromJson(json_str) as T;
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.Geometry))
                 {
-                    obj = ArcGIS.Core.Internal.Geometry.GeometryBuilder<ArcGIS.Core.Geometry.Geometry>.FromJsonInternal(json_str) as T;
+                    obj = ArcGIS.Core.Geometry.GeometryBuilder<ArcGIS.Core.Geometry.Geometry>.FromJsonInternal(json_str) as T;
                 }
                 else if (type == typeof(ArcGIS.Core.Geometry.Unit) || 
                     type == typeof(ArcGIS.Core.Geometry.LinearUnit) || 

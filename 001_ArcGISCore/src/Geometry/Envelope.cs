@@ -115,12 +115,12 @@ namespace ArcGIS.Core.Geometry
 
         internal override CoreObjectsBase ToCoreObjectsBase()
         {
-            return new ArcGIS.Core.Internal.Geometry.EnvelopeBuilder(this, true);
+            return new ArcGIS.Core.Geometry.EnvelopeBuilder(this, true);
         }
 
         internal override CoreObjectsBase ToCoreObjectsBase(bool validateThread)
         {
-            return new ArcGIS.Core.Internal.Geometry.EnvelopeBuilder(this, validateThread);
+            return new ArcGIS.Core.Geometry.EnvelopeBuilder(this, validateThread);
         }
 
         internal ArcGIS.Core.Internal.Geometry.Coordinate MinCoordinate

@@ -329,7 +329,7 @@ namespace ArcGIS.Core.Geometry
 		/// <returns>A new instance of an Envelope or null in case of a failure to convert.</returns>
 		public static Envelope FromEsriShape(byte[] esriShapeBuffer, SpatialReference spatialReference = null)
 		{
-			return ArcGIS.Core.Internal.Geometry.EnvelopeBuilder.FromEsriShape(esriShapeBuffer, spatialReference);
+			return ArcGIS.Core.Geometry.EnvelopeBuilder.FromEsriShape(esriShapeBuffer, spatialReference);
 		}
 
 		/// <summary>
@@ -349,7 +349,7 @@ namespace ArcGIS.Core.Geometry
 		/// <returns>A new instance of an Envelope or null in case of a failure to convert.</returns>
 		public static Envelope FromJson(string jsonString)
 		{
-			return ArcGIS.Core.Internal.Geometry.EnvelopeBuilder.FromJson(jsonString);
+			return ArcGIS.Core.Geometry.EnvelopeBuilder.FromJson(jsonString);
 		}
 
 		/// <summary>
@@ -380,7 +380,7 @@ namespace ArcGIS.Core.Geometry
 		/// <returns>A new instance of an Envelope or null in case of a failure to convert.</returns>
 		public static Envelope FromXml(string xmlString)
 		{
-			return ArcGIS.Core.Internal.Geometry.EnvelopeBuilder.FromXML(xmlString);
+			return ArcGIS.Core.Geometry.EnvelopeBuilder.FromXML(xmlString);
 		}
 		#endregion
 

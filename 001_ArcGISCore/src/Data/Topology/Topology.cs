@@ -111,7 +111,7 @@ namespace ArcGIS.Core.Data.Topology
 			{
 				// The builder wraps the native extent only long enough to produce the geometry and
 				// is disposed as soon as this block exits.
-				using (var envelopeBuilder = new ArcGIS.Core.Internal.Geometry.EnvelopeBuilder(ArcGIS.Core.Internal.Interop.Dataset.Dataset_GetExtent(Handle)))
+				using (var envelopeBuilder = new ArcGIS.Core.Geometry.EnvelopeBuilder(ArcGIS.Core.Internal.Interop.Dataset.Dataset_GetExtent(Handle)))
 				{
 					return envelopeBuilder.ToGeometry();
 				}
@@ -202,7 +202,7 @@ namespace ArcGIS.Core.Data.Topology
 				// Any synchronization type other than Asynchronous is sent as synchronous.
 				bool isAsynchronous = (description.ServiceSynchronizationType == ServiceSynchronizationType.Asynchronous);
 
-				using (var envelopeBuilder = new ArcGIS.Core.Internal.Geometry.EnvelopeBuilder(ArcGIS.Core.Internal.Interop.Topology.Topology_Validate(Handle, ptrPolygon, isAsynchronous)))
+				using (var envelopeBuilder = new ArcGIS.Core.Geometry.EnvelopeBuilder(ArcGIS.Core.Internal.Interop.Topology.Topology_Validate(Handle, ptrPolygon, isAsynchronous)))
 				{
 					return new ValidationResult(envelopeBuilder.ToGeometry());
 				}

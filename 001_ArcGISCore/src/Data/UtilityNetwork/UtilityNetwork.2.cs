@@ -196,7 +196,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
       {
         // The native extent is wrapped in a builder only to produce an immutable Envelope. The
         // builder is disposed right afterwards.
-        using(ArcGIS.Core.Internal.Geometry.EnvelopeBuilder builder = new ArcGIS.Core.Internal.Geometry.EnvelopeBuilder(ArcGIS.Core.Internal.Interop.Dataset.Dataset_GetExtent(this.Handle)))
+        using(ArcGIS.Core.Geometry.EnvelopeBuilder builder = new ArcGIS.Core.Geometry.EnvelopeBuilder(ArcGIS.Core.Internal.Interop.Dataset.Dataset_GetExtent(this.Handle)))
         {
           return builder.ToGeometry();
         }

@@ -166,7 +166,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 			{
 				// The builder wraps the native extent and is disposed once the immutable envelope
 				// has been produced from it.
-				using (var envelopeBuilder = new ArcGIS.Core.Internal.Geometry.EnvelopeBuilder(ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetExtent(Handle)))
+				using (var envelopeBuilder = new ArcGIS.Core.Geometry.EnvelopeBuilder(ArcGIS.Core.Internal.Interop.UtilityNetworkDefinition.UtilityNetworkDefinition_GetExtent(Handle)))
 				{
 					return envelopeBuilder.ToGeometry();
 				}
