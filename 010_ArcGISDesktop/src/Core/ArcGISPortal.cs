@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.SignOn;
+using static ArcGIS.Desktop.Internal.Core.SignOn;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Core.Threading.Tasks;

@@ -21,7 +21,7 @@ using QuaneniaSoftware.Windows.Controls.Navigation;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;
 using QuaneniaSoftware.Windows.Controls.Ribbon.UI;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Framework.FrameworkDockSite;
+using static ArcGIS.Desktop.Framework.FrameworkDockSite;
 using ArcGIS.Desktop.Framework.Wrappers;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Properties;

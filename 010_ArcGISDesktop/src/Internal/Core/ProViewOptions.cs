@@ -1,5 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core.IO;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Internal.Core

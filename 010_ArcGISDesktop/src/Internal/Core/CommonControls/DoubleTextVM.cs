@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Globalization;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Core.GeodesyUtilities;
+using static ArcGIS.Desktop.Internal.Core.GeodesyUtilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Core.CommonControls

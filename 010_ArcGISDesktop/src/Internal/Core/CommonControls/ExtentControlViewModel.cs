@@ -2,7 +2,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Core.GeodesyUtilities;
+using static ArcGIS.Desktop.Internal.Core.GeodesyUtilities;
 using ArcGIS.Desktop.Internal.DesktopService;
 using System;
 using System.ComponentModel;

@@ -1,5 +1,5 @@
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.CoreModule;
+using static ArcGIS.Desktop.Core.CoreModule;
 using ArcGIS.Desktop.Core.Internal.Portal;
 using ArcGIS.Desktop.Core.Portal;
 using ESRI.ArcGIS.ItemIndex;
