@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Editing
 {
   /// <summary>The editing entry points other parts of the application call.</summary>
-  public static class EditingModuleInternal
+  public static partial class EditingModuleInternal
   {
     private static readonly ActivationExtensions _activationExtensions = new ActivationExtensions();
 
