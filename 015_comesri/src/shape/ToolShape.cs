@@ -480,7 +480,7 @@ namespace com.esri.shape
             return g.GetVertex(vertexIdx);
         }
 
-        internal Vector3Df VertexPosition(int idx, Vector3Df v)
+        internal Vector3Df VertexPosition(int idx, Vector3Df v = null)
         {
             if (v == null)
             {
