@@ -63,5 +63,19 @@ namespace ArcGIS.Core.Data
         ProjectInstance = info.projectInstance
       };
     }
+
+    /// <summary>Describes a SQL query, or a table by name, as a query layer of this database would read it.</summary>
+    public QueryDescription GetQueryDescription(string queryStatement)
+    {
+      ValidateCall();
+      try
+      {
+        return new QueryDescription(Interop.Database.Database_GetQueryDescription(Handle, queryStatement));
+      }
+      catch (System.Runtime.InteropServices.COMException comException)
+      {
+        throw Exceptions.GeodatabaseExceptionUtil.TranslateException(comException);
+      }
+    }
   }
 }

@@ -6,5 +6,7 @@ namespace ArcGIS.Core.Data {
     Date = 1,
     Time,
     Timestamp,
+    /// <summary>The date without its time of day: the SQL date type under the name the plug-in callers use.</summary>
+    DateOnly = Date,
   }
 }

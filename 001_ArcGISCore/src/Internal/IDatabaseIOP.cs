@@ -75,5 +75,7 @@ namespace ArcGIS.Core.Internal
     bool Database_IsQueryLayerDatabase(IntPtr workspaceHandle);
 
     bool Database_IsSQLiteDatabase(IntPtr workspaceHandle);
+
+    string Database_GetTableName(IntPtr queryDescriptionHandle);
   }
 }

@@ -17,5 +17,6 @@ namespace ArcGIS.Core.Internal
 		/// </summary>
 		IntPtr PluginDatastore_Open(string pluginIdentifier, string datasourcePath);
 		string[] PluginDatastore_GetTableNames(IntPtr pluginWorkspaceHandle);
+		string PluginDatastore_GetPluginIdentifier(IntPtr pluginWorkspaceHandle);
 	}
 }

@@ -124,7 +124,7 @@ namespace ArcGIS.Core.Data.PluginDatastore
     }
 
     /// <summary>The values, in the order of the table's fields.</summary>
-    public List<object> Values { get; }
+    public List<object> Values { get; set; }
   }
 
   /// <summary>
@@ -132,6 +132,11 @@ namespace ArcGIS.Core.Data.PluginDatastore
   /// </summary>
   public sealed class PluginField
   {
+    /// <summary>Creates a field whose name, alias and type are set afterwards.</summary>
+    public PluginField()
+    {
+    }
+
     /// <summary>Creates a field.</summary>
     public PluginField(string name, string aliasName, FieldType fieldType)
     {

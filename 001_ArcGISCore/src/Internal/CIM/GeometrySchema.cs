@@ -84,9 +84,30 @@ namespace ArcGIS.Core.Internal.CIM
   {
   }
 
-  /// <summary>Turns geometry library objects into their CIM XML forms.</summary>
-  internal static class CIMGeomertyHelper
+  /// <summary>
+  /// An unknown coordinate system in CIM XML form: one with no definition, made in code or read
+  /// from an UnknownCoordinateSystem element.
+  /// </summary>
+  public sealed class UnknownCoordinateSystem : CoordinateSystem
   {
+  }
+
+  /// <summary>Turns geometry library objects into their CIM XML forms and back.</summary>
+  public static class CIMGeomertyHelper
+  {
+    /// <summary>
+    /// The spatial reference of a CIM coordinate system: the unknown one where it holds no
+    /// definition, else the one its XML describes.
+    /// </summary>
+    public static ArcGIS.Core.Geometry.SpatialReference ToCoreSpatialReference(CoordinateSystem coordinateSystem)
+    {
+      if (coordinateSystem == null)
+        return null;
+      if (string.IsNullOrEmpty(coordinateSystem.Xml))
+        return ArcGIS.Core.Geometry.SpatialReferenceBuilder.CreateSpatialReference((int)ArcGIS.Core.Geometry.SpatialReferenceIDs.UnknownCS);
+      return ArcGIS.Core.Geometry.SpatialReferenceBuilder.FromXml(coordinateSystem.Xml);
+    }
+
     /// <summary>The CIM form of a spatial reference: projected or geographic, from its XML.</summary>
     internal static CoordinateSystem ToCIMSpatialReference(ArcGIS.Core.Geometry.SpatialReference spatialReference)
     {

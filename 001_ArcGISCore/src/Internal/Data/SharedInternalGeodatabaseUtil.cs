@@ -23,6 +23,8 @@ namespace ArcGIS.Core.Internal.Data
         return new RealtimeDatastore(datastoreHandle);
       if (IsKnowledgeGraph(datastoreHandle))
         return new KnowledgeGraph(datastoreHandle);
+      if (geodatabase.Geodatabase_IsPluginDatastore(datastoreHandle))
+        return new ArcGIS.Core.Data.PluginDatastore.PluginDatastore(datastoreHandle);
       if (geodatabase.Geodatabase_IsShapefile(datastoreHandle))
         return new FileSystemDatastore(datastoreHandle, FileSystemDatastoreType.Shapefile);
       if (geodatabase.Geodatabase_IsFileSystemRasterWorkspace(datastoreHandle))
