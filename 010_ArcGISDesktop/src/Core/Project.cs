@@ -4358,14 +4358,14 @@ namespace ArcGIS.Desktop.Core
       {
       }
 
-      Version portalVer;
+      System.Version portalVer;
       try
       {
         portalVer = new System.Version(PortalManager.Current.PortalManagerService.GetPortalVersion(PortalManager.Current.ActivePortalItem.URL));
       }
       catch
       {
-        portalVer = new Version();
+        portalVer = new System.Version();
       }
       bool portalSupportsProProjects = Util.PortalSupportsPortalProjects(portalVer);
 
