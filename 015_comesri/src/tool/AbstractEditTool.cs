@@ -26,6 +26,6 @@ namespace com.esri.tool
 		/// Reads the snapper's current object on each access, so overrides can substitute their own
 		/// target.
 		/// </summary>
-		internal virtual IC3DIntersectableObject SnapObject => est.Snapper.SnapObject;
+		internal virtual IC3DIntersectableObject SnapObject => AbstractSnapper.SnapObject(est.Snapper.SnapResults);
 	}
 }

@@ -12,7 +12,7 @@ namespace com.esri.tool
     /// </summary>
     internal abstract class AbstractMoveTool : AbstractTool, IForceDistance
 	{
-		public abstract float Distance { get; set; }
+		public abstract float ForceDistance { get; set; }
 
         /// <summary>
         /// When relative is true, the coordinates offset the current position instead of replacing

@@ -53,6 +53,33 @@ internal sealed class MultipatchToolInterop : IDisposable
     _pushPullThread.Start();
   }
 
+  /// <summary>
+  /// Starts the native side of the view and, on the push/pull thread, the editor with a camera
+  /// view that reads the map view through the tool support.
+  /// </summary>
+  internal Task StartAsync(InitialState state)
+  {
+    _toolSupport.Startup(state);
+    return AddActionAsync(() => _editor3D = new Editor3DState(_toolSupport, new Viewport(_toolSupport)));
+  }
+
+  /// <summary>
+  /// The map view's camera as the editor sees it: queries and cursor changes go through the tool
+  /// support, work for the tool runs on the push/pull thread.
+  /// </summary>
+  private sealed class Viewport : ViewportSupportCamera
+  {
+    private readonly ToolSupport _support;
+
+    internal Viewport(ToolSupport support) => _support = support;
+
+    public override void RunOnToolThread(Action value) => _support.RunOnToolThreadSync(value);
+
+    public override void SetCursor(int v) => _support.SetCursor(v);
+
+    public override void GetCamera(int[] vp, float[] cam, double[] viewRect) => _support.GetCamera(vp, cam, viewRect);
+  }
+
   private void Run()
   {
     foreach (var action in _actions.GetConsumingEnumerable())
