@@ -30,6 +30,45 @@ namespace ArcGIS.Core.Data
     {
       return new FeatureDatasetDefinition(GetDefinitionHandle(), GetDatastoreInternal());
     }
+
+    /// <summary>
+    /// Opens a dataset of this feature dataset by name: a feature class (annotation and dimension
+    /// classes included), a relationship class, a utility network, a topology or a parcel fabric.
+    /// </summary>
+    public T OpenDataset<T>(string name) where T : Dataset
+    {
+      ValidateCall();
+      string trimmedName = name?.Trim() ?? string.Empty;
+      if (trimmedName.Length == 0)
+        throw new ArgumentException("The name of the dataset is empty.", nameof(name));
+
+      Datastore datastore = GetDatastoreInternal();
+      Dataset dataset;
+      try
+      {
+        if (typeof(FeatureClass).IsAssignableFrom(typeof(T)))
+          dataset = GeodatabaseUtil.CreateTableWrapper(Interop.FeatureDataset.FeatureDataset_GetFeatureClass(Handle, trimmedName, out Guid _), true, datastore);
+        else if (typeof(T) == typeof(RelationshipClass))
+          dataset = new RelationshipClass(Interop.FeatureDataset.FeatureDataset_GetRelationshipClass(Handle, trimmedName), datastore);
+        else if (typeof(T) == typeof(UtilityNetwork.UtilityNetwork))
+          dataset = new UtilityNetwork.UtilityNetwork(Interop.FeatureDataset.FeatureDataset_GetUtilityNetwork(Handle, trimmedName), datastore);
+        else if (typeof(T) == typeof(Topology.Topology))
+          dataset = new Topology.Topology(Interop.FeatureDataset.FeatureDataset_GetTopology(Handle, trimmedName), datastore);
+        else if (typeof(T) == typeof(Parcels.ParcelFabric))
+          dataset = new Parcels.ParcelFabric(Interop.FeatureDataset.FeatureDataset_GetParcelFabric(Handle, trimmedName), datastore);
+        else
+          throw new InvalidOperationException($"Opening a {typeof(T).Name} from a feature dataset is not supported.");
+      }
+      catch (COMException comException)
+      {
+        throw GeodatabaseExceptionUtil.TranslateException(comException);
+      }
+
+      if (dataset is T result)
+        return result;
+      dataset?.Dispose();
+      throw new InvalidOperationException($"The dataset {trimmedName} is not a {typeof(T).Name}.");
+    }
   }
 
   /// <summary>

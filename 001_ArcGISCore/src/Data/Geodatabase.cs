@@ -145,6 +145,25 @@ namespace ArcGIS.Core.Data
       return Core.OpenDataset<T>(name);
     }
 
+    /// <summary>
+    /// Runs the query of the query definition on this geodatabase and returns a cursor on its rows;
+    /// a recycling cursor reuses one row object for every row.
+    /// </summary>
+    public RowCursor Evaluate(QueryDef queryDef, bool useRecyclingCursor = true)
+    {
+      ValidateCall();
+      GeodatabaseUtil.ThrowIfArgumentIsNull(queryDef, nameof(queryDef));
+      try
+      {
+        return new RowCursor(Interop.Geodatabase.Geodatabase_CreateAndEvaluateQueryDef(Handle, queryDef.PrefixClause, queryDef.SubFields,
+          queryDef.Tables, queryDef.WhereClause, queryDef.PostfixClause, useRecyclingCursor));
+      }
+      catch (COMException comException)
+      {
+        throw GeodatabaseExceptionUtil.TranslateException(comException);
+      }
+    }
+
     /// <summary>The definition of the dataset of the given type and name.</summary>
     public T GetDefinition<T>(string name) where T : Definition
     {

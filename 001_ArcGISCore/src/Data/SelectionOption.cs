@@ -6,5 +6,7 @@ namespace ArcGIS.Core.Data {
     Normal = 1,
     OnlyOne,
     Empty,
+    /// <summary>Every matching row, by its object ID: the normal selection under the name some callers use.</summary>
+    OnlyIDs = Normal,
   }
 }

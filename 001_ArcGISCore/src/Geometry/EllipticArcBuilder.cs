@@ -151,6 +151,14 @@ namespace ArcGIS.Core.Geometry
         }
 
         /// <summary>
+        /// Defines the circle by the center point and the radius, with the orientation given as an <see cref="ArcOrientation"/>.
+        /// </summary>
+        public EllipticArcBuilder(Coordinate2D centerPt, double radius, ArcOrientation orientation, SpatialReference spatialReference = null)
+            : this(centerPt, radius, (esriArcOrientation)orientation, spatialReference, true, true)
+        {
+        }
+
+        /// <summary>
         /// Defines an elliptic arc by the ellipse's rotation angle, semi-major axis and ratio of minor axis. 
         /// The ellipse is oriented with its major axis at the specified angle. 
         /// </summary>

@@ -123,5 +123,28 @@ namespace ArcGIS.Core.Data.Mapping
       ValidateCall();
       return Interop.AnnotationFeature.AnnotationFeature_GetAnnotationClassID(Handle);
     }
+
+    /// <summary>Sets the id of the annotation class of the feature.</summary>
+    public void SetAnnotationClassID(int annotationClassID)
+    {
+      ValidateCall();
+      Interop.AnnotationFeature.AnnotationFeature_SetAnnotationClassID(Handle, annotationClassID);
+    }
+
+    /// <summary>Sets the status of the annotation: placed or unplaced.</summary>
+    public void SetStatus(AnnotationStatus status)
+    {
+      ValidateCall();
+      Interop.AnnotationFeature.AnnotationFeature_SetStatus(Handle, status);
+    }
+
+    /// <summary>Sets the text graphic that the annotation draws (its text, symbol and shape).</summary>
+    public void SetGraphic(CIMTextGraphic graphic)
+    {
+      ValidateCall();
+      if (graphic == null)
+        throw new ArgumentNullException(nameof(graphic));
+      Interop.AnnotationFeature.AnnotationFeature_SetGraphic(Handle, graphic.ToXml());
+    }
   }
 }
