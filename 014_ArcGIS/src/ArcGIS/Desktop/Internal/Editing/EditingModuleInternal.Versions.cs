@@ -54,6 +54,14 @@ namespace ArcGIS.Desktop.Internal.Editing
         version.Refresh();
     }
 
+    /// <summary>Refreshes, on the worker thread, the datasets the map member's geodatabase version has cached.</summary>
+    public static Task RefreshVersion(MapMember mapMember) =>
+      OnCurrentVersion(mapMember, version =>
+      {
+        version.Refresh();
+        return true;
+      });
+
     private static Task<T> OnCurrentVersion<T>(MapMember mapMember, Func<Version, T> operation)
     {
       if (mapMember == null)
@@ -67,7 +75,8 @@ namespace ArcGIS.Desktop.Internal.Editing
       });
     }
 
-    // The geodatabase that holds the data of a feature layer, a standalone table or a topology layer.
+    // The geodatabase that holds the data of a feature layer, a standalone table, a topology layer
+    // or a utility network layer.
     private static Geodatabase GetGeodatabase(MapMember mapMember)
     {
       Datastore datastore;
@@ -80,6 +89,9 @@ namespace ArcGIS.Desktop.Internal.Editing
       else if (mapMember is TopologyLayer topologyLayer)
         using (var topology = topologyLayer.GetTopology())
           datastore = topology.GetDatastore();
+      else if (mapMember is UtilityNetworkLayer utilityNetworkLayer)
+        using (var utilityNetwork = utilityNetworkLayer.GetUtilityNetwork())
+          datastore = utilityNetwork.GetDatastore();
       else
         throw new InvalidOperationException($"The map member {mapMember.Name} has no geodatabase data.");
       if (datastore is Geodatabase geodatabase)
