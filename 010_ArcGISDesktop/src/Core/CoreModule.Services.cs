@@ -73,6 +73,17 @@ namespace ArcGIS.Desktop.Core
 
     LivingAtlasManager IInternalCoreModule.GetLivingAtlasManager() => _livingAtlasManager;
 
+    private CIMPayloadUtil _cimPayloadUtil;
+
+    CIMPayloadUtil IInternalCoreModule.CIMPayloadUtil => _cimPayloadUtil ?? (_cimPayloadUtil = new CIMPayloadUtil());
+
+    /// <summary>The context menu the configuration declares under the id.</summary>
+    System.Windows.Controls.ContextMenu IInternalCoreModule.GetContextMenu(string menuID) =>
+      ArcGIS.Desktop.Framework.FrameworkApplication.CreateContextMenu(menuID);
+
+    /// <summary>The core module opens projects, not templates.</summary>
+    bool IBackStageProjectController.IsTemplate() => false;
+
     /// <summary>The engine's id of the open project, -1 while none is open.</summary>
     internal int GetCurrentProjectID() => _project?.ID ?? -1;
 
