@@ -11,26 +11,37 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 		public ImportParameters()
 		{
 			// Defaults bring layouts and maps along and open a pane afterwards; imported items
-			// stay permanent unless a caller sets MakeItemsTransient.
-			ImportLayoutMaps = true;
-			OpenPaneAfterImport = true;
-			MakeItemsTransient = false;
+			// stay permanent unless a caller sets makeItemsTransient.
+			importLayoutMaps = true;
+			openPaneAfterImport = true;
+			makeItemsTransient = false;
 		}
+
+		/// <summary>
+		/// The default parameters (layouts and maps imported, a pane opened, items permanent, no
+		/// progress dialog).
+		/// </summary>
+		public static ImportParameters Default() => new ImportParameters();
 
 		/// <summary>
 		/// Import layouts and map into the project.
 		/// </summary>
-		public bool ImportLayoutMaps;
+		public bool importLayoutMaps;
 
 
 		/// <summary>
 		/// Open the pane after the import completes.
 		/// </summary>
-		public bool OpenPaneAfterImport;
+		public bool openPaneAfterImport;
 
 		/// <summary>
 		/// Make imported items transient.
 		/// </summary>
-		public bool MakeItemsTransient;
+		public bool makeItemsTransient;
+
+		/// <summary>
+		/// Show a progress dialog while the items are added.
+		/// </summary>
+		public bool displayProgressDialog;
 	}
 }
