@@ -763,7 +763,7 @@ namespace ArcGIS.Desktop.Core
             }, progressor);
         }
 
-        internal static Task<bool> CreateTBXAsync(string parentFolder, string tbxName, Progressor progressor)
+        internal static Task<bool> CreateTBXAsync(string parentFolder, string tbxName, Progressor progressor = null)
         {
             return QueuedTask.Run(() =>
             {

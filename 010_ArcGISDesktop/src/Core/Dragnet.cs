@@ -299,7 +299,7 @@ namespace ArcGIS.Desktop.Core
         /// Starts an asynchronous folder query. Results arrive through OnItemReported, and this
         /// method returns before they do. An empty path starts nothing.
         /// </summary>
-        internal void GetFiles(string path, ScanType scanType)
+        internal void GetFiles(string path, ScanType scanType = ScanType.normal)
         {
             if (string.IsNullOrEmpty(path))
                 return;

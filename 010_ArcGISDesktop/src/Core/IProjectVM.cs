@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Core
     /// <summary>
     /// Another way to change CurrentRoot besides the setter; it returns a Task to await.
     /// </summary>
-    System.Threading.Tasks.Task SetCurrentRootAsync(ItemBaseVM root, bool skipReset);
+    System.Threading.Tasks.Task SetCurrentRootAsync(ItemBaseVM root, bool skipReset = false);
     void OnItemsRemoved(GraphItem[] children);
     bool IsBlacklisted(GraphItem graphItem);
 

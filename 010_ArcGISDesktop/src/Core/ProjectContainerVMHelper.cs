@@ -621,7 +621,7 @@ namespace ArcGIS.Desktop.Core
 		/// Non-project nodes drop children whose guid is in Excludes. Online nodes with a place
 		/// include keep only matching type IDs. Only the first match for each ID is used.
 		/// </summary>
-		internal static IEnumerable<GraphItem> ProcessIncludesExcludes(IEnumerable<GraphItem> children, BrowseProjectFilter filter, bool isProject, bool isOnline = false)
+		internal static IEnumerable<GraphItem> ProcessIncludesExcludes(IEnumerable<GraphItem> children, BrowseProjectFilter filter, bool isProject = false, bool isOnline = false)
 		{
 			if (filter == null || children.Count() == 0)
 				return children;

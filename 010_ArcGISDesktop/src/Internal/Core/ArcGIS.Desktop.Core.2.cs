@@ -557,7 +557,7 @@ namespace ArcGIS.Desktop.Internal.Core
 			});
 		}
 
-		public static ItemInfoValue? GetItemInfoValue(string path, string typeID)
+		public static ItemInfoValue? GetItemInfoValue(string path, string typeID = "")
 		{
 			return InternalGetItemInfoValue(path, typeID, bValidate: false, bSharing: false);
 		}

@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.Core
 		/// <summary>
 		/// bShowUI controls whether the check may show UI.
 		/// </summary>
-		bool CanConnectAsGeodatabase(string connectionPath, bool bShowUI);
+		bool CanConnectAsGeodatabase(string connectionPath, bool bShowUI = false);
 
 		Task<bool> InternalOpenPitemx(string pitemxUri);
 		Task<bool> InternalOpenFileItem(string fileItemUri);
