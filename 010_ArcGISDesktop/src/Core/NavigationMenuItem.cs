@@ -2,7 +2,6 @@ using System;
 using System.Windows.Media;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog;
 using System.ComponentModel;
 using ArcGIS.Desktop.Framework;
 

@@ -1,5 +1,4 @@
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Core
 {
