@@ -124,9 +124,11 @@ namespace com.esri.shape
             int[] joinedIndices = indices.ToArray();
             if (joinCorners)
                 joinedPositions = JoinCorners(joinedPositions, joinedIndices);
+            // Shapes without materials give a shape without them.
+            bool anyMaterial = materials.Exists(m => m != null);
             data = new C3DGeometryData(joinedPositions, textured ? texcoords.ToArray() : null, joinedIndices,
                 textured ? texIndices.ToArray() : null, counts.ToArray(), anyHoles ? holes.CreateArray() : null,
-                materialStarts.ToArray(), materials.ToArray(), false);
+                anyMaterial ? materialStarts.ToArray() : null, anyMaterial ? materials.ToArray() : null, false);
             return offsets;
         }
 

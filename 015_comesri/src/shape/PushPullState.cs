@@ -151,19 +151,6 @@ namespace com.esri.shape
 
         internal override SortedIntMap<Plane3D> InitialNewFacePlane => newFacePlanes;
 
-        private int[] Ring => RingOf(objectIdx);
-
-        private int[] RingOf(int face)
-        {
-            int first = 0;
-            int[] counts = start.Faces[0];
-            for (int f = 0; f < face; f++)
-                first += counts[f];
-            return ArrayUtilities.CopyOfRange(start.Indices[0], first, first + counts[face]);
-        }
-
-        private Vector3Df Pos(int vertex) => new Vector3Df(start.VertexAttr[0], 3 * vertex);
-
         /// <summary>
         /// Decides between sliding and extruding for this displacement and describes the side
         /// faces an extrusion adds.
@@ -176,67 +163,15 @@ namespace com.esri.shape
             extrudes = keepsBase = false;
             if (objectType != ObjectType.FACE || d.Length == 0)
                 return;
-            Vector3Df dir = d.Normalized;
-            int[] ring = Ring;
-            bool free = true, allSlide = !shouldForceFaces;
-            for (int i = 0; i < ring.Length; i++)
-            {
-                int g = conn.Neighbour(objectIdx, ring[i], ring[(i + 1) % ring.Length]);
-                free &= g < 0;
-                allSlide &= g >= 0 && Math.Abs(shape.GetFace(g).Normal.Dot(dir)) < thresholdSin;
-            }
-            extrudes = !allSlide;
+            extrudes = Extrudes(start, conn, objectIdx, d, thresholdSin, shouldForceFaces, out bool free);
             keepsBase = extrudes && free && reverseInitialFaces;
-            if (!extrudes)
-                return;
-            int faceCount = start.Faces[0].Length + (keepsBase ? 1 : 0);
-            for (int i = 0; i < ring.Length; i++)
-            {
-                Vector3Df a = Pos(ring[i]), b = Pos(ring[(i + 1) % ring.Length]);
-                newZeroFaces.Add(new NewFaceDesc(a, b, dir));
-                Vector3Df n = b.Sub(a).Cross(dir).Normalize();
-                newFacePlanes[faceCount + i] = new Plane3D(SidesReversed ? n.Negated : n, a);
-            }
+            if (extrudes)
+                DescribeSides(start, objectIdx, d, keepsBase, newZeroFaces, newFacePlanes);
         }
-
-        /// <summary>
-        /// Pushing a free face against its normal grows the solid on its back, so its sides turn
-        /// the other way.
-        /// </summary>
-        private bool SidesReversed => keepsBase && displacement.Dot(shape.GetFace(objectIdx).Normal) < 0;
 
         internal override AbstractShapeOperationState DoInternal()
         {
-            float[] positions = (float[])start.VertexAttr[0].Clone();
-            switch (objectType)
-            {
-                case ObjectType.VERTEX:
-                    Move(positions, objectIdx);
-                    break;
-                case ObjectType.EDGE:
-                    int[] corners = start.Indices[0];
-                    int face = FaceOfCorner(objectIdx);
-                    int next = objectIdx + 1 < FirstCorner(face) + start.Faces[0][face] ? objectIdx + 1 : FirstCorner(face);
-                    Move(positions, corners[objectIdx]);
-                    Move(positions, corners[next]);
-                    break;
-                default:
-                    if (extrudes)
-                    {
-                        shape.Set(ExtrudedData(positions), false);
-                        return this;
-                    }
-                    // Sliding: the face (and its holes) moves and drags its neighbours' corners.
-                    var moved = new HashSet<int>(Ring);
-                    foreach (C3DBufferGeometry.Face hole in shape.GetFace(objectIdx).Holes)
-                        moved.UnionWith(RingOf(hole.Index));
-                    foreach (int v in moved)
-                        Move(positions, v);
-                    break;
-            }
-            shape.Set(new C3DGeometryData(positions, start.HasTextures ? start.VertexAttr[1] : null, start.Indices[0],
-                start.HasTextures ? start.Indices[1] : null, start.Faces[0], start.HasHoles ? start.Faces[2] : null,
-                start.Faces[1], start.Materials, true), false);
+            shape.Set(Pushed(start, objectType, objectIdx, displacement, extrudes, keepsBase, out remappedIndex), false);
             return this;
         }
 
@@ -247,23 +182,111 @@ namespace com.esri.shape
             return this;
         }
 
-        private void Move(float[] positions, int vertex)
+        private static int[] Ring(C3DGeometryData data, int face)
         {
-            for (int k = 0; k < 3; k++)
-                positions[3 * vertex + k] += displacement.c[k];
+            int first = FirstCorner(data, face);
+            return ArrayUtilities.CopyOfRange(data.Indices[0], first, first + data.Faces[0][face]);
         }
 
-        private int FirstCorner(int face)
+        private static Vector3Df Pos(C3DGeometryData data, int vertex) => new Vector3Df(data.VertexAttr[0], 3 * vertex);
+
+        private static int FirstCorner(C3DGeometryData data, int face)
         {
             int first = 0;
             for (int f = 0; f < face; f++)
-                first += start.Faces[0][f];
+                first += data.Faces[0][f];
             return first;
         }
 
-        private int FaceOfCorner(int corner)
+        /// <summary>
+        /// Whether pushing the face by d extrudes it: faces are forced, or a neighbour leans away
+        /// from d by more than the threshold (its normal's dot with the direction reaches
+        /// thresholdSin), or an edge has no neighbour; free tells that no edge has one.
+        /// </summary>
+        internal static bool Extrudes(C3DGeometryData data, Connectivity conn, int face, Vector3Df d, float thresholdSin,
+            bool forceFaces, out bool free)
         {
-            int[] counts = start.Faces[0];
+            Vector3Df dir = d.Normalized;
+            int[] ring = Ring(data, face);
+            bool allSlide = !forceFaces;
+            free = true;
+            for (int i = 0; i < ring.Length; i++)
+            {
+                int g = conn.Neighbour(face, ring[i], ring[(i + 1) % ring.Length]);
+                free &= g < 0;
+                allSlide &= g >= 0 && Math.Abs(C3DGeometryContainerUtils.CalcNormal(data, g).Dot(dir)) < thresholdSin;
+            }
+            return !allSlide;
+        }
+
+        /// <summary>
+        /// Pushing a free face against its normal grows the solid on its back, so its sides turn
+        /// the other way.
+        /// </summary>
+        private static bool SidesReversed(C3DGeometryData data, int face, Vector3Df d, bool keepsBase) =>
+            keepsBase && d.Dot(C3DGeometryContainerUtils.CalcNormal(data, face)) < 0;
+
+        /// <summary>
+        /// The side faces of extruding the face by d, as they start (on its edges), and their
+        /// planes by the face index they get.
+        /// </summary>
+        internal static void DescribeSides(C3DGeometryData data, int face, Vector3Df d, bool keepsBase,
+            List<NewFaceDesc> sides, SortedIntMap<Plane3D> planes)
+        {
+            Vector3Df dir = d.Normalized;
+            int[] ring = Ring(data, face);
+            int firstSide = data.Faces[0].Length + (keepsBase ? 1 : 0);
+            bool reversed = SidesReversed(data, face, d, keepsBase);
+            for (int i = 0; i < ring.Length; i++)
+            {
+                Vector3Df a = Pos(data, ring[i]), b = Pos(data, ring[(i + 1) % ring.Length]);
+                sides.Add(new NewFaceDesc(a, b, dir));
+                Vector3Df n = b.Sub(a).Cross(dir).Normalize();
+                planes[firstSide + i] = new Plane3D(reversed ? n.Negated : n, a);
+            }
+        }
+
+        /// <summary>
+        /// The geometry after pushing the object by d: a vertex or the two of an edge moved; a face
+        /// sliding (its holes too) with the corners it shares, or extruded.
+        /// </summary>
+        internal static C3DGeometryData Pushed(C3DGeometryData start, ObjectType type, int objectIdx, Vector3Df d,
+            bool extrudes, bool keepsBase, out int remapped)
+        {
+            remapped = objectIdx;
+            float[] positions = (float[])start.VertexAttr[0].Clone();
+            var moved = new HashSet<int>();
+            switch (type)
+            {
+                case ObjectType.VERTEX:
+                    moved.Add(objectIdx);
+                    break;
+                case ObjectType.EDGE:
+                    int face = FaceOfCorner(start, objectIdx);
+                    int first = FirstCorner(start, face);
+                    moved.Add(start.Indices[0][objectIdx]);
+                    moved.Add(start.Indices[0][objectIdx + 1 < first + start.Faces[0][face] ? objectIdx + 1 : first]);
+                    break;
+                default:
+                    if (extrudes)
+                        return ExtrudedData(start, objectIdx, d, keepsBase, positions, out remapped);
+                    moved.UnionWith(Ring(start, objectIdx));
+                    if (start.HasHoles)
+                        foreach (int hole in new C3DGeometryContainerUtils.HoleHelper(start.Faces[2]).GetHoles(objectIdx))
+                            moved.UnionWith(Ring(start, hole));
+                    break;
+            }
+            foreach (int v in moved)
+                for (int k = 0; k < 3; k++)
+                    positions[3 * v + k] += d.c[k];
+            return new C3DGeometryData(positions, start.HasTextures ? start.VertexAttr[1] : null, start.Indices[0],
+                start.HasTextures ? start.Indices[1] : null, start.Faces[0], start.HasHoles ? start.Faces[2] : null,
+                start.Faces[1], start.Materials, true);
+        }
+
+        private static int FaceOfCorner(C3DGeometryData data, int corner)
+        {
+            int[] counts = data.Faces[0];
             int f = 0;
             for (int first = 0; f < counts.Length && first + counts[f] <= corner; f++)
                 first += counts[f];
@@ -274,17 +297,15 @@ namespace com.esri.shape
         /// The face on new vertices at the displacement, a side quad on each of its edges, and,
         /// for a kept base, the start face turned over; the added faces take the face's material.
         /// </summary>
-        private C3DGeometryData ExtrudedData(float[] positions)
+        private static C3DGeometryData ExtrudedData(C3DGeometryData start, int objectIdx, Vector3Df displacement,
+            bool keepsBase, float[] positions, out int remappedIndex)
         {
-            int[] ring = Ring;
+            int[] ring = Ring(start, objectIdx);
             int n = ring.Length, vertexCount = positions.Length / 3;
             var newPositions = new FloatList();
             newPositions.AddRange(positions);
             foreach (int v in ring)
-            {
-                Vector3Df p = Pos(v).Add(displacement);
-                newPositions.AddRange(p.c);
-            }
+                newPositions.AddRange(Pos(start, v).Add(displacement).c);
             int[] moved = new int[n];
             for (int i = 0; i < n; i++)
                 moved[i] = vertexCount + i;
@@ -292,35 +313,30 @@ namespace com.esri.shape
             var corners = new IntList();
             var counts = new IntList();
             int[] startCorners = start.Indices[0], startCounts = start.Faces[0];
-            bool reverseMoved = SidesReversed;
+            bool sidesReversed = SidesReversed(start, objectIdx, displacement, keepsBase);
             for (int f = 0, c = 0; f < startCounts.Length; c += startCounts[f], f++)
             {
                 counts.Add(startCounts[f]);
                 if (f == objectIdx && !keepsBase)
                     AddRing(corners, moved, false);
                 else if (f == objectIdx)
-                    AddRing(corners, ring, !reverseMoved);
+                    AddRing(corners, ring, !sidesReversed);
                 else
                     for (int k = 0; k < startCounts[f]; k++)
                         corners.Add(startCorners[c + k]);
             }
-            int added = startCounts.Length;
+            remappedIndex = objectIdx;
             if (keepsBase)
             {
                 counts.Add(n);
-                AddRing(corners, moved, reverseMoved);
-                remappedIndex = added++;
-            }
-            else
-            {
-                remappedIndex = objectIdx;
+                AddRing(corners, moved, sidesReversed);
+                remappedIndex = startCounts.Length;
             }
             for (int i = 0; i < n; i++)
             {
                 int j = (i + 1) % n;
-                int[] quad = { ring[i], ring[j], moved[j], moved[i] };
                 counts.Add(4);
-                AddRing(corners, quad, SidesReversed);
+                AddRing(corners, new[] { ring[i], ring[j], moved[j], moved[i] }, sidesReversed);
             }
 
             int[] mat2face = start.Faces[1];
