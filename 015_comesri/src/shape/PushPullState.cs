@@ -213,6 +213,9 @@ namespace com.esri.shape
             for (int i = 0; i < ring.Length; i++)
             {
                 int g = conn.Neighbour(face, ring[i], ring[(i + 1) % ring.Length]);
+                // Connectivity taken at an earlier state may name faces the shape no longer has.
+                if (g >= data.Faces[0].Length)
+                    g = -1;
                 free &= g < 0;
                 allSlide &= g >= 0 && Math.Abs(C3DGeometryContainerUtils.CalcNormal(data, g).Dot(dir)) < thresholdSin;
             }
