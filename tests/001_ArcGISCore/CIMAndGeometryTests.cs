@@ -14,7 +14,7 @@ namespace Tests.ArcGISCore
     {
       var color = new CIMRGBColor { R = 10, G = 20, B = 30, Alpha = 50 };
 
-      var fromXml = (CIMRGBColor)XmlUtil.DeserializeCIMObject(color.ToXml());
+      var fromXml = (CIMRGBColor)ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(color.ToXml());
       var fromJson = CIMRGBColor.FromJson(color.ToJson());
 
       foreach (var copy in new[] { fromXml, fromJson })

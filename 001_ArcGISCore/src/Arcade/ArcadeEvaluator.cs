@@ -41,7 +41,7 @@ namespace ArcGIS.Core.Arcade
 			if (expressionInfo == null)
 				throw new ArgumentNullException(@"expressionInfo");
 			ValidateThread();
-			string expressionAsCIM = ArcGIS.Core.CIM.XmlUtil.SerializeCartoXObject(expressionInfo);
+			string expressionAsCIM = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(expressionInfo);
 			IntPtr handle = Internal.Interop.Arcade.CreateScriptEngineHandle();
 			// The handle is attached before Init so GetError can read the engine's parse error
 			// through ValidateCall on this instance.
@@ -82,7 +82,7 @@ namespace ArcGIS.Core.Arcade
 			if (expressionInfo == null)
 				throw new ArgumentNullException(@"expressionInfo");
 			ValidateThread();
-			string expressionAsCIM = ArcGIS.Core.CIM.XmlUtil.SerializeCartoXObject(expressionInfo);
+			string expressionAsCIM = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(expressionInfo);
 			IntPtr handle = Internal.Interop.Arcade.CreateScriptEngineHandle();
 			return Internal.Interop.Arcade.GetRequiredVersion(handle, expressionAsCIM, profile);
 		}

@@ -201,13 +201,13 @@ namespace ArcGIS.Core.CIM
         // null. Matching is case-sensitive and exact at position 0, so leading whitespace or an
         // XML declaration matches no branch.
         if (symbolXml.Substring(0, ptStr.Length) == ptStr)
-          cimSybmol = ArcGIS.Core.CIM.XmlUtil.DeserializeXML<CIMPointSymbol>(symbolXml, false);
+          cimSybmol = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<CIMPointSymbol>(symbolXml, false);
         else if (symbolXml.Substring(0, lnStr.Length) == lnStr)
-          cimSybmol = ArcGIS.Core.CIM.XmlUtil.DeserializeXML<CIMLineSymbol>(symbolXml, false);
+          cimSybmol = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<CIMLineSymbol>(symbolXml, false);
         else if (symbolXml.Substring(0, pgStr.Length) == pgStr)
-          cimSybmol = ArcGIS.Core.CIM.XmlUtil.DeserializeXML<CIMPolygonSymbol>(symbolXml, false);
+          cimSybmol = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<CIMPolygonSymbol>(symbolXml, false);
         else if (symbolXml.Substring(0, tsStr.Length) == tsStr)
-          cimSybmol = ArcGIS.Core.CIM.XmlUtil.DeserializeXML<CIMTextSymbol>(symbolXml, false);
+          cimSybmol = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<CIMTextSymbol>(symbolXml, false);
 
       }
       catch (Exception ex)

@@ -4,14 +4,16 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace ArcGIS.Core.CIM
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Core.Internal.CIM
 {
 	/// <summary>
 	/// Whole-document XML conversions of CIM objects and of the XML-serializer classes of the schema
 	/// (the "CartoX" objects): CIM objects go through their own ReadXml and WriteXml, other classes
 	/// through XmlSerializer in the schema namespace.
 	/// </summary>
-	internal static class XmlUtil
+	public static class XmlUtil
 	{
 		private static readonly XmlWriterSettings _writerSettings = new XmlWriterSettings { OmitXmlDeclaration = true, Indent = false };
 

@@ -84,7 +84,7 @@ namespace ArcGIS.Core.CIM
 		/// <summary>The XML document of a CIM object; FromXml reads it back.</summary>
 		static public string ToXml<T>(this T value) where T : IXmlSerializable
 		{
-			return XmlUtil.ToXml(value);
+			return ArcGIS.Core.Internal.CIM.XmlUtil.ToXml(value);
 		}
 
 		static public void WriteCIMElement(this XmlWriter writer, string name, IXmlSerializable value, bool isRoot = false)

@@ -370,22 +370,22 @@ namespace ArcGIS.Core.Geometry
       switch (gt)
       {
         case MitaDorType.esriEnvelope:
-          geomCIM = CIM.XmlUtil.DeserializeXML<EnvelopeN>(xml, false);
+          geomCIM = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<EnvelopeN>(xml, false);
           break;
         case MitaDorType.esriPoint:
-          geomCIM = CIM.XmlUtil.DeserializeXML<PointN>(xml, false);
+          geomCIM = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<PointN>(xml, false);
           break;
         case MitaDorType.esriPolyline:
-          geomCIM = CIM.XmlUtil.DeserializeXML<PolylineN>(xml, false);
+          geomCIM = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<PolylineN>(xml, false);
           break;
         case MitaDorType.esriPolygon:
-          geomCIM = CIM.XmlUtil.DeserializeXML<PolygonN>(xml, false);
+          geomCIM = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<PolygonN>(xml, false);
           break;
         case MitaDorType.esriMultipoint:
-          geomCIM = CIM.XmlUtil.DeserializeXML<MultipointN>(xml, false);
+          geomCIM = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<MultipointN>(xml, false);
           break;
         case MitaDorType.esriMultipatch:
-          geomCIM = CIM.XmlUtil.DeserializeXML<MultiPatchN>(xml, false);
+          geomCIM = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<MultiPatchN>(xml, false);
           break;
         // A null geometry type gives a null CIM result instead of an exception.
         case MitaDorType.esriNull:

@@ -76,15 +76,15 @@ namespace ArcGIS.Core.Data.Mapping
 
     /// <summary>The symbols the annotation can use.</summary>
     public IReadOnlyList<CIMSymbolIdentifier> GetSymbolCollection()
-      => XmlUtil.DeserializeXML<CIMSymbolIdentifier[]>(Call(i => i.AnnotationFeatureClassDefinition_GetSymbols(Handle)), false) ?? Array.Empty<CIMSymbolIdentifier>();
+      => ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<CIMSymbolIdentifier[]>(Call(i => i.AnnotationFeatureClassDefinition_GetSymbols(Handle)), false) ?? Array.Empty<CIMSymbolIdentifier>();
 
     /// <summary>The label classes the annotation was made with.</summary>
     public IReadOnlyList<CIMLabelClass> GetLabelClassCollection()
-      => XmlUtil.DeserializeXML<CIMLabelClass[]>(Call(i => i.AnnotationFeatureClassDefinition_GetLabelClasses(Handle)), false) ?? Array.Empty<CIMLabelClass>();
+      => ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<CIMLabelClass[]>(Call(i => i.AnnotationFeatureClassDefinition_GetLabelClasses(Handle)), false) ?? Array.Empty<CIMLabelClass>();
 
     /// <summary>The placement engine's general properties.</summary>
     public CIMGeneralPlacementProperties GetGeneralPlacementProperties()
-      => Call(i => i.AnnotationFeatureClassDefinition_GetGeneralPlacementProperties(Handle)).DeserializeCIMObject() as CIMGeneralPlacementProperties;
+      => ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(Call(i => i.AnnotationFeatureClassDefinition_GetGeneralPlacementProperties(Handle))) as CIMGeneralPlacementProperties;
 
     /// <summary>The definition of the feature class the annotation is linked to, or null.</summary>
     public FeatureClassDefinition GetLinkedFeatureClassDefinition()

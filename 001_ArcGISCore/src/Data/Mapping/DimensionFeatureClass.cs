@@ -66,7 +66,7 @@ namespace ArcGIS.Core.Data.Mapping
 
     /// <summary>The dimension styles of the feature class.</summary>
     public IReadOnlyList<CIMDimensionStyle> GetDimensionStyles()
-      => XmlUtil.DeserializeXML<CIMDimensionStyle[]>(Call(i => i.DimensionFeatureClassDefinition_GetDimensionStyles(Handle)), false) ?? Array.Empty<CIMDimensionStyle>();
+      => ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<CIMDimensionStyle[]>(Call(i => i.DimensionFeatureClassDefinition_GetDimensionStyles(Handle)), false) ?? Array.Empty<CIMDimensionStyle>();
   }
 
   /// <summary>

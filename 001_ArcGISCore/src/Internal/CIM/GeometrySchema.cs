@@ -115,8 +115,8 @@ namespace ArcGIS.Core.Internal.CIM
         return null;
       string xml = spatialReference.ToXml();
       if (spatialReference.IsProjected)
-        return ArcGIS.Core.CIM.XmlUtil.DeserializeXML<ProjectedCoordinateSystem>(xml, false);
-      return ArcGIS.Core.CIM.XmlUtil.DeserializeXML<GeographicCoordinateSystem>(xml, false);
+        return ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<ProjectedCoordinateSystem>(xml, false);
+      return ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<GeographicCoordinateSystem>(xml, false);
     }
   }
 
