@@ -761,7 +761,7 @@ namespace com.esri.tool
                 CGARuleType type = rules[CGARuleIndex].type;
                 switch (type)
                 {
-                    case CGARuleType.Roof:
+                    case CGARuleType.Shape:
                         Vector3Df vertical = ((C3DBufferGeometry.Face)obj).Normal;
                         // A building face is accepted when its normal is within 10 degrees of the
                         // Y axis either way. For example, a 5-degree tilt gives |5-90| = 85, which
