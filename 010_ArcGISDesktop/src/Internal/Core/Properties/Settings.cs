@@ -331,6 +331,22 @@ namespace ArcGIS.Desktop.Internal.Core.Properties
       set => this[nameof(RecentProjectTemplates)] = value;
     }
 
+    /// <summary>The recent projects list of the start page, as its manager serializes it.</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string NewRecentProjects
+    {
+      get => (string)this[nameof(NewRecentProjects)];
+      set => this[nameof(NewRecentProjects)] = value;
+    }
+
+    /// <summary>The size the history item's details window was last left at.</summary>
+    [UserScopedSetting, DefaultSettingValue("480,360")]
+    public System.Windows.Size HistoryItemPopupSize
+    {
+      get => (System.Windows.Size)this[nameof(HistoryItemPopupSize)];
+      set => this[nameof(HistoryItemPopupSize)] = value;
+    }
+
     [UserScopedSetting]
     public StringCollection RecentProjects
     {
