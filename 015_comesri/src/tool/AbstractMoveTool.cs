@@ -3,7 +3,6 @@ using com.esri.lib3d.snapper;
 using com.esri.lib3d.ui;
 using com.esri.tool.impl;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Desktop.Editing.SGE;
 
 namespace com.esri.tool
 {

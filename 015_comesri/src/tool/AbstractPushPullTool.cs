@@ -1,5 +1,4 @@
 using com.esri.tool.impl;
-using ArcGIS.Desktop.Editing.SGE;
 using com.esri.lib3d.snapper;
 
 namespace com.esri.tool

@@ -1,6 +1,5 @@
 using com.esri.tool.impl;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Desktop.Editing.SGE;
 
 namespace com.esri.tool
 {

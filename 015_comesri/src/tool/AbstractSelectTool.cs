@@ -1,7 +1,6 @@
 using com.esri.tool.impl;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Desktop.Editing.SGE;
 
 namespace com.esri.tool
 {
