@@ -27,6 +27,20 @@ namespace Tests.ArcGISCore
     }
 
     [Fact]
+    public void CIMArrayAndBaseClassDocumentsReadBackAsTheClassesTheyName()
+    {
+      var colors = new CIMColor[] { new CIMRGBColor { R = 1, G = 2, B = 3 }, new CIMRGBColor { R = 4, G = 5, B = 6 } };
+
+      string arrayXml = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(colors);
+      var array = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMArray<CIMColor>(arrayXml);
+      var single = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<CIMColor>(colors[1].ToXml());
+
+      Assert.Equal(new[] { 1f, 4f }, array.Cast<CIMRGBColor>().Select(c => c.R));
+      Assert.Equal(6, Assert.IsType<CIMRGBColor>(single).B);
+      Assert.Equal("CIMRGBColor", ArcGIS.Core.Internal.CIM.XmlUtil.GetRootElementName(colors[0].ToXml()));
+    }
+
+    [Fact]
     public void PolylineBuiltFromCoordinatesReadsBackItsPoints()
     {
       var polyline = PolylineBuilderEx.CreatePolyline(new[] { new Coordinate2D(0, 0), new Coordinate2D(3, 4), new Coordinate2D(6, 0) });

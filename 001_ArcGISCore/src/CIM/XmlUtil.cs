@@ -33,6 +33,69 @@ namespace ArcGIS.Core.Internal.CIM
 			return sb.ToString();
 		}
 
+		/// <summary>The XML document of a CIM object of type T.</summary>
+		public static string ToXml<T>(T cimObject) where T : IXmlSerializable
+		{
+			return ToXml((IXmlSerializable)cimObject);
+		}
+
+		/// <summary>The XML document of any object of the schema or of a plain value.</summary>
+		public static string SerializeObject(object value)
+		{
+			return SerializeCartoXObject(value);
+		}
+
+		/// <summary>The name of the root element of an XML document; throws where the text is no XML.</summary>
+		public static string GetRootElementName(string xml)
+		{
+			using (var reader = XmlReader.Create(new StringReader(xml), new XmlReaderSettings { XmlResolver = null }))
+			{
+				reader.MoveToContent();
+				return reader.LocalName;
+			}
+		}
+
+		/// <summary>
+		/// Reads an object of type T, or of the class that the document names where T is a CIM base
+		/// class, from a document of the current schema.
+		/// </summary>
+		public static T FromXml<T>(string xml) where T : class
+		{
+			if (string.IsNullOrWhiteSpace(xml))
+				return null;
+			return typeof(CIMObject).IsAssignableFrom(typeof(T)) ? xml.ReadCIMobjectByTypeFromXml() as T : DeserializeXML<T>(xml);
+		}
+
+		/// <summary>
+		/// Reads an object of type T, or of the class that the document names where T is a CIM base
+		/// class, from a document of this or an older schema (upgraded first).
+		/// </summary>
+		public static T DeserializeXMLEx<T>(string xml) where T : class
+		{
+			if (string.IsNullOrWhiteSpace(xml))
+				return null;
+			return typeof(CIMObject).IsAssignableFrom(typeof(T)) ? DeserializeCIMObject(xml) as T : DeserializeXML<T>(xml, true);
+		}
+
+		/// <summary>Reads the CIM objects of an array document (as SerializeCartoXObject writes it), upgraded first.</summary>
+		public static T[] DeserializeCIMArray<T>(string xml) where T : class
+		{
+			if (string.IsNullOrWhiteSpace(xml))
+				return null;
+			using (var stringReader = new StringReader(Serializer.UpgradeXML(xml)))
+			using (var reader = new XmlTextReader(stringReader) { XmlResolver = null, WhitespaceHandling = WhitespaceHandling.All })
+			{
+				reader.MoveToContent();
+				return reader.ReadCIMArrayElement<T>();
+			}
+		}
+
+		/// <summary>Reads a CIM object of the class its document names, from a document of this or an older schema.</summary>
+		public static CIMObject UpgradeAndDeserializeCIMObject(string xml)
+		{
+			return DeserializeCIMObject(xml);
+		}
+
 		public static CIMObject DeserializeCIMObject(this string xml)
 		{
 			if (string.IsNullOrWhiteSpace(xml))
@@ -45,10 +108,10 @@ namespace ArcGIS.Core.Internal.CIM
 		/// classes go through XmlSerializer. With upgrade set, documents of an older schema are
 		/// upgraded first.
 		/// </summary>
-		public static T DeserializeXML<T>(string xml, bool upgrade = false) where T : class
+		public static T DeserializeXML<T>(string xml, bool upgrade = false)
 		{
 			if (string.IsNullOrWhiteSpace(xml))
-				return null;
+				return default;
 			if (upgrade)
 				xml = Serializer.UpgradeXML(xml);
 
@@ -61,7 +124,7 @@ namespace ArcGIS.Core.Internal.CIM
 					item.ReadXml(reader);
 					return (T)item;
 				}
-				return new XmlSerializer(typeof(T), XmlConstants.TypeNs).Deserialize(reader) as T;
+				return (T)new XmlSerializer(typeof(T), XmlConstants.TypeNs).Deserialize(reader);
 			}
 		}
 
