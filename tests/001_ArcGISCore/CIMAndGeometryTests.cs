@@ -41,6 +41,20 @@ namespace Tests.ArcGISCore
     }
 
     [Fact]
+    public void CIMEnvelopeFormReadsBackItsBoundsAndLeavesUnsetRangesOut()
+    {
+      var envelope = new ArcGIS.Core.Internal.CIM.EnvelopeN { XMin = 1.5, YMin = -2, XMax = 10, YMax = 20, MMin = 0, MMax = 7, SpatialReference = new ArcGIS.Core.Internal.CIM.UnknownCoordinateSystem() };
+
+      string xml = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(envelope);
+      var copy = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<ArcGIS.Core.Internal.CIM.EnvelopeN>(xml);
+
+      Assert.DoesNotContain("ZMin", xml);
+      Assert.Equal(new[] { 1.5, -2, 10, 20, 0, 7 }, new[] { copy.XMin, copy.YMin, copy.XMax, copy.YMax, copy.MMin, copy.MMax });
+      Assert.True(double.IsNaN(copy.ZMin));
+      Assert.IsType<ArcGIS.Core.Internal.CIM.UnknownCoordinateSystem>(copy.SpatialReference);
+    }
+
+    [Fact]
     public void PolylineBuiltFromCoordinatesReadsBackItsPoints()
     {
       var polyline = PolylineBuilderEx.CreatePolyline(new[] { new Coordinate2D(0, 0), new Coordinate2D(3, 4), new Coordinate2D(6, 0) });

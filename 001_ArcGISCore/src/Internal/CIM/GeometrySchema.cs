@@ -15,20 +15,20 @@ namespace ArcGIS.Core.Internal.CIM
     private string _xml;
 
     /// <summary>The XML element of the geometry.</summary>
-    internal string Xml => _xml;
+    internal virtual string Xml => _xml;
 
     public XmlSchema GetSchema()
     {
       return null;
     }
 
-    public void ReadXml(XmlReader reader)
+    public virtual void ReadXml(XmlReader reader)
     {
       reader.MoveToContent();
       _xml = reader.ReadOuterXml();
     }
 
-    public void WriteXml(XmlWriter writer)
+    public virtual void WriteXml(XmlWriter writer)
     {
       if (string.IsNullOrEmpty(_xml))
         return;
@@ -37,6 +37,77 @@ namespace ArcGIS.Core.Internal.CIM
         reader.MoveToContent();
         writer.WriteNode(reader, true);
       }
+    }
+  }
+
+  /// <summary>
+  /// A geometry of the CIM XML schema that is read into its values and written from them (the
+  /// envelope and the point): each value is a child element, the spatial reference last.
+  /// </summary>
+  public abstract class GeometryWithValues : Geometry
+  {
+    private static readonly XmlWriterSettings _writerSettings = new XmlWriterSettings { OmitXmlDeclaration = true };
+
+    /// <summary>The spatial reference of the geometry, null where it has none.</summary>
+    public CoordinateSystem SpatialReference { get; set; }
+
+    internal override string Xml
+    {
+      get
+      {
+        var sb = new System.Text.StringBuilder();
+        using (var writer = XmlWriter.Create(sb, _writerSettings))
+          WriteXml(writer);
+        return sb.ToString();
+      }
+    }
+
+    /// <summary>Takes the value of a child element other than the spatial reference.</summary>
+    protected abstract void ReadValue(string name, string text);
+
+    /// <summary>Writes the values as child elements.</summary>
+    protected abstract void WriteValues(XmlWriter writer);
+
+    public override void ReadXml(XmlReader reader)
+    {
+      reader.MoveToContent();
+      if (reader.IsEmptyElement)
+      {
+        reader.Read();
+        return;
+      }
+      reader.ReadStartElement();
+      reader.MoveToContent();
+      while (reader.NodeType != XmlNodeType.EndElement && !reader.EOF)
+      {
+        if (reader.NodeType != XmlNodeType.Element)
+          reader.Read();
+        else if (reader.LocalName == "SpatialReference")
+          SpatialReference = CoordinateSystem.ReadElement(reader);
+        else
+          ReadValue(reader.LocalName, reader.ReadElementContentAsString());
+        reader.MoveToContent();
+      }
+      reader.ReadEndElement();
+    }
+
+    public override void WriteXml(XmlWriter writer)
+    {
+      string typeName = GetType().Name;
+      writer.WriteStartElement(typeName);
+      writer.WriteAttributeString("xmlns", "xsi", null, ArcGIS.Core.CIM.XmlConstants.Xsi);
+      writer.WriteAttributeString("xmlns", "typens", null, ArcGIS.Core.CIM.XmlConstants.TypeNs);
+      writer.WriteAttributeString("xsi", "type", ArcGIS.Core.CIM.XmlConstants.Xsi, "typens:" + typeName);
+      WriteValues(writer);
+      SpatialReference?.WriteElement(writer, "SpatialReference");
+      writer.WriteEndElement();
+    }
+
+    /// <summary>Writes a value as a child element; NaN, an unset optional value, is left out.</summary>
+    protected static void WriteValue(XmlWriter writer, string name, double value)
+    {
+      if (!double.IsNaN(value))
+        writer.WriteElementString(name, XmlConvert.ToString(value));
     }
   }
 
@@ -71,6 +142,38 @@ namespace ArcGIS.Core.Internal.CIM
         reader.MoveToContent();
         writer.WriteNode(reader, true);
       }
+    }
+
+    /// <summary>
+    /// Reads a coordinate system held in an element of another name (a geometry's
+    /// SpatialReference): its class comes from the element's xsi:type.
+    /// </summary>
+    internal static CoordinateSystem ReadElement(XmlReader reader)
+    {
+      string type = reader.GetAttribute("type", ArcGIS.Core.CIM.XmlConstants.Xsi) ?? string.Empty;
+      type = type.Substring(type.IndexOf(':') + 1);
+      CoordinateSystem coordinateSystem = type == nameof(ProjectedCoordinateSystem) ? new ProjectedCoordinateSystem()
+        : type == nameof(GeographicCoordinateSystem) ? new GeographicCoordinateSystem()
+        : new UnknownCoordinateSystem();
+      coordinateSystem.ReadXml(reader);
+      return coordinateSystem;
+    }
+
+    /// <summary>Writes the coordinate system as an element of the given name, its class in xsi:type.</summary>
+    internal void WriteElement(XmlWriter writer, string elementName)
+    {
+      writer.WriteStartElement(elementName);
+      writer.WriteAttributeString("xsi", "type", ArcGIS.Core.CIM.XmlConstants.Xsi, "typens:" + GetType().Name);
+      if (!string.IsNullOrEmpty(_xml))
+      {
+        using (var reader = XmlReader.Create(new StringReader(_xml)))
+        {
+          reader.MoveToContent();
+          if (!reader.IsEmptyElement)
+            writer.WriteRaw(reader.ReadInnerXml());
+        }
+      }
+      writer.WriteEndElement();
     }
   }
 
@@ -120,14 +223,77 @@ namespace ArcGIS.Core.Internal.CIM
     }
   }
 
-  /// <summary>An envelope in CIM XML form.</summary>
-  public sealed class EnvelopeN : Geometry
+  /// <summary>An envelope in CIM XML form: its bounds, Z and M ranges where set (not NaN), and spatial reference.</summary>
+  public sealed class EnvelopeN : GeometryWithValues
   {
+    public double XMin { get; set; }
+    public double YMin { get; set; }
+    public double XMax { get; set; }
+    public double YMax { get; set; }
+    public double ZMin { get; set; } = double.NaN;
+    public double ZMax { get; set; } = double.NaN;
+    public double MMin { get; set; } = double.NaN;
+    public double MMax { get; set; } = double.NaN;
+
+    protected override void ReadValue(string name, string text)
+    {
+      double value = XmlConvert.ToDouble(text);
+      switch (name)
+      {
+        case nameof(XMin): XMin = value; break;
+        case nameof(YMin): YMin = value; break;
+        case nameof(XMax): XMax = value; break;
+        case nameof(YMax): YMax = value; break;
+        case nameof(ZMin): ZMin = value; break;
+        case nameof(ZMax): ZMax = value; break;
+        case nameof(MMin): MMin = value; break;
+        case nameof(MMax): MMax = value; break;
+      }
+    }
+
+    protected override void WriteValues(XmlWriter writer)
+    {
+      WriteValue(writer, nameof(XMin), XMin);
+      WriteValue(writer, nameof(YMin), YMin);
+      WriteValue(writer, nameof(XMax), XMax);
+      WriteValue(writer, nameof(YMax), YMax);
+      WriteValue(writer, nameof(ZMin), ZMin);
+      WriteValue(writer, nameof(ZMax), ZMax);
+      WriteValue(writer, nameof(MMin), MMin);
+      WriteValue(writer, nameof(MMax), MMax);
+    }
   }
 
-  /// <summary>A point in CIM XML form.</summary>
-  public sealed class PointN : Geometry
+  /// <summary>A point in CIM XML form: X and Y, Z and M where set (not NaN), its ID where it has one, and spatial reference.</summary>
+  public sealed class PointN : GeometryWithValues
   {
+    public double X { get; set; }
+    public double Y { get; set; }
+    public double Z { get; set; } = double.NaN;
+    public double M { get; set; } = double.NaN;
+    public int? ID { get; set; }
+
+    protected override void ReadValue(string name, string text)
+    {
+      switch (name)
+      {
+        case nameof(X): X = XmlConvert.ToDouble(text); break;
+        case nameof(Y): Y = XmlConvert.ToDouble(text); break;
+        case nameof(Z): Z = XmlConvert.ToDouble(text); break;
+        case nameof(M): M = XmlConvert.ToDouble(text); break;
+        case nameof(ID): ID = XmlConvert.ToInt32(text); break;
+      }
+    }
+
+    protected override void WriteValues(XmlWriter writer)
+    {
+      WriteValue(writer, nameof(X), X);
+      WriteValue(writer, nameof(Y), Y);
+      WriteValue(writer, nameof(Z), Z);
+      WriteValue(writer, nameof(M), M);
+      if (ID.HasValue)
+        writer.WriteElementString(nameof(ID), XmlConvert.ToString(ID.Value));
+    }
   }
 
   /// <summary>A polyline in CIM XML form.</summary>
