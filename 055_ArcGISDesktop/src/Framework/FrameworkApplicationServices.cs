@@ -33,6 +33,9 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>The open panes and the active one.</summary>
     public static PaneCollection Panes => Model.Panes;
 
+    /// <summary>Whether the application runs as the product (or, for a licence level, is granted it).</summary>
+    public static bool IsRunningAsProProductType(ProProductType productType) => Model.IsRunningAsProProductType(productType);
+
     /// <summary>The dock panes.</summary>
     public static DockPaneManager DockPaneManager => Model.DockPaneManager;
 

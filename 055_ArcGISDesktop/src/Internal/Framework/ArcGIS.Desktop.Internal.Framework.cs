@@ -90,6 +90,17 @@ namespace ArcGIS.Desktop.Internal.Framework
         ProductDrone2Map = 1,
         ProductArcGISSure = 2,
         ProductArcGISAllSource = 3,
+        // The names the callers use for the same products.
+        Pro = ProductElraVo,
+        ElraVo = ProductElraVo,
+        Drone2Map = ProductDrone2Map,
+        DroneToMap = ProductDrone2Map,
+        ArcGISSure = ProductArcGISSure,
+        ArcGISAllSource = ProductArcGISAllSource,
+        ArcGISRealityForCivilEngineering = 4,
+        // Licence levels of the main product (the licensing's level codes).
+        ProBasic = 100,
+        ProStandard = 200,
     }
 
     public enum SecondaryPaneDockBehavior

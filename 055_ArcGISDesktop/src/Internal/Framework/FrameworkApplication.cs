@@ -150,8 +150,40 @@ namespace ArcGIS.Desktop.Internal.Framework
       return OperatingSystem.IsWindows() && GetSystemMetrics(SM_REMOTESESSION) != 0 ? 1 : 0;
     }
 
-    /// <summary>The product ID of the running application; the launcher sets it.</summary>
-    public static string ProductID { get; internal set; } = string.Empty;
+    /// <summary>
+    /// The product ID of the running application: the Product of the installation file
+    /// (ArcGIS.Installation.xml) beside the application, else the main product, ElraVo.
+    /// </summary>
+    public static string ProductID { get; internal set; } = ReadInstalledProduct();
+
+    private static string ReadInstalledProduct()
+    {
+      string path = Path.Combine(AppContext.BaseDirectory, "ArcGIS.Installation.xml");
+      return (File.Exists(path) ? (string)System.Xml.Linq.XDocument.Load(path).Root?.Attribute("Product") : null) ?? "ElraVo";
+    }
+
+    /// <summary>
+    /// Whether the application runs as the product, told by its product ID (the product's name). ProBasic and
+    /// ProStandard are licence levels of the main product: true only where the licensing grants that level.
+    /// </summary>
+    public static bool IsRunningAsProProductType(ProProductType productType)
+    {
+      switch (productType)
+      {
+        case ProProductType.ProBasic:
+          return IsRunningAsProProductType(ProProductType.Pro) && ArcGIS.Core.Licensing.LicenseInformation.Level == ArcGIS.Core.Licensing.LicenseLevels.Basic;
+        case ProProductType.ProStandard:
+          return IsRunningAsProProductType(ProProductType.Pro) && ArcGIS.Core.Licensing.LicenseInformation.Level == ArcGIS.Core.Licensing.LicenseLevels.Standard;
+        case ProProductType.ProductElraVo: return IsProduct("ElraVo");
+        case ProProductType.ProductDrone2Map: return IsProduct("Drone2Map");
+        case ProProductType.ProductArcGISSure: return IsProduct("ArcGISSure");
+        case ProProductType.ProductArcGISAllSource: return IsProduct("ArcGISAllSource");
+        case ProProductType.ArcGISRealityForCivilEngineering: return IsProduct("ArcGISRealityForCivilEngineering");
+        default: return false;
+      }
+
+      static bool IsProduct(string id) => string.Equals(ProductID, id, StringComparison.OrdinalIgnoreCase);
+    }
 
     /// <summary>The folder the application runs from.</summary>
     public static string InstallPath => AppContext.BaseDirectory;
