@@ -247,7 +247,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
                 // Only connection files outside the favorites folder, with an Unknown favorite
                 // state, are candidates for copying. Test mode skips the prompt and returns true.
                 if (!sourceDir.Equals(favoritesDir, StringComparison.CurrentCultureIgnoreCase) &&
-                        ((ArcGIS.Desktop.Core.FavoriteState)item.FavoriteState == ArcGIS.Desktop.Core.FavoriteState.Unknown) && !ArcGIS.Desktop.Internal.Framework.FrameworkApplication.TestMode)
+                        (item.FavoriteState == FavoriteStates.None_Favorite) && !ArcGIS.Desktop.Internal.Framework.FrameworkApplication.TestMode)
                 {
                     if (_copyConnectionFiles == null)
                     {
