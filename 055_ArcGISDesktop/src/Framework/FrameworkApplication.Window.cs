@@ -36,6 +36,10 @@ namespace ArcGIS.Desktop.Framework
     public static bool BackstageTabExists(string id) =>
       Model.CustomizationRegistry?.Find(Registry.esriCustomizationRecordType.esriRecTypeBackstageTab, id) != null;
 
+    /// <summary>The dock pane sets that the configurations declare, in the order read.</summary>
+    internal System.Collections.Generic.IEnumerable<Registry.Record> DockPaneSets =>
+      Model.CustomizationRegistry.GetCustomizationRecords(Registry.esriCustomizationRecordType.esriRecTypeDockPaneSet).Values;
+
     /// <summary>True when the dock pane of the ID is made and shown.</summary>
     public static bool IsDockPaneVisible(string id) => DockPaneManager.IsVisible(id);
 

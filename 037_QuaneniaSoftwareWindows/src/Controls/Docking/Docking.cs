@@ -83,6 +83,23 @@ namespace QuaneniaSoftware.Windows.Controls.Docking
 			get => (string)GetValue(TitleProperty);
 			set => SetValue(TitleProperty, value);
 		}
+
+		/// <summary>
+		/// Closes the window: takes it out of the host that shows it, and closes the floating window
+		/// that holds it. The site keeps it among its windows.
+		/// </summary>
+		public void Close()
+		{
+			if (this.Parent is Window floating)
+			{
+				floating.Content = null;
+				floating.Close();
+			}
+			else if (this.Parent is ContentControl host)
+				host.Content = null;
+			else if (this.Parent is Panel panel)
+				panel.Children.Remove(this);
+		}
 	}
 
 	/// <summary>A docking window that holds a document.</summary>

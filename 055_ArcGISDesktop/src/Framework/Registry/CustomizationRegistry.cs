@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Framework.Registry
     esriRecTypePropertySheet,
     esriRecTypeWizard,
     esriRecTypeBackstageTab,
+    esriRecTypeDockPaneSet,
   }
 
   /// <summary>Something the configuration declares.</summary>
@@ -122,6 +123,15 @@ namespace ArcGIS.Desktop.Framework.Registry
     internal ConditionRecord(XElement element, string containerType) : base(element, containerType) { }
   }
 
+  /// <summary>A dock pane set: a named set of dock panes that are shown together (its dockPane refIDs, in order).</summary>
+  public class DockPaneSetRecord : Record
+  {
+    internal DockPaneSetRecord(XElement element, string containerType) : base(element, containerType) { }
+
+    public List<string> GetDockPaneIDs() =>
+      _element.Elements().Where(e => e.Name.LocalName == "dockPane").Select(e => (string)e.Attribute("refID")).Where(id => !string.IsNullOrEmpty(id)).ToList();
+  }
+
   /// <summary>A command that the quick access toolbar shows by default.</summary>
   public class QuickAccessToolbarRecord : Record
   {
@@ -183,6 +193,7 @@ namespace ArcGIS.Desktop.Framework.Registry
   ///     &lt;/insertModule&gt;
   ///   &lt;/modules&gt;
   ///   &lt;categories&gt;&lt;updateCategory refID="..."&gt;&lt;insertComponent id="..." className="..."/&gt;&lt;/updateCategory&gt;&lt;/categories&gt;
+  ///   &lt;dockPaneSets&gt;&lt;insertDockPaneSet id="..." caption="..."&gt;&lt;dockPane refID="..."/&gt;&lt;/insertDockPaneSet&gt;&lt;/dockPaneSets&gt;
   ///   &lt;quickAccessToolbar&gt;&lt;button refID="..." isChecked="true"/&gt;&lt;/quickAccessToolbar&gt;
   /// &lt;/ArcGIS&gt;
   /// </code>
@@ -268,6 +279,8 @@ namespace ArcGIS.Desktop.Framework.Registry
         }
         foreach (XElement handler in Children(root, "dropHandlers", "insertHandler").Concat(Children(root, "modules", "insertModule").SelectMany(m => Children(m, "dropHandlers", "insertHandler"))))
           Put(esriCustomizationRecordType.esriRecTypeDropHandler, new DropHandlerRecord(handler, containerPath));
+        foreach (XElement set in Children(root, "dockPaneSets", "insertDockPaneSet"))
+          Put(esriCustomizationRecordType.esriRecTypeDockPaneSet, new DockPaneSetRecord(set, containerPath));
         foreach (XElement qat in Named(root.Elements(), "quickAccessToolbar").Elements())
           Put(esriCustomizationRecordType.esriRecTypeQuickAccessToolbar, new QuickAccessToolbarRecord(qat, containerPath));
       }
