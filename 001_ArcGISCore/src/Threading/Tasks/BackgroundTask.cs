@@ -12,6 +12,12 @@ namespace ArcGIS.Core.Threading.Tasks
   /// The background thread pool is shared with the geoprocessing thread pool.</remarks>
   public static class BackgroundTask
   {
+    /// <summary>Runs an action on a background thread in the pool, with no progress to report.</summary>
+    static public Task Run(Action action) => Run(action, BackgroundProgressor.None);
+
+    /// <summary>Runs a function on a background thread in the pool, with no progress to report.</summary>
+    static public Task<T> Run<T>(Func<T> function) => Run(function, BackgroundProgressor.None);
+
     /// <summary>
     /// Run a background task using an action.
     /// </summary>
