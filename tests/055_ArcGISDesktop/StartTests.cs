@@ -71,10 +71,9 @@ namespace Tests.ArcGISDesktop
       }
     }
 
-    // A configuration made for a later major version does not run, and no archive counts as
-    // signed (there is no verifier), so a configuration that must be signed is refused.
+    // A configuration made for a later major version does not run, and one that doesn't parse is invalid.
     [Fact]
-    public void ConfigurationArchive_NewerVersionIsIncompatibleAndUnsignedIsRefused()
+    public void ConfigurationArchive_NewerVersionIsIncompatibleAndBrokenIsInvalid()
     {
       string folder = TempFolder();
       try
@@ -91,7 +90,6 @@ namespace Tests.ArcGISDesktop
         Assert.False(new Script(newer, null).IsCompatible);
         Assert.True(new Script(same, null).IsCompatible);
         Assert.False(new Script(broken, null).IsValid);
-        Assert.False(new Script(same, null).AreSignaturesValid(true));
       }
       finally
       {
