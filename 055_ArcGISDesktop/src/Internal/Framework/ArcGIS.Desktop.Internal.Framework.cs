@@ -109,6 +109,9 @@ namespace ArcGIS.Desktop.Internal.Framework
         Stacked = 1,
         Floating = 2,
         DockedRight = 3,
+        Default = DockedBelow,
+        StackTabGroup = Stacked,
+        SeparateWindow = Floating,
     }
 
     internal interface SynonymEngine
