@@ -441,9 +441,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
 		ICIMPayload ChangeSymbolUnits(ICIMPayload symbol, double scale);
 
-		ICIMPayload CreateMarker3DSymbolLayer(int repositoryID, Simple3DMarkerStyle style, double size);
+		ICIMPayload CreateMarker3DSymbolLayer(int repositoryID, ArcGIS.Desktop.Mapping.Simple3DMarkerStyle style, double size);
 
-		string CreateMarker3DSymbolLayerForSession(int repositoryID, Simple3DMarkerStyle style);
+		string CreateMarker3DSymbolLayerForSession(int repositoryID, ArcGIS.Desktop.Mapping.Simple3DMarkerStyle style);
 
 		/// <summary>
 		/// Returns results only through out parameters. The three flags are reported alongside the
