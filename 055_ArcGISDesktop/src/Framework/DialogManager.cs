@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.Internal.Framework
 	  /// <param name="viewModel">ViewModel of the window to be shown</param>
 	  /// <param name="parentViewModel">viewModel of the parenting window</param>
 	  /// <param name="callback">(optional) Closing event handler callback</param>
-	  public static void ShowDialog(ViewModelBase viewModel, ViewModelBase parentViewModel, EventHandler callback = null)
+	  public static void ShowDialog(ViewModelBase viewModel, ViewModelBase parentViewModel = null, EventHandler callback = null)
     {
       Current.ShowDialog(viewModel, parentViewModel, null, callback);
     }

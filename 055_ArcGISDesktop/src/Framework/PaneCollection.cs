@@ -20,6 +20,7 @@ namespace ArcGIS.Desktop.Framework
     private readonly CustomizationRegistry _registry;
     private readonly ModuleCollection _modules;
     private int _nextInstanceID;
+    private int _dirtyCount;
 
     internal PaneCollection(CustomizationRegistry registry, ModuleCollection modules)
     {
@@ -33,6 +34,15 @@ namespace ArcGIS.Desktop.Framework
     public int Count
     {
       get { lock (_lock) return _panes.Count; }
+    }
+
+    /// <summary>
+    /// Grows by one each time a pane opens or closes: the project keeps its open panes, so it
+    /// compares this with the count it saw at its last save.
+    /// </summary>
+    public int DirtyCount
+    {
+      get { lock (_lock) return _dirtyCount; }
     }
 
     internal event EventHandler ActivePaneChanged;
@@ -55,6 +65,7 @@ namespace ArcGIS.Desktop.Framework
       {
         pane.InstanceID = ++_nextInstanceID;
         _panes.Add(pane);
+        _dirtyCount++;
       }
       pane.InitializeAsync().GetAwaiter().GetResult();
       _modules.ForEach(m => m.OnPaneOpened(pane));
@@ -112,6 +123,7 @@ namespace ArcGIS.Desktop.Framework
         if (pane == null)
           return;
         _panes.Remove(pane);
+        _dirtyCount++;
       }
       if (ActivePane == pane)
       {

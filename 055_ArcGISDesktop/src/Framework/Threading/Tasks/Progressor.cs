@@ -83,8 +83,8 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     public CancellationToken CancellationToken => _source.Token;
   }
 
-  /// <summary>Makes a <see cref="Progressor"/> for a queued task.</summary>
-  public class ProgressorSource
+  /// <summary>Makes a <see cref="Progressor"/> for a queued task; disposing it closes its progress dialog.</summary>
+  public class ProgressorSource : IDisposable
   {
     public ProgressorSource() : this((ProgressDialog)null) { }
 
@@ -114,6 +114,11 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     public string Status { get => Progressor.Status; set => Progressor.Status = value; }
     public uint Value { get => Progressor.Value; set => Progressor.Value = value; }
     public uint Max { get => Progressor.Max; set => Progressor.Max = value; }
+
+    public void Dispose()
+    {
+      Progressor.Stop();
+    }
   }
 
   /// <summary>Makes a <see cref="CancelableProgressor"/> and the token source that cancels it.</summary>
@@ -123,6 +128,10 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
 
     /// <summary>A cancelable progressor that reports to the given progress dialog; its cancel button cancels the task.</summary>
     public CancelableProgressorSource(ProgressDialog progDlg) : this(progDlg, new CancellationTokenSource()) { }
+
+    /// <summary>A cancelable progressor that shows the message in a progress dialog, and the cancel message once it is canceled.</summary>
+    public CancelableProgressorSource(string message, string cancelMessage, bool delayedShow = false)
+      : this(new ProgressDialog(message, cancelMessage, delayedShow)) { }
 
     /// <summary>A cancelable progressor that calls the action when it is canceled.</summary>
     public CancelableProgressorSource(Action<CancelableProgressor> onCanceled) : this((ProgressDialog)null)
