@@ -28,6 +28,20 @@ namespace ArcGIS.Core.Data.Raster
     {
       return new RasterDatasetDefinition(GetDefinitionHandle());
     }
+
+    /// <summary>A raster of every band of the dataset, at full resolution.</summary>
+    public Raster CreateFullRaster()
+    {
+      ValidateCall();
+      return new Raster(Interop.RasterDataset.RasterDataset_CreateFullRaster(Handle));
+    }
+
+    /// <summary>A raster of the dataset's default bands, as it is shown by default.</summary>
+    public Raster CreateDefaultRaster()
+    {
+      ValidateCall();
+      return new Raster(Interop.RasterDataset.RasterDataset_CreateDefaultRaster(Handle));
+    }
   }
 
   /// <summary>
