@@ -108,6 +108,46 @@ namespace ArcGIS.Desktop.Framework.Properties
       set => this[nameof(DisableFlashEffect)] = value;
     }
 
+    /// <summary>Announcements are looked for when the application starts.</summary>
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool IsAnnoucementsEnabled
+    {
+      get => (bool)this[nameof(IsAnnoucementsEnabled)];
+      set => this[nameof(IsAnnoucementsEnabled)] = value;
+    }
+
+    /// <summary>New announcements show as toasts.</summary>
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool IsAnnoucementToastsEnabled
+    {
+      get => (bool)this[nameof(IsAnnoucementToastsEnabled)];
+      set => this[nameof(IsAnnoucementToastsEnabled)] = value;
+    }
+
+    /// <summary>Text is checked for spelling.</summary>
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool IsSpellCheckingEnabled
+    {
+      get => (bool)this[nameof(IsSpellCheckingEnabled)];
+      set => this[nameof(IsSpellCheckingEnabled)] = value;
+    }
+
+    /// <summary>The culture name of the spelling dictionary the user chose; empty for the application's language.</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string SpellingDictionaryCulture
+    {
+      get => (string)this[nameof(SpellingDictionaryCulture)];
+      set => this[nameof(SpellingDictionaryCulture)] = value;
+    }
+
+    /// <summary>The ribbon keeps the tab the user chose when another pane becomes active.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool KeepTabActive
+    {
+      get => (bool)this[nameof(KeepTabActive)];
+      set => this[nameof(KeepTabActive)] = value;
+    }
+
     /// <summary>The event log pane's level check boxes, "warn,info,debug" as 1 or 0.</summary>
     [UserScopedSetting, DefaultSettingValue("")]
     public string LogLevelFilterSettings
