@@ -196,17 +196,17 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
 			// Envelope is reported as "extent". Any type not listed gives null.
 			switch (type)
 			{
-				case ArcGIS.Core.CIM.mitaDorType.Point:
+				case ArcGIS.Core.CIM.mitaDorType.mitaDorPoint:
 					return "point";
-				case ArcGIS.Core.CIM.mitaDorType.Multipoint:
+				case ArcGIS.Core.CIM.mitaDorType.mitaDorMultipoint:
 					return "multipoint";
-				case ArcGIS.Core.CIM.mitaDorType.Polyline:
+				case ArcGIS.Core.CIM.mitaDorType.mitaDorPolyline:
 					return "polyline";
-				case ArcGIS.Core.CIM.mitaDorType.Polygon:
+				case ArcGIS.Core.CIM.mitaDorType.mitaDorPolygon:
 					return "polygon";
-				case ArcGIS.Core.CIM.mitaDorType.Envelope:
+				case ArcGIS.Core.CIM.mitaDorType.mitaDorEnvelope:
 					return "extent";
-				case ArcGIS.Core.CIM.mitaDorType.MultiPatch:
+				case ArcGIS.Core.CIM.mitaDorType.mitaDorMultiPatch:
 					return "multipatch";
 				default:
 					return null;
