@@ -49,8 +49,7 @@ namespace ArcGIS.Desktop.Framework
         if (_this == null)
           return;
         _this._name = value;
-        if (_this.MainWindow != null)
-          _this.MainWindow.Title = value;
+        _this.UpdateWindowTitle();
       }
     }
 
