@@ -132,12 +132,18 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
     }
   }
 
-  /// <summary>Shows that a panel has a sub-panel (an arrow at its edge).</summary>
-  public class SubPanelIndicator : ContentControl
+  /// <summary>
+  /// The row of a panel's sub-panels (its list box items, side by side): one is selected at a
+  /// time, and selecting an item raises its Selected event, on which the panel shows that view.
+  /// </summary>
+  public class SubPanelIndicator : ListBox
   {
     public SubPanelIndicator()
     {
-      Content = "\u203A";
+      SelectionMode = SelectionMode.Single;
+      var row = new FrameworkElementFactory(typeof(StackPanel));
+      row.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+      ItemsPanel = new ItemsPanelTemplate(row);
     }
   }
 
