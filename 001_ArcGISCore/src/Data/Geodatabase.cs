@@ -145,6 +145,21 @@ namespace ArcGIS.Core.Data
       return Core.OpenDataset<T>(name);
     }
 
+    /// <summary>Whether the geodatabase supports versions.</summary>
+    public bool IsVersioningSupported()
+    {
+      ValidateCall();
+      return Interop.Geodatabase.Geodatabase_IsVersioningSupported(Handle);
+    }
+
+    /// <summary>The manager of the versions of this geodatabase; it holds its own reference to the workspace.</summary>
+    public VersionManager GetVersionManager()
+    {
+      ValidateCall();
+      Interop.IncrementReference(Handle);
+      return new VersionManager(Handle);
+    }
+
     /// <summary>
     /// Runs the query of the query definition on this geodatabase and returns a cursor on its rows;
     /// a recycling cursor reuses one row object for every row.

@@ -27,6 +27,30 @@ namespace ArcGIS.Core.Data
     {
       return new RelationshipClassDefinition(GetDefinitionHandle(), GetDatastoreInternal());
     }
+
+    /// <summary>The destination rows related to the origin rows of the given object IDs.</summary>
+    public System.Collections.Generic.IReadOnlyList<Row> GetRowsRelatedToOriginRows(System.Collections.Generic.IEnumerable<long> originObjectIDs)
+    {
+      ValidateCall();
+      if (originObjectIDs == null)
+        throw new ArgumentNullException(nameof(originObjectIDs));
+      try
+      {
+        IntPtr[] rowHandles = Interop.RelationshipClass.RelationshipClass_GetRowsRelatedToOriginRows(Handle, System.Linq.Enumerable.ToArray(originObjectIDs));
+        var rows = new System.Collections.Generic.List<Row>();
+        foreach (IntPtr rowHandle in rowHandles ?? Array.Empty<IntPtr>())
+        {
+          Row row = Interop.CreateRowWrapper(rowHandle, false);
+          if (row != null)
+            rows.Add(row);
+        }
+        return rows;
+      }
+      catch (System.Runtime.InteropServices.COMException comException)
+      {
+        throw Exceptions.GeodatabaseExceptionUtil.TranslateException(comException);
+      }
+    }
   }
 
   /// <summary>

@@ -1594,7 +1594,7 @@ namespace ArcGIS.Core.Internal
     /// <param name="rowHandle"></param>
     /// <returns></returns>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    static private ArcGIS.Core.Data.Row CreateRowWrapper(IntPtr rowHandle, bool addRef)
+    static internal ArcGIS.Core.Data.Row CreateRowWrapper(IntPtr rowHandle, bool addRef)
     {
       bool isDerivedFromFeature;
       Guid extensionCLSID = Guid.Empty;
