@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.Mapping
         if (retVal != InteractiveAnalysisOperationType.None)
           retVal = InteractiveAnalysisOperationType.Multiple;
         else
-          retVal = loSItem.MinDistance != MinDistance ? InteractiveAnalysisOperationType.RangeMin : InteractiveAnalysisOperationType.RangeMax;
+          retVal = loSItem.MinDistance != MinDistance ? InteractiveAnalysisOperationType.MinDistance : InteractiveAnalysisOperationType.MaxDistance;
       }
       if (retVal == InteractiveAnalysisOperationType.Multiple)
         return retVal;
@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.Mapping
         if (retVal != InteractiveAnalysisOperationType.None)
           retVal = InteractiveAnalysisOperationType.Multiple;
         else
-          retVal = (otherItem.MinDistance != MinDistance) ? InteractiveAnalysisOperationType.RangeMin : InteractiveAnalysisOperationType.RangeMax;
+          retVal = (otherItem.MinDistance != MinDistance) ? InteractiveAnalysisOperationType.MinDistance : InteractiveAnalysisOperationType.MaxDistance;
       }
 
       return retVal;

@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using Microsoft.Win32;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Controls.FloorFilter
 {

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Controls;
 using ArcGIS.Core.CIM;
+using Orientation = System.Windows.Controls.Orientation;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 {
