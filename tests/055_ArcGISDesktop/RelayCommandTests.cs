@@ -1,3 +1,4 @@
+using System.Threading;
 using ArcGIS.Desktop.Framework;
 using Xunit;
 
@@ -30,6 +31,22 @@ namespace Tests.ArcGISDesktop
       Assert.False(command.CanExecute(null));
       command.Execute(null);
       Assert.Equal(0, runs);
+    }
+
+    [Fact]
+    public void CanExecute_NotSync_AnswersTheLastResultAndTellsWhenTheWorkedOutOneDiffers()
+    {
+      var changed = new ManualResetEventSlim();
+      var ran = new ManualResetEventSlim();
+      var command = new RelayCommand(() => ran.Set(), () => true, execSync: false, canExecSync: false);
+      command.CanExecuteChanged += (s, e) => changed.Set();
+
+      Assert.False(command.CanExecute(null));
+      Assert.True(changed.Wait(5000));
+      Assert.True(command.CanExecute(null));
+
+      command.Execute(null);
+      Assert.True(ran.Wait(5000));
     }
   }
 }

@@ -7,7 +7,10 @@ namespace ArcGIS.Desktop.Framework
   /// <summary>
   /// A command that calls its delegates: Execute calls the action and CanExecute the condition
   /// (none means always enabled). With useCommandManager the command asks again whenever WPF's
-  /// CommandManager suggests it.
+  /// CommandManager suggests it. A command made with execSync false runs its action on a worker
+  /// thread; with canExecSync false its condition is worked out on a worker thread too, CanExecute
+  /// answers with the last result, and CanExecuteChanged is raised (on the thread that asked) when
+  /// the result changes.
   /// </summary>
   public class RelayCommand : ICommand
   {
@@ -16,11 +19,15 @@ namespace ArcGIS.Desktop.Framework
     private readonly bool _useCommandManager;
     private EventHandler _canExecuteChanged;
     private bool _disconnected;
+    private readonly bool _execSync;
+    private readonly bool _canExecSync;
+    private bool _lastCanExecute;
+    private int _evaluating;
 
-    public RelayCommand(Action execute, Func<bool> canExecute = null, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false)
+    public RelayCommand(Action execute, Func<bool> canExecute = null, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false, bool execSync = true, bool canExecSync = true)
       : this(execute == null ? null : new Action<object>(_ => execute()),
              canExecute == null ? null : new Func<object, bool>(_ => canExecute()),
-             useCommandManager, acceptsMouseInvokeOnly)
+             useCommandManager, acceptsMouseInvokeOnly, execSync, canExecSync)
     {
     }
 
@@ -39,8 +46,10 @@ namespace ArcGIS.Desktop.Framework
     {
     }
 
-    public RelayCommand(Action<object> execute, Func<object, bool> canExecute = null, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false)
+    public RelayCommand(Action<object> execute, Func<object, bool> canExecute = null, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false, bool execSync = true, bool canExecSync = true)
     {
+      _execSync = execSync;
+      _canExecSync = canExecSync;
       _execute = execute ?? throw new ArgumentNullException(nameof(execute));
       _canExecute = canExecute;
       _useCommandManager = useCommandManager;
@@ -70,14 +79,43 @@ namespace ArcGIS.Desktop.Framework
     {
       if (_disconnected)
         return false;
-      return _canExecute == null || _canExecute(parameter);
+      if (_canExecute == null)
+        return true;
+      if (_canExecSync)
+        return _canExecute(parameter);
+      bool last = _lastCanExecute;
+      EvaluateInBackground(parameter);
+      return last;
+    }
+
+    /// <summary>Works out the condition on a worker thread (one at a time); a changed result raises CanExecuteChanged on the asking thread.</summary>
+    private void EvaluateInBackground(object parameter)
+    {
+      if (System.Threading.Interlocked.Exchange(ref _evaluating, 1) == 1)
+        return;
+      var context = System.Threading.SynchronizationContext.Current;
+      System.Threading.Tasks.Task.Run(() => _canExecute(parameter)).ContinueWith(task =>
+      {
+        bool result = task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion && task.Result;
+        System.Threading.Volatile.Write(ref _evaluating, 0);
+        if (result == _lastCanExecute || _disconnected)
+          return;
+        _lastCanExecute = result;
+        if (context != null)
+          context.Post(_ => _canExecuteChanged?.Invoke(this, EventArgs.Empty), null);
+        else
+          _canExecuteChanged?.Invoke(this, EventArgs.Empty);
+      }, System.Threading.Tasks.TaskScheduler.Default);
     }
 
     public void Execute(object parameter)
     {
       if (_disconnected)
         return;
-      _execute(parameter);
+      if (_execSync)
+        _execute(parameter);
+      else
+        System.Threading.Tasks.Task.Run(() => _execute(parameter));
     }
 
     /// <summary>Detaches the command: it no longer runs nor listens to the command manager.</summary>
