@@ -104,8 +104,16 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// The view model of a dock pane. The framework creates one per configuration record the first
   /// time it is asked for (FrameworkApplication.DockPaneManager.Find) and keeps it.
   /// </summary>
-  public abstract class DockPane : ViewModelBase, IFrameworkWindow
+  public abstract class DockPane : ViewModelBase, IFrameworkWindow, ArcGIS.Desktop.Framework.DragDrop.IDropTarget
   {
+    /// <summary>What is dragged over the dock pane's view (its view names the dock pane as its drop handler); the framework's default handling unless the dock pane overrides it.</summary>
+    public virtual void OnDragOver(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo) =>
+      ArcGIS.Desktop.Framework.DragDrop.DragDrop.DefaultDropHandler.OnDragOver(dropInfo);
+
+    /// <summary>What is dropped on the dock pane's view; the framework's default handling unless the dock pane overrides it.</summary>
+    public virtual void OnDrop(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo) =>
+      ArcGIS.Desktop.Framework.DragDrop.DragDrop.DefaultDropHandler.OnDrop(dropInfo);
+
     /// <summary>Whether the pane can copy its selection; a pane without a clipboard answers false and does nothing.</summary>
     protected internal virtual System.Threading.Tasks.Task<bool> CanCopyAsync() => System.Threading.Tasks.Task.FromResult(false);
     protected internal virtual System.Threading.Tasks.Task CopyAsync() => System.Threading.Tasks.Task.CompletedTask;
