@@ -76,7 +76,7 @@ namespace ArcGIS.Desktop.Framework.Wrappers
   }
 
   /// <summary>A palette: a command that shows one of its items (the default one) on the ribbon.</summary>
-  internal class PaletteWrapper : CommandWrapper
+  internal class PaletteWrapper : CommandWrapper, IPaletteWrapper
   {
     internal PaletteWrapper(PlugIn plugIn, Record record, IPlugInWrapper defaultItem) : base(plugIn, record)
     {
