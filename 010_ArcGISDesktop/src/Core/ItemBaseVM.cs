@@ -451,7 +451,7 @@ namespace ArcGIS.Desktop.Core {
 
 		protected internal ItemBaseVM RootVM { get; set; }
 
-		public Core.GraphItem GraphItem { get; set; }
+		public GraphItem GraphItem { get; set; }
 
 		public Item ProjectItem {
 			get { return GraphItem?.CacheItem; }
@@ -492,7 +492,7 @@ namespace ArcGIS.Desktop.Core {
 		/// </summary>
 		/// <param name="childrenGraph">The list of children to add to the viewmodel</param>
 		/// <param name="insertIndex">The location to insert the children, -1 if the children are added to the end.</param>
-		protected internal virtual void CreateChildrenVM(IEnumerable<Core.GraphItem> childrenGraph, int insertIndex = -1) {
+		protected internal virtual void CreateChildrenVM(IEnumerable<GraphItem> childrenGraph, int insertIndex = -1) {
 			try {
 				AddChildrenVMs(childrenGraph, insertIndex);
 			}
@@ -737,7 +737,7 @@ namespace ArcGIS.Desktop.Core {
 			return isLocator;
 		}
 
-		private bool IsAddToCollection(Core.GraphItem item) {
+		private bool IsAddToCollection(GraphItem item) {
 			if (item == null) return false;
 			// Only items inside a LocatorsConnection container are checked for duplicates; every
 			// other non-null item is always added.
@@ -767,7 +767,7 @@ namespace ArcGIS.Desktop.Core {
 		/// </summary>
 		/// <param name="newItems">The list of children to add to the viewmodel</param>
 		/// <param name="insertIndex">The location to insert the children, -1 is last.</param>
-		private void AddChildrenVMs(IEnumerable<Core.GraphItem> newItems, int insertIndex = -1) {
+		private void AddChildrenVMs(IEnumerable<GraphItem> newItems, int insertIndex = -1) {
 			var thisItemBaseVm = this;
 			if (newItems == null) return;
 			// Nothing is added without a content root and main view, or while browsing files in
@@ -1775,7 +1775,7 @@ namespace ArcGIS.Desktop.Core {
 		/// <summary>
 		/// Updates the thumbnail image asynchronously from an image url (preferred) or local path
 		/// </summary>
-		internal async System.Threading.Tasks.Task<BitmapImage> UpdateThumbnailImageAsync(string imagePath, Core.GraphItem item, ItemBaseVM childVM) {
+		internal async System.Threading.Tasks.Task<BitmapImage> UpdateThumbnailImageAsync(string imagePath, GraphItem item, ItemBaseVM childVM) {
             BitmapImage image = null;
 
             // The image is built on the dispatcher thread, directly when already there or in test
