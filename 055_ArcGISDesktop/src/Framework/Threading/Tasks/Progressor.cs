@@ -133,6 +133,10 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     public CancelableProgressorSource(string message, string cancelMessage, bool delayedShow = false)
       : this(new ProgressDialog(message, cancelMessage, delayedShow)) { }
 
+    /// <summary>A cancelable progressor whose progress dialog counts up to max (0: no count).</summary>
+    public CancelableProgressorSource(string message, string cancelMessage, uint max, bool delayedShow)
+      : this(new ProgressDialog(message, cancelMessage, max, delayedShow)) { }
+
     /// <summary>A cancelable progressor that calls the action when it is canceled.</summary>
     public CancelableProgressorSource(Action<CancelableProgressor> onCanceled) : this((ProgressDialog)null)
     {
