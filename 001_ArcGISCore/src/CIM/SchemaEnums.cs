@@ -578,7 +578,9 @@ namespace ArcGIS.Core.CIM
     Publish = 3,
     Query = 4,
     Server = 5,
-    StandaloneServer = 6
+    StandaloneServer = 6,
+    AGS4Admin = 7,
+    AGS4NonAdmin = 8
   }
 
   /// <summary>Values of the ContiguousTabType member of the CIM schema.</summary>

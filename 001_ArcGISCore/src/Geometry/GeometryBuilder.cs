@@ -241,6 +241,8 @@ namespace ArcGIS.Core.Geometry
 			return FromXML(XmlUtil.SerializeCartoXObject(cimGeom));
 		}
 
+		internal static Geometry FromCIMGeometryInternal(ArcGIS.Core.Internal.CIM.Geometry cimGeom) => FromCIMGeometry(cimGeom);
+
 		protected static Geometry FromEsriShape(byte[] esriShapeBuffer, SpatialReference spatialReference = null)
 		{
 			// Only null is rejected here; an empty array is passed on to the buffer conversion.

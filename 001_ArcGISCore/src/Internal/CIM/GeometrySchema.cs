@@ -198,6 +198,24 @@ namespace ArcGIS.Core.Internal.CIM
   /// <summary>Turns geometry library objects into their CIM XML forms and back.</summary>
   public static class CIMGeomertyHelper
   {
+    /// <summary>The CIM XML form of a geometry (EnvelopeN, PointN and the others); null for null.</summary>
+    public static Geometry ToCIMGeometry(ArcGIS.Core.Geometry.Geometry geometry)
+    {
+      return geometry?.ToCIMGeometry();
+    }
+
+    /// <summary>The geometry that a CIM XML form describes, as the geometry class T.</summary>
+    public static T ToCoreGeometry<T>(Geometry cimGeometry) where T : ArcGIS.Core.Geometry.Geometry
+    {
+      return cimGeometry == null ? null : ArcGIS.Core.Geometry.GeometryBuilder<T>.FromCIMGeometryInternal(cimGeometry) as T;
+    }
+
+    /// <summary>The envelope that a CIM XML envelope describes.</summary>
+    public static ArcGIS.Core.Geometry.Envelope ConstructCoreEnvelope(EnvelopeN envelope)
+    {
+      return ToCoreGeometry<ArcGIS.Core.Geometry.Envelope>(envelope);
+    }
+
     /// <summary>
     /// The spatial reference of a CIM coordinate system: the unknown one where it holds no
     /// definition, else the one its XML describes.
@@ -212,7 +230,7 @@ namespace ArcGIS.Core.Internal.CIM
     }
 
     /// <summary>The CIM form of a spatial reference: projected or geographic, from its XML.</summary>
-    internal static CoordinateSystem ToCIMSpatialReference(ArcGIS.Core.Geometry.SpatialReference spatialReference)
+    public static CoordinateSystem ToCIMSpatialReference(ArcGIS.Core.Geometry.SpatialReference spatialReference)
     {
       if (spatialReference == null)
         return null;
