@@ -35,7 +35,6 @@ namespace ArcGIS.Desktop.Internal.Framework
     private static State _state;
     private static PaneCollection _panes;
     private static DockPaneManager _dockPanes;
-    private static AdministratorSettings _adminSettings;
     private static bool _testMode;
     private static readonly EventAggregator _eventAggregator = new EventAggregator();
     private static IFrameworkWindow _activeWindow;
@@ -189,14 +188,7 @@ namespace ArcGIS.Desktop.Internal.Framework
     public static string InstallPath => AppContext.BaseDirectory;
 
     /// <summary>The administrator's settings (read by the application at start).</summary>
-    public static AdministratorSettings AdministratorSettings
-    {
-      get
-      {
-        lock (_lock)
-          return _adminSettings ??= new AdministratorSettings();
-      }
-    }
+    public static AdministratorSettings AdministratorSettings => ArcGIS.Desktop.Framework.FrameworkApplication.AdministratorSettings;
 
     internal static CustomizationRegistry CustomizationRegistry => _registry;
 
