@@ -21,6 +21,9 @@ namespace ArcGIS.Desktop.Core.Search
 
 		internal LivingAtlasCategory LivingAtlasCategory { get; set; }
 
+		/// <summary>What the filter stands for beyond its type: a region, or a map's extent.</summary>
+		internal object Model { get; set; }
+
 		public string Name { get; set; }
 		public string FullName { get; set; }
 		public object Type { get; set; }
