@@ -26,6 +26,7 @@ namespace ArcGIS.Desktop.Core
 
 		private DragDropTooltip _dragTooltip;
 
+		[System.Xml.Serialization.XmlIgnore]
 		public DragDropTooltip DragToolTip
 		{
 			get { return _dragTooltip; }
