@@ -43,6 +43,15 @@ namespace ESRI.ArcGIS.ItemIndex
     public double xMin;
     public double yMax;
     public double yMin;
+
+    /// <summary>Empties the record: every text empty, the scales and extent zero.</summary>
+    public void Reset()
+    {
+      this = default;
+      foreach (var field in typeof(ItemInfoValue).GetFields())
+        if (field.FieldType == typeof(string))
+          field.SetValueDirect(__makeref(this), string.Empty);
+    }
   }
 
   /// <summary>A batch of items that a search of the item index found, for the search of the token.</summary>

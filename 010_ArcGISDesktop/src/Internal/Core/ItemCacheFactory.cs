@@ -139,6 +139,9 @@ namespace ArcGIS.Desktop.Internal.Core
       if (!string.IsNullOrEmpty(iiv.catalogPath) && string.Equals(iiv.typeID, "folder_general", StringComparison.OrdinalIgnoreCase)
           && Directory.Exists(iiv.catalogPath))
         iiv.isContainer = "true";
+      // The portal's items, folders and groups carry what the portal says of them.
+      if (iiv.typeID?.StartsWith("portal_", StringComparison.OrdinalIgnoreCase) == true)
+        return new ArcGIS.Desktop.Core.Portal.OnlineItem(iiv);
       return new Item(iiv);
     }
 

@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Core;
 using static ArcGIS.Desktop.Core.CoreModule;
-using ArcGIS.Desktop.Core.Internal.Portal;
 using ArcGIS.Desktop.Core.Portal;
 using ESRI.ArcGIS.ItemIndex;
 using Newtonsoft.Json;
@@ -250,6 +249,10 @@ namespace ArcGIS.Desktop.Internal.Core.Portal
 			settings.Add("ownerFolder", ownerFolder);
 			settings.Add("sortOrder", "");
 			settings.Add("sortField", "");
+			// What the item record has no place for, read by the item under the portal's names.
+			foreach (var key in new[] { "avgRating", "numViews", "scoreCompleteness", "orgId", "contentStatus", "accessInformation", "membershipAccess" })
+				settings.Add(key, SafeToString(o, key));
+			settings.Add("capabilities", o.TryGetValue("capabilities", out var caps) && caps is JArray capsArray ? string.Join(",", capsArray) : "");
 
 			return new Tuple<ItemInfoValue, Dictionary<string, string>>(itemInfoVal, settings);
 		}

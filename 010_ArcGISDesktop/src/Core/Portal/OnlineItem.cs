@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ESRI.ArcGIS.ItemIndex;
+
+namespace ArcGIS.Desktop.Core.Portal
+{
+  /// <summary>
+  /// An item of the active portal (an item, folder or group). Beside its item record it keeps what
+  /// the portal says of it that the record has no place for (sharing, owner, folder, creation time,
+  /// ratings, status), handed to <see cref="Init"/> by name as the portal's JSON names it.
+  /// </summary>
+  public class OnlineItem : Item
+  {
+    private Dictionary<string, string> _settings = new Dictionary<string, string>();
+
+    protected internal OnlineItem(ItemInfoValue iiv) : base(iiv)
+    {
+    }
+
+    /// <summary>Takes the portal's values; returns the item itself.</summary>
+    internal OnlineItem Init(Dictionary<string, string> settings)
+    {
+      _settings = new Dictionary<string, string>(settings ?? new Dictionary<string, string>(), StringComparer.OrdinalIgnoreCase);
+      return this;
+    }
+
+    private string Setting(string name) => _settings.TryGetValue(name, out var value) ? value ?? string.Empty : string.Empty;
+
+    private int IntSetting(string name) => int.TryParse(Setting(name), out var value) ? value : 0;
+
+    internal string AccessInternal => Setting("access");
+    internal string BaseUrlInternal => Setting("baseurl");
+    internal string CreatedInternal => Setting("created");
+    internal string OwnerNameInternal => Setting("owner");
+    internal string FolderIdInternal => Setting("ownerFolder");
+    internal string SortOrderInternal => Setting("sortOrder");
+    internal string SortFieldInternal => Setting("sortField");
+
+    /// <summary>Who may see the item: its "access" ("private", "shared", "org", "public").</summary>
+    internal Access Access
+    {
+      get
+      {
+        switch (AccessInternal.ToLowerInvariant())
+        {
+          case "public":
+            return Access.Public;
+          case "org":
+          case "organization":
+            return Access.Organization;
+          case "shared":
+            return Access.Shared;
+          default:
+            return Access.Private;
+        }
+      }
+    }
+
+    internal int AvgRating => IntSetting("avgRating");
+    internal int NumViews => IntSetting("numViews");
+    internal int ScoreCompleteness => IntSetting("scoreCompleteness");
+    internal string OrgID => Setting("orgId");
+
+    /// <summary>Who may join a group: "collaboration", "org" or "none".</summary>
+    internal string MembershipAccess => Setting("membershipAccess");
+
+    /// <summary>A group's capabilities ("updateitemcontrol", "distributed"), comma separated by the portal.</summary>
+    internal IReadOnlyList<string> Capabilities =>
+      Setting("capabilities").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(c => c.Trim()).ToList();
+
+    /// <summary>The name the item credits, else the one in its record.</summary>
+    internal string Credits => string.IsNullOrEmpty(Setting("accessInformation")) ? ItemInfoValue.credits : Setting("accessInformation");
+
+    /// <summary>The status the portal gives the item ("contentStatus") as badges.</summary>
+    internal Badges Badges
+    {
+      get
+      {
+        var badges = Badges.None;
+        foreach (var status in Setting("contentStatus").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()))
+        {
+          if (status == "org_authoritative")
+            badges |= Badges.AuthoritativeOrg;
+          else if (status == "public_authoritative")
+            badges |= Badges.AuthoritativePublic;
+          else if (status == "deprecated")
+            badges |= Badges.Deprecated;
+        }
+        return badges;
+      }
+    }
+  }
+}
