@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Core
   /// It holds the item's information record (name, path, type ...) and its children, which a
   /// container fetches when they are first asked for.
   /// </summary>
-  public class Item : IItemInternal
+  public partial class Item : IItemInternal
   {
     private ItemInfoValue _iiv;
     private readonly List<Item> _children = new List<Item>();
@@ -180,7 +180,7 @@ namespace ArcGIS.Desktop.Core
 
     string IItemInternal.GetCimItemState() => _cimItemState;
 
-    public virtual bool HasDetails => false;
+    public virtual bool HasDetails => _hasDetails;
 
     void IItemInternal.GetDetails() { }
 

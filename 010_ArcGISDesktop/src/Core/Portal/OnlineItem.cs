@@ -57,6 +57,9 @@ namespace ArcGIS.Desktop.Core.Portal
       }
     }
 
+    internal override string Owner => OwnerNameInternal;
+    internal override bool SupportsOwner => true;
+
     internal int AvgRating => IntSetting("avgRating");
     internal int NumViews => IntSetting("numViews");
     internal int ScoreCompleteness => IntSetting("scoreCompleteness");
