@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService {
         /// </summary>
         void GetItemInfo(int projectID, string uri, string typeID, string indexFolder, ref ItemInfoValue itemInfoValue);
         
-        void GetItemInfo2(int projectID, string uri, string typeID, bool browseIfNotIndexed, ref ItemInfoValue itemInfoValue);
+        void GetItemInfo2(int projectID, string uri, string typeID, bool bCheckDatasetType, ref ItemInfoValue itemInfoValue);
         
         void GetItemInfoForSharing(int projectID, string uri, string typeID, string indexFolder, ref ItemInfoValue itemInfoValue);
         
@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService {
         
         void UpdateTypeInfo(ref ItemInfoValue iiv);
         
-        void UpdateItemInfoByMetadata(ref ItemInfoValue iiv, string mdXML, bool bMDSanitized);
+        void UpdateItemInfoByMetadata(ref ItemInfoValue iiv, string mdXML, bool bSync);
         
         void ItemInfoToMetadata(ref ItemInfoValue iiv, ref MetadataInfo md);
         
@@ -140,7 +140,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService {
                     string catalogPath, 
                     string typeID, 
                     bool bProjectItem, 
-                    bool bUpdateIndex);
+                    bool bSync);
         
         string GenerateThumbnailInFile(int projectID, int viewerID, string mapPath, string layerPath);
         
@@ -152,8 +152,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService {
                     string mapPathsAndViewerIDs, 
                     string projectThumbnailPath, 
                     string indexPath, 
-                    bool bSkipIfExists, 
-                    bool bUpdateIndex, 
+                    bool bGetMetadata, 
+                    bool bSave, 
                     bool bUpdateMetadata);
         
         void GenerateThumbnailFromPreview(int projectID, int viewerID, ref ItemInfoValue iiv);
