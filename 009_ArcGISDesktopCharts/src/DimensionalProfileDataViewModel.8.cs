@@ -24,7 +24,7 @@ using ArcGIS.Desktop.Charts.ViewModels;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using Polygon = ArcGIS.Core.Geometry.Polygon;
 using Polyline = ArcGIS.Core.Geometry.Polyline;
-using EnvelopeBuilder = ArcGIS.Core.Internal.Geometry.EnvelopeBuilder;
+using EnvelopeBuilder = ArcGIS.Core.Geometry.EnvelopeBuilder;
 
 namespace ArcGIS.Desktop.Charts
 {

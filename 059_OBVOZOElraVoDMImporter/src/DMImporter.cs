@@ -692,8 +692,8 @@ namespace OBVOZO.ElraVo.DMImporter
 							var agf = new CIMTextGraphic();
 							var e = _DM.m_E7;
 							//テキスト形状（ポイントx2、回転時使用)
-							var p1 = ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(e.pPnt.dblY, e.pPnt.dblX, sr);
-							var p2 = ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(e.pPnt.dblY + 1.0, e.pPnt.dblX, sr);
+							var p1 = ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(e.pPnt.dblY, e.pPnt.dblX, sr);
+							var p2 = ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(e.pPnt.dblY + 1.0, e.pPnt.dblX, sr);
 							if (Math.Abs(e.dblAngle) > 0.0)
 							{
 								// The degree angle is converted to radians for Rotate. For
@@ -847,11 +847,11 @@ namespace OBVOZO.ElraVo.DMImporter
 
 			if (!fcdef.HasZ())
 			{
-				return ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(y, x, sr);
+				return ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(y, x, sr);
 			}
 			else
 			{
-				return ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(y, x, z, sr);
+				return ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(y, x, z, sr);
 			}
 		}
 
@@ -880,7 +880,7 @@ namespace OBVOZO.ElraVo.DMImporter
 					var y = fmData.GetY(i);
 					var x = fmData.GetX(i);
 					var z = fmData.GetZ(i);
-					lstv.Add(fcdef.HasZ() ? ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(y, x, z, sr) : ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(y, x, sr));
+					lstv.Add(fcdef.HasZ() ? ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(y, x, z, sr) : ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(y, x, sr));
 				}
 			}
 			// Fewer than two distinct vertices return null, and the row is then written with a
@@ -925,7 +925,7 @@ namespace OBVOZO.ElraVo.DMImporter
 					var y = fmData.GetY(i);
 					var x = fmData.GetX(i);
 					var z = fmData.GetZ(i);
-					lstv.Add(fcdef.HasZ() ? ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(y, x, z, sr) : ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(y, x, sr));
+					lstv.Add(fcdef.HasZ() ? ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(y, x, z, sr) : ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(y, x, sr));
 				}
 			}
 			// A ring needs at least three distinct vertices before it is closed.
@@ -940,7 +940,7 @@ namespace OBVOZO.ElraVo.DMImporter
 				var y = fmData.GetY(0);
 				var x = fmData.GetX(0);
 				var z = fmData.GetZ(0);
-				lstv.Add(fcdef.HasZ() ? ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(y, x, z, sr) : ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(y, x, sr));
+				lstv.Add(fcdef.HasZ() ? ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(y, x, z, sr) : ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(y, x, sr));
 			}
 
 			using (var polygonbuilder = new PolygonBuilder(lstv))
@@ -975,12 +975,12 @@ namespace OBVOZO.ElraVo.DMImporter
 				return null;
 			}
 			var sr = fcdef.GetSpatialReference();
-			MapPoint p1 = fcdef.HasZ() ? ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(0), fmData.GetX(0), fmData.GetZ(0), sr) :
-										 ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(0), fmData.GetX(0), sr);
-			MapPoint p2 = fcdef.HasZ() ? ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(1), fmData.GetX(1), fmData.GetZ(1), sr) :
-										 ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(1), fmData.GetX(1), sr);
-			MapPoint p0 = fcdef.HasZ() ? ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(2), fmData.GetX(2), fmData.GetZ(2), sr) :
-										 ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(2), fmData.GetX(2), sr);
+			MapPoint p1 = fcdef.HasZ() ? ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(0), fmData.GetX(0), fmData.GetZ(0), sr) :
+										 ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(0), fmData.GetX(0), sr);
+			MapPoint p2 = fcdef.HasZ() ? ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(1), fmData.GetX(1), fmData.GetZ(1), sr) :
+										 ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(1), fmData.GetX(1), sr);
+			MapPoint p0 = fcdef.HasZ() ? ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(2), fmData.GetX(2), fmData.GetZ(2), sr) :
+										 ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(2), fmData.GetX(2), sr);
 
 			//構成点を通る弧オブジェクトを作成
 			using (var ellipticarcbuilder = new EllipticArcBuilder(p1, p0, new Coordinate2D(p2)))
@@ -1008,12 +1008,12 @@ namespace OBVOZO.ElraVo.DMImporter
 				return null;
 			}
 			var sr = fcdef.GetSpatialReference();
-			MapPoint p1 = fcdef.HasZ() ? ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(0), fmData.GetX(0), fmData.GetZ(0), sr) :
-										 ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(0), fmData.GetX(0), sr);
-			MapPoint p2 = fcdef.HasZ() ? ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(1), fmData.GetX(1), fmData.GetZ(1), sr) :
-										 ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(1), fmData.GetX(1), sr);
-			MapPoint p0 = fcdef.HasZ() ? ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(2), fmData.GetX(2), fmData.GetZ(2), sr) :
-										 ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(2), fmData.GetX(2), sr);
+			MapPoint p1 = fcdef.HasZ() ? ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(0), fmData.GetX(0), fmData.GetZ(0), sr) :
+										 ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(0), fmData.GetX(0), sr);
+			MapPoint p2 = fcdef.HasZ() ? ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(1), fmData.GetX(1), fmData.GetZ(1), sr) :
+										 ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(1), fmData.GetX(1), sr);
+			MapPoint p0 = fcdef.HasZ() ? ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(2), fmData.GetX(2), fmData.GetZ(2), sr) :
+										 ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fmData.GetY(2), fmData.GetX(2), sr);
 
 			using (var ellipticarcbuilder = new EllipticArcBuilder(p1, p0, new Coordinate2D(p2)))
 			{

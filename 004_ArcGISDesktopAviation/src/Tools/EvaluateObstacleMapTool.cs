@@ -14,7 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using MapPointBuilder = ArcGIS.Core.Internal.Geometry.MapPointBuilder;
+using MapPointBuilder = ArcGIS.Core.Geometry.MapPointBuilder;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
 namespace ArcGIS.Desktop.Aviation.Tools

@@ -277,7 +277,7 @@ namespace ArcGIS.Desktop.Layouts
         {
             LayoutUtil.EnsureCIMThread();
             var placement = QueryPlacement(ServiceContracts.ElementPlacementOptions.Simple, true);
-            return ArcGIS.Core.Internal.Geometry.EnvelopeBuilder.CreateEnvelope(
+            return ArcGIS.Core.Geometry.EnvelopeBuilder.CreateEnvelope(
                 placement.left, placement.bottom,
                 placement.left + placement.width, placement.bottom + placement.height,
                 (SpatialReference)null);

@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                     // Throws KeyNotFoundException when fid is not in the table, which the catch
                     // below reports.
                     dynamic fiducial = _fiducialsTable[fid];
-                    dynamic mapPoint = ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(fiducial.MapX, fiducial.MapY, view.SpatialReference);
+                    dynamic mapPoint = ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(fiducial.MapX, fiducial.MapY, view.SpatialReference);
 
                     var symbolRef = cimMarkerSymbol.MakeSymbolReference();
                     var overlayObject = view.AddOverlay(mapPoint, symbolRef);

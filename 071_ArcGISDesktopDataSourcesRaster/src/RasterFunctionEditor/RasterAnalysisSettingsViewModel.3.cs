@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
 							_extent = await QueuedTask.Run(() =>
 							{
 								SpatialReference sr = SpatialReferenceBuilder.CreateSpatialReference(wkid);
-								return ArcGIS.Core.Internal.Geometry.EnvelopeBuilder.CreateEnvelope(
+								return ArcGIS.Core.Geometry.EnvelopeBuilder.CreateEnvelope(
 									                                                  (double)Settings.XMin,
 																					  (double)Settings.YMin,
 																					  (double)Settings.XMax,

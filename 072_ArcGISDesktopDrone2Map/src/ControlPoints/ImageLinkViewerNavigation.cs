@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
           var point = mapView?.ClientToMap(clientPoint);
 
           //create map point and flip the y to workaround ClientToMap bug
-          mapPoint = ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(point.X, point.Y * -1, null);
+          mapPoint = ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(point.X, point.Y * -1, null);
 
           CreateImageLinkFromMapClickEvent.Publish(mapPoint);
 

@@ -52,8 +52,8 @@ namespace ArcGIS.Desktop.Internal.Reports
     using Interop = ArcGIS.Core.Internal.Interop;
     using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
     using Placement = ServiceContracts.Placement;
-    using PolygonBuilder = ArcGIS.Core.Internal.Geometry.PolygonBuilder;
-    using MapPointBuilder = ArcGIS.Core.Internal.Geometry.MapPointBuilder;
+    using PolygonBuilder = ArcGIS.Core.Geometry.PolygonBuilder;
+    using MapPointBuilder = ArcGIS.Core.Geometry.MapPointBuilder;
     using LinearUnit = ArcGIS.Core.Internal.CIM.LinearUnit;
 
     internal static class ReportUtilities

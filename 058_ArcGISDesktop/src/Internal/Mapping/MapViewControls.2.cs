@@ -306,7 +306,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 			sliceBox.Depth = dimensions.Y;
 			sliceBox.CullDirection = cullDirection;
 			sliceBox.CenterPoint = await QueuedTask.Run(() =>
-				ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(position.X, position.Y, position.Z, (SpatialReference)null));
+				ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(position.X, position.Y, position.Z, (SpatialReference)null));
 
 			ProfileBox = sliceBox;
 		}

@@ -182,27 +182,27 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				// Anchors are read off the extent rectangle. The code takes its points 0..3 as
 				// bottom-left, top-left, top-right, bottom-right, so the edge midpoints average
 				// neighboring corners.
-				var poly = ArcGIS.Core.Internal.Geometry.PolygonBuilder.CreatePolygon(geometry.Extent, geometry.SpatialReference);
+				var poly = ArcGIS.Core.Geometry.PolygonBuilder.CreatePolygon(geometry.Extent, geometry.SpatialReference);
 				switch (anchor)
 				{
 					case ArcGIS.Core.CIM.Anchor.BottomLeftCorner:
 						return poly.Points[0];
 					case ArcGIS.Core.CIM.Anchor.LeftPoint:
-						return ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint((poly.Points[0].X + poly.Points[1].X) / 2.0, (poly.Points[0].Y + poly.Points[1].Y) / 2.0, geometry.SpatialReference);
+						return ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint((poly.Points[0].X + poly.Points[1].X) / 2.0, (poly.Points[0].Y + poly.Points[1].Y) / 2.0, geometry.SpatialReference);
 					case ArcGIS.Core.CIM.Anchor.TopLeftCorner:
 						return poly.Points[1];
 					case ArcGIS.Core.CIM.Anchor.TopPoint:
-						return ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint((poly.Points[1].X + poly.Points[2].X) / 2.0, (poly.Points[1].Y + poly.Points[2].Y) / 2.0, geometry.SpatialReference);
+						return ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint((poly.Points[1].X + poly.Points[2].X) / 2.0, (poly.Points[1].Y + poly.Points[2].Y) / 2.0, geometry.SpatialReference);
 					case ArcGIS.Core.CIM.Anchor.TopRightCorner:
 						return poly.Points[2];
 					case ArcGIS.Core.CIM.Anchor.CenterPoint:
 						return ArcGIS.Core.Geometry.GeometryEngine.Instance.Centroid(poly);
 					case ArcGIS.Core.CIM.Anchor.RightPoint:
-						return ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint((poly.Points[2].X + poly.Points[3].X) / 2.0, (poly.Points[2].Y + poly.Points[3].Y) / 2.0, geometry.SpatialReference);
+						return ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint((poly.Points[2].X + poly.Points[3].X) / 2.0, (poly.Points[2].Y + poly.Points[3].Y) / 2.0, geometry.SpatialReference);
 					case ArcGIS.Core.CIM.Anchor.BottomRightCorner:
 						return poly.Points[3];
 					case ArcGIS.Core.CIM.Anchor.BottomPoint:
-						return ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint((poly.Points[0].X + poly.Points[3].X) / 2.0, (poly.Points[0].Y + poly.Points[3].Y) / 2.0, geometry.SpatialReference);
+						return ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint((poly.Points[0].X + poly.Points[3].X) / 2.0, (poly.Points[0].Y + poly.Points[3].Y) / 2.0, geometry.SpatialReference);
 				}
 			}
 			catch (Exception)
@@ -317,7 +317,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 						var newCenter = ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(rotationCenter, anchorPoint, element2.Rotation.ConvertDegreesToRadians()) as ArcGIS.Core.Geometry.MapPoint;
 
 						//5) Compute the difference between step 4 and the elements rotation center
-						var d = ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(rotationCenter.X - newCenter.X, rotationCenter.Y - newCenter.Y, rotationCenter.SpatialReference);
+						var d = ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(rotationCenter.X - newCenter.X, rotationCenter.Y - newCenter.Y, rotationCenter.SpatialReference);
 
 						//6) Translate the anchor point by the difference computed in step 5 to get the new rotation center
 						element2.RotationCenter = ArcGIS.Core.Geometry.GeometryEngine.Instance.Move(anchorPoint, d.X, d.Y) as ArcGIS.Core.Geometry.MapPoint;

@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane
                 {
                     // The client point is used straight as map coordinates with no spatial
                     // reference, since GetFeatures takes the screen location.
-                    var pt = ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(clientPoint.X, clientPoint.Y, null);
+                    var pt = ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(clientPoint.X, clientPoint.Y, null);
                     return mapView.GetFeatures(pt);
                 });
 

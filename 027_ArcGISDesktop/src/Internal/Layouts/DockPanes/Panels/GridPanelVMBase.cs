@@ -20,7 +20,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
-using MapPointBuilder = ArcGIS.Core.Internal.Geometry.MapPointBuilder;
+using MapPointBuilder = ArcGIS.Core.Geometry.MapPointBuilder;
 using CIMGeomertyHelper = ArcGIS.Core.Internal.CIM.CIMGeomertyHelper;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels

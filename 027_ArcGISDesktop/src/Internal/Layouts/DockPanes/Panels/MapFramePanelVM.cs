@@ -221,7 +221,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       if (oldMap?.SpatialReference?.Wkid != newMap?.SpatialReference?.Wkid)
         return false;
       var domain = newMap?.SpatialReference?.Domain;
-      var point = ArcGIS.Core.Internal.Geometry.MapPointBuilder.CreateMapPoint(camera.X, camera.Y, camera.Z, oldMap.SpatialReference);
+      var point = ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(camera.X, camera.Y, camera.Z, oldMap.SpatialReference);
       if ((domain == null) || (point == null))
         return false;
 

@@ -323,11 +323,11 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 							case GeometryType.Multipoint:
 								try
 								{
-									geometry = ArcGIS.Core.Internal.Geometry.MultipointBuilder.FromJson(locationString);
+									geometry = ArcGIS.Core.Geometry.MultipointBuilder.FromJson(locationString);
 								}
 								catch (Exception)
 								{
-									geometry = ArcGIS.Core.Internal.Geometry.MapPointBuilder.FromJson(locationString);
+									geometry = ArcGIS.Core.Geometry.MapPointBuilder.FromJson(locationString);
 								}
 
 								break;

@@ -725,7 +725,7 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
         // For Y the low edge is Bottom and the high edge is Top, so the arguments are swapped
         // relative to how ResolveEdge was called for them.
         AIElementUtil.PlacementResolver.ResolveAxis(center2, yAxis2, yAxis1, dim2, dimension2, graphicExtent.YMin, graphicExtent.YMax, out outLo2, out outHi2);
-        element.SetGraphicExtent(ArcGIS.Core.Internal.Geometry.EnvelopeBuilder.CreateEnvelope(outLo1, outLo2, outHi1, outHi2, (SpatialReference) null));
+        element.SetGraphicExtent(ArcGIS.Core.Geometry.EnvelopeBuilder.CreateEnvelope(outLo1, outLo2, outHi1, outHi2, (SpatialReference) null));
       }
 
       /// <summary>
@@ -896,8 +896,8 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       private static Envelope GetReferenceBounds(string alignTo, Layout layout)
       {
         if (string.Equals(alignTo, "page", StringComparison.OrdinalIgnoreCase))
-          return ArcGIS.Core.Internal.Geometry.EnvelopeBuilder.CreateEnvelope(0.0, 0.0, layout.Page.Width, layout.Page.Height, (SpatialReference) null);
-        return string.Equals(alignTo, "margin", StringComparison.OrdinalIgnoreCase) ? ArcGIS.Core.Internal.Geometry.EnvelopeBuilder.CreateEnvelope(layout.Page.Margin?.Left ?? 0.0, layout.Page.Margin?.Bottom ?? 0.0, layout.Page.Width - (layout.Page.Margin?.Right ?? 0.0), layout.Page.Height - (layout.Page.Margin?.Top ?? 0.0), (SpatialReference) null) : layout.FindElement(alignTo)?.GetGraphicExtent();
+          return ArcGIS.Core.Geometry.EnvelopeBuilder.CreateEnvelope(0.0, 0.0, layout.Page.Width, layout.Page.Height, (SpatialReference) null);
+        return string.Equals(alignTo, "margin", StringComparison.OrdinalIgnoreCase) ? ArcGIS.Core.Geometry.EnvelopeBuilder.CreateEnvelope(layout.Page.Margin?.Left ?? 0.0, layout.Page.Margin?.Bottom ?? 0.0, layout.Page.Width - (layout.Page.Margin?.Right ?? 0.0), layout.Page.Height - (layout.Page.Margin?.Top ?? 0.0), (SpatialReference) null) : layout.FindElement(alignTo)?.GetGraphicExtent();
       }
 
       /// <summary>
