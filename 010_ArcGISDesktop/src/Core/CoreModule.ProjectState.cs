@@ -35,14 +35,14 @@ namespace ArcGIS.Desktop.Core
     /// <summary>True cancels a pending <see cref="SetProjectCleanLater"/>; the project stays dirty.</summary>
     internal static void AdjustSetProjectCleanLater(bool cancel) => _cancelProjectCleanLater = cancel;
 
-    /// <summary>True when another process holds the file open (it cannot be opened alone).</summary>
-    internal bool FileIsInUse(string path)
+    /// <summary>True when another process holds the file open so that it cannot be opened with the sharing asked (alone by default).</summary>
+    internal bool FileIsInUse(string path, FileShare share = FileShare.None)
     {
       if (string.IsNullOrEmpty(path) || !File.Exists(path))
         return false;
       try
       {
-        using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+        using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, share))
           return false;
       }
       catch (IOException)
