@@ -304,11 +304,8 @@ namespace ArcGIS.Desktop.Core
       var target = e.Item as ItemBaseVM ?? (string.IsNullOrEmpty(e.Path) ? null : ContentVM?.FindItem(e.Path));
       if (target == null)
         return;
-      var trail = new List<object>();
-      for (var vm = target; vm != null; vm = vm.Parent as ItemBaseVM)
-        trail.Insert(0, vm);
       e.Item = target;
-      e.Trail = trail;
+      e.Trail = ConvertItemHelper.GetTrail(target);
       await SetCurrentRootAsync(target);
     }
 
