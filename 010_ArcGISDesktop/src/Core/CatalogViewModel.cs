@@ -147,7 +147,7 @@ namespace ArcGIS.Desktop.Core
     public bool SkipTOCUpdate { get; set; }
 
     /// <summary>True while the current root is a portal place or portal item.</summary>
-    public bool IsOnlineItem => IsOnline(CurrentRoot is SearchResultItemVM ? CurrentRoot.Parent as ItemBaseVM : CurrentRoot);
+    public bool IsOnlineItem => Util.IsOnlineItem(CurrentRoot is SearchResultItemVM ? CurrentRoot.Parent as ItemBaseVM : CurrentRoot);
 
     /// <summary>Date filters apply to folders and databases, not to the project or portal.</summary>
     public bool IsDateFilterCompatible => CurrentRoot != null && !IsOnlineItem && !(CurrentRoot is ProjectVM);
@@ -427,8 +427,5 @@ namespace ArcGIS.Desktop.Core
     public void NarratorInvoke(string message) => InvokeNarratorEvent?.Invoke(this, message);
 
     #endregion
-
-    internal static bool IsOnline(ItemBaseVM item) =>
-      item is OnlineItemVM || item is OnlineVM || item is OnlineChildItemVM || item?.ItemTypeID?.StartsWith("portal") == true;
   }
 }

@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.Core
     /// <summary>The portal places list the new portal's content.</summary>
     public void OnActivePortalChanged()
     {
-      if (CatalogViewModel.IsOnline(CurrentRoot))
+      if (ArcGIS.Desktop.Internal.Models.Utilities.Util.IsOnlineItem(CurrentRoot))
         _catalog.InvokeRefreshCmd();
     }
 
