@@ -1,0 +1,56 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using ESRI.ArcGIS.ItemIndex;
+
+namespace ArcGIS.Desktop.Internal.Models.Utilities
+{
+  public static partial class Util
+  {
+    /// <summary>True for an absolute http or https address.</summary>
+    public static bool IsWebURL(string text) =>
+      Uri.TryCreate(text?.Trim(), UriKind.Absolute, out var uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+
+    public static bool IsWithinRange(int value, int min, int max) => value >= min && value <= max;
+
+    /// <summary>
+    /// True for a name that is not blank and holds no character the file system refuses: those
+    /// of a file name when it is a file's name, else those of a path.
+    /// </summary>
+    public static bool IsValidName(string name, bool isFileName)
+    {
+      if (string.IsNullOrWhiteSpace(name) || name.Trim('.', ' ').Length == 0)
+        return false;
+      char[] invalid = isFileName ? Path.GetInvalidFileNameChars() : Path.GetInvalidPathChars();
+      return name.IndexOfAny(invalid) < 0;
+    }
+
+    /// <summary>
+    /// A portal address as the application keeps it: trimmed, https when no scheme is given, and
+    /// ending with "/"; with whether it is a valid web address at all.
+    /// </summary>
+    public static Tuple<bool, string> GetFormattedUrl(string url)
+    {
+      string text = url?.Trim() ?? string.Empty;
+      if (text.Length > 0 && !text.Contains("://"))
+        text = "https://" + text;
+      if (!IsWebURL(text))
+        return new Tuple<bool, string>(false, url);
+      if (!text.EndsWith("/", StringComparison.Ordinal))
+        text += "/";
+      return new Tuple<bool, string>(true, text);
+    }
+
+    /// <summary>The MD5 hash of the text (as UTF-8) in lower-case hexadecimal.</summary>
+    public static string GenerateMD5Hash(string text) =>
+      string.Concat(MD5.HashData(Encoding.UTF8.GetBytes(text ?? string.Empty)).Select(b => b.ToString("x2")));
+
+    /// <summary>The item's time modified in the user's short date and time; empty when it has none.</summary>
+    public static string GetFormattedDateModifiedTime(ItemInfoValue iiv) =>
+      DateTime.TryParse(iiv.lastModifiedTime, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out var time)
+        ? time.ToString("g", CultureInfo.CurrentCulture) : string.Empty;
+  }
+}
