@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Editing;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Mapping;
 using Xunit;
@@ -25,6 +26,30 @@ namespace Tests.ArcGISDesktopEditing
       Assert.True(op.IsSucceeded);
       Assert.Equal(new[] { 1, 2 }, ran);
       Assert.Throws<InvalidOperationException>(() => op.Execute());
+    }
+
+    // Job: an action edit runs with the operation's other edits, under the operation's progressor.
+    [Fact]
+    public void AnActionEditRunsInTurnUnderTheProgressor()
+    {
+      var ran = new List<string>();
+      var op = new EditOperation { Name = "Import", ProgressMessage = "Importing", ShowProgressor = true };
+      EditingModuleInternal.AddCallback(op, () => { ran.Add("first"); return Tuple.Create(true, ""); }, NoMembers);
+      op.Callback(context => ran.Add(Progressor.Current == null ? "no progressor" : "progressor"));
+      Assert.True(op.Execute());
+      Assert.Equal(new[] { "first", "progressor" }, ran);
+    }
+
+    [Fact]
+    public void AnAbortedActionEditFailsTheOperationWithItsMessage()
+    {
+      var ran = new List<int>();
+      var op = new EditOperation { ErrorMessage = "Import failed." };
+      op.Callback(context => { ran.Add(1); context.Abort("The file is locked."); });
+      op.Callback(context => ran.Add(2), new List<ArcGIS.Core.Data.FeatureClass>());
+      Assert.False(op.Execute());
+      Assert.Equal("The file is locked.", op.ErrorMessage);
+      Assert.Equal(new[] { 1 }, ran);
     }
 
     [Fact]

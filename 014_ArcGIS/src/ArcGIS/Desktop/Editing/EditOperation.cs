@@ -34,6 +34,9 @@ namespace ArcGIS.Desktop.Editing
     /// <summary>The message given when the operation fails; an edit that fails with a message of its own replaces it.</summary>
     public string ErrorMessage { get; set; }
 
+    /// <summary>Whether a progressor showing <see cref="ProgressMessage"/> is shown while the operation runs.</summary>
+    public bool ShowProgressor { get; set; }
+
     /// <summary>Whether a failed operation shows its error message in a message box.</summary>
     public bool ShowModalMessageAfterFailure { get; set; }
 
@@ -51,19 +54,19 @@ namespace ArcGIS.Desktop.Editing
     /// already running there makes this one throw); elsewhere they run on the worker thread and
     /// this call waits for them.
     /// </summary>
-    public bool Execute()
-    {
-      if (QueuedTask.OnWorker)
-        return ExecuteOnWorker();
-      return QueuedTask.Run(ExecuteOnWorker).GetAwaiter().GetResult();
-    }
+    public bool Execute() => Start().GetAwaiter().GetResult();
 
     /// <summary>Runs the queued edits on the worker thread.</summary>
-    public Task<bool> ExecuteAsync()
+    public Task<bool> ExecuteAsync() => Start();
+
+    // The worker runs the edits at once when it is the caller; the progressor, when one is shown,
+    // is shown from the first edit to the last.
+    private Task<bool> Start()
     {
-      if (QueuedTask.OnWorker)
-        return Task.FromResult(ExecuteOnWorker());
-      return QueuedTask.Run(ExecuteOnWorker);
+      if (!ShowProgressor)
+        return QueuedTask.Run(ExecuteOnWorker);
+      var progressorSource = new ProgressorSource(ProgressMessage ?? Name ?? string.Empty);
+      return QueuedTask.Run(ExecuteOnWorker, progressorSource.Progressor);
     }
 
     /// <summary>Awaiting the operation executes it.</summary>
@@ -78,6 +81,29 @@ namespace ArcGIS.Desktop.Editing
       if (callback == null)
         throw new ArgumentNullException(nameof(callback));
       _edits.Add(new QueuedEdit(callback, mapMembers?.ToList() ?? new List<MapMember>(), datastores?.ToList() ?? new List<Datastore>()));
+    }
+
+    /// <summary>
+    /// Queues an edit made by an action on the datasets it names. The action marks through its
+    /// context the rows and datasets it changed, or aborts the operation with a message.
+    /// </summary>
+    public void Callback(Action<IEditContext> action, params Dataset[] datasets) => Callback(action, (IEnumerable<Dataset>)datasets);
+
+    /// <summary>Queues an edit made by an action on the datasets it names.</summary>
+    public void Callback(Action<IEditContext> action, IEnumerable<Dataset> datasets)
+    {
+      if (action == null)
+        throw new ArgumentNullException(nameof(action));
+      var datasetList = datasets?.Where(dataset => dataset != null).ToList() ?? new List<Dataset>();
+      var edit = new QueuedEdit(null, new List<MapMember>(), new List<Datastore>()) { Datasets = datasetList };
+      edit.Callback = () =>
+      {
+        var context = new EditContext();
+        action(context);
+        edit.Context = context;
+        return Tuple.Create(!context.IsAborted, context.AbortMessage);
+      };
+      _edits.Add(edit);
     }
 
     private bool ExecuteOnWorker()
@@ -142,9 +168,61 @@ namespace ArcGIS.Desktop.Editing
         Datastores = datastores;
       }
 
-      internal Func<Tuple<bool, string>> Callback { get; }
+      internal Func<Tuple<bool, string>> Callback { get; set; }
       internal List<MapMember> MapMembers { get; }
       internal List<Datastore> Datastores { get; }
+      internal List<Dataset> Datasets { get; set; } = new List<Dataset>();
+
+      /// <summary>The context an action edit ran with; null for other edits and before the edit runs.</summary>
+      internal EditContext Context { get; set; }
+    }
+
+    /// <summary>What an action edit tells its operation: the rows and datasets it changed, or that the operation must stop.</summary>
+    public interface IEditContext
+    {
+      /// <summary>Marks the row as changed by the edit.</summary>
+      void Invalidate(Row row);
+
+      /// <summary>Marks the dataset as changed by the edit as a whole.</summary>
+      void Invalidate(Dataset dataset);
+
+      /// <summary>Stops the operation: it fails with the message, and its later edits don't run.</summary>
+      void Abort(string message);
+    }
+
+    /// <summary>The context of one action edit: the object ids it changed by dataset name, the datasets it changed whole, and its abort.</summary>
+    internal sealed class EditContext : IEditContext
+    {
+      internal Dictionary<string, HashSet<long>> InvalidatedRows { get; } = new Dictionary<string, HashSet<long>>(StringComparer.OrdinalIgnoreCase);
+      internal HashSet<string> InvalidatedDatasets { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+      internal bool IsAborted { get; private set; }
+      internal string AbortMessage { get; private set; }
+
+      public void Invalidate(Row row)
+      {
+        if (row == null)
+          throw new ArgumentNullException(nameof(row));
+        using (var table = row.GetTable())
+        {
+          string name = table.GetName();
+          if (!InvalidatedRows.TryGetValue(name, out var objectIds))
+            InvalidatedRows[name] = objectIds = new HashSet<long>();
+          objectIds.Add(row.GetObjectID());
+        }
+      }
+
+      public void Invalidate(Dataset dataset)
+      {
+        if (dataset == null)
+          throw new ArgumentNullException(nameof(dataset));
+        InvalidatedDatasets.Add(dataset.GetName());
+      }
+
+      public void Abort(string message)
+      {
+        IsAborted = true;
+        AbortMessage = message;
+      }
     }
   }
 }
