@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 using System;
 using System.Text;
 using ArcGIS.Core.Internal.CIM;

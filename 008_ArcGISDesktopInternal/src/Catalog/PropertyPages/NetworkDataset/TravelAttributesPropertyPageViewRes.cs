@@ -1,4 +1,4 @@
-namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
+namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res
 {
     using System;
 
