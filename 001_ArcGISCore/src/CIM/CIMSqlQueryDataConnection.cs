@@ -619,7 +619,7 @@ namespace ArcGIS.Core.CIM
 			// JSON holds the query fields as a bare array, while the member is a Fields wrapper.
 			// The array is read into a local and wrapped only when present, so a missing property
 			// leaves _queryFields as it was. A null _queryFields is treated as all fields.
-			ArcGIS.Core.Data.Field[] queryFields = null;
+			ArcGIS.Core.Internal.CIM.Field[] queryFields = null;
 			ProJsonUtils.TrySetExternalObjectArrayMember(jObject, _json_property_queryFields, ref queryFields);
 			if (queryFields != null)
         		_queryFields = new ArcGIS.Core.Internal.CIM.Fields(){ FieldArray = queryFields };

@@ -1655,47 +1655,51 @@ namespace ArcGIS.Core.CIM
   {
   }
 
-  /// <summary>Values of the esriFieldType member of the CIM schema.</summary>
+  /// <summary>
+  /// Values of the esriFieldType member of the CIM schema, numbered as the engine and
+  /// ArcGIS.Core.Data.FieldType number them; the short names stand for the same values.
+  /// </summary>
   public enum esriFieldType
   {
-    BigInteger = 0,
-    Blob = 1,
-    Date = 2,
-    DateOnly = 3,
-    DateOnlyyMD = 4,
-    Double = 5,
-    GUID = 6,
-    Geometry = 7,
-    GlobalID = 8,
-    Integer = 9,
-    OID = 10,
-    Raster = 11,
-    Single = 12,
-    SmallInteger = 13,
-    String = 14,
-    TimeOnly = 15,
-    TimestampOffset = 16,
-    TimestampOffsetyMD = 17,
-    XML = 18,
-    esriFieldTypeBigInteger = 19,
-    esriFieldTypeBlob = 20,
-    esriFieldTypeDate = 21,
-    esriFieldTypeDateOnly = 22,
-    esriFieldTypeDouble = 23,
-    esriFieldTypeGUID = 24,
-    esriFieldTypeGeometry = 25,
-    esriFieldTypeGlobalID = 26,
-    esriFieldTypeInteger = 27,
-    esriFieldTypeNone = 28,
-    esriFieldTypeOID = 29,
-    esriFieldTypeRaster = 30,
-    esriFieldTypeSingle = 31,
-    esriFieldTypeSmallInteger = 32,
-    esriFieldTypeString = 33,
-    esriFieldTypeTimeOnly = 34,
-    esriFieldTypeTimestampOffset = 35,
-    esriFieldTypeXML = 36
+    esriFieldTypeSmallInteger = 0,
+    esriFieldTypeInteger = 1,
+    esriFieldTypeSingle = 2,
+    esriFieldTypeDouble = 3,
+    esriFieldTypeString = 4,
+    esriFieldTypeDate = 5,
+    esriFieldTypeOID = 6,
+    esriFieldTypeGeometry = 7,
+    esriFieldTypeBlob = 8,
+    esriFieldTypeRaster = 9,
+    esriFieldTypeGUID = 10,
+    esriFieldTypeGlobalID = 11,
+    esriFieldTypeXML = 12,
+    esriFieldTypeBigInteger = 13,
+    esriFieldTypeDateOnly = 14,
+    esriFieldTypeTimeOnly = 15,
+    esriFieldTypeTimestampOffset = 16,
+    esriFieldTypeNone = 17,
+    SmallInteger = esriFieldTypeSmallInteger,
+    Integer = esriFieldTypeInteger,
+    Single = esriFieldTypeSingle,
+    Double = esriFieldTypeDouble,
+    String = esriFieldTypeString,
+    Date = esriFieldTypeDate,
+    OID = esriFieldTypeOID,
+    Geometry = esriFieldTypeGeometry,
+    Blob = esriFieldTypeBlob,
+    Raster = esriFieldTypeRaster,
+    GUID = esriFieldTypeGUID,
+    GlobalID = esriFieldTypeGlobalID,
+    XML = esriFieldTypeXML,
+    BigInteger = esriFieldTypeBigInteger,
+    DateOnly = esriFieldTypeDateOnly,
+    TimeOnly = esriFieldTypeTimeOnly,
+    TimestampOffset = esriFieldTypeTimestampOffset,
+    DateOnlyyMD = 18,
+    TimestampOffsetyMD = 19
   }
+
 
   /// <summary>Values of the esriImageFormat member of the CIM schema.</summary>
   public enum esriImageFormat

@@ -604,7 +604,7 @@ namespace ArcGIS.Core.Internal.CIM
         IntPtr nativeField = Interop.CIMSerialization.LoadFieldFromStream(cimStream.NativeStream);
         // The wrapper is created before the reference returned by LoadFieldFromStream is released;
         // keep these two calls in this order.
-        array[i] = Field.GetFieldFromHandle(nativeField);
+        array[i] = Field.FromField(ArcGIS.Core.Data.Field.GetFieldFromHandle(nativeField));
         Interop.Unknown.DecrementReference(nativeField);
       }
 
@@ -1176,7 +1176,7 @@ namespace ArcGIS.Core.Internal.CIM
       {
         // The handle must stay referenced until SaveFieldToStream returns; its reference is
         // dropped after each field.
-        var pField = fields.FieldArray[i].ToHandle();
+        var pField = fields.FieldArray[i].Source.ToHandle();
         Interop.CIMSerialization.SaveFieldToStream(pField, cimStream.NativeStream);
         Interop.Unknown.DecrementReference(pField);
       }

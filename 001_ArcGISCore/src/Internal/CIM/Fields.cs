@@ -6,6 +6,6 @@ namespace ArcGIS.Core.Internal.CIM
   public sealed class Fields
   {
     /// <summary>The fields, in order.</summary>
-    public ArcGIS.Core.Data.Field[] FieldArray { get; set; }
+    public Field[] FieldArray { get; set; }
   }
 }
