@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Core.Core.MabToolActivator;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,26 +10,13 @@ using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core.Events;
-using ArcGIS.Desktop.Mapping.Internal;
-using ArcGIS.Desktop.Internal.Core.Portals;
-using ArcGIS.Desktop.Internal.Mapping;
 using System.Windows.Interop;
-using ArcGIS.Desktop.Mapping;
-using ESRI.ArcGIS.Navigation;
 using ArcGIS.Desktop.Core.Events;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Internal.Core.Data;
-using ArcGIS.Desktop.Internal.Core.Gdb;
 using ArcGIS.Desktop.Internal.Core.Metadata;
 using System.Security.AccessControl;
 using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Editing.Extensions;
-using ArcGIS.Desktop.Internal.Catalog.Views;
-using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Internal.Catalog.ViewModels;
-using ArcGIS.Desktop.Internal.Layouts;
 using System.Windows;
 
 namespace ArcGIS.Desktop.Core

@@ -1,21 +1,11 @@
-using ArcGIS.Desktop.Core.CatalogDB;
 using ArcGIS.Desktop.Core.Search;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.CatalogDB;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.KnowledgeGraph;
-using ArcGIS.Desktop.Internal.Mapping.Indexing.StyleItems;
-using ArcGIS.Desktop.Internal.Mapping.StyleItems;
-using ArcGIS.Desktop.Internal.Models.ProjectItems;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Internal.Navigation;
-using ArcGIS.Desktop.Navigation;
-using ArcGIS.Wpf.Resources;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -31,7 +21,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using ArcGIS.Desktop.Core.Catalog;
 
 // ReSharper disable once CheckNamespace
 namespace ArcGIS.Desktop.Core
