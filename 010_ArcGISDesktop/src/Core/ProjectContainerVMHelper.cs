@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.BrowseProject;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Utilities;
 using ArcGIS.Desktop.Internal.Framework;

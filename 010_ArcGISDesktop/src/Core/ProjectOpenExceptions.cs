@@ -1,7 +1,5 @@
 using System;
 using ArcGIS.Desktop.Internal.Core.Properties;
-using ArcGIS.Desktop.Internal.Core.Utils;
-using ArcGIS.Desktop.Shared.Utilities;
 
 namespace ArcGIS.Desktop.Core
 {

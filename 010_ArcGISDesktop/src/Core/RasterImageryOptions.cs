@@ -4,7 +4,6 @@ using System.IO;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal;
-using ArcGIS.Desktop.DataGrid.ViewModel;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 

@@ -1,5 +1,3 @@
-using ArcGIS.Core.SystemCore.Diagnostics;
-using ArcGIS.Core.SystemCore.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework;
 using System;

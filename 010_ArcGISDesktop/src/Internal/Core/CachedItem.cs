@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Framework.Attributes;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core.History;
 using ArcGIS.Desktop.Core;

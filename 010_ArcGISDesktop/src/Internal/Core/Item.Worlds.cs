@@ -3,7 +3,6 @@ namespace ArcGIS.Desktop.Internal.Core
 	using System;
 	using Desktop.Core;
 	using ESRI.ArcGIS.ItemIndex;
-	using Framework.Threading.Tasks;
 
 	/// <summary>
 	/// Error types carrying only a message, so callers can catch each failure kind separately.

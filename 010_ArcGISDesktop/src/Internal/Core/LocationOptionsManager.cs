@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.ItemIndex;
 using ESRI.ArcGIS.ItemIndex;
 using System.IO;
 using ArcGIS.Desktop.Internal.Framework;

@@ -1,5 +1,4 @@
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Geometry.Internal;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Core.Utility;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ESRI.ArcGIS.ItemIndex;
