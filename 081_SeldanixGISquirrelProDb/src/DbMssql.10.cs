@@ -147,6 +147,142 @@ namespace Seldanix.GISquirrel.Pro.Db
     }
 
     /// <summary>
+    /// A table, or a view over one table or with INSTEAD OF triggers for INSERT, UPDATE and
+    /// DELETE, is updatable when the user holds those rights on it and UPDATE on its columns;
+    /// otherwise <paramref name="reason"/> lists each missing right as "ACTION&lt;tab&gt;name".
+    /// </summary>
+    public override bool IsUpdatable(string schemaName, string objectName, ref string reason)
+    {
+      var connectionState = Connection?.State ?? ConnectionState.Closed;
+
+      try
+      {
+        if (Connection == null)
+        {
+          reason = Resources.ErrorNoDatabaseConnection;
+          return false;
+        }
+
+        if (string.IsNullOrEmpty(objectName))
+        {
+          reason = Resources.ErrorNoObjectName;
+          return false;
+        }
+
+        if (string.IsNullOrEmpty(schemaName))
+        {
+          schemaName = _userDefaultSchema;
+        }
+
+        OpenConnectionInternal();
+
+        if ((Connection.State & ConnectionState.Open) != ConnectionState.Open)
+        {
+          reason = Resources.ErrorOpenDatabaseConnection;
+          return false;
+        }
+
+        var isTable = ObjectExists(ObjectTypes.Table, schemaName, objectName);
+
+        using SqlCommand cmd = CreateCommand(out _);
+        var parameterSchemaName = CreateParameter("schemaName", SqlDbType.NVarChar, schemaName);
+        var parameterObjectName = CreateParameter("objectName", SqlDbType.NVarChar, objectName);
+        cmd.Parameters.Add(parameterSchemaName);
+        cmd.Parameters.Add(parameterObjectName);
+        var objectId = $"(SELECT o.object_id FROM sys.objects o JOIN sys.schemas s ON o.schema_id = s.schema_id WHERE s.name = {parameterSchemaName.ParameterName} AND o.name = {parameterObjectName.ParameterName})";
+
+        if (!isTable)
+        {
+          // Trigger event types 1, 2 and 3 are INSERT, UPDATE and DELETE.
+          cmd.CommandText =
+            "SELECT CASE WHEN " +
+            $"(SELECT COUNT(DISTINCT d.referenced_id) FROM sys.sql_expression_dependencies d JOIN sys.objects r ON d.referenced_id = r.object_id WHERE d.referencing_id = {objectId} AND r.type IN ('U','V')) = 1 " +
+            $"OR (SELECT COUNT(DISTINCT te.type) FROM sys.triggers t JOIN sys.trigger_events te ON t.object_id = te.object_id WHERE t.parent_id = {objectId} AND t.is_instead_of_trigger = 1 AND te.type IN (1,2,3)) = 3 " +
+            "THEN CAST(1 AS bit) ELSE CAST(0 AS bit) END";
+
+          var result = cmd.ExecuteScalar();
+
+          if (result == null || result == DBNull.Value || !(bool)result)
+          {
+            reason = "View " + QualifyTableName(schemaName, objectName, true) + " is not updatable.";
+            return false;
+          }
+        }
+
+        // Row 0 is the object; columns carry only the UPDATE right.
+        const string qualified = "QUOTENAME(s.name) + '.' + QUOTENAME(o.name)";
+        cmd.CommandText =
+          "WITH cte AS (" +
+          $"SELECT s.name + '.' + o.name AS objname,CAST(ISNULL(HAS_PERMS_BY_NAME({qualified},'OBJECT','UPDATE'),0) AS bit) AS can_update,CAST(ISNULL(HAS_PERMS_BY_NAME({qualified},'OBJECT','INSERT'),0) AS bit) AS can_insert,CAST(ISNULL(HAS_PERMS_BY_NAME({qualified},'OBJECT','DELETE'),0) AS bit) AS can_delete,0 AS attnum FROM sys.objects o JOIN sys.schemas s ON o.schema_id = s.schema_id WHERE o.object_id = {objectId} " +
+          $"UNION ALL SELECT c.name,CAST(ISNULL(HAS_PERMS_BY_NAME({qualified},'OBJECT','UPDATE',c.name,'COLUMN'),0) AS bit),CAST(1 AS bit),CAST(1 AS bit),c.column_id FROM sys.columns c JOIN sys.objects o ON c.object_id = o.object_id JOIN sys.schemas s ON o.schema_id = s.schema_id WHERE o.object_id = {objectId}) " +
+          "SELECT objname,can_update,can_insert,can_delete,attnum FROM cte WHERE can_update = 0 OR can_insert = 0 OR can_delete = 0 ORDER BY attnum";
+
+        var reasons = new List<string>();
+
+        using (var dataTable = new DataTable())
+        {
+          using (var da = new SqlDataAdapter(cmd))
+          {
+            da.Fill(dataTable);
+          }
+
+          foreach (DataRow row in dataTable.Rows)
+          {
+            if (!row.Field<bool>("can_update"))
+            {
+              reasons.Add(string.Format("UPDATE\t{0}", row.Field<string>("objname")));
+            }
+
+            if (!row.Field<bool>("can_insert"))
+            {
+              reasons.Add(string.Format("INSERT\t{0}", row.Field<string>("objname")));
+            }
+
+            if (!row.Field<bool>("can_delete"))
+            {
+              reasons.Add(string.Format("DELETE\t{0}", row.Field<string>("objname")));
+            }
+          }
+        }
+
+        if (reasons.Count > 0)
+        {
+          reason = reasons
+            .Aggregate(
+              new System.Text.StringBuilder(reasons.Count > 1 ? Resources.ErrorObjectPermissions : Resources.ErrorObjectPermission),
+              (sb, s) => sb.AppendLine(s))
+            .ToString();
+        }
+
+        return string.IsNullOrEmpty(reason);
+      }
+      catch
+      {
+        // Inside a caller's transaction the error is rethrown so the caller can roll back.
+        if (_dbTransaction != null)
+        {
+          throw;
+        }
+
+        return false;
+      }
+      finally
+      {
+        if (connectionState == ConnectionState.Closed && Connection?.State == ConnectionState.Open)
+        {
+          try
+          {
+            Connection.Close();
+          }
+          catch
+          {
+            // ignored
+          }
+        }
+      }
+    }
+
+    /// <summary>
     /// The view's stored definition as an ALTER VIEW statement; empty when the view is not found.
     /// </summary>
     public override string GetViewDefinition(string viewSchema, string viewName)

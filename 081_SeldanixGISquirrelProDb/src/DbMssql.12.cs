@@ -1,11 +1,16 @@
 using ArcGIS.Core.Data;
+using ArcGIS.Core.Data.DDL;
+using ArcGIS.Core.Internal.CIM;
+using Field = ArcGIS.Core.Data.Field;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using Seldanix.GISquirrel.Pro.Db.Properties;
 using Microsoft.Data.SqlClient;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data;
+using System.Data.Common;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -487,6 +492,178 @@ namespace Seldanix.GISquirrel.Pro.Db
                 if (Convert.ToInt64(checkCommand.ExecuteScalar()) == 0)
                     command.ExecuteNonQuery();
             }
+        }
+
+        /// <summary>
+        /// Rebuilds geodatabase domains from the stored domains table for one data source, keyed by
+        /// its column name without regard to case. The result is empty when the connection, table
+        /// info or geodatabase is null, when no domains table exists, on any exception, or when the
+        /// schema build fails.
+        /// </summary>
+        public override async Task<Dictionary<string, DomainDescription>> RestoreDomains(GISquirrelTableInfo tableInfo, Geodatabase gdb)
+        {
+            Dictionary<string, DomainDescription> domains = new Dictionary<string, DomainDescription>(StringComparer.OrdinalIgnoreCase);
+
+            if (Connection == null || tableInfo == null || gdb == null)
+                return domains;
+
+            ConnectionState previousConnectionState = Connection.State;
+
+            try
+            {
+                OpenConnectionInternal();
+
+                if (!ObjectExists(ObjectTypes.Table, DomainsTableSchema, _domainsTableName))
+                    return domains;
+
+                DomainsTable domainsTable = new DomainsTable();
+                ReadOnlyCollection<DbColumn> columns;
+                SqlParameter parameterDataSourceSchema = CreateParameter("DataSourceSchema", SqlDbType.NVarChar, tableInfo.DataSourceSchema);
+                SqlParameter parameterDataSource = CreateParameter("DataSource", SqlDbType.NVarChar, tableInfo.DataSource);
+
+                using (SqlCommand cmd = CreateCommand(out bool _, false,
+                           $"SELECT d.{QuoteIdentifier(_domainFeatureClassNameColumn)},d.{QuoteIdentifier(_domainColumnNameColumn)},d.{QuoteIdentifier(_domainTypeColumn)},d.{QuoteIdentifier(_rangeDomainMinValueColumn)},d.{QuoteIdentifier(_rangeDomainMaxValueColumn)},d.{QuoteIdentifier(_lutSchemaColumn)},d.{QuoteIdentifier(_lutNameColumn)},d.{QuoteIdentifier(_domainSplitPolicyColumn)},d.{QuoteIdentifier(_domainMergePolicyColumn)} " +
+                           $"FROM {QualifyTableName(FeatureClassTableSchema, _featureClassTableName, true)} m " +
+                           $"JOIN {QualifyTableName(DomainsTableSchema, _domainsTableName, true)} d " +
+                           $"ON m.{QuoteIdentifier(_featureClassNameColumn)} = d.{QuoteIdentifier(_domainFeatureClassNameColumn)} " +
+                           $"WHERE m.{QuoteIdentifier(_featureClassDataSourceSchemaColumn)} = {parameterDataSourceSchema.ParameterName} " +
+                           $"AND m.{QuoteIdentifier(_featureClassDataSourceColumn)} = {parameterDataSource.ParameterName} " +
+                           $"ORDER BY d.{QuoteIdentifier(_domainTypeColumn)},d.{QuoteIdentifier(_lutNameColumn)}"))
+                {
+                    cmd.Parameters.Add(parameterDataSourceSchema);
+                    cmd.Parameters.Add(parameterDataSource);
+
+                    using (SqlDataReader dr = cmd.ExecuteReader())
+                    {
+                        while (dr.Read())
+                        {
+                            domainsTable.Add(new DomainsTableRow
+                            {
+                                FeatureClassName = dr.SafeGetString(_domainFeatureClassNameColumn),
+                                ColName = dr.SafeGetString(_domainColumnNameColumn),
+                                DomainType = EsriEnumNameToValue<esriDomainType>(dr.SafeGetString(_domainTypeColumn)),
+                                RangeDomainMin = dr.SafeGetFloat(_rangeDomainMinValueColumn) ?? 0,
+                                RangeDomainMax = dr.SafeGetFloat(_rangeDomainMaxValueColumn) ?? 0,
+                                LutSchema = dr.SafeGetString(_lutSchemaColumn),
+                                LutName = dr.SafeGetString(_lutNameColumn),
+                                SplitPolicy = EsriEnumNameToValue<esriSplitPolicyType>(dr.SafeGetString(_domainSplitPolicyColumn)),
+                                MergePolicy = EsriEnumNameToValue<esriMergePolicyType>(dr.SafeGetString(_domainMergePolicyColumn))
+                            });
+                        }
+                    }
+
+                    // TOP 0 returns only the column schema, which matches domain rows to the
+                    // table's real columns and their CLR types.
+                    cmd.Parameters.Clear();
+                    cmd.CommandText = $"SELECT TOP 0 * FROM {QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)}";
+
+                    using (SqlDataReader dr = cmd.ExecuteReader())
+                    {
+                        columns = dr.GetColumnSchema();
+                    }
+                }
+
+                var items = (from dtr in domainsTable
+                             join c in columns on dtr.ColName.ToLower() equals c.ColumnName.ToLower()
+                             let ft = c.DataType?.ClrTypeToEsriFieldType()
+                             where ft != null
+                             select new { dtr, name = c.ColumnName, fieldType = ft.Value }).ToList();
+
+                await QueuedTask.Run(() =>
+                {
+                    Dictionary<string, Domain> gdbDomains = gdb.GetDomains().ToDictionary(d => d.GetName(), d => d, StringComparer.OrdinalIgnoreCase);
+                    Dictionary<string, DomainDescription> createdDomains = new Dictionary<string, DomainDescription>();
+                    SchemaBuilder sb = new SchemaBuilder(gdb);
+
+                    foreach (var item in items)
+                    {
+                        if (item.dtr.DomainType == esriDomainType.esriDTRange)
+                        {
+                            if (gdbDomains.TryGetValue(item.dtr.ColName, out Domain d) && d is RangeDomain existing && d.GetFieldType() == item.fieldType)
+                            {
+                                RangeDomainDescription rdd = new RangeDomainDescription(existing);
+                                domains.Add(item.name, rdd);
+                                createdDomains.Add(item.dtr.ColName, rdd);
+                            }
+                            else if (createdDomains.TryGetValue(item.dtr.ColName, out DomainDescription domDesc))
+                            {
+                                domains.Add(item.dtr.ColName, domDesc);
+                            }
+                            else
+                            {
+                                RangeDomainDescription rangeDomain = new RangeDomainDescription(item.dtr.ColName, item.fieldType, item.dtr.RangeDomainMin, item.dtr.RangeDomainMax);
+                                rangeDomain = new RangeDomainDescription(sb.Create(rangeDomain));
+                                domains.Add(item.name, rangeDomain);
+                                createdDomains.Add(item.dtr.ColName, rangeDomain);
+                            }
+                        }
+                        else if (item.dtr.DomainType == esriDomainType.esriDTCodedValue)
+                        {
+                            // An unqualified lookup name falls back to the data source schema.
+                            ParseTableName(item.dtr.LutName, out _, out string lutSchema, out string clutName);
+                            lutSchema = UnquoteIdentifier(lutSchema);
+
+                            if (string.IsNullOrEmpty(lutSchema))
+                            {
+                                lutSchema = tableInfo.DataSourceSchema;
+                            }
+
+                            clutName = UnquoteIdentifier(clutName);
+
+                            if (gdbDomains.TryGetValue(clutName, out Domain d) && d is CodedValueDomain cvd && d.GetFieldType() == item.fieldType)
+                            {
+                                CodedValueDomainDescription cvdd = new CodedValueDomainDescription(cvd);
+                                domains.Add(item.name, cvdd);
+                                createdDomains.Add(clutName, cvdd);
+                            }
+                            else if (createdDomains.TryGetValue(clutName, out DomainDescription dom))
+                            {
+                                domains.Add(item.name, dom);
+                            }
+                            else
+                            {
+                                Dictionary<string, string> lut = ReadLut(lutSchema, clutName);
+                                CodedValueDomainDescription cvdd1 = new CodedValueDomainDescription(
+                                    clutName,
+                                    FieldType.String,
+                                    lut == null ? null : new SortedList<object, string>(lut.ToDictionary(kv => (object)kv.Key, kv => kv.Value)))
+                                {
+                                    SplitPolicy = GeodatabaseUtilityClass.ToSplitPolicy(item.dtr.SplitPolicy),
+                                    MergePolicy = GeodatabaseUtilityClass.ToMergePolicy(item.dtr.MergePolicy)
+                                };
+                                cvdd1 = new CodedValueDomainDescription(sb.Create(cvdd1));
+                                domains.Add(item.name, cvdd1);
+                                createdDomains.Add(clutName, cvdd1);
+                            }
+                        }
+                    }
+
+                    // The domains are applied once; a failed build reports none.
+                    if (domains.Any() && !sb.Build())
+                    {
+                        domains.Clear();
+                    }
+                });
+            }
+            catch (Exception)
+            {
+                domains.Clear();
+            }
+            finally
+            {
+                if (previousConnectionState == ConnectionState.Closed && Connection?.State == ConnectionState.Open)
+                {
+                    try
+                    {
+                        Connection.Close();
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+
+            return domains;
         }
 
         private Dictionary<string, string> ReadLut(string lutSchema, string lutName)

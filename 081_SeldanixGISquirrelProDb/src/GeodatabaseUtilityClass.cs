@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Editing;
 using FieldDescription = ArcGIS.Core.Data.DDL.FieldDescription;
+using Field = ArcGIS.Core.Data.Field;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using System;
@@ -355,7 +356,7 @@ public static class GeodatabaseUtilityClass
 				{
 					datastorePath,
 					fClassName,
-					geomTypeString = geometryType.ToGeoprocessingGeometryType(),
+					(geomTypeString = geometryType.ToGeoprocessingGeometryType()),
 					template?.GetTable()?.GetName() ?? string.Empty,
 					hasM.ToGeoprocessingHasM(),
 					hasZ.ToGeoprocessingHasZ()
@@ -1317,7 +1318,7 @@ public static class GeodatabaseUtilityClass
 			esriSplitPolicyType.esriSPTDuplicate => SplitPolicy.Duplicate,
 			esriSplitPolicyType.esriSPTGeometryRatio => SplitPolicy.GeometryRatio,
 			esriSplitPolicyType.esriSPTDefaultValue => SplitPolicy.DefaultValue,
-			_ => SplitPolicy.Unknown,
+			_ => SplitPolicy.DefaultValue,
 		};
 	}
 
@@ -1328,7 +1329,7 @@ public static class GeodatabaseUtilityClass
 			SplitPolicy.Duplicate => esriSplitPolicyType.esriSPTDuplicate,
 			SplitPolicy.GeometryRatio => esriSplitPolicyType.esriSPTGeometryRatio,
 			SplitPolicy.DefaultValue => esriSplitPolicyType.esriSPTDefaultValue,
-			_ => esriSplitPolicyType.esriSPTUnknown,
+			_ => esriSplitPolicyType.esriSPTDefaultValue,
 		};
 	}
 
@@ -1339,7 +1340,7 @@ public static class GeodatabaseUtilityClass
 			esriMergePolicyType.esriMPTSumValues => MergePolicy.SumValues,
 			esriMergePolicyType.esriMPTAreaWeighted => MergePolicy.AreaWeighted,
 			esriMergePolicyType.esriMPTDefaultValue => MergePolicy.DefaultValue,
-			_ => MergePolicy.Unknown,
+			_ => MergePolicy.DefaultValue,
 		};
 	}
 
@@ -1350,7 +1351,7 @@ public static class GeodatabaseUtilityClass
 			MergePolicy.SumValues => esriMergePolicyType.esriMPTSumValues,
 			MergePolicy.AreaWeighted => esriMergePolicyType.esriMPTAreaWeighted,
 			MergePolicy.DefaultValue => esriMergePolicyType.esriMPTDefaultValue,
-			_ => esriMergePolicyType.esriMPTUnknown,
+			_ => esriMergePolicyType.esriMPTDefaultValue,
 		};
 	}
 
