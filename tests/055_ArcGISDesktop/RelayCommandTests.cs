@@ -34,6 +34,20 @@ namespace Tests.ArcGISDesktop
     }
 
     [Fact]
+    public void RaiseCanExecuteChanged_TellsTheListenersUntilTheCommandIsDetached()
+    {
+      int told = 0;
+      var command = new RelayCommand(() => { });
+      command.CanExecuteChanged += (s, e) => told++;
+
+      command.RaiseCanExecuteChanged();
+      command.Disconnect();
+      command.RaiseCanExecuteChanged();
+
+      Assert.Equal(1, told);
+    }
+
+    [Fact]
     public void CanExecute_NotSync_AnswersTheLastResultAndTellsWhenTheWorkedOutOneDiffers()
     {
       var changed = new ManualResetEventSlim();

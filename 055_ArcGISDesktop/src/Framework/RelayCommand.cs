@@ -118,6 +118,13 @@ namespace ArcGIS.Desktop.Framework
         System.Threading.Tasks.Task.Run(() => _execute(parameter));
     }
 
+    /// <summary>Tells the command's listeners that its condition is to be asked again (not once it is detached).</summary>
+    public void RaiseCanExecuteChanged()
+    {
+      if (!_disconnected)
+        _canExecuteChanged?.Invoke(this, EventArgs.Empty);
+    }
+
     /// <summary>Detaches the command: it no longer runs nor listens to the command manager.</summary>
     public void Disconnect()
     {

@@ -139,6 +139,10 @@ namespace ArcGIS.Desktop.Internal.Framework
       set => _appShortName = value;
     }
 
+    /// <summary>The nearest ancestor of the type in the visual (then logical) tree.</summary>
+    public static T FindAncestor<T>(System.Windows.DependencyObject element) where T : System.Windows.DependencyObject =>
+      UIHelper.FindAncestor<T>(element);
+
     [System.Runtime.InteropServices.DllImport("user32.dll")]
     private static extern int GetSystemMetrics(int index);
 
