@@ -92,6 +92,14 @@ namespace ArcGIS.Desktop.Framework.Properties
       set => this[nameof(SecondaryFloatingWindowPlacement)] = value;
     }
 
+    /// <summary>How each pane's secondary panes open ("behavior,stack additional"), by pane ID.</summary>
+    [UserScopedSetting, SettingsSerializeAs(SettingsSerializeAs.String)]
+    public PanePlacements SecondaryPaneDockBehaviors
+    {
+      get => (PanePlacements)this[nameof(SecondaryPaneDockBehaviors)] ?? (SecondaryPaneDockBehaviors = new PanePlacements());
+      set => this[nameof(SecondaryPaneDockBehaviors)] = value;
+    }
+
     /// <summary>The undo and redo lists keep the filter the user chose between sessions.</summary>
     [UserScopedSetting, DefaultSettingValue("False")]
     public bool PersistUndoRedoFilter

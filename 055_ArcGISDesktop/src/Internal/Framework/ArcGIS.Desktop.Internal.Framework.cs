@@ -109,6 +109,10 @@ namespace ArcGIS.Desktop.Internal.Framework
         Stacked = 1,
         Floating = 2,
         DockedRight = 3,
+        // Opened in the tab group of the pane it goes with (the model builder's first choice).
+        InParentPane = 4,
+        // Docked where it stays in view beside the pane it goes with (the video player's first choice).
+        AlwaysVisible = 5,
         Default = DockedBelow,
         StackTabGroup = Stacked,
         SeparateWindow = Floating,
