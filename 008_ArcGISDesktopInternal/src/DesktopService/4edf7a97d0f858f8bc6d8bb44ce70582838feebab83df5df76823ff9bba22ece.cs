@@ -79,9 +79,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
         IUNDiagramTemplateInterop[] GetBaseNetworkDiagramTemplates(int repositoryID, string mapPath, string layerPath);
 
-        ESRI.ArcGIS.ItemIndex.INativePropertySet GetBaseNetworkPropertySet(int repositoryID, string mapPath, string layerPath);
+        INativePropertySet GetBaseNetworkPropertySet(int repositoryID, string mapPath, string layerPath);
 
-        ESRI.ArcGIS.ItemIndex.INativePropertySet GetTraceNetworkParticipatingClasses(int repositoryID, string mapPath, string layerPath);
+        INativePropertySet GetTraceNetworkParticipatingClasses(int repositoryID, string mapPath, string layerPath);
 
         IUNTraceConfigurationInterop[] GetBaseNetworkTraceConfigurations(int repositoryID, string mapPath, string layerPath);
 

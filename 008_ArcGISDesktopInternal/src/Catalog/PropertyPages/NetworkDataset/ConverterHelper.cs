@@ -404,8 +404,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		/// </summary>
 		public static Dictionary<esriNetworkForwardStarBacktrack, string> GetAllowedUTurnTypeEnumValueToLocalizedStringDictionary() => new Dictionary<esriNetworkForwardStarBacktrack, string>()
 		{
-			{ esriNetworkForwardStarBacktrack.esriNFSBNone, AllowedUTurnTypeNone },
-			{ esriNetworkForwardStarBacktrack.esriNFSBAllEdgesAndJunctions, AllowedUTurnTypeAll },
+			{ esriNetworkForwardStarBacktrack.esriNFSBNoBacktrack, AllowedUTurnTypeNone },
+			{ esriNetworkForwardStarBacktrack.esriNFSBAllowBacktrack, AllowedUTurnTypeAll },
 			{ esriNetworkForwardStarBacktrack.esriNFSBAtDeadEndsOnly, AllowedUTurnTypeDeadEnds },
 			{ esriNetworkForwardStarBacktrack.esriNFSBAtDeadEndsAndIntersections, AllowedUTurnTypeIntersectionsAndDeadEnds }
 		};
