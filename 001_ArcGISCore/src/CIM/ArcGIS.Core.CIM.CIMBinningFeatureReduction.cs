@@ -1,5 +1,6 @@
 using System;
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using ArcGIS.Core.Internal.CIM;
 using System.Xml;
 using System.IO;

@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Core.CIM

@@ -1,4 +1,5 @@
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using System.IO;
 using System.Xml;
 using System.Linq;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Shared.Internal.CIM;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.IO;
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
 using ArcGIS.Core.Internal.CIM;

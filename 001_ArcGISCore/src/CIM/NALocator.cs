@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using Newtonsoft.Json;
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 using Newtonsoft.Json.Linq;

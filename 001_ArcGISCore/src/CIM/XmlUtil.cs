@@ -118,6 +118,12 @@ namespace ArcGIS.Core.Internal.CIM
 			using (var stringReader = new StringReader(xml))
 			using (var reader = new XmlTextReader(stringReader) { XmlResolver = null, WhitespaceHandling = WhitespaceHandling.All })
 			{
+				// A spatial reference's class comes from the document's xsi:type.
+				if (typeof(T) == typeof(SpatialReference))
+				{
+					reader.MoveToContent();
+					return (T)(object)SpatialReference.ReadElement(reader);
+				}
 				if (typeof(IXmlSerializable).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract)
 				{
 					var item = (IXmlSerializable)Activator.CreateInstance(typeof(T));

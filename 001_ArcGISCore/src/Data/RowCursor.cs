@@ -5,6 +5,7 @@ using System.ComponentModel;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Core.Data
 {

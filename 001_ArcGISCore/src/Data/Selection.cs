@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using ArcGIS.Core.Internal.CIM;
 using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Core.Internal.Data;

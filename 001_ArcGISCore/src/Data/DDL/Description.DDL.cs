@@ -1,6 +1,7 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Mapping;
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using ArcGIS.Core.Internal.CIM;
 using System;
 using System.Collections.Generic;

@@ -1421,7 +1421,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Writes a coordinate system held in its CIM XML form as the spatial reference it describes.
     /// </summary>
-    internal static void WriteSpatialReference(this CoordinateSystem coordinateSystem, BinaryWriter writer)
+    internal static void WriteSpatialReference(this SpatialReference coordinateSystem, BinaryWriter writer)
     {
       WriteSpatialReference(string.IsNullOrEmpty(coordinateSystem?.Xml)
                               ? null

@@ -49,7 +49,7 @@ namespace ArcGIS.Core.Internal.CIM
     private static readonly XmlWriterSettings _writerSettings = new XmlWriterSettings { OmitXmlDeclaration = true };
 
     /// <summary>The spatial reference of the geometry, null where it has none.</summary>
-    public CoordinateSystem SpatialReference { get; set; }
+    public SpatialReference SpatialReference { get; set; }
 
     internal override string Xml
     {
@@ -83,7 +83,7 @@ namespace ArcGIS.Core.Internal.CIM
         if (reader.NodeType != XmlNodeType.Element)
           reader.Read();
         else if (reader.LocalName == "SpatialReference")
-          SpatialReference = CoordinateSystem.ReadElement(reader);
+          SpatialReference = SpatialReference.ReadElement(reader);
         else
           ReadValue(reader.LocalName, reader.ReadElementContentAsString());
         reader.MoveToContent();
@@ -113,9 +113,10 @@ namespace ArcGIS.Core.Internal.CIM
 
   /// <summary>
   /// A spatial reference in its CIM XML form (ProjectedCoordinateSystem or
-  /// GeographicCoordinateSystem), kept as the element it was read from.
+  /// GeographicCoordinateSystem), kept as the element it was read from, its IDs and text read
+  /// out of it.
   /// </summary>
-  public abstract class CoordinateSystem : IXmlSerializable
+  public abstract class SpatialReference : IXmlSerializable
   {
     private string _xml;
 
@@ -127,10 +128,43 @@ namespace ArcGIS.Core.Internal.CIM
       return null;
     }
 
+    /// <summary>The well-known ID of the coordinate system, 0 where the XML gives none.</summary>
+    public int WKID { get; private set; }
+
+    /// <summary>Whether the XML gives a well-known ID.</summary>
+    public bool WKIDSpecified { get; private set; }
+
+    /// <summary>The latest well-known ID of the coordinate system.</summary>
+    public int LatestWKID { get; private set; }
+
+    /// <summary>The well-known ID of the vertical coordinate system, 0 where the XML gives none.</summary>
+    public int VCSWKID { get; private set; }
+
+    /// <summary>Whether the XML gives a vertical coordinate system's well-known ID.</summary>
+    public bool VCSWKIDSpecified { get; private set; }
+
+    /// <summary>The latest well-known ID of the vertical coordinate system.</summary>
+    public int LatestVCSWKID { get; private set; }
+
+    /// <summary>The well-known text of the coordinate system.</summary>
+    public string WKT { get; private set; }
+
     public void ReadXml(XmlReader reader)
     {
       reader.MoveToContent();
       _xml = reader.ReadOuterXml();
+      foreach (var element in System.Xml.Linq.XElement.Parse(_xml).Elements())
+      {
+        string text = element.Value;
+        switch (element.Name.LocalName)
+        {
+          case "WKID": WKID = XmlConvert.ToInt32(text); WKIDSpecified = true; break;
+          case "LatestWKID": LatestWKID = XmlConvert.ToInt32(text); break;
+          case "VCSWKID": VCSWKID = XmlConvert.ToInt32(text); VCSWKIDSpecified = true; break;
+          case "LatestVCSWKID": LatestVCSWKID = XmlConvert.ToInt32(text); break;
+          case "WKT": WKT = text; break;
+        }
+      }
     }
 
     public void WriteXml(XmlWriter writer)
@@ -148,11 +182,11 @@ namespace ArcGIS.Core.Internal.CIM
     /// Reads a coordinate system held in an element of another name (a geometry's
     /// SpatialReference): its class comes from the element's xsi:type.
     /// </summary>
-    internal static CoordinateSystem ReadElement(XmlReader reader)
+    internal static SpatialReference ReadElement(XmlReader reader)
     {
       string type = reader.GetAttribute("type", ArcGIS.Core.CIM.XmlConstants.Xsi) ?? string.Empty;
       type = type.Substring(type.IndexOf(':') + 1);
-      CoordinateSystem coordinateSystem = type == nameof(ProjectedCoordinateSystem) ? new ProjectedCoordinateSystem()
+      SpatialReference coordinateSystem = type == nameof(ProjectedCoordinateSystem) ? new ProjectedCoordinateSystem()
         : type == nameof(GeographicCoordinateSystem) ? new GeographicCoordinateSystem()
         : new UnknownCoordinateSystem();
       coordinateSystem.ReadXml(reader);
@@ -178,12 +212,12 @@ namespace ArcGIS.Core.Internal.CIM
   }
 
   /// <summary>A projected coordinate system in CIM XML form.</summary>
-  public sealed class ProjectedCoordinateSystem : CoordinateSystem
+  public sealed class ProjectedCoordinateSystem : SpatialReference
   {
   }
 
   /// <summary>A geographic coordinate system in CIM XML form.</summary>
-  public sealed class GeographicCoordinateSystem : CoordinateSystem
+  public sealed class GeographicCoordinateSystem : SpatialReference
   {
   }
 
@@ -191,7 +225,7 @@ namespace ArcGIS.Core.Internal.CIM
   /// An unknown coordinate system in CIM XML form: one with no definition, made in code or read
   /// from an UnknownCoordinateSystem element.
   /// </summary>
-  public sealed class UnknownCoordinateSystem : CoordinateSystem
+  public sealed class UnknownCoordinateSystem : SpatialReference
   {
   }
 
@@ -220,7 +254,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// The spatial reference of a CIM coordinate system: the unknown one where it holds no
     /// definition, else the one its XML describes.
     /// </summary>
-    public static ArcGIS.Core.Geometry.SpatialReference ToCoreSpatialReference(CoordinateSystem coordinateSystem)
+    public static ArcGIS.Core.Geometry.SpatialReference ToCoreSpatialReference(SpatialReference coordinateSystem)
     {
       if (coordinateSystem == null)
         return null;
@@ -230,7 +264,7 @@ namespace ArcGIS.Core.Internal.CIM
     }
 
     /// <summary>The CIM form of a spatial reference: projected or geographic, from its XML.</summary>
-    public static CoordinateSystem ToCIMSpatialReference(ArcGIS.Core.Geometry.SpatialReference spatialReference)
+    public static SpatialReference ToCIMSpatialReference(ArcGIS.Core.Geometry.SpatialReference spatialReference)
     {
       if (spatialReference == null)
         return null;
