@@ -74,13 +74,14 @@ namespace ArcGIS.Desktop.Editing
 
     /// <summary>
     /// Queues an edit made by a callback. The callback returns whether it succeeded and, when it
-    /// did not, its message. The map members (and datastores) are those the edit changes.
+    /// did not, its message. The map members are those the edit changes; the features (map member
+    /// and object id) are those to redraw once it has run.
     /// </summary>
-    internal void AddCallback(Func<Tuple<bool, string>> callback, IEnumerable<MapMember> mapMembers, IEnumerable<Datastore> datastores)
+    internal void AddCallback(Func<Tuple<bool, string>> callback, IEnumerable<MapMember> mapMembers, IEnumerable<Tuple<MapMember, long>> invalidateFeatures)
     {
       if (callback == null)
         throw new ArgumentNullException(nameof(callback));
-      _edits.Add(new QueuedEdit(callback, mapMembers?.ToList() ?? new List<MapMember>(), datastores?.ToList() ?? new List<Datastore>()));
+      _edits.Add(new QueuedEdit(callback, mapMembers?.ToList() ?? new List<MapMember>(), invalidateFeatures?.ToList() ?? new List<Tuple<MapMember, long>>(), new List<Dataset>(), null));
     }
 
     /// <summary>
@@ -94,16 +95,12 @@ namespace ArcGIS.Desktop.Editing
     {
       if (action == null)
         throw new ArgumentNullException(nameof(action));
-      var datasetList = datasets?.Where(dataset => dataset != null).ToList() ?? new List<Dataset>();
-      var edit = new QueuedEdit(null, new List<MapMember>(), new List<Datastore>()) { Datasets = datasetList };
-      edit.Callback = () =>
+      var context = new EditContext();
+      _edits.Add(new QueuedEdit(() =>
       {
-        var context = new EditContext();
         action(context);
-        edit.Context = context;
         return Tuple.Create(!context.IsAborted, context.AbortMessage);
-      };
-      _edits.Add(edit);
+      }, new List<MapMember>(), new List<Tuple<MapMember, long>>(), datasets?.Where(dataset => dataset != null).ToList() ?? new List<Dataset>(), context));
     }
 
     private bool ExecuteOnWorker()
@@ -161,20 +158,22 @@ namespace ArcGIS.Desktop.Editing
 
     private sealed class QueuedEdit
     {
-      internal QueuedEdit(Func<Tuple<bool, string>> callback, List<MapMember> mapMembers, List<Datastore> datastores)
+      internal QueuedEdit(Func<Tuple<bool, string>> callback, List<MapMember> mapMembers, List<Tuple<MapMember, long>> invalidateFeatures, List<Dataset> datasets, EditContext context)
       {
         Callback = callback;
         MapMembers = mapMembers;
-        Datastores = datastores;
+        InvalidateFeatures = invalidateFeatures;
+        Datasets = datasets;
+        Context = context;
       }
 
-      internal Func<Tuple<bool, string>> Callback { get; set; }
+      internal Func<Tuple<bool, string>> Callback { get; }
       internal List<MapMember> MapMembers { get; }
-      internal List<Datastore> Datastores { get; }
-      internal List<Dataset> Datasets { get; set; } = new List<Dataset>();
+      internal List<Tuple<MapMember, long>> InvalidateFeatures { get; }
+      internal List<Dataset> Datasets { get; }
 
-      /// <summary>The context an action edit ran with; null for other edits and before the edit runs.</summary>
-      internal EditContext Context { get; set; }
+      /// <summary>The context of an action edit, which records what it changed; null for other edits.</summary>
+      internal EditContext Context { get; }
     }
 
     /// <summary>What an action edit tells its operation: the rows and datasets it changed, or that the operation must stop.</summary>

@@ -14,13 +14,14 @@ namespace ArcGIS.Desktop.Internal.Editing
 
     /// <summary>
     /// Queues on the operation an edit made by a callback, which returns whether it succeeded and
-    /// its message when it did not. The map members (and datastores) are those the edit changes.
+    /// its message when it did not. The map members are those the edit changes; the features (map
+    /// member and object id) are those to redraw once it has run.
     /// </summary>
-    public static void AddCallback(EditOperation editOperation, Func<Tuple<bool, string>> callback, IEnumerable<MapMember> mapMembers, IEnumerable<Datastore> datastores = null)
+    public static void AddCallback(EditOperation editOperation, Func<Tuple<bool, string>> callback, IEnumerable<MapMember> mapMembers, IEnumerable<Tuple<MapMember, long>> invalidateFeatures = null)
     {
       if (editOperation == null)
         throw new ArgumentNullException(nameof(editOperation));
-      editOperation.AddCallback(callback, mapMembers, datastores);
+      editOperation.AddCallback(callback, mapMembers, invalidateFeatures);
     }
 
     /// <summary>Adds an activation extension id to the table; an id the table already has is refused.</summary>
