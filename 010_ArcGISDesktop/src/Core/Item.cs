@@ -68,7 +68,8 @@ namespace ArcGIS.Desktop.Core
 
     ItemInfoValue IItemInternal.ItemInfoValue => _iiv;
 
-    internal ItemInfoValue GetItemInfoValue() => _iiv;
+    /// <summary>The record itself, for callers that change it in place.</summary>
+    internal ref ItemInfoValue GetItemInfoValue() => ref _iiv;
 
     /// <summary>Takes a newer information record of the same item.</summary>
     internal void SetItemInfoValue(ItemInfoValue iiv) => _iiv = iiv;

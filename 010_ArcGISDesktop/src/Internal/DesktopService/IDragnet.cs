@@ -136,6 +136,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     /// This arg is the query-modifying flags
     /// Query for normal or network datasets?
     /// </param>
+    /// <param name="filter">The entries left out: hidden, super hidden or none.</param>
     /// <param name="cb">
     /// Callback interface that manages the post-processing
     /// of discoverd data sources.
@@ -143,6 +144,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     void QueryFolder(string folder,
         uint token,
         ScanType type,
+        HiddenType filter,
         IDragnetFolderQueryCallback cb);
 
     /// <summary>

@@ -1,7 +1,9 @@
 namespace ArcGIS.Desktop.Internal.DesktopService
 {
     /// <summary>
-    /// Implicit values 0 to 3; reordering members renumbers them.
+    /// The first four have the implicit values 0 to 3; reordering them renumbers them. The
+    /// modifiers after them are single bits, combined with one of those (a fast scan of files only),
+    /// and the scans of the folder scanner's STM queries stand apart.
     /// </summary>
     public enum ScanType
     {
@@ -11,6 +13,20 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         normal,
         raw,
         foldersOnly,
-        superRaw
+        superRaw,
+        ScanFast = 0x10,
+        FilesOnly = 0x20,
+        STMNormal = 0x100,
+        STMSingleLayerFile = 0x200,
+        STMTab = 0x400
+    }
+
+    /// <summary>Which entries a folder query leaves out: hidden ones, the system's (super hidden) ones, or none.</summary>
+    [System.Flags]
+    public enum HiddenType
+    {
+        Normal = 0,
+        Hidden = 1,
+        SuperHidden = 2
     }
 }
