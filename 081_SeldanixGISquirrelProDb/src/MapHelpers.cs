@@ -167,7 +167,7 @@ namespace Seldanix.GISquirrel.Pro.Db
         /// <param name="checkRecordLock">If true, the where clause is supressing locked records (based on the field specified in the project's settings).</param>
         /// <param name="negate">Specifies whether the search is negated or not. If negated, the selected records are not included in the search.</param>
         /// <returns>List of where clauses based on the input.</returns>
-        public static async Task<List<string>> BuildWhereClauses(FeatureLayer fLayer, string searchField, string[] searchValues,
+        public static async Task<List<string>> BuildWhereClauses(this FeatureLayer fLayer, string searchField, string[] searchValues,
             bool checkRecordLock, bool negate = false)
         {
             List<string> whereClauseList = new();
