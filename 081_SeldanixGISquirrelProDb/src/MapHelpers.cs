@@ -168,7 +168,7 @@ namespace Seldanix.GISquirrel.Pro.Db
         /// <param name="negate">Specifies whether the search is negated or not. If negated, the selected records are not included in the search.</param>
         /// <returns>List of where clauses based on the input.</returns>
         public static async Task<List<string>> BuildWhereClauses(this FeatureLayer fLayer, string searchField, string[] searchValues,
-            bool checkRecordLock, bool negate = false)
+            bool checkRecordLock = false, bool negate = false)
         {
             List<string> whereClauseList = new();
 
