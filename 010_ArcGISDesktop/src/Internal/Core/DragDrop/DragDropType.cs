@@ -9,8 +9,8 @@ namespace ArcGIS.Desktop.Internal.Core.DragDrop
 	public enum DragDropType
 	{
 		/// <summary>
-		/// None is last, so it is not the default value; default(DragDropType) is CopyTo.
+		/// None is last, so it is not the default value; default(DragDropType) is Copy.
 		/// </summary>
-		CopyTo, MoveTo, AddToProject, AddAndOpen, ImportAndOpen, Custom, None
+		Copy, MoveTo, AddToProject, AddAndOpen, ImportAndOpen, Custom, None
 	};
 }
