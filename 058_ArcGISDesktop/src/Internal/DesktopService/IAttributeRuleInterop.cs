@@ -5,6 +5,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   using System.ComponentModel;
   using System.Runtime.InteropServices;
   using ArcGIS.Core.Internal.Data;
+  using AttributeRuleType = ArcGIS.Core.Data.AttributeRuleType;
 
   #region Automatically generated. Do NOT edit - refer to header.nref 
 

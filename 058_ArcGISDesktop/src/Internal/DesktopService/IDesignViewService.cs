@@ -1,5 +1,6 @@
 namespace ArcGIS.Desktop.Internal.DesktopService
 {
+  using AttributeRuleType = ArcGIS.Core.Data.AttributeRuleType;
   using ArcGIS.Desktop.Internal.Mapping;
   using ArcGIS.Desktop.Mapping;
   using ESRI.ArcGIS.ItemIndex;
