@@ -1,4 +1,3 @@
-using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
