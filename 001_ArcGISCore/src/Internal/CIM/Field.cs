@@ -42,6 +42,12 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>The default value of the field.</summary>
     public object DefaultValue { get; set; }
 
+    /// <summary>The domain of the field's values, null where it has none.</summary>
+    public Domain Domain { get; set; }
+
+    /// <summary>The geometry definition of a geometry field, null for other fields.</summary>
+    public GeometryDef GeometryDef { get; set; }
+
     /// <summary>The table's field this description was read from, null for one made in code.</summary>
     internal ArcGIS.Core.Data.Field Source { get; private set; }
 
