@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using System;
 using System.Linq;
 using System.Windows.Media;
+using SettingsHelper = ArcGIS.Desktop.Internal.Core.SettingsHelper;
 
 namespace ArcGIS.Desktop.Core
 {
