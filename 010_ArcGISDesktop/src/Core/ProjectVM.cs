@@ -23,6 +23,7 @@ using ArcGIS.Desktop.Internal.Core.Properties;
 using QuaneniaSoftware.Windows.Controls.Grids;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading;
+using SearchResult = ESRI.ArcGIS.ItemIndex.SearchResult;
 
 namespace ArcGIS.Desktop.Core
 {
