@@ -55,6 +55,21 @@ namespace Tests.ArcGISCore
     }
 
     [Fact]
+    public void CIMSpatialReferenceDocumentReadsBackAsTheClassItNamesWithItsIDs()
+    {
+      string xml = "<SpatialReference xsi:type='typens:ProjectedCoordinateSystem'" + ArcGIS.Core.CIM.XmlConstants.FullXsi
+                   + ArcGIS.Core.CIM.XmlConstants.FullTypeNs + "><WKID>102100</WKID><LatestWKID>3857</LatestWKID></SpatialReference>";
+
+      var spatialReference = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<ArcGIS.Core.Internal.CIM.SpatialReference>(xml);
+
+      Assert.IsType<ArcGIS.Core.Internal.CIM.ProjectedCoordinateSystem>(spatialReference);
+      Assert.True(spatialReference.WKIDSpecified);
+      Assert.Equal(102100, spatialReference.WKID);
+      Assert.Equal(3857, spatialReference.LatestWKID);
+      Assert.False(spatialReference.VCSWKIDSpecified);
+    }
+
+    [Fact]
     public void PolylineBuiltFromCoordinatesReadsBackItsPoints()
     {
       var polyline = PolylineBuilderEx.CreatePolyline(new[] { new Coordinate2D(0, 0), new Coordinate2D(3, 4), new Coordinate2D(6, 0) });
