@@ -276,6 +276,29 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>The application's short name (the name of its executable unless the application sets one).</summary>
     public static string AppShortName => Model.AppShortName;
 
+    /// <summary>The UI scale this session runs with (1 when the user chose none).</summary>
+    public static double ScaleFactor => RegSettings.CurrentScaleFactor;
+
+    /// <summary>
+    /// A function that runs the configured command of the ID on the UI thread (when its condition
+    /// lets it); null when no command of the ID is configured (a dock pane's ID, for one).
+    /// </summary>
+    public static System.Func<Task> ExecuteCommand(string id)
+    {
+      if (Model.GetPlugInWrapper(id) == null)
+        return null;
+      return () =>
+      {
+        var dispatcher = Current?.Dispatcher;
+        if (dispatcher == null || dispatcher.CheckAccess())
+        {
+          Model.ExecuteCommand(id);
+          return Task.CompletedTask;
+        }
+        return dispatcher.InvokeAsync(() => Model.ExecuteCommand(id)).Task;
+      };
+    }
+
     /// <summary>The nearest ancestor of the type in the visual (then logical) tree.</summary>
     public static T FindAncestor<T>(DependencyObject element) where T : DependencyObject =>
       UIHelper.FindAncestor<T>(element);

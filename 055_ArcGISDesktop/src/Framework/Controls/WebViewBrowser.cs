@@ -24,6 +24,15 @@ namespace ArcGIS.Desktop.Framework.Controls
       CoreWebView2Environment environment = await CoreWebView2Environment.CreateAsync(null, UserDataFolder);
       await EnsureCoreWebView2Async(environment);
     }
+
+    /// <summary>True once the browser has been disposed (its view may no longer be used).</summary>
+    public bool Disposed { get; private set; }
+
+    protected override void Dispose(bool disposing)
+    {
+      Disposed = true;
+      base.Dispose(disposing);
+    }
   }
 }
 
