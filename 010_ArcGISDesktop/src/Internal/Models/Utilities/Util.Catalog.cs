@@ -1,3 +1,5 @@
+using System.IO;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Desktop.Internal.Core;
@@ -10,6 +12,15 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     internal static bool IsOnlineItem(ItemBaseVM item) =>
       item is OnlineItemVM || item is OnlineVM || item is OnlineChildItemVM
       || item?.ItemTypeID?.StartsWith("portal") == true || item?.GraphItem?.CacheItem is OnlineItem;
+
+    /// <summary>A start-up project must be a project file of this application that exists.</summary>
+    internal static bool IsDefaultProjectValid(string path) =>
+      !string.IsNullOrEmpty(path) && File.Exists(path)
+      && string.Equals(Path.GetExtension(path), (System.Windows.Application.Current as ProBasedApp)?.ProjectFileExtension ?? ".aprx", System.StringComparison.OrdinalIgnoreCase);
+
+    /// <summary>The point symbol of a symbol's XML; null for none.</summary>
+    internal static CIMPointSymbol GetPointSymbol(string symbolXml) =>
+      string.IsNullOrWhiteSpace(symbolXml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.FromXml<CIMPointSymbol>(symbolXml);
 
     /// <summary>A node can be expanded when its item holds others; an item not known yet gives the default.</summary>
     internal static bool IsGraphItemExpandable(GraphItem graphItem, bool defaultValue) =>
