@@ -192,7 +192,7 @@ namespace ArcGIS.Desktop.Core {
 				}
 			}
 			
-			if (Model is IProjectItemSelected) (Model as IProjectItemSelected)?.Selected();
+			if (GraphItem?.CacheItem is IProjectItemSelected selectedItem) selectedItem.Selected();
 			base.ItemSelected();
 		}
 
@@ -214,7 +214,7 @@ namespace ArcGIS.Desktop.Core {
 				}
 			}
 			
-			if (Model is IProjectItemSelected) (Model as IProjectItemSelected)?.Unselected();
+			if (GraphItem?.CacheItem is IProjectItemSelected unselectedItem) unselectedItem.Unselected();
 			base.ItemUnSelected();
 		}
 
