@@ -98,8 +98,8 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
       Progressor = new Progressor(progDlg);
       if (progDlg != null)
       {
-        Progressor.Max = progDlg.Max;
         Progressor.Message = progDlg.Message;
+        Progressor.Max = progDlg.Max;
       }
     }
 
@@ -153,8 +153,8 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
       CancellationTokenSource = source;
       if (progDlg != null)
       {
-        Progressor.Max = progDlg.Max;
         Progressor.Message = progDlg.Message;
+        Progressor.Max = progDlg.Max;
         progDlg.CancelRequested += (s, e) => source.Cancel();
       }
     }
