@@ -56,6 +56,26 @@ namespace Tests.ArcGISDesktop
       Assert.False(layers.HasDummyChild);
     }
 
+    private class Group : Node
+    {
+      public Group(Tree tree, Node parent, string name, List<string> events) : base(tree, parent, name, events) { }
+    }
+
+    [Fact]
+    public void FindParent_GivesTheNearestNodeAboveOfTheTypeNotTheNodeItself()
+    {
+      var tree = new Tree();
+      var events = new List<string>();
+      var map = new Group(tree, null, "map", events);
+      var group = new Group(tree, map, "group", events);
+      var layer = new Node(tree, group, "layer", events);
+      var sublayer = new Node(tree, layer, "sublayer", events);
+
+      Assert.Same(group, sublayer.FindParent<Group>());
+      Assert.Same(map, group.FindParent<Group>());
+      Assert.Null(map.FindParent<Group>());
+    }
+
     [Fact]
     public void Selection_MarksItemsAndCallsTheirHooksUnlessReadOnly()
     {

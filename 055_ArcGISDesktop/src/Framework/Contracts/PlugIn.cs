@@ -156,10 +156,14 @@ namespace ArcGIS.Desktop.Framework.Contracts
     private object _selectedItem;
     private string _text = string.Empty;
     private bool _isEditable;
+    private bool _hasFailedToLoadItems;
 
     public ObservableCollection<object> ItemCollection { get; } = new ObservableCollection<object>();
 
     public bool IsEditable { get => _isEditable; set => SetProperty(ref _isEditable, value); }
+
+    /// <summary>True when the combo box could not load its items.</summary>
+    public bool HasFailedToLoadItems { get => _hasFailedToLoadItems; set => SetProperty(ref _hasFailedToLoadItems, value); }
 
     public string Text { get => _text; set => SetProperty(ref _text, value ?? string.Empty); }
 
@@ -318,6 +322,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
     private T _selectedItem;
     private bool _isInitialized;
     private string _loadingMessage = string.Empty;
+    private bool _hasFailedToLoadItems;
 
     public ObservableCollection<T> ItemCollection { get; } = new ObservableCollection<T>();
 
@@ -327,6 +332,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public bool IsInitialized { get => _isInitialized; set => SetProperty(ref _isInitialized, value); }
 
     public string LoadingMessage { get => _loadingMessage; set => SetProperty(ref _loadingMessage, value); }
+
+    /// <summary>True when the gallery could not load its items (the gallery says so instead of listing them).</summary>
+    public bool HasFailedToLoadItems { get => _hasFailedToLoadItems; set => SetProperty(ref _hasFailedToLoadItems, value); }
 
     public T SelectedItem
     {

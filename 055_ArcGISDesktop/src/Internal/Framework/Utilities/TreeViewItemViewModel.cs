@@ -99,6 +99,17 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
 
     public TreeViewItemViewModel Parent { get; protected set; }
 
+    /// <summary>The nearest node above this one that is of the type; null when none is.</summary>
+    public T FindParent<T>() where T : class
+    {
+      for (TreeViewItemViewModel node = Parent; node != null; node = node.Parent)
+      {
+        if (node is T found)
+          return found;
+      }
+      return null;
+    }
+
     public virtual ObservableCollection<TreeViewItemViewModel> Children
     {
       get => _children;
