@@ -318,12 +318,12 @@ namespace ArcGIS.Desktop.Internal.Core
     }
 
     /// <summary>The nodes that show the item.</summary>
-    internal IEnumerable<GraphItem> GetGraphItems(Item item)
+    internal List<GraphItem> GetGraphItems(Item item)
     {
       if (item == null)
-        return Enumerable.Empty<GraphItem>();
+        return new List<GraphItem>();
       lock (_lock)
-        return _graphItems.TryGetValue(item, out List<GraphItem> nodes) ? nodes.ToArray() : new GraphItem[0];
+        return _graphItems.TryGetValue(item, out List<GraphItem> nodes) ? nodes.ToList() : new List<GraphItem>();
     }
 
     private void Forget(GraphItem graphItem)

@@ -499,7 +499,7 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
 
     #region browse dialog refresh support
 
-    public static async Task SelectFolderItemAsync(Item newItem, IProjectWindow projectWindow)
+    public static async Task SelectFolderItemAsync(Item newItem, ArcGIS.Desktop.Core.IProjectWindow projectWindow)
     {
       // clear the current selection
       await projectWindow.SelectItemAsync(newItem, true, false, ItemCacheFactory.Current.FolderContainer as Item);  //Bug-000098196
@@ -516,7 +516,7 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
     /// <summary>
     /// Does nothing unless the parent is in the item cache.
     /// </summary>
-    public static async Task AddAndSelectNewFolderItemAsync(Item newItem, Item parentItem, IProjectWindow projectWindow)
+    public static async Task AddAndSelectNewFolderItemAsync(Item newItem, Item parentItem, ArcGIS.Desktop.Core.IProjectWindow projectWindow)
     {
       // find the parent in the cache
       var parentItems = ItemCacheFactory.Current.GetGraphItems(parentItem);
