@@ -1,0 +1,78 @@
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>
+  /// The mapping module's core: the instance the framework makes from the configuration, the active
+  /// map view and the engine services the mapping code calls.
+  /// The services are found on first access and the module is advised of their callbacks.
+  /// </summary>
+  internal sealed partial class MappingModule : Module
+  {
+    internal const string ModuleID = "esri_mapping";
+
+    private static MappingModule _this;
+
+    private _IMapAuthoringService _mapAuthoringService;
+    private IRendererService _rendererService;
+    private IStyleService _styleService;
+    private IDesignViewService _designViewService;
+    private ILinkChartService _linkChartService;
+    private IMapTransportationNetworkService _mapTransportationNetworkService;
+
+    // Services whose properties stand in the other parts of the module.
+    private INetCDFService _netcdfService;
+    private IQueryTableService _queryTableService;
+    private IRasterLayerService _rasterLayerService;
+    private IParcelLayerService _parcelLayerService;
+    private IObject3DRenderingFilterService _object3DRenderingFilterService;
+    private ISpatialReferenceService _spatialReferenceService;
+
+    public MappingModule()
+    {
+      _this = this;
+    }
+
+    /// <summary>
+    /// The module the framework made. Finding it makes it when it is not made yet; the
+    /// constructor sets the instance.
+    /// </summary>
+    internal static MappingModule Current
+    {
+      get
+      {
+        if (_this == null)
+          FrameworkApplication.FindModule(ModuleID);
+        return _this;
+      }
+    }
+
+    /// <summary>The view of the active map pane, or null when the active pane shows no map.</summary>
+    internal static MapView ActiveMapView => MapView.Active;
+
+    internal _IMapAuthoringService MapAuthoringService => FindService(ref _mapAuthoringService);
+
+    internal IRendererService RendererService => FindService(ref _rendererService);
+
+    internal IStyleService StyleService => FindService(ref _styleService);
+
+    internal IDesignViewService DesignViewService => FindService(ref _designViewService);
+
+    internal ILinkChartService LinkChartService => FindService(ref _linkChartService);
+
+    internal IMapTransportationNetworkService MapTransportationNetworkService => FindService(ref _mapTransportationNetworkService);
+
+    private T FindService<T>(ref T service) where T : class
+    {
+      if (service == null)
+      {
+        service = ServiceManager.Find<T>();
+        (service as IDesktopServiceRegisterSync)?.Advise(this);
+      }
+      return service;
+    }
+  }
+}
