@@ -1,3 +1,4 @@
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using System.Windows;
 using System.Xml.Serialization;
 

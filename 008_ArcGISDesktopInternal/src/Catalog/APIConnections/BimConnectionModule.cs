@@ -1,3 +1,4 @@
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Catalog;

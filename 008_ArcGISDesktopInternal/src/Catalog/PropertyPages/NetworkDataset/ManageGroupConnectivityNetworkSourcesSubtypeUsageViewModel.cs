@@ -1,3 +1,4 @@
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

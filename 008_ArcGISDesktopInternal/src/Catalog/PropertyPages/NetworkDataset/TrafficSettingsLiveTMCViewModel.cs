@@ -1,3 +1,4 @@
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

@@ -1,3 +1,4 @@
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using System.Linq.Expressions;
 using System.ComponentModel;
 using ArcGIS.Desktop.Framework;

@@ -1,3 +1,4 @@
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Desktop.Framework;

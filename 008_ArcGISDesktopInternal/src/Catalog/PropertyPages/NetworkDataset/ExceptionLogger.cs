@@ -1,0 +1,18 @@
+using System;
+using ArcGIS.Desktop.Framework.Utilities;
+
+namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
+{
+  /// <summary>
+  /// Writes an exception the network dataset pages caught and went on from to the application's event log.
+  /// </summary>
+  internal static class ExceptionLogger
+  {
+    public static void Log(Exception exception)
+    {
+      if (exception == null)
+        return;
+      EventLog.Write(EventLog.EventType.Error, exception.ToString(), false);
+    }
+  }
+}
