@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 using System.Windows.Threading;
 using System.IO;
+using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Core.Search
 {
@@ -460,6 +461,13 @@ namespace ArcGIS.Desktop.Core.Search
     }
 
     internal bool UseGroups { get; set; } = false;
+
+    /// <summary>The field and direction the portal's results are sorted by (read by the portal places' searches).</summary>
+    internal SortFieldOptions SortBy { get; set; } = SortFieldOptions.relevance;
+    internal bool SortAlphabetically { get; set; } = true;
+
+    /// <summary>Set once the user first chose a sort.</summary>
+    internal bool IsInitialized { get; set; }
 
     // This is atypical - most online properties are not mutable
     private bool _useFolders = true;
