@@ -223,7 +223,16 @@ namespace ArcGIS.Desktop.Framework
       /// <summary>
       /// High priority issue
       /// </summary>
-      High = 1
+      High = 1,
+      /// <summary>
+      /// A warning (repeats of it are held back as those of a low priority issue are)
+      /// </summary>
+      Warning = 2,
+      /// <summary>
+      /// Information (the low priority level under the names the notifying parts use)
+      /// </summary>
+      Information = Low,
+      Informational = Low
     }
 
     /// <summary>
