@@ -70,6 +70,20 @@ namespace Tests.ArcGISCore
     }
 
     [Fact]
+    public void FieldTypeGivenByItsShortNameIsWrittenByItsSchemaName()
+    {
+      foreach (var type in new[] { esriFieldType.String, esriFieldType.OID, esriFieldType.Double, esriFieldType.GlobalID })
+      {
+        var property = new CIMStatisticalDataCollectionInputProperty { PropertyType = type };
+        string schemaName = "esriFieldType" + type.ToString().Replace("esriFieldType", "");
+
+        Assert.Contains(">" + schemaName + "<", property.ToXml());
+        Assert.Contains("\"" + schemaName + "\"", property.ToJson());
+        Assert.Equal(type, ((CIMStatisticalDataCollectionInputProperty)ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(property.ToXml())).PropertyType);
+      }
+    }
+
+    [Fact]
     public void PolylineBuiltFromCoordinatesReadsBackItsPoints()
     {
       var polyline = PolylineBuilderEx.CreatePolyline(new[] { new Coordinate2D(0, 0), new Coordinate2D(3, 4), new Coordinate2D(6, 0) });

@@ -129,7 +129,7 @@ namespace ArcGIS.Core.CIM
 			jObject.AddValueProperty(_json_property_name, _name, true);
 			// JSON stores the enum member name, while the binary form stores its number. Renaming
 			// a member changes the JSON, and renumbering one changes the binary.
-			jObject[_json_property_propertyType] = _propertyType.ToString();
+			jObject[_json_property_propertyType] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_propertyType);
 			jObject.AddCIMObjectProperty(_json_property_value, _value, settings);
 			jObject.AddValueProperty(_json_property_merge, _merge, false, settings);
 			jObject.AddCIMObjectProperty(_json_property_missingDataValue, _missingDataValue, settings);

@@ -77,7 +77,7 @@ namespace ArcGIS.Core.CIM
       // The enum is stored as its name rather than its number, for example "esriFieldTypeString".
       // TrySetEnumMember reads it back by that name. It is set directly, so the property is always
       // present, even for the default.
-      jObject[_json_property_fieldType] = _fieldType.ToString();
+      jObject[_json_property_fieldType] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_fieldType);
     }
 
     //(JsonSerializableBase)

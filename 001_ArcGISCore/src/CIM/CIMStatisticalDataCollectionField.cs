@@ -449,7 +449,7 @@ namespace ArcGIS.Core.CIM
       SharedJObjectExtensions.AddSimpleArrayProperty<string>(jObject, _json_property_usedFields, _usedFields);
       // Passes true as the default for showInDataBrowser, in line with the field's initial value.
       SharedJObjectExtensions.AddValueProperty(jObject, _json_property_showInDataBrowser, _showInDataBrowser, true, settings);
-      jObject[_json_property_outputFieldType] = _outputFieldType.ToString();
+      jObject[_json_property_outputFieldType] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_outputFieldType);
     }
 
     /// <summary>

@@ -151,7 +151,7 @@ namespace ArcGIS.Core.CIM
       SharedJObjectExtensions.AddValueProperty(jObject, _json_property_alias, _alias, true);
       // The field type is stored as its enum name, not its number, so renaming an esriFieldType
       // member breaks older JSON.
-      jObject[_json_property_propertyType] = _propertyType.ToString();
+      jObject[_json_property_propertyType] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_propertyType);
     }
 
     /// <summary>

@@ -187,7 +187,7 @@ namespace ArcGIS.Core.CIM
 			jObject.AddObjectProperty(_json_property_categoryValue, _categoryValue);
 			// The type is written by name alongside the value so a reader can tell how to
 			// interpret categoryValue.
-			jObject[_json_property_categoryValueType] = _categoryValueType.ToString();
+			jObject[_json_property_categoryValueType] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_categoryValueType);
 		}
 
 		internal override void Deserialize(Newtonsoft.Json.Linq.JObject jObject, JsonDeserializationSettings settings)

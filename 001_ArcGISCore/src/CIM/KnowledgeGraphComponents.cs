@@ -409,7 +409,7 @@ namespace ArcGIS.Core.CIM
             jObject.AddValueProperty(_json_property_propertyName, _propertyName, true);
             // In JSON the enum is stored by member name, not by number. Renaming a member breaks
             // existing JSON, while renumbering breaks only the binary form.
-            jObject[_json_property_propertyType] = _propertyType.ToString();
+            jObject[_json_property_propertyType] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_propertyType);
             jObject.AddValueProperty(_json_property_aliasName, _aliasName, true);
             // These three flags are serialized with true where the index flags use false. Keep
             // each argument matched to the field's initializer when changing a default.

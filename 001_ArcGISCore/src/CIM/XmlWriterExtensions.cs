@@ -244,6 +244,18 @@ namespace ArcGIS.Core.CIM
 		/// The text of a simple value as XmlReader.ReadContentAs reads it back; enums by name, as
 		/// XmlReaderExtensions.ReadEnumByType parses them.
 		/// </summary>
+		/// <summary>
+		/// The name of an enum value as its type declares it first, so that a second name given
+		/// to the same value (the name another version uses) is read but never written.
+		/// </summary>
+		internal static string EnumText(Enum value)
+		{
+			foreach (var field in value.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+				if (Equals(field.GetValue(null), value))
+					return field.Name;
+			return value.ToString();
+		}
+
 		static string ToXmlText(object value)
 		{
 			switch (value)
@@ -260,7 +272,7 @@ namespace ArcGIS.Core.CIM
 				case DateTime dt: return XmlConvert.ToString(dt, XmlDateTimeSerializationMode.RoundtripKind);
 				case Guid g: return g.ToString("B").ToUpperInvariant();
 				case byte[] bytes: return Convert.ToBase64String(bytes);
-				case Enum e: return e.ToString();
+				case Enum e: return EnumText(e);
 				default: return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}

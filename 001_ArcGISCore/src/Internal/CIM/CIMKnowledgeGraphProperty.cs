@@ -120,7 +120,7 @@ namespace ArcGIS.Core.Internal.CIM
 			base.Serialize(jObject, settings);
 			jObject.AddValueProperty(_json_property_name, _name, true);
 			// Stored by enum name, so renaming a field-type member breaks reading older JSON.
-			jObject[_json_property_propertyType] = _propertyType.ToString();
+			jObject[_json_property_propertyType] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_propertyType);
 			jObject.AddCIMObjectProperty(_json_property_value, _value, settings);
 			// Passes false as the default value, matching the uninitialized false of the field.
 			jObject.AddValueProperty(_json_property_merge, _merge, false);

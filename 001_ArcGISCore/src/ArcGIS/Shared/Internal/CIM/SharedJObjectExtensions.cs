@@ -146,7 +146,7 @@ namespace ArcGIS.Shared.Internal.CIM
         jsonArray = new JArray();
         foreach (var el in theArray)
         {
-          jsonArray.Add(System.Enum.GetName(enumType, el));
+          jsonArray.Add(System.Enum.IsDefined(enumType, el) ? ArcGIS.Core.CIM.XmlWriterExtensions.EnumText((System.Enum)(object)el) : null);
         }
         jObject[memberName] = jsonArray;
       }
