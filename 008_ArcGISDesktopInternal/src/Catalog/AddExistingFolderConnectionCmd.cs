@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Models.TreeNodes.GeoDatabases;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Catalog;

@@ -9,16 +9,12 @@ using ESRI.ArcGIS.ItemIndex;
 using System.Windows;
 
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Framework.Updater;
 using ArcGIS.Desktop.Catalog.Models;
-using ArcGIS.Desktop.Internal.Core.Murmur3hash;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.ipc.diskdataset;
 using ArcGIS.Core.CIM;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 
-using QuaneniaSoftware.Shell;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Core.Properties;
 using System.Runtime.InteropServices.ComTypes;

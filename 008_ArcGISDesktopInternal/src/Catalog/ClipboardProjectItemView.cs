@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.ProjectItems;
 using ArcGIS.Desktop.Internal.Core;
 
 namespace ArcGIS.Desktop.Internal.Catalog

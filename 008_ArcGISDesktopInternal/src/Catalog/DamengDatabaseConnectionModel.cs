@@ -1,7 +1,6 @@
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
-using ArcGIS.Desktop.Internal.ServiceConnection;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

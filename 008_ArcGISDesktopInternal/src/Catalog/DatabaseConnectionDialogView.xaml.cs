@@ -2,8 +2,6 @@ using System;
 using System.Security;
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Core.Internal.Data.Gateways;
-using ArcGIS.Desktop.Editors;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 namespace ArcGIS.Desktop.Internal.Catalog

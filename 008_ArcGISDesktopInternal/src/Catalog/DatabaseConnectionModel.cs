@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
-using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContractEx;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using System;

@@ -2,8 +2,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Core;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Core.Search;
-using ArcGIS.Desktop.Core.CoreModule;
-using ESRI.ArcGIS.ItemIndex.Search;
 
 
 namespace ArcGIS.Desktop.Internal.Catalog

@@ -12,7 +12,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Media;
 using Microsoft.Xaml.Behaviors;
-using QuaneniaSoftware.Shell;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Catalog

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections;
-using ArcGIS.Desktop.Internal.Core.ConnectOnDemand;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Catalog;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.LocalService;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Core;

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Controls;
 using System;
 using System.ComponentModel.DataAnnotations;
 using ArcGIS.Core.CIM;

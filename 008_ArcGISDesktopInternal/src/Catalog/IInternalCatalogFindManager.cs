@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ESRI.ArcGIS.ItemIndex;

@@ -1,5 +1,4 @@
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
-using ArcGIS.Core.Utility;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;

@@ -7,9 +7,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
-using ArcGIS.Desktop.Catalog.Indexing;
-using ArcGIS.Desktop.Catalog.Search;
-using ArcGIS.Desktop.Internal.Core.Indexing;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {

@@ -15,7 +15,6 @@ using ArcGIS.Desktop.Internal.Catalog.Properties;
 using ArcGIS.Desktop.Internal.Core.DragDrop;
 using ArcGIS.Desktop.Internal.Core.Operations;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Catalog.Models;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {

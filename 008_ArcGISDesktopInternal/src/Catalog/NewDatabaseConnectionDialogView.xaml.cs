@@ -9,13 +9,9 @@ using System.Windows.Input;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.DataGrid;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataGrid;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Catalog.OLEDB;
-using ArcGIS.Desktop.Internal.Catalog.ViewModels;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Win32;
-using ArcGIS.Desktop.Core.Geodatabase;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {

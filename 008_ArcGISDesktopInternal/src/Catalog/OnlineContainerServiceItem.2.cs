@@ -7,11 +7,8 @@ using System.Windows.Controls;
 
 using ArcGIS.Core;
 using ArcGIS.Desktop.Core.Portal;
-using ArcGIS.Desktop.Shell.Portal;
-using ArcGIS.Desktop.Catalog.PortalCatalog;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Catalog.ItemDetails;
 using ArcGIS.Desktop.Internal.Catalog.Online.Utilities;
 
 using Newtonsoft.Json;

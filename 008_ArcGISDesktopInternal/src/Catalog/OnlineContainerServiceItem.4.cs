@@ -14,14 +14,10 @@ using System.Xml.Serialization;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
-using ArcGIS.Core.Internal.GP;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Services.Raster.Primitives;
 using Newtonsoft.Json;
 using ESRI.ArcGIS.ItemIndex;
-using ArcGIS.Desktop.Framework.Pooling;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
-using ArcGIS.Desktop.Internal.ArcGIS.Utility.WebUtilities;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {

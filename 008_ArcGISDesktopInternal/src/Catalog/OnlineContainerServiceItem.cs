@@ -5,13 +5,8 @@ using System.Windows.Threading;
 using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
-using ArcGIS.Desktop.Internal.Catalog.Data.Online;
-using ArcGIS.Desktop.Internal.Catalog.Data.Online.Controls;
 using ArcGIS.Desktop.Internal.Catalog.Online.Utilities;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
-using ArcGIS.Desktop.Internal.Core.File;
-using ArcGIS.Desktop.Internal.Core.SystemCatalog.PortalStatus;
 using ArcGIS.Desktop.Internal.Framework;
 
 using ESRI.ArcGIS.ItemIndex;

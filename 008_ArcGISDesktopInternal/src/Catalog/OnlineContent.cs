@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 using System;
 using System.Collections.Generic;
-using System.Web.Script.Serialization;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {

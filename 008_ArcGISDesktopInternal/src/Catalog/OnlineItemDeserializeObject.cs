@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Portal;
-using ArcGIS.Desktop.Internal.Core.Util;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ESRI.ArcGIS.ItemIndex;
 

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System;
-using ArcGIS.Desktop.Core.Catalog;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.CoreModule;
 using ArcGIS.Desktop.Core.Search;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;

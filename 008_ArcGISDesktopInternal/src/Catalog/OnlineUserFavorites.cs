@@ -5,14 +5,9 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Core.Search;
-using ArcGIS.Desktop.Internal.Catalog.Search;
-using ArcGIS.Desktop.Core.CoreModule;
 using Newtonsoft.Json;
-using ESRI.ArcGIS.ItemIndex.Data;
-using ESRI.ArcGIS.ItemIndex.Search;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.DataSources;
 using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Internal.Catalog

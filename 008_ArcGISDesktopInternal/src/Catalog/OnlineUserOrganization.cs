@@ -1,4 +1,3 @@
-using ArcGIS.Core.Utilities;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Collections.Generic;
@@ -6,10 +5,6 @@ using System;
 using ArcGIS.Desktop.Core;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Core.Search;
-using ArcGIS.Desktop.Internal.Catalog.Search;
-using ArcGIS.Desktop.Core.CoreModule;
-using ESRI.ArcGIS.ItemIndex.Search;
-using ArcGIS.Desktop.DataSources;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.DesktopService;

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Core.Catalog;
 using ESRI.ArcGIS.ItemIndex;
 
 namespace ArcGIS.Desktop.Internal.Catalog

@@ -12,17 +12,13 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Core.Utilities;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Catalog.Search;
-using ArcGIS.Desktop.Internal.Catalog.Search.ViewModel;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DatabaseConnection;
 using ArcGIS.Desktop.Framework.Dialogs;
 
 using ArcGIS.Desktop.Internal.Catalog.ServerConnections;
 
 using System.IO;
-using ArcGIS.Desktop.Catalog.PropertyPages.DatabaseConnection;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
-using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections.ViewModels;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Contracts;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DatabaseConnections.Viewmodels;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
 using Microsoft.Win32;
 

@@ -5,9 +5,7 @@ using System.Windows;
 
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Catalog.Models;
-using ArcGIS.Desktop.Internal.Core.Murmur3hash;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.ipc.diskdataset;
 using ArcGIS.Core.CIM;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

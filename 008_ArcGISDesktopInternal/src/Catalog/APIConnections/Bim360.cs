@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections;
-using ArcGIS.Desktop.Internal.Catalog.Utilities;
 using ArcGIS.Desktop.Internal.Core;
 using Microsoft.Win32;
 using System.Net.Http;

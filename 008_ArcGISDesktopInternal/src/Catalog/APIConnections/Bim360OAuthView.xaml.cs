@@ -4,7 +4,6 @@ using System;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Controls.Filter;
 using System.ComponentModel;
 using ArcGIS.Desktop.Core;
 using System.Text.Json;

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Catalog.APIConnections.Events;
 using CefSharp;
 using CefSharp.Handler;
 using System;

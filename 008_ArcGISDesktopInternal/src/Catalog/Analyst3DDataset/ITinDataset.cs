@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.InteropServices;
-using ArcGIS.Desktop.Core.CATIDs;
 using ESRI.ArcGIS.ItemIndex;
 
 namespace ArcGIS.Desktop.Internal.Catalog.Analyst3DDataset

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.AGP;
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 using ArcGIS.Desktop.Internal.Core;
@@ -23,10 +22,7 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ESRI.ArcGIS.ItemIndex;
 using Microsoft.Win32;
-using ArcGIS.Desktop.Framework.Messaging;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Framework.Controls.Symbology;
-using ESRI.ArcGIS.Framework;
 using Item = ArcGIS.Desktop.Core.Item;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 

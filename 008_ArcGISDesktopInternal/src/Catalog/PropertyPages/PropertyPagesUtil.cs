@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Common;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using System.Linq;
 using System.Windows;

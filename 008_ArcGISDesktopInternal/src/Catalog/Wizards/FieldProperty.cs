@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Core;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using ArcGIS.Desktop.Internal.Catalog.Catalog.Templates;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
 using ArcGIS.Desktop.Editing.Attributes;
 

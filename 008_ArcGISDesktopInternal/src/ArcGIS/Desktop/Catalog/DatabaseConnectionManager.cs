@@ -8,7 +8,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using CoreSearch = ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
-using ArcGIS.Core.Internal.Search;
 using System.Runtime.InteropServices;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

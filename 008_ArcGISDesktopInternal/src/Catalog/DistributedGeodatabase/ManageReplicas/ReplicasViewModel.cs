@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas.ReplicaView;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using System;
 using System.Collections.ObjectModel;

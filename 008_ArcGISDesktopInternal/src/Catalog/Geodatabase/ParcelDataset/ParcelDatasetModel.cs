@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Media;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Common;
 using System.Diagnostics;
 using ArcGIS.Desktop.Internal.Catalog.Geodatabase.Topology;
 using ArcGIS.Core.Data;

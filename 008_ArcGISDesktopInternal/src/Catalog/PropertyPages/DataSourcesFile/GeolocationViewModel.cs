@@ -1,9 +1,6 @@
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Common;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataConnection;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
-using ArcGIS.Desktop.Internal.Core.Commands;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;

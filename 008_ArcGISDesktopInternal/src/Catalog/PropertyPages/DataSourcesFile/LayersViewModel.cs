@@ -5,7 +5,6 @@ using System.IO;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataConnection;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ESRI.ArcGIS.ItemIndex;

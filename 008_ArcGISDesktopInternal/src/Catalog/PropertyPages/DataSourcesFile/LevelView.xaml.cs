@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Catalog.Interop;
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;
 using ArcGIS.Desktop.Internal.Core;
 using ESRI.ArcGIS.ItemIndex;

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Catalog.ViewModels;
 using ArcGIS.Desktop.Internal.Core;
 using System.Collections.ObjectModel;
 using System.Windows;

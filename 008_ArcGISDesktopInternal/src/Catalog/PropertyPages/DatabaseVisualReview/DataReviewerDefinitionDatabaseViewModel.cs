@@ -20,7 +20,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Data.DataReviewer;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using MessageBoxButton = System.Windows.MessageBoxButton;
 

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.DesktopService.Utilities;
 using ArcGIS.Desktop.Mapping;
 
 using DesktopService = ArcGIS.Desktop.Internal.DesktopService;
@@ -21,7 +20,6 @@ using System.Diagnostics;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Core.PortalSearch;
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.FeatureClass
 {
 	/// <summary>

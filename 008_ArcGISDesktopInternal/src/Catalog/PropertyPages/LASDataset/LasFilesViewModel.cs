@@ -17,17 +17,8 @@ using ArcGIS.Core;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.UtilityNetwork;
 
-using ArcGIS.Desktop.Shared;
-using ArcGIS.Desktop.Shared.Data.Versioning;
-using ArcGIS.Desktop.Shared.Events;
-using ArcGIS.Desktop.Shared.Utilities;
-using ArcGIS.Desktop.Shared.EventArguments;
-using ArcGIS.Desktop.Shared.CustomControls.PropertyPages;
-using ArcGIS.Desktop.Shared.CustomControls.Toolkit77;
 
-using ArcGIS.Desktop.Application;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Internal;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
@@ -38,12 +29,8 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
-using ArcGIS.Desktop.Internal.Catalog.ViewModels;
 using ArcGIS.Desktop.Internal.Catalog.Analyst3DDataset;
-using ArcGIS.Desktop.Internal.Catalog.AddItems.ADR;
-using ArcGIS.Desktop.DataGrid.Contrib.Wpf;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.LASDataset
 {

@@ -1,13 +1,8 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.NetworkDiagrams;
-using ArcGIS.Core.Data.Facilities;
-using ArcGIS.Core.Data.Indoors;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Catalog.Geoprocessing;
-using ArcGIS.Desktop.Internal.Catalog.GridControls;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataStores;
 
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset

@@ -11,15 +11,10 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Core.Internal.Geometry;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.Data.Exceptions;
-using ArcGIS.Desktop.DataGrid.Contrib.Wpf;
-using ArcGIS.Core.Data.NetworkDataset;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.Utilities;
-using ArcGIS.Core.Geoprocessing;
 using ESRI.ArcGIS.ItemIndex;
 
 

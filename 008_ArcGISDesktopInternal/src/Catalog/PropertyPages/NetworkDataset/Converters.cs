@@ -12,7 +12,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Utils;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

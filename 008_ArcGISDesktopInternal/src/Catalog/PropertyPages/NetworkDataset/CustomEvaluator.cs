@@ -1,5 +1,4 @@
 using System;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Geoprocessing;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Geoprocessing;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

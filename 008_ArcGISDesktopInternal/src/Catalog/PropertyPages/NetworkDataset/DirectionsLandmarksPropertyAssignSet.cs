@@ -5,7 +5,6 @@ using System.Linq;
 using ESRI.ArcGIS.ItemIndex;
 
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.GeoProcessing;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.DesktopService;

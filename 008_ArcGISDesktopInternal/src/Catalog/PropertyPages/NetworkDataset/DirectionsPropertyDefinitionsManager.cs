@@ -1,7 +1,6 @@
 #nullable disable
 
 using ArcGIS.Desktop.Internal.DesktopService;
-using NetworkDatasetSchemaHelper;
 using System;
 
 

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Data;
-using ArcGIS.Desktop.Catalog.Shared.Helpers;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;

@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 using System;
 using System.Text;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset

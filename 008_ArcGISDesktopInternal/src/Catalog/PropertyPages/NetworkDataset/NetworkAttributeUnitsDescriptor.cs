@@ -3,9 +3,7 @@ using System.Xml.Serialization;
 
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Editing.Model;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

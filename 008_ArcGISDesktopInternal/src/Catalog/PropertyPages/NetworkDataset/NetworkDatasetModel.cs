@@ -12,18 +12,11 @@ using System.Windows.Data;
 using QuaneniaSoftware.Windows.Extensions;
 
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Framework.Data.ChangeTracking;
-using ArcGIS.Desktop.Internal.Shared;
-using ArcGIS.Desktop.Internal.Shared.Controls.ElementsDataGrid;
-using ArcGIS.Desktop.Shared;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Utility;
 using ESRI.ArcGIS.ItemIndex;
-using ArcGIS.Desktop.Internal.Shared.Properties;
-using ArcGIS.Desktop.Shared.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Core;

@@ -4,7 +4,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.GeoProcessing.UI;
 using System;
 using System.Globalization;
 using System.Linq;

@@ -9,7 +9,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
-using ArcGIS.Desktop.Internal.Catalog.Utilities;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ESRI.ArcGIS.ItemIndex;

@@ -5,10 +5,7 @@ using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Controls;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.HelperDataClasses;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
-using ArcGIS.Desktop.Internal.Core.SchemaData;
 
 using NativeGDBSchemaDomainItem = ArcGIS.Desktop.DataGridWpf.Contrib.Internal.NativeGDBSchemaDomainItem;
 using NativeGDBSchemaInfo = ArcGIS.Desktop.DataGridWpf.Contrib.Internal.NativeGDBSchemaInfo;

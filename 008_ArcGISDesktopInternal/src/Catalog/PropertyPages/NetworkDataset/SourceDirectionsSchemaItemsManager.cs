@@ -3,12 +3,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
   using System;
   using System.Linq;
   using ArcGIS.Core.Internal.CIM;
-  using ArcGIS.Desktop.DataGridWpf.Contrib.Internal;
-  using ArcGIS.Desktop.DataGridWpf.Contrib.Internal.Domains;
   using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
-  using ArcGIS.Desktop.Internal.Core.ItemInfoHelper;
   using ArcGIS.Desktop.Internal.DesktopService;
-  using ArcGIS.Desktop.Internal.Core.HelperClasses;
   using DGUtil2 = ArcGIS.Desktop.DataGridWpf.Contrib.NativeGDBDataGridHelper;
   using NetworkAttributeDataType = ArcGIS.Core.Internal.CIM.esriNetworkAttributeDataType;
   using NetworkAttributeUsageType = ArcGIS.Core.Internal.CIM.esriNetworkAttributeUsageType;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Properties;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset

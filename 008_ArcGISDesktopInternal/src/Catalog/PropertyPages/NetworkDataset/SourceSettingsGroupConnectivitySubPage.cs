@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Framework.Core;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 

@@ -1,11 +1,9 @@
-using QuaneniaSoftware.Windows.Controls.Grids.Models;
 using QuaneniaSoftware.Windows.Extensions;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.PropertyGridFramework;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Framework.Core;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 

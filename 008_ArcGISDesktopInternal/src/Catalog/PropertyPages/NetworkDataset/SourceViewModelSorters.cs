@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Catalog.Behaviors.DataGridBehavior;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 
 

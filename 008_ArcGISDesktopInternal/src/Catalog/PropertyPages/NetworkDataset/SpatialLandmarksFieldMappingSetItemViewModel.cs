@@ -4,16 +4,11 @@ using System.Text.Json;
 using System.Windows;
 using System.Windows.Data;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.Core.IO;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Shared.Wpf.ModelView;
-using ArcGIS.Desktop.Shared.Wpf.Utility;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
-using ArcGIS.Desktop.Internal.Catalog.Shared.Utils;
-using ArcGIS.Desktop.Catalog.Shared.Helpers;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

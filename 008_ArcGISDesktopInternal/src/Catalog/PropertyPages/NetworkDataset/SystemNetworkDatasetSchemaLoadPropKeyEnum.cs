@@ -2,17 +2,12 @@ using System.Windows;
 
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Exceptions;
-using ArcGIS.Core.Data.Facilities;
 using ArcGIS.Core.Data.NetworkDiagrams;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Catalog.Geoprocessing;
-using ArcGIS.Desktop.Internal.Catalog.GridControls;
-using ArcGIS.Desktop.Internal.Catalog.NetworkDatasetEditor;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataStores;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;
 
 

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Metro;
-using ArcGIS.Desktop.Internal.Framework.PropertySheet;
-using ArcGIS.Desktop.Internal.Framework.Utility;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
 

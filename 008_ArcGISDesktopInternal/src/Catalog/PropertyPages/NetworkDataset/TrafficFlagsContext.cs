@@ -1,6 +1,5 @@
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
-using ArcGIS.Desktop.Internal.Catalog.Utility;
 using ArcGIS.Desktop.Internal.Framework;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Framework.Attributes;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using System;

@@ -1,8 +1,6 @@
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Framework.Internal.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
-using ArcGIS.Desktop.Internal.CatalogControls;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;

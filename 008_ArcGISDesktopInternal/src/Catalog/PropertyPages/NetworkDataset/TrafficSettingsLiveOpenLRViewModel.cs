@@ -9,33 +9,20 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data.Raster;
-using ArcGIS.Desktop.Internal.Catalog.ApplicationOptions;
-using ArcGIS.Desktop.Catalog.ViewModels;
 using ArcGIS.Desktop.Catalog.Models;
 using ArcGIS.Desktop.Core;
 
-using ESRI.ArcGIS.NumberFormatting;
 using ESRI.ArcGIS.ItemIndex;
-using ArcGIS.Desktop.Internal.Catalog.Interop;
-using ArcGIS.Desktop.Internal.Catalog.Web;
 using System.Collections.Concurrent;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
-using ArcGIS.Desktop.Internal.Catalog.NumberFormatInfoHelpers;
-using ESRI.ArcGIS.Framework;
-using ESRI.ArcGIS.ItemIndex.Utility;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Catalog.NetworkUtilities;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;
-using ArcGIS.Desktop.Internal.Catalog.Utilities;
 using ArcGIS.Desktop.Core.Portal;
-using ArcGIS.Core.Portal;
 using ArcGIS.Desktop.Internal.Core.Portal;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
-using ArcGIS.Desktop.Internal.Catalog.Views.Dialogs;
 using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset

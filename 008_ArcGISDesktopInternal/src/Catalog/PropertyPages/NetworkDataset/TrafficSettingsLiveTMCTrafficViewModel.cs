@@ -1,8 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataGrid;
-using ArcGIS.Desktop.Editors.Contrib;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
@@ -10,7 +8,6 @@ using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.ItemIndex;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

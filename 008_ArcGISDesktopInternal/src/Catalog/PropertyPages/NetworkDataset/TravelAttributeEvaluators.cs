@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Geodatabase;
 using Geodatabase=ArcGIS.Core.Internal.Geodatabase;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset

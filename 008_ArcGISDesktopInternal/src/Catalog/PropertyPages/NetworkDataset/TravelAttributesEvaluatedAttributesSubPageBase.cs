@@ -1,13 +1,9 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Catalog.Dialogs;
-using ArcGIS.Desktop.Internal.Catalog.Helpers;
 using System.Linq;
 using System.Windows;
-using ArcGIS.Desktop.Internal.Core.Utils;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Shared.Controls;
-using ArcGIS.Desktop.Shared.Events;
 using ArcGIS.Core.CIM;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset

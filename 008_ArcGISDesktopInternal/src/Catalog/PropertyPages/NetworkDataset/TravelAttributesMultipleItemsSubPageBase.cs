@@ -8,9 +8,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Framework.Controls.Prompt;
-using ArcGIS.Desktop.Shared.Utilities;
-using ArcGIS.Desktop.Internal.Shared.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Mapping.CustomControls;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset

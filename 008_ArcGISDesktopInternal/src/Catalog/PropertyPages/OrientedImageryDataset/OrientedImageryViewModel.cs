@@ -7,26 +7,18 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.Realtime;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Catalog.Controls.Dialogs;
-using ArcGIS.Desktop.Catalog.PropertyPages.Exceptions;
-using ArcGIS.Desktop.Catalog.Utilities;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.OrientedImageryDataset;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Common;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
-using ArcGIS.Core.Geodatabase;
-using ArcGIS.Desktop.Catalog.PropertyPages.Dialogs;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Core;
 
 using ArcGIS.Desktop.Core.Geoprocessing;
 using System.Threading;
-using ArcGIS.Desktop.Catalog.Internal.Controls;
 using System.Diagnostics;
-using ArcGIS.Desktop.Catalog.LocalResources;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.OrientedImageryDataset
 {

@@ -3,10 +3,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.Geodatabase.ParcelDataset;
-using ArcGIS.Desktop.Internal.Catalog.ViewModels;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Common;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Filters;
-using ArcGIS.Desktop.Internal.Catalog.Views;
 using ArcGIS.Desktop.Mapping;
 
 using System;

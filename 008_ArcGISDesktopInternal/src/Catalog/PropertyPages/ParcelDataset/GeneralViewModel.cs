@@ -1,6 +1,5 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.PluginDatastore;
-using ArcGIS.Desktop.Catalog.Properties;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework;
@@ -9,12 +8,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 using ArcGIS.Desktop.Internal.Catalog.Geodatabase.ParcelDataset;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Common;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Filters;
-using ArcGIS.Desktop.Internal.Catalog.Views;
-using ArcGIS.Desktop.Internal.Catalog.ViewModels;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.ItemShells;
 using ArcGIS.Desktop.Internal.Core;
 
 using ESRI.ArcGIS.ItemIndex;

@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Core;
 
-using ArcGIS.Desktop.Internal.Catalog.Views;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
 {

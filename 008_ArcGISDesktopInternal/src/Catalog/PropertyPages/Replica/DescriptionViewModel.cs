@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Core.CIM;
 using System.Collections.ObjectModel;
-using ArcGIS.Desktop.Internal.Catalog.UI.DistributedGeodatabase.ManageReplicas;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.UI.DistributedGeodatabase;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
 {

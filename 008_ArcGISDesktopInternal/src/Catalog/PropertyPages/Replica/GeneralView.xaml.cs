@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 
-using ArcGIS.Desktop.Internal.Catalog.Views;
 using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica

@@ -1,16 +1,12 @@
 using System;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Framework.Converters;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;
-using ArcGIS.Desktop.Internal.Catalog.UI.DistributedGeodatabase;
-using ArcGIS.Desktop.Internal.Catalog.UI.DistributedGeodatabase.ManageReplicas;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Converters;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas;

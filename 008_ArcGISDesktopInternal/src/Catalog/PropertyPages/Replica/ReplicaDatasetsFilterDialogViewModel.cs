@@ -2,7 +2,6 @@ using System;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;
-using ArcGIS.Desktop.Internal.Catalog.UI.DistributedGeodatabase.ManageReplicas;
 using System.Text;
 using System.Threading.Tasks;
 

@@ -2,7 +2,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DistributedGeodatabase.History;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;

@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Core.Evented;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Internal.Catalog.Metadata.DataSource;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table
 {

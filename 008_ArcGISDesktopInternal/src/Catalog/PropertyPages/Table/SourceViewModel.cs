@@ -7,14 +7,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Core;
 using ESRI.ArcGIS.ItemIndex;
-using ESRI.ArcGIS.ProjectCompiler;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Layouts.Utility;
 using Core = ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table

@@ -6,13 +6,8 @@ using System.Collections.ObjectModel;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Catalog.PropertyPages;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataSourcesNetwork;
-using ArcGIS.Desktop.Shell.Wpf;
-using ArcGIS.Desktop.Plugins;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.TraceNetwork;
-using ArcGIS.Desktop.Catalog.Views;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork
 {

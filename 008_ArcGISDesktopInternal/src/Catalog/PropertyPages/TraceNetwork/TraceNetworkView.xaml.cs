@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Framework.Keyboard;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;

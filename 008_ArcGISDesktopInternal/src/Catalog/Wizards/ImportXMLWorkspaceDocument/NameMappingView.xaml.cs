@@ -4,8 +4,6 @@ using QuaneniaSoftware.Windows.Controls.DataGrid;
 using QuaneniaSoftware.Windows.Controls.Editors;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Framework.Gateway;
-using ArcGIS.Desktop.Internal.Catalog.Gateway;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
 
 namespace ArcGIS.Desktop.Internal.Catalog.Wizards.ImportXMLWorkspaceDocument

@@ -4,7 +4,6 @@ using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.RESTServices;
 
 namespace ArcGIS.Desktop.Catalog.BimCloudConnections
 {

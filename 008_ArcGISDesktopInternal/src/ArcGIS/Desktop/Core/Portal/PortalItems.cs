@@ -1,5 +1,3 @@
-using ArcGIS.Desktop.Internal.Catalog.Portal;
-using ArcGIS.Desktop.Internal.Catalog.Portal.Utilities;
 using ESRI.ArcGIS.ItemIndex;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,5 +1,3 @@
-using ArcGIS.Desktop.Internal.Catalog.DatabaseTools.CopyToDatabase.Presenters;
-using ArcGIS.Desktop.Internal.Catalog.DatabaseTools.CopyToDatabase.ViewModels;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 using System;
 using System.Windows;

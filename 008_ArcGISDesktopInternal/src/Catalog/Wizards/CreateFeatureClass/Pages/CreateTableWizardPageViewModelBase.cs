@@ -7,7 +7,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Catalog.Wizards;
 using ArcGIS.Desktop.Internal.Catalog.Wizards.CreateTable;
 
 namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass.Pages
