@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Metro;
+using ArcGIS.Desktop.Internal.Core.Licensing.Configuration;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core.Licensing.Configuration
