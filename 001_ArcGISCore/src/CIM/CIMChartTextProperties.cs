@@ -423,7 +423,7 @@ namespace ArcGIS.Core.CIM
 			jObject.AddValueProperty("fontSize", _fontSize, 12d, settings);
 
 			//FontWeight
-			jObject[_json_property_fontWeight] = _fontWeight.ToString();
+			jObject[_json_property_fontWeight] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_fontWeight);
 
 			//TextCase
 			jObject[_json_property_textCase] = _textCase.ToString();

@@ -134,7 +134,7 @@ namespace ArcGIS.Core.CIM
 		internal override void Serialize(global::Newtonsoft.Json.Linq.JObject jObject, ArcGIS.Core.CIM.JsonSerializationSettings settings)
 		{
 			base.Serialize(jObject, settings);
-			jObject[_json_property_algorithm] = _algorithm.ToString();
+			jObject[_json_property_algorithm] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_algorithm);
 			jObject.AddCIMObjectProperty(_json_property_organicLayoutSettings, _organicLayoutSettings, settings);
 			jObject.AddCIMObjectProperty(_json_property_chronologicalLayoutSettings, _chronologicalLayoutSettings, settings);
 			jObject.AddValueProperty(_json_property_autoApply, _autoApply, false, settings);

@@ -247,7 +247,7 @@ namespace ArcGIS.Core.CIM
       jObject.AddValueProperty(_json_property_width, _width, 0.0, settings);      
       // The sort info is always written as its enum name, even at its default, unlike the other
       // members, which use default-aware helpers.
-      jObject[_json_property_sortInfo] = _sortInfo.ToString();
+      jObject[_json_property_sortInfo] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_sortInfo);
       jObject.AddValueProperty(_json_property_sortOrder, _sortOrder, -1, settings);      
       jObject.AddValueProperty(_json_property_fieldOrder, _fieldOrder, 0, settings);      
       jObject.AddValueProperty(_json_property_group, _group, false, settings);      

@@ -278,7 +278,9 @@ namespace ArcGIS.Core.CIM
     Asc = 0x1,
     AscCase = 0x2,
     Desc = 0x4,
-    DescCase = 0x8
+    DescCase = 0x8,
+    Ascending = Asc,
+    Descending = Desc
   }
 
   /// <summary>
@@ -875,7 +877,12 @@ namespace ArcGIS.Core.CIM
     Hierarchical_TopToBottom = 12,
     Hierarchical_BottomToTop = 13,
     Chronological_MonoTimeline = 14,
-    Chronological_MultiTimeline = 15
+    Chronological_MultiTimeline = 15,
+    OrganicStandard = Organic_Standard,
+    OrganicLeafCircle = Organic_LeafCircle,
+    OrganicFusiform = Organic_Fusiform,
+    OrganicCommunity = Organic_Community,
+    GeographicOrganicStandard = Geographic_Organic_Standard
   }
 
   public enum KnowledgeNonspatialDataDisplayMode { Visible, Hidden }

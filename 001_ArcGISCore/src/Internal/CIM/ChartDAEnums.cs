@@ -28,6 +28,8 @@ namespace ArcGIS.Core.CIM
 		Lighter = 0,
 		Normal = 1,
 		Bold = 2,
+		Light = Lighter,
+		Regular = Normal,
 	}
 
 	// Summary:
