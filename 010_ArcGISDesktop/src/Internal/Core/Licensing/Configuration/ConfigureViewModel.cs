@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using ArcGIS.Desktop.Core.Licensing.Configuration;
 using ProApp = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
