@@ -84,6 +84,21 @@ namespace Tests.ArcGISCore
     }
 
     [Fact]
+    public void DefaultFieldDescriptionShowsTheNameAndFormatsOnlyNumericFields()
+    {
+      var area = new ArcGIS.Core.Internal.CIM.Field { Name = "AREA", AliasName = "Area", Type = esriFieldType.esriFieldTypeDouble };
+      var name = new ArcGIS.Core.Internal.CIM.Field { Name = "NAME", Type = esriFieldType.String };
+
+      var description = CIMFieldDescription.GetDefaultDescription(area);
+
+      Assert.Equal("AREA", description.Alias);
+      Assert.Equal("AREA", description.FieldName);
+      Assert.Equal(6, Assert.IsType<CIMNumericFormat>(description.NumberFormat).RoundingValue);
+      Assert.Null(CIMFieldDescription.GetDefaultDescription(name).NumberFormat);
+      Assert.Null(CIMFieldDescription.GetDefaultDescription(null));
+    }
+
+    [Fact]
     public void PolylineBuiltFromCoordinatesReadsBackItsPoints()
     {
       var polyline = PolylineBuilderEx.CreatePolyline(new[] { new Coordinate2D(0, 0), new Coordinate2D(3, 4), new Coordinate2D(6, 0) });

@@ -68,7 +68,7 @@ namespace ArcGIS.Core.CIM
     /// Create a default CIMFieldDescription from a field.
     /// </summary>
     /// <returns>This function can return null</returns>
-    public static CIMFieldDescription GetDefaultDescription(ArcGIS.Core.Data.Field field)
+    public static CIMFieldDescription GetDefaultDescription(Field field)
     {
       // A null field yields null rather than an empty description, so callers must check the
       // result.
@@ -105,7 +105,7 @@ namespace ArcGIS.Core.CIM
     /// 10 with precision 8 gives 8, which the cap then lowers to 6. Scale 2 with precision 5 leaves
     /// RoundingValue at its starting value.
     /// </summary>
-    private static CIMNumericFormat GetDefaultNumericFormat(ArcGIS.Core.Data.Field field)
+    private static CIMNumericFormat GetDefaultNumericFormat(Field field)
     {
       CIMNumericFormat nf = new CIMNumericFormat();
       nf.RoundingOption = esriRoundingOptionEnum.esriRoundNumberOfDecimals;
