@@ -46,10 +46,10 @@ namespace ElraVo
     }
 
     /// <summary>
-    /// Keeps Main from referencing ArcGIS.Desktop.Core types: Run finds the application class by name
-    /// in the core that Main preloaded, after the resolver is registered.
+    /// Keeps Main from referencing ArcGIS.Desktop.Core types, so they resolve only when Run is
+    /// compiled, after the resolver is registered and the core preloaded.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static void Run() { ((Application)Activator.CreateInstance(Type.GetType("ArcGIS.Desktop.Core.ProApp, ArcGIS.Desktop.Core", true))).Run(); }
+    private static void Run() { ((Application)new ArcGIS.Desktop.Core.ProApp()).Run(); }
   }
 }
