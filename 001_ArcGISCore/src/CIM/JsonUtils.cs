@@ -464,10 +464,10 @@ namespace ArcGIS.Core.CIM
                 {
                     obj = ArcGIS.Core.Geometry.DatumTransformation.CreateFromJson(json_str) as T;
                 }
-                else if (type == typeof(ArcGIS.Core.Data.Field))
+                else if (type == typeof(ArcGIS.Core.Internal.CIM.Field))
                 {
                     IntPtr fieldHandle = ArcGIS.Core.Internal.Interop.CIMSerialization.JSONToField(json_str);
-                    obj = ArcGIS.Core.Data.Field.GetFieldFromHandle(fieldHandle) as T;
+                    obj = ArcGIS.Core.Internal.CIM.Field.FromField(ArcGIS.Core.Data.Field.GetFieldFromHandle(fieldHandle)) as T;
                     // The field handle is released once GetFieldFromHandle has built the managed
                     // field.
                     ArcGIS.Core.Internal.Interop.Unknown.DecrementReference(fieldHandle);
