@@ -222,6 +222,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   {
     private bool _isModified;
     private bool _isValid = true;
+    private bool _isSelected;
 
     /// <summary>The arguments the sheet was opened with.</summary>
     public object[] Data { get; internal set; }
@@ -229,6 +230,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public bool IsModified { get => _isModified; set => SetProperty(ref _isModified, value); }
 
     public bool IsValid { get => _isValid; set => SetProperty(ref _isValid, value); }
+
+    /// <summary>True while the page is the one the sheet shows.</summary>
+    public bool IsSelected { get => _isSelected; internal set => SetProperty(ref _isSelected, value); }
 
     protected internal virtual Task InitializeAsync() => Task.CompletedTask;
 
