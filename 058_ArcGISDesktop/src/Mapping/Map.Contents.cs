@@ -30,6 +30,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The map's URI, unique within its project.</summary>
     public string URI { get; internal set; }
 
+    /// <summary>The map's own undo and redo stack; the map's edit operations run through it.</summary>
+    public ArcGIS.Desktop.Framework.OperationManager OperationManager { get; } = new ArcGIS.Desktop.Framework.OperationManager();
+
     /// <summary>The top-level layers.</summary>
     public ReadOnlyObservableCollection<Layer> Layers => _readOnlyLayers ??= new ReadOnlyObservableCollection<Layer>(_layers);
 
