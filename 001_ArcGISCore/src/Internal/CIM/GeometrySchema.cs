@@ -264,7 +264,7 @@ namespace ArcGIS.Core.Internal.CIM
     }
 
     /// <summary>The CIM form of a spatial reference: projected or geographic, from its XML.</summary>
-    public static SpatialReference ToCIMSpatialReference(ArcGIS.Core.Geometry.SpatialReference spatialReference)
+    public static SpatialReference ToCIMSpatialReference(this ArcGIS.Core.Geometry.SpatialReference spatialReference)
     {
       if (spatialReference == null)
         return null;
