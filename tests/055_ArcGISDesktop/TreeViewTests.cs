@@ -56,6 +56,24 @@ namespace Tests.ArcGISDesktop
       Assert.False(layers.HasDummyChild);
     }
 
+    [Fact]
+    public async Task ExpandThisItemAndNeighbors_ExpandsAndLoadsTheParentsChildrenOnly()
+    {
+      var tree = new Tree();
+      var events = new List<string>();
+      var map = new Node(tree, null, "map", events);
+      var roads = new Node(tree, map, "roads", events, lazy: true);
+      var rivers = new Node(tree, map, "rivers", events, lazy: true);
+      map.Children.Add(roads);
+      map.Children.Add(rivers);
+
+      await rivers.ExpandThisItemAndNeighborsAsync(true);
+
+      Assert.True(roads.IsExpanded && rivers.IsExpanded);
+      Assert.False(map.IsExpanded);
+      Assert.Equal(new[] { "load roads", "load rivers" }, events);
+    }
+
     private class Group : Node
     {
       public Group(Tree tree, Node parent, string name, List<string> events) : base(tree, parent, name, events) { }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
 
@@ -147,6 +148,29 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
       {
         if (SetProperty(ref _isExpanded, value) && value)
           _ = EnsureLoaded();
+      }
+    }
+
+    /// <summary>Expands or collapses the node; expanding waits for its children to load.</summary>
+    public virtual async Task ExpandAsync(bool expand)
+    {
+      if (expand)
+        await EnsureLoaded();
+      IsExpanded = expand;
+    }
+
+    /// <summary>Expands or collapses the node and the nodes beside it (its parent's other children).</summary>
+    public virtual async Task ExpandThisItemAndNeighborsAsync(bool expand)
+    {
+      if (Parent == null)
+      {
+        await ExpandAsync(expand);
+        return;
+      }
+      foreach (TreeViewItemViewModel node in Parent.Children.ToList())
+      {
+        if (node != DummyChild)
+          await node.ExpandAsync(expand);
       }
     }
 
