@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data;
 using ESRI.ArcGIS.ItemIndex;
+using SortDescription = System.ComponentModel.SortDescription;
 
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
