@@ -81,6 +81,9 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
 
     /// <summary>The token that the task checks for cancellation.</summary>
     public CancellationToken CancellationToken => _source.Token;
+
+    /// <summary>Throws OperationCanceledException once the task has been canceled.</summary>
+    public void ThrowOperationCanceledExceptionIfCanceled() => _source.Token.ThrowIfCancellationRequested();
   }
 
   /// <summary>Makes a <see cref="Progressor"/> for a queued task; disposing it closes its progress dialog.</summary>
@@ -160,6 +163,9 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     }
 
     public CancellationTokenSource CancellationTokenSource { get; }
+
+    /// <summary>True once the task has been canceled.</summary>
+    public bool IsCancellationRequested => CancellationTokenSource.IsCancellationRequested;
 
     public new CancelableProgressor Progressor => (CancelableProgressor)base.Progressor;
   }
