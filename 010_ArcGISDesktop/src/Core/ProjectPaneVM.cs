@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Core
   /// current root), with the places as a tree (<see cref="ProjectTOCVM"/>) shown in the contents
   /// pane. Its list, search, sort and clipboard state are held by <see cref="CatalogVM"/>.
   /// </summary>
-  internal class ProjectPaneVM : Pane, IProjectVM, IProjectWindow, IProjectWindowInternal, IProjectWindowCopyPaste
+  internal class ProjectPaneVM : Pane, IProjectVM, IProjectWindow, IProjectWindowInternal, IProjectWindowCopyPaste, IContentsProvider
   {
     private IProjectViewDetails _view;
     private bool _isDetailsView = true;
@@ -38,6 +38,11 @@ namespace ArcGIS.Desktop.Core
     public CatalogViewModel CatalogVM { get; }
     public ItemBaseVM ContentVM { get; }
     public ProjectTOCVM TOC { get; }
+
+    private Contents _contents;
+    /// <summary>The contents pane shows the project's tree while this pane is active.</summary>
+    public bool ContentsReady => true;
+    public Contents Contents => _contents ??= new Contents { ContentsView = new ProjectTOC { DataContext = TOC }, ContentsViewModel = this };
     public ProjectPaneDropHandler ProjectPaneDropHandler { get; }
     public OnlineSearchHelper OnlineSearchHelper => CatalogVM.OnlineSearchHelper;
     public SearchHelperLocal SearchHelperLocal => CatalogVM.SearchHelperLocal;
