@@ -11,5 +11,8 @@ namespace ArcGIS.Core.Internal.CIM
     esriNETJunction,
     esriNETEdge,
     esriNETTurn,
+    Junction = esriNETJunction,
+    Edge = esriNETEdge,
+    Turn = esriNETTurn,
   }
 }
