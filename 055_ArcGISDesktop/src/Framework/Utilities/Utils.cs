@@ -248,7 +248,19 @@ namespace ArcGIS.Desktop.Framework.Utilities
 			Error = 0,
 			Warning,
 			Information,
-			Debug
+			Debug,
+			// The finer levels and kinds of entry that the parts log.
+			Trace,
+			Verbose,
+			Performance,
+			Critical,
+			Exception,
+			PlugInMessage,
+			Insight,
+			// The other names of the levels above.
+			ERROR = Error,
+			DEBUG = Debug,
+			Info = Information
 		}
 
 		[DllImport("DADFLib.dll", EntryPoint = "EventLogEnable")]
