@@ -97,7 +97,7 @@ namespace ArcGIS.Core.CIM
 		internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
 		{
 			base.Serialize(jObject, settings);
-			jObject[_json_property_scope] = this._scope.ToString();
+			jObject[_json_property_scope] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(this._scope);
 			// The type names are written from the field as it stands, which may be null when no
 			// names were ever set.
 			jObject.AddSimpleArrayProperty(_json_property_typeNames, this._typeNames);

@@ -171,7 +171,7 @@ namespace ArcGIS.Core.CIM
 
       // The enum is written as its name in JSON but as its Int32 value in binary. Renaming a
       // member breaks stored JSON, and renumbering one breaks stored binary data.
-      jObject[_json_property_pointSizingMethod] = _pointSizingMethod.ToString();
+      jObject[_json_property_pointSizingMethod] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_pointSizingMethod);
       jObject.AddValueProperty(_json_property_splatMinimumSize, _splatMinimumSize, 4.0, settings);
       jObject.AddValueProperty(_json_property_splatScale, _splatScale, 1.0, settings);
       jObject.AddValueProperty(_json_property_useSplatHighlight, _useSplatHighlight, false, settings);

@@ -224,7 +224,7 @@ namespace ArcGIS.Core.CIM
       jObject.AddValueProperty(_json_property_autoUpdate, _autoUpdate, false, settings);
       // The enum is always written by name, even when it is Unset; TrySetEnumMember reads it back
       // from that name.
-      jObject[_json_property_productSpecification] = _productSpecification.ToString();
+      jObject[_json_property_productSpecification] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_productSpecification);
       jObject.AddValueProperty(_json_property_drawToSpecification, _drawToSpecification, false, settings);
       jObject.AddCIMObjectProperty(_json_property_gridReference, _gridReference, settings);
       // The true flag applies to these string field names, unlike the bool properties, which pass

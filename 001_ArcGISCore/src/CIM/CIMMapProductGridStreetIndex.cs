@@ -169,7 +169,7 @@ namespace ArcGIS.Core.CIM
       jObject.AddValueProperty(_json_property_autoUpdate, _autoUpdate, false, settings);
       // The specification is always emitted by name, including Unset, while the bool flags may be
       // omitted when at their false default.
-      jObject[_json_property_productSpecification] = _productSpecification.ToString();
+      jObject[_json_property_productSpecification] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_productSpecification);
       jObject.AddValueProperty(_json_property_drawToSpecification, _drawToSpecification, false, settings);
       jObject.AddCIMObjectProperty(_json_property_gridReference, _gridReference, settings);
     }

@@ -143,7 +143,7 @@ namespace ArcGIS.Core.CIM
       jObject.AddValueProperty(_json_property_autoUpdate, _autoUpdate, false, settings);
       // Always written as the enum name, even when Unset; the two flags may be omitted when false,
       // depending on the settings.
-      jObject[_json_property_productSpecification] = _productSpecification.ToString();
+      jObject[_json_property_productSpecification] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_productSpecification);
       jObject.AddValueProperty(_json_property_drawToSpecification, _drawToSpecification, false, settings);
     }
     

@@ -457,7 +457,7 @@ namespace ArcGIS.Core.CIM
 			// Unlike the other members, ProductSpecification is always written, as its enum name
 			// rather than a number, and with no default to skip; Deserialize reads it back through
 			// TrySetEnumMember, so renaming an enum member breaks JSON written earlier.
-			jObject[_json_property_productSpecification] = _productSpecification.ToString();
+			jObject[_json_property_productSpecification] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_productSpecification);
 			jObject.AddValueProperty(_json_property_drawToSpecification, this._drawToSpecification, true, settings);
 			jObject.AddValueProperty(_json_property_dateInterval, this._dateInterval, 0, settings);
 		}

@@ -853,7 +853,8 @@ namespace ArcGIS.Core.CIM
     /// <summary>
     /// Search on provenance property only.
     /// </summary>
-    Provenance = 4
+    Provenance = 4,
+    Both = BothEntitiesAndRelationships
   }
 
   /// <summary>
@@ -887,7 +888,7 @@ namespace ArcGIS.Core.CIM
 
   public enum KnowledgeNonspatialDataDisplayMode { Visible, Hidden }
 
-  public enum LASPointSizingMethod { Fixed, FixedAutoScale, RealWorld }
+  public enum LASPointSizingMethod { Fixed, FixedAutoScale, RealWorld, RealWorldSize = RealWorld }
 
   public enum LASStretchAttribute
   {
@@ -1339,7 +1340,9 @@ namespace ArcGIS.Core.CIM
     JNC,
     ONC,
     TPC,
-    EVC
+    EVC,
+    JointOperationGraphics = JOG,
+    USTopoStandard = USTOPO
   }
 
   /// <summary>

@@ -720,6 +720,13 @@ namespace ArcGIS.Core.Geometry
 		/// <summary>
 		/// International Yard (1959) = 3 * Foot_International/39.37
 		/// </summary>
-	  InternationalYard = 109001
+	  InternationalYard = 109001,
+    Meter = Meters,
+    Centimeter = Centimeters,
+    Foot = Feet,
+    Inch = Inches,
+    Kilometer = Kilometers,
+    Mile = Miles,
+    Yard = Yards
   }
 }

@@ -393,6 +393,8 @@ namespace ArcGIS.Core.Internal.CIM
         EvaluateNone,
         EvaluateZ,
         EvaluateM,
+        Z = EvaluateZ,
+        M = EvaluateM,
     }
 }
 

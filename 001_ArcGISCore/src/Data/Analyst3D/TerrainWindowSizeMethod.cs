@@ -7,5 +7,7 @@ namespace ArcGIS.Core.Data.Analyst3D {
     ZMaximum,
     ZMinZMax,
     ZAverage,
+    MinZ = ZMinimum,
+    MaxZ = ZMaximum,
   }
 }

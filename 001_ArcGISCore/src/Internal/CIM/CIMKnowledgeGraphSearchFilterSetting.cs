@@ -109,7 +109,7 @@ namespace ArcGIS.Core.Internal.CIM
 			base.Serialize(jObject, settings);
 
 			// then serialize our properties
-			jObject[_json_property_scope] = _scope.ToString();
+			jObject[_json_property_scope] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(_scope);
 			jObject.AddSimpleArrayProperty(_json_property_typeNames, _typeNames);
 		}
 

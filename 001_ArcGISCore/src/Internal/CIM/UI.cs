@@ -666,7 +666,7 @@ namespace ArcGIS.Core.Internal.CIM
 			// Enums are written as their member names through ToString rather than as numbers.
 			// Renaming an enum member therefore changes the JSON text and breaks reading of rules
 			// saved earlier, and an undefined numeric value is written as its digits.
-			jObject[_json_property_evaluationType] = this._evaluationType.ToString();
+			jObject[_json_property_evaluationType] = ArcGIS.Core.CIM.XmlWriterExtensions.EnumText(this._evaluationType);
 			// These two properties are assigned with the indexer, so they are always present in
 			// the output. Unlike the flags, they are not routed through AddValueProperty with a
 			// default.

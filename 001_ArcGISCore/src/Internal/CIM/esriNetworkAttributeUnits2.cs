@@ -26,5 +26,6 @@ namespace ArcGIS.Core.Internal.CIM
     Days=23,
     MilesPerHour=30,
     KilometersPerHour=31,
+    esriNAUUnknown = Unknown,
   }
 }
