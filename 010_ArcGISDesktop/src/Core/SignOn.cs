@@ -70,6 +70,8 @@ namespace ArcGIS.Desktop.Core
   /// </remarks>
   internal enum LicenseType
   {
+    /// <summary>Not chosen yet: the mode last attempted applies.</summary>
+    UNINITIALIZED = -1,
     /// <summary>Not authorized.</summary>
     NOT_AUTHORIZED,
     /// <summary>Named user.</summary>

@@ -15,6 +15,8 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing.Configuration
 	/// </summary>
 	enum LicenseLevel
 	{
+		/// <summary>No core product code.</summary>
+		Invalid = 0,
 		Advanced = 1,
 		Standard = 3,
 		Basic = 11
