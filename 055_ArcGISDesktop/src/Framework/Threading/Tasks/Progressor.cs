@@ -101,8 +101,9 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
       Progressor = new Progressor(progDlg);
       if (progDlg != null)
       {
+        uint max = progDlg.Max;
         Progressor.Message = progDlg.Message;
-        Progressor.Max = progDlg.Max;
+        Progressor.Max = max;
       }
     }
 
@@ -156,8 +157,9 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
       CancellationTokenSource = source;
       if (progDlg != null)
       {
+        uint max = progDlg.Max;
         Progressor.Message = progDlg.Message;
-        Progressor.Max = progDlg.Max;
+        Progressor.Max = max;
         progDlg.CancelRequested += (s, e) => source.Cancel();
       }
     }
