@@ -68,6 +68,7 @@ namespace ArcGIS.Desktop.Framework
         _dirtyCount++;
       }
       pane.InitializeAsync().GetAwaiter().GetResult();
+      pane.Initialized = true;
       _modules.ForEach(m => m.OnPaneOpened(pane));
       Activate(pane);
       return pane;

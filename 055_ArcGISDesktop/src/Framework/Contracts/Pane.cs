@@ -67,6 +67,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public bool IsClosed { get; internal set; }
 
+    /// <summary>True once the pane has been initialized (InitializeAsync has run).</summary>
+    public bool Initialized { get; internal set; }
+
     /// <summary>True once the pane has been active.</summary>
     public bool HasBeenActivated { get; internal set; }
 
