@@ -276,6 +276,7 @@ namespace ArcGIS.Desktop.Framework
 			// out an instance on which Initialize has not been called.
 			_adminSettings = new AdministratorSettings();
 			_adminSettings.Initialize(_registrySettings.AdminSettingsPath);
+			ArcGIS.Desktop.Internal.Framework.FrameworkApplication.AdministratorSettings = _adminSettings;
 
 			if (!UnsafeNativeMethods.CheckForKB2533623())
 			{

@@ -29,6 +29,7 @@ namespace ArcGIS.Desktop.Internal.Framework
     }
 
     private static readonly object _lock = new object();
+    private static AdministratorSettings _adminSettings;
     private static CustomizationRegistry _registry;
     private static ModuleCollection _modules;
     private static Commands _commands;
@@ -192,7 +193,19 @@ namespace ArcGIS.Desktop.Internal.Framework
     public static string InstallPath => AppContext.BaseDirectory;
 
     /// <summary>The administrator's settings (read by the application at start).</summary>
-    public static AdministratorSettings AdministratorSettings => ArcGIS.Desktop.Framework.FrameworkApplication.AdministratorSettings;
+    public static AdministratorSettings AdministratorSettings
+    {
+      get
+      {
+        lock (_lock)
+          return _adminSettings ??= new AdministratorSettings();
+      }
+      internal set
+      {
+        lock (_lock)
+          _adminSettings = value;
+      }
+    }
 
     internal static CustomizationRegistry CustomizationRegistry => _registry;
 
