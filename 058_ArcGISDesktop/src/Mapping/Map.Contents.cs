@@ -17,6 +17,7 @@ namespace ArcGIS.Desktop.Mapping
     private ReadOnlyObservableCollection<Layer> _readOnlyLayers;
     private ReadOnlyObservableCollection<StandaloneTable> _readOnlyTables;
     private string _name;
+    private ArcGIS.Desktop.Framework.OperationManager _operationManager;
 
     internal Map() { }
 
@@ -30,8 +31,8 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The map's URI, unique within its project.</summary>
     public string URI { get; internal set; }
 
-    /// <summary>The map's own undo and redo stack; the map's edit operations run through it.</summary>
-    public ArcGIS.Desktop.Framework.OperationManager OperationManager { get; } = new ArcGIS.Desktop.Framework.OperationManager();
+    /// <summary>The map's own undo and redo stack, made on first use; the map's edit operations run through it.</summary>
+    public ArcGIS.Desktop.Framework.OperationManager OperationManager => _operationManager ??= new ArcGIS.Desktop.Framework.OperationManager();
 
     /// <summary>The top-level layers.</summary>
     public ReadOnlyObservableCollection<Layer> Layers => _readOnlyLayers ??= new ReadOnlyObservableCollection<Layer>(_layers);
