@@ -374,5 +374,33 @@ namespace ArcGIS.Desktop.Internal.Core.Properties
       get => (RepairDefaultItemPreferenceType)this[nameof(RepairToolboxPreference)];
       set => this[nameof(RepairToolboxPreference)] = value;
     }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool StoreFavoritesInCustomPath
+    {
+      get => (bool)this[nameof(StoreFavoritesInCustomPath)];
+      set => this[nameof(StoreFavoritesInCustomPath)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string FavoritesCustomPath
+    {
+      get => (string)this[nameof(FavoritesCustomPath)];
+      set => this[nameof(FavoritesCustomPath)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool StoreFavoritesCacheFolderInCustomPath
+    {
+      get => (bool)this[nameof(StoreFavoritesCacheFolderInCustomPath)];
+      set => this[nameof(StoreFavoritesCacheFolderInCustomPath)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string FavoritesCacheFolderCustomPath
+    {
+      get => (string)this[nameof(FavoritesCacheFolderCustomPath)];
+      set => this[nameof(FavoritesCacheFolderCustomPath)] = value;
+    }
   }
 }

@@ -52,5 +52,24 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     public static string GetFormattedDateModifiedTime(ItemInfoValue iiv) =>
       DateTime.TryParse(iiv.lastModifiedTime, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out var time)
         ? time.ToString("g", CultureInfo.CurrentCulture) : string.Empty;
+
+    /// <summary>
+    /// A project's document version split into the release it was saved with and its build, e.g.
+    /// "3.2.1.45678" gives "3.2.1" and "45678"; a version of three parts or fewer has no build.
+    /// </summary>
+    public static void GetVersionInfo(string docVersion, out string version, out string build)
+    {
+      var parts = (docVersion ?? string.Empty).Trim().Split('.');
+      if (parts.Length > 3)
+      {
+        version = string.Join(".", parts, 0, 3);
+        build = string.Join(".", parts, 3, parts.Length - 3);
+      }
+      else
+      {
+        version = (docVersion ?? string.Empty).Trim();
+        build = string.Empty;
+      }
+    }
   }
 }
