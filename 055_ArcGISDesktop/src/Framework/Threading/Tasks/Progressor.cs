@@ -86,28 +86,10 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     public void ThrowOperationCanceledExceptionIfCanceled() => _source.Token.ThrowIfCancellationRequested();
   }
 
-  /// <summary>Makes a <see cref="Progressor"/> for a queued task; disposing it closes its progress dialog.</summary>
-  public class ProgressorSource : IDisposable
+  /// <summary>What the progressor sources share: the progressor, its message and progress; disposing it closes its progress dialog.</summary>
+  public abstract class ProgressorSourceBase : IDisposable
   {
-    public ProgressorSource() : this((ProgressDialog)null) { }
-
-    /// <summary>A progressor that shows the message in a progress dialog while the task runs.</summary>
-    public ProgressorSource(string message, bool delayedShow = false)
-      : this(new ProgressDialog(message, delayedShow)) { }
-
-    /// <summary>A progressor that reports to the given progress dialog.</summary>
-    public ProgressorSource(ProgressDialog progDlg)
-    {
-      Progressor = new Progressor(progDlg);
-      if (progDlg != null)
-      {
-        uint max = progDlg.Max;
-        Progressor.Message = progDlg.Message;
-        Progressor.Max = max;
-      }
-    }
-
-    internal ProgressorSource(Progressor progressor)
+    internal ProgressorSourceBase(Progressor progressor)
     {
       Progressor = progressor;
     }
@@ -122,6 +104,31 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     public void Dispose()
     {
       Progressor.Stop();
+    }
+  }
+
+  /// <summary>Makes a <see cref="Progressor"/> for a queued task; disposing it closes its progress dialog.</summary>
+  public class ProgressorSource : ProgressorSourceBase
+  {
+    public ProgressorSource() : this((ProgressDialog)null) { }
+
+    /// <summary>A progressor that shows the message in a progress dialog while the task runs.</summary>
+    public ProgressorSource(string message, bool delayedShow = false)
+      : this(new ProgressDialog(message, delayedShow)) { }
+
+    /// <summary>A progressor that reports to the given progress dialog.</summary>
+    public ProgressorSource(ProgressDialog progDlg) : base(new Progressor(progDlg))
+    {
+      if (progDlg != null)
+      {
+        uint max = progDlg.Max;
+        Progressor.Message = progDlg.Message;
+        Progressor.Max = max;
+      }
+    }
+
+    internal ProgressorSource(Progressor progressor) : base(progressor)
+    {
     }
   }
 
