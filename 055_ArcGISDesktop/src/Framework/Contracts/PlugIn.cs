@@ -189,6 +189,14 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public void Add(object item) => ItemCollection.Add(item);
 
+    /// <summary>Replaces the combo box's items with the given ones (the collection stays the same).</summary>
+    public void CopyFrom(IEnumerable<object> items)
+    {
+      ItemCollection.Clear();
+      foreach (object item in items)
+        ItemCollection.Add(item);
+    }
+
     public void Clear()
     {
       ClearSelectedItem();
@@ -360,6 +368,14 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public void Insert(int index, T item) => ItemCollection.Insert(index, item);
 
     public void Clear() => ItemCollection.Clear();
+
+    /// <summary>Replaces the gallery's items with the given ones (the collection stays the same).</summary>
+    public void CopyFrom(IEnumerable<T> items)
+    {
+      ItemCollection.Clear();
+      foreach (T item in items)
+        ItemCollection.Add(item);
+    }
 
     protected internal virtual void OnClick(T item) { }
 
