@@ -68,6 +68,19 @@ namespace ArcGIS.Desktop.Internal.Mapping
         ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
     }
 
+    /// <summary>Makes an engine service call, which must run on the worker thread.</summary>
+    public static T MakeBasicServiceCall<T>(Func<T> serviceCall)
+    {
+      EnsureWorkerThread();
+      return serviceCall();
+    }
+
+    /// <summary>Makes an engine service call on the worker thread.</summary>
+    public static Task MakeBasicServiceCallAsync(Action serviceCall, Progressor progressor) => QueuedTask.Run(serviceCall, progressor);
+
+    /// <summary>Makes an engine service call on the worker thread and hands back its result.</summary>
+    public static Task<T> MakeBasicServiceCallAsync<T>(Func<T> serviceCall, Progressor progressor) => QueuedTask.Run(serviceCall, progressor);
+
     /// <summary>Throws when called off the UI thread (never in test mode).</summary>
     public static void EnsureGUIThread()
     {
