@@ -321,6 +321,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public string Tooltip { get; set; }
     public string Group { get; set; }
 
+    /// <summary>The larger picture of the item, where the gallery shows one.</summary>
+    public System.Windows.Media.ImageSource Thumbnail { get => _thumbnail; set => SetProperty(ref _thumbnail, value); }
+
+    private System.Windows.Media.ImageSource _thumbnail;
+
     public override string ToString() => Text;
   }
 
