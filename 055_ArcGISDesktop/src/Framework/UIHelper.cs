@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.Framework
       return BindingOperations.SetBinding(target, property, new Binding(path) { Source = source });
     }
 
-    private static DependencyObject GetParent(DependencyObject element)
+    internal static DependencyObject GetParent(DependencyObject element)
     {
       if (element == null)
         return null;

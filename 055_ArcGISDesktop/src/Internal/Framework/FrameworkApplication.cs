@@ -140,9 +140,15 @@ namespace ArcGIS.Desktop.Internal.Framework
       set => _appShortName = value;
     }
 
-    /// <summary>The nearest ancestor of the type in the visual (then logical) tree.</summary>
-    public static T FindAncestor<T>(System.Windows.DependencyObject element) where T : System.Windows.DependencyObject =>
-      UIHelper.FindAncestor<T>(element);
+    /// <summary>The nearest ancestor of the type in the visual (then logical) tree. (No constraint on a WPF type, so
+    /// that this class loads without WPF.)</summary>
+    public static T FindAncestor<T>(System.Windows.DependencyObject element) where T : class
+    {
+      for (var current = UIHelper.GetParent(element); current != null; current = UIHelper.GetParent(current))
+        if (current is T match)
+          return match;
+      return null;
+    }
 
     [System.Runtime.InteropServices.DllImport("user32.dll")]
     private static extern int GetSystemMetrics(int index);
