@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using ArcGIS.Desktop.Internal.Core.Licensing.Configuration;
 
 namespace ArcGIS.Desktop.Core.Licensing.Configuration
 {
