@@ -29,6 +29,27 @@ namespace Tests.ArcGISDesktop
       protected internal override void OnClick(GalleryItem item) => Clicked.Add(item.Text);
     }
 
+    private class FontSizeBox : ComboBox
+    {
+      public readonly List<string> Texts = new List<string>();
+
+      protected internal override void OnTextChange(string text) => Texts.Add(text);
+    }
+
+    [Fact]
+    public void ComboBox_TellsEachTextChangeTypedOrFromAChosenItem()
+    {
+      var box = new FontSizeBox();
+      box.Add("10");
+      box.Add("12");
+
+      box.Text = "1";
+      box.Text = "1";
+      box.SelectedIndex = 1;
+
+      Assert.Equal(new[] { "1", "12" }, box.Texts);
+    }
+
     private class Item : PropertyChangedBase
     {
       private string _name;

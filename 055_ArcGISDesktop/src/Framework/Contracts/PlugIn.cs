@@ -131,6 +131,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     protected internal virtual void OnEnter() { }
 
     protected internal virtual void OnTextChange(string text) { }
+
+    /// <summary>Called when the box loses the keyboard focus.</summary>
+    protected internal virtual void OnLostKeyboardFocus(System.Windows.Input.KeyboardFocusChangedEventArgs e) { }
   }
 
   /// <summary>An item of a ribbon combo box.</summary>
@@ -165,7 +168,15 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>True when the combo box could not load its items.</summary>
     public bool HasFailedToLoadItems { get => _hasFailedToLoadItems; set => SetProperty(ref _hasFailedToLoadItems, value); }
 
-    public string Text { get => _text; set => SetProperty(ref _text, value ?? string.Empty); }
+    public string Text
+    {
+      get => _text;
+      set
+      {
+        if (SetProperty(ref _text, value ?? string.Empty))
+          OnTextChange(_text);
+      }
+    }
 
     public object SelectedItem
     {
@@ -221,6 +232,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     }
 
     protected internal virtual void OnSelectionChange(ComboBoxItem item) { }
+
+    /// <summary>Called when the box's text changes (typed or from a chosen item).</summary>
+    protected internal virtual void OnTextChange(string text) { }
 
     protected internal virtual void OnDropDownOpened() { }
   }
