@@ -32,6 +32,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using MapPoint = ArcGIS.Core.Geometry.MapPoint;
+using Domain = ArcGIS.Core.Internal.CIM.Domain;
+using CodedValueDomain = ArcGIS.Core.Internal.CIM.CodedValueDomain;
+using RangeDomain = ArcGIS.Core.Internal.CIM.RangeDomain;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Core

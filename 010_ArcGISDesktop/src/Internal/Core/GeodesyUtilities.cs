@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Core.Utilities;
+using SpatialReference = ArcGIS.Core.Internal.CIM.SpatialReference;
 
 
 namespace ArcGIS.Desktop.Internal.Core
