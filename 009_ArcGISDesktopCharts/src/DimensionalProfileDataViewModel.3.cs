@@ -23,6 +23,7 @@ using System.Collections.Specialized;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
+using Field = ArcGIS.Core.Data.Field;
 
 namespace ArcGIS.Desktop.Charts
 {

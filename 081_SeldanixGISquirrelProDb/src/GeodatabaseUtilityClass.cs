@@ -20,6 +20,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace Seldanix.GISquirrel.Pro.Db;
 

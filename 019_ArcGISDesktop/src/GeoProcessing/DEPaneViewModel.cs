@@ -41,6 +41,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Linq;
 using TabControl = ArcGIS.Desktop.Framework.Controls.TabControl;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Editing;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {

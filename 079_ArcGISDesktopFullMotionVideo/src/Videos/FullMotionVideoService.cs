@@ -17,6 +17,7 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
 using DesktopService = ArcGIS.Desktop.Internal.DesktopService;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.FullMotionVideo.Videos
 {

@@ -21,6 +21,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using Field = ArcGIS.Core.Data.Field;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

@@ -18,6 +18,8 @@ using ArcGIS.Core.Internal.CIM;
 using yWorks.Layout.Circular;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
+using Field = ArcGIS.Core.Data.Field;
+using CodedValueDomain = ArcGIS.Core.Data.CodedValueDomain;
 
 namespace ArcGIS.Desktop.Intelligence.Services
 {

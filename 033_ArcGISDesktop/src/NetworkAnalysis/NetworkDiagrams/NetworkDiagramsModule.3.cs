@@ -25,6 +25,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using Properties = ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.Properties;
 using SERVICECONTRACTS = ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.ServiceContracts;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 {

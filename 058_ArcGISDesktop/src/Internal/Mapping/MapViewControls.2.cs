@@ -50,6 +50,7 @@ using System.Runtime.CompilerServices;
 using ArcGIS.Desktop.Internal.Mapping.Diagramming;
 using ArcGIS.Desktop.Internal.Mapping.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping.SteepestPath;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
