@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Input;
 using QuaneniaSoftware.Windows.Extensions;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Data.KnowledgeGraph;
+using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Catalog;

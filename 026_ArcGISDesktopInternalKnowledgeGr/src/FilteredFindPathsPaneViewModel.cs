@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.KnowledgeGraph;
+using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using quaraRel;
 using ArcGIS.Internal.KnowledgeGraph.Utilities;
 using System;
-using ArcGIS.Core.Data.KnowledgeGraph;
+using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Internal.Core.Data.Extensions;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

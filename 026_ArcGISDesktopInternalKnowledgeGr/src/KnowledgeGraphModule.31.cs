@@ -10,7 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.KnowledgeGraph;
+using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;

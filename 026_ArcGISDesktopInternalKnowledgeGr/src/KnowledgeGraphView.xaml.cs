@@ -11,7 +11,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Search.Widgets;
 using ArcGIS.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Analyze;
-using ArcGIS.Core.Data.KnowledgeGraph;
+using ArcGIS.Core.Data.Knowledge;
 using quaraRel;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

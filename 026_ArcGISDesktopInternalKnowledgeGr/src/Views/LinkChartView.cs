@@ -1,5 +1,5 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Data.KnowledgeGraph;
+using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Views;
 using ArcGIS.Desktop.Internal.Mapping;
