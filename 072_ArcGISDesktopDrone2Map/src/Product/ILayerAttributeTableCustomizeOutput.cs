@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Drone2Map.Product

@@ -93,7 +93,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             }
             catch (Exception ex)
             {
-                Drone2MapLogger.Error(ex, nameof(RigProjectTemplate), nameof(CreateProjectTemplate), Drone2MapLogger.ApplicationLoggerType.Main);
+                Drone2MapLogger.Error(ex, nameof(RigProjectTemplate), nameof(CreateProjectTemplate), ServiceContracts.ApplicationLoggerType.Main);
             }
             return pTemplate;
         }
@@ -230,7 +230,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             }
             catch (Exception ex)
             {
-                Drone2MapLogger.Error(ex, nameof(RigOrthoConfig), nameof(CreateOrthoConfig), Drone2MapLogger.ApplicationLoggerType.Main);
+                Drone2MapLogger.Error(ex, nameof(RigOrthoConfig), nameof(CreateOrthoConfig), ServiceContracts.ApplicationLoggerType.Main);
             }
 
             return rigOrtho;
@@ -278,7 +278,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             }
             catch (Exception ex)
             {
-                Drone2MapLogger.Error(ex, nameof(RigDEMConfig), nameof(CreateDEMConfig), Drone2MapLogger.ApplicationLoggerType.Main);
+                Drone2MapLogger.Error(ex, nameof(RigDEMConfig), nameof(CreateDEMConfig), ServiceContracts.ApplicationLoggerType.Main);
             }
             return rigDEM;
         }

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ArcGIS.Desktop.Drone2Map.Product;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Project;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks

@@ -216,7 +216,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products
               }
               catch (Exception ex)
               {
-                Drone2MapLogger.Error(ex, nameof(GenerateDsmFromSurfaceReconFolderTask), nameof(ExecuteAsync), Drone2MapLogger.ApplicationLoggerType.Main);
+                Drone2MapLogger.Error(ex, nameof(GenerateDsmFromSurfaceReconFolderTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
 
                 response.AddError(OMProcessingTasks.ThereWasAnErrorGeneratingTheDEM);
 
@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products
             }
             catch (Exception ex)
             {
-              Drone2MapLogger.Error(ex, nameof(GenerateDsmFromSurfaceReconFolderTask), nameof(ExecuteAsync), Drone2MapLogger.ApplicationLoggerType.Main);
+              Drone2MapLogger.Error(ex, nameof(GenerateDsmFromSurfaceReconFolderTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
               response.AddError(OMProcessingTasks.ThereWasAnErrorGeneratingTheDEM);
 
               return response;

@@ -197,7 +197,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products
             }
             catch (Exception ex)
             {
-              Drone2MapLogger.Error(ex, nameof(GenerateDtmFromDsm), nameof(ExecuteAsync), Drone2MapLogger.ApplicationLoggerType.Main);
+              Drone2MapLogger.Error(ex, nameof(GenerateDtmFromDsm), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
               response.AddError(OMProcessingTasks.ThereWasAnErrorGeneratingTheDEM);
 
               return response;

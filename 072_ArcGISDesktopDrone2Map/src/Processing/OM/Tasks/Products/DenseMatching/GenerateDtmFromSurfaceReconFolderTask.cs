@@ -283,7 +283,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products.DenseMatching
                 {
                     // Any exception is logged and turned into the same DEM error, so callers only
                     // ever see a response and no exception.
-                    Drone2MapLogger.Error(ex,nameof(GenerateDtmFromSurfaceReconFolderTask), nameof(ExecuteAsync), Drone2MapLogger.ApplicationLoggerType.Main);
+                    Drone2MapLogger.Error(ex,nameof(GenerateDtmFromSurfaceReconFolderTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
                     response.AddError(OMProcessingTasks.ThereWasAnErrorGeneratingTheDEM);
                     return response;
                 }
