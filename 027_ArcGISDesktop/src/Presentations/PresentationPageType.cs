@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.DesktopService.Serialization;
 using ArcGIS.Desktop.Internal.Framework;
 using Newtonsoft.Json;
 using ArcGIS.Core.Geometry;

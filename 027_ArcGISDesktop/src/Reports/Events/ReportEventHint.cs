@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Events;
 
 namespace ArcGIS.Desktop.Reports.Events
 { 
