@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.DragDrop;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Search.ExtractLocations
 {

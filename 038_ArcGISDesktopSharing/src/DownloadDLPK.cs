@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ServiceContracts;
 using System;
 using System.Windows;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

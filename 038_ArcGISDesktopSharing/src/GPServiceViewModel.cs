@@ -22,6 +22,7 @@ using System.Xml.Linq;
 using ArcGIS.Desktop.Internal.Sharing.Views;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.GeoProcessing;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -35,6 +35,7 @@ using ArcGIS.Desktop.Sharing.Common;
 using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Desktop.Sharing.ArcGIS_Services;
 using ArcGIS.Desktop.Internal.Mapping.Events;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Mapping;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

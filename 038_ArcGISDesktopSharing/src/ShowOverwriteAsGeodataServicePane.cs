@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Sharing.Properties;
 using ESRI.ArcGIS.ItemIndex;
 using System.Linq;
 using Module = ArcGIS.Desktop.Framework.Contracts.Module;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Sharing.Properties;
 using ESRI.ArcGIS.ItemIndex;
 using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 using SharingType = ArcGIS.Desktop.Internal.Core.Sharing.SharingType;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 // ReSharper disable once CheckNamespace
 namespace ArcGIS.Desktop.Sharing

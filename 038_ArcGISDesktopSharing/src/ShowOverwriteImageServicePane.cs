@@ -14,6 +14,7 @@ using System;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -16,6 +16,7 @@ using System.Xml.Serialization;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -12,6 +12,7 @@ using System;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.GeoProcessing;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

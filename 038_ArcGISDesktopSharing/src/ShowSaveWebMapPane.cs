@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

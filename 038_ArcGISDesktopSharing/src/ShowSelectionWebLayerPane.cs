@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Sharing.Views;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Sharing.Properties;
 using ESRI.ArcGIS.ItemIndex;
 using System;
 using ArcGIS.Core.Internal.CIM;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -16,6 +16,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using System.Windows;
 using System.IO;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using System.Windows;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -32,6 +32,7 @@ using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Sharing.Models;
 using GISClient;
 using Microsoft.Win32;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

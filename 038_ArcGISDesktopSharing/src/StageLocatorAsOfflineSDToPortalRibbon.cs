@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Internal.Sharing.Views;
 using ESRI.ArcGIS.ItemIndex;
 using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 using SharingType = ArcGIS.Desktop.Internal.Core.Sharing.SharingType;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

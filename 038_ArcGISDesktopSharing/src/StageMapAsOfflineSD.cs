@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 
 namespace ArcGIS.Desktop.Sharing

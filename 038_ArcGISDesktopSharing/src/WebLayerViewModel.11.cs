@@ -29,6 +29,7 @@ using System.Windows;
 using ArcGIS.Desktop.Internal.Sharing.Utilities;
 using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Desktop.Internal.Sharing.Extensions;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

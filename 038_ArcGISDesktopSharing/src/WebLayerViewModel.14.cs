@@ -34,6 +34,7 @@ using static ArcGIS.Desktop.Catalog.CatalogModule;
 using static ArcGIS.Desktop.Internal.Shared.Wpf.ExtensionRegistry;
 using ArcGIS.Desktop.Sharing.WebServices;
 using ArcGIS.Desktop.Internal.Layouts;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -22,6 +22,7 @@ using ArcGIS.Core.Geometry;
 using ESRI.ArcGIS.ItemIndex;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

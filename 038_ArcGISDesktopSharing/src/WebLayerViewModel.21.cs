@@ -37,6 +37,7 @@ using Newtonsoft.Json.Serialization;
 using MessageBoxButton = System.Windows.MessageBoxButton;
 using MessageBoxImage = System.Windows.MessageBoxImage;
 using MessageBoxResult = System.Windows.MessageBoxResult;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 namespace ArcGIS.Desktop.Sharing
 {
     internal partial class WebLayerViewModel : PackageViewModelBase, IMultiSelectTreeViewModel

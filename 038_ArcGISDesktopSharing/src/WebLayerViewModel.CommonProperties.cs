@@ -24,6 +24,7 @@ using RTL = ESRI.ArcGIS.Interop.RTL;
 using ESRI.ArcGIS.ItemIndex;
 using System.Linq;
 using ArcGIS.Desktop.Internal.Catalog.Automation;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing
 {

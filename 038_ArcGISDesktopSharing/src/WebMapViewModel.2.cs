@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using static ArcGIS.Desktop.Sharing.SharingModule;
 
 namespace ArcGIS.Desktop.Sharing

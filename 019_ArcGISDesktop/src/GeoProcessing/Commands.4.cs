@@ -16,6 +16,7 @@ using System.Windows;
 using CIMField = ArcGIS.Core.Internal.CIM.Field;
 using LocalResources = ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ProMapping = ArcGIS.Desktop.Internal.Mapping;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 
 namespace ArcGIS.Desktop.GeoProcessing

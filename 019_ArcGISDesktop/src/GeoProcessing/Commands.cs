@@ -44,6 +44,7 @@ using ArcGIS.Desktop.GeoProcessing.Streetmap;
 using ArcGIS.Desktop.GeoProcessing.GPToolBar;
 using ArcGIS.Desktop.GeoProcessing.Sharing;
 using ArcGIS.Desktop.Core.Events;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
 using Path = System.IO.Path;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

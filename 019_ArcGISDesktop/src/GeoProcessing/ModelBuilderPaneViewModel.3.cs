@@ -55,6 +55,7 @@ using ArcGIS.Desktop.Internal.GeoProcessing.Utilities.Collections;
 using ArcGIS.Desktop.Internal.GeoProcessing.Utilities.Observable;
 using ArcGIS.Desktop.Internal.GeoProcessing.Properties;
 using ArcGIS.Desktop.Internal.GeoProcessing.GPMessaging;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

@@ -24,6 +24,7 @@ using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
 using ArcGIS.Desktop.Mapping;
 using MindFusion.Diagramming.Wpf;
 using DialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

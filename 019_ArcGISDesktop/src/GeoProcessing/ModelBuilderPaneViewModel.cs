@@ -42,6 +42,7 @@ using ArcGIS.Desktop.Mapping.Events;
 using MindFusion.Diagramming.Wpf;
 using MindFusion.Diagramming.Wpf.Export;
 using MindFusion.Diagramming.Wpf.Layout;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 #pragma warning disable 1591
 

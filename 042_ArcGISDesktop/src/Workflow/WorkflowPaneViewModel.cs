@@ -46,6 +46,7 @@ using TextUtilities = ArcGIS.Desktop.Workflow.CommonUtilities.TextUtilities;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Workflow
 {

@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Internal.Maritime.Resources;
 using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Mapping;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
 {

@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Internal.Maritime.Resources;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
 {

@@ -17,6 +17,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Maritime.Resources;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
 {

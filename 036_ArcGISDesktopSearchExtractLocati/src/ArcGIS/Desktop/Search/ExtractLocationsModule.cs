@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Search.Internal;
 using ArcGIS.Desktop.Search.Internal.ServiceContracts;
 using System.Windows;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Search
 {

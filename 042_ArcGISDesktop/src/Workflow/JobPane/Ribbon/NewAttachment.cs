@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Workflow.Dialogs;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
 {

@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using System.Windows;
 using ArcGIS.Desktop.Workflow.Models.Queries;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
 {

@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Internal.Workflow.Dialogs;
 using ArcGIS.Desktop.Workflow;
 using System;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
 {
