@@ -8,6 +8,9 @@ namespace QuaneniaSoftware.Windows.Media
 		/// <summary>Returns the nearest ancestor of type <typeparamref name="T"/> of <paramref name="obj"/>; <c>null</c> if none.</summary>
 		public static T GetAncestor<T>(DependencyObject obj) where T : class => DependencyObjectExtensions.GetAncestor<T>(obj);
 
+		/// <summary>Returns the first focusable element in the visual tree of <paramref name="obj"/>; <c>null</c> if none.</summary>
+		public static UIElement GetFirstFocusableDescendant(DependencyObject obj) => DependencyObjectExtensions.GetFirstFocusableDescendant(obj);
+
 		/// <summary>Returns the nearest ancestor of <paramref name="obj"/> of type <paramref name="type"/> or a type derived from it; <c>null</c> if none.</summary>
 		public static DependencyObject GetAncestor(DependencyObject obj, System.Type type) => DependencyObjectExtensions.GetAncestor(obj, type);
 
