@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.Core
 				if (!string.IsNullOrEmpty(startUpCmd.OpenPath))
 					await OpenPitemxInUntitledModeAsync(startUpCmd.OpenPath);
 				else
-					await CreateUntitledProject();
+					await CreateUntitledProjectAsync();
 			}
 			else
 			{
@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.Core
 				{
 					FrameworkApplication.CloseBackstage();
 					FrameworkApplication.CloseStartPage();
-					await CreateUntitledProject();
+					await CreateUntitledProjectAsync();
 				}
 				else if (CoreProperties.Settings.Default.StartProjectMode == (int)StartProjectMode.Default && !string.IsNullOrEmpty(CoreProperties.Settings.Default.DefaultProject))
 				{
