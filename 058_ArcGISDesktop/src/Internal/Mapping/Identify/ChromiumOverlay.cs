@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
 
     private void ChromiumOverlay_Loaded(object sender, RoutedEventArgs e)
     {
-      ArcGIS.Desktop.Framework.Utilities.Utilities.StartOnUIThread(async () =>
+      ArcGIS.Desktop.Internal.Mapping.Utilities.StartOnUIThread(async () =>
       {
         await LoadCEFBitmapSettings();
       });
@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
 
       // Paint can arrive off the UI thread, but the WriteableBitmap may only be touched on the UI
       // thread.
-      ArcGIS.Desktop.Framework.Utilities.Utilities.RunOnUIThread(() =>
+      ArcGIS.Desktop.Internal.Mapping.Utilities.RunOnUIThread(() =>
       {
         try
         {
