@@ -50,7 +50,7 @@ public partial class DataModelDesignerViewModel : ViewStatePane, IContentsProvid
         // property name.
         TypePropertyInfo defaultSpatialProperty = CreateSystemProperty(propertyHost,
                 KnowledgeGraphConstants.DefaultSpatialPropertyName,
-                SupportedEsriFieldType.esriFieldTypeGeometry,
+                SupportedEsriFieldType.eSupportedFieldTypeGeometry,
                 KnowledgeGraphConstants.DefaultSpatialPropertyName,
                 true, true, true, false, false);
 
