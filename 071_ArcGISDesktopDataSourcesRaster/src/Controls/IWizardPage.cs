@@ -6,8 +6,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Exceptions;
-using ArcGIS.Desktop.Internal.Framework.Controls.Dialog;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Catalog;
@@ -16,7 +14,6 @@ using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Layouts;
 using System.Text.Json;
-using ArcGIS.Desktop.Internal.Catalog.Controls.ItemDetails;
 using System.Linq.Expressions;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.Controls

@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Mapping.Location;
 using ArcGIS.Desktop.Mapping;
 
 using Microsoft.Win32;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

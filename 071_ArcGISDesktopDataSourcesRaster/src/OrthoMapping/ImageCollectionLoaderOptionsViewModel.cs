@@ -30,6 +30,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using Compression = System.IO.Compression;
+using IContentsProvider = ArcGIS.Desktop.DataSourcesRaster.Controls.IContentsProvider;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

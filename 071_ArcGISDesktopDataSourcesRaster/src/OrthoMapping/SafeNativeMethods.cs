@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 
 using ArcGIS.Desktop.DataSourcesRaster.Controls;
 using ArcGIS.Desktop.DataSourcesRaster.OrthoMapping;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Controls.UIElements;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 
 using ESRI.ArcGIS.ItemIndex;

@@ -1,5 +1,4 @@
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.SystemCatalog;
 using ArcGIS.Desktop.DataSourcesRaster.RasterEditing;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;

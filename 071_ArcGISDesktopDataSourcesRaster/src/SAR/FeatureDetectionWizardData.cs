@@ -1,6 +1,5 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils.Logging;
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Nodes;

@@ -1,10 +1,8 @@
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils.Logging;
 using System.Text.Json;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils.ItemManagements;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework;
 using System.Windows;

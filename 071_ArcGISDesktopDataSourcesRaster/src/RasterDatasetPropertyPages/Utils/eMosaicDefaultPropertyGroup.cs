@@ -1,15 +1,12 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 
-using ArcGIS.Desktop.Core.AGP.GPTool;
 using ArcGIS.Desktop.Framework.Controls;
-using ArcGIS.Desktop.Internal.Core.RasterSymbology;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Controls;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.LocalSceneLayouts;
 
 using OMI = ArcGIS.Desktop.Internal.DesktopService;
 

@@ -88,6 +88,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels
 		internal static readonly string STR_CATEGORY = "Category";
 		internal static readonly string STR_CSM_PLUGINS_NAME = "CSM Plugins";
 		internal static readonly string STR_DATA = "DATA";
+		internal static readonly string STR_EMPTY = string.Empty;
 		/// <summary>
 		/// These pieces build attribute text of the form name="value"; each ends with an opening
 		/// quote that the caller must close.
