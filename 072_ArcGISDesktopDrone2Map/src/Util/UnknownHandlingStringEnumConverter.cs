@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Drone2Map.Util
 {
     /// <summary>
     /// Reads and writes enums as strings; a value that the enum doesn't know reads as its
-    /// <c>Unknown</c> member where it has one, else as the enum's default.
+    /// <c>Unknown</c> member where it has one, else as its lowest member.
     /// </summary>
     public class UnknownHandlingStringEnumConverter : StringEnumConverter
     {
@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Drone2Map.Util
                 Type enumType = Nullable.GetUnderlyingType(objectType) ?? objectType;
                 if (enumType != objectType && reader.TokenType == JsonToken.Null)
                     return null;
-                return Enum.IsDefined(enumType, "Unknown") ? Enum.Parse(enumType, "Unknown") : Activator.CreateInstance(enumType);
+                return Enum.IsDefined(enumType, "Unknown") ? Enum.Parse(enumType, "Unknown") : Enum.GetValues(enumType).GetValue(0);
             }
         }
     }
