@@ -450,7 +450,7 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 	/// Maps a blocking action to a user message. Listed action ids are let through; actions not
 	/// named here always pass.
 	/// </summary>
-	private static bool CanOpen(OpenPortalProjectAction action, string actionID, string projectName, string cachePath, string portalDocVer, out string errorMessage)
+	internal static bool CanOpen(OpenPortalProjectAction action, string actionID, string projectName, string cachePath, string portalDocVer, out string errorMessage)
 	{
 		errorMessage = string.Empty;
 		bool result = true;

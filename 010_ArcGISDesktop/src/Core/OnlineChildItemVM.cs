@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Media;
 using Newtonsoft.Json;
 using ArcGIS.Desktop.Core.Portal;

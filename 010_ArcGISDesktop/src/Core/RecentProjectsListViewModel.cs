@@ -312,9 +312,9 @@ namespace ArcGIS.Desktop.Core
                         // collection's own order.
                         if (RecentProjectsSort != ProjectSortEnum.LastAccessedDateDescending)
                         {
-                            if (RecentProjectsSort == ProjectSortEnum.CreatedDateAscending || RecentProjectsSort == ProjectSortEnum.ModifiedDateDescending)
+                            if (RecentProjectsSort == ProjectSortEnum.ModifiedDateAscending || RecentProjectsSort == ProjectSortEnum.ModifiedDateDescending)
                             {
-                                view.CustomSort = RecentProjectsSort == ProjectSortEnum.CreatedDateAscending
+                                view.CustomSort = RecentProjectsSort == ProjectSortEnum.ModifiedDateAscending
                                     ? (IComparer)new ProjectModifiedAscendingDateTimeComparer()
                                     : new ProjectModifiedDescendingDateTimeComparer();
                             }

@@ -58,7 +58,7 @@ namespace ArcGIS.Desktop.Internal.Core.Metadata
 		/// <summary>
 		/// returns the current metadata transformation
 		/// </summary>
-		MDTransformation GetCurrentTransformation();
+		ArcGIS.Desktop.Internal.Core.MDTransformation GetCurrentTransformation();
 
 		/// <summary>
 		/// Saves the Metadata of the passed in item as a HTML file (viewable in the browser).
