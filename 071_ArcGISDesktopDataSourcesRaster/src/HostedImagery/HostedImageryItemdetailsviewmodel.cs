@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
 {
-  class HostedImageryItemDetailsViewModel : HostedImageryProviderBase
+  partial class HostedImageryItemDetailsViewModel : HostedImageryProviderBase
   {
     public override void OnWizardDataChanged()
     {

@@ -6,7 +6,7 @@ using System.Windows;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
-    internal class AerialImageCollectionViewModel : ImageCollectionViewModelBase
+    internal partial class AerialImageCollectionViewModel : ImageCollectionViewModelBase
     {
         private void OnBrowseISATInput(string inputType)
         {

@@ -16,7 +16,7 @@ using ArcGIS.Desktop.Mapping.AttributeTable;
 using System.Data;
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
-    internal class DroneImageCollectionViewModel : ImageCollectionViewModelBase
+    internal partial class DroneImageCollectionViewModel : ImageCollectionViewModelBase
     {
         #region Private Methods
         /// <summary>

@@ -16,7 +16,7 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
-    internal class RealityProdsAdvancedPropsViewModel : ViewModelBase
+    internal partial class RealityProdsAdvancedPropsViewModel : ViewModelBase
     {
         public Task InitializeAsync()
         {

@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
-  internal class TiePointsFilterViewModel : ViewModelBase
+  internal partial class TiePointsFilterViewModel : ViewModelBase
   {
 
     public dynamic Settings { get; }

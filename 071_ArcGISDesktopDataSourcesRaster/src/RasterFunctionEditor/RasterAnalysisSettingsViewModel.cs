@@ -14,7 +14,7 @@ using ArcGIS.Desktop.Internal.DataSourcesRaster;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
 {
-  internal class RasterAnalysisSettingsViewModel : ViewModelBase
+  internal partial class RasterAnalysisSettingsViewModel : ViewModelBase
   {
     /// <summary>
     /// Members are added at run time, so the constructor must create every key before a binding or
