@@ -88,13 +88,13 @@ namespace ArcGIS.Desktop.Core
 				{
 					projectUri = startUpCmd.OpenPath;
 				}
-				else if (CoreProperties.Settings.Default.StartProjectMode == (int)StartProjectMode.NewBlank)
+				else if (CoreProperties.Settings.Default.StartProjectMode == (int)StartProjectMode.WithoutProjectTempate)
 				{
 					FrameworkApplication.CloseBackstage();
 					FrameworkApplication.CloseStartPage();
 					await CreateUntitledProjectAsync();
 				}
-				else if (CoreProperties.Settings.Default.StartProjectMode == (int)StartProjectMode.Default && !string.IsNullOrEmpty(CoreProperties.Settings.Default.DefaultProject))
+				else if (CoreProperties.Settings.Default.StartProjectMode == (int)StartProjectMode.WithDefaultProject && !string.IsNullOrEmpty(CoreProperties.Settings.Default.DefaultProject))
 				{
 					projectUri = CoreProperties.Settings.Default.DefaultProject;
 				}

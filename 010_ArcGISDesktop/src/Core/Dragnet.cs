@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Core
                 }
                 else if (info.fileType == "database_fgdb")
                 {
-                    value.size = info.file_size;
+                    item.FileSize = info.file_size;
                     // A file geodatabase update only carries a size, so the type, the menu and the
                     // reclassification flag stay as they are.
                     return;
