@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Project;
