@@ -71,5 +71,9 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
         build = string.Empty;
       }
     }
+
+    /// <summary>The object of the type that the XML holds (a CIM object or another serialized type); null for no XML.</summary>
+    public static T DeserializeCIMObject<T>(string xml) where T : class =>
+      string.IsNullOrEmpty(xml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<T>(xml);
   }
 }

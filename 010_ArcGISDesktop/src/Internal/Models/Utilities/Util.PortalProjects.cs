@@ -70,5 +70,18 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
       int end = rest.IndexOfAny(new[] { '/', '?', '&', '#' });
       return end >= 0 ? rest.Substring(0, end) : rest;
     }
+
+    /// <summary>
+    /// Where portal projects are downloaded when the user sets no place: the administrator's local
+    /// cache location, else PortalProjects in the user's local application data.
+    /// </summary>
+    public static string GetDefaultProjectOfflineLocationDownloadPath()
+    {
+      var adminLocation = ArcGIS.Desktop.Internal.Framework.ProjectSettings.PortalProject.LocalCacheLocation?.GetValue();
+      if (!string.IsNullOrEmpty(adminLocation))
+        return System.Environment.ExpandEnvironmentVariables(adminLocation);
+      return System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData),
+        "Esri", ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID, "PortalProjects");
+    }
   }
 }
