@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 
 using ArcGIS.Desktop.Internal.DataSourcesRaster;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.Internal.Mapping;
 
