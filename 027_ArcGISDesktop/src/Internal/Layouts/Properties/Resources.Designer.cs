@@ -8,6 +8,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Properties {
     internal partial class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
+        private static global::System.Globalization.CultureInfo resourceCulture;
         
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         private static global::System.Resources.ResourceManager ResourceManager {
