@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using MindFusion.Diagramming;
 using System.Windows;
 using ImageClassificationToolsUtilities = ArcGIS.Desktop.DataSourcesRaster.ImageClassification.ImageClassificationToolsUtilities;
 

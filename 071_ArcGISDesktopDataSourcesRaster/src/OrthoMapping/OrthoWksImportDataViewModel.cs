@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Internal.DataSourcesRaster;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.OrthorectificationPropertiesData;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using MindFusion.Diagramming;
 using System.ComponentModel;
 using System.Security.Principal;
 using System.Threading.Tasks;

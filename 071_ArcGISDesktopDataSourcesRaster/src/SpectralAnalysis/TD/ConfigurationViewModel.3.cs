@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ESRI.ArcGIS.ItemIndex;
-using MindFusion.Diagramming;
 using Action = System.Action;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.TD

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MindFusion.Diagramming;
 using System.Text.Json;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
