@@ -1,3 +1,4 @@
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using System;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Geometry;

@@ -1,3 +1,5 @@
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;

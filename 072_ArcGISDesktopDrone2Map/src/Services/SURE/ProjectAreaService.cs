@@ -1,3 +1,4 @@
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
