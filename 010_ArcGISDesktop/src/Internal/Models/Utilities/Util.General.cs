@@ -75,5 +75,9 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     /// <summary>The object of the type that the XML holds (a CIM object or another serialized type); null for no XML.</summary>
     public static T DeserializeCIMObject<T>(string xml) where T : class =>
       string.IsNullOrEmpty(xml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<T>(xml);
+
+    /// <summary>True for the path of an item kept inside the project ("CIMPATH=map/map.xml").</summary>
+    public static bool IsCIMPath(string path) =>
+      !string.IsNullOrEmpty(path) && path.StartsWith("CIMPATH=", StringComparison.Ordinal);
   }
 }
