@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Drone2Map
     /// <summary>
     /// Supplies the help settings and the localized DAML for the Drone2Map application.
     /// </summary>
-    internal class Drone2MapConfigurationManager : ArcGIS.Desktop.Framework.Contracts.ConfigurationManager,
+    internal class Drone2MapConfigurationManager : ArcGIS.Desktop.Framework.ConfigurationManager,
                                            ArcGIS.Desktop.Internal.Framework.Contracts.IConfigurationHelp
     {
         private static readonly CultureInfo enUsCulture = CultureInfo.CreateSpecificCulture("en-US");
