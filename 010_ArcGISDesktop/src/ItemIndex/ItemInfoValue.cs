@@ -68,6 +68,12 @@ namespace ESRI.ArcGIS.ItemIndex
 
     public IReadOnlyList<ItemInfoValue> Items { get; }
 
+    /// <summary>Where the following page of the search begins.</summary>
+    public int NextStart { get; init; }
+
+    /// <summary>How many items the search matches in all, not only in this batch.</summary>
+    public int TotalCount { get; init; }
+
     public IEnumerator<ItemInfoValue> GetEnumerator() => Items.GetEnumerator();
 
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
