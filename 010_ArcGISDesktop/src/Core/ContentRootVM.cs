@@ -1169,7 +1169,7 @@ namespace ArcGIS.Desktop.Core
                 return;
             // only refresh ContentRootVM loaded in the browse dialog
             if (rootVm.IsFiltering && ((IInternalBrowseFilter)rootVm.ActiveFilter).DenySet.Contains(modifiedItemVM.ItemTypeID))
-                ((modifiedItemVM.Parent as ItemBaseVM).RemoveChild(modifiedItemVM));
+                (modifiedItemVM.Parent as ItemBaseVM).RemoveChild(modifiedItemVM);
         }
 
         /// <summary>

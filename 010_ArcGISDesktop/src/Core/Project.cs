@@ -3700,7 +3700,7 @@ namespace ArcGIS.Desktop.Core
       Item projectItem = FindItem(path, containerType);
       if (projectItem != null)
       {
-        ((projectItem as IProjectItemWithData)?.OnDataChanged(data));
+        (projectItem as IProjectItemWithData)?.OnDataChanged(data);
       }
     }
 
