@@ -30,7 +30,7 @@ namespace ServiceContracts
     public PresentationExportParams()
     {
       PresentationURI = string.Empty;
-      PageRangeOption = ExportPageOptions.ExportAll;
+      PageRangeOption = ExportPageOptions.ExportAllPages;
       SelectedPageRanges = string.Empty;
       ExportFormat = AdvancedExportFormat.PPTX;
       VideoDataRateFactor = 50;
