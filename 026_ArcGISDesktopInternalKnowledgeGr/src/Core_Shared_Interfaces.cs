@@ -75,7 +75,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         Replace,
         Add,
         Remove,
-        Toggle
+        Toggle,
+        NewSelection = Replace,
+        AddSelection = Add,
+        AddToSelection = Add,
+        RemoveSelection = Remove,
+        RemoveFromSelection = Remove,
+        InvertSelection = Toggle,
+        ClearSelection
     }
 
     public interface ISupportCustomSort

@@ -70,6 +70,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         Last_edit,
         Comments,
         Pasted,
+        Comment = Comments,
+        InstanceId,
+        SourceType,
+        SourceName,
+        TypeName,
+        PropertyName,
+        GlobalID,
+        ObjectID,
     }
 
     public interface IProvenancePropertyNameHelper

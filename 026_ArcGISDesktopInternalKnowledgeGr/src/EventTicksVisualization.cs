@@ -1,4 +1,3 @@
-using ArcGIS.Core.Localization;
 using System.ComponentModel;
 
 
