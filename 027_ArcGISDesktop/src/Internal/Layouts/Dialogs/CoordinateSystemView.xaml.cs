@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Catalog.Templates;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;

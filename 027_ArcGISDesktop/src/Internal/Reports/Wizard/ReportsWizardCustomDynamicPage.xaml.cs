@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Reports.Wizard.Dynamic;
 using ArcGIS.Desktop.Layouts;
 
 namespace ArcGIS.Desktop.Internal.Reports.Wizard
