@@ -1,0 +1,61 @@
+using System.Threading.Tasks;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Framework.Contracts;
+
+namespace ArcGIS.Desktop.Internal.Core.CommonControls
+{
+  /// <summary>Whether the picker's choice can be taken, and why not.</summary>
+  public class CoordinateSystemPickerValidationResult
+  {
+    public CoordinateSystemPickerValidationResult(bool isValid, string message = null)
+    {
+      IsValid = isValid;
+      Message = message;
+    }
+
+    public bool IsValid { get; }
+    public string Message { get; }
+  }
+
+  /// <summary>
+  /// What a coordinate system picker shows (projected and vertical coordinate systems beside the
+  /// geographic ones) and the spatial reference chosen in it; a choice is valid once one is made.
+  /// </summary>
+  public class CoordinateSystemPickerProperties : PropertyChangedBase
+  {
+    private bool _showPcs = true;
+    private bool _showVcs;
+    private SpatialReference _spatialReference;
+
+    public bool ShowPcs
+    {
+      get => _showPcs;
+      set => SetProperty(ref _showPcs, value);
+    }
+
+    public bool ShowVcs
+    {
+      get => _showVcs;
+      set => SetProperty(ref _showVcs, value);
+    }
+
+    public SpatialReference SpatialReference => _spatialReference;
+
+    public CoordinateSystemPickerValidationResult CoordinateSystemPickerPropertiesValidationResult =>
+      new CoordinateSystemPickerValidationResult(_spatialReference != null);
+
+    public Task SetSpatialReference(SpatialReference spatialReference)
+    {
+      _spatialReference = spatialReference;
+      NotifyPropertyChanged(nameof(SpatialReference));
+      NotifyPropertyChanged(nameof(CoordinateSystemPickerPropertiesValidationResult));
+      return Task.CompletedTask;
+    }
+
+    /// <summary>Sets the spatial reference that the XML describes; empty XML clears it.</summary>
+    public Task SetSpatialReference(string spatialReferenceXml) =>
+      SetSpatialReference(string.IsNullOrEmpty(spatialReferenceXml) ? null : SpatialReferenceBuilder.FromXml(spatialReferenceXml));
+
+    public Task<SpatialReference> GetSpatialReference() => Task.FromResult(_spatialReference);
+  }
+}
