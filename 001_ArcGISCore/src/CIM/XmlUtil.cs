@@ -69,12 +69,20 @@ namespace ArcGIS.Core.Internal.CIM
 		/// <summary>
 		/// Reads an object of type T, or of the class that the document names where T is a CIM base
 		/// class, from a document of this or an older schema (upgraded first).
+		/// With bThrow false, a document that can't be read gives null instead of an exception.
 		/// </summary>
-		public static T DeserializeXMLEx<T>(string xml) where T : class
+		public static T DeserializeXMLEx<T>(string xml, bool bThrow = true) where T : class
 		{
 			if (string.IsNullOrWhiteSpace(xml))
 				return null;
-			return typeof(CIMObject).IsAssignableFrom(typeof(T)) ? DeserializeCIMObject(xml) as T : DeserializeXML<T>(xml, true);
+			try
+			{
+				return typeof(CIMObject).IsAssignableFrom(typeof(T)) ? DeserializeCIMObject(xml) as T : DeserializeXML<T>(xml, true);
+			}
+			catch (Exception) when (!bThrow)
+			{
+				return null;
+			}
 		}
 
 		/// <summary>Reads the CIM objects of an array document (as SerializeCartoXObject writes it), upgraded first.</summary>
@@ -106,14 +114,25 @@ namespace ArcGIS.Core.Internal.CIM
 		/// <summary>
 		/// Reads an object of type T from its XML document. CIM objects read themselves; other
 		/// classes go through XmlSerializer. With upgrade set, documents of an older schema are
-		/// upgraded first.
+		/// upgraded first. With bThrow false, a document that can't be read gives the default value
+		/// instead of an exception.
 		/// </summary>
-		public static T DeserializeXML<T>(string xml, bool upgrade = false)
+		public static T DeserializeXML<T>(string xml, bool upgrade = false, bool bThrow = true)
 		{
 			if (string.IsNullOrWhiteSpace(xml))
 				return default;
-			if (upgrade)
-				xml = Serializer.UpgradeXML(xml);
+			try
+			{
+				return DeserializeXMLCore<T>(upgrade ? Serializer.UpgradeXML(xml) : xml);
+			}
+			catch (Exception) when (!bThrow)
+			{
+				return default;
+			}
+		}
+
+		private static T DeserializeXMLCore<T>(string xml)
+		{
 
 			using (var stringReader = new StringReader(xml))
 			using (var reader = new XmlTextReader(stringReader) { XmlResolver = null, WhitespaceHandling = WhitespaceHandling.All })

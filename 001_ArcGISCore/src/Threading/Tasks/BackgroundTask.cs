@@ -18,6 +18,9 @@ namespace ArcGIS.Core.Threading.Tasks
     /// <summary>Runs a function on a background thread in the pool, with no progress to report.</summary>
     static public Task<T> Run<T>(Func<T> function) => Run(function, BackgroundProgressor.None);
 
+    /// <summary>Runs a function on a background thread in the pool at the given priority, with no progress to report.</summary>
+    static public Task<T> Run<T>(TaskPriority priority, Func<T> function) => Run(priority, function, BackgroundProgressor.None);
+
     /// <summary>
     /// Run a background task using an action.
     /// </summary>

@@ -12,6 +12,7 @@ namespace ArcGIS.Core.Threading.Tasks
 		Default,
 		UI,
 		UserInteractive,
-		QueuedWorker
+		QueuedWorker,
+		BackgroundMedium
 	}
 }
