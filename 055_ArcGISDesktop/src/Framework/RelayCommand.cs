@@ -31,8 +31,8 @@ namespace ArcGIS.Desktop.Framework
     {
     }
 
-    public RelayCommand(Action execute, bool useCommandManager)
-      : this(execute, null, useCommandManager)
+    public RelayCommand(Action execute, bool useCommandManager, bool acceptsMouseInvokeOnly = false)
+      : this(execute, null, useCommandManager, acceptsMouseInvokeOnly)
     {
     }
 

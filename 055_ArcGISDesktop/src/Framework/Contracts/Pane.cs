@@ -61,6 +61,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>The ID of the content (e.g. the map) that the pane shows.</summary>
     public string ContentID { get; set; }
 
+    /// <summary>The view that shows the pane, set by the window that hosts it; null until the pane is shown.</summary>
+    public System.Windows.DependencyObject Content { get; set; }
+
     public string Caption { get => _caption; set => SetProperty(ref _caption, value); }
 
     public bool IsActive { get => _isActive; internal set => SetProperty(ref _isActive, value); }

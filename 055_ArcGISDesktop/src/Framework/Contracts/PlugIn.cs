@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
     private string _tooltipHeading = string.Empty;
     private string _disabledTooltip = string.Empty;
     private bool _enabled = true;
-    private bool _isChecked;
+    private bool? _isChecked;
     private object _largeImage;
     private object _smallImage;
 
@@ -34,11 +34,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public string TooltipHeading { get => _tooltipHeading; set => SetProperty(ref _tooltipHeading, value); }
     public string DisabledTooltip { get => _disabledTooltip; set => SetProperty(ref _disabledTooltip, value); }
     public bool Enabled { get => _enabled; set => SetProperty(ref _enabled, value); }
-    public bool IsChecked { get => _isChecked; set => SetProperty(ref _isChecked, value); }
+    public bool? IsChecked { get => _isChecked; set => SetProperty(ref _isChecked, value); }
     public object LargeImage { get => _largeImage; set => SetProperty(ref _largeImage, value); }
     public object SmallImage { get => _smallImage; set => SetProperty(ref _smallImage, value); }
 
-    bool IPlugInWrapper.Checked { get => IsChecked; set => IsChecked = value; }
+    bool IPlugInWrapper.Checked { get => IsChecked == true; set => IsChecked = value; }
 
     /// <summary>Called when the framework refreshes its commands; sets Enabled, IsChecked, Caption...</summary>
     protected internal virtual void OnUpdate()

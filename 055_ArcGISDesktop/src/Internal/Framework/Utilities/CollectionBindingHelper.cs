@@ -10,14 +10,31 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
   /// </summary>
   public class CollectionBindingHelper
   {
+    private IEnumerable _collection;
+
     /// <summary>Registers the collection and the lock that guards its changes.</summary>
     public void EnableCollectionSynchronization(IEnumerable collection, object lockObject)
     {
+      _collection = collection;
       var dispatcher = Application.Current?.Dispatcher;
       if (dispatcher == null || dispatcher.CheckAccess())
         BindingOperations.EnableCollectionSynchronization(collection, lockObject);
       else
         dispatcher.Invoke(() => BindingOperations.EnableCollectionSynchronization(collection, lockObject));
+    }
+
+    /// <summary>Ends the registration of the last registered collection, before it is replaced.</summary>
+    public void Reset()
+    {
+      var collection = _collection;
+      _collection = null;
+      if (collection == null)
+        return;
+      var dispatcher = Application.Current?.Dispatcher;
+      if (dispatcher == null || dispatcher.CheckAccess())
+        BindingOperations.DisableCollectionSynchronization(collection);
+      else
+        dispatcher.Invoke(() => BindingOperations.DisableCollectionSynchronization(collection));
     }
   }
 }

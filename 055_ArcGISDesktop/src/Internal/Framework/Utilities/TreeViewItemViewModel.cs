@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     /// <summary>The tree this node belongs to.</summary>
     public ITreeViewRootNode Root { get; protected set; }
 
-    public TreeViewItemViewModel Parent { get; protected set; }
+    public TreeViewItemViewModel Parent { get; set; }
 
     /// <summary>The nearest node above this one that is of the type; null when none is.</summary>
     public T FindParent<T>() where T : class
