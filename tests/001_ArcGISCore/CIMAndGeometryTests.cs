@@ -41,6 +41,16 @@ namespace Tests.ArcGISCore
     }
 
     [Fact]
+    public void UnreadableDocumentGivesNullOnlyWhenTheCallerAsksNotToThrow()
+    {
+      const string broken = "<CIMRGBColor><R>1</R>";
+
+      Assert.Null(ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<CIMColor>(broken, bThrow: false));
+      Assert.Null(ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<ArcGIS.Core.Internal.CIM.EnvelopeN>(broken, bThrow: false));
+      Assert.ThrowsAny<System.Exception>(() => ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<CIMColor>(broken));
+    }
+
+    [Fact]
     public void CIMEnvelopeFormReadsBackItsBoundsAndLeavesUnsetRangesOut()
     {
       var envelope = new ArcGIS.Core.Internal.CIM.EnvelopeN { XMin = 1.5, YMin = -2, XMax = 10, YMax = 20, MMin = 0, MMax = 7, SpatialReference = new ArcGIS.Core.Internal.CIM.UnknownCoordinateSystem() };
