@@ -788,7 +788,7 @@ namespace ArcGIS.Desktop.Core
           {
             string fullPath = updatedInfoValue.catalogPath;
             string wellKnownName;
-            if (Folder.IsRootFolder(fullPath) || Folder.IsWellKnownFolder(fullPath, out wellKnownName))
+            if (IO.Folder.IsRootFolder(fullPath) || IO.Folder.IsWellKnownFolder(fullPath, out wellKnownName))
             {
               updatedInfoValue.typeID = "folder_wellknownchild";
               updatedInfoValue.guid = fullPath;

@@ -2002,7 +2002,7 @@ namespace ArcGIS.Desktop.Core {
 			// Hack for windows folder - I don't know why a windows special folder
 			// set to default in project does not show up in the Windows MFolder/recent containers - it always shows up as freestanding
 			// this check stops the menu special folder menu from being invalid
-			if (operationItem.TypeID == "folder_general" && Folder.IsRootFolder(operationItem.Path))
+			if (operationItem.TypeID == "folder_general" && IO.Folder.IsRootFolder(operationItem.Path))
 				isSpecialRootFolder = true;
 			var ditem = operationItem as IDesktopItem;
 			if (ditem != null) {
