@@ -147,6 +147,7 @@ namespace ArcGIS.Desktop.Core
       var args = new ProjectEventArgs(project);
       await ProjectOpenedAsyncEvent.PublishAsync(args);
       ProjectOpenedEvent.Publish(args);
+      await StartAutoStartModulesAsync(project);
     }
 
     /// <summary>Opens the project (a file, package or portal project) for the backstage and start page: a failure is shown, not thrown.</summary>
