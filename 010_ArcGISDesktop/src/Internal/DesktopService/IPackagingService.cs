@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 	{
 		string UnpackProjectPackage(string pkPath, string targetPath);
 		[return: MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)]
-		string[] UnpackMapPackage(string pkPath, string targetPath);
+		string[] UnpackMapPackage(string pkPath, string targetPath = null);
 		string UnpackLayerPackage(string pkPath, string targetPath);
 	}
 }
