@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// The built-in preset folder is per UI culture, resolved once when the class is first used, so
     /// a later culture change does not move it.
     /// </summary>
-    public static string DefaultExportPresetsLocation = Path.Combine(ArcGIS.Desktop.Internal.Models.Utilities.Util.GetInstallDir(), "Resources", "ExportPresets",
+    public static string DefaultExportPresetsLocation = Path.Combine(ItemTraits.GetInstallDir(), "Resources", "ExportPresets",
                 System.Threading.Thread.CurrentThread.CurrentUICulture.Name);
     public static string DefaultPresetLocation = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Esri\ElraVo\ExportPresets";
     #region Registry key name
@@ -268,6 +268,29 @@ namespace ArcGIS.Desktop.Internal.Core
           key.SetValue(Registry_UnpackingLocationOption, (int)option, RegistryValueKind.DWord); // reset to admin setting value
       }
       return option;
+    }
+
+    /// <summary>
+    /// The unpacking location of project packages as a full path when asked, its folder made when
+    /// asked; false when there is none or it can't be made. soleUser is taken as given by the
+    /// callers and changes nothing here.
+    /// </summary>
+    public static bool GetUnpackingPPKXLocation(ref string location, bool createIfNotExist, bool convertToFull = false, bool soleUser = false)
+    {
+      if (!GetUnpackingPPKXLocation(ref location))
+        return false;
+      try
+      {
+        if (convertToFull)
+          location = System.IO.Path.GetFullPath(location);
+        if (createIfNotExist && !System.IO.Directory.Exists(location))
+          System.IO.Directory.CreateDirectory(location);
+      }
+      catch (Exception)
+      {
+        return false;
+      }
+      return true;
     }
 
     public static bool GetUnpackingPPKXLocation(ref string location, bool allowAskLocation = true, bool expandEnviromentVariable = true)
