@@ -117,6 +117,22 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
       return errorMessage == null;
     }
 
+    /// <summary>The home folder suits the usage: on a network share when the project is used on several computers or by several people.</summary>
+    public static bool IsPortalProjectHomeFolderAppropriateForUsage(string path, PortalProjectUsageEnum usage) =>
+      !NeedsSharedPath(usage) || (!string.IsNullOrEmpty(path) && IsUncPath(path));
+
+    /// <summary>The toolbox suits the usage: on a network share when the project is used on several computers or by several people.</summary>
+    public static bool IsPortalProjectToolboxPathAppropriateForUsage(string path, PortalProjectUsageEnum usage) =>
+      !NeedsSharedPath(usage) || (!string.IsNullOrEmpty(path) && IsUncPath(path));
+
+    /// <summary>The geodatabase's place suits the usage: a database connection or on a network share when the project is shared.</summary>
+    public static bool IsPortalProjectGeodatabasePathAppropriateForUsage(string path, PortalProjectUsageEnum usage) =>
+      !NeedsSharedPath(usage) || (!string.IsNullOrEmpty(path) && (HasExtension(path, ".sde") || IsUncPath(path)));
+
+    /// <summary>The geodatabase's kind suits the usage: an enterprise geodatabase when the project is used by several people.</summary>
+    public static bool IsPortalProjectGeodatabaseTypeAppropriateForUsage(string path, PortalProjectUsageEnum usage) =>
+      usage != PortalProjectUsageEnum.UsedByManyPeople || (!string.IsNullOrEmpty(path) && HasExtension(path, ".sde"));
+
     #endregion
 
     private static bool NeedsSharedPath(PortalProjectUsageEnum usage) =>

@@ -20,6 +20,21 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     /// </summary>
     public static bool AlwaysHideProjectDefaultItemRepairDialogs() => ReadSettingsSwitch("AlwaysHideProjectDefaultItemRepairDialogs", false);
 
+    /// <summary>Whether the portal project conflict dialog shows even when there is no conflict (off unless set).</summary>
+    public static bool ShouldAlwaysShowConflictDialog() => ReadSettingsSwitch("AlwaysShowPortalProjectConflictDialog", false);
+
+    /// <summary>Whether the portal project configuration wizard is turned off (off unless set).</summary>
+    public static bool PortalProjectDisableWizard() => ReadSettingsSwitch("PortalProjectDisableWizard", false);
+
+    /// <summary>Whether the conflict dialog shows the conflicts' details (on unless set to 0).</summary>
+    public static bool EnablePortalProjectConflictDetailDisplay() => ReadSettingsSwitch("EnablePortalProjectConflictDetailDisplay", true);
+
+    /// <summary>Whether the conflict dialog offers keeping the local changes (on unless set to 0).</summary>
+    public static bool EnablePortalProjectConflictKeepLocalChanges() => ReadSettingsSwitch("EnablePortalProjectConflictKeepLocalChanges", true);
+
+    /// <summary>Whether the conflict dialog offers its conflicts as JSON for debugging (off unless set).</summary>
+    public static bool EnableDebugConflictJson() => ReadSettingsSwitch("EnableDebugConflictJson", false);
+
     /// <summary>Whether the active portal supports portal projects.</summary>
     public static bool PortalSupportsPortalProjects()
     {
