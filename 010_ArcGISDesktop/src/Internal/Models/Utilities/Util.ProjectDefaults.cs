@@ -117,6 +117,21 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
       return errorMessage == null;
     }
 
+    /// <summary>
+    /// Why a project name can't be taken (empty, blanks at its ends, a character a file name can't
+    /// hold); null when it can.
+    /// </summary>
+    public static string GetProjectNameValidationError(string name, bool isPortalProject)
+    {
+      if (string.IsNullOrWhiteSpace(name))
+        return Resources.ProjectNameValidationError_EmptyName;
+      if (name.Trim().Length != name.Length)
+        return Resources.ProjectNameValidationError_LeadingTrailingWhitespace;
+      if (!IsValidName(name, true))
+        return isPortalProject ? Resources.ProjectNameValidationError_InvalidCharacterPortalProject : Resources.ProjectNameValidationError_InvalidCharacterLocal;
+      return null;
+    }
+
     /// <summary>The home folder suits the usage: on a network share when the project is used on several computers or by several people.</summary>
     public static bool IsPortalProjectHomeFolderAppropriateForUsage(string path, PortalProjectUsageEnum usage) =>
       !NeedsSharedPath(usage) || (!string.IsNullOrEmpty(path) && IsUncPath(path));
