@@ -260,7 +260,7 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 				{
 				case UpgradeOnOpenActionEnum.SaveACopyAsYourNewerVersion:
 					endActionSaveAs = true;
-					endActionProjectSaveAsResult = await Project.GetSaveProjectPath(string.Empty, string.Empty, includeAGOSaveOptions: true, fullPath: false, includeAGOProject: false, ArcGIS.Desktop.Internal.Core.Properties.Resources.BrowseProject_OK);
+					endActionProjectSaveAsResult = await Project.GetSaveProjectPath(string.Empty, string.Empty, isSaveAs: true, isUntitledMode: false, isReadOnly: false, ArcGIS.Desktop.Internal.Core.Properties.Resources.BrowseProject_OK);
 					// A nonzero status means the save dialog was not completed, so the open is
 					// abandoned before anything is downloaded.
 					if (endActionProjectSaveAsResult.Status != 0)
@@ -282,7 +282,7 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 					break;
 				case UpgradeOnOpenActionEnum.SaveACopyAsYourOlderVersion:
 					endActionSaveAs = true;
-					endActionProjectSaveAsResult = await Project.GetSaveProjectPath(string.Empty, string.Empty, includeAGOSaveOptions: true, fullPath: false, includeAGOProject: false, ArcGIS.Desktop.Internal.Core.Properties.Resources.BrowseProject_OK);
+					endActionProjectSaveAsResult = await Project.GetSaveProjectPath(string.Empty, string.Empty, isSaveAs: true, isUntitledMode: false, isReadOnly: false, ArcGIS.Desktop.Internal.Core.Properties.Resources.BrowseProject_OK);
 					if (endActionProjectSaveAsResult.Status != 0)
 					{
 						return null;
