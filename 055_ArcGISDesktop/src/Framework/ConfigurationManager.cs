@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows;
 using System.Xml.Linq;
 
@@ -25,7 +26,7 @@ namespace ArcGIS.Desktop.Framework
     public virtual string OnCreateDaml() => null;
 
     /// <summary>The application's name while the configuration runs; null keeps it.</summary>
-    public virtual string ApplicationName => null;
+    protected internal virtual string ApplicationName => null;
 
     /// <summary>The configuration's own licence check, after the application's; false ends the start.</summary>
     public virtual bool OnValidateLicense() => true;
@@ -45,15 +46,55 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>The commands of the quick access toolbar (ID, shown on the toolbar); null keeps the configured ones.</summary>
     protected internal virtual System.Collections.Generic.List<Tuple<string, bool>> OnCreateQuickAccessToolbar() => null;
 
+    /// <summary>
+    /// Lets the configuration change the application's configuration database (the core DAML) as
+    /// the framework reads it, before its records are taken.
+    /// </summary>
+    protected internal virtual void OnUpdateDatabase(XDocument database) { }
+
     /// <summary>The quick access toolbar the configuration keeps ("id;id;..."), null when it keeps none.</summary>
     public virtual string QatCommandIDs => _qatCommandIDs;
 
-    private string _qatCommandIDs;
+    /// <summary>The position of the quick access toolbar the configuration keeps (0: below the ribbon).</summary>
+    public int QatPosition => _qatPosition;
 
-    /// <summary>Keeps the quick access toolbar ("id;id;..."), its position and whether the ribbon is minimized.</summary>
-    public virtual void WriteXML(string qatCommandIDs, int qatPosition, bool ribbonMinimized)
+    private string _qatCommandIDs;
+    private int _qatPosition;
+    private bool _ribbonMinimized;
+
+    /// <summary>The user's file of the configuration's settings.</summary>
+    private string SettingsPath =>
+      Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), GetType().Assembly.GetName().Name, GetType().Name + ".Settings.xml");
+
+    /// <summary>Reads the settings the configuration kept (quick access toolbar and ribbon); throws when there is no settings file.</summary>
+    public void ReadSettings()
+    {
+      XElement qat = XDocument.Load(SettingsPath).Root?.Element("QuickAccessToolbar");
+      if (qat == null)
+        return;
+      _qatCommandIDs = qat.Value;
+      _qatPosition = (int?)qat.Attribute("position") ?? 0;
+      _ribbonMinimized = (bool?)qat.Attribute("ribbonMinimized") ?? false;
+    }
+
+    /// <summary>
+    /// Keeps the quick access toolbar ("id;id;..."), its position and whether the ribbon is
+    /// minimized (null keeps the one read); doRewrite false keeps them for this session only,
+    /// without writing the settings file.
+    /// </summary>
+    public virtual void WriteXML(string qatCommandIDs, int qatPosition, bool? ribbonMinimized = null, bool doRewrite = true)
     {
       _qatCommandIDs = qatCommandIDs;
+      _qatPosition = qatPosition;
+      _ribbonMinimized = ribbonMinimized ?? _ribbonMinimized;
+      if (!doRewrite)
+        return;
+      Directory.CreateDirectory(Path.GetDirectoryName(SettingsPath));
+      new XDocument(new XElement("Settings",
+        new XElement("QuickAccessToolbar",
+          new XAttribute("position", _qatPosition),
+          new XAttribute("ribbonMinimized", _ribbonMinimized),
+          _qatCommandIDs ?? string.Empty))).Save(SettingsPath);
     }
   }
 

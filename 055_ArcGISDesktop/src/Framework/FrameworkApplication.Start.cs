@@ -217,6 +217,9 @@ namespace ArcGIS.Desktop.Framework
       if (daml == null)
         return;
       bool archive = !string.Equals(Path.GetExtension(entry.Path), ".daml", StringComparison.OrdinalIgnoreCase);
+      // The application's core configuration is its database: the running configuration may change it first.
+      if (!archive && string.Equals(Path.GetFileName(entry.Path), "ADCore.daml", StringComparison.OrdinalIgnoreCase))
+        ConfigurationManager?.OnUpdateDatabase(daml);
       if (archive && !_assemblyCacheFolders.Contains(script.CacheFolder))
         _assemblyCacheFolders.Add(script.CacheFolder);
       Model.CustomizationRegistry.AddConfiguration(daml, ContainerOf(daml, archive ? Path.Combine(script.CacheFolder, "Install") : script.CacheFolder));

@@ -59,6 +59,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         case MessageType.Critical:
         case MessageType.Error_OK: return System.Drawing.SystemIcons.Error;
         case MessageType.OK:
+        case MessageType.Success:
         case MessageType.Tip: return System.Drawing.SystemIcons.Information;
         default: return null;
       }

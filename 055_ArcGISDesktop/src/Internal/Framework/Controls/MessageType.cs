@@ -48,6 +48,10 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         /// <summary>
         /// An error that only needs to be acknowledged (OK).
         /// </summary>
-        Error_OK = 9
+        Error_OK = 9,
+        /// <summary>
+        /// Success message type.
+        /// </summary>
+        Success = 10
     }
 }
