@@ -1,6 +1,7 @@
 namespace ArcGIS.Desktop.Internal.DesktopService
 {
   using global::ArcGIS.Desktop.Internal.Mapping;
+  using ContingentValueType = global::ArcGIS.Core.Data.ContingentValueType;
   using System;
   using System.ComponentModel;
   using System.Runtime.InteropServices;

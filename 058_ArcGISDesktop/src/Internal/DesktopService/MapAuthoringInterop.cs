@@ -51,16 +51,4 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 	public struct CreateIsosurfaceArgs
 	{
 	}
-
-	/// <summary>
-	/// The kind of a contingent value element. Same values as the engine's contingent value type
-	/// of the core data layer (internal there): Any starts at 1.
-	/// </summary>
-	internal enum ContingentValueType
-	{
-		Any = 1,
-		Null,
-		CodedValue,
-		Range
-	}
 }
