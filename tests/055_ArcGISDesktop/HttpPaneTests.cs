@@ -39,7 +39,8 @@ namespace Tests.ArcGISDesktop
           await Assert.ThrowsAsync<HttpRequestException>(() => client.GetAsync(url));
         });
 
-        HTTPLogItem item = vm.Items.Single(i => i.Url == url);
+        // Other tests' requests may be recorded meanwhile: look at a copy (taken without enumerating).
+        HTTPLogItem item = vm.Items.ToArray().Single(i => i.Url == url);
         Assert.Equal("GET", item.Method);
         Assert.Equal("failed", item.Status);
         Assert.Equal(new KeyValuePair<string, string>("name", "a b"), item.Parameters[1]);
