@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Facility.Tools;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Utils;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts = ArcGIS.Desktop.FacilityNetwork.ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

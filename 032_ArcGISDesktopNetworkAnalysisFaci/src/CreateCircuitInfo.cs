@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.NetworkAnalysis.Utils;
-using ServiceContracts = ArcGIS.Desktop.FacilityNetwork.ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

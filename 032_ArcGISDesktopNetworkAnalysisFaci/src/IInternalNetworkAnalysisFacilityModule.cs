@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.NetworkAnalysis.Utils.Controls.Search;
 
 
 /// <summary>

@@ -28,43 +28,6 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
   public partial class NetworkAnalysisFacilityModule : Module, IFacilityNetworkAnalystServiceSync,
     IInternalNetworkAnalysisFacilityModule
   {
-    #region ServiceManagment
-
-    /// <summary>
-    /// Resolved through the framework by module ID; the as-cast yields null if the found module is
-    /// of another type.
-    /// </summary>
-    internal static NetworkAnalysisFacilityModule Singleton => FrameworkApplication.FindModule(InternalNetworkAnalysisFacilityModuleID.ToString()) as NetworkAnalysisFacilityModule;
-
-    /// <summary>
-    /// Errors from ensuring the service are shown in a message box and not thrown; whatever
-    /// FacilityClientUtils holds is still returned.
-    /// </summary>
-    internal IFacilityNetworkAnalystService FacilityNetworkAnalystService
-    {
-      get
-      {
-        try
-        {
-          FacilityClientUtils.EnsureFacilityClientService();
-        }
-        catch (Exception e)
-        {
-          DisplayError(e.Message, string.Empty, MessageType.Error);
-        }
-
-        return FacilityClientUtils.FacilityNetworkAnalystService;
-      }
-    }
-
-    #endregion ServiceManagment
-
-    #region MapManagment
-
-    internal static IInternalMappingModule MappingInternal => MappingModule.InternalMappingModule;
-
-    #endregion MapManagment
-
     #region CANT TOUCH
 
     internal async Task<bool> ShowPopupForSubnetwork(SubnetworkInfo subnetwork)

@@ -37,6 +37,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     {
         private ArcGIS.Desktop.Framework.Threading.Tasks.CancelableProgressorSource cps;
 
+        private static NetworkAnalysisFacilityModule _thisSingleton;
+
         private NetworkAnalysisFacilityContext _networkAnalysisFacilityContext;
         private bool _initialized = false;
         private ArcGIS.Desktop.NetworkAnalysis.Facility.ServiceContracts.IFacilityNetworkAnalystService _networkAnalysisFacilityService = null;
@@ -629,26 +631,6 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                 catch (Exception e)
                 {
                     throw new Exception(e.Message, e); ;
-                }
-            });
-        }
-
-        internal Task ResetUnitID(ServiceContracts.UnitInfo unitInfo)
-        {
-            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
-            {
-                try
-                {
-                    Singleton.FacilityNetworkAnalystService.ResetUnitID(unitInfo);
-                }
-                catch (COMException e)
-                {
-                    throw new Exception(TranslateUnitIDCOMError(e) + e.Message, e);
-                }
-                catch (Exception e)
-                {
-                    Exception exceptionToThrow = new Exception(e.Message, e);
-                    throw exceptionToThrow;
                 }
             });
         }

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Table;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ServiceContracts = ESRI.ArcGIS.NetworkAnalysis.FacilityService.ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

@@ -1,5 +1,6 @@
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility {
     using System;
+    using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;

@@ -1,4 +1,4 @@
-namespace ArcGIS.Desktop.NetworkAnalysis.Facility {
+namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Properties {
     using System;
 
     /// <summary>

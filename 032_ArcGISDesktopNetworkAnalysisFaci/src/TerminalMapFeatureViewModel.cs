@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Modeling;
-using ServiceContracts = ArcGIS.Desktop.Internal.NetworkAnalysis.Modeling.ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

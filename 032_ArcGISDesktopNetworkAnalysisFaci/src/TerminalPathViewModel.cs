@@ -1,5 +1,4 @@
 using System;
-using ServiceContracts = ArcGIS.Desktop.Internal.NetworkAnalysis.Modeling.ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

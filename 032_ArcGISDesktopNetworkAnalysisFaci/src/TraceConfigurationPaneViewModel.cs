@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Facility.Tools;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.LocalResources;
 using ArcGIS.Desktop.NetworkAnalysis.Utils.Controls.Search;
-using ServiceContracts = ArcGIS.Desktop.FacilityNetwork.ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

@@ -8,7 +8,6 @@ using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts = ArcGIS.Desktop.FacilityNetwork.ServiceContracts;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models

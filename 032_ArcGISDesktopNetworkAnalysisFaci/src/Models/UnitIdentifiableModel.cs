@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.NetworkAnalysis.Utils.Controls.Search;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.LocalResources;
-using ServiceContracts = ArcGIS.Desktop.FacilityNetwork.ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models
 {

@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using System;
 using System.Windows;
-using ServiceContracts = ArcGIS.Desktop.FacilityNetwork.ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models
 {
