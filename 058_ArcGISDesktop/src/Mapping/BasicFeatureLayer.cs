@@ -1,4 +1,5 @@
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
@@ -31,6 +32,9 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The geometry type of the layer's features.</summary>
     public mitaDorType ShapeType => _shapeType;
+
+    /// <summary>The table the layer draws, as the engine opened it (with the layer's joins).</summary>
+    public Table GetTable() => GetTableFromEngine();
 
     protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
     {
@@ -92,5 +96,18 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Whether the features can be drawn in an order set by a field.</summary>
     public virtual bool GetIsFeatureDrawOrderSupported() => true;
+
+    /// <summary>The feature class the layer draws; null when its table is not a feature class.</summary>
+    public FeatureClass GetFeatureClass()
+    {
+      Table table = GetTable();
+      if (table is FeatureClass featureClass)
+        return featureClass;
+      table?.Dispose();
+      return null;
+    }
+
+    /// <summary>The renderer of the layer's definition.</summary>
+    public CIMRenderer GetRenderer() => (GetDefinition() as CIMFeatureLayer)?.Renderer;
   }
 }

@@ -1,3 +1,8 @@
+using System.Linq;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Geometry;
+using XmlUtil = ArcGIS.Core.Internal.CIM.XmlUtil;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
@@ -56,6 +61,23 @@ namespace ArcGIS.Desktop.Mapping
     }
 
     internal string MapLayerType => _mapLayerType;
+
+    /// <summary>The layer's CIM definition as the engine holds it now.</summary>
+    public CIMBaseLayer GetDefinition()
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      ICIMPayload[] payloads = MappingModule.Current.MapAuthoringService.QueryLayerDefinitions(ProjectID, new[] { URI }, CIMPayloadFormat.XML);
+      string xml = payloads?.FirstOrDefault()?.GetXMLString();
+      return string.IsNullOrEmpty(xml) ? null : XmlUtil.DeserializeCIMObject(xml) as CIMBaseLayer;
+    }
+
+    /// <summary>The spatial reference of the layer's data, or null when the engine knows none.</summary>
+    public SpatialReference GetSpatialReference()
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      string xml = MappingModule.Current.MapAuthoringService.QueryLayerSpatialReference(ProjectID, URI);
+      return string.IsNullOrEmpty(xml) ? null : SpatialReferenceBuilder.FromXml(xml);
+    }
 
     protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
     {

@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using ArcGIS.Core.Internal.Data;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping;
 
@@ -71,6 +72,48 @@ namespace ArcGIS.Desktop.Mapping
     /// layer, a graphics layer).
     /// </summary>
     public CIMDataConnection GetDataConnection() => _dataConnection;
+
+    /// <summary>
+    /// The table the engine opened for the member (joins and the layer's settings applied), or
+    /// null when the member has no table.
+    /// </summary>
+    internal Table GetTableFromEngine()
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      IntPtr handle = MappingModule.Current.MapAuthoringService.GetTableHandle(ProjectID, URI);
+      return global::ArcGIS.Core.Internal.Interop.CreateWrapperOnDataHandle<Table>(handle);
+    }
+
+    /// <summary>
+    /// Opens the dataset that the member's standard data connection names, in the geodatabase its
+    /// workspace connection string points at (a database path or a service URL); null when the
+    /// member has no such connection.
+    /// </summary>
+    internal T OpenDatasetOfDataConnection<T>() where T : Dataset
+    {
+      if (GetDataConnection() is not CIMStandardDataConnection connection || string.IsNullOrEmpty(connection.Dataset))
+        return null;
+      string database = null, url = null;
+      foreach (string pair in (connection.WorkspaceConnectionString ?? string.Empty).Split(';'))
+      {
+        int equals = pair.IndexOf('=');
+        if (equals <= 0)
+          continue;
+        string key = pair.Substring(0, equals).Trim();
+        if (key.Equals("DATABASE", StringComparison.OrdinalIgnoreCase))
+          database = pair.Substring(equals + 1).Trim();
+        else if (key.Equals("URL", StringComparison.OrdinalIgnoreCase))
+          url = pair.Substring(equals + 1).Trim();
+      }
+      Datastore datastore;
+      if (!string.IsNullOrEmpty(database))
+        datastore = SharedInternalGeodatabaseUtil.CreateDatastore(GeodatabaseUtil.OpenDatastore(database));
+      else if (!string.IsNullOrEmpty(url))
+        datastore = new Geodatabase(new ServiceConnectionProperties(new Uri(url)));
+      else
+        return null;
+      return (datastore as Geodatabase)?.OpenDataset<T>(connection.Dataset);
+    }
 
     /// <summary>
     /// Takes the member's properties from the engine's property set. When <paramref name="creating"/>

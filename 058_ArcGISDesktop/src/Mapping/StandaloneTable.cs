@@ -1,3 +1,9 @@
+using System.Linq;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
+using XmlUtil = ArcGIS.Core.Internal.CIM.XmlUtil;
+using ArcGIS.Desktop.Internal.DesktopService;
+
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A table of a map that is not drawn: its rows are viewed and edited in a table pane.</summary>
@@ -7,5 +13,17 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The map or composite layer that holds the table.</summary>
     public IStandaloneTableContainer Container { get; internal set; }
+
+    /// <summary>The table's CIM definition as the engine holds it now.</summary>
+    public CIMStandaloneTable GetDefinition()
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      ICIMPayload[] payloads = MappingModule.Current.MapAuthoringService.QueryStandaloneTableDefinitions(ProjectID, new[] { URI }, CIMPayloadFormat.XML);
+      string xml = payloads?.FirstOrDefault()?.GetXMLString();
+      return string.IsNullOrEmpty(xml) ? null : XmlUtil.DeserializeCIMObject(xml) as CIMStandaloneTable;
+    }
+
+    /// <summary>The table as the engine opened it (with the table's joins).</summary>
+    public Table GetTable() => GetTableFromEngine();
   }
 }

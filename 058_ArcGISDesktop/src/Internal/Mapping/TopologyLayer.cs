@@ -1,6 +1,7 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data.Topology;
 
 namespace ArcGIS.Desktop.Mapping
 {
@@ -10,6 +11,9 @@ namespace ArcGIS.Desktop.Mapping
 	public sealed class TopologyLayer : CompositeLayer, ITopologyLayerContainer
 	{
 		internal TopologyLayer() : base() { }
+
+		/// <summary>The topology the layer draws, opened from the layer's data connection.</summary>
+		public Topology GetTopology() => OpenDatasetOfDataConnection<Topology>();
 
 	}
 }
