@@ -9,7 +9,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.NetworkAnalysis.Facility.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

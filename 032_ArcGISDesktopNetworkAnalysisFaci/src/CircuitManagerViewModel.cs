@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Facility.Tools;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Utils;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility

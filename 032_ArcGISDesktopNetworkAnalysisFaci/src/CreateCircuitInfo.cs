@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.NetworkAnalysis.Utils;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

@@ -27,7 +27,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.NetworkAnalysis.Facility.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

@@ -21,7 +21,6 @@ using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Controls;
-using ArcGIS.Core.Data.NetworkAnalysis;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Facility.Tools;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.LocalResources;
-using ArcGIS.Desktop.NetworkAnalysis.Utils.Controls.Search;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.NetworkAnalysis.Facility.Ribbon;
 using System.Windows.Media;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models

@@ -9,10 +9,8 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Utils;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.NetworkAnalysis.Utils.Controls.Search;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.LocalResources;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Xml.Linq;
-using ArcGIS.Core.Data.NetworkAnalysis;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Ribbon;
 

@@ -11,7 +11,7 @@ using ArcGIS.Desktop.Mapping;
 using Newtonsoft.Json;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Models;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Properties;
-using ArcGIS.Desktop.NetworkAnalysis.Facility.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 

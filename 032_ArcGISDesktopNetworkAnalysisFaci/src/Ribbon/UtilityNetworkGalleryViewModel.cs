@@ -11,7 +11,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Models;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Properties;
-using ArcGIS.Desktop.NetworkAnalysis.Facility.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Ribbon
 {

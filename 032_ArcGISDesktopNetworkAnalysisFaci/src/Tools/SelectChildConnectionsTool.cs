@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Data.NetworkAnalysis;
 using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data;
