@@ -398,7 +398,7 @@ namespace ArcGIS.Desktop.Core
 			return vm.SelectedItem;
 		}
 
-		internal ItemBaseVM GetSelectedItem(bool useCurrentRoot = false, bool supportsTOC = true)
+		internal ItemBaseVM GetSelectedItem(bool useCurrentRoot = false, bool useSelectedPane = true)
 		{
 			// A view model set as the context menu data context wins over the active catalog
 			// window's selection.
@@ -415,7 +415,7 @@ namespace ArcGIS.Desktop.Core
 			{
 				//Only the Project TOC (view of the project embedded in the contents pane) supports the project explorer VMs
 				//It also supports multi-select.
-				if (supportsTOC && activeCatalog is ProjectPaneVM.ProjectTOCVM)
+				if (useSelectedPane && activeCatalog is ProjectPaneVM.ProjectTOCVM)
 				{
 					return (activeCatalog as ProjectPaneVM.ProjectTOCVM).SelectedItem;
 				}
@@ -708,9 +708,8 @@ namespace ArcGIS.Desktop.Core
 					foreach (string file in Directory.GetFiles(path, "*.aptx"))
 					{
 						ProjectTemplate projTemplate = new ProjectTemplate(Path.GetFileName(file),
-							CoreProperties.Resources.Template, valueCollection: file,
-							thumbnail: string.Empty, type: ProjectTemplate.TemplateType.File,
-							isDefault: false);
+							CoreProperties.Resources.Template, file,
+							templateType: ProjectTemplate.TemplateType.File);
 
 						projectTemplates.Add(projTemplate);
 					}

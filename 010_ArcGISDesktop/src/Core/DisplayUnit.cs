@@ -233,7 +233,7 @@ namespace ArcGIS.Desktop.Core
     public LinearDisplayUnit(LinearUnit linearUnit)
     {
       //Adapted code that returns the first quoted string
-      var wkt = linearUnit.WKT;
+      var wkt = linearUnit.Wkt;
       // Takes the text between the first two double quotes of the WKT, e.g. UNIT["Foot",0.3048]
       // gives Foot.
       var delimiters = new char[] { '"' };
@@ -242,7 +242,7 @@ namespace ArcGIS.Desktop.Core
       // Math.Max keeps the length non-negative when no closing quote follows.
       string unitName = wkt.Substring(index + 1, Math.Max(0, index2 - index - 1));
       // The WKT name is used for both singular and plural, with no abbreviation.
-      Define(unitName, unitName, "", linearUnit.WKID);
+      Define(unitName, unitName, "", linearUnit.FactoryCode);
       LinearUnit = linearUnit;
     }
     
@@ -287,7 +287,7 @@ namespace ArcGIS.Desktop.Core
       LinearUnit = XmlUtil.DeserializeXML<LinearUnit>(xml, false);
       string peName = GeodesyUtilities.GeodesyService.QueryUnitNameFromCode(peCode);
       Define(displayName, displayNamePlural, abbrevName, peName, peCode);
-      _metersPerUnit = LinearUnit.StandardUnitsPerUnit;
+      _metersPerUnit = LinearUnit.ConversionFactor;
       NumericFormat = new CIMNumericFormat();
     }
 
@@ -361,12 +361,12 @@ namespace ArcGIS.Desktop.Core
     public AngularDisplayUnit(AngularUnit angularUnit)
     {
       //Adapted code that returns the first quoted string
-      var wkt = angularUnit.WKT;
+      var wkt = angularUnit.Wkt;
       var delimiters = new char[] { '"' };
       int index = wkt.IndexOf(delimiters[0]);
       int index2 = wkt.IndexOfAny(delimiters, index + 1);
       string unitName = wkt.Substring(index + 1, Math.Max(0, index2 - index - 1));
-      Define(unitName, unitName, "", angularUnit.WKID);
+      Define(unitName, unitName, "", angularUnit.FactoryCode);
       AngularUnit = angularUnit;
     }
 
@@ -410,7 +410,7 @@ namespace ArcGIS.Desktop.Core
       AngularUnit = XmlUtil.DeserializeXML<AngularUnit>(xml, false);
       string peName = GeodesyUtilities.GeodesyService.QueryUnitNameFromCode(peCode);
       Define(displayName, displayNamePlural, abbrevName, peName, peCode);
-      _conversionFactor = AngularUnit.StandardUnitsPerUnit;
+      _conversionFactor = AngularUnit.ConversionFactor;
       AngleFormat = DefineAngleFormat(peCode);
       if (peCode == 9102) //Degree
         AngleFormat.RoundingValue = 7;
@@ -441,8 +441,8 @@ namespace ArcGIS.Desktop.Core
         case 909004: //DirectionalDegree
           {
             DirectionFormat = new CIMDirectionFormat();
-            DirectionFormat.Units = DirectionUnits.Degrees;
-            DirectionFormat.DirectionType = DirectionType.Azimuth;
+            DirectionFormat.Units = DirectionUnits.DecimalDegrees;
+            DirectionFormat.DirectionType = DirectionType.NorthAzimuth;
             DirectionFormat.DecimalPlaces = 0;
             DirectionFormat.UseNegativeAngles = true;
           };
@@ -461,9 +461,9 @@ namespace ArcGIS.Desktop.Core
     public string FormatNumber(double value)
     {
       if (DirectionFormat != null)
-        return new ArcGIS.Core.NumberFormat<CIMDirectionFormat>(DirectionFormat).FormatNumber(value);
+        return new ArcGIS.Desktop.Internal.Core.NumberFormat<CIMDirectionFormat>(DirectionFormat).FormatNumber(value);
       else if (AngleFormat != null)
-        return new ArcGIS.Core.NumberFormat<CIMAngleFormat>(AngleFormat).FormatNumber(value);
+        return new ArcGIS.Desktop.Internal.Core.NumberFormat<CIMAngleFormat>(AngleFormat).FormatNumber(value);
       else
         return "";
     }
@@ -587,7 +587,7 @@ namespace ArcGIS.Desktop.Core
       AreaUnit = XmlUtil.DeserializeXML<AreaUnit>(xml, false);
       string peName = GeodesyUtilities.GeodesyService.QueryUnitNameFromCode(peCode);
       Define(displayName, displayNamePlural, abbrevName, peName, peCode);
-      _squareMetersPerUnit = AreaUnit.StandardUnitsPerUnit;
+      _squareMetersPerUnit = AreaUnit.ConversionFactor;
       NumericFormat = new CIMNumericFormat();
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Core

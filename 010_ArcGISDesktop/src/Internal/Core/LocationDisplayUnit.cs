@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.Internal.Core
           {
               string sXml = GeodesyService.QueryUnitXml(9102);
               AngularUnit unit = XmlUtil.DeserializeXML<AngularUnit>(sXml);
-              _squareMetersPerUnit = unit.StandardUnitsPerUnit;
+              _squareMetersPerUnit = unit.ConversionFactor;
           }
           break;
         case 9102:
@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Internal.Core
             LinearUnit unit = SafeDeserializeXML<LinearUnit>(sXml);
             if (unit != null)
             {
-              _squareMetersPerUnit = unit.StandardUnitsPerUnit;
+              _squareMetersPerUnit = unit.ConversionFactor;
             }
             else
             {
@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.Core
               AngularUnit aUnit = SafeDeserializeXML<AngularUnit>(sXml);
               if (aUnit != null)
               {
-                _squareMetersPerUnit = aUnit.StandardUnitsPerUnit;
+                _squareMetersPerUnit = aUnit.ConversionFactor;
               }
             }
           }
@@ -263,7 +263,7 @@ namespace ArcGIS.Desktop.Internal.Core
       {
         string sXml = GeodesyService.QueryUnitXml(9102);
         AngularUnit unit = XmlUtil.DeserializeXML<AngularUnit>(sXml);
-        _squareMetersPerUnit = unit.StandardUnitsPerUnit;
+        _squareMetersPerUnit = unit.ConversionFactor;
       }
       else if (peCode < 909000 || peCode > 909002)
       {
@@ -271,14 +271,14 @@ namespace ArcGIS.Desktop.Internal.Core
         LinearUnit unit = SafeDeserializeXML<LinearUnit>(sXml);
         if (unit != null)
         {
-          _squareMetersPerUnit = unit.StandardUnitsPerUnit;
+          _squareMetersPerUnit = unit.ConversionFactor;
         }
         else
         {
           AngularUnit aUnit = SafeDeserializeXML<AngularUnit>(sXml);
           if (aUnit != null)
           {
-            _squareMetersPerUnit = aUnit.StandardUnitsPerUnit;
+            _squareMetersPerUnit = aUnit.ConversionFactor;
           }
         }
       }
