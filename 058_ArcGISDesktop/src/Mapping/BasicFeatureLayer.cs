@@ -13,6 +13,7 @@ namespace ArcGIS.Desktop.Mapping
     private bool _isEditable = true;
     private bool _isSelectable = true;
     private mitaDorType _shapeType = mitaDorType.mitaDorNull;
+    private string _definitionQuery = string.Empty;
 
     internal BasicFeatureLayer() { }
 
@@ -36,12 +37,40 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The table the layer draws, as the engine opened it (with the layer's joins).</summary>
     public Table GetTable() => GetTableFromEngine();
 
+    /// <summary>The where clause that limits the features the layer draws and searches.</summary>
+    public string DefinitionQuery => _definitionQuery;
+
+    /// <summary>
+    /// Searches the layer's table for the rows that meet both the filter and the layer's
+    /// definition query.
+    /// </summary>
+    public RowCursor Search(QueryFilter queryFilter = null, bool useRecyclingCursor = true)
+    {
+      Table table = GetTable();
+      if (table == null)
+        return null;
+      if (string.IsNullOrEmpty(_definitionQuery))
+        return table.Search(queryFilter, useRecyclingCursor);
+      queryFilter ??= new QueryFilter();
+      string whereClause = queryFilter.WhereClause;
+      queryFilter.WhereClause = string.IsNullOrWhiteSpace(whereClause) ? _definitionQuery : $"({_definitionQuery}) AND ({whereClause})";
+      try
+      {
+        return table.Search(queryFilter, useRecyclingCursor);
+      }
+      finally
+      {
+        queryFilter.WhereClause = whereClause;
+      }
+    }
+
     protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
     {
       base.Initialize(properties, managedProperties, creating, fireAny);
       TrySetProperty(properties, LayerProperty.Editability, ref _isEditable, !creating, () => IsEditable);
       TrySetProperty(properties, LayerProperty.Selectability, ref _isSelectable, !creating, () => IsSelectable);
       TrySetProperty(properties, LayerProperty.ShapeType, ref _shapeType, false);
+      TrySetProperty(properties, LayerProperty.DefinitionQuery, ref _definitionQuery, !creating, () => DefinitionQuery);
     }
 
     protected internal override bool CanSetProperty(LayerProperty prop)
@@ -68,6 +97,10 @@ namespace ArcGIS.Desktop.Mapping
         case LayerProperty.ShapeType:
           if (value != null) _shapeType = (mitaDorType)System.Convert.ToInt32(value);
           break;
+        case LayerProperty.DefinitionQuery:
+          _definitionQuery = value as string ?? string.Empty;
+          NotifyPropertyChanged(nameof(DefinitionQuery));
+          break;
         default:
           base.SyncProperty(prop, value);
           break;
@@ -84,6 +117,8 @@ namespace ArcGIS.Desktop.Mapping
           return _isSelectable;
         case LayerProperty.ShapeType:
           return _shapeType;
+        case LayerProperty.DefinitionQuery:
+          return _definitionQuery;
       }
       return base.GetProperty(prop);
     }

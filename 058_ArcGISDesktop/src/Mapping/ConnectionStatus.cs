@@ -4,7 +4,9 @@ namespace ArcGIS.Desktop.Mapping
   public enum ConnectionStatus
   {
     /// <summary>The data source is open.</summary>
-    OK = 0,
+    Connected = 0,
+    /// <summary>The data source is open (the name one caller reads).</summary>
+    OK = Connected,
     /// <summary>The data source could not be found or opened.</summary>
     Broken = 1,
   }

@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Mapping
   public abstract class MapMember : PropertyChangedBase
   {
     /// <summary>The connection status the engine last reported for the member's data.</summary>
-    protected internal ConnectionStatus _connectionStatus = ConnectionStatus.OK;
+    protected internal ConnectionStatus _connectionStatus = ConnectionStatus.Connected;
 
     private string _name;
     private string _uri;
@@ -141,7 +141,7 @@ namespace ArcGIS.Desktop.Mapping
       Map = map;
       _name = elevationSurface.Name;
       _uri = elevationSurface.MapElevationID;
-      _connectionStatus = ConnectionStatus.OK;
+      _connectionStatus = ConnectionStatus.Connected;
     }
 
     /// <summary>Whether the member takes the property from the engine.</summary>

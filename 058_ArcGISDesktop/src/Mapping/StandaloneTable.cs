@@ -3,13 +3,39 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using XmlUtil = ArcGIS.Core.Internal.CIM.XmlUtil;
 using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A table of a map that is not drawn: its rows are viewed and edited in a table pane.</summary>
   public class StandaloneTable : MapMember
   {
+    private string _definitionQuery = string.Empty;
+
     internal StandaloneTable() { }
+
+    /// <summary>The where clause that limits the rows the table shows.</summary>
+    public string DefinitionQuery => _definitionQuery;
+
+    protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
+    {
+      base.Initialize(properties, managedProperties, creating, fireAny);
+      TrySetProperty(properties, LayerProperty.DefinitionQuery, ref _definitionQuery, !creating, () => DefinitionQuery);
+    }
+
+    protected internal override void SyncProperty(LayerProperty prop, object value)
+    {
+      if (prop != LayerProperty.DefinitionQuery)
+      {
+        base.SyncProperty(prop, value);
+        return;
+      }
+      _definitionQuery = value as string ?? string.Empty;
+      NotifyPropertyChanged(nameof(DefinitionQuery));
+    }
+
+    protected internal override object GetProperty(LayerProperty prop) =>
+      prop == LayerProperty.DefinitionQuery ? _definitionQuery : base.GetProperty(prop);
 
     /// <summary>The map or composite layer that holds the table.</summary>
     public IStandaloneTableContainer Container { get; internal set; }
