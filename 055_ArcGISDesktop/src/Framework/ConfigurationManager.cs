@@ -32,13 +32,22 @@ namespace ArcGIS.Desktop.Framework
     public virtual bool OnValidateLicense() => true;
 
     /// <summary>The configuration's splash screen; null shows the application's.</summary>
-    public virtual Window OnShowSplashScreen() => null;
+    protected internal virtual Window OnShowSplashScreen() => null;
 
     /// <summary>True to open the application without a start page.</summary>
     public virtual bool SkipStartPage => false;
 
     /// <summary>The configuration's start page; null shows the application's.</summary>
-    public virtual FrameworkElement OnShowStartPage() => null;
+    protected internal virtual FrameworkElement OnShowStartPage() => null;
+
+    /// <summary>The configuration's page on the backstage's about tab; null shows the application's.</summary>
+    protected internal virtual FrameworkElement OnShowAboutPage() => null;
+
+    /// <summary>Called once the configurations are read, before the main window shows; cancelling it ends the start.</summary>
+    protected internal virtual void OnApplicationInitializing(System.ComponentModel.CancelEventArgs cancelEventArgs) { }
+
+    /// <summary>Called when the application is ready (its modules loaded, its start page shown).</summary>
+    protected internal virtual void OnApplicationReady() { }
 
     /// <summary>True to start with the ribbon collapsed.</summary>
     public virtual bool IsRibbonCollapsed => false;

@@ -188,7 +188,7 @@ namespace ArcGIS.Desktop.Framework
         }
       }
       OnConfigure(new ConfigureCustomizations(daml => Model.CustomizationRegistry.AddConfiguration(daml, ContainerOf(daml, _installationDir?.FullName ?? AppContext.BaseDirectory))));
-      if (!ValidateConfigurationManager())
+      if (!ValidateConfigurationManager() || !ConfigurationAllowsStart())
       {
         Shutdown();
         return;
@@ -223,6 +223,14 @@ namespace ArcGIS.Desktop.Framework
       if (archive && !_assemblyCacheFolders.Contains(script.CacheFolder))
         _assemblyCacheFolders.Add(script.CacheFolder);
       Model.CustomizationRegistry.AddConfiguration(daml, ContainerOf(daml, archive ? Path.Combine(script.CacheFolder, "Install") : script.CacheFolder));
+    }
+
+    /// <summary>Tells the running configuration that the application initializes; false when it cancels the start.</summary>
+    private bool ConfigurationAllowsStart()
+    {
+      var args = new System.ComponentModel.CancelEventArgs();
+      ConfigurationManager?.OnApplicationInitializing(args);
+      return !args.Cancel;
     }
 
     /// <summary>The path of the assembly that a configuration's root names (defaultAssembly) in the folder; null when it names none.</summary>
@@ -301,6 +309,7 @@ namespace ArcGIS.Desktop.Framework
       _appReadyTime = DateTime.Now;
       _isAppReady = true;
       _appReadyEvent.Set();
+      ConfigurationManager?.OnApplicationReady();
       ArcGIS.Desktop.Framework.Events.ApplicationReadyEvent.Publish(EventArgs.Empty);
     }
 

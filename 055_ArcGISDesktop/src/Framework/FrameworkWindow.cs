@@ -197,13 +197,29 @@ namespace ArcGIS.Desktop.Framework
     {
       BackstageTabID = tabID;
       IsBackStageOpen = true;
+      // The running configuration shows its own page on the about tab.
+      if (tabID == AboutTabID && (Application.Current as ArcGIS.Desktop.Framework.FrameworkApplication)?.ConfigurationManager?.OnShowAboutPage() is FrameworkElement about)
+      {
+        _backstagePage = about;
+        _content.Content = about;
+      }
     }
+
+    /// <summary>The ID of the backstage's about tab.</summary>
+    internal const string AboutTabID = "esri_core_aboutTab";
+
+    private FrameworkElement _backstagePage;
 
     /// <summary>Closes the backstage.</summary>
     internal void CloseBackstage()
     {
       IsBackStageOpen = false;
       BackstageTabID = null;
+      if (_backstagePage != null)
+      {
+        _backstagePage = null;
+        _content.Content = _startPage;
+      }
     }
 
     [System.Runtime.InteropServices.DllImport("user32.dll")]

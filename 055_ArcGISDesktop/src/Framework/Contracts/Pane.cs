@@ -92,6 +92,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     protected internal virtual Task InitializeAsync() => Task.CompletedTask;
 
+    /// <summary>Called when the page is to load what it shows again (its options reset or its item changed).</summary>
+    protected internal virtual Task ReinitializeAsync() => Task.CompletedTask;
+
     protected internal virtual Task UninitializeAsync() => Task.CompletedTask;
 
     protected internal virtual void OnActivate(bool isActive) { }
@@ -229,9 +232,20 @@ namespace ArcGIS.Desktop.Framework.Contracts
     private bool _isModified;
     private bool _isValid = true;
     private bool _isSelected;
+    private bool _isEnabled = true;
+    private bool _isInitialized;
 
     /// <summary>The arguments the sheet was opened with.</summary>
     public object[] Data { get; internal set; }
+
+    /// <summary>The page's ID in the configuration.</summary>
+    public string ID { get; internal set; }
+
+    /// <summary>False while the page's view takes no input (e.g. while the page loads).</summary>
+    public bool IsEnabled { get => _isEnabled; set => SetProperty(ref _isEnabled, value); }
+
+    /// <summary>True once the page has loaded what it shows; the page sets it.</summary>
+    public bool IsInitialized { get => _isInitialized; set => SetProperty(ref _isInitialized, value); }
 
     public bool IsModified { get => _isModified; set => SetProperty(ref _isModified, value); }
 

@@ -72,6 +72,10 @@ namespace ArcGIS.Desktop.Framework.Contracts
   public abstract class ViewModelBase : PropertyChangedBase, IView
   {
     private System.Windows.Controls.ContentControl _view;
+    private object _model;
+
+    /// <summary>The object the view model shows (a descriptor, a schema, an enumeration value...).</summary>
+    public object Model { get => _model; set => SetProperty(ref _model, value); }
 
     System.Windows.Controls.ContentControl IView.View { get => _view; set => _view = value; }
   }
