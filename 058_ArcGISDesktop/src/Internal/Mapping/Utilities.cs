@@ -42,6 +42,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return dispatcher.BeginInvoke(action, priority).Task;
     }
 
+    /// <summary>Queues the action on the UI thread (as StartOnUIThread does) without a task to wait on.</summary>
+    public static void NonAwaitScheduleUIThread(Action action, DispatcherPriority priority = DispatcherPriority.Normal, bool forceAsync = false)
+    {
+      _ = StartOnUIThread(action, priority, forceAsync);
+    }
+
     /// <summary>Runs the action on the UI thread and waits for it.</summary>
     public static void RunOnUIThread(Action action)
     {
