@@ -368,6 +368,17 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     public static bool IsOMWksPath(string wksPath) => IsWksPath(wksPath, ".eomw");
     public static bool IsRMWksPath(string wksPath) => IsWksPath(wksPath, ".ermw");
 
+    /// <summary>
+    /// The property set's value under the key as T, or the default value when the set is null,
+    /// lacks the key, or its value doesn't convert.
+    /// </summary>
+    public static T GetValue<T>(INativePropertySet propertySet, string key, T defaultValue = default)
+    {
+      if (propertySet == null || !propertySet.ContainsKey(key))
+        return defaultValue;
+      return RasterFunctionEditor.RFxEditorUtils.GetValue<T>(propertySet.GetValue(key), defaultValue);
+    }
+
     public static void ProcessException(string owner, string method, Exception ex)
     {
       method = $"{owner}.{method}(...)";
