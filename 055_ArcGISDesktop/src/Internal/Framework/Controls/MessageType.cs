@@ -52,6 +52,26 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         /// <summary>
         /// Success message type.
         /// </summary>
-        Success = 10
+        Success = 10,
+        /// <summary>No message has been set yet.</summary>
+        Unknown = 11,
+        /// <summary>A check or an operation failed.</summary>
+        Fail = 12,
+        /// <summary>An operation ended in an exception.</summary>
+        Exception = 13,
+        /// <summary>An error that makes the page showing it invalid.</summary>
+        NotifyError = 14,
+        /// <summary>A message telling of a success.</summary>
+        SuccessMessage = 15,
+        /// <summary>A check is running; no result yet.</summary>
+        Validating = 16,
+        /// <summary>Something the user should look at before going on.</summary>
+        Alert = 17,
+        /// <summary>A hint on what the user may do.</summary>
+        Hint = 18,
+        /// <summary>No message: the operation was cancelled or needs none.</summary>
+        Cancel = 19,
+        /// <summary>A notice for the user's information.</summary>
+        Notice = 20
     }
 }
