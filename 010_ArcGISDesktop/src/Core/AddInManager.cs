@@ -148,7 +148,7 @@ namespace ArcGIS.Desktop.Core
     private void GetAdminFolders()
     {
       //look in the admin's registry for Add-In folder entries...
-      RegistryKey key = new EsriRegistryUtil().LocalMachineOpenSubKey(_userRegPath);
+      RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(_userRegPath);
       if (key == null)
         return;
 

@@ -418,8 +418,11 @@ namespace ArcGIS.Desktop.Core
         _views.Add(catalogView);
     }
 
-    public void OnActivate()
+    /// <summary>On activation the paste target and the selection follow this catalog view.</summary>
+    public void OnActivate(bool isActive = true)
     {
+      if (!isActive)
+        return;
       CopyPasteHelper.UpdatePasteTarget(SelectedItem?.GraphItem ?? CurrentRoot?.GraphItem);
       NotifySelection();
     }

@@ -361,6 +361,7 @@ namespace ArcGIS.Desktop.Core
               // A failure to write the clipboard is ignored. The entries are still returned to the
               // caller.
               ProxyClipboard.Put(clipboardItems);
+              ArcGIS.Desktop.Internal.Core.Events.ClipboardChangedEvent.Publish(EventArgs.Empty);
             }
             catch{}
           }

@@ -47,7 +47,7 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 				{
 					query = $"(type:\"Pro Project\" OR type:\"Project Package\") AND owner:\"{userName}\"";
 				}
-				return JsonConvert.DeserializeObject<OnlineProjectResponse>(AGOBrowseService.GetSearchContentUsers(query, SortFieldOptions.type, string.Empty, include_public: true, include_private: true, 0, 99));
+				return JsonConvert.DeserializeObject<OnlineProjectResponse>(AGOBrowseService.GetSearchContentUsers(query, SortFieldOptions.type, string.Empty, true, true, 0, 99));
 			}
 			catch
 			{
@@ -69,7 +69,7 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 					}
 					else if (item.Type == "Project Template")
 					{
-						myContentProjects.Add(new OnlineTemplate(Path.ChangeExtension(item.Title, Path.GetExtension(item.Name)), item.Url, item.ID, isProjectTemplate: true));
+						myContentProjects.Add(new OnlineTemplate(Path.ChangeExtension(item.Title, Path.GetExtension(item.Name)), item.Url, item.ID, isPortalTemplate: true));
 					}
 				}
 			}
@@ -325,7 +325,7 @@ public sealed partial class CoreModule : Module, IProjectServiceSync, IBackStage
 		{
 			return project;
 		}
-		using ProgressDialog progDlg = new ProgressDialog(ArcGIS.Desktop.Internal.Core.Properties.Resources.DownloadingMessage, ArcGIS.Desktop.Internal.Core.Properties.Resources.CancellingMessage, isCancelable: false);
+		using ProgressDialog progDlg = new ProgressDialog(ArcGIS.Desktop.Internal.Core.Properties.Resources.DownloadingMessage, ArcGIS.Desktop.Internal.Core.Properties.Resources.CancellingMessage, false);
 		new CancelableProgressorSource(progDlg);
 		progDlg.Show();
 		Exception openProjectException = null;

@@ -792,7 +792,7 @@ namespace ArcGIS.Desktop.Core
                 // set the server name based on the portal URI
                 ProjectService.UpdateProjectLinkInfo(openedProject.ID, sourceURI, downloadedPkinfoPath);
                 //Now save the project Locally pushing the updated server info
-                ProjectService.SaveProject(openedProject.ID, actualAprxPath, PortalProjectSyncType.Push, forceSaveAs: true);
+                ProjectService.SaveProject(openedProject.ID, actualAprxPath, PortalProjectSyncType.Push, true);
                 // patch in the sourceURI as there won't be one in the aprx/ppkx.
                 ProjectService.PutSourceURI(openedProject.ID, sourceURI);
               }

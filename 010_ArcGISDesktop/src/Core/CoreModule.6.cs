@@ -578,7 +578,15 @@ namespace ArcGIS.Desktop.Core
                     }
 
                     String containerId = "", cimId = "";
-                    cimIdsArray[i] = ProjectService.ImportItem(projectID, types[i], filePaths[i], ref parameters, out containerId, out cimId);
+                    ArcGIS.Desktop.Internal.Models.Utilities.Util.LogImportingDoc(file, true);
+                    try
+                    {
+                        cimIdsArray[i] = ProjectService.ImportItem(projectID, types[i], filePaths[i], ref parameters, out containerId, out cimId);
+                    }
+                    finally
+                    {
+                        ArcGIS.Desktop.Internal.Models.Utilities.Util.LogImportingDoc(file, false);
+                    }
 
                     // If a .mapx file was loaded, set the DisplayUnitEnvironment
                     if (typeId == "map_mapx" || typeId == "map_mxd")

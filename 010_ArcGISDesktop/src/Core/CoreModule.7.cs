@@ -33,7 +33,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Internal.Core.Properties;
-using LocalizableStringAttribute = ArcGIS.Desktop.Core.Attributes.LocalizableStringAttribute;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading;

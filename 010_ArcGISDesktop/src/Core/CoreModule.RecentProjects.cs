@@ -16,6 +16,13 @@ namespace ArcGIS.Desktop.Core
   /// </summary>
   public sealed partial class CoreModule
   {
+    /// <summary>The messages the core module sends on its broadcast channel (to its other instances).</summary>
+    internal enum BroadcastMessage
+    {
+      /// <summary>The recent projects were cleared; the backstage's lists are read again.</summary>
+      ClearRecentProjectsNotifyBackstage = 1
+    }
+
     internal enum PinLocation
     {
       Top,
@@ -100,6 +107,7 @@ namespace ArcGIS.Desktop.Core
       if (clearPinned)
         Entries(false, true).Clear();
       Save();
+      ArcGIS.Desktop.Framework.Utilities.Broadcast.Publish(typeof(CoreModule).GUID, (int)BroadcastMessage.ClearRecentProjectsNotifyBackstage, string.Empty);
     }
 
     internal void ClearRecentProjectTemplates(bool clearRecent = true, bool clearPinned = false)

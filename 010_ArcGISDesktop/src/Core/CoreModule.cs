@@ -392,7 +392,7 @@ namespace ArcGIS.Desktop.Core
 
             ApplicationReadyEvent.Subscribe(OnApplicationReady, false);
             ArcGIS.Desktop.Framework.Events.ActiveWindowChangedEvent.Subscribe(OnActiveWindowChanged, false);
-            ClipboardChangedEvent.Subscribe(OnClipboardChanged, false);
+            ArcGIS.Desktop.Internal.Core.Events.ClipboardChangedEvent.Subscribe(OnClipboardChanged, false);
 
             ArcGIS.Desktop.Internal.Core.Events.AGOLSignOnEvent.Subscribe(OnSignOnEvent, false);
             ArcGIS.Desktop.Internal.Core.Events.ActivePortalChangeEvent.Subscribe(this.OnActivePortalChanged, false);
@@ -559,7 +559,7 @@ namespace ArcGIS.Desktop.Core
                         FrameworkApplication.ActivateTab("esri_core_insertTab");
 
 
-                    SearchModule.OnCreatingProject();
+                    SearchModule.OnCreatingProject(false);
 
                     return p;
                 }
@@ -712,7 +712,7 @@ namespace ArcGIS.Desktop.Core
 
             Current.SetProjectCleanLater(newProject);
 
-            CoreModule.SearchModule.OnCreatingProject();
+            CoreModule.SearchModule.OnCreatingProject(false);
 
             return newProject;
         }

@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Core
     /// Asynchronous, unlike the other selection members; await it before reading SelectedItems or
     /// SelectionCount.
     /// </summary>
-    System.Threading.Tasks.Task SelectItemAsync(Item Item, bool select, bool expand, Item container);
+    System.Threading.Tasks.Task SelectItemAsync(Item Item, bool select, bool expand, Item container = null);
     void ClearSelection();
     void RenameSelectedItem();
     void RenameAliasSelectedItem();

@@ -2307,6 +2307,9 @@ namespace ArcGIS.Desktop.Core {
 			}
 		}
 
+		/// <summary>The catalog item that the view model shows.</summary>
+		public object Model { get; set; }
+
 		public void ReSortChildren(IComparer<Item> comparer) {
 			lock (_vmLock) {
 				if (_children == null || _children.Count == 0) return;

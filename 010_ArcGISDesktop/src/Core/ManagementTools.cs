@@ -101,7 +101,9 @@ namespace ArcGIS.Desktop.Core
     ForcePush,
     Pull,
     ForcePull,
-    ForcePullIgnoreLock
+    ForcePullIgnoreLock,
+    /// <summary>A save that does not sync with the portal.</summary>
+    None
   }
 
   /// <summary>

@@ -2056,7 +2056,7 @@ namespace ArcGIS.Desktop.Core
       {
         await QueuedTask.Run(() =>
         {
-          CoreModule.ProjectService.SaveProject(targetProject.ID, targetProject.Path, PortalProjectSyncType.ForcePush, checkFileSize: true);
+          CoreModule.ProjectService.SaveProject(targetProject.ID, targetProject.Path, PortalProjectSyncType.ForcePush, true);
         });
       }
       catch (COMException e)

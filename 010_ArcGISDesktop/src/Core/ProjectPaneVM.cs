@@ -108,10 +108,11 @@ namespace ArcGIS.Desktop.Core
     public void ClearCatalogViewSort() => CatalogVM.InvokeClearSortCmd();
 
     /// <summary>The portal places list the new portal's content.</summary>
-    public void OnActivePortalChanged()
+    public Task OnActivePortalChanged()
     {
       if (ArcGIS.Desktop.Internal.Models.Utilities.Util.IsOnlineItem(CurrentRoot))
         CatalogVM.InvokeRefreshCmd();
+      return Task.CompletedTask;
     }
 
     protected internal override void OnActivate(bool isActive)

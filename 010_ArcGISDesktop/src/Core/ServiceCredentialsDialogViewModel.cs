@@ -68,7 +68,7 @@ namespace ArcGIS.Desktop.Core
             // the dialog.
             throw new Exception("Authentication type unknown.");
 
-          case Core.Authentication.AuthenticationType.NoAuth:
+          case Core.Authentication.AuthenticationType.Basic:
             info.IsCanceled = false;
             info.password = vm.Password;
             info.SaveUserPassword = vm.SaveUserNamePassword;

@@ -1,4 +1,4 @@
-using ArcGIS.Desktop.Internal.Core.Dialogs;
+using DialogsRes = ArcGIS.Desktop.Internal.Core.Properties.Resources;
 using System;
 using System.Text.Json.Serialization;
 

@@ -270,13 +270,14 @@ namespace ArcGIS.Desktop.Core.Events
   }
 
   /// <summary>Published before an untitled project is saved for the first time; a handler may cancel the save.</summary>
-  public sealed class ProjectSaveFromUntitledEvent : CompositePresentationEvent<ProjectSaveFromUntitledEventArgs>
+  public sealed class ProjectSaveFromUntitledEvent : AsyncPresentationEvent<ProjectSaveFromUntitledEventArgs>
   {
     private ProjectSaveFromUntitledEvent() { }
-    public static SubscriptionToken Subscribe(Action<ProjectSaveFromUntitledEventArgs> action, bool keepSubscriberAlive = false) => FrameworkApplication.EventAggregator.GetEvent<ProjectSaveFromUntitledEvent>().Register(action, keepSubscriberAlive);
-    public static void Unsubscribe(Action<ProjectSaveFromUntitledEventArgs> action) => FrameworkApplication.EventAggregator.GetEvent<ProjectSaveFromUntitledEvent>().Unregister(action);
+    public static SubscriptionToken Subscribe(Func<ProjectSaveFromUntitledEventArgs, Task> action, bool keepSubscriberAlive = false) => FrameworkApplication.EventAggregator.GetEvent<ProjectSaveFromUntitledEvent>().Register(action, keepSubscriberAlive);
+    public static void Unsubscribe(Func<ProjectSaveFromUntitledEventArgs, Task> action) => FrameworkApplication.EventAggregator.GetEvent<ProjectSaveFromUntitledEvent>().Unregister(action);
     public static void Unsubscribe(SubscriptionToken token) => FrameworkApplication.EventAggregator.GetEvent<ProjectSaveFromUntitledEvent>().Unregister(token);
-    internal static void Publish(ProjectSaveFromUntitledEventArgs args) => FrameworkApplication.EventAggregator.GetEvent<ProjectSaveFromUntitledEvent>().Broadcast(args);
+    /// <summary>Calls the subscribers one after the other and waits for them, so that one may cancel the save.</summary>
+    internal static Task PublishAsync(ProjectSaveFromUntitledEventArgs args) => FrameworkApplication.EventAggregator.GetEvent<ProjectSaveFromUntitledEvent>().BroadcastAsync(args);
   }
 
   /// <summary>Published when the project's home folder changes.</summary>

@@ -5,7 +5,6 @@ using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.ItemIndex;
 using ArcGIS.Core.Internal.Threading;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
@@ -835,7 +834,7 @@ namespace ArcGIS.Desktop.Internal.Core
 					}
 					((DispatcherObject)Application.Current).Dispatcher.Invoke(delegate
 					{
-						ThumbnailUpdatedEvent.Publish(new ThumbnailUpdatedEventArgs(bIconUpdated: false));
+						ThumbnailUpdatedEvent.Publish(new ThumbnailUpdatedEventArgs(false));
 					});
 				}
 				catch (Exception)

@@ -67,6 +67,15 @@ namespace ArcGIS.Desktop.Internal.Core.Events
     public static void Publish(ProjectItemDeletedEventArgs args) => FrameworkApplication.EventAggregator.GetEvent<ProjectItemDeletedEvent>().Broadcast(args);
   }
 
+  /// <summary>Published when catalog items were put on the clipboard.</summary>
+  public sealed class ClipboardChangedEvent : CompositePresentationEvent<EventArgs>
+  {
+    private ClipboardChangedEvent() { }
+    public static SubscriptionToken Subscribe(Action<EventArgs> action, bool keepSubscriberAlive = false) => FrameworkApplication.EventAggregator.GetEvent<ClipboardChangedEvent>().Register(action, keepSubscriberAlive);
+    public static void Unsubscribe(SubscriptionToken token) => FrameworkApplication.EventAggregator.GetEvent<ClipboardChangedEvent>().Unregister(token);
+    public static void Publish(EventArgs args) => FrameworkApplication.EventAggregator.GetEvent<ClipboardChangedEvent>().Broadcast(args);
+  }
+
   public sealed class ThumbnailUpdatedEvent : CompositePresentationEvent<ThumbnailUpdatedEventArgs>
   {
     private ThumbnailUpdatedEvent() { }

@@ -8,6 +8,24 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
 {
   public static partial class Util
   {
+    /// <summary>The documents being imported into the project now (their paths, without case).</summary>
+    private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, byte> _importingDocs =
+      new System.Collections.Concurrent.ConcurrentDictionary<string, byte>(System.StringComparer.OrdinalIgnoreCase);
+
+    /// <summary>Notes the document's import as started (true) or ended (false).</summary>
+    internal static void LogImportingDoc(string path, bool importing)
+    {
+      if (string.IsNullOrEmpty(path))
+        return;
+      if (importing)
+        _importingDocs[path] = 0;
+      else
+        _importingDocs.TryRemove(path, out _);
+    }
+
+    /// <summary>Whether the document is being imported now (its metadata is then not edited).</summary>
+    internal static bool IsImportingDocLog(string path) => !string.IsNullOrEmpty(path) && _importingDocs.ContainsKey(path);
+
     /// <summary>True for the portal's places and items in the catalog (the portal place, its folders, groups and items).</summary>
     internal static bool IsOnlineItem(ItemBaseVM item) =>
       item is OnlineItemVM || item is OnlineVM || item is OnlineChildItemVM
