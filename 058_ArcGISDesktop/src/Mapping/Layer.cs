@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Mapping
     private double _transparency;
     private double _minScale;
     private double _maxScale;
-    private string _mapLayerType;
+    private MapLayerType _mapLayerType;
 
     internal Layer() { }
 
@@ -60,7 +60,8 @@ namespace ArcGIS.Desktop.Mapping
       internal set => SetProperty(ref _maxScale, value, nameof(MaxScale));
     }
 
-    internal string MapLayerType => _mapLayerType;
+    /// <summary>The role of the layer in its map: an operational layer or a basemap layer.</summary>
+    public MapLayerType MapLayerType => _mapLayerType;
 
     /// <summary>The layer's CIM definition as the engine holds it now.</summary>
     public CIMBaseLayer GetDefinition()
@@ -124,7 +125,7 @@ namespace ArcGIS.Desktop.Mapping
           if (value != null) MaxScale = System.Convert.ToDouble(value);
           break;
         case LayerProperty.MapLayerType:
-          _mapLayerType = value as string;
+          if (value != null) _mapLayerType = (MapLayerType)System.Convert.ToInt32(value);
           break;
         default:
           base.SyncProperty(prop, value);
