@@ -103,6 +103,19 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     }
 
     /// <summary>
+    /// Shows the message, followed by the error's details when there are any, in the notification
+    /// (made when there is none yet) and returns it; an empty message hides the bar.
+    /// </summary>
+    public static NotificationInfo ShowNotification(NotificationInfo notificationInfo, MessageType messageType, string message, string errorInfo)
+    {
+      notificationInfo ??= new NotificationInfo(true);
+      notificationInfo.Type = messageType;
+      notificationInfo.Message = string.IsNullOrEmpty(errorInfo) ? message : $"{message}{Environment.NewLine}{errorInfo}";
+      notificationInfo.IsVisible = !string.IsNullOrWhiteSpace(message);
+      return notificationInfo;
+    }
+
+    /// <summary>
     /// Writes the text of the focused text box (the element given, else the keyboard's focused
     /// element) to its binding source, so a value being typed is kept when a dialog closes or a
     /// page moves on. With onUIThread the work is handed to the UI thread.

@@ -14,14 +14,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
 {
 	internal partial class MultidimensionalExtentViewModel : CustomControl, IDisposable
 	{
-		private bool _ignorePropChange;
-
-		private MultidimensionalInfoHelper2 _mdimInfoHelper;
-
-		
-		// This property can be used to access the fabric of the mult-dimensional info.
-		public dynamic Settings { get; }
-
 		/// <summary>
 		/// Handling the Checked event of the variables checkboxes.
 		/// </summary>
