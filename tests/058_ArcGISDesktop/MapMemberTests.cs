@@ -44,7 +44,8 @@ namespace Tests.ArcGISDesktopMapping
         (LayerProperty.URI, "CIMPATH=map/roads.json"), (LayerProperty.Name, "Roads"),
         (LayerProperty.Visibility, false), (LayerProperty.Editability, false),
         (LayerProperty.Transparency, 25.0), (LayerProperty.ShapeType, (int)mitaDorType.mitaDorPolyline),
-        (LayerProperty.ConnectionStatus, 1));
+        (LayerProperty.ConnectionStatus, 1), (LayerProperty.MapLayerType, (int)MapLayerType.BasemapBackground),
+        (LayerProperty.DefinitionQuery, "CLASS = 2"));
       var layer = new FeatureLayer();
       layer.Initialize(properties, new ManagedLayerProperties(properties));
 
@@ -55,6 +56,8 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal(25.0, layer.Transparency);
       Assert.Equal(mitaDorType.mitaDorPolyline, layer.ShapeType);
       Assert.Equal(ConnectionStatus.Broken, layer.ConnectionStatus);
+      Assert.Equal(MapLayerType.BasemapBackground, layer.MapLayerType);
+      Assert.Equal("CLASS = 2", layer.DefinitionQuery);
 
       var changed = new List<string>();
       ((INotifyPropertyChanged)layer).PropertyChanged += (s, e) => changed.Add(e.PropertyName);
