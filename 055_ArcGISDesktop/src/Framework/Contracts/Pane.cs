@@ -92,9 +92,6 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     protected internal virtual Task InitializeAsync() => Task.CompletedTask;
 
-    /// <summary>Called when the page is to load what it shows again (its options reset or its item changed).</summary>
-    protected internal virtual Task ReinitializeAsync() => Task.CompletedTask;
-
     protected internal virtual Task UninitializeAsync() => Task.CompletedTask;
 
     protected internal virtual void OnActivate(bool isActive) { }
@@ -255,6 +252,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public bool IsSelected { get => _isSelected; internal set => SetProperty(ref _isSelected, value); }
 
     protected internal virtual Task InitializeAsync() => Task.CompletedTask;
+
+    /// <summary>Called when the page is to load what it shows again (its options reset or its item changed).</summary>
+    protected internal virtual Task ReinitializeAsync() => Task.CompletedTask;
 
     protected internal virtual Task CommitAsync() => Task.CompletedTask;
 
