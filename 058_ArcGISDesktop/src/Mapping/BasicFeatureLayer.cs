@@ -37,6 +37,12 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The table the layer draws, as the engine opened it (with the layer's joins).</summary>
     public Table GetTable() => GetTableFromEngine();
 
+    /// <summary>The layer's features that are selected in its map.</summary>
+    public Selection GetSelection() => GetSelectionFromEngine();
+
+    /// <summary>Clears the selection of the layer's features.</summary>
+    public void ClearSelection() => ClearSelectionInEngine();
+
     /// <summary>The where clause that limits the features the layer draws and searches.</summary>
     public string DefinitionQuery => _definitionQuery;
 

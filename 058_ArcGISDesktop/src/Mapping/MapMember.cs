@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.Data;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping;
 
@@ -82,6 +83,45 @@ namespace ArcGIS.Desktop.Mapping
       global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
       IntPtr handle = MappingModule.Current.MapAuthoringService.GetTableHandle(ProjectID, URI);
       return global::ArcGIS.Core.Internal.Interop.CreateWrapperOnDataHandle<Table>(handle);
+    }
+
+    /// <summary>
+    /// The rows of the member's table that are selected in its map: the engine's selected object
+    /// IDs of the member, made a selection on the member's table. Null when the member has no table.
+    /// </summary>
+    internal Selection GetSelectionFromEngine()
+    {
+      Table table = GetTableFromEngine();
+      if (table == null)
+        return null;
+      long[] objectIDs = null;
+      RunInQuerySession((service, session) =>
+      {
+        int count = service.GetLayerSelectionCount(session, ID);
+        objectIDs = count > 0 ? service.GetSelectedIDs(session, ID, 0, count) : null;
+      });
+      if (objectIDs == null || objectIDs.Length == 0)
+        return table.Select(null, ArcGIS.Core.Data.SelectionType.ObjectID, SelectionOption.Empty);
+      return table.Select(new QueryFilter { ObjectIDs = objectIDs }, ArcGIS.Core.Data.SelectionType.ObjectID, SelectionOption.Normal);
+    }
+
+    /// <summary>Clears the member's selection in its map.</summary>
+    internal void ClearSelectionInEngine() =>
+      RunInQuerySession((service, session) => service.ClearSelectionEx(session, ID));
+
+    private void RunInQuerySession(Action<INativeMapQueryService, int> action)
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      INativeMapQueryService service = MappingModule.Current.MapQueryService;
+      int session = service.OpenQuerySession(ProjectID, Map?.URI);
+      try
+      {
+        action(service, session);
+      }
+      finally
+      {
+        service.CloseQuerySession(session);
+      }
     }
 
     /// <summary>

@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Mapping
     private IDesignViewService _designViewService;
     private ILinkChartService _linkChartService;
     private IMapTransportationNetworkService _mapTransportationNetworkService;
+    private INativeMapQueryService _mapQueryService;
 
     // Services whose properties stand in the other parts of the module.
     private INetCDFService _netcdfService;
@@ -64,6 +65,8 @@ namespace ArcGIS.Desktop.Mapping
     internal ILinkChartService LinkChartService => FindService(ref _linkChartService);
 
     internal IMapTransportationNetworkService MapTransportationNetworkService => FindService(ref _mapTransportationNetworkService);
+
+    internal INativeMapQueryService MapQueryService => FindService(ref _mapQueryService);
 
     private T FindService<T>(ref T service) where T : class
     {

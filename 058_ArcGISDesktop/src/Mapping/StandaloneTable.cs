@@ -51,5 +51,11 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The table as the engine opened it (with the table's joins).</summary>
     public Table GetTable() => GetTableFromEngine();
+
+    /// <summary>The table's rows that are selected in its map.</summary>
+    public Selection GetSelection() => GetSelectionFromEngine();
+
+    /// <summary>Clears the selection of the table's rows.</summary>
+    public void ClearSelection() => ClearSelectionInEngine();
   }
 }
