@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using ArcGIS.Desktop.Core;
 using ESRI.ArcGIS.ItemIndex;
+using IAuthorizedProxy = ArcGIS.Desktop.Internal.ForgeConnectionServiceContract;
 
 namespace ArcGIS.Desktop.Internal.ForgeConnectionServiceContract
 {
