@@ -32,6 +32,19 @@ namespace ArcGIS.Desktop.Core
     /// <summary>The core module's portal manager.</summary>
     public static PortalManager Current => CoreModule.Current?.GetPortalManager();
 
+    /// <summary>
+    /// Whether the user chose to remember the PKI certificate for the portal: the choice kept
+    /// under the portal's host in the sign-in settings.
+    /// </summary>
+    internal static bool CheckRegistryPKIRememberCertificate(string portalUrl)
+    {
+      string hostname = ReverseProxyAuthenticationManager.GetHostname(portalUrl);
+      if (string.IsNullOrEmpty(hostname))
+        return false;
+      using var settingsKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(PortalRegistryManager._SignIn_SettingsRegPath + hostname);
+      return settingsKey?.GetValue("PKIRememberCertificate") is int remember && remember != 0;
+    }
+
     /// <summary>The engine's portal connections.</summary>
     internal IPortalManagerService PortalManagerService => _service ??= ServiceManager.Find<IPortalManagerService>();
 

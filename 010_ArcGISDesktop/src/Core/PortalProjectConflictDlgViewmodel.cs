@@ -7,12 +7,9 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core.Utilities;
-using ArcGIS.Desktop.Internal.Core.Utilities.Portal;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.DragDrop;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Internal.Models.Utilities.UIControls;
-using ArcGIS.Desktop.Internal.Models.Utilities.UIControls.ItemUploadAction;
 using ArcGIS.Desktop.Framework.Utilities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -290,7 +287,7 @@ namespace ArcGIS.Desktop.Core
 		{
 			//count the changes
 			this.ChangesToPullCount = ConflictItems.Where(ci =>
-				((ci.ConflictResolutionDirection == ConflictResolutionDirection.Pull && ci.ConflictItem.OriginalSaveAction != SaveActionCategory.Undefined) //they specifically selected Pull on a different direction change
+				((ci.ConflictResolutionDirection == ConflictResolutionDirection.Pull && ci.ConflictItem.OriginalSaveAction != EsriProProjectSaveAction.esriProProjectSaveAction_Undefined) //they specifically selected Pull on a different direction change
 				|| (ci.ConflictResolutionDirection == ConflictResolutionDirection.Pull && ci.HasConflict)) // a conflict resolved as Pull
 				|| ci.HasPullsNoConflict //or it is designated as a pull
 				).Count();
@@ -299,7 +296,7 @@ namespace ArcGIS.Desktop.Core
 
 			//count the changes
 			this.ChangesToPushCount = ConflictItems.Where(ci =>
-				((ci.ConflictResolutionDirection == ConflictResolutionDirection.Push && ci.ConflictItem.OriginalSaveAction != SaveActionCategory.Undefined) //they specifically selected Push on a different direction change
+				((ci.ConflictResolutionDirection == ConflictResolutionDirection.Push && ci.ConflictItem.OriginalSaveAction != EsriProProjectSaveAction.esriProProjectSaveAction_Undefined) //they specifically selected Push on a different direction change
 				|| (ci.ConflictResolutionDirection == ConflictResolutionDirection.Push && ci.HasConflict)) // a conflict resolved as Push
 				|| ci.HasPushesNoConflict //or it is designated as a push
 				).Count();

@@ -3043,7 +3043,7 @@ namespace ArcGIS.Desktop.Core
           {
             await Task.Run(() =>
             {
-              ArcGIS.Desktop.Internal.Framework.FrameworkApplication.WaitForViewersToClose(cViewerTimeout);
+              ArcGIS.Desktop.Internal.Framework.FrameworkApplication.WaitForViewersToClose((int)cViewerTimeout);
             });
             await _projectManager.InternalCloseProjectAsync(_projectID, progSource.Progressor);
             FrameworkApplication.ClearStateFlags();

@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Core
                  {
                    OnHelp(p);
                  },
-                 () => true,
+                 _ => true,
                  false, false, false));
       }
     }

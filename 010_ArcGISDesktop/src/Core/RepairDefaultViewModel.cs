@@ -571,7 +571,7 @@ namespace ArcGIS.Desktop.Core
         RepairDirectory = Path.GetDirectoryName(_repairPath);
       }
 
-      if (RepairPreference == Internal.Core.DefaultItemRepairPreference.Prompt)
+      if (RepairPreference == DefaultItemRepairPreference.Prompt)
       {
         // In Prompt mode, an item chosen by the administrator is overwritten with the problem
         // path. A null _problemPath makes GetExtension return null, and ToLower then throws.

@@ -353,6 +353,9 @@ namespace ArcGIS.Desktop.Internal.Core
 
     internal void NotifyItemsRenamed(GraphItem graphItem) => Tell(c => c.OnRenamed(graphItem));
 
+    /// <summary>The item was renamed: each of its graph items is told.</summary>
+    internal void NotifyItemsRenamed(Item item) => TellEach(item, (c, g) => c.OnRenamed(g));
+
     internal void NotifyItemsClearRename(GraphItem graphItem) => Tell(c => c.OnClearRename(graphItem));
 
     internal void NotifyItemsCut(GraphItem graphItem) => Tell(c => c.OnCut(graphItem));

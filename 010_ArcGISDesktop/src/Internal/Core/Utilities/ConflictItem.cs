@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Internal.Core.Utilities
 			}
 			// Catalog items fall back to a lookup by CIM path only when the ID lookup found
 			// nothing.
-			if ((item == null) && (conflictResolutionItemType == ConflictResolutionItemType.CatalogItem))
+			if ((item == null) && (conflictResolutionItemType == ConflictResolutionItemType.Resource))
 			{
 				try
 				{

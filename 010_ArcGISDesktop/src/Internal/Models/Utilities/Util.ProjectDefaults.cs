@@ -98,6 +98,31 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
       return errorMessage == null;
     }
 
+    /// <summary>
+    /// A portal project's enterprise geodatabase connects with the user's operating system
+    /// account; one that connects as a database user gets a warning (the check still passes).
+    /// A connection that fails gives its message and does not pass. Any other geodatabase passes.
+    /// </summary>
+    public static async System.Threading.Tasks.Task<(bool, string)> ValidatePortalProjectDefaultGeodatabaseAuthenticationModeAsync(string path, string progressMessage = null)
+    {
+      if (string.IsNullOrEmpty(path) || !HasExtension(path, ".sde") || !File.Exists(path))
+        return (true, null);
+      try
+      {
+        using var progressSource = new ArcGIS.Desktop.Framework.Threading.Tasks.ProgressorSource(progressMessage ?? string.Empty);
+        var mode = await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+        {
+          using var geodatabase = new ArcGIS.Core.Data.Geodatabase(new ArcGIS.Core.Data.DatabaseConnectionFile(new Uri(Path.GetFullPath(path))));
+          return (geodatabase.GetConnector() as ArcGIS.Core.Data.DatabaseConnectionProperties)?.AuthenticationMode;
+        }, progressSource.Progressor);
+        return mode == ArcGIS.Core.Data.AuthenticationMode.DBMS ? (true, Resources.PortalProjectConfigView_GDBValidation_DBMSIsWrongAuth) : (true, null);
+      }
+      catch (Exception e)
+      {
+        return (false, e.Message);
+      }
+    }
+
     public static bool ValidatePortalProjectDefaultToolbox(string path, PortalProjectUsageEnum usage, bool isMissing) =>
       ValidatePortalProjectDefaultToolbox(path, usage, out _, isMissing);
 
