@@ -240,11 +240,8 @@ namespace ArcGIS.Desktop.Framework
       return string.IsNullOrEmpty(assembly) ? null : Path.Combine(folder, assembly);
     }
 
-    [DllImport("DADFLib.dll", CharSet = CharSet.Unicode, EntryPoint = "SetCrashDumpComment")]
-    private static extern void SetCrashDumpCommentNative(string key, string comment);
-
     /// <summary>Adds a note (key and text) to the crash report that the engine writes if the application fails.</summary>
-    public static void SetCrashDumpComment(string key, string comment) => SetCrashDumpCommentNative(key, comment);
+    public static void SetCrashDumpComment(string key, string comment) => Model.SetCrashDumpComment(key, comment);
 
     /// <summary>
     /// Lets the web browser controls of the application render as the current browser engine

@@ -18,5 +18,11 @@ namespace ArcGIS.Desktop.Internal.Framework
 
     /// <summary>Waits for the map viewers to close; 258 (WAIT_TIMEOUT) when they did not in time.</summary>
     internal static int WaitForViewersToClose(int timeoutMilliseconds) => WaitForViewersToCloseNative(timeoutMilliseconds);
+
+    [DllImport("DADFLib.dll", CharSet = CharSet.Unicode, EntryPoint = "SetCrashDumpComment")]
+    private static extern void SetCrashDumpCommentNative(string key, string comment);
+
+    /// <summary>Adds a note (key and text) to the crash report that the engine writes if the application fails.</summary>
+    public static void SetCrashDumpComment(string key, string comment) => SetCrashDumpCommentNative(key, comment);
   }
 }
