@@ -1,5 +1,4 @@
 using ESRI.ArcGIS.ItemIndex;
-using ESRI.ArcGIS.ItemIndex.Data;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Core;
 using System.Windows;

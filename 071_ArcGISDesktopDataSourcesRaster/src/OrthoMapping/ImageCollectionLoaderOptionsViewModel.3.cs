@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Catalog.Filters;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;

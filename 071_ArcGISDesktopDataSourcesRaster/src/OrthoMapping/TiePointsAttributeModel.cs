@@ -3,7 +3,6 @@ using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.TableControl;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;

@@ -1,7 +1,5 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Mapping.Commands;
-using ArcGIS.Desktop.Internal.Mapping.Commands.LayerCommands;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Threading.Tasks;

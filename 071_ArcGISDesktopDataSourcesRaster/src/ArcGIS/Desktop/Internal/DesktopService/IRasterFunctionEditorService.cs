@@ -1,5 +1,3 @@
-using ArcGIS.Core.Data.Raster.Internal;
-using ArcGIS.Core.Data.UDT.Internal;
 using ESRI.ArcGIS.ItemIndex;
 using System;
 using System.ComponentModel;

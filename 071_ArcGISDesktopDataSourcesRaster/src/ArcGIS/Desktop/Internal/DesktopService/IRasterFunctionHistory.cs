@@ -1,4 +1,3 @@
-using ArcGIS.Core.HostInterop;
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;

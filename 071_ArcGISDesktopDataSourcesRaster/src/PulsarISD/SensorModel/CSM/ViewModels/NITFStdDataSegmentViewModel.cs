@@ -9,7 +9,6 @@ using System.Resources;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 
-using ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.Metadata.ViewModels;
 
 
 namespace ArcGIS.Desktop.DataSourcesRaster.PulsarISD.SensorModel.CSM.ViewModels

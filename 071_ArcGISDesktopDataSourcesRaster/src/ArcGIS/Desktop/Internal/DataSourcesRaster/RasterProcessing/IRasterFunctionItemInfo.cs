@@ -1,9 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.DataSourcesRaster;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing.ItemManagements.RasterAnalysisTools;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Software.ConversionTools.CreateMosaicTemplate;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils.ItemManagements;
 using ArcGIS.Desktop.Mapping;
 using System.Text.Json.Nodes;
 using System.Windows;
