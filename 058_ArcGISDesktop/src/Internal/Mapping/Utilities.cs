@@ -42,6 +42,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return dispatcher.BeginInvoke(action, priority).Task;
     }
 
+    /// <summary>The sequence, or an empty one for null.</summary>
+    internal static System.Collections.Generic.IEnumerable<T> Safe<T>(this System.Collections.Generic.IEnumerable<T> list) => list ?? System.Linq.Enumerable.Empty<T>();
+
     /// <summary>Queues the action on the UI thread (as StartOnUIThread does) without a task to wait on.</summary>
     public static void NonAwaitScheduleUIThread(Action action, DispatcherPriority priority = DispatcherPriority.Normal, bool forceAsync = false)
     {
