@@ -25,6 +25,7 @@ using Core = ArcGIS.Desktop.Internal.Core;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ServiceContracts = ArcGIS.Desktop.Internal.Mapping.ServiceContracts;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Layouts
 {

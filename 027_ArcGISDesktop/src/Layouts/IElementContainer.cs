@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Layouts
   /// <summary>
   /// Exposes elements for iteration.
   /// </summary>
-  public interface IElementContainer
+  public interface IElementContainer : ArcGIS.Desktop.Mapping.IElementContainer
   {
     /// <summary>
     /// Returns items in the container.

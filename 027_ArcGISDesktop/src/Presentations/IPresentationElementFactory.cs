@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Internal.DesktopService.Serialization;
 using ArcGIS.Desktop.Internal.DesktopService.Async;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Presentations
 {

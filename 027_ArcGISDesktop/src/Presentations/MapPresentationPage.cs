@@ -22,6 +22,7 @@ using ArcGIS.Desktop.Internal.GISProject;
 using ServiceContracts = ArcGIS.Desktop.Internal.Layouts.PresentationWCFServices.ServiceContracts;
 using PresentationUtils = ArcGIS.Desktop.Internal.Presentations.PresentationUtils;
 using ArcGIS.Desktop.Mapping.Events;
+using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
 
 namespace ArcGIS.Desktop.Presentations
 {

@@ -20,6 +20,7 @@ using ArcGIS.Desktop.Mapping;
 using Envelope = ArcGIS.Core.Geometry.Envelope;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using PresentationPageUpdateHints = ServiceContracts.PresentationPageUpdateHints;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Presentations
 {	

@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Presentations
 {

@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using ElementLocations = ArcGIS.Desktop.Layouts.Element.ElementLocations;
 using Task = System.Threading.Tasks.Task;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Presentations
 {

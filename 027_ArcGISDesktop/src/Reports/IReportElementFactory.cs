@@ -2,6 +2,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Reports
 {

@@ -26,6 +26,7 @@ using ServiceContracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Shared.Wpf;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Reports
 {

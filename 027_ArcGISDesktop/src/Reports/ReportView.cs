@@ -7,6 +7,7 @@ using static ArcGIS.Core.Internal.Interop;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Layouts;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Reports
 {

@@ -33,6 +33,7 @@ using System.Windows.Threading;
 using ConnectionStatus = ArcGIS.Desktop.Mapping.ConnectionStatus;
 using ReportPaneViewModel = ArcGIS.Desktop.Internal.Reports.ReportPaneViewModel;
 using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Reports
 {

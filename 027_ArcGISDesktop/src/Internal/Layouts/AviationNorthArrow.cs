@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Models;
 using ArcGIS.Desktop.ServiceContracts;
 using System.Threading.Tasks;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

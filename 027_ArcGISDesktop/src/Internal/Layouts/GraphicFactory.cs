@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
 using System;
 using System.Linq;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Mapping;
 
 using System.Threading.Tasks;
 using System.Windows.Input;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

@@ -53,6 +53,8 @@ using ArcGIS.Desktop.Internal.Layouts.Export;
 using ArcGIS.Desktop.Internal.Layouts.TOC.TOCListView;
 using ArcGIS.Desktop.Mapping.Store.Download;
 using ArcGIS.Desktop.Internal.Framework.Data;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

@@ -7,6 +7,7 @@ using ServiceContracts;
 using System.Windows;
 using ArcGIS.Desktop.Mapping;
 using System.Threading.Tasks;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

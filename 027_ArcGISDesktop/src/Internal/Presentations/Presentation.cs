@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Presentations;
 using System.IO;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Presentations;
+using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

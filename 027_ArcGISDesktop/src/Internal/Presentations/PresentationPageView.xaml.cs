@@ -46,6 +46,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
 namespace ArcGIS.Desktop.Internal.Presentations
 {
     internal partial class PresentationPageView : UserControl, INotifyPropertyChanged

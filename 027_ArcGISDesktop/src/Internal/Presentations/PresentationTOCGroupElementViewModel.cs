@@ -26,6 +26,7 @@ using ArcGIS.Desktop.Internal.Layouts.Views.ProConcepts.Legend;
 using Legend = ArcGIS.Desktop.Layouts.Legend;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Extensions;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Presentations;
+using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
 
 
 namespace ArcGIS.Desktop.Internal.Presentations

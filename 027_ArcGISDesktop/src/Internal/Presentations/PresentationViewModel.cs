@@ -53,6 +53,7 @@ using ArcGIS.Desktop.Presentations.Events;
 using ArcGIS.Desktop.Internal.Mapping.Presenters;
 using System.ComponentModel;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts = ArcGIS.Desktop.Internal.DesktopService.ServiceContracts;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Reports
 {

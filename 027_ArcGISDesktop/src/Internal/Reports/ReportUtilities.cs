@@ -46,6 +46,7 @@ using ArcGIS.Desktop.Internal.Mapping.Controls.Graph;
 using ArcGIS.Desktop.Internal.Layouts.ProjectItems;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Internal.Core.CybeRix;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Reports
 {

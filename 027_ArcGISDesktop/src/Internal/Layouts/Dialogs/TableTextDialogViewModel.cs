@@ -21,6 +21,8 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts = ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using FieldType = ArcGIS.Core.Data.FieldType;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 {

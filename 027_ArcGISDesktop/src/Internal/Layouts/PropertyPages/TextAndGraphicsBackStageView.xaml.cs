@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using Microsoft.Win32;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
 {

@@ -28,6 +28,7 @@ using UserControl = System.Windows.Controls.UserControl;
 using System.Windows.Media;
 using System.Threading;
 using ArcGIS.Desktop.Presentations;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Mapping;
 using View = ArcGIS.Desktop.Internal.Mapping.View;
 using LayoutOverlay = ArcGIS.Desktop.Internal.Layouts.Utilities.LayoutOverlay;
 using DialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -6,6 +6,8 @@ using System.Linq;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -19,6 +19,8 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Layouts.Events;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 using ServiceContracts=ArcGIS.Desktop.Layouts.ElementServiceTypes;
 using View=ArcGIS.Desktop.Internal.Mapping.View;
 

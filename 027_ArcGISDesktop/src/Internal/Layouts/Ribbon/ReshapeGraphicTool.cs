@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Internal.Mapping.Ribbon;
 using ArcGIS.Desktop.Internal.Mapping.View;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

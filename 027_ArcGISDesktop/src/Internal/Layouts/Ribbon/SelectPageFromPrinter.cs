@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;
 using System.Threading.Tasks;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

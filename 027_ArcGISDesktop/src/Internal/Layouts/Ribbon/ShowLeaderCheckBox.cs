@@ -13,6 +13,7 @@ using ServiceContracts;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {

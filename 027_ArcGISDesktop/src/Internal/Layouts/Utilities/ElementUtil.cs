@@ -22,6 +22,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
 using ServiceContracts;
 using Util = ArcGIS.Desktop.Internal.Models.Utilities.Util;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {

@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.Layouts.Ribbon;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using Element = ArcGIS.Desktop.Layouts.Element;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 {

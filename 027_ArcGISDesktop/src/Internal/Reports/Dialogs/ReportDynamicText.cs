@@ -12,6 +12,7 @@ using ServiceContracts;
 using ArcGIS.Desktop.Layouts; //For Element
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
+using FieldType = ArcGIS.Core.Data.FieldType;
 
 namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 {

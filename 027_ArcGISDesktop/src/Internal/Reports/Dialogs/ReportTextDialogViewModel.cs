@@ -21,6 +21,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using LocalResources = ArcGIS.Desktop.Internal.Reports.LocalResources;
+using FieldType = ArcGIS.Core.Data.FieldType;
 
 namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 {

@@ -37,6 +37,8 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
 using ESRI.ArcGIS.ItemIndex;
 using ReportProjectItem = ArcGIS.Desktop.Reports.ReportProjectItem;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 {

@@ -28,6 +28,7 @@ using ArcGIS.Desktop.Mapping.CommonControls;
 using ArcGIS.Desktop.Reports;
 using ArcGIS.Desktop.Reports.Events;
 using ArcGIS.Desktop.Reports.UI;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 {

@@ -19,6 +19,7 @@ using CoreFactories = ArcGIS.Core.Internal.CIM.FactoriesCore;
 using MappingFactories = ArcGIS.Desktop.Mapping.Internal.MappingFactories;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using WPF = System.Windows.Controls;
+using FieldType = ArcGIS.Core.Data.FieldType;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Reports;
 using System.Windows;
 using ArcGIS.Desktop.Reports;
 using System.Linq.Expressions;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {
