@@ -114,16 +114,30 @@ namespace ArcGIS.Desktop.Framework
       ArcGIS.Desktop.Internal.Framework.FrameworkApplication.SetActiveWindow(pane);
     }
 
-    /// <summary>Closes the pane of the instance ID; the pane opened last before it becomes active.</summary>
+    /// <summary>
+    /// Closes the pane of the instance ID unless the pane or a module cancels (OnClosing,
+    /// OnPaneClosing); the pane opened last before it becomes active.
+    /// </summary>
     public void ClosePane(int instanceID)
     {
       Pane pane;
       lock (_lock)
-      {
         pane = _panes.FirstOrDefault(p => p.InstanceID == instanceID);
-        if (pane == null)
+      if (pane == null)
+        return;
+      var closing = new CancelRoutedEventArgs();
+      pane.OnClosing(closing);
+      _modules.ForEach(m =>
+      {
+        if (!closing.Cancel)
+          m.OnPaneClosing(pane, closing);
+      });
+      if (closing.Cancel)
+        return;
+      lock (_lock)
+      {
+        if (!_panes.Remove(pane))
           return;
-        _panes.Remove(pane);
         _dirtyCount++;
       }
       if (ActivePane == pane)
@@ -136,6 +150,7 @@ namespace ArcGIS.Desktop.Framework
       }
       pane.IsClosed = true;
       pane.UninitializeAsync().GetAwaiter().GetResult();
+      pane.OnClosed();
       _modules.ForEach(m => m.OnPaneClosed(pane));
       Pane next;
       lock (_lock)

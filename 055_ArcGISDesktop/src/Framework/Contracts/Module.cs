@@ -31,6 +31,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     protected internal virtual void OnPaneClosed(Pane pane) { }
 
+    /// <summary>Asked before a pane closes, after the pane itself; setting Cancel keeps it open.</summary>
+    protected internal virtual void OnPaneClosing(Pane pane, ArcGIS.Desktop.Framework.Events.CancelRoutedEventArgs e) { }
+
     /// <summary>The IDs of the module's commands to suggest while the ribbon tab is active; null for none.</summary>
     public virtual string[] GetSuggestedCMDIDs(string activeTabID) => null;
 

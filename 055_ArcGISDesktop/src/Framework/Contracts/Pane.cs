@@ -96,6 +96,12 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     protected internal virtual void OnActivate(bool isActive) { }
 
+    /// <summary>Asked before the pane closes; setting Cancel keeps it open.</summary>
+    protected internal virtual void OnClosing(ArcGIS.Desktop.Framework.Events.CancelRoutedEventArgs e) { }
+
+    /// <summary>Called once the pane has closed.</summary>
+    protected internal virtual void OnClosed() { }
+
     /// <summary>The undo stack of the pane's content; null when the pane has none.</summary>
     public virtual OperationManager OperationManager => null;
 

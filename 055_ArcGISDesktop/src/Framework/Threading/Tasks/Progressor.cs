@@ -84,6 +84,18 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
 
     /// <summary>Throws OperationCanceledException once the task has been canceled.</summary>
     public void ThrowOperationCanceledExceptionIfCanceled() => _source.Token.ThrowIfCancellationRequested();
+
+    /// <summary>True once the task has been canceled.</summary>
+    public bool IsCanceled => _source.IsCancellationRequested;
+
+    /// <summary>Cancels the task; false when it was canceled already.</summary>
+    public bool TryCancel()
+    {
+      if (_source.IsCancellationRequested)
+        return false;
+      _source.Cancel();
+      return true;
+    }
   }
 
   /// <summary>What the progressor sources share: the progressor, its message and progress; disposing it closes its progress dialog.</summary>

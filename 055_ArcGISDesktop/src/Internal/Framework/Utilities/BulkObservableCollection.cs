@@ -54,6 +54,43 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
         FireReset();
     }
 
+    /// <summary>Tells one reset now, even while notifications are suspended (items were changed in place).</summary>
+    public void ForceNotification()
+    {
+      _changedWhileSuspended = false;
+      FireReset();
+    }
+
+    /// <summary>True when the item is in the collection and not its first.</summary>
+    public bool CanMoveUp(T item) => IndexOf(item) > 0;
+
+    /// <summary>True when the item is in the collection and not its last.</summary>
+    public bool CanMoveDown(T item)
+    {
+      int index = IndexOf(item);
+      return index >= 0 && index < Count - 1;
+    }
+
+    /// <summary>Moves the item one place towards the start; nothing when it can't move.</summary>
+    public void MoveItemUp(T item)
+    {
+      if (CanMoveUp(item))
+      {
+        int index = IndexOf(item);
+        Move(index, index - 1);
+      }
+    }
+
+    /// <summary>Moves the item one place towards the end; nothing when it can't move.</summary>
+    public void MoveItemDown(T item)
+    {
+      if (CanMoveDown(item))
+      {
+        int index = IndexOf(item);
+        Move(index, index + 1);
+      }
+    }
+
     protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
     {
       if (_suspended)
