@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
       get { return _valueField; }
       set
       {
-        (this as ViewModelBase).SetProperty(ref _valueField, value, () => ValueField);
+        SetProperty(ref _valueField, value, () => ValueField);
       }
     }
     public List<string> Items
@@ -69,7 +69,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
       get { return _items; }
       set
       {
-        (this as ViewModelBase).SetProperty(ref _items, value, () => Items);
+        SetProperty(ref _items, value, () => Items);
         OnItemsChanged();
       }
     }
@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
       get { return _internalItems; }
       set
       {
-        (this as ViewModelBase).SetProperty(ref _internalItems, value, () => InternalItems);
+        SetProperty(ref _internalItems, value, () => InternalItems);
       }
     }
     public List<string> SelectedItems
@@ -110,7 +110,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
       // each item.
       set
       {
-        (this as ViewModelBase).SetProperty(ref _allSelected, value, () => AllSelected);
+        SetProperty(ref _allSelected, value, () => AllSelected);
         if (InternalItems != null)
         {
           foreach (var item in InternalItems)
