@@ -68,6 +68,8 @@ namespace ArcGIS.Desktop.Mapping
 
     internal INativeMapQueryService MapQueryService => FindService(ref _mapQueryService);
 
+    internal IRasterLayerService RasterLayerService => FindService(ref _rasterLayerService);
+
     private T FindService<T>(ref T service) where T : class
     {
       if (service == null)
