@@ -115,5 +115,21 @@ namespace Tests.ArcGISDesktop
       Assert.False(roads.IsSelected);
       Assert.Null(tree.ItemSelection.AnchorItem);
     }
+
+    [Fact]
+    public async Task DependentSelection_OfDescendantsIsTheSelectedOnesBelowTheNode()
+    {
+      var tree = new Tree();
+      var events = new List<string>();
+      var group = new Node(tree, null, "group", events, lazy: true);
+      await group.EnsureLoaded();
+      var child = (Node)group.Children[0];
+      await child.EnsureLoaded();
+      tree.ItemSelection.SelectItem(group, true);
+      tree.ItemSelection.SelectItem(child, true);
+
+      Assert.Equal(new[] { child }, group.QueryDependentSelection(SelectionIntent.Descendants));
+      Assert.Empty(group.QueryDependentSelection());
+    }
   }
 }

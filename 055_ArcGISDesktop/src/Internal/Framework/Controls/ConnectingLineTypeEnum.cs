@@ -6,6 +6,14 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
   public enum ConnectingLineTypeEnum
   {
     Solid,
-    Dotted
+    Dotted,
+    /// <summary>No connector.</summary>
+    None,
+    /// <summary>A horizontal line from the parent's vertical line to the item.</summary>
+    Horizontal,
+    /// <summary>A dotted line joined to the parent's and the next sibling's lines.</summary>
+    ConnectedDotted,
+    /// <summary>A line that bends round from the parent down to the item.</summary>
+    FullBendRound
   }
 }

@@ -6,6 +6,8 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
   public enum SelectionIntent
   {
     Select,
-    Unselect
+    Unselect,
+    /// <summary>The item's descendants (those selected with it).</summary>
+    Descendants
   }
 }

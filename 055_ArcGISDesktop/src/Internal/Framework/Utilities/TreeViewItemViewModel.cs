@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -218,13 +219,52 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
 
     protected virtual void ItemUnSelected() { }
 
-    public virtual void Dispose()
+    /// <summary>True once the node has been disposed.</summary>
+    protected bool _disposed;
+
+    /// <summary>True when the user may rename the node.</summary>
+    public virtual bool CanRename => false;
+
+    /// <summary>
+    /// The items whose selection goes with this node's: for Descendants, the loaded descendants
+    /// that are selected; a plain node selects and unselects only itself.
+    /// </summary>
+    public virtual ICollection<TreeViewItemViewModel> QueryDependentSelection(SelectionIntent intent = SelectionIntent.Select)
     {
-      foreach (TreeViewItemViewModel child in Children)
+      var result = new List<TreeViewItemViewModel>();
+      if (intent == SelectionIntent.Descendants)
+        AddSelectedDescendants(this, result);
+      return result;
+    }
+
+    private static void AddSelectedDescendants(TreeViewItemViewModel node, List<TreeViewItemViewModel> result)
+    {
+      foreach (TreeViewItemViewModel child in node.Children)
+      {
+        if (child == DummyChild)
+          continue;
+        if (child.IsSelected)
+          result.Add(child);
+        AddSelectedDescendants(child, result);
+      }
+    }
+
+    /// <summary>Disposes the node's loaded children.</summary>
+    protected void DisposeChildren()
+    {
+      foreach (TreeViewItemViewModel child in Children.ToList())
       {
         if (child != DummyChild)
           child.Dispose();
       }
+    }
+
+    public virtual void Dispose()
+    {
+      if (_disposed)
+        return;
+      DisposeChildren();
+      _disposed = true;
     }
   }
 }
