@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ArcGIS.Desktop.Internal.Mapping;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
