@@ -1,0 +1,8 @@
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>A layer that draws the features of an annotation feature class.</summary>
+  public sealed class AnnotationLayer : BasicFeatureLayer
+  {
+    internal AnnotationLayer() { }
+  }
+}
