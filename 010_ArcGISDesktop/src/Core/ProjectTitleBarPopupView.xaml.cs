@@ -11,5 +11,13 @@ namespace ArcGIS.Desktop.Core
     {
       InitializeComponent();
     }
+
+    /// <summary>Copies the project's location, as the popup shows it, to the clipboard.</summary>
+    private void CopyLocationButton_Click(object sender, RoutedEventArgs e)
+    {
+      string location = ProjectLocationTextBlock.Text;
+      if (!string.IsNullOrEmpty(location))
+        Clipboard.SetText(location);
+    }
   }
 }

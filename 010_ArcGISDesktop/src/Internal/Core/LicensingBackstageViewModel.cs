@@ -19,6 +19,10 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>The tab's view model, once the tab is made; null before.</summary>
     internal static LicensingBackstageViewModel Current { get; private set; }
 
+    /// <summary>The licence type the application runs with: the authorization mode last attempted.</summary>
+    internal static ArcGIS.Desktop.Core.LicenseType CurrentLicenseType =>
+      Licensing.Configuration.ConfigureViewModel.ConvertLicenseType(LicenseManager.LicensingService.AuthConfiguration_GetAttemptedAuthorizationMode());
+
     internal LicensingBackstageViewModel(LicenseManager licenseManager)
     {
       _licenseManager = licenseManager;

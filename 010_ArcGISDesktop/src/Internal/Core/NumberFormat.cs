@@ -117,7 +117,7 @@ namespace ArcGIS.Desktop.Internal.Core
             CIMNumericFormatBase numberFormatObj = _numberFormat as CIMNumericFormatBase;
             if (numberFormatObj != null)
             {
-                if (numberFormatObj.RoundingOption == esriRoundingOptionEnum.esriRoundSignificantDigits)
+                if (numberFormatObj.RoundingOption == esriRoundingOptionEnum.esriRoundNumberOfSignificantDigits)
                 {
                     // For significant digits, the integer part shrinks so the digits shown stay
                     // visible. RoundingValue 3 gives 1 plus dec, and 4 gives 12 plus dec.
@@ -133,12 +133,12 @@ namespace ArcGIS.Desktop.Internal.Core
                 if (numberFormatObj.ZeroPad)
                 {
                     if ((numberFormatObj.RoundingOption == esriRoundingOptionEnum.esriRoundNumberOfDecimals && numberFormatObj.RoundingValue > 1) ||
-                        (numberFormatObj.RoundingOption == esriRoundingOptionEnum.esriRoundSignificantDigits && numberFormatObj.RoundingValue > 4))
+                        (numberFormatObj.RoundingOption == esriRoundingOptionEnum.esriRoundNumberOfSignificantDigits && numberFormatObj.RoundingValue > 4))
                     {
                         dec = 0.1;
                     }
                     if ((numberFormatObj.RoundingOption == esriRoundingOptionEnum.esriRoundNumberOfDecimals && numberFormatObj.RoundingValue == 1) ||
-                        (numberFormatObj.RoundingOption == esriRoundingOptionEnum.esriRoundSignificantDigits && numberFormatObj.RoundingValue == 4))
+                        (numberFormatObj.RoundingOption == esriRoundingOptionEnum.esriRoundNumberOfSignificantDigits && numberFormatObj.RoundingValue == 4))
                     {
                         dec = 0;
                     }

@@ -948,7 +948,7 @@ namespace ArcGIS.Desktop.Internal.Core
           {
             if ((item != null) && ((item as ItemBaseVM).ItemTypeID == targetContainerType))
             {
-              isVisible = item.IsVisible;
+              isVisible = (item as ItemBaseVM).IsVisible;
               graphItem = (item as ItemBaseVM).GraphItem;
               break;
             }

@@ -34,6 +34,11 @@ namespace ArcGIS.Desktop.Internal.Core
       lock (_lock) return Remove(item);
     }
 
+    public void ClearEx()
+    {
+      lock (_lock) Clear();
+    }
+
     public T FirstOrDefaultEx(Func<T, bool> predicate)
     {
       lock (_lock) return this.FirstOrDefault(predicate);

@@ -96,6 +96,8 @@ namespace ArcGIS.Desktop.Core.Licensing.Configuration
 			// Brings the window to the front, since it can be opened at startup behind other
 			// windows.
 			Activate();
+			ArcGIS.Desktop.Internal.Core.Licensing.SoftwareAuthorizationViewModel._window = this;
+			Closed += (s, args) => ArcGIS.Desktop.Internal.Core.Licensing.SoftwareAuthorizationViewModel._window = null;
 		}
 		#endregion
 		private ConfigureViewModel _configureVM;

@@ -6,15 +6,11 @@ using System.Threading.Tasks;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Shared.Sdk;
 using Microsoft.Win32;
 using ArcGIS.Core;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.DeviceLocation;
-using ArcGIS.Desktop.Shared.Wpf;
-using ArcGIS.Desktop.Internal.Shared;
 using ArcGIS.Desktop.Framework.Contracts;
-using System.ComponentModel.Composition;
 using ArcGIS.Core.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Core.DeviceLocation

@@ -675,7 +675,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing.Configuration
     private async void EstablishNamedUser(bool isSwitching = false)
     {
       //check if license url is a portal or AGOL
-      string licenseURL = await _licenseMgr.GetAuthorizationPortalAsync();
+      string licenseURL = await _licenseMgr.GetAuthorizationPortalAsync(ArcGIS.Desktop.Framework.Threading.Tasks.Progressor.None);
       var signOn = ((IInternalCoreModule)CoreModule.Current).GetSignOn();
       bool isPortal = false;
       if (!string.IsNullOrWhiteSpace(licenseURL))
@@ -1177,7 +1177,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing.Configuration
     /// in SetLicenseType), 4 is concurrent, and both 3 and 5 are single use. Any other code means
     /// not authorized.
     /// </summary>
-    private LicenseType ConvertLicenseType(int code)
+    internal static LicenseType ConvertLicenseType(int code)
     {
       switch (code)
       {
@@ -1613,7 +1613,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing.Configuration
       });
 
       //set app dependent bits to pick up change to the file to pick up 
-      _authorizationInfo.optionToAuthorize = (_licenseServer == LicenseServer.Online || _licenseServer == LicenseServer.Portal) ? AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORIZATION_ONLINE : AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORIZATION_OFFLINE;
+      _authorizationInfo.optionToAuthorize = (_licenseServer == LicenseServer.Online || _licenseServer == LicenseServer.Portal) ? AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORUZATION_SIGN_ON : AuthorizationInfo.SoftwareAuthorizationOption.SOFTWARE_AUTHORUZATION_AUTH_FILE;
       _authorizationInfo.authorizationFilePath = AuthorizationFilePath;
       _authorizationInfo.password = Password;
 
