@@ -40,6 +40,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The layer's features that are selected in its map.</summary>
     public Selection GetSelection() => GetSelectionFromEngine();
 
+    /// <summary>How the layer shows each of its fields.</summary>
+    public System.Collections.Generic.List<FieldDescription> GetFieldDescriptions() => GetFieldDescriptionsFromEngine(false);
+
     /// <summary>Clears the selection of the layer's features.</summary>
     public void ClearSelection() => ClearSelectionInEngine();
 

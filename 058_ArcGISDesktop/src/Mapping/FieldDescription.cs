@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Xml.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 
@@ -13,6 +16,25 @@ namespace ArcGIS.Desktop.Mapping
     {
       CIMFieldDescription = cimFieldDescription ?? new CIMFieldDescription();
       Type = type;
+    }
+
+    /// <summary>
+    /// A description from the engine's field info: the field's XML (its type as an esriFieldType
+    /// name) and the XML of its CIM field description.
+    /// </summary>
+    internal FieldDescription(string fieldXml, string cimFieldDescriptionXml)
+      : this(string.IsNullOrEmpty(cimFieldDescriptionXml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(cimFieldDescriptionXml) as CIMFieldDescription,
+             FieldTypeOf(fieldXml))
+    {
+    }
+
+    private static FieldType FieldTypeOf(string fieldXml)
+    {
+      string typeName = string.IsNullOrEmpty(fieldXml) ? null
+        : XDocument.Parse(fieldXml).Root?.Elements().FirstOrDefault(e => e.Name.LocalName == "Type")?.Value;
+      if (!Enum.TryParse(typeName, out esriFieldType type))
+        throw new ArgumentException($"The field has no known type: {typeName}", nameof(fieldXml));
+      return (FieldType)(int)type;
     }
 
     /// <summary>The CIM description the other properties read and write.</summary>

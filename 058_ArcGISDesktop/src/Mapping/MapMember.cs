@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Linq.Expressions;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
@@ -103,6 +104,22 @@ namespace ArcGIS.Desktop.Mapping
       if (objectIDs == null || objectIDs.Length == 0)
         return table.Select(null, ArcGIS.Core.Data.SelectionType.ObjectID, SelectionOption.Empty);
       return table.Select(new QueryFilter { ObjectIDs = objectIDs }, ArcGIS.Core.Data.SelectionType.ObjectID, SelectionOption.Normal);
+    }
+
+    /// <summary>How the member shows each of its fields, as the engine's field infos hold it.</summary>
+    internal System.Collections.Generic.List<FieldDescription> GetFieldDescriptionsFromEngine(bool isTable)
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      IFieldInfoInterop[] fieldInfos;
+      if (isTable)
+        fieldInfos = MappingModule.Current.MapAuthoringService.QueryStandaloneTableFieldInfo(ProjectID, URI);
+      else
+      {
+        FieldFilter filter = default;
+        fieldInfos = MappingModule.Current.MapAuthoringService.QueryLayerFieldInfo(ProjectID, URI, ref filter, out _);
+      }
+      return (fieldInfos ?? Array.Empty<IFieldInfoInterop>())
+        .Select(info => new FieldDescription(info.GetFieldXML(), info.GetCIMFieldDescriptionXML())).ToList();
     }
 
     /// <summary>Clears the member's selection in its map.</summary>

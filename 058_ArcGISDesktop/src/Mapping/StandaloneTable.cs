@@ -55,6 +55,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The table's rows that are selected in its map.</summary>
     public Selection GetSelection() => GetSelectionFromEngine();
 
+    /// <summary>How the table shows each of its fields.</summary>
+    public System.Collections.Generic.List<FieldDescription> GetFieldDescriptions() => GetFieldDescriptionsFromEngine(true);
+
     /// <summary>Clears the selection of the table's rows.</summary>
     public void ClearSelection() => ClearSelectionInEngine();
   }
