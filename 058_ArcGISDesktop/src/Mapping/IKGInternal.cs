@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Mapping

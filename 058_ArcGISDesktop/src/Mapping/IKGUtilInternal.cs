@@ -2,10 +2,8 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data.Knowledge.Analytics;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Knowledge;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +12,6 @@ using System.Windows;
 using static ArcGIS.Core.Internal.CIM.Fields;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Data.Knowledge.Results;
 namespace ArcGIS.Desktop.Mapping
 { /// <summary>
   /// Internal interface for working with Knowledge Graph data.

@@ -1,4 +1,5 @@
 using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {

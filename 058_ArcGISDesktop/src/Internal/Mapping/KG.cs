@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
