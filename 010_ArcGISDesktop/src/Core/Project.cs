@@ -4422,7 +4422,7 @@ namespace ArcGIS.Desktop.Core
       // if selected a portal project, return early
       if (supportsProProjects)
       {
-        var selectedItem = be.CurrentItem;
+        var selectedItem = be.SelectedParent;
         // Choosing the online content root or a portal folder returns a portal save result with an
         // empty local location. The folder id is set only for a folder.
         bool isPortal = selectedItem.TypeID == @"esri_browsePlaces_Online_UserContent";

@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Internal.Core
           AddExtension = !string.IsNullOrEmpty(environment.FileExtension),
           Filter = FileFilter(environment),
           CreatePrompt = false,
-          OverwritePrompt = true
+          OverwritePrompt = environment.OverwritePrompt
         };
         if (!string.IsNullOrEmpty(initial) && Directory.Exists(initial))
           dialog.InitialDirectory = initial;
@@ -70,7 +70,7 @@ namespace ArcGIS.Desktop.Internal.Core
       string first = paths.FirstOrDefault() ?? string.Empty;
       environment.SelectedText = environment.IsSaveMode ? Path.GetFileName(first) : first;
       environment.CurrentRootPath = Directory.Exists(first) && environment.SaveLocation ? first : Path.GetDirectoryName(first);
-      environment.CurrentItem = Item.CreateFromPath(environment.CurrentRootPath);
+      environment.SelectedParent = Item.CreateFromPath(environment.CurrentRootPath);
     }
 
     private static string FileFilter(BrowseEnvironment environment)

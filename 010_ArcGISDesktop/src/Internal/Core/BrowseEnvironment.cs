@@ -55,9 +55,15 @@ namespace ArcGIS.Desktop.Internal.Core
     internal IEnumerable<ItemBaseVM> SelectedViewModels { get; set; } = Enumerable.Empty<ItemBaseVM>();
 
     /// <summary>The item (a folder or place) the browse was in when it ended.</summary>
-    public Item CurrentItem { get; set; }
+    public Item SelectedParent { get; set; }
+
+    /// <summary>In save mode, whether the user is asked before an existing item is overwritten.</summary>
+    public bool OverwritePrompt { get; set; } = true;
 
     /// <summary>The path of the location the browse was in when it ended.</summary>
     public string CurrentRootPath { get; set; }
+
+    /// <summary>Lets go of the browse's view models; the chosen items and text stay.</summary>
+    public void Uninitialize() => SelectedViewModels = Enumerable.Empty<ItemBaseVM>();
   }
 }
