@@ -56,6 +56,31 @@ namespace ArcGIS.Desktop.Mapping.Events
     public IReadOnlyList<Map> Maps { get; }
   }
 
+  /// <summary>The map whose selection changed, and its selection now.</summary>
+  public sealed class MapSelectionChangedEventArgs : EventArgs
+  {
+    public MapSelectionChangedEventArgs(Map map, SelectionSet selection)
+    {
+      Map = map;
+      Selection = selection;
+    }
+
+    public Map Map { get; }
+
+    public SelectionSet Selection { get; }
+  }
+
+  /// <summary>The map pane that closed.</summary>
+  public sealed class MapClosedEventArgs : EventArgs
+  {
+    public MapClosedEventArgs(IMapPane mapPane)
+    {
+      MapPane = mapPane;
+    }
+
+    public IMapPane MapPane { get; }
+  }
+
   /// <summary>The map view an event is about.</summary>
   public sealed class MapViewEventArgs : EventArgs
   {
@@ -233,6 +258,54 @@ namespace ArcGIS.Desktop.Mapping.Events
     internal static void Publish(MapViewEventArgs args)
     {
       FrameworkApplication.EventAggregator.GetEvent<MapViewInitializedEvent>().Broadcast(args);
+    }
+  }
+
+  /// <summary>Raised when the selection of a map changes.</summary>
+  public sealed class MapSelectionChangedEvent : CompositePresentationEvent<MapSelectionChangedEventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<MapSelectionChangedEventArgs> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<MapSelectionChangedEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Action<MapSelectionChangedEventArgs> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapSelectionChangedEvent>().Unregister(action);
+    }
+
+    public static void Unsubscribe(SubscriptionToken token)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapSelectionChangedEvent>().Unregister(token);
+    }
+
+    internal static void Publish(MapSelectionChangedEventArgs args)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapSelectionChangedEvent>().Broadcast(args);
+    }
+  }
+
+  /// <summary>Raised when a map pane closes.</summary>
+  public sealed class MapClosedEvent : CompositePresentationEvent<MapClosedEventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<MapClosedEventArgs> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<MapClosedEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Action<MapClosedEventArgs> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapClosedEvent>().Unregister(action);
+    }
+
+    public static void Unsubscribe(SubscriptionToken token)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapClosedEvent>().Unregister(token);
+    }
+
+    internal static void Publish(MapClosedEventArgs args)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapClosedEvent>().Broadcast(args);
     }
   }
 }
