@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework.StateManagement;
 using Xunit;
@@ -126,6 +127,41 @@ namespace Tests.ArcGISDesktop
       TestModule.Refuse = false;
       Assert.NotNull(Model.FindModule("test_module"));
       Assert.Equal(2, TestModule.Created);
+    }
+
+    private class RecordingFilter : CustomizationFilter
+    {
+      public readonly List<string> Seen = new List<string>();
+      public bool Stop;
+
+      protected internal override bool OnExecuteCommand(string ID)
+      {
+        Seen.Add(ID);
+        return !Stop;
+      }
+    }
+
+    [Fact]
+    public void Command_IsSeenByTheRegisteredFiltersBeforeItRunsAndAFilterMayStopIt()
+    {
+      Configure();
+      Model.State.Activate("projectOpen");
+      var filter = new RecordingFilter();
+      Model.RegisterCustomizationFilter(filter);
+      try
+      {
+        Assert.True(Model.ExecuteCommand("test_save"));
+        filter.Stop = true;
+        Assert.False(Model.ExecuteCommand("test_save"));
+      }
+      finally
+      {
+        Model.UnregisterCustomizationFilter(filter);
+      }
+      Assert.True(Model.ExecuteCommand("test_save"));
+
+      Assert.Equal(new[] { "test_save", "test_save" }, filter.Seen);
+      Assert.Equal(2, SaveButton.Clicks);
     }
 
     [Fact]

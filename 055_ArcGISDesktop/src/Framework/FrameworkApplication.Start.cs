@@ -243,6 +243,12 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>Adds a note (key and text) to the crash report that the engine writes if the application fails.</summary>
     public static void SetCrashDumpComment(string key, string comment) => Model.SetCrashDumpComment(key, comment);
 
+    /// <summary>Adds a filter that sees the commands the user runs and may stop them.</summary>
+    public static void RegisterCustomizationFilter(CustomizationFilter filter) => Model.RegisterCustomizationFilter(filter);
+
+    /// <summary>Takes the filter away.</summary>
+    public static void UnregisterCustomizationFilter(CustomizationFilter filter) => Model.UnregisterCustomizationFilter(filter);
+
     /// <summary>
     /// Lets the web browser controls of the application render as the current browser engine
     /// does (the per-program browser emulation setting of the user).

@@ -249,7 +249,35 @@ namespace ArcGIS.Desktop.Internal.Framework
     internal static void UpdateCommands() => _commands.Update(IsConditionTrue);
 
     /// <summary>Runs the command of the ID when its condition and OnUpdate let it; returns whether it ran.</summary>
-    internal static bool ExecuteCommand(string id, object parameter = null) => _commands.Execute(id, IsConditionTrue, parameter);
+    internal static bool ExecuteCommand(string id, object parameter = null) => _commands.Execute(id, IsConditionTrue, parameter, FiltersAllow);
+
+    private static readonly System.Collections.Generic.List<CustomizationFilter> _customizationFilters = new System.Collections.Generic.List<CustomizationFilter>();
+
+    /// <summary>Adds a filter that sees each command before it runs (once, however often it is added).</summary>
+    internal static void RegisterCustomizationFilter(CustomizationFilter filter)
+    {
+      lock (_customizationFilters)
+        if (filter != null && !_customizationFilters.Contains(filter))
+          _customizationFilters.Add(filter);
+    }
+
+    internal static void UnregisterCustomizationFilter(CustomizationFilter filter)
+    {
+      lock (_customizationFilters)
+        _customizationFilters.Remove(filter);
+    }
+
+    /// <summary>Hands the command to every registered filter; false (the command doesn't run) when one of them stops it.</summary>
+    private static bool FiltersAllow(string id)
+    {
+      CustomizationFilter[] filters;
+      lock (_customizationFilters)
+        filters = _customizationFilters.ToArray();
+      bool allow = true;
+      foreach (CustomizationFilter filter in filters)
+        allow &= filter.OnExecuteCommand(id);
+      return allow;
+    }
 
     /// <summary>The current tool, or null.</summary>
     public static Tool CurrentTool { get; private set; }

@@ -176,13 +176,15 @@ namespace ArcGIS.Desktop.Internal.Framework
     }
 
     /// <summary>Refreshes the command, then runs it when it is enabled. Returns whether it ran.</summary>
-    internal bool Execute(string id, Func<string, bool> isConditionTrue, object parameter = null)
+    internal bool Execute(string id, Func<string, bool> isConditionTrue, object parameter = null, Func<string, bool> filtersAllow = null)
     {
       PlugIn plugIn = GetPlugIn(id);
       if (plugIn == null)
         return false;
       plugIn.Update(isConditionTrue);
       if (!plugIn.Enabled)
+        return false;
+      if (filtersAllow != null && !filtersAllow(id))
         return false;
       plugIn.Execute(parameter);
       return true;
