@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Modeling;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {
