@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Operations;
 
 namespace ArcGIS.Desktop.Mapping
 {

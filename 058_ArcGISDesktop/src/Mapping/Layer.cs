@@ -19,6 +19,7 @@ namespace ArcGIS.Desktop.Mapping
     private double _minScale;
     private double _maxScale;
     private MapLayerType _mapLayerType;
+    private TableFlags _tableFlags;
 
     internal Layer() { }
 
@@ -63,6 +64,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The role of the layer in its map: an operational layer or a basemap layer.</summary>
     public MapLayerType MapLayerType => _mapLayerType;
 
+    /// <summary>Whether the layer's features can be selected, as its table's flags tell.</summary>
+    public virtual bool SupportsSelection => _tableFlags.HasFlag(TableFlags.eCanSelect);
+
     /// <summary>The layer's CIM definition as the engine holds it now.</summary>
     public CIMBaseLayer GetDefinition()
     {
@@ -89,6 +93,7 @@ namespace ArcGIS.Desktop.Mapping
       TrySetProperty(properties, LayerProperty.MinScale, ref _minScale, !creating, () => MinScale);
       TrySetProperty(properties, LayerProperty.MaxScale, ref _maxScale, !creating, () => MaxScale);
       TrySetProperty(properties, LayerProperty.MapLayerType, ref _mapLayerType, false);
+      TrySetProperty(properties, LayerProperty.TableFlags, ref _tableFlags, false);
     }
 
     protected internal override bool CanSetProperty(LayerProperty prop)
@@ -127,6 +132,9 @@ namespace ArcGIS.Desktop.Mapping
         case LayerProperty.MapLayerType:
           if (value != null) _mapLayerType = (MapLayerType)System.Convert.ToInt32(value);
           break;
+        case LayerProperty.TableFlags:
+          if (value != null) _tableFlags = (TableFlags)System.Convert.ToInt32(value);
+          break;
         default:
           base.SyncProperty(prop, value);
           break;
@@ -149,6 +157,8 @@ namespace ArcGIS.Desktop.Mapping
           return _maxScale;
         case LayerProperty.MapLayerType:
           return _mapLayerType;
+        case LayerProperty.TableFlags:
+          return _tableFlags;
       }
       return base.GetProperty(prop);
     }
