@@ -261,6 +261,16 @@ namespace ArcGIS.Desktop.Framework
       FrameworkWindow.Current?.CloseBackstage();
     }
 
+    /// <summary>Brings the main window to the front (restored when it was minimized).</summary>
+    public static void ActivateWindow()
+    {
+      if (!(FrameworkWindow.Current is Window window))
+        return;
+      if (window.WindowState == WindowState.Minimized)
+        window.WindowState = WindowState.Normal;
+      window.Activate();
+    }
+
     /// <summary>
     /// Opens the help on the topic: the configuration's help address (IConfigurationHelp) followed
     /// by the topic, or by its start page for "home" or no topic.

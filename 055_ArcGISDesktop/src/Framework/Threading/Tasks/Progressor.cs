@@ -142,6 +142,9 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     internal ProgressorSource(Progressor progressor) : base(progressor)
     {
     }
+
+    /// <summary>The progress dialog the source reports to; null for none.</summary>
+    internal ProgressDialog _progDlg => Progressor.Dialog;
   }
 
   /// <summary>Makes a <see cref="CancelableProgressor"/> and the token source that cancels it.</summary>
@@ -250,6 +253,16 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     {
       IsShown = false;
     }
+
+    /// <summary>Opens the dialog showing the message.</summary>
+    public void ShowDialog(string message)
+    {
+      SetProgress(message ?? string.Empty, Status, Value, Max);
+      Show();
+    }
+
+    /// <summary>True once the user pressed cancel.</summary>
+    public bool HasUserCancelled => IsCanceling;
 
     /// <summary>Called by the dialog's cancel button.</summary>
     internal void RequestCancel()
