@@ -163,6 +163,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return null;
     }
 
+    /// <summary>The nearest visual parent of the type (the layouts part's name for GetParentOfType).</summary>
+    public static T FindVisualParent<T>(DependencyObject element) where T : DependencyObject => GetParentOfType<T>(element);
+
     /// <summary>Whether the element is the container or lies below it.</summary>
     public static bool IsElementWithinContainer(DependencyObject container, DependencyObject element)
     {
