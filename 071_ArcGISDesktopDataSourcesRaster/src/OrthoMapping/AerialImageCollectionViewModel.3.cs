@@ -12,7 +12,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
     internal partial class AerialImageCollectionViewModel : ImageCollectionViewModelBase
     {
-        private FrameCameraInputsViewModel _fcInputsVM;
         /// <summary>
         /// Detaches handlers before base teardown so a settings change raised during shutdown no
         /// longer reaches this view model.

@@ -9,7 +9,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
 	internal partial class AerialImageCollectionViewModel : ImageCollectionViewModelBase
 	{
-		private FrameCameraInputsViewModel _fcInputsVM;
 
 		private bool IsFrameCameraType()
 		{

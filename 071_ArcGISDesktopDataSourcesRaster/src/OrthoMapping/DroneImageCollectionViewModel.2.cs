@@ -6,7 +6,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
     internal partial class DroneImageCollectionViewModel : ImageCollectionViewModelBase
     {
-        private ICollectionView _imageCollectionCV = null;
         /// <summary>
         /// Image Collection tree ie. Item array source
         /// </summary>

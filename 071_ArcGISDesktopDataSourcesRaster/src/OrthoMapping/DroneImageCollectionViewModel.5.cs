@@ -21,14 +21,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     internal partial class DroneImageCollectionViewModel : ImageCollectionViewModelBase
     {
 #region Members
-        /// <summary>
-        /// stores info about whether images have been added to Image Collection
-        /// </summary>
-        private bool _hasImages = false;
-
-        private INativePropertySet _orientationParameters = null;
-
-        private INativePropertySet _altRefParameters = null;
 #endregion
 
 #region Command Handlers

@@ -5,7 +5,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
   internal partial class DroneImageCollectionViewModel : ImageCollectionViewModelBase
   {
-    private INativePropertySet _cameraProperties = null;
 
     private void UpdateCameraProperties()
     {

@@ -9,7 +9,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
 {
   internal partial class ImportGPSInfoViewModel : ViewModelBase
   {
-    private esriOrientationMode _mode;
 
     /// <summary>
     /// Releases what the dialog holds for its orientation parameters; any exception is passed to

@@ -17,7 +17,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
 		/// <summary>
 		/// Required values whose source column is refreshed here.
 		/// </summary>
-		private readonly List<string> _ioFields;
 
 		/// <summary>
 		/// Re-maps every field in _ioFields against the current column list; fromAngleFormat is

@@ -5,7 +5,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
 {
     internal partial class ImportGPSInfoViewModel : ViewModelBase
     {
-        private readonly List<string> _stdFields;
 
         /// <summary>
         /// Re-resolves where each standard GPS field sits in the given column list, one field at a

@@ -77,9 +77,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
             }
         }
         #region Fields
-        private INativePropertySet _orientationParams;
-        private bool _gpsSRChanged;
-        private string[] _allGTs;
         #endregion Fields
     }
 }

@@ -16,7 +16,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
 	internal partial class ImportGPSInfoViewModel : ViewModelBase
 	{
 		private esriOrientationMode _mode;
-		private INativePropertySet _orientationParams;
 		private Func<Task> _onOkHandler;
 		private bool _gpsSRChanged;
 		private string[] _allGTs;
@@ -29,7 +28,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
 		private bool IsEditingGPSInfo => _mode == esriOrientationMode.EditGPS;
 		private bool IsImportingFrames => _mode == esriOrientationMode.ImportFrames;
 
-		public object OrientationParameters { get; private set; }
+		public dynamic OrientationParameters { get; private set; }
 
 		/// <summary>
 		/// Setters are private, so only this view model updates the change and validity state the
