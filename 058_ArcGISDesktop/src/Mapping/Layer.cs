@@ -19,7 +19,6 @@ namespace ArcGIS.Desktop.Mapping
     private double _minScale;
     private double _maxScale;
     private MapLayerType _mapLayerType;
-    private TableFlags _tableFlags;
 
     internal Layer() { }
 
@@ -65,7 +64,7 @@ namespace ArcGIS.Desktop.Mapping
     public MapLayerType MapLayerType => _mapLayerType;
 
     /// <summary>Whether the layer's features can be selected, as its table's flags tell.</summary>
-    public virtual bool SupportsSelection => _tableFlags.HasFlag(TableFlags.eCanSelect);
+    public virtual bool SupportsSelection => TableFlags.HasFlag(TableFlags.eCanSelect);
 
     /// <summary>The layer's CIM definition as the engine holds it now.</summary>
     public CIMBaseLayer GetDefinition()
@@ -93,7 +92,6 @@ namespace ArcGIS.Desktop.Mapping
       TrySetProperty(properties, LayerProperty.MinScale, ref _minScale, !creating, () => MinScale);
       TrySetProperty(properties, LayerProperty.MaxScale, ref _maxScale, !creating, () => MaxScale);
       TrySetProperty(properties, LayerProperty.MapLayerType, ref _mapLayerType, false);
-      TrySetProperty(properties, LayerProperty.TableFlags, ref _tableFlags, false);
     }
 
     protected internal override bool CanSetProperty(LayerProperty prop)
@@ -132,9 +130,6 @@ namespace ArcGIS.Desktop.Mapping
         case LayerProperty.MapLayerType:
           if (value != null) _mapLayerType = (MapLayerType)System.Convert.ToInt32(value);
           break;
-        case LayerProperty.TableFlags:
-          if (value != null) _tableFlags = (TableFlags)System.Convert.ToInt32(value);
-          break;
         default:
           base.SyncProperty(prop, value);
           break;
@@ -157,8 +152,6 @@ namespace ArcGIS.Desktop.Mapping
           return _maxScale;
         case LayerProperty.MapLayerType:
           return _mapLayerType;
-        case LayerProperty.TableFlags:
-          return _tableFlags;
       }
       return base.GetProperty(prop);
     }

@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Mapping
   /// member; this object keeps the copy of its properties that the engine hands over in a
   /// property set when the member is created and each time one of them changes.
   /// </summary>
-  public abstract class MapMember : PropertyChangedBase
+  public abstract partial class MapMember : PropertyChangedBase
   {
     /// <summary>The connection status the engine last reported for the member's data.</summary>
     protected internal ConnectionStatus _connectionStatus = ConnectionStatus.Connected;
@@ -182,6 +182,7 @@ namespace ArcGIS.Desktop.Mapping
       TrySetProperty(properties, LayerProperty.Name, ref _name, !creating, () => Name);
       TrySetProperty(properties, LayerProperty.ID, ref _id, false);
       TrySetProperty(properties, LayerProperty.ProjectID, ref _projectID, false);
+      KeepInternalProperties(properties);
       if (properties != null && properties.ContainsKey(LayerProperty.ConnectionStatus))
         SyncProperty(LayerProperty.ConnectionStatus, properties.GetValue(LayerProperty.ConnectionStatus));
       if (managedProperties != null && managedProperties.Properties.TryGetValue(LayerProperty.DataConnection, out object connection))
@@ -235,6 +236,9 @@ namespace ArcGIS.Desktop.Mapping
         case LayerProperty.DataConnection:
           _dataConnection = ToDataConnection(value);
           break;
+        default:
+          KeepInternalProperty(prop, value);
+          break;
       }
     }
 
@@ -256,7 +260,7 @@ namespace ArcGIS.Desktop.Mapping
         case LayerProperty.DataConnection:
           return _dataConnection;
       }
-      return null;
+      return _internalProperties.TryGetValue(prop, out object value) ? value : null;
     }
 
     /// <summary>
