@@ -3,6 +3,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Mapping;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using FieldDescription = ArcGIS.Core.Data.DDL.FieldDescription;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Common.Interfaces
 {
