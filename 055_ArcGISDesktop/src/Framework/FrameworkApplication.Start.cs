@@ -358,6 +358,24 @@ namespace ArcGIS.Desktop.Framework
     }
 
     /// <summary>
+    /// A product's licence was given back: it is unlicensed again, and its state is turned off.
+    /// </summary>
+    public static void AddUnlicensedProduct(string productID)
+    {
+      if (_this != null && _this._unlicensedProducts.Add(productID))
+        State.Deactivate(productID);
+    }
+
+    /// <summary>
+    /// A product's licence was checked out: it is no longer unlicensed, and its state is turned on.
+    /// </summary>
+    public static void RemoveUnlicensedProduct(string productID)
+    {
+      if (_this != null && _this._unlicensedProducts.Remove(productID))
+        State.Activate(productID);
+    }
+
+    /// <summary>
     /// Registers the products that the signed-in portal user is licensed for, in an application whose
     /// extensions are licensed through the portal. Nobody signed in: none, and any earlier ones are turned off.
     /// </summary>
