@@ -23,6 +23,7 @@ namespace ArcGIS.Desktop.Mapping
     private ILinkChartService _linkChartService;
     private IMapTransportationNetworkService _mapTransportationNetworkService;
     private INativeMapQueryService _mapQueryService;
+    private IDiagramLayerService _diagramLayerService;
 
     // Services whose properties stand in the other parts of the module.
     private INetCDFService _netcdfService;
@@ -69,6 +70,8 @@ namespace ArcGIS.Desktop.Mapping
     internal INativeMapQueryService MapQueryService => FindService(ref _mapQueryService);
 
     internal IRasterLayerService RasterLayerService => FindService(ref _rasterLayerService);
+
+    internal IDiagramLayerService DiagramLayerService => FindService(ref _diagramLayerService);
 
     private T FindService<T>(ref T service) where T : class
     {
