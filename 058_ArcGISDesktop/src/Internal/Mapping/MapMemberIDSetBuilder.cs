@@ -19,6 +19,14 @@ namespace ArcGIS.Desktop.Internal.Mapping
       _ids = idSet?.ToDictionary() ?? new Dictionary<MapMember, HashSet<long>>();
     }
 
+    /// <summary>Adds one object ID of a member.</summary>
+    public void Add(MapMember member, long oid)
+    {
+      if (!_ids.TryGetValue(member, out var set))
+        _ids[member] = set = new HashSet<long>();
+      set.Add(oid);
+    }
+
     /// <summary>Adds the object IDs of the other set, member by member.</summary>
     public void Union(MapMemberIDSetInternal other)
     {
