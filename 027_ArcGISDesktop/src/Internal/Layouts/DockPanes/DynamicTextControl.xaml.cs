@@ -20,6 +20,7 @@ using ArcGIS.Desktop.Internal.Reports.Dialogs;
 using ArcGIS.Desktop.Internal.Reports.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Reports;
+using Button = System.Windows.Controls.Button;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 {

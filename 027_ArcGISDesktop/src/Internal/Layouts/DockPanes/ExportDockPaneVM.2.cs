@@ -28,6 +28,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Xml.Serialization;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 {

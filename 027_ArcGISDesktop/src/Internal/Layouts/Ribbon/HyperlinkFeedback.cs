@@ -20,6 +20,8 @@ using View = ArcGIS.Desktop.Internal.Mapping.View;
 using LayoutOverlay = ArcGIS.Desktop.Internal.Layouts.Utilities.LayoutOverlay;
 using DialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using VerticalAlignment = System.Windows.VerticalAlignment;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -29,6 +29,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using TOCElementViewModel = ArcGIS.Desktop.Internal.Layouts.TOC.TOCElementViewModel;
+using CheckBox = System.Windows.Controls.CheckBox;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {

@@ -9,8 +9,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
 using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
@@ -20,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {
   /// <summary>
   /// Helpers the layout code shares: thread checks, engine calls, CIM property paths, file names,
-  /// drag data and text scans.
+  /// drag data and name matching.
   /// </summary>
   internal static class LayoutUtil
   {
@@ -207,33 +205,6 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       }
       return previous[b.Length];
     }
-
-    private static readonly Regex _linkTag = new Regex(@"<LINK\b.*?</LINK>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-    private static readonly Regex _address = new Regex(@"\b(?:(?:https?|ftp)://|www\.|mailto:)[^\s<>""]+", RegexOptions.IgnoreCase);
-
-    /// <summary>
-    /// Tags the web and mail addresses in a tagged text as links. Text already inside a link tag is
-    /// left as it is, so the result is longer only when a link was added.
-    /// </summary>
-    internal static string ScanForHyperlinks(string text)
-    {
-      if (string.IsNullOrEmpty(text))
-        return text;
-      var result = new StringBuilder();
-      int start = 0;
-      foreach (Match tag in _linkTag.Matches(text))
-      {
-        result.Append(TagAddresses(text.Substring(start, tag.Index - start)));
-        result.Append(tag.Value);
-        start = tag.Index + tag.Length;
-      }
-      result.Append(TagAddresses(text.Substring(start)));
-      return result.ToString();
-    }
-
-    // The same tag as HyperlinkUtil.TagLink writes for a link whose text is its address.
-    private static string TagAddresses(string text) =>
-      _address.Replace(text, m => "<LINK>" + m.Value + "</LINK>");
 
     #endregion
   }

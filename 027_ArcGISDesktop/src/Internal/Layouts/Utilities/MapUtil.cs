@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {

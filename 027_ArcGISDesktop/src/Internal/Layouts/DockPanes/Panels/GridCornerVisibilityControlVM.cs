@@ -31,6 +31,8 @@ using ArcGIS.Desktop.Layouts.Elements;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using Panel = System.Windows.Controls.Panel;
 using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;
+using VerticalAlignment = System.Windows.VerticalAlignment;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
 
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
