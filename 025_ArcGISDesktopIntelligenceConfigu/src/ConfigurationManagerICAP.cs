@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Collections.Generic;
 using System.ComponentModel;
