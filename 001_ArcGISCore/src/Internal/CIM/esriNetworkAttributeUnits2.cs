@@ -27,5 +27,7 @@ namespace ArcGIS.Core.Internal.CIM
     MilesPerHour=30,
     KilometersPerHour=31,
     esriNAUUnknown = Unknown,
+    esriNAUMinutes = Minutes,
+    esriNAUKilometersPerHour = KilometersPerHour,
   }
 }

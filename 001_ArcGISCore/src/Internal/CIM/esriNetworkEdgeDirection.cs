@@ -11,5 +11,7 @@ namespace ArcGIS.Core.Internal.CIM
     esriNEDNone,
     esriNEDAlongDigitized,
     esriNEDAgainstDigitized,
+    esriNEDForward = esriNEDAlongDigitized,
+    esriNEDReverse = esriNEDAgainstDigitized,
   }
 }

@@ -36,7 +36,7 @@ namespace ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom
     /// <param name="circuitProperties">The circuit properties that describe how circuits act in the network.</param>
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal TelecomDomainNetwork(string name, string aliasName, int ID,
-      IReadOnlyList<NetworkSource> networkSources,
+      IReadOnlyList<ArcGIS.Core.Data.UtilityNetwork.NetworkSource> networkSources,
       IReadOnlyList<ColorScheme> colorSchemes, TraceConfiguration traceConfiguration, IReadOnlyList<string> diagramTemplateNames, CircuitProperties circuitProperties)
       : base(false, name, aliasName, ID, SubnetworkControllerType.None, TierDefinition.None, new List<Tier>(0).AsReadOnly(), networkSources, new List<TierGroup>(0).AsReadOnly())
     {
