@@ -73,7 +73,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
             // With no filter to honour, the whole feature class is counted; a blank definition
             // query is treated the same as none.
             if (!honorDefinitionQuery || string.IsNullOrWhiteSpace(featureLayer.DefinitionQuery))
-                return featureLayer.GetFeatureClass()?.GetCount() ?? 0;
+                return (int)(featureLayer.GetFeatureClass()?.GetCount() ?? 0);
 
             var queryFilter = new ArcGIS.Core.Data.QueryFilter
             {
@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
             };
             // With a definition query, the count goes through the table with that query as its
             // where clause.
-            return featureLayer.GetTable()?.GetCount(queryFilter) ?? 0;
+            return (int)(featureLayer.GetTable()?.GetCount(queryFilter) ?? 0);
         }
 
         internal static Task<int> GetFeatureCountAsync(this FeatureLayer featureLayer, bool honorDefinitionQuery = true)

@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
                 case ModifierKeys.Shift:
                     return SelectionCombinationMethod.Add;
                 case ModifierKeys.Control:
-                    return SelectionCombinationMethod.Remove;
+                    return SelectionCombinationMethod.Subtract;
                 default:
                     return SelectionCombinationMethod.New;
             }

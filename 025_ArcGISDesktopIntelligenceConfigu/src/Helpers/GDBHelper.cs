@@ -2,7 +2,6 @@ using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence.Configuration.Models;
 using ArcGIS.Desktop.Intelligence.Helpers;
-using ArcGIS.Desktop.Intelligence.Shared.Helpers;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence.Configuration.Events;
 using ArcGIS.Desktop.Intelligence.Configuration.Interfaces.Timeline;
 using ArcGIS.Desktop.Intelligence.Configuration.Models;
-using ArcGIS.Desktop.Intelligence.Shared.Helpers;
 using Microsoft.Win32;
 using System;
 using System.IO;

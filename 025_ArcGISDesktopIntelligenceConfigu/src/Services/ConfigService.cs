@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.Configuration.Helpers;
 using ArcGIS.Desktop.Intelligence.Configuration.Models;
 using ArcGIS.Desktop.Intelligence.Configuration.Properties;

@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Data;
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.LocalResources;

@@ -7,7 +7,7 @@ using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.Events;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.Models;

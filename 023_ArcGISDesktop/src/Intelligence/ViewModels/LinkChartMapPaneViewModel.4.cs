@@ -10,7 +10,7 @@ using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.yFiles.Events;
 using ArcGIS.Desktop.Intelligence.yFiles.Extensions;
 using ArcGIS.Desktop.Internal.Intelligence.Events;

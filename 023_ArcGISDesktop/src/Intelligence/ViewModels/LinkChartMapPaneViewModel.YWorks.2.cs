@@ -4,7 +4,7 @@ using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.Common.Models;
 using ArcGIS.Desktop.Intelligence.Common.Services;
 using ArcGIS.Desktop.Intelligence.Helpers;

@@ -7,7 +7,7 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.LocalResources;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.Services;

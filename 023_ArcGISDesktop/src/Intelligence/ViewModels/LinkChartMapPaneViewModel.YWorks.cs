@@ -13,7 +13,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.Events;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.Interfaces;

@@ -10,7 +10,7 @@ using ArcGIS.Desktop.Intelligence.Services;
 using ArcGIS.Desktop.Intelligence.yFiles.Controls;
 using ArcGIS.Desktop.Intelligence.yFiles.Extensions;
 using ArcGIS.Desktop.Intelligence.yFiles.Helpers;
-using ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
+using static ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
 using ArcGIS.Desktop.Intelligence.yFiles.InputModes;
 using ArcGIS.Desktop.Internal.Catalog.Explorer;
 using ArcGIS.Desktop.Internal.Core;

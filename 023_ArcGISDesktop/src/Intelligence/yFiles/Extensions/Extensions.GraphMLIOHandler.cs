@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.Models;
 using yWorks.Graph;
 using yWorks.GraphML;

@@ -1,4 +1,4 @@
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.ViewModels;
 using yWorks.Graph;

@@ -5,7 +5,7 @@ using System.Windows.Media;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Intelligence.Helpers;
-using ArcGIS.Desktop.Intelligence.Helpers.ExtensionsForLinkChart;
+using static ArcGIS.Desktop.Intelligence.Helpers.ExtensionsForLinkChart;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.Services;
 using ArcGIS.Desktop.Intelligence.yFiles.Adorners.Factories;

@@ -1,7 +1,7 @@
 namespace ArcGIS.Desktop.Intelligence.yFiles.InputModes
 {
     using System.Windows.Input;
-    using ArcGIS.Desktop.Intelligence.Services.LinkChartService;
+    using static ArcGIS.Desktop.Intelligence.Services.LinkChartService;
     using yWorks.Controls.Input;
     using yWorks.Graph;
 

@@ -3,7 +3,7 @@ using ArcGIS.Core.CIM;
 using System.Windows.Media;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Intelligence.Helpers;
-using ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
+using static ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
 using ArcGIS.Desktop.Intelligence.yFiles.Interfaces;
 using Newtonsoft.Json;
 using yWorks.Layout.Organic;

@@ -1,7 +1,7 @@
 using System.Windows.Media;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
+using static ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
 using ArcGIS.Desktop.Intelligence.yFiles.Interfaces;
 using Newtonsoft.Json;
 

@@ -12,7 +12,7 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using yWorks.Rendering;
-using ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
+using static ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
 using ArcGIS.Desktop.Intelligence.yFiles.Models;
 using ArcGIS.Desktop.Intelligence.ViewModels;
 

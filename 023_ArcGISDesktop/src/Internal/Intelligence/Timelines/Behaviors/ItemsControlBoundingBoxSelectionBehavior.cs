@@ -8,7 +8,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels;
-using ArcGIS.Desktop.Intelligence.Services.CoreService;
+using static ArcGIS.Desktop.Intelligence.Services.CoreService;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
 

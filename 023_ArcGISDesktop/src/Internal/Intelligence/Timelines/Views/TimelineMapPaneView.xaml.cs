@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Framework.Utilities.EventLog;
+using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Intelligence.Services.CoreService;
+using static ArcGIS.Desktop.Intelligence.Services.CoreService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Ribbon;
 
