@@ -1,4 +1,5 @@
 using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 
 namespace ArcGIS.Desktop.Editing
