@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Layouts
 {

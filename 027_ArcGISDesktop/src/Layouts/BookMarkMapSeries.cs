@@ -10,7 +10,7 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.ServiceContracts;
+using ServiceContracts;
 using Esri.ArcGIS.ItemIndex.GeoDbService;
 using GeoserviceItemMapUpgrader;
 using Newtonsoft.Json;

@@ -2,7 +2,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Layouts.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System;

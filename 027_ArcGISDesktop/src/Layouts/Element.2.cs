@@ -24,7 +24,7 @@ using HContracts = ArcGIS.Desktop.Internal.Framework.Contracts;
 using Core = ArcGIS.Desktop.Internal.Core;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ServiceContracts = ArcGIS.Desktop.Internal.Mapping.ServiceContracts;
+using ServiceContracts;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Layouts

@@ -20,7 +20,7 @@ using ArcGIS.Desktop.Internal.Reports;
 using ArcGIS.Desktop.Internal.Layouts.Ribbon;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
-using ServiceContracts = ArcGIS.Desktop.Internal.Layouts.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Layouts
 {

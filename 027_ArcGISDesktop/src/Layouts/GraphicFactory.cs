@@ -9,7 +9,7 @@ using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static ArcGIS.Desktop.Internal.Layouts.ServiceContracts;
+using ServiceContracts;
 using static ArcGIS.Desktop.Layouts.LayoutsModule;
 
 namespace ArcGIS.Desktop.Layouts

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Layouts.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 
 namespace ArcGIS.Desktop.Layouts

@@ -14,7 +14,7 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Layouts.Ribbon;
 using ArcGIS.Desktop.Layouts.Properties;
-using ServiceContracts = ArcGIS.Desktop.Internal.Layouts.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Core.Hosting;
 
 namespace ArcGIS.Desktop.Layouts

@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.Layouts
             : base(container, layout)
     {
       ImagePath = "Legend16";
-      ElementType = ArcGIS.Desktop.Internal.Layouts.ServiceContracts.LayoutElementType.Legend;
+      ElementType = ServiceContracts.LayoutElementType.Legend;
     }
 
     internal override void Init(CIMElement cimElement)

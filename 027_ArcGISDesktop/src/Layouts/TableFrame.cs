@@ -16,7 +16,7 @@ using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Layouts.Events;
-using ArcGIS.Desktop.ServiceContracts;
+using ServiceContracts;
 
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Actions;

@@ -18,8 +18,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Core;
 using System.Runtime.InteropServices;
-using LDS = global::ServiceContracts.DesktopService.Layouts;
-using ServiceContracts = global::ServiceContracts.DesktopService.Layouts.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Knowledge;
 namespace ArcGIS.Desktop.Mapping

@@ -19,7 +19,7 @@ using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.GISProject;
-using ServiceContracts = ArcGIS.Desktop.Internal.Layouts.PresentationWCFServices.ServiceContracts;
+using ServiceContracts;
 using PresentationUtils = ArcGIS.Desktop.Internal.Presentations.PresentationUtils;
 using ArcGIS.Desktop.Mapping.Events;
 using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;

@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Models;
-using ArcGIS.Desktop.ServiceContracts;
+using ServiceContracts;
 using System.Threading.Tasks;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Layouts;
-using ServiceContracts = ArcGIS.Desktop.Layouts.ServiceContracts;
+using ServiceContracts;
 using LayoutsModule = ArcGIS.Desktop.Layouts.LayoutsModule;
 using ElementUtil = ArcGIS.Desktop.Internal.Layouts.Utilities.ElementUtil;
 using TopographicRes = ArcGIS.Desktop.Internal.Layouts.Topographic.LocalResources.TopographicRes;

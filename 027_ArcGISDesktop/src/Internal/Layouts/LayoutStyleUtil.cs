@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Core.CIM;
-  using ServiceContracts = ArcGIS.Desktop.Internal.Framework.ServiceContracts;
+  using ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

@@ -38,7 +38,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ServiceContracts = ArcGIS.Desktop.Internal.Mapping.ServiceContracts;
+using ServiceContracts;
 using Mapping = ArcGIS.Desktop.Mapping;
 using Map = ArcGIS.Desktop.Mapping.Map;
 using Core = ArcGIS.Desktop.Core;

@@ -14,7 +14,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Presentations;
 
-using ServiceContracts = ArcGIS.Desktop.Internal.Presentations.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -41,7 +41,7 @@ using ArcGIS.Desktop.Shared.Data;
 using ArcGIS.Desktop.Shared.Events;
 using ArcGIS.Desktop.Shared.Utilities;
 using ArcGIS.Desktop.Internal.Presentations;
-using ServiceContracts = ArcGIS.Desktop.Layouts.ServiceContracts;
+using ServiceContracts;
 using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
 
 namespace ArcGIS.Desktop.Internal.Presentations

@@ -9,7 +9,7 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts = ArcGIS.Desktop.Internal.DesktopService.ServiceContracts;
+using ServiceContracts;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Reports

@@ -28,7 +28,7 @@ using ArcGIS.Desktop.Reports.Events;
 using CoreFeatureDataExtensions = ArcGIS.Desktop.Core.FeatureDataExtensions;
 using Project = ArcGIS.Desktop.Core.Project;
 using ProjectItem = ArcGIS.Desktop.Core.ProjectItem;
-using ServiceContracts = global::ArcGIS.Desktop.Reports.ServiceContracts;
+using ServiceContracts;
 using UtilityMethods = ArcGIS.Desktop.Reports.UtilityMethods;
 
 namespace ArcGIS.Desktop.Internal.Reports

@@ -1,4 +1,4 @@
-using ServiceContracts = ArcGIS.Desktop.Internal.Layouts.ServiceContracts;
+using ServiceContracts;
 using System;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;

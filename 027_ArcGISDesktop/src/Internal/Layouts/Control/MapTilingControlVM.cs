@@ -14,7 +14,7 @@ using ArcGIS.Desktop.Internal.Layouts.DockPanes;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts = ArcGIS.Desktop.Internal.Layouts.ServiceContracts;
+using ServiceContracts;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 

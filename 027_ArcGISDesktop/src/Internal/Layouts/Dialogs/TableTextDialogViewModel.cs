@@ -19,7 +19,7 @@ using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Internal.Mapping.Table;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts = ArcGIS.Core.CIM;
+using ServiceContracts;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using FieldType = ArcGIS.Core.Data.FieldType;

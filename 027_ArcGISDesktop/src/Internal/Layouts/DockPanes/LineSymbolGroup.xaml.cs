@@ -353,9 +353,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 				{
 					// These calls block on Result, which is acceptable only because they run on
 					// the QueuedTask worker and not on the UI thread.
-					symbol = Element.QueryStyleAsObjectAsync(_view, _elements, Layouts.ServiceContracts.SubStyle.All, false, subElement + ElementPart.GetToken()).Result as CIMSymbolReference;
-					color = Element.QueryStyleAsObjectAsync(_view, _elements, Layouts.ServiceContracts.SubStyle.LineColor, false, subElement + ElementPart.GetToken()).Result as CIMColor;
-					lineWidth = Element.QueryStyleAsDoubleAsync(_view, _elements, Layouts.ServiceContracts.SubStyle.Width, false, subElement + ElementPart.GetToken()).Result;
+					symbol = Element.QueryStyleAsObjectAsync(_view, _elements, ServiceContracts.SubStyle.All, false, subElement + ElementPart.GetToken()).Result as CIMSymbolReference;
+					color = Element.QueryStyleAsObjectAsync(_view, _elements, ServiceContracts.SubStyle.LineColor, false, subElement + ElementPart.GetToken()).Result as CIMColor;
+					lineWidth = Element.QueryStyleAsDoubleAsync(_view, _elements, ServiceContracts.SubStyle.Width, false, subElement + ElementPart.GetToken()).Result;
 				});
 			}
 
@@ -402,7 +402,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 			}
 			else
 			{
-				await SymbolButton.ApplyStyleAsync(_view, _elements, Color, Layouts.ServiceContracts.SubStyle.LineColor, SubElement + ElementPart.GetToken());
+				await SymbolButton.ApplyStyleAsync(_view, _elements, Color, ServiceContracts.SubStyle.LineColor, SubElement + ElementPart.GetToken());
 			}
 		}
 
@@ -422,7 +422,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 			}
 			else
 			{
-				await SymbolButton.ApplyStyleAsync(_view, _elements, LineWidth.ToString(), Layouts.ServiceContracts.SubStyle.Width, SubElement + ElementPart.GetToken());
+				await SymbolButton.ApplyStyleAsync(_view, _elements, LineWidth.ToString(), ServiceContracts.SubStyle.Width, SubElement + ElementPart.GetToken());
 			}
 		}
 	}

@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Internal.Layouts.Views;
 using ArcGIS.Desktop.Internal.Layouts.Ribbon.Styles;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ServiceContracts = ArcGIS.Desktop.Mapping.Abstractions.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		public override async Task ApplyAsync(HorizontalAlignment alignment)
 		{
 			//apply
-			await Element.ApplyStyleAsync(Convert.ToString((int)alignment), Desktop.ServiceContracts.SubStyle.FontHorizontalAlignment, true);
+			await Element.ApplyStyleAsync(Convert.ToString((int)alignment), ServiceContracts.SubStyle.FontHorizontalAlignment, true);
 		}
 		public override async Task<HorizontalAlignment?[]> QueryAsync()
 		{
@@ -75,7 +75,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		/// </summary>
 		public bool IsEnabled()
 		{
-			return Element.IsSubStyleEnabled(Desktop.ServiceContracts.SubStyle.FontName);
+			return Element.IsSubStyleEnabled(ServiceContracts.SubStyle.FontName);
 		}
 	}
 }

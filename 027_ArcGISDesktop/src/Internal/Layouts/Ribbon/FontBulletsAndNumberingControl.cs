@@ -139,7 +139,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		public bool IsEnabled()
 		{
 			return LayoutsModule.IsInlineEditing
-				&& Element.IsSubStyleEnabled(Desktop.ServiceContracts.SubStyle.FontName);
+				&& Element.IsSubStyleEnabled(ServiceContracts.SubStyle.FontName);
 		}
 	}
 }

@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ServiceContracts = ArcGIS.Desktop.Internal.Mapping.Behaviors.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -21,7 +21,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Layouts.Events;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
-using ServiceContracts=ArcGIS.Desktop.Layouts.ElementServiceTypes;
+using ServiceContracts;
 using View=ArcGIS.Desktop.Internal.Mapping.View;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon

@@ -5,7 +5,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.Layouts.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Presentations.Ribbon

@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Layouts.PropertyPages;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
-using ArcGIS.Desktop.Internal.Layouts.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Presentations;

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.Layouts.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Presentations.Ribbon

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using ServiceContracts = ArcGIS.Desktop.Mapping.UI.FeatureBinding.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Internal.Mapping.Popups;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;

@@ -272,7 +272,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 				var newPage = Util.Clone(layout.Page);
 				newPage.Guides = newGuides?.ToArray();
 				// The page is cloned and replaced rather than edited in place.
-				layout.SetPage(newPage, Layouts.ServiceContracts.PageUpdateHint.Guides, false);
+				layout.SetPage(newPage, ServiceContracts.PageUpdateHint.Guides, false);
 			});
 
 			// turn on changed notification
@@ -316,7 +316,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 				{
 					var newPage = Util.Clone(layout.Page);
 					newPage.Guides = newGuides.ToArray();
-					layout.SetPage(newPage, Layouts.ServiceContracts.PageUpdateHint.Guides, false);
+					layout.SetPage(newPage, ServiceContracts.PageUpdateHint.Guides, false);
 				}
 			});
 
@@ -383,7 +383,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 				{
 					var newPage = await Util.CloneCIMObjectAsync(layout.Page);
 					newPage.Guides = [.. newGuides];
-					layout.SetPage(newPage, Layouts.ServiceContracts.PageUpdateHint.Guides, false);
+					layout.SetPage(newPage, ServiceContracts.PageUpdateHint.Guides, false);
 				});
 			}
 		}

@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Layouts.Topographic.LocalResources;
-using ServiceContracts = ArcGIS.Desktop.Internal.Layouts.Utilities.NGServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

@@ -16,7 +16,7 @@ using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using LayoutViewInternal = ArcGIS.Desktop.Internal.Layouts.Views.LayoutView;
-using ServiceContracts = ArcGIS.Desktop.Internal.Layouts.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;

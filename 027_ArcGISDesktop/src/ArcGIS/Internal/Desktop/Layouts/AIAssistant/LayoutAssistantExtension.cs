@@ -13,7 +13,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Shared.Events;
 using EPtr;
 using ESRI.ArcGIS.ItemIndex;

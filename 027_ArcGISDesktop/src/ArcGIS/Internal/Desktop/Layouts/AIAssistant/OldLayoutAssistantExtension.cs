@@ -10,7 +10,7 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.ServiceContracts;
+using ServiceContracts;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
