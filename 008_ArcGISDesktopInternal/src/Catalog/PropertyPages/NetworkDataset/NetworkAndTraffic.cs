@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
     public enum EvaluatorType
     {
-        None, Constant, Function, FieldScript, ElementScript, TurnCategoryPenalty, Traffic, Transit, Unsupported
+        None, Constant, Function, FieldScript, ElementScript, TurnCategoryPenalty, Traffic, Transit, Unsupported, Custom
     }
 
     public enum NetworkSourceRelateType
