@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Layouts.Ribbon;
-using ArcGIS.Desktop.Layouts.Properties;
 using ServiceContracts;
 using ArcGIS.Core.Hosting;
 

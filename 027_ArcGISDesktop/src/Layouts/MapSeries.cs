@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;

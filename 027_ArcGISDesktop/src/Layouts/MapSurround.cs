@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.Layouts.Windows;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 
 namespace ArcGIS.Desktop.Layouts

@@ -1,10 +1,8 @@
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Layouts.Templates;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Layouts.Dialogs;
 using ArcGIS.Desktop.Mapping;
 using System.Threading.Tasks;
 using System.Windows;

@@ -9,7 +9,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.Layouts.Utilities;
 
 namespace ArcGIS.Desktop.Layouts
 {

@@ -11,8 +11,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Catalog.Indexing;
-using ArcGIS.Desktop.Internal.Catalog.Restful;
 using ServiceContracts;
 
 namespace ArcGIS.Desktop.Layouts

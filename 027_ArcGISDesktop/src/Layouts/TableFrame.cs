@@ -10,7 +10,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.CIM;
 
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Framework.Actions;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -19,24 +18,16 @@ using ArcGIS.Desktop.Layouts.Events;
 using ServiceContracts;
 
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Actions;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Table;
 
 using ArcGIS.Desktop.Internal.Layouts.Controls;
-using ArcGIS.Desktop.Internal.Layouts.Commands;
 using ArcGIS.Desktop.Internal.Layouts.Operations;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
-using ArcGIS.Desktop.Internal.Layouts.Rendering.Renderers;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
-using ArcGIS.Desktop.Internal.Mapping.Extensions;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Layouts.Extensions;
-using ArcGIS.Desktop.Internal.Layouts.DDLayout;
 
-using ArcGIS.Desktop.Internal.Layouts.Export;
-using ArcGIS.Desktop.Layouts.Utilities;
 using ArcGIS.Desktop.Framework.Utilities;
 using Properties = ArcGIS.Desktop.Internal.Layouts.Properties;
 

@@ -20,7 +20,6 @@ using ArcGIS.Desktop.Internal.Core;
 using System.Runtime.InteropServices;
 using ServiceContracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Knowledge;
 namespace ArcGIS.Desktop.Mapping
 {
     /// <summary>

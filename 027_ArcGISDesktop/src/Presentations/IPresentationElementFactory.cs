@@ -4,8 +4,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.DesktopService.Serialization;
-using ArcGIS.Desktop.Internal.DesktopService.Async;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;

@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.DesktopService.Serialization;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Geometry;
 

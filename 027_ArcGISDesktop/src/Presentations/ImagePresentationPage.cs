@@ -1,6 +1,5 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Layouts;
 using ServiceContracts;
 using System.Collections.Generic;
 using System.Reflection;

@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.GISProject;
 using ServiceContracts;
 using PresentationUtils = ArcGIS.Desktop.Internal.Presentations.PresentationUtils;
 using ArcGIS.Desktop.Mapping.Events;

@@ -9,8 +9,6 @@ using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Internal;
-using ArcGIS.Desktop.Shared.Wpf;
 using Newtonsoft.Json.Linq;
 using ServiceContracts;
 using System;

@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Wpf;
 using ServiceContracts;
 using DataBinding = ArcGIS.Core.Internal.CIM.DataBinding;
 

@@ -17,8 +17,6 @@ using ArcGIS.Desktop.Internal.Layouts.DockPanes;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Commands;
-using ArcGIS.Desktop.Internal.Mapping.View;
 using ArcGIS.Desktop.Internal.Models;
 using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Desktop.Layouts;

@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Mapping.Layouts;
 using ServiceContracts;
 using System;
 using System.Collections.Generic;

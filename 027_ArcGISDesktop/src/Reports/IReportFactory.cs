@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.Reporting;
 using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Reports

@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Reports;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Layouts.RepeatingElements;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;

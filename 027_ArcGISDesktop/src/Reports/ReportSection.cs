@@ -10,10 +10,8 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.Catalog.Utilities;
 using System.ComponentModel;
 using ArcGIS.Desktop.Internal.Reports;
-using ArcGIS.Core.Internal.Framework;
 using ArcGIS.Core;
 using ArcGIS.Desktop;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -25,7 +23,6 @@ using static ArcGIS.Desktop.Reports.LayoutModuleReports;
 using ServiceContracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
-using ArcGIS.Desktop.Shared.Wpf;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Reports

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Framework.Threading;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Framework.Controls;

@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Models;
 using ServiceContracts;
 using System.Threading.Tasks;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;

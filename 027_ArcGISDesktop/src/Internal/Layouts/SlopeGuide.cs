@@ -1,6 +1,5 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Internal.Layouts.Templates;
 using ArcGIS.Desktop.Layouts;
 
 using ServiceContracts;

@@ -9,11 +9,8 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Layouts.Controls;
-using ArcGIS.Desktop.Internal.Layouts.Graphics;
-using ArcGIS.Desktop.Internal.Layouts.Presentations;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Internal.Layouts.ElementFactory;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Presentations

@@ -14,8 +14,6 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Presentations;
-using ArcGIS.Desktop.Resources;
-using ArcGIS.Desktop.Shared.Wpf;
 using System;
 using System.Collections.Generic;
 using System.IO;

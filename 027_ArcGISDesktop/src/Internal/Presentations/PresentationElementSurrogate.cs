@@ -2,7 +2,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.ApplicationOptions;
 using ArcGIS.Desktop.Internal.Layouts.Operations;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;

@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Win32;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using Util = ArcGIS.Desktop.Internal.Models.Utilities.Util;
 

@@ -22,7 +22,6 @@ using GraphicElement = ArcGIS.Desktop.Layouts.GraphicElement;
 using QueuedTask = ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask;
 using System.Windows.Threading;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
-using ArcGIS.Desktop.Internal.Layouts.Views.ProConcepts.Legend;
 using Legend = ArcGIS.Desktop.Layouts.Legend;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Extensions;

@@ -1,28 +1,17 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Catalog.WPF.Controls;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
-using ArcGIS.Desktop.Framework.LicensingSupport;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.Layouts.CIM;
-using ArcGIS.Desktop.Internal.Layouts.Utils.Transition;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
-using ArcGIS.Desktop.Internal.Mapping.Commands;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ArcGIS.Desktop.Internal.Models.Models;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Internal.Presentations.Commands;
-using ArcGIS.Desktop.Internal.Presentations.Commands.Playback;
-using ArcGIS.Desktop.Internal.Presentations.PresentationExtension;
-using ArcGIS.Desktop.Internal.Presentations.Properties;
 using ArcGIS.Desktop.Internal.Presentations.Ribbon;
-using ArcGIS.Desktop.Internal.Presentations.Side;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
@@ -35,15 +24,8 @@ using System.Windows;
 using Point = System.Windows.Point;
 using MenuItem = System.Windows.Controls.MenuItem;
 using ContextMenu = System.Windows.Controls.ContextMenu;
-using ArcGIS.Desktop.Internal.Presentations.Properties.PresentationPropPages;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Presentations.Pane;
-using ArcGIS.Desktop.Internal.Layouts.QuickVisualTool;
-using ArcGIS.Desktop.Shared.Utilities;
 using ArcGIS.Desktop.Internal.Models;
-using ArcGIS.Desktop.Internal.Presentations.Ribbon.PresentationExtension;
-using ArcGIS.Desktop.Internal.Presentations.Commands.View;
-using ArcGIS.Desktop.Internal.Presentations.SelectionTools;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -9,16 +9,13 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Internal.CatalogWindow;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Legend;
 using ArcGIS.Desktop.Presentations;
 using ArcGIS.Desktop.Presentations.Events;
-using ArcGIS.Desktop.Shared.Wpf;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

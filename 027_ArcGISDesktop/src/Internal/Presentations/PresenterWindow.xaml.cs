@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider;
 using ArcGIS.Desktop.Internal.Mapping.Controls.RangeSlider;
-using ArcGIS.Desktop.Internal.Mapping.View;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

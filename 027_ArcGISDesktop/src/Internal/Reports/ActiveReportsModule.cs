@@ -17,7 +17,6 @@ using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
 using ArcGIS.Desktop.Reports.Events;
-using ArcGIS.Desktop.Shared.Wpf;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Reports

@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.GISProjectAuthoring;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Framework.Contracts;

@@ -9,15 +9,11 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
-using ArcGIS.Desktop.Internal.Mapping.Probing;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Tools;
 using ArcGIS.Desktop.Layouts.Events;
 using MapView = ArcGIS.Desktop.Internal.Mapping.MapView;
-using ArcGIS.Desktop.Mapping.Probing;
-using ArcGIS.Desktop.Layouts.DDL;
 using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Control

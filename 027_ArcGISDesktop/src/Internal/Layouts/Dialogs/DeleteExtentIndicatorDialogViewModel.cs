@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
-using ArcGIS.Desktop.Layouts.Properties;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Dialogs

@@ -17,7 +17,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Reports;
 using ArcGIS.Desktop.Internal.Reports.Dialogs;
-using ArcGIS.Desktop.Internal.Reports.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Reports;
 using Button = System.Windows.Controls.Button;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ArcGIS.Desktop.UtilityControls;
 
 namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
 {

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts.Dialogs;
-using ArcGIS.Desktop.Internal.Layouts.Maps;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Layouts;

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using MapFx = ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Internal.Layouts.PartCatalog;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using Properties = ArcGIS.Desktop.Layouts.Properties;
 

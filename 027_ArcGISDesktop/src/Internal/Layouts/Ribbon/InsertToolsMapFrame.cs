@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.Layouts.Ranges;
 using ArcGIS.Desktop.Internal.Layouts.Ribbon;
 using ServiceContracts;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;

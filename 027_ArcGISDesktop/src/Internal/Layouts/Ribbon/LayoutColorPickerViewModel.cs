@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
-using ArcGIS.Desktop.Internal.Layouts.Utilities.EnumConversions;
 using ArcGIS.Desktop.Layouts;
 using System.Threading.Tasks;
 using static ArcGIS.Desktop.Internal.Layouts.Utilities.LicenseUtil;

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
-using ArcGIS.Desktop.Internal.Mapping.MapControls;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Ribbon;
-using ArcGIS.Desktop.Internal.Mapping.View;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using Geometry = ArcGIS.Core.Geometry.Geometry;

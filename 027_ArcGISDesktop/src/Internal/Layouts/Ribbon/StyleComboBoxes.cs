@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
-using ArcGIS.Desktop.Internal.Core.CommonControls.Ribbon;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls.Ribbon;

@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Internal.KeyboardInput;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Internal.Framework.Controls;

@@ -7,8 +7,6 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
-using ArcGIS.Desktop.Internal.Mapping.EditingTemplate;
-using ArcGIS.Desktop.Internal.Mapping.GPTools.Scene;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
@@ -47,7 +45,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
     #endregion Utility
     #region IDragSource Implementations
 
-    private bool StartDragMap(Framework.DragDrop.DragInfo dragInfo)
+    private bool StartDragMap(ArcGIS.Desktop.Framework.DragDrop.DragInfo dragInfo)
     {
       if (dragInfo.SourceItem is TOCItemViewModel sourceItem)
       {
@@ -59,7 +57,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return false;
     }
 
-    private bool StartDragElement(Framework.DragDrop.DragInfo dragInfo)
+    private bool StartDragElement(ArcGIS.Desktop.Framework.DragDrop.DragInfo dragInfo)
     {
       if (dragInfo.SourceItem is not TOCElementViewModel elementItem)
         return false;
@@ -95,7 +93,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return true;
     }
 
-    private bool StartDragExtentIndicator(Framework.DragDrop.DragInfo dragInfo)
+    private bool StartDragExtentIndicator(ArcGIS.Desktop.Framework.DragDrop.DragInfo dragInfo)
     {
       if (dragInfo.SourceItem is not TOCExtentIndicatorViewModel extentIndicatorItem)
         return false;
@@ -124,7 +122,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return true;
     }
 
-    private bool StartDragMapGrid(Framework.DragDrop.DragInfo dragInfo)
+    private bool StartDragMapGrid(ArcGIS.Desktop.Framework.DragDrop.DragInfo dragInfo)
     {
       if (dragInfo.SourceItem is not TOCMapGridViewModel mapGridItem)
         return false;
@@ -153,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return true;
     }
 
-    private bool StartDragLegendItem(Framework.DragDrop.DragInfo dragInfo)
+    private bool StartDragLegendItem(ArcGIS.Desktop.Framework.DragDrop.DragInfo dragInfo)
     {
       if (dragInfo.SourceItem is not TOCLegendItemViewModel legendItem)
         return false;
@@ -182,7 +180,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return true;
     }
 
-    private bool StartDragTableFrameField(Framework.DragDrop.DragInfo dragInfo)
+    private bool StartDragTableFrameField(ArcGIS.Desktop.Framework.DragDrop.DragInfo dragInfo)
     {
       if (dragInfo.SourceItem is not TOCTableFrameFieldViewModel tableFrameFieldItem)
         return false;
@@ -210,7 +208,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
       return true;
     }
-    private bool StartDragProfileFrameOIS(Framework.DragDrop.DragInfo dragInfo)
+    private bool StartDragProfileFrameOIS(ArcGIS.Desktop.Framework.DragDrop.DragInfo dragInfo)
     {
       if (dragInfo.SourceItem is not TOCProfileFrameOISViewModel profileFrameOISItem)
         return false;
@@ -233,7 +231,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       dragInfo.Data = profileFrameOISItems;
       return true;
     }    
-    private bool StartDragProfileFrameObstacle(Framework.DragDrop.DragInfo dragInfo)
+    private bool StartDragProfileFrameObstacle(ArcGIS.Desktop.Framework.DragDrop.DragInfo dragInfo)
     {
       if (dragInfo.SourceItem is not TOCProfileFrameObstacleViewModel profileFrameObstacleItem)
         return false;
@@ -257,7 +255,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return true;
     }
 
-    public virtual void StartDrag(Framework.DragDrop.DragInfo dragInfo)
+    public virtual void StartDrag(ArcGIS.Desktop.Framework.DragDrop.DragInfo dragInfo)
     {
       // Checks if drag & drop is enabled for the layout.
       if (!_layoutVM.CanDragDrop)
@@ -291,7 +289,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
     #region IDropTarget Implementations
 
-    private bool OnDragOverMap(Framework.DragDrop.DropInfo dropInfo)
+    private bool OnDragOverMap(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       if (dropInfo.Data is TOCItemViewModel)
       {
@@ -332,7 +330,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return false;
     }
 
-    private bool OnDragOverElement(Framework.DragDrop.DropInfo dropInfo)
+    private bool OnDragOverElement(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       if (LayoutUtil.FindDragItems(dropInfo) is not IEnumerable<TOCElementViewModel> dropItems)
         return false;
@@ -375,17 +373,17 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       if (targetItem is TOCGroupElementViewModel && ((TOCGroupElementViewModel)targetItem).Children.Count == 0)
       {
         dropInfo.Effects = DragDropEffects.Move;
-        dropInfo.DropTargetAdorner = Framework.DragDrop.DropTargetAdorners.Highlight;
+        dropInfo.DropTargetAdorner = ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Highlight;
 
         return true;
       }
 
-      dropInfo.DropTargetAdorner = Framework.DragDrop.DropTargetAdorners.Insert;
+      dropInfo.DropTargetAdorner = ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Insert;
       dropInfo.Effects = DragDropEffects.Move;
       return true;
     }
 
-    private bool OnDragOverTableFrameField(Framework.DragDrop.DropInfo dropInfo)
+    private bool OnDragOverTableFrameField(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       if (LayoutUtil.FindDragItems(dropInfo) is IEnumerable<TOCTableFrameFieldViewModel> dropItems)
       {
@@ -419,7 +417,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
           }
         }
 
-        dropInfo.DropTargetAdorner = Framework.DragDrop.DropTargetAdorners.Insert;
+        dropInfo.DropTargetAdorner = ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Insert;
         dropInfo.Effects = DragDropEffects.Move;
         return true;
       }
@@ -427,7 +425,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return false;
     }
 
-    private bool OnDragOverProfileFrameOIS(Framework.DragDrop.DropInfo dropInfo)
+    private bool OnDragOverProfileFrameOIS(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       if (LayoutUtil.FindDragItems(dropInfo) is IEnumerable<TOCProfileFrameOISViewModel> dropItems)
       {
@@ -461,7 +459,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
           }
         }
 
-        dropInfo.DropTargetAdorner = Framework.DragDrop.DropTargetAdorners.Insert;
+        dropInfo.DropTargetAdorner = ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Insert;
         dropInfo.Effects = DragDropEffects.Move;
         return true;
       }
@@ -469,7 +467,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return false;
     }
 
-    private bool OnDragOverProfileFrameObstacle(Framework.DragDrop.DropInfo dropInfo)
+    private bool OnDragOverProfileFrameObstacle(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       if (LayoutUtil.FindDragItems(dropInfo) is IEnumerable<TOCProfileFrameObstacleViewModel> dropItems)
       {
@@ -501,7 +499,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
           }
         }
 
-        dropInfo.DropTargetAdorner = Framework.DragDrop.DropTargetAdorners.Insert;
+        dropInfo.DropTargetAdorner = ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Insert;
         dropInfo.Effects = DragDropEffects.Move;
         return true;
       }
@@ -509,7 +507,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return false;
     }
 
-    private bool OnDragOverLegendItem(Framework.DragDrop.DropInfo dropInfo)
+    private bool OnDragOverLegendItem(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       if (dropInfo?.TargetItem is not TreeViewItemViewModel targetItem)
         return true;
@@ -557,7 +555,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
         // Over a legend or category rather than an item, the target is highlighted as a container
         // instead of showing an insert line.
-        dropInfo.DropTargetAdorner = needHighlight ? Framework.DragDrop.DropTargetAdorners.Highlight : Framework.DragDrop.DropTargetAdorners.Insert;
+        dropInfo.DropTargetAdorner = needHighlight ? ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Highlight : ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Insert;
         dropInfo.Effects = DragDropEffects.Move;
         return true;
       }
@@ -580,7 +578,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
         if (dropInfo.TargetItem is TOCLegendItemViewModel)
           needHighlight = true;
-        dropInfo.DropTargetAdorner = needHighlight ? Framework.DragDrop.DropTargetAdorners.Highlight : Framework.DragDrop.DropTargetAdorners.Insert;
+        dropInfo.DropTargetAdorner = needHighlight ? ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Highlight : ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Insert;
         dropInfo.Effects = DragDropEffects.Move;
         return true;
       }
@@ -588,7 +586,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return false;
     }
 
-    private bool OnDragOverExtentIndicator(Framework.DragDrop.DropInfo dropInfo)
+    private bool OnDragOverExtentIndicator(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       if (LayoutUtil.FindDragItems(dropInfo) is not IEnumerable<TOCExtentIndicatorViewModel> dropItems)
         return false;
@@ -621,12 +619,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
         }
       }
 
-      dropInfo.DropTargetAdorner = Framework.DragDrop.DropTargetAdorners.Insert;
+      dropInfo.DropTargetAdorner = ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Insert;
       dropInfo.Effects = DragDropEffects.Move;
       return true;
     }
 
-    private bool OnDragOverMapGrid(Framework.DragDrop.DropInfo dropInfo)
+    private bool OnDragOverMapGrid(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       if (LayoutUtil.FindDragItems(dropInfo) is not IEnumerable<TOCMapGridViewModel> dropItems)
         return false;
@@ -658,7 +656,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
         }
       }
 
-      dropInfo.DropTargetAdorner = Framework.DragDrop.DropTargetAdorners.Insert;
+      dropInfo.DropTargetAdorner = ArcGIS.Desktop.Framework.DragDrop.DropTargetAdorners.Insert;
       dropInfo.Effects = DragDropEffects.Move;
       return true;
     }
@@ -667,7 +665,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
     /// Dragging over the pane is disabled while searching or filtering, because the visible rows
     /// then no longer match the real order.
     /// </summary>
-    public override void OnDragOver(Framework.DragDrop.DropInfo dropInfo)
+    public override void OnDragOver(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       // Ensure code is running on GUI thread.
       // Only execute if we are in the GUI thread...
@@ -719,7 +717,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
     #region OnDrop
 
-    private System.Threading.Tasks.Task<bool> OnDropMapAsync(Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex, bool cacheItemsInMapHandler)
+    private System.Threading.Tasks.Task<bool> OnDropMapAsync(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex, bool cacheItemsInMapHandler)
     {
       if (targetItem is TOCItemViewModel targetTOCItem)
       {
@@ -739,7 +737,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return System.Threading.Tasks.Task.FromResult<bool>(false);
     }
 
-    protected virtual async System.Threading.Tasks.Task<bool> OnDropElementAsync(Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
+    protected virtual async System.Threading.Tasks.Task<bool> OnDropElementAsync(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
     {
       List<TOCElementViewModel> items = new List<TOCElementViewModel>();
       foreach (var item in dropInfo.Items)
@@ -840,7 +838,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return -1;
     }
 
-    private async System.Threading.Tasks.Task<bool> OnDropMapFrameItemAsync(Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
+    private async System.Threading.Tasks.Task<bool> OnDropMapFrameItemAsync(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
     {
       List<TOCExtentIndicatorViewModel> extentIndicatorItems = new List<TOCExtentIndicatorViewModel>();
       foreach (var item in dropInfo.Items)
@@ -1024,7 +1022,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return -1;
     }
 
-    private async System.Threading.Tasks.Task<bool> OnDropExtentIndicatorAsync(Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
+    private async System.Threading.Tasks.Task<bool> OnDropExtentIndicatorAsync(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
     {
       List<TOCExtentIndicatorViewModel> items = new List<TOCExtentIndicatorViewModel>();
       foreach (var item in dropInfo.Items)
@@ -1089,7 +1087,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       return true;
     }
 
-    private async System.Threading.Tasks.Task<bool> OnDropMapGridAsync(Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
+    private async System.Threading.Tasks.Task<bool> OnDropMapGridAsync(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
     {
       List<TOCMapGridViewModel> items = new List<TOCMapGridViewModel>();
       foreach (var item in dropInfo.Items)
@@ -1158,7 +1156,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
       return true;
     }
-    internal static async System.Threading.Tasks.Task<bool> OnDropTableFrameFieldAsync(Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
+    internal static async System.Threading.Tasks.Task<bool> OnDropTableFrameFieldAsync(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
     {
       int targetIndex = 0;
       TableFrame targetTableFrame = targetItem as TableFrame;
@@ -1235,7 +1233,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
       return true;
     }
-    internal static async System.Threading.Tasks.Task<bool> OnDropProfileFrameOISAsync(Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
+    internal static async System.Threading.Tasks.Task<bool> OnDropProfileFrameOISAsync(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
     {
       int targetIndex = 0;
       ProfileFrame targetProfileFrame = targetItem as ProfileFrame;
@@ -1314,7 +1312,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
       return true;
     }
-    internal static async System.Threading.Tasks.Task<bool> OnDropProfileFrameObstacleAsync(Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
+    internal static async System.Threading.Tasks.Task<bool> OnDropProfileFrameObstacleAsync(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
     {
       int targetIndex = 0;
       ProfileFrame targetProfileFrame = targetItem as ProfileFrame;
@@ -1398,7 +1396,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
       return true;
     }
-    internal static async System.Threading.Tasks.Task<bool> OnDropLegendItemAsync(Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
+    internal static async System.Threading.Tasks.Task<bool> OnDropLegendItemAsync(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo, object targetItem, int insertIndex)
     {
       TOCDragPayload payload = dropInfo.Data as TOCDragPayload;
 
@@ -1586,7 +1584,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
     /// This is async void, so any exception would escape to the dispatcher. The catch swallows all
     /// of them, and a failed drop leaves no message.
     /// </summary>
-    public override async void OnDrop(Framework.DragDrop.DropInfo dropInfo)
+    public override async void OnDrop(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo)
     {
       // Only execute if we are in the GUI thread...
       LayoutUtil.EnsureGUIThread(true);

@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Internal.Core.Utilities;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts.Dialogs;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
-using ArcGIS.Desktop.Internal.Layouts.UI;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using System;

@@ -10,23 +10,18 @@ using ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Utilities;
 using System;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Core.Internal;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Layouts.CIMUI;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Mapping.Rendering;
 using ArcGIS.Desktop.Internal.Layouts.Events;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Core.SDE;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Core.Internal.Data;
-using ArcGIS.Desktop.Internal.Core.Commands;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 
 

@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
 using ArcGIS.Desktop.Internal.Layouts.Dialogs;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
-using ArcGIS.Desktop.Internal.Links;
 using ArcGIS.Core.CIM;
 
 using System;
@@ -12,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
-using ArcGIS.Desktop.Core.Reports;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Core;
 using System.Threading.Tasks;

@@ -1,12 +1,10 @@
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Metro;
-using ArcGIS.Desktop.Internal.Layouts.Utils;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.TextFormatting;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Common;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
@@ -15,13 +13,9 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Core.Data;
 using System.Windows.Controls.Primitives;
 using ArcGIS.Desktop.Extensions;
-using ArcGIS.Desktop.Internal.Reports.Elements;
 using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.Layouts.Tools;
-using ArcGIS.Desktop.Internal.Reports.Utils;
 
 namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 {

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Framework.Controls.MapView;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 using ArcGIS.Desktop.Mapping;
 

@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Reports;
 
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Core;

@@ -8,13 +8,9 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Layouts.Ribbon;
-using ArcGIS.Desktop.Internal.Layouts.Tools;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Reports.Elements;
-using ArcGIS.Desktop.Reports.Events.TableReportEvents;
-using ArcGIS.Desktop.Reports.Formats;
 
 using ArcGIS.Desktop.Reports;
 

@@ -16,18 +16,13 @@ using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ArcGIS.Desktop.Internal.Mapping.FieldCalculation;
-using ArcGIS.Desktop.Internal.Models.FieldOverrides.cs.Models;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Reports.Dialogs;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
-using ArcGIS.Desktop.Internal.Reports.UI;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.CommonControls;
 using ArcGIS.Desktop.Reports;
 using ArcGIS.Desktop.Reports.Events;
-using ArcGIS.Desktop.Reports.UI;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon

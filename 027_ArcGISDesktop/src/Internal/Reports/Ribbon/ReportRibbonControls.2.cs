@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Internal.Reports.Controls;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;

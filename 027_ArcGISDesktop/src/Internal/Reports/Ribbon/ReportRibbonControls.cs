@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Layouts.Operations;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.Layouts.Reports;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Layouts.Events;

@@ -9,8 +9,6 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
-using ArcGIS.Desktop.Reports.Elements;
-using ArcGIS.Desktop.Reports.Formats;
 
 using System.ComponentModel;
 using System.Linq.Expressions;

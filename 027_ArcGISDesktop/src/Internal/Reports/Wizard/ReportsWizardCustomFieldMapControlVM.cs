@@ -9,8 +9,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Reports.Framework;
-using ArcGIS.Desktop.Internal.Reports.Utilities;
 using ArcGIS.Desktop.Reports;
 using R = ArcGIS.Desktop.Internal.Reports.LocalResources.ReportRes;
 

@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Reports.Ribbon;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
 
 namespace ArcGIS.Desktop.Internal.Reports.Wizard

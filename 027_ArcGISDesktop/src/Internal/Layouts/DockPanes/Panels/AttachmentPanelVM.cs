@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Reports;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Reports;
-using ArcGIS.Desktop.Reports.Extensions;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using System;
 using System.Collections.ObjectModel;

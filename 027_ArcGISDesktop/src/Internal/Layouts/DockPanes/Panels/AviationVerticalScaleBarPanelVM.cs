@@ -5,7 +5,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.Layouts.Aviation.AviationElements;
 using ArcGIS.Desktop.Internal.Layouts.DockPanes;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;

@@ -19,8 +19,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.DragDrop;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Layouts.ViewModel.Views;
-using ArcGIS.Desktop.Internal.Layouts.Views;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Core;
@@ -29,7 +27,6 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Core.Internal.CIM;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Layouts.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System;
@@ -10,10 +9,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using ArcGIS.Desktop.Layouts.Internal;
 using ColumnInfo = ArcGIS.Desktop.Layouts.Utilities.ColumnInfo;
 using ColorInfo = ArcGIS.Desktop.Layouts.Utilities.ColorInfo;
-using ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels.Tabs;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

@@ -9,9 +9,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Layouts.Events;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
-using ArcGIS.Desktop.Internal.Layouts.DevExUIProperties;
 using ArcGIS.Desktop.Internal.Layouts.Controls;
-using ArcGIS.Desktop.Internal.Layouts.Commands;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Utilities;
-using ArcGIS.Desktop.Internal.Layouts.DataBinding;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

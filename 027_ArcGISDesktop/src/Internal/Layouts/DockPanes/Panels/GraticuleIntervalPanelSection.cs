@@ -3,7 +3,6 @@ using System.ComponentModel;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
-using ArcGIS.Desktop.Internal.Layouts.DataBinding;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Layouts;
 

@@ -6,7 +6,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Layouts.DataBinding;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
-using ArcGIS.Desktop.Internal.Layouts.DataBinding;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;

@@ -27,7 +27,6 @@ using System.Windows.Input;
 using Mapping = ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Layouts.Elements;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using Panel = System.Windows.Controls.Panel;
 using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Layouts.DockPanes.Panels;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using CoreFactories = ArcGIS.Core.Internal.CIM.FactoriesCore;
 using MappingFactories = ArcGIS.Desktop.Mapping.Internal.MappingFactories;

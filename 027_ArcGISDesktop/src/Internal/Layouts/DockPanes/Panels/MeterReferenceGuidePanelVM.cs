@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Layouts.Commands;
 using ArcGIS.Desktop.Internal.Layouts.Events;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;

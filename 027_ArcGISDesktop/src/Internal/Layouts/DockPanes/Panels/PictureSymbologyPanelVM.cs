@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Layouts.Contracts;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

@@ -6,7 +6,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
-using ArcGIS.Desktop.Layouts.Views;
 
 using Resources = ArcGIS.Desktop.Internal.Layouts.Properties.Resources;
 

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns;
-using ArcGIS.Desktop.Internal.Layouts.Panes;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Reports;
 using ArcGIS.Desktop.Layouts;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Media;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.Layouts.Utilities.UnitsUtility;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Mapping;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Layouts.DockPanes.Export;
-using ArcGIS.Desktop.Internal.Layouts.Navigation;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Desktop.Mapping;
