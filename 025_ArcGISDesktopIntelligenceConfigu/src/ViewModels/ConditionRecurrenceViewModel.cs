@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 
         private async void OnProjectSettingsEvent(ProjectSettingsEventArgs args)
         {
-            if (args.Type == ProjectSettingsEventType.SettingsChanged)
+            if (args.Type == ProjectSettingsEventType.Change)
             {
                 await SyncCollectionView();
                 await RefreshCollectionView();
