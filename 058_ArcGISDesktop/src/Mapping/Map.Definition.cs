@@ -1,0 +1,42 @@
+using System.Linq;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.DesktopService;
+using XmlUtil = ArcGIS.Core.Internal.CIM.XmlUtil;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>The map's CIM definition as the engine holds it, and the properties read from it.</summary>
+  public sealed partial class Map
+  {
+    private MapType? _mapType;
+
+    /// <summary>The map's CIM definition as the engine holds it now.</summary>
+    public CIMMap GetDefinition()
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      return QueryDefinition();
+    }
+
+    /// <summary>The kind of map (a map, a scene, a link chart...); it stays what the map was made as.</summary>
+    public MapType MapType => (_mapType ??= QueryDefinition()?.MapType) ?? default;
+
+    /// <summary>Whether the map is a scene.</summary>
+    public bool IsScene => MapType == MapType.Scene;
+
+    /// <summary>The map's spatial reference.</summary>
+    public SpatialReference SpatialReference => QueryDefinition()?.SpatialReference;
+
+    /// <summary>How the map is viewed by default (as a map, or a global or local scene).</summary>
+    public MapViewingMode DefaultViewingMode => QueryDefinition()?.DefaultViewingMode ?? default;
+
+    private CIMMap QueryDefinition()
+    {
+      ICIMPayload[] payloads = MappingModule.Current.MapAuthoringService.QueryMapDefinitions(Project.Current.GetID(), new[] { URI }, CIMPayloadFormat.XML);
+      string xml = payloads?.FirstOrDefault()?.GetXMLString();
+      return string.IsNullOrEmpty(xml) ? null : XmlUtil.DeserializeCIMObject(xml) as CIMMap;
+    }
+  }
+}
