@@ -153,5 +153,14 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The renderer of the layer's definition.</summary>
     public CIMRenderer GetRenderer() => (GetDefinition() as CIMFeatureLayer)?.Renderer;
+
+    /// <summary>Draws the layer with the renderer (set in the layer's definition).</summary>
+    public void SetRenderer(CIMRenderer renderer)
+    {
+      if (GetDefinition() is not CIMFeatureLayer definition)
+        return;
+      definition.Renderer = renderer;
+      SetDefinition(definition);
+    }
   }
 }

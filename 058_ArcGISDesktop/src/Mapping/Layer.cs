@@ -75,6 +75,14 @@ namespace ArcGIS.Desktop.Mapping
       return string.IsNullOrEmpty(xml) ? null : XmlUtil.DeserializeCIMObject(xml) as CIMBaseLayer;
     }
 
+    /// <summary>Hands the engine a new CIM definition of the layer, which it redraws with.</summary>
+    public void SetDefinition(CIMBaseLayer definition)
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      MappingModule.Current.MapAuthoringService.UpdateLayerDefinitions(ProjectID, new[] { Map?.URI }, new[] { URI },
+        MappingModule.MakePayloads(definition, CIMPayloadFormat.XML), new[] { true });
+    }
+
     /// <summary>The spatial reference of the layer's data, or null when the engine knows none.</summary>
     public SpatialReference GetSpatialReference()
     {

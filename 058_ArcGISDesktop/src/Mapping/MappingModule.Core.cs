@@ -1,5 +1,8 @@
+using System.Linq;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 
@@ -54,6 +57,16 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The view of the active map pane, or null when the active pane shows no map.</summary>
     internal static MapView ActiveMapView => MapView.Active;
+
+    /// <summary>The core module as the mapping module calls it (its CIM payloads, options, context items).</summary>
+    internal static IInternalCoreModule InternalCoreModule => FrameworkApplication.FindModule("esri_core_module") as IInternalCoreModule;
+
+    /// <summary>The CIM object as the one payload of an engine call.</summary>
+    internal static ICIMPayload[] MakePayloads(CIMObject cimObject, CIMPayloadFormat format) =>
+      new[] { InternalCoreModule.CIMPayloadUtil.Serialize(cimObject, format) };
+
+    /// <summary>The XML of CIM objects as the payloads of an engine call.</summary>
+    internal static ICIMPayload[] MakePayloads(string[] xmls) => InternalCoreModule.CIMPayloadUtil.Create(xmls);
 
     internal _IMapAuthoringService MapAuthoringService => FindService(ref _mapAuthoringService);
 

@@ -49,6 +49,14 @@ namespace ArcGIS.Desktop.Mapping
       return string.IsNullOrEmpty(xml) ? null : XmlUtil.DeserializeCIMObject(xml) as CIMStandaloneTable;
     }
 
+    /// <summary>Hands the engine a new CIM definition of the table.</summary>
+    public void SetDefinition(CIMStandaloneTable definition)
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      MappingModule.Current.MapAuthoringService.UpdateStandaloneTableDefinitions(ProjectID, new[] { Map?.URI }, new[] { URI },
+        MappingModule.MakePayloads(definition, CIMPayloadFormat.XML));
+    }
+
     /// <summary>The table as the engine opened it (with the table's joins).</summary>
     public Table GetTable() => GetTableFromEngine();
 
