@@ -2,6 +2,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Layouts
 {

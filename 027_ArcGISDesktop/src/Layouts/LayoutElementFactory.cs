@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Layouts.Ribbon;
 using ServiceContracts;
 using ArcGIS.Core.Hosting;
+using ArcGIS.Desktop.Internal.Layouts.Properties;
 
 namespace ArcGIS.Desktop.Layouts
 {

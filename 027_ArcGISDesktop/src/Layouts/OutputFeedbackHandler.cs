@@ -15,6 +15,7 @@ using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Layouts.Properties;
 
 namespace ArcGIS.Desktop.Layouts
 {

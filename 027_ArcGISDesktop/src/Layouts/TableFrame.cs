@@ -30,6 +30,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 
 using ArcGIS.Desktop.Framework.Utilities;
 using Properties = ArcGIS.Desktop.Internal.Layouts.Properties;
+using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Layouts
 {

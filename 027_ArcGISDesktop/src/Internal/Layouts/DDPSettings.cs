@@ -1,5 +1,6 @@
 using System;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

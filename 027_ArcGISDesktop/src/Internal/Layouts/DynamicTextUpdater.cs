@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
 using System.Windows.Threading;
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Layouts;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

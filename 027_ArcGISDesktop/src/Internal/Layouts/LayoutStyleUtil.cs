@@ -3,6 +3,7 @@ using System.Linq;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Core.CIM;
   using ServiceContracts;
+using ArcGIS.Desktop.Internal.Layouts.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

@@ -47,6 +47,8 @@ using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Internal.DesktopService;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using ArcGIS.Desktop.Core.Events;
+using ArcGIS.Desktop.Internal.Mapping.DesignView;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

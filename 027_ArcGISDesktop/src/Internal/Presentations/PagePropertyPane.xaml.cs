@@ -10,6 +10,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

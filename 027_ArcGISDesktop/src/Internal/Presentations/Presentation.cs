@@ -18,6 +18,7 @@ using System.IO;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Presentations;
 using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

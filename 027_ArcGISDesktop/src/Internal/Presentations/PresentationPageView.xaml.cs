@@ -40,6 +40,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
+using ArcGIS.Desktop.Presentations.Events;
 namespace ArcGIS.Desktop.Internal.Presentations
 {
     internal partial class PresentationPageView : UserControl, INotifyPropertyChanged

@@ -15,6 +15,9 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Presentations;
 
 using ServiceContracts;
+using ArcGIS.Core.Internal.CIM;
+using QuaneniaSoftware.Windows.Controls.Editors.Primitives;
+using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

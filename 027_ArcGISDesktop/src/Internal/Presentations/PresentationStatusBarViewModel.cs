@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using Util = ArcGIS.Desktop.Internal.Models.Utilities.Util;
+using ArcGIS.Desktop.Internal.Mapping.DesignView;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

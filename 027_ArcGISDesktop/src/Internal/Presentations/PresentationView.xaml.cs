@@ -23,6 +23,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using System.Windows.Media;
+using ArcGIS.Desktop.Presentations.Events;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -27,6 +27,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Presentations;
 using ArcGIS.Desktop.Presentations.Events;
+using ArcGIS.Desktop.Core.Events;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -37,6 +37,7 @@ using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Presentations;
+using QuaneniaSoftware.Windows.Controls.Editors.Primitives;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Presentations.Events;
 namespace ArcGIS.Desktop.Internal.Presentations
 {
     /// <summary>

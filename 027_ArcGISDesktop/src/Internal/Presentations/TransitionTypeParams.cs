@@ -1,5 +1,6 @@
 using ArcGIS.Core.CIM;
 using System;
+using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Layouts.Properties;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 {

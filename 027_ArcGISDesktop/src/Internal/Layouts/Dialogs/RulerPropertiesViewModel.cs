@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ServiceContracts;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Dialogs
 {

@@ -22,6 +22,7 @@ using DialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
 using VerticalAlignment = System.Windows.VerticalAlignment;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
+using ArcGIS.Desktop.Internal.Layouts.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -23,6 +23,7 @@ using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

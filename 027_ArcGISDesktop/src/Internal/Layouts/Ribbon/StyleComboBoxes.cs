@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {

@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {

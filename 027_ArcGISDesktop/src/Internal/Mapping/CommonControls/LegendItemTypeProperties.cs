@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
+using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 {

@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Internal.Layouts.Ribbon;
 using ArcGIS.Desktop.Layouts;
 using ServiceContracts;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 {

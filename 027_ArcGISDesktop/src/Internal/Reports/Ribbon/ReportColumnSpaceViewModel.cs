@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Reports.Events;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 {

@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Reports;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 {

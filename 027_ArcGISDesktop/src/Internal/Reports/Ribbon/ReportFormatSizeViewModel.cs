@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Reports;
 using ServiceContracts;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 {

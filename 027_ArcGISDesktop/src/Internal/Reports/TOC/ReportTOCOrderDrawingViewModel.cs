@@ -17,6 +17,7 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Reports.Ribbon;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
+using ArcGIS.Desktop.Layouts;
 
 namespace ArcGIS.Desktop.Internal.Reports.TOC
 {

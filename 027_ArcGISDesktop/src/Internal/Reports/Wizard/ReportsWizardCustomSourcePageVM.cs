@@ -14,6 +14,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Layouts;
 
 
 namespace ArcGIS.Desktop.Internal.Reports.Wizard

@@ -10,6 +10,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

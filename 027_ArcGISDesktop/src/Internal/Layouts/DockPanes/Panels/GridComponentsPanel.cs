@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

@@ -22,6 +22,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Collections;
 using CoreCIM = ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Core;
 
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels

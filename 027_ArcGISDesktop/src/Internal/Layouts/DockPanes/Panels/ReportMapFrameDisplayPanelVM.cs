@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Reports;
 using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

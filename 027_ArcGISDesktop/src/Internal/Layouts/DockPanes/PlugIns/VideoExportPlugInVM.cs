@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Desktop.Mapping;
 using UnitType = ArcGIS.Desktop.Internal.DesktopService.UnitType;
 using Point = System.Windows.Point;
+using ArcGIS.Desktop.Presentations;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
 {
