@@ -1,4 +1,3 @@
-using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -13,35 +12,12 @@ namespace ArcGIS.Core.Internal.CIM
     [XmlIgnore]
     public SpatialReference SpatialReference { get; set; }
 
-    /// <summary>
-    /// The spatial reference's element as the document holds it: the coordinate system's class
-    /// stands in its xsi:type, which the abstract SpatialReference can't be read from directly.
-    /// </summary>
-    [XmlAnyElement("SpatialReference")]
+    /// <summary>The spatial reference's element as the document holds it, its class in xsi:type.</summary>
+    [XmlAnyElement(nameof(SpatialReference))]
     public XmlElement SpatialReferenceElement
     {
-      get
-      {
-        if (SpatialReference == null)
-          return null;
-        var sb = new StringBuilder();
-        using (var writer = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
-          SpatialReference.WriteElement(writer, nameof(SpatialReference));
-        var document = new XmlDocument();
-        document.LoadXml(sb.ToString());
-        return document.DocumentElement;
-      }
-      set
-      {
-        if (value == null)
-        {
-          SpatialReference = null;
-          return;
-        }
-        var reader = new XmlNodeReader(value);
-        reader.MoveToContent();
-        SpatialReference = SpatialReference.ReadElement(reader);
-      }
+      get => SpatialReference.ToElement(SpatialReference, nameof(SpatialReference));
+      set => SpatialReference = SpatialReference.FromElement(value);
     }
   }
 }

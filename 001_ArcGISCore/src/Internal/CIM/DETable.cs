@@ -10,7 +10,40 @@ namespace ArcGIS.Core.Internal.CIM
   [XmlInclude(typeof(DEFeatureClass))]
   public class DETable : DEDataset
   {
+    /// <summary>Whether the table has an object ID field.</summary>
+    public bool HasOID { get; set; }
+
+    /// <summary>The object ID field.</summary>
+    public string OIDFieldName { get; set; }
+
+    /// <summary>The fields of the table.</summary>
+    public Fields Fields { get; set; }
+
     /// <summary>Whether the table has a global ID field.</summary>
     public bool HasGlobalID { get; set; }
+
+    /// <summary>The global ID field.</summary>
+    public string GlobalIDFieldName { get; set; }
+
+    /// <summary>Whether the table records who made and edited its rows, and when.</summary>
+    public bool EditorTrackingEnabled { get; set; }
+
+    /// <summary>The field of the user who made a row.</summary>
+    public string CreatorFieldName { get; set; }
+
+    /// <summary>The field of the time a row was made.</summary>
+    public string CreatedAtFieldName { get; set; }
+
+    /// <summary>The field of the user who last edited a row.</summary>
+    public string EditorFieldName { get; set; }
+
+    /// <summary>The field of the time a row was last edited.</summary>
+    public string EditedAtFieldName { get; set; }
+
+    /// <summary>Whether the table is registered as versioned.</summary>
+    public bool Versioned { get; set; }
+
+    /// <summary>Whether the table's versioning is branch versioning.</summary>
+    public bool IsBranch { get; set; }
   }
 }

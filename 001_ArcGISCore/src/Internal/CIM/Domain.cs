@@ -1,6 +1,10 @@
+using System.Xml.Serialization;
+
 namespace ArcGIS.Core.Internal.CIM
 {
   /// <summary>A domain of a field's values in the CIM schema's form.</summary>
+  [XmlInclude(typeof(CodedValueDomain))]
+  [XmlInclude(typeof(RangeDomain))]
   public abstract class Domain
   {
     /// <summary>The name of the domain.</summary>

@@ -1,3 +1,6 @@
+using System.Xml;
+using System.Xml.Serialization;
+
 namespace ArcGIS.Core.Internal.CIM
 {
   /// <summary>The geometry definition of a geometry field in the CIM schema's form.</summary>
@@ -13,6 +16,15 @@ namespace ArcGIS.Core.Internal.CIM
     public bool HasZ { get; set; }
 
     /// <summary>The spatial reference of the geometries.</summary>
+    [XmlIgnore]
     public SpatialReference SpatialReference { get; set; }
+
+    /// <summary>The spatial reference's element as a document holds it, its class in xsi:type.</summary>
+    [XmlAnyElement(nameof(SpatialReference))]
+    public XmlElement SpatialReferenceElement
+    {
+      get => SpatialReference.ToElement(SpatialReference, nameof(SpatialReference));
+      set => SpatialReference = SpatialReference.FromElement(value);
+    }
   }
 }

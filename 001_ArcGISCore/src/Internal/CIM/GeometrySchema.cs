@@ -193,6 +193,32 @@ namespace ArcGIS.Core.Internal.CIM
       return coordinateSystem;
     }
 
+    /// <summary>
+    /// The coordinate system held in an element that XmlSerializer hands over as read (the
+    /// abstract class can't be read by it directly); null for no element.
+    /// </summary>
+    internal static SpatialReference FromElement(XmlElement element)
+    {
+      if (element == null)
+        return null;
+      var reader = new XmlNodeReader(element);
+      reader.MoveToContent();
+      return ReadElement(reader);
+    }
+
+    /// <summary>The coordinate system as an element of the given name, for XmlSerializer to write; null for none.</summary>
+    internal static XmlElement ToElement(SpatialReference coordinateSystem, string elementName)
+    {
+      if (coordinateSystem == null)
+        return null;
+      var sb = new System.Text.StringBuilder();
+      using (var writer = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
+        coordinateSystem.WriteElement(writer, elementName);
+      var document = new XmlDocument();
+      document.LoadXml(sb.ToString());
+      return document.DocumentElement;
+    }
+
     /// <summary>Writes the coordinate system as an element of the given name, its class in xsi:type.</summary>
     internal void WriteElement(XmlWriter writer, string elementName)
     {
