@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using LayoutResources = ArcGIS.Desktop.Internal.Layouts.Properties.Resources;
-using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Layouts
 {

@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ServiceContracts;
-using ArcGIS.Desktop.Internal.Layouts;
 using static ArcGIS.Desktop.Layouts.LayoutsModule;
 
 namespace ArcGIS.Desktop.Layouts

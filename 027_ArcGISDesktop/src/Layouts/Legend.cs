@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Layouts
 {

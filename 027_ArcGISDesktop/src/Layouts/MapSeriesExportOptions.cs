@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.Layouts
     /// <summary>
     /// Export file option: individual image files or a multipage file.
     /// </summary>
-    public ArcGIS.Desktop.Mapping.ExportFileOptions ExportFileOptions { get; set; }
+    public ArcGIS.Desktop.Internal.Mapping.ExportFileOptions ExportFileOptions { get; set; }
 
     /// <summary>
     /// Whether selected symbology is shown in the export.

@@ -30,7 +30,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 
 using ArcGIS.Desktop.Framework.Utilities;
 using Properties = ArcGIS.Desktop.Internal.Layouts.Properties;
-using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Layouts
 {

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Layouts
 {

@@ -658,7 +658,7 @@ namespace ArcGIS.Desktop.Presentations
 		string ILayout.CMYKColorProfile => CMYKColorProfile;
 		ColorModel ILayout.ColorModel => ColorModel;
 		CIMPage ILayout.Page => PageSettings;
-		Internal.Core.DisplayUnit ILayout.DisplayUnit => DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(
+		ArcGIS.Desktop.Core.DisplayUnit ILayout.DisplayUnit => DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(
 			PageSettings?.Units?.FactoryCode ?? 109008, Internal.Core.DisplayUnitType.Page);
 
 		Task ILayout.SetPageAsync(CIMPage page, ServiceContracts.PageUpdateHint hint,

@@ -21,7 +21,6 @@ using Envelope = ArcGIS.Core.Geometry.Envelope;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using PresentationPageUpdateHints = ServiceContracts.PresentationPageUpdateHints;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
-using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Presentations
 {	

@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
-using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Presentations
 {

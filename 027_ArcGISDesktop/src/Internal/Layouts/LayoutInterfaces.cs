@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
 
     internal CIMPage Page { get; }
 
-    internal ArcGIS.Desktop.Internal.Core.DisplayUnit DisplayUnit { get; }
+    internal ArcGIS.Desktop.Core.DisplayUnit DisplayUnit { get; }
 
     /// <summary>
     /// The hint says what changed on the page. When resizeElements is true, elements are resized to

@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Presentations;
 using ServiceContracts;
 using System;
 using System.Linq;
-using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -33,7 +33,6 @@ using ArcGIS.Desktop.Presentations;
 using ArcGIS.Desktop.Internal.Presentations;
 using ServiceContracts;
 using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
-using ArcGIS.Desktop.Internal.Layouts;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

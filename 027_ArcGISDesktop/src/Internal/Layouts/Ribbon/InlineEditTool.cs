@@ -329,7 +329,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
 			var dlg = new HyperlinkDialogViewModel();
 			dlg.DisplayText = selection;
-			DialogManager.ShowDialog(dlg, (Application.Current.MainWindow as FrameworkElement).DataContext as Framework.Contracts.ViewModelBase);
+			DialogManager.ShowDialog(dlg, (Application.Current.MainWindow as FrameworkElement).DataContext as ArcGIS.Desktop.Framework.Contracts.ViewModelBase);
 
 			if (dlg.DialogResult.GetValueOrDefault())
 			{

@@ -16,7 +16,7 @@ using LicenseUtil = ArcGIS.Desktop.Internal.Layouts.Utilities.LicenseUtil;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {
-    internal class MeterReferenceStyleGallery : Layouts.LayoutStyleGalleryBase
+    internal class MeterReferenceStyleGallery : ArcGIS.Desktop.Internal.Layouts.Ribbon.LayoutStyleGalleryBase
     {
         /// <summary>
         /// The parameterless form is the ribbon gallery; the bool form is the in-line variant,
@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         public ElevationGuideBarStyleGalleryInLine() : base(true) { }
     }
 
-    internal class ElevationGuideBarStyleGallery : Layouts.LayoutStyleGalleryBase
+    internal class ElevationGuideBarStyleGallery : ArcGIS.Desktop.Internal.Layouts.Ribbon.LayoutStyleGalleryBase
     {
         public ElevationGuideBarStyleGallery() : base(StyleItemType.LayoutElement, true, "", false, true, false)
         {
@@ -165,7 +165,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         }
     }
 
-    internal class SlopeGuideStyleGallery : Layouts.LayoutStyleGalleryBase
+    internal class SlopeGuideStyleGallery : ArcGIS.Desktop.Internal.Layouts.Ribbon.LayoutStyleGalleryBase
     {
         public SlopeGuideStyleGallery() : base(StyleItemType.LayoutElement, true, "", false, true, false)
         {
@@ -227,7 +227,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         public SlopeGuideStyleGalleryInLine() : base(true) { }
     }
 
-    internal class ProductFeatureGuideStyleGallery : Layouts.LayoutStyleGalleryBase
+    internal class ProductFeatureGuideStyleGallery : ArcGIS.Desktop.Internal.Layouts.Ribbon.LayoutStyleGalleryBase
     {
         public ProductFeatureGuideStyleGallery() : base(StyleItemType.LayoutElement, true, "", false, true, false)
         {
@@ -289,7 +289,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         public ProductFeatureGuideStyleGalleryInLine() : base(true) { }
     }
 
-    internal class ProductGridStreetIndexStyleGallery : Layouts.LayoutStyleGalleryBase
+    internal class ProductGridStreetIndexStyleGallery : ArcGIS.Desktop.Internal.Layouts.Ribbon.LayoutStyleGalleryBase
     {
         public ProductGridStreetIndexStyleGallery() : base(StyleItemType.LayoutElement, true, "", false, true, false)
         {
@@ -351,7 +351,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         public ProductGridStreetIndexStyleGalleryInLine() : base(true) { }
     }
 
-    internal class GlossaryTableStyleGallery : Layouts.LayoutStyleGalleryBase
+    internal class GlossaryTableStyleGallery : ArcGIS.Desktop.Internal.Layouts.Ribbon.LayoutStyleGalleryBase
     {
         public GlossaryTableStyleGallery() : base(StyleItemType.LayoutElement, true, "", false, true, false)
         {
@@ -418,7 +418,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         public MapGridStyleGalleryInLine() : base(true) { }
     }
 
-    internal class MapGridStyleGallery : Layouts.LayoutStyleGalleryBase
+    internal class MapGridStyleGallery : ArcGIS.Desktop.Internal.Layouts.Ribbon.LayoutStyleGalleryBase
     {
         private Dictionary<int, StyleItemInternal> _restoreItems = new Dictionary<int, StyleItemInternal>();
         public MapGridStyleGallery() : base(StyleItemType.MapGrid, true, "", false, true, false)

@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		protected override void Fill()
 		{
 			foreach (var v in FontSizeButtonBase.DefaultSizeStrings)
-				Add(new Framework.Contracts.ComboBoxItem(v));
+				Add(new ArcGIS.Desktop.Framework.Contracts.ComboBoxItem(v));
 		}
 
 		public override async Task<double> QueryAsync()
@@ -247,7 +247,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			foreach (double width in widths)
 			{
 				string sWidth = string.Format(Properties.Resources.Spacer, width.ToString(), (widthUnit as DisplayUnit).AbbreviationName);
-				Add(new Framework.Contracts.ComboBoxItem(sWidth));
+				Add(new ArcGIS.Desktop.Framework.Contracts.ComboBoxItem(sWidth));
 			}
 		}
 
@@ -270,7 +270,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		protected override void Fill()
 		{
 			for (int i = 0; i < 100; i += 5)
-				Add(new Framework.Contracts.ComboBoxItem(i.ToString()));
+				Add(new ArcGIS.Desktop.Framework.Contracts.ComboBoxItem(i.ToString()));
 		}
 
 		public override Task ApplyAsync(double val)
@@ -290,7 +290,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		protected override void Fill()
 		{
 			foreach (var pt in DoubleEditAttributes.DefaultPointSizeListWithZero)
-				Add(new Framework.Contracts.ComboBoxItem(pt.ToString()));
+				Add(new ArcGIS.Desktop.Framework.Contracts.ComboBoxItem(pt.ToString()));
 		}
 	}
 

@@ -1403,7 +1403,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
       int targetIndex = 0;
       int newItemColumn = -1; //Auto-Layout
 
-      Layouts.Legend targetLegend = targetItem as Layouts.Legend;
+      ArcGIS.Desktop.Layouts.Legend targetLegend = targetItem as ArcGIS.Desktop.Layouts.Legend;
       if (targetLegend == null)
       {
         TOCLegendViewModel targetLegendVM = targetItem as TOCLegendViewModel;

@@ -40,8 +40,8 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 		protected void Fill()
 		{
 			Clear();
-			Add(new Framework.Contracts.ComboBoxItem($"{ReportRes.ColumnDirectionDownItemCaption}", "pack://application:,,,/ArcGIS.Desktop.Resources;component/Images/AttachmentDirectionDown16.png", $"{ReportRes.ColumnDirectionDownItemTooltip}"));
-			Add(new Framework.Contracts.ComboBoxItem($"{ReportRes.ColumnDirectionAcrossItemCaption}", "pack://application:,,,/ArcGIS.Desktop.Resources;component/Images/AttachmentDirectionAcross16.png", $"{ReportRes.ColumnDirectionAcrossItemTooltip}"));
+			Add(new ArcGIS.Desktop.Framework.Contracts.ComboBoxItem($"{ReportRes.ColumnDirectionDownItemCaption}", "pack://application:,,,/ArcGIS.Desktop.Resources;component/Images/AttachmentDirectionDown16.png", $"{ReportRes.ColumnDirectionDownItemTooltip}"));
+			Add(new ArcGIS.Desktop.Framework.Contracts.ComboBoxItem($"{ReportRes.ColumnDirectionAcrossItemCaption}", "pack://application:,,,/ArcGIS.Desktop.Resources;component/Images/AttachmentDirectionAcross16.png", $"{ReportRes.ColumnDirectionAcrossItemTooltip}"));
 		}
 
 		public virtual void Initialize()
@@ -73,7 +73,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 
 			// Synchronize direction in combo with document
 			var columnDirection = reportDetailContent.ColumnDirection;
-			foreach (var item in ItemCollection.Cast<Framework.Contracts.ComboBoxItem>())
+			foreach (var item in ItemCollection.Cast<ArcGIS.Desktop.Framework.Contracts.ComboBoxItem>())
 			{
 				// Items are matched by caption text, so the captions added in Fill must match the
 				// strings GetColumnDirection compares against.
@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 		#endregion
 
 		#region Change Column Direction Operation
-		internal async Task ApplyAsync(Framework.Contracts.ComboBoxItem directionItem)
+		internal async Task ApplyAsync(ArcGIS.Desktop.Framework.Contracts.ComboBoxItem directionItem)
 		{
 			// Returns when the selection change came from Refresh rather than from the user, or
 			// when no item is selected.
@@ -128,7 +128,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 
 		#region Overrides
 
-		protected override void OnSelectionChange(Framework.Contracts.ComboBoxItem item)
+		protected override void OnSelectionChange(ArcGIS.Desktop.Framework.Contracts.ComboBoxItem item)
 		{
 			// Fire and forget, so an exception from ApplyAsync is not seen here.
 			Util.NonAwaitCall(() => ApplyAsync(item));

@@ -387,7 +387,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     {
       // Edit attributes for meter-valued fields, stepped by 5 per increment.
       MeterAttributes = new DoubleEditAttributes();
-      MeterAttributes.DisplayUnits = (ArcGIS.Desktop.Internal.Core.DisplayUnit)(UnitUtil.LookupDisplayUnit(9001));
+      MeterAttributes.DisplayUnits = (ArcGIS.Desktop.Core.DisplayUnit)(UnitUtil.LookupDisplayUnit(9001));
       MeterAttributes.Increment = 5;
       base.Create();
     }

@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
         private bool _removeVerticalSpace = false;
         private bool _useCellMerging = false;
         private bool _displayGridLines = true;
-        private Mapping.ExportXLSXSheetOptions _exportSheetOption;
+        private ArcGIS.Desktop.Mapping.ExportXLSXSheetOptions _exportSheetOption;
         private bool _exportValuesAsText;
         protected override bool IsVectorFormat => false;
 
@@ -164,7 +164,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
         /// <summary>
         /// Get/Set ExportSheetOption
         /// </summary>
-        public Mapping.ExportXLSXSheetOptions ExportSheetOption
+        public ArcGIS.Desktop.Mapping.ExportXLSXSheetOptions ExportSheetOption
         {
             get
             {
