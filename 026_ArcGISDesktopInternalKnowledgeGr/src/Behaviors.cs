@@ -12,7 +12,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using ArcGIS.Desktop.Catalog;
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -1,4 +1,4 @@
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using System.Windows;
 using System.Windows.Controls;
 

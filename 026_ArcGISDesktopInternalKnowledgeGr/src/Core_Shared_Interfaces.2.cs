@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Query;
 using System;
 using System.Collections.ObjectModel;
 

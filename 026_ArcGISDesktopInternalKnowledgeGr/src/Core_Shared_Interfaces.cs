@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths.Preview;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Query;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

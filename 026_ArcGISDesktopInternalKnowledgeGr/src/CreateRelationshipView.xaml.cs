@@ -8,7 +8,7 @@ using System.Windows.Threading;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

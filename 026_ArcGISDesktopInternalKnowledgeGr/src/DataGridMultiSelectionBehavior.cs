@@ -1,4 +1,4 @@
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 using Microsoft.Xaml.Behaviors;
 using System.Windows.Threading;
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

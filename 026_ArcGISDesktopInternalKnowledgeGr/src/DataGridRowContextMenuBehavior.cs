@@ -4,7 +4,7 @@ using System.Windows.Input;
 
 using ArcGIS.Desktop.Framework;
 
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -13,7 +13,7 @@ using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Linq.Expressions;

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -18,7 +18,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;

@@ -16,7 +16,7 @@ using System.Windows.Input;
 using System.Collections;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using System.Windows.Threading;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

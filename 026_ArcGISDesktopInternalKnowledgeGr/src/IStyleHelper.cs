@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Styles;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

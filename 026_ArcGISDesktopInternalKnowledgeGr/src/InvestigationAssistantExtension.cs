@@ -14,7 +14,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using MapInfo = ArcGIS.Desktop.Internal.Core.MapInfo;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

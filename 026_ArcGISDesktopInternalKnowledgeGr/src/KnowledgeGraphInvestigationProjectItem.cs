@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Events;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

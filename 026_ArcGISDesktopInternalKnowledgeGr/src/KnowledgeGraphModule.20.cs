@@ -25,7 +25,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Framework.Utilities;
 using Geometry = ArcGIS.Core.Geometry;
 using static ArcGIS.Core.Internal.Interop;

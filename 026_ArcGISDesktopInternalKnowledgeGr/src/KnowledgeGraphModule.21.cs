@@ -25,7 +25,7 @@ using ArcGIS.Desktop.Internal.Catalog.CustomItems;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Views;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.TaskPanes;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.ViewModels;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;

@@ -25,7 +25,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Sharing;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Statistics;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Wizards;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;

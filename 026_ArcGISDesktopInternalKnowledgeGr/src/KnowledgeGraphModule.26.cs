@@ -36,7 +36,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.LinkChartDDL;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Serializer;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.TOC;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities.Geometry;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.yFiles;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.yFiles.DisplayProperty;

@@ -17,7 +17,7 @@ using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Core.Events;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

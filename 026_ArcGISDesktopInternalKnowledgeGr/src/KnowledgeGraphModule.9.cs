@@ -37,7 +37,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Map.UrlTemplatesDialog;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.SaveAs3forms;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Service;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.StyleQueryRetrieval;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Input = System.Windows.Input;
 
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

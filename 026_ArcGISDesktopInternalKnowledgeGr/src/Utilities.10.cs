@@ -14,15 +14,6 @@ using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.KEdit;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries.AddQuery;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries.EditQuery;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries.QueryList;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries.SavedQueriesList;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Search.SearchAndFilter;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Search.SearchAndFilter.View;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.View;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Popups;
 using ArcGIS.Desktop.KnowledgeGraph;
@@ -30,22 +21,9 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Controls;
 using ArcGIS.Desktop.Search;
 
-using esriDataSourcesGDB;
 
 using quaraRel;
 
-using yWorks.Controls;
-using yWorks.Controls.Input;
-using yWorks.Diagram.Styles;
-using yWorks.Layout;
-using yWorks.Layout.Organic;
-using yWorks.Layout.Orthogonal;
-using yWorks.Layout.Router.Polyline;
-using yWorks.Layout.Tree;
-using yWorks.Geometry;
-using yWorks.Graph;
-using yWorks.Graph.GraphMLSupport;
-using yWorks.Graph.Styles;
 
 using Point = System.Windows.Point;
 using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
@@ -61,6 +39,7 @@ using static ArcGIS.Core.Internal.Interop;
 
 using ArcGIS.Core.Internal.CIM;
 using System.ComponentModel.DataAnnotations;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

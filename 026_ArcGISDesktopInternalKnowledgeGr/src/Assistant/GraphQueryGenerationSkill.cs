@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Internal.Core.Assistant;
 using ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient;
 using ArcGIS.Desktop.KnowledgeGraph.Utilities;
 using quaraRel;
-using Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using KGAssistant = ArcGIS.Desktop.Internal.Core.Assistant;
 using GraphQueryGenSchema = ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.ChatRequest.GraphQueryGeneration;
 

@@ -1,6 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Knowledge;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Views;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;

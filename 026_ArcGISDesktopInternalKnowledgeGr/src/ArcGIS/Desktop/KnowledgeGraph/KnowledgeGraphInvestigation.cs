@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.KnowledgeGraph;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

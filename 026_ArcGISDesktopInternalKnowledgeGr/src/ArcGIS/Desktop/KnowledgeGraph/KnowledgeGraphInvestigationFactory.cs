@@ -2,7 +2,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.KnowledgeGraph;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
+using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.KnowledgeGraph;
 using System;
 using System.Linq;
