@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 
@@ -58,6 +59,13 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         textBox.Focus();
         textBox.SelectAll();
       }
+    }
+
+    /// <summary>The folder of the current project's file; null when no project is open.</summary>
+    internal static string GetProjectPath()
+    {
+      var projectFile = Project.Current?.Path;
+      return string.IsNullOrEmpty(projectFile) ? null : System.IO.Path.GetDirectoryName(projectFile);
     }
 
     /// <summary>The value as the .NET type of the field type; null for a null value.</summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.NetworkAnalysis.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models
 {

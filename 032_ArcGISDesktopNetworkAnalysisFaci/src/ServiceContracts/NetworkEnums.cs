@@ -1,7 +1,7 @@
 namespace ServiceContracts
 {
   /// <summary>The kind of a network element: none, a junction or an edge.</summary>
-  internal enum ElementType
+  public enum ElementType
   {
     esriETNone = 0,
     esriETJunction = 1,
