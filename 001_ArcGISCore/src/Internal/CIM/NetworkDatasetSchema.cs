@@ -234,6 +234,12 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>Whether analyses use the attribute unless told otherwise.</summary>
     public bool UseByDefault { get; set; }
 
+    /// <summary>Whether the attribute's values depend on the time of day.</summary>
+    public bool TimeAware { get; set; }
+
+    /// <summary>Further settings of the attribute kept for its users.</summary>
+    public PropertySet UserData { get; set; }
+
     /// <summary>The parameters of the attribute.</summary>
     public NetworkAttributeParameter[] AttributeParameters { get; set; }
   }

@@ -14,5 +14,15 @@ namespace ArcGIS.Core.Internal.CIM
     esriNRCPrimary,
     esriNRCMajor,
     esriNRCAny,
+    esriNRCLocalRoad = esriNRCLocal,
+    esriNRCSecondaryRoad = esriNRCSecondary,
+    esriNRCPrimaryRoad = esriNRCPrimary,
+    esriNRCMajorRoad = esriNRCMajor,
+    RoadCategoryNone = esriNRCNone,
+    RoadCategoryLocal = esriNRCLocal,
+    RoadCategorySecondary = esriNRCSecondary,
+    RoadCategoryPrimary = esriNRCPrimary,
+    RoadCategoryMajor = esriNRCMajor,
+    RoadCategoryAny = esriNRCAny,
   }
 }

@@ -12,5 +12,14 @@ namespace ArcGIS.Core.Internal.CIM
     esriNTACReverse,
     esriNTACRight,
     esriNTACLeft,
+    StraightAhead = esriNTACStraight,
+    Reverse = esriNTACReverse,
+    Right = esriNTACRight,
+    Left = esriNTACLeft,
+    // The names relative to a drive on the right: a U-turn, the turn across the traffic, straight on
+    // and the turn with it.
+    UTurn = esriNTACReverse,
+    SharpTurn = esriNTACLeft,
+    RightTurn = esriNTACRight,
   }
 }
