@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Internal.Layouts.Ribbon;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
 using ServiceContracts;
+using ReportElementFactory = ArcGIS.Desktop.Reports.ReportElementFactory;
 
 namespace ArcGIS.Desktop.Layouts
 {

@@ -34,6 +34,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
+using ILayout = ArcGIS.Desktop.Internal.Layouts.ILayout;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {
