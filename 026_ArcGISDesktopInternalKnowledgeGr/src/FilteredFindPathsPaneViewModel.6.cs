@@ -31,83 +31,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 	/// </summary>
 	internal partial class FilteredFindPathsPaneViewModel : DockPane, IKnowledgeGraphQueryCallback
 	{
-		#region Member Variables
-		private bool _showConfigurationErrorMessage;
-
-		private CIMWorkspaceConnection _workspaceConnection;
-		private string _serviceURI;
-
-		private FilteredFindPathsConfiguration _currentConfiguration;
-		private FilteredFindPathsConfigurationInfo _currentConfigurationInfo;
-
-		private RunMenuItemInfoModel _newLinkChartLayoutOptionsMenuItem;
-		private RunMenuItemInfoModel _newLinkChartDefaultLayoutOptionMenuItem;
-		private RunMenuItemInfoModel _newLinkChartHierarchicalLayoutOptionMenuItem;
-
-		private object _typeFilterLock;
-		private ObservableCollection<TypeFilterInfoModel> _entityTypeFilters;
-		private ObservableCollection<TypeFilterInfoModel> _relationshipTypeFilters;
-
-		private ObservableCollection<FilteredFindPathsConfigurationInfo> _configurationInfos;
-		private object _configurationInfoLock;
-
-		private object _menuItemsLock;
-		private ObservableCollection<RunMenuItemInfoModel> _runMenuItems;
-		private ObservableCollection<RunMenuItemInfoModel> _previewAddToMenuItems;
-		private ObservableCollection<RunMenuItemInfoModel> _previewApplyToMenuItems;
-
-		private ObservableCollection<RunMenuItemInfoModel> _initializeTimeEventsMenuItems;
-		private ObservableCollection<RunMenuItemInfoModel> _initializeTimeWindowMenuItems;
-
-		/// <summary>
-		/// Starts false, so the default layout item is the one checked when the options menu is
-		/// first built.
-		/// </summary>
-		private bool _useHierarchicalLayoutForNewLinkCharts;
-		#endregion
 
 		#region Commands and Command Support
-		public FilteredFindPathsConfiguration CurrentConfiguration
-		{
-			get => _currentConfiguration;
-			set
-			{
-				_currentConfiguration = value;
-
-				// Only the editor update is marshalled to the UI thread. The rest of the setter
-				// runs on the caller's thread.
-				OnUIThread.Invoke(() =>
-				{
-					_configurationEditor.SelectedObject = _currentConfiguration;
-				});
-
-				// update the workspace connection
-				_workspaceConnection = _currentConfiguration.WorkspaceConnection;
-				_serviceURI = _currentConfiguration.ServiceURI;
-
-				// These predicates must match the ones used in ActivateCIMConfiguration when
-				// change handlers are attached. Otherwise the association manager and the
-				// subscribed items would cover different sets.
-				var objTypes = new List<object>(_currentConfiguration.GetSourceEntities().Where(ent => ent.IsInTypeMode));
-				objTypes.AddRange(_currentConfiguration.GetTargetEntities().Where(ent => ent.IsInTypeMode));
-				objTypes.AddRange(_currentConfiguration.GetPathFilters().Where(pf => pf.IsInTypeMode || pf.IsInInstanceMode));
-				objTypes.AddRange(_currentConfiguration.GetTraversalDirections().Where(td => td.IsInTypeMode));
-				objTypes.AddRange(_currentConfiguration.GetTimeEvents().Where(te => !te.IsInSearchMode));
-
-				_dataConfigurationAssMgr.SetTypes(objTypes, _serviceURI);
-			}
-		}
-
-		public FilteredFindPathsConfigurationInfo CurrentConfigurationInfo
-		{
-			get => _currentConfigurationInfo;
-			set
-			{
-				_currentConfigurationInfo = value;
-				NotifyPropertyChanged("CurrentConfigurationInfo");
-			}
-		}
-
 		public ICommand FindPathsOnCurrentLinkChartCommand { get; }
 		public ICommand FindPathsOnNewLinkChartCommand { get; }
 		public ICommand FindPathsOnExistingLinkChartCommand { get; }
