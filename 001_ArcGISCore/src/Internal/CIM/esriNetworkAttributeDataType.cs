@@ -12,5 +12,6 @@ namespace ArcGIS.Core.Internal.CIM
     esriNADTFloat,
     esriNADTDouble,
     esriNADTBoolean,
+    esriNADT_Boolean = esriNADTBoolean,
   }
 }

@@ -29,5 +29,7 @@ namespace ArcGIS.Core.Internal.CIM
     esriNAUUnknown = Unknown,
     esriNAUMinutes = Minutes,
     esriNAUKilometersPerHour = KilometersPerHour,
+    esriNAU2Unknown = Unknown,
+    esriMinutes = Minutes,
   }
 }

@@ -12,5 +12,7 @@ namespace ArcGIS.Core.Internal.CIM
     esriNAUTDescriptor,
     esriNAUTRestriction,
     esriNAUTHierarchy,
+    esriNAUT_Cost = esriNAUTCost,
+    esriNAUT_Descriptor = esriNAUTDescriptor,
   }
 }

@@ -13,5 +13,6 @@ namespace ArcGIS.Core.Internal.CIM
     esriNEDAgainstDigitized,
     esriNEDForward = esriNEDAlongDigitized,
     esriNEDReverse = esriNEDAgainstDigitized,
+    Along = esriNEDAlongDigitized,
   }
 }
