@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         internal static bool SetStringPropValue(this PropertySet connectionProps,
                                                 string key,
                                                 string stringValue,
-                                                bool force)                  // forces added if NOT present!
+                                                bool bCreateIfDoesntExist)   // adds the key if NOT present!
         {
             bool changed = false;
             var workPropArray = connectionProps.PropertyArray;
@@ -58,7 +58,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
             if (psp == null)
             {
-                if (!force)
+                if (!bCreateIfDoesntExist)
                     return false;
 
                 // Add property to the array of properties.

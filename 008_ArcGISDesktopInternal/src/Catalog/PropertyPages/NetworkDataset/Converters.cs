@@ -11,6 +11,7 @@ using System.Windows.Documents;
 using System.Windows.Markup;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;
+using QuaneniaSoftware.Windows.Controls.Ribbon.UI;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
