@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Layouts;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
+using System.Diagnostics.CodeAnalysis;
 
 namespace ArcGIS.Desktop.Reports
 {

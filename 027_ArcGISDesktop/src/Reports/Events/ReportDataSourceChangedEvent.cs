@@ -1,6 +1,7 @@
 using System;
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Framework;
+using System.Diagnostics.CodeAnalysis;
 
 namespace ArcGIS.Desktop.Reports.Events
 {
