@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Framework.Callbacks;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using System.Windows;

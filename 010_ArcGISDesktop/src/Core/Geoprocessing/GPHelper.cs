@@ -2,7 +2,6 @@ using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Framework.MVUI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ArcGIS.Desktop.Framework.Internal.Controls;
 using System.Runtime.InteropServices;
 
 namespace ArcGIS.Desktop.Internal.Core.ServiceContracts
