@@ -45,6 +45,13 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
 		/// <summary>
 		/// Not specified yet
 		/// </summary>
-		Abort = 200
+		Abort = 200,
+
+		/// <summary>
+		/// The names the tool handlers and the history use for the process messages
+		/// </summary>
+		Definition = ProcessDefinition,
+		Start = ProcessStart,
+		Stop = ProcessEnd
 	}
 }

@@ -10,6 +10,15 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         ProjectedCoordinateSystem,
         VerticalCoordinateSystem,
         ImageCoordinateSystem,
-        UnknownCoordinateSystem
+        UnknownCoordinateSystem,
+        DERIVEDPROJECTED,
+        // The short names the catalog and mapping callers use for the same categories.
+        PROJECTED = ProjectedCoordinateSystem,
+        VERTICAL = VerticalCoordinateSystem,
+        IMAGE = ImageCoordinateSystem,
+        Geographic = GeographicCoordinateSystem,
+        Projected = ProjectedCoordinateSystem,
+        Vertical = VerticalCoordinateSystem,
+        Image = ImageCoordinateSystem
     }
 }

@@ -95,7 +95,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 				bool isNew = factoryCode <= 0 && string.IsNullOrEmpty(wkt);
 
 				// A category outside these three leaves _csFields unset.
-				if (Internal.DesktopService.CoordinateSystemCategories.GeographicalCoordinateSystem == prefs.CsType)
+				if (Internal.DesktopService.CoordinateSystemCategories.GeographicCoordinateSystem == prefs.CsType)
 				{
 					Title = isNew ? CoordinateSystemRes.NewGCS : CoordinateSystemRes.ModifyGCS;
 					_csFields = new CSFieldGCS()

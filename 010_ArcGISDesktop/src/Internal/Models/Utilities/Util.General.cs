@@ -76,6 +76,10 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     public static T DeserializeCIMObject<T>(string xml) where T : class =>
       string.IsNullOrEmpty(xml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<T>(xml);
 
+    /// <summary>The object the XML holds, read on a worker thread; null for no XML.</summary>
+    public static System.Threading.Tasks.Task<T> DeserializeCIMObjectAsync<T>(string xml) where T : class =>
+      System.Threading.Tasks.Task.Run(() => DeserializeCIMObject<T>(xml));
+
     /// <summary>True for the path of an item kept inside the project ("CIMPATH=map/map.xml").</summary>
     public static bool IsCIMPath(string path) =>
       !string.IsNullOrEmpty(path) && path.StartsWith("CIMPATH=", StringComparison.Ordinal);
