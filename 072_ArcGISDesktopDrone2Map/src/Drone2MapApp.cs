@@ -32,6 +32,7 @@ using Microsoft.Win32;
 
 using ArcGIS.Desktop.Drone2Map.BrowseFilter;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using RegistrySettings = ArcGIS.Desktop.Core.RegistrySettings;
 
 namespace ArcGIS.Desktop.Drone2Map
 {
@@ -129,7 +130,7 @@ namespace ArcGIS.Desktop.Drone2Map
             }
 
       // Tell the framework what we're called - cosmetic only
-      this.AppName = ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID;
+      AppName = ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID;
       // Runs after ReadSettings. A missing or unreadable configuration file is tolerated by the
       // empty catch above.
       ArcGIS.Desktop.Internal.Framework.FrameworkApplication.AppShortName = ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID;

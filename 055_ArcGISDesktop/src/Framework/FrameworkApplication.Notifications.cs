@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.Framework
     }
 
     /// <summary>True when the notification is not to be shown: under tests, and until the main window shows.</summary>
-    internal bool CanSuppressNotification(Notification notification)
+    protected internal virtual bool CanSuppressNotification(Notification notification)
     {
       if (TestMode || MainWindow == null || !MainWindow.IsLoaded)
         return true;

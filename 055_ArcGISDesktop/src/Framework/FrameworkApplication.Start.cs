@@ -15,6 +15,8 @@ using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Diagnostics;
 using ArcGIS.Desktop.Internal.Framework.Ribbon;
+using QuaneniaSoftware.Windows.Controls.Bars;
+using QuaneniaSoftware.Windows.Themes.Generation;
 using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Framework
@@ -114,6 +116,25 @@ namespace ArcGIS.Desktop.Framework
 
     /// <summary>Lets the application add configuration of its own after the list's.</summary>
     protected virtual void OnConfigure(IConfigureCustomizations configure)
+    {
+    }
+
+    /// <summary>
+    /// Lets the application register theme definitions of its own before the main window takes
+    /// the theme; the intent is that of the application's theme.
+    /// </summary>
+    protected virtual void UpdateTheme(ThemeIntent themeIntent)
+    {
+    }
+
+    /// <summary>True when the main window shows the command search box.</summary>
+    protected internal virtual bool IsCommandSearchVisible => true;
+
+    /// <summary>True when the quick access toolbar shows its customize button.</summary>
+    protected internal virtual bool IsQatCustomizeButtonVisible => true;
+
+    /// <summary>Lets the application change a menu of the ribbon (its kind in the arguments) before it opens.</summary>
+    protected internal virtual void OnRibbonMenuOpening(object sender, BarMenuEventArgs e)
     {
     }
 
@@ -285,6 +306,8 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>Shows the main window (from OnStartup).</summary>
     private void ShowWindow()
     {
+      ApplicationTheme theme = ApplicationTheme;
+      UpdateTheme(theme == ApplicationTheme.Dark ? ThemeIntent.Dark : theme == ApplicationTheme.HighContrast ? ThemeIntent.HighContrast : ThemeIntent.Light);
       var window = new FrameworkWindow
       {
         Title = Name,
@@ -292,6 +315,9 @@ namespace ArcGIS.Desktop.Framework
         TitleBarControls = OnUpdateWindowControls(),
         TitleBarPopup = TitleBarControlPopup,
       };
+      if (window.NewRibbon.QuickAccessToolBarContent is RibbonQuickAccessToolBar qat)
+        qat.IsCustomizeButtonVisible = IsQatCustomizeButtonVisible;
+      window.NewRibbon.MenuOpening += OnRibbonMenuOpening;
       MainWindow = window;
       _wpfWndHandle = new WindowInteropHelper(window).EnsureHandle();
       window.Show();
@@ -321,6 +347,9 @@ namespace ArcGIS.Desktop.Framework
     {
       _appReadyEvent.WaitOne();
     }
+
+    /// <summary>Waits until the application is ready or the time (milliseconds; -1: no limit) is up; false when the time ran out.</summary>
+    protected bool WaitForReady(int millisecondsTimeout) => _appReadyEvent.WaitOne(millisecondsTimeout);
 
     /// <summary>The result of the look for a newer version at start.</summary>
     internal enum UpdateStatus
