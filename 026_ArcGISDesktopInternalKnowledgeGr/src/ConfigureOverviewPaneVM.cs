@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Popups;
 using esriDataSourcesGDB;
 using quaraRel;
+using esriFieldType = quaraRel.esriFieldType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

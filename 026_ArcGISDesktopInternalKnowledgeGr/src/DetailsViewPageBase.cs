@@ -29,6 +29,7 @@ using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Internal.Framework;
 
 using yWorks.Graph.Styles;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -10,6 +10,7 @@ using System.Windows.Input;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using System.Windows.Data;
+using esriFieldType = quaraRel.esriFieldType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {    

@@ -5,6 +5,7 @@ using ArcGIS.Internal.KnowledgeGraph.Utilities;
 using System;
 using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Internal.Core.Data.Extensions;
+using esriFieldType = quaraRel.esriFieldType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -44,6 +44,7 @@ using yWorks.Graph.Styles;
 using Tasks = System.Threading.Tasks;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Data.Realtime;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using esriSpatialRelEnum = quaraRel.esriSpatialRelEnum;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

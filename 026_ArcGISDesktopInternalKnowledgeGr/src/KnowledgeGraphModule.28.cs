@@ -16,6 +16,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -33,6 +33,7 @@ using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

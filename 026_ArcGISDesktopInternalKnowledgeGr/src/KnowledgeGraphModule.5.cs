@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ProProgressor = ArcGIS.Desktop.Internal.KnowledgeGraph.Properties.Resources;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -35,6 +35,7 @@ using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Search.Internal.ServiceContracts;
 using MimeTypes;
 using yWorks.Layout;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using static ArcGIS.Desktop.Framework.Gallery.GalleryExtensions;
 using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 

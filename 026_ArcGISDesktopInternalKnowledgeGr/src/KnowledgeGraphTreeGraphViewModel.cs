@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.KnowledgeGraph;
-using yWorks.Controls;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -30,6 +30,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.FileSystem.Dialogs;
 using RelayCommand = ArcGIS.Desktop.Framework.RelayCommand;
 using ArcGIS.Desktop.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

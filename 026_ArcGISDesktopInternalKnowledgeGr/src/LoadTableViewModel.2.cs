@@ -30,6 +30,7 @@ using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.LocalSensors;
 using ArcGIS.Desktop.Shared.Utilities;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using DataTable = System.Data.DataTable;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

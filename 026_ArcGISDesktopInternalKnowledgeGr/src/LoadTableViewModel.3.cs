@@ -42,6 +42,7 @@ using QuaneniaSoftware.Windows.Extensions;
 
 using ESRI.ArcGIS.Desktop.Internal.Geodatabase.ItemIndex;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.View.LoadTable.CustomControls;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using Utilities = ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities.ModelExtensions;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

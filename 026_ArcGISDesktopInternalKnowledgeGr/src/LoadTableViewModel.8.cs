@@ -12,6 +12,7 @@ using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Shared.Events;
 using quaraRel;
+using esriFieldType = quaraRel.esriFieldType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

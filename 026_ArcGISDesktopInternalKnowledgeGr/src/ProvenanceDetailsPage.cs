@@ -37,6 +37,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
+using esriFieldType = quaraRel.esriFieldType;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -25,6 +25,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.Mapping;
 using esriDataSourcesGDB;
 using quaraRel;
+using esriFieldType = quaraRel.esriFieldType;
 
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

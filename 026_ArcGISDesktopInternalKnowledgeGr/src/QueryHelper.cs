@@ -13,6 +13,7 @@ using ArcGIS.Core.CIM;
 
 using quaraRel;
 using System.Linq.Expressions;
+using esriFieldType = quaraRel.esriFieldType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -57,6 +57,7 @@ using static ArcGIS.Core.Internal.Interop;
 
 using ArcGIS.Core.Internal.CIM;
 using System.ComponentModel.DataAnnotations;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

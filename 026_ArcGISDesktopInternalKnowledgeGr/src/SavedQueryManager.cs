@@ -20,6 +20,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using Path = System.IO.Path;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph;

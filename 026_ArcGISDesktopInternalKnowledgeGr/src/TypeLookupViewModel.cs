@@ -24,6 +24,7 @@ using ArcGIS.Desktop.KnowledgeGraph;
 using ESRI.ArcGIS.ItemIndex;
 using quaraRel;
 using ServiceContracts;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

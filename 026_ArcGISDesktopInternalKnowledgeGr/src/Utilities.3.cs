@@ -12,6 +12,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
+using esriFieldType = quaraRel.esriFieldType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Internal.Mapping.TablesUI;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using quaraRel;
+using esriFieldType = quaraRel.esriFieldType;
 
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
