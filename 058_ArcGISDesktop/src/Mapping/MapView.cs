@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
 {
@@ -18,5 +21,19 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The map the view shows.</summary>
     public Map Map { get; internal set; }
+
+    private MapTOC _toc;
+
+    /// <summary>The view's contents (its selected layers and tables).</summary>
+    internal MapTOC TOC => _toc ??= new MapTOC(this);
+
+    /// <summary>Whether the view can be worked with: it shows a map.</summary>
+    public bool IsReady => Map != null;
+
+    /// <summary>The layers selected in the view's contents.</summary>
+    public IReadOnlyList<Layer> GetSelectedLayers() => TOC.SelectedLayers.ToList();
+
+    /// <summary>The standalone tables selected in the view's contents.</summary>
+    public IReadOnlyList<StandaloneTable> GetSelectedStandaloneTables() => TOC.SelectedStandaloneTables.ToList();
   }
 }

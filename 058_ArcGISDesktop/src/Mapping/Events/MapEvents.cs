@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Framework;
+using Task = System.Threading.Tasks.Task;
 
 namespace ArcGIS.Desktop.Mapping.Events
 {
@@ -306,6 +308,68 @@ namespace ArcGIS.Desktop.Mapping.Events
     internal static void Publish(MapClosedEventArgs args)
     {
       FrameworkApplication.EventAggregator.GetEvent<MapClosedEvent>().Broadcast(args);
+    }
+  }
+
+  /// <summary>The layers about to be removed from a map; a subscriber may cancel.</summary>
+  public sealed class LayersRemovingEventArgs : CancelEventArgs
+  {
+    public LayersRemovingEventArgs(IEnumerable<Layer> layers)
+    {
+      Layers = layers?.ToList() ?? new List<Layer>();
+    }
+
+    public IReadOnlyList<Layer> Layers { get; }
+  }
+
+  /// <summary>
+  /// Raised before layers are removed from a map. Subscribers return a task, and the remover
+  /// awaits them all (in the order they registered) before the layers go.
+  /// </summary>
+  public sealed class LayersRemovingEvent : AsyncPresentationEvent<LayersRemovingEventArgs>
+  {
+    public static SubscriptionToken Subscribe(Func<LayersRemovingEventArgs, Task> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<LayersRemovingEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Func<LayersRemovingEventArgs, Task> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<LayersRemovingEvent>().Unregister(action);
+    }
+
+    public static void Unsubscribe(SubscriptionToken token)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<LayersRemovingEvent>().Unregister(token);
+    }
+
+    internal static Task PublishAsync(LayersRemovingEventArgs args)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<LayersRemovingEvent>().BroadcastAsync(args);
+    }
+  }
+
+  /// <summary>Raised when the layers or tables selected in a map view's contents change.</summary>
+  public sealed class TOCSelectionChangedEvent : CompositePresentationEvent<MapViewEventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<MapViewEventArgs> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<TOCSelectionChangedEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Action<MapViewEventArgs> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<TOCSelectionChangedEvent>().Unregister(action);
+    }
+
+    public static void Unsubscribe(SubscriptionToken token)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<TOCSelectionChangedEvent>().Unregister(token);
+    }
+
+    internal static void Publish(MapViewEventArgs args)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<TOCSelectionChangedEvent>().Broadcast(args);
     }
   }
 }

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Mapping.Events;
+
+namespace ArcGIS.Desktop.Internal.Mapping
+{
+  /// <summary>
+  /// The contents of a map view: which of its map's layers and standalone tables are selected.
+  /// Every change of the selection is announced through <see cref="TOCSelectionChangedEvent"/>.
+  /// </summary>
+  public class MapTOC
+  {
+    private readonly ObservableCollection<Layer> _selectedLayers = new ObservableCollection<Layer>();
+    private readonly ObservableCollection<StandaloneTable> _selectedStandaloneTables = new ObservableCollection<StandaloneTable>();
+
+    internal MapTOC(MapView mapView)
+    {
+      MapView = mapView;
+    }
+
+    /// <summary>The view whose contents these are.</summary>
+    public MapView MapView { get; }
+
+    /// <summary>The selected layers, in the order they were selected.</summary>
+    public ObservableCollection<Layer> SelectedLayers => _selectedLayers;
+
+    /// <summary>The selected standalone tables, in the order they were selected.</summary>
+    public ObservableCollection<StandaloneTable> SelectedStandaloneTables => _selectedStandaloneTables;
+
+    /// <summary>The layer selected last, or null.</summary>
+    public Layer MostRecentlySelectedLayer => _selectedLayers.LastOrDefault();
+
+    /// <summary>The standalone table selected last, or null.</summary>
+    public StandaloneTable MostRecentlySelectedStandaloneTable => _selectedStandaloneTables.LastOrDefault();
+
+    /// <summary>
+    /// Selects the layers; unless <paramref name="addToSelection"/> is set, what was selected
+    /// before is unselected first.
+    /// </summary>
+    public void SelectLayers(IEnumerable<Layer> layers, bool addToSelection = false)
+    {
+      if (!addToSelection)
+        Clear();
+      foreach (var layer in layers ?? Enumerable.Empty<Layer>())
+      {
+        if (layer == null)
+          continue;
+        // Selecting again makes the layer the most recently selected one.
+        _selectedLayers.Remove(layer);
+        _selectedLayers.Add(layer);
+      }
+      OnSelectionChanged();
+    }
+
+    /// <summary>
+    /// Selects the standalone tables; unless <paramref name="addToSelection"/> is set, what was
+    /// selected before is unselected first.
+    /// </summary>
+    public void SelectStandaloneTables(IEnumerable<StandaloneTable> tables, bool addToSelection = false)
+    {
+      if (!addToSelection)
+        Clear();
+      foreach (var table in tables ?? Enumerable.Empty<StandaloneTable>())
+      {
+        if (table == null)
+          continue;
+        _selectedStandaloneTables.Remove(table);
+        _selectedStandaloneTables.Add(table);
+      }
+      OnSelectionChanged();
+    }
+
+    /// <summary>Unselects every layer and table.</summary>
+    public void ClearSelection()
+    {
+      if (_selectedLayers.Count == 0 && _selectedStandaloneTables.Count == 0)
+        return;
+      Clear();
+      OnSelectionChanged();
+    }
+
+    private void Clear()
+    {
+      _selectedLayers.Clear();
+      _selectedStandaloneTables.Clear();
+    }
+
+    private void OnSelectionChanged()
+    {
+      TOCSelectionChangedEvent.Publish(new MapViewEventArgs(MapView));
+    }
+  }
+}
