@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using System.Threading;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 

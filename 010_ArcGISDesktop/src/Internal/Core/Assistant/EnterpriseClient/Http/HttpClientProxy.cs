@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using System.Threading;
 namespace ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.Http;
 
 internal sealed class HttpClientProxy : IHttpClient

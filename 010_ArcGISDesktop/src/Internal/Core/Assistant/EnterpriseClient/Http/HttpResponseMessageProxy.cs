@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using System.Threading;
 using System.Net;
 
 namespace ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.Http;

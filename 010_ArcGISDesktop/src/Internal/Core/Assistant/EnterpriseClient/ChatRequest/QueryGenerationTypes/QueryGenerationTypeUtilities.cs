@@ -1,3 +1,4 @@
+using System;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using CimFieldType = ArcGIS.Core.CIM.esriFieldType;

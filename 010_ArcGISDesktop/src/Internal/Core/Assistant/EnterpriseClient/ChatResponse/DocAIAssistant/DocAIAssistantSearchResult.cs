@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.Json.Serialization;
 
 namespace ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.ChatResponse.DocAIAssistant;

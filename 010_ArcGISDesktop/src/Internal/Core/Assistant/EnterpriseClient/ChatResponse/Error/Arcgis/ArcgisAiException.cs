@@ -1,3 +1,4 @@
+using System;
 namespace ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.ChatResponse.Error.Arcgis;
 
 public class ArcgisAiException : Exception
