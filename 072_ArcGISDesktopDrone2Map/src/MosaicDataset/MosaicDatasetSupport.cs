@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.DataSourcesRaster.OrthoMapping;
 using ArcGIS.Desktop.Drone2Map.GP;
+using GPToolInfo = ArcGIS.Desktop.Drone2Map.GP.GPToolInfo;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.Interfaces;

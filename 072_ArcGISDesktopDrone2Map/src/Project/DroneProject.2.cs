@@ -535,8 +535,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
 				if (_runInitial != value) {
 					_runInitial = value;
 					// Any change marks the initial step as needing a save, recorded once.
-					if (!DirtyProjectSaveStates.Contains(DroneProjectSaveAlertStates.InitialStep)) {
-						DirtyProjectSaveStates.Add(DroneProjectSaveAlertStates.InitialStep);
+					if (!DirtyProjectSaveStates.Contains(DroneProjectSaveAlertStates.InitialSteps)) {
+						DirtyProjectSaveStates.Add(DroneProjectSaveAlertStates.InitialSteps);
 
 					}
 

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.GP;
+using GPToolInfo = ArcGIS.Desktop.Drone2Map.GP.GPToolInfo;
 using ArcGIS.Desktop.Drone2Map.Processing;
 using ArcGIS.Desktop.Drone2Map.Processing.OM;
 using ArcGIS.Desktop.Internal.DesktopService;

@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Drone2Map.GP;
+using GPToolInfo = ArcGIS.Desktop.Drone2Map.GP.GPToolInfo;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Processing;
 using ArcGIS.Desktop.Drone2Map.Processing.OM;
