@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Model.Common;
 
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

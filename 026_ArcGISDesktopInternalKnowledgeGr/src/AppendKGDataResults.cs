@@ -1,17 +1,16 @@
 #nullable enable
 using System.Collections.Generic;
-using yWorks.Algorithms;
-using yWorks.Geometry;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
   internal class AppendKGDataResults()
   {
 	/// <summary>
-	/// These start null; whoever builds the result must assign them.
+	/// ValidTypeNames starts null and LayoutExtents at its default; whoever builds the result must
+	/// assign both.
 	/// </summary>
 	internal List<string> ValidTypeNames { get; set; } = null!;
-	internal LayoutExtents LayoutExtents { get; set; } = null!;
+	internal LayoutExtents LayoutExtents { get; set; }
 	internal bool TopologyChanged { get; set; } = false;
   }
 }

@@ -10,7 +10,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using ArcGIS.Desktop.KnowledgeGraph.Common;
 using Microsoft.Xaml.Behaviors;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

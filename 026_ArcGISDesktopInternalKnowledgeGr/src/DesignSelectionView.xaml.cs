@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Model.Common;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Content;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
 	public static class Extensions

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Catalog.UI;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -3,8 +3,8 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Core.Utilities;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Internal;
 using System.Windows.Media;
+using System.Collections.Generic;
 using Grid = System.Windows.Controls.Grid;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -2,7 +2,7 @@ using ArcGIS.Desktop.Framework.Events;
 using quaraRel;
 using System.Windows;
 using System.Windows.Controls;
-using static ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
+using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

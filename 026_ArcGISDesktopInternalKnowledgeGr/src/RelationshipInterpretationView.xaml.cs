@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ArcGIS.Core.Data.Analyst;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

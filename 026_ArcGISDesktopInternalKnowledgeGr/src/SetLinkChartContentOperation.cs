@@ -2,10 +2,10 @@ using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Internal;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Mapping.Automation;
+using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources;
 using ArcGIS.Desktop.KnowledgeGraph;
-using ArcGIS.Desktop.KnowledgeGraph.Properties;
 using System.Windows;
 using System.Windows.Controls;
 
