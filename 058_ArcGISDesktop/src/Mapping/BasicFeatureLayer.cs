@@ -24,6 +24,9 @@ namespace ArcGIS.Desktop.Mapping
       internal set => SetProperty(ref _isEditable, value, nameof(IsEditable));
     }
 
+    /// <summary>Whether the attributes of the layer's features can be edited now: the layer is editable and its data source is open.</summary>
+    public bool CanEditData() => IsEditable && ConnectionStatus == ConnectionStatus.Connected;
+
     /// <summary>Whether the layer's features can be selected.</summary>
     public bool IsSelectable
     {

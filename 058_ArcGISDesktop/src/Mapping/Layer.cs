@@ -32,6 +32,22 @@ namespace ArcGIS.Desktop.Mapping
       internal set => SetProperty(ref _isVisible, value, nameof(IsVisible));
     }
 
+    /// <summary>
+    /// Whether the layer draws in the view: the view shows the layer's map, and the layer and every
+    /// group layer above it are switched on.
+    /// </summary>
+    public bool IsVisibleInView(MapView mapView)
+    {
+      if (mapView?.Map == null || mapView.Map != Map)
+        return false;
+      for (var layer = this; layer != null; layer = layer.Parent as Layer)
+      {
+        if (!layer.IsVisible)
+          return false;
+      }
+      return true;
+    }
+
     /// <summary>Whether the layer is expanded in the contents pane.</summary>
     public bool IsExpanded
     {
