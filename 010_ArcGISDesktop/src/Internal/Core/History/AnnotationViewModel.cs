@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using ArcGIS.Desktop.Framework.History;
 using ArcGIS.Desktop.Framework.Contracts;
 
 

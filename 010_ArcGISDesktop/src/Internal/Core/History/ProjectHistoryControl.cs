@@ -3,7 +3,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Data;
+using System.Windows.Input;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Internal.Core.History
 {
@@ -35,6 +39,47 @@ namespace ArcGIS.Desktop.Internal.Core.History
 
     public string ID => _id;
 
+    /// <summary>The group of the filters by item status.</summary>
+    public const string StatusFilterGroup = "status";
+
+    /// <param name="itemContextMenuID">The context menu of the history's items.</param>
+    protected ProjectHistoryControl(string itemContextMenuID)
+    {
+      ItemContextMenuId = itemContextMenuID;
+      AddStatusFilter("status-succeeded", "Succeeded", esriHistoryItemStatus.Succeeded);
+      AddStatusFilter("status-warning", "Succeeded with warnings", esriHistoryItemStatus.SucceededWithWarnings);
+      AddStatusFilter("status-failed", "Failed", esriHistoryItemStatus.Failed);
+      AddStatusFilter("status-canceled", "Canceled", esriHistoryItemStatus.Canceled);
+      AddStatusFilter("status-timedout", "Timed out", esriHistoryItemStatus.TimedOut);
+      DoubleClickCmd = new RelayCommand(item => DoubleClickAsync(item as IHistoryItem), item => item is IHistoryItem);
+    }
+
+    private void AddStatusFilter(string id, string name, esriHistoryItemStatus status) =>
+      ItemFilters.Add(new HistoryItemFilter(id, name, StatusFilterGroup, item => (item as IHistoryItem)?.Status == status, false));
+
+    /// <summary>The context menu of the items, and of the items pinned as favorites.</summary>
+    public string ItemContextMenuId { get; set; }
+
+    public string ItemContextMenuUnpinId { get; set; }
+
+    /// <summary>Opens the item it is given (the items' double click).</summary>
+    public ICommand DoubleClickCmd { get; }
+
+    /// <summary>The filters the user can turn on; an item shows when, in every group with a filter on, one of them takes it.</summary>
+    public ObservableCollection<HistoryItemFilter> ItemFilters { get; } = new ObservableCollection<HistoryItemFilter>();
+
+    /// <summary>Some filter is on.</summary>
+    public bool IsFilterApplied => ItemFilters.Any(f => f.Enabled);
+
+    /// <summary>Shows only the items that the filters on take.</summary>
+    protected virtual void OnApplyItemFilters()
+    {
+      var on = ItemFilters.Where(f => f.Enabled).GroupBy(f => f.GroupName).ToList();
+      var view = CollectionViewSource.GetDefaultView(HistoryItems);
+      view.Filter = on.Count == 0 ? null : item => on.All(g => g.Any(f => f.Accepts(item)));
+      NotifyPropertyChanged(nameof(IsFilterApplied));
+    }
+
     public bool IsInitialized { get; private set; }
 
     /// <summary>Whether the pane shows this control now.</summary>
@@ -44,7 +89,10 @@ namespace ArcGIS.Desktop.Internal.Core.History
       private set => SetProperty(ref _isActive, value, () => IsActive);
     }
 
-    public ObservableCollection<IHistoryItem> Items { get; } = new ObservableCollection<IHistoryItem>();
+    public ObservableCollection<IHistoryItem> HistoryItems { get; } = new ObservableCollection<IHistoryItem>();
+
+    /// <summary>The items pinned as favorites.</summary>
+    public ObservableCollection<IHistoryItem> HistoryFavoriteItems { get; } = new ObservableCollection<IHistoryItem>();
 
     public ObservableCollection<IHistoryItem> SelectedItems { get; } = new ObservableCollection<IHistoryItem>();
 
@@ -65,7 +113,8 @@ namespace ArcGIS.Desktop.Internal.Core.History
       foreach (var item in items ?? new IHistoryItem[0])
       {
         SelectedItems.Remove(item);
-        Items.Remove(item);
+        HistoryFavoriteItems.Remove(item);
+        HistoryItems.Remove(item);
       }
       return Task.CompletedTask;
     }
@@ -103,7 +152,8 @@ namespace ArcGIS.Desktop.Internal.Core.History
     internal Task CleanItemsAsync()
     {
       SelectedItems.Clear();
-      Items.Clear();
+      HistoryFavoriteItems.Clear();
+      HistoryItems.Clear();
       return Task.CompletedTask;
     }
 

@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.Internal.Core.History
     internal static Tuple<ProjectHistoryControl, UserControl> CreateControl(IEnumerable<ComponentElement> components, string id)
     {
       var component = components?.FirstOrDefault(c => c.ID == id);
-      if (component?.CreateComponent() is not ProjectHistoryControl control)
+      if (component?.CreateComponent(GetAttributeValueFromContent(component, "itemContextMenu")) is not ProjectHistoryControl control)
         return Tuple.Create((ProjectHistoryControl)null, (UserControl)null);
       control._id = id;
       string viewClass = GetAttributeValueFromContent(component, "className");
