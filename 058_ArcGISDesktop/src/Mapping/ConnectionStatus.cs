@@ -1,17 +1,17 @@
 namespace ArcGIS.Desktop.Mapping
 {
-  /// <summary>Whether a map member's data source could be opened.</summary>
+  /// <summary>Whether a map member's data source could be opened (the engine reports 0 or 1).</summary>
   public enum ConnectionStatus
   {
-    /// <summary>Not yet determined (the default, which readers resolve when first asked).</summary>
-    Unknown = 0,
     /// <summary>The data source is open.</summary>
-    Connected = 1,
+    Connected = 0,
     /// <summary>The data source is open (the name one caller reads).</summary>
     OK = Connected,
     /// <summary>The data source could not be found or opened.</summary>
-    Broken = 2,
+    Broken = 1,
     /// <summary>There is no map member to ask.</summary>
-    Invalid = 3,
+    Invalid = 2,
+    /// <summary>Not yet determined.</summary>
+    Unknown = 3,
   }
 }
