@@ -26,6 +26,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Whether the map is a scene.</summary>
     public bool IsScene => MapType == MapType.Scene;
 
+    /// <summary>Whether the map is a link chart.</summary>
+    public bool IsLinkChart => MapType == MapType.LinkChart;
+
     /// <summary>The map's spatial reference.</summary>
     public SpatialReference SpatialReference => QueryDefinition()?.SpatialReference;
 
