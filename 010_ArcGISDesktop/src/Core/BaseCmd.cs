@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Exceptions;
 using Item = ArcGIS.Desktop.Internal.Core.Item;
 using ArcGIS.Desktop.Internal.Core;
 

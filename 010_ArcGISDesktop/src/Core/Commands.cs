@@ -9,12 +9,9 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core.Portal;
-using ArcGIS.Desktop.Internal.Core.Sciences;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Collaboration;
 using ArcGIS.Desktop.Internal.KnowledgeGraph;
-using ArcGIS.Desktop.Internal.LayerFile;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -13,16 +13,10 @@ using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.Dialogs;
-using ArcGIS.Desktop.Internal.Catalog.Exceptions;
-using ArcGIS.Desktop.Internal.Catalog.ExtendProjectVisibility;
-using ArcGIS.Desktop.Internal.Catalog.Utilities.ArcGISPortal;
-using ArcGIS.Desktop.Internal.Content;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.Browse;
 using ArcGIS.Desktop.Internal.Core.Properties;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.ItemIndex;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Core

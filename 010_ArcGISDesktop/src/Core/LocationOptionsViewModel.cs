@@ -14,13 +14,8 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.Utils;
-using ArcGIS.Desktop.Editing.Events;
-using ArcGIS.Desktop.Internal.UI.Core;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Models.Util;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Internal.Models.Source;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using RadioButton = System.Windows.Controls.RadioButton;
-using ArcGIS.Core.Internal.SDK.Authentication;
 using ArcGIS.Desktop.Framework.Dialogs;
 
 namespace ArcGIS.Desktop.Core

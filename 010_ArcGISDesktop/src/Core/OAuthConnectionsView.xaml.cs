@@ -1,5 +1,4 @@
 using ArcGIS.Core.Events;
-using ArcGIS.Core.Internal.SDK.Authentication;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Framework.Controls;

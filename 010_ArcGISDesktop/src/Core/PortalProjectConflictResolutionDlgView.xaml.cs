@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Core.Utilities;
 using ArcGIS.Desktop.Internal.Framework.Metro;
-using ArcGIS.Desktop.Internal.Navigation;
 using System;
 using System.Windows;
 using System.Windows.Controls;

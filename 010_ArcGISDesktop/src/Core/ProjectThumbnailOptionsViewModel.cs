@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Catalog;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
 using ArcGIS.Desktop.Internal.Core.Properties;
 

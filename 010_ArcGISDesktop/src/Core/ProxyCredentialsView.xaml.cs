@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Controls.Pane.CatalogPane.Favorites;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 
 namespace ArcGIS.Desktop.Core

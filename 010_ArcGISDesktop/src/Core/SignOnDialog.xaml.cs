@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Core.SignIn;
 using System.Windows.Interop;
 using CefSharp;
 using CefSharp.Handler;
@@ -22,7 +21,6 @@ using Newtonsoft.Json;
 using System.Security.Cryptography;
 using System.Web;
 using ArcGIS.Core.Internal;
-using ArcGIS.Desktop.Internal.Core.WebBrowserTaskFactory;
 using System.Security.Cryptography.X509Certificates;
 
 namespace ArcGIS.Desktop.Core

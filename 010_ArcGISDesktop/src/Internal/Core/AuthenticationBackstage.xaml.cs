@@ -10,7 +10,6 @@ using ArcGIS.Core.Data.DDL;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Internal.Framework.Controls.Primitives;
 using System.Windows.Media;
 
 namespace ArcGIS.Desktop.Internal.Core

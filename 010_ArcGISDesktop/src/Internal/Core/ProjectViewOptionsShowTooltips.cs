@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Navigation;
 
 namespace  ArcGIS.Desktop.Internal.Core
 {

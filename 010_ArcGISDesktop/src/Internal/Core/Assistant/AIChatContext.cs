@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.ChatRequest;
 using ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.ChatResponse;
 using ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.Http;
 using System.Collections;
-using ArcGIS.Desktop.Internal.Core.Assistant.Skills;
 using System.Security.RightsManagement;
 using System.Windows;
 

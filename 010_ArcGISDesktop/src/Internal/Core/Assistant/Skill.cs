@@ -5,9 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 using ArcGIS.Desktop.Internal.Core.Assistant;
-using ArcGIS.Desktop.Internal.Core.Assistant.AssistantClient;
 using ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient;
-using ArcGIS.Desktop.Internal.Core.Assistant.Logging;
 using ArcGIS.Desktop.Internal.Core.Utilities;
 using ESRI.ArcGIS.ItemIndex;
 

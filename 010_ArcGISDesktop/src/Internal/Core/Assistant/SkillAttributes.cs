@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ArcGIS.Desktop.Internal.Core.Assistant.AssistantClient;
 using ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient;
-using ArcGIS.Desktop.Internal.Core.Assistant.Logging;
 using System.Linq;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Core.Utilities;

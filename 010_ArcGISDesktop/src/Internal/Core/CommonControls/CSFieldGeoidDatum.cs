@@ -3,7 +3,6 @@ using System.Windows.Automation;
 using System.Windows.Controls;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.DesktopService.Rendering;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 
 namespace ArcGIS.Desktop.Internal.Core.CommonControls

@@ -4,7 +4,6 @@ using System;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Linq.Expressions;
-using ArcGIS.Desktop.Framework.DisplayUnits;
 
 namespace ArcGIS.Desktop.Internal.Core.CommonControls
 {

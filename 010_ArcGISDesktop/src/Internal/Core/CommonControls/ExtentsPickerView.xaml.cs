@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Core.CoordinateSystem.SpatialFilter;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 using System.Windows.Markup;
 

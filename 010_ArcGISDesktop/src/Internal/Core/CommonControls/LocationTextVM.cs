@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Core.CommonControls.DisplayUnits;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.DesktopService;
 

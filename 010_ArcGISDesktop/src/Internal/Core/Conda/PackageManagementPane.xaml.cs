@@ -6,12 +6,10 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Core.Hubs;
 using ArcGIS.Desktop.Framework.Utilities;
 
 using System.Windows.Interop;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Framework.FrameworkControls;
 using ArcGIS.Desktop.Internal.Core.Behaviors;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 

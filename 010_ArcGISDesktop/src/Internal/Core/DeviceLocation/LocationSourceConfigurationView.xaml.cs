@@ -8,7 +8,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
-using ArcGIS.Desktop.Internal.CoreUtils.ProGeometryUtils;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;

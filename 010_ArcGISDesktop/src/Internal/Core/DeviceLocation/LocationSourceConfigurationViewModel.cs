@@ -15,8 +15,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
-using ArcGIS.Desktop.Internal.Core.Dialogs;
-using ArcGIS.Desktop.Internal.CoreUtils.ProGeometryUtils;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Core.DeviceLocation

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using ArcGIS.Desktop.Framework.Events;
-using ArcGIS.Desktop.Internal.Core.Utility.Eventing;
 
 
 namespace ArcGIS.Desktop.Internal.Core.Events

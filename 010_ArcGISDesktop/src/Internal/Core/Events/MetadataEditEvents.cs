@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Core.Utility.Eventing;
 using ArcGIS.Desktop.Framework.Events;
 
 namespace ArcGIS.Desktop.Internal.Core.Events
