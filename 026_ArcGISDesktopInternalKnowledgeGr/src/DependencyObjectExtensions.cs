@@ -36,5 +36,36 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       return false;
     }
+
+    /// <summary>
+    /// The nearest visual ancestor of type T, or null (the search helper's, called on the element).
+    /// </summary>
+    public static T FindVisualParent<T>(this DependencyObject child) where T : DependencyObject
+    {
+      return Utilities.VisualLogicalTreeHelper.FindVisualParent<T>(child);
+    }
+
+    public static T FindVisualChild<T>(this DependencyObject obj) where T : DependencyObject
+    {
+      return Utilities.VisualLogicalTreeHelper.FindVisualChild<T>(obj);
+    }
+
+    public static T FindVisualChild<T>(this UIElement element, bool recurse) where T : UIElement
+    {
+      return Utilities.VisualLogicalTreeHelper.FindVisualChild<T>(element, recurse);
+    }
+
+    public static T FindVisualChildByName<T>(this UIElement element, string name, bool recurse) where T : UIElement
+    {
+      return Utilities.VisualLogicalTreeHelper.FindVisualChildByName<T>(element, name, recurse);
+    }
+
+    /// <summary>
+    /// The logical parent, else the visual one.
+    /// </summary>
+    public static DependencyObject GetParent(this DependencyObject obj)
+    {
+      return Utilities.VisualLogicalTreeHelper.GetParent(obj);
+    }
   }
 }
