@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Core
   /// </summary>
   internal class PKICertificateViewModel : ViewModelBase
   {
-    private PkiCertificateItem _pkiCertificateItem = null;
+    private PkiCertificateItem _pkiCertificateItem;
     private string _issuedToSimpleName = null;
     private string _issuedToUpnName = null;
     private string _issuerByName = null;

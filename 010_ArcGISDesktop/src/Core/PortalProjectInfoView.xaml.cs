@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using ArcGIS.Desktop.Internal.Framework.Controls;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ArcGIS.Desktop.Core
 {

@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Core
             // found by walking up from that item, and the lookup can return null.
             if (e.Key == Key.Escape && Keyboard.FocusedElement is ListBoxItem)
             {
-                ListBox listbox = (Keyboard.FocusedElement as ListBoxItem).FindAncestor<ListBox>();  
+                ListBox listbox = UIHelper.FindAncestor<ListBox>(Keyboard.FocusedElement as ListBoxItem);  
                 if (listbox != null)
                   listbox.UnselectAll();
             }

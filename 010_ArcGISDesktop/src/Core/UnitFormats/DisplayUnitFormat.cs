@@ -5,6 +5,7 @@ using System.Windows  ;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Geometry;
+using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

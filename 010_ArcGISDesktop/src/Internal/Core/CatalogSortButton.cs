@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Core
     #region Classes
     internal class CatalogSortButton : Button
     {
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             // Does nothing unless the active pane is a project pane.
             ArcGIS.Desktop.Core.ProjectPaneVM pv = FrameworkApplication.Panes.ActivePane as ArcGIS.Desktop.Core.ProjectPaneVM;
@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Core
                 pv.ClearCatalogViewSort();
         }
 
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             // Enabled only while the project pane shows the details view, the only view whose sort
             // is cleared.

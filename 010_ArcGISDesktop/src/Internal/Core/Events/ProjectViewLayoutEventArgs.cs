@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.Core.Events
     public ProjectViewLayoutEventArgs(ProjectViewLayoutAction action) {
       // PaneID stays 0 when no pane is active at construction.
       if (FrameworkApplication.Panes.ActivePane != null)
-        this.PaneID = FrameworkApplication.Panes.ActivePane.InstanceID;
+        this.PaneID = (uint)FrameworkApplication.Panes.ActivePane.InstanceID;
       this.Action = action;
     }
 

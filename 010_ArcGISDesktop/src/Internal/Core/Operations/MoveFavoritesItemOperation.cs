@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 			{
 				// Exceptions are swallowed, so a failed move leaves _originIndex as it was and the
 				// operation still completes.
-				FavoritesManager.Current.MoveFavoriteImpl(_item, _index, out _originIndex);
+				FavoritesManager.Current.MoveFavoriteImpl(_item, _index, ref _originIndex);
 			}
 			catch (Exception)
 			{

@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 	/// </summary>
 	class PasteProjectItemOperation : Operation
 	{
-		private ItemInfoValue _child = null;
+		private ItemInfoValue _child;
 		private IProjectItemAddRemove _parent = null;
 		private Item _newChild;
 

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Framework.Controls;
+using TreeView = System.Windows.Controls.TreeView;
 
 namespace ArcGIS.Desktop.Internal.Core.Views;
 
