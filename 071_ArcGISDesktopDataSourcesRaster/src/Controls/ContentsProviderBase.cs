@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Drone2Map;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Mapping;
@@ -8,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using ESRI.ArcGIS.ItemIndex;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.Controls
 {
@@ -196,6 +198,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls
         }
 
         public virtual void OnKeyCommand(string commandID) { }
+        #endregion
+
+        #region Items
+        /// <summary>The catalog item of a path or URI the page's settings name.</summary>
+        protected static Task<ItemInfoValue?> GetItemInfoValueAsync(string path) => ItemInfoHelper.GetItemInfoValueAsync(path);
         #endregion
 
         #region Geoprocessing
