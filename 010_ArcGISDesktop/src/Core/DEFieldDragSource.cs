@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.Core;
 using System.Collections.Generic;
 using System.Windows;
 

@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Core
         {
             // Offline or multi-computer projects are not shared, so sharing choices left from an
             // earlier usage are dropped before creation.
-            if (WizardData.SelectedUsage == PortalProjectUsageEnum.UsedOffline ||
+            if (WizardData.SelectedUsage == PortalProjectUsageEnum.UseOnOneComputer ||
                 WizardData.SelectedUsage == PortalProjectUsageEnum.UseOnManyComputers)
             {
                 WizardData.ShareWithMyOrganization= false;

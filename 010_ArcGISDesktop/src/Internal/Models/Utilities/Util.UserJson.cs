@@ -66,6 +66,29 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
       return string.IsNullOrEmpty(fullName) ? userName : fullName;
     }
 
+    /// <summary>The full names of the users, by user name.</summary>
+    public static async Task<System.Collections.Generic.Dictionary<string, string>> GetFullNamesFromUserJsonAsync(System.Collections.Generic.IEnumerable<string> userNames)
+    {
+      var fullNames = new System.Collections.Generic.Dictionary<string, string>();
+      foreach (var userName in userNames)
+      {
+        if (userName != null && !fullNames.ContainsKey(userName))
+          fullNames[userName] = await GetFullNameFromUserJsonAsync(userName);
+      }
+      return fullNames;
+    }
+
+    /// <summary>The saves of a portal project as CSV text: a header, then the time, user and machine of each save.</summary>
+    internal static string SaveInfoToCSV(System.Collections.Generic.IEnumerable<ArcGIS.Desktop.Core.PortalProjectSaveInfoViewModel> saves)
+    {
+      static string field(string value) =>
+        value != null && (value.Contains(',') || value.Contains('"') || value.Contains('\n')) ? "\"" + value.Replace("\"", "\"\"") + "\"" : value ?? string.Empty;
+      var csv = new System.Text.StringBuilder("SaveTime,UserName,MachineName").AppendLine();
+      foreach (var save in saves)
+        csv.Append(field(save.SaveTime)).Append(',').Append(field(save.UserName)).Append(',').Append(field(save.MachineName)).AppendLine();
+      return csv.ToString();
+    }
+
     /// <summary>True when the user is an administrator of the portal's organization.</summary>
     public static async Task<bool> GetIsAdminFromUserJsonAsync(string userName) =>
       string.Equals(await GetUserPropertyAsync(userName, "role"), "org_admin", StringComparison.OrdinalIgnoreCase);
