@@ -257,6 +257,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 
         /// <summary>
+        /// Selects the cells from (row, column) to (row2, column2) of the grid, replacing its selection.
+        /// </summary>
+        internal static void SelectCell(C1.WPF.Grid.FlexGrid grid, int row, int column, int row2, int column2)
+        {
+            grid.Selection = new C1.WPF.Grid.GridCellRange(row, column, row2, column2);
+        }
+
+        /// <summary>
         /// Search helpers for the WPF visual and logical trees.
         /// </summary>
         internal static class VisualLogicalTreeHelper
