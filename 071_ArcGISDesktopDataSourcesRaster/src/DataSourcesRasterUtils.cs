@@ -103,6 +103,20 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     }
 
     /// <summary>
+    /// A browse filter that lists files, named for the browse dialog's filter list, with the file
+    /// pattern it offers (empty for any file).
+    /// </summary>
+    public static ArcGIS.Desktop.Core.BrowseProjectFilter CreateBrowseFilesFilter(string name, string filePattern)
+    {
+      return new ArcGIS.Desktop.Core.BrowseProjectFilter
+      {
+        Name = name,
+        FileExtension = filePattern ?? string.Empty,
+        BrowsingFilesMode = true
+      };
+    }
+
+    /// <summary>
     /// Shows the message, followed by the error's details when there are any, in the notification
     /// (made when there is none yet) and returns it; an empty message hides the bar.
     /// </summary>

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using System.Diagnostics;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using System;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using System.Text.RegularExpressions;
 using System.IO;
 

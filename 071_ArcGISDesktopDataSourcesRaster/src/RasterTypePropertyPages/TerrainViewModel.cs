@@ -2,7 +2,6 @@ using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.GeoProcessing;
-using ArcGIS.Desktop.Internal.Core.Workflow;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
