@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.StandaloneTable;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.DataSourcesRaster
