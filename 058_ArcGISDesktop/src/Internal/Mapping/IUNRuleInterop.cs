@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   [EditorBrowsable(EditorBrowsableState.Never)]
   [Guid("D2395484-3218-4E04-B38D-41F1BDA68B5C")]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  public interface IUNRuleInterop
+  internal interface IUNRuleInterop
   {
     #region public methods
 

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   [EditorBrowsable(EditorBrowsableState.Never)]
   [Guid("AB12BDB0-3D6A-4D70-A700-36B8F9F12528")]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  public interface IUNTierInterop
+  internal interface IUNTierInterop
   {
     #region public methods
 
