@@ -11,7 +11,6 @@ namespace quaraRel {
     /// <para>Tells how to handle provenance when two records are merged.</para>
     /// </summary>
     [Guid("9246D780-84BC-11D2-AB61-000000000000")]
-    [TypeIdentifier("4531fbf8-7249-463a-9dd3-e619473577ca", "quaraRel.esriMergePolicyType")]
     public enum esriMergePolicyType {
 
         /// <summary>
@@ -36,7 +35,6 @@ namespace quaraRel {
     }
 
     [Guid("4CA2D959-5A38-11D2-AABD-00C04FA37585")]
-    [TypeIdentifier("4531fbf8-7249-463a-9dd3-e619473577ca", "quaraRel.esriFieldType")]
     public enum esriFieldType
     {
         /// <summary>
@@ -63,7 +61,6 @@ namespace quaraRel {
     }
 
     [Guid("46FE0426-583D-49B2-817F-6A123427F27B")]
-    [TypeIdentifier("4531fbf8-7249-463a-9dd3-e619473577ca", "quaraRel.esriGraphPropertyRole")]
     public enum esriGraphPropertyRole
     {
         esriGraphPropertyRoleUnspecified = 0,
@@ -99,7 +96,6 @@ namespace quaraRel {
     }
 
     [Guid("87A323BB-741E-43AF-98EF-85A1B77DE5E7")]
-    [TypeIdentifier("4531fbf8-7249-463a-9dd3-e619473577ca", "quaraRel.esriGraphPropertyUpdateMask")]
     public enum esriGraphPropertyUpdateMask
     {
         /// <summary>
@@ -120,7 +116,6 @@ namespace quaraRel {
     }
 
     [Guid("ABD6DE39-7D36-48C2-B516-AEA1B3D91B9C")]
-    [TypeIdentifier("4531fbf8-7249-463a-9dd3-e619473577ca", "quaraRel.esriGraphNamedObjectTypeRole")]
     public enum esriGraphNamedObjectTypeRole
     {
         /// <summary>
@@ -132,7 +127,6 @@ namespace quaraRel {
     }
 
     [Guid("8757EB8B-C438-4DAA-B720-000543F45AFA")]
-    [TypeIdentifier("4531fbf8-7249-463a-9dd3-e619473577ca", "quaraRel.esriGraphStoredProcedure")]
     public enum esriGraphStoredProcedure
     {
         /// <summary>
@@ -143,7 +137,6 @@ namespace quaraRel {
     }
 
     [Guid("FE38E242-F056-498F-8271-FA8FAC159C74")]
-    [TypeIdentifier("4531fbf8-7249-463a-9dd3-e619473577ca", "quaraRel.esriGraphSearchTarget")]
     public enum esriGraphSearchTarget
     {
         /// <summary>
@@ -159,7 +152,6 @@ namespace quaraRel {
     /// <summary>
     /// <para>A generic field definition.</para>
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("FCB01CB3-9F0B-11D0-BEC7-00805F7C4268")]
@@ -172,7 +164,6 @@ namespace quaraRel {
     /// <summary>
     /// <para>IFields Interface.</para>
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("6B2072E3-23F7-11D1-89D8-006097AFF44E")]
@@ -194,7 +185,6 @@ namespace quaraRel {
     /// <summary>
     /// <para>Definition of an Index.</para>
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("2063FD01-4CE0-11D1-89DB-006097AFF44E")]
@@ -217,7 +207,6 @@ namespace quaraRel {
     /// <summary>
     /// <para>IIndexes Interface.</para>
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("2063FD03-4CE0-11D1-89DB-006097AFF44E")]
@@ -239,7 +228,6 @@ namespace quaraRel {
     /// <summary>
     /// <para>Geometry Definition.</para>
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("439A0D50-3915-11D1-9CA7-0000F8780619")]
@@ -278,7 +266,6 @@ namespace quaraRel {
     /// <summary>
     /// <para>An interface defining a range domain.</para>
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("FCB6BF32-475D-11D2-9932-0000F80372B4")]
@@ -303,7 +290,6 @@ namespace quaraRel {
     /// <summary>
     /// <para>A graph property definition.</para>
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("67DF3B83-DC5C-4EF0-A4AC-0C896B007A20")]
@@ -395,7 +381,6 @@ namespace quaraRel {
     /// <summary>
     /// <para>IGraphProperties Interface</para>
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("3EF7B5BB-DDBE-46A8-BB64-741A7DAFFC83")]
@@ -429,7 +414,6 @@ namespace mitaDor {
     /// <para>The geometry type of the geometry.</para>
     /// </summary>
     [Guid("1B07791D-38C5-11D0-92D2-00805F7C28B0")]
-    [TypeIdentifier("111a779d-364c-42dc-88a7-dd680144b82c", "mitaDor.mitaDorType")]
     public enum mitaDorType
     {
         /// <summary>
@@ -462,7 +446,6 @@ namespace mitaDor {
     /// <summary>
     /// <para>The base geometry.</para>
     /// </summary>
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("1B07790D-38C5-11D0-92D2-00805F7C28B0")]
@@ -478,7 +461,6 @@ namespace mitaDor {
 #region braroZo
 
 namespace braroZo {
-    [TypeIdentifier]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("81DD4902-9973-4EEB-B9CB-F0F4D60D1698")]
