@@ -481,6 +481,18 @@ namespace ArcGIS.Desktop.Core
 			return rootVM?.FindItem(path);
 		}
 
+		/// <summary>Renames the item's data (the project item operations' rename); false when it cannot be renamed.</summary>
+		internal bool RepathItem(Item item, string newName) => ItemCacheFactory.Current.RenameItem(item, newName);
+
+		/// <summary>Gives the item the alias the user typed.</summary>
+		internal bool RenameAlias(Item item, string newAlias)
+		{
+			if (item == null)
+				return false;
+			ItemCacheFactory.Current.RenameAliasItemAsync(item, newAlias).GetAwaiter().GetResult();
+			return true;
+		}
+
 		/// <summary>
 		/// Returns true if this item can be renamed
 		/// </summary>

@@ -402,5 +402,83 @@ namespace ArcGIS.Desktop.Internal.Core.Properties
       get => (string)this[nameof(FavoritesCacheFolderCustomPath)];
       set => this[nameof(FavoritesCacheFolderCustomPath)] = value;
     }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool ShowLocationUnits
+    {
+      get => (bool)this[nameof(ShowLocationUnits)];
+      set => this[nameof(ShowLocationUnits)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool BrowseDetails
+    {
+      get => (bool)this[nameof(BrowseDetails)];
+      set => this[nameof(BrowseDetails)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool ExpandFolders
+    {
+      get => (bool)this[nameof(ExpandFolders)];
+      set => this[nameof(ExpandFolders)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool IsDetailsView
+    {
+      get => (bool)this[nameof(IsDetailsView)];
+      set => this[nameof(IsDetailsView)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool HideMetadata
+    {
+      get => (bool)this[nameof(HideMetadata)];
+      set => this[nameof(HideMetadata)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool HideMetadataInDialog
+    {
+      get => (bool)this[nameof(HideMetadataInDialog)];
+      set => this[nameof(HideMetadataInDialog)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("1")]
+    public double MetadataPaneWidth
+    {
+      get => (double)this[nameof(MetadataPaneWidth)];
+      set => this[nameof(MetadataPaneWidth)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("2")]
+    public double MetadataListViewWidth
+    {
+      get => (double)this[nameof(MetadataListViewWidth)];
+      set => this[nameof(MetadataListViewWidth)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("1")]
+    public double DetailsWidthInDialog
+    {
+      get => (double)this[nameof(DetailsWidthInDialog)];
+      set => this[nameof(DetailsWidthInDialog)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("2")]
+    public double ListViewWidthInDialog
+    {
+      get => (double)this[nameof(ListViewWidthInDialog)];
+      set => this[nameof(ListViewWidthInDialog)] = value;
+    }
+
+    /// <summary>The locations the browse dialog went to.</summary>
+    [UserScopedSetting]
+    public System.Collections.Specialized.StringCollection BrowseDialogLocations
+    {
+      get => (System.Collections.Specialized.StringCollection)this[nameof(BrowseDialogLocations)];
+      set => this[nameof(BrowseDialogLocations)] = value;
+    }
   }
 }
