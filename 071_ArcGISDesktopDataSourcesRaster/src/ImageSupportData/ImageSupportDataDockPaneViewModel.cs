@@ -201,12 +201,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
     }
 
     #region Data Binding / Initialization
-    public Desktop.Internal.DataSourcesRaster.NotificationInfo NotificationInfo { get; private set; }
+    public NotificationInfo NotificationInfo { get; private set; }
     private void ShowNotification(Desktop.Internal.Framework.Controls.MessageType msgType, string message)
     {
       if (NotificationInfo == null)
       {
-        NotificationInfo = new Desktop.Internal.DataSourcesRaster.NotificationInfo(true);
+        NotificationInfo = new NotificationInfo(true);
       }
       NotificationInfo.Type = msgType;
       NotificationInfo.Message = message;
