@@ -90,8 +90,8 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       string file = ((sender as OpenFileDialog).FileName)as string;
       if (!isLicenseReadable(file))
       {
-        string _message1 = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseUnreadable;
-        string _message2 = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseUnreadableTitle;
+        string _message1 = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseUnreadable;
+        string _message2 = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseUnreadableTitle;
         DialogManager.ShowMessageBox($"{_message1}:\n\n{file}", _message2,
           MessageBoxButton.OK, MessageBoxImage.Warning);
         e.Cancel = true; //cancel file selection dialog if selected license cannot be read by desktop.
@@ -132,7 +132,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       if (!string.IsNullOrWhiteSpace(item))
         return item;
 
-      return ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.ExpiresNA;
+      return ArcGIS.Desktop.Internal.Core.LicensingRes.ExpiresNA;
     }
     /// <summary>
     /// Falls back to the product name when the name is blank, and to ExpiresNA when both are blank.
@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       if (!string.IsNullOrWhiteSpace(name_val))
         return name_val;
 
-      return ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.ExpiresNA;
+      return ArcGIS.Desktop.Internal.Core.LicensingRes.ExpiresNA;
     }
     /// <summary>
     /// Keeps only the part before the first space, parses it in the current culture and rewrites it
@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       if (!string.IsNullOrWhiteSpace(item))
         return date;
 
-      return ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.ExpiresNA;
+      return ArcGIS.Desktop.Internal.Core.LicensingRes.ExpiresNA;
     }
     /// <summary>
     /// A blank expiry means the license has no expiration, not that the value is unknown.
@@ -179,7 +179,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       if (!string.IsNullOrWhiteSpace(item))
         return item;
 
-      return ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseNoExpiration;
+      return ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseNoExpiration;
     }
     public ObservableCollection<DataLicenseItem> SelectedLicenses { get; } = new ObservableCollection<DataLicenseItem>();
 
@@ -254,7 +254,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       {
         case DataLicenseError.ReadLicenseFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_ReadLicenseFailed;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_ReadLicenseFailed;
             break;
           }
         case DataLicenseError.LicenseAlreadyInstalled:
@@ -262,97 +262,97 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
             // currentLicenseName is set only during a multi-file install. That lets the message
             // name which file in the batch was already installed.
             msg = (currentLicenseName == null) ?
-              Properties.LicensingRes.DataLicenseError_LicenseAlreadyInstalled
-              : Properties.LicensingRes.DataLicenseError_OneOfLicensesAlreadyInstalled + "\n\n" + currentLicenseName;
+              LicensingRes.DataLicenseError_LicenseAlreadyInstalled
+              : LicensingRes.DataLicenseError_OneOfLicensesAlreadyInstalled + "\n\n" + currentLicenseName;
             break;
           }
         case DataLicenseError.UninstallExistingFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_UninstallExistingFailed;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_UninstallExistingFailed;
             break;
           }
         case DataLicenseError.NotAllInstalled:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_NotAllInstalled;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_NotAllInstalled;
             break;
           }
         case DataLicenseError.NotInstalled:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_NotInstalled;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_NotInstalled;
             break;
           }
         case DataLicenseError.InstallFailedGeneric:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_InstallFailedGeneric;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_InstallFailedGeneric;
             break;
           }
         case DataLicenseError.InstallFailedPermissions:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_InstallFailedPermissions;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_InstallFailedPermissions;
             break;
           }
         case DataLicenseError.CoCreateFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_CoCreateFailed;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_CoCreateFailed;
             break;
           }
         case DataLicenseError.UninstallAtIndexFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_UninstallAtIndexFailed;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_UninstallAtIndexFailed;
             break;
           }
         case DataLicenseError.LicenseCountFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_LicenseCountFailed;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_LicenseCountFailed;
             break;
           }
         case DataLicenseError.ProductNameNotFound:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_ProductNameNotFound;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_ProductNameNotFound;
             break;
           }
         case DataLicenseError.NoLicensesInstalled:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_NoLicensesInstalled;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_NoLicensesInstalled;
             break;
           }
         case DataLicenseError.LicenseInfoFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_LicenseInfoFailed;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_LicenseInfoFailed;
             break;
           }
         case DataLicenseError.UninstallByNameFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_UninstallByNameFailed;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_UninstallByNameFailed;
             break;
           }
         case DataLicenseError.LicenseNotFound:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_LicenseNotFound;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_LicenseNotFound;
             break;
           }
         case DataLicenseError.UninstallFailedGeneric:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_UninstallFailedGeneric;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_UninstallFailedGeneric;
             break;
           }
         case DataLicenseError.NoMetaInfo:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_NoMetaInfo;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_NoMetaInfo;
             break;
           }
         case DataLicenseError.LicenseReadError:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_LicenseReadError;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_LicenseReadError;
             break;
           }
         case DataLicenseError.ExportFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_ExportFailed;
+            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_ExportFailed;
             break;
           }
       }
-      DialogManager.ShowMessageBox(msg, ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseError_ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
+      DialogManager.ShowMessageBox(msg, ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
     }
 
     public ReadOnlyObservableCollection<DataLicenseItem> LicenseItems
@@ -411,7 +411,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       suppressLicenseListUpdate = true;
 
       OpenFileDialog dlg = new OpenFileDialog();
-      dlg.Title = Properties.LicensingRes.BrowseLicenseDlgCaption;
+      dlg.Title = LicensingRes.BrowseLicenseDlgCaption;
       dlg.Filter = "(*.sdlic)|*.sdlic";
       dlg.FileOk += checkLicenseFile;
       dlg.Multiselect = true;
@@ -426,7 +426,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
           try
           {
             currentLicenseName = null;
-            using (ProgressorSource progSource = new ProgressorSource(ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseInstalling + "...", false))
+            using (ProgressorSource progSource = new ProgressorSource(ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseInstalling + "...", false))
             {
               _currentProgressDlg = progSource;
               await DataLicenseManager.InstallAsync(dlg.FileNames[0], false, progSource.Progressor);
@@ -448,7 +448,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
             {
               currentLicenseName = Path.GetFileName(str);
               using (ProgressorSource progSource = new ProgressorSource(
-                $"{string.Format(Properties.LicensingRes.DataLicenseMultiInstalling, installedLicenseFiles + 1, dlg.FileNames.Length)}...", false))
+                $"{string.Format(LicensingRes.DataLicenseMultiInstalling, installedLicenseFiles + 1, dlg.FileNames.Length)}...", false))
               {
                 _currentProgressDlg = progSource;
                 await DataLicenseManager.InstallAsync(str, false, progSource.Progressor);
@@ -493,19 +493,19 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       suppressLicenseListUpdate = true;
 
       int removalCount = 0;
-      string title = Properties.LicensingRes.DataLicenseRemoveTitle;
+      string title = LicensingRes.DataLicenseRemoveTitle;
       string message = String.Empty;
       if (SelectedLicenses == null || SelectedLicenses.Count <= 0)
         return;
       if (SelectedLicenses.Count == 1)
       {
-        message = Properties.LicensingRes.DataLicenseRemovePrompt;
+        message = LicensingRes.DataLicenseRemovePrompt;
         message += "\n\n";
         message += $"\n{SelectedLicenses[0].Name}";
       }
       else
       {
-        message = String.Format(ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseMultiRemovePrompt, SelectedLicenses.Count);
+        message = String.Format(ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseMultiRemovePrompt, SelectedLicenses.Count);
       }
 
       if (DialogManager.ShowMessageBox(message, title, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
@@ -518,7 +518,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
           try
           {
             using (ProgressorSource progSource = new ProgressorSource(
-              $"{((productNames.Count == 1) ? Properties.LicensingRes.DataLicenseUninstalling : string.Format(Properties.LicensingRes.DataLicenseMultiUninstalling, removalCount + 1, productNames.Count)) }...", false))
+              $"{((productNames.Count == 1) ? LicensingRes.DataLicenseUninstalling : string.Format(LicensingRes.DataLicenseMultiUninstalling, removalCount + 1, productNames.Count)) }...", false))
             {
               _currentProgressDlg = progSource;
               // Passes -1 as the index together with the product name.
@@ -559,7 +559,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
     private async void OnExport()
     {
       SaveFileDialog dlg = new SaveFileDialog();
-      dlg.Title = ArcGIS.Desktop.Internal.Core.Properties.LicensingRes.DataLicenseExportTitle;
+      dlg.Title = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseExportTitle;
       dlg.Filter = "(*.csv)|*.csv";
       bool? ret = DialogManager.ShowFileDialog(dlg, SoftwareAuthorizationViewModel._window);
       if (ret == true)
@@ -567,7 +567,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
         var licenseFile = dlg.FileName;
         try
         {
-          using (ProgressorSource progSource = new ProgressorSource(Properties.LicensingRes.DataLicenseExportProgressMsg + "...", false))
+          using (ProgressorSource progSource = new ProgressorSource(LicensingRes.DataLicenseExportProgressMsg + "...", false))
           {
             _currentProgressDlg = progSource;
             await DataLicenseManager.ExportAsync(licenseFile, progSource.Progressor);
@@ -581,8 +581,8 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
 
         _currentProgressDlg = null;
         DialogManager.ShowMessageBox(
-          String.Format(Properties.LicensingRes.DataLicenseExportSucceeded, licenseFile),
-          Properties.LicensingRes.DataLicenseExportTitle,
+          String.Format(LicensingRes.DataLicenseExportSucceeded, licenseFile),
+          LicensingRes.DataLicenseExportTitle,
           MessageBoxButton.OK, MessageBoxImage.Question);
       }
     }

@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
         if (DateTime.TryParse(fulfillmentPair.Value, out expiresDate))
           expiresValue = expiresDate.ToShortDateString();
         else if (fulfillmentPair.Value == "permanent")
-          expiresValue = Properties.LicensingRes.ExpiresNever;
+          expiresValue = LicensingRes.ExpiresNever;
         else
           expiresValue = fulfillmentPair.Value;
 
