@@ -7,7 +7,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     using System.Windows.Controls;
     using System.Windows.Input;
     using ArcGIS.Desktop.Internal.Framework.Controls;
-    using static ArcGIS.Desktop.Internal.KnowledgeGraph.ModelSetCommand;
 
     /// <summary>
     /// ItemsControl Selecting Behavior for handling multi-select with mouse clicks

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
-using KnowledgeGraph.ViewModels.CommunityManager;
 using Microsoft.Xaml.Behaviors;
 using System.ComponentModel;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ArcGIS.Desktop.KnowledgeGraph.Common;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -23,32 +23,11 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Popups;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries.AddQuery;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries.EditQuery;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries.QueryList;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Queries.SavedQueriesList;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Search.SearchAndFilter;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Search.SearchAndFilter.View;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.View;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Controls;
 using ArcGIS.Desktop.Search;
-using yWorks.Controls;
-using yWorks.Controls.Input;
-using yWorks.Diagram.Styles;
-using yWorks.Layout;
-using yWorks.Layout.Organic;
-using yWorks.Layout.Orthogonal;
-using yWorks.Layout.Router.Polyline;
-using yWorks.Layout.Tree;
-using yWorks.Geometry;
-using yWorks.Graph;
-using yWorks.Graph.GraphMLSupport;
-using yWorks.Graph.Styles;
 using Point = System.Windows.Point;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.KEdit;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -1,9 +1,7 @@
 using ArcGIS.Core.CIM;
 using System.Collections.Generic;
 using quaraRel;
-using ArcGIS.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Core.Data.Knowledge;
-using ArcGIS.Internal.Core.Data.Extensions;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

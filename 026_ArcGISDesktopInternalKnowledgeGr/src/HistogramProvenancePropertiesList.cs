@@ -1,10 +1,8 @@
 using ArcGIS.Core.CIM;
 using System.Collections.Generic;
 using quaraRel;
-using ArcGIS.Internal.KnowledgeGraph.Utilities;
 using System;
 using ArcGIS.Core.Data.Knowledge;
-using ArcGIS.Internal.Core.Data.Extensions;
 using esriFieldType = quaraRel.esriFieldType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Mapping.Gallery;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using System;
@@ -12,7 +11,6 @@ using ArcGIS.Desktop.Internal.GeoProcessing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using static ArcGIS.Desktop.Internal.KnowledgeGraph.Views.SearchControl;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Search;
 

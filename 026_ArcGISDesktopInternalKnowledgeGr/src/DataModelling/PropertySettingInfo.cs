@@ -2,7 +2,6 @@ using System;
 using System.Buffers.Text;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.KGLinkChart;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using quaraRel;
 using System.ComponentModel;
 using System;
-using esriDataSourcesGDB;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Core.Internal.CIM;
 
