@@ -2,6 +2,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.DataSourcesRaster.Utils.DownloadRasters;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
@@ -82,6 +83,18 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     internal static IImageClassificationService ImageClassificationService => FindService(ref _imageClassificationService);
 
     internal static IRasterFunctionEditorService RasterFunctionEditorService => FindService(ref _rasterFunctionEditorService);
+
+    #endregion
+
+    #region _IRasterServiceCallback
+
+    // The engine reports the download list and the progress of each download; the download panes
+    // hear them through their events.
+    void _IRasterServiceCallback.OnDownloadListComputed(INativePropertySet pItemInfos, int hr, bool isClippingResult) =>
+      DownloadListComputedEvent.Publish(new DownloadListComputedEventArgs(pItemInfos, hr, isClippingResult));
+
+    void _IRasterServiceCallback.OnReportDownloadStatus(string taskLookupKey, string uri, int completionValue, int hr) =>
+      DownloadProgressEvent.Publish(new DownloadProgressEventArgs(taskLookupKey, uri, completionValue, hr));
 
     #endregion
 
