@@ -14,6 +14,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     /// </summary>
     internal class CommandInfo : PropertyChangedBase
     {
+        /// <summary>A command with a caption only, as the wizards' buttons are made.</summary>
+        public CommandInfo(ICommand command, string caption)
+            : this(command, caption, string.Empty, (ImageSource)null)
+        {
+        }
+
         public CommandInfo(ICommand command, string caption, string tooltip, ImageSource icon, string automationId = "", string disabledText = "")
         {
             Command = command;
