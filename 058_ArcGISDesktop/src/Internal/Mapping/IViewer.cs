@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
-using Win32 = ArcGIS.Desktop.Internal.Framework.Win32;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {

@@ -111,6 +111,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Puts the viewer in the state where a click picks a color.</summary>
     public void StartEyedropperState() => _viewer?.StartEyedropperState();
 
+    /// <summary>Ends the color picking state.</summary>
+    public void EndEyedropperState() => _viewer?.EndEyedropperState();
+
     /// <summary>Starts an edit sketch in screen coordinates; returns its id (-1 without a viewer).</summary>
     public int StartEditSketchScreen(SketchGeometryType geometryType) => _viewer?.StartEditSketchScreen(geometryType) ?? -1;
 
