@@ -124,7 +124,7 @@ namespace ArcGIS.Desktop.Core
 					mennuId = item.ContextMenuID;
 
 					// context menu for regular item. try UI/ContextMenu ID from config file
-					contextMenu = ArcGIS.Desktop.Framework.FrameworkApplication.CreateContextMenu(item.ContextMenuID, null);
+					contextMenu = ArcGIS.Desktop.Framework.FrameworkApplication.CreateContextMenu(item.ContextMenuID, (System.Func<System.Windows.Point?>)null);
 					if (contextMenu != null)
 					{
 						contextMenu.DataContext = item;
