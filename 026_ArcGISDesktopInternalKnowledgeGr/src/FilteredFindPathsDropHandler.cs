@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Framework.DragDrop;
 using ArcGIS.Desktop.Framework.KeyboardManagement;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -35,6 +35,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 using Description = ArcGIS.Desktop.Core.Description;
 using KnowledgeGraph = ArcGIS.Core.Data.Knowledge.KnowledgeGraph;
 using Utilities = ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;

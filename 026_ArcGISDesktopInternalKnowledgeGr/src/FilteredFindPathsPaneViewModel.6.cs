@@ -22,6 +22,7 @@ using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

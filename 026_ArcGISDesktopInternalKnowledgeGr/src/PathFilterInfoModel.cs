@@ -7,6 +7,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

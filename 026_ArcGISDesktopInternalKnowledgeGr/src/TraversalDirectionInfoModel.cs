@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Media;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -2,6 +2,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -10,6 +10,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths
     using System.Windows.Media;
     using quaraRel = ESRI.ArcGIS.Geodatabase;
     using ArcGIS.Desktop.Framework.Threading.Tasks;
+    using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 
     /// <summary>
     /// View model for one search item: tracks its type, instance, editing modes and the property

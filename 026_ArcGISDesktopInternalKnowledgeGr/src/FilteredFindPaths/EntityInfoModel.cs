@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Pane;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 
 using System.Windows.Media;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths
 {
