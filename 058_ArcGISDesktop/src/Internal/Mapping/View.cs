@@ -129,6 +129,62 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Modifies the edit sketch (the kind of change by its code).</summary>
     public void ModifyEditSketch(int type) => _viewer?.ModifyEditSketch(type);
 
+    /// <summary>Whether the viewer snaps the pointer to geometry.</summary>
+    public bool SnapEnabled
+    {
+      get => _viewer?.GetSnapEnabled() ?? false;
+      set => _viewer?.SetSnapEnabled(value);
+    }
+
+    /// <summary>What the viewer snaps to (the engine's snap type flags).</summary>
+    public uint SnapType
+    {
+      get => _viewer?.GetSnapType() ?? 0;
+      set => _viewer?.SetSnapType(value);
+    }
+
+    /// <summary>Converts a client point of the viewer's window to world coordinates.</summary>
+    public void ClientToWorld(int x, int y, ref double worldX, ref double worldY) => _viewer?.ClientToWorld(x, y, ref worldX, ref worldY);
+
+    /// <summary>Starts an edit sketch drawn with the symbol; returns its id (-1 without a viewer).</summary>
+    public int StartEditSketch(SketchGeometryType geometryType, string symbolXml) => _viewer?.StartEditSketch(geometryType, symbolXml) ?? -1;
+
+    /// <summary>Completes the edit sketch.</summary>
+    public void FinishEditSketch() => _viewer?.FinishEditSketch();
+
+    /// <summary>Completes the edit sketch of an element.</summary>
+    public void FinishEditSketchElement() => _viewer?.FinishEditSketchElement();
+
+    /// <summary>An edit sketch property (null without a viewer).</summary>
+    public object GetEditSketchProperty(SketchProperty property) => _viewer?.GetEditSketchProperty(property);
+
+    /// <summary>Which part of the edit sketch is under the pointer.</summary>
+    public GeometryHitPartType HitTestSketch() => _viewer?.HitTestSketch() ?? default;
+
+    /// <summary>Types text into the text edit sketch.</summary>
+    public void InsertEditSketchCharacters(string text) => _viewer?.InsertEditSketchCharacters(text);
+
+    /// <summary>The tagged text of the text edit sketch.</summary>
+    public string QueryEditSketchTaggedText() => _viewer?.QueryEditSketchTaggedText();
+
+    /// <summary>Replaces the tagged text of the text edit sketch.</summary>
+    public void ReplaceEditSketchTaggedText(string text) => _viewer?.ReplaceEditSketchTaggedText(text);
+
+    /// <summary>The selected text of the text edit sketch, with its start and end.</summary>
+    public string QueryEditSketchTextSelection(ref int start, ref int end) => _viewer?.QueryEditSketchTextSelection(ref start, ref end);
+
+    /// <summary>Selects a range of the text edit sketch.</summary>
+    public void SetEditSketchTextSelection(int start, int end) => _viewer?.SetEditSketchTextSelection(start, end);
+
+    /// <summary>The misspelled word at the point of the text edit sketch, with its start and end.</summary>
+    public string QueryEditSketchSpellingError(double x, double y, ref int start, ref int end) => _viewer?.QueryEditSketchSpellingError(x, y, ref start, ref end);
+
+    /// <summary>Replaces a misspelled word of the text edit sketch.</summary>
+    public void ReplaceEditSketchSpellingError(int start, int end, string oldWord, string newWord) => _viewer?.ReplaceEditSketchSpellingError(start, end, oldWord, newWord);
+
+    /// <summary>Checks the spelling of the text edit sketch again.</summary>
+    public void RefreshEditSketchSpellingErrors() => _viewer?.RefreshEditSketchSpellingErrors();
+
     /// <summary>Removes an overlay graphic from the viewer.</summary>
     public Task RemoveOverlayGraphicAsync(int graphicID)
     {
