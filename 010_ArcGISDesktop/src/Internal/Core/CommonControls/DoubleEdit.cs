@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Core;
 using QuaneniaSoftware.Windows.Controls.Editors;
 using QuaneniaSoftware.Windows.Controls.Editors.Primitives;
 using ArcGIS.Core.CIM;

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Core;
 using System.Windows;
 using System.Windows.Controls;
 using System;

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Core;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.DesktopService;
 using System;

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Core;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Core;
 using System;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;

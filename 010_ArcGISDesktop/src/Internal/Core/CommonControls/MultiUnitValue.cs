@@ -1,5 +1,6 @@
 namespace ArcGIS.Desktop.Internal.Core.CommonControls
 {
+  using ArcGIS.Desktop.Core;
   using ArcGIS.Core.CIM;
   using System;
   using System.Linq;
