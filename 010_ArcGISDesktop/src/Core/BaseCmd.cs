@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using Item = ArcGIS.Desktop.Internal.Core.Item;
+using Item = ArcGIS.Desktop.Core.Item;
 using ArcGIS.Desktop.Internal.Core;
 
 namespace ArcGIS.Desktop.Core
