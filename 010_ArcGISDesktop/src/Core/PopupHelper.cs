@@ -23,23 +23,23 @@ namespace ArcGIS.Desktop.Core
             get { return new RelayCommand(() =>
             {
                 // close popup should always work regardless of disable fading
-                var field = typeof(RecyclingPopup).GetField("_disableFading", BindingFlags.Static | BindingFlags.NonPublic);
+                var @field = typeof(RecyclingPopup).GetField("_disableFading", BindingFlags.Static | BindingFlags.NonPublic);
                 object oldVal = null;
                 // The static field is looked up by name through reflection; if it is absent the
                 // popup is closed with fading as it stands.
-                if (field != null)
+                if (@field != null)
                 {
-                    oldVal = field.GetValue(null);
-                    field.SetValue(null, true);
+                    oldVal = @field.GetValue(null);
+                    @field.SetValue(null, true);
                 }
 
                 // Fading is forced off only for this call so the close takes effect at once, then
                 // the earlier value is put back.
                 RecyclingPopup.Close();
 
-                if (field != null)
+                if (@field != null)
                 {
-                    field.SetValue(null, oldVal);
+                    @field.SetValue(null, oldVal);
                 }
             }, () => true, false, false); }
         }

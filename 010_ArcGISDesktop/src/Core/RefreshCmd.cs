@@ -1,6 +1,6 @@
 using ArcGIS.Desktop.Framework;
 
-using Item = ArcGIS.Desktop.Internal.Core.Item;
+using Item = ArcGIS.Desktop.Core.Item;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 
 namespace ArcGIS.Desktop.Core
@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Core
 
 			var itemVM = CoreModule.Current.GetSelectedItem(true, true);
 			if (itemVM != null)
-				Util.NonAwaitCall(() => itemVM.RefreshAsync(), nameof(OnClick));
+				Util.NonAwaitCall(() => itemVM.RefreshAsync(), callerName: nameof(OnClick));
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System.Net.Http;
 using System.Threading.Tasks;
 using System.Threading;
 using ArcGIS.Core.Threading.Tasks;
