@@ -13,7 +13,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Catalog;
+using SettingsHelper = ArcGIS.Desktop.Internal.Core.SettingsHelper;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 

@@ -55,7 +55,7 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     }
 
     /// <summary>The text with its %variables% of the environment expanded; the text as it is when that fails.</summary>
-    public static string ExpandEnvironmentVariablesSafe(string text)
+    public static string ExpandEnvironmentVariablesSafe(this string text)
     {
       if (string.IsNullOrEmpty(text))
         return text;
