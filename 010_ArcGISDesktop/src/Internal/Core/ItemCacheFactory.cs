@@ -368,6 +368,9 @@ namespace ArcGIS.Desktop.Internal.Core
 
     internal void NotifyItemsPersistenceUpdated(Item item) => TellEach(item, (c, g) => c.OnItemPersisted(g));
 
+    /// <summary>A project item was added: the views of the project's folders that show its data show it as held by the project.</summary>
+    internal void UpdateFoldersContainer(Item projectItem) => NotifyItemsPersistenceUpdated(projectItem);
+
     internal void NotifyItemChanged(Item item) => TellEach(item, (c, g) => c.OnItemInfoUpdated(g));
 
     internal void RenameAlias(Item item) => TellEach(item, (c, g) => c.OnRenamedAlias(g));

@@ -9,7 +9,6 @@ using ESRI.ArcGIS.ItemIndex;
 using System.IO;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Core.Properties;
@@ -194,7 +193,7 @@ namespace ArcGIS.Desktop.Internal.Core
 
       // An item without an ID gets a new GUID, so every prototype carries an ID.
       if (item.ID == null || item.ID.Length < 1)
-        ((IItemInternal)item).SetID(Guid.NewGuid().ToString());
+        ((IItemInternal)item).SetID(System.Guid.NewGuid().ToString());
 
       ((IItemInternal)item).PropertiesXml = data;
       // Locator items are set to save their path as relative.
