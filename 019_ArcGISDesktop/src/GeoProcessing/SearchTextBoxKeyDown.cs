@@ -4,6 +4,7 @@ using System.Windows.Input;
 using System.Windows;
 using Microsoft.Xaml.Behaviors;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
+using ArcGIS.Desktop.Framework;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
