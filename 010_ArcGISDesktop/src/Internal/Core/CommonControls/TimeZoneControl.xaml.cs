@@ -13,6 +13,8 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using static ArcGIS.Desktop.Core.ProApp;
+using IANATimeZoneManager = ArcGIS.Desktop.Framework.IANATimeZoneManager;
+using TimeZoneManager = ArcGIS.Desktop.Framework.TimeZoneManager;
 
 namespace ArcGIS.Desktop.Internal.Core.CommonControls;
 
@@ -667,7 +669,7 @@ public partial class TimeZoneControl : UserControl, System.ComponentModel.INotif
 
       _initializingTask = QueuedTask.Run(async () =>
       {
-        _timeZoneList = (await IANATimeZoneManager.GetTimeZonesAsync(true))
+        _timeZoneList = (await ArcGIS.Desktop.Core.ProApp.IANATimeZoneManager.GetTimeZonesAsync(true))
           .Select(tz => new TimeZoneControlData { TimeZone = tz }).ToList();
 
         _windowsTimeZoneList = (await TimeZoneManager.GetTimeZonesAsync(true))
@@ -750,19 +752,19 @@ public partial class TimeZoneControl : UserControl, System.ComponentModel.INotif
 
     var emptytz = new TimeZoneControlData()
     {
-      TimeZone = IANATimeZoneManager.GetEmptyTimeZone(),
+      TimeZone = ArcGIS.Desktop.Core.ProApp.IANATimeZoneManager.GetEmptyTimeZone(),
       MapsFromWindowsID = false
     };
 
     var unknowntz = new TimeZoneControlData()
     {
-      TimeZone = IANATimeZoneManager.GetUnknownTimeZone(),
+      TimeZone = ArcGIS.Desktop.Core.ProApp.IANATimeZoneManager.GetUnknownTimeZone(),
       MapsFromWindowsID = false
     };
 
     var systemtz = new TimeZoneControlData()
     {
-      TimeZone = IANATimeZoneManager.GetSystemTimeZone(),
+      TimeZone = ArcGIS.Desktop.Core.ProApp.IANATimeZoneManager.GetSystemTimeZone(),
       MapsFromWindowsID = false
     };
 
@@ -870,7 +872,7 @@ public partial class TimeZoneControl : UserControl, System.ComponentModel.INotif
         {
           newitem = new TimeZoneControlData()
           {
-            TimeZone = IANATimeZoneManager.GetTimeZoneByID(initialTimeZoneId),
+            TimeZone = ArcGIS.Desktop.Core.ProApp.IANATimeZoneManager.GetTimeZoneByID(initialTimeZoneId),
             MapsFromWindowsID = false
           };
         }

@@ -480,5 +480,19 @@ namespace ArcGIS.Desktop.Internal.Core.Properties
       get => (System.Collections.Specialized.StringCollection)this[nameof(BrowseDialogLocations)];
       set => this[nameof(BrowseDialogLocations)] = value;
     }
+
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool DisplayIanaTimeZones
+    {
+      get => (bool)this[nameof(DisplayIanaTimeZones)];
+      set => this[nameof(DisplayIanaTimeZones)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool DisplayLongTimeZones
+    {
+      get => (bool)this[nameof(DisplayLongTimeZones)];
+      set => this[nameof(DisplayLongTimeZones)] = value;
+    }
   }
 }
