@@ -552,6 +552,24 @@ namespace C1.WPF.Grid
             return true;
         }
 
+        /// <summary>Closes the editor and ends the edit of its row's item: an editable item commits, or cancels.</summary>
+        public bool FinishRowEditing(bool cancel = false, bool force = false)
+        {
+            int row = EditorRange?.Row ?? -1;
+            FinishEditing(cancel);
+            if (TryGetRow(row, out var gridRow) && gridRow.DataItem is IEditableObject item)
+            {
+                if (cancel)
+                    item.CancelEdit();
+                else
+                    item.EndEdit();
+            }
+            return true;
+        }
+
+        /// <summary>The grid's source as a collection that tells of its changes; null when the source tells of none.</summary>
+        public INotifyCollectionChanged DataCollection => _observedSource;
+
         /// <summary>The cell under the mouse (this stand-in lays out no cells, so none).</summary>
         public GridHitTestInfo HitTest(MouseEventArgs e)
         {
@@ -565,6 +583,8 @@ namespace C1.WPF.Grid
         public void AutoSizeRows(int start, int end, GridRowColType type)
         {
         }
+
+        public void AutoSizeRows(int start, int end) => AutoSizeRows(start, end, GridRowColType.Cells);
 
         public void AutoSizeRow(int row)
         {

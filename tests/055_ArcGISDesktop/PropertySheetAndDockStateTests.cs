@@ -12,6 +12,25 @@ namespace Tests.ArcGISDesktop
   {
     private class SamplePane : DockPane { }
 
+    private class HelpPane : DockPane
+    {
+      public int HelpShown;
+      protected internal override void OnHelpRequested() => HelpShown++;
+    }
+
+    // The framework's help request reaches a dock pane only when the pane offers help.
+    [Fact]
+    public void RequestHelp_ReachesTheDockPaneOnlyWhenItHasHelp()
+    {
+      var pane = new HelpPane();
+      Assert.False(pane.RequestHelp());
+      Assert.Equal(0, pane.HelpShown);
+
+      pane.HasHelp = true;
+      Assert.True(pane.RequestHelp());
+      Assert.Equal(1, pane.HelpShown);
+    }
+
     // A sheet's pages come from its own configuration, and a later configuration (an add-in) adds
     // pages to it after them.
     [Fact]

@@ -62,5 +62,33 @@ namespace Tests.ArcGISDesktop
       command.Execute(null);
       Assert.True(ran.Wait(5000));
     }
+
+    private class QueueContext : SynchronizationContext
+    {
+      public readonly System.Collections.Generic.Queue<(SendOrPostCallback, object)> Posted = new();
+      public override void Post(SendOrPostCallback d, object state) => Posted.Enqueue((d, state));
+    }
+
+    // A command made with showAsync runs its action once the invoking thread gets back to its queue.
+    [Fact]
+    public void Execute_ShowAsync_RunsTheActionAfterTheCallOnTheInvokingContext()
+    {
+      var previous = SynchronizationContext.Current;
+      var context = new QueueContext();
+      SynchronizationContext.SetSynchronizationContext(context);
+      try
+      {
+        int runs = 0;
+        new RelayCommand(() => runs++, () => true, showAsync: true).Execute(null);
+        Assert.Equal(0, runs);
+        var (callback, state) = Assert.Single(context.Posted);
+        callback(state);
+        Assert.Equal(1, runs);
+      }
+      finally
+      {
+        SynchronizationContext.SetSynchronizationContext(previous);
+      }
+    }
   }
 }

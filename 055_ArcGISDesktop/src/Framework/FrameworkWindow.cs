@@ -48,6 +48,10 @@ namespace ArcGIS.Desktop.Framework
       Width = 1280;
       Height = 800;
       WindowStartupLocation = WindowStartupLocation.CenterScreen;
+      // F1 (the help command's key) opens the help of the active dock pane, when it offers help.
+      CommandBindings.Add(new System.Windows.Input.CommandBinding(System.Windows.Input.ApplicationCommands.Help,
+        (s, e) => (FrameworkApplication.ActiveWindow as Contracts.DockPane)?.RequestHelp(),
+        (s, e) => e.CanExecute = FrameworkApplication.ActiveWindow is Contracts.DockPane { HasHelp: true }));
     }
 
     /// <summary>The application's main window (the last one made).</summary>

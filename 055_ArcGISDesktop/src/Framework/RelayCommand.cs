@@ -10,7 +10,8 @@ namespace ArcGIS.Desktop.Framework
   /// CommandManager suggests it. A command made with execSync false runs its action on a worker
   /// thread; with canExecSync false its condition is worked out on a worker thread too, CanExecute
   /// answers with the last result, and CanExecuteChanged is raised (on the thread that asked) when
-  /// the result changes.
+  /// the result changes. A command made with showAsync runs its action after the call returns, on the
+  /// thread that invoked it (its synchronization context), when it has one.
   /// </summary>
   public class RelayCommand : ICommand
   {
@@ -21,13 +22,14 @@ namespace ArcGIS.Desktop.Framework
     private bool _disconnected;
     private readonly bool _execSync;
     private readonly bool _canExecSync;
+    private readonly bool _showAsync;
     private bool _lastCanExecute;
     private int _evaluating;
 
-    public RelayCommand(Action execute, Func<bool> canExecute = null, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false, bool execSync = true, bool canExecSync = true)
+    public RelayCommand(Action execute, Func<bool> canExecute = null, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false, bool execSync = true, bool canExecSync = true, bool showAsync = false)
       : this(execute == null ? null : new Action<object>(_ => execute()),
              canExecute == null ? null : new Func<object, bool>(_ => canExecute()),
-             useCommandManager, acceptsMouseInvokeOnly, execSync, canExecSync)
+             useCommandManager, acceptsMouseInvokeOnly, execSync, canExecSync, showAsync)
     {
     }
 
@@ -46,8 +48,9 @@ namespace ArcGIS.Desktop.Framework
     {
     }
 
-    public RelayCommand(Action<object> execute, Func<object, bool> canExecute = null, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false, bool execSync = true, bool canExecSync = true)
+    public RelayCommand(Action<object> execute, Func<object, bool> canExecute = null, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false, bool execSync = true, bool canExecSync = true, bool showAsync = false)
     {
+      _showAsync = showAsync;
       _execSync = execSync;
       _canExecSync = canExecSync;
       _execute = execute ?? throw new ArgumentNullException(nameof(execute));
@@ -112,7 +115,9 @@ namespace ArcGIS.Desktop.Framework
     {
       if (_disconnected)
         return;
-      if (_execSync)
+      if (_showAsync && System.Threading.SynchronizationContext.Current is { } context)
+        context.Post(_ => _execute(parameter), null);
+      else if (_execSync)
         _execute(parameter);
       else
         System.Threading.Tasks.Task.Run(() => _execute(parameter));

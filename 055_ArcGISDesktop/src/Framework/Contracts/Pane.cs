@@ -225,6 +225,27 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>The undo stack of the dock pane's content; null when the dock pane has none.</summary>
     public virtual OperationManager OperationManager => null;
 
+    private bool _hasHelp;
+    private string _helpContextID;
+
+    /// <summary>True when the dock pane offers help (F1 while it is active opens it).</summary>
+    public bool HasHelp { get => _hasHelp; set => SetProperty(ref _hasHelp, value); }
+
+    /// <summary>The help topic of the dock pane.</summary>
+    public string HelpContextID { get => _helpContextID; set => SetProperty(ref _helpContextID, value); }
+
+    /// <summary>Help was asked for on the dock pane: opens its topic; a dock pane whose topic depends on its content overrides it.</summary>
+    protected internal virtual void OnHelpRequested() => FrameworkApplication.ShowHelpTopic(HelpContextID);
+
+    /// <summary>The framework's help request on the dock pane: false when the dock pane offers none.</summary>
+    internal bool RequestHelp()
+    {
+      if (!HasHelp)
+        return false;
+      OnHelpRequested();
+      return true;
+    }
+
     /// <summary>The horizontal mouse wheel turned over the dock pane (screen position, key state, wheel delta); a dock pane that scrolls sideways overrides it.</summary>
     public virtual void OnMouseHWheel(short xPos, short yPos, short keyState, short wheelDelta) { }
   }
@@ -253,6 +274,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public bool IsModified { get => _isModified; set => SetProperty(ref _isModified, value); }
 
     public bool IsValid { get => _isValid; set => SetProperty(ref _isValid, value); }
+
+    private bool _hasError;
+
+    /// <summary>True while the page shows an error (its view and the sheet's tab mark it); the page sets it.</summary>
+    public bool HasError { get => _hasError; set => SetProperty(ref _hasError, value); }
 
     /// <summary>True while the page is the one the sheet shows.</summary>
     public bool IsSelected { get => _isSelected; internal set => SetProperty(ref _isSelected, value); }
