@@ -5,6 +5,7 @@ using System.Windows.Input;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
+using LocalResources = ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

@@ -122,7 +122,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 			= new Lazy<IReadOnlyDictionary<string, ArcGIS.Desktop.Core.BrowseProjectFilter>>(() => {
 				try
 				{
-					return Categories.GetComponentElements(categoryName: "gpDataTypeFilters")
+					return Categories.GetComponentElements(category: "gpDataTypeFilters")
 						.Select(it => {
 							var x = it.GetContent();
 							if (x.HasElements)
