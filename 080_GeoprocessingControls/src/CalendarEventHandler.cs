@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using ArcGIS.Desktop.Shared.Wpf;
 
 namespace Geoprocessing.Controls
 {

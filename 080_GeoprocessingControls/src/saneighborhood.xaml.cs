@@ -6,12 +6,10 @@ using System.Windows.Markup;
 using System.Windows.Media.TextFormatting;
 using System.Windows.Input;
 
-using ESRI.ArcGIS.Framework;
 
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.GeoProcessing;
-using ArcGIS.Desktop.Shared.Utilities;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Desktop.Core.Geoprocessing;
