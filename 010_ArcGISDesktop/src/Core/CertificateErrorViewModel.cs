@@ -51,40 +51,40 @@ namespace ArcGIS.Desktop.Core
 			{
 				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_CN_INVALID:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_CN_INVALID.ToString();
-					this.CertificateErrorMsg = ArcGIS.Desktop.Internal.Core.SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_CN_INVALID;
+					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_CN_INVALID;
 					break;
 				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_DATE_INVALID:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_DATE_INVALID.ToString();
-					this.CertificateErrorMsg = ArcGIS.Desktop.Internal.Core.SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_DATE_INVALID;
+					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_DATE_INVALID;
 					break;
 				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_ERRORS:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_ERRORS.ToString();
-					this.CertificateErrorMsg = ArcGIS.Desktop.Internal.Core.SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_ERRORS;
+					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_ERRORS;
 					break;
 				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_NO_REV:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_NO_REV.ToString();
-					this.CertificateErrorMsg = ArcGIS.Desktop.Internal.Core.SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_NO_REV;
+					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_NO_REV;
 					break;
 				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REVOKED:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REVOKED.ToString();
-					this.CertificateErrorMsg = ArcGIS.Desktop.Internal.Core.SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_REVOKED;
+					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_REVOKED;
 					break;
 				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REV_FAILED:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REV_FAILED.ToString();
-					this.CertificateErrorMsg = ArcGIS.Desktop.Internal.Core.SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_REV_FAILED;
+					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_REV_FAILED;
 					break;
 				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_INVALID_CA:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_INVALID_CA.ToString();
-					this.CertificateErrorMsg = ArcGIS.Desktop.Internal.Core.SignOnRes.CertificateErrorMsg_ERROR_INTERNET_INVALID_CA;
+					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_INVALID_CA;
 					break;
 				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_INVALID_CERT:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_INVALID_CERT.ToString();
-					this.CertificateErrorMsg = ArcGIS.Desktop.Internal.Core.SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_INVALID_CERT;
+					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_INVALID_CERT;
 					break;
 				// An unlisted code shows its number with the generic certificate-errors message.
 				default:
 					this.CertificateErrorCode = _wininetErrorCode.ToString();
-					this.CertificateErrorMsg = ArcGIS.Desktop.Internal.Core.SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_ERRORS;
+					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_ERRORS;
 					break;
 			}
 		}
