@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core.Properties;
 
 namespace ArcGIS.Desktop.Core.IO
 {
@@ -48,6 +51,26 @@ namespace ArcGIS.Desktop.Core.IO
     {
       string baseFolder = Path.HasExtension(projectPath) ? Path.GetDirectoryName(projectPath) : projectPath;
       return Path.GetRelativePath(baseFolder, path);
+    }
+
+    /// <summary>
+    /// Makes a new folder in the folder selected in the catalog (the first free of "New Folder",
+    /// "Untitled Folder 2", ...), shows it there and starts its rename.
+    /// </summary>
+    public static async Task AddNewSubFolderAsync()
+    {
+      ItemBaseVM parent = CoreModule.Current.GetSelectedItem(true, true);
+      string parentPath = parent?.GraphItem?.CacheItem?.Path;
+      if (string.IsNullOrEmpty(parentPath) || !Directory.Exists(parentPath))
+        return;
+      string path = Path.Combine(parentPath, Resources.NewFolder);
+      for (int i = 2; Directory.Exists(path) || File.Exists(path); i++)
+        path = Path.Combine(parentPath, string.Format(Resources.NewFolderCount, i));
+      await Task.Run(() => Directory.CreateDirectory(path));
+      await parent.RefreshAsync();
+      var folder = parent.Children.OfType<ItemBaseVM>().FirstOrDefault(c => string.Equals(Trim(c.Path ?? string.Empty), Trim(path), StringComparison.OrdinalIgnoreCase));
+      if (folder != null)
+        folder.InEditMode = true;
     }
 
     private static string Trim(string path) => path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
