@@ -584,6 +584,12 @@ namespace C1.WPF.Grid
         {
         }
 
+        /// <summary>Reads the rows again from the source.</summary>
+        public void Refresh() => RebuildRows();
+
+        /// <summary>The brush of a selected column header (the row views take it for the rows they mark).</summary>
+        public Brush ColumnHeaderSelectedBackground { get; set; }
+
         public void AutoSizeRows(int start, int end) => AutoSizeRows(start, end, GridRowColType.Cells);
 
         public void AutoSizeRow(int row)

@@ -94,6 +94,26 @@ namespace Tests.ArcGISDesktop
       Assert.Null(map.FindParent<Group>());
     }
 
+    // A node tells of a selected node at any depth below it, not of itself.
+    [Fact]
+    public void IsChildSelected_LooksAtEveryDepthBelowTheNode()
+    {
+      var tree = new Tree();
+      var events = new List<string>();
+      var map = new Node(tree, null, "map", events);
+      var layer = new Node(tree, map, "layer", events);
+      var sublayer = new Node(tree, layer, "sublayer", events);
+      map.Children.Add(layer);
+      layer.Children.Add(sublayer);
+
+      sublayer.IsSelected = true;
+      Assert.True(map.IsChildSelected());
+      Assert.False(sublayer.IsChildSelected());
+
+      sublayer.IsSelected = false;
+      Assert.False(map.IsChildSelected());
+    }
+
     [Fact]
     public void Selection_MarksItemsAndCallsTheirHooksUnlessReadOnly()
     {

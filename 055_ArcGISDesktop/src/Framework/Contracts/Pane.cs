@@ -64,7 +64,18 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>The view that shows the pane, set by the window that hosts it; null until the pane is shown.</summary>
     public System.Windows.DependencyObject Content { get; set; }
 
-    public string Caption { get => _caption; set => SetProperty(ref _caption, value); }
+    public string Caption
+    {
+      get => _caption;
+      set
+      {
+        if (SetProperty(ref _caption, value))
+          NotifyPropertyChanged(nameof(FullCaption));
+      }
+    }
+
+    /// <summary>The caption the pane's tab shows.</summary>
+    public string FullCaption => Caption;
 
     public bool IsActive { get => _isActive; internal set => SetProperty(ref _isActive, value); }
 

@@ -54,6 +54,29 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
       }
     }
 
+    /// <summary>Scrolls the tree view to the item selected last (its ancestors' containers are made as it goes down).</summary>
+    public void BringSelectedItemIntoView(System.Windows.Controls.TreeView treeView)
+    {
+      TreeViewItemViewModel item = AnchorItem ?? SelectedItems.LastOrDefault();
+      if (treeView == null || item == null)
+        return;
+      var path = new Stack<TreeViewItemViewModel>();
+      for (TreeViewItemViewModel node = item; node != null; node = node.Parent)
+        path.Push(node);
+      System.Windows.Controls.ItemsControl container = treeView;
+      while (path.Count > 0 && container != null)
+      {
+        TreeViewItemViewModel node = path.Pop();
+        if (container.ItemContainerGenerator.ContainerFromItem(node) is not System.Windows.Controls.TreeViewItem treeItem)
+          continue;
+        if (path.Count == 0)
+          treeItem.BringIntoView();
+        else
+          treeItem.UpdateLayout();
+        container = treeItem;
+      }
+    }
+
     /// <summary>Unselects every selected item.</summary>
     public void ClearSelection()
     {
@@ -175,6 +198,13 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
       }
     }
 
+    /// <summary>Expands or collapses the node and the nodes beside it, without waiting for them to load.</summary>
+    public virtual void ExpandThisItemAndNeighbors(bool expand) => _ = ExpandThisItemAndNeighborsAsync(expand);
+
+    /// <summary>True when a node below this one (at any depth) is selected.</summary>
+    public bool IsChildSelected() =>
+      Children != null && Children.Any(child => child != DummyChild && (child.IsSelected || child.IsChildSelected()));
+
     /// <summary>Selects or unselects the node through its tree's selection.</summary>
     public bool IsSelected
     {
@@ -257,6 +287,13 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
         if (child != DummyChild)
           child.Dispose();
       }
+    }
+
+    /// <summary>Disposes the node's loaded children and takes them all out.</summary>
+    public void DisposeAndClearChildren()
+    {
+      DisposeChildren();
+      Children.Clear();
     }
 
     public virtual void Dispose()
