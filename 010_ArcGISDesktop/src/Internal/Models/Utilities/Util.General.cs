@@ -80,6 +80,25 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     public static System.Threading.Tasks.Task<T> DeserializeCIMObjectAsync<T>(string xml) where T : class =>
       System.Threading.Tasks.Task.Run(() => DeserializeCIMObject<T>(xml));
 
+    /// <summary>The object's XML (a CIM object, or another type of the schema or a plain value), made on a worker thread; null for null.</summary>
+    public static System.Threading.Tasks.Task<string> SerializeCIMObjectAsync(this object cimObject) =>
+      System.Threading.Tasks.Task.Run(() => cimObject == null ? null
+        : cimObject is System.Xml.Serialization.IXmlSerializable xmlObject ? ArcGIS.Core.Internal.CIM.XmlUtil.ToXml(xmlObject)
+        : ArcGIS.Core.Internal.CIM.XmlUtil.SerializeObject(cimObject));
+
+    /// <summary>A deep copy of the object, through its XML (a CIM object comes back as its own class); null for null.</summary>
+    public static T Clone<T>(T cimObject) where T : class =>
+      cimObject == null ? null
+        : cimObject is ArcGIS.Core.CIM.CIMObject cim ? ArcGIS.Core.CIM.CIMObject.Clone(cim) as T
+        : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<T>(ArcGIS.Core.Internal.CIM.XmlUtil.SerializeObject(cimObject));
+
+    /// <summary>The deep copy of Clone, made on a worker thread.</summary>
+    public static System.Threading.Tasks.Task<T> CloneAsync<T>(T cimObject) where T : class =>
+      System.Threading.Tasks.Task.Run(() => Clone(cimObject));
+
+    /// <summary>The deep copy of Clone, made on a worker thread.</summary>
+    public static System.Threading.Tasks.Task<T> CloneCIMObjectAsync<T>(T cimObject) where T : class => CloneAsync(cimObject);
+
     /// <summary>True for the path of an item kept inside the project ("CIMPATH=map/map.xml").</summary>
     public static bool IsCIMPath(string path) =>
       !string.IsNullOrEmpty(path) && path.StartsWith("CIMPATH=", StringComparison.Ordinal);
