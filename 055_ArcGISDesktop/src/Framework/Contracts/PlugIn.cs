@@ -322,12 +322,12 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// <summary>An item of a gallery.</summary>
   public class GalleryItem : PropertyChangedBase
   {
-    public GalleryItem(string text, object icon = null, string tooltip = null, string group = null)
+    public GalleryItem(string text, object icon = null, string tooltip = null, string groupName = null)
     {
       Text = text;
       Icon = icon;
       Tooltip = tooltip;
-      Group = group;
+      Group = groupName;
     }
 
     public string Text { get; set; }
