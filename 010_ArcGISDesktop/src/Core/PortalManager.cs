@@ -109,6 +109,37 @@ namespace ArcGIS.Desktop.Core
       NotifyPropertyChanged(nameof(ActivePortalItem));
     }
 
+    /// <summary>Adds the portal connection; false, with the message to show, when it could not be added.</summary>
+    internal async Task<Tuple<bool, string>> AddPortalAsync(string portalUrl)
+    {
+      var result = await Task.Run(() => CallPortalService(() => PortalManagerService?.Add(portalUrl) ?? false, SignOnRes.AddPortalGenericFailureMsg));
+      if (result.Item1)
+        RefreshPortalItems();
+      return result;
+    }
+
+    /// <summary>Points the portal connection at another address; false, with the message to show, when it could not be changed.</summary>
+    internal async Task<Tuple<bool, string>> EditPortalAsync(string oldPortalUrl, string newPortalUrl)
+    {
+      var result = await Task.Run(() => CallPortalService(() => PortalManagerService?.Edit(oldPortalUrl, newPortalUrl) ?? false, SignOnRes.EditPortalGenericFailureMsg));
+      if (result.Item1)
+        RefreshPortalItems();
+      return result;
+    }
+
+    private static Tuple<bool, string> CallPortalService(Func<bool> call, string failureMessage)
+    {
+      try
+      {
+        bool done = call();
+        return Tuple.Create(done, done ? string.Empty : failureMessage);
+      }
+      catch (Exception e)
+      {
+        return Tuple.Create(false, e.Message);
+      }
+    }
+
     private void RefreshPortalItems()
     {
       string[] urls = PortalManagerService?.GetPortalList() ?? new string[0];
