@@ -17,7 +17,14 @@ namespace ArcGIS.Desktop.Internal.Framework.Metro
     public MetroWindow()
     {
       ShowInTaskbar = false;
+      // F1 (the help command's key) opens the window's help topic, when it names one.
+      CommandBindings.Add(new System.Windows.Input.CommandBinding(System.Windows.Input.ApplicationCommands.Help,
+        (s, e) => ArcGIS.Desktop.Framework.FrameworkApplication.ShowHelpTopic(HelpContextID),
+        (s, e) => e.CanExecute = !string.IsNullOrEmpty(HelpContextID)));
     }
+
+    /// <summary>The window's help topic, which F1 opens; none unless the window names one.</summary>
+    protected virtual string HelpContextID => null;
 
     /// <summary>
     /// When true the window opens where a window of its kind was last closed (for the rest of

@@ -290,7 +290,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     }
 
     /// <summary>Disposes the node's loaded children and takes them all out.</summary>
-    public void DisposeAndClearChildren()
+    public virtual void DisposeAndClearChildren()
     {
       DisposeChildren();
       Children.Clear();
