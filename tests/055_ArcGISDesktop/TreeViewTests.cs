@@ -134,6 +134,18 @@ namespace Tests.ArcGISDesktop
       Assert.Equal(new[] { "selected roads", "selected rivers", "unselected rivers", "unselected roads" }, events);
       Assert.False(roads.IsSelected);
       Assert.Null(tree.ItemSelection.AnchorItem);
+
+      // A node that is not selectable (a heading) is passed over.
+      var heading = new Heading(tree, null, "heading", events);
+      heading.IsSelected = true;
+      Assert.False(heading.IsSelected);
+      Assert.Empty(tree.ItemSelection.SelectedItems);
+    }
+
+    private class Heading : Node
+    {
+      public Heading(Tree tree, Node parent, string name, List<string> events) : base(tree, parent, name, events) { }
+      public override bool IsSelectable => false;
     }
 
     [Fact]

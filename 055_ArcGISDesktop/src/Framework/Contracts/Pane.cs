@@ -236,6 +236,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>The undo stack of the dock pane's content; null when the dock pane has none.</summary>
     public virtual OperationManager OperationManager => null;
 
+    /// <summary>True while the dock pane is at work (its view shows it busy).</summary>
+    public virtual bool IsBusy => false;
+
     private bool _hasHelp;
     private string _helpContextID;
 

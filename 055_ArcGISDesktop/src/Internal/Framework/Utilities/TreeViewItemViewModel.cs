@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     /// <summary>Adds the item to the selection or takes it out.</summary>
     public void SelectItem(TreeViewItemViewModel item, bool select)
     {
-      if (item == null || ReadOnly)
+      if (item == null || ReadOnly || (select && !item.IsSelectable))
         return;
       if (select)
       {
@@ -155,6 +155,9 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
       get => _inEditMode;
       set => SetProperty(ref _inEditMode, value);
     }
+
+    /// <summary>False for a node that the tree's selection passes over (a heading, for one).</summary>
+    public virtual bool IsSelectable => true;
 
     /// <summary>Whether the item can be selected together with the items selected now (else it is selected alone).</summary>
     public virtual bool IsCompatibleWithSelection => true;
