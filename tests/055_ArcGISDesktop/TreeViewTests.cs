@@ -94,6 +94,30 @@ namespace Tests.ArcGISDesktop
       Assert.Null(map.FindParent<Group>());
     }
 
+    // Up and down walk the nodes as the tree shows them: into an expanded node, past a collapsed one.
+    [Fact]
+    public void PreviousAndNext_FollowTheShownOrder()
+    {
+      var tree = new Tree();
+      var events = new List<string>();
+      var map = new Node(tree, null, "map", events);
+      var group = new Node(tree, map, "group", events);
+      var layer = new Node(tree, group, "layer", events);
+      var table = new Node(tree, map, "table", events);
+      map.Children.Add(group);
+      map.Children.Add(table);
+      group.Children.Add(layer);
+
+      Assert.Same(table, group.Next());
+      Assert.Same(group, table.Previous());
+      group.IsExpanded = true;
+      Assert.Same(layer, group.Next());
+      Assert.Same(table, layer.Next());
+      Assert.Same(layer, table.Previous());
+      Assert.Same(map, group.Previous());
+      Assert.Null(table.Next());
+    }
+
     // A node tells of a selected node at any depth below it, not of itself.
     [Fact]
     public void IsChildSelected_LooksAtEveryDepthBelowTheNode()

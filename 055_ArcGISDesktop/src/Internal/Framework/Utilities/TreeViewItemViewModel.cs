@@ -156,8 +156,42 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
       set => SetProperty(ref _inEditMode, value);
     }
 
+    /// <summary>Whether the tree's selection may take the node; the node sets it.</summary>
+    public bool CanSelect { get; set; } = true;
+
     /// <summary>False for a node that the tree's selection passes over (a heading, for one).</summary>
-    public virtual bool IsSelectable => true;
+    public virtual bool IsSelectable => CanSelect;
+
+    /// <summary>True when the node's children load asynchronously (expanding it goes through ExpandAsync).</summary>
+    public virtual bool RequiresAsyncExpansion => false;
+
+    /// <summary>The node above this one as the tree shows it: the last shown node under the sibling before it, else its parent; null at the top.</summary>
+    public TreeViewItemViewModel Previous()
+    {
+      if (Parent == null)
+        return null;
+      int index = Parent.Children.IndexOf(this);
+      if (index <= 0)
+        return Parent;
+      TreeViewItemViewModel node = Parent.Children[index - 1];
+      while (node.IsExpanded && node.Children.Count > 0 && !node.HasDummyChild)
+        node = node.Children[node.Children.Count - 1];
+      return node;
+    }
+
+    /// <summary>The node below this one as the tree shows it: its first child when expanded, else the next sibling of it or of a node above it; null at the end.</summary>
+    public TreeViewItemViewModel Next()
+    {
+      if (IsExpanded && Children.Count > 0 && !HasDummyChild)
+        return Children[0];
+      for (TreeViewItemViewModel node = this; node.Parent != null; node = node.Parent)
+      {
+        int index = node.Parent.Children.IndexOf(node);
+        if (index >= 0 && index + 1 < node.Parent.Children.Count)
+          return node.Parent.Children[index + 1];
+      }
+      return null;
+    }
 
     /// <summary>Whether the item can be selected together with the items selected now (else it is selected alone).</summary>
     public virtual bool IsCompatibleWithSelection => true;
