@@ -77,6 +77,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>The caption the pane's tab shows.</summary>
     public string FullCaption => Caption;
 
+    /// <summary>True while the pane is at work (its view shows it busy).</summary>
+    public virtual bool IsBusy => false;
+
     public bool IsActive { get => _isActive; internal set => SetProperty(ref _isActive, value); }
 
     public bool IsClosed { get; internal set; }
