@@ -119,9 +119,9 @@ namespace ArcGIS.Desktop.Internal.Framework
 	  }
 
 	  /// <summary>
-	  /// Shows an OpenFile or SaveFile dialog
+	  /// Shows an OpenFile or SaveFile dialog (owned by the owner when one is given)
 	  /// </summary>
-	  public static bool? ShowFileDialog(FileDialog dialog, Window owner)
+	  public static bool? ShowFileDialog(FileDialog dialog, Window owner = null)
 	  {
       return Current.ShowFileDialog(dialog, owner);
 	  }
