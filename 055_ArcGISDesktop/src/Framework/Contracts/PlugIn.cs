@@ -139,6 +139,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// <summary>An item of a ribbon combo box.</summary>
   public class ComboBoxItem
   {
+    /// <summary>An item whose text, icon and tooltip are set afterwards.</summary>
+    public ComboBoxItem()
+    {
+    }
+
     public ComboBoxItem(string text, object icon = null, string tooltip = null)
     {
       Text = text;
@@ -146,9 +151,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
       Tooltip = tooltip;
     }
 
-    public string Text { get; }
-    public object Icon { get; }
-    public string Tooltip { get; }
+    public string Text { get; set; }
+    public object Icon { get; set; }
+    public string Tooltip { get; set; }
 
     public override string ToString() => Text;
   }
