@@ -67,8 +67,12 @@ namespace ArcGIS.Desktop.Framework
     public static void QueueIdleAction(System.Action action, Model.IdleActionPriority priority = Model.IdleActionPriority.Normal)
       => Model.QueueIdleAction(action, priority);
 
-    /// <summary>The current tool's ID, or null.</summary>
-    public static string CurrentTool => Model.CurrentTool?.ID;
+    /// <summary>The current tool's ID, or null; setting it makes the tool of the ID current (as SetCurrentToolAsync does).</summary>
+    public static string CurrentTool
+    {
+      get => Model.CurrentTool?.ID;
+      set => _ = Model.SetCurrentToolAsync(value);
+    }
 
     /// <summary>Makes the tool of the ID current (null: none).</summary>
     public static Task<bool> SetCurrentToolAsync(string toolID) => Model.SetCurrentToolAsync(toolID);

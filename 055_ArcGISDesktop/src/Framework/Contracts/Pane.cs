@@ -167,11 +167,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public string Caption { get => _caption; set => SetProperty(ref _caption, value); }
 
-    /// <summary>True while the dock pane is shown.</summary>
+    /// <summary>True while the dock pane is shown; setting it shows or hides the dock pane.</summary>
     public bool IsVisible
     {
       get => _isVisible;
-      private set
+      set
       {
         if (!SetProperty(ref _isVisible, value))
           return;

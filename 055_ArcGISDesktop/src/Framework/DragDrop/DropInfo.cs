@@ -140,17 +140,17 @@ namespace ArcGIS.Desktop.Framework.DragDrop
     public UIElement VisualTarget { get; }
 
     /// <summary>The container of the item under the mouse; null when not over an item.</summary>
-    public UIElement VisualTargetItem { get; }
+    public UIElement VisualTargetItem { get; set; }
 
     public Orientation VisualTargetOrientation { get; } = Orientation.Vertical;
 
     /// <summary>The item under the mouse; the target's data context when the target has no items.</summary>
-    public object TargetItem { get; }
+    public object TargetItem { get; set; }
 
     public IEnumerable TargetCollection { get; }
 
-    /// <summary>Where the dropped items go in the target's items; -1 when the target has none.</summary>
-    public int InsertIndex { get; }
+    /// <summary>Where the dropped items go in the target's items (a drop handler may move it); -1 when the target has none.</summary>
+    public int InsertIndex { get; set; }
 
     /// <summary>The model a handler chose as the drop's target (kept from drag-over to drop).</summary>
     public object TargetModel { get; set; }
