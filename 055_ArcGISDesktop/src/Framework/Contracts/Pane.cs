@@ -9,8 +9,16 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// record (FrameworkApplication.Panes.Create), gives it an ID and an instance ID, and keeps
   /// track of which pane is active.
   /// </summary>
-  public abstract class Pane : ViewModelBase, IFrameworkWindow
+  public abstract class Pane : ViewModelBase, IFrameworkWindow, ArcGIS.Desktop.Framework.DragDrop.IDropTarget
   {
+    /// <summary>What is dragged over the pane's view (its view names the pane as its drop handler); the framework's default handling unless the pane overrides it.</summary>
+    public virtual void OnDragOver(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo) =>
+      ArcGIS.Desktop.Framework.DragDrop.DragDrop.DefaultDropHandler.OnDragOver(dropInfo);
+
+    /// <summary>What is dropped on the pane's view; the framework's default handling unless the pane overrides it.</summary>
+    public virtual void OnDrop(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo) =>
+      ArcGIS.Desktop.Framework.DragDrop.DragDrop.DefaultDropHandler.OnDrop(dropInfo);
+
     /// <summary>Whether the pane can copy its selection; a pane without a clipboard answers false and does nothing.</summary>
     protected internal virtual System.Threading.Tasks.Task<bool> CanCopyAsync() => System.Threading.Tasks.Task.FromResult(false);
     protected internal virtual System.Threading.Tasks.Task CopyAsync() => System.Threading.Tasks.Task.CompletedTask;
