@@ -79,6 +79,9 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
       _source = source;
     }
 
+    /// <summary>A cancelable progressor that shows nothing (a new one each time, so that canceling one cancels no other task).</summary>
+    public static new CancelableProgressor None => new CancelableProgressor(null, new CancellationTokenSource());
+
     /// <summary>The token that the task checks for cancellation.</summary>
     public CancellationToken CancellationToken => _source.Token;
 
