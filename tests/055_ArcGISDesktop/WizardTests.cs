@@ -16,6 +16,7 @@ namespace Tests.ArcGISDesktop
       public bool AgreesToFinish = true;
       public override void OnAllPagesInitialized() => Calls.Add("all " + Caption);
       public override Task<bool> OnFinish() { Calls.Add("finish " + Caption); return Task.FromResult(AgreesToFinish); }
+      public void BackToFirstInvalidPage() => SetFirstInvalidPageAsCurrent();
     }
 
     // A wizard starts at its first page, moves on only from a valid page, initializes a page the
@@ -51,6 +52,30 @@ namespace Tests.ArcGISDesktop
 
       wizard.Close();
       Assert.Equal(new[] { "init first", "init second", "all first", "all second", "dispose first", "dispose second" }, calls);
+    }
+
+    // Navigation passes over a hidden page, the last visible page is the last page, and a page can
+    // send the wizard back to the first visible page whose input is not valid.
+    [Fact]
+    public void Wizard_PassesOverHiddenPagesAndGoesBackToTheFirstInvalidPage()
+    {
+      var calls = new List<string>();
+      var first = new SamplePage(calls, "first");
+      var hidden = new SamplePage(calls, "hidden") { IsVisible = false, IsValid = false };
+      var third = new SamplePage(calls, "third");
+      var last = new SamplePage(calls, "last") { IsVisible = false };
+      var wizard = new WizardViewModel(new WizardPage[] { first, hidden, third, last });
+
+      wizard.MoveNextCommand.Execute(null);
+      Assert.Same(third, wizard.CurrentPage);
+      Assert.True(wizard.IsLastPage);
+      wizard.MovePreviousCommand.Execute(null);
+      Assert.Same(first, wizard.CurrentPage);
+
+      wizard.MoveNextCommand.Execute(null);
+      first.IsValid = false;
+      third.BackToFirstInvalidPage();
+      Assert.Same(first, wizard.CurrentPage);
     }
 
     // Finish asks every page in order; a page that refuses keeps the wizard open. Finishing or

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace ArcGIS.Desktop.Framework.Contracts
 {
@@ -45,6 +46,44 @@ namespace ArcGIS.Desktop.Framework.Contracts
     {
       get => _description;
       set => SetProperty(ref _description, value);
+    }
+
+    private bool _isVisible = true;
+
+    /// <summary>False hides the page: the wizard's navigation passes over it.</summary>
+    public bool IsVisible
+    {
+      get => _isVisible;
+      set => SetProperty(ref _isVisible, value);
+    }
+
+    /// <summary>Makes the first visible page whose input is not valid the wizard's current page.</summary>
+    protected void SetFirstInvalidPageAsCurrent()
+    {
+      WizardPage page = Wizard?.Pages.FirstOrDefault(p => p.IsVisible && !p.IsValid);
+      if (page != null)
+        Wizard.CurrentPage = page;
+    }
+
+    /// <summary>Sets the background the wizard's view shows.</summary>
+    protected void SetWizardViewBackground(Brush background)
+    {
+      if (Wizard != null)
+        Wizard.Background = background;
+    }
+
+    /// <summary>Shows or hides the wizard's navigation buttons (Back, Next, Finish, Cancel).</summary>
+    protected void SetNavigationButtonsPanelVisibility(bool visible)
+    {
+      if (Wizard != null)
+        Wizard.IsNavigationButtonsPanelVisible = visible;
+    }
+
+    /// <summary>Shows or hides the border around the current page.</summary>
+    protected void SetCurrentPageBorderVisibility(bool visible)
+    {
+      if (Wizard != null)
+        Wizard.IsCurrentPageBorderVisible = visible;
     }
 
     /// <summary>True once the page has been initialized.</summary>
@@ -119,6 +158,29 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public ReadOnlyCollection<WizardPage> Pages { get; }
 
+    private Brush _background;
+    private bool _isNavigationButtonsPanelVisible = true;
+    private bool _isCurrentPageBorderVisible = true;
+
+    /// <summary>The background of the wizard's view; null keeps the host's.</summary>
+    public Brush Background
+    {
+      get => _background;
+      set => SetProperty(ref _background, value);
+    }
+
+    public bool IsNavigationButtonsPanelVisible
+    {
+      get => _isNavigationButtonsPanelVisible;
+      set => SetProperty(ref _isNavigationButtonsPanelVisible, value);
+    }
+
+    public bool IsCurrentPageBorderVisible
+    {
+      get => _isCurrentPageBorderVisible;
+      set => SetProperty(ref _isCurrentPageBorderVisible, value);
+    }
+
     public WizardPage CurrentPage
     {
       get => _currentPage;
@@ -148,11 +210,20 @@ namespace ArcGIS.Desktop.Framework.Contracts
       }
     }
 
-    public bool CanMoveNext => _currentPage != null && _currentPage.IsValid && Pages.IndexOf(_currentPage) < Pages.Count - 1;
+    public bool CanMoveNext => _currentPage != null && _currentPage.IsValid && Step(1) != null;
 
-    public bool CanMovePrevious => _currentPage != null && Pages.IndexOf(_currentPage) > 0;
+    public bool CanMovePrevious => _currentPage != null && Step(-1) != null;
 
-    public bool IsLastPage => _currentPage != null && Pages.IndexOf(_currentPage) == Pages.Count - 1;
+    public bool IsLastPage => _currentPage != null && Step(1) == null;
+
+    // The next (1) or previous (-1) visible page from the current one; null when there is none.
+    private WizardPage Step(int step)
+    {
+      for (int i = Pages.IndexOf(_currentPage) + step; i >= 0 && i < Pages.Count; i += step)
+        if (Pages[i].IsVisible)
+          return Pages[i];
+      return null;
+    }
 
     /// <summary>True when every page is valid (the wizard can finish).</summary>
     public bool CanFinish => Pages.All(p => p.IsValid);
@@ -203,7 +274,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
     private void MoveBy(int step)
     {
       if ((step > 0 && CanMoveNext) || (step < 0 && CanMovePrevious))
-        CurrentPage = Pages[Pages.IndexOf(_currentPage) + step];
+        CurrentPage = Step(step);
     }
 
     /// <summary>Closes the wizard: every page is disposed.</summary>
