@@ -98,6 +98,15 @@ namespace ArcGIS.Desktop.Internal.Core.History
 
     public IEnumerable<IHistoryItem> GetSelectedItems() => SelectedItems.ToList();
 
+    private int _selectedIndexSub;
+
+    /// <summary>The sub-tab the history shows (a history with several lists, such as run and scheduled items).</summary>
+    public int SelectedIndexSub
+    {
+      get => _selectedIndexSub;
+      set => SetProperty(ref _selectedIndexSub, value, () => SelectedIndexSub);
+    }
+
     /// <summary>Whether its items can be dragged (for example onto a view).</summary>
     public virtual bool IsDragSupported => false;
 
