@@ -54,6 +54,15 @@ namespace ArcGIS.Desktop.Internal.Core
     }
 
     /// <summary>
+    /// Brings the portals that the installer and the administrator listed into the user's portals.
+    /// </summary>
+    internal void MergeRegistryPortalList()
+    {
+      ProcessInstallParams();
+      CheckPortalsAdminSetting();
+    }
+
+    /// <summary>
     /// Makes the portal's key under the user's sign-in settings, unless it is there.
     /// </summary>
     private static void AddUserPortal(string url)
