@@ -3352,5 +3352,40 @@ namespace ArcGIS.Desktop.Internal.Core
 				}
 			});
 		}
+
+		/// <summary>
+		/// The network attribute units the engine knows: their keys, full plural names and
+		/// abbreviations, in matching order.
+		/// </summary>
+		public static Tuple<esriNetworkAttributeUnits[], string[], string[]> GetNetworkAttributeUnitsDescriptions()
+		{
+			ItemInfoService.GetNetworkAttributeUnitsDescriptions(out int[] unitKeys, out string[] unitNames, out string[] unitAbbreviations);
+			return new Tuple<esriNetworkAttributeUnits[], string[], string[]>(
+				(unitKeys ?? new int[0]).Select(k => (esriNetworkAttributeUnits)k).ToArray(),
+				unitNames ?? new string[0],
+				unitAbbreviations ?? new string[0]);
+		}
+
+		/// <summary>
+		/// The feed URL of a traffic feed service that signs in with its own credentials, and the
+		/// error message when the engine can't reach it.
+		/// </summary>
+		public static Task<(string feedUrl, string errorMessage)> GetNDCandidateTrafficFeedGPServiceAuthorizedByCredentialsStatusInfoAsync(TrafficFeedGPService trafficFeedGPService)
+		{
+			return QueuedTask.Run(delegate
+			{
+				string feedUrl = ItemInfoService.GetNDCandidateTrafficFeedGPServiceAuthorizedByCredentialsStatusInfo(XmlUtil.SerializeObject(trafficFeedGPService), out string errorMessage);
+				return (feedUrl ?? string.Empty, errorMessage ?? string.Empty);
+			});
+		}
+
+		/// <summary>
+		/// The portals that can authorize a traffic feed service; the one in use (by portal URL and
+		/// task name) is flagged, and the hint names the task to pick by default.
+		/// </summary>
+		public static Task<NDTrafficFeedGPServiceAuthorizationPortal[]> GetNDTrafficFeedGPServiceAuthorizationPortalsAsync(string usedPortalUrl, string usedTaskName, string hintTaskName)
+		{
+			return QueuedTask.Run(() => ItemInfoService.GetNDTrafficFeedGPServiceAuthorizationPortals(usedPortalUrl, usedTaskName, hintTaskName) ?? new NDTrafficFeedGPServiceAuthorizationPortal[0]);
+		}
 	}
 }

@@ -523,6 +523,17 @@ namespace ArcGIS.Desktop.Internal.DesktopService {
                     int projectID, 
                     out INativePropertySet schemaProps, 
                     out INDSchemaSourceInterop[] ndSchemaSourceInterops);
+
+        void GetNetworkAttributeUnitsDescriptions(out int[] unitKeys, out string[] unitNames, out string[] unitAbbreviations);
+
+        /// <summary>
+        /// The traffic feed service comes as its XML; the feed URL is returned and the error
+        /// message comes back through the out parameter.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetNDCandidateTrafficFeedGPServiceAuthorizedByCredentialsStatusInfo(string trafficFeedGPServiceXml, [MarshalAs(UnmanagedType.BStr)] out string errorMessage);
+
+        NDTrafficFeedGPServiceAuthorizationPortal[] GetNDTrafficFeedGPServiceAuthorizationPortals(string usedPortalUrl, string usedTaskName, string hintTaskName);
     }
 
     /// <summary>
