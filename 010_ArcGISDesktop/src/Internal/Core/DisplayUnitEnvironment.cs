@@ -4,6 +4,7 @@ using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Internal.Core
 {
@@ -18,7 +19,13 @@ namespace ArcGIS.Desktop.Internal.Core
     private static readonly object _lock = new object();
 
     private List<LinearDisplayUnit> _appDefaultLinearUnits;
+    private List<AngularDisplayUnit> _appDefaultAngularUnits;
+    private List<AreaDisplayUnit> _appDefaultAreaUnits;
     private List<LinearDisplayUnit> _mapLinearUnits;
+    private List<LinearDisplayUnit> _pageUnits;
+    private List<AngularDisplayUnit> _mapAngularUnits;
+    private List<AreaDisplayUnit> _mapAreaUnits;
+    private CIMDisplayUnitSettings _settings;
     private int _syncedProjectID = -1;
 
     private DisplayUnitEnvironment() { }
@@ -50,18 +57,55 @@ namespace ArcGIS.Desktop.Internal.Core
     }
 
     /// <summary>The current project's map linear units (the application's defaults when no project sets them).</summary>
-    public IReadOnlyList<LinearDisplayUnit> MapLinearUnits
+    public IReadOnlyList<LinearDisplayUnit> MapLinearUnits => Synced(() => _mapLinearUnits);
+
+    /// <summary>The current project's page units (linear units, by the project's page unit settings).</summary>
+    public IReadOnlyList<LinearDisplayUnit> PageUnits => Synced(() => _pageUnits);
+
+    public IReadOnlyList<AngularDisplayUnit> MapAngularUnits => Synced(() => _mapAngularUnits);
+
+    public IReadOnlyList<AreaDisplayUnit> MapAreaUnits => Synced(() => _mapAreaUnits);
+
+    /// <summary>The project's default unit of each kind: the one its settings name, else the first of the list.</summary>
+    public LinearDisplayUnit DefaultMapLinearUnit => DefaultOf(MapLinearUnits, _settings?.MapLinearUnitCategory);
+
+    public LinearDisplayUnit DefaultPageUnit => DefaultOf(PageUnits, _settings?.PageUnitCategory);
+
+    public AngularDisplayUnit DefaultMapAngularUnit => DefaultOf(MapAngularUnits, _settings?.MapAngularUnitCategory);
+
+    public AreaDisplayUnit DefaultMapAreaUnit => DefaultOf(MapAreaUnits, _settings?.MapAreaUnitCategory);
+
+    /// <summary>
+    /// The project's unit with the code, from the list of the type (from every list for Any);
+    /// null when the project has no such unit.
+    /// </summary>
+    public DisplayUnit GetDisplayUnit(int peCode, DisplayUnitType type = DisplayUnitType.Any)
     {
-      get
+      IEnumerable<DisplayUnit> units = type switch
       {
-        int projectID = CoreModule.Current?.GetCurrentProjectID() ?? -1;
-        lock (_lock)
-        {
-          if (_mapLinearUnits == null || _syncedProjectID != projectID)
-            SyncDisplayUnitSettingsWithCIM();
-          return _mapLinearUnits;
-        }
+        DisplayUnitType.Linear => MapLinearUnits,
+        DisplayUnitType.Page => PageUnits,
+        DisplayUnitType.Angular => MapAngularUnits,
+        DisplayUnitType.Any => MapLinearUnits.Concat<DisplayUnit>(PageUnits).Concat(MapAngularUnits).Concat(MapAreaUnits),
+        _ => Enumerable.Empty<DisplayUnit>(),
+      };
+      return units.FirstOrDefault(u => u.PECode == peCode);
+    }
+
+    private T Synced<T>(Func<T> list)
+    {
+      int projectID = CoreModule.Current?.GetCurrentProjectID() ?? -1;
+      lock (_lock)
+      {
+        if (_mapLinearUnits == null || _syncedProjectID != projectID)
+          SyncDisplayUnitSettingsWithCIM();
+        return list();
       }
+    }
+
+    private static T DefaultOf<T>(IReadOnlyList<T> units, CIMDisplayUnitCategory category) where T : DisplayUnit
+    {
+      return units.FirstOrDefault(u => u.PECode == category?.DefaultUnit) ?? units.FirstOrDefault();
     }
 
     /// <summary>
@@ -87,29 +131,59 @@ namespace ArcGIS.Desktop.Internal.Core
       }
       lock (_lock)
       {
-        _mapLinearUnits = ApplyCategory(AppDefaultLinearUnits, settings?.MapLinearUnitCategory);
+        _appDefaultAngularUnits ??= LoadAppDefaultUnits(g => g.QueryAngularUnitNames(), (g, code, name) =>
+        {
+          string displayName = name, pluralName = name, abbrevName = name;
+          g.QueryAngularUnitNameValues(code, ref displayName, ref pluralName, ref abbrevName);
+          return new AngularDisplayUnit(displayName, pluralName, abbrevName, code);
+        });
+        _appDefaultAreaUnits ??= LoadAppDefaultUnits(g => g.QueryAreaUnitNames(), (g, code, name) =>
+        {
+          string displayName = name, pluralName = name, abbrevName = name;
+          g.QueryAreaUnitNameValues(code, ref displayName, ref pluralName, ref abbrevName);
+          return new AreaDisplayUnit(displayName, pluralName, abbrevName, code);
+        }, g => g.QueryAreaUnitCodes());
+        _settings = settings;
+        _mapLinearUnits = ApplyCategory(AppDefaultLinearUnits, settings?.MapLinearUnitCategory, u => new LinearDisplayUnit(u));
+        _pageUnits = ApplyCategory(AppDefaultLinearUnits, settings?.PageUnitCategory, u => new LinearDisplayUnit(u));
+        _mapAngularUnits = ApplyCategory(_appDefaultAngularUnits, settings?.MapAngularUnitCategory, u => new AngularDisplayUnit(u));
+        _mapAreaUnits = ApplyCategory(_appDefaultAreaUnits, settings?.MapAreaUnitCategory, u => new AreaDisplayUnit(u));
         _syncedProjectID = projectID;
       }
     }
 
     /// <summary>The units less the category's excluded ones, with the category's names where it overrides them.</summary>
-    private static List<LinearDisplayUnit> ApplyCategory(IEnumerable<LinearDisplayUnit> units, CIMDisplayUnitCategory category)
+    private static List<T> ApplyCategory<T>(IEnumerable<T> units, CIMDisplayUnitCategory category, Func<T, T> copyOf) where T : DisplayUnit
     {
       var excluded = new HashSet<int>(category?.ExcludedUnits ?? Array.Empty<int>());
       var overrides = (category?.UnitOverrides ?? Array.Empty<CIMDisplayUnit>()).Where(o => o != null)
         .GroupBy(o => o.WKID).ToDictionary(g => g.Key, g => g.First());
-      var result = new List<LinearDisplayUnit>();
+      var result = new List<T>();
       foreach (var unit in units.Where(u => !excluded.Contains(u.PECode)))
       {
-        var copy = new LinearDisplayUnit(unit);
+        var copy = copyOf(unit);
         if (overrides.TryGetValue(unit.PECode, out var o))
-          copy.Define(string.IsNullOrEmpty(o.Name) ? unit.DisplayName : o.Name,
+          ((DisplayUnit)copy).Define(string.IsNullOrEmpty(o.Name) ? unit.DisplayName : o.Name,
             string.IsNullOrEmpty(o.PluralName) ? unit.DisplayNamePlural : o.PluralName,
             string.IsNullOrEmpty(o.AbbreviationName) ? unit.AbbreviationName : o.AbbreviationName,
             unit.PEName, unit.PECode);
         result.Add(copy);
       }
       return result;
+    }
+
+    /// <summary>Every unit of a kind that the geodesy engine knows, made by unitOf from its code (from codes, in the order of the names, where the engine lists them) and name.</summary>
+    private static List<T> LoadAppDefaultUnits<T>(Func<IGeodesyService, string[]> names, Func<IGeodesyService, int, string, T> unitOf, Func<IGeodesyService, int[]> codes = null)
+    {
+      var units = new List<T>();
+      var geodesy = GeodesyUtilities.GeodesyService;
+      if (geodesy == null)
+        return units;
+      string[] unitNames = names(geodesy) ?? Array.Empty<string>();
+      int[] unitCodes = codes?.Invoke(geodesy);
+      for (int i = 0; i < unitNames.Length; i++)
+        units.Add(unitOf(geodesy, unitCodes != null && i < unitCodes.Length ? unitCodes[i] : geodesy.QueryUnitCodeFromName(unitNames[i]), unitNames[i]));
+      return units;
     }
 
     private static List<LinearDisplayUnit> LoadAppDefaultLinearUnits()
