@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Internal.Core
@@ -25,6 +27,8 @@ namespace ArcGIS.Desktop.Internal.Core
     private List<LinearDisplayUnit> _pageUnits;
     private List<AngularDisplayUnit> _mapAngularUnits;
     private List<AreaDisplayUnit> _mapAreaUnits;
+    private List<LocationDisplayUnit> _appDefaultLocationUnits;
+    private List<LocationDisplayUnit> _locationUnits;
     private CIMDisplayUnitSettings _settings;
     private int _syncedProjectID = -1;
 
@@ -75,6 +79,30 @@ namespace ArcGIS.Desktop.Internal.Core
 
     public AreaDisplayUnit DefaultMapAreaUnit => DefaultOf(MapAreaUnits, _settings?.MapAreaUnitCategory);
 
+    /// <summary>The current project's location (coordinate) units.</summary>
+    public IReadOnlyList<LocationDisplayUnit> LocationUnits => Synced(() => _locationUnits);
+
+    public LocationDisplayUnit DefaultLocationUnit => DefaultOf(LocationUnits, _settings?.LocationUnitCategory);
+
+    /// <summary>
+    /// The project's location unit with the code; with includeExcluded, a unit the project's
+    /// settings leave out is found among the engine's location units too. Null when neither has it.
+    /// </summary>
+    public Task<LocationDisplayUnit> FindLocationUnit(int peCode, bool includeExcluded)
+    {
+      return QueuedTask.Run(() =>
+      {
+        var unit = LocationUnits.FirstOrDefault(u => u.PECode == peCode);
+        if (unit == null && includeExcluded)
+        {
+          lock (_lock)
+            unit = _appDefaultLocationUnits?.FirstOrDefault(u => u.PECode == peCode);
+          unit = unit != null ? new LocationDisplayUnit(unit) : null;
+        }
+        return unit;
+      });
+    }
+
     /// <summary>
     /// The project's unit with the code, from the list of the type (from every list for Any);
     /// null when the project has no such unit.
@@ -86,7 +114,8 @@ namespace ArcGIS.Desktop.Internal.Core
         DisplayUnitType.Linear => MapLinearUnits,
         DisplayUnitType.Page => PageUnits,
         DisplayUnitType.Angular => MapAngularUnits,
-        DisplayUnitType.Any => MapLinearUnits.Concat<DisplayUnit>(PageUnits).Concat(MapAngularUnits).Concat(MapAreaUnits),
+        DisplayUnitType.Location => LocationUnits,
+        DisplayUnitType.Any => MapLinearUnits.Concat<DisplayUnit>(PageUnits).Concat(MapAngularUnits).Concat(MapAreaUnits).Concat(LocationUnits),
         _ => Enumerable.Empty<DisplayUnit>(),
       };
       return units.FirstOrDefault(u => u.PECode == peCode);
@@ -143,11 +172,14 @@ namespace ArcGIS.Desktop.Internal.Core
           g.QueryAreaUnitNameValues(code, ref displayName, ref pluralName, ref abbrevName);
           return new AreaDisplayUnit(displayName, pluralName, abbrevName, code);
         }, g => g.QueryAreaUnitCodes());
+        _appDefaultLocationUnits ??= LoadAppDefaultUnits(g => g.QueryLocationUnitNames(), (g, code, name) =>
+          new LocationDisplayUnit(name, g.QueryPluralFromCode(code), g.QueryAbbreviationFromCode(code), code), g => g.QueryLocationUnitCodes());
         _settings = settings;
         _mapLinearUnits = ApplyCategory(AppDefaultLinearUnits, settings?.MapLinearUnitCategory, u => new LinearDisplayUnit(u));
         _pageUnits = ApplyCategory(AppDefaultLinearUnits, settings?.PageUnitCategory, u => new LinearDisplayUnit(u));
         _mapAngularUnits = ApplyCategory(_appDefaultAngularUnits, settings?.MapAngularUnitCategory, u => new AngularDisplayUnit(u));
         _mapAreaUnits = ApplyCategory(_appDefaultAreaUnits, settings?.MapAreaUnitCategory, u => new AreaDisplayUnit(u));
+        _locationUnits = ApplyCategory(_appDefaultLocationUnits, settings?.LocationUnitCategory, u => new LocationDisplayUnit(u));
         _syncedProjectID = projectID;
       }
     }
