@@ -49,35 +49,35 @@ namespace ArcGIS.Desktop.Core
 				return;
 			switch (_wininetErrorCode)
 			{
-				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_CN_INVALID:
+				case (long)ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_CN_INVALID:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_CN_INVALID.ToString();
 					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_CN_INVALID;
 					break;
-				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_DATE_INVALID:
+				case (long)ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_DATE_INVALID:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_DATE_INVALID.ToString();
 					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_DATE_INVALID;
 					break;
-				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_ERRORS:
+				case (long)ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_ERRORS:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_ERRORS.ToString();
 					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_ERRORS;
 					break;
-				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_NO_REV:
+				case (long)ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_NO_REV:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_NO_REV.ToString();
 					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_NO_REV;
 					break;
-				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REVOKED:
+				case (long)ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REVOKED:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REVOKED.ToString();
 					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_REVOKED;
 					break;
-				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REV_FAILED:
+				case (long)ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REV_FAILED:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_CERT_REV_FAILED.ToString();
 					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_CERT_REV_FAILED;
 					break;
-				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_INVALID_CA:
+				case (long)ServerCertificateErrorCodes.ERROR_INTERNET_INVALID_CA:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_INVALID_CA.ToString();
 					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_INVALID_CA;
 					break;
-				case (long)ArcGIS.Desktop.Internal.Core.ServerCertificateErrorCodes.ERROR_INTERNET_SEC_INVALID_CERT:
+				case (long)ServerCertificateErrorCodes.ERROR_INTERNET_SEC_INVALID_CERT:
 					this.CertificateErrorCode = ServerCertificateErrorCodes.ERROR_INTERNET_SEC_INVALID_CERT.ToString();
 					this.CertificateErrorMsg = SignOnRes.CertificateErrorMsg_ERROR_INTERNET_SEC_INVALID_CERT;
 					break;
