@@ -15,37 +15,18 @@ namespace ArcGIS.Desktop.Core
   /// </summary>
   public class AutoCompleteComboBox : System.Windows.Controls.ComboBox
   {
-    /// <summary>A portal folder offered in the combo box: its name and ID, and whether it is the root or a new folder.</summary>
-    public class FolderItem : PropertyChangedBase
+    /// <summary>A portal folder offered in the combo box: the framework's folder entry.</summary>
+    public class FolderItem : ArcGIS.Desktop.Internal.Framework.Controls.AutoCompleteComboBox.FolderItem
     {
-      private bool _isSelected;
-
       public FolderItem(string displayName, bool isRoot, bool isNewFolder, bool isSelected)
-        : this(displayName, string.Empty, isRoot, isNewFolder, isSelected)
+        : base(displayName, isRoot, isNewFolder, isSelected)
       {
       }
 
       public FolderItem(string displayName, string id, bool isRoot, bool isNewFolder, bool isSelected)
+        : base(displayName, id, isRoot, isNewFolder, isSelected)
       {
-        DisplayName = displayName;
-        ID = id;
-        IsRoot = isRoot;
-        IsNewFolder = isNewFolder;
-        _isSelected = isSelected;
       }
-
-      public string DisplayName { get; }
-      public string ID { get; }
-      public bool IsRoot { get; }
-      public bool IsNewFolder { get; }
-
-      public bool IsSelected
-      {
-        get => _isSelected;
-        set => SetProperty(ref _isSelected, value, () => IsSelected);
-      }
-
-      public override string ToString() => DisplayName;
     }
 
     private readonly DispatcherTimer _filterTimer;
