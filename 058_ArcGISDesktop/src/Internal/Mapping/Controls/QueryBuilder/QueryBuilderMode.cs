@@ -12,6 +12,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
     /// <summary>
     /// Advanced builder mode suitable for building expressions where the 'where' clause does not apply to fields in the underlying tables
     /// </summary>
-    Advanced
+    Advanced,
+    /// <summary>
+    /// The expression is edited as SQL text rather than as clauses
+    /// </summary>
+    SQL,
+    /// <summary>
+    /// Only the where clause is built; the builder offers no other SQL clause
+    /// </summary>
+    WhereClauseOnly
   }
 }
