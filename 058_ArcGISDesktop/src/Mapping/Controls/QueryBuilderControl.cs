@@ -6,11 +6,9 @@ using System.ComponentModel;
 using System.Windows.Markup;
 using System.Text;
 using System.Collections.ObjectModel;
-using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
-using ArcGIS.Desktop.Mapping.Locate;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 
