@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
