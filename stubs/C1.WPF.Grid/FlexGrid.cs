@@ -210,6 +210,21 @@ namespace C1.WPF.Grid
     {
         public GridCellType CellType { get; internal set; }
         public GridCellRange Range { get; internal set; }
+
+        /// <summary>The element the cell factory made for the cell.</summary>
+        public new FrameworkElement Content
+        {
+            get => base.Content as FrameworkElement;
+            set => base.Content = value;
+        }
+
+        /// <summary>The brush of the cell while it is selected.</summary>
+        public Brush SelectedBrush { get; set; }
+    }
+
+    /// <summary>The content of a column header cell: it shows the column's header.</summary>
+    public class GridColumnHeaderCell : ContentControl
+    {
     }
 
     /// <summary>The panel that holds cell views.</summary>
@@ -274,6 +289,8 @@ namespace C1.WPF.Grid
         {
             if (cellContentType is GridColumn column)
                 return column.CreateCellContentCore(cellType);
+            if (cellType == GridCellType.ColumnHeader)
+                return new GridColumnHeaderCell();
             return new TextBlock();
         }
 
@@ -286,6 +303,8 @@ namespace C1.WPF.Grid
                 column.BindCellContentCore(cellContent, cellType, row);
             else if (cellType == GridCellType.ColumnHeader && cellContent is TextBlock header)
                 header.Text = column?.GetCellText(cellType, row);
+            else if (cellType == GridCellType.ColumnHeader && cellContent is GridColumnHeaderCell headerCell)
+                headerCell.Content = column?.GetCellText(cellType, row);
             else if (cellType == GridCellType.RowHeader && cellContent is TextBlock rowHeader)
                 rowHeader.Text = (range.Row + 1).ToString();
         }
@@ -594,6 +613,16 @@ namespace C1.WPF.Grid
 
         public void AutoSizeRow(int row)
         {
+        }
+
+        /// <summary>Selects a cell (or, when extending, the range from the selection's first cell to it).</summary>
+        public void Select(int row, int column, bool scrollIntoView = true, bool extend = false)
+        {
+            if (row < 0 || column < 0)
+                return;
+            Selection = extend && _selection != null && _selection.IsValid
+                ? new GridCellRange(_selection.Row, _selection.Column, row, column)
+                : new GridCellRange(row, column);
         }
 
         /// <summary>Selects every cell.</summary>
