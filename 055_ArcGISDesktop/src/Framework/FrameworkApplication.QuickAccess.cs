@@ -12,10 +12,7 @@ namespace ArcGIS.Desktop.Framework
   public partial class FrameworkApplication
   {
     /// <summary>The representation of the configured command of the ID; null when no command of the ID is configured.</summary>
-    internal CommandRepresentation GetCmdRepresentation(string id)
-    {
-      return Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, id) == null ? null : new CommandRepresentation(id);
-    }
+    internal CommandRepresentation GetCmdRepresentation(string id) => Model.CustomizationRegistry.GetCommandRepresentation(id);
 
     /// <summary>Adds a command that the configuration puts on the quick access toolbar.</summary>
     internal static void AddQATItem(QuickAccessItem item)

@@ -303,7 +303,7 @@ namespace ArcGIS.Desktop.Framework
         SetThreadUILanguage((ushort)culture.LCID);
     }
 
-    /// <summary>Shows the main window (from OnStartup).</summary>
+    /// <summary>Shows the main window (from OnStartup), its ribbon made from the configurations read.</summary>
     private void ShowWindow()
     {
       ApplicationTheme theme = ApplicationTheme;
@@ -318,19 +318,26 @@ namespace ArcGIS.Desktop.Framework
       if (window.NewRibbon.QuickAccessToolBarContent is RibbonQuickAccessToolBar qat)
         qat.IsCustomizeButtonVisible = IsQatCustomizeButtonVisible;
       window.NewRibbon.MenuOpening += OnRibbonMenuOpening;
+      window.BuildRibbon();
       MainWindow = window;
       _wpfWndHandle = new WindowInteropHelper(window).EnsureHandle();
       window.Show();
     }
 
     /// <summary>
-    /// Loads the modules that load at start, closes the splash screen, shows the start page and
+    /// Loads the modules that load at start, fills the quick access toolbar (the configurations' and
+    /// the user's commands), closes the splash screen, shows the start page and
     /// marks the application ready (after the licence; from OnApplicationReady).
     /// </summary>
     private void ContinueInitializing()
     {
       Model.Modules.LoadAutoLoadModules();
       Model.UpdateCommands();
+      if (MainWindow is FrameworkWindow ribbonWindow)
+      {
+        ribbonWindow.QATHelper.LoadQuickAccessToolbar();
+        ribbonWindow.QATHelper.LoadQAT();
+      }
       OnShowSplashScreen(false);
       _startPage = OnShowStartPage();
       if (_startPage != null && MainWindow is FrameworkWindow window)

@@ -154,7 +154,7 @@ namespace ArcGIS.Desktop.Framework
         }
         return submenu;
       }
-      var wrapper = GetPlugInWrapper(refID) as ArcGIS.Desktop.Framework.Wrappers.CommandWrapper;
+      var wrapper = GetCommandWrapper(refID);
       if (wrapper == null)
         return null;
       var menuItem = new ArcGIS.Desktop.Internal.Framework.Controls.ProMenuItem

@@ -171,28 +171,6 @@ namespace ArcGIS.Desktop.Framework
       return Task.FromResult(element);
     }
 
-    /// <summary>The button of the command.</summary>
-    internal FrameworkElement CreateElement(CommandRepresentation representation, bool forQuickAccess)
-    {
-      string id = representation.ID;
-      var button = new BarButton { Tag = id };
-      button.Click += (s, e) => Model.ExecuteCommand(id);
-      return button;
-    }
-
-    /// <summary>Binds the command's button to its plug-in: caption, images, tooltip and whether it is enabled and checked.</summary>
-    internal void BindControl(FrameworkElement element, bool showLargeImage, bool forQuickAccess)
-    {
-      if (!(element is BarButton button) || !(button.Tag is string id) || !(Model.GetPlugInWrapper(id) is IPlugInWrapper plugIn))
-        return;
-      button.DataContext = plugIn;
-      button.SetBinding(BarButton.LabelProperty, new Binding(nameof(IPlugInWrapper.Caption)));
-      button.SetBinding(BarButton.SmallImageSourceProperty, new Binding(nameof(IPlugInWrapper.SmallImage)));
-      button.SetBinding(BarButton.LargeImageSourceProperty, new Binding(nameof(IPlugInWrapper.LargeImage)));
-      button.SetBinding(ToolTipProperty, new Binding(nameof(IPlugInWrapper.Tooltip)));
-      button.SetBinding(IsEnabledProperty, new Binding(nameof(IPlugInWrapper.Enabled)));
-    }
-
     /// <summary>The ID of the backstage tab shown while the backstage is open.</summary>
     public string BackstageTabID { get; private set; }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
+using ArcGIS.Desktop.Framework.Representations;
 
 namespace ArcGIS.Desktop.Framework.Registry
 {
@@ -23,6 +24,8 @@ namespace ArcGIS.Desktop.Framework.Registry
     esriRecTypeWizard,
     esriRecTypeBackstageTab,
     esriRecTypeDockPaneSet,
+    esriRecTypeTab,
+    esriRecTypeGroup,
   }
 
   /// <summary>Something the configuration declares.</summary>
@@ -187,10 +190,16 @@ namespace ArcGIS.Desktop.Framework.Registry
   ///   &lt;categories&gt;&lt;insertCategory id="..."/&gt;&lt;/categories&gt;
   ///   &lt;modules&gt;
   ///     &lt;insertModule id="..." className="Namespace.Module" autoLoad="false"&gt;
-  ///       &lt;controls&gt;&lt;button id="..." className="..." caption="..." condition="..." categoryRefID="..."/&gt;&lt;/controls&gt;
+  ///       &lt;tabs&gt;&lt;tab id="..." caption="..." condition="(contextual tabs only)"&gt;&lt;group refID="..."/&gt;&lt;/tab&gt;&lt;/tabs&gt;
+  ///       &lt;groups&gt;&lt;group id="..." caption="..."&gt;&lt;button refID="..."/&gt;&lt;splitButton refID="..."/&gt;&lt;menu refID="..."/&gt;&lt;/group&gt;&lt;/groups&gt;
+  ///       &lt;controls&gt;&lt;button id="..." className="..." caption="..." condition="..." categoryRefID="..."/&gt;&lt;tool .../&gt;&lt;comboBox .../&gt;&lt;/controls&gt;
+  ///       &lt;menus&gt;&lt;menu id="..." caption="..."&gt;&lt;button refID="..."/&gt;&lt;/menu&gt;&lt;/menus&gt;
+  ///       &lt;splitButtons&gt;&lt;splitButton id="..."&gt;&lt;button refID="..."/&gt;&lt;tool refID="..."/&gt;&lt;/splitButton&gt;&lt;/splitButtons&gt;
+  ///       &lt;galleries&gt;&lt;gallery id="..." className="..." caption="..."/&gt;&lt;/galleries&gt;
   ///       &lt;panes&gt;&lt;pane id="..." className="..."/&gt;&lt;/panes&gt;
   ///       &lt;dockPanes&gt;&lt;dockPane id="..." className="..." caption="..."/&gt;&lt;/dockPanes&gt;
   ///     &lt;/insertModule&gt;
+  ///     &lt;updateModule refID="..."&gt;&lt;tabs&gt;&lt;updateTab refID="..."&gt;&lt;insertGroup refID="..."/&gt;&lt;/updateTab&gt;&lt;/tabs&gt;&lt;/updateModule&gt;
   ///   &lt;/modules&gt;
   ///   &lt;categories&gt;&lt;updateCategory refID="..."&gt;&lt;insertComponent id="..." className="..."/&gt;&lt;/updateCategory&gt;&lt;/categories&gt;
   ///   &lt;dockPaneSets&gt;&lt;insertDockPaneSet id="..." caption="..."&gt;&lt;dockPane refID="..."/&gt;&lt;/insertDockPaneSet&gt;&lt;/dockPaneSets&gt;
@@ -200,12 +209,17 @@ namespace ArcGIS.Desktop.Framework.Registry
   /// </remarks>
   internal class CustomizationRegistry
   {
-    private static readonly string[] CommandElements = { "button", "tool", "checkBox", "comboBox", "editBox", "dynamicMenu", "gallery", "customControl", "menu" };
+    private static readonly string[] CommandElements = { "button", "tool", "checkBox", "comboBox", "editBox", "dynamicMenu", "gallery", "customControl", "menu", "splitButton" };
+
+    /// <summary>The sections of a module that declare its commands.</summary>
+    private static readonly string[] CommandSections = { "controls", "menus", "splitButtons", "galleries" };
 
     private readonly object _lock = new object();
     private readonly Dictionary<esriCustomizationRecordType, Dictionary<string, Record>> _records =
       new Dictionary<esriCustomizationRecordType, Dictionary<string, Record>>();
     private readonly List<(string Container, XDocument Document)> _configurations = new List<(string, XDocument)>();
+    /// <summary>The groups that configurations add to tabs of others (updateTab/insertGroup), in the order read.</summary>
+    private readonly List<(string TabID, string GroupID)> _insertedGroups = new List<(string, string)>();
 
     /// <summary>Reads a configuration file; its classes are in the assembly at containerPath.</summary>
     internal void AddConfiguration(string configPath, string containerPath)
@@ -234,7 +248,7 @@ namespace ArcGIS.Desktop.Framework.Registry
         {
           var moduleRecord = new ModuleRecord(module, containerPath);
           Put(esriCustomizationRecordType.esriRecTypeModule, moduleRecord);
-          foreach (XElement control in Named(module.Elements(), "controls").Elements())
+          foreach (XElement control in module.Elements().Where(e => CommandSections.Contains(e.Name.LocalName)).Elements())
           {
             if (CommandElements.Contains(control.Name.LocalName))
               Put(esriCustomizationRecordType.esriRecTypeCommand, new CommandRecord(control, containerPath, moduleRecord.ID));
@@ -243,7 +257,14 @@ namespace ArcGIS.Desktop.Framework.Registry
             Put(esriCustomizationRecordType.esriRecTypePane, new PaneRecord(pane, containerPath, moduleRecord.ID, false));
           foreach (XElement pane in Children(module, "dockPanes", "dockPane"))
             Put(esriCustomizationRecordType.esriRecTypeDockPane, new PaneRecord(pane, containerPath, moduleRecord.ID, true));
+          foreach (XElement tab in Children(module, "tabs", "tab"))
+            Put(esriCustomizationRecordType.esriRecTypeTab, new Record(tab, containerPath));
+          foreach (XElement group in Children(module, "groups", "group"))
+            Put(esriCustomizationRecordType.esriRecTypeGroup, new Record(group, containerPath));
         }
+        foreach (XElement update in Children(root, "modules", "updateModule").SelectMany(m => Children(m, "tabs", "updateTab")))
+          foreach (XElement group in Named(update.Elements(), "insertGroup"))
+            _insertedGroups.Add(((string)update.Attribute("refID"), (string)group.Attribute("refID")));
         foreach (XElement update in Children(root, "categories", "updateCategory"))
         {
           string categoryID = (string)update.Attribute("refID");
@@ -283,6 +304,54 @@ namespace ArcGIS.Desktop.Framework.Registry
           Put(esriCustomizationRecordType.esriRecTypeDockPaneSet, new DockPaneSetRecord(set, containerPath));
         foreach (XElement qat in Named(root.Elements(), "quickAccessToolbar").Elements())
           Put(esriCustomizationRecordType.esriRecTypeQuickAccessToolbar, new QuickAccessToolbarRecord(qat, containerPath));
+      }
+    }
+
+    /// <summary>
+    /// The ribbon's tabs in the order the configurations declare them, each with its groups (its
+    /// own, then those added by later configurations) and each group with the configured commands
+    /// it names; groups and commands that no configuration declares are left out.
+    /// </summary>
+    internal List<TabRepresentation> GetTabs()
+    {
+      lock (_lock)
+      {
+        var tabs = new List<TabRepresentation>();
+        if (!_records.TryGetValue(esriCustomizationRecordType.esriRecTypeTab, out var tabRecords))
+          return tabs;
+        foreach (Record tab in tabRecords.Values)
+        {
+          IEnumerable<string> groupIDs = Named(tab.GetContent().Elements(), "group").Select(g => (string)g.Attribute("refID"))
+            .Concat(_insertedGroups.Where(g => g.TabID == tab.ID).Select(g => g.GroupID));
+          var groups = new List<GroupRepresentation>();
+          foreach (string groupID in groupIDs)
+          {
+            if (TryGet(esriCustomizationRecordType.esriRecTypeGroup, groupID, out Record group))
+              groups.Add(new GroupRepresentation(group.ID, group.Caption,
+                group.GetContent().Elements().Select(e => GetCommandRepresentation((string)e.Attribute("refID"))).Where(c => c != null)));
+          }
+          tabs.Add(new TabRepresentation(tab.ID, tab.Caption, tab.ReadAttribute("condition"), groups));
+        }
+        return tabs;
+      }
+    }
+
+    /// <summary>
+    /// The representation of the configured command: a split button holds its commands in order;
+    /// null when no command of the ID is configured (or a split button holds none).
+    /// </summary>
+    internal CommandRepresentation GetCommandRepresentation(string id)
+    {
+      lock (_lock)
+      {
+        if (!TryGet(esriCustomizationRecordType.esriRecTypeCommand, id, out Record record))
+          return null;
+        if (record.GetContent().Name.LocalName != "splitButton")
+          return new CommandRepresentation(id);
+        var items = record.GetContent().Elements()
+          .Select(e => (string)e.Attribute("refID")).Where(refID => TryGet(esriCustomizationRecordType.esriRecTypeCommand, refID, out _))
+          .Select(refID => new CommandRepresentation(refID)).ToList();
+        return items.Count == 0 ? null : new CommandRepresentationContainer(id, items);
       }
     }
 

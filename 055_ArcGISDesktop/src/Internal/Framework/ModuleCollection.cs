@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.Internal.Framework
     /// <summary>The command records by ID.</summary>
     internal Dictionary<string, Record> GetRecords() => _registry.GetCustomizationRecords(esriCustomizationRecordType.esriRecTypeCommand);
 
-    /// <summary>The plug-in of the command, made (with its module loaded first) on the first call; null if none is configured.</summary>
+    /// <summary>The plug-in of the command, made (with its module loaded first) on the first call; null if none is configured or the command has no class.</summary>
     internal PlugIn GetPlugIn(string id)
     {
       lock (_lock)
@@ -134,7 +134,8 @@ namespace ArcGIS.Desktop.Internal.Framework
           return plugIn;
       }
       var record = _registry.Find(esriCustomizationRecordType.esriRecTypeCommand, id) as CommandRecord;
-      if (record == null)
+      // A menu or split button of the configuration only holds other commands: it has no plug-in.
+      if (record == null || string.IsNullOrEmpty(record.ClassName))
         return null;
       _modules.Find(record.ModuleID);
       var created = (PlugIn)CustomizationRegistry.CreateInstance(record);

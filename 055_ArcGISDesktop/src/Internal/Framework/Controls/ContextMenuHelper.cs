@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
       foreach (object item in items.Items)
       {
         if (item is ProMenuItem menuItem && !string.IsNullOrEmpty(menuItem.DamlID)
-          && FrameworkApplication.GetPlugInWrapper(menuItem.DamlID) is CommandWrapper wrapper)
+          && ArcGIS.Desktop.Framework.FrameworkApplication.GetCommandWrapper(menuItem.DamlID) is CommandWrapper wrapper)
         {
           menuItem.IsEnabled = wrapper.Enabled;
           menuItem.IsChecked = wrapper.Checked;
