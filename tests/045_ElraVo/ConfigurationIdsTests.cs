@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Xml.Linq;
+using ArcGIS.Desktop.Framework.Registry;
+using Xunit;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
+
+namespace Tests.ElraVo
+{
+  [Collection("Framework model")]
+  public class ConfigurationIdsTests
+  {
+    // The ids that the parts' code in the build looks up (FindModule, DockPaneManager.Find, ActivateTab,
+    // ShowOptionsSheet, ShowWizard / GetWizardControl, OpenBackstage / BackstageTabExists, CreateContextMenu,
+    // Categories.GetComponentElements, GetPlugInWrapper and the ID constants), with the kind of record that
+    // answers each. A part whose files come into the build adds the ids its code looks up here, once its
+    // configuration (src/*.daml, laid out in Extensions\<Folder>) declares them. Ids whose class is not in
+    // the build yet are added when it comes in.
+    private static readonly (esriCustomizationRecordType Kind, string ID)[] LookedUp =
+    {
+      // 010 (ArcGIS.Desktop.Core)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_core_module"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_core_projectDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_core_contentsDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_core_projectHistoryDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_mapping_deviceLocationInfoDockPane"),
+      (esriCustomizationRecordType.esriRecTypeTab, "esri_core_homeTab"),
+      (esriCustomizationRecordType.esriRecTypeTab, "esri_core_insertTab"),
+      (esriCustomizationRecordType.esriRecTypeTab, "esri_core_previewTab"),
+      (esriCustomizationRecordType.esriRecTypeTab, "esri_core_viewTab"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_core_optionsPropertySheet"),
+      (esriCustomizationRecordType.esriRecTypeWizard, "esri_core_newPortalProjectWizard"),
+      (esriCustomizationRecordType.esriRecTypeBackstageTab, "esri_core_AuthenticationTab"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_SignOnRootCommand"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_saveProjectButton"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_SpecialFolderMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_SpecialFolderRemoveMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_favoritesItemDefaultContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_core_projectContainers"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_core_projectViewProviders"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_core_dataTemplates"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_project_historyControls"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_browseFilters"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_browseDialogFilters"),
+      // 058 (ArcGIS.Desktop.Mapping)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_mapping"),
+      (esriCustomizationRecordType.esriRecTypeWizard, "esri_mapping_createSceneLayerPackage_Wizard"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_mapping_fieldValueTemplate"),
+    };
+
+    // The pages of property sheets that the code opens by id (ShowOptionsSheet), with their sheet.
+    private static readonly (string Sheet, string Page)[] PagesLookedUp =
+    {
+      ("esri_core_optionsPropertySheet", "esri_core_locationSourcesPage"),
+    };
+
+    private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
+      Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", ".."));
+
+    // Every configuration of the parts that the launcher's build lays out in Extensions\<Folder> (each part's
+    // src\**\*.daml), in the order the start reads them (the core's first), with the assembly its root names.
+    private static List<(string Path, XDocument Daml)> LaidOutConfigurations()
+    {
+      var project = XDocument.Load(Path.Combine(RepositoryFolder(), "045_ElraVo", "ElraVo.csproj"));
+      var files = project.Descendants("ExtensionPart")
+        .Select(p => Path.GetDirectoryName(Path.Combine(RepositoryFolder(), "045_ElraVo", ((string)p.Attribute("Include")).Replace('\\', Path.DirectorySeparatorChar))))
+        .Distinct()
+        .SelectMany(part => Directory.EnumerateFiles(Path.Combine(part, "src"), "*.daml", SearchOption.AllDirectories))
+        .OrderBy(f => Path.GetFileName(f).Equals("ADCore.daml", StringComparison.OrdinalIgnoreCase) ? 0 : 1)
+        .ToList();
+      return files.Select(f => (f, XDocument.Load(f))).ToList();
+    }
+
+    // The full names of the types that the assembly declares (nested ones as Outer+Inner, as the configurations name them).
+    private static IEnumerable<string> DeclaredTypes(string assemblyPath)
+    {
+      using var stream = File.OpenRead(assemblyPath);
+      using var pe = new System.Reflection.PortableExecutable.PEReader(stream);
+      var reader = System.Reflection.Metadata.PEReaderExtensions.GetMetadataReader(pe);
+      string Name(System.Reflection.Metadata.TypeDefinitionHandle handle)
+      {
+        var type = reader.GetTypeDefinition(handle);
+        var declaring = type.GetDeclaringType();
+        if (!declaring.IsNil)
+          return Name(declaring) + "+" + reader.GetString(type.Name);
+        string ns = reader.GetString(type.Namespace);
+        return (ns.Length == 0 ? string.Empty : ns + ".") + reader.GetString(type.Name);
+      }
+      return reader.TypeDefinitions.Select(Name).ToList();
+    }
+
+    // The configurations as the start reads them hold each id that the parts' code looks up, and each class
+    // they name is found in the assembly that the configuration's root names.
+    [Fact]
+    public void LaidOutConfigurations_HoldEachIdTheCodeLooksUp()
+    {
+      // The parts' assemblies lie beside the tests, as they lie in their folders beside the launcher.
+      _ = typeof(ArcGIS.Desktop.Core.Project).Assembly;
+      _ = typeof(ArcGIS.Desktop.Mapping.ColorFactory).Assembly;
+      Model.Reset();
+      var configurations = LaidOutConfigurations();
+      Assert.Contains(configurations, c => Path.GetFileName(c.Path) == "ADCore.daml");
+      foreach (var (_, daml) in configurations)
+        Model.CustomizationRegistry.AddConfiguration(daml, Path.Combine(AppContext.BaseDirectory, (string)daml.Root.Attribute("defaultAssembly")));
+
+      var missing = LookedUp.Where(l => Model.CustomizationRegistry.Find(l.Kind, l.ID) == null).Select(l => l.Kind + " " + l.ID)
+        .Concat(PagesLookedUp.Where(p => !(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypePropertySheet, p.Sheet) is PropertySheetRecord sheet)
+          || !sheet.Pages.Any(page => page.ID == p.Page)).Select(p => "page " + p.Sheet + "/" + p.Page))
+        .ToList();
+      Assert.Empty(missing);
+
+      // The classes are looked up in the assemblies' metadata: the views and some pages need WPF to load,
+      // which the tests leave out. A configuration may name the framework's classes too.
+      var declared = new HashSet<string>(configurations.Select(c => (string)c.Daml.Root.Attribute("defaultAssembly")).Append("ArcGIS.Desktop.Framework.dll")
+        .SelectMany(assembly => DeclaredTypes(Path.Combine(AppContext.BaseDirectory, assembly))));
+      var unresolved = configurations.SelectMany(c => c.Daml.Descendants().Select(e => (string)e.Attribute("className")).Where(n => n != null && !declared.Contains(n))
+        .Select(n => Path.GetFileName(c.Path) + ": " + n)).ToList();
+      Assert.True(unresolved.Count == 0, string.Join("\n", unresolved));
+    }
+  }
+}
