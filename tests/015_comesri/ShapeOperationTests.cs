@@ -8,6 +8,9 @@ using com.esri.math;
 using com.esri.prt;
 using com.esri.shape;
 using Xunit;
+using ComPushPull = com.procedural.ceshape.PushPullState;
+using ComShape = com.procedural.ceshape.ToolShape;
+using ComVector = org.renleza.math.Vector3Df;
 
 namespace Tests.ComEsri
 {
@@ -27,66 +30,58 @@ namespace Tests.ComEsri
         private static C3DGeometryData Square() => new C3DGeometryData(new float[] { 0, 0, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0 }, null,
             new[] { 0, 1, 2, 3 }, null, new[] { 4 }, null, null, null, false);
 
-        private static PushPullState.Connectivity Connectivity(C3DGeometryData data) =>
-            new PushPullState.Connectivity(new C3DBufferGeometry(data).Components);
+        private static float MaxY(float[] positions) => positions.Where((_, i) => i % 3 == 1).Max();
 
-        private static float MaxY(C3DGeometryData data) => data.VertexAttr[0].Where((_, i) => i % 3 == 1).Max();
-
-        private static readonly float OneDegree = (float)System.Math.Sin(System.Math.PI / 180);
+        // The push/pull of 015's tool is com's (073): it runs on a copy of the shape in com's
+        // geometry, made as the tool's push/pull state makes it, with the arguments its handle
+        // passes while dragging.
+        private static ComPushPull Pull(ComShape shape, int face, bool forceFaces, ComVector by)
+        {
+            var pull = new ComPushPull(ComShapes.Editor, shape, ComPushPull.ObjectType.FACE, face, 1, forceFaces,
+                ComPushPull.ObjectType.FACE, -1, new org.renleza.collections.IntList(), -1, false, true, false, null);
+            pull.setReverseInitialFaces(true);
+            pull.extrude(by);
+            pull.dodo();
+            return pull;
+        }
 
         [Fact]
         public void PullingTheTopOfABoxMakesItTaller()
         {
-            C3DGeometryData cube = Cube();
-            var up = new Vector3Df(0, 1, 0);
+            ComShape cube = ComShapes.Copy(Cube());
             // The sides lie along the pull, so they slide with the top: no face or vertex is added.
-            Assert.False(PushPullState.Extrudes(cube, Connectivity(cube), 1, up, OneDegree, false, out bool free));
-            Assert.False(free);
-            C3DGeometryData pulled = PushPullState.Pushed(cube, PushPullState.ObjectType.FACE, 1, up, false, false, out int top);
-            Assert.Equal(1, top);
-            Assert.Equal(6, pulled.FaceCount);
-            Assert.Equal(24, pulled.VertexAttr[0].Length);
-            Assert.Equal(2f, MaxY(pulled));
-            Assert.Equal(1f, MaxY(cube));
+            ComPushPull pull = Pull(cube, 1, false, new ComVector(0, 1, 0));
+            Assert.Equal(1, pull.getRemappedIndex());
+            Assert.Equal(6, cube.getFaceCount());
+            Assert.Equal(24, cube.getVertexAttr()[0].Length);
+            Assert.Equal(2f, MaxY(cube.getVertexAttr()[0]));
+            pull.undo();
+            Assert.Equal(1f, MaxY(cube.getVertexAttr()[0]));
         }
 
         [Fact]
         public void ForcedFacesOrAFreePolygonAreExtrudedWithSideFaces()
         {
-            C3DGeometryData cube = Cube();
-            var half = new Vector3Df(0, 0.5f, 0);
-            Assert.True(PushPullState.Extrudes(cube, Connectivity(cube), 1, half, OneDegree, true, out _));
-            // Sides leaning away from the pull make it extrude too.
-            Assert.True(PushPullState.Extrudes(cube, Connectivity(cube), 1, new Vector3Df(0.5f, 1, 0), OneDegree, false, out _));
-            C3DGeometryData forced = PushPullState.Pushed(cube, PushPullState.ObjectType.FACE, 1, half, true, false, out int top);
-            // The top moves onto four new vertices and a side joins each of its edges.
-            Assert.Equal(1, top);
-            Assert.Equal(10, forced.FaceCount);
-            Assert.Equal(36, forced.VertexAttr[0].Length);
-            Assert.Equal(1.5f, MaxY(forced));
+            // The top moves onto four new vertices and a side joins each of its edges; the new
+            // faces keep the box's material.
+            C3DGeometryData box = Cube();
+            box.SetMaterialsAndFaces(new[] { 0 }, new[] { new C3DMaterial(42) });
+            ComShape cube = ComShapes.Copy(box);
+            ComPushPull forced = Pull(cube, 1, true, new ComVector(0, 0.5f, 0));
+            Assert.Equal(4, forced.getNewZeroFaces().size());
+            Assert.Equal(10, cube.getFaceCount());
+            Assert.Equal(36, cube.getVertexAttr()[0].Length);
+            Assert.Equal(1.5f, MaxY(cube.getVertexAttr()[0]));
+            Assert.Equal("42", Assert.Single(cube.getMaterials()).getWSTexturePath());
 
             // A polygon alone becomes a closed box: its start stays as the base, turned over.
-            C3DGeometryData square = Square();
-            Vector3Df up = C3DGeometryContainerUtils.CalcNormal(square, 0);
-            Assert.True(PushPullState.Extrudes(square, Connectivity(square), 0, up, OneDegree, false, out bool free));
-            Assert.True(free);
-            var sides = new List<PushPullState.NewFaceDesc>();
-            var planes = new SortedIntMap<Plane3D>();
-            PushPullState.DescribeSides(square, 0, up, true, sides, planes);
-            Assert.Equal(4, sides.Count);
-            Assert.Equal(new[] { 2, 3, 4, 5 }, planes.Keys);
-            C3DGeometryData box = PushPullState.Pushed(square, PushPullState.ObjectType.FACE, 0, up.Mul(2f), true, true, out int moved);
-            Assert.Equal(6, box.FaceCount);
-            Assert.Equal(1, moved);
-            Assert.True(C3DGeometryContainerUtils.CalcNormal(box, 0).Dot(up) < -0.99f);
-            Assert.True(C3DGeometryContainerUtils.CalcNormal(box, 1).Dot(up) > 0.99f);
-            // Every side faces away from the box's middle.
-            Vector3Df middle = new Vector3Df(0.5f, 0, 0.5f).Add(up);
-            for (int f = 2; f < 6; f++)
-            {
-                var corner = new Vector3Df(box.VertexAttr[0], 3 * box.Indices[0][8 + 4 * (f - 2)]);
-                Assert.True(C3DGeometryContainerUtils.CalcNormal(box, f).Dot(corner.Sub(middle)) > 0);
-            }
+            ComShape square = ComShapes.Copy(Square());
+            Pull(square, 0, false, new ComVector(0, 2, 0));
+            Assert.Equal(6, square.getFaceCount());
+            Assert.Equal(8, square.getVertexCount());
+            float[] normals = square.getNormals();
+            Assert.Equal(1, Enumerable.Range(0, 6).Count(f => normals[3 * f + 1] > 0.99f));
+            Assert.Equal(1, Enumerable.Range(0, 6).Count(f => normals[3 * f + 1] < -0.99f));
         }
 
         [Fact]
@@ -114,6 +109,10 @@ namespace Tests.ComEsri
                 false, BasisUtilities.CreateBasisYUp(new Vector3Df(0, 1, 0)), new Vector3Df(0, 1, 0));
             Assert.Single(loops);
             Assert.Equal(4, loops[0].Distinct().Count());
+            // Walked from the edge's other end it turns the other way round the square, whose area
+            // then counts negative: that loop is left out.
+            Assert.Empty(FastLoopExtractor.Extract(graph.Edges, CollectionUtilities.Singleton(edges[0]), 0,
+                true, BasisUtilities.CreateBasisYUp(new Vector3Df(0, 1, 0)), new Vector3Df(0, 1, 0)));
 
             // A dangling edge closes no loop.
             var open = new GraphModel();

@@ -1,5 +1,8 @@
+extern alias comlib;
+
 using System.Collections.Generic;
 using com.esri.math;
+using comlib::org.renleza.graph;
 
 namespace com.esri.graph
 {
@@ -87,9 +90,10 @@ namespace com.esri.graph
     }
 
     /// <summary>
-    /// A node at a position, with its incoming and outgoing edges.
+    /// A node at a position, with its incoming and outgoing edges; com's graph algorithms walk it
+    /// as a node of theirs.
     /// </summary>
-    internal class GraphNode
+    internal class GraphNode : IGMNode
     {
         internal readonly List<GraphEdge> inEdges = new List<GraphEdge>();
         internal readonly List<GraphEdge> outEdges = new List<GraphEdge>();
@@ -105,13 +109,21 @@ namespace com.esri.graph
 
         internal Vector3Df Position { get; set; }
 
+        IGMEdge[] IGMNode.getIn() => inEdges.ToArray();
+
+        IGMEdge[] IGMNode.getOut() => outEdges.ToArray();
+
+        void IGMNode.addIn(IGMEdge edge) => inEdges.Add((GraphEdge)edge);
+
+        void IGMNode.addOut(IGMEdge edge) => outEdges.Add((GraphEdge)edge);
+
         public override string ToString() => "GraphNode " + Position;
     }
 
     /// <summary>
-    /// A directed edge from one node to another.
+    /// A directed edge from one node to another, an edge of com's graphs too.
     /// </summary>
-    internal class GraphEdge
+    internal class GraphEdge : IGMEdge
     {
         internal GraphEdge(GraphNode from, GraphNode to)
         {
@@ -122,6 +134,10 @@ namespace com.esri.graph
         internal GraphNode FromNode { get; }
 
         internal GraphNode ToNode { get; }
+
+        IGMNode IGMEdge.getFromGMNode() => FromNode;
+
+        IGMNode IGMEdge.getToGMNode() => ToNode;
 
         public override string ToString() => "GraphEdge " + FromNode + " -> " + ToNode;
     }

@@ -1,5 +1,6 @@
+extern alias comlib;
+
 using System.Collections.Generic;
-using com.esri.collections;
 using com.esri.lib3d;
 using com.esri.lib3d.buffers;
 using com.esri.math;
@@ -8,18 +9,15 @@ namespace com.esri.shape
 {
     /// <summary>
     /// Inserts points into edges of a shape: each edge of the list gets the points, in their order
-    /// (or the other way round where reverse says so), between its two corners. The points become
-    /// new vertices shared by all the edges; with texture coordinates each corner gets the given
-    /// ones or those interpolated along its edge.
+    /// (or the other way round where reverse says so), between its two corners. The insertion is
+    /// com's (073), run on a copy of the shape (<see cref="ComShapes"/>).
     /// </summary>
     internal sealed class InsertVerticesState : AbstractShapeOperationState
     {
         private readonly ToolShape shape;
         private readonly C3DGeometryData start;
-        private readonly Dictionary<int, bool> reverseOfCorner = new();
-        private readonly List<Vector3Df> verticesToInsert;
-        private readonly List<Vector3Df> texcoords;
-        private readonly Dictionary<int, C3DBufferGeometry.Edge> edgeOfCorner = new();
+        private readonly comlib::org.renleza.collections.IntList faceIndex = new(), edgeIndex = new();
+        private readonly java.util.ArrayList verticesToInsert = new(), reverse = new(), texcoords;
 
         internal InsertVerticesState(C3DBufferGeometry.Edge edge, List<Vector3Df> verticesToInsert)
             : this(new List<C3DBufferGeometry.Edge> { edge }, verticesToInsert, null, null)
@@ -42,58 +40,26 @@ namespace com.esri.shape
             start = new C3DGeometryData(shape, true);
             for (int i = 0; i < edges.Count; i++)
             {
-                reverseOfCorner[edges[i].AbsoluteIndex] = reverse != null && reverse[i];
-                edgeOfCorner[edges[i].AbsoluteIndex] = edges[i];
+                faceIndex.add(edges[i].FaceIndex);
+                edgeIndex.add(edges[i].AbsoluteIndex);
+                this.reverse.add(java.lang.Boolean.valueOf(reverse != null && reverse[i]));
             }
             // Copies, so later changes by the caller do not alter a redo.
-            this.verticesToInsert = new List<Vector3Df>(verticesToInsert);
-            this.texcoords = texcoords != null ? new List<Vector3Df>(texcoords) : null;
+            foreach (Vector3Df v in verticesToInsert)
+                this.verticesToInsert.add(new comlib::org.renleza.math.Vector3Df(v.c));
+            if (texcoords != null)
+            {
+                this.texcoords = new();
+                foreach (Vector3Df t in texcoords)
+                    this.texcoords.add(new comlib::org.renleza.math.Vector3Df(t.c));
+            }
         }
 
         internal override AbstractShapeOperationState DoInternal()
         {
-            float[] positions = start.VertexAttr[0];
-            int firstNew = positions.Length / 3, n = verticesToInsert.Count;
-            var newPositions = new FloatList();
-            newPositions.AddRange(positions);
-            foreach (Vector3Df v in verticesToInsert)
-                newPositions.AddRange(v.c);
-
-            bool textured = start.HasTextures;
-            var newTexcoords = new FloatList();
-            if (textured)
-                newTexcoords.AddRange(start.VertexAttr[1]);
-            int[] corners = start.Indices[0], texIndices = textured ? start.Indices[1] : null;
-            int[] counts = (int[])start.Faces[0].Clone();
-            var newCorners = new IntList();
-            var newTexIndices = new IntList();
-            for (int f = 0, first = 0; f < counts.Length; first += start.Faces[0][f], f++)
-            {
-                for (int c = first; c < first + start.Faces[0][f]; c++)
-                {
-                    newCorners.Add(corners[c]);
-                    if (textured)
-                        newTexIndices.Add(texIndices[c]);
-                    if (!reverseOfCorner.TryGetValue(c, out bool reversed))
-                        continue;
-                    counts[f] += n;
-                    for (int k = 0; k < n; k++)
-                    {
-                        int p = reversed ? n - 1 - k : k;
-                        newCorners.Add(firstNew + p);
-                        if (textured)
-                        {
-                            Vector3Df t = texcoords != null ? texcoords[p] : edgeOfCorner[c].InterpolateTexcoords(verticesToInsert[p], null);
-                            newTexIndices.Add(newTexcoords.Count / 2);
-                            newTexcoords.Add(t?.c[0] ?? 0f);
-                            newTexcoords.Add(t?.c[1] ?? 0f);
-                        }
-                    }
-                }
-            }
-            shape.Set(new C3DGeometryData(newPositions.ToArray(), textured ? newTexcoords.ToArray() : null, newCorners.ToArray(),
-                textured ? newTexIndices.ToArray() : null, counts, start.HasHoles ? start.Faces[2] : null, start.Faces[1],
-                start.Materials, false), false);
+            var copy = ComShapes.Copy(start);
+            comlib::com.procedural.ceshape.InsertVerticesState.insertVertices(copy, faceIndex, edgeIndex, verticesToInsert, reverse, texcoords, false);
+            ComShapes.Set(shape, copy);
             return this;
         }
 

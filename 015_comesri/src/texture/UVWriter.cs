@@ -1,3 +1,5 @@
+extern alias comlib;
+
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -9,6 +11,7 @@ using com.esri.math;
 using com.esri.shape;
 using com.esri.tool;
 using com.esri.util;
+using ComVector = comlib::org.renleza.math.Vector3Df;
 
 namespace com.esri.texture {
 
@@ -513,9 +516,9 @@ namespace com.esri.texture {
                 }
                 Vector3Df h = xAxis.Mul(scaleH);
                 Vector3Df vVec = yAxis.Mul(scaleV);
-                Straight3Df line3d = new Straight3Df(new Vector3Df(0, 0, 0), zAxis, true);
-                Vector3Df rh = line3d.RotatedPoint(h, rotRad);
-                Vector3Df rv = line3d.RotatedPoint(vVec, rotRad);
+                var line3d = new comlib::com.esri.texture.preparation.rectify.geom3D.Straight3Df(new ComVector(0, 0, 0), new ComVector(zAxis.c), true);
+                Vector3Df rh = new Vector3Df(line3d.rotatedPoint(new ComVector(h.c), rotRad).c);
+                Vector3Df rv = new Vector3Df(line3d.rotatedPoint(new ComVector(vVec.c), rotRad).c);
                 // We don't distort the UVs max size, so that holes don't disrupt
                 // the texture pattern (in the repeat attributes).
                 // So the UV will remain proportional and preserve their original

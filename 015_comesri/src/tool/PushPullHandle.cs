@@ -1,3 +1,5 @@
+extern alias comlib;
+
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -12,6 +14,7 @@ using com.esri.lib3d.ui3d;
 using com.esri.lib3d.buffers;
 using static com.esri.lib3d.buffers.C3DBufferGeometry;
 using com.esri.lib3d.snapper;
+using PushPullObjectType = comlib::com.procedural.ceshape.PushPullState.ObjectType;
 
 namespace com.esri.tool
 {
@@ -29,7 +32,7 @@ namespace com.esri.tool
     internal Vector3Df normal1;
     internal Vector3Df normal2;
     internal bool dragEnded;
-    internal IPushPullState extrudeState = null;
+    internal PushPullState extrudeState = null;
     internal static Vector3Df[] tmpVecsDrag = [ new Vector3Df(), new Vector3Df(), new Vector3Df(), new Vector3Df(), new Vector3Df(), new Vector3Df() ];
     internal int startIndex; //start index == index of ? component (>= 0)
     internal readonly Component startComponent; //starting component
@@ -75,7 +78,7 @@ namespace com.esri.tool
       currentComponent = startComponent;
       this.previousComponent = previousComponent;
 
-      initialConnectivity = new PushPullState.Connectivity(shape.Components);
+      initialConnectivity = new PushPullState.Connectivity(shape.Container);
       // Edges are addressed by absolute index, while faces and vertices use their local Index.
       startIndex = startComponent is Edge e ? e.AbsoluteIndex : startComponent.Index;
       
@@ -212,7 +215,7 @@ namespace com.esri.tool
       {
         if (hAxis.highTreshhold == false) //only not highThreshold can be the same as a highThreshold
         {
-          IPushPullState pps = CreatePushPullState((ToolShape)startComponent.Container, ObjectType, CurrentComponentIndex, hAxis.highTreshhold ? this.threshold : 1, ShouldForceFaces(cursor), PreviousObjectType, PreviousComponentIndex, selectedFaces, -1, true, true, initialConnectivity);
+          PushPullState pps = CreatePushPullState((ToolShape)startComponent.Container, ObjectType, CurrentComponentIndex, hAxis.highTreshhold ? this.threshold : 1, ShouldForceFaces(cursor), PreviousObjectType, PreviousComponentIndex, selectedFaces, -1, true, true, initialConnectivity);
           // Reverse faces are always enabled, matching the live drag, so simulated results are
           // comparable with the real one.
           pps.ReverseInitialFaces = true; //always doing the reverse faces for ReverseInitialFaces for a real world reference point
@@ -231,7 +234,7 @@ namespace com.esri.tool
           return;
         }
 
-        IPushPullState pps = CreatePushPullState((ToolShape)startComponent.Container, ObjectType, CurrentComponentIndex, hAxis.highTreshhold ? this.threshold : 1,  ShouldForceFaces(cursor), PreviousObjectType, PreviousComponentIndex, selectedFaces, -1, true, true, initialConnectivity);
+        PushPullState pps = CreatePushPullState((ToolShape)startComponent.Container, ObjectType, CurrentComponentIndex, hAxis.highTreshhold ? this.threshold : 1,  ShouldForceFaces(cursor), PreviousObjectType, PreviousComponentIndex, selectedFaces, -1, true, true, initialConnectivity);
         pps.ReverseInitialFaces = true;
         pps.Extrude(hAxis.direction);
         AlgoOutput hOutput = new AlgoOutput() { newZeroFaces = pps.NewZeroFaces, newFacePlanes = pps.InitialNewFacePlane };
@@ -454,19 +457,19 @@ namespace com.esri.tool
 
     internal static bool ShouldForceFaces(C3DCursor cursor) => cursor.IsAlternative2;
 
-    internal PushPullState.ObjectType ObjectType => GetObjectType(startComponent);
-    internal PushPullState.ObjectType PreviousObjectType => GetObjectType(previousComponent);
+    internal PushPullObjectType ObjectType => GetObjectType(startComponent);
+    internal PushPullObjectType PreviousObjectType => GetObjectType(previousComponent);
 
-    internal static PushPullState.ObjectType GetObjectType(Component c)
+    internal static PushPullObjectType GetObjectType(Component c)
     {
       if (c is Face)
-        return PushPullState.ObjectType.FACE;
+        return PushPullObjectType.FACE;
       else if (c is Edge)
-        return PushPullState.ObjectType.EDGE;
+        return PushPullObjectType.EDGE;
       else if (c is Vertex)
-        return PushPullState.ObjectType.VERTEX;
+        return PushPullObjectType.VERTEX;
       // Unknown component kinds are treated as faces.
-      return PushPullState.ObjectType.FACE;
+      return PushPullObjectType.FACE;
     }
 
     internal override bool Begin(C3DCursor cursor)
@@ -894,9 +897,9 @@ namespace com.esri.tool
       RemoveAndDisposeUILines();
     }
 
-    internal IPushPullState CreatePushPullState(ToolShape shape, PushPullState.ObjectType type, int objectIdx, float treshholdDegree, bool shouldForceFaces, PushPullState.ObjectType filterObjectType, int filterObjectIdx, IntList selectedFaces, int snapIdx, bool addCollinear, bool onlyCalcPlanes, PushPullState.Connectivity initialConnectivity) => new PushPullState(est, shape, type, objectIdx, treshholdDegree, shouldForceFaces, filterObjectType, filterObjectIdx, selectedFaces, snapIdx, addCollinear, onlyCalcPlanes, initialConnectivity);
+    internal PushPullState CreatePushPullState(ToolShape shape, PushPullObjectType type, int objectIdx, float treshholdDegree, bool shouldForceFaces, PushPullObjectType filterObjectType, int filterObjectIdx, IntList selectedFaces, int snapIdx, bool addCollinear, bool onlyCalcPlanes, PushPullState.Connectivity initialConnectivity) => new PushPullState(est, shape, type, objectIdx, treshholdDegree, shouldForceFaces, filterObjectType, filterObjectIdx, selectedFaces, snapIdx, addCollinear, onlyCalcPlanes, initialConnectivity);
 
-    internal IPushPullState CreatePushPullState(ToolShape shape, PushPullState.ObjectType type, int objectIdx, float treshholdDegree, bool shouldForceFaces, PushPullState.ObjectType filterObjectType, int filterObjectIdx, IntList selectedFaces, int snapIdx) => new PushPullState(est, shape, type, objectIdx, treshholdDegree, shouldForceFaces, filterObjectType, filterObjectIdx, selectedFaces, snapIdx, true, false, null);
+    internal PushPullState CreatePushPullState(ToolShape shape, PushPullObjectType type, int objectIdx, float treshholdDegree, bool shouldForceFaces, PushPullObjectType filterObjectType, int filterObjectIdx, IntList selectedFaces, int snapIdx) => new PushPullState(est, shape, type, objectIdx, treshholdDegree, shouldForceFaces, filterObjectType, filterObjectIdx, selectedFaces, snapIdx, true, false, null);
 
     internal static Dictionary<IC3DSuperGeometryContainer, IntList> FindSnappedFaces(List<List<SnapResult>> multiSnapResults)
     {

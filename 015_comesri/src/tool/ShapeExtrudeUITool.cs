@@ -1,3 +1,5 @@
+extern alias comlib;
+
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -234,7 +236,7 @@ namespace com.esri.tool
             base.Deactivate(cursor);
             // Tools that implement IPreserveHover keep the current hover highlight when this tool
             // is deactivated.
-            if (!(est.ActiveTool is IPreserveHover))
+            if (!(est.ActiveTool is comlib::com.esri.tool.IPreserveHover))
             {
                 SetHoverObj(null);
             }
