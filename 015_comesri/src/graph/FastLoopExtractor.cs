@@ -29,8 +29,7 @@ namespace com.esri.graph
             java.util.ArrayList starts = filter == null ? null : new java.util.ArrayList();
             foreach (GraphEdge e in filter ?? [])
                 starts.add(e);
-            java.util.ArrayList loops = ComExtractor.extract(all, starts, minArea, startRight, new Positions(),
-                planeTrafo == null ? null : new comlib::org.renleza.math.Matrix4x4f(planeTrafo.ToArrayColumnFirst(null)),
+            java.util.ArrayList loops = ComExtractor.extract(all, starts, minArea, startRight, new Positions(), planeTrafo,
                 normal == null ? null : new ComVector(normal.c));
             var result = new List<List<GraphNode>>();
             for (int i = 0; i < loops.size(); i++)
