@@ -121,23 +121,18 @@ namespace com.esri.graph
     }
 
     /// <summary>
-    /// A directed edge from one node to another, an edge of com's graphs too.
+    /// A directed edge from one node to another: com's (073) graph edge between two nodes of this
+    /// part.
     /// </summary>
-    internal class GraphEdge : IGMEdge
+    internal class GraphEdge : comlib::org.renleza.graph.utilities.GraphEdge
     {
-        internal GraphEdge(GraphNode from, GraphNode to)
+        internal GraphEdge(GraphNode from, GraphNode to) : base(from, to)
         {
-            FromNode = from;
-            ToNode = to;
         }
 
-        internal GraphNode FromNode { get; }
+        internal GraphNode FromNode => (GraphNode)getFromGMNode();
 
-        internal GraphNode ToNode { get; }
-
-        IGMNode IGMEdge.getFromGMNode() => FromNode;
-
-        IGMNode IGMEdge.getToGMNode() => ToNode;
+        internal GraphNode ToNode => (GraphNode)getToGMNode();
 
         public override string ToString() => "GraphEdge " + FromNode + " -> " + ToNode;
     }
