@@ -7,7 +7,7 @@ using IKVM.Runtime;
 using java.util;
 using org.renleza.lib3d2;
 using org.renleza.lib3d2.buffers;
-using IdentityHashMap = org.renleza.collections.IdentityHashMap;
+using IdentityHashMap = java.util.IdentityHashMap;
 using IdentityHashSet = org.renleza.collections.IdentityHashSet;
 
 

@@ -8,6 +8,7 @@ using org.renleza.lib3d2.buffers;
 using C3DBufferGeometry = org.renleza.lib3d2.buffers.C3DBufferGeometry;
 using ArrayUtilities = org.renleza.util.ArrayUtilities;
 using Map = java.util.Map;
+using IdentityHashMap = java.util.IdentityHashMap;
 
 namespace com.procedural.ceshape
 {

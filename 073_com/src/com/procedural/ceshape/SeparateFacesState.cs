@@ -23,7 +23,7 @@ namespace com.procedural.ceshape
         internal List/*<IShape>*/ sourceShapes = new LinkedList/*<IShape>*/();
         internal Set/*<IShape>*/ newShapes = new IdentityHashSet/*<IShape>*/();
         internal Set/*<IShape>*/ toSelect = new IdentityHashSet/*<IShape>*/();
-        internal Map/*<IShape,IntList>*/ subFaceSelections = new org.renleza.collections.IdentityHashMap/*<IShape,IntList>*/();
+        internal Map/*<IShape,IntList>*/ subFaceSelections = new java.util.IdentityHashMap/*<IShape,IntList>*/();
         private Editor3DState est;
         internal bool setSelection = true;
         

@@ -3,6 +3,7 @@ using System;
 using org.renleza.collections;
 using org.renleza.math;
 using org.renleza.util;
+using IdentityHashMap = java.util.IdentityHashMap;
 
 using bool8 = System.Boolean;
 using bool32 = System.Boolean;

@@ -108,7 +108,7 @@ namespace org.renleza.util
 			((global::java.lang.Class[])(object)classLiterals)[19] = (typeof(global::org.renleza.lib3d2.buffers.C3DGeometryData));
 			
 			global::java.lang.Class[] classes = (global::java.lang.Class[])(object)classLiterals;
-			global::org.renleza.collections.IdentityHashMap map = new global::org.renleza.collections.IdentityHashMap();
+			global::java.util.IdentityHashMap map = new global::java.util.IdentityHashMap();
 			foreach (global::java.lang.Class cls1 in classes)
 			{
 				// cls2 also takes the value cls1, so every row includes its own key. That is why
@@ -315,7 +315,7 @@ namespace org.renleza.util
 				};
 			}
 			global::org.renleza.util.GWTHelper.IS_ASSIGNABLE_FROM = table;
-			global::org.renleza.util.GWTHelper.assignabelFrom = ((global::java.util.Map)(new global::org.renleza.collections.IdentityHashMap()));
+			global::org.renleza.util.GWTHelper.assignabelFrom = ((global::java.util.Map)(new global::java.util.IdentityHashMap()));
 			global::java.lang.Class[][] rows = global::org.renleza.util.GWTHelper.IS_ASSIGNABLE_FROM;
 			int rowCount = rows.Length;
 			for (int row = 0; row < rowCount; row++)

@@ -350,7 +350,7 @@ namespace com.esri.tool.@internal
 			if (!newSelection.contains(this.leadObject)) {
 				this.leadObject = (leadObject == null && !newSelection.isEmpty()) ? newSelection.iterator().next() : leadObject;
 			}
-			org.renleza.collections.IdentityHashMap Map = new org.renleza.collections.IdentityHashMap();
+			java.util.IdentityHashMap Map = new java.util.IdentityHashMap();
 			org.renleza.lib3d2.IC3DIntersectableObject[] all = objectSet.getAll();
 			int length = all.Length;
 			for (int i = 0; i < length; i++)

@@ -166,7 +166,7 @@ namespace com.procedural.ceshape.mouse
             this.snappingFilterIndex = -1;
             this.allSnapResults = new ArrayList();
             this.operations = new LinkedList();
-            this.operationInfos = new org.renleza.collections.IdentityHashMap();
+            this.operationInfos = new java.util.IdentityHashMap();
             this.toolUndo = false;
             this.tangentUI = new ShapeEditSplitTool.TangentHandleComponent(est);
             this.tangentHandle = new UI3DDirectionHandle(est, false);
