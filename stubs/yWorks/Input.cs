@@ -125,6 +125,55 @@ namespace yWorks.Controls.Input
     public event EventHandler<ClickEventArgs> RightDoubleClicked;
   }
 
+  /// <summary>The keyboard commands and key handlers of a mode.</summary>
+  public class KeyboardInputMode : ConcurrentInputMode
+  {
+    private readonly List<ICommand> _removedCommands = new List<ICommand>();
+    private readonly List<(EventRecognizer Recognizer, EventHandler Handler)> _handlers = new List<(EventRecognizer, EventHandler)>();
+
+    /// <summary>Takes a command out of the mode's key bindings.</summary>
+    public void RemoveCommand(ICommand command)
+    {
+      _removedCommands.Add(command);
+    }
+
+    public void AddHandler(EventRecognizer recognizer, EventHandler handler)
+    {
+      _handlers.Add((recognizer, handler));
+    }
+
+    public void ClearHandlers()
+    {
+      _handlers.Clear();
+    }
+  }
+
+  /// <summary>Moving the keyboard focus between items.</summary>
+  public class NavigationInputMode : ConcurrentInputMode
+  {
+    public GraphItemTypes SelectableItems { get; set; } = GraphItemTypes.All;
+  }
+
+  /// <summary>The graph commands that the callers name.</summary>
+  public static class GraphCommands
+  {
+    public static RoutedUICommand DeselectAll { get; } = new RoutedUICommand("Deselect All", "DeselectAll", typeof(GraphCommands));
+  }
+
+  /// <summary>The key gestures that the callers name.</summary>
+  public static class KeyEventRecognizers
+  {
+    private static bool Is(EventArgs e, ModifierKeys keys, bool down) => e is KeyEventArgs k && (k.Key == Key.LeftCtrl || k.Key == Key.RightCtrl ? keys == ModifierKeys.Control : k.Key == Key.LeftShift || k.Key == Key.RightShift ? keys == ModifierKeys.Shift : false) && k.IsDown == down;
+
+    public static EventRecognizer CtrlDown { get; } = (s, e) => Is(e, ModifierKeys.Control, true);
+
+    public static EventRecognizer CtrlUp { get; } = (s, e) => Is(e, ModifierKeys.Control, false);
+
+    public static EventRecognizer ShiftDown { get; } = (s, e) => Is(e, ModifierKeys.Shift, true);
+
+    public static EventRecognizer ShiftUp { get; } = (s, e) => Is(e, ModifierKeys.Shift, false);
+  }
+
   public class ContextMenuInputMode : ConcurrentInputMode
   {
     public bool ClearMenu { get; set; } = true;
@@ -199,6 +248,18 @@ namespace yWorks.Controls.Input
     public MoveViewportInputMode MoveViewportInputMode { get; } = new MoveViewportInputMode();
 
     public ItemHoverInputMode ItemHoverInputMode { get; } = new ItemHoverInputMode();
+
+    public KeyboardInputMode KeyboardInputMode { get; } = new KeyboardInputMode();
+
+    public NavigationInputMode NavigationInputMode { get; } = new NavigationInputMode();
+
+    public EventRecognizer MultiSelectionRecognizer { get; set; }
+
+    public EventRecognizer CyclicSelectionRecognizer { get; set; }
+
+    public EventRecognizer DetailSelectionRecognizer { get; set; }
+
+    public GraphItemTypes ContextMenuItems { get; set; } = GraphItemTypes.All;
 
     public GraphItemTypes SelectableItems { get; set; } = GraphItemTypes.All;
 
