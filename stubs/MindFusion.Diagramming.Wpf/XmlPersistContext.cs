@@ -127,14 +127,27 @@ namespace MindFusion.Diagramming.Wpf
       return string.IsNullOrEmpty(text) ? Rect.Empty : Rect.Parse(text);
     }
 
-    /// <summary>Writes a value that the item was given itself (not a default or styled one) in its string form.</summary>
+    /// <summary>
+    /// Writes a value that the item was given itself (not a default or styled one) in its string
+    /// form; a value whose string form cannot be read back (a gradient brush, say) is left out.
+    /// </summary>
     internal void WriteLocalValue(DependencyObject item, DependencyProperty property, XmlElement parent)
     {
       object value = item.ReadLocalValue(property);
       if (value == DependencyProperty.UnsetValue || value == null)
         return;
       var converter = System.ComponentModel.TypeDescriptor.GetConverter(property.PropertyType);
-      AddChild(parent, property.Name).InnerText = converter.ConvertToInvariantString(value);
+      string text;
+      try
+      {
+        text = converter.ConvertToInvariantString(value);
+        converter.ConvertFromInvariantString(text);
+      }
+      catch (Exception e) when (e is NotSupportedException || e is FormatException)
+      {
+        return;
+      }
+      AddChild(parent, property.Name).InnerText = text;
     }
 
     internal void ReadLocalValue(DependencyObject item, DependencyProperty property, XmlElement parent)
@@ -195,12 +208,20 @@ namespace MindFusion.Diagramming.Wpf
         return;
       }
       element.SetAttribute("Type", className);
-      using (var writer = new StringWriter(CultureInfo.InvariantCulture))
+      try
       {
-        new XmlSerializer(tag.GetType()).Serialize(writer, tag);
-        var tagDocument = new XmlDocument();
-        tagDocument.LoadXml(writer.ToString());
-        element.AppendChild(_document.ImportNode(tagDocument.DocumentElement, true));
+        using (var writer = new StringWriter(CultureInfo.InvariantCulture))
+        {
+          new XmlSerializer(tag.GetType()).Serialize(writer, tag);
+          var tagDocument = new XmlDocument();
+          tagDocument.LoadXml(writer.ToString());
+          element.AppendChild(_document.ImportNode(tagDocument.DocumentElement, true));
+        }
+      }
+      catch (InvalidOperationException)
+      {
+        // A class that XML serialization cannot write is left out.
+        parent.RemoveChild(element);
       }
     }
 
@@ -219,8 +240,15 @@ namespace MindFusion.Diagramming.Wpf
       Type tagType = Diagram.TypeOf(type);
       if (tagType == null || element.FirstChild == null)
         return null;
-      using (var reader = new StringReader(element.InnerXml))
-        return new XmlSerializer(tagType).Deserialize(reader);
+      try
+      {
+        using (var reader = new StringReader(element.InnerXml))
+          return new XmlSerializer(tagType).Deserialize(reader);
+      }
+      catch (InvalidOperationException)
+      {
+        return null;
+      }
     }
   }
 
