@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Charts.CS.Property_Handling.Utility;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

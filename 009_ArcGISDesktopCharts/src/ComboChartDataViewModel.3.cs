@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.ProConcurrency.Threading.Tasks;
-using ArcGIS.Desktop.Shared.Utilities;
 using ControlzEx.Standard;
 using MahApps.Metro.Controls;
 using System;

@@ -22,7 +22,6 @@ using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Wizards;
 using ArcGIS.Desktop.DataSourcesRaster;
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Core.Internal.Data;
 using System.Diagnostics;
 using ArcGIS.Desktop.Internal.Core;

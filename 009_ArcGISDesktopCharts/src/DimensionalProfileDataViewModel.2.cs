@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Shared.Utilities.Converters;
 using System;
 
 namespace ArcGIS.Desktop.Charts

@@ -30,7 +30,6 @@ using ArcGIS.Core.Data.Raster;
 using ArcGIS.Desktop.Internal.Mapping.Location.UI.ViewModels;
 using System.Windows;
 using ArcGIS.Desktop.Mapping.LocationServices;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Desktop.Internal.Core;

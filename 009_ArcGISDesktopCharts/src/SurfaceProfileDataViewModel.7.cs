@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Charts;
-using ArcGIS.Desktop.Shared.ExtensionMethods;
 using ArcGIS.Desktop.Charts.Extensions;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Charts.LocalResources;

@@ -20,7 +20,6 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.Tools.MapSelection;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Shared.Utils;
 using System.Windows;
 using System.Windows.Input;
 

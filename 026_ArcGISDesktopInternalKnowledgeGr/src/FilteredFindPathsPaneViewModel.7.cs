@@ -31,8 +31,6 @@ using ArcGIS.Desktop.Knowledge.ModelBuilder;
 using ArcGIS.Desktop.Knowledge.ModelBuilder.Extensions;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Shared.Utilities;
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Desktop.KnowledgeGraph;
 using esriDataSourcesGDB;
 using mitaDor;

@@ -34,8 +34,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   using ArcGIS.Desktop.Layouts.Internal.UndoRedo;
   using ArcGIS.Desktop.Mapping;
   using ArcGIS.Desktop.Mapping.Events;
-  using ArcGIS.Desktop.Mapping.Internal;
-  using ArcGIS.Desktop.Mapping.Internal.Topology;
   using ArcGIS.Desktop.Mapping.Search;
   using ArcGIS.Desktop.Mapping.Topology;
   using ArcGIS.Desktop.Mapping.UndoRedo;

@@ -20,7 +20,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Desktop.DataGrid.Contrib.Wpf;
 using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Framework;

@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Events;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Internal.CIM;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

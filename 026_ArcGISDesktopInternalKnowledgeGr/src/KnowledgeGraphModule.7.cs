@@ -19,7 +19,6 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Utilities;
 using static ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources.LinkChartRes;
 using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Core.Data;
@@ -36,7 +35,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 using ArcGIS.Desktop.Catalog;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -42,7 +42,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Internal.Property;
 using ArcGIS.Desktop.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping.Symbology.Internal;
 using KG_MiscRes = ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources.KnowledgeGraphRes;

@@ -29,7 +29,6 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.LocalSensors;
-using ArcGIS.Desktop.Shared.Utilities;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using DataTable = System.Data.DataTable;
 

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Internal.Mapping;

@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 
 

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Internal.Mapping.Operations;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing.Properties;
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Desktop.Internal.Sharing.Models;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Sharing.Contracts;

@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Internal.Mapping.Operations;
 using ArcGIS.Desktop.Sharing.Properties;
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Desktop.Internal.Sharing.Models;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;

@@ -27,7 +27,6 @@ using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Portal;
-using ArcGIS.Desktop.Shared.Wpf;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Sharing.Models;
 using GISClient;

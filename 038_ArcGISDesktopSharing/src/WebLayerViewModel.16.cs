@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing.Controls;
-using ArcGIS.Desktop.Shared.Utilities;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

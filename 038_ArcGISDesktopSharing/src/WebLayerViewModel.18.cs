@@ -92,13 +92,13 @@ namespace ArcGIS.Desktop.Sharing
                     // and ceiling 4 give "2,3,4"; a floor above the ceiling gives "".
                     LODs = LODs += (LODs.Count() == 0) ? Convert.ToString(i) : "," + Convert.ToString(i);
                 }
-                manifest.SetProperty("SelectedLODLevels", Desktop.Shared.Catalog.ePropertySet.ePropertySetStagingSettings, LODs, string.Empty);
+                manifest.SetProperty("SelectedLODLevels", ePropertySet.ePropertySetStagingSettings, LODs, string.Empty);
             }
             else
             {
                 // Deselecting all clears the stored levels completely, including any outside the
                 // current list range.
-                manifest.SetProperty("SelectedLODLevels", Desktop.Shared.Catalog.ePropertySet.ePropertySetStagingSettings, "", string.Empty);
+                manifest.SetProperty("SelectedLODLevels", ePropertySet.ePropertySetStagingSettings, "", string.Empty);
             }
 
             // The tile list only exists after the build tiles dialog has been opened once, so its
@@ -126,7 +126,7 @@ namespace ArcGIS.Desktop.Sharing
 
             // The stored value is a comma-separated list of LOD numbers; a missing property is
             // read as an empty string.
-            var selectedLODsObj = manifest.GetProperty("SelectedLODLevels", Desktop.Shared.Catalog.ePropertySet.ePropertySetStagingSettings, "");
+            var selectedLODsObj = manifest.GetProperty("SelectedLODLevels", ePropertySet.ePropertySetStagingSettings, "");
             string selectedLODsStr = selectedLODsObj != null ? selectedLODsObj.ToString() : "";
             string LODs = "";
             foreach (var scale in _tilesList)
@@ -167,7 +167,7 @@ namespace ArcGIS.Desktop.Sharing
                 }
             }
 
-            manifest.SetProperty("SelectedLODLevels", Desktop.Shared.Catalog.ePropertySet.ePropertySetStagingSettings, LODs, string.Empty);
+            manifest.SetProperty("SelectedLODLevels", ePropertySet.ePropertySetStagingSettings, LODs, string.Empty);
             return true;
         }
 
@@ -339,7 +339,7 @@ namespace ArcGIS.Desktop.Sharing
             FacadeManifest manifest = GetCurrentManifest();
             if (manifest == null)
                 return false;
-            manifest.SetProperty("TileCachePath", Desktop.Shared.Catalog.ePropertySet.ePropertySetStagingSettings, validFolderPath, string.Empty);
+            manifest.SetProperty("TileCachePath", ePropertySet.ePropertySetStagingSettings, validFolderPath, string.Empty);
 
 
             // The registry value is written only when persist is requested. A failed write is
@@ -396,7 +396,7 @@ namespace ArcGIS.Desktop.Sharing
 
             if (manifest != null)
             {
-                var tileCachePath = manifest.GetProperty("TileCachePath", Desktop.Shared.Catalog.ePropertySet.ePropertySetStagingSettings, "");
+                var tileCachePath = manifest.GetProperty("TileCachePath", ePropertySet.ePropertySetStagingSettings, "");
                 if (tileCachePath != null && !string.IsNullOrWhiteSpace(tileCachePath.ToString()))
                 {
                     _localCacheFolder = tileCachePath.ToString();
@@ -605,7 +605,7 @@ namespace ArcGIS.Desktop.Sharing
                 return;
             }
 
-            var autoTilingScheme = manifest.GetProperty("AutoSuggestedTilingSchemeFile", Desktop.Shared.Catalog.ePropertySet.ePropertySetStagingSettings, "");
+            var autoTilingScheme = manifest.GetProperty("AutoSuggestedTilingSchemeFile", ePropertySet.ePropertySetStagingSettings, "");
             // The auto-suggest flag in the manifest takes precedence over any stored schema file.
             if (autoTilingScheme != null && autoTilingScheme.ToString() == "true")
             {
@@ -613,7 +613,7 @@ namespace ArcGIS.Desktop.Sharing
             }
             else
             {
-                var tilingScheme = manifest.GetProperty("TileCacheSchemaFile", Desktop.Shared.Catalog.ePropertySet.ePropertySetStagingSettings, "");
+                var tilingScheme = manifest.GetProperty("TileCacheSchemaFile", ePropertySet.ePropertySetStagingSettings, "");
                 if (tilingScheme != null)
                 {
                     string tilingSchemeFile = tilingScheme.ToString();

@@ -20,7 +20,6 @@ using ArcGIS.Desktop.GeoProcessing;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Shared.Utilities;
 using Newtonsoft.Json.Linq;
 
 

@@ -29,7 +29,6 @@ using ESRI.ArcGIS.Server.Geodatabase;
 using Geometry = System.Windows.Media.Geometry;
 using System.Linq;
 using Newtonsoft.Json;
-using ArcGIS.Desktop.Shared.Wpf;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Internal.Mapping.Extensions;
 using ArcGIS.Desktop.Internal.Sharing.Views;
 using ArcGIS.Desktop.Mapping;
 using MapView = ArcGIS.Desktop.Mapping.MapView;
-using ArcGIS.Desktop.Shared.Wpf;
 using System;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;

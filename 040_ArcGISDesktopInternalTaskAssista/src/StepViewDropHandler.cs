@@ -13,8 +13,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Attributes;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Scripting;
-using ArcGIS.Desktop.Shared.Events;
-using ArcGIS.Desktop.Shared.Utilities;
 using System;
 using System.Collections;
 using System.Collections.Generic;

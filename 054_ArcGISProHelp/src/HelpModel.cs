@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using System.Diagnostics;
 using ArcGIS.Desktop.Internal.Framework;
 using System.Globalization;
-using ArcGIS.Desktop.Shared.Utilities;
 
 namespace ArcGIS.Pro.Help
 {

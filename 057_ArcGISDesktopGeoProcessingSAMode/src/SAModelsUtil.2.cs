@@ -6,8 +6,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Internal.CIM;
-using ArcGIS.Desktop.Core.Internal.Events;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;

@@ -2,7 +2,6 @@ using System;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Internal.Events;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;
 using ArcGIS.Core.CIM;
 

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 using ArcGIS.Desktop.DataSourcesRaster.RasterProcessing;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing;
 

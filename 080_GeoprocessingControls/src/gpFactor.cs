@@ -13,14 +13,12 @@ using ESRI.ArcGIS.Framework;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.GeoProcessing;
-using ArcGIS.Desktop.Shared.Utilities;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Mapping;
 
-using ARC = ArcGIS.Core.Geoprocessing;
 using ARCD = ArcGIS.Desktop.Core.Geoprocessing;
 
 #pragma warning disable 1591

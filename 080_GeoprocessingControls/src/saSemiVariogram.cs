@@ -21,7 +21,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.GeoprocessingUI;
 using ArcGIS.Desktop.Mapping.Utilities;
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Desktop.KnowledgeGraphs;
 using System.Windows.Input;
 using Geoprocessing.Controls.Properties;

@@ -20,7 +20,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.GeoprocessingUI;
 using ArcGIS.Desktop.Mapping.Utilities;
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Desktop.KnowledgeGraphs;
 using Geoprocessing.Controls.Properties;
 

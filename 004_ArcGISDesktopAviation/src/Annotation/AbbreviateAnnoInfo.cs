@@ -11,8 +11,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 
-using ArcGIS.Desktop.Shared;
-using ArcGIS.Desktop.Shared.Display.FormattedText.FormattedTextValues;
 
 using System;
 using System.Collections.Generic;

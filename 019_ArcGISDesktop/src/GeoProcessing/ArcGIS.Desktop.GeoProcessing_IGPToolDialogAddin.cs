@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Internal.Build.Tasks;
 using ArcGIS.Desktop.Internal.Core.Project;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
 using Newtonsoft.Json;

@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using System.Threading.Tasks;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using System.Windows.Input;
 using System.Windows.Media;

@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Geoprocessing;
 using System.Windows;

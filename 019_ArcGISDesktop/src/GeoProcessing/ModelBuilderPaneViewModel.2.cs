@@ -32,7 +32,6 @@ using System.Text.Json;
 using System.IO.Compression;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using ESRI.ArcGIS.ItemIndex;
-using ArcGIS.Desktop.Shared.Wpf;
 using System.Security.Policy;
 
 namespace ArcGIS.Desktop.GeoProcessing

@@ -16,7 +16,6 @@ using ArcGIS.Desktop.Internal.GeoProcessing.Serialization.ExecutionSerialization
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Display;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Utilities;
 using ESRI.ArcGIS.ItemIndex;
 using MindFusion.Diagramming.Wpf;
 using MindFusion.Diagramming.Wpf.SvgExport;

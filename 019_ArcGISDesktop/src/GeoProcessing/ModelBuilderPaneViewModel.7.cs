@@ -36,7 +36,6 @@ using System.Xml.Linq;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Contents;
 using ArcGIS.Desktop.Internal.GeoProcessing.Parallel;
 using System.IO.Compression;
-using ArcGIS.Desktop.Shared.Converters;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Container;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.ElementConnector;
 using System.Windows.Threading;

@@ -19,7 +19,6 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Extensions;
-using ArcGIS.Desktop.Mapping.Internal.CommonControls;
 using Newtonsoft.Json.Linq;
 using ServiceContracts = ArcGIS.ServiceContracts.Indoors;
 using IndoorsModule = ArcGIS.Desktop.Indoors.ServiceProvider.Module;

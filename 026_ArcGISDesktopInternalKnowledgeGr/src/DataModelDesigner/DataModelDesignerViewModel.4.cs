@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Wizard;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Wizard.Pages;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.KnowledgeGraph;
-using ArcGIS.Desktop.Shared.WPF;
 using ArcGIS.Desktop.Sharing;
 using System;
 using System.Collections.Generic;

@@ -19,7 +19,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.DataReviewer.Utilities;
 using ArcGIS.Desktop.Internal.DataReviewer.Dialogs;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 using System.Security.Cryptography;
 using ArcGIS.Desktop.DataReviewer.Events;
 using ArcGIS.Desktop.DataReviewer.LocalResources;

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Shared.Wpf;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

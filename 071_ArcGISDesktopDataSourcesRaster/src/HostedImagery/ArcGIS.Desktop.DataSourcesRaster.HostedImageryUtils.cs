@@ -9,7 +9,6 @@ using ESRI.ArcGIS.ItemIndex.ArcGISServer;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Desktop.DataSourcesRaster;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Core.CIM;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery

@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Internal.DataSources.Raster.Interfaces.Controls;
 using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Extensions;
 using DataSourcesRaster.Properties;
 using ArcGIS.Desktop.Core.Raster;
 using Microsoft.Win32;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.DataSourcesRaster.Controls;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Ribbon.Wpf.Internal;
-using ArcGIS.Desktop.Shared.Wpf.Controls;
 using System;
 using System.Windows;
 

@@ -1,6 +1,5 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Raster;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework;

@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 using ArcGIS.Desktop.Internal.Catalog.Filter;
 using ArcGIS.Desktop.Internal.Controls.Wizard;
 using ArcGIS.Desktop.Internal.DesktopService;

@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Shared.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

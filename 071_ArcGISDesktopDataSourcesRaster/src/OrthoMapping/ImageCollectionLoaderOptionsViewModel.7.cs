@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using Microsoft.Win32;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Catalog.ViewModel;

@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Controls.Support.Scroll;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.ProConcepts.Framework;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework.Contracts;

@@ -16,7 +16,6 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.PopupsView;
-using ArcGIS.Desktop.Mapping.Internal;
 using ESRI.ArcGIS.ItemIndex;
 using System;
 using System.Collections.Generic;

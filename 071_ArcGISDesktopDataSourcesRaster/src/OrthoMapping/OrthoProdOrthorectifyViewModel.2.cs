@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Shared.Controls;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using Microsoft.Win32;
 using System;

@@ -25,9 +25,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.GeoProcessing;
-using ArcGIS.Desktop.Mapping.Internal.CIM;
 using ArcGIS.Desktop.Sharing;
-using ArcGIS.Desktop.Shared.Utilities;
 using Newtonsoft.Json;
 using ServiceContracts;
 using ServiceContracts.Util;
@@ -44,13 +42,11 @@ using ArcGIS.Desktop.Drone2Map.JobServices;
 using ArcGIS.Desktop.Drone2Map.Util.Metadata;
 using DJIXMP = ArcGIS.Desktop.Drone2Map.Images.DroneXMPMetadata.DJIXMP;
 using ArcGIS.Desktop.Drone2Map.Util.EditFeatureClasses;
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Drone2Map.ControlPoints;
 using ArcGIS.Desktop.Drone2Map.StyleNew;
 using ArcGIS.Desktop.Core.Scene;
 using ArcGIS.Desktop.Mapping.Extensions;
-using ArcGIS.Desktop.Mapping.Internal.Extensions;
 using ArcGIS.Desktop.Drone2Map.SwitchToMission;
 
 namespace ArcGIS.Desktop.Drone2Map.ProcessingReport

@@ -22,7 +22,6 @@ using ArcGIS.Desktop.Internal.Intelligence.Common.UI.Menus;
 using ArcGIS.Desktop.Internal.Intelligence.Models.LinkChart;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Controls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Core.Internal.Geoprocessing;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.GeoProcessing.na_QueryCredits;

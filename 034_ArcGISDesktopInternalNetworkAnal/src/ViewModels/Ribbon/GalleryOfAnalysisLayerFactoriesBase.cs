@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.Controls.Browse;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;

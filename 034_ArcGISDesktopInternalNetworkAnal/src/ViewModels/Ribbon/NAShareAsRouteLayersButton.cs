@@ -31,7 +31,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Filters;
 using ArcGIS.Desktop.Mapping.NA;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
-using ArcGIS.Desktop.Shared.Controls;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon
 {

@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 
-using ArcGIS.Desktop.Shared.Wpf;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Directions;
 using ArcGIS.Core.Events;
 using System.Windows.Threading;

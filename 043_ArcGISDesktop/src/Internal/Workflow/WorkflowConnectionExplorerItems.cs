@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 using ArcGIS.Desktop.Catalog;
 
 namespace ArcGIS.Desktop.Internal.Workflow

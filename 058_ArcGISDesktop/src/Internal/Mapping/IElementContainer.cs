@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Internal.Framework;
 using System.ComponentModel;
 
 namespace ArcGIS.Desktop.Internal.Mapping

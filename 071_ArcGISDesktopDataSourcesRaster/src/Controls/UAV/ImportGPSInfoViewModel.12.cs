@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.DataSourcesRaster.Extensions;
 using ArcGIS.Desktop.Editing;

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.UAV;
-using ArcGIS.Desktop.Shared;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Common;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Mapping.Internal.RasterFunctionEditor.Controls;
 using System;
 using System.Windows;
 

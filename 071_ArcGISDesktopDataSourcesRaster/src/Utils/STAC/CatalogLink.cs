@@ -37,7 +37,6 @@ using Newtonsoft.Json.Linq;
 using Microsoft.VisualBasic.CompilerServices;
 using ArcGIS.Desktop.Framework.PropertyControls;
 using System.Windows.Controls.Primitives;
-using ArcGIS.Core.Geoprocessing;
 using System.Windows.Threading;
 using System.Web;
 using System.Collections.Concurrent;

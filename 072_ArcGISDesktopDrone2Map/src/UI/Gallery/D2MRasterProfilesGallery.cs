@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Events;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

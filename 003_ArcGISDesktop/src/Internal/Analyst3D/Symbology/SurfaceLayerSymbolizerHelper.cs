@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.LocalSceneCreation;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Wpf;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 {

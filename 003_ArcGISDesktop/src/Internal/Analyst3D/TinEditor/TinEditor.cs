@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Events;
-using ArcGIS.Desktop.Shared.Wpf;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 {

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.CIMExtensions;

@@ -2,7 +2,6 @@ using System;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Shared.Utilities;
 using System.Windows;
 using ServiceContracts;
 using TDL = ArcGIS.Desktop.TerritoryDesign.LocalResources;

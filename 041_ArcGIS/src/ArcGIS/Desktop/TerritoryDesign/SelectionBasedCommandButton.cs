@@ -2,7 +2,6 @@ using System;
 using ArcGIS.Desktop.Framework;
 using System.Collections.Concurrent;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Utilities;
 using System.Reactive;
 using System.Windows;
 using ServiceContracts;

@@ -16,7 +16,6 @@ using ArcGIS.Desktop.Internal.Mapping.Win32;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Resources;
-using ArcGIS.Desktop.Shared.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Controls
 {

@@ -24,7 +24,6 @@ using ArcGIS.Desktop.Internal.Mapping.Ribbon;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Internal.Properties;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Locate
 {

@@ -22,8 +22,6 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping.Model;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Shared.Layouts;
-using ArcGIS.Desktop.Shared.Wpf.Controls;
 using Microsoft.Win32;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Object3DRenderingFilter

@@ -22,11 +22,9 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.CommonControls;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Shared.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Resources.Common;
 using ArcGIS.Desktop.Internal.Mapping.Symbology.Wizards;
-using ArcGIS.Desktop.Core.Internal;
 using ArcGIS.Desktop.Interop;
 using ArcGIS.Core.Internal.CIM;
 

@@ -11,7 +11,6 @@ using ArcGIS.Core;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Core.Internal.Project;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Core.Utils;
 using ArcGIS.Desktop.Internal.Editors;

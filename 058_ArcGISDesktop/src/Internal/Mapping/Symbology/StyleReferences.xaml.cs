@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Symbology.Editing.Templates;
-using ArcGIS.Desktop.Shared.Wpf;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -16,7 +16,6 @@ using MindFusion.Diagramming.Wpf.Adorners;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
 using GPObject = ESRI.ArcGIS.Geoprocessing;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 

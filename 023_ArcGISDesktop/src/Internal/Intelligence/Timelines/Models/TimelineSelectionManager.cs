@@ -17,7 +17,6 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading.Tasks;
 
-using ArcGIS.Desktop.Shared.Wpf;
 
 using ArcGIS.Desktop.Intelligence.Interfaces;
 

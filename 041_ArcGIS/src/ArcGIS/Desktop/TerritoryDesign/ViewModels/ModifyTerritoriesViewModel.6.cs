@@ -21,7 +21,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Analyst3D;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.Geoprocessing;
 
 using ESRI.ArcGIS.esriSystem;
 using seldaRex;

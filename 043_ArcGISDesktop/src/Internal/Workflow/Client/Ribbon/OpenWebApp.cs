@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps;
 using ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane;
-using ArcGIS.Desktop.Shared.Utilities;
 using ArcGIS.Desktop.Workflow.Client;
 using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 

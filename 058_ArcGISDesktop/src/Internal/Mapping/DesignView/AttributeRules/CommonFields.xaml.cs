@@ -9,7 +9,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing.AttributeRules;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Shared.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 {

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.Hosting;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Framework;

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Shared.Wizards;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;

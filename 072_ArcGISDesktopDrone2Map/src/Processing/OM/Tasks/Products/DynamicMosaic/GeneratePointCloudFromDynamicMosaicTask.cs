@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ArcGIS.Core.Geoprocessing;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Drone2Map.GP;
 using ArcGIS.Desktop.Drone2Map.Logging;
