@@ -4,6 +4,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.DataSources;

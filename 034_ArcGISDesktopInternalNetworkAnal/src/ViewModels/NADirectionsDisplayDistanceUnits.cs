@@ -1,5 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
 using System.Linq.Expressions;

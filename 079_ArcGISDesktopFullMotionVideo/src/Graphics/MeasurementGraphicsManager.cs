@@ -5,6 +5,7 @@ using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using ArcGIS.Desktop.FullMotionVideo.Ribbon;
 using ArcGIS.Desktop.FullMotionVideo.ServiceContracts;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Framework;

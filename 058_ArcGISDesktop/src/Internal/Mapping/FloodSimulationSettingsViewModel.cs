@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider;
 using ArcGIS.Desktop.Framework;

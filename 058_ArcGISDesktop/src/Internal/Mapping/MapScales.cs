@@ -2,6 +2,7 @@ using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using System;
@@ -399,7 +400,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// <param name="displayFormat">The scale display format</param>
 		/// <param name="elevationUnit">The Elevation unit (for heights)</param>
 		/// <returns>True if any of the properties are different from the ones currently saved in the object</returns>
-		private bool HaveScalePropertiesChanged(List<Scale> scales, string scaleFormat, ScaleDisplayFormat displayFormat, ArcGIS.Desktop.Internal.Core.LinearDisplayUnit elevationUnit, bool snapToMapScales)
+		private bool HaveScalePropertiesChanged(List<Scale> scales, string scaleFormat, ScaleDisplayFormat displayFormat, LinearDisplayUnit elevationUnit, bool snapToMapScales)
 		{
 			lock (_scaleLock)
 			{

@@ -2,6 +2,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping.DataSources.Geoprocessing;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DataSources

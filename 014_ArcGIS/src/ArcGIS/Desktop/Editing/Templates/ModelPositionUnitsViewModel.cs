@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 
 namespace ArcGIS.Desktop.Editing.Templates
