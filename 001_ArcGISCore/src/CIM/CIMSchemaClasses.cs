@@ -50,12 +50,6 @@ namespace ArcGIS.Core.CIM
     internal static Guid CLSID { get; } = new Guid(3870716676u, 38530, 18596, 178, 14, 163, 2, 168, 236, 42, 86);
   }
 
-  /// <summary>The base of the filters of a link chart.</summary>
-  public abstract class CIMLinkChartFilter : CIMObject
-  {
-    internal static Guid CLSID { get; } = new Guid(711297363, 31804, 17913, 142, 249, 129, 162, 66, 199, 200, 197);
-  }
-
   /// <summary>Filters every instance of a named type.</summary>
   public class CIMKnowledgeGraphNamedTypeFilterByType : CIMKnowledgeGraphNamedTypeFilter
   {

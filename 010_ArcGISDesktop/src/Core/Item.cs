@@ -86,6 +86,9 @@ namespace ArcGIS.Desktop.Core
       protected set => _iiv.catalogPath = value;
     }
 
+    /// <summary>Sets the item's path (after the item was renamed or moved).</summary>
+    internal void InternalSetPath(string path) => Path = path;
+
     public string Title
     {
       get => string.IsNullOrEmpty(_iiv.title) ? Name : _iiv.title;

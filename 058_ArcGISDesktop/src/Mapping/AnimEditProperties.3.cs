@@ -5,19 +5,12 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.CommonControls.ScaleBars;
-using ArcGIS.Desktop.Mapping.Locate;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
-using ArcGIS.Desktop.Internal.Analyst3D;
-using ArcGIS.Desktop.Internal.Mapping.TemporalData;
-using ArcGIS.Desktop.Internal.Analyst3D.Exploratory;
 
 
 namespace ArcGIS.Desktop.Mapping

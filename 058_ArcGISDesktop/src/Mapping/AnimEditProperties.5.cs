@@ -6,14 +6,9 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Analyst3D;
-using ArcGIS.Desktop.Internal.Mapping.GroundElevation;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Internal.Mapping.Ribbon;
-using ArcGIS.Desktop.Internal.Mapping.VoxelClipping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Properties;
-using ArcGIS.Desktop.Shared.Internal;
 
 
 using System;

@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Media.Imaging;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -19,9 +18,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Commands;
 using LocalResources = ArcGIS.Desktop.Internal.Mapping.LocalResources;
 
 namespace ArcGIS.Desktop.Mapping

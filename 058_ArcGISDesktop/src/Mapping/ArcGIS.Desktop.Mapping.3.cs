@@ -853,7 +853,8 @@ namespace ArcGIS.Desktop.Mapping
     {
         None,
         Regular,
-        Irregular
+        Irregular,
+        FeatureSpecific
     }
     /// <summary>
     /// The units run from smallest to largest, so comparing the numbers orders the units by size.

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
-using ArcGIS.Desktop.Internal.Mapping.TOC.Categories;
 using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Mapping

@@ -1,3 +1,4 @@
+using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Desktop.Mapping
@@ -27,5 +28,12 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Limits the query to the rows that meet the geometry; null removes the limit.</summary>
     public void SetFilterGeometry(Geometry geometry) => FilterGeometry = geometry;
+
+    /// <summary>The query that a definition filter holds (its name and where clause); null for null.</summary>
+    public static DefinitionQuery FromCIMDefinitionFilter(CIMDefinitionFilter filter) =>
+      filter == null ? null : new DefinitionQuery(filter.Name, filter.DefinitionExpression);
+
+    /// <summary>The query as a definition filter.</summary>
+    public CIMDefinitionFilter ToCIMDefinitionFilter() => new CIMDefinitionFilter { Name = Name, DefinitionExpression = WhereClause };
   }
 }

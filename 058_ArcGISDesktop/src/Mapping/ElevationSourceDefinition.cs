@@ -4,6 +4,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
 using System;
+using Unit = ArcGIS.Core.Geometry.Unit;
 
 namespace ArcGIS.Desktop.Mapping
 {

@@ -1,5 +1,4 @@
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Interop;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;

@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
+using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
 
 namespace ArcGIS.Desktop.Mapping
 {
@@ -183,6 +184,19 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <inheritdoc cref="ArcGIS.Desktop.Internal.Mapping.IElementContainerInternal.URI" />
     string IElementContainerInternal.URI => URI;
+
+    /// <summary>The extent of the layer's graphics, as the engine reports it.</summary>
+    WKSEnvelope IElementContainerInternal.Extent
+    {
+      get
+      {
+        string xml = MappingModule.Current.MapAuthoringService.QueryLayerExtent(ProjectID, -1, Map?.URI, new[] { URI }, false);
+        var envelope = string.IsNullOrEmpty(xml) ? null : EnvelopeBuilder.FromXML(xml);
+        if (envelope == null || envelope.IsEmpty)
+          return WKSEnvelope.Empty;
+        return new WKSEnvelope { XMin = envelope.XMin, YMin = envelope.YMin, XMax = envelope.XMax, YMax = envelope.YMax };
+      }
+    }
 
     /// <inheritdoc cref="ArcGIS.Desktop.Internal.Mapping.IElementContainerInternal.UnitID"/>
     int IElementContainerInternal.UnitID => -1;

@@ -1,20 +1,12 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.NetworkAnalyst;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Properties;
-using ArcGIS.Desktop.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Mapping.Helpers;
-using ArcGIS.Desktop.Mapping.GeoAnalytics.GeoEnrichment;
 using Internal.ArcGIS.GeoAnalyst;
 using System.Threading.Tasks;
 

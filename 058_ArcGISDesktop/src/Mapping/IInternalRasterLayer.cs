@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Data.Internal;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Collections.Generic;

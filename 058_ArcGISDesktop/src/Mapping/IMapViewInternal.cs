@@ -1,6 +1,5 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Layouts.Utility;
 using ArcGIS.Desktop.Mapping;
 using System.Windows.Media;
 

@@ -1,5 +1,6 @@
 using CIM = ArcGIS.Core.CIM;
 using Geom = ArcGIS.Core.Geometry;
+using LinearDisplayUnit = ArcGIS.Desktop.Core.LinearDisplayUnit;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Desktop.Mapping.Events;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Framework.Metrics;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>

@@ -91,6 +91,24 @@ namespace ArcGIS.Desktop.Mapping
       return string.IsNullOrEmpty(xml) ? null : XmlUtil.DeserializeCIMObject(xml) as CIMBaseLayer;
     }
 
+    /// <summary>
+    /// Whether time settings can be applied to the layer: it can when its data has time (time
+    /// fields or a time dimension in its definition); null settings ask whether any can.
+    /// </summary>
+    public virtual bool CanSetTime(TimeParameters timeParams)
+    {
+      switch (GetDefinition())
+      {
+        case CIMBasicFeatureLayer featureLayer:
+          return featureLayer.FeatureTable?.TimeFields != null || featureLayer.FeatureTable?.TimeDimensionFields != null;
+        case CIMMosaicLayer mosaicLayer:
+          return mosaicLayer.TimeFields != null || mosaicLayer.TimeDefinition != null;
+        case CIMRasterLayer rasterLayer:
+          return rasterLayer.TimeDimensionFields != null || rasterLayer.TimeDefinition != null;
+      }
+      return false;
+    }
+
     /// <summary>Hands the engine a new CIM definition of the layer, which it redraws with.</summary>
     public void SetDefinition(CIMBaseLayer definition)
     {

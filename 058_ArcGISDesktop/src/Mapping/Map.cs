@@ -8,30 +8,22 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.CIM.Internal;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Layouts.Utility;
-using ArcGIS.Desktop.Internal.Mapping.Carto;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Internal.Mapping.Utilities; 
 
 using MAR = ArcGIS.Desktop.Internal.Mapping.Remoting;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Synchronization;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Core.Internal.Arcade;
-using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Internal;
 
 namespace ArcGIS.Desktop.Mapping
 {	

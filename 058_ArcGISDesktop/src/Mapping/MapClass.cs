@@ -13,7 +13,6 @@ using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Arcade;
-using ArcGIS.Desktop.Internal.Core.Controls;
 
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -26,40 +25,21 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
 
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.AGP;
 using ArcGIS.Desktop.Internal.Core.Events;
-using ArcGIS.Desktop.Internal.Core.ProSnippets;
-using ArcGIS.Desktop.Internal.Core.Utils;
 
-using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Extensions;
 
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Internal;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Commands;
-using ArcGIS.Desktop.Internal.Mapping.LabelEngine;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
-using ArcGIS.Desktop.Internal.Mapping.ReCompile;
-using ArcGIS.Desktop.Internal.Mapping.ViewModels;
 using ArcGIS.Desktop.Internal.Mapping.Views;
 
-using ArcGIS.Desktop.Internal.Mapping.GeoprocessingCompare;
-using ArcGIS.Desktop.Internal.Mapping.Queries;
-using ArcGIS.Desktop.Internal.Mapping.Validation;
-using ArcGIS.Desktop.Internal.Mapping.Versioning;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 
-using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Events;
 
-using ArcGIS.Desktop.Internal.Editing.Templates;
 
-using ArcGIS.Desktop.Mapping.Labeling;
 
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;

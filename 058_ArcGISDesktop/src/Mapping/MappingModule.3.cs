@@ -15,10 +15,8 @@ using ArcGIS.Desktop.Internal.Core.Metadata;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Mapping.TOC.Categories;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping.Controls;
-using Commands = ArcGIS.Desktop.Internal.Mapping.Georeference.Commands;
 using Properties = ArcGIS.Desktop.Internal.Mapping.Properties;
 
 namespace ArcGIS.Desktop.Mapping

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Operations;
 using ArcGIS.Desktop.Internal.DesktopService;
@@ -273,7 +272,7 @@ namespace ArcGIS.Desktop.Mapping
 				// Null when no filter is active.
 				if (_definitionFilter == null)
 					return null;
-				return DefinitionQuery.FromCIMDefinitionFilter(_definitionFilter);
+				return ArcGIS.Desktop.Mapping.DefinitionQuery.FromCIMDefinitionFilter(_definitionFilter);
 			}
 		}
 

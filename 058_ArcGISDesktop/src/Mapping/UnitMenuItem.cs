@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Editors;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using System.Linq;

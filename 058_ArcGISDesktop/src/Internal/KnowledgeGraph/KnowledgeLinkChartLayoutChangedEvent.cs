@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     public KnowledgeLinkChartLayoutAlgorithm LinkChartLayout { get; }
 
     // Convenience property for broadcast subscribers who only trigger on geographic layouts
-    public Boolean IsGeographicalLayout => LinkChartLayout == KnowledgeLinkChartLayoutAlgorithm.Geographic;
+    public Boolean IsGeographicalLayout => LinkChartLayout == KnowledgeLinkChartLayoutAlgorithm.Geographic_Organic_Standard;
   }
   public class KnowledgeLinkChartLayoutChangedEvent : CompositePresentationEvent<KnowledgeLinkChartLayoutChangedEventArgs>
   {

@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Metro;
-using ArcGIS.Desktop.Internal.Properties;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {

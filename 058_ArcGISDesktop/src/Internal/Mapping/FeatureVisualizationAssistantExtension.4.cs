@@ -16,7 +16,6 @@ using System.Threading.Tasks;
 using static ArcGIS.Desktop.Internal.Core.Assistant.AIAssistantLogUtil;
 using System.Collections.Concurrent;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.Extensions;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {

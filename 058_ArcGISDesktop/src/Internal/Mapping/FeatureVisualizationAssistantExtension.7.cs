@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Rendering;
 using System;
 using System.Collections.Generic;
 using System.Linq;

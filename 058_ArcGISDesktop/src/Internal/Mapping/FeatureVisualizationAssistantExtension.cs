@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Core.Internal.Assistant;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core.Assistant;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;

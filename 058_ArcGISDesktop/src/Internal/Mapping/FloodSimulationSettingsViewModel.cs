@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Properties;
 using ArcGIS.Core.CIM;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

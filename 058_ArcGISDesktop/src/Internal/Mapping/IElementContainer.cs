@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Internal.Framework;
 using System.ComponentModel;
 
 namespace ArcGIS.Desktop.Internal.Mapping
@@ -13,12 +12,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
 	{
 		ElementCollection Instance { get; }
 		void SetCacheDirty();
-		IElement SelectedElement { get; }
+		ArcGIS.Desktop.Mapping.IElement SelectedElement { get; }
 		string[] SelectedElementNames { get; }
 		/// <summary>
 		/// The indices are optional; when null, no positions are given for the inserted elements.
 		/// </summary>
-		void InsertElements(IElement[] elements, int[] indices = null);
+		void InsertElements(ArcGIS.Desktop.Mapping.IElement[] elements, int[] indices = null);
 		string URI { get; }
 		int UnitID { get; }
 		WKSEnvelope Extent { get; }

@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Mapping
 {
   /// <summary>

@@ -8,7 +8,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.Mapping.TOC.Categories;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 

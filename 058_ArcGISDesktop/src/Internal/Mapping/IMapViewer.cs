@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.KML;
-using ArcGIS.Desktop.Internal.ViewEvents;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {

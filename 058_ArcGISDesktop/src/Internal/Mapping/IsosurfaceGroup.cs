@@ -1,11 +1,9 @@
-using ArcGIS.Core.Data.UnderlyingDateTime;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.Operations;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Contracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -20,7 +20,7 @@ public sealed class LinkChartFieldFilter : LinkChartFilter
 
   internal LinkChartFieldFilter(LinkChartFilterGroup filterGroup) : base(filterGroup)
   {
-    FilterType = LinkChartFilterType.Field;
+    FilterType = LinkChartFilterType.FieldData;
   }
 
   internal LinkChartFieldFilter(LinkChartFilterGroup filterGroup, CIMLinkChartFieldFilter cimLinkChartFieldFilter)
@@ -30,7 +30,7 @@ public sealed class LinkChartFieldFilter : LinkChartFilter
     _fieldType = cimLinkChartFieldFilter.FieldType;
     // Set after the base constructor has copied the CIM FilterType, so Field wins over whatever
     // was stored.
-    FilterType = LinkChartFilterType.Field;
+    FilterType = LinkChartFilterType.FieldData;
   }
   #endregion
 

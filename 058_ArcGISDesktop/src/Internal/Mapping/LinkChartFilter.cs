@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.LinkCharting;
 using ArcGIS.Desktop.Internal.Mapping.Operations;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping;
 
@@ -291,7 +292,7 @@ public class LinkChartFilter :
         FilterType = value.ValueAsEnum<LinkChartFilterType>(default);
         break;
       case LinkChartFilterProperty.FilterScope:
-        FilterScope = value.ValueAsEnum<LinkChartFilterScope>(LinkChartFilterScope.All);
+        FilterScope = value.ValueAsEnum<LinkChartFilterScope>(LinkChartFilterScope.Both);
         break;
       case LinkChartFilterProperty.TargetIds:
         TargetIds = value.ValueAsStringArray();

@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.LinkCharting;
 using ArcGIS.Desktop.Internal.Mapping.Operations;
+using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using QuaneniaSoftware.Windows.Extensions;
 

@@ -21,7 +21,7 @@ public sealed class LinkChartPropertyFilter : LinkChartFilter
   {
     // The property filter is a special case because it accepts any of the normal filter keys as well as the property
     // filter specific ones.
-    FilterType = LinkChartFilterType.Property;
+    FilterType = LinkChartFilterType.PropertyData;
   }
 
   internal LinkChartPropertyFilter(LinkChartFilterGroup filterGroup, CIMLinkChartPropertyFilter cimLinkChartPropertyFilter)
@@ -31,7 +31,7 @@ public sealed class LinkChartPropertyFilter : LinkChartFilter
     PropertyDataType = cimLinkChartPropertyFilter.DataType;
     // The property filter is a special case because it accepts any of the normal filter keys as well as the property
     // filter specific ones.
-    FilterType = LinkChartFilterType.Property;
+    FilterType = LinkChartFilterType.PropertyData;
   }
   #endregion
 

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Core.Internal.Mapping.MapFind;
 using ArcGIS.Desktop.Internal.Catalog;
 using System;
 using System.Linq;

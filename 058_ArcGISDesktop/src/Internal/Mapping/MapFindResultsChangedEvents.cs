@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Core.Internal.Mapping.MapFind;
 using ArcGIS.Desktop.Framework;
 
 namespace ArcGIS.Desktop.Internal.Mapping

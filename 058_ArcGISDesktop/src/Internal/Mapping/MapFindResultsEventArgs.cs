@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Core.Internal.Mapping.MapFind;
 using System;
 using System.Linq;
 

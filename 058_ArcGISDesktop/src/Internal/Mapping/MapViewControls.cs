@@ -18,7 +18,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
@@ -28,29 +27,16 @@ using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.RangeSlider;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider;
-using ArcGIS.Desktop.Internal.Mapping.CommonControls.LegendPane;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ArcGIS.Desktop.Internal.Mapping.GeoProcessing;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
 using ArcGIS.Desktop.Internal.Mapping.Ribbon;
-using ArcGIS.Desktop.Internal.Mapping.VersionManagement;
-using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Layouts.Events;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Catalog.ViewModels;
-using ArcGIS.Desktop.Catalog.ViewModels.GeodatabaseCatalog;
-using ArcGIS.Desktop.Internal.Mapping.EditControl;
-using ArcGIS.Desktop.Mapping.Location;
-using ArcGIS.Desktop.Extensions;
 using DD = ArcGIS.Core.Data.DDL;
-using ComBridge = ArcGIS.Desktop.Internal.Framework.ComponentBridge;
-using ElementInfo = ArcGIS.Desktop.Mapping.ElementInfo;
+using CIMRainyWeatherEffect = ArcGIS.Core.Internal.CIM.CIMRainyWeatherEffect;
 using MapView = ArcGIS.Desktop.Mapping.MapView;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using WKSPointZ = ArcGIS.Desktop.Internal.DesktopService.WKSPointZ;
-using ArcGIS.Core.CIM.IM;
 namespace ArcGIS.Desktop.Internal.Mapping
 {
 	public partial class MapViewControls : INotifyPropertyChanged

@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Editing;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Catalog;
 using System.Text.Json.Nodes;
 using System.Text.Json;
 using System.Reflection;

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Mapping.Assistant.QueryLayer;
-using ArcGIS.Desktop.Mapping.Contracts;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -54,6 +54,9 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
         FireReset();
     }
 
+    /// <summary>Adds the items as one change (one reset, as <see cref="AddRange_FireReset"/>).</summary>
+    public void Add(IEnumerable<T> items) => AddRange_FireReset(items);
+
     /// <summary>Tells one reset now, even while notifications are suspended (items were changed in place).</summary>
     public void ForceNotification()
     {

@@ -11,14 +11,15 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Catalog.Properties;
+using ArcGIS.Desktop.Internal.Catalog;
+using ArcGIS.Desktop.Catalog.Models;
 using ArcGIS.Desktop.Internal.Core.DragDrop;
 using ArcGIS.Desktop.Internal.Core.Operations;
 using ArcGIS.Desktop.Internal.DesktopService;
 
-namespace ArcGIS.Desktop.Internal.Catalog
+namespace ArcGIS.Desktop.Mapping
 {
-   internal sealed class MapProjectItem : MapItem, IProjectItem, IProjectMultiItem, IProjectMultiItemEx, IProjectItemRename
+   public sealed class MapProjectItem : MapItem, IProjectItem, IProjectMultiItem, IProjectMultiItemEx, IProjectItemRename
     {
         public MapProjectItem(ItemInfoValue iiv)
             : base(iiv)
@@ -30,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
             // Must run on the expected thread; Wait below blocks the caller until the import
             // finishes.
             Interop.ThrowOnWrongThread();
-            IInternalMappingItemInfo itemInfo = GeoDatabaseModule.Current.MappingItemInfo;
+            IInternalMappingItemInfo itemInfo = ArcGIS.Desktop.Framework.FrameworkApplication.FindModule(MappingModule.ModuleID) as IInternalMappingItemInfo;
 
             if (itemInfo == null)
                 return null;

@@ -6,14 +6,13 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Catalog.Properties;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {
 	/// <summary>
 	/// Base class for map projects and templates.
 	/// </summary>
-   internal class MapItem : ItemInfoCrawl, IProjectItemSelected
+   public class MapItem : Item, IProjectItemSelected
     {
 		#region Constructors
 		
