@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
@@ -78,6 +80,23 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The role of the layer in its map: an operational layer or a basemap layer.</summary>
     public MapLayerType MapLayerType => _mapLayerType;
+
+    private IReadOnlyList<LegendGroup> _legendGroups = new List<LegendGroup>();
+
+    /// <summary>Whether the layer's legend is loaded (its groups are in <see cref="LegendGroups"/>).</summary>
+    public virtual LegendStatus LegendStatus { get; protected set; } = LegendStatus.Unloaded;
+
+    /// <summary>The groups of the layer's legend, as the engine last handed them over.</summary>
+    public IReadOnlyList<LegendGroup> LegendGroups => _legendGroups;
+
+    /// <summary>Takes the legend the engine drew for the layer; the legend is then loaded.</summary>
+    internal void SetLegendGroups(ILegendGroupInterop[] legendGroups)
+    {
+      _legendGroups = (legendGroups ?? Array.Empty<ILegendGroupInterop>()).Select(g => new LegendGroup(g)).ToList();
+      LegendStatus = LegendStatus.Loaded;
+      NotifyPropertyChanged(nameof(LegendGroups));
+      NotifyPropertyChanged(nameof(LegendStatus));
+    }
 
     /// <summary>Whether the layer's features can be selected, as its table's flags tell.</summary>
     public virtual bool SupportsSelection => TableFlags.HasFlag(TableFlags.eCanSelect);
