@@ -5,6 +5,7 @@ using System;
 using System.Xml;
 using System.IO;
 using ArcGIS.Core.Internal.CIM;
+using Unit = ArcGIS.Core.Geometry.Unit;
 
 namespace ArcGIS.Core.CIM
 {

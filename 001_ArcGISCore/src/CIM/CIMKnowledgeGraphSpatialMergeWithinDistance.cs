@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
+using Unit = ArcGIS.Core.Geometry.Unit;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.CIM;
 using System;

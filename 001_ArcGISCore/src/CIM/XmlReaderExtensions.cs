@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using ArcGIS.Core.Geometry;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
+using Unit = ArcGIS.Core.Geometry.Unit;
 using System.IO;
 using System.Xml.Serialization;
 using System.Linq;

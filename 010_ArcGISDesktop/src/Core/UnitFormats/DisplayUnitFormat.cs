@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Geometry;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
+using Unit = ArcGIS.Core.Geometry.Unit;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

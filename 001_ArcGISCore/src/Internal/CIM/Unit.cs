@@ -1,0 +1,12 @@
+namespace ArcGIS.Core.Internal.CIM
+{
+  /// <summary>
+  /// A unit in the form the CIM and the engine exchange it (a map's units, a page's units): its
+  /// well-known ID.
+  /// </summary>
+  public class Unit
+  {
+    /// <summary>The unit's well-known ID.</summary>
+    public int WKID { get; set; }
+  }
+}
