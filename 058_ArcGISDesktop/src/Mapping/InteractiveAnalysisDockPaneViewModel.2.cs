@@ -22,6 +22,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using System.Windows.Media.Media3D;
 using Microsoft.Win32;
+using Win32 = ArcGIS.Desktop.Internal.Mapping.Win32;
 using D2D = System.Drawing;
 using Binding = System.Windows.Data.Binding;
 using WinForms = System.Windows.Forms;
