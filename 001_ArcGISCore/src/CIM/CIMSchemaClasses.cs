@@ -133,11 +133,71 @@ namespace ArcGIS.Core.CIM
     internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMVignettePostprocessingEffect");
   }
 
-  /// <summary>A scale bar with two units, one on each side.</summary>
+  /// <summary>A scale bar with two units, one on each side: an upper and a lower scale bar.</summary>
   public class CIMDualScaleBar : CIMScaleBar
   {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMDualScaleBar");
+
+    private const string _xml_element_UpperScaleBar = @"UpperScaleBar";
+    private const string _xml_element_LowerScaleBar = @"LowerScaleBar";
+    private const string _json_property_upperScaleBar = @"upperScaleBar";
+    private const string _json_property_lowerScaleBar = @"lowerScaleBar";
+
+    private CIMScaleBar _upperScaleBar;
+    private CIMScaleBar _lowerScaleBar;
+
+    /// <summary>The scale bar drawn above, in the first unit.</summary>
+    public CIMScaleBar UpperScaleBar
+    {
+      get => _upperScaleBar;
+      set { _upperScaleBar = value; RaisePropertyChanged(_xml_element_UpperScaleBar); }
+    }
+
+    /// <summary>The scale bar drawn below, in the second unit.</summary>
+    public CIMScaleBar LowerScaleBar
+    {
+      get => _lowerScaleBar;
+      set { _lowerScaleBar = value; RaisePropertyChanged(_xml_element_LowerScaleBar); }
+    }
+
+    protected override bool ReadXmlElement(System.Xml.XmlReader reader)
+    {
+      if (base.ReadXmlElement(reader))
+        return true;
+      if (reader.Name == _xml_element_UpperScaleBar)
+      {
+        _upperScaleBar = reader.ReadCIMElement<CIMScaleBar>();
+        return true;
+      }
+      if (reader.Name == _xml_element_LowerScaleBar)
+      {
+        _lowerScaleBar = reader.ReadCIMElement<CIMScaleBar>();
+        return true;
+      }
+      return false;
+    }
+
+    protected override void WriteXmlElements(System.Xml.XmlWriter writer)
+    {
+      base.WriteXmlElements(writer);
+      writer.WriteElement(_xml_element_UpperScaleBar, _upperScaleBar);
+      writer.WriteElement(_xml_element_LowerScaleBar, _lowerScaleBar);
+    }
+
+    internal override void Serialize(Newtonsoft.Json.Linq.JObject jObject, JsonSerializationSettings settings)
+    {
+      base.Serialize(jObject, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddCIMObjectProperty(jObject, _json_property_upperScaleBar, _upperScaleBar, settings);
+      ArcGIS.Shared.Internal.CIM.SharedJObjectExtensions.AddCIMObjectProperty(jObject, _json_property_lowerScaleBar, _lowerScaleBar, settings);
+    }
+
+    internal override void Deserialize(Newtonsoft.Json.Linq.JObject jObject, JsonDeserializationSettings settings)
+    {
+      base.Deserialize(jObject, settings);
+      jObject.TrySetCIMObjectMember(_json_property_upperScaleBar, ref _upperScaleBar, settings);
+      jObject.TrySetCIMObjectMember(_json_property_lowerScaleBar, ref _lowerScaleBar, settings);
+    }
   }
 
   /// <summary>A scale bar whose divisions are filled in two rows.</summary>

@@ -342,8 +342,13 @@ namespace ArcGIS.Core.Internal.CIM
     }
   }
 
+  /// <summary>A point in CIM XML form, the base that the layout code hands its new element points on as.</summary>
+  public abstract class Point : GeometryWithValues
+  {
+  }
+
   /// <summary>A point in CIM XML form: X and Y, Z and M where set (not NaN), its ID where it has one, and spatial reference.</summary>
-  public sealed class PointN : GeometryWithValues
+  public sealed class PointN : Point
   {
     public double X { get; set; }
     public double Y { get; set; }
