@@ -9,8 +9,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
-using Esri.ArcGIS.ItemIndex.GeoDbService;
-using GeoserviceItemMapUpgrader;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -73,10 +71,10 @@ namespace ArcGIS.Desktop.Layouts
       set { SetValue<ArcGIS.Core.CIM.ExtentFitType>("ExtentOptions", value); }
     }
 
-    internal ArcGIS.Core.CIM.UnitType MarginType
+    internal ArcGIS.Core.Geometry.UnitType MarginType
     {
-      get { return GetValue<ArcGIS.Core.CIM.UnitType>("MarginType", default(ArcGIS.Core.CIM.UnitType)); }
-      set { SetValue<ArcGIS.Core.CIM.UnitType>("MarginType", value); }
+      get { return GetValue<ArcGIS.Core.Geometry.UnitType>("MarginType", default(ArcGIS.Core.Geometry.UnitType)); }
+      set { SetValue<ArcGIS.Core.Geometry.UnitType>("MarginType", value); }
     }
 
     internal LinearUnit MarginUnits

@@ -26,6 +26,7 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ServiceContracts;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
+using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Desktop.Layouts
 {

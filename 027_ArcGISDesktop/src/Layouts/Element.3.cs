@@ -20,6 +20,7 @@ using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Reports;
 using System.Drawing;
+using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Desktop.Layouts
 {

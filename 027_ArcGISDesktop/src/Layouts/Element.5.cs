@@ -13,6 +13,7 @@ using Aviation = ArcGIS.Desktop.Internal.Layouts.Aviation;
 using DockPanes = ArcGIS.Desktop.Internal.Layouts.DockPanes;
 using Panels = ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels;
 using Resources = ArcGIS.Desktop.Internal.Layouts.Properties.Resources;
+using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Desktop.Layouts
 {

@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
+using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Desktop.Layouts
 {

@@ -7,6 +7,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Mapping;
+using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Desktop.Layouts
 {

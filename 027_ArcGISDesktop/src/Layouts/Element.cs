@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using LayoutResources = ArcGIS.Desktop.Internal.Layouts.Properties.Resources;
+using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Desktop.Layouts
 {
@@ -439,7 +440,7 @@ namespace ArcGIS.Desktop.Layouts
         {
             LayoutUtil.EnsureCIMThread();
             var placement = QueryPlacement(
-                rotated ? ServiceContracts.ElementPlacementOptions.RotatedBounds : ServiceContracts.ElementPlacementOptions.Bounds,
+                rotated ? ServiceContracts.ElementPlacementOptions.RotatedGraphic : ServiceContracts.ElementPlacementOptions.Graphic,
                 true);
             var lowerLeft = new Coordinate2D(placement.left, placement.bottom);
             var upperRight = new Coordinate2D(placement.left + placement.width, placement.bottom + placement.height);

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;

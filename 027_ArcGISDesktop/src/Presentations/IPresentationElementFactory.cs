@@ -6,7 +6,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Presentations
 {

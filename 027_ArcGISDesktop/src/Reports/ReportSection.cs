@@ -23,7 +23,7 @@ using static ArcGIS.Desktop.Reports.LayoutModuleReports;
 using ServiceContracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Reports
 {

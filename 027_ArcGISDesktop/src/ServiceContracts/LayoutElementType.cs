@@ -84,5 +84,29 @@ namespace ServiceContracts
     ReportRelateSection = 71,
     ReportLayoutPageSection = 72,
     AutoText = 73,
+    /// <summary>
+    /// The kinds below are the engine's, whose numbers no file gives: they follow AutoText in the
+    /// order of their names.
+    /// </summary>
+    ArcGraphic = 74,
+    ArcItem = 75,
+    CircleGraphic = 76,
+    CloudsIntegration = 77,
+    CurvedCallout = 78,
+    EllipseGraphic = 79,
+    ExtendedJoinAttachLine = 80,
+    LineCallout = 81,
+    MultiPointGraphic = 82,
+    OvalWinglet2Integration = 83,
+    OvalWingletIntegration = 84,
+    PolygonGraphic = 85,
+    PolylineGraphic = 86,
+    ShapeTypeOneSidedArrow = 87,
+    ShapeTypeOneSidedBlockArrow = 88,
+    ShapeTypeOneSidedCurveArrow = 89,
+    ShapeTypeTwoSidedArrow = 90,
+    ShapeTypeTwoSidedBlockArrow = 91,
+    ShapeTypeTwoSidedCurveArrow = 92,
+    TriangularWedge = 93,
   }
 }

@@ -14,7 +14,7 @@ using System.Windows.Media;
 using System.Windows;
 using System.ComponentModel;
 using ArcGIS.Desktop.Catalog;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

@@ -46,7 +46,7 @@ using System.Collections.Concurrent;
 using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Internal.DesktopService;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Internal.Mapping.DesignView;
 

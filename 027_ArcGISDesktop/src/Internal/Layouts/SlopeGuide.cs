@@ -6,7 +6,7 @@ using ServiceContracts;
 using System.Windows;
 using ArcGIS.Desktop.Mapping;
 using System.Threading.Tasks;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

@@ -25,7 +25,7 @@ using ArcGIS.Desktop.Internal.Layouts.Properties;
 using Legend = ArcGIS.Desktop.Layouts.Legend;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Extensions;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -13,7 +13,7 @@ using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 using static ArcGIS.Desktop.Internal.Reports.ReportUtilities;
 
 namespace ArcGIS.Desktop.Internal.Reports

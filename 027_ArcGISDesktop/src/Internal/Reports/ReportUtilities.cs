@@ -40,7 +40,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Core;
 using ArcGIS.Desktop.Layouts.Events;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Reports
 {

@@ -21,7 +21,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
 using ServiceContracts;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 // ReSharper disable InconsistentNaming
 
 namespace ArcGIS.Desktop.Internal.Layouts.Controls

@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System;
 using System.Threading.Tasks;
-using Properties = ArcGIS.Desktop.Layouts.Properties;
+using Properties = ArcGIS.Desktop.Internal.Layouts.Properties;
 
 
 namespace ArcGIS.Desktop.Internal.Layouts.Operations

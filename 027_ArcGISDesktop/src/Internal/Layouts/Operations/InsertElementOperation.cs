@@ -6,7 +6,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using Properties = ArcGIS.Desktop.Layouts.Properties;
+using Properties = ArcGIS.Desktop.Internal.Layouts.Properties;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Operations
 {

@@ -19,7 +19,7 @@ using ArcGIS.Desktop.Mapping;
 using View = ArcGIS.Desktop.Internal.Mapping.View;
 using LayoutOverlay = ArcGIS.Desktop.Internal.Layouts.Utilities.LayoutOverlay;
 using DialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 using VerticalAlignment = System.Windows.VerticalAlignment;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;

@@ -7,7 +7,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -20,7 +20,7 @@ using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Layouts.Events;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 using ServiceContracts;
 using View=ArcGIS.Desktop.Internal.Mapping.View;
 

@@ -13,7 +13,7 @@ using ServiceContracts;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -9,7 +9,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {

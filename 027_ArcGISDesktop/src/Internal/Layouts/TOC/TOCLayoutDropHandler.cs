@@ -17,7 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {

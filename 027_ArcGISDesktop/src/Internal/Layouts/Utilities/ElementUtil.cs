@@ -22,7 +22,8 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
 using ServiceContracts;
 using Util = ArcGIS.Desktop.Internal.Models.Utilities.Util;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
+using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {
@@ -566,7 +567,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
       // With the report hook present, visibility of report section elements goes through a
       // separate toggle operation per section. All other elements share one flags operation.
-      if (LayoutsModule.ReportHook != null && flagType == ServiceContracts.ElementFlagTypes.VisibleFlag)
+      if (LayoutsModule.ReportHook != null && flagType == ServiceContracts.ElementFlagTypes.VisibilityFlag)
       {
         // split the elements for report
         List<string> reportElements = new List<string>();
@@ -611,7 +612,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       {
         switch (flagType)
         {
-          case ElementFlagTypes.VisibleFlag:
+          case ElementFlagTypes.VisibilityFlag:
           case ElementFlagTypes.LockedFlag:
             (container as IElementContainerInternal)?.OperationManager.Do(new UpdateElementsFlagsOperation(container, elementNames, flagType, flags, String.Format(Resources.UpdateElementFlag, Layout.ToString(flagType)), false));
             break;
@@ -1208,7 +1209,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
           switch (flagType)
           {
-            case ServiceContracts.ElementFlagTypes.VisibleFlag:
+            case ServiceContracts.ElementFlagTypes.VisibilityFlag:
               elements[i].IsVisible = flags[i];
               break;
 
@@ -1235,7 +1236,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
         }
 
         // there is a special case for set element vis
-        if (LayoutsModule.ReportHook != null && flagType == ServiceContracts.ElementFlagTypes.VisibleFlag)
+        if (LayoutsModule.ReportHook != null && flagType == ServiceContracts.ElementFlagTypes.VisibilityFlag)
         {
           Report report = ReportsModule.FindReport(container as Layout);
           if (report != null)

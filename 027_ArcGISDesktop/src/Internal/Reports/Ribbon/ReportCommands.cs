@@ -35,7 +35,7 @@ using ArcGIS.Desktop.Reports;
 using ESRI.ArcGIS.ItemIndex;
 using ReportProjectItem = ArcGIS.Desktop.Reports.ReportProjectItem;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 {

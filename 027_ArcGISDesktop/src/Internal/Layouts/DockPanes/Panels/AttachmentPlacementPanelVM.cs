@@ -14,7 +14,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Reports;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

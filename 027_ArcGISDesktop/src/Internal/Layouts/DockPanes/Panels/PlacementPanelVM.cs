@@ -34,7 +34,7 @@ using IOperation = ArcGIS.Desktop.Framework.Contracts.Operation;
 using LayoutView = ArcGIS.Desktop.Internal.Layouts.Views.LayoutView;
 using ListBox = System.Windows.Controls.ListBox;
 using MapView = ArcGIS.Desktop.Internal.Mapping.Views.MapView;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

@@ -20,7 +20,7 @@ using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Reports;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels

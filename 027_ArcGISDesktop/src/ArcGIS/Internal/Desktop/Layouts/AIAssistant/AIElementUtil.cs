@@ -12,7 +12,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 using System.Threading.Tasks;
-using IElementContainer = ArcGIS.Desktop.Layouts.IElementContainer;
+using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
 {

@@ -1,0 +1,233 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.Layouts.Properties;
+using ArcGIS.Desktop.Internal.Layouts.Utilities;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Layouts
+{
+  /// <summary>
+  /// An element that shows a map of the project on the layout: the map it names (by path), the view
+  /// of it (extent, camera), its grids and extent indicators. While a layout view shows it, the map
+  /// is drawn by a map view made for the frame.
+  /// </summary>
+  public class MapFrame : Element
+  {
+    private Map _map;
+    private readonly List<MapViewInternal> _mapViewInternals = new List<MapViewInternal>();
+
+    internal MapFrame(IElementContainer parent, Layout layout) : base(parent, layout)
+    {
+    }
+
+    internal CIMMapFrame CIMMapFrame => CIMElement as CIMMapFrame;
+
+    /// <summary>The path of the map that the frame shows.</summary>
+    internal string MapPath => CIMMapFrame?.URI;
+
+    internal CIMMapView CIMMapView => CIMMapFrame?.View;
+
+    internal CIMAutoCamera CIMAutoCamera => CIMMapFrame?.AutoCamera;
+
+    /// <summary>The map that the frame shows, or null when it shows none.</summary>
+    public Map Map
+    {
+      get
+      {
+        if (_map == null && !string.IsNullOrEmpty(MapPath))
+          _map = LayoutsModule.MappingInternal?.FindMap(MapPath);
+        return _map;
+      }
+      internal set => SetProperty(ref _map, value, nameof(Map));
+    }
+
+    /// <summary>Shows another map in the frame.</summary>
+    public void SetMap(Map map)
+    {
+      LayoutUtil.EnsureCIMThread();
+      ElementUtil.UpdateElement(_host, Name, Resources.OperationUpdateAssociatedMap, cimElement =>
+      {
+        if (cimElement is CIMMapFrame mapFrame)
+          mapFrame.URI = map?.URI;
+      });
+    }
+
+    internal override string Category => Resources.CategoryMapFrames;
+
+    internal override bool SupportsExpander => true;
+
+    internal bool HasGrids => CIMMapFrame?.Grids?.Any() == true;
+
+    internal bool ExtentIndicatorsExpanded
+    {
+      get => CIMMapFrame?.ExtentIndicatorsExpanded ?? false;
+      set
+      {
+        if (CIMMapFrame != null)
+        {
+          CIMMapFrame.ExtentIndicatorsExpanded = value;
+          NotifyPropertyChanged(nameof(ExtentIndicatorsExpanded));
+        }
+      }
+    }
+
+    internal bool MapGridsExpanded
+    {
+      get => CIMMapFrame?.MapGridsExpanded ?? false;
+      set
+      {
+        if (CIMMapFrame != null)
+        {
+          CIMMapFrame.MapGridsExpanded = value;
+          NotifyPropertyChanged(nameof(MapGridsExpanded));
+        }
+      }
+    }
+
+    internal override void Init(CIMElement cimElement)
+    {
+      string oldMapPath = MapPath;
+      base.Init(cimElement);
+      // Another map in the frame: it is looked up again on the next read.
+      if (oldMapPath != MapPath)
+        _map = null;
+      // The shape of the frame (rectangle, circle, ellipse, lasso, polygon) is the engine's to tell.
+      ElementType = LayoutsModule.ElementService.GetElementType(InternalProjectExtensions.GetID(Project.Current), (_host as Layout)?.URI, Name);
+      NotifyPropertyChanged(nameof(Map));
+    }
+
+    /// <summary>The layer of that path in the frame's map, or null.</summary>
+    internal Layer FindLayer(string layerURI) => Map?.FindLayer(layerURI, true);
+
+    #region Map views
+
+    /// <summary>The map views that draw the frame's map in the layout views showing it.</summary>
+    internal List<MapViewInternal> MapViewInternals => _mapViewInternals;
+
+    /// <summary>
+    /// The frame's map views follow the layout views: each open layout view of the frame's layout
+    /// lends the map view it made for the frame. Without notify, no property change is told.
+    /// </summary>
+    internal void RefreshMapViewInternals(bool notify)
+    {
+      _mapViewInternals.Clear();
+      var layoutView = LayoutsModule.ActiveLayoutView;
+      if (layoutView?.Layout == _host && layoutView.GetMapView(this) is MapViewInternal mapView)
+        _mapViewInternals.Add(mapView);
+      if (notify)
+        NotifyPropertyChanged(nameof(MapViewInternals));
+    }
+
+    /// <summary>The view hands the frame's view definition (its extent or camera) to the map view.</summary>
+    internal void UpdateViewer(MapViewInternal mapView)
+    {
+      if (mapView != null && CIMMapView != null)
+        _ = mapView.SetDefinition(CIMMapView);
+    }
+
+    /// <summary>
+    /// The camera that the frame's automatic camera (following another frame or a map series)
+    /// gives is set in the frame's view and handed to its map view.
+    /// </summary>
+    internal void SyncAutoCamera(MapViewInternal mapView)
+    {
+      if (mapView == null || CIMAutoCamera == null || CIMMapView == null)
+        return;
+      var cameraXml = LayoutsModule.ElementService.CalcAutoCamera(Project.Current.GetID(), (_host as Layout)?.URI, Name, MapPath,
+        ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(CIMAutoCamera));
+      var camera = string.IsNullOrEmpty(cameraXml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<CIMViewCamera>(cameraXml);
+      if (camera == null)
+        return;
+      CIMMapView.Camera = camera;
+      _ = mapView.SetDefinition(CIMMapView);
+    }
+
+    /// <summary>The layout view showing the frame's layout makes the map view of the frame.</summary>
+    internal Task InitViewers()
+    {
+      var layoutView = LayoutsModule.ActiveLayoutView;
+      if (layoutView?.Layout != _host)
+        return Task.CompletedTask;
+      return layoutView.InitMapFrameAsync(this);
+    }
+
+    #endregion
+
+    #region Static helpers
+
+    /// <summary>The surrounds of the layout that belong to the map frame of that name.</summary>
+    internal static IEnumerable<MapSurround> FindSurrounds(Layout layout, string mapFrameName)
+    {
+      if (layout == null || string.IsNullOrEmpty(mapFrameName))
+        return Enumerable.Empty<MapSurround>();
+      return layout.GetElementsAsFlattenedList().OfType<MapSurround>().Where(s => s.MapFrameName == mapFrameName).ToList();
+    }
+
+    /// <summary>The first map frame of the layout that shows the map.</summary>
+    internal static MapFrame FindMapFrame(Layout layout, Map map)
+    {
+      if (layout == null || map == null)
+        return null;
+      return layout.GetElementsAsFlattenedList().OfType<MapFrame>().FirstOrDefault(mf => mf.MapPath == map.URI);
+    }
+
+    /// <summary>
+    /// Makes the map frame the default one (the frame that new surrounds and map commands use) of
+    /// the layout view showing the layout, when that view has none.
+    /// </summary>
+    internal static void SetAsDefault(Layout layout, MapFrame mapFrame)
+    {
+      var layoutView = LayoutsModule.ActiveLayoutView;
+      if (layout == null || mapFrame == null || layoutView?.Layout != layout)
+        return;
+      if (layoutView.DefaultMapFrame == null)
+        layoutView.DefaultMapFrame = mapFrame;
+    }
+
+    /// <summary>The view of the new map frame shows the bookmark's place (its camera).</summary>
+    internal static void ApplyBookmark(CIMMapFrame cimMapFrame, Bookmark bookmark, LinearDisplayUnit pageUnits)
+    {
+      if (cimMapFrame == null || bookmark == null)
+        return;
+      if (cimMapFrame.View == null)
+        cimMapFrame.View = new CIMMapView();
+      cimMapFrame.View.Camera = bookmark.GetDefinition()?.Camera;
+    }
+
+    /// <summary>
+    /// The view of the new map frame shows the whole of its map: the camera stands at the middle of
+    /// the map's default extent, at the scale that fits the extent's width into the frame's width
+    /// (the frame in the page's units, the extent in the units of the map's spatial reference).
+    /// </summary>
+    internal static void ApplyFullExtent(CIMMapFrame cimMapFrame, LinearDisplayUnit pageUnits)
+    {
+      if (cimMapFrame == null)
+        return;
+      var map = string.IsNullOrEmpty(cimMapFrame.URI) ? null : LayoutsModule.MappingInternal?.FindMap(cimMapFrame.URI);
+      var extent = map?.GetDefinition()?.DefaultExtent;
+      if (extent == null || extent.IsEmpty)
+        return;
+      if (cimMapFrame.View == null)
+        cimMapFrame.View = new CIMMapView();
+      var camera = new CIMViewCamera
+      {
+        X = (extent.XMin + extent.XMax) / 2,
+        Y = (extent.YMin + extent.YMax) / 2
+      };
+      var frameWidth = cimMapFrame.Frame?.Extent?.Width ?? 0;
+      var mapUnit = extent.SpatialReference?.Unit as LinearUnit;
+      if (frameWidth > 0 && pageUnits != null && mapUnit != null)
+        camera.Scale = extent.Width * mapUnit.ConversionFactor / (frameWidth * pageUnits.MetersPerUnit);
+      cimMapFrame.View.Camera = camera;
+    }
+
+    #endregion
+  }
+}
