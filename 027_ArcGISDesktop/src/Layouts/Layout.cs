@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Internal.Layouts.Operations;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
 using IElement = ArcGIS.Desktop.Mapping.IElement;
@@ -487,7 +488,7 @@ namespace ArcGIS.Desktop.Layouts
 
     public void ClearSelection() => SelectElements(new string[0], true, true);
 
-    /// <summary>The engine's selection changed: the layout's selected elements follow it.</summary>
+    /// <summary>The engine's selection changed: the layout's selected elements follow it, and the change is told.</summary>
     internal void OnSelectionChanged(string[] elementNames)
     {
       var selected = (elementNames ?? new string[0]).Select(name => FindElement(name) as Element).Where(e => e != null).ToList();
@@ -500,6 +501,8 @@ namespace ArcGIS.Desktop.Layouts
       // Parts of elements that are no longer selected leave the part selection.
       _selectedParts.RemoveAll(p => !selected.Contains(p.Element));
       NotifyPropertyChanged(nameof(SelectedElements));
+      var layoutView = LayoutsModule.ActiveLayoutView;
+      ElementSelectionChangedEvent.Publish(new ElementSelectionChangedEventArgs(layoutView?.Layout == this ? layoutView : null, this));
     }
 
     /// <summary>The selected parts of elements (map grids, extent indicators, legend items, fields...).</summary>
