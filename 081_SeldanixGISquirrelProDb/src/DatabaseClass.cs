@@ -199,6 +199,7 @@ namespace Seldanix.GISquirrel.Pro.Db
         public abstract bool? HasSpatialIndex(GISquirrelTableInfo tableInfo);
         public abstract Task<Envelope> CreateSpatialIndex(GISquirrelTableInfo tableInfo, Envelope envelope, bool showMsg = true);
         public abstract Task<bool> RebuildSpatialIndexAfterEditing(GISquirrelTableInfo tableInfo, Envelope newFeaturesBbox, bool showMsg = true);
+        public abstract Task<Tuple<bool, string>> BulkImport(GISquirrelTableInfo tableInfo, FeatureClass fClass, QueryFilter filter = null);
         public abstract Task<bool> InsertFeature(GISquirrelTableInfo tableInfo, string tableName, Feature feature, bool insertPK, object pkVal, string esriLengthField, string esriAreaField, bool insertLastEdeditedBy, bool insertLastEditedDate, bool ignoreErrors = false);
         public abstract Task<bool> UpdateFeature(GISquirrelTableInfo tableInfo, string tableName, long id, Feature feature, string esriLengthField, string esriAreaField, bool insertLastEdeditedBy, bool insertLastEditedDate);
         public abstract bool DeleteFeature(GISquirrelTableInfo tableInfo, long id);
@@ -875,53 +876,6 @@ namespace Seldanix.GISquirrel.Pro.Db
             }
 
             return properties;
-        }
-
-        /// <summary>
-        /// Copies the features of <paramref name="fClass"/> that pass <paramref name="filter"/> into the
-        /// table through <see cref="InsertFeature"/>, in one transaction unless the caller holds one.
-        /// It returns true with an empty message, or false with the error message.
-        /// </summary>
-        public virtual async Task<Tuple<bool, string>> BulkImport(GISquirrelTableInfo tableInfo, FeatureClass fClass, QueryFilter filter = null)
-        {
-            if (fClass == null || tableInfo?.FieldInfo == null || Connection == null)
-                return Tuple.Create(false, string.Empty);
-
-            var previousConnectionState = Connection.State;
-            var ownTransaction = _dbTransaction == null;
-
-            try
-            {
-                if (ownTransaction)
-                    BeginTransaction(IsolationLevel.ReadCommitted, false);
-
-                await QueuedTask.Run(async () =>
-                {
-                    using RowCursor cursor = fClass.Search(filter, false);
-                    while (cursor.MoveNext())
-                    {
-                        using Feature feature = (Feature)cursor.Current;
-                        await InsertFeature(tableInfo, null, feature, false, null, null, null, false, false);
-                    }
-                });
-
-                if (ownTransaction)
-                    CommitTransaction();
-
-                return Tuple.Create(true, string.Empty);
-            }
-            catch (Exception ex)
-            {
-                if (ownTransaction)
-                    RollbackTransaction();
-
-                return Tuple.Create(false, ex.Message);
-            }
-            finally
-            {
-                if (previousConnectionState == ConnectionState.Closed && Connection?.State == ConnectionState.Open)
-                    CloseConnection();
-            }
         }
 
         protected virtual void OpenConnectionInternal()

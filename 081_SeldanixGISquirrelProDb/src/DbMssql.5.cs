@@ -387,6 +387,222 @@ namespace Seldanix.GISquirrel.Pro.Db
             return false;
         }
 
+        /// <summary>
+        /// Inserts a set of features into the database.
+        /// </summary>
+        public override async Task<Tuple<bool, string>> BulkImport(GISquirrelTableInfo tableInfo, FeatureClass fClass, QueryFilter filter = null)
+        {
+            if (fClass != null && tableInfo?.FieldInfo != null && Connection != null)
+            {
+                ConnectionState previousConnectionState = Connection.State;
+                try
+                {
+                    // This is a bitwise test of the Open flag, so a connection that is open but
+                    // busy is not opened a second time.
+                    if ((Connection.State & ConnectionState.Open) != ConnectionState.Open)
+                        Connection.Open();
+                    int _bulkCopyBatchSize = 100;
+                    await QueuedTask.Run(async () => {
+                        // start bulk import
+                        using RowCursor rowCursor = fClass.Search(filter, false);
+                        DbSqlCreateBpcd bulkParam = new(tableInfo, this, TableLock: true);
+                        ArcGIS.Core.Geometry.GeometryType geomType = fClass.GetDefinition().GetShapeType();
+                        // The whole read loop runs on the ArcGIS worker thread, because cursors
+                        // and geometry must be used there.
+                        for (var counter = 1; rowCursor.MoveNext(); counter++)
+                        {
+                            using Row row = rowCursor.Current;
+                            Feature f = row as Feature; // ALWAYS
+                            ArcGIS.Core.Geometry.Geometry geom = f.GetShape();
+
+                            // DbRow starts a new row. Geometry is set first, then the attribute
+                            // values are appended in field order, then DbRowPost completes the
+                            // row.
+                            bulkParam.DbRow();
+                            if (tableInfo.HasGeometry)
+                            {
+                                // SqlGeo is cleared for every row so a value from the previous
+                                // feature is not carried over.
+                                bulkParam.SqlGeo = null;
+                                // different conversions based on type
+                                switch (geomType) {
+                                    case ArcGIS.Core.Geometry.GeometryType.Point:
+                                    case ArcGIS.Core.Geometry.GeometryType.Multipoint:
+                                    case ArcGIS.Core.Geometry.GeometryType.Polyline:
+                                    case ArcGIS.Core.Geometry.GeometryType.Polygon:
+                                        {
+                                            switch (geom)
+                                            {
+                                                case ArcGIS.Core.Geometry.Multipoint:
+                                                case ArcGIS.Core.Geometry.MapPoint:
+                                                    bulkParam.Cnt = 0; bulkParam.InteriorCnt = 0;
+                                                    bulkParam.WkbGeo = GeometryEngine.Instance.ExportToWKB(WkbExportFlags.WkbExportDefaults, geom);
+                                                    bulkParam.Wkb_Array = true;
+                                                    break;
+                                                // Polygons are first passed to CrvToWkbPolygon,
+                                                // which gets the point count and ring orientation.
+                                                // When it returns false, the convex hull of the
+                                                // polygon is written instead of the polygon itself.
+                                                case ArcGIS.Core.Geometry.Polygon geomAsPolygon:
+                                                    // only place we get the clockwisity
+                                                    bulkParam.Cnt = geomAsPolygon.PointCount;
+                                                    bulkParam.InteriorCnt = 0;
+                                                    if (CrvToWkbPolygon(ref bulkParam, geomAsPolygon))
+                                                        break;
+                                                    geom = GeometryEngine.Instance.ConvexHull(geomAsPolygon);
+                                                    bulkParam.Cnt = 0; bulkParam.InteriorCnt = 0;
+                                                    bulkParam.WkbGeo = GeometryEngine.Instance.ExportToWKB(WkbExportFlags.WkbExportDefaults, geom);
+                                                    bulkParam.Wkb_Array = true;
+                                                    break;
+                                                default:
+                                                    bulkParam.Cnt = 0; bulkParam.InteriorCnt = 0;
+                                                    bulkParam.WkbGeo = GeometryEngine.Instance.ExportToWKB(WkbExportFlags.WkbExportDefaults, geom);
+                                                    bulkParam.Wkb_Array = true;
+                                                    break;
+                                            }
+                                        }
+                                      break;
+                                  // Only point, multipoint, polyline and polygon layers are
+                                  // accepted. Any other shape type aborts the whole import.
+                                  default:
+                                      throw new BadImageFormatException("Unsupported shape type: " + geomType.ToString());
+                                }
+                            }
+
+                            // walk fields
+                            for (var j = (tableInfo.HasGeometry) ? 1 : 0; j < f.GetFields().Count; j++)
+                            {
+                                if (tableInfo.FieldInfo.ContainsKey(f.GetFields()[j].Name))
+                                {
+                                    // execute
+                                    bulkParam.DbRowAdd(f.GetOriginalValue(j));
+                                }
+                            }
+                            
+                            // end bulk import                          
+                            await bulkParam.DbRowPost();
+                        }
+
+                        // Rows still buffered after the loop are flushed here.
+                        await bulkParam.WriteToServer();
+                    });
+                    return Tuple.Create(true, string.Empty);
+                }
+                catch (Exception ex)
+                {
+                    return Tuple.Create(false, ex.Message);
+                }
+                finally
+                {
+                    if (previousConnectionState == ConnectionState.Closed)
+                        if (Connection?.State == ConnectionState.Open)
+                            try
+                            {
+                                CloseConnection();
+                            }
+                            catch
+                            {
+                                // ignored
+                            }
+                }
+            }
+            return Tuple.Create(false, string.Empty);
+        }
+
+        /// <summary>
+        /// Writes the polygon of the bulk row as well-known binary; false when it has no points, and
+        /// the caller then writes its hull.
+        /// </summary>
+        private static bool CrvToWkbPolygon(ref DbSqlCreateBpcd bulkParam, ArcGIS.Core.Geometry.Polygon polygon)
+        {
+            if (bulkParam.Cnt == 0)
+                return false;
+            bulkParam.WkbGeo = GeometryEngine.Instance.ExportToWKB(WkbExportFlags.WkbExportDefaults, polygon);
+            bulkParam.Wkb_Array = true;
+            return true;
+        }
+
+        /// <summary>
+        /// The rows of a bulk copy into a feature table: a row takes its geometry first, then its
+        /// attribute values in the order of the table's other columns; rows go to the server in
+        /// batches.
+        /// </summary>
+        private class DbSqlCreateBpcd
+        {
+            private const int BatchSize = 100;
+            private readonly SqlBulkCopy _bulkCopy;
+            private readonly DataTable _rows = new DataTable();
+            private readonly bool _hasGeometry;
+            private readonly int _srid;
+            private DataRow _row;
+            private int _column;
+
+            /// <summary>The row's geometry in the server's serialization, where it is given so.</summary>
+            public byte[] SqlGeo;
+            /// <summary>The row's geometry as well-known binary, used when <see cref="Wkb_Array"/> is set.</summary>
+            public byte[] WkbGeo;
+            public bool Wkb_Array;
+            public int Cnt;
+            public int InteriorCnt;
+
+            public DbSqlCreateBpcd(GISquirrelTableInfo tableInfo, DbMssql db, bool TableLock)
+            {
+                _bulkCopy = new SqlBulkCopy(db.Connection, TableLock ? SqlBulkCopyOptions.TableLock : SqlBulkCopyOptions.Default, db._dbTransaction)
+                {
+                    DestinationTableName = db.QualifyTableName(tableInfo.DataSourceSchema, tableInfo.DataSource, true)
+                };
+                _hasGeometry = tableInfo.HasGeometry;
+                _srid = tableInfo.Srid;
+                if (_hasGeometry)
+                    _rows.Columns.Add(tableInfo.GeometryColumn, typeof(byte[]));
+                foreach (var column in tableInfo.FieldInfo.Columns.Where(c => !string.Equals(c.ColumnName, tableInfo.GeometryColumn, StringComparison.OrdinalIgnoreCase)
+                    && !string.Equals(c.ColumnName, tableInfo.IdColumn, StringComparison.OrdinalIgnoreCase)))
+                    _rows.Columns.Add(column.ColumnName, typeof(object));
+                foreach (DataColumn column in _rows.Columns)
+                    _bulkCopy.ColumnMappings.Add(column.ColumnName, column.ColumnName);
+            }
+
+            /// <summary>Starts a new row.</summary>
+            public void DbRow()
+            {
+                _row = _rows.NewRow();
+                _column = _hasGeometry ? 1 : 0;
+                WkbGeo = null;
+                Wkb_Array = false;
+            }
+
+            /// <summary>Sets the row's next attribute value.</summary>
+            public void DbRowAdd(object value)
+            {
+                _row[_column++] = value ?? DBNull.Value;
+            }
+
+            /// <summary>Completes the row with its geometry; a full batch goes to the server.</summary>
+            public async Task DbRowPost()
+            {
+                if (_hasGeometry)
+                {
+                    var geometry = (Wkb_Array && WkbGeo != null) ? _wkbReader.Read(WkbGeo) : null;
+                    if (geometry != null)
+                        geometry.SRID = _srid;
+                    _row[0] = (object)SqlGeo ?? (geometry != null ? _sqlBytesWriter.Write(geometry) : DBNull.Value);
+                }
+                _rows.Rows.Add(_row);
+                if (_rows.Rows.Count == BatchSize)
+                    await WriteToServer();
+            }
+
+            /// <summary>Writes the rows still held to the server.</summary>
+            public async Task WriteToServer()
+            {
+                if (_rows.Rows.Count > 0)
+                {
+                    await _bulkCopy.WriteToServerAsync(_rows);
+                    _rows.Rows.Clear();
+                }
+            }
+        }
+        
         /// <inheritdoc/>
         public override async Task<bool> InsertFeature(GISquirrelTableInfo tableInfo, string tableName, Feature feature, bool insertPK, object pkVal, string esriLengthField, string esriAreaField, bool insertLastEdeditedBy, bool insertLastEditedDate, bool ignoreErrors = false)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using ArcGIS.Core.Data;
 using Npgsql;
 using Npgsql.Schema;
@@ -18,6 +19,35 @@ namespace Seldanix.GISquirrel.Pro.Db
         {
             _oidField = tableInfo?.IdColumn;
         }
+
+        /// <summary>
+        /// The parameters of one feature, put on <paramref name="cmd"/>: its shape under the table's
+        /// geometry column, its key when <paramref name="insertPK"/> is set, and each editable field
+        /// under its name.
+        /// </summary>
+        internal DbParametersPgsql(DbPgsql db, NpgsqlCommand cmd, bool insertPK, GISquirrelTableInfo tableInfo, Feature feature)
+            : this(db, tableInfo, db.WkbReader)
+        {
+            AddGeometryParameter(tableInfo?.GeometryColumn ?? feature.GetTable().GetDefinition().GetShapeField(), feature.GetShape());
+            if (insertPK)
+                AddParameter(_oidField, feature.GetObjectID(), FieldType.OID, 0, string.Empty);
+            var fields = feature.GetFields();
+            for (int i = 0; i < fields.Count; i++)
+            {
+                if (!IsSet(fields[i].Name) && fields[i].FieldType != FieldType.Geometry && fields[i].FieldType != FieldType.OID && fields[i].IsEditable)
+                    AddParameter(fields[i].Name, feature.GetOriginalValue(i), fields[i].FieldType, fields[i].Length, string.Empty);
+            }
+            cmd.Parameters.AddRange(Parameters());
+        }
+
+        /// <summary>
+        /// How many columns have a parameter.
+        /// </summary>
+        internal int NumberSet => _fields.Count;
+
+        internal bool IsSet(string column) => _fields.Contains(column, StringComparer.OrdinalIgnoreCase);
+
+        internal bool IsGeometryParameter(string column) => string.Equals(column, _geometryField, StringComparison.OrdinalIgnoreCase);
 
         internal override void AddParameter(string column, object value, FieldType fldType, int fldLength, string udtTypeName = null)
         {

@@ -274,7 +274,7 @@ namespace Seldanix.GISquirrel.Pro.Db
 						{
 							foreach (var column in reader.GetColumnSchema())
 							{
-								result.Columns.Add(new GISquirrelColumnInfo()
+								result.Columns.Add(new CIMDBField(column)
 								{
 									ColumnName = column.ColumnName,
 									Alias = column.BaseColumnName ?? column.ColumnName,

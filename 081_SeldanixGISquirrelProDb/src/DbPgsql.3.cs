@@ -57,7 +57,7 @@ public partial class DbPgsql : DatabaseClass<NpgsqlConnection,
                     var tableSchema = await reader.GetColumnSchemaAsync();
                     foreach (var dbColumn in tableSchema)
                     {
-                        returnFieldInfo.Columns.Add(new GISquirrelColumnInfo
+                        returnFieldInfo.Columns.Add(new CIMDBField(dbColumn)
                         {
                             ColumnName = dbColumn.ColumnName,
                             Alias = dbColumn.BaseColumnName ?? dbColumn.ColumnName,

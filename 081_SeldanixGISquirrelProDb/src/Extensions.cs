@@ -17,6 +17,15 @@ namespace Seldanix.GISquirrel.Pro.Db
         public const string MixedGeometryType = "Mixed";
 
         /// <summary>
+        /// The object ids of the rows that pass the filter.
+        /// </summary>
+        public static IReadOnlyList<long> GetObjectIDs(this ArcGIS.Core.Data.Table table, ArcGIS.Core.Data.QueryFilter filter)
+        {
+            using (var selection = table.Select(filter, ArcGIS.Core.Data.SelectionType.ObjectID, ArcGIS.Core.Data.SelectionOption.Normal))
+                return selection.GetObjectIDs();
+        }
+
+        /// <summary>
         /// Polyline and Polygon map to the Multi* OGC types because one of these shapes can hold
         /// several paths or rings. Any other type gives -1, which is not a named member, so callers
         /// must test for it.

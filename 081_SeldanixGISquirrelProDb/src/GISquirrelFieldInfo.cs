@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Seldanix.GISquirrel.Pro.Db
 {
@@ -18,5 +20,15 @@ namespace Seldanix.GISquirrel.Pro.Db
         /// The OBJECTID column name of the table in the table columns list.
         /// </summary>
         public string ObjectIdField { get; set; }
+
+        /// <summary>
+        /// The columns one by one, as foreach reads them; none when the list is null.
+        /// </summary>
+        public List<GISquirrelColumnInfo>.Enumerator GetEnumerator() => (Columns ?? []).GetEnumerator();
+
+        /// <summary>
+        /// Whether a column has this name, ignoring case.
+        /// </summary>
+        public bool ContainsKey(string columnName) => Columns?.Any(c => string.Equals(c.ColumnName, columnName, StringComparison.OrdinalIgnoreCase)) ?? false;
     }
 }

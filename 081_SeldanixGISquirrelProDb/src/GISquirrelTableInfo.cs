@@ -260,6 +260,11 @@ namespace Seldanix.GISquirrel.Pro.Db
         }
 
         /// <summary>
+        /// Whether the table has a geometry column.
+        /// </summary>
+        public bool HasGeometry => !string.IsNullOrEmpty(GeometryColumn);
+
+        /// <summary>
         /// Represents the database table GEOMETRYTYPE
         /// </summary>
         public ArcGIS.Core.Geometry.GeometryType GeometryType

@@ -40,6 +40,8 @@ namespace ArcGIS.Core.Data {
     [Description("Time Only.")]
     TimeOnly = 15,
     [Description("Timestamp Offset. DateTime value, together with an offset.")]
-    TimestampOffset = 16
+    TimestampOffset = 16,
+    /// <summary>A database column type that fits no other member (081 reads such columns).</summary>
+    Unknown = -1
   }
 }
