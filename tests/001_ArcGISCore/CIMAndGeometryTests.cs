@@ -94,6 +94,19 @@ namespace Tests.ArcGISCore
     }
 
     [Fact]
+    public void RelationshipQueryTableDocumentReadsBackItsJoinType()
+    {
+      var join = new CIMRelQueryTableDataConnection { Name = "Parcels_Owners", PrimaryKey = "PARCEL_ID", ForeignKey = "PARCEL_ID", JoinType = esriJoinType.LeftOuterJoin };
+
+      string xml = join.ToXml();
+      var copy = (CIMRelQueryTableDataConnection)ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(xml);
+
+      Assert.Contains("<JoinType>LeftOuterJoin</JoinType>", xml);
+      Assert.Equal(esriJoinType.LeftOuterJoin, copy.JoinType);
+      Assert.Equal("PARCEL_ID", copy.ForeignKey);
+    }
+
+    [Fact]
     public void DefaultFieldDescriptionShowsTheNameAndFormatsOnlyNumericFields()
     {
       var area = new ArcGIS.Core.Internal.CIM.Field { Name = "AREA", AliasName = "Area", Type = esriFieldType.esriFieldTypeDouble };

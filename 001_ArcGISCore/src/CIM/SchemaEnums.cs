@@ -1,5 +1,16 @@
 using System;
 
+// Enumerations of the CIM schema that the native engine defines. Their members are the ones that the
+// program's files name (code, markup, resource names and strings that the code parses); where no file
+// gives the numbers, the members are numbered in the order of their names. CullDirection keeps the
+// numbers of the mapping part's ExploratoryAnalysisCullDirection, whose values it takes and gives
+// through integers; TrajectorySubLayerType has the members of the mapping part's enumeration of the
+// same name; the two centrality enumerations have the members and numbers of their other-version
+// copies under ArcGIS.Core.Internal.CIM, which stay out; esriJoinType, whose members no file names,
+// takes the names of the data joins (ArcGIS.Core.Data.JoinType) that a relationship query table
+// makes. An enumeration whose members no file names stays empty: its values are written and read
+// back by number.
+
 namespace ArcGIS.Core.CIM
 {
   /// <summary>Values of the AltitudeMode member of the CIM schema.</summary>
@@ -87,6 +98,7 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the AutoCameraSource member of the CIM schema.</summary>
   public enum AutoCameraSource
   {
+    None = 0
   }
 
   /// <summary>Values of the AutoCameraType member of the CIM schema.</summary>
@@ -380,6 +392,8 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the ChartSortDirection member of the CIM schema.</summary>
   public enum ChartSortDirection
   {
+    Ascending = 0,
+    Descending = 1
   }
 
   /// <summary>Values of the ChartStackingType member of the CIM schema.</summary>
@@ -605,6 +619,9 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the CullDirection member of the CIM schema.</summary>
   public enum CullDirection
   {
+    Inward = 0,
+    Outward = 1,
+    Camera = 2
   }
 
   /// <summary>Values of the DataEngineeringSourceFilterType member of the CIM schema.</summary>
@@ -1347,6 +1364,9 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the TextureFilter member of the CIM schema.</summary>
   public enum TextureFilter
   {
+    Draft = 0,
+    Picture = 1,
+    Text = 2
   }
 
   /// <summary>Values of the Tiles3DLayerType member of the CIM schema.</summary>
@@ -1430,6 +1450,8 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the TrajectorySubLayerType member of the CIM schema.</summary>
   public enum TrajectorySubLayerType
   {
+    Footprint = 0,
+    Point = 1
   }
 
   /// <summary>Values of the TraversableDirections member of the CIM schema.</summary>
@@ -1710,6 +1732,8 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the esriJoinType member of the CIM schema.</summary>
   public enum esriJoinType
   {
+    InnerJoin = 0,
+    LeftOuterJoin = 1
   }
 
   /// <summary>Values of the esriNACollectionMode member of the CIM schema.</summary>
@@ -1753,11 +1777,17 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the CentralityScoresNormalization member of the CIM schema.</summary>
   public enum CentralityScoresNormalization
   {
+    None = 0,
+    Global = 1,
+    ByComponent = 2
   }
 
   /// <summary>Values of the CentralityRelationshipInterpretation member of the CIM schema.</summary>
   public enum CentralityRelationshipInterpretation
   {
+    Undirected = 0,
+    Directed = 1,
+    Reversed = 2
   }
 
   /// <summary>Values of the BAVariableListValueType member of the CIM schema.</summary>
