@@ -76,12 +76,12 @@ namespace ArcGIS.Desktop.Core
   /// Favorites list node. It has the same placeholder-then-load pattern as FavoritesRootVM, and
   /// keeps insertion order.
   /// </summary>
-  internal class FavoritesVM : ItemBaseVM
+  internal abstract class FavoritesListVM : ItemBaseVM
   {
-    public FavoritesVM(ItemBaseVM parent)
+    protected FavoritesListVM(ItemBaseVM parent, string itemTypeID)
       : base(parent, null, false, true)
     {
-      this.ItemTypeID = "esri_browsePlaces_Favorites";
+      this.ItemTypeID = itemTypeID;
 
       Children = new System.Collections.ObjectModel.ObservableCollection<TreeViewItemViewModel>();
 
@@ -114,6 +114,17 @@ namespace ArcGIS.Desktop.Core
     /// Empty override, so favorites keep the order in which they were added.
     /// </summary>
     protected internal override void SortChildren(System.Collections.ObjectModel.ObservableCollection<TreeViewItemViewModel> originalCollection)
+    { }
+  }
+
+  /// <summary>
+  /// The user's favorites; the system's are a <see cref="SystemFavoritesVM"/>, and the two are told
+  /// apart by their type.
+  /// </summary>
+  internal class FavoritesVM : FavoritesListVM
+  {
+    public FavoritesVM(ItemBaseVM parent)
+      : base(parent, "esri_browsePlaces_Favorites")
     { }
   }
 }

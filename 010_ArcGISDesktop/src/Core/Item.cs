@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.Core
 
     public virtual bool HasDetails => _hasDetails;
 
-    void IItemInternal.GetDetails() { }
+    void IItemInternal.GetDetails() => GetDetailsAsync(true).Wait();
 
     BitmapSource IItemInternal.ThumbnailSource =>
       !string.IsNullOrEmpty(_iiv.thumbnailPath) && File.Exists(_iiv.thumbnailPath) ? new BitmapImage(new Uri(_iiv.thumbnailPath)) : null;
