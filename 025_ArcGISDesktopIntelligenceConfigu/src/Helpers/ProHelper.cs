@@ -22,25 +22,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
     /// <summary>
     /// Project, map and UI helpers shared by the add-in.
     /// </summary>
-    internal class ProHelper
+    internal class ProHelper : ArcGIS.Desktop.Intelligence.Helpers.ProHelper
     {
-        #region PromptUserWithWarningAndAskToProceed
-
-        /// <summary>
-        /// Prompts the user for a warning and whether they want to proceed
-        /// </summary>
-        /// <param name="msgBox">This is intentionally a delegate to an Interface, not a static class. This means that MapView + MessageBox can simply DI the static helper and it will actually work at runtime. Whereas for XAML preview it won't work at design time but then the real values will be supplied at runtime.</param>
-        /// <param name="noRemind">This is a default 'Don't remind me' we can pass when we call the message box.</param>
-        /// <returns>Returns true if yes</returns>
-        public static bool PromptUserWithWarningAndAskToProceed(ArcGIS.Desktop.Intelligence.Configuration.Interfaces.IMessageBox msgBox, ref bool noRemind)
-        {
-            if (msgBox == null) { throw new NullReferenceException(); }
-            // SUCCESS
-            return (msgBox.ShowWithCheckBox(ref noRemind, Properties.Resources.MsgDontRemindMe ?? "") == System.Windows.MessageBoxResult.Yes);
-        }
-
-        #endregion
-
         #region GetAlternateThumbnailPath
 
         /// <summary>
@@ -141,111 +124,6 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
 
             // SUCCESS
             return cachedFileFullPath;
-        }
-
-        #endregion
-
-        #region GetMapsFromMapPanes
-
-        /// <summary>
-        /// NOTE: This returns ALL the mapviews open - but only one map. If we support multiple mapviews of the same map we need to do more work here.
-        /// </summary>
-        public static IEnumerable<Map> GetMapsFromMapPanes()
-        {
-            // Panes are grouped by map URI, so several views of one map produce that map only
-            // once.
-            IEnumerable<IMapPane> panes = FrameworkApplication.Panes.OfType<IMapPane>().Where(p => { return (p.MapView?.Map != null); })
-                                                                        .GroupBy(mp => mp.MapView.Map.URI)
-                                                                        .Select(grp => grp.FirstOrDefault());
-
-            foreach (IMapPane mp in panes)
-            {
-                if (mp?.MapView?.Map != null)
-                {
-                    {
-                        yield return mp.MapView.Map;
-                    }
-                }
-            }
-        }
-
-        #endregion
-
-        #region NonAwaitCall
-
-        /// <summary>
-        /// The placeholders take the caller's member name, file and line, in that order.
-        /// </summary>
-        private const string NonAwaitExceptionString = "Exception while waiting for a Task to complete. Caller: {0}, File: {1}, Line: {2}. See the inner exception for additional information.";
-        /// <summary>
-        /// Provides a means for calling the method but not awaiting the completion.
-        /// Similarly, if we need to pass through an action to do afterwards.
-        /// </summary>
-        /// <param name="function">The Task we're calling</param>
-        /// <param name="afterwards">Any Action to be done afterwards</param>
-        public async static void NonAwaitCall(Func<Task> function, Action afterwards = null,
-        [CallerMemberName] string callerName = "",
-        [CallerFilePath] string callerFile = "",
-        [CallerLineNumber] int callerLine = 0)
-        {
-            try
-            {
-                if (function != null)
-                {
-                    // A function that returns a null Task is treated as completed.
-                    var _task = function();
-                    if (_task != null)
-                    {
-                        await _task;
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                // Rethrowing to embed info about actual awaitee that failed, including the awaitee's caller info if it was itself an ICAP NonAwaitCall
-                throw new Exception(string.Format(NonAwaitExceptionString, callerName, callerFile, callerLine), e);
-            }
-            finally
-            {
-                if (afterwards != null)
-                {
-                    // This runs after both success and failure. If it throws, that exception
-                    // replaces the wrapped one.
-                    afterwards();
-                }
-            }
-        }
-
-        /// <summary>
-        /// Provides a means for calling the method but not awaiting the completion.
-        /// Similarly, if we need to pass through an action to do afterwards.
-        /// </summary>
-        /// <param name="task">The Task we're calling</param>
-        /// <param name="afterwards">Any Action to be done afterwards</param>
-        public async static void NonAwaitCall(Task task, Action afterwards = null,
-        [CallerMemberName] string callerName = "",
-        [CallerFilePath] string callerFile = "",
-        [CallerLineNumber] int callerLine = 0)
-        {
-            try
-            {
-                if (task != null)
-                {
-                    await task;
-                }
-            }
-            catch (Exception e)
-            {
-                // Rethrowing to embed info about actual awaitee that failed, including the awaitee's caller info if it was itself an ICAP NonAwaitCall
-                throw new Exception(string.Format(NonAwaitExceptionString, callerName, callerFile, callerLine), e);
-            }
-            finally
-            {
-                if (afterwards != null)
-                {
-                    afterwards();
-                }
-            }
         }
 
         #endregion

@@ -3,9 +3,10 @@ using System.Windows;
 namespace ArcGIS.Desktop.Intelligence.Configuration.Interfaces
 {
 	/// <summary>
-	/// Describes a message box and shows it, returning the user's choice.
+	/// Describes a message box and shows it, returning the user's choice; it is the common part's
+	/// message box too, so the helpers there can show it.
 	/// </summary>
-	internal interface IMessageBox
+	internal interface IMessageBox : ArcGIS.Desktop.Intelligence.Interfaces.IMessageBox
 	{
 		string Message { get; }
 

@@ -14,34 +14,129 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
     /// <summary>
     /// Helpers over the application's panes, maps, geodatabases and tasks.
     /// </summary>
-    internal static class ProHelper
+    internal class ProHelper
     {
+        #region PromptUserWithWarningAndAskToProceed
+
+        /// <summary>
+        /// Prompts the user for a warning and whether they want to proceed
+        /// </summary>
+        /// <param name="msgBox">This is intentionally a delegate to an Interface, not a static class. This means that MapView + MessageBox can simply DI the static helper and it will actually work at runtime. Whereas for XAML preview it won't work at design time but then the real values will be supplied at runtime.</param>
+        /// <param name="noRemind">This is a default 'Don't remind me' we can pass when we call the message box.</param>
+        /// <returns>Returns true if yes</returns>
+        public static bool PromptUserWithWarningAndAskToProceed(IMessageBox msgBox, ref bool noRemind)
+        {
+            if (msgBox == null) { throw new NullReferenceException(); }
+            // SUCCESS
+            return (msgBox.ShowWithCheckBox(ref noRemind, Resources.MsgDontRemindMe ?? "") == System.Windows.MessageBoxResult.Yes);
+        }
+
+        #endregion
+
+        #region GetMapsFromMapPanes
+
+        /// <summary>
+        /// NOTE: This returns ALL the mapviews open - but only one map. If we support multiple mapviews of the same map we need to do more work here.
+        /// </summary>
+        public static IEnumerable<Map> GetMapsFromMapPanes()
+        {
+            // Panes are grouped by map URI, so several views of one map produce that map only
+            // once.
+            IEnumerable<IMapPane> panes = FrameworkApplication.Panes.OfType<IMapPane>().Where(p => { return (p.MapView?.Map != null); })
+                                                                        .GroupBy(mp => mp.MapView.Map.URI)
+                                                                        .Select(grp => grp.FirstOrDefault());
+
+            foreach (IMapPane mp in panes)
+            {
+                if (mp?.MapView?.Map != null)
+                {
+                    {
+                        yield return mp.MapView.Map;
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        #region NonAwaitCall
+
         /// <summary>
         /// The placeholders take the caller's member name, file and line, in that order.
         /// </summary>
         private const string NonAwaitExceptionString = "Exception while waiting for a Task to complete. Caller: {0}, File: {1}, Line: {2}. See the inner exception for additional information.";
-
         /// <summary>
-        /// Asks the user whether to go on after a warning, offering a "don't remind me" check box.
+        /// Provides a means for calling the method but not awaiting the completion.
+        /// Similarly, if we need to pass through an action to do afterwards.
         /// </summary>
-        /// <returns>True if the user answered yes.</returns>
-        public static bool PromptUserWithWarningAndAskToProceed(IMessageBox msgBox, ref bool noRemind)
+        /// <param name="function">The Task we're calling</param>
+        /// <param name="afterwards">Any Action to be done afterwards</param>
+        public async static void NonAwaitCall(Func<Task> function, Action afterwards = null,
+        [CallerMemberName] string callerName = "",
+        [CallerFilePath] string callerFile = "",
+        [CallerLineNumber] int callerLine = 0)
         {
-            if (msgBox == null) { throw new ArgumentNullException(nameof(msgBox)); }
-            return msgBox.ShowWithCheckBox(ref noRemind, Resources.MsgDontRemindMe ?? "") == System.Windows.MessageBoxResult.Yes;
+            try
+            {
+                if (function != null)
+                {
+                    // A function that returns a null Task is treated as completed.
+                    var _task = function();
+                    if (_task != null)
+                    {
+                        await _task;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                // Rethrowing to embed info about actual awaitee that failed, including the awaitee's caller info if it was itself an ICAP NonAwaitCall
+                throw new Exception(string.Format(NonAwaitExceptionString, callerName, callerFile, callerLine), e);
+            }
+            finally
+            {
+                if (afterwards != null)
+                {
+                    // This runs after both success and failure. If it throws, that exception
+                    // replaces the wrapped one.
+                    afterwards();
+                }
+            }
         }
 
         /// <summary>
-        /// The maps shown in the open map panes, each map once however many panes show it.
+        /// Provides a means for calling the method but not awaiting the completion.
+        /// Similarly, if we need to pass through an action to do afterwards.
         /// </summary>
-        public static IEnumerable<Map> GetMapsFromMapPanes()
+        /// <param name="task">The Task we're calling</param>
+        /// <param name="afterwards">Any Action to be done afterwards</param>
+        public async static void NonAwaitCall(Task task, Action afterwards = null,
+        [CallerMemberName] string callerName = "",
+        [CallerFilePath] string callerFile = "",
+        [CallerLineNumber] int callerLine = 0)
         {
-            return FrameworkApplication.Panes.OfType<IMapPane>()
-                                             .Select(p => p.MapView?.Map)
-                                             .Where(m => m != null)
-                                             .GroupBy(m => m.URI)
-                                             .Select(g => g.First());
+            try
+            {
+                if (task != null)
+                {
+                    await task;
+                }
+            }
+            catch (Exception e)
+            {
+                // Rethrowing to embed info about actual awaitee that failed, including the awaitee's caller info if it was itself an ICAP NonAwaitCall
+                throw new Exception(string.Format(NonAwaitExceptionString, callerName, callerFile, callerLine), e);
+            }
+            finally
+            {
+                if (afterwards != null)
+                {
+                    afterwards();
+                }
+            }
         }
+
+        #endregion
 
         /// <summary>
         /// Lets layers and standalone tables through, the map members that hold features or rows.
@@ -71,45 +166,6 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
             if (path.EndsWith(".sde", StringComparison.OrdinalIgnoreCase))
                 return new Geodatabase(new DatabaseConnectionFile(new Uri(path)));
             return null;
-        }
-
-        /// <summary>
-        /// Starts the function's task without the caller waiting for it; the afterwards action
-        /// runs once the task has ended, whether or not it failed.
-        /// </summary>
-        public static async Task NonAwaitCall(Func<Task> function, Action afterwards = null,
-            [CallerMemberName] string callerName = "",
-            [CallerFilePath] string callerFile = "",
-            [CallerLineNumber] int callerLine = 0)
-        {
-            try
-            {
-                // A function that returns a null Task is treated as completed.
-                var task = function?.Invoke();
-                if (task != null)
-                    await task;
-            }
-            catch (Exception e)
-            {
-                // Rethrown with the caller's place, so the failing call can be found.
-                throw new Exception(string.Format(NonAwaitExceptionString, callerName, callerFile, callerLine), e);
-            }
-            finally
-            {
-                afterwards?.Invoke();
-            }
-        }
-
-        /// <summary>
-        /// Lets the task run without the caller waiting for it; the afterwards action runs once
-        /// the task has ended, whether or not it failed.
-        /// </summary>
-        public static Task NonAwaitCall(Task task, Action afterwards = null,
-            [CallerMemberName] string callerName = "",
-            [CallerFilePath] string callerFile = "",
-            [CallerLineNumber] int callerLine = 0)
-        {
-            return NonAwaitCall(() => task, afterwards, callerName, callerFile, callerLine);
         }
     }
 }
