@@ -63,6 +63,24 @@ namespace ArcGIS.Core.Data
       }
     }
 
+    /// <summary>
+    /// Creates a feature from the row buffer.
+    /// </summary>
+    public new Feature CreateRow(RowBuffer rowBuffer)
+    {
+      return (Feature)base.CreateRow(rowBuffer);
+    }
+
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    protected override Row CreateSpecificRow(RowBuffer rowBuffer)
+    {
+      // The feature takes the kind of its feature class (annotation, dimension, ...), as the rows
+      // of a cursor do.
+      Guid? featureClassExt = null;
+      RowInfo rowInfo = Definition == null ? GeodatabaseUtil.CreateRowInfo(Handle) : GeodatabaseUtil.CreateRowInfo(Definition.GetFieldsInternal());
+      return GeodatabaseUtil.CreateRowWrapper(Interop.Table.Table_CreateRow(Handle, rowBuffer.Handle), rowInfo, ref featureClassExt, GetSpatialReference());
+    }
+
     [EditorBrowsable(EditorBrowsableState.Never)]
     protected override string GetShapeFieldName()
     {
