@@ -948,7 +948,7 @@ namespace OBVOZO.ElraVo.DMImporter
 				polygonbuilder.SpatialReference = sr;
 				if (fcdef.HasZ()) { polygonbuilder.HasZ = true; }
 
-				var geo = polygonbuilder.ToGeometry();
+				ArcGIS.Core.Geometry.Geometry geo = polygonbuilder.ToGeometry();
 				// A self-intersecting or wrongly oriented ring is simplified, so the stored shape
 				// may differ from the input vertices.
 				if (!ArcGIS.Core.Geometry.GeometryEngine.Instance.IsSimpleAsFeature(geo, false))

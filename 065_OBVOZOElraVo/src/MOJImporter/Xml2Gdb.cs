@@ -38,10 +38,10 @@ namespace OBVOZO.ElraVo.MOJImporter
         /// <param name="name">取得する子要素名。</param>
         /// <param name="mgr">取得する子要素名の名前空間。</param>
         /// <param name="row">セットする行出力バッファ。</param>
-        /// <param name="fldname">設定する行出力バッファのフィールド名。</param>
-        /// <param name="pfx">値に付加する先頭文字列。</param>
+        /// <param name="fieldname">設定する行出力バッファのフィールド名。</param>
+        /// <param name="prefix">値に付加する先頭文字列。</param>
         /// <returns>行出力バッファにデータをセットした場合はtrue。値が取得できない場合はfalse。</returns>
-        public static bool SetNodeRow(XPathNavigator? nodeHead, string name, XmlNamespaceManager mgr, RowBuffer row, string fldname, string pfx = "")
+        public static bool SetNodeRow(this XPathNavigator? nodeHead, string name, XmlNamespaceManager mgr, RowBuffer row, string fieldname, string prefix = "")
         {
             if (nodeHead == null)
             {
@@ -52,14 +52,14 @@ namespace OBVOZO.ElraVo.MOJImporter
             {
                 return false;
             }
-            int pos = row.FindField(fldname);
+            int pos = row.FindField(fieldname);
             if (pos < 0)
             {
                 return false;
             }
             // The prefix is added before conversion, so a non-empty prefix on a numeric or date
             // field makes parsing fail and leaves the field reset.
-            if (SetRow(pfx + node.Value, row, pos) == false)
+            if (SetRow(prefix + node.Value, row, pos) == false)
             {
                 return false;
             }
@@ -72,23 +72,23 @@ namespace OBVOZO.ElraVo.MOJImporter
         /// <param name="node">要素ノード</param>
         /// <param name="name">属性名。</param>
         /// <param name="row">行出力バッファ。</param>
-        /// <param name="fldname">行出力バッファのフィールド名。</param>
-        /// <param name="pfx">値に付加する先頭文字列。</param>
+        /// <param name="fieldname">行出力バッファのフィールド名。</param>
+        /// <param name="prefix">値に付加する先頭文字列。</param>
         /// <returns>行出力バッファにデータをセットした場合はtrue。属性値が取得できない場合はfalse。</returns>
-        public static bool SetAttributeRow(XPathNavigator? node, string name, RowBuffer row, string fldname, string pfx = "")
+        public static bool SetAttributeRow(this XPathNavigator? node, string name, RowBuffer row, string fieldname, string prefix = "")
         {
             if (node == null)
             {
                 return false;
             }
-            int pos = row.FindField(fldname);
+            int pos = row.FindField(fieldname);
             if (pos < 0)
             {
                 return false;
             }
             // A missing attribute gives an empty string, so this path resets the field and returns
             // true instead of returning false.
-            if (SetRow(pfx + node.GetAttribute(name, ""), row, pos) == false)
+            if (SetRow(prefix + node.GetAttribute(name, ""), row, pos) == false)
             {
                 return false;
             }
