@@ -1,6 +1,7 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.DDL;
-using ArcGIS.Core.Internal.CIM;
+using esriSplitPolicyType = ArcGIS.Core.Internal.CIM.esriSplitPolicyType;
+using esriMergePolicyType = ArcGIS.Core.Internal.CIM.esriMergePolicyType;
 using Field = ArcGIS.Core.Data.Field;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using Seldanix.GISquirrel.Pro.Db.Properties;
