@@ -555,7 +555,7 @@ namespace ArcGIS.Desktop.Core
         ProcessTheme(element);
 
         // Grab the add-in folders
-        ProcessAddIns(element);
+        ProcessAddIns(element, directory);
 
         // Clears only the local parameter; the caller still holds its reference.
         xmlDoc = null;
@@ -632,7 +632,8 @@ namespace ArcGIS.Desktop.Core
     /// Processes the add ins.
     /// </summary>
     /// <param name="root">The root.</param>
-    private void ProcessAddIns(XElement root)
+    /// <param name="directory">The configuration's folder, which relative add-in folders are taken from.</param>
+    private void ProcessAddIns(XElement root, string directory)
     {
       XElement element = root.Element(_ns + "AddIns");
 
@@ -656,7 +657,7 @@ namespace ArcGIS.Desktop.Core
       foreach (XElement folder in element.Elements(_ns + "AdditionalWellKnownFolder"))
       {
         // Entries are added in document order; duplicates collapse in the HashSet.
-        AddInFolders.Add(folder.Value);
+        AddInFolders.Add(Path.Combine(directory, folder.Value));
       }
     }
 

@@ -242,7 +242,13 @@ namespace ArcGIS.Desktop.Framework
       if (!archive && string.Equals(Path.GetFileName(entry.Path), "ADCore.daml", StringComparison.OrdinalIgnoreCase))
         ConfigurationManager?.OnUpdateDatabase(daml);
       if (archive && !_assemblyCacheFolders.Contains(script.CacheFolder))
+      {
         _assemblyCacheFolders.Add(script.CacheFolder);
+        // The add-in's assemblies are found by name, as the extensions' are (its classes in them named with them).
+        string install = Path.Combine(script.CacheFolder, "Install");
+        foreach (string assembly in Directory.Exists(install) ? Directory.EnumerateFiles(install, "*.dll") : Enumerable.Empty<string>())
+          AssemblyResolver?.AddExtensionAssembly(Path.GetFileName(assembly), assembly);
+      }
       Model.CustomizationRegistry.AddConfiguration(daml, ContainerOf(daml, archive ? Path.Combine(script.CacheFolder, "Install") : script.CacheFolder));
     }
 
