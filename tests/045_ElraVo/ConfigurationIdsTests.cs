@@ -49,6 +49,10 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_mapping"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_mapping_createSceneLayerPackage_Wizard"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_mapping_fieldValueTemplate"),
+      // 068 (the OBVOZO.ElraVo add-in)
+      (esriCustomizationRecordType.esriRecTypeModule, "JPDataCnv_Module"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "JPDataCnv_MOJ_DockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "JPDataCnv_CheckMOJ_DockPane"),
     };
 
     // The pages of property sheets that the code opens by id (ShowOptionsSheet), with their sheet.
@@ -61,11 +65,12 @@ namespace Tests.ElraVo
       Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", ".."));
 
     // Every configuration of the parts that the launcher's build lays out in Extensions\<Folder> (each part's
-    // src\**\*.daml), in the order the start reads them (the core's first), with the assembly its root names.
+    // src\**\*.daml) and in the add-ins' archives (AddIns\<AddIn>.esriAddInX), in the order the start reads them
+    // (the core's first), with the assembly its root names.
     private static List<(string Path, XDocument Daml)> LaidOutConfigurations()
     {
       var project = XDocument.Load(Path.Combine(RepositoryFolder(), "045_ElraVo", "ElraVo.csproj"));
-      var files = project.Descendants("ExtensionPart")
+      var files = project.Descendants("ExtensionPart").Concat(project.Descendants("AddInPart"))
         .Select(p => Path.GetDirectoryName(Path.Combine(RepositoryFolder(), "045_ElraVo", ((string)p.Attribute("Include")).Replace('\\', Path.DirectorySeparatorChar))))
         .Distinct()
         .SelectMany(part => Directory.EnumerateFiles(Path.Combine(part, "src"), "*.daml", SearchOption.AllDirectories))
@@ -93,7 +98,7 @@ namespace Tests.ElraVo
     }
 
     // The configurations as the start reads them hold each id that the parts' code looks up, and each class
-    // they name is found in the assembly that the configuration's root names.
+    // they name is found in the assembly that the configuration's root names (or the one named with the class).
     [Fact]
     public void LaidOutConfigurations_HoldEachIdTheCodeLooksUp()
     {
@@ -116,7 +121,10 @@ namespace Tests.ElraVo
       // which the tests leave out. A configuration may name the framework's classes too.
       var declared = new HashSet<string>(configurations.Select(c => (string)c.Daml.Root.Attribute("defaultAssembly")).Append("ArcGIS.Desktop.Framework.dll")
         .SelectMany(assembly => DeclaredTypes(Path.Combine(AppContext.BaseDirectory, assembly))));
-      var unresolved = configurations.SelectMany(c => c.Daml.Descendants().Select(e => (string)e.Attribute("className")).Where(n => n != null && !declared.Contains(n))
+      bool Declared(string name) => name.Contains(',')
+        ? DeclaredTypes(Path.Combine(AppContext.BaseDirectory, name.Split(',')[1].Trim() + ".dll")).Contains(name.Split(',')[0].Trim())
+        : declared.Contains(name);
+      var unresolved = configurations.SelectMany(c => c.Daml.Descendants().Select(e => (string)e.Attribute("className")).Where(n => n != null && !Declared(n))
         .Select(n => Path.GetFileName(c.Path) + ": " + n)).ToList();
       Assert.True(unresolved.Count == 0, string.Join("\n", unresolved));
     }
