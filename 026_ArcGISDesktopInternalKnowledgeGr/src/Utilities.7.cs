@@ -487,12 +487,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 switch (role)
                 {
                     case esriGraphNamedObjectTypeRole.esriGraphNamedObjectTypeDocument:
-                        return esriGraphNamedObjectRole.esriGraphNamedObjectTypeDocument;
+                        return esriGraphNamedObjectRole.esriGraphNamedObjectDocument;
                     case esriGraphNamedObjectTypeRole.esriGraphNamedObjectTypeProvenance:
-                        return esriGraphNamedObjectRole.esriGraphNamedObjectTypeProvenance;
+                        return esriGraphNamedObjectRole.esriGraphNamedObjectProvenance;
                     // Every role other than document or provenance maps to regular.
                     default:
-                        return esriGraphNamedObjectRole.esriGraphNamedObjectTypeRegular;
+                        return esriGraphNamedObjectRole.esriGraphNamedObjectRegular;
                 }
             }
 

@@ -109,6 +109,14 @@ namespace ArcGIS.Desktop.Core
       NotifyPropertyChanged(nameof(ActivePortalItem));
     }
 
+    /// <summary>Reads the portal's sign-in state again for the views that show it.</summary>
+    internal void RefreshPortalInfo(string portalUrl)
+    {
+      foreach (PortalItemViewModel item in _portalItems.Where(p => Same(p.URL, portalUrl)))
+        item.Refresh();
+      NotifyPropertyChanged(nameof(ActivePortalItem));
+    }
+
     /// <summary>Adds the portal connection; false, with the message to show, when it could not be added.</summary>
     internal async Task<Tuple<bool, string>> AddPortalAsync(string portalUrl)
     {

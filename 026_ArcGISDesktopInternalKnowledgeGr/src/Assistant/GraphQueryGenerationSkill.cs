@@ -167,18 +167,17 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Assistant
       CIMWorkspaceConnection dataConnection,
       IDEGraphEntityType entityType)
     {
-      GraphQueryGenSchema.EntityType entityT = new GraphQueryGenSchema.EntityType()
-      {
-        Name = entityType.Name,
-        Role = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeRole(entityType.Role),
-        FieldIndexes = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeIndexes(entityType.Indexes)
-      };
       string name = entityType.Name;
       // A provenance type reads its properties through the provenance lookup instead of a lookup
       // by type name.
       List<IGraphProperty> graphPropertyList = await QueuedTask.Run<List<IGraphProperty>>((System.Func<List<IGraphProperty>>) (() => entityType.Role == esriGraphNamedObjectTypeRole.esriGraphNamedObjectTypeProvenance ? DataModelHelper.GetProvenancePropertiesNameAndType(dataConnection) : DataModelHelper.GetEntityPropertiesNameAndType(name, dataConnection, false)));
-      GraphQueryGenSchema.EntityType entityType1 = entityT;
-      entityType1.Properties = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeProperties(graphPropertyList);
+      GraphQueryGenSchema.EntityType entityT = new GraphQueryGenSchema.EntityType()
+      {
+        Name = entityType.Name,
+        Role = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeRole(entityType.Role),
+        FieldIndexes = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeIndexes(entityType.Indexes),
+        Properties = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeProperties(graphPropertyList)
+      };
       return entityT;
     }
 

@@ -17,7 +17,7 @@ internal class PortalManagementAssistantExtension : AIAssistantExtension
 {
     /// <summary>
     /// Each URL is handled on its own. An existing connection is reported and left unchanged, and a
-    /// failed add does not stop later URLs. The result is always success: true; the outcome for
+    /// failed add does not stop later URLs. The result is never an AIFunctionError; the outcome for
     /// each URL is only in the text.
     /// </summary>
     [AIAssistantFunction, Description("Adds a list of portals to the list of portal connections.")]
@@ -66,7 +66,7 @@ internal class PortalManagementAssistantExtension : AIAssistantExtension
             }
             index++;
         }
-        return new AIFunctionResult(portalInfos, success: true);
+        return new AIFunctionResult(portalInfos);
     }
 
     [AIAssistantFunction(AutoInvoke = false), Description("Removes a list of portals from the list of portal connections.")]
@@ -109,7 +109,7 @@ internal class PortalManagementAssistantExtension : AIAssistantExtension
             }
             index++;
         }
-        return new AIFunctionResult(portalInfos, success: true);
+        return new AIFunctionResult(portalInfos);
     }
 
     [AIAssistantFunction(AutoInvoke = false), Description("Updates the URL of an existing portal connection.")]
@@ -171,7 +171,7 @@ internal class PortalManagementAssistantExtension : AIAssistantExtension
             }
             index++;
         }
-        return new AIFunctionResult(portalInfos, success: true);
+        return new AIFunctionResult(portalInfos);
     }
 
     [AIAssistantFunction(NoCacheResult = true), Description("Gets the currently active portal.")]
@@ -180,7 +180,7 @@ internal class PortalManagementAssistantExtension : AIAssistantExtension
         ArcGISPortal? activePortal = ArcGISPortalManager.Current.GetActivePortal();
         if (activePortal == null) { return new AIFunctionError(PortalManagementAssistantRes.FailedToGetActivePortal); }
 
-        return new AIFunctionResult((await GetAIAPortalInformationFromArcGISPortal(activePortal)).ToString(), success: true);
+        return new AIFunctionResult((await GetAIAPortalInformationFromArcGISPortal(activePortal)).ToString());
     }
 
     [AIAssistantFunction, Description("Sets a portal as active for sharing or accessing content.")]
@@ -281,7 +281,7 @@ internal class PortalManagementAssistantExtension : AIAssistantExtension
 
         // Already signed in: no dialog is shown, and the already-signed-in message becomes the
         // result.
-        if (!signOn.GetIsSignedIn(portalURL, CheckSignInWithPortalItem: true))
+        if (!signOn.GetIsSignedIn(portalURL, true))
         {
             // An empty return means SignIn reported no error. The outcome is then decided by
             // re-checking sign-in state: signed in means succeeded, otherwise cancelled.
@@ -294,7 +294,7 @@ internal class PortalManagementAssistantExtension : AIAssistantExtension
 
         // Return sign-in result
         if (lastExceptionMessage == "")
-            lastExceptionMessage = signOn.GetIsSignedIn(portalURL, CheckSignInWithPortalItem: true) ?
+            lastExceptionMessage = signOn.GetIsSignedIn(portalURL, true) ?
                 PortalManagementAssistantRes.PortalSignInSucceeded : PortalManagementAssistantRes.PortalSignInCancelled;
         // This is always an AIFunctionResult, even when it carries an error message returned by
         // SignIn.

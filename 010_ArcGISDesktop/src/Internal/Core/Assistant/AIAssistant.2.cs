@@ -68,9 +68,9 @@ namespace ArcGIS.Desktop.Internal.Core.Assistant
   public interface IAICodeChatExtension
   {
     /// <summary>
-    /// Returns the normalized response and the original one.
+    /// Returns the response and the text to show for it in the chat.
     /// </summary>
-    Task<(string NormalizedResponse, string OrigianlResponse)> ValidateResponceAsync(string userAsk, string responce, CancellationToken cancellationToken);
+    Task<(string response, string formattedText)> ValidateResponceAsync(string userAsk, string responce, CancellationToken cancellationToken);
     /// <summary>
     /// Builds new arguments from a failed validation.
     /// </summary>

@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.Internal.Core.Assistant
   {
     public AIEnterpriseRequestContext RequestContext { get; set; }
 
-    public ChatResponse.ResponseContext ResponseContext { get; set; }
+    public EnterpriseClient.ChatResponse.ResponseContext ResponseContext { get; set; }
 
     /// <summary>
     /// Gets or sets the validation message.

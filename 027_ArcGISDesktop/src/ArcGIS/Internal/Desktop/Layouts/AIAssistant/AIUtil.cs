@@ -189,7 +189,7 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
           "ArcGIS.Desktop.Layouts.AIAssistant.Prompts.SubjectSummary.yaml",
           System.Reflection.Assembly.GetExecutingAssembly(),
           new AIArguments { { "user_ask", subject } },
-          model: ModelName.Mini
+          modelName: ModelName.Mini
         );
         return ArcGISTagValidator.Validate(response);
       }
