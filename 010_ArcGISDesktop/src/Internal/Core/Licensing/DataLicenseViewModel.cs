@@ -90,8 +90,8 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       string file = ((sender as OpenFileDialog).FileName)as string;
       if (!isLicenseReadable(file))
       {
-        string _message1 = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseUnreadable;
-        string _message2 = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseUnreadableTitle;
+        string _message1 = LicensingRes.DataLicenseUnreadable;
+        string _message2 = LicensingRes.DataLicenseUnreadableTitle;
         DialogManager.ShowMessageBox($"{_message1}:\n\n{file}", _message2,
           MessageBoxButton.OK, MessageBoxImage.Warning);
         e.Cancel = true; //cancel file selection dialog if selected license cannot be read by desktop.
@@ -132,7 +132,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       if (!string.IsNullOrWhiteSpace(item))
         return item;
 
-      return ArcGIS.Desktop.Internal.Core.LicensingRes.ExpiresNA;
+      return LicensingRes.ExpiresNA;
     }
     /// <summary>
     /// Falls back to the product name when the name is blank, and to ExpiresNA when both are blank.
@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       if (!string.IsNullOrWhiteSpace(name_val))
         return name_val;
 
-      return ArcGIS.Desktop.Internal.Core.LicensingRes.ExpiresNA;
+      return LicensingRes.ExpiresNA;
     }
     /// <summary>
     /// Keeps only the part before the first space, parses it in the current culture and rewrites it
@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       if (!string.IsNullOrWhiteSpace(item))
         return date;
 
-      return ArcGIS.Desktop.Internal.Core.LicensingRes.ExpiresNA;
+      return LicensingRes.ExpiresNA;
     }
     /// <summary>
     /// A blank expiry means the license has no expiration, not that the value is unknown.
@@ -179,7 +179,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       if (!string.IsNullOrWhiteSpace(item))
         return item;
 
-      return ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseNoExpiration;
+      return LicensingRes.DataLicenseNoExpiration;
     }
     public ObservableCollection<DataLicenseItem> SelectedLicenses { get; } = new ObservableCollection<DataLicenseItem>();
 
@@ -254,7 +254,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       {
         case DataLicenseError.ReadLicenseFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_ReadLicenseFailed;
+            msg = LicensingRes.DataLicenseError_ReadLicenseFailed;
             break;
           }
         case DataLicenseError.LicenseAlreadyInstalled:
@@ -268,91 +268,91 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
           }
         case DataLicenseError.UninstallExistingFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_UninstallExistingFailed;
+            msg = LicensingRes.DataLicenseError_UninstallExistingFailed;
             break;
           }
         case DataLicenseError.NotAllInstalled:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_NotAllInstalled;
+            msg = LicensingRes.DataLicenseError_NotAllInstalled;
             break;
           }
         case DataLicenseError.NotInstalled:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_NotInstalled;
+            msg = LicensingRes.DataLicenseError_NotInstalled;
             break;
           }
         case DataLicenseError.InstallFailedGeneric:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_InstallFailedGeneric;
+            msg = LicensingRes.DataLicenseError_InstallFailedGeneric;
             break;
           }
         case DataLicenseError.InstallFailedPermissions:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_InstallFailedPermissions;
+            msg = LicensingRes.DataLicenseError_InstallFailedPermissions;
             break;
           }
         case DataLicenseError.CoCreateFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_CoCreateFailed;
+            msg = LicensingRes.DataLicenseError_CoCreateFailed;
             break;
           }
         case DataLicenseError.UninstallAtIndexFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_UninstallAtIndexFailed;
+            msg = LicensingRes.DataLicenseError_UninstallAtIndexFailed;
             break;
           }
         case DataLicenseError.LicenseCountFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_LicenseCountFailed;
+            msg = LicensingRes.DataLicenseError_LicenseCountFailed;
             break;
           }
         case DataLicenseError.ProductNameNotFound:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_ProductNameNotFound;
+            msg = LicensingRes.DataLicenseError_ProductNameNotFound;
             break;
           }
         case DataLicenseError.NoLicensesInstalled:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_NoLicensesInstalled;
+            msg = LicensingRes.DataLicenseError_NoLicensesInstalled;
             break;
           }
         case DataLicenseError.LicenseInfoFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_LicenseInfoFailed;
+            msg = LicensingRes.DataLicenseError_LicenseInfoFailed;
             break;
           }
         case DataLicenseError.UninstallByNameFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_UninstallByNameFailed;
+            msg = LicensingRes.DataLicenseError_UninstallByNameFailed;
             break;
           }
         case DataLicenseError.LicenseNotFound:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_LicenseNotFound;
+            msg = LicensingRes.DataLicenseError_LicenseNotFound;
             break;
           }
         case DataLicenseError.UninstallFailedGeneric:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_UninstallFailedGeneric;
+            msg = LicensingRes.DataLicenseError_UninstallFailedGeneric;
             break;
           }
         case DataLicenseError.NoMetaInfo:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_NoMetaInfo;
+            msg = LicensingRes.DataLicenseError_NoMetaInfo;
             break;
           }
         case DataLicenseError.LicenseReadError:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_LicenseReadError;
+            msg = LicensingRes.DataLicenseError_LicenseReadError;
             break;
           }
         case DataLicenseError.ExportFailed:
           {
-            msg = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_ExportFailed;
+            msg = LicensingRes.DataLicenseError_ExportFailed;
             break;
           }
       }
-      DialogManager.ShowMessageBox(msg, ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseError_ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
+      DialogManager.ShowMessageBox(msg, LicensingRes.DataLicenseError_ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
     }
 
     public ReadOnlyObservableCollection<DataLicenseItem> LicenseItems
@@ -426,7 +426,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
           try
           {
             currentLicenseName = null;
-            using (ProgressorSource progSource = new ProgressorSource(ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseInstalling + "...", false))
+            using (ProgressorSource progSource = new ProgressorSource(LicensingRes.DataLicenseInstalling + "...", false))
             {
               _currentProgressDlg = progSource;
               await DataLicenseManager.InstallAsync(dlg.FileNames[0], false, progSource.Progressor);
@@ -505,7 +505,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
       }
       else
       {
-        message = String.Format(ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseMultiRemovePrompt, SelectedLicenses.Count);
+        message = String.Format(LicensingRes.DataLicenseMultiRemovePrompt, SelectedLicenses.Count);
       }
 
       if (DialogManager.ShowMessageBox(message, title, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
@@ -559,7 +559,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing
     private async void OnExport()
     {
       SaveFileDialog dlg = new SaveFileDialog();
-      dlg.Title = ArcGIS.Desktop.Internal.Core.LicensingRes.DataLicenseExportTitle;
+      dlg.Title = LicensingRes.DataLicenseExportTitle;
       dlg.Filter = "(*.csv)|*.csv";
       bool? ret = DialogManager.ShowFileDialog(dlg, SoftwareAuthorizationViewModel._window);
       if (ret == true)
