@@ -322,7 +322,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 
     #region Adorner Construction
 
-    private static FlowDirection FrameworkFlowDirection => FrameworkApplication.FlowDirection;
+    private static FlowDirection FrameworkFlowDirection => ArcGIS.Desktop.Framework.FrameworkApplication.FlowDirection;
 
     private WatermarkAdorner ConstructWatermarkAdorner(UIElement element)
     {
