@@ -45,6 +45,13 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_project_historyControls"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_browseFilters"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_browseDialogFilters"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_rename"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_rename_alias"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_remove_alias"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_addToProject"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_addFavoriteButton"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_openFileLocation"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_addProjectItemToNewProjectsButton"),
       // 058 (ArcGIS.Desktop.Mapping)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_mapping"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_mapping_createSceneLayerPackage_Wizard"),

@@ -13,19 +13,11 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Editing.Templates;
-using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Attributes;
-using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
@@ -34,7 +26,6 @@ using ArcGIS.Desktop.Internal.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using System.Xml.Serialization;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
 
 namespace ArcGIS.Desktop.Core

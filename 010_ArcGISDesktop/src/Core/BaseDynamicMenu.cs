@@ -1,15 +1,10 @@
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
-using ArcGIS.Desktop.Internal.Catalog.Wizards;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Utilities;
-using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using System.Windows;
 using System.Windows.Controls;

@@ -268,8 +268,11 @@ namespace ArcGIS.Desktop.Core
       });
     }
 
+    /// <summary>Adds the items selected in the active catalog window to the end of the favorites.</summary>
+    internal void AddFavorite(bool addToAllNewProjects) => AddFavorite(Project.GetActiveCatalogWindow()?.SelectedItems, addToAllNewProjects, -1);
+
     /// <summary>Adds the items to the favorites, at the index (each in turn) or at the end when it is negative.</summary>
-    internal void AddFavorite(List<Item> items, bool addToAllNewProjects, int index)
+    internal void AddFavorite(IEnumerable<Item> items, bool addToAllNewProjects, int index)
     {
       var favoritesManager = FavoritesManager.Current;
       if (items == null || favoritesManager == null)

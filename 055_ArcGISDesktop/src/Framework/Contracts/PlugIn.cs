@@ -295,6 +295,12 @@ namespace ArcGIS.Desktop.Framework.Contracts
       _items.Add(new DynamicMenuItem(null, null, false, true, false, null, null, damlID, false));
     }
 
+    /// <summary>Shows the configured command with the given ID as an item, under the caption and image given.</summary>
+    public void AddReference(string damlID, string caption, object image)
+    {
+      _items.Add(new DynamicMenuItem(caption, image, false, true, false, null, null, damlID, false));
+    }
+
     public void AddSeparator()
     {
       _items.Add(new DynamicMenuItem(null, null, false, false, false, null, null, null, true));

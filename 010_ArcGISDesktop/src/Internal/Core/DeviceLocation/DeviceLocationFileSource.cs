@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using ArcGIS.Core.Location.DeviceLocation;  //SerialPortInfo
 
 namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
 {

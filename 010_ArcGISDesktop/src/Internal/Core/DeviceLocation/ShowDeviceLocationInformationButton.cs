@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Core.DeviceLocation;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core.DeviceLocation;
-using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
 {
