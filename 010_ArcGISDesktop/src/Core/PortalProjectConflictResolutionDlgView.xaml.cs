@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Core
       if (vm != null)
       {
         if ((vm.ConflictResolutionDirection == ConflictResolutionDirection.Push &&
-            vm.ConflictItem.OriginalSaveAction != PortalProjectSaveAction.None) ||
+            vm.ConflictItem.OriginalSaveAction != EsriProProjectSaveAction.esriProProjectSaveAction_Undefined) ||
             (
             (vm.ConflictResolutionDirection == ConflictResolutionDirection.Push &&
             vm.HasConflict) ||
@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Core
       if (vm != null)
       {
         if ((vm.ConflictResolutionDirection == ConflictResolutionDirection.Pull &&
-            vm.ConflictItem.OriginalSaveAction !=  PortalProjectSaveAction.None) ||
+            vm.ConflictItem.OriginalSaveAction !=  EsriProProjectSaveAction.esriProProjectSaveAction_Undefined) ||
             (
             (vm.ConflictResolutionDirection == ConflictResolutionDirection.Pull &&
             vm.HasConflict) ||

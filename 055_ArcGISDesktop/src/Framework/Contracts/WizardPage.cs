@@ -79,6 +79,12 @@ namespace ArcGIS.Desktop.Framework.Contracts
         Wizard.IsNavigationButtonsPanelVisible = visible;
     }
 
+    /// <summary>Moves the wizard on to the next page, as its Next button does.</summary>
+    protected void ExecuteNextCommand() => Wizard?.MoveNextCommand.Execute(null);
+
+    /// <summary>Closes the wizard without finishing, as its Cancel button does.</summary>
+    protected void ExecuteCancelCommand() => Wizard?.CancelCommand.Execute(null);
+
     /// <summary>Shows or hides the border around the current page.</summary>
     protected void SetCurrentPageBorderVisibility(bool visible)
     {

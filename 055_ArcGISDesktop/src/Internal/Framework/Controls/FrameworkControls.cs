@@ -103,6 +103,13 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
     {
       ItemsPanel = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(WrapPanel)));
     }
+
+    /// <summary>The template of each tag.</summary>
+    public DataTemplate TagTemplate
+    {
+      get => ItemTemplate;
+      set => ItemTemplate = value;
+    }
   }
 
   /// <summary>The items of a pane, laid out as the pane's list.</summary>
