@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-using ITEMINDEXLib;
 
 namespace ArcGIS.Desktop.Internal.Core.ServiceContracts
 {
