@@ -50,6 +50,9 @@ namespace ArcGIS.Desktop.Mapping
       return true;
     }
 
+    /// <summary>The layer's place in its map or composite layer, top first; -1 when it has none.</summary>
+    internal int GetContainerIndex() => Parent?.Layers.IndexOf(this) ?? -1;
+
     /// <summary>Whether the layer is expanded in the contents pane.</summary>
     public bool IsExpanded
     {

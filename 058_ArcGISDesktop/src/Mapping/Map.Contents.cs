@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
 {
@@ -12,14 +13,24 @@ namespace ArcGIS.Desktop.Mapping
   /// </summary>
   public sealed partial class Map : PropertyChangedBase, ILayerContainer, IStandaloneTableContainer
   {
-    private readonly BulkObservableCollection<Layer> _layers = new BulkObservableCollection<Layer>();
-    private readonly BulkObservableCollection<StandaloneTable> _standaloneTables = new BulkObservableCollection<StandaloneTable>();
-    private ReadOnlyObservableCollection<Layer> _readOnlyLayers;
-    private ReadOnlyObservableCollection<StandaloneTable> _readOnlyTables;
+    private readonly LayerContainerImpl _layerContainer;
+    private readonly MapMemberContainer<StandaloneTable> _tableContainer;
+    private readonly MapMemberContainer<StandaloneVideo> _videoContainer = new MapMemberContainer<StandaloneVideo>(null);
+    private readonly MapMemberContainer<LinkChart> _linkChartContainer = new MapMemberContainer<LinkChart>(null);
+    private readonly MapMemberContainer<Timeline> _timelineContainer = new MapMemberContainer<Timeline>(null);
+    private ElevationSurfaceLayerContainer _elevationSurfaceLayerContainer;
     private string _name;
     private ArcGIS.Desktop.Framework.OperationManager _operationManager;
 
-    internal Map() { }
+    internal Map()
+    {
+      _layerContainer = new LayerContainerImpl(this);
+      _tableContainer = new MapMemberContainer<StandaloneTable>(table => table.Container = this);
+    }
+
+    private BulkObservableCollection<Layer> _layers => _layerContainer.Members;
+
+    private BulkObservableCollection<StandaloneTable> _standaloneTables => _tableContainer.Members;
 
     /// <summary>The map's name.</summary>
     public string Name
@@ -35,14 +46,24 @@ namespace ArcGIS.Desktop.Mapping
     public ArcGIS.Desktop.Framework.OperationManager OperationManager => _operationManager ??= new ArcGIS.Desktop.Framework.OperationManager();
 
     /// <summary>The top-level layers.</summary>
-    public ReadOnlyObservableCollection<Layer> Layers => _readOnlyLayers ??= new ReadOnlyObservableCollection<Layer>(_layers);
+    public ReadOnlyObservableCollection<Layer> Layers => _layerContainer.ReadOnlyMembers;
 
     /// <summary>The top-level standalone tables.</summary>
-    public ReadOnlyObservableCollection<StandaloneTable> StandaloneTables => _readOnlyTables ??= new ReadOnlyObservableCollection<StandaloneTable>(_standaloneTables);
+    public ReadOnlyObservableCollection<StandaloneTable> StandaloneTables => _tableContainer.ReadOnlyMembers;
 
     internal BulkObservableCollection<Layer> InternalLayers => _layers;
 
     internal BulkObservableCollection<StandaloneTable> InternalStandaloneTables => _standaloneTables;
+
+    /// <summary>The map's elevation surface layers, kept apart from its operational layers.</summary>
+    internal ElevationSurfaceLayerContainer ElevationSurfaceLayerContainer => _elevationSurfaceLayerContainer ??= new ElevationSurfaceLayerContainer(this);
+
+    /// <summary>The map's standalone videos, link charts and timelines, as the engine reports them.</summary>
+    internal BulkObservableCollection<StandaloneVideo> InternalStandaloneVideos => _videoContainer.Members;
+
+    internal BulkObservableCollection<LinkChart> InternalLinkCharts => _linkChartContainer.Members;
+
+    internal BulkObservableCollection<Timeline> InternalTimelines => _timelineContainer.Members;
 
     /// <summary>Every layer at any depth, each composite layer before its own sublayers.</summary>
     public IReadOnlyList<Layer> GetLayersAsFlattenedList() => LayerContainerUtil.Flatten(_layers);

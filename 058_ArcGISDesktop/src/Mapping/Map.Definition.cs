@@ -4,6 +4,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Mapping;
 using XmlUtil = ArcGIS.Core.Internal.CIM.XmlUtil;
 
 namespace ArcGIS.Desktop.Mapping
@@ -34,6 +35,22 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>How the map is viewed by default (as a map, or a global or local scene).</summary>
     public MapViewingMode DefaultViewingMode => QueryDefinition()?.DefaultViewingMode ?? default;
+
+    /// <summary>Hands the engine a new CIM definition of the map.</summary>
+    public void SetDefinition(CIMMap definition) => SetDefinition(definition, MapUpdateHint.None);
+
+    /// <summary>
+    /// Hands the engine a new CIM definition of the map; the hint tells which of its aspects
+    /// changed, so the engine refreshes only those.
+    /// </summary>
+    internal void SetDefinition(CIMMap definition, MapUpdateHint updateHint)
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      if (definition == null)
+        throw new System.ArgumentNullException(nameof(definition));
+      MappingModule.Current.MapAuthoringService.UpdateMapDefinitions(Project.Current.GetID(), new[] { URI },
+        MappingModule.MakePayloads(definition, CIMPayloadFormat.XML), new[] { updateHint });
+    }
 
     private CIMMap QueryDefinition()
     {

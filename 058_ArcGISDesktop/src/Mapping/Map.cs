@@ -19,7 +19,6 @@ using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Mapping.Events;
 
-using MAR = ArcGIS.Desktop.Internal.Mapping.Remoting;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core.Data.UtilityNetwork;

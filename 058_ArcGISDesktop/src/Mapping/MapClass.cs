@@ -45,8 +45,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using Field = ArcGIS.Core.Data.DDL.Field;
-using MtitField = ESRI.ArcGIS.ItemIndex.Field;
 
 namespace ArcGIS.Desktop.Mapping
 {

@@ -57,6 +57,20 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     /// <summary>Adds the items as one change (one reset, as <see cref="AddRange_FireReset"/>).</summary>
     public void Add(IEnumerable<T> items) => AddRange_FireReset(items);
 
+    /// <summary>Removes the items as one change (one reset, as <see cref="AddRange_FireReset"/>).</summary>
+    public void Remove(IEnumerable<T> items)
+    {
+      if (items == null)
+        return;
+      CheckReentrancy();
+      foreach (T item in items)
+        Items.Remove(item);
+      if (_suspended)
+        _changedWhileSuspended = true;
+      else
+        FireReset();
+    }
+
     /// <summary>Tells one reset now, even while notifications are suspended (items were changed in place).</summary>
     public void ForceNotification()
     {

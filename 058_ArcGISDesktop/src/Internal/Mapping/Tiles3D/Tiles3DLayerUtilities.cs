@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Framework.Controls.DragDrop;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
 using System;
