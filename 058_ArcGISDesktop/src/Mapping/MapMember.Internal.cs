@@ -19,6 +19,7 @@ namespace ArcGIS.Desktop.Mapping
     {
       LayerProperty.TableFlags, LayerProperty.WorkspaceName, LayerProperty.DatabasePlatform, LayerProperty.DBUserName,
       LayerProperty.OrthoWorkspaceItemCategory, LayerProperty.CanExportData, LayerProperty.Versioned, LayerProperty.ChartCount,
+      LayerProperty.ServiceSubLayer_SourceLayerType,
     };
 
     private readonly Dictionary<LayerProperty, object> _internalProperties = new Dictionary<LayerProperty, object>();
@@ -45,6 +46,9 @@ namespace ArcGIS.Desktop.Mapping
         return typed;
       return typeof(T).IsEnum ? (T)Enum.ToObject(typeof(T), Convert.ToInt32(value)) : (T)Convert.ChangeType(value, typeof(T));
     }
+
+    /// <summary>Whether the member is a sublayer of a service layer: the engine reports the source layer type of those alone.</summary>
+    internal bool IsServiceSubLayer => _internalProperties.ContainsKey(LayerProperty.ServiceSubLayer_SourceLayerType);
 
     /// <summary>The flags of the member's table: joined, related, selectable, with object IDs.</summary>
     internal TableFlags TableFlags => InternalProperty<TableFlags>(LayerProperty.TableFlags);

@@ -134,6 +134,10 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 		string GetBinaryReferenceForGraphML(int projectId,
 			[MarshalAs(UnmanagedType.BStr)] string graphMLCIMPath);
 
+		/// <summary>Adds the link chart of the payload to the map; returns its URI.</summary>
+		[return: MarshalAs(UnmanagedType.BStr)]
+		string AddLinkChart(int projectId, [MarshalAs(UnmanagedType.BStr)] string mapPath, ICIMPayload linkChartPayload);
+
 	}
 
 	/// <summary>

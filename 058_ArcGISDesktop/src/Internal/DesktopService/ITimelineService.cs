@@ -25,5 +25,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     /// <summary>The file of the project's selection set reference at the CIM path.</summary>
     [return: MarshalAs(UnmanagedType.BStr)]
     string GetBinaryReferenceForSelectionSet(int projectId, [MarshalAs(UnmanagedType.BStr)] string selectionSetCIMPath);
+
+    /// <summary>Adds the timeline of the payload to the map; returns its URI.</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string AddTimeline(int projectId, [MarshalAs(UnmanagedType.BStr)] string mapPath, ICIMPayload timelinePayload);
   }
 }
