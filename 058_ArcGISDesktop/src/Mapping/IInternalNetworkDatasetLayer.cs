@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping.Events;
-using Internal.ArcGIS.GeoAnalyst;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Mapping
