@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Embeddable.NumberBox;
 using System;
 using System.Collections.Generic;
 using System.Linq;

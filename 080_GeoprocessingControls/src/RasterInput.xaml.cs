@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Controls;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -11,7 +11,6 @@ using System.Xml.Linq;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.GeoProcessing;
-using ArcGIS.Desktop.Internal.CoreHost;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 
@@ -82,7 +81,7 @@ namespace Geoprocessing.Controls
 	  var sorting = IsField ? GeoprocessingModule.GetOptions().FieldsSorting : 0;
 	  unsorted_list = sorting switch
 	  {
-			// see GeoProcOptions.FieldsSorting
+			// see GPOptions.FieldsSorting
 		1 => unsorted_list.OrderBy(it => it.Text),
 		2 => unsorted_list.OrderByDescending(it => it.Text),
 		_ => unsorted_list
@@ -334,8 +333,8 @@ namespace Geoprocessing.Controls
 		// it is sorted again.
 		GeoprocessingModule.GetOptions().PropertyChanged += (_, e) =>
 		{
-		if (e.PropertyName == nameof(GeoProcOptions.FieldsShowAlias) ||
-			e.PropertyName == nameof(GeoProcOptions.FieldsSorting))
+		if (e.PropertyName == nameof(ArcGIS.Desktop.Internal.GeoProcessing.GPOptions.FieldsShowAlias) ||
+			e.PropertyName == nameof(ArcGIS.Desktop.Internal.GeoProcessing.GPOptions.FieldsSorting))
 			update_filter(make_filter());
 		};
 	  }

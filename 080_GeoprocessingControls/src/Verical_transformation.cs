@@ -8,7 +8,6 @@ using System.Windows.Input;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
-using ESRI.ArcGIS.GeoProcessing;
 
 namespace Geoprocessing.Controls
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Windows.Input;
 
-using ESRI.ArcGIS.Framework;
 
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -60,7 +59,7 @@ namespace Geoprocessing.Controls
       // Rebuild the sorted view whenever the alias or sort option changes.
       GeoprocessingModule.GetOptions().PropertyChanged += (s, e) =>
       {
-        if (e.PropertyName == nameof(gpToolOptions.FieldsShowAlias) || e.PropertyName == nameof(gpToolOptions.FieldsSorting))
+        if (e.PropertyName == nameof(ArcGIS.Desktop.Internal.GeoProcessing.GPOptions.FieldsShowAlias) || e.PropertyName == nameof(ArcGIS.Desktop.Internal.GeoProcessing.GPOptions.FieldsSorting))
         {
           notify(() => FieldsCollectionView);
         }
@@ -261,7 +260,7 @@ namespace Geoprocessing.Controls
       this.FieldSortDirection = (FieldSortDirection)GeoprocessingModule.GetOptions().FieldsSorting;
       GeoprocessingModule.GetOptions().PropertyChanged += (s, e) =>
       {
-        if (e.PropertyName == nameof(gpToolOptions.FieldsShowAlias) || e.PropertyName == nameof(gpToolOptions.FieldsSorting))
+        if (e.PropertyName == nameof(ArcGIS.Desktop.Internal.GeoProcessing.GPOptions.FieldsShowAlias) || e.PropertyName == nameof(ArcGIS.Desktop.Internal.GeoProcessing.GPOptions.FieldsSorting))
         {
           ShowAliases = GeoprocessingModule.GetOptions().FieldsShowAlias;
           this.FieldSortDirection = (FieldSortDirection)GeoprocessingModule.GetOptions().FieldsSorting;

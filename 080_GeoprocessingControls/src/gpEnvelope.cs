@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Input;
 
-using ESRI.ArcGIS.Framework;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

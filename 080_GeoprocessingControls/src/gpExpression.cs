@@ -15,7 +15,6 @@ using ArcGIS.Desktop.GeoProcessing;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
-using ArcGIS.Desktop.Framework.Data;
 
 namespace Geoprocessing.Controls
 {

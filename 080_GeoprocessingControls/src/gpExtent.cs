@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 
-using ESRI.ArcGIS.Framework;
 
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework;

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Input;
 using System.Security.Cryptography;
 
-using ESRI.ArcGIS.Framework;
-using ESRI.ArcGIS.Geometry;
 
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework;

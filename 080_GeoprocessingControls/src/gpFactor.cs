@@ -8,7 +8,6 @@ using System.Windows.Media.TextFormatting;
 using System.Data;
 using System.Windows.Input;
 
-using ESRI.ArcGIS.Framework;
 
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

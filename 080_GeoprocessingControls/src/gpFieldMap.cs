@@ -26,12 +26,10 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.DragDrop;
 using ArcGIS.Desktop.GeoProcessing;
-using ArcGIS.Desktop.Internal.Catalog.Wizards.AddXY;
 using ArcGIS.Desktop.Internal.Core;
 
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.GeoProcessing;
-using ArcGIS.Desktop.Internal.GeoProcessing.ExtensionsUtil;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using Geoprocessing.Controls.Properties;

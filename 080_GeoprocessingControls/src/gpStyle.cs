@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using Geoprocessing.Controls.Properties;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Catalog.Explorer;
 
 namespace Geoprocessing.Controls
 {

@@ -21,7 +21,6 @@ using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.DataSourcesRaster;
 using System.IO;
 using System.Text.RegularExpressions;
 using Geoprocessing.Controls.Properties;

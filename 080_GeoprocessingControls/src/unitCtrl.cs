@@ -104,7 +104,7 @@ namespace Geoprocessing.Controls
 
 			// unitType
 			var new_type = string.IsNullOrEmpty(_unitType) ? UnknownUnit : _unitType;
-			new_type = split.Length == 2 ? split[1] : _unitType;
+			new_type = split.Length == 2 ? split[1] : new_type;
 			if (split.Length < 2 && _valueXml != null)
 			{
 				var vsXml = _valueXml.Element("value-support");

@@ -49,6 +49,10 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_mapping"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_mapping_createSceneLayerPackage_Wizard"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_mapping_fieldValueTemplate"),
+      // 019 (ArcGIS.Desktop.GeoProcessing)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_geoprocessing_module"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_geoprocessing_valueControls"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "gpDataTypeFilters"),
     };
 
     // The pages of property sheets that the code opens by id (ShowOptionsSheet), with their sheet.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Internal.Core;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Framework.Contracts;

@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 
-using ArcGIS.Desktop.GeoProcessing.Properties;
 using ArcGIS.Desktop.Core.Geoprocessing;
 
 namespace ArcGIS.Desktop.GeoProcessing

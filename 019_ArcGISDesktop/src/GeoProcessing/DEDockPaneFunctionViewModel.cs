@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using System.Windows.Input;
 using System.Windows.Media;
-using ArcGIS.Desktop.GeoProcessing.DataEngineering;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Geoprocessing;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

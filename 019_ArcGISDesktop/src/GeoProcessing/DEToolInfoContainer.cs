@@ -6,7 +6,6 @@ using ArcGIS.Core.Data.DDL;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Geoprocessing;
 using static ArcGIS.Desktop.GeoProcessing.LocalResources.GpResources;
 
 namespace ArcGIS.Desktop.GeoProcessing

@@ -9,9 +9,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Geoprocessing;
 using System.Windows;
-using ArcGIS.Desktop.GeoProcessing.LocalResources;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

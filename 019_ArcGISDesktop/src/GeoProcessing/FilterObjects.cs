@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.GeoProcessing.DataModifiers.Metadata;
 using MindFusion.Diagramming;
 using System;
 using System.ComponentModel;

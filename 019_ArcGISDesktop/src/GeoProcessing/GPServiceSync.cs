@@ -15,7 +15,6 @@ using ArcGIS.Desktop.Internal;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Themes;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Mapping;

@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Mapping.Events;
 using System.Windows;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
-using ArcGIS.Desktop.Internal.Catalog.Utility;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.GeoProcessing.Util;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.GeoProcessing;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using System.IO;

@@ -7,8 +7,6 @@ using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
-using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.MBBaseClasses;
-using ArcGIS.Desktop.Internal.GeoProcessing.Properties;
 using ArcGIS.Desktop.Mapping;
 using MindFusion.Diagramming.Wpf;
 using System;

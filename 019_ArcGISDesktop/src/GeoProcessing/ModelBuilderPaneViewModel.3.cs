@@ -33,28 +33,11 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Joins;
-using ArcGIS.Desktop.Internal.Core.esriTCCatalog;
-using ArcGIS.Desktop.Internal.Core.CrossPlatform;
-using ArcGIS.Desktop.Internal.Framework.Controls.TableCandidateField;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Internal.GeoProcessing.ToolBrowser;
 using ArcGIS.Desktop.GeoProcessing;
-using ArcGIS.Desktop.Internal.Mapping.CommonControls.View;
-using ArcGIS.Desktop.Internal.GeoProcessing.Utilities.ItemIncrement;
-using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.TableCandidateField;
 using MindFusion.Diagramming.Wpf;
 using MindFusion.Diagramming.Wpf.Layout;
 using ESRI.ArcGIS.ItemIndex;
-using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Dialogs;
-using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Tooltip;
-using ArcGIS.Core.HostInterop;
-using ArcGIS.Desktop.Internal.Core.Common;
-using ArcGIS.Desktop.Internal.GeoProcessing.Utilities.Core;
-using ArcGIS.Desktop.Internal.GeoProcessing.Utilities.Collections;
-using ArcGIS.Desktop.Internal.GeoProcessing.Utilities.Observable;
-using ArcGIS.Desktop.Internal.GeoProcessing.Properties;
-using ArcGIS.Desktop.Internal.GeoProcessing.GPMessaging;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.GeoProcessing

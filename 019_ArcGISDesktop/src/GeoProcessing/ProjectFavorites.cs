@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.DragDrop;
-using ArcGIS.Desktop.Internal.Catalog.Portal;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.Mapping;

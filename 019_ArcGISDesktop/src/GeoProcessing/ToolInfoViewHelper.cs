@@ -1,6 +1,4 @@
-using ArcGIS.Desktop.Core.GeoDatabase;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Internal.Core.IPC;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using System;
 using System.Collections;

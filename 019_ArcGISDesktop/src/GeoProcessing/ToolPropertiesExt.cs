@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
-using ArcGIS.Desktop.Internal.GeoProcessing.model;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;

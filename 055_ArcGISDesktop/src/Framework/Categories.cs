@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Framework
       }
 
 
-      var customizationRegistry = FrameworkApplication.CustomizationRegistry;
+      var customizationRegistry = ArcGIS.Desktop.Internal.Framework.FrameworkApplication.CustomizationRegistry;
       if (customizationRegistry == null)
         return null;
 
@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Framework
 
       // Commands are appended after the category record's own components, in the order GetRecords
       // yields them.
-      var commands = FrameworkApplication.Commands.GetRecords();
+      var commands = ArcGIS.Desktop.Internal.Framework.FrameworkApplication.Commands.GetRecords();
 
       //The commands are not contained in the registry under the cetegory. Additional processing is needed.
       foreach (KeyValuePair<string, Registry.Record> item in commands)

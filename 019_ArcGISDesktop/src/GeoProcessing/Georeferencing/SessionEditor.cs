@@ -3,18 +3,13 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
-using ArcGIS.Desktop.Framework.Gestures;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Operations;
 using ArcGIS.Desktop.Internal.Mapping.Table;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Text;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ArcGIS.Desktop.Mapping.EventTrigger;
-using ArcGIS.Desktop.Mapping.ChangeDetection;
 
 
 namespace ArcGIS.Desktop.GeoProcessing.Georeferencing

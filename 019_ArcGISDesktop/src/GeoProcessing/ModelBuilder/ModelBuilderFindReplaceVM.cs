@@ -4,10 +4,7 @@ using System.Linq;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Windows.Input;
-using ArcGIS.Desktop.GeoProcessing.Controls;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.GeoProcessing.ModelBuilder.ModelBuilderTypes;
-using ArcGIS.Desktop.GeoProcessing.ModelBuilder.Events;
 
 
 namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder

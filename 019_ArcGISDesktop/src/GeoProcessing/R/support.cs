@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Properties;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

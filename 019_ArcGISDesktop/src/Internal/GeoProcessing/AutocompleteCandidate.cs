@@ -8,7 +8,6 @@ using QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt;
 using QuaneniaSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Implementation;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.GeoProcessing;
-using QuaneniaSoftware.Utilities;
 using System.Runtime.CompilerServices;
 using System.Runtime.ConstrainedExecution;
 using System.Windows.Documents;

@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.GeoProcessing;
-using ArcGIS.Desktop.Internal.GeoProcessing.BIM.Utilities;
 using ArcGIS.Desktop.Internal.GeoProcessing.CAD.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;

@@ -1,5 +1,3 @@
-using ArcGIS.Desktop.Framework.PluginData.Contracts.MapContents;
-using ArcGIS.Desktop.Framework.PluginData.Interfaces;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;

@@ -627,6 +627,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 				if (prop.GetValue(this) is T v && !v.Equals(optionValue))
 				{
 					prop.SetValue(this, optionValue);
+					// The option is written under its settings name (the message levels together), so that it is saved.
+					typeof(ArcGIS.Desktop.Internal.GeoProcessing.Properties.Settings).GetProperty(prop.GetCustomAttribute<SettingsNameAttribute>()?.propName ?? optionName)?.SetValue(ArcGIS.Desktop.Internal.GeoProcessing.Properties.Settings.Default, optionValue);
+					ArcGIS.Desktop.Internal.GeoProcessing.Properties.Settings.Default.GPMessageLevels = (uint)_v.messageLevel;
 					ArcGIS.Desktop.Internal.GeoProcessing.Properties.Settings.Default.Save();
 					return Attribute.IsDefined(prop, typeof(IsSynchronizeWithEngineAttribute));
 				}

@@ -4,8 +4,6 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.GeoProcessing.MachineLearning;
-using ArcGIS.Desktop.Internal.Mapping.Semantics;
 using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Core.Assistant;
 using System;

@@ -2,7 +2,6 @@ using System;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.GeoProcessing.ModelBuilder;
-using ArcGIS.Desktop.GeoProcessing.ModelBuilder.Events;
 using ArcGIS.Core.Events;
 
 namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon

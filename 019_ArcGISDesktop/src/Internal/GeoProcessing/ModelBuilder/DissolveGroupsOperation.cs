@@ -1,11 +1,7 @@
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Framework.Controls.SyntaxEditor;
 using ArcGIS.Desktop.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
-using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Logging;
-using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Undo;
-using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Utilities;
 using ArcGIS.Desktop.Mapping;
 using MindFusion.Diagramming.Wpf;
 using System.Collections.Generic;

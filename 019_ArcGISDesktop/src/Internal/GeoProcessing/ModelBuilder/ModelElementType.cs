@@ -11,7 +11,6 @@ using ArcGIS.Desktop.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 using System.ComponentModel;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
-using ArcGIS.Desktop.Internal.GeoProcessing.VarSubstitution;
 
 namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 {

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.GeoProcessing.Base;
 using MindFusion.Diagramming.Wpf;
 
 namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Data;
 using ArcGIS.Core.Data;
-using ESRI.ArcGIS.Catalog;
 using System.Diagnostics;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

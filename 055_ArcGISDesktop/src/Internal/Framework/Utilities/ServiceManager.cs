@@ -28,9 +28,9 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
         if (FindService(ref iid, out native) != 0)
           return null;
       }
-      catch (DllNotFoundException)
+      catch (Exception e) when (e is DllNotFoundException || e is MarshalDirectiveException)
       {
-        // No native engine in this process: only registered services exist.
+        // No native engine in this process (nor, off Windows, its COM marshalling): only registered services exist.
         return null;
       }
       if (native is T service)

@@ -22,7 +22,6 @@ using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using Resx = ArcGIS.Desktop.Internal.GeoProcessing.LocalResources.GpResources;
 
 using Path = System.IO.Path;
-using ESRI.ArcGIS.ApplicationFramework;
 using System.Windows.Controls.Primitives;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Events;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
-using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Logging;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.Wpf;
 using System;

@@ -5,10 +5,8 @@ using ArcGIS.Core.Hosting;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.Geoprocessing;
 
 namespace ArcGIS.Desktop.Internal.DesktopService
 {

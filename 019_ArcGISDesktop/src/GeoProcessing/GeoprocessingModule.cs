@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
+using ArcGIS.Core.Events;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Events;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ArcGIS.Desktop.Internal.GeoProcessing;
+
+namespace ArcGIS.Desktop.GeoProcessing
+{
+  /// <summary>
+  /// The geoprocessing module (esri_geoprocessing_module): holds the geoprocessing options, hands
+  /// the engine's geoprocessing service to the part's classes (pushing the options the engine reads
+  /// first) and answers the core's questions about the options (IGPSettingsInternal).
+  /// </summary>
+  public sealed class GeoprocessingModule : ArcGIS.Desktop.Framework.Contracts.Module, IGPSettingsInternal, IDisposable
+  {
+    static GeoprocessingModule _module;
+    static GPOptions _GPOptions;
+    static IGPService _srv;
+    static readonly WeakReference<object> _bClosed = new WeakReference<object>(null);
+    static int _busy;
+
+    GPServiceSync _sync;
+    List<SubscriptionToken> _subscribers;
+    bool _disposed;
+
+    /// <summary>The web and browser controls that show messages, disposed with the module.</summary>
+    internal static readonly List<WeakReference<IDisposable>> _web_controls = new List<WeakReference<IDisposable>>();
+    internal static readonly List<WeakReference<IDisposable>> _cef_controls = new List<WeakReference<IDisposable>>();
+
+    /// <summary>Whether the tools can be searched by meaning (the embeddings are configured and loaded).</summary>
+    internal static bool IsSemanticSearchAvailable { get; set; }
+
+    public GeoprocessingModule()
+    {
+      _module = this;
+    }
+
+    /// <summary>The module; null once it is disposed.</summary>
+    public static GeoprocessingModule Current
+    {
+      get
+      {
+        _module ??= FrameworkApplication.FindModule("esri_geoprocessing_module") as GeoprocessingModule;
+        return _module == null || _module._disposed ? null : _module;
+      }
+    }
+
+    internal static IInternalCoreModule InternalCoreModule => FrameworkApplication.FindModule("esri_core_module") as IInternalCoreModule;
+
+    #region options
+    /// <summary>The options, loaded from the profile once.</summary>
+    internal static GPOptions GetOptions()
+    {
+      if (_GPOptions == null)
+      {
+        _GPOptions = new GPOptions();
+        try
+        {
+          _GPOptions.LoadFromProfile();
+        }
+        catch
+        {
+          _GPOptions = new GPOptions(); // never left null
+        }
+      }
+      return _GPOptions;
+    }
+
+    /// <summary>The engine's geoprocessing service; null when the engine has none.</summary>
+    internal static IGPService getIGPService()
+    {
+      if (_srv == null)
+        _srv = ServiceManager.Find<IGPService>();
+      PushSettings();
+      return _srv;
+    }
+
+    /// <summary>Hands the options that the engine reads to the service once they changed.</summary>
+    internal static async void PushSettings()
+    {
+      var opt = GetOptions();
+      var srv = _srv;
+      if (srv == null || !opt.IsSynchronizeWithEngine)
+        return;
+      // Cleared first, so that a second call made while this push is queued queues no other.
+      opt.IsSynchronizeWithEngine = false;
+      await QueuedTask.Run(() =>
+      {
+        try
+        {
+          foreach (var (name, value) in EngineOptions(opt))
+            srv.SetOption(name, value);
+        }
+        catch (COMException) { }
+      });
+    }
+
+    /// <summary>The options marked for the engine, under the engine's names, as "true"/"false".</summary>
+    internal static IEnumerable<(string name, string value)> EngineOptions(GPOptions opt)
+    {
+      return typeof(GPOptions).GetProperties(BindingFlags.Instance | BindingFlags.Public)
+        .Select(p => (p, attribute: p.GetCustomAttribute<GPOptions.IsSynchronizeWithEngineAttribute>()))
+        .Where(it => it.attribute != null && it.p.PropertyType == typeof(bool))
+        .Select(it => (it.attribute.propName, (bool)it.p.GetValue(opt) ? "true" : "false"))
+        .ToList();
+    }
+    #endregion
+
+    #region state
+    internal static bool isAppClosing() => _bClosed.TryGetTarget(out _);
+
+    /// <summary>Whether the geoprocessing thread is running a tool.</summary>
+    internal static bool IsGPThreadBusy() => Volatile.Read(ref _busy) > 0;
+
+    /// <summary>Marks the geoprocessing thread busy (or free again) and tells the subscribers.</summary>
+    internal static void SetGPThreadBusy(bool busy)
+    {
+      var count = busy ? Interlocked.Increment(ref _busy) : Interlocked.Decrement(ref _busy);
+      if ((busy && count == 1) || (!busy && count == 0))
+        GPThreadBusyEvent.Publish(busy);
+    }
+    #endregion
+
+    #region Module
+    protected override bool Initialize()
+    {
+      _subscribers ??= new List<SubscriptionToken>
+      {
+        ApplicationClosingEvent.Subscribe(OnApplicationClosing, false)
+      };
+      var srv = getIGPService();
+      if (srv != null)
+      {
+        _sync = new GPServiceSync();
+        _sync.connect(srv);
+      }
+      return base.Initialize();
+    }
+
+    protected override void Uninitialize()
+    {
+      base.Uninitialize();
+      Dispose();
+    }
+
+    static Task OnApplicationClosing(CancelEventArgs e)
+    {
+      _bClosed.SetTarget(e);
+      return Task.CompletedTask;
+    }
+
+    public void Dispose()
+    {
+      if (_disposed)
+        return;
+      _disposed = true;
+      _sync?.disconnect();
+      _sync = null;
+      if (_subscribers != null)
+      {
+        foreach (var token in _subscribers)
+          ApplicationClosingEvent.Unsubscribe(token);
+        _subscribers = null;
+      }
+      foreach (var control in _web_controls.Concat(_cef_controls).ToList())
+      {
+        if (control.TryGetTarget(out var target))
+          target.Dispose();
+      }
+      _web_controls.Clear();
+      _cef_controls.Clear();
+    }
+    #endregion
+
+    #region IGPSettingsInternal
+    bool IGPSettingsInternal.OverwriteExistingDatasets => GetOptions().OverWriteOutput;
+    bool IGPSettingsInternal.RemoveOverwrittenLayers => GetOptions().RemoveOverwrittenLayers;
+    bool IGPSettingsInternal.AddOutputDatasetsToOpenMap => GetOptions().AddOutputsToMap;
+    bool IGPSettingsInternal.DisplayDisabledParameters => GetOptions().DisplayDisabledParams;
+    bool IGPSettingsInternal.EnableUndoOn => GetOptions().EnableUndo;
+    bool IGPSettingsInternal.DisplayShortedDataPaths => GetOptions().ShortenedDataPath;
+    bool IGPSettingsInternal.AnalyzeScriptsAndModels => GetOptions().AnalysisForPro;
+    bool IGPSettingsInternal.AutoOpenMessagesWindow => GetOptions().AutoOpenDetails;
+    bool IGPSettingsInternal.WriteGPOperationsToHistory => GetOptions().AddHistoryItem;
+    bool IGPSettingsInternal.WriteGPOperationsToLog => GetOptions().LogOperations;
+    bool IGPSettingsInternal.WriteGPOperationsToDataset => GetOptions().LogLineage;
+    bool IGPSettingsInternal.AddToTopOfMapContents => GetOptions().AddToTopOfMapContents;
+    bool IGPSettingsInternal.ShowNotificationOnToolCompletion => GetOptions().ShowToastNotification;
+    bool IGPSettingsInternal.ShowProjectionTransformationMessages => GetOptions().MessageLevel_ProjectionTransformation;
+    bool IGPSettingsInternal.ShowCommandSyntaxMessages => GetOptions().MessageLevel_CommandSyntax;
+    bool IGPSettingsInternal.ShowDiagnosticMessages => GetOptions().MessageLevel_Diagnostics;
+
+    /// <summary>
+    /// The core names an option by its settings name (OverwriteOutput, AddOutputsToMap, ...) or,
+    /// for the message levels, by its property name; an option that the engine reads is pushed.
+    /// </summary>
+    void IGPSettingsInternal.SetOption(string optionName, bool optionValue)
+    {
+      var property = typeof(GPOptions).GetProperties(BindingFlags.Instance | BindingFlags.Public)
+        .FirstOrDefault(p => p.GetCustomAttribute<GPOptions.SettingsNameAttribute>()?.propName == optionName)?.Name ?? optionName;
+      var options = GetOptions();
+      options.SaveOptionToProfile(property, optionValue);
+      if (options.IsSynchronizeWithEngine)
+        PushSettings();
+    }
+    #endregion
+  }
+}

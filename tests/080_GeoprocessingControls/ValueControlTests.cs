@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
+using Xunit;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
+
+namespace Tests.GeoprocessingControls
+{
+  // The value controls of a tool's parameters, made from the parameters' definitions through the configurations'
+  // category of value controls, as the tool dialog and the environment pages make them.
+  [Collection("Framework model")]
+  public class ValueControlTests
+  {
+    private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
+      Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", ".."));
+
+    public ValueControlTests()
+    {
+      Model.Reset();
+      foreach (var daml in new[] { Path.Combine("019_ArcGISDesktop", "src", "ADGeoProcessing.daml"), Path.Combine("080_GeoprocessingControls", "src", "GeoprocessingControls.daml") })
+      {
+        var config = XDocument.Load(Path.Combine(RepositoryFolder(), daml));
+        Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, (string)config.Root.Attribute("defaultAssembly")));
+      }
+    }
+
+    private static XElement Parameter(string name, string datatype, string controlGuid = null)
+    {
+      var param = new XElement("param", new XAttribute("name", name), new XAttribute("type", "Required"),
+        new XElement("displayname", name), new XElement("category", "General"), new XElement("datatype", new XAttribute("name", datatype)));
+      if (controlGuid != null)
+        param.SetAttributeValue("control_guid", controlGuid);
+      return param;
+    }
+
+    // The host that a control hands its edited value to (the tool dialog's part of it).
+    private sealed class Host : IValueEdit
+    {
+      public readonly List<string> Updates = new List<string>();
+      public Task<string> GetValueAsync(IValueControl paramViewModel) => Task.FromResult<string>(null);
+      public void UpdateValue(IValueControl param) => Updates.Add(param.getValueRaw());
+      public Task<string> getMetadataAsync(string paramName) => Task.FromResult<string>(null);
+      public bool NoLabels() => false;
+      public bool add_many(IValueControl param, string[] values) => false;
+      public IValueControl[] GetDependency(IValueControl from) => Array.Empty<IValueControl>();
+      public void SetBusy(bool busy) { }
+    }
+
+    private static object Property(object o, string name) => o.GetType().GetProperty(name).GetValue(o);
+
+    // A linear unit parameter gets the linear unit control, which splits its value into number and unit, and hands
+    // the value back when the unit is changed.
+    [Fact]
+    public void LinearUnitParameter_ControlSplitsAndRejoinsTheValue()
+    {
+      var ctrl = ValueControlBase.createControl(Parameter("distance", "GPLinearUnit"));
+      Assert.Equal("Geoprocessing.Controls.gpLinearUnit", ctrl.GetType().FullName);
+      Assert.Equal("distance", ctrl.paramName);
+      Assert.Equal("General", ctrl.Category);
+
+      var host = new Host();
+      ctrl.bind(host);
+      ctrl._valueXml = new XElement("param", new XElement("value", "10 Meters"));
+      ctrl.setValueRaw("10 Meters");
+      Assert.Equal("10", Property(ctrl, "UnitValue"));
+      Assert.Equal("Meters", Property(ctrl, "UnitType"));
+      Assert.Empty(host.Updates);
+
+      ctrl.GetType().GetProperty("UnitType").SetValue(ctrl, "Feet");
+      Assert.Equal("10 Feet", ctrl.getValueRaw());
+      Assert.Equal(new[] { "10 Feet" }, host.Updates);
+    }
+
+    // A parameter that names its control by GUID gets that control, whatever its data type; a data type that no
+    // control is registered for gets the text control.
+    [Fact]
+    public void ControlGuid_WinsOverTheDataType_AndUnknownTypesGetTheTextControl()
+    {
+      Assert.Equal("Geoprocessing.Controls.gpSlider", ValueControlBase.createControl(Parameter("weight", "GPDouble", "esri_geoprocessing_gpSlider")).GetType().FullName);
+      Assert.IsType<gpString>(ValueControlBase.createControl(Parameter("name", "GPString")));
+      Assert.IsType<gpString>(ValueControlBase.createControl(Parameter("other", "GPNoSuchType")));
+    }
+
+    // With a unit domain in the value, only the domain's units are offered (in the control's order), and a value
+    // without a unit takes the first unit of the domain.
+    [Fact]
+    public void UnitDomain_LimitsTheUnits_AndAValueWithoutUnitTakesTheFirst()
+    {
+      var ctrl = ValueControlBase.createControl(Parameter("area", "GPArealUnit"));
+      ctrl._valueXml = new XElement("param", new XElement("choice", new XElement("item", "SquareMeters"), new XElement("item", "Hectares")));
+      ctrl.setValueRaw("5");
+      Assert.Equal("5", Property(ctrl, "UnitValue"));
+      Assert.Equal("SquareMeters", Property(ctrl, "UnitType"));
+      var units = ((IEnumerable<KeyValuePair<string, string>>)Property(ctrl, "UnitList")).Select(it => it.Key);
+      Assert.Equal(new[] { "Hectares", "SquareMeters" }, units);
+    }
+
+    // A radius value picks its group by its first word and fills the group's numbers; a fixed radius of zero
+    // distance clears the group, and an edited number rebuilds the value for the host.
+    [Fact]
+    public void Radius_ValueFillsItsGroup_AndAnEditRebuildsTheValue()
+    {
+      var ctrl = ValueControlBase.createControl(Parameter("radius", "GPSARadius"));
+      var host = new Host();
+      ctrl.bind(host);
+      ctrl.setValueRaw("VARIABLE 12 5000");
+      Assert.Equal(0, Property(ctrl, "CurSel"));
+      var groups = (Array)Property(ctrl, "Items");
+      var variable = (Array)Property(groups.GetValue(0), "Params");
+      Assert.Equal("12", Property(variable.GetValue(0), "Value"));
+      Assert.Equal("5000", Property(variable.GetValue(1), "Value"));
+
+      variable.GetValue(0).GetType().GetProperty("Value").SetValue(variable.GetValue(0), "15");
+      Assert.Equal("VARIABLE 15 5000", ctrl.Value);
+      Assert.Equal(new[] { "VARIABLE 15 5000" }, host.Updates);
+
+      ctrl.setValueRaw("FIXED 0 3");
+      var fixedGroup = (Array)Property(groups.GetValue(1), "Params");
+      Assert.Equal(1, Property(ctrl, "CurSel"));
+      Assert.Equal(string.Empty, Property(fixedGroup.GetValue(0), "Value"));
+      Assert.Equal(string.Empty, Property(fixedGroup.GetValue(1), "Value"));
+    }
+  }
+}
