@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Internal.Core;
 namespace Geoprocessing.Controls
 {
     using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
-    using static schema;
 
     [gpControl("component/gpVerticalTransformation.xaml")]
     internal class gpVerticalTransformation : fixed_group_control

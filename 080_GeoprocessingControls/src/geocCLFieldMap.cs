@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
-using LicenseManager = ArcGIS.Desktop.Framework.LicenseManager;
 
 namespace Geoprocessing.Controls
 {

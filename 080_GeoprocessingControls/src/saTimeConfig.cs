@@ -4,23 +4,15 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataSourcesFile;
-using ArcGIS.Desktop.DataSourcesRaster;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.DynamicContent;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Sharing;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.GeoprocessingUI;
-using ArcGIS.Desktop.Mapping.Utilities;
-using ArcGIS.Desktop.KnowledgeGraphs;
 using Geoprocessing.Controls.Properties;
 
 namespace Geoprocessing.Controls

@@ -38,7 +38,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.Controls
     bool NoLabels();
     /// <summary>Adds the values as several entries of a multivalue parameter; false when it cannot.</summary>
     bool add_many(IValueControl param, string[] values);
-    IValueControl[] GetDependency(IValueControl from);
+    /// <summary>The controls whose values the control's parameter depends on; a host without dependencies has none.</summary>
+    IValueControl[] GetDependency(IValueControl from) => Array.Empty<IValueControl>();
     void SetBusy(bool busy);
   }
 
