@@ -118,6 +118,25 @@ namespace ArcGIS.Desktop.GeoProcessing
     }
     #endregion
 
+    #region data types
+    /// <summary>A parameter data type: its name and the label the user sees.</summary>
+    internal sealed record DatatypeInfo(string name, string label);
+
+    /// <summary>The engine's parameter data types; none when the engine has no geoprocessing service.</summary>
+    internal static Task<ICollection<DatatypeInfo>> QueryDatatypesAsync()
+    {
+      return QueuedTask.Run(() =>
+      {
+        var xml = getIGPService()?.QueryDatatypesInfo();
+        if (string.IsNullOrEmpty(xml))
+          return (ICollection<DatatypeInfo>)new List<DatatypeInfo>();
+        return System.Xml.Linq.XDocument.Parse(xml).Root.Elements()
+          .Select(it => new DatatypeInfo(it.Attribute("name").Value, it.Element("displayname")?.Value ?? it.Attribute("name").Value))
+          .ToList();
+      });
+    }
+    #endregion
+
     #region state
     internal static bool isAppClosing() => _bClosed.TryGetTarget(out _);
 

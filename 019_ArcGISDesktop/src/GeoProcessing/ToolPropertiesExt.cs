@@ -106,7 +106,7 @@ internal static class ToolPropertiesExt
         });
     }
 
-    internal static string DataTypeLable(string name)
+    internal static string DataTypeLable(this string name)
     {
         // Throws until InitializeDatatypeLookupAsync has completed. After that, unknown names fall
         // back to themselves.

@@ -13,6 +13,27 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   {
     /// <summary>Sets an engine option by name; values are "true"/"false" or the setting's text.</summary>
     void SetOption([In, MarshalAs(UnmanagedType.BStr)] string name, [In, MarshalAs(UnmanagedType.BStr)] string value);
+
+    /// <summary>The tools of a toolbox as XML (tool elements with their name and displayname).</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryTools([In, MarshalAs(UnmanagedType.BStr)] string toolboxPath);
+
+    /// <summary>The parameter data types as XML: one element a type, with its name and displayname.</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryDatatypesInfo();
+  }
+
+  /// <summary>The geoprocessing service's environments (implemented by the same engine object).</summary>
+  [EditorBrowsable(EditorBrowsableState.Never)]
+  [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  internal interface IGPEnvironmentService
+  {
+    /// <summary>The environments as XML: one param element an environment (name, displayname, category, value).</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryEnvironmentsInfo();
+
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryEnvironmentValue([In, MarshalAs(UnmanagedType.BStr)] string name);
   }
 
   /// <summary>Receives the geoprocessing service's notifications (XML events) on the engine thread.</summary>

@@ -20,6 +20,7 @@ using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.GeoProcessing;
 using IO = System.IO;
 using IOFile = System.IO.File;
+using Version = System.Version;
 using System.Text.RegularExpressions;
 namespace ArcGIS.Desktop.Internal.GeoProcessing.R
 {
