@@ -141,7 +141,7 @@ static class gp_string_ext
         trim_pair(ref str, '"', '"');
         return str;
     }
-    internal static IEnumerable<string> split(string src, char separator = ' ')
+    internal static IEnumerable<string> split(this string src, char separator = ' ')
     {
         if (string.IsNullOrEmpty(src))
             yield break;

@@ -345,14 +345,14 @@ namespace Geoprocessing.Controls
         /// </summary>
         internal static ParamNumber[] makeP(string name1, string name2)
         {
-            return new[] { new simpleNumberEmptyT<double> { Name = name1 }, new simpleNumberEmptyT<double> { Name = name2 },
+            return new ParamNumber[] { new simpleNumberEmptyT<double> { Name = name1 }, new simpleNumberEmptyT<double> { Name = name2 },
                 new simpleNumberEmptyT<double> { Name= Properties.Resources.saTF_Param_LOWER_THRESHOLD }, new NumberStringEmptyT<double>{ Name= Properties.Resources.saTF_Param_V_BELOW_THRESHOLD},
                 new simpleNumberEmptyT<double> { Name= Properties.Resources.saTF_Param_UPPER_THRESHOLD }, new NumberStringEmptyT<double>{ Name= Properties.Resources.saTF_Param_V_ABOVE_THRESHOLD},
             };
         }
         internal static ParamNumber[] makeP(string name1, string name2, string name3)
         {
-            return new[] { new simpleNumberEmptyT<double> { Name = name1 }, new simpleNumberEmptyT<double> { Name = name2 }, new simpleNumberEmptyT<double> { Name = name3 },
+            return new ParamNumber[] { new simpleNumberEmptyT<double> { Name = name1 }, new simpleNumberEmptyT<double> { Name = name2 }, new simpleNumberEmptyT<double> { Name = name3 },
                 new simpleNumberEmptyT<double> { Name= Properties.Resources.saTF_Param_LOWER_THRESHOLD }, new NumberStringEmptyT<double>{ Name= Properties.Resources.saTF_Param_V_BELOW_THRESHOLD},
                 new simpleNumberEmptyT<double> { Name= Properties.Resources.saTF_Param_UPPER_THRESHOLD }, new NumberStringEmptyT<double>{ Name= Properties.Resources.saTF_Param_V_ABOVE_THRESHOLD},
             };

@@ -36,8 +36,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.Controls
     void UpdateValue(IValueControl param);
     Task<string> getMetadataAsync(string paramName);
     bool NoLabels();
-    /// <summary>Adds the values as several entries of a multivalue parameter; false when it cannot.</summary>
-    bool add_many(IValueControl param, string[] values);
+    /// <summary>Adds the values as several entries of a multivalue parameter; false when it cannot (asked without values: whether it could).</summary>
+    bool add_many(IValueControl param, string[] values = null);
     /// <summary>The controls whose values the control's parameter depends on; a host without dependencies has none.</summary>
     IValueControl[] GetDependency(IValueControl from) => Array.Empty<IValueControl>();
     void SetBusy(bool busy);
@@ -91,9 +91,10 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.Controls
 
     #region type
     public string paramName => _typeXml?.Attribute("name")?.Value ?? string.Empty;
-    public string DisplayName => _typeXml?.Element("displayname")?.Value ?? paramName;
+    public string Name => _typeXml?.Element("displayname")?.Value ?? paramName;
     public string Category => _typeXml?.Element("category")?.Value ?? string.Empty;
     public string DataTypeName => _typeXml?.Element("datatype")?.Attribute("name")?.Value;
+    public bool IsOutput => _typeXml?.Attribute("direction")?.Value == "out";
     public bool Optional => _typeXml?.Attribute("type")?.Value == "Optional";
     public bool CanHandleMDElement => _canHandleMDElement;
 
