@@ -76,6 +76,28 @@ namespace Tests.GeoprocessingControls
       Assert.Equal(new[] { "10 Feet" }, host.Updates);
     }
 
+    // A long parameter gets the number control: a number typed in is handed to the host, text that is no number is
+    // refused and leaves the value as it was.
+    [Fact]
+    public void LongParameter_TakesNumbers_AndRefusesOtherText()
+    {
+      var ctrl = ValueControlBase.createControl(Parameter("count", "GPLong"));
+      Assert.Equal("Geoprocessing.Controls.gpLong", ctrl.GetType().FullName);
+      var host = new Host();
+      ctrl.bind(host);
+      ctrl._valueXml = new XElement("param", new XElement("value", "3"));
+      ctrl.setValueRaw("3");
+
+      var valueT = ctrl.GetType().GetProperty("ValueT");
+      valueT.SetValue(ctrl, "12");
+      Assert.Equal("12", ctrl.getValueRaw());
+      Assert.Equal(new[] { "12" }, host.Updates);
+
+      var refused = Assert.Throws<System.Reflection.TargetInvocationException>(() => valueT.SetValue(ctrl, "twelve"));
+      Assert.IsType<OverflowException>(refused.InnerException);
+      Assert.Equal("12", ctrl.getValueRaw());
+    }
+
     // A parameter that names its control by GUID gets that control, whatever its data type; a data type that no
     // control is registered for gets the text control.
     [Fact]
