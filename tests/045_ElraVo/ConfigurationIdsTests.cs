@@ -60,6 +60,10 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "JPDataCnv_Module"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "JPDataCnv_MOJ_DockPane"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "JPDataCnv_CheckMOJ_DockPane"),
+      // 019 (ArcGIS.Desktop.GeoProcessing)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_geoprocessing_module"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_geoprocessing_valueControls"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "gpDataTypeFilters"),
     };
 
     // The pages of property sheets that the code opens by id (ShowOptionsSheet), with their sheet.
