@@ -4,6 +4,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Editing.Attributes;
+using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 
@@ -20,7 +22,11 @@ namespace ArcGIS.Desktop.Editing
     private static EditOperation _running;
 
     private readonly List<QueuedEdit> _edits = new List<QueuedEdit>();
+    private readonly Dictionary<MapMember, List<long>> _modifies = new Dictionary<MapMember, List<long>>();
     private bool _executed;
+
+    /// <summary>The id that the row events of this operation carry.</summary>
+    internal Guid Guid { get; } = Guid.NewGuid();
 
     /// <summary>The name shown for the operation in the undo list.</summary>
     public string Name { get; set; }
@@ -61,12 +67,21 @@ namespace ArcGIS.Desktop.Editing
 
     // The worker runs the edits at once when it is the caller; the progressor, when one is shown,
     // is shown from the first edit to the last.
-    private Task<bool> Start()
+    // Once the operation has succeeded, the edit completed event is raised; it is not awaited,
+    // so that a subscriber that waits for the worker thread can't block an operation run on it.
+    private async Task<bool> Start()
     {
+      bool succeeded;
       if (!ShowProgressor)
-        return QueuedTask.Run(ExecuteOnWorker);
-      var progressorSource = new ProgressorSource(ProgressMessage ?? Name ?? string.Empty);
-      return QueuedTask.Run(ExecuteOnWorker, progressorSource.Progressor);
+        succeeded = await QueuedTask.Run(ExecuteOnWorker);
+      else
+      {
+        var progressorSource = new ProgressorSource(ProgressMessage ?? Name ?? string.Empty);
+        succeeded = await QueuedTask.Run(ExecuteOnWorker, progressorSource.Progressor);
+      }
+      if (succeeded)
+        _ = EditCompletedEvent.PublishAsync(new EditCompletedEventArgs(EditCompletedType.Operation, null, SelectionSet.FromDictionary(_modifies), null));
+      return succeeded;
     }
 
     /// <summary>Awaiting the operation executes it.</summary>
@@ -103,6 +118,58 @@ namespace ArcGIS.Desktop.Editing
       }, new List<MapMember>(), new List<Tuple<MapMember, long>>(), datasets?.Where(dataset => dataset != null).ToList() ?? new List<Dataset>(), context));
     }
 
+    /// <summary>
+    /// Queues the change of the inspector's changed values on each of its rows. Each row's table
+    /// hears of the change first (the row changed event); a subscriber that cancels it fails the operation.
+    /// </summary>
+    public void Modify(Inspector inspector)
+    {
+      if (inspector == null)
+        throw new ArgumentNullException(nameof(inspector));
+      var mapMember = inspector.MapMember;
+      var oids = inspector.OIDSet.ToList();
+      var values = inspector.GetChangedValues();
+      if (mapMember == null || oids.Count == 0 || values.Count == 0)
+        return;
+      if (!_modifies.TryGetValue(mapMember, out var modified))
+        _modifies[mapMember] = modified = new List<long>();
+      modified.AddRange(oids.Except(modified));
+      _edits.Add(new QueuedEdit(() => ModifyRows(mapMember, oids, values), new List<MapMember> { mapMember },
+        oids.Select(oid => Tuple.Create(mapMember, oid)).ToList(), new List<Dataset>(), null));
+    }
+
+    private Tuple<bool, string> ModifyRows(MapMember mapMember, List<long> oids, Dictionary<string, object> values)
+    {
+      using (var table = Inspector.GetTable(mapMember))
+      using (var cursor = table.Search(new QueryFilter { ObjectIDs = oids }, false))
+      {
+        while (cursor.MoveNext())
+        {
+          using (var row = cursor.Current)
+          {
+            foreach (var value in values)
+            {
+              if (row is Feature feature && value.Value is ArcGIS.Core.Geometry.Geometry shape)
+                feature.SetShape(shape);
+              else
+                row[value.Key] = value.Value;
+            }
+            var args = new RowChangedEventArgs(row, EditType.Change, Guid);
+            ArcGIS.Desktop.Framework.FrameworkApplication.EventAggregator.GetEvent<RowChangedEvent>().Publish(args);
+            if (args.IsCanceled)
+            {
+              if (args.ShowCancelMessage)
+                ShowModalMessageAfterFailure = true;
+              args.CancelCallback?.Invoke();
+              return Tuple.Create(false, args.CancelMessage);
+            }
+            row.Store();
+          }
+        }
+      }
+      return Tuple.Create(true, (string)null);
+    }
+
     private bool ExecuteOnWorker()
     {
       lock (_runningLock)
@@ -116,7 +183,9 @@ namespace ArcGIS.Desktop.Editing
       }
       try
       {
+        EditStartedEvent.Publish(new EditStartedEventArgs(this));
         IsSucceeded = !IsEmpty && RunEdits();
+        EditCompletingEvent.Publish(new EditCompletingEventArgs(this));
       }
       finally
       {
