@@ -155,7 +155,7 @@ namespace ArcGIS.Desktop.Editing
                 row[value.Key] = value.Value;
             }
             var args = new RowChangedEventArgs(row, EditType.Change, Guid);
-            ArcGIS.Desktop.Framework.FrameworkApplication.EventAggregator.GetEvent<RowChangedEvent>().Publish(args);
+            ArcGIS.Desktop.Internal.Framework.FrameworkApplication.EventAggregator.GetEvent<RowChangedEvent>().Publish(args);
             if (args.IsCanceled)
             {
               if (args.ShowCancelMessage)

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Events;
-using ArcGIS.Desktop.Framework;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Editing.Events
@@ -44,22 +44,22 @@ namespace ArcGIS.Desktop.Editing.Events
   {
     public static SubscriptionToken Subscribe(Func<EditCompletedEventArgs, Task> action, bool keepSubscriberAlive = false)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<EditCompletedEvent>().Register(action, keepSubscriberAlive);
+      return Model.EventAggregator.GetEvent<EditCompletedEvent>().Register(action, keepSubscriberAlive);
     }
 
     public static void Unsubscribe(Func<EditCompletedEventArgs, Task> action)
     {
-      FrameworkApplication.EventAggregator.GetEvent<EditCompletedEvent>().Unregister(action);
+      Model.EventAggregator.GetEvent<EditCompletedEvent>().Unregister(action);
     }
 
     public static void Unsubscribe(SubscriptionToken token)
     {
-      FrameworkApplication.EventAggregator.GetEvent<EditCompletedEvent>().Unregister(token);
+      Model.EventAggregator.GetEvent<EditCompletedEvent>().Unregister(token);
     }
 
     internal static Task PublishAsync(EditCompletedEventArgs args)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<EditCompletedEvent>().BroadcastAsync(args);
+      return Model.EventAggregator.GetEvent<EditCompletedEvent>().BroadcastAsync(args);
     }
   }
 
@@ -79,17 +79,17 @@ namespace ArcGIS.Desktop.Editing.Events
   {
     public static SubscriptionToken Subscribe(Action<EditStartedEventArgs> action, bool keepSubscriberAlive = false)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<EditStartedEvent>().Register(action, keepSubscriberAlive);
+      return Model.EventAggregator.GetEvent<EditStartedEvent>().Register(action, keepSubscriberAlive);
     }
 
     public static void Unsubscribe(SubscriptionToken token)
     {
-      FrameworkApplication.EventAggregator.GetEvent<EditStartedEvent>().Unregister(token);
+      Model.EventAggregator.GetEvent<EditStartedEvent>().Unregister(token);
     }
 
     internal static void Publish(EditStartedEventArgs args)
     {
-      FrameworkApplication.EventAggregator.GetEvent<EditStartedEvent>().Broadcast(args);
+      Model.EventAggregator.GetEvent<EditStartedEvent>().Broadcast(args);
     }
   }
 
@@ -109,17 +109,17 @@ namespace ArcGIS.Desktop.Editing.Events
   {
     public static SubscriptionToken Subscribe(Action<EditCompletingEventArgs> action, bool keepSubscriberAlive = false)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<EditCompletingEvent>().Register(action, keepSubscriberAlive);
+      return Model.EventAggregator.GetEvent<EditCompletingEvent>().Register(action, keepSubscriberAlive);
     }
 
     public static void Unsubscribe(SubscriptionToken token)
     {
-      FrameworkApplication.EventAggregator.GetEvent<EditCompletingEvent>().Unregister(token);
+      Model.EventAggregator.GetEvent<EditCompletingEvent>().Unregister(token);
     }
 
     internal static void Publish(EditCompletingEventArgs args)
     {
-      FrameworkApplication.EventAggregator.GetEvent<EditCompletingEvent>().Broadcast(args);
+      Model.EventAggregator.GetEvent<EditCompletingEvent>().Broadcast(args);
     }
   }
 
@@ -204,12 +204,12 @@ namespace ArcGIS.Desktop.Editing.Events
   {
     public static SubscriptionToken Subscribe(Action<RowChangedEventArgs> action, Table table, bool keepSubscriberAlive = true)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<RowCreatedEvent>().RegisterForTable(action, table, keepSubscriberAlive);
+      return Model.EventAggregator.GetEvent<RowCreatedEvent>().RegisterForTable(action, table, keepSubscriberAlive);
     }
 
     public static void Unsubscribe(SubscriptionToken token)
     {
-      FrameworkApplication.EventAggregator.GetEvent<RowCreatedEvent>().Remove(token);
+      Model.EventAggregator.GetEvent<RowCreatedEvent>().Remove(token);
     }
   }
 
@@ -218,12 +218,12 @@ namespace ArcGIS.Desktop.Editing.Events
   {
     public static SubscriptionToken Subscribe(Action<RowChangedEventArgs> action, Table table, bool keepSubscriberAlive = true)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<RowChangedEvent>().RegisterForTable(action, table, keepSubscriberAlive);
+      return Model.EventAggregator.GetEvent<RowChangedEvent>().RegisterForTable(action, table, keepSubscriberAlive);
     }
 
     public static void Unsubscribe(SubscriptionToken token)
     {
-      FrameworkApplication.EventAggregator.GetEvent<RowChangedEvent>().Remove(token);
+      Model.EventAggregator.GetEvent<RowChangedEvent>().Remove(token);
     }
   }
 
@@ -232,12 +232,12 @@ namespace ArcGIS.Desktop.Editing.Events
   {
     public static SubscriptionToken Subscribe(Action<RowChangedEventArgs> action, Table table, bool keepSubscriberAlive = true)
     {
-      return FrameworkApplication.EventAggregator.GetEvent<RowDeletedEvent>().RegisterForTable(action, table, keepSubscriberAlive);
+      return Model.EventAggregator.GetEvent<RowDeletedEvent>().RegisterForTable(action, table, keepSubscriberAlive);
     }
 
     public static void Unsubscribe(SubscriptionToken token)
     {
-      FrameworkApplication.EventAggregator.GetEvent<RowDeletedEvent>().Remove(token);
+      Model.EventAggregator.GetEvent<RowDeletedEvent>().Remove(token);
     }
   }
 }
