@@ -1,0 +1,54 @@
+using System.Configuration;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Properties
+{
+  /// <summary>
+  /// The mapping part's user settings. This piece holds those of the map view: the first person
+  /// navigation speed, the frame rate simulations start with, whether identify shows crosshairs,
+  /// and the user's custom zoom scales and scene heights.
+  /// </summary>
+  internal sealed partial class Settings : ApplicationSettingsBase
+  {
+    public static Settings Default { get; } = (Settings)Synchronized(new Settings());
+
+    /// <summary>The speed of first person navigation (the scroll speed is a fifth of it).</summary>
+    [UserScopedSetting, DefaultSettingValue("5")]
+    public int FirstPersonNavSpeed
+    {
+      get => (int)this[nameof(FirstPersonNavSpeed)];
+      set => this[nameof(FirstPersonNavSpeed)] = value;
+    }
+
+    /// <summary>The frames a second a simulation plays at when its layer becomes active.</summary>
+    [UserScopedSetting, DefaultSettingValue("10")]
+    public int SimulationFrameRate
+    {
+      get => (int)this[nameof(SimulationFrameRate)];
+      set => this[nameof(SimulationFrameRate)] = value;
+    }
+
+    /// <summary>Whether identifying a feature in a map view shows crosshairs at the point.</summary>
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool PopupShowCrosshairs
+    {
+      get => (bool)this[nameof(PopupShowCrosshairs)];
+      set => this[nameof(PopupShowCrosshairs)] = value;
+    }
+
+    /// <summary>The user's custom map scales: "value" or "value|alias" items separated by ';'.</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string CustomMapScales
+    {
+      get => (string)this[nameof(CustomMapScales)];
+      set => this[nameof(CustomMapScales)] = value;
+    }
+
+    /// <summary>The user's custom scene heights in meters, kept as <see cref="CustomMapScales"/>.</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string CustomSceneHeights
+    {
+      get => (string)this[nameof(CustomSceneHeights)];
+      set => this[nameof(CustomSceneHeights)] = value;
+    }
+  }
+}
