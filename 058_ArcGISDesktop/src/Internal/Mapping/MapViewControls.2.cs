@@ -284,7 +284,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 			// The slice box reports depth in Y and height in Z, so the axes are mapped across
 			// rather than copied by name.
 			sliceBox.Depth = dimensions.Y;
-			sliceBox.CullDirection = cullDirection;
+			sliceBox.CullDirection = (CullDirection)cullDirection;
 			sliceBox.CenterPoint = await QueuedTask.Run(() =>
 				ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(position.X, position.Y, position.Z, (SpatialReference)null));
 

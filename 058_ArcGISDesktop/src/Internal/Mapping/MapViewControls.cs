@@ -132,7 +132,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         private double _simAreaHeading;
         private double _simAreaHeight;
         private double _simAreaWidth;
-        private WKSPointZ _simAreaCenter = null;
+        private WKSPointZ? _simAreaCenter = null;
         private MapViewOverlayControl _simAreaToolbarControl = null;
         private bool _simCacheOutOfSync;
         private bool SimExporting;
@@ -585,7 +585,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
             {
                 // With no time display, the relation reads as overlaps.
                 if (_timeDisplay == null)
-                    return esriTimeRelation.esriTimeOverlaps;
+                    return esriTimeRelation.esriTimeRelationOverlaps;
 
                 return _timeDisplay.TimeRelation;
             }

@@ -23,6 +23,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
+using Point = System.Windows.Point;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using LinearDisplayUnit = ArcGIS.Desktop.Core.LinearDisplayUnit;
 using Util = ArcGIS.Desktop.Internal.Models.Utilities.Util;
@@ -338,7 +339,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         bool IsValid) GetActiveTimeFlags(int viewerId)
     {
       // Throws when called on the wrong thread, before any view state is read.
-      Interop.ThrowOnWrongThread();
+      ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
 
       TimeExtent timeExtent = null;
       esriTimeRelation timeRelation = esriTimeRelation.esriTimeRelationOverlaps;
@@ -353,7 +354,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
           // only gives OverlapsEndWithinStart, end only gives OverlapsStartWithinEnd, and neither
           // gives Overlaps. Without a time slider it stays Overlaps.
           timeRelation = (viewer.TimeSliderVM.ExcludeStartTime && viewer.TimeSliderVM.ExcludeEndTime) ? esriTimeRelation.esriTimeRelationWithin :
-                        viewer.TimeSliderVM.ExcludeStartTime ? esriTimeRelation.esriTimeRelationOverlapsEndWithinStart :
+                        viewer.TimeSliderVM.ExcludeStartTime ? esriTimeRelation.esriTimeRelationAfterStartOverlapsEnd :
                         viewer.TimeSliderVM.ExcludeEndTime ? esriTimeRelation.esriTimeRelationOverlapsStartWithinEnd :
                         esriTimeRelation.esriTimeRelationOverlaps;
         }

@@ -91,6 +91,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return new SelectionSetInternal(a?.Map ?? b?.Map, dict);
     }
 
+    /// <summary>The selected features of each layer.</summary>
+    public IEnumerable<(Layer Layer, IEnumerable<long> Oids)> GetLayerSelection() => ToEnumerableSet<Layer>();
+
+    /// <summary>The selected features and rows of each map member.</summary>
+    public IEnumerable<(MapMember MapMember, IEnumerable<long> Oids)> GetSelection() => ToEnumerableSet();
+
     /// <summary>Makes the set the selection of its map (on the worker thread).</summary>
     public void Set() => Map?.SetSelection(SelectionSet.FromMapMemberIDSet(ToPublicMapMemberIDSet()), SelectionCombinationMethod.New);
 

@@ -54,6 +54,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 
     /// <summary>Removes the item of the mode, calling its close action first when <paramref name="close"/> is set.</summary>
     public void RemoveItem(CloseControlType type, bool close) => RemoveItem(Items.FirstOrDefault(i => i.Type == type), close);
+
+    /// <summary>Removes every item, calling their close actions when <paramref name="close"/> is set.</summary>
+    public void ClearItems(bool close)
+    {
+      foreach (var item in Items.ToList())
+        RemoveItem(item, close);
+    }
   }
 
   /// <summary>One item of the close banner: its label and tooltip, and what closing it does.</summary>

@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
   /// <summary>
   /// The mapping part's user settings. This piece holds those of the map view: the first person
   /// navigation speed, the frame rate simulations start with, whether identify shows crosshairs,
-  /// and the user's custom zoom scales and scene heights.
+  /// the user's custom zoom scales and scene heights, snapping and automatic navigation speed.
   /// </summary>
   internal sealed partial class Settings : ApplicationSettingsBase
   {
@@ -33,6 +33,30 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
     {
       get => (bool)this[nameof(PopupShowCrosshairs)];
       set => this[nameof(PopupShowCrosshairs)] = value;
+    }
+
+    /// <summary>What the map views snap to (the engine's snap type flags; all when unset).</summary>
+    [UserScopedSetting, DefaultSettingValue("4294967295")]
+    public uint SnapType
+    {
+      get => (uint)this[nameof(SnapType)];
+      set => this[nameof(SnapType)] = value;
+    }
+
+    /// <summary>Whether the map views show what the pointer snapped to.</summary>
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool SnapChipEnabled
+    {
+      get => (bool)this[nameof(SnapChipEnabled)];
+      set => this[nameof(SnapChipEnabled)] = value;
+    }
+
+    /// <summary>How long automatic navigation takes, in seconds.</summary>
+    [UserScopedSetting, DefaultSettingValue("1")]
+    public double AutopilotSpeed
+    {
+      get => (double)this[nameof(AutopilotSpeed)];
+      set => this[nameof(AutopilotSpeed)] = value;
     }
 
     /// <summary>The user's custom map scales: "value" or "value|alias" items separated by ';'.</summary>
