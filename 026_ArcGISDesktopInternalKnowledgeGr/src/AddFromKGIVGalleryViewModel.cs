@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Gallery;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Views;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

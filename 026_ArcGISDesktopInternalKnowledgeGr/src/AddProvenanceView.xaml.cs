@@ -1,15 +1,11 @@
-using ArcGIS.Core.Internal.KnowledgeGraph;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Metro;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Messaging;
-using SearchManagerControl;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.EntityEditors.ValueEditors;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;

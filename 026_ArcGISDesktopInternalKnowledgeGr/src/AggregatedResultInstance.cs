@@ -7,7 +7,6 @@ using System.Windows.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.ViewModels;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

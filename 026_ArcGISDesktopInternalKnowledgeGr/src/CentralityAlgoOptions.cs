@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
-using Tasks = ArcGIS.Desktop.Internal.KnowledgeGraph.KGLinkChart.Tasks;
 using ArcGIS.Core.Data.UtilityNetwork.Trace;
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

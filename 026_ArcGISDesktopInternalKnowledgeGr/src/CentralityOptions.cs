@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 	/// <summary>
 	/// Option values that are configuring the centrality computation. 
 	/// </summary>
-	public class CentralityOptions : Framework.Contracts.PropertyChangedBase
+	public class CentralityOptions : ArcGIS.Desktop.Framework.Contracts.PropertyChangedBase
 	{
 		/// <summary>
 		/// Raw, true, 1.0 and index 0 here are the same values that RefreshOptionValues(null)

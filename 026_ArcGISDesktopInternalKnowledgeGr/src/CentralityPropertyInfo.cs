@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 	/// <summary>
 	/// Use these settings for using a link chart's properties when creating centrality measures.
 	/// </summary>
-	public class CentralityPropertyInfo : Framework.Contracts.PropertyChangedBase
+	public class CentralityPropertyInfo : ArcGIS.Desktop.Framework.Contracts.PropertyChangedBase
 	{
 		/// <summary>
 		/// Holds a single selectable property name, together with an optional error or warning to

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Panes.Community;
 using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using C1.WPF.Core;
 using C1.WPF.Grid;

@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// <summary>
         /// Row and column are nullable so that either axis can be left unfocused.
         /// </summary>
-        public (int? row, int? column) CurrentFocusIndex{ get; set; }
+        public (int? RowIndex, int? ColumnIndex) CurrentFocusIndex{ get; set; }
         public void UpdateFocus(int? row, int? column);
     }
 
@@ -125,8 +125,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// Together with LastSelectionIndex, this marks both ends of a range while
         /// IsDraggingSelection is true.
         /// </summary>
-        public (int? row, int? column) CurrentSelectionIndex { get; set; }
-        public (int? row, int? column) LastSelectionIndex { get; set; }
+        public (int? RowIndex, int? ColumnIndex) CurrentSelectionIndex { get; set; }
+        public (int? RowIndex, int? ColumnIndex) LastSelectionIndex { get; set; }
         public List<object> AllItems { get;  }
 
         public int CurrentRowIndex { get; set; }

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModel;
 using System.Collections.Generic;
 using System.Windows.Media;
 

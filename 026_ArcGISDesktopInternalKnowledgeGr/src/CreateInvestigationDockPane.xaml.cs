@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.UI.Dialogs;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing;

@@ -1,5 +1,3 @@
-using KnowledgeGraph.ViewModels;
-using KnowledgeGraph.ViewModels.CommunityManager;
 using System;
 using System.Collections.Generic;
 using System.Windows;

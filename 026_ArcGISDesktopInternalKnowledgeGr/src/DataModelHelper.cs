@@ -18,7 +18,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using QuaneniaSoftware.Windows.Extensions;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.QueryResults;
 using DataColumn = System.Data.DataColumn;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling;

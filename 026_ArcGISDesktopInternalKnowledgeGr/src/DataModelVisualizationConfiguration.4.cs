@@ -70,7 +70,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             var cimProp = new CIMKGTypeProperty
             {
               PropertyName = prop.Name,
-              PropertyType = prop.FieldType,
+              PropertyType = (esriFieldType)prop.FieldType,
               AliasName = prop.AliasName,
               IsNullable = prop.IsNullable,
               Editable = prop.Editable,
@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             var cimProp = new CIMKGTypeProperty
             {
               PropertyName = prop.Name,
-              PropertyType = prop.FieldType,
+              PropertyType = (esriFieldType)prop.FieldType,
               AliasName = prop.AliasName,
               IsNullable = prop.IsNullable,
               Editable = prop.Editable,

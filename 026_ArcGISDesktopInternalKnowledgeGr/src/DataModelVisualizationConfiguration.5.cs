@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
               {
                 Parent = entityTypeInfo,
                 Name = cimProperty.PropertyName,
-                FieldType = cimProperty.PropertyType,
+                FieldType = (SupportedEsriFieldType)cimProperty.PropertyType,
                 AliasName = cimProperty.AliasName,
                 IsNullable = cimProperty.IsNullable,
                 Editable = cimProperty.Editable,
@@ -211,7 +211,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
               {
                 Parent = relationshipTypeGroupInfo,
                 Name = cimProperty.PropertyName,
-                FieldType = cimProperty.PropertyType,
+                FieldType = (SupportedEsriFieldType)cimProperty.PropertyType,
                 AliasName = cimProperty.AliasName,
                 IsNullable = cimProperty.IsNullable,
                 Editable = cimProperty.Editable,

@@ -815,7 +815,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       CurrentFocusIndex = (row, column);
     }
 
-    public virtual (int? Row, int? Column) CurrentFocusIndex { get; set; }
+    public virtual (int? RowIndex, int? ColumnIndex) CurrentFocusIndex { get; set; }
 
     public bool ShowAllRecords
     {
@@ -831,8 +831,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// <summary>
     /// (null, null) means no cell is selected.
     /// </summary>
-    private (int? Row, int? Cell) _currentSelectionIndex = (null, null);
-    public (int? Row, int? Cell) CurrentSelectionIndex
+    private (int? RowIndex, int? ColumnIndex) _currentSelectionIndex = (null, null);
+    public (int? RowIndex, int? ColumnIndex) CurrentSelectionIndex
     {
       get
       {
@@ -844,8 +844,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       }
     }
 
-    private (int? Row, int? Cell) _lastSelectionIndex = (null, null);
-    public (int? Row, int? Cell) LastSelectionIndex
+    private (int? RowIndex, int? ColumnIndex) _lastSelectionIndex = (null, null);
+    public (int? RowIndex, int? ColumnIndex) LastSelectionIndex
     {
       get
       {

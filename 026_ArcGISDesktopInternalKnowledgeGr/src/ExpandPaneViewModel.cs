@@ -15,7 +15,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
@@ -29,16 +28,10 @@ using ArcGIS.Desktop.Internal.Extensions;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Pipe;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Utils;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Editing;
-using ArcGIS.Desktop.Internal.Sharing.Sharing;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Sharing.Models;
-using ArcGIS.Desktop.Sharing.Services;
 using static ArcGIS.Desktop.Internal.KnowledgeGraph.KnowledgeGraphConstants;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

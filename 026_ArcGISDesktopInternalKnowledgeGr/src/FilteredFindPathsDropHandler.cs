@@ -8,7 +8,6 @@ using System.Windows.Media;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.DragDrop;
-using ArcGIS.Desktop.Framework.KeyboardManagement;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
 using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;

@@ -1,17 +1,13 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Events;
-using ArcGIS.Core.Exceptions;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Exceptions;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Investigation;
 using ArcGIS.Desktop.KnowledgeGraph;
 using System;
 using System.Collections.ObjectModel;

@@ -8,18 +8,11 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Core.KnowledgeGraph;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Controls;
-using ArcGIS.Desktop.Shared.Extensions;
-using ArcGIS.Desktop.Shared.Utilities;
-using ArcGIS.Desktop.Shared.Windows;
-using ArcGIS.Desktop.KnowledgeGraph.TabularPreview;
 using Microsoft.Win32;
-using MyLinks = ArcGIS.Desktop.Internal.KnowledgeGraph.ApplicationOptions.ManageKnowledgeGraphEntitiesOptions.Links;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

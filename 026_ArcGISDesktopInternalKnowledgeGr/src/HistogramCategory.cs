@@ -8,8 +8,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using System.Windows.Controls;
 using System.Windows.Data;
-using ArcGIS.Desktop.Grids;
-using ArcGIS.Desktop.Internal.Catalog.ItemContent.TableView;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using System.Windows;
 using System.Windows.Input;

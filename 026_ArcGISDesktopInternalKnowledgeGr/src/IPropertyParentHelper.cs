@@ -1,6 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModel;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Query;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 
 using ArcGIS.Core.Data;
-using static ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
+using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using System;
 using ArcGIS.Core.Data.Knowledge;
-using ArcGIS.Desktop.Knowledge;
 using System.Windows.Media;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

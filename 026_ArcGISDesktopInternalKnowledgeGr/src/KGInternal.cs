@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -18,6 +18,7 @@ using ArcGIS.Core.CIM;
 
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
@@ -102,7 +103,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// </summary>
         private async Task InitializeTypeInfosAsync()
         {
-            List<ESRI.ArcGIS.DataManagementExtensions.quaraRel.IGraphProperty> dmProperties = new List<ESRI.ArcGIS.DataManagementExtensions.quaraRel.IGraphProperty>();
+            List<quaraRel.IGraphProperty> dmProperties = new List<quaraRel.IGraphProperty>();
 
             // The data model lookups run on the QueuedTask thread. Everything after the await
             // touches the bound ObservableCollection and must stay on the thread that awaited.
@@ -121,7 +122,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             // while the query is still running.
             _properties.Clear();
             List<CreationItemPropertyInfoModel> newProperties = new List<CreationItemPropertyInfoModel>();
-            foreach (ESRI.ArcGIS.DataManagementExtensions.quaraRel.IGraphProperty dmProperty in dmProperties)
+            foreach (quaraRel.IGraphProperty dmProperty in dmProperties)
             {
                 // For some reason, IGraphProperty.IsSystemMaintained is false for ___Geometry, which we're not interested
                 // in displaying, so manually filter that property out.
@@ -140,7 +141,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     newProperties.Add(propInfo);
                     // The domain is applied after the row is built, because InitializeDomain reads
                     // DataType to set up its range limits.
-                    ESRI.ArcGIS.DataManagementExtensions.quaraRel.IDomain domain = dmProperty.Domain;
+                    quaraRel.IDomain domain = dmProperty.Domain;
                     if (domain != null)
                         propInfo.InitializeDomain(domain);
                 }
@@ -197,10 +198,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// A domain that is neither coded-value nor range, or a null domain, sets only the domain
         /// name. The domain flags keep their earlier values.
         /// </summary>
-        public void InitializeDomain(ESRI.ArcGIS.DataManagementExtensions.quaraRel.IDomain domain)
+        public void InitializeDomain(quaraRel.IDomain domain)
         {
             _domainName = domain?.Name;
-            ESRI.ArcGIS.DataManagementExtensions.quaraRel.ICodedValueDomain codedValueDomain = domain as ESRI.ArcGIS.DataManagementExtensions.quaraRel.ICodedValueDomain;
+            quaraRel.ICodedValueDomain codedValueDomain = domain as quaraRel.ICodedValueDomain;
             if (codedValueDomain != null)
             {
                 _hasCodedValueDomain = true;
@@ -217,7 +218,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
             else
             {
-                ESRI.ArcGIS.DataManagementExtensions.quaraRel.IRangeDomain rangeDomain = domain as ESRI.ArcGIS.DataManagementExtensions.quaraRel.IRangeDomain;
+                quaraRel.IRangeDomain rangeDomain = domain as quaraRel.IRangeDomain;
                 if (rangeDomain != null)
                 {
                     _hasCodedValueDomain = false;

@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Mapping;
 using esriDataSourcesGDB;
 using mitaDor;
 using quaraRel;
+using ArcGIS.Core.Data.Knowledge.Analytics;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -10,10 +10,11 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Events;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Core.CIM;
+using ESRI.ArcGIS.ItemIndex;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

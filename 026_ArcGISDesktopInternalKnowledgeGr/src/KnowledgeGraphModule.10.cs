@@ -9,36 +9,22 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.Graph;
 using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Catalog.ProjectItems;
-using ArcGIS.Desktop.Catalog.UriResolvers;
-using ArcGIS.Desktop.Catalog.Wpf;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Embeddable;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Framework.KGLink;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.QueryGeneration;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Link_Chart_Server;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Embeddable;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
-using ArcGIS.Desktop.Layouts.Clipboard.DragDrop.DropInfo;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Extensions;
 using ArcGIS.Desktop.Framework.Controls;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Pro;
 using ArcGIS.Desktop.Search;
-using static ArcGIS.Desktop.Internal.KnowledgeGraph.GeoprocessingServices;
-using ArcGIS.Core.Internal.Framework;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -12,12 +12,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   using ArcGIS.Core;
   using ArcGIS.Core.CIM;
   using ArcGIS.Core.Data;
-  using ArcGIS.Core.Internal.CatalogFramework;
   using ArcGIS.Core.Internal.CIM;
   using ArcGIS.Desktop.Catalog;
   using ArcGIS.Desktop.Core;
   using ArcGIS.Desktop.Editing;
-  using ArcGIS.Desktop.Editing.Events;
   using ArcGIS.Desktop.Framework;
   using ArcGIS.Desktop.Framework.Contracts;
   using ArcGIS.Desktop.Framework.Dialogs;
@@ -25,22 +23,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   using ArcGIS.Desktop.Framework.Threading.Tasks;
   using ArcGIS.Desktop.Internal.Core;
   using ArcGIS.Desktop.Internal.Mapping;
-  using ArcGIS.Desktop.Internal.Mapping.Content;
   using ArcGIS.Desktop.Internal.Mapping.Controls;
   using ArcGIS.Desktop.Internal.Mapping.Events;
   using ArcGIS.Desktop.KnowledgeGraph;
   using ArcGIS.Desktop.Layouts;
   using ArcGIS.Desktop.Layouts.Events;
-  using ArcGIS.Desktop.Layouts.Internal.UndoRedo;
   using ArcGIS.Desktop.Mapping;
   using ArcGIS.Desktop.Mapping.Events;
-  using ArcGIS.Desktop.Mapping.Internal;
-  using ArcGIS.Desktop.Mapping.Internal.Topology;
-  using ArcGIS.Desktop.Mapping.Search;
-  using ArcGIS.Desktop.Mapping.Topology;
-  using ArcGIS.Desktop.Mapping.UndoRedo;
   using ArcGIS.Desktop.Search;
-  using ArcGIS.Desktop.Internal.Mapping.UndoRedo;
 
   /// <summary>
   /// Represents a KnowledgeGraph Addin OnRamp.

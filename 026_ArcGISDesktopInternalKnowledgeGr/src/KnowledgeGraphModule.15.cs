@@ -14,7 +14,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Search;

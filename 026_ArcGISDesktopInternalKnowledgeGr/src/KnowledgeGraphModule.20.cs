@@ -6,12 +6,10 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.Grouping;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner.ViewModels;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.KnowledgeGraph;
 using quaraRel;
@@ -29,14 +27,10 @@ using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Framework.Utilities;
 using Geometry = ArcGIS.Core.Geometry;
 using static ArcGIS.Core.Internal.Interop;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.LinkChart;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.Schema;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Graph;
-using ArcGIS.Desktop.Internal.Mapping.Editing;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using yWorks.Controls;
@@ -45,7 +39,6 @@ using Tasks = System.Threading.Tasks;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Data.Realtime;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
-using esriSpatialRelEnum = quaraRel.esriSpatialRelEnum;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -19,7 +19,6 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
-using Utilities = ArcGIS.Desktop.Mapping.Internal.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

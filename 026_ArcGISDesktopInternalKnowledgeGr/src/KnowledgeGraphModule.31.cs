@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Reflection;
+using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
@@ -23,10 +24,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Sharing;
-using ArcGIS.Desktop.Internal.Sharing.Search;
-using ArcGIS.Desktop.KnowledgeGraph.PGPlugins.Fields;
-using ArcGIS.Desktop.KnowledgeGraph.PGPlugins.FullGraph;
-using ArcGIS.Desktop.LinkChart;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Sharing;
@@ -34,7 +31,6 @@ using yWorks.GraphML;
 using yWorks.Graph;
 using yWorks.Algorithms;
 using Linq = System.Linq.Enumerable;
-using InternalCoreModule = ArcGIS.Desktop.Internal.Core.CoreModule;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -1,15 +1,11 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.KGGxView.Managers;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Query;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.ViewModelCommands;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ESRI.ArcGIS.ItemIndex;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
+using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Core;
@@ -15,7 +16,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Framework.Events;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Layouts.Events;
 using ArcGIS.Desktop.Internal.Mapping;
@@ -36,7 +36,6 @@ using ArcGIS.Desktop.Search.Internal.ServiceContracts;
 using MimeTypes;
 using yWorks.Layout;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
-using static ArcGIS.Desktop.Framework.Gallery.GalleryExtensions;
 using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -3,7 +3,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

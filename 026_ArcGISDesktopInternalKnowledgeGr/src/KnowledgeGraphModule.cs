@@ -1,13 +1,11 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.GraphDatabaseStorage;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.ProjectPaneVM;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -19,16 +17,12 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.InterfaceControls;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Commands;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources;
-using ArcGIS.Desktop.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Views;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -39,12 +33,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Application = ArcGIS.Desktop.Framework.FrameworkApplication;
-using ArcGIS.Desktop.Internal.Formatters; //InternalApplicationActions
 using System.Diagnostics;
-using ArcGIS.Desktop.Core.Contrib;
-using ArcGIS.Desktop.Framework.Threading.Tasks.Collections;
-using ArcGIS.Desktop.Editing.ModificationCenter;
-using ArcGIS.Core.Utils.Common;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

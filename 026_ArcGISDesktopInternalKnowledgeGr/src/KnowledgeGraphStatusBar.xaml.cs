@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Utilities;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;

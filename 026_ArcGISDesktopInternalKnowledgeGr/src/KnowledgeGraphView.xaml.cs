@@ -7,10 +7,7 @@ using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Search.Widgets;
-using ArcGIS.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.KnowledgeGraph;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Analyze;
 using ArcGIS.Core.Data.Knowledge;
 using quaraRel;
 

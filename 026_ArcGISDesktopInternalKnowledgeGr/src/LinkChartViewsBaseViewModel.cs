@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Contracts;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Mapping;
 
@@ -198,7 +197,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		}
 
 		private (int? last, int? next) _lastSelectionIndex = (null, null);
-		public (int? last, int? next) LastSelectionIndex
+		public (int? RowIndex, int? ColumnIndex) LastSelectionIndex
 		{
 			get { return _lastSelectionIndex; }
 			set
@@ -208,7 +207,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			}
 		}
 		private (int? last, int? next) _currentSelectionIndex = (null, null);
-		public (int? last, int? next) CurrentSelectionIndex
+		public (int? RowIndex, int? ColumnIndex) CurrentSelectionIndex
 		{
 			get { return _currentSelectionIndex; }
 			set

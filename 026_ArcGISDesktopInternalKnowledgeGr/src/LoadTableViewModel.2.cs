@@ -22,14 +22,10 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.Dialogs;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Framework.Browsing;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Utility;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.LocalSensors;
-using ArcGIS.Desktop.Shared.Utilities;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using DataTable = System.Data.DataTable;
 

@@ -18,32 +18,22 @@ using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Core.Graph;
 using ArcGIS.Desktop.Internal.Extensions;
-using ArcGIS.Desktop.Internal.ExternalData;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Controls.Editors;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using Microsoft.Win32;
 
-using QuaneniaSoftware.Extensions;
-using QuaneniaSoftware.UI.Collections.Specialized;
 using QuaneniaSoftware.Windows.Extensions;
 
-using ESRI.ArcGIS.Desktop.Internal.Geodatabase.ItemIndex;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.View.LoadTable.CustomControls;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
-using Utilities = ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities.ModelExtensions;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
-using Humanizer;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

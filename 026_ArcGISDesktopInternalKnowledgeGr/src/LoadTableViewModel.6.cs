@@ -8,8 +8,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.LoadTable;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Models;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.KnowledgeGraph;
 using esriDataSourcesGDB;

@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shared.Events;
 using quaraRel;
 using esriFieldType = quaraRel.esriFieldType;
 

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths.Preview;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.ViewModelExtensions;
 using QuaneniaSoftware.Windows.Data.Filtering;
 using System.Collections.Generic;
 using System.Linq;

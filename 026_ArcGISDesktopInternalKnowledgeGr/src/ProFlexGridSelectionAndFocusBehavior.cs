@@ -9,7 +9,6 @@ using System.Windows.Input;
 using C1.WPF.Grid;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ComponentModel = System.ComponentModel;
-using Utilities = ArcGIS.Desktop.KnowledgeGraph.Utilities;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using C1.WPF.Grid;
-using static ArcGIS.Desktop.Internal.Catalog.Utilities.SetPropertyHelper;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -1,11 +1,8 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.CommonControls;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.Editing.Events;
-using ArcGIS.Desktop.Editing.Undo;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;

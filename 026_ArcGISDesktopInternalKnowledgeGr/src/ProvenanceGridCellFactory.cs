@@ -1,11 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using ArcGIS.Desktop.Internal.Catalog.Utilities;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using C1.WPF.Grid;
-using static ArcGIS.Desktop.Internal.Catalog.Utilities.SetPropertyHelper;
-using ProvenanceProperty = ArcGIS.Desktop.KnowledgeGraph.ClrInstanceProvenanceProperty;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -6,9 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.Controls;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ABItem = ArcGIS.Desktop.Catalog.ArcGISCatalogConnection;
 
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Knowledge;
 using quaraRel;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,5 @@
-using ArcGIS.Desktop.Internal.Catalog.Utilities;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using C1.WPF.Grid;
-using static ArcGIS.Desktop.Internal.Catalog.Utilities.SetPropertyHelper;
-using ProvenanceProperty = ArcGIS.Desktop.KnowledgeGraph.ClrInstanceProvenanceProperty;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

@@ -5,10 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using C1.WPF.Grid;
-using static ArcGIS.Desktop.Internal.Catalog.Utilities.SetPropertyHelper;
-using Relationship = ArcGIS.Desktop.KnowledgeGraph.ClrInstanceRelationship;
-using RelatedInstance = ArcGIS.Desktop.KnowledgeGraph.ClrInstanceRelatedInstance;
-using RelationshipGroup = ArcGIS.Desktop.KnowledgeGraph.ClrInstanceRelationshipTypeGroup;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

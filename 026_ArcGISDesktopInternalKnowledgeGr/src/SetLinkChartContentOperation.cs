@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Internal.Mapping.Automation;
 using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

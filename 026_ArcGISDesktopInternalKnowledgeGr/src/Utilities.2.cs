@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Mapping.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using braroZo;
 using quaraRel;
-using ArcGIS.Desktop.Internal.Catalog.GeoDatabaseUI;
 using esriDataSourcesGDB;
 using System.Runtime.InteropServices;
 using ArcGIS.Core.Geometry;

@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using static ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder.TextExpressionBuilderModule;
 using System.IO;
 
 

@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Mapping;
-using quaraRel = ESRI.ArcGIS.Geodatabase;
 using ArcGIS.Desktop.Internal.Mapping;
 using System.Windows.Automation;
 
@@ -414,7 +413,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       return template;
     }
 
-    public static DataTemplate CreateDoubleEditBoxDataTemplate(string bindingPath, object dataContext, string propName, ESRI.ArcGIS.Geodatabase.esriFieldType type)
+    public static DataTemplate CreateDoubleEditBoxDataTemplate(string bindingPath, object dataContext, string propName, quaraRel.esriFieldType type)
     {
       var factoryDoubleValue = new FrameworkElementFactory(typeof(QuaneniaSoftware.Windows.Controls.Editors.DoubleEditBox));
 
@@ -449,7 +448,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       return template;
     }
 
-    public static DataTemplate CreateIntegerEditBoxDataTemplate(string bindingPath, object dataContext, string propName, ESRI.ArcGIS.Geodatabase.esriFieldType type)
+    public static DataTemplate CreateIntegerEditBoxDataTemplate(string bindingPath, object dataContext, string propName, quaraRel.esriFieldType type)
     {
       var factoryIntegerValue = new FrameworkElementFactory(typeof(QuaneniaSoftware.Windows.Controls.Editors.Int32EditBox));
 
@@ -472,8 +471,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       var (minobj, maxobj) = CalculateMinMax(type);
       // Only esriFieldTypeInteger gets the int range. Every other field type passed here is
       // clamped to the short range.
-      factoryIntegerValue.SetValue(Int32EditBox.MinimumProperty, type == ESRI.ArcGIS.Geodatabase.esriFieldType.esriFieldTypeInteger ? (int)minobj : (short)minobj);
-      factoryIntegerValue.SetValue(Int32EditBox.MaximumProperty, type == ESRI.ArcGIS.Geodatabase.esriFieldType.esriFieldTypeInteger ? (int)maxobj : (short)maxobj);
+      factoryIntegerValue.SetValue(Int32EditBox.MinimumProperty, type == quaraRel.esriFieldType.esriFieldTypeInteger ? (int)minobj : (short)minobj);
+      factoryIntegerValue.SetValue(Int32EditBox.MaximumProperty, type == quaraRel.esriFieldType.esriFieldTypeInteger ? (int)maxobj : (short)maxobj);
 
       //This property is used to specify when a control should be allowed to commit its value.
       //Set this to Change, Hit Enter, Lost Focus

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core.Assistant;
 using ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient;
-using ArcGIS.Desktop.KnowledgeGraph.Utilities;
 using quaraRel;
 using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using KGAssistant = ArcGIS.Desktop.Internal.Core.Assistant;

@@ -7,16 +7,13 @@ using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Graph;
 using ArcGIS.Desktop.KnowledgeGraph;
-using ArcGIS.Desktop.KnowledgeGraph.GraphViews;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling;
 using KnowledgeGraphResources = ArcGIS.Desktop.Internal.KnowledgeGraph.Properties.Resources;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.KnowledgeGraph.Utilities;
 using Microsoft.Win32;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner

@@ -5,11 +5,8 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Wizard;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Wizard.Pages;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.KnowledgeGraph;
-using ArcGIS.Desktop.Shared.WPF;
 using ArcGIS.Desktop.Sharing;
 using System;
 using System.Collections.Generic;
@@ -19,7 +16,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
-using static ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.SupportedStoreTypeV2;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Interfaces;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
 {
@@ -11,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
     /// A single relationship type between an origin and a destination entity type; several of these
     /// with one name make up a RelationshipTypeGroupInfo.
     /// </summary>
-    public class RelationshipTypeInfo : PropertyChangedBase, ISupportSelection, ISupportCreationStates, ISupportNameInfo, IEdge
+    public class RelationshipTypeInfo : PropertyChangedBase, ISupportSelection, ISupportCreationStates, ISupportNameInfo
     {
         #region Members
 

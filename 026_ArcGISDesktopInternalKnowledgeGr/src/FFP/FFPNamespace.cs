@@ -1,6 +1,7 @@
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
 {
     using ArcGIS.Core.CIM;
+    using ArcGIS.Core.Internal.CIM;
     using System;
     using System.Collections.Generic;
     using System.Linq;

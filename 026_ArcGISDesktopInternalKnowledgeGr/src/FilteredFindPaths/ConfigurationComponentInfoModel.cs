@@ -8,7 +8,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths
     using System.Linq;
     using System.Threading.Tasks;
     using System.Windows.Media;
-    using quaraRel = ESRI.ArcGIS.Geodatabase;
     using ArcGIS.Desktop.Framework.Threading.Tasks;
     using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 

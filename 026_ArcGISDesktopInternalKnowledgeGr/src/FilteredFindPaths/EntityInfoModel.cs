@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using esriDataSourcesGDB;
 
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Pane;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 
 using System.Windows.Media;

@@ -1,4 +1,3 @@
-using ArcGIS.CoreHost;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

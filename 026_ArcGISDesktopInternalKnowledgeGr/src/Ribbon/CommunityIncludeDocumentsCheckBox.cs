@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Threading.Tasks;
-using static ArcGIS.Desktop.Internal.KnowledgeGraph.Ribbon.CommunityViewModel;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Ribbon
 {

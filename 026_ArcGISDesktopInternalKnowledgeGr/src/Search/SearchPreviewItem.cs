@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System;
 using ArcGIS.Core.Internal.CIM;
 using System.Collections.ObjectModel;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 

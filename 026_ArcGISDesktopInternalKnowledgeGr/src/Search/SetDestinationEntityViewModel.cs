@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Search.EditorViewModels;
 using ArcGIS.Desktop.Editing;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search

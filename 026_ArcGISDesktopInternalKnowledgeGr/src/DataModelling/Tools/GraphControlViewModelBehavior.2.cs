@@ -1,10 +1,6 @@
 #nullable disable
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.UI;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.UI.Commands;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.UI.Conversions;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.UI.Forms;
 using ArcGIS.Desktop.Mapping;
 using Microsoft.Xaml.Behaviors;
 using System;
@@ -21,7 +17,6 @@ using yWorks.Graph.Styles;
 using yWorks.Layout;
 using yWorks.Layout.Circular;
 using yWorks.Layout.Organic;
-using static ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.UI.Models.BasicKnowledgeGraphViewModel;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Tools
 {

@@ -1,5 +1,3 @@
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Events.Messages;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +8,6 @@ using yWorks.Geometry;
 using yWorks.Graph;
 using yWorks.Graph.Styles;
 using Microsoft.Xaml.Behaviors;
-using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Events.Arguments;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Tools
 {

@@ -1,6 +1,5 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.DataModelling;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Tools;
 using Microsoft.Xaml.Behaviors;
 using System;
@@ -61,7 +60,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Tools
           if (targetEntityType.IsNew)
           {
             //remove the edges associated to this node
-            foreach (var nodeEdge in AssociatedObject.Graph.Edges.Where(e => e.SourceNode.Tag.As<EntityTypeInfo>().Id == targetEntityType.Id || e.TargetNode.Tag.As<EntityTypeInfo>().Id == targetEntityType.Id).ToList())
+            foreach (var nodeEdge in AssociatedObject.Graph.Edges.Where(e => (e.SourceNode.Tag as EntityTypeInfo).Id == targetEntityType.Id || (e.TargetNode.Tag as EntityTypeInfo).Id == targetEntityType.Id).ToList())
             {
               // checkedEdges is shared with step 2, so an edge found here is merged into the
               // removal list only once.
@@ -136,8 +135,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Tools
             // This picks up every edge between the two endpoints in either direction, including a
             // grouped edge that may contain this relationship.
             foreach (var groupedEdge in AssociatedObject.Graph.Edges
-              .Where(e => (e.SourceNode.Tag.As<EntityTypeInfo>().Id == targetRelationshipType.OriginEntityTypeId && e.TargetNode.Tag.As<EntityTypeInfo>().Id == targetRelationshipType.DestinationEntityTypeId)
-                || (e.SourceNode.Tag.As<EntityTypeInfo>().Id == targetRelationshipType.DestinationEntityTypeId && e.TargetNode.Tag.As<EntityTypeInfo>().Id == targetRelationshipType.OriginEntityTypeId)))
+              .Where(e => ((e.SourceNode.Tag as EntityTypeInfo).Id == targetRelationshipType.OriginEntityTypeId && (e.TargetNode.Tag as EntityTypeInfo).Id == targetRelationshipType.DestinationEntityTypeId)
+                || ((e.SourceNode.Tag as EntityTypeInfo).Id == targetRelationshipType.DestinationEntityTypeId && (e.TargetNode.Tag as EntityTypeInfo).Id == targetRelationshipType.OriginEntityTypeId)))
             {
               if (!checkedEdges.Contains(groupedEdge))
               {
@@ -163,8 +162,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Tools
               foreach (var groupedRelationshipType in groupedRelationshipTypes)
               {
                 foreach (var groupedEdge in AssociatedObject.Graph.Edges
-                .Where(e => (e.SourceNode.Tag.As<EntityTypeInfo>().Id == groupedRelationshipType.OriginEntityTypeId && e.TargetNode.Tag.As<EntityTypeInfo>().Id == groupedRelationshipType.DestinationEntityTypeId)
-                || (e.SourceNode.Tag.As<EntityTypeInfo>().Id == groupedRelationshipType.DestinationEntityTypeId && e.TargetNode.Tag.As<EntityTypeInfo>().Id == groupedRelationshipType.OriginEntityTypeId)))
+                .Where(e => ((e.SourceNode.Tag as EntityTypeInfo).Id == groupedRelationshipType.OriginEntityTypeId && (e.TargetNode.Tag as EntityTypeInfo).Id == groupedRelationshipType.DestinationEntityTypeId)
+                || ((e.SourceNode.Tag as EntityTypeInfo).Id == groupedRelationshipType.DestinationEntityTypeId && (e.TargetNode.Tag as EntityTypeInfo).Id == groupedRelationshipType.OriginEntityTypeId)))
                 {
                   if (!checkedEdges.Contains(groupedEdge))
                   {
@@ -368,7 +367,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling.Tools
       {
         // Second round: edges of every deleted entity, new or existing, are cleaned up. Edges of
         // new entities were already removed in step 1, so this mostly handles existing entities.
-        foreach (var childEdge in AssociatedObject.Graph.Edges.Where(e => e.SourceNode.Tag.As<EntityTypeInfo>().Id == entity.Id || e.TargetNode.Tag.As<EntityTypeInfo>().Id == entity.Id).ToList())
+        foreach (var childEdge in AssociatedObject.Graph.Edges.Where(e => (e.SourceNode.Tag as EntityTypeInfo).Id == entity.Id || (e.TargetNode.Tag as EntityTypeInfo).Id == entity.Id).ToList())
         {
           var targetRelationshipType = childEdge.Tag as RelationshipTypeInfo;
           if (targetRelationshipType != null)

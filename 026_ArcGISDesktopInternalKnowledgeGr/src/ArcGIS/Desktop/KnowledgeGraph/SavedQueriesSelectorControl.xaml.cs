@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.KnowledgeGraph;
 using ArcGIS.Desktop.KnowledgeGraph;
 using System.Windows;
 using System.Windows.Controls;

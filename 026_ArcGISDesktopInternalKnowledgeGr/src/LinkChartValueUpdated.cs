@@ -1,0 +1,10 @@
+namespace ArcGIS.Desktop.Internal.KnowledgeGraph
+{
+  /// <summary>
+  /// Which value of a link chart changed.
+  /// </summary>
+  public enum LinkChartValueUpdated
+  {
+    NonspatialDataDisplay
+  }
+}
