@@ -86,6 +86,9 @@ namespace ArcGIS.Desktop.Core
       protected set => _iiv.catalogPath = value;
     }
 
+    /// <summary>Sets the item's path (after the item was renamed or moved).</summary>
+    internal void InternalSetPath(string path) => Path = path;
+
     public string Title
     {
       get => string.IsNullOrEmpty(_iiv.title) ? Name : _iiv.title;
@@ -183,7 +186,7 @@ namespace ArcGIS.Desktop.Core
 
     public virtual bool HasDetails => _hasDetails;
 
-    void IItemInternal.GetDetails() { }
+    void IItemInternal.GetDetails() => GetDetailsAsync(true).Wait();
 
     BitmapSource IItemInternal.ThumbnailSource =>
       !string.IsNullOrEmpty(_iiv.thumbnailPath) && File.Exists(_iiv.thumbnailPath) ? new BitmapImage(new Uri(_iiv.thumbnailPath)) : null;
