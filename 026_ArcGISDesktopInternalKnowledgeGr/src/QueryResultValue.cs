@@ -128,7 +128,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 return null;
 
             QueryResultValue_NamedObject result = null;
-            NamedObjectID id = Utilities.TEMP_GET_ID(graphEntity);
+            var id = Utilities.TEMP_GET_ID(graphEntity);
             // A row-bound lookup (qrr set) creates into UniqueNamedObjects; a lookup without a row
             // falls back to RelatedNamedObjects, so the same id can exist once in each map.
             if (!qrm.UniqueNamedObjects.TryGetValue(id, out result))

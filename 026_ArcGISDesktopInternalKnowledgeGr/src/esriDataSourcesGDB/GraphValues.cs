@@ -3,32 +3,35 @@ using System.Collections.Generic;
 #region esriDataSourcesGDB
 
 // The engine's graph query results, values and edit reports as this assembly's callers use them:
-// plain declarations (the native engine fills them). Enumerations whose numbers no file gives are
-// numbered in the order of their names.
+// plain declarations (the native engine fills them).
 namespace esriDataSourcesGDB {
 
+    /// <summary>
+    /// The data type of a value in a row, in the order of this assembly's esriGraphDataValueTypeMap,
+    /// which mirrors it (as esriFieldTypeMap mirrors esriFieldType).
+    /// </summary>
     public enum esriGraphDataValueType
     {
-        esriGraphDataValueTypeArray,
-        esriGraphDataValueTypeBlob,
-        esriGraphDataValueTypeBool,
-        esriGraphDataValueTypeDate,
-        esriGraphDataValueTypeDateTime,
-        esriGraphDataValueTypeDouble,
-        esriGraphDataValueTypeDuration,
-        esriGraphDataValueTypeEntity,
-        esriGraphDataValueTypeFloat,
-        esriGraphDataValueTypeGeometry,
-        esriGraphDataValueTypeInteger,
-        esriGraphDataValueTypeLocalDateTime,
-        esriGraphDataValueTypeLocalTime,
-        esriGraphDataValueTypeNull,
-        esriGraphDataValueTypeObject,
-        esriGraphDataValueTypePath,
-        esriGraphDataValueTypeRelationship,
-        esriGraphDataValueTypeString,
-        esriGraphDataValueTypeTime,
         esriGraphDataValueTypeUNKNOWN,
+        esriGraphDataValueTypeNull,
+        esriGraphDataValueTypeArray,
+        esriGraphDataValueTypeObject,
+        esriGraphDataValueTypeEntity,
+        esriGraphDataValueTypeRelationship,
+        esriGraphDataValueTypePath,
+        esriGraphDataValueTypeBool,
+        esriGraphDataValueTypeInteger,
+        esriGraphDataValueTypeFloat,
+        esriGraphDataValueTypeDouble,
+        esriGraphDataValueTypeString,
+        esriGraphDataValueTypeLocalDateTime,
+        esriGraphDataValueTypeDateTime,
+        esriGraphDataValueTypeDate,
+        esriGraphDataValueTypeLocalTime,
+        esriGraphDataValueTypeTime,
+        esriGraphDataValueTypeDuration,
+        esriGraphDataValueTypeGeometry,
+        esriGraphDataValueTypeBlob,
         esriGraphDataValueTypeUUID
     }
 

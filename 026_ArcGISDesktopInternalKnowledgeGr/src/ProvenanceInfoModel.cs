@@ -1,0 +1,13 @@
+using ArcGIS.Desktop.Framework.Contracts;
+
+namespace ArcGIS.Desktop.Internal.KnowledgeGraph
+{
+  /// <summary>
+  /// A provenance record of a property in the load table view: the list that
+  /// <see cref="ISupportProvenanceInfo.Provenances"/> holds. Members come with the load table
+  /// view model that fills it.
+  /// </summary>
+  public class ProvenanceInfoModel : PropertyChangedBase
+  {
+  }
+}
