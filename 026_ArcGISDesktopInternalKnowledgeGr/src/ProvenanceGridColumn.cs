@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ABItem = ArcGIS.Desktop.Catalog.ArcGISCatalogConnection;
 
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
