@@ -12,10 +12,10 @@ namespace ArcGIS.Desktop.Drone2Map.Events;
 /// </summary>
 internal sealed class D2MBatchProjectChangingEventArgs : EventArgs
 {
-    public Project Project { get; private set; }
+    public Core.Project Project { get; private set; }
     public IDroneBatchProject DroneBatchProject { get; private set; }
 
-    public D2MBatchProjectChangingEventArgs(Project proProject, IDroneBatchProject batchProject)
+    public D2MBatchProjectChangingEventArgs(Core.Project proProject, IDroneBatchProject batchProject)
     {
         this.Project = proProject;
         this.DroneBatchProject = batchProject;

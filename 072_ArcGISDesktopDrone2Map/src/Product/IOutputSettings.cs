@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace ArcGIS.Desktop.Drone2Map.Product
 {
     /// <summary>

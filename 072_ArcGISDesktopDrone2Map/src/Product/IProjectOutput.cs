@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Project;
@@ -145,6 +146,13 @@ namespace ArcGIS.Desktop.Drone2Map.Product
         Slpk,
         Unknown,
         Json,
+        /// <summary>
+        /// Raster formats that the raster products may be written in as well (cloud optimized
+        /// GeoTIFF, JPEG, PNG).
+        /// </summary>
+        Tiff5Cog,
+        Jpeg,
+        Png,
     }
 
     /// <summary>

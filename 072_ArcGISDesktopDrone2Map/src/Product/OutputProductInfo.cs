@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Drone2Map.Models;
 using Newtonsoft.Json;
 
 namespace ArcGIS.Desktop.Drone2Map.Product

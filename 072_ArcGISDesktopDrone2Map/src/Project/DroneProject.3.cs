@@ -450,7 +450,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             ProgressDialog progressDialog = null;
             if (showLoadingDialog)
             {
-                progressDialog = new ProgressDialog(Properties.Messages.UpdatingProjectCoordinateSystem, cancelEnabled: false);
+                progressDialog = new ProgressDialog(Properties.Messages.UpdatingProjectCoordinateSystem);
                 progressDialog.Show();
             }
             await QueuedTask.Run(async () =>

@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Drone2Map.Image.Model;
 using ArcGIS.Desktop.Drone2Map.Json.Converters;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Product;
-using ArcGIS.Desktop.Drone2Map.Project.Events;
 using ArcGIS.Desktop.Drone2Map.Project.Templates;
 using ArcGIS.Desktop.Drone2Map.Workspace;
 using Newtonsoft.Json;

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using ArcGIS.Desktop.Drone2Map.Image;
 using ArcGIS.Desktop.Drone2Map.Image.Model;
 using ArcGIS.Desktop.Drone2Map.Logging;
-using ArcGIS.Desktop.Drone2Map.Project.Events;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using Newtonsoft.Json;
 
@@ -380,7 +379,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 _projectImages.Clear();
                 // Images with no capture time sort as the current time, which places them after
                 // older dated images.
-                _projectImages.AddRange_FireReset(newList, true);
+                _projectImages.AddRange_FireReset(newList);
 
                 // Resetting the flag lets later single changes notify the UI again.
                 _projectImages.IsNotificationSuspended = false;

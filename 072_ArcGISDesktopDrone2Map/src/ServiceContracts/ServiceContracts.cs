@@ -1,9 +1,7 @@
-using ArcGIS.Desktop.Drone2Map.P4DClient;
 using Newtonsoft.Json;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
-using static ArcGIS.Desktop.Drone2Map.Util.ClientSideUtils;
 
 namespace ServiceContracts
 {

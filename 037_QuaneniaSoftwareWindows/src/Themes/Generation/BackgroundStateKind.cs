@@ -33,6 +33,11 @@ namespace QuaneniaSoftware.Windows.Themes.Generation {
 		/// <summary>
 		/// Accent.
 		/// </summary>
-		Accent
+		Accent,
+
+		/// <summary>
+		/// A faint fill that hints at the state.
+		/// </summary>
+		FillHint
 	}
 }

@@ -60,6 +60,11 @@ namespace QuaneniaSoftware.Windows.Themes.Generation {
 		/// <summary>
 		/// The pink color family.
 		/// </summary>
-		Pink
+		Pink,
+
+		/// <summary>
+		/// The family of the definition's primary accent color.
+		/// </summary>
+		PrimaryAccent
 	}
 }

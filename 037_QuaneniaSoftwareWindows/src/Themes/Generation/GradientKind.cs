@@ -23,6 +23,11 @@ namespace QuaneniaSoftware.Windows.Themes.Generation {
 		/// <summary>
 		/// High gradient.
 		/// </summary>
-		High
+		High,
+
+		/// <summary>
+		/// A gradient of three stops.
+		/// </summary>
+		ThreeStop
 	}
 }

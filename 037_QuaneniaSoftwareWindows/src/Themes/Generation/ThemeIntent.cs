@@ -38,6 +38,11 @@ namespace QuaneniaSoftware.Windows.Themes.Generation {
 		/// <summary>
 		/// Indicates a theme for galleries, drawn as dark.
 		/// </summary>
-		Gallery
+		Gallery,
+
+		/// <summary>
+		/// Asks an application to register its own theme definitions (the application decides which).
+		/// </summary>
+		UpdateTheme
 	}
 }

@@ -11,7 +11,6 @@ using ServiceContracts;
 using System;
 using System.Collections.Concurrent;
 using System.Windows;
-using Application = ArcGIS.Desktop.Framework.Application;
 
 namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Model
 {

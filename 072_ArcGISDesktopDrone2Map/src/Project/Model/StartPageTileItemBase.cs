@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Drone2Map.Image.Model;
-using ArcGIS.Desktop.Drone2Map.Project.TerrainMeshes.ThreeDTilesFilter;
 using ArcGIS.Desktop.Drone2Map.Project.Templates;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.UI.Resources;

@@ -1,10 +1,9 @@
 using ArcGIS.Desktop.Drone2Map.GP;
-using ArcGIS.Desktop.Drone2Map.MTP.Model;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
 using ArcGIS.Desktop.Drone2Map.Product.OM;
 using ArcGIS.Desktop.Drone2Map.Project.Interfaces;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
-using ArcGIS.Desktop.Drone2Map.ServiceContracts.OM;
+using ServiceContracts;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Diagnostics;

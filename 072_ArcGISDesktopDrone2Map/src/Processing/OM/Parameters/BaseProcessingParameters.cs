@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Logging;
-using ArcGIS.Desktop.Drone2Map.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Drone2Map.Services;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 

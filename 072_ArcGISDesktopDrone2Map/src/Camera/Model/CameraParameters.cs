@@ -1,0 +1,44 @@
+using Newtonsoft.Json;
+
+namespace ArcGIS.Desktop.Drone2Map.Camera.Model
+{
+    /// <summary>
+    /// The interior parameters of a camera as a project keeps them: the camera's id, make and model,
+    /// its lens and sensor (focal length in millimetres, pixel size in microns, image size in
+    /// pixels).
+    /// </summary>
+    internal class CameraParameters
+    {
+        [JsonProperty("id")]
+        public string CameraID { get; set; }
+
+        [JsonProperty("make")]
+        public string CameraMake { get; set; }
+
+        [JsonProperty("model")]
+        public string CameraModel { get; set; }
+
+        [JsonProperty("lens")]
+        public LensType LensType { get; set; } = LensType.Perspective;
+
+        [JsonProperty("focal")]
+        public double FocalLength { get; set; }
+
+        [JsonProperty("pixelSize")]
+        public double PixelSize { get; set; }
+
+        [JsonProperty("cols")]
+        public int Columns { get; set; }
+
+        [JsonProperty("rows")]
+        public int Rows { get; set; }
+
+        /// <summary>
+        /// Where the parameters come from (the system camera database, the user's, the image).
+        /// </summary>
+        [JsonProperty("src")]
+        public string CameraParameterSource { get; set; }
+
+        public CameraParameters Clone() => (CameraParameters)MemberwiseClone();
+    }
+}

@@ -1,0 +1,12 @@
+namespace ArcGIS.Desktop.Drone2Map.Image.Model
+{
+    /// <summary>
+    /// A project image whose use in processing can be switched; only enabled images are processed.
+    /// </summary>
+    internal interface IEnableDisableProjectImage
+    {
+        ImageStatusEnum Status { get; set; }
+
+        bool IsEnabled { get; }
+    }
+}

@@ -1,0 +1,266 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Drone2Map.BatchProject;
+using ArcGIS.Desktop.Drone2Map.ControlPoints.Utils;
+using ArcGIS.Desktop.Drone2Map.Events;
+using ArcGIS.Desktop.Drone2Map.Image.Model;
+using ArcGIS.Desktop.Drone2Map.Logging;
+using ArcGIS.Desktop.Drone2Map.Product;
+using ArcGIS.Desktop.Drone2Map.Product.Model;
+using ArcGIS.Desktop.Drone2Map.Product.OM;
+using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Drone2Map.Project.Management.Model;
+using ArcGIS.Desktop.Drone2Map.Project.Model;
+using ArcGIS.Desktop.Drone2Map.Project.NewProject;
+using ArcGIS.Desktop.Drone2Map.Project.OM;
+using ArcGIS.Desktop.Drone2Map.Project.Options.Base;
+using ArcGIS.Desktop.Drone2Map.Project.Options.Model;
+using ArcGIS.Desktop.Drone2Map.Project.Templates;
+using ArcGIS.Desktop.Drone2Map.Project.Templates.OM;
+using ArcGIS.Desktop.Drone2Map.Workspace;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+
+namespace ArcGIS.Desktop.Drone2Map.Processing.OM
+{
+    /// <summary>
+    /// The workspace engine of the ortho mapping engine: its projects (OMDroneProject), its
+    /// templates, its outputs, its processing steps and the making of new projects from their images.
+    /// </summary>
+    internal class WorkspaceEngineInterface : WorkspaceInterface
+    {
+        private static readonly IReadOnlyList<ProjectProductTypeEnum> _alwaysAllowEnabledTypes = new List<ProjectProductTypeEnum>()
+        {
+            ProjectProductTypeEnum.ImageCenters, ProjectProductTypeEnum.FlightLines, ProjectProductTypeEnum.Gcp,
+            ProjectProductTypeEnum.ProjectArea, ProjectProductTypeEnum.ClipArea, ProjectProductTypeEnum.ElevationProfile,
+            ProjectProductTypeEnum.OMWorkspaceMosaicDataset, ProjectProductTypeEnum.OMSurfaceReconstruction,
+            ProjectProductTypeEnum.OMBlockAdjustmentInfoOutput, ProjectProductTypeEnum.SolutionPointTable,
+            ProjectProductTypeEnum.SolutionTable, ProjectProductTypeEnum.TiepointTable, ProjectProductTypeEnum.Cameras,
+            ProjectProductTypeEnum.Frame, ProjectProductTypeEnum.AdjustmentReport, ProjectProductTypeEnum.AdjustmentReportPDF,
+            ProjectProductTypeEnum.AdjustmentReportContents, ProjectProductTypeEnum.CorrectionFeature, ProjectProductTypeEnum.Waterbody,
+            ProjectProductTypeEnum.MapNotesText, ProjectProductTypeEnum.MapNotesPoint, ProjectProductTypeEnum.MapNotesPolygon,
+            ProjectProductTypeEnum.MapNotesLine, ProjectProductTypeEnum.MensurationPoint, ProjectProductTypeEnum.MensurationPolygon,
+            ProjectProductTypeEnum.MensurationLine
+        };
+
+        #region Limits
+
+        /// <summary>The engine sets no limit of its own to a project's size.</summary>
+        public override int MaxProjectGigapixels => int.MaxValue;
+
+        public override long MaxImageResolution => long.MaxValue;
+
+        public override int MaxImageMegapixels => int.MaxValue;
+
+        /// <summary>Images are matched with each other, so it takes two at least.</summary>
+        public override int MinNumberOfImagesForProcessing => 2;
+
+        public override Drone2MapTemplateEnum DefaultTemplate => Drone2MapTemplateEnum.Mapping2d;
+
+        public override IReadOnlyList<ProjectProductTypeEnum> AlwaysAllowEnabledTypes => _alwaysAllowEnabledTypes;
+
+        /// <summary>The engine's control point work (none until the control point service is in the build).</summary>
+        public override ControlPointService ControlPointService => null;
+
+        #endregion
+
+        #region Start
+
+        /// <summary>
+        /// Registers the engine's templates.
+        /// </summary>
+        public override void OnServicesReady()
+        {
+            Drone2MapTemplate.Register(OMRapidTemplate.Instance);
+            Drone2MapTemplate.Register(OM2DProductsTemplate.Instance);
+            Drone2MapTemplate.Register(OM3DProductsTemplate.Instance);
+        }
+
+        #endregion
+
+        #region Projects
+
+        protected override DroneProject CreateEmptyProject() => new OMDroneProject();
+
+        protected override Type ProjectType => typeof(OMDroneProject);
+
+        /// <summary>
+        /// Makes a drone project: its folder (named after the project in the location), its template,
+        /// its coordinate systems where given, the images, and the template's products and options.
+        /// </summary>
+        public override async Task<IDroneProject> CreateDroneProjectAsync(CreateDrone2MapProjectParameters param, ArcGIS.Desktop.Core.Project proProject, ProgressorSource progSource)
+        {
+            if (param == null || !param.Valid() || string.IsNullOrWhiteSpace(param.FullProjectPath))
+                return null;
+            var template = param.Template ?? Drone2MapTemplate.FromTemplateEnum(DefaultTemplate);
+            var project = new OMDroneProject(template, null)
+            {
+                Name = param.ProjectName,
+                ProjectFolder = Path.Combine(param.FullProjectPath, param.ProjectName),
+                IsCreating = true,
+                RasterTypeConfiguration = param.DroneProjectRasterTypeConfiguration
+            };
+            try
+            {
+                project.InitializeProjectFolders();
+                if (!string.IsNullOrWhiteSpace(param.Product))
+                    project.SetProjectParameter(ProjectParametersEnum.Product, param.Product, false);
+                if (param.SourceImageryCoordinateSystemInfo?.HorizontalCoordinateSystem != null)
+                    await project.SetSourceImageCoordinateSystemAsync(param.SourceImageryCoordinateSystemInfo.HorizontalCoordinateSystem, false);
+                if (param.ProjectCoordinateSystemInfo?.HorizontalCoordinateSystem != null)
+                    await project.SetProjectCoordinateSystemAsync(param.ProjectCoordinateSystemInfo.HorizontalCoordinateSystem, false);
+
+                await QueuedTask.Run(() => project.AddProjectImagesAsync(param.ProjectImages));
+
+                if (param.ControlPoints?.ImportedData?.GroundControlPoints?.Points?.Any() == true)
+                    await project.SyncControlPointDataAsync(param.ControlPoints.ImportedData.GroundControlPoints.Points.ToList());
+
+                if (template is OMTemplate omTemplate)
+                    await omTemplate.ApplyToProjectAsync(project);
+                else
+                    await project.SaveProcessingOptionsAsync(project.ProcessingOptions);
+
+                project.IsCreating = false;
+                project.Save();
+                D2MProjectCreatedEvent.Publish(proProject, project);
+                return project;
+            }
+            catch (Exception ex)
+            {
+                Drone2MapLogger.Error(ex, nameof(WorkspaceEngineInterface), nameof(CreateDroneProjectAsync));
+                project.IsCreating = false;
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// A project file of a project that SURE (the surface reconstruction engine) processes lies
+        /// in the project's working folder; such projects are not supported.
+        /// </summary>
+        public override bool IsProjectSUREProcessing(IDroneProject project)
+        {
+            if (project is not IOMDroneProject omProject || string.IsNullOrWhiteSpace(project.ProjectFolder))
+                return false;
+            foreach (var folder in new[] { omProject.ProcessFolder, omProject.SurfaceReconProjectDirectory })
+            {
+                if (Directory.Exists(folder) && Directory.EnumerateFiles(folder, "*.sprj").Any())
+                    return true;
+            }
+            return false;
+        }
+
+        public override bool CanCreateDynamicMosaicForProject(IDroneProject project) =>
+            project?.ProjectOutputs?.Any(x => x.Type == ProjectProductTypeEnum.OMWorkspaceMosaicDataset) == true;
+
+        /// <summary>
+        /// Gives the project its template's products and options again.
+        /// </summary>
+        public override async Task<bool> ResetProjectToProjectTemplateAsync(IDroneProject project)
+        {
+            if (project is not IOMDroneProject omProject || project.Template is not OMTemplate template)
+                return false;
+            return await template.ApplyToProjectAsync(omProject);
+        }
+
+        /// <summary>
+        /// The engine takes images of the formats it reads that have a GPS position.
+        /// </summary>
+        public override ImageValidationResponse CheckImagesForEngineSupport(IEnumerable<ProjectImageInfo> images)
+        {
+            var response = new ImageValidationResponse();
+            foreach (var image in images ?? Enumerable.Empty<ProjectImageInfo>())
+            {
+                if (image != null && image.IsSupportedImage && image.IsValidImage)
+                    response.SupportedImages.Add(image);
+                else if (image != null)
+                    response.UnsupportedImages.Add(image);
+            }
+            return response;
+        }
+
+        #endregion
+
+        #region Batch projects
+
+        /// <summary>
+        /// Batch projects wait for the engine's batch project (not in the build yet): none is made.
+        /// </summary>
+        public override Task<IDroneBatchProject> CreateBatchProjectAsync(CreateDrone2MapBatchProjectParameters param, ArcGIS.Desktop.Core.Project proProject, ProgressorSource progSource) =>
+            Task.FromResult<IDroneBatchProject>(null);
+
+        public override IDroneBatchProject LoadDroneBatchProjectObject(string filePath) => null;
+
+        #endregion
+
+        #region Outputs
+
+        /// <summary>
+        /// A new output of the product type (null for a type whose output the engine doesn't make).
+        /// </summary>
+        public override ProjectOutput CreateOutput(ProjectProductTypeEnum projectType)
+        {
+            switch (projectType)
+            {
+                case ProjectProductTypeEnum.ElevationProfile:
+                    return new ElevationProfileOutput();
+                case ProjectProductTypeEnum.OMSurfaceReconstruction:
+                    return new OMSurfaceReconstructionOutput();
+                case ProjectProductTypeEnum.Unknown:
+                    return new UnknownOutput();
+                default:
+                    return null;
+            }
+        }
+
+        public override IDrone2MapProcessingTask GetTaskForDerivedOutput(IProjectOutput output) => null;
+
+        public override IReadOnlyList<ProductModel> Get2DProductsModels(IDroneProject project) => new List<ProductModel>();
+
+        public override IReadOnlyList<ProductModel> Get3DProductsModels(IDroneProject project) => new List<ProductModel>();
+
+        #endregion
+
+        #region Processing steps
+
+        private static ProcessingStep Step(OMProcessingStepEnum step) => step switch
+        {
+            OMProcessingStepEnum.AdjustImages => new ProcessingStep(step, Properties.OMProcessingTasks.AdjustImages),
+            OMProcessingStepEnum.DenseMatching => new ProcessingStep(step, Properties.OMProcessingOptionsResource.DenseMatching),
+            OMProcessingStepEnum.Products2d => new ProcessingStep(step, Properties.Strings.Products2D),
+            _ => new ProcessingStep(step, Properties.Strings.Products3D)
+        };
+
+        public override bool ProcessingStepHasOptionsCategory(ProcessingStep processingStep) => processingStep != null;
+
+        public override ProjectOptionsCategoryEnum GetOptionsCategoryForProcessingStep(ProcessingStep processingStep) => processingStep?.Step switch
+        {
+            OMProcessingStepEnum.AdjustImages => ProjectOptionsCategoryEnum.Initial,
+            OMProcessingStepEnum.DenseMatching => ProjectOptionsCategoryEnum.Dense,
+            OMProcessingStepEnum.Products2d => ProjectOptionsCategoryEnum.Products2d,
+            OMProcessingStepEnum.Products3d => ProjectOptionsCategoryEnum.Products3d,
+            _ => ProjectOptionsCategoryEnum.General
+        };
+
+        /// <summary>
+        /// The processing steps of the project: the images are always adjusted; the 2D and 3D steps
+        /// (and the dense matching they need) run when the project makes such products.
+        /// </summary>
+        public override IReadOnlyList<ProcessingStepInfo> CreateDefaultProcessingStepInfos(IDroneProject project)
+        {
+            var dataTypes = project?.EnabledOutputProductTypes?.Select(x => x.DataType).ToList() ?? new List<ProjectProductDataTypeEnum>();
+            bool has2D = dataTypes.Any(x => x == ProjectProductDataTypeEnum.Raster || x == ProjectProductDataTypeEnum.Vector || x == ProjectProductDataTypeEnum.Shapefile);
+            bool has3D = dataTypes.Any(x => x == ProjectProductDataTypeEnum.PointCloud || x == ProjectProductDataTypeEnum.Mesh || x == ProjectProductDataTypeEnum.GaussianSplats);
+            return new List<ProcessingStepInfo>()
+            {
+                new ProcessingStepInfo(Step(OMProcessingStepEnum.AdjustImages), true),
+                new ProcessingStepInfo(Step(OMProcessingStepEnum.DenseMatching), has2D || has3D),
+                new ProcessingStepInfo(Step(OMProcessingStepEnum.Products2d), has2D),
+                new ProcessingStepInfo(Step(OMProcessingStepEnum.Products3d), has3D)
+            };
+        }
+
+        #endregion
+    }
+}

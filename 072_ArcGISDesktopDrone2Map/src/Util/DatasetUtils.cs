@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.Data;
+using ArcGIS.Core.Data.DDL;
+using ArcGIS.Desktop.Drone2Map.Logging;
+using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+
+namespace ArcGIS.Desktop.Drone2Map.Util
+{
+    /// <summary>
+    /// Access to the datasets of the project geodatabases by path
+    /// (<c>C:\folder\project.gdb\name</c>, or with a feature dataset between the two).
+    /// </summary>
+    internal class DatasetUtils
+    {
+        public static DatasetUtils Instance { get; } = new DatasetUtils();
+
+        /// <summary>
+        /// The file geodatabase and the dataset name of a dataset path; nulls for a path without a
+        /// file geodatabase.
+        /// </summary>
+        internal static (string gdbPath, string datasetName) SplitDatasetPath(string datasetPath)
+        {
+            if (string.IsNullOrWhiteSpace(datasetPath))
+                return (null, null);
+            int index = datasetPath.IndexOf(Constants.c_GdbExtension + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
+            if (index < 0)
+                index = datasetPath.IndexOf(Constants.c_GdbExtension + "/", StringComparison.OrdinalIgnoreCase);
+            if (index < 0)
+                return (null, null);
+            string gdb = datasetPath.Substring(0, index + Constants.c_GdbExtension.Length);
+            string rest = datasetPath.Substring(gdb.Length + 1).TrimEnd('\\', '/');
+            // a feature class in a feature dataset is opened by its own name
+            string name = rest.Split('\\', '/').Last();
+            return (gdb, string.IsNullOrWhiteSpace(name) ? null : name);
+        }
+
+        private static Geodatabase OpenGeodatabase(string gdbPath) =>
+            new Geodatabase(new FileGeodatabaseConnectionPath(new Uri(gdbPath)));
+
+        /// <summary>
+        /// The feature class of the path (the caller disposes it); null when it can't be opened,
+        /// which is logged unless <paramref name="quiet"/> is set.
+        /// </summary>
+        public FeatureClass GetFeatureClass(string featureClassPath, bool quiet = false)
+        {
+            var (gdbPath, name) = SplitDatasetPath(featureClassPath);
+            if (gdbPath == null || name == null || !Directory.Exists(gdbPath))
+                return null;
+            try
+            {
+                using (var gdb = OpenGeodatabase(gdbPath))
+                    return gdb.OpenDataset<FeatureClass>(name);
+            }
+            catch (Exception ex)
+            {
+                if (!quiet)
+                    Drone2MapLogger.Error(ex, nameof(DatasetUtils), nameof(GetFeatureClass));
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// True when the geodatabase of the path has a dataset of the definition's kind by the name.
+        /// </summary>
+        public Task<bool> FgdbFeatureClassExistsAsync<T>(string datasetPath) where T : Definition
+        {
+            return QueuedTask.Run(() =>
+            {
+                var (gdbPath, name) = SplitDatasetPath(datasetPath);
+                if (gdbPath == null || name == null || !Directory.Exists(gdbPath))
+                    return false;
+                try
+                {
+                    using (var gdb = OpenGeodatabase(gdbPath))
+                        return gdb.GetDefinitions<T>().Any(x => string.Equals(x.GetName(), name, StringComparison.OrdinalIgnoreCase));
+                }
+                catch (Exception ex)
+                {
+                    Drone2MapLogger.Warn(ex, nameof(DatasetUtils), nameof(FgdbFeatureClassExistsAsync));
+                    return false;
+                }
+            });
+        }
+
+        /// <summary>
+        /// Deletes the feature class of the path from its geodatabase.
+        /// </summary>
+        public Task DeleteDatasetAsync(IDroneProject project, string datasetPath)
+        {
+            return QueuedTask.Run(() =>
+            {
+                var (gdbPath, name) = SplitDatasetPath(datasetPath);
+                if (gdbPath == null || name == null || !Directory.Exists(gdbPath))
+                    return;
+                try
+                {
+                    using (var gdb = OpenGeodatabase(gdbPath))
+                    using (var definition = gdb.GetDefinition<FeatureClassDefinition>(name))
+                    {
+                        var builder = new SchemaBuilder(gdb);
+                        builder.Delete(new FeatureClassDescription(definition));
+                        if (!builder.Build())
+                            project?.Log(string.Join(Environment.NewLine, builder.ErrorMessages), ProjectWorkflowCategory.Product, ProjectLogLevel.Basic, MessageType.Error);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Drone2MapLogger.Error(ex, nameof(DatasetUtils), nameof(DeleteDatasetAsync));
+                }
+            });
+        }
+
+        /// <summary>
+        /// Writes the values of the dictionary to the value field of the rows whose key field holds
+        /// the dictionary's key.
+        /// </summary>
+        public Task SetFeatureValuesForFieldAsync(string featureClassPath, string keyField, string valueField, IDictionary<object, object> values)
+        {
+            return QueuedTask.Run(() =>
+            {
+                if (values == null || values.Count == 0)
+                    return;
+                using (var featureClass = GetFeatureClass(featureClassPath))
+                {
+                    if (featureClass == null)
+                        return;
+                    var keys = values.Keys.Select(x => x?.ToString()).ToList();
+                    using (var cursor = featureClass.Search(null, false))
+                    {
+                        while (cursor.MoveNext())
+                        {
+                            using (var row = cursor.Current)
+                            {
+                                var key = row[keyField]?.ToString();
+                                int index = keys.FindIndex(x => string.Equals(x, key, StringComparison.OrdinalIgnoreCase));
+                                if (index < 0)
+                                    continue;
+                                row[valueField] = values[values.Keys.ElementAt(index)];
+                                row.Store();
+                            }
+                        }
+                    }
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Linq;
+using ArcGIS.Desktop.Drone2Map.Camera.Model;
+using ArcGIS.Desktop.Drone2Map.Project;
+
+namespace ArcGIS.Desktop.Drone2Map.Util
+{
+    /// <summary>
+    /// What a project's cameras make of it: the product its images are for (kept as the project's
+    /// Product parameter when it was created) and whether its cameras have fisheye lenses.
+    /// </summary>
+    internal class ProjectCamerasUtils
+    {
+        public static ProjectCamerasUtils Instance { get; } = new ProjectCamerasUtils();
+
+        public bool IsThermalProject(IDroneProject project) => IsProduct(project, Constants.c_Product_Thermal);
+
+        public bool IsPanchromaticProject(IDroneProject project) => IsProduct(project, Constants.c_Product_Panchromatic);
+
+        public bool IsMultispectralProject(IDroneProject project) => IsProduct(project, Constants.c_Product_Multispectral);
+
+        public bool IsPansharpenedProject(IDroneProject project) => IsProduct(project, Constants.c_Product_Pansharpen);
+
+        public bool IsFishEyeProject(IDroneProject project) =>
+            project?.CameraParameters?.Any(x => x?.LensType == LensType.Fisheye) == true;
+
+        private static bool IsProduct(IDroneProject project, string product) =>
+            string.Equals(project?.GetProjectParameter(ProjectParametersEnum.Product), product, StringComparison.OrdinalIgnoreCase);
+    }
+}
