@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Drone2Map.Events;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Processing.OM;
@@ -40,7 +39,7 @@ namespace ArcGIS.Desktop.Drone2Map
     /// The module as the framework loaded it.
     /// </summary>
     internal static Drone2MapModule Instance =>
-      _this ?? (_this = FrameworkApplication.FindModule(ModuleID) as Drone2MapModule);
+      _this ?? (_this = ArcGIS.Desktop.Internal.Framework.FrameworkApplication.FindModule(ModuleID) as Drone2MapModule);
 
     /// <summary>
     /// The folder that the part's assembly (and its data) lies in.
@@ -73,26 +72,13 @@ namespace ArcGIS.Desktop.Drone2Map
     {
       _this = this;
       WorkspaceEngineInterface.OnServicesReady();
-      ProjectClosingEvent.Subscribe(OnProjectClosingAsync);
       return true;
     }
 
     protected internal override void Uninitialize()
     {
-      ProjectClosingEvent.Unsubscribe(OnProjectClosingAsync);
       ClearTempFiles();
       _this = null;
-    }
-
-    /// <summary>
-    /// The drone project goes when its Pro project closes (not when the closing is cancelled).
-    /// </summary>
-    private async Task OnProjectClosingAsync(ProjectClosingEventArgs args)
-    {
-      if (args.Cancel)
-        return;
-      await TryPrepareProjectForClosing();
-      D2MService.SetCurrentProjects(null, null);
     }
 
     #endregion
@@ -101,12 +87,13 @@ namespace ArcGIS.Desktop.Drone2Map
 
     /// <summary>
     /// Opens the Pro project of the file and the drone project in its folder; the drone project
-    /// becomes the application's current one.
+    /// becomes the application's current one (the one open before is saved first).
     /// </summary>
     internal async Task OpenD2mxProject(string projectUri)
     {
       if (string.IsNullOrWhiteSpace(projectUri) || !File.Exists(projectUri))
         return;
+      await TryPrepareProjectForClosing();
       var proProject = await ArcGIS.Desktop.Core.Project.OpenAsync(projectUri);
       var droneProjectFile = Project.ProductAndFolderUtils.GetDataPathFromProjectRoot(Path.GetDirectoryName(projectUri), Project.ProjectDataType.ProjectFile);
       var droneProject = File.Exists(droneProjectFile) ? await WorkspaceEngineInterface.LoadDroneProjectAsync(droneProjectFile) : null;

@@ -51,6 +51,16 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_mapping_fieldValueTemplate"),
     };
 
+    // The ids that the second program's code in the build looks up (072, 074): its configuration is the
+    // drone mapping part's, which its configuration manager puts in the place of the core's.
+    private static readonly (esriCustomizationRecordType Kind, string ID)[] Drone2MapLookedUp =
+    {
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_drone2map_Drone2MapModule"),
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_core_module"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_saveProjectButton"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_core_optionsPropertySheet"),
+    };
+
     // The pages of property sheets that the code opens by id (ShowOptionsSheet), with their sheet.
     private static readonly (string Sheet, string Page)[] PagesLookedUp =
     {
@@ -90,6 +100,42 @@ namespace Tests.ElraVo
         return (ns.Length == 0 ? string.Empty : ns + ".") + reader.GetString(type.Name);
       }
       return reader.TypeDefinitions.Select(Name).ToList();
+    }
+
+    // The second program reads the core's configuration that its launcher lays out (Extensions\Core), which
+    // the drone mapping part's configuration manager replaces by its own (from the part's assembly): it holds
+    // each id that the program's code looks up, and the classes it names are declared by the assemblies that
+    // Main loads (as the launcher lays them out, by its project's ExtensionPart items).
+    [Fact]
+    public void SecondProgramsConfiguration_HoldsEachIdItsCodeLooksUp()
+    {
+      var launcher = XDocument.Load(Path.Combine(RepositoryFolder(), "074_Drone2Map", "Drone2Map.csproj"));
+      var parts = launcher.Descendants("ExtensionPart").Select(p => (string)p.Attribute("AssemblyName") + ".dll").ToList();
+      var core = launcher.Descendants("ExtensionPart").Single(p => (string)p.Attribute("Folder") == "Core");
+      var coreFolder = Path.GetDirectoryName(Path.Combine(RepositoryFolder(), "074_Drone2Map", ((string)core.Attribute("Include")).Replace('\\', Path.DirectorySeparatorChar)));
+      var database = XDocument.Load(Path.Combine(coreFolder, "src", "ADCore.daml"));
+
+      var previousCulture = System.Globalization.CultureInfo.CurrentUICulture;
+      System.Globalization.CultureInfo.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+      try
+      {
+        var manager = Activator.CreateInstance(typeof(ArcGIS.Desktop.Drone2Map.Drone2MapModule).Assembly.GetType("ArcGIS.Desktop.Drone2Map.Drone2MapConfigurationManager"), true);
+        manager.GetType().GetMethod("OnUpdateDatabase", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(manager, new object[] { database });
+      }
+      finally
+      {
+        System.Globalization.CultureInfo.CurrentUICulture = previousCulture;
+      }
+      Model.Reset();
+      Model.CustomizationRegistry.AddConfiguration(database, null);
+
+      var missing = Drone2MapLookedUp.Where(l => Model.CustomizationRegistry.Find(l.Kind, l.ID) == null).Select(l => l.Kind + " " + l.ID).ToList();
+      Assert.Empty(missing);
+
+      var declared = new HashSet<string>(parts.Append("ArcGIS.Desktop.Framework.dll").Where(a => File.Exists(Path.Combine(AppContext.BaseDirectory, a)))
+        .SelectMany(assembly => DeclaredTypes(Path.Combine(AppContext.BaseDirectory, assembly))));
+      var unresolved = database.Descendants().Select(e => (string)e.Attribute("className")).Where(n => n != null && !declared.Contains(n)).ToList();
+      Assert.True(unresolved.Count == 0, string.Join("\n", unresolved));
     }
 
     // The configurations as the start reads them hold each id that the parts' code looks up, and each class

@@ -54,7 +54,9 @@ namespace ArcGIS.Desktop.Drone2Map.Product
                 var stored = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, object>>>(File.ReadAllText(path));
                 foreach (var entry in stored ?? new Dictionary<string, Dictionary<string, object>>())
                 {
-                    if (Enum.TryParse(entry.Key, false, out ProjectProductTypeEnum type) && Enum.IsDefined(typeof(ProjectProductTypeEnum), type) && type != ProjectProductTypeEnum.Unknown)
+                    // keys are the product types' names as the file writes them (their display names)
+                    var type = JsonConvert.DeserializeObject<ProjectProductTypeEnum>(JsonConvert.ToString(entry.Key));
+                    if (type != ProjectProductTypeEnum.Unknown)
                         settings._settings[type] = entry.Value ?? new Dictionary<string, object>();
                     else
                         settings._unknownSettings[entry.Key] = entry.Value;

@@ -34,13 +34,15 @@ namespace ArcGIS.Desktop.Drone2Map.Workspace
     internal abstract class WorkspaceInterface : IWorkspaceInterface
     {
         /// <summary>
-        /// The JSON settings of the project files and the files beside them.
+        /// The JSON settings of the project files and the files beside them: a project keeps its
+        /// template by id.
         /// </summary>
         public static JsonSerializerSettings DefaultJsonSerializerSettings { get; } = new JsonSerializerSettings()
         {
             NullValueHandling = NullValueHandling.Ignore,
             MissingMemberHandling = MissingMemberHandling.Ignore,
-            Culture = CultureInfo.InvariantCulture
+            Culture = CultureInfo.InvariantCulture,
+            Converters = { new Json.Converters.ProjectTemplateJsonConverter() }
         };
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Drone2Map.Json.Converters
     {
         public override bool CanConvert(Type objectType)
         {
-            return (typeof(Drone2MapTemplate) == objectType);
+            return typeof(Drone2MapTemplate).IsAssignableFrom(objectType);
         }
 
         /// <summary>

@@ -1,0 +1,268 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using ArcGIS.Desktop.Drone2Map;
+using ArcGIS.Desktop.Drone2Map.Image.Model;
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
+using ArcGIS.Desktop.Drone2Map.Product;
+using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Drone2Map.Project.NewProject;
+using ArcGIS.Desktop.Drone2Map.Project.OM;
+using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
+using ArcGIS.Desktop.Drone2Map.Project.Templates;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
+
+namespace Tests.Drone2Map
+{
+    [Collection("Framework model")]
+    public class DroneProjectTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "d2m-tests-" + Guid.NewGuid().ToString("N"));
+
+        public DroneProjectTests()
+        {
+            Directory.CreateDirectory(_folder);
+            // The application reads its configuration from the part's assembly, in place of the core's (the
+            // neutral one, which is that of the application's culture).
+            System.Globalization.CultureInfo.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+            Model.Reset();
+            var database = XDocument.Parse("<ArcGIS/>");
+            var manager = Activator.CreateInstance(typeof(Drone2MapModule).Assembly.GetType("ArcGIS.Desktop.Drone2Map.Drone2MapConfigurationManager"), true);
+            manager.GetType().GetMethod("OnUpdateDatabase", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(manager, new object[] { database });
+            Model.CustomizationRegistry.AddConfiguration(database, null);
+            Assert.NotNull(Drone2MapModule.Instance);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(_folder, true); } catch (IOException) { }
+        }
+
+        // A drone image: a JPEG whose EXIF gives its camera, size, capture time and GPS position.
+        private string WriteDroneImage(string name, double lat, double lon, double alt, DateTime taken)
+        {
+            var path = Path.Combine(_folder, name);
+            File.WriteAllBytes(path, Exif.Jpeg("DJI", "FC6310", 5472, 3648, taken, lat, lon, alt));
+            return path;
+        }
+
+        // The job of a new project, as far as it runs without the application (adding the images tells
+        // the application's events, which need WPF): the engine reads the images from their metadata, the
+        // workspace saves the project and its processing options, and the project opens again with its
+        // images, template and processing options.
+        [Fact]
+        public async Task ProjectOfImagesReadFromTheirMetadataIsSavedAndOpenedAgainWithItsProcessingOptions()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var images = new[]
+            {
+                WriteDroneImage("DJI_0001.JPG", 47.5501, -122.3101, 121.0, new DateTime(2024, 5, 1, 10, 0, 1)),
+                WriteDroneImage("DJI_0002.JPG", 47.55, -122.31, 120.5, new DateTime(2024, 5, 1, 10, 0, 2)),
+            }.Select(x => (ProjectImageInfo)workspace.CreateProjectImage(x)).ToList();
+
+            Assert.All(images, x => Assert.True(x.IsValidImage));
+            Assert.Equal(-122.31, images[1].Longitude, 6);
+            Assert.Equal(120.5, images[1].Altitude, 6);
+            Assert.Equal("DJI_FC6310_5472x3648", images[0].CameraIdentifier);
+
+            var project = new OMDroneProject() { Name = "Survey 1", ProjectFolder = Path.Combine(_folder, "Survey 1"), Template = Drone2MapTemplate.FromTemplateEnum(workspace.DefaultTemplate) };
+            project.InitializeProjectFolders();
+            var options = project.ProcessingOptions.Clone();
+            options.PointCloudDensity = DenseMatchingQualityEnum.HIGH;
+            await project.SaveProcessingOptionsAsync(options);
+            Assert.True(project.Save());
+            File.WriteAllText(project.ImagesJsonPath, Newtonsoft.Json.JsonConvert.SerializeObject(images, ArcGIS.Desktop.Drone2Map.Workspace.WorkspaceInterface.DefaultJsonSerializerSettings));
+
+            var opened = (OMDroneProject)await workspace.LoadDroneProjectAsync(project.ProjectFilePath);
+
+            Assert.Equal("Survey 1", opened.Name);
+            Assert.Equal("2D", opened.Template?.Id);
+            Assert.Equal(new[] { "DJI_0001.JPG", "DJI_0002.JPG" }, opened.ProjectImages.Select(x => x.Name));
+            Assert.Equal(-122.3101, opened.ProjectImages[0].Longitude, 6);
+            Assert.Equal(DenseMatchingQualityEnum.HIGH, opened.ProcessingOptions.PointCloudDensity);
+            Assert.Equal("REFINE", opened.ProcessingOptions.ComputeCameraModelParameters.Refine);
+            Assert.Equal(2, workspace.GetDroneProjectDetails(opened.ProjectFilePath).ImageCount);
+        }
+
+        // Changing how the images are adjusted makes the camera model be computed again; the
+        // processors that processing uses don't.
+        [Fact]
+        public async Task SavingProcessingOptionsResetsTheCameraModelOnlyWhenItsOptionsChange()
+        {
+            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p" };
+
+            var cpusOnly = project.ProcessingOptions.Clone();
+            cpusOnly.ResourcesCPUs = 2;
+            Assert.Equal(ProcessingResetState.None, await project.SaveProcessingOptionsAsync(cpusOnly));
+
+            var accuracy = project.ProcessingOptions.Clone();
+            accuracy.ComputeCameraModelParameters.GpsAccuracyType = GPSAccuracyEnum.LOW.ToString();
+            Assert.Equal(ProcessingResetState.ComputeCameraModel, await project.SaveProcessingOptionsAsync(accuracy));
+
+            var reread = new OMDroneProject() { ProjectFolder = _folder };
+            Assert.Equal("LOW", reread.ProcessingOptions.ComputeCameraModelParameters.GpsAccuracyType);
+            Assert.Equal(2, reread.ProcessingOptions.ResourcesCPUs);
+        }
+
+        // A project file of a later version may hold processed tasks this version doesn't know: they
+        // are kept through reading, clearing and saving; the block adjustment counts as done only
+        // once it was computed and applied.
+        [Fact]
+        public void ProcessedTasksOfAnotherVersionAreKeptAndBlockAdjustmentNeedsBothSteps()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var file = ProductAndFolderUtils.GetDataPathFromProjectRoot(_folder, ProjectDataType.ProjectFile);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "{\"name\":\"p\",\"version\":\"3.9\",\"procState\":[{\"id\":\"CreateMosaicDataset\"},{\"id\":\"Densify Surfaces\"},{\"id\":\"ComputeBlockAdjustment\"}]}");
+
+            var project = (OMDroneProject)workspace.LoadDroneProjectObject(file);
+            Assert.False(project.IsBlockAdjusted());
+            project.AddToProcessingState(OMProcessingTaskId.ApplyBlockAdjustment, false);
+            Assert.True(project.IsBlockAdjusted());
+
+            project.ClearProcessingStatesExcept(new List<OMProcessingTaskId>() { OMProcessingTaskId.CreateMosaicDataset }, true);
+
+            var saved = JObject.Parse(File.ReadAllText(file));
+            Assert.Equal(new[] { "CreateMosaicDataset", "Unknown" }, saved["procState"].Select(x => (string)x["id"]));
+            Assert.Equal("Densify Surfaces", (string)saved["procState"][1]["unk"]);
+            var reread = (OMDroneProject)workspace.LoadDroneProjectObject(file);
+            Assert.Equal("Densify Surfaces", reread.ProcessingState.OfType<UnknownProcessedTask>().Single().UnknownTaskId);
+        }
+
+        // Product settings that the user changed are saved with the ones of product types this
+        // version doesn't know; a setting never changed is the default of the product's data type.
+        [Fact]
+        public async Task OutputSettingsKeepUnknownProductsAndFallBackToDataTypeDefaults()
+        {
+            var settingsFile = ProductAndFolderUtils.GetDataPathFromProjectRoot(_folder, ProjectDataType.OutputSettings);
+            Directory.CreateDirectory(Path.GetDirectoryName(settingsFile));
+            File.WriteAllText(settingsFile, "{\"Hologram\":{\"depth\":3},\"Elevation Profile\":{\"keepOnMap\":false}}");
+            // (while a project is made, its setting changes are not told to the application)
+            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p", IsCreating = true };
+            await project.LoadAuxProjectDataFromFileAsync();
+
+            Assert.True(project.GetOutputProductSetting<bool>(ProjectProductTypeEnum.ElevationProfile, "addToMap"));
+            Assert.False(project.GetOutputProductSetting<bool>(ProjectProductTypeEnum.ElevationProfile, "keepOnMap"));
+
+            project.SetOutputProductSetting(ProjectProductTypeEnum.ElevationProfile, "keepOnMap", true);
+
+            var saved = JObject.Parse(File.ReadAllText(settingsFile));
+            Assert.Equal(3, (int)saved["Hologram"]["depth"]);
+            Assert.True((bool)saved["Elevation Profile"]["keepOnMap"]);
+        }
+
+        // A template file of another format version is no template.
+        [Fact]
+        public async Task TemplateOfAnotherVersionIsNotValid()
+        {
+            var exporter = Drone2MapModule.Instance.WorkspaceEngineInterface.TemplateImporterExporter;
+            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p" };
+            await project.SaveProcessingOptionsAsync(new OMProcessingOptions() { PointCloudDensity = DenseMatchingQualityEnum.ULTRA });
+            var templateFile = Path.Combine(_folder, "t.json");
+
+            Assert.True(exporter.ExportToFile(project, templateFile));
+            Assert.Equal("ULTRA", (string)exporter.LoadTemplate(templateFile).ProcessingOptions["density"]);
+
+            var other = JObject.Parse(File.ReadAllText(templateFile));
+            other["version"] = 1;
+            File.WriteAllText(templateFile, other.ToString());
+            Assert.False(exporter.IsValidTemplate(templateFile));
+        }
+
+        // JPEG files with the EXIF tags that drones write.
+        private static class Exif
+        {
+            private sealed class Entry
+            {
+                public ushort Tag, Type; public uint Count; public byte[] Data;
+            }
+
+            private static Entry Ascii(ushort tag, string text) =>
+                new Entry { Tag = tag, Type = 2, Count = (uint)text.Length + 1, Data = Encoding.ASCII.GetBytes(text + "\0") };
+
+            private static Entry Long(ushort tag, uint value) => new Entry { Tag = tag, Type = 4, Count = 1, Data = BitConverter.GetBytes(value) };
+
+            private static Entry Byte(ushort tag, byte value) => new Entry { Tag = tag, Type = 1, Count = 1, Data = new[] { value } };
+
+            private static Entry Rationals(ushort tag, params double[] values)
+            {
+                var data = new List<byte>();
+                foreach (var v in values)
+                {
+                    data.AddRange(BitConverter.GetBytes((uint)Math.Round(v * 10000)));
+                    data.AddRange(BitConverter.GetBytes(10000u));
+                }
+                return new Entry { Tag = tag, Type = 5, Count = (uint)values.Length, Data = data.ToArray() };
+            }
+
+            private static double[] Dms(double value)
+            {
+                value = Math.Abs(value);
+                double d = Math.Floor(value), m = Math.Floor((value - d) * 60);
+                return new[] { d, m, (value - d - m / 60) * 3600 };
+            }
+
+            // Writes the IFD at the offset (values longer than four bytes after it); returns its bytes.
+            private static byte[] Ifd(List<Entry> entries, uint offset)
+            {
+                var table = new List<byte>();
+                var values = new List<byte>();
+                uint valueOffset = offset + 2 + (uint)entries.Count * 12 + 4;
+                table.AddRange(BitConverter.GetBytes((ushort)entries.Count));
+                foreach (var e in entries.OrderBy(x => x.Tag))
+                {
+                    table.AddRange(BitConverter.GetBytes(e.Tag));
+                    table.AddRange(BitConverter.GetBytes(e.Type));
+                    table.AddRange(BitConverter.GetBytes(e.Count));
+                    if (e.Data.Length <= 4)
+                        table.AddRange(e.Data.Concat(new byte[4 - e.Data.Length]));
+                    else
+                    {
+                        table.AddRange(BitConverter.GetBytes(valueOffset + (uint)values.Count));
+                        values.AddRange(e.Data);
+                    }
+                }
+                table.AddRange(BitConverter.GetBytes(0u));
+                return table.Concat(values).ToArray();
+            }
+
+            public static byte[] Jpeg(string make, string model, int width, int height, DateTime taken, double lat, double lon, double alt)
+            {
+                var exif = new List<Entry> { Ascii(0x9003, taken.ToString("yyyy:MM:dd HH:mm:ss")), Long(0xA002, (uint)width), Long(0xA003, (uint)height) };
+                var gps = new List<Entry>
+                {
+                    Ascii(1, lat >= 0 ? "N" : "S"), Rationals(2, Dms(lat)), Ascii(3, lon >= 0 ? "E" : "W"), Rationals(4, Dms(lon)),
+                    Byte(5, 0), Rationals(6, alt)
+                };
+                var ifd0 = new List<Entry> { Ascii(0x010F, make), Ascii(0x0110, model), Long(0x8769, 0), Long(0x8825, 0) };
+                // IFD0 first (its size fixes where the others go), then the EXIF and GPS IFDs.
+                uint ifd0Size = (uint)Ifd(ifd0, 8).Length;
+                uint exifOffset = 8 + ifd0Size;
+                uint exifSize = (uint)Ifd(exif, exifOffset).Length;
+                uint gpsOffset = exifOffset + exifSize;
+                ifd0[2] = Long(0x8769, exifOffset);
+                ifd0[3] = Long(0x8825, gpsOffset);
+                var tiff = new List<byte> { (byte)'I', (byte)'I', 42, 0, 8, 0, 0, 0 };
+                tiff.AddRange(Ifd(ifd0, 8));
+                tiff.AddRange(Ifd(exif, exifOffset));
+                tiff.AddRange(Ifd(gps, gpsOffset));
+
+                var app1 = Encoding.ASCII.GetBytes("Exif\0\0").Concat(tiff).ToArray();
+                var jpeg = new List<byte> { 0xFF, 0xD8, 0xFF, 0xE1 };
+                jpeg.Add((byte)((app1.Length + 2) >> 8));
+                jpeg.Add((byte)((app1.Length + 2) & 0xFF));
+                jpeg.AddRange(app1);
+                jpeg.AddRange(new byte[] { 0xFF, 0xC0, 0, 11, 8, (byte)(height >> 8), (byte)height, (byte)(width >> 8), (byte)width, 1, 1, 0x11, 0 });
+                jpeg.AddRange(new byte[] { 0xFF, 0xD9 });
+                return jpeg.ToArray();
+            }
+        }
+    }
+}
