@@ -12,10 +12,10 @@ namespace ArcGIS.Desktop.Drone2Map.Events;
 /// </summary>
 internal sealed class D2MBatchProjectChangedEventArgs : EventArgs
 {
-    public Project Project { get; private set; }
+    public Core.Project Project { get; private set; }
     public IDroneBatchProject DroneBatchProject { get; private set; }
 
-    public D2MBatchProjectChangedEventArgs(Project proProject, IDroneBatchProject batchProject)
+    public D2MBatchProjectChangedEventArgs(Core.Project proProject, IDroneBatchProject batchProject)
     {
         this.Project = proProject;
         this.DroneBatchProject = batchProject;
@@ -72,7 +72,7 @@ internal sealed class D2MBatchProjectChangedEvent : CompositePresentationEvent<D
     /// </summary>
     /// <param name="project">Project</param>
     /// <param name="droneBatchProject">Drone Batchproject</param>
-    public static void Publish(Project project, IDroneBatchProject droneBatchProject)
+    public static void Publish(Core.Project project, IDroneBatchProject droneBatchProject)
     {
         // Builds new args from the desktop project and the batch project.
         FrameworkApplication.EventAggregator.GetEvent<D2MBatchProjectChangedEvent>().Broadcast(new D2MBatchProjectChangedEventArgs(project, droneBatchProject));

@@ -44,9 +44,9 @@ internal sealed class D2MSpatialControlPointSelectionEventArgs : EventArgs
     /// <summary>
     /// Display map.
     /// </summary>
-    public Map Map { get; private set; }
+    public Mapping.Map Map { get; private set; }
 
-    public D2MSpatialControlPointSelectionEventArgs(IReadOnlyList<ControlPoint> gcpSelection, Map map)
+    public D2MSpatialControlPointSelectionEventArgs(IReadOnlyList<ControlPoint> gcpSelection, Mapping.Map map)
     {
         this.ControlPoints = gcpSelection;
         this.Map = map;
@@ -88,7 +88,7 @@ internal sealed class D2MSpatialControlPointSelectionEvent : CompositePresentati
         FrameworkApplication.EventAggregator.GetEvent<D2MSpatialControlPointSelectionEvent>().Broadcast(args);
     }
 
-    public static void Publish(IReadOnlyList<ControlPoint> gcpSelection, Map map)
+    public static void Publish(IReadOnlyList<ControlPoint> gcpSelection, Mapping.Map map)
     {
         // The map and the selection list are both passed by reference, not copied.
         FrameworkApplication.EventAggregator.GetEvent<D2MSpatialControlPointSelectionEvent>().Broadcast(new D2MSpatialControlPointSelectionEventArgs(gcpSelection, map));

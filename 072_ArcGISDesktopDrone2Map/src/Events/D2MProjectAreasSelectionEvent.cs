@@ -1,5 +1,6 @@
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Drone2Map.Project.Model;
 using ArcGIS.Desktop.Framework;
 using log4net;
 using System;

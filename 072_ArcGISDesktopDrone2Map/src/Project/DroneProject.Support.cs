@@ -328,14 +328,14 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         }
 
         /// <summary>
-        /// Adds and removes control points (only ground control points are kept) and saves the
+        /// Adds and removes control points and saves the
         /// control when it changed.
         /// </summary>
         public virtual Task SyncControlPointDataAsync(IReadOnlyList<ControlPoint> addGcps = null, IReadOnlyList<ControlPoint> removeGcps = null)
         {
             if (removeGcps?.Any() == true)
                 ControlPointCollection.Remove(removeGcps);
-            foreach (var gcp in addGcps?.OfType<GroundControlPoint>() ?? Enumerable.Empty<GroundControlPoint>())
+            foreach (var gcp in addGcps?.Where(x => x != null) ?? Enumerable.Empty<ControlPoint>())
                 ControlPointCollection.Add(gcp);
             if (ControlPointCollection.IsCollectionDirty && SaveGroundControl())
                 ControlPointCollection.ClearDirtyFlag();

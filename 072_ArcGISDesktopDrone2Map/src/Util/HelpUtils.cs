@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         {
             // Is the Admin Setting available?
             bool? useLocalHelp = null;
-            AdministratorSetting<bool> localSetting = ApplicationSettings.UseLocalHelp;
+            ArcGIS.Desktop.Framework.AdministratorSetting<bool> localSetting = ApplicationSettings.UseLocalHelp;
             // An unlocked admin value is kept only as a fallback; the user's registry value
             // outranks it.
             if (localSetting is not null)
@@ -74,7 +74,7 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         internal static bool GetAreHelpSettingsEnabled()
         {
             // Are Admin settings available?
-            AdministratorSetting<bool> localSetting = ApplicationSettings.UseLocalHelp;
+            ArcGIS.Desktop.Framework.AdministratorSetting<bool> localSetting = ApplicationSettings.UseLocalHelp;
             // the admin settings defer to defaults, if they are not avaiable we are not disabled
             if (localSetting is null)
                 return true;

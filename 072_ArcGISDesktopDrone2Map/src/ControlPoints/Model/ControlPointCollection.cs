@@ -7,13 +7,13 @@ using Newtonsoft.Json;
 namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Model
 {
     /// <summary>
-    /// The control points of a project in one spatial reference; it remembers whether it changed
-    /// since it was last saved.
+    /// The control points of a project (ground control points, check points and point sets) in one
+    /// spatial reference; it remembers whether it changed since it was last saved.
     /// </summary>
     internal class ControlPointCollection
     {
-        [JsonProperty("points")]
-        private List<GroundControlPoint> _points = new List<GroundControlPoint>();
+        [JsonProperty("points", ItemConverterType = typeof(ControlPointJsonConverter))]
+        private List<ControlPoint> _points = new List<ControlPoint>();
 
         [JsonConverter(typeof(Json.Converters.SpatialReferenceJsonConverter))]
         [JsonProperty("sr")]
@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Model
 
         public void ClearDirtyFlag() => IsCollectionDirty = false;
 
-        public void Add(GroundControlPoint point)
+        public void Add(ControlPoint point)
         {
             if (point == null || _points.Any(x => x.Id == point.Id))
                 return;
@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Model
         {
             if (spatialReference == null)
                 return;
-            foreach (var point in _points)
+            foreach (var point in _points.OfType<SpatialControlPoint>())
                 await point.ProjectAsync(spatialReference);
             SpatialReference = spatialReference;
             IsCollectionDirty = true;
@@ -87,6 +87,30 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Model
                 }
             }
             return Task.CompletedTask;
+        }
+    }
+
+    /// <summary>
+    /// Reads a control point as the class of its control type (point sets, else ground control).
+    /// </summary>
+    internal class ControlPointJsonConverter : JsonConverter
+    {
+        public override bool CanConvert(System.Type objectType) => typeof(ControlPoint).IsAssignableFrom(objectType);
+
+        public override bool CanWrite => false;
+
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => throw new System.NotSupportedException();
+
+        public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, JsonSerializer serializer)
+        {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
+            var obj = Newtonsoft.Json.Linq.JObject.Load(reader);
+            var type = obj["ct"]?["type"]?.ToObject<ControlType>(serializer);
+            ControlPoint point = type == Model.ControlType.PointSet ? new PointSet() : new GroundControlPoint();
+            using (var objectReader = obj.CreateReader())
+                serializer.Populate(objectReader, point);
+            return point;
         }
     }
 }

@@ -28,12 +28,12 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Model
         public ControlType Type { get; }
 
         [JsonIgnore]
-        public string Label => Type == ControlType.CheckPoint ? Strings.CheckPoint : Type == ControlType.Gcp ? Strings.GroundControlPoint : Type.ToString();
+        public string Name => Type == ControlType.CheckPoint ? Strings.CheckPoint : Type == ControlType.Gcp ? Strings.GroundControlPoint : Type.ToString();
 
         public override bool Equals(object obj) => obj is ControlPointType other && other.Type == Type;
 
         public override int GetHashCode() => Type.GetHashCode();
 
-        public override string ToString() => Label;
+        public override string ToString() => Name;
     }
 }

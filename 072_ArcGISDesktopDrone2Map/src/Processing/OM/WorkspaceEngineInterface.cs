@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Drone2Map.BatchProject;
 using ArcGIS.Desktop.Drone2Map.ControlPoints.Utils;
 using ArcGIS.Desktop.Drone2Map.Events;
 using ArcGIS.Desktop.Drone2Map.Image.Model;
+using ArcGIS.Desktop.Drone2Map.Image.Model.OM;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
@@ -83,6 +84,19 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         #region Projects
 
         protected override DroneProject CreateEmptyProject() => new OMDroneProject();
+
+        /// <summary>
+        /// The engine's images carry their orientation and the accuracies of their positions.
+        /// </summary>
+        protected override ProjectImageInfo NewProjectImage() => new OMDroneProjectImage();
+
+        protected override List<ProjectImageInfo> ReadProjectImages(string imagesJsonPath)
+        {
+            if (!File.Exists(imagesJsonPath))
+                return new List<ProjectImageInfo>();
+            var images = Newtonsoft.Json.JsonConvert.DeserializeObject<List<OMDroneProjectImage>>(File.ReadAllText(imagesJsonPath), DefaultJsonSerializerSettings);
+            return images?.Cast<ProjectImageInfo>().ToList() ?? new List<ProjectImageInfo>();
+        }
 
         protected override Type ProjectType => typeof(OMDroneProject);
 
