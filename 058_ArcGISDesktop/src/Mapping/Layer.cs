@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
@@ -79,6 +81,23 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The role of the layer in its map: an operational layer or a basemap layer.</summary>
     public MapLayerType MapLayerType => _mapLayerType;
 
+    private IReadOnlyList<LegendGroup> _legendGroups = new List<LegendGroup>();
+
+    /// <summary>Whether the layer's legend is loaded (its groups are in <see cref="LegendGroups"/>).</summary>
+    public virtual LegendStatus LegendStatus { get; protected set; } = LegendStatus.Unloaded;
+
+    /// <summary>The groups of the layer's legend, as the engine last handed them over.</summary>
+    public IReadOnlyList<LegendGroup> LegendGroups => _legendGroups;
+
+    /// <summary>Takes the legend the engine drew for the layer; the legend is then loaded.</summary>
+    internal void SetLegendGroups(ILegendGroupInterop[] legendGroups)
+    {
+      _legendGroups = (legendGroups ?? Array.Empty<ILegendGroupInterop>()).Select(g => new LegendGroup(g)).ToList();
+      LegendStatus = LegendStatus.Loaded;
+      NotifyPropertyChanged(nameof(LegendGroups));
+      NotifyPropertyChanged(nameof(LegendStatus));
+    }
+
     /// <summary>Whether the layer's features can be selected, as its table's flags tell.</summary>
     public virtual bool SupportsSelection => TableFlags.HasFlag(TableFlags.eCanSelect);
 
@@ -89,6 +108,24 @@ namespace ArcGIS.Desktop.Mapping
       ICIMPayload[] payloads = MappingModule.Current.MapAuthoringService.QueryLayerDefinitions(ProjectID, new[] { URI }, CIMPayloadFormat.XML);
       string xml = payloads?.FirstOrDefault()?.GetXMLString();
       return string.IsNullOrEmpty(xml) ? null : XmlUtil.DeserializeCIMObject(xml) as CIMBaseLayer;
+    }
+
+    /// <summary>
+    /// Whether time settings can be applied to the layer: it can when its data has time (time
+    /// fields or a time dimension in its definition); null settings ask whether any can.
+    /// </summary>
+    public virtual bool CanSetTime(TimeParameters timeParams)
+    {
+      switch (GetDefinition())
+      {
+        case CIMBasicFeatureLayer featureLayer:
+          return featureLayer.FeatureTable?.TimeFields != null || featureLayer.FeatureTable?.TimeDimensionFields != null;
+        case CIMMosaicLayer mosaicLayer:
+          return mosaicLayer.TimeFields != null || mosaicLayer.TimeDefinition != null;
+        case CIMRasterLayer rasterLayer:
+          return rasterLayer.TimeDimensionFields != null || rasterLayer.TimeDefinition != null;
+      }
+      return false;
     }
 
     /// <summary>Hands the engine a new CIM definition of the layer, which it redraws with.</summary>

@@ -1,10 +1,10 @@
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Properties;
 using ArcGIS.Core.CIM;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
