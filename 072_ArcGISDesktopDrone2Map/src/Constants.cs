@@ -312,6 +312,11 @@ namespace ArcGIS.Desktop.Drone2Map
         /// </summary>
         public const string c_LasxExtension = ".lasx";
         public const string c_LasdExtension = ".lasd";
+
+        /// <summary>
+        /// The LAS dataset extension under the name the point cloud outputs use.
+        /// </summary>
+        public const string EXTENSION_LASD = c_LasdExtension;
         public const string c_ZLasExtension = ".zlas";
         public const string c_LazExtension = ".laz";
         public const string c_XyzExtension = ".xyz";

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using ArcGIS.Desktop.Drone2Map.FileSystem;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
@@ -188,12 +189,12 @@ namespace ArcGIS.Desktop.Drone2Map
     /// <summary>
     /// A new temporary file name with the extension, deleted with the session's temporary files.
     /// </summary>
-    internal string GetTempFile(string extension)
+    internal TempFile GetTempFile(string extension)
     {
       var file = Path.Combine(GetEmptyTempDirectory(), "temp" + extension);
       lock (_tempFiles)
         _tempFiles.Add(file);
-      return file;
+      return new TempFile(file);
     }
 
     /// <summary>

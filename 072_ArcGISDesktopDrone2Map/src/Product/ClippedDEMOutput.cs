@@ -1,6 +1,4 @@
 using ArcGIS.Desktop.Drone2Map.GP;
-using ArcGIS.Desktop.Drone2Map.Processor;
-using ArcGIS.Desktop.Drone2Map.Processor.TilePackage;
 using ArcGIS.Desktop.Drone2Map.Project;
 
 namespace ArcGIS.Desktop.Drone2Map.Product;

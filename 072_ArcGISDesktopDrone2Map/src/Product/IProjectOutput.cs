@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product
     /// Flags that may be set on <see cref="IProjectOutput"/>, used by <see cref="IProjectOutput.HasFlag(ProjectOutputFlags)"/>
     /// to query the flags of that project output
     /// </summary>
-    internal enum ProjectOutputFlags
+    internal enum ProjectOutputFlags : ulong
     {
         /// <summary>
         /// Bit values, so flags combine with OR and are tested with HasFlag; for example 8 | 16 =
@@ -48,9 +48,53 @@ namespace ArcGIS.Desktop.Drone2Map.Product
         BlockBackups                      = 4194304,   // Flag indicating that there should NOT be an automatic backup made of the product when removing it from the project
         BackupOnlyAuxFiles                = 8388608,   // Flag indicating that only the aux files should be backed up during a depenency removal operation
         /// <summary>
-        /// Highest flag is 2^24; a new flag needs the next free power of two, 33554432.
+        /// 2^24; the flags past it below use the remaining bits of the 64 (through 2^63), so a new
+        /// flag has no free bit left and must be an alias of an existing one.
         /// </summary>
-        SourceCanBeFeatureClass          = 16777216    // Flag indicating that the source can be a feature class as per an FGDB, additionally the source can be a feature class directly in an fgdb, without a folder in between
+        SourceCanBeFeatureClass          = 16777216,   // Flag indicating that the source can be a feature class as per an FGDB, additionally the source can be a feature class directly in an fgdb, without a folder in between
+        ArchiveOnReset                   = 1UL << 25,   // Flag indicating the product is archived (backed up) when the project is reset
+        DisableDependencies              = 1UL << 26,   // Flag indicating the product's creation dependencies are not followed
+        NotInSummary                     = 1UL << 27,   // Flag indicating the product is left out of the project summary
+        NotInProjectFolderView           = 1UL << 28,   // Flag indicating the product is left out of the project folder view
+        Hidden                           = 1UL << 29,   // Flag indicating the product is not shown to the user
+        HideInViewer                     = 1UL << 30,   // Flag indicating the product is not shown in the viewer
+        Global                           = 1UL << 31,   // Flag indicating the product belongs to the whole project rather than to a processing run
+        CreateWrapperOnMissing           = 1UL << 32,   // Flag indicating a wrapper output is made when the product is missing
+        RemoveOnInsufficientSource       = 1UL << 33,   // Flag indicating the product is removed when its source no longer suffices to make it
+        CreateNewOnRestore               = 1UL << 34,   // Flag indicating the product is made anew when the project is restored
+        SourceProductFileExtension       = 1UL << 35,   // Flag indicating the output takes the extension of its source product
+        IsIntermediate                   = 1UL << 36,   // Flag indicating the product is an intermediate step of processing
+        ExcludeFromInfrastructureFiles   = 1UL << 37,   // Flag indicating the product is left out of the project's infrastructure files
+        IsSystemTaskOutput               = 1UL << 38,   // Flag indicating the product is made by a system task
+        SaveInProject                    = 1UL << 39,   // Flag indicating the product is saved with the project
+        SupportsMapLayer                 = 1UL << 40,   // Flag indicating the product can be a layer of a map
+        ShowInOutputTab                  = 1UL << 41,   // Flag indicating the product is shown in the outputs tab
+        ShowInProjectItems               = 1UL << 42,   // Flag indicating the product is shown in the project items
+        ShowInBackups                    = 1UL << 43,   // Flag indicating the product is shown among the backups
+        AlwaysShowInCatalog              = 1UL << 44,   // Flag indicating the product is always shown in the catalog
+        HasSymbolizer                    = 1UL << 45,   // Flag indicating the product's layer has a symbolizer
+        HasProductClassSchemaFile        = 1UL << 46,   // Flag indicating the product has a schema file of its feature class
+        HasStatistics                    = 1UL << 47,   // Flag indicating the product has statistics
+        HasColorMap                      = 1UL << 48,   // Flag indicating the product has a color map
+        HasPreview                       = 1UL << 49,   // Flag indicating the product has a preview
+        HasLayerRenderer                 = 1UL << 50,   // Flag indicating the product's layer has a renderer
+        HasLayerFile                     = 1UL << 51,   // Flag indicating the product has a layer file
+        HasLayerDefinition               = 1UL << 52,   // Flag indicating the product has a layer definition
+        SupportsLayerLabeling            = 1UL << 53,   // Flag indicating the product's layer can be labeled
+        Supports2DCreate                 = 1UL << 54,   // Flag indicating the product can be made for 2D maps
+        Supports2DAnd3D                  = 1UL << 55,   // Flag indicating the product can be shown in 2D maps and 3D scenes
+        Expandable                       = 1UL << 56,   // Flag indicating the product expands into its contents in the views
+        IsGroup                          = 1UL << 57,   // Flag indicating the product groups other products
+        InReport                         = 1UL << 58,   // Flag indicating the product is shown in the processing report
+        ResetToDefault                   = 1UL << 59,   // Flag indicating the product is reset to its default when the project is reset
+        NoBackupFilesAfterReset          = 1UL << 60,   // Flag indicating no backup files are kept after the project is reset
+        ClippedOutput                    = 1UL << 61,   // Flag indicating the product is a clipped output
+        GeneratesIndices                 = 1UL << 62,   // Flag indicating raster indices can be made from the product
+        GeneratesRgbaProfile             = 1UL << 63,   // Flag indicating an RGBA profile can be made from the product
+
+        // Aliases: the same flag under the names the products use.
+        IsHidden                         = Hidden,
+        Internal                         = ManagedInternalOutput,
 
     }
 

@@ -281,4 +281,19 @@ public enum ProjectProductTypeEnum
     Ply3DGaussianSplats,
     [EnumMember(Value = "3D Tiles 3D Gaussian Splats")]
     ThreeDTiles3DGaussianSplats,
+    /// <summary>
+    /// The point clouds of processing (the raw dense point cloud and the point clouds the 3D and
+    /// DSM products are made from), the zLAS point cloud and the images exported from the mosaic
+    /// dataset's items.
+    /// </summary>
+    [EnumMember(Value = "Raw Point Cloud")]
+    RawPointCloud,
+    [EnumMember(Value = "Processing LAS Point Cloud 3D")]
+    ProcessingLasPointCloud3D,
+    [EnumMember(Value = "Processing LAS Point Cloud DSM")]
+    ProcessingLasPointCloudDSM,
+    [EnumMember(Value = "zLAS Point Cloud")]
+    ZLasPointCloud,
+    [EnumMember(Value = "Mosaic Item Images")]
+    MosaicItemImages,
 }

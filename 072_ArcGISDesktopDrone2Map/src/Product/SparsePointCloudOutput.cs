@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Drone2Map.Product.OM;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Properties;
 

@@ -5,20 +5,16 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Drone2Map.GP;
-using ArcGIS.Desktop.Drone2Map.Interfaces;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.Interfaces;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ArcGIS.Desktop.Drone2Map.Representations;
-using ArcGIS.Desktop.Drone2Map.Representations.Simple;
 using ArcGIS.Desktop.Drone2Map.Services;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Mapping;
 using Newtonsoft.Json;
 using ServiceContracts;
-using Unity;
 
 namespace ArcGIS.Desktop.Drone2Map.Product;
 

@@ -50,6 +50,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             };
             _projectOutputs = new List<IProjectOutput>();
             _enabledOutputProductTypes = new List<OutputProductInfo>();
+            // A new project's products get their default settings as they are enabled; an opened
+            // project reads its settings from its file.
+            OutputSettings = new OutputSettings();
             _parameters = new Dictionary<string, string>();
             _advancedParameters = new Dictionary<string, string>();
             _cameraOverrides = new List<ProjectCameraOverride>();
@@ -426,12 +429,12 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         /// <summary>
         /// A new temporary file name with the extension, deleted with the project's temporary files.
         /// </summary>
-        internal string GetTempFile(string extension)
+        public TempFile GetTempFile(string extension)
         {
             var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
             lock (_tempFilesList)
                 _tempFilesList.Add(file);
-            return file;
+            return new TempFile(file);
         }
 
         /// <summary>

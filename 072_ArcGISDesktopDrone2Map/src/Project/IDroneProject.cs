@@ -342,6 +342,11 @@ namespace ArcGIS.Desktop.Drone2Map.Project
 
     string GetOutputProductRelativePath(IProjectOutput output);
 
+    /// <summary>
+    /// A temporary file of the project with the extension: disposing it deletes the file.
+    /// </summary>
+    ArcGIS.Desktop.Drone2Map.FileSystem.TempFile GetTempFile(string extension);
+
     string GetOutputProductPath(IProjectOutput output);
 
     IProjectOutput GetOutputProduct(ProjectProductTypeEnum type);

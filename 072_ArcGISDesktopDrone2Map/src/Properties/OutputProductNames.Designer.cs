@@ -117,6 +117,18 @@ namespace ArcGIS.Desktop.Drone2Map.Properties {
             }
         }
         
+        public static string PointCloudLas {
+            get {
+                return GetResourceString("PointCloudLas");
+            }
+        }
+        
+        public static string PointCloudzLas {
+            get {
+                return GetResourceString("PointCloudzLas");
+            }
+        }
+        
         public static string SlpkMesh {
             get {
                 return GetResourceString("SlpkMesh");

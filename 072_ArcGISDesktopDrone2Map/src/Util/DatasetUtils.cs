@@ -116,6 +116,50 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
+        /// Deletes a dataset: a feature class of a geodatabase, or a raster file with the files
+        /// that go with it (world file, pyramids, statistics), or a dataset folder.
+        /// </summary>
+        public Task DeleteDatasetAsync(string datasetPath)
+        {
+            if (string.IsNullOrWhiteSpace(datasetPath))
+                return Task.CompletedTask;
+            if (SplitDatasetPath(datasetPath).Item1 != null)
+                return DeleteDatasetAsync(null, datasetPath);
+            return Task.Run(() =>
+            {
+                try
+                {
+                    if (Directory.Exists(datasetPath))
+                    {
+                        Directory.Delete(datasetPath, true);
+                        return;
+                    }
+                    var folder = Path.GetDirectoryName(datasetPath);
+                    if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
+                        return;
+                    var fileName = Path.GetFileName(datasetPath);
+                    var baseName = Path.GetFileNameWithoutExtension(datasetPath);
+                    foreach (var file in Directory.GetFiles(folder, baseName + ".*"))
+                    {
+                        var name = Path.GetFileName(file);
+                        // The dataset itself, its sidecars (name.ovr, name.aux.xml) and its world
+                        // file (base.tfw): not another dataset that shares the base name.
+                        if (name.Equals(fileName, StringComparison.OrdinalIgnoreCase)
+                            || name.StartsWith(fileName + ".", StringComparison.OrdinalIgnoreCase)
+                            || WorldFileExtensions.Contains(Path.GetExtension(name), StringComparer.OrdinalIgnoreCase))
+                            File.Delete(file);
+                    }
+                }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    Drone2MapLogger.Error(ex, nameof(DatasetUtils), nameof(DeleteDatasetAsync));
+                }
+            });
+        }
+
+        private static readonly string[] WorldFileExtensions = { ".tfw", ".tifw", ".jgw", ".pgw", ".wld" };
+
+        /// <summary>
         /// Writes the values of the dictionary to the value field of the rows whose key field holds
         /// the dictionary's key.
         /// </summary>

@@ -211,18 +211,74 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         #region Outputs
 
         /// <summary>
-        /// A new output of the product type (null for a type whose output the engine doesn't make).
+        /// A new output of the product type, of the engine's own kind where it has one (null for a
+        /// type whose output the engine doesn't make: the vector products, the mosaic datasets and
+        /// the shaded relief wait for their outputs).
         /// </summary>
         public override ProjectOutput CreateOutput(ProjectProductTypeEnum projectType)
         {
             switch (projectType)
             {
-                case ProjectProductTypeEnum.ElevationProfile:
-                    return new ElevationProfileOutput();
-                case ProjectProductTypeEnum.OMSurfaceReconstruction:
-                    return new OMSurfaceReconstructionOutput();
-                case ProjectProductTypeEnum.Unknown:
-                    return new UnknownOutput();
+                // Imagery and elevation
+                case ProjectProductTypeEnum.Orthomosaic: return new OMOrthomosaicOutput();
+                case ProjectProductTypeEnum.ClippedOrthomosaic: return new ClippedOrthomosaicOutput();
+                case ProjectProductTypeEnum.OrthomosaicTiles: return new OMTrueOrthomosaicTilesOutput();
+                case ProjectProductTypeEnum.Dsm: return new OMDsmOutput();
+                case ProjectProductTypeEnum.Dtm: return new OMDtmOutput();
+                case ProjectProductTypeEnum.ClippedDsm: return new ClippedOMDsmOutput();
+                case ProjectProductTypeEnum.ClippedDtm: return new ClippedOMDtmOutput();
+                case ProjectProductTypeEnum.OrthorectificationDsm: return new OrthorectificationDsmOutput();
+                case ProjectProductTypeEnum.Ndvi: return new NdviOutput();
+                case ProjectProductTypeEnum.UserAddedOrthomosaic: return new UserAddedOrthomosaicOutput();
+                case ProjectProductTypeEnum.UserAddedDsm: return new UserAddedDsmOutput();
+                case ProjectProductTypeEnum.UserAddedDtm: return new UserAddedDtmOutput();
+                case ProjectProductTypeEnum.UserAddedOMWorkspaceMosaicDataset: return new UserAddedOMWorkspaceMosaicDatasetOutput();
+
+                // Point clouds
+                case ProjectProductTypeEnum.LasPointCloud: return new OM3DLasPointCloudOutput();
+                case ProjectProductTypeEnum.ClippedLasPointCloud: return new OMClippedLasPointCloudOutput();
+                case ProjectProductTypeEnum.MergedLasPointCloud: return new OMMergedLasOutput();
+                case ProjectProductTypeEnum.MergedDSMLasPointCloud: return new OMMergedDSMLasOutput();
+                case ProjectProductTypeEnum.SlpkPointCloud: return new OMSlpkPointCloudOutput();
+                case ProjectProductTypeEnum.SlpkDSMPointCloud: return new OMSlpkDSMPointCloudOutput();
+                case ProjectProductTypeEnum.ZLasPointCloud: return new OMZLasPointCloudOutput();
+                case ProjectProductTypeEnum.PlyPointCloud: return new PlyPointCloudProjectOutput();
+                case ProjectProductTypeEnum.SparsePointCloud: return new OMDynamicMosaicPointCloud();
+                case ProjectProductTypeEnum.RawPointCloud: return new OMRawPointCloudOutput();
+                case ProjectProductTypeEnum.ProcessingLasPointCloud3D: return new OMProcessing3DPointCloudOutput();
+                case ProjectProductTypeEnum.ProcessingLasPointCloudDSM: return new OMProcessingDSMPointCloudOutput();
+
+                // Meshes and other 3D products
+                case ProjectProductTypeEnum.SlpkMesh3D: return new OMSlpkMesh3D();
+                case ProjectProductTypeEnum.SlpkMeshDSM: return new OMSlpkMeshDSM();
+                case ProjectProductTypeEnum.ClippedSlpkMesh3D: return new ClippedSlpkMesh3DOutput();
+                case ProjectProductTypeEnum.ClippedSlpkMeshDSM: return new ClippedSlpkMeshDSMOutput();
+                case ProjectProductTypeEnum.ThreeDTilesMesh: return new OM3DTilesMesh3D();
+                case ProjectProductTypeEnum.ThreeDTilesMeshDSM: return new OM3DTilesMeshDSM();
+                case ProjectProductTypeEnum.DAEMesh3D: return new OMDAEMesh3D();
+                case ProjectProductTypeEnum.DAEMeshDSM: return new OMDAEMeshDSM();
+                case ProjectProductTypeEnum.OBJMesh3D: return new OMOBJMesh3D();
+                case ProjectProductTypeEnum.OBJMeshDSM: return new OMOBJMeshDSM();
+                case ProjectProductTypeEnum.OSGBMesh3D: return new OMOSGBMesh3D();
+                case ProjectProductTypeEnum.OSGBMeshDSM: return new OMOSGBMeshDSM();
+                case ProjectProductTypeEnum.ObjMesh: return new ObjOutput();
+                case ProjectProductTypeEnum.PlyMesh: return new PlyMeshProjectOutput();
+                case ProjectProductTypeEnum.Osgb: return new OsgbOutput();
+                case ProjectProductTypeEnum.Osgb3D: return new OMOsgbOutput3D();
+                case ProjectProductTypeEnum.OsgbDSM: return new OMOsgbOutputDSM();
+                case ProjectProductTypeEnum.Pdf3D: return new Pdf3DOutput();
+                case ProjectProductTypeEnum.Ply3DGaussianSplats: return new Ply3DGaussianSplatProjectOutput();
+
+                // Reports and processing
+                case ProjectProductTypeEnum.AdjustmentReport: return new OMQualityReportOutput();
+                case ProjectProductTypeEnum.AdjustmentReportPDF: return new OMQualityReportPDFOutput();
+                case ProjectProductTypeEnum.AdjustmentReportContents: return new OMQualityReportContentsOutput();
+                case ProjectProductTypeEnum.ExternalCameraCalibration: return new OMExternalCameraCalibrationOutput();
+                case ProjectProductTypeEnum.OMBlockAdjustmentInfoOutput: return new OMBlockAdjustmentInfoOutput();
+                case ProjectProductTypeEnum.OMSurfaceReconstruction: return new OMSurfaceReconstructionOutput();
+                case ProjectProductTypeEnum.MosaicItemImages: return new OMMosaicItemImagesExportOutput();
+                case ProjectProductTypeEnum.ElevationProfile: return new ElevationProfileOutput();
+                case ProjectProductTypeEnum.Unknown: return new UnknownOutput();
                 default:
                     return null;
             }

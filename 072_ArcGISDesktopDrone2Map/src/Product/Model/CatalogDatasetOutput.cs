@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Drone2Map.GP;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.Interfaces;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
-using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Messaging;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service;
 using ArcGIS.Desktop.Drone2Map.Util;

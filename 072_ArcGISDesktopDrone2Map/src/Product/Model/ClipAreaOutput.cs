@@ -11,9 +11,7 @@ using System.IO;
 using System.Reflection.Metadata;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Drone2Map.AppFramework;
 using ArcGIS.Desktop.Drone2Map.Project.Interfaces;
-using ArcGIS.Desktop.Drone2Map.Products.Renderers;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.GP;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
@@ -21,8 +19,6 @@ using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Windows;
-using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Messaging;
-using ArcGIS.Desktop.Drone2Map.Dialogs;
 #pragma warning disable CS8604 // Possible null reference argument.
 namespace ArcGIS.Desktop.Drone2Map.Product.Model
 {

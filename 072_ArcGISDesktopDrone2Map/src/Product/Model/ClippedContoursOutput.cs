@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service;
 using ArcGIS.Desktop.Drone2Map.GP;
 using ArcGIS.Desktop.Drone2Map.Util;
-using ArcGIS.Desktop.Drone2Map.Products.Renderers;
 using System;
 using System.IO;
 using System.Threading.Tasks;

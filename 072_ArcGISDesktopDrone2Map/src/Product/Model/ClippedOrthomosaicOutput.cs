@@ -1,10 +1,6 @@
 using System;
 
-using ArcGIS.Desktop.Framework.Progressor;
 
-using ArcGIS.Desktop.Drone2Map.ChartDefinitions;
-using ArcGIS.Desktop.Drone2Map.Controls.Charts;
-using ArcGIS.Desktop.Drone2Map.Product.Symbology;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Util;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Mapping;

@@ -1,10 +1,8 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
 using ArcGIS.Desktop.Drone2Map.Map.Extensions;
 using ArcGIS.Desktop.Drone2Map.Project;
-using ArcGIS.Desktop.Drone2Map.Project.Common;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service;

@@ -1,16 +1,11 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Framework.Progressor;
 using ArcGIS.Desktop.Mapping;
 
 using ArcGIS.Desktop.Drone2Map.Logging;
-using ArcGIS.Desktop.Drone2Map.ShapeFiles;
-using ArcGIS.Desktop.Drone2Map.Product.Symbology;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ArcGIS.Desktop.Drone2Map.Util.Wgs84;
 
 using ServiceContracts;
-using SymbologyContracts;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.Model
 {

@@ -6,14 +6,8 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 
-using ArcGIS.Desktop.Drone2Map.ChartDefinitions;
-using ArcGIS.Desktop.Drone2Map.Controls.Charts;
-using ArcGIS.Desktop.Drone2Map.WorkspaceEngine;
-using ArcGIS.Desktop.Drone2Map.Exceptions;
 using ArcGIS.Desktop.Drone2Map.Logging;
-using ArcGIS.Desktop.Drone2Map.Product.Symbology;
 using ArcGIS.Desktop.Drone2Map.Project;
-using ArcGIS.Desktop.Drone2Map.Project.Structure;
 using ArcGIS.Desktop.Drone2Map.Util;
 
 using ServiceContracts;
@@ -68,7 +62,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
             _processingHostList = new List<ProjectProductTypeEnum>();
             var products = Enum.GetValues(typeof(ProjectProductTypeEnum)).Cast<ProjectProductTypeEnum>().ToList()
                 .Select(x => Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(x))
-                .Where(x => x.DataType == ProjectProductDataTypeEnum.SpectralIndexLayer)
+                .Where(x => x != null && x.DataType == ProjectProductDataTypeEnum.SpectralIndexLayer)
                 .Select(x => x.Type).ToList();
             _processingHostList.AddRange(products);
         }

@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
         /// References the user's DSM in place; always succeeds without checking that the file
         /// exists.
         /// </summary>
-        public override Task<bool> CopyToAsync(IDroneProject droneProject, bool overwrite = true,
+        protected override Task<bool> CopyToAsync(IDroneProject droneProject, bool overwrite = true,
             bool deleteSource = false)
         {
             OutputPath = SourceProductPath;

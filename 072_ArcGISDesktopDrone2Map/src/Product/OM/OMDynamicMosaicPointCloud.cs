@@ -6,19 +6,12 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Drone2Map.Database;
-using ArcGIS.Desktop.Drone2Map.Database.Annotations;
-using ArcGIS.Desktop.Drone2Map.Database.Enums;
 using ArcGIS.Desktop.Drone2Map.FileSystem;
 using ArcGIS.Desktop.Drone2Map.Logging;
-using ArcGIS.Desktop.Drone2Map.ProcessGP.Model;
-using ArcGIS.Desktop.Drone2Map.Product.Task;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.Model;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
-using ArcGIS.Desktop.Drone2Map.Project.UI;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ArcGIS.Desktop.Drone2Map.Serialization;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
 using ArcGIS.Desktop.Framework.Contracts;
 using Newtonsoft.Json;
@@ -26,11 +19,7 @@ using MapView = ArcGIS.Desktop.Mapping.MapView;
 using FieldDescription = ArcGIS.Core.Data.DDL.FieldDescription;
 using ArcGIS.Desktop.Drone2Map.Util;
 using MimeTypes;
-using ArcGIS.Desktop.Drone2Map.Model;
 using ArcGIS.Desktop.Drone2Map.GP;
-using ArcGIS.Desktop.Drone2Map.Mapping;
-using ArcGIS.Desktop.Drone2Map.Project.OM.UI;
-using ArcGIS.Desktop.Drone2Map.Assets.Utility;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.OM 
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Drone2Map.Boundary.Model;
-using ArcGIS.Desktop.Drone2Map.Boundary.Service;
 using ArcGIS.Desktop.Drone2Map.Image.Model;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Project;
@@ -13,9 +11,7 @@ using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Framework.Contracts;
 using Newtonsoft.Json;
-using ArcGIS.Desktop.Drone2Map.Mapping;
 using System.Linq;
-using ArcGIS.Desktop.Drone2Map.Assets.Utility;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.OM 
 {

@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
     /// </summary>
     internal abstract class OMLasPointNoMove : OMLasOutput
     {
-        public override Task<bool> CopyToAsync(IDroneProject droneProject, bool overwrite = true, bool deleteSource = false)
+        protected override Task<bool> CopyToAsync(IDroneProject droneProject, bool overwrite = true, bool deleteSource = false)
         {
             OutputPath = SourceProductPath;
             // Auxiliary files are carried over from the source so they are tracked with the

@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
             BackupType = BackupType.SkipBackup;
         }
 
-        public override Task<bool> CopyToAsync(IDroneProject droneProject, bool overwrite = true,
+        protected override Task<bool> CopyToAsync(IDroneProject droneProject, bool overwrite = true,
             bool deleteSource = false)
         {
             // The table is not copied; the output points at the source table and succeeds only if

@@ -10,14 +10,14 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
         public override Project.Drone2MapLicenseLevelEnum MinimumLicenseLevel => Project.Drone2MapLicenseLevelEnum.Standard;
         internal OMSlpkDSMPointCloudOutput() : base()
         {
-            Type = Project.ProjectProductTypeEnum.SlpkDSMPointCloud;
+            Type = ProjectProductTypeEnum.SlpkDSMPointCloud;
             Label = Properties.OutputProductNames.SlpkDSMPointCloud;
         }
         /// <summary>
         /// Uses the same output name as the merged DSM LAS product.
         /// </summary>
         public override string OutputName => "dsm_point_cloud".ToLower();
-        public override Project.ProjectProductTypeEnum DerivedClippedProductType => Project.ProjectProductTypeEnum.ClippedSlpkDSMPointCloud;
+        public override ProjectProductTypeEnum DerivedClippedProductType => ProjectProductTypeEnum.ClippedSlpkDSMPointCloud;
 
         public override PointCloudGrouping GroupingType => PointCloudGrouping.CloudDSM;
 

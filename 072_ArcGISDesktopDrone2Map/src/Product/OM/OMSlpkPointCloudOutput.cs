@@ -10,12 +10,12 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
         /// </summary>
         internal OMSlpkPointCloudOutput() : base()
         {
-            Type = Project.ProjectProductTypeEnum.SlpkPointCloud;
+            Type = ProjectProductTypeEnum.SlpkPointCloud;
             Label = Properties.OutputProductNames.Slpk3DPointCloud;
         }
         public override PointCloudGrouping GroupingType => PointCloudGrouping.Cloud3D;
 
-        public override Project.ProjectProductTypeEnum DerivedClippedProductType => Project.ProjectProductTypeEnum.ClippedSlpkPointCloud;
+        public override ProjectProductTypeEnum DerivedClippedProductType => ProjectProductTypeEnum.ClippedSlpkPointCloud;
 
         public override string ResultsFolder => "Point_Cloud";
 

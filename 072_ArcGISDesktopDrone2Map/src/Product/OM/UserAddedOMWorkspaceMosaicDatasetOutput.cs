@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
         /// User-added data is referenced where the user put it; nothing is copied and the result is
         /// always true, even if the path is missing.
         /// </summary>
-        public override Task<bool> CopyToAsync(IDroneProject droneProject, bool overwrite = true,
+        protected override Task<bool> CopyToAsync(IDroneProject droneProject, bool overwrite = true,
             bool deleteSource = false)
         {
             OutputPath = SourceProductPath;

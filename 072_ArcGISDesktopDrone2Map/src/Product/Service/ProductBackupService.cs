@@ -25,11 +25,13 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
         {
             return Task.Run(() =>
             {
-                if (project == null || output == null || output.HasFlag(ProjectOutputFlags.BlockBackups))
+                if (project == null || output == null || output.HasFlag(ProjectOutputFlags.BlockBackups)
+                    || (output as ProjectOutput)?.BackupType == BackupType.SkipBackup)
                     return false;
                 onlyAuxFiles |= output.HasFlag(ProjectOutputFlags.BackupOnlyAuxFiles);
-                var root = (output as ICustomBackupDirectoryOutput)?.GetBackupDirectory(project)
-                           ?? Path.Combine(project.ProductsFolder, Constants.c_FolderBackup);
+                var root = (output as ICustomBackupDirectoryOutput)?.GetBackupDirectory(project);
+                if (string.IsNullOrWhiteSpace(root))
+                    root = Path.Combine(project.ProductsFolder, Constants.c_FolderBackup);
                 var folder = Path.Combine(root, string.IsNullOrWhiteSpace(backupFolderName) ? DateTime.Now.ToString("yyyyMMdd_HHmmss") : backupFolderName, output.Type.ToString());
                 var paths = (onlyAuxFiles ? Enumerable.Empty<string>() : new[] { output.OutputPath }).Concat(output.AuxFiles ?? Enumerable.Empty<string>())
                     .Where(x => !string.IsNullOrWhiteSpace(x) && (File.Exists(x) || Directory.Exists(x))).ToList();

@@ -1,0 +1,98 @@
+using ArcGIS.Desktop.Core.Portal;
+using ArcGIS.Desktop.Drone2Map.Product;
+using ArcGIS.Desktop.Drone2Map.Project;
+
+namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service
+{
+    /// <summary>
+    /// Helpers of the catalog dataset: the order its items draw in (imagery at the bottom, then
+    /// elevation, shaded relief, lines and points on top).
+    /// </summary>
+    internal class CatalogDatasetUtils
+    {
+        public static CatalogDatasetUtils Instance { get; } = new CatalogDatasetUtils();
+
+        public const int DrawOrderImagery = 0;
+        public const int DrawOrderElevation = 10;
+        public const int DrawOrderShadedRelief = 20;
+        public const int DrawOrderAreas = 30;
+        public const int DrawOrderLines = 40;
+        public const int DrawOrderPoints = 50;
+        public const int DrawOrderOther = 60;
+
+        /// <summary>
+        /// The draw order of a product of the type.
+        /// </summary>
+        public int GetDrawOrder(ProjectProductTypeEnum type)
+        {
+            switch (type)
+            {
+                case ProjectProductTypeEnum.Orthomosaic:
+                case ProjectProductTypeEnum.ClippedOrthomosaic:
+                case ProjectProductTypeEnum.OrthomosaicTiles:
+                case ProjectProductTypeEnum.UserAddedOrthomosaic:
+                case ProjectProductTypeEnum.Ndvi:
+                case ProjectProductTypeEnum.ClippedNdvi:
+                    return DrawOrderImagery;
+                case ProjectProductTypeEnum.Dsm:
+                case ProjectProductTypeEnum.Dtm:
+                case ProjectProductTypeEnum.ClippedDsm:
+                case ProjectProductTypeEnum.ClippedDtm:
+                case ProjectProductTypeEnum.UserAddedDsm:
+                case ProjectProductTypeEnum.UserAddedDtm:
+                    return DrawOrderElevation;
+                case ProjectProductTypeEnum.DsmHillshade:
+                case ProjectProductTypeEnum.DtmHillshade:
+                case ProjectProductTypeEnum.DsmShadedRelief:
+                case ProjectProductTypeEnum.DtmShadedRelief:
+                case ProjectProductTypeEnum.ClippedDsmHillshade:
+                case ProjectProductTypeEnum.ClippedDtmHillshade:
+                case ProjectProductTypeEnum.ClippedDsmShadedRelief:
+                case ProjectProductTypeEnum.ClippedDtmShadedRelief:
+                    return DrawOrderShadedRelief;
+                case ProjectProductTypeEnum.ProjectArea:
+                case ProjectProductTypeEnum.ClipArea:
+                case ProjectProductTypeEnum.InspectionAOIs:
+                case ProjectProductTypeEnum.MapNotesPolygon:
+                case ProjectProductTypeEnum.MensurationPolygon:
+                    return DrawOrderAreas;
+                case ProjectProductTypeEnum.DsmContours:
+                case ProjectProductTypeEnum.DtmContours:
+                case ProjectProductTypeEnum.ClippedDsmContours:
+                case ProjectProductTypeEnum.ClippedDtmContours:
+                case ProjectProductTypeEnum.FlightLines:
+                case ProjectProductTypeEnum.InspectionLines:
+                case ProjectProductTypeEnum.MapNotesLine:
+                case ProjectProductTypeEnum.MensurationLine:
+                    return DrawOrderLines;
+                case ProjectProductTypeEnum.ImageCenters:
+                case ProjectProductTypeEnum.Gcp:
+                case ProjectProductTypeEnum.InspectionPoints:
+                case ProjectProductTypeEnum.MapNotesPoint:
+                case ProjectProductTypeEnum.MensurationPoint:
+                    return DrawOrderPoints;
+                default:
+                    return DrawOrderOther;
+            }
+        }
+
+        /// <summary>
+        /// The draw order of a portal item of the type (imagery services at the bottom, feature
+        /// services on top).
+        /// </summary>
+        public int GetDrawOrder(PortalItemType type)
+        {
+            switch (type)
+            {
+                case PortalItemType.ImageService:
+                case PortalItemType.MapService:
+                case PortalItemType.VectorTileService:
+                    return DrawOrderImagery;
+                case PortalItemType.FeatureService:
+                    return DrawOrderPoints;
+                default:
+                    return DrawOrderOther;
+            }
+        }
+    }
+}

@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using ArcGIS.Desktop.Drone2Map;
+using ArcGIS.Desktop.Drone2Map.Product;
+using ArcGIS.Desktop.Drone2Map.Product.Model;
+using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Drone2Map.Project.OM;
+using ArcGIS.Desktop.Drone2Map.Project.Templates;
+using ArcGIS.Desktop.Drone2Map.Util;
+using Xunit;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
+
+namespace Tests.Drone2Map
+{
+    [Collection("Framework model")]
+    public class ProjectOutputTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "d2m-outputs-" + Guid.NewGuid().ToString("N"));
+
+        public ProjectOutputTests()
+        {
+            Directory.CreateDirectory(_folder);
+            System.Globalization.CultureInfo.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+            Model.Reset();
+            var database = XDocument.Parse("<ArcGIS/>");
+            var manager = Activator.CreateInstance(typeof(Drone2MapModule).Assembly.GetType("ArcGIS.Desktop.Drone2Map.Drone2MapConfigurationManager"), true);
+            manager.GetType().GetMethod("OnUpdateDatabase", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(manager, new object[] { database });
+            Model.CustomizationRegistry.AddConfiguration(database, null);
+            Assert.NotNull(Drone2MapModule.Instance);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(_folder, true); } catch (IOException) { }
+        }
+
+        // A new project with its folders (enabling the template's products tells the application's
+        // events, which need WPF).
+        private static Task<OMDroneProject> NewProjectAsync(string folder, string name)
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var project = new OMDroneProject() { Name = name, ProjectFolder = Path.Combine(folder, name), Template = Drone2MapTemplate.FromTemplateEnum(workspace.DefaultTemplate) };
+            project.InitializeProjectFolders();
+            return Task.FromResult(project);
+        }
+
+        // A raster as the engine writes it: a TIFF whose header gives its size and its samples
+        // (bands) per pixel.
+        private string WriteTiff(string name, ushort samplesPerPixel)
+        {
+            var path = Path.Combine(_folder, "engine", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            var entries = new List<(ushort Tag, ushort Type, uint Count, uint Value)>
+            {
+                (256, 3, 1, 1),                      // ImageWidth
+                (257, 3, 1, 1),                      // ImageLength
+                (258, 3, 1, 8),                      // BitsPerSample
+                (259, 3, 1, 1),                      // Compression: none
+                (262, 3, 1, samplesPerPixel == 1 ? 1u : 2u), // Photometric: black is zero / RGB
+                (273, 4, 1, 0),                      // StripOffsets (set below)
+                (277, 3, 1, samplesPerPixel),        // SamplesPerPixel
+                (278, 3, 1, 1),                      // RowsPerStrip
+                (279, 4, 1, samplesPerPixel),        // StripByteCounts
+            };
+            var ifdSize = 2 + entries.Count * 12 + 4;
+            var dataOffset = (uint)(8 + ifdSize);
+            using (var writer = new BinaryWriter(File.Create(path)))
+            {
+                writer.Write(new[] { (byte)'I', (byte)'I' });
+                writer.Write((ushort)42);
+                writer.Write(8u);
+                writer.Write((ushort)entries.Count);
+                foreach (var (tag, type, count, value) in entries)
+                {
+                    writer.Write(tag);
+                    writer.Write(type);
+                    writer.Write(count);
+                    var v = tag == 273 ? dataOffset : value;
+                    if (type == 3)
+                    {
+                        writer.Write((ushort)v);
+                        writer.Write((ushort)0);
+                    }
+                    else
+                        writer.Write(v);
+                }
+                writer.Write(0u);
+                writer.Write(new byte[samplesPerPixel]);
+            }
+            return path;
+        }
+
+        // The engine makes each product it knows as an output of that product's type, with the
+        // kind of data the type is; a type it doesn't make gives no output.
+        [Fact]
+        public void EngineMakesEachProductAsAnOutputOfItsType()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var made = new List<ProjectProductTypeEnum>();
+            foreach (ProjectProductTypeEnum type in Enum.GetValues(typeof(ProjectProductTypeEnum)))
+            {
+                var output = workspace.CreateOutput(type);
+                if (output == null)
+                    continue;
+                made.Add(type);
+                Assert.Equal(type, output.Type);
+            }
+            Assert.Contains(ProjectProductTypeEnum.Orthomosaic, made);
+            Assert.Contains(ProjectProductTypeEnum.Dsm, made);
+            Assert.Contains(ProjectProductTypeEnum.LasPointCloud, made);
+            Assert.Contains(ProjectProductTypeEnum.SlpkMesh3D, made);
+            Assert.DoesNotContain(ProjectProductTypeEnum.DsmContours, made);
+
+            Assert.Equal(ProjectProductDataTypeEnum.Raster, workspace.CreateOutput(ProjectProductTypeEnum.Dtm).DataType);
+            Assert.Equal(ProjectProductDataTypeEnum.ClippedRaster, workspace.CreateOutput(ProjectProductTypeEnum.ClippedDsm).DataType);
+            Assert.Equal(ProjectProductDataTypeEnum.PointCloud, workspace.CreateOutput(ProjectProductTypeEnum.LasPointCloud).DataType);
+            Assert.Equal(ProjectProductDataTypeEnum.Mesh, workspace.CreateOutput(ProjectProductTypeEnum.SlpkMesh3D).DataType);
+            Assert.Equal(".lasd", workspace.CreateOutput(ProjectProductTypeEnum.LasPointCloud).DefaultExtension);
+        }
+
+        // Which products a project prefers: the terrain model before the surface model as the
+        // project's elevation, the clipped orthomosaic before the orthomosaic for tile packages,
+        // the LAS dataset before the zLAS point cloud; and the licence a product needs.
+        [Fact]
+        public void ProductsRankAsSourcesAndNeedTheirLicence()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var dtm = (ISourceForElevationSourceOutput)workspace.CreateOutput(ProjectProductTypeEnum.Dtm);
+            var dsm = (ISourceForElevationSourceOutput)workspace.CreateOutput(ProjectProductTypeEnum.Dsm);
+            Assert.True(dtm.ElevationSourcePriority < dsm.ElevationSourcePriority);
+
+            var clippedOrtho = (ITilePackageSource)workspace.CreateOutput(ProjectProductTypeEnum.ClippedOrthomosaic);
+            var ortho = (ITilePackageSource)workspace.CreateOutput(ProjectProductTypeEnum.Orthomosaic);
+            var userDsm = (ITilePackageSource)workspace.CreateOutput(ProjectProductTypeEnum.UserAddedDsm);
+            var order = new[] { userDsm, clippedOrtho, ortho }.OrderBy(x => x.TilePackagePriority).Select(x => x.Type).ToList();
+            Assert.Equal(new[] { ProjectProductTypeEnum.Orthomosaic, ProjectProductTypeEnum.ClippedOrthomosaic, ProjectProductTypeEnum.UserAddedDsm }, order);
+
+            var las = (IPointCloudPriority)workspace.CreateOutput(ProjectProductTypeEnum.LasPointCloud);
+            var zlas = (IPointCloudPriority)workspace.CreateOutput(ProjectProductTypeEnum.ZLasPointCloud);
+            Assert.True(las.PointCloudPriority < zlas.PointCloudPriority);
+
+            Assert.Equal(ProjectProductTypeEnum.DsmShadedRelief, ((IShadedReliefSource)dsm).ShadedReliefToGenerate);
+            Assert.Equal(ProjectProductTypeEnum.ClippedDtm, ((IClipSource)dtm).DerivedClippedProductType);
+            Assert.Equal(Drone2MapLicenseLevelEnum.Advanced, workspace.CreateOutput(ProjectProductTypeEnum.SlpkMesh3D).MinimumLicenseLevel);
+            Assert.Equal(Drone2MapLicenseLevelEnum.Standard, workspace.CreateOutput(ProjectProductTypeEnum.SlpkDSMPointCloud).MinimumLicenseLevel);
+        }
+
+        // A terrain model the engine made comes into the project's product folder under the
+        // project's name, with its auxiliary files beside it; the engine's file stays where it was.
+        // The band count is read from the raster's header.
+        [Fact]
+        public async Task ProductIsCopiedIntoTheProjectWithItsAuxiliaryFiles()
+        {
+            var project = await NewProjectAsync(_folder, "Site A");
+            var source = WriteTiff("dtm.tif", 1);
+            File.WriteAllText(source + ".aux.xml", "<PAMDataset/>");
+            var dtm = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.Dtm);
+            dtm.SourceProductPath = source;
+            dtm.AddSourceAuxFile(source + ".aux.xml");
+
+            Assert.True(await dtm.CopyToAsync(project, CreateProjectOutputFlags.Overwrite));
+
+            Assert.StartsWith(Path.GetFullPath(project.ProjectFolder), Path.GetFullPath(dtm.OutputPath));
+            Assert.Equal("Site_A_Dtm.tif", Path.GetFileName(dtm.OutputPath));
+            Assert.True(File.Exists(dtm.OutputPath));
+            Assert.True(File.Exists(source));
+            Assert.Equal(source, dtm.OriginatingProductPath);
+            var aux = Assert.Single(dtm.AuxFiles);
+            Assert.Equal(Path.GetDirectoryName(dtm.OutputPath), Path.GetDirectoryName(aux));
+            Assert.True(File.Exists(aux));
+            Assert.Equal(1, await ((IRasterOutput)dtm).GetBandCountAsync());
+
+            // Without overwrite, a product already in the project stays as it is.
+            var again = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.Dtm);
+            again.SourceProductPath = source;
+            Assert.False(await again.CopyToAsync(project, CreateProjectOutputFlags.None));
+        }
+
+        // An orthomosaic copied with DeleteSource leaves nothing at the engine's path; one created
+        // in place stays where the engine wrote it.
+        [Fact]
+        public async Task ProductIsMovedOrKeptInPlaceAsAsked()
+        {
+            var project = await NewProjectAsync(_folder, "Site B");
+            var moved = WriteTiff("ortho.tif", 3);
+            var ortho = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.Orthomosaic);
+            ortho.SourceProductPath = moved;
+
+            Assert.True(await ortho.CopyToAsync(project, CreateProjectOutputFlags.Overwrite | CreateProjectOutputFlags.DeleteSource));
+            Assert.False(File.Exists(moved));
+            Assert.True(File.Exists(ortho.OutputPath));
+            Assert.Equal(3, await ((IRasterOutput)ortho).GetBandCountAsync());
+
+            var inPlace = WriteTiff("dsm.tif", 1);
+            var dsm = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.Dsm);
+            dsm.SourceProductPath = inPlace;
+            Assert.True(await dsm.CopyToAsync(project, CreateProjectOutputFlags.CreateInPlace));
+            Assert.Equal(inPlace, dsm.OutputPath);
+        }
+
+        // The orthomosaic's name follows the engine that made it: a true ortho when SURE made it.
+        [Fact]
+        public void OrthomosaicIsNamedAfterTheEngineThatMadeIt()
+        {
+            Assert.Equal("Orthomosaic", StringUtils.Instance.GetOrthoResourceString(false, "Orthomosaic"));
+            Assert.Equal("TrueOrtho", StringUtils.Instance.GetOrthoResourceString(true, "Orthomosaic"));
+            Assert.Equal("SUREOrthoTiles", StringUtils.Instance.GetOrthoResourceString(true, "OrthomosaicTiles"));
+            Assert.Equal("NoSuchString", StringUtils.Instance.GetOrthoResourceString(true, "NoSuchString"));
+
+            var ortho = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.Orthomosaic);
+            Assert.Equal("OM", OutputProductUtils.Instance.GetEngineForOutput(ortho));
+            ortho.AddProperty(DroneProject.EngineJsonName, "SURE");
+            Assert.Equal("SURE", OutputProductUtils.Instance.GetEngineForOutput(ortho));
+            Assert.Equal("True Ortho", ortho.OutputName);
+        }
+
+        // A derived product follows the product it was made from.
+        [Fact]
+        public void DerivedProductTakesTheProductItWasMadeFromAsItsSource()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var tiles = workspace.CreateOutput(ProjectProductTypeEnum.OrthomosaicTiles);
+            var dsm = (IDerivedOutput)workspace.CreateOutput(ProjectProductTypeEnum.Dsm);
+            Assert.Null(dsm.SourceDependencySet);
+
+            Assert.Same(dsm, OutputProductUtils.Instance.ApplySourceDependencySetToOutput(dsm, tiles));
+            Assert.Equal(new[] { ProjectProductTypeEnum.OrthomosaicTiles }, dsm.SourceDependencySet.Dependencies);
+        }
+    }
+}
