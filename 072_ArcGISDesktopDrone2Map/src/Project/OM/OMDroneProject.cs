@@ -28,11 +28,10 @@ namespace ArcGIS.Desktop.Drone2Map.Project.OM
     /// file), the processing tasks that have run on it (its processing state), its log and the
     /// working folders of its processing.
     /// </summary>
-    internal class OMDroneProject : DroneProject, IOMDroneProject
+    internal class OMDroneProject : LoggingAndGpSupport, IOMDroneProject
     {
         private OMProcessingOptions _processingOptions;
         private ImageLinkCollection _imageLinks;
-        private readonly object _logLock = new object();
 
         /// <summary>
         /// The processing tasks that have run on the project.
@@ -298,29 +297,6 @@ namespace ArcGIS.Desktop.Drone2Map.Project.OM
             SaveOutputProductSettings();
         }
 
-        /// <summary>
-        /// Writes the message to the project's log (its time, severity and part of the workflow).
-        /// </summary>
-        public override void Log(object msg, ProjectWorkflowCategory lineSource, ProjectLogLevel level, MessageType messageType = MessageType.Info)
-        {
-            if (msg == null || string.IsNullOrWhiteSpace(ProjectFolder))
-                return;
-            var line = string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss}\t{1}\t{2}\t{3}\t{4}{5}",
-                DateTime.Now, messageType, level, lineSource, msg, Environment.NewLine);
-            try
-            {
-                lock (_logLock)
-                {
-                    FileUtils.Instance.EnsureFilePathParentExists(DisplayLogPath);
-                    File.AppendAllText(DisplayLogPath, line);
-                }
-            }
-            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
-            {
-                Drone2MapLogger.Warn(ex, nameof(OMDroneProject), nameof(Log));
-            }
-        }
-
         #endregion
 
         #region Processing
@@ -336,12 +312,12 @@ namespace ArcGIS.Desktop.Drone2Map.Project.OM
             return Task.CompletedTask;
         }
 
-        public override Task OnPostProcessingEndAsync()
+        public override async Task OnPostProcessingEndAsync()
         {
             ProcessingTimer.Stop();
             if (File.Exists(ProcessingFilePath))
                 File.Delete(ProcessingFilePath);
-            return Task.CompletedTask;
+            await base.OnPostProcessingEndAsync();
         }
 
         #endregion
