@@ -3,7 +3,6 @@ using ArcGIS.Core.Hosting;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using Newtonsoft.Json;
-using ToolElement = ArcGIS.Desktop.Internal.Core.GP.ToolElement;
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using ArcGIS.Core.Hosting;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ToolElement = ArcGIS.Desktop.Internal.Core.GP.ToolElement;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters
 {

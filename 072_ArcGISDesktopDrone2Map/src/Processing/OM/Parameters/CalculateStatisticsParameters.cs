@@ -1,7 +1,6 @@
 using ArcGIS.Core.Hosting;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using Newtonsoft.Json;
-using ToolElement = ArcGIS.Desktop.Internal.Core.GP.ToolElement;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters
 {
