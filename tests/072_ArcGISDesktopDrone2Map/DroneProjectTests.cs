@@ -112,7 +112,7 @@ namespace Tests.Drone2Map
         }
 
         // A project file of a later version may hold processed tasks this version doesn't know: they
-        // are kept through reading, clearing and saving; the block adjustment counts as done only
+        // are kept through reading, clearing and saving (each under its stored name); the block adjustment counts as done only
         // once it was computed and applied.
         [Fact]
         public void ProcessedTasksOfAnotherVersionAreKeptAndBlockAdjustmentNeedsBothSteps()
@@ -120,7 +120,7 @@ namespace Tests.Drone2Map
             var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
             var file = ProductAndFolderUtils.GetDataPathFromProjectRoot(_folder, ProjectDataType.ProjectFile);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, "{\"name\":\"p\",\"version\":\"3.9\",\"procState\":[{\"id\":\"CreateMosaicDataset\"},{\"id\":\"Densify Surfaces\"},{\"id\":\"ComputeBlockAdjustment\"}]}");
+            File.WriteAllText(file, "{\"name\":\"p\",\"version\":\"3.9\",\"procState\":[{\"id\":\"Create Mosaic Dataset\"},{\"id\":\"Densify Surfaces\"},{\"id\":\"Compute Block Adjustment\"}]}");
 
             var project = (OMDroneProject)workspace.LoadDroneProjectObject(file);
             Assert.False(project.IsBlockAdjusted());
@@ -130,7 +130,7 @@ namespace Tests.Drone2Map
             project.ClearProcessingStatesExcept(new List<OMProcessingTaskId>() { OMProcessingTaskId.CreateMosaicDataset }, true);
 
             var saved = JObject.Parse(File.ReadAllText(file));
-            Assert.Equal(new[] { "CreateMosaicDataset", "Unknown" }, saved["procState"].Select(x => (string)x["id"]));
+            Assert.Equal(new[] { "Create Mosaic Dataset", "Unknown" }, saved["procState"].Select(x => (string)x["id"]));
             Assert.Equal("Densify Surfaces", (string)saved["procState"][1]["unk"]);
             var reread = (OMDroneProject)workspace.LoadDroneProjectObject(file);
             Assert.Equal("Densify Surfaces", reread.ProcessingState.OfType<UnknownProcessedTask>().Single().UnknownTaskId);
