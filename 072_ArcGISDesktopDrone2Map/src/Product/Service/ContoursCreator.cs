@@ -138,7 +138,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
         /// The view model is read on the UI thread. Returns false when no window is open or the
         /// window has no source.
         /// </summary>
-        internal bool IsCurrentWindowsDemContoursSource(Enums.ProjectProductTypeEnum type)
+        internal bool IsCurrentWindowsDemContoursSource(ProjectProductTypeEnum type)
         {
             return Drone2MapModule.RunOnUIThread(() =>
             {

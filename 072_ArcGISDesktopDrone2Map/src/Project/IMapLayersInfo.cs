@@ -1,0 +1,9 @@
+namespace ArcGIS.Desktop.Drone2Map.Project
+{
+  /// <summary>
+  /// The group layer URIs that a project (or a batch project) keeps for one of its views.
+  /// </summary>
+  internal interface IMapLayersInfo
+  {
+  }
+}
