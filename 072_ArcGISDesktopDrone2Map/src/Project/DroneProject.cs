@@ -677,7 +677,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         /// <summary>
         /// Always returns null rather than a task, so callers must check for null before awaiting.
         /// </summary>
-        public Task<Geometry> ClipAreaAsync => null;
+        public Task<ArcGIS.Core.Geometry.Geometry> ClipAreaAsync => null;
 
         [JsonProperty(ProjectGdbJsonName)]
         public string ProjectDataGdbPath { get; set; }
