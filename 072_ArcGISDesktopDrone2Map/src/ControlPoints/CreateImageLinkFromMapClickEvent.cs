@@ -3,7 +3,6 @@ using System;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Drone2Map.Base;
-using ArcGIS.Desktop.Drone2Map.ControlPoints.Controls;
 using ArcGIS.Desktop.Drone2Map.ControlPoints.Model;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework;

@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Project.Options;
-using ArcGIS.Desktop.Drone2Map.Project.Options.Category;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products
 {

@@ -2,10 +2,7 @@ using ArcGIS.Desktop.Drone2Map.FileSystem;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
-using ArcGIS.Desktop.Drone2Map.Fisheye;
-using ArcGIS.Desktop.Drone2Map.Project.Spatial;
 using System.Windows.Controls.Primitives;
-using ArcGIS.Desktop.Drone2Map.Helpers;
 using ArcGIS.Desktop.Drone2Map.Properties;
 
 namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Products
