@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         {
             try
             {
-                using (var key = Registry.CurrentUser.OpenSubKey(DevKey))
+                using (var key = Registry.CurrentUser?.OpenSubKey(DevKey))
                 {
                     var value = key?.GetValue(name);
                     if (value != null && int.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out int result))
