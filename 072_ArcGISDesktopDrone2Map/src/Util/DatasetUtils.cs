@@ -192,5 +192,22 @@ namespace ArcGIS.Desktop.Drone2Map.Util
                 }
             });
         }
+
+        /// <summary>
+        /// True when the feature class of the path has a row that the where clause selects (all rows
+        /// for a blank clause); false when it can't be opened.
+        /// </summary>
+        public Task<bool> FeaturesExistAsync(string featureClassPath, string whereClause = "")
+        {
+            return QueuedTask.Run(() =>
+            {
+                using (var featureClass = GetFeatureClass(featureClassPath, true))
+                {
+                    if (featureClass == null)
+                        return false;
+                    return featureClass.GetCount(new QueryFilter { WhereClause = whereClause ?? "" }) > 0;
+                }
+            });
+        }
     }
 }

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
+using ArcGIS.Desktop.Drone2Map.Product;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM
 {
@@ -29,6 +31,96 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
             if (Enum.TryParse(taskId.Trim(), true, out OMProcessingTaskId result) && Enum.IsDefined(typeof(OMProcessingTaskId), result))
                 return result;
             return null;
+        }
+
+        // The order of the tasks within the steps that place their tasks by position.
+        private static readonly IReadOnlyList<OMProcessingTaskId> _adjustImagesOrder = new List<OMProcessingTaskId>
+        {
+            OMProcessingTaskId.CreateMosaicDataset,
+            OMProcessingTaskId.AddRasters,
+            OMProcessingTaskId.RemoveRasters,
+            OMProcessingTaskId.FilterImages,
+            OMProcessingTaskId.CalculateStatistics,
+            OMProcessingTaskId.EstimateCameraModel,
+            OMProcessingTaskId.SynchronizeControl,
+            OMProcessingTaskId.DetectControl,
+            OMProcessingTaskId.RefineCameraModel,
+            OMProcessingTaskId.ComputeBlockAdjustment,
+            OMProcessingTaskId.ApplyBlockAdjustment,
+            OMProcessingTaskId.BuildStereoModel,
+            OMProcessingTaskId.GenerateAndApplySparsePointCloudToMosaicDataset,
+            OMProcessingTaskId.GenerateAndApplySolutionPointsDSMToMosaicDataset,
+            OMProcessingTaskId.GenerateAndApplyRapidDSMToMosaicDataset,
+            OMProcessingTaskId.GenerateAndApplyDSMToMosaicDataset,
+            OMProcessingTaskId.ApplyDSMToMosaicDataset,
+            OMProcessingTaskId.ExportMosaicDatasetItems
+        };
+
+        private static readonly IReadOnlyList<OMProcessingTaskId> _surfaceReconstructionOrder = new List<OMProcessingTaskId>
+        {
+            OMProcessingTaskId.GenerateAndApplySparsePointCloudToMosaicDataset,
+            OMProcessingTaskId.DsmFromBlockAdjustedDSM,
+            OMProcessingTaskId.SparsePointCloudFromDynamicMosaic,
+            OMProcessingTaskId.DSMPointCloudFromDynamicMosaic,
+            OMProcessingTaskId.DtmFromDenseMatchingInterpolatedPointCloud
+        };
+
+        private static readonly IReadOnlyList<OMProcessingTaskId> _analysisOrder = new List<OMProcessingTaskId>
+        {
+            OMProcessingTaskId.SynchronizeWaterbody,
+            OMProcessingTaskId.SynchronizeCorrectionFeature
+        };
+
+        private static readonly IReadOnlyList<OMProcessingTaskId> _finalizationOrder = new List<OMProcessingTaskId>
+        {
+            OMProcessingTaskId.ProcessImageCollection,
+            OMProcessingTaskId.PersistProcessingInformation,
+            OMProcessingTaskId.PostProcessingCleanup
+        };
+
+        /// <summary>
+        /// The step of a task, from the step interface it implements; tasks of no step run with the
+        /// adjust images step.
+        /// </summary>
+        public OMProcessingStepEnum GetProcessingStepFromTask(IOMProcessingTask task)
+        {
+            return task switch
+            {
+                IOMAdjustImagesProcessingTask => OMProcessingStepEnum.AdjustImages,
+                IDenseMatchingTask => OMProcessingStepEnum.DenseMatching,
+                IOM2DProductProcessingTask => OMProcessingStepEnum.Products2d,
+                IOM3DProductProcessingTask => OMProcessingStepEnum.Products3d,
+                _ => OMProcessingStepEnum.AdjustImages
+            };
+        }
+
+        public int GetAdjustImagesPosition(IOMProcessingTask task) => GetPosition(_adjustImagesOrder, task);
+
+        public int GetSurfaceReconstructionProcessingPosition(IOMProcessingTask task) => GetPosition(_surfaceReconstructionOrder, task);
+
+        public int GetAnalysisProcessingPosition(IOMProcessingTask task) => GetPosition(_analysisOrder, task);
+
+        public int GetFinalizationProcessingPosition(IOMProcessingTask task) => GetPosition(_finalizationOrder, task);
+
+        /// <summary>
+        /// The task's place (from 1) in the order; a task that the order doesn't name comes last.
+        /// </summary>
+        private static int GetPosition(IReadOnlyList<OMProcessingTaskId> order, IOMProcessingTask task)
+        {
+            for (int i = 0; i < order.Count; i++)
+            {
+                if (order[i] == task.TaskId)
+                    return i + 1;
+            }
+            return order.Count + 1;
+        }
+
+        /// <summary>
+        /// The folder, under the processing folder's shapefiles, that keeps an output type's features.
+        /// </summary>
+        public string GetPersistedShapeFolderName(ProjectProductTypeEnum type)
+        {
+            return type.ToString().ToLowerInvariant();
         }
     }
 }

@@ -143,6 +143,44 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
 
         [EnumMember(Value = "Generate DSM Point Cloud From Dynamic Mosaic")]
         DSMPointCloudFromDynamicMosaic,
+
+        // The tasks below are named by the processing tasks; their stored names follow the names'
+        // words, as the ones above do.
+        [EnumMember(Value = "Generate DSM From Interpolated Point Cloud")]
+        DsmFromDenseMatchingInterpolatedPointCloud,
+
+        [EnumMember(Value = "Generate DSM From Surface Reconstruction Folder")]
+        DsmFromSurfaceReconFolder,
+
+        [EnumMember(Value = "Generate DTM From Surface Reconstruction Folder")]
+        DtmFromSurfaceReconFolder,
+
+        [EnumMember(Value = "Export Mosaic Dataset Items")]
+        ExportMosaicDatasetItems,
+
+        [EnumMember(Value = "Generate 3D Integrated Mesh")]
+        Generate3DIntegratedMesh,
+
+        [EnumMember(Value = "Generate 3D Processing LAS Point Cloud")]
+        Generate3DProcessingLasPointCloud,
+
+        [EnumMember(Value = "Generate And Apply DSM To Mosaic Dataset")]
+        GenerateAndApplyDSMToMosaicDataset,
+
+        [EnumMember(Value = "Generate And Apply Rapid DSM To Mosaic Dataset")]
+        GenerateAndApplyRapidDSMToMosaicDataset,
+
+        [EnumMember(Value = "Generate DSM Integrated Mesh")]
+        GenerateDSMIntegratedMesh,
+
+        [EnumMember(Value = "Generate DSM Processing LAS Point Cloud")]
+        GenerateDSMProcessingLasPointCloud,
+
+        [EnumMember(Value = "Generate Raw Point Cloud")]
+        GenerateRawPointCloud,
+
+        [EnumMember(Value = "Generate SLPK Point Cloud Product")]
+        GenerateSLPKPointCloudProduct,
     }
 
     /// <summary>
