@@ -15,6 +15,11 @@ internal class AddOutputResponse
 	internal IReadOnlyList<IProjectOutput> DerivedProductsCreated => _derivedProductsCreated
 	                                                                 ??= new List<IProjectOutput>();
 
+	/// <summary>
+	/// Callers that only ask whether the output was added test the response itself.
+	/// </summary>
+	public static implicit operator bool(AddOutputResponse response) => response?.IsSuccess == true;
+
 	internal AddOutputResponse(bool success = true, IReadOnlyList<IProjectOutput> derivedProducts = null)
 	{
 		IsSuccess = success;

@@ -278,6 +278,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         public bool IsCreating { get; set; }
 
         [JsonIgnore]
+        public bool IsMosaicDatasetItemsExportProcessing { get; set; }
+
+        [JsonIgnore]
         public bool BlockSave { get; set; }
         #endregion
 

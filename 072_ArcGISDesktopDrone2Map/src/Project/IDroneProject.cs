@@ -217,6 +217,11 @@ namespace ArcGIS.Desktop.Drone2Map.Project
     
     bool IsCreating { get; set; }
 
+    /// <summary>
+    /// True while the mosaic dataset's items are being exported; the export tasks run only then.
+    /// </summary>
+    bool IsMosaicDatasetItemsExportProcessing { get; set; }
+
     string Version { get; }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Drone2Map.Enums;
 using ArcGIS.Desktop.Drone2Map.Extensions;
 using ArcGIS.Desktop.Drone2Map.FileSystem;
 using ArcGIS.Desktop.Drone2Map.GP;

@@ -1,12 +1,10 @@
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
 {
     /// <summary>
-    /// A task that finishes a processing run, in its finalization and post-processing order.
+    /// A task that finishes a processing run, in its finalization order.
     /// </summary>
     internal interface IOMFinalizationProcessingTask : IOMProcessingTask
     {
         int FinalizationStepOrder { get; }
-
-        int PostProcessingStepOrder { get; }
     }
 }

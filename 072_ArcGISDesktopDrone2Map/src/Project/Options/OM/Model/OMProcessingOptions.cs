@@ -27,6 +27,12 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
         [JsonProperty("computeBlockAdjustment")]
         public ComputeBlockAdjustmentParameters ComputeBlockAdjustmentParameters { get; set; } = new ComputeBlockAdjustmentParameters();
 
+        [JsonProperty("rollingShutterImagesExport")]
+        public RollingShutterImagesExportParameters RollingShutterImagesExportParameters { get; set; } = new RollingShutterImagesExportParameters();
+
+        [JsonProperty("thermalImagesExport")]
+        public ThermalImagesExportParameters ThermalImagesExportParameters { get; set; } = new ThermalImagesExportParameters();
+
         /// <summary>
         /// A copy made through the options' JSON, which the options pages change before they are
         /// applied.
