@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Drone2Map.Image.Model;
 using ArcGIS.Desktop.Drone2Map.Json.Converters;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Product;
-using ArcGIS.Desktop.Drone2Map.Project.Events;
 using ArcGIS.Desktop.Drone2Map.Project.Templates;
 using ArcGIS.Desktop.Drone2Map.Workspace;
 using Newtonsoft.Json;
@@ -277,6 +276,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project
 
         [JsonIgnore]
         public bool IsCreating { get; set; }
+
+        [JsonIgnore]
+        public bool IsMosaicDatasetItemsExportProcessing { get; set; }
 
         [JsonIgnore]
         public bool BlockSave { get; set; }
@@ -678,7 +680,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         /// <summary>
         /// Always returns null rather than a task, so callers must check for null before awaiting.
         /// </summary>
-        public Task<Geometry> ClipAreaAsync => null;
+        public Task<ArcGIS.Core.Geometry.Geometry> ClipAreaAsync => null;
 
         [JsonProperty(ProjectGdbJsonName)]
         public string ProjectDataGdbPath { get; set; }

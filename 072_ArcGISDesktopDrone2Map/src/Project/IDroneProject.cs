@@ -5,9 +5,8 @@ using ArcGIS.Desktop.Drone2Map.Geolocation.Model;
 using ArcGIS.Desktop.Drone2Map.Image.Model;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Product;
-using ArcGIS.Desktop.Drone2Map.Project.Events;
 using ArcGIS.Desktop.Drone2Map.Project.Templates;
-using ArcGIS.Desktop.Drone2Map.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Drone2Map.Util;
 using System;
 using System.Collections.Generic;
@@ -218,6 +217,11 @@ namespace ArcGIS.Desktop.Drone2Map.Project
     
     bool IsCreating { get; set; }
 
+    /// <summary>
+    /// True while the mosaic dataset's items are being exported; the export tasks run only then.
+    /// </summary>
+    bool IsMosaicDatasetItemsExportProcessing { get; set; }
+
     string Version { get; }
 
     /// <summary>
@@ -342,6 +346,11 @@ namespace ArcGIS.Desktop.Drone2Map.Project
     void Log(object msg, ProjectWorkflowCategory lineSource, ProjectLogLevel level, MessageType messageType = MessageType.Info);
 
     string GetOutputProductRelativePath(IProjectOutput output);
+
+    /// <summary>
+    /// A temporary file of the project with the extension: disposing it deletes the file.
+    /// </summary>
+    ArcGIS.Desktop.Drone2Map.FileSystem.TempFile GetTempFile(string extension);
 
     string GetOutputProductPath(IProjectOutput output);
 

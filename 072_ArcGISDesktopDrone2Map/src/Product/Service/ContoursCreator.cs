@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Product.View;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ArcGIS.Desktop.Drone2Map.ServiceContracts;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
@@ -139,7 +138,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
         /// The view model is read on the UI thread. Returns false when no window is open or the
         /// window has no source.
         /// </summary>
-        internal bool IsCurrentWindowsDemContoursSource(Enums.ProjectProductTypeEnum type)
+        internal bool IsCurrentWindowsDemContoursSource(ProjectProductTypeEnum type)
         {
             return Drone2MapModule.RunOnUIThread(() =>
             {
