@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Search;
-using ArcGIS.Desktop.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using System;
 using System.Threading.Tasks;

@@ -23,7 +23,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Rendering;
 using ArcGIS.Desktop.Mapping.Rendering.Symbolizers;
-using ArcGIS.Desktop.Mapping.Symbology;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 {

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.TableControl;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping.UI;
 using System;
 using System.Collections.Generic;
