@@ -2,7 +2,6 @@ using System;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.Search;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
 using ArcGIS.Desktop.Internal.DesktopService;

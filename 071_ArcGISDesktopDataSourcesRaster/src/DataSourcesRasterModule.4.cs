@@ -27,7 +27,6 @@ using ArcGIS.Desktop.Catalog;
 using ESRI.ArcGIS.ItemIndex;
 using Polyline = ArcGIS.Core.Geometry.Polyline;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Mapping.Events;
 using Path = System.IO.Path;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;

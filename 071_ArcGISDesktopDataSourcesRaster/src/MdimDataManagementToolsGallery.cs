@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Mapping.Raster.DataSource;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 

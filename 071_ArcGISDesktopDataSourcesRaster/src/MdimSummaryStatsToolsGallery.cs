@@ -8,9 +8,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Raster.DataSource;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.ModelBuilder.GeoProcessing;
 
 namespace ArcGIS.Desktop.DataSourcesRaster
 {

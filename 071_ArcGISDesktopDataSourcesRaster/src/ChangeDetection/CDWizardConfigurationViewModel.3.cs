@@ -5,16 +5,13 @@ using System.Linq;
 using System.Windows;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.DataSourcesRaster.Controls;
-using ArcGIS.Desktop.DataSourcesRaster.ExportBandsToRaster;
 using ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster;
 using ArcGIS.Desktop.DataSourcesRaster.OrthoMapping;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
-using ArcGIS.Desktop.Editors.GPTool;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.RasterModels;
 
 // ReSharper disable RedundantArgumentDefaultValue
 // ReSharper disable RedundantNameQualifier

@@ -1,7 +1,6 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Mapping;
 using System;
@@ -12,7 +11,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Utilities;
-using static ArcGIS.Core.Data.Video.VideoProxy;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 

@@ -1,6 +1,5 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataSourcesRaster.Exceptions;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.Internal.Core;

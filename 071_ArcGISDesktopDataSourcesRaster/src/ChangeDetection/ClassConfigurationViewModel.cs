@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.DataSourcesRaster.Framework;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.ChangeDetection;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.ChangeDetection
 {

@@ -10,14 +10,12 @@ using System.Windows;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Core.Data.Raster.Georeferencing;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
 using Color = System.Windows.Media.Color;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Mapping.Symbology.Editing;
 using ArcGIS.Core.Events;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing

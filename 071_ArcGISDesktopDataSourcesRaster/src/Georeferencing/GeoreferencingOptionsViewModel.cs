@@ -5,16 +5,9 @@ using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Catalog.ItemContainers;
-using ArcGIS.Desktop.Core.Progress;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Framework.FrameworkUI;
-using ArcGIS.Desktop.Internal.Mapping.Georeferencing;
-using ArcGIS.Desktop.Internal.ProCfg;
-using ArcGIS.Desktop.Internal.ProCfg.Helpers;
-using ArcGIS.Desktop.Internal.Catalog.RasterTools.Georeferencing;
 using ADG = ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing

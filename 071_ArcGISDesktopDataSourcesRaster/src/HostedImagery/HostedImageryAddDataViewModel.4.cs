@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Framework.Attributes;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
@@ -26,7 +25,6 @@ using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Security.Principal;
 using System.Linq.Expressions;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Model;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
 {

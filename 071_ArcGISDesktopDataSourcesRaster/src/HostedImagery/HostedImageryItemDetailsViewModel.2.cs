@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Xml.XPath;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.DataSourcesRaster.Helpers;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -4,7 +4,6 @@ using ArcGIS.Desktop.DataSourcesRaster.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Catalog.APIExtensions;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
 {

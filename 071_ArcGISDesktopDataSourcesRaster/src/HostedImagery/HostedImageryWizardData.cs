@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using ArcGIS.Core.Internal.Hosting;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
 using ArcGIS.Desktop.DataSourcesRaster.Controls;
 

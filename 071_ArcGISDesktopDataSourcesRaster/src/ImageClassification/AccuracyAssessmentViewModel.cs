@@ -7,18 +7,12 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Internal.DataSources.Raster.Interfaces.Controls;
-using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using DataSourcesRaster.Properties;
 using ArcGIS.Desktop.Core.Raster;
 using Microsoft.Win32;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Internal.DataSources.Raster.Interfaces.View;
 using C1.WPF.Grid;
-using DataSourcesRaster.Helpers;
-using ArcGIS.ItemIndex.Geodetic.Utils;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
 {

@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.Models;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 

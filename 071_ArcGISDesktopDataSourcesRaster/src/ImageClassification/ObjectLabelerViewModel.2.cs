@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Extensions.DeepLearning;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

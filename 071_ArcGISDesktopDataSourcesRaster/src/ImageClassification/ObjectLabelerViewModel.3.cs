@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.DataSourcesRaster.ImageClassification.ToolPages;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.Editing;

@@ -1,13 +1,9 @@
 #nullable disable
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Raster;
-using ArcGIS.Core.Data.Raster.Management;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataSourcesRaster.MapTools;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Events;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
@@ -19,7 +15,6 @@ using ArcGIS.Desktop.Mapping;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
-using static ArcGIS.Desktop.DataSourcesRaster.MapTools.EventingSketchTool;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
 {

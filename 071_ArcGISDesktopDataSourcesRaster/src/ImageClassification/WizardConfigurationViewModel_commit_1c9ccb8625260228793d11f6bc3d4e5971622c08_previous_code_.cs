@@ -15,18 +15,15 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
-using static ArcGIS.Desktop.DataSourcesRaster.ImageClassification.ImageClassificationUtils;
 using System.Diagnostics;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 
 using ArcGIS.Core.Internal;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
-using ESRI.ArcGIS.ItemIndex.InfoItemDefinitions;
 using System.ComponentModel;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
-using static ArcGIS.Desktop.DataSourcesRaster.ImageClassification.WizardConfigurationSideBySideViewModel;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
 {

@@ -11,24 +11,16 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Catalog.Wizards;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.DataConnections;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Dialogs;
-using ArcGIS.Desktop.Internal.Mapping.Layouts;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Indexing;
-using ArcGIS.Desktop.Mapping.LabelClasses;
-using ArcGIS.Desktop.Mapping.Rasters.Symbology;
 using ESRI.ArcGIS.ItemIndex;
-using static ArcGIS.Desktop.Internal.Mapping.MapView;
 using GeometricTransform = ArcGIS.Core.Data.Raster.GeometricTransform;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Util;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer
 {

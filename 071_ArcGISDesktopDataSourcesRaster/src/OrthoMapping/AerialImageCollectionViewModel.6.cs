@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
-using ArcGIS.Desktop.DataSourcesRaster.ImageCollection;
 using System;
 using System.Windows;
 

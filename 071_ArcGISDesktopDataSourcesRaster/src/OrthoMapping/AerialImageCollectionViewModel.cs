@@ -10,11 +10,8 @@ using ArcGIS.Desktop.Mapping;
 using Microsoft.Win32;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.DataSourcesRaster.Taxonomy;
-using ArcGIS.Desktop.DataSourcesRaster.Utils.Taxonomy;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.DataSourcesRaster.MosaicDataset;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

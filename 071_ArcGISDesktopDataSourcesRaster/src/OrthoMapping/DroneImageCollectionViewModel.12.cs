@@ -20,9 +20,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using MessageBoxButton = ArcGIS.Desktop.Framework.Dialogs.MessageBoxButton;
-using ArcGIS.Desktop.FeatureService;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.Templates;
 using ArcGIS.Desktop.DataSourcesRaster.Properties;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping

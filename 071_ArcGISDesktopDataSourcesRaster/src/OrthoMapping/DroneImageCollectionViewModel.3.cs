@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.AttributeTable;
 using System.Data;
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

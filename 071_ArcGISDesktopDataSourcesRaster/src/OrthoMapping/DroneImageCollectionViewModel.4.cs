@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.DataSourcesRaster.OrthoMapping.Helpers;
 using System;
 using System.Globalization;
 using System.IO;

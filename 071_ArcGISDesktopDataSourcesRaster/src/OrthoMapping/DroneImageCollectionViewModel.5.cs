@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using ArcGIS.Desktop.Internal.DesktopService;
 
 using ArcGIS.Desktop.DataSourcesRaster.Controls.UAV;
-using ArcGIS.Desktop.DataSourcesRaster.UI.Controls;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping

@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPane.ArcGIS.Desktop.Catalog.View.UserControl;
 using ArcGIS.Desktop.Internal.DesktopService;
 using System.Windows;
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping

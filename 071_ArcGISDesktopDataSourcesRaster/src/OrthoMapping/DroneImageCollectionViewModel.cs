@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
-using ArcGIS.Desktop.Internal.Mapping.Location;
 using ArcGIS.Desktop.Mapping;
 
 using Microsoft.Win32;

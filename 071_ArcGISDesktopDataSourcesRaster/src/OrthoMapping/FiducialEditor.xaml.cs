@@ -17,9 +17,6 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.CIM;
 using System.Windows.Media.TextFormatting;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Sketch;
-using QuaneniaSoftware.Windows.Controls.Grids.Views;
-using QuaneniaSoftware.Windows.Controls.Grids.Cells;
 using QuaneniaSoftware.Windows.Controls.Grids;
 using ArcGIS.Desktop.Editing.Templates;
 

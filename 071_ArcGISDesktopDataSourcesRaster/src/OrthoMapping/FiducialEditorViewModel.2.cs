@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Editing
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataSourcesRaster.Dialogs.TabularUserInputDialogs;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
@@ -18,10 +17,7 @@ using System.Windows;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ESRI.ArcGIS.OrthoMapping;
 using ArcGIS.Desktop.Internal.Editing;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Tools;
-using ArcGIS.Desktop.Internal.Editing.Tools;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

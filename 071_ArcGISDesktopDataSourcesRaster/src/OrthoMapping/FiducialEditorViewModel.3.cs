@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO;
 using System.Threading.Tasks;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.DataSourcesRaster.MapTools;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

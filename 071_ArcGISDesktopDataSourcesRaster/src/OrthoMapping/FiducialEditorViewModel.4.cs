@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Dialogs;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
-using ArcGIS.Desktop.DataSourcesRaster.MapTools;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 
@@ -23,9 +22,7 @@ using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Geometry.Internal;
 using ArcGIS.Core.Data.Exceptions;
-using ArcGIS.Core.Data.UtilityNetwork.Trace.Internal;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.DataSourcesRaster.OrthoMapping;
 

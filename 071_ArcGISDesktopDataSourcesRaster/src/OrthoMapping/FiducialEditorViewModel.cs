@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.DataSourcesRaster.MapTools;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -16,7 +15,6 @@ using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Framework.UI;
 using OMDM = ArcGIS.Desktop.DataSourcesRaster.OrthoMapping.DataModel;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;

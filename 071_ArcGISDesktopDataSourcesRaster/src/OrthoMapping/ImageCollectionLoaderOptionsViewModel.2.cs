@@ -5,10 +5,8 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.DataSourcesRaster.RasterTypePropertyPages;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.PropertyPages;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.DesktopService.DataSourcesRaster.Utils;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

@@ -1,10 +1,8 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
-using ArcGIS.Desktop.ImageCollection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Microsoft.Win32;
-using ArcGIS.Desktop.Framework.Messaging;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using Page = ArcGIS.Desktop.Framework.Contracts.Page;
 using System.ComponentModel.DataAnnotations;
@@ -16,7 +14,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Catalog.ViewModel;
 using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 

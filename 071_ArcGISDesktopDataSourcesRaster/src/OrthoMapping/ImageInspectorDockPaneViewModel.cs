@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.OpenItemDialog;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.DataSourcesRaster.OrthoMapping;
 

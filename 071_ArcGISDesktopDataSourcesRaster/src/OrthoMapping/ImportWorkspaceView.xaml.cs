@@ -7,13 +7,10 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Controls.Support.Scroll;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.ProConcepts.Framework;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Catalog.ViewModels;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping

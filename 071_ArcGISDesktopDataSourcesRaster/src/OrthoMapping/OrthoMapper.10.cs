@@ -9,7 +9,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.CatalogPresenters.OrthoMapping;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;

@@ -1,27 +1,20 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.DataSourcesRaster.Properties;
-using ArcGIS.Desktop.DataSourcesRaster.RasterFunctions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.Finders;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.DwgXref;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.DynamicProperties;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ESRI.ArcGIS.Metadata;
 using Microsoft.VisualBasic;
 using System;
 using System.Dynamic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using esriRasterFunctionDefinitionLanguageSchema;
-using DynamicProperties;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 

@@ -1,9 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Controls.ImageInspectorViewer;
 using ESRI.ArcGIS.ItemIndex;
 
 using OMI = ArcGIS.Desktop.Internal.DesktopService;

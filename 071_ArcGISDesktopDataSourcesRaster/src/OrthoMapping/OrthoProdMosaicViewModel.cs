@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 
-using ESRI.ArcGIS.Raster.ItemIndex.Mosaicking;
 
 using DataSourcesRasterResources = ArcGIS.Desktop.DataSourcesRaster.Properties.Resources;
 

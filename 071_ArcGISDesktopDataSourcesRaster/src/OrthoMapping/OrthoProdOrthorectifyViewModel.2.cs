@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ESRI.ArcGIS.ItemIndex.ItemInfo;
 using ArcGIS.Desktop.DataSourcesRaster.Controls;
 using System.Threading.Tasks;
 using ESRI.ArcGIS.ItemIndex;
@@ -16,13 +15,8 @@ using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using System.Runtime.InteropServices.ComTypes;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.DataSourcesRaster.Progressor;
-using ArcGIS.Desktop.Mapping.Dialogs;
-using ArcGIS.Core.Extensions;
 using ArcGIS.Core.Data;
 using C1.WPF.Grid;
-using ArcGIS.Desktop.Extensions;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctions;
 using ArcGIS.Core.Data.DDL;
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

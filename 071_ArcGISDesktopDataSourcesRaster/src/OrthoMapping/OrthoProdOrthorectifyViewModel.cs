@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Controls;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -18,11 +17,6 @@ using System.ComponentModel;
 using ArcGIS.Desktop.DataSourcesRaster.Controls;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
-using ArcGIS.Desktop.Internal.Catalog.ChallengeWorkflow;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.BaseDataSources.Filters.Datasource;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Dialogs.Spatiotemporal;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.OrthoMapping.Dialogs;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.OrthoMapping.Utils;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

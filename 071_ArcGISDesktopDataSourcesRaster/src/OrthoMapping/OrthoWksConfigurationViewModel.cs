@@ -2,17 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.UtilityNetwork.Attachment;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.OrthoMapping;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Geoprocessing;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
-using ArcGIS.Desktop.Internal.Mapping.OrthoMapping;
-using ArcGIS.Desktop.Internal.Mapping.OrthoMapping.OrthoMappingCQChecks;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

@@ -6,14 +6,12 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.OrthorectificationPropertiesData;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using System.ComponentModel;
 using System.Security.Principal;
 using System.Threading.Tasks;
 using System.Windows;
-using static ArcGIS.Desktop.Internal.DataSourcesRaster.OrthoUtils;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

@@ -14,10 +14,8 @@ using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ArcGIS.Desktop.Internal.Tasks.Events;
 
 using GeodeticTransformation = ArcGIS.Core.Geometry.GeodeticTransformation;
-using ArcGIS.Desktop.Framework.Data;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Extensions;
 using System.Windows.Controls;
 using System.Windows;
 using ESRI.ArcGIS.ItemIndex;

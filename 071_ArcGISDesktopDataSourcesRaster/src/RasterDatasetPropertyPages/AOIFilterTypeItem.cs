@@ -4,22 +4,16 @@ using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.DataSourcesRaster.BrowseDialog;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterDataset;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterDataset.FilterPane;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.FilterPane;
 using MapMember = ArcGIS.Desktop.Mapping.MapMember;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Desktop.DataSourcesRaster.Wizard;
 using System.Windows.Threading;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.RasterDatasetPropertyPages

@@ -1,5 +1,4 @@
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.DataSourcesRaster.WebTool;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;

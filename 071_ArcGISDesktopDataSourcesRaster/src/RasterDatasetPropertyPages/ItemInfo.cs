@@ -3,8 +3,6 @@ using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterDataset.FilterPane;
-using ArcGIS.Desktop.Mapping.FilterPane;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -13,16 +13,13 @@ using ArcGIS.Core.Geometry;
 
 using ArcGIS.Desktop;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Framework.Gestures;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using MapView = ArcGIS.Desktop.Mapping.MapView;
 
-using ArcGIS.Desktop.DataSourcesRaster.MapTools;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.RasterEditing
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Core.AGP.GPTool;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.Mapping;
 

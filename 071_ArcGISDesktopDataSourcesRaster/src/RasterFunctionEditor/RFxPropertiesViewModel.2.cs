@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Data.Raster;
-using static ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor.SchemaClassExtensions;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
 {

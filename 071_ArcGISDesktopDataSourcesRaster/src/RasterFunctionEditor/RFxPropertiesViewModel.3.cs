@@ -11,7 +11,6 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
-using ESRI.ArcGIS.DataSourcesRaster;
 
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -22,7 +21,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.DataSourcesRaster.RasterProcessing;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.ArgumentEditors;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.CIM;

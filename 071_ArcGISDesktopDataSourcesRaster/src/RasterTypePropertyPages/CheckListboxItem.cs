@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Controls;
-using ArcGIS.Desktop.Editing.Attributes;
 using System.Windows.Input;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Framework.Controls;

@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Controls;
-using ArcGIS.Desktop.Editing.Attributes;
 using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Framework.Controls;

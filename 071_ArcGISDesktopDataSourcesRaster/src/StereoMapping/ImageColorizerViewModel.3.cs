@@ -1,4 +1,3 @@
-using ArcGIS.Core.Internal.UI;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
 

@@ -12,16 +12,11 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.StereoMapping;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.LayerSourceUI;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.ColorRampPickerDialog;
 using ArcGIS.Desktop.Internal.Models;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Layouts.Utilities;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Data;
 using ArcGIS.Desktop.Mapping.Events;
 
 using ESRI.ArcGIS.ItemIndex;

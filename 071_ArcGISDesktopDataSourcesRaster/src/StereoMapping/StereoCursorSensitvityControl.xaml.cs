@@ -1,6 +1,5 @@
 using QuaneniaSoftware.Windows.Controls.Ribbon.UI;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -9,9 +8,6 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.MappingExtensions;
-using ArcGIS.Desktop.MappingExtensions.Topology;
-using ArcGIS.Desktop.SyntaxEditor.Wpf;
 using System;
 using System.Collections.Generic;
 using System.Windows;

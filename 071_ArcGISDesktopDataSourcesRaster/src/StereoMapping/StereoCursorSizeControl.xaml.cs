@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -10,8 +9,6 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.MappingExtensions;
-using ArcGIS.Desktop.MappingExtensions.Topology;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Geometry;
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Collections.Generic;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -14,10 +13,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Views.GroundCoordsEnvelope;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.MappingExtensions;
-using ArcGIS.Desktop.MappingExtensions.Topology;
 using System.Collections.ObjectModel;
 using ArcGIS.Core.Internal.Geometry;
 

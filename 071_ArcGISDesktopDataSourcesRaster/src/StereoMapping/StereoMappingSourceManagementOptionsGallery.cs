@@ -3,7 +3,6 @@ using System;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Controls;

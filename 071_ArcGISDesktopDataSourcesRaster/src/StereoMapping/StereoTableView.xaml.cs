@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using System.Windows;
 using System.Windows.Controls;
 using System;
@@ -12,19 +11,14 @@ using ArcGIS.Desktop.Framework;
 using Microsoft.Win32;
 using System.Xml.XPath;
 using ArcGIS.Desktop.Framework.Controls;
-using ArcGIS.Desktop.Internal.Catalog.Wizards.Raster;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Views.GroundCoordsEnvelope;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
-using ArcGIS.Desktop.MappingExtensions;
-using ArcGIS.Desktop.MappingExtensions.Topology;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.StereoMapping
 {

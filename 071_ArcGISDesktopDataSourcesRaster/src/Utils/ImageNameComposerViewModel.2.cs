@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Contracts;
-using ESRI.ArcGIS.EOCalculatorLib;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using System.Dynamic;

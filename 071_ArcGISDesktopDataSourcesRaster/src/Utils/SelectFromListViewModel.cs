@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterDatasetPropertyPages.Dialogs;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Core;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;

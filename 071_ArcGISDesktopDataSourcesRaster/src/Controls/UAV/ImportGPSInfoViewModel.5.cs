@@ -21,19 +21,14 @@ using ArcGIS.Desktop.Framework.Threading;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Wizard;
-using ArcGIS.Desktop.Internal.Filegdbx;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.GroupLayers;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Actions;
 using ArcGIS.Desktop.Mapping.Events;
-using CatalogPane;
 
 using Microsoft.VisualBasic.FileIO;
 

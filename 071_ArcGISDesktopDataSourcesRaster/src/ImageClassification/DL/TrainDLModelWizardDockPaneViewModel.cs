@@ -2,11 +2,8 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.DataSourcesRaster.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
 using System.Windows;
-using ArcGIS.Desktop.DataSourcesRaster.Controls.ViewModels;
-using ArcGIS.Desktop.DataSourcesRaster.ViewModels;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.DataSourcesRaster.ImageServices;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification.DL
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Util;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

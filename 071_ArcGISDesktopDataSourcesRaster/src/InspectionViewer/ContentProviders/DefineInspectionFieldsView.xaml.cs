@@ -1,9 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Util;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Internal.Framework;
 

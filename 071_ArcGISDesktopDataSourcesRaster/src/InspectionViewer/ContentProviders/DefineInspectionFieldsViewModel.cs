@@ -4,10 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using QuaneniaSoftware.Windows.Input;
 using ArcGIS.Core.Events;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Events;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Util;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 

@@ -1,5 +1,4 @@
 using QuaneniaSoftware.Windows.Input;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Events;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema;
 using ArcGIS.Desktop.Framework;

@@ -4,17 +4,13 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Common;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Creation.Feature;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Events;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature;
-using ArcGIS.Desktop.DataSourcesRaster.MapTools;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Extensions;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema;
 using Microsoft.Xaml.Behaviors;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using Microsoft.Xaml.Behaviors;

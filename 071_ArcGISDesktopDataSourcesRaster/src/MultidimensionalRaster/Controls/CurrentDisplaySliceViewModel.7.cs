@@ -1,6 +1,5 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls.CTImage;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using Microsoft.CSharp.RuntimeBinder;

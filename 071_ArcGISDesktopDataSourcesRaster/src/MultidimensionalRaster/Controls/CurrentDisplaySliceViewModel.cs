@@ -7,12 +7,10 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Layouts.Views.MultidimensionalRaster;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Controls.MultidimensionalInfoDockpane;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
 {

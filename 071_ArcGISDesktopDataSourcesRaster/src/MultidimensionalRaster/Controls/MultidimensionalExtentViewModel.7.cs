@@ -4,10 +4,8 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Raster;
-using ArcGIS.Desktop.DataSources.Helpers;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
-using static ArcGIS.Desktop.DataSourcesRaster.TBXToolSupport.DynamicCustomControl;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
 {

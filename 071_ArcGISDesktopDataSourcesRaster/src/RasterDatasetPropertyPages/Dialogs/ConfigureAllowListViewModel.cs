@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.DataSourcesRaster.RMFEditor;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -6,10 +5,8 @@ using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
-using ArcGIS.Desktop.DataSourcesRaster.Utility;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
-using ArcGIS.Desktop.DataSourcesRaster.Data;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Controls;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionUtilities;
 using System.Windows;
 using System.Windows.Input;
 

@@ -1,11 +1,7 @@
 using System.Windows.Controls;
 using System.Windows;
-using ArcGIS.Core.Utility;
-using ArcGIS.Desktop.Mapping.Charts;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing.Templates;
-using ArcGIS.Desktop.Mapping.Views;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Editing;

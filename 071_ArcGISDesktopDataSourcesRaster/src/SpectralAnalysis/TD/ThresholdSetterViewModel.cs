@@ -6,23 +6,15 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Catalog.Filters;
-using ArcGIS.Desktop.Internal.Framework.Extensions;
 using ArcGIS.Desktop.Internal.Mapping.Raster;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Charts;
-using ArcGIS.Desktop.SpatialAnalyst;
 
 using ThresholdAlgorithm = ArcGIS.Core.Internal.CIM.CIMThresholdRXOpParams.CimValueDetection;
 using PerclassThresholdMethod = ArcGIS.Core.Internal.CIM.CIMThresholdRXOpParams.CimThresholdingForClass;
 using DataType = ArcGIS.Core.Data.DataType;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.SpectralViewer.Extensions;
 using System.Windows;
-using ArcGIS.Core.Utility;
-using ArcGIS.Desktop.Internal.Layouts.Utils;
-using ArcGIS.Desktop.Extensions;
 using System.Xml.Serialization;
 using CreateRasterHelper = ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor.FxCreateHelper;
 

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.DataSourcesRaster.OrthoMapping.DroneImageCollection;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;

@@ -1,5 +1,4 @@
 using ESRI.ArcGIS.ItemIndex;
-using ESRI.ArcGIS.ItemIndex.Hub;
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -19,29 +18,19 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Internal;
-using ArcGIS.Desktop.Internal.Catalog.OpenData;
-using ArcGIS.Desktop.Internal.Core.CustomItems;
-using ArcGIS.Desktop.Internal.Core.Raster;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.CustomItems;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
-using ArcGIS.Desktop.Internal.DataSourcesRaster.Views;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Collections;
-using ArcGIS.Desktop.Internal.Mapping.Types;
 using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.View;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using Newtonsoft.Json.Linq;
 using Microsoft.VisualBasic.CompilerServices;
-using ArcGIS.Desktop.Framework.PropertyControls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using System.Web;
 using System.Collections.Concurrent;
-using ArcGIS.Desktop.Mapping.GP;
-using ArcGIS.Desktop.Mapping.Rendering;
 using System.Net.Http;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC

@@ -1,13 +1,10 @@
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataSourcesRaster.STAC;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Catalog.Filters;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Filters;
 using ESRI.ArcGIS.ItemIndex;
 using System.Security.Policy;
 using System.Windows;

@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Common;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Events;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Mapping;

@@ -1,6 +1,5 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Common;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Events;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Mapping;

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.DataSourcesRaster;
-using ArcGIS.Desktop.DataSourcesRaster.MapTools;
 
 namespace ArcGIS.Desktop.Internal.DataSourcesRaster {
 	/// <summary>

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.DataSourcesRaster;
-using ArcGIS.Desktop.DataSourcesRaster.BaseControls;
 using ESRI.ArcGIS.ItemIndex;
 using RasterFunctionEditor = ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor;
 namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing
