@@ -85,8 +85,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
         /// <summary>
         /// Turns an extent into a geometry input the way feature inputs are handled.
         /// </summary>
-        IRasterFunctionInputGeometry GetExtentAsGeometry(Envelope extent);
-        Task<IRasterFunctionInputGeometry> GetExtentAsGeometryAsync(Envelope extent);
+        IRasterFunctionInputGeometry GetExtentAsGeometry(EnvelopeN extent);
+        Task<IRasterFunctionInputGeometry> GetExtentAsGeometryAsync(EnvelopeN extent);
 
         /// <summary>
         /// Sends a named command to the host; the command string decides the input and result
@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     {
         long ID { get; }
         string Name { get; }
-        Envelope Extent { get; }
+        EnvelopeN Extent { get; }
         mitaDorType ShapeType { get; }
         /// <summary>
         /// True when the geometry comes from a raster rather than from features.
@@ -256,8 +256,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
         IRasterFunctionInputGeometry GetGeometryFromLayer(Layer layer, bool isCollection);
         Task<IRasterFunctionInputGeometry> GetGeometryFromLayerAsync(Layer layer, bool isCollection);
 
-        IRasterFunctionInputGeometry GetExtentAsGeometry(Envelope extent);
-        Task<IRasterFunctionInputGeometry> GetExtentAsGeometryAsync(Envelope extent);
+        IRasterFunctionInputGeometry GetExtentAsGeometry(EnvelopeN extent);
+        Task<IRasterFunctionInputGeometry> GetExtentAsGeometryAsync(EnvelopeN extent);
 
         object Execute(string command, object input);
         Task<object> ExecuteAsync(string command, object input);

@@ -510,7 +510,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
 					break;
 
 				case "extent":
-					value = value.DeserializeXMLObject<ArcGIS.Core.Internal.CIM.Envelope>();
+					value = value.DeserializeXMLObject<ArcGIS.Core.Internal.CIM.EnvelopeN>();
 					break;
 
 				case "geometry":

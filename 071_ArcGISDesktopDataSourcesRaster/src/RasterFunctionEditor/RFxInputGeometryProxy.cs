@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     internal class RFxInputGeometryProxy : IRasterFunctionInputGeometry
     {
         private ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor.RFxGeometryInputInfo _info;
-        private ArcGIS.Core.Internal.CIM.Envelope _extent;
+        private ArcGIS.Core.Internal.CIM.EnvelopeN _extent;
 
         public RFxInputGeometryProxy(ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor.RFxGeometryInputInfo info)
         {
@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
             }
         }
 
-        public ArcGIS.Core.Internal.CIM.Envelope Extent
+        public ArcGIS.Core.Internal.CIM.EnvelopeN Extent
         {
             get { return _extent; }
         }
@@ -97,13 +97,13 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
             return Name;
         }
 
-        public ArcGIS.Core.Internal.CIM.Envelope GetExtent()
+        public ArcGIS.Core.Internal.CIM.EnvelopeN GetExtent()
         {
             // With null info, reading ExtentXml throws and is caught here, leaving the extent
             // null.
             try
             {
-                _extent = RFxEditorUtils.DeserializeXMLObject<ArcGIS.Core.Internal.CIM.Envelope>(_info.ExtentXml);
+                _extent = RFxEditorUtils.DeserializeXMLObject<ArcGIS.Core.Internal.CIM.EnvelopeN>(_info.ExtentXml);
 
                 return _extent;
             }

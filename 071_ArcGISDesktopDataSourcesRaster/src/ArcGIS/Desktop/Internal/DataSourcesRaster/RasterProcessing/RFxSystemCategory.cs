@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing
 
         #region Item Overrides
 
-        protected override void Fetch(BrowseConcerns concerns)
+        protected internal override void Fetch(BrowseConcerns concerns)
         {
             // A refresh forces the children to be rebuilt even if they were already fetched.
             if (concerns.IsRefresh)

@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing
 		{
 		}
 
-		protected override void Fetch(BrowseConcerns concerns)
+		protected internal override void Fetch(BrowseConcerns concerns)
 		{
 			// A refresh forces the children to be rebuilt; otherwise they are built only once.
 			if (concerns.IsRefresh)

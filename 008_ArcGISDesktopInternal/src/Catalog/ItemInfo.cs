@@ -1,0 +1,16 @@
+using ArcGIS.Desktop.Core;
+using ESRI.ArcGIS.ItemIndex;
+
+namespace ArcGIS.Desktop.Internal.Catalog
+{
+  /// <summary>
+  /// A catalog item that is only what its item info says (name, type, path, description, tags):
+  /// the entries a container lists without an item class of their own.
+  /// </summary>
+  public class ItemInfo : Item
+  {
+    public ItemInfo(ItemInfoValue iiv) : base(iiv)
+    {
+    }
+  }
+}
