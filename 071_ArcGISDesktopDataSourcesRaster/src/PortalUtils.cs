@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
             dict[property.Name] = ToPlain(property.Value);
           return dict;
         case JArray array:
-          return array.Select(ToPlain).ToArray();
+          return array.Select(ToPlain).ToList();
         case JValue value:
           return value.Value;
         default:

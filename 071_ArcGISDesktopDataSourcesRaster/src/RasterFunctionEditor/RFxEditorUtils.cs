@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     /// Dictionary&lt;string, object&gt;, with the objects inside as dictionaries too and arrays as
     /// object[]; other types are read member by member. Empty text gives the default.
     /// </summary>
-    public static T DeserializeJSONObject<T>(string json)
+    public static T DeserializeJSONObject<T>(this string json)
     {
       if (string.IsNullOrWhiteSpace(json))
         return default;
@@ -39,6 +39,65 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
       if (typeof(T) == typeof(object) || typeof(T) == typeof(Dictionary<string, object>) || typeof(T) == typeof(object[]))
         return (T)ToPlainObject(token);
       return token.ToObject<T>();
+    }
+
+    /// <summary>Reads JSON text handed over as an object; anything else gives the default.</summary>
+    public static T DeserializeJSONObject<T>(this object value) => value is string json ? DeserializeJSONObject<T>(json) : default;
+
+    /// <summary>Reads a JSON array into its values; empty text gives null.</summary>
+    public static T[] DeserializeJSONArrayOfValues<T>(this string json)
+    {
+      if (string.IsNullOrWhiteSpace(json))
+        return null;
+      return JArray.Parse(json).Select(token => typeof(T) == typeof(object) ? (T)ToPlainObject(token) : token.ToObject<T>()).ToArray();
+    }
+
+    public static T[] DeserializeJSONArrayOfValues<T>(this object value) => value is string json ? DeserializeJSONArrayOfValues<T>(json) : null;
+
+    /// <summary>The XML document of a CIM or schema object; null for null.</summary>
+    public static string SerializeCartoXObject(this object value) => ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(value);
+
+    /// <summary>The XML documents of the objects of a list, one each; null for what is no list.</summary>
+    public static string[] SerializeCartoXObjectArray(this object value)
+    {
+      if (value is string || value is not IEnumerable values)
+        return null;
+      return values.Cast<object>().Select(SerializeCartoXObject).ToArray();
+    }
+
+    /// <summary>Reads an object from its XML document (text handed over as an object); anything else gives the default.</summary>
+    public static T DeserializeXMLObject<T>(this object value)
+    {
+      if (value is not string xml || string.IsNullOrWhiteSpace(xml))
+        return default;
+      return ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<T>(xml, true, false);
+    }
+
+    /// <summary>Reads the objects of a list of XML documents; what is no list gives null.</summary>
+    public static T[] DeserializeXMLArrayOfObjects<T>(this object value)
+    {
+      if (value is string || value is not IEnumerable values)
+        return null;
+      return values.Cast<object>().Select(DeserializeXMLObject<T>).ToArray();
+    }
+
+    /// <summary>
+    /// A copy of the object that changes to it leave the original alone: made by the object where
+    /// it can clone itself, else through its XML form.
+    /// </summary>
+    public static T CloneX<T>(this T value) where T : class
+    {
+      if (value == null)
+        return null;
+      if (value is ICloneable cloneable)
+        return (T)cloneable.Clone();
+      var serializer = new System.Xml.Serialization.XmlSerializer(value.GetType());
+      using (var writer = new System.IO.StringWriter())
+      {
+        serializer.Serialize(writer, value);
+        using (var reader = new System.IO.StringReader(writer.ToString()))
+          return (T)serializer.Deserialize(reader);
+      }
     }
 
     private static object ToPlainObject(JToken token)

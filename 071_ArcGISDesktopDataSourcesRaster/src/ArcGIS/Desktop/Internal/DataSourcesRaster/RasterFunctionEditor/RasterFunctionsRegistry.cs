@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor
 
   /// <summary>The definition of a system raster function: what it is, its arguments and their editors.</summary>
   [System.Diagnostics.DebuggerDisplay("{URI}, {Name}")]
-  public class RFxDefinition
+  public class RFxDefinition : ICloneable
   {
     [XmlAttribute("uri")]
     public string URI { get; set; }
@@ -189,6 +189,15 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor
     public bool HasEditableArguments() => GetEditableArgumentInfos().Any();
 
     public string GetAbsPathForWellKnownRFxTemplate() => RasterFunctionsRegistry.GetAbsPathForWellKnownRFxItem(URI);
+
+    /// <summary>A copy whose arguments can be changed without changing the registry's.</summary>
+    public object Clone()
+    {
+      var clone = (RFxDefinition)MemberwiseClone();
+      if (ArgumentsInfo != null)
+        clone.ArgumentsInfo = new RFxArgumentsInfo { ArgumentInfos = ArgumentsInfo.ArgumentInfos?.Select(info => (RFxArgumentInfo)info.Clone()).ToArray() };
+      return clone;
+    }
   }
 
   public class RFxArgumentsInfo
@@ -209,7 +218,7 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor
 
   /// <summary>An argument of a raster function: its name, how it is shown and the values it takes.</summary>
   [System.Diagnostics.DebuggerDisplay("{Name}, {DisplayName}")]
-  public class RFxArgumentInfo
+  public class RFxArgumentInfo : ICloneable
   {
     [XmlAttribute("name")]
     public string Name { get; set; }
@@ -253,6 +262,17 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterFunctionEditor
     {
       get => DefaultValue?.ToString();
       set => DefaultValue = value;
+    }
+
+    /// <summary>A copy that the editors' bindings can change without changing the registry's.</summary>
+    public object Clone()
+    {
+      var clone = (RFxArgumentInfo)MemberwiseClone();
+      if (DataType != null)
+        clone.DataType = new RFxArgumentDataType { TypeID = DataType.TypeID, Attributes = DataType.Attributes };
+      if (Domain != null)
+        clone.Domain = new RFxArgumentDomain { Type = Domain.Type, Items = Domain.Items?.ToArray() };
+      return clone;
     }
   }
 
