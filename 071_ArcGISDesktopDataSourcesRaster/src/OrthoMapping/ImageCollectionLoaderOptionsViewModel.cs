@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.DataSourcesRaster.Controls;
 using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Core.Raster;
-using ArcGIS.Desktop.Framework.PropertySheet;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Core;

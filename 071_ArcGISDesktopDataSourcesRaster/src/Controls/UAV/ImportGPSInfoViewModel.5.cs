@@ -25,7 +25,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
