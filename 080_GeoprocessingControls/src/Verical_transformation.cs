@@ -8,12 +8,10 @@ using System.Windows.Input;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
-using ESRI.ArcGIS.GeoProcessing;
 
 namespace Geoprocessing.Controls
 {
     using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
-    using static schema;
 
     [gpControl("component/gpVerticalTransformation.xaml")]
     internal class gpVerticalTransformation : fixed_group_control

@@ -5,23 +5,15 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DataSourcesFile;
-using ArcGIS.Desktop.DataSourcesRaster;
-using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.DynamicContent;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Sharing;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.GeoprocessingUI;
-using ArcGIS.Desktop.Mapping.Utilities;
-using ArcGIS.Desktop.KnowledgeGraphs;
 using System.Windows.Input;
 using Geoprocessing.Controls.Properties;
 
@@ -353,14 +345,14 @@ namespace Geoprocessing.Controls
         /// </summary>
         internal static ParamNumber[] makeP(string name1, string name2)
         {
-            return new[] { new simpleNumberEmptyT<double> { Name = name1 }, new simpleNumberEmptyT<double> { Name = name2 },
+            return new ParamNumber[] { new simpleNumberEmptyT<double> { Name = name1 }, new simpleNumberEmptyT<double> { Name = name2 },
                 new simpleNumberEmptyT<double> { Name= Properties.Resources.saTF_Param_LOWER_THRESHOLD }, new NumberStringEmptyT<double>{ Name= Properties.Resources.saTF_Param_V_BELOW_THRESHOLD},
                 new simpleNumberEmptyT<double> { Name= Properties.Resources.saTF_Param_UPPER_THRESHOLD }, new NumberStringEmptyT<double>{ Name= Properties.Resources.saTF_Param_V_ABOVE_THRESHOLD},
             };
         }
         internal static ParamNumber[] makeP(string name1, string name2, string name3)
         {
-            return new[] { new simpleNumberEmptyT<double> { Name = name1 }, new simpleNumberEmptyT<double> { Name = name2 }, new simpleNumberEmptyT<double> { Name = name3 },
+            return new ParamNumber[] { new simpleNumberEmptyT<double> { Name = name1 }, new simpleNumberEmptyT<double> { Name = name2 }, new simpleNumberEmptyT<double> { Name = name3 },
                 new simpleNumberEmptyT<double> { Name= Properties.Resources.saTF_Param_LOWER_THRESHOLD }, new NumberStringEmptyT<double>{ Name= Properties.Resources.saTF_Param_V_BELOW_THRESHOLD},
                 new simpleNumberEmptyT<double> { Name= Properties.Resources.saTF_Param_UPPER_THRESHOLD }, new NumberStringEmptyT<double>{ Name= Properties.Resources.saTF_Param_V_ABOVE_THRESHOLD},
             };

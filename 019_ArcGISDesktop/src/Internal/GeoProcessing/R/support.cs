@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Data;
 using ArcGIS.Core.Data;
-using ESRI.ArcGIS.Catalog;
 using System.Diagnostics;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -21,6 +20,7 @@ using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.GeoProcessing;
 using IO = System.IO;
 using IOFile = System.IO.File;
+using Version = System.Version;
 using System.Text.RegularExpressions;
 namespace ArcGIS.Desktop.Internal.GeoProcessing.R
 {
