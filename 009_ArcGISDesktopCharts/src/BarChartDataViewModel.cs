@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Charts.CS.Property_Handling.Utility;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
@@ -11,7 +10,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.EditControls.Layers;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;

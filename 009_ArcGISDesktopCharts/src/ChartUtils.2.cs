@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Charts.Util;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -12,7 +12,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Mapping.PropertyGrids;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using CIMSymbol = ArcGIS.Core.CIM.CIMSymbol;

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.ProConcurrency.Threading.Tasks;
 using ControlzEx.Standard;
 using MahApps.Metro.Controls;
 using System;
@@ -29,8 +28,6 @@ using System.Windows.Input;
 using Conditions;
 using ArcGIS.Core.Geometry;
 using System.Windows.Threading;
-using ArcGIS.Desktop.Core.GeoProcessing;
-using ArcGIS.Desktop.ProConcurrency;
 using static ArcGIS.Desktop.Charts.ChartUtils;
 
 namespace ArcGIS.Desktop.Charts

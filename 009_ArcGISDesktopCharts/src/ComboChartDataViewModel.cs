@@ -1,4 +1,3 @@
-using ArcGIS.Core.Internal.DataSourcesRaster.CompositeDataset.Function;
 using ArcGIS.Desktop.Framework;
 using System;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using static ArcGIS.Desktop.Charts.ChartPaneViewModel;
-using ArcGIS.Core.Charts;
 using System.Windows.Data;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;

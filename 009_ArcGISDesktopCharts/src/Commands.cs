@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.PropertySheets;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Mapping;

@@ -20,9 +20,7 @@ using ArcGIS.Desktop.Charts.ViewModels;
 
 using System.Text.Json;
 using System.Diagnostics;
-using ArcGIS.Desktop.Main.Internal;
 using System.Windows.Media;
-using ArcGIS.Desktop.Charts.Helpers;
 
 using System.Collections;
 using ArcGIS.Desktop.Internal.Core;

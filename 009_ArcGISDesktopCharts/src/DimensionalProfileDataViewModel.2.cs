@@ -1,6 +1,4 @@
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Charts.Models;
-using ArcGIS.Desktop.Charts.Utilities;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;

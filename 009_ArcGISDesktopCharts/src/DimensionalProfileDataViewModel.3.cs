@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.DataSourcesRaster;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Ribbon.Wpf;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Concurrent;

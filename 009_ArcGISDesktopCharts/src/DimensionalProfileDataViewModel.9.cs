@@ -1,6 +1,5 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Editing.Sketch;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
@@ -21,7 +20,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using ArcGIS.Core.CIM.Datavis;
 using ArcGIS.Desktop.Charts.LocalResources;
 using ArcGIS.Desktop.Charts.ViewModels;
 using static ArcGIS.Desktop.Charts.ViewModels.ChartViewModel;

@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Symbology.Editing.Events;
 using Microsoft.CSharp.RuntimeBinder;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Charts.Utilities;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Framework;

@@ -17,7 +17,6 @@ using System.Windows.Media;
 using System.Diagnostics;
 using ArcGIS.Desktop.Catalog;
 using Microsoft.Win32;
-using ArcGIS.Desktop.Catalog.Events;
 using System.Windows;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using System.Xml.Schema;

@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Framework.Controls.ColorPicker;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Core;

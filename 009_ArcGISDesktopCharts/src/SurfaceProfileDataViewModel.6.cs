@@ -15,14 +15,12 @@ using ArcGIS.Core.Data.PluginDatastore;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Desktop.Charts.Interop;
 using ArcGIS.Desktop.Charts.LocalResources;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Controls.Properties;
 
 namespace ArcGIS.Desktop.Charts {
   internal partial class SurfaceProfileDataViewModel : ChartViewModelBase {

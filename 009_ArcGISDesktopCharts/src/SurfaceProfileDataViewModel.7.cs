@@ -18,10 +18,8 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Charts;
-using ArcGIS.Desktop.Charts.Extensions;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Charts.LocalResources;
-using ArcGIS.Desktop.Charts.CustomUI;
 
 namespace ArcGIS.Desktop.Charts
 {

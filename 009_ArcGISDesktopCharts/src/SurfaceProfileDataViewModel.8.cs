@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Mapping.Charts;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Charts;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 

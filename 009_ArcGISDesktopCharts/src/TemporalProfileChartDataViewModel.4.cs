@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Mapping.TimeSlider;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Charts.ViewModels;
 

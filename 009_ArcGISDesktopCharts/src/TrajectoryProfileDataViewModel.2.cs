@@ -2,7 +2,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Charts.LocalResources;
-using ArcGIS.Desktop.Charts.Utilities;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Core.Raster2;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.CIM;
 using System.Windows;

@@ -19,11 +19,8 @@ using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Internal.Mapping.Helpers;
 using ArcGIS.Desktop.Charts.ViewModels;
-using ArcGIS.Desktop.Internal.Mapping.Database.Object;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Mapping.Editing.Utilities;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Editing.Templates;
 

@@ -1,6 +1,5 @@
 namespace ArcGIS.Desktop.Charts.ViewModels
 {
-    using ArcGIS.Desktop.Charts.Utilities;
     using ArcGIS.Desktop.Framework;
     using ArcGIS.Desktop.Framework.Threading.Tasks;
     using ArcGIS.Desktop.Internal.Mapping;
