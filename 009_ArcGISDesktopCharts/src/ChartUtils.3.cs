@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Charts
     /// <summary>
     /// Helpers that write format settings into a chart definition.
     /// </summary>
-    internal static class ChartUtils
+    internal static partial class ChartUtils
     {
         /// <summary>
         /// Applies either a whole saved theme or one setting to the chosen chart parts. Returns
@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Charts
                 return paletteChanged;
             }
 
-            if (formatStyleType == FormatStyleType.enumStyleType_Theme)
+            if (formatStyleType == FormatStyleType.enumStyleType_All)
             {
                 // The theme arrives as XML and is deserialized on the SDK's queued task thread. It
                 // is read before any chart property is touched.
