@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using Microsoft.Win32;
 using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Charts.Views;
 
 namespace ArcGIS.Desktop.Charts
 {

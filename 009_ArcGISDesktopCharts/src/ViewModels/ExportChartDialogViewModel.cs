@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
+using ArcGIS.Desktop.Charts.Views;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
