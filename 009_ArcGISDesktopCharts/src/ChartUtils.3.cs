@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +22,7 @@ namespace ArcGIS.Desktop.Charts
     /// <summary>
     /// Helpers that write format settings into a chart definition.
     /// </summary>
-    internal static class ChartUtils
+    internal static partial class ChartUtils
     {
         /// <summary>
         /// Applies either a whole saved theme or one setting to the chosen chart parts. Returns
@@ -39,7 +38,7 @@ namespace ArcGIS.Desktop.Charts
                 return paletteChanged;
             }
 
-            if (formatStyleType == FormatStyleType.enumStyleType_Theme)
+            if (formatStyleType == FormatStyleType.enumStyleType_All)
             {
                 // The theme arrives as XML and is deserialized on the SDK's queued task thread. It
                 // is read before any chart property is touched.
