@@ -1,3 +1,8 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Drone2Map.GP;
+using ArcGIS.Desktop.Drone2Map.Project;
+
 namespace ArcGIS.Desktop.Drone2Map.Product.Model
 {
     /// <summary>
@@ -9,6 +14,15 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
         {
             DataType = ProjectProductDataTypeEnum.MosaicDataset;
             PrependProjectNameToOutput = false;
+        }
+
+        /// <summary>
+        /// The tools that prepare the mosaic dataset for processing; none unless the dataset needs
+        /// some.
+        /// </summary>
+        internal virtual Task<IReadOnlyList<GPToolInfo>> GetProcessingGpToolInfosAsync(IDroneProject project, double? blendWidth = null)
+        {
+            return Task.FromResult<IReadOnlyList<GPToolInfo>>(new List<GPToolInfo>());
         }
     }
 }
