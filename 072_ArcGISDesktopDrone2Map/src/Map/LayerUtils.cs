@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.CIM;
+
+namespace ArcGIS.Desktop.Drone2Map.Map
+{
+    /// <summary>
+    /// Symbols and renderers of the project's layers.
+    /// </summary>
+    internal class LayerUtils
+    {
+        public static LayerUtils Instance { get; } = new LayerUtils();
+
+        /// <summary>
+        /// A picture marker showing the image of the resource (a pack URI), 16 points high.
+        /// </summary>
+        internal CIMMarker ConstructInspectionSymbol2DFromResource(string resourceUri)
+        {
+            var bytes = ReadResource(resourceUri);
+            return new CIMPictureMarker
+            {
+                Enable = true,
+                Size = 16,
+                URL = "data:image/" + Path.GetExtension(resourceUri).TrimStart('.').ToLowerInvariant() + ";base64," + Convert.ToBase64String(bytes)
+            };
+        }
+
+        /// <summary>
+        /// A 3D marker drawing the model of the resource (a pack URI), which is written once to the
+        /// temporary folder for the marker to read; tinted, sized and turned as given.
+        /// </summary>
+        internal CIMMarker ConstructInspectionSymbol3DFromResource(string resourceUri, double size, double width, double depth, CIMColor tintColor, double rotation, double angleX)
+        {
+            string modelPath = Path.Combine(Path.GetTempPath(), "Drone2Map", "Symbols", Path.GetFileName(resourceUri));
+            if (!File.Exists(modelPath))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(modelPath));
+                File.WriteAllBytes(modelPath, ReadResource(resourceUri));
+            }
+            return new CIMObjectMarker3D
+            {
+                Enable = true,
+                ModelURI = modelPath,
+                Size = size,
+                Width = width,
+                Depth = depth,
+                TintColor = tintColor,
+                Rotation = rotation,
+                AngleX = angleX
+            };
+        }
+
+        private static byte[] ReadResource(string resourceUri)
+        {
+            var info = System.Windows.Application.GetResourceStream(new Uri(resourceUri, UriKind.Absolute));
+            using (var stream = new MemoryStream())
+            {
+                info.Stream.CopyTo(stream);
+                return stream.ToArray();
+            }
+        }
+    }
+}
