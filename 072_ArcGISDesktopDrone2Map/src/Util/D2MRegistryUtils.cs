@@ -32,5 +32,40 @@ namespace ArcGIS.Desktop.Drone2Map.Util
             }
             return defaultValue;
         }
+
+        /// <summary>
+        /// The flag stored under the name (true or false, or a whole number other than 0 for
+        /// true), else the default.
+        /// </summary>
+        public static bool GetDevBoolValue(string name, bool defaultValue)
+        {
+            string value = GetDevStringValue(name, null);
+            if (bool.TryParse(value, out bool flag))
+                return flag;
+            if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int number))
+                return number != 0;
+            return defaultValue;
+        }
+
+        /// <summary>
+        /// The text stored under the name, else the default (no key, no value, or no registry on
+        /// this system).
+        /// </summary>
+        public static string GetDevStringValue(string name, string defaultValue)
+        {
+            try
+            {
+                using (var key = Registry.CurrentUser?.OpenSubKey(DevKey))
+                {
+                    var value = key?.GetValue(name);
+                    if (value != null)
+                        return Convert.ToString(value, CultureInfo.InvariantCulture);
+                }
+            }
+            catch (Exception ex) when (ex is PlatformNotSupportedException || ex is System.Security.SecurityException || ex is UnauthorizedAccessException)
+            {
+            }
+            return defaultValue;
+        }
     }
 }
