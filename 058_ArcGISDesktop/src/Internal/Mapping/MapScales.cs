@@ -439,7 +439,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 					mapDefinition.ScaleFormat = CIMScaleFormatHelper.FromXmlFormat(_mapScaleFormat);
 					mapDefinition.ScaleDisplayFormat = _scaleDisplayFormat;
 					mapDefinition.SnapToScales = _snapToMapScales;
-					Map.SetDefinitionInternal(mapDefinition, MapUpdateHint.Scales);
+					Map.SetDefinition(mapDefinition, MapUpdateHint.Scales);
 				}
 			}, System.Threading.Tasks.TaskCreationOptions.None);
 		}

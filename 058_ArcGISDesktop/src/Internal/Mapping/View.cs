@@ -235,7 +235,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public IViewerNavigation Navigation
     {
       get => _navigation;
-      protected set => _navigation = value;
+      set => _navigation = value;
     }
 
     /// <summary>
