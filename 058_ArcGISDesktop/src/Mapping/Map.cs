@@ -442,6 +442,21 @@ namespace ArcGIS.Desktop.Mapping
 					return false;
 			}
 		}
+
+		/// <summary>
+		/// Whether the item is data of a file, enterprise, mobile or SQLite geodatabase that a map
+		/// shows as a layer or a table: a feature class, a table, a network dataset, a utility or
+		/// trace network, a topology, a parcel dataset or a terrain.
+		/// </summary>
+		private static bool CanAddGDBItem(string typeID)
+		{
+			string prefix = String.IsNullOrEmpty(typeID) ? null : new[] { "fgdb_", "egdb_", "mgdb_", "sqlite_" }.FirstOrDefault(typeID.StartsWith);
+			if (prefix == null)
+				return false;
+			string kind = typeID.Substring(prefix.Length);
+			return kind.StartsWith("fc") || kind.EndsWith("table") || kind == "network" || kind == "utility_network"
+				|| kind == "trace_network" || kind == "topology" || kind == "parcel_dataset" || kind == "terrain";
+		}
 		#endregion
 		#endregion
 	}

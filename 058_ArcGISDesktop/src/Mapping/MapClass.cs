@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Mapping
         foreach (var rasterMtitIndexItem in rasterMtitIndexItems)
         {
           //<Optimizer and Time-Slider!>
-          if (!await rasterModule.CheckTimeSeriesRender(rasterMtitIndexItem))
+          if (!await rasterModule.CheckTimeSeriesRender(rasterMtitIndexItem, null))
           {
             // The optimization step is skipped for an item that already failed, so it is never
             // offered for dropped rasters.

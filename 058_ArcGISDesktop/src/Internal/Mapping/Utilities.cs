@@ -70,6 +70,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return dispatcher.Invoke(function);
     }
 
+    /// <summary>The raster data sources module, or null while it is not loaded.</summary>
+    public static ArcGIS.Desktop.Internal.Core.IInternalArcGISRasterModule FindDataSourcesRasterModule() =>
+      FrameworkApplication.FindModule("esri_datasourcesraster") as ArcGIS.Desktop.Internal.Core.IInternalArcGISRasterModule;
+
     /// <summary>Throws when called off the worker thread while running inside the application on its UI thread.</summary>
     public static void EnsureWorkerThread()
     {
