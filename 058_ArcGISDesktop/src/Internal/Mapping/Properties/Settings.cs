@@ -5,7 +5,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
   /// <summary>
   /// The mapping part's user settings. This piece holds those of the map view: the first person
   /// navigation speed, the frame rate simulations start with, whether identify shows crosshairs,
-  /// the user's custom zoom scales and scene heights, snapping and automatic navigation speed.
+  /// the user's custom zoom scales and scene heights, snapping, automatic navigation speed and
+  /// whether automatic inference is on.
   /// </summary>
   internal sealed partial class Settings : ApplicationSettingsBase
   {
@@ -57,6 +58,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
     {
       get => (double)this[nameof(AutopilotSpeed)];
       set => this[nameof(AutopilotSpeed)] = value;
+    }
+
+    /// <summary>Whether automatic inference is on.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool InferenceIsOn
+    {
+      get => (bool)this[nameof(InferenceIsOn)];
+      set => this[nameof(InferenceIsOn)] = value;
     }
 
     /// <summary>The user's custom map scales: "value" or "value|alias" items separated by ';'.</summary>
