@@ -1,5 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
+using System.Windows.Media;
 
 namespace ArcGIS.Desktop.Internal.Mapping;
 
@@ -28,4 +29,20 @@ public partial class StyleItemInternal
 	public StyleItemType ItemType { get; }
 
 	public string Name { get; set; }
+
+	/// <summary>
+	/// The small image of a kind of map surround style item: north arrows and legends have their
+	/// own, the other surrounds share the map surround image.
+	/// </summary>
+	public static ImageSource GetSmallImage(StyleItemType itemType)
+	{
+		string key = itemType switch
+		{
+			StyleItemType.NorthArrow => "NorthArrow16",
+			StyleItemType.Legend => "Legend16",
+			StyleItemType.LegendItem => "LegendItemHorizontal16",
+			_ => "MapSurround16",
+		};
+		return System.Windows.Application.Current?.Resources[key] as ImageSource;
+	}
 }
