@@ -1,0 +1,9 @@
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>
+  /// A layer or surface that the interactive analysis slice, cut fill and steepest path tools list.
+  /// </summary>
+  internal class SliceLayerInfo
+  {
+  }
+}
