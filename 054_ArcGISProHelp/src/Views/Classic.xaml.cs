@@ -230,6 +230,20 @@ namespace ArcGIS.Pro.Help.Views
             return Math.Min(extent - viewport, Math.Max(0, center - viewport / 2));
         }
 
+        /// <summary>
+        /// Scrolls the tree so that the item stands in the middle of its view (the tree's
+        /// template holds its scroll viewer inside its border).
+        /// </summary>
+        void TryScrollToCenterOfView(TreeView treeView, TreeViewItem item)
+        {
+            var scrollViewer = FirstVisualChild(FirstVisualChild(treeView) as Visual) as ScrollViewer;
+            if (scrollViewer == null || !item.IsDescendantOf(scrollViewer))
+                return;
+            Point position = item.TransformToAncestor(scrollViewer).Transform(new Point(0, 0));
+            double center = scrollViewer.VerticalOffset + position.Y + item.ActualHeight / 2;
+            scrollViewer.ScrollToVerticalOffset(CenteringOffset(center, scrollViewer.ViewportHeight, scrollViewer.ExtentHeight));
+        }
+
         static DependencyObject FirstVisualChild(Visual visual)
         {
             if (visual == null) return null;

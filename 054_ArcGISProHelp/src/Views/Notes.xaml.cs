@@ -1,4 +1,3 @@
-using ArcGIS.Pro.Help.Common;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

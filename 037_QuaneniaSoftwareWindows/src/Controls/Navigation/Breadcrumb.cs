@@ -22,7 +22,13 @@ namespace QuaneniaSoftware.Windows.Controls.Navigation {
 			typeof(System.EventHandler<BreadcrumbConvertItemEventArgs>), typeof(Breadcrumb));
 
 		public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(Breadcrumb),
-			new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((Breadcrumb)d).OnSelectedItemChanged(e.NewValue)));
+			new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => {
+				((Breadcrumb)d).OnSelectedItemChanged(e.NewValue);
+				((Breadcrumb)d).RaiseEvent(new ObjectPropertyChangedRoutedEventArgs(SelectedItemChangedEvent, e.OldValue, e.NewValue));
+			}));
+
+		public static readonly RoutedEvent SelectedItemChangedEvent = EventManager.RegisterRoutedEvent(nameof(SelectedItemChanged), RoutingStrategy.Bubble,
+			typeof(System.EventHandler<ObjectPropertyChangedRoutedEventArgs>), typeof(Breadcrumb));
 
 		public static readonly DependencyProperty SelectedPathProperty = DependencyProperty.Register(nameof(SelectedPath), typeof(string), typeof(Breadcrumb),
 			new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((Breadcrumb)d).OnSelectedPathChanged((string)e.NewValue)));
@@ -56,6 +62,12 @@ namespace QuaneniaSoftware.Windows.Controls.Navigation {
 		public event System.EventHandler<BreadcrumbConvertItemEventArgs> ConvertItem {
 			add { AddHandler(ConvertItemEvent, value); }
 			remove { RemoveHandler(ConvertItemEvent, value); }
+		}
+
+		/// <summary>Raised after the selected item has changed.</summary>
+		public event System.EventHandler<ObjectPropertyChangedRoutedEventArgs> SelectedItemChanged {
+			add { AddHandler(SelectedItemChangedEvent, value); }
+			remove { RemoveHandler(SelectedItemChangedEvent, value); }
 		}
 
 		/// <summary>The item at the end of the trail.</summary>
