@@ -5,10 +5,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Metadata.Controls;
 using ArcGIS.Desktop.Internal.Metadata.Properties;
-using ArcGIS.Desktop.Metadata.Views;
-using ArcGIS.Desktop.Internal.Framework.Events;
 using ArcGIS.Desktop.Internal.Core;
 
 namespace ArcGIS.Desktop.Metadata

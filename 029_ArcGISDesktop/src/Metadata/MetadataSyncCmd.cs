@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Catalog.Files;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ESRI.ArcGIS.ItemIndex;
 

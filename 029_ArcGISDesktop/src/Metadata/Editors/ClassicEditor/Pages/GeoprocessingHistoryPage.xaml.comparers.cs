@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Pages.Converters;
 using System;
 using System.Collections;
 using System.ComponentModel;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using ArcGIS.Desktop.Metadata.Editors.ClassicEditor.ViewModel;
 using ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Controls;
 
 namespace ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Themes

@@ -7,10 +7,6 @@ using System.Windows.Documents;
 using System.Xml;
 using System.Xml.XPath;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.Validation;
-using ArcGIS.Desktop.Internal.Catalog.Validation.Definitions;
-using ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Rules;
-using ArcGIS.Desktop.Metadata.Editors.ClassicEditor.Templates;
 using ESRI.ArcGIS.ItemIndex;
 using System.Globalization;
 
