@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Search.Internal.ItemIndex;
 using ArcGIS.Desktop.Search.Internal.ServiceContracts;
 using System;
 using System.Collections;

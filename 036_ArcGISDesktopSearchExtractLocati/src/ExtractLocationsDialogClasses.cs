@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using System.Runtime.InteropServices;
 using System.Windows;
 using ArcGIS.Core.CIM;

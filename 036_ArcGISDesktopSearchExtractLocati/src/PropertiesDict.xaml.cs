@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Core.CIM;
 using Utils = ArcGIS.Desktop.Internal.Framework.Utilities.Utils;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Search.ExtractLocations;
 
 namespace ArcGIS.Desktop.Search.ExtractLocations
 {

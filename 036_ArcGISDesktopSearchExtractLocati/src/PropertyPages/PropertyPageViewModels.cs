@@ -9,7 +9,6 @@ using System.Windows;
 using ArcGIS.Desktop.Internal.Framework;
 using System.Windows.Input;
 using System.Windows.Controls.Primitives;
-using ArcGIS.Desktop.Search.Extract;
 using System.Collections;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;

@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework;
 using System.Collections.ObjectModel;
 
 namespace ArcGIS.Desktop.Search.ExtractLocations.PropertyPages

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using System.ComponentModel;
 
 namespace ArcGIS.Desktop.Search.ExtractLocations.PropertyPages
