@@ -37,7 +37,8 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
     number_words,
     number_lines,
     blank_line,
-    stop_string
+    stop_string,
+    none
   }
 
   public enum SearchTargetEnum  

@@ -26,6 +26,39 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
       }
     }
 
+    private const int MaxFieldNameLength = 64;
+
+    /// <summary>
+    /// A name that a table field can take (a letter first, then letters, digits and underscores,
+    /// at most 64 of them) and that the list holds no more than once (the name itself).
+    /// </summary>
+    internal static bool IsValidUniqueFieldName(string name, IReadOnlyList<string> names)
+    {
+      if (string.IsNullOrEmpty(name) || name.Length > MaxFieldNameLength || !char.IsLetter(name[0]) || !name.All(c => char.IsLetterOrDigit(c) || c == '_'))
+        return false;
+      return names == null || names.Count(other => string.Equals(other, name, System.StringComparison.OrdinalIgnoreCase)) <= 1;
+    }
+
+    /// <summary>
+    /// The name made into a field name (other characters become underscores, a leading non-letter
+    /// gets an "F" before it) that the list does not hold yet, numbered "_1", "_2"... where it does.
+    /// </summary>
+    internal static string MakeValidUniqueFieldName(string name, IReadOnlyList<string> names)
+    {
+      var valid = new string((name ?? string.Empty).Select(c => char.IsLetterOrDigit(c) || c == '_' ? c : '_').ToArray());
+      if (valid.Length == 0 || !char.IsLetter(valid[0]))
+        valid = "F" + valid;
+      if (valid.Length > MaxFieldNameLength)
+        valid = valid.Substring(0, MaxFieldNameLength);
+      string unique = valid;
+      for (int number = 1; names != null && names.Any(other => string.Equals(other, unique, System.StringComparison.OrdinalIgnoreCase)); number++)
+      {
+        string suffix = "_" + number;
+        unique = (valid.Length + suffix.Length > MaxFieldNameLength ? valid.Substring(0, MaxFieldNameLength - suffix.Length) : valid) + suffix;
+      }
+      return unique;
+    }
+
     private static string Filter(string filterName, string extension)
     {
       return string.IsNullOrEmpty(extension) ? filterName + "|*.*" : filterName + " (*" + extension + ")|*" + extension;
