@@ -16,24 +16,24 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
         {
             {
                 var extractionRetentionEnumToDescriptionDict = new Dictionary<int, string>();
-                extractionRetentionEnumToDescriptionDict.Add((int)ExtractionRetentionEnum.KeepFirst, ExtractLocationsRes.KeepFirst);
-                extractionRetentionEnumToDescriptionDict.Add((int)ExtractionRetentionEnum.KeepAll, ExtractLocationsRes.KeepAll);
+                extractionRetentionEnumToDescriptionDict.Add((int)ExtractionRetentionEnum.keep_first, ExtractLocationsRes.KeepFirst);
+                extractionRetentionEnumToDescriptionDict.Add((int)ExtractionRetentionEnum.keep_all, ExtractLocationsRes.KeepAll);
                 _dict.Add(typeof(ExtractionRetentionEnum), extractionRetentionEnumToDescriptionDict);
             }
             {
                 var extractionRetentionEnumToDescriptionDict = new Dictionary<int, string>();
-                extractionRetentionEnumToDescriptionDict.Add((int)SearchTargetEnum.EntireDocument, ExtractLocationsRes.EntireDocument);
-                extractionRetentionEnumToDescriptionDict.Add((int)SearchTargetEnum.NearLocations, ExtractLocationsRes.NearLocations);
+                extractionRetentionEnumToDescriptionDict.Add((int)SearchTargetEnum.entire_document, ExtractLocationsRes.EntireDocument);
+                extractionRetentionEnumToDescriptionDict.Add((int)SearchTargetEnum.near_locations, ExtractLocationsRes.NearLocations);
                 _dict.Add(typeof(SearchTargetEnum), extractionRetentionEnumToDescriptionDict);
             }
             {
                 var extractionRetentionEnumToDescriptionDict = new Dictionary<int, string>();
-                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.BlankLine, ExtractLocationsRes.BlankLine);
-                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.KeywordItself, ExtractLocationsRes.KeywordItself);
-                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.NumberChars, ExtractLocationsRes.NumberChars);
-                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.NumberLines, ExtractLocationsRes.NumberLines);
-                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.NumberWords, ExtractLocationsRes.NumberWords);
-                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.StopString, ExtractLocationsRes.StopString);
+                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.blank_line, ExtractLocationsRes.BlankLine);
+                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.keyword_itself, ExtractLocationsRes.KeywordItself);
+                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.number_chars, ExtractLocationsRes.NumberChars);
+                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.number_lines, ExtractLocationsRes.NumberLines);
+                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.number_words, ExtractLocationsRes.NumberWords);
+                extractionRetentionEnumToDescriptionDict.Add((int)KeywordCaptureControlEnum.stop_string, ExtractLocationsRes.StopString);
                 _dict.Add(typeof(KeywordCaptureControlEnum), extractionRetentionEnumToDescriptionDict);
             }
         }

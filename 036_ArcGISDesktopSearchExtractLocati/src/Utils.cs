@@ -1,6 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using System.Windows;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Framework.Win32;
 
 namespace ArcGIS.Desktop.Search.ExtractLocations
 {
@@ -24,6 +29,60 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
       {
         _cps?.CancellationTokenSource.Token.ThrowIfCancellationRequested();
       }
+    }
+
+    /// <summary>
+    /// The dragged files that a drop takes: files of the extension (any file without one) and,
+    /// where allowed, folders.
+    /// </summary>
+    private static string[] DroppedPaths(DragEventArgs e, bool allowFolders, string extension)
+    {
+      var paths = e.Data.GetDataPresent(DataFormats.FileDrop) ? e.Data.GetData(DataFormats.FileDrop) as string[] : null;
+      if (paths == null)
+        return new string[0];
+      return paths.Where(path => (allowFolders && Directory.Exists(path)) ||
+        (File.Exists(path) && (string.IsNullOrEmpty(extension) || string.Equals(Path.GetExtension(path), extension, StringComparison.OrdinalIgnoreCase)))).ToArray();
+    }
+
+    /// <summary>Shows a drag over the element as a copy while it carries paths that a drop takes.</summary>
+    internal static void FileFolder_DragEnterOver(object sender, DragEventArgs e, bool allowFolders = true, string extension = null)
+    {
+      e.Effects = DroppedPaths(e, allowFolders, extension).Length > 0 ? DragDropEffects.Copy : DragDropEffects.None;
+      e.Handled = true;
+    }
+
+    /// <summary>The paths that a drop on the element takes.</summary>
+    internal static string[] FileFolder_Drop(object sender, DragEventArgs e, bool allowFolders = true, string extension = null)
+    {
+      e.Handled = true;
+      return DroppedPaths(e, allowFolders, extension);
+    }
+
+    /// <summary>Sorts the view by one property.</summary>
+    internal static void SortView(ICollectionView view, ListSortDirection direction, string propertyName)
+    {
+      using (view.DeferRefresh())
+      {
+        view.SortDescriptions.Clear();
+        view.SortDescriptions.Add(new SortDescription(propertyName, direction));
+      }
+    }
+
+    /// <summary>
+    /// Puts the dialog at its saved placement, a little below and right of it while another
+    /// dialog of its kind is open there.
+    /// </summary>
+    internal static void SetPlacementNoOverlaps(IntPtr handle, string placement, string windowTypeName)
+    {
+      bool anotherOpen = Application.Current != null && Application.Current.Windows.OfType<Window>().Count(window => window.GetType().Name == windowTypeName) > 1;
+      WindowPlacement.SetPlacement(handle, placement, anotherOpen);
+    }
+
+    /// <summary>Opens a hyperlink's address in the browser.</summary>
+    internal static void Hyperlink_RequestNavigate(object sender, System.Windows.Navigation.RequestNavigateEventArgs e)
+    {
+      System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
+      e.Handled = true;
     }
 
     private const int MaxFieldNameLength = 64;
