@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using System.Runtime.InteropServices;
 using System.Windows;
 using ArcGIS.Core.CIM;
@@ -35,7 +37,8 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
     number_words,
     number_lines,
     blank_line,
-    stop_string
+    stop_string,
+    none
   }
 
   public enum SearchTargetEnum  
