@@ -64,6 +64,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_geoprocessing_module"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_geoprocessing_valueControls"),
       (esriCustomizationRecordType.esriRecTypeCategory, "gpDataTypeFilters"),
+      // 014 (ArcGIS.Desktop.Editing)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_editing_EditingModule"),
     };
 
     // The pages of property sheets that the code opens by id (ShowOptionsSheet), with their sheet.

@@ -23,6 +23,8 @@ namespace ArcGIS.Desktop.Editing
 
     private readonly List<QueuedEdit> _edits = new List<QueuedEdit>();
     private readonly Dictionary<MapMember, List<long>> _modifies = new Dictionary<MapMember, List<long>>();
+    // The values the modified rows had and were given, by map member and object id, for undo and redo.
+    private readonly List<(MapMember MapMember, long Oid, Dictionary<string, object> Before, Dictionary<string, object> After)> _changed = new List<(MapMember, long, Dictionary<string, object>, Dictionary<string, object>)>();
     private bool _executed;
 
     /// <summary>The id that the row events of this operation carry.</summary>
@@ -79,6 +81,8 @@ namespace ArcGIS.Desktop.Editing
         var progressorSource = new ProgressorSource(ProgressMessage ?? Name ?? string.Empty);
         succeeded = await QueuedTask.Run(ExecuteOnWorker, progressorSource.Progressor);
       }
+      if (succeeded && _changed.Count > 0)
+        _changed[0].MapMember.Map?.OperationManager.AddUndoOperation(new UndoableEdit(this));
       if (succeeded)
         _ = EditCompletedEvent.PublishAsync(new EditCompletedEventArgs(EditCompletedType.Operation, null, SelectionSet.FromDictionary(_modifies), null));
       return succeeded;
@@ -147,13 +151,8 @@ namespace ArcGIS.Desktop.Editing
         {
           using (var row = cursor.Current)
           {
-            foreach (var value in values)
-            {
-              if (row is Feature feature && value.Value is ArcGIS.Core.Geometry.Geometry shape)
-                feature.SetShape(shape);
-              else
-                row[value.Key] = value.Value;
-            }
+            _changed.Add((mapMember, row.GetObjectID(), values.ToDictionary(value => value.Key, value => row is Feature shaped && value.Value is ArcGIS.Core.Geometry.Geometry ? shaped.GetShape() : row[value.Key]), values));
+            SetValues(row, values);
             var args = new RowChangedEventArgs(row, EditType.Change, Guid);
             ArcGIS.Desktop.Internal.Framework.FrameworkApplication.EventAggregator.GetEvent<RowChangedEvent>().Publish(args);
             if (args.IsCanceled)
@@ -168,6 +167,52 @@ namespace ArcGIS.Desktop.Editing
         }
       }
       return Tuple.Create(true, (string)null);
+    }
+
+    private static void SetValues(Row row, Dictionary<string, object> values)
+    {
+      foreach (var value in values)
+      {
+        if (row is Feature feature && value.Value is ArcGIS.Core.Geometry.Geometry shape)
+          feature.SetShape(shape);
+        else
+          row[value.Key] = value.Value;
+      }
+    }
+
+    // Puts the rows' values back (undo) or gives them again (redo), row by row.
+    private void Rewrite(bool undo)
+    {
+      foreach (var changed in undo ? Enumerable.Reverse(_changed) : _changed)
+      {
+        using (var table = Inspector.GetTable(changed.MapMember))
+        using (var cursor = table.Search(new QueryFilter { ObjectIDs = new[] { changed.Oid } }, false))
+        {
+          if (!cursor.MoveNext())
+            continue;
+          using (var row = cursor.Current)
+          {
+            SetValues(row, undo ? changed.Before : changed.After);
+            row.Store();
+          }
+        }
+      }
+    }
+
+    /// <summary>The operation on its map's undo stack, in the editing category: undone and redone on the worker thread.</summary>
+    private sealed class UndoableEdit : ArcGIS.Desktop.Framework.Contracts.Operation
+    {
+      private readonly EditOperation _operation;
+
+      internal UndoableEdit(EditOperation operation) => _operation = operation;
+
+      public override string Name => _operation.Name ?? string.Empty;
+
+      public override string Category => EditingModule.EditCategory;
+
+      protected override Task UndoAsync() => QueuedTask.Run(() => _operation.Rewrite(true));
+
+      protected override Task RedoAsync() => QueuedTask.Run(() => _operation.Rewrite(false));
     }
 
     private bool ExecuteOnWorker()

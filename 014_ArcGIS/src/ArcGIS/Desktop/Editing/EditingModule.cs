@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Utilities;
 using ArcGIS.Desktop.Mapping;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Editing
 {
@@ -33,13 +34,13 @@ namespace ArcGIS.Desktop.Editing
     private int _externalEdits;
 
     /// <summary>The module, created and started the first time it is asked for.</summary>
-    internal static EditingModule Current => FrameworkApplication.FindModule(ModuleID) as EditingModule;
+    internal static EditingModule Current => Model.FindModule(ModuleID) as EditingModule;
 
     // The module's state tells the core that the module is there (the core then asks it about edits).
     protected override bool Initialize()
     {
       _editCompleted = EditCompletedEvent.Subscribe(OnEditCompleted, true);
-      FrameworkApplication.State.Activate(ModuleID);
+      Model.State.Activate(ModuleID);
       return true;
     }
 
@@ -48,7 +49,7 @@ namespace ArcGIS.Desktop.Editing
       if (_editCompleted != null)
         EditCompletedEvent.Unsubscribe(_editCompleted);
       _editCompleted = null;
-      FrameworkApplication.State.Deactivate(ModuleID);
+      Model.State.Deactivate(ModuleID);
     }
 
     // An edit operation that ran adds the map members it created, changed and deleted rows of.
@@ -66,7 +67,10 @@ namespace ArcGIS.Desktop.Editing
       return Task.CompletedTask;
     }
 
-    private static void UpdateProject() => (Project.Current as IInternalProject)?.UpdateHasEdits();
+    private static void UpdateProject() => CurrentProject?.UpdateHasEdits();
+
+    // The project is the core module's: without the core (a framework that does not configure it) there is none.
+    private static IInternalProject CurrentProject => Model.FindModule("esri_core_module") == null ? null : Project.Current;
 
     private List<MapMember> TakeEditedMembers()
     {
@@ -91,14 +95,19 @@ namespace ArcGIS.Desktop.Editing
 
     /// <summary>
     /// The rows are stored in their datastores as each operation runs: saving ends the edits since the
-    /// last save (the project and the edit completed event's subscribers hear of it). False when there
-    /// is nothing to save.
+    /// last save, which can no longer be undone (the project and the edit completed event's subscribers
+    /// hear of it). False when there is nothing to save.
     /// </summary>
     public async Task<bool> SaveEdits(Progressor progressor)
     {
       var members = TakeEditedMembers();
       if (members.Count == 0)
         return false;
+      foreach (var map in EditedMaps(members))
+      {
+        map.OperationManager.ClearUndoCategory(EditCategory);
+        map.OperationManager.ClearRedoCategory(EditCategory);
+      }
       UpdateProject();
       await EditCompletedEvent.PublishAsync(new EditCompletedEventArgs(EditCompletedType.Save, null, null, null));
       return true;
@@ -113,15 +122,18 @@ namespace ArcGIS.Desktop.Editing
       var members = TakeEditedMembers();
       if (members.Count == 0)
         return false;
-      foreach (var map in members.Select(member => member.Map).Where(map => map != null).Distinct())
+      foreach (var map in EditedMaps(members))
       {
         while (HasEditToUndo(map.OperationManager))
           await map.OperationManager.UndoAsync(EditCategory);
+        map.OperationManager.ClearRedoCategory(EditCategory);
       }
       UpdateProject();
       await EditCompletedEvent.PublishAsync(new EditCompletedEventArgs(EditCompletedType.Discard, null, null, null));
       return true;
     }
+
+    private static IEnumerable<Map> EditedMaps(List<MapMember> members) => members.Select(member => member.Map).Where(map => map != null).Distinct();
 
     private static bool HasEditToUndo(OperationManager manager) =>
       manager.FindUndoOperations(operation => string.Equals(operation.Category, EditCategory, StringComparison.OrdinalIgnoreCase)).Count > 0;
@@ -204,7 +216,7 @@ namespace ArcGIS.Desktop.Editing
       if (!value && HasEdits == true && !await PromptUserToSaveEditsAsync())
         return false;
       _isEditingEnabled = value;
-      (Project.Current as IInternalProject)?.UpdateIsEditingEnabled();
+      CurrentProject?.UpdateIsEditingEnabled();
       return true;
     }
 

@@ -1,0 +1,18 @@
+namespace ArcGIS.Desktop.Editing
+{
+    /// <summary>
+    /// The strings of the details view, looked up by name in the culture of the calling thread.
+    /// </summary>
+    internal static class DetailsViewRes
+    {
+        private static global::System.Resources.ResourceManager _resourceManager;
+
+        private static global::System.Resources.ResourceManager ResourceManager =>
+            _resourceManager ?? (_resourceManager = new global::System.Resources.ResourceManager("ArcGIS.Desktop.Editing.DetailsViewRes", typeof(DetailsViewRes).Assembly));
+
+        private static string GetResourceString(string key) =>
+            ResourceManager.GetString(key, global::System.Threading.Thread.CurrentThread.CurrentUICulture);
+
+        public static string GeometryTypePolygon => GetResourceString("GeometryTypePolygon");
+    }
+}
