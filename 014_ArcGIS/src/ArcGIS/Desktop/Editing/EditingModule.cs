@@ -31,10 +31,6 @@ namespace ArcGIS.Desktop.Editing
     private readonly HashSet<MapMember> _editedMembers = new HashSet<MapMember>();
     private SubscriptionToken _editCompleted;
     private bool _isEditingEnabled = true;
-    private int _externalEdits;
-
-    /// <summary>The module, created and started the first time it is asked for.</summary>
-    internal static EditingModule Current => Model.FindModule(ModuleID) as EditingModule;
 
     // The module's state tells the core that the module is there (the core then asks it about edits).
     protected override bool Initialize()
@@ -138,19 +134,13 @@ namespace ArcGIS.Desktop.Editing
     private static bool HasEditToUndo(OperationManager manager) =>
       manager.FindUndoOperations(operation => string.Equals(operation.Category, EditCategory, StringComparison.OrdinalIgnoreCase)).Count > 0;
 
-    /// <summary>An edit made outside the editing tools (another part's own session) counts as running until it stops.</summary>
-    public Task StartExternalEdit()
-    {
-      System.Threading.Interlocked.Increment(ref _externalEdits);
-      return Task.CompletedTask;
-    }
+    /// <summary>
+    /// An edit made outside the editing tools (another part's own session on the datastores) stores its
+    /// rows itself: the module has nothing to hold for it while it runs.
+    /// </summary>
+    public Task StartExternalEdit() => Task.CompletedTask;
 
-    public Task StopExternalEdit()
-    {
-      if (System.Threading.Interlocked.Decrement(ref _externalEdits) < 0)
-        System.Threading.Interlocked.Exchange(ref _externalEdits, 0);
-      return Task.CompletedTask;
-    }
+    public Task StopExternalEdit() => Task.CompletedTask;
 
     /// <summary>Undoes the last edit operation on the active map's undo stack; false when there is none.</summary>
     public async Task<bool> UndoEdit()
