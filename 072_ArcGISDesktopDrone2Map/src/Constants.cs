@@ -1,7 +1,6 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using Newtonsoft.Json.Linq;
@@ -313,6 +312,11 @@ namespace ArcGIS.Desktop.Drone2Map
         /// </summary>
         public const string c_LasxExtension = ".lasx";
         public const string c_LasdExtension = ".lasd";
+
+        /// <summary>
+        /// The LAS dataset extension under the name the point cloud outputs use.
+        /// </summary>
+        public const string EXTENSION_LASD = c_LasdExtension;
         public const string c_ZLasExtension = ".zlas";
         public const string c_LazExtension = ".laz";
         public const string c_XyzExtension = ".xyz";

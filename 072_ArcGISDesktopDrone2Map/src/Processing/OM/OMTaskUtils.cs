@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
+using ArcGIS.Desktop.Drone2Map.Product;
+
+namespace ArcGIS.Desktop.Drone2Map.Processing.OM
+{
+    /// <summary>
+    /// Helpers of the engine's processing tasks.
+    /// </summary>
+    internal class OMTaskUtils
+    {
+        public static OMTaskUtils Instance { get; } = new OMTaskUtils();
+
+        /// <summary>
+        /// The task id that a processing state stores under the name (the task's stored name, or its
+        /// member name); null for a name that is no task id (blank, a number, or a task of another
+        /// version).
+        /// </summary>
+        public OMProcessingTaskId? ToProcessingStateEnum(string taskId)
+        {
+            if (string.IsNullOrWhiteSpace(taskId) || !char.IsLetter(taskId.Trim()[0]))
+                return null;
+            var field = typeof(OMProcessingTaskId).GetFields(BindingFlags.Public | BindingFlags.Static)
+                .FirstOrDefault(x => string.Equals(x.GetCustomAttribute<EnumMemberAttribute>()?.Value, taskId.Trim(), StringComparison.OrdinalIgnoreCase));
+            if (field != null)
+                return (OMProcessingTaskId)field.GetValue(null);
+            if (Enum.TryParse(taskId.Trim(), true, out OMProcessingTaskId result) && Enum.IsDefined(typeof(OMProcessingTaskId), result))
+                return result;
+            return null;
+        }
+
+        // The order of the tasks within the steps that place their tasks by position.
+        private static readonly IReadOnlyList<OMProcessingTaskId> _adjustImagesOrder = new List<OMProcessingTaskId>
+        {
+            OMProcessingTaskId.CreateMosaicDataset,
+            OMProcessingTaskId.AddRasters,
+            OMProcessingTaskId.RemoveRasters,
+            OMProcessingTaskId.FilterImages,
+            OMProcessingTaskId.CalculateStatistics,
+            OMProcessingTaskId.EstimateCameraModel,
+            OMProcessingTaskId.SynchronizeControl,
+            OMProcessingTaskId.DetectControl,
+            OMProcessingTaskId.RefineCameraModel,
+            OMProcessingTaskId.ComputeBlockAdjustment,
+            OMProcessingTaskId.ApplyBlockAdjustment,
+            OMProcessingTaskId.BuildStereoModel,
+            OMProcessingTaskId.GenerateAndApplySparsePointCloudToMosaicDataset,
+            OMProcessingTaskId.GenerateAndApplySolutionPointsDSMToMosaicDataset,
+            OMProcessingTaskId.GenerateAndApplyRapidDSMToMosaicDataset,
+            OMProcessingTaskId.GenerateAndApplyDSMToMosaicDataset,
+            OMProcessingTaskId.ApplyDSMToMosaicDataset,
+            OMProcessingTaskId.ExportMosaicDatasetItems
+        };
+
+        private static readonly IReadOnlyList<OMProcessingTaskId> _surfaceReconstructionOrder = new List<OMProcessingTaskId>
+        {
+            OMProcessingTaskId.GenerateAndApplySparsePointCloudToMosaicDataset,
+            OMProcessingTaskId.DsmFromBlockAdjustedDSM,
+            OMProcessingTaskId.SparsePointCloudFromDynamicMosaic,
+            OMProcessingTaskId.DSMPointCloudFromDynamicMosaic,
+            OMProcessingTaskId.DtmFromDenseMatchingInterpolatedPointCloud
+        };
+
+        private static readonly IReadOnlyList<OMProcessingTaskId> _analysisOrder = new List<OMProcessingTaskId>
+        {
+            OMProcessingTaskId.SynchronizeWaterbody,
+            OMProcessingTaskId.SynchronizeCorrectionFeature
+        };
+
+        private static readonly IReadOnlyList<OMProcessingTaskId> _finalizationOrder = new List<OMProcessingTaskId>
+        {
+            OMProcessingTaskId.ProcessImageCollection,
+            OMProcessingTaskId.PersistProcessingInformation,
+            OMProcessingTaskId.PostProcessingCleanup
+        };
+
+        /// <summary>
+        /// The step of a task, from the step interface it implements; tasks of no step run with the
+        /// adjust images step.
+        /// </summary>
+        public OMProcessingStepEnum GetProcessingStepFromTask(IOMProcessingTask task)
+        {
+            return task switch
+            {
+                IOMAdjustImagesProcessingTask => OMProcessingStepEnum.AdjustImages,
+                IDenseMatchingTask => OMProcessingStepEnum.DenseMatching,
+                IOM2DProductProcessingTask => OMProcessingStepEnum.Products2d,
+                IOM3DProductProcessingTask => OMProcessingStepEnum.Products3d,
+                _ => OMProcessingStepEnum.AdjustImages
+            };
+        }
+
+        public int GetAdjustImagesPosition(IOMProcessingTask task) => GetPosition(_adjustImagesOrder, task);
+
+        public int GetSurfaceReconstructionProcessingPosition(IOMProcessingTask task) => GetPosition(_surfaceReconstructionOrder, task);
+
+        public int GetAnalysisProcessingPosition(IOMProcessingTask task) => GetPosition(_analysisOrder, task);
+
+        public int GetFinalizationProcessingPosition(IOMProcessingTask task) => GetPosition(_finalizationOrder, task);
+
+        /// <summary>
+        /// The task's place (from 1) in the order; a task that the order doesn't name comes last.
+        /// </summary>
+        private static int GetPosition(IReadOnlyList<OMProcessingTaskId> order, IOMProcessingTask task)
+        {
+            for (int i = 0; i < order.Count; i++)
+            {
+                if (order[i] == task.TaskId)
+                    return i + 1;
+            }
+            return order.Count + 1;
+        }
+
+        /// <summary>
+        /// The folder, under the processing folder's shapefiles, that keeps an output type's features.
+        /// </summary>
+        public string GetPersistedShapeFolderName(ProjectProductTypeEnum type)
+        {
+            return type.ToString().ToLowerInvariant();
+        }
+    }
+}
