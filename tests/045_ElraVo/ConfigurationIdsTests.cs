@@ -64,6 +64,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_geoprocessing_module"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_geoprocessing_valueControls"),
       (esriCustomizationRecordType.esriRecTypeCategory, "gpDataTypeFilters"),
+      // 014 (ArcGIS.Desktop.Editing)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_editing_EditingModule"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
