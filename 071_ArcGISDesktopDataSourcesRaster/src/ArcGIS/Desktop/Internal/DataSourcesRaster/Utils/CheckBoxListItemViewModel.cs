@@ -5,8 +5,9 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.Utils
 {
   /// <summary>
   /// One row of a check box list: the label shown (Key), the value it stands for, whether it is
-  /// checked and whether the row is selected. A click on the row's check box goes to the owner's
-  /// handler (row, requested state, whether to apply it to all selected rows), which sets IsChecked.
+  /// checked and whether the row is selected. Each change of IsChecked goes to the owner's handler
+  /// (row, new state, whether the row is selected so the state applies to all selected rows); the
+  /// handler may set other rows, and stops once no row changes.
   /// </summary>
   internal class CheckBoxListItemViewModel : ViewModelBase
   {
@@ -28,24 +29,17 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.Utils
     public bool IsChecked
     {
       get { return _isChecked; }
-      set { SetProperty(ref _isChecked, value, () => IsChecked); }
+      set
+      {
+        if (SetProperty(ref _isChecked, value, () => IsChecked))
+          _onCheckedHandler?.Invoke(this, value, IsSelected);
+      }
     }
 
     public bool IsSelected
     {
       get { return _isSelected; }
       set { SetProperty(ref _isSelected, value, () => IsSelected); }
-    }
-
-    /// <summary>
-    /// Called by the row's check box; without a handler the row takes the state itself.
-    /// </summary>
-    public void OnCheckBoxClicked(bool check, bool useSelection)
-    {
-      if (_onCheckedHandler != null)
-        _onCheckedHandler(this, check, useSelection);
-      else
-        IsChecked = check;
     }
   }
 }
