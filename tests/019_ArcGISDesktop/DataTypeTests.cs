@@ -21,6 +21,7 @@ namespace Tests.ArcGISDesktopGeoProcessing
         "<datatypes><datatype name='GPLong'><displayname>Long</displayname></datatype>" +
         "<datatype name='DEFeatureClass'><displayname>Feature Class</displayname></datatype>" +
         "<datatype name='GPString'><displayname>String</displayname></datatype></datatypes>";
+      public IGPToolProcessor NewToolProcessor(string toolPath) => null;
     }
 
     private static void LoadLabels()

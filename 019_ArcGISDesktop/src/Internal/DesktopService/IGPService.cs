@@ -21,6 +21,32 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     /// <summary>The parameter data types as XML: one element a type, with its name and displayname.</summary>
     [return: MarshalAs(UnmanagedType.BStr)]
     string QueryDatatypesInfo();
+
+    /// <summary>A processor of the tool (toolbox alias and tool name, or its path) that holds its parameters' values.</summary>
+    IGPToolProcessor NewToolProcessor([In, MarshalAs(UnmanagedType.BStr)] string toolPath);
+  }
+
+  /// <summary>One tool with its parameters' values, validated by the engine.</summary>
+  [EditorBrowsable(EditorBrowsableState.Never)]
+  [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  internal interface IGPToolProcessor
+  {
+    /// <summary>The parameters as XML: one param element a parameter (name, displayname, datatype, ...).</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryParametersInfo([In] bool values);
+
+    /// <summary>The parameter's value as XML (its value, message, choice list).</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryParameterValue([In, MarshalAs(UnmanagedType.BStr)] string name);
+
+    void SetParameterValue([In, MarshalAs(UnmanagedType.BStr)] string name, [In, MarshalAs(UnmanagedType.BStr)] string value);
+
+    /// <summary>Validates the parameters; the environments as XML, or null for the current ones.</summary>
+    void Validate([In, MarshalAs(UnmanagedType.BStr)] string environments);
+
+    /// <summary>The part of the tool's metadata named (as XML).</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryMetadata([In, MarshalAs(UnmanagedType.BStr)] string part);
   }
 
   /// <summary>The geoprocessing service's environments (implemented by the same engine object).</summary>

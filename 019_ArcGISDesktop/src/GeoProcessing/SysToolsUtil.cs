@@ -1,0 +1,53 @@
+using System;
+using System.Globalization;
+using System.IO;
+using ArcGIS.Desktop.Core.Geoprocessing;
+
+namespace ArcGIS.Desktop.GeoProcessing
+{
+  /// <summary>
+  /// Where the installed system tools and their help lie, and whether a tool is one of them.
+  /// </summary>
+  public static class SysToolsUtil
+  {
+    static string _installPath;
+
+    /// <summary>The install folder: the parent of the folder the program runs from (it holds bin and Resources).</summary>
+    public static string InstallPath
+    {
+      get
+      {
+        if (_installPath == null)
+        {
+          var bin = AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+          _installPath = Directory.GetParent(bin)?.FullName ?? bin;
+        }
+        return _installPath;
+      }
+    }
+
+    /// <summary>The folder of the system toolboxes.</summary>
+    internal static string SystemToolboxesPath => Path.Combine(InstallPath, "Resources", "ArcToolBox", "Toolboxes");
+
+    /// <summary>The help of the system tools in the user interface's language.</summary>
+    public static string gpHelpPath => Path.Combine(InstallPath, "Resources", "Help", CultureInfo.CurrentUICulture.TwoLetterISOLanguageName, "gp");
+
+    /// <summary>A tool or toolbox that lies in the system toolboxes' folder.</summary>
+    public static bool isSystem(IGPItemInfo item)
+    {
+      var path = item?.GetPhysicalPath();
+      if (string.IsNullOrEmpty(path))
+        return false;
+      var folder = SystemToolboxesPath + Path.DirectorySeparatorChar;
+      return path.Replace('/', '\\').StartsWith(folder.Replace('/', '\\'), StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>A tool of a portal: its path is a web address.</summary>
+    public static bool isPortal(IGPItemInfo item)
+    {
+      var path = item?.GetPhysicalPath();
+      return !string.IsNullOrEmpty(path)
+        && (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase));
+    }
+  }
+}
