@@ -97,6 +97,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.Controls
     public bool IsOutput => _typeXml?.Attribute("direction")?.Value == "out";
     public bool Optional => _typeXml?.Attribute("type")?.Value == "Optional";
     public bool CanHandleMDElement => _canHandleMDElement;
+    /// <summary>Whether the control is shown with its label: not where its host shows none (a composite or value table cell).</summary>
+    public bool ShowLabel => _host == null || !_host.NoLabels();
 
     protected virtual void assignType(XElement typeInfo)
     {
