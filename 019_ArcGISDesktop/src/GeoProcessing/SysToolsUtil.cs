@@ -32,6 +32,13 @@ namespace ArcGIS.Desktop.GeoProcessing
     /// <summary>The help of the system tools in the user interface's language.</summary>
     public static string gpHelpPath => Path.Combine(InstallPath, "Resources", "Help", CultureInfo.CurrentUICulture.TwoLetterISOLanguageName, "gp");
 
+    /// <summary>The help document of the environment (by its name) from the system help's environments folder; null where it has none.</summary>
+    public static string get_environment_help(ref string name)
+    {
+      var path = Path.Combine(gpHelpPath, "Environments", name + ".xml");
+      return File.Exists(path) ? File.ReadAllText(path) : null;
+    }
+
     /// <summary>A tool or toolbox that lies in the system toolboxes' folder.</summary>
     public static bool isSystem(IGPItemInfo item)
     {

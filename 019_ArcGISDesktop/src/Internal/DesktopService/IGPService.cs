@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   /// </summary>
   [EditorBrowsable(EditorBrowsableState.Never)]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  internal interface IGPService
+  public interface IGPService
   {
     /// <summary>Sets an engine option by name; values are "true"/"false" or the setting's text.</summary>
     void SetOption([In, MarshalAs(UnmanagedType.BStr)] string name, [In, MarshalAs(UnmanagedType.BStr)] string value);
@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   /// <summary>One tool with its parameters' values, validated by the engine.</summary>
   [EditorBrowsable(EditorBrowsableState.Never)]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  internal interface IGPToolProcessor
+  public interface IGPToolProcessor
   {
     /// <summary>The parameters as XML: one param element a parameter (name, displayname, datatype, ...).</summary>
     [return: MarshalAs(UnmanagedType.BStr)]
@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   /// <summary>The geoprocessing service's environments (implemented by the same engine object).</summary>
   [EditorBrowsable(EditorBrowsableState.Never)]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  internal interface IGPEnvironmentService
+  public interface IGPEnvironmentService
   {
     /// <summary>The environments as XML: one param element an environment (name, displayname, category, value).</summary>
     [return: MarshalAs(UnmanagedType.BStr)]
@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   /// <summary>Receives the geoprocessing service's notifications (XML events) on the engine thread.</summary>
   [EditorBrowsable(EditorBrowsableState.Never)]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  internal interface IGPServiceSync
+  public interface IGPServiceSync
   {
     void OnNotify([In, MarshalAs(UnmanagedType.BStr)] string xml_event);
   }
