@@ -177,6 +177,29 @@ namespace ArcGIS.Desktop.GeoProcessing
           }
         }
 
+        public bool IsSystem
+        {
+          get
+          {
+            // Worked out once from the entry's path and cached.
+            bool? isSystem = this._isSystem;
+            if (!isSystem.HasValue)
+              this._isSystem = isSystem = SysToolsUtil.isSystem(this);
+            return isSystem.Value;
+          }
+        }
+
+        public bool IsPortal
+        {
+          get
+          {
+            bool? isPortal = this._isPortal;
+            if (!isPortal.HasValue)
+              this._isPortal = isPortal = SysToolsUtil.isPortal(this);
+            return isPortal.Value;
+          }
+        }
+
         public bool IsContainer
         {
           get
