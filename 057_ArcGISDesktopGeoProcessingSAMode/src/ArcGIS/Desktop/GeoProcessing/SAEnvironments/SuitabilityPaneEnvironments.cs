@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.GeoProcessing.SAModels;
+using LocalResources = ArcGIS.Desktop.GeoProcessing.SAModels.LocalResources;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
