@@ -32,9 +32,20 @@ namespace ArcGIS.Desktop.Internal.Framework.Metro
     /// </summary>
     public bool SaveWindowPosition { get; set; } = true;
 
+    /// <summary>When false the title bar shows no icon: the window takes the dialog frame, which has none.</summary>
+    public bool ShowIconOnTitleBar { get; set; } = true;
+
     protected override void OnSourceInitialized(EventArgs e)
     {
       base.OnSourceInitialized(e);
+      if (!ShowIconOnTitleBar)
+      {
+        const int GWL_EXSTYLE = -20, WS_EX_DLGMODALFRAME = 0x0001;
+        const uint SWP_NOSIZE = 0x0001, SWP_NOMOVE = 0x0002, SWP_NOZORDER = 0x0004, SWP_FRAMECHANGED = 0x0020;
+        IntPtr hwnd = new System.Windows.Interop.WindowInteropHelper(this).Handle;
+        Win32.UnsafeNativeMethods.SetWindowLong(hwnd, GWL_EXSTYLE, Win32.UnsafeNativeMethods.GetWindowLong(hwnd, GWL_EXSTYLE) | WS_EX_DLGMODALFRAME);
+        Win32.UnsafeNativeMethods.SetWindowPos(hwnd, IntPtr.Zero, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE | SWP_NOZORDER | SWP_FRAMECHANGED);
+      }
       if (SaveWindowPosition && _savedPositions.TryGetValue(GetType().FullName, out Rect bounds))
       {
         WindowStartupLocation = WindowStartupLocation.Manual;

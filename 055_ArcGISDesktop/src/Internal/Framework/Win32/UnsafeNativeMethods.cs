@@ -92,6 +92,15 @@ namespace ArcGIS.Desktop.Internal.Framework.Win32
     [DllImport("user32.dll", CharSet = CharSet.Auto)]
     internal static extern bool GetMonitorInfo(HandleRef monitor, [In, Out] MONITORINFOEX info);
 
+    [DllImport("user32.dll")]
+    internal static extern int GetWindowLong(IntPtr hWnd, int index);
+
+    [DllImport("user32.dll")]
+    internal static extern int SetWindowLong(IntPtr hWnd, int index, int newLong);
+
+    [DllImport("user32.dll")]
+    internal static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, uint flags);
+
     /// <summary>
     /// True when Windows has the update (KB2533623) that the program's safe loading of native
     /// libraries needs: kernel32 then exports SetDefaultDllDirectories.
