@@ -174,6 +174,8 @@ namespace ArcGIS.Desktop.Drone2Map
     /// A new empty folder for temporary files of the session (kept apart for data processing),
     /// deleted with them; an existing folder of the name is emptied when forced.
     /// </summary>
+    internal string GetEmptyTempDirectory(bool force) => GetEmptyTempDirectory(forceDeleteIfExists: force, isDataProcessing: false);
+
     internal string GetEmptyTempDirectory(bool forceDeleteIfExists = false, bool isDataProcessing = false)
     {
       var root = Path.Combine(Path.GetTempPath(), "Drone2Map", isDataProcessing ? "Processing" : "Temp");

@@ -13,6 +13,8 @@ using ServiceContracts;
 
 namespace ArcGIS.Desktop.Drone2Map.Product;
 
+using Geometry = ArcGIS.Core.Geometry.Geometry;
+
 /// <summary>
 /// Vector output made by clipping a source product with the analysis clip tool into the project
 /// data geodatabase.

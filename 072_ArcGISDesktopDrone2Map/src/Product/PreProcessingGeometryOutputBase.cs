@@ -9,6 +9,8 @@ using ServiceContracts;
 
 namespace ArcGIS.Desktop.Drone2Map.Product;
 
+using Geometry = ArcGIS.Core.Geometry.Geometry;
+
 /// <summary>
 /// Drawn geometry used as input before processing; backups are blocked for every derived type.
 /// </summary>

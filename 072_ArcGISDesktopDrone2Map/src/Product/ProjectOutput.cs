@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product
         public virtual Drone2MapLicenseLevelEnum MinimumLicenseLevel => Drone2MapLicenseLevelEnum.Standard;
 
         [JsonIgnore]
-        public virtual bool AreDuplicatesAllowed => false;
+        public bool AreDuplicatesAllowed { get; protected set; }
 
         [JsonProperty("created")]
         public DateTime CreatedTime { get; protected set; }

@@ -18,6 +18,8 @@ using ServiceContracts;
 
 namespace ArcGIS.Desktop.Drone2Map.Product;
 
+using Geometry = ArcGIS.Core.Geometry.Geometry;
+
 /// <summary>
 /// Hidden drawn-geometry layer kept in a file geodatabase feature class; reset returns it to
 /// default without keeping backup files.

@@ -88,12 +88,15 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
-        /// Deletes the feature class of the path from its geodatabase.
+        /// Deletes the feature class of the path from its geodatabase; a message given is written to
+        /// the project's log first.
         /// </summary>
-        public Task DeleteDatasetAsync(IDroneProject project, string datasetPath)
+        public Task DeleteDatasetAsync(IDroneProject project, string datasetPath, string message = null)
         {
             return QueuedTask.Run(() =>
             {
+                if (!string.IsNullOrWhiteSpace(message))
+                    project?.Log(message, ProjectWorkflowCategory.Product, ProjectLogLevel.Basic);
                 var (gdbPath, name) = SplitDatasetPath(datasetPath);
                 if (gdbPath == null || name == null || !Directory.Exists(gdbPath))
                     return;
@@ -191,6 +194,19 @@ namespace ArcGIS.Desktop.Drone2Map.Util
                     }
                 }
             });
+        }
+
+        /// <summary>
+        /// A feature class name the project data geodatabase accepts: other characters than
+        /// letters, digits and underscores become underscores and a leading digit gets an
+        /// underscore before it; <paramref name="makeUnique"/> adds the time as a suffix.
+        /// </summary>
+        public string SanitizeProjectGDBFeatureClassName(string name, bool makeUnique = false)
+        {
+            var sanitized = new string((name ?? string.Empty).Select(c => char.IsLetterOrDigit(c) || c == '_' ? c : '_').ToArray());
+            if (sanitized.Length == 0 || char.IsDigit(sanitized[0]))
+                sanitized = "_" + sanitized;
+            return makeUnique ? sanitized + "_" + DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture) : sanitized;
         }
 
         /// <summary>
