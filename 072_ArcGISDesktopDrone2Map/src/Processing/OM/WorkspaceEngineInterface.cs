@@ -212,7 +212,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
 
         /// <summary>
         /// A new output of the product type, of the engine's own kind where it has one (null for a
-        /// type whose output the engine doesn't make: the vector products, the mosaic datasets and
+        /// type whose output the engine doesn't make: the other vector products, the mosaic datasets and
         /// the shaded relief wait for their outputs).
         /// </summary>
         public override ProjectOutput CreateOutput(ProjectProductTypeEnum projectType)
@@ -278,6 +278,11 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.OMSurfaceReconstruction: return new OMSurfaceReconstructionOutput();
                 case ProjectProductTypeEnum.MosaicItemImages: return new OMMosaicItemImagesExportOutput();
                 case ProjectProductTypeEnum.ElevationProfile: return new ElevationProfileOutput();
+
+                // Vector products
+                case ProjectProductTypeEnum.DsmContours: return new OMDsmContoursOutput();
+                case ProjectProductTypeEnum.SolutionPointTable: return new OMSolutionPointTableOutput();
+                case ProjectProductTypeEnum.CatalogDataset: return new CatalogDatasetOutput();
                 case ProjectProductTypeEnum.Unknown: return new UnknownOutput();
                 default:
                     return null;
