@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Util;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Drone2Map.Product
 {
@@ -36,6 +38,39 @@ namespace ArcGIS.Desktop.Drone2Map.Product
         public override Task<bool> OutputExistsAsync() => ExistsAsync();
 
         public virtual Task<bool> CanDuplicateLayerAsync() => Task.FromResult(true);
+
+        /// <summary>
+        /// Adds the features to the output's feature class (each field value where the class has
+        /// the field); the number added.
+        /// </summary>
+        protected Task<int> AddFeaturesToFeatureClassAsync(IList<FeatureClassOutputFeature<T>> features)
+        {
+            return QueuedTask.Run(() =>
+            {
+                using (var featureClass = DatasetUtils.Instance.GetFeatureClass(OutputPath))
+                {
+                    if (featureClass == null || features == null)
+                        return 0;
+                    var shapeField = featureClass.GetDefinition().GetShapeField();
+                    var added = 0;
+                    foreach (var feature in features)
+                    {
+                        using (var buffer = featureClass.CreateRowBuffer())
+                        {
+                            buffer[shapeField] = feature.Geometry;
+                            foreach (var attribute in feature.Attributes)
+                            {
+                                if (buffer.FindField(attribute.Key) >= 0)
+                                    buffer[attribute.Key] = attribute.Value;
+                            }
+                            using (featureClass.CreateRow(buffer))
+                                added++;
+                        }
+                    }
+                    return added;
+                }
+            });
+        }
 
         /// <summary>
         /// Deletes the feature class from its geodatabase (and the exported shapefile's parts).

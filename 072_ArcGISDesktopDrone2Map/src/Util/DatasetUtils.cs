@@ -197,6 +197,18 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
+        /// Deletes every feature of the feature class of the path (nothing when it can't be opened).
+        /// </summary>
+        public Task RemoveAllFeaturesFromFgdbFeatureClassAsync(string featureClassPath)
+        {
+            return QueuedTask.Run(() =>
+            {
+                using (var featureClass = GetFeatureClass(featureClassPath, true))
+                    featureClass?.DeleteRows(new QueryFilter());
+            });
+        }
+
+        /// <summary>
         /// A feature class name the project data geodatabase accepts: other characters than
         /// letters, digits and underscores become underscores and a leading digit gets an
         /// underscore before it; <paramref name="makeUnique"/> adds the time as a suffix.

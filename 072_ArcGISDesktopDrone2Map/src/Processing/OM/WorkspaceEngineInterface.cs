@@ -283,6 +283,8 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.DsmContours: return new OMDsmContoursOutput();
                 case ProjectProductTypeEnum.SolutionPointTable: return new OMSolutionPointTableOutput();
                 case ProjectProductTypeEnum.CatalogDataset: return new CatalogDatasetOutput();
+                case ProjectProductTypeEnum.ClipArea: return new ClipAreaOutput();
+                case ProjectProductTypeEnum.ProjectArea: return new ProjectAreaOutput();
                 case ProjectProductTypeEnum.Unknown: return new UnknownOutput();
                 default:
                     return null;
