@@ -114,7 +114,8 @@ namespace Tests.Drone2Map
             Assert.Contains(ProjectProductTypeEnum.Dsm, made);
             Assert.Contains(ProjectProductTypeEnum.LasPointCloud, made);
             Assert.Contains(ProjectProductTypeEnum.SlpkMesh3D, made);
-            Assert.DoesNotContain(ProjectProductTypeEnum.DsmContours, made);
+            Assert.Contains(ProjectProductTypeEnum.DsmContours, made);
+            Assert.DoesNotContain(ProjectProductTypeEnum.DtmContours, made);
 
             Assert.Equal(ProjectProductDataTypeEnum.Raster, workspace.CreateOutput(ProjectProductTypeEnum.Dtm).DataType);
             Assert.Equal(ProjectProductDataTypeEnum.ClippedRaster, workspace.CreateOutput(ProjectProductTypeEnum.ClippedDsm).DataType);
@@ -201,6 +202,25 @@ namespace Tests.Drone2Map
             dsm.SourceProductPath = inPlace;
             Assert.True(await dsm.CopyToAsync(project, CreateProjectOutputFlags.CreateInPlace));
             Assert.Equal(inPlace, dsm.OutputPath);
+        }
+
+        // The surface contours are backed up beside the surface model's results and their
+        // shapefile goes to the surface model's contours folder; a table of the project data
+        // geodatabase goes there under its feature class's name.
+        [Fact]
+        public async Task VectorProductsGoToTheirFoldersAndGeodatabase()
+        {
+            var project = await NewProjectAsync(_folder, "Site C");
+            var contours = (ContourOutput)Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.DsmContours);
+            Assert.Equal(ProjectProductDataTypeEnum.Vector, contours.DataType);
+            Assert.Equal(Path.Combine(project.SurfaceReconResultsDirectory, "DSM", "backup", "contours"), contours.GetBackupDirectory(project));
+            var auxFolder = await (Task<string>)typeof(ContourOutput).GetMethod("GetProjectAuxOutputTargetPathAsync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(contours, new object[] { project });
+            Assert.Equal(Path.Combine(project.ProjectFolder, "Products", "2D", "DSM", "Contours"), auxFolder);
+
+            project.ProjectDataGdbPath = Path.Combine(project.ProjectFolder, "data.gdb");
+            var points = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.SolutionPointTable);
+            Assert.Equal("SolutionPoints", ((IProjectDataGdbEntity)points).EntityName);
+            Assert.Equal(Path.Combine(project.ProjectDataGdbPath, "SolutionPoints"), await points.GetProjectOutputTargetPathAsync(project));
         }
 
         // The orthomosaic's name follows the engine that made it: a true ortho when SURE made it.
