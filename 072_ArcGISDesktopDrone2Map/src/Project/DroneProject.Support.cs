@@ -415,11 +415,14 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         #region Temporary files
 
         /// <summary>
-        /// A new empty folder for the project's temporary files, deleted with them.
+        /// A new empty folder for the project's temporary files, deleted with them; an existing
+        /// folder of the name is emptied when forced.
         /// </summary>
-        internal string GetTempDirectory()
+        public string GetEmptyTempDirectory(bool forceDeleteIfExists = false)
         {
             var directory = Path.Combine(Path.GetTempPath(), "Drone2Map", Guid.NewGuid().ToString("N"));
+            if (Directory.Exists(directory) && forceDeleteIfExists)
+                Directory.Delete(directory, true);
             Directory.CreateDirectory(directory);
             lock (_tempDirectories)
                 _tempDirectories.Add(directory);

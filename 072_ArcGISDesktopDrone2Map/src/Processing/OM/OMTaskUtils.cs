@@ -16,6 +16,21 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         public static OMTaskUtils Instance { get; } = new OMTaskUtils();
 
         /// <summary>
+        /// Adds the files of the folder (not those listed, the product itself) to the output's
+        /// auxiliary source files, so that they come into the project with it.
+        /// </summary>
+        public void AddFilesInFolderToSourceAuxProductOutput(IProjectOutput output, string folder, IList<string> excludedFiles = null)
+        {
+            if (output == null || string.IsNullOrWhiteSpace(folder) || !System.IO.Directory.Exists(folder))
+                return;
+            foreach (var file in System.IO.Directory.GetFiles(folder))
+            {
+                if (excludedFiles == null || !excludedFiles.Any(x => string.Equals(System.IO.Path.GetFullPath(x), System.IO.Path.GetFullPath(file), StringComparison.OrdinalIgnoreCase)))
+                    output.AddSourceAuxFile(file);
+            }
+        }
+
+        /// <summary>
         /// The task id that a processing state stores under the name (the task's stored name, or its
         /// member name); null for a name that is no task id (blank, a number, or a task of another
         /// version).

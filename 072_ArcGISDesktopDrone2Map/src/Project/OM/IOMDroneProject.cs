@@ -33,6 +33,14 @@ namespace ArcGIS.Desktop.Drone2Map.Project.OM
 
     Task ClearSurfaceReconFolderAsync(OMSurfaceReconstructionOutput surfaceReconOutput);
 
+    /// <summary>
+    /// A new empty folder for the project's temporary files; <see cref="ClearTempFiles"/> deletes
+    /// it.
+    /// </summary>
+    string GetEmptyTempDirectory(bool forceDeleteIfExists = false);
+
+    void ClearTempFiles();
+
     OMProcessingOptions ProcessingOptions { get; }
 
     [JsonIgnore]
