@@ -6,6 +6,9 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Drone2Map;
+using ArcGIS.Desktop.Drone2Map.Processing.OM;
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Project;
@@ -221,6 +224,27 @@ namespace Tests.Drone2Map
             var points = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.SolutionPointTable);
             Assert.Equal("SolutionPoints", ((IProjectDataGdbEntity)points).EntityName);
             Assert.Equal(Path.Combine(project.ProjectDataGdbPath, "SolutionPoints"), await points.GetProjectOutputTargetPathAsync(project));
+        }
+
+        // The step after processing asks for the report to be updated only when a task before it
+        // made one of the report's products.
+        [Fact]
+        public async Task ReportIsUpdatedAfterProcessingOnlyWhenAReportedProductWasMade()
+        {
+            var project = await NewProjectAsync(_folder, "Site D");
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var made = new OMProcessingTaskResponse(OMProcessingStepEnum.Products2d, OMProductStepEnum.Dsm, OMProcessingTaskId.DsmFromSurfaceReconFolder);
+            made.AddOutput(workspace.CreateOutput(ProjectProductTypeEnum.Dsm));
+            var other = new OMProcessingTaskResponse(OMProcessingStepEnum.Products2d, OMProductStepEnum.Dsm, OMProcessingTaskId.DsmFromSurfaceReconFolder);
+            other.AddOutput(workspace.CreateOutput(ProjectProductTypeEnum.DsmContours));
+
+            var cleanup = new OMPostProcessingCleanupTask();
+            var response = await cleanup.RunAsync(project, new OMPostProcessingParameters { ProcessingResponses = new[] { other } }, System.Threading.CancellationToken.None);
+            Assert.False(response.IsError);
+            Assert.False(await cleanup.ShouldUpdateHTMLReportAsync(project, response));
+
+            await cleanup.RunAsync(project, new OMPostProcessingParameters { ProcessingResponses = new[] { other, made } }, System.Threading.CancellationToken.None);
+            Assert.True(await cleanup.ShouldUpdateHTMLReportAsync(project, response));
         }
 
         // The orthomosaic's name follows the engine that made it: a true ortho when SURE made it.

@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using ArcGIS.Desktop.Drone2Map.Logging;
+using ArcGIS.Desktop.Drone2Map.Project.OM;
+
+namespace ArcGIS.Desktop.Drone2Map.Reality
+{
+    /// <summary>
+    /// The surface reconstructions of the ortho mapping projects.
+    /// </summary>
+    internal class RealityUtils
+    {
+        public static RealityUtils Instance { get; } = new RealityUtils();
+
+        /// <summary>
+        /// Deletes the results of the project's surface reconstructions (their products are in the
+        /// project's product folders by then); the reconstruction project itself stays.
+        /// </summary>
+        public void RemoveAllReconstructions(IOMDroneProject project)
+        {
+            var results = project?.SurfaceReconResultsDirectory;
+            if (string.IsNullOrWhiteSpace(results) || !Directory.Exists(results))
+                return;
+            try
+            {
+                Directory.Delete(results, true);
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                Drone2MapLogger.Warn(ex, nameof(RealityUtils), nameof(RemoveAllReconstructions));
+            }
+        }
+    }
+}
