@@ -75,17 +75,17 @@ namespace ArcGIS.Desktop.Mapping
                 SubtypeGroupLayer subtypeLayer = bfl.Container as SubtypeGroupLayer;
                 if (subtypeLayer != null)
                 {
-                  if (bfl.ShapeType == mitaDorType.Point)  
+                  if (bfl.ShapeType == mitaDorType.mitaDorPoint)  
                   {
                     if (!PointLayers.Contains(subtypeLayer))
                       PointLayers.Add(subtypeLayer);
                   }
-                  else if (bfl.ShapeType == mitaDorType.Line || bfl.ShapeType == mitaDorType.Polyline)  
+                  else if (bfl.ShapeType == mitaDorType.mitaDorLine || bfl.ShapeType == mitaDorType.mitaDorPolyline)  
                   {
                     if (!LineLayers.Contains(subtypeLayer))
                       LineLayers.Add(subtypeLayer);
                   }
-                  else if (bfl.ShapeType == mitaDorType.Envelope || bfl.ShapeType == mitaDorType.Polygon)  
+                  else if (bfl.ShapeType == mitaDorType.mitaDorEnvelope || bfl.ShapeType == mitaDorType.mitaDorPolygon)  
                   {
                     if (!PolygonLayers.Contains(subtypeLayer))
                       PolygonLayers.Add(subtypeLayer);
@@ -93,11 +93,11 @@ namespace ArcGIS.Desktop.Mapping
                 }
               }
 
-              if (bfl.ShapeType == mitaDorType.Point)  
+              if (bfl.ShapeType == mitaDorType.mitaDorPoint)  
                 PointLayers.Add(bfl);
-              else if (bfl.ShapeType == mitaDorType.Line || bfl.ShapeType == mitaDorType.Polyline)  
+              else if (bfl.ShapeType == mitaDorType.mitaDorLine || bfl.ShapeType == mitaDorType.mitaDorPolyline)  
                 LineLayers.Add(bfl);
-              else if (bfl.ShapeType == mitaDorType.Envelope || bfl.ShapeType == mitaDorType.Polygon)  
+              else if (bfl.ShapeType == mitaDorType.mitaDorEnvelope || bfl.ShapeType == mitaDorType.mitaDorPolygon)  
                 PolygonLayers.Add(bfl);
             }
           }
@@ -279,8 +279,8 @@ namespace ArcGIS.Desktop.Mapping
         _verticalAngleText = VerticalAngle?.ToString() ?? 45.ToString();
         _minimumRangeText = MinimumRange?.ToString() ?? 10.ToString();
         _maximumRangeText = MaximumRange?.ToString() ?? 600.ToString();
-        _minimumRangeUnit = esriUnits.Meters;
-        _maximumRangeUnit = esriUnits.Meters;
+        _minimumRangeUnit = esriUnits.esriMeters;
+        _maximumRangeUnit = esriUnits.esriMeters;
 
         foreach (Field field in _fields.FieldArray)
         {
@@ -421,25 +421,25 @@ namespace ArcGIS.Desktop.Mapping
     {
       switch (units)
       {
-        case esriUnits.Feet:
+        case esriUnits.esriFeet:
           return value * 0.3048006096012192;
-        case esriUnits.Yards:
+        case esriUnits.esriYards:
           return value * 0.9144018288036576;
-        case esriUnits.Miles:
+        case esriUnits.esriMiles:
           return value * 1609.3472186944373750;
-        case esriUnits.NauticalMiles:
+        case esriUnits.esriNauticalMiles:
           return value * 1853.2480000000000000;
-        case esriUnits.Inches:
+        case esriUnits.esriInches:
           return value * 0.0254000508001016;
-        case esriUnits.Meters:
+        case esriUnits.esriMeters:
           return value;
-        case esriUnits.Kilometers:
+        case esriUnits.esriKilometers:
           return value * 1000.0;
-        case esriUnits.Decimeters:
+        case esriUnits.esriDecimeters:
           return value * 0.1;
-        case esriUnits.Centimeters:
+        case esriUnits.esriCentimeters:
           return value * 0.01;
-        case esriUnits.Millimeters:
+        case esriUnits.esriMillimeters:
           return value * 0.001;
         default:
           return value;
@@ -453,26 +453,26 @@ namespace ArcGIS.Desktop.Mapping
     {
       switch (toUnits)
       {
-        case esriUnits.Feet:
+        case esriUnits.esriFeet:
           return value / 0.3048006096012192;
-        case esriUnits.Yards:
+        case esriUnits.esriYards:
           return value / 0.9144018288036576;
-        case esriUnits.Miles:
+        case esriUnits.esriMiles:
           return value / 1609.3472186944373750;
-        case esriUnits.NauticalMiles:
+        case esriUnits.esriNauticalMiles:
           return value / 1853.2480000000000000;
-        case esriUnits.Inches:
+        case esriUnits.esriInches:
           return value / 0.0254000508001016;
-        case esriUnits.Meters:
+        case esriUnits.esriMeters:
           return value;
 
-        case esriUnits.Kilometers:
+        case esriUnits.esriKilometers:
           return value / 1000.0;
-        case esriUnits.Decimeters:
+        case esriUnits.esriDecimeters:
           return value / 0.1;
-        case esriUnits.Centimeters:
+        case esriUnits.esriCentimeters:
           return value / 0.01;
-        case esriUnits.Millimeters:
+        case esriUnits.esriMillimeters:
           return value / 0.001;
         default:
           return value;
