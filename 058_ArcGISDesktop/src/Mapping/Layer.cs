@@ -27,6 +27,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The map or composite layer that holds this layer.</summary>
     public ILayerContainer Parent { get; internal set; }
 
+    /// <summary>The same holder as Parent, by the name the mapping code also reads it.</summary>
+    public ILayerContainer Container => Parent;
+
     /// <summary>Whether the layer is switched on (it may still be hidden by its parent or its scale range).</summary>
     public bool IsVisible
     {
