@@ -1,7 +1,9 @@
 using CIM = ArcGIS.Core.CIM;
 using System.Collections.ObjectModel;
+using System.Linq;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Mapping.Events;
 
 namespace ArcGIS.Desktop.Mapping
 {
@@ -645,5 +647,31 @@ namespace ArcGIS.Desktop.Mapping
                 NotifyPropertyChanged(nameof(DeepLearningShowHelp));
             }
         }
+
+        /// <summary>
+        /// The camera heading of the azimuth the pane shows.
+        /// </summary>
+        public double Heading => FromAzimuth(_azimuth);
+
+        /// <summary>
+        /// The fields of the layer that the tool reads its values from, null when none is read.
+        /// </summary>
+        public ArcGIS.Core.Internal.CIM.Field[] FieldArray => _fields?.FieldArray;
+
+        /// <summary>
+        /// The fields of FieldArray that hold numbers.
+        /// </summary>
+        public ArcGIS.Core.Internal.CIM.Field[] NumericFieldArray => FieldArray?.Where(f => f.Type == CIM.esriFieldType.esriFieldTypeSmallInteger || f.Type == CIM.esriFieldType.esriFieldTypeInteger || f.Type == CIM.esriFieldType.esriFieldTypeSingle || f.Type == CIM.esriFieldType.esriFieldTypeDouble || f.Type == CIM.esriFieldType.esriFieldTypeBigInteger).ToArray();
+
+        /// <summary>
+        /// The field lists are offered when the values come from a layer that has fields.
+        /// </summary>
+        public bool ShowFields => UseLayer && FieldArray != null;
+
+        private void OnLayersAdded(LayerEventsArgs args) => UpdateLayerList();
+
+        private void OnLayersMoved(LayerEventsArgs args) => UpdateLayerList();
+
+        private void OnLayersRemoved(LayerEventsArgs args) => UpdateLayerList();
     }
 }
