@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
     protected internal virtual void OnUpdate() { }
 
     /// <summary>The dock pane's view; none unless the dock pane makes one.</summary>
-    protected internal virtual System.Windows.FrameworkElement OnCreateContent() => null;
+    protected internal virtual System.Windows.Controls.Control OnCreateContent() => null;
 
     /// <summary>The undo stack of the dock pane's content; null when the dock pane has none.</summary>
     public virtual OperationManager OperationManager => null;

@@ -117,7 +117,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
       AuthenticationMode authenticationMode =
           valueFromDict(c_authenticationModeParamName) == c_authenticationModeDBMS
               ? AuthenticationMode.DBMS
-              : AuthenticationMode.OperatingSystem;
+              : AuthenticationMode.OSA;
 
       // Operating-system authentication leaves the password empty. For DBMS the sources are tried
       // in order: ENCRYPTED_PASSWORD_UTF8, then ENCRYPTED_PASSWORD, both decrypted by the
@@ -190,7 +190,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
     internal static AuthenticationMode SdeGetAuthenticationMode(CIMDataConnection dc)
     {
       return SdeGetConnectionParameter(dc, c_authenticationModeParamName) == c_authenticationModeDBMS ?
-        AuthenticationMode.DBMS : AuthenticationMode.OperatingSystem;
+        AuthenticationMode.DBMS : AuthenticationMode.OSA;
     }
 
     internal static string SdeGetInstance(CIMDataConnection dc)
@@ -226,7 +226,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
       var auth = SdeGetAuthenticationMode(dc);
       switch (auth)
       {
-        case AuthenticationMode.OperatingSystem:
+        case AuthenticationMode.OSA:
           return SourceSettingsRes.SdeAuthenticationModeOSA_Label;
         case AuthenticationMode.DBMS:
           return SourceSettingsRes.SdeAuthenticationModeDBMS_Label;
