@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using ArcGIS.Desktop.Internal.Framework.Win32;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.WpfCommon.Utils.WinApi
 {
