@@ -113,7 +113,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
 
       string password = string.Empty;
       // Only the exact value "DBMS" selects DBMS. A missing key or "dbms" falls to
-      // OperatingSystem.
+      // OSA (operating-system authentication).
       AuthenticationMode authenticationMode =
           valueFromDict(c_authenticationModeParamName) == c_authenticationModeDBMS
               ? AuthenticationMode.DBMS
