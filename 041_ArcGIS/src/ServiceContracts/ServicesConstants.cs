@@ -350,6 +350,14 @@ namespace braroZo
         void DeserializeJSONObject([In, MarshalAs(UnmanagedType.Interface)] IPropertySet pSerializationProps, [In, MarshalAs(UnmanagedType.Interface)] IJSONObjectEx pJSONObject);
     }
 
+    /// <summary>
+    /// The property set handed to the JSON calls above; no caller reads a member of it, and no file
+    /// gives its interface id, so it is declared here as the plain type those calls pass.
+    /// </summary>
+    public interface IPropertySet
+    {
+    }
+
     [Guid("206216C9-7253-4A4D-92DD-60329FD9D792")]
     // IStringArray
     [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
     /// </summary>
     [StructLayout(LayoutKind.Sequential, CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
     [ComVisible(true), EditorBrowsableAttribute(EditorBrowsableState.Never)]
-    internal struct TerritoryProperties
+    public struct TerritoryProperties
     {
         [MarshalAs(UnmanagedType.BStr)]
         public string Name;
