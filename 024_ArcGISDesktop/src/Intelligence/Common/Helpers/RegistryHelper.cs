@@ -5,6 +5,7 @@ using Microsoft.Win32;
 using System;
 using System.Diagnostics;
 using System.IO;
+using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 
 namespace ArcGIS.Desktop.Intelligence.Common.Helpers
 {

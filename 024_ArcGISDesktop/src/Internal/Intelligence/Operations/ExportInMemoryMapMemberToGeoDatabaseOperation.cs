@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Operations
         /// Implement DoAsync - this is where the core code that defines 
         /// the operation should be defined
         /// </summary>
-        protected override Task DoAsync()
+        protected internal override Task DoAsync()
         {
             // Do and Redo share this path, so each Redo picks a new free name and exports again.
             return InternalDoAsync();
@@ -109,7 +109,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Operations
         /// <summary>
         /// Implement RedoAsync
         /// </summary>
-        protected override Task RedoAsync()
+        protected internal override Task RedoAsync()
         {
             return DoAsync();
         }
@@ -117,7 +117,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Operations
         /// <summary>
         /// Implement UndoAsync
         /// </summary>
-        protected override async Task UndoAsync()
+        protected internal override async Task UndoAsync()
         {
             try
             {
