@@ -1,3 +1,4 @@
+using ArcGIS.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using System;
 using System.Runtime.InteropServices;

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Utilities
 {
