@@ -1,3 +1,5 @@
+extern alias comlib;
+
 using System;
 using System.Collections.Generic;
 using com.esri.collections;
@@ -14,160 +16,75 @@ namespace com.esri.lib3d.buffers
     internal static class C3DGeometryContainerUtils
     {
         /// <summary>
-        /// Collects the hole relation of faces while a geometry is built.
+        /// Collects the hole relation of faces while a geometry is built: com's (073) in the form
+        /// this part's callers use.
         /// </summary>
-        internal sealed class HoleBuilder
+        internal sealed class HoleBuilder : comlib::org.renleza.lib3d2.buffers.IC3DGeometryContainerUtils.HoleBuilder
         {
-            private readonly HoleHelper helper = new HoleHelper();
+            internal void AddHole(int outerFace, int holeFace) => addHole(outerFace, holeFace);
 
-            internal void AddHole(int outerFace, int holeFace)
-            {
-                helper.SetHoleRelation(outerFace, holeFace, false);
-            }
-
-            internal int[] CreateArray()
-            {
-                return helper.CreateArray();
-            }
+            internal int[] CreateArray() => createArray();
         }
 
         /// <summary>
-        /// The hole relation of a geometry. Its array form lists, for each outer face, the outer
-        /// face, then its holes, then -1; a filled hole h is written as -h - 2.
+        /// com's (073) hole relation of a geometry in the form this part's callers use. Its array
+        /// form lists, for each outer face, the outer face, then its holes, then -1; a filled hole
+        /// h is written as -h - 2.
         /// </summary>
-        internal sealed class HoleHelper
+        internal sealed class HoleHelper : comlib::org.renleza.lib3d2.buffers.IC3DGeometryContainerUtils.HoleHelper
         {
-            private readonly SortedIntMap<IntList> outerToHoles = new SortedIntMap<IntList>();
-            private readonly SortedIntMap<int> holeToOuter = new SortedIntMap<int>();
-            private SortedIntSet filled = new SortedIntSet();
-
             internal HoleHelper()
             {
             }
 
-            internal HoleHelper(int[] holes)
+            internal HoleHelper(int[] holes) : base(holes)
             {
-                Read(holes);
             }
 
-            private void Read(int[] holes)
-            {
-                if (holes == null)
-                    return;
-                int outer = -1;
-                foreach (int h in holes)
-                {
-                    if (h == -1)
-                        outer = -1;
-                    else if (outer == -1)
-                        outer = h;
-                    else
-                        SetHoleRelation(outer, h >= 0 ? h : -h - 2, h < -1);
-                }
-            }
+            internal void SetHoleRelation(int outerFace, int holeFace, bool fillHole) => setHoleRelation(outerFace, holeFace, fillHole);
 
-            internal void SetHoleRelation(int outerFace, int holeFace, bool fillHole)
-            {
-                if (!outerToHoles.TryGetValue(outerFace, out IntList holes))
-                    outerToHoles[outerFace] = holes = new IntList();
-                holes.AddIfUnique(holeFace);
-                holeToOuter[holeFace] = outerFace;
-                if (fillHole)
-                    filled.Add(holeFace);
-            }
+            internal bool HasHoles => hasHoles();
 
-            internal bool HasHoles => outerToHoles.Count != 0;
+            internal bool FaceHasHoles(int face) => hasHoles(face);
 
-            internal bool FaceHasHoles(int face)
-            {
-                return outerToHoles.TryGetValue(face, out IntList holes) && holes.Count > 0;
-            }
-
-            internal IntList GetHoles(int face)
-            {
-                return outerToHoles.GetOrDefault(face);
-            }
+            internal IntList GetHoles(int face) => getHoles(face) is { } holes ? new IntList(holes.toSimpleArray()) : null;
 
             /// <summary>
             /// The outer face of a hole; any other face is its own outer face.
             /// </summary>
-            internal int GetParentOuter(int face)
-            {
-                return holeToOuter.TryGetValue(face, out int outer) ? outer : face;
-            }
+            internal int GetParentOuter(int face) => getParentOuter(face);
 
-            internal bool IsInner(int face) => holeToOuter.ContainsKey(face);
+            internal bool IsInner(int face) => isInner(face);
 
-            internal bool IsOuter(int face) => outerToHoles.ContainsKey(face);
+            internal bool IsOuter(int face) => isOuter(face);
 
-            internal bool IsFilledHole(int face) => IsInner(face) && filled.Contains(face);
+            internal bool IsFilledHole(int face) => isFilledHole(face);
 
-            internal bool IsUnfilledHole(int face) => IsInner(face) && !filled.Contains(face);
+            internal bool IsUnfilledHole(int face) => isUnfilledHole(face);
 
             /// <summary>
             /// Takes the hole out of the relation of its outer face.
             /// </summary>
             internal void RemoveHole(int holeFace)
             {
-                if (!holeToOuter.TryGetValue(holeFace, out int outerFace))
-                    return;
-                IntList holes = outerToHoles.GetOrDefault(outerFace);
-                if (holes != null)
-                {
-                    holes.Remove(holeFace);
-                    if (holes.Count == 0)
-                        outerToHoles.Remove(outerFace);
-                }
-                holeToOuter.Remove(holeFace);
-                RemoveFilled(holeFace);
+                if (isInner(holeFace))
+                    removeHole(getParentOuter(holeFace), holeFace);
             }
 
             /// <summary>
             /// Drops an outer face with the relation to all its holes.
             /// </summary>
-            internal void RemoveOuter(int face)
-            {
-                if (outerToHoles.Remove(face, out IntList holes))
-                {
-                    foreach (int h in holes)
-                    {
-                        holeToOuter.Remove(h);
-                        RemoveFilled(h);
-                    }
-                }
-            }
-
-            private void RemoveFilled(int face)
-            {
-                if (!filled.Contains(face))
-                    return;
-                var rest = new SortedIntSet();
-                foreach (int f in filled.ToArray())
-                    if (f != face)
-                        rest.Add(f);
-                filled = rest;
-            }
+            internal void RemoveOuter(int face) => removeOuter(face);
 
             /// <summary>
             /// Removes the faces whose bits are set and renumbers the faces after them.
             /// </summary>
             internal void RemoveFaces(BitSet faces)
             {
-                int faceCount = MaxFace() + 1;
-                int[] map = new int[faceCount];
-                for (int f = 0, removed = 0; f < faceCount; f++)
-                {
-                    if (faces[f])
-                    {
-                        map[f] = -1;
-                        removed++;
-                    }
-                    else
-                    {
-                        map[f] = f - removed;
-                    }
-                }
-                RemapFaces(map);
+                var list = new comlib::org.renleza.collections.IntList();
+                for (int f = faces.NextSetBit(0); f >= 0; f = faces.NextSetBit(f + 1))
+                    list.add(f);
+                removeFaces(list);
             }
 
             /// <summary>
@@ -179,7 +96,7 @@ namespace com.esri.lib3d.buffers
                 int[] map = new int[MaxFace() + 1];
                 for (int f = 0; f < map.Length; f++)
                     map[f] = f <= face ? f : f + 1;
-                RemapFaces(map);
+                remapFaces(map, null, null);
             }
 
             /// <summary>
@@ -197,58 +114,19 @@ namespace com.esri.lib3d.buffers
                             shift += counts[i];
                     map[f] = f + shift;
                 }
-                RemapFaces(map);
+                remapFaces(map, null, null);
             }
 
             private int MaxFace()
             {
                 int max = -1;
-                foreach (int f in outerToHoles.Keys)
-                    max = Math.Max(max, f);
-                foreach (int f in holeToOuter.Keys)
-                    max = Math.Max(max, f);
+                foreach (int h in createArray())
+                    if (h != -1)
+                        max = Math.Max(max, h >= 0 ? h : -h - 2);
                 return max;
             }
 
-            /// <summary>
-            /// Renumbers every face f to map[f]; a relation with a face mapped to -1 is dropped.
-            /// </summary>
-            private void RemapFaces(int[] map)
-            {
-                int[] relation = CreateArray();
-                outerToHoles.Clear();
-                holeToOuter.Clear();
-                filled = new SortedIntSet();
-                // -2 while the next entry is an outer face; -1 after an outer face that is gone.
-                int outer = -2;
-                foreach (int h in relation)
-                {
-                    if (h == -1)
-                    {
-                        outer = -2;
-                        continue;
-                    }
-                    int old = h >= 0 ? h : -h - 2;
-                    int now = old < map.Length ? map[old] : old;
-                    if (outer == -2)
-                        outer = now;
-                    else if (outer >= 0 && now >= 0)
-                        SetHoleRelation(outer, now, h < -1);
-                }
-            }
-
-            internal int[] CreateArray()
-            {
-                IntList result = new IntList();
-                foreach (int outer in outerToHoles.Keys)
-                {
-                    result.Add(outer);
-                    foreach (int h in outerToHoles[outer])
-                        result.Add(filled.Contains(h) ? -h - 2 : h);
-                    result.Add(-1);
-                }
-                return result.ToArray();
-            }
+            internal int[] CreateArray() => createArray();
         }
 
         internal static Vector3Df GetVertexPosition(int index, float[] positions)

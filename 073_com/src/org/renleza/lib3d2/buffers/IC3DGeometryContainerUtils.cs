@@ -175,6 +175,7 @@ namespace org.renleza.lib3d2.buffers
 					}
 				}
 				this.holeToOuter.remove(holeFace);
+				this.removeFilled(holeFace);
 			}
 
 			/// <summary>
@@ -186,7 +187,29 @@ namespace org.renleza.lib3d2.buffers
 				for (int i = 0; holes != null && i < holes.size(); i++)
 				{
 					this.holeToOuter.remove(holes.get(i));
+					this.removeFilled(holes.get(i));
 				}
+			}
+
+			/// <summary>
+			/// A face that is no hole any more loses its filled mark, so that it comes back as the
+			/// hole its new relation says.
+			/// </summary>
+			private void removeFilled(int face)
+			{
+				if (!this.filled.contains(face))
+				{
+					return;
+				}
+				SortedIntSet rest = new SortedIntSet();
+				foreach (int f in this.filled.toArray())
+				{
+					if (f != face)
+					{
+						rest.add(f);
+					}
+				}
+				this.filled = rest;
 			}
 
 			/// <summary>
