@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using com.esri.collections;
 using com.esri.math;
 using com.esri.util;
+using ComUtils = comlib::org.renleza.lib3d2.buffers.IC3DGeometryContainerUtils;
 
 namespace com.esri.lib3d.buffers
 {
@@ -129,6 +130,31 @@ namespace com.esri.lib3d.buffers
             internal int[] CreateArray() => createArray();
         }
 
+        /// <summary>
+        /// A container as com's (073) container on the same arrays, so that com's helpers change
+        /// it in place.
+        /// </summary>
+        private sealed class ComView : comlib::org.renleza.lib3d2.buffers.IC3DGeometryContainer
+        {
+            private readonly IC3DGeometryContainer c;
+
+            internal ComView(IC3DGeometryContainer c) => this.c = c;
+
+            public string getName() => c.Name;
+
+            public float[][] getVertexAttr() => c.VertexAttr;
+
+            public int[][] getIndices() => c.Indices;
+
+            public int[][] getFaces() => c.Faces;
+
+            public comlib::org.renleza.lib3d2.buffers.IC3DMaterial[] getMaterials() => null;
+
+            public bool hasHoles() => c.HasHoles;
+
+            public bool hasTextures() => c.HasTextures;
+        }
+
         internal static Vector3Df GetVertexPosition(int index, float[] positions)
         {
             return new Vector3Df(positions[3 * index], positions[3 * index + 1], positions[3 * index + 2]);
@@ -142,26 +168,12 @@ namespace com.esri.lib3d.buffers
         /// <summary>
         /// The index of the first corner of each face.
         /// </summary>
-        internal static int[] GetFirstEdgeIndices(IC3DGeometryContainer c)
-        {
-            int[] counts = c.Faces[0];
-            int[] result = new int[counts.Length];
-            for (int i = 1; i < counts.Length; i++)
-                result[i] = result[i - 1] + counts[i - 1];
-            return result;
-        }
+        internal static int[] GetFirstEdgeIndices(IC3DGeometryContainer c) => ComUtils.getFirstEdgeIndices(new ComView(c));
 
         /// <summary>
         /// The index of the first corner of a face; the face count gives the corner count.
         /// </summary>
-        internal static int GetFirstEdgeIndex(int face, IC3DGeometryContainer c)
-        {
-            int[] counts = c.Faces[0];
-            int first = 0;
-            for (int i = 0; i < face; i++)
-                first += counts[i];
-            return first;
-        }
+        internal static int GetFirstEdgeIndex(int face, IC3DGeometryContainer c) => ComUtils.getFirstEdgeIndex(face, new ComView(c));
 
         internal static int[] GetFaceIndices(int face, IC3DGeometryContainer c, int[] firstEdgeIndices)
         {
@@ -193,20 +205,7 @@ namespace com.esri.lib3d.buffers
         /// <summary>
         /// The unit normal of a face by Newell's method (zero for a face without area).
         /// </summary>
-        internal static Vector3Df CalcNormal(IC3DGeometryContainer c, int face)
-        {
-            List<Vector3Df> points = GetFacePositions(face, c);
-            float nx = 0f, ny = 0f, nz = 0f;
-            for (int i = 0; i < points.Count; i++)
-            {
-                float[] a = points[i].c;
-                float[] b = points[(i + 1) % points.Count].c;
-                nx += (a[1] - b[1]) * (a[2] + b[2]);
-                ny += (a[2] - b[2]) * (a[0] + b[0]);
-                nz += (a[0] - b[0]) * (a[1] + b[1]);
-            }
-            return new Vector3Df(nx, ny, nz).Normalize();
-        }
+        internal static Vector3Df CalcNormal(IC3DGeometryContainer c, int face) => new Vector3Df(ComUtils.calcNormal(new ComView(c), face).c);
 
         /// <summary>
         /// The texture coordinate at pos on the edge between the corners start and end, by its
@@ -227,42 +226,13 @@ namespace com.esri.lib3d.buffers
             return new Vector2Df(tc[2 * ia] + (tc[2 * ib] - tc[2 * ia]) * t, tc[2 * ia + 1] + (tc[2 * ib + 1] - tc[2 * ia + 1]) * t);
         }
 
-        internal static void SwapVertexPositions(int a, int b, float[] attributes, int size)
-        {
-            for (int i = 0; i < size; i++)
-            {
-                (attributes[a * size + i], attributes[b * size + i]) = (attributes[b * size + i], attributes[a * size + i]);
-            }
-        }
+        internal static void SwapVertexPositions(int a, int b, float[] attributes, int size) => ComUtils.swapVertexPositions(a, b, attributes, size);
 
         /// <summary>
         /// A vertex used twice in one face gets a copy of its own for the second use; returns the
         /// positions with the copies appended.
         /// </summary>
-        internal static float[] FixDuplicateIndicesInFaces(float[] positions, int[] indices, int[] counts)
-        {
-            var added = new List<float>();
-            int next = positions.Length / 3;
-            for (int f = 0, first = 0; f < counts.Length; first += counts[f], f++)
-            {
-                for (int i = 1; i < counts[f]; i++)
-                {
-                    for (int j = 0; j < i; j++)
-                    {
-                        if (indices[first + i] == indices[first + j])
-                        {
-                            int v = indices[first + i];
-                            added.Add(positions[3 * v]);
-                            added.Add(positions[3 * v + 1]);
-                            added.Add(positions[3 * v + 2]);
-                            indices[first + i] = next++;
-                            break;
-                        }
-                    }
-                }
-            }
-            return added.Count == 0 ? positions : ArrayUtilities.Append(positions, added.ToArray());
-        }
+        internal static float[] FixDuplicateIndicesInFaces(float[] positions, int[] indices, int[] counts) => ComUtils.fixDuplicateIndicesInFaces(positions, indices, counts);
 
         private static void SetIndexLayers(IC3DGeometryContainer c, int[] positions, int[] texcoords)
         {
@@ -277,27 +247,12 @@ namespace com.esri.lib3d.buffers
         /// Removes the corner at the absolute index from the face; false when it isn't one of the
         /// face's corners.
         /// </summary>
-        internal static bool RemoveIndexFromFaceAbsIdx(int face, int index, IC3DGeometryContainer c)
-        {
-            int first = GetFirstEdgeIndex(face, c);
-            if (index < first || index >= first + c.Faces[0][face])
-                return false;
-            int[] tex = TexIndices(c);
-            SetIndexLayers(c, ArrayUtilities.Remove(c.Indices[0], index), tex != null ? ArrayUtilities.Remove(tex, index) : null);
-            c.Faces[0][face]--;
-            return true;
-        }
+        internal static bool RemoveIndexFromFaceAbsIdx(int face, int index, IC3DGeometryContainer c) => ComUtils.removeIndexFromFaceAbsIdx(face, index, new ComView(c));
 
         /// <summary>
         /// Removes the corner of the face that uses the vertex.
         /// </summary>
-        internal static void RemoveIndexFromFaceAbsVId(int face, int vertex, IC3DGeometryContainer c)
-        {
-            int first = GetFirstEdgeIndex(face, c);
-            int at = FindVertexIndex(c.Indices[0], vertex, first, first + c.Faces[0][face]);
-            if (at >= 0)
-                RemoveIndexFromFaceAbsIdx(face, at, c);
-        }
+        internal static void RemoveIndexFromFaceAbsVId(int face, int vertex, IC3DGeometryContainer c) => ComUtils.removeIndexFromFaceAbsVId(face, vertex, new ComView(c));
 
         /// <summary>
         /// Replaces the corners of the face that start at firstIndex by the given ones (texture
@@ -315,55 +270,22 @@ namespace com.esri.lib3d.buffers
         /// <summary>
         /// Takes all corners out of the face; the face stays with a count of 0.
         /// </summary>
-        internal static void MakeFaceEmpty(int face, IC3DGeometryContainer c)
-        {
-            int first = GetFirstEdgeIndex(face, c);
-            int count = c.Faces[0][face];
-            int[] tex = TexIndices(c);
-            SetIndexLayers(c, ArrayUtilities.Splice(c.Indices[0], first, count, Array.Empty<int>()),
-                tex != null ? ArrayUtilities.Splice(tex, first, count, Array.Empty<int>()) : null);
-            c.Faces[0][face] = 0;
-        }
+        internal static void MakeFaceEmpty(int face, IC3DGeometryContainer c) => ComUtils.makeFaceEmpty(face, new ComView(c));
 
         /// <summary>
         /// Removes every face without corners, last first, and adds each removed index.
         /// </summary>
         internal static void RemoveEmptyFaces(IC3DGeometryContainer c, IntList removed)
         {
-            int[] counts = c.Faces[0];
-            for (int f = counts.Length - 1; f >= 0; f--)
-            {
-                if (counts[f] == 0)
-                {
-                    RemoveFace(f, c);
-                    removed.Add(f);
-                }
-            }
+            var faces = new comlib::org.renleza.collections.IntList();
+            ComUtils.removeEmptyFaces(new ComView(c), faces);
+            removed.AddRange(faces.toSimpleArray());
         }
 
         /// <summary>
         /// Removes a face with its corners; the material starts and the hole relation follow.
         /// </summary>
-        internal static void RemoveFace(int face, IC3DGeometryContainer c)
-        {
-            MakeFaceEmpty(face, c);
-            int[][] faces = c.Faces;
-            faces[0] = ArrayUtilities.Remove(faces[0], face);
-            int[] materialStarts = faces[1];
-            for (int m = 0; m < materialStarts.Length; m++)
-            {
-                if (materialStarts[m] > face)
-                    materialStarts[m]--;
-            }
-            if (faces.Length > 2 && faces[2] != null)
-            {
-                var helper = new HoleHelper(faces[2]);
-                var gone = new BitSet();
-                gone[face] = true;
-                helper.RemoveFaces(gone);
-                faces[2] = helper.CreateArray();
-            }
-        }
+        internal static void RemoveFace(int face, IC3DGeometryContainer c) => ComUtils.removeFace(face, new ComView(c));
 
         /// <summary>
         /// Whether every point of the polyline lies inside the polygon face (in the plane of the
