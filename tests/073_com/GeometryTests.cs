@@ -70,5 +70,18 @@ namespace Tests.Com
             }
             Assert.Equal(16f - 4f, area, 3);
         }
+
+        [Fact]
+        public void AHoleTakenOutAndSetAgainIsAsItsNewRelationSays()
+        {
+            // Face 0 holds the filled hole 1 (written -1 - 2); the hole is taken out, then set
+            // again as an open hole.
+            var holes = new IC3DGeometryContainerUtils.HoleHelper(new[] { 0, -3, -1 });
+            Assert.True(holes.isFilledHole(1));
+            holes.removeHole(0, 1);
+            holes.setHoleRelation(0, 1, false);
+            Assert.True(holes.isUnfilledHole(1));
+            Assert.Equal(new[] { 0, 1, -1 }, holes.createArray());
+        }
     }
 }
