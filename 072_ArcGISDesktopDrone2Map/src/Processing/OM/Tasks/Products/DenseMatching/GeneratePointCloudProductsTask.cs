@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
-using ArcGIS.Desktop.Drone2Map.Processing.OM.TaskExecutors.SUREOps;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Product.OM;
@@ -7,8 +6,6 @@ using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using Maxar.Imagery.Orthorectification.Core.ServiceContracts;
-using Maxar.Imagery.Orthorectification.Core.Toolboxes.SureTools.CheckForProductGenerationReadiness.CheckDepDataParams;
 using System;
 using System.Collections.Generic;
 using System.IO;

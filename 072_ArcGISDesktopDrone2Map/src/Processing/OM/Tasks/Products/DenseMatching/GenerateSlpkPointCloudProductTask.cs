@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using Maxar.Imagery.Orthorectification.Core.ServiceContracts;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
