@@ -12,11 +12,8 @@ using ArcGIS.Desktop.Editing.Events;
 using Path = System.IO.Path;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Internal.Catalog.PortalExtension.BoundControls;
-using ArcGIS.Desktop.Internal.Catalog.PortalExtension.Messages;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Catalog.ExportGeodatabaseItems;
 
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset

@@ -1,6 +1,4 @@
-using ArcGIS.Desktop.Drone2Map.Sharing.Filter;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.TileLayer.Model;
 using ArcGIS.Desktop.Sharing;
 using System.Windows.Controls;
 
