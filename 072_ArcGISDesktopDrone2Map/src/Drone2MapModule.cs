@@ -164,6 +164,7 @@ namespace ArcGIS.Desktop.Drone2Map
       Properties.Settings.Default.Reset();
       Properties.Settings.Default.Save();
       WorkspaceEngineInterface.ValidateApplicationDefaults();
+      Events.Drone2MapSettingsResetToDefaultsEvent.Publish();
     }
 
     #endregion

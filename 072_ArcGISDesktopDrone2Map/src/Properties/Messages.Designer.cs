@@ -1537,5 +1537,23 @@ namespace ArcGIS.Desktop.Drone2Map.Properties {
                 return GetResourceString("RequiresDeepLearningInstallation");
             }
         }
+        
+        public static string InspectInfrastructure {
+            get {
+                return GetResourceString("InspectInfrastructure");
+            }
+        }
+        
+        public static string ViewDroneImagery {
+            get {
+                return GetResourceString("ViewDroneImagery");
+            }
+        }
+        
+        public static string QuicklyViewImagery {
+            get {
+                return GetResourceString("QuicklyViewImagery");
+            }
+        }
     }
 }

@@ -4223,6 +4223,24 @@ namespace ArcGIS.Desktop.Drone2Map.Properties {
             }
         }
         
+        public static string ThermalTemplate {
+            get {
+                return GetResourceString("ThermalTemplate", new string[] {});
+            }
+        }
+        
+        public static string MultispectralTemplate {
+            get {
+                return GetResourceString("MultispectralTemplate", new string[] {});
+            }
+        }
+        
+        public static string InspectionTemplate {
+            get {
+                return GetResourceString("InspectionTemplate", new string[] {});
+            }
+        }
+        
         /// <summary>
         /// Looks up a localized string similar to Rapid Template.
         /// </summary>
