@@ -7,7 +7,9 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Drone2Map;
+using ArcGIS.Desktop.Drone2Map.Image.Filter;
 using ArcGIS.Desktop.Drone2Map.Image.Model;
+using ArcGIS.Desktop.Drone2Map.Image.Model.OM;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project;
@@ -89,6 +91,39 @@ namespace Tests.Drone2Map
             Assert.Equal(DenseMatchingQualityEnum.HIGH, opened.ProcessingOptions.PointCloudDensity);
             Assert.Equal("REFINE", opened.ProcessingOptions.ComputeCameraModelParameters.Refine);
             Assert.Equal(2, workspace.GetDroneProjectDetails(opened.ProjectFilePath).ImageCount);
+        }
+
+        // The image filter of processing: the enabled images whose camera looks further from straight
+        // down than the angle (by the drone's pitch, or by omega and phi) are marked oblique, and stay
+        // so when the project opens again; a disabled image stays disabled.
+        [Fact]
+        public async Task ObliqueImagesAreFilteredOutAndStaySoWhenTheProjectOpensAgain()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var project = new OMDroneProject() { Name = "p", ProjectFolder = Path.Combine(_folder, "p"), Template = Drone2MapTemplate.FromTemplateEnum(workspace.DefaultTemplate) };
+            project.InitializeProjectFolders();
+            Assert.True(project.Save());
+            var images = new List<OMDroneProjectImage>
+            {
+                new OMDroneProjectImage { Path = Path.Combine(_folder, "nadir.jpg"), Pitch = -88 },
+                new OMDroneProjectImage { Path = Path.Combine(_folder, "oblique.jpg"), Pitch = -45 },
+                new OMDroneProjectImage { Path = Path.Combine(_folder, "tilted.jpg"), Omega = 12, Phi = 5 },
+                new OMDroneProjectImage { Path = Path.Combine(_folder, "off.jpg"), Pitch = -30, Status = ImageStatusEnum.Disabled },
+            };
+            File.WriteAllText(project.ImagesJsonPath, Newtonsoft.Json.JsonConvert.SerializeObject(images, ArcGIS.Desktop.Drone2Map.Workspace.WorkspaceInterface.DefaultJsonSerializerSettings));
+
+            var opened = (OMDroneProject)await workspace.LoadDroneProjectAsync(project.ProjectFilePath);
+            var filter = new ObliqueImageFilter(10);
+            Assert.True(await filter.ApplyAsync(opened));
+            Assert.Equal(new[] { "oblique.jpg", "tilted.jpg" }, filter.FilteredImages.Select(x => Path.GetFileName(x.Path)));
+            filter.Save(opened);
+
+            var reopened = (OMDroneProject)await workspace.LoadDroneProjectAsync(project.ProjectFilePath);
+            var statuses = reopened.ProjectImages.ToDictionary(x => Path.GetFileName(x.Path), x => x.Status);
+            Assert.Equal(ImageStatusEnum.Enabled, statuses["nadir.jpg"]);
+            Assert.Equal(ImageStatusEnum.Oblique, statuses["oblique.jpg"]);
+            Assert.Equal(ImageStatusEnum.Oblique, statuses["tilted.jpg"]);
+            Assert.Equal(ImageStatusEnum.Disabled, statuses["off.jpg"]);
         }
 
         // Changing how the images are adjusted makes the camera model be computed again; the
