@@ -4,6 +4,13 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Drone2Map.Logging;
+using ArcGIS.Desktop.Drone2Map.Product;
+using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ServiceContracts;
+using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Drone2Map.Services
 {
@@ -14,6 +21,62 @@ namespace ArcGIS.Desktop.Drone2Map.Services
     internal class Drone2MapProcessingService
     {
         public static Drone2MapProcessingService Instance { get; } = new Drone2MapProcessingService();
+
+        private IDrone2MapProcessingService _nativeService;
+
+        /// <summary>
+        /// The engine's processing service (none when the engine doesn't run).
+        /// </summary>
+        private IDrone2MapProcessingService NativeService => _nativeService ??= ServiceManager.Find<IDrone2MapProcessingService>();
+
+        /// <summary>
+        /// Makes the mosaic dataset's images take their heights from the surface model.
+        /// </summary>
+        public Task ApplyDSMToMosaicDatasetAsync(IDroneProject project, IProjectOutput mosaicDatasetOutput, IProjectOutput dsmOutput) =>
+            QueuedTask.Run(() => NativeService.ApplyDSMToMosaicDataset(mosaicDatasetOutput.OutputPath, dsmOutput.OutputPath));
+
+        /// <summary>
+        /// Takes the surface model off the mosaic dataset's images again.
+        /// </summary>
+        public Task ClearDSMFromMosaicDatasetAsync(IDroneProject project, IProjectOutput mosaicDatasetOutput) =>
+            QueuedTask.Run(() => NativeService.ClearMosaicDatasetDSM(mosaicDatasetOutput.OutputPath));
+
+        /// <summary>
+        /// Makes the terrain model <paramref name="outDtmPath"/> of the surface model; false when the
+        /// engine fails (logged) or makes no file.
+        /// </summary>
+        public Task<bool> DSMTToDTM(IDroneProject project, string dsmPath, string outDtmPath) =>
+            QueuedTask.Run(() =>
+            {
+                try
+                {
+                    NativeService.DSMToDTM(dsmPath, outDtmPath);
+                    return File.Exists(outDtmPath);
+                }
+                catch (System.Exception ex)
+                {
+                    Drone2MapLogger.Error(ex, nameof(Drone2MapProcessingService), nameof(DSMTToDTM));
+                    return false;
+                }
+            });
+
+        /// <summary>
+        /// Merges the raster tiles of the folder into one raster, with its pyramids and statistics.
+        /// </summary>
+        public void MergeTiles(string tilesFolder, string outFilePath, MergeRasterTilesParameters mergeParameters, BuildPyramidAndStatisticsParameters pyramidsAndStatistics) =>
+            NativeService.MergeTiles(tilesFolder, outFilePath, mergeParameters, pyramidsAndStatistics);
+
+        /// <summary>
+        /// Writes the shaded relief function raster of the elevation raster to <paramref name="outAfr"/>.
+        /// </summary>
+        public Task GenerateShadedReliefRasterFxn(string demPath, CreateShadedReliefParameters parameters, string outAfr) =>
+            QueuedTask.Run(() => NativeService.GenerateShadedReliefRasterFxn(demPath, parameters, outAfr));
+
+        /// <summary>
+        /// The ground sample distances of the mosaic dataset's images that its solution points give.
+        /// </summary>
+        public INativePropertySet GetProcessingGSDInfo(string mosaicDatasetPath, string solutionPointsPath) =>
+            NativeService.GetProcessingGSDInfo(mosaicDatasetPath, solutionPointsPath);
 
         /// <summary>
         /// Creates a polygon feature class <paramref name="name"/> in the file geodatabase
