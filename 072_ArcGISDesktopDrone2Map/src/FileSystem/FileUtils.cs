@@ -79,6 +79,22 @@ namespace ArcGIS.Desktop.Drone2Map.FileSystem
             }
         }
 
+        /// <summary>
+        /// The path of the item that the user picks in the catalog's browse dialog with the filter
+        /// (a browse filter id), the title and the initial location; null when none is picked.
+        /// </summary>
+        public string Browse(string filter, string title, string initialLocation)
+        {
+            var dialog = new ArcGIS.Desktop.Catalog.OpenItemDialog
+            {
+                Filter = filter,
+                Title = title,
+                InitialLocation = initialLocation,
+                MultiSelect = false
+            };
+            return dialog.ShowDialog() == true ? dialog.Items?.FirstOrDefault()?.Path : null;
+        }
+
         /// <summary>Opens a hyperlink's address in the system's browser.</summary>
         public void LinkOnRequestNavigate(object sender, RequestNavigateEventArgs e)
         {

@@ -1,6 +1,5 @@
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.FileSystem;
-using ArcGIS.Desktop.Drone2Map.ProProcessing;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.UI;
 using ArcGIS.Desktop.Drone2Map.Util;
