@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing
 
     public esriOnlineRasterAnalysisJobStatus Status { get; set; }
 
-    public List<RasterAnalysisJobMessage> Messages { get; set; }
+    public IList<RasterAnalysisJobMessage> Messages { get; set; }
   }
 
   /// <summary>
