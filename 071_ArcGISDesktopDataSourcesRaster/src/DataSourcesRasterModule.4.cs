@@ -24,6 +24,7 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Desktop.Catalog;
+using ArcGIS.Desktop.Core;
 using ESRI.ArcGIS.ItemIndex;
 using Polyline = ArcGIS.Core.Geometry.Polyline;
 using ArcGIS.Desktop.Editing;
