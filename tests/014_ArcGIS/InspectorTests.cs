@@ -14,6 +14,8 @@ using Attribute = ArcGIS.Desktop.Editing.Attributes.Attribute;
 
 namespace Tests.ArcGISDesktopEditing
 {
+  // Its edit operations publish the edit completed event that the editing module's test counts.
+  [Collection("Framework model")]
   public class InspectorTests
   {
     private static readonly SubtypeValue[] RoadSubtypes = { new SubtypeValue(1, "Highway"), new SubtypeValue(2, "Street") };
