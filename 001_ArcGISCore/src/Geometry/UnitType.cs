@@ -33,6 +33,11 @@ namespace ArcGIS.Core.Geometry
 		/// <summary>
 		/// Grid Unit (Do not use).
 		/// </summary>
-		Grid = 3
+		Grid = 3,
+
+		/// <summary>
+		/// Cartesian Unit.
+		/// </summary>
+		Cartesian = 4
 	}
 }

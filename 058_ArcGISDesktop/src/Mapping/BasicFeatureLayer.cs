@@ -139,7 +139,33 @@ namespace ArcGIS.Desktop.Mapping
   /// <summary>A layer that draws the features of one feature class.</summary>
   public class FeatureLayer : BasicFeatureLayer
   {
+    private bool _featureClassHasM;
+
     internal FeatureLayer() { }
+
+    /// <summary>Whether the layer's feature class stores M values.</summary>
+    internal bool FeatureClassHasM => _featureClassHasM;
+
+    protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
+    {
+      base.Initialize(properties, managedProperties, creating, fireAny);
+      TrySetProperty(properties, LayerProperty.FeatureClassHasM, ref _featureClassHasM, false);
+    }
+
+    protected internal override void SyncProperty(LayerProperty prop, object value)
+    {
+      if (prop == LayerProperty.FeatureClassHasM)
+      {
+        if (value != null) _featureClassHasM = System.Convert.ToBoolean(value);
+        return;
+      }
+      base.SyncProperty(prop, value);
+    }
+
+    protected internal override object GetProperty(LayerProperty prop)
+    {
+      return prop == LayerProperty.FeatureClassHasM ? _featureClassHasM : base.GetProperty(prop);
+    }
 
     /// <summary>Whether the features can be drawn in an order set by a field.</summary>
     public virtual bool GetIsFeatureDrawOrderSupported() => true;

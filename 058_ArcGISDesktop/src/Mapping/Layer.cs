@@ -21,6 +21,7 @@ namespace ArcGIS.Desktop.Mapping
     private double _minScale;
     private double _maxScale;
     private MapLayerType _mapLayerType;
+    private DisplayCacheType _displayCacheType;
 
     internal Layer() { }
 
@@ -86,6 +87,9 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The role of the layer in its map: an operational layer or a basemap layer.</summary>
     public MapLayerType MapLayerType => _mapLayerType;
+
+    /// <summary>How the layer's drawing is cached.</summary>
+    public DisplayCacheType DisplayCacheType => _displayCacheType;
 
     private IReadOnlyList<LegendGroup> _legendGroups = new List<LegendGroup>();
 
@@ -159,6 +163,7 @@ namespace ArcGIS.Desktop.Mapping
       TrySetProperty(properties, LayerProperty.MinScale, ref _minScale, !creating, () => MinScale);
       TrySetProperty(properties, LayerProperty.MaxScale, ref _maxScale, !creating, () => MaxScale);
       TrySetProperty(properties, LayerProperty.MapLayerType, ref _mapLayerType, false);
+      TrySetProperty(properties, LayerProperty.DisplayCacheType, ref _displayCacheType, false);
     }
 
     protected internal override bool CanSetProperty(LayerProperty prop)
@@ -197,6 +202,9 @@ namespace ArcGIS.Desktop.Mapping
         case LayerProperty.MapLayerType:
           if (value != null) _mapLayerType = (MapLayerType)System.Convert.ToInt32(value);
           break;
+        case LayerProperty.DisplayCacheType:
+          if (value != null) _displayCacheType = (DisplayCacheType)System.Convert.ToInt32(value);
+          break;
         default:
           base.SyncProperty(prop, value);
           break;
@@ -219,6 +227,8 @@ namespace ArcGIS.Desktop.Mapping
           return _maxScale;
         case LayerProperty.MapLayerType:
           return _mapLayerType;
+        case LayerProperty.DisplayCacheType:
+          return _displayCacheType;
       }
       return base.GetProperty(prop);
     }

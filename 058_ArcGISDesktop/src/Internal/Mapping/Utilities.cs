@@ -206,5 +206,21 @@ namespace ArcGIS.Desktop.Internal.Mapping
       path != null && (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase));
 
     #endregion
+
+    #region Pane states
+
+    /// <summary>
+    /// Marks in a pane's states whether the data source that editing works in (the active
+    /// versionable one) is versioned.
+    /// </summary>
+    internal static void UpdatePaneVersioningStates(ArcGIS.Desktop.Internal.Framework.StateManagement.State state, TOC.DataSourceCategory category)
+    {
+      if (category?.IsVersioned == true)
+        state.Activate("esri_mapping_dataSourceSelectedIsVersionableState");
+      else
+        state.Deactivate("esri_mapping_dataSourceSelectedIsVersionableState");
+    }
+
+    #endregion
   }
 }
