@@ -46,6 +46,13 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
       NonAwaitCall(task, afterwards, callerName, callerFile, callerLine);
     }
 
+    /// <summary>Starts the function's task without awaiting it; a failure is raised again under the given caller's name.</summary>
+    public static void NonAwaitCall(Func<Task> function, string callerName,
+      [CallerFilePath] string callerFile = "", [CallerLineNumber] int callerLine = 0)
+    {
+      NonAwaitCall(function, null, callerName, callerFile, callerLine);
+    }
+
     /// <summary>True when the two numbers are equal once rounded to the decimals.</summary>
     public static bool IsAboutEqual(double a, double b, int decimals = 6)
     {

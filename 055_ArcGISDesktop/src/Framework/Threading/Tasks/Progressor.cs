@@ -215,6 +215,9 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
 
     public ProgressDialog(string message, string cancelMessage, bool delayedShow) : this(message, cancelMessage, 100, delayedShow) { }
 
+    /// <summary>A dialog without a cancel message: whatever showCancelButton says, it shows no cancel button.</summary>
+    public ProgressDialog(string message, uint max = 100, bool showCancelButton = false) : this(message, string.Empty, max, false) { }
+
     public ProgressDialog(string message, string cancelMessage, uint max, bool delayedShow)
     {
       Message = message ?? string.Empty;
