@@ -18,6 +18,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
     internal ElevationSurfaceLayerContainer(Map map)
     {
       Map = map;
+      _layers.CollectionChanged += (sender, args) =>
+        ElevationSurfaceLayerCollectionChangedEvent.Publish(new ElevationSurfaceLayerCollectionChangedEventArgs(Map?.URI, sender, args));
     }
 
     /// <summary>The map whose elevation surfaces these are.</summary>
