@@ -6,6 +6,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Internal.Core
@@ -158,8 +159,10 @@ namespace ArcGIS.Desktop.Internal.Core
           settings = null;
         }
       }
+      LinearDisplayUnit oldDefaultMapLinearUnit, newDefaultMapLinearUnit;
       lock (_lock)
       {
+        oldDefaultMapLinearUnit = _mapLinearUnits == null ? null : DefaultOf(_mapLinearUnits, _settings?.MapLinearUnitCategory);
         _appDefaultAngularUnits ??= LoadAppDefaultUnits(g => g.QueryAngularUnitNames(), (g, code, name) =>
         {
           string displayName = name, pluralName = name, abbrevName = name;
@@ -181,7 +184,11 @@ namespace ArcGIS.Desktop.Internal.Core
         _mapAreaUnits = ApplyCategory(_appDefaultAreaUnits, settings?.MapAreaUnitCategory, u => new AreaDisplayUnit(u));
         _locationUnits = ApplyCategory(_appDefaultLocationUnits, settings?.LocationUnitCategory, u => new LocationDisplayUnit(u));
         _syncedProjectID = projectID;
+        newDefaultMapLinearUnit = DefaultOf(_mapLinearUnits, settings?.MapLinearUnitCategory);
       }
+      // The first read of the units sets the default; a later one that changes it tells the program.
+      if (oldDefaultMapLinearUnit != null && newDefaultMapLinearUnit != null && oldDefaultMapLinearUnit.PECode != newDefaultMapLinearUnit.PECode)
+        DefaultMapLinearUnitChangedEvent.Publish(new UnitChangedEventArgs(oldDefaultMapLinearUnit, newDefaultMapLinearUnit));
     }
 
     /// <summary>The units less the category's excluded ones, with the category's names where it overrides them.</summary>
