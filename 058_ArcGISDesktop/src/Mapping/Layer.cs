@@ -37,6 +37,10 @@ namespace ArcGIS.Desktop.Mapping
       internal set => SetProperty(ref _isVisible, value, nameof(IsVisible));
     }
 
+    /// <summary>Switches the layer on or off in the engine, which then reports the change.</summary>
+    public void SetVisibility(bool visibility) =>
+      Map.UpdateMapMember(new MapMember[] { this }, LayerProperty.Visibility, new object[] { visibility });
+
     /// <summary>
     /// Whether the layer draws in the view: the view shows the layer's map, and the layer and every
     /// group layer above it are switched on.
