@@ -124,6 +124,26 @@ namespace ArcGIS.Desktop.Mapping
       return (result?.GetMapMemberPaths() ?? new string[0], result?.GetErrorMessages() ?? new string[0]);
     }
 
+    /// <summary>
+    /// Adds the data of each connection (its XML) with the placement of the arguments; returns the
+    /// URIs of the members added and the connections of which nothing was added.
+    /// </summary>
+    internal (string[] addedUrls, string[] remainingConnections) AddData(string[] dataConnectionXmls, CreateLayerArgs args)
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      var added = new List<string>();
+      var remaining = new List<string>();
+      foreach (string dataConnectionXml in dataConnectionXmls ?? new string[0])
+      {
+        string uri = MappingModule.Current.MapAuthoringService.AddData(ref args, dataConnectionXml);
+        if (string.IsNullOrEmpty(uri))
+          remaining.Add(dataConnectionXml);
+        else
+          added.Add(uri);
+      }
+      return (added.ToArray(), remaining.ToArray());
+    }
+
     ValueTuple<string[], string[]> IInternalMap.AddURIData(string[] dataURI) =>
       AddURIData(dataURI, new CreateLayerArgs { repositoryID = ProjectID, mapURI = URI, insertIndex = -1 });
 

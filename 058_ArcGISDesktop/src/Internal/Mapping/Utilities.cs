@@ -205,6 +205,19 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public static bool DoesPathStartWithHttp(string path) =>
       path != null && (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase));
 
+    /// <summary>
+    /// Whether a layer can be made from the web address: the engine finds the address of a
+    /// service or of data in it. Runs on the worker thread.
+    /// </summary>
+    public static bool CanCreateLayerFromUri(Uri uri)
+    {
+      if (uri == null || !uri.IsAbsoluteUri)
+        return false;
+      EnsureWorkerThread();
+      ArcGIS.Desktop.Mapping.MappingModule.Current.MapAuthoringService.ParseUrlForAddDataFromPath(uri.AbsoluteUri, out string baseURL, out _, out _);
+      return !string.IsNullOrEmpty(baseURL);
+    }
+
     #endregion
   }
 }
