@@ -88,6 +88,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return serviceCall();
     }
 
+    /// <summary>Makes an engine service call that hands back nothing, which must run on the worker thread.</summary>
+    public static void MakeBasicServiceCall(Action serviceCall)
+    {
+      EnsureWorkerThread();
+      serviceCall();
+    }
+
     /// <summary>Makes an engine service call on the worker thread.</summary>
     public static Task MakeBasicServiceCallAsync(Action serviceCall, Progressor progressor) => QueuedTask.Run(serviceCall, progressor);
 
