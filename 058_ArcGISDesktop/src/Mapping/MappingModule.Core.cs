@@ -68,6 +68,10 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The XML of CIM objects as the payloads of an engine call.</summary>
     internal static ICIMPayload[] MakePayloads(string[] xmls) => InternalCoreModule.CIMPayloadUtil.Create(xmls);
 
+    /// <summary>Whether the item is a layer package (its layers are unpacked into the project's default geodatabase when added).</summary>
+    internal static bool IsLayerPackage(ESRI.ArcGIS.ItemIndex.ItemInfoValue itemInfoValue) =>
+      itemInfoValue.typeID is "portal_lpk" or "portal_lpkx" or "file_lpk" or "file_lpkx" or "file_lpk_schema" or "file_lpkx_schema";
+
     internal _IMapAuthoringService MapAuthoringService => FindService(ref _mapAuthoringService);
 
     internal IRendererService RendererService => FindService(ref _rendererService);
