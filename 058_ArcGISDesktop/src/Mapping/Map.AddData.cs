@@ -34,6 +34,14 @@ namespace ArcGIS.Desktop.Mapping
       return itemInfoValue;
     }
 
+    /// <summary>Adds the 3D tiles data of the items (files or services) at the top of the map.</summary>
+    private void AddTiles3DItemInfos(List<ItemInfoValue> tiles3DItemInfos)
+    {
+      var args = new CreateLayerArgs { repositoryID = Project.Current.GetID(), mapURI = URI, insertIndex = -1, autoZoomOnLayerAdded = 1 };
+      foreach (ItemInfoValue itemInfoValue in tiles3DItemInfos)
+        _mappingModule.MapAuthoringService.AddTiles3DData(args, itemInfoValue.catalogPath, ArcGIS.Core.CIM.Tiles3DLayerType.Tiles3D);
+    }
+
     /// <summary>The progress shown while the items are added, and what closes it.</summary>
     private static (Progressor progressor, IDisposable progressorSource) CreateAddDataProgressor(int itemCount)
     {
