@@ -531,7 +531,7 @@ namespace ArcGIS.Desktop.Mapping
       if (bimCloudItems != null && bimCloudItems.Any())
       {
         List<ItemInfoValue> itemInfos = new(itemInfoValues);
-        var bim360ConnManager = BimConnectionModule.Current;
+        var bim360ConnManager = FrameworkApplication.FindModule("esri_bim_module") as IInternalBimConnectionModule;
 
         // Download bim item's associated files and get the bim item's item info
         foreach (var itemInfoValue in bimCloudItems)

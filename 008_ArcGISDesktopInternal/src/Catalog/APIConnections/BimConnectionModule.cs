@@ -25,7 +25,7 @@ using System.Windows.Media;
 
 namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
 {
-  public class BimConnectionModule : Module
+  public class BimConnectionModule : Module, ArcGIS.Desktop.Internal.Mapping.IInternalBimConnectionModule
   {
     #region Private Fields
 
