@@ -489,7 +489,7 @@ namespace ArcGIS.Desktop.Mapping
         return default;
 
       // Raster checks may drop items. An empty array afterwards ends the add with no message.
-      itemInfoValues = await CheckRasterRendering(itemInfoValues);
+      itemInfoValues = await FindDatasourcesRastersAsync(itemInfoValues);
 
       if (itemInfoValues.Length < 1)
         return default;
