@@ -67,6 +67,15 @@ namespace ArcGIS.Desktop.Internal.Core.Events
     public static void Publish(ProjectItemDeletedEventArgs args) => FrameworkApplication.EventAggregator.GetEvent<ProjectItemDeletedEvent>().Broadcast(args);
   }
 
+  /// <summary>Published when the items of a container (a folder or geodatabase) were refreshed, as after a package was unpacked into it.</summary>
+  public sealed class ContainerItemRefreshedEvent : CompositePresentationEvent<ContainerItemRefreshedEventArgs>
+  {
+    private ContainerItemRefreshedEvent() { }
+    public static SubscriptionToken Subscribe(Action<ContainerItemRefreshedEventArgs> action, bool keepSubscriberAlive = false) => FrameworkApplication.EventAggregator.GetEvent<ContainerItemRefreshedEvent>().Register(action, keepSubscriberAlive);
+    public static void Unsubscribe(SubscriptionToken token) => FrameworkApplication.EventAggregator.GetEvent<ContainerItemRefreshedEvent>().Unregister(token);
+    public static void Publish(ContainerItemRefreshedEventArgs args) => FrameworkApplication.EventAggregator.GetEvent<ContainerItemRefreshedEvent>().Broadcast(args);
+  }
+
   /// <summary>Published when catalog items were put on the clipboard.</summary>
   public sealed class ClipboardChangedEvent : CompositePresentationEvent<EventArgs>
   {
