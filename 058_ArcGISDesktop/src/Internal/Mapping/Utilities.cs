@@ -88,6 +88,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return serviceCall();
     }
 
+    /// <summary>Makes an engine service call that hands back nothing, which must run on the worker thread.</summary>
+    public static void MakeBasicServiceCall(Action serviceCall)
+    {
+      EnsureWorkerThread();
+      serviceCall();
+    }
+
     /// <summary>Makes an engine service call on the worker thread.</summary>
     public static Task MakeBasicServiceCallAsync(Action serviceCall, Progressor progressor) => QueuedTask.Run(serviceCall, progressor);
 
@@ -204,6 +211,19 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Whether the path is a web address (http or https).</summary>
     public static bool DoesPathStartWithHttp(string path) =>
       path != null && (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>
+    /// Whether a layer can be made from the web address: the engine finds the address of a
+    /// service or of data in it. Runs on the worker thread.
+    /// </summary>
+    public static bool CanCreateLayerFromUri(Uri uri)
+    {
+      if (uri == null || !uri.IsAbsoluteUri)
+        return false;
+      EnsureWorkerThread();
+      ArcGIS.Desktop.Mapping.MappingModule.Current.MapAuthoringService.ParseUrlForAddDataFromPath(uri.AbsoluteUri, out string baseURL, out _, out _);
+      return !string.IsNullOrEmpty(baseURL);
+    }
 
     #endregion
 
