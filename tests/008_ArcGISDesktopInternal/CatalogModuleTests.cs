@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using Xunit;
@@ -25,30 +26,33 @@ namespace Tests.Catalog
       Model.Reset();
       var config = XDocument.Load(Path.Combine(RepositoryFolder(), "008_ArcGISDesktopInternal", "src", "ADCatalog.daml"));
       Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Catalog.dll"));
-      ItemCacheFactory.Current.Reset();
       Assert.IsType<GeoDatabaseModule>(Model.FindModule("esri_geodatabase_module"));
-      return Assert.IsType<FolderConnectionContainer>(ItemCacheFactory.Current.GetProjectItemContainer("FolderConnection"));
+      // The core makes the project's containers from this category by their type (the framework's factory of
+      // components needs WPF, so the test makes the class that the element names itself).
+      var element = Categories.GetComponentElements("esri_core_projectContainers").Single(e => e.ReadAttribute("type") == "FolderConnection");
+      var type = typeof(GeoDatabaseModule).Assembly.GetType(element.ReadAttribute("className"), true);
+      return Assert.IsType<FolderConnectionContainer>(Activator.CreateInstance(type));
     }
 
-    // Job: a folder connected to the project is browsed through the catalog's container: the folder's files and
-    // folders are its children, and the connection is saved under its container's type.
+    // Job: a folder is connected to the project through the catalog's container: the container holds it by its path,
+    // it is a folder to browse, named after the folder, and is saved under its container's type. (Its files are
+    // fetched by the core's file scan, which reads the core's settings, and those need WPF.)
     [Fact]
-    public void ConnectedFolderIsBrowsedForItsFilesAndFolders()
+    public void FolderIsConnectedThroughTheCatalogContainer()
     {
       var container = LoadCatalog();
       string folderPath = Path.Combine(Path.GetTempPath(), "catalog-" + Guid.NewGuid().ToString("N"));
-      Directory.CreateDirectory(Path.Combine(folderPath, "data"));
-      File.WriteAllText(Path.Combine(folderPath, "roads.csv"), "id,name\n1,Main");
+      Directory.CreateDirectory(folderPath);
       try
       {
         var folder = Assert.IsType<FolderConnectionProjectItem>(container.CreateItem(null, folderPath, "FolderConnection", null));
         Assert.Same(folder, container[folderPath]);
         Assert.False(folder.IsInvalid);
         Assert.Equal(Path.GetFileName(folderPath), folder.Name);
+        Assert.True(folder.IsContainer);
+        Assert.Equal(folderPath, folder.PhysicalPath);
         Assert.Equal("FolderConnection", folder.GetInfo().Type);
-
-        var children = ((IItemInternal)folder).GetItems(BrowseConcerns.Default).Select(i => i.Name).OrderBy(n => n).ToArray();
-        Assert.Equal(new[] { "data", "roads.csv" }, children);
+        Assert.Equal(new[] { folder }, container.ToArray());
       }
       finally
       {
