@@ -144,6 +144,62 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
     #endregion
 
+    #region New geodatabases
+
+    /// <summary>Whether a file geodatabase can be made in the folder chosen in the catalog (the user may write there).</summary>
+    internal bool CanCreateFileGeodatabase => CanCreateInContextFolder();
+
+    /// <summary>Whether a mobile geodatabase can be made in the folder chosen in the catalog.</summary>
+    internal bool CanCreateMobileGeodatabase => CanCreateInContextFolder();
+
+    private static bool CanCreateInContextFolder()
+    {
+      string path = InternalCoreModule?.GetContextMenuProjectItem()?.Path;
+      if (string.IsNullOrEmpty(path) || !Directory.Exists(path))
+        return false;
+      return new CurrentUserSecurity().HasAccess(new DirectoryInfo(path), System.Security.AccessControl.FileSystemRights.AppendData);
+    }
+
+    internal static Task CreateFileGeodatabase(Item folder) => CreateGeodatabase(folder, "database_fgdb");
+
+    internal static Task CreateMobileGeodatabase(Item folder) => CreateGeodatabase(folder, "database_mgdb");
+
+    /// <summary>
+    /// Makes a new geodatabase of the type in the folder, shows it among the folder's items and starts its
+    /// renaming in the active catalog window. A geodatabase that could not be made is reported.
+    /// </summary>
+    private static async Task CreateGeodatabase(Item folder, string typeID)
+    {
+      var iiv = new ESRI.ArcGIS.ItemIndex.ItemInfoValue();
+      await QueuedTask.Run(() =>
+      {
+        try
+        {
+          ItemInfoService.CreateDataset(folder.Path, typeID, ref iiv);
+        }
+        catch (Exception)
+        {
+        }
+      });
+      if (string.IsNullOrEmpty(iiv.catalogPath))
+      {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(string.Format(ArcGIS.Desktop.Internal.Core.Properties.Resources.AccessError, folder.Path));
+        return;
+      }
+      var item = ItemCacheFactory.Current.CreateCachedProjectItem(iiv);
+      folder.AddRangeToChildren(new List<Item> { item }, false);
+      var window = Project.GetActiveCatalogWindow();
+      if (window != null)
+      {
+        await window.SelectItemAsync(item, true, true);
+        window.RenameItem(item);
+      }
+      ArcGIS.Desktop.Core.Events.ProjectItemsChangedEvent.Publish(
+        new ArcGIS.Desktop.Core.Events.ProjectItemsChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Add, item, true));
+    }
+
+    #endregion
+
     #region IInternalProjectOperationHelper
 
     Task IInternalProjectOperationHelper.InternalAddFolderConnection(string folderPath) => AddFolderConnection(folderPath, false);

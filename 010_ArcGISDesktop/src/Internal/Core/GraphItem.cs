@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.Internal.Core
     public void InitChildren() => SyncChildren(((IItemInternal)CacheItem).Children);
 
     /// <summary>Loads the children in the background; the views hear of them as they are added.</summary>
-    public Task InitializeAsync(BrowseConcerns concerns) => LoadAsync(concerns ?? BrowseConcerns.Default, refresh: false);
+    public Task InitializeAsync(BrowseConcerns concerns = null) => LoadAsync(concerns ?? BrowseConcerns.Default, refresh: false);
 
     /// <summary>Fetches the children again; the views hear that the children were refreshed.</summary>
     public Task ReloadAsync(BrowseConcerns concerns) => LoadAsync((concerns ?? BrowseConcerns.Refresh).WithRefresh(), refresh: true);
