@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
   /// share, whether a catalog command applies to the selected items, folder connections and new
   /// geodatabases, and the project operations the core asks of the catalog.
   /// </summary>
-  public class GeoDatabaseModule : Module, IInternalProjectOperationHelper, IGeodatabaseNotebookOpHelper
+  public class GeoDatabaseModule : Module, IInternalProjectOperationHelper, IGeodatabaseNotebookOpHelper, IInternalCatalogMetadata
   {
     private static GeoDatabaseModule _this;
 
@@ -196,6 +196,20 @@ namespace ArcGIS.Desktop.Internal.Catalog
       }
       ArcGIS.Desktop.Core.Events.ProjectItemsChangedEvent.Publish(
         new ArcGIS.Desktop.Core.Events.ProjectItemsChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Add, item, true));
+    }
+
+    #endregion
+
+    #region Metadata
+
+    /// <summary>Writes each metadata document to the item of the path at the same place in the lists.</summary>
+    public Task UpdateMetadatasAysnc(int repositoryID, string[] paths, string[] metadataXMLs, Progressor progressor)
+    {
+      return QueuedTask.Run(() =>
+      {
+        for (int i = 0; i < paths.Length && i < metadataXMLs.Length; i++)
+          ItemInfoService.PutMetadata(repositoryID, paths[i], string.Empty, string.Empty, metadataXMLs[i]);
+      }, progressor);
     }
 
     #endregion
