@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 // Created once per id and cached on the definition, so later calls return the same
                 // control pair.
-                var componentResult = EmbeddableControl.Create(componentId, SharingServiceExtensionsCategory);
+                var componentResult = EmbeddableControl.Create(componentId, SharingServiceExtensionsCategory, null);
                 def.Extension = new Tuple<EmbeddableControl, UserControl>(componentResult.Item1, componentResult.Item2);
             }
             return def.Extension;
