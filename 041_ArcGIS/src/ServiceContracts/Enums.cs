@@ -18,26 +18,6 @@ namespace ServiceContracts
     };
 
     /// <summary>
-    /// Values are positional; insert new layer types only at the end.
-    /// </summary>
-    internal enum ETDTerritoryLayerType
-    {
-        esriTDUnknownLayer,
-        esriTDSolutionLayer,
-        esriTDLevelGroupLayer,
-        esriTDTerritoryLevelPrimary,
-        esriTDTerritoryCentersLayer,
-        esriTDTerritoryBoundariesLayer,
-        esriTDTerritoryPointClusterLayer,
-        esriTDTerritoryPolygonClusterLayer,
-        esriTDLevelLineBarriersLayer,
-        esriTDLevelPolygonalBarriersLayer,
-        esriTDLevelRestrictedAreasLayer,
-        esriTDLevelsLayer,
-        esriTDLevelSeedPointsLayer,
-    }
-
-    /// <summary>
     /// Bit flags that can be combined; for example OID, ID and NAME together give 1 + 2 + 8 = 11.
     /// </summary>
     internal enum ETDTProperties
