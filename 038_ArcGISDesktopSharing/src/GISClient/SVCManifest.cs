@@ -189,6 +189,9 @@ namespace GISClient
 	[XmlType(Namespace = "http://www.esri.com/schemas/ArcGIS/3.7.0")]
 	public class TileCacheInfo
 	{
+		[XmlElement(Form = XmlSchemaForm.Unqualified)]
+		public SpatialReference SpatialReference { get; set; }
+
 		[XmlArray(Form = XmlSchemaForm.Unqualified)]
 		[XmlArrayItem("LODInfo", Form = XmlSchemaForm.Unqualified)]
 		public LODInfo[] LODInfos { get; set; }
