@@ -196,5 +196,33 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.Properties
       get => (bool)this[nameof(OptionSettingsModified)];
       set => this[nameof(OptionSettingsModified)] = value;
     }
+
+    [UserScopedSetting]
+    public ArcGIS.Desktop.GeoProcessing.MBOptionSettings MBOptions
+    {
+      get => (ArcGIS.Desktop.GeoProcessing.MBOptionSettings)this[nameof(MBOptions)];
+      set => this[nameof(MBOptions)] = value;
+    }
+
+    [UserScopedSetting]
+    public MBExtendedOptionSettings MBExtendedOptions
+    {
+      get => (MBExtendedOptionSettings)this[nameof(MBExtendedOptions)];
+      set => this[nameof(MBExtendedOptions)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool AddDisplayWithinModelBuilderGroupLayer
+    {
+      get => (bool)this[nameof(AddDisplayWithinModelBuilderGroupLayer)];
+      set => this[nameof(AddDisplayWithinModelBuilderGroupLayer)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool ShowHideMBToolBar
+    {
+      get => (bool)this[nameof(ShowHideMBToolBar)];
+      set => this[nameof(ShowHideMBToolBar)] = value;
+    }
   }
 }
