@@ -882,7 +882,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
         #endregion
 
-        internal static ClickedFrom GetClickedFromMapGalleryType(MapGalleryType type)
+        internal static ClickedFrom GetClickedFromMapGalleryType(this MapGalleryType type)
         {
             switch (type)
             {
