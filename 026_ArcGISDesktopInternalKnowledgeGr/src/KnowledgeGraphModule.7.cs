@@ -27,7 +27,6 @@ using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 using System.Threading.Tasks;
 using System.Windows;
-using YieldWrapperCollection = System.Collections.Generic.IAsyncEnumerable<ArcGIS.Desktop.Internal.KnowledgeGraph.GraphQueryOrResult>;
 using System.Runtime.CompilerServices;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
