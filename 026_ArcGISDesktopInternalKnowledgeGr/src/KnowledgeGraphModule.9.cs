@@ -10,6 +10,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Data.Knowledge.Analytics;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Framework;
@@ -24,6 +25,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
+using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

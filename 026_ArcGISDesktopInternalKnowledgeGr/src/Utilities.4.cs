@@ -10,6 +10,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
