@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Assistant
     KGAssistant.IAIEnterpriseSkill
   {
     private DataConnectionDataContext _dataContext;
-    private EnterpriseClient.ChatRequest.RequestContext gqgr;
+    private KGAssistant.EnterpriseClient.ChatRequest.RequestContext gqgr;
 
     public DataConnectionDataContext DataContext
     {
@@ -130,10 +130,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Assistant
           GraphQueryGenSchema.RelationshipType relationshipType1 = new GraphQueryGenSchema.RelationshipType()
           {
             Name = relationshipName,
-            Role = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeRole(relationshipType.Role),
-            FieldIndexes = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeIndexes(relationshipType.Indexes),
-            Properties = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeProperties(await QueuedTask.Run<List<IGraphProperty>>((System.Func<List<IGraphProperty>>) (() => DataModelHelper.GetRelationshipPropertiesNameAndType(relationshipName, workspaceConnection)))),
-            ObservedEndPoints = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeEndPoint(relationshipType.EndPoints)
+            Role = Utilities.AiAssistantHelper.ConvertTypeRole(relationshipType.Role),
+            FieldIndexes = Utilities.AiAssistantHelper.ConvertTypeIndexes(relationshipType.Indexes),
+            Properties = Utilities.AiAssistantHelper.ConvertTypeProperties(await QueuedTask.Run<List<IGraphProperty>>((System.Func<List<IGraphProperty>>) (() => DataModelHelper.GetRelationshipPropertiesNameAndType(relationshipName, workspaceConnection)))),
+            ObservedEndPoints = Utilities.AiAssistantHelper.ConvertTypeEndPoint(relationshipType.EndPoints)
           };
           relationshipTypes.Add(relationshipType1);
         }
@@ -173,9 +173,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Assistant
       GraphQueryGenSchema.EntityType entityT = new GraphQueryGenSchema.EntityType()
       {
         Name = entityType.Name,
-        Role = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeRole(entityType.Role),
-        FieldIndexes = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeIndexes(entityType.Indexes),
-        Properties = KGAssistant.Utilities.AiAssistantHelper.ConvertTypeProperties(graphPropertyList)
+        Role = Utilities.AiAssistantHelper.ConvertTypeRole(entityType.Role),
+        FieldIndexes = Utilities.AiAssistantHelper.ConvertTypeIndexes(entityType.Indexes),
+        Properties = Utilities.AiAssistantHelper.ConvertTypeProperties(graphPropertyList)
       };
       return entityT;
     }

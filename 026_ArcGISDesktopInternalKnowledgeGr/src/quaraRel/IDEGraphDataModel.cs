@@ -34,6 +34,8 @@ namespace quaraRel
         string Name { get; }
 
         esriGraphNamedObjectTypeRole Role { get; }
+
+        IIndexes Indexes { get; }
     }
 
     public interface IDEGraphRelationshipType
@@ -43,9 +45,22 @@ namespace quaraRel
         esriGraphNamedObjectTypeRole Role { get; }
 
         IDEGraphEndPoints EndPoints { get; }
+
+        IIndexes Indexes { get; }
     }
 
     public interface IDEGraphEndPoints
     {
+        int Count { get; }
+
+        IDEGraphEndPoint this[int index] { get; }
+    }
+
+    // One pair of entity types that a relationship type joins, by their names.
+    public interface IDEGraphEndPoint
+    {
+        string OriginEntityType { get; }
+
+        string DestinationEntityType { get; }
     }
 }
