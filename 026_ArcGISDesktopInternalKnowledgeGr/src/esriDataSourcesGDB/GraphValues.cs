@@ -73,6 +73,8 @@ namespace esriDataSourcesGDB {
         IReadOnlyList<esriGraphDataValueType> DataType { get; }
 
         esriGraphDataValueType get_DataType(int index);
+
+        void QueryValueAndDataType(int index, out object value, out esriGraphDataValueType dataType);
     }
 
     public interface IGraphValue
@@ -89,6 +91,10 @@ namespace esriDataSourcesGDB {
         dynamic this[int index] { get; }
 
         int Count { get; }
+
+        dynamic this[ulong index] { get; }
+
+        ulong Size { get; }
 
         void AddValue(object value);
     }
@@ -107,6 +113,10 @@ namespace esriDataSourcesGDB {
 
         public int Count => _values.Count;
 
+        public dynamic this[ulong index] => _values[checked((int)index)];
+
+        public ulong Size => (ulong)_values.Count;
+
         public void AddValue(object value)
         {
             _values.Add(value);
@@ -122,24 +132,57 @@ namespace esriDataSourcesGDB {
         }
     }
 
+    /// <summary>
+    /// An object value: its properties by name, each with its data type.
+    /// </summary>
     public interface IGraphObjectValue : IGraphValue
     {
+        object QueryValue(string name);
+
+        void GetAll(out System.Array names, out System.Array values);
+
+        void GetAllWithDataType(out System.Array names, out System.Array values, out System.Array dataTypes);
     }
 
+    /// <summary>
+    /// An entity or relationship: its ID, its type, and its object ID where it has one.
+    /// </summary>
     public interface IGraphNamedObjectValue : IGraphObjectValue
     {
+        object ID { get; }
+
+        string TypeName { get; }
+
+        bool HasOID { get; }
+
+        long OID { get; }
+
+        void QueryValueAndDataType(string name, out object value, out esriGraphDataValueType dataType);
     }
 
     public interface IGraphEntityValue : IGraphNamedObjectValue
     {
+        string Label { get; }
     }
 
     public interface IGraphRelationshipValue : IGraphNamedObjectValue
     {
+        object OriginEntityID { get; }
+
+        object DestinationEntityID { get; }
     }
 
+    /// <summary>
+    /// A path: its entities (one more than its relationships), entity i and relationship i
+    /// leading to entity i + 1.
+    /// </summary>
     public interface IGraphPathValue : IGraphValue
     {
+        ulong RelationshipCount { get; }
+
+        IGraphEntityValue this[ulong index] { get; }
+
+        IGraphRelationshipValue get_Relationship(ulong index);
     }
 
     public interface IKnowledgeGraphEdits
