@@ -13,6 +13,58 @@ namespace quaraRel
         IDEGraphRelationshipTypes GraphRelationshipTypes { get; }
 
         bool IsArcGISManaged { get; }
+
+        bool IsStrict { get; }
+
+        System.DateTime TimeStamp { get; }
+
+        string OIDPropertyName { get; }
+
+        string GlobalIDPropertyName { get; }
+
+        IDEGraphEditorTrackingInfo EditorTrackingInfo { get; }
+
+        IDEGraphSourceTypeValueBehaviors ProvenanceSourceTypeValues { get; }
+
+        // The kind of identifier the graph gives its instances (a uniform identifier has a name).
+        object IdentifierInfo { get; }
+    }
+
+    public interface IDEGraphEditorTrackingInfo
+    {
+        IDEGraphEditorTrackingSchema EditorTrackingSchema { get; }
+    }
+
+    // The names of the properties that hold who created and last edited an instance, and when.
+    public interface IDEGraphEditorTrackingSchema
+    {
+        string CreatorProperty { get; }
+
+        string CreateDateProperty { get; }
+
+        string EditorProperty { get; }
+
+        string EditDateProperty { get; }
+    }
+
+    public interface IDEGraphSourceTypeValueBehaviors
+    {
+        int Count { get; }
+
+        IDEGraphSourceTypeValueBehavior this[int index] { get; }
+    }
+
+    // A provenance source type value and its behaviour; the callers read both as text.
+    public interface IDEGraphSourceTypeValueBehavior
+    {
+        object Value { get; }
+
+        object Behavior { get; }
+    }
+
+    public interface IDEGraphUniformIdentifier
+    {
+        string IdentifierName { get; }
     }
 
     public interface IDEGraphEntityTypes
@@ -35,6 +87,8 @@ namespace quaraRel
 
         esriGraphNamedObjectTypeRole Role { get; }
 
+        IGraphProperties Properties { get; }
+
         IIndexes Indexes { get; }
     }
 
@@ -45,6 +99,8 @@ namespace quaraRel
         esriGraphNamedObjectTypeRole Role { get; }
 
         IDEGraphEndPoints EndPoints { get; }
+
+        IGraphProperties Properties { get; }
 
         IIndexes Indexes { get; }
     }
