@@ -201,8 +201,25 @@ namespace esriDataSourcesGDB {
     {
     }
 
+    /// <summary>
+    /// The state of an operation that the engine runs in the background, and the key of its
+    /// results once it has completed.
+    /// </summary>
     public interface IAsyncStatus
     {
+        esriAsyncStatusType StatusType { get; }
+
+        IAsyncResultKey ResultKey { get; }
+    }
+
+    /// <summary>
+    /// Whether a background operation of the engine still runs; no file gives the numbers, so they
+    /// follow the order of the names.
+    /// </summary>
+    public enum esriAsyncStatusType
+    {
+        esriAsyncStatusTypeCompleted,
+        esriAsyncStatusTypeExecuting
     }
 
     public interface IClientDataFetchResults
