@@ -10,6 +10,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
@@ -882,7 +883,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
         #endregion
 
-        internal static ClickedFrom GetClickedFromMapGalleryType(MapGalleryType type)
+        internal static ClickedFrom GetClickedFromMapGalleryType(this MapGalleryType type)
         {
             switch (type)
             {
