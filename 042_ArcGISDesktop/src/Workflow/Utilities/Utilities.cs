@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Workflow.ServiceContracts;
 using ArcGIS.Desktop.Workflow.ServiceContracts.NativeWrappers;
 using Properties = ArcGIS.Desktop.Internal.Workflow.Properties;
 

@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Desktop.Workflow.Models.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
-using ArcGIS.Desktop.Workflow.Models.SupportClasses;
 using System;
 using System.Collections;
 using System.Collections.Generic;

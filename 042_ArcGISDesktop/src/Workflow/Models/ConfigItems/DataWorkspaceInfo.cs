@@ -1,5 +1,4 @@
 using System;
-using ArcGIS.Desktop.Internal.Workflow.Models.WorkflowServices;
 
 namespace ArcGIS.Desktop.Workflow.Models.ConfigItems
 {

@@ -1,6 +1,4 @@
-using ArcGIS.Desktop.Internal.Workflow.Models.WorkflowServices;
 using System.Collections.Generic;
-using ArcGIS.Desktop.Workflow.Models.WorkflowServices.WorkflowAdmin;
 
 namespace ArcGIS.Desktop.Workflow.Models.ConfigItems
 {

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Workflow.Models.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

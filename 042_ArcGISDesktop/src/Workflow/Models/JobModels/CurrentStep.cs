@@ -1,5 +1,3 @@
-using ArcGIS.Desktop.Internal.Workflow.Utilities.Validations;
-using ArcGIS.Desktop.Workflow.Models.SupportClasses;
 
 namespace ArcGIS.Desktop.Workflow.Models.JobModels
 {

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
-using ArcGIS.Desktop.Workflow.ServiceContracts;
 using ArcGIS.Core.Internal.CIM;
 using Resources = ArcGIS.Desktop.Internal.Workflow.Properties.Resources;
 

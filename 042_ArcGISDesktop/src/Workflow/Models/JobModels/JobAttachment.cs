@@ -1,6 +1,4 @@
 using System.Linq;
-using ArcGIS.Desktop.Internal.Workflow.Models.WorkflowServices;
-using ArcGIS.Desktop.Internal.Workflow.Utilities.Validations;
 
 namespace ArcGIS.Desktop.Workflow.Models.JobModels
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ArcGIS.Desktop.Internal.Workflow.HostServices;
 using System.Linq;
 using System.Xml.Linq;
-using TrackingServices;
 
 namespace ArcGIS.Desktop.Workflow.Models.JobModels
 {

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Workflow.Models.AdminModels;
 using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Workflow.Models.JobModels

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Workflow.Models.WorkflowServices;
 
 namespace ArcGIS.Desktop.Workflow.Models.JobModels
 {

@@ -1,6 +1,5 @@
 using System;
 using ArcGIS.Desktop.Internal.Workflow.Utilities;
-using ArcGIS.Desktop.Internal.Workflow.Utilities.TaskAssistant;
 using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Workflow.Models.JobModels

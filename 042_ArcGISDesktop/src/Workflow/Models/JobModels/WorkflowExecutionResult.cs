@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Workflow.Exceptions;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;

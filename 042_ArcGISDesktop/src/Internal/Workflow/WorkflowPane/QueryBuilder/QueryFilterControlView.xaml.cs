@@ -7,7 +7,6 @@ using MindFusion.Diagramming.Wpf;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Internal.Workflow.Views;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
-using ArcGIS.Desktop.Internal.Workflow.Controls;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Extensions;
