@@ -1,5 +1,5 @@
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
+using ArcGIS.Desktop.DataReviewer.LocalResources;
 using System;
 using System.Windows;
 using System.Windows.Data;

@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Core.MapExploration;
-using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
+using ArcGIS.Desktop.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Xml.Linq; 
