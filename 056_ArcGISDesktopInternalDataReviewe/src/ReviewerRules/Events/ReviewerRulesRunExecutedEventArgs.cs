@@ -1,6 +1,6 @@
 using ArcGIS.Desktop.Mapping;
 using System;
-using static ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.Events
 {
