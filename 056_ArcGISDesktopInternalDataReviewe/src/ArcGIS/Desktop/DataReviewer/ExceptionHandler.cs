@@ -1,6 +1,6 @@
 using System;
 using Exceptions = System.Runtime.InteropServices;
-using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
+using ArcGIS.Desktop.DataReviewer.LocalResources;
 
 namespace ArcGIS.Desktop.DataReviewer
 {
@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.DataReviewer
         /// </summary>
         public static Exception TranslateReviewerException(Exception e)
         {
-            if (( e as System.Runtime.InteropServices.COMException) != null)
+            if (( e as Exceptions.COMException) != null)
             {
                 // IsDefined requires the enum's underlying type to be int to match HResult;
                 // otherwise it throws.
