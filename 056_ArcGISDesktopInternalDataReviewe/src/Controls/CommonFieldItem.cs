@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Internal.Desktop.DataReviewer.Editors;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 {

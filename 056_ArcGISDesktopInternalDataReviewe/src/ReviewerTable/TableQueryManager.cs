@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.DataReviewer.Exceptions;
-using ArcGIS.Desktop.Internal.DataReviewer.Editors;
 using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable

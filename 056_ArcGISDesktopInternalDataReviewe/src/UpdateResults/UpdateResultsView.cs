@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Internal.DataReviewer.Map;
 using System.Windows.Interop;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
