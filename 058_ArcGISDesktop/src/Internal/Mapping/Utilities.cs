@@ -88,6 +88,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return serviceCall();
     }
 
+    /// <summary>Makes an engine service call that hands back nothing, which must run on the worker thread.</summary>
+    public static void MakeBasicServiceCall(Action serviceCall)
+    {
+      EnsureWorkerThread();
+      serviceCall();
+    }
+
     /// <summary>Makes an engine service call on the worker thread.</summary>
     public static Task MakeBasicServiceCallAsync(Action serviceCall, Progressor progressor) => QueuedTask.Run(serviceCall, progressor);
 
@@ -204,6 +211,35 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Whether the path is a web address (http or https).</summary>
     public static bool DoesPathStartWithHttp(string path) =>
       path != null && (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>
+    /// Whether a layer can be made from the web address: the engine finds the address of a
+    /// service or of data in it. Runs on the worker thread.
+    /// </summary>
+    public static bool CanCreateLayerFromUri(Uri uri)
+    {
+      if (uri == null || !uri.IsAbsoluteUri)
+        return false;
+      EnsureWorkerThread();
+      ArcGIS.Desktop.Mapping.MappingModule.Current.MapAuthoringService.ParseUrlForAddDataFromPath(uri.AbsoluteUri, out string baseURL, out _, out _);
+      return !string.IsNullOrEmpty(baseURL);
+    }
+
+    #endregion
+
+    #region Pane states
+
+    /// <summary>
+    /// Marks in a pane's states whether the data source that editing works in (the active
+    /// versionable one) is versioned.
+    /// </summary>
+    internal static void UpdatePaneVersioningStates(ArcGIS.Desktop.Internal.Framework.StateManagement.State state, TOC.DataSourceCategory category)
+    {
+      if (category?.IsVersioned == true)
+        state.Activate("esri_mapping_dataSourceSelectedIsVersionableState");
+      else
+        state.Deactivate("esri_mapping_dataSourceSelectedIsVersionableState");
+    }
 
     #endregion
   }
