@@ -9,6 +9,8 @@ using Xunit;
 
 namespace Tests.ArcGISDesktopEditing
 {
+  // Its operations publish the edit completed event that the editing module's test counts.
+  [Collection("Framework model")]
   public class EditOperationTests
   {
     private static readonly MapMember[] NoMembers = new MapMember[0];
