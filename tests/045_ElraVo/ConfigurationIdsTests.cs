@@ -66,6 +66,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCategory, "gpDataTypeFilters"),
       // 014 (ArcGIS.Desktop.Editing)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_editing_EditingModule"),
+      // 029 (ArcGIS.Desktop.Metadata)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_metadata_module"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Xml;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
 
 namespace ArcGIS.Desktop.Metadata
 {
@@ -48,6 +50,73 @@ namespace ArcGIS.Desktop.Metadata
             if (siblings.Count < 2)
                 return anchorName;
             return anchorName + " " + (siblings.IndexOf(node) + 1);
+        }
+
+        /// <summary>The items selected in the active project window (catalog pane or view); none elsewhere.</summary>
+        internal static IEnumerable<Item> GetSelection()
+        {
+            if (FrameworkApplication.ActiveWindow is ArcGIS.Desktop.Internal.Core.IProjectWindow projectWindow && projectWindow.Selection != null)
+                return projectWindow.Selection.Where(item => item != null).ToList();
+            return Enumerable.Empty<Item>();
+        }
+
+        /// <summary>Whether the type is a package or archive file on disk, whose metadata can't be edited.</summary>
+        internal static bool IsLocalPackageTypeID(string typeID)
+        {
+            switch (typeID)
+            {
+                case "map_mpk":
+                case "map_mpkx":
+                case "map_bpk":
+                case "map_bpkx":
+                case "map_mmpk":
+                case "map_mspk":
+                case "file_lpk":
+                case "file_lpkx":
+                case "file_lpk_schema":
+                case "file_lpkx_schema":
+                case "file_ppkx":
+                case "file_aptx":
+                case "file_zip":
+                case "geoprocessing_gpk":
+                case "geoprocessing_gpkx":
+                case "locator_gcpk":
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>Whether the item belongs to the project (its metadata lives in the project).</summary>
+        internal static bool IsProjectItem(Item item)
+        {
+            return item is IProjectItem;
+        }
+
+        /// <summary>
+        /// Whether the text is a metadata document: well-formed XML whose root is metadata. A KML
+        /// document is not one; isKML tells it apart. message holds the reason when it is not.
+        /// </summary>
+        internal static bool IsValidMetadata(string xml, out string message, out bool isKML)
+        {
+            message = string.Empty;
+            isKML = false;
+            var document = new XmlDocument();
+            try
+            {
+                document.LoadXml(xml ?? string.Empty);
+            }
+            catch (XmlException ex)
+            {
+                message = ex.Message;
+                return false;
+            }
+            var rootName = document.DocumentElement.LocalName;
+            if (rootName == "metadata")
+                return true;
+            isKML = rootName == "kml";
+            message = "The document's root element is " + rootName + ", not metadata.";
+            return false;
         }
     }
 }
