@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         /// The two constructors differ only in setting a grandparent; a change to one should be
         /// made in both.
         /// </summary>
-        internal ValidationItemViewModel(string message, ValidationItemType itemType, string desc, TaskAssistantXMLObject obj, TaskAssistantXMLObject parent = null, bool isActionError = false)
+        internal ValidationItemViewModel(string message, ValidationItemType itemType, string desc, TaskAssistantXMLObject obj = null, TaskAssistantXMLObject parent = null, bool isActionError = false)
         {
             _message = message;
             _itemType = itemType;

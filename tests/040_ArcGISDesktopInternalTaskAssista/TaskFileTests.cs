@@ -1,0 +1,47 @@
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Xml.Linq;
+using ArcGIS.Desktop.Internal.TaskAssistant;
+using Xunit;
+
+namespace Tests.ArcGISDesktopTaskAssistant
+{
+  public class TaskFileTests
+  {
+    [Fact]
+    public void ATasksStepsAreReadFromItsTaskFileInOrder()
+    {
+      string dir = Directory.CreateTempSubdirectory().FullName;
+      string fileName = Path.Combine(dir, "parcels" + TaskConstants.TaskFileExtWithDot);
+      using (ZipArchive archive = ZipFile.Open(fileName, ZipArchiveMode.Create))
+      {
+        using (var writer = new StreamWriter(archive.CreateEntry("Config.xml").Open()))
+          writer.Write("<Configuration><TaskID>{5B4D7A1E-0F43-4C1A-9B7E-2D3C4B5A6F70}</TaskID><ArcgisVersion>3.0</ArcgisVersion><taskFileVersion>1</taskFileVersion><Name>Parcels</Name><Author>me</Author></Configuration>");
+        using (var writer = new StreamWriter(archive.CreateEntry("parcels" + TaskConstants.TaskFileExt + ".xml").Open()))
+          writer.Write("<tasks><task name=\"Split parcel\"><step name=\"Select parcel\" autoRun=\"true\"><command>select</command></step>"
+                     + "<palette name=\"Edit\"><step name=\"Split\"/><step name=\"Merge\"/></palette><step name=\"Save\" visible=\"false\"/></task></tasks>");
+      }
+
+      var helper = new TaskFileHelper(fileName);
+      Assert.True(helper.ReadLocalTaskFile(), helper.ErrorMessage);
+      var file = new TaskAssistantFile(helper.ConfigXDocument, helper.TaskXDocument);
+
+      Assert.Equal("Parcels", file.Title);
+      TaskAssistantTask task = Assert.Single(file.Tasks);
+      Assert.Equal("Split parcel", task.Name);
+      Assert.Equal(3, task.Items.Count);
+      var first = Assert.IsType<TaskAssistantStep>(task.Items[0]);
+      Assert.Equal("Select parcel", first.Name);
+      Assert.True(first.AutoRun);
+      var palette = Assert.IsType<TaskAssistantPalette>(task.Items[1]);
+      Assert.Equal(new[] { "Split", "Merge" }, palette.Items.Select(step => step.Name));
+      Assert.False(((TaskAssistantStep)task.Items[2]).Visible);
+
+      // Written back, the step keeps what it does not read itself.
+      XElement written = task.AsXElement().Element("step");
+      Assert.Equal("select", written.Element("command").Value);
+      Directory.Delete(dir, true);
+    }
+  }
+}
