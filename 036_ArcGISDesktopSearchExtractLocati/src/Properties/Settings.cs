@@ -2,7 +2,7 @@ using System.Configuration;
 
 namespace ArcGIS.Desktop.Search.Properties
 {
-  /// <summary>The extract locations dialogs' user settings: their sizes, places and column widths (none kept yet reads 0 or empty, and the dialog keeps its own).</summary>
+  /// <summary>The extract locations dialogs' user settings: their sizes, places and column widths (none kept yet reads 0 or empty, and the dialog keeps its own), and the search's indexing options.</summary>
   internal sealed class Settings : ApplicationSettingsBase
   {
     public static Settings Default { get; } = (Settings)Synchronized(new Settings());
@@ -96,6 +96,82 @@ namespace ArcGIS.Desktop.Search.Properties
     {
       get => (double)this[nameof(LXT_XYUnits_Width)];
       set => this[nameof(LXT_XYUnits_Width)] = value;
+    }
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool EnableIndexing
+    {
+      get => (bool)this[nameof(EnableIndexing)];
+      set => this[nameof(EnableIndexing)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool RunEvenLoggedOut
+    {
+      get => (bool)this[nameof(RunEvenLoggedOut)];
+      set => this[nameof(RunEvenLoggedOut)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool IndexLocalContent
+    {
+      get => (bool)this[nameof(IndexLocalContent)];
+      set => this[nameof(IndexLocalContent)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool IndexNetworkConnections
+    {
+      get => (bool)this[nameof(IndexNetworkConnections)];
+      set => this[nameof(IndexNetworkConnections)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool SkipServerConnections
+    {
+      get => (bool)this[nameof(SkipServerConnections)];
+      set => this[nameof(SkipServerConnections)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool SkipServerConnectionOptionChanged
+    {
+      get => (bool)this[nameof(SkipServerConnectionOptionChanged)];
+      set => this[nameof(SkipServerConnectionOptionChanged)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool EnableIndexingLogging
+    {
+      get => (bool)this[nameof(EnableIndexingLogging)];
+      set => this[nameof(EnableIndexingLogging)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("10")]
+    public int MaxIndexingLogSize
+    {
+      get => (int)this[nameof(MaxIndexingLogSize)];
+      set => this[nameof(MaxIndexingLogSize)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool HasUpdates
+    {
+      get => (bool)this[nameof(HasUpdates)];
+      set => this[nameof(HasUpdates)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string GlobalFolders
+    {
+      get => (string)this[nameof(GlobalFolders)];
+      set => this[nameof(GlobalFolders)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string PresetIndexFolders
+    {
+      get => (string)this[nameof(PresetIndexFolders)];
+      set => this[nameof(PresetIndexFolders)] = value;
     }
   }
 }
