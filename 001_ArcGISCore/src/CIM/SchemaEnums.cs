@@ -1749,7 +1749,8 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the SwipeDirection member of the CIM schema.</summary>
   public enum SwipeDirection
   {
-    Right = 0
+    None = 0,
+    Right = 1
   }
 
   /// <summary>Values of the SnapRequestType member of the CIM schema.</summary>

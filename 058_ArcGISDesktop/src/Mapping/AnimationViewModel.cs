@@ -538,7 +538,7 @@ namespace ArcGIS.Desktop.Mapping
           ea.Pitch = headingPitchBank.Y;
           ea.Height = height;
           ea.Width = width;
-          ea.CullDirection = cullDirection;
+          ea.CullDirection = (CullDirection)cullDirection;
           AnimCopyHelper.SetEAPoint(ea, center);
 
           var analItem1 = new CIMKeyframeAnalysis();
@@ -569,7 +569,7 @@ namespace ArcGIS.Desktop.Mapping
           ea.Height = hwdSize.Z;
           ea.Width = hwdSize.X;
           ea.Depth = hwdSize.Y;
-          ea.CullDirection = cullDirection;
+          ea.CullDirection = (CullDirection)cullDirection;
           AnimCopyHelper.SetEAPoint(ea, center);
 
           var analItem1 = new CIMKeyframeAnalysis();
@@ -599,7 +599,7 @@ namespace ArcGIS.Desktop.Mapping
           ea.Height = height;
           // The cylinder diameter is stored in the Width field.
           ea.Width = diameter;
-          ea.CullDirection = cullDirection;
+          ea.CullDirection = (CullDirection)cullDirection;
           AnimCopyHelper.SetEAPoint(ea, center);
 
           var analItem1 = new CIMKeyframeAnalysis();
@@ -623,7 +623,7 @@ namespace ArcGIS.Desktop.Mapping
           var ea = new CIMSliceSphereEADefinition();
           ea.ID = item;
           ea.Radius = radius;
-          ea.CullDirection = cullDirection;
+          ea.CullDirection = (CullDirection)cullDirection;
           AnimCopyHelper.SetEAPoint(ea, center);
 
           var analItem1 = new CIMKeyframeAnalysis();

@@ -27,6 +27,7 @@ namespace ArcGIS.Desktop.Mapping
     private IMapTransportationNetworkService _mapTransportationNetworkService;
     private INativeMapQueryService _mapQueryService;
     private IDiagramLayerService _diagramLayerService;
+    private IVoxelLayerService _voxelLayerService;
 
     // Services whose properties stand in the other parts of the module.
     private INetCDFService _netcdfService;
@@ -89,6 +90,8 @@ namespace ArcGIS.Desktop.Mapping
     internal IRasterLayerService RasterLayerService => FindService(ref _rasterLayerService);
 
     internal IDiagramLayerService DiagramLayerService => FindService(ref _diagramLayerService);
+
+    internal IVoxelLayerService VoxelLayerService => FindService(ref _voxelLayerService);
 
     private T FindService<T>(ref T service) where T : class
     {
