@@ -23,6 +23,7 @@ namespace ArcGIS.Desktop.Mapping
     private TimeSpan _appendTransitionTime = TimeSpan.FromSeconds(3);
     private AnimationTransition _appendCameraTransition = AnimationTransition.FixedArc;
     private bool _constantSpeed;
+    private bool _lockViewAspectRatio;
 
     internal AnimationViewModel(Map map)
     {
@@ -71,6 +72,16 @@ namespace ArcGIS.Desktop.Mapping
     {
       get => _constantSpeed;
       set => SetProperty(ref _constantSpeed, value);
+    }
+
+    /// <summary>
+    /// The view keeps the aspect ratio of the export resolution while the animation is edited;
+    /// tools that need the view's full size switch it off while they run.
+    /// </summary>
+    public bool LockViewAspectRatio
+    {
+      get => _lockViewAspectRatio;
+      set => SetProperty(ref _lockViewAspectRatio, value);
     }
 
     /// <summary>The view's time slider is on (the layout's controls: a time is set).</summary>
