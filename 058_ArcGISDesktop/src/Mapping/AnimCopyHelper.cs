@@ -1,6 +1,7 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.DesktopService;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using XmlUtil = ArcGIS.Core.Internal.CIM.XmlUtil;
@@ -25,6 +26,27 @@ namespace ArcGIS.Desktop.Mapping
       if (analysis == null)
         return null;
       return XmlUtil.DeserializeCIMObject(XmlUtil.SerializeCartoXObject(analysis)) as CIMExploratoryAnalysisDefinition;
+    }
+
+    /// <summary>The XML of a keyframe or of a whole track, as the clipboard and the export take it.</summary>
+    internal static string SerializeKeyframes(CIMObject keyframes)
+    {
+      return keyframes == null ? string.Empty : XmlUtil.SerializeCartoXObject(keyframes);
+    }
+
+    /// <summary>
+    /// A keyframe with a deep copy of its CIM keyframe, wrapped as the view model wraps keyframes,
+    /// so that no part of it (its analyses above all) is shared with the original. A copy that
+    /// holds analyses calls resetKeyframeHasAnalyses.
+    /// </summary>
+    internal static AnimationKeyframe CopyAnimationKeyframe(AnimationKeyframe key, Func<CIMViewKeyframe, AnimationKeyframe> wrapKeyframe, Action resetKeyframeHasAnalyses)
+    {
+      if (key?.Keyframe == null)
+        return key;
+      var copy = key.Keyframe.Clone();
+      if (copy.ExploratoryAnalysis?.Length > 0)
+        resetKeyframeHasAnalyses?.Invoke();
+      return wrapKeyframe(copy);
     }
 
     /// <summary>

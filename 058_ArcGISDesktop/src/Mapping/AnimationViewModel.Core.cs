@@ -24,6 +24,7 @@ namespace ArcGIS.Desktop.Mapping
     private AnimationTransition _appendCameraTransition = AnimationTransition.FixedArc;
     private bool _constantSpeed;
     private bool _lockViewAspectRatio;
+    private bool? _hasAnalyses;
 
     internal AnimationViewModel(Map map)
     {
@@ -35,6 +36,22 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The keyframes of the active track, in the order of their track times.</summary>
     internal ObservableCollection<AnimationKeyframe> Keyframes => _keyframes;
+
+    /// <summary>A CIM keyframe as the track lists it.</summary>
+    internal AnimationKeyframe WrapKeyframe(CIMViewKeyframe keyframe)
+    {
+      return new AnimationKeyframe(keyframe);
+    }
+
+    /// <summary>A keyframe of the track holds exploratory analyses (worked out again after ResetHasAnalyses).</summary>
+    internal bool HasAnalyses => _hasAnalyses ??= _keyframes.Any(key => key.Keyframe?.ExploratoryAnalysis?.Length > 0);
+
+    /// <summary>The keyframes' analyses changed: HasAnalyses is worked out again.</summary>
+    internal void ResetHasAnalyses()
+    {
+      _hasAnalyses = null;
+      NotifyPropertyChanged(nameof(HasAnalyses));
+    }
 
     /// <summary>The active map view when it shows the animated map; null otherwise.</summary>
     internal MapViewInternal CurrentMapView
