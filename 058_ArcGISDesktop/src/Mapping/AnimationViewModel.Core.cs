@@ -181,7 +181,16 @@ namespace ArcGIS.Desktop.Mapping
       double duration = key2.TrackTime - key1.TrackTime;
       if (camera1 == null || camera2 == null || duration <= 0)
         return 0;
-      double segment = await GetTravelDistance(mapView, camera1, camera2, cimUnitCode, displayUnit);
+      double segment;
+      try
+      {
+        segment = await GetTravelDistance(mapView, camera1, camera2, cimUnitCode, displayUnit);
+      }
+      catch (Exception)
+      {
+        // As in CaptureKeyframeAsync: a unit that is neither linear nor angular gives no distance.
+        return 0;
+      }
       if (segment <= 0)
         return 0;
       return distance * duration / segment;
