@@ -1,11 +1,27 @@
+using ArcGIS.Core.CIM;
+
 namespace ArcGIS.Desktop.Mapping
 {
   public sealed partial class Map
   {
     /// <summary>
-    /// The map's animation while a view edits it; null when none does (the animation's tracks are
-    /// then read from the map's definition).
+    /// The map's animation once it is enabled; null before (the animation's tracks are then read
+    /// from the map's definition).
     /// </summary>
-    internal AnimationViewModel AnimationVM { get; set; }
+    internal AnimationViewModel AnimationVM { get; private set; }
+
+    /// <summary>Enables the map's animation: its view model is made and takes the tracks.</summary>
+    internal void EnableAnimation(CIMViewTrack[] tracks)
+    {
+      if (AnimationVM == null)
+        AnimationVM = new AnimationViewModel(this);
+      AnimationVM.SetTracks(tracks, false);
+    }
+
+    /// <summary>Removes the map's animation with its tracks.</summary>
+    internal void RemoveAnimationTracks()
+    {
+      AnimationVM = null;
+    }
   }
 }
