@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 							IsDirty = true;
 						},
 						() => { return HasAnySelected(); },
-						canExecuteRequeryOnUI: true, requeryOnActivate: true);
+						useCommandManager: true);
 				}
 				return _deleteSelectedCmd;
 			}
@@ -402,7 +402,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 							IsDirty = true;
 						},
 						() => { return true; },
-						canExecuteRequeryOnUI: true, requeryOnActivate: true);
+						useCommandManager: true);
 				}
 				return _deleteLocationCmd;
 			}
@@ -421,7 +421,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 							(o as DataGrid).SelectAll();
 						},
 						() => { return true; },
-						canExecuteRequeryOnUI: true, requeryOnActivate: true);
+						useCommandManager: true);
 				}
 				return _selectAllCmd;
 			}
@@ -461,7 +461,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 							}
 						},
 						() => { return true; },
-						canExecuteRequeryOnUI: true, requeryOnActivate: true);
+						useCommandManager: true);
 				}
 				return _settingsCmd;
 			}

@@ -181,16 +181,16 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
           _clearAllMatchesCmd = new RelayCommand(() =>
           {  // Clear locator attributes
             // Zero is the no-match entry at the head of LXTAttribs.
-            foreach (var field in Fields)
-              field.MatchedIndex = 0;
+            foreach (var @field in Fields)
+              @field.MatchedIndex = 0;
           }, () =>
           {  // Enable only if any match not NoMatch
             // Returns false when Fields is empty or every field is already unmatched, disabling
             // the command.
             bool ret = false;
-            foreach (var field in Fields)
+            foreach (var @field in Fields)
             {
-              if (0 != field.MatchedIndex)
+              if (0 != @field.MatchedIndex)
               {
                 ret = true;
                 break;

@@ -216,9 +216,16 @@ namespace ArcGIS.Desktop.Framework.Contracts
       }
     }
 
+    private bool _enabled = true;
+
+    /// <summary>False for a dock pane that can't be opened now (for example its extension is not licensed): it is not activated.</summary>
+    public bool Enabled { get => _enabled; set => SetProperty(ref _enabled, value); }
+
     /// <summary>Shows the dock pane and makes it active.</summary>
     public void Activate(bool focus = false)
     {
+      if (!Enabled)
+        return;
       IsVisible = true;
       OnActivate(true);
       ArcGIS.Desktop.Internal.Framework.FrameworkApplication.SetActiveWindow(this);

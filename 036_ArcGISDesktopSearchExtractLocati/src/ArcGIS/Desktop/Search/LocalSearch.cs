@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
@@ -294,8 +295,8 @@ namespace ArcGIS.Desktop.Search
     public async Task SearchAsync(string searchText)
     {
       // Prefine some passed-in variables
-      _bbox = Internal.Catalog.GeoDatabaseModule.Current.GetSelectedBoundingBox();
-      _spatialOperation = Internal.Catalog.GeoDatabaseModule.Current.GetSelectedSpatialOperation();
+      _bbox = ArcGIS.Desktop.Internal.Catalog.GeoDatabaseModule.Current.GetSelectedBoundingBox();
+      _spatialOperation = ArcGIS.Desktop.Internal.Catalog.GeoDatabaseModule.Current.GetSelectedSpatialOperation();
 
       // A new search starts at record 0; SearchMoreAsync moves this per-token offset when paging.
       _startRecords[_searchOptions.Token] = 0;
@@ -456,7 +457,7 @@ namespace ArcGIS.Desktop.Search
       // they shape the query of the following SearchAsync call.
       if (_searchOptions != null && !IndexingManager.IsIndexingEnabled(true)) // bring up the Indexing Manager dialog if not yet
       {
-        if (_searchOptions.SearchContainer == SearchContainer.Category)
+        if (_searchOptions.SearchContainer == SearchContainer.CurrentContainer)
         {
           if (_searchOptions.TargetURI == "Map" || _searchOptions.TargetURI == "Layout" ||
               _searchOptions.TargetURI == "Task" || _searchOptions.TargetURI == "Report")
@@ -482,11 +483,11 @@ namespace ArcGIS.Desktop.Search
             IncludingTypeIDs = _includedTypeIDs[_searchOptions.TargetURI];
           }
         }
-        else if (_searchOptions.SearchContainer == SearchContainer.Project)
+        else if (_searchOptions.SearchContainer == SearchContainer.CurrentProject)
         {
           ExcludingTypeIDs = _excludedTypeIDs["default"];
         }
-        else if (_searchOptions.SearchContainer == SearchContainer.Global)
+        else if (_searchOptions.SearchContainer == SearchContainer.AbsolutePath)
         {
           if (!string.IsNullOrEmpty(_searchOptions.TargetURI) && !IndexingManager.HasBeenIndexed(_searchOptions.TargetURI))
           {
@@ -521,7 +522,7 @@ namespace ArcGIS.Desktop.Search
         List<string> targetsToBeIndexed = new List<string>();
         try
         {
-          if (_searchOptions.SearchContainer == SearchContainer.Project)
+          if (_searchOptions.SearchContainer == SearchContainer.CurrentProject)
           {
             _isSearchingProject = true;
 
@@ -585,7 +586,7 @@ namespace ArcGIS.Desktop.Search
               bNeedToReindex = bSubResult;
 
           }
-          else if (_searchOptions.SearchContainer == SearchContainer.Category)
+          else if (_searchOptions.SearchContainer == SearchContainer.CurrentContainer)
           {
             if (_searchOptions.TargetURI == "Map" || _searchOptions.TargetURI == "Layout" ||
                 _searchOptions.TargetURI == "Task" || _searchOptions.TargetURI == "Report")
@@ -656,7 +657,7 @@ namespace ArcGIS.Desktop.Search
                 bNeedToReindex = true;
             }
           }
-          else if (_searchOptions.SearchContainer == SearchContainer.Global)
+          else if (_searchOptions.SearchContainer == SearchContainer.AbsolutePath)
           {
             // Only a rooted TargetURI that has not been indexed is queued, and it goes in as the
             // raw path rather than through GetPotentialEntry.
@@ -1208,7 +1209,7 @@ namespace ArcGIS.Desktop.Search
       //  3: feature-cache-layer path (cpkey)
       List<string> catalogPaths = new List<string>();
 
-      if (_searchOptions.SearchContainer == SearchContainer.Project)
+      if (_searchOptions.SearchContainer == SearchContainer.CurrentProject)
       {
         string grandParentFolderPath = Directory.GetParent(Project.Current.PhysicalPath).ToString();
         AddRecord(ref catalogPaths, grandParentFolderPath);
@@ -1227,7 +1228,7 @@ namespace ArcGIS.Desktop.Search
         AddProjectContainer("BimCloudContainer", ref catalogPaths, ref pathsToBeUpdated, ref indexPaths);
         AddProjectContainer("BigDataContainer", ref catalogPaths, ref pathsToBeUpdated, ref indexPaths);
       }
-      else if (_searchOptions.SearchContainer == SearchContainer.Category)
+      else if (_searchOptions.SearchContainer == SearchContainer.CurrentContainer)
       {
         if (_searchOptions.TargetURI == "Map" || _searchOptions.TargetURI == "Layout" || 
             _searchOptions.TargetURI == "Task" || _searchOptions.TargetURI == "Report")
@@ -1253,7 +1254,7 @@ namespace ArcGIS.Desktop.Search
         else
           return false;
       }
-      else if (_searchOptions.SearchContainer == SearchContainer.Global)
+      else if (_searchOptions.SearchContainer == SearchContainer.AbsolutePath)
       {
         // A TargetURI starting with CIMPATH= is used as a single record. Any other is a
         // semicolon-separated list, so "C:\A;;C:\B" yields two paths.
@@ -1287,7 +1288,7 @@ namespace ArcGIS.Desktop.Search
 
       // Global searches filter on cpkey and the others on catalogpath. Excluded folders use the
       // same key with a leading '-'.
-      string keyName = _searchOptions.SearchContainer == SearchContainer.Global ? "cpkey" : "catalogpath";
+      string keyName = _searchOptions.SearchContainer == SearchContainer.AbsolutePath ? "cpkey" : "catalogpath";
       // If every collected path is excluded, no inclusion parameter is added and true is still
       // returned.
       if (!string.IsNullOrEmpty(qualifiedPaths))
