@@ -43,6 +43,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The layer's features that are selected in its map.</summary>
     public Selection GetSelection() => GetSelectionFromEngine();
 
+    /// <summary>The number of the layer's features that are selected in its map.</summary>
+    public int SelectionCount => (int)(GetSelection()?.GetCount() ?? 0);
+
     /// <summary>How the layer shows each of its fields.</summary>
     public System.Collections.Generic.List<FieldDescription> GetFieldDescriptions() => GetFieldDescriptionsFromEngine(false);
 
