@@ -12,7 +12,7 @@ using System.ComponentModel;
 using System.Windows.Data;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Core.CIM;
-using Utils = ArcGIS.Desktop.Internal.Framework.Utilities.Utils;
+using Utils = ArcGIS.Desktop.Search.ExtractLocations.Utils;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Search.ExtractLocations

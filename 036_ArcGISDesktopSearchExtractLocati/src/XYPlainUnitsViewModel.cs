@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
                             // unit's own plural name. If both are empty, the singular display name
                             // is used.
                             string name = DisplayUnitEnvironment.GetEnvironment.
-                                          GetDisplayUnit(du.GetPECode(), DisplayUnitType.LinearUnit)?.
+                                          GetDisplayUnit(du.GetPECode(), DisplayUnitType.Linear)?.
                                           DisplayNamePlural
                                           ?? du.GetDisplayNamePlural();
 
