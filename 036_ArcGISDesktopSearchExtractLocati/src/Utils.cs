@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows;
+using ArcGIS.Desktop.Framework.DragDrop;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Win32;
 
@@ -56,6 +57,52 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
     {
       e.Handled = true;
       return DroppedPaths(e, allowFolders, extension);
+    }
+
+    /// <summary>Starts a drag of the list's selected items of the type, as a list of them, to be moved or copied.</summary>
+    internal static void Do_DragDrop_StartDrag<T>(DragInfo dragInfo)
+    {
+      List<T> items = dragInfo.SourceItems?.OfType<T>().ToList() ?? new List<T>();
+      if (items.Count == 0 && dragInfo.SourceItem is T item)
+        items.Add(item);
+      dragInfo.Data = items;
+      dragInfo.Effects = items.Count > 0 ? DragDropEffects.Copy | DragDropEffects.Move : DragDropEffects.None;
+    }
+
+    /// <summary>Moves the dragged items within the list to the drop's place; true when the order changed.</summary>
+    internal static bool Do_DragDrop_Move<T>(DropInfo dropInfo, IList<T> list)
+    {
+      if (list == null || !(dropInfo.Data is IList<T> items) || items.Count == 0)
+        return false;
+      int insertIndex = Math.Min(Math.Max(dropInfo.InsertIndex, 0), list.Count);
+      bool moved = false;
+      foreach (T item in items)
+      {
+        int oldIndex = list.IndexOf(item);
+        if (oldIndex < 0)
+          continue;
+        if (oldIndex < insertIndex)
+          --insertIndex;
+        if (oldIndex != insertIndex)
+        {
+          list.RemoveAt(oldIndex);
+          list.Insert(insertIndex, item);
+          moved = true;
+        }
+        ++insertIndex;
+      }
+      return moved;
+    }
+
+    /// <summary>Inserts copies of the dragged items (made by copy) into the list at the drop's place; true when any was added.</summary>
+    internal static bool Do_DragDrop_Copy<T>(DropInfo dropInfo, IList<T> list, Func<T, T> copy)
+    {
+      if (list == null || !(dropInfo.Data is IList<T> items) || items.Count == 0)
+        return false;
+      int insertIndex = Math.Min(Math.Max(dropInfo.InsertIndex, 0), list.Count);
+      foreach (T item in items.ToList())
+        list.Insert(insertIndex++, copy(item));
+      return true;
     }
 
     /// <summary>Sorts the view by one property.</summary>
