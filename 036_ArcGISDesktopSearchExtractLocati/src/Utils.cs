@@ -105,6 +105,18 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
       return true;
     }
 
+    /// <summary>
+    /// Whether the path's root (drive or share) is there, so a browse can start in the path
+    /// (noRootMessage 0: no message when it is not).
+    /// </summary>
+    internal static bool isPathRootValid(string path, int noRootMessage)
+    {
+      if (string.IsNullOrEmpty(path) || !Path.IsPathRooted(path))
+        return false;
+      string root = Path.GetPathRoot(path);
+      return !string.IsNullOrEmpty(root) && Directory.Exists(root);
+    }
+
     /// <summary>Sorts the view by one property.</summary>
     internal static void SortView(ICollectionView view, ListSortDirection direction, string propertyName)
     {

@@ -657,7 +657,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
             {
                 // in ArcGIS 3.3: ArcGIS.Desktop.Mapping.Events.MapMemberPropertiesChangedEvent.Subscribe can 
                 // fire for VisibilityRange which we do not need to handle
-                if ((Events.MapMemberEventHint.Rename == it) || (Events.MapMemberEventHint.ConnectionChanged == it))
+                if ((Events.MapMemberEventHint.Name == it) || (Events.MapMemberEventHint.ConnectionStatus == it))
                 {
                     setupLayerNames();
                     break;

@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Core
       Filter = filter ?? new BrowseProjectFilter();
     }
 
-    public BrowseProjectFilter Filter { get; }
+    public BrowseProjectFilter Filter { get; set; }
 
     public string Title { get; set; }
 
