@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
         /// Entry 0 is the current map and later entries are its layers. SelIndex indexes this list,
         /// so that order must hold.
         /// </summary>
-        public ObservableCollection<SRInfo> SpatialRefColl { get; } = new ObservableCollection<SRInfo>();
+        public ObservableCollection<LayerInfo> SpatialRefColl { get; } = new ObservableCollection<SRInfo>();
         private object _spatialRefColl_LOCK = new object();
 
         public CoordSysControl()
@@ -270,11 +270,11 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
                         && !(it is CompositeLayer)
                         && it.MapLayerType == MapLayerType.Operational
                         )
-                        .Select(it => new SRInfo(it.URI, it.Name))
+                        .Select(it => new LayerInfo(it.URI, it.Name))
                         .ToList();
 
                     // Must be inserted first, because coercion treats index 0 as the current map.
-                    srlist.Insert(0, new SRInfo(MapView.Active.Map.URI, ExtractLocationsRes.CurrentMap + " [" + MapView.Active.Map.Name + "]"));
+                    srlist.Insert(0, new LayerInfo(MapView.Active.Map.URI, ExtractLocationsRes.CurrentMap + " [" + MapView.Active.Map.Name + "]"));
 
                     foreach (var si in srlist)
                     {
