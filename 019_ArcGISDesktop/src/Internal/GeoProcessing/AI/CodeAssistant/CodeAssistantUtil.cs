@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core.Conda;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.GeoProcessing;
+using Environment = System.Environment;
 
 namespace ArcGIS.Desktop.Internal.GeoProcessing.AI.CodeAssistant
 {
