@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Metadata
 {
     internal sealed class MetadataUpgradeEsriISOCmd : MetadataUpgradeCmdBase
     {
-        public MetadataUpgradeEsriISOCmd() : base(MDUpgradeOption.esriISOESRI)
+        public MetadataUpgradeEsriISOCmd() : base(MDUpgradeOption.esriUpgradeEsriIso)
         {
 
         }
@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Metadata
 
     internal sealed class MetadataUpgradeFGDCCmd : MetadataUpgradeCmdBase
     {
-        public MetadataUpgradeFGDCCmd() : base(MDUpgradeOption.esriFGDC)
+        public MetadataUpgradeFGDCCmd() : base(MDUpgradeOption.esriUpgradeFgdcCsdgm)
         {
         }
     }

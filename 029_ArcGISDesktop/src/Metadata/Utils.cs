@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -5,6 +6,8 @@ using System.Windows;
 using System.Xml;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.Metadata.Views;
 
 namespace ArcGIS.Desktop.Metadata
 {
@@ -117,6 +120,65 @@ namespace ArcGIS.Desktop.Metadata
             isKML = rootName == "kml";
             message = "The document's root element is " + rootName + ", not metadata.";
             return false;
+        }
+
+        /// <summary>
+        /// The profile (metadata standard) that a metadata style follows, as shown in the import and export
+        /// dialogs: the style's name; "Item Description" follows no profile and gives the ArcGIS metadata's name.
+        /// </summary>
+        internal static string GetProfileName(string styleName)
+        {
+            if (string.IsNullOrEmpty(styleName) || styleName == "Item Description")
+                return MetadataViews.ImportExportOptionArcGISMetadata;
+            return styleName;
+        }
+
+        /// <summary>
+        /// The metadata formats that the import (isImport) or export dialog offers, each with its caption and
+        /// transformation: the current style's profile first (unless the style is "Item Description", whose
+        /// metadata is the ArcGIS metadata itself), then the ArcGIS metadata, the standards, and for an import
+        /// the choice to let the engine find the format.
+        /// </summary>
+        internal static List<Tuple<string, MDTransformation>> GetMDTransformations(string styleName, string profileName, bool isImport)
+        {
+            var transformations = new List<Tuple<string, MDTransformation>>();
+            if (!string.IsNullOrEmpty(styleName) && styleName != "Item Description")
+                transformations.Add(Tuple.Create(string.Format(MetadataViews.ImportExportOptionCurrentStyle, profileName), new MDTransformation(MDImportExportOption.esriCurrentMetadataStyle)));
+            transformations.Add(Tuple.Create(MetadataViews.ImportExportOptionArcGISMetadata, new MDTransformation(MDImportExportOption.esriMetadataStyleNone)));
+            transformations.Add(Tuple.Create(MetadataViews.ImportExportOptionFGDC, new MDTransformation(MDImportExportOption.esriFgdcCsdgm)));
+            transformations.Add(Tuple.Create(MetadataViews.ImportExportOptionISO19139, new MDTransformation(MDImportExportOption.esriIso19139)));
+            transformations.Add(Tuple.Create(MetadataViews.ImportExportOptionISO19115_3, new MDTransformation(MDImportExportOption.esriIso19115_3)));
+            transformations.Add(Tuple.Create(MetadataViews.ImportExportOptionDublinCorePlus, new MDTransformation(MDImportExportOption.esriDublinCorePlus)));
+            if (isImport)
+                transformations.Add(Tuple.Create(MetadataViews.ImportExportOptionDiscoverForMe, new MDTransformation(MDImportExportOption.esriIso19139Unknown)));
+            return transformations;
+        }
+
+        /// <summary>The transformation of the caption chosen in a dialog; the first one when the caption is not among them.</summary>
+        internal static MDTransformation GetMDTransformation(string caption, List<Tuple<string, MDTransformation>> transformations)
+        {
+            var found = transformations.FirstOrDefault(tuple => tuple.Item1 == caption) ?? transformations.FirstOrDefault();
+            return found != null ? found.Item2 : new MDTransformation(MDImportExportOption.esriCurrentMetadataStyle);
+        }
+
+        /// <summary>
+        /// Asks for the file that metadata is saved or exported to (the browse dialog in save mode, with the
+        /// filter and extension given); null when the user cancels.
+        /// </summary>
+        internal static string BrowseForOutputFile(string title, string filterID, string extension)
+        {
+            var browseEnvironment = new BrowseEnvironment(filterID)
+            {
+                Title = title,
+                IsSaveMode = true,
+                SaveLocation = true,
+                IsMultipleSelect = false,
+                FileExtension = extension
+            };
+            var dialogResult = BrowseDialog.ShowDialog(browseEnvironment);
+            if (dialogResult != true || browseEnvironment.SelectedParent == null || string.IsNullOrEmpty(browseEnvironment.SelectedText))
+                return null;
+            return System.IO.Path.Combine(browseEnvironment.SelectedParent.Path, System.IO.Path.ChangeExtension(browseEnvironment.SelectedText, extension));
         }
     }
 }

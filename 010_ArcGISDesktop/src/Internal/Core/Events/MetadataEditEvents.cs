@@ -7,7 +7,8 @@ namespace ArcGIS.Desktop.Internal.Core.Events
 	/// </summary>
 	public enum MetadataEditEventAction 
 	{
-		Edit, CancelEdit, Print, Save, Select, Close, Reload, UpdateActiveTab
+		Edit, CancelEdit, Print, Save, Select, Close, Reload, UpdateActiveTab,
+		Update, Edited, Imported, Saved, Add
 	};
 
 	/// <summary>
