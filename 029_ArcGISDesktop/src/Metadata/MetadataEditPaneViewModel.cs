@@ -3,12 +3,13 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
+using ArcGIS.Desktop.Metadata.Editors.UnifiedEditor;
 
 namespace ArcGIS.Desktop.Metadata
 {
     /// <summary>
     /// The metadata editor pane (MetadataEditPaneView): the metadata of one item, read when the pane
-    /// opens; the apply and save buttons write it back while it is changed.
+    /// opens and edited in the unified editor; the apply and save buttons write it back while it is changed.
     /// </summary>
     internal class MetadataEditPaneViewModel : Pane
     {
@@ -22,7 +23,11 @@ namespace ArcGIS.Desktop.Metadata
         {
             Item = item;
             Caption = item.Name;
+            Editor = new UMEViewModel(this);
         }
+
+        /// <summary>The editor the pane shows (UMEControl).</summary>
+        public UMEViewModel Editor { get; }
 
         /// <summary>The item whose metadata is edited.</summary>
         internal Item Item { get; }

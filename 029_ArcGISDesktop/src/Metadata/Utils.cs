@@ -180,5 +180,36 @@ namespace ArcGIS.Desktop.Metadata
                 return null;
             return System.IO.Path.Combine(browseEnvironment.SelectedParent.Path, System.IO.Path.ChangeExtension(browseEnvironment.SelectedText, extension));
         }
+
+        /// <summary>
+        /// Puts the English text of the style sheets' captions (XsltResources) in place of their resource
+        /// identifiers: every attribute value and text of the document that is an identifier is replaced.
+        /// </summary>
+        internal static void SubstituteXsltResourceStrings(XmlDocument document)
+        {
+            var resources = ArcGIS.Desktop.Internal.Metadata.Properties.XsltResources.ResourceManager;
+            foreach (XmlNode node in document.SelectNodes("//@*|//text()"))
+            {
+                var value = node.Value;
+                if (string.IsNullOrWhiteSpace(value))
+                    continue;
+                var text = resources.GetString(value.Trim(), System.Globalization.CultureInfo.InvariantCulture);
+                if (text != null)
+                    node.Value = text;
+            }
+        }
+
+        /// <summary>The classic metadata editor around an element: the first data context up its tree that is the editor's view model.</summary>
+        internal static Editors.ClassicEditor.CMEViewModel GetClassicMetadataEditorViewModel(FrameworkElement element)
+        {
+            DependencyObject current = element;
+            while (current != null)
+            {
+                if (GetDataContext(current) is Editors.ClassicEditor.CMEViewModel viewModel)
+                    return viewModel;
+                current = (current is System.Windows.Media.Visual ? System.Windows.Media.VisualTreeHelper.GetParent(current) : null) ?? LogicalTreeHelper.GetParent(current);
+            }
+            return null;
+        }
     }
 }

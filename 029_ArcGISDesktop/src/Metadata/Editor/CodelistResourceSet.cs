@@ -7,20 +7,13 @@ namespace ArcGIS.Desktop.Metadata.Editor
 {
     class CodelistResourceSet : ResourceSet
     {
-        public CodelistResourceSet(string fileName)
+        // The base constructor keeps the reader and reads every one of its entries into the set's table.
+        public CodelistResourceSet(string fileName) : base(new CodelistResourceReader(fileName))
         {
-            // Reader and Table must be set before ReadResources, which copies every reader entry
-            // into Table.
-            Reader = new CodelistResourceReader(fileName);
-            Table = new Hashtable();
-            ReadResources();
         }
 
-        public CodelistResourceSet(Stream steam)
+        public CodelistResourceSet(Stream steam) : base(new CodelistResourceReader(steam))
         {
-            Reader = new CodelistResourceReader(steam);
-            Table = new Hashtable();
-            ReadResources();
         }
 
         /// <summary>

@@ -44,8 +44,8 @@ namespace ArcGIS.Desktop.Metadata.Editors.UnifiedEditor
             this.activeTab = activeTab;
             this.navPointer = navPointer;
             
-            // Any tab name other than "essential" counts as Advanced.
-            host.ActiveTab = activeTab == "essential" ? UMEEditingMode.Essential : UMEEditingMode.Advanced;
+            // Any tab name other than "essential" counts as the full editor.
+            host.ActiveTab = activeTab == "essential" ? UMEEditingMode.Essential : UMEEditingMode.Full;
             host.NavPointer = navPointer;
             if (diff)
             {
