@@ -68,6 +68,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_editing_EditingModule"),
       // 029 (ArcGIS.Desktop.Metadata)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_metadata_module"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_metadata_MetadataEditPane"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
