@@ -53,9 +53,13 @@ namespace ArcGIS.Desktop.Metadata
             set => SetProperty(ref _isDirty, value);
         }
 
+        /// <summary>
+        /// Reads the item's metadata; the framework waits for this on the UI thread, so the rest does not
+        /// go back to it.
+        /// </summary>
         protected override async Task InitializeAsync()
         {
-            _metadata = await ItemInfoHelper.GetMetadataAsync(Item.ItemInfoValue) ?? string.Empty;
+            _metadata = await ItemInfoHelper.GetMetadataAsync(Item.ItemInfoValue).ConfigureAwait(false) ?? string.Empty;
             NotifyPropertyChanged(nameof(Metadata));
         }
 
