@@ -1,7 +1,6 @@
 using System;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Dialogs;
-using ArcGIS.Desktop.Internal.Workflow.DTF;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Models;
