@@ -1,6 +1,7 @@
 using System.Windows.Media;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Utilities;
+using ArcGIS.Desktop.Workflow.Utilities;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses

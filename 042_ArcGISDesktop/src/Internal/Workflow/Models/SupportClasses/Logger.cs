@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
   /// <summary>
   /// Static front for logging; the logger behind it is created lazily on first use.
   /// </summary>
-  internal class Logger
+  internal partial class Logger
   {
     /// <summary>
     /// Reading this creates the logger instance if it does not exist yet.

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Globalization;
 using System.Windows.Forms;
 using ArcGIS.Desktop.Internal.Workflow.Models;
+using esriConnectionDBMS = ArcGIS.Desktop.Internal.Catalog.PropertyPages.ProjectItemPropertyPage.esriConnectionDBMS;
 
 
 namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder

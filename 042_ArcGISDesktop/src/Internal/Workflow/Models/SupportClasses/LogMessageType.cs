@@ -1,0 +1,46 @@
+namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
+{
+  /// <summary>
+  /// Named levels that callers hand to Logger.Log. Lower numbers are more important: a message is
+  /// written when its level is at most the configured LogLevel (3 unless the registry sets another).
+  /// </summary>
+  internal static class LogMessageType
+  {
+    public const int ERROR = 1;
+    public const int Error = ERROR;
+    public const int Warning = 2;
+    public const int INFO = 3;
+    public const int Debug = 5;
+  }
+
+  /// <summary>
+  /// The same levels under the names that the attachment and dialog code uses.
+  /// </summary>
+  internal static class LogType
+  {
+    public const int Error = LogMessageType.ERROR;
+    public const int Info = LogMessageType.INFO;
+  }
+
+  /// <summary>
+  /// The same levels under the names that the task extensions and job commands use.
+  /// </summary>
+  internal static class LOGTYPE
+  {
+    public const int LOGTYPE_ERROR = LogMessageType.ERROR;
+    public const int LOGTYPE_WARNING = LogMessageType.Warning;
+  }
+
+  internal partial class Logger
+  {
+    /// <summary>
+    /// The same levels under the names that the workflow module uses.
+    /// </summary>
+    internal static class Severity
+    {
+      public const int Warning = LogMessageType.Warning;
+      public const int Info = LogMessageType.INFO;
+      public const int Debug = LogMessageType.Debug;
+    }
+  }
+}
