@@ -1,6 +1,5 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Workflow.Controls.Attributes.Components;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using System;
 using System.Collections.Generic;
