@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
 {
     /// <summary>
     /// One field of an extended or linked property record, edited as text. The stored value is
-    /// PropValue; each new value is checked, and a required field without a value has an error.
+    /// PropValue; each new value is checked (IsValueValid), and a required field without a value has an error.
     /// </summary>
     internal class AuxRecordFieldValueText : PropertyChangedBase, IDataErrorInfo
     {
@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
             set
             {
                 propValue = value;
-                HasError = !IsValueValid(value);
+                IsValueValid(value);
                 NotifyPropertyChanged();
             }
         }
@@ -74,9 +74,14 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
 
         public bool IsValid => !HasError;
 
+        /// <summary>
+        /// Checks a new value and sets HasError from it, so that Error tells of it at once.
+        /// </summary>
         protected virtual bool IsValueValid(string value)
         {
-            return !IsRequired || !string.IsNullOrEmpty(value);
+            bool valid = !IsRequired || !string.IsNullOrEmpty(value);
+            HasError = !valid;
+            return valid;
         }
 
         protected void PropertyChangeHelper(string propertyName)
