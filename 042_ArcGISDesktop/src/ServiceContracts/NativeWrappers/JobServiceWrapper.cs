@@ -588,7 +588,7 @@ namespace ServiceContracts.NativeWrappers
                         Tables = queryDetails.tables,
                         WhereClause = queryDetails.whereClause,
                         SysWhereClause = queryDetails.sysWhereClause,
-                        EditMode = queryDetails.editMode == 2 ? ArcGIS.Desktop.Workflow.Models.Queries.JTXQueryEditMode.QUERY_EDIT_ADVANCED : ArcGIS.Desktop.Workflow.Models.Queries.JTXQueryEditMode.QUERY_EDIT_SIMPLE
+                        EditMode = queryDetails.editMode == 2 ? ArcGIS.Desktop.Workflow.Models.Queries.JTXQueryEditMode.jtxQueryEditModeSQL : ArcGIS.Desktop.Workflow.Models.Queries.JTXQueryEditMode.jtxQueryEditModeStandard
                     };
 
                     return details;
