@@ -1,4 +1,3 @@
-using Desktop.Shared.RuleEngine;
 
 using ArcGIS.Core.Geometry;
 
