@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
+using ArcGIS.Desktop.Internal.Workflow.Utilities;
 using ArcGIS.Desktop.Workflow.Utilities;
 using System;
 using System.Collections.Generic;

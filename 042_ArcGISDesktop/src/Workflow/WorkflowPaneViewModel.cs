@@ -22,6 +22,7 @@ using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Workflow.Dialogs;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
+using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using ArcGIS.Desktop.Workflow.Models.Queries;

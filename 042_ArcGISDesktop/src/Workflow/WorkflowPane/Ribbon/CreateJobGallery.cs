@@ -23,6 +23,7 @@ using ArcGIS.Desktop.Workflow.CommonUtilities;
 using ArcGIS.Desktop.Workflow.Dialogs;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
+using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using ArcGIS.Desktop.Workflow.Utilities;
