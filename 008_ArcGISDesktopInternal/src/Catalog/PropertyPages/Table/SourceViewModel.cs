@@ -126,7 +126,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table
 
         if (DataConnection == null)
         {
-          PushErrorMessage(Properties.Resources.Error_CannotConnectToDatabase, replaceExisting: true);
+          PushErrorMessage(Properties.Resources.Error_CannotConnectToDatabase, isViewError: true);
           return;
         }
 
