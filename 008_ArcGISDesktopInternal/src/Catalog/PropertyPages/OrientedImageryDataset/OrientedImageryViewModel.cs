@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.OrientedImageryDataset;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
+using ArcGIS.Desktop.Internal.Catalog.LocalResources;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Core;

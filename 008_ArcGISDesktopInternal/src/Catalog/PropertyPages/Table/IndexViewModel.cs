@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Catalog.LocalResources;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
+using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ESRI.ArcGIS.ItemIndex;
