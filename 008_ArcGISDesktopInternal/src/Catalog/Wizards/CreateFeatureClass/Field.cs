@@ -6,6 +6,8 @@ using System.Linq.Expressions;
 using System.Windows.Data;
 
 using ArcGIS.Core.Internal.CIM;
+using fieldPropertyDataType = ArcGIS.Core.CIM.esriFieldType;
+using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 
