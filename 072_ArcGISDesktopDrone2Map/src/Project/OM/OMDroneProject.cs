@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.OM
     /// file), the processing tasks that have run on it (its processing state), its log and the
     /// working folders of its processing.
     /// </summary>
-    internal class OMDroneProject : LoggingAndGpSupport, IOMDroneProject
+    internal class OMDroneProject : MapSupportDroneProject, IOMDroneProject
     {
         private OMProcessingOptions _processingOptions;
         private ImageLinkCollection _imageLinks;
