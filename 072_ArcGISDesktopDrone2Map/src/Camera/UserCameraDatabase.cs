@@ -1,12 +1,8 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Drone2Map.Camera.Model;
-using ArcGIS.Desktop.Drone2Map.DataSourcesRaster.ViewModel;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ArcGIS.Desktop.Drone2Map.UI.DockpaneControls;
-using ArcGIS.Desktop.Drone2Map.UI.DockpaneControls.Camera;
-using ArcGIS.Desktop.Drone2Map.UI.DockpaneControls.Georef;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;

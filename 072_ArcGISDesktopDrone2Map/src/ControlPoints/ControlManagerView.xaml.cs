@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Drone2Map.UI.Controls;
 
 namespace ArcGIS.Desktop.Drone2Map.ControlPoints
 {

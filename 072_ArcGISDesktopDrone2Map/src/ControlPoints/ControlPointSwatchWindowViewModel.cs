@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Drone2Map.ControlPoints.Controls;
 using ArcGIS.Desktop.Drone2Map.ControlPoints.Model;
 using ArcGIS.Desktop.Framework.Contracts;
 using System;

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Drone2Map.ControlPoints.Utils;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Map;
 using ArcGIS.Desktop.Drone2Map.PropertyPages;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping.Controls;
 using ArcGIS.Desktop.Layouts;

@@ -20,7 +20,6 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.Geoprocessing;
 using ArcGIS.Desktop.Internal.Drone2Map;
 using ObservableDynamicObject = ArcGIS.Desktop.Internal.Drone2Map.ObservableDynamicObject;
 

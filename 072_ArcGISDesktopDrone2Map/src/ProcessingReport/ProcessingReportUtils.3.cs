@@ -34,7 +34,6 @@ using ArcGIS.Desktop.Drone2Map.ControlPoints.Model;
 using ArcGIS.Desktop.Drone2Map.Geometry;
 using System.Security.Cryptography;
 using ArcGIS.Core.Data.Raster;
-using MetadataExtractor.Formats.Exif.Xmp;
 
 namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 {
@@ -141,7 +140,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             return new CIMSymbolReference() { Symbol = pointSymbol };
         }
 
-        private Task ExportMapAsync(Map exportSource, string imageFilename)
+        private Task ExportMapAsync(ArcGIS.Desktop.Mapping.Map exportSource, string imageFilename)
         {
             try
             {

@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.JSON;
 using System.Diagnostics;
 using System;
 using System.Dynamic;
@@ -15,7 +14,6 @@ using ArcGIS.Desktop.Drone2Map.ProcessingReport;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Internal.Drone2Map;
 using ArcGIS.Desktop.Drone2Map.Logging;
-using static ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Util.InspectionUtils;
 
 namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 {

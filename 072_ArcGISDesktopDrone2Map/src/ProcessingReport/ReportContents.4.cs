@@ -1,20 +1,8 @@
-using ArcGIS.Desktop.Core.Http;
 using ArcGIS.Desktop.Drone2Map;
-using ArcGIS.Desktop.Drone2Map.AnalysisTemplate;
-using ArcGIS.Desktop.Drone2Map.DataSource;
-using ArcGIS.Desktop.Drone2Map.DroneFlightPlanner;
-using ArcGIS.Desktop.Drone2Map.DroneFlightPlanner.lib;
-using ArcGIS.Desktop.Drone2Map.DroneFlightPlanner.lib.Gpkg;
-using ArcGIS.Desktop.Drone2Map.DroneFlightPlanner.lib.Gpkg.Contents;
-using ArcGIS.Desktop.Drone2Map.Localization;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ArcGIS.Desktop.Drone2Map.ProcessingReport.ImageTableParts;
-using ArcGIS.Desktop.Drone2Map.ProcessingReport.ObliqueFlightValidation;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Services;
-using ArcGIS.Desktop.Drone2Map.ToolSettings;
-using ArcGIS.Desktop.Drone2Map.Tools;
 using ArcGIS.Desktop.Drone2Map.UI;
 using System;
 using System.Collections.Generic;
@@ -22,10 +10,8 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text.Json;
 using System.Windows;
-using static ArcGIS.Desktop.Drone2Map.DroneFlightPlanner.ExternalAppUtility;
 using static ArcGIS.Desktop.Drone2Map.ProcessingReport.ReportContents;
 using static ArcGIS.Desktop.Drone2Map.ProcessingReport.ReportContentsJSON;
-using static ArcGIS.Desktop.Drone2Map.Project.ProcessingParameters;
 
 namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 {

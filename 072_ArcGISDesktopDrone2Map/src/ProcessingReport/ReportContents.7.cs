@@ -1,17 +1,11 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Drone2Map.CommonModule;
 using ArcGIS.Desktop.Drone2Map.Geometry;
-using ArcGIS.Desktop.Drone2Map.IGEnvironment;
-using ArcGIS.Desktop.Drone2Map.InstalledCameraDB;
 using ArcGIS.Desktop.Drone2Map.Logging;
-using ArcGIS.Desktop.Drone2Map.MRF;
-using ArcGIS.Desktop.Drone2Map.Process;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ESRI.ArcGIS.ItemIndex;
-using ImagePointsGrouper;
 using Newtonsoft.Json;
 using System;
 using System.Diagnostics;

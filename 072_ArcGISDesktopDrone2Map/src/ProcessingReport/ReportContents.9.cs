@@ -5,28 +5,18 @@ using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Logging;
-using  ArcGIS.Desktop.Drone2Map.UI.Pages;
-using ArcGIS.Desktop.Drone2Map.Main;
 using ArcGIS.Desktop.Drone2Map.UI;
-using ArcGIS.Desktop.Drone2Map.OverviewResults;
-using ArcGIS.Desktop.Drone2Map.OverviewResults.Charts;
 using ArcGIS.Desktop.Drone2Map.Processing;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Contracts;
-using ProcessingReport;
 using ServiceContracts;
 using System.Windows.Media.Animation;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core.Portal;
 using System.Diagnostics;
-using ArcGIS.Desktop.Drone2Map.OverviewResults.GroundSpeed;
-using ArcGIS.Desktop.Drone2Map.OverviewResults.Pitch;
-using ArcGIS.Desktop.Drone2Map.OverviewResults.Roll;
 using System.Windows.Media.Media3D;
-using ArcGIS.Desktop.Drone2Map.OverviewResults.SatellitesInView;
 using System.Web;
-using ArcGIS.Desktop.Drone2Map.ProcessingReport.OverlapAnalysis;
 
 namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 {
@@ -35,7 +25,6 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 
         #region  Product Settings - 3D Products
 
- 		public dynamic ProductSettings3D { get; }
 
         /// <summary>
         /// Fills ProductSettings3D for the report. Every field is first given a default, so the

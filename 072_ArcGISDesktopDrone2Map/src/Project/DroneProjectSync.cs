@@ -1,11 +1,9 @@
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Drone2Map.Events;
 using ArcGIS.Desktop.Drone2Map.FileSystem;
-using ArcGIS.Desktop.Drone2Map.Image.Repath;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
-using ArcGIS.Desktop.Drone2Map.State;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Drone2Map.Workspace;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

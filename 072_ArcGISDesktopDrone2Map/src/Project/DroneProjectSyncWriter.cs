@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Drone2Map.FileSystem;
-using ArcGIS.Desktop.Drone2Map.Image.Repath;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Model;

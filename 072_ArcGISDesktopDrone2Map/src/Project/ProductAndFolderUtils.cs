@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using ArcGIS.Desktop.Drone2Map.Product;
 
 namespace ArcGIS.Desktop.Drone2Map.Project
 {
@@ -6,7 +9,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
     /// The layout of a project folder: where the project's data files lie (in its Project and Data
     /// folders) and the folder of each kind of data and product, relative to the project folder.
     /// </summary>
-    internal static class ProductAndFolderUtils
+    internal class ProductAndFolderUtils : IProductAndFolderUtils
     {
         /// <summary>
         /// The path of a data file of the project in the project folder.
@@ -87,5 +90,26 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 _ => Path.Combine(products, type.ToString())
             };
         }
+
+        /// <summary>
+        /// A project's geodatabases lie in its folder: the folder with a geodatabase of the
+        /// project's name must stay within the length of a file geodatabase path.
+        /// </summary>
+        public bool ProjectPathTooLong(string projectRoot, string projectName)
+        {
+            string gdbPath = Path.Combine(projectRoot ?? string.Empty, projectName ?? string.Empty, Constants.c_FolderProject, (projectName ?? string.Empty) + Constants.c_GdbExtension);
+            return gdbPath.Length > Constants.c_MaxFileGeodatabasePathLength;
+        }
+
+        // No product is deleted when a project is copied (see DroneProject.IsDeleteProjectOutputOnCopy).
+        IReadOnlyList<ProjectProductTypeEnum> IProductAndFolderUtils.DeleteOnCopyProducts => Array.Empty<ProjectProductTypeEnum>();
+
+        string IProductAndFolderUtils.ProcessFolder => Constants.c_FolderProcess;
+
+        string IProductAndFolderUtils.GetRelativeFolderPathForFolderType(IDroneProject project, ProjectFolderType type) => GetRelativeFolderPathForFolderType(project, type);
+
+        string IProductAndFolderUtils.GetProjectFolderPath(IDroneProject project, ProjectFolderType type) => GetRelativeFolderPathForFolderType(project, type);
+
+        string IProductAndFolderUtils.GetOutputFolderRelativePath(IDroneProject project, IProjectOutput output) => GetRelativeFolderPathForFolderType(project, ProjectFolderType.Product);
     }
 }

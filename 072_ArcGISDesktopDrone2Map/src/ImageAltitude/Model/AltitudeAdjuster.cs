@@ -1,10 +1,8 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Desktop.Drone2Map.Elevation.Service;
 using ArcGIS.Desktop.Drone2Map.Image.Model;
 using ArcGIS.Desktop.Drone2Map.Logging;
-using ArcGIS.Desktop.Drone2Map.MapAuthoring;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Project;

@@ -20,7 +20,6 @@ using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.Service

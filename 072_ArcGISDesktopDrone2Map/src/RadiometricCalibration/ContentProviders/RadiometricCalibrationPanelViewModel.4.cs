@@ -16,7 +16,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.DataSourcesRaster.Controls;
-using static ArcGIS.Desktop.DataSourcesRaster.Controls.PropertyPaneViewModel;
 
 namespace ArcGIS.Desktop.Drone2Map.RadiometricCalibration.ContentProviders
 {

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Drone2Map.ServiceContracts;
 
 namespace ArcGIS.Desktop.Drone2Map.Services.SURE {
     /// <summary>

@@ -17,7 +17,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Mapping;
 using System.IO;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Drone2Map.ServiceContracts;
 
 namespace ArcGIS.Desktop.Drone2Map.Services.SURE {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Threading;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.Publishing;
 using ArcGIS.Desktop.Drone2Map.Logging;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.Base

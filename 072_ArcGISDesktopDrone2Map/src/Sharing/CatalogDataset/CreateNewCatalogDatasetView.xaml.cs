@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Drone2Map.Extensions;
 using ArcGIS.Desktop.Internal.Framework.Metro;
-using ArcGIS.Desktop.Framework.Controls.ModernText;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset

@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Drone2Map.UI;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.PortalExtension.BoundControls;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using System;

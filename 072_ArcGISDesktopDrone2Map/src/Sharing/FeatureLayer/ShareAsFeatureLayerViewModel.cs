@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Base;
 using ArcGIS.Desktop.Drone2Map.Sharing.FeatureLayer.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.Filter;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
 using System.Threading.Tasks;
 

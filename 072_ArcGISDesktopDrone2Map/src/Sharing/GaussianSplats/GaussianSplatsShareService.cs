@@ -15,7 +15,6 @@ using ArcGIS.Desktop.Drone2Map.Server;
 using ArcGIS.Desktop.Drone2Map.Sharing.Base;
 using ArcGIS.Desktop.Drone2Map.Sharing.GaussianSplats.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.Publishing;
 using Newtonsoft.Json;
 using ServiceContracts;
 

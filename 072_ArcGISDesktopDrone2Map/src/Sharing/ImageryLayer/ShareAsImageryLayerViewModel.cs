@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Sharing.Base;
 using ArcGIS.Desktop.Drone2Map.Sharing.Base.AGS;
-using ArcGIS.Desktop.Drone2Map.Sharing.Filter;
 using ArcGIS.Desktop.Drone2Map.Sharing.ImageryLayer.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;

@@ -1,8 +1,6 @@
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Drone2Map.Events;
-using ArcGIS.Desktop.Drone2Map.Helpers;
-using ArcGIS.Desktop.Drone2Map.Jobs;
 using ArcGIS.Desktop.Drone2Map.Scheduling;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.FeatureLayer.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.WebMap.Model;
 
 namespace ArcGIS.Desktop.Drone2Map.UI.Converters
 {

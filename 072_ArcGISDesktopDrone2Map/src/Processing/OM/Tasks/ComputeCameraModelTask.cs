@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Drone2Map.Camera;
 using ArcGIS.Desktop.Drone2Map.Events;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.MosaicDataset;
-using ArcGIS.Desktop.Drone2Map.MosaicDataset.OM;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Model;

@@ -1,9 +1,6 @@
 using ArcGIS.Desktop.Drone2Map.ControlPoints.Utils;
-using ArcGIS.Desktop.Drone2Map.DataModel;
 using ArcGIS.Desktop.Drone2Map.Events;
-using ArcGIS.Desktop.Drone2Map.ExceptionUtils;
 using ArcGIS.Desktop.Drone2Map.Image;
-using ArcGIS.Desktop.Drone2Map.Image.Metadata;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Properties;

@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Drone2Map.ControlPoints.Utils.OM;
 using ArcGIS.Desktop.Drone2Map.Interops;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
-using ArcGIS.Desktop.Drone2Map.Processing.Utils;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;

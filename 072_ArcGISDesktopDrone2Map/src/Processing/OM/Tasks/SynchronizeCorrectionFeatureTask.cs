@@ -1,6 +1,5 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Drone2Map.Elevation.Service;
 using ArcGIS.Desktop.Drone2Map.GP;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Product;

@@ -7,16 +7,11 @@ using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.OrthomosaicImageService.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.PointCloudService.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.TileLayer.ViewModel;
-using ArcGIS.Desktop.Drone2Map.Symbology.Symbology3DInfo.Model;
 using ServiceContracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using static ArcGIS.Desktop.Drone2Map.Project.ProjectCategoryHelper;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service
 {

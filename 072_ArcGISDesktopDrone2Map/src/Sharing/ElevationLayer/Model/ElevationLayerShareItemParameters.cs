@@ -1,6 +1,4 @@
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.TileLayer.Model;
-using ESRI.ArcGIS.ItemIndex.OnlineItems.SharePortalItems.Parameters;
 using System;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.ElevationLayer.Model

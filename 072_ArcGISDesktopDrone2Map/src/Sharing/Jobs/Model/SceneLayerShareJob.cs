@@ -1,8 +1,6 @@
 using ArcGIS.Desktop.Drone2Map.Scheduling.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Base;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.SceneLayer;
-using ArcGIS.Desktop.Drone2Map.Sharing.SceneLayer.Model;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
 {

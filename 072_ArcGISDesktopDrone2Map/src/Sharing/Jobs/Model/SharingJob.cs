@@ -7,11 +7,6 @@ using ArcGIS.Desktop.Drone2Map.Sharing.ElevationLayer.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.FeatureLayer.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.ImageryLayer.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.Publishing;
-using ArcGIS.Desktop.Drone2Map.Sharing.SceneLayer.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.TileLayer.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.WebMap.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.WebScene.Model;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model

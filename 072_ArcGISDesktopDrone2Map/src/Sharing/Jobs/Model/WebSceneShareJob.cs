@@ -4,9 +4,7 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.Scheduling.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
-using ArcGIS.Desktop.Drone2Map.Sharing.Publishing;
 using ArcGIS.Desktop.Drone2Map.Sharing.WebScene;
-using ArcGIS.Desktop.Drone2Map.Sharing.WebScene.Model;
 using ArcGIS.Desktop.Drone2Map.Util;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model

@@ -1,10 +1,8 @@
 using ArcGIS.Desktop.Drone2Map.Logging;
-using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.OM;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ArcGIS.Desktop.Drone2Map.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

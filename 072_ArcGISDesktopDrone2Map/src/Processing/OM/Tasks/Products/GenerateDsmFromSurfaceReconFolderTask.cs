@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Drone2Map.Exceptions;
 using ArcGIS.Desktop.Drone2Map.FileSystem;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Product;

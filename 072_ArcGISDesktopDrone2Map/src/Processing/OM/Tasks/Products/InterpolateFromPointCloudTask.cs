@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Drone2Map.Processing.OM;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project;
-using ArcGIS.Desktop.Drone2Map.Project.Options.BuildMedium;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.Util;

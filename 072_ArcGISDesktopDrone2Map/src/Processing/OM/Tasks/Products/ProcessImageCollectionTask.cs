@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project;
-using ArcGIS.Desktop.Drone2Map.Project.Options.BuildMedium;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Properties;
@@ -25,7 +24,6 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.MosaicDataset;
 using ArcGIS.Desktop.Drone2Map.Product.Model;
-using ArcGIS.Desktop.Drone2Map.Product.OutputParameters;
 using ArcGIS.Desktop.Drone2Map.Product.Service;
 using ArcGIS.Desktop.Drone2Map.Services;
 

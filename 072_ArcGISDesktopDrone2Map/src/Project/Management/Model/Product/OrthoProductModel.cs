@@ -1,14 +1,11 @@
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.DataSourcesRaster;
-using ArcGIS.Desktop.Drone2Map.Documents;
-using ArcGIS.Desktop.Drone2Map.ExternalDependencyManager;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project.Management;
 using ArcGIS.Desktop.Drone2Map.Util;
-using ArcGIS.Desktop.Drone2Map.Util.Spatial;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;

@@ -1,5 +1,4 @@
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Drone2Map.Documents;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Mapping;
 

@@ -1,12 +1,10 @@
 using ArcGIS.Desktop.Drone2Map.FileSystem;
-using ArcGIS.Desktop.Drone2Map.Helpers;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project.Options.Base;
 using ArcGIS.Desktop.Drone2Map.Project.Options.Model;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
-using ArcGIS.Desktop.Drone2Map.Project.Spatial;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.Reality;
 using System;

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Drone2Map.Events;
-using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Intialize;
 using ArcGIS.Desktop.Drone2Map.GP;
 using ArcGIS.Desktop.Drone2Map.Logging;
-using ArcGIS.Desktop.Drone2Map.Processing.OM.Interfaces;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products;
-using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Assembling;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;

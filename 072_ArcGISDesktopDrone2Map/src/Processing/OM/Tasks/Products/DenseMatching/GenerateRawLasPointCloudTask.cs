@@ -10,8 +10,6 @@ using ArcGIS.Desktop.Drone2Map.Product.OM;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ArcGIS.Desktop.Drone2Map.SurePoint;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
 using LasDatasetAnalysis.Las;
