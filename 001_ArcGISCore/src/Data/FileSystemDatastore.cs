@@ -11,6 +11,38 @@ namespace ArcGIS.Core.Data
   {
     private readonly FileSystemDatastoreType _type;
 
+    /// <summary>Opens the folder of the connection path as a data store of its kind.</summary>
+    public FileSystemDatastore(FileSystemConnectionPath fileSystemConnectionPath)
+      : this(Open(fileSystemConnectionPath), fileSystemConnectionPath.Type)
+    {
+    }
+
+    private static IntPtr Open(FileSystemConnectionPath connectionPath)
+    {
+      if (connectionPath?.Path == null)
+        throw new ArgumentNullException(nameof(connectionPath));
+      string path = connectionPath.Path.IsAbsoluteUri ? connectionPath.Path.LocalPath : connectionPath.Path.OriginalString;
+      try
+      {
+        var geodatabase = Interop.Geodatabase;
+        IntPtr handle = connectionPath.Type switch
+        {
+          FileSystemDatastoreType.Raster => geodatabase.Geodatabase_OpenRasterWorkspace(path),
+          FileSystemDatastoreType.Cad => geodatabase.Geodatabase_OpenCadWorkspace(path),
+          FileSystemDatastoreType.Tin => geodatabase.Geodatabase_OpenTinWorkspace(path),
+          FileSystemDatastoreType.LasDataset => geodatabase.Geodatabase_OpenLasDatasetWorkspace(path),
+          _ => geodatabase.Geodatabase_OpenFromShapefile(path)
+        };
+        if (handle == IntPtr.Zero)
+          throw new Exceptions.GeodatabaseNotFoundOrOpenedException();
+        return handle;
+      }
+      catch (System.Runtime.InteropServices.COMException comException)
+      {
+        throw Exceptions.GeodatabaseExceptionUtil.TranslateException(comException);
+      }
+    }
+
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal FileSystemDatastore(IntPtr workspaceHandle, FileSystemDatastoreType type) : base(workspaceHandle)
     {

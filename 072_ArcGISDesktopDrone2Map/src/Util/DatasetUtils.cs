@@ -43,6 +43,23 @@ namespace ArcGIS.Desktop.Drone2Map.Util
             new Geodatabase(new FileGeodatabaseConnectionPath(new Uri(gdbPath)));
 
         /// <summary>
+        /// The file geodatabase of the path (the caller disposes it).
+        /// </summary>
+        public Geodatabase GetFileGeodatabase(string fileGeodatabasePath) => OpenGeodatabase(fileGeodatabasePath);
+
+        /// <summary>
+        /// The folder of shapefiles that holds the shapefile of the path, or the folder of the path
+        /// (the caller disposes it).
+        /// </summary>
+        public FileSystemDatastore GetShapefileDataStore(string shapefilePath)
+        {
+            string folder = string.Equals(Path.GetExtension(shapefilePath), ".shp", StringComparison.OrdinalIgnoreCase)
+                ? Path.GetDirectoryName(shapefilePath)
+                : shapefilePath;
+            return new FileSystemDatastore(new FileSystemConnectionPath(new Uri(folder), FileSystemDatastoreType.Shapefile));
+        }
+
+        /// <summary>
         /// The feature class of the path (the caller disposes it); null when it can't be opened,
         /// which is logged unless <paramref name="quiet"/> is set.
         /// </summary>
