@@ -239,6 +239,47 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
+        /// The where clause that selects the rows whose field holds one of the values
+        /// (<c>Field IN (1,2)</c>); text values are quoted where <paramref name="quoteValues"/> is
+        /// set. No values select no row.
+        /// </summary>
+        public string GetWhereClause<T>(string fieldName, IEnumerable<T> values, bool quoteValues)
+        {
+            var items = (values ?? Enumerable.Empty<T>()).Select(value =>
+            {
+                string text = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+                return quoteValues ? "'" + text.Replace("'", "''") + "'" : text;
+            }).ToList();
+            return items.Count == 0 ? "1 = 0" : $"{fieldName} IN ({string.Join(",", items)})";
+        }
+
+        /// <summary>
+        /// Deletes the features of the feature class of the path that the where clause selects;
+        /// false when it can't be opened or the delete fails (logged).
+        /// </summary>
+        public Task<bool> RemoveFeaturesFromFgdbFeatureClassAsync(string featureClassPath, string whereClause)
+        {
+            return QueuedTask.Run(() =>
+            {
+                using (var featureClass = GetFeatureClass(featureClassPath, true))
+                {
+                    if (featureClass == null)
+                        return false;
+                    try
+                    {
+                        featureClass.DeleteRows(new QueryFilter { WhereClause = whereClause ?? "" });
+                        return true;
+                    }
+                    catch (Exception ex)
+                    {
+                        Drone2MapLogger.Error(ex, nameof(DatasetUtils), nameof(RemoveFeaturesFromFgdbFeatureClassAsync));
+                        return false;
+                    }
+                }
+            });
+        }
+
+        /// <summary>
         /// True when the feature class of the path has a row that the where clause selects (all rows
         /// for a blank clause); false when it can't be opened.
         /// </summary>

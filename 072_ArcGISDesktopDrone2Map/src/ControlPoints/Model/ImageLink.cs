@@ -26,6 +26,12 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Model
         [JsonProperty("scale")]
         public double Scale { get; set; }
 
+        /// <summary>
+        /// The engine's residual of the link after the adjustment; -1 where it gave none.
+        /// </summary>
+        [JsonProperty("residual")]
+        public double? Residual { get; set; }
+
         [JsonProperty("geo")]
         public ImageLinkLocation Geolocation { get; set; }
     }

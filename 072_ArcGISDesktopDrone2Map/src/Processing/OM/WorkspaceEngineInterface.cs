@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.BatchProject;
 using ArcGIS.Desktop.Drone2Map.ControlPoints.Utils;
+using ArcGIS.Desktop.Drone2Map.ControlPoints.Utils.OM;
 using ArcGIS.Desktop.Drone2Map.Events;
 using ArcGIS.Desktop.Drone2Map.Image.Model;
 using ArcGIS.Desktop.Drone2Map.Image.Model.OM;
@@ -62,8 +63,8 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
 
         public override IReadOnlyList<ProjectProductTypeEnum> AlwaysAllowEnabledTypes => _alwaysAllowEnabledTypes;
 
-        /// <summary>The engine's control point work (none until the control point service is in the build).</summary>
-        public override ControlPointService ControlPointService => null;
+        /// <summary>The engine's control point work.</summary>
+        public override ControlPointService ControlPointService => OMControlPointService.Instance;
 
         #endregion
 
@@ -282,6 +283,8 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 // Vector products
                 case ProjectProductTypeEnum.DsmContours: return new OMDsmContoursOutput();
                 case ProjectProductTypeEnum.SolutionPointTable: return new OMSolutionPointTableOutput();
+                case ProjectProductTypeEnum.TiepointTable: return new OMTiepointTableOutput();
+                case ProjectProductTypeEnum.Gcp: return new OMControlOutput();
                 case ProjectProductTypeEnum.CatalogDataset: return new CatalogDatasetOutput();
                 case ProjectProductTypeEnum.ClipArea: return new ClipAreaOutput();
                 case ProjectProductTypeEnum.ProjectArea: return new ProjectAreaOutput();

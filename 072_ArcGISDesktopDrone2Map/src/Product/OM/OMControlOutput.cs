@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Framework.Contracts;
+using ServiceContracts;
 using Newtonsoft.Json;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.OM 
