@@ -211,6 +211,29 @@ namespace Tests.Drone2Map
             Assert.False(exporter.IsValidTemplate(templateFile));
         }
 
+        // A project shown in maps keeps on its maps only the outputs whose keep-on-map setting is on,
+        // and its maps' layer infos are saved with it.
+        [Fact]
+        public async Task ProjectKeepsOnItsMapsTheOutputsSetSoAndSavesItsMapsLayerInfos()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var project = new OMDroneProject() { Name = "p", ProjectFolder = Path.Combine(_folder, "p"), Template = Drone2MapTemplate.FromTemplateEnum(workspace.DefaultTemplate), IsCreating = true };
+            project.InitializeProjectFolders();
+            await project.LoadAuxProjectDataFromFileAsync();
+            project.SetOutputProductSetting(ProjectProductTypeEnum.Dsm, "keepOnMap", false);
+            project.SetOutputProductSetting(ProjectProductTypeEnum.ElevationProfile, "keepOnMap", true);
+            var dsm = workspace.CreateOutput(ProjectProductTypeEnum.Dsm);
+            var profile = workspace.CreateOutput(ProjectProductTypeEnum.ElevationProfile);
+
+            Assert.Equal(new[] { profile }, project.GetKeepOnMapProjectOutputs(new[] { dsm, profile }));
+
+            project.MapViewLayersInfo.MapUri = "CIMPATH=map/map.json";
+            Assert.True(project.Save());
+            var opened = (OMDroneProject)await workspace.LoadDroneProjectAsync(project.ProjectFilePath);
+            Assert.Equal("CIMPATH=map/map.json", ((DroneProjectMapLayersInfo)opened.GetMapViewLayersInfo()).MapUri);
+            Assert.False(opened.IsSceneEnabledProject);
+        }
+
         // JPEG files with the EXIF tags that drones write.
         private static class Exif
         {

@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
-using LumenWorks.Framework.IO.Csv;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System;

@@ -27,7 +27,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using IOPath = System.IO.Path;
 using ArcGIS.Desktop.Core.Sharing;
 using ArcGIS.Desktop.Framework.Events;
-using ActionAfterCompleteEnum = ArcGIS.Desktop.Drone2Map.Project.Common.ActionAfterCompleteEnum;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.Model
 {
