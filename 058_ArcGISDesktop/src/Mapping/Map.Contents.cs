@@ -68,6 +68,16 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Every layer at any depth, each composite layer before its own sublayers.</summary>
     public IReadOnlyList<Layer> GetLayersAsFlattenedList() => LayerContainerUtil.Flatten(_layers);
 
+    /// <summary>
+    /// The layers of the map: at every depth when <paramref name="recursive"/> (else the map's own),
+    /// the composite layers among them when <paramref name="includeCompositeLayers"/>.
+    /// </summary>
+    internal IReadOnlyList<Layer> GetLayersAsFlattenedListEx(bool includeCompositeLayers, bool recursive)
+    {
+      var layers = recursive ? LayerContainerUtil.Flatten(_layers) : _layers.ToList();
+      return includeCompositeLayers ? layers : layers.Where(layer => layer is not CompositeLayer).ToList();
+    }
+
     public Layer FindLayer(string layerURI, bool recursive = true) => LayerContainerUtil.FindLayer(_layers, layerURI, recursive);
 
     public IReadOnlyList<Layer> FindLayers(string name, bool recursive = true) => LayerContainerUtil.FindLayers(_layers, name, recursive);

@@ -6,7 +6,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>The view that shows a map in a map pane.</summary>
-  public sealed class MapView
+  public sealed partial class MapView
   {
     internal MapView(Map map)
     {

@@ -5,5 +5,7 @@ namespace ArcGIS.Desktop.Mapping
   /// </summary>
   internal class SliceLayerInfo
   {
+    /// <summary>The id of the layer or surface.</summary>
+    public string ID { get; set; }
   }
 }

@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.StateManagement;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Identify;
+using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.DeviceLocation;
 using ArcGIS.Desktop.Mapping.Events;

@@ -47,10 +47,9 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     }
 
     /// <summary>Starts the function's task without awaiting it; a failure is raised again under the given caller's name.</summary>
-    public static void NonAwaitCall(Func<Task> function, string caller,
-      [CallerFilePath] string callerFile = "", [CallerLineNumber] int callerLine = 0)
+    public static void NonAwaitCall(Func<Task> function, string caller)
     {
-      NonAwaitCall(function, null, caller, callerFile, callerLine);
+      NonAwaitCall(function, null, caller);
     }
 
     /// <summary>True when the two numbers are equal once rounded to the decimals.</summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider
@@ -154,6 +156,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider
             return new DateTime(snappedYear, 1, 1, 0, 0, 0, dateTime.Kind);
           }
       }
+    }
+
+    /// <summary>The time of one time reference read on the clock of another.</summary>
+    public static Task<DateTime> ProjectTime(DateTime time, TimeReference fromReference, TimeReference toReference)
+    {
+      return Task.FromResult(TimeZoneProjectionHelper.ProjectTimeToTimeReference(time, fromReference, toReference));
     }
 
     private static DateTime SafeAddMonths(DateTime dateTime, int months)

@@ -2,7 +2,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Controls.TimeSlider.Commands;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,0 +1,27 @@
+using ArcGIS.Desktop.Framework.Contracts;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
+{
+  /// <summary>
+  /// The dialog in which an expression is written (its view is ExpressionBuilderPopupView):
+  /// the expression edited and whether the dialog was closed with OK (true), cancelled (false)
+  /// or not closed yet (null).
+  /// </summary>
+  internal class ExpressionBuilderPopupViewModel : ViewModelBase
+  {
+    private bool? _dialogResult;
+
+    public ExpressionBuilderPopupViewModel(BasicExpressionViewModel expressionViewModel)
+    {
+      ExpressionViewModel = expressionViewModel;
+    }
+
+    public BasicExpressionViewModel ExpressionViewModel { get; }
+
+    public bool? DialogResult
+    {
+      get => _dialogResult;
+      set => SetProperty(ref _dialogResult, value, () => DialogResult);
+    }
+  }
+}
