@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 {
   /// <summary>
   /// Positions on a map view: the heading from one point to another, the distance between two
-  /// points in meters, a point moved along a heading, and whether two cameras are about the same.
+  /// points in meters or as an angle, a point moved along a heading, and whether two cameras are about the same.
   /// Headings are the camera's: degrees counterclockwise from north in [-180, 180] (an azimuth of
   /// 90, east, is a heading of -90).
   /// </summary>
@@ -44,6 +44,19 @@ namespace ArcGIS.Desktop.Internal.Mapping
         return Task.FromResult(2 * EarthRadiusMeters * Math.Asin(Math.Min(1, Math.Sqrt(a))));
       }
       return Task.FromResult(Math.Sqrt((to.X - from.X) * (to.X - from.X) + (to.Y - from.Y) * (to.Y - from.Y)));
+    }
+
+    /// <summary>
+    /// The angle along the great circle between two points given by their longitude and latitude
+    /// in radians (<paramref name="radians"/>) or degrees, in the same unit.
+    /// </summary>
+    public static double FindAngularDistance(double x1, double y1, double x2, double y2, bool radians)
+    {
+      double toRadians = radians ? 1 : Math.PI / 180;
+      double lat1 = y1 * toRadians, lat2 = y2 * toRadians;
+      double dLat = lat2 - lat1, dLon = (x2 - x1) * toRadians;
+      double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
+      return 2 * Math.Asin(Math.Min(1, Math.Sqrt(a))) / toRadians;
     }
 
     /// <summary>

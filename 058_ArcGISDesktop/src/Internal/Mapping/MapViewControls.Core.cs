@@ -79,6 +79,17 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The view's layer ranges, one for each layer range of its map.</summary>
     public List<FieldRangeInfo> FieldRangeInfos => _fieldRangeInfos;
 
+    /// <summary>The range the view shows: the current range of its active layer range (null: none).</summary>
+    public CIMRange CurrentRange => ActiveLayerRange?.CurrentRange;
+
+    /// <summary>How the current range selects values.</summary>
+    public RangeRelation CurrentRangeRelation => ActiveLayerRange?.CurrentRangeRelation ?? RangeRelation.Intersects;
+
+    /// <summary>Whether the current range leaves its values out rather than showing them.</summary>
+    public bool IsCurrentRangeExclusion => ActiveLayerRange?.IsExclusion ?? false;
+
+    private CIMLayerRange ActiveLayerRange => _fieldRangeInfos?.FirstOrDefault(info => info.IsActiveRange)?.LayerRange;
+
     /// <summary>Takes the layer ranges of a stored view (their current ranges make them active).</summary>
     private void InitializeRanges(CIMLayerRange[] layerRanges)
     {

@@ -319,9 +319,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
       set => _isCameraStale = value;
     }
 
-    /// <summary>Whether the view opens with its default camera (no stored camera).</summary>
-    public bool? IsOpenCamera => _isOpenCamera;
-
     /// <summary>The viewer moved its camera: the view takes its scale, readouts and listeners along.</summary>
     public override void OnCameraChanged(CameraInfo camera)
     {
