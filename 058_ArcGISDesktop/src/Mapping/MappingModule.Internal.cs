@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Mapping
 {
   internal sealed partial class MappingModule
   {
-    /// <summary>The mapping module as the internal callers use it (null until the module is made).</summary>
+    /// <summary>The mapping module as the internal callers use it (null while the module made from the configuration does not implement the contract).</summary>
     internal static IInternalMappingModule Internal => FrameworkApplication.FindModule(ModuleID) as IInternalMappingModule;
   }
 }
