@@ -53,6 +53,23 @@ namespace ArcGIS.Desktop.Mapping
       NotifyPropertyChanged(nameof(HasAnalyses));
     }
 
+    /// <summary>
+    /// The layer IDs of the animated map mapped to those of the map copy that an export draws the
+    /// keyframes' analyses in; null while the analyses are drawn in the animated map itself.
+    /// </summary>
+    internal Dictionary<int, int> EATLayerIdMap { get; private set; }
+
+    /// <summary>
+    /// The exploratory analysis settings of the views changed (the analysis pane's colors) or an export
+    /// copies the map: the keyframes' analyses take the settings again, with their layers mapped by
+    /// layerIdMap (null for the animated map itself).
+    /// </summary>
+    internal void SetEATGlobalProperties(Dictionary<int, int> layerIdMap)
+    {
+      EATLayerIdMap = layerIdMap;
+      NotifyPropertyChanged(nameof(EATLayerIdMap));
+    }
+
     /// <summary>The active map view when it shows the animated map; null otherwise.</summary>
     internal MapViewInternal CurrentMapView
     {
