@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using System.Windows.Markup;
 using QuaneniaSoftware.Windows.Controls.Ribbon.UI;
 
 namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives {
@@ -10,6 +11,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives {
 	/// The base of the ribbon's buttons that open a popup. The popup is the template's <c>PART_Popup</c>; without one the
 	/// button makes its own popup that shows <see cref="PopupContent"/>.
 	/// </summary>
+	[ContentProperty("PopupContent")]
 	[TemplatePart(Name = PopupPartName, Type = typeof(Popup))]
 	[TemplatePart(Name = ResizeGripPartName, Type = typeof(Thumb))]
 	public abstract class PopupButtonBase : ButtonBase, IPopupAnchor {
