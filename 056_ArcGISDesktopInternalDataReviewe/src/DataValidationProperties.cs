@@ -1,7 +1,6 @@
 using System.Security.Principal;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.DataReviewer;
 using ArcGIS.Desktop.DataReviewer.Exceptions;
 using ArcGIS.Desktop.DataReviewer.Models;
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Internal.Desktop.DataReviewer.Editors;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.Controls

@@ -7,7 +7,6 @@ using System.Windows.Controls.Primitives;
 using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules;
 using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.Events;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Framework.Gallery;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Contracts;

@@ -7,7 +7,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Text;
 using System.Runtime.CompilerServices;
-using ArcGIS.Desktop.Internal.DataReviewer.View;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {

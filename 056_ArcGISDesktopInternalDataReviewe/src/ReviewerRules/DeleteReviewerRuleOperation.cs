@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
-using ArcGIS.Desktop.DataReviewer.Rules;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Internal.Geometry;

@@ -2,8 +2,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DataReviewer.Controls;
-using ArcGIS.Desktop.Internal.DataReviewer.Extensibility;
-using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.Filters;
 using ArcGIS.Desktop.Internal.DataReviewer.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;

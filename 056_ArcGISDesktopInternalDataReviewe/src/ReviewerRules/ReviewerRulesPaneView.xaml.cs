@@ -5,8 +5,6 @@ using System.Windows.Controls;
 using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.Internal.DataReviewer.Controls;
 using System.Linq;
-using ArcGIS.Desktop.DataReviewer.Rules;
-using ArcGIS.Desktop.Internal.DataReviewer.Rules;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
-using ArcGIS.Desktop.Internal.DataReviewer.ViewModels;
 using MonotonicityDirection = ArcGIS.Core.Internal.CIM.ReviewerMonotonicityDirection;
 using MonotonicityEvaluationType = ArcGIS.Core.Internal.CIM.ReviewerMonotonicityEvaluationType;
 

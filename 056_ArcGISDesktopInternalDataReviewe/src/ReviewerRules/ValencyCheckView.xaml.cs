@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Editors.DataGrid;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,5 @@
 using System.CodeDom.Compiler;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Framework.UI;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 
