@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules;
 using ArcGIS.Desktop.Mapping;
-using ValidationResultsContracts = ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.ServiceContracts;
+using ValidationResultsContracts = ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 {

@@ -21,7 +21,7 @@ using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.Events;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ValidationResultsContracts = ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.ServiceContracts;
+using ValidationResultsContracts = ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 {

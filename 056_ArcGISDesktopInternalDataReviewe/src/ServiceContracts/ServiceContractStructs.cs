@@ -110,7 +110,18 @@ namespace ServiceContracts
         public IntPtr Handle;
         public validationResultItemStatus Status;
         public Int32 TotalResultsCount;
-        public double ExecutionStartTime;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string ExecutionStartTime;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string ExecutionEndTime;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string TotalExecutionTime;
+        public Int32 TotalRecordsValidated;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string ExecutionID;
+        public Int32 SessionID;
+        [MarshalAs(UnmanagedType.VariantBool)]
+        public bool Cancelled;
     }
 
     [ComVisible(true)]
