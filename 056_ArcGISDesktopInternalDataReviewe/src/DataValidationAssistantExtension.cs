@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Could not open Cutback check: {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -283,7 +283,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Could not open FeatureOnFeature check: {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -351,7 +351,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Could not open Monotonicity check: {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -398,7 +398,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
                 // The layer name is read null-safely so that building this message cannot itself
                 // throw.
                 var errMsg = $"Failed to configure '{checkName}' for layer '{layerInfo?.Name}': {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -461,7 +461,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Failed to configure '{checkName}' for layer '{inputLayerInfo?.Name}': {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -506,7 +506,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Failed to configure '{checkName}' for layer '{inputLayerInfo?.Name}': {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -555,7 +555,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Failed to configure '{checkName}' for layer '{inputLayerInfo?.Name}': {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -597,7 +597,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Failed to configure '{checkName}' for layer '{inputLayerInfo?.Name}': {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -650,7 +650,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Failed to configure '{checkName}' for layer '{inputLayerInfo?.Name}': {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -695,7 +695,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Failed to configure '{checkName}' for layer '{inputLayerInfo?.Name}': {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -754,7 +754,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Failed to configure '{checkName}' for layer '{inputLayerInfo?.Name}': {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -801,7 +801,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = $"Failed to configure '{checkName}' for layer '{inputLayerInfo?.Name}': {e.Message}";
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }
@@ -865,7 +865,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errorMsg = new AIFunctionError("Failed to predict data validation rules for '" + layerInfo?.Name + "': " + e.Message, string.Empty);
-                Utilities.LogWarning(errorMsg.Result as string, false);
+                Mapping.Utilities.LogWarning(errorMsg.Result as string, false);
                 return errorMsg;
             }
             
@@ -1116,7 +1116,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
             catch (Exception e)
             {
                 var errMsg = "Could not open reviewer check: " + e.Message;
-                Utilities.LogWarning(errMsg, false);
+                Mapping.Utilities.LogWarning(errMsg, false);
                 return new AIFunctionError(errMsg, string.Empty);
             }
         }

@@ -21,7 +21,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Field = ArcGIS.Core.Internal.CIM.Field;
-using ServiceContracts = ArcGIS.Desktop.DataReviewer.ServiceContracts;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer
 {

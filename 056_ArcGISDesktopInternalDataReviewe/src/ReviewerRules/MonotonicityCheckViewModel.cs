@@ -1,7 +1,7 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.DataReviewer.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Internal.DataReviewer.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;

@@ -19,7 +19,7 @@ using ArcGIS.Desktop.Internal.Core.Operations;
 using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.DataReviewer.Exceptions;
 using ArcGIS.Desktop.DataReviewer.ReviewerBatchJobs;
-using ArcGIS.Desktop.DataReviewer.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DatabaseVisualReview;
 using ArcGIS.Desktop.Internal.DataReviewer;
 using ArcGIS.Desktop.Internal.DataReviewer.Controls;
