@@ -43,6 +43,23 @@ namespace ArcGIS.Desktop.Drone2Map.Util
             new Geodatabase(new FileGeodatabaseConnectionPath(new Uri(gdbPath)));
 
         /// <summary>
+        /// The file geodatabase of the path (the caller disposes it).
+        /// </summary>
+        public Geodatabase GetFileGeodatabase(string fileGeodatabasePath) => OpenGeodatabase(fileGeodatabasePath);
+
+        /// <summary>
+        /// The folder of shapefiles that holds the shapefile of the path, or the folder of the path
+        /// (the caller disposes it).
+        /// </summary>
+        public FileSystemDatastore GetShapefileDataStore(string shapefilePath)
+        {
+            string folder = string.Equals(Path.GetExtension(shapefilePath), ".shp", StringComparison.OrdinalIgnoreCase)
+                ? Path.GetDirectoryName(shapefilePath)
+                : shapefilePath;
+            return new FileSystemDatastore(new FileSystemConnectionPath(new Uri(folder), FileSystemDatastoreType.Shapefile));
+        }
+
+        /// <summary>
         /// The feature class of the path (the caller disposes it); null when it can't be opened,
         /// which is logged unless <paramref name="quiet"/> is set.
         /// </summary>
@@ -219,6 +236,47 @@ namespace ArcGIS.Desktop.Drone2Map.Util
             if (sanitized.Length == 0 || char.IsDigit(sanitized[0]))
                 sanitized = "_" + sanitized;
             return makeUnique ? sanitized + "_" + DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture) : sanitized;
+        }
+
+        /// <summary>
+        /// The where clause that selects the rows whose field holds one of the values
+        /// (<c>Field IN (1,2)</c>); text values are quoted where <paramref name="quoteValues"/> is
+        /// set. No values select no row.
+        /// </summary>
+        public string GetWhereClause<T>(string fieldName, IEnumerable<T> values, bool quoteValues)
+        {
+            var items = (values ?? Enumerable.Empty<T>()).Select(value =>
+            {
+                string text = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+                return quoteValues ? "'" + text.Replace("'", "''") + "'" : text;
+            }).ToList();
+            return items.Count == 0 ? "1 = 0" : $"{fieldName} IN ({string.Join(",", items)})";
+        }
+
+        /// <summary>
+        /// Deletes the features of the feature class of the path that the where clause selects;
+        /// false when it can't be opened or the delete fails (logged).
+        /// </summary>
+        public Task<bool> RemoveFeaturesFromFgdbFeatureClassAsync(string featureClassPath, string whereClause)
+        {
+            return QueuedTask.Run(() =>
+            {
+                using (var featureClass = GetFeatureClass(featureClassPath, true))
+                {
+                    if (featureClass == null)
+                        return false;
+                    try
+                    {
+                        featureClass.DeleteRows(new QueryFilter { WhereClause = whereClause ?? "" });
+                        return true;
+                    }
+                    catch (Exception ex)
+                    {
+                        Drone2MapLogger.Error(ex, nameof(DatasetUtils), nameof(RemoveFeaturesFromFgdbFeatureClassAsync));
+                        return false;
+                    }
+                }
+            });
         }
 
         /// <summary>

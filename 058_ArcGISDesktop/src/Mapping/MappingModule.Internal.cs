@@ -1,0 +1,11 @@
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  internal sealed partial class MappingModule
+  {
+    /// <summary>The mapping module as the internal callers use it (null while the module made from the configuration does not implement the contract).</summary>
+    internal static IInternalMappingModule Internal => FrameworkApplication.FindModule(ModuleID) as IInternalMappingModule;
+  }
+}
