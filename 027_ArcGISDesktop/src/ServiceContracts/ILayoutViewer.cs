@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Internal.Mapping.Win32;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Core.CIM;

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;

@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core.Utilities;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
-using ArcGIS.Desktop.Internal.Layouts.Utilities.HyperlinkUtil;
+using static ArcGIS.Desktop.Internal.Layouts.Utilities.HyperlinkUtil;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
