@@ -107,7 +107,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// </summary>
 		Task SetBandCombinationAsync(int redBandIndex, int greenBandIndex, int blueBandIndex, int alphaBandIndex);
 
-		Task<Table> GetPixelTableAsync();
+		Task<ArcGIS.Core.Data.Table> GetPixelTableAsync();
 
 		Task<FieldDescription[]> GetPixelTableFieldInfosAsync();
 
