@@ -33,14 +33,24 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Model
         public double? Residual { get; set; }
 
         [JsonProperty("geo")]
-        public ImageLinkLocation Geolocation { get; set; }
+        public ImageLinkGeolocation Geolocation { get; set; }
     }
 
     /// <summary>
     /// A ground position of an image link.
     /// </summary>
-    internal class ImageLinkLocation
+    internal class ImageLinkGeolocation
     {
+        public ImageLinkGeolocation()
+        {
+        }
+
+        public ImageLinkGeolocation(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+
         [JsonProperty("x")]
         public double X { get; set; }
 

@@ -17,6 +17,12 @@ namespace ArcGIS.Desktop.Drone2Map.Image.Model
         [JsonProperty("id")]
         public long D2MImageId { get; set; }
 
+        /// <summary>
+        /// The image's item id in the project's mosaic dataset; null until the engine added it.
+        /// </summary>
+        [JsonProperty("itemId")]
+        public long? ItemId { get; set; }
+
         [JsonProperty("status")]
         public ImageStatusEnum Status { get; set; } = ImageStatusEnum.Enabled;
 

@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
+using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
