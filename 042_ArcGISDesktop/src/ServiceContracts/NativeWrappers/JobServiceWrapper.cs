@@ -238,6 +238,21 @@ namespace ServiceContracts.NativeWrappers
             nativeJobService.CreateTypeAddHold(WrapperHelpers.ToInt(jobId), holdTypeName, holdComment);
         }
 
+        public string[] GetVersionInfo(string jobId, string dataWorkspaceID)
+        {
+            return nativeJobService.GetVersionInfo(WrapperHelpers.ToInt(jobId), dataWorkspaceID);
+        }
+
+        /// <summary>
+        /// The native job service runs saved and defined queries only; it has no free-text job
+        /// search, so the search fails with a message that the caller shows.
+        /// </summary>
+        public Task<ArcGIS.Desktop.Workflow.Models.Queries.QueryResult> ExecuteJobSearch(string q = null, List<string> fields = null, List<Tuple<string, string>> sortFieldsStr = null, int? start = null, int? num = null)
+        {
+            return Task.FromException<ArcGIS.Desktop.Workflow.Models.Queries.QueryResult>(
+                new NotSupportedException("The job service of this connection has no job search."));
+        }
+
         public string[] CreateVersion(string jobId, string dataWorkspaceID, string versionName)
         {
             return nativeJobService.CreateVersion(WrapperHelpers.ToInt(jobId), dataWorkspaceID, versionName);
