@@ -738,7 +738,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 			return Task.FromResult(0);
 		}
 
-		protected override void OnUpdate()
+		protected internal override void OnUpdate()
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
 			if (activePane == null)
@@ -748,7 +748,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
 		}
 
-		protected override void OnClick()
+		protected internal override void OnClick()
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
 			if (activePane.Mode != MindFusion.Diagramming.Wpf.Behavior.Pan)
@@ -782,7 +782,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 			return Task.FromResult(0);
 		}
 
-		protected override void OnUpdate()
+		protected internal override void OnUpdate()
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
 			if (activePane == null)
@@ -792,7 +792,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
 		}
 
-		protected override void OnClick()
+		protected internal override void OnClick()
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
 			if (activePane.Mode != MindFusion.Diagramming.Wpf.Behavior.RubberBandSelect)
@@ -828,7 +828,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
 		}
 
-		protected override void OnUpdate()
+		protected internal override void OnUpdate()
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
 			if (activePane == null)
@@ -837,7 +837,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
 		}
 
-		protected override void OnClick()
+		protected internal override void OnClick()
 		{
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
 			// A checked button applies the opposite of its own action. For example, clicking a

@@ -863,7 +863,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                 { }
             }
 
-            protected override void OnMakeContent(object flowdoc)
+            protected internal override void OnMakeContent(object flowdoc)
             {
                 onMakeContent(flowdoc);
             }

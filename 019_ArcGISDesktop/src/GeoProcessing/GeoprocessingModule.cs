@@ -59,6 +59,8 @@ namespace ArcGIS.Desktop.GeoProcessing
 
     internal static IInternalCoreModule InternalCoreModule => FrameworkApplication.FindModule("esri_core_module") as IInternalCoreModule;
 
+    internal static ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule MappingInternal => FrameworkApplication.FindModule("esri_mapping") as ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule;
+
     #region options
     /// <summary>The options, loaded from the profile once.</summary>
     internal static GPOptions GetOptions()

@@ -142,14 +142,14 @@ namespace ArcGIS.Desktop.GeoProcessing
         /// This code does not null-check the pane it gets, so it relies on the pane-loaded check
         /// above.
         /// </summary>
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             if (Commands.IsPaneLoaded == false)
                 return;
             var vm = Commands.GetActiveMbPane();
             IsChecked = vm.AutoSave;
         }
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             var vm = Commands.GetActiveMbPane();
             if (vm == null)
@@ -200,7 +200,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             return Task.FromResult(0);
         }
 
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel vm))
                 return;
@@ -209,7 +209,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             this.IsChecked = (vm.diagram.LinkShape == MindFusion.Diagramming.Wpf.LinkShape.Bezier);
         }
 
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel vm))
                 return;
@@ -234,7 +234,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             return Task.FromResult(0);
         }
 
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel vm))
                 return;
@@ -246,7 +246,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         /// <summary>
         /// The cast is not null-checked, so this needs an active model pane.
         /// </summary>
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             (FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel).Settings.LinkShape = MindFusion.Diagramming.Wpf.LinkShape.Cascading;
         }
@@ -268,7 +268,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             return Task.FromResult(0);
         }
 
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             ModelBuilderPaneViewModel vm = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
             if (vm?.diagram == null)
@@ -276,7 +276,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             this.IsChecked = (vm.diagram.LinkShape == MindFusion.Diagramming.Wpf.LinkShape.Spline);
         }
 
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             (FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel).Settings.LinkShape = MindFusion.Diagramming.Wpf.LinkShape.Spline;
         }
@@ -298,7 +298,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             return Task.FromResult(0);
         }
 
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel vm))
                 return;
@@ -307,7 +307,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             this.IsChecked = (vm.diagram.LinkShape == MindFusion.Diagramming.Wpf.LinkShape.Polyline);
         }
 
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             (FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel).Settings.LinkShape = MindFusion.Diagramming.Wpf.LinkShape.Polyline;
         }

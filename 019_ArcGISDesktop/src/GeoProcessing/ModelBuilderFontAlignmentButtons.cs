@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             await (FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel).SetElementAlignmentStateAsync(_alignAction, flag);
         }
 
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             if (Commands.IsPaneLoaded == false)
                 return;
@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             IsChecked = pane.AllElementsAlignmentState(this._alignAction);
         }
 
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel view))
                 return;

@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         }
         #endregion "methods"
 
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel view))
                 return;
@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         /// Sends the inverse of the current check state, so the button shows the new state only
         /// after the next update reads it back from the pane.
         /// </summary>
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel view))
                 return;

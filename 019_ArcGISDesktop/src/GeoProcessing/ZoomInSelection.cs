@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             return Task.FromResult(0);
         }
 
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             var pane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
             if (pane == null) return;
@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             IsChecked = pane.ZoomToSelection == true;
         }
 
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             var pane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
             // A second click on an active zoom-in clears the mode to null; otherwise it switches
@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             return Task.FromResult(0);
         }
 
-        protected override void OnUpdate()
+        protected internal override void OnUpdate()
         {
             var pane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
             if (pane == null) return;
@@ -91,7 +91,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             IsChecked = pane.ZoomToSelection == false;
         }
 
-        protected override void OnClick()
+        protected internal override void OnClick()
         {
             var pane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
             // Clicking while zoom-out is active clears to null; otherwise it sets false, replacing

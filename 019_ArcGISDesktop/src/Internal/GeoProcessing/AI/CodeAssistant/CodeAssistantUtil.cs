@@ -318,6 +318,22 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.AI.CodeAssistant
             }
         }
 
+        /// <summary>
+        /// Takes the signed-in user's name and the machine's name (as they stand in paths and
+        /// messages) out of a text before it is kept or sent.
+        /// </summary>
+        public static string RemovePII(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+                return text;
+            foreach (var (name, mark) in new[] { (Environment.UserName, "<user>"), (Environment.MachineName, "<machine>") })
+            {
+                if (!string.IsNullOrEmpty(name))
+                    text = text.Replace(name, mark, StringComparison.OrdinalIgnoreCase);
+            }
+            return text;
+        }
+
         public static ConnectionHandle NewConnectionHandle()
         {
             // Throws when the config is empty or lacks ipc_host, which also covers a config that
