@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.Events
         /// The page view model is passed untyped, so subscribers must cast it to the type they
         /// expect for the given index.
         /// </summary>
-        public RulesPanePageIndexChangedEventArgs(int pageIndex, object pageViewModel)
+        public RulesPanePageIndexChangedEventArgs(int pageIndex, object pageViewModel = null)
         {
             PageViewModel = pageViewModel;
             PageIndex = pageIndex;
