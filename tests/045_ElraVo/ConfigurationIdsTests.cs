@@ -69,6 +69,8 @@ namespace Tests.ElraVo
       // 029 (ArcGIS.Desktop.Metadata)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_metadata_module"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_metadata_MetadataEditPane"),
+      // 040 (ArcGIS.Desktop.TaskAssistant)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_taskassistant_TaskAssistantModule"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the

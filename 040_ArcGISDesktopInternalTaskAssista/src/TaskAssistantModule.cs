@@ -1,0 +1,57 @@
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.TaskAssistant
+{
+  /// <summary>
+  /// The task assistant's module (esri_taskassistant_TaskAssistantModule in its configuration):
+  /// the core and mapping modules that the task steps reach, and the map they act on.
+  /// </summary>
+  internal sealed class TaskAssistantModule : Module
+  {
+    internal const string ModuleID = "esri_taskassistant_TaskAssistantModule";
+
+    /// <summary>The panels of the task designer.</summary>
+    internal enum DesignerPanelTypes
+    {
+      General,
+      Contents,
+      Views,
+      Actions
+    }
+
+    /// <summary>The module, loaded by the framework the first time it is asked for.</summary>
+    internal static TaskAssistantModule Current => FrameworkApplication.FindModule(ModuleID) as TaskAssistantModule;
+
+    /// <summary>While set, the commands run are not recorded into a step.</summary>
+    internal static bool SuppressRecording { get; set; }
+
+    /// <summary>Null until the core module's state is active.</summary>
+    internal static IInternalCoreModule InternalCoreModule
+    {
+      get
+      {
+        if (FrameworkApplication.State.Contains("esri_core_module") == false)
+          return null;
+        return FrameworkApplication.FindModule("esri_core_module") as IInternalCoreModule;
+      }
+    }
+
+    /// <summary>Null until mapping is active.</summary>
+    internal static IInternalMappingModule MappingInternal
+    {
+      get
+      {
+        if (FrameworkApplication.State.Contains("esri_mapping") == false)
+          return null;
+        return FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
+      }
+    }
+
+    /// <summary>The map of the active map view, which the steps' attribute actions act on; null without one.</summary>
+    internal static Map TheMap => MapView.Active?.Map;
+  }
+}
