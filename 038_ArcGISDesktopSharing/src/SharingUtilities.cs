@@ -2307,10 +2307,10 @@ namespace ArcGIS.Desktop.Sharing
 				return categoryTagItems;
 			}
 
-			List<CategorySchema> categorySchemaList;
+			List<CategoryDeserializeObject> categorySchemaList;
 			try
 			{
-				categorySchemaList = JsonConvert.DeserializeObject<List<CategorySchema>>(categorySchemaJson);
+				categorySchemaList = JsonConvert.DeserializeObject<List<CategoryDeserializeObject>>(categorySchemaJson);
 			}
 			catch (Exception)
 			{
@@ -2327,7 +2327,7 @@ namespace ArcGIS.Desktop.Sharing
 			if (categorySchemaList == null || categorySchemaList.Count == 0)
 				return categoryTagItems;
 
-			foreach (CategorySchema category in categorySchemaList)
+			foreach (CategoryDeserializeObject category in categorySchemaList)
 			{
 				categoryTagItems.Add(ConvertToTagItem(category, null));
 			}
@@ -2335,7 +2335,7 @@ namespace ArcGIS.Desktop.Sharing
 			return categoryTagItems;
 		}
 
-		private static TagItem ConvertToTagItem(CategorySchema category, TagItem parent)
+		private static TagItem ConvertToTagItem(CategoryDeserializeObject category, TagItem parent)
 		{
 			TagItem tagItem = new TagItem(category.Title, parent);
 			tagItem.IsExpanded = true;
@@ -2343,7 +2343,7 @@ namespace ArcGIS.Desktop.Sharing
 			if (category.Categories == null)
 				return tagItem;
 
-			foreach (CategorySchema subCategory in category.Categories)
+			foreach (CategoryDeserializeObject subCategory in category.Categories)
 			{
 				tagItem.Children.Add(ConvertToTagItem(subCategory, tagItem));
 			}
