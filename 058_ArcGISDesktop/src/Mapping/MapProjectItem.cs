@@ -101,6 +101,7 @@ namespace ArcGIS.Desktop.Mapping
 
         public void OnRemoveFromProject()
         {
+            Events.MapRemovedEvent.Publish(new Events.MapRemovedEventArgs(Path));
         }
 
 

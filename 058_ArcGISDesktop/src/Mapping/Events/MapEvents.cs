@@ -311,6 +311,40 @@ namespace ArcGIS.Desktop.Mapping.Events
     }
   }
 
+  /// <summary>The path (URI) of a map removed from the project.</summary>
+  public sealed class MapRemovedEventArgs : EventArgs
+  {
+    public MapRemovedEventArgs(string mapPath)
+    {
+      MapPath = mapPath;
+    }
+
+    public string MapPath { get; }
+  }
+
+  public sealed class MapRemovedEvent : CompositePresentationEvent<MapRemovedEventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<MapRemovedEventArgs> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<MapRemovedEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Action<MapRemovedEventArgs> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapRemovedEvent>().Unregister(action);
+    }
+
+    public static void Unsubscribe(SubscriptionToken token)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapRemovedEvent>().Unregister(token);
+    }
+
+    internal static void Publish(MapRemovedEventArgs args)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapRemovedEvent>().Broadcast(args);
+    }
+  }
+
   /// <summary>The layers about to be removed from a map; a subscriber may cancel.</summary>
   public sealed class LayersRemovingEventArgs : CancelEventArgs
   {
