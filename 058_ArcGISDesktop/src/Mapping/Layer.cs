@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Mapping
     private double _maxScale;
     private MapLayerType _mapLayerType;
     private DisplayCacheType _displayCacheType;
+    private string _layerType;
 
     internal Layer() { }
 
@@ -94,6 +95,9 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>How the layer's drawing is cached.</summary>
     public DisplayCacheType DisplayCacheType => _displayCacheType;
+
+    /// <summary>The name of the layer's CIM type (for example CIMFeatureLayer), as the engine reports it.</summary>
+    public string LayerType => _layerType;
 
     private IReadOnlyList<LegendGroup> _legendGroups = new List<LegendGroup>();
 
@@ -168,6 +172,7 @@ namespace ArcGIS.Desktop.Mapping
       TrySetProperty(properties, LayerProperty.MaxScale, ref _maxScale, !creating, () => MaxScale);
       TrySetProperty(properties, LayerProperty.MapLayerType, ref _mapLayerType, false);
       TrySetProperty(properties, LayerProperty.DisplayCacheType, ref _displayCacheType, false);
+      TrySetProperty(properties, LayerProperty.Type, ref _layerType, false);
     }
 
     protected internal override bool CanSetProperty(LayerProperty prop)
@@ -209,6 +214,9 @@ namespace ArcGIS.Desktop.Mapping
         case LayerProperty.DisplayCacheType:
           if (value != null) _displayCacheType = (DisplayCacheType)System.Convert.ToInt32(value);
           break;
+        case LayerProperty.Type:
+          _layerType = value?.ToString();
+          break;
         default:
           base.SyncProperty(prop, value);
           break;
@@ -233,6 +241,8 @@ namespace ArcGIS.Desktop.Mapping
           return _mapLayerType;
         case LayerProperty.DisplayCacheType:
           return _displayCacheType;
+        case LayerProperty.Type:
+          return _layerType;
       }
       return base.GetProperty(prop);
     }
