@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Core.Metadata;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
+using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping.Controls;
 using Properties = ArcGIS.Desktop.Internal.Mapping.Properties;

@@ -569,7 +569,7 @@ namespace ArcGIS.Desktop.Mapping
                 progressor: progressor);
         }
 
-        internal Task<object[]> GetDimensionsForVariableAsync(string workspacePath, string variable, bool bWithCoordVars, Progressor progressor)
+        public Task<object[]> GetDimensionsForVariableAsync(string workspacePath, string variable, bool bWithCoordVars, Progressor progressor)
         {
             return QueuedTask.Run(() =>
                 {

@@ -41,7 +41,6 @@ using ArcGIS.Desktop.Internal.Mapping.Operations;
 using ArcGIS.Desktop.Internal.Mapping.PropertyPages;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
-using ArcGIS.Desktop.Internal.Mapping.Voxel;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
 

@@ -87,6 +87,8 @@ namespace ArcGIS.Desktop.Mapping
 
     internal INativeMapQueryService MapQueryService => FindService(ref _mapQueryService);
 
+    // Stands here only while MappingModule.6.cs is held out of the build: that piece holds the
+    // property (it advises the module of the service too); this line goes when the piece comes in.
     internal IRasterLayerService RasterLayerService => FindService(ref _rasterLayerService);
 
     internal IDiagramLayerService DiagramLayerService => FindService(ref _diagramLayerService);

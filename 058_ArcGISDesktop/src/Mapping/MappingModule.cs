@@ -32,7 +32,6 @@ using Microsoft.Win32;
 using System.Printing;
 using System.Reflection;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ICategoryAdministration = ESRI.ArcGIS.Geodatabase.ICategoryAdministration;
 using System.Drawing.Printing;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Core.Events;

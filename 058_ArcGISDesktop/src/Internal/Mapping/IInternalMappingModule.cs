@@ -448,7 +448,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
 		Task<double> QueryAngleAsync(int repositoryID, string mapPath, string layerPath, int viewerId, string angleName, Progressor progressor);
 
-		(bool changed, double azimuth, int dZUnits, double dUnitsAngle, double dMinThresh, bool newStereoState) GetStereoCursorZSensitivityDefaults();
+		(bool UseDefaultStereoCursorZDelta, double StereoCursorZDelta, int StereoCursorZDeltaUnitsPECode, double StereoCursorZAccelerationFactor, double StereoCursorZDecelerationFactor, bool StereoCursorZScaleSync) GetStereoCursorZSensitivityDefaults();
 
 		/// <summary>
 		/// Returns two int arrays for the chosen band and color index, matched by position.
