@@ -25,6 +25,32 @@ namespace ArcGIS.Desktop.Mapping
   {
     private static Commands _commands;
 
+    #region State the module's pieces keep
+
+    // The machine's settings as first read (null until read).
+    private bool? _isCoordinateSystemsDataInstalled;
+    private bool? _debugKeysEnabled;
+    private bool? _enableSmartMesh;
+    private bool? _isInvaldEventChecksVisible;
+
+    private static IInternalIntelModule _internalIntelModule;
+    private InteractiveAnalysisDockPaneViewModel _interactiveAnalysisPaneVM;
+
+    // The fonts of the machine, read once and then shared.
+    private readonly List<FontFamilyInfo> _fontFamilyInfo = new List<FontFamilyInfo>();
+    private readonly object _fontInfoLock = new object();
+
+    /// <summary>The view of the active map pane (null when the active pane shows no map).</summary>
+    private static MapView _activeMapView => ActiveMapView;
+
+    /// <summary>The internal view of the active map pane.</summary>
+    internal static MapViewInternal InternalActiveMapViewInternal => ActiveMapViewInternal;
+
+    /// <summary>The layer most recently selected in the active map's contents.</summary>
+    internal static Layer MapTOC_MostRecentlySelectedRasterLayer => ActiveTOC?.MostRecentlySelectedLayer;
+
+    #endregion
+
     #region IInternalMappingModule members that stand static or inherited in the module
 
     MapViewInternal IInternalMappingModule.ActiveMapView
