@@ -17,6 +17,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Events;
+using Properties = ArcGIS.Desktop.Internal.Mapping.Properties;
 using ESRI.ArcGIS.ItemIndex;
 
 namespace ArcGIS.Desktop.Mapping
