@@ -90,6 +90,74 @@ namespace ArcGIS.Desktop.Mapping
 
     #endregion
 
+    #region Engine calls the pieces make through the module
+
+    internal Task<bool> CanInteractiveStrechAsync(int repositoryID, string mapPath, string layerPath, Progressor progressor)
+    {
+      return QueuedTask.Run(() => RasterLayerService.CanInteractiveStretch(repositoryID, mapPath, layerPath), progressor);
+    }
+
+    /// <summary>The names of the raster layer's custom colorizers.</summary>
+    internal static Task<string[]> QueryLayerCustomColorizersAsync(int repositoryID, string mapPath, string layerPath, Progressor progressor)
+    {
+      return QueuedTask.Run(() => Current.RasterLayerService.QueryLayerCustomColorizers(repositoryID, mapPath, layerPath), progressor);
+    }
+
+    /// <summary>The CIM definition of the project's map at the path (null when the engine has none).</summary>
+    internal Task<CIMMap> QueryMapDefinitionAsync(int repositoryID, string mapPath)
+    {
+      return QueuedTask.Run(() =>
+      {
+        var payloads = MapAuthoringService.QueryMapDefinitions(repositoryID, new[] { mapPath }, CIMPayloadFormat.XML);
+        return payloads == null || payloads.Length == 0 ? null : InternalCoreModule.CIMPayloadUtil.Deserialize<CIMMap>(payloads[0]);
+      });
+    }
+
+    internal Task UpdateMapViewingModeAsync(int repositoryID, string mapPath, MapViewingMode viewingMode)
+    {
+      return QueuedTask.Run(() => MapAuthoringService.UpdateMapViewingMode(repositoryID, mapPath, viewingMode, null));
+    }
+
+    /// <summary>
+    /// The engine adds the converted copy of the map to the project; a view of the map being
+    /// converted hands over its scale.
+    /// </summary>
+    internal Task ConvertMapViewAsync(int repositoryID, string mapPath, ConversionType type, MapViewingMode proposedViewingMode)
+    {
+      var view = ActiveMapViewInternal;
+      double scale = view != null && view.MapURI == mapPath ? view.Camera.Scale : 0;
+      return QueuedTask.Run(() => MapAuthoringService.ConvertMap(repositoryID, mapPath, type, proposedViewingMode, scale, null));
+    }
+
+    /// <summary>Whether the conversion makes a global scene of a map that is no global scene.</summary>
+    internal static bool IsConvertingToGlobalScene(Map map, MapViewingMode proposedViewingMode) =>
+      map != null && map.DefaultViewingMode != MapViewingMode.SceneGlobal && proposedViewingMode == MapViewingMode.SceneGlobal;
+
+    internal static bool IsConvertingToGlobalScene(CIMMap mapDefinition, MapViewingMode proposedViewingMode) =>
+      mapDefinition != null && mapDefinition.DefaultViewingMode != MapViewingMode.SceneGlobal && proposedViewingMode == MapViewingMode.SceneGlobal;
+
+    /// <summary>Whether the spatial reference has a vertical coordinate system that a global scene can't use.</summary>
+    internal Task<bool> HasUnsupportedVcsAsync(SpatialReference spatialReference)
+    {
+      if (spatialReference == null || !spatialReference.HasVcs)
+        return Task.FromResult(false);
+      return QueuedTask.Run(() => !SpatialReferenceService.CanUseVcsInGlobalScene(spatialReference.VcsWkid, spatialReference.VcsWkt));
+    }
+
+    internal static void DisplayUnsupportedVcsInMap()
+    {
+      if (!FrameworkApplication.TestMode)
+        ArcGIS.Desktop.Internal.Framework.DialogManager.ShowMessageBox(ArcGIS.Desktop.Internal.Mapping.LocalResources.ExceptionAndWarningRes.UnsupportedVCSInMap, string.Empty,
+          System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
+    }
+
+    internal Task<ICoordinateSystemInfoInterop[]> InternalQueryFactoryCodesAndNamesFromPrjFilesAsync(string[] prjFilePaths, CoordSystemShowType showType, MapViewingMode viewingMode, Progressor progressor)
+    {
+      return QueuedTask.Run(() => SpatialReferenceService.QueryFactoryCodesAndNamesFromPrjFiles(prjFilePaths, showType, viewingMode), progressor);
+    }
+
+    #endregion
+
     #region Finding what a callback names
 
     /// <summary>Callbacks arrive for every open repository; only those of the current project are taken.</summary>
