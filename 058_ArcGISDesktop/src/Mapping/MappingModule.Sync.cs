@@ -46,6 +46,12 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The internal view of the active map pane.</summary>
     internal static MapViewInternal InternalActiveMapViewInternal => ActiveMapViewInternal;
 
+    /// <summary>The current project's maps (null without a project).</summary>
+    internal static MapContainer MapContainer => Project.Current?.GetMaps();
+
+    /// <summary>The current project's maps as an item (its count is of its children).</summary>
+    internal static IItemInternal InternalMapContainer => MapContainer;
+
     /// <summary>The layer most recently selected in the active map's contents.</summary>
     internal static Layer MapTOC_MostRecentlySelectedRasterLayer => ActiveTOC?.MostRecentlySelectedLayer;
 
