@@ -157,6 +157,24 @@ namespace ArcGIS.Desktop.Mapping
           System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
     }
 
+    private ITextSymbolFontService _textSymbolFontService;
+
+    internal ITextSymbolFontService TextSymbolFontService => FindService(ref _textSymbolFontService);
+
+    /// <summary>The family and style of the default font of new text symbols.</summary>
+    internal Tuple<string, string> QueryDefaultFont()
+    {
+      TextSymbolFontService.QueryDefaultFont(out string fontFamilyName, out string fontStyleName);
+      return new Tuple<string, string>(fontFamilyName, fontStyleName);
+    }
+
+    internal void SetDefaultFont(string fontFamilyName, string fontStyleName, FontType fontType, CIMFontVariation[] fontVariations)
+    {
+      fontVariations ??= Array.Empty<CIMFontVariation>();
+      TextSymbolFontService.SetDefaultFont(fontFamilyName, fontStyleName, fontType,
+        fontVariations.Select(variation => variation.TagName).ToArray(), fontVariations.Select(variation => variation.Value).ToArray());
+    }
+
     internal Task<ICoordinateSystemInfoInterop[]> InternalQueryFactoryCodesAndNamesFromPrjFilesAsync(string[] prjFilePaths, CoordSystemShowType showType, MapViewingMode viewingMode, Progressor progressor)
     {
       return QueuedTask.Run(() => SpatialReferenceService.QueryFactoryCodesAndNamesFromPrjFiles(prjFilePaths, showType, viewingMode), progressor);
