@@ -260,7 +260,7 @@ namespace ArcGIS.Desktop.Mapping
       return HasActiveMap ? Project.Current?.FindItem(ActiveMapURI) : null;
     }
 
-    /// <summary>The selected item, then the item of the map that holds it.</summary>
+    /// <summary>The selected item, then the items of the group layers and the map that hold it, innermost first.</summary>
     public IList GetSelectedItemAndAncestors()
     {
       var items = new List<Item>();
@@ -268,9 +268,14 @@ namespace ArcGIS.Desktop.Mapping
       if (selectedItem == null)
         return items;
       items.Add(selectedItem);
-      var mapItem = SelectedMetadataMapMember != null ? Project.Current.FindItem(ActiveMapURI) : null;
-      if (mapItem != null)
-        items.Add(mapItem);
+      var mapMember = SelectedMetadataMapMember;
+      if (mapMember == null)
+        return items;
+      var ancestorPaths = new List<string>();
+      for (var parent = (mapMember as Layer)?.Parent; parent is Layer groupLayer; parent = groupLayer.Parent)
+        ancestorPaths.Add(groupLayer.URI);
+      ancestorPaths.Add(mapMember.Map?.URI);
+      items.AddRange(ancestorPaths.Where(path => !string.IsNullOrEmpty(path)).Select(path => Project.Current.FindItem(path)).Where(item => item != null));
       return items;
     }
 
