@@ -284,7 +284,7 @@ namespace ArcGIS.Desktop.Mapping
     #region IInternalDesignView Members
 
     public Task<Pane> OpenFieldsViewFromMapMemberAsync(MapMember mapMember, string[] seletedFields = null) =>
-      OpenFieldsViewFromItemAsync(mapMember, false, seletedFields);
+      ((ArcGIS.Desktop.Internal.Catalog.IDesignViewItem)this).OpenFieldsViewFromItemAsync(mapMember, false, seletedFields);
 
     #endregion
 
