@@ -26,28 +26,22 @@ namespace ArcGIS.Desktop.Mapping
   /// </summary>
   internal sealed partial class MappingModule
   {
-    /// <summary>The maps of the project as the engine made or opened them.</summary>
-    private readonly List<Map> _maps = new List<Map>();
-
     #region Maps
 
+    /// <summary>The map the engine made or opened is kept by its path (in the module's maps).</summary>
     public void OnMapCreated(int repositoryID, string mapPath, IMapPropertySet mapProperties)
     {
-      var map = MapOfPath(mapPath);
-      if (map == null)
-      {
-        map = new Map();
-        lock (_maps)
-          _maps.Add(map);
-      }
+      var map = FindMap(mapPath) ?? new Map();
       map.Initialize(mapProperties);
       if (string.IsNullOrEmpty(map.URI))
         map.URI = mapPath;
+      lock (_maps)
+        _maps[mapPath] = map;
     }
 
     public void OnMapPropertiesChanged(int repositoryID, string mapPath, IMapPropertySet mapProperties, bool fireAny)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       if (map == null)
         return;
       map.Initialize(mapProperties, fireAny);
@@ -57,7 +51,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>A value of several parts (the map's contexts) comes as an array of strings; one value alone is taken as it is.</summary>
     public void OnMapPropertyChanged(int repositoryID, string mapPath, MapProperty prop, object[] value)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       if (map == null)
         return;
       object newValue = value == null || value.Length != 1 ? value?.OfType<string>().ToArray() : value[0];
@@ -76,26 +70,8 @@ namespace ArcGIS.Desktop.Mapping
     private void ForgetMap(string mapPath)
     {
       lock (_maps)
-        _maps.RemoveAll(map => map.URI == mapPath);
+        _maps.Remove(mapPath);
     }
-
-    private Map MapOfPath(string mapPath)
-    {
-      lock (_maps)
-        return _maps.FirstOrDefault(map => map.URI == mapPath);
-    }
-
-    /// <summary>The layers and standalone tables of every map, at any depth.</summary>
-    private IEnumerable<MapMember> MembersOfMaps()
-    {
-      List<Map> maps;
-      lock (_maps)
-        maps = _maps.ToList();
-      return maps.SelectMany(map => map.GetLayersAsFlattenedList().Cast<MapMember>().Concat(map.StandaloneTables)
-        .Concat(map.GetLayersAsFlattenedList().OfType<CompositeLayerWithTables>().SelectMany(layer => layer.StandaloneTables)));
-    }
-
-    private Layer LayerOfID(int layerID) => MembersOfMaps().OfType<Layer>().FirstOrDefault(layer => layer.ID == layerID);
 
     #endregion
 
@@ -122,7 +98,7 @@ namespace ArcGIS.Desktop.Mapping
     /// </summary>
     private void AddMapMembers(string mapPath, ILayerPropertySet[] properties, string parentLayerPath, int[] positions, bool announce)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       if (map == null || properties == null)
         return;
       var parent = string.IsNullOrEmpty(parentLayerPath) ? null : map.FindLayer(parentLayerPath);
@@ -281,7 +257,7 @@ namespace ArcGIS.Desktop.Mapping
 
     private void RemoveMapMembers(string mapPath, string[] memberPaths)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       var members = (memberPaths ?? new string[0]).Select(path => MemberOfPath(map, path)).Where(member => member != null).ToList();
       if (members.Count == 0)
         return;
@@ -307,7 +283,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Takes each member out of where it is and puts it at its index under the parent (the map when there is none).</summary>
     private List<MapMember> MoveMapMembers(string mapPath, string[] memberPaths, string parentLayerPath, int[] indices)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       var moved = new List<MapMember>();
       var parent = string.IsNullOrEmpty(parentLayerPath) ? null : map?.FindLayer(parentLayerPath);
       for (int i = 0; i < (memberPaths?.Length ?? 0); i++)
@@ -325,7 +301,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The new group layer takes the place of the first grouped layer, and the grouped layers and tables go into it in their order.</summary>
     public void OnGroupLayers(int repositoryID, string mapPath, string parentLayerPath, ILayerPropertySet groupLayerProperties, string[] groupedLayerPaths, string[] groupedTablePaths)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       if (map == null || groupLayerProperties == null)
         return;
       var parent = string.IsNullOrEmpty(parentLayerPath) ? null : map.FindLayer(parentLayerPath);
@@ -345,7 +321,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The group layer's sublayers and tables take its place in its parent, in their order, and the group layer goes.</summary>
     public void OnUngroupLayer(int repositoryID, string mapPath, string groupLayerPath)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       if (map?.FindLayer(groupLayerPath) is not CompositeLayer groupLayer)
         return;
       var parent = ParentOf(groupLayer);
@@ -377,7 +353,7 @@ namespace ArcGIS.Desktop.Mapping
     /// </summary>
     public void OnSyncSubtypeLayerMembers(int repositoryID, string mapPath, string subtypeLayerPath, string[] orderedPathsForNewSubtypeValueLayers, ILayerPropertySet[] arrayOfNewsubtypeValueLayerProperties)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       if (map?.FindLayer(subtypeLayerPath) is not CompositeLayer subtypeLayer)
         return;
       var old = subtypeLayer.InternalLayers.ToList();
@@ -405,7 +381,7 @@ namespace ArcGIS.Desktop.Mapping
     /// </summary>
     public void OnSyncSubtypeGroupTableMembers(int repositoryID, string mapPath, string subtypeGroupTablePath, string[] orderedPathsForNewSubtypeValueTables, ILayerPropertySet[] arrayOfNewsubtypeValueTableProperties)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       var groupTable = map?.FindStandaloneTable(subtypeGroupTablePath);
       if (groupTable == null)
         return;
@@ -430,7 +406,7 @@ namespace ArcGIS.Desktop.Mapping
 
     public void OnMapMemberPropertiesChanged(int projectID, string mapPath, ILayerPropertySet memberProperties, bool fireAny)
     {
-      var member = MemberOfPath(MapOfPath(mapPath), memberProperties?.GetValue(LayerProperty.URI) as string);
+      var member = MemberOfPath(FindMap(mapPath), memberProperties?.GetValue(LayerProperty.URI) as string);
       if (member == null)
         return;
       member.Initialize(memberProperties, new ManagedLayerProperties(memberProperties), false, fireAny);
@@ -441,7 +417,7 @@ namespace ArcGIS.Desktop.Mapping
     public void OnLayerPropertiesChanged(int projectID, ILayerPropertySet layerProperties, bool fireAny)
     {
       string uri = layerProperties?.GetValue(LayerProperty.URI) as string;
-      var member = MembersOfMaps().FirstOrDefault(m => m.URI == uri);
+      var member = GetMapMember(uri);
       if (member == null)
         return;
       member.Initialize(layerProperties, new ManagedLayerProperties(layerProperties), false, fireAny);
@@ -451,7 +427,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Each member takes its property's new value; the event's hints carry the numbers of the members' properties.</summary>
     public void OnMapMemberPropertyChanged(int projectID, string mapPath, string[] memberPaths, LayerProperty[] properties, object[] values)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       var members = new List<MapMember>();
       var hints = new List<MapMemberEventHint>();
       for (int i = 0; i < (memberPaths?.Length ?? 0) && i < (properties?.Length ?? 0); i++)
@@ -478,46 +454,46 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The layer's colorizer is read from its definition: the change is announced as one of its renderer.</summary>
     public void OnLayerColorizerChanged(int projectID, int layerID, ICIMPayload colorizer) =>
-      PublishMemberChanged(LayerOfID(layerID), MapMemberEventHint.Renderer);
+      PublishMemberChanged(GetLayer(layerID), MapMemberEventHint.Renderer);
 
     /// <summary>The field descriptions are read from the engine when asked for: the change is announced.</summary>
     public void OnLayerFieldDescriptionsChanged(int repositoryID, int layerid, string layerPath, ICIMPayload pFieldDescription) =>
-      PublishMemberChanged(LayerOfID(layerid) ?? MembersOfMaps().FirstOrDefault(m => m.URI == layerPath), MapMemberEventHint.Any);
+      PublishMemberChanged(GetLayer(layerid) ?? GetMapMember(layerPath), MapMemberEventHint.Any);
 
     public void OnTableFieldDescriptionsChanged(int repositoryID, string mapPath, string tablePath, ICIMPayload pFieldDescription) =>
-      PublishMemberChanged(MemberOfPath(MapOfPath(mapPath), tablePath), MapMemberEventHint.Any);
+      PublishMemberChanged(MemberOfPath(FindMap(mapPath), tablePath), MapMemberEventHint.Any);
 
     public void OnMapMemberSubtypesChanged(int repositoryID, string mapPath, string mapMemberPath) =>
-      PublishMemberChanged(MemberOfPath(MapOfPath(mapPath), mapMemberPath), MapMemberEventHint.Any);
+      PublishMemberChanged(MemberOfPath(FindMap(mapPath), mapMemberPath), MapMemberEventHint.Any);
 
     public void OnLayerRangeDefinitionChanged(int repositoryID, int layerId)
     {
-      var layer = LayerOfID(layerId);
+      var layer = GetLayer(layerId);
       if (layer != null)
         LayerRangeDefinitionChangedEvent.Publish(new LayerRangeDefinitionChangedEventArgs(layer));
     }
 
     public void OnLayerTimeDefinitionChanged(int repositoryID, int layerId)
     {
-      var layer = LayerOfID(layerId);
+      var layer = GetLayer(layerId);
       if (layer != null)
         LayerTimeDefinitionChangedEvent.Publish(new LayerTimeDefinitionChangedEventArgs(layer));
     }
 
     public void OnLayerFloorDefinitionChanged(int repositoryID, int layerId)
     {
-      var layer = LayerOfID(layerId);
+      var layer = GetLayer(layerId);
       if (layer != null)
         LayerFloorDefinitionChangedEvent.Publish(new LayerFloorDefinitionChangedEventArgs(layer));
     }
 
     public void OnLayerSolverDefinitionChanged(int repositoryID, int layerId) =>
-      PublishMemberChanged(LayerOfID(layerId), MapMemberEventHint.Any);
+      PublishMemberChanged(GetLayer(layerId), MapMemberEventHint.Any);
 
     /// <summary>The layers' label visibility was set back in the engine: it is announced for them.</summary>
     public void OnClearLayerLabelVisibilityOperation(int repositoryID, string mapPath, string[] layerPaths)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       var layers = (layerPaths ?? new string[0]).Select(path => map?.FindLayer(path)).Where(layer => layer != null).ToList();
       if (layers.Count > 0)
         MapMemberPropertiesChangedEvent.Publish(new MapMemberPropertiesChangedEventArgs(layers.Select(_ => MapMemberEventHint.LabelVisibility), layers));
@@ -526,7 +502,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Each layer takes its display filters (the value of the same index).</summary>
     public void OnBasicFeatureLayerDisplayFiltersChanged(int repositoryID, string mapPath, string[] layerPaths, object[] values, string[] refreshIdentifiers)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       var layers = new List<MapMember>();
       for (int i = 0; i < (layerPaths?.Length ?? 0); i++)
       {
@@ -542,13 +518,13 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The charts of the member changed: it keeps their count and the change is announced.</summary>
     public void OnMapMemberChartsChanged(int repositoryID, string mapPath, string mapMemberPath, string[] chartIDs, ChartState[] chartStates)
     {
-      MemberOfPath(MapOfPath(mapPath), mapMemberPath)?.SyncProperty(LayerProperty.ChartCount, chartIDs?.Length ?? 0);
+      MemberOfPath(FindMap(mapPath), mapMemberPath)?.SyncProperty(LayerProperty.ChartCount, chartIDs?.Length ?? 0);
       MapMemberChartsChangedEvent.Publish(new MapMemberChartsChangedEventArgs(repositoryID, mapPath, mapMemberPath, chartIDs, chartStates));
     }
 
     public void FireMapMemberRefreshed(int repositoryID, string mapPath, string mapMemberPath)
     {
-      switch (MemberOfPath(MapOfPath(mapPath), mapMemberPath))
+      switch (MemberOfPath(FindMap(mapPath), mapMemberPath))
       {
         case Layer layer:
           LayerRefreshedEvent.Publish(new LayerEventArgs(layer));
@@ -562,7 +538,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The engine reassigned the service IDs of the map's layers and tables: the change is announced for all of them.</summary>
     public void OnLayerAndTableServiceIDsReassigned(int repositoryID, string mapPath)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       if (map == null)
         return;
       var members = map.GetLayersAsFlattenedList().Cast<MapMember>().Concat(map.StandaloneTables).ToList();
@@ -579,7 +555,7 @@ namespace ArcGIS.Desktop.Mapping
 
     private void ReloadLegend(int repositoryID, string layerURI)
     {
-      var layer = MembersOfMaps().OfType<Layer>().FirstOrDefault(l => l.URI == layerURI);
+      var layer = GetLayer(layerURI);
       if (layer == null || layer.LegendStatus != LegendStatus.Loaded)
         return;
       layer.SetLegendGroups(MapAuthoringService.LoadLayerLegend(repositoryID, layer.Map?.URI, layer.URI));
@@ -589,7 +565,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>While the engine changes the properties of the members, the lists of their maps hold back their notices; the end announces the members.</summary>
     public void BeginMapMembersPropertiesChanging(int repositoryID, string[] mapPaths, string[] mapMemberPaths)
     {
-      foreach (var map in (mapPaths ?? new string[0]).Distinct().Select(MapOfPath).Where(map => map != null))
+      foreach (var map in (mapPaths ?? new string[0]).Distinct().Select(FindMap).Where(map => map != null))
         ((ISuspendableObservableCollection)map).IsNotificationSuspended = true;
     }
 
@@ -598,7 +574,7 @@ namespace ArcGIS.Desktop.Mapping
       var members = new List<MapMember>();
       for (int i = 0; i < (mapPaths?.Length ?? 0); i++)
       {
-        var map = MapOfPath(mapPaths[i]);
+        var map = FindMap(mapPaths[i]);
         if (map == null)
           continue;
         ((ISuspendableObservableCollection)map).IsNotificationSuspended = false;
@@ -612,7 +588,7 @@ namespace ArcGIS.Desktop.Mapping
 
     public void OnGaussianSplatDrawStateChanged(int repositoryID, string mapPath, int layerID, bool invalidRenderingMode)
     {
-      if (LayerOfID(layerID) is not GaussianSplatLayer layer || layer.InvalidRenderingMode == invalidRenderingMode)
+      if (GetLayer(layerID) is not GaussianSplatLayer layer || layer.InvalidRenderingMode == invalidRenderingMode)
         return;
       layer.InvalidRenderingMode = invalidRenderingMode;
       if (invalidRenderingMode)
@@ -646,7 +622,7 @@ namespace ArcGIS.Desktop.Mapping
 
     private void SuspendCatalogLayer(string catalogLayerPath, bool suspend)
     {
-      if (MembersOfMaps().FirstOrDefault(m => m.URI == catalogLayerPath) is CompositeLayer catalogLayer)
+      if (GetMapMember(catalogLayerPath) is CompositeLayer catalogLayer)
         catalogLayer.InternalLayers.IsNotificationSuspended = suspend;
     }
 
@@ -664,7 +640,7 @@ namespace ArcGIS.Desktop.Mapping
 
     private void PublishMapSelection(string mapPath)
     {
-      var map = MapOfPath(mapPath);
+      var map = FindMap(mapPath);
       if (map != null)
         MapSelectionChangedEvent.Publish(new MapSelectionChangedEventArgs(map, map.GetSelection()));
     }
