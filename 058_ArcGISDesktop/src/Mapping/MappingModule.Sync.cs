@@ -18,8 +18,9 @@ namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>
   /// The engine's callbacks to the module for labeling, renderers and legends, point cloud and LAS
-  /// dataset layers and the oriented imagery viewer; and the module's static members as the
-  /// internal contract names them.
+  /// dataset layers and the oriented imagery viewer; the module's static and inherited members as
+  /// the internal contract names them; the state the module's pieces keep and the engine calls
+  /// they make through the module.
   /// </summary>
   internal sealed partial class MappingModule
   {
