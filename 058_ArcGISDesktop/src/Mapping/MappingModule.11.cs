@@ -23,7 +23,7 @@ internal sealed partial class MappingModule : Module, IDesignViewItem, IInternal
 			IEnumerable<UtilityNetworkLayer> utilityNetworkLayers = _activeMapView?.Map?.GetLayersAsFlattenedList()?.OfType<UtilityNetworkLayer>();
 			// The loop breaks after the first match, so it only tests whether any utility network
 			// layer exists.
-			foreach (UtilityNetworkLayer _ in utilityNetworkLayers.Safe<UtilityNetworkLayer>())
+			foreach (UtilityNetworkLayer _ in ArcGIS.Desktop.Internal.Mapping.Utilities.Safe(utilityNetworkLayers))
 			{
 				activePane.State.Activate("esri_map_utilityNetwork");
 				break;

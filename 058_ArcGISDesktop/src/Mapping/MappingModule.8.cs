@@ -55,7 +55,7 @@ namespace ArcGIS.Desktop.Mapping
       /// Builds a travel mode parameter value from the native engine's interop object. A null
       /// interop gives an object with empty names and a null value.
       /// </summary>
-      private static NetworkTravelModeParameterValue Convert(IMapTransportationNetworkTravelModeParameterValueInterop interop)
+      internal static NetworkTravelModeParameterValue Convert(IMapTransportationNetworkTravelModeParameterValueInterop interop)
       {
         // Missing names become empty strings, so consumers never see null names. Value passes
         // through unconverted and is null when the interop is null.
