@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.Mapping
         return new NetworkAttributeParameter()
         {
           Name = interop?.GetName() ?? string.Empty,
-          ParameterUsageType = (esriNetworkAttributeParameterUsageType) (interop?.GetUsageType() ?? default(MapTransportationNetworkAttributeParameterUsageType)),
+          ParameterUsageType = (esriNetworkAttributeParameterUsageType) (interop?.GetUsageType() ?? default(NetworkAttributeParameterInteropUsageType)),
           VarType = interop?.GetVarType() ?? 5,
           DefaultValue = interop?.GetDefaultValue(),
           Value = interop?.GetDefaultValue()

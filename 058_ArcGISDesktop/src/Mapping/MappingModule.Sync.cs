@@ -183,6 +183,50 @@ namespace ArcGIS.Desktop.Mapping
 
     #endregion
 
+    private static partial class NAXInteropConverter
+    {
+      /// <summary>
+      /// A network attribute from the engine's interop object; its usage type and units are cast
+      /// by number (the enumerations are numbered alike).
+      /// </summary>
+      internal static ArcGIS.Core.Internal.CIM.NetworkAttribute Convert(IMapTransportationNetworkAttributeInterop interop)
+      {
+        return new ArcGIS.Core.Internal.CIM.NetworkAttribute()
+        {
+          Name = interop?.GetName() ?? string.Empty,
+          UsageType = (ArcGIS.Core.Internal.CIM.esriNetworkAttributeUsageType)(interop?.GetUsageType() ?? default(MapTransportationNetworkAttributeUsageType)),
+          Units = (ArcGIS.Core.Internal.CIM.esriNetworkAttributeUnits2)(interop?.GetUnits() ?? default(MapTransportationNetworkAttributeUnits)),
+          AttributeParameters = interop?.GetParameters()?.Select(parameter => Convert(parameter)).ToArray()
+        };
+      }
+
+      /// <summary>
+      /// A travel mode from the engine's interop object; the output geometry precision is set only
+      /// when the travel mode simplifies its output.
+      /// </summary>
+      internal static NetworkTravelMode Convert(IMapTransportationNetworkTravelModeInterop interop)
+      {
+        if (interop == null)
+          return new NetworkTravelMode();
+        interop.GetSimplificationTolerance(out bool useTolerance, out double magnitude, out esriUnits units);
+        return new NetworkTravelMode()
+        {
+          Name = interop.GetName(),
+          Type = interop.GetTypeKeyword(),
+          Description = interop.GetDescription(),
+          ImpedanceAttributeName = interop.GetImpedanceAttributeName(),
+          TimeAttributeName = interop.GetTimeAttributeName(),
+          DistanceAttributeName = interop.GetDistanceAttributeName(),
+          RestrictionAttributeNames = interop.GetRestrictionAttributeNames() ?? Array.Empty<string>(),
+          AttributeParameterValues = interop.GetParameterValues()?.Select(value => Convert(value)).ToArray() ?? Array.Empty<NetworkTravelModeParameterValue>(),
+          UseHierarchy = interop.GetUseHierarchy(),
+          RestrictUTurns = interop.GetAllowedUTurnType(),
+          OutputGeometryPrecision = useTolerance ? magnitude : null,
+          OutputGeometryPrecisionUnits = units
+        };
+      }
+    }
+
     #region Finding what a callback names
 
     /// <summary>Callbacks arrive for every open repository; only those of the current project are taken.</summary>
