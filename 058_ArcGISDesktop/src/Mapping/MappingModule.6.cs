@@ -172,7 +172,7 @@ namespace ArcGIS.Desktop.Mapping
 			if (updatedFilters == null)
 				return;
 
-			Layer layer = _layers.Find(layerid);
+			Layer layer = ((IInternalMappingModule)this).GetLayer(layerid);
 
 			// An unknown layer ID, or a layer without rendering filters, ends the callback with no
 			// events and without marking the project dirty.
@@ -206,7 +206,7 @@ namespace ArcGIS.Desktop.Mapping
 			if (repositoryID != InternalProjectExtensions.GetID(Project.Current))
 				return;
 
-			Layer layer = _layers.Find(layerid);
+			Layer layer = ((IInternalMappingModule)this).GetLayer(layerid);
 
 			if (layer is IInternalObject3DRenderingFilter renderingLayer)
 			{
