@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.Mapping {
         // The cast yields null when the environment's unit for this code is not a
         // LocationDisplayUnit. In that case the numeric format stays empty and no write is
         // triggered by this block.
-        LocationDisplayUnit locationDisplayUnit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(unit.GetPECode(), DisplayUnitType.LocationUnit) as LocationDisplayUnit;
+        LocationDisplayUnit locationDisplayUnit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(unit.GetPECode(), DisplayUnitType.Location) as LocationDisplayUnit;
         if (locationDisplayUnit != null) {
           unit.SetNumericFormatXML(CartoXSerializer.SerializeObject(locationDisplayUnit.NumericFormat));
           updateLocationUnit = true;
