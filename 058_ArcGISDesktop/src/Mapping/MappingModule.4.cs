@@ -297,7 +297,7 @@ namespace ArcGIS.Desktop.Mapping {
                              scale,
                              setSldID,
                              patchShape,
-                             InternalCoreModule.CIMPayloadUtil.Serialize(legendPatch, CIMPayloadFormat.Json),
+                             InternalCoreModule.CIMPayloadUtil.Serialize(legendPatch, CIMPayloadFormat.XML),
                              scaleSymbolsProportionally);
 
         // The result is all or nothing: a missing payload, symbol XML or image buffer returns null
