@@ -189,14 +189,14 @@ namespace ArcGIS.Desktop.Mapping
 
     #region Properties dialogs
 
-    public Task<bool> ShowMapProperties(List<Map> maps, object[] customData = null, string pageID = "", bool showApply = true) =>
-      ShowPropertySheet("esri_mapping_mapPropertySheet", pageID, maps, customData);
+    public Task<bool> ShowMapProperties(List<Map> maps, object[] customData = null, string defaultPageID = "", bool showApply = true) =>
+      ShowPropertySheet("esri_mapping_mapPropertySheet", defaultPageID, maps, customData);
 
-    public Task<bool> ShowLayerProperties(List<Layer> layers, object[] customData = null, string pageID = "", bool showApply = true) =>
-      ShowPropertySheet("esri_mapping_featureLayerPropertySheet", pageID, layers, customData);
+    public Task<bool> ShowLayerProperties(List<Layer> layers, object[] customData = null, string defaultPageID = "", bool showApply = true) =>
+      ShowPropertySheet("esri_mapping_featureLayerPropertySheet", defaultPageID, layers, customData);
 
-    public Task<bool> ShowStandaloneTableProperties(List<StandaloneTable> standaloneTables, object[] customData = null, string pageID = "") =>
-      ShowPropertySheet("esri_mapping_standaloneTablePropertySheet", pageID, standaloneTables, customData);
+    public Task<bool> ShowStandaloneTableProperties(List<StandaloneTable> standaloneTables, object[] customData = null, string defaultPageID = "") =>
+      ShowPropertySheet("esri_mapping_standaloneTablePropertySheet", defaultPageID, standaloneTables, customData);
 
     public Task<bool> ShowStandaloneVideoProperties(List<StandaloneVideo> standaloneVideos, object[] customData = null, string pageID = "") =>
       ShowPropertySheet("esri_mapping_standaloneVideoPropertySheet", pageID, standaloneVideos, customData);
@@ -205,19 +205,19 @@ namespace ArcGIS.Desktop.Mapping
       ShowPropertySheet("esri_mapping_linkChartPropertySheet", pageID, linkCharts, customData);
 
     public Task<bool> ShowLinkChartEntityProperties(List<LinkChart> linkChart, List<LinkChartEntity> nodeSets, object[] customData = null, string pageID = "") =>
-      ShowPropertySheet("esri_mapping_linkChartEntityPropertySheet", pageID, nodeSets, Prepend(linkChart, customData));
+      ShowPropertySheet("esri_mapping_linkChartEntityPropertySheet", pageID, linkChart, Prepend(nodeSets, customData));
 
     public Task<bool> ShowLinkChartRelationshipProperties(List<LinkChart> linkChart, List<LinkChartRelationship> linkSets, object[] customData = null, string pageID = "") =>
-      ShowPropertySheet("esri_mapping_linkChartRelationshipPropertySheet", pageID, linkSets, Prepend(linkChart, customData));
+      ShowPropertySheet("esri_mapping_linkChartRelationshipPropertySheet", pageID, linkChart, Prepend(linkSets, customData));
 
     public Task<bool> ShowTimelineProperties(List<Timeline> timelines, object[] customData = null, string pageID = "") =>
       ShowPropertySheet("esri_mapping_timelinePropertySheet", pageID, timelines, customData);
 
     public Task<bool> ShowTimelineLayerProperties(List<Timeline> timelines, List<TimelineLayer> timelineLayers, object[] customData = null, string pageID = "") =>
-      ShowPropertySheet("esri_mapping_timelineLayerPropertySheet", pageID, timelineLayers, Prepend(timelines, customData));
+      ShowPropertySheet("esri_mapping_timelineLayerPropertySheet", pageID, timelines, Prepend(timelineLayers, customData));
 
     public Task<bool> ShowTimelineSwimlaneProperties(List<Timeline> timelines, List<TimelineSwimlane> timelineSwimlanes, object[] customData = null, string pageID = "") =>
-      ShowPropertySheet("esri_mapping_timelineSwimlanePropertySheet", pageID, timelineSwimlanes, Prepend(timelines, customData));
+      ShowPropertySheet("esri_mapping_timelineSwimlanePropertySheet", pageID, timelines, Prepend(timelineSwimlanes, customData));
 
     public Task<bool> ShowFindProviderProperties(string itemTypeID, List<FindProvider> findProviders, object[] customData = null, string pageID = "") =>
       ShowPropertySheet("esri_mapping_findProviderPropertySheet", pageID, findProviders, Prepend(itemTypeID, customData));
@@ -229,30 +229,30 @@ namespace ArcGIS.Desktop.Mapping
       customData == null ? new[] { first } : new[] { first }.Concat(customData).ToArray();
 
     /// <summary>
-    /// Shows the property sheet at the page (its first page when none is named) for what the pages
-    /// edit, followed by the custom data; true when the user closed it with OK.
+    /// Shows the property sheet at the page (its first page when none is named) with what the pages
+    /// edit first (the containers, then the items of the containers the pages read at index 1),
+    /// followed by the custom data; true when the user closed it with OK.
     /// </summary>
     private static Task<bool> ShowPropertySheet(string sheetID, string pageID, object edited, object[] customData)
     {
-      object[] data = customData == null ? new[] { edited } : new[] { edited }.Concat(customData).ToArray();
-      return Task.FromResult(PropertySheet.ShowDialog(sheetID, pageID ?? string.Empty, data) == true);
+      return Task.FromResult(PropertySheet.ShowDialog(sheetID, pageID ?? string.Empty, Prepend(edited, customData)) == true);
     }
 
     #endregion
 
     #region Renderers and symbols
 
-    public Task UpdateRendererAsync(int repositoryID, string mapPath, string layerPath, ICIMPayload updatedRendererPayload, string identifier, RendererTarget target, Progressor progressor)
+    public Task UpdateRendererAsync(int repositoryID, string mapPath, string layerPath, ICIMPayload updatedRendererPayload, string identifier, RendererTarget target, Progressor progressor = null)
     {
       return QueuedTask.Run(() => RendererService.UpdateLayerRenderer(RendererService.CreateRendererInterop(repositoryID, mapPath, layerPath, updatedRendererPayload, identifier, target)), progressor);
     }
 
-    public Task<string> QueryLayerSymbolAsync(int repositoryID, string mapPath, string layerPath, int groupIndex, int classIndex, int symbolIndex, RendererTarget target, Progressor progressor)
+    public Task<string> QueryLayerSymbolAsync(int repositoryID, string mapPath, string layerPath, int groupIndex, int classIndex, int symbolIndex, RendererTarget target, Progressor progressor = null)
     {
       return QueuedTask.Run(() => MapAuthoringService.QueryLayerSymbol(repositoryID, mapPath, layerPath, groupIndex, classIndex, symbolIndex, target), progressor);
     }
 
-    public Task UpdateLayerSymbolAsync(int repositoryID, string mapPath, string layerPath, int legendGroupIndex, int legendClassIndex, int symbolIndex, string symbolXml, string identifier, RendererTarget target, Progressor progressor)
+    public Task UpdateLayerSymbolAsync(int repositoryID, string mapPath, string layerPath, int legendGroupIndex, int legendClassIndex, int symbolIndex, string symbolXml, string identifier, RendererTarget target, Progressor progressor = null)
     {
       return QueuedTask.Run(() => MapAuthoringService.UpdateLayerSymbol(repositoryID, mapPath, layerPath, legendGroupIndex, legendClassIndex, symbolIndex, symbolXml, identifier, target), progressor);
     }
@@ -339,7 +339,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Adds the map given as JSON to the project; the path of the new map.</summary>
     public string PasteMap(int projectId, string mapAsJSON, bool transient) => MapAuthoringService.PasteMap(projectId, mapAsJSON, transient);
 
-    public Task RemoveMapAsync(string mapPath, Progressor progressor)
+    public Task RemoveMapAsync(string mapPath, Progressor progressor = null)
     {
       return QueuedTask.Run(() => MapAuthoringService.RemoveMap(Project.Current.GetID(), mapPath), progressor);
     }
@@ -448,19 +448,19 @@ namespace ArcGIS.Desktop.Mapping
       }, progressor);
     }
 
-    public Task<CIMDataConnection> QueryLayerDataConnectionAsync(int repositoryID, string layerPath, Progressor progressor)
+    public Task<CIMDataConnection> QueryLayerDataConnectionAsync(int repositoryID, string layerPath, Progressor progressor = null)
     {
       return QueuedTask.Run(() => XmlUtil.DeserializeXMLEx<CIMDataConnection>(MapAuthoringService.QueryLayerDataConnection(repositoryID, layerPath), false), progressor);
     }
 
     public string QueryWorkspaceFromDataConnection(CIMDataConnection dataConnection) => MapAuthoringService.QueryWorkspaceFromDataConnection(dataConnection?.ToXml());
 
-    public Task<string> QueryWorkspaceFromDataConnectionAsync(CIMDataConnection dataConnection, Progressor progressor)
+    public Task<string> QueryWorkspaceFromDataConnectionAsync(CIMDataConnection dataConnection, Progressor progressor = null)
     {
       return QueuedTask.Run(() => QueryWorkspaceFromDataConnection(dataConnection), progressor);
     }
 
-    public Task<string> QueryDatasetNameFromDataConnectionAsync(CIMDataConnection dataConnection, Progressor progressor)
+    public Task<string> QueryDatasetNameFromDataConnectionAsync(CIMDataConnection dataConnection, Progressor progressor = null)
     {
       return QueuedTask.Run(() => MapAuthoringService.QueryDatasetNameFromDataConnection(dataConnection?.ToXml()), progressor);
     }
@@ -484,7 +484,7 @@ namespace ArcGIS.Desktop.Mapping
 
     #region Relates
 
-    public Task<(CIMRelateInfoBase[], CIMDatabaseRelateInfo[])> QueryRelationshipClassesFromLayerAsync(int projectID, string layerPath, Progressor progressor)
+    public Task<(CIMRelateInfoBase[], CIMDatabaseRelateInfo[])> QueryRelationshipClassesFromLayerAsync(int projectID, string layerPath, Progressor progressor = null)
     {
       return QueuedTask.Run(() =>
       {
@@ -493,7 +493,7 @@ namespace ArcGIS.Desktop.Mapping
       }, progressor);
     }
 
-    public Task<(CIMRelateInfoBase[], CIMDatabaseRelateInfo[])> QueryRelationshipClassesFromStandaloneTableAsync(int projectID, string tablePath, Progressor progressor)
+    public Task<(CIMRelateInfoBase[], CIMDatabaseRelateInfo[])> QueryRelationshipClassesFromStandaloneTableAsync(int projectID, string tablePath, Progressor progressor = null)
     {
       return QueuedTask.Run(() =>
       {

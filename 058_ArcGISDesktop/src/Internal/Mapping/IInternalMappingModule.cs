@@ -113,9 +113,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// The optional arguments default to null custom data, an empty page id and a visible Apply
 		/// button. The same pattern repeats in the properties dialogs below.
 		/// </summary>
-		Task<bool> ShowMapProperties(List<Map> maps, object[] customData = null, string pageID = "", bool showApply = true);
+		Task<bool> ShowMapProperties(List<Map> maps, object[] customData = null, string defaultPageID = "", bool showApply = true);
 
-		Task<bool> ShowLayerProperties(List<Layer> layers, object[] customData = null, string pageID = "", bool showApply = true);
+		Task<bool> ShowLayerProperties(List<Layer> layers, object[] customData = null, string defaultPageID = "", bool showApply = true);
 
 		#region Catalog Find View
 
@@ -129,7 +129,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
 		#endregion
 
-		Task<bool> ShowStandaloneTableProperties(List<StandaloneTable> standaloneTables, object[] customData = null, string pageID = "");
+		Task<bool> ShowStandaloneTableProperties(List<StandaloneTable> standaloneTables, object[] customData = null, string defaultPageID = "");
 
 		Task<bool> ShowStandaloneVideoProperties(List<StandaloneVideo> standaloneVideos, object[] customData = null, string pageID = "");
 		Task<bool> ShowLinkChartProperties(List<LinkChart> linkCharts, object[] customData = null, string pageID = "");
@@ -146,7 +146,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// target defaults to RendererTarget.Default.
 		/// </summary>
 		Task ShowSymbolPickerInSymbologyPane(FeatureLayer selectedLayer, LegendClass selectedLegendClass, RendererTarget target = RendererTarget.Default);
-		Task UpdateRendererAsync(int repositoryID, string mapPath, string layerPath, ICIMPayload updatedRendererPayload, string identifier, RendererTarget target, Progressor progressor);
+		Task UpdateRendererAsync(int repositoryID, string mapPath, string layerPath, ICIMPayload updatedRendererPayload, string identifier, RendererTarget target, Progressor progressor = null);
 		Task<CIMSymbolReference> CreateSimpleSymbolAsync(int repositoryID, string mapPath, string layerPath, ArcGIS.Core.CIM.mitaDorType shapeType, Object colorRampOrColor, bool useRealWorldSymbolSize, double scale, ArcGIS.Core.CIM.PatchShape patchShape, CIMLegendPatch legendPatch, Progressor progressor);
 		/// <summary>
 		/// The patch shape defaults to default(PatchShape) and the custom legend patch to null, so
@@ -175,17 +175,17 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// The map paths, CIM maps and update hints are matched by index, one entry per map.
 		/// </summary>
 		Task UpdateMapDefinitionsAsync(int repositoryID, string[] mapPaths, CIMMap[] maps, MapUpdateHint[] mapUpdateHints, Progressor progressor);
-		Task<string> QueryLayerSymbolAsync(int repositoryID, string mapPath, string layerPath, int groupIndex, int classIndex, int symbolIndex, RendererTarget target, Progressor progressor);
-		Task UpdateLayerSymbolAsync(int repositoryID, string mapPath, string layerPath, int legendGroupIndex, int legendClassIndex, int symbolIndex, string symbolXml, string identifier, RendererTarget target, Progressor progressor);
+		Task<string> QueryLayerSymbolAsync(int repositoryID, string mapPath, string layerPath, int groupIndex, int classIndex, int symbolIndex, RendererTarget target, Progressor progressor = null);
+		Task UpdateLayerSymbolAsync(int repositoryID, string mapPath, string layerPath, int legendGroupIndex, int legendClassIndex, int symbolIndex, string symbolXml, string identifier, RendererTarget target, Progressor progressor = null);
 		Task<IClassBreakResultInterop> QuerySurfaceLayerClassBreaksAsync(int projectID, string mapPath, string layerPath, string method, int suggestedBreakCount, int sampleSize, double intervalSize, double symbolSize, string symbolTemplate, string colorRamp, int rendererIndex, Progressor progressor);
 		Task<bool> QueryHasAttributeTableAsync(int repositoryID, string mapPath, string layerPath, Progressor progressor);
-		Task<CIMDataConnection> QueryLayerDataConnectionAsync(int repositoryID, string layerPath, Progressor progressor);
+		Task<CIMDataConnection> QueryLayerDataConnectionAsync(int repositoryID, string layerPath, Progressor progressor = null);
 		string QueryWorkspaceFromDataConnection(CIMDataConnection dataConnection);
-		Task<string> QueryWorkspaceFromDataConnectionAsync(CIMDataConnection dataConnection, Progressor progressor);
-		Task<string> QueryDatasetNameFromDataConnectionAsync(CIMDataConnection dataConnection, Progressor progressor);
+		Task<string> QueryWorkspaceFromDataConnectionAsync(CIMDataConnection dataConnection, Progressor progressor = null);
+		Task<string> QueryDatasetNameFromDataConnectionAsync(CIMDataConnection dataConnection, Progressor progressor = null);
 		Task<string> QueryDisplayTableDefinitionFromLayerAsync(int projectID, string layerPath, Progressor progressor);
-		Task<(CIMRelateInfoBase[], CIMDatabaseRelateInfo[])> QueryRelationshipClassesFromLayerAsync(int projectID, string layerPath, Progressor progressor);
-		Task<(CIMRelateInfoBase[], CIMDatabaseRelateInfo[])> QueryRelationshipClassesFromStandaloneTableAsync(int projectID, string tablePath, Progressor progressor);
+		Task<(CIMRelateInfoBase[], CIMDatabaseRelateInfo[])> QueryRelationshipClassesFromLayerAsync(int projectID, string layerPath, Progressor progressor = null);
+		Task<(CIMRelateInfoBase[], CIMDatabaseRelateInfo[])> QueryRelationshipClassesFromStandaloneTableAsync(int projectID, string tablePath, Progressor progressor = null);
 		Task<Tuple<CIMDatabaseRelateInfo[], INativePropertySet>> QueryDatabaseRelateInfoFromLayerAsync(int projectID, string layerPath, Progressor progressor);
 		Task<Tuple<CIMDatabaseRelateInfo[], INativePropertySet>> QueryDatabaseRelateInfoFromStandaloneTableAsync(int projectID, string tablePath, Progressor progressor);
 
@@ -396,7 +396,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
 		#region Map
 
-		Task RemoveMapAsync(string mapPath, Progressor progressor);
+		Task RemoveMapAsync(string mapPath, Progressor progressor = null);
 
 		#endregion
 
