@@ -163,11 +163,11 @@ namespace ArcGIS.Desktop.Mapping
 
     public Task PrintMap(BGLPrinterSettings printProps, IExportEventsCallback exportCallBack) => PrintMapView(printProps, exportCallBack);
 
-    /// <summary>Warns that the stream layers of the active map are not exported; true when the map has any (the warning was shown).</summary>
+    /// <summary>Warns that the stream layers (layers of a stream service) of the active map are not exported; true when the map has any (the warning was shown).</summary>
     public bool ShowStreamLayersExportWarning()
     {
       var map = ActiveMapViewInternal?.Map;
-      if (map == null || !map.GetLayersAsFlattenedList().Any(layer => layer.GetProperty(LayerProperty.IsStreamLayer) is true))
+      if (map == null || !map.GetLayersAsFlattenedList().Any(layer => layer.GetDataConnection() is CIMStreamServiceDataConnection))
         return false;
       ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ExportOptionsRes.ExportContainsStreamLayerWarning, ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID, MessageBoxButton.OK, MessageBoxImage.Warning);
       return true;
