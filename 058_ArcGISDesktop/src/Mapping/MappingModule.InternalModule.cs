@@ -26,9 +26,6 @@ namespace ArcGIS.Desktop.Mapping
   /// </summary>
   internal sealed partial class MappingModule
   {
-    /// <summary>The maps of the project opened so far (the engine reports each one as it makes it), by path.</summary>
-    private readonly Dictionary<string, Map> _maps = new Dictionary<string, Map>(StringComparer.OrdinalIgnoreCase);
-
     /// <summary>The map views made outside the map panes (presentation pages and the like), added as they are made.</summary>
     private readonly List<MapViewInternal> _mapViews = new List<MapViewInternal>();
 
@@ -42,8 +39,9 @@ namespace ArcGIS.Desktop.Mapping
     {
       get
       {
+        // _maps: the maps the engine made or opened, kept as the engine reports them (the map authoring callbacks).
         lock (_maps)
-          return _maps.Values.ToList();
+          return _maps.ToList();
       }
     }
 
@@ -52,7 +50,7 @@ namespace ArcGIS.Desktop.Mapping
       if (string.IsNullOrEmpty(mapPath))
         return null;
       lock (_maps)
-        return _maps.TryGetValue(mapPath, out Map map) ? map : null;
+        return _maps.FirstOrDefault(map => string.Equals(map.URI, mapPath, StringComparison.OrdinalIgnoreCase));
     }
 
     /// <summary>The map of the path; a map not open yet is opened by the engine, which reports it to the module.</summary>
@@ -147,10 +145,7 @@ namespace ArcGIS.Desktop.Mapping
 
     public object GetProperty(MapMember mapMember, LayerProperty prop) => mapMember?.GetProperty(prop);
 
-    public bool IsStandaloneTable(ItemInfoValue iiv) => IsTableItem(iiv) && !IsLayerPackage(iiv);
-
-    private static bool IsTableItem(ItemInfoValue iiv) =>
-      iiv.typeID != null && (iiv.typeID.EndsWith("_table", StringComparison.OrdinalIgnoreCase) || iiv.typeID.Contains("_table_", StringComparison.OrdinalIgnoreCase));
+    public bool IsStandaloneTable(ItemInfoValue iiv) => MapAuthoringService.IsStandaloneTableSource(iiv);
 
     public MapProjectItem GetProjectItemForMap(Map map) =>
       map == null ? null : Project.Current?.GetItems<MapProjectItem>().FirstOrDefault(item => string.Equals(item.Path, map.URI, StringComparison.OrdinalIgnoreCase));
@@ -216,8 +211,9 @@ namespace ArcGIS.Desktop.Mapping
     public Task<Map> CreateNewMapAsync(Progressor progressor, MapViewingMode viewingMode, MapType mapType, bool transient = false, string name = null) =>
       QueuedTask.Run(() => CreateNewMap(viewingMode, mapType, transient, name), progressor);
 
+    /// <summary>Imports map documents into the project's maps; the three arrays tell, for each document, its container, its item and the map items made.</summary>
     public Task<Tuple<string[], string[], string[][]>> ImportMapDocumentAsync(string[] paths, ImportParameters parameters, CancelableProgressor progressor) =>
-      ((IInternalMappingItemInfo)this).OpenImportMapDocumentAsync(paths, parameters);
+      (Project.Current as IInternalProject).ImportProjectItemAsync(paths.Select(path => MapContainer.ContainerType).ToArray(), paths, parameters, progressor);
 
     public string[] InsertLayers(Map map, string[] layerDefinitionXMLs, int[] insertIndices)
     {
