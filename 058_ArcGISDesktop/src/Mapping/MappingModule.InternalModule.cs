@@ -30,8 +30,6 @@ namespace ArcGIS.Desktop.Mapping
     private readonly List<MapViewInternal> _mapViews = new List<MapViewInternal>();
 
     private IMapFindService _mapFindService;
-    private string _lastSelectionTool = "esri_mapping_selectByRectangleTool";
-    private SelectionType _lastSelectionType = SelectionType.FeatureSelection;
 
     #region Maps and their members
 
@@ -302,19 +300,15 @@ namespace ArcGIS.Desktop.Mapping
 
     public IInternalMapFindManager MapFindManager => ServiceManager.Find<IInternalMapFindManager>();
 
-    public string LastSelectionTool
-    {
-      get => _lastSelectionTool;
-      set => _lastSelectionTool = value;
-    }
+    public string LastSelectionTool { get; set; } = "esri_mapping_selectByRectangleTool";
 
-    public SelectionType LastSelectionType => _lastSelectionType;
+    public SelectionType LastSelectionType { get; private set; } = SelectionType.FeatureSelection;
 
     /// <summary>Keeps the id of the selection tool last used (the select tools call it as they select).</summary>
     internal static void SetLastSelectionTool(string id, SelectionType selectionType = SelectionType.FeatureSelection)
     {
-      Current._lastSelectionTool = id;
-      Current._lastSelectionType = selectionType;
+      Current.LastSelectionTool = id;
+      Current.LastSelectionType = selectionType;
     }
 
     public bool ConstraintsOnDefault => true;
@@ -390,26 +384,22 @@ namespace ArcGIS.Desktop.Mapping
     public Task<INumberFormatInterop> InternalGetNumberFormatInterop(CIMNumberFormat numberFormat, Progressor progressor) =>
       QueuedTask.Run(() => MapAuthoringService.GetNumberFormatInterop(numberFormat?.ToXml()), progressor);
 
-    /// <summary>The CIM form of a font: its family, its style (Regular unless the name ends in a style) and its variations (none for a named font).</summary>
-    public Task<Tuple<string, string, CIMFontVariation[]>> ConvertFontToCIMFormat(string fontName, FontType fontType) =>
-      Task.FromResult(Tuple.Create(FontFamilyOf(fontName), FontStyleOf(fontName), new CIMFontVariation[0]));
+    private static readonly string[] _fontStyleWords = { "Bold Italic", "Bold", "Italic", "Oblique", "Light", "Medium", "Black", "Regular" };
 
+    /// <summary>The CIM form of a font: its family, its style (Regular unless the name ends in a style) and its variations (none for a named font).</summary>
+    public Task<Tuple<string, string, CIMFontVariation[]>> ConvertFontToCIMFormat(string fontName, FontType fontType)
+    {
+      var style = _fontStyleWords.FirstOrDefault(s => fontName?.EndsWith(" " + s, StringComparison.OrdinalIgnoreCase) == true);
+      var family = style == null ? fontName : fontName.Substring(0, fontName.Length - style.Length - 1);
+      return Task.FromResult(Tuple.Create(family, style ?? "Regular", new CIMFontVariation[0]));
+    }
+
+    /// <summary>The fonts in CIM form, each in the style given (else in its own style).</summary>
     public Task<Tuple<string[], string[], CIMFontVariation[][]>> ConvertFontStyleToCIMFormat(string[] fontFamilyNames, string[] fontStyleNames, FontType[] fontTypes, string fontStyle)
     {
       var styles = fontFamilyNames.Select((family, i) => string.IsNullOrEmpty(fontStyle) ? fontStyleNames[i] : fontStyle).ToArray();
       var variations = fontFamilyNames.Select(family => new CIMFontVariation[0]).ToArray();
       return Task.FromResult(Tuple.Create(fontFamilyNames, styles, variations));
-    }
-
-    private static readonly string[] _fontStyleWords = { "Bold Italic", "Bold", "Italic", "Oblique", "Light", "Medium", "Black", "Regular" };
-
-    private static string FontStyleOf(string fontName) =>
-      _fontStyleWords.FirstOrDefault(style => fontName?.EndsWith(" " + style, StringComparison.OrdinalIgnoreCase) == true) ?? "Regular";
-
-    private static string FontFamilyOf(string fontName)
-    {
-      var style = _fontStyleWords.FirstOrDefault(s => fontName?.EndsWith(" " + s, StringComparison.OrdinalIgnoreCase) == true);
-      return style == null ? fontName : fontName.Substring(0, fontName.Length - style.Length - 1);
     }
 
     #endregion
