@@ -26,6 +26,9 @@ namespace ArcGIS.Desktop.Mapping
   /// </summary>
   internal sealed partial class MappingModule
   {
+    /// <summary>The maps of the project opened so far, by path (the engine reports each one as it makes or opens it: the map authoring callbacks keep them here).</summary>
+    private readonly Dictionary<string, Map> _maps = new Dictionary<string, Map>(StringComparer.OrdinalIgnoreCase);
+
     /// <summary>The map views made outside the map panes (presentation pages and the like), added as they are made.</summary>
     private readonly List<MapViewInternal> _mapViews = new List<MapViewInternal>();
 
@@ -37,9 +40,8 @@ namespace ArcGIS.Desktop.Mapping
     {
       get
       {
-        // _maps: the maps the engine made or opened, kept as the engine reports them (the map authoring callbacks).
         lock (_maps)
-          return _maps.ToList();
+          return _maps.Values.ToList();
       }
     }
 
@@ -48,7 +50,7 @@ namespace ArcGIS.Desktop.Mapping
       if (string.IsNullOrEmpty(mapPath))
         return null;
       lock (_maps)
-        return _maps.FirstOrDefault(map => string.Equals(map.URI, mapPath, StringComparison.OrdinalIgnoreCase));
+        return _maps.TryGetValue(mapPath, out Map map) ? map : null;
     }
 
     /// <summary>The map of the path; a map not open yet is opened by the engine, which reports it to the module.</summary>
