@@ -131,11 +131,13 @@ namespace ArcGIS.Desktop.Mapping
       QueuedTask.Run(() => OpenMap(projectId, mapPath)?.InternalTimelines.FirstOrDefault(timeline => string.Equals(timeline.URI, timelinePath, StringComparison.OrdinalIgnoreCase)));
 
     /// <summary>The sublayer of a mosaic layer that holds its selection: the footprints (an image sublayer gives its mosaic's footprints).</summary>
-    public Layer GetSelectableMosaicSubLayer(Layer layer)
+    internal static Layer GetSelectableMosaicSubLayer(Layer layer)
     {
-      var mosaic = layer as MosaicLayer ?? GetMosaicSubLayerParent(layer);
+      var mosaic = layer as MosaicLayer ?? layer?.Parent as MosaicLayer;
       return (Layer)mosaic?.GetFootprintLayer() ?? layer;
     }
+
+    Layer IInternalMappingModule.GetSelectableMosaicSubLayer(Layer layer) => GetSelectableMosaicSubLayer(layer);
 
     public bool DoesMosaicSubLayerHasSelection(Layer layer) => HasSelectedItems(GetSelectableMosaicSubLayer(layer));
 
