@@ -183,6 +183,27 @@ namespace ArcGIS.Desktop.Mapping
 
     #endregion
 
+    /// <summary>
+    /// What the delayed restore of a view's selection works on: the view and its map, the layers
+    /// whose selection it restores, the layers made selectable for it, and the view's size and
+    /// transform (the query polygon is the view's area in device units).
+    /// </summary>
+    private sealed partial class abz
+    {
+      internal MapViewInternal mapView;
+      internal Map map;
+      internal IEnumerable<Layer> layers;
+      internal List<Layer> resetLayers = new List<Layer>();
+      internal System.Windows.Size viewSize;
+      internal System.Windows.Media.Matrix m;
+    }
+
+    /// <summary>Which layers the restore of a selection sets a selection on.</summary>
+    private static class aaan
+    {
+      internal static bool LayerSupportsSelection(Layer layer) => layer != null && layer.SupportsSelection;
+    }
+
     private static partial class NAXInteropConverter
     {
       /// <summary>
