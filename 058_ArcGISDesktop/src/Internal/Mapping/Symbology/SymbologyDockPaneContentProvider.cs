@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
@@ -10,14 +11,17 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   public class SymbologyDockPaneContentProvider : DockPane
   {
     private readonly Dictionary<string, IDockPaneContentsProvider> _contents = new Dictionary<string, IDockPaneContentsProvider>();
-    private IDockPaneContentsProvider _activeContentProvider;
+    private IDockPaneContentsProvider _contentsProvider;
 
     /// <summary>The contents provider the pane shows (null when it shows none).</summary>
-    public IDockPaneContentsProvider ActiveContentProvider
+    public IDockPaneContentsProvider ContentsProvider
     {
-      get => _activeContentProvider;
-      private set => SetProperty(ref _activeContentProvider, value);
+      get => _contentsProvider;
+      private set => SetProperty(ref _contentsProvider, value);
     }
+
+    /// <summary>The undo and redo of the contents the pane shows.</summary>
+    public override OperationManager OperationManager => _contentsProvider?.OperationManager;
 
     /// <summary>The contents provider kept for the identifier, or null when the pane has none for it.</summary>
     public IDockPaneContentsProvider GetLayerContent(IDockPaneContentsIdentifier identifier)
@@ -37,11 +41,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       else
         _contents[identifier.ID] = provider;
 
-      if (_activeContentProvider != null && _activeContentProvider != provider)
-        _activeContentProvider.IsActiveContentProvider = false;
+      if (_contentsProvider != null && _contentsProvider != provider)
+        _contentsProvider.IsActiveContentProvider = false;
       if (provider != null)
         provider.IsActiveContentProvider = true;
-      ActiveContentProvider = provider;
+      ContentsProvider = provider;
     }
   }
 }
