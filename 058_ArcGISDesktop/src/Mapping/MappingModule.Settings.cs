@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
@@ -7,12 +8,17 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Catalog;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.Core.CommonControls;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Events;
+using ESRI.ArcGIS.ItemIndex;
+using Newtonsoft.Json.Linq;
 using ServiceContracts;
 using Properties = ArcGIS.Desktop.Internal.Mapping.Properties;
 
@@ -21,7 +27,7 @@ namespace ArcGIS.Desktop.Mapping
   /// <summary>
   /// The mapping module's selection, elevation profile and line of sight options (kept in the
   /// user settings; the selection options are handed on to the engine's map query options) and
-  /// the engine's link chart notices.
+  /// the engine's link chart notices, and what the catalog's design views ask of the module.
   /// </summary>
   internal sealed partial class MappingModule : Module
   {
@@ -439,6 +445,97 @@ namespace ArcGIS.Desktop.Mapping
     {
       if (repositoryID == InternalProjectExtensions.GetID(Project.Current))
         LinkChartFiltersUpdated(mapPath, linkChartPath, linkChartFilterGroupIds, linkChartFilterIds, properties, values);
+    }
+
+    #endregion
+
+    #region IDesignViewItem
+
+    // The program holds no design view panes (fields, domains, subtypes, versions, attribute
+    // rules, contingent values) nor the field groups dialog's view models: the view does not open,
+    // which the callers take from the null pane.
+
+    Task<Pane> IDesignViewItem.OpenDomainsViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
+
+    Task<Pane> IDesignViewItem.OpenFieldsViewFromItemAsync(object sourceItem, bool disableSubtypesAndDomains, string[] seletedFields, bool openedFromCatalogPane) => Task.FromResult<Pane>(null);
+
+    Task<Pane> IDesignViewItem.OpenFieldsViewFromItemForAddAsync(object sourceItem) => Task.FromResult<Pane>(null);
+
+    Task<Pane> IDesignViewItem.OpenSubtypesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
+
+    Task<Pane> IDesignViewItem.OpenVersionsViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
+
+    Task<Pane> IDesignViewItem.OpenAttributeRulesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
+
+    Task<Pane> IDesignViewItem.OpenContingentValuesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
+
+    Task IDesignViewItem.OpenFieldGroupsDialogFromItemAsync(object sourceItem) => Task.CompletedTask;
+
+    /// <summary>The program holds no coordinate system providers of a catalog item's layers.</summary>
+    Tuple<ICoordinateSystemsProvider, ICustomProjectionProvider, ICoordinateSystemFilterProvider> IDesignViewItem.GetCoordinatePickerLayerProperties() =>
+      new Tuple<ICoordinateSystemsProvider, ICustomProjectionProvider, ICoordinateSystemFilterProvider>(null, null, null);
+
+    /// <summary>The engine's properties of the annotation or dimension feature class, one row each.</summary>
+    private static ObservableCollection<NameValuePairViewModel> ToNameValuePairs(INativePropertySet properties)
+    {
+      var pairs = new ObservableCollection<NameValuePairViewModel>();
+      for (int i = 0; i < (properties?.Count() ?? 0); i++)
+      {
+        properties.GetKeyValue(i, out string key, out object value);
+        pairs.Add(new NameValuePairViewModel(key, value?.ToString() ?? string.Empty));
+      }
+      return pairs;
+    }
+
+    ObservableCollection<NameValuePairViewModel> IDesignViewItem.GetAnnotationSourceProperties(string dataConnection) =>
+      ToNameValuePairs(ServiceManager.Find<ILabelingService>()?.QueryAnnotationProperties(dataConnection));
+
+    ObservableCollection<NameValuePairViewModel> IDesignViewItem.GetDimensionSourceProperties(string dataConnection) =>
+      ToNameValuePairs(ServiceManager.Find<ILabelingService>()?.QueryDimensionProperties(dataConnection));
+
+    Task<bool> IDesignViewItem.HasDataReviewerVisualReviewRuleAsync(string dataConnection) =>
+      QueuedTask.Run(() => DesignViewService?.HasDataReviewerVisualReviewRule(dataConnection) ?? false);
+
+    // The engine declares no call that writes a visual review rule: nothing is written.
+
+    Task<bool> IDesignViewItem.CreateVisualReviewRulesAsync(ItemInfoValue itemInfo, string key, (int, string)[] descriptions, bool isCustomDescriptions, CIMDataConnection dataConnection) => Task.FromResult(false);
+
+    Task<bool> IDesignViewItem.DeleteVisualReviewRulesAsync(ItemInfoValue itemInfo, string key, CIMDataConnection dataConnection) => Task.FromResult(false);
+
+    Task<bool> IDesignViewItem.ModifyVisualReviewRulesAsync(ItemInfoValue itemInfo, string key, (int, string)[] descriptions, bool isCustomDescriptions, CIMDataConnection dataConnection) => Task.FromResult(false);
+
+    /// <summary>The rule categories of the visual review rules (browse features, flag missing features).</summary>
+    private static readonly int[] VisualReviewRuleCategories = { 11, 12 };
+
+    /// <summary>
+    /// The table's visual review rules, each with its category and its description (the JSON
+    /// array of its error descriptions).
+    /// </summary>
+    private (int Category, string Descriptions)[] QueryVisualReviewRules(string dataConnection)
+    {
+      IAttributeRuleInterop[] rules = null;
+      DesignViewService?.GetAttributeRules(dataConnection, out rules);
+      return (rules ?? Array.Empty<IAttributeRuleInterop>())
+        .Where(rule => VisualReviewRuleCategories.Contains(rule.GetAttributeRuleCategory()))
+        .Select(rule => (rule.GetAttributeRuleCategory(), rule.GetDescription())).ToArray();
+    }
+
+    Task<(int, string)[]> IDesignViewItem.GetVisualReviewRuleDescriptionsAsync(string dataConnection) =>
+      QueuedTask.Run(() => QueryVisualReviewRules(dataConnection).Select(rule => (rule.Category, rule.Descriptions)).ToArray());
+
+    /// <summary>The error descriptions of the category's rule: each with its error type, whether it is enabled and its text.</summary>
+    Task<(int, bool, string)[]> IDesignViewItem.GetVisualReviewRuleDescriptionsAsync(string dataConnection, int vrRuleCategory) =>
+      QueuedTask.Run(() => QueryVisualReviewRules(dataConnection)
+        .Where(rule => rule.Category == vrRuleCategory && !string.IsNullOrEmpty(rule.Descriptions))
+        .SelectMany(rule => JArray.Parse(rule.Descriptions))
+        .Select(description => ((int?)description["ErrorType"] ?? 0, (bool?)description["IsEnabled"] ?? false, (string)description["DescriptionString"]))
+        .ToArray());
+
+    /// <summary>Visual review is for point, line and polygon feature classes (told by the item's type).</summary>
+    Task<bool> IDesignViewItem.IsValidGeometryTypeForEnablingVisualReviewAsync(object sourceItem)
+    {
+      string typeID = sourceItem is Item item ? item.TypeID : sourceItem is ItemInfoValue itemInfo ? itemInfo.typeID : null;
+      return Task.FromResult(!string.IsNullOrEmpty(typeID) && new[] { "_line", "_polygon", "_point" }.Any(suffix => typeID.EndsWith(suffix, StringComparison.OrdinalIgnoreCase)));
     }
 
     #endregion
