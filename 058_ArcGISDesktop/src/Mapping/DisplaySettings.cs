@@ -1,3 +1,7 @@
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
 
 namespace ArcGIS.Desktop.Mapping
@@ -13,6 +17,14 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The navigation part of the options.</summary>
     internal static NavigationOptions DisplaySettingsService { get; } = new NavigationOptions();
+
+    /// <summary>Hands the speed of automatic navigation to the engine's display settings.</summary>
+    internal static Task SetNativeAutopilotSpeed(double speed) => QueuedTask.Run(() =>
+    {
+      var service = ServiceManager.Find<IDisplaySettingsService>();
+      if (service != null)
+        service.AutopilotSpeed = speed;
+    });
 
     internal sealed class SnappingOptions
     {

@@ -36,6 +36,37 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The engine's selection and query options, or null without an engine.</summary>
     internal IMapQueryOptionsService MapQueryOptionsService => FindService(ref _mapQueryOptionsService);
 
+    private ITextSymbolFontService _textSymbolFontService;
+    private readonly List<FontFamilyInfo> _fontFamilyInfo = new List<FontFamilyInfo>();
+    private readonly object _fontInfoLock = new object();
+
+    /// <summary>The engine's fonts: those installed and the default font of new text.</summary>
+    internal ITextSymbolFontService TextSymbolFontService => FindService(ref _textSymbolFontService);
+
+    /// <summary>The family and style of the default font new text takes.</summary>
+    internal (string FamilyName, string StyleName) QueryDefaultFont()
+    {
+      TextSymbolFontService.QueryDefaultFont(out string familyName, out string styleName);
+      return (familyName, styleName);
+    }
+
+    /// <summary>Makes the font the default font of new text.</summary>
+    internal void SetDefaultFont(string familyName, string styleName, FontType fontType, CIMFontVariation[] fontVariations)
+    {
+      TextSymbolFontService.SetDefaultFont(familyName, styleName, fontType,
+        fontVariations.Select(variation => variation.TagName).ToArray(), fontVariations.Select(variation => variation.Value).ToArray());
+    }
+
+    /// <summary>Hands the defaults of new maps and scenes (whether new layers are visible) to the engine.</summary>
+    private Task InitMapAndSceneDefaults() => QueuedTask.Run(() =>
+    {
+      var defaults = MapAuthoringService?.CreateNativePropertySet();
+      if (defaults == null)
+        return;
+      defaults.AddKeyValue(nameof(Properties.Settings.LayerVisibleByDefault), Properties.Settings.Default.LayerVisibleByDefault);
+      MapAuthoringService.SetMapAndSceneDefaults(defaults);
+    });
+
     #region Selection options
 
     /// <summary>Saves a changed selection option, hands it on to the engine and tells the views.</summary>
