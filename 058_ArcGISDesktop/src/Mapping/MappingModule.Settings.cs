@@ -69,6 +69,9 @@ namespace ArcGIS.Desktop.Mapping
 
     #region Selection options
 
+    // The engine's map query options are read where there is an engine (the views select with
+    // them); the user settings keep the options without one.
+
     /// <summary>Saves a changed selection option, hands it on to the engine and tells the views.</summary>
     private void SaveSelectionOption(SelectionProperty property, Action<IMapQueryOptionsService> setOnEngine)
     {
@@ -79,7 +82,7 @@ namespace ArcGIS.Desktop.Mapping
       SelectionSettingsChangedEvents.Publish(new SelectionSettingsEventArgs(property));
     }
 
-    bool IMappingSettingsInternal.SaveSelection => Properties.Settings.Default.SaveSelection;
+    bool IMappingSettingsInternal.SaveSelection => MapQueryOptionsService?.SaveSelectionWithMaps ?? Properties.Settings.Default.SaveSelection;
 
     void IMappingSettingsInternal.SetSaveSelection(bool saveSelection)
     {
@@ -87,7 +90,7 @@ namespace ArcGIS.Desktop.Mapping
       SaveSelectionOption(SelectionProperty.SaveSelectionWithMaps, service => service.SaveSelectionWithMaps = saveSelection);
     }
 
-    bool IMappingSettingsInternal.ShowSelectionGraphic => Properties.Settings.Default.ShowSelectionGraphic;
+    bool IMappingSettingsInternal.ShowSelectionGraphic => MapQueryOptionsService?.ShowInteractiveSelectionGraphic ?? Properties.Settings.Default.ShowSelectionGraphic;
 
     void IMappingSettingsInternal.SetShowSelectionGraphic(bool showSelectionGraphic)
     {
@@ -95,7 +98,7 @@ namespace ArcGIS.Desktop.Mapping
       SaveSelectionOption(SelectionProperty.ShowInteractiveSelectionGraphic, service => service.ShowInteractiveSelectionGraphic = showSelectionGraphic);
     }
 
-    bool IMappingSettingsInternal.ShowSelectionChip => Properties.Settings.Default.ShowSelectionChip;
+    bool IMappingSettingsInternal.ShowSelectionChip => MapQueryOptionsService?.ShowSelectionChip ?? Properties.Settings.Default.ShowSelectionChip;
 
     void IMappingSettingsInternal.SetShowSelectionChip(bool showSelectionChip)
     {
@@ -103,7 +106,7 @@ namespace ArcGIS.Desktop.Mapping
       SaveSelectionOption(SelectionProperty.ShowSelectionChip, service => service.ShowSelectionChip = showSelectionChip);
     }
 
-    bool IMappingSettingsInternal.KeepInvisibleFeaturesSelected => Properties.Settings.Default.KeepInvisibleFeaturesSelected;
+    bool IMappingSettingsInternal.KeepInvisibleFeaturesSelected => !MapQueryOptionsService?.ClearInvisibleFeaturesOnNewSelection ?? Properties.Settings.Default.KeepInvisibleFeaturesSelected;
 
     void IMappingSettingsInternal.SetKeepInvisibleFeaturesSelected(bool keepInvisibleFeaturesSelected)
     {
@@ -112,7 +115,7 @@ namespace ArcGIS.Desktop.Mapping
       SaveSelectionOption(SelectionProperty.ClearInvisibleFeaturesOnNewSelection, service => service.ClearInvisibleFeaturesOnNewSelection = !keepInvisibleFeaturesSelected);
     }
 
-    bool IMappingSettingsInternal.EnableClickTolerance => Properties.Settings.Default.EnableClickTolerance;
+    bool IMappingSettingsInternal.EnableClickTolerance => MapQueryOptionsService?.EnableClickTolerance ?? Properties.Settings.Default.EnableClickTolerance;
 
     void IMappingSettingsInternal.SetEnableClickTolerance(bool enableClickTolerance)
     {
@@ -120,7 +123,7 @@ namespace ArcGIS.Desktop.Mapping
       SaveSelectionOption(SelectionProperty.EnableClickTolerance, service => service.EnableClickTolerance = enableClickTolerance);
     }
 
-    int IMappingSettingsInternal.SelectionTolerance => Properties.Settings.Default.SelectionTolerance;
+    int IMappingSettingsInternal.SelectionTolerance => MapQueryOptionsService?.InteractivePixelTolerance ?? Properties.Settings.Default.SelectionTolerance;
 
     void IMappingSettingsInternal.SetSelectionTolerance(int selectionTolerance)
     {
