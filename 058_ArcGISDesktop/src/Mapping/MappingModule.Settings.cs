@@ -37,8 +37,6 @@ namespace ArcGIS.Desktop.Mapping
     internal IMapQueryOptionsService MapQueryOptionsService => FindService(ref _mapQueryOptionsService);
 
     private ITextSymbolFontService _textSymbolFontService;
-    private readonly List<FontFamilyInfo> _fontFamilyInfo = new List<FontFamilyInfo>();
-    private readonly object _fontInfoLock = new object();
 
     /// <summary>The engine's fonts: those installed and the default font of new text.</summary>
     internal ITextSymbolFontService TextSymbolFontService => FindService(ref _textSymbolFontService);
