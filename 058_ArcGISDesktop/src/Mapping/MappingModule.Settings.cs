@@ -25,9 +25,10 @@ using Properties = ArcGIS.Desktop.Internal.Mapping.Properties;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>
-  /// The mapping module's selection, elevation profile and line of sight options (kept in the
-  /// user settings; the selection options are handed on to the engine's map query options) and
-  /// the engine's link chart notices, and what the catalog's design views ask of the module.
+  /// The mapping module's options: the default font and the new maps' defaults (through the
+  /// engine), the selection, elevation profile and line of sight options (kept in the user
+  /// settings; the selection options are handed on to the engine's map query options); the
+  /// engine's link chart notices; and what the catalog's design views ask of the module.
   /// </summary>
   internal sealed partial class MappingModule : Module
   {
