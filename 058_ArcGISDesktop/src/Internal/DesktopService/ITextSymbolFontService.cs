@@ -5,20 +5,22 @@ using ArcGIS.Core.CIM;
 namespace ArcGIS.Desktop.Internal.DesktopService
 {
   /// <summary>
-  /// The engine's fonts for text symbols: the font families of the machine, the axes of a variable
-  /// font, and the default font of new text symbols.
+  /// The engine's text symbol font service: the fonts installed, the axes of variable fonts and
+  /// the default font new text takes.
   /// </summary>
   [ComImport]
-  [Guid("3E6B1F2C-8D4A-4B7E-9C25-6F0A1D3B8E47")]
+  [Guid("72DFAE72-AA36-4D5E-B42C-27117FC99645")]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
   [EditorBrowsable(EditorBrowsableState.Never)]
   interface ITextSymbolFontService
   {
-    /// <summary>Four entries a family: its name, its font type, one unused entry and its style names (comma separated).</summary>
-    [return: MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_VARIANT)]
+    /// <summary>
+    /// Four slots a font family: its name, its font type, an unused slot and its style names
+    /// separated by commas.
+    /// </summary>
     object[] QueryAvailableFontsInCIMFormat();
 
-    /// <summary>The axes of the families' variable fonts; the out arrays are parallel, one entry an axis.</summary>
+    /// <summary>The axes of the fonts (families and types in parallel), each axis's arrays in parallel.</summary>
     void QueryVariableFontAxisInfo(
       [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)] string[] familyNames,
       FontType[] fontTypes,
@@ -26,10 +28,10 @@ namespace ArcGIS.Desktop.Internal.DesktopService
       [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)] out string[] labelNames,
       out double[] defaultValues, out double[] lowerBounds, out double[] upperBounds, out bool[] hiddens);
 
-    void QueryDefaultFont([MarshalAs(UnmanagedType.BStr)] out string fontFamilyName, [MarshalAs(UnmanagedType.BStr)] out string fontStyleName);
+    void QueryDefaultFont([MarshalAs(UnmanagedType.BStr)] out string familyName, [MarshalAs(UnmanagedType.BStr)] out string styleName);
 
-    /// <summary>The variations are the axis tags and their values, parallel arrays.</summary>
-    void SetDefaultFont([MarshalAs(UnmanagedType.BStr)] string fontFamilyName, [MarshalAs(UnmanagedType.BStr)] string fontStyleName, FontType fontType,
+    /// <summary>The variations' tags and values run in parallel.</summary>
+    void SetDefaultFont([MarshalAs(UnmanagedType.BStr)] string familyName, [MarshalAs(UnmanagedType.BStr)] string styleName, FontType fontType,
       [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)] string[] variationTagNames, double[] variationValues);
   }
 }
