@@ -19,13 +19,20 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// The base of the panes that show a view through a native viewer (map panes, layout panes,
   /// presentations, timelines): the pane makes its view's viewer when it opens and shuts it down
   /// when it closes, gives the view to the contents pane, and holds the time slider, range
-  /// slider and floor filter shown over the view.
+  /// slider and floor filter shown over the view. The pane keeps the view state it was opened
+  /// with (what a project stores for it) and makes its view from it.
   /// </summary>
-  public abstract class ViewerPaneViewModel : Pane, IContentsProvider
+  public abstract class ViewerPaneViewModel : ViewStatePane, IContentsProvider, IViewerPaneImpl
   {
-    private View _view;
+    /// <summary>The pane's view (made by the derived pane from its view state).</summary>
+    protected View _view;
     private bool _isViewerPaneInitialized;
     private FrameworkElement _paneContent;
+
+    protected ViewerPaneViewModel(CIMView cimView)
+      : base(cimView)
+    {
+    }
 
     /// <summary>The pane's view.</summary>
     public View View
@@ -69,9 +76,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #region Opening and closing
 
-    /// <summary>Makes the view's viewer and shows the view; then tells the derived pane.</summary>
+    /// <summary>Makes the view from the view state, makes the view's viewer and shows the view; then tells the derived pane.</summary>
     protected override async Task InitializeAsync()
     {
+      await InitializeFromViewState();
       await InitializeAsyncCore();
       IsViewerPaneInitialized = View?.IsViewerCreated ?? false;
       await OnViewInitialized();
@@ -90,11 +98,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Called once the view is shown.</summary>
     protected virtual Task OnViewInitialized() => Task.CompletedTask;
 
-    /// <summary>Takes the stored state of the view (what a project stored for the pane).</summary>
+    /// <summary>Makes the pane's view from the stored state of the view (what a project stored for the pane).</summary>
     public virtual Task InitializeFromViewState() => Task.CompletedTask;
 
     /// <summary>The view's state as a project stores it.</summary>
-    public virtual CIMView ViewState => null;
+    public override CIMView ViewState => _cimView;
 
     /// <summary>The message shown when what the pane shows cannot be opened (null: it opened).</summary>
     protected virtual string OpenErrorMessage => null;
@@ -104,6 +112,16 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>Sets the states of the application that the pane's content gives (conditions of its commands).</summary>
     protected virtual void UpdateDamlState() { }
+
+    void IViewerPaneImpl.UpdateDamlState() => UpdateDamlState();
+
+    /// <summary>What the pane shows could not be opened: the pane tells so (when it has a message for it) and closes.</summary>
+    void IViewerPaneImpl.CloseOnError()
+    {
+      if (!string.IsNullOrEmpty(OpenErrorMessage))
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(OpenErrorMessage);
+      Close();
+    }
 
     /// <summary>Shuts the view's viewer down and lets go of the sliders.</summary>
     protected override async Task UninitializeAsync()
