@@ -1,8 +1,5 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Catalog.Geoprocessing;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.CreateFeatures;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Mapping;
 
