@@ -8,27 +8,26 @@ namespace ArcGIS.Desktop.Internal.Mapping;
 /// A style item made in code rather than read from a style: its kind, name and content, held
 /// either as the serialized CIM XML or as the CIM object itself.
 /// </summary>
-public partial class StyleItemInternal
+public partial class StyleItemInternal : StyleItem
 {
 	private readonly string _xml;
 	private readonly CIMObject _item;
 
-	public StyleItemInternal(StyleItemType itemType, string xml)
+	public StyleItemInternal(StyleItemType itemType, string xml) : base(itemType)
 	{
-		ItemType = itemType;
 		_xml = xml;
 	}
 
-	public StyleItemInternal(StyleItemType itemType, CIMObject item, string name = null)
+	public StyleItemInternal(StyleItemType itemType, CIMObject item, string name = null) : base(itemType)
 	{
-		ItemType = itemType;
 		_item = item;
 		Name = name;
 	}
 
-	public StyleItemType ItemType { get; }
-
-	public string Name { get; set; }
+	/// <summary>
+	/// The CIM object itself, or the one read from the XML it was made with.
+	/// </summary>
+	public override CIMObject GetObject() => _item ?? (string.IsNullOrEmpty(_xml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(_xml));
 
 	/// <summary>
 	/// The small image of a kind of map surround style item: north arrows and legends have their
