@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Layouts
     /// </summary>
     /// <param name="styleItem">The styleItem that the users wants to apply</param>
     /// <returns></returns>
-    public override bool CanApplyStyle(StyleItem styleItem) => styleItem?.ItemType == StyleItemType.LegendStyle;
+    public override bool CanApplyStyle(StyleItem styleItem) => styleItem?.ItemType == StyleItemType.Legend;
 
     #region ctor & init
 
@@ -330,7 +330,7 @@ namespace ArcGIS.Desktop.Layouts
 
     protected override StyleItemType GetStyleType()
     {
-      return StyleItemType.LegendStyle;
+      return StyleItemType.Legend;
     }
     #endregion
   }

@@ -196,6 +196,15 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     /// <summary>Whether the item can be selected together with the items selected now (else it is selected alone).</summary>
     public virtual bool IsCompatibleWithSelection => true;
 
+    /// <summary>False while a search of the tree leaves the node out.</summary>
+    public virtual bool MatchesSearch { get; set; } = true;
+
+    /// <summary>The labels that typing in the tree finds the node by; none unless the node gives them.</summary>
+    public virtual string[] LabelsForKeySearch => Array.Empty<string>();
+
+    /// <summary>Shows the node's properties; nodes that have properties override it.</summary>
+    public virtual void ItemProperties() { }
+
     /// <summary>True until a lazily loaded node has loaded its children.</summary>
     public bool HasDummyChild => Children.Count == 1 && Children[0] == DummyChild;
 
