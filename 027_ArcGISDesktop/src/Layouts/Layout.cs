@@ -512,11 +512,12 @@ namespace ArcGIS.Desktop.Layouts
       _selectedParts.Any(p => p.Element == element && ReferenceEquals(p.Part, part));
 
     /// <summary>
-    /// Selects a part of an element, adding it to the part selection or making it the whole part
-    /// selection; the element becomes the selection when asked.
+    /// Selects a part of an element, adding it to the part selection (the contents pane's way) or
+    /// making it the whole part selection; the element becomes the selection when asked.
     /// </summary>
-    internal void SelectElementPart(Element element, CIMObject part, bool clearOthers, bool selectElement)
+    internal void SelectElementPart(Element element, object elementPart, bool clearOthers = false, bool selectElement = false)
     {
+      var part = elementPart as CIMObject;
       if (element == null || part == null)
         return;
       if (clearOthers)
@@ -540,7 +541,7 @@ namespace ArcGIS.Desktop.Layouts
       NotifyPropertyChanged(nameof(SelectedElementParts));
     }
 
-    internal void UnselectElementPart(Element element, CIMObject part)
+    internal void UnselectElementPart(Element element, object part)
     {
       _selectedParts.RemoveAll(p => p.Element == element && ReferenceEquals(p.Part, part));
       NotifyPropertyChanged(nameof(SelectedElementParts));
@@ -557,7 +558,7 @@ namespace ArcGIS.Desktop.Layouts
     internal void SetElementPartFlag(string[] elementNames, string[] partIDs, ElementFlagTypes flagType, bool[] flags, Progressor progressor) =>
       LayoutsModule.LayoutService.SetElementPartFlag(ProjectID, URI, elementNames, partIDs, flagType, flags);
 
-    internal Task SetElementPartFlagAsync(string[] elementNames, string[] partIDs, ElementFlagTypes flagType, bool[] flags, Progressor progressor) =>
+    internal Task SetElementPartFlagAsync(string[] elementNames, string[] partIDs, ElementFlagTypes flagType, bool[] flags, Progressor progressor = null) =>
       LayoutUtil.MakeBasicServiceCall(() => SetElementPartFlag(elementNames, partIDs, flagType, flags, progressor), progressor ?? Progressor.None);
 
     #endregion

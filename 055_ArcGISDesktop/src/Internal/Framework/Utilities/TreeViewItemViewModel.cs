@@ -298,8 +298,14 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     /// <summary>True once the node has been disposed.</summary>
     protected bool _disposed;
 
+    /// <summary>Whether the node may be renamed; false unless the node sets it.</summary>
+    protected bool _canRename;
+
     /// <summary>True when the user may rename the node.</summary>
-    public virtual bool CanRename => false;
+    public virtual bool CanRename => _canRename;
+
+    /// <summary>The id that UI automation finds the node's row by.</summary>
+    public string AutomationId { get; set; }
 
     /// <summary>
     /// The items whose selection goes with this node's: for Descendants, the loaded descendants
