@@ -27,6 +27,25 @@ namespace ArcGIS.Desktop.Layouts
     /// <summary>The element in the active view whose text is being edited in place, or null.</summary>
     internal static Element InlineEditElement { get; set; }
 
+    private static LayoutInsertDefaults _insertDefaults;
+
+    /// <summary>
+    /// What new elements take (the project's default text, symbols and styles, the map of the next
+    /// map frame); null until the engine's default symbol service is found.
+    /// </summary>
+    internal static LayoutInsertDefaults InsertDefaults
+    {
+      get
+      {
+        if (_insertDefaults == null && DefaultSymbolService != null)
+          _insertDefaults = new LayoutInsertDefaults(DefaultSymbolService);
+        return _insertDefaults;
+      }
+    }
+
+    /// <summary>Finds the project's insert defaults (on the CIM thread, where the service is found).</summary>
+    internal Task LoadProjectSettingsAsync() => QueuedTask.Run(() => InsertDefaults);
+
     #region ILayoutSettingsInternal
 
     bool ILayoutSettingsInternal.LastToolActive
