@@ -46,6 +46,10 @@ namespace ArcGIS.Desktop.Layouts
     /// <summary>Finds the project's insert defaults (on the CIM thread, where the service is found).</summary>
     internal Task LoadProjectSettingsAsync() => QueuedTask.Run(() => InsertDefaults);
 
+    /// <summary>Shows the element pane (the properties of the selected elements and their parts).</summary>
+    internal static void ShowElementDockPane() =>
+      ArcGIS.Desktop.Framework.FrameworkApplication.DockPaneManager.Find(Constants.ElementDockPane)?.Activate();
+
     #region ILayoutSettingsInternal
 
     bool ILayoutSettingsInternal.LastToolActive
