@@ -102,11 +102,11 @@ namespace ArcGIS.Desktop.Framework
       {
         previous.IsActive = false;
         previous.OnActivate(false);
-        FrameworkApplication.State.Deactivate(previous.ID);
+        ArcGIS.Desktop.Internal.Framework.FrameworkApplication.State.Deactivate(previous.ID);
         _modules.ForEach(m => m.OnPaneDeactivated(previous));
       }
       ActivePane = pane;
-      FrameworkApplication.State.Activate(pane.ID);
+      ArcGIS.Desktop.Internal.Framework.FrameworkApplication.State.Activate(pane.ID);
       pane.IsActive = true;
       pane.HasBeenActivated = true;
       pane.OnActivate(true);
@@ -147,7 +147,7 @@ namespace ArcGIS.Desktop.Framework
         ActivePaneChangingEvent.Publish(new PaneEventArgs(null, pane));
         pane.IsActive = false;
         pane.OnActivate(false);
-        FrameworkApplication.State.Deactivate(pane.ID);
+        ArcGIS.Desktop.Internal.Framework.FrameworkApplication.State.Deactivate(pane.ID);
         _modules.ForEach(m => m.OnPaneDeactivated(pane));
         ActivePane = null;
       }
