@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.GeoProcessing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LocalResources = ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

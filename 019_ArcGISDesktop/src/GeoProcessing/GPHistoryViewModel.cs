@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Internal.GeoProcessing;
+using LocalResources = ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;
@@ -286,7 +287,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
         protected override Task SaveHistoryDescription(string id, string desc)
         {
-            (HistoryItems.FirstOrDefault(i => i.ID == id).Data as toolHistoryData).Description = desc;
+            (HistoryItems.FirstOrDefault(i => i.ID == id).Data as toolHistoryData).set_Description(desc);
             return Task.CompletedTask;
         }
 
@@ -463,7 +464,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
                 // Removed items also lose their pin, so they cannot stay in the favourites list.
                 Array.ForEach(items, it => {
-                    (it.Data as toolHistoryData).FavoritePin = false; AddRemoveFavorite(it, false);
+                    (it.Data as toolHistoryData).set_FavoritePin(false); AddRemoveFavorite(it, false);
                 });
 
                 return base.RemoveItemsAsync(items);

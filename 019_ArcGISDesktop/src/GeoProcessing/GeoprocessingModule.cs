@@ -61,6 +61,26 @@ namespace ArcGIS.Desktop.GeoProcessing
 
     internal static ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule MappingInternal => FrameworkApplication.FindModule("esri_mapping") as ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule;
 
+    /// <summary>
+    /// The project's geoprocessing history; null without a project. The core makes the container from the
+    /// configuration when the project opens, so asking to create it finds the same one.
+    /// </summary>
+    internal static HistoryContainer GetHistoryContainer(bool create)
+    {
+      return (ArcGIS.Desktop.Core.Project.Current as IInternalProject)?.GetProjectItemContainer(HistoryContainer.ContainerKey) as HistoryContainer;
+    }
+
+    /// <summary>Opens the tool's page in the geoprocessing pane with the values and environments given.</summary>
+    internal void openToolDialogLocal(ArcGIS.Desktop.Core.Geoprocessing.IGPItemInfo tool, IEnumerable<string> values = null,
+      IEnumerable<KeyValuePair<string, string>> environments = null, bool newPane = false,
+      ArcGIS.Desktop.Core.Geoprocessing.GPToolExecuteEventHandler callback = null)
+    {
+      if (tool == null)
+        return;
+      (FrameworkApplication.DockPaneManager.Find(GPDocPaneViewModel.c_id) as GPDocPaneViewModel)?
+        .ShowToolPage(newPane, tool.GetPath(), tool.Title, values, environments, callback);
+    }
+
     #region options
     /// <summary>The options, loaded from the profile once.</summary>
     internal static GPOptions GetOptions()

@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
+using ArcGIS.Desktop.Internal.GeoProcessing;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

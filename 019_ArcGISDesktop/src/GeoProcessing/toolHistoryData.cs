@@ -227,9 +227,9 @@ namespace ArcGIS.Desktop.GeoProcessing
         NotifyPropertyChanged("timestamp");
         NotifyPropertyChanged("timestamp2");
         NotifyPropertyChanged("HeaderName");
-        Progress.stop(result2.IsFailed);
+        Progress.stop(((IGPResult)result2).IsFailed);
 
-        if(result2.Parameters != null)
+        if(((IGPResult)result2).Parameters != null)
         {
           _params = null;
           params_refresh = true;
@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         var known_unparseable_expr = new List<int>() { 539, 2717, 3741, 160195, 160142, 2536 };
         // Takes the error code of the second message; fewer than two messages throws here and the
         // outer catch skips the expression log.
-        int currErrorCode = (result2.Messages?.ToList()[1].ErrorCode).Value;
+        int currErrorCode = (((IGPResult)result2).Messages?.ToList()[1].ErrorCode).Value;
 
         // The codes in the list signal that the expression could not be parsed, so only
         // expressions that parsed are recorded.

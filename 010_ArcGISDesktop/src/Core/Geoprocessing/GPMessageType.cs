@@ -52,6 +52,8 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
 		/// </summary>
 		Definition = ProcessDefinition,
 		Start = ProcessStart,
-		Stop = ProcessEnd
+		Stop = ProcessEnd,
+		GPMessageTypeDefinition = ProcessDefinition,
+		GPMessageTypeWarning = Warning
 	}
 }

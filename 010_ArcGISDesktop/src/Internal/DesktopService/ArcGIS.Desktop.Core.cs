@@ -473,6 +473,15 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         TimedOut = 5,
         Canceled = 6,
         InvalidJob = 7,
+        // The names the geoprocessing history gives the same states.
+        esriHistoryItemStatusPending = Pending,
+        esriHistoryItemStatusRunning = Executing,
+        esriHistoryItemStatusSuccess = Succeeded,
+        esriHistoryItemStatusCompleted = Succeeded,
+        esriHistoryItemStatusWarning = SucceededWithWarnings,
+        esriHistoryItemStatusError = Failed,
+        esriHistoryItemStatusCanceled = Canceled,
+        esriHistoryItemStatusScheduledInvalid = InvalidJob,
     }
     /// <summary>
     /// The values start at 1, so default(esriHistoryItemType), which is 0, is not a named member.
@@ -481,6 +490,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     {
         Local = 1,
         Portal = 2,
+        // The names the geoprocessing history gives them.
+        esriHistoryItemTypeLocal = Local,
+        esriHistoryItemTypeRemote = Portal,
     }
     /// <summary>
     /// These lower-case member names must be kept as they stand, because code binds to them.

@@ -1,5 +1,9 @@
 using System;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 
@@ -98,6 +102,16 @@ namespace ArcGIS.Desktop.Internal.Core.History
     protected virtual void OnCancel()
     {
     }
+
+    /// <summary>Shows the details of the item it is given in a window of their own.</summary>
+    public static ICommand PopOutCmd { get; } = new RelayCommand(item =>
+    {
+      if (item is not HistoryItem historyItem)
+        return;
+      var document = new FlowDocument();
+      historyItem.OnMakeContent(document);
+      new Window { Title = historyItem.Name, Content = new FlowDocumentScrollViewer { Document = document } }.Show();
+    }, item => item is HistoryItem);
 
     /// <summary>Writes the item's detailed content into the flow document.</summary>
     protected internal abstract void OnMakeContent(object flowdoc);

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using ArcGIS.Desktop.Core.Geoprocessing;
+using ArcGIS.Desktop.Framework.Contracts;
+
+namespace ArcGIS.Desktop.GeoProcessing
+{
+  /// <summary>
+  /// The geoprocessing pane (its id esri_geoprocessing_toolBoxes): brought up to show a tool's page with the values
+  /// it is opened with, or the toolboxes with a tool located in them. It keeps what it was last asked to show.
+  /// </summary>
+  internal sealed partial class GPDocPaneViewModel : DockPane
+  {
+    internal const string c_id = "esri_geoprocessing_toolBoxes";
+
+    /// <summary>What a tool's page is opened with.</summary>
+    internal sealed record ToolPageRequest(
+      bool NewPane,
+      string ToolPath,
+      string Title,
+      IEnumerable<string> Values,
+      IEnumerable<KeyValuePair<string, string>> Environments,
+      GPToolExecuteEventHandler Callback);
+
+    /// <summary>The tool page asked for last; null while the pane shows its toolboxes.</summary>
+    internal ToolPageRequest CurrentToolPage { get; private set; }
+
+    /// <summary>The tool located in the toolboxes last.</summary>
+    internal IGPItemInfo LocatedTool { get; private set; }
+
+    internal void ShowToolPage(bool newPane, string toolPath, string title, IEnumerable<string> values,
+      IEnumerable<KeyValuePair<string, string>> environments, GPToolExecuteEventHandler callback)
+    {
+      CurrentToolPage = new ToolPageRequest(newPane, toolPath, title, values, environments, callback);
+      NotifyPropertyChanged(nameof(CurrentToolPage));
+      Activate(true);
+    }
+
+    /// <summary>Shows the toolboxes with the tool selected in them.</summary>
+    internal void LocateTool(IGPItemInfo tool)
+    {
+      CurrentToolPage = null;
+      LocatedTool = tool;
+      NotifyPropertyChanged(nameof(CurrentToolPage));
+      NotifyPropertyChanged(nameof(LocatedTool));
+      Activate(true);
+    }
+  }
+}
