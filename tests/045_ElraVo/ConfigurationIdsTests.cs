@@ -64,6 +64,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_geoprocessing_module"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_geoprocessing_valueControls"),
       (esriCustomizationRecordType.esriRecTypeCategory, "gpDataTypeFilters"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_toolBoxes"),
       // 014 (ArcGIS.Desktop.Editing)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_editing_EditingModule"),
       // 029 (ArcGIS.Desktop.Metadata)
