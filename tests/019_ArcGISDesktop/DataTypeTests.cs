@@ -22,6 +22,7 @@ namespace Tests.ArcGISDesktopGeoProcessing
         "<datatype name='DEFeatureClass'><displayname>Feature Class</displayname></datatype>" +
         "<datatype name='GPString'><displayname>String</displayname></datatype></datatypes>";
       public IGPToolProcessor NewToolProcessor(string toolPath) => null;
+      public IGPToolPropertyEditor ToolPropertyEditor(string toolPath) => null;
     }
 
     private static void LoadLabels()

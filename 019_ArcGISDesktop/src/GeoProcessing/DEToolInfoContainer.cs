@@ -6,7 +6,7 @@ using ArcGIS.Core.Data.DDL;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using static ArcGIS.Desktop.GeoProcessing.LocalResources.GpResources;
+using static ArcGIS.Desktop.Internal.GeoProcessing.LocalResources.GpResources;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

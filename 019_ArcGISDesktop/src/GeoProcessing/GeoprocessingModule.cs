@@ -70,6 +70,23 @@ namespace ArcGIS.Desktop.GeoProcessing
       return (ArcGIS.Desktop.Core.Project.Current as IInternalProject)?.GetProjectItemContainer(HistoryContainer.ContainerKey) as HistoryContainer;
     }
 
+    /// <summary>
+    /// Before a toolbox is written: a toolbox on a cloud drive is checked out (1), or can't be (0, with the drive's
+    /// message); any other needs no check-out (-1).
+    /// </summary>
+    internal static (int, string) TryCloudDriveCheckOut(string toolbox_path)
+    {
+      if (string.IsNullOrEmpty(toolbox_path) || !ArcGIS.Core.Internal.SystemCore.CloudDriveManager.IsOneDriveFile(toolbox_path))
+        return (-1, null);
+      return ArcGIS.Core.Internal.SystemCore.CloudDriveManager.LockFile(toolbox_path, out var message) ? (1, null) : (0, message);
+    }
+
+    /// <summary>A toolbox checked out from its cloud drive is checked in again.</summary>
+    internal static void TryCloudDriveCheckIn(string toolbox_path)
+    {
+      ArcGIS.Core.Internal.SystemCore.CloudDriveManager.UnlockFile(toolbox_path, out _);
+    }
+
     /// <summary>Opens the tool's page in the geoprocessing pane with the values and environments given.</summary>
     internal void openToolDialogLocal(ArcGIS.Desktop.Core.Geoprocessing.IGPItemInfo tool, IEnumerable<string> values = null,
       IEnumerable<KeyValuePair<string, string>> environments = null, bool newPane = false,

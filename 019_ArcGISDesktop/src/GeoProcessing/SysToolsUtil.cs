@@ -1,6 +1,9 @@
 using System;
 using System.Globalization;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using ArcGIS.Desktop.Core.Geoprocessing;
 
 namespace ArcGIS.Desktop.GeoProcessing
@@ -38,6 +41,28 @@ namespace ArcGIS.Desktop.GeoProcessing
       var path = Path.Combine(gpHelpPath, "Environments", name + ".xml");
       return File.Exists(path) ? File.ReadAllText(path) : null;
     }
+
+    static readonly Lazy<HashSet<string>> _systemAliases = new Lazy<HashSet<string>>(() =>
+    {
+      var aliases = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+      try
+      {
+        var service = GeoprocessingModule.getIGPService();
+        if (service != null && Directory.Exists(SystemToolboxesPath))
+          foreach (var toolbox in Directory.EnumerateFiles(SystemToolboxesPath))
+            foreach (var alias in XDocument.Parse(service.QueryTools(toolbox)).Descendants()
+                       .Select(it => it.Attribute("toolboxalias")?.Value).Where(it => !string.IsNullOrEmpty(it)))
+              aliases.Add(alias);
+      }
+      catch
+      {
+        // pass
+      }
+      return aliases;
+    });
+
+    /// <summary>The alias names a system toolbox (as the engine reads the system toolboxes' folder).</summary>
+    public static bool isSystemAlias(string alias) => !string.IsNullOrEmpty(alias) && _systemAliases.Value.Contains(alias);
 
     /// <summary>A tool or toolbox that lies in the system toolboxes' folder.</summary>
     public static bool isSystem(IGPItemInfo item)

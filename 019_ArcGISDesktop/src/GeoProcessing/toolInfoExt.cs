@@ -110,6 +110,13 @@ namespace ArcGIS.Desktop.GeoProcessing
       return ti.Node?.Attribute("image")?.Value ?? string.Empty;
     }
 
+    /// <summary>The tool's attributes (its attributes attribute, comma separated).</summary>
+    internal static HashSet<string> all_attribute(this ToolInfo ti)
+    {
+      var text = ti.Node?.Attribute("attributes")?.Value ?? string.Empty;
+      return text.Split(',').Select(it => it.Trim()).Where(it => it.Length > 0).ToHashSet();
+    }
+
     /// <summary>The tool's keywords in lower case, split at commas and semicolons.</summary>
     internal static ISet<string> getKeys(ToolInfo ti)
     {

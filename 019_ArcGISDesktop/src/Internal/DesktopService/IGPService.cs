@@ -24,6 +24,31 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
     /// <summary>A processor of the tool (toolbox alias and tool name, or its path) that holds its parameters' values.</summary>
     IGPToolProcessor NewToolProcessor([In, MarshalAs(UnmanagedType.BStr)] string toolPath);
+
+    /// <summary>An editor of the properties of the tool at the path (an empty path: a tool made new).</summary>
+    IGPToolPropertyEditor ToolPropertyEditor([In, MarshalAs(UnmanagedType.BStr)] string toolPath);
+  }
+
+  /// <summary>The properties of a model or script tool as XML, read and changed through the engine.</summary>
+  [EditorBrowsable(EditorBrowsableState.Never)]
+  [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  public interface IGPToolPropertyEditor
+  {
+    /// <summary>The tool's general properties: a root holding its tool element and its summary, script and password settings.</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryGeneralInfo();
+
+    /// <summary>The tool's parameters: a root holding one param element a parameter.</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryParametersInfo();
+
+    /// <summary>The environments the tool takes: a root holding one environment element each (by name).</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryEnvironmentsInfo();
+
+    /// <summary>Writes the tool element's changed properties to the tool; returns the engine's message (empty when it went well).</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string UpdateTool([In, MarshalAs(UnmanagedType.BStr)] string toolXml);
   }
 
   /// <summary>One tool with its parameters' values, validated by the engine.</summary>
