@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Core.Geometry;
 
+using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.DragDrop;

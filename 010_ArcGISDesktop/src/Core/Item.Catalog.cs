@@ -49,7 +49,9 @@ namespace ArcGIS.Desktop.Core
     internal bool HasChildren => GetChildren().Length > 0;
 
     /// <summary>A search of the catalog may look into the item.</summary>
-    internal virtual bool GetIsSearchable() => true;
+    protected virtual bool IsSearchable => true;
+
+    internal virtual bool GetIsSearchable() => IsSearchable;
 
     /// <summary>The item opens a view of its own (a map, a layout ...).</summary>
     internal virtual bool CanOpenView() => false;

@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Core
     InternalItemPopupInfo? IItemInternal.GetItemPopupInfo() => null;
 
     /// <summary>The path a broken item is repaired from (by default its own path).</summary>
-    internal virtual string GetRepairPath() => Path;
+    protected internal virtual string GetRepairPath() => Path;
 
     /// <summary>Points a broken item at a new path; true when the path exists.</summary>
     internal bool Repair(string newPath)

@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>
     /// Returns null when no item was created.
     /// </summary>
-    Task<Item?> AddChildAsync(ItemInfoValue child);
+    Task<Item?> AddChildAsync(ItemInfoValue child) => AddChildAsync(child, null);
 
     /// <summary>
     /// basedOn is nullable; with null this behaves like the one-argument overload.

@@ -1,8 +1,9 @@
 using System.IO;
+using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 
-namespace ArcGIS.Desktop.Catalog
+namespace ArcGIS.Desktop.Internal.Catalog
 {
   /// <summary>
   /// The project's folder connections (the "FolderConnection" container of the project's contents).
