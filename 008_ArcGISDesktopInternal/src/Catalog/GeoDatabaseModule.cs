@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.Core.Metadata;
 using ArcGIS.Desktop.Internal.Core.Portal;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ESRI.ArcGIS.ItemIndex;
 using Newtonsoft.Json.Linq;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
@@ -197,6 +198,19 @@ namespace ArcGIS.Desktop.Internal.Catalog
       ArcGIS.Desktop.Core.Events.ProjectItemsChangedEvent.Publish(
         new ArcGIS.Desktop.Core.Events.ProjectItemsChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Add, item, true));
     }
+
+    #endregion
+
+    #region Search extent
+
+    private string _selectedBoundingBox = string.Empty;
+    private QuerySpatialOperation _selectedSpatialOperation = QuerySpatialOperation.kIntersect;
+
+    /// <summary>The extent ("xmin,ymin,xmax,ymax") that the catalog's searches are limited to; empty when they are not limited.</summary>
+    public string GetSelectedBoundingBox() => _selectedBoundingBox;
+
+    /// <summary>How an item's extent must meet the search extent to be found.</summary>
+    public QuerySpatialOperation GetSelectedSpatialOperation() => _selectedSpatialOperation;
 
     #endregion
 
