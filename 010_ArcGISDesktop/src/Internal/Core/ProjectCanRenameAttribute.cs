@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Core
             this.TypeIDs = new string[] { typeid };
         }
 
-        public ProjectCanRenameAttribute(string[] typeids)
+        public ProjectCanRenameAttribute(params string[] typeids)
         {
             this.TypeIDs = typeids;
         }
