@@ -21,7 +21,9 @@ namespace Tests.Catalog
     private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
       Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", ".."));
 
-    private static FolderConnectionContainer LoadCatalog()
+    private static FolderConnectionContainer LoadCatalog() => LoadContainer<FolderConnectionContainer>("FolderConnection");
+
+    private static T LoadContainer<T>(string containerType)
     {
       Model.Reset();
       var config = XDocument.Load(Path.Combine(RepositoryFolder(), "008_ArcGISDesktopInternal", "src", "ADCatalog.daml"));
@@ -29,9 +31,9 @@ namespace Tests.Catalog
       Assert.IsType<GeoDatabaseModule>(Model.FindModule("esri_geodatabase_module"));
       // The core makes the project's containers from this category by their type (the framework's factory of
       // components needs WPF, so the test makes the class that the element names itself).
-      var element = Categories.GetComponentElements("esri_core_projectContainers").Single(e => e.ReadAttribute("type") == "FolderConnection");
+      var element = Categories.GetComponentElements("esri_core_projectContainers").Single(e => e.ReadAttribute("type") == containerType);
       var type = typeof(GeoDatabaseModule).Assembly.GetType(element.ReadAttribute("className"), true);
-      return Assert.IsType<FolderConnectionContainer>(Activator.CreateInstance(type));
+      return Assert.IsType<T>(Activator.CreateInstance(type));
     }
 
     // Job: a folder is connected to the project through the catalog's container: the container holds it by its path,
@@ -72,6 +74,39 @@ namespace Tests.Catalog
       Assert.True(folder.IsInvalid);
       Assert.Equal("Old data", folder.Name);
       Assert.Empty(((IItemInternal)folder).GetItems(BrowseConcerns.Default));
+    }
+
+    // Job: a file geodatabase and an enterprise connection file are added to the project's databases through the
+    // catalog's "GDB" container: each is typed by its path, opens with the workspace of its kind, and is saved under
+    // the container's type.
+    [Fact]
+    public void DatabasesAreAddedThroughTheCatalogContainer()
+    {
+      var container = LoadContainer<GDBContainer>("GDB");
+      string folderPath = Path.Combine(Path.GetTempPath(), "catalog-gdb-" + Guid.NewGuid().ToString("N"));
+      string gdbPath = Path.Combine(folderPath, "Roads.gdb");
+      string sdePath = Path.Combine(folderPath, "Parcels.sde");
+      Directory.CreateDirectory(gdbPath);
+      File.WriteAllText(sdePath, "");
+      try
+      {
+        var gdb = Assert.IsType<GDBProjectItem>(container.CreateItem(null, gdbPath, "GDB", null));
+        var sde = Assert.IsType<GDBProjectItem>(container.CreateItem(null, sdePath, "GDB", null));
+
+        Assert.Equal("Roads.gdb", gdb.Name);
+        Assert.Equal("database_fgdb", gdb.TypeID);
+        Assert.Equal("database_egdb", sde.TypeID);
+        Assert.True(gdb.IsGeodatabase());
+        Assert.False(gdb.IsInvalid);
+        Assert.Equal(ArcGIS.Core.CIM.WorkspaceFactory.FileGDB, Assert.IsType<ArcGIS.Core.CIM.CIMStandardDataConnection>(gdb.GetDatConnection()).WorkspaceFactory);
+        Assert.Equal(ArcGIS.Core.CIM.WorkspaceFactory.SDE, Assert.IsType<ArcGIS.Core.CIM.CIMStandardDataConnection>(sde.GetDatConnection()).WorkspaceFactory);
+        Assert.Equal("GDB", sde.GetInfo().Type);
+        Assert.Equal(new[] { gdb, sde }, container.ToArray());
+      }
+      finally
+      {
+        Directory.Delete(folderPath, true);
+      }
     }
   }
 }

@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 		private bool isNameCollision;
 		private bool operationFailed;
 
-		public GeodatabaseTask(string itemName, string tool, ProgressorSourceBase psb, bool cancelOnWarning, bool isMove = false)
+		public GeodatabaseTask(string itemName, string tool, ProgressorSourceBase psb = null, bool cancelOnWarning = false, bool isMove = false)
 		{
 			ItemName = itemName;
 			GPTool = tool;

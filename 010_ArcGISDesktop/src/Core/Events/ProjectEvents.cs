@@ -57,10 +57,11 @@ namespace ArcGIS.Desktop.Core.Events
       IsNewItem = isNewItem;
     }
 
-    internal ProjectItemsChangedEventArgs(NotifyCollectionChangedAction action, IEnumerable<Item> projectItems)
+    internal ProjectItemsChangedEventArgs(NotifyCollectionChangedAction action, IEnumerable<Item> projectItems, bool isNewItem = false)
     {
       Action = action;
       ProjectItemsCollection = projectItems;
+      IsNewItem = isNewItem;
     }
 
     public NotifyCollectionChangedAction Action { get; }

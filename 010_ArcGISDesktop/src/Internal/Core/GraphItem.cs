@@ -76,6 +76,9 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>Fetches the children again; the views hear that the children were refreshed.</summary>
     public Task ReloadAsync(BrowseConcerns concerns) => LoadAsync((concerns ?? BrowseConcerns.Refresh).WithRefresh(), refresh: true);
 
+    /// <summary>Fetches the children again without waiting for them.</summary>
+    public void RefreshChildren() => _ = ReloadAsync(null);
+
     private async Task LoadAsync(BrowseConcerns concerns, bool refresh)
     {
       CancelTasks();

@@ -209,7 +209,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// Removes an item: from its parents' children (with <paramref name="removeFromCatalog"/>), from the
     /// favorites and the views (with <paramref name="notify"/>), and from the cache (with <paramref name="removeFromCache"/>).
     /// </summary>
-    internal void RemoveItem(Item item, bool removeFromCatalog, bool recursive, bool notify, bool removeFromCache)
+    internal void RemoveItem(Item item, bool removeFromCatalog, bool recursive, bool notify, bool removeFromCache = true)
     {
       if (item == null)
         return;

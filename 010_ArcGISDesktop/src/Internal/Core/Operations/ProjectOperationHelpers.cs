@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 			});
 		}
 
-		public static Task<bool> AddProjectItemAsync(string containerType, string path, string name, string data)
+		public static Task<bool> AddProjectItemAsync(string containerType, string path, string name, string data = null)
 		{
 			// With no open project this returns false instead of throwing.
 			return
