@@ -304,6 +304,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         ClientLocatorView = 14,
         PublicServiceLocator = 15,
         BatchGeocodeHelper = 16,
+        RoutingLocator = 17,
     }
     public enum MapFindResultType
     {
