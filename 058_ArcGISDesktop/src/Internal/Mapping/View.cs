@@ -755,6 +755,73 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return new CustomNotificationItem(layerURI ?? title, title, message, null, NotificationType.Warning, null, null, null, messageDetails);
     }
 
+    /// <summary>The notification shown for a drawing alert as the engine hands it (its message, details and the item it is about).</summary>
+    public virtual CustomNotificationItem FormatDrawingAlert(INativePropertySet alert)
+    {
+      var message = ((string)alert.GetValue("MESSAGE"))?.Trim();
+      return FormatDrawingAlert(message, message, (string)alert.GetValue("DETAILEDMESSAGE"), DateTime.Now, (string)alert.GetValue("ITEMURI"));
+    }
+
+    #endregion
+
+    #region Elements
+
+    /// <summary>The container of the elements the view shows (a layout, a graphics layer); null for none.</summary>
+    public virtual IElementContainer ElementContainer => null;
+
+    /// <summary>The element container's internal side (its selected element names, its element collection, ...).</summary>
+    public IElementContainerInternal ElementContainerInternal => ElementContainer as IElementContainerInternal;
+
+    /// <summary>The name of the element whose text is being edited in place in the view; null or empty when none is.</summary>
+    public string InlineEditElementName { get; protected set; }
+
+    /// <summary>Follows the selection of the container's elements: each change is published as an element selection change of this view.</summary>
+    public virtual void ConnectElementSelection(object container)
+    {
+      if (container is GraphicsLayer graphicsLayer)
+        graphicsLayer.SelectionChanged += OnElementSelectionChanged;
+    }
+
+    /// <summary>Stops following the selection of the container's elements.</summary>
+    public virtual void DisconnectElementSelection(object container)
+    {
+      if (container is GraphicsLayer graphicsLayer)
+        graphicsLayer.SelectionChanged -= OnElementSelectionChanged;
+    }
+
+    /// <summary>Publishes that the selected elements of the container (the sender) changed in this view.</summary>
+    protected void OnElementSelectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+    {
+      Events.ElementSelectionChangedEvent.Publish(new Events.ElementSelectionChangedEventArgs(this, sender as IElementContainer));
+    }
+
+    #endregion
+
+    #region Input configuration
+
+    /// <summary>
+    /// Fills the mouse and key configuration the view's input starts from: the default actions of
+    /// <see cref="SetDefaultMouseActions"/>, the left button left to an active tool feedback, and no
+    /// mouse navigation at all when navigation is turned off.
+    /// </summary>
+    public virtual void InitializeInputConfiguration(InputConfiguration inputConfiguration, bool isFeedbackActive, bool disableNavigation)
+    {
+      var mouse = inputConfiguration.MouseConfiguration;
+      mouse.CurrentUserInputMode = UserInputMode.Default;
+      if (disableNavigation)
+      {
+        mouse.LeftButtonAction = InputMouseAction.DoNothing;
+        mouse.MiddleButtonAction = InputMouseAction.DoNothing;
+        mouse.RightButtonAction = InputMouseAction.DoNothing;
+        mouse.WheelAction = InputMouseAction.DoNothing;
+        return;
+      }
+      mouse.LeftButtonAction = isFeedbackActive ? InputMouseAction.DoNothing : InputMouseAction.Pan;
+      mouse.MiddleButtonAction = InputMouseAction.Pan;
+      mouse.RightButtonAction = InputMouseAction.ZoomContinuous;
+      mouse.WheelAction = InputMouseAction.ZoomContinuous;
+    }
+
     #endregion
 
     #region IViewerSync (the engine calls the view back)
@@ -779,7 +846,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     public virtual void OnCameraChanged(CameraInfo camera) { }
 
-    public virtual void OnCameraChanging() { }
+    public virtual void OnCameraChanging() => CameraChanging.Publish(new ViewEventArgs(this));
 
     public virtual void OnCameraChangeIgnored() { }
 
