@@ -139,7 +139,7 @@ namespace ArcGIS.Desktop.Core
     }
 
     /// <summary>True for the project's default geodatabase, toolbox or home folder.</summary>
-    public bool IsDefault { get; internal set; }
+    public bool IsDefault { get; protected internal set; }
 
     /// <summary>True when the item's data can no longer be found (it is shown broken).</summary>
     public bool IsInvalid { get; set; }
@@ -155,7 +155,7 @@ namespace ArcGIS.Desktop.Core
     /// <summary>Items that are shown in one browse only are not kept in the item cache.</summary>
     protected internal virtual bool BlockFromCache => false;
 
-    protected internal virtual string ContextMenuID => _contextMenuID;
+    protected internal virtual string ContextMenuID { get => _contextMenuID; set => _contextMenuID = value; }
 
     internal ContextMenu ListBoxContextMenu =>
       string.IsNullOrEmpty(ContextMenuID) ? null : FrameworkApplication.CreateContextMenu(ContextMenuID);
@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Core
     InternalItemPopupInfo? IItemInternal.GetItemPopupInfo() => null;
 
     /// <summary>The path a broken item is repaired from (by default its own path).</summary>
-    internal virtual string GetRepairPath() => Path;
+    protected internal virtual string GetRepairPath() => Path;
 
     /// <summary>Points a broken item at a new path; true when the path exists.</summary>
     internal bool Repair(string newPath)

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -18,7 +17,6 @@ using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder;
 using ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Internal.DataReviewer.AttributeRules;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {

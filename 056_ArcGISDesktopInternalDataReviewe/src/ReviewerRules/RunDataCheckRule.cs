@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.DataReviewer;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;

@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Internal.Core
   /// containers, and the views (clients) that are told when items are added, removed, renamed or
   /// loaded.
   /// </summary>
-  internal class ItemCacheFactory
+  public class ItemCacheFactory
   {
     /// <summary>The category of the configuration whose components are the project's item containers.</summary>
     internal const string ProjectContainersCategory = "esri_core_projectContainers";
@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.Core
     private GraphItem _projectGraphItem, _onlineGraphItem, _computerGraphItem, _rasterFunctionsGraphItem;
     private GraphItem _favoritesRootGraphItem, _favoritesGraphItem, _systemFavoritesGraphItem;
 
-    internal static ItemCacheFactory Current => _current.Value;
+    public static ItemCacheFactory Current => _current.Value;
 
     #region Places
 
@@ -113,7 +113,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// The item of an information record: the cached one when there is one, else a new item that is
     /// cached (unless <paramref name="addToCache"/> is false or the kind of item keeps out of the cache).
     /// </summary>
-    internal Item CreateCachedProjectItem(ItemInfoValue iiv, bool addToCache = true)
+    public Item CreateCachedProjectItem(ItemInfoValue iiv, bool addToCache = true)
     {
       string key = ComputeKey(iiv);
       lock (_lock)

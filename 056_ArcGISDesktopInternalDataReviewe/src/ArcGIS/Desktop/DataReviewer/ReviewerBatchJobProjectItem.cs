@@ -15,7 +15,6 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.DataReviewer;
 using ArcGIS.Desktop.Internal.DataReviewer.Utilities;
-using ArcGIS.Desktop.Internal.DataReviewer.Helpers;
 using LocalDataReviewerRes = ArcGIS.Desktop.Internal.DataReviewer.LocalResources.DataReviewerRes;
 using System.Threading.Tasks;
 

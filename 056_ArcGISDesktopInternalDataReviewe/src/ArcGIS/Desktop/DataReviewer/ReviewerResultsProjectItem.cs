@@ -13,8 +13,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataReviewer;
-using ArcGIS.Desktop.Internal.DataReviewer.ProjectItems;
-using ArcGIS.Desktop.Internal.DataReviewer.DockPanes;
 using ArcGIS.Desktop.Internal.DataReviewer.Events;
 using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ESRI.ArcGIS.ItemIndex;
@@ -424,7 +422,7 @@ namespace ArcGIS.Desktop.DataReviewer
     /// The catalog path places the session beside the project file, using the long form of the
     /// session name.
     /// </summary>
-    private DataReviewerSessionItem CreateSessionItem(Session session, bool isInvalide)
+    private DataReviewerSessionItem CreateSessionItem(Session session, bool isInvalide = false)
     {
       var iiv = new ItemInfoValue
       {
