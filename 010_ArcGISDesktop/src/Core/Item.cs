@@ -155,7 +155,11 @@ namespace ArcGIS.Desktop.Core
     /// <summary>Items that are shown in one browse only are not kept in the item cache.</summary>
     protected internal virtual bool BlockFromCache => false;
 
-    protected internal virtual string ContextMenuID { get => _contextMenuID; set => _contextMenuID = value; }
+    protected internal virtual string ContextMenuID
+    {
+      get => _contextMenuID;
+      set => _contextMenuID = value;
+    }
 
     internal ContextMenu ListBoxContextMenu =>
       string.IsNullOrEmpty(ContextMenuID) ? null : FrameworkApplication.CreateContextMenu(ContextMenuID);
