@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.DataReviewer;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Core;
 using ESRI.ArcGIS.ItemIndex;
 
@@ -9,9 +10,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
   /// <summary>
   /// A session of the reviewer results workspace, shown as a child of the results project item
   /// (type "SessionResources"). The results item keeps the list of its sessions and which one is
-  /// the default; the session item tells that list when it is made default or removed.
+  /// the default; the session item is removed through it. While the item is selected, the
+  /// session-is-default state tells whether it is the default one.
   /// </summary>
-  internal sealed class DataReviewerSessionItem : ProjectItem, IProjectItemEdit
+  internal sealed class DataReviewerSessionItem : ProjectItem, IProjectItemEdit, IProjectItemSelected
   {
     private ReviewerResultsProjectItem _resultsItem;
 
@@ -33,8 +35,16 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
       IsDefault = resultsItem?.DefaultSession is Session defaultSession && defaultSession.Equals(session);
     }
 
-    /// <summary>Shows the item as the default session or not.</summary>
-    internal void UpdateState(bool isDefault) => IsDefault = isDefault;
+    public void SetDefault(bool isDefault) => IsDefault = isDefault;
+
+    /// <summary>Sets the session-is-default state for the item as selected (or not).</summary>
+    internal void UpdateState(bool isSelected)
+    {
+      if (isSelected && IsDefault)
+        FrameworkApplication.State.Activate(Constants.esri_datareviewer_SessionIsDefault);
+      else
+        FrameworkApplication.State.Deactivate(Constants.esri_datareviewer_SessionIsDefault);
+    }
 
     internal Task<bool> RemoveFromProjectAsync() =>
       _resultsItem?.RemoveSessionItemAsync(this) ?? Task.FromResult(false);
@@ -53,8 +63,6 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
 
     void IProjectItemEdit.SetType(string type) { }
 
-    void IProjectItemEdit.SetDefault(bool isDefault) => UpdateState(isDefault);
-
     void IProjectItemEdit.SetInvalid(bool isInvalid) => IsInvalid = isInvalid;
 
     void IProjectItemEdit.SetSourceUri(string uri) { }
@@ -62,5 +70,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
     void IProjectItemEdit.SetSourceModifiedTime(TimeInstant lastModifiedTime) { }
 
     #endregion
+
+    void IProjectItemSelected.Selected() => UpdateState(true);
+
+    void IProjectItemSelected.Unselected() => UpdateState(false);
   }
 }

@@ -422,7 +422,7 @@ namespace ArcGIS.Desktop.DataReviewer
     /// The catalog path places the session beside the project file, using the long form of the
     /// session name.
     /// </summary>
-    private DataReviewerSessionItem CreateSessionItem(Session session, bool isInvalide = false)
+    private DataReviewerSessionItem CreateSessionItem(Session session, bool isInvalide)
     {
       var iiv = new ItemInfoValue
       {
