@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ESRI.ArcGIS.ItemIndex;
@@ -16,7 +17,7 @@ namespace ArcGIS.Desktop.Core
   /// It holds the item's information record (name, path, type ...) and its children, which a
   /// container fetches when they are first asked for.
   /// </summary>
-  public partial class Item : IItemInternal
+  public partial class Item : PropertyChangedBase, IItemInternal, IProjectItemConsolidation
   {
     private ItemInfoValue _iiv;
     private readonly List<Item> _children = new List<Item>();
@@ -291,7 +292,7 @@ namespace ArcGIS.Desktop.Core
     void IItemInternal.RefreshChildren(BrowseConcerns concerns) => FetchChildren(concerns ?? BrowseConcerns.Refresh);
 
     /// <summary>A snapshot of the children fetched so far.</summary>
-    internal Item[] GetChildren()
+    protected internal Item[] GetChildren()
     {
       lock (_childrenLock)
         return _children.ToArray();
@@ -359,7 +360,7 @@ namespace ArcGIS.Desktop.Core
         return _children.Remove(item);
     }
 
-    internal void ClearChildren()
+    protected internal void ClearChildren()
     {
       lock (_childrenLock)
         _children.Clear();
@@ -379,6 +380,16 @@ namespace ArcGIS.Desktop.Core
     internal virtual void CommitInternal() { }
 
     void IItemInternal.Commit() => CommitInternal();
+
+    bool IProjectItemConsolidation.IsPathSavedRelative { get; set; }
+
+    bool IProjectItemConsolidation.ConsolidatePath { get; set; }
+
+    string[] IProjectItemConsolidation.ConsolidationResources { get; set; }
+
+    /// <summary>Saves the item's path relative to the project (or not).</summary>
+    void IProjectItemConsolidation.SetPathSaveRelative(bool pathSaveRelative) =>
+      ((IProjectItemConsolidation)this).IsPathSavedRelative = pathSaveRelative;
 
     #endregion
 

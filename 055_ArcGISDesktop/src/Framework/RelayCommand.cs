@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 
@@ -30,6 +31,14 @@ namespace ArcGIS.Desktop.Framework
       : this(execute == null ? null : new Action<object>(_ => execute()),
              canExecute == null ? null : new Func<object, bool>(_ => canExecute()),
              useCommandManager, acceptsMouseInvokeOnly, execSync, canExecSync, showAsync)
+    {
+    }
+
+    /// <summary>A command whose action returns the task it starts; the task is not waited for.</summary>
+    public RelayCommand(Func<Task> execute, Func<bool> canExecute, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false)
+      : this(execute == null ? null : new Action<object>(_ => execute()),
+             canExecute == null ? null : new Func<object, bool>(_ => canExecute()),
+             useCommandManager, acceptsMouseInvokeOnly)
     {
     }
 

@@ -16,14 +16,12 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
-using ArcGIS.Desktop.Internal.DataReviewer.ProtoTypes;
 using ArcGIS.Desktop.Internal.DataReviewer.Utilities;
 using ArcGIS.Desktop.Internal.DataReviewer.VisualReview;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using Field = ArcGIS.Core.Internal.CIM.Field;
 using IInternalMapMember = ArcGIS.Desktop.Internal.Mapping.IInternalMapMember;
-using SubtypeFieldInfo = ArcGIS.Core.Internal.CIM.SubtypeFieldInfo;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {

@@ -11,13 +11,13 @@ namespace ArcGIS.Desktop.Internal.Core
   /// system's open, save and folder dialogs: a folder for a browse for a location, a file (with the
   /// environment's extension) otherwise.
   /// </summary>
-  internal static class BrowseDialog
+  public static class BrowseDialog
   {
     /// <summary>The view model of the catalog browse that is open; null while none is.</summary>
     internal static BrowseDialogVM Current => BrowseDialogVM.Current;
 
     /// <summary>Shows the browse; true when the user chose, false or null when the browse was cancelled.</summary>
-    internal static bool? ShowDialog(BrowseEnvironment environment)
+    public static bool? ShowDialog(BrowseEnvironment environment)
     {
       string initial = environment.InitialLocation ?? environment.Filter?.InitialPath;
       if (!string.IsNullOrEmpty(initial) && File.Exists(initial))
