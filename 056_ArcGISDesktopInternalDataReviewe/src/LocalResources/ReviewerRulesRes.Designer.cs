@@ -2035,5 +2035,75 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.LocalResources {
         public static string CompositeCheckSettingsCaption => GetResourceString("CompositeCheckSettingsCaption");
 
         public static string CompositeRuleErrorMessage => GetResourceString("CompositeRuleErrorMessage");
+
+        public static string AcresText => GetResourceString("AcresText");
+
+        public static string DomainTooltipMapLayerView => GetResourceString("DomainTooltipMapLayerView");
+
+        public static string DuplicateReferenceLinearMeasure_ErrMsg => GetResourceString("DuplicateReferenceLinearMeasure_ErrMsg");
+
+        public static string DuplicateRoutes_ErrMsg => GetResourceString("DuplicateRoutes_ErrMsg");
+
+        public static string EngineeringLine_ErrMsg => GetResourceString("EngineeringLine_ErrMsg");
+
+        public static string EngineeringPoint_ErrMsg => GetResourceString("EngineeringPoint_ErrMsg");
+
+        public static string EngineeringPolygon_ErrMsg => GetResourceString("EngineeringPolygon_ErrMsg");
+
+        public static string Error_ErrMsg => GetResourceString("Error_ErrMsg");
+
+        public static string FeatureOffset_ErrMsg => GetResourceString("FeatureOffset_ErrMsg");
+
+        public static string FeetText => GetResourceString("FeetText");
+
+        public static string FieldIntersectsGridCell_ErrMsg => GetResourceString("FieldIntersectsGridCell_ErrMsg");
+
+        public static string FindDuplicateStrings_ErrMsg => GetResourceString("FindDuplicateStrings_ErrMsg");
+
+        public static string HectaresText => GetResourceString("HectaresText");
+
+        public static string Identical_ErrMsg => GetResourceString("Identical_ErrMsg");
+
+        public static string KilometersText => GetResourceString("KilometersText");
+
+        public static string LayerSourceInvalidGeometryTooltip => GetResourceString("LayerSourceInvalidGeometryTooltip");
+
+        public static string MetersText => GetResourceString("MetersText");
+
+        public static string MilesText => GetResourceString("MilesText");
+
+        public static string Missing_Related_Polygon_ErrMsg => GetResourceString("Missing_Related_Polygon_ErrMsg");
+
+        public static string NullRouteMeasure_ErrMsg => GetResourceString("NullRouteMeasure_ErrMsg");
+
+        public static string Overlaps_ErrMsg => GetResourceString("Overlaps_ErrMsg");
+
+        public static string PolygonGap_ErrMsg => GetResourceString("PolygonGap_ErrMsg");
+
+        public static string RecordsWithNoGeometryMatches_ErrMsg => GetResourceString("RecordsWithNoGeometryMatches_ErrMsg");
+
+        public static string SelfInterectingPolygon_ErrMsg => GetResourceString("SelfInterectingPolygon_ErrMsg");
+
+        public static string SelfIntersect_ErrMsg => GetResourceString("SelfIntersect_ErrMsg");
+
+        public static string SelfOverlap_ErrMsg => GetResourceString("SelfOverlap_ErrMsg");
+
+        public static string SquareFeetText => GetResourceString("SquareFeetText");
+
+        public static string SquareKilometersText => GetResourceString("SquareKilometersText");
+
+        public static string SquareMetersText => GetResourceString("SquareMetersText");
+
+        public static string SquareMilesText => GetResourceString("SquareMilesText");
+
+        public static string SquareUSFeetText => GetResourceString("SquareUSFeetText");
+
+        public static string SquareYardsText => GetResourceString("SquareYardsText");
+
+        public static string SubtypeTooltipMapLayerView => GetResourceString("SubtypeTooltipMapLayerView");
+
+        public static string USFeetText => GetResourceString("USFeetText");
+
+        public static string YardsText => GetResourceString("YardsText");
     }
 }
