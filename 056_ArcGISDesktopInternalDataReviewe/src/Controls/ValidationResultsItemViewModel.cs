@@ -9,7 +9,6 @@ using System.Windows.Data;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.DataGrid;
 using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Framework;

@@ -20,7 +20,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Internal.Models.Utilities.BaseClasses;
 using BasicFeatureLayer = ArcGIS.Desktop.Mapping.BasicFeatureLayer;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules;

@@ -1,14 +1,11 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataReviewer.Controls;
-using ArcGIS.Desktop.Internal.DataReviewer.GdbItems;
 using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
-using ArcGIS.Desktop.Internal.DataReviewer.Models;
 using ArcGIS.Desktop.Internal.DataReviewer.Models.ReviewerParameterInfo;
 using ArcGIS.Desktop.Internal.DataReviewer.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;

@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.DataReviewer;
-using ArcGIS.Desktop.DataReviewer.Rules;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {
