@@ -16,6 +16,6 @@ namespace ArcGIS.Desktop.Internal.Core.Events
 	/// </summary>
 	public enum ProjectViewLayoutAction
 	{
-		OpenDetails, CloseDetails, Navigate
+		OpenDetails, CloseDetails, Navigate, SelectDescriptionView
 	};
 }

@@ -41,6 +41,7 @@ using ArcGIS.Desktop.Internal.Core.Metadata;
 using ReviewerRuleType = ArcGIS.Desktop.Internal.Mapping.ReviewerRuleType;
 using ReviewerTable = ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable;
 using DialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
+using IProjectWindow = ArcGIS.Desktop.Core.IProjectWindow;
 using ArcGIS.Core.CIM;
 using System.IO;
 using System.Web;
