@@ -17,6 +17,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Events;
+using Properties = ArcGIS.Desktop.Internal.Mapping.Properties;
 using ESRI.ArcGIS.ItemIndex;
 
 namespace ArcGIS.Desktop.Mapping
@@ -43,7 +44,9 @@ namespace ArcGIS.Desktop.Mapping
           var groupId = linkChartFilterGroupIds[i];
           var linkChart = ((IInternalMap)map)?.FindLinkChart(linkChartPath);
           if (linkChart is null) continue;
-          linkChart.OnLinkChartFilterGroupsRemoved(linkChartFilterGroupIds);
+          var removed = linkChart.OnLinkChartFilterGroupsRemoved(linkChartFilterGroupIds).ToArray();
+          if (removed.Length > 0)
+            Utilities.RunOnUIThread(() => LinkChartFilterGroupsRemovedEvent.Publish(new LinkChartFilterGroupsRemovedEventArgs(Enumerable.Repeat(linkChart, removed.Length).ToArray(), removed)));
         }
       });
     }
