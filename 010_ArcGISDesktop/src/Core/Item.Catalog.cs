@@ -11,19 +11,9 @@ namespace ArcGIS.Desktop.Core
   /// (size and time modified), its place in sorted lists and in searches, its owner and links.
   /// The kinds of items that know more (portal items, styles) override these.
   /// </summary>
-  public partial class Item : IProjectItemConsolidation
+  public partial class Item
   {
     private bool _hasDetails;
-    private bool _isPathSavedRelative, _consolidatePath;
-    private string[] _consolidationResources;
-
-    bool IProjectItemConsolidation.IsPathSavedRelative { get => _isPathSavedRelative; set => _isPathSavedRelative = value; }
-
-    bool IProjectItemConsolidation.ConsolidatePath { get => _consolidatePath; set => _consolidatePath = value; }
-
-    string[] IProjectItemConsolidation.ConsolidationResources { get => _consolidationResources; set => _consolidationResources = value; }
-
-    void IProjectItemConsolidation.SetPathSaveRelative(bool pathSaveRelative) => _isPathSavedRelative = pathSaveRelative;
 
     /// <summary>Why the item is marked invalid.</summary>
     public ItemIsInvalidReasonEnum IsInvalidReason { get; set; }
