@@ -3,6 +3,7 @@ using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System.Collections.Generic;
 

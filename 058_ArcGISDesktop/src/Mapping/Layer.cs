@@ -116,6 +116,9 @@ namespace ArcGIS.Desktop.Mapping
       NotifyPropertyChanged(nameof(LegendStatus));
     }
 
+    /// <summary>Whether the layer's data source is open (not broken, invalid or unknown).</summary>
+    public bool Valid => ConnectionStatus == ConnectionStatus.Connected;
+
     /// <summary>Whether the layer's features can be selected, as its table's flags tell.</summary>
     public virtual bool SupportsSelection => TableFlags.HasFlag(TableFlags.eCanSelect);
 

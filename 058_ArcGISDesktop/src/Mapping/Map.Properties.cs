@@ -16,6 +16,7 @@ namespace ArcGIS.Desktop.Mapping
     private string _rgbColorProfile = string.Empty;
     private string _cmykColorProfile = string.Empty;
     private ColorModel _colorModel;
+    private bool _autoFillFeatureCache = true;
 
     /// <summary>The engine's ID of the map.</summary>
     internal int ID => _id;
@@ -26,6 +27,12 @@ namespace ArcGIS.Desktop.Mapping
     internal string RGBColorProfile => _rgbColorProfile;
 
     internal string CMYKColorProfile => _cmykColorProfile;
+
+    /// <summary>Whether the feature cache of the map's views fills itself (as in the map's CIM definition, on unless set).</summary>
+    internal bool AutoFillFeatureCache => _autoFillFeatureCache;
+
+    /// <summary>Set while the map's members change in a way that makes no operation of adding members (a portal sync, an operation of its own).</summary>
+    internal bool BlockNewMemberOperation { get; set; }
 
     /// <summary>Whether the map is the workflow map of an ortho (1) or reality (2) mapping workspace; 0 otherwise.</summary>
     internal uint IsOrthoOrRealityMappingWorkflowMap { get; set; }
@@ -87,6 +94,9 @@ namespace ArcGIS.Desktop.Mapping
         case MapProperty.ColorModel:
           if (value != null)
             _colorModel = (ColorModel)Enum.ToObject(typeof(ColorModel), value);
+          break;
+        case MapProperty.AutoFillFeatureCache:
+          _autoFillFeatureCache = value == null || Convert.ToBoolean(value);
           break;
         default:
           return;

@@ -32,6 +32,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The size of the view's window in pixels.</summary>
     public Size GetViewSize() => MapViewInternal?.GetViewSize() ?? Size.Empty;
 
+    /// <summary>Lets the machine lock (or not) while the view's viewer plays.</summary>
+    internal void SetCanMachineStayUnlockedState(bool canStayUnlocked) => MapViewInternal?.SetCanMachineStayUnlockedState(canStayUnlocked);
+
     /// <summary>Shows a WPF element over the view.</summary>
     public void AddOverlayControl(UIElement element) => MapViewInternal?.AddOverlayControl(element);
 

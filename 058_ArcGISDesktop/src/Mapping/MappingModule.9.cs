@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -180,7 +181,7 @@ namespace ArcGIS.Desktop.Mapping
 
       var itemInfos = new List<ItemInfoValue>(browseDlg.SelectedItems.Count());
       var collectionList = new List<IMappableItem>();
-      // Mappable items become layers through their layer params. All other items go in as item
+      // Mappable items add themselves to the group layer (or map). All other items go in as item
       // infos.
       foreach (var browseItem in browseDlg.SelectedItems)
       {
@@ -199,14 +200,15 @@ namespace ArcGIS.Desktop.Mapping
         // first.
         await QueuedTask.Run(() =>
         {
+          var container = ((ILayerContainerInternal)map).FindLayer(groupLayerID, true) as ILayerContainerEdit ?? map;
           foreach (IMappableItem item in collectionList)
           {
-            map.AddLayer(item.CreateLayerParams(), groupLayerID);
+            item.OnAddToMap(map, container, -1);
           }
         });
       }
 
-      await map.AddItemInfosAsync(itemInfos.ToArray(), -1, groupLayerID);
+      await ((IInternalMap)map).AddItemInfosAsync(itemInfos.ToArray(), -1, groupLayerID);
     }
 
     /// <summary>

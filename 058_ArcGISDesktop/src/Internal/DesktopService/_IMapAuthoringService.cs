@@ -1029,5 +1029,10 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// Only the portal URL is passed, with no repository id.
         /// </summary>
         void SetGoogleBasemapAPIKeyDisabledDrawState([MarshalAs(UnmanagedType.BStr)] string portalUrl);
+
+        /// <summary>
+        /// Brings the map (by path) in line with the map of its portal item, and that item's source map with it.
+        /// </summary>
+        void SynchronizePortalItemMapAndSyncPortalItemSourceMap([MarshalAs(UnmanagedType.BStr)] string mapPath);
     }
 }

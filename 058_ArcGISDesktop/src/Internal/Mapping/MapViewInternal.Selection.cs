@@ -130,6 +130,21 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return result == null ? null : SelectionSet.FromMapMemberIDSet(result.ToPublicMapMemberIDSet());
     }
 
+    /// <summary>
+    /// Queries the features a geometry (in client coordinates with <paramref name="clientSpace"/>)
+    /// falls on in the view's layers, or only in <paramref name="overrideLayers"/> (engine IDs); the
+    /// viewer reports them as its auxiliary selection.
+    /// </summary>
+    internal void InternalQueryFeaturesFromGeometry(Geometry geometry, bool clientSpace, bool visualIntersect, bool whollyWithin, int[] overrideLayers)
+    {
+      if (geometry == null || !_isViewerCreated)
+        return;
+      (_viewer as IMapViewer).QueryFeaturesFromGeometry(geometry.ToXml(), clientSpace, visualIntersect, whollyWithin, true, overrideLayers);
+    }
+
+    /// <summary>Whether the view's viewer is busy (drawing or working).</summary>
+    public bool Busy => _viewer?.IsBusy ?? false;
+
     /// <summary>The viewer reports the features of a query (not the map's selection): the query's task completes.</summary>
     public override void OnAuxiliarySelectionComplete(long[] selection, string selectionIdentifier)
     {

@@ -5,8 +5,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
   /// <summary>
   /// The mapping part's user settings. This piece holds those of the map view: the first person
   /// navigation speed, the frame rate simulations start with, whether identify shows crosshairs,
-  /// the user's custom zoom scales and scene heights, snapping, automatic navigation speed and
-  /// whether automatic inference is on.
+  /// the user's custom zoom scales and scene heights, snapping, automatic navigation speed,
+  /// whether automatic inference is on and how the stereo cursor moves in Z.
   /// </summary>
   internal sealed partial class Settings : ApplicationSettingsBase
   {
@@ -82,6 +82,54 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
     {
       get => (string)this[nameof(CustomSceneHeights)];
       set => this[nameof(CustomSceneHeights)] = value;
+    }
+
+    /// <summary>Whether the stereo cursor moves in Z by the engine's default step (else by <see cref="StereoCursorZDelta"/>).</summary>
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool UseDefaultStereoCursorZDelta
+    {
+      get => (bool)this[nameof(UseDefaultStereoCursorZDelta)];
+      set => this[nameof(UseDefaultStereoCursorZDelta)] = value;
+    }
+
+    /// <summary>The step the stereo cursor moves in Z.</summary>
+    [UserScopedSetting, DefaultSettingValue("10")]
+    public double StereoCursorZDelta
+    {
+      get => (double)this[nameof(StereoCursorZDelta)];
+      set => this[nameof(StereoCursorZDelta)] = value;
+    }
+
+    /// <summary>The linear unit code of <see cref="StereoCursorZDelta"/> (-1: the map's unit).</summary>
+    [UserScopedSetting, DefaultSettingValue("-1")]
+    public int StereoCursorZDeltaUnitsPECode
+    {
+      get => (int)this[nameof(StereoCursorZDeltaUnitsPECode)];
+      set => this[nameof(StereoCursorZDeltaUnitsPECode)] = value;
+    }
+
+    /// <summary>How much faster the stereo cursor moves in Z when accelerated.</summary>
+    [UserScopedSetting, DefaultSettingValue("15")]
+    public double StereoCursorZAccelerationFactor
+    {
+      get => (double)this[nameof(StereoCursorZAccelerationFactor)];
+      set => this[nameof(StereoCursorZAccelerationFactor)] = value;
+    }
+
+    /// <summary>How much slower the stereo cursor moves in Z when decelerated.</summary>
+    [UserScopedSetting, DefaultSettingValue("0.2")]
+    public double StereoCursorZDecelerationFactor
+    {
+      get => (double)this[nameof(StereoCursorZDecelerationFactor)];
+      set => this[nameof(StereoCursorZDecelerationFactor)] = value;
+    }
+
+    /// <summary>Whether the stereo cursor's Z step follows the map scale.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool StereoCursorZScaleSync
+    {
+      get => (bool)this[nameof(StereoCursorZScaleSync)];
+      set => this[nameof(StereoCursorZScaleSync)] = value;
     }
   }
 }
