@@ -26,6 +26,25 @@ namespace ArcGIS.Desktop.Mapping
         {
         }
 
+        private ArcGIS.Core.CIM.MapViewingMode? _viewingMode;
+
+        /// <summary>
+        /// How the map is viewed (map, local or global scene, stereo): as set here once the map was
+        /// converted, else as the engine tells for the map of the item's path.
+        /// </summary>
+        public ArcGIS.Core.CIM.MapViewingMode ViewingMode
+        {
+            get
+            {
+                if (_viewingMode.HasValue)
+                    return _viewingMode.Value;
+                int viewingMode = 0;
+                MappingModule.Current.MapAuthoringService.GetMapInfo(Project.Current.GetID(), Path, ref viewingMode);
+                return (ArcGIS.Core.CIM.MapViewingMode)viewingMode;
+            }
+            internal set => _viewingMode = value;
+        }
+
         IEnumerable<IProjectItem> IProjectMultiItemEx.Import(ImportParameters parameters)
         {
             // Must run on the expected thread; Wait below blocks the caller until the import

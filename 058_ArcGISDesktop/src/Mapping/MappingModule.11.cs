@@ -58,6 +58,27 @@ internal sealed partial class MappingModule : Module, IDesignViewItem, IInternal
 		}
 	}
 
+	/// <summary>
+	/// Turns on the pane's utility network states for a layer's network: its schema is of version 5
+	/// or newer, and it holds a telecom domain network (read from the network's definition on the
+	/// worker thread). Neither state depends on the kind of workspace the network is in.
+	/// </summary>
+	private async Task SetUtilityNetworkStates(ArcGIS.Desktop.Internal.Framework.StateManagement.State paneState, WorkspaceFactory workspaceFactory, int unVersion, string layerURI)
+	{
+		if (unVersion >= 5)
+			paneState.Activate("esri_map_utilityNetworkVersion5OrNewState");
+		if (((IInternalMappingModule)this).GetLayer(layerURI) is not UtilityNetworkLayer layer)
+			return;
+		bool hasTelecomDomainNetwork = await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+		{
+			using var utilityNetwork = layer.GetUtilityNetwork();
+			using var definition = utilityNetwork?.GetDefinition();
+			return definition?.GetDomainNetworks().OfType<ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom.TelecomDomainNetwork>().Any() == true;
+		});
+		if (hasTelecomDomainNetwork)
+			paneState.Activate("esri_map_utilityNetworkHasTelecomDomainNetwork");
+	}
+
 	internal enum InfoOptionsEnum
 	{
 		Topmost = 0,
