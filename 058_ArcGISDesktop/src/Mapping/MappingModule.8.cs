@@ -41,7 +41,6 @@ using ArcGIS.Desktop.Internal.Mapping.Operations;
 using ArcGIS.Desktop.Internal.Mapping.PropertyPages;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
-using ArcGIS.Desktop.Internal.Mapping.Voxel;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
 
@@ -56,7 +55,7 @@ namespace ArcGIS.Desktop.Mapping
       /// Builds a travel mode parameter value from the native engine's interop object. A null
       /// interop gives an object with empty names and a null value.
       /// </summary>
-      private static NetworkTravelModeParameterValue Convert(IMapTransportationNetworkTravelModeParameterValueInterop interop)
+      internal static NetworkTravelModeParameterValue Convert(IMapTransportationNetworkTravelModeParameterValueInterop interop)
       {
         // Missing names become empty strings, so consumers never see null names. Value passes
         // through unconverted and is null when the interop is null.
@@ -81,7 +80,7 @@ namespace ArcGIS.Desktop.Mapping
         return new NetworkAttributeParameter()
         {
           Name = interop?.GetName() ?? string.Empty,
-          ParameterUsageType = (esriNetworkAttributeParameterUsageType) (interop?.GetUsageType() ?? default(MapTransportationNetworkAttributeParameterUsageType)),
+          ParameterUsageType = (esriNetworkAttributeParameterUsageType) (interop?.GetUsageType() ?? default(NetworkAttributeParameterInteropUsageType)),
           VarType = interop?.GetVarType() ?? 5,
           DefaultValue = interop?.GetDefaultValue(),
           Value = interop?.GetDefaultValue()
