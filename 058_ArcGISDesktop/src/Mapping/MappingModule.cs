@@ -468,7 +468,7 @@ namespace ArcGIS.Desktop.Mapping
         // here as a side effect. DelegateCommandSliceMove must be assigned before the first poll,
         // or this line throws. The toggle state is mirrored even when the command is disabled.
         DelegateCommandSliceMove.Checked = InteractiveAnalysisPaneVM?.SliceMove ?? false;
-        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != SliceType.SliceNone;
+        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != ExploratoryAnalysisType.None;
       }
     }
 
@@ -483,7 +483,7 @@ namespace ArcGIS.Desktop.Mapping
       get
       {
         DelegateCommandSliceRotate.Checked = InteractiveAnalysisPaneVM?.SliceRotate ?? false;
-        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != SliceType.SliceNone;
+        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != ExploratoryAnalysisType.None;
       }
     }
 
@@ -499,7 +499,7 @@ namespace ArcGIS.Desktop.Mapping
       get
       {
         DelegateCommandSliceMoveRotate.Checked = InteractiveAnalysisPaneVM?.SliceMoveRotate ?? false;
-        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != SliceType.SliceNone;
+        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != ExploratoryAnalysisType.None;
       }
     }
 
@@ -515,7 +515,7 @@ namespace ArcGIS.Desktop.Mapping
       get
       {
         DelegateCommandSliceScale.Checked = InteractiveAnalysisPaneVM?.SliceScale ?? false;
-        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != SliceType.SliceNone;
+        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != ExploratoryAnalysisType.None;
       }
     }
 
@@ -531,7 +531,7 @@ namespace ArcGIS.Desktop.Mapping
       get
       {
         // The slice commands stay disabled while no slice type is selected.
-        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != SliceType.SliceNone;
+        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != ExploratoryAnalysisType.None;
       }
     }
 
@@ -543,7 +543,7 @@ namespace ArcGIS.Desktop.Mapping
     {
       get
       {
-        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != SliceType.SliceNone;
+        return InteractiveAnalysisPaneVM is not null && InteractiveAnalysisPaneVM.SelectedSliceType != ExploratoryAnalysisType.None;
       }
     }
     #endregion

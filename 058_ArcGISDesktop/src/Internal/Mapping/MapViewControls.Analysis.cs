@@ -38,6 +38,41 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public void RemoveExploratoryAnalysis(int id) => MapViewer?.RemoveExploratoryAnalysis(id);
 
     /// <summary>The defaults new viewsheds and lines of sight take.</summary>
+    public void SetExploratoryAnalysisSliceEditMode(ExploratoryAnalysisSliceEditMode mode) => MapViewer?.SetExploratoryAnalysisSliceEditMode(mode);
+
+    /// <summary>The camera moves to the item: a viewshed's to its observer, a slice rectangle's square on to it.</summary>
+    public void GoToExploratoryAnalysis(int id)
+    {
+      var mapViewer = MapViewer;
+      if (mapViewer == null)
+        return;
+      CameraInfo camera = default;
+      double minDistance = 0, maxDistance = 0;
+      if (GetInteractiveAnalysisItems(ExploratoryAnalysisType.Viewshed).Contains(id))
+      {
+        WKSPoint fieldOfView = default;
+        mapViewer.GetExploratoryAnalysisViewshed(id, ref camera, ref fieldOfView, ref minDistance, ref maxDistance);
+      }
+      else if (GetInteractiveAnalysisItems(ExploratoryAnalysisType.SliceRect).Contains(id))
+        mapViewer.GetExploratoryAnalysisViewFromSliceRect(id, ref camera, ref minDistance);
+      else
+        return;
+      mapViewer.GoTo(camera);
+    }
+
+    /// <summary>The slice rectangle goes with the camera: the view moves square on to it and the slice stays at its distance before the camera.</summary>
+    public void AttachSlicePlaneToCamera(int id)
+    {
+      var mapViewer = MapViewer;
+      if (mapViewer == null || !GetInteractiveAnalysisItems(ExploratoryAnalysisType.SliceRect).Contains(id))
+        return;
+      CameraInfo camera = default;
+      double distance = 0;
+      mapViewer.GetExploratoryAnalysisViewFromSliceRect(id, ref camera, ref distance);
+      mapViewer.GoTo(camera);
+      mapViewer.SetExploratoryAnalysisSliceView(distance);
+    }
+
     public void SetExploratoryAnalysisDefaults(CameraInfo camera, WKSPoint fieldOfView, double minDistance, double maxDistance, double observerOffset, double targetOffset)
       => MapViewer?.SetExploratoryAnalysisDefaults(camera, fieldOfView, minDistance, maxDistance, observerOffset, targetOffset);
 
@@ -235,6 +270,82 @@ namespace ArcGIS.Desktop.Internal.Mapping
         FrameworkApplication.SetCurrentToolAsync(ArcGIS.Desktop.Internal.Mapping.Ribbon.ExploreTool.ToolId);
       else
         _profileResetTool = toolId;
+    }
+
+    private enum ProfileSource { CrossSection, CreatedLine, SelectedLine }
+    private ProfileSource _profileSource;
+
+    /// <summary>The profile is made as a cross section (the default); choosing one way of making it drops the others.</summary>
+    public bool CreateProfileFromCrossSection { get => _profileSource == ProfileSource.CrossSection; set => SetProfileSource(ProfileSource.CrossSection, value); }
+
+    /// <summary>The profile goes along a line drawn for it.</summary>
+    public bool CreateProfileFromCreatedLine { get => _profileSource == ProfileSource.CreatedLine; set => SetProfileSource(ProfileSource.CreatedLine, value); }
+
+    /// <summary>The profile goes along the selected line feature.</summary>
+    public bool CreateProfileFromSelectedLine { get => _profileSource == ProfileSource.SelectedLine; set => SetProfileSource(ProfileSource.SelectedLine, value); }
+
+    private void SetProfileSource(ProfileSource source, bool value)
+    {
+      if (value)
+        _profileSource = source;
+      else if (_profileSource == source)
+        _profileSource = ProfileSource.CrossSection;
+      NotifyPropertyChanged(nameof(CreateProfileFromCrossSection));
+      NotifyPropertyChanged(nameof(CreateProfileFromCreatedLine));
+      NotifyPropertyChanged(nameof(CreateProfileFromSelectedLine));
+    }
+
+    /// <summary>
+    /// The profile goes along the first selected line feature that the viewer gives a path for
+    /// (x, y, z triples); the profile is then made.
+    /// </summary>
+    public void LoadProfilePathFromSelection()
+    {
+      var mapViewer = MapViewer;
+      var selection = _mapView.Map?.GetSelection()?.ToDictionary<ArcGIS.Desktop.Mapping.FeatureLayer>();
+      if (mapViewer == null || selection == null)
+        return;
+      QueuedTask.Run(() =>
+      {
+        foreach (var entry in selection)
+        {
+          esriUnits units = esriUnits.esriUnknownUnits;
+          double[] path = mapViewer.GetElevationProfilePathFromLine(((IInternalMapMember)entry.Key).ID, entry.Value.ToArray(), ref units);
+          if (path == null || path.Length < 6)
+            continue;
+          var points = new List<MapPoint>();
+          for (int i = 0; i + 2 < path.Length; i += 3)
+            points.Add(MapPointBuilderEx.CreateMapPoint(path[i], path[i + 1], path[i + 2], _mapView.Map.SpatialReference));
+          var line = PolylineBuilderEx.CreatePolyline(points, _mapView.Map.SpatialReference);
+          Utilities.StartOnUIThread(() =>
+          {
+            ProfileViewPath = line;
+            ProfileFinished();
+          }, System.Windows.Threading.DispatcherPriority.Normal, true);
+          return;
+        }
+      });
+    }
+
+    /// <summary>Moves the profile's slice box forward (or back) by its depth, along its heading.</summary>
+    public void MoveProfile(bool forward)
+    {
+      var mapViewer = MapViewer;
+      int id = _profileId;
+      if (mapViewer == null || id < 0)
+        return;
+      QueuedTask.Run(() =>
+      {
+        WKSPointZ position = default, dimensions = default;
+        double rotation = 0;
+        var cullDirection = ExploratoryAnalysisCullDirection.Camera;
+        bool profile = true;
+        mapViewer.GetExploratoryAnalysisSliceBox(id, ref position, ref dimensions, ref rotation, ref cullDirection, ref profile);
+        double step = forward ? dimensions.Y : -dimensions.Y;
+        position.X += step * Math.Sin(rotation * Math.PI / 180);
+        position.Y += step * Math.Cos(rotation * Math.PI / 180);
+        mapViewer.UpdateExploratoryAnalysisSliceBox(id, position, dimensions, rotation, cullDirection);
+      });
     }
 
     /// <summary>Restores a stored view's profile slice box in the viewer.</summary>

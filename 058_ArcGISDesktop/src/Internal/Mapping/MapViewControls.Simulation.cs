@@ -229,9 +229,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The number of frames kept in the active simulation's cache.</summary>
     public int GetSimSavedFrameCount() => _savedFrames?.Length ?? 0;
 
-    /// <summary>Clears the cache of a simulation layer (with <paramref name="removeFiles"/> its files too).</summary>
-    public void ClearSimulationCache(int layerId, bool removeFiles)
+    /// <summary>Clears the cache of a simulation layer (-1: the active one; with <paramref name="removeFiles"/> its files too).</summary>
+    public void ClearSimulationCache(int layerId, bool removeFiles = true)
     {
+      if (layerId < 0)
+        layerId = ActiveSimulationLayerId;
       if (layerId >= 0)
         MapViewer?.ClearSimulationCache(layerId, removeFiles);
       if (layerId == ActiveSimulationLayerId)
@@ -241,9 +243,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>
     /// Makes the active simulation again (after its configuration changed); with
     /// <paramref name="configUpdate"/> the updates still arriving are waited for first, with
-    /// <paramref name="fromOtherView"/> only this view's simulation is made again.
+    /// <paramref name="fromOtherView"/> only this view's simulation is made again; with <paramref name="tools"/>
+    /// (the ribbon's command) the simulation's cache is cleared with its files first.
     /// </summary>
-    public void RegenerateSimulation(bool configUpdate, bool fromOtherView)
+    public void RegenerateSimulation(bool configUpdate = false, bool fromOtherView = false, bool tools = false)
     {
       int id = ActiveSimulationLayerId;
       var mapViewer = MapViewer;
@@ -256,6 +259,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
         return;
       }
       _savedFrames = null;
+      if (tools)
+        mapViewer.ClearSimulationCache(id, true);
       mapViewer.RegenerateSimulation(id);
     }
 
@@ -308,6 +313,23 @@ namespace ArcGIS.Desktop.Internal.Mapping
         _simAreaHeight = Math.Min(extent.Height, _simMaxAllowedDistance);
       }
       NotifyPropertyChanged(nameof(EditingSimArea));
+    }
+
+    /// <summary>
+    /// Starts editing the simulation area of the layer (its area of interest is shown to be
+    /// edited); for the layer whose area is being edited, ends the editing.
+    /// </summary>
+    public async void EditSimAreaPolygon(Layer layer)
+    {
+      if (layer == null || layer == _editingSimAreaForLayer)
+      {
+        _editingSimAreaForLayer = null;
+        SetSimAreaPolygon(null);
+        return;
+      }
+      var area = await QueuedTask.Run(() => (layer.GetDefinition() as CIMSimulationLayer)?.AreaOfInterest);
+      _editingSimAreaForLayer = layer;
+      SetSimAreaPolygon(area);
     }
 
     /// <summary>Whether the simulation area of a layer is being edited.</summary>

@@ -187,6 +187,16 @@ namespace ArcGIS.Desktop.Internal.Mapping
       QueuedTask.Run(() => mapViewer.GoToFeature(layerId, oids, zoom, !Is2D, true, DefaultNavigationDuration, 1.0));
     }
 
+    /// <summary>Zooms the view to the layers' extent.</summary>
+    public void GotoLayer(Layer[] layers)
+    {
+      if (!_isViewerCreated || layers == null)
+        return;
+      var mapViewer = _viewer as IMapViewer;
+      int[] layerIds = layers.Where(layer => layer != null).Select(layer => ((IInternalMapMember)layer).ID).ToArray();
+      QueuedTask.Run(() => mapViewer.GoToLayer(layerIds, true, !Is2D, true, DefaultNavigationDuration, 1.0, true));
+    }
+
     /// <summary>Zooms the view to a layer's extent.</summary>
     public void ZoomToLayer(Layer layer)
     {
