@@ -183,6 +183,23 @@ namespace ArcGIS.Desktop.Mapping
       return null;
     }
 
+    /// <summary>How the layer aggregates its features, read from its definition's feature reduction.</summary>
+    public FeatureLayerAggregationType AggregationType
+    {
+      get
+      {
+        switch ((GetDefinition() as CIMGeoFeatureLayerBase)?.FeatureReduction)
+        {
+          case CIMClusteringFeatureReduction:
+            return FeatureLayerAggregationType.Clustering;
+          case CIMBinningFeatureReduction binning:
+            return binning.ClientSideBinning ? FeatureLayerAggregationType.ClientSideBinning : FeatureLayerAggregationType.Binning;
+          default:
+            return FeatureLayerAggregationType.None;
+        }
+      }
+    }
+
     /// <summary>The renderer of the layer's definition.</summary>
     public CIMRenderer GetRenderer() => (GetDefinition() as CIMFeatureLayer)?.Renderer;
 

@@ -23,6 +23,7 @@ namespace ArcGIS.Desktop.Mapping
     private MapLayerType _mapLayerType;
     private DisplayCacheType _displayCacheType;
     private string _layerType;
+    private string _layerTemplateXml;
 
     internal Layer() { }
 
@@ -99,6 +100,10 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The name of the layer's CIM type (for example CIMFeatureLayer), as the engine reports it.</summary>
     public string LayerType => _layerType;
 
+    /// <summary>The template the layer was made from (the engine hands it as CIM XML), or null.</summary>
+    public CIMLayerTemplate LayerTemplate =>
+      string.IsNullOrEmpty(_layerTemplateXml) ? null : XmlUtil.DeserializeCIMObject(_layerTemplateXml) as CIMLayerTemplate;
+
     private IReadOnlyList<LegendGroup> _legendGroups = new List<LegendGroup>();
 
     /// <summary>Whether the layer's legend is loaded (its groups are in <see cref="LegendGroups"/>).</summary>
@@ -173,6 +178,7 @@ namespace ArcGIS.Desktop.Mapping
       TrySetProperty(properties, LayerProperty.MapLayerType, ref _mapLayerType, false);
       TrySetProperty(properties, LayerProperty.DisplayCacheType, ref _displayCacheType, false);
       TrySetProperty(properties, LayerProperty.Type, ref _layerType, false);
+      TrySetProperty(properties, LayerProperty.LayerTemplate, ref _layerTemplateXml, false);
     }
 
     protected internal override bool CanSetProperty(LayerProperty prop)
@@ -216,6 +222,9 @@ namespace ArcGIS.Desktop.Mapping
           break;
         case LayerProperty.Type:
           _layerType = value?.ToString();
+          break;
+        case LayerProperty.LayerTemplate:
+          _layerTemplateXml = value?.ToString();
           break;
         default:
           base.SyncProperty(prop, value);

@@ -16,6 +16,11 @@ namespace ArcGIS.Desktop.Internal.Catalog
   /// </summary>
   public interface IInternalCatalogFindManager
   {
+    /// <summary>
+    /// Completes the manager's deferred start; a new map is created or opened only after it.
+    /// </summary>
+    void FinishInitialization();
+
     void ReloadFindProviders(bool activate = false, bool refresh = false);
 
     System.Threading.Tasks.Task ReloadFindProvidersAsync(bool activate = false, bool refresh = false);

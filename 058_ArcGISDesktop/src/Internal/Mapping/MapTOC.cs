@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Mapping.Events;
 
 namespace ArcGIS.Desktop.Internal.Mapping
@@ -14,6 +15,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
   {
     private readonly ObservableCollection<Layer> _selectedLayers = new ObservableCollection<Layer>();
     private readonly ObservableCollection<StandaloneTable> _selectedStandaloneTables = new ObservableCollection<StandaloneTable>();
+    private readonly ObservableCollection<TimelineSwimlane> _selectedTimelineSwimlanes = new ObservableCollection<TimelineSwimlane>();
+    private readonly ObservableCollection<TimelineLayer> _selectedTimelineLayers = new ObservableCollection<TimelineLayer>();
+    private readonly ObservableCollection<DataSourceCategory> _selectedDataSourceCategories = new ObservableCollection<DataSourceCategory>();
 
     internal MapTOC(MapView mapView)
     {
@@ -34,6 +38,24 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The standalone table selected last, or null.</summary>
     public StandaloneTable MostRecentlySelectedStandaloneTable => _selectedStandaloneTables.LastOrDefault();
+
+    /// <summary>The selected timeline swimlanes, in the order they were selected.</summary>
+    public ObservableCollection<TimelineSwimlane> SelectedTimelineSwimlanes => _selectedTimelineSwimlanes;
+
+    /// <summary>The selected timeline layers, in the order they were selected.</summary>
+    public ObservableCollection<TimelineLayer> SelectedTimelineLayers => _selectedTimelineLayers;
+
+    /// <summary>The selected data source categories (the list by data source), in the order they were selected.</summary>
+    public ObservableCollection<DataSourceCategory> SelectedDataSourceCategories => _selectedDataSourceCategories;
+
+    /// <summary>The timeline swimlane selected last, or null.</summary>
+    public TimelineSwimlane MostRecentlySelectedTimelineSwimlane => _selectedTimelineSwimlanes.LastOrDefault();
+
+    /// <summary>The timeline layer selected last, or null.</summary>
+    public TimelineLayer MostRecentlySelectedTimelineLayer => _selectedTimelineLayers.LastOrDefault();
+
+    /// <summary>The data source category selected last, or null.</summary>
+    public DataSourceCategory MostRecentlySelectedDataSourceCategory => _selectedDataSourceCategories.LastOrDefault();
 
     /// <summary>
     /// Selects the layers; unless <paramref name="addToSelection"/> is set, what was selected
@@ -75,7 +97,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Unselects every layer and table.</summary>
     public void ClearSelection()
     {
-      if (_selectedLayers.Count == 0 && _selectedStandaloneTables.Count == 0)
+      if (_selectedLayers.Count == 0 && _selectedStandaloneTables.Count == 0 && _selectedTimelineSwimlanes.Count == 0
+          && _selectedTimelineLayers.Count == 0 && _selectedDataSourceCategories.Count == 0)
         return;
       Clear();
       OnSelectionChanged();
@@ -85,6 +108,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     {
       _selectedLayers.Clear();
       _selectedStandaloneTables.Clear();
+      _selectedTimelineSwimlanes.Clear();
+      _selectedTimelineLayers.Clear();
+      _selectedDataSourceCategories.Clear();
     }
 
     private void OnSelectionChanged()

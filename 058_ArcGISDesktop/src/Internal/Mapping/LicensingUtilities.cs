@@ -1,0 +1,18 @@
+using ArcGIS.Desktop.Internal.Core;
+
+namespace ArcGIS.Desktop.Internal.Mapping
+{
+  /// <summary>
+  /// The product licence level as the licensing service answers it (100 Basic, 200 Standard,
+  /// 300 Advanced; no licence answers below them).
+  /// </summary>
+  internal static class LicensingUtilities
+  {
+    private const int c_LicensingLevel_Advanced = 300;
+
+    public static bool HasAdvancedLicense()
+    {
+      return LicenseManager.LicensingService.GetLicenseLevel() >= c_LicensingLevel_Advanced;
+    }
+  }
+}
