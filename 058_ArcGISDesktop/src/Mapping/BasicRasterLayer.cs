@@ -5,7 +5,7 @@ using ArcGIS.Core.Data.Raster;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A layer that draws a raster: a raster dataset or an image service.</summary>
-  public abstract class BasicRasterLayer : Layer
+  public abstract partial class BasicRasterLayer : Layer
   {
     internal BasicRasterLayer() { }
 

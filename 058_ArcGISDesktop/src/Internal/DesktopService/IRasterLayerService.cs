@@ -224,5 +224,16 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     /// </summary>
     [return: MarshalAs(UnmanagedType.I1)]
     bool DoesRenderingRuleApply(int repositoryID, string mapPath, string layerPath, string renderingRuleXml);
+
+    /// <summary>The name of the multidimensional layer's range dimension (empty when it has none).</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryRangeDimensionName(int repositoryID, string mapPath, string layerPath);
+
+    /// <summary>The dimension's lowest and highest values; their type is the dimension's.</summary>
+    [return: MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_VARIANT)]
+    object[] QueryDimensionValuesRange(int repositoryID, string mapPath, string layerPath, string dimensionName);
+
+    [return: MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)]
+    string[] QueryDimensionValues(int repositoryID, string mapPath, string layerPath, string dimensionName);
   }
 }
