@@ -80,6 +80,15 @@ namespace ArcGIS.Desktop.Mapping
       _rasterPropertyValues[LayerProperty.Gamma] = gamma;
     }
 
+    /// <summary>The selected rows of the raster's attribute table (empty when none is selected).</summary>
+    internal Task<long[]> GetSelectedIDsAsync() => QueuedTask.Run(() => GetSelectedIDsFromEngine() ?? Array.Empty<long>());
+
+    internal Task SetSelectedIDsAsync(long[] oids) => QueuedTask.Run(() => SetSelectedIDsInEngine(oids));
+
+    /// <summary>The raster functions the layer's source offers, as JSON (a list of function infos).</summary>
+    internal Task<string> QueryRasterFunctionInfosAsync() =>
+      QueuedTask.Run(() => MappingModule.Current.RasterLayerService.QueryRasterFunctionInfos(ProjectID, Map?.URI, URI));
+
     private static List<FieldDescription> ToFieldDescriptions(IFieldInfoInterop[] fieldInfos) =>
       (fieldInfos ?? Array.Empty<IFieldInfoInterop>()).Select(info => new FieldDescription(info.GetFieldXML(), info.GetCIMFieldDescriptionXML())).ToList();
 

@@ -95,16 +95,27 @@ namespace ArcGIS.Desktop.Mapping
       Table table = GetTableFromEngine();
       if (table == null)
         return null;
+      long[] objectIDs = GetSelectedIDsFromEngine();
+      if (objectIDs == null || objectIDs.Length == 0)
+        return table.Select(null, ArcGIS.Core.Data.SelectionType.ObjectID, SelectionOption.Empty);
+      return table.Select(new QueryFilter { ObjectIDs = objectIDs }, ArcGIS.Core.Data.SelectionType.ObjectID, SelectionOption.Normal);
+    }
+
+    /// <summary>The engine's selected object IDs of the member in its map (null when none is selected).</summary>
+    internal long[] GetSelectedIDsFromEngine()
+    {
       long[] objectIDs = null;
       RunInQuerySession((service, session) =>
       {
         int count = service.GetLayerSelectionCount(session, ID);
         objectIDs = count > 0 ? service.GetSelectedIDs(session, ID, 0, count) : null;
       });
-      if (objectIDs == null || objectIDs.Length == 0)
-        return table.Select(null, ArcGIS.Core.Data.SelectionType.ObjectID, SelectionOption.Empty);
-      return table.Select(new QueryFilter { ObjectIDs = objectIDs }, ArcGIS.Core.Data.SelectionType.ObjectID, SelectionOption.Normal);
+      return objectIDs;
     }
+
+    /// <summary>Selects exactly these object IDs of the member in its map.</summary>
+    internal void SetSelectedIDsInEngine(long[] objectIDs) =>
+      RunInQuerySession((service, session) => service.SetLayerSelection(session, ID, objectIDs ?? Array.Empty<long>(), false));
 
     /// <summary>How the member shows each of its fields, as the engine's field infos hold it.</summary>
     internal System.Collections.Generic.List<FieldDescription> GetFieldDescriptionsFromEngine(bool isTable)

@@ -235,5 +235,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
     [return: MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)]
     string[] QueryDimensionValues(int repositoryID, string mapPath, string layerPath, string dimensionName);
+
+    /// <summary>The raster functions of the layer's source as JSON: a list of the functions' names and descriptions.</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string QueryRasterFunctionInfos(int repositoryID, string mapPath, string layerPath);
   }
 }
