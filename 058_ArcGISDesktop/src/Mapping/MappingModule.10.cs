@@ -81,6 +81,18 @@ namespace ArcGIS.Desktop.Mapping
             await virtualRepository.ExecuteInBackgroundWithFallback(action, CancelExport, Resources.Print, string.Format(Resources.ExportingMessage, mapView.Map.Name), Resources.CancelingMessage);
         }
 
+        /// <summary>
+        /// Prints the view's map as the view shows it (its definition and camera viewpoint) from the
+        /// repository given (the background job's); the callback hears of the progress.
+        /// </summary>
+        private void PrintMapView(int repositoryID, MapView mapView, BGLPrinterSettings bglPrinterSettings, IExportEventsCallback exportCallBack)
+        {
+            var cimMapView = new CIMMapView();
+            mapView.MapViewInternal.QueryDefinition(cimMapView);
+            var viewParameters = new MapViewParameters { viewPoint = mapView.MapViewInternal.Camera.Viewpoint };
+            MapAuthoringService.Print(repositoryID, mapView.Map.URI, cimMapView.ToXml(), viewParameters, bglPrinterSettings, exportCallBack);
+        }
+
         internal async Task ConvertInternal(ConversionType type, MapViewingMode proposedViewingMode)
         {
             MapViewInternal mapView = InternalActiveMapViewInternal;
