@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 
@@ -10,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// The contents of a map view: which of its map's layers and standalone tables are selected.
   /// Every change of the selection is announced through <see cref="TOCSelectionChangedEvent"/>.
   /// </summary>
-  public class MapTOC
+  public class MapTOC : IInternalMapTOC
   {
     private readonly ObservableCollection<Layer> _selectedLayers = new ObservableCollection<Layer>();
     private readonly ObservableCollection<StandaloneTable> _selectedStandaloneTables = new ObservableCollection<StandaloneTable>();
@@ -19,6 +20,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
     {
       MapView = mapView;
     }
+
+    /// <summary>The internal members of the contents.</summary>
+    internal IInternalMapTOC Internal => this;
+
+    /// <summary>The tree of the contents that the contents pane shows (null while none shows it).</summary>
+    IMultiSelectTreeViewModel IInternalMapTOC.TOC { get; set; }
 
     /// <summary>The view whose contents these are.</summary>
     public MapView MapView { get; }
