@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 
@@ -330,6 +331,24 @@ namespace ArcGIS.Desktop.Internal.Mapping
       var area = await QueuedTask.Run(() => (layer.GetDefinition() as CIMSimulationLayer)?.AreaOfInterest);
       _editingSimAreaForLayer = layer;
       SetSimAreaPolygon(area);
+    }
+
+    /// <summary>
+    /// Adds to the view's map a copy of the simulation layer as it is now (its definition, inserted
+    /// at its place), which the engine makes a layer of its own.
+    /// </summary>
+    public void DuplicateSimulationFromCurrent(Layer layer)
+    {
+      var map = _mapView.Map;
+      if (layer == null || map == null)
+        return;
+      QueuedTask.Run(() =>
+      {
+        var layerInterop = MappingModule.Current.MapAuthoringService.CreateLayerInterop();
+        layerInterop.SetPayload(MappingModule.MakePayloads(new[] { ArcGIS.Core.Internal.CIM.XmlUtil.ToXml(layer.GetDefinition()) })[0]);
+        layerInterop.SetInsertionIndex(Math.Max(0, map.Layers.ToList().IndexOf(layer)));
+        MappingModule.Current.MapAuthoringService.InsertMapLayers(ArcGIS.Desktop.Core.Project.Current.GetID(), map.URI, new[] { layerInterop });
+      });
     }
 
     /// <summary>Whether the simulation area of a layer is being edited.</summary>
