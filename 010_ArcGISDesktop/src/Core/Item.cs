@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ESRI.ArcGIS.ItemIndex;
@@ -16,7 +17,7 @@ namespace ArcGIS.Desktop.Core
   /// It holds the item's information record (name, path, type ...) and its children, which a
   /// container fetches when they are first asked for.
   /// </summary>
-  public partial class Item : IItemInternal
+  public partial class Item : PropertyChangedBase, IItemInternal, IProjectItemConsolidation
   {
     private ItemInfoValue _iiv;
     private readonly List<Item> _children = new List<Item>();
@@ -103,7 +104,7 @@ namespace ArcGIS.Desktop.Core
       internal set => _iiv.typeID = value;
     }
 
-    public string ID { get; private set; }
+    public string ID { get; protected internal set; }
 
     public string Guid => _iiv.guid;
 
@@ -139,7 +140,7 @@ namespace ArcGIS.Desktop.Core
     }
 
     /// <summary>True for the project's default geodatabase, toolbox or home folder.</summary>
-    public bool IsDefault { get; internal set; }
+    public bool IsDefault { get; protected internal set; }
 
     /// <summary>True when the item's data can no longer be found (it is shown broken).</summary>
     public bool IsInvalid { get; set; }
@@ -155,7 +156,11 @@ namespace ArcGIS.Desktop.Core
     /// <summary>Items that are shown in one browse only are not kept in the item cache.</summary>
     protected internal virtual bool BlockFromCache => false;
 
-    protected internal virtual string ContextMenuID => _contextMenuID;
+    protected internal virtual string ContextMenuID
+    {
+      get => _contextMenuID;
+      set => _contextMenuID = value;
+    }
 
     internal ContextMenu ListBoxContextMenu =>
       string.IsNullOrEmpty(ContextMenuID) ? null : FrameworkApplication.CreateContextMenu(ContextMenuID);
@@ -194,7 +199,7 @@ namespace ArcGIS.Desktop.Core
     InternalItemPopupInfo? IItemInternal.GetItemPopupInfo() => null;
 
     /// <summary>The path a broken item is repaired from (by default its own path).</summary>
-    internal virtual string GetRepairPath() => Path;
+    protected internal virtual string GetRepairPath() => Path;
 
     /// <summary>Points a broken item at a new path; true when the path exists.</summary>
     internal bool Repair(string newPath)
@@ -287,7 +292,7 @@ namespace ArcGIS.Desktop.Core
     void IItemInternal.RefreshChildren(BrowseConcerns concerns) => FetchChildren(concerns ?? BrowseConcerns.Refresh);
 
     /// <summary>A snapshot of the children fetched so far.</summary>
-    internal Item[] GetChildren()
+    protected internal Item[] GetChildren()
     {
       lock (_childrenLock)
         return _children.ToArray();
@@ -355,7 +360,7 @@ namespace ArcGIS.Desktop.Core
         return _children.Remove(item);
     }
 
-    internal void ClearChildren()
+    protected internal void ClearChildren()
     {
       lock (_childrenLock)
         _children.Clear();
@@ -375,6 +380,16 @@ namespace ArcGIS.Desktop.Core
     internal virtual void CommitInternal() { }
 
     void IItemInternal.Commit() => CommitInternal();
+
+    bool IProjectItemConsolidation.IsPathSavedRelative { get; set; }
+
+    bool IProjectItemConsolidation.ConsolidatePath { get; set; }
+
+    string[] IProjectItemConsolidation.ConsolidationResources { get; set; }
+
+    /// <summary>Saves the item's path relative to the project (or not).</summary>
+    void IProjectItemConsolidation.SetPathSaveRelative(bool pathSaveRelative) =>
+      ((IProjectItemConsolidation)this).IsPathSavedRelative = pathSaveRelative;
 
     #endregion
 

@@ -13,8 +13,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataReviewer;
-using ArcGIS.Desktop.Internal.DataReviewer.ProjectItems;
-using ArcGIS.Desktop.Internal.DataReviewer.DockPanes;
 using ArcGIS.Desktop.Internal.DataReviewer.Events;
 using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ESRI.ArcGIS.ItemIndex;
