@@ -46,6 +46,18 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
     internal IInternalMappingItemInfo MappingItemInfo => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingItemInfo;
 
+    private readonly CatalogFindManager _catalogFindManager = new CatalogFindManager();
+
+    /// <summary>The catalog's find manager (locators and find providers).</summary>
+    public IInternalCatalogFindManager CatalogFindManager => _catalogFindManager;
+
+    /// <summary>Registers the find manager, where the mapping module looks it up.</summary>
+    protected override bool Initialize()
+    {
+      ServiceManager.Register<IInternalCatalogFindManager>(_catalogFindManager);
+      return true;
+    }
+
     protected override bool CanUnload()
     {
       return true;

@@ -16,6 +16,11 @@ namespace ArcGIS.Desktop.Internal.Catalog
   /// </summary>
   public interface IInternalCatalogFindManager
   {
+    /// <summary>
+    /// Loads the open project's find providers once, on the worker thread before a map is made.
+    /// </summary>
+    void FinishInitialization();
+
     void ReloadFindProviders(bool activate = false, bool refresh = false);
 
     System.Threading.Tasks.Task ReloadFindProvidersAsync(bool activate = false, bool refresh = false);
