@@ -19,7 +19,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using ArcGIS.Desktop.Internal.Sharing.AnalyzePerformanceDrawMetrics;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 

@@ -16,7 +16,7 @@ using System.Timers;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Framework;
 using System.Text.Json;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using System.Windows.Data;
 using System.Collections.ObjectModel;
 

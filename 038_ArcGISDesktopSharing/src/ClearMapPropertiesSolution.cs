@@ -4,12 +4,10 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Sharing.Contracts;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Sharing

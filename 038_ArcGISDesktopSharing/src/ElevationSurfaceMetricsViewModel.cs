@@ -1,6 +1,6 @@
 using System;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 
 namespace ArcGIS.Desktop.Sharing;
 

@@ -198,14 +198,14 @@ namespace ArcGIS.Desktop.Sharing
 		/// 
 		/// Gets the service type from the Manifest file.
 		/// 
-		/// success = valid service type, failure = eSVCServiceType.Not_SVC_type
+		/// success = valid service type, failure = eSVCServiceType.Unknown
 		public ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType GetServiceType()
 		{
 			if (_SVCManifest == null)
-				return ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.Not_SVC_type;			
+				return ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.Unknown;			
 			SVCConfiguration config = GetConfiguration();
 			if(config == null)
-				return ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.Not_SVC_type;
+				return ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.Unknown;
 
 			return SharingUtilities.GetSVCServiceType(config.TypeName);
 		}

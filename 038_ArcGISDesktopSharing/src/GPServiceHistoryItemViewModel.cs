@@ -15,7 +15,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.History;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -23,7 +23,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Editing.Attributes;
-using ArcGIS.Desktop.Internal.Catalog.HelperClass;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
@@ -31,9 +30,7 @@ using ArcGIS.Desktop.Catalog;
 using GISClient = Esri.ArcGISRuntime.ArcGISServices;
 using Task = System.Threading.Tasks.Task;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Sharing.Common;
 using ArcGIS.Desktop.Sharing.Properties;
-using ArcGIS.Desktop.Sharing.ArcGIS_Services;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 

@@ -23,11 +23,8 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Internal.Sharing;
-using ArcGIS.Desktop.Internal.Sharing.Services;
-using ArcGIS.Desktop.Internal.Sharing.Views;
-using ArcGIS.Desktop.Internal.Sharing.ViewModels;
+using ArcGIS.Desktop.Sharing.Views;
 
-using ESRI.ArcGIS.Framework;
 using ESRI.ArcGIS.ItemIndex;
 
 namespace ArcGIS.Desktop.Sharing

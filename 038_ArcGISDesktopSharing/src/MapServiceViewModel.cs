@@ -8,7 +8,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Core.Sharing;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Mapping;

@@ -3,10 +3,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ESRI.ArcGIS.Catalog;
-using ESRI.ArcGIS.Carto;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Framework.Packaging.Portal;
 
 namespace ArcGIS.Desktop.Sharing
 {

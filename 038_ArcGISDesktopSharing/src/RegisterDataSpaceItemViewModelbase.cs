@@ -6,7 +6,7 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using ArcGIS.Desktop.Sharing.Properties;
 using Microsoft.Win32;
 using Newtonsoft.Json;

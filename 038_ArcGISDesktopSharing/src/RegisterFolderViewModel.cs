@@ -4,10 +4,8 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Sharing.DialogServices;
 using ESRI.ArcGIS.ItemIndex;
 using Box = ESRI.ArcGIS.ItemIndex.Box;
-using ArcGIS.Desktop.Sharing.AGOLPublishingService;
 using ArcGIS.Core.Data;
 using Microsoft.Win32;
 

@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Desktop.Internal.Sharing.Models;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Sharing.Contracts;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Sharing

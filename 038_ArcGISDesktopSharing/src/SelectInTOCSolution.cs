@@ -6,9 +6,7 @@ using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Sharing.Contracts;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -9,7 +9,6 @@ using ArcGIS.Desktop.GeoProcessing;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.History;
 using ArcGIS.Desktop.Internal.Core.Sharing;
-using ArcGIS.Desktop.Internal.Sharing.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Core.Events;
 using Microsoft.Win32;
@@ -40,7 +39,7 @@ namespace ArcGIS.Desktop.Sharing
 		private static SharingSession _cachedSharingSession = null;
 		private static ServiceContracts.ISharingService _sharingService = null;
 		private static int _currentServerConnectionID = -1;
-		private static eSVCServiceType _currentServiceType = eSVCServiceType.eSVCServiceTypeMap;
+		private static eSVCServiceType _currentServiceType = eSVCServiceType.MapServer;
 
 		private static Timer _timer;
 		// Log File Watcher
@@ -817,7 +816,7 @@ namespace ArcGIS.Desktop.Sharing
 				// Connection "0" is the portal entry, so the check searches portal items instead
 				// of the server. Map service types look for TiledService items and all others look
 				// for MapImages. Names are compared case-sensitively here.
-				eServerItemType itemType = (serviceType == eSVCServiceType.eSVCServiceTypeMap) ? eServerItemType.TiledService : eServerItemType.MapImages;
+				eServerItemType itemType = (serviceType == eSVCServiceType.MapServer) ? eServerItemType.TiledService : eServerItemType.MapImages;
 				List<ServerItem> serverItems = await SharingModule.GetServerItemsAsync(repositoryID, connectionID, (int)itemType, "", folderName, progressor, useCache);
 				if (serverItems.Count == 0)
 					return false;
@@ -991,8 +990,8 @@ namespace ArcGIS.Desktop.Sharing
 		internal static async Task<bool> OpenPublishingTabAsync(eSVCServiceType eServiceType)
         {
 			_currentServiceType = eServiceType;
-			if (_currentServiceType == eSVCServiceType.eSVCServiceTypeUnknown)
-				_currentServiceType = eSVCServiceType.eSVCServiceTypeMap;
+			if (_currentServiceType == eSVCServiceType.Unknown)
+				_currentServiceType = eSVCServiceType.MapServer;
 			string CIMPath = SharingUtilities.GetSharingItemID(_currentServiceType);
 
 			if (_activeSharingSession != null)
@@ -1123,7 +1122,7 @@ namespace ArcGIS.Desktop.Sharing
 			return true;
 		}
 
-		internal static async Task<bool> CreateSharingSessionAsync(eSVCServiceType eServiceType, eSharingOperation eOperationType = eSharingOperation.eNoOperation)
+		internal static async Task<bool> CreateSharingSessionAsync(eSVCServiceType eServiceType, eSharingOperation eOperationType = eSharingOperation.Unknown)
 		{
             // A draft can only be generated against a chosen connection, so -1 returns false at
             // once.
@@ -1155,7 +1154,7 @@ namespace ArcGIS.Desktop.Sharing
 			return true;
 		}
 
-        internal static async Task<bool> OpenPackageTabAsync(eSVCServiceType eServiceType = eSVCServiceType.eSVCServiceTypeMap, eSharingOperation eOperationType = eSharingOperation.eNoOperation)
+        internal static async Task<bool> OpenPackageTabAsync(eSVCServiceType eServiceType = eSVCServiceType.MapServer, eSharingOperation eOperationType = eSharingOperation.Unknown)
         {
 			_currentServiceType = eServiceType;
 

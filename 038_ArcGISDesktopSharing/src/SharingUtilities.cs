@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Controls;
-using ArcGIS.Desktop.Sharing.Models;
 using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Core.CIM;
 using Microsoft.Win32;

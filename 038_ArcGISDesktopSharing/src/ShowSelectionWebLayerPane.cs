@@ -9,7 +9,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;

@@ -5,7 +5,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing.Properties;
 using ESRI.ArcGIS.ItemIndex;

@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using ESRI.ArcGIS.ItemIndex;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 

@@ -10,8 +10,6 @@ using ArcGIS.Desktop.Core.Sharing;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Internal.Mapping.Offline;
-using ArcGIS.Desktop.Internal.Core.License;
 using ArcGIS.Desktop.Sharing.Properties;
 
 namespace ArcGIS.Desktop.Sharing

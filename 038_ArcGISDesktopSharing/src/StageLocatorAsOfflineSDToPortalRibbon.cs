@@ -6,7 +6,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using ESRI.ArcGIS.ItemIndex;
 using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 using SharingType = ArcGIS.Desktop.Internal.Core.Sharing.SharingType;

@@ -1,5 +1,5 @@
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;

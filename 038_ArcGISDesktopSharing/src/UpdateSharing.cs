@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Linq;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Sharing.Controls;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -16,17 +15,14 @@ using System.Windows;
 using GISClient = ESRI.ArcGIS.ItemIndex2;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Raster;
-using ArcGIS.Desktop.Internal.Core.Utility;
 using ArcGIS.Desktop.Sharing.Views;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.Util;
 using ArcGIS.Desktop.Internal.Mapping;
 using static GISClient.SVCManifest;
 using GISWPF = ESRI.ArcGIS.ItemIndex.WPF;
-using ArcGIS.Desktop.Internal.Sharing.Utilities;
 using System.Data.SqlTypes;
 using System.Threading.Channels;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 
 namespace ArcGIS.Desktop.Sharing
 {

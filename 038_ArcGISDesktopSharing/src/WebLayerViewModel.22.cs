@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Hosting;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Framework;
 using System.Windows;

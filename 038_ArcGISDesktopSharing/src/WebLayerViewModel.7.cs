@@ -1,13 +1,11 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
-using ArcGIS.Desktop.DataGrid.Internal.Provider;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Mapping.Extensions;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using ArcGIS.Desktop.Mapping;
 using MapView = ArcGIS.Desktop.Mapping.MapView;
 using System;

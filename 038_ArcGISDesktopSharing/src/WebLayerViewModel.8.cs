@@ -11,16 +11,13 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
-using ArcGIS.Desktop.Internal.Controls;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Sharing.Behaviors;
-using Esri.Wpf.Controls;
 using ESRI.ArcGIS.ItemIndex;
 using Newtonsoft.Json.Linq;
 

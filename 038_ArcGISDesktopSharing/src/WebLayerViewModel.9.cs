@@ -19,15 +19,12 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Portal;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
-using ArcGIS.Desktop.Internal.Mapping.LocationServices;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Metadata.Store;
 using ArcGIS.Desktop.Sharing.Properties;
 using ESRI.ArcGIS.ItemIndex;
 

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Catalog.CustomItems;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using System.Threading.Tasks;
@@ -23,7 +22,6 @@ using LTAM = ESRI.ArcGIS.Interop.LTAM;
 using RTL = ESRI.ArcGIS.Interop.RTL;
 using ESRI.ArcGIS.ItemIndex;
 using System.Linq;
-using ArcGIS.Desktop.Internal.Catalog.Automation;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Sharing

@@ -14,15 +14,10 @@ using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Extensions;
-using ArcGIS.Desktop.Internal.Mapping.GeoAnalyst;
-using ArcGIS.Desktop.Internal.Mapping.GeoAnalytics;
-using ArcGIS.Desktop.Internal.Sharing.Controls;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing.Properties;
-using ChartExtension;
 using GISClient;
 
 namespace ArcGIS.Desktop.Sharing

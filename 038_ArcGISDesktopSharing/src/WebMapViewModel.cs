@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Core.Geodatabase;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using GISClient;
 using ESRI.ArcGIS.ItemIndex;

@@ -13,7 +13,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Sharing.Properties;
-using ArcGIS.Desktop.Internal.Sharing.Utilities;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 

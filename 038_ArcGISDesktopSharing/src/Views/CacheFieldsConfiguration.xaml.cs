@@ -1,4 +1,4 @@
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 using Microsoft.Win32;
 using System;
 using System.Windows;

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
-using ArcGIS.Desktop.Internal.Sharing.Views;
+using ArcGIS.Desktop.Sharing.Views;
 
 namespace ArcGIS.Desktop.Sharing.Views
 {
