@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core.History;
 using ArcGIS.Desktop.Internal.DesktopService;
@@ -76,16 +77,16 @@ namespace ArcGIS.Desktop.Sharing
             {
                 var gp = (_item as IGPHistoryItem)?.GPResult;
                 if (gp == null)
-                    return esriHistoryItemStatus.esriHistoryItemStatusFailed;
+                    return esriHistoryItemStatus.Failed;
                 // Canceled is checked before failed, so a canceled run never reports failed.
                 if (gp.IsCanceled)
-                    return esriHistoryItemStatus.esriHistoryItemStatusCanceled;
+                    return esriHistoryItemStatus.Canceled;
                 if (gp.IsFailed)
-                    return esriHistoryItemStatus.esriHistoryItemStatusFailed;
+                    return esriHistoryItemStatus.Failed;
                 // Warnings only matter once cancel and failure are ruled out.
                 if (gp.HasWarnings)
-                    return esriHistoryItemStatus.esriHistoryItemStatusSucceededWithWarning;
-                return esriHistoryItemStatus.esriHistoryItemStatusSucceeded;
+                    return esriHistoryItemStatus.SucceededWithWarnings;
+                return esriHistoryItemStatus.Succeeded;
             }
         }
 
