@@ -304,8 +304,8 @@ namespace ArcGIS.Desktop.Sharing
             // One errored or warning item anywhere in the history keeps the container state
             // active, and that state plays the animation. The state is deactivated only when none
             // remain.
-            if (agg.Any(item => (item.Status == Internal.DesktopService.esriHistoryItemStatus.esriHistoryItemCompletedError ||
-                                item.Status == Internal.DesktopService.esriHistoryItemStatus.esriHistoryItemCompletedWarning)))
+            if (agg.Any(item => (item.Status == Internal.DesktopService.esriHistoryItemStatus.Failed ||
+                                item.Status == Internal.DesktopService.esriHistoryItemStatus.SucceededWithWarnings)))
             {
                 ArcGIS.Desktop.Framework.FrameworkApplication.State.Activate("esri_geoprocessing_historyContainerState");
             }
@@ -315,8 +315,8 @@ namespace ArcGIS.Desktop.Sharing
                 // then, or every property change would add another subscription to the same items.
                 if (e != null)
                 {
-                    var toBeCleaned = agg.Where(item => (item.Status == Internal.DesktopService.esriHistoryItemStatus.esriHistoryItemCompletedSuccess ||
-                                                        item.Status == Internal.DesktopService.esriHistoryItemStatus.esriHistoryItemIndeterminate))
+                    var toBeCleaned = agg.Where(item => (item.Status == Internal.DesktopService.esriHistoryItemStatus.Succeeded ||
+                                                        item.Status == Internal.DesktopService.esriHistoryItemStatus.Executing))
                                                         .Select(it =>
                                                         {
                                                             // A weak handler lets history items be collected
@@ -1184,7 +1184,7 @@ namespace ArcGIS.Desktop.Sharing
 
         internal static bool OpenMapServiceTab(SharingType sharingType)
         {
-            if (sharingType != SharingType.MapServiceSharingType)
+            if (sharingType != SharingType.SharingTypeMapService)
                 return false;
 
             _activeSharingSession = new SharingSession();
@@ -1203,7 +1203,7 @@ namespace ArcGIS.Desktop.Sharing
 
 		internal static bool OpenGPServiceTab(SharingType sharingType)
         {
-            if (sharingType != SharingType.GPServiceSharingType)
+            if (sharingType != SharingType.SharingTypeGPService)
                 return false;
 
             _activeSharingSession = new SharingSession();
@@ -1213,7 +1213,7 @@ namespace ArcGIS.Desktop.Sharing
 
         internal static bool OpenImageServiceTab(SharingType sharingType)
         {
-            if (sharingType != SharingType.ImageServiceSharingType)
+            if (sharingType != SharingType.SharingTypeImageService)
                 return false;
 
             _activeSharingSession = new SharingSession();

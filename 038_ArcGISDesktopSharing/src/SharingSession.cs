@@ -16,6 +16,11 @@ namespace ArcGIS.Desktop.Sharing
 		/// </summary>
 		internal string CurrentActiveURI { get; set; }
 
+		/// <summary>
+		/// The analyzer's results for the session's draft.
+		/// </summary>
+		internal AnalyzeSession AnalyzeSession { get; } = new AnalyzeSession();
+
 		internal string GetSessionID()
 		{
 			return _sessionID;
