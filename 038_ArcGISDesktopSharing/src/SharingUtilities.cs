@@ -136,48 +136,48 @@ namespace ArcGIS.Desktop.Sharing
 			// scene type, elevation and image servers share the image type, and an unknown name
 			// returns Unknown.
 			if (serviceTypeName.Equals("MapServer"))
-				return eSVCServiceType.eSVCServiceTypeMap;
+				return eSVCServiceType.MapServer;
 
 			if (serviceTypeName.Equals("FeatureServer"))
-				return eSVCServiceType.eSVCServiceTypeFeature;
+				return eSVCServiceType.FeatureServer;
 
 			if (serviceTypeName.Equals("SceneServer"))
-				return eSVCServiceType.eSVCServiceTypeScene;
+				return eSVCServiceType.SceneServer;
 			if (serviceTypeName.Equals("PointCloudServer"))
-				return eSVCServiceType.eSVCServiceTypeScene;
+				return eSVCServiceType.SceneServer;
 
 			if (serviceTypeName.Equals("ElevationServer"))
-				return eSVCServiceType.eSVCServiceTypeImage;
+				return eSVCServiceType.ImageServer;
 
 			if (serviceTypeName.Equals("VectorTileServer"))
-				return eSVCServiceType.eSVCServiceTypeVectorTile;
+				return eSVCServiceType.VectorTileServer;
 
 			if (serviceTypeName.Equals("GeocodeServer"))
-				return eSVCServiceType.eSVCServiceTypeGeocode;
+				return eSVCServiceType.GeocodeServer;
 
 			if (serviceTypeName.Equals("GeoDataServer"))
-				return eSVCServiceType.eSVCServiceTypeGeoData;
+				return eSVCServiceType.GeoDataServer;
 
 			if (serviceTypeName.Equals("GeometryServer"))
-				return eSVCServiceType.eSVCServiceTypeGeometry;
+				return eSVCServiceType.GeometryServer;
 
 			if (serviceTypeName.Equals("GlobeServer"))
-				return eSVCServiceType.eSVCServiceTypeGlobe;
+				return eSVCServiceType.GlobeServer;
 
 			if (serviceTypeName.Equals("GPServer"))
-				return eSVCServiceType.eSVCServiceTypeGeoprocessing;
+				return eSVCServiceType.GPServer;
 
 			if (serviceTypeName.Equals("ImageServer"))
-				return eSVCServiceType.eSVCServiceTypeImage;
+				return eSVCServiceType.ImageServer;
 
 			if (serviceTypeName.Equals("SearchServer"))
-				return eSVCServiceType.eSVCServiceTypeSearch;
+				return eSVCServiceType.SearchServer;
 
 			if (serviceTypeName.Equals("WorkFlowManagerServer"))
-				return eSVCServiceType.eSVCServiceTypeWorkFlow;
+				return eSVCServiceType.WorkFlowManagerServer;
 
 			if (serviceTypeName.Equals("KMLServer"))
-				return eSVCServiceType.eSVCServiceTypeKML;
+				return eSVCServiceType.KMLServer;
 
 			return eSVCServiceType.Unknown;
 		}
@@ -187,10 +187,10 @@ namespace ArcGIS.Desktop.Sharing
 			string sharingItemID = "";
 			switch (eServiceType)
 			{
-				case eSVCServiceType.eSVCServiceTypeMap:
-				case eSVCServiceType.eSVCServiceTypeFeature:
-				case eSVCServiceType.eSVCServiceTypeScene:
-				case eSVCServiceType.eSVCServiceTypeVectorTile:
+				case eSVCServiceType.MapServer:
+				case eSVCServiceType.FeatureServer:
+				case eSVCServiceType.SceneServer:
+				case eSVCServiceType.VectorTileServer:
 					{
 						// Map-based types take their id from the active map view and return null
 						// when there is no project or no map view. Geocode and geodata use the
@@ -204,11 +204,11 @@ namespace ArcGIS.Desktop.Sharing
 					}
 					break;
 
-				case eSVCServiceType.eSVCServiceTypeGeocode:
+				case eSVCServiceType.GeocodeServer:
 					sharingItemID = _locatorPath;
 					break;
 
-				case eSVCServiceType.eSVCServiceTypeGeoData:
+				case eSVCServiceType.GeoDataServer:
 					sharingItemID = _geodataPath;
 					break;
 
@@ -224,10 +224,10 @@ namespace ArcGIS.Desktop.Sharing
 			string sharingItemName = "";
 			switch (eServiceType)
 			{
-				case eSVCServiceType.eSVCServiceTypeMap:
-				case eSVCServiceType.eSVCServiceTypeFeature:
-				case eSVCServiceType.eSVCServiceTypeScene:
-				case eSVCServiceType.eSVCServiceTypeVectorTile:
+				case eSVCServiceType.MapServer:
+				case eSVCServiceType.FeatureServer:
+				case eSVCServiceType.SceneServer:
+				case eSVCServiceType.VectorTileServer:
 					{
 						if (Project.Current == null)
 							return null;
@@ -748,11 +748,11 @@ namespace ArcGIS.Desktop.Sharing
 			SharingInfo sharingInfo = sharingSession.SharingInfo;
 
 			if (IsWebScene)
-				sharingInfo.sharingOperation = IsLocalView ? eSharingOperation.PublishLocalViewToWebScene : eSharingOperation.PublishWebScene;
+				sharingInfo.sharingOperation = IsLocalView ? eSharingOperation.StageAndUploadLocalWebScene : eSharingOperation.StageAndUploadWebScene;
 			else if (IsLinkChart)
-				sharingInfo.sharingOperation = eSharingOperation.PublishLinkChart;
+				sharingInfo.sharingOperation = eSharingOperation.StageAndUploadWebLinkChart;
 			else
-				sharingInfo.sharingOperation = IsBasemap ? eSharingOperation.PublishWebBasemap : eSharingOperation.PublishWebMap;
+				sharingInfo.sharingOperation = IsBasemap ? eSharingOperation.StageAndUploadBasemap : eSharingOperation.StageAndUploadWebMap;
 			string validName = UpdateFileName(Name);
 			// Folder must not be null; an empty folder gives a name with no "Folder\" prefix.
 			if (Folder.Length > 0)
@@ -931,19 +931,19 @@ namespace ArcGIS.Desktop.Sharing
 
 			// Feature is the default service type; locator and geodata requests override it below
 			// and store their data path in static fields that GetSharingItemID reads later.
-			eSVCServiceType esvcps = eSVCServiceType.eSVCServiceTypeFeature; // default value for other sharing types
+			eSVCServiceType esvcps = eSVCServiceType.FeatureServer; // default value for other sharing types
 
 			if (sharingType == SharingType.ePackageLocatorAGS || sharingType == SharingType.ePackageLocatorAGOL
 				|| sharingType == SharingType.ePublishLocatorAGS || sharingType == SharingType.ePublishLocatorAGOL)
 			{
-				esvcps = eSVCServiceType.eSVCServiceTypeGeocode;
+				esvcps = eSVCServiceType.GeocodeServer;
 				_locatorPath = dataPath;
 			}
 
 			if (sharingType == SharingType.ePackageGeodataAGOL || sharingType == SharingType.ePackageGeodataAGS
 				|| sharingType == SharingType.ePublishGeodataAGOL || sharingType == SharingType.ePublishGeodataAGS)
 			{
-				esvcps = eSVCServiceType.eSVCServiceTypeGeoData;
+				esvcps = eSVCServiceType.GeoDataServer;
 				_geodataPath = dataPath;
 			}
 
@@ -986,7 +986,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					// Packaging and publishing types open different tabs; if the tab does not
 					// open, the pane is not initialized.
-					if (bPackageType && !await SharingModule.OpenPackageTabAsync(esvcps, eSharingOperation.eNone))
+					if (bPackageType && !await SharingModule.OpenPackageTabAsync(esvcps, eSharingOperation.Unknown))
 						return;
 					if (!bPackageType && !await SharingModule.OpenPublishingTabAsync(esvcps))
 						return;
@@ -1318,7 +1318,7 @@ namespace ArcGIS.Desktop.Sharing
 				sharingDocPane.CurrentViewModel = null;
 				if (bPackageType)
 				{
-					if (!await SharingModule.OpenPackageTabAsync(eSVCServiceType.eSVCServiceTypeFeature, eSharingOperation.eNone))
+					if (!await SharingModule.OpenPackageTabAsync(eSVCServiceType.FeatureServer, eSharingOperation.Unknown))
 					{
 						// If the tab cannot be opened, the saved type is put back so the pane does
 						// not stay on Unknown.
