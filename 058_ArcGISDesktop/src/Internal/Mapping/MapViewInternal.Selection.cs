@@ -130,6 +130,21 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return result == null ? null : SelectionSet.FromMapMemberIDSet(result.ToPublicMapMemberIDSet());
     }
 
+    /// <summary>
+    /// Queries the features a geometry (in client coordinates with <paramref name="clientSpace"/>)
+    /// falls on in the view's layers, or only in <paramref name="overrideLayers"/> (engine IDs); the
+    /// viewer reports them as its auxiliary selection.
+    /// </summary>
+    internal void InternalQueryFeaturesFromGeometry(Geometry geometry, bool clientSpace, bool visualIntersect, bool whollyWithin, int[] overrideLayers)
+    {
+      if (geometry == null || !_isViewerCreated)
+        return;
+      (_viewer as IMapViewer).QueryFeaturesFromGeometry(geometry.ToXml(), clientSpace, visualIntersect, whollyWithin, true, overrideLayers);
+    }
+
+    /// <summary>Whether the view's viewer is busy (drawing or working).</summary>
+    public bool Busy => _viewer?.IsBusy ?? false;
+
     /// <summary>The viewer reports the features of a query (not the map's selection): the query's task completes.</summary>
     public override void OnAuxiliarySelectionComplete(long[] selection, string selectionIdentifier)
     {
@@ -185,6 +200,16 @@ namespace ArcGIS.Desktop.Internal.Mapping
       var mapViewer = _viewer as IMapViewer;
       int layerId = ((IInternalMapMember)layer).ID;
       QueuedTask.Run(() => mapViewer.GoToFeature(layerId, oids, zoom, !Is2D, true, DefaultNavigationDuration, 1.0));
+    }
+
+    /// <summary>Zooms the view to the layers' extent.</summary>
+    public void GotoLayer(Layer[] layers)
+    {
+      if (!_isViewerCreated || layers == null)
+        return;
+      var mapViewer = _viewer as IMapViewer;
+      int[] layerIds = layers.Where(layer => layer != null).Select(layer => ((IInternalMapMember)layer).ID).ToArray();
+      QueuedTask.Run(() => mapViewer.GoToLayer(layerIds, true, !Is2D, true, DefaultNavigationDuration, 1.0, true));
     }
 
     /// <summary>Zooms the view to a layer's extent.</summary>
