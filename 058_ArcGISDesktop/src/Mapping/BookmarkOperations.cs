@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Mapping
       if (!_disposed)
       {
         _disposed = true;
-        BookmarksManager.RemoveOperation(_id);
+        BookmarksManager.RemoveOperation(ID);
       }
     }
 
@@ -67,12 +67,12 @@ namespace ArcGIS.Desktop.Mapping
 
     protected override Task RedoAsync()
     {
-      return BookmarksManager.RedoOperation(_id);
+      return BookmarksManager.RedoOperation(ID);
     }
 
     protected override Task UndoAsync()
     {
-      return BookmarksManager.UndoOperation(_id);
+      return BookmarksManager.UndoOperation(ID);
     }
   }
 
