@@ -270,12 +270,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The size, in pixels, of the patch the symbol is drawn in.</summary>
     public Task<(int Width, int Height)> QuerySymbolPatchSizeAsync(string symbolReferenceXML, bool vbRWU, Progressor progressor, PatchShape patchShape = default, CIMLegendPatch customLegendPatch = null)
     {
-      return QueuedTask.Run(() =>
-      {
-        var legendPatchPayload = customLegendPatch == null ? null : InternalCoreModule.CIMPayloadUtil.Serialize(customLegendPatch, CIMPayloadFormat.XML);
-        var size = MapAuthoringService.QuerySymbolPatchSize(Project.Current.GetID(), symbolReferenceXML, vbRWU, patchShape, legendPatchPayload);
-        return size == null ? (0, 0) : (Convert.ToInt32(size.GetValue("Width")), Convert.ToInt32(size.GetValue("Height")));
-      }, progressor);
+      return QueuedTask.Run(() => SymbolizerUtils.QuerySymbolPatchSize(symbolReferenceXML, vbRWU, patchShape, customLegendPatch), progressor);
     }
 
     public Task<string> QueryStringFromNumberFormat(CIMNumberFormat numberFormat, double value, Progressor progressor)

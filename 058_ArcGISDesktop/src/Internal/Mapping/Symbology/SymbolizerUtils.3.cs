@@ -1,4 +1,10 @@
+using System;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
@@ -26,6 +32,24 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     internal static RendererTarget GetRendererTargetBasedOnTOCSelection()
     {
       return RendererTarget.Default;
+    }
+
+    /// <summary>
+    /// The scale symbols in real world units are sized at: the active map view's camera scale, 0 with
+    /// no map view active.
+    /// </summary>
+    internal static double GetMapScaleForSymbol()
+    {
+      var mapView = MapView.Active?.MapViewInternal;
+      return mapView == null ? 0.0 : mapView.Camera.Scale;
+    }
+
+    /// <summary>The size, in pixels, of the patch the symbol is drawn in (0, 0 when none is given). Runs on the MCT.</summary>
+    internal static (int Width, int Height) QuerySymbolPatchSize(string symbolReferenceXML, bool useRealWorldSymbolSizes, PatchShape patchShape, CIMLegendPatch customLegendPatch)
+    {
+      var legendPatchPayload = customLegendPatch == null ? null : MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(customLegendPatch, CIMPayloadFormat.XML);
+      var size = MappingModule.Current.MapAuthoringService.QuerySymbolPatchSize(Project.Current.GetID(), symbolReferenceXML, useRealWorldSymbolSizes, patchShape, legendPatchPayload);
+      return size == null ? (0, 0) : (Convert.ToInt32(size.GetValue("Width")), Convert.ToInt32(size.GetValue("Height")));
     }
   }
 }

@@ -1,0 +1,20 @@
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Symbology
+{
+  /// <summary>
+  /// Symbol helpers of the symbology pages and the mapping module.
+  /// </summary>
+  public static class SymbolUtil
+  {
+    /// <summary>
+    /// The preview of a symbol reference drawn in the given patch, through the style service. With
+    /// fitSymbol the symbol is scaled to fill the patch.
+    /// </summary>
+    public static IPreviewBufferInterop GenerateStyleItemPreviewBuffer(string symbolXml, PatchShapeArgs patchShapeArgs, string highlightColorXml, bool fitSymbol, double transparency)
+    {
+      return MappingModule.Current.StyleService.GenerateStyleItemPreviewBuffer(symbolXml, null, ref patchShapeArgs, highlightColorXml, null, fitSymbol, transparency);
+    }
+  }
+}
