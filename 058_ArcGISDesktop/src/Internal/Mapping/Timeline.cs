@@ -45,6 +45,16 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public IReadOnlyList<TimelineLayer> TimelineLayers => new ReadOnlyCollection<TimelineLayer>(_layers);
 
     internal List<TimelineLayer> InternalTimelineLayers => _layers;
+
+    /// <summary>The source map member of the lane's first timeline layer that has one of type T.</summary>
+    public bool TryGetSourceMapMember<T>(out T mapMember) where T : MapMember
+    {
+      foreach (var timelineLayer in _layers)
+        if (timelineLayer.TryGetSourceMapMember(out mapMember))
+          return true;
+      mapMember = null;
+      return false;
+    }
   }
 
   /// <summary>A layer of a timeline swimlane: the events its data sources give.</summary>
@@ -69,6 +79,18 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public IReadOnlyList<TimelineLaneDataSource> DataSources => new ReadOnlyCollection<TimelineLaneDataSource>(_dataSources);
 
     internal List<TimelineLaneDataSource> InternalDataSources => _dataSources;
+
+    /// <summary>The URI of the layer or table of the map the events come from (the CIM timeline layer's LayerURI).</summary>
+    public string LayerURI { get; internal set; }
+
+    /// <summary>The layer or table of the timeline's map the events come from, when it is a T.</summary>
+    public bool TryGetSourceMapMember<T>(out T mapMember) where T : MapMember
+    {
+      var map = Timeline?.Map;
+      mapMember = string.IsNullOrEmpty(LayerURI) || map == null ? null
+        : (map.FindLayer(LayerURI) as MapMember ?? map.FindStandaloneTable(LayerURI)) as T;
+      return mapMember != null;
+    }
   }
 
   /// <summary>A source of a timeline layer's events (a layer or table of the map).</summary>
