@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Mapping.Events;
 
@@ -13,6 +14,16 @@ namespace ArcGIS.Desktop.Mapping.Controls
   public class MapControl : ContentControl
   {
     private static readonly HashSet<string> _removedMaps = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+    public static readonly DependencyProperty ViewContentProperty =
+      DependencyProperty.Register(nameof(ViewContent), typeof(MapControlContent), typeof(MapControl));
+
+    /// <summary>What the control shows.</summary>
+    public MapControlContent ViewContent
+    {
+      get => (MapControlContent)GetValue(ViewContentProperty);
+      set => SetValue(ViewContentProperty, value);
+    }
 
     static MapControl()
     {
