@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
   public interface IInternalCatalogFindManager
   {
     /// <summary>
-    /// Completes the manager's deferred start; a new map is created or opened only after it.
+    /// Loads the open project's find providers once, on the worker thread before a map is made.
     /// </summary>
     void FinishInitialization();
 
