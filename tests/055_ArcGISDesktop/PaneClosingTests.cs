@@ -48,5 +48,32 @@ namespace Tests.ArcGISDesktop
       Assert.DoesNotContain(saved, Model.Panes.Cast<Pane>());
       Assert.True(saved.Closed);
     }
+
+    [Fact]
+    public void TheActivePanesIdIsAStateUntilAnotherPaneIsActiveOrItCloses()
+    {
+      Model.Reset();
+      Model.CustomizationRegistry.AddConfiguration(XDocument.Parse($@"
+<ArcGIS xmlns='urn:test-config'>
+  <modules>
+    <insertModule id='keeping_module' className='{typeof(KeepingModule).FullName}' autoLoad='true'>
+      <panes><pane id='closing_pane' className='{typeof(ClosingPane).FullName}'/><pane id='other_pane' className='{typeof(ClosingPane).FullName}'/></panes>
+    </insertModule>
+  </modules>
+</ArcGIS>"), null);
+      Assert.NotNull(Model.FindModule("keeping_module"));
+      var first = Model.Panes.Create("closing_pane", "Saved");
+      first.Activate();
+      Assert.True(Model.State.Contains("closing_pane"));
+
+      var other = Model.Panes.Create("other_pane", "Saved");
+      other.Activate();
+      Assert.False(Model.State.Contains("closing_pane"));
+      Assert.True(Model.State.Contains("other_pane"));
+
+      other.Close();
+      Assert.False(Model.State.Contains("other_pane"));
+      Assert.True(Model.State.Contains("closing_pane"));
+    }
   }
 }
