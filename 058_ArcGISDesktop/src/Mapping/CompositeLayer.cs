@@ -7,15 +7,18 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A layer made of sublayers (a group layer, a service layer, a topology layer).</summary>
-  public abstract class CompositeLayer : Layer, ILayerContainer
+  public abstract class CompositeLayer : Layer, ILayerContainerInternal
   {
-    private readonly BulkObservableCollection<Layer> _layers = new BulkObservableCollection<Layer>();
+    private readonly LayerContainerImpl _layerContainer;
     private readonly ReadOnlyObservableCollection<Layer> _readOnlyLayers;
 
     internal CompositeLayer()
     {
+      _layerContainer = new LayerContainerImpl(this);
       _readOnlyLayers = new ReadOnlyObservableCollection<Layer>(_layers);
     }
+
+    private BulkObservableCollection<Layer> _layers => _layerContainer.Members;
 
     /// <summary>The sublayers, top of the drawing order first.</summary>
     public ReadOnlyObservableCollection<Layer> Layers => _readOnlyLayers;
@@ -36,6 +39,26 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>A copy of the sublayer list as it stands now.</summary>
     public IReadOnlyList<Layer> GetSnapshot() => _layers.ToList();
+
+    #region ILayerContainerInternal
+
+    BulkObservableCollection<Layer> ILayerContainerInternal.InternalLayers => _layers;
+
+    Layer ILayerContainerInternal.FindLayer(int layerID, bool recurse) => _layerContainer.FindLayer(layerID, recurse);
+
+    void ILayerContainerInternal.Add(Layer layer) => _layerContainer.Add(layer);
+
+    void ILayerContainerInternal.Insert(int index, Layer layer) => _layerContainer.Insert(index, layer);
+
+    void ILayerContainerInternal.Insert(IList<int> indices, IList<Layer> layers, IList<int> currentIndices) => _layerContainer.Insert(indices, layers, currentIndices);
+
+    void ILayerContainerInternal.Remove(IEnumerable<Layer> layers) => _layerContainer.Remove(layers);
+
+    void ILayerContainerInternal.Move(IList<Layer> layers, IList<int> indices) => _layerContainer.Move(layers, indices);
+
+    void ILayerContainerInternal.Modify(Action modification) => _layerContainer.Modify(modification);
+
+    #endregion
   }
 
   /// <summary>A composite layer that may also hold standalone tables.</summary>

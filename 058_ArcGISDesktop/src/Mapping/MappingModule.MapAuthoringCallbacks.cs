@@ -125,7 +125,8 @@ namespace ArcGIS.Desktop.Mapping
       switch (properties.GetType())
       {
         case MapMemberType.StandaloneTable:
-          member = properties.ContainsKey(LayerProperty.ServiceSubLayer_SourceLayerType) ? new ServiceSubTable() : new StandaloneTable();
+          member = properties.ContainsKey(LayerProperty.ServiceSubLayer_SourceLayerType) ? new ServiceSubTable()
+            : properties.GetValue(LayerProperty.IsSubtypeGroupTable) is true ? new SubtypeGroupTable() : new StandaloneTable();
           break;
         case MapMemberType.StandaloneVideo:
           member = new StandaloneVideo();

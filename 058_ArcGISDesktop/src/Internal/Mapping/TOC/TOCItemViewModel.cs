@@ -14,6 +14,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
   {
     private Visibility _expanderVisibility = Visibility.Visible;
 
+    /// <summary>The id of the node's context menu (<see cref="ContextMenuID"/>).</summary>
+    protected string _contextMenuID;
+
+    /// <summary>
+    /// Whether the node is expanded; a node sets it directly to start expanded without loading
+    /// its children through <see cref="IsExpanded"/>.
+    /// </summary>
+    protected bool _isExpanded;
+
     protected TOCItemViewModel(TOCControlViewModel control, ITreeViewRootNode root, TreeViewItemViewModel parent, bool lazyLoadChildren)
       : base(root, parent, lazyLoadChildren)
     {
@@ -27,7 +36,22 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     public object Model { get; protected set; }
 
     /// <summary>The id of the node's context menu; empty for none.</summary>
-    public string ContextMenuID { get; set; }
+    public string ContextMenuID
+    {
+      get => _contextMenuID;
+      set => _contextMenuID = value;
+    }
+
+    /// <summary>Expanding a node loads its children the first time.</summary>
+    public override bool IsExpanded
+    {
+      get => _isExpanded;
+      set
+      {
+        if (SetProperty(ref _isExpanded, value) && value)
+          _ = EnsureLoaded();
+      }
+    }
 
     /// <summary>The tree the node belongs to; a node moves into another tree (a layout's) with its map.</summary>
     public new ITreeViewRootNode Root

@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
@@ -20,6 +21,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
       Model = Map = map;
       TOCView = view;
       Root = this;
+      if (map != null)
+      {
+        map.InternalLayers.CollectionChanged += Members_CollectionChanged;
+        map.InternalStandaloneTables.CollectionChanged += Members_CollectionChanged;
+      }
+      LoadChildren();
     }
 
     /// <summary>The view whose contents these are.</summary>
@@ -34,7 +41,44 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     /// <summary>Whether the control is searching: search results list the layers flattened.</summary>
     public bool IsInSearchMode => !string.IsNullOrWhiteSpace(TOCControlViewModel?.SearchText);
 
+    /// <summary>
+    /// The categories the view sorts the map's members into (by data source, ...); null where the
+    /// members are listed as they draw.
+    /// </summary>
+    public Categorization Categorization { get; internal set; }
+
     public override string ToString() => Map?.Name;
+
+    /// <summary>Fills the node with the map's members as its view lists them.</summary>
+    protected override void LoadChildren()
+    {
+      TOCView?.LoadMapChildren(this);
+    }
+
+    /// <summary>Builds the children again from the map's members.</summary>
+    internal void ReloadChildren()
+    {
+      DisposeChildren();
+      Children.Clear();
+      LoadChildren();
+    }
+
+    private void Members_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+    {
+      Utilities.StartOnUIThread(ReloadChildren);
+    }
+
+    public override void Dispose()
+    {
+      if (_disposed)
+        return;
+      if (Map != null)
+      {
+        Map.InternalLayers.CollectionChanged -= Members_CollectionChanged;
+        Map.InternalStandaloneTables.CollectionChanged -= Members_CollectionChanged;
+      }
+      base.Dispose();
+    }
 
     #region ITreeViewRootNode
 

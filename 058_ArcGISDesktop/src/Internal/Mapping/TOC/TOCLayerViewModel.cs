@@ -1,0 +1,72 @@
+using System.ComponentModel;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Internal.Mapping.TOC
+{
+  /// <summary>
+  /// The node of a layer in a map's contents: it shows the layer's name and follows the layer's
+  /// expansion, which is kept with the map; its children are what its view loads for the layer.
+  /// </summary>
+  public class TOCLayerViewModel : TOCMapMemberViewModel
+  {
+    protected Layer _layer;
+    private bool _isLoading;
+
+    public TOCLayerViewModel(Layer layer, TOCControlViewModel control, ITreeViewRootNode root = null, TreeViewItemViewModel parent = null)
+      : base(layer, control, root, parent)
+    {
+      Layer = layer;
+      _contextMenuID = "esri_mapping_layerContextMenu";
+      _canRename = true;
+      if (layer.IsExpanded)
+      {
+        _isExpanded = true;
+        _ = EnsureLoaded();
+      }
+    }
+
+    /// <summary>The layer the node stands for.</summary>
+    public virtual Layer Layer
+    {
+      get { return _layer; }
+      protected set { _layer = value; }
+    }
+
+    /// <summary>The layer's name.</summary>
+    public string Name => _layer?.Name;
+
+    public override string[] LabelsForKeySearch => new string[] { Name };
+
+    /// <summary>True while the node loads its children (set before the layer's expansion is written, so that the sync knows).</summary>
+    public bool IsLoading
+    {
+      get { return _isLoading; }
+      set { SetProperty(ref _isLoading, value, () => IsLoading); }
+    }
+
+    internal override void LoadChildren()
+    {
+      IsLoading = true;
+      _tocView?.LoadMapMemberChildren(this);
+      IsLoaded = true;
+      IsLoading = false;
+    }
+
+    protected override Task LoadChildrenAsync()
+    {
+      LoadChildren();
+      return Task.CompletedTask;
+    }
+
+    protected override void MapMember_PropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+      base.MapMember_PropertyChanged(sender, e);
+      if (e.PropertyName == nameof(MapMember.Name))
+        NotifyPropertyChanged(nameof(Name));
+      else if (e.PropertyName == nameof(Layer.IsExpanded) && _layer != null)
+        IsExpanded = _layer.IsExpanded;
+    }
+  }
+}

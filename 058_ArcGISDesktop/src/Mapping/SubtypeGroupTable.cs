@@ -1,0 +1,40 @@
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>A standalone table shown as a group of tables, one for each subtype value of its data source; it may be expanded in the contents.</summary>
+  public sealed class SubtypeGroupTable : StandaloneTable
+  {
+    private bool _isExpanded;
+
+    internal SubtypeGroupTable() { }
+
+    /// <summary>Whether the table's node is expanded in the contents (kept with the map).</summary>
+    public bool IsExpanded
+    {
+      get => _isExpanded;
+      internal set => SetProperty(ref _isExpanded, value, nameof(IsExpanded));
+    }
+
+    protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
+    {
+      base.Initialize(properties, managedProperties, creating, fireAny);
+      TrySetProperty(properties, LayerProperty.Expansion, ref _isExpanded, !creating, () => IsExpanded);
+    }
+
+    protected internal override void SyncProperty(LayerProperty prop, object value)
+    {
+      if (prop != LayerProperty.Expansion)
+      {
+        base.SyncProperty(prop, value);
+        return;
+      }
+      if (value != null)
+        IsExpanded = System.Convert.ToBoolean(value);
+    }
+
+    protected internal override object GetProperty(LayerProperty prop) =>
+      prop == LayerProperty.Expansion ? _isExpanded : base.GetProperty(prop);
+  }
+}
