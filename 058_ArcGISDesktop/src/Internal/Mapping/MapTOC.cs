@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
@@ -33,6 +34,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The view whose contents these are.</summary>
     public MapView MapView { get; }
+
+    /// <summary>Shows the contents the way the view lists them, in the contents pane's tree while one shows it.</summary>
+    public Task ApplyView(TOCView view) => (Internal.TOC as TOCControlViewModel)?.ApplyView(view) ?? Task.CompletedTask;
 
     /// <summary>The selected layers, in the order they were selected.</summary>
     public ObservableCollection<Layer> SelectedLayers => _selectedLayers;

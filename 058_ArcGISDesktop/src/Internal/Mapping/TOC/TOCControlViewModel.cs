@@ -28,6 +28,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     public TOCControlViewModel(MapViewInternal mapView)
     {
       MapView = mapView;
+      if (mapView?.Map != null)
+        _ = ApplyView(new DrawingOrderView(mapView.Map));
     }
 
     /// <summary>The view whose contents these are.</summary>
@@ -38,6 +40,27 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 
     /// <summary>The view's map's contents tree, null until it is built.</summary>
     public TOCMapViewModel TOCMapViewModel => _maps.FirstOrDefault();
+
+    /// <summary>
+    /// Shows the view's map the way the view lists it: the map's contents tree is built anew for
+    /// the view and takes the place of the one shown before.
+    /// </summary>
+    public Task ApplyView(TOCView view)
+    {
+      var previous = TOCMapViewModel;
+      var mapNode = new TOCMapViewModel(MapView, view.Map, this, view);
+      if (previous == null)
+        _maps.Add(mapNode);
+      else
+      {
+        _maps[0] = mapNode;
+        previous.Dispose();
+      }
+      NotifyPropertyChanged(nameof(TOCMapViewModel));
+      NotifyPropertyChanged(nameof(ItemSelection));
+      RunFilterSearch();
+      return Task.CompletedTask;
+    }
 
     /// <summary>
     /// Whether expanding and collapsing nodes is written to the map members (and so undone and

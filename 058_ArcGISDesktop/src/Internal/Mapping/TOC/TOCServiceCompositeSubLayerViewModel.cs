@@ -1,5 +1,4 @@
 using System.Windows;
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.FeatureService;
 using ArcGIS.Desktop.Internal.Core.Portal;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -11,7 +10,6 @@ using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.DDL;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;

@@ -13,14 +13,28 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     }
 
     /// <summary>
-    /// The node of a map member, of the member's kind: a composite layer's node holds its
-    /// sublayers (and its tables), a layer's node the layer; any other member gets a plain member
-    /// node.
+    /// The node of a map member, of the member's kind (service sublayers, subtype group layers,
+    /// raster layers, ... have nodes of their own): a composite layer's node holds its sublayers,
+    /// a layer's node the layer; any other member gets a plain member node.
     /// </summary>
     internal static TOCMapMemberViewModel CreateViewModel(MapMember mapMember, TOCControlViewModel control, ITreeViewRootNode root, TreeViewItemViewModel parent)
     {
       switch (mapMember)
       {
+        case ServiceSubLayer serviceSubLayer:
+          return new TOCServiceSubLayerViewModel(serviceSubLayer, control, root, parent);
+        case WMSSubLayer wmsSubLayer:
+          return new TOCServiceSubLayerViewModel(wmsSubLayer, control, root, parent);
+        case ServiceCompositeSubLayer serviceCompositeSubLayer:
+          return new TOCServiceCompositeSubLayerViewModel(serviceCompositeSubLayer, control, root, parent);
+        case SubtypeGroupLayer subtypeGroupLayer:
+          return new TOCSubtypeGroupLayerViewModel(subtypeGroupLayer, control, root, parent);
+        case NitfScreenOverlaySubLayer nitfScreenOverlaySubLayer:
+          return new TOCNitfScreenOverlaySubLayerViewModel(nitfScreenOverlaySubLayer, control, root, parent);
+        case ImageServiceLayer imageServiceLayer:
+          return new TOCImageServiceLayerViewModel(imageServiceLayer, control, root, parent);
+        case BasicRasterLayer rasterLayer:
+          return new TOCRasterLayerViewModel(rasterLayer, control, root, parent);
         case CompositeLayer compositeLayer:
           return new TOCLayerContainerViewModel(compositeLayer, control, root, parent);
         case Layer layer:
