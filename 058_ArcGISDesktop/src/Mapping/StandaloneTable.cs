@@ -17,6 +17,10 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The where clause that limits the rows the table shows.</summary>
     public string DefinitionQuery => _definitionQuery;
 
+    /// <summary>The definition query in force as a filter (its expression is <see cref="DefinitionQuery"/>); null when there is none.</summary>
+    public CIMDefinitionFilter DefinitionFilter =>
+      string.IsNullOrEmpty(_definitionQuery) ? null : new CIMDefinitionFilter { DefinitionExpression = _definitionQuery };
+
     protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
     {
       base.Initialize(properties, managedProperties, creating, fireAny);
@@ -32,6 +36,7 @@ namespace ArcGIS.Desktop.Mapping
       }
       _definitionQuery = value as string ?? string.Empty;
       NotifyPropertyChanged(nameof(DefinitionQuery));
+      NotifyPropertyChanged(nameof(DefinitionFilter));
     }
 
     protected internal override object GetProperty(LayerProperty prop) =>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -67,11 +68,23 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
       set => AutomationId = value;
     }
 
+    /// <summary>Whether the node may be dragged (to move what it stands for); false unless the node says so.</summary>
+    public virtual bool CanDrag => false;
+
     /// <summary>Whether the node's expander shows.</summary>
     public Visibility ExpanderVisibility
     {
       get => _expanderVisibility;
       set => SetProperty(ref _expanderVisibility, value);
+    }
+
+    /// <summary>The nodes above this one, its parent first.</summary>
+    protected IList<TreeViewItemViewModel> GetAncestors()
+    {
+      var ancestors = new List<TreeViewItemViewModel>();
+      for (var node = Parent; node != null; node = node.Parent)
+        ancestors.Add(node);
+      return ancestors;
     }
 
     /// <summary>Takes every child out, the placeholder too.</summary>

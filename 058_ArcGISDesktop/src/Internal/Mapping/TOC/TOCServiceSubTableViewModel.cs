@@ -1,11 +1,11 @@
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.DataSources;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Mapping.DDL;
 
 namespace ArcGIS.Desktop.Internal.Mapping.TOC
 {

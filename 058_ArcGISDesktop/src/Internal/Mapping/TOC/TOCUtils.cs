@@ -13,9 +13,18 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     }
 
     /// <summary>
+    /// The node whose search and filter must run again when a member's definition query changes:
+    /// the member's own node.
+    /// </summary>
+    internal static TOCItemViewModel FindTargetVMForRefreshFilter(TOCMapMemberViewModel mapMemberViewModel)
+    {
+      return mapMemberViewModel;
+    }
+
+    /// <summary>
     /// The node of a map member, of the member's kind (service sublayers, subtype group layers,
-    /// raster layers, ... have nodes of their own): a composite layer's node holds its sublayers,
-    /// a layer's node the layer; any other member gets a plain member node.
+    /// raster layers, tables, ... have nodes of their own): a composite layer's node holds its
+    /// sublayers, a layer's node the layer; any other member gets a plain member node.
     /// </summary>
     internal static TOCMapMemberViewModel CreateViewModel(MapMember mapMember, TOCControlViewModel control, ITreeViewRootNode root, TreeViewItemViewModel parent)
     {
@@ -35,6 +44,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
           return new TOCImageServiceLayerViewModel(imageServiceLayer, control, root, parent);
         case BasicRasterLayer rasterLayer:
           return new TOCRasterLayerViewModel(rasterLayer, control, root, parent);
+        case ServiceSubTable serviceSubTable:
+          return new TOCServiceSubTableViewModel(serviceSubTable, control, root, parent);
+        case StandaloneTable nitfTable when nitfTable.Container is NitfGroupSubLayer:
+          return new TOCNitfTableViewModel(nitfTable, control, root, parent);
+        case StandaloneTable standaloneTable:
+          return new TOCStandaloneTableViewModel(standaloneTable, control, root, parent);
         case CompositeLayer compositeLayer:
           return new TOCLayerContainerViewModel(compositeLayer, control, root, parent);
         case Layer layer:

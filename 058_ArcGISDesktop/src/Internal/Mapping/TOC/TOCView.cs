@@ -109,4 +109,26 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     {
     }
   }
+
+  /// <summary>The contents listed by data source: a heading for each workspace the members' data comes from, its members under it.</summary>
+  internal class DataSourceView : TOCView
+  {
+    public DataSourceView(Map map)
+      : base(map)
+    {
+    }
+
+    internal override void LoadMapChildren(TOCMapViewModel mapViewModel)
+    {
+      if (mapViewModel.Map == null)
+        return;
+      foreach (var category in new DataSourceCategorization(mapViewModel.Map).GetCategories())
+      {
+        var categoryNode = new TOCCategoryViewModel(category, mapViewModel.Root, mapViewModel) { IsExpanded = true };
+        foreach (var member in category.Members)
+          categoryNode.Children.Add(TOCUtils.CreateViewModel(member, mapViewModel.TOCControlViewModel, mapViewModel.Root, categoryNode));
+        mapViewModel.Children.Add(categoryNode);
+      }
+    }
+  }
 }
