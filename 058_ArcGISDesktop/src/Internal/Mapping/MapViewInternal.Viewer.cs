@@ -285,6 +285,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #endregion
 
+    /// <summary>The engine ids of the layers the viewer draws now (in a scene); none before the viewer exists.</summary>
+    internal int[] QueryVisibleLayers()
+    {
+      return _isViewerCreated ? (_viewer as IMapViewer).QueryVisibleLayers() : System.Array.Empty<int>();
+    }
+
     #region Camera
 
     /// <summary>The view's camera: the viewer's while it exists, else the one the view was given.</summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
@@ -15,6 +16,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     {
       _contextMenuID = "esri_mapping_groupLayerContextMenu";
     }
+
+    /// <summary>The nodes taken out by a change of the layer's lists, taken up again when their member comes back.</summary>
+    protected IList<object> MovedViewModels = new List<object>();
 
     public override Layer Layer
     {
@@ -38,6 +42,34 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
         layer.InternalLayers.CollectionChanged -= Layers_CollectionChanged;
       base.Dispose();
     }
+
+    #region Drop
+
+    /// <summary>Whether what is dragged may be dropped at the place among the node's children.</summary>
+    protected virtual bool CanDropAtIndexInternal(DropPayload payload, int index)
+    {
+      return CanDropOnInternal(payload);
+    }
+
+    /// <summary>Whether what is dragged may be dropped into the layer: layers into a layer whose sublayers can be changed.</summary>
+    protected virtual bool CanDropOnInternal(DropPayload payload)
+    {
+      return Layer is ILayerContainerEdit && payload.ContainsOnlyLayers;
+    }
+
+    /// <summary>Whether a drop into the node keeps to the category the node is listed under.</summary>
+    protected virtual bool ShouldAccountForParentCategoryDuringDrop(DropPayload payload)
+    {
+      return true;
+    }
+
+    /// <summary>The index in the layer's list of a drop at the place among the node's children.</summary>
+    protected virtual int GetAdjustedIndexFromContent(DropPayload payload, int index)
+    {
+      return index;
+    }
+
+    #endregion
 
     private void Layers_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {

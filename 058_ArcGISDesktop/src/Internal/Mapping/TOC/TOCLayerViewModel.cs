@@ -1,5 +1,7 @@
 using System.ComponentModel;
+using System.Linq;
 using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 
@@ -13,6 +15,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
   {
     protected Layer _layer;
     private bool _isLoading;
+    private bool _isVisibleInView = true;
 
     public TOCLayerViewModel(Layer layer, TOCControlViewModel control, ITreeViewRootNode root = null, TreeViewItemViewModel parent = null)
       : base(layer, control, root, parent)
@@ -58,6 +61,42 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     {
       LoadChildren();
       return Task.CompletedTask;
+    }
+
+    /// <summary>Whether the layer draws at the view's scale (in a map) or is drawn (in a scene); the node dims when not.</summary>
+    public bool IsVisibleInView
+    {
+      get { return _isVisibleInView; }
+      set { SetProperty(ref _isVisibleInView, value, () => IsVisibleInView); }
+    }
+
+    /// <summary>
+    /// Whether the node's check box shows as a radio button: the layer is a sublayer of a group
+    /// layer whose sublayers are shown one at a time.
+    /// </summary>
+    public bool UseRadioButtonStyle
+    {
+      get
+      {
+        var mode = (_layer?.Parent as GroupLayer)?.GetProperty(LayerProperty.GroupLayerProperty_SublayerVisibilityMode);
+        return mode != null && System.Convert.ToInt32(mode) == (int)SublayerVisibilityMode.Exclusive;
+      }
+    }
+
+    internal void NotifyRadioButtonStyleChanged()
+    {
+      NotifyPropertyChanged(nameof(UseRadioButtonStyle));
+    }
+
+    /// <summary>Marks the layer nodes below this one as drawing or not at the scale of the contents' map view.</summary>
+    internal void UpdateScaleVisibility()
+    {
+      var mapView = TOCControlViewModel?.TOCMapViewModel?.MapView;
+      if (mapView == null)
+        return;
+      double scale = mapView.Camera.Scale;
+      foreach (var child in Children.OfType<TOCLayerViewModel>())
+        child.IsVisibleInView = TOCUtils.IsInScaleRange(child.Layer, scale);
     }
 
     protected override void MapMember_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -1,4 +1,5 @@
 using System.Collections.Specialized;
+using System.Linq;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
@@ -61,6 +62,19 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
       DisposeChildren();
       Children.Clear();
       LoadChildren();
+    }
+
+    /// <summary>
+    /// Marks the layer nodes below the node as drawn or not in a scene: those whose layers' ids
+    /// the view reports as drawn.
+    /// </summary>
+    internal static void UpdateLayerNodeVisibility(TOCItemViewModel node, int[] visibleLayerIDs)
+    {
+      foreach (var child in node.Children.OfType<TOCLayerViewModel>())
+      {
+        child.IsVisibleInView = visibleLayerIDs != null && child.Layer != null && visibleLayerIDs.Contains(child.Layer.ID);
+        UpdateLayerNodeVisibility(child, visibleLayerIDs);
+      }
     }
 
     private void Members_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

@@ -13,6 +13,21 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     }
 
     /// <summary>
+    /// Whether the layer draws at the scale (its denominator): within its minimum and maximum
+    /// scale, a limit of 0 being none.
+    /// </summary>
+    internal static bool IsInScaleRange(Layer layer, double scale)
+    {
+      if (layer == null)
+        return false;
+      if (layer.MinScale > 0 && scale > layer.MinScale)
+        return false;
+      if (layer.MaxScale > 0 && scale < layer.MaxScale)
+        return false;
+      return true;
+    }
+
+    /// <summary>
     /// The node whose search and filter must run again when a member's definition query changes:
     /// the member's own node.
     /// </summary>
@@ -50,6 +65,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
           return new TOCNitfTableViewModel(nitfTable, control, root, parent);
         case StandaloneTable standaloneTable:
           return new TOCStandaloneTableViewModel(standaloneTable, control, root, parent);
+        case NitfGroupSubLayer nitfGroupSubLayer:
+          return new TOCNitfGroupSubLayerViewModel(nitfGroupSubLayer, control, root, parent);
+        case CompositeLayerWithTables compositeLayerWithTables:
+          return new TOCLayerContainerWithTablesViewModel(compositeLayerWithTables, control, root, parent);
         case CompositeLayer compositeLayer:
           return new TOCLayerContainerViewModel(compositeLayer, control, root, parent);
         case Layer layer:
