@@ -84,7 +84,7 @@ namespace ArcGIS.Desktop.Mapping.Events
   }
 
   /// <summary>The map view an event is about.</summary>
-  public sealed class MapViewEventArgs : EventArgs
+  public class MapViewEventArgs : EventArgs
   {
     public MapViewEventArgs(MapView mapView)
     {
