@@ -1,6 +1,7 @@
 using System.Linq;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Mapping;
 using Xunit;
 
@@ -40,6 +41,22 @@ namespace Tests.ArcGISDesktopMapping
 
       ((ILayerContainerInternal)group).Remove(new[] { counties });
       Assert.Equal(new[] { states }, group.Layers.ToList());
+    }
+
+    // A layer's node dims out of the layer's scale range: a scale denominator above the minimum
+    // scale or below the maximum scale is out, and a limit of 0 is none.
+    [Fact]
+    public void ALayerDrawsOnlyWithinItsScaleRange()
+    {
+      var layer = new FeatureLayer();
+      layer.Initialize(new PropertySet((LayerProperty.MinScale, 100000.0), (LayerProperty.MaxScale, 5000.0)), null);
+      var unlimited = new FeatureLayer();
+      unlimited.Initialize(new PropertySet((LayerProperty.MinScale, 0.0), (LayerProperty.MaxScale, 0.0)), null);
+
+      Assert.True(TOCUtils.IsInScaleRange(layer, 24000));
+      Assert.False(TOCUtils.IsInScaleRange(layer, 250000));
+      Assert.False(TOCUtils.IsInScaleRange(layer, 1000));
+      Assert.True(TOCUtils.IsInScaleRange(unlimited, 1e9));
     }
   }
 }
