@@ -80,6 +80,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
         memberNode.ReloadChildren();
       else if (node is TOCMapViewModel mapNode)
         mapNode.ReloadChildren();
+      else if (node.Model is ILayerContainer container)
+      {
+        node.DisposeAndClearChildren();
+        foreach (var layer in container.GetSnapshot())
+          node.Children.Add(TOCUtils.CreateViewModel(layer, node.TOCControlViewModel, node.Root, node));
+      }
     }
 
     private static TOCItemViewModel FindChild(TOCItemViewModel node, MapMember member) =>

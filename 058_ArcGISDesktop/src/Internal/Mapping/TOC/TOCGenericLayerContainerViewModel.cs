@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     public TOCGenericLayerContainerViewModel(ILayerContainer layerContainer, string name, TOCControlViewModel control, ITreeViewRootNode root, TreeViewItemViewModel parent)
       : base(control, root, parent, false)
     {
-      _layerContainer = layerContainer;
+      Model = _layerContainer = layerContainer;
 
       ((layerContainer as ILayerContainerInternal).InternalLayers as System.Collections.ObjectModel.ObservableCollection<Layer>).CollectionChanged += Layers_CollectionChanged;
       _name = name;
