@@ -303,6 +303,19 @@ namespace ArcGIS.Desktop.Mapping
       return true;
     }
 
+    /// <summary>
+    /// As the overload above; with <paramref name="fireAny"/> a change is also announced as a
+    /// change of any property (an empty property name).
+    /// </summary>
+    protected bool TrySetProperty<T>(ILayerPropertySet properties, LayerProperty prop, ref T field, bool notify, Expression<Func<T>> propertyExpression, bool fireAny)
+    {
+      if (!TrySetProperty(properties, prop, ref field, notify, propertyExpression))
+        return false;
+      if (notify && fireAny)
+        NotifyPropertyChanged(string.Empty);
+      return true;
+    }
+
     private static CIMDataConnection ToDataConnection(object value)
     {
       if (value is CIMDataConnection connection)

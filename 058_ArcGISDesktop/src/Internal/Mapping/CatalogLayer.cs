@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
             {
                 // Runs on the queued worker thread and uses the active map view at that moment,
                 // not at the time of the request.
-                MappingModule.Current.MapAuthoringService.UpdateCatalogLayerContent(Project.Current.GetID(), MappingModule.ActiveMapViewInternal.ViewerID, this.Map.URI, this.URI);
+                MappingModule.Current.MapAuthoringService.UpdateCatalogLayerContent(Project.Current.GetID(), MappingModule.ActiveMapViewInternal.ViewerID, this.Map.URI, this.URI, false);
             }));
         }
 

@@ -444,6 +444,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		ElevationMode = 217, // CIMLabelElevationMode
 
 		//catalogLayer properties
+		CatalogLayer_ThresholdScale = 218,
 		CatalogLayer_LayerLimit = 219,
 		VerticalUnits = 220,   //need to access this via scene layer
 		SceneServiceLayerProperty_Version = 221,

@@ -37,7 +37,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     }
 
     /// <summary>
-    /// The node of a map member, of the member's kind (service sublayers, subtype group layers,
+    /// The node of a map member, of the member's kind (a catalog layer's footprints and layers
+    /// in view, service sublayers, subtype group layers,
     /// raster layers, tables, ... have nodes of their own): a composite layer's node holds its
     /// sublayers, a layer's node the layer; any other member gets a plain member node.
     /// </summary>
@@ -45,6 +46,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     {
       switch (mapMember)
       {
+        case CompositeLayerWithTables layersInView when layersInView.Parent is CatalogLayer:
+          return new TOCCatalogLayer_LayersInViewViewModel(layersInView, control, root, parent);
+        case Layer footprint when footprint.Parent is CatalogLayer:
+          return new TOCCatalogLayer_FootprintViewModel(footprint, control, root, parent);
         case ServiceSubLayer serviceSubLayer:
           return new TOCServiceSubLayerViewModel(serviceSubLayer, control, root, parent);
         case WMSSubLayer wmsSubLayer:
