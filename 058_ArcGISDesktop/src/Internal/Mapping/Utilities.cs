@@ -242,5 +242,151 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     #endregion
+
+    #region Export
+
+    /// <summary>
+    /// The engine's file type and parameters of an export format: the settings every format has,
+    /// then the ones of its own type (an SVG format written compressed is the SVGZ file type).
+    /// </summary>
+    public static Tuple<ArcGIS.Desktop.Internal.DesktopService.ExportParameters, ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat> PopulateExportParameters(ArcGIS.Desktop.Mapping.ExportFormat exportFormat)
+    {
+      if (exportFormat == null)
+        throw new ArgumentNullException(nameof(exportFormat));
+      var parameters = new ArcGIS.Desktop.Internal.DesktopService.ExportParameters
+      {
+        outputFileName = exportFormat.OutputFileName,
+        width = exportFormat.Width,
+        height = exportFormat.Height,
+        resolution = exportFormat.Resolution,
+        clipToGraphicExtent = exportFormat.DoClipToGraphicExtent,
+        showSelectionSymbology = exportFormat.DoShowSelectionSymbology
+      };
+      ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat format;
+      switch (exportFormat)
+      {
+        case ArcGIS.Desktop.Mapping.BMPFormat bmp:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.BMP;
+          parameters.hasWorldFile = bmp.HasWorldFile;
+          parameters.geoReferenceMapFrameName = bmp.GeoReferenceMapFrameName;
+          parameters.threshold = bmp.Threshold;
+          break;
+        case ArcGIS.Desktop.Mapping.GIFFormat gif:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.GIF;
+          parameters.colorMode = (int)gif.ColorMode;
+          parameters.hasWorldFile = gif.HasWorldFile;
+          parameters.geoReferenceMapFrameName = gif.GeoReferenceMapFrameName;
+          parameters.threshold = gif.Threshold;
+          break;
+        case ArcGIS.Desktop.Mapping.JPEGFormat jpeg:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.JPEG;
+          parameters.colorMode = (int)jpeg.ColorMode;
+          parameters.imageCompressionQuality = jpeg.ImageCompressionQuality;
+          parameters.hasWorldFile = jpeg.HasWorldFile;
+          parameters.geoReferenceMapFrameName = jpeg.GeoReferenceMapFrameName;
+          break;
+        case ArcGIS.Desktop.Mapping.PNGFormat png:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.PNG;
+          parameters.colorMode = (int)png.ColorMode;
+          parameters.hasWorldFile = png.HasWorldFile;
+          parameters.geoReferenceMapFrameName = png.GeoReferenceMapFrameName;
+          parameters.threshold = png.Threshold;
+          parameters.transparentBackground = png.HasTransparentBackground;
+          break;
+        case ArcGIS.Desktop.Mapping.TGAFormat tga:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.TGA;
+          parameters.colorMode = (int)tga.ColorMode;
+          parameters.transparentBackground = tga.HasTransparentBackground;
+          break;
+        case ArcGIS.Desktop.Mapping.TIFFFormat tiff:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.TIFF;
+          parameters.colorMode = (int)tiff.ColorMode;
+          parameters.imageCompression = (int)tiff.ImageCompression;
+          parameters.imageCompressionQuality = tiff.ImageCompressionQuality;
+          parameters.hasColorProfile = tiff.HasColorProfile;
+          parameters.threshold = tiff.Threshold;
+          parameters.hasGeoTiffTags = tiff.HasGeoTiffTags;
+          parameters.hasWorldFile = tiff.HasWorldFile;
+          parameters.geoReferenceMapFrameName = tiff.GeoReferenceMapFrameName;
+          parameters.transparentBackground = tiff.HasTransparentBackground;
+          break;
+        case ArcGIS.Desktop.Mapping.EMFFormat emf:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.EMF;
+          parameters.imageQuality = (int)emf.ImageQuality;
+          parameters.fullRasterization = emf.DoFullRasterization;
+          parameters.convertCharacterMarkerSymbolsToPolygon = emf.DoConvertCharacterMarkerSymbolsToPolygon;
+          break;
+        case ArcGIS.Desktop.Mapping.EPSFormat eps:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.EPS;
+          parameters.embedFonts = eps.DoEmbedFonts;
+          parameters.imageQuality = (int)eps.ImageQuality;
+          parameters.fullRasterization = eps.DoFullRasterization;
+          parameters.imageCompression = (int)eps.ImageCompression;
+          parameters.convertCharacterMarkerSymbolsToPolygon = eps.DoConvertCharacterMarkerSymbolsToPolygon;
+          break;
+        case ArcGIS.Desktop.Mapping.SVGFormat svg:
+          format = svg.DoCompressToSVGZ ? ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.SVGZ : ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.SVG;
+          parameters.embedFonts = svg.DoEmbedFonts;
+          parameters.fullRasterization = svg.DoFullRasterization;
+          parameters.imageQuality = (int)svg.ImageQuality;
+          parameters.includeNonVisibleMapLayers = svg.IncludeNonVisibleMapLayers;
+          parameters.removeThinLineArtifact = svg.DoRemoveThinLineArtifact;
+          parameters.convertCharacterMarkerSymbolsToPolygon = svg.DoConvertCharacterMarkerSymbolsToPolygon;
+          break;
+        case ArcGIS.Desktop.Mapping.AIXFormat aix:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.AIX;
+          parameters.embedFonts = aix.DoEmbedFonts;
+          parameters.hasColorProfile = aix.HasColorProfile;
+          parameters.imageCompression = (int)aix.ImageCompression;
+          parameters.imageQuality = (int)aix.ImageQuality;
+          parameters.imageCompressionQuality = aix.ImageCompressionQuality;
+          parameters.includeNonVisibleMapLayers = aix.IncludeNonVisibleMapLayers;
+          // The export pane sets the flag when the page is to be transparent.
+          parameters.transparentBackground = aix.HasLayoutBackground;
+          parameters.convertCharacterMarkerSymbolsToPolygon = aix.DoConvertCharacterMarkerSymbolsToPolygon;
+          break;
+        case ArcGIS.Desktop.Mapping.PDFFormat pdf:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.PDF;
+          parameters.fullRasterization = pdf.DoFullRasterization;
+          parameters.embedFonts = pdf.DoEmbedFonts;
+          parameters.hasGeoRefInfo = pdf.HasGeoRefInfo;
+          parameters.layersAndAttributes = (int)pdf.LayersAndAttributes;
+          parameters.hasColorProfile = pdf.HasColorProfile;
+          parameters.imageCompression = (int)pdf.ImageCompression;
+          parameters.imageQuality = (int)pdf.ImageQuality;
+          parameters.imageCompressionQuality = pdf.ImageCompressionQuality;
+          parameters.compressVectorGraphics = pdf.DoCompressVectorGraphics;
+          parameters.removeThinLineArtifact = pdf.DoRemoveThinLineArtifact;
+          parameters.transparentBackground = pdf.RemoveLayoutBackground;
+          parameters.simulateOverprint = pdf.DoSimulateOverprint;
+          parameters.convertCharacterMarkerSymbolsToPolygon = pdf.DoConvertCharacterMarkerSymbolsToPolygon;
+          parameters.includeNonVisibleMapLayers = pdf.IncludeNonVisibleMapLayers;
+          parameters.password = pdf.Password;
+          parameters.masterPassword = pdf.MasterPassword;
+          parameters.securityPermission = (uint)pdf.SecurityPermission;
+          parameters.title = pdf.Title;
+          parameters.author = pdf.Author;
+          parameters.subject = pdf.Subject;
+          parameters.keywords = pdf.Keywords;
+          parameters.languageCode = pdf.LanguageCode;
+          parameters.includeAccessibilityTags = pdf.IncludeAccessibilityTags;
+          parameters.accessibilityReadingOrder = pdf.AccessibilityReadingOrder;
+          break;
+        case ArcGIS.Desktop.Mapping.XLSXFormat xlsx:
+          format = ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat.XLSX;
+          parameters.autoRowHeight = xlsx.AutoRowHeight;
+          parameters.removeVerticalSpace = xlsx.RemoveVerticalSpace;
+          parameters.useCellMerging = xlsx.UseCellMerging;
+          parameters.sheetOption = (int)xlsx.ExportSheetOption;
+          parameters.displayGridLines = xlsx.DisplayGridLines;
+          parameters.exportValuesAsText = xlsx.ExportValuesAsText;
+          break;
+        default:
+          throw new ArgumentException("The engine exports no file of the type " + exportFormat.GetType().Name, nameof(exportFormat));
+      }
+      return Tuple.Create(parameters, format);
+    }
+
+    #endregion
   }
 }

@@ -1,0 +1,15 @@
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>Export to a Windows bitmap (.bmp).</summary>
+  public class BMPFormat : ExportFormat
+  {
+    /// <summary>Whether a world file is written beside the image to place it on the map.</summary>
+    public bool HasWorldFile { get; set; }
+
+    /// <summary>The map frame of a layout whose map the world file places the image on.</summary>
+    public string GeoReferenceMapFrameName { get; set; }
+
+    /// <summary>The brightness (0 to 255) below which a pixel is black in a one-bit image.</summary>
+    public int Threshold { get; set; } = 128;
+  }
+}

@@ -1,0 +1,21 @@
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>Export to a PNG image (.png).</summary>
+  public class PNGFormat : ExportFormat
+  {
+    /// <summary>The colors the image holds.</summary>
+    public PNGColorMode ColorMode { get; set; } = PNGColorMode.TwentyFourBitTrueColor;
+
+    /// <summary>Whether a world file is written beside the image to place it on the map.</summary>
+    public bool HasWorldFile { get; set; }
+
+    /// <summary>The map frame of a layout whose map the world file places the image on.</summary>
+    public string GeoReferenceMapFrameName { get; set; }
+
+    /// <summary>The brightness (0 to 255) below which a pixel is black in a one-bit image.</summary>
+    public int Threshold { get; set; } = 128;
+
+    /// <summary>Whether a page's background is left transparent.</summary>
+    public bool HasTransparentBackground { get; set; }
+  }
+}
