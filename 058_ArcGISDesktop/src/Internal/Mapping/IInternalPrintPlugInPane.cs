@@ -4,7 +4,6 @@ using System.Windows;
 using System.ComponentModel;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Threading.Tasks;
-using MarginType = ArcGIS.Desktop.Mapping.BGLPrinterSettings.MarginType;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
