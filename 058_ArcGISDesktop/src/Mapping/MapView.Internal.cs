@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 
@@ -45,6 +46,30 @@ namespace ArcGIS.Desktop.Mapping
     public void SelectElements(GraphicsLayer graphicsLayer, Geometry geometry, SelectionCombinationMethod method, bool isWhollyWithin)
     {
       MapViewInternal?.SelectElements(graphicsLayer, geometry, method, isWhollyWithin);
+    }
+
+    /// <summary>
+    /// Exports the view to the format's file as the view shows it; runs on the worker thread and
+    /// returns when the file is written.
+    /// </summary>
+    public void Export(ExportFormat exportFormat)
+    {
+      Internal.Mapping.Utilities.EnsureWorkerThread();
+      ExportInternal(ArcGIS.Desktop.Core.Project.Current.GetID(), Map.URI, exportFormat, null);
+    }
+
+    /// <summary>
+    /// Exports a map of the repository given (the project's, or a background job's copy of it) as
+    /// this view shows it (its definition, camera viewpoint and extent) to the format's file type and
+    /// settings; the callback hears of the progress.
+    /// </summary>
+    internal void ExportInternal(int repositoryID, string mapURI, ExportFormat exportFormat, IExportEventsCallback exportEventsCallback)
+    {
+      var cimMapView = new CIMMapView();
+      MapViewInternal.QueryDefinition(cimMapView);
+      var viewParameters = new Internal.DesktopService.MapViewParameters { viewPoint = MapViewInternal.Camera.Viewpoint };
+      var export = Internal.Mapping.Utilities.PopulateExportParameters(exportFormat);
+      MappingModule.Current.MapAuthoringService.Export(repositoryID, mapURI, cimMapView.ToXml(), viewParameters, export.Item2, export.Item1, exportEventsCallback, MapViewInternal.Extent?.ToXml());
     }
 
     /// <summary>

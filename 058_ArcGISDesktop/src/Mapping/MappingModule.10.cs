@@ -94,18 +94,11 @@ namespace ArcGIS.Desktop.Mapping
         }
 
         /// <summary>
-        /// Exports the view's map as the view shows it (its definition, camera viewpoint and extent)
-        /// from the repository given (the background job's) to the format's file type and settings;
-        /// the callback hears of the progress.
+        /// Exports the view's map from the repository given (the background job's) as the view shows
+        /// it; the callback hears of the progress.
         /// </summary>
         private void ExportMapView(int repositoryID, MapView mapView, ExportFormat exportFormat, IExportEventsCallback exportEventsCallback)
-        {
-            var cimMapView = new CIMMapView();
-            mapView.MapViewInternal.QueryDefinition(cimMapView);
-            var viewParameters = new MapViewParameters { viewPoint = mapView.MapViewInternal.Camera.Viewpoint };
-            var export = Utilities.PopulateExportParameters(exportFormat);
-            MapAuthoringService.Export(repositoryID, mapView.Map.URI, cimMapView.ToXml(), viewParameters, export.Item2, export.Item1, exportEventsCallback, mapView.MapViewInternal.Extent?.ToXml());
-        }
+            => mapView.ExportInternal(repositoryID, mapView.Map.URI, exportFormat, exportEventsCallback);
 
         internal async Task ConvertInternal(ConversionType type, MapViewingMode proposedViewingMode)
         {
