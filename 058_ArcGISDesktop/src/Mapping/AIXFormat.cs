@@ -26,5 +26,21 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Whether character marker symbols are written as polygons.</summary>
     public bool DoConvertCharacterMarkerSymbolsToPolygon { get; set; }
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => Internal.DesktopService.AdvancedExportFormat.AIX;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.embedFonts = DoEmbedFonts;
+      parameters.hasColorProfile = HasColorProfile;
+      parameters.imageCompression = (int)ImageCompression;
+      parameters.imageQuality = (int)ImageQuality;
+      parameters.imageCompressionQuality = ImageCompressionQuality;
+      parameters.includeNonVisibleMapLayers = IncludeNonVisibleMapLayers;
+      // The export pane sets the flag when the page is to be transparent.
+      parameters.transparentBackground = HasLayoutBackground;
+      parameters.convertCharacterMarkerSymbolsToPolygon = DoConvertCharacterMarkerSymbolsToPolygon;
+    }
   }
 }

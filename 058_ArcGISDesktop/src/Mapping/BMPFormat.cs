@@ -11,5 +11,15 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The brightness (0 to 255) below which a pixel is black in a one-bit image.</summary>
     public int Threshold { get; set; } = 128;
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => Internal.DesktopService.AdvancedExportFormat.BMP;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.hasWorldFile = HasWorldFile;
+      parameters.geoReferenceMapFrameName = GeoReferenceMapFrameName;
+      parameters.threshold = Threshold;
+    }
   }
 }

@@ -11,5 +11,15 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Whether character marker symbols are written as polygons.</summary>
     public bool DoConvertCharacterMarkerSymbolsToPolygon { get; set; }
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => Internal.DesktopService.AdvancedExportFormat.EMF;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.imageQuality = (int)ImageQuality;
+      parameters.fullRasterization = DoFullRasterization;
+      parameters.convertCharacterMarkerSymbolsToPolygon = DoConvertCharacterMarkerSymbolsToPolygon;
+    }
   }
 }

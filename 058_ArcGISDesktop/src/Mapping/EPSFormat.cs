@@ -17,5 +17,17 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Whether character marker symbols are written as polygons.</summary>
     public bool DoConvertCharacterMarkerSymbolsToPolygon { get; set; }
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => Internal.DesktopService.AdvancedExportFormat.EPS;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.embedFonts = DoEmbedFonts;
+      parameters.imageQuality = (int)ImageQuality;
+      parameters.fullRasterization = DoFullRasterization;
+      parameters.imageCompression = (int)ImageCompression;
+      parameters.convertCharacterMarkerSymbolsToPolygon = DoConvertCharacterMarkerSymbolsToPolygon;
+    }
   }
 }

@@ -43,12 +43,26 @@ namespace ArcGIS.Desktop.Mapping
           return false;
         var fileName = Path.GetFileName(OutputFileName);
         var folder = Path.GetDirectoryName(Path.GetFullPath(OutputFileName));
-        return ArcGIS.Desktop.Internal.Mapping.Utilities.IsFileNameValid(fileName) && Directory.Exists(folder);
+        return !string.IsNullOrWhiteSpace(fileName) && fileName.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && Directory.Exists(folder);
       }
       catch (Exception)
       {
         return false;
       }
+    }
+
+    /// <summary>The file type the engine writes for the format.</summary>
+    internal abstract Internal.DesktopService.AdvancedExportFormat EngineExportFormat { get; }
+
+    /// <summary>Sets the format's settings in the engine's export parameters; each format adds its own to these.</summary>
+    internal virtual void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      parameters.outputFileName = OutputFileName;
+      parameters.width = Width;
+      parameters.height = Height;
+      parameters.resolution = Resolution;
+      parameters.clipToGraphicExtent = DoClipToGraphicExtent;
+      parameters.showSelectionSymbology = DoShowSelectionSymbology;
     }
   }
 }

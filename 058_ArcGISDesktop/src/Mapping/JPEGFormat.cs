@@ -14,5 +14,16 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The map frame of a layout whose map the world file places the image on.</summary>
     public string GeoReferenceMapFrameName { get; set; }
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => Internal.DesktopService.AdvancedExportFormat.JPEG;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.colorMode = (int)ColorMode;
+      parameters.imageCompressionQuality = ImageCompressionQuality;
+      parameters.hasWorldFile = HasWorldFile;
+      parameters.geoReferenceMapFrameName = GeoReferenceMapFrameName;
+    }
   }
 }

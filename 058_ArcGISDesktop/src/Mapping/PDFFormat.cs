@@ -74,5 +74,36 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The names of the page's elements in the order a screen reader reads them (null: drawing order).</summary>
     public string[] AccessibilityReadingOrder { get; set; }
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => Internal.DesktopService.AdvancedExportFormat.PDF;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.fullRasterization = DoFullRasterization;
+      parameters.embedFonts = DoEmbedFonts;
+      parameters.hasGeoRefInfo = HasGeoRefInfo;
+      parameters.layersAndAttributes = (int)LayersAndAttributes;
+      parameters.hasColorProfile = HasColorProfile;
+      parameters.imageCompression = (int)ImageCompression;
+      parameters.imageQuality = (int)ImageQuality;
+      parameters.imageCompressionQuality = ImageCompressionQuality;
+      parameters.compressVectorGraphics = DoCompressVectorGraphics;
+      parameters.removeThinLineArtifact = DoRemoveThinLineArtifact;
+      parameters.transparentBackground = RemoveLayoutBackground;
+      parameters.simulateOverprint = DoSimulateOverprint;
+      parameters.convertCharacterMarkerSymbolsToPolygon = DoConvertCharacterMarkerSymbolsToPolygon;
+      parameters.includeNonVisibleMapLayers = IncludeNonVisibleMapLayers;
+      parameters.password = Password;
+      parameters.masterPassword = MasterPassword;
+      parameters.securityPermission = (uint)SecurityPermission;
+      parameters.title = Title;
+      parameters.author = Author;
+      parameters.subject = Subject;
+      parameters.keywords = Keywords;
+      parameters.languageCode = LanguageCode;
+      parameters.includeAccessibilityTags = IncludeAccessibilityTags;
+      parameters.accessibilityReadingOrder = AccessibilityReadingOrder;
+    }
   }
 }

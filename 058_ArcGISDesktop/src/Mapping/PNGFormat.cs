@@ -17,5 +17,17 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Whether a page's background is left transparent.</summary>
     public bool HasTransparentBackground { get; set; }
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => Internal.DesktopService.AdvancedExportFormat.PNG;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.colorMode = (int)ColorMode;
+      parameters.hasWorldFile = HasWorldFile;
+      parameters.geoReferenceMapFrameName = GeoReferenceMapFrameName;
+      parameters.threshold = Threshold;
+      parameters.transparentBackground = HasTransparentBackground;
+    }
   }
 }

@@ -23,5 +23,18 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Whether character marker symbols are written as polygons.</summary>
     public bool DoConvertCharacterMarkerSymbolsToPolygon { get; set; }
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => DoCompressToSVGZ ? Internal.DesktopService.AdvancedExportFormat.SVGZ : Internal.DesktopService.AdvancedExportFormat.SVG;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.embedFonts = DoEmbedFonts;
+      parameters.fullRasterization = DoFullRasterization;
+      parameters.imageQuality = (int)ImageQuality;
+      parameters.includeNonVisibleMapLayers = IncludeNonVisibleMapLayers;
+      parameters.removeThinLineArtifact = DoRemoveThinLineArtifact;
+      parameters.convertCharacterMarkerSymbolsToPolygon = DoConvertCharacterMarkerSymbolsToPolygon;
+    }
   }
 }

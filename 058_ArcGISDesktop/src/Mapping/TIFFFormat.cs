@@ -29,5 +29,21 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Whether a page's background is left transparent.</summary>
     public bool HasTransparentBackground { get; set; }
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => Internal.DesktopService.AdvancedExportFormat.TIFF;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.colorMode = (int)ColorMode;
+      parameters.imageCompression = (int)ImageCompression;
+      parameters.imageCompressionQuality = ImageCompressionQuality;
+      parameters.hasColorProfile = HasColorProfile;
+      parameters.threshold = Threshold;
+      parameters.hasGeoTiffTags = HasGeoTiffTags;
+      parameters.hasWorldFile = HasWorldFile;
+      parameters.geoReferenceMapFrameName = GeoReferenceMapFrameName;
+      parameters.transparentBackground = HasTransparentBackground;
+    }
   }
 }

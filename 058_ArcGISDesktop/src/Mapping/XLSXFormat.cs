@@ -20,5 +20,18 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Whether values are written as text rather than numbers.</summary>
     public bool ExportValuesAsText { get; set; }
+
+    internal override Internal.DesktopService.AdvancedExportFormat EngineExportFormat => Internal.DesktopService.AdvancedExportFormat.XLSX;
+
+    internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
+    {
+      base.SetExportParameters(ref parameters);
+      parameters.autoRowHeight = AutoRowHeight;
+      parameters.removeVerticalSpace = RemoveVerticalSpace;
+      parameters.useCellMerging = UseCellMerging;
+      parameters.sheetOption = (int)ExportSheetOption;
+      parameters.displayGridLines = DisplayGridLines;
+      parameters.exportValuesAsText = ExportValuesAsText;
+    }
   }
 }
