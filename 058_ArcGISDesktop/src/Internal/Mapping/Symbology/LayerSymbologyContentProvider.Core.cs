@@ -25,6 +25,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
       _selectedLayer = layer;
       IsActiveContentProvider = false;
+      _pageNavigator = new LayerSymbologyPageNavigator(layer);
     }
 
     /// <summary>The layer whose symbology is shown.</summary>
