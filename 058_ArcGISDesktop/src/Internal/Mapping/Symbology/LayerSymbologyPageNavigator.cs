@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using ArcGIS.Desktop.Internal.Mapping.Voxel.Symbology;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Mapping.Voxel;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
@@ -97,6 +99,19 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     /// <summary>The colorizer page of a raster layer: the first page added to the target for it.</summary>
     public SymbolizerViewModelBase GetPrimaryRasterColorizerPage(RendererTarget target, Layer layer) => GetPrimaryPage(target, layer);
+
+    /// <summary>The renderer page of a voxel layer's variable; voxel pages are kept under the default target.</summary>
+    public SymbolizerViewModelBase GetPrimaryVoxelSymbologyPage(VoxelVariableProfile variableProfile)
+    {
+      if (variableProfile == null)
+        return null;
+      return GetTarget(RendererTarget.Default).Pages.FirstOrDefault(page =>
+        IsSameVariable((page as VoxelStretchSymbolizerViewModel)?.VariableProfile, variableProfile) ||
+        IsSameVariable((page as VoxelUniqueValueSymbolizerViewModel)?.VariableProfile, variableProfile));
+    }
+
+    private static bool IsSameVariable(VoxelVariableProfile profile, VoxelVariableProfile other) =>
+      profile != null && profile.VoxelLayer == other.VoxelLayer && profile.Variable == other.Variable;
 
     private SymbolizerViewModelBase GetPrimaryPage(RendererTarget target, Layer layer)
     {
