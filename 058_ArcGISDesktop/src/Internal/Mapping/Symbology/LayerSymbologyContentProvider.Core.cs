@@ -38,11 +38,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       set => SetProperty(ref _selectedRendererTarget, value);
     }
 
-    /// <summary>The renderer page shown.</summary>
+    /// <summary>The renderer page shown; when it has a tab, its tab is selected.</summary>
     public SymbolizerViewModelBase SymbolizerBase
     {
       get => _symbolizerBase;
-      set => SetProperty(ref _symbolizerBase, value);
+      set
+      {
+        if (SetProperty(ref _symbolizerBase, value))
+          SelectSharkFinItemOfPage(value);
+      }
     }
 
     /// <summary>True while a page is being built.</summary>

@@ -34,7 +34,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         if (this.SymbolizerBase != null)
         {
           _pageNavigator.SetActivePage(this.SelectedRendererTarget, this.SymbolizerBase, true);
-          InitSharkFinTabNavigationAndBurgerMenuItems(false);
           await this.SymbolizerBase.InitializeAsync();
           return;
         }

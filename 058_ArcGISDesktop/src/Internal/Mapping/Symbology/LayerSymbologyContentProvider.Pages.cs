@@ -57,16 +57,23 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       }
     }
 
+    private void SelectSharkFinItemOfPage(SymbolizerViewModelBase page)
+    {
+      if (page == null || !_sharkFinTabNavigationItems.Contains(page))
+        return;
+      bool ignore = _ignoreSharkFinTabNavigationSelectionChanged;
+      _ignoreSharkFinTabNavigationSelectionChanged = true;
+      SelectedSharkFinItem = page;
+      _ignoreSharkFinTabNavigationSelectionChanged = ignore;
+    }
+
     /// <summary>Selects the tab of a page and shows the page.</summary>
     internal void InitSelectedSharkFinItem(SymbolizerViewModelBase page)
     {
       if (page == null || !_sharkFinTabNavigationItems.Contains(page))
         return;
       _pageNavigator.SetActivePage(SelectedRendererTarget, page, true);
-      bool ignore = _ignoreSharkFinTabNavigationSelectionChanged;
-      _ignoreSharkFinTabNavigationSelectionChanged = true;
-      SelectedSharkFinItem = page;
-      _ignoreSharkFinTabNavigationSelectionChanged = ignore;
+      SelectSharkFinItemOfPage(page);
       SymbolizerBase = page;
     }
   }
