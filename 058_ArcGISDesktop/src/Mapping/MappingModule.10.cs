@@ -93,6 +93,13 @@ namespace ArcGIS.Desktop.Mapping
             MapAuthoringService.Print(repositoryID, mapView.Map.URI, cimMapView.ToXml(), viewParameters, bglPrinterSettings, exportCallBack);
         }
 
+        /// <summary>
+        /// Exports the view's map from the repository given (the background job's) as the view shows
+        /// it; the callback hears of the progress.
+        /// </summary>
+        private void ExportMapView(int repositoryID, MapView mapView, ExportFormat exportFormat, IExportEventsCallback exportEventsCallback)
+            => mapView.ExportInternal(repositoryID, mapView.Map.URI, exportFormat, exportEventsCallback);
+
         internal async Task ConvertInternal(ConversionType type, MapViewingMode proposedViewingMode)
         {
             MapViewInternal mapView = InternalActiveMapViewInternal;
