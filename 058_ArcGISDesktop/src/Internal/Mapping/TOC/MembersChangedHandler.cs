@@ -40,6 +40,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
         var child = FindChild(node, member);
         if (child == null)
           continue;
+        child.IsSelected = false;
         node.Children.Remove(child);
         removedChildren?.Add(child);
       }

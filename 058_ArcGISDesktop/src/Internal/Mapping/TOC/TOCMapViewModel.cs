@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using ArcGIS.Desktop.Framework;
@@ -14,6 +15,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
   public class TOCMapViewModel : TOCItemViewModel, ITreeViewRootNode
   {
     private readonly TreeViewSelection _itemSelection = new TreeViewSelection();
+    private IList<object> _movedViewModels = new List<object>();
 
     public TOCMapViewModel(MapViewInternal mapView, Map map, TOCControlViewModel control, TOCView view)
       : base(control, null, null, false)
@@ -59,6 +61,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     /// <summary>Builds the children again from the map's members.</summary>
     internal void ReloadChildren()
     {
+      _itemSelection.ClearSelection();
+      foreach (var removed in _movedViewModels.OfType<TreeViewItemViewModel>())
+        removed.Dispose();
+      _movedViewModels.Clear();
       DisposeChildren();
       Children.Clear();
       LoadChildren();
@@ -77,9 +83,39 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
       }
     }
 
+    /// <summary>
+    /// Follows a change of the map's layers or tables: in drawing order the nodes are put in,
+    /// taken out and moved as the members are; a view that sorts the members builds its children
+    /// again.
+    /// </summary>
     private void Members_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
-      Utilities.StartOnUIThread(ReloadChildren);
+      Utilities.StartOnUIThread(() =>
+      {
+        if (!(TOCView is DrawingOrderView))
+        {
+          ReloadChildren();
+          return;
+        }
+        switch (e.Action)
+        {
+          case NotifyCollectionChangedAction.Add:
+            MembersChangedHandler.HandleAdd(this, e, ref _movedViewModels);
+            break;
+          case NotifyCollectionChangedAction.Remove:
+            MembersChangedHandler.HandleRemove(this, e, ref _movedViewModels);
+            break;
+          case NotifyCollectionChangedAction.Replace:
+            MembersChangedHandler.HandleReplace(this, e);
+            break;
+          case NotifyCollectionChangedAction.Move:
+            MembersChangedHandler.HandleMove(this, e);
+            break;
+          default:
+            MembersChangedHandler.HandleReset(this, e);
+            break;
+        }
+      });
     }
 
     public override void Dispose()
