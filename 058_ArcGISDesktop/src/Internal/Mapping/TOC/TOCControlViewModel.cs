@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
@@ -49,10 +50,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     {
       var previous = TOCMapViewModel;
       var mapNode = new TOCMapViewModel(MapView, view.Map, this, view);
+      mapNode.ItemSelection.SelectedItems.CollectionChanged += ItemSelection_CollectionChanged;
       if (previous == null)
         _maps.Add(mapNode);
       else
       {
+        previous.ItemSelection.SelectedItems.CollectionChanged -= ItemSelection_CollectionChanged;
         _maps[0] = mapNode;
         previous.Dispose();
       }
@@ -60,6 +63,17 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
       NotifyPropertyChanged(nameof(ItemSelection));
       RunFilterSearch();
       return Task.CompletedTask;
+    }
+
+    /// <summary>The layers and tables selected in the tree are the view's selected ones, in the order they were selected.</summary>
+    private void ItemSelection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+    {
+      var mapTOC = MapView == null ? null : MappingModule.GetPublicMapView(MapView)?.TOC;
+      if (mapTOC == null)
+        return;
+      var selected = TOCMapViewModel?.ItemSelection.SelectedItems.OfType<TOCItemViewModel>().Select(node => node.Model).ToList() ?? new List<object>();
+      mapTOC.SelectLayers(selected.OfType<Layer>());
+      mapTOC.SelectStandaloneTables(selected.OfType<StandaloneTable>(), true);
     }
 
     /// <summary>
