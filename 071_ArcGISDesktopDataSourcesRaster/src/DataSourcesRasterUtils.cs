@@ -187,5 +187,18 @@ namespace ArcGIS.Desktop.DataSourcesRaster
         }
       }
     }
+
+    /// <summary>
+    /// The first visible, enabled and focusable element under the element (depth first), or null.
+    /// </summary>
+    public static UIElement GetFirstFocusableChild(this FrameworkElement element)
+    {
+      foreach (var child in EnumerateVisualTree(element, null))
+      {
+        if (child is UIElement uiElement && uiElement.Focusable && uiElement.IsEnabled && uiElement.IsVisible)
+          return uiElement;
+      }
+      return null;
+    }
   }
 }
