@@ -17,8 +17,6 @@ using ArcGIS.Desktop.Internal;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
-using ArcGIS.Desktop.Internal.Mapping.View;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using Newtonsoft.Json.Linq;
