@@ -8,7 +8,7 @@ namespace PulsarISD.SensorModel.CSM.Model
     /// <summary>
     /// Static holder for the last error and warning messages; it cannot be created.
     /// </summary>
-    public sealed class ISDModelFactory : IDisposable
+    public sealed partial class ISDModelFactory : IDisposable
     {
         private static string g_errorMessage = null;
         private static string g_warningMessage = null;

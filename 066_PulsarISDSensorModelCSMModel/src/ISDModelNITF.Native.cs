@@ -99,9 +99,33 @@ namespace PulsarISD.SensorModel.CSM.Model
                     values[tag] = value == null ? string.Empty : new string(value);
                     CppCLIGenericUtil.DeleteCString(&value);
                 }
-                models.Add(new NITFSegmentMetadataModel(this.FieldTableVersion, aDataSegment, aDataType, aDataTypeKey, values));
+                NITFMetadataModelStdDataSegment model = new NITFMetadataModelStdDataSegment(this.FieldTableVersion, aDataSegment, aDataType, aDataTypeKey, values);
+                model.SetOverflowTREs(ReadOverflowTREs(nitf, aDataSegment, values));
+                models.Add(model);
             }
             return models;
+        }
+
+        /// <summary>
+        /// The TREs that a segment's extension fields sent on to data extension segments: each
+        /// overflow field numbers one (from 1); its DESDATA field holds the TREs.
+        /// </summary>
+        private unsafe List<NITFMetadataModelTRE> ReadOverflowTREs(ImageSupportDataNITF* aNITF, NitfConstants.DataSegmentType aDataSegment, Dictionary<string, string> aValues)
+        {
+            List<NITFMetadataModelTRE> tres = new List<NITFMetadataModelTRE>();
+            aValues.TryGetValue(NITFMetadataModelStdDataSegment.GetSecurityClassificationFieldTag(aDataSegment) ?? string.Empty, out string securityClassification);
+            int desCount = nitf_GetNumOfSegments(aNITF, (int)NitfConstants.DataSegmentType.esriSegmentDataExtension);
+            foreach (KeyValuePair<string, string> fields in NITFMetadataModelStdDataSegment.GetExtensionFieldTags(aDataSegment))
+            {
+                if (!aValues.TryGetValue(fields.Value, out string overflow) || !int.TryParse(overflow, out int desNumber) || desNumber < 1 || desNumber > desCount)
+                    continue;
+                sbyte* data = nitf_GetFieldValue(aNITF, (int)NitfConstants.DataSegmentType.esriSegmentDataExtension, (uint)(desNumber - 1), "DESDATA");
+                if (data == null)
+                    continue;
+                tres.AddRange(NITFMetadataModelTRE.ReadTREs(this.FieldTableVersion, new string(data), securityClassification));
+                CppCLIGenericUtil.DeleteCString(&data);
+            }
+            return tres;
         }
 
         protected virtual void CreateDESMetadataModels()
@@ -202,6 +226,9 @@ namespace PulsarISD.SensorModel.CSM.Model
         }
 
         // Entry points of the native engine (declarations only).
+        [DllImport("PulsarISD.SensorModel.CSM.Native.dll", CharSet = CharSet.Ansi)]
+        private static extern unsafe ImageSupportDataNITF* nitf_OpenImageSupportData(string aFileName);
+
         [DllImport("PulsarISD.SensorModel.CSM.Native.dll")]
         private static extern unsafe ulong nitf_GetFileSize(ImageSupportDataNITF* aISD);
 

@@ -30,5 +30,14 @@ namespace PulsarISD.SensorModel.CSM.Model
 
         [DllImport("PulsarISD.SensorModel.CSM.Native.dll")]
         internal static extern sbyte* getSecurityClassificationMarking(ImageSupportData* aISD, int aIndex);
+
+        [DllImport("PulsarISD.SensorModel.CSM.Native.dll")]
+        internal static extern int getNumOfSensorModels(ImageSupportData* aISD, int aImageSegment);
+
+        [DllImport("PulsarISD.SensorModel.CSM.Native.dll")]
+        internal static extern sbyte* getSensorModelPluginName(ImageSupportData* aISD, int aImageSegment, int aIndex);
+
+        [DllImport("PulsarISD.SensorModel.CSM.Native.dll")]
+        internal static extern sbyte* getSensorModelName(ImageSupportData* aISD, int aImageSegment, int aIndex);
     }
 }
