@@ -113,6 +113,7 @@ namespace ArcGIS.Desktop.Framework
       _modules.ForEach(m => m.OnPaneActivated(pane));
       ActivePaneChanged?.Invoke(this, EventArgs.Empty);
       ActivePaneChangedEvent.Publish(args);
+      ArcGIS.Desktop.Internal.Framework.FrameworkApplication.OnActivePaneChangedForTool(pane);
       ArcGIS.Desktop.Internal.Framework.FrameworkApplication.SetActiveWindow(pane);
     }
 
@@ -164,6 +165,7 @@ namespace ArcGIS.Desktop.Framework
       {
         ActivePaneChanged?.Invoke(this, EventArgs.Empty);
         ActivePaneChangedEvent.Publish(new PaneEventArgs(null, pane));
+        ArcGIS.Desktop.Internal.Framework.FrameworkApplication.OnActivePaneChangedForTool(null);
         if (ReferenceEquals(ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ActiveWindow, pane))
           ArcGIS.Desktop.Internal.Framework.FrameworkApplication.SetActiveWindow(null);
       }

@@ -95,6 +95,26 @@ namespace ArcGIS.Desktop.Mapping
             }
         }
 
+        /// <summary>
+        /// Hit-tests the active view under the mouse for an analysis item: the item hit becomes the
+        /// menu's item (ItemMenuId) and its kind is returned (None: no item there).
+        /// </summary>
+        internal ExploratoryAnalysisType MenuHitTest()
+        {
+            ItemMenuId = -1;
+            var view = MappingModule.ActiveMapViewInternal;
+            var element = (view?.ViewerPane as ViewerPaneViewModel)?.PaneContent;
+            var source = element == null ? null : System.Windows.PresentationSource.FromVisual(element);
+            if (source?.CompositionTarget == null)
+                return ExploratoryAnalysisType.None;
+            var point = source.CompositionTarget.TransformToDevice.Transform(System.Windows.Input.Mouse.GetPosition(element));
+            int id = view.Controls.HitTestExploratoryAnalysis(new ArcGIS.Desktop.Internal.DesktopService.WKSPoint { X = point.X, Y = point.Y });
+            if (id < 0)
+                return ExploratoryAnalysisType.None;
+            ItemMenuId = id;
+            return KindsOf(ExploratoryAnalysisType.None).FirstOrDefault(kind => ItemsListOf(kind)?.Contains(id) == true);
+        }
+
         /// <summary>The camera of the active view moves to the item.</summary>
         internal void GoToItem(int id)
         {

@@ -632,17 +632,17 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The selection of the map is complete: the map's selection is announced.</summary>
     public void OnSelectionComplete(int repositoryID, string mapPath, bool bPointSelection, long[] selection, string selectionIdentifier) =>
-      PublishMapSelection(mapPath);
+      PublishMapSelection(mapPath, bPointSelection);
 
     /// <summary>As <see cref="OnSelectionComplete"/>; the engine's selection handle is not read, the map's selection is.</summary>
     public void OnSelectionCompleteEx(int repositoryID, string mapPath, bool bPointSelection, int selectionCount, IntPtr selectionExHandle, string selectionIdentifier) =>
-      PublishMapSelection(mapPath);
+      PublishMapSelection(mapPath, bPointSelection);
 
-    private void PublishMapSelection(string mapPath)
+    private void PublishMapSelection(string mapPath, bool isPointSelection)
     {
       var map = FindMap(mapPath);
       if (map != null)
-        MapSelectionChangedEvent.Publish(new MapSelectionChangedEventArgs(map, map.GetSelection()));
+        MapSelectionChangedEvent.Publish(new MapSelectionChangedEventArgs(map, map.GetSelection(), isPointSelection));
     }
 
     #endregion

@@ -103,6 +103,37 @@ namespace ArcGIS.Desktop.Framework.Contracts
     {
       return Task.CompletedTask;
     }
+
+    /// <summary>
+    /// Called when another pane becomes active while the tool is current. Null leaves it to the
+    /// framework, which moves the tool to the new pane (OnPaneActivateAsync false, then true); true
+    /// or false: the tool has handled it.
+    /// </summary>
+    protected internal virtual bool? OnActivePaneChanged(Pane pane)
+    {
+      return null;
+    }
+
+    /// <summary>Called when the tool moves off (false) or onto (true) the active pane; activates it anew by default.</summary>
+    protected internal virtual Task OnPaneActivateAsync(bool isActive)
+    {
+      return OnActivateAsync(isActive);
+    }
+
+    /// <summary>A mouse button pressed over the active pane's view while the tool is current.</summary>
+    protected internal virtual void OnMouseDown(System.Windows.Input.MouseButtonEventArgs e) { }
+
+    /// <summary>A mouse button released over the active pane's view while the tool is current.</summary>
+    protected internal virtual void OnMouseUp(System.Windows.Input.MouseButtonEventArgs e) { }
+
+    /// <summary>The mouse moved over the active pane's view while the tool is current.</summary>
+    protected internal virtual void OnMouseMove(System.Windows.Input.MouseEventArgs e) { }
+
+    /// <summary>A key pressed in the active pane's view while the tool is current.</summary>
+    protected internal virtual void OnKeyDown(System.Windows.Input.KeyEventArgs k) { }
+
+    /// <summary>A key released in the active pane's view while the tool is current.</summary>
+    protected internal virtual void OnKeyUp(System.Windows.Input.KeyEventArgs k) { }
   }
 
   /// <summary>A control of the add-in's own design on the ribbon.</summary>

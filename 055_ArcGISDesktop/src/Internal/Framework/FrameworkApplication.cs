@@ -313,6 +313,7 @@ namespace ArcGIS.Desktop.Internal.Framework
         next.IsChecked = true;
         await next.OnActivateAsync(true);
       }
+      AttachToolInput();
       ActiveToolChangedEvent.Publish(new ToolEventArgs(previousID, next?.ID));
       return true;
     }

@@ -28,6 +28,15 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #region Items
 
+    /// <summary>The id of the analysis item at the client point of the view (-1: none).</summary>
+    public int HitTestExploratoryAnalysis(WKSPoint ptClient)
+    {
+      int id = -1, targetId = -1;
+      bool isSelected = false;
+      MapViewer?.HitTestExploratoryAnalysis(ptClient, ref id, ref targetId, ref isSelected);
+      return id;
+    }
+
     /// <summary>The ids of the view's analysis items of a kind (empty without a viewer).</summary>
     public int[] GetInteractiveAnalysisItems(ExploratoryAnalysisType type) => MapViewer?.GetExploratoryAnalysisList(type) ?? new int[0];
 

@@ -235,6 +235,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The chip the select tool shows at a click over several features (null: none).</summary>
     internal Ribbon.SelectionChip SelectionChip => _selectionChip;
 
+    /// <summary>Whether the selection chip is shown.</summary>
+    internal bool SelectionChipDisplayed => _selectionChip?.IsShown == true;
+
     /// <summary>Lets the select tool's clicks show the selection chip (at the click, with the click's keys).</summary>
     internal void ActivateSelectionChip(Func<Point> clickLocation, Func<bool> shiftKey, Func<bool> ctrlKey, object options)
     {

@@ -67,9 +67,19 @@ namespace ArcGIS.Desktop.Mapping.Events
       Selection = selection;
     }
 
+    /// <summary>A selection made by a click (a point) rather than by a shape.</summary>
+    public MapSelectionChangedEventArgs(Map map, SelectionSet selection, bool isPointSelection)
+      : this(map, selection)
+    {
+      IsPointSelection = isPointSelection;
+    }
+
     public Map Map { get; }
 
     public SelectionSet Selection { get; }
+
+    /// <summary>Whether the selection was made by a click (a point).</summary>
+    public bool IsPointSelection { get; }
   }
 
   /// <summary>The map pane that closed.</summary>

@@ -1,17 +1,9 @@
 using System.Collections.Concurrent;
 using System.Windows.Interop;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Editing.Events;
-using ArcGIS.Desktop.Editing.Sketch;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Framework.Keyboard;
-using ArcGIS.Desktop.Internal.Mapping.UI;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Location;
-using ArcGIS.Desktop.Mapping.Properties;
-using ArcGIS.Desktop.Mapping.Utilities;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
