@@ -521,6 +521,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #region Coordinates
 
+    /// <summary>The map coordinates of a client point of the viewer's window (a 2D map).</summary>
+    public void ClientToWorld(double x, double y, ref double worldX, ref double worldY)
+    {
+      _viewer?.ClientToWorld((int)x, (int)y, ref worldX, ref worldY);
+    }
+
     /// <summary>The map point under a client point of the viewer's window (with its z on a surface).</summary>
     public void ClientToWorld3D(double x, double y, bool hitSuccessOnly, bool hitTerrainOnly, ref double worldX, ref double worldY, ref double worldZ)
     {
