@@ -56,6 +56,11 @@ namespace Tests.ArcGISDesktop
       }
     }
 
+    internal class PaneKeepingTool : TestTool
+    {
+      protected internal override bool? OnActivePaneChanged(Pane pane) => false;
+    }
+
     internal class TestPane : Pane
     {
       public TestPane(string caption) { Caption = caption; }
@@ -93,6 +98,7 @@ namespace Tests.ArcGISDesktop
         <button id='test_save' className='{Name<SaveButton>()}' caption='Save' condition='canSave'/>
         <tool id='test_tool_a' className='{Name<TestTool>()}'/>
         <tool id='test_tool_b' className='{Name<TestTool>()}' condition='mapOpen'/>
+        <tool id='test_tool_c' className='{Name<PaneKeepingTool>()}'/>
       </controls>
       <panes><pane id='test_pane' className='{Name<TestPane>()}'/></panes>
       <dockPanes><dockPane id='test_dock' className='{Name<TestDockPane>()}' caption='Contents'/></dockPanes>
@@ -260,6 +266,22 @@ namespace Tests.ArcGISDesktop
       Assert.Equal("test_tool_b", Model.CurrentTool.ID);
     }
   
+    [Fact]
+    public async Task ActivatingAPane_MovesTheCurrentToolOntoItUnlessTheToolTakesThePaneItself()
+    {
+      Configure();
+      await Model.SetCurrentToolAsync("test_tool_a");
+      var toolA = (TestTool)Model.CurrentTool;
+
+      Model.Panes.Create("test_pane", "Map");
+      Assert.Equal(new[] { true, false, true }, toolA.Activations);
+
+      await Model.SetCurrentToolAsync("test_tool_c");
+      var toolC = (TestTool)Model.CurrentTool;
+      Model.Panes.Create("test_pane", "Layout");
+      Assert.Equal(new[] { true }, toolC.Activations);
+    }
+
     [Fact]
     public void Shutdown_ClosesOnlyWhenEveryModuleAgrees()
     {

@@ -10,30 +10,44 @@ namespace ArcGIS.Desktop.Internal.Framework
   /// </summary>
   public static partial class FrameworkApplication
   {
-    private static UIElement _toolInputElement;
+    /// <summary>The element whose input the current tool takes (a UIElement), or null.</summary>
+    private static object _toolInputElement;
 
     /// <summary>Hands the current tool the input of the active pane's view (none without a tool), letting go of the one before.</summary>
     internal static void AttachToolInput()
     {
+      try
+      {
+        AttachToolInputElement();
+      }
+      catch (System.IO.FileNotFoundException)
+      {
+        // No WPF runtime here: no view takes input.
+      }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private static void AttachToolInputElement()
+    {
       var element = CurrentTool == null ? null : _panes?.ActivePane?.Content as UIElement;
       if (ReferenceEquals(element, _toolInputElement))
         return;
-      if (_toolInputElement != null)
+      if (_toolInputElement is UIElement previous)
       {
-        _toolInputElement.PreviewMouseDown -= ToolInput_MouseDown;
-        _toolInputElement.PreviewMouseUp -= ToolInput_MouseUp;
-        _toolInputElement.PreviewMouseMove -= ToolInput_MouseMove;
-        _toolInputElement.PreviewKeyDown -= ToolInput_KeyDown;
-        _toolInputElement.PreviewKeyUp -= ToolInput_KeyUp;
+        previous.PreviewMouseDown -= ToolInput_MouseDown;
+        previous.PreviewMouseUp -= ToolInput_MouseUp;
+        previous.PreviewMouseMove -= ToolInput_MouseMove;
+        previous.PreviewKeyDown -= ToolInput_KeyDown;
+        previous.PreviewKeyUp -= ToolInput_KeyUp;
       }
       _toolInputElement = element;
-      if (_toolInputElement != null)
+      if (element != null)
       {
-        _toolInputElement.PreviewMouseDown += ToolInput_MouseDown;
-        _toolInputElement.PreviewMouseUp += ToolInput_MouseUp;
-        _toolInputElement.PreviewMouseMove += ToolInput_MouseMove;
-        _toolInputElement.PreviewKeyDown += ToolInput_KeyDown;
-        _toolInputElement.PreviewKeyUp += ToolInput_KeyUp;
+        element.PreviewMouseDown += ToolInput_MouseDown;
+        element.PreviewMouseUp += ToolInput_MouseUp;
+        element.PreviewMouseMove += ToolInput_MouseMove;
+        element.PreviewKeyDown += ToolInput_KeyDown;
+        element.PreviewKeyUp += ToolInput_KeyUp;
       }
     }
 
