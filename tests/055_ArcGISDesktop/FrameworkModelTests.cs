@@ -61,6 +61,16 @@ namespace Tests.ArcGISDesktop
       protected internal override bool? OnActivePaneChanged(Pane pane) => false;
     }
 
+    internal class SelfDeactivatingTool : TestTool
+    {
+      protected internal override async Task OnActivateAsync(bool active)
+      {
+        await base.OnActivateAsync(active);
+        if (active)
+          await Model.SetCurrentToolAsync("test_tool_a");
+      }
+    }
+
     internal class TestPane : Pane
     {
       public TestPane(string caption) { Caption = caption; }
@@ -99,6 +109,7 @@ namespace Tests.ArcGISDesktop
         <tool id='test_tool_a' className='{Name<TestTool>()}'/>
         <tool id='test_tool_b' className='{Name<TestTool>()}' condition='mapOpen'/>
         <tool id='test_tool_c' className='{Name<PaneKeepingTool>()}'/>
+        <tool id='test_tool_d' className='{Name<SelfDeactivatingTool>()}'/>
       </controls>
       <panes><pane id='test_pane' className='{Name<TestPane>()}'/></panes>
       <dockPanes><dockPane id='test_dock' className='{Name<TestDockPane>()}' caption='Contents'/></dockPanes>
@@ -280,6 +291,25 @@ namespace Tests.ArcGISDesktop
       var toolC = (TestTool)Model.CurrentTool;
       Model.Panes.Create("test_pane", "Layout");
       Assert.Equal(new[] { true }, toolC.Activations);
+    }
+
+    [Fact]
+    public async Task SetCurrentTool_ToolThatSwitchesItselfOffWhileActivating_LeavesTheLastSwitchCurrentAndTold()
+    {
+      Configure();
+      var heard = new List<string>();
+      var token = ArcGIS.Desktop.Framework.Events.ActiveToolChangedEvent.Subscribe(e => heard.Add($"{e.PreviousID}>{e.CurrentID}"), true);
+      try
+      {
+        Assert.True(await Model.SetCurrentToolAsync("test_tool_d"));
+      }
+      finally
+      {
+        ArcGIS.Desktop.Framework.Events.ActiveToolChangedEvent.Unsubscribe(token);
+      }
+
+      Assert.Equal("test_tool_a", Model.CurrentTool.ID);
+      Assert.Equal("test_tool_d>test_tool_a", heard[heard.Count - 1]);
     }
 
     [Fact]

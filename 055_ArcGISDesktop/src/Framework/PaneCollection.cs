@@ -98,6 +98,7 @@ namespace ArcGIS.Desktop.Framework
         return;
       var args = new PaneEventArgs(pane, previous);
       ActivePaneChangingEvent.Publish(args);
+      ArcGIS.Desktop.Internal.Framework.FrameworkApplication.OnActivePaneChangingForTool(pane);
       if (previous != null)
       {
         previous.IsActive = false;
@@ -113,7 +114,7 @@ namespace ArcGIS.Desktop.Framework
       _modules.ForEach(m => m.OnPaneActivated(pane));
       ActivePaneChanged?.Invoke(this, EventArgs.Empty);
       ActivePaneChangedEvent.Publish(args);
-      ArcGIS.Desktop.Internal.Framework.FrameworkApplication.OnActivePaneChangedForTool(pane);
+      ArcGIS.Desktop.Internal.Framework.FrameworkApplication.OnActivePaneChangedForTool();
       ArcGIS.Desktop.Internal.Framework.FrameworkApplication.SetActiveWindow(pane);
     }
 
@@ -146,6 +147,7 @@ namespace ArcGIS.Desktop.Framework
       if (ActivePane == pane)
       {
         ActivePaneChangingEvent.Publish(new PaneEventArgs(null, pane));
+        ArcGIS.Desktop.Internal.Framework.FrameworkApplication.OnActivePaneChangingForTool(null);
         pane.IsActive = false;
         pane.OnActivate(false);
         ArcGIS.Desktop.Internal.Framework.FrameworkApplication.State.Deactivate(pane.ID);
@@ -165,7 +167,7 @@ namespace ArcGIS.Desktop.Framework
       {
         ActivePaneChanged?.Invoke(this, EventArgs.Empty);
         ActivePaneChangedEvent.Publish(new PaneEventArgs(null, pane));
-        ArcGIS.Desktop.Internal.Framework.FrameworkApplication.OnActivePaneChangedForTool(null);
+        ArcGIS.Desktop.Internal.Framework.FrameworkApplication.OnActivePaneChangedForTool();
         if (ReferenceEquals(ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ActiveWindow, pane))
           ArcGIS.Desktop.Internal.Framework.FrameworkApplication.SetActiveWindow(null);
       }

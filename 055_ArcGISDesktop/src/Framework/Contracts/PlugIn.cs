@@ -105,9 +105,10 @@ namespace ArcGIS.Desktop.Framework.Contracts
     }
 
     /// <summary>
-    /// Called when another pane becomes active while the tool is current. Null leaves it to the
-    /// framework, which moves the tool to the new pane (OnPaneActivateAsync false, then true); true
-    /// or false: the tool has handled it.
+    /// Called when another pane is made active while the tool is current (null: no pane is left),
+    /// before the change. Null leaves it to the framework, which moves the tool from the pane still
+    /// active to the new one (OnPaneActivateAsync false, then true once the new one is active);
+    /// true or false: the tool has handled it.
     /// </summary>
     protected internal virtual bool? OnActivePaneChanged(Pane pane)
     {

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -6,7 +7,8 @@ namespace ArcGIS.Desktop.Internal.Framework
 {
   /// <summary>
   /// The current tool's input: while a tool is current it takes the mouse and keys of the active
-  /// pane's view, and a change of the active pane is handed to it.
+  /// pane's view, and a change of the active pane is handed to it (before the change, so that it
+  /// leaves the pane still active).
   /// </summary>
   public static partial class FrameworkApplication
   {
@@ -51,16 +53,32 @@ namespace ArcGIS.Desktop.Internal.Framework
       }
     }
 
+    private static Tool _toolMovingPanes;
+    private static Task _toolLeavingPane;
+
     /// <summary>
-    /// Tells the current tool that the pane became active (null: no pane is left). When the tool
-    /// leaves it to the framework, the tool moves off the old pane and onto the new one.
+    /// Before another pane becomes active (null: no pane is left): the current tool is told of the
+    /// incoming pane; when it leaves it to the framework, it moves off the pane still active.
     /// </summary>
-    internal static async void OnActivePaneChangedForTool(Pane pane)
+    internal static void OnActivePaneChangingForTool(Pane incomingPane)
     {
       Tool tool = CurrentTool;
-      if (tool != null && !tool.OnActivePaneChanged(pane).HasValue)
+      if (tool == null || _toolMovingPanes == tool || tool.OnActivePaneChanged(incomingPane).HasValue)
+        return;
+      _toolMovingPanes = tool;
+      _toolLeavingPane = tool.OnPaneActivateAsync(false);
+    }
+
+    /// <summary>After the active pane changed: the tool moving panes moves onto the pane now active, and takes its view's input.</summary>
+    internal static async void OnActivePaneChangedForTool()
+    {
+      Tool tool = _toolMovingPanes;
+      Task leaving = _toolLeavingPane;
+      _toolMovingPanes = null;
+      _toolLeavingPane = null;
+      if (tool != null)
       {
-        await tool.OnPaneActivateAsync(false);
+        await leaving;
         if (CurrentTool == tool)
           await tool.OnPaneActivateAsync(true);
       }

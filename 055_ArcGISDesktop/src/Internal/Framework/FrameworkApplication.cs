@@ -313,6 +313,9 @@ namespace ArcGIS.Desktop.Internal.Framework
         next.IsChecked = true;
         await next.OnActivateAsync(true);
       }
+      // A tool that switched itself off while it activated has had that switch told already.
+      if (CurrentTool != next)
+        return true;
       AttachToolInput();
       ActiveToolChangedEvent.Publish(new ToolEventArgs(previousID, next?.ID));
       return true;
