@@ -56,6 +56,21 @@ namespace Tests.ArcGISDesktop
       }
     }
 
+    internal class PaneKeepingTool : TestTool
+    {
+      protected internal override bool? OnActivePaneChanged(Pane pane) => false;
+    }
+
+    internal class SelfDeactivatingTool : TestTool
+    {
+      protected internal override async Task OnActivateAsync(bool active)
+      {
+        await base.OnActivateAsync(active);
+        if (active)
+          await Model.SetCurrentToolAsync("test_tool_a");
+      }
+    }
+
     internal class TestPane : Pane
     {
       public TestPane(string caption) { Caption = caption; }
@@ -93,6 +108,8 @@ namespace Tests.ArcGISDesktop
         <button id='test_save' className='{Name<SaveButton>()}' caption='Save' condition='canSave'/>
         <tool id='test_tool_a' className='{Name<TestTool>()}'/>
         <tool id='test_tool_b' className='{Name<TestTool>()}' condition='mapOpen'/>
+        <tool id='test_tool_c' className='{Name<PaneKeepingTool>()}'/>
+        <tool id='test_tool_d' className='{Name<SelfDeactivatingTool>()}'/>
       </controls>
       <panes><pane id='test_pane' className='{Name<TestPane>()}'/></panes>
       <dockPanes><dockPane id='test_dock' className='{Name<TestDockPane>()}' caption='Contents'/></dockPanes>
@@ -260,6 +277,41 @@ namespace Tests.ArcGISDesktop
       Assert.Equal("test_tool_b", Model.CurrentTool.ID);
     }
   
+    [Fact]
+    public async Task ActivatingAPane_MovesTheCurrentToolOntoItUnlessTheToolTakesThePaneItself()
+    {
+      Configure();
+      await Model.SetCurrentToolAsync("test_tool_a");
+      var toolA = (TestTool)Model.CurrentTool;
+
+      Model.Panes.Create("test_pane", "Map");
+      Assert.Equal(new[] { true, false, true }, toolA.Activations);
+
+      await Model.SetCurrentToolAsync("test_tool_c");
+      var toolC = (TestTool)Model.CurrentTool;
+      Model.Panes.Create("test_pane", "Layout");
+      Assert.Equal(new[] { true }, toolC.Activations);
+    }
+
+    [Fact]
+    public async Task SetCurrentTool_ToolThatSwitchesItselfOffWhileActivating_LeavesTheLastSwitchCurrentAndTold()
+    {
+      Configure();
+      var heard = new List<string>();
+      var token = ArcGIS.Desktop.Framework.Events.ActiveToolChangedEvent.Subscribe(e => heard.Add($"{e.PreviousID}>{e.CurrentID}"), true);
+      try
+      {
+        Assert.True(await Model.SetCurrentToolAsync("test_tool_d"));
+      }
+      finally
+      {
+        ArcGIS.Desktop.Framework.Events.ActiveToolChangedEvent.Unsubscribe(token);
+      }
+
+      Assert.Equal("test_tool_a", Model.CurrentTool.ID);
+      Assert.Equal("test_tool_d>test_tool_a", heard[heard.Count - 1]);
+    }
+
     [Fact]
     public void Shutdown_ClosesOnlyWhenEveryModuleAgrees()
     {
