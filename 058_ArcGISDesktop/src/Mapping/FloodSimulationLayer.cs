@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Interop = ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Desktop.Mapping
 {

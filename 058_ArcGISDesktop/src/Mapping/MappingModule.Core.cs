@@ -95,6 +95,12 @@ namespace ArcGIS.Desktop.Mapping
 
     internal IVoxelLayerService VoxelLayerService => FindService(ref _voxelLayerService);
 
+    // The engine keeps large layer objects (a flood simulation's storage) apart from the layer
+    // definition, under a URI the definition holds.
+    internal string GetStorageObject(int repositoryID, string storageURI) => MapAuthoringService.GetStorageObject(repositoryID, storageURI);
+
+    internal void SetStorageObject(int repositoryID, string objectXML, ref string storageURI) => MapAuthoringService.SetStorageObject(repositoryID, objectXML, ref storageURI);
+
     private T FindService<T>(ref T service) where T : class
     {
       if (service == null)

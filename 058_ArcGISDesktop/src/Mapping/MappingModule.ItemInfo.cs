@@ -347,8 +347,13 @@ namespace ArcGIS.Desktop.Mapping
     public void OnVoxelDynamicSectionUpdated(int repositoryID, string mapPath, string layerPath, int index, string voxelDynamicSectionXML, bool updateViaGUI, double position, double maxPosition, double orientation, double tilt) =>
       OnVoxelLayerChanged(repositoryID, layerPath);
 
-    public void OnVoxelStatisticsUpdated(int repositoryID, string mapPath, string layerPath, string variable, IVoxelVariableStatisticsInterop variableStatisticsInterop) =>
-      OnVoxelLayerChanged(repositoryID, layerPath, MapMemberEventHint.Renderer);
+    public void OnVoxelStatisticsUpdated(int repositoryID, string mapPath, string layerPath, string variable, IVoxelVariableStatisticsInterop variableStatisticsInterop)
+    {
+      // The layer keeps the statistics: its variables' symbology pages are made from them.
+      Layer layer = Internal.GetLayer(layerPath);
+      (layer as VoxelLayer)?.SetVariableStatistics(variable, variableStatisticsInterop);
+      OnVoxelLayerChanged(repositoryID, layer, MapMemberEventHint.Renderer);
+    }
 
     public void OnVoxelUniqueValuesAdded(int repositoryID, string mapPath, string layerPath, string variable, string[] colorXMLs, int[] values) =>
       OnVoxelLayerChanged(repositoryID, layerPath, MapMemberEventHint.Renderer);

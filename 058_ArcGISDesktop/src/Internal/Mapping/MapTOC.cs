@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Mapping.Events;
+using ArcGIS.Desktop.Mapping.Voxel;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
@@ -19,6 +20,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private readonly ObservableCollection<TimelineSwimlane> _selectedTimelineSwimlanes = new ObservableCollection<TimelineSwimlane>();
     private readonly ObservableCollection<TimelineLayer> _selectedTimelineLayers = new ObservableCollection<TimelineLayer>();
     private readonly ObservableCollection<DataSourceCategory> _selectedDataSourceCategories = new ObservableCollection<DataSourceCategory>();
+    private readonly ObservableCollection<VoxelLockedSection> _selectedVoxelStaticSections = new ObservableCollection<VoxelLockedSection>();
 
     internal MapTOC(MapView mapView)
     {
@@ -63,6 +65,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The data source category selected last, or null.</summary>
     public DataSourceCategory MostRecentlySelectedDataSourceCategory => _selectedDataSourceCategories.LastOrDefault();
+
+    /// <summary>The selected static (locked) sections of voxel layers, in the order they were selected.</summary>
+    public ObservableCollection<VoxelLockedSection> SelectedVoxelStaticSections => _selectedVoxelStaticSections;
 
     /// <summary>
     /// Selects the layers; unless <paramref name="addToSelection"/> is set, what was selected

@@ -13,21 +13,18 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Core;
 
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Core.GeoDataset;
 using System.Diagnostics;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Labeling;
-using ArcGIS.Desktop.Internal.Mapping.StyleItemPartEditor;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {

@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Internal.Mapping.Labeling;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping.Operations;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
-using ArcGIS.Desktop.KnownColors;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;

@@ -15,8 +15,6 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Rendering;
-using ArcGIS.Desktop.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 

@@ -8,11 +8,8 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Controls.Histogram;
-using ArcGIS.Desktop.Internal.Mapping.EditControls;
-using ArcGIS.Desktop.Internal.Mapping.Events.PropertyGrid;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Controls.Symbology;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -25,22 +22,15 @@ using System.Collections.ObjectModel;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Locate;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.Visualizations;
-using ArcGIS.Desktop.Internal.Shared.Utilities;
-using ArcGIS.Desktop.Internal.Catalog.Validation.Common;
 using System.Collections.Concurrent;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Internal.Mapping.Views.BarChart;
 using System.Windows;
-using ArcGIS.Core.CIM.ExportFormats;
-using ArcGIS.Desktop.Mapping.Views;
 using System.Windows.Threading;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
-    internal class ClassbreaksSymbolizerViewModel : SymbolizerViewModelBase,
+    internal partial class ClassbreaksSymbolizerViewModel : SymbolizerViewModelBase,
         ISymbolApply, IDataErrorInfo, IUnitHandler, ISymbolUnitChangeListener, ISymbolQuery, ISymbologyUpdateColorCallback,
         ISymbolPatchUpdatedCallback, ISampleSizeUpdated, IQuerySampleSize, IHistogramUpdate
     {

@@ -10,11 +10,7 @@ using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Internal.Mapping.Help;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Mapping.GraphControl;
-using ArcGIS.Desktop.Internal.Mapping.Models;
-using ArcGIS.Desktop.Internal.Mapping.DARTViz;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 

@@ -15,22 +15,15 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Layouts.Utilities;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Mapping.Rendering;
-using ArcGIS.Desktop.Core.Interop;
-using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Core.Internal.Catalog;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {

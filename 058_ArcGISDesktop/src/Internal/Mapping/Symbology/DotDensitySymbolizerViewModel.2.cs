@@ -20,7 +20,6 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using System.Windows.Media;
 using ArcGIS.Desktop.Core;
 using System.Windows.Interop;
-using ScaleBar = ArcGIS.Desktop.Mapping.ScaleBar;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {

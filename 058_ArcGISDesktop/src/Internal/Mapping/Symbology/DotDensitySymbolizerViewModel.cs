@@ -10,19 +10,16 @@ using System.Windows.Threading;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.MessageBus;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using System.Diagnostics;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.ColorManagement;
 using ArcGIS.Desktop.Internal.Core;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
@@ -32,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 	/// field, and an optional exclusion row, and it saves changes through undoable renderer
 	/// updates.
 	/// </summary>
-	internal class DotDensitySymbolizerViewModel : SymbolizerViewModelBase, ISymbolApply, IUnitHandler, ISymbologyUpdateColorCallback, ISymbolPatchUpdatedCallback,
+	internal partial class DotDensitySymbolizerViewModel : SymbolizerViewModelBase, ISymbolApply, IUnitHandler, ISymbologyUpdateColorCallback, ISymbolPatchUpdatedCallback,
 		IDotDensityChartItemContainerCallback, ISampleSizeUpdated, IQuerySampleSize
 	{
 		/// <summary>

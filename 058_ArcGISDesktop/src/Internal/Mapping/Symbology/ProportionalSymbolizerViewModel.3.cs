@@ -17,19 +17,11 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Layouts.Utility;
-using ArcGIS.Desktop.Internal.Layouts.ViewModel;
 using ArcGIS.Desktop.Internal.Mapping.Controls.Histogram;
-using ArcGIS.Desktop.Internal.Mapping.Controls.Histogram.Statistics;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
-using ArcGIS.Desktop.Internal.Models.Events;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Internal.Mapping.Wizards.ExplorerObjects.Symbol;
-using ArcGIS.Desktop.Internal.Catalog.Wizards.ExplorerObjects.Symbol;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Core.CIM;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Wizards;
 using static ArcGIS.Core.Internal.CIM.CIMGeomertyHelper;
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
@@ -39,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   /// shows the renderer's preview images, default and exclusion entries, and drives the value
   /// histogram. In scenes it also offers flat vector shapes or 3D model shapes.
   /// </summary>
-  internal class ProportionalSymbolizerViewModel : SymbolizerViewModelBase, ISymbolApply, ISymbolQuery, ISymbologyUpdateColorCallback, ISymbolPatchUpdatedCallback, IUnitHandler, ISymbolUnitChangeListener, ISampleSizeUpdated, IQuerySampleSize, IHistogramUpdate
+  internal partial class ProportionalSymbolizerViewModel : SymbolizerViewModelBase, ISymbolApply, ISymbolQuery, ISymbologyUpdateColorCallback, ISymbolPatchUpdatedCallback, IUnitHandler, ISymbolUnitChangeListener, ISampleSizeUpdated, IQuerySampleSize, IHistogramUpdate
   {
     private double _minimumSymbolSize;
     private double _maximumSymbolSize;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Media;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
@@ -18,20 +17,15 @@ using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.Histogram;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
-using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.CommonControls;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Resources.Common;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.Wizards;
-using ArcGIS.Desktop.Interop;
 using ArcGIS.Core.Internal.CIM;
 
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
-	internal class ProportionalSymbolizerViewModel : SymbolizerViewModelBase, ISymbolApply, ISymbolQuery, ISymbologyUpdateColorCallback, ISymbolPatchUpdatedCallback, 
+	internal partial class ProportionalSymbolizerViewModel : SymbolizerViewModelBase, ISymbolApply, ISymbolQuery, ISymbologyUpdateColorCallback, ISymbolPatchUpdatedCallback, 
 																				IUnitHandler, ISymbolUnitChangeListener, ISampleSizeUpdated, IQuerySampleSize, IHistogramUpdate
 	{
 
@@ -40,10 +34,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		private const string c_VisibilityVisible = "Visible";
 		private const string c_VisibilityCollapsed = "Collapsed";
 
-		private CIMSymbolReference _templateSymbol;
 
 		private bool _editingBackgroundSymbol;
-		private CIMSymbolReference _defaultSymbolRef;
 		private bool _editingDefaultSymbol;
 		private CIMSymbolReference _exclusionSymbol;
 		private bool _editingExclusionSymbol;
@@ -71,7 +63,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 		#endregion // Private Members
 
-		public string None { get; }
 
 		public int SampleSize { get; set; }
 
@@ -83,13 +74,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 		public HistogramProperties HistogramProperties { get; }
 
-		public ImageSource CurrentSymbolImage { get; set; }
-		public double CurrentSymbolImageHeight { get; set; }
-		public double CurrentSymbolImageWidth { get; set; }
 
-		public ImageSource BackgroundSymbolImage { get; set; }
-		public double BackgroundSymbolImageHeight { get; set; }
-		public double BackgroundSymbolImageWidth { get; set; }
 
 		public string FlanneryVisibility { get; set; }
 		public string BackgroundVisibility { get; set; }
@@ -97,18 +82,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		public bool NullValuesEnabled { get; set; }
 		public CIMColor SelectedFillColor { get; set; }
 
-		public bool UseDefaultSymbol { get; set; }
-		public string DefaultSymbolLabel { get; set; }
-		public ImageSource DefaultSymbolImage { get; set; }
-		public double DefaultSymbolImageHeight { get; set; }
-		public double DefaultSymbolImageWidth { get; set; }
 
-		public bool ShowExclusion { get; set; }
-		public string ExclusionLabel { get; set; }
-		public ImageSource ExclusionSymbolImage { get; set; }
-		public double ExclusionSymbolImageHeight { get; set; }
-		public double ExclusionSymbolImageWidth { get; set; }
-		public CIMSymbolReference ExclusionSymbol { get; set; }
 
 
 		/// <summary>

@@ -2,15 +2,11 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Controls.BindingValueConverters;
-using ArcGIS.Desktop.Internal.Framework.Threading;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
-using ArcGIS.Desktop.Internal.Mapping.Utils;
 using ArcGIS.Desktop.Internal.Models.Utilities;
-using ArcGIS.Desktop.Mapping.OperationsStack;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -22,8 +18,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Camera = ArcGIS.Core.CIM.Camera;
-using Position = ArcGIS.Core.CIM.Position;
 using Rectangle = System.Windows.Shapes.Rectangle;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
