@@ -607,6 +607,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         {
             SampleSize = sampleSize;
         }
+
+        int IQuerySampleSize.QuerySampleSize() => SampleSize;
         #endregion Public Methods
     }
 }

@@ -71,6 +71,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		/// </summary>
 		public int SampleSize { get; set; }
 
+		/// <summary>Only records the value, as the class breaks page does; it does not regenerate the dots.</summary>
+		void ISampleSizeUpdated.SetSampleSize(int sampleSize)
+		{
+			SampleSize = sampleSize;
+		}
+
+		int IQuerySampleSize.QuerySampleSize() => SampleSize;
+
 		/// <summary>
 		/// Current specified random seed
 		/// </summary>

@@ -66,6 +66,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 		public int SampleSize { get; set; }
 
+		/// <summary>Only records the value, as the class breaks page does; it does not regenerate the classes.</summary>
+		void ISampleSizeUpdated.SetSampleSize(int sampleSize)
+		{
+			SampleSize = sampleSize;
+		}
+
+		int IQuerySampleSize.QuerySampleSize() => SampleSize;
+
 		public bool AscendingOrder { get; set; }
 
 		public FieldsPickerProperties FieldPickerProps { get; set; }
