@@ -77,9 +77,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			var firstItem = items.FirstOrDefault();
 			if (firstItem != null)
 			{
-				// The returned task is discarded; only the first item sets the clipboard state and
-				// copy reports success at once.
-				_ = DatabaseModule.Current.UpdateGDBClipboardStateForCopy(firstItem, true);
+				// Only the first item sets the clipboard state, and copy reports success at once.
+				DatabaseModule.Current.UpdateGDBClipboardStateForCopy(firstItem, true);
 			}
 
 			return Task.FromResult(true);
@@ -136,8 +135,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
 				// the home folder path, ignoring case.
 				isHomeFolder = Directory.GetParent(clipboardItem.ItemInfoValue.catalogPath).ToString().Equals(Project.Current.HomeFolderPath, StringComparison.CurrentCultureIgnoreCase);
 				// A move requires the source to be in the home folder and either Data marking cut
-				// or move or a drag or cut operation.
-				isMove = isHomeFolder && !string.IsNullOrEmpty(clipboardItem.Data) && (clipboardItem.Data.Equals("IsMove", StringComparison.CurrentCultureIgnoreCase) || clipboardItem.Data.Equals("IsCut", StringComparison.CurrentCultureIgnoreCase) || clipboardItem.Operation == OperationMode.DoDrag || clipboardItem.Operation == OperationMode.DoCut);
+				// or move or a move or cut operation.
+				isMove = isHomeFolder && !string.IsNullOrEmpty(clipboardItem.Data) && (clipboardItem.Data.Equals("IsMove", StringComparison.CurrentCultureIgnoreCase) || clipboardItem.Data.Equals("IsCut", StringComparison.CurrentCultureIgnoreCase) || clipboardItem.Operation == OperationMode.Move || clipboardItem.Operation == OperationMode.Cut);
 				// This second, case-sensitive comparison stops a move onto itself; an exact path
 				// match shows a message and aborts.
 				if (isMove && System.IO.Path.GetDirectoryName(clipboardItem.ItemInfoValue.catalogPath) == Project.Current.HomeFolderPath)
@@ -284,7 +283,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 				return false;
 
 			if (dragTooltip != null)
-				dragTooltip.Type = DragDropType.Move;
+				dragTooltip.Type = DragDropType.MoveTo;
 
 			var typeID = clipboardItem.ItemInfoValue.typeID.Contains("file_ipynb");
 			return typeID;

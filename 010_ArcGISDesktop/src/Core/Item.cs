@@ -96,7 +96,14 @@ namespace ArcGIS.Desktop.Core
       set => _iiv.title = value;
     }
 
-    public string Type => _iiv.type;
+    public string Type
+    {
+      get => _iiv.type;
+      protected set => _iiv.type = value;
+    }
+
+    /// <summary>The item's summary (its snippet).</summary>
+    public string Summary => _iiv.snippet;
 
     public string TypeID
     {

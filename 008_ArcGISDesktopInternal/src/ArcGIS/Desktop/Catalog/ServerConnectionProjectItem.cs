@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Catalog
   /// A server that the project connects to (its "ServerConnection" container holds it), with the connection
   /// read from its connection file.
   /// </summary>
-  public sealed class ServerConnectionProjectItem : ProjectItem
+  public sealed class ServerConnectionProjectItem : ProjectItem, IProjectItemEdit
   {
     internal const string ContainerTypeName = "ServerConnection";
 
@@ -34,5 +34,27 @@ namespace ArcGIS.Desktop.Catalog
         Data = string.Empty,
       };
     }
+
+    #region IProjectItemEdit
+
+    void IProjectItemEdit.SetName(string newName) => Name = newName;
+
+    void IProjectItemEdit.SetPath(string path) => Path = path;
+
+    void IProjectItemEdit.SetType(string type) => ContainerType = type;
+
+    void IProjectItemEdit.SetDefault(bool isDefault) => IsDefault = isDefault;
+
+    void IProjectItemEdit.SetInvalid(bool isInvalid) => IsInvalid = isInvalid;
+
+    void IProjectItemEdit.SetSourceUri(string uri)
+    {
+    }
+
+    void IProjectItemEdit.SetSourceModifiedTime(TimeInstant lastModifiedTime)
+    {
+    }
+
+    #endregion
   }
 }

@@ -1,0 +1,6 @@
+namespace ESRI.ArcGIS.ItemIndex
+{
+  internal class ItemInfoSearchManager
+  {
+  }
+}

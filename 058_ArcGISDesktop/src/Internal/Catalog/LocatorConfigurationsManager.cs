@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Internal.Core;
+
+namespace ArcGIS.Desktop.Internal.Catalog
+{
+  /// <summary>
+  /// Reads the locators that a project keeps and that the browse dialog picks: a project's locator
+  /// item keeps its find provider as a property set (FindProvider.ToPropertyXml writes it).
+  /// </summary>
+  public static class LocatorConfigurationsManager
+  {
+    /// <summary>
+    /// The find provider of a locator at path under name, with the settings that its property set
+    /// gives; null where the text is no property set.
+    /// </summary>
+    public static FindProvider PropertySet2FindProvider(string path, string name, string propertiesXml)
+    {
+      var propertySet = XmlUtil.DeserializeXMLEx<PropertySet>(propertiesXml, false);
+      if (propertySet == null)
+        return null;
+      var findProvider = new FindProvider { Path = path, Name = name };
+      findProvider.ReadProperties(propertySet.ToDictionary());
+      return findProvider;
+    }
+
+    /// <summary>
+    /// The path and name of the locator chosen in the browse dialog (the item given, else the
+    /// dialog's first selected item); null where none was chosen.
+    /// </summary>
+    public static Tuple<string, string> GetLocatorPathNameFromBrowse(BrowseEnvironment env, Item item)
+    {
+      item = item ?? env?.SelectedItems?.FirstOrDefault();
+      if (item == null || string.IsNullOrEmpty(item.Path))
+        return null;
+      return Tuple.Create(item.Path, item.Name);
+    }
+  }
+}
