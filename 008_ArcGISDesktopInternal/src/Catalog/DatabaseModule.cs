@@ -32,6 +32,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using Utilities = ArcGIS.Desktop.Internal.Catalog.CatalogUtilities;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {

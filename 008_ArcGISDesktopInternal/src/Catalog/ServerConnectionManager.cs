@@ -23,6 +23,7 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Core.Events;
+using Utilities = ArcGIS.Desktop.Internal.Catalog.CatalogUtilities;
 
 
 namespace ArcGIS.Desktop.Internal.Catalog
