@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Security;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.GeoProcessing;
 using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
 
@@ -65,11 +64,11 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
                 if (properties.ContainsKey(DatabaseConnectionViewRes.DataSourceLabel))
                     if (properties[DatabaseConnectionViewRes.DataSourceLabel] is TextBoxProperty)
-                        ((properties[DatabaseConnectionViewRes.DataSourceLabel] as TextBoxProperty).TextBoxVal = instance);
+                        (properties[DatabaseConnectionViewRes.DataSourceLabel] as TextBoxProperty).TextBoxVal = instance;
                 if (!String.IsNullOrEmpty(optParams))
                     if (properties.ContainsKey("Optional"))
                         if (properties["Optional"] is OptionalProperty)
-                            ((properties["Optional"] as OptionalProperty).ReplaceRecords(optParams));
+                            (properties["Optional"] as OptionalProperty).ReplaceRecords(optParams);
             }
 
             // Only 1 (database) and 2 (OS) change the dialog. A negative or other value leaves the

@@ -648,7 +648,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			else
 			{
 				var vo = new VersioningOptions();
-                versionType = vo.IsTraditional ? GDBVersionType.TRADITIONAL : GDBVersionType.BRANCH;
+                versionType = vo.IsTraditional ? GDBVersionType.Version : GDBVersionType.Branch;
             }
 			return await QueuedTask.Run(async () => {
 				string result = string.Empty;

@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         public DatabaseConnectionUtil(IDatabaseConnectionService dbConnService = null)
         {
             if (dbConnService != null)
-                this.DatabaseConnectionService = dbConnService;
+                DatabaseConnectionUtil.DatabaseConnectionService = dbConnService;
         }
         #endregion ctr
 

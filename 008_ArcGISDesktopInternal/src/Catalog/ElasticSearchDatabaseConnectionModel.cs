@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Security;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.GeoProcessing;
 using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
 

@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Metadata;
+using ArcGIS.Desktop.Internal.Core.Operations;
 using ArcGIS.Desktop.Internal.Core.Portal;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -50,6 +51,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
     /// <summary>The catalog's find manager (locators and find providers).</summary>
     public IInternalCatalogFindManager CatalogFindManager => _catalogFindManager;
+
+    /// <summary>The manager of the project's server and database connections.</summary>
+    internal ServerConnectionManager ServerConnectionManager => ServerConnectionManager.Current;
 
     /// <summary>Registers the find manager, where the mapping module looks it up.</summary>
     protected override bool Initialize()
@@ -314,6 +318,19 @@ namespace ArcGIS.Desktop.Internal.Catalog
     #endregion
 
     #region IGeodatabaseNotebookOpHelper
+
+    /// <summary>
+    /// Adds the notebook file at path to the project's notebooks, where the project has no item of
+    /// that path yet. The notebook is not opened (callers pass false for open).
+    /// </summary>
+    internal static void AddNotebookProjectItem(string path, bool open)
+    {
+      var project = Project.Current;
+      if (project == null || string.IsNullOrEmpty(path) ||
+          project.GetItems<ArcGIS.Desktop.Catalog.NotebookItem>().Any(item => string.Equals(item.Path, path, StringComparison.OrdinalIgnoreCase)))
+        return;
+      _ = ProjectOperationHelpers.AddProjectItemAsync(NotebookContainer.CONTAINER_TYPE, path, Path.GetFileNameWithoutExtension(path));
+    }
 
     /// <summary>Adds the notebook (a new one in the project's home folder when no path is given) to the project.</summary>
     Task IGeodatabaseNotebookOpHelper.AddOpenNewNotebook(string path)

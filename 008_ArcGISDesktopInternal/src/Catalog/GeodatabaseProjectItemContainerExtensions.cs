@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
     public static NotebookContainer GetNotebooks(this Project project)
     {
-      return ((IInternalProject)project).GetProjectItemContainer("Notebooks") as NotebookContainer;
+      return ((IInternalProject)project).GetProjectItemContainer(NotebookContainer.CONTAINER_TYPE) as NotebookContainer;
     }
 
     internal static APIConnections.BimCloudContainer GetBimCloudContainers(this Project project)

@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Catalog.DatabaseConnections;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract;
+using Utilities = ArcGIS.Desktop.Internal.Catalog.CatalogUtilities;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {

@@ -21,6 +21,8 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Catalog.DatabaseConnections;
 using ArcGIS.Desktop.Internal.Framework;
 using Microsoft.Win32;
+using ExceptionTranslator = ArcGIS.Core.ExceptionTranslator;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DatabaseConnection;
 
 namespace ArcGIS.Desktop.Catalog
 {
@@ -111,7 +113,7 @@ namespace ArcGIS.Desktop.Catalog
     /// A COM failure returns null instead of throwing, so callers must handle a null path.
     /// </summary>
     internal static Task<string> CreateOLEDBConnectionAsync(int repositoryId, string path, IntPtr hParent,
-                                                            Progressor progressor)
+                                                            Progressor progressor = null)
     {
       return QueuedTask.Run(() =>
       {
@@ -126,7 +128,7 @@ namespace ArcGIS.Desktop.Catalog
       }, progressor);
     }
     internal static Task<string> EditOLEDBConnectionPropertiesAsync(int repositoryId, string path, IntPtr hParent,
-                                                                    Progressor progressor)
+                                                                    Progressor progressor = null)
     {
       return QueuedTask.Run(() =>
       {

@@ -163,6 +163,9 @@ namespace ArcGIS.Desktop.Catalog
 			set { SetProperty(ref _addToFavorites, value, () => AddToFavorites); }
 		}
 
+		/// <summary>The kind of server that OK saves the connection as: an ArcGIS Server here.</summary>
+		protected virtual ServerType ConnectionServerType => ServerType.AGS;
+
 		/// <summary>
 		/// For a federated server, credentials are turned off. The address is replaced by the one
 		/// the service reports, unless that is empty or differs only in case.
@@ -171,7 +174,7 @@ namespace ArcGIS.Desktop.Catalog
 		{
 			string urlFed;
 			// determine if the server uses ArcGIS Server federation.
-			if (ServerConnectionService.IsFederatedServer(Url, out urlFed))
+			if (ServerConnectionService.IsFederatedServer(Url, false, out urlFed))
 			{
 				CredentialsEnabled = false;
 				if (!(string.IsNullOrEmpty(urlFed) || urlFed.Equals(Url, StringComparison.CurrentCultureIgnoreCase)))
@@ -199,7 +202,7 @@ namespace ArcGIS.Desktop.Catalog
 				// build CIMProjectServerConnection based on GIS server connection info
 				CIMProjectServerConnection srvrConn = this.ServerConnection;
 				srvrConn.URL = this.Url;
-				srvrConn.ServerType = ServerType.AGS;
+				srvrConn.ServerType = ConnectionServerType;
 				srvrConn.User = this.UserName;
 				srvrConn.Password = this.ServerConnectionManager.PasswordEncryptEncode(_password);
 				// An empty user name makes the connection anonymous. Turning off SaveCredential
@@ -209,9 +212,11 @@ namespace ArcGIS.Desktop.Catalog
 				try
 				{
 					var cimXML = CartoXSerializer.SerializeObject(srvrConn);
+					// Saved credentials are kept in the credential manager.
+					var storageOption = this.SaveCredential ? esriServerCredentialStorageOption.SaveToManager : esriServerCredentialStorageOption.None;
 					if (this.AddToFavorites)
 					{
-						string newFilePath = await this.ServerConnectionManager.AddServerConnectionToFavoritesAsync(Project.Current.GetID(), cimXML, progSource.Progressor);
+						string newFilePath = await this.ServerConnectionManager.AddServerConnectionToFavoritesAsync(Project.Current.GetID(), cimXML, false, storageOption, progSource.Progressor);
 						// The file is registered with the core module's favourites only when the
 						// manager returns a path.
 						if (!string.IsNullOrEmpty(newFilePath))
@@ -221,7 +226,7 @@ namespace ArcGIS.Desktop.Catalog
 					}
 					else
 					{
-						await this.ServerConnectionManager.AddServerConnectionAsync(Project.Current.GetID(), cimXML, progSource.Progressor);
+						await this.ServerConnectionManager.AddServerConnectionAsync(Project.Current.GetID(), cimXML, string.Empty, false, true, storageOption, progSource.Progressor);
 					}
 					this.DialogResult = true;
 
