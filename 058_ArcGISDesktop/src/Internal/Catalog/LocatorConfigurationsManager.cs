@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
     /// </summary>
     public static FindProvider PropertySet2FindProvider(string path, string name, string propertiesXml)
     {
-      var propertySet = XmlUtil.DeserializeXMLEx<PropertySet>(propertiesXml, false);
+      var propertySet = XmlUtil.DeserializeXML<PropertySet>(propertiesXml, false, false);
       if (propertySet == null)
         return null;
       var findProvider = new FindProvider { Path = path, Name = name };
