@@ -261,7 +261,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       ActiveLinkChartLayout = LinkChartLayouts["ForceDirectedRegular"];
       }
 
-    internal static void UpdateLinkChartKGLSublayers(ArcGIS.Desktop.Mapping.KnowledgeGraphLayer kgl)
+    internal static void UpdateLinkChartKGLSublayers(ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer kgl)
       {
       // Wraps each failure message in begin/end markers so it can be found in trace output.
       void logOnFailure(string message)
@@ -356,7 +356,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     // append from selection
     private void AppendToLinkChartAsync(
       NamedObjectSelection selection,
-      ArcGIS.Desktop.Mapping.KnowledgeGraphLayer knowledgeGraphLayer,
+      ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer knowledgeGraphLayer,
       LinkChart linkChart,
       CancelableProgressor cancelableProgressor)
       {
@@ -375,7 +375,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       }
 
     // for adding Link Chart from Existing (existing link chart)
-    private async Task<(LinkChart, Map, ArcGIS.Desktop.Mapping.KnowledgeGraphLayer)> AddLinkChartFromExisting(LinkChartRef sourceLC)
+    private async Task<(LinkChart, Map, ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer)> AddLinkChartFromExisting(LinkChartRef sourceLC)
       {
       var hlq = KnowledgeLinkChartService;
       string map_uri;
@@ -385,7 +385,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       // returned a non-blank URI.
       if (null == map && !String.IsNullOrWhiteSpace(map_uri)) map = await MappingInternal.GetMapAsync(map_uri);
       if (null == map) throw new Exception("null map");
-      var kgl = map.Layers.FirstOrDefault(ly => ly is ArcGIS.Desktop.Mapping.KnowledgeGraphLayer);
+      var kgl = map.Layers.FirstOrDefault(ly => ly is ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer);
       if (null == kgl) throw new Exception("null kgl");
       var lc = MakeLinkChartObjectFromExisting(sourceLC, map.URI, map.Name, kgl.URI);
       // Marking the new chart as needing an update makes the next UpdateLinkChartAsync call run
@@ -393,15 +393,15 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       lc.UpdateNeeded = true;
       AddLinkChart(kgl, lc, true);
       // The cast cannot yield null, because kgl was found by that type above.
-      ArcGIS.Desktop.Mapping.KnowledgeGraphLayer kgLayer = kgl as ArcGIS.Desktop.Mapping.KnowledgeGraphLayer;
+      ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer kgLayer = kgl as ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer;
       UpdateLinkChartKGLSublayers(kgLayer);
       return (lc, map, kgLayer);
       }
 
     // from link chart
-    private async Task<ArcGIS.Desktop.Mapping.KnowledgeGraphLayer> AppendFromLinkChartAsync(
-      ArcGIS.Desktop.Mapping.KnowledgeGraphLayer fromKGLayer,
-      ArcGIS.Desktop.Mapping.KnowledgeGraphLayer toKGLayer,
+    private async Task<ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer> AppendFromLinkChartAsync(
+      ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer fromKGLayer,
+      ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer toKGLayer,
       CancelableProgressor cancelableProgressor)
       {
       try
@@ -428,8 +428,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             if (null == newLinkChartMap) return;
             // Unlike AddLinkChartFromExisting, which takes the first match, SingleOrDefault throws
             // if the new map holds more than one knowledge graph layer.
-            kgLayer = newLinkChartMap.Layers.SingleOrDefault(ly => ly is ArcGIS.Desktop.Mapping.KnowledgeGraphLayer)
-              as ArcGIS.Desktop.Mapping.KnowledgeGraphLayer;
+            kgLayer = newLinkChartMap.Layers.SingleOrDefault(ly => ly is ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer)
+              as ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer;
             if (null == kgLayer)
               {
               success = false;

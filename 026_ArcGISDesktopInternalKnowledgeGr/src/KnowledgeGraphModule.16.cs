@@ -354,8 +354,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// Each "Sure" count is paired with a "CanBeFurther" flag. A path search is treated as
         /// empty only when pathsCountSure is zero and its flag is false.
         /// </summary>
-        public class FindPathsStats
+        public partial class FindPathsStats
         {
+            public FindPathsStats() { }
             public ulong pathsCountSure;
             public bool pathsCountCanBeFurther;
             public ulong entitiesCountSure;

@@ -20,6 +20,7 @@ using ArcGIS.Desktop.Internal.Core.Utilities;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Mapping;
 using ESRI.ArcGIS.ItemIndex;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 

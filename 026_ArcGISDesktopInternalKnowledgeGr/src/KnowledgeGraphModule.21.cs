@@ -321,7 +321,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// Holds a snapshot of the path-finding counters copied from FindPathsStatistics. The counters
     /// are unsigned, so they are never negative.
     /// </summary>
-    public class FindPathsStats
+    public partial class FindPathsStats
     {
       internal UInt64 countLocalGraphEdges;
       internal UInt64 countLocalGraphNodes;
@@ -332,7 +332,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       internal UInt64 countPaths;
       internal UInt64 countPathsRelationships;
       internal UInt64 countZeroLengthPaths;
-      internal FFPNoPathExplanation noPathExplanation;
       /// <summary>
       /// True only when at least one path was found. The counts of zero-length paths and path
       /// relationships are not checked.

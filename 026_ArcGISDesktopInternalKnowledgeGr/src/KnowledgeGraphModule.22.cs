@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     #region Modules
 
-    private void OnProjectOpened(ProjectEventArgs obj)
+    private void OnProjectOpenedDataModels(ProjectEventArgs obj)
     {
       GetDefaultDataModelsFromProject(obj.Project, _dataModelsMap);
 

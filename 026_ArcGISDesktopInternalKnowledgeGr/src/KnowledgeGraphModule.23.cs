@@ -19,7 +19,7 @@ using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Core.CIM;
-using static ArcGIS.Desktop.Mapping.KnowledgeGraphLayer;
+using static ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer;
 using System.Runtime.InteropServices;
 using System.Windows.Controls;
 using ArcGIS.Desktop.KnowledgeGraph;

@@ -44,14 +44,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			DestinationEntityID
 		}
 
-		public enum FindPathsResult
-		{
-			Success,
-			WarningSelectionTooSmall,
-			WarningNoOp,
-			WarningInputTooBig
-		}
-
 		private enum ExpansionKind
 		{
 			Expand,

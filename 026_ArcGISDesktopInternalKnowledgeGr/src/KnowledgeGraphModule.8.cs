@@ -272,6 +272,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     private async void OnProjectOpened(ProjectEventArgs obj)
     {
+      OnProjectOpenedDataModels(obj);
       await RegisterAllLinkChartsInProjectAsync();
     }
 
