@@ -270,7 +270,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
 		#endregion
 
-        protected internal override bool CanOpenView()
+        internal override bool CanOpenView()
         {
             return true;
         }
