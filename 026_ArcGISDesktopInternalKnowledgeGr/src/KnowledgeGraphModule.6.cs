@@ -55,7 +55,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{
 				if (_knowledgeGraphQueryService == null)
 				{
-					_knowledgeGraphQueryService = Utilities.ServiceManager.Find<IKnowledgeGraphQueryService>();
+					_knowledgeGraphQueryService = ServiceManager.Find<IKnowledgeGraphQueryService>();
 				}
 				return _knowledgeGraphQueryService;
 			}
@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{
 				if (_KnowledgeLinkChartService == null)
 				{
-					_KnowledgeLinkChartService = Utilities.ServiceManager.Find<IKnowledgeLinkChartService>();
+					_KnowledgeLinkChartService = ServiceManager.Find<IKnowledgeLinkChartService>();
 				}
 				return _KnowledgeLinkChartService;
 			}
@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{
 				if (_locateXTService == null)
 				{
-					_locateXTService = Utilities.ServiceManager.Find<ILocateXTService>();
+					_locateXTService = ServiceManager.Find<ILocateXTService>();
 				}
 
 				return _locateXTService;
@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			{
 				if (_knowledgeGraphEditingService == null)
 				{
-					_knowledgeGraphEditingService = Utilities.ServiceManager.Find<IKnowledgeGraphEditingService>();
+					_knowledgeGraphEditingService = ServiceManager.Find<IKnowledgeGraphEditingService>();
 				}
 				return _knowledgeGraphEditingService;
 			}
