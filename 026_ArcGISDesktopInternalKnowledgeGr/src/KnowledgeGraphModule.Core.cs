@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
@@ -50,6 +52,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 return _knowledgeGraphService;
             }
         }
+
+        /// <summary>
+        /// The service URI of the knowledge graph behind the user's current selection (empty when
+        /// nothing matches).
+        /// </summary>
+        internal static Task<string> GetActiveKnowledgeGraphServiceURI(ClickedFrom clickedFrom) => Current.GetDataConnectionURI(clickedFrom);
 
         #endregion Module and services
 
@@ -151,6 +159,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 return false;
             }
         }
+
+        /// <summary>
+        /// Whether the graph keeps provenance, asked on the worker thread; a failure answers false.
+        /// </summary>
+        internal static Task<bool> GetSupportsProvenanceAsync_IgnoreExceptions(string dataConnectionXML) =>
+            QueuedTask.Run(() => KGService_GetSupportsProvenance_IgnoreExceptions(dataConnectionXML));
 
         internal static bool KGService_CreateNewFileKnowledgeGraph(string folderPath, string fileName, string jsonProperties) =>
             KGService_Call(s => s.CreateNewFileKnowledgeGraph(folderPath, fileName, jsonProperties));
