@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.Mapping;
 using QuaneniaSoftware.Windows.Extensions;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;

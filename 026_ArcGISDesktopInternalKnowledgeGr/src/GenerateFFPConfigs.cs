@@ -1,4 +1,5 @@
 using ArcGIS.Core.CIM;
+using CIMFilteredFindPathsPathFilter = ArcGIS.Core.Internal.CIM.CIMFilteredFindPathsPathFilter;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Internal.CIM;

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.Mapping;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
