@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						typeID = KnowledgeGraphConstants.KnowledgeGraphQueriesFolderTypeID,
 						name = Resources.Queries,
 						title = Resources.Queries,
-						guid = Guid.NewGuid().ToString().ToUpper(),
+						guid = System.Guid.NewGuid().ToString().ToUpper(),
 						catalogPath = "",
 						isContainer = KnowledgeGraphConstants.IIV_false,
 						propertyNames = KnowledgeGraphConstants.IIV_graphName + "," + KnowledgeGraphConstants.IIV_investigationURI,

@@ -66,8 +66,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             typeID = KnowledgeGraphConstants.KnowledgeGraphFilteredFindPathsConfigurationTypeID,
                             name = args.TargetItems[0],
                             title = args.TargetItems[0],
-                            guid = Guid.NewGuid().ToString().ToUpper(),
-                            catalogPath = Guid.NewGuid().ToString().ToUpper(),
+                            guid = System.Guid.NewGuid().ToString().ToUpper(),
+                            catalogPath = System.Guid.NewGuid().ToString().ToUpper(),
                             isContainer = KnowledgeGraphConstants.IIV_false,
                             propertyNames = $"{KnowledgeGraphConstants.IIV_graphName},{KnowledgeGraphConstants.IIV_investigationURI}",
                             propertyValues = $"{KnowledgeGraphName},{InvestigationCimPath}"
@@ -200,8 +200,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             typeID = KnowledgeGraphConstants.KnowledgeGraphFilteredFindPathsConfigurationTypeID,
                             name = item,
                             title = item,
-                            guid = Guid.NewGuid().ToString().ToUpper(),
-                            catalogPath = Guid.NewGuid().ToString().ToUpper(),
+                            guid = System.Guid.NewGuid().ToString().ToUpper(),
+                            catalogPath = System.Guid.NewGuid().ToString().ToUpper(),
                             isContainer = KnowledgeGraphConstants.IIV_false,
                             propertyNames = $"{KnowledgeGraphConstants.IIV_graphName},{KnowledgeGraphConstants.IIV_investigationURI}",
                             propertyValues = $"{KnowledgeGraphName},{InvestigationCimPath}"

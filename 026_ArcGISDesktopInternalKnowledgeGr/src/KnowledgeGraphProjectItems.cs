@@ -63,8 +63,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             typeID = KnowledgeGraphConstants.KnowledgeGraphQueryDefinitionTypeID,
                             name = obj.TargettedItems[0].Name,
                             title = obj.TargettedItems[0].Name,
-                            guid = Guid.NewGuid().ToString().ToUpper(),
-                            catalogPath = Guid.NewGuid().ToString().ToUpper(),
+                            guid = System.Guid.NewGuid().ToString().ToUpper(),
+                            catalogPath = System.Guid.NewGuid().ToString().ToUpper(),
                             isContainer = KnowledgeGraphConstants.IIV_false,
                             propertyNames = $"{KnowledgeGraphConstants.IIV_graphName},{KnowledgeGraphConstants.IIV_investigationURI}",
                             propertyValues = $"{KnowledgeGraphName},{InvestigationCimPath}"
@@ -200,8 +200,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             typeID = KnowledgeGraphConstants.KnowledgeGraphQueryDefinitionTypeID,
                             name = def.Name,
                             title = def.Name,
-                            guid = Guid.NewGuid().ToString().ToUpper(),
-                            catalogPath = Guid.NewGuid().ToString().ToUpper(),
+                            guid = System.Guid.NewGuid().ToString().ToUpper(),
+                            catalogPath = System.Guid.NewGuid().ToString().ToUpper(),
                             isContainer = KnowledgeGraphConstants.IIV_false,
                             propertyNames = $"{KnowledgeGraphConstants.IIV_graphName},{KnowledgeGraphConstants.IIV_investigationURI}",
                             propertyValues = $"{KnowledgeGraphName},{InvestigationCimPath}"
