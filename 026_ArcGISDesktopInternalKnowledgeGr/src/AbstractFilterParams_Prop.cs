@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph {
     public override string MakeWhereExpressionForType(WhereExpressionInput_FP wei) {
       // A null return means no condition at all. This differs from the empty string returned when
       // every value type was skipped.
-      if (Type == PropType.PT_UNKNOWN || string.IsNullOrWhiteSpace(Name) || IsTotal) {
+      if (Type == FilterParamsType.DoNotFilter || string.IsNullOrWhiteSpace(Name) || IsTotal) {
         return null;
       }
       
