@@ -6,6 +6,7 @@ using System.Windows.Input;
 using QuaneniaSoftware.Windows.Controls.Grids;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using Keyboard = System.Windows.Input.Keyboard;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

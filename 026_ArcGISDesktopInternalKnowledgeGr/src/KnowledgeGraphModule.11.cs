@@ -28,6 +28,7 @@ using System.Windows.Media.Media3D;
 using System.Windows.Input;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using Envelope = ArcGIS.Core.Geometry.Envelope;
+using Point = System.Windows.Point;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

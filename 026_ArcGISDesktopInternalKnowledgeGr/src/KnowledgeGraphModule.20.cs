@@ -39,6 +39,7 @@ using Tasks = System.Threading.Tasks;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Data.Realtime;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using Point = System.Windows.Point;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -32,6 +32,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ESRI.ArcGIS.ItemIndex;
+using SortDescription = System.ComponentModel.SortDescription;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -21,6 +21,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -28,6 +28,7 @@ using ArcGIS.Desktop.KnowledgeGraph;
 using ArcGIS.Desktop.Mapping;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using DataTable = System.Data.DataTable;
+using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

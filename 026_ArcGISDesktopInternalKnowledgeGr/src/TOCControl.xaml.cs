@@ -14,6 +14,7 @@ using System.Windows.Automation;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using TreeView = System.Windows.Controls.TreeView;
 
 // ReSharper disable CheckNamespace
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

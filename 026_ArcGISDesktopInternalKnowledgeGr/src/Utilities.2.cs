@@ -20,6 +20,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Editing;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

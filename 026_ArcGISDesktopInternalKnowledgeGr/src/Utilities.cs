@@ -20,6 +20,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
 using System.Windows.Automation;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
