@@ -185,7 +185,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     {
                         // Names come from the graph service per project and investigation; each
                         // name becomes one child.
-                        ffpConfigs = ArcGIS.Desktop.KnowledgeGraph.KnowledgeGraphModule.KGService_GetAllFilteredFindPathsConfigNames(project.ID, InvestigationCimPath);
+                        ffpConfigs = ArcGIS.Desktop.Internal.KnowledgeGraph.KnowledgeGraphModule.KGService_GetAllFilteredFindPathsConfigNames(project.ID, InvestigationCimPath);
                     }
                     catch (Exception e)
                     {

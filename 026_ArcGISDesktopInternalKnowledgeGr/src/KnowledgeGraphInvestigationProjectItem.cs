@@ -324,7 +324,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// </summary>
         public void Rename(string newName)
         {
-            Interop.ThrowOnWrongThread();
+            ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
 
             try
             {

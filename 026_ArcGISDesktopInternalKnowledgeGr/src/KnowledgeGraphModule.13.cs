@@ -476,7 +476,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
             // This is the synchronous variant and must be called on the worker thread. The async
             // overloads queue the same work there.
-            Interop.ThrowOnWrongThread();
+            ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
             linkChart.DisplayRootNodes = displayRootNodes;
             if (displayRootNodes)
             {
@@ -504,7 +504,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// <param name="mapViewInternals">Array of MapVeiwInternal objects to add root nodes to. Typically only one map view...but could be zero or 20ish</param>
         internal void HideRootNodes(IList<MapViewInternal> mapViewInternals, LinkChart linkChart)
         {
-            Interop.ThrowOnWrongThread();
+            ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
             // A null or empty list is a no-op.
             if (mapViewInternals == null)
                 return;
@@ -542,7 +542,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
         internal void HideRootNodes(Map map, LinkChart linkChart)
         {
-            Interop.ThrowOnWrongThread();
+            ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
             if (linkChart == null || map == null)
                 return;
             var mapViews = MappingInternal.GetMapViews(map);
@@ -566,7 +566,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// <param name="mapViewInternals">Array of MapVeiwInternal objects to add root nodes to. Typically only one map view...but could be zero or 20ish</param>
         internal void ShowRootNodes(IList<MapViewInternal> mapViewInternals, LinkChart linkChart)
         {
-            Interop.ThrowOnWrongThread();
+            ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
             if (mapViewInternals == null)
                 return;
 
@@ -606,7 +606,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
         internal void ShowRootNodes(Map map, LinkChart linkChart)
         {
-            Interop.ThrowOnWrongThread();
+            ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
 
             // Unlike the list overload, this returns without doing anything while DisplayRootNodes
             // is false.
@@ -630,7 +630,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
         internal void MakeRootNodesOverlay(IList<MapViewInternal> mapViewInternals, LinkChart linkChart)
         {
-            Interop.ThrowOnWrongThread();
+            ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
             if (linkChart == null || mapViewInternals == null)
                 return;
 
@@ -692,7 +692,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
         internal void MakeRootNodesOverlay(Map map, LinkChart linkChart)
         {
-            Interop.ThrowOnWrongThread();
+            ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
             if (linkChart == null)
                 return;
             if (map == null)
