@@ -12,22 +12,3 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
     Query = 2
   }
 }
-
-namespace ArcGIS.Desktop.Internal.KnowledgeGraph
-{
-  /// <summary>
-  /// Both = 2 is an option of its own, not a bitwise combination of Entities and Relationships.
-  /// </summary>
-  [TypeConverter(typeof(LocalizedEnumTypeConverter))]
-  public enum InvestigationSearchScope
-  {
-    [LocalizedCaption(Token = "Kgv_Entities")]
-    Entities = 0,
-    [LocalizedCaption(Token = "Kgv_Relationships")]
-    Relationships = 1,
-    [LocalizedCaption(Token = "Kgv_EntitiesRelationships")]
-    Both = 2,
-    [LocalizedCaption(Token = "Kgv_Provenance")]
-    Provenance = 3
-  }
-}
