@@ -265,6 +265,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
 
         /// <summary>
+        /// The descendants of a type, as the behaviours that import these helpers call them on an
+        /// element (see VisualLogicalTreeHelper).
+        /// </summary>
+        internal static List<T> FindVisualChildren<T>(this DependencyObject obj) where T : DependencyObject =>
+            VisualLogicalTreeHelper.FindVisualChildren<T>(obj);
+
+        internal static List<T> FindVisualChildren<T>(this DependencyObject obj, Predicate<DependencyObject> predicate) where T : DependencyObject =>
+            VisualLogicalTreeHelper.FindVisualChildren<T>(obj, predicate);
+
+        /// <summary>
         /// Search helpers for the WPF visual and logical trees.
         /// </summary>
         internal static class VisualLogicalTreeHelper
