@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Mapping.Events;
+using ArcGIS.Desktop.Mapping.Voxel;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
@@ -19,6 +21,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private readonly ObservableCollection<TimelineSwimlane> _selectedTimelineSwimlanes = new ObservableCollection<TimelineSwimlane>();
     private readonly ObservableCollection<TimelineLayer> _selectedTimelineLayers = new ObservableCollection<TimelineLayer>();
     private readonly ObservableCollection<DataSourceCategory> _selectedDataSourceCategories = new ObservableCollection<DataSourceCategory>();
+    private readonly ObservableCollection<VoxelLockedSection> _selectedVoxelStaticSections = new ObservableCollection<VoxelLockedSection>();
 
     internal MapTOC(MapView mapView)
     {
@@ -33,6 +36,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The view whose contents these are.</summary>
     public MapView MapView { get; }
+
+    /// <summary>Shows the contents the way the view lists them, in the contents pane's tree while one shows it.</summary>
+    public Task ApplyView(TOCView view) => (Internal.TOC as TOCControlViewModel)?.ApplyView(view) ?? Task.CompletedTask;
 
     /// <summary>The selected layers, in the order they were selected.</summary>
     public ObservableCollection<Layer> SelectedLayers => _selectedLayers;
@@ -63,6 +69,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The data source category selected last, or null.</summary>
     public DataSourceCategory MostRecentlySelectedDataSourceCategory => _selectedDataSourceCategories.LastOrDefault();
+
+    /// <summary>The selected static (locked) sections of voxel layers, in the order they were selected.</summary>
+    public ObservableCollection<VoxelLockedSection> SelectedVoxelStaticSections => _selectedVoxelStaticSections;
 
     /// <summary>
     /// Selects the layers; unless <paramref name="addToSelection"/> is set, what was selected

@@ -285,6 +285,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #endregion
 
+    /// <summary>The engine ids of the layers the viewer draws now (in a scene); none before the viewer exists.</summary>
+    internal int[] QueryVisibleLayers()
+    {
+      return _isViewerCreated ? (_viewer as IMapViewer).QueryVisibleLayers() : System.Array.Empty<int>();
+    }
+
     #region Camera
 
     /// <summary>The view's camera: the viewer's while it exists, else the one the view was given.</summary>
@@ -520,6 +526,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
     #endregion
 
     #region Coordinates
+
+    /// <summary>The map coordinates of a client point of the viewer's window (a 2D map).</summary>
+    public void ClientToWorld(double x, double y, ref double worldX, ref double worldY)
+    {
+      _viewer?.ClientToWorld((int)x, (int)y, ref worldX, ref worldY);
+    }
 
     /// <summary>The map point under a client point of the viewer's window (with its z on a surface).</summary>
     public void ClientToWorld3D(double x, double y, bool hitSuccessOnly, bool hitTerrainOnly, ref double worldX, ref double worldY, ref double worldZ)

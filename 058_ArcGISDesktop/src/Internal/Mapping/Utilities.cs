@@ -242,5 +242,19 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     #endregion
+
+    #region Export
+
+    /// <summary>The engine's file type and parameters of an export format (each format sets its own settings).</summary>
+    public static Tuple<ArcGIS.Desktop.Internal.DesktopService.ExportParameters, ArcGIS.Desktop.Internal.DesktopService.AdvancedExportFormat> PopulateExportParameters(ArcGIS.Desktop.Mapping.ExportFormat exportFormat)
+    {
+      if (exportFormat == null)
+        throw new ArgumentNullException(nameof(exportFormat));
+      var parameters = new ArcGIS.Desktop.Internal.DesktopService.ExportParameters();
+      exportFormat.SetExportParameters(ref parameters);
+      return Tuple.Create(parameters, exportFormat.EngineExportFormat);
+    }
+
+    #endregion
   }
 }
