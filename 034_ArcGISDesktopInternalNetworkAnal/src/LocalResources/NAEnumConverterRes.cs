@@ -1,8 +1,6 @@
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources
 {
-	using ArcGIS.Core.Internal.Serialization;
 	using ArcGIS.Desktop.Internal.Framework;
-	using ArcGIS.Desktop.NetworkAnalysis.Shared.Internal;
 
 	using System;
 	using System.ComponentModel;

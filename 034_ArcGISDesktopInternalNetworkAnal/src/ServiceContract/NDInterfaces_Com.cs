@@ -4,23 +4,6 @@ using System.Runtime.InteropServices;
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
 {
   /// <summary>
-  /// Order sets the underlying values (Mixed = 0 ... LocationAllocation = 8); reordering changes
-  /// stored or exchanged numbers.
-  /// </summary>
-  internal enum NASolveType
-  {
-    Mixed,
-    None,
-    Custom,
-    Route,
-    ServiceArea,
-    ClosestFacility,
-    OriginDestinationCostMatrix,
-    VehicleRoutingProblem,
-    LocationAllocation,
-  }
-
-  /// <summary>
   /// Values are positional; NDSourceConnectionData.SourceType holds one as a plain int.
   /// </summary>
   internal enum NDSourceType

@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
+using ArcGIS.Desktop.Mapping.NA;
 
 using System;
 
