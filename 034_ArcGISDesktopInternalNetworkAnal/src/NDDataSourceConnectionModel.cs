@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.WritableSendAsArguments;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.NA;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;

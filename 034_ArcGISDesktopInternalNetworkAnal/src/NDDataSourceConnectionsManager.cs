@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.CIM;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 

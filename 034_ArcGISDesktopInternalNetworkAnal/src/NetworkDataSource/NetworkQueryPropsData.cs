@@ -10,11 +10,9 @@ using ArcGIS.Desktop.Mapping;
 
 using ESRI.ArcGIS.ItemIndex;
 
-using DBServer = ESRI.ArcGIS.ItemIndex.DBServer;
 
 using Interop = ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using Converters = ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
-using NAHelper = ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.NAHelper;
 using NAStructFactory = ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.NAStructFactory;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSource {

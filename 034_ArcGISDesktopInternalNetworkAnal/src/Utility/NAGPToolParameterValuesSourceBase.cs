@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
+using ArcGIS.Desktop.Mapping.NA;
 using System;
 using System.Collections.Generic;
 using System.Linq;

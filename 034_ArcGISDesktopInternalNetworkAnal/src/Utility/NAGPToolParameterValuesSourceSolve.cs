@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
+using ArcGIS.Desktop.Mapping.NA;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Properties;
 
@@ -32,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     /// <param name="prefix"></param>
     /// <param name="suffix"></param>
     /// <returns></returns>
-    override internal string GetToolPath(ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract.NASolveType solveType, string prefix = "", string suffix = "")
+    override internal string GetToolPath(NASolveType solveType, string prefix = "", string suffix = "")
     {
       // The solve type is ignored, so every solve type maps to the same tool name, e.g. prefix
       // "na." gives "na.Solve".

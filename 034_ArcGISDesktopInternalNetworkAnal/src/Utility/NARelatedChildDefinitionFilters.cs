@@ -12,6 +12,8 @@ using AFW = ArcGIS.Desktop.Framework;
 
 using CIM = ArcGIS.Core.CIM;
 using CORE = ArcGIS.Core.Data;
+using NAClassType = ArcGIS.Desktop.Mapping.NA.NAClassType;
+using NetworkAnalystLayer = ArcGIS.Desktop.Mapping.NetworkAnalystLayer;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 {
@@ -147,7 +149,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 			FiltersContext filtersContext = new()
 			{
 				QueryName = string.Empty,
-				PrimaryNAClassType = NAClassType.Undefined,
+				PrimaryNAClassType = NAClassType.None,
 				SecondaryNAClassTypes = [],
 			};
 
@@ -533,14 +535,14 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 		}
 
 		/// <summary>
-		/// The primary type comes first, followed by defined secondary types in order; an Undefined
+		/// The primary type comes first, followed by defined secondary types in order; a None
 		/// primary yields an empty array.
 		/// </summary>
 		private static NAClassType[] GetRelatedNAClassTypes(ref FiltersContext filtersContext)
 		{
 			NAClassType primaryNAClassType = filtersContext.PrimaryNAClassType;
 
-			if (primaryNAClassType is NAClassType.Undefined)
+			if (primaryNAClassType is NAClassType.None)
 			{
 				return [];
 			}
@@ -555,7 +557,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 			{
 				foreach (var naClassType in secondaryNAClassTypes)
 				{
-					if (NAClassType.Undefined != naClassType)
+					if (NAClassType.None != naClassType)
 					{
 						relatedNAClassTypes.Add(naClassType);
 					}
@@ -570,7 +572,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 		/// </summary>
 		private static bool IsValid(ref FiltersContext filtersContext, ref RelFields relFields)
 		{
-			if (filtersContext.PrimaryNAClassType is NAClassType.Undefined)
+			if (filtersContext.PrimaryNAClassType is NAClassType.None)
 			{
 				return false;
 			}

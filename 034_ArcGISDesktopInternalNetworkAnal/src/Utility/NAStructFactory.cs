@@ -13,7 +13,6 @@ using ArcGIS.Core.Data;
 
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.DataGrid;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -24,8 +23,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.Internal.Editing;
-using ArcGIS.Desktop.Internal.Mapping.NA;
-using ArcGIS.Desktop.Internal.Catalog.Wpf.Validation;
 
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility

@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
         #endregion
 
         #region public props
-        public ServiceContract.NASolveType SolveType { get; } = ServiceContract.NASolveType.None;
+        public ArcGIS.Desktop.Mapping.NA.NASolveType SolveType { get; } = ArcGIS.Desktop.Mapping.NA.NASolveType.None;
         #endregion
 
         public NATaskItemViewModel(NATaskItem naTaskItem)

@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
       {
         return solveType;
       }
-      return NASolveType.NotSet;
+      return NASolveType.None;
     }
 
     internal static string SolveTypeToDescription(NASolveType solveType)
@@ -137,14 +137,14 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
     #region Private Methods
     /// <summary>
     /// Waste collection's image is named "WastePickup" rather than after its enum member, so it
-    /// needs its own branch. For example, Route gives "NewAnalysisLayerRoute". NotSet gives an
+    /// needs its own branch. For example, Route gives "NewAnalysisLayerRoute". None gives an
     /// empty key.
     /// </summary>
-    private static string GetBaseImageResourceKey(NASolveType solveType = NASolveType.NotSet)
+    private static string GetBaseImageResourceKey(NASolveType solveType = NASolveType.None)
     {
       string resName = string.Empty;
       string prefix = @"NewAnalysisLayer";
-      if (solveType == NASolveType.NotSet)
+      if (solveType == NASolveType.None)
       {
         resName = string.Empty;
       }
@@ -199,7 +199,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
       if (param != null)
         return ParseSolveType(param.ToString());
 
-      return NASolveType.NotSet;
+      return NASolveType.None;
     }
 
     /// <summary>
@@ -210,12 +210,12 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
     {
       NASolveType solveType;
       if (!Enum.TryParse(solveTypeName, out solveType))
-        return NASolveType.NotSet;
+        return NASolveType.None;
 
       if (Enum.IsDefined(typeof(NASolveType), solveType))
         return solveType;
 
-      return NASolveType.NotSet;
+      return NASolveType.None;
     }
 
     /// <summary>
@@ -224,7 +224,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
     /// </summary>
     internal static NASolveType PropertyTypeToSolveType(NAPropertyType naPropertyType)
     {
-      NASolveType solveType = NASolveType.NotSet;
+      NASolveType solveType = NASolveType.None;
       switch (naPropertyType)
       {
         case NAPropertyType.TravelMode:
@@ -298,7 +298,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
       string propChangedName = string.Empty;
       switch (solveType)
       {
-        case NASolveType.NotSet:
+        case NASolveType.None:
           propChangedName = string.Empty;
           break;
         case NASolveType.Generic:
