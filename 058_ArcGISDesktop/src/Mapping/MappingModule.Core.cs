@@ -91,9 +91,18 @@ namespace ArcGIS.Desktop.Mapping
     // property (it advises the module of the service too); this line goes when the piece comes in.
     internal IRasterLayerService RasterLayerService => FindService(ref _rasterLayerService);
 
+    // Stands here only while MappingModule.6.cs is held out of the build, as the line above.
+    internal IQueryTableService QueryTableService => FindService(ref _queryTableService);
+
     internal IDiagramLayerService DiagramLayerService => FindService(ref _diagramLayerService);
 
     internal IVoxelLayerService VoxelLayerService => FindService(ref _voxelLayerService);
+
+    // The engine keeps large layer objects (a flood simulation's storage) apart from the layer
+    // definition, under a URI the definition holds.
+    internal string GetStorageObject(int repositoryID, string storageURI) => MapAuthoringService.GetStorageObject(repositoryID, storageURI);
+
+    internal void SetStorageObject(int repositoryID, string objectXML, ref string storageURI) => MapAuthoringService.SetStorageObject(repositoryID, objectXML, ref storageURI);
 
     private T FindService<T>(ref T service) where T : class
     {

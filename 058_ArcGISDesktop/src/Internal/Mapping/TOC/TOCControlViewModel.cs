@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
@@ -28,6 +29,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     public TOCControlViewModel(MapViewInternal mapView)
     {
       MapView = mapView;
+      if (mapView?.Map != null)
+        _ = ApplyView(new DrawingOrderView(mapView.Map));
     }
 
     /// <summary>The view whose contents these are.</summary>
@@ -38,6 +41,40 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 
     /// <summary>The view's map's contents tree, null until it is built.</summary>
     public TOCMapViewModel TOCMapViewModel => _maps.FirstOrDefault();
+
+    /// <summary>
+    /// Shows the view's map the way the view lists it: the map's contents tree is built anew for
+    /// the view and takes the place of the one shown before.
+    /// </summary>
+    public Task ApplyView(TOCView view)
+    {
+      var previous = TOCMapViewModel;
+      var mapNode = new TOCMapViewModel(MapView, view.Map, this, view);
+      mapNode.ItemSelection.SelectedItems.CollectionChanged += ItemSelection_CollectionChanged;
+      if (previous == null)
+        _maps.Add(mapNode);
+      else
+      {
+        previous.ItemSelection.SelectedItems.CollectionChanged -= ItemSelection_CollectionChanged;
+        _maps[0] = mapNode;
+        previous.Dispose();
+      }
+      NotifyPropertyChanged(nameof(TOCMapViewModel));
+      NotifyPropertyChanged(nameof(ItemSelection));
+      RunFilterSearch();
+      return Task.CompletedTask;
+    }
+
+    /// <summary>The layers and tables selected in the tree are the view's selected ones, in the order they were selected.</summary>
+    private void ItemSelection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+    {
+      var mapTOC = MapView == null ? null : MappingModule.GetPublicMapView(MapView)?.TOC;
+      if (mapTOC == null)
+        return;
+      var selected = TOCMapViewModel?.ItemSelection.SelectedItems.OfType<TOCItemViewModel>().Select(node => node.Model).ToList() ?? new List<object>();
+      mapTOC.SelectLayers(selected.OfType<Layer>());
+      mapTOC.SelectStandaloneTables(selected.OfType<StandaloneTable>(), true);
+    }
 
     /// <summary>
     /// Whether expanding and collapsing nodes is written to the map members (and so undone and
