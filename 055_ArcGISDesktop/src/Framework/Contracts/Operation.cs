@@ -26,7 +26,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public virtual string SubCategory => string.Empty;
 
     /// <summary>The ID the engine gave what the operation made (-1 until it has made it); undo and redo hand it back.</summary>
-    public int ID { get; protected set; } = -1;
+    public int ID { get => _id; protected set => _id = value; }
+
+    protected int _id = -1;
 
     public virtual bool CanUndo => true;
 
