@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using ArcGIS.Desktop.Internal.Indoors;
 using System.Windows.Data;
 
 namespace ArcGIS.Desktop.Indoors
