@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules;
 using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.Events;

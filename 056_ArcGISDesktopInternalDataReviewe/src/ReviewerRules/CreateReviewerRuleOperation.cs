@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -21,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
     private string _mapPath;
     private BaseReviewerValidationRule _reviewerRule;
     public CreateReviewerRuleOperation(BaseReviewerValidationRule reviewerRule, string mapPath, ArcGIS.Desktop.Framework.Threading.Tasks.Progressor progressor)
-      : base(ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.AddRuleOperation, isAsync: true, progressor: progressor)
+      : base(ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.AddRuleOperation, isAsync: true, progressor: progressor)
     {
       _mapPath = mapPath;
       _reviewerRule = reviewerRule;

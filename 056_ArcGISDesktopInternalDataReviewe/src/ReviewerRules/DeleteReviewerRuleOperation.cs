@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -22,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
     private List<BaseReviewerValidationRule> _reviewerRules;
     public DeleteReviewerRuleOperation(List<BaseReviewerValidationRule> reviewerRule, string mapPath,
       ArcGIS.Desktop.Framework.Threading.Tasks.Progressor progressor)
-      : base(ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.DeleteRuleOperation, isAsync: true, progressor: progressor)
+      : base(ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.DeleteRuleOperation, isAsync: true, progressor: progressor)
     {
       _mapPath = mapPath;
       _reviewerRules = reviewerRule;
@@ -30,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
       // reviewerRule must not be null. With more than one rule, for example three, the plural
       // operation name is used. Zero or one rule keeps the singular name.
       if (reviewerRule.Count > 1)
-        _operationName = ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.DeleteMultipleRulesOperation;
+        _operationName = ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.DeleteMultipleRulesOperation;
     }
 
     #region of ReviewerRuleOperation

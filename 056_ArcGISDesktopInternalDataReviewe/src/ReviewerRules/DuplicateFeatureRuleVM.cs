@@ -16,6 +16,7 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using System.Linq;
 using System.Linq.Expressions;
 

@@ -239,7 +239,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
             get
             {
-                return ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventSecondaryRouteLayerInfoTextHeader;
+                return ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventSecondaryRouteLayerInfoTextHeader;
             }
         }
 
@@ -247,7 +247,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
             get
             {
-                return ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventSecondaryRouteLayerInfoText;
+                return ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventSecondaryRouteLayerInfoText;
             }
         }
 
@@ -411,7 +411,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
             get
             {
-                return ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventInfoText;
+                return ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventInfoText;
             }
         }
 
@@ -419,7 +419,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
             get
             {
-                return ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventSecondaryLayerInfoTextHeader;
+                return ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventSecondaryLayerInfoTextHeader;
             }
         }
 
@@ -427,7 +427,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
             get
             {
-                return ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventSecondaryLayerInfoText;
+                return ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.EventOnEventSecondaryLayerInfoText;
             }
         }
 

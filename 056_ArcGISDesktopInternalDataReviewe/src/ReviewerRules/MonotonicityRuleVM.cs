@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ArcGIS.Core.Data;
 using System.Reflection;
 

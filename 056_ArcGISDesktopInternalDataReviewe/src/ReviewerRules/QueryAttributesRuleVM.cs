@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Mapping;
 using System.Linq.Expressions;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {

@@ -6,6 +6,7 @@ using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.Internal.DataReviewer.Controls;
 using System.Linq;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Editing;

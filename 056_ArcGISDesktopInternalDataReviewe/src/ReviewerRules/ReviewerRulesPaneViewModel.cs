@@ -12,6 +12,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.DataReviewer;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

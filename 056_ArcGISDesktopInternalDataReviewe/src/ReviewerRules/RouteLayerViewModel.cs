@@ -1,5 +1,6 @@
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules

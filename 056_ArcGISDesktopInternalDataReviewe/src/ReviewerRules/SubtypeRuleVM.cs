@@ -1,6 +1,7 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.DataReviewer.LocalResources;
+using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.Events;

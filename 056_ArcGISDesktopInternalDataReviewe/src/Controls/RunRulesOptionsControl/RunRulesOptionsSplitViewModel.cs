@@ -241,7 +241,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls.RunRulesOptionsControl
         {
             get
             {
-                return ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.RunRulesOptionsTitle;
+                return ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.RunRulesOptionsTitle;
             }
         }
 
@@ -249,7 +249,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls.RunRulesOptionsControl
         {
             get
             {
-                return ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.RunRulesCommandToolTipHeader;
+                return ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.RunRulesCommandToolTipHeader;
             }
         }
 
@@ -257,7 +257,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls.RunRulesOptionsControl
         {
             get
             {
-                return ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.RunRulesCommandToolTipDescription;
+                return ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.RunRulesCommandToolTipDescription;
             }
         }
 
@@ -673,22 +673,22 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls.RunRulesOptionsControl
                         // session, map type.
                         if (!mapHasRules)
                         {
-                            disabledText = ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.NoMapOrRulesForActiveMap;
+                            disabledText = ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.NoMapOrRulesForActiveMap;
                         }
                         else if (!reviewerSessionExist)
                         {
-                            disabledText = ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.NoActiveOrDefaultSession;
+                            disabledText = ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.NoActiveOrDefaultSession;
                         }
                         else if (!mapIsSupportedMapType)
                         {
-                            disabledText = ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.NoActive2DMap;
+                            disabledText = ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.NoActive2DMap;
                         }
                     }
                 }
                 else
                 {
                     FrameworkApplication.State.Deactivate("esri_datareviewer_RunRulesState");
-                    disabledText = ArcGIS.Desktop.DataReviewer.LocalResources.ReviewerRulesRes.NoMapOrRulesForActiveMap;
+                    disabledText = ArcGIS.Desktop.Internal.DataReviewer.LocalResources.ReviewerRulesRes.NoMapOrRulesForActiveMap;
                 }
             }
             catch 
