@@ -113,8 +113,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
         catch (Exception ex)
         {
           Framework.Controls.ErrorMessageDialog errorMessage = new Framework.Controls.ErrorMessageDialog(
-            LocalResources.SelectSessionViewRes.ErrorCaption,
-            string.Format(LocalResources.SelectSessionViewRes.ErrorLoadingSessions, ex.Message),
+            ArcGIS.Desktop.DataReviewer.LocalResources.SelectSessionViewRes.ErrorCaption,
+            string.Format(ArcGIS.Desktop.DataReviewer.LocalResources.SelectSessionViewRes.ErrorLoadingSessions, ex.Message),
             Framework.Controls.MessageType.Error);
           errorMessage.ShowDialog();
         }

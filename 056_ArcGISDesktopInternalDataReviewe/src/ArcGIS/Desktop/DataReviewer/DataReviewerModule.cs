@@ -25,6 +25,7 @@ using ArcGIS.Desktop.Internal.DataReviewer;
 using ArcGIS.Desktop.Internal.DataReviewer.Controls;
 using ArcGIS.Desktop.Internal.DataReviewer.Events;
 using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
+using ArcGIS.Desktop.DataReviewer.LocalResources;
 using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules;
 using ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable;
 using ArcGIS.Desktop.Internal.DataReviewer.Utilities;

@@ -475,7 +475,11 @@ namespace ArcGIS.Desktop.DataReviewer.LocalResources
 			}
 		}
 	}
-	
+}
+
+// The results' update strings, which their callers name under the internal namespace.
+namespace ArcGIS.Desktop.Internal.DataReviewer.LocalResources
+{
 	internal class UpdateResultsRes
 	{
 		private static global::System.Resources.ResourceManager resourceMan;
