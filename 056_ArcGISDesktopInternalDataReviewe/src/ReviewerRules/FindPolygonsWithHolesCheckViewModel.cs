@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules

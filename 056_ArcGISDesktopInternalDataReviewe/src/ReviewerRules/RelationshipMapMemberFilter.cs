@@ -5,7 +5,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Mapping;
-using MappingInternal = ArcGIS.Desktop.DataReviewer.DataReviewerModule.MappingInternal;
+using static ArcGIS.Desktop.DataReviewer.DataReviewerModule;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {
