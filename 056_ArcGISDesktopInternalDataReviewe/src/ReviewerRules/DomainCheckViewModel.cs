@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataReviewer.Controls;
 using ArcGIS.Desktop.Internal.DataReviewer.LocalResources;
-using ArcGIS.Desktop.Internal.DataReviewer.Models.ReviewerParameterInfo;
 using ArcGIS.Desktop.Internal.DataReviewer.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using System;

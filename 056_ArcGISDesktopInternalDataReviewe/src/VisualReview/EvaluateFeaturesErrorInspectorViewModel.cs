@@ -15,7 +15,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.DatabaseVisualReview;
-using ArcGIS.Desktop.Internal.DataReviewer.Constants;
+using static ArcGIS.Desktop.Internal.DataReviewer.Constants;
 using ArcGIS.Desktop.Internal.DataReviewer.Utilities;
 using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Mapping;
