@@ -4,7 +4,7 @@ using System.Linq;
 using ArcGIS.Desktop.Internal.Core;
 
 
-namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
+namespace ArcGIS.Desktop.Intelligence.Helpers
 {
     internal static class ExtensionsForObservableCollection
     {
@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
                 {
                     if (!oc.Contains(n0))
                     {
-                        oc.AddEx(n0, true);
+                        oc.AddEx(n0);
                     }
                 }
 
@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
                     {
                         removeItemList.Add(obj);
                     }
-                }, null);
+                });
 
                 foreach (var n2 in removeItemList)
                 {
