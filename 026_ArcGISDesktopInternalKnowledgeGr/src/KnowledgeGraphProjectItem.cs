@@ -146,7 +146,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 								typeID = ((Dataset == KnowledgeGraphItemType.EntityFolder) ? KnowledgeGraphConstants.KnowledgeGraphEntityTypeID : KnowledgeGraphConstants.KnowledgeGraphRelationshipTypeID),
 								name = nm.ToString(),
 								title = nm.ToString(),
-								guid = Guid.NewGuid().ToString().ToUpper(),
+								guid = System.Guid.NewGuid().ToString().ToUpper(),
 								catalogPath = serviceUrl,
 								url = IsStandAloneTable ? String.Empty : Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(KnowledgeGraphModel?.DataConnection),
 								workspaceFactoryID = Utilities.DataConnectionHelper.GetWorkspaceConnectionFromKGDataConnection(KnowledgeGraphModel?.DataConnection)?.WorkspaceFactory.ToString(),
@@ -179,7 +179,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						typeID = KnowledgeGraphConstants.KnowledgeGraphProvenanceTypeID,
 						name = mdNm.ToString(),
 						title = mdNm.ToString(),
-						guid = Guid.NewGuid().ToString().ToUpper(),
+						guid = System.Guid.NewGuid().ToString().ToUpper(),
 						catalogPath = Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(KnowledgeGraphModel?.DataConnection),
 						url = Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(KnowledgeGraphModel?.DataConnection),
 						workspaceFactoryID = Utilities.DataConnectionHelper.GetWorkspaceConnectionFromKGDataConnection(KnowledgeGraphModel?.DataConnection)?.WorkspaceFactory.ToString(),
@@ -219,7 +219,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				typeID = KnowledgeGraphConstants.KnowledgeGraphFolderTypeID,
 				name = Resources.EntityTypes,
 				title = Resources.EntityTypes,
-				guid = Guid.NewGuid().ToString().ToUpper(),
+				guid = System.Guid.NewGuid().ToString().ToUpper(),
 				catalogPath = serviceUrl,
 				isContainer = KnowledgeGraphConstants.IIV_false,
 				propertyNames = KnowledgeGraphConstants.IIV_graphName + "," + KnowledgeGraphConstants.IIV_investigationURI,
@@ -244,7 +244,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				typeID = KnowledgeGraphConstants.KnowledgeGraphFolderTypeID,
 				name = Resources.RelationshipTypes,
 				title = Resources.RelationshipTypes,
-				guid = Guid.NewGuid().ToString().ToUpper(),
+				guid = System.Guid.NewGuid().ToString().ToUpper(),
 				catalogPath = serviceUrl,
 				isContainer = KnowledgeGraphConstants.IIV_true,
 				propertyNames = KnowledgeGraphConstants.IIV_graphName + "," + KnowledgeGraphConstants.IIV_investigationURI,
@@ -273,7 +273,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					typeID = KnowledgeGraphConstants.KnowledgeGraphMetaFolderTypeID,
 					name = Resources.MetaTypes,
 					title = Resources.MetaTypes,
-					guid = Guid.NewGuid().ToString().ToUpper(),
+					guid = System.Guid.NewGuid().ToString().ToUpper(),
 					catalogPath = Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(KnowledgeGraphModel?.DataConnection),
 					isContainer = KnowledgeGraphConstants.IIV_true,
 					propertyNames = KnowledgeGraphConstants.IIV_graphName + "," + KnowledgeGraphConstants.IIV_investigationURI,
@@ -408,7 +408,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		public string KnowledgeGraphName { get; set; }
 
 		// returns true to allow double-click to make/return view FROM project.
-		protected internal override bool CanOpenView()
+		internal override bool CanOpenView()
 		{
 			return true;
 		}

@@ -1,3 +1,4 @@
+using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
@@ -5,6 +6,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Interop = ArcGIS.Core.Internal.Interop;
 
 namespace ArcGIS.Desktop.Mapping
 {
