@@ -68,5 +68,8 @@ public enum InputKeyAction
 	StereoToggleCursorGroundSnap,
 	StereoResetParallax,
 	StereoOverrideFixedCursorMode,
-	ToggleStatsOverlay
+	ToggleStatsOverlay,
+	SelectPan,
+	SelectZoom,
+	PanWithZoomEnvKeyFallback
 }

@@ -15,5 +15,8 @@ public enum InputMouseAction
 	Rotate,
 	Look,
 	FirstPerson,
-	ZoomOutRectangle
+	ZoomOutRectangle,
+	ZoomAboutCenterPoint,
+	/// <summary>No action: the same as DoNothing.</summary>
+	None = DoNothing
 }

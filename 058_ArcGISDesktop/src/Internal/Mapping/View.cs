@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// <see cref="ServiceContracts.IViewerSync"/>), and hands the tools' requests (feedback, input
   /// modes, edit sketches, snapping, overlays) on to it.
   /// </summary>
-  public abstract class View : INotifyPropertyChanged, ServiceContracts.IViewerSync
+  public abstract partial class View : INotifyPropertyChanged, ServiceContracts.IViewerSync
   {
     /// <summary>The engine's viewer service the view's viewer comes from.</summary>
     protected IViewerService _viewerService;
@@ -863,13 +863,15 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     public virtual void OnStandaloneTableSelectionChanged(string tablePath, int[] selection, string selectionIdentifier) { }
 
-    public virtual void OnSketchComplete(int sketchId, SketchGeometryType geoType, string geometry, INativePropertySet properties) { }
+    public virtual void OnSketchComplete(int sketchId, SketchGeometryType geoType, string geometry, INativePropertySet properties) =>
+      ViewSketchCompleteEvent.Publish(new ViewSketchCompleteEventArgs(this, sketchId, geoType, geometry, properties));
 
     public virtual void OnSketchCancelled(int sketchId) { }
 
     public virtual void OnSketchIndirectlyCancelled(int sketchId) { }
 
-    public virtual void OnEditSketchOperationStackChanged(SketchOperationType operationType, SketchOperationStackChangeType changeType) { }
+    public virtual void OnEditSketchOperationStackChanged(SketchOperationType operationType, SketchOperationStackChangeType changeType) =>
+      ViewSketchUpdatedEvent.Publish(new ViewSketchUpdatedEventArgs(this, operationType, changeType));
 
     public virtual void OnAnimationChanged(string keyframeXML) { }
 
