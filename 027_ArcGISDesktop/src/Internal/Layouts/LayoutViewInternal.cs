@@ -38,6 +38,7 @@ using ServiceContracts;
 using Mapping = ArcGIS.Desktop.Mapping;
 using Map = ArcGIS.Desktop.Mapping.Map;
 using Core = ArcGIS.Desktop.Core;
+using TOCControlViewModel = ArcGIS.Desktop.Internal.Layouts.TOC.TOCControlViewModel;
 using Element = ArcGIS.Desktop.Layouts.Element;
 using System.Collections.ObjectModel;
 using ArcGIS.Desktop.Internal.Layouts.Control;
