@@ -10,6 +10,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
+using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {
