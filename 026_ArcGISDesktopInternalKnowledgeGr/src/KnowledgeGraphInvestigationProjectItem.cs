@@ -140,7 +140,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         typeID = KnowledgeGraphConstants.KnowledgeGraphTypeID,
                         name = KnowledgeGraphName,
                         title = KnowledgeGraphName,
-                        guid = Guid.NewGuid().ToString().ToUpper(),
+                        guid = System.Guid.NewGuid().ToString().ToUpper(),
                         catalogPath = "",
                         isContainer = KnowledgeGraphConstants.IIV_false,
                         propertyNames = KnowledgeGraphConstants.IIV_graphName + "," + KnowledgeGraphConstants.IIV_investigationURI,
@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         typeID = KnowledgeGraphConstants.KnowledgeGraphCollectionsFolderTypeID,
                         name = Properties.Resources.Collections,
                         title = Properties.Resources.Collections,
-                        guid = Guid.NewGuid().ToString().ToUpper(),
+                        guid = System.Guid.NewGuid().ToString().ToUpper(),
                         catalogPath = "",
                         isContainer = KnowledgeGraphConstants.IIV_false,
                         propertyNames = KnowledgeGraphConstants.IIV_graphName + "," + KnowledgeGraphConstants.IIV_investigationURI,
@@ -200,7 +200,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         typeID = KnowledgeGraphConstants.KnowledgeGraphDataLoadingConfigurationFolderTypeID,
                         name = Properties.Resources.LoadDataConfigurations,
                         title = Properties.Resources.LoadDataConfigurations,
-                        guid = Guid.NewGuid().ToString().ToUpper(),
+                        guid = System.Guid.NewGuid().ToString().ToUpper(),
                         catalogPath = "",
                         isContainer = KnowledgeGraphConstants.IIV_true,
                         propertyNames = KnowledgeGraphConstants.IIV_investigationURI ?? "",
@@ -227,7 +227,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         typeID = KnowledgeGraphConstants.KnowledgeGraphFilteredFindPathsConfigurationFolderTypeID,
                         name = Properties.Resources.FilteredFindPathsConfigurations,
                         title = Properties.Resources.FilteredFindPathsConfigurations,
-                        guid = Guid.NewGuid().ToString().ToUpper(),
+                        guid = System.Guid.NewGuid().ToString().ToUpper(),
                         catalogPath = "",
                         isContainer = KnowledgeGraphConstants.IIV_true,
                         propertyNames = KnowledgeGraphConstants.IIV_investigationURI ?? "",
@@ -270,7 +270,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
 		#endregion
 
-        protected internal override bool CanOpenView()
+        internal override bool CanOpenView()
         {
             return true;
         }
@@ -324,7 +324,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// </summary>
         public void Rename(string newName)
         {
-            Interop.ThrowOnWrongThread();
+            ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
 
             try
             {

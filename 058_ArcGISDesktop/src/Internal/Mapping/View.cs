@@ -866,7 +866,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public virtual void OnSketchComplete(int sketchId, SketchGeometryType geoType, string geometry, INativePropertySet properties) =>
       ViewSketchCompleteEvent.Publish(new ViewSketchCompleteEventArgs(this, sketchId, geoType, geometry, properties));
 
-    public virtual void OnSketchCancelled(int sketchId) { }
+    public virtual void OnSketchCancelled(int sketchId) => ViewSketchCancelledEvent.Publish(new ViewSketchCancelledEventArgs(this, sketchId));
 
     public virtual void OnSketchIndirectlyCancelled(int sketchId) { }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -14,6 +15,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
   {
     private Visibility _expanderVisibility = Visibility.Visible;
 
+    /// <summary>The id of the node's context menu (<see cref="ContextMenuID"/>).</summary>
+    protected string _contextMenuID;
+
+    /// <summary>
+    /// Whether the node is expanded; a node sets it directly to start expanded without loading
+    /// its children through <see cref="IsExpanded"/>.
+    /// </summary>
+    protected bool _isExpanded;
+
     protected TOCItemViewModel(TOCControlViewModel control, ITreeViewRootNode root, TreeViewItemViewModel parent, bool lazyLoadChildren)
       : base(root, parent, lazyLoadChildren)
     {
@@ -27,7 +37,22 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     public object Model { get; protected set; }
 
     /// <summary>The id of the node's context menu; empty for none.</summary>
-    public string ContextMenuID { get; set; }
+    public string ContextMenuID
+    {
+      get => _contextMenuID;
+      set => _contextMenuID = value;
+    }
+
+    /// <summary>Expanding a node loads its children the first time.</summary>
+    public override bool IsExpanded
+    {
+      get => _isExpanded;
+      set
+      {
+        if (SetProperty(ref _isExpanded, value) && value)
+          _ = EnsureLoaded();
+      }
+    }
 
     /// <summary>The tree the node belongs to; a node moves into another tree (a layout's) with its map.</summary>
     public new ITreeViewRootNode Root
@@ -43,11 +68,23 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
       set => AutomationId = value;
     }
 
+    /// <summary>Whether the node may be dragged (to move what it stands for); false unless the node says so.</summary>
+    public virtual bool CanDrag => false;
+
     /// <summary>Whether the node's expander shows.</summary>
     public Visibility ExpanderVisibility
     {
       get => _expanderVisibility;
       set => SetProperty(ref _expanderVisibility, value);
+    }
+
+    /// <summary>The nodes above this one, its parent first.</summary>
+    protected IList<TreeViewItemViewModel> GetAncestors()
+    {
+      var ancestors = new List<TreeViewItemViewModel>();
+      for (var node = Parent; node != null; node = node.Parent)
+        ancestors.Add(node);
+      return ancestors;
     }
 
     /// <summary>Takes every child out, the placeholder too.</summary>
