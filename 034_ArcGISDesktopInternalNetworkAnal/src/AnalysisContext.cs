@@ -193,7 +193,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 						this.NAVehicleRoutingProblemProperties = await GetNAVehicleRoutingProblemPropertiesAsync(progressor);
 						break;
 
-					case NASolveType.StreetlightLastMileDelivery:
+					case NASolveType.LastMileDelivery:
 						this.NALastMileDeliveryProperties = await GetNALastMileDeliveryPropertiesAsync(progressor);
 						break;
 
@@ -352,7 +352,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 					this.NAVehicleRoutingProblemProperties = NAStructFactory.NAVehicleRoutingProblemPropertiesFactory();
 					break;
 
-				case NASolveType.StreetlightLastMileDelivery:
+				case NASolveType.LastMileDelivery:
 					this.NALastMileDeliveryProperties = NAStructFactory.NALastMileDeliveryPropertiesFactory();
 					break;
 
@@ -434,7 +434,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 					case NASolveType.VehicleRoutingProblem:
 						return QueryFleetRoutingProperty(this.NAVehicleRoutingProblemProperties, naPropertyType);
 
-					case NASolveType.StreetlightLastMileDelivery:
+					case NASolveType.LastMileDelivery:
 						return QueryFleetRoutingProperty(this.NALastMileDeliveryProperties, naPropertyType);
 
 					case NASolveType.WasteCollection:
@@ -544,7 +544,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 						candidateDistanceUnits = this.NAVehicleRoutingProblemProperties.CandidateDistanceFieldUnits;
 						break;
 
-					case NASolveType.StreetlightLastMileDelivery:
+					case NASolveType.LastMileDelivery:
 						candidateDistanceUnits = this.NALastMileDeliveryProperties.CandidateDistanceUnits;
 						break;
 
@@ -752,7 +752,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 			NDDataSourceConnectionData dscd;
 			NetworkAnalysisTransportationModule.AnalysisContext.QueryContextData(out project, out map, out naLayerIdentifiers, out solveType, out dscd);
 
-			if ((solveType != NASolveType.StreetlightLastMileDelivery) || (!NDDataSourceConnectionsManager.IsDefined(dscd)))
+			if ((solveType != NASolveType.LastMileDelivery) || (!NDDataSourceConnectionsManager.IsDefined(dscd)))
 				return NAStructFactory.NALastMileDeliveryPropertiesFactory();
 
 			var project1 = project?.GetID() ?? -1;
@@ -1764,7 +1764,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 						{
 							// Units outside the expected domain still update cvalue and svalue but
 							// leave done false, so nothing is applied.
-							if (descr.DomainEnumValue == UnitsDomain.TemporalQuantities)
+							if (descr.DomainEnumValue == UnitsDomain.Time)
 								done = true;
 
 							cvalue = descr.EnumValue;
@@ -1781,7 +1781,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 
 						if (descr1 != null)
 						{
-							if (descr1.DomainEnumValue == UnitsDomain.SpatialQuantities)
+							if (descr1.DomainEnumValue == UnitsDomain.Distance)
 								done = true;
 
 							cvalue = descr1.EnumValue;

@@ -5,6 +5,6 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
   /// </summary>
   internal enum NACompositeFunctionType
   {
-    Undefined = 0, Linear = 1, Power = 2, Exponential = 3
+    Undefined = 0, None = Undefined, Unknown = Undefined, Linear = 1, Power = 2, Exponential = 3
   }
 }

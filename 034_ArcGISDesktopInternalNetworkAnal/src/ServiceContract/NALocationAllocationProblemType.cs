@@ -5,6 +5,6 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
   /// </summary>
   internal enum NALocationAllocationProblemType
   {
-    Undefined = 0, MinimizeWeightedImpedance = 1, MaximizeCoverage = 2, MaximizeCoverageMinimizeFacilities = 3, MaximizeAttendance = 4, MaximizeMarketShare = 5, MaximizeTargetMarketShare = 6, MaximizeCapacitatedCoverage = 7
+    Undefined = 0, None = Undefined, Unknown = Undefined, MinimizeWeightedImpedance = 1, MaximizeCoverage = 2, MaximizeCoverageMinimizeFacilities = 3, MaximizeAttendance = 4, MaximizeMarketShare = 5, MaximizeTargetMarketShare = 6, MaximizeCapacitatedCoverage = 7
   }
 }

@@ -49,6 +49,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
   internal enum NAServiceAreaGeometryType
   {
     Undefined = 0,
+    None = Undefined,
     Polygon = 1,
     Line = 2,
     PolygonAndLine = 3
@@ -57,6 +58,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
   internal enum NAServiceAreaQualityType
   {
     Undefined = 0,
+    None = Undefined,
     Low = 1,
     Medium = 2,
     High = 3
@@ -65,6 +67,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
   internal enum NAServiceAreaBoundaryType
   {
     Undefined = 0,
+    None = Undefined,
     Overlap = 1,
     Dissolve = 2,
     Split = 3
@@ -73,6 +76,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
   internal enum NAServiceAreaTopologyType
   {
     Undefined = 0,
+    None = Undefined,
     Ring = 1,
     Disk = 2
   }

@@ -10,6 +10,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
   public enum NATimeReferenceUsageFlag
   {
     Undefined = 0x0000,
+    None = Undefined,
     GeneralTimeInputsAreLocal = 0x0001,
     GeneralTimeInputsAreUTC = 0x0002,
     /// <summary>

@@ -6,6 +6,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
   internal enum NATravelDirectionType
   {
     Undefined = 0,
+    None = Undefined,
     AwayFrom = 1,
     Toward = 2
   }

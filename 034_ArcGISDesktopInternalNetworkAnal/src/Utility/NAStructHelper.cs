@@ -89,7 +89,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
       NASolveType analyzeContextSolveType = NetworkAnalysisTransportationModule.AnalysisContext.SolveType;
       NASolveType propertySolveType = NASolveTypeConverter.PropertyTypeToSolveType(naPropertyType);
       // Properties not tied to one solve type are resolved against the active solve type.
-      if (propertySolveType == NASolveType.Undefined)
+      if (propertySolveType == NASolveType.None)
       {
         propertySolveType = analyzeContextSolveType;
       }
@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
       // Unlisted properties of each solver fall through and return null.
       switch (propertySolveType)
       {
-        case NASolveType.RouteV2:
+        case NASolveType.Route:
           retVal = null;
           break;
         case NASolveType.ServiceArea:
@@ -157,7 +157,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
           break;
         case NASolveType.WasteCollection:
           break;
-        case NASolveType.Undefined:
+        case NASolveType.None:
         default:
           break;
       }
@@ -171,7 +171,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
       // Resolves the solve type the same way as the integer getter.
       NASolveType analyzeContextSolveType = NetworkAnalysisTransportationModule.AnalysisContext.SolveType;
       NASolveType propertySolveType = NASolveTypeConverter.PropertyTypeToSolveType(naPropertyType);
-      if (propertySolveType == NASolveType.Undefined)
+      if (propertySolveType == NASolveType.None)
       {
         propertySolveType = analyzeContextSolveType;
       }
@@ -182,7 +182,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 
       switch (propertySolveType)
       {
-        case NASolveType.RouteV2:
+        case NASolveType.Route:
           retVal = null;
           break;
         case NASolveType.ServiceArea:
@@ -256,7 +256,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
           break;
         case NASolveType.VehicleRoutingProblem:
           break;
-        case NASolveType.Undefined:
+        case NASolveType.None:
         default:
           break;
       }

@@ -939,7 +939,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
     {
       var naSharedRendererCapabilities = NAStructFactory.NASharedRendererPropertiesFactory();
       // An undefined solve type returns false without a native call.
-      if (solveType == NASolveType.Undefined)
+      if (solveType == NASolveType.None)
       {
         return Task.FromResult(false);
       }
@@ -962,7 +962,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       GetNASharedRendererCapabilitiesAsync(NASolveType solveType, Progressor progressor)
     {
       var naSharedRendererCapabilities = NAStructFactory.NASharedRendererPropertiesFactory();
-      if (solveType == NASolveType.Undefined)
+      if (solveType == NASolveType.None)
       {
         return Task.FromResult(naSharedRendererCapabilities);
       }
@@ -1017,7 +1017,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       try
       {
         // A null layer is queried as an Undefined solve type.
-        var solvetype = naLayer?.SolveType ?? NASolveType.Undefined;
+        var solvetype = naLayer?.SolveType ?? NASolveType.None;
 
         Singleton.NativeService.GetDefaultRelatedFiltersQueryContext((int)solvetype,
                                                         out int primaryNAClassType, out short[] arrSecondaryNAClassTypes,
@@ -1408,7 +1408,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 
     public override string[] GetSuggestedCMDIDs(string activeTabID)
     {
-      NASolveType solveType = NASolveType.Undefined;
+      NASolveType solveType = NASolveType.None;
       bool useNetworkDatasetDataSource = false;
       bool useServiceDataSource = false;
       switch (activeTabID)
@@ -1454,7 +1454,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 
       // Pseudo is excluded together with Undefined, and the uint cast also rejects a zero value.
       // Only a tab that maps to a concrete solve type gets solve commands.
-      var useSolveCMDIDs = solveType != NASolveType.Undefined
+      var useSolveCMDIDs = solveType != NASolveType.None
                         && solveType != NASolveType.Pseudo
                         && (uint)solveType != 0;
       var resultCMDIDs = Array.Empty<string>();
