@@ -483,6 +483,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         esriHistoryItemStatusError = Failed,
         esriHistoryItemStatusCanceled = Canceled,
         esriHistoryItemStatusScheduledInvalid = InvalidJob,
+        esriHistoryItemStatusExecuting = Executing,
+        esriHistoryItemStatusSucceed = Succeeded,
+        esriHistoryItemStatusCancel = Canceled,
     }
     /// <summary>
     /// The values start at 1, so default(esriHistoryItemType), which is 0, is not a named member.
