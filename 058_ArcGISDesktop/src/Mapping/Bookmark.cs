@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The URI of the map the bookmark belongs to.</summary>
     public string MapURI { get; }
 
+    /// <summary>The bookmark's CIM definition.</summary>
+    public CIMBookmark GetDefinition() => _definition;
+
     /// <summary>The bookmark's CIM definition, read on the worker thread.</summary>
     public Task<CIMBookmark> GetDefinitionAsync() => QueuedTask.Run(() => _definition);
   }

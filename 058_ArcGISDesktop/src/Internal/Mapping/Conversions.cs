@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         esriSketchPropertyHideFeedback = 68,
         esriSketchPropertyInteractiveFinish = 69,
         esriSketchPropertyScaleAnchorZs = 70,
-        SpellCheck = 71,
+        EnableSpellChecking = 71,
         esriSketchPropertyFollowFeaturePlacementMode = 83,
         esriSketchPropertyFollowFeatureCreateFlipped = 84,
         esriSketchPropertyFixedSegmentTangent = 87,

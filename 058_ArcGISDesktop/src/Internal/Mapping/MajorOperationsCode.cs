@@ -10,5 +10,13 @@ public enum MajorOperationsCode
 	CaptureView,
 	MapFrameOpen,
 	MapFrameAdd,
-	MapFrameReplace
+	MapFrameReplace,
+	/// <summary>No operation of its own: a view that is made ready by hand (a map frame's view) counts one more operation done.</summary>
+	None,
+	/// <summary>The view of a layout is created (its page opened).</summary>
+	CreatingView = PageLayoutOpen,
+	/// <summary>A map frame is inserted in the layout.</summary>
+	InsertingMapFrame = MapFrameAdd,
+	/// <summary>The map a map frame shows is set (replaced).</summary>
+	MapFrameSetView = MapFrameReplace
 }

@@ -142,9 +142,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
       (_viewer as IMapViewer).QueryFeaturesFromGeometry(geometry.ToXml(), clientSpace, visualIntersect, whollyWithin, true, overrideLayers);
     }
 
-    /// <summary>Whether the view's viewer is busy (drawing or working).</summary>
-    public bool Busy => _viewer?.IsBusy ?? false;
-
     /// <summary>The viewer reports the features of a query (not the map's selection): the query's task completes.</summary>
     public override void OnAuxiliarySelectionComplete(long[] selection, string selectionIdentifier)
     {

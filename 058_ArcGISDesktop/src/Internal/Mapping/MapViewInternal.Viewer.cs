@@ -346,6 +346,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       NotifyPropertyChanged(nameof(ZoomScale));
       var sr = SpatialReference;
       MapViewCameraChangedEvent.Publish(new MapViewCameraChangedEventArgs(ToMapView(), ArcGIS.Desktop.Mapping.Camera.From(camera, sr), previous.IsEmpty ? null : ArcGIS.Desktop.Mapping.Camera.From(previous, sr)));
+      FireViewerExtentChanged();
     }
 
     /// <summary>The viewer's height of one z unit in meters (1 before the viewer exists).</summary>
@@ -617,29 +618,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     {
       _animationRoundedRange = roundRangeValues;
       _viewer?.SetAnimationRoundedRange(roundRangeValues);
-    }
-
-    /// <summary>A picture of the view of the given size (null before the viewer exists).</summary>
-    public BitmapSource CaptureThumbnail(int width, int height, bool keepAspect = true)
-    {
-      if (!_isViewerCreated || width <= 0 || height <= 0)
-        return null;
-      IntPtr buffer = _viewer.CaptureThumbnail(width, height, out ulong size);
-      if (buffer == IntPtr.Zero || size == 0)
-        return null;
-      try
-      {
-        int stride = width * 4;
-        if ((ulong)(stride * height) > size)
-          return null;
-        var bitmap = BitmapSource.Create(width, height, 96, 96, PixelFormats.Bgra32, null, buffer, stride * height, stride);
-        bitmap.Freeze();
-        return bitmap;
-      }
-      finally
-      {
-        System.Runtime.InteropServices.Marshal.FreeCoTaskMem(buffer);
-      }
     }
 
     #endregion

@@ -19,4 +19,17 @@ namespace ArcGIS.Desktop.Internal.Mapping
         FrameworkApplication.EventAggregator.GetEvent<InlineEditingCompleteEvent>().Broadcast(args);
     }
   }
+
+  /// <summary>Raised when the extent a view shows changes (a map view's, a layout view's).</summary>
+  public sealed class ViewerExtentChanged : CompositePresentationEvent<ViewEventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<ViewEventArgs> action, bool keepSubscriberAlive = false) =>
+      FrameworkApplication.EventAggregator.GetEvent<ViewerExtentChanged>().Register(action, keepSubscriberAlive);
+
+    public static void Unsubscribe(Action<ViewEventArgs> action) =>
+      FrameworkApplication.EventAggregator.GetEvent<ViewerExtentChanged>().Unregister(action);
+
+    internal static void Publish(ViewEventArgs args) =>
+      FrameworkApplication.EventAggregator.GetEvent<ViewerExtentChanged>().Broadcast(args);
+  }
 }

@@ -15,9 +15,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>A sketch of the view is finished.</summary>
     public class ViewSketchCompleteEventArgs : EventArgs
     {
-      public ViewSketchCompleteEventArgs(View view, int sketchId, SketchGeometryType geometryType, string geometryString, INativePropertySet attributes)
+      public ViewSketchCompleteEventArgs(View view, int sketchId, SketchGeometryType geometryType, string geometryString, INativePropertySet attributes, string elementName = null)
       {
         View = view;
+        ElementName = elementName;
         SketchId = sketchId;
         GeometryType = geometryType;
         GeometryString = geometryString;
@@ -35,6 +36,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
       /// <summary>What the sketch holds beside its geometry (text of a text sketch...), or null.</summary>
       public INativePropertySet Attributes { get; }
+
+      /// <summary>The name of the element of the view's container whose sketch this is; null for a sketch of no element.</summary>
+      public string ElementName { get; }
     }
 
     /// <summary>A sketch of the view is cancelled.</summary>

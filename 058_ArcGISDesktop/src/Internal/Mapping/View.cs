@@ -138,6 +138,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
       }
     }
 
+    /// <summary>Whether the view's viewer is busy (drawing or working).</summary>
+    public bool Busy => _viewer?.IsBusy ?? false;
+
     /// <summary>Whether the view can be worked with: its viewer shows what the view shows and is not busy.</summary>
     public virtual bool IsReady => _isViewerInitialized && !(_viewer?.IsBusy ?? false);
 
@@ -548,13 +551,39 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     /// <summary>Pauses or resumes the viewer's drawing.</summary>
-    public virtual void SetPauseDrawing(bool pause)
+    public virtual void SetPauseDrawing(bool pause) => SetPauseDrawing(pause, double.NaN, double.NaN);
+
+    /// <summary>Pauses or resumes the viewer's drawing; a paused viewer is anchored at the point (<paramref name="x"/>, <paramref name="y"/>) of the page that holds it (a map frame's view).</summary>
+    public void SetPauseDrawing(bool pause, double x, double y)
     {
       _pauseDrawing = pause;
       var viewer = _viewer;
       if (viewer != null)
-        QueuedTask.Run(() => viewer.PauseDrawing(pause, false, double.NaN, double.NaN));
+        QueuedTask.Run(() => viewer.PauseDrawing(pause, false, x, y));
       NotifyPropertyChanged(nameof(PauseDrawing));
+    }
+
+    /// <summary>A picture of the view of the given size (null before the viewer exists).</summary>
+    public System.Windows.Media.Imaging.BitmapSource CaptureThumbnail(int width, int height, bool keepAspect = true)
+    {
+      if (!_isViewerCreated || width <= 0 || height <= 0)
+        return null;
+      IntPtr buffer = _viewer.CaptureThumbnail(width, height, out ulong size);
+      if (buffer == IntPtr.Zero || size == 0)
+        return null;
+      try
+      {
+        int stride = width * 4;
+        if ((ulong)(stride * height) > size)
+          return null;
+        var bitmap = System.Windows.Media.Imaging.BitmapSource.Create(width, height, 96, 96, System.Windows.Media.PixelFormats.Bgra32, null, buffer, stride * height, stride);
+        bitmap.Freeze();
+        return bitmap;
+      }
+      finally
+      {
+        System.Runtime.InteropServices.Marshal.FreeCoTaskMem(buffer);
+      }
     }
 
     /// <summary>Stops the drawing in progress.</summary>
@@ -632,6 +661,34 @@ namespace ArcGIS.Desktop.Internal.Mapping
       _viewer?.ClientToWorldSize(value, ref world);
       return world;
     }
+
+    #endregion
+
+    #region Extent
+
+    /// <summary>The extent the view shows, as an envelope in the viewer's units (null before the viewer exists).</summary>
+    public ArcGIS.Core.Internal.CIM.Geometry Extent
+    {
+      get
+      {
+        if (!_isViewerCreated)
+          return null;
+        double xMin = 0, yMin = 0, xMax = 0, yMax = 0;
+        _viewer.GetExtent(ref xMin, ref yMin, ref xMax, ref yMax);
+        return new EnvelopeN { XMin = xMin, YMin = yMin, XMax = xMax, YMax = yMax };
+      }
+    }
+
+    /// <summary>Makes the view show the envelope.</summary>
+    public void ZoomTo(EnvelopeN envelope)
+    {
+      if (envelope == null || !_isViewerCreated)
+        return;
+      _viewer.Extent(envelope.XMin, envelope.YMin, envelope.XMax, envelope.YMax);
+    }
+
+    /// <summary>Tells the listeners that the extent the view shows changed.</summary>
+    public void FireViewerExtentChanged() => ViewerExtentChanged.Publish(new ViewEventArgs(this));
 
     #endregion
 
@@ -864,7 +921,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public virtual void OnStandaloneTableSelectionChanged(string tablePath, int[] selection, string selectionIdentifier) { }
 
     public virtual void OnSketchComplete(int sketchId, SketchGeometryType geoType, string geometry, INativePropertySet properties) =>
-      ViewSketchCompleteEvent.Publish(new ViewSketchCompleteEventArgs(this, sketchId, geoType, geometry, properties));
+      ViewSketchCompleteEvent.Publish(new ViewSketchCompleteEventArgs(this, sketchId, geoType, geometry, properties, InlineEditElementName));
 
     public virtual void OnSketchCancelled(int sketchId) => ViewSketchCancelledEvent.Publish(new ViewSketchCancelledEventArgs(this, sketchId));
 

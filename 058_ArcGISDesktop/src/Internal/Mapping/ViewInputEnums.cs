@@ -13,7 +13,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
     KeyboardEnabled = 4,
     MouseEnabled = 8,
     Connex3DDeviceEnabled = 16,
-    Default = 31
+    Default = 31,
+    /// <summary>
+    /// A layout's page takes the input (no number is given for it: the next flag after the five kinds).
+    /// </summary>
+    LayoutTool = 32
   }
 
   [Flags]

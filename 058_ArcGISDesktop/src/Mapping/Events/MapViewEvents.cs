@@ -208,6 +208,30 @@ namespace ArcGIS.Desktop.Mapping.Events
     }
   }
 
+  /// <summary>Raised when the settings of a map view's time or range slider change.</summary>
+  public sealed class MapViewSliderSettingsChangedEvent : CompositePresentationEvent<MapViewEventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<MapViewEventArgs> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<MapViewSliderSettingsChangedEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Action<MapViewEventArgs> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapViewSliderSettingsChangedEvent>().Unregister(action);
+    }
+
+    public static void Unsubscribe(SubscriptionToken token)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapViewSliderSettingsChangedEvent>().Unregister(token);
+    }
+
+    internal static void Publish(MapViewEventArgs args)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<MapViewSliderSettingsChangedEvent>().Broadcast(args);
+    }
+  }
+
   /// <summary>Raised when the floor a map view shows changes.</summary>
   public sealed class MapViewFloorChangedEvent : CompositePresentationEvent<MapViewFloorChangedEventArgs>
   {

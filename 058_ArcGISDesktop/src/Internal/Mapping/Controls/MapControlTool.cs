@@ -25,6 +25,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
     /// </summary>
     Default,
     ProfileViewing,
-    ColorVision
+    VisionSimulator
   }
 }
