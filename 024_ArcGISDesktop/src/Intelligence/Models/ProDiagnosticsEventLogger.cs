@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 
 using ArcGIS.Desktop.Framework.Utilities;
+using ArcGIS.Desktop.Intelligence.Interfaces;
 
 using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 
@@ -14,7 +15,7 @@ namespace ArcGIS.Desktop.Intelligence.Models
 	/// <summary>
 	/// Log message with the Debug log files located in : C:\Users\ {UserProfile} \AppData\Roaming\ESRI\ElraVo\Logs
 	/// </summary>
-	internal class ProDiagnosticsEventLogger
+	internal class ProDiagnosticsEventLogger : IEventLogger
 	{
 		private static ProDiagnosticsEventLogger _eventLogger;
 		/// <summary>
