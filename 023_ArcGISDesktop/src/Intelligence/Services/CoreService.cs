@@ -20,6 +20,7 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using Field = ArcGIS.Core.Data.Field;
 using CodedValueDomain = ArcGIS.Core.Data.CodedValueDomain;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Intelligence.Services
 {
