@@ -53,8 +53,8 @@ namespace ArcGIS.Desktop.Sharing
                 catch { } //no tool element found, must be long form log string, ignore.
                 // Disabled when the type is missing, the tool is a server tool or the toolbox is
                 // blocked; otherwise enabled for success with or without warnings.
-                Enabled = (String.IsNullOrEmpty(toolType) || (toolType == "server")) || (invalidToolbox) ? false : cm.Status == esriHistoryItemStatus.esriHistoryItemStatusSucceeded
-                                   || cm.Status == esriHistoryItemStatus.esriHistoryItemStatusSucceededWithWarning;
+                Enabled = (String.IsNullOrEmpty(toolType) || (toolType == "server")) || (invalidToolbox) ? false : cm.Status == esriHistoryItemStatus.esriHistoryItemStatusSuccess
+                                   || cm.Status == esriHistoryItemStatus.esriHistoryItemStatusWarning;
             }
             catch { } //not a valid log, ignore.
         }
