@@ -10,10 +10,12 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
     public async Task AwaitingAPlayerCallResumesWithTheResultItIsGivenLater()
     {
       ReportPlayerControlAwaiter pending = null;
-      var output = new FunctionOutput<string>();
-      var call = Task.Run(async () => await ReportPlayerControlTask.Run(a => pending = a));
-      await Task.Delay(50);
+      var playerCall = ReportPlayerControlTask.Run(a => pending = a);
+      async Task<FunctionOutput<string>> Caller() => await playerCall;
+
+      var call = Caller();
       Assert.False(call.IsCompleted);
+      var output = new FunctionOutput<string>();
       pending.Result = output;
       Assert.Same(output, await call);
     }
