@@ -322,5 +322,26 @@ namespace Tests.Drone2Map
                 return jpeg.ToArray();
             }
         }
+
+        // The options sheet's new project page, made from the application's configuration, offers a template of
+        // the id of the engine's default one (which the page selects) and offers a chosen template package only
+        // while one is chosen. (Its initialization subscribes to the application's events, which need WPF.)
+        [Fact]
+        public void NewProjectOptionsPageOffersTheEnginesDefaultTemplateAndTheCustomOneWhileChosen()
+        {
+            var sheet = (ArcGIS.Desktop.Framework.Registry.PropertySheetRecord)Model.CustomizationRegistry.Find(ArcGIS.Desktop.Framework.Registry.esriCustomizationRecordType.esriRecTypePropertySheet, "esri_core_optionsPropertySheet");
+            var record = sheet.Pages.Single(p => p.ID == "esri_drone2map_NewProjectOptionsViewModel");
+            var page = (ArcGIS.Desktop.Drone2Map.PropertyPages.NewProjectOptionsViewModel)Activator.CreateInstance(typeof(Drone2MapModule).Assembly.GetType(record.ClassName), true);
+            var options = new ArcGIS.Desktop.Drone2Map.PropertyPages.NewProjectOptions();
+            options.Initialize();
+            page.GetType().GetProperty("Options").SetValue(page, options);
+
+            Assert.Single(page.Templates, t => t.Template.Id == options.ProjectTemplate.Template.Id);
+            Assert.DoesNotContain(page.Templates, t => t.Template.Id == "Custom");
+            options.CustomTemplate = "template.zip";
+            Assert.Contains(page.Templates, t => t.Template.Id == "Custom");
+            options.CustomTemplate = string.Empty;
+            Assert.DoesNotContain(page.Templates, t => t.Template.Id == "Custom");
+        }
     }
 }

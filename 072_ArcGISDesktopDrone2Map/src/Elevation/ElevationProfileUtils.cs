@@ -1,5 +1,4 @@
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
-using Geometry = ArcGIS.Core.Geometry.Geometry;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
@@ -22,6 +21,7 @@ using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Drone2Map.Elevation
 {
+    using Geometry = ArcGIS.Core.Geometry.Geometry;
     /// <summary>
     /// Singleton helper for elevation profile lines. Profiles are keyed by the "Profile" attribute:
     /// the map renderer, the TOC lookup and the feature reads all match on that name.

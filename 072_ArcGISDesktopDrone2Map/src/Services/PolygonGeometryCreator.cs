@@ -24,6 +24,7 @@ using System.Windows;
 
 namespace ArcGIS.Desktop.Drone2Map.Services
 {
+    using Geometry = ArcGIS.Core.Geometry.Geometry;
 
     #region Validation classes
     internal class PreprocessingGeometryCreationValidationResult

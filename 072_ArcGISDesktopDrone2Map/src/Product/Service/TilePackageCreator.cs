@@ -24,6 +24,7 @@ using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.Service
 {
+    using Map = ArcGIS.Desktop.Mapping.Map;
 	/// <summary>
 	/// Runs one tile package job at a time; a non-null token source marks a job in progress.
 	/// </summary>

@@ -17,6 +17,7 @@ using Settings = ArcGIS.Desktop.Drone2Map.Properties.Settings;
 using System.IO;
 
 namespace ArcGIS.Desktop.Drone2Map.Services.SURE {
+    using Geometry = ArcGIS.Core.Geometry.Geometry;
     /// <summary>
     /// Singleton for correction features. They are either 2D polygons or 3D multipatches, depending
     /// on the project's IsCorrectionFeature2D flag.

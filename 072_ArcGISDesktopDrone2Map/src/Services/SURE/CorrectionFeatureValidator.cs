@@ -1,4 +1,3 @@
-using Geometry = ArcGIS.Core.Geometry.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +14,7 @@ using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Internal.Core;
 
 namespace ArcGIS.Desktop.Drone2Map.Services.SURE {
+    using Geometry = ArcGIS.Core.Geometry.Geometry;
     /// <summary>
     /// Checks drawn or imported correction features against the project area before they are
     /// stored.

@@ -1,4 +1,3 @@
-using Geometry = ArcGIS.Core.Geometry.Geometry;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +18,7 @@ using System.IO;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Drone2Map.Services.SURE {
+    using Geometry = ArcGIS.Core.Geometry.Geometry;
     /// <summary>
     /// Singleton that manages the one project-area output. It only ever handles the ProjectArea
     /// product type.

@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
     /// <summary>
     /// Drone2Map profiles gallery
     /// </summary>
-    internal class D2MRasterProfilesGallery : Gallery
+    internal class D2MRasterProfilesGallery : ArcGIS.Desktop.Framework.Contracts.Gallery
         {
         /// <summary>
         /// Both items are built once and reused, so each drop-down refill re-adds the same
