@@ -343,5 +343,17 @@ namespace Tests.Drone2Map
             options.CustomTemplate = string.Empty;
             Assert.DoesNotContain(page.Templates, t => t.Template.Id == "Custom");
         }
+        // The inspection template leaves a project's camera model unrefined and its mosaic without
+        // orthorectification (when the project is not processed by the surface reconstruction engine).
+        [Fact]
+        public async Task InspectionTemplateKeepsTheCameraModelUnrefinedAndTheMosaicUnorthorectified()
+        {
+            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p", IsCreating = true };
+
+            Assert.True(await ArcGIS.Desktop.Drone2Map.Project.Templates.OM.OMInspectionTemplate.Instance.ApplyToProjectAsync(project));
+
+            Assert.Equal("NO_REFINE", project.ProcessingOptions.ComputeCameraModelParameters.Refine);
+            Assert.Equal("None", project.GetOutputProductSetting<string>(ProjectProductTypeEnum.OMWorkspaceMosaicDataset, "orthorectMethod"));
+        }
     }
 }

@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Templates.OM
             // only when 2D product options are part of this call.
             if (!Drone2MapModule.Instance.WorkspaceEngineInterface.IsProjectSUREProcessing(project) && optionTypesToSet.Contains(TemplateOptionsTypeEnum.Products2D))
             {
-                project.SetOutputProductSetting(ProjectProductTypeEnum.OMWorkspaceMosaicDataset, "orthorectMethod", Service.OrthorectificationMethodEnum.None.ToString(), false);
+                project.SetOutputProductSetting(ProjectProductTypeEnum.OMWorkspaceMosaicDataset, "orthorectMethod", Drone2Map.Product.Service.OrthorectificationMethodEnum.None.ToString(), false);
             }
 
             if (optionTypesToSet.Contains(TemplateOptionsTypeEnum.AdjustImages))
@@ -73,7 +73,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Templates.OM
 
         #region Properties
 
-        public override string Id { get; } = "Full";
+        public override string Id => "Full";
 
         #endregion
 

@@ -18,6 +18,13 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Templates.OM
     }
 
     /// <summary>
+    /// The inspection template's: no products (its projects view and annotate their images).
+    /// </summary>
+    internal class OMInspectionTemplateParameters : OMTemplateParameters
+    {
+    }
+
+    /// <summary>
     /// A template of the ortho mapping engine: it enables its product types in a project and sets
     /// the project's processing options.
     /// </summary>
