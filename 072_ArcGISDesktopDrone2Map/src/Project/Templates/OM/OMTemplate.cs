@@ -25,6 +25,18 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Templates.OM
     }
 
     /// <summary>
+    /// The thermal and multispectral templates': an orthomosaic.
+    /// </summary>
+    internal class OMThermalTemplateParameters : OMTemplateParameters
+    {
+        public OMThermalTemplateParameters() => ProductTypes = new[] { Product.ProjectProductTypeEnum.Orthomosaic };
+    }
+
+    internal class OMMulispectralTemplateParameters : OMThermalTemplateParameters
+    {
+    }
+
+    /// <summary>
     /// A template of the ortho mapping engine: it enables its product types in a project and sets
     /// the project's processing options.
     /// </summary>

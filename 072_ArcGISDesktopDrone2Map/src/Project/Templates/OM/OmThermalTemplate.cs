@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;

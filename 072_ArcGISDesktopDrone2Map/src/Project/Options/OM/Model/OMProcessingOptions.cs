@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products;
 using Newtonsoft.Json;
 
 namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
@@ -32,6 +33,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
 
         [JsonProperty("thermalImagesExport")]
         public ThermalImagesExportParameters ThermalImagesExportParameters { get; set; } = new ThermalImagesExportParameters();
+
+        [JsonProperty("generateLasPointCloud")]
+        public GenerateLasPointCloudParameters GenerateLasPointCloudParameters { get; set; } = new GenerateLasPointCloudParameters();
 
         /// <summary>
         /// A copy made through the options' JSON, which the options pages change before they are
