@@ -355,7 +355,7 @@ namespace Tests.Drone2Map
             Assert.Equal("NO_REFINE", project.ProcessingOptions.ComputeCameraModelParameters.Refine);
             Assert.Equal("None", project.GetOutputProductSetting<string>(ProjectProductTypeEnum.OMWorkspaceMosaicDataset, "orthorectMethod"));
         }
-        // The thermal template matches its images' sparse point cloud by terrain and makes dense point
+        // The engine's thermal template (of the id that a thermal project keeps) matches its images' sparse point cloud by terrain and makes dense point
         // clouds; the options stay so when the project reads them again. (Its products are told to the
         // application, which needs WPF, so its options are applied alone.)
         [Fact]
@@ -363,7 +363,7 @@ namespace Tests.Drone2Map
         {
             var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p", IsCreating = true };
             var options = project.ProcessingOptions.Clone();
-            var template = ArcGIS.Desktop.Drone2Map.Project.Templates.OM.OmThermalTemplate.Instance;
+            var template = Drone2MapTemplate.FromId("Thermal");
             var apply = template.GetType().GetMethod("ApplyOptionsToProjectAsync", BindingFlags.Instance | BindingFlags.NonPublic);
 
             Assert.True(await (Task<bool>)apply.Invoke(template, new object[] { project, options, new[] { ArcGIS.Desktop.Drone2Map.Project.Templates.OM.TemplateOptionsTypeEnum.General } }));

@@ -78,6 +78,9 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
             Drone2MapTemplate.Register(OMRapidTemplate.Instance);
             Drone2MapTemplate.Register(OM2DProductsTemplate.Instance);
             Drone2MapTemplate.Register(OM3DProductsTemplate.Instance);
+            Drone2MapTemplate.Register(OmThermalTemplate.Instance);
+            Drone2MapTemplate.Register(OmMultispectralTemplate.Instance);
+            Drone2MapTemplate.Register(OMInspectionTemplate.Instance);
         }
 
         #endregion
