@@ -23,7 +23,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using MapView = ArcGIS.Desktop.Mapping.MapView;
-using Parameter = ArcGIS.Desktop.Core.Geoprocessing.Parameter;
 
 namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Import
 {

@@ -16,7 +16,6 @@ using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Services;
 using ArcGIS.Desktop.Drone2Map.Project.Interfaces;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using GPTools = ArcGIS.Desktop.Drone2Map.GP.GPTools;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products.DenseMatching
 {
