@@ -322,5 +322,56 @@ namespace Tests.Drone2Map
                 return jpeg.ToArray();
             }
         }
+
+        // The options sheet's new project page, made from the application's configuration, offers a template of
+        // the id of the engine's default one (which the page selects) and offers a chosen template package only
+        // while one is chosen. (Its initialization subscribes to the application's events, which need WPF.)
+        [Fact]
+        public void NewProjectOptionsPageOffersTheEnginesDefaultTemplateAndTheCustomOneWhileChosen()
+        {
+            var sheet = (ArcGIS.Desktop.Framework.Registry.PropertySheetRecord)Model.CustomizationRegistry.Find(ArcGIS.Desktop.Framework.Registry.esriCustomizationRecordType.esriRecTypePropertySheet, "esri_core_optionsPropertySheet");
+            var record = sheet.Pages.Single(p => p.ID == "esri_drone2map_NewProjectOptionsViewModel");
+            var page = (ArcGIS.Desktop.Drone2Map.PropertyPages.NewProjectOptionsViewModel)Activator.CreateInstance(typeof(Drone2MapModule).Assembly.GetType(record.ClassName), true);
+            var options = new ArcGIS.Desktop.Drone2Map.PropertyPages.NewProjectOptions();
+            options.Initialize();
+            page.GetType().GetProperty("Options").SetValue(page, options);
+
+            Assert.Single(page.Templates, t => t.Template.Id == options.ProjectTemplate.Template.Id);
+            Assert.DoesNotContain(page.Templates, t => t.Template.Id == "Custom");
+            options.CustomTemplate = "template.zip";
+            Assert.Contains(page.Templates, t => t.Template.Id == "Custom");
+            options.CustomTemplate = string.Empty;
+            Assert.DoesNotContain(page.Templates, t => t.Template.Id == "Custom");
+        }
+        // The inspection template leaves a project's camera model unrefined and its mosaic without
+        // orthorectification (when the project is not processed by the surface reconstruction engine).
+        [Fact]
+        public async Task InspectionTemplateKeepsTheCameraModelUnrefinedAndTheMosaicUnorthorectified()
+        {
+            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p", IsCreating = true };
+
+            Assert.True(await ArcGIS.Desktop.Drone2Map.Project.Templates.OM.OMInspectionTemplate.Instance.ApplyToProjectAsync(project));
+
+            Assert.Equal("NO_REFINE", project.ProcessingOptions.ComputeCameraModelParameters.Refine);
+            Assert.Equal("None", project.GetOutputProductSetting<string>(ProjectProductTypeEnum.OMWorkspaceMosaicDataset, "orthorectMethod"));
+        }
+        // The engine's thermal template (of the id that a thermal project keeps) matches its images' sparse point cloud by terrain and makes dense point
+        // clouds; the options stay so when the project reads them again. (Its products are told to the
+        // application, which needs WPF, so its options are applied alone.)
+        [Fact]
+        public async Task ThermalTemplateSetsItsPointCloudMatchingAndDensityInTheSavedOptions()
+        {
+            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p", IsCreating = true };
+            var options = project.ProcessingOptions.Clone();
+            var template = Drone2MapTemplate.FromId("Thermal");
+            var apply = template.GetType().GetMethod("ApplyOptionsToProjectAsync", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            Assert.True(await (Task<bool>)apply.Invoke(template, new object[] { project, options, new[] { ArcGIS.Desktop.Drone2Map.Project.Templates.OM.TemplateOptionsTypeEnum.General } }));
+            await project.SaveProcessingOptionsAsync(options);
+
+            var reread = new OMDroneProject() { ProjectFolder = _folder };
+            Assert.Equal("ETM", reread.ProcessingOptions.GenerateLasPointCloudParameters.SparsePointCloudParameters.MatchingMethod);
+            Assert.Equal(DenseMatchingQualityEnum.HIGH, reread.ProcessingOptions.PointCloudDensity);
+        }
     }
 }
