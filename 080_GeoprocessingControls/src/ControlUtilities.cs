@@ -103,7 +103,7 @@ namespace Geoprocessing.Controls
 				if (string.IsNullOrEmpty(dc_xml))
 					return null;
 				// Deserialization runs inside QueuedTask.Run.
-				return await QueuedTask.Run(() => { return dc_xml.DeserializeXMLEx<CIMDataConnection>(); });
+				return await QueuedTask.Run(() => { return XmlUtil.DeserializeXMLEx<CIMDataConnection>(dc_xml); });
 			}
 			catch
 			{

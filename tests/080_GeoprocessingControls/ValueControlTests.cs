@@ -147,5 +147,23 @@ namespace Tests.GeoprocessingControls
       Assert.Equal(string.Empty, Property(fixedGroup.GetValue(0), "Value"));
       Assert.Equal(string.Empty, Property(fixedGroup.GetValue(1), "Value"));
     }
+
+    // A check list (named by its control GUID) makes its items from the choice list and checks those the value
+    // names; checking one more item hands the joined keys to the host.
+    [Fact]
+    public void CheckList_ChecksTheValuesItems_AndACheckJoinsTheKeys()
+    {
+      var ctrl = (Geoprocessing.Controls.gpCheckList)ValueControlBase.createControl(Parameter("fields", "GPMultiValue", "esri_geoprocessing_gpCheckList"));
+      var host = new Host();
+      ctrl.bind(host);
+      ctrl._valueXml = new XElement("param", new XElement("choice", new XAttribute("type", "list"),
+        new XElement("item", "A"), new XElement("item", "B"), new XElement("item", "C")));
+      ctrl.setValueRaw("A;C");
+      Assert.Equal(new[] { true, false, true }, ctrl.Items.Select(it => it.IsCheckedOn));
+      Assert.Empty(host.Updates);
+
+      Geoprocessing.Controls.gpCheckList.OnCheck.Execute(new List<object> { ctrl.Items[1] });
+      Assert.Equal(new[] { "A;B;C" }, host.Updates);
+    }
   }
 }
