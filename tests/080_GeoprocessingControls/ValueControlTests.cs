@@ -165,5 +165,23 @@ namespace Tests.GeoprocessingControls
       Geoprocessing.Controls.gpCheckList.OnCheck.Execute(new List<object> { ctrl.Items[1] });
       Assert.Equal(new[] { "A;B;C" }, host.Updates);
     }
+
+    // An extent value fills the four coordinates and names its coordinate system; an edited coordinate makes the
+    // value again with the coordinate system kept.
+    [Fact]
+    public void Extent_ValueFillsTheCoordinates_AndAnEditRebuildsTheValue()
+    {
+      var ctrl = (Geoprocessing.Controls.gpExtent)ValueControlBase.createControl(Parameter("extent", "GPExtent"));
+      var host = new Host();
+      ctrl.bind(host);
+      ctrl._valueXml = new XElement("param");
+      ctrl.setValueRaw("1 2 3 4 GEOGCS[\"GCS_WGS_1984\"]");
+      Assert.Equal(new[] { "1", "2", "3", "4" }, ctrl.Params.Select(it => it.Value));
+      Assert.Equal("GCS WGS 1984", ctrl.ExtentCoordinateSystem);
+      Assert.Empty(host.Updates);
+
+      ctrl.Params[2].Value = "5";
+      Assert.Equal(new[] { "1 2 5 4 GEOGCS[\"GCS_WGS_1984\"]" }, host.Updates);
+    }
   }
 }
