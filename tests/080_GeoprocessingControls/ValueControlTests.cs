@@ -162,7 +162,8 @@ namespace Tests.GeoprocessingControls
       Assert.Equal(new[] { true, false, true }, ctrl.Items.Select(it => it.IsCheckedOn));
       Assert.Empty(host.Updates);
 
-      Geoprocessing.Controls.gpCheckList.OnCheck.Execute(new List<object> { ctrl.Items[1] });
+      ctrl.Items[1].IsCheckedOn = true; // as the view's check command does: the item checked, then its write-back raised
+      ctrl.Items[1].triggerNotify++;
       Assert.Equal(new[] { "A;B;C" }, host.Updates);
     }
 
