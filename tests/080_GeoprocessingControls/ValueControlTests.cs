@@ -147,5 +147,42 @@ namespace Tests.GeoprocessingControls
       Assert.Equal(string.Empty, Property(fixedGroup.GetValue(0), "Value"));
       Assert.Equal(string.Empty, Property(fixedGroup.GetValue(1), "Value"));
     }
+
+    // A check list (named by its control GUID) makes its items from the choice list and checks those the value
+    // names; checking one more item hands the joined keys to the host.
+    [Fact]
+    public void CheckList_ChecksTheValuesItems_AndACheckJoinsTheKeys()
+    {
+      var ctrl = (Geoprocessing.Controls.gpCheckList)ValueControlBase.createControl(Parameter("fields", "GPMultiValue", "esri_geoprocessing_gpCheckList"));
+      var host = new Host();
+      ctrl.bind(host);
+      ctrl._valueXml = new XElement("param", new XElement("choice", new XAttribute("type", "list"),
+        new XElement("item", "A"), new XElement("item", "B"), new XElement("item", "C")));
+      ctrl.setValueRaw("A;C");
+      Assert.Equal(new[] { true, false, true }, ctrl.Items.Select(it => it.IsCheckedOn));
+      Assert.Empty(host.Updates);
+
+      ctrl.Items[1].IsCheckedOn = true; // as the view's check command does: the item checked, then its write-back raised
+      ctrl.Items[1].triggerNotify++;
+      Assert.Equal(new[] { "A;B;C" }, host.Updates);
+    }
+
+    // An extent value fills the four coordinates and names its coordinate system; an edited coordinate makes the
+    // value again with the coordinate system kept.
+    [Fact]
+    public void Extent_ValueFillsTheCoordinates_AndAnEditRebuildsTheValue()
+    {
+      var ctrl = (Geoprocessing.Controls.gpExtent)ValueControlBase.createControl(Parameter("extent", "GPExtent"));
+      var host = new Host();
+      ctrl.bind(host);
+      ctrl._valueXml = new XElement("param");
+      ctrl.setValueRaw("1 2 3 4 GEOGCS[\"GCS_WGS_1984\"]");
+      Assert.Equal(new[] { "1", "2", "3", "4" }, ctrl.Params.Select(it => it.Value));
+      Assert.Equal("GCS WGS 1984", ctrl.ExtentCoordinateSystem);
+      Assert.Empty(host.Updates);
+
+      ctrl.Params[2].Value = "5";
+      Assert.Equal(new[] { "1 2 5 4 GEOGCS[\"GCS_WGS_1984\"]" }, host.Updates);
+    }
   }
 }
