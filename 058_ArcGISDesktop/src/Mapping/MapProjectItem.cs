@@ -120,6 +120,7 @@ namespace ArcGIS.Desktop.Mapping
 
         public void OnRemoveFromProject()
         {
+            ArcGIS.Desktop.Internal.Mapping.Events.MapRemovingInternalEvent.PublishAsync(new ArcGIS.Desktop.Internal.Mapping.Events.MapRemovingInternalEventArgs(Path));
             Events.MapRemovedEvent.Publish(new Events.MapRemovedEventArgs(Path));
         }
 

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System.Collections.Concurrent;
 

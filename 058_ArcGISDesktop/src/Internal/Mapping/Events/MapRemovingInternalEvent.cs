@@ -1,0 +1,34 @@
+using System;
+using System.Threading.Tasks;
+using ArcGIS.Core.Events;
+using ArcGIS.Desktop.Framework;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Events
+{
+  /// <summary>The path (URI) of a map about to be removed from the project.</summary>
+  public sealed class MapRemovingInternalEventArgs : EventArgs
+  {
+    public MapRemovingInternalEventArgs(string mapPath)
+    {
+      MapPath = mapPath;
+    }
+
+    public string MapPath { get; }
+  }
+
+  /// <summary>Raised while a map project item is being removed, before it leaves the project; subscribers return a task.</summary>
+  public sealed class MapRemovingInternalEvent : AsyncPresentationEvent<MapRemovingInternalEventArgs>
+  {
+    public static SubscriptionToken Subscribe(Func<MapRemovingInternalEventArgs, Task> action, bool keepSubscriberAlive = false) =>
+      FrameworkApplication.EventAggregator.GetEvent<MapRemovingInternalEvent>().Register(action, keepSubscriberAlive);
+
+    public static void Unsubscribe(Func<MapRemovingInternalEventArgs, Task> action) =>
+      FrameworkApplication.EventAggregator.GetEvent<MapRemovingInternalEvent>().Unregister(action);
+
+    public static void Unsubscribe(SubscriptionToken token) =>
+      FrameworkApplication.EventAggregator.GetEvent<MapRemovingInternalEvent>().Unregister(token);
+
+    internal static Task PublishAsync(MapRemovingInternalEventArgs args) =>
+      FrameworkApplication.EventAggregator.GetEvent<MapRemovingInternalEvent>().BroadcastAsync(args);
+  }
+}
