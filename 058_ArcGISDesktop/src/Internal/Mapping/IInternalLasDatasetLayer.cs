@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Framework.StateManagement;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
