@@ -58,6 +58,10 @@ namespace ArcGIS.Desktop.Mapping
         #region Tool and view
 
         /// <summary>Whether the pane is in use: shown, or its tool is the current tool.</summary>
+        /// <summary>The view makes analyses of the pane's tool kind with the pane's click settings.</summary>
+        internal void EnterAnalysisMode(MapViewInternal mapView) =>
+            mapView?.Controls.EnterExploratoryAnalysisMode(LatestToolType, UseMouseTwoClicks, _useCamera, _useHorizontalRectForMouseClick, LatestToolType == ExploratoryAnalysisType.ElevationProfile);
+
         private bool IsToolActive => IsVisible || FrameworkApplication.CurrentTool == ExploratoryAnalysisToolID;
 
         /// <summary>Whether a line of sight waits on its observer's click before its targets are taken from a line.</summary>

@@ -40,6 +40,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The ids of the view's analysis items of a kind (empty without a viewer).</summary>
     public int[] GetInteractiveAnalysisItems(ExploratoryAnalysisType type) => MapViewer?.GetExploratoryAnalysisList(type) ?? new int[0];
 
+    /// <summary>The view makes analyses of a kind (None: works on the items made) from clicks, as the flags say.</summary>
+    public void EnterExploratoryAnalysisMode(ExploratoryAnalysisType type, bool minimalClicks, bool observerFromCamera, bool horizontalRect, bool creatingProfile) =>
+      MapViewer?.EnterExploratoryAnalysisMode(type, minimalClicks, observerFromCamera, horizontalRect, creatingProfile);
+
+    public void ExitExploratoryAnalysisMode() => MapViewer?.ExitExploratoryAnalysisMode();
+
     /// <summary>Selects an item (-1: none).</summary>
     public void SelectExploratoryAnalysis(int id, int targetId = -1) => MapViewer?.SelectExploratoryAnalysis(id, targetId);
 
