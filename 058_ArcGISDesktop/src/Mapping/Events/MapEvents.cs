@@ -351,7 +351,8 @@ namespace ArcGIS.Desktop.Mapping.Events
 
     internal static void Publish(MapRemovedEventArgs args)
     {
-      FrameworkApplication.EventAggregator.GetEvent<MapRemovedEvent>().Broadcast(args);
+      // The framework model's aggregator (the application's), read without the window class.
+      ArcGIS.Desktop.Internal.Framework.FrameworkApplication.EventAggregator.GetEvent<MapRemovedEvent>().Broadcast(args);
     }
   }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using ArcGIS.Core.Events;
-using ArcGIS.Desktop.Framework;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Events
 {
@@ -20,15 +20,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Events
   public sealed class MapRemovingInternalEvent : AsyncPresentationEvent<MapRemovingInternalEventArgs>
   {
     public static SubscriptionToken Subscribe(Func<MapRemovingInternalEventArgs, Task> action, bool keepSubscriberAlive = false) =>
-      FrameworkApplication.EventAggregator.GetEvent<MapRemovingInternalEvent>().Register(action, keepSubscriberAlive);
+      Model.EventAggregator.GetEvent<MapRemovingInternalEvent>().Register(action, keepSubscriberAlive);
 
     public static void Unsubscribe(Func<MapRemovingInternalEventArgs, Task> action) =>
-      FrameworkApplication.EventAggregator.GetEvent<MapRemovingInternalEvent>().Unregister(action);
+      Model.EventAggregator.GetEvent<MapRemovingInternalEvent>().Unregister(action);
 
     public static void Unsubscribe(SubscriptionToken token) =>
-      FrameworkApplication.EventAggregator.GetEvent<MapRemovingInternalEvent>().Unregister(token);
+      Model.EventAggregator.GetEvent<MapRemovingInternalEvent>().Unregister(token);
 
     internal static Task PublishAsync(MapRemovingInternalEventArgs args) =>
-      FrameworkApplication.EventAggregator.GetEvent<MapRemovingInternalEvent>().BroadcastAsync(args);
+      Model.EventAggregator.GetEvent<MapRemovingInternalEvent>().BroadcastAsync(args);
   }
 }
