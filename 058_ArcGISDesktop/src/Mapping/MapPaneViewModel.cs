@@ -83,6 +83,7 @@ namespace ArcGIS.Desktop.Mapping
       var mapping = MappingModule.Internal;
       if (mapping != null && MapView != null && mapping.ActiveMapView == MapView)
         mapping.ActiveMapView = null;
+      ArcGISMapClosingEvents.Publish(new ArcGISMapClosingEventArgs(MapView));
       MapClosedEvent.Publish(new MapClosedEventArgs(this));
       base.OnClosed();
     }

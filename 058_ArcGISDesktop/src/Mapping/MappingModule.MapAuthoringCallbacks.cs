@@ -488,8 +488,13 @@ namespace ArcGIS.Desktop.Mapping
         LayerFloorDefinitionChangedEvent.Publish(new LayerFloorDefinitionChangedEventArgs(layer));
     }
 
-    public void OnLayerSolverDefinitionChanged(int repositoryID, int layerId) =>
-      PublishMemberChanged(GetLayer(layerId), MapMemberEventHint.Any);
+    public void OnLayerSolverDefinitionChanged(int repositoryID, int layerId)
+    {
+      var layer = GetLayer(layerId);
+      PublishMemberChanged(layer, MapMemberEventHint.Any);
+      if (layer != null)
+        LayerSolverDefinitionChangedEvent.Publish(new LayerSolverDefinitionChangedEventArgs(layer));
+    }
 
     /// <summary>The layers' label visibility was set back in the engine: it is announced for them.</summary>
     public void OnClearLayerLabelVisibilityOperation(int repositoryID, string mapPath, string[] layerPaths)

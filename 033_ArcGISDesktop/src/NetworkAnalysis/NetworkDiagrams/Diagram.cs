@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.LocalResources;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.Properties;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts;
+using ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.ServiceContracts;
 using SynchronizationContext = System.Threading.SynchronizationContext;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams

@@ -8,7 +8,7 @@ using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts;
+using ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.ServiceContracts;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams

@@ -230,7 +230,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 		}
 	}// END CLASS Constants
 }
-namespace ServiceContracts
+namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.ServiceContracts
 {
 	// Invoke routine from notify thread
 	[ComImport, Guid("83D29FD9-21E0-4A7B-93E2-C5F130D8AF76"),

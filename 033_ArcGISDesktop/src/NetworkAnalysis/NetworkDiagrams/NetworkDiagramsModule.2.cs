@@ -9,7 +9,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.LocalResources;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.Properties;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts;
+using ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.ServiceContracts;
 using System;
 using System.Collections;
 using System.Collections.Generic;

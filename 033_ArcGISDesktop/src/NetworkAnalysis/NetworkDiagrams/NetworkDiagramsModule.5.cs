@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Events;
-using ArcGIS.Desktop.Editing.Tools.DiagramSelectTools;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
@@ -27,16 +26,12 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.Editing;
-using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.CommonControls;
-using ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.GPTools;
 using ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.ServiceContracts;
-using ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Utils;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 {

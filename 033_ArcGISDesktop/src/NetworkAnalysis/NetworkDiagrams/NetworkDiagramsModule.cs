@@ -22,14 +22,14 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ServiceContracts;
+using ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.ServiceContracts;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.Properties;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.LocalResources;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Reflection;
+using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Framework.Diagnostics;
 
 
 namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams

@@ -4,7 +4,6 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams;
-using SettingsRes = ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.LocalResources.SettingsRes;
 using Settings = ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.Properties.Settings;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams

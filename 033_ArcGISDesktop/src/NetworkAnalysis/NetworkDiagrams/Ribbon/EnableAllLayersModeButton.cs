@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Core.CommonControls.Gallery;
 using ArcGIS.Desktop.Internal.Core.CommonControls.Ribbon;
 using ArcGIS.Desktop.Mapping;
 

@@ -15,6 +15,9 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls.Ribbon
     /// <summary>Sets the state in the application.</summary>
     public abstract Task ApplyAsync(bool isChecked);
 
+    /// <summary>Readies the button: shows the state that QueryAsync reads.</summary>
+    public virtual Task InitializeAsync() => RefreshAsync();
+
     /// <summary>Whether the button can be used now.</summary>
     public virtual bool IsEnabled() => true;
 
