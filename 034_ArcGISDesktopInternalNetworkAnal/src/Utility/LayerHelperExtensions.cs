@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         .Where(solveType => solveType != NASolveType.Mixed && solveType != NASolveType.None && solveType != NASolveType.Custom)
         .ToArray();
 
-    internal static bool IsAnyFleetRoutingAnalysisType(NASolveType solveType)
+    internal static bool IsAnyFleetRoutingAnalysisType(this NASolveType solveType)
       => solveType == NASolveType.VehicleRoutingProblem || solveType == NASolveType.LastMileDelivery || solveType == NASolveType.WasteCollection;
 
     /// <summary>

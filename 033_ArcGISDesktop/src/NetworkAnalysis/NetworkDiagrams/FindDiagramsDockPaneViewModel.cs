@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
     {
       Diagrams.Clear();
       MapViewInternal mapView = NetworkDiagramsModule.MappingInternal?.ActiveMapView;
-      Layer layer = NetworkDiagramsModule.NetworkDiagramContext?.ActiveDiagramLayer ?? mapView?.GetSelectedLayers().FirstOrDefault();
+      Layer layer = NetworkDiagramsModule.NetworkDiagramContext?.ActiveDiagramLayer ?? MapView.Active?.GetSelectedLayers().FirstOrDefault();
       if (mapView?.Map == null || layer == null)
         return;
       _layerPath = layer.URI;

@@ -29,6 +29,7 @@ using System.Collections;
 using System.Collections.ObjectModel;
 using System.Reflection;
 using Module = ArcGIS.Desktop.Framework.Contracts.Module;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Core.Geoprocessing;
 
 
