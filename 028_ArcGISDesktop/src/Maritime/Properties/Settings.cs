@@ -116,5 +116,24 @@ namespace ArcGIS.Desktop.Maritime.Properties
         this["AttributeGroupsExpandedState"] = value;
       }
     }
+
+    /// <summary>
+    /// Expanded state of the groups in the display properties of the compilation scales.
+    /// </summary>
+    [UserScopedSetting]
+    [DebuggerNonUserCode]
+    [DefaultSettingValue("")]
+    [SettingsManageability(SettingsManageability.Roaming)]
+    public string MCSDisplayGroupsExpandedState
+    {
+      get
+      {
+        return (string)this["MCSDisplayGroupsExpandedState"];
+      }
+      set
+      {
+        this["MCSDisplayGroupsExpandedState"] = value;
+      }
+    }
   }
 }

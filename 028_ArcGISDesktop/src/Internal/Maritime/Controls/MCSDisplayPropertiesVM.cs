@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -10,7 +9,7 @@ using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Maritime.Properties;
+using ArcGIS.Desktop.Maritime.Properties;
 using ArcGIS.Desktop.Internal.Maritime.Resources;
 using ArcGIS.Desktop.Mapping;
 using Newtonsoft.Json.Linq;

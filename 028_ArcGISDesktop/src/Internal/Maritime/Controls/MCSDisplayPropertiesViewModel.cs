@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using System.IO.Compression;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ArcGIS.Desktop.Maritime.Properties;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
 {
@@ -419,10 +420,10 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
       }
       string expString = string.Join("!", expandedStates);
 
-      Properties.Settings.Default.MCSDisplayGroupsExpandedState = expString;
+      Settings.Default.MCSDisplayGroupsExpandedState = expString;
       // Saves user settings on each expand toggle, so the state is kept even if the application
       // exits without another save.
-      Properties.Settings.Default.Save();
+      Settings.Default.Save();
     }
 
     RelayCommand _expandCommand = null;

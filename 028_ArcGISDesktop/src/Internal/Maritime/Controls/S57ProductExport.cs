@@ -108,7 +108,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 IsSaveMode = true,
                 SaveLocation = true,
                 AlwaysUseInitialLocation = false,
-                ActionButtonText = "OK",
+                ActionButtonAltText = "OK",
                 OverwritePrompt = true
             };
             var fileName = System.IO.Path.GetFileNameWithoutExtension(export.DSNM);
