@@ -63,6 +63,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The layer's place in its map or composite layer, top first; -1 when it has none.</summary>
     internal int GetContainerIndex() => Parent?.Layers.IndexOf(this) ?? -1;
 
+    /// <summary>The layer's depth priority in its map (LayerProperty.DepthPriority); 0 when unset.</summary>
+    public int DepthPriority => GetProperty(ArcGIS.Desktop.Internal.Mapping.LayerProperty.DepthPriority) is int p ? p : 0;
+
     /// <summary>Whether the layer is expanded in the contents pane.</summary>
     public bool IsExpanded
     {

@@ -5,6 +5,9 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Table;
+using ArcGIS.Desktop.Internal.Mapping.Operations;
+using ArcGIS.Desktop.Internal.Mapping.Georeference.Events;
+using ArcGIS.Desktop.Internal.Mapping.Georeference.EventsArgs;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System;
@@ -138,7 +141,7 @@ namespace ArcGIS.Desktop.GeoProcessing.Georeferencing
             if (lyr.DepthPriority < maxDepthPriority)
             {
                 UpdateMapMemberOperation moveOperation = new UpdateMapMemberOperation(GeoprocessingModule.MappingInternal.ActiveMapView.Map, new MapMember[] 
-                                    { lyr }, MapMemberEventHint.DepthPriorityChanged, new object[] { maxDepthPriority }, "", "");
+                                    { lyr }, LayerProperty.DepthPriority, new object[] { maxDepthPriority }, "", "");
                 await GeoprocessingModule.MappingInternal.ActiveMapView.Map.OperationManager.DoAsync(moveOperation);
             }
         }

@@ -1,0 +1,14 @@
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Geometry;
+using System.Threading.Tasks;
+
+namespace ArcGIS.Desktop.Internal.Mapping
+{
+  /// <summary>
+  /// What the editing module offers other parts' sessions: an overlay drawn in a viewer, by viewer id.
+  /// </summary>
+  public interface IEditingExternal
+  {
+    Task<int> AddOverlayAsync(int viewerId, Geometry geom, CIMSymbolReference symbol);
+  }
+}
