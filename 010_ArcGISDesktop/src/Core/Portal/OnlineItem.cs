@@ -25,6 +25,9 @@ namespace ArcGIS.Desktop.Core.Portal
       return this;
     }
 
+    /// <summary>The item record, as the portal item classes read it.</summary>
+    protected internal ItemInfoValue _itemInfoValue => ItemInfoValue;
+
     private string Setting(string name) => _settings.TryGetValue(name, out var value) ? value ?? string.Empty : string.Empty;
 
     private int IntSetting(string name) => int.TryParse(Setting(name), out var value) ? value : 0;

@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Core.Portal
 		{
 			// Folders take their address from catalogPath; items take it from url.
 			this.ID = iiv.guid;
-			this.Url = iiv.catalogPath;
+			GetItemInfoValue().url = iiv.catalogPath;
 		}
 
 		#endregion
@@ -114,7 +114,7 @@ namespace ArcGIS.Desktop.Core.Portal
 								: base(iiv)
 		{
 			this.ID = iiv.guid;
-			this.Url = iiv.catalogPath;
+			GetItemInfoValue().url = iiv.catalogPath;
 		}
 
 		#endregion
@@ -594,7 +594,7 @@ namespace ArcGIS.Desktop.Core.Portal
 								: base(iiv)
 		{
 			this.ID = iiv.guid;
-			this.Url = iiv.url;
+			GetItemInfoValue().url = iiv.url;
 		}
 		#endregion
 
