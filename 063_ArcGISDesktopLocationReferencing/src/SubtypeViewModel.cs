@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {
