@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {
