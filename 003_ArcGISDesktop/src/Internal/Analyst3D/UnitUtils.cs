@@ -4,7 +4,7 @@ using System.Linq;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.GeodesyUtilities;
+using static ArcGIS.Desktop.Internal.Core.GeodesyUtilities;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D
 {

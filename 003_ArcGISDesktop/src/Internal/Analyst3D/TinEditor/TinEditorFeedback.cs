@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 				// The old sketch is cleared before a new one starts, so leftover vertices never
 				// carry over.
 				this._view.ClearEditSketch();
-				this._sketchId = this._view.StartEditSketch(this._sketchGeomType);
+				this._sketchId = this._view.StartEditSketch(this._sketchGeomType, null);
 			});
 		}
 

@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology.Symbolizers;
 public record PointSizingOption(string Name, string Group, string Abbreviation, LASPointSizingMethod SizingMethod, LinearDisplayUnit Unit, double MinVal, double MaxVal, double StepSize)
 {
 	internal static readonly PointSizingOption AutoScale = new(SurfaceLayerRendererRes.PointSizeControl_AutoScaleName, SurfaceLayerRendererRes.PointSizeControl_ScreenUnitsGroup,
-		SurfaceLayerRendererRes.PointSizeControl_AutoScaleAbbreviation, LASPointSizingMethod.ScreenPixels, null!, 1, 800, 25);
+		SurfaceLayerRendererRes.PointSizeControl_AutoScaleAbbreviation, LASPointSizingMethod.FixedAutoScale, null!, 1, 800, 25);
 
 	internal static readonly PointSizingOption Fixed = new(SurfaceLayerRendererRes.PointSizeControl_FixedName, SurfaceLayerRendererRes.PointSizeControl_ScreenUnitsGroup,
 		SurfaceLayerRendererRes.PointSizeControl_FixedAbbreviation, LASPointSizingMethod.Fixed, null!, 1, 36, 1);
