@@ -3,7 +3,6 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Analyst3D;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Aviation.ServiceContracts;
-using ArcGIS.Desktop.Aviation.ViewModels.History;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Dialogs;
@@ -12,7 +11,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Mapping;
 using System.Windows;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
-using UniqueIDManager = ArcGIS.Desktop.Internal.Aviation.UniqueConfigurationUtilities.UniqueIDManager;
 
 namespace ArcGIS.Desktop.Aviation.ViewModels
 {
