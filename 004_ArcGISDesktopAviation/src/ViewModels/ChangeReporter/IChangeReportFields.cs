@@ -1,5 +1,3 @@
-using ArcGIS.Desktop.Extensions;
-
 namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 {
 	/// <summary>
