@@ -1,7 +1,6 @@
 using System.Windows;
 using Newtonsoft.Json;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
