@@ -66,6 +66,9 @@ namespace ArcGIS.Desktop.Editing
     private static void UpdateProject() => CurrentProject?.UpdateHasEdits();
 
     // The project is the core module's: without the core (a framework that does not configure it) there is none.
+    /// <summary>Makes the tool of the ID current.</summary>
+    internal static Task SetCurrentToolAsync(string toolID) => Model.SetCurrentToolAsync(toolID);
+
     private static IInternalProject CurrentProject => Model.FindModule("esri_core_module") == null ? null : Project.Current;
 
     private List<MapMember> TakeEditedMembers()
