@@ -29,6 +29,23 @@ namespace Tests.ArcGISDesktopEditing
       return Model.FindModule("esri_editing_EditingModule");
     }
 
+    // Job: the select-topology command, found by its configuration's id, is disabled while editing must be enabled and is
+    // not; once it is, the command is enabled again.
+    [Fact]
+    public async Task TheSelectTopologyCommandWaitsOnEditingBeingEnabled()
+    {
+      var editing = Assert.IsAssignableFrom<IInternalEditingModule>(LoadModule());
+      var command = Assert.IsAssignableFrom<ArcGIS.Desktop.Framework.Contracts.Button>(Model.GetPlugInWrapper("esri_editing_SelectTopologyCommand"));
+      editing.IsEditingEnabledRequired = true;
+      Assert.True(await editing.SetIsEditingEnabled(false));
+      command.Update(null);
+      Assert.False(command.Enabled);
+
+      Assert.True(await editing.SetIsEditingEnabled(true));
+      command.Update(null);
+      Assert.True(command.Enabled);
+    }
+
     // Job: an edit operation that ran leaves the module with edits; saving them ends them and tells the subscribers, and
     // a second save has nothing to save.
     [Fact]
