@@ -92,5 +92,25 @@ namespace ArcGIS.Desktop.TerritoryDesign.LocalResources {
                 return GetResourceString("SpecifyNameInfo");
             }
         }
+        
+        public static string ButtonSelectFeaturesToolTip {
+            get {return GetResourceString("ButtonSelectFeaturesToolTip");}
+        }
+        
+        public static string CreateCommand {
+            get {return GetResourceString("CreateCommand");}
+        }
+        
+        public static string CreateDisabledToolTip {
+            get {return GetResourceString("CreateDisabledToolTip");}
+        }
+        
+        public static string CreateToolTip {
+            get {return GetResourceString("CreateToolTip");}
+        }
+        
+        public static string NewTerritoryNameLabel {
+            get {return GetResourceString("NewTerritoryNameLabel");}
+        }
     }
 }

@@ -98,5 +98,37 @@ namespace ArcGIS.Desktop.TerritoryDesign.LocalResources {
                 return GetResourceString("NameDoesntContainFilter");
             }
         }
+        
+        public static string ButtonSelectFeaturesToolTip {
+            get {return GetResourceString("ButtonSelectFeaturesToolTip");}
+        }
+        
+        public static string FilterLabel {
+            get {return GetResourceString("FilterLabel");}
+        }
+        
+        public static string FilterSample {
+            get {return GetResourceString("FilterSample");}
+        }
+        
+        public static string FilterSemantics {
+            get {return GetResourceString("FilterSemantics");}
+        }
+        
+        public static string ReassignCommand {
+            get {return GetResourceString("ReassignCommand");}
+        }
+        
+        public static string ReassignDisabledToolTip {
+            get {return GetResourceString("ReassignDisabledToolTip");}
+        }
+        
+        public static string RecognizedFiltersLabel {
+            get {return GetResourceString("RecognizedFiltersLabel");}
+        }
+        
+        public static string Territory {
+            get {return GetResourceString("Territory");}
+        }
     }
 }
