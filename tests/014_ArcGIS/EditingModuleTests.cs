@@ -83,5 +83,25 @@ namespace Tests.ArcGISDesktopEditing
       var marker = (ArcGIS.Core.CIM.CIMVectorMarker)SymbolFactory.Instance.ConstructMarker(ColorFactory.Instance.RedRGB, 8, SimpleMarkerStyle.Pushpin);
       Assert.Equal(VertexMarkerType.PushPin, settings.GetMarkerType(marker));
     }
+
+    // Another part's session (019's georeferencing) finds the module's overlays by the module's id; drawing them needs a map view.
+    [Fact]
+    public void ASessionFindsTheModulesOverlaysByItsId()
+    {
+      Assert.IsAssignableFrom<ArcGIS.Desktop.Internal.Mapping.IEditingExternal>(LoadModule());
+    }
+
+    // Job: the list-by-editing button, found by its id, lists the contents with a check box for each feature layer's and
+    // table's editability (a group layer has none).
+    [Fact]
+    public void TheListByEditingViewChecksTheEditabilityOfFeatureLayersAndTables()
+    {
+      LoadModule();
+      Assert.IsAssignableFrom<ArcGIS.Desktop.Internal.Mapping.TOC.ViewButton>(Model.GetPlugInWrapper("esri_editing_EditingViewButton"));
+      var view = new ArcGIS.Desktop.Editing.EditingView(null);
+      Assert.Equal(ArcGIS.Desktop.Internal.Mapping.TOC.MapMemberFlag.Editability, view.MapMemberFlag);
+      Assert.True(view.MapMemberFlagIsVisible(new FeatureLayer()));
+      Assert.False(view.MapMemberFlagIsVisible(new GroupLayer()));
+    }
   }
 }

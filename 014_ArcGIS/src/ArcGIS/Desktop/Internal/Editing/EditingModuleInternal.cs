@@ -12,6 +12,9 @@ namespace ArcGIS.Desktop.Internal.Editing
   {
     private static readonly ActivationExtensions _activationExtensions = new ActivationExtensions();
 
+    /// <summary>The editing templates and the current template.</summary>
+    public static TemplateManager TemplateManager { get; } = new TemplateManager();
+
     /// <summary>
     /// Queues on the operation an edit made by a callback, which returns whether it succeeded and
     /// its message when it did not. The map members are those the edit changes; the features (map
