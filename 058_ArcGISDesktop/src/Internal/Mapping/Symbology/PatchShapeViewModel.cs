@@ -12,6 +12,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       CIMPatchShape = patchShape;
     }
 
+    /// <summary>A custom patch shape: the legend patch chosen for it.</summary>
+    public PatchShapeViewModel(CIMLegendPatch customPatch) : this(PatchShape.Custom)
+    {
+      CustomPatch = customPatch;
+    }
+
+    public CIMLegendPatch CustomPatch { get; }
+
     /// <summary>
     /// The patch shape the renderer stores for the class.
     /// </summary>
