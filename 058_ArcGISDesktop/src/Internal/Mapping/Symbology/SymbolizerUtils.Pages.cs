@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Mapping;
 
@@ -23,6 +26,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       if (layer == null)
         return null;
       return FindSymbologyDockPane()?.GetLayerContent(CreateLayerContentIdentifier(layer)) as LayerSymbologyContentProvider;
+    }
+
+    /// <summary>The layer's data source is open, so its renderer can be read and changed.</summary>
+    internal static bool IsLayerValid(Layer layer) => layer != null && layer.Valid;
+
+    /// <summary>The description of the named field (names compared ignoring case), null when none has it.</summary>
+    internal static FieldDescription GetFieldDescription(IEnumerable<FieldDescription> fieldDescriptions, string fieldName)
+    {
+      return fieldDescriptions?.FirstOrDefault(f => string.Equals(f.Name, fieldName, StringComparison.OrdinalIgnoreCase));
     }
 
     /// <summary>The active map view's scale, the one statistics and symbol sizes are taken at.</summary>
