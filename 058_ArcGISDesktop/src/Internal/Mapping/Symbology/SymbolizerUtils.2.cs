@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-//SCRATCHusing QuaneniaSoftware.Windows.Controls.DataGridView;
+using QuaneniaSoftware.Windows.Controls.DataGridView;
 using QuaneniaSoftware.Windows.Media;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
