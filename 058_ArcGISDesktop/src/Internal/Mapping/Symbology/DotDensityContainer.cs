@@ -19,7 +19,7 @@ using System.Windows.Media;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
-	internal class DotDensityContainer : ViewModelBase, IEditableObject
+	internal class DotDensityChartItemContainer : ViewModelBase, IEditableObject
 	{
 		private bool _selected = false;
 		private bool _editing;
@@ -31,8 +31,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		/// Holds exactly one entry, the expression title, which the picker shows as an extra value.
 		/// </summary>
 		private List<String> _additionalDisplayValues = new List<String>() { string.Empty };
-		private DotDensitySymbolizerViewModel _parentViewModel = null;
-		private DotDensityContainerType _containerType = DotDensityContainerType.DefaultContainer;
+		private IDotDensityChartItemContainerCallback _parentViewModel = null;
+		private DotDensityChartItemType _containerType = DotDensityChartItemType.DefaultContainer;
 		private CIMExpressionInfo _dotDensityExpression = null;
 		private RelayCommand _editDotDensityExpressionCmd;
 		private bool _fieldPickerInitialized = false;
@@ -48,9 +48,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		private bool _initialized = false;
 		private bool _canChangePatchShape = false;
 
-		public DotDensityContainer(FeatureLayer selectedLayer, string fieldName, string label, CIMExpressionInfo expression,
-			string symbolRefXml, ImageSource symbolImage, DotDensitySymbolizerViewModel parent, List<string> fieldNamesToIgnore,
-			DotDensityContainerType containerType, PatchShapeViewModel patchShape)
+		public DotDensityChartItemContainer(FeatureLayer selectedLayer, string fieldName, string label, CIMExpressionInfo expression,
+			string symbolRefXml, ImageSource symbolImage, IDotDensityChartItemContainerCallback parent, List<string> fieldNamesToIgnore = null,
+			DotDensityChartItemType containerType = DotDensityChartItemType.DefaultContainer, PatchShapeViewModel patchShape = null)
 		{
 			_initialized = false;
 			_parentViewModel = parent;
@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 			SelectedPatchShape = patchShape;
 
-			if (containerType != DotDensityContainerType.ExclusionContainer)
+			if (containerType != DotDensityChartItemType.ExclusionContainer)
 			{
 				// Only non-exclusion rows get the expression command. It can run only while the
 				// field picker is fully built, because InitializeFieldPicker clears
@@ -106,7 +106,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			_fieldPickerInitialized = false;
 
 			FieldsPickerProperties props = new FieldsPickerProperties(selectedLayer);
-			props.TargetToQueryFields = _parentViewModel.CurrentRendererTarget;
+			props.TargetToQueryFields = _parentViewModel.SelectedRendererTarget;
 			props.SelectedFieldName = fieldName;
 			props.AdditionalValues = null;
 
@@ -150,9 +150,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 				// origPatchShape is read before SetProperty replaces the field, so the parent
 				// receives both the old and the new shape.
-				PatchShape origPatchShape = default(PatchShape), updatedPatchShape = default(PatchShape);
-				if (_selectedPatchShape != null)
-					origPatchShape = _selectedPatchShape.CIMPatchShape;
+				var origPatchShape = _selectedPatchShape;
 
 				if (SetProperty(ref _selectedPatchShape, value, () => SelectedPatchShape))
 				{
@@ -163,7 +161,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 						// not report a patch shape change to the parent.
 						if (SelectedPatchShape != null && _initialized)
 						{
-							updatedPatchShape = SelectedPatchShape.CIMPatchShape;
+							var updatedPatchShape = SelectedPatchShape;
 							var dotDensityVM = this._parentViewModel;
 							if (dotDensityVM != null)
 								Util.NonAwaitCall(()=> dotDensityVM.ExclusionPatchShapeChanged(this, origPatchShape, updatedPatchShape));
@@ -179,7 +177,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			set { SetProperty(ref _isPatchShapePopupOpen, value, () => IsPatchShapePopupOpen); }
 		}
 
-		public DotDensityContainerType ContainerType
+		public DotDensityChartItemType ContainerType
 		{
 			get { return _containerType; }
 			set
@@ -202,7 +200,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		{
 			get
 			{
-				return (_containerType == DotDensityContainerType.ExclusionContainer);
+				return (_containerType == DotDensityChartItemType.ExclusionContainer);
 			}
 		}
 
@@ -210,7 +208,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		{
 			get
 			{
-				return (ContainerType != DotDensityContainerType.EmptyContainer);
+				return (ContainerType != DotDensityChartItemType.EmptyContainer);
 			}
 		}
 
@@ -289,9 +287,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			// gets one becomes a default row and is reported as added, not updated.
 			if (!String.IsNullOrEmpty(props.SelectedFieldName) || this.HasNonEmptyExpression)
 			{
-				if (ContainerType == DotDensityContainerType.EmptyContainer)
+				if (ContainerType == DotDensityChartItemType.EmptyContainer)
 				{
-					ContainerType = DotDensityContainerType.DefaultContainer;
+					ContainerType = DotDensityChartItemType.DefaultContainer;
 					await _parentViewModel.FieldAdded(this);
 				}
 				else
@@ -382,9 +380,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		/// The copy passes null for fieldNamesToIgnore, so its picker hides no fields that other
 		/// rows use.
 		/// </summary>
-		public DotDensityContainer Copy()
+		public DotDensityChartItemContainer Copy()
 		{
-			return new DotDensityContainer(_selectedLayer, this.FieldPickerProps.SelectedFieldName, this.Label,
+			return new DotDensityChartItemContainer(_selectedLayer, this.FieldPickerProps.SelectedFieldName, this.Label,
 				this.DotDensityExpression, this.SymbolReferenceXml, this.SymbolImage, this._parentViewModel, null,
 				this.ContainerType, this.SelectedPatchShape);
 		}
@@ -452,10 +450,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		/// </summary>
 		internal async Task SetExpression(string newTitle, string newExpression)
 		{
-			if (this.ContainerType == DotDensityContainerType.ExclusionContainer)
+			if (this.ContainerType == DotDensityChartItemType.ExclusionContainer)
 				return;
 
-			Tuple<string, esriFieldType> parsedExpr = await SymbolizerUtils.GetFieldNameFromArcadeExpression(_selectedLayer, newExpression, _parentViewModel.CurrentRendererTarget);
+			Tuple<string, esriFieldType> parsedExpr = await SymbolizerUtils.GetFieldNameFromArcadeExpression(_selectedLayer, newExpression, _parentViewModel.SelectedRendererTarget);
 			bool bIsSimpleField = false;
 			if (parsedExpr != null && !String.IsNullOrEmpty(parsedExpr.Item1) && _allowedFieldTypes.Contains(parsedExpr.Item2))
 			{
