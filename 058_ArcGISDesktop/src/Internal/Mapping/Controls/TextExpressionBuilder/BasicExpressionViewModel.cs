@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 
@@ -10,13 +12,32 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
   {
     private string _expression;
     private string _title;
+    private readonly string _originalExpression;
+    private readonly string _originalTitle;
 
     public BasicExpressionViewModel(MapMember mapMember, string expression, string title)
     {
       MapMember = mapMember;
-      _expression = expression ?? string.Empty;
-      _title = title ?? string.Empty;
+      _expression = _originalExpression = expression ?? string.Empty;
+      _title = _originalTitle = title ?? string.Empty;
     }
+
+    /// <summary>
+    /// An expression written in expressionEngine (one of the engines the caller offers); the editor's
+    /// display options (the flags) are not shown by this editor.
+    /// </summary>
+    public BasicExpressionViewModel(MapMember mapMember, string expression, string title,
+      List<LabelExpressionEngine> expressionEngines, LabelExpressionEngine expressionEngine, params bool[] editorOptions)
+      : this(mapMember, expression, title)
+    {
+      LabelExpressionEngine = expressionEngine;
+    }
+
+    /// <summary>The engine the expression is written in.</summary>
+    public LabelExpressionEngine LabelExpressionEngine { get; set; }
+
+    /// <summary>The expression or its title differs from the one the editor started with.</summary>
+    public bool ExpressionChanged => _expression != _originalExpression || _title != _originalTitle;
 
     /// <summary>The map member whose fields the expression reads.</summary>
     public MapMember MapMember { get; }

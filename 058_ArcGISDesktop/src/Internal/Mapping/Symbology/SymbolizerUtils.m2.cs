@@ -1,0 +1,45 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Symbology
+{
+  public static partial class SymbolizerUtils
+  {
+    private static readonly Regex SingleFieldArcade =
+      new Regex(@"^\s*\$feature(?:\.(?<name>[A-Za-z_][A-Za-z0-9_]*)|\[\s*(?<q>['""])(?<name>[^'""]+)\k<q>\s*\])\s*;?\s*$");
+
+    /// <summary>
+    /// The Arcade expression reading one field: $feature.NAME, or $feature['NAME'] when the layer has
+    /// joins (its field names are qualified by their table) or the name is no plain identifier.
+    /// </summary>
+    internal static string MakeArcadeExpressionFromFieldName(this string fieldName, bool layerHasJoins)
+    {
+      if (string.IsNullOrEmpty(fieldName))
+        return string.Empty;
+      if (layerHasJoins || !Regex.IsMatch(fieldName, "^[A-Za-z_][A-Za-z0-9_]*$"))
+        return $"$feature['{fieldName}']";
+      return $"$feature.{fieldName}";
+    }
+
+    /// <summary>
+    /// The field an Arcade expression reads when it reads nothing but one field of the layer, with the
+    /// field's type (the layer's own fields, which every renderer target reads); null when the expression does
+    /// more or names no field of the layer.
+    /// </summary>
+    internal static async Task<Tuple<string, esriFieldType>> GetFieldNameFromArcadeExpression(Layer layer, string expression, RendererTarget rendererTarget)
+    {
+      var match = SingleFieldArcade.Match(expression ?? string.Empty);
+      if (!match.Success || layer is not IInternalMapMember mapMember)
+        return null;
+      var name = match.Groups["name"].Value;
+      var fields = await mapMember.GetFieldDescriptions();
+      var field = fields?.FirstOrDefault(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
+      return field == null ? null : Tuple.Create(field.Name, (esriFieldType)(int)field.Type);
+    }
+  }
+}
