@@ -127,11 +127,15 @@ namespace ArcGIS.Desktop.Mapping
       Heading = legendGroup.GetHeading();
       LegendGroupType = legendGroup.GetLegendGroupType();
       VariableName = legendGroup.GetVariableName();
+      RendererTarget = legendGroup.GetRendererTarget();
       LegendClasses = (legendGroup.GetLegendClasses() ?? Array.Empty<ILegendClassInterop>()).Select(c => new LegendClass(c)).ToList();
     }
 
     /// <summary>The group's heading.</summary>
     public string Heading { get; }
+
+    /// <summary>The renderer the group shows (a stream layer's observations, tracks, bins or clusters have their own).</summary>
+    internal ArcGIS.Desktop.Internal.Mapping.RendererTarget RendererTarget { get; }
 
     /// <summary>The group's classes, in legend order.</summary>
     public IReadOnlyList<LegendClass> LegendClasses { get; }

@@ -29,6 +29,39 @@ namespace ArcGIS.Desktop.Internal.Core
       lock (_lock) Add(item);
     }
 
+    /// <summary>Adds the item; without notify, bound views are not told (they read it on their next reset).</summary>
+    public void AddEx(T item, bool notify)
+    {
+      lock (_lock)
+      {
+        if (notify)
+          Add(item);
+        else
+          Items.Add(item);
+      }
+    }
+
+    public T ElementAtEx(int index)
+    {
+      lock (_lock) return this[index];
+    }
+
+    public int IndexOfEx(T item)
+    {
+      lock (_lock) return IndexOf(item);
+    }
+
+    public List<T> WhereEx(Func<T, bool> predicate)
+    {
+      lock (_lock) return this.Where(predicate).ToList();
+    }
+
+    /// <summary>The selector's values of the items the predicate keeps, in order.</summary>
+    public List<TResult> SelectEx<TResult>(Func<T, TResult> selector, Func<T, bool> predicate)
+    {
+      lock (_lock) return this.Where(predicate).Select(selector).ToList();
+    }
+
     public bool RemoveEx(T item)
     {
       lock (_lock) return Remove(item);

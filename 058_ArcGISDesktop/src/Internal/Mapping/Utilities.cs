@@ -51,6 +51,14 @@ namespace ArcGIS.Desktop.Internal.Mapping
       _ = StartOnUIThread(action, priority, forceAsync);
     }
 
+    /// <summary>
+    /// The color settings symbol previews are drawn with: the active map view's (forceNonMapContext: its
+    /// settings outside a map's context), RGB without profiles when no map view is active.
+    /// </summary>
+    public static ColorManagementSettings GetColorManagementSettingsFromActiveView(bool forceNonMapContext = false) =>
+      ArcGIS.Desktop.Mapping.MappingModule.ActiveMapViewInternal?.GetColorManagementSettings(forceNonMapContext)
+      ?? new ColorManagementSettings(ArcGIS.Core.CIM.ColorModel.RGB, string.Empty, string.Empty);
+
     /// <summary>Runs the action on the UI thread and waits for it.</summary>
     public static void RunOnUIThread(Action action)
     {

@@ -90,7 +90,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 				await QueuedTask.Run(() =>
 				{
 					var currRenderer = (SelectedLayer as FeatureLayer).GetRenderer();
-					var currRendererPayload = MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(currRenderer, CIMPayloadFormat.Ascii);
+					var currRendererPayload = MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(currRenderer, CIMPayloadFormat.XML);
 
 					MappingModule.Current.RendererService.QuerySymbolRefsForDotDensityRenderer(currRendererPayload,
 						featureRendererInfo.UsesRealWorldSymbolSizes, SelectedLayer.Transparency, out dotDensityResult);
@@ -175,7 +175,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 						IDotDensityInterop dotDensityInterop = null;
 						var currRendererPayload = MappingModule.InternalCoreModule.CIMPayloadUtil
-							.Serialize(currentRenderer, CIMPayloadFormat.Ascii);
+							.Serialize(currentRenderer, CIMPayloadFormat.XML);
 						MappingModule.Current.RendererService.QuerySymbolRefsForDotDensityRenderer(currRendererPayload,
 							featureRendererInfo.UsesRealWorldSymbolSizes, SelectedLayer.Transparency, out dotDensityInterop);
 						if (dotDensityInterop == null)

@@ -170,28 +170,28 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 				// -1 is passed when there is no active map view.
 				int activeMapViewID = -1;
-				if (Mapping.MappingModule.ActiveMapViewInternal != null)
-					activeMapViewID = Mapping.MappingModule.ActiveMapViewInternal.ViewerID;
+				if (MappingModule.ActiveMapViewInternal != null)
+					activeMapViewID = MappingModule.ActiveMapViewInternal.ViewerID;
 
 				string featureSortInfosXML = string.Empty;
 				await QueuedTask.Run(() =>
 				{
 					featureSortInfosXML = SymbolizerUtils.GetFeatureSortInfoXML(SelectedLayer);
 
-					Mapping.MappingModule.Current.RendererService.SetupDotDensityRenderer(
+					MappingModule.Current.RendererService.SetupDotDensityRenderer(
 						 SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI, activeMapViewID,
 						 SymbolizerUtils.GetMapScale(), out noFieldAvailable, out dotDensityResult);
 
 					if (dotDensityResult != null)
 					{
-						newDotDensitySymbolizer = Mapping.MappingModule.InternalCoreModule.CIMPayloadUtil.Deserialize<CIMDotDensityRenderer>(dotDensityResult.GetUpdatedRendererPayload());
+						newDotDensitySymbolizer = MappingModule.InternalCoreModule.CIMPayloadUtil.Deserialize<CIMDotDensityRenderer>(dotDensityResult.GetUpdatedRendererPayload());
 					}
 
 					// The layer's symbol-layer drawing is serialized for the undo item when it has
 					// one; otherwise the payload stays null.
 					var cifgdf = SelectedLayer.GetDefinition() as CIMGeoFeatureLayerBase;
 					if (cifgdf?.SymbolLayerDrawing != null)
-						oldSymbolLayerDrawingPayload = Mapping.MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(cifgdf.SymbolLayerDrawing, CIMPayloadFormat.JSON);
+						oldSymbolLayerDrawingPayload = MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(cifgdf.SymbolLayerDrawing, CIMPayloadFormat.XML);
 				});
 
 
@@ -253,7 +253,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 					FeatureRendererUpdateItem oldRendererItem = new FeatureRendererUpdateItem(identifier);
 					oldRendererItem.SymbolizerPayload = dotDensityResult.GetCurrentRendererPayload();
 					oldRendererItem.SymbologyDockPaneViewModelType = "Basic";
-					oldRendererItem.RendererType = (SelectedLayer as FeatureLayer).RendererType;
+					oldRendererItem.RendererType = (SelectedLayer as IInternalFeatureRendererInfo).GetRendererType(CurrentRendererTarget);
 					oldRendererItem.SymbolLayerDrawingPayload = oldSymbolLayerDrawingPayload;
 					oldRendererItem.FeatureSortInfosXML = featureSortInfosXML;
 
@@ -266,7 +266,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 					await lcsProvider.DoOperation(updateOperation);
 				}
 				else
-					await Mapping.MappingModule.Internal.UpdateRendererAsync(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI, dotDensityResult.GetUpdatedRendererPayload(), GetIdentifier(), CurrentRendererTarget);
+					await MappingModule.Internal.UpdateRendererAsync(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI, dotDensityResult.GetUpdatedRendererPayload(), GetIdentifier(), CurrentRendererTarget);
 
 				ViewModelInitialized = true;
 			}
@@ -281,7 +281,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			finally
 			{
 				//Release the current document if appropriate
-				SymbolizerUtils.SetLayerSymbologyContentProviderFlags(SelectedLayer, false, false, errorMessage, message, applyOnError: false);
+				SymbolizerUtils.SetLayerSymbologyContentProviderFlags(SelectedLayer, false, false, errorMessage, message, false);
 				ClearBusy();
 			}
 		}
@@ -343,9 +343,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 					if (dotDensityRenderer == null)
 						throw new Exception("DotDensitySymbolizerViewModel InitUIFromExistingRenderer");
 
-					var rendererPayload = Mapping.MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(dotDensityRenderer, CIMPayloadFormat.JSON);
+					var rendererPayload = MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(dotDensityRenderer, CIMPayloadFormat.XML);
 
-					Mapping.MappingModule.Current.RendererService.QuerySymbolRefsForDotDensityRenderer(rendererPayload, featureRendererInfo.UsesRealWorldSymbolSizes, SelectedLayer.Transparency, out dotDensityResult);
+					MappingModule.Current.RendererService.QuerySymbolRefsForDotDensityRenderer(rendererPayload, featureRendererInfo.UsesRealWorldSymbolSizes, SelectedLayer.Transparency, out dotDensityResult);
 				});
 
 				if (dotDensityResult == null)
@@ -404,7 +404,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 				string fieldLabelName = string.Empty;
 				var invalidFieldNames = await QueuedTask.Run(() =>
 				{
-					return Mapping.MappingModule.Current.MapAuthoringService.
+					return MappingModule.Current.MapAuthoringService.
 						DoesFeatureRendererUseInvalidFields(SelectedLayer.ProjectID, SelectedLayer.URI, true, false, false, CurrentRendererTarget);
 				});
 
@@ -472,7 +472,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 						{
 							// The preview uses the exclusion symbol's own patch settings, the
 							// layer's symbol size mode and its transparency.
-							var result = await Mapping.MappingModule.GeneratePreviewBufferFromSymbol(dotDensityRenderer.ExclusionSymbol, CreatePatchShapeArgs(featureRendererInfo, dotDensityRenderer.ExclusionSymbolPatch, dotDensityRenderer.ExclusionSymbolCustomPatch, 20, 16),
+							var result = await MappingModule.GeneratePreviewBufferFromSymbol(dotDensityRenderer.ExclusionSymbol, CreatePatchShapeArgs(featureRendererInfo, dotDensityRenderer.ExclusionSymbolPatch, dotDensityRenderer.ExclusionSymbolCustomPatch, 20, 16),
 							featureRendererInfo.UsesRealWorldSymbolSizes, colorSettings, SelectedLayer.Transparency);
 
 							exclusionPreviewImage = BitmapUtil.CreateBitmapFromBuffer(result.GetBuffer(), result.GetSize());
@@ -665,17 +665,17 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 		/// </summary>
 		private async Task QueryStatistics(CIMDotDensityRenderer updatedRenderer)
 		{
-			if (Mapping.MappingModule.ActiveMapViewInternal == null)
+			if (MappingModule.ActiveMapViewInternal == null)
 				return;
 
-			int activeMapViewID = Mapping.MappingModule.ActiveMapViewInternal.ViewerID;
+			int activeMapViewID = MappingModule.ActiveMapViewInternal.ViewerID;
 
 			IDotDensityInterop dotDensityResult = null;
 			await QueuedTask.Run(() =>
 			{
-				var rendererPayload = Mapping.MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(updatedRenderer, CIMPayloadFormat.JSON);
+				var rendererPayload = MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(updatedRenderer, CIMPayloadFormat.XML);
 
-				Mapping.MappingModule.Current.RendererService.QueryDotDensityRendererStatistics(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI, activeMapViewID,
+				MappingModule.Current.RendererService.QueryDotDensityRendererStatistics(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI, activeMapViewID,
 					rendererPayload, out dotDensityResult);
 			});
 
@@ -698,8 +698,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			ICIMPayload currentRendererPayload = null;
 			await QueuedTask.Run(() =>
 			{
-				currentRendererPayload = Mapping.MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(currentRenderer, CIMPayloadFormat.JSON);
-				updatedRendererPayload = Mapping.MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(updatedRenderer, CIMPayloadFormat.JSON);
+				currentRendererPayload = MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(currentRenderer, CIMPayloadFormat.XML);
+				updatedRendererPayload = MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(updatedRenderer, CIMPayloadFormat.XML);
 			});
 			
 			var lcsProvider = SymbolizerUtils.GetLayerSymbologyContentProvider(SelectedLayer);
@@ -721,7 +721,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 				await lcsProvider.DoOperation(updateOperation);
 			}
 			else
-				await Mapping.MappingModule.Internal.UpdateRendererAsync(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI, updatedRendererPayload, string.IsNullOrEmpty(refreshIdentifier) ? GetIdentifier() : refreshIdentifier, CurrentRendererTarget);
+				await MappingModule.Internal.UpdateRendererAsync(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI, updatedRendererPayload, string.IsNullOrEmpty(refreshIdentifier) ? GetIdentifier() : refreshIdentifier, CurrentRendererTarget);
 		}
 	}
 }

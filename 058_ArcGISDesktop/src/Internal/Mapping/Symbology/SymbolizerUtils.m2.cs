@@ -1,8 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 
@@ -40,6 +45,39 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       var fields = await mapMember.GetFieldDescriptions();
       var field = fields?.FirstOrDefault(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
       return field == null ? null : Tuple.Create(field.Name, (esriFieldType)(int)field.Type);
+    }
+
+    /// <summary>The layer is there and its data source is open.</summary>
+    internal static bool IsLayerValid(Layer layer) => layer != null && layer.Valid;
+
+    /// <summary>
+    /// The contents the symbology pane keeps for the layer; with openPane the pane is made first when
+    /// it was not made yet.
+    /// </summary>
+    internal static LayerSymbologyContentProvider GetLayerSymbologyContentProvider(Layer layer, bool openPane)
+    {
+      if (!openPane || layer == null)
+        return GetLayerSymbologyContentProvider(layer);
+      var pane = FrameworkApplication.DockPaneManager.Find(SymbologyDockPaneID) as SymbologyDockPaneContentProvider;
+      return pane?.GetLayerContent(CreateLayerContentIdentifier(layer)) as LayerSymbologyContentProvider;
+    }
+
+    /// <summary>
+    /// The layer's feature draw order (its definition's feature sort infos) as XML, kept with a renderer
+    /// change so undo restores it; empty when the layer sorts none. Runs on the worker thread.
+    /// </summary>
+    internal static string GetFeatureSortInfoXML(Layer layer)
+    {
+      var sortInfos = (layer?.GetDefinition() as CIMBasicFeatureLayer)?.FeatureSortInfos;
+      return sortInfos == null || sortInfos.Length == 0 ? string.Empty : XmlUtil.SerializeCartoXObject(sortInfos);
+    }
+
+    /// <summary>The groups of the layer's legend that show the renderer of the target, loaded anew from the engine.</summary>
+    internal static Task<List<LegendGroup>> QueryLayerLegendGroupsBasedOnRendererTarget(Layer layer, RendererTarget rendererTarget)
+    {
+      return QueuedTask.Run(() =>
+        (MappingModule.Current.MapAuthoringService.LoadLayerLegend(layer.ProjectID, layer.Map.URI, layer.URI) ?? Array.Empty<ILegendGroupInterop>())
+          .Select(g => new LegendGroup(g)).Where(g => g.RendererTarget == rendererTarget).ToList());
     }
   }
 }
