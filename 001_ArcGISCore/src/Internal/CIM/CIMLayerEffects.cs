@@ -10,78 +10,92 @@ namespace ArcGIS.Core.Internal.CIM
     internal static Guid CLSID { get; } = new Guid(3525765877u, 56085, 17423, 152, 151, 111, 91, 21, 210, 195, 124);
   }
 
+  // The effects below are the display effects that a layer effect holds (CIMDisplayEffect, below).
   /// <summary>The bloom layer effect.</summary>
-  public class CIMBloomEffect : CIMLayerEffect
+  public class CIMBloomEffect : CIMDisplayEffect
   {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMBloomEffect");
   }
 
   /// <summary>The blur layer effect.</summary>
-  public class CIMBlurEffect : CIMLayerEffect
+  public class CIMBlurEffect : CIMDisplayEffect
   {
+    public double BlurRadius { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMBlurEffect");
   }
 
   /// <summary>The brightness layer effect.</summary>
-  public class CIMBrightnessEffect : CIMLayerEffect
+  public class CIMBrightnessEffect : CIMDisplayEffect
   {
+    public double Strength { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMBrightnessEffect");
   }
 
   /// <summary>The contrast layer effect.</summary>
-  public class CIMContrastEffect : CIMLayerEffect
+  public class CIMContrastEffect : CIMDisplayEffect
   {
+    public double Strength { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMContrastEffect");
   }
 
   /// <summary>The drop shadow layer effect.</summary>
-  public class CIMDropShadowEffect : CIMLayerEffect
+  public class CIMDropShadowEffect : CIMDisplayEffect
   {
+    public double ShadowRadius { get; set; }
+    public double XOffset { get; set; }
+    public double YOffset { get; set; }
+    public CIMColor Color { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMDropShadowEffect");
   }
 
   /// <summary>The gray scale layer effect.</summary>
-  public class CIMGrayScaleEffect : CIMLayerEffect
+  public class CIMGrayScaleEffect : CIMDisplayEffect
   {
+    public double Strength { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMGrayScaleEffect");
   }
 
   /// <summary>The hue rotate layer effect.</summary>
-  public class CIMHueRotateEffect : CIMLayerEffect
+  public class CIMHueRotateEffect : CIMDisplayEffect
   {
+    /// <summary>Degrees the hues turn by.</summary>
+    public double Angle { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMHueRotateEffect");
   }
 
   /// <summary>The invert layer effect.</summary>
-  public class CIMInvertEffect : CIMLayerEffect
+  public class CIMInvertEffect : CIMDisplayEffect
   {
+    public double Strength { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMInvertEffect");
   }
 
   /// <summary>The saturate layer effect.</summary>
-  public class CIMSaturateEffect : CIMLayerEffect
+  public class CIMSaturateEffect : CIMDisplayEffect
   {
+    public double Strength { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMSaturateEffect");
   }
 
   /// <summary>The sepia layer effect.</summary>
-  public class CIMSepiaEffect : CIMLayerEffect
+  public class CIMSepiaEffect : CIMDisplayEffect
   {
+    public double Strength { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMSepiaEffect");
   }
 
   /// <summary>The transparency layer effect.</summary>
-  public class CIMTransparencyEffect : CIMLayerEffect
+  public class CIMTransparencyEffect : CIMDisplayEffect
   {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMTransparencyEffect");
@@ -90,6 +104,8 @@ namespace ArcGIS.Core.Internal.CIM
   /// <summary>A display effect.</summary>
   public class CIMDisplayEffect : CIMObject
   {
+    public string Name { get; set; }
+    public bool Enabled { get; set; } = true;
     internal static Guid CLSID { get; } = new Guid(3651837288u, 47376, 16734, 134, 145, 186, 2, 161, 181, 92, 183);
   }
 

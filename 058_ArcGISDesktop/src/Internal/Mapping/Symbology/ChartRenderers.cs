@@ -11,16 +11,12 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.Histogram;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.CommonControls;
-using DecimalsControl = ArcGIS.Desktop.Internal.Mapping.Symbology.DecimalsControl;
 using System.Windows.Threading;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Core.UndoRedo;
 using FieldDescription = ArcGIS.Desktop.Mapping.FieldDescription;
 using Geom = ArcGIS.Core.Geometry;
 

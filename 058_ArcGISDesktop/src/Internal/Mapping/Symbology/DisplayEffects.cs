@@ -11,16 +11,11 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Tables;
-using DataConnection = ArcGIS.Desktop.Mapping.DataConnection;
 using FieldDescription = ArcGIS.Desktop.Mapping.FieldDescription;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Popups;
 using ArcGIS.Desktop.Internal.Mapping.Ribbon;
-using ArcGIS.Desktop.Internal.Mapping.PropertyPages.Snapping;
 using ArcGIS.Core.Events;
-using ArcGIS.Desktop.Core.UndoRedo;
-using ArcGIS.Desktop.Internal.Mapping.UndoRedo;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology;

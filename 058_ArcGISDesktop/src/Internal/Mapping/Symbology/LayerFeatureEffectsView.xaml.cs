@@ -612,6 +612,21 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     public class BrightnessAndContrastEffectDetailsViewModel : DisplayEffectDetailsViewModel
 	{
+		// One row for the pair; the strengths are kept unscaled, as CopyAndScale writes them.
+		public BrightnessAndContrastEffectDetailsViewModel(CIMBrightnessEffect brightnessEffect, CIMContrastEffect contrastEffect,
+			DisplayEffectItemType displayEffectItemType, IDisplayEffectUpdated parentViewModel)
+			: base(new List<CIMDisplayEffect> { brightnessEffect, contrastEffect }.Where(x => x != null).ToList(), displayEffectItemType, parentViewModel)
+		{
+			Brightness = brightnessEffect?.Strength ?? 0;
+			Contrast = contrastEffect?.Strength ?? 0;
+			Name = brightnessEffect?.Name ?? contrastEffect?.Name;
+			EffectEnabled = brightnessEffect?.Enabled ?? contrastEffect.Enabled;
+
+			EffectPreviewImage = Application.Current.Resources["EffectBrightnessContrast24"] as ImageSource;
+
+			Initialized = true;
+		}
+
 		#region Properties
 
 		private double _brightness;
