@@ -473,7 +473,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 							// The preview uses the exclusion symbol's own patch settings, the
 							// layer's symbol size mode and its transparency.
 							var result = await MappingModule.GeneratePreviewBufferFromSymbol(dotDensityRenderer.ExclusionSymbol, CreatePatchShapeArgs(featureRendererInfo, dotDensityRenderer.ExclusionSymbolPatch, dotDensityRenderer.ExclusionSymbolCustomPatch, 20, 16),
-							featureRendererInfo.UsesRealWorldSymbolSizes, colorSettings, SelectedLayer.Transparency);
+							featureRendererInfo.UsesRealWorldSymbolSizes, colorSettings, SelectedLayer.Transparency, Progressor.None);
 
 							exclusionPreviewImage = BitmapUtil.CreateBitmapFromBuffer(result.GetBuffer(), result.GetSize());
 						}
