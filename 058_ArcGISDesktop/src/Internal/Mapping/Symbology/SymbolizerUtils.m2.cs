@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
@@ -45,21 +44,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       var fields = await mapMember.GetFieldDescriptions();
       var field = fields?.FirstOrDefault(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
       return field == null ? null : Tuple.Create(field.Name, (esriFieldType)(int)field.Type);
-    }
-
-    /// <summary>The layer is there and its data source is open.</summary>
-    internal static bool IsLayerValid(Layer layer) => layer != null && layer.Valid;
-
-    /// <summary>
-    /// The contents the symbology pane keeps for the layer; with openPane the pane is made first when
-    /// it was not made yet.
-    /// </summary>
-    internal static LayerSymbologyContentProvider GetLayerSymbologyContentProvider(Layer layer, bool openPane)
-    {
-      if (!openPane || layer == null)
-        return GetLayerSymbologyContentProvider(layer);
-      var pane = FrameworkApplication.DockPaneManager.Find(SymbologyDockPaneID) as SymbologyDockPaneContentProvider;
-      return pane?.GetLayerContent(CreateLayerContentIdentifier(layer)) as LayerSymbologyContentProvider;
     }
 
     /// <summary>
