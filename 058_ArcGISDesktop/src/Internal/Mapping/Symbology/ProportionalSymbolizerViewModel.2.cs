@@ -186,7 +186,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
         IInternalFeatureRendererInfo rendererInfo = GetFeatureRendererInfo("ApplySymbols");
         // Serialize the renderer for undo
-        ICIMPayload oldRendererXML = await QueuedTask.Run(() => { return MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(proportionalRenderer, CIMPayloadFormat.JSON);});
+        ICIMPayload oldRendererXML = await QueuedTask.Run(() => { return MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(proportionalRenderer, CIMPayloadFormat.XML);});
 
         // The renderer was serialized for undo just before this, so FlanneryCompensation and every
         // symbol change below appear only in the redo payload.
@@ -526,7 +526,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
         try
         {
-          var backgroundColor = SymbolUtil.GetColor(_backgroundSymbol.Symbol, false);
+          var backgroundColor = _backgroundSymbol.Symbol.GetColor();
           if (backgroundColor == null)
             return;
 
@@ -620,7 +620,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           {
             // ApplySymbolColor changes the cached symbol in place, so the preview shows the new
             // colour before the layer update below.
-            SymbolUtil.ApplySymbolColor(_templateSymbol.Symbol, false, colorPalette.SelectedColor);
+            _templateSymbol.Symbol.SetColor(colorPalette.SelectedColor);
 
             IPreviewBufferInterop img = await MappingModule.GeneratePreviewBufferFromSymbol(_templateSymbol, new PatchShapeArgs(),
               rendererInfo.UsesRealWorldSymbolSizes, colorMgmtSettings, SelectedLayer.Transparency, Progressor.None);
@@ -644,7 +644,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             // changed here.
             CIMProportionalRenderer r = await GetProportionalRendererRenderer("SelectedColorChanged");
 
-            SymbolUtil.ApplySymbolColor(_defaultSymbolRef.Symbol, false, colorPalette.SelectedColor);
+            _defaultSymbolRef.Symbol.SetColor(colorPalette.SelectedColor);
 
             IPreviewBufferInterop img = await MappingModule.GeneratePreviewBufferFromSymbol(_defaultSymbolRef,
                 CreatePatchShapeArgs(rendererInfo, r.DefaultSymbolPatch, r.DefaultSymbolCustomPatch, 20, 16), rendererInfo.UsesRealWorldSymbolSizes,
@@ -662,7 +662,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           {
             CIMProportionalRenderer r = await GetProportionalRendererRenderer("SelectedColorChanged");
 
-            SymbolUtil.ApplySymbolColor(_exclusionSymbol.Symbol, false, colorPalette.SelectedColor);
+            _exclusionSymbol.Symbol.SetColor(colorPalette.SelectedColor);
 
             IPreviewBufferInterop img = await MappingModule.GeneratePreviewBufferFromSymbol(_exclusionSymbol, 
               CreatePatchShapeArgs(rendererInfo, r.ExclusionSymbolPatch, r.ExclusionSymbolCustomPatch, 20, 16), rendererInfo.UsesRealWorldSymbolSizes, 
@@ -701,7 +701,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             _backgroundSymbol == null)
             return;
 
-          SymbolUtil.ApplySymbolColor(_backgroundSymbol.Symbol, false, colorPalette.SelectedColor);
+          _backgroundSymbol.Symbol.SetColor(colorPalette.SelectedColor);
 
           IPreviewBufferInterop img = await MappingModule.GeneratePreviewBufferFromSymbol(_backgroundSymbol,
               new PatchShapeArgs(), false, colorMgmtSettings, SelectedLayer.Transparency, Progressor.None);

@@ -329,7 +329,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
       var args = await MappingModule.CreateSimpleSymbolWithPreviewAsync(selectedFeatureLayer.ProjectID,
         selectedFeatureLayer.Map.URI, selectedFeatureLayer.URI, mitaDorType, cimColor,
-        selectedFeatureLayer.UsesRealWorldSymbolSizes, mapScale: SymbolizerUtils.GetMapScaleForSymbol());
+        ((IInternalFeatureRendererInfo)selectedFeatureLayer).UsesRealWorldSymbolSizes, mapScale: SymbolizerUtils.GetMapScaleForSymbol());
 
       if (args != null)
       {
@@ -368,7 +368,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
       return MappingModule.CreateSimpleSymbolWithPreviewAsync(selectedFeatureLayer.ProjectID,
         selectedFeatureLayer.Map.URI, selectedFeatureLayer.URI, selectedFeatureLayer.ShapeType, cimColor,
-        selectedFeatureLayer.UsesRealWorldSymbolSizes, mapScale: SymbolizerUtils.GetMapScaleForSymbol());
+        ((IInternalFeatureRendererInfo)selectedFeatureLayer).UsesRealWorldSymbolSizes, mapScale: SymbolizerUtils.GetMapScaleForSymbol());
     }
 
     #endregion
@@ -421,7 +421,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
       return QueuedTask.Run(() =>
       {
-        var cimPayload = MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(symbolRef, CIMPayloadFormat.PB);
+        var cimPayload = MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(symbolRef, CIMPayloadFormat.Binary);
         // does this point symbol have a circle marker in it?
 
         return MappingModule.Current.StyleService.QueryPointSymbolIsCircle(cimPayload);
@@ -449,7 +449,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
       var markerStroke = SymbolUtil.DefaultPolygonSymbol(new CIMRGBColor() { R = 0, G = 0, B = 0, Alpha = 100 });
       // The order of geometries must match markerLabel: index 0 is the circle, index 1 the square.
-      var geoms = new Geometry[]{
+      var geoms = new ArcGIS.Core.Geometry.Geometry[]{
         SymbolUtil.ShapeAsCircle().ToCoreGeometry<Polygon>(),
         SymbolUtil.ShapeAsSquare().ToCoreGeometry<Polygon>()
       };
