@@ -1713,6 +1713,8 @@ namespace ArcGIS.Core.CIM
   /// </summary>
   public enum PatchShape
   {
+    /// <summary>No shape asked for: the symbol's own square patch.</summary>
+    Undefined = -1,
     Default,
     Point,
     LineHorizontal,

@@ -251,6 +251,17 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #endregion
 
+    #region Color management
+
+    /// <summary>The engine's color management arguments of the active view's settings (for a style search, its context's).</summary>
+    public static IColorMgmtArgsInterop CreateColorSettingsArgsFromActiveView(bool isStyleSearchContext)
+    {
+      ArcGIS.Desktop.Mapping.MappingModule.Current.GetColorManagementSettingsFromView(isStyleSearchContext, out var colorModel, out var rgbProfile, out var cmykProfile);
+      return ArcGIS.Desktop.Mapping.MappingModule.Current.InternalGetColorMgmtArgs(colorModel, rgbProfile, cmykProfile);
+    }
+
+    #endregion
+
     #region Export
 
     /// <summary>The engine's file type and parameters of an export format (each format sets its own settings).</summary>

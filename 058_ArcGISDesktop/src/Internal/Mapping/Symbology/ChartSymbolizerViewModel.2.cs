@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// count that differs from the field names or totals.
     /// </summary>
     private async Task<string> InitializeUIFromCIM(CIMChartRenderer chartRenderer,
-      IInternalFeatureRendererInfo featureRendererInfo, bool background, bool refresh)
+      IInternalFeatureRendererInfo featureRendererInfo, bool background = false, bool refresh = false)
     {
       string errorString = null;
 

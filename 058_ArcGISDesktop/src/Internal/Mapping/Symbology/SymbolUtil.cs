@@ -16,5 +16,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
       return MappingModule.Current.StyleService.GenerateStyleItemPreviewBuffer(symbolXml, null, ref patchShapeArgs, highlightColorXml, null, fitSymbol, transparency);
     }
+
+    /// <summary>The same preview drawn with the color management arguments given.</summary>
+    public static IPreviewBufferInterop GenerateStyleItemPreviewBuffer(string symbolXml, PatchShapeArgs patchShapeArgs, string highlightColorXml, IColorMgmtArgsInterop colorMgmtArgs, bool fitSymbol, double transparency)
+    {
+      return MappingModule.Current.StyleService.GenerateStyleItemPreviewBuffer(symbolXml, null, ref patchShapeArgs, highlightColorXml, colorMgmtArgs, fitSymbol, transparency);
+    }
   }
 }
