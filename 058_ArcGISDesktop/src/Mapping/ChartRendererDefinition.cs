@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
 {

@@ -253,11 +253,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #region Color management
 
-    /// <summary>The engine's color management arguments of the active view's settings (for a style search, its context's).</summary>
+    /// <summary>The engine's color management arguments of the active view's color settings (see GetColorManagementSettingsFromActiveView).</summary>
     public static IColorMgmtArgsInterop CreateColorSettingsArgsFromActiveView(bool isStyleSearchContext)
     {
-      ArcGIS.Desktop.Mapping.MappingModule.Current.GetColorManagementSettingsFromView(isStyleSearchContext, out var colorModel, out var rgbProfile, out var cmykProfile);
-      return ArcGIS.Desktop.Mapping.MappingModule.Current.InternalGetColorMgmtArgs(colorModel, rgbProfile, cmykProfile);
+      var settings = GetColorManagementSettingsFromActiveView(isStyleSearchContext);
+      return ArcGIS.Desktop.Mapping.MappingModule.Current.MapAuthoringService.GetColorMgmtArgsInterop(settings.ColorModel, settings.RGBColorProfile, settings.CMYKColorProfile);
     }
 
     #endregion

@@ -308,7 +308,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             var normalizationFDescr = SymbolizerUtils.GetFieldDescription(fieldDescriptions, chartRenderer.NormalizationField);
             if (normalizationFDescr != null)
             {
-              SelectedNormalizationField = normalizationFDescr.DatabaseField.Name;
+              SelectedNormalizationField = normalizationFDescr.Name;
             }
             else
             {

@@ -11,6 +11,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
+using ArcGIS.Desktop.Internal.Mapping.Labeling;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Mapping;
 
@@ -415,6 +416,50 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     #endregion
 
     #region IDotDensityChartItemContainerCallback
+
+    public RendererTarget SelectedRendererTarget => CurrentRendererTarget;
+
+    /// <summary>The empty row took a field: the chart gets a part for it.</summary>
+    public Task FieldAdded(DotDensityChartItemContainer container) =>
+      RecreateWithFieldsAsync(PartFieldNames().Append(container.FieldPickerProps?.SelectedFieldName).ToList(), SymbolizerRes.FieldSelectionUpdated);
+
+    /// <summary>A part row took another field: its part shows that field.</summary>
+    public Task SelectedFieldUpdated(DotDensityChartItemContainer container)
+    {
+      var parts = ChartItemContainersCollection.Where(c => c.ContainerType == DotDensityChartItemType.DefaultContainer).ToList();
+      var fields = PartFieldNames();
+      var index = parts.IndexOf(container);
+      if (index < 0 || index >= fields.Count)
+        return Task.CompletedTask;
+      fields[index] = container.FieldPickerProps?.SelectedFieldName;
+      return RecreateWithFieldsAsync(fields, SymbolizerRes.FieldSelectionUpdated);
+    }
+
+    private List<string> PartFieldNames() =>
+      ChartItemContainersCollection.Where(c => c.ContainerType == DotDensityChartItemType.DefaultContainer && c != null)
+        .Select(c => c.FieldPickerProps?.SelectedFieldName).Where(name => !string.IsNullOrEmpty(name)).ToList();
+
+    /// <summary>The engine makes the chart renderer of the fields anew (their totals with it); the rows are read from it again.</summary>
+    private async Task RecreateWithFieldsAsync(List<string> fields, string operationMessage)
+    {
+      if (!ViewModelInitialized || fields.Any(string.IsNullOrEmpty))
+        return;
+      CIMChartRenderer renderer = null;
+      await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+      {
+        ChartRendererDefinition definition = SelectedChartRendererType == FeatureRendererType.ChartPieRenderer ? new PieChartRendererDefinition()
+          : SelectedChartRendererType == FeatureRendererType.ChartBarRenderer ? new BarChartRendererDefinition() : new StackedChartRendererDefinition();
+        definition.ChartFields = fields;
+        MappingModule.Current.RendererService.CreateChartRenderer(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI,
+          definition.GetProperties(), SymbolizerUtils.GetMapScale(), CurrentRendererTarget, out var payload, out var noValidFields);
+        if (!noValidFields && payload != null)
+          renderer = MappingModule.InternalCoreModule.CIMPayloadUtil.Deserialize<CIMChartRenderer>(payload);
+      });
+      if (renderer == null)
+        return;
+      await UpdateCIMAsync(renderer, ChartRendererTypeString + operationMessage);
+      await InitUIFromExistingRenderer(true, true);
+    }
 
     /// <summary>The pie's small slices are gathered below the threshold row's fraction (the CIM keeps a percentage).</summary>
     public Task PieAggregateThresholdUpdated(DotDensityChartItemContainer container)

@@ -229,6 +229,17 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			}
 		}
 		public string SymbolReferenceXml { get; set; }
+		private double _pieThreshold;
+		/// <summary>The pie slice threshold row's fraction: slices below it are gathered; a change is told to the owner.</summary>
+		public double PieThreshold
+		{
+			get => _pieThreshold;
+			set
+			{
+				if (SetProperty(ref _pieThreshold, value, () => PieThreshold))
+					Util.NonAwaitCall(() => _parentViewModel.PieAggregateThresholdUpdated(this), nameof(PieThreshold));
+			}
+		}
 		public string Label
 		{
 			get

@@ -47,21 +47,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       return field == null ? null : Tuple.Create(field.Name, (esriFieldType)(int)field.Type);
     }
 
-    /// <summary>The layer is there and its data source is open.</summary>
-    internal static bool IsLayerValid(Layer layer) => layer != null && layer.Valid;
-
-    /// <summary>
-    /// The contents the symbology pane keeps for the layer; with openPane the pane is made first when
-    /// it was not made yet.
-    /// </summary>
-    internal static LayerSymbologyContentProvider GetLayerSymbologyContentProvider(Layer layer, bool openPane)
-    {
-      if (!openPane || layer == null)
-        return GetLayerSymbologyContentProvider(layer);
-      var pane = FrameworkApplication.DockPaneManager.Find(SymbologyDockPaneID) as SymbologyDockPaneContentProvider;
-      return pane?.GetLayerContent(CreateLayerContentIdentifier(layer)) as LayerSymbologyContentProvider;
-    }
-
     /// <summary>
     /// The layer's feature draw order (its definition's feature sort infos) as XML, kept with a renderer
     /// change so undo restores it; empty when the layer sorts none. Runs on the worker thread.
