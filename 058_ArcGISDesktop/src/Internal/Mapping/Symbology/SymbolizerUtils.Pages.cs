@@ -23,13 +23,20 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// <summary>The separator of the values of a unique value's fields in its label.</summary>
     internal const string UniqueValuesSeparator = ", ";
 
-    /// <summary>The contents the symbology pane keeps for the layer, null when it keeps none.</summary>
-    internal static LayerSymbologyContentProvider GetLayerSymbologyContentProvider(Layer layer)
+    /// <summary>
+    /// The contents the symbology pane keeps for the layer, null when it keeps none (with activeOnly, also
+    /// when the pane shows other contents).
+    /// </summary>
+    internal static LayerSymbologyContentProvider GetLayerSymbologyContentProvider(Layer layer, bool activeOnly = false)
     {
       if (layer == null)
         return null;
-      return FindSymbologyDockPane()?.GetLayerContent(CreateLayerContentIdentifier(layer)) as LayerSymbologyContentProvider;
+      var provider = FindSymbologyDockPane()?.GetLayerContent(CreateLayerContentIdentifier(layer)) as LayerSymbologyContentProvider;
+      return provider != null && activeOnly && !provider.IsActiveContentProvider ? null : provider;
     }
+
+    /// <summary>The layer's data source is open, so its renderer can be read and changed.</summary>
+    internal static bool IsLayerValid(Layer layer) => layer != null && layer.Valid;
 
     /// <summary>The description of the named field (names compared ignoring case), null when none has it.</summary>
     internal static FieldDescription GetFieldDescription(IEnumerable<FieldDescription> fieldDescriptions, string fieldName)
