@@ -308,7 +308,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           {
             //If the current minsymbol size range is not bounded - apply the minimum symbol size
             if (IsSizeUnbounded && (SelectedDataRepresentationType != DataRepresentationType.Height))
-              await QueuedTask.Run(() => SymbolUtil.ApplySymbolSize(updatedSymbolRef.Symbol, MinimumSymbolSize));
+              await QueuedTask.Run(() => updatedSymbolRef.Symbol.SetSize(MinimumSymbolSize));
 
             //Generate the Template symbol's preview image BEFORE the renderer gets applied. 
             //This will make sure that the symbol preview image accurately reflects any transparency taken from the old renderer.

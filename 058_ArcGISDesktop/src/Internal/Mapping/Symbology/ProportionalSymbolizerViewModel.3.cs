@@ -329,7 +329,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
       var args = await MappingModule.CreateSimpleSymbolWithPreviewAsync(selectedFeatureLayer.ProjectID,
         selectedFeatureLayer.Map.URI, selectedFeatureLayer.URI, mitaDorType, cimColor,
-        ((IInternalFeatureRendererInfo)selectedFeatureLayer).UsesRealWorldSymbolSizes, mapScale: SymbolizerUtils.GetMapScaleForSymbol());
+        ((IInternalFeatureRendererInfo)selectedFeatureLayer).UsesRealWorldSymbolSizes, SymbolizerUtils.GetMapScaleForSymbol(), false, PatchShape.Default, null, false, Progressor.None);
 
       if (args != null)
       {
@@ -368,7 +368,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
       return MappingModule.CreateSimpleSymbolWithPreviewAsync(selectedFeatureLayer.ProjectID,
         selectedFeatureLayer.Map.URI, selectedFeatureLayer.URI, selectedFeatureLayer.ShapeType, cimColor,
-        ((IInternalFeatureRendererInfo)selectedFeatureLayer).UsesRealWorldSymbolSizes, mapScale: SymbolizerUtils.GetMapScaleForSymbol());
+        ((IInternalFeatureRendererInfo)selectedFeatureLayer).UsesRealWorldSymbolSizes, SymbolizerUtils.GetMapScaleForSymbol(), false, PatchShape.Default, null, false, Progressor.None);
     }
 
     #endregion

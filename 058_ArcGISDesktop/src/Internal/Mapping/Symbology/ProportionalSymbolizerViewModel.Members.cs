@@ -322,7 +322,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// <summary>The page reads the renderer again when its layer's map changes (its reference scale sizes the symbols).</summary>
     private void OnMapPropertyChanged(MapPropertyChangedEventArgs args)
     {
-      if (ViewModelInitialized && args.Map == SelectedLayer.Map)
+      if (ViewModelInitialized && args.Maps.Contains(SelectedLayer.Map))
         Models.Utilities.Util.NonAwaitCall(() => Refresh(true), "OnMapPropertyChanged");
     }
 

@@ -104,4 +104,46 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         await page.Refresh();
     }
   }
+
+  /// <summary>
+  /// Undoable change of one legend class of a layer's renderer by the symbol or color XML given (a color
+  /// recolors the class's symbol); undo gives the class the color it had.
+  /// </summary>
+  internal class UpdateLayerSymbolOperation : Operation
+  {
+    private readonly Map _map;
+    private readonly Layer _layer;
+    private readonly int _groupIndex, _classIndex, _symbolIndex;
+    private readonly string _newXml, _oldColorXml, _identifier;
+    private readonly RendererTarget _rendererTarget;
+
+    public UpdateLayerSymbolOperation(Map map, Layer layer, LegendClass legendClass, int symbolIndex, string symbolOrColorXml, string identifier, RendererTarget rendererTarget)
+    {
+      _map = map;
+      _layer = layer;
+      _groupIndex = legendClass.GroupIndex;
+      _classIndex = legendClass.ClassIndex;
+      _oldColorXml = legendClass.ColorXML;
+      _symbolIndex = symbolIndex;
+      _newXml = symbolOrColorXml;
+      _identifier = identifier;
+      _rendererTarget = rendererTarget;
+    }
+
+    public override string Category => OperationsRes.CategoryMapping;
+
+    public override string Name => string.Format(SymbolizerRes.SymbologyUndoRedoMessage, SymbolizerRes.PropFillColorOperationMessage, _layer?.Name);
+
+    public override bool CanUndo => !string.IsNullOrEmpty(_oldColorXml);
+
+    protected override Task DoAsync() => Apply(_newXml);
+
+    protected override Task RedoAsync() => Apply(_newXml);
+
+    protected override Task UndoAsync() => Apply(_oldColorXml);
+
+    private Task Apply(string xml) =>
+      QueuedTask.Run(() => MappingModule.Current.MapAuthoringService.UpdateLayerSymbol(_layer.ProjectID, _map.URI, _layer.URI, _groupIndex, _classIndex,
+        _symbolIndex, xml, _identifier, _rendererTarget));
+  }
 }

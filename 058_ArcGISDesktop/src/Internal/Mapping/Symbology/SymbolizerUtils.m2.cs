@@ -63,5 +63,28 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         (MappingModule.Current.MapAuthoringService.LoadLayerLegend(layer.ProjectID, layer.Map.URI, layer.URI) ?? Array.Empty<ILegendGroupInterop>())
           .Select(g => new LegendGroup(g)).Where(g => g.RendererTarget == rendererTarget).ToList());
     }
+
+    /// <summary>
+    /// The index of a legend group of the layer (legendGroupIndex counts all its groups) among the groups of
+    /// the renderer of the target, which is the group's index in that renderer; -1 when it shows another renderer.
+    /// </summary>
+    internal static int GetCIMUniqueValueGroupIndexFromLegendGroupIndex(Layer layer, int legendGroupIndex, RendererTarget rendererTarget)
+    {
+      var groups = layer?.LegendGroups;
+      if (groups == null || legendGroupIndex < 0 || legendGroupIndex >= groups.Count)
+        return -1;
+      return groups.Where(g => g.RendererTarget == rendererTarget).ToList().IndexOf(groups[legendGroupIndex]);
+    }
+
+    /// <summary>The preview of a symbol drawn in the patch with the color settings; on the worker thread.</summary>
+    internal static IPreviewBufferInterop GenerateSymbolPreviews_Sync(CIMSymbolReference symbolReference, PatchShapeArgs patchShapeArgs,
+      bool useRealWorldSymbolSizes, ColorManagementSettings colorMgmt, double transparency)
+    {
+      var colorMgmtArgs = colorMgmt == null ? null
+        : MappingModule.Current.MapAuthoringService.GetColorMgmtArgsInterop(colorMgmt.ColorModel, colorMgmt.RGBColorProfile, colorMgmt.CMYKColorProfile);
+      // A symbol in real world units keeps its size; any other is fitted to the patch.
+      return MappingModule.Current.StyleService.GenerateStyleItemPreviewBuffer(symbolReference?.ToXml(), null, ref patchShapeArgs, null, colorMgmtArgs,
+        !useRealWorldSymbolSizes, transparency);
+    }
   }
 }
