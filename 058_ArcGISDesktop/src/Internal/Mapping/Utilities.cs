@@ -251,6 +251,17 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #endregion
 
+    #region Color management
+
+    /// <summary>The engine's color management arguments of the active view's color settings (see GetColorManagementSettingsFromActiveView).</summary>
+    public static IColorMgmtArgsInterop CreateColorSettingsArgsFromActiveView(bool isStyleSearchContext)
+    {
+      var settings = GetColorManagementSettingsFromActiveView(isStyleSearchContext);
+      return ArcGIS.Desktop.Mapping.MappingModule.Current.MapAuthoringService.GetColorMgmtArgsInterop(settings.ColorModel, settings.RGBColorProfile, settings.CMYKColorProfile);
+    }
+
+    #endregion
+
     #region Export
 
     /// <summary>The engine's file type and parameters of an export format (each format sets its own settings).</summary>
