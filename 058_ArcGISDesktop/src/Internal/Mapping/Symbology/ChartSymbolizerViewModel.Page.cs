@@ -10,6 +10,7 @@ using System.Windows.Media;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Labeling;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
@@ -419,45 +420,34 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     public RendererTarget SelectedRendererTarget => CurrentRendererTarget;
 
-    /// <summary>The empty row took a field: the chart gets a part for it.</summary>
+    /// <summary>The empty row took a field: the engine gives the chart a part for it.</summary>
     public Task FieldAdded(DotDensityChartItemContainer container) =>
-      RecreateWithFieldsAsync(PartFieldNames().Append(container.FieldPickerProps?.SelectedFieldName).ToList(), SymbolizerRes.FieldSelectionUpdated);
+      UpdateFromEngineAsync(scale => MappingModule.Current.RendererService.AddFieldChartRenderer(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI,
+        container.FieldPickerProps?.SelectedFieldName, CurrentRendererTarget, scale));
 
-    /// <summary>A part row took another field: its part shows that field.</summary>
+    /// <summary>A part row took another field: the engine makes its part show that field.</summary>
     public Task SelectedFieldUpdated(DotDensityChartItemContainer container)
     {
-      var parts = ChartItemContainersCollection.Where(c => c.ContainerType == DotDensityChartItemType.DefaultContainer).ToList();
-      var fields = PartFieldNames();
-      var index = parts.IndexOf(container);
-      if (index < 0 || index >= fields.Count)
+      var index = ChartItemContainersCollection.Where(c => c.ContainerType == DotDensityChartItemType.DefaultContainer).ToList().IndexOf(container);
+      if (index < 0)
         return Task.CompletedTask;
-      fields[index] = container.FieldPickerProps?.SelectedFieldName;
-      return RecreateWithFieldsAsync(fields, SymbolizerRes.FieldSelectionUpdated);
+      return UpdateFromEngineAsync(scale => MappingModule.Current.RendererService.FieldChangedChartRenderer(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI,
+        index, container.FieldPickerProps?.SelectedFieldName, CurrentRendererTarget, scale));
     }
 
-    private List<string> PartFieldNames() =>
-      ChartItemContainersCollection.Where(c => c.ContainerType == DotDensityChartItemType.DefaultContainer && c != null)
-        .Select(c => c.FieldPickerProps?.SelectedFieldName).Where(name => !string.IsNullOrEmpty(name)).ToList();
-
-    /// <summary>The engine makes the chart renderer of the fields anew (their totals with it); the rows are read from it again.</summary>
-    private async Task RecreateWithFieldsAsync(List<string> fields, string operationMessage)
+    /// <summary>Writes the chart renderer the engine returns (at the map's scale) and reads the rows from it again.</summary>
+    private async Task UpdateFromEngineAsync(Func<double, ICIMPayload> engineCall)
     {
-      if (!ViewModelInitialized || fields.Any(string.IsNullOrEmpty))
+      if (!ViewModelInitialized)
         return;
-      CIMChartRenderer renderer = null;
-      await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+      var renderer = await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
       {
-        ChartRendererDefinition definition = SelectedChartRendererType == FeatureRendererType.ChartPieRenderer ? new PieChartRendererDefinition()
-          : SelectedChartRendererType == FeatureRendererType.ChartBarRenderer ? new BarChartRendererDefinition() : new StackedChartRendererDefinition();
-        definition.ChartFields = fields;
-        MappingModule.Current.RendererService.CreateChartRenderer(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI,
-          definition.GetProperties(), SymbolizerUtils.GetMapScale(), CurrentRendererTarget, out var payload, out var noValidFields);
-        if (!noValidFields && payload != null)
-          renderer = MappingModule.InternalCoreModule.CIMPayloadUtil.Deserialize<CIMChartRenderer>(payload);
+        var payload = engineCall(SymbolizerUtils.GetMapScale());
+        return payload == null ? null : MappingModule.InternalCoreModule.CIMPayloadUtil.Deserialize<CIMChartRenderer>(payload);
       });
       if (renderer == null)
         return;
-      await UpdateCIMAsync(renderer, ChartRendererTypeString + operationMessage);
+      await UpdateCIMAsync(renderer, ChartRendererTypeString + SymbolizerRes.FieldSelectionUpdated);
       await InitUIFromExistingRenderer(true, true);
     }
 
