@@ -1,7 +1,7 @@
 using System;
 using ArcGIS.Core.CIM;
 
-namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
+namespace ArcGIS.Desktop.Intelligence.Helpers
 {
     internal static class ExtensionsForCIMColor
     {
