@@ -4,6 +4,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Intelligence.Interfaces;
+using ArcGIS.Desktop.Intelligence.Configuration.Interfaces;
 
 namespace ArcGIS.Desktop.Intelligence.Proxy
 {

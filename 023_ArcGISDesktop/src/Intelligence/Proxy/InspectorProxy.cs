@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence.Interfaces;
+using ArcGIS.Desktop.Intelligence.Configuration.Interfaces;
 using ArcGIS.Desktop.Editing.Attributes;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence.Interfaces;
+using ArcGIS.Desktop.Intelligence.Configuration.Interfaces;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Intelligence.Proxy;

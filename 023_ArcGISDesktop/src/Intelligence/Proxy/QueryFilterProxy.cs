@@ -1,5 +1,6 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Intelligence.Interfaces;
+using ArcGIS.Desktop.Intelligence.Configuration.Interfaces;
 
 namespace ArcGIS.Desktop.Intelligence.Proxy
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Intelligence.Interfaces;
+using ArcGIS.Desktop.Intelligence.Configuration.Interfaces;
 
 namespace ArcGIS.Desktop.Intelligence.Proxy
 {
