@@ -17,7 +17,7 @@ internal static class ExtensionsForLinkChartPropertiesChangedEventArgs
 
     // Properties and LinkCharts are read by the same index, so LinkCharts must have at least as
     // many entries as Properties.
-    for (int i = 0; i < args.Properties.Length; i++)
+    for (int i = 0; i < args.Properties.Count; i++)
     {
       if (args.LinkCharts[i].URI.Equals(uri) && linkChartProperty.Equals(args.Properties[i]))
         return args.LinkCharts[i];
