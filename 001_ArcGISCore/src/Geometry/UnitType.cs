@@ -38,6 +38,18 @@ namespace ArcGIS.Core.Geometry
 		/// <summary>
 		/// Cartesian Unit.
 		/// </summary>
-		Cartesian = 4
+		Cartesian = 4,
+
+		/// <summary>
+		/// The margin and multi-unit kinds (a map series' or auto camera's margin, a multi-unit value): unknown,
+		/// map units, page units or a percent; the input's item kinds name the same three.
+		/// </summary>
+		Unknown = 5,
+		Map = 6,
+		Page = 7,
+		Percent = 8,
+		MapUnit = Map,
+		PageUnit = Page,
+		PercentUnit = Percent
 	}
 }

@@ -80,6 +80,9 @@ namespace ArcGIS.Desktop.Internal.Core
 
     public AreaDisplayUnit DefaultMapAreaUnit => DefaultOf(MapAreaUnits, _settings?.MapAreaUnitCategory);
 
+    /// <summary>The project's default unit of 2D symbol sizes: a linear unit by the project's 2D symbol unit settings.</summary>
+    public LinearDisplayUnit DefaultSymbol2DUnit => Synced(() => DefaultOf(ApplyCategory(AppDefaultLinearUnits, _settings?.Symbol2DUnitCategory, u => new LinearDisplayUnit(u)), _settings?.Symbol2DUnitCategory));
+
     /// <summary>The current project's location (coordinate) units.</summary>
     public IReadOnlyList<LocationDisplayUnit> LocationUnits => Synced(() => _locationUnits);
 

@@ -43,7 +43,9 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 		None = 0,
 		Positive = 0x1,
 		PositiveOrZero = 0x2,
-		Percentage = 0x3
+		Percentage = 0x3,
+		IncludeNegativeSign = 0x4,
+		AllowNegative = 0x8
 	}
 
 	public enum MapUnitType

@@ -7,7 +7,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.Core.Properties;
-using GeodesyUtilities;
+using static ArcGIS.Desktop.Internal.Core.GeodesyUtilities;
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;

@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Core;
 using System;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Core.Properties;
 

@@ -2,6 +2,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 {
   using ArcGIS.Desktop.Core;
   using ArcGIS.Core.CIM;
+  using ArcGIS.Core.Geometry;
   using System;
   using System.Linq;
 
