@@ -604,7 +604,30 @@ namespace ArcGIS.Core.CIM
     Tick,
     Label,
     Corner,
-    IntersectionPoint
+    IntersectionPoint,
+    // the other kinds a grid line and a grid panel's component name (the line kinds of the CIM grid lines, the
+    // divisions and ticks of a measured or reference grid, and the components the grid panel lists)
+    Gridline,
+    Ticks,
+    Labels,
+    TabLabels,
+    Subtick,
+    Normal,
+    MajorDivision,
+    MinorDivision,
+    MajorTick,
+    MajorText,
+    MinorText,
+    Point,
+    Reference,
+    Interior,
+    Easting,
+    Grid,
+    GridLine,
+    GridCorner,
+    GridLabels,
+    LineComponent,
+    Tab
   }
 
   public enum GridLadderLabelPosition
