@@ -20,7 +20,6 @@ using System.Windows;
 using System.Windows.Input;
 using Contracts = ServiceContracts;
 using Windows = ArcGIS.Desktop.Internal.Layouts.Windows;
-using Range = RangeRibbon.ViewModel.Range;
 using System.Linq.Expressions;
 using ArcGIS.Desktop.Internal.Reports;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Reports;
 using ArcGIS.Desktop.Framework.Dialogs;
-using Range = RangeRibbon.ViewModel.Range;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Framework;
 using System.Threading.Tasks;
 using Intern = ArcGIS.Desktop.Internal.Layouts;
-using Range = RangeRibbon.ViewModel.Range;
 using System.Windows;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Core.CIM;

@@ -16,7 +16,6 @@ using Microsoft.Win32;
 using System.Windows;
 using Contracts = ServiceContracts;
 using Windows = ArcGIS.Desktop.Internal.Layouts.Windows;
-using Range = RangeRibbon.ViewModel.Range;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

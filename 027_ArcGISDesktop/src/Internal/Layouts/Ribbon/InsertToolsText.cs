@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Framework;
 using System.Threading.Tasks;
-using Range = RangeRibbon.ViewModel.Range;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {
