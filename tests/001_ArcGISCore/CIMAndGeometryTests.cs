@@ -10,6 +10,18 @@ namespace Tests.ArcGISCore
   public class CIMAndGeometryTests
   {
     [Fact]
+    public void AGridLineKeepsItsElementKindThroughItsXmlAndJsonForms()
+    {
+      var line = new CIMGridLine { Name = "Labels", ElementType = GridElementType.TabLabels };
+
+      var fromXml = (CIMGridLine)ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(line.ToXml());
+      var fromJson = CIMGridLine.FromJson(line.ToJson());
+
+      Assert.Equal(GridElementType.TabLabels, fromXml.ElementType);
+      Assert.Equal(GridElementType.TabLabels, fromJson.ElementType);
+    }
+
+    [Fact]
     public void CIMColorReadsBackFromItsXmlAndJsonForms()
     {
       var color = new CIMRGBColor { R = 10, G = 20, B = 30, Alpha = 50 };
