@@ -23,6 +23,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     protected IElementContainer _container;
     protected Element[] _elements;
     protected CIMElement[] _cimElements;
+    private bool _initialized;
 
     internal bool IsStyle { get; set; }
 
@@ -39,6 +40,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     /// <summary>Takes the active element view's (a layout or map view) selected elements and copies of their definitions; in style mode, none.</summary>
     protected virtual void Init()
     {
+      _initialized = true;
       if (IsStyle)
         return;
       _view = LayoutsModule.ActiveElementView;
@@ -49,27 +51,30 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     }
 
     /// <summary>The controls' parent: a panel is initialized while it holds elements or edits a style.</summary>
-    public bool Initialized() => IsStyle || _elements != null;
+    public bool Initialized() => _initialized;
 
     public void NotifyChanged(string propName, bool setModified = false) => NotifyPropertyChanged(propName);
 
     protected virtual void UnInit()
     {
+      _initialized = false;
       _view = null;
       _container = null;
       _elements = null;
       _cimElements = null;
     }
 
-    /// <summary>Shown, the panel takes the selection and reads it; hidden, it lets it go.</summary>
+    /// <summary>Shown, the panel takes the selection (unless a panel already did) and reads it; hidden, it lets it go.</summary>
     internal virtual async Task OnShowAsync(bool show)
     {
       if (!show)
       {
-        UnInit();
+        if (_initialized)
+          UnInit();
         return;
       }
-      Init();
+      if (!_initialized)
+        Init();
       if (IsStyle)
         await QueryStyle();
       else
@@ -114,7 +119,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     }
 
     /// <summary>Commits the changed definitions; with requery the panel reads the elements again afterwards (a rename's new name).</summary>
-    protected async Task CommitAsync(string description = null, bool requery = true)
+    internal async Task CommitAsync(string description = null, bool requery = true)
     {
       await DoUpdateOperation(_container, description);
       if (requery)
