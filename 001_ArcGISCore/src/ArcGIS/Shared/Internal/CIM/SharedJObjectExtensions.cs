@@ -209,7 +209,7 @@ namespace ArcGIS.Shared.Internal.CIM
 
     public static void AddCIMObjectArrayProperty<T>(this JObject jObject, string memberName, T[] cimObjects, JsonSerializationSettings settings) where T : IJsonSerializable
     {
-      AddCIMObjectArrayProperty(jObject, memberName, cimObjects?.Cast<IJsonSerializable>().ToArray(), settings);
+      AddCIMObjectArrayProperty(jObject, memberName, (System.Collections.Generic.ICollection<IJsonSerializable>)cimObjects?.Cast<IJsonSerializable>().ToArray(), settings);
     }
 
     /// <summary>
