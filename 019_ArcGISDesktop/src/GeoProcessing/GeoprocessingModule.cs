@@ -98,6 +98,17 @@ namespace ArcGIS.Desktop.GeoProcessing
         .ShowToolPage(newPane, tool.GetPath(), tool.Title, values, environments, callback);
     }
 
+    /// <summary>Opens the page of the tool at the path (or toolbox.tool name) given, under the title given.</summary>
+    internal void openToolDialogLocal(string toolPath, string title, IEnumerable<string> values = null,
+      IEnumerable<KeyValuePair<string, string>> environments = null, bool newPane = false,
+      ArcGIS.Desktop.Core.Geoprocessing.GPToolExecuteEventHandler callback = null) =>
+      (FrameworkApplication.DockPaneManager.Find(GPDocPaneViewModel.c_id) as GPDocPaneViewModel)?
+        .ShowToolPage(newPane, toolPath, title, values, environments, callback);
+
+    /// <summary>The URI of the feature layer selected in the active contents pane, or null.</summary>
+    internal static string GetTOCSelectedFeatureLayerURI() =>
+      MappingInternal?.ActiveTOC?.SelectedLayers.OfType<ArcGIS.Desktop.Mapping.FeatureLayer>().FirstOrDefault()?.URI;
+
     #region options
     /// <summary>The options, loaded from the profile once.</summary>
     internal static GPOptions GetOptions()
