@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork
 
                 if (DataConnection == null)
                 {
-                    PushErrorMessage(Resources.Error_CannotConnectToDatabase, blockView: true);
+                    PushErrorMessage(Resources.Error_CannotConnectToDatabase, isViewError: true);
                     return;
                 }
 
@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork
                 if (!result)
                 {
                     ShowView = false;
-                    PushErrorMessage(Resources.Error_UnsupportedDataType, blockView: true);
+                    PushErrorMessage(Resources.Error_UnsupportedDataType, isViewError: true);
                     return;
                 }
 
@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork
             catch (Exception e)
             {
                 ShowView = false;
-                PushErrorMessage(Resources.Exception_RetrievingProperties, blockView: true);
+                PushErrorMessage(Resources.Exception_RetrievingProperties, isViewError: true);
                 Trace.WriteLine("--------> TraceNetworkViewModel : Initialize failed, exception while retrieving topology properties: \n");
                 Trace.WriteLine("--- TraceNetworkViewModel : begin ---");
                 Trace.WriteLine(e.Message);

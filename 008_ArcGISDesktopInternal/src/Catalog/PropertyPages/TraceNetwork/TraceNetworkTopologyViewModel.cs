@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Catalog.PropertyPages;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 using ArcGIS.Desktop.Internal.Core;

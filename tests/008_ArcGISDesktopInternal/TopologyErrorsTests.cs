@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Linq;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Topology;
+using ArcGIS.Desktop.Internal.DesktopService;
+using Xunit;
+
+namespace Tests.Catalog
+{
+  public class TopologyErrorsTests
+  {
+    // The native topology summary as a property set: one nested set per rule, keyed by the rule's id.
+    private class PropertySet : INativePropertySet
+    {
+      private readonly List<KeyValuePair<string, object>> _items = new();
+      public PropertySet Add(string key, object value) { _items.Add(new(key, value)); return this; }
+      public int Count() => _items.Count;
+      public void GetKeyValue(int p, out string key, out object value) { key = _items[p].Key; value = _items[p].Value; }
+      public object GetValue(string key) => _items.FirstOrDefault(i => i.Key == key).Value;
+      public bool ContainsKey(string key) => _items.Any(i => i.Key == key);
+      public void AddKeyValue(string key, object value) => Add(key, value);
+      public void SetValue(string key, object value) => Add(key, value);
+      public void RemoveKey(string key) => _items.RemoveAll(i => i.Key == key);
+    }
+
+    // Job: the topology's errors page lists one row per rule and a totals row summing errors and exceptions.
+    [Fact]
+    public void ErrorsPageListsRulesAndTotals()
+    {
+      var summary = new PropertySet()
+        .Add("r1", new PropertySet().Add("ORIGIN_CLASS_NAME", "Parcels").Add("RULE", "Must Not Overlap").Add("NUMBER_OF_ERRORS", 3).Add("NUMBER_OF_EXCEPTIONS", 1))
+        .Add("r2", new PropertySet().Add("ORIGIN_CLASS_NAME", "Roads").Add("DESTINATION_CLASS_NAME", "Parcels").Add("NUMBER_OF_ERRORS", 5))
+        .Add("note", "not a rule");
+
+      var rows = new ErrorsViewModel().GetErrors(summary);
+
+      Assert.Equal(new[] { "r1", "r2", null }, rows.Select(r => r.Key));
+      Assert.Equal("Must Not Overlap", rows[0].Rule);
+      Assert.Equal("Parcels", rows[1].FeatureClass2);
+      Assert.Null(rows[1].Exceptions);
+      Assert.Equal(("8", "1"), (rows[2].Errors, rows[2].Exceptions));
+      Assert.Null(new ErrorsViewModel().GetErrors(null));
+    }
+  }
+}
