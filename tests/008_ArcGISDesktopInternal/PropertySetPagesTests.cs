@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages.RelationshipClass;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Topology;
 using ArcGIS.Desktop.Internal.DesktopService;
 using Xunit;
 
 namespace Tests.Catalog
 {
-  public class TopologyErrorsTests
+  public class PropertySetPagesTests
   {
     // The native topology summary as a property set: one nested set per rule, keyed by the rule's id.
     private class PropertySet : INativePropertySet
@@ -39,6 +40,23 @@ namespace Tests.Catalog
       Assert.Null(rows[1].Exceptions);
       Assert.Equal(("8", "1"), (rows[2].Errors, rows[2].Exceptions));
       Assert.Null(new ErrorsViewModel().GetErrors(null));
+    }
+  
+    // Job: the relationship class's rules page reads the stored rules; a negative bound shows empty and marks the
+    // rule as one to remove, and a change the user makes after the load marks the rule for the update tool.
+    [Fact]
+    public void RulesPageReadsRulesAndMarksEdits()
+    {
+      var stored = new PropertySet()
+        .Add("1", new PropertySet().Add("ORIGIN_SUBTYPE", "Main").Add("ORIGIN_MIN", 1).Add("ORIGIN_MAX", 3).Add("DESTINATION_MIN", -1));
+
+      var rule = new RulesViewModel().GetRules(stored).Single();
+
+      Assert.Equal(("Main", "1", "3", "", ""), (rule.OriginSubtype, rule.OriginMin, rule.OriginMax, rule.DestinationSubtype, rule.DestinationMin));
+      Assert.False(rule.AddRule);
+      Assert.Equal(RulesViewModel.EditState.Unchanged, rule.EditState);
+      rule.AddRule = true;
+      Assert.Equal(RulesViewModel.EditState.Modified, rule.EditState);
     }
   }
 }
