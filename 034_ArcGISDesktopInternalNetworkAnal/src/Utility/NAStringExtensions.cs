@@ -395,7 +395,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         {
           // The read-only bit is masked off before matching, so it never changes the on/off
           // result; isReadOnly itself is not set from it.
-          var switchFlag = stateFlag & ~NAToggleItemStateFlag.IsReadOnly;
+          var switchFlag = stateFlag & ~NAToggleItemStateFlag.ReadOnly;
           switch (switchFlag)
           {
             case NAToggleItemStateFlag.Off:
@@ -473,7 +473,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         }
 
         var stateFlag = NAToggleItemStateFlag.Undefined;
-        stateFlag |= (isActive.HasValue) ? (isActive.Value ? NAToggleItemStateFlag.On : NAToggleItemStateFlag.Off) : NAToggleItemStateFlag.IsMixedState;
+        stateFlag |= (isActive.HasValue) ? (isActive.Value ? NAToggleItemStateFlag.On : NAToggleItemStateFlag.Off) : NAToggleItemStateFlag.Mixed;
         return $"{decodedName}{DataLinkEscapeParsingToken}{(int)stateFlag}"; // valueName ^P on/off/other flags
       }
 
