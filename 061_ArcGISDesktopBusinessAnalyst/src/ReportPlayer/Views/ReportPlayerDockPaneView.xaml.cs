@@ -4,9 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
-using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Variable;
-using ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.ViewModels;
-using ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Controls;
 using ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Views;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
-using ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Controls;
 using ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Views;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Views

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.BusinessAnalyst.Data;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 using System.Windows;
 

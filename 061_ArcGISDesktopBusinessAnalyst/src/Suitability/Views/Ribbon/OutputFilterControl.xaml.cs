@@ -2,8 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels.Ribbon;
-using ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels.Ribbon.Filter;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.Suitability.Views.Ribbon
