@@ -1,12 +1,9 @@
 namespace ArcGIS.Desktop.BusinessAnalyst.ViewModels.VariablesEditor.Variable.Base
 {
     /// <summary>
-    /// One editable setting of the variables editor, as the editor reads and saves it.
+    /// One editable setting of the variables editor (nothing in the part calls it through this interface yet).
     /// </summary>
     internal interface IValueViewModelBase
     {
-        string Title { get; }
-        bool HasError { get; }
-        void SaveToSource();
     }
 }
