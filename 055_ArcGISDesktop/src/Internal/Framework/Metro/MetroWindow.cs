@@ -35,9 +35,30 @@ namespace ArcGIS.Desktop.Internal.Framework.Metro
     /// <summary>When false the title bar shows no icon: the window takes the dialog frame, which has none.</summary>
     public bool ShowIconOnTitleBar { get; set; } = true;
 
+    private bool _showMinButton = true;
+
+    /// <summary>When false the title bar has no minimize button (applied at once when the window has its handle).</summary>
+    public bool ShowMinButton
+    {
+      get => _showMinButton;
+      set { _showMinButton = value; UpdateMinButton(); }
+    }
+
+    private void UpdateMinButton()
+    {
+      const int GWL_STYLE = -16, WS_MINIMIZEBOX = 0x20000;
+      IntPtr hwnd = new System.Windows.Interop.WindowInteropHelper(this).Handle;
+      if (hwnd == IntPtr.Zero)
+        return;
+      int style = Win32.UnsafeNativeMethods.GetWindowLong(hwnd, GWL_STYLE);
+      Win32.UnsafeNativeMethods.SetWindowLong(hwnd, GWL_STYLE, _showMinButton ? style | WS_MINIMIZEBOX : style & ~WS_MINIMIZEBOX);
+    }
+
     protected override void OnSourceInitialized(EventArgs e)
     {
       base.OnSourceInitialized(e);
+      if (!_showMinButton)
+        UpdateMinButton();
       if (!ShowIconOnTitleBar)
       {
         const int GWL_EXSTYLE = -20, WS_EX_DLGMODALFRAME = 0x0001;

@@ -12,6 +12,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
   {
     public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
+    /// <summary>Where the style item picker dialog was last closed (its window placement text).</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string StyleItemPickerPlacement
+    {
+      get => (string)this[nameof(StyleItemPickerPlacement)];
+      set => this[nameof(StyleItemPickerPlacement)] = value;
+    }
+
     /// <summary>The speed of first person navigation (the scroll speed is a fifth of it).</summary>
     [UserScopedSetting, DefaultSettingValue("5")]
     public int FirstPersonNavSpeed

@@ -83,6 +83,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     public Task ShowSymbolPickerParentContent() => Task.CompletedTask;
 
+    /// <summary>The symbol picker page shown; none, as this pane shows no symbol picker (CanShowSymbolPicker).</summary>
+    internal object GetSymbolPickerPageViewModel() => null;
+
     public Task<CIMColorRamp> GetActiveColorRampInTOC(Layer selectedLayer, LegendClass selectedLegendClass) => Task.FromResult<CIMColorRamp>(null);
 
     public Task ApplyColorRampInTOC(Layer selectedLayer, LegendClass selectedLegendClass, CIMColorRamp colorRamp) => Task.CompletedTask;
