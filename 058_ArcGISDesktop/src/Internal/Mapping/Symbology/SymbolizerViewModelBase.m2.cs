@@ -9,6 +9,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
   public abstract partial class SymbolizerViewModelBase
   {
+    private CommonControls.RendererPickerProperties _symbologyPickerProps;
+
+    /// <summary>What the page's renderer picker works on, set as the page builds its renderer.</summary>
+    public CommonControls.RendererPickerProperties SymbologyPickerProps
+    {
+      get => _symbologyPickerProps;
+      set => SetProperty(ref _symbologyPickerProps, value);
+    }
+
     /// <summary>
     /// The patch shape of the view model as the engine takes it (its number), with its custom legend patch
     /// as a payload (null unless the shape is a custom one).
