@@ -42,6 +42,7 @@ using AuxRecordFieldValueText = ArcGIS.Desktop.Workflow.Models.JobModels.AuxReco
 using CodedValueDomain = ArcGIS.Core.Data.CodedValueDomain;
 using DependencyItemViewModel = ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels.DependencyItemViewModel;
 using DependencyType = ArcGIS.Desktop.Workflow.Models.JobModels.DependencyType;
+using ExecutionStatus = ArcGIS.Desktop.Workflow.Models.JobModels.ExecutionStatus;
 using ExtendedPropertiesDisplayType = ArcGIS.Desktop.Workflow.Models.JobModels.ExtendedPropertiesDisplayType;
 using FieldType = ArcGIS.Core.Data.FieldType;
 using HoldDependencyViewModel = ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels.HoldDependencyViewModel;

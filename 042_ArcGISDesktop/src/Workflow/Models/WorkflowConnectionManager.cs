@@ -458,7 +458,7 @@ namespace ArcGIS.Desktop.Workflow.Models
     /// </summary>
     /// <typeparam name="T">The desired type of workflow manager</typeparam>
     /// <returns>(Generic) type instance of that manager.</returns>
-    public T GetManager<T>() where T : IInternalWorkflowManager
+    internal T GetManager<T>() where T : IInternalWorkflowManager
     {
       // Returns default(T) when there is no connection path.
       var path = this.WorkflowConnectionStatus?.Connection?.Path;

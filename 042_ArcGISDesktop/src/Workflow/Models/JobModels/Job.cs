@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Core.Internal.CIM;
 using Resources = ArcGIS.Desktop.Internal.Workflow.Properties.Resources;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Workflow.Models.JobModels
 {
