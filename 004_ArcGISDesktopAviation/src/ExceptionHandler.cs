@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using ArcGIS.Core;
 using ArcGIS.Desktop.Internal.Framework;
 
 
