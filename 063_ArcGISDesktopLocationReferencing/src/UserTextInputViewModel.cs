@@ -4,8 +4,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Framework.Events;
-using ArcGIS.Desktop.Internal.LocationReferencing;
 using System;
 using System.Collections.Generic;
 using System.Windows;
