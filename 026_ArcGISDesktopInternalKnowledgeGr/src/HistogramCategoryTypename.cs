@@ -46,6 +46,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       }
       FinishBatchUpdate();
     }
+
+    /// <summary>The counts come from the type-to-OID lists; no query runs, so no row arrives.</summary>
+    public override void OnQueryCallback(int queryID, IGraphRow graphRow) {
+    }
   }
 
   public class HistogramCategoryTypenameEntities : HistogramCategoryTypename

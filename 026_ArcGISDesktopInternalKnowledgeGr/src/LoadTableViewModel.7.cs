@@ -31,8 +31,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       public KnowledgeGraphViewVM AssociatedKnowledgeGraph => _associatedKnowledgeGraph;
 
-      public ObservableCollection<ProvenanceInfoModel> Provenances { get; set; }
-
       private SpatialInfoModel CreateSpatialFromConfiguration(CIMKnowledgeGraphDataLoadingEntity configuredEntity)
       {
          SpatialInfoModel result = null;

@@ -405,6 +405,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
         }
 
+        public override void OnQueryError(int queryID, long errorCode, string errorMessage) { }
+
         public override void OnQueryDone(int queryID, bool wasCancelled)
         {
             Utilities.ThreadHelper.EnsureWorkerThread();

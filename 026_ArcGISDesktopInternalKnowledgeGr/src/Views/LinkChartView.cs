@@ -7,7 +7,7 @@ using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Views
 {
-	internal class LinkChartView : MapViewInternal, ArcGIS.Desktop.Internal.Mapping.IKnowledgeLinkChartView
+	internal class LinkChartView : MapViewInternal, ArcGIS.Desktop.Mapping.IKnowledgeLinkChartView
 	{
 		public bool IsGeographicLayout
 		{
