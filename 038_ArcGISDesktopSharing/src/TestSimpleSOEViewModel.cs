@@ -28,6 +28,18 @@ namespace ArcGIS.Desktop.Sharing
       return "TestSimpleSOE";
     }
 
+    public string GetSOEDisplayName() => "Test Simple SOE";
+
+    public string GetSOEServiceType() => "MapServer";
+
+    private List<System.Tuple<string, string>> _infos = new List<System.Tuple<string, string>>();
+    public List<System.Tuple<string, string>> GetSOEInfos() => _infos;
+    public void SetSOEInfos(List<System.Tuple<string, string>> infos) => _infos = infos;
+
+    private string _webCapabilities;
+    public string GetSOEWebCapabilities() => _webCapabilities;
+    public void SetSOEWebCapabilities(string capabilities) => _webCapabilities = capabilities;
+
     /// <summary>
     /// Exposes Prop1 as a single name/value pair, which SetSOEProps reads back by the same name.
     /// </summary>
