@@ -3755,6 +3755,11 @@ namespace ArcGIS.Desktop.Sharing.Views
           return GetResourceString("Total");
       }
 }
+    public static string NotAvailable {
+      get {
+          return GetResourceString("NotAvailable");
+      }
+}
     public static string PercentageComplete {
       get {
           return GetResourceString("PercentageComplete");
