@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Sharing
         /// Publishing is always limited to the selected layers and tables. Returns false when there
         /// is no active sharing session. In that case nothing is reset or built.
         /// </summary>
-        public async override Task<bool> InitAsync(bool configOnly = false, bool selectionOnly = false, ServiceItemViewModel configService = null, bool overwrite = false, 
+        public async override System.Threading.Tasks.Task<bool> InitAsync(bool configOnly = false, bool selectionOnly = false, ServiceItemViewModel configService = null, bool overwrite = false, 
             WebMapViewModel parent = null, bool imageService = false, bool isLERC = false, string rasterPath = "", string mapPath = "", string targetServer = "", string targetServerUrl = "", ItemInfoValue? overwriteServiceIvv = null, 
             bool saveSD = false, bool offlineSD = false, string serviceDefinitionSaveLocation = "")
         {

@@ -15,7 +15,7 @@ using System.Windows;
 
 namespace ArcGIS.Desktop.Sharing
 {
-	internal class WebLayerViewModel : PackageViewModelBase, IMultiSelectTreeViewModel
+	internal partial class WebLayerViewModel : PackageViewModelBase, IMultiSelectTreeViewModel
 	{
 		/// <summary>
 		/// Reads the dynamic map service manifest into the view model: enabled extensions, by-ref

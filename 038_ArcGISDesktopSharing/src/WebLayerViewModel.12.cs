@@ -20,7 +20,6 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Sharing.Properties;
-using GISClient = ArcGIS.Desktop.Internal.Core.Sharing.GISClient;
 using eSVCContentType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCContentType;
 using eSVCServiceType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType;
 using SERVICE = ArcGIS.Desktop.Internal.Core.Sharing.SERVICE;

@@ -12,7 +12,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using GISClient = ESRI.ArcGIS.ItemIndex2;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Desktop.Sharing.Views;
@@ -28,7 +27,6 @@ namespace ArcGIS.Desktop.Sharing
 {
   internal partial class WebLayerViewModel : PackageViewModelBase, IMultiSelectTreeViewModel
   {
-    internal static string ExtractedCache3DTilesService;
 
     /// <summary>
     /// Get a newly created manifest

@@ -34,7 +34,6 @@ namespace ArcGIS.Desktop.Sharing
         #region OGC properties
 
         #region Shared OGC properties
-        public ObservableCollection<ServiceProptery> WFSServiceProperties { get; }
 
         #endregion
 

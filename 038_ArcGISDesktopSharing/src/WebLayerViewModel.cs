@@ -191,9 +191,6 @@ namespace ArcGIS.Desktop.Sharing
 		private FacadeManifest _elevationManifest;
 		private FacadeManifest _vectorTileManifest;
 		private FacadeManifest _sdsFeatureManifest;
-		private FacadeManifest _extractedCacheManifest;
-		private FacadeManifest _knowledgeGraphLayerManifest;
-		private FacadeManifest _videoServiceManifest;
 		private ServiceItemViewModel _configServiceItemVM;
 		private BuildTilesViewModel _buildTilesViewModel;
 		private EstimateCacheSizeViewModel _estimateCacheSizeViewModel;
