@@ -99,7 +99,7 @@ namespace ArcGIS.Desktop.Charts
             return layer is not ImageServiceLayer && layer is not null && ((ArcGIS.Desktop.Internal.Mapping.IInternalLayer)layer).HasTable;
         }
 
-        public static bool IsMultiDimensional(ArcGIS.Desktop.Internal.Mapping.IInternalRasterLayer rasterLayer)
+        public static bool IsMultiDimensional(IInternalRasterLayer rasterLayer)
         {
             return rasterLayer is not null && rasterLayer.IsMultidimensional;
         }

@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.Charts
 
         public CCDCOptions CCDCOptions { get; set; }
 
-        public LandTrendrOptions LandTrendrOptions { get; set; }
+        public LandTrendROptions LandTrendrOptions { get; set; }
 
         public ICommand ChangeDetectionCommand { get; private set; }
 
