@@ -18,8 +18,6 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using Newtonsoft.Json;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal;
-using static ArcGIS.Desktop.Reports.ReportModule;
-using static ArcGIS.Desktop.Reports.LayoutModuleReports;
 using ServiceContracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;

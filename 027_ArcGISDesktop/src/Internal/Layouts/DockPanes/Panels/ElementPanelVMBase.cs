@@ -88,6 +88,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     /// <summary>The value at the path that all the definitions share; the default where they differ or have none.</summary>
     internal virtual T InitialValue<T>(string propertyName, T defaultVal) => InitialValue(propertyName, defaultVal, (a, b) => a.Equals(b));
 
+    internal T InitialValue<T>(string propertyName) => InitialValue(propertyName, default(T));
+
     internal virtual T InitialValue<T>(string propertyName, T defaultVal, Func<T, T, bool> compFunc)
     {
       if (_cimElements == null || _cimElements.Length < 1)
