@@ -49,6 +49,9 @@ namespace ArcGIS.Desktop.Layouts
     /// <summary>The type of the panel that edits the entry, or null when the plug-in edits it alone.</summary>
     internal Type PanelType { get; }
 
+    /// <summary>The panel of that type made for the entry when the options plug-in first shows it.</summary>
+    internal object DefaultPanelVM { get; set; }
+
     internal HashSet<SubStyle> SubStyles { get; }
 
     public override string ToString() => Caption;
