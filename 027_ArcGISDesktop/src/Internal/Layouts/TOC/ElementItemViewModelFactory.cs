@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {
   /// <summary>
   /// Makes the contents item of a layout element by its kind: a map frame, legend, table frame,
-  /// scale bar or group gets its own item (with its parts or children), any other element the plain
+  /// profile frame, scale bar or group gets its own item (with its parts or children), any other element the plain
   /// element item.
   /// </summary>
   internal static class ElementItemViewModelFactory
@@ -22,6 +22,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
           return new TOCLegendViewModel(layoutView, legend, root, parent);
         case TableFrame tableFrame:
           return new TOCTableFrameViewModel(layoutView, tableFrame, root, parent);
+        case ProfileFrame profileFrame:
+          return new TOCProfileFrameViewModel(profileFrame, root, parent);
         case ScaleBar scaleBar:
           return new TOCScaleBarViewModel(scaleBar, root, parent);
         case GroupElement groupElement:
