@@ -564,7 +564,7 @@ namespace ArcGIS.Desktop.Presentations
 			return ((IElementContainer)ElementContainer).GetFlattenedElements();
 		}
 
-		IElement IElementContainer.FindElement(string elementName, bool recurse)
+		ArcGIS.Desktop.Mapping.IElement IElementContainer.FindElement(string elementName, bool recurse)
 		{
 			if (ElementContainer == null)
 				return null;
@@ -606,7 +606,7 @@ namespace ArcGIS.Desktop.Presentations
 			((IElementContainer)ElementContainer)?.UnselectElements(names, syncViewer, true);
 		}
 
-		IReadOnlyList<IElement> IElementContainer.GetSelectedElements()
+		IReadOnlyList<ArcGIS.Desktop.Mapping.IElement> IElementContainer.GetSelectedElements()
 		{
 			if (ElementContainer == null)
 				return new List<Layouts.Element>();

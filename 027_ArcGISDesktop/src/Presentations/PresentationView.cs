@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Internal.Mapping.Ribbon;
 using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
+using Point = System.Windows.Point;
 using ServiceContracts;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;

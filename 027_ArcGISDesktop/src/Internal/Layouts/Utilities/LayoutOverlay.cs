@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       return _drawingCanvas.Children.Count;
     }
 
-    public int AddControl(double xPage, double yPage, Control overlayControl)
+    public int AddControl(double xPage, double yPage, System.Windows.Controls.Control overlayControl)
     {
       if (_layoutView == null)
         return -1;

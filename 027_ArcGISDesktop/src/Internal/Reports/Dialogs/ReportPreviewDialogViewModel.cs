@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Internal.Reports.Ribbon;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Reports;
+using ExportProgress = ArcGIS.Desktop.Internal.Reports.Ribbon.ExportProgress;
 
 namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 {

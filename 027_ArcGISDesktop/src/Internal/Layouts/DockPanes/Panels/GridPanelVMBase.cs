@@ -320,7 +320,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
     private bool _responding = false;
     private bool _iChangedIt = false;
     private static object _visLock = new object();
-    private void ElementChanged(Layout layout, IElement[] elements)
+    private void ElementChanged(Layout layout, ArcGIS.Desktop.Mapping.IElement[] elements)
     {
       if (_responding)
         return;
