@@ -244,12 +244,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
     public bool IsDD
     {
-      get => LatLongControlEnvironment.Settings.DisplayType == DegreeDisplayType.DecimalDegree;
+      get => LatLongControlEnvironment.Settings.DisplayType == DegreeDisplayType.DD;
       set
       {
         if (value)
         {
-          LatLongControlEnvironment.Settings.DisplayType = DegreeDisplayType.DecimalDegree;
+          LatLongControlEnvironment.Settings.DisplayType = DegreeDisplayType.DD;
           IsDDM = false;
           NotifyPropertyChanged(() => IsDDM);
           IsDMS = false;
@@ -261,12 +261,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
     public bool IsDDM
     {
-      get => LatLongControlEnvironment.Settings.DisplayType == DegreeDisplayType.DecimalMinutes;
+      get => LatLongControlEnvironment.Settings.DisplayType == DegreeDisplayType.DDM;
       set
       {
         if (value)
         {
-          LatLongControlEnvironment.Settings.DisplayType = DegreeDisplayType.DecimalMinutes;
+          LatLongControlEnvironment.Settings.DisplayType = DegreeDisplayType.DDM;
           IsDD = false;
           NotifyPropertyChanged(() => IsDD);
           IsDMS = false;

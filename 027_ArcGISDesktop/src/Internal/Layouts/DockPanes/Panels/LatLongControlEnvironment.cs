@@ -1,4 +1,4 @@
-using ArcGIS.Desktop.Internal.Core.CommonControls;
+using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
@@ -16,8 +16,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       set { SetProperty(ref _showCardinalDirection, value, () => ShowCardinalDirection); }
     }
 
-    private LatLongEditControlViewModel.DegreeDisplayType _displayType;
-    public LatLongEditControlViewModel.DegreeDisplayType DisplayType
+    private DegreeDisplayType _displayType;
+    public DegreeDisplayType DisplayType
     {
       get { return _displayType; }
       set { SetProperty(ref _displayType, value, () => DisplayType); }
