@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Interop;
+using ArcGIS.Core.Internal;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

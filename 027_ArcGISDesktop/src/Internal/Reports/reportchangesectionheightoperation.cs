@@ -7,7 +7,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Core.Internal.Interop;
+using ArcGIS.Core.Internal;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Reports;

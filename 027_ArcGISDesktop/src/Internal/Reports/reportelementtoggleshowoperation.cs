@@ -13,7 +13,7 @@ using ArcGIS.Desktop.Reports;
 using ServiceContracts;
 using ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Internal.Interop;
+using ArcGIS.Core.Internal;
 using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Reports
