@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using MapFx = ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
-using Properties = ArcGIS.Desktop.Layouts.Properties;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

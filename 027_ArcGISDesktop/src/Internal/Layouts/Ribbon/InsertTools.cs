@@ -19,7 +19,6 @@ using ArcGIS.Desktop.Core;
 using System.Windows;
 using System.Windows.Input;
 using Contracts = ServiceContracts;
-using Windows = ArcGIS.Desktop.Internal.Layouts.Windows;
 using System.Linq.Expressions;
 using ArcGIS.Desktop.Internal.Reports;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;

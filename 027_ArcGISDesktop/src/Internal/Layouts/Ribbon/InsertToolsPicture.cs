@@ -15,7 +15,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using Microsoft.Win32;
 using System.Windows;
 using Contracts = ServiceContracts;
-using Windows = ArcGIS.Desktop.Internal.Layouts.Windows;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

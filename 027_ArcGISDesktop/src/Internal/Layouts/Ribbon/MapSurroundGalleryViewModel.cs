@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Core.Internal.CIM;
 using Button = ArcGIS.Desktop.Framework.Contracts.Button;
 using ArcGIS.Core.CIM;
-using Properties = ArcGIS.Desktop.Layouts.Properties;
 
 using System.Threading.Tasks;
 

@@ -17,7 +17,6 @@ using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Layouts;
-using ItemPosition = ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels.ItemPosition;
 using Table = ArcGIS.Core.Data.Table;
 using ServiceContracts;
 using ArcGIS.Desktop.Mapping;

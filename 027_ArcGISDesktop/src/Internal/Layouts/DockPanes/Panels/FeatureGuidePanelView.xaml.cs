@@ -9,8 +9,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using ColumnInfo = ArcGIS.Desktop.Layouts.Utilities.ColumnInfo;
-using ColorInfo = ArcGIS.Desktop.Layouts.Utilities.ColorInfo;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {

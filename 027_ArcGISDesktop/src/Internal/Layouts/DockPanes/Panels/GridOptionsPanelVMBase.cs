@@ -16,8 +16,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
-using ComponentPanels = ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels.ComponentPanels;
-using MapExtensions = ArcGIS.Desktop.Mapping.MapExtensions;
 using Map = ArcGIS.Desktop.Mapping.Map;
 using ArcGIS.Desktop.Internal.Layouts.Styles;
 using ArcGIS.Desktop.Mapping.Events;

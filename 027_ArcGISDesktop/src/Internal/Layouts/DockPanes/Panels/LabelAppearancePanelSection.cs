@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
-using AMO = ArcGIS.Desktop.Internal.Mapping.Ribbon.AddIn;
 using ArcGIS.Desktop.Internal.Layouts.Events;
 using util = ArcGIS.Desktop.Internal.Models.Utilities;
 

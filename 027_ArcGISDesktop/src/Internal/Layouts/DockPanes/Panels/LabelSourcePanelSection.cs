@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
-using CoreFactories = ArcGIS.Core.Internal.CIM.FactoriesCore;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using WPF = System.Windows.Controls;
 using FieldType = ArcGIS.Core.Data.FieldType;

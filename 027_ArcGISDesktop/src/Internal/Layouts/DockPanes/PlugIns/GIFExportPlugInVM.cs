@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using Units = ArcGIS.Core.Geometry.Unit;
-using MURU = ArcGIS.Core.Geometry.MapMeasurementUnitUtilities;
 using ArcGIS.Desktop.Framework.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Layouts.Events;
 using Units = ArcGIS.Core.Geometry.Unit;
 using ArcGIS.Desktop.Mapping;
-using MURU = ArcGIS.Core.Geometry.MapMeasurementUnitUtilities;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
