@@ -131,6 +131,9 @@ namespace ArcGIS.Desktop.Layouts
     /// <summary>The layout's page as last read from its definition.</summary>
     internal CIMPage Page => _definition?.Page;
 
+    /// <summary>Whether the align commands align the selected elements to the page's margins (the ribbon's align to page choice).</summary>
+    internal bool AlignToMargins { get; set; }
+
     CIMPage ILayout.Page => Page;
 
     CIMPage ArcGIS.Desktop.Internal.Layouts.ILayout.Page => Page;
