@@ -12,6 +12,9 @@ namespace ArcGIS.Desktop.Layouts
 
     public Layout GetLayout() => LayoutsModule.Current.GetLayout(Path);
 
+    /// <summary>Shows the layout's property sheet.</summary>
+    internal void OpenLayoutProperties() => ArcGIS.Desktop.Framework.PropertySheet.ShowDialog(ArcGIS.Desktop.Internal.Layouts.Constants.LayoutPropertySheetID, null, GetLayout());
+
     public ProjectItemInfo GetInfo() => new ProjectItemInfo
     {
       Name = Name,

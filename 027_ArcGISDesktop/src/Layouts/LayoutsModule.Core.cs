@@ -143,6 +143,10 @@ namespace ArcGIS.Desktop.Layouts
     /// </summary>
     internal Layout GetLayout(string layoutPath) => InternalGetLayout(layoutPath, -1);
 
+    /// <summary>The project item of the layout of that path in the current project, or null.</summary>
+    internal LayoutProjectItem FindLayoutProjectItem(string layoutPath) =>
+      Project.Current?.GetItems<LayoutProjectItem>().FirstOrDefault(item => item.Path == layoutPath);
+
     /// <summary>As <see cref="GetLayout"/>, in the project given (-1: the current project).</summary>
     internal Layout InternalGetLayout(string layoutPath, int projectID)
     {
