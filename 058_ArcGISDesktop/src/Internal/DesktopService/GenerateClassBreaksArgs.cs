@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   #region Automatically generated. Do NOT edit - refer to header.nref 
   [EditorBrowsable(EditorBrowsableState.Never)]
   [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 1)]
-  internal struct GenerateClassBreaksArgs
+  internal partial struct GenerateClassBreaksArgs
   {
     public int repositoryID;
     [MarshalAs(UnmanagedType.BStr)]

@@ -260,6 +260,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return ArcGIS.Desktop.Mapping.MappingModule.Current.MapAuthoringService.GetColorMgmtArgsInterop(settings.ColorModel, settings.RGBColorProfile, settings.CMYKColorProfile);
     }
 
+    /// <summary>The engine's color management arguments of the color settings (the same in a layout as in a map).</summary>
+    public static IColorMgmtArgsInterop CreateSettingsArgsFromColorMgmtSettings(bool inLayout, ColorManagementSettings settings) =>
+      ArcGIS.Desktop.Mapping.MappingModule.Current.MapAuthoringService.GetColorMgmtArgsInterop(settings.ColorModel, settings.RGBColorProfile, settings.CMYKColorProfile);
+
     #endregion
 
     #region Export

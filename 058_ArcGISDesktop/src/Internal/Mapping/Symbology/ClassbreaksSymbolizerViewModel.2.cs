@@ -345,7 +345,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 					// Captured before any symbol below is replaced, so the payload holds the
 					// renderer as it was before this change.
-					currentRendererPayload = ArcGIS.Desktop.Mapping.MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(classBreaksSymbolizer, CIMPayloadFormat.Xml);
+					currentRendererPayload = ArcGIS.Desktop.Mapping.MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(classBreaksSymbolizer, CIMPayloadFormat.XML);
 					if (currentRendererPayload == null)
 					{
 						throw new Exception("UpdateScaleRanges : Class breaks symbolizer is null");

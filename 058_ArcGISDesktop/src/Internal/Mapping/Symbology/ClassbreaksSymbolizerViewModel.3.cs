@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                     // restore the state before the sample size changed.
                     currentRendererPayload =
                         MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(classBreaksSymbolizer,
-                            CIMPayloadFormat.JSON);
+                            CIMPayloadFormat.XML);
 
                     // When the renderer has no color ramp, the map's default ramp is fetched.
                     // Graduated color breaks use the graduated-colors style, and any other break
@@ -237,8 +237,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                                     SelectedLayer.ProjectID,
                                     SelectedLayer.Map.URI,
                                     classBreaksSymbolizer.ClassBreakType == ClassBreakType.GraduatedColor
-                                        ? eSymbologyType.ClassBreaksGraduatedColorsFromLayer
-                                        : eSymbologyType.ClassBreaksHeatMapFromLayer,
+                                        ? eSymbologyType.GraduatedColor
+                                        : eSymbologyType.HeatMap,
                                     StyleItemType.ColorRamp);
 
                             if (String.IsNullOrEmpty(colorRampXML))
@@ -427,7 +427,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                     // update and the undo operation all use this payload.
                     updatedRendererPayload =
                         MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(classBreaksSymbolizer,
-                            CIMPayloadFormat.JSON);
+                            CIMPayloadFormat.XML);
 
                     // Counts are queried against the updated payload. The default and excluded
                     // rows get their counts overwritten here.

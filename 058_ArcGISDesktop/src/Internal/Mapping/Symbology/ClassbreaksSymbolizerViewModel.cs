@@ -82,7 +82,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           (bool hasSld, bool hasEnabledSld) = await SymbolizerUtils.DoesLayerOrParentLayerHaveSldSetupOrEnabled(SelectedLayer);
 
           // This path returns without refreshing the patches in the pane.
-          if ((hasSld || hasEnabledSld) && (CurrentRendererTarget == RendererTarget.Feature))
+          if ((hasSld || hasEnabledSld) && (CurrentRendererTarget == RendererTarget.Default))
           {
             updatedLegendIndex = new LegendIndexContainer();
             updatedLegendIndex.LegendClassIndex = currentLegendClass.ClassIndex;
@@ -91,7 +91,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             var template = await Util.DeserializeCIMObjectAsync<CIMSymbolReference>(symbolsXml[0]);
             SymbolizerUtils.ApplySymbolInRenderer(ref classBreaksSymbolizer, updatedLegendIndex, template);
             await SymbolizerUtils.UpdateLayerDefinitionsForSldWhenSymbolLayerAddedOrRemoved(SelectedLayer as FeatureLayer, classBreaksSymbolizer, GetIdentifier(),
-              IsGraduatedSymbol ? FeatureRendererType.Graduated : FeatureRendererType.Classbreaks,
+              IsGraduatedSymbol ? FeatureRendererType.GraduatedSymbolsRenderer : FeatureRendererType.GraduatedColorsRenderer,
               new List<LegendIndexContainer>() { updatedLegendIndex }, new List<string>() { oldSymbolXML }, symbolsXml, hasEnabledSld);
             return;
           }
@@ -325,21 +325,21 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         // than max, the increment is negative.
         if (IsGraduatedSymbol && updatingAllBreaks)
         {
-          if (_minimumSymbolSize == _maximumSymbolSize)
+          if (MinimumSymbolSize == MaximumSymbolSize)
           {
             symbolIncrementSize = 0;
           }
-          else if (_minimumSymbolSize > _maximumSymbolSize)
+          else if (MinimumSymbolSize > MaximumSymbolSize)
           {
-            symbolIncrementSize = -(Math.Abs((_maximumSymbolSize - _minimumSymbolSize)) / SelectedNumberOfClassBreaks);
+            symbolIncrementSize = -(Math.Abs((MaximumSymbolSize - MinimumSymbolSize)) / SelectedNumberOfClassBreaks);
           }
           else
           {
-            symbolIncrementSize = Math.Abs((_maximumSymbolSize - _minimumSymbolSize)) / SelectedNumberOfClassBreaks;
+            symbolIncrementSize = Math.Abs((MaximumSymbolSize - MinimumSymbolSize)) / SelectedNumberOfClassBreaks;
           }
         }
 
-        double currentSymbolSize = _minimumSymbolSize;
+        double currentSymbolSize = MinimumSymbolSize;
         int idx = 0;
         int indexForCalculatingSymbolSize = 0;
 
@@ -360,11 +360,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
               // size step.
               if (indexForCalculatingSymbolSize == 0)
               {
-                currentSymbolSize = _minimumSymbolSize;
+                currentSymbolSize = MinimumSymbolSize;
               }
               else if (indexForCalculatingSymbolSize == (SelectedNumberOfClassBreaks - 1))
               {
-                currentSymbolSize = _maximumSymbolSize;
+                currentSymbolSize = MaximumSymbolSize;
               }
               else
               {
@@ -374,7 +374,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
               //The update size needs to place before the color update code in case the symbol row contains both symbol and color.
               await QueuedTask.Run(() =>
               {
-                SymbolUtil.ApplySymbolSize(updatedSymbolRef.Symbol, currentSymbolSize);
+                updatedSymbolRef.Symbol.SetSize(currentSymbolSize);
               });
 
               indexForCalculatingSymbolSize++;
@@ -388,7 +388,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
               var currentColor = GetSymbolColorBasedOnPolygonSymbolTarget(classBreak.Symbol.Symbol);
               await QueuedTask.Run(() =>
               {
-                SymbolUtil.ApplySymbolColor(updatedSymbolRef.Symbol, false, currentColor);
+                updatedSymbolRef.Symbol.SetColor(currentColor);
               });
             }
           }

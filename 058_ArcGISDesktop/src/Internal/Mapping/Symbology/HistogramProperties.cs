@@ -62,6 +62,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     public event EventHandler StopValueChanged;
 
+    /// <summary>The color of the class the stop ends (null when none is shown).</summary>
+    public ArcGIS.Core.CIM.CIMColor Color { get; set; }
+
     public double Value
     {
       get => _value;
