@@ -11,7 +11,7 @@ namespace Tests.ArcGISDesktopMapping
     [Fact]
     public void TheSecondLegendGroupIsTheExcludedOneOnlyWhenShown()
     {
-      var renderer = new CIMClassBreaksRenderer { Breaks = new[] { new CIMClassBreak(), new CIMClassBreak() } };
+      var renderer = new CIMClassBreaksRenderer { UseExclusionSymbol = false, Breaks = new[] { new CIMClassBreak(), new CIMClassBreak() } };
       var symbol = new CIMSymbolReference();
 
       SymbolizerUtils.ApplySymbolInRenderer(ref renderer, new LegendIndexContainer { LegendGroupIndex = 1 }, symbol);
