@@ -333,7 +333,9 @@ namespace ArcGIS.Core.CIM
   public enum FixedColorRampArrangementType
   {
     Default = 1,
-    Bivariate = 2
+    Bivariate = 2,
+    /// <summary>The colors of a bivariate choropleth's grid.</summary>
+    Choropleth = 3
   }
 
   /// <summary>

@@ -1,8 +1,26 @@
+using ArcGIS.Desktop.Internal.Mapping;
+
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A scene layer that draws the features of a scene service or scene layer package.</summary>
   public sealed class FeatureSceneLayer : Layer
   {
+    private FeatureSceneLayerType _featureSceneLayerType;
+    private bool _hasAssociatedFeatureService;
+
     internal FeatureSceneLayer() { }
+
+    /// <summary>The kind of features the layer draws (points or 3D objects).</summary>
+    public FeatureSceneLayerType FeatureSceneLayerType => _featureSceneLayerType;
+
+    /// <summary>The scene service has a feature service behind it (its features can be queried and edited).</summary>
+    public bool HasAssociatedFeatureService => _hasAssociatedFeatureService;
+
+    protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
+    {
+      base.Initialize(properties, managedProperties, creating, fireAny);
+      TrySetProperty(properties, LayerProperty.SceneServiceLayerProperty_Type, ref _featureSceneLayerType, false);
+      TrySetProperty(properties, LayerProperty.SceneServiceLayerProperty_HasAssociatedFeatureService, ref _hasAssociatedFeatureService, false);
+    }
   }
 }

@@ -959,7 +959,12 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// <summary>
         /// Dynamic generation
         /// </summary>
-        Dynamic
+        Dynamic,
+
+        /// <summary>
+        /// Generation as the layer's service does it by default (a scene layer without a feature service)
+        /// </summary>
+        Default
     }
 
     public enum UseClassBreaksPropertiesFrom

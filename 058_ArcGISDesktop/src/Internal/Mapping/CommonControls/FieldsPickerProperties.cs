@@ -119,6 +119,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 
     public bool ShowRasterAttributeTableFields { get; set; }
 
+    /// <summary>A cluster renderer's picker offers its aggregate fields by the type of their statistic's result.</summary>
+    public bool UseAggregateFieldTypesForDisplay { get; set; }
+
+    /// <summary>The statistics of the aggregate fields offered; null offers every statistic.</summary>
+    public List<esriDataStatType> StatisticTypesToDisplay { get; set; }
+
     public string AutomationTooltip { get; set; }
   }
 }

@@ -8,6 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.DataGridView;
 using QuaneniaSoftware.Windows.Media;
+using Button = System.Windows.Controls.Button;
+using ComboBox = System.Windows.Controls.ComboBox;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
@@ -315,7 +317,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       if (selectedLayer == null) 
         return false;
 
-      var contentProvider = selectedLayer.GetLayerSymbologyContentProvider();
+      var contentProvider = GetLayerSymbologyContentProvider(selectedLayer);
       if (contentProvider == null) 
         return false;
 
