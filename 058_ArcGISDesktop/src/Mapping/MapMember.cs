@@ -240,8 +240,11 @@ namespace ArcGIS.Desktop.Mapping
         case LayerProperty.ConnectionStatus:
           if (value != null)
           {
+            var wasStatus = _connectionStatus;
             _connectionStatus = value is ConnectionStatus status ? status : (ConnectionStatus)Convert.ToInt32(value);
             NotifyPropertyChanged(nameof(ConnectionStatus));
+            if (wasStatus != ConnectionStatus.Connected && _connectionStatus == ConnectionStatus.Connected)
+              ArcGIS.Desktop.Mapping.Events.MapMemberConnectionStatusReconnectedEvent.Publish(new ArcGIS.Desktop.Mapping.Events.MapMemberConnectionStatusReconnectedEventArgs(this));
           }
           break;
         case LayerProperty.DataConnection:

@@ -458,8 +458,13 @@ namespace ArcGIS.Desktop.Mapping
       PublishMemberChanged(GetLayer(layerID), MapMemberEventHint.Renderer);
 
     /// <summary>The field descriptions are read from the engine when asked for: the change is announced.</summary>
-    public void OnLayerFieldDescriptionsChanged(int repositoryID, int layerid, string layerPath, ICIMPayload pFieldDescription) =>
-      PublishMemberChanged(GetLayer(layerid) ?? GetMapMember(layerPath), MapMemberEventHint.Any);
+    public void OnLayerFieldDescriptionsChanged(int repositoryID, int layerid, string layerPath, ICIMPayload pFieldDescription)
+    {
+      var member = GetLayer(layerid) ?? GetMapMember(layerPath);
+      PublishMemberChanged(member, MapMemberEventHint.Any);
+      if (member is Layer layer)
+        LayerFieldDescriptionChangedEvents.Publish(new LayerFieldDescriptionChangedEventsArgs(layer));
+    }
 
     public void OnTableFieldDescriptionsChanged(int repositoryID, string mapPath, string tablePath, ICIMPayload pFieldDescription) =>
       PublishMemberChanged(MemberOfPath(FindMap(mapPath), tablePath), MapMemberEventHint.Any);

@@ -83,6 +83,11 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>The project's default unit of 2D symbol sizes: a linear unit by the project's 2D symbol unit settings.</summary>
     public LinearDisplayUnit DefaultSymbol2DUnit => Synced(() => DefaultOf(ApplyCategory(AppDefaultLinearUnits, _settings?.Symbol2DUnitCategory, u => new LinearDisplayUnit(u)), _settings?.Symbol2DUnitCategory));
 
+    /// <summary>The project's default unit of 3D (real-world) symbol sizes, by the project's 3D symbol unit settings.</summary>
+    public LinearDisplayUnit DefaultSymbol3DUnit => Synced(() => SymbolUnitOf(_settings?.Symbol3DUnitCategory));
+
+    private LinearDisplayUnit SymbolUnitOf(CIMDisplayUnitCategory category) => DefaultOf(ApplyCategory(AppDefaultLinearUnits, category, u => new LinearDisplayUnit(u)), category);
+
     /// <summary>The current project's location (coordinate) units.</summary>
     public IReadOnlyList<LocationDisplayUnit> LocationUnits => Synced(() => _locationUnits);
 
@@ -162,10 +167,12 @@ namespace ArcGIS.Desktop.Internal.Core
           settings = null;
         }
       }
-      LinearDisplayUnit oldDefaultMapLinearUnit, newDefaultMapLinearUnit;
+      LinearDisplayUnit oldDefaultMapLinearUnit, newDefaultMapLinearUnit, old2D, old3D;
       lock (_lock)
       {
         oldDefaultMapLinearUnit = _mapLinearUnits == null ? null : DefaultOf(_mapLinearUnits, _settings?.MapLinearUnitCategory);
+        old2D = _mapLinearUnits == null ? null : SymbolUnitOf(_settings?.Symbol2DUnitCategory);
+        old3D = _mapLinearUnits == null ? null : SymbolUnitOf(_settings?.Symbol3DUnitCategory);
         _appDefaultAngularUnits ??= LoadAppDefaultUnits(g => g.QueryAngularUnitNames(), (g, code, name) =>
         {
           string displayName = name, pluralName = name, abbrevName = name;
@@ -192,6 +199,12 @@ namespace ArcGIS.Desktop.Internal.Core
       // The first read of the units sets the default; a later one that changes it tells the program.
       if (oldDefaultMapLinearUnit != null && newDefaultMapLinearUnit != null && oldDefaultMapLinearUnit.PECode != newDefaultMapLinearUnit.PECode)
         DefaultMapLinearUnitChangedEvent.Publish(new UnitChangedEventArgs(oldDefaultMapLinearUnit, newDefaultMapLinearUnit));
+      // So do the default symbol units (the new ones read from the settings just taken).
+      LinearDisplayUnit new2D = SymbolUnitOf(settings?.Symbol2DUnitCategory), new3D = SymbolUnitOf(settings?.Symbol3DUnitCategory);
+      if (old2D != null && new2D != null && old2D.PECode != new2D.PECode)
+        DefaultSymbol2DUnitChangedEvent.Publish(new UnitChangedEventArgs(old2D, new2D));
+      if (old3D != null && new3D != null && old3D.PECode != new3D.PECode)
+        DefaultSymbol3DUnitChangedEvent.Publish(new UnitChangedEventArgs(old3D, new3D));
     }
 
     /// <summary>The units less the category's excluded ones, with the category's names where it overrides them.</summary>

@@ -26,6 +26,7 @@ using ArcGIS.Desktop.Internal.Mapping.Wizards;
 using static ArcGIS.Core.Internal.CIM.CIMGeomertyHelper;
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
+  using Simple3DMarkerStyle = ArcGIS.Desktop.Mapping.Simple3DMarkerStyle;
   /// <summary>
   /// View model for the proportional-symbol panel. It sizes point symbols by a numeric field value,
   /// shows the renderer's preview images, default and exclusion entries, and drives the value
@@ -450,8 +451,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       var markerStroke = SymbolUtil.DefaultPolygonSymbol(new CIMRGBColor() { R = 0, G = 0, B = 0, Alpha = 100 });
       // The order of geometries must match markerLabel: index 0 is the circle, index 1 the square.
       var geoms = new ArcGIS.Core.Geometry.Geometry[]{
-        SymbolUtil.ShapeAsCircle().ToCoreGeometry<Polygon>(),
-        SymbolUtil.ShapeAsSquare().ToCoreGeometry<Polygon>()
+        ToCoreGeometry<Polygon>(SymbolUtil.ShapeAsCircle()),
+        ToCoreGeometry<Polygon>(SymbolUtil.ShapeAsSquare())
       };
       var markerLabel = new List<string>() {
         SymbolRes.Vector_Shape_Circle,
@@ -563,7 +564,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       // applies to 3D layers and NOT scene stand alone table layers
       var layer = this.SelectedLayer as ArcGIS.Desktop.Mapping.Layer;
       var isSceneFeatureLayer = this.SelectedLayer.Map.IsScene &&
-                       layer.SceneLayerType == SceneLayerType.Features;
+                       layer.SceneLayerType == SceneLayerType.SceneLayer3D;
       if (!isSceneFeatureLayer)
       {
         _selectedShapeModel = null;

@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
+using ArcGIS.Desktop.Internal.Mapping.Controls.Histogram;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
@@ -51,6 +55,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       HistogramProperties = new HistogramProperties();
       HistogramProperties.PropertyChanged += HistogramProperties_PropertyChanged;
       MapPropertyChangedEvent.Subscribe(OnMapPropertyChanged);
+      LayerFieldDescriptionChangedEvents.Subscribe(OnLayerFieldDescriptionChanged);
+      MapMemberConnectionStatusReconnectedEvent.Subscribe(OnMapMemberReconnected);
     }
 
     /// <summary>Small symbols are drawn larger (the Flannery compensation of perceived circle sizes).</summary>
@@ -324,6 +330,109 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
       if (ViewModelInitialized && args.Maps.Contains(SelectedLayer.Map))
         Models.Utilities.Util.NonAwaitCall(() => Refresh(true), "OnMapPropertyChanged");
+    }
+
+    /// <summary>The layer's fields were renamed or changed: the field pickers and statistics are read again.</summary>
+    private void OnLayerFieldDescriptionChanged(LayerFieldDescriptionChangedEventsArgs args)
+    {
+      if (ViewModelInitialized && args.ParentLayer == SelectedLayer)
+        Models.Utilities.Util.NonAwaitCall(() => Refresh(true), "OnLayerFieldDescriptionChanged");
+    }
+
+    /// <summary>The layer's data source was found again: the page reads its renderer again.</summary>
+    private void OnMapMemberReconnected(MapMemberConnectionStatusReconnectedEventArgs args)
+    {
+      if (ViewModelInitialized && args.MapMember == SelectedLayer)
+        Models.Utilities.Util.NonAwaitCall(() => Refresh(true), "OnMapMemberReconnected");
+    }
+
+    /// <summary>The page follows the default symbol units (with register, from now on) and shows its sizes in them.</summary>
+    private void InitUnitsList(bool register)
+    {
+      if (register)
+        SymbolEditorUnits.RegisterHandler(this);
+      UnitChanged();
+    }
+
+    /// <summary>A point symbol whose vector marker draws the fill in the shape (a circle or a square of size 10).</summary>
+    private static CIMSymbolReference CreatePointSymbolFromFill(CIMPolygonSymbol fill, SymbolShapes shape)
+    {
+      var geometry = CIMGeomertyHelper.ToCoreGeometry<Polygon>(shape == SymbolShapes.Square ? SymbolUtil.ShapeAsSquare() : SymbolUtil.ShapeAsCircle());
+      var marker = new CIMVectorMarker
+      {
+        Enable = true,
+        Size = 10,
+        Frame = geometry.Extent,
+        RespectFrame = true,
+        MarkerGraphics = new[] { new CIMMarkerGraphic { Geometry = geometry, Symbol = fill } }
+      };
+      return new CIMSymbolReference { Symbol = new CIMPointSymbol { ScaleX = 1, SymbolLayers = new CIMSymbolLayer[] { marker } } };
+    }
+
+    /// <summary>The color the histogram's bars take: the template symbol's.</summary>
+    public CIMColor HistogramColor { get; private set; }
+
+    /// <summary>The histogram's stops can be dragged only while the sizes are bounded (between a smallest and a largest).</summary>
+    public bool HistogramCanEditMinMax { get; private set; }
+
+    /// <summary>What the symbols' sizes can show: area or radius, and in a scene also height.</summary>
+    public List<DataRepresentationType> DataRepresentations { get; private set; }
+
+    /// <summary>
+    /// Reads the statistics of the renderer's field (normalized as the renderer is) for the histogram:
+    /// its range, and with updateStops its stops at the values the smallest and largest symbols stand for.
+    /// </summary>
+    private async Task QueryStatisticsAsync(bool updateStops)
+    {
+      var renderer = await GetProportionalRendererRenderer("QueryStatisticsAsync");
+      var args = new GenerateClassBreaksArgs
+      {
+        repositoryID = SelectedLayer.ProjectID,
+        mapURI = SelectedLayer.Map.URI,
+        layerURI = SelectedLayer.URI,
+        breakField = renderer.Field,
+        normalizationField = renderer.NormalizationField,
+        cimDataNormalizationMethod = (int)renderer.NormalizationType,
+        requestedNumberOfBreaksOrHistogramBins = HistogramProperties.NumberOfBins,
+        sampleSize = SampleSize,
+        rendererTarget = CurrentRendererTarget,
+        isTrueProportional = !IsSizeBounded
+      };
+      var statistics = await QueuedTask.Run(() => MappingModule.Current.RendererService.QueryDataStatisticsAndClassBreaksForHistogram(ref args, false, true)?.GetStatistics());
+      if (statistics == null)
+        return;
+      HistogramProperties.Min = statistics.GetMinimumBreak();
+      HistogramProperties.Max = statistics.GetMaximumBreak();
+      if (updateStops)
+        HistogramProperties.Stops = new ObservableCollection<HistogramStop> { new HistogramStop(MinStopValue), new HistogramStop(MaxStopValue) };
+    }
+
+    /// <summary>The renderer keeps the histogram's new number of bins, and the histogram is read again.</summary>
+    private async Task UpdateNumberOfHistogramBins(ValueChangedEventArgs args, bool calledFromOperationStack)
+    {
+      await QueuedTask.Run(() => MappingModule.Current.RendererService.UpdateRendererNumberOfHistogramBins(SelectedLayer.ProjectID, SelectedLayer.URI,
+        HistogramProperties.NumberOfBins, FeatureRendererType.ProportionalRenderer, CurrentRendererTarget, GetIdentifier()));
+      await QueryStatisticsAsync(false);
+    }
+
+    private void UpdateHistogramColors()
+    {
+      HistogramColor = _templateSymbol?.Symbol?.GetColor();
+      NotifyPropertyChanged(nameof(HistogramColor));
+    }
+
+    private void UpdateHistogramCanEditMinMax()
+    {
+      HistogramCanEditMinMax = IsSizeBounded;
+      NotifyPropertyChanged(nameof(HistogramCanEditMinMax));
+    }
+
+    private void UpdateDataRepresentationsList()
+    {
+      DataRepresentations = SelectedLayer.Map.IsScene
+        ? new List<DataRepresentationType> { DataRepresentationType.Area, DataRepresentationType.Radius, DataRepresentationType.Height }
+        : new List<DataRepresentationType> { DataRepresentationType.Area, DataRepresentationType.Radius };
+      NotifyPropertyChanged(nameof(DataRepresentations));
     }
 
     #region ISampleSizeUpdated, ISymbolPatchUpdatedCallback

@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
-using ArcGIS.Desktop.Internal.Core.GeodesyUtilities;
 
 using System.ComponentModel;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   /// <summary>
   /// Symbol helpers of the symbology pages and the mapping module.
   /// </summary>
-  public static class SymbolUtil
+  public static partial class SymbolUtil
   {
     /// <summary>
     /// The preview of a symbol reference drawn in the given patch, through the style service. With
