@@ -66,6 +66,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The layer's depth priority in its map (LayerProperty.DepthPriority); 0 when unset.</summary>
     public int DepthPriority => GetProperty(ArcGIS.Desktop.Internal.Mapping.LayerProperty.DepthPriority) is int p ? p : 0;
 
+    /// <summary>The layer's fields as its contents show them; on the worker thread.</summary>
+    public FieldDescription[] QueryLayerFieldInfo() => GetFieldDescriptionsFromEngine(false).ToArray();
+
     /// <summary>Whether the layer draws in a scene's 3D or 2D layers (LayerProperty.SceneLayerType); 2D when unset.</summary>
     public SceneLayerType SceneLayerType => GetProperty(ArcGIS.Desktop.Internal.Mapping.LayerProperty.SceneLayerType) is { } t ? (SceneLayerType)Convert.ToInt32(t) : SceneLayerType.SceneLayer2D;
 
