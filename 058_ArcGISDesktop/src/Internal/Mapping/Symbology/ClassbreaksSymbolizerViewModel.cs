@@ -494,7 +494,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
           //Regenerate symbol preview images
           IPreviewBufferInterop previewBuffer = await MappingModule.GeneratePreviewBufferFromSymbol(updatedSymbolRef,
-            CreatePatchShapeArgs(featureRendererInfo, updatedPatch, updatedCustomPatch, 20, 16), featureRendererInfo.UsesRealWorldSymbolSizes, colorMgmtSettings, SelectedLayer.Transparency);
+            CreatePatchShapeArgs(featureRendererInfo, updatedPatch, updatedCustomPatch, 20, 16), featureRendererInfo.UsesRealWorldSymbolSizes, colorMgmtSettings, SelectedLayer.Transparency, Progressor.None);
 
           // An empty preview leaves the old image and FillColor in place.
           if (previewBuffer != null && previewBuffer.GetSize() != 0)
