@@ -129,11 +129,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             renderer.DefaultDescription, false, true, this), new CIMClassBreak { Symbol = renderer.DefaultSymbol }));
 
         lock (_classBreaksCollectionLock)
-        {
-          SelectedClassBreaksCollection.Clear();
-          SelectedClassBreak = null;
           ClearClassBreaks(true);
-        }
         await AddClassBreaks(rows, colorSettings);
         ViewModelInitialized = true;
       }
@@ -382,10 +378,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       _templateSymbolUpdating = false;
       if (!ViewModelInitialized)
         return symbolsXml;
-      var renderer = await GetClassBreaksRenderer("QuerySelectedSymbolXMLs");
-      if (_backgroundSymbolUpdating)
-        symbolsXml.Add(renderer.BackgroundSymbol?.ToXml());
-      else if (_selectedLegendClass != null)
+      if (_selectedLegendClass != null)
         symbolsXml.Add(await MappingModule.Internal.QueryLayerSymbolAsync(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI,
           _selectedLegendClass.GroupIndex, _selectedLegendClass.ClassIndex, _symbolIndex, CurrentRendererTarget));
       else if (SelectedClassBreaksCollection.Count > 0)
@@ -401,13 +394,25 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       return symbolsXml;
     }
 
-    /// <summary>A symbol given for a group (-3: the background symbol) goes through the picker's apply path.</summary>
+    /// <summary>
+    /// A symbol given for a legend group and class of the renderer (or, for group -3, the background symbol)
+    /// goes through the picker's apply path.
+    /// </summary>
     public override async Task UpdateSymbolAsync(int groupIndex, int symbolIndex, CIMSymbolReference symbolRef)
     {
       if (!ViewModelInitialized)
         await InitializeAsync();
       _backgroundSymbolUpdating = groupIndex == -3;
-      await ((ISymbolApply)this).ApplySymbols(new List<string> { await Util.SerializeCIMObjectAsync(symbolRef) });
+      ResetSelectedLegendClass(groupIndex < 0 ? null : SelectedLayer.LegendGroups.Where(g => g.RendererTarget == CurrentRendererTarget)
+        .ElementAtOrDefault(groupIndex)?.LegendClasses.ElementAtOrDefault(symbolIndex));
+      try
+      {
+        await ((ISymbolApply)this).ApplySymbols(new List<string> { await Util.SerializeCIMObjectAsync(symbolRef) });
+      }
+      finally
+      {
+        _backgroundSymbolUpdating = false;
+      }
     }
 
     #endregion
