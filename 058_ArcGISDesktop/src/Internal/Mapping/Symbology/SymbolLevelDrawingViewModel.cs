@@ -12,5 +12,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       : base(layer, rendererTarget)
     {
     }
+
+    /// <summary>The view the page shows the drawing order in.</summary>
+    public SldViewType SelectedSldViewType { get; set; } = SldViewType.Basic;
   }
 }

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.DataGridView;
+using QuaneniaSoftware.Windows;
 using QuaneniaSoftware.Windows.Media;
 using Button = System.Windows.Controls.Button;
 using ComboBox = System.Windows.Controls.ComboBox;
@@ -411,7 +412,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           {
             var lastUsedField = lastUsedFields.DefaultIfEmpty(null).FirstOrDefault(f => f.Name == uvFieldName);
             if (lastUsedField != null)
-              lastUsedFieldTypes.Add(lastUsedField.Type);
+              lastUsedFieldTypes.Add((esriFieldType)lastUsedField.Type);
           }
         }
 

@@ -110,7 +110,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             // shorter than valueFieldNames and its positions need not line up.
             var fieldDesc = activeFieldDescriptions.DefaultIfEmpty(null).FirstOrDefault(f => f.Name == uvFieldName);
             if (fieldDesc != null)
-              fieldTypes.Add(fieldDesc.Type);
+              fieldTypes.Add((esriFieldType)fieldDesc.Type);
           }
           _uvFieldTypes = fieldTypes.AsReadOnly();
         }
@@ -131,7 +131,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         // Serializing the CIM color ramp needs the main CIM thread.
         colorRampXML = await QueuedTask.Run(() =>
         {
-          return CIMGalleryItem.ToXml(CurrentColorRamp.ColorRamp);
+          return CurrentColorRamp.ColorRamp.ToXml();
         });
       }
 

@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
         var fieldPickerVM = new UniqueValueFieldPicker(featLayer,
             string.IsNullOrEmpty(ValueExpressionInfo.Title) ? SymbolizerRes.SymbolizerAdvancedExpression : ValueExpressionInfo.Title,
-            labelTxt, this, fieldNames: names);
+            labelTxt, this, additionalDisplayValues: names);
         SelectedValueFields.Add(fieldPickerVM);
 
         //Now we need to set the headings for the UVs if displayed and
