@@ -369,9 +369,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       return new CIMSymbolReference { Symbol = new CIMPointSymbol { ScaleX = 1, SymbolLayers = new CIMSymbolLayer[] { marker } } };
     }
 
-    /// <summary>The color the histogram's bars take: the template symbol's.</summary>
-    public CIMColor HistogramColor { get; private set; }
-
     /// <summary>The histogram's stops can be dragged only while the sizes are bounded (between a smallest and a largest).</summary>
     public bool HistogramCanEditMinMax { get; private set; }
 
@@ -415,10 +412,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       await QueryStatisticsAsync(false);
     }
 
+    /// <summary>The histogram's stops take the template symbol's color.</summary>
     private void UpdateHistogramColors()
     {
-      HistogramColor = _templateSymbol?.Symbol?.GetColor();
-      NotifyPropertyChanged(nameof(HistogramColor));
+      var color = _templateSymbol?.Symbol?.GetColor();
+      foreach (var stop in HistogramProperties.Stops)
+        stop.Color = color;
     }
 
     private void UpdateHistogramCanEditMinMax()
