@@ -1,6 +1,6 @@
 using System;
 using ArcGIS.Core.Events;
-using ArcGIS.Desktop.Framework;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Mapping.Events
 {
@@ -19,13 +19,13 @@ namespace ArcGIS.Desktop.Mapping.Events
   public sealed class LayerFieldDescriptionChangedEvents : CompositePresentationEvent<LayerFieldDescriptionChangedEventsArgs>
   {
     public static SubscriptionToken Subscribe(Action<LayerFieldDescriptionChangedEventsArgs> action, bool keepSubscriberAlive = false) =>
-      FrameworkApplication.EventAggregator.GetEvent<LayerFieldDescriptionChangedEvents>().Register(action, keepSubscriberAlive);
+      Model.EventAggregator.GetEvent<LayerFieldDescriptionChangedEvents>().Register(action, keepSubscriberAlive);
 
     public static void Unsubscribe(Action<LayerFieldDescriptionChangedEventsArgs> action) =>
-      FrameworkApplication.EventAggregator.GetEvent<LayerFieldDescriptionChangedEvents>().Unregister(action);
+      Model.EventAggregator.GetEvent<LayerFieldDescriptionChangedEvents>().Unregister(action);
 
     internal static void Publish(LayerFieldDescriptionChangedEventsArgs args) =>
-      FrameworkApplication.EventAggregator.GetEvent<LayerFieldDescriptionChangedEvents>().Broadcast(args);
+      Model.EventAggregator.GetEvent<LayerFieldDescriptionChangedEvents>().Broadcast(args);
   }
 
   /// <summary>The map member whose data source was found again.</summary>
@@ -43,12 +43,12 @@ namespace ArcGIS.Desktop.Mapping.Events
   public sealed class MapMemberConnectionStatusReconnectedEvent : CompositePresentationEvent<MapMemberConnectionStatusReconnectedEventArgs>
   {
     public static SubscriptionToken Subscribe(Action<MapMemberConnectionStatusReconnectedEventArgs> action, bool keepSubscriberAlive = false) =>
-      FrameworkApplication.EventAggregator.GetEvent<MapMemberConnectionStatusReconnectedEvent>().Register(action, keepSubscriberAlive);
+      Model.EventAggregator.GetEvent<MapMemberConnectionStatusReconnectedEvent>().Register(action, keepSubscriberAlive);
 
     public static void Unsubscribe(Action<MapMemberConnectionStatusReconnectedEventArgs> action) =>
-      FrameworkApplication.EventAggregator.GetEvent<MapMemberConnectionStatusReconnectedEvent>().Unregister(action);
+      Model.EventAggregator.GetEvent<MapMemberConnectionStatusReconnectedEvent>().Unregister(action);
 
     internal static void Publish(MapMemberConnectionStatusReconnectedEventArgs args) =>
-      FrameworkApplication.EventAggregator.GetEvent<MapMemberConnectionStatusReconnectedEvent>().Broadcast(args);
+      Model.EventAggregator.GetEvent<MapMemberConnectionStatusReconnectedEvent>().Broadcast(args);
   }
 }
