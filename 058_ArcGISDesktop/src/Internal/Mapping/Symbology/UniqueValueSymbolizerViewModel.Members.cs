@@ -165,17 +165,17 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         UseDefaultSymbol = renderer.UseDefaultSymbol;
         SampleSize = renderer.SampleSize;
         CurrentColorRamp = renderer.ColorRamp == null ? null : new ColorRampItem(renderer.ColorRamp);
-        var labelTxt = string.Format(CurrentRendererTarget == RendererTarget.Clusters ? SymbolizerRes.UniqueValueSummaryFieldLabel : SymbolizerRes.UniqueValueFieldLabel, 1);
+        string LabelOf(int field) => string.Format(CurrentRendererTarget == RendererTarget.Clusters ? SymbolizerRes.UniqueValueSummaryFieldLabel : SymbolizerRes.UniqueValueFieldLabel, field);
         lock (_selectedValueFieldsCollectionLock)
         {
           if (ValueExpressionInfo != null)
           {
             var title = string.IsNullOrEmpty(ValueExpressionInfo.Title) ? SymbolizerRes.SymbolizerAdvancedExpression : ValueExpressionInfo.Title;
-            SelectedValueFields.Add(new UniqueValueFieldPicker(SelectedLayer, title, labelTxt, this, false, additionalDisplayValues: new List<string> { title }));
+            SelectedValueFields.Add(new UniqueValueFieldPicker(SelectedLayer, title, LabelOf(1), this, false, additionalDisplayValues: new List<string> { title }));
           }
           else
             for (int i = 0; i < (renderer.Fields?.Length ?? 0); i++)
-              SelectedValueFields.Add(new UniqueValueFieldPicker(SelectedLayer, renderer.Fields[i], labelTxt, this, i > 0));
+              SelectedValueFields.Add(new UniqueValueFieldPicker(SelectedLayer, renderer.Fields[i], LabelOf(i + 1), this, i > 0));
         }
 
         var colorSettings = Utilities.GetColorManagementSettingsFromActiveView();
