@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// <summary>The rows the open color menu colors.</summary>
     private List<ClassBreakContainer> _colorTargets;
 
-    public ClassbreaksSymbolizerViewModel(Layer layer, FeatureRendererType rendererType, RendererTarget rendererTarget) : base(layer, rendererTarget)
+    public ClassbreaksSymbolizerViewModel(IInternalFeatureRendererInfo layer, FeatureRendererType rendererType, RendererTarget rendererTarget) : base(layer as Layer, rendererTarget)
     {
       IsGraduatedSymbol = rendererType == FeatureRendererType.GraduatedSymbolsRenderer;
       _classBreaksCollectionLock = new object();
