@@ -7,7 +7,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.DataGridView;
+using QuaneniaSoftware.Windows;
 using QuaneniaSoftware.Windows.Media;
+using Button = System.Windows.Controls.Button;
+using ComboBox = System.Windows.Controls.ComboBox;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
@@ -315,7 +318,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       if (selectedLayer == null) 
         return false;
 
-      var contentProvider = selectedLayer.GetLayerSymbologyContentProvider();
+      var contentProvider = GetLayerSymbologyContentProvider(selectedLayer);
       if (contentProvider == null) 
         return false;
 
@@ -409,7 +412,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           {
             var lastUsedField = lastUsedFields.DefaultIfEmpty(null).FirstOrDefault(f => f.Name == uvFieldName);
             if (lastUsedField != null)
-              lastUsedFieldTypes.Add(lastUsedField.Type);
+              lastUsedFieldTypes.Add((esriFieldType)lastUsedField.Type);
           }
         }
 
