@@ -4,6 +4,7 @@ using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.DataSourcesRaster.Utils.DownloadRasters;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
 using ArcGIS.Desktop.Internal.DesktopService;
@@ -19,10 +20,9 @@ using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 namespace ArcGIS.Desktop.DataSourcesRaster
 {
   /// <summary>
-  /// The module's start, the engine services it talks to and the queries of
-  /// IInternalDataSourcesRasterModule that go straight to the raster service.
+  /// The module's start and the engine services it talks to.
   /// </summary>
-  public sealed partial class DataSourcesRasterModule
+  public sealed partial class DataSourcesRasterModule : Module
   {
     // Portal item types handed to the remote task processor when it checks or creates a service.
     private const string c_serviceTypeImage = "Image Service";
@@ -50,11 +50,23 @@ namespace ArcGIS.Desktop.DataSourcesRaster
 
     internal static IInternalCoreModule CoreModuleInternal => FrameworkApplication.FindModule("esri_core_module") as IInternalCoreModule;
 
+    // The layer last selected in the active contents, and the same when it is a raster layer.
+    internal static Layer MapTOC_MostRecentlySelectedLayer => MappingInternal?.ActiveTOC?.MostRecentlySelectedLayer;
+
+    internal static IInternalBasicRasterLayer MapTOC_MostRecentlySelectedRasterLayer => MapTOC_MostRecentlySelectedLayer as IInternalBasicRasterLayer;
+
     protected override bool Initialize()
     {
       _this = this;
       ActivePortalChangeEvent.Subscribe(OnActivePortalChanged);
       return true;
+    }
+
+    private static void OnActivePortalChanged(ActivePortalChangeEventArgs args)
+    {
+      _canDoRemoteRasterAnalysis = null;
+      _canDoRemoteOrthoMapping = null;
+      _portalSharingPrivileges = null;
     }
 
     protected override void Uninitialize()
@@ -84,66 +96,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster
 
     internal static IRasterFunctionEditorService RasterFunctionEditorService => FindService(ref _rasterFunctionEditorService);
 
-    #endregion
-
-    #region _IRasterServiceCallback
-
-    // The engine reports the download list and the progress of each download; the download panes
-    // hear them through their events.
-    void _IRasterServiceCallback.OnDownloadListComputed(INativePropertySet pItemInfos, int hr, bool isClippingResult) =>
-      DownloadListComputedEvent.Publish(new DownloadListComputedEventArgs(pItemInfos, hr, isClippingResult));
-
-    void _IRasterServiceCallback.OnReportDownloadStatus(string taskLookupKey, string uri, int completionValue, int hr) =>
-      DownloadProgressEvent.Publish(new DownloadProgressEventArgs(taskLookupKey, uri, completionValue, hr));
-
-    #endregion
-
-    #region IInternalDataSourcesRasterModule
-
-    Task<INativePropertySet> IInternalDataSourcesRasterModule.QueryMultidimensionalInfoAsync(int repositoryID, string mapPath, string layerPath) =>
-      BackgroundTask.Run(() => RasterService.QueryMultidimensionalInfo(repositoryID, mapPath, layerPath), BackgroundProgressor.None);
-
-    Task<string[]> IInternalDataSourcesRasterModule.QueryFieldValuesAsync(int repositoryID, string mapPath, string layerPath, string fieldName) =>
-      BackgroundTask.Run(() => RasterPropertiesService.QueryFieldValues(repositoryID, mapPath, layerPath, fieldName), BackgroundProgressor.None);
-
-    Task<string[]> IInternalDataSourcesRasterModule.QueryFieldValuesAtLocationAsync(string geometry, int repositoryID, string mapPath, string layerPath, string fieldName) =>
-      BackgroundTask.Run(() => RasterService.QueryFieldValuesAtLocation(geometry, repositoryID, mapPath, layerPath, fieldName), BackgroundProgressor.None);
-
-    Task<bool> IInternalDataSourcesRasterModule.HasMultidimensionalTransposeAsync(int repositoryID, string mapPath, string layerPath) =>
-      BackgroundTask.Run(() => RasterService.HasMultidimensionalTranspose(repositoryID, mapPath, layerPath), BackgroundProgressor.None);
-
-    Task<string> IInternalDataSourcesRasterModule.GetImageSupportDataAsync(string dataConnectionXml) =>
-      BackgroundTask.Run(() => RasterPropertiesService.GetImageSupportData(dataConnectionXml, false) as string, BackgroundProgressor.None);
-
-    Task<string> IInternalDataSourcesRasterModule.GetImageSupportDataByPathAsync(string dataConnectionXml, string path) =>
-      BackgroundTask.Run(() => RasterPropertiesService.GetImageSupportDataByPath(dataConnectionXml, path), BackgroundProgressor.None);
-
     internal static Task<string> GetImageSupportDataNodeDetails(string nodePath, string dataConnectionXml) =>
       BackgroundTask.Run(() => RasterPropertiesService.GetImageSupportDataNodeDetails(nodePath, dataConnectionXml), BackgroundProgressor.None);
-
-    // The validations report a bad input by throwing from the engine; the task carries the exception.
-    Task IInternalDataSourcesRasterModule.ValidateCCDCAsync(int repositoryID, string mapPath, string layerPath, string dimension) =>
-      BackgroundTask.Run(() => RasterService.ValidateCCDC(repositoryID, mapPath, layerPath, dimension), BackgroundProgressor.None);
-
-    Task IInternalDataSourcesRasterModule.ValidateLandTrendrAsync(int repositoryID, string mapPath, string layerPath, string dimension, int MinimumObservations) =>
-      BackgroundTask.Run(() => RasterService.ValidateLandTrendr(repositoryID, mapPath, layerPath, dimension, MinimumObservations), BackgroundProgressor.None);
-
-    Task<string> IInternalDataSourcesRasterModule.QueryLayerMultidimensionalInfoAsync(LayerURI layerURI) =>
-      BackgroundTask.Run(() => RasterService.QueryLayerMultidimensionalInfo(layerURI), BackgroundProgressor.None);
-
-    string IInternalDataSourcesRasterModule.CreateBinaryReferenceForGeometry(string mapPath, string layerPath, ArcGIS.Core.Geometry.Geometry geometry)
-    {
-      // The geometry's core object lives only for the call; the engine copies what it keeps.
-      using (var coreObj = Interop.CreateCoreObjectsBaseFromGeometry(geometry))
-        return RasterService.CreateBinaryReferenceForGeometry(Project.Current.GetID(), mapPath, layerPath, coreObj.Handle);
-    }
-
-    ArcGIS.Core.Geometry.Geometry IInternalDataSourcesRasterModule.QueryGeometryFromBinaryReference(string mapPath, string layerPath, string geometryURI)
-    {
-      var handle = RasterService.QueryGeometryFromBinaryReference(Project.Current.GetID(), mapPath, layerPath, geometryURI);
-      // The wrapper takes over the reference the engine handed out; no geometry gives null.
-      return handle == IntPtr.Zero ? null : Interop.CreateGeometryWrapperOnHandle(handle);
-    }
 
     #endregion
   }

@@ -73,6 +73,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePane, "esri_metadata_MetadataEditPane"),
       // 040 (ArcGIS.Desktop.TaskAssistant)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_taskassistant_TaskAssistantModule"),
+      // 071 (ArcGIS.Desktop.DataSourcesRaster)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_datasourcesraster"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
