@@ -14,7 +14,7 @@ using ArcGIS.Desktop.DataSourcesRaster.RasterProcessing;
 
 namespace ArcGIS.Desktop.DataSourcesRaster
 {
-    public sealed partial class DataSourcesRasterModule : Module, IRasterSettingsInternal, IInternalDataSourcesRasterModule, _IRasterServiceCallback, IProgressSync, IInternalArcGISRasterModule
+    public sealed partial class DataSourcesRasterModule
     {
         /// <summary>
         /// Retrieves the job info given a job ID

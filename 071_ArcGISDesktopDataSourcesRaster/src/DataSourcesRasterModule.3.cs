@@ -10,7 +10,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.DataSourcesRaster
 {
-	public sealed partial class DataSourcesRasterModule : Module, IRasterSettingsInternal, IInternalArcGISRasterModule, IInternalDataSourcesRasterModule, _IRasterServiceCallback, IProgressSync
+	public sealed partial class DataSourcesRasterModule
 	{
         #region Add Catalog and Import Items
 

@@ -34,7 +34,7 @@ using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.DataSourcesRaster
 {
-  public sealed partial class DataSourcesRasterModule : Module, IRasterSettingsInternal, IInternalArcGISRasterModule, IInternalDataSourcesRasterModule, _IRasterServiceCallback, IProgressSync
+  public sealed partial class DataSourcesRasterModule
     {
         /// <summary>
         /// Builds a raster function from fxURI, adjusts the arguments of known functions, and opens

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     /// <summary>
     /// Root Module implementation for raster DataSources
     /// </summary>
-    public sealed partial class DataSourcesRasterModule : Module, IRasterSettingsInternal, IInternalArcGISRasterModule, IInternalDataSourcesRasterModule, _IRasterServiceCallback, IProgressSync
+    public sealed partial class DataSourcesRasterModule
     {
         #region Internal Methods
 

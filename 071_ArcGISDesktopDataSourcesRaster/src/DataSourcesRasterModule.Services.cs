@@ -62,13 +62,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       return true;
     }
 
-    private static void OnActivePortalChanged(ActivePortalChangeEventArgs args)
-    {
-      _canDoRemoteRasterAnalysis = null;
-      _canDoRemoteOrthoMapping = null;
-      _portalSharingPrivileges = null;
-    }
-
     protected override void Uninitialize()
     {
       ActivePortalChangeEvent.Unsubscribe(OnActivePortalChanged);
