@@ -58,13 +58,17 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     protected override bool Initialize()
     {
       _this = this;
-      ActivePortalChangeEvent.Subscribe(OnActivePortalChanged);
+      SubscribeToPortalChange();
       return true;
     }
 
+    // The remote task piece clears its portal answers on a portal change (DataSourcesRasterModule.Portal.cs).
+    partial void SubscribeToPortalChange();
+    partial void UnsubscribeFromPortalChange();
+
     protected override void Uninitialize()
     {
-      ActivePortalChangeEvent.Unsubscribe(OnActivePortalChanged);
+      UnsubscribeFromPortalChange();
       _this = null;
     }
 
