@@ -231,7 +231,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       new ObservableCollection<FieldValues>((values ?? Enumerable.Empty<CIMUniqueValue>()).Select(v => new FieldValues(new ObservableCollection<string>(v.FieldValues ?? new string[0]))));
 
     /// <summary>The value the "all other values" row shows.</summary>
-    private static string GetDefaultValue(CIMUniqueValueRenderer renderer) => SymbolizerRes.UniqueValueShowOtherValues;
+    private static string GetDefaultValue(CIMUniqueValueRenderer renderer) => SymbolizerRes.UniqueValueDefaultValue;
 
     /// <summary>
     /// Puts the rows in the grid, each with the symbol (and scale ranges) of its class, the "all other
@@ -549,7 +549,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         var currentPayload = await QueuedTask.Run(() => MappingModule.InternalCoreModule.CIMPayloadUtil.Serialize(renderer));
         var symbols = symbolsXml.Select(xml => ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(xml) as CIMSymbolReference).ToList();
         for (int i = 0; i < _updatedUniqueValues.Count; i++)
-          SetSymbol(renderer, _updatedUniqueValues[i], symbols[symbols.Count == 1 ? 0 : Math.Min(i, symbols.Count - 1)]);
+          SetSymbol(renderer, _updatedUniqueValues[i], symbols[Math.Min(i, symbols.Count - 1)]);
         await UpdateRendererAsync(renderer, currentPayload, SymbolizerRes.UVSymbolsUpdatedOperationMessage);
         await InitUIFromExistingRenderer(true);
       }
@@ -765,7 +765,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       var provider = SymbolizerUtils.GetLayerSymbologyContentProvider(SelectedLayer);
       if (identifier == GetIdentifier() && provider != null && !FrameworkApplication.TestMode)
         await provider.DoOperation(new SampleSizeUpdatedOperation(SelectedLayer, CurrentRendererTarget, currentSampleSize, updatedSampleSize,
-          currentPayload, updatedPayload, GetIdentifier(), SymbolizerRes.UndoRedoUpdateRenderer));
+          currentPayload, updatedPayload, GetIdentifier(), SymbolizerRes.UniqueValueSampleSizeOperationMessage));
       else
         await MappingModule.Internal.UpdateRendererAsync(SelectedLayer.ProjectID, SelectedLayer.Map.URI, SelectedLayer.URI, updatedPayload, GetIdentifier(), CurrentRendererTarget);
     }
