@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Framework.Attributes;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.TaskAssistant.Designer;
 using ArcGIS.Desktop.Internal.TaskAssistant.LocalResources;

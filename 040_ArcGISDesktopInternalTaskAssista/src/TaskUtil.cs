@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
+using System.Windows.Media;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant
 {
@@ -25,6 +27,22 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     internal static IEnumerable<T> Safe<T>(IEnumerable<T> items)
     {
       return items ?? Enumerable.Empty<T>();
+    }
+
+    /// <summary>
+    /// The elements of type T below the given one in the visual tree, depth first.
+    /// </summary>
+    internal static List<T> FindVisualChildren<T>(DependencyObject parent)
+    {
+      var found = new List<T>();
+      for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
+      {
+        DependencyObject child = VisualTreeHelper.GetChild(parent, i);
+        if (child is T match)
+          found.Add(match);
+        found.AddRange(FindVisualChildren<T>(child));
+      }
+      return found;
     }
   }
 }
