@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Core.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework;

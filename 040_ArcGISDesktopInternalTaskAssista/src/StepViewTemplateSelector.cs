@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.TaskAssistant.TaskSpot;
 using System.Windows;
 using System.Windows.Controls;
 

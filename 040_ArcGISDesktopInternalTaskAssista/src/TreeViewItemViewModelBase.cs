@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.TaskAssistant.TaskSpot;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant
 {
