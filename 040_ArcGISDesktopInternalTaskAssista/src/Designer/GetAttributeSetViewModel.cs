@@ -12,6 +12,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Input;
+using ComboBoxItem = ArcGIS.Desktop.Framework.Contracts.ComboBoxItem;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
 {
