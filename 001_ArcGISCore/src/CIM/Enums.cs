@@ -637,7 +637,7 @@ namespace ArcGIS.Core.CIM
     Quarter
   }
 
-  public enum GridLineOrientation { NorthSouth, EastWest }
+  public enum GridLineOrientation { NorthSouth, EastWest, Latitude, Longitude, Easting }
 
   /// <summary>
   /// The values rise with finer precision, from the zone designator at 0 to 1 m at 6. So a numeric

@@ -97,7 +97,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
   public abstract class Tool : PlugIn
   {
     /// <summary>The cursor shown while the tool is current.</summary>
-    public object Cursor { get; set; }
+    public object Cursor { get => _toolCursor; set { _toolCursor = value; UpdateCursor(); } }
+    private object _toolCursor;
+
+    /// <summary>Called when the cursor is set, so a tool can follow it.</summary>
+    protected virtual void UpdateCursor() { }
 
     protected internal virtual Task OnActivateAsync(bool active)
     {

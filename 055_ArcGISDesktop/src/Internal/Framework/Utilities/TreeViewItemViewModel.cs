@@ -270,7 +270,10 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
       if (!SetProperty(ref _isSelected, selected, nameof(IsSelected)))
         return;
       if (selected)
+      {
         ItemSelected();
+        Parent?.ChildSelected();
+      }
       else
         ItemUnSelected();
     }
@@ -292,6 +295,9 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     protected virtual Task LoadChildrenAsync() => Task.CompletedTask;
 
     protected virtual void ItemSelected() { }
+
+    /// <summary>Called on each node above one that is selected.</summary>
+    public virtual void ChildSelected() => Parent?.ChildSelected();
 
     protected virtual void ItemUnSelected() { }
 
