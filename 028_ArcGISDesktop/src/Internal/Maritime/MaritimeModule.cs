@@ -768,11 +768,11 @@ namespace ArcGIS.Desktop.Internal.Maritime
       var selectedLayers = MapView.Active?.GetSelectedLayers();
       if (selectedLayers == null)
       {
-        var dockPane = FrameworkApplication.DockPaneManager.Find("esri_maritime_mcsDisplayProperties");
-        if (dockPane != null)
+        var pane = FrameworkApplication.DockPaneManager.Find("esri_maritime_mcsDisplayProperties");
+        if (pane != null)
         {
           FrameworkApplication.State.Deactivate("esri_mapping_mcsLayerSelectedCondition");
-          (dockPane as MCSDisplayPropertiesVM)?.Clear();
+          (pane as MCSDisplayPropertiesVM)?.Clear();
         }
         return;
       }
