@@ -75,5 +75,24 @@ namespace ArcGIS.Desktop.Internal.Maritime.Properties
         this["S57CompilationScale"] = value;
       }
     }
+
+    /// <summary>
+    /// Options of the S-58 error manager, one string separated by semicolons.
+    /// </summary>
+    [UserScopedSetting]
+    [DebuggerNonUserCode]
+    [DefaultSettingValue("")]
+    [SettingsManageability(SettingsManageability.Roaming)]
+    public string S58ErrorManagerOptions
+    {
+      get
+      {
+        return (string)this["S58ErrorManagerOptions"];
+      }
+      set
+      {
+        this["S58ErrorManagerOptions"] = value;
+      }
+    }
   }
 }
