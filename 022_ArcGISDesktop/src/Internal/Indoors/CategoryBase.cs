@@ -1,6 +1,5 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Indoors.Utilities;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
