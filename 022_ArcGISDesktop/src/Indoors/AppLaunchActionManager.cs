@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Indoors.Properties;
 using ArcGIS.Desktop.Mapping;
 using CancellationTokenSource = System.Threading.CancellationTokenSource;
 
-using ServiceContracts = ArcGIS.Desktop.Indoors.IndoorsModule.ServiceContracts;
 
 using Json = Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

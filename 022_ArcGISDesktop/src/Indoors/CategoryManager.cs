@@ -20,7 +20,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Extensions;
 using Newtonsoft.Json.Linq;
-using ServiceContracts = ArcGIS.ServiceContracts.Indoors;
 using IndoorsModule = ArcGIS.Desktop.Indoors.ServiceProvider.Module;
 
 namespace ArcGIS.Desktop.Indoors

@@ -5,7 +5,6 @@ using System.Windows;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Indoors.Models;
-using ServiceContracts = ArcGIS.Indoors.ServiceContracts;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Indoors

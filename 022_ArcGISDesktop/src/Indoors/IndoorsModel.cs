@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using System;
-using ServiceContracts = ArcGIS.Desktop.Indoors.ServiceContracts;
 
 namespace ArcGIS.Desktop.Indoors
 {
