@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Catalog;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+
+namespace ArcGIS.Desktop.Aviation.Utilities
+{
+  /// <summary>The part's shared helpers: data and workspace connections, list comparison.</summary>
+  internal static class Utils
+  {
+    /// <summary>Whether the two lists hold the same strings in the same order.</summary>
+    internal static bool CompareStringLists(List<string> first, List<string> second) =>
+      first == null || second == null ? first == second : first.SequenceEqual(second);
+
+    /// <summary>The data connection of the workspace (or dataset) at the path; null when none.</summary>
+    internal static Task<CIMDataConnection> GetDataSourceDataConnection(string path) =>
+      QueuedTask.Run(() => AviationModule.MappingInternal?.GetDataConnectionForURI(new Uri(path)));
+
+    /// <summary>The data connection of the geodatabase item.</summary>
+    internal static Task<CIMDataConnection> GetCIMDataConnection(GDBProjectItem item) => GetDataSourceDataConnection(item.Path);
+
+    /// <summary>The workspace part of a data connection; null when the connection names no workspace.</summary>
+    internal static CIMWorkspaceConnection CreateWorkspaceConnection(CIMDataConnection connection) => connection switch
+    {
+      CIMWorkspaceConnection workspace => workspace,
+      CIMStandardDataConnection standard => new CIMWorkspaceConnection { WorkspaceConnectionString = standard.WorkspaceConnectionString, WorkspaceFactory = standard.WorkspaceFactory },
+      _ => null
+    };
+
+    /// <summary>Whether both connections name the same workspace (same factory and connection string, case ignored).</summary>
+    internal static bool EquivalentCIMWorkspaceConnections(CIMWorkspaceConnection first, CIMWorkspaceConnection second) =>
+      first != null && second != null && first.WorkspaceFactory == second.WorkspaceFactory &&
+      string.Equals(first.WorkspaceConnectionString, second.WorkspaceConnectionString, StringComparison.OrdinalIgnoreCase);
+  }
+}
