@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Aviation.Models
     public class CreateCNSModel : PropertyChangedBase
     {
         private string _specification; private string _classification;
-        private CNSInfo _cnsMeasurement = null;
+        private CNSInfo _cnsMeasurement;
 
         private double? _firstCylinderRadius, _coneRadius, _coneAngle, _secondCylinderRadius, _secondCylinderHeight
                         , _AValue, _bValue, _hDirectionalValue, _RValue, _DValue, _HDirectionalValue, _LValue, _PhiValue;

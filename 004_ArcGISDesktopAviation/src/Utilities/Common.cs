@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.AGP.Mapping;
 using ArcGIS.Desktop.Mapping;
 using System.Windows;
 
