@@ -13,6 +13,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
     Off = 0x01,
     On = 0x02,
     Mixed = 0x03,
-    ReadOnly = 0x04
+    ReadOnly = 0x04,
+    DisableTri = 0x08
   }
 }
