@@ -25,6 +25,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     internal static bool IsAnyFleetRoutingAnalysisType(this NASolveType solveType)
       => solveType == NASolveType.VehicleRoutingProblem || solveType == NASolveType.LastMileDelivery || solveType == NASolveType.WasteCollection;
 
+    /// <summary>The fleet routing types made for one purpose (not the generic vehicle routing problem).</summary>
+    internal static bool IsSpecificFleetRoutingAnalysisType(this NASolveType solveType)
+      => solveType == NASolveType.LastMileDelivery || solveType == NASolveType.WasteCollection;
+
     /// <summary>
     /// The map's layer of that ID at any depth, null where there is none.
     /// </summary>

@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
                 return true;
             }
             // OD Cost Matrix also supports the independent input date time fields
-            else if (solveType == NASolveType.ODCostMatrix && category == NATimeReferenceTargetCategoryType.IndependentInputDateTimeFields)
+            else if (solveType == NASolveType.OriginDestinationCostMatrix && category == NATimeReferenceTargetCategoryType.IndependentInputDateTimeFields)
             {
                 return true;
             }
