@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework;
 
 namespace ArcGIS.Desktop.DataEngineering
@@ -18,6 +23,101 @@ namespace ArcGIS.Desktop.DataEngineering
 			if (FrameworkApplication.ApplicationTheme == ApplicationTheme.Dark)
 				imageName += "_dark";
 			return Path.Combine(ArcGIS.Desktop.Internal.Framework.FrameworkApplication.InstallPath, "Resources", "ArcToolBox", "Images", imageName + extension);
+		}
+			// Markers inside the raw statistic strings; each constant holds the text after "_key_".
+		internal const string _key_BAR = "BAR";
+		internal const string _key_HISTOGRAM = "HISTOGRAM";
+		internal const string _key_LINE = "LINE";
+		internal const string _key_MiniChart = "MiniChart";
+		internal const string _key__MultipleList__ = "_MultipleList_";
+		internal const string _key___Freq___ = "__Freq__";
+
+		// Mini chart colours (A, R, G, B) and stroke widths by chart key; "" is the not-calculated look.
+		internal static readonly Dictionary<string, int[]> FillColorsMiniCharts = new Dictionary<string, int[]>
+		{
+			[""] = new[] { 0, 0, 0, 0 }, [_key_BAR] = new[] { 255, 92, 140, 200 },
+			[_key_HISTOGRAM] = new[] { 255, 92, 140, 200 }, [_key_LINE] = new[] { 0, 0, 0, 0 },
+		};
+		internal static readonly Dictionary<string, int[]> StrokeColorsMiniCharts = new Dictionary<string, int[]>
+		{
+			[""] = new[] { 255, 160, 160, 160 }, [_key_BAR] = new[] { 255, 60, 100, 160 },
+			[_key_HISTOGRAM] = new[] { 255, 60, 100, 160 }, [_key_LINE] = new[] { 255, 60, 100, 160 },
+		};
+		internal static readonly Dictionary<string, double> StrokeThicknessMiniChart = new Dictionary<string, double>
+		{
+			[""] = 1, [_key_BAR] = 0.5, [_key_HISTOGRAM] = 0.5, [_key_LINE] = 1.5,
+		};
+
+		/// <summary>Types that are charted for tables but not for raster attribute tables.</summary>
+		internal static readonly List<FieldType> RasterAdditionalUnchartibleFieldTypes = new List<FieldType> { FieldType.String };
+
+		/// <summary>A number in the current culture, rounded to two decimals.</summary>
+		internal static string DoubleToString(double value)
+		{
+			return Math.Round(value, 2).ToString("#,##0.##", CultureInfo.CurrentCulture);
+		}
+
+		/// <summary>Like DoubleToString, but a value that would round to 0 keeps three significant digits.</summary>
+		internal static string DoubleToStringZeroRule(double value)
+		{
+			if (value != 0 && Math.Round(value, 2) == 0)
+				return value.ToString("G3", CultureInfo.CurrentCulture);
+			return DoubleToString(value);
+		}
+
+		/// <summary>How a raw date statistic is read: 0 date, 1 date with milliseconds, 2 date only, 3 time only, 4 with offset.</summary>
+		internal static short GetDateType(FieldType type, bool highPrecision)
+		{
+			switch (type)
+			{
+				case FieldType.DateOnly: return 2;
+				case FieldType.TimeOnly: return 3;
+				case FieldType.TimestampOffset: return 4;
+				default: return (short)(highPrecision ? 1 : 0);
+			}
+		}
+
+		/// <summary>Reads a raw (invariant) date statistic; a time only value falls on DateTime.MinValue's day.</summary>
+		internal static DateTime GetDate(string value, short type)
+		{
+			if (type == 3)
+				return DateTime.MinValue.Add(TimeSpan.Parse(value, CultureInfo.InvariantCulture));
+			if (type == 4)
+				return DateTimeOffset.Parse(value, CultureInfo.InvariantCulture).DateTime;
+			return DateTime.Parse(value, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>A raw date statistic shown in the given culture as the field's type shows it.</summary>
+		internal static string GetFormattedDate(string value, CultureInfo culture, IDEField field, bool highPrecision)
+		{
+			short type = GetDateType(field.Type, highPrecision);
+			DateTime date = GetDate(value, type);
+			switch (type)
+			{
+				case 2: return date.ToString("d", culture);
+				case 3: return date.ToString("T", culture);
+				case 1: return date.ToString(culture.DateTimeFormat.ShortDatePattern + " " + culture.DateTimeFormat.LongTimePattern.Replace("ss", "ss.fff"), culture);
+				default: return date.ToString("G", culture);
+			}
+		}
+
+		/// <summary>
+		/// Reads a tied-values statistic "v1;v2;..._MultipleList_total__Freq__frequency": the listed values formatted
+		/// for the field ('‽' stands for a ';' inside a value), how many values tie and their shared frequency.
+		/// Null when the text has no such list.
+		/// </summary>
+		internal static string[] ValuesFromList(string input, IDEField field, bool highPrecision, out long totalElements, out long frequency)
+		{
+			totalElements = 0;
+			frequency = 0;
+			var parts = input.Split(_key__MultipleList__);
+			if (parts.Length != 2)
+				return null;
+			var counts = parts[1].Split(_key___Freq___);
+			long.TryParse(counts[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out totalElements);
+			if (counts.Length > 1)
+				long.TryParse(counts[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out frequency);
+			return parts[0].Split(';').Select(v => DEField.GetValueFormatted(v, field, highPrecision).Replace("‽", ";")).ToArray();
 		}
 	}
 }
