@@ -75,6 +75,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_taskassistant_TaskAssistantModule"),
       // 071 (ArcGIS.Desktop.DataSourcesRaster)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_datasourcesraster"),
+      // 003 (ArcGIS.Desktop.Analyst3D)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_analyst3D_module"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the

@@ -1,0 +1,19 @@
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Analyst3D;
+using ArcGIS.Desktop.Internal.Analyst3DDataset;
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Analyst3D
+{
+  /// <summary>The 3D analyst module (esri_analyst3D_module): the part's way to the mapping module and its engine services.</summary>
+  public class Analyst3DModule : Module
+  {
+    internal static IInternalMappingModule MappingInternal => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
+
+    internal static IAnalyst3DDatasetService Analyst3DDatasetService => Analyst3DDatasetHelper.Analyst3DDatasetService;
+
+    /// <summary>The class code that the LAS point editing gives the points it changes; -1 leaves it unchanged.</summary>
+    internal static int NewClassCode { get; set; } = -1;
+  }
+}
