@@ -12,8 +12,5 @@ namespace ArcGIS.Desktop.Analyst3D
     internal static IInternalMappingModule MappingInternal => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
 
     internal static IAnalyst3DDatasetService Analyst3DDatasetService => Analyst3DDatasetHelper.Analyst3DDatasetService;
-
-    /// <summary>The class code that the LAS point editing gives the points it changes; -1 leaves it unchanged.</summary>
-    internal static int NewClassCode { get; set; } = -1;
   }
 }
