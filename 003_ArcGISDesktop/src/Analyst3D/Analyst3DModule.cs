@@ -12,5 +12,17 @@ namespace ArcGIS.Desktop.Analyst3D
     internal static IInternalMappingModule MappingInternal => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
 
     internal static IAnalyst3DDatasetService Analyst3DDatasetService => Analyst3DDatasetHelper.Analyst3DDatasetService;
+
+    private static Internal.Analyst3D.LineOfSight.LineOfSight _lineOfSight;
+
+    /// <summary>The line of sight data that the graph panes share, made on first use.</summary>
+    internal static Internal.Analyst3D.LineOfSight.LineOfSight LineOfSight => _lineOfSight ??= new Internal.Analyst3D.LineOfSight.LineOfSight();
+
+    protected override void Uninitialize()
+    {
+      _lineOfSight?.Dispose();
+      _lineOfSight = null;
+      base.Uninitialize();
+    }
   }
 }

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using ArcGIS.Desktop.Internal.DesktopService;
 
 
-namespace ServiceContracts
+namespace ArcGIS.Desktop.Internal.Analyst3D.ServiceContracts
 {
     /// <summary>
     /// IUnknown COM interfaces bind by declaration order, so methods must not be reordered,

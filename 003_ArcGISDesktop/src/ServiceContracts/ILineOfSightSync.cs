@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 
-namespace ServiceContracts
+namespace ArcGIS.Desktop.Internal.Analyst3D.ServiceContracts
 {
     /// <summary>
     /// The arrays arrive in name-matched pairs of horizontal distance and Z for each geometry or

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Analyst3D.ServiceContracts;
-using ArcGIS.Desktop.Internal.Analyst3D.Utilities;
 
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 
