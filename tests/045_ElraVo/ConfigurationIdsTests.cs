@@ -77,6 +77,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_datasourcesraster"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
+      // 003 (ArcGIS.Desktop.Analyst3D)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_analyst3D_module"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the

@@ -1,0 +1,28 @@
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Analyst3D;
+using ArcGIS.Desktop.Internal.Analyst3DDataset;
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Analyst3D
+{
+  /// <summary>The 3D analyst module (esri_analyst3D_module): the part's way to the mapping module and its engine services.</summary>
+  public class Analyst3DModule : Module
+  {
+    internal static IInternalMappingModule MappingInternal => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
+
+    internal static IAnalyst3DDatasetService Analyst3DDatasetService => Analyst3DDatasetHelper.Analyst3DDatasetService;
+
+    private static Internal.Analyst3D.LineOfSight.LineOfSight _lineOfSight;
+
+    /// <summary>The line of sight data that the graph panes share, made on first use.</summary>
+    internal static Internal.Analyst3D.LineOfSight.LineOfSight LineOfSight => _lineOfSight ??= new Internal.Analyst3D.LineOfSight.LineOfSight();
+
+    protected override void Uninitialize()
+    {
+      _lineOfSight?.Dispose();
+      _lineOfSight = null;
+      base.Uninitialize();
+    }
+  }
+}
