@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Defense.Common.GlobalVariable;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using System.Windows;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Defense.Common.Constant;
 
 namespace ArcGIS.Desktop.Defense.ClearingGrids.Helper;
 
