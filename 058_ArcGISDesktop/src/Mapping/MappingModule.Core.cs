@@ -87,13 +87,6 @@ namespace ArcGIS.Desktop.Mapping
 
     internal INativeMapQueryService MapQueryService => FindService(ref _mapQueryService);
 
-    // Stands here only while MappingModule.6.cs is held out of the build: that piece holds the
-    // property (it advises the module of the service too); this line goes when the piece comes in.
-    internal IRasterLayerService RasterLayerService => FindService(ref _rasterLayerService);
-
-    // Stands here only while MappingModule.6.cs is held out of the build, as the line above.
-    internal IQueryTableService QueryTableService => FindService(ref _queryTableService);
-
     internal IDiagramLayerService DiagramLayerService => FindService(ref _diagramLayerService);
 
     internal IVoxelLayerService VoxelLayerService => FindService(ref _voxelLayerService);

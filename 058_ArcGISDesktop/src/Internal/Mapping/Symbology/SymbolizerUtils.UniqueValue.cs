@@ -8,6 +8,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
   public static partial class SymbolizerUtils
   {
+    /// <summary>The field values of a bivariate renderer's classes at the corners of its grid (high or low in each attribute).</summary>
+    internal const string BivariateHighHighKey = "HighHigh";
+    internal const string BivariateHighLowKey = "HighLow";
+    internal const string BivariateLowHighKey = "LowHigh";
+    internal const string BivariateLowLowKey = "LowLow";
+
     /// <summary>What the renderer pages reach the engine through.</summary>
     internal static SymbolizerHost Host { get; } = new SymbolizerHost();
 
