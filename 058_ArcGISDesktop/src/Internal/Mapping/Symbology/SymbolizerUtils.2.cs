@@ -220,13 +220,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       dataGrid.Focus();
     }
 
-    private static bool FocusOnCellFirstDescendant<T>(DataGridCell cell) where T : UIElement
+    // T is a control type (no UIElement constraint: a constraint on a WPF type makes loading this class need WPF).
+    private static bool FocusOnCellFirstDescendant<T>(DataGridCell cell)
     {
       if (cell == null)
         return false;
 
       // True only when a descendant of type T exists and actually accepts focus.
-      return cell.GetFirstDescendant(typeof(T)) is T descendant && descendant.Focus();
+      return cell.GetFirstDescendant(typeof(T)) is UIElement descendant && descendant is T && descendant.Focus();
     }
 
     /// <summary>
