@@ -140,7 +140,7 @@ namespace ArcGIS.Desktop.Mapping
   }
 
   /// <summary>A layer that draws the features of one feature class.</summary>
-  public class FeatureLayer : BasicFeatureLayer
+  public partial class FeatureLayer : BasicFeatureLayer
   {
     private bool _featureClassHasM;
 

@@ -19,7 +19,8 @@ namespace ArcGIS.Desktop.Mapping
     {
       LayerProperty.TableFlags, LayerProperty.WorkspaceName, LayerProperty.DatabasePlatform, LayerProperty.DBUserName,
       LayerProperty.OrthoWorkspaceItemCategory, LayerProperty.CanExportData, LayerProperty.Versioned, LayerProperty.ChartCount,
-      LayerProperty.ServiceSubLayer_SourceLayerType,
+      LayerProperty.ServiceSubLayer_SourceLayerType, LayerProperty.CurrentRepresentationClassName, LayerProperty.RepresentationClassNames,
+      LayerProperty.TrackIdFieldName, LayerProperty.HasNonSpatialTracks,
     };
 
     private readonly Dictionary<LayerProperty, object> _internalProperties = new Dictionary<LayerProperty, object>();
