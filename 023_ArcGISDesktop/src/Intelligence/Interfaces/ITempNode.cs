@@ -11,6 +11,6 @@ namespace ArcGIS.Desktop.Intelligence.Interfaces
 		/// A long, like the target and source ids the overlay manager takes.
 		/// </summary>
 		long OID { get; set; }
-		(ImageSource, ImageSource, CIMColor) PreviewImages { get; set; }
+		(ImageSource SmallImage, ImageSource LargeImage, CIMColor FallBackColor) PreviewImages { get; set; }
 	}
 }
