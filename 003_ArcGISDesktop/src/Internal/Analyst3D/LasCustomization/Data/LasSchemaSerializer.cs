@@ -152,7 +152,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.LasCustomization.Data {
           var itemInfoValue = ItemInfoHelper.GetItemInfoValue(datasetPath);
           // A path that does not resolve, or metadata that cannot be edited, gives false with no
           // exception.
-          if (itemInfoValue is not { } itemInfo || !itemInfo.GetCanEditMetadata()) {
+          if (itemInfoValue is not { } itemInfo || !ItemInfoHelper.GetCanEditMetadata(itemInfo)) {
             return false;
           }
 
@@ -209,7 +209,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.LasCustomization.Data {
       try {
         var success = await QueuedTask.Run(async () => {
           var itemInfoValue = ItemInfoHelper.GetItemInfoValue(datasetPath);
-          if (itemInfoValue is not { } itemInfo || !itemInfo.GetCanEditMetadata()) {
+          if (itemInfoValue is not { } itemInfo || !ItemInfoHelper.GetCanEditMetadata(itemInfo)) {
             return false;
           }
 
