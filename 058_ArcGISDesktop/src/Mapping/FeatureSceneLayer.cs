@@ -16,6 +16,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The scene service has a feature service behind it (its features can be queried and edited).</summary>
     public bool HasAssociatedFeatureService => _hasAssociatedFeatureService;
 
+    /// <summary>The descriptions of the layer's fields.</summary>
+    public System.Collections.Generic.List<FieldDescription> GetFieldDescriptions() => GetFieldDescriptionsFromEngine(false);
+
     protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
     {
       base.Initialize(properties, managedProperties, creating, fireAny);

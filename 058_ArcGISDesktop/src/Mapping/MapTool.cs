@@ -44,6 +44,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The sketch snaps.</summary>
     protected bool UseSnapping { get; set; }
 
+    /// <summary>Holding the shift key while the tool is active selects in the view.</summary>
+    protected bool UseSelection { get; set; }
+
     /// <summary>The sketch follows the current editing template.</summary>
     protected bool UsesCurrentTemplate { get; set; }
 

@@ -39,6 +39,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Shows a WPF element over the view.</summary>
     public void AddOverlayControl(UIElement element) => MapViewInternal?.AddOverlayControl(element);
 
+    /// <summary>Draws the view again (with <paramref name="clearCache"/> from its data, not its cache).</summary>
+    public void Redraw(bool clearCache) => MapViewInternal?.Redraw(clearCache);
+
     /// <summary>Removes an element shown over the view; false when the view did not show it.</summary>
     public bool RemoveOverlayControl(UIElement element) => MapViewInternal?.RemoveOverlayControl(element) ?? false;
 

@@ -1,0 +1,18 @@
+namespace ArcGIS.Desktop.Internal.Mapping
+{
+  public partial class MapViewInternal
+  {
+    private string _toolbarID;
+
+    /// <summary>The id of the toolbar the active tool shows on the view; null for none.</summary>
+    public string ToolbarID
+    {
+      get => _toolbarID;
+      set
+      {
+        _toolbarID = value;
+        NotifyPropertyChanged();
+      }
+    }
+  }
+}
