@@ -1,7 +1,5 @@
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Core.Utils;
-using ArcGIS.Desktop.Mapping.Dialogs;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Mapping;
