@@ -128,20 +128,6 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 		public bool ImportWithinCurrentExtent;
 	}
 
-	/// <summary>
-	/// Public because it appears in public signatures; ProjectID together with the map URI and
-	/// layer URI identifies a layer across the boundary.
-	/// </summary>
-	[EditorBrowsable(EditorBrowsableState.Never)]
-	public struct LayerURI
-	{
-		public int ProjectID;
-		[MarshalAs(UnmanagedType.BStr)]
-		public string MapURI;
-		[MarshalAs(UnmanagedType.BStr)]
-		public string URI;
-	}
-
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	internal struct MergeClassInfo
 	{
