@@ -4,6 +4,7 @@ namespace ArcGIS.Desktop.Charts.ViewModels
     using ArcGIS.Desktop.Framework.Threading.Tasks;
     using ArcGIS.Desktop.Internal.Mapping;
     using ArcGIS.Desktop.Mapping;
+    using ArcGIS.Desktop.Mapping.Events;
     using System;
     using System.Collections.Generic;
     using System.Threading.Tasks;

@@ -466,8 +466,13 @@ namespace ArcGIS.Desktop.Mapping
         LayerFieldDescriptionChangedEvents.Publish(new LayerFieldDescriptionChangedEventsArgs(layer));
     }
 
-    public void OnTableFieldDescriptionsChanged(int repositoryID, string mapPath, string tablePath, ICIMPayload pFieldDescription) =>
-      PublishMemberChanged(MemberOfPath(FindMap(mapPath), tablePath), MapMemberEventHint.Any);
+    public void OnTableFieldDescriptionsChanged(int repositoryID, string mapPath, string tablePath, ICIMPayload pFieldDescription)
+    {
+      var member = MemberOfPath(FindMap(mapPath), tablePath);
+      PublishMemberChanged(member, MapMemberEventHint.Any);
+      if (member is StandaloneTable table)
+        StandaloneTableFieldDescriptionChangedEvents.Publish(new StandaloneTableFieldDescriptionChangedEventsArgs(table));
+    }
 
     public void OnMapMemberSubtypesChanged(int repositoryID, string mapPath, string mapMemberPath) =>
       PublishMemberChanged(MemberOfPath(FindMap(mapPath), mapMemberPath), MapMemberEventHint.Any);

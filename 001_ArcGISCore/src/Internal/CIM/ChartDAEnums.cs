@@ -127,6 +127,10 @@ namespace ArcGIS.Core.CIM
 		EqualIntervalsFromStartTime = 1,
 		EqualIntervalsFromEndTime = 2,
 		CalendarIntervals = 3,
+		SnapToEarliest = 4,
+		RoundToLatest = 5,
+		ReferenceTime = 6,
+		Total = 7,
 	}
 }
 

@@ -367,7 +367,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   }
 
   /// <summary>An item of a gallery.</summary>
-  public class GalleryItem : PropertyChangedBase
+  public class GalleryItem : PropertyChangedBase, IGalleryItem
   {
     public GalleryItem(string text, object icon = null, string tooltip = null, string groupName = null)
     {
