@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Charts;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
@@ -49,7 +48,7 @@ namespace ArcGIS.Desktop.Charts
       // the parent layer's URI; afterwards only the flag and IsExpanded notification change.
       if (!IsInit)
       {
-        var mapMember = ((ViewModelBase)Parent).Model as MapMember;
+        var mapMember = ((TOCItemViewModel)Parent).Model as MapMember;
         // The publish is queued on the UI dispatcher and awaited before the base expansion runs.
         await Application.Current.Dispatcher.BeginInvoke(new Action(() =>
         {

@@ -11,7 +11,6 @@ using System.Linq;
 using System.Diagnostics;
 using System.Windows.Media;
 using ArcGIS.Core.Data;
-using ChartsIconsLibrary;
 
 namespace ArcGIS.Desktop.Charts
 {   //used for combo chart

@@ -3,7 +3,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
