@@ -1141,6 +1141,18 @@ namespace ArcGIS.Desktop.Sharing.Properties {
             }
         }
         
+        internal static string NameTooLongErrorMsg {
+            get {
+                return ResourceManager.GetString("NameTooLongErrorMsg", resourceCulture);
+            }
+        }
+        
+        internal static string NoNameTooltip {
+            get {
+                return ResourceManager.GetString("NoNameTooltip", resourceCulture);
+            }
+        }
+        
         internal static string InvalidPathErrorMsg {
             get {
                 return ResourceManager.GetString("InvalidPathErrorMsg", resourceCulture);

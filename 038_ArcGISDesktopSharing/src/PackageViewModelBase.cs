@@ -1,0 +1,251 @@
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Core.Sharing;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Input;
+
+namespace ArcGIS.Desktop.Sharing
+{
+  /// <summary>
+  /// A page of the sharing pane (a package, a web layer or map, a service...): the item's name, summary and tags, where
+  /// it goes (uploaded to the active portal and/or saved to a local file), the page's busy, success and error state, and
+  /// the checks and steps that each kind of page overrides.
+  /// </summary>
+  internal abstract class PackageViewModelBase : PropertyChangedBase
+  {
+    /// <summary>Longest item name that the portal takes.</summary>
+    internal const int MaxNameLength = 250;
+
+    private esriPackageType _packageType;
+    private string _displayName = string.Empty;
+    private string _title;
+    private string _summary = string.Empty;
+    private string _localFile = string.Empty;
+    private string _folder = string.Empty;
+    private bool _uploadOnline = true;
+    private bool _saveLocal;
+    private bool _isBusy;
+    private bool _isModified;
+    private int _selectedIndex;
+    private string _errorMessage;
+    private Visibility _showError = Visibility.Collapsed;
+    private Visibility _showSuccess = Visibility.Collapsed;
+
+    /// <summary>The sharing pane that shows the page.</summary>
+    public SharingPaneViewModel DockPaneVM => FrameworkApplication.DockPaneManager.Find("esri_sharing_sharingPane") as SharingPaneViewModel;
+
+    internal esriPackageType PackageTypeID => _packageType;
+
+    protected void SetPackageType(esriPackageType packageType) => _packageType = packageType;
+
+    /// <summary>The local file's extension for the page's kind of package (empty for pages that publish).</summary>
+    public string PackageExt => _packageType switch
+    {
+      esriPackageType.esriPackageType_LayerPackage => ".lpkx",
+      esriPackageType.esriPackageType_MapPackage or esriPackageType.esriPackageType_BasemapPackage => ".mpkx",
+      esriPackageType.esriPackageType_ProjectPackage => ".ppkx",
+      esriPackageType.esriPackageType_ProjectTemplate => ".aptx",
+      esriPackageType.esriPackageType_MobileMapPackage => ".mmpk",
+      esriPackageType.esriPackageType_DeepLearningPackage => ".dlpk",
+      _ => string.Empty,
+    };
+
+    /// <summary>Whether the active portal takes the page's items (a signed-in portal that publishing is supported on).</summary>
+    public bool SupportedPortal => DockPaneVM != null && DockPaneVM.IsSignedIn && DockPaneVM.IsPublishSupportedPortal;
+
+    public string Title { get => _title; set => SetProperty(ref _title, value); }
+
+    /// <summary>The item's name as typed; <see cref="Name"/> is the name that is shared.</summary>
+    public string DisplayName
+    {
+      get => _displayName;
+      set
+      {
+        if (SetProperty(ref _displayName, value ?? string.Empty))
+        {
+          IsModified = true;
+          NotifyPropertyChanged(nameof(Name));
+          UpdateShareStatus();
+          _ = UpdateOnNameChanged();
+        }
+      }
+    }
+
+    public string Name => DisplayName.Trim();
+
+    /// <summary>The portal folder the item goes to (empty for the root folder).</summary>
+    public string Folder { get => _folder; set => SetProperty(ref _folder, value ?? string.Empty); }
+
+    public string Summary { get => _summary; set { if (SetProperty(ref _summary, value)) IsModified = true; } }
+
+    public ObservableCollection<string> NewTags { get; } = new ObservableCollection<string>();
+
+    public List<string> MyCategories { get; } = new List<string>();
+
+    public string LocalFile { get => _localFile; set { if (SetProperty(ref _localFile, value)) UpdateShareStatus(); } }
+
+    public bool UploadOnline { get => _uploadOnline; set { if (SetProperty(ref _uploadOnline, value)) UpdateShareStatus(); } }
+
+    public bool SaveLocal { get => _saveLocal; set { if (SetProperty(ref _saveLocal, value)) UpdateShareStatus(); } }
+
+    public bool IsBusy { get => _isBusy; set { if (SetProperty(ref _isBusy, value)) UpdateShareStatus(); } }
+
+    public bool IsModified { get => _isModified; set => SetProperty(ref _isModified, value); }
+
+    /// <summary>The page's tab (0 the settings, 1 the analyzer's messages...).</summary>
+    public int SelectedIndex { get => _selectedIndex; set { if (SetProperty(ref _selectedIndex, value)) SelectedTabChanged(); } }
+
+    public string ErrorMessage { get => _errorMessage; set => SetProperty(ref _errorMessage, value); }
+    public Visibility ShowError { get => _showError; set => SetProperty(ref _showError, value); }
+    public Visibility ShowSuccess { get => _showSuccess; set => SetProperty(ref _showSuccess, value); }
+
+    /// <summary>The sharing job the page started last (0 before one starts).</summary>
+    public int CurrentJobID { get; set; }
+
+    /// <summary>The external sharing session that opened the page, if any.</summary>
+    public string ExternalSessionID { get; set; }
+
+    /// <summary>True while the pane hands its jobs to the external sharing process.</summary>
+    public bool IsExternalSharingProcess { get; set; }
+
+    public bool IsSharingProcessRunning { get; set; }
+
+    /// <summary>Whether the share button is enabled.</summary>
+    public bool ValidToShare => !IsBusy && IsValidToShare();
+
+    public string ShareTooltip => ValidToShare ? GetShareTooltip() : GetDisabledTooltip();
+
+    /// <summary>Tells the page's bindings that the share state may have changed.</summary>
+    public void UpdateShareStatus()
+    {
+      NotifyPropertyChanged(nameof(ValidToShare));
+      NotifyPropertyChanged(nameof(ShareTooltip));
+    }
+
+    /// <summary>Puts the page back to its start: a new item with nothing typed, the first tab, no message.</summary>
+    public void Reset()
+    {
+      _displayName = string.Empty;
+      _summary = string.Empty;
+      _folder = string.Empty;
+      NewTags.Clear();
+      MyCategories.Clear();
+      ErrorMessage = null;
+      ShowError = Visibility.Collapsed;
+      ShowSuccess = Visibility.Collapsed;
+      SelectedIndex = 0;
+      ExternalSessionID = null;
+      ResetEx();
+      IsModified = false;
+      NotifyPropertyChanged(string.Empty);
+    }
+
+    /// <summary>The page's own part of <see cref="Reset"/>.</summary>
+    public virtual void ResetEx() { }
+
+    /// <summary>False (with the error shown) when the name is longer than the portal takes.</summary>
+    public bool ValidateNameLength()
+    {
+      if (Name.Length <= MaxNameLength)
+        return true;
+      ErrorMessage = string.Format(Properties.Resources.NameTooLongErrorMsg, MaxNameLength);
+      ShowError = Visibility.Visible;
+      return false;
+    }
+
+    /// <summary>The tags as the sharing job takes them (comma separated).</summary>
+    public string GetTags() => string.Join(",", NewTags.Select(t => t.Trim()).Where(t => t.Length > 0));
+
+    /// <summary>Gives the job the item's name and title.</summary>
+    public void SetTitle(ref SharingInfo info)
+    {
+      info.webItemName = Name;
+      info.webItemTitle = Name;
+    }
+
+    /// <summary>Whether the job goes to the external sharing process.</summary>
+    public bool RunningExternalProcess() => IsExternalSharingProcess;
+
+    /// <summary>Saves the map's pending edits before a share (their data is shared as saved); false when they can't be saved.</summary>
+    public async Task<bool> SuppressUnsavedEdit()
+    {
+      if (!ArcGIS.Desktop.Core.Project.Current.HasEdits)
+        return true;
+      return await ArcGIS.Desktop.Core.Project.Current.SaveEditsAsync();
+    }
+
+    /// <summary>Runs the page's share job (its own <see cref="Share"/>) and marks the page busy meanwhile.</summary>
+    public async Task StartPackage()
+    {
+      IsBusy = true;
+      try { await Share(); }
+      finally { IsBusy = false; }
+    }
+
+    /// <summary>Whether the page's settings can be shared: a name, and a place to go (a supported portal or a valid local file).</summary>
+    public virtual bool IsValidToShare()
+    {
+      if (string.IsNullOrWhiteSpace(DisplayName))
+        return false;
+      if (UploadOnline && !SupportedPortal)
+        return false;
+      if (SaveLocal && (string.IsNullOrWhiteSpace(LocalFile) || !Directory.Exists(Path.GetDirectoryName(LocalFile))))
+        return false;
+      return UploadOnline || SaveLocal;
+    }
+
+    /// <summary>Why the share button is disabled; follows the checks of <see cref="IsValidToShare"/>.</summary>
+    public virtual string GetDisabledTooltip()
+    {
+      if (string.IsNullOrWhiteSpace(DisplayName))
+        return Properties.Resources.NoNameTooltip;
+      if (UploadOnline && !SupportedPortal)
+        return Properties.Resources.ShareUnsupportedPortalTooltip;
+      return Properties.Resources.InvalidPathErrorMsg;
+    }
+
+    public virtual string GetShareTooltip() => string.Empty;
+    public virtual string GetSuccessMessage() => string.Empty;
+    public virtual Task Share() => Task.CompletedTask;
+    public virtual Task Analyze() => Task.CompletedTask;
+    public virtual Task StageSD() => Task.CompletedTask;
+    public virtual ICommand AnalyzeCmd => null;
+    public virtual ICommand CompareLayerIDCmd => null;
+    public virtual bool EnableAnalyzeShare => ValidToShare;
+    public virtual bool IsOverwrite() => false;
+    public virtual void RecheckValidToShare() => UpdateShareStatus();
+    public virtual void SelectedTabChanged() { }
+    public virtual void SyncProperties() { }
+    public virtual Task UpdateOnNameChanged() => Task.CompletedTask;
+    public virtual Task UpdateOnServerFolderNameChanged() => Task.CompletedTask;
+    public virtual eSVCServiceType GetServiceType() => eSVCServiceType.Unknown;
+    public virtual string GetServiceSubType() => string.Empty;
+    public virtual bool HasFeatureService() => false;
+    public virtual bool HasHostedTileService() => false;
+    public virtual bool HasSceneService() => false;
+    public virtual bool HasVectorTileService() => false;
+    public virtual bool HasCachedImageService() => false;
+    public virtual bool HasCachedMapImageService() => false;
+    public virtual bool IsHostedMapImageService() => false;
+    public virtual bool IsPublishedToServer() => false;
+    public virtual bool HasValidFederatedServer() => true;
+    public virtual bool OfflineRequireSummary() => false;
+    public virtual bool IsCandidateToSaveConnectedSD => false;
+    public virtual bool IsServiceTypeForSaveConnectedSD => false;
+    public virtual bool SupportCompareServiceID => false;
+    public virtual bool ShowServiceLayerIDs => false;
+    public virtual bool ShowFederatedServersList => false;
+    public virtual bool ShowFederatedServerFolder => false;
+    public virtual string FederatedServerTooltip => string.Empty;
+    public virtual ServerInfo SelectedFederatedServer { get; set; }
+    public virtual void ResetEstimateCache() { }
+    public virtual void UpdateCacheInfo() { }
+    public virtual void UpdateValidAOICacheWarning() { }
+  }
+}
