@@ -412,7 +412,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                 //remote processing check to ensure the server is the same as connected to ActivePortal
                 if (IsRemoteProcessingMode && !PortalUtils.IsActivePortal(this.HostPortal))
                 {
-                    LogMessages(new[] { Tuple.Create<GPMessageType, string>(GPMessageType.ErrorMessage, string.Format(OrthoMappingResources.ActivePortalIsNotTheHostingPortal, this.HostPortal)) }, showMsgBox: false);
+                    LogMessages(new[] { Tuple.Create<GPMessageType, string>(GPMessageType.Error, string.Format(OrthoMappingResources.ActivePortalIsNotTheHostingPortal, this.HostPortal)) }, showMsgBox: false);
                     return false;
                 }
 
@@ -420,7 +420,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                 // rejected instead of queued.
                 if (_gpToolsHandler.IsQueued || _gpToolsHandler.IsRunning)
                 {
-                    LogMessages(new[] { Tuple.Create<GPMessageType, string>(GPMessageType.ErrorMessage, OrthoMappingResources.HasProcessInProgress) }, showMsgBox: false);
+                    LogMessages(new[] { Tuple.Create<GPMessageType, string>(GPMessageType.Error, OrthoMappingResources.HasProcessInProgress) }, showMsgBox: false);
                     return false;
                 }
 

@@ -387,8 +387,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 			await RemoveWorkspaceItemAsync(prodItem.WorkspacePath, prodItem.WksItemType, prodItem.WksItemInfo);
 
 			// These events let catalog views and search results drop the deleted item.
-			Events.ProjectItemDeletedEvent.Publish(new ProjectItemDeletedEventArgs() { Item = projectItem });
-			Events.RefreshSearchResultsEvent.Publish(new RefreshSearchResultsEventArgs());
+			ProjectItemDeletedEvent.Publish(new ProjectItemDeletedEventArgs() { Item = projectItem });
+			RefreshSearchResultsEvent.Publish(new RefreshSearchResultsEventArgs());
 		}
 
 		// Used by DeleteWorkspaceItemAsync(...) above
@@ -703,7 +703,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 		{
 			// Unlike the other service calls, exceptions from Execute are not caught here, so they
 			// reach the awaiting caller.
-			return QueuedTask.Run(() => Service.Execute(command, input));
+			return QueuedTask.Run(() => Service.Execute(Project.Current.GetID(), command, input));
 		}
 
 		#endregion Execute
