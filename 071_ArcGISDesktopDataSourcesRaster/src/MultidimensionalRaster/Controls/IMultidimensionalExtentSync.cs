@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
         /// Each dimension extent is a dimension name with its start and end values.
         /// </summary>
         Task InitializeAsync(IInternalBasicRasterLayer rasterLayer, MultidimensionalInfoHelper2 mdimInfoHelper,
-            string[] selectedVariables, List<(string, DimensionValue, DimensionValue)> dimensionExtents);
+            string[] selectedVariables, List<(string variable, DimensionValue minExtent, DimensionValue maxExtent)> dimensionExtents);
 
         /// <summary>
         /// The optional extent definition is used when given; otherwise the display is built from
