@@ -1346,7 +1346,8 @@ namespace ArcGIS.Core.CIM
     BasemapBackground,
     BasemapTopReference,
     MapNotes,
-    Reference
+    Reference,
+    Mixed
   }
 
   /// <summary>

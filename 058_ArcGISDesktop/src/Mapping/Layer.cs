@@ -44,6 +44,9 @@ namespace ArcGIS.Desktop.Mapping
     public void SetVisibility(bool visibility) =>
       Map.UpdateMapMember(new MapMember[] { this }, LayerProperty.Visibility, new object[] { visibility });
 
+    /// <summary>Sets one of the layer's properties in its map; on the worker thread.</summary>
+    internal void SetProperty(LayerProperty property, object value) => Map.UpdateMapMember(new MapMember[] { this }, property, new[] { value });
+
     /// <summary>
     /// Whether the layer draws in the view: the view shows the layer's map, and the layer and every
     /// group layer above it are switched on.

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.ComponentModel;
 using System.Windows;
 using ArcGIS.Core.CIM;
@@ -41,6 +42,15 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Draws the view again (with <paramref name="clearCache"/> from its data, not its cache).</summary>
     public void Redraw(bool clearCache) => MapViewInternal?.Redraw(clearCache);
+
+    /// <summary>Zooms the view to the layer's extent; false without an internal view or a layer.</summary>
+    public Task<bool> ZoomToAsync(Layer layer)
+    {
+      if (MapViewInternal == null || layer == null)
+        return Task.FromResult(false);
+      MapViewInternal.ZoomToLayer(layer);
+      return Task.FromResult(true);
+    }
 
     /// <summary>Removes an element shown over the view; false when the view did not show it.</summary>
     public bool RemoveOverlayControl(UIElement element) => MapViewInternal?.RemoveOverlayControl(element) ?? false;

@@ -86,7 +86,7 @@ RULES (Strict)
 				// message as unsupported members. This check is awaited before any change is
 				// queued.
 				var isQueryLayer = await ArcGIS.Desktop.Mapping.MappingModule.Internal.QueryLayerIsRegisteredAsObjectAsync(ArcGIS.Desktop.Core.Project.Current.GetID(),
-					layerInfo.URI, Framework.Threading.Tasks.Progressor.None);
+					layerInfo.URI, Progressor.None);
 
 				if (!isQueryLayer)
 					return new AIFunctionError($"{layerInfo.Name} does not support definition queries.");
@@ -134,7 +134,7 @@ RULES (Strict)
 					return new AIFunctionError($"{layerInfo.Name} does not support definition queries.");
 
 				var isQueryLayer = await ArcGIS.Desktop.Mapping.MappingModule.Internal.QueryLayerIsRegisteredAsObjectAsync(ArcGIS.Desktop.Core.Project.Current.GetID(),
-					layerInfo.URI, Framework.Threading.Tasks.Progressor.None);
+					layerInfo.URI, Progressor.None);
 
 				if (!isQueryLayer)
 					return new AIFunctionError($"{layerInfo.Name} does not support definition queries.");

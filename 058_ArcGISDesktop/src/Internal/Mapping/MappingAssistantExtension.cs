@@ -114,7 +114,7 @@ class MappingAssistantExtension
         // dispatched, so a later failure inside OpenFieldsView is not caught here.
         await Application.Current.Dispatcher.BeginInvoke(async () =>
           {
-            await FieldUtilities.OpenFieldsView(currentLayer);
+            await MappingModule.Current.OpenFieldsViewFromMapMemberAsync(currentLayer);
           }
           );
         
@@ -206,7 +206,7 @@ class MappingAssistantExtension
     {
       // QueuedTask.Run unwraps the returned task, so the awaited call completes only after the
       // removal finishes.
-      await QueuedTask.Run(() => MapView.Active.Map.RemoveLayersAsync([currentLayer.URI]));
+      await QueuedTask.Run(() => MapView.Active.Map.RemoveLayer(currentLayer));
       
       return new AIFunctionResult(string.Format(LocalResources.AIAssistantRes.MappingSkills_RemoveLayerSuccess, layerName));
     }
@@ -241,7 +241,7 @@ class MappingAssistantExtension
 
     try
     {
-      var fieldDescriptions = await currentLayer.QueryLayerFieldInfoAsync();
+      var fieldDescriptions = await QueuedTask.Run(currentLayer.QueryLayerFieldInfo);
 
       // A null or empty field list is reported the same way as a failed query.
       if (fieldDescriptions != null && fieldDescriptions.Length > 0)
@@ -677,10 +677,9 @@ class MappingAssistantExtension
   }
 
   #endregion
+}
 
-  #region Nested Class
-  
-  [Description("Class containing information about each layer in a map.")]
+[Description("Class containing information about each layer in a map.")]
   public class AILayerInformation
   {
     [Description("Name of the layer in the map. Layer names are not unique.")]
@@ -709,5 +708,3 @@ class MappingAssistantExtension
       URI = uRI;
     }
   }
-  #endregion
-}
