@@ -135,7 +135,7 @@ RULES (Strict)
                 if (Utilities.DoesPathStartWithHttp(uri) == false)
                 {
                     // The data source check runs on the QueuedTask thread.
-                    bool is3DTilesLayer = await QueuedTask.Run(() =>
+                    bool is3DTilesLayer = await Framework.Threading.Tasks.QueuedTask.Run(() =>
                     {
                         return Tiles3DLayerUtilities.Is3DTilesDataSource(uri);
                     });
