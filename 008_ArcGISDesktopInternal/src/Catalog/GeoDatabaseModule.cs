@@ -45,6 +45,15 @@ namespace ArcGIS.Desktop.Internal.Catalog
     private static IAGOBrowseService _agoBrowseService;
     internal static IAGOBrowseService AGOBrowseService => _agoBrowseService ??= ServiceManager.Find<IAGOBrowseService>();
 
+    /// <summary>The search helper (filters, sort) of the active catalog window.</summary>
+    internal ArcGIS.Desktop.Core.Search.OnlineSearchHelper CurrentOnlineSearchHelper => Project.GetActiveCatalogWindow() switch
+    {
+      ProjectPaneVM pane => pane.OnlineSearchHelper,
+      ProjectDockPaneVM dockPane => dockPane.OnlineSearchHelper,
+      BrowseDialogVM dialog => dialog.OnlineSearchHelper,
+      _ => null
+    };
+
     internal IInternalMappingItemInfo MappingItemInfo => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingItemInfo;
 
     private readonly CatalogFindManager _catalogFindManager = new CatalogFindManager();
@@ -55,11 +64,25 @@ namespace ArcGIS.Desktop.Internal.Catalog
     /// <summary>The manager of the project's server and database connections.</summary>
     internal ServerConnectionManager ServerConnectionManager => ServerConnectionManager.Current;
 
-    /// <summary>Registers the find manager, where the mapping module looks it up.</summary>
+    /// <summary>Registers the find manager, where the mapping module looks it up, and the classes of the portal's places, groups and folders.</summary>
     protected override bool Initialize()
     {
       ServiceManager.Register<IInternalCatalogFindManager>(_catalogFindManager);
+      RegisterOnlineItemClasses();
       return true;
+    }
+
+    /// <summary>The item cache makes the online place's children (by their type ids) and the portal's groups and folders with the catalog's classes.</summary>
+    internal static void RegisterOnlineItemClasses()
+    {
+      ItemCacheFactory.RegisterItemClass(OnlinePlaces.esri_browsePlaces_Online_UserContent, iiv => new OnlineUserContent(iiv));
+      ItemCacheFactory.RegisterItemClass("esri_browsePlaces_Online_MyFavorites", iiv => new OnlineUserFavorites(iiv));
+      ItemCacheFactory.RegisterItemClass(OnlinePlaces.esri_browsePlaces_Online_UserGroups, iiv => new OnlineMyGroups(iiv));
+      ItemCacheFactory.RegisterItemClass("esri_browsePlaces_Online_MyOrganization", iiv => new OnlineUserOrganization(iiv));
+      ItemCacheFactory.RegisterItemClass(OnlinePlaces.esri_browsePlaces_Online_FeaturedItems, iiv => new OnlineContent(iiv));
+      ItemCacheFactory.RegisterItemClass("esri_browsePlaces_OnlineLivingAtlasPlace", iiv => new OnlineLivingAtlas(iiv));
+      ItemCacheFactory.RegisterItemClass("portal_group", iiv => new OnlineGroup(iiv));
+      ItemCacheFactory.RegisterItemClass("portal_folder", iiv => new OnlineFolder(iiv));
     }
 
     protected override bool CanUnload()

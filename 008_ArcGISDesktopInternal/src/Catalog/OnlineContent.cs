@@ -3,6 +3,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 using System;
+using System.Web.Script.Serialization;
 using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Internal.Catalog

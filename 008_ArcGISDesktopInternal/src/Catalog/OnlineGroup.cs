@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
   /// A portal group shown as a browsable container whose children are the group's items, fetched a
   /// page at a time.
   /// </summary>
-  internal class OnlineGroup : PortalGroup, IOnlineFetch, IOnlineItem2
+  internal class OnlineGroup : ArcGIS.Desktop.Core.Portal.PortalGroup, IOnlineFetch, IOnlineItem2
   {
     #region Private Members
 
@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
         OnlineSearchHelper helper = this.GetSearchHelper(concerns, isAppend);
 
-        SortFieldOptions sortBy = SortFieldOptions.Name;
+        SortFieldOptions sortBy = SortFieldOptions.title;
         bool sortAphabetically = true;
         string extraQuery = string.Empty;
         string currentCategory = string.Empty;

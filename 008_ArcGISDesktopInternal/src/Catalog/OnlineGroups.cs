@@ -1,4 +1,5 @@
 using System;
+using System.Web.Script.Serialization;
 using System.Collections.Generic;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;

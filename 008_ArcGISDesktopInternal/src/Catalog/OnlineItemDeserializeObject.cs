@@ -258,16 +258,16 @@ namespace ArcGIS.Desktop.Internal.Catalog
 			switch (btn)
 			{
 				case "org":
-					onlineItem.Access = ArcGIS.Desktop.Internal.Catalog.Access.Private;
+					onlineItem.Access = ArcGIS.Desktop.Core.Portal.Access.Organization;
 					break;
 				case "public":
-					onlineItem.Access = ArcGIS.Desktop.Internal.Catalog.Access.Public;
+					onlineItem.Access = ArcGIS.Desktop.Core.Portal.Access.Public;
 					break;
 				case "shared":
-					onlineItem.Access = ArcGIS.Desktop.Internal.Catalog.Access.Shared;
+					onlineItem.Access = ArcGIS.Desktop.Core.Portal.Access.Shared;
 					break;
 				case "private":
-					onlineItem.Access = ArcGIS.Desktop.Internal.Catalog.Access.Owner;
+					onlineItem.Access = ArcGIS.Desktop.Core.Portal.Access.Private;
 					break;
 			}
 		}

@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
       {
         OnlineSearchHelper helper = this.GetSearchHelper(concerns, isAppend);
 
-        SortFieldOptions sortby = SortFieldOptions.Owner;
+        SortFieldOptions sortby = SortFieldOptions.owner;
         bool sortAlpha = true;
         string currentCategory = "";
 
@@ -235,7 +235,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         fq = groups;
         currentCategory = "myContent";
 
-        SortFieldOptions sortBy = SortFieldOptions.Name;
+        SortFieldOptions sortBy = SortFieldOptions.title;
         bool sortAphabetically = false;
         string bbox = string.Empty;
         bool fetchTags = false;
@@ -389,6 +389,20 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
 
       return results;
+    }
+  
+    /// <summary>The user's groups, read once on a first page; the search of their content is made from them.</summary>
+    private List<OnlineItemDeserializeObject> AllGroups { get; set; } = new List<OnlineItemDeserializeObject>();
+
+    /// <summary>All the groups the signed-on user belongs to, in the helper's sort.</summary>
+    private List<OnlineItemDeserializeObject> GetAllGroups(OnlineSearchHelper helper)
+    {
+      string json = GeoDatabaseModule.AGOBrowseService.GetUserAccess(string.Empty, helper.SortBy, helper.SortAlphabetically, true, 1, 100);
+      var response = string.IsNullOrEmpty(json) ? null : JsonConvert.DeserializeObject<OnlineResponse>(json);
+      if (response == null)
+        return new List<OnlineItemDeserializeObject>();
+      response.Validate();
+      return response.Results.Count > 0 ? response.Results : response.Groups;
     }
   }
 }

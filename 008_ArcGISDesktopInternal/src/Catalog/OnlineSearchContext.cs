@@ -58,5 +58,17 @@ namespace ArcGIS.Desktop.Internal.Catalog
         /// Value that corresponds to a content search for Living Atlas content
         /// </summary>
         LIVINGATLAS = 9,
+
+        /// <summary>
+        /// The names the catalog's portal places search by: the same contexts, and the user's own
+        /// groups (Starred).
+        /// </summary>
+        Groups = GROUP,
+        LivingAtlas = LIVINGATLAS,
+        MyGroups = FORGROUPSMY,
+        UserContent = MYCONTENT,
+        OrganizationOnlyItems = CONTENT,
+        OrganizationOnlyGroups = FORGROUPSORG,
+        Starred = 10,
     }
 }

@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
                 queryString += $"owner:{OnlineHelper.UserName}";
                 var onlineHelper = GetSearchHelper(concerns, isAppend);
 
-                SortFieldOptions sortField = Desktop.Internal.DesktopService.SortFieldOptions.Relevance;
+                SortFieldOptions sortField = Desktop.Internal.DesktopService.SortFieldOptions.relevance;
 
                 string extraQueryStr = string.Empty;
                 bool sortAlphabetical = false;
@@ -172,7 +172,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
             }
         }
 
-        IEnumerable<OnlineTags> IOnlineItem2.OnlineTags
+        IEnumerable<ArcGIS.Desktop.Core.CoreModule.OnlineTags> IOnlineItem2.OnlineTags
         {
             get => _tags;
             set => _tags = value;

@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
 		 #region IOnlineItem2 Members
 
-		IEnumerable<OnlineTags> IOnlineItem2.OnlineTags
+		IEnumerable<ArcGIS.Desktop.Core.CoreModule.OnlineTags> IOnlineItem2.OnlineTags
 		{
 			get
 			{
@@ -132,7 +132,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
 				// Get the search options and add extra appropriately
 				var onlineHelper = GetSearchHelper(concerns, isAppend);
-				SortFieldOptions sortBy = SortFieldOptions.name;
+				SortFieldOptions sortBy = SortFieldOptions.title;
 				bool fetchTags = false;
 				string extra = string.Empty;
 				bool sortAlpha = false;

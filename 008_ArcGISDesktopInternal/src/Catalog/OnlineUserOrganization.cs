@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
 		#region IOnlineItem2 Members
 
-		IEnumerable<OnlineTags> IOnlineItem2.OnlineTags
+		IEnumerable<ArcGIS.Desktop.Core.CoreModule.OnlineTags> IOnlineItem2.OnlineTags
 		{
 			get
 			{
@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 				queryExtra += string.Format("orgid:{0}", orgID);
 
 				var onlineHelper = GetSearchHelper(concerns, isAppend);
-				SortFieldOptions sortBy = SortFieldOptions.name;
+				SortFieldOptions sortBy = SortFieldOptions.title;
 				bool fetchTags = false;
 				bool useGroups = false;
 				string queryRegion = "";

@@ -34,7 +34,12 @@ namespace ArcGIS.Desktop.Core
     internal int NextStart { get; set; }
 
     /// <summary>Items of a higher group order are listed first.</summary>
-    internal virtual int GroupSortOrder => IsContainer ? 1 : 0;
+    internal virtual int GroupSortOrder
+    {
+      get => _groupSortOrder ?? (IsContainer ? 1 : 0);
+      set => _groupSortOrder = value;
+    }
+    private int? _groupSortOrder;
 
     /// <summary>The category and key of a style item.</summary>
     public virtual string Category => null;

@@ -127,7 +127,12 @@ namespace ArcGIS.Desktop.Core
 
     public string CreatedTime => _iiv.lastModifiedTime;
 
-    public virtual string DisplayType => string.IsNullOrEmpty(_iiv.typeInfo) ? _iiv.type : _iiv.typeInfo;
+    public virtual string DisplayType
+    {
+      get => _displayType ?? (string.IsNullOrEmpty(_iiv.typeInfo) ? _iiv.type : _iiv.typeInfo);
+      protected internal set => _displayType = value;
+    }
+    private string _displayType;
 
     public string Alias { get; set; }
 
@@ -228,7 +233,7 @@ namespace ArcGIS.Desktop.Core
     }
 
     /// <summary>Searches the item's children (all levels when recursive) for the text, a page of results from <paramref name="start"/> at a time; the organization and filter choices belong to portal searches.</summary>
-    internal SearchResults Search(string text, int start, bool recursive, bool inOrganization = false, BrowseProjectFilter activeFilter = null)
+    protected internal virtual SearchResults Search(string text, int start, bool recursive, bool inOrganization = false, BrowseProjectFilter activeFilter = null)
     {
       var found = new List<Item>();
       var pending = new Queue<Item>(GetItemsCore(BrowseConcerns.Default));
@@ -261,6 +266,11 @@ namespace ArcGIS.Desktop.Core
     /// Fetches the children of the item. A folder on disk gets its files and folders; the kinds of
     /// items that hold other children override this.
     /// </summary>
+    /// <summary>Fetches the next page of the children of a container that pages them (a portal place); nothing for the others.</summary>
+    protected internal virtual void FetchMore()
+    {
+    }
+
     protected internal virtual void Fetch(BrowseConcerns concerns)
     {
       string path = PhysicalPath;

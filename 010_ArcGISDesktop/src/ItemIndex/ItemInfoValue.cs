@@ -39,6 +39,8 @@ namespace ESRI.ArcGIS.ItemIndex
     [MarshalAs(UnmanagedType.BStr)] public string typeKeywords;
     [MarshalAs(UnmanagedType.BStr)] public string url;
     [MarshalAs(UnmanagedType.BStr)] public string workspaceFactoryID;
+    [MarshalAs(UnmanagedType.BStr)] public string creationTime;
+    [MarshalAs(UnmanagedType.BStr)] public string portalUrl;
     public double xMax;
     public double xMin;
     public double yMax;

@@ -17,6 +17,13 @@ namespace ArcGIS.Desktop.Core.Portal
         Premium = 256,
         Subscriber = 512,
         Marketplace = 1024,
-        Collaboration = 2048
+        Collaboration = 2048,
+        RequestUnlock = 4096,
+        // The names the portal's search results give these badges.
+        Certified = AuthoritativeOrg,
+        Official = AuthoritativePublic,
+        Archived = Deprecated,
+        Public = PublicDataCollection,
+        Shared = Collaboration
     }
 }

@@ -12,6 +12,19 @@ namespace ArcGIS.Desktop.Core.Portal
   /// </summary>
   public class OnlineItem : Item
   {
+    private Badges? _badges;
+
+    /// <summary>The pane's search helper (filters, sort) of the item's last first-page fetch.</summary>
+    internal ArcGIS.Desktop.Core.Search.OnlineSearchHelper _onlineHelper;
+
+    /// <summary>The fetch's search helper; an appended page keeps the one of its first page.</summary>
+    internal ArcGIS.Desktop.Core.Search.OnlineSearchHelper GetSearchHelper(ArcGIS.Desktop.Internal.Core.BrowseConcerns concerns, bool isAppend)
+    {
+      if (!isAppend || _onlineHelper == null)
+        _onlineHelper = concerns?.OnlineSearchHelper;
+      return _onlineHelper;
+    }
+
     private Dictionary<string, string> _settings = new Dictionary<string, string>();
 
     protected internal OnlineItem(ItemInfoValue iiv) : base(iiv)
@@ -43,6 +56,7 @@ namespace ArcGIS.Desktop.Core.Portal
     /// <summary>Who may see the item: its "access" ("private", "shared", "org", "public").</summary>
     internal Access Access
     {
+      set => _settings["access"] = value == Access.Organization ? "org" : value.ToString().ToLowerInvariant();
       get
       {
         switch (AccessInternal.ToLowerInvariant())
@@ -63,17 +77,21 @@ namespace ArcGIS.Desktop.Core.Portal
     internal override string Owner => OwnerNameInternal;
     internal override bool SupportsOwner => true;
 
-    internal int AvgRating => IntSetting("avgRating");
-    internal int NumViews => IntSetting("numViews");
-    internal int ScoreCompleteness => IntSetting("scoreCompleteness");
-    internal string OrgID => Setting("orgId");
+    internal int AvgRating { get => IntSetting("avgRating"); set => _settings["avgRating"] = value.ToString(); }
+    internal int NumViews { get => IntSetting("numViews"); set => _settings["numViews"] = value.ToString(); }
+    internal int ScoreCompleteness { get => IntSetting("scoreCompleteness"); set => _settings["scoreCompleteness"] = value.ToString(); }
+    internal string OrgID { get => Setting("orgId"); set => _settings["orgId"] = value; }
+    internal bool IsOpenData { get => Setting("isOpenData") == bool.TrueString; set => _settings["isOpenData"] = value.ToString(); }
 
     /// <summary>Who may join a group: "collaboration", "org" or "none".</summary>
-    internal string MembershipAccess => Setting("membershipAccess");
+    internal string MembershipAccess { get => Setting("membershipAccess"); set => _settings["membershipAccess"] = value; }
 
     /// <summary>A group's capabilities ("updateitemcontrol", "distributed"), comma separated by the portal.</summary>
-    internal IReadOnlyList<string> Capabilities =>
-      Setting("capabilities").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(c => c.Trim()).ToList();
+    internal IReadOnlyList<string> Capabilities
+    {
+      get => Setting("capabilities").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(c => c.Trim()).ToList();
+      set => _settings["capabilities"] = string.Join(",", value ?? new List<string>());
+    }
 
     /// <summary>The name the item credits, else the one in its record.</summary>
     internal string Credits => string.IsNullOrEmpty(Setting("accessInformation")) ? ItemInfoValue.credits : Setting("accessInformation");
@@ -81,8 +99,11 @@ namespace ArcGIS.Desktop.Core.Portal
     /// <summary>The status the portal gives the item ("contentStatus") as badges.</summary>
     internal Badges Badges
     {
+      set => _badges = value;
       get
       {
+        if (_badges.HasValue)
+          return _badges.Value;
         var badges = Badges.None;
         foreach (var status in Setting("contentStatus").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()))
         {

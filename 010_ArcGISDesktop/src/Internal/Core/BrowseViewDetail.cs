@@ -8,5 +8,9 @@ namespace ArcGIS.Desktop.Internal.Core
         Unknown = 0,
         Brief = 1,
         Details = 2,
+        PortalContainer = 3,
+        Results = 4,
+        Min = 5,
+        Tiles = 6,
     }
 }

@@ -9,5 +9,9 @@ namespace ArcGIS.Desktop.Internal.Core
         Outline = 1,
         Gallery = 2,
         ViewGallery = 3,
+        PortalContainer = 4,
+        DefaultView = 5,
+        Catalog = 6,
+        FileSystem = 7,
     }
 }

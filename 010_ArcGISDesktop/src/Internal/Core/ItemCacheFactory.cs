@@ -134,8 +134,23 @@ namespace ArcGIS.Desktop.Internal.Core
       return item;
     }
 
+    private static readonly Dictionary<string, Func<ItemInfoValue, Item>> _itemClasses = new Dictionary<string, Func<ItemInfoValue, Item>>(StringComparer.OrdinalIgnoreCase);
+
+    /// <summary>Lets an extension make the items of a type id with its own class (the catalog's portal places, groups and folders).</summary>
+    internal static void RegisterItemClass(string typeID, Func<ItemInfoValue, Item> create)
+    {
+      lock (_itemClasses)
+        _itemClasses[typeID] = create;
+    }
+
     private static Item CreateItem(ItemInfoValue iiv)
     {
+      Func<ItemInfoValue, Item> create = null;
+      lock (_itemClasses)
+        if (iiv.typeID != null)
+          _itemClasses.TryGetValue(iiv.typeID, out create);
+      if (create != null)
+        return create(iiv);
       if (!string.IsNullOrEmpty(iiv.catalogPath) && string.Equals(iiv.typeID, "folder_general", StringComparison.OrdinalIgnoreCase)
           && Directory.Exists(iiv.catalogPath))
         iiv.isContainer = "true";

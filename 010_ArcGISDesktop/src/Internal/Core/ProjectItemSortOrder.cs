@@ -12,6 +12,7 @@ namespace ArcGIS.Desktop.Internal.Core
     DisplayNameAscending,
     DisplayNameDescending,
     LastModifiedTimeAscending,
-    LastModifiedTimeDescending
+    LastModifiedTimeDescending,
+    Name
   }
 }
