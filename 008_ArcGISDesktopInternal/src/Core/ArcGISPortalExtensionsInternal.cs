@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Internal.Core
         new KeyValuePair<string, string>("tags", "Tool, Service, Geoprocessing Service, ArcGIS Server"),
         new KeyValuePair<string, string>("title", "AGO World Traffic Data (" + username + ")"),
         new KeyValuePair<string, string>("serviceUsername", username),
-        new KeyValuePair<string, string>("servicePassword", Utilities.SecureStringToString(password)),
+        new KeyValuePair<string, string>("servicePassword", ArcGIS.Desktop.Catalog.DatabaseConnectionManager.SecureStringToString(password)),
         new KeyValuePair<string, string>("f", "json")
       });
 
@@ -141,7 +141,7 @@ namespace ArcGIS.Desktop.Internal.Core
         {
           new KeyValuePair<string, string>("url", trafficServiceUrl),
           new KeyValuePair<string, string>("serviceUsername", userName),
-          new KeyValuePair<string, string>("servicePassword", Utilities.SecureStringToString(password)),
+          new KeyValuePair<string, string>("servicePassword", ArcGIS.Desktop.Catalog.DatabaseConnectionManager.SecureStringToString(password)),
           new KeyValuePair<string, string>("id", itemID),
           new KeyValuePair<string, string>("f", "json")
         });
@@ -170,7 +170,7 @@ namespace ArcGIS.Desktop.Internal.Core
       HttpContent content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
       {
         new KeyValuePair<string, string>("username", username),
-        new KeyValuePair<string, string>("password", Utilities.SecureStringToString(password)),
+        new KeyValuePair<string, string>("password", ArcGIS.Desktop.Catalog.DatabaseConnectionManager.SecureStringToString(password)),
         new KeyValuePair<string, string>("referer", "https://www.arcgis.com"),
         new KeyValuePair<string, string>("f", "json")
       });

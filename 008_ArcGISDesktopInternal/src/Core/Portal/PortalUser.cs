@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Core.Portal
     {
       // ID and Url come from the index record's guid and catalog path.
       ID = iiv.guid;
-      Url = iiv.catalogPath;
+      GetItemInfoValue().url = iiv.catalogPath;
     }
   }
 }
