@@ -83,6 +83,12 @@ namespace ArcGIS.Desktop.Internal.Catalog
       ItemCacheFactory.RegisterItemClass("esri_browsePlaces_OnlineLivingAtlasPlace", iiv => new OnlineLivingAtlas(iiv));
       ItemCacheFactory.RegisterItemClass("portal_group", iiv => new OnlineGroup(iiv));
       ItemCacheFactory.RegisterItemClass("portal_folder", iiv => new OnlineFolder(iiv));
+      ItemCacheFactory.RegisterItemClass("portal_subtool", iiv => new OnlineSubToolItem(iiv));
+      foreach (string serviceTypeID in new[] { "portal_url_featureservice", "portal_url_featureservice_hosted", "portal_url_featureservice_hosted_view",
+        "portal_url_featureservice_spatiotemporal", "portal_url_featureservice_hosted_spatiotemporal", "portal_url_featureservice_cdw",
+        "portal_url_featureservice_docdb", "portal_url_mapservice", "portal_url_mapservice_hosted", "portal_url_mapimage", "portal_url_mapimage_hosted",
+        "portal_url_imageservice", "portal_url_sceneservice", "portal_url_webtoolbox" })
+        ItemCacheFactory.RegisterItemClass(serviceTypeID, iiv => new OnlineContainerServiceItem(iiv));
     }
 
     protected override bool CanUnload()

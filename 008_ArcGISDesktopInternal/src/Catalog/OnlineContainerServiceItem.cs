@@ -112,7 +112,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
             }
         }
 
-        static object GetJSONResponse(string url, string oids, bool bImageService, bool bAppendToken)
+        static OnlineResponse GetJSONResponse(string url, string oids, bool bImageService, bool bAppendToken)
         {
             string manifest = string.Empty;
             if (!bImageService)
