@@ -89,6 +89,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
         "portal_url_featureservice_docdb", "portal_url_mapservice", "portal_url_mapservice_hosted", "portal_url_mapimage", "portal_url_mapimage_hosted",
         "portal_url_imageservice", "portal_url_sceneservice", "portal_url_webtoolbox" })
         ItemCacheFactory.RegisterItemClass(serviceTypeID, iiv => new OnlineContainerServiceItem(iiv));
+      foreach (string projectItemTypeID in new[] { "portal_bpk", "portal_mpk", "portal_mpkx", "portal_mmpk", "portal_mspk", "portal_mapx", "portal_pagx",
+        "portal_task", "portal_rptx", "portal_prsx", "portal_url_webmap", "portal_url_webscene", "portal_url_weblinkchart", "portal_url_geocodingservice" })
+        ItemCacheFactory.RegisterItemClass(projectItemTypeID, iiv => new OnlineProjectItem(iiv));
     }
 
     protected override bool CanUnload()
