@@ -45,6 +45,15 @@ namespace ArcGIS.Desktop.Internal.Catalog
     private static IAGOBrowseService _agoBrowseService;
     internal static IAGOBrowseService AGOBrowseService => _agoBrowseService ??= ServiceManager.Find<IAGOBrowseService>();
 
+    /// <summary>The search helper (filters, sort) of the active catalog window.</summary>
+    internal ArcGIS.Desktop.Core.Search.OnlineSearchHelper CurrentOnlineSearchHelper => Project.GetActiveCatalogWindow() switch
+    {
+      ProjectPaneVM pane => pane.OnlineSearchHelper,
+      ProjectDockPaneVM dockPane => dockPane.OnlineSearchHelper,
+      BrowseDialogVM dialog => dialog.OnlineSearchHelper,
+      _ => null
+    };
+
     internal IInternalMappingItemInfo MappingItemInfo => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingItemInfo;
 
     private readonly CatalogFindManager _catalogFindManager = new CatalogFindManager();
@@ -55,11 +64,34 @@ namespace ArcGIS.Desktop.Internal.Catalog
     /// <summary>The manager of the project's server and database connections.</summary>
     internal ServerConnectionManager ServerConnectionManager => ServerConnectionManager.Current;
 
-    /// <summary>Registers the find manager, where the mapping module looks it up.</summary>
+    /// <summary>Registers the find manager, where the mapping module looks it up, and the classes of the portal's places, groups and folders.</summary>
     protected override bool Initialize()
     {
       ServiceManager.Register<IInternalCatalogFindManager>(_catalogFindManager);
+      RegisterOnlineItemClasses();
       return true;
+    }
+
+    /// <summary>The item cache makes the online place's children (by their type ids) and the portal's groups and folders with the catalog's classes.</summary>
+    internal static void RegisterOnlineItemClasses()
+    {
+      ItemCacheFactory.RegisterItemClass(OnlinePlaces.esri_browsePlaces_Online_UserContent, iiv => new OnlineUserContent(iiv));
+      ItemCacheFactory.RegisterItemClass("esri_browsePlaces_Online_MyFavorites", iiv => new OnlineUserFavorites(iiv));
+      ItemCacheFactory.RegisterItemClass(OnlinePlaces.esri_browsePlaces_Online_UserGroups, iiv => new OnlineMyGroups(iiv));
+      ItemCacheFactory.RegisterItemClass("esri_browsePlaces_Online_MyOrganization", iiv => new OnlineUserOrganization(iiv));
+      ItemCacheFactory.RegisterItemClass(OnlinePlaces.esri_browsePlaces_Online_FeaturedItems, iiv => new OnlineContent(iiv));
+      ItemCacheFactory.RegisterItemClass("esri_browsePlaces_OnlineLivingAtlasPlace", iiv => new OnlineLivingAtlas(iiv));
+      ItemCacheFactory.RegisterItemClass("portal_group", iiv => new OnlineGroup(iiv));
+      ItemCacheFactory.RegisterItemClass("portal_folder", iiv => new OnlineFolder(iiv));
+      ItemCacheFactory.RegisterItemClass("portal_subtool", iiv => new OnlineSubToolItem(iiv));
+      foreach (string serviceTypeID in new[] { "portal_url_featureservice", "portal_url_featureservice_hosted", "portal_url_featureservice_hosted_view",
+        "portal_url_featureservice_spatiotemporal", "portal_url_featureservice_hosted_spatiotemporal", "portal_url_featureservice_cdw",
+        "portal_url_featureservice_docdb", "portal_url_mapservice", "portal_url_mapservice_hosted", "portal_url_mapimage", "portal_url_mapimage_hosted",
+        "portal_url_imageservice", "portal_url_sceneservice", "portal_url_webtoolbox" })
+        ItemCacheFactory.RegisterItemClass(serviceTypeID, iiv => new OnlineContainerServiceItem(iiv));
+      foreach (string projectItemTypeID in new[] { "portal_bpk", "portal_mpk", "portal_mpkx", "portal_mmpk", "portal_mspk", "portal_mapx", "portal_pagx",
+        "portal_task", "portal_rptx", "portal_prsx", "portal_url_webmap", "portal_url_webscene", "portal_url_weblinkchart", "portal_url_geocodingservice" })
+        ItemCacheFactory.RegisterItemClass(projectItemTypeID, iiv => new OnlineProjectItem(iiv));
     }
 
     protected override bool CanUnload()
