@@ -1,6 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text.Json;
 using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Aviation.Annotation;
+using ArcGIS.Desktop.Aviation.Models.Preferences;
+using ArcGIS.Desktop.Internal.Aviation;
 using ArcGIS.Desktop.Aviation.ServiceContracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -14,8 +20,70 @@ namespace ArcGIS.Desktop.Aviation
   /// The aviation module (esri_aviation_module): the engine's annotation and charting services, the
   /// mapping module's internal side and the selected annotation that the resize commands act on.
   /// </summary>
-  internal class AviationModule : Module
+  internal class AviationModule : Module, IInternalAviationModule
   {
+    private const int AviationChartingExtensionCode = 53;
+    private const int AviationAirportsExtensionCode = 70;
+
+    [DllImport("UIFrameworkUtil.dll", SetLastError = true, CharSet = CharSet.Unicode, EntryPoint = "IsExtensionLicenseCheckedOut")]
+    [return: MarshalAs(UnmanagedType.U1)]
+    private static extern bool IsExtensionLicenseCheckedOut(int extensionCode);
+
+    internal static bool IsChartingLicensed => IsExtensionLicenseCheckedOut(AviationChartingExtensionCode);
+
+    internal static bool IsAirportsLicensed => IsExtensionLicenseCheckedOut(AviationAirportsExtensionCode);
+
+    private static global::ServiceContracts.IAirportService _airportService;
+
+    internal static global::ServiceContracts.IAirportService AirportService =>
+      _airportService ??= ServiceManager.Find<global::ServiceContracts.IAirportService>();
+
+    internal static MapView ActiveMapView => MapView.Active;
+
+    /// <summary>The map ID (and the workspace it was chosen from) last committed on the map's AOI page.</summary>
+    internal string MapID { get; private set; }
+
+    internal string MapIDWorkspaceLocation { get; private set; }
+
+    internal static void UpdatedMapIDs(global::ServiceContracts.MapAOIInfo mapAOIInfo)
+    {
+      This.MapID = mapAOIInfo.MapID;
+      This.MapIDWorkspaceLocation = mapAOIInfo.Location;
+    }
+
+    /// <summary>The abbreviation caches per (workspace description, annotation table).</summary>
+    internal Dictionary<Tuple<string, string>, AbbreviateAnnoInfo> CacheAnnoTable_to_AbbreviateAnnoInfo { get; } = new();
+
+    /// <summary>Drops the abbreviation rules cached for the workspace's annotation tables.</summary>
+    internal void ClearCachedAbbreviateAnnotationPreferences(string workspaceDescription)
+    {
+      foreach (var pair in CacheAnnoTable_to_AbbreviateAnnoInfo.Where(p => p.Key.Item1 == workspaceDescription))
+        pair.Value.clearAbbreviationRules();
+    }
+
+    /// <summary>Caches an abbreviate annotation preference (JSON) under its workspace and annotation table.</summary>
+    internal void CacheAbbreviateAnnotationPreferences(string workspaceDescription, string preferenceJson, string preferenceType)
+    {
+      if (preferenceType != PreferenceType.AbbreviateAnnotation.ToString() ||
+          JsonSerializer.Deserialize<AbbreviateAnnotationPreference>(preferenceJson, new JsonSerializerOptions { PropertyNameCaseInsensitive = true }) is not { } preference)
+        return;
+      var key = AbbreviateAnnoInfo.getFormattedDictionaryKey(workspaceDescription, preference.AnnotationTable);
+      if (!CacheAnnoTable_to_AbbreviateAnnoInfo.TryGetValue(key, out var info))
+        CacheAnnoTable_to_AbbreviateAnnoInfo[key] = info = new AbbreviateAnnoInfo(workspaceDescription, preference.AnnotationTable);
+      info.setLinkedTableName(preference.LinkedTable);
+      foreach (var rule in preference.AbbreviationRules ?? new Dictionary<string, string>())
+        info.addAbbreviationRule(rule.Key, rule.Value);
+    }
+
+    private static IReadOnlyList<DataSourceMember> ActiveDataSourceMembers =>
+      (ActiveMapView?.Map as IInternalMap)?.GetDataSourceCategorization().GetDataSourceMembers() ?? new List<DataSourceMember>();
+
+    /// <summary>The active map's data source whose path (name) is given.</summary>
+    public DataSourceMember GetAviationDataSourceMember(string dataSourceMemberPath) =>
+      ActiveDataSourceMembers.FirstOrDefault(member => member.Name == dataSourceMemberPath);
+
+    public string[] GetAviationDataSourcePaths() => ActiveDataSourceMembers.Select(member => member.Name).ToArray();
+
     private static AviationModule _this;
     private static IAnnoService _annoService;
     private static global::ServiceContracts.IAviationChartingService _chartingService;

@@ -1,6 +1,5 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Exceptions;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -11,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Aviation.Container;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Aviation.Controls.Pane;
 using ArcGIS.Core.Internal.CIM;

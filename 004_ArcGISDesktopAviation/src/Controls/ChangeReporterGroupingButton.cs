@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Aviation.Container;
 using ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter;
 using ArcGIS.Desktop.Internal.Framework;
 

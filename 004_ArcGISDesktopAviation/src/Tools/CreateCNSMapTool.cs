@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Aviation.Utilities;
 using ArcGIS.Desktop.Aviation.ViewModels;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Templates;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;

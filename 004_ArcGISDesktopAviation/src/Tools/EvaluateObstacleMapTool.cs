@@ -1,6 +1,5 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Aviation.Models;
-using ArcGIS.Desktop.Aviation.Properties;
 using ArcGIS.Desktop.Aviation.Resources;
 using ArcGIS.Desktop.Aviation.Utilities;
 using ArcGIS.Desktop.Aviation.ViewModels;

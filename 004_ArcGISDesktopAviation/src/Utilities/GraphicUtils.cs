@@ -7,11 +7,9 @@ using System.Windows;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Aviation.Forms.EvaluateObstacle;
 using Geometry = ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Aviation.ViewModels;
-using ArcGIS.Desktop.Aviation.Forms;
 
 namespace ArcGIS.Desktop.Aviation.Utilities
 {

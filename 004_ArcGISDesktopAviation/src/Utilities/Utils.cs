@@ -34,5 +34,19 @@ namespace ArcGIS.Desktop.Aviation.Utilities
     internal static bool EquivalentCIMWorkspaceConnections(CIMWorkspaceConnection first, CIMWorkspaceConnection second) =>
       first != null && second != null && first.WorkspaceFactory == second.WorkspaceFactory &&
       string.Equals(first.WorkspaceConnectionString, second.WorkspaceConnectionString, StringComparison.OrdinalIgnoreCase);
+  
+    /// <summary>
+    /// The database that a workspace connection string names (its instance or server and its database, or its
+    /// path), without its version or user: the key that the part's caches keep per database.
+    /// </summary>
+    internal static string RetreiveUniqueDatabaseDescription(string connectionString)
+    {
+      var keys = new[] { "INSTANCE", "DB_CONNECTION_PROPERTIES", "SERVER", "DATABASE" };
+      return string.Join("/", (connectionString ?? string.Empty).Split(';').Select(pair => pair.Split('=', 2))
+        .Where(pair => pair.Length == 2 && keys.Contains(pair[0].Trim(), StringComparer.OrdinalIgnoreCase)).Select(pair => pair[1].Trim()));
+    }
+
+    internal static string RetreiveUniqueDatabaseDescription(CIMDataConnection connection) =>
+      RetreiveUniqueDatabaseDescription(CreateWorkspaceConnection(connection)?.WorkspaceConnectionString);
   }
 }

@@ -8,7 +8,6 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Aviation.Managers;
 using ArcGIS.Core.CIM;
 using System;
 using System.ComponentModel;

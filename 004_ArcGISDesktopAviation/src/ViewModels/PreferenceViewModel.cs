@@ -1,6 +1,5 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Aviation.Events;
 using ArcGIS.Desktop.Aviation.Models.Preferences;
 using ArcGIS.Desktop.Aviation.Resources;
 using ArcGIS.Desktop.Aviation.Utilities;

@@ -1,10 +1,8 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Aviation.Models;
 using ArcGIS.Desktop.Aviation.Models.Preferences;
-using ArcGIS.Desktop.Aviation.Properties;
 using ArcGIS.Desktop.Aviation.Utilities;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;

@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Aviation.Controls.Shared;
 using ArcGIS.Desktop.Aviation.Models.Preferences;
 using ArcGIS.Desktop.Aviation.Resources;
 using ArcGIS.Desktop.Aviation.Utilities;

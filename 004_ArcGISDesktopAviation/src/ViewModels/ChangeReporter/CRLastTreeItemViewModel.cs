@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Input;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Aviation.Models;
 using ArcGIS.Desktop.Aviation.Resources;

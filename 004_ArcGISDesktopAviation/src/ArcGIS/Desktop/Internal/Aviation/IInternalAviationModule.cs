@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Aviation
 	/// </summary>
 	public interface IInternalAviationModule
 	{
-		ArcGIS.Desktop.Mapping.DataSourceMember GetAviationDataSourceMember(string dataSourceMemberPath);
-		List<string> GetAviationDataSourcePaths();
+		ArcGIS.Desktop.Internal.Mapping.DataSourceMember GetAviationDataSourceMember(string dataSourceMemberPath);
+		string[] GetAviationDataSourcePaths();
     }
 }
