@@ -77,6 +77,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_datasourcesraster"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
+      // 012 (ArcGIS.Desktop.Defense)
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_defense_clearingGridsDrawGridsMapTool"),
       // 003 (ArcGIS.Desktop.Analyst3D)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_analyst3D_module"),
     };
