@@ -82,7 +82,7 @@ namespace ArcGIS.Desktop.Aviation
     public DataSourceMember GetAviationDataSourceMember(string dataSourceMemberPath) =>
       ActiveDataSourceMembers.FirstOrDefault(member => member.Name == dataSourceMemberPath);
 
-    public string[] GetAviationDataSourcePaths() => ActiveDataSourceMembers.Select(member => member.Name).ToArray();
+    public List<string> GetAviationDataSourcePaths() => ActiveDataSourceMembers.Select(member => member.Name).ToList();
 
     private static AviationModule _this;
     private static IAnnoService _annoService;

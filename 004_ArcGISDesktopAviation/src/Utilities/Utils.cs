@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 
@@ -48,5 +49,17 @@ namespace ArcGIS.Desktop.Aviation.Utilities
 
     internal static string RetreiveUniqueDatabaseDescription(CIMDataConnection connection) =>
       RetreiveUniqueDatabaseDescription(CreateWorkspaceConnection(connection)?.WorkspaceConnectionString);
+  
+    /// <summary>The primary table's name when the geodatabase holds that table, else the backup table's name.</summary>
+    internal static string BackupFindTable(Geodatabase geodatabase, string primaryTableName, string backupTableName) =>
+      geodatabase.GetDefinitions<TableDefinition>().Any(definition => string.Equals(definition.GetName(), primaryTableName, StringComparison.OrdinalIgnoreCase))
+        ? primaryTableName : backupTableName;
+  
+    /// <summary>The workspace that the user picks in a browse dialog with the title given; null when cancelled.</summary>
+    internal static GDBProjectItem SelectGDBWorkspaceDialog(string title)
+    {
+      var dialog = new OpenItemDialog { Title = title, MultiSelect = false, BrowseFilter = ArcGIS.Desktop.Core.BrowseProjectFilter.GetFilter("esri_browseDialogFilters_workspaces_all") };
+      return dialog.ShowDialog() == true ? dialog.Items.FirstOrDefault() as GDBProjectItem : null;
+    }
   }
 }

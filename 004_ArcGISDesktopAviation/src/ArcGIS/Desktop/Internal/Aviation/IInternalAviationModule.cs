@@ -8,6 +8,6 @@ namespace ArcGIS.Desktop.Internal.Aviation
 	public interface IInternalAviationModule
 	{
 		ArcGIS.Desktop.Internal.Mapping.DataSourceMember GetAviationDataSourceMember(string dataSourceMemberPath);
-		string[] GetAviationDataSourcePaths();
+		List<string> GetAviationDataSourcePaths();
     }
 }
