@@ -122,11 +122,6 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
         }
     }
 
-    protected override void OnHidden()
-    {
-        base.OnHidden();
-    }
-
     protected override async Task UninitializeAsync()
     {
         await base.UninitializeAsync();
