@@ -17,8 +17,10 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Aviation
 {
   /// <summary>
-  /// The aviation module (esri_aviation_module): the engine's annotation and charting services, the
-  /// mapping module's internal side and the selected annotation that the resize commands act on.
+  /// The aviation module (esri_aviation_module): the engine's annotation, charting and airport services, the
+  /// extensions' licence checks, the mapping module's internal side, the active map's data sources, the map ID
+  /// last committed, the abbreviation cache of the saved preferences and the selected annotation that the resize
+  /// commands act on.
   /// </summary>
   internal class AviationModule : Module, IInternalAviationModule
   {
