@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Aviation
 	/// </summary>
 	public interface IInternalAviationModule
 	{
-		ArcGIS.Desktop.Mapping.DataSourceMember GetAviationDataSourceMember(string dataSourceMemberPath);
+		ArcGIS.Desktop.Internal.Mapping.DataSourceMember GetAviationDataSourceMember(string dataSourceMemberPath);
 		List<string> GetAviationDataSourcePaths();
     }
 }
