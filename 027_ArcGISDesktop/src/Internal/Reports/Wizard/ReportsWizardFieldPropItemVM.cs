@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Internal.Reports.Wizard
@@ -18,6 +19,9 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
     }
 
     public ObservableCollection<ReportWizardFieldViewModel> Fields { get; set; }
+
+    /// <summary>The order (and case sensitivity) the chosen field sorts by.</summary>
+    public FieldSortInfo SortInfo { get; set; }
 
     public ReportWizardFieldViewModel SelectedField
     {
