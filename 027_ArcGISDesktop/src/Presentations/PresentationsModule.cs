@@ -357,8 +357,8 @@ namespace ArcGIS.Desktop.Presentations
         {
             _instance = this;
 
-            ViewSketchUpdatedEvent.Subscribe(OnSketchUpdated, false);
-            ViewSketchCompleteEvent.Subscribe(OnSketchCompleted, false);
+            View.ViewSketchUpdatedEvent.Subscribe(OnSketchUpdated, false);
+            View.ViewSketchCompleteEvent.Subscribe(OnSketchCompleted, false);
         }
      
         private static bool IsActivePane
@@ -1171,7 +1171,7 @@ namespace ArcGIS.Desktop.Presentations
             catch { }
         }
 
-        private static void OnSketchUpdated(ViewSketchUpdatedEventArgs e)
+        private static void OnSketchUpdated(View.ViewSketchUpdatedEventArgs e)
         {
             if (e.SketchOperationType == SketchOperationType.Move &&
                 FrameworkApplication.CurrentTool == Constants.PageNavigationToolID)
@@ -1179,7 +1179,7 @@ namespace ArcGIS.Desktop.Presentations
                 IsSelecting = true;
             }
         }
-        private static void OnSketchCompleted(ViewSketchCompleteEventArgs e)
+        private static void OnSketchCompleted(View.ViewSketchCompleteEventArgs e)
         {
             IsSelecting = false;
         }

@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
     /// </summary>
     internal class LockableMap
     {
-        public Mapping.Map TargetMap
+        public ArcGIS.Desktop.Mapping.Map TargetMap
         {
             get; private set;
         }
@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
         private Object Lock { get; set; } = new object();
 
-        public LockableMap(Mapping.Map map)
+        public LockableMap(ArcGIS.Desktop.Mapping.Map map)
         {
             TargetMap = map;
         }
@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         /// Returns null for a null lock, and returns the map right away when the lock is free or
         /// already held by the same holder.
         /// </summary>
-        public async Task<Mapping.Map> LockMap(IMapLock mapLock)
+        public async Task<ArcGIS.Desktop.Mapping.Map> LockMap(IMapLock mapLock)
         {
             lock (Lock)
             {

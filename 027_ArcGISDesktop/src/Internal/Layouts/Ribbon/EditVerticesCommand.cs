@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		private Element _attachedElement;
 		private string _originalShape;
 
-		protected override bool? OnActivePaneChanged(Framework.Contracts.Pane incomingPane)
+		protected override bool? OnActivePaneChanged(ArcGIS.Desktop.Framework.Contracts.Pane incomingPane)
 		{
 			// Switching panes always drops back to the select tool rather than carrying the edit
 			// across panes.

@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		/// Switching panes always hands control back to the rectangle select tool, so inline
 		/// editing never stays attached to a pane it was not started on.
 		/// </summary>
-		protected override Nullable<bool> OnActivePaneChanged(Framework.Contracts.Pane incomingPane)
+		protected override Nullable<bool> OnActivePaneChanged(ArcGIS.Desktop.Framework.Contracts.Pane incomingPane)
 		{
 			FrameworkApplication.CurrentTool = @"esri_layouts_selectByRectangleTool";
 

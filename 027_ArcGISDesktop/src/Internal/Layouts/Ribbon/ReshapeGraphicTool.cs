@@ -90,13 +90,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				}
 				// The subscription is made even when no layout view is active, so deactivation can
 				// always unsubscribe the token it holds.
-				_sketchFinishedToken = ViewSketchCompleteEvent.Subscribe(OnSketchFinished);
+				_sketchFinishedToken = View.ViewSketchCompleteEvent.Subscribe(OnSketchFinished);
 			}
 			else
 			{
 				// Unsubscribing here keeps a deactivated tool from reshaping elements when a later
 				// sketch completes.
-				ViewSketchCompleteEvent.Unsubscribe(_sketchFinishedToken);
+				View.ViewSketchCompleteEvent.Unsubscribe(_sketchFinishedToken);
 
 				if (view != null)
 				{
@@ -107,7 +107,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			return base.OnActivateAsync(active);
 		}
 
-		protected async void OnSketchFinished(ViewSketchCompleteEventArgs e)
+		protected async void OnSketchFinished(View.ViewSketchCompleteEventArgs e)
 		{
 			string geomStr = e.GeometryString;
 			await FinishSketch(geomStr);

@@ -31,6 +31,7 @@ using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Reports;
 using ArcGIS.Desktop.Reports.Events;
 using Res = ArcGIS.Desktop.Internal.Layouts.Properties.Resources;
+using View = ArcGIS.Desktop.Internal.Mapping.View;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 {

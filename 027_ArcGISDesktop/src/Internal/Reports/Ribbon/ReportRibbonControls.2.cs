@@ -18,7 +18,7 @@ using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 {
-	internal class ReportColumnDirectionComboBox : Framework.Contracts.ComboBox
+	internal class ReportColumnDirectionComboBox : ArcGIS.Desktop.Framework.Contracts.ComboBox
 	{
 		protected bool _ignoreUpdate;
 
@@ -147,7 +147,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 		}
 	}
 
-	internal class ReportShowGuidesCheckBox : Framework.Contracts.CheckBox, IDisposable
+	internal class ReportShowGuidesCheckBox : ArcGIS.Desktop.Framework.Contracts.CheckBox, IDisposable
 	{
 		internal bool _initialized;
 		internal bool _ignoreUpdate;
@@ -337,7 +337,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 		}
 	}
 
-	internal class ReportUpdateColumnGuidesButton : Framework.Contracts.Button
+	internal class ReportUpdateColumnGuidesButton : ArcGIS.Desktop.Framework.Contracts.Button
 	{
 		protected override void OnUpdate()
 		{

@@ -298,7 +298,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
         /// <summary>
         /// Refresh the view model with the latest page settings object that is used for printing and exporting.
         /// </summary>
-        internal override void Refresh(ExportPane exportPane, bool initialize, Mapping.ExportFormat exportSettings)
+        internal override void Refresh(ExportPane exportPane, bool initialize, ArcGIS.Desktop.Mapping.ExportFormat exportSettings)
         {
             // Cached first, because PopulateResolutionList reads _aspectRatio.
             _aspectRatio = Presentation.AspectRatio.Ratio;

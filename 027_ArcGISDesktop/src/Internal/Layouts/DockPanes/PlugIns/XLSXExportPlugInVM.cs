@@ -55,7 +55,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
 		/// <summary>
 		/// Refresh the view model with the latest page settings object that is used for printing and exporting.
 		/// </summary>
-		internal override void Refresh(ExportPane exportPane, bool initialize, Mapping.ExportFormat exportSettings)
+		internal override void Refresh(ExportPane exportPane, bool initialize, ArcGIS.Desktop.Mapping.ExportFormat exportSettings)
 		{
 			_activePane = exportPane;
 			_initialized = false;
