@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Mapping
   /// <summary>A layer made of sublayers (a group layer, a service layer, a topology layer).</summary>
   public abstract class CompositeLayer : Layer, ILayerContainerInternal
   {
-    private readonly LayerContainerImpl _layerContainer;
+    private protected readonly LayerContainerImpl _layerContainer;
     private readonly ReadOnlyObservableCollection<Layer> _readOnlyLayers;
 
     internal CompositeLayer()
@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Mapping
   }
 
   /// <summary>A layer that groups other layers and tables.</summary>
-  public sealed class GroupLayer : CompositeLayerWithTables
+  public sealed partial class GroupLayer : CompositeLayerWithTables
   {
     internal GroupLayer() { }
   }

@@ -28,6 +28,9 @@ namespace ArcGIS.Desktop.Mapping
 
         private ArcGIS.Core.CIM.MapViewingMode? _viewingMode;
 
+        /// <summary>The item's map; one not open yet is opened by the engine (on the worker thread).</summary>
+        public Map GetMap() => MappingModule.Current.GetMap(Path);
+
         /// <summary>
         /// How the map is viewed (map, local or global scene, stereo): as set here once the map was
         /// converted, else as the engine tells for the map of the item's path.
