@@ -249,6 +249,10 @@ namespace Seldanix.GISquirrel.Pro.Db
         /// <returns>SQL parameter</returns>
         public override SqlParameter CreateParameter(string columnName, object columnValue, string udtTypeName = null)
         {
+            // A typed call with a string or null value binds to this form: the type comes as the
+            // value and the value as the type name.
+            if (columnValue is SqlDbType sqlDbType)
+                return CreateParameter(columnName, sqlDbType, (object)udtTypeName);
             // Untyped overload: the provider infers the SQL type from the runtime value, except
             // for date values, which are forced to DateTime2.
             var p = new SqlParameter();

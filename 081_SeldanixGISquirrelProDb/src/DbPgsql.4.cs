@@ -966,6 +966,10 @@ namespace Seldanix.GISquirrel.Pro.Db
         /// <returns><see cref="NpgsqlParameter"/> database data access object.</returns>
         public override NpgsqlParameter CreateParameter(string columnName, object columnValue, string udtTypeName = null)
         {
+            // A typed call with a string or null value binds to this form: the type comes as the
+            // value and the value as the type name.
+            if (columnValue is NpgsqlDbType npgsqlDbType)
+                return CreateParameter(columnName, npgsqlDbType, (object)udtTypeName);
             // Null and DBNull are both sent as DBNull.Value, which is what Npgsql sends as SQL
             // NULL. Otherwise the database type is inferred by Npgsql from the value's runtime
             // type.
