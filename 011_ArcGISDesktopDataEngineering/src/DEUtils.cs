@@ -31,6 +31,16 @@ namespace ArcGIS.Desktop.DataEngineering
 		internal const string _key_MiniChart = "MiniChart";
 		internal const string _key__MultipleList__ = "_MultipleList_";
 		internal const string _key___Freq___ = "__Freq__";
+		internal const string _key__Multiple__ = "_Multiple_";
+		internal const string _key_Range = "Range";
+		// Selection markers of the statistics grid's menu: what was clicked, then its name or row;col.
+		internal const string _key_ROW_ = "ROW_";
+		internal const string _key_ROWS_ = "ROWS_";
+		internal const string _key_HEADER_ = "HEADER_";
+		internal const string _key_CELL_ = "CELL_";
+		internal const string _key_CELLS_ = "CELLS_";
+		internal const string _key_FIELD_ = "FIELD_";
+		internal const string _key_FIELDS_ = "FIELDS_";
 
 		// Mini chart colours (A, R, G, B) and stroke widths by chart key; "" is the not-calculated look.
 		internal static readonly Dictionary<string, int[]> FillColorsMiniCharts = new Dictionary<string, int[]>
@@ -91,7 +101,17 @@ namespace ArcGIS.Desktop.DataEngineering
 		internal static string GetFormattedDate(string value, CultureInfo culture, IDEField field, bool highPrecision)
 		{
 			short type = GetDateType(field.Type, highPrecision);
-			DateTime date = GetDate(value, type);
+			return FormatDate(GetDate(value, type), type, culture);
+		}
+
+		/// <summary>A date shown in the given culture as the field's type shows it.</summary>
+		internal static string DateTimeToString(Field field, bool highPrecision, DateTime date, CultureInfo culture)
+		{
+			return FormatDate(date, GetDateType(field.FieldType, highPrecision), culture);
+		}
+
+		private static string FormatDate(DateTime date, short type, CultureInfo culture)
+		{
 			switch (type)
 			{
 				case 2: return date.ToString("d", culture);

@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.Guid("86726E8F-5601-4215-AC93-61A695BFB8F6")]
     [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
-    internal interface IChartsModuleService
+    public interface IChartsModuleService
     {
         ArcGIS.Desktop.Internal.DesktopService.IChartsService GetChartsService(int repID, string path, string chartName);
         ArcGIS.Desktop.Internal.DesktopService.IDisconnectedChartsService GetDisconnectedChartsService(int repID, string path);
@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.Guid("0B34A20A-A405-4877-9CB3-0F24B9AE9576")]
     [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
-    internal interface IChartsService
+    public interface IChartsService
     {
         void SetProp(string prop, string val);
         void CommitChanges();
@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.Guid("30E74176-4D90-45E1-A6A3-164A97E5EF85")]
     [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
-    internal interface _IChartServiceCallback
+    public interface _IChartServiceCallback
     {
         void OnChartCreated(int repositoryID, string layerPath, string chartName);
         void OnRemoveCharts(int repositoryID, string[] layerURIs, string[] chartNames);

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   [EditorBrowsable(EditorBrowsableState.Never)]
   [Guid("6154E523-1DB2-4B11-887A-9DBF614947CC")]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  internal interface IDisconnectedChartsService
+  public interface IDisconnectedChartsService
   {
     void CreateChart(string seriesType, string name);
 
