@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
+{
+    /// <summary>The network attribute units: their names, domains, order and one shared descriptor each.</summary>
+    public static class NetworkAttributeUnitsEnumManager
+    {
+        private static readonly esriNetworkAttributeUnits[] _all = (esriNetworkAttributeUnits[])Enum.GetValues(typeof(esriNetworkAttributeUnits));
+
+        // "esriNAUNauticalMiles" -> "Nautical Miles"
+        public static IReadOnlyDictionary<esriNetworkAttributeUnits, string> PluralNames { get; } =
+            _all.ToDictionary(u => u, u => Regex.Replace(u.ToString().Substring("esriNAU".Length), "(?<=[a-z])(?=[A-Z])", " "));
+
+        public static IReadOnlyDictionary<esriNetworkAttributeUnits, string> AbbreviatedNames { get; } = new Dictionary<esriNetworkAttributeUnits, string>
+        {
+            [esriNetworkAttributeUnits.esriNAUUnknown] = "", [esriNetworkAttributeUnits.esriNAUInches] = "in",
+            [esriNetworkAttributeUnits.esriNAUPoints] = "pt", [esriNetworkAttributeUnits.esriNAUFeet] = "ft",
+            [esriNetworkAttributeUnits.esriNAUYards] = "yd", [esriNetworkAttributeUnits.esriNAUMiles] = "mi",
+            [esriNetworkAttributeUnits.esriNAUNauticalMiles] = "nmi", [esriNetworkAttributeUnits.esriNAUMillimeters] = "mm",
+            [esriNetworkAttributeUnits.esriNAUCentimeters] = "cm", [esriNetworkAttributeUnits.esriNAUMeters] = "m",
+            [esriNetworkAttributeUnits.esriNAUKilometers] = "km", [esriNetworkAttributeUnits.esriNAUDecimalDegrees] = "dd",
+            [esriNetworkAttributeUnits.esriNAUDecimeters] = "dm", [esriNetworkAttributeUnits.esriNAUSeconds] = "s",
+            [esriNetworkAttributeUnits.esriNAUMinutes] = "min", [esriNetworkAttributeUnits.esriNAUHours] = "h",
+            [esriNetworkAttributeUnits.esriNAUDays] = "d", [esriNetworkAttributeUnits.esriNAUMilesPerHour] = "mph",
+            [esriNetworkAttributeUnits.esriNAUKilometersPerHour] = "km/h",
+        };
+
+        /// <summary>Seconds to days are time, the two speeds speed, unknown other, the rest distance.</summary>
+        public static UnitsDomain GetUnitsDomain(esriNetworkAttributeUnits units) => units switch
+        {
+            esriNetworkAttributeUnits.esriNAUUnknown => UnitsDomain.Other,
+            >= esriNetworkAttributeUnits.esriNAUMilesPerHour => UnitsDomain.Speed,
+            >= esriNetworkAttributeUnits.esriNAUSeconds => UnitsDomain.Time,
+            _ => UnitsDomain.Distance,
+        };
+
+        private static NetworkAttributeUnitsDescriptor[] _descriptors;
+
+        /// <summary>One descriptor a unit, in the enum's order.</summary>
+        public static IEnumerable<NetworkAttributeUnitsDescriptor> NetworkAttributeUnitsDescriptors =>
+            _descriptors ??= _all.Select(u => new NetworkAttributeUnitsDescriptor(u)).ToArray();
+
+        public static NetworkAttributeUnitsDescriptor Find(esriNetworkAttributeUnits units) =>
+            NetworkAttributeUnitsDescriptors.FirstOrDefault(d => d.EnumValue == units);
+
+        /// <summary>The descriptors of the given units, in the order given; unknown values are skipped.</summary>
+        public static IEnumerable<NetworkAttributeUnitsDescriptor> CustomNetworkAttributeUnitsDescriptorsFactory(IEnumerable<esriNetworkAttributeUnits> units) =>
+            units?.Select(Find).Where(d => d != null);
+
+        /// <summary>By domain (time, distance, speed, other), then by the units' own order.</summary>
+        public static int Compare(NetworkAttributeUnitsDescriptor a, NetworkAttributeUnitsDescriptor b)
+        {
+            if (a == null || b == null) return (a == null ? 0 : 1) - (b == null ? 0 : 1);
+            int byDomain = a.DomainSortOrder.CompareTo(b.DomainSortOrder);
+            return byDomain != 0 ? byDomain : a.EnumValueSortOrder.CompareTo(b.EnumValueSortOrder);
+        }
+    }
+
+    public sealed partial class NetworkAttributeUnitsDescriptor
+    {
+        internal static esriNetworkAttributeUnits[] DefaultEnumSortOrders => (esriNetworkAttributeUnits[])Enum.GetValues(typeof(esriNetworkAttributeUnits));
+    }
+
+    public static class TravelAttributeImageResourceUtility
+    {
+        /// <summary>The image resource key of a units domain, e.g. "UnitsDomainTime24x16".</summary>
+        public static string UnitsDomainEnumValueToImageResourceKey(UnitsDomain domain, string resourceSuffix) => $"UnitsDomain{domain}{resourceSuffix}";
+    }
+}
