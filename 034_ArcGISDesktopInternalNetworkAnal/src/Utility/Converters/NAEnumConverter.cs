@@ -3122,7 +3122,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
 
 		#region Unit conversion
 
-		internal static double EsriNetworkAttributeUnitsToMinutes(double value, esriNetworkAttributeUnits units)
+		internal static double EsriNetworkAttributeUnitsToMinutes(this double value, esriNetworkAttributeUnits units)
 		{
 			double minutes;
 			switch (units)
@@ -3154,7 +3154,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
 			return minutes;
 		}
 
-		internal static double EsriNetworkAttributeUnitsToMeters(double value, esriNetworkAttributeUnits units)
+		internal static double EsriNetworkAttributeUnitsToMeters(this double value, esriNetworkAttributeUnits units)
 		{
 			double meters;
 			switch (units)

@@ -582,7 +582,7 @@ internal sealed class NADirectionsRouteViewModel : ViewModelBase
         if(rowCursor.MoveNext())
         {
           int index = _stopsFeatureClasses.RenewalsSource.GetDefinition().FindField("Name");
-          renewalName = rowCursor.Current.GetValue<string>(index);
+          renewalName = NAFeatureFields.GetValue<string>(rowCursor.Current, index);
         }
       }
 
@@ -594,7 +594,7 @@ internal sealed class NADirectionsRouteViewModel : ViewModelBase
             if(rowCursor.MoveNext())
           {
             int index = _routesFeatureClass.GetDefinition().FindField("Name");
-            routeName = rowCursor.Current.GetValue<string>(index);
+            routeName = NAFeatureFields.GetValue<string>(rowCursor.Current, index);
           }
         }
 

@@ -34,7 +34,7 @@ public sealed class AccumulateAttributeItemViewModel : NamedToggleItemViewModelB
 		string arg = ConverterHelper.ConvertUnitsDomainEnumValueToLocalizedString(unitsDescriptor.DomainEnumValue);
 		// Bidirectional punctuation is adorned so the formatted tooltip reads correctly in
 		// right-to-left languages.
-		Tooltip = StringUtility.AdornBidirectionalPunctuation(string.Format(CommandsRes.TipText_CostAttributeFormat3ArgNameAndDomainAndUnits, costAttributeName, arg, localizedName), allowFileOrUri: false);
+		Tooltip = StringUtility.AdornBidirectionalPunctuation(string.Format(CommandsRes.TipText_CostAttributeFormat3ArgNameAndDomainAndUnits, costAttributeName, arg, localizedName));
 	}
 
 	internal static AccumulateAttributeItemViewModel AccumulateAttributeItemViewModelFactory(NDXAttribute cost, bool? isActive, bool isReadOnly)
