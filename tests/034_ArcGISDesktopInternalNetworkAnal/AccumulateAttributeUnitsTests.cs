@@ -1,4 +1,5 @@
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
@@ -29,6 +30,19 @@ namespace Tests.ArcGISDesktopNetworkAnalysisTransportation
     {
       Assert.Equal(1000.0, 1.0.EsriNetworkAttributeUnitsToMeters(esriNetworkAttributeUnits.esriNAUKilometers), 6);
       Assert.Equal(120.0, 2.0.EsriNetworkAttributeUnitsToMinutes(esriNetworkAttributeUnits.esriNAUHours), 6);
+    }
+
+    private sealed record Msg(GPMessageType Type, string Text = "", int ErrorCode = 0) : IGPMessage;
+
+    // A task's result fails on an error message, with only the failing messages as its errors.
+    [Fact]
+    public void TaskResultFailsOnAnErrorMessage()
+    {
+      IGPResult result = new NATaskItemResult(new IGPMessage[] { new Msg(GPMessageType.Warning), new Msg(GPMessageType.Error) });
+      Assert.True(result.IsFailed);
+      Assert.False(result.IsCanceled);
+      Assert.Equal(1, result.ErrorCode);
+      Assert.Single(result.ErrorMessages);
     }
   }
 }

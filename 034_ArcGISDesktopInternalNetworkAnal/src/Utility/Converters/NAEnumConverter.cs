@@ -14,7 +14,7 @@ using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters
 {
-	internal static class NAEnumConverter
+	internal static partial class NAEnumConverter
 	{
 		// ------------------------ Generic helper subroutines ---------------------
 
