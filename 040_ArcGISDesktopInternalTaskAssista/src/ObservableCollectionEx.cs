@@ -16,5 +16,21 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       : base(collection)
     {
     }
+
+    /// <summary>
+    /// Moves the item at index to newIndex; with doDec a target past the next slot counts the removed item, and a
+    /// target past the end appends.
+    /// </summary>
+    internal void Move(int index, int newIndex, bool doDec)
+    {
+      T item = this[index];
+      RemoveAt(index);
+      if (newIndex > index + 1 && doDec)
+        newIndex -= 1;
+      if (newIndex <= Count - 1)
+        Insert(newIndex, item);
+      else
+        Add(item);
+    }
   }
 }

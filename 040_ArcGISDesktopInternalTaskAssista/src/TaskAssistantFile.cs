@@ -43,6 +43,13 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
 
     public ObservableCollectionEx<TaskAssistantGroup> TaskGroups => _taskGroups;
 
+    /// <summary>Set when the designer changes the file; it then needs saving.</summary>
+    internal bool IsDirty { get; set; }
+
+    internal void MoveTask(int index, int newIndex, bool doDec) => _tasks.Move(index, newIndex, doDec);
+
+    internal void MoveGroup(int index, int newIndex, bool doDec) => _taskGroups.Move(index, newIndex, doDec);
+
     /// <summary>
     /// The task document: groups first, then the tasks outside any group.
     /// </summary>

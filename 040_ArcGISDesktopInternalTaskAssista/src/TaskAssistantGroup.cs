@@ -39,6 +39,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
 
     public ObservableCollectionEx<TaskAssistantTask> Tasks => _tasks;
 
+    internal void MoveTask(int index, int newIndex, bool doDec) => _tasks.Move(index, newIndex, doDec);
+
     public XElement AsXElement()
     {
       return new XElement("group", new XAttribute("name", Name),

@@ -2,6 +2,8 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Internal.TaskAssistant;
+using ArcGIS.Desktop.Internal.TaskAssistant.Designer;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.TaskAssistant
@@ -28,6 +30,20 @@ namespace ArcGIS.Desktop.TaskAssistant
 
     /// <summary>While set, the commands run are not recorded into a step.</summary>
     internal static bool SuppressRecording { get; set; }
+
+    /// <summary>The task assistant's dock pane, made the first time it is asked for.</summary>
+    internal TaskAssistantViewModel GetTaskAssistantViewModel()
+    {
+      return FrameworkApplication.DockPaneManager.Find(TaskAssistantViewModel.DockPaneID) as TaskAssistantViewModel;
+    }
+
+    /// <summary>The designer's dock pane; null when it is not made yet and create is false.</summary>
+    internal static DesignerViewModel FindDesignerDockPane(bool create)
+    {
+      if (!create && !FrameworkApplication.DockPaneManager.IsDockPaneCreated(DesignerViewModel.DockPaneID))
+        return null;
+      return FrameworkApplication.DockPaneManager.Find(DesignerViewModel.DockPaneID) as DesignerViewModel;
+    }
 
     /// <summary>Null until the core module's state is active.</summary>
     internal static IInternalCoreModule InternalCoreModule

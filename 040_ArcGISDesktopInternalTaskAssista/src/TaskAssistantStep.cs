@@ -110,6 +110,18 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       set { SetProperty(ref _autoProceed, value, "AutoProceed"); }
     }
 
+    /// <summary>The error of the step's last run; a command that was not enabled or a tool run that failed is marked as such.</summary>
+    internal string ErrorMessage { get; set; }
+    internal bool CommandEnabledError { get; set; }
+    internal bool CommandGPRunError { get; set; }
+
+    internal void ClearErrors()
+    {
+      ErrorMessage = null;
+      CommandEnabledError = false;
+      CommandGPRunError = false;
+    }
+
     public override object Clone()
     {
       TaskAssistantStep step = new TaskAssistantStep(AsXElement());

@@ -73,6 +73,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePane, "esri_metadata_MetadataEditPane"),
       // 040 (ArcGIS.Desktop.TaskAssistant)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_taskassistant_TaskAssistantModule"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_taskassistant_TaskAssistantViewModel"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_taskassistant_DesignerViewModel"),
       // 071 (ArcGIS.Desktop.DataSourcesRaster)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_datasourcesraster"),
       // 004 (ArcGIS.Desktop.Aviation)

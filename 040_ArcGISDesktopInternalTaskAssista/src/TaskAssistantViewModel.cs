@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.TaskAssistant.Designer;
+
+namespace ArcGIS.Desktop.Internal.TaskAssistant
+{
+  /// <summary>
+  /// The task assistant's dock pane: the tree of the task file's groups and tasks, the task being shown, and the
+  /// undo stack of the designer's operations.
+  /// </summary>
+  internal class TaskAssistantViewModel : DockPane
+  {
+    internal const string DockPaneID = "esri_taskassistant_TaskAssistantViewModel";
+    private readonly OperationManager _operationManager = new OperationManager();
+
+    public override OperationManager OperationManager => _operationManager;
+
+    internal TaskAssistantModel TaskAssistantModel { get; } = new TaskAssistantModel();
+
+    /// <summary>The tree nodes of the file's groups and tasks.</summary>
+    internal List<TaskAssistantTreeViewItem> ProjectItems { get; } = new List<TaskAssistantTreeViewItem>();
+
+    /// <summary>The view models of the top nodes of the tree.</summary>
+    public ObservableCollection<TaskAssistantTreeViewItemViewModel> Tasks { get; } = new ObservableCollection<TaskAssistantTreeViewItemViewModel>();
+
+    internal TaskAssistantTaskViewModel TaskViewModel { get; } = new TaskAssistantTaskViewModel();
+
+    private bool _isDesignerEnabled;
+    public bool IsDesignerEnabled
+    {
+      get { return _isDesignerEnabled; }
+      set { SetProperty(ref _isDesignerEnabled, value, () => IsDesignerEnabled); }
+    }
+
+    /// <summary>Shows the task's steps and palettes (its nodes are made the first time it is shown).</summary>
+    internal Task ShowTaskSteps(TaskAssistantTaskItem task)
+    {
+      if (task == null)
+        return Task.CompletedTask;
+      if (task.Children.Count == 0)
+      {
+        foreach (var item in task.TaskItem.Items)
+        {
+          if (item is TaskAssistantPalette palette)
+            task.Children.Add(new TaskAssistantPaletteItem(task, palette));
+          else if (item is TaskAssistantStep step)
+            task.Children.Add(new TaskAssistantStepItem(task, step));
+        }
+      }
+      TaskViewModel.CurrentTask = new TaskAssistantTreeViewItemViewModel(task);
+      return Task.CompletedTask;
+    }
+
+    internal Task MoveSteps(TaskAssistantTreeViewItemViewModel[] items, TaskAssistantTreeViewItemViewModel newParent, int index)
+    {
+      return OperationManager.DoAsync(new MoveStepsOperation(items, index, newParent, TaskAssistantModel.CurrentTaskFile, TaskViewModel));
+    }
+
+    internal Task MoveTasks(TaskAssistantTreeViewItemViewModel[] items, TaskAssistantTreeViewItemViewModel newParent, int index)
+    {
+      return OperationManager.DoAsync(new MoveTasksOperation(items, index, newParent, TaskAssistantModel.CurrentTaskFile, ProjectItems, Tasks));
+    }
+
+    /// <summary>Selects the node of the group or task in the tree.</summary>
+    internal Task MoveToItem(TaskAssistantXMLObject item)
+    {
+      Select(Find(Tasks, item));
+      return Task.CompletedTask;
+    }
+
+    /// <summary>Shows the task and selects its step.</summary>
+    internal async Task MoveToItem(TaskAssistantXMLObject task, TaskAssistantXMLObject item)
+    {
+      await ShowTask(task);
+      Select(Find(TaskViewModel.CurrentTask?.Children, item));
+    }
+
+    /// <summary>Shows the task and selects the step in its palette.</summary>
+    internal async Task MoveToItem(TaskAssistantXMLObject task, TaskAssistantXMLObject palette, TaskAssistantXMLObject item)
+    {
+      await ShowTask(task);
+      Select(Find(Find(TaskViewModel.CurrentTask?.Children, palette)?.Children, item));
+    }
+
+    /// <summary>Selects the node; with a step node also shows the node's task and selects the step in it.</summary>
+    internal async Task MoveToItemForUndoRedo(TaskAssistantTreeViewItemViewModel itemVM, TaskAssistantTreeViewItemViewModel stepVM)
+    {
+      Select(itemVM);
+      if (stepVM == null)
+        return;
+      if (itemVM?.Model is TaskAssistantTaskItem task && TaskViewModel.CurrentTask?.Model != task)
+        await ShowTaskSteps(task);
+      Select(stepVM);
+    }
+
+    private async Task ShowTask(TaskAssistantXMLObject task)
+    {
+      if ((TaskViewModel.CurrentTask?.Model as TaskAssistantTreeViewItem)?.Item == task)
+        return;
+      var node = Find(Tasks, task);
+      Select(node);
+      await ShowTaskSteps(node?.Model as TaskAssistantTaskItem);
+    }
+
+    private static void Select(TaskAssistantTreeViewItemViewModel node)
+    {
+      if (node == null)
+        return;
+      if (node.Parent != null)
+        node.Parent.IsExpanded = true;
+      node.IsSelected = true;
+    }
+
+    private static TaskAssistantTreeViewItemViewModel Find(IEnumerable<TaskAssistantTreeViewItemViewModel> nodes, TaskAssistantXMLObject item)
+    {
+      foreach (var node in TaskUtil.Safe(nodes))
+      {
+        if ((node.Model as TaskAssistantTreeViewItem)?.Item == item)
+          return node;
+        var found = Find(node.Children, item);
+        if (found != null)
+          return found;
+      }
+      return null;
+    }
+  }
+
+  /// <summary>The task file the assistant works on.</summary>
+  internal class TaskAssistantModel
+  {
+    internal TaskAssistantFile CurrentTaskFile { get; set; }
+  }
+}
