@@ -5,7 +5,8 @@ using ArcGIS.Desktop.Framework.Contracts;
 namespace ArcGIS.Desktop.Internal.TaskAssistant
 {
   /// <summary>
-  /// The view model of the task being shown: the task node, whose children are its step and palette nodes.
+  /// The view model of the task being shown: the task node, whose children are its step and palette nodes, and the
+  /// current step: its index among the task's children and, inside a palette, its index in the palette (the sub-panel).
   /// </summary>
   internal class TaskAssistantTaskViewModel : ViewModelBase
   {
@@ -16,28 +17,71 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       set { SetProperty(ref _currentTask, value, () => CurrentTask); }
     }
 
-    /// <summary>Shows the task again and selects its step at the index (nothing when out of range).</summary>
+    private int _currentStepIndex = -1;
+    public int CurrentStepIndex
+    {
+      get { return _currentStepIndex; }
+      set { SetProperty(ref _currentStepIndex, value, () => CurrentStepIndex); }
+    }
+
+    private int _subPanelIndex = -1;
+    public int SubPanelIndex
+    {
+      get { return _subPanelIndex; }
+      set { SetProperty(ref _subPanelIndex, value, () => SubPanelIndex); }
+    }
+
+    /// <summary>The task's child at the current index: a step or a palette.</summary>
+    public TaskAssistantTreeViewItemViewModel CurrentStep => CurrentTask?.Children.ElementAtOrDefault(CurrentStepIndex);
+
+    /// <summary>The current step; inside a palette, the palette's step at the sub-panel index when there is one.</summary>
+    public TaskAssistantTreeViewItemViewModel CurrentStepOrPalette
+    {
+      get
+      {
+        var step = CurrentStep;
+        if (step?.Model is TaskAssistantPaletteItem)
+          return step.Children.ElementAtOrDefault(SubPanelIndex) ?? step;
+        return step;
+      }
+    }
+
+    /// <summary>Makes the task's child at the index current and selects it.</summary>
+    internal void MoveToStep(int stepIndex)
+    {
+      CurrentStepIndex = stepIndex;
+      SubPanelIndex = -1;
+      Select(CurrentStep);
+    }
+
+    /// <summary>Makes the step at stepIndex in the palette at paletteIndex current and selects it.</summary>
+    internal Task MoveToPaletteStep(int paletteIndex, int stepIndex, bool expandPalette)
+    {
+      CurrentStepIndex = paletteIndex;
+      SubPanelIndex = stepIndex;
+      if (CurrentStep != null && expandPalette)
+        CurrentStep.IsExpanded = true;
+      Select(CurrentStepOrPalette);
+      return Task.CompletedTask;
+    }
+
+    /// <summary>Shows the task again and moves to its step at the index.</summary>
     internal Task RefreshAndMoveToStep(int stepIndex)
     {
       NotifyPropertyChanged(() => CurrentTask);
-      Select(CurrentTask, stepIndex);
+      MoveToStep(stepIndex);
       return Task.CompletedTask;
     }
 
-    /// <summary>Shows the task again and selects the step at stepIndex in the palette at paletteIndex.</summary>
+    /// <summary>Shows the task again and moves to the step at stepIndex in the palette at paletteIndex.</summary>
     internal Task RefreshAndMoveToPaletteStep(int paletteIndex, int stepIndex, bool expandPalette)
     {
       NotifyPropertyChanged(() => CurrentTask);
-      var palette = CurrentTask?.Children.ElementAtOrDefault(paletteIndex);
-      if (palette != null && expandPalette)
-        palette.IsExpanded = true;
-      Select(palette, stepIndex);
-      return Task.CompletedTask;
+      return MoveToPaletteStep(paletteIndex, stepIndex, expandPalette);
     }
 
-    private static void Select(TaskAssistantTreeViewItemViewModel parent, int index)
+    private static void Select(TaskAssistantTreeViewItemViewModel step)
     {
-      var step = parent?.Children.ElementAtOrDefault(index);
       if (step != null)
         step.IsSelected = true;
     }

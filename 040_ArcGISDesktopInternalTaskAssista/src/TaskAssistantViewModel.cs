@@ -36,6 +36,14 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       set { SetProperty(ref _isDesignerEnabled, value, () => IsDesignerEnabled); }
     }
 
+    private bool _isTaskFileHighlighted;
+    /// <summary>Set when a new task or group is added at the file's top level, cleared when a node is selected.</summary>
+    public bool IsTaskFileHighlighted
+    {
+      get { return _isTaskFileHighlighted; }
+      set { SetProperty(ref _isTaskFileHighlighted, value, () => IsTaskFileHighlighted); }
+    }
+
     /// <summary>Shows the task's steps and palettes (its nodes are made the first time it is shown).</summary>
     internal Task ShowTaskSteps(TaskAssistantTaskItem task)
     {
@@ -51,7 +59,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
             task.Children.Add(new TaskAssistantStepItem(task, step));
         }
       }
-      TaskViewModel.CurrentTask = new TaskAssistantTreeViewItemViewModel(task);
+      TaskViewModel.CurrentTask = new TaskAssistantTaskProjectItemViewModel(task);
       return Task.CompletedTask;
     }
 

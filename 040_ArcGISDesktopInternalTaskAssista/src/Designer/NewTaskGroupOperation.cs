@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.TaskAssistant;
 using static ArcGIS.Desktop.TaskAssistant.TaskAssistantModule;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
