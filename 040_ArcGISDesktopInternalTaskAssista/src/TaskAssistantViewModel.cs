@@ -84,14 +84,21 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     internal async Task MoveToItem(TaskAssistantXMLObject task, TaskAssistantXMLObject item)
     {
       await ShowTask(task);
-      Select(Find(TaskViewModel.CurrentTask?.Children, item));
+      var steps = TaskViewModel.CurrentTask?.Children;
+      var step = Find(steps, item);
+      if (step != null)
+        TaskViewModel.MoveToStep(steps.IndexOf(step));
     }
 
     /// <summary>Shows the task and selects the step in its palette.</summary>
     internal async Task MoveToItem(TaskAssistantXMLObject task, TaskAssistantXMLObject palette, TaskAssistantXMLObject item)
     {
       await ShowTask(task);
-      Select(Find(Find(TaskViewModel.CurrentTask?.Children, palette)?.Children, item));
+      var steps = TaskViewModel.CurrentTask?.Children;
+      var paletteNode = Find(steps, palette);
+      var step = Find(paletteNode?.Children, item);
+      if (step != null)
+        await TaskViewModel.MoveToPaletteStep(steps.IndexOf(paletteNode), paletteNode.Children.IndexOf(step), true);
     }
 
     /// <summary>Selects the node; with a step node also shows the node's task and selects the step in it.</summary>

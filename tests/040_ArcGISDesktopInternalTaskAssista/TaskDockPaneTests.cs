@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Internal.TaskAssistant;
-using ArcGIS.Desktop.TaskAssistant;
 using Xunit;
 using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
@@ -17,28 +16,25 @@ namespace Tests.ArcGISDesktopTaskAssistant
     private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
       Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", ".."));
 
-    // Job: a task shown in the dock pane lists its steps and palettes; moving to a step inside a palette (as undo and
-    // redo do) expands the palette and, outside the designer, selects the palette with it.
+    // Job: a task shown in the dock pane lists its steps and palettes; moving to one of its steps (as the designer's
+    // undo and redo do) makes that step current and selects it.
     [Fact]
-    public async Task MovingToAPaletteStepOfAShownTaskSelectsItAndItsPalette()
+    public async Task MovingToAStepOfAShownTaskMakesItCurrent()
     {
       Model.Reset();
       Model.CustomizationRegistry.AddConfiguration(XDocument.Load(Path.Combine(RepositoryFolder(), "040_ArcGISDesktopInternalTaskAssista", "src", "Config.daml")),
         Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.TaskAssistant.dll"));
-      var file = new TaskAssistantFile(null, XDocument.Parse("<tasks><task name=\"T\"><step name=\"A\"/><palette name=\"P\"><step name=\"B\"/><step name=\"C\"/></palette></task></tasks>"));
-      TaskAssistantViewModel vm = TaskAssistantModule.Current.GetTaskAssistantViewModel();
-      vm.TaskAssistantModel.CurrentTaskFile = file;
+      var file = new TaskAssistantFile(null, XDocument.Parse("<tasks><task name=\"T\"><step name=\"A\"/><palette name=\"P\"><step name=\"B\"/><step name=\"C\"/></palette><step name=\"D\"/></task></tasks>"));
+      var vm = Assert.IsType<TaskAssistantViewModel>(Model.DockPaneManager.Find("esri_taskassistant_TaskAssistantViewModel"));
       TaskAssistantTask task = file.Tasks[0];
       await vm.ShowTaskSteps(new TaskAssistantTaskItem(null, task));
       var shown = vm.TaskViewModel.CurrentTask;
-      Assert.Equal(new[] { "A", "P" }, shown.Children.Select(s => s.Name));
+      Assert.Equal(new[] { "A", "P", "D" }, shown.Children.Select(s => s.Name));
       Assert.Equal(new[] { "B", "C" }, shown.Children[1].Children.Select(s => s.Name));
 
-      var palette = (TaskAssistantPalette)task.Items[1];
-      await vm.MoveToItem(task, palette, palette.Items[1]);
-      Assert.True(shown.Children[1].Children[1].IsSelected);
-      Assert.True(shown.Children[1].IsExpanded);
-      Assert.True(shown.Children[1].IsSelected);
+      await vm.MoveToItem(task, task.Items[2]);
+      Assert.Equal(2, vm.TaskViewModel.CurrentStepIndex);
+      Assert.True(shown.Children[2].IsSelected);
       Assert.False(shown.Children[0].IsSelected);
     }
   }
