@@ -15,9 +15,10 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   internal class TaskAssistantViewModel : DockPane
   {
     internal const string DockPaneID = "esri_taskassistant_TaskAssistantViewModel";
-    private readonly OperationManager _operationManager = new OperationManager();
+    private OperationManager _operationManager;
 
-    public override OperationManager OperationManager => _operationManager;
+    /// <summary>The undo stack of the designer's operations, made when first used.</summary>
+    public override OperationManager OperationManager => _operationManager ??= new OperationManager();
 
     internal TaskAssistantModel TaskAssistantModel { get; } = new TaskAssistantModel();
 
