@@ -1,0 +1,28 @@
+using System;
+using ArcGIS.Desktop.Defense;
+using ArcGIS.Desktop.Defense.ClearingGrids.Models;
+using ArcGIS.Desktop.Defense.ClearingGrids.ViewModels.Options;
+using Xunit;
+
+namespace Tests.ArcGISDesktopDefense
+{
+  public class OmitLetterPageTests
+  {
+    // Job: the grids' omitted letters page takes letters (upper-cased), refuses other characters and the reference
+    // grid's start letter, marking itself invalid.
+    [Fact]
+    public void TheOmitLetterPageTakesLettersAndRefusesOthersAndTheStartLetter()
+    {
+      DefenseModule.ClearingGridsOptions = new ClearingGridsOptionsModel { ReferenceLabelStartAlpha = "A" };
+      var page = new OmitLetterPageViewModel();
+      page.GOOmitLetters = "i,o";
+      Assert.Equal("I,O", page.GOOmitLetters);
+      Assert.True(page.IsValid);
+      Assert.Throws<Exception>(() => page.GOOmitLetters = "I1");
+      Assert.False(page.IsValid);
+      page.GOOmitLetters = "I";
+      Assert.Throws<Exception>(() => page.GOOmitLetters = "A");
+      Assert.False(page.IsValid);
+    }
+  }
+}
