@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Utils
     {
       // The round trip through the binary form yields a graph that shares no references with the
       // source.
-      byte[] binary = BinaryUtil.SaveCIMObject(cimObject);
+      CIMStream binary = BinaryUtil.SaveCIMObject(cimObject);
       return BinaryUtil.LoadCIMObject<T>(binary);
     }
 
