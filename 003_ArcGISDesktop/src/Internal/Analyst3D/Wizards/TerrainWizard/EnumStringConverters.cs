@@ -6,7 +6,6 @@ using System.Globalization;
 
 using ArcGIS.Core.Data.Analyst3D;
 using ArcGIS.Desktop.Internal.Analyst3D.LocalResources;
-using ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard.ViewModel;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
 {
@@ -42,9 +41,9 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
                     return LocalResources.TerrainWizard.WindowSizeMethod_MinZ;
                 case TerrainWindowSizeMethod.MaxZ:
                     return LocalResources.TerrainWizard.WindowSizeMethod_MaxZ;
-                case TerrainWindowSizeMethod.MinAndMaxZ:
+                case TerrainWindowSizeMethod.ZMinZMax:
                     return LocalResources.TerrainWizard.WindowSizeMethod_MinMaxZ;
-                case TerrainWindowSizeMethod.ClosestToMeanZ:
+                case TerrainWindowSizeMethod.ZAverage:
                     return LocalResources.TerrainWizard.WindowSizeMethod_MeanZ;
             }
             // Enum values without a case show as an empty string instead of throwing.
