@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Catalog;
-using ArcGIS.Desktop.Catalog.Controls;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Analyst3DDataset;
