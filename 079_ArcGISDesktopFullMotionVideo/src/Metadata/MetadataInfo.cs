@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Metadata
 			foreach (MetadataAttribute attribute in attributes)
 			{
 				// VMTI datasets are never stored here, so lookups for that identifier always miss.
-				if (attribute.Identifier != AvDLL.MetaDataUID.MISB_VMTILocalDataset)
+				if (attribute.Identifier != AvDLL.MetaDataUID.UID_VMTI_LOCAL_DATASET)
 				{
 					MetadataAttributes[attribute.Identifier] = attribute;
 				}
@@ -67,25 +67,25 @@ namespace ArcGIS.Desktop.FullMotionVideo.Metadata
 				};
 
 			// Without a time stamp the frame is invalid; Timestamp stays null.
-			IsValid = IsValid && this.TryGetAttribute(AvDLL.MetaDataUID.UAS_PrecisionTimeStamp, out Timestamp);
+			IsValid = IsValid && this.TryGetAttribute(AvDLL.MetaDataUID.UID_UNIX_TIME_STAMP, out Timestamp);
 			// Ellipsoid height is used as is; the frame-center elevation fallback is flagged for
 			// geoid correction and becomes NaN if also absent.
-			if (this.TryGetAttribute(AvDLL.MetaDataUID.MISB_FrameCenterHAE, out CameraTransformParams.AverageElevation))
+			if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_FRAME_CENTER_HEIGHT_ABOVE_ELLIPSOID, out CameraTransformParams.AverageElevation))
 			{
 				CameraTransformParams.CorrectGeoidFrameCenter = false;
 			}
 			else
 			{
 				CameraTransformParams.CorrectGeoidFrameCenter = true;
-				this.TryGetAttribute(AvDLL.MetaDataUID.UAS_FrameCenterElevation, out CameraTransformParams.AverageElevation, double.NaN);
+				this.TryGetAttribute(AvDLL.MetaDataUID.UID_FRAME_CENTER_ELEVATION, out CameraTransformParams.AverageElevation, double.NaN);
 			}
 			// Same choice for platform altitude: ellipsoid height is preferred, true altitude
 			// needs geoid correction, and having neither invalidates the frame.
-			if (this.TryGetAttribute(AvDLL.MetaDataUID.MISB_SensorEllipsoidHeight, out CameraTransformParams.PlatformAltitude))
+			if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_ELLIPSOID_HEIGHT, out CameraTransformParams.PlatformAltitude))
 			{
 				CameraTransformParams.CorrectGeoidPlatformAltitude = false;
 			}
-			else if (this.TryGetAttribute(AvDLL.MetaDataUID.UAS_SensorTrueAltitude, out CameraTransformParams.PlatformAltitude, double.NaN))
+			else if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_TRUE_ALTITUDE, out CameraTransformParams.PlatformAltitude, double.NaN))
 			{
 				CameraTransformParams.CorrectGeoidPlatformAltitude = true;
 			}
@@ -96,20 +96,20 @@ namespace ArcGIS.Desktop.FullMotionVideo.Metadata
 
 			// Each required value missing or unconvertible clears IsValid and leaves the field
 			// NaN; &= keeps evaluating every lookup so all fields are filled.
-			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UAS_SensorLongitude, out CameraTransformParams.PlatformLongitude, double.NaN);
-			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UAS_SensorLatitude, out CameraTransformParams.PlatformLatitude, double.NaN);
-			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UAS_PlatformHeadingAngle, out CameraTransformParams.PlatformHeading, double.NaN);
-			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UAS_PlatformPitchAngle, out CameraTransformParams.PlatformPitch, double.NaN);
-			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UAS_PlatformRollAngle, out CameraTransformParams.PlatformRoll, double.NaN);
+			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_LONGITUDE, out CameraTransformParams.PlatformLongitude, double.NaN);
+			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_LATITUDE, out CameraTransformParams.PlatformLatitude, double.NaN);
+			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UID_PLATFORM_HEADING_ANGLE, out CameraTransformParams.PlatformHeading, double.NaN);
+			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UID_PLATFORM_PITCH_ANGLE, out CameraTransformParams.PlatformPitch, double.NaN);
+			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UID_PLATFORM_ROLL_ANGLE, out CameraTransformParams.PlatformRoll, double.NaN);
 
-			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.MISB_SensorRelativeAzimuthAngle, out CameraTransformParams.RelativeAzimuth, double.NaN);
-			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.MISB_SensorRelativeElevation, out CameraTransformParams.RelativeDip, double.NaN);
+			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_RELATIVE_AZIMUTH_ANGLE, out CameraTransformParams.RelativeAzimuth, double.NaN);
+			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_RELATIVE_ELEVATION_ANGLE, out CameraTransformParams.RelativeDip, double.NaN);
 			// Relative roll is optional: when absent it stays 0, not NaN, and validity is
 			// unaffected.
-			this.TryGetAttribute(AvDLL.MetaDataUID.MISB_SensorRelativeRollAngle, out CameraTransformParams.RelativeRoll);
+			this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_RELATIVE_ROLL_ANGLE, out CameraTransformParams.RelativeRoll);
 
-			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UAS_SensorHorizontalFOV, out CameraTransformParams.HorizontalFOV, double.NaN);
-			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UAS_SensorVerticalFOV, out CameraTransformParams.VerticalFOV, double.NaN);
+			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_HORIZONTAL_FIELD_OF_VIEW, out CameraTransformParams.HorizontalFOV, double.NaN);
+			IsValid &= this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_VERTICAL_FIELD_OF_VIEW, out CameraTransformParams.VerticalFOV, double.NaN);
 		}
 
 		/// <summary>
@@ -188,18 +188,18 @@ namespace ArcGIS.Desktop.FullMotionVideo.Metadata
 			FrameCenterPoint = null;
 			FrameFootprint = null;
 
-			if (this.TryGetAttribute(AvDLL.MetaDataUID.UAS_SensorLongitude, out longitude) &&
-				this.TryGetAttribute(AvDLL.MetaDataUID.UAS_SensorLatitude, out latitude))
+			if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_LONGITUDE, out longitude) &&
+				this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_LATITUDE, out latitude))
 			{
 				double elevationASL;
 				// True altitude is used directly, while ellipsoid height has the transform's
 				// undulation subtracted, or 0 without a transform, e.g. 1200 m minus 30 m gives
 				// 1170 m.
-				if (this.TryGetAttribute(AvDLL.MetaDataUID.UAS_SensorTrueAltitude, out elevationASL))
+				if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_TRUE_ALTITUDE, out elevationASL))
 				{
 					CameraPoint = new WKSPointZ {X = longitude, Y = latitude, Z = elevationASL};
 				}
-				else if (this.TryGetAttribute(AvDLL.MetaDataUID.MISB_SensorEllipsoidHeight, out elevationASL))
+				else if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_SENSOR_ELLIPSOID_HEIGHT, out elevationASL))
 				{
 					CameraPoint = new WKSPointZ { X = longitude, Y = latitude, Z = elevationASL - (transform?.Undulation ?? 0.0) };
 				}
@@ -218,15 +218,15 @@ namespace ArcGIS.Desktop.FullMotionVideo.Metadata
 				double elevation;
 				// One shared elevation is applied to the frame center and all corners; ellipsoid
 				// height is preferred here, the reverse of the camera-point order.
-				if (!this.TryGetAttribute(AvDLL.MetaDataUID.MISB_FrameCenterHAE, out elevation) &&
-				    !this.TryGetAttribute(AvDLL.MetaDataUID.UAS_FrameCenterElevation, out elevation))
+				if (!this.TryGetAttribute(AvDLL.MetaDataUID.UID_FRAME_CENTER_HEIGHT_ABOVE_ELLIPSOID, out elevation) &&
+				    !this.TryGetAttribute(AvDLL.MetaDataUID.UID_FRAME_CENTER_ELEVATION, out elevation))
 				{
 					elevation = double.NaN;
 				}
 
 				if (FrameCenterPoint == null &&
-					this.TryGetAttribute(AvDLL.MetaDataUID.UAS_FrameCenterLongitude, out longitude) &&
-					this.TryGetAttribute(AvDLL.MetaDataUID.UAS_FrameCenterLatitude, out latitude))
+					this.TryGetAttribute(AvDLL.MetaDataUID.UID_FRAME_CENTER_LONGITUDE, out longitude) &&
+					this.TryGetAttribute(AvDLL.MetaDataUID.UID_FRAME_CENTER_LATITUDE, out latitude))
 				{
 					FrameCenterPoint = new WKSPointZ { X = longitude, Y = latitude, Z = elevation };
 				}
@@ -236,26 +236,26 @@ namespace ArcGIS.Desktop.FullMotionVideo.Metadata
 					// Corners are added only when both coordinates exist, so the footprint may
 					// hold fewer than four points, or none, and is never left null on this path.
 					var foot = new List<WKSPointZ>();
-					if (this.TryGetAttribute(AvDLL.MetaDataUID.UAS_CornerLongitudePoint1, out longitude) &&
-						this.TryGetAttribute(AvDLL.MetaDataUID.UAS_CornerLatitudePoint1, out latitude))
+					if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_CORNER_LONGITUDE_POINT_1, out longitude) &&
+						this.TryGetAttribute(AvDLL.MetaDataUID.UID_CORNER_LATITUDE_POINT_1, out latitude))
 					{
 						foot.Add(new WKSPointZ { X = longitude, Y = latitude, Z = elevation });
 					}
 
-					if (this.TryGetAttribute(AvDLL.MetaDataUID.UAS_CornerLongitudePoint2, out longitude) &&
-						this.TryGetAttribute(AvDLL.MetaDataUID.UAS_CornerLatitudePoint2, out latitude))
+					if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_CORNER_LONGITUDE_POINT_2, out longitude) &&
+						this.TryGetAttribute(AvDLL.MetaDataUID.UID_CORNER_LATITUDE_POINT_2, out latitude))
 					{
 						foot.Add(new WKSPointZ { X = longitude, Y = latitude, Z = elevation });
 					}
 
-					if (this.TryGetAttribute(AvDLL.MetaDataUID.UAS_CornerLongitudePoint3, out longitude) &&
-						this.TryGetAttribute(AvDLL.MetaDataUID.UAS_CornerLatitudePoint3, out latitude))
+					if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_CORNER_LONGITUDE_POINT_3, out longitude) &&
+						this.TryGetAttribute(AvDLL.MetaDataUID.UID_CORNER_LATITUDE_POINT_3, out latitude))
 					{
 						foot.Add(new WKSPointZ { X = longitude, Y = latitude, Z = elevation });
 					}
 
-					if (this.TryGetAttribute(AvDLL.MetaDataUID.UAS_CornerLongitudePoint4, out longitude) &&
-						this.TryGetAttribute(AvDLL.MetaDataUID.UAS_CornerLatitudePoint4, out latitude))
+					if (this.TryGetAttribute(AvDLL.MetaDataUID.UID_CORNER_LONGITUDE_POINT_4, out longitude) &&
+						this.TryGetAttribute(AvDLL.MetaDataUID.UID_CORNER_LATITUDE_POINT_4, out latitude))
 					{
 						foot.Add(new WKSPointZ { X = longitude, Y = latitude, Z = elevation });
 					}
