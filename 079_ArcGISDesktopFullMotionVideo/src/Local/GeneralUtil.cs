@@ -1,3 +1,8 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows;
+using ArcGIS.Desktop.Framework;
+
 namespace ArcGIS.Desktop.FullMotionVideo.Local
 {
 	/// <summary>
@@ -12,6 +17,18 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
 		internal static bool IsMISBMetadataValueInvalid(string value)
 		{
 			return double.TryParse(value, out double number) && !double.IsFinite(number);
+		}
+
+		/// <summary>
+		/// Runs the function on the UI thread (inline when already there, in test mode or without a
+		/// dispatcher) and gives its result as a task.
+		/// </summary>
+		internal static Task<T> RunOnUIThread<T>(Func<T> function)
+		{
+			var dispatcher = Application.Current?.Dispatcher;
+			if (FrameworkApplication.TestMode || dispatcher == null || dispatcher.CheckAccess())
+				return Task.FromResult(function());
+			return dispatcher.InvokeAsync(function).Task;
 		}
 	}
 }
