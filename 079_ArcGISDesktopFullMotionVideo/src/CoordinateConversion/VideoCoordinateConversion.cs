@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows;
 using ArcGIS.Core.Geometry;
-using MathNet.Numerics.LinearAlgebra.Generic;
+using MathNet.Numerics.LinearAlgebra;
 using MathNet.Numerics.LinearAlgebra.Double;
 using Point = System.Windows.Point;
 using Size = System.Drawing.Size;
