@@ -37,6 +37,12 @@ namespace ArcGIS.Desktop.TaskAssistant
       return FrameworkApplication.DockPaneManager.Find(TaskAssistantViewModel.DockPaneID) as TaskAssistantViewModel;
     }
 
+    /// <summary>Imports a task file into the task assistant's pane (shown when show is set).</summary>
+    internal System.Threading.Tasks.Task ImportTaskFile(string taskFile, bool show)
+    {
+      return GetTaskAssistantViewModel().LoadTaskFile(taskFile, show);
+    }
+
     /// <summary>The designer's dock pane; null when it is not made yet and create is false.</summary>
     internal static DesignerViewModel FindDesignerDockPane(bool create)
     {

@@ -45,6 +45,38 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       set { SetProperty(ref _isTaskFileHighlighted, value, () => IsTaskFileHighlighted); }
     }
 
+    /// <summary>
+    /// Reads a task file and shows its groups and tasks (activating the pane when show is set); the file's task id.
+    /// </summary>
+    internal Task<System.Guid> LoadTaskFile(string taskFile, bool show)
+    {
+      var helper = new TaskFileHelper(taskFile);
+      if (!helper.ReadLocalTaskFile())
+        throw new ArcGIS.Desktop.TaskAssistant.Exceptions.OpenTaskException(helper.ErrorMessage);
+      var file = new TaskAssistantFile(helper.ConfigXDocument, helper.TaskXDocument);
+      TaskAssistantModel.CurrentTaskFile = file;
+      ProjectItems.Clear();
+      Tasks.Clear();
+      foreach (var group in file.TaskGroups)
+      {
+        var groupItem = new TaskAssistantGroupItem(null, group);
+        foreach (var task in group.Tasks)
+          groupItem.Children.Add(new TaskAssistantTaskItem(groupItem, task));
+        ProjectItems.Add(groupItem);
+        Tasks.Add(new TaskAssistantGroupProjectItemViewModel(groupItem));
+      }
+      foreach (var task in file.Tasks)
+      {
+        var taskItem = new TaskAssistantTaskItem(null, task);
+        ProjectItems.Add(taskItem);
+        Tasks.Add(new TaskAssistantTaskProjectItemViewModel(taskItem));
+      }
+      if (show)
+        Activate();
+      System.Guid.TryParse(file.Guid, out System.Guid guid);
+      return Task.FromResult(guid);
+    }
+
     /// <summary>Shows the task's steps and palettes (its nodes are made the first time it is shown).</summary>
     internal Task ShowTaskSteps(TaskAssistantTaskItem task)
     {
