@@ -14,13 +14,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard.Pages;
 /// <summary>
 /// Interaction logic for Page4PyramidLevelsView.xaml
 /// </summary>
-internal partial class Page4PyramidLevelsView : UserControl
+partial class Page4PyramidLevelsView : UserControl
 {
-    public Page4PyramidLevelsView()
-    {
-        InitializeComponent();
-    }
-
     private void OnDataGridBeginningEdit(object sender, DataGridBeginningEditEventArgs e)
     {
         // Full-resolution and overview rows are fixed levels, so any edit of their cells is
