@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Media.Imaging;
 using Newtonsoft.Json.Linq;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {
