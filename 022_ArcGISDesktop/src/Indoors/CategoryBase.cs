@@ -1,5 +1,5 @@
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Indoors.Utilities;
+using ArcGIS.Desktop.Internal.Indoors;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using Newtonsoft.Json.Linq;
 using System;
