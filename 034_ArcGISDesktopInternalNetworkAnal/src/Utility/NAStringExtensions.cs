@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
-using ArcGIS.Desktop.Internal.Core.NetworkAnalysis.Portal;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;
@@ -603,7 +602,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         }
 
         // Unknown units, or units with no plural name, show the number alone.
-        if (!ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.NetworkAttributeUnitsEnumManager.PluralNames.TryGetValue(units, out var unitsDescription) || units == ArcGIS.Core.CIM.esriUnits.esriUnknownUnits)
+        // The plural names are kept by network attribute units, which name the same linear units with the esriNAU prefix.
+        if (!Enum.TryParse<ArcGIS.Core.CIM.esriNetworkAttributeUnits>("esriNAU" + units.ToString().Substring("esri".Length), out var networkUnits) || !ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.NetworkAttributeUnitsEnumManager.PluralNames.TryGetValue(networkUnits, out var unitsDescription) || units == ArcGIS.Core.CIM.esriUnits.esriUnknownUnits)
         {
           return magnitudeText;
         }

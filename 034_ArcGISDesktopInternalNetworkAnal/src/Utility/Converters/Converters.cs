@@ -59,7 +59,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
   internal static class DelimitedStringsConverter
   {
     // Match the QG string editor behavior.
-    private static string TextListDelimiterString => CultureInfo.CurrentCulture.DefaultListDelimiter();
+    private static string TextListDelimiterString => StringUtility.DefaultListDelimiter();
 
     // Insert a trailing white space for display only.
     private static string DisplayTextListDelimiterString

@@ -16,6 +16,15 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
 {
 	internal static partial class NAEnumConverter
 	{
+		/// <summary>
+		/// Names the time reference support flags: Undefined (no flag) shows as empty text, the others by
+		/// their flag names, combined flags joined (no resource strings name them).
+		/// </summary>
+		internal static string TimeReferenceSupportFlagToLocalizedName(NATimeReferenceSupportFlag flag)
+		{
+			return flag == NATimeReferenceSupportFlag.Undefined ? string.Empty : flag.ToString();
+		}
+
 		// ------------------------ Generic helper subroutines ---------------------
 
 		/// <summary>
