@@ -1,7 +1,6 @@
 using System.Xml.Linq;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
-using static ArcGIS.Desktop.Internal.DesktopService.SupportingParentChildData;
 
 namespace ArcGIS.Desktop.Aviation
 {
