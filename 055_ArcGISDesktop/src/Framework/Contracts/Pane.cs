@@ -330,6 +330,20 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     protected internal virtual void Uninitialize() { }
 
+    /// <summary>Has every page of the open sheet this page is on load what it shows again (e.g. after its options were reset).</summary>
+    protected async Task ReloadSheetAsync()
+    {
+      var registry = ArcGIS.Desktop.Internal.Framework.FrameworkApplication.CustomizationRegistry;
+      foreach (var record in registry.GetCustomizationRecords(ArcGIS.Desktop.Framework.Registry.esriCustomizationRecordType.esriRecTypePropertySheet).Values)
+      {
+        if (!(record is ArcGIS.Desktop.Framework.Registry.PropertySheetRecord sheet) || !System.Linq.Enumerable.Any(sheet.Pages, p => p.ID == ID))
+          continue;
+        foreach (var pageRecord in sheet.Pages)
+          if (ArcGIS.Desktop.Framework.PropertySheet.Page(pageRecord.ID) is Page page)
+            await page.ReinitializeAsync();
+      }
+    }
+
     /// <summary>Commits the page when it was modified; a page that isn't valid is not committed.</summary>
     internal async Task<bool> ApplyAsync()
     {
