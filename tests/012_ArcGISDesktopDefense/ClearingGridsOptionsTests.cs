@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Tests.ArcGISDesktopDefense
 {
+  [Collection("the module's clearing grids options")] // both set DefenseModule.ClearingGridsOptions: not side by side
   public class ClearingGridsOptionsTests
   {
     // Job: the auto numbering page, as the options sheet makes it, shows the spatial sort held in the module's clearing

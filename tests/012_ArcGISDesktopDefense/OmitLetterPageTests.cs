@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Tests.ArcGISDesktopDefense
 {
+  [Collection("the module's clearing grids options")] // both set DefenseModule.ClearingGridsOptions: not side by side
   public class OmitLetterPageTests
   {
     // Job: the grids' omitted letters page takes letters (upper-cased), refuses other characters and the reference
