@@ -114,6 +114,19 @@ namespace ArcGIS.Desktop.Mapping
       });
 
     /// <summary>
+    /// Adds the items in the engine with the placement already built, at the index; returns the
+    /// URIs of the members added. (Map.Data.cs, held out, sorts out the query, network, parcel,
+    /// voxel, 3D tile and locator items first; this one goes when it comes in.)
+    /// </summary>
+    internal string[] AddItemInfos(ItemInfoValue[] itemInfoValues, int insertIndex, CreateLayerArgs args, SceneLayerType preferredSceneLayerType = SceneLayerType.SceneLayer2D)
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      args.insertIndex = insertIndex;
+      var result = MappingModule.Current.MapAuthoringService.AddItemInfoData(ref args, itemInfoValues, itemInfoValues?.Length ?? 0, preferredSceneLayerType);
+      return result?.GetMapMemberPaths() ?? new string[0];
+    }
+
+    /// <summary>
     /// Adds the data at the URIs with the placement of the arguments; returns the URIs that were
     /// added and the errors of those that were not.
     /// </summary>
