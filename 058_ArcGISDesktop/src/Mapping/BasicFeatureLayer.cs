@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Mapping
   /// A layer that draws features of a feature class: whether its features can be edited and
   /// selected, and their geometry type, as the engine reports them.
   /// </summary>
-  public abstract class BasicFeatureLayer : Layer
+  public abstract class BasicFeatureLayer : Layer, IDisplayTable
   {
     private bool _isEditable = true;
     private bool _isSelectable = true;
@@ -136,6 +136,56 @@ namespace ArcGIS.Desktop.Mapping
           return _definitionQuery;
       }
       return base.GetProperty(prop);
+    }
+
+    /// <summary>The field whose value names a feature, from the layer's definition.</summary>
+    public string DisplayField => FeatureTableDefinition()?.DisplayField;
+
+    /// <summary>The expression that names a feature, from the layer's definition.</summary>
+    public CIMExpressionInfo DisplayExpressionInfo => FeatureTableDefinition()?.DisplayExpressionInfo;
+
+    /// <summary>Whether selecting features also selects their related rows, from the layer's definition.</summary>
+    public bool IsSelectRelatedData => FeatureTableDefinition()?.SelectRelatedData ?? false;
+
+    public void SetDisplayField(string displayField) => UpdateFeatureTableDefinition(table => table.DisplayField = displayField);
+
+    public void SetDisplayExpressionInfo(CIMExpressionInfo displayExpressionInfo) => UpdateFeatureTableDefinition(table => table.DisplayExpressionInfo = displayExpressionInfo);
+
+    public void SetSelectRelatedData(bool selectRelatedData) => UpdateFeatureTableDefinition(table => table.SelectRelatedData = selectRelatedData);
+
+    public void SetFieldDescriptions(System.Collections.Generic.List<FieldDescription> updatedDescriptions) =>
+      UpdateFeatureTableDefinition(table => table.FieldDescriptions = updatedDescriptions?.ConvertAll(description => description.CIMFieldDescription).ToArray());
+
+    /// <summary>Makes the layer's features editable or not in the engine, which then reports the change.</summary>
+    public void SetEditable(bool isEditable) => SetProperty(LayerProperty.Editability, isEditable);
+
+    /// <summary>Makes the layer's features selectable or not in the engine, which then reports the change.</summary>
+    public void SetSelectable(bool isSelectable) => SetProperty(LayerProperty.Selectability, isSelectable);
+
+    /// <summary>Searches as <see cref="Search(QueryFilter, bool)"/>; a view's time, range and floor are refused.</summary>
+    public RowCursor SearchEx(QueryFilter queryFilter = null, TimeRange time = null, RangeExtent range = null, CIMFloorFilterSettings floor = null, bool useRecyclingCursor = true)
+    {
+      RefuseViewLimits(time, range, floor);
+      return Search(queryFilter, useRecyclingCursor);
+    }
+
+    RowCursor IDisplayTable.Search(QueryFilter queryFilter, TimeRange time, RangeExtent range, CIMFloorFilterSettings floor) => SearchEx(queryFilter, time, range, floor);
+
+    /// <summary>Combines the features found with the layer's selection in its map.</summary>
+    public Selection Select(QueryFilter queryFilter = null, SelectionCombinationMethod method = SelectionCombinationMethod.New, TimeRange time = null, RangeExtent range = null, CIMFloorFilterSettings floor = null) =>
+      SelectRows(SearchEx(queryFilter, time, range, floor, false), method);
+
+    /// <summary>The display field's value of each feature, in the order of the IDs.</summary>
+    public System.Collections.Generic.List<string> GetDisplayExpressions(System.Collections.Generic.IEnumerable<long> oids) => GetDisplayValues(oids, DisplayField);
+
+    private CIMFeatureTable FeatureTableDefinition() => (GetDefinition() as CIMBasicFeatureLayer)?.FeatureTable;
+
+    private void UpdateFeatureTableDefinition(System.Action<CIMFeatureTable> change)
+    {
+      if (GetDefinition() is not CIMBasicFeatureLayer definition || definition.FeatureTable == null)
+        return;
+      change(definition.FeatureTable);
+      SetDefinition(definition);
     }
   }
 

@@ -113,9 +113,9 @@ namespace ArcGIS.Desktop.Mapping
       return objectIDs;
     }
 
-    /// <summary>Selects exactly these object IDs of the member in its map.</summary>
+    /// <summary>Selects exactly these object IDs of the member in its map (the engine takes their count followed by them).</summary>
     internal void SetSelectedIDsInEngine(long[] objectIDs) =>
-      RunInQuerySession((service, session) => service.SetLayerSelection(session, ID, objectIDs ?? Array.Empty<long>(), false));
+      RunInQuerySession((service, session) => service.SetLayerSelection(session, ID, new long[] { objectIDs?.Length ?? 0 }.Concat(objectIDs ?? Array.Empty<long>()).ToArray(), false));
 
     /// <summary>How the member shows each of its fields, as the engine's field infos hold it.</summary>
     internal System.Collections.Generic.List<FieldDescription> GetFieldDescriptionsFromEngine(bool isTable)
