@@ -3,12 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>What the layers and tables that are display tables share: searching, selecting and naming their rows.</summary>
   public abstract partial class MapMember
   {
+    /// <summary>The number of the member's rows selected in its map.</summary>
+    internal int SelectedCount => ((IInternalMapMember)this).SelectedCount;
+
     /// <summary>
     /// A view's time, range and floor limit a search only in the engine's drawing; a search here
     /// cannot apply them, so asking for them is refused.

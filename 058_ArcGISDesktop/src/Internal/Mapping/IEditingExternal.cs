@@ -1,6 +1,7 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Mapping.Table;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
@@ -10,5 +11,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
   public interface IEditingExternal
   {
     Task<int> AddOverlayAsync(int viewerId, Geometry geom, CIMSymbolReference symbol);
+
+    /// <summary>The manager of the table panes, which the editing module holds; null until it offers one.</summary>
+    IInternalTableManager TableManager => null;
   }
 }
