@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using CefSharp;
 using CefSharp.Wpf;
+using ChromiumWebBrowser = CefSharp.Wpf.ChromiumWebBrowser;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
