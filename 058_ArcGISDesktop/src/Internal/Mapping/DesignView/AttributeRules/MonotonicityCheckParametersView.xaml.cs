@@ -1,11 +1,9 @@
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.Converters;
 
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Mapping.DesignView.AttributeRules;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 {

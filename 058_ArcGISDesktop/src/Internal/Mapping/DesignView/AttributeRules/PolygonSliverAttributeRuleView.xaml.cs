@@ -1,6 +1,5 @@
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 {
-    using ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.CustomExtensions;
     using System.Windows;
     using System.Windows.Controls;
 
