@@ -52,6 +52,7 @@ namespace ArcGIS.Core.CIM
 		private const string _xml_element_DefaultColorVisionDeficiencyMode = "DefaultColorVisionDeficiencyMode";
 		private const string _xml_element_WeatherEffect = "WeatherEffect";
 		private const string _xml_element_StandaloneTables = "StandaloneTables";
+		private const string _xml_element_ElevationSurfaces = "ElevationSurfaces";
 		private const string _xml_element_BackgroundColor = "BackgroundColor";
 		private const string _xml_element_Bookmarks = "Bookmarks";
 		private const string _xml_element_ClipToFullExtent = "ClipToFullExtent";
@@ -135,6 +136,7 @@ namespace ArcGIS.Core.CIM
     private const string _json_property_defaultColorVisionDeficiencyMode = "defaultColorVisionDeficiencyMode";
     private const string _json_property_weatherEffect = "weatherEffect";
     private const string _json_property_standaloneTables = "standaloneTables";
+    private const string _json_property_elevationSurfaces = "elevationSurfaces";
     private const string _json_property_backgroundColor = "backgroundColor";
     private const string _json_property_bookmarks = "bookmarks";
     private const string _json_property_clipToFullExtent = "clipToFullExtent";
@@ -218,6 +220,7 @@ namespace ArcGIS.Core.CIM
 		private ColorVisionDeficiencyType _defaultColorVisionDeficiencyMode;
 		private CIMWeatherEffect _weatherEffect;
 		private string[] _standaloneTables;
+		private CIMMapElevationSurface[] _elevationSurfaces;
 		private CIMColor _backgroundColor;
 		private CIMBookmark[] _bookmarks;
 		private bool _clipToFullExtent;
@@ -567,6 +570,18 @@ namespace ArcGIS.Core.CIM
 			{
 				_weatherEffect = value;
 				RaisePropertyChanged(_xml_element_WeatherEffect);
+			}
+		}
+
+		/// <summary>The map's elevation surfaces, each with its base elevation sources.</summary>
+		[XmlArray(_xml_element_ElevationSurfaces)]
+		public CIMMapElevationSurface[] ElevationSurfaces
+		{
+			get { return _elevationSurfaces; }
+			set
+			{
+				_elevationSurfaces = value;
+				RaisePropertyChanged(_xml_element_ElevationSurfaces);
 			}
 		}
 
@@ -1308,6 +1323,11 @@ namespace ArcGIS.Core.CIM
 				_weatherEffect = reader.ReadCIMElement<CIMWeatherEffect>();
 				return true;
 			}
+			if (reader.Name == _xml_element_ElevationSurfaces)
+			{
+				_elevationSurfaces = reader.ReadCIMArrayElement<CIMMapElevationSurface>();
+				return true;
+			}
 			if (reader.Name == _xml_element_StandaloneTables)
 			{
 				_standaloneTables = reader.ReadCIMSimpleArrayElement<string>();
@@ -1604,6 +1624,7 @@ namespace ArcGIS.Core.CIM
 			writer.WriteElement(_xml_element_DefaultColorVisionDeficiencyMode, _defaultColorVisionDeficiencyMode);
 			writer.WriteElement(_xml_element_WeatherEffect, _weatherEffect);
 			writer.WriteArrayElement(_xml_element_StandaloneTables, _standaloneTables);
+			writer.WriteArrayElement(_xml_element_ElevationSurfaces, _elevationSurfaces);
 			writer.WriteElement(_xml_element_BackgroundColor, _backgroundColor);
 			writer.WriteArrayElement(_xml_element_Bookmarks, _bookmarks);
 			writer.WriteElement(_xml_element_ClipToFullExtent, _clipToFullExtent);
@@ -1702,6 +1723,7 @@ namespace ArcGIS.Core.CIM
       jObject[_json_property_defaultColorVisionDeficiencyMode] = _defaultColorVisionDeficiencyMode.ToString();
       SharedJObjectExtensions.AddCIMObjectProperty(jObject, _json_property_weatherEffect, _weatherEffect, settings);
       SharedJObjectExtensions.AddSimpleArrayProperty(jObject, _json_property_standaloneTables, _standaloneTables);
+      SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_elevationSurfaces, _elevationSurfaces, settings);
       SharedJObjectExtensions.AddCIMObjectProperty(jObject, _json_property_backgroundColor, _backgroundColor, settings);
       SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_bookmarks, _bookmarks, settings);
       // false matches the initial value of _clipToFullExtent.
@@ -1800,6 +1822,7 @@ namespace ArcGIS.Core.CIM
 			JsonUtils.TrySetEnumMember(jObject, _json_property_defaultColorVisionDeficiencyMode, ref _defaultColorVisionDeficiencyMode);
 			JsonUtils.TrySetCIMObjectMember(jObject, _json_property_weatherEffect, ref _weatherEffect, settings);
 			JsonUtils.TrySetSimpleArrayMember(jObject, _json_property_standaloneTables, ref _standaloneTables);
+			JsonUtils.TrySetCIMObjectArrayMember(jObject, _json_property_elevationSurfaces, ref _elevationSurfaces, settings);
 			// Unlike the TrySet calls, this assignment always replaces _backgroundColor with
 			// whatever TryGetCIMColorMember returns, whether or not the property is present.
 			_backgroundColor = jObject.TryGetCIMColorMember(_json_property_backgroundColor, settings);
@@ -2011,6 +2034,7 @@ namespace ArcGIS.Core.CIM
 			// and JSON. Moving this read would misread data written by Serialize, which also
 			// writes them last.
 			_standaloneTables = BinaryUtil.ReadStringArray(reader);
+			BinaryUtil.ReadCIMObjectArray(ref _elevationSurfaces, reader);
 		}
 
 
@@ -2110,6 +2134,7 @@ namespace ArcGIS.Core.CIM
 			writer.Write(_elevationDisplayUnit);
 			// Written last to match the final read in Deserialize.
 			BinaryUtil.WriteSimpleArray(_standaloneTables, writer);
+			BinaryUtil.WriteCIMObjectArray(_elevationSurfaces, writer);
 		}
 
 	  #endregion Binary serialization

@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Mapping
 
     internal ElevationSurface Parent { get; private set; }
 
-    internal Unit VerticalUnit { get; private set; }
+    internal ArcGIS.Core.Geometry.Unit VerticalUnit { get; private set; }
 
     internal bool IsVisible { get; private set; }
 

@@ -213,6 +213,9 @@ namespace ArcGIS.Desktop.Mapping
       _connectionStatus = ConnectionStatus.Connected;
     }
 
+    /// <summary>An elevation surface's new name, as its rename operation set it in the map's definition.</summary>
+    internal void SetElevationSurfaceName(string name) => Name = name;
+
     /// <summary>Whether the member takes the property from the engine.</summary>
     protected internal virtual bool CanSetProperty(LayerProperty prop)
     {

@@ -1034,5 +1034,17 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// Brings the map (by path) in line with the map of its portal item, and that item's source map with it.
         /// </summary>
         void SynchronizePortalItemMapAndSyncPortalItemSourceMap([MarshalAs(UnmanagedType.BStr)] string mapPath);
+
+        /// <summary>
+        /// Adds a source for each data connection to each of the map's elevation surfaces (by ID) at the index;
+        /// tells whether any was added and whether a transformation was added or is missing.
+        /// </summary>
+        IAddDataResultInterop InsertElevationSources(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string mapPath, string[] dataConnectionXMLs, string[] mapElevationSurfaceIDs, int index, [MarshalAs(UnmanagedType.VariantBool)] out bool dataAdded, out TransformationNotification transformationNotification);
+
+        /// <summary>
+        /// Puts the elevation sources (their CIM XML) into the map's elevation surfaces (by ID) at the index, taken
+        /// from the surfaces that hold them, or copied when asked.
+        /// </summary>
+        IAddDataResultInterop MoveElevationSources(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string mapPath, string[] mapElevationSurfaceIDs, int index, string[] elevationSourceXMLs, [MarshalAs(UnmanagedType.VariantBool)] bool copy, [MarshalAs(UnmanagedType.VariantBool)] out bool dataAdded);
     }
 }

@@ -58,6 +58,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
       set => this[nameof(DefaultCheckMapsWhenRenaming)] = value;
     }
 
+    /// <summary>Whether the user is told when data added to a map brings a transformation, or lacks one.</summary>
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool ConfirmTransformation
+    {
+      get => (bool)this[nameof(ConfirmTransformation)];
+      set => this[nameof(ConfirmTransformation)] = value;
+    }
+
     /// <summary>Whether layers added to a map are visible.</summary>
     [UserScopedSetting, DefaultSettingValue("True")]
     public bool LayerVisibleByDefault
