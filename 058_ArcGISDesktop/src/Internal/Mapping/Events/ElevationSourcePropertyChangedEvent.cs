@@ -52,6 +52,23 @@ namespace ArcGIS.Desktop.Internal.Mapping.Events
     }
   }
 
+  /// <summary>The elevation surfaces (by ID) of the map whose property changed.</summary>
+  internal class ElevationSurfacesPropertyChangedEventArgs : EventArgs
+  {
+    internal ElevationSurfacesPropertyChangedEventArgs(string[] mapElevationSurfaceIDs, ArcGIS.Desktop.Mapping.Map map, ElevationSurfaceProperty prop)
+    {
+      MapElevationSurfaceIDs = mapElevationSurfaceIDs;
+      Map = map;
+      ElevationSurfaceProperty = prop;
+    }
+
+    internal string[] MapElevationSurfaceIDs { get; }
+
+    internal Desktop.Mapping.Map Map { get; }
+
+    internal ElevationSurfaceProperty ElevationSurfaceProperty { get; }
+  }
+
   internal sealed class ElevationSourcePropertyChangedEvent : CompositePresentationEvent<ElevationSourcePropertyChangedEventArgs>
   {
     /// <summary>

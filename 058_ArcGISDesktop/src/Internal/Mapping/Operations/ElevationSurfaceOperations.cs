@@ -196,6 +196,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
         }
         if (definition != null)
           _map.SetDefinition(definition);
+        ElevationSurfacesPropertyChangedEvent.Publish(new ElevationSurfacesPropertyChangedEventArgs(_surfaces.Select(s => s.MapElevationSurfaceID).ToArray(), _map, _property));
       });
     }
   }
