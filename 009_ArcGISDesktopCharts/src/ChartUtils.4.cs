@@ -296,7 +296,7 @@ namespace ArcGIS.Desktop.Charts
           {
             // Keep the old alpha when only the color changed.
             newColor.Alpha = oldColor.Alpha;
-            setter(newColor.Clone());
+            setter(CIMObject.Clone(newColor));
           }
         }
       }

@@ -228,8 +228,8 @@ namespace ArcGIS.Desktop.Charts
     public static List<ComboBoxOption<ChartDataTransformationType>> TransformationTypeOptionsCollection = new List<ComboBoxOption<ChartDataTransformationType>>()
     {
       new ComboBoxOption<ChartDataTransformationType>(ChartDataTransformationType.None, null, ChartPaneRes.TransformationNone, "", ""),      
-      new ComboBoxOption<ChartDataTransformationType>(ChartDataTransformationType.Log, null, ChartPaneRes.TransformationLog, "",""),
-			new ComboBoxOption<ChartDataTransformationType>(ChartDataTransformationType.Square_Root, null, ChartPaneRes.TransformationSqrt, "",""),
+      new ComboBoxOption<ChartDataTransformationType>(ChartDataTransformationType.Logarithmic, null, ChartPaneRes.TransformationLog, "",""),
+			new ComboBoxOption<ChartDataTransformationType>(ChartDataTransformationType.SquareRoot, null, ChartPaneRes.TransformationSqrt, "",""),
 			new ComboBoxOption<ChartDataTransformationType>(ChartDataTransformationType.Inverse, null, ChartPaneRes.TransformationInverse, "",""),
       new ComboBoxOption<ChartDataTransformationType>(ChartDataTransformationType.Box_Cox, null, ChartPaneRes.TransformationBoxCox, "","")
     };

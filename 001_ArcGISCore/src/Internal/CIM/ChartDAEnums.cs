@@ -9,7 +9,9 @@ namespace ArcGIS.Core.CIM
 		/// reordering members or changing values would reinterpret saved data.
 		/// </summary>
 		SingleColor = 0,
-		ColorMatch = 1
+		ColorMatch = 1,
+		ByTheme = 2,
+		OneColor = 3
 	}
 
 	// Summary:
@@ -18,7 +20,9 @@ namespace ArcGIS.Core.CIM
 	{
 		None = 0,
 		Logarithmic = 1,
-		SquareRoot = 2
+		SquareRoot = 2,
+		Inverse = 3,
+		Box_Cox = 4
 	}
 
 	// Summary:
@@ -71,6 +75,9 @@ namespace ArcGIS.Core.CIM
 		Square = 1,
 		Diamond = 2,
 		Triangle = 3,
+		FourPointStar = 4,
+		FivePointStar = 5,
+		Cross = 6,
 	}
 
 	// Summary:

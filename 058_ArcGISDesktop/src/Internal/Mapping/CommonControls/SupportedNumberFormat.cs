@@ -67,6 +67,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
     /// <summary>
     /// All Number Formats
     /// </summary>
-    All = 14
+    All = 14,
+    /// <summary>
+    /// General Number Format
+    /// </summary>
+    General = 15,
+    /// <summary>
+    /// Exponential Number Format
+    /// </summary>
+    Exponential = 16
   }
 }

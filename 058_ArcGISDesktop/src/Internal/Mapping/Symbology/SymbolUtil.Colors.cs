@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Symbology
+{
+  public static partial class SymbolUtil
+  {
+    /// <summary>
+    /// Adds to colors the colors of the symbol as ApplySymbolColor sets them: with outline its
+    /// outline strokes', else its fills' (a line symbol's strokes'), going into the graphics of
+    /// vector markers and the symbols of character markers.
+    /// </summary>
+    public static void GetSymbolColor(CIMSymbol symbol, bool outline, List<CIMColor> colors)
+    {
+      if ((symbol as CIMMultiLayerSymbol)?.SymbolLayers is not { } layers)
+        return;
+      bool strokes = outline || symbol is CIMLineSymbol;
+      foreach (var layer in layers)
+      {
+        if (layer is CIMSolidStroke stroke && strokes)
+          colors.Add(stroke.Color);
+        else if (layer is CIMSolidFill fill && !outline)
+          colors.Add(fill.Color);
+        else if (layer is CIMVectorMarker { MarkerGraphics: { } graphics })
+          foreach (var graphic in graphics)
+            GetSymbolColor(graphic.Symbol, outline, colors);
+        else if (layer is CIMCharacterMarker character)
+          GetSymbolColor(character.Symbol, outline, colors);
+      }
+    }
+  }
+}
