@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Charts
                 if (cmd != null)
                     cmd.Execute(e);
                 //swapping focus to webviewbrowser so that hotkeys are pressed again
-                var _webView = ChartUtils.FindVisualChild<WebViewBrowser>(sender as Grid);
+                var _webView = UIHelper.FindVisualChild<WebViewBrowser>(sender as Grid);
                 if (_webView != null)
                     _webView.Focus();
             }
@@ -257,7 +257,7 @@ namespace ArcGIS.Desktop.Charts
 
             if ((bool)args.NewValue)
             {
-                var sv = ChartUtils.FindVisualParent<ScrollViewer>(grid);
+                var sv = UIHelper.FindVisualParent<ScrollViewer>(grid);
                 if (sv == null)
                     return;
 
