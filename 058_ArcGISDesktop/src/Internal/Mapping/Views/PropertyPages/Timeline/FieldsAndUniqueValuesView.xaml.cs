@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage;
 using System.Windows.Controls;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Timeline
