@@ -86,6 +86,9 @@ namespace QuaneniaSoftware.Windows.Media
 			}
 		}
 
+		/// <summary>The panel that hosts the items of <paramref name="itemsControl"/> (the first one, breadth first); <c>null</c> before its template is applied.</summary>
+		public static System.Windows.Controls.Panel GetItemsPanel(System.Windows.Controls.ItemsControl itemsControl) => System.Linq.Enumerable.FirstOrDefault(GetAllDescendants<System.Windows.Controls.Panel>(itemsControl), p => p.IsItemsHost);
+
 		/// <summary>Returns the visual descendants of <paramref name="obj"/> of type <typeparamref name="T"/>, breadth first.</summary>
 		public static System.Collections.Generic.IEnumerable<T> GetAllDescendants<T>(this DependencyObject obj) where T : DependencyObject
 		{
