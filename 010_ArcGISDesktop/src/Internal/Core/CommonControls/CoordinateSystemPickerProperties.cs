@@ -41,6 +41,9 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 
     public SpatialReference SpatialReference => _spatialReference;
 
+    /// <summary>The viewing mode of the map whose layers' coordinate systems the picker lists.</summary>
+    public ArcGIS.Core.CIM.MapViewingMode MapViewingMode { get; set; }
+
     public CoordinateSystemPickerValidationResult CoordinateSystemPickerPropertiesValidationResult =>
       new CoordinateSystemPickerValidationResult(_spatialReference != null);
 

@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
       if (string.IsNullOrEmpty(_mapCIMPath) || props == null)
         return null;
 
-      var map = MappingModule.Current.FindMapInternal(_mapCIMPath);
+      var map = MappingModule.Current.FindMap(_mapCIMPath);
       if (map == null)
         return null;
 
