@@ -29,7 +29,6 @@ using ArcGIS.Desktop.Reports;
 using ArcGIS.Core.Internal.CIM;
 using Ional = global::ArcGIS.Desktop.Internal.Layouts;
 using LayoutUtilities = ArcGIS.Desktop.Internal.Layouts.Utilities;
-using Publishing = ArcGIS.Desktop.Mapping.PDFDocument.Publishing;
 
 using System;
 using System.Collections.Generic;
@@ -42,7 +41,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Threading;
-using ExceptionUtilities = ArcGIS.Desktop.Internal.Layouts.Utilities.ExceptionUtilities;
+using ShellAddToRecentDocsFlags = ArcGIS.Desktop.Core.CoreModule.ShellAddToRecentDocsFlags;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 {

@@ -19,6 +19,24 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
     Text = 3,
   }
 
+  /// <summary>
+  /// The color depths the raster formats offer; numbered as the TIFF, PNG and TGA color modes of the mapping
+  /// part, so a format's mode converts by number. The last three name the GIF choices.
+  /// </summary>
+  internal enum ColorMode
+  {
+    EightBitAdaptivePalette = 0,
+    EightBitGray = 1,
+    TwentyFourBitBGR = 2,
+    ThirtyTwoBitBGRWithAlpha = 3,
+    ThirtyTwoBitCMYK = 4,
+    FortyBitCMYKWithAlpha = 5,
+    OneBitThreshold = 6,
+    Monochrome = OneBitThreshold,
+    _8_bit = EightBitAdaptivePalette,
+    _24_bit = TwentyFourBitBGR,
+  }
+
   internal enum ExportPane
   {
     None = 0,
@@ -87,6 +105,23 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
     MP4 = 13,
     AVI = 14,
     XLSX = 15,
+  }
+
+  /// <summary>A choice of where an export runs: mode names it ("Default" in the background, "Main" in the foreground).</summary>
+  public class RunModePickerItem
+  {
+    public string mode { get; set; }
+    public string mode_title { get; set; }
+    public string mode_desc { get; set; }
+  }
+
+  /// <summary>The pages an export writes: which (all, the current, a range), the range typed, and the page numbers shown.</summary>
+  internal class AdvancedExportPageOptions
+  {
+    public ArcGIS.Desktop.Mapping.ExportPageOptions ExportPageOptions { get; set; } = ArcGIS.Desktop.Mapping.ExportPageOptions.ExportAllPages;
+    public string PageRangeStr { get; set; } = "";
+    public int StartingPageNumberLabelOffset { get; set; }
+    public int TotalPageNumberOverride { get; set; }
   }
 
   internal interface IExportInstance

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Internal.Layouts.DockPanes.Export;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Desktop.Mapping;
-using UnitType = ArcGIS.Desktop.Internal.DesktopService.UnitType;
 using Point = System.Windows.Point;
 using ArcGIS.Desktop.Presentations;
 

@@ -12,11 +12,6 @@ using ArcGIS.Desktop.Internal.Presentations;
 using ArcGIS.Desktop.Mapping;
 using Guid = System.Guid;
 using IComparer = System.Collections.IComparer;
-using UnitType = ArcGIS.Desktop.Internal.DesktopService.UnitType;
-using TextAlignment = ArcGIS.Core.DisplayDefinitions.TextAlignment;
-using TextBackground = ArcGIS.Core.DisplayDefinitions.TextBackground;
-using TextSymbol = ArcGIS.Core.DisplayDefinitions.TextSymbol;
-using VerticalAlignment = ArcGIS.Core.DisplayDefinitions.VerticalAlignment;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
 {
