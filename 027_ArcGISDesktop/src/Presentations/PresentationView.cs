@@ -14,7 +14,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using ElementLocations = ArcGIS.Desktop.Layouts.Element.ElementLocations;
 using Task = System.Threading.Tasks.Task;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 
@@ -576,7 +575,7 @@ namespace ArcGIS.Desktop.Presentations
     /// </remarks>
     /// <returns>True if the action was taken.</returns>
     /// <seealso cref="PresentationView.DeactivateMapPageAsync"/>
-    public async Task<bool> ActivateMapPageAsync()
+    public async System.Threading.Tasks.Task<bool> ActivateMapPageAsync()
     {
       // Only applies to a map page while it is still in page navigation mode; leaving that mode
       // hands input to the map.
@@ -602,7 +601,7 @@ namespace ArcGIS.Desktop.Presentations
     /// </remarks>
     /// <returns>True if the action was taken.</returns>
     /// <seealso cref="PresentationView.ActivateMapPageAsync"/>
-    public async Task<bool> DeactivateMapPageAsync()
+    public async System.Threading.Tasks.Task<bool> DeactivateMapPageAsync()
     {
       // Mirror of the activate check: it only acts when the map page is currently interactive.
       if (!IsReady || PresentationViewModel.IsFullScreen || !PresentationViewModel.IsMapPage ||

@@ -671,7 +671,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
             MapControl.EnableMapCredits(false);
         }
 
-        private bool ShowMapViewContextMenuImpl(Point pt)
+        private bool ShowMapViewContextMenuImpl(System.Windows.Point pt)
         {
             var viewerHost = MapView?.ViewerHost;
             if (viewerHost == null)

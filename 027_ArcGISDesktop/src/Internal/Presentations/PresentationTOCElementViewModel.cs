@@ -22,7 +22,6 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using GraphicElement = ArcGIS.Desktop.Layouts.GraphicElement;
 using ActiveMapViewPane = ArcGIS.Desktop.Internal.Mapping.DockPanes.ActiveMapViewPane;
 using ReferenceScalePane = ArcGIS.Desktop.Internal.Mapping.DockPanes.ReferenceScalePane;

@@ -17,7 +17,6 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using GraphicElement = ArcGIS.Desktop.Layouts.GraphicElement;
 using QueuedTask = ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask;
 using System.Windows.Threading;

@@ -150,7 +150,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
 
   
-    protected override void OnModelLoaded()
+    protected internal override void OnModelLoaded()
     {
       if (MapView == null || MapView.Map == null)
         return;

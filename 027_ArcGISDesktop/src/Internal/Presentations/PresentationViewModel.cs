@@ -535,7 +535,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
         private string PresentationURI { get; set; } = string.Empty;
 
-        private IElement InlineEditElement
+        private ArcGIS.Desktop.Mapping.IElement InlineEditElement
         {
             get
             {

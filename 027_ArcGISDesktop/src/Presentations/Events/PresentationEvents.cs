@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Presentations.Events
 	/// <summary>
 	/// Arguments that go with PresentationEvent - they contain the bits about the Presentation.
 	/// </summary>
-	public sealed class PresentationEventArgs
+	public class PresentationEventArgs
 	{
 		/// <summary>
 		/// Whatever happened to the Presentation - tells the "why" of the event.
@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Presentations.Events
 	/// <summary>
 	/// Arguments that go with PresentationPageEvent - they contain the bits about the PresentationPage.
 	/// </summary>
-	public sealed class PresentationPageEventArgs
+	public class PresentationPageEventArgs
 	{
 		/// <summary>
 		/// Whatever happened to the Presentation PresentationPage - tells the "why" of the event.

@@ -17,6 +17,7 @@ using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
 using System.Threading.Tasks;
 using System.Windows.Controls;
+using TilingOptions = ArcGIS.Desktop.Internal.Layouts.DockPanes.TilingOptions;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Control
 {

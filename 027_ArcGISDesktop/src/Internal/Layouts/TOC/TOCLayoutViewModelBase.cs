@@ -52,6 +52,24 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 
     public override string ToString() => Caption;
 
+    /// <summary>The order's context menu, made once.</summary>
+    protected ContextMenu _contextMenu;
+
+    /// <summary>The order's drop handler, made once.</summary>
+    protected TOCLayoutDropHandler _dropHandler;
+
+    /// <summary>What the contents do with what is dropped on them.</summary>
+    public virtual TOCLayoutDropHandler TOCLayoutDropHandler => _dropHandler ??= new TOCLayoutDropHandler(this);
+
+    /// <summary>The icon of the tree's root.</summary>
+    public virtual System.Windows.Media.ImageSource ImagePath => System.Windows.Application.Current?.Resources["Layout16"] as System.Windows.Media.ImageSource;
+
+    /// <summary>The layout's context menu.</summary>
+    protected virtual ContextMenu GetContextMenu() => _contextMenu ??= FrameworkApplication.CreateContextMenu("esri_layouts_layoutContextMenu");
+
+    /// <summary>Renames the layout the tree shows.</summary>
+    protected virtual void UpdateName(string name) => _layout?.SetNameAsync(name);
+
     #region Filter
 
     /// <summary>The category of elements the tree shows (an element's category); empty for all.</summary>

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Mapping.Popups;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
-using PopupUtilities = ArcGIS.Desktop.Internal.Mapping.Utilities.PopupUtilities;
 using ReportRes = ArcGIS.Desktop.Internal.Reports.LocalResources.ReportRes;
 
 namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
