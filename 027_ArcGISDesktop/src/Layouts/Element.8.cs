@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Layouts
     /// graphic's bounds, rotated or not, when asked). With reproject, the placement is given in
     /// the host's units after a change of its spatial reference.
     /// </summary>
-    internal Placement QueryPlacement(ElementPlacementOptions options = ElementPlacementOptions.Simple, bool reproject = true)
+    internal virtual Placement QueryPlacement(ElementPlacementOptions options = ElementPlacementOptions.Simple, bool reproject = true)
     {
       return LayoutsModule.ElementService.QueryElementPlacement(InternalProjectExtensions.GetID(Project.Current), (_host as IElementContainerInternal)?.URI,
         Name, options, LayoutsModule.GetActiveMapScale(), reproject);

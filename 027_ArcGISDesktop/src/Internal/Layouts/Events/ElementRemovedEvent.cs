@@ -34,4 +34,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Events
       FrameworkApplication.EventAggregator.GetEvent<ElementRemovedEvent>().Broadcast(elementsUpdatedEventArgs);
     }
   }
+
+  /// <summary>What goes with the removal of elements (no subscriber reads more than that it happened).</summary>
+  internal class ElementsUpdatedEventArgs : EventArgs
+  {
+  }
 }
