@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Internal.Layouts.Operations;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Layouts;

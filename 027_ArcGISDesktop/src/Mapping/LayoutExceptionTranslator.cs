@@ -1,4 +1,4 @@
-using Esri.ArcGIS.ItemIndex;
+using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts.Properties;

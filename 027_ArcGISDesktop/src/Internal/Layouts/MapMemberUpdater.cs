@@ -16,7 +16,6 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ServiceContracts;
-using MapView = ArcGIS.Desktop.Internal.Mapping.MapView;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

@@ -22,11 +22,8 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Reports;
 using ArcGIS.Desktop.Reports.Events;
-using CoreFeatureDataExtensions = ArcGIS.Desktop.Core.FeatureDataExtensions;
 using Project = ArcGIS.Desktop.Core.Project;
-using ProjectItem = ArcGIS.Desktop.Core.ProjectItem;
 using ServiceContracts;
-using UtilityMethods = ArcGIS.Desktop.Reports.UtilityMethods;
 
 namespace ArcGIS.Desktop.Internal.Reports
 {

@@ -13,7 +13,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Layouts.Events;
-using MapView = ArcGIS.Desktop.Internal.Mapping.MapView;
+using MapView = ArcGIS.Desktop.Internal.Mapping.MapViewInternal;
 using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Control

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
-using LayoutViewInternal = ArcGIS.Desktop.Internal.Layouts.Views.LayoutView;
 using ServiceContracts;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Core;
@@ -31,9 +30,7 @@ using Colors = System.Windows.Media.Colors;
 using ComboBox = System.Windows.Controls.ComboBox;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using IOperation = ArcGIS.Desktop.Framework.Contracts.Operation;
-using LayoutView = ArcGIS.Desktop.Internal.Layouts.Views.LayoutView;
 using ListBox = System.Windows.Controls.ListBox;
-using MapView = ArcGIS.Desktop.Internal.Mapping.Views.MapView;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ServiceContracts;
-using EPtr;
 using ESRI.ArcGIS.ItemIndex;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -30,9 +29,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.Xml.Linq;
-using CancelableProgressor = ArcGIS.Core.Progress.CancelableProgressor;
-using ControlCommands = ArcGIS.Desktop.Layouts.ControlCommands;
-using UnitType = ArcGIS.Desktop.Core.UnitType;
 
 namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
 {
