@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -75,17 +76,28 @@ namespace ArcGIS.Desktop.Mapping
     /// </summary>
     public static IList<SymbolStyleItem> SearchSymbols(StyleProjectItem styleProjectItem, StyleItemType itemType, string searchString)
     {
-      var found = new List<SymbolStyleItem>();
+      if (styleProjectItem == null)
+        return new List<SymbolStyleItem>();
+      return SearchItems(styleProjectItem.Path, itemType, searchString, Utilities.GetColorManagementSettingsFromActiveView(true))
+        .Select(item => new SymbolStyleItem(item.ItemType) { Name = item.Name, Symbol = item.GetObject() as CIMSymbol }).ToList();
+    }
+
+    /// <summary>
+    /// The items of the kind in the style of the path (all system styles for none) that match the search text, read with
+    /// the color settings; none without the style service. The service answers through the sync that it is given.
+    /// </summary>
+    internal static List<StyleItemInternal> SearchItems(string stylePath, StyleItemType itemType, string searchString, ColorManagementSettings settings)
+    {
+      var found = new List<StyleItemInternal>();
       var service = ServiceManager.Find<IStyleService>();
-      if (styleProjectItem == null || service == null)
+      if (service == null)
         return found;
       var sync = new SearchSync(found);
       (service as IDesktopServiceRegisterSync)?.Advise(sync);
       try
       {
-        var settings = Utilities.GetColorManagementSettingsFromActiveView(true);
-        sync.Cookie = service.StartSearch(styleProjectItem.Path, itemType, service.CreateStyleContentFilterInterop(), searchString ?? "", false,
-          StyleGroupOption.NoGrouping, true, settings.RGBColorProfile, settings.CMYKColorProfile, 32, false, -1);
+        sync.Cookie = service.StartSearch(stylePath, itemType, service.CreateStyleContentFilterInterop(), searchString ?? "", stylePath == null,
+          StyleGroupOption.NoGrouping, true, settings?.RGBColorProfile, settings?.CMYKColorProfile, 32, false, -1);
         service.GetNextSearchResults(sync.Cookie, int.MaxValue, -1);
         service.CloseSearch(sync.Cookie);
       }
@@ -96,12 +108,12 @@ namespace ArcGIS.Desktop.Mapping
       return found;
     }
 
-    /// <summary>Takes the results of one search as symbol style items.</summary>
+    /// <summary>Takes the results of one search.</summary>
     private sealed class SearchSync : IStyleSync
     {
-      private readonly List<SymbolStyleItem> _found;
+      private readonly List<StyleItemInternal> _found;
 
-      internal SearchSync(List<SymbolStyleItem> found) => _found = found;
+      internal SearchSync(List<StyleItemInternal> found) => _found = found;
 
       internal int Cookie = -1;
 
@@ -112,11 +124,7 @@ namespace ArcGIS.Desktop.Mapping
         if (searchCookie != Cookie)
           return false;
         foreach (var item in resultItem)
-          _found.Add(new SymbolStyleItem(item.GetType())
-          {
-            Name = item.GetName(),
-            Symbol = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(item.GetXml()) as CIMSymbol
-          });
+          _found.Add(new StyleItemInternal(item.GetType(), item.GetXml()) { Name = item.GetName() });
         return true;
       }
 

@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
@@ -14,6 +19,36 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
       get => (CIMColor)GetValue(SelectedColorProperty);
       set => SetValue(SelectedColorProperty, value);
+    }
+
+    /// <summary>Whether the palette offers "no color", and whether that entry shows.</summary>
+    public bool IsNoColorAllowed { get; set; }
+
+    public bool IsNoColorVisible { get; set; }
+
+    /// <summary>Whether the palette's eyedropper is hidden.</summary>
+    public bool ForceEyeDropperToHide { get; set; }
+
+    /// <summary>The color model and profiles the palette's colors are read with.</summary>
+    public ColorManagementSettings ColorSettings { get; set; }
+
+    /// <summary>The colors of the styles, as last loaded.</summary>
+    public IReadOnlyList<CIMColor> Colors { get; private set; } = new List<CIMColor>();
+
+    private bool _needToReloadColors = true;
+
+    /// <summary>Marks the colors to be read again (the color settings changed) at the next load.</summary>
+    public void ResetNeedtoReloadColors(bool needToReload) => _needToReloadColors = needToReload;
+
+    /// <summary>Reads the color items of the system styles, once, or again after a reset.</summary>
+    public async Task LoadColors()
+    {
+      if (!_needToReloadColors)
+        return;
+      _needToReloadColors = false;
+      var settings = ColorSettings;
+      Colors = await QueuedTask.Run(() => StyleHelper.SearchItems(null, StyleItemType.Color, "", settings)
+        .Select(item => item.GetObject() as CIMColor).Where(color => color != null).ToList());
     }
   }
 }
