@@ -16,5 +16,11 @@ namespace ArcGIS.Desktop.Mapping
       return QueuedTask.Run(() => Current.RendererService.UpdateLayerClassBreakLabels(projectID, mapURI, layerURI, XmlUtil.ToXml(numberFormat),
         propertiesFrom, identifier, rendererTarget), progressor);
     }
+
+    /// <summary>Sets the lowest break of a layer's class breaks renderer.</summary>
+    internal static Task UpdateMinimumClassBreak(int projectID, string mapURI, string layerURI, double minimumBreak, string identifier, RendererTarget rendererTarget)
+    {
+      return QueuedTask.Run(() => Current.RendererService.UpdateClassBreaksRendererMinimumBreak(projectID, mapURI, layerURI, minimumBreak, identifier, rendererTarget));
+    }
   }
 }

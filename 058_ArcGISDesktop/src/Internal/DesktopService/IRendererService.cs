@@ -505,6 +505,13 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         void SelectFeaturesByWhereClause(int repositoryID, string mapPath, string layerPath, string whereClause,
                              [MarshalAs(UnmanagedType.Bool)] bool unselect, [MarshalAs(UnmanagedType.Bool)] bool newSelection);
 
+        /// <summary>Sets the lowest break value of the layer's class breaks renderer.</summary>
+        void UpdateClassBreaksRendererMinimumBreak(int repositoryID, string mapPath, string layerPath, double minimumBreak, string identifier, RendererTarget target);
+
+        /// <summary>Sets the value range of the layer's unclassed renderer with the labels of its ends.</summary>
+        void UpdateUnclassedRendererHistogramMinMaxValue(int repositoryID, string mapPath, string layerPath, double minValue, double maxValue,
+                string upperLabel, string lowerLabel, string identifier, RendererTarget target);
+
 
     }
 
