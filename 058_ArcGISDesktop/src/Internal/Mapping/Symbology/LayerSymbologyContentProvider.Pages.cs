@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
@@ -10,6 +12,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   /// </summary>
   public partial class LayerSymbologyContentProvider
   {
+    /// <summary>The pages opened for the layer (of every renderer target) that take the sample size of its statistics.</summary>
+    public List<SymbolizerViewModelBase> GetAllOpenPagesThatUseSampleSize() => _pageNavigator.GetAllPages().Where(page => page is ISampleSizeUpdated).ToList();
+
     private readonly LayerSymbologyPageNavigator _pageNavigator;
     private readonly ObservableCollection<SymbolizerViewModelBase> _sharkFinTabNavigationItems = new ObservableCollection<SymbolizerViewModelBase>();
     private SymbolizerViewModelBase _selectedSharkFinItem;

@@ -43,6 +43,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// <summary>The target's pages in the order they were added.</summary>
     public IReadOnlyList<SymbolizerViewModelBase> GetPages(RendererTarget target) => GetTarget(target).Pages;
 
+    /// <summary>The pages of every renderer target.</summary>
+    public IEnumerable<SymbolizerViewModelBase> GetAllPages() => _targets.Values.SelectMany(pages => pages.Pages);
+
     /// <summary>Adds a page to the target and shows it; the page shown before it becomes its parent.</summary>
     public void AddPage(RendererTarget target, SymbolizerViewModelBase page)
     {

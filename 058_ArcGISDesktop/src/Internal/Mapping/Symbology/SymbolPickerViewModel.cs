@@ -7,5 +7,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   public partial class SymbolPickerViewModel
   {
     public StyleItemSearchViewModel SymbolSearch { get; protected set; }
+
+    /// <summary>Whether the page shows the gallery of style symbols (else the symbol's editor).</summary>
+    public bool ShowGallery { get; set; }
   }
 }
