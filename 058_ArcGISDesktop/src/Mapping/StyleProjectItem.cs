@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
@@ -21,6 +23,18 @@ namespace ArcGIS.Desktop.Mapping
     public void OnAddToProject() { }
 
     public void OnRemoveFromProject() { }
+
+    /// <summary>The kind of items that the style's view shows (Unknown: every kind).</summary>
+    public StyleItemType ItemTypeFilter { get; set; }
+
+    /// <summary>The count of the style's items of each kind, as the style service counts them; none without the service.</summary>
+    public Dictionary<StyleItemType, int> GetCounts()
+    {
+      int[] counts = ServiceManager.Find<IStyleService>()?.ItemCounts(Path);
+      if (counts == null)
+        return null;
+      return Enum.GetValues<StyleItemType>().ToDictionary(type => type, type => (int)type < counts.Length ? counts[(int)type] : 0);
+    }
   }
 
   /// <summary>
@@ -31,6 +45,19 @@ namespace ArcGIS.Desktop.Mapping
     internal const string ContainerType = "Style";
 
     internal StyleContainer() : base(ContainerType) { }
+
+    /// <summary>
+    /// The style that the active project window shows: the style it browses, else (when asked) the style selected in it;
+    /// none when the active window is no project window.
+    /// </summary>
+    public static StyleProjectItem CurrentStyleProjectItem(bool orSelected)
+    {
+      if (FrameworkApplication.ActiveWindow is not ArcGIS.Desktop.Internal.Core.IProjectWindow window)
+        return null;
+      if (window.CurrentParentItem is StyleProjectItem style)
+        return style;
+      return orSelected ? window.Selection?.OfType<StyleProjectItem>().FirstOrDefault() : null;
+    }
 
     /// <summary>Makes the style item of the path and adds it to the container.</summary>
     public override Item CreateItem(string name, string path, string containerType, string data)
