@@ -22,6 +22,9 @@ using System.Security;
 using System.Threading.Tasks;
 using System.Windows;
 using static ArcGIS.Desktop.Framework.Utilities.EventLog;
+using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
+using FieldDescription = ArcGIS.Core.Data.DDL.FieldDescription;
+using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
 namespace ArcGIS.Desktop.Defense.Common.Helpers
 {
