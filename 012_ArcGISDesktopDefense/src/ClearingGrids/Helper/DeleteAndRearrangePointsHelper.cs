@@ -3,7 +3,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Defense.ClearingGrids.Models;
-using ArcGIS.Desktop.Defense.ClearingGrids.Properties;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;

@@ -15,7 +15,7 @@ internal static class OperationHelper
     /// <summary>
     /// Null when there is no active map, so every operation call depends on an active map.
     /// </summary>
-    public static OperationManager? OperationManager => CommonDataHelper.ActiveMap?.OperationManager;
+    public static OperationManager? OperationManager => Common.Helpers.CommonDataHelper.ActiveMap?.OperationManager;
 
     public static async Task DoOperationAsync(ArcGIS.Desktop.Framework.Contracts.Operation operation)
     {

@@ -573,5 +573,45 @@ namespace ArcGIS.Desktop.Defense.Common.Helpers
 
 			return string.Empty;
 		}
+
+		/// <summary>True when the layer's feature class is stored in a folder (a shapefile), whose object ids start at 0.</summary>
+		internal static Task<bool> IsShapefile(FeatureLayer layer) =>
+			QueuedTask.Run(() => layer?.GetFeatureClass()?.GetDatastore() is FileSystemDatastore);
+
+		/// <summary>Adds a feature with the geometry and one field's value; its object id, or -1 when the edit fails.</summary>
+		internal static Task<long> AddFeatureOnLayer(FeatureLayer layer, Geometry geometry, string fieldName, string value) =>
+			AddFeaturesOnLayer(layer, geometry, new Dictionary<string, object> { [fieldName] = value });
+
+		/// <summary>Adds a feature with the geometry and the field values; its object id, or -1 when the edit fails.</summary>
+		internal static async Task<long> AddFeaturesOnLayer(FeatureLayer layer, Geometry geometry, Dictionary<string, object> fieldValues)
+		{
+			long objectId = -1;
+			var featureClass = await QueuedTask.Run(() => layer.GetFeatureClass());
+			var editOperation = new EditOperation { Name = "Add Feature" };
+			editOperation.Callback(context =>
+			{
+				using var buffer = featureClass.CreateRowBuffer();
+				foreach (var fieldValue in fieldValues)
+					buffer[fieldValue.Key] = fieldValue.Value;
+				buffer[featureClass.GetDefinition().GetShapeField()] = geometry;
+				using var row = featureClass.CreateRow(buffer);
+				objectId = row.GetObjectID();
+				context.Invalidate(row);
+			}, featureClass);
+			return await editOperation.ExecuteAsync() ? objectId : -1;
+		}
+
+		/// <summary>Deletes the layer's feature of the object id.</summary>
+		internal static async Task RemoveFeatureFromLayer(FeatureLayer layer, long objectId)
+		{
+			var featureClass = await QueuedTask.Run(() => layer.GetFeatureClass());
+			var editOperation = new EditOperation { Name = "Delete Feature" };
+			editOperation.Callback(context =>
+			{
+				featureClass.DeleteRows(new QueryFilter { ObjectIDs = new[] { objectId } });
+				context.Invalidate(featureClass);
+			}, featureClass);
+			await editOperation.ExecuteAsync();
+		}
 	}
 }
