@@ -2441,5 +2441,24 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Properties {
                 return GetResourceString("SpatiallyClusterOrdersToggleItemStateFlagOn");
             }
         }
+        public static string Abort_MakeNewNALayer => GetResourceString("Abort_MakeNewNALayer");
+        public static string Error_MakeNewNALayer_ReferenceNetworkNoDefaultFound => GetResourceString("Error_MakeNewNALayer_ReferenceNetworkNoDefaultFound");
+        public static string Error_NALayer_NotCompatibleForTask => GetResourceString("Error_NALayer_NotCompatibleForTask");
+        public static string Error_ParameterValue_LoadDataSource => GetResourceString("Error_ParameterValue_LoadDataSource");
+        public static string Error_ParameterValue_NALayerIdentifier => GetResourceString("Error_ParameterValue_NALayerIdentifier");
+        public static string Error_ParameterValue_NetworkCatalogPath => GetResourceString("Error_ParameterValue_NetworkCatalogPath");
+        public static string Error_ParameterValue_TooManyValues_Format_ActualCountAndMaxCountArgs => GetResourceString("Error_ParameterValue_TooManyValues_Format_ActualCountAndMaxCountArgs");
+        public static string Failed => GetResourceString("Failed");
+        public static string Inform_ParameterValue_DefaultNewAnalysisName_Format_ParameterValueArg => GetResourceString("Inform_ParameterValue_DefaultNewAnalysisName_Format_ParameterValueArg");
+        public static string Inform_ParameterValue_Format_NetworkCatalogPathArg => GetResourceString("Inform_ParameterValue_Format_NetworkCatalogPathArg");
+        public static string Inform_ParameterValue_NetworkCatalogPath_DefaultAlreadyOverridden_Format_NetworkArg => GetResourceString("Inform_ParameterValue_NetworkCatalogPath_DefaultAlreadyOverridden_Format_NetworkArg");
+        public static string Inform_ParameterValues_Initiailized => GetResourceString("Inform_ParameterValues_Initiailized");
+        public static string NetworkCatalogPath_Description_Format_NameAndWorkspaceArgs => GetResourceString("NetworkCatalogPath_Description_Format_NameAndWorkspaceArgs");
+        public static string NetworkCatalogPath_Header => GetResourceString("NetworkCatalogPath_Header");
+        public static string Progress_MakeNewNALayer_Title => GetResourceString("Progress_MakeNewNALayer_Title");
+        public static string Progress_Solve_Title => GetResourceString("Progress_Solve_Title");
+        public static string Singleton_DuplicateInstanceError_Format_ClassNameArg => GetResourceString("Singleton_DuplicateInstanceError_Format_ClassNameArg");
+        public static string Succeeded => GetResourceString("Succeeded");
+        public static string ValidateResult_Format_SucceededOrFailedArg => GetResourceString("ValidateResult_Format_SucceededOrFailedArg");
     }
 }

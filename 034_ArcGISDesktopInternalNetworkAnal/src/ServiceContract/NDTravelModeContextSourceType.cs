@@ -8,6 +8,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
     None = 0,
     NetworkDataset = 1,
     Layer = 2,
-    Custom = 3
+    Custom = 3,
+    NotFound = 4
   }
 }

@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 #region schema definition properties
                 // A schema change only rebuilds the item list. Refill ends with no selection, and
                 // that stays until the next solver property change calls RefreshProperties.
-                case nameof(NetworkAnalysisModuleContext.ActiveNDXSchemaProperties): //aka network dataset schema (and the tool is operating against a solve result, meaning it has an associated network dataset active and opened)
+                case nameof(AnalysisContext.ActiveNDXSchemaProperties): //aka network dataset schema (and the tool is operating against a solve result, meaning it has an associated network dataset active and opened)
                 {
                     Refill();
                     break;
@@ -108,7 +108,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 #region solver specific properties
                 // Solver properties can change the solve type and the applied travel mode, so the
                 // list is rebuilt first and the selection is then restored against the new items.
-                case nameof(NetworkAnalysisModuleContext.NAGenericProperties):
+                case nameof(AnalysisContext.NAGenericProperties):
                 {
                     Refill();
                     RefreshProperties();

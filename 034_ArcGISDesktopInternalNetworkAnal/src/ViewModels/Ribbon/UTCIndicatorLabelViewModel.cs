@@ -77,7 +77,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             switch (e.PropertyName)
             {
                 #region Properties Changed Queues
-                case nameof(NetworkAnalysisModuleContext.NAGenericProperties):
+                case nameof(AnalysisContext.NAGenericProperties):
                     {
                         Refresh();
                         break;

@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 #region Properties Changed Queues
                 // The units follow the active cost, which is only re-read when the solver's
                 // generic properties change.
-                case nameof(NetworkAnalysisModuleContext.NAGenericProperties):
+                case nameof(AnalysisContext.NAGenericProperties):
                     {
                         Refresh();
                         break;

@@ -158,7 +158,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             switch (e.PropertyName)
             {
                 #region Properties Changed Queues
-                case nameof(NetworkAnalysisModuleContext.NAServiceAreaProperties):
+                case nameof(AnalysisContext.NAServiceAreaProperties):
                     {
                         // Only the button matching the new geometry type updates the summary
                         // button, so exactly one source wins per change.
