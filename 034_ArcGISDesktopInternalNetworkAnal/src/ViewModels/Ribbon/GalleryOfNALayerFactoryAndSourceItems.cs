@@ -51,10 +51,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 case NASolveType.LocationAllocation:
                     toolLocalName = "MakeLocationAllocationAnalysisLayer";
                     break;
-                case NASolveType.OD:
+                case NASolveType.OriginDestinationCostMatrix:
                     toolLocalName = "MakeODCostMatrixAnalysisLayer";
                     break;
-                case NASolveType.VRP:
+                case NASolveType.VehicleRoutingProblem:
                     toolLocalName = "MakeVehicleRoutingProblemAnalysisLayer";
                     break;
                 default:
@@ -222,13 +222,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 case NASolveType.ClosestFacility:
                     helpContextID = "13010018";
                     break;
-                case NASolveType.OD:
+                case NASolveType.OriginDestinationCostMatrix:
                     helpContextID = "13010019";
                     break;
                 case NASolveType.LocationAllocation:
                     helpContextID = "13010021";
                     break;
-                case NASolveType.VRP:
+                case NASolveType.VehicleRoutingProblem:
                     helpContextID = "13010024";
                     break;
                 default:
