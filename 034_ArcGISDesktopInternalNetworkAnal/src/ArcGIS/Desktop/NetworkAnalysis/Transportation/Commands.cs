@@ -28,6 +28,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkD
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.NA;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 {

@@ -26,6 +26,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.NA;
+using NAClassType = ArcGIS.Desktop.Mapping.NA.NAClassType;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using System;
 using System.Collections.Generic;
