@@ -95,7 +95,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
       }
 
       string propertyName = e.PropertyName;
-      if (propertyName == nameof(NetworkAnalysisTransportationExtensionDataModel.NAGenericProperties))
+      if (propertyName == nameof(AnalysisContext.NAGenericProperties))
         Refresh();
     }
 

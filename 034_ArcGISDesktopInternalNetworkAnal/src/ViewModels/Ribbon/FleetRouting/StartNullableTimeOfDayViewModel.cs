@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         }
       }
 
-      if (e.PropertyName == nameof(NetworkAnalysisTransportationExtensionDataModel.NAGenericProperties))
+      if (e.PropertyName == nameof(AnalysisContext.NAGenericProperties))
         Refresh();
     }
 

@@ -122,14 +122,14 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
       {
         // Schema changes do not affect these lists; only the routing property sets below trigger a
         // rebuild.
-        case nameof(NetworkAnalysisTransportationExtensionDataModel.ActiveNDXSchemaProperties):
+        case nameof(AnalysisContext.ActiveNDXSchemaProperties):
 
           // Do nothing
           break;
 
-        case nameof(NetworkAnalysisTransportationExtensionDataModel.NAVehicleRoutingProblemProperties):
-        case nameof(NetworkAnalysisTransportationExtensionDataModel.NALastMileDeliveryProperties):
-        case nameof(NetworkAnalysisTransportationExtensionDataModel.NAWasteCollectionProperties):
+        case nameof(AnalysisContext.NAVehicleRoutingProblemProperties):
+        case nameof(AnalysisContext.NALastMileDeliveryProperties):
+        case nameof(AnalysisContext.NAWasteCollectionProperties):
           UpdateUnitsDescriptors();
           Refill();
           RefreshProperties();

@@ -89,13 +89,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
 
       switch (e.PropertyName)
       {
-        case nameof(NetworkAnalysisTransportationExtensionDataModel.ActiveNDXSchemaProperties):
+        case nameof(AnalysisContext.ActiveNDXSchemaProperties):
           // A schema change rebuilds the items and leaves the selection cleared until the next
           // waste collection properties change.
           Refill();
           break;
 
-        case nameof(NetworkAnalysisTransportationExtensionDataModel.NAWasteCollectionProperties):
+        case nameof(AnalysisContext.NAWasteCollectionProperties):
           RefreshProperties();
           break;
       }
