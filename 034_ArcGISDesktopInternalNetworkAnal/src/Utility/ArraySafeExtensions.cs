@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 {
@@ -13,5 +14,18 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         result.TryAdd(keySelector(item), item);
       return result;
     }
+
+    /// <summary>The items, or none for a null sequence.</summary>
+    internal static IEnumerable<T> Safe<T>(this IEnumerable<T> items) => items ?? [];
+
+    /// <summary>The index of the first item matching; -1 when none does or the array is null.</summary>
+    internal static int SafeFindIndex<T>(this T[] items, Predicate<T> match) => items == null ? -1 : Array.FindIndex(items, match);
+
+    /// <summary>The only item when there is exactly one; otherwise the value given for none or for several.</summary>
+    internal static T FirstIfHasExactlyOneValue<T>(this T[] items, T valueIfNone, T valueIfSeveral)
+      => items == null || items.Length == 0 ? valueIfNone : items.Length == 1 ? items[0] : valueIfSeveral;
+
+    /// <summary>The items with the first of each key kept.</summary>
+    internal static IEnumerable<T> DistinctByKey<T, TKey>(this IEnumerable<T> items, Func<T, TKey> keySelector) => items.DistinctBy(keySelector);
   }
 }

@@ -215,7 +215,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     /// </summary>
     internal static int MinTrimMaxLength => 4; // must be at least strictly more than the ellipsis length of 1
 
-    public static string QueryCombinedString(string[] inputStrings)
+    public static string QueryCombinedString(this string[] inputStrings)
     {
       return string.Join(ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.StringUtility.DefaultListDelimiter(true, true), inputStrings ?? Array.Empty<string>());
     }
@@ -224,7 +224,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     /// The header is shown only when it has text and, by default, only when the value has text too;
     /// whitespace-only input counts as empty.
     /// </summary>
-    internal static string QueryHeaderedValueString(string inputString, string headerPrefix = "", bool excludeHeaderPrefixIfInputEmpty = true)
+    internal static string QueryHeaderedValueString(this string inputString, string headerPrefix = "", bool excludeHeaderPrefixIfInputEmpty = true)
     {
       var isHeaderPopulated = !string.IsNullOrWhiteSpace(headerPrefix);
       var isInputPopulated = !string.IsNullOrWhiteSpace(inputString);
