@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 
             var ndCIMTravelModeCtxtsList = ndxcimtms.Select(delegate(NDXCIMBasedTravelMode ndxcimtm)
             {
-                return new CIMNetworkTravelModeDefinitionContext() { SourceType = NetworkTravelModeSourceType.Schema, Name = ndxcimtm.Key, TravelMode = ndxcimtm.CIMTMDef };
+                return new CIMNetworkTravelModeDefinitionContext() { SourceType = NetworkTravelModeSourceType.NetworkDataset, Name = ndxcimtm.Key, TravelMode = ndxcimtm.CIMTMDef };
             }).ToList();
 
             //Find the network analyst layers in the map source lyr uri as a ctxt sorted array
@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
                         // definition: the definition is detached just for the serialize call and
                         // reattached after it. The flag only records whether it was detached, so a
                         // context whose TravelMode was already null is left as it was.
-                        if (SerializedTM_NullTmp= ((sourceTM = ndCIMTravelModeCtxt.TravelMode) != null) && ndCIMTravelModeCtxt.SourceType == NetworkTravelModeSourceType.Schema)
+                        if (SerializedTM_NullTmp= ((sourceTM = ndCIMTravelModeCtxt.TravelMode) != null) && ndCIMTravelModeCtxt.SourceType == NetworkTravelModeSourceType.NetworkDataset)
                         {
                             //unload temporarily
                             SerializedTM_NullTmp = true;
@@ -359,7 +359,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
             switch (ndtmSourceType)
             {
                 case NDTravelModeContextSourceType.NetworkDataset:
-                    return NetworkTravelModeSourceType.Schema;
+                    return NetworkTravelModeSourceType.NetworkDataset;
                 case NDTravelModeContextSourceType.Layer:
                     return NetworkTravelModeSourceType.Layer;
                 case NDTravelModeContextSourceType.Custom:
@@ -376,7 +376,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
             {
                 switch (cimtmSourceType.Value)
                 {
-                    case NetworkTravelModeSourceType.Schema:
+                    case NetworkTravelModeSourceType.NetworkDataset:
                         return NDTravelModeContextSourceType.NetworkDataset;
                     case NetworkTravelModeSourceType.Layer:
                         return NDTravelModeContextSourceType.Layer;

@@ -114,7 +114,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             {
                 // The combined layer paths are limited to 80, the size argument passed to the
                 // query.
-                return NDDataSourceSourceConnectionModel.QueryCombinedAssociatedNetworkDatasetLayerPaths(true, 80, true, true);
+                return NDDataSourceSourceConnectionModel.QueryConsolidatedAssociatedNetworkDatasetLayersQualifiedNamePaths(true, 80, true, true);
             }
         }
 
@@ -122,7 +122,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         {
             get
             {
-                return NDDataSourceSourceConnectionModel.QueryCombinedAssociatedNetworkAnalystLayerPaths(true, 80, true, true);
+                return NDDataSourceSourceConnectionModel.QueryConsolidatedAssociatedNetworkAnalystLayersQualifiedNamePaths(true, 80, true, true);
             }
         }
         #endregion

@@ -206,7 +206,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             NASolveType solveType = glItem.SolveType;
             // The "na." prefix gives the toolbox-qualified tool name passed to ExecuteToolAsync.
             var toolPath = GetToolPath(solveType, "na.");
-            var ndDataSourcePath = DefaultNDDataSourceConnectionModel?.ParamUrl;
+            var ndDataSourcePath = DefaultNDDataSourceConnectionModel?.NetworkDataSourcePath;
 
             // A help context ID passed to the error toast, so the user can reach the matching tool
             // help.
