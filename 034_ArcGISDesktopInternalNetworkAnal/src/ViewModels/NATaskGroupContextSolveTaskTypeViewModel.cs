@@ -75,7 +75,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
           // here and false for layer creation.
           return taskGroupContext.Initialize(
             new NATaskGroupDescriptor(TaskType),
-            analysisContext.NALayerIdentifiers,
+            AnalysisContext.NALayerIdentifiers,
             null,
             DefaultExecuteEventHandler,
             Resources.Progress_Solve_Title,

@@ -123,7 +123,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
         // own task type.
         if (taskGroupContext.TaskGroupDescriptor.TaskType != TaskType)
           return false;
-        if (analysisContext.NALayerIdentifiers == null)
+        if (AnalysisContext.NALayerIdentifiers == null)
           return false;
         return true;
       }

@@ -128,7 +128,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
 
             if (isOk)
             {
-                NetworkAnalysisTransportationModule.AnalysisContext.SetSolverPropertyNotify(_solverPropertyType, value);
+                AnalysisContext.SetSolverPropertyNotify(_solverPropertyType, value);
             }
             else
             {

@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         /// </summary>
         protected override void OnClick()
         {
-            var layerIdentifiers = NetworkAnalysisTransportationModule.AnalysisContext.NALayerIdentifiers;
+            var layerIdentifiers = AnalysisContext.NALayerIdentifiers;
             // Task items are created if they do not exist yet. The messages view opens only when
             // there is at least one.
             var taskItems = NetworkAnalysisTransportationModule.NATaskItems.EnsureExists(NATaskType.Solve, layerIdentifiers);

@@ -131,7 +131,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         if (!this.IsRefreshing)
         {
           double? oaDate = this.CalendarDate?.ToOADate();
-          this.AnalysisContext.SetSolverPropertyNotify(NAPropertyType.CalendarDate, oaDate);
+          AnalysisContext.SetSolverPropertyNotify(NAPropertyType.CalendarDate, oaDate);
         }
       }
     }

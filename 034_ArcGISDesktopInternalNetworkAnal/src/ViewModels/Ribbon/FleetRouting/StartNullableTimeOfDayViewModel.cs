@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
           // The whole DateTime is sent as an OLE Automation double, so its date part is kept along
           // with the time.
           double? dateDouble = this.TimeOfDay?.ToOADate();
-          this.AnalysisContext.SetSolverPropertyNotify(NAPropertyType.TimeOfDay, dateDouble);
+          AnalysisContext.SetSolverPropertyNotify(NAPropertyType.TimeOfDay, dateDouble);
         }
       }
     }

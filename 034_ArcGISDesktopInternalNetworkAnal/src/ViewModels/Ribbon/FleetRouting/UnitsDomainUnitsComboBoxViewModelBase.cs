@@ -164,7 +164,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
           if (focusUnits == null || focusUnits.DomainEnumValue != this.UnitsDomain)
             return;
 
-          this.AnalysisContext.SetSolverPropertyNotify(this.PropertyType, focusUnits);
+          AnalysisContext.SetSolverPropertyNotify(this.PropertyType, focusUnits);
         }
       }
     }

@@ -126,7 +126,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
           if (collectionModeValue == NAWasteCollectionModeType.Undefined)
             return;
 
-          this.AnalysisContext.SetSolverPropertyNotify(NAPropertyType.WasteCollection_CollectionMode, collectionModeValue);
+          AnalysisContext.SetSolverPropertyNotify(NAPropertyType.WasteCollection_CollectionMode, collectionModeValue);
         }
       }
     }
