@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 {
                     string solveTypeName = string.Empty;
                     solveTypeName = NASolveTypeConverter
-                        .SolveTypeToString(itemGrp.SolveType);
+                        .SolveTypeToLocalizedName(itemGrp.SolveType);
 
                     // This dereferences the model without a null check, so Fill relies on the
                     // caller setting DefaultNDDataSourceConnectionModel first, as InitializeAsync
