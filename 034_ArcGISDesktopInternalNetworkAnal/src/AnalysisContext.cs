@@ -1800,7 +1800,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 							double pfvalue = (double)cvalue;
 
 							PenaltyFactorType pfType = PenaltyFactorTypeHelper.ConvertPenaltyFactorValueToType(pfvalue);
-							done = (pfType != PenaltyFactorType.None);
+							done = (pfType != PenaltyFactorType.Undefined);
 
 							svalue = PenaltyFactorTypeHelper.ConvertPenaltyFactorTypeToLocalizedName(pfType);
 						}

@@ -194,10 +194,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 
                 key = ndxCIMBasedTravelModeInterop?.GetKey() ?? string.Empty;
                 haveKey = (!string.IsNullOrEmpty(key));
-                // A null interop gives None. A non-empty key gives RegisteredName. An empty or
-                // null key gives ImpliedByCurrentTravelMode, so a keyless mode stands for whatever
+                // A null interop gives None. A non-empty key gives Standard. An empty or
+                // null key gives Implicit, so a keyless mode stands for whatever
                 // travel mode is current.
-                refType = (ndxCIMBasedTravelModeInterop is null) ? NDTravelModeRefType.None : (haveKey) ? NDTravelModeRefType.RegisteredName : NDTravelModeRefType.ImpliedByCurrentTravelMode;
+                refType = (ndxCIMBasedTravelModeInterop is null) ? NDTravelModeRefType.None : (haveKey) ? NDTravelModeRefType.Standard : NDTravelModeRefType.Implicit;
                 localizedName = string.Empty;
                 if (!haveKey)
                 {

@@ -165,7 +165,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         case NDAttributeUnitsType.Unknown:
           _enabled = !string.IsNullOrEmpty(__accumulater.Name);
           break;
-        case NDAttributeUnitsType.None:
+        case NDAttributeUnitsType.Undefined:
           _enabled = false;
           break;
         default:
