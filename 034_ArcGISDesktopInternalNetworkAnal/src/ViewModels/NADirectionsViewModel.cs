@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
+using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Directions;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -15,7 +16,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 
-namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
+namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Directions
 {
     internal sealed class NADirectionsViewModel : DockPane
     {
