@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
+using ArcGIS.Desktop.Internal.Framework.StateManagement;
 using ArcGIS.Desktop.Mapping.NA;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Constants;
+using static ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Constants;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon
 {

@@ -6,7 +6,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.NAStringExtensions;
+using static ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.NAStringExtensions;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
 using System;
 using System.Collections.ObjectModel;

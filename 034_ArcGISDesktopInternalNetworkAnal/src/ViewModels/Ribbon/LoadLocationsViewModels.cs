@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
 using ArcGIS.Desktop.Mapping.NA;
+using NAClassType = ArcGIS.Desktop.Internal.Mapping.NAClassType;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon
 {

@@ -23,7 +23,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.NetworkToolUtils;
+using static ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.NetworkToolUtils;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkDataSource;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon;
 using ArcGIS.Desktop.Layouts.Utilities;

@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.NetworkToolUtils;
+using static ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.NetworkToolUtils;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkDataSource;
 using ArcGIS.Desktop.Mapping;
