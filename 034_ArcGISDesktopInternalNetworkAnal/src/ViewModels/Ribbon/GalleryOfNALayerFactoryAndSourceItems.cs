@@ -51,10 +51,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 case NASolveType.LocationAllocation:
                     toolLocalName = "MakeLocationAllocationAnalysisLayer";
                     break;
-                case NASolveType.OD:
+                case NASolveType.OriginDestinationCostMatrix:
                     toolLocalName = "MakeODCostMatrixAnalysisLayer";
                     break;
-                case NASolveType.VRP:
+                case NASolveType.VehicleRoutingProblem:
                     toolLocalName = "MakeVehicleRoutingProblemAnalysisLayer";
                     break;
                 default:
@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 {
                     string solveTypeName = string.Empty;
                     solveTypeName = NASolveTypeConverter
-                        .SolveTypeToString(itemGrp.SolveType);
+                        .SolveTypeToLocalizedName(itemGrp.SolveType);
 
                     // This dereferences the model without a null check, so Fill relies on the
                     // caller setting DefaultNDDataSourceConnectionModel first, as InitializeAsync
@@ -206,7 +206,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             NASolveType solveType = glItem.SolveType;
             // The "na." prefix gives the toolbox-qualified tool name passed to ExecuteToolAsync.
             var toolPath = GetToolPath(solveType, "na.");
-            var ndDataSourcePath = DefaultNDDataSourceConnectionModel?.ParamUrl;
+            var ndDataSourcePath = DefaultNDDataSourceConnectionModel?.NetworkDataSourcePath;
 
             // A help context ID passed to the error toast, so the user can reach the matching tool
             // help.
@@ -222,13 +222,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 case NASolveType.ClosestFacility:
                     helpContextID = "13010018";
                     break;
-                case NASolveType.OD:
+                case NASolveType.OriginDestinationCostMatrix:
                     helpContextID = "13010019";
                     break;
                 case NASolveType.LocationAllocation:
                     helpContextID = "13010021";
                     break;
-                case NASolveType.VRP:
+                case NASolveType.VehicleRoutingProblem:
                     helpContextID = "13010024";
                     break;
                 default:
