@@ -1,5 +1,3 @@
-using ArcGIS.Desktop.FullMotionVideo.VideoManager;
-
 namespace ArcGIS.Desktop.FullMotionVideo
 {
   /// <summary>

@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.FullMotionVideo.Metadata;
+using MetadataInfo = ArcGIS.Desktop.FullMotionVideo.Metadata.MetadataInfo;
 using ArcGIS.Desktop.FullMotionVideo.Events;
 using ArcGIS.Desktop.FullMotionVideo.Klv;
 using ArcGIS.Desktop.FullMotionVideo.Utilities;

@@ -9,7 +9,7 @@ using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.FullMotionVideo.Klv;
 using ArcGIS.Desktop.FullMotionVideo.ServiceContracts;
 using ArcGIS.Desktop.FullMotionVideo.Platforms.ExtPureDataEngine;
-using Klv0903Parser;
+using static ArcGIS.Desktop.FullMotionVideo.Klv.Klv0903Parser;
 
 namespace ArcGIS.Desktop.FullMotionVideo
 {

@@ -19,6 +19,7 @@ using ArcGIS.Desktop.FullMotionVideo.Graphics;
 using ArcGIS.Desktop.FullMotionVideo.Klv;
 using ArcGIS.Desktop.FullMotionVideo.Local;
 using ArcGIS.Desktop.FullMotionVideo.Metadata;
+using MetadataInfo = ArcGIS.Desktop.FullMotionVideo.Metadata.MetadataInfo;
 using ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

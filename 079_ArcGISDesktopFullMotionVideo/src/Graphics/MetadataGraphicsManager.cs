@@ -3,6 +3,7 @@ using ArcGIS.Desktop.FullMotionVideo.Events;
 using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using ArcGIS.Desktop.FullMotionVideo.Local;
 using ArcGIS.Desktop.FullMotionVideo.Metadata;
+using MetadataInfo = ArcGIS.Desktop.FullMotionVideo.Metadata.MetadataInfo;
 using ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options;
 using ArcGIS.Desktop.FullMotionVideo.Utilities;
 using ArcGIS.Desktop.FullMotionVideo.Views;

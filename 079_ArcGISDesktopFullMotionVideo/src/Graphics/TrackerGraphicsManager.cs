@@ -9,7 +9,7 @@ using ArcGIS.Desktop.FullMotionVideo.Metadata;
 using ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options;
 using ArcGIS.Desktop.FullMotionVideo.ServiceContracts;
 using ArcGIS.Desktop.Internal.DesktopService;
-using Klv0903Parser;
+using static ArcGIS.Desktop.FullMotionVideo.Klv.Klv0903Parser;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

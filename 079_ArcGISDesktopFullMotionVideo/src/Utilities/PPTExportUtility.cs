@@ -6,6 +6,7 @@ using ArcGIS.Desktop.FullMotionVideo.Dialogs;
 using ArcGIS.Desktop.FullMotionVideo.Events;
 using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using ArcGIS.Desktop.FullMotionVideo.Metadata;
+using MetadataInfo = ArcGIS.Desktop.FullMotionVideo.Metadata.MetadataInfo;
 using ArcGIS.Desktop.FullMotionVideo.ServiceContracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
