@@ -5,7 +5,6 @@ using ArcGIS.Desktop.FullMotionVideo.Client.DataServices;
 using ArcGIS.Desktop.FullMotionVideo.Local;
 using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using ArcGIS.Desktop.FullMotionVideo.Metadata;
-using ArcGIS.Desktop.FullMotionVideo.Pane;
 using ArcGIS.Desktop.FullMotionVideo.ServiceContracts;
 using System;
 using System.Collections.Generic;

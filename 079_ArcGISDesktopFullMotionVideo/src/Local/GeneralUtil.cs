@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Desktop.Framework;
@@ -29,6 +31,50 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
 			if (FrameworkApplication.TestMode || dispatcher == null || dispatcher.CheckAccess())
 				return Task.FromResult(function());
 			return dispatcher.InvokeAsync(function).Task;
+		}
+
+		/// <summary>
+		/// Whether the program runs under a debugger (heavy work is then made lighter, as in test mode).
+		/// </summary>
+		internal static bool GetIsDebugMode() => System.Diagnostics.Debugger.IsAttached;
+
+		/// <summary>Ticks (100 ns) to the nanoseconds the player counts in.</summary>
+		internal static long TickToNano(long ticks) => ticks * 100;
+
+		/// <summary>The player's nanoseconds to ticks (100 ns).</summary>
+		internal static long NanoToTick(this long nanoseconds) => nanoseconds / 100;
+
+		/// <summary>
+		/// A metadata time typed in the format the options set (Settings.DateTimeFormat), read as UTC;
+		/// text it does not fit throws.
+		/// </summary>
+		internal static DateTime ParseUniversal(string text)
+		{
+			var format = Properties.Settings.Default.DateTimeFormat;
+			var styles = System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal;
+			return string.IsNullOrEmpty(format)
+				? DateTime.Parse(text, System.Globalization.CultureInfo.CurrentCulture, styles)
+				: DateTime.ParseExact(text, format, System.Globalization.CultureInfo.CurrentCulture, styles);
+		}
+
+		/// <summary>
+		/// Tells the user that an export or file step failed: the message says whether the path was
+		/// not found, not accessible or not valid; clicking the notification copies the error.
+		/// </summary>
+		internal static void NotifyOnException(this Exception e)
+		{
+			var message = e switch
+			{
+				FileNotFoundException or DirectoryNotFoundException => FMVNotificationResources.ExportError_Message_NotFound,
+				UnauthorizedAccessException => FMVNotificationResources.ExportError_Message_NoAccess,
+				_ => FMVNotificationResources.ExportError_Message_Invalid,
+			};
+			FrameworkApplication.AddNotification(new CopyToClipboardNotification
+			{
+				Title = FMVNotificationResources.ExportError_Title,
+				Message = $"{message} {e.Message}",
+				CopyTarget = e.ToString()
+			});
 		}
 	}
 }
