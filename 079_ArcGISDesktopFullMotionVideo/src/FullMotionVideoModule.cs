@@ -535,7 +535,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
 					return;
 
 				_fmvService = ServiceManager.Find<IFullMotionVideoService>();
-				_fmvService?.Advise(this);
+				(_fmvService as IDesktopServiceRegisterSync)?.Advise(this);
 
 				// The tracker state follows whether its service loaded, checked once at first
 				// initialization.
@@ -548,7 +548,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
 
 		private void UninitializeFMVService()
 		{
-			_fmvService?.Unadvise();
+			(_fmvService as IDesktopServiceRegisterSync)?.Unadvise();
 			_fmvService = null;
 		}
 
@@ -1007,6 +1007,14 @@ namespace ArcGIS.Desktop.FullMotionVideo
 			private readonly HashSet<VideoPaneViewModel> _following;
 
 			private Envelope _previous;
+
+			/// <summary>Follows on the view once a period, the panes added to it.</summary>
+			internal AutomaticFollowingTimer(MapViewInternal view) : base(Period.TotalMilliseconds)
+			{
+				_view = view;
+				_following = new HashSet<VideoPaneViewModel>();
+				Elapsed += OnElapsed;
+			}
 
 			private void Follow()
 			{
