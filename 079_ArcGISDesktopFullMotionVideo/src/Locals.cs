@@ -1,10 +1,14 @@
 namespace ArcGIS.Desktop.FullMotionVideo
 {
   /// <summary>
-  /// Invalid marks a source that is neither an archive file nor a stream.
+  /// Invalid marks a source that is neither an archive file nor a stream; Local (a file) is an archive.
   /// </summary>
-  internal enum VideoType { Archive, Stream, Invalid }
-  internal enum VideoEnvelopeType { Camera, FrameCenter, FrameOutline, All }
+  internal enum VideoType { Archive, Stream, Invalid, Local = Archive }
+  /// <summary>
+  /// The video tree names the camera's envelope SensorPosition, the frame outline's Frame and the
+  /// whole video's (all three) Video.
+  /// </summary>
+  internal enum VideoEnvelopeType { Camera, FrameCenter, FrameOutline, All, SensorPosition = Camera, Frame = FrameOutline, Video = All }
   internal enum MeasureType { Distance, Area, Height }
 
   /// <summary>

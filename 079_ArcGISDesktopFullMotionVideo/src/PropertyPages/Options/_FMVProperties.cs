@@ -280,6 +280,13 @@ namespace ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options
     internal static string DefaultExportedVMTIGDB { get { return TryLoadString(Constants.Key_DefaultExportedVMTIGDB); } }
     internal static string VMTIOverrideColor      { get { return TryLoadString(Constants.Key_VMTIOverrideColor); } }
 
+    /// <summary>The VMTI label keys under the names the graphics read them by.</summary>
+    internal static class VMTILabelEnum
+    {
+      internal const int None = Constants.VMTILabelKey_None, VMTIID = Constants.VMTILabelKey_ObjectID,
+        Coordinate = Constants.VMTILabelKey_Location, Confidence = Constants.VMTILabelKey_ConfidenceLevel;
+    }
+
     internal static string DefaultExportedVideoFolder { get { return TryLoadString(Constants.Key_DefaultExportedVideoFolder); } }
 
     internal static int     ImageryFormat     { get { return TryLoadInt(Constants.Key_ImageryFormat); } }
