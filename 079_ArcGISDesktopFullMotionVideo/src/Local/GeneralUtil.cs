@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using System.Threading.Tasks;
 using System.Windows;
@@ -76,5 +77,30 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
 				CopyTarget = e.ToString()
 			});
 		}
+
+		/// <summary>The browse filters the options page's path boxes browse with.</summary>
+		internal const string FilterFolder = "esri_browseDialogFilters_folders";
+		internal const string FilterGDB = "esri_browseDialogFilters_geodatabases";
+		internal const string FilterMD = "esri_browseDialogFilters_geodatabaseItems_mosaicDataset";
+
+		/// <summary>Browses from the path with the filter; the chosen path, or the path itself when cancelled.</summary>
+		internal static string InvokeBrowse(string title, string path, string filter)
+		{
+			var browser = new ArcGIS.Desktop.Internal.Core.BrowseEnvironment(filter) { Title = title, InitialLocation = path };
+			if (ArcGIS.Desktop.Internal.Core.BrowseDialog.ShowDialog(browser) != true)
+				return path;
+			return browser.SelectedItems.FirstOrDefault()?.Path ?? browser.SelectedText ?? path;
+		}
+
+		internal static bool ValidateFolder(string path) => Directory.Exists(path);
+
+		/// <summary>A file geodatabase folder (.gdb) or a database connection file (.sde) that stands.</summary>
+		internal static bool ValidateGeodatabase(string path) =>
+			!string.IsNullOrEmpty(path) && (Path.GetExtension(path).Equals(".gdb", StringComparison.OrdinalIgnoreCase) ? Directory.Exists(path)
+				: Path.GetExtension(path).Equals(".sde", StringComparison.OrdinalIgnoreCase) && File.Exists(path));
+
+		/// <summary>A mosaic dataset stands inside a geodatabase: its parent must be one.</summary>
+		internal static bool ValidateMosaicDataset(string path) =>
+			!string.IsNullOrEmpty(path) && ValidateGeodatabase(Path.GetDirectoryName(path));
 	}
 }
