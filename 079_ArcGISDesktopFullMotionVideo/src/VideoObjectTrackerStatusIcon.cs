@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
 				{
 					// The bitmaps are created on the UI thread so they belong to that dispatcher.
 					// _initialized is set only after every entry exists.
-					Utilities.RunOnUIThread(() =>
+					Internal.Mapping.Utilities.RunOnUIThread(() =>
 					{
 						_statusIconDictionary = new Dictionary<VideoObjectTrackerStatus, ImageSource>();
 						var clearBrush = System.Windows.Media.Brushes.White.Clone();

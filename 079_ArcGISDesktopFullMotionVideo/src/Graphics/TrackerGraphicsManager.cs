@@ -170,7 +170,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 			// if use color override, use it
 			// if not color override, use the stream color
 
-			var colorOverride = Utilities.DeserializeCIMColor(FMVWorkspace.VMTIOverrideColor);
+			var colorOverride = PropertyPages.Options.Utilities.DeserializeCIMColor(FMVWorkspace.VMTIOverrideColor);
 			// An override colour with zero alpha is ignored and the video colour is used instead.
 			GraphicColor = FMVWorkspace.UseVMTIOverrideColor && colorOverride.Alpha != 0 ? colorOverride : VideoPaneVM.VideoColor;
 

@@ -60,22 +60,30 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
 
 		/// <summary>
 		/// Tells the user that an export or file step failed: the message says whether the path was
-		/// not found, not accessible or not valid; clicking the notification copies the error.
+		/// not found, not accessible or not valid; clicking the notification copies the error. Other
+		/// failures are not path errors and are not reported. True when the failure was reported.
 		/// </summary>
-		internal static void NotifyOnException(this Exception e)
+		internal static bool NotifyOnException(this Exception e)
 		{
-			var message = e switch
+			string message;
+			switch (e)
 			{
-				FileNotFoundException or DirectoryNotFoundException => FMVNotificationResources.ExportError_Message_NotFound,
-				UnauthorizedAccessException => FMVNotificationResources.ExportError_Message_NoAccess,
-				_ => FMVNotificationResources.ExportError_Message_Invalid,
-			};
+				case FileNotFoundException or DirectoryNotFoundException:
+					message = FMVNotificationResources.ExportError_Message_NotFound; break;
+				case UnauthorizedAccessException:
+					message = FMVNotificationResources.ExportError_Message_NoAccess; break;
+				case IOException or ArgumentException or NotSupportedException:
+					message = FMVNotificationResources.ExportError_Message_Invalid; break;
+				default:
+					return false;
+			}
 			FrameworkApplication.AddNotification(new CopyToClipboardNotification
 			{
 				Title = FMVNotificationResources.ExportError_Title,
 				Message = $"{message} {e.Message}",
 				CopyTarget = e.ToString()
 			});
+			return true;
 		}
 
 		/// <summary>The browse filters the options page's path boxes browse with.</summary>

@@ -1,15 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.FullMotionVideo.Local
 {
   /// <summary>
   /// The part's video helpers: the WGS84 reference that video coordinates are in, the time texts
-  /// that go into export file names, unique export paths and the playback time box's input check.
+  /// that go into export file names, unique export paths, the browses and the playback time box's input check.
   /// </summary>
   internal static class VideoUtil
   {
@@ -60,5 +63,16 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
         if (!char.IsDigit(c) && c != ':' && c != '.')
           e.Handled = true;
     }
+
+    /// <summary>Browses with the named filter; the chosen items, or null when the browse was cancelled.</summary>
+    internal static IEnumerable<Item> ShowContentBrowser(string filter, string title, bool isMultipleSelect, string initialLocation)
+    {
+      var browser = new BrowseEnvironment(filter) { Title = title, IsMultipleSelect = isMultipleSelect, InitialLocation = initialLocation };
+      return BrowseDialog.ShowDialog(browser) == true ? browser.SelectedItems : null;
+    }
+
+    /// <summary>Browses with the environment; the file name chosen or typed, or null when cancelled.</summary>
+    internal static string BrowseToFileName(BrowseEnvironment environment) =>
+      BrowseDialog.ShowDialog(environment) == true ? environment.SelectedText : null;
   }
 }

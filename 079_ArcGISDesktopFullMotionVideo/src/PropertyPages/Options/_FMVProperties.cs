@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options
 
   internal static class Utilities
   {
-    internal static CIMColor DeserializeCIMColor(string colorXML)
+    internal static CIMColor DeserializeCIMColor(this string colorXML)
     {
       if (!string.IsNullOrEmpty(colorXML))
         return CIMColor.GetColorObject(colorXML);
