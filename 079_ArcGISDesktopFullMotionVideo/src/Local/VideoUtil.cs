@@ -74,5 +74,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
     /// <summary>Browses with the environment; the file name chosen or typed, or null when cancelled.</summary>
     internal static string BrowseToFileName(BrowseEnvironment environment) =>
       BrowseDialog.ShowDialog(environment) == true ? environment.SelectedText : null;
+
+    /// <summary>An RGB CIM color as a media color, through the part's color converter.</summary>
+    internal static System.Windows.Media.Color ConvertCIMColorToMediaColor(this ArcGIS.Core.CIM.CIMColor color) =>
+      (System.Windows.Media.Color)new Converters.CIMColorToMediaColorConverter().ConvertBack(color, typeof(System.Windows.Media.Color), null,
+        System.Globalization.CultureInfo.InvariantCulture);
   }
 }
