@@ -12,6 +12,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.DesktopService;
@@ -21,6 +22,7 @@ using ArcGIS.Desktop.FullMotionVideo.Klv;
 using ArcGIS.Desktop.FullMotionVideo.Local;
 using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using ArcGIS.Desktop.FullMotionVideo.Metadata;
+using MetadataInfo = ArcGIS.Desktop.FullMotionVideo.Metadata.MetadataInfo;
 using ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options;
 using ArcGIS.Desktop.FullMotionVideo.ServiceContracts;
 using ArcGIS.Desktop.FullMotionVideo.Utilities;
@@ -1212,9 +1214,9 @@ namespace ArcGIS.Desktop.FullMotionVideo
             KlvLocalDataSetParser parser = KlvParserDictionary.GetParser(KlvParserDictionary.Klv0903ParserKey);
             if (parser != null)
             {
-              // Only attributes with identifier 0x22E are wrapped as tag 74 and parsed as VMTI.
+              // Only attributes with identifier 0x22E (the VMTI local set) are wrapped as tag 74 and parsed as VMTI.
               // Each bad item is logged and skipped.
-              foreach (MetadataAttribute a in attributes.Where(attribute => attribute.Identifier == 0x22E))
+              foreach (MetadataAttribute a in attributes.Where(attribute => attribute.Identifier == AvDLL.MetaDataUID.UID_VMTI_LOCAL_DATASET))
               {
                 try
                 {

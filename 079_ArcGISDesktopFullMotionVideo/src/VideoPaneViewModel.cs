@@ -22,6 +22,7 @@ using ArcGIS.Desktop.FullMotionVideo.Metadata;
 using MetadataInfo = ArcGIS.Desktop.FullMotionVideo.Metadata.MetadataInfo;
 using ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options;
 using ArcGIS.Desktop.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Internal.Framework;

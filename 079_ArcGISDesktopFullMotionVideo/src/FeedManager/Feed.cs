@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.FeedManager
                         Player player = null;
                         try
                         {
-                            player = new Player(Video.License, null, null);
+                            player = new Player(Video.License, (IVideoReceiver)null, null);
                             // Any load failure or exception counts as Inactive. The player is
                             // always destroyed, whatever the result.
                             return player.Load(Source, false, false, 5000) ? FeedStatus.Active : FeedStatus.Inactive;

@@ -1,6 +1,7 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Internal.CIM;
+using Unit = ArcGIS.Core.Geometry.Unit;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using ArcGIS.Desktop.FullMotionVideo.Ribbon;

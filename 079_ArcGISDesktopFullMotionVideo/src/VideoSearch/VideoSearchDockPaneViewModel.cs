@@ -9,6 +9,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -479,7 +480,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
                 AvDLL.Player PlayerOne = null;
                 try
                 {
-                    PlayerOne = new Player(Video.License, null, null);
+                    PlayerOne = new Player(Video.License, (IVideoReceiver)null, null);
                     // If the video cannot be loaded, return without writing a clip.
                     if (!PlayerOne.Load(inputPath, false, false, 5000))
                         return;
