@@ -114,7 +114,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.FeedManager
                 var value = await ItemInfoHelper.GetItemInfoValueAsync(Source);
                 if (value.HasValue)
                 {
-                    await ((IInternalMap)map).AddItemInfosAsync(new[] { value.GetValueOrDefault() });
+                    await ((IInternalMap)map).AddItemInfosAsync(new[] { value.GetValueOrDefault() }, -1);
                 }
                 else
                 {

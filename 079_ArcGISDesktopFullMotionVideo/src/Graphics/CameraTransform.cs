@@ -224,7 +224,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
       return task;
     }    
 
-    internal void UpdateGraphicsOnVideoOverlay(int projectID, int mapID, int videoID, VideoViewParams vvParams, GraphicType[] gTypes, IntPtr hGeometries, IntPtr hBuffer, string[] colorXMLs, string[] labels, bool useVideoGeometry)
+    internal void UpdateGraphicsOnVideoOverlay(int projectID, int mapID, int videoID, VideoViewParams vvParams, GraphicType[] gTypes, IntPtr hGeometries, IntPtr hBuffer, string[] colorXMLs, string[] labels, bool useVideoGeometry = false)
     {
       try
       {

@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
                                 if (candidate != null)
                                 {
                                     ItemInfoValue ival = candidate.Value;
-                                    await ((IInternalMap)_video.AssociatedMap).AddItemInfosAsync(new ItemInfoValue[] { ival });
+                                    await ((IInternalMap)_video.AssociatedMap).AddItemInfosAsync(new ItemInfoValue[] { ival }, -1);
                                 }
                             }, ps.Progressor);
                         }

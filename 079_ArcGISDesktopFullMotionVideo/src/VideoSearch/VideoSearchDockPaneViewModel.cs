@@ -421,7 +421,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
 
                     // if map doesn't have this video, try to add it
                     if (IIV != null)
-                        await ((IInternalMap)m).AddItemInfosAsync(new ItemInfoValue[] { IIV.GetValueOrDefault() });
+                        await ((IInternalMap)m).AddItemInfosAsync(new ItemInfoValue[] { IIV.GetValueOrDefault() }, -1);
                     else
                     {
                         // Something I hate to have to do -- we can't load the file, and we haven't thought of a more specific error message
