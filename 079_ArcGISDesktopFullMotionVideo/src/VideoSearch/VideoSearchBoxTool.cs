@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
 			if (active)
 			{
 				_view.UserInputMode = UserInputMode.ForbidScalingOutOfDefaultGridAndMultiSelect;
-				_view.Feedback = new VideoSearchBoxFeedback(_view, Cursor);
+				_view.Feedback = new VideoSearchBoxFeedback(_view, Cursor as System.Windows.Input.Cursor);
 				// Tells the video search pane, if open, that this tool is active so it can
 				// subscribe to box selections.
 				FrameworkApplication.DockPaneManager.DockPanes.OfType<VideoSearchDockPaneViewModel>().FirstOrDefault()?.OnSearchBoxToolActivate(this);
