@@ -9,7 +9,7 @@ using ArcGIS.Desktop.FullMotionVideo.Metadata;
 using ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options;
 using ArcGIS.Desktop.FullMotionVideo.ServiceContracts;
 using ArcGIS.Desktop.Internal.DesktopService;
-using Klv0903Parser;
+using static ArcGIS.Desktop.FullMotionVideo.Klv.Klv0903Parser;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -170,7 +170,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 			// if use color override, use it
 			// if not color override, use the stream color
 
-			var colorOverride = Utilities.DeserializeCIMColor(FMVWorkspace.VMTIOverrideColor);
+			var colorOverride = PropertyPages.Options.Utilities.DeserializeCIMColor(FMVWorkspace.VMTIOverrideColor);
 			// An override colour with zero alpha is ignored and the video colour is used instead.
 			GraphicColor = FMVWorkspace.UseVMTIOverrideColor && colorOverride.Alpha != 0 ? colorOverride : VideoPaneVM.VideoColor;
 

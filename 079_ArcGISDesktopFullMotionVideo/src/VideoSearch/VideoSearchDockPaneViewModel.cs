@@ -9,6 +9,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -420,7 +421,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
 
                     // if map doesn't have this video, try to add it
                     if (IIV != null)
-                        await ((IInternalMap)m).AddItemInfosAsync(new ItemInfoValue[] { IIV.GetValueOrDefault() });
+                        await ((IInternalMap)m).AddItemInfosAsync(new ItemInfoValue[] { IIV.GetValueOrDefault() }, -1);
                     else
                     {
                         // Something I hate to have to do -- we can't load the file, and we haven't thought of a more specific error message
@@ -479,7 +480,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
                 AvDLL.Player PlayerOne = null;
                 try
                 {
-                    PlayerOne = new Player(Video.License, null, null);
+                    PlayerOne = new Player(Video.License, (IVideoReceiver)null, null);
                     // If the video cannot be loaded, return without writing a clip.
                     if (!PlayerOne.Load(inputPath, false, false, 5000))
                         return;
