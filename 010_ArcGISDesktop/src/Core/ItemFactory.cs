@@ -33,5 +33,8 @@ namespace ArcGIS.Desktop.Core
       string baseUri = portalUri.ToString().TrimEnd('/');
       return OnlineItemFactory.Instance.CreatePortalItem(baseUri, baseUri + "/sharing/rest/content/items/" + uri);
     }
+
+    /// <summary>The dataset the item of a geodatabase stands for (on the engine's thread); null for other items.</summary>
+    public ArcGIS.Core.Data.Dataset GetDataset(Item item) => ArcGIS.Desktop.Internal.Core.DataFactory.GetDataset(item);
   }
 }

@@ -9,5 +9,7 @@ namespace ArcGIS.Core.Data.Analyst3D {
     ZAverage,
     MinZ = ZMinimum,
     MaxZ = ZMaximum,
+    MinMaxZ = ZMinZMax,
+    MeanZ = ZAverage,
   }
 }

@@ -34,6 +34,16 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         ShowEnvironment = 0x10,
 
         /// <summary>
+        /// The tool is added to the recent tools
+        /// </summary>
+        AddToRecent = 0x20,
+
+        /// <summary>
+        /// The dialog returns the parameter values last used
+        /// </summary>
+        ReturnLastParameterValues = 0x40,
+
+        /// <summary>
         /// GPPane | ShowEnv
         /// </summary>
         Default = GPPane | ShowEnvironment

@@ -48,6 +48,23 @@ namespace ArcGIS.Desktop.Framework.Contracts
       set => SetProperty(ref _description, value);
     }
 
+    private string _tooltip;
+    private string _invalidTooltip;
+
+    /// <summary>The page's tooltip; while the page is not valid, its InvalidTooltip when it has one.</summary>
+    public string Tooltip
+    {
+      get => !IsValid && !string.IsNullOrEmpty(_invalidTooltip) ? _invalidTooltip : _tooltip;
+      set => SetProperty(ref _tooltip, value);
+    }
+
+    /// <summary>What the tooltip says while the page is not valid.</summary>
+    public string InvalidTooltip
+    {
+      get => _invalidTooltip;
+      set => SetProperty(ref _invalidTooltip, value);
+    }
+
     private bool _isVisible = true;
 
     /// <summary>False hides the page: the wizard's navigation passes over it.</summary>

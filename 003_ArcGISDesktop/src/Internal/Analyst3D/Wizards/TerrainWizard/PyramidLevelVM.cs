@@ -168,9 +168,9 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
 			get
 			{
 				if (IsFullResolution)
-					return TerrainWizard.FullResolution;
+					return LocalResources.TerrainWizard.FullResolution;
 				if (IsOverview)
-					return TerrainWizard.Overview;
+					return LocalResources.TerrainWizard.Overview;
 				return EditableWindowSizeOrZTolerance.ToString(CultureInfo.CurrentCulture);
 			}
 		}
@@ -180,9 +180,9 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
 			get
 			{
 				if (IsFullResolution)
-					return TerrainWizard.OneToOneScale;
+					return LocalResources.TerrainWizard.OneToOneScale;
 				if (IsOverview)
-					return TerrainWizard.FullExtent;
+					return LocalResources.TerrainWizard.FullExtent;
 				return $"1:{EditableScaleDenominator:N0}";
 			}
 		}
@@ -232,11 +232,11 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
 					double maxValue = _parent.MaxTolerance;
 					if (EditableWindowSizeOrZTolerance < minValue)
 					{
-						return TerrainWizard.Validation_WindowSizeTooSmall;
+						return LocalResources.TerrainWizard.Validation_WindowSizeTooSmall;
 					}
 					else if (EditableWindowSizeOrZTolerance > maxValue)
 					{
-						return string.Format(TerrainWizard.Validation_WindowSizeTooLarge, maxValue);
+						return string.Format(LocalResources.TerrainWizard.Validation_WindowSizeTooLarge, maxValue);
 					}
 
 					return "";

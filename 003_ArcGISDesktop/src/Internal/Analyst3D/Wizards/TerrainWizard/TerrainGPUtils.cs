@@ -227,7 +227,7 @@ internal static class TerrainGPUtils
       "UPDATE_EXTENT");
     await Geoprocessing.OpenToolDialogAsync(
       "3d.BuildTerrain", parameters, environments: null, callback: null,
-      flags: GPExecuteToolFlags.RefreshProjectItems | GPExecuteToolFlags.GPThread,
+      executeFlags: GPExecuteToolFlags.RefreshProjectItems | GPExecuteToolFlags.GPThread,
       dialogFlags: GPToolDialogFlags.AddToRecent | GPToolDialogFlags.ReturnLastParameterValues
     );
   }

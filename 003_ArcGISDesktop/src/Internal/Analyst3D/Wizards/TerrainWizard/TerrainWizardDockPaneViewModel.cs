@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Internal.Analyst3D.LocalResources;
 using ArcGIS.Desktop.Internal.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 using System;
 using System.Threading.Tasks;
 

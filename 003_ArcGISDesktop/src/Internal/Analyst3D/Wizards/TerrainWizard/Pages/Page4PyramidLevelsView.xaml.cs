@@ -29,7 +29,7 @@ partial class Page4PyramidLevelsView : UserControl
     private void OnDataGridPreparingCellForEdit(object sender, DataGridPreparingCellForEditEventArgs e)
     {
         // Set focus to the first editable field of the DataGrid
-        var editControl = e.EditingElement as Control ?? e.EditingElement.GetChildOfType<Control>();
+        var editControl = e.EditingElement as Control ?? WpfUtil.GetChildOfType<Control>(e.EditingElement);
         // The editing element may contain no Control, so focus is left unchanged.
         if (editControl == null)
         {
@@ -55,7 +55,7 @@ partial class Page4PyramidLevelsView : UserControl
         // navigation continues.
         if (e.Key == Key.Tab)
         {
-            (sender as DoubleEditBox)?.Commit();
+            (sender as DoubleEditBox)?.CommitText();
             e.Handled = false;
         }
     }
