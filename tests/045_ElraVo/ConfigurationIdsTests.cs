@@ -83,6 +83,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_defense_clearingGridsDrawGridsMapTool"),
       // 003 (ArcGIS.Desktop.Analyst3D)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_analyst3D_module"),
+      (esriCustomizationRecordType.esriRecTypeWizard, "esri_analyst3D_createTerrainDatasetWizard"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
