@@ -86,6 +86,18 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>The project's default unit of 3D (real-world) symbol sizes, by the project's 3D symbol unit settings.</summary>
     public LinearDisplayUnit DefaultSymbol3DUnit => Synced(() => SymbolUnitOf(_settings?.Symbol3DUnitCategory));
 
+    /// <summary>The current project's 2D and 3D symbol size units (linear units, by the project's symbol unit settings).</summary>
+    public IReadOnlyList<LinearDisplayUnit> Symbol2DUnits => Synced(() => ApplyCategory(AppDefaultLinearUnits, _settings?.Symbol2DUnitCategory, u => new LinearDisplayUnit(u)));
+
+    public IReadOnlyList<LinearDisplayUnit> Symbol3DUnits => Synced(() => ApplyCategory(AppDefaultLinearUnits, _settings?.Symbol3DUnitCategory, u => new LinearDisplayUnit(u)));
+
+    /// <summary>The application's page and symbol units: every linear unit of the geodesy engine, as for the map.</summary>
+    public IReadOnlyList<LinearDisplayUnit> AppDefaultPageUnits => AppDefaultLinearUnits;
+
+    public IReadOnlyList<LinearDisplayUnit> AppDefaultSymbol2DUnits => AppDefaultLinearUnits;
+
+    public IReadOnlyList<LinearDisplayUnit> AppDefaultSymbol3DUnits => AppDefaultLinearUnits;
+
     private LinearDisplayUnit SymbolUnitOf(CIMDisplayUnitCategory category) => DefaultOf(ApplyCategory(AppDefaultLinearUnits, category, u => new LinearDisplayUnit(u)), category);
 
     /// <summary>The current project's location (coordinate) units.</summary>
