@@ -913,7 +913,7 @@ namespace ArcGIS.Core.CIM
 
   public enum KnowledgeNonspatialDataDisplayMode { Visible, Hidden }
 
-  public enum LASPointSizingMethod { Fixed, FixedAutoScale, RealWorld, RealWorldSize = RealWorld }
+  public enum LASPointSizingMethod { Fixed, FixedAutoScale, RealWorld, RealWorldSize = RealWorld, AutoScale = FixedAutoScale }
 
   public enum LASStretchAttribute
   {

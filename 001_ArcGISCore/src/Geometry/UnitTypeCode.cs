@@ -727,6 +727,9 @@ namespace ArcGIS.Core.Geometry
     Inch = Inches,
     Kilometer = Kilometers,
     Mile = Miles,
-    Yard = Yards
+    Yard = Yards,
+    UsSurveyFoot = FeetUS,
+    UsSurveyInch = Inch_US,
+    UsSurveyMile = Mile_US
   }
 }

@@ -36,6 +36,14 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>How the map is viewed by default (as a map, or a global or local scene).</summary>
     public MapViewingMode DefaultViewingMode => QueryDefinition()?.DefaultViewingMode ?? default;
 
+    /// <summary>The map's location and elevation display units as unit formats; null when the map names none.</summary>
+    public ArcGIS.Desktop.Core.UnitFormats.DisplayUnitFormat GetLocationUnitFormat() => UnitFormatOf(GetDefinition()?.LocationDisplayUnit, DisplayUnitType.Location, ArcGIS.Desktop.Core.UnitFormats.UnitFormatType.Location);
+
+    public ArcGIS.Desktop.Core.UnitFormats.DisplayUnitFormat GetElevationUnitFormat() => UnitFormatOf(GetDefinition()?.ElevationDisplayUnit, DisplayUnitType.Linear, ArcGIS.Desktop.Core.UnitFormats.UnitFormatType.Distance);
+
+    private static ArcGIS.Desktop.Core.UnitFormats.DisplayUnitFormat UnitFormatOf(int? peCode, DisplayUnitType type, ArcGIS.Desktop.Core.UnitFormats.UnitFormatType format) =>
+      peCode > 0 && DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(peCode.Value, type) is DisplayUnit unit ? ArcGIS.Desktop.Core.UnitFormats.DisplayUnitExtensions.ToUnitFormat(unit, format) : null;
+
     /// <summary>Hands the engine a new CIM definition of the map.</summary>
     public void SetDefinition(CIMMap definition) => SetDefinition(definition, MapUpdateHint.None);
 
