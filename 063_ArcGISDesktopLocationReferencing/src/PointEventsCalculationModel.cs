@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.LocationReferencing.Models;
 using System;
 using Geometry = ArcGIS.Core.Geometry;
 
