@@ -1,6 +1,5 @@
 using System.Windows;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Sharing.Models;
 using ArcGIS.Desktop.Sharing.Properties;
 
 namespace ArcGIS.Desktop.Sharing
