@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ArcGIS.Desktop.Sharing.ViewModels;
 
 namespace ArcGIS.Desktop.Sharing.Views
 {
