@@ -6,6 +6,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Aviation.Utilities
 {
@@ -61,5 +62,11 @@ namespace ArcGIS.Desktop.Aviation.Utilities
       var dialog = new OpenItemDialog { Title = title, MultiSelect = false, BrowseFilter = ArcGIS.Desktop.Core.BrowseProjectFilter.GetFilter("esri_browseDialogFilters_workspaces_all") };
       return dialog.ShowDialog() == true ? dialog.Items.FirstOrDefault() as GDBProjectItem : null;
     }
+
+    /// <summary>The text of the key's value in a property set that a stored row hands out; null when the set lacks the key.</summary>
+    internal static string GetValueFromPropertySet(object propertySet, string key) =>
+      propertySet is INativePropertySet set && set.ContainsKey(key) ? set.GetValue(key)?.ToString() : null;
+
+    internal static string GetPropSetValue(object propertySet, string key) => GetValueFromPropertySet(propertySet, key);
   }
 }

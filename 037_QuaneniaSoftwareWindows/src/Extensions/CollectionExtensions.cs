@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace QuaneniaSoftware.Windows.Extensions
 {
@@ -12,6 +14,15 @@ namespace QuaneniaSoftware.Windows.Extensions
 				return;
 			foreach (T item in items)
 				collection.Add(item);
+		}
+
+		/// <summary>Removes every item that matches; the count removed.</summary>
+		public static int RemoveAll<T>(this ICollection<T> collection, Predicate<T> match)
+		{
+			var matches = collection.Where(item => match(item)).ToList();
+			foreach (T item in matches)
+				collection.Remove(item);
+			return matches.Count;
 		}
 	}
 }

@@ -33,6 +33,18 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
       LabelExpressionEngine = expressionEngine;
     }
 
+    /// <summary>An expression written over the fields that a data connection (no map member) gives.</summary>
+    public BasicExpressionViewModel(CIMDataConnection dataConnection, string expression, string title,
+      List<LabelExpressionEngine> expressionEngines, LabelExpressionEngine expressionEngine, params bool[] editorOptions)
+      : this((MapMember)null, expression, title)
+    {
+      DataConnection = dataConnection;
+      LabelExpressionEngine = expressionEngine;
+    }
+
+    /// <summary>The data connection whose fields the expression reads, when no map member is given.</summary>
+    public CIMDataConnection DataConnection { get; }
+
     /// <summary>The engine the expression is written in.</summary>
     public LabelExpressionEngine LabelExpressionEngine { get; set; }
 

@@ -18,6 +18,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
 
     public BasicExpressionViewModel ExpressionViewModel { get; }
 
+    /// <summary>The expression edited (the expression view model under the name the callers read).</summary>
+    public BasicExpressionViewModel Properties => ExpressionViewModel;
+
     public bool? DialogResult
     {
       get => _dialogResult;
