@@ -30,6 +30,14 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
 
     internal TaskAssistantTaskViewModel TaskViewModel { get; } = new TaskAssistantTaskViewModel();
 
+    /// <summary>The task's view shown in the pane in place of the tree once a task is opened; none before.</summary>
+    internal object Control => TaskViewModel.CurrentTask != null ? TaskViewModel : null;
+
+    internal bool HasControl => Control != null;
+
+    /// <summary>The selected node of the tree (a group, or a task at any depth), or none.</summary>
+    internal TaskAssistantTreeViewItemViewModel SelectedTreeItem => FindSelected(Tasks);
+
     private bool _isDesignerEnabled;
     public bool IsDesignerEnabled
     {
@@ -161,6 +169,17 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       if (node.Parent != null)
         node.Parent.IsExpanded = true;
       node.IsSelected = true;
+    }
+
+    private static TaskAssistantTreeViewItemViewModel FindSelected(IEnumerable<TaskAssistantTreeViewItemViewModel> nodes)
+    {
+      foreach (var node in TaskUtil.Safe(nodes))
+      {
+        var found = node.IsSelected ? node : FindSelected(node.Children);
+        if (found != null)
+          return found;
+      }
+      return null;
     }
 
     private static TaskAssistantTreeViewItemViewModel Find(IEnumerable<TaskAssistantTreeViewItemViewModel> nodes, TaskAssistantXMLObject item)
