@@ -38,6 +38,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     /// <summary>The selected node of the tree (a group, or a task at any depth), or none.</summary>
     internal TaskAssistantTreeViewItemViewModel SelectedTreeItem => FindSelected(Tasks);
 
+    private ValidateResultsViewModel _validateResultsVM;
+    internal ValidateResultsViewModel ValidateResultsVM => _validateResultsVM ??= new ValidateResultsViewModel(this);
+
     private bool _isDesignerEnabled;
     public bool IsDesignerEnabled
     {
