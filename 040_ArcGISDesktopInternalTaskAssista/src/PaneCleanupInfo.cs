@@ -4,28 +4,20 @@ using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Core.CoreOnly;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.Core.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Core.Pro_CoreOnly;
-using ArcGIS.Desktop.Internal.Core.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts;
-using ArcGIS.Desktop.Internal.Layouts.GraphicsLayer;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.TaskAssistant;
-using ArcGIS.Desktop.TaskAssistant.LocalResources;
-using static ArcGIS.Desktop.Internal.Catalog.PropertyPages.AssembliesHelper;
-using CoreApp = ArcGIS.Desktop.Internal.Core.CoreApplication;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant
 {

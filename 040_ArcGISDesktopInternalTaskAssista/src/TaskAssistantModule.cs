@@ -31,6 +31,14 @@ namespace ArcGIS.Desktop.TaskAssistant
     /// <summary>While set, the commands run are not recorded into a step.</summary>
     internal static bool SuppressRecording { get; set; }
 
+    /// <summary>The XML of the current project's task item at the path, read by the engine's task service.</summary>
+    internal static System.Threading.Tasks.Task<string> QueryTask(string taskPath)
+    {
+      return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+        (ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Find<ServiceContracts.ITaskService>()
+          ?? throw new System.InvalidOperationException("The task service is not available.")).QueryTask(ArcGIS.Desktop.Core.Project.Current.GetID(), taskPath));
+    }
+
     /// <summary>The task assistant's dock pane, made the first time it is asked for.</summary>
     internal TaskAssistantViewModel GetTaskAssistantViewModel()
     {

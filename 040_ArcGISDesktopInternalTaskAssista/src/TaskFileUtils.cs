@@ -8,10 +8,7 @@ using System.IO.Compression;
 using ArcGIS.Desktop.Framework.Dialogs;
 using System.IO;
 using System.Xml;
-using ESRI.ArcGIS.ItemIndex.Dialogs;
-using ESRI.ArcGIS.ItemIndex.Utilities.NETClients;
 using ArcGIS.Desktop.Internal.TaskAssistant.LocalResources;
-using ESRI.ArcGIS.ItemIndex.Toolbox;
 using ArcGIS.Desktop.TaskAssistant;
 using Exceptions = ArcGIS.Desktop.TaskAssistant.Exceptions;
 

@@ -43,5 +43,21 @@ namespace Tests.ArcGISDesktopTaskAssistant
       Assert.Equal("select", written.Element("command").Value);
       Directory.Delete(dir, true);
     }
+
+    // Error path: a file with the task extension that is no task archive is not loaded, and an error message is given.
+    [Fact]
+    public void AFileThatIsNoTaskArchiveIsRefusedWithAMessage()
+    {
+      string dir = Directory.CreateTempSubdirectory().FullName;
+      string fileName = Path.Combine(dir, "broken" + TaskConstants.TaskFileExtWithDot);
+      File.WriteAllText(fileName, "no archive");
+
+      var read = TaskFileUtils.ReadLocalTaskFile(fileName);
+
+      Assert.False(read.Item1);
+      Assert.Null(read.Item2);
+      Assert.NotEmpty(read.Item4);
+      Directory.Delete(dir, true);
+    }
   }
 }
