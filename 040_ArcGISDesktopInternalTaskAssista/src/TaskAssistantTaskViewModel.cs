@@ -10,6 +10,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   /// </summary>
   internal class TaskAssistantTaskViewModel : ViewModelBase
   {
+    /// <summary>Whether the task assistant's pane is in designer mode.</summary>
+    public bool IsDesignerEnabled => ArcGIS.Desktop.TaskAssistant.TaskAssistantModule.Current?.GetTaskAssistantViewModel()?.IsDesignerEnabled ?? false;
+
     private TaskAssistantTreeViewItemViewModel _currentTask;
     public TaskAssistantTreeViewItemViewModel CurrentTask
     {
