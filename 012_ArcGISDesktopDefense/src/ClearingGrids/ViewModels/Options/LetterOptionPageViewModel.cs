@@ -3,12 +3,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Defense.ClearingGrids.Definitions;
 using ArcGIS.Desktop.Defense.ClearingGrids.Helper;
 using ArcGIS.Desktop.Defense.ClearingGrids.Models;
 using ArcGIS.Desktop.Defense.Common.Helpers;
 using ArcGIS.Desktop.Defense.Common.ViewModel;
-using ArcGIS.Desktop.Defense.Common.Views;
 using ArcGIS.Desktop.Defense.Properties;
 using ArcGIS.Desktop.Framework.Contracts;
 
