@@ -34,5 +34,21 @@ namespace ArcGIS.Core.Data
 
     /// <summary>The Arcade expression of the rule.</summary>
     public string GetScriptExpression() => Interop.AttributeRule.AttributeRule_GetScriptExpression(Handle);
+
+    /// <summary>Whether the rule is enabled.</summary>
+    public bool GetIsEnabled() => Interop.AttributeRule.AttributeRule_GetIsEnabled(Handle);
+
+    /// <summary>The field the rule calculates.</summary>
+    public string GetFieldName() => Interop.AttributeRule.AttributeRule_GetFieldName(Handle);
+
+    /// <summary>The edit events that fire the rule.</summary>
+    public AttributeRuleTriggeringEvents GetTriggeringEvents()
+    {
+      Interop.AttributeRule.AttributeRule_GetTriggeringEvents(Handle, out bool insert, out bool update, out bool delete);
+      return new AttributeRuleTriggeringEvents(insert, update, delete);
+    }
   }
+
+  /// <summary>The edit events that fire an attribute rule.</summary>
+  public readonly record struct AttributeRuleTriggeringEvents(bool Insert, bool Update, bool Delete);
 }
