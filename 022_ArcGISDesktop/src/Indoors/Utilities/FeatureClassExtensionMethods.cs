@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
       return null;
     }
 
-    internal static void SetFieldByName<T>(ArcGIS.Core.Data.Feature feature, string fieldName, T value)
+    internal static void SetFieldByName<T>(this ArcGIS.Core.Data.Feature feature, string fieldName, T value)
     {
       // Fields computed by an active rule are left alone so the rule's value is not overwritten by
       // the copied one.
@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
         feature[field.Name] = value;
     }
 
-    internal static void SetFieldToNull<T>(ArcGIS.Core.Data.Feature feature, string fieldName, T defaultValue)
+    internal static void SetFieldToNull<T>(this ArcGIS.Core.Data.Feature feature, string fieldName, T defaultValue)
     {
       if (_fieldsWithAttributeRule.Contains(fieldName))
         return;
@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
       }
     }
 
-		internal static void SetFieldIfEmpty<T>(ArcGIS.Core.Data.Feature feature, string fieldName, T value)
+		internal static void SetFieldIfEmpty<T>(this ArcGIS.Core.Data.Feature feature, string fieldName, T value)
 		{
 			if (_fieldsWithAttributeRule.Contains(fieldName))
 				return;
@@ -112,7 +112,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
 					SetFieldByName(feature, fieldName, value);
 		}
 
-    internal static void SetFieldIfEmptyOrNotChanged<T>(ArcGIS.Core.Data.Feature feature, string fieldName, T value, bool overwriteIfNotChanged = false)
+    internal static void SetFieldIfEmptyOrNotChanged<T>(this ArcGIS.Core.Data.Feature feature, string fieldName, T value, bool overwriteIfNotChanged = false)
 		{
 			if (_fieldsWithAttributeRule.Contains(fieldName))
 				return;
@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
       }
 		}
 
-    internal static void TransferFieldValueBetweenFeatureClasses(ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName)
+    internal static void TransferFieldValueBetweenFeatureClasses(this ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName)
 		{
 			if (_fieldsWithAttributeRule.Contains(toFieldName))
 				return;
@@ -141,7 +141,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
 				toFeature[toField.Name] = fromFeature[fromField.Name];
 		}
 
-    internal static void TransferFieldValueBetweenFeatureClasses<T>(ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName, T defaultValue)
+    internal static void TransferFieldValueBetweenFeatureClasses<T>(this ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName, T defaultValue)
     {
       if (_fieldsWithAttributeRule.Contains(toFieldName))
         return;
@@ -168,7 +168,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
       }
     }
 
-    internal static void CopyValuesIfTargetEmptyOrNotChagned(ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName, bool overwriteIfNotChanged = false)
+    internal static void CopyValuesIfTargetEmptyOrNotChagned(this ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName, bool overwriteIfNotChanged = false)
 		{
 			if (_fieldsWithAttributeRule.Contains(toFieldName))
 				return;
@@ -187,7 +187,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
         }
 		}
 
-    internal static void CopyValuesIfTargetEmptyOrNotChagned<T>(ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName, T defaultValue, bool overwriteIfNotChanged = false)
+    internal static void CopyValuesIfTargetEmptyOrNotChagned<T>(this ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName, T defaultValue, bool overwriteIfNotChanged = false)
     {
       if (_fieldsWithAttributeRule.Contains(toFieldName))
         return;
@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
         }
       }
     }
-    internal static void CopyValuesIfTargetEmpty(ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName)
+    internal static void CopyValuesIfTargetEmpty(this ArcGIS.Core.Data.Feature toFeature, string toFieldName, ArcGIS.Core.Data.Feature fromFeature, string fromFieldName)
 		{
 			if (_fieldsWithAttributeRule.Contains(toFieldName))
 				return;
@@ -235,7 +235,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
     /// Non-string values, including numbers, count as empty because the cast yields null;
     /// whitespace-only strings also count as empty.
     /// </summary>
-    internal static bool FieldIsEmptyString(ArcGIS.Core.Data.Feature feature, string fieldId)
+    internal static bool FieldIsEmptyString(this ArcGIS.Core.Data.Feature feature, string fieldId)
     {
       if (feature != null)
       {
@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
       // A null feature is reported as not empty, so callers never write into it.
       return false;
     }
-    internal static bool HaveSameFC(ArcGIS.Core.Data.Feature feature1, ArcGIS.Core.Data.Feature feature2)
+    internal static bool HaveSameFC(this ArcGIS.Core.Data.Feature feature1, ArcGIS.Core.Data.Feature feature2)
     {
 			var fcDef1 = feature1?.GetTable();
 			var fcDef2 = feature2?.GetTable(); 

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {
@@ -11,5 +13,8 @@ namespace ArcGIS.Desktop.Internal.Indoors
       using (var definition = table.GetDefinition())
         return definition.GetFields();
     }
+
+    /// <summary>The table of a layer that shows one (feature layers, standalone tables); null for others.</summary>
+    internal static Task<Table> GetTable(this Layer layer) => Task.FromResult((layer as IDisplayTable)?.GetTable());
   }
 }
