@@ -12,5 +12,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
     public ItemInfo(ItemInfoValue iiv) : base(iiv)
     {
     }
+
+    /// <summary>The sheet parameters of an item that supplies its own, else null.</summary>
+    public PropertySheetParams PropertySheetParams() => (this as IPropertySheetParamsProvider)?.GetParams(this);
   }
 }

@@ -19,5 +19,16 @@ namespace ArcGIS.Desktop.Internal.Catalog
     {
       return Task.CompletedTask;
     }
+
+    /// <summary>
+    /// The location referencing extension's licence: none can be read here, so it counts as not
+    /// licensed and, when asked, its state is taken off.
+    /// </summary>
+    internal static bool HasLocationReferencingExtensionLicense(bool updateAppState = false)
+    {
+      if (updateAppState)
+        ArcGIS.Desktop.Framework.FrameworkApplication.State.Deactivate("esri_license_hasLocationReferencingExtensionLicenseState");
+      return false;
+    }
   }
 }
