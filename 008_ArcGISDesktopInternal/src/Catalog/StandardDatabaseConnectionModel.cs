@@ -44,6 +44,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
 		#region Overrides of DatabaseConnectionModel
 
+    protected override string GetDBPlatform() => DatabasePlatform;
+
 		public override ConnectionPropertyInfoBase[] GetConnectionProperties()
     {
 			// The first entry is the default selection, so database authentication must stay at

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using ArcGIS.Desktop.Catalog.PropertyPages;
 using ArcGIS.Desktop.Editing;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
