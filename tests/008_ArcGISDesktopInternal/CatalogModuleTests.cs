@@ -108,5 +108,15 @@ namespace Tests.Catalog
         Directory.Delete(folderPath, true);
       }
     }
+
+    // Job: item properties open through the property page module, which the catalog finds by its id.
+    [Fact]
+    public void PropertyPageModuleIsFoundByItsId()
+    {
+      LoadCatalog();
+      var module = Model.FindModule("esri_propertyPage_module");
+      Assert.IsType<ArcGIS.Desktop.Internal.Catalog.PropertyPages.PropertyPageModule>(module);
+      Assert.Same(module, ArcGIS.Desktop.Internal.Catalog.PropertyPages.PropertyPageModule.Current);
+    }
   }
 }

@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 // geodatabase connection is required for this to succeed.
                 if (DataConnection == null)
                 {
-                    PushErrorMessage(Resources.Error_CannotConnectToDatabase, true, cacheError: false);
+                    PushErrorMessage(Resources.Error_CannotConnectToDatabase, true);
                     return;
                 }
 
@@ -158,7 +158,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 // the generic unsupported-file text.
                 if (supported != true)
                 {
-                    PushErrorMessage(String.IsNullOrEmpty(supportError) ? PropertyPagesRes.DataSourceFileUnsupported : supportError, true, cacheError: false);
+                    PushErrorMessage(String.IsNullOrEmpty(supportError) ? PropertyPagesRes.DataSourceFileUnsupported : supportError, true);
                     return;
                 }
 
@@ -210,7 +210,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
                 // Any other failure hides the view and shows a generic error; only the exception
                 // message is traced, not the stack.
                 ShowView = false;
-                PushErrorMessage(Resources.Exception_RetrievingProperties, true, cacheError: false);
+                PushErrorMessage(Resources.Exception_RetrievingProperties, true);
                 Trace.WriteLine(String.Concat("--------> ", GetType().Name, " : Initialize failed, exception while retrieving cad layers properties: \n"));
                 Trace.WriteLine(String.Concat("--------> ", GetType().Name, " : begin ---"));
                 Trace.WriteLine(ex.Message);
