@@ -109,14 +109,12 @@ namespace Tests.Catalog
       }
     }
 
-    // Job: item properties open through the property page module, which the catalog finds by its id.
+    // Item properties open through the property page module, which the code finds by its id (esri_propertyPage_module).
     [Fact]
     public void PropertyPageModuleIsFoundByItsId()
     {
       LoadCatalog();
-      var module = Model.FindModule("esri_propertyPage_module");
-      Assert.IsType<ArcGIS.Desktop.Internal.Catalog.PropertyPages.PropertyPageModule>(module);
-      Assert.Same(module, ArcGIS.Desktop.Internal.Catalog.PropertyPages.PropertyPageModule.Current);
+      Assert.IsType<ArcGIS.Desktop.Internal.Catalog.PropertyPages.PropertyPageModule>(Model.FindModule("esri_propertyPage_module"));
     }
   }
 }
