@@ -108,5 +108,13 @@ namespace Tests.Catalog
         Directory.Delete(folderPath, true);
       }
     }
+
+    // Item properties open through the property page module, which the code finds by its id (esri_propertyPage_module).
+    [Fact]
+    public void PropertyPageModuleIsFoundByItsId()
+    {
+      LoadCatalog();
+      Assert.IsType<ArcGIS.Desktop.Internal.Catalog.PropertyPages.PropertyPageModule>(Model.FindModule("esri_propertyPage_module"));
+    }
   }
 }
