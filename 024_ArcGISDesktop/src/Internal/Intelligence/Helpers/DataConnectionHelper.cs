@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Helpers
 {
@@ -357,6 +358,14 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Helpers
     {
       if (cimWorkspaceConnection == null) return false;
       return cimWorkspaceConnection.WorkspaceFactory == WorkspaceFactory.InMemory;
+    }
+
+    /// <summary>
+    /// True when the map member's data lives in the "memory" workspace.
+    /// </summary>
+    internal static bool IsInMemoryMapMember(this MapMember mapMember)
+    {
+      return (mapMember?.GetDataConnection() as CIMStandardDataConnection)?.WorkspaceFactory == WorkspaceFactory.InMemory;
     }
   }
 }
