@@ -28,6 +28,9 @@ namespace Tests.Catalog
       Model.Reset();
       var config = XDocument.Load(Path.Combine(RepositoryFolder(), "008_ArcGISDesktopInternal", "src", "ADCatalog.daml"));
       Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Catalog.dll"));
+      // The start loads every part's configuration before the core reads the category (its list is kept from then on).
+      Model.CustomizationRegistry.AddConfiguration(XDocument.Load(Path.Combine(RepositoryFolder(), "058_ArcGISDesktop", "src", "ADMapping.daml")),
+        Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Mapping.dll"));
       Assert.IsType<GeoDatabaseModule>(Model.FindModule("esri_geodatabase_module"));
       // The core makes the project's containers from this category by their type (the framework's factory of
       // components needs WPF, so the test makes the class that the element names itself).

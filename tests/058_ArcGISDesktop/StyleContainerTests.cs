@@ -24,6 +24,9 @@ namespace Tests.ArcGISDesktopMapping
       Model.Reset();
       var config = XDocument.Load(Path.Combine(RepositoryFolder(), "058_ArcGISDesktop", "src", "ADMapping.daml"));
       Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Mapping.dll"));
+      // The start loads every part's configuration before the core reads the category (its list is kept from then on).
+      Model.CustomizationRegistry.AddConfiguration(XDocument.Load(Path.Combine(RepositoryFolder(), "008_ArcGISDesktopInternal", "src", "ADCatalog.daml")),
+        Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Catalog.dll"));
       var element = Categories.GetComponentElements("esri_core_projectContainers").Single(e => e.ID == "esri_mapping_StyleContainer");
       var type = typeof(MapContainer).Assembly.GetType(element.ReadAttribute("className"), true);
       var container = Assert.IsType<StyleContainer>(Activator.CreateInstance(type, true));
