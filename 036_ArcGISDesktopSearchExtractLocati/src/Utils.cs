@@ -197,6 +197,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
       };
       if (dialog.ShowDialog() != true)
         return new List<string>();
+      _savedPaths[title] = System.IO.Path.GetDirectoryName(dialog.FileName);
       if (returnSelectedFiles)
         return dialog.FileNames.ToList();
       string folder = System.IO.Path.GetDirectoryName(dialog.FileName);
@@ -215,7 +216,55 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
         AddExtension = true,
         InitialDirectory = initialFolder ?? string.Empty,
       };
-      return dialog.ShowDialog() == true ? dialog.FileName : null;
+      if (dialog.ShowDialog() != true)
+        return null;
+      _savedPaths[title] = System.IO.Path.GetDirectoryName(dialog.FileName);
+      return dialog.FileName;
+    }
+
+    private static readonly Dictionary<string, string> _savedPaths = new Dictionary<string, string>();
+
+    /// <summary>The folder last browsed to under this dialog title, or null.</summary>
+    internal static string getSavedPath(string title)
+    {
+      return title != null && _savedPaths.TryGetValue(title, out var path) ? path : null;
+    }
+
+    /// <summary>The name with each character that a file name cannot hold made an underscore.</summary>
+    internal static string MakeValidFileName(string name)
+    {
+      var invalid = Path.GetInvalidFileNameChars();
+      return new string((name ?? string.Empty).Select(c => invalid.Contains(c) ? '_' : c).ToArray());
+    }
+
+    /// <summary>The name, or "name (2)", "name (3)"... the first that the list does not hold.</summary>
+    internal static string MakeUniqueName_ParentheticalNumbers(string name, IList<string> names)
+    {
+      string unique = name;
+      for (int number = 2; names.Contains(unique); number++)
+        unique = name + " (" + number + ")";
+      return unique;
+    }
+
+    /// <summary>The path, or "name (2).ext", "name (3).ext"... the first that no file has.</summary>
+    internal static string MakeUniqueFileName_ParentheticalNumbers(string path)
+    {
+      string unique = path;
+      for (int number = 2; File.Exists(unique); number++)
+        unique = Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + " (" + number + ")" + Path.GetExtension(path));
+      return unique;
+    }
+
+    internal static class Win32
+    {
+      [System.Runtime.InteropServices.DllImport("user32.dll")]
+      internal static extern uint GetDoubleClickTime();
+    }
+
+    /// <summary>The nearest element of the type above this one in the visual tree.</summary>
+    internal static T FindAncestor<T>(this DependencyObject element) where T : DependencyObject
+    {
+      return ArcGIS.Desktop.Framework.UIHelper.FindAncestor<T>(element);
     }
   }
 }
