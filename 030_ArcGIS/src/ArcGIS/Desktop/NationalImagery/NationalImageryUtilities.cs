@@ -7,5 +7,12 @@ namespace ArcGIS.Desktop.NationalImagery
   {
     /// <summary>CIM elements are read and written on the worker thread only.</summary>
     internal static void EnsureWorkerThread() => MappingUtilities.EnsureWorkerThread();
+
+    /// <summary>Asks for a file to save to under the given browse filter id; null when the user cancels.</summary>
+    internal static string ShowSaveDialog(string title, string filterId, string initialLocation, string defaultExt)
+    {
+      var dialog = new Catalog.SaveItemDialog { Title = title, Filter = filterId, InitialLocation = initialLocation, DefaultExt = defaultExt };
+      return dialog.ShowDialog() == true ? dialog.FilePath : null;
+    }
   }
 }
