@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 
-namespace ServiceContracts
+namespace ArcGIS.Desktop.DefenseMapping.ServiceContracts
 {
     /// <summary>
     /// COM import: method order and signatures form the vtable, so reordering, inserting or

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 
-namespace ServiceContracts
+namespace ArcGIS.Desktop.DefenseMapping.ServiceContracts
 {
     //
     //  CAUTION - do not change the interface     
