@@ -260,7 +260,11 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
       [System.Runtime.InteropServices.DllImport("user32.dll")]
       internal static extern uint GetDoubleClickTime();
     }
+  }
 
+  // Apart from Utils, whose text helpers the parameters call without the WPF assemblies loaded.
+  internal static class DependencyObjectExtensions
+  {
     /// <summary>The nearest element of the type above this one in the visual tree.</summary>
     internal static T FindAncestor<T>(this DependencyObject element) where T : DependencyObject
     {
