@@ -14,6 +14,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
     using ArcGIS.Desktop.Internal.Mapping;
     using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams;
     using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.Properties;
+    using LocalResources = ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.LocalResources;
     using ArcGIS.Desktop.Mapping;
     using ArcGIS.Desktop.Mapping.Events;
     using System;

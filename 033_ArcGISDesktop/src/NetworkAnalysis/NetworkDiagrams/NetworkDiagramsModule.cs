@@ -30,6 +30,7 @@ using System.Collections.ObjectModel;
 using System.Reflection;
 using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using LocalResources = ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.LocalResources;
 using ArcGIS.Desktop.Core.Geoprocessing;
 
 
@@ -512,7 +513,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 			// Each known code is wrapped in a localized or typed exception that keeps the original
 			// as its inner exception. Any other code becomes a plain Exception with only the
 			// message, so the inner exception and the type are lost.
-			return ExceptionTranslator.Translate(ex, delegate (Int32 hr)
+			return ArcGIS.Core.ExceptionTranslator.Translate(ex, delegate (Int32 hr)
 			{
 				if (hr == unchecked((Int32)0x80004004))
 				{

@@ -3,6 +3,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon
   using ArcGIS.Desktop.Core.Geoprocessing;
   using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams;
   using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.Properties;
+  using LocalResources = ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.LocalResources;
   using ArcGIS.Desktop.Mapping;
   using System;
   using System.Collections.Generic;
