@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.LocalResources;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.Properties;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 {
