@@ -22,10 +22,10 @@ namespace Geoprocessing.Controls
 
 		private void ClosePopup_Click(object sender, RoutedEventArgs e)
 		{
-			Button btn = sender as Button;
+			System.Windows.Controls.Button btn = sender as System.Windows.Controls.Button;
 			if (btn != null)
 			{
-				Popup closePopup = UIHelperTreeView.TryFindParent<Popup>(btn);
+				Popup closePopup = ArcGIS.Desktop.Framework.UIHelper.FindAncestor<Popup>(btn);
 				if (null != closePopup)
 				{
 					closePopup.IsOpen = false;
@@ -38,10 +38,10 @@ namespace Geoprocessing.Controls
 
 			ssMatrixViewModel ssMatrixViewModel = (ssMatrixViewModel)this.DataContext;
 
-			Button btn = sender as Button;
+			System.Windows.Controls.Button btn = sender as System.Windows.Controls.Button;
 			if (btn != null)
 			{
-				Popup closePopup = UIHelperTreeView.TryFindParent<Popup>(btn);
+				Popup closePopup = ArcGIS.Desktop.Framework.UIHelper.FindAncestor<Popup>(btn);
 				if (null != closePopup)
 				{
 					// The changed flag is cleared only when an enclosing Popup is found.

@@ -37,6 +37,8 @@ namespace ArcGIS.Desktop.Mapping
   {
     public StandaloneTableCreationParams(Table table) => InitializeSource(MappingModule.Current.GetDataConnectionForDataset(table));
 
+    public StandaloneTableCreationParams(Uri uri) => InitializeSource(uri: uri);
+
     /// <summary>The new table's name; empty lets the engine name it.</summary>
     public string Name { get; set; } = "";
   }
