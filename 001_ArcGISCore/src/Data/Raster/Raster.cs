@@ -91,6 +91,13 @@ namespace ArcGIS.Core.Data.Raster
     /// <summary>Sets the number of rows.</summary>
     public void SetHeight(int height) => Call(() => Interop.RasterProps.RasterProps_SetHeight(Handle, height));
 
+    /// <summary>The extent the raster covers.</summary>
+    public Envelope GetExtent()
+    {
+      using (var builder = new EnvelopeBuilder(Call(() => Interop.RasterProps.RasterProps_GetExtent(Handle))))
+        return builder.ToGeometry();
+    }
+
     /// <summary>Sets the extent the raster covers.</summary>
     public void SetExtent(Envelope extent)
     {

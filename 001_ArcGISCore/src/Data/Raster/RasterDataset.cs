@@ -30,6 +30,13 @@ namespace ArcGIS.Core.Data.Raster
     }
 
     /// <summary>A raster of every band of the dataset, at full resolution.</summary>
+    /// <summary>The extent of the dataset.</summary>
+    public Envelope GetExtent()
+    {
+      using (var builder = new EnvelopeBuilder(Interop.Dataset.Dataset_GetExtent(Handle)))
+        return builder.ToGeometry();
+    }
+
     public Raster CreateFullRaster()
     {
       ValidateCall();

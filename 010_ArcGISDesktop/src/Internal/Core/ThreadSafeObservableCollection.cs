@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Data;
 
@@ -38,6 +40,21 @@ namespace ArcGIS.Desktop.Internal.Core
           Add(item);
         else
           Items.Add(item);
+      }
+    }
+
+    /// <summary>Adds the items, first removing all others when clear is set; bound views are told once.</summary>
+    public void AddEx(IEnumerable<T> items, bool clear)
+    {
+      lock (_lock)
+      {
+        if (clear)
+          Items.Clear();
+        foreach (var item in items)
+          Items.Add(item);
+        OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+        OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+        OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
       }
     }
 

@@ -6,8 +6,6 @@ using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Utilities;
-using ArcGIS.Desktop.Internal.Geoprocessing.Events;
-using ArcGIS.Desktop.Internal.Intelligence.Common.Models;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
@@ -41,7 +39,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Common.Controls
             _layersAddedEventSubscriptionToken = LayersAddedEvent.Subscribe(OnLayerChanged, false);
             _layersRemovedEventSubscriptionToken = LayersRemovedEvent.Subscribe(OnLayerChanged, false);
             _mapMemberPropertiesChangedEventSubscriptionToken = MapMemberPropertiesChangedEvent.Subscribe(OnMapMemberPropertiesChanged, false);
-            _activeMapViewChangedEventSubscriptionToken = ActiveMapViewChangedEvent.Subscribe(OnActiveMapViewChanged, includeCurrent: false);
+            _activeMapViewChangedEventSubscriptionToken = ActiveMapViewChangedEvent.Subscribe(OnActiveMapViewChanged, false);
             // Without an active map the list stays empty until a map view becomes active.
             GetLayerItemsFromMap();
 
@@ -71,10 +69,10 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Common.Controls
             if (_disposed)
                 return;
 
-            _layersAddedEventSubscriptionToken = _layersAddedEventSubscriptionToken.UnsubscribeToken(LayersAddedEvent.Unsubscribe);
-            _layersRemovedEventSubscriptionToken = _layersRemovedEventSubscriptionToken.UnsubscribeToken(LayersRemovedEvent.Unsubscribe);
-            _mapMemberPropertiesChangedEventSubscriptionToken = _mapMemberPropertiesChangedEventSubscriptionToken.UnsubscribeToken(MapMemberPropertiesChangedEvent.Unsubscribe);
-            _activeMapViewChangedEventSubscriptionToken = _activeMapViewChangedEventSubscriptionToken.UnsubscribeToken(ActiveMapViewChangedEvent.Unsubscribe);
+            _layersAddedEventSubscriptionToken = WPFHelper.UnsubscribeToken(_layersAddedEventSubscriptionToken, LayersAddedEvent.Unsubscribe);
+            _layersRemovedEventSubscriptionToken = WPFHelper.UnsubscribeToken(_layersRemovedEventSubscriptionToken, LayersRemovedEvent.Unsubscribe);
+            _mapMemberPropertiesChangedEventSubscriptionToken = WPFHelper.UnsubscribeToken(_mapMemberPropertiesChangedEventSubscriptionToken, MapMemberPropertiesChangedEvent.Unsubscribe);
+            _activeMapViewChangedEventSubscriptionToken = WPFHelper.UnsubscribeToken(_activeMapViewChangedEventSubscriptionToken, ActiveMapViewChangedEvent.Unsubscribe);
 
             _disposed = true;
         }
