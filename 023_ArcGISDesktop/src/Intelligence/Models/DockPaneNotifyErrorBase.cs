@@ -3,6 +3,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Intelligence.Properties;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Controls;
+using ArcGIS.Desktop.Internal.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.LocalResources;
 using System;
 using System.Collections;
