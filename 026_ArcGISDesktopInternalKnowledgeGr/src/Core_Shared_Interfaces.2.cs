@@ -39,6 +39,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         object Key { get; }
     }
 
+    /// <summary>
+    /// An item whose sub-elements can be selected on their own: it works out how many of them are
+    /// (childSelectionState: whether a child of it is selected) and, when asked, has its parent do
+    /// the same.
+    /// </summary>
+    public interface ISupportSubSelection
+    {
+        void EvaluateSubSelection(bool ignoreSubSelection, bool processParent, bool? childSelectionState = null);
+    }
+
     #endregion Item Selection
 
     #region Item Expansion
