@@ -264,6 +264,8 @@ namespace ArcGIS.Desktop.Mapping
       var tablePaths = withTables ? mapView.GetSelectedStandaloneTables().Select(table => table.URI).ToArray() : new string[0];
       if (layerPaths.Length == 0 && tablePaths.Length == 0)
         return Task.CompletedTask;
+      if (tablePaths.Length == 0)
+        return mapView.Map.OperationManager.DoAsync(new ArcGIS.Desktop.Internal.Mapping.Operations.GroupLayersOperation(mapView.Map, mapView.GetSelectedLayers().ToArray()));
       return QueuedTask.Run(() => MapAuthoringService.GroupLayers(Project.Current.GetID(), mapView.Map.URI, layerPaths, tablePaths, string.Empty, string.Empty));
     }
 

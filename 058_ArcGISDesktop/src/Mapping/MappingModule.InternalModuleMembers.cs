@@ -192,8 +192,15 @@ namespace ArcGIS.Desktop.Mapping
     public Task<bool> ShowMapProperties(List<Map> maps, object[] customData = null, string defaultPageID = "", bool showApply = true) =>
       ShowPropertySheet("esri_mapping_mapPropertySheet", defaultPageID, maps, customData);
 
-    public Task<bool> ShowLayerProperties(List<Layer> layers, object[] customData = null, string defaultPageID = "", bool showApply = true) =>
-      ShowPropertySheet("esri_mapping_featureLayerPropertySheet", defaultPageID, layers, customData);
+    /// <summary>The pages edit the layers through one manager, whose changes are written when the sheet is closed with OK.</summary>
+    public async Task<bool> ShowLayerProperties(List<Layer> layers, object[] customData = null, string defaultPageID = "", bool showApply = true)
+    {
+      var manager = new ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage.LayerPropertiesManager(layers);
+      bool ok = await ShowPropertySheet("esri_mapping_featureLayerPropertySheet", defaultPageID, manager, customData);
+      if (ok)
+        await manager.CommitAsync();
+      return ok;
+    }
 
     public Task<bool> ShowStandaloneTableProperties(List<StandaloneTable> standaloneTables, object[] customData = null, string defaultPageID = "") =>
       ShowPropertySheet("esri_mapping_standaloneTablePropertySheet", defaultPageID, standaloneTables, customData);
@@ -312,7 +319,7 @@ namespace ArcGIS.Desktop.Mapping
       var groupLayer = ActiveTOC?.SelectedLayers.OfType<GroupLayer>().FirstOrDefault();
       if (map == null || groupLayer == null)
         return Task.CompletedTask;
-      return QueuedTask.Run(() => MapAuthoringService.UngroupLayer(Project.Current.GetID(), map.URI, groupLayer.URI));
+      return map.OperationManager.DoAsync(new ArcGIS.Desktop.Internal.Mapping.Operations.UngroupLayerOperation(map, groupLayer));
     }
 
     /// <summary>The editable members of the open maps are told that their data was edited (their refreshed events).</summary>

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
 
@@ -16,6 +19,11 @@ namespace ArcGIS.Desktop.Mapping
       get => _isExpanded;
       internal set => SetProperty(ref _isExpanded, value, nameof(IsExpanded));
     }
+
+    /// <summary>The subtype value tables of the group (those its definition lists), in its order.</summary>
+    internal IReadOnlyList<StandaloneTable> GetSnapshot() =>
+      ((GetDefinition() as CIMSubtypeGroupTable)?.StandaloneTables ?? new string[0])
+        .Select(uri => Map?.FindStandaloneTable(uri)).Where(table => table != null).ToList();
 
     protected internal override void Initialize(ILayerPropertySet properties, ManagedLayerProperties managedProperties, bool creating = true, bool fireAny = false)
     {

@@ -115,6 +115,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     public enum CIMPayloadFormat
     {
         Binary,
-        XML
+        XML,
+        // The binary encoding the property managers read definitions in, and JSON text.
+        BenCode,
+        JSON
     };
 }

@@ -29,5 +29,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     /// <summary>Adds the timeline of the payload to the map; returns its URI.</summary>
     [return: MarshalAs(UnmanagedType.BStr)]
     string AddTimeline(int projectId, [MarshalAs(UnmanagedType.BStr)] string mapPath, ICIMPayload timelinePayload);
+
+    /// <summary>Replaces the definitions of the timelines (of the maps at the same places) with the payloads.</summary>
+    void UpdateTimelineDefinitions(int projectID,
+      [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)] string[] mapPaths,
+      [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)] string[] timelinePaths,
+      ICIMPayload[] timelinePayloads);
   }
 }

@@ -63,6 +63,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Whether the view is the view of a map pane (not embedded, not a sub view).</summary>
     public virtual bool IsMapPaneView => !_isEmbedded;
 
+    /// <summary>The view is a layout's map frame (embedded), not a map pane's.</summary>
+    public bool IsLayout => _isEmbedded;
+
     /// <summary>Whether the view shows the map in 2D.</summary>
     public bool Is2D => MapViewingMode == MapViewingMode.Map;
 

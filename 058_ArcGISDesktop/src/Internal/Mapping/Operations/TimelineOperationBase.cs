@@ -28,6 +28,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
     protected string[] _timelineLayerPaths;
 
     protected string _operationName;
+    protected string _category;
 
     internal TimelineOperationBase(Map map)
     {

@@ -617,7 +617,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
       {
 
         // The event carries only the last path and metadata in the arrays.
-        await GeoDatabaseModule.Current.UpdateMetadatasAysnc(repository, mapMemberPaths, metadataXMLs,
+        await MapPropertyPageHelpers.CatalogMetadata.UpdateMetadatasAysnc(repository, mapMemberPaths, metadataXMLs,
           Progressor.None);
 
         //Fire the MetaDataEdited event, necessary if the current UI is still exist and is waiting for a save event

@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.CommonControls;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -178,7 +177,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
 
             string[] mapPaths = MapPropertyPageHelpers.GetMapPaths(_maps);
             // The payloads are read by the same index as mapPaths.
-            DesktopService.ICIMPayload[] payloads = mapAuthoringService.QueryMapDefinitions(Project.Current.GetID(), mapPaths, DesktopService.CIMPayloadFormat.CIM_PAYLOAD_XML);
+            DesktopService.ICIMPayload[] payloads = mapAuthoringService.QueryMapDefinitions(Project.Current.GetID(), mapPaths, DesktopService.CIMPayloadFormat.XML);
 
             for (int i=0; i < _maps.Count; i++)
             {
@@ -188,7 +187,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
 
               // For a non-3D map in the active view, the working rotation comes from the live
               // camera as the negated heading.
-              if (map.DefaultViewingMode != ArcGIS.Core.CIM.MapViewingMode.Map3D && map.DefaultViewingMode != ArcGIS.Core.CIM.MapViewingMode.SceneLocal)
+              if (map.DefaultViewingMode != ArcGIS.Core.CIM.MapViewingMode.SceneGlobal && map.DefaultViewingMode != ArcGIS.Core.CIM.MapViewingMode.SceneLocal)
               {
                 if (MappingModule.ActiveMapViewInternal != null)
                 {

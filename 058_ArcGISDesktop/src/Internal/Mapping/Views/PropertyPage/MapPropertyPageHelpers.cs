@@ -10,6 +10,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
 {
   public static class MapPropertyPageHelpers
   {
+    /// <summary>The catalog's module, which writes the metadata of maps and map members.</summary>
+    internal static Catalog.IInternalCatalogMetadata CatalogMetadata =>
+      (Catalog.IInternalCatalogMetadata)ArcGIS.Desktop.Framework.FrameworkApplication.FindModule("esri_geodatabase_module");
+
     /// <summary>
     /// Sends all layer definitions in one call. The four arrays are parallel, so index i of each
     /// describes the same layer. A null or empty dictionary sends nothing.
@@ -101,7 +105,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
               // Rotation is pushed to the view only for non-3D viewing modes, and only when the
               // new rotation differs from the recorded one. Heading is the negated rotation, so a
               // DefaultRotation of 30 sets the heading to -30.
-              if (mapDefs[i].DefaultViewingMode != ArcGIS.Core.CIM.MapViewingMode.Map3D &&
+              if (mapDefs[i].DefaultViewingMode != ArcGIS.Core.CIM.MapViewingMode.SceneGlobal &&
                   mapDefs[i].DefaultViewingMode != ArcGIS.Core.CIM.MapViewingMode.SceneLocal &&
                   mapDefs[i].DefaultRotation != mapRotations[maps[i].URI])
               {
@@ -116,7 +120,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
             }
           }
           
-          await Catalog.GeoDatabaseModule.Current.UpdateMetadatasAysnc(repositoryID, mapPaths, metadataXMLs.ToArray(), Progressor.None);
+          await CatalogMetadata.UpdateMetadatasAysnc(repositoryID, mapPaths, metadataXMLs.ToArray(), Progressor.None);
           MetadataEditEvent.Publish(new MetadataEditEventArgs(MetadataEditEventAction.Update) {Path = lastMDPath, Metadata = lastMDXML, IsFromEditor = true, Sender = MetadataEditEventArgs.SenderEnum.MapPropertyPage});
 
           await MappingModule.Current.UpdateMapDefinitionsAsync(repositoryID, mapPaths, mapDefs.ToArray(), mapUpdateHints.ToArray(), Progressor.None);
@@ -180,7 +184,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage
             }
           }
 
-          await Catalog.GeoDatabaseModule.Current.UpdateMetadatasAysnc(repositoryID, mapPaths, metadataXMLs.ToArray(), Progressor.None);
+          await CatalogMetadata.UpdateMetadatasAysnc(repositoryID, mapPaths, metadataXMLs.ToArray(), Progressor.None);
           MetadataEditEvent.Publish(new MetadataEditEventArgs(MetadataEditEventAction.Update));
 
           await MappingModule.Current.UpdateMapDefinitionsAsync(repositoryID, mapPaths, mapDefs.ToArray(), mapUpdateHints.ToArray(), Progressor.None);
