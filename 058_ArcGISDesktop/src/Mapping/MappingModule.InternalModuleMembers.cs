@@ -189,27 +189,35 @@ namespace ArcGIS.Desktop.Mapping
 
     #region Properties dialogs
 
-    public Task<bool> ShowMapProperties(List<Map> maps, object[] customData = null, string defaultPageID = "", bool showApply = true) =>
-      ShowPropertySheet("esri_mapping_mapPropertySheet", defaultPageID, maps, customData);
-
-    /// <summary>The pages edit the layers through one manager, whose changes are written when the sheet is closed with OK.</summary>
-    public async Task<bool> ShowLayerProperties(List<Layer> layers, object[] customData = null, string defaultPageID = "", bool showApply = true)
+    public Task<bool> ShowMapProperties(List<Map> maps, object[] customData = null, string defaultPageID = "", bool showApply = true)
     {
-      var manager = new ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage.LayerPropertiesManager(layers);
-      bool ok = await ShowPropertySheet("esri_mapping_featureLayerPropertySheet", defaultPageID, manager, customData);
-      if (ok)
-        await manager.CommitAsync();
-      return ok;
+      var manager = new ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage.MapPropertiesManager(maps);
+      return ShowPropertySheet("esri_mapping_mapPropertySheet", defaultPageID, manager, customData, manager.CommitAsync);
     }
 
-    public Task<bool> ShowStandaloneTableProperties(List<StandaloneTable> standaloneTables, object[] customData = null, string defaultPageID = "") =>
-      ShowPropertySheet("esri_mapping_standaloneTablePropertySheet", defaultPageID, standaloneTables, customData);
+    public Task<bool> ShowLayerProperties(List<Layer> layers, object[] customData = null, string defaultPageID = "", bool showApply = true)
+    {
+      var manager = new ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage.LayerPropertiesManager(layers);
+      return ShowPropertySheet("esri_mapping_featureLayerPropertySheet", defaultPageID, manager, customData, manager.CommitAsync);
+    }
 
-    public Task<bool> ShowStandaloneVideoProperties(List<StandaloneVideo> standaloneVideos, object[] customData = null, string pageID = "") =>
-      ShowPropertySheet("esri_mapping_standaloneVideoPropertySheet", pageID, standaloneVideos, customData);
+    public Task<bool> ShowStandaloneTableProperties(List<StandaloneTable> standaloneTables, object[] customData = null, string defaultPageID = "")
+    {
+      var manager = new ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage.StandaloneTablePropertiesManager(standaloneTables);
+      return ShowPropertySheet("esri_mapping_standaloneTablePropertySheet", defaultPageID, manager, customData, manager.CommitAsync);
+    }
 
-    public Task<bool> ShowLinkChartProperties(List<LinkChart> linkCharts, object[] customData = null, string pageID = "") =>
-      ShowPropertySheet("esri_mapping_linkChartPropertySheet", pageID, linkCharts, customData);
+    public Task<bool> ShowStandaloneVideoProperties(List<StandaloneVideo> standaloneVideos, object[] customData = null, string pageID = "")
+    {
+      var manager = new ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage.StandaloneVideoPropertiesManager(standaloneVideos);
+      return ShowPropertySheet("esri_mapping_standaloneVideoPropertySheet", pageID, manager, customData, manager.CommitAsync);
+    }
+
+    public Task<bool> ShowLinkChartProperties(List<LinkChart> linkCharts, object[] customData = null, string pageID = "")
+    {
+      var manager = new ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage.LinkChartPropertiesManager(linkCharts);
+      return ShowPropertySheet("esri_mapping_linkChartPropertySheet", pageID, manager, customData, manager.CommitAsync);
+    }
 
     public Task<bool> ShowLinkChartEntityProperties(List<LinkChart> linkChart, List<LinkChartEntity> nodeSets, object[] customData = null, string pageID = "") =>
       ShowPropertySheet("esri_mapping_linkChartEntityPropertySheet", pageID, linkChart, Prepend(nodeSets, customData));
@@ -217,8 +225,11 @@ namespace ArcGIS.Desktop.Mapping
     public Task<bool> ShowLinkChartRelationshipProperties(List<LinkChart> linkChart, List<LinkChartRelationship> linkSets, object[] customData = null, string pageID = "") =>
       ShowPropertySheet("esri_mapping_linkChartRelationshipPropertySheet", pageID, linkChart, Prepend(linkSets, customData));
 
-    public Task<bool> ShowTimelineProperties(List<Timeline> timelines, object[] customData = null, string pageID = "") =>
-      ShowPropertySheet("esri_mapping_timelinePropertySheet", pageID, timelines, customData);
+    public Task<bool> ShowTimelineProperties(List<Timeline> timelines, object[] customData = null, string pageID = "")
+    {
+      var manager = new ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage.TimelinePropertiesManager(timelines);
+      return ShowPropertySheet("esri_mapping_timelinePropertySheet", pageID, manager, customData, manager.CommitAsync);
+    }
 
     public Task<bool> ShowTimelineLayerProperties(List<Timeline> timelines, List<TimelineLayer> timelineLayers, object[] customData = null, string pageID = "") =>
       ShowPropertySheet("esri_mapping_timelineLayerPropertySheet", pageID, timelines, Prepend(timelineLayers, customData));
@@ -243,6 +254,15 @@ namespace ArcGIS.Desktop.Mapping
     private static Task<bool> ShowPropertySheet(string sheetID, string pageID, object edited, object[] customData)
     {
       return Task.FromResult(PropertySheet.ShowDialog(sheetID, pageID ?? string.Empty, Prepend(edited, customData)) == true);
+    }
+
+    /// <summary>As above, with the manager of what the pages edit in place of the items; its changes are written when the sheet is closed with OK.</summary>
+    private static async Task<bool> ShowPropertySheet(string sheetID, string pageID, object manager, object[] customData, Func<Task> commit)
+    {
+      bool ok = await ShowPropertySheet(sheetID, pageID, manager, customData);
+      if (ok)
+        await commit();
+      return ok;
     }
 
     #endregion
