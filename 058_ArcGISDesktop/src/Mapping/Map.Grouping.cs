@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Mapping
 {
@@ -12,6 +13,13 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Groups the layers into a new group layer (with the name and URI when given); returns the group layer's URI.</summary>
     internal Task<string> GroupLayersAsync(string[] layerPaths, string groupLayerName, string groupLayerPath, Progressor progressor) =>
       QueuedTask.Run(() => MappingModule.Current.MapAuthoringService.GroupLayers(ProjectID, URI, layerPaths, new string[0], groupLayerName, groupLayerPath), progressor);
+
+    /// <summary>Inserts the layers of the interops (at their indices, in their group layers); returns the URIs of the layers added.</summary>
+    internal Task<string[]> InsertLayersAsync(ILayerInterop[] layerInterops, Progressor progressor, SceneLayerType preferredSceneLayerType) =>
+      QueuedTask.Run(() => MappingModule.Current.MapAuthoringService.InsertMapLayers(ProjectID, URI, layerInterops, preferredSceneLayerType) ?? new string[0], progressor);
+
+    internal Task RemoveLayersAsync(string[] layerPaths, Progressor progressor) =>
+      QueuedTask.Run(() => MappingModule.Current.MapAuthoringService.RemoveLayers(ProjectID, URI, layerPaths), progressor);
 
     /// <summary>Ungroups the group layer; returns the URIs of the layers it held.</summary>
     internal Task<string[]> UngroupLayerAsync(string groupLayerPath, Progressor progressor) =>

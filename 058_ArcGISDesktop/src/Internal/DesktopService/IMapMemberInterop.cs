@@ -80,6 +80,15 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// </summary>
         void GetObjectReference(out string uri, out string xml);
         void SetObjectReference([MarshalAs(UnmanagedType.BStr)] string uri, [MarshalAs(UnmanagedType.BStr)] string xml);
+
+        /// <summary>The attribute (validation) rules that travel with the layer, as XML.</summary>
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetValidationRulesXML();
+        void SetValidationRulesXML([MarshalAs(UnmanagedType.BStr)] string xml);
+
+        /// <summary>The layers that go with the layer (inserted with it into the same group).</summary>
+        ILayerInterop[] GetAssociatedLayers();
+        void SetAssociatedLayers([MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_UNKNOWN)] ILayerInterop[] layers);
     };
 
     /// <summary>

@@ -20,6 +20,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// </summary>
   public static class Utilities
   {
+    /// <summary>The layer with the URI among the layers (and, when recursive, inside their composite layers).</summary>
+    public static ArcGIS.Desktop.Mapping.Layer FindLayer(System.Collections.Generic.IEnumerable<ArcGIS.Desktop.Mapping.Layer> layers, string layerURI, bool recursive) =>
+      ArcGIS.Desktop.Mapping.LayerContainerUtil.FindLayer(layers, layerURI, recursive);
+
     #region Threads
 
     /// <summary>Whether the caller is on the UI thread; in test mode, whether it is on the worker.</summary>

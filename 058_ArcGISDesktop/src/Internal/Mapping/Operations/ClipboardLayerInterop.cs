@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
     /// </summary>
     public ClipboardLayerInterop(ILayerInterop LayerInterop)
     {
-      LayerXML = LayerInterop.GetXML();
+      LayerXML = LayerInterop.GetPayload()?.GetXMLString();
       ValidationRulesXML = LayerInterop.GetValidationRulesXML();
       GroupLayerPath = LayerInterop.GetGroupLayerPath();
       InsertionIndex = LayerInterop.GetInsertionIndex();
@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
     {
       ILayerInterop LayerInterop = MappingModule.Current.MapAuthoringService.CreateLayerInterop();
 
-      LayerInterop.SetXML(LayerXML);
+      LayerInterop.SetPayload(MappingModule.InternalCoreModule.CIMPayloadUtil.Create(LayerXML));
       LayerInterop.SetValidationRulesXML(ValidationRulesXML);
       LayerInterop.SetGroupLayerPath(GroupLayerPath);
       LayerInterop.SetInsertionIndex(InsertionIndex);
