@@ -49,5 +49,46 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         names.Insert(0, ancestorOrSelf.Name);
       return string.Join(LayerPathDelimiter, names);
     }
+
+    internal static bool IsLayerValid(this Layer layer) => layer != null && layer.Valid;
+
+    /// <summary>A network dataset layer or an analysis layer.</summary>
+    internal static bool IsNetworkLayer(this Layer layer) => layer is NetworkDatasetLayer || layer is NetworkAnalystLayer;
+
+    internal static IReadOnlyList<Layer> GetLayersAsFlattenedList(this IReadOnlyList<Layer> layers)
+      => LayerContainerUtil.Flatten(layers ?? []);
+
+    /// <summary>The map's network layers at any depth (only the valid ones when asked).</summary>
+    internal static Layer[] GetNetworkLayers(this Map map, bool onlyValidNetworkLayers)
+      => map?.GetLayersAsFlattenedList().Where(lyr => lyr.IsNetworkLayer() && (!onlyValidNetworkLayers || lyr.IsLayerValid())).ToArray() ?? [];
+
+    internal static NetworkAnalystLayer[] GetNetworkAnalystLayers(this Map map)
+      => map?.GetLayersAsFlattenedList().OfType<NetworkAnalystLayer>().ToArray() ?? [];
+
+    /// <summary>The map's layers of those IDs that it has, in the order of the IDs.</summary>
+    internal static Layer[] FindLayersByIDs(this Map map, IEnumerable<int> layerIDs)
+      => layerIDs?.Select(map.FindLayerByID).Where(lyr => lyr != null).ToArray() ?? [];
+
+    /// <summary>
+    /// The network layers selected in the contents of the active view of the map, each selected
+    /// sublayer standing for the network layer that holds it (only the valid ones when asked).
+    /// </summary>
+    internal static IEnumerable<Layer> GetNetworkLayersAssociatedWithSelection(this Map map, bool onlyValidNetworkLayers)
+    {
+      var mapView = MapView.Active;
+      if (map == null || mapView?.Map != map)
+        return [];
+      return mapView.GetSelectedLayers()
+        .Select(lyr => { while (lyr != null && !lyr.IsNetworkLayer()) lyr = lyr.Parent as Layer; return lyr; })
+        .Where(lyr => lyr != null && (!onlyValidNetworkLayers || lyr.IsLayerValid()))
+        .Distinct().ToArray();
+    }
+
+    internal static IEnumerable<NetworkAnalystLayer> GetNetworkAnalystLayersAssociatedWithSelection(this Map map, bool onlyValidNetworkLayers)
+      => map.GetNetworkLayersAssociatedWithSelection(onlyValidNetworkLayers).OfType<NetworkAnalystLayer>();
+
+    /// <summary>The analysis types whose locations are consolidated uniformly by street (arc routing).</summary>
+    internal static bool HasLocationTypeThatRequiresUniformConsolidationByArc(this NASolveType solveType)
+      => solveType == NASolveType.WasteCollection;
   }
 }

@@ -60,6 +60,17 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     internal bool ConsumesCredits => NetworkConnectionData.AnyAnalysisTypeConsumesCreditsFlag != 0
       && NDDataSourceConnectionModel.IsInSubsetOfCreditConsumingAnalysisTypesEncodedValue(NetworkConnectionData.SubsetOfCreditConsumingAnalysisTypesEncodedValue, SolveType);
 
+    /// <summary>
+    /// The network connection that every identifier shares; an undefined connection where there is
+    /// none or where two of them differ.
+    /// </summary>
+    internal static NDDataSourceConnectionData QueryCommonNetworkConnectionData(IEnumerable<NALayerIdentifier> naLayerIdentifiers)
+    {
+      var dscds = naLayerIdentifiers?.Select(nalid => nalid.NetworkConnectionData).ToArray() ?? [];
+      return dscds.Length != 0 && dscds.All(dscd => NDDataSourceConnectionsManager.AreEquivalent(dscd, dscds[0]))
+        ? dscds[0] : NAStructFactory.NDDataSourceConnectionDataFactory();
+    }
+
     public override bool Equals(object otherObject) => otherObject is NALayerIdentifier other && Equals(other);
 
     public bool Equals(NALayerIdentifier other) => base.Equals(other) && LayerID == other.LayerID;

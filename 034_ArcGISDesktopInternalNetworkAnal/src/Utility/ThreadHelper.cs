@@ -29,6 +29,23 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         Application.Current.Dispatcher.BeginInvoke(action);
     }
 
+    /// <summary>
+    /// Calls back for the project of that ID (-1: none): on the UI thread or on a worker, waiting
+    /// for the call to end or not.
+    /// </summary>
+    internal static void DoCallback(int projectID, Action callback, bool wait, bool onUIThread)
+    {
+      if (onUIThread)
+      {
+        if (wait) MainCall(() => { callback(); return true; });
+        else RunOnUIThread(callback);
+      }
+      else if (wait)
+        callback();
+      else
+        NonAwaitCall(Task.Run(callback));
+    }
+
     internal static T MainCall<T>(Func<T> function)
       => OnUIThread ? function() : Application.Current.Dispatcher.Invoke(function);
 
