@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.NA;
 
@@ -90,5 +91,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     /// <summary>The analysis types whose locations are consolidated uniformly by street (arc routing).</summary>
     internal static bool HasLocationTypeThatRequiresUniformConsolidationByArc(this NASolveType solveType)
       => solveType == NASolveType.WasteCollection;
+
+    internal static SelectionSetInternal ToSelectionSetInternal(this SelectionSet selection)
+      => SelectionSetInternal.FromMapMemberIDSetInternal(selection.InternalIDSet);
   }
 }

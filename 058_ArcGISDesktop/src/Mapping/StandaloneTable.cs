@@ -16,6 +16,10 @@ namespace ArcGIS.Desktop.Mapping
 
     internal StandaloneTable() { }
 
+    /// <summary>The composite layer that holds the table, or its map where no layer does.</summary>
+    public IStandaloneTableContainer Parent =>
+      Map?.GetLayersAsFlattenedList().OfType<CompositeLayerWithTables>().FirstOrDefault(c => c.StandaloneTables.Contains(this)) as IStandaloneTableContainer ?? Map;
+
     /// <summary>The where clause that limits the rows the table shows.</summary>
     public string DefinitionQuery => _definitionQuery;
 

@@ -59,7 +59,7 @@ namespace ArcGIS.Desktop.Mapping.Events
   }
 
   /// <summary>The map whose selection changed, and its selection now.</summary>
-  public sealed class MapSelectionChangedEventArgs : EventArgs
+  public sealed class MapSelectionChangedEventArgs : EventArgs, ArcGIS.Desktop.Internal.Mapping.Events.IMapSelectionChangedEventArgsEx
   {
     public MapSelectionChangedEventArgs(Map map, SelectionSet selection)
     {
@@ -80,6 +80,9 @@ namespace ArcGIS.Desktop.Mapping.Events
 
     /// <summary>Whether the selection was made by a click (a point).</summary>
     public bool IsPointSelection { get; }
+
+    /// <summary>Names the selection that made the change (empty for an ordinary one), so that its maker can ignore it.</summary>
+    public string SelectionIdentifier { get; init; } = string.Empty;
   }
 
   /// <summary>The map pane that closed.</summary>

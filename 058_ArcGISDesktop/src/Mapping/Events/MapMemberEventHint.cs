@@ -160,5 +160,10 @@ namespace ArcGIS.Desktop.Mapping.Events
 		/// DisplayFilter associated with the layer changed.
 		/// </summary>
 		DisplayFilter = 254,
+
+		/// <summary>
+		/// The solver properties of a network analysis layer changed.
+		/// </summary>
+		SolverProperties = 255,
 	}
 }

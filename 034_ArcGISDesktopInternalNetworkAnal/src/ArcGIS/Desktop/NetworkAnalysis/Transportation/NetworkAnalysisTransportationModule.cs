@@ -358,7 +358,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           {
             Singleton.NativeService.GetAuthorizedAndConfiguredPortalAnalysisCapabilities(
               dscm.Data.PortalUrl,
-              forceRefresh: false,
+              false,
               out supportedSolveTypes,
               out combinedServiceUrlAndToolNames,
               out serviceConfigureCapabilityFlags);
@@ -397,7 +397,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       int mapID = dscm?.MapID ?? -1;
       var dscdInput = dscm?.Data ?? NAStructFactory.NDDataSourceConnectionDataFactory();
 
-      var networkDescription = dscm?.QueryStandaloneSingleLineDescription(effectiveUsageKind: false) ?? string.Empty;
+      var networkDescription = dscm?.QueryStandaloneSingleLineDescription(verbose: false) ?? string.Empty;
       var groupLayerName = string.Format(CommandsRes.GroupLayerOfNetworkDataSourcesNameFormat1Arg, networkDescription);
       return QueuedTask.Run(() =>
       {
@@ -407,7 +407,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           // Using effective matching with force on - To always make a created group layers' datasource match its children
           groupLayerURI = Singleton.NativeService.AddGroupLayerOfNetworkDataSources(
             projectID, mapID, ref dscdInput,
-            useEffectiveMatchingWithForceUsage: true, groupLayerName);
+            true, groupLayerName);
         }
         catch (Exception exc)
         {
@@ -525,7 +525,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           IntPtr geomPtr = Interop.GetHandle(coreEsriObjects);
           // The interop form is built with usesService set to true even though this branch handles
           // local sources only; the native call reads and updates it by ref.
-          var inputNQPD = nqpd.InteropFactory(usesService: true);
+          var inputNQPD = nqpd.InteropFactory(true);
           Singleton.NativeService.QueryNetworkDatasetElementsByLocation(projectID, mapID, viewerId, dscm.Data,
                                                                         ref inputNQPD, geomPtr,
                                                                         out string[] arrElementsJSON, out int elementsCount,
@@ -535,7 +535,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           postQueryTimeStampData = new NetworkQueryResultsTimeStampData(inputNQPD);
           (arrElements, int validCountOfElements)
             = NetworkDatasetElement.BuildNetworkDatasetElementsArray(arrElementsJSON, elementsCount,
-                                                                     schemaQueryCtxtModel, eliminateInvalids: true);
+                                                                     schemaQueryCtxtModel, true);
           return (arrElements, validCountOfElements, queryShapeEltType, elementLimit, postQueryTimeStampData);
         }
         catch (Exception exc)
@@ -591,7 +591,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           // The element IDs are split per element type because the native call takes separate
           // edge, junction and turn arrays.
           NetworkDatasetElement.SplitIntoEIDsByEltType(dPrimaryEIDsByEltType, out var edgeEIDs, out var jctEIDs, out var trnEIDs);
-          var inputNQPD = nqpd.InteropFactory(usesService: true);
+          var inputNQPD = nqpd.InteropFactory(true);
           Singleton.NativeService.QueryNetworkDatasetElementsByElementIDs(projectID, mapID, viewerId, dscm.Data,
                                                                           ref inputNQPD,
                                                                           edgeEIDs, jctEIDs, trnEIDs,
@@ -599,7 +599,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           var queriedTimeStampData = new NetworkQueryResultsTimeStampData(inputNQPD);
           (var validArgsNDElements, int validCountOfArgsNDElements)
            = NetworkDatasetElement.BuildNetworkDatasetElementsArray(arrElementsJSON, elementsCount,
-                                                                    schemaQueryCtxtModel, eliminateInvalids: true);
+                                                                    schemaQueryCtxtModel, true);
           return (validArgsNDElements, validCountOfArgsNDElements, queriedTimeStampData);
         }
         catch (Exception exc)
@@ -651,7 +651,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 
           int projectID = project is not null ? project.GetID() : -1;
           int mapID = mapView?.Map is Map map ? ((IInternalMap)map).ID : -1;
-          var inputNQPD = nqpd.InteropFactory(usesService: true);
+          var inputNQPD = nqpd.InteropFactory(true);
           Singleton.NativeService.QueryTravelAttributeValuesByElementIDs(projectID, mapID, dscm.Data,
                                                                          ref inputNQPD,
                                                                          edgeEIDs, jctEIDs, trnEIDs,
@@ -761,7 +761,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       // synchronous variant below blocks until the main thread finishes.
       return ThreadHelper.MainCallAsync<BitmapSource>(() =>
       {
-        string xmldata = symbol.Serialize();
+        string xmldata = symbol.ToXml();
         // The serialized symbol XML is what the native service renders. The patch handle is then
         // turned into a bitmap with fixed 40 by 40 arguments.
         return BitmapUtil.CreateBitmapFromPatchHandle(
@@ -775,7 +775,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
     {
       return ThreadHelper.MainCall<BitmapSource>(() =>
       {
-        string xmldata = symbol.Serialize();
+        string xmldata = symbol.ToXml();
         return BitmapUtil.CreateBitmapFromPatchHandle(
           Singleton.NativeService.GetSymbolPreview(xmldata, height, width, colorMgmtArgs),
             true, true, true, 40, 40);
@@ -874,7 +874,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           {
             NDXCIMBasedTravelMode cimtMode = NAStructFactory.NDXCIMBasedTravelModeFactory(add);
             // CIM travel modes with a reference type of None are left out of the schema.
-            if (cimtMode.RefType != eRefType.None)
+            if (cimtMode.RefType != NDTravelModeRefType.None)
               CIMTModes.Add(cimtMode);
           }
 
@@ -1031,7 +1031,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
                                        ?? [];
         // The query name is the layer's own class name for the primary NA class; it is empty when
         // the layer is null.
-        string queryName = ((IInternalNetworkAnalystLayer)naLayer)?.GetNAClassName(naPrimaryClass) ?? string.Empty;
+        string queryName = ((IInternalNetworkAnalystLayer)naLayer)?.GetNAClassName((ArcGIS.Desktop.Internal.Mapping.NAClassType)primaryNAClassType) ?? string.Empty;
 
         filtersContext = new()
         {
@@ -1456,7 +1456,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       // Pseudo is excluded together with Undefined, and the uint cast also rejects a zero value.
       // Only a tab that maps to a concrete solve type gets solve commands.
       var useSolveCMDIDs = solveType != NASolveType.None
-                        && solveType != NASolveType.Pseudo
+                        && solveType != NASolveType.Custom
                         && (uint)solveType != 0;
       var resultCMDIDs = Array.Empty<string>();
 
@@ -1633,7 +1633,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       int[] layerIDs = networkLayers.Select(lyr => ((IInternalMapMember)lyr).ID).ToArray();
       // The context is rebuilt from the active map view, restricted to the added layer IDs.
       var initializeContextData = await AnalysisContext.GetContextDataAsync(MappingInternal.ActiveMapView,
-                                                    useActiveSolveType: false, layerIDs: layerIDs);
+                                                    forceRefreshConnectionDatas: false, activeNetworkLayerIDs: layerIDs);
       await AnalysisContext.InitializeAsync(initializeContextData);
     }
 
@@ -1716,16 +1716,16 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           return;
         var activeMapView = mappingModule.ActiveMapView;
         Util.NonAwaitCall(() => AnalysisContext.InitializeDefaultContextDataAsync(activeMapView,
-                                                                                  useActiveSolveType: false,
-                                                                                  forceNetworkDatasetSync: false));
+                                                                                  forceRefreshConnectionDatas: false,
+                                                                                  notifyIfNotSupported: false));
       });
     }
 
     private async void OnLayerSolverDefinitionChanged(LayerSolverDefinitionChangedEventArgs args)
     {
       await AnalysisContext.InitializeDefaultContextDataAsync(MappingInternal.ActiveMapView,
-                                                              useActiveSolveType: false,
-                                                              forceNetworkDatasetSync: false);
+                                                              forceRefreshConnectionDatas: false,
+                                                              notifyIfNotSupported: false);
     }
 
     private void OnActiveNetworkConnectionDataChanged(NetworkConnectionDataChangedEventArgs args)
@@ -1741,8 +1741,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
     {
       var mapView = ArcGIS.Desktop.Internal.Mapping.MapViewInternal.FromMapView(args.IncomingView);
       await AnalysisContext.InitializeDefaultContextDataAsync(mapView,
-                                                    useActiveSolveType: false,
-                                                    forceNetworkDatasetSync: false);
+                                                    forceRefreshConnectionDatas: false,
+                                                    notifyIfNotSupported: false);
 
     }
 
@@ -1936,8 +1936,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           {
             //initialize for network dataset and selected network layers
             await AnalysisContext.InitializeDefaultContextDataAsync(MappingInternal.ActiveMapView,
-                                                                    useActiveSolveType: false,
-                                                                    forceNetworkDatasetSync: false);
+                                                                    forceRefreshConnectionDatas: false,
+                                                                    notifyIfNotSupported: false);
           }
         }
       }
