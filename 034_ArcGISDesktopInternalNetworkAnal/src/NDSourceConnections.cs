@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
                 // The native service is told inside the lock, so its state is pushed in the same
                 // order as the list changes. It is told even when None removes an entry; it is not
                 // told when None is set with no entry present, because of the early return.
-                NetworkAnalysisTransportationModule.Current.NativeService.SetCurrentDefaultNetworkDataSource(projectID, mapID, value.DataConnectionXML);
+                NetworkAnalysisTransportationModule.Singleton.NativeService.SetCurrentDefaultNetworkDataSource(projectID, mapID, value.DataConnectionXML);
             }
         }
 

@@ -252,6 +252,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 
     internal static AnalysisContext AnalysisContext => Singleton._analysisContext;
 
+    internal static NATaskGroupContext NATaskGroupContext => NATaskGroupContext.Current;
+
+    internal static NDSourceConnections NDSourceConnections => NDSourceConnections.Current;
+
     /// <summary>
     /// Looking up the geoprocessing module is cached per instance, so a failed lookup (null) is
     /// retried on the next access.
@@ -658,7 +662,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
                                                                          out string[] arrElementsJSON);
           var queriedTimeStampData = new NetworkQueryResultsTimeStampData(inputNQPD);
           (argsNDElements, _) = NetworkDatasetElement.BuildNetworkDatasetElementsArray(arrElementsJSON, arrElementsJSON.Length,
-                                                                                       schemaQueryCtxtModel, eliminateInvalids: false);
+                                                                                       schemaQueryCtxtModel, false);
           return (argsNDElements, queriedTimeStampData);
         }
         catch (Exception exc)
