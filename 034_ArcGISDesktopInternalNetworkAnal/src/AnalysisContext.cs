@@ -78,6 +78,30 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 
 		private bool IsUpdatingContextData { get; set; }
 
+		/// <summary>
+		/// Runs the task group's items one after another under its progressor, until the group has
+		/// no more items or its run is canceled.
+		/// </summary>
+		internal async Task ExecuteNAGPToolAsync()
+		{
+			var taskGroup = NetworkAnalysisTransportationModule.NATaskGroupContext;
+			taskGroup.ShowProgressor();
+			try
+			{
+				for (var taskItem = taskGroup.Next(); taskItem != null; taskItem = taskGroup.Next())
+				{
+					var cancelToken = taskGroup.CancellationTokenSource?.Token;
+					await taskItem.ExecuteAsync(taskGroup.ExecuteEventHandler, cancelToken, taskGroup.Progressor);
+					if (cancelToken?.IsCancellationRequested == true)
+						break;
+				}
+			}
+			finally
+			{
+				taskGroup.ResetProgressor();
+			}
+		}
+
 		internal static IEnumerable<NALayerIdentifier> NALayerIdentifiers
 		{
 			get

@@ -9,13 +9,13 @@ using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Framework.Windows.Docking;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Mapping.NA;
 
 using ESRI.ArcGIS.ItemIndex;
 
@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
             break;
 
           case NATaskType.MakeNewNALayer:
-            string solveTypeStr = NASolveTypeConverter.SolveTypeToString(taskItem.NALayerIdentifier.SolveType);
+            string solveTypeStr = NASolveTypeConverter.SolveTypeToLocalizedName(taskItem.NALayerIdentifier.SolveType);
             taskTypeHeader = string.Format(NATaskItemsViewRes.AnalysisTaskType_MakeNewNALayer_Header_Format_SolveTypeArg, solveTypeStr);
             break;
 

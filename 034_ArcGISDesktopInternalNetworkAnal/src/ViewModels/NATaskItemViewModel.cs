@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
                         break;
 
                     case NATaskType.MakeNewNALayer:
-                        var solveTypeStr = Utility.Converters.NASolveTypeConverter.SolveTypeToString(SolveType);
+                        var solveTypeStr = Utility.Converters.NASolveTypeConverter.SolveTypeToLocalizedName(SolveType);
                         taskTypeStr = string.Format(
                             LocalResources.NATaskItemsViewRes.
                                 AnalysisTaskType_MakeNewNALayer_Header_Format_SolveTypeArg, solveTypeStr);

@@ -159,6 +159,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
       return resName;
     }
 
+    /// <summary>The pack URI of the solve type's icon image in the shared resources assembly.</summary>
+    internal static string GetImageResourceUri(NASolveType solveType, int size = 32)
+      => $"pack://application:,,,/ArcGIS.Desktop.Resources;component/Images/{GetImageResourceKey(solveType, size)}.png";
+
     internal static string GetImageResourceKey(NASolveType solveType, int size = 32)
     {
       string sizeDescriptor = NAImageResourceHelper.GetSizeDescriptor(size);

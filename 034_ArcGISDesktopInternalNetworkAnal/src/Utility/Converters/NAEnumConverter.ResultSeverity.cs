@@ -37,5 +37,17 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
     internal static int ResultSeverityTypeToErrorCode(this NAResultSeverityType severity) => severity.IsFailed() ? 1 : 0;
 
     #endregion
+
+    /// <summary>The task type's localized name as the task messages head it.</summary>
+    internal static string TaskTypeToString(NATaskType taskType) => taskType switch
+    {
+      NATaskType.Solve => LocalResources.NATaskItemsViewRes.AnalysisTaskType_SolveType_Header,
+      NATaskType.MakeNewNALayer => LocalResources.NATaskItemsViewRes.AnalysisTaskType_MakeNewNALayer_Header,
+      NATaskType.LoadLocations => LocalResources.NATaskItemsViewRes.AnalysisTaskType_LoadLocations_Header,
+      _ => LocalResources.NATaskItemsViewRes.AnalysisTaskType_Undefined
+    };
+
+    internal static GPMessageBoxStyle ResultSeverityTypeToGPMessageBoxStyle(NAResultSeverityType severity)
+      => severity.IsFailed() ? GPMessageBoxStyle.Error : severity == NAResultSeverityType.Warning ? GPMessageBoxStyle.Warning : GPMessageBoxStyle.Default;
   }
 }

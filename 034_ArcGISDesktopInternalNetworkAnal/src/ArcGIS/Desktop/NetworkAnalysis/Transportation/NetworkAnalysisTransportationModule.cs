@@ -256,6 +256,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 
     internal static NDSourceConnections NDSourceConnections => NDSourceConnections.Current;
 
+    private static NATaskItems _naTaskItems;
+
+    internal static NATaskItems NATaskItems => _naTaskItems ??= new NATaskItems();
+
     /// <summary>
     /// Looking up the geoprocessing module is cached per instance, so a failed lookup (null) is
     /// retried on the next access.
