@@ -2456,6 +2456,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Properties {
         public static string NetworkCatalogPath_Description_Format_NameAndWorkspaceArgs => GetResourceString("NetworkCatalogPath_Description_Format_NameAndWorkspaceArgs");
         public static string NetworkCatalogPath_Header => GetResourceString("NetworkCatalogPath_Header");
         public static string Progress_MakeNewNALayer_Title => GetResourceString("Progress_MakeNewNALayer_Title");
+        public static string Progress_CancelMessage => GetResourceString("Progress_CancelMessage");
         public static string Progress_Solve_Title => GetResourceString("Progress_Solve_Title");
         public static string Singleton_DuplicateInstanceError_Format_ClassNameArg => GetResourceString("Singleton_DuplicateInstanceError_Format_ClassNameArg");
         public static string Succeeded => GetResourceString("Succeeded");

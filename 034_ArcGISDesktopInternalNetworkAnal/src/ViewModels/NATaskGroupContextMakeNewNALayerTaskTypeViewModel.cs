@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
+using ArcGIS.Desktop.Mapping.NA;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
 {
