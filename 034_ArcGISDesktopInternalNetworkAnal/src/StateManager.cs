@@ -123,7 +123,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
         {
             switch (solveType)
             {
-                case NASolveType.Unknown:
+                case NASolveType.None:
                     return string.Empty;
                 case NASolveType.Mixed:
                     return "esri_networkanalysis_transportation_SolveType_Mixed";
@@ -249,7 +249,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
             {
                 if (!bUsingTimeOfDay_Depart)
                 {
-                    _ = container.Activate("esri_networkanalysis_transportation_UsingTimeOfDay_Depart");
+                    container.Activate("esri_networkanalysis_transportation_UsingTimeOfDay_Depart");
                     bUsingTimeOfDay_Depart = true;
                 }
             }
@@ -257,7 +257,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
             {
                 if (bUsingTimeOfDay_Depart)
                 {
-                    _ = container.Deactivate("esri_networkanalysis_transportation_UsingTimeOfDay_Depart");
+                    container.Deactivate("esri_networkanalysis_transportation_UsingTimeOfDay_Depart");
                     bUsingTimeOfDay_Depart = false;
                 }
             }
@@ -266,7 +266,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
             {
                 if (!bUsingTimeOfDay_Arrive)
                 {
-                    _ = container.Activate("esri_networkanalysis_transportation_UsingTimeOfDay_Arrive");
+                    container.Activate("esri_networkanalysis_transportation_UsingTimeOfDay_Arrive");
                     bUsingTimeOfDay_Arrive = true;
                 }
             }
@@ -274,7 +274,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
             {
                 if (bUsingTimeOfDay_Arrive)
                 {
-                    _ = container.Deactivate("esri_networkanalysis_transportation_UsingTimeOfDay_Arrive");
+                    container.Deactivate("esri_networkanalysis_transportation_UsingTimeOfDay_Arrive");
                     bUsingTimeOfDay_Arrive = false;
                 }
             }

@@ -59,14 +59,14 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
       // identifier.
       NASolveType solvetype = NASolveTypeConverter.ParseSolveType(param);
       if (solvetype != NASolveType.None)
-        id = NetworkAnalysisTransportationModule.AnalysisContext.GetGeneratorNALayerIdentifier(solvetype);
+        id = AnalysisContext.GetGeneratorNALayerIdentifier(solvetype);
       if (id != null)
         result = new NALayerIdentifier[] { id };
       else
       {
         IEnumerable<NASolveType> solvetypeList = param as IEnumerable<NASolveType>;
         if (solvetypeList != null)
-          result = NetworkAnalysisTransportationModule.AnalysisContext.GetGeneratorNALayerIdentifiers(solvetypeList);
+          result = AnalysisContext.GetGeneratorNALayerIdentifiers(solvetypeList);
       }
       return result;
     }

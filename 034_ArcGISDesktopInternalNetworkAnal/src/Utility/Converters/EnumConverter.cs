@@ -247,7 +247,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
         case NAPropertyType.FleetRouting_TimeUnits:
         case NAPropertyType.FleetRouting_DistanceUnits:
         case NAPropertyType.FleetRouting_MaxRouteTotalTime:
-          solveType = NASolveType.Generic;
+          solveType = NASolveType.Mixed;
           break;
         case NAPropertyType.Route_StopReorderType:
           solveType = NASolveType.Route;
@@ -305,7 +305,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
         case NASolveType.None:
           propChangedName = string.Empty;
           break;
-        case NASolveType.Generic:
+        case NASolveType.Mixed:
           propChangedName = "NAGenericProperties";
           break;
         case NASolveType.Route:
