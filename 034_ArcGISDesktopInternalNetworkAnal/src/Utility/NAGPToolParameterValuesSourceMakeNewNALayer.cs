@@ -208,7 +208,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
             else
             {
                 ArcGIS.Desktop.Core.Project activeProject; ArcGIS.Desktop.Mapping.Map activeMap;
-                NetworkAnalysisTransportationModule.AnalysisContext.QueryContextData(out activeProject, out activeMap);
+                NetworkAnalysisTransportationModule.AnalysisContext.QueryContextData(out activeProject, out activeMap, out _, out _, out _);
                 messageText = string.Empty;
                 messageCallerMemberName = string.Empty;
                 try

@@ -32,6 +32,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     /// </summary>
     internal string CallerMemberName { get; private set; }
 
+    /// <summary>The message followed by the member that threw it, as a task's messages show a service failure.</summary>
+    internal static string GetAdornedMessageText(string message, string callerMemberName) => $"{message} ({callerMemberName})";
+
     #endregion Properties
   }
 }

@@ -108,17 +108,17 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 			bool supported = false;
 
 			if (rendererTarget == NDSRendererTarget.Edges)
-				supported = capabilities.HasFlag(NDLayerCapabilityFlag.EdgesSupported);
+				supported = capabilities.HasFlag(NDLayerCapabilityFlag.Edges);
 			else if (rendererTarget == NDSRendererTarget.UserJunctions)
-				supported = capabilities.HasFlag(NDLayerCapabilityFlag.UserJunctionsSupported);
+				supported = capabilities.HasFlag(NDLayerCapabilityFlag.UserJunctions);
 			else if (rendererTarget == NDSRendererTarget.SystemJunctions)
-				supported = capabilities.HasFlag(NDLayerCapabilityFlag.SystemJunctionsSupported);
+				supported = capabilities.HasFlag(NDLayerCapabilityFlag.SystemJunctions);
 			else if (rendererTarget == NDSRendererTarget.Turns)
-				supported = capabilities.HasFlag(NDLayerCapabilityFlag.TurnsSupported);
+				supported = capabilities.HasFlag(NDLayerCapabilityFlag.Turns);
 			else if (rendererTarget == NDSRendererTarget.Traffic)
-				supported = capabilities.HasFlag(NDLayerCapabilityFlag.TrafficSupported);
+				supported = capabilities.HasFlag(NDLayerCapabilityFlag.BasicTraffic);
 			else if (rendererTarget == NDSRendererTarget.DirtyAreas)
-				supported = capabilities.HasFlag(NDLayerCapabilityFlag.DirtyAreasSupported);
+				supported = capabilities.HasFlag(NDLayerCapabilityFlag.DirtyArea);
 
 			return supported;
 		}
@@ -527,7 +527,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 			// The patch size comes from the symbol itself; note the preview call below takes
 			// height before width.
 			var (SizeX, SizeY) = await mappingInternal.QuerySymbolPatchSizeAsync(
-				symbolXml, previewSymbolCurvedText: false, Progressor.None);
+				symbolXml, false, Progressor.None);
 			int symbolWidth = SizeX;
 			int symbolHeight = SizeY;
 
@@ -616,7 +616,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 				// uses the caller's operation label.
 				var oldTMCUpdateItem = new NDSLTravelModeUpdateItem()
 				{
-					Label = NetworkQueryUtils.QueryTravelModeContextDisplayName(oldTravelModeCtxt, isAbbreviated: true),
+					Label = NetworkQueryUtils.QueryTravelModeContextDisplayName(oldTravelModeCtxt, verbose: false),
 					Xml = oldTravelModeCtxtXml
 				};
 				var newTMCUpdateItem = new NDSLTravelModeUpdateItem()

@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
@@ -462,7 +463,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
     {
       if (!HasActiveNetworkSource)
         return;
-      string text = ActiveNDDataSourceConnectionModel.QuerySummary();
+      string text = ActiveNDDataSourceConnectionModel.QuerySummary(false);
       ArcGIS.Desktop.Internal.Framework.Utilities.VirtualClipboard.Clear();
       ArcGIS.Desktop.Internal.Framework.Utilities.VirtualClipboard.SetText(text);
     }
@@ -475,7 +476,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
 
       // Re-queries with overrideDefaultNetworkDataSource set to true. This is only allowed while
       // the active source came from the map default location, per CanResetCachedNetworkSource.
-      var (dscdActive, activeMatchType) = await NDDataSourceConnectionsManager.QueryActiveNetworkDataSourceAsync(project, map, overrideDefaultNetworkDataSource: true);
+      var (dscdActive, activeMatchType) = await NDDataSourceConnectionsManager.QueryActiveNetworkDataSourceAsync(project, map, resetOverride: true);
 
       await UpdateActiveDataSourceAsync(project, map, dscdActive, activeMatchType);
     }
