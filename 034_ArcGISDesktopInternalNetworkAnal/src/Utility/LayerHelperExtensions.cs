@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.NA;
@@ -94,5 +96,23 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 
     internal static SelectionSetInternal ToSelectionSetInternal(this SelectionSet selection)
       => SelectionSetInternal.FromMapMemberIDSetInternal(selection.InternalIDSet);
+
+    /// <summary>
+    /// The analysis layer whose locations are consolidated by street that has a location class
+    /// selected in the active map, that class and its selected IDs; no layer, None and no IDs
+    /// where there is none.
+    /// </summary>
+    internal static Task<(NetworkAnalystLayer, ArcGIS.Desktop.Internal.Mapping.NAClassType, HashSet<long>)> QueryArcRoutingSelectionExpandContextAsync()
+      => QueuedTask.Run(() =>
+      {
+        var selection = MapView.Active?.Map?.GetSelection();
+        if (selection != null)
+          foreach (var (layer, oids) in selection.ToSelectionSetInternal().GetLayerSelection())
+            if (layer is FeatureLayer && layer.Parent is NetworkAnalystLayer naLayer && naLayer.SolveType.HasLocationTypeThatRequiresUniformConsolidationByArc())
+              foreach (var naClassType in Enum.GetValues<ArcGIS.Desktop.Internal.Mapping.NAClassType>())
+                if (naClassType != ArcGIS.Desktop.Internal.Mapping.NAClassType.None && ((IInternalNetworkAnalystLayer)naLayer).FindSubDataLayer(naClassType) == layer)
+                  return (naLayer, naClassType, oids.ToHashSet());
+        return ((NetworkAnalystLayer)null, ArcGIS.Desktop.Internal.Mapping.NAClassType.None, new HashSet<long>());
+      });
   }
 }

@@ -12,8 +12,10 @@ using AFW = ArcGIS.Desktop.Framework;
 
 using CIM = ArcGIS.Core.CIM;
 using CORE = ArcGIS.Core.Data;
-using NAClassType = ArcGIS.Desktop.Mapping.NA.NAClassType;
+using NAClassType = ArcGIS.Desktop.Internal.Mapping.NAClassType;
 using NetworkAnalystLayer = ArcGIS.Desktop.Mapping.NetworkAnalystLayer;
+using IInternalNetworkAnalystLayer = ArcGIS.Desktop.Mapping.IInternalNetworkAnalystLayer;
+using NetworkAnalysisTransportationModule = ArcGIS.Desktop.NetworkAnalysis.Transportation.NetworkAnalysisTransportationModule;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 {

@@ -88,6 +88,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The table's rows that are selected in its map.</summary>
     public Selection GetSelection() => GetSelectionFromEngine();
 
+    /// <summary>The number of the table's rows that are selected in its map.</summary>
+    public int SelectionCount => (int)(GetSelection()?.GetCount() ?? 0);
+
     /// <summary>How the table shows each of its fields.</summary>
     public System.Collections.Generic.List<FieldDescription> GetFieldDescriptions() => GetFieldDescriptionsFromEngine(true);
 

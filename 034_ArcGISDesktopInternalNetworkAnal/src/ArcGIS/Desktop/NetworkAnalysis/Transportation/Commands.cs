@@ -28,6 +28,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkD
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.NA;
+using NAClassType = ArcGIS.Desktop.Internal.Mapping.NAClassType;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
@@ -200,7 +201,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 			// lookup; the expansion only proceeds if both reads agree, so a selection changed
 			// while the lookup was pending is never expanded.
 			var (preQueryActiveNALayer, preQueryLocNAClassType, preQueryLocationIDs) = await LayerHelperExtensions.QueryArcRoutingSelectionExpandContextAsync();
-			if (preQueryActiveNALayer is null || preQueryLocNAClassType == NAClassType.Undefined || preQueryLocationIDs.Count == 0)
+			if (preQueryActiveNALayer is null || preQueryLocNAClassType == NAClassType.None || preQueryLocationIDs.Count == 0)
 			{
 				return;
 			}
@@ -215,7 +216,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 
 			HashSet<long> complementaryLocationIDSet = complementaryCollectionStops.Select(i => (long)i).ToHashSet();
 			(NetworkAnalystLayer? postQueryActiveNALayer, NAClassType postQueryLocNAClassType, HashSet<long> postQueryLocationIDs) = await LayerHelperExtensions.QueryArcRoutingSelectionExpandContextAsync();
-			if (postQueryActiveNALayer is null || postQueryLocNAClassType == NAClassType.Undefined || postQueryLocationIDs.Count == 0)
+			if (postQueryActiveNALayer is null || postQueryLocNAClassType == NAClassType.None || postQueryLocationIDs.Count == 0)
 			{
 				return;
 			}
@@ -317,11 +318,11 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 				{
 					NavigateControlsHierarchyHelper.ShowHistoryPaneGeoprocessingPage();
 
-					var executeFlags = GPExecuteToolFlags.AddOutputsToMap
+					var historyExecuteFlags = GPExecuteToolFlags.AddOutputsToMap
 																 | GPExecuteToolFlags.AddToHistory
 																 | GPExecuteToolFlags.RefreshProjectItems
 																 | GPExecuteToolFlags.GPThread;
-					await Geoprocessing.ExecuteToolAsync(toolPath, toolParameterValues, null, null, toolValidationData.GPToolValidateCallback, executeFlags);
+					await Geoprocessing.ExecuteToolAsync(toolPath, toolParameterValues, null, null, toolValidationData.GPToolValidateCallback, historyExecuteFlags);
 
 					// The lifted comparison is true only when the error array exists and has at
 					// least one entry; a null array counts as no errors.
@@ -333,14 +334,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 
 					// Directions are refreshed only after a run with no reported errors, and
 					// without awaiting.
-					_ = AnalysisContext.RefreshDirectionsAsync();
+					AnalysisContext.RefreshDirectionsAsync();
 					return;
 				}
 
 				using var progDlg = new ProgressDialog(
 							string.Format(NASolveRes.GPUpdatingFleetRouteResultsMessage1ArgLayerName, naLayer.Name),
 							NASolveRes.GPUpdatingFleetRouteResultsMessageCanceling,
-							canCancel: true);
+							true);
 
 				using var cps = new CancelableProgressorSource(progDlg);
 				var executeFlags = GPExecuteToolFlags.AddOutputsToMap | GPExecuteToolFlags.AddToHistory | GPExecuteToolFlags.RefreshProjectItems;
@@ -366,7 +367,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 					return;
 				}
 
-				_ = AnalysisContext.RefreshDirectionsAsync();
+				AnalysisContext.RefreshDirectionsAsync();
 			}
 			catch (Exception e)
 			{

@@ -1034,12 +1034,12 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
                                                         out string primaryOIDFieldName, out string primaryFieldName,
                                                         out string secondaryFieldName,
                                                         out bool isCaseInsensitive, out bool isNullEmptyInsensitive);
-        NAClassType naPrimaryClass = (NAClassType)primaryNAClassType;
-        var naSecondaryClasses = arrSecondaryNAClassTypes?.Select(i => (NAClassType)i).ToArray()
+        var naPrimaryClass = (ArcGIS.Desktop.Internal.Mapping.NAClassType)primaryNAClassType;
+        var naSecondaryClasses = arrSecondaryNAClassTypes?.Select(i => (ArcGIS.Desktop.Internal.Mapping.NAClassType)i).ToArray()
                                        ?? [];
         // The query name is the layer's own class name for the primary NA class; it is empty when
         // the layer is null.
-        string queryName = ((IInternalNetworkAnalystLayer)naLayer)?.GetNAClassName((ArcGIS.Desktop.Internal.Mapping.NAClassType)primaryNAClassType) ?? string.Empty;
+        string queryName = ((IInternalNetworkAnalystLayer)naLayer)?.GetNAClassName(naPrimaryClass) ?? string.Empty;
 
         filtersContext = new()
         {
