@@ -261,7 +261,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 					description = mainLocationItem + " (" + secondaryLocationItem + ")";
 				// Only non-service descriptions are adorned for bidirectional text; portal URLs
 				// are returned as they are.
-				description = description.AdornBidirectionalPunctuation();
+				description = StringUtility.AdornBidirectionalPunctuation(description);
 			}
 			return description;
 		}

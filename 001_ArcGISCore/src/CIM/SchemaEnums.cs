@@ -1048,7 +1048,13 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the ValueType member of the CIM schema (the type of a parameter's value).</summary>
   public enum ValueType
   {
-    Double = 0
+    Double = 0,
+    Short = 1,
+    Long = 2,
+    Float = 3,
+    Date = 4,
+    String = 5,
+    Boolean = 6
   }
 
   /// <summary>Values of the SceneServiceLayerType member of the CIM schema.</summary>

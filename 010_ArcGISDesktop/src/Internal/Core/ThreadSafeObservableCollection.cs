@@ -21,6 +21,12 @@ namespace ArcGIS.Desktop.Internal.Core
       BindingOperations.EnableCollectionSynchronization(this, _lock);
     }
 
+    /// <summary>A collection that starts with the items given.</summary>
+    public ThreadSafeObservableCollection(IEnumerable<T> collection) : base(collection)
+    {
+      BindingOperations.EnableCollectionSynchronization(this, _lock);
+    }
+
     public int CountEx
     {
       get { lock (_lock) return Count; }
