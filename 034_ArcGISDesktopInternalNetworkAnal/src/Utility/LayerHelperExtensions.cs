@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.NA;
 
@@ -49,5 +52,67 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         names.Insert(0, ancestorOrSelf.Name);
       return string.Join(LayerPathDelimiter, names);
     }
+
+    internal static bool IsLayerValid(this Layer layer) => layer != null && layer.Valid;
+
+    /// <summary>A network dataset layer or an analysis layer.</summary>
+    internal static bool IsNetworkLayer(this Layer layer) => layer is NetworkDatasetLayer || layer is NetworkAnalystLayer;
+
+    internal static IReadOnlyList<Layer> GetLayersAsFlattenedList(this IReadOnlyList<Layer> layers)
+      => LayerContainerUtil.Flatten(layers ?? []);
+
+    /// <summary>The map's network layers at any depth (only the valid ones when asked).</summary>
+    internal static Layer[] GetNetworkLayers(this Map map, bool onlyValidNetworkLayers)
+      => map?.GetLayersAsFlattenedList().Where(lyr => lyr.IsNetworkLayer() && (!onlyValidNetworkLayers || lyr.IsLayerValid())).ToArray() ?? [];
+
+    internal static NetworkAnalystLayer[] GetNetworkAnalystLayers(this Map map)
+      => map?.GetLayersAsFlattenedList().OfType<NetworkAnalystLayer>().ToArray() ?? [];
+
+    /// <summary>The map's layers of those IDs that it has, in the order of the IDs.</summary>
+    internal static Layer[] FindLayersByIDs(this Map map, IEnumerable<int> layerIDs)
+      => layerIDs?.Select(map.FindLayerByID).Where(lyr => lyr != null).ToArray() ?? [];
+
+    /// <summary>
+    /// The network layers selected in the contents of the active view of the map, each selected
+    /// sublayer standing for the network layer that holds it (only the valid ones when asked).
+    /// </summary>
+    internal static IEnumerable<Layer> GetNetworkLayersAssociatedWithSelection(this Map map, bool onlyValidNetworkLayers)
+    {
+      var mapView = MapView.Active;
+      if (map == null || mapView?.Map != map)
+        return [];
+      return mapView.GetSelectedLayers()
+        .Select(lyr => { while (lyr != null && !lyr.IsNetworkLayer()) lyr = lyr.Parent as Layer; return lyr; })
+        .Where(lyr => lyr != null && (!onlyValidNetworkLayers || lyr.IsLayerValid()))
+        .Distinct().ToArray();
+    }
+
+    internal static IEnumerable<NetworkAnalystLayer> GetNetworkAnalystLayersAssociatedWithSelection(this Map map, bool onlyValidNetworkLayers)
+      => map.GetNetworkLayersAssociatedWithSelection(onlyValidNetworkLayers).OfType<NetworkAnalystLayer>();
+
+    /// <summary>The analysis types whose locations are consolidated uniformly by street (arc routing).</summary>
+    internal static bool HasLocationTypeThatRequiresUniformConsolidationByArc(this NASolveType solveType)
+      => solveType == NASolveType.WasteCollection;
+
+    internal static SelectionSetInternal ToSelectionSetInternal(this SelectionSet selection)
+      => SelectionSetInternal.FromMapMemberIDSetInternal(selection.InternalIDSet);
+
+    /// <summary>
+    /// The analysis layer whose locations are consolidated by street that has a location class
+    /// selected in the active map, that class and its selected IDs; no layer, None and no IDs
+    /// where there is none.
+    /// </summary>
+    internal static Task<(NetworkAnalystLayer, ArcGIS.Desktop.Internal.Mapping.NAClassType, HashSet<long>)> QueryArcRoutingSelectionExpandContextAsync()
+      => QueuedTask.Run(() =>
+      {
+        var selection = MapView.Active?.Map?.GetSelection();
+        if (selection != null)
+          foreach (var (layer, oids) in selection.ToSelectionSetInternal().GetLayerSelection())
+            if (layer is FeatureLayer && layer.Parent is NetworkAnalystLayer naLayer && naLayer.SolveType.HasLocationTypeThatRequiresUniformConsolidationByArc())
+              foreach (var naClassType in Enum.GetValues<ArcGIS.Desktop.Internal.Mapping.NAClassType>())
+                if (naClassType != ArcGIS.Desktop.Internal.Mapping.NAClassType.None && ((IInternalNetworkAnalystLayer)naLayer).FindSubDataLayer(naClassType) == layer)
+                  return (naLayer, naClassType, oids.ToHashSet());
+        return ((NetworkAnalystLayer)null, ArcGIS.Desktop.Internal.Mapping.NAClassType.None, new HashSet<long>());
+      });
   }
 }

@@ -16,6 +16,10 @@ namespace ArcGIS.Desktop.Mapping
 
     internal StandaloneTable() { }
 
+    /// <summary>The composite layer that holds the table, or its map where no layer does.</summary>
+    public IStandaloneTableContainer Parent =>
+      Map?.GetLayersAsFlattenedList().OfType<CompositeLayerWithTables>().FirstOrDefault(c => c.StandaloneTables.Contains(this)) as IStandaloneTableContainer ?? Map;
+
     /// <summary>The where clause that limits the rows the table shows.</summary>
     public string DefinitionQuery => _definitionQuery;
 
@@ -83,6 +87,9 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The table's rows that are selected in its map.</summary>
     public Selection GetSelection() => GetSelectionFromEngine();
+
+    /// <summary>The number of the table's rows that are selected in its map.</summary>
+    public int SelectionCount => (int)(GetSelection()?.GetCount() ?? 0);
 
     /// <summary>How the table shows each of its fields.</summary>
     public System.Collections.Generic.List<FieldDescription> GetFieldDescriptions() => GetFieldDescriptionsFromEngine(true);

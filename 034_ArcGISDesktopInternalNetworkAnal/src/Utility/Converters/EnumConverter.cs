@@ -159,6 +159,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
       return resName;
     }
 
+    /// <summary>The pack URI of the solve type's icon image in the shared resources assembly.</summary>
+    internal static string GetImageResourceUri(NASolveType solveType, int size = 32)
+      => $"pack://application:,,,/ArcGIS.Desktop.Resources;component/Images/{GetImageResourceKey(solveType, size)}.png";
+
     internal static string GetImageResourceKey(NASolveType solveType, int size = 32)
     {
       string sizeDescriptor = NAImageResourceHelper.GetSizeDescriptor(size);
@@ -243,7 +247,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
         case NAPropertyType.FleetRouting_TimeUnits:
         case NAPropertyType.FleetRouting_DistanceUnits:
         case NAPropertyType.FleetRouting_MaxRouteTotalTime:
-          solveType = NASolveType.Generic;
+          solveType = NASolveType.Mixed;
           break;
         case NAPropertyType.Route_StopReorderType:
           solveType = NASolveType.Route;
@@ -301,7 +305,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
         case NASolveType.None:
           propChangedName = string.Empty;
           break;
-        case NASolveType.Generic:
+        case NASolveType.Mixed:
           propChangedName = "NAGenericProperties";
           break;
         case NASolveType.Route:

@@ -252,6 +252,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 
     internal static AnalysisContext AnalysisContext => Singleton._analysisContext;
 
+    internal static NATaskGroupContext NATaskGroupContext => NATaskGroupContext.Current;
+
+    internal static NDSourceConnections NDSourceConnections => NDSourceConnections.Current;
+
+    private static NATaskItems _naTaskItems;
+
+    internal static NATaskItems NATaskItems => _naTaskItems ??= new NATaskItems();
+
     /// <summary>
     /// Looking up the geoprocessing module is cached per instance, so a failed lookup (null) is
     /// retried on the next access.
@@ -358,7 +366,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           {
             Singleton.NativeService.GetAuthorizedAndConfiguredPortalAnalysisCapabilities(
               dscm.Data.PortalUrl,
-              forceRefresh: false,
+              false,
               out supportedSolveTypes,
               out combinedServiceUrlAndToolNames,
               out serviceConfigureCapabilityFlags);
@@ -397,7 +405,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       int mapID = dscm?.MapID ?? -1;
       var dscdInput = dscm?.Data ?? NAStructFactory.NDDataSourceConnectionDataFactory();
 
-      var networkDescription = dscm?.QueryStandaloneSingleLineDescription(effectiveUsageKind: false) ?? string.Empty;
+      var networkDescription = dscm?.QueryStandaloneSingleLineDescription(verbose: false) ?? string.Empty;
       var groupLayerName = string.Format(CommandsRes.GroupLayerOfNetworkDataSourcesNameFormat1Arg, networkDescription);
       return QueuedTask.Run(() =>
       {
@@ -407,7 +415,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           // Using effective matching with force on - To always make a created group layers' datasource match its children
           groupLayerURI = Singleton.NativeService.AddGroupLayerOfNetworkDataSources(
             projectID, mapID, ref dscdInput,
-            useEffectiveMatchingWithForceUsage: true, groupLayerName);
+            true, groupLayerName);
         }
         catch (Exception exc)
         {
@@ -525,7 +533,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           IntPtr geomPtr = Interop.GetHandle(coreEsriObjects);
           // The interop form is built with usesService set to true even though this branch handles
           // local sources only; the native call reads and updates it by ref.
-          var inputNQPD = nqpd.InteropFactory(usesService: true);
+          var inputNQPD = nqpd.InteropFactory(true);
           Singleton.NativeService.QueryNetworkDatasetElementsByLocation(projectID, mapID, viewerId, dscm.Data,
                                                                         ref inputNQPD, geomPtr,
                                                                         out string[] arrElementsJSON, out int elementsCount,
@@ -535,7 +543,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           postQueryTimeStampData = new NetworkQueryResultsTimeStampData(inputNQPD);
           (arrElements, int validCountOfElements)
             = NetworkDatasetElement.BuildNetworkDatasetElementsArray(arrElementsJSON, elementsCount,
-                                                                     schemaQueryCtxtModel, eliminateInvalids: true);
+                                                                     schemaQueryCtxtModel, true);
           return (arrElements, validCountOfElements, queryShapeEltType, elementLimit, postQueryTimeStampData);
         }
         catch (Exception exc)
@@ -591,7 +599,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           // The element IDs are split per element type because the native call takes separate
           // edge, junction and turn arrays.
           NetworkDatasetElement.SplitIntoEIDsByEltType(dPrimaryEIDsByEltType, out var edgeEIDs, out var jctEIDs, out var trnEIDs);
-          var inputNQPD = nqpd.InteropFactory(usesService: true);
+          var inputNQPD = nqpd.InteropFactory(true);
           Singleton.NativeService.QueryNetworkDatasetElementsByElementIDs(projectID, mapID, viewerId, dscm.Data,
                                                                           ref inputNQPD,
                                                                           edgeEIDs, jctEIDs, trnEIDs,
@@ -599,7 +607,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           var queriedTimeStampData = new NetworkQueryResultsTimeStampData(inputNQPD);
           (var validArgsNDElements, int validCountOfArgsNDElements)
            = NetworkDatasetElement.BuildNetworkDatasetElementsArray(arrElementsJSON, elementsCount,
-                                                                    schemaQueryCtxtModel, eliminateInvalids: true);
+                                                                    schemaQueryCtxtModel, true);
           return (validArgsNDElements, validCountOfArgsNDElements, queriedTimeStampData);
         }
         catch (Exception exc)
@@ -651,14 +659,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
 
           int projectID = project is not null ? project.GetID() : -1;
           int mapID = mapView?.Map is Map map ? ((IInternalMap)map).ID : -1;
-          var inputNQPD = nqpd.InteropFactory(usesService: true);
+          var inputNQPD = nqpd.InteropFactory(true);
           Singleton.NativeService.QueryTravelAttributeValuesByElementIDs(projectID, mapID, dscm.Data,
                                                                          ref inputNQPD,
                                                                          edgeEIDs, jctEIDs, trnEIDs,
                                                                          out string[] arrElementsJSON);
           var queriedTimeStampData = new NetworkQueryResultsTimeStampData(inputNQPD);
           (argsNDElements, _) = NetworkDatasetElement.BuildNetworkDatasetElementsArray(arrElementsJSON, arrElementsJSON.Length,
-                                                                                       schemaQueryCtxtModel, eliminateInvalids: false);
+                                                                                       schemaQueryCtxtModel, false);
           return (argsNDElements, queriedTimeStampData);
         }
         catch (Exception exc)
@@ -761,7 +769,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       // synchronous variant below blocks until the main thread finishes.
       return ThreadHelper.MainCallAsync<BitmapSource>(() =>
       {
-        string xmldata = symbol.Serialize();
+        string xmldata = symbol.ToXml();
         // The serialized symbol XML is what the native service renders. The patch handle is then
         // turned into a bitmap with fixed 40 by 40 arguments.
         return BitmapUtil.CreateBitmapFromPatchHandle(
@@ -775,7 +783,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
     {
       return ThreadHelper.MainCall<BitmapSource>(() =>
       {
-        string xmldata = symbol.Serialize();
+        string xmldata = symbol.ToXml();
         return BitmapUtil.CreateBitmapFromPatchHandle(
           Singleton.NativeService.GetSymbolPreview(xmldata, height, width, colorMgmtArgs),
             true, true, true, 40, 40);
@@ -874,7 +882,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           {
             NDXCIMBasedTravelMode cimtMode = NAStructFactory.NDXCIMBasedTravelModeFactory(add);
             // CIM travel modes with a reference type of None are left out of the schema.
-            if (cimtMode.RefType != eRefType.None)
+            if (cimtMode.RefType != NDTravelModeRefType.None)
               CIMTModes.Add(cimtMode);
           }
 
@@ -1026,8 +1034,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
                                                         out string primaryOIDFieldName, out string primaryFieldName,
                                                         out string secondaryFieldName,
                                                         out bool isCaseInsensitive, out bool isNullEmptyInsensitive);
-        NAClassType naPrimaryClass = (NAClassType)primaryNAClassType;
-        var naSecondaryClasses = arrSecondaryNAClassTypes?.Select(i => (NAClassType)i).ToArray()
+        var naPrimaryClass = (ArcGIS.Desktop.Internal.Mapping.NAClassType)primaryNAClassType;
+        var naSecondaryClasses = arrSecondaryNAClassTypes?.Select(i => (ArcGIS.Desktop.Internal.Mapping.NAClassType)i).ToArray()
                                        ?? [];
         // The query name is the layer's own class name for the primary NA class; it is empty when
         // the layer is null.
@@ -1456,7 +1464,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       // Pseudo is excluded together with Undefined, and the uint cast also rejects a zero value.
       // Only a tab that maps to a concrete solve type gets solve commands.
       var useSolveCMDIDs = solveType != NASolveType.None
-                        && solveType != NASolveType.Pseudo
+                        && solveType != NASolveType.Custom
                         && (uint)solveType != 0;
       var resultCMDIDs = Array.Empty<string>();
 
@@ -1633,7 +1641,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       int[] layerIDs = networkLayers.Select(lyr => ((IInternalMapMember)lyr).ID).ToArray();
       // The context is rebuilt from the active map view, restricted to the added layer IDs.
       var initializeContextData = await AnalysisContext.GetContextDataAsync(MappingInternal.ActiveMapView,
-                                                    useActiveSolveType: false, layerIDs: layerIDs);
+                                                    forceRefreshConnectionDatas: false, activeNetworkLayerIDs: layerIDs);
       await AnalysisContext.InitializeAsync(initializeContextData);
     }
 
@@ -1716,16 +1724,16 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           return;
         var activeMapView = mappingModule.ActiveMapView;
         Util.NonAwaitCall(() => AnalysisContext.InitializeDefaultContextDataAsync(activeMapView,
-                                                                                  useActiveSolveType: false,
-                                                                                  forceNetworkDatasetSync: false));
+                                                                                  forceRefreshConnectionDatas: false,
+                                                                                  notifyIfNotSupported: false));
       });
     }
 
     private async void OnLayerSolverDefinitionChanged(LayerSolverDefinitionChangedEventArgs args)
     {
       await AnalysisContext.InitializeDefaultContextDataAsync(MappingInternal.ActiveMapView,
-                                                              useActiveSolveType: false,
-                                                              forceNetworkDatasetSync: false);
+                                                              forceRefreshConnectionDatas: false,
+                                                              notifyIfNotSupported: false);
     }
 
     private void OnActiveNetworkConnectionDataChanged(NetworkConnectionDataChangedEventArgs args)
@@ -1741,8 +1749,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
     {
       var mapView = ArcGIS.Desktop.Internal.Mapping.MapViewInternal.FromMapView(args.IncomingView);
       await AnalysisContext.InitializeDefaultContextDataAsync(mapView,
-                                                    useActiveSolveType: false,
-                                                    forceNetworkDatasetSync: false);
+                                                    forceRefreshConnectionDatas: false,
+                                                    notifyIfNotSupported: false);
 
     }
 
@@ -1936,8 +1944,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
           {
             //initialize for network dataset and selected network layers
             await AnalysisContext.InitializeDefaultContextDataAsync(MappingInternal.ActiveMapView,
-                                                                    useActiveSolveType: false,
-                                                                    forceNetworkDatasetSync: false);
+                                                                    forceRefreshConnectionDatas: false,
+                                                                    notifyIfNotSupported: false);
           }
         }
       }
