@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Indoors.Properties;
+using ArcGIS.Desktop.Internal.Indoors;
 using ArcGIS.Desktop.Mapping;
 using CancellationTokenSource = System.Threading.CancellationTokenSource;
 

@@ -15,6 +15,7 @@ using System.ComponentModel;
 using System.Windows.Threading;
 using ArcGIS.Desktop.Core;
 using System.Windows;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

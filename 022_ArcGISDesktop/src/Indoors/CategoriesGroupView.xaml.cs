@@ -9,6 +9,8 @@ using API = ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using System.Reflection;
+using ArcGIS.Desktop.Internal.Indoors;
+using TreeView = System.Windows.Controls.TreeView;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -7,6 +7,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using ArcGIS.Desktop.Internal.Indoors;
+using TreeView = System.Windows.Controls.TreeView;
 
 namespace ArcGIS.Desktop.Indoors
 {

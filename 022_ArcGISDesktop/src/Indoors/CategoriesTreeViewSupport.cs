@@ -16,14 +16,13 @@ using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
-using ArcGIS.Desktop.Navigation;
 using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Internal.Editing.Properties;
-using ArcGIS.Desktop.Internal.Editing.Commands;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Internal.Mapping.Ribbon;
 using System.Text.RegularExpressions;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

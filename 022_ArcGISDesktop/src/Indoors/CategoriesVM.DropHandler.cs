@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Indoors;
 using System.Windows;
 using System.Linq;
-using ArcGIS.Core.Data.Indoors;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

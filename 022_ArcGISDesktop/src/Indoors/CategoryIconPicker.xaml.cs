@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

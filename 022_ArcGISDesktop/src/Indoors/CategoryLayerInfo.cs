@@ -9,9 +9,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Indoors.Edit;
-using ArcGIS.Desktop.Indoors.Properties;
-using ArcGIS.Desktop.LocalSearch.Properties;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -18,9 +18,8 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Extensions;
 using Newtonsoft.Json.Linq;
-using IndoorsModule = ArcGIS.Desktop.Indoors.ServiceProvider.Module;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {
@@ -15,6 +16,7 @@ namespace ArcGIS.Desktop.Indoors
   /// </summary>
   internal partial class CreateCategoryDefineNameView : UserControl
   {
+    private readonly DispatcherTimer _selectionChangedTimer;
     /// <summary>
     /// The 500 ms timer debounces tree selection so rapid clicks or arrow-key moves only load the
     /// last selected item.

@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Mapping;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Controls;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

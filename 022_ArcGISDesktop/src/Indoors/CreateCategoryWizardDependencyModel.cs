@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Editing.Templates;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -20,13 +20,11 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Indoors.Edit;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.LocalSearch.Properties;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Indoors.Properties;
+using ArcGIS.Desktop.Internal.Indoors;
 using ArcGIS.Desktop.Indoors.Utilities;
 
 namespace ArcGIS.Desktop.Indoors

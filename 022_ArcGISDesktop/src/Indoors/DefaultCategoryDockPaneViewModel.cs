@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Events;
-using ArcGIS.Desktop.Indoors.Properties;
+using ArcGIS.Desktop.Internal.Indoors;
 using System;
 using System.Linq.Expressions;
 using System.Threading.Tasks;

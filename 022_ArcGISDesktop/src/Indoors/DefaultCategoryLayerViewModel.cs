@@ -2,7 +2,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Indoors.Properties;
+using ArcGIS.Desktop.Internal.Indoors;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;

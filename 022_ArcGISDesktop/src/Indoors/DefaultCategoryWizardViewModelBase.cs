@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows.Controls;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -4,8 +4,8 @@ using System.Linq;
 using System.Windows;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Indoors.Models;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -13,6 +13,7 @@ using QueryDef = ArcGIS.Core.Data.QueryDef;
 using QueryFilter = ArcGIS.Core.Data.QueryFilter;
 using Row = ArcGIS.Core.Data.Row;
 using RowCursor = ArcGIS.Core.Data.RowCursor;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

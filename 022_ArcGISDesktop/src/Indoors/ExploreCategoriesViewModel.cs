@@ -20,6 +20,8 @@ using System.Windows.Automation;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
+using ArcGIS.Desktop.Internal.Indoors;
+using ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -1,5 +1,6 @@
 using ArcGIS.Core.Data;
 using System;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -21,6 +21,7 @@ using Newtonsoft.Json.Linq;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

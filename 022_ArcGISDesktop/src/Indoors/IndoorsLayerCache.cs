@@ -11,11 +11,10 @@ using ArcGIS.Desktop.Framework.Events;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading;
-using ArcGIS.Desktop.Mapping.Extensions;
-using ArcGIS.Desktop.Editing.Indoors;
 using System.Text.RegularExpressions;
 using System.Linq;
 using System.Runtime.InteropServices;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.Indoors;
 namespace ArcGIS.Desktop.Indoors
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Utilities;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Indoors;
 
 
 namespace ArcGIS.Desktop.Internal.Indoors
@@ -621,7 +622,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
       // path is taken from the active map now, not when the operation executes.
       ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
 
-      var operation = new AddLaunchActionItemOperation(ArcGIS.Desktop.Mapping.MapUtilities.ActiveMap.URI, actionItem);
+      var operation = new AddLaunchActionItemOperation(MapUtilities.ActiveMap.URI, actionItem);
       DoOperation(operation);
     }
 
@@ -781,7 +782,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
         actionItemInfo.hasInvalidTargets = actionItem.HasInvalidTargets;
 
         result = _indoorsService.AddLaunchActionItem(
-            ArcGIS.Desktop.Mapping.MapUtilities.CurrentProjectId,
+            MapUtilities.CurrentProjectId,
             mapPath,
             ref actionItemInfo);
       }
@@ -817,7 +818,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
       int result = -1;
       try
       {
-        result = _indoorsService.RemoveLaunchActionItem(ArcGIS.Desktop.Mapping.MapUtilities.CurrentProjectId, mapPath, actionItemId);
+        result = _indoorsService.RemoveLaunchActionItem(MapUtilities.CurrentProjectId, mapPath, actionItemId);
       }
       catch (System.Runtime.InteropServices.COMException ex1)
       {
@@ -900,7 +901,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
         actionItemInfo.hasInvalidTargets = actionItem.HasInvalidTargets;
 
         result = _indoorsService.EditLaunchActionItem(
-            ArcGIS.Desktop.Mapping.MapUtilities.CurrentProjectId,
+            MapUtilities.CurrentProjectId,
             mapPath, 
             ref actionItemInfo);
 

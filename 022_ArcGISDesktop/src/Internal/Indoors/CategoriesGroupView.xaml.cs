@@ -1,11 +1,12 @@
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Indoors.Properties;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using ArcGIS.Desktop.Indoors;
+using TreeView = System.Windows.Controls.TreeView;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

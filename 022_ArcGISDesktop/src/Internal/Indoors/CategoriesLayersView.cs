@@ -4,6 +4,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ArcGIS.Desktop.Indoors;
+using TreeView = System.Windows.Controls.TreeView;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

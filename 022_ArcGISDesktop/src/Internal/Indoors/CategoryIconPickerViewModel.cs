@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Internal.Indoors;
 using Microsoft.Win32;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

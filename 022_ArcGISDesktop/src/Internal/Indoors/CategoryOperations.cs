@@ -4,6 +4,7 @@ using ServiceContracts;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Indoors;
 namespace ArcGIS.Desktop.Internal.Indoors
 {
     using System;

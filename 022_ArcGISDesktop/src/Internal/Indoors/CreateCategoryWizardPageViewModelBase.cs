@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using System.ComponentModel;
 using System.Linq.Expressions;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

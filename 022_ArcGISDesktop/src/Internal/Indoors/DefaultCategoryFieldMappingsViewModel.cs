@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Windows;
 using System;
 using System.Threading;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

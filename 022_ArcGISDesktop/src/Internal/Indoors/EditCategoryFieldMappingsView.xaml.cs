@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

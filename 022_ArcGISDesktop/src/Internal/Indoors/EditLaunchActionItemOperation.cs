@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

@@ -23,6 +23,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
+using ArcGIS.Core.Geometry;
+using CodedValueDomain = ArcGIS.Core.Data.CodedValueDomain;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

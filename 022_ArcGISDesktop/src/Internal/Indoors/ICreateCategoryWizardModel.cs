@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

@@ -7,7 +7,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Attributes;
-using ArcGIS.Desktop.Editing.Controls;
 using ArcGIS.Desktop.Mapping;
 using Newtonsoft.Json;
 using ArcGIS.Desktop.Framework;

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Indoors.Utils;
 using System;
 using System.Collections.Generic;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Editing;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.Internal.Indoors
 {

@@ -10,6 +10,10 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
     internal static void Error(Exception e) => EventLog.Write(EventLog.EventType.Error, e.ToString());
 
+    internal static void Info(string message) => EventLog.Write(EventLog.EventType.Information, message);
+
+    internal static void Debug(string message) => EventLog.Write(EventLog.EventType.Debug, message);
+
     internal static void ErrorException(string message, Exception e) => EventLog.Write(EventLog.EventType.Error, message + " " + e);
   }
 

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Indoors;
-using ArcGIS.Desktop.Internal.Indoors.Utils;
 using System.Windows;
 
 namespace ArcGIS.Desktop.Internal.Indoors
@@ -90,9 +89,9 @@ namespace ArcGIS.Desktop.Internal.Indoors
 			get
 			{
 				if (IsLaunchActionLayerRepair)
-					return Properties.CategoryOperationsRes.RepairDisconnectedLayerTitle;
+					return CategoryOperationsRes.RepairDisconnectedLayerTitle;
 				else
-					return Properties.CategoryOperationsRes.RepairDisconnectedCategoryTitle;				
+					return CategoryOperationsRes.RepairDisconnectedCategoryTitle;				
 			}			
 		}
 
@@ -101,9 +100,9 @@ namespace ArcGIS.Desktop.Internal.Indoors
 			get
 			{
 				if (IsLaunchActionLayerRepair)
-					return Properties.CategoryOperationsRes.RepairDisconnectedLayerInstructions;
+					return CategoryOperationsRes.RepairDisconnectedLayerInstructions;
 				else
-					return Properties.CategoryOperationsRes.RepairDisconnectedCategoryInstructions;
+					return CategoryOperationsRes.RepairDisconnectedCategoryInstructions;
 			}
 		}
 	}
