@@ -172,20 +172,20 @@ namespace ArcGIS.Desktop.Indoors
       return DoOperationAsync(op);
     }
 
-    public void AddDefaultCategories(IndoorsGroup group, int layerID,
+    public void AddDefaultCategories(IndoorsGroup group, int layerID, string layerName,
       bool newGroup, IndoorsCategory category)
     {
       Interop.ThrowOnWrongThread();
       var op = new AddDefaultCategoriesOperation(MapUtilities.ActiveMap.URI,
-        group, layerID, newGroup, category);
+        group, layerID, layerName, newGroup, category);
       DoOperation(op);
     }
 
-    public Task AddDefaultCategoriesAsync(IndoorsGroup group, int layerID, bool newGroup,
+    public Task AddDefaultCategoriesAsync(IndoorsGroup group, int layerID, string layerName, bool newGroup,
       IndoorsCategory category)
     {
       var op = new AddDefaultCategoriesOperation(MapUtilities.ActiveMap.URI,
-        group, layerID, newGroup, category);
+        group, layerID, layerName, newGroup, category);
       return DoOperationAsync(op);
     }
 
@@ -508,7 +508,7 @@ namespace ArcGIS.Desktop.Indoors
     }
 
     internal int AddDefaultCategoriesNative(string mapPath, IndoorsGroup group,
-      int layerId, bool newGroup, IndoorsCategory category)
+      int layerId, string layerName, bool newGroup, IndoorsCategory category)
     {
       Interop.ThrowOnWrongThread();
 
@@ -531,7 +531,7 @@ namespace ArcGIS.Desktop.Indoors
         // newGroup tells the service whether the group info describes a group to create. layerId
         // selects the layer the default categories come from.
         res = _indoorsService.AddDefaultCategories(MapUtilities.CurrentProjectId,
-          mapPath, ref group_info, layerId, newGroup, ref category_info);
+          mapPath, ref group_info, layerId, layerName, newGroup, ref category_info);
       }
       catch (COMException comEx)
       {
@@ -547,10 +547,10 @@ namespace ArcGIS.Desktop.Indoors
     }
 
     internal Task<int> AddDefaultCategoriesNativeAsync(string mapPath, IndoorsGroup group,
-      int layerId, bool newGroup, IndoorsCategory category, Progressor progressor)
+      int layerId, string layerName, bool newGroup, IndoorsCategory category, Progressor progressor)
     {
       return QueuedTask.Run(() => AddDefaultCategoriesNative(
-        mapPath, group, layerId, newGroup, category), progressor);
+        mapPath, group, layerId, layerName, newGroup, category), progressor);
     }
 
     internal int AddCategoryNative(string mapPath, Guid groupId, IndoorsCategory category)
@@ -1094,7 +1094,7 @@ namespace ArcGIS.Desktop.Indoors
           // This stays empty for any layer that is not a feature service layer. The repair call
           // below still runs in that case, with only the layer URI.
           string url = string.Empty;
-          if (ExtendsLayer.IsFeatureServiceLayer(pickLayerVM.SelectedLayer))
+          if (ExtendsLayer.IsFeatureServiceLayer(pickLayerVM.SelectedLayer.Layer))
           {
             // The geodatabase and data connection calls must run on the queued worker thread. The
             // await makes url final before it is passed on.
@@ -1106,7 +1106,7 @@ namespace ArcGIS.Desktop.Indoors
                 // for this lookup. The cast assumes a feature service layer sits on a Geodatabase,
                 // which the check above guards.
                 using (Geodatabase geodatabase =
-                  (Geodatabase)pickLayerVM.SelectedLayer.GetFeatureClass().GetDatastore())
+                  (Geodatabase)pickLayerVM.SelectedLayer.Layer.GetFeatureClass().GetDatastore())
                 {
                   var serviceConnection =
                     (ServiceConnectionProperties)geodatabase.GetConnector();
@@ -1119,7 +1119,7 @@ namespace ArcGIS.Desktop.Indoors
                   if (!string.IsNullOrEmpty(url))
                   {
                     var standardDataConnection =
-                      pickLayerVM.SelectedLayer.GetDataConnection()
+                      pickLayerVM.SelectedLayer.Layer.GetDataConnection()
                         as CIMStandardDataConnection;
                     if ((standardDataConnection != null) &&
                       (!string.IsNullOrEmpty(standardDataConnection.Dataset)))
@@ -1140,7 +1140,7 @@ namespace ArcGIS.Desktop.Indoors
           // categoryId is sent in the default hyphenated Guid form. uri comes from the picked
           // layer and is sent whether or not url was resolved.
           await ServiceMethods.RepairDisconnectedLayer(categoryId.ToString(),
-            uri, url);
+            uri, url, pickLayerVM.SelectedLayer.DynamicMapServiceUrl, pickLayerVM.SelectedLayer.DynamicMapServiceSublayerId);
         }
       }
     }
