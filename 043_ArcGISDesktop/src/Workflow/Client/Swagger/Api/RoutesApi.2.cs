@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Client;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Model;
 
