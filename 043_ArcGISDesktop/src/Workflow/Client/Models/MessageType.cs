@@ -3,7 +3,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
   /// <summary>
   /// Message types.
   /// </summary>
-  internal enum MessageType
+  public enum MessageType
   {
     /// <summary>
     /// Names must match the server's "msgType" strings exactly, because Publish converts those

@@ -50,6 +50,13 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsPortalUserDescription
     {
+        public string Username { get; set; }
+        public string FullName { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Email { get; set; }
+        public string Thumbnail { get; set; }
+        public bool IsAssignable { get; set; }
     }
 
     internal class EsriWorkflowModelsRestActiveVersion
@@ -146,10 +153,34 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestJobQuery
     {
+        /// <summary>The program passes null for the third, sixth, seventh and tenth values; they are not sent.</summary>
+        public EsriWorkflowModelsRestJobQuery(string q, string search, List<string> fields, object arg4, List<EsriWorkflowModelsRestSortField> sortFields,
+            object arg6, object arg7, int? start, int? num, object arg10)
+        {
+            Q = q;
+            Search = search;
+            Fields = fields;
+            SortFields = sortFields;
+            Start = start;
+            Num = num;
+        }
+
+        public string Q { get; set; }
+        public string Search { get; set; }
+        public List<string> Fields { get; set; }
+        public List<EsriWorkflowModelsRestSortField> SortFields { get; set; }
+        public int? Start { get; set; }
+        public int? Num { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobQueryResult
     {
+        public string Q { get; set; }
+        public List<EsriWorkflowModelsRestQueryResultFieldDefinition> Fields { get; set; }
+        public List<List<object>> Results { get; set; }
+        public int Start { get; set; }
+        public int Num { get; set; }
+        public int NextStart { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobRelatedPropertyTable
@@ -158,10 +189,19 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestJobStatistics
     {
+        public long Total { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobStatisticsQuery
     {
+        public EsriWorkflowModelsRestJobStatisticsQuery(string q, string search)
+        {
+            Q = q;
+            Search = search;
+        }
+
+        public string Q { get; set; }
+        public string Search { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobTemplate
@@ -170,6 +210,11 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestLocation
     {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum GeometryTypeEnum { Multipoint, Polyline, Polygon }
+
+        public string Geometry { get; set; }
+        public GeometryTypeEnum? GeometryType { get; set; }
     }
 
     internal class EsriWorkflowModelsRestLocationBody
@@ -198,6 +243,14 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestUser
     {
+        public string Username { get; set; }
+        public string FullName { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Email { get; set; }
+        public string Thumbnail { get; set; }
+        public List<string> Groups { get; set; }
+        public List<string> Privileges { get; set; }
     }
 
     internal class EsriWorkflowModelsRestWebRequestResponse
@@ -260,6 +313,43 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
     {
     }
 
+    internal class EsriWorkflowModelsRestJobTemplateDescription
+    {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum StateEnum { Draft, Active, Retired }
+
+        public string JobTemplateId { get; set; }
+        public string JobTemplateName { get; set; }
+        public string Description { get; set; }
+        public string Category { get; set; }
+        public string DiagramName { get; set; }
+        public StateEnum? State { get; set; }
+    }
+    internal class EsriWorkflowModelsRestSortField
+    {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum SortOrderEnum { Asc, Desc }
+
+        public EsriWorkflowModelsRestSortField(string fieldName, SortOrderEnum? sortOrder)
+        {
+            FieldName = fieldName;
+            SortOrder = sortOrder;
+        }
+
+        public string FieldName { get; set; }
+        public SortOrderEnum? SortOrder { get; set; }
+    }
+    internal class EsriWorkflowModelsRestQueryResultFieldDefinition
+    {
+        public string Name { get; set; }
+    }
+    internal class EsriWorkflowModelsRestGroup
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public bool IsAssignable { get; set; }
+        public string Thumbnail { get; set; }
+    }
 }
 
 namespace Swagger.ArcGISREST.Client { }
