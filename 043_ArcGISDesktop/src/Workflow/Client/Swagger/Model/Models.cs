@@ -133,10 +133,22 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestJobActionBody
     {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum TypeEnum { Run, Finish, Stop, RefreshStatus, SetCurrentStep }
+
+        public EsriWorkflowModelsRestJobActionBody(TypeEnum type, List<string> stepIds = null)
+        {
+            Type = type;
+            StepIds = stepIds;
+        }
+
+        public TypeEnum Type { get; set; }
+        public List<string> StepIds { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobActionResponse
     {
+        public bool Success { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobAttachmentLinkedBody
