@@ -364,5 +364,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
     }
 }
 
+// Namespaces that files name in their using lines but take nothing from.
 namespace Swagger.ArcGISREST.Client { }
+namespace ArcGIS.Desktop.Workflow.Client.Enums { }
+namespace ArcGIS.Desktop.Workflow.Client.Properties { }
 namespace ArcGIS.Desktop.Workflow.Client.Swagger.CodeGenClientUtilities { }
