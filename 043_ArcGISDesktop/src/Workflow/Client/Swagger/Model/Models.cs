@@ -362,6 +362,23 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
         public bool IsAssignable { get; set; }
         public string Thumbnail { get; set; }
     }
+    internal class EsriWorkflowModelsRestJobAttachmentDescription
+    {
+        public string Id { get; set; }
+        public string Alias { get; set; }
+        public string Folder { get; set; }
+        public string Url { get; set; }
+        public DateTime LastModified { get; set; }
+        public string LastModifiedBy { get; set; }
+    }
+    internal class EsriWorkflowModelsRestJobComment
+    {
+        public string CommentId { get; set; }
+        public string Comment { get; set; }
+        public string JobId { get; set; }
+        public DateTime LastModified { get; set; }
+        public string LastModifiedBy { get; set; }
+    }
 }
 
 // Namespaces that files name in their using lines but take nothing from.
