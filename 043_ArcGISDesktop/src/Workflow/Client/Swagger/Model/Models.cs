@@ -1,0 +1,388 @@
+using System;
+using System.Collections.Generic;
+
+// The request and response bodies of the workflow server's API: the members that the program reads or sets.
+namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
+{
+    internal class AddJobCommentResponse
+    {
+    }
+
+    internal class ArcadeExpressionResult
+    {
+    }
+
+    internal class CreateAutomationsResponse
+    {
+    }
+
+    internal class CreateJobOverrides
+    {
+    }
+
+    internal class CreateJobTemplateResponse
+    {
+    }
+
+    internal class CreateSavedSearchResponse
+    {
+    }
+
+    internal class CreateTemplateResponse
+    {
+    }
+
+    internal class DiagramDescriptions
+    {
+    }
+
+    internal class EsriWorkflowModelsArcadeArcadeExpression
+    {
+    }
+
+    internal class EsriWorkflowModelsDaDataStoreSettingValue
+    {
+    }
+
+    internal class EsriWorkflowModelsDaDataStoreSettings
+    {
+    }
+
+    internal class EsriWorkflowModelsPortalUserDescription
+    {
+        public string Username { get; set; }
+        public string FullName { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Email { get; set; }
+        public string Thumbnail { get; set; }
+        public bool IsAssignable { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestActiveVersion
+    {
+    }
+
+    internal class EsriWorkflowModelsRestAssignmentBody
+    {
+    }
+
+    internal class EsriWorkflowModelsRestAutomationDetails
+    {
+    }
+
+    internal class EsriWorkflowModelsRestAutomationRequestBody
+    {
+    }
+
+    internal class EsriWorkflowModelsRestCreateItemResponse
+    {
+    }
+
+    internal class EsriWorkflowModelsRestCreateJobsResponse
+    {
+    }
+
+    internal class EsriWorkflowModelsRestCreateWorkflowItemParameters
+    {
+    }
+
+    internal class EsriWorkflowModelsRestCurrentStep
+    {
+    }
+
+    internal class EsriWorkflowModelsRestDiagramDiagram
+    {
+    }
+
+    internal class EsriWorkflowModelsRestDiagramUpgradedDiagramResponse
+    {
+    }
+
+    internal class EsriWorkflowModelsRestDiagramWorkflowDiagram
+    {
+    }
+
+    internal class EsriWorkflowModelsRestExportSettings
+    {
+    }
+
+    internal class EsriWorkflowModelsRestExtendedPropertyDefinition
+    {
+    }
+
+    internal class EsriWorkflowModelsRestFeatureServiceProperties
+    {
+    }
+
+    internal class EsriWorkflowModelsRestGetLogsResponse
+    {
+    }
+
+    internal class EsriWorkflowModelsRestGroupRoleMembership
+    {
+    }
+
+    internal class EsriWorkflowModelsRestGroupRoleMembershipChanges
+    {
+    }
+
+    internal class EsriWorkflowModelsRestHold
+    {
+    }
+
+    internal class EsriWorkflowModelsRestJobActionBody
+    {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum TypeEnum { Run, Finish, Stop, RefreshStatus, SetCurrentStep }
+
+        public EsriWorkflowModelsRestJobActionBody(TypeEnum type, List<string> stepIds = null)
+        {
+            Type = type;
+            StepIds = stepIds;
+        }
+
+        public TypeEnum Type { get; set; }
+        public List<string> StepIds { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestJobActionResponse
+    {
+        public bool Success { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestJobAttachmentLinkedBody
+    {
+    }
+
+    internal class EsriWorkflowModelsRestJobExtendedPropertyTable
+    {
+    }
+
+    internal class EsriWorkflowModelsRestJobManageBody
+    {
+    }
+
+    internal class EsriWorkflowModelsRestJobQuery
+    {
+        /// <summary>The program passes null for the third, sixth, seventh and tenth values; they are not sent.</summary>
+        public EsriWorkflowModelsRestJobQuery(string q, string search, List<string> fields, object arg4, List<EsriWorkflowModelsRestSortField> sortFields,
+            object arg6, object arg7, int? start, int? num, object arg10)
+        {
+            Q = q;
+            Search = search;
+            Fields = fields;
+            SortFields = sortFields;
+            Start = start;
+            Num = num;
+        }
+
+        public string Q { get; set; }
+        public string Search { get; set; }
+        public List<string> Fields { get; set; }
+        public List<EsriWorkflowModelsRestSortField> SortFields { get; set; }
+        public int? Start { get; set; }
+        public int? Num { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestJobQueryResult
+    {
+        public string Q { get; set; }
+        public List<EsriWorkflowModelsRestQueryResultFieldDefinition> Fields { get; set; }
+        public List<List<object>> Results { get; set; }
+        public int Start { get; set; }
+        public int Num { get; set; }
+        public int NextStart { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestJobRelatedPropertyTable
+    {
+    }
+
+    internal class EsriWorkflowModelsRestJobStatistics
+    {
+        public long Total { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestJobStatisticsQuery
+    {
+        public EsriWorkflowModelsRestJobStatisticsQuery(string q, string search)
+        {
+            Q = q;
+            Search = search;
+        }
+
+        public string Q { get; set; }
+        public string Search { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestJobTemplate
+    {
+    }
+
+    internal class EsriWorkflowModelsRestLocation
+    {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum GeometryTypeEnum { Multipoint, Polyline, Polygon }
+
+        public string Geometry { get; set; }
+        public GeometryTypeEnum? GeometryType { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestLocationBody
+    {
+    }
+
+    internal class EsriWorkflowModelsRestRole
+    {
+    }
+
+    internal class EsriWorkflowModelsRestSavedSearch
+    {
+    }
+
+    internal class EsriWorkflowModelsRestTemplate
+    {
+    }
+
+    internal class EsriWorkflowModelsRestTemplateDescription
+    {
+    }
+
+    internal class EsriWorkflowModelsRestTestWebRequest
+    {
+    }
+
+    internal class EsriWorkflowModelsRestUser
+    {
+        public string Username { get; set; }
+        public string FullName { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Email { get; set; }
+        public string Thumbnail { get; set; }
+        public List<string> Groups { get; set; }
+        public List<string> Privileges { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestWebRequestResponse
+    {
+    }
+
+    internal class ExportAsyncResponse
+    {
+    }
+
+    internal class Found
+    {
+    }
+
+    internal class GroupIds
+    {
+    }
+
+    internal class Groups
+    {
+    }
+
+    internal class JobAttachmentDescriptions
+    {
+    }
+
+    internal class JobAttachmentLinkedResults
+    {
+    }
+
+    internal class JobAttachmentResult
+    {
+    }
+
+    internal class JobComment
+    {
+    }
+
+    internal class JobComments
+    {
+    }
+
+    internal class JobHistoryRecords
+    {
+    }
+
+    internal class JobOverrides
+    {
+    }
+
+    internal class JobTemplateDescriptions
+    {
+    }
+
+    internal class Lookups
+    {
+    }
+
+    internal class Success
+    {
+    }
+
+    internal class EsriWorkflowModelsRestJobTemplateDescription
+    {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum StateEnum { Draft, Active, Retired }
+
+        public string JobTemplateId { get; set; }
+        public string JobTemplateName { get; set; }
+        public string Description { get; set; }
+        public string Category { get; set; }
+        public string DiagramName { get; set; }
+        public StateEnum? State { get; set; }
+    }
+    internal class EsriWorkflowModelsRestSortField
+    {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum SortOrderEnum { Asc, Desc }
+
+        public EsriWorkflowModelsRestSortField(string fieldName, SortOrderEnum? sortOrder)
+        {
+            FieldName = fieldName;
+            SortOrder = sortOrder;
+        }
+
+        public string FieldName { get; set; }
+        public SortOrderEnum? SortOrder { get; set; }
+    }
+    internal class EsriWorkflowModelsRestQueryResultFieldDefinition
+    {
+        public string Name { get; set; }
+    }
+    internal class EsriWorkflowModelsRestGroup
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public bool IsAssignable { get; set; }
+        public string Thumbnail { get; set; }
+    }
+    internal class EsriWorkflowModelsRestJobAttachmentDescription
+    {
+        public string Id { get; set; }
+        public string Alias { get; set; }
+        public string Folder { get; set; }
+        public string Url { get; set; }
+        public DateTime LastModified { get; set; }
+        public string LastModifiedBy { get; set; }
+    }
+    internal class EsriWorkflowModelsRestJobComment
+    {
+        public string CommentId { get; set; }
+        public string Comment { get; set; }
+        public string JobId { get; set; }
+        public DateTime LastModified { get; set; }
+        public string LastModifiedBy { get; set; }
+    }
+}
+
+// Namespaces that files name in their using lines but take nothing from.
+namespace Swagger.ArcGISREST.Client { }
+namespace ArcGIS.Desktop.Workflow.Client.Enums { }
+namespace ArcGIS.Desktop.Workflow.Client.Properties { }
+namespace ArcGIS.Desktop.Workflow.Client.Swagger.CodeGenClientUtilities { }
