@@ -187,6 +187,7 @@ namespace ArcGIS.Desktop.Charts
 
     public enum SeriesType
     {
+        enumSeriesType_None = -1,
         enumSeriesType_Column = 0,
         enumSeriesType_Bar = 1,
         enumSeriesType_Line = 2,

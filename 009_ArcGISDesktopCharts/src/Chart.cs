@@ -16,7 +16,7 @@ using ServiceManager = ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManage
 // the layer or table definition on commit; the definition is read back from there.
 namespace ArcGIS.Desktop.Charts
 {
-  public class Chart
+  public partial class Chart
   {
     private readonly string _layerURI;
     private readonly string _chartName;

@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Charts
 			ChartTitle = chartTitle;
 
 			_contextMenuID = "esri_charts_chartTOCMenu";
-			_expanderVisibility = Visibility.Hidden;
+			ExpanderVisibility = Visibility.Hidden;
 
 			// Dispose removes both subscriptions, so disposing the item stops further updates.
 			ChartPropertiesChangedEvent.Subscribe(OnChartPropertiesChanged, false);
@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Charts
 
 		private void OnChartPropertiesChanged(ChartPropertiesChangedEventArgs obj)
 		{
-			var mapMember = (Parent as ViewModelBase).Model as MapMember;
+			var mapMember = (Parent as TOCItemViewModel).Model as MapMember;
 			if (mapMember == null)
 				return;
 			// Events for other charts or for the same chart name on another layer are ignored;
@@ -69,7 +69,7 @@ namespace ArcGIS.Desktop.Charts
 
 		private async void OnChartPropertiesChangedUI(ChartPropertiesChangedEventArgs obj)
 		{
-			var mapMember = (Parent as ViewModelBase).Model as MapMember;
+			var mapMember = (Parent as TOCItemViewModel).Model as MapMember;
 			if (mapMember == null)
 				return;
 			// Same filter as the non-UI handler, but here the chart definition is read again from
@@ -126,7 +126,7 @@ namespace ArcGIS.Desktop.Charts
 
 		private async Task<ImageSource> GetIconName(CIMChart cimChart)
 		{
-            var containingMapMember = (Parent as ViewModelBase).Model as MapMember;
+            var containingMapMember = (Parent as TOCItemViewModel).Model as MapMember;
             var chart = new Chart(containingMapMember.URI, ChartName);
 
 			// Currently there is no mapping for IconNames. We are going to assume a convention that type of series defaults to the icon need be shown.

@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.Charts
 
                     var pathWorkSpace = await ChartsModule.MappingInternal.QueryWorkspaceFromDataConnectionAsync(connection);
 
-                    var dims = await ((Task<object[]>)ChartsModule.MappingInternal.GetDimensionsForVariableAsync(pathWorkSpace, var, false));
+                    var dims = await ((Task<object[]>)ChartsModule.MappingInternal.GetDimensionsForVariableAsync(pathWorkSpace, var, false, null));
                     if (dims != null && dims.Length > 0)
                     {
                         foreach (var item in dims)
@@ -311,7 +311,7 @@ namespace ArcGIS.Desktop.Charts
                     return null;
                 // With no color given, the new symbol takes the color of the source symbol.
                 if (color == null)
-                    color = ArcGIS.Desktop.Internal.Mapping.Symbology.SymbolUtil.GetColor(symbol);
+                    color = symbol.GetColor();
 
                 CIMSymbol symbolCopy = null;
                 // Exact type comparison, so subclasses of these symbol types get no new symbol. A

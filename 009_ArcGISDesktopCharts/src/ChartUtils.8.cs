@@ -173,12 +173,12 @@ namespace ArcGIS.Desktop.Charts
                     // same as "Split By" field, use the "Split By" categories to color each symbol
                     // use gray color markers otherwise
                     if (uvRenderer.Fields?.Length == 1 && !string.IsNullOrEmpty(splitFieldName) && uvRenderer.Fields[0] == splitFieldName)
-                        return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, true);
+                        return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, true);
                 }
 
             }
 
-            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+            return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
         }
         public static async Task<Tuple<ChartColorType,bool>> GetColorType_Scatter(MapMember mapMember, int nSeries, string splitFieldName)
         {
@@ -215,17 +215,17 @@ namespace ArcGIS.Desktop.Charts
                         // adds no colors is therefore treated as colorless and gets gray, as does
                         // one whose every collected color equals nullColor.
                         if (CimColorValues.All(c => CIMColor.AreEqual(c, nullColor)))
-                            return new Tuple<ChartColorType,bool> (ChartColorType.enumChartColor_Gray,false);
+                            return new Tuple<ChartColorType,bool> (ChartColorType.SingleColor,false);
                         else if (singleSymbol.SymbolLayers?.Length > 0 && singleSymbol.SymbolLayers[0] is CIMPictureMarker)
-                            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+                            return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
                     }
 
                     //if colorType is enumChartColor_Schematic and nSeries > 1, Schematic color will not be used.
                     if (nSeries > 1)
-                        return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+                        return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
 
                     // if the renderer is visual variable renderer on Color field, use original renderer color
-                    return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, !(HasVisualVariable_Color(renderer)));
+                    return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, !(HasVisualVariable_Color(renderer)));
                 }
 
                 // Unique value renderer
@@ -238,17 +238,17 @@ namespace ArcGIS.Desktop.Charts
                     if (uvRenderer.Fields != null && uvRenderer.Fields.Length == 1)
                         if (!string.IsNullOrEmpty(splitFieldName) && uvRenderer.Fields[0] == splitFieldName)
                         {
-                            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, true);
+                            return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, true);
                         }
                 }
                 // This is reached by a unique value renderer whose field does not match, and by
                 // every renderer that is neither simple nor unique value. A single series then
                 // still gets schematic color, with the second item false.
                 if (nSeries ==1)
-                    return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, false);
+                    return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, false);
             }
 
-            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+            return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
         }
 
         public static async Task<Tuple<ChartColorType, bool>> GetColorType_Bar(MapMember mapMember, int nSeries, string fieldName, string aggregation, string splitFieldName)
@@ -280,19 +280,19 @@ namespace ArcGIS.Desktop.Charts
                         // picture marker in the first layer ends the check before nSeries is
                         // looked at.
                         if (CimColorValues.All(c => CIMColor.AreEqual(c, nullColor)))
-                            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+                            return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
                         else if (singleSymbol.SymbolLayers?.Length > 0 && singleSymbol.SymbolLayers[0] is CIMPictureMarker)
-                            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+                            return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
                     }
 
                     //if ChartColorType is Schematic and nSeries >1, Schematic color will not be used.
                     if (nSeries > 1)
-                        return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+                        return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
 
                     // if the renderer is visual variable renderer on Color field, use original renderer color
                     // if the bar chart group by field has aggregation, we cannot use schematic renderer
 
-                    return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, (!(HasVisualVariable_Color(renderer)) || aggregation != LocalResources.ChartPaneRes.NONE));
+                    return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, (!(HasVisualVariable_Color(renderer)) || aggregation != LocalResources.ChartPaneRes.NONE));
                 }
 
                 // Unique value renderer
@@ -311,26 +311,26 @@ namespace ArcGIS.Desktop.Charts
                         // equal the renderer field, the split-by result wins whatever nSeries is.
                         if (splitFieldName != null && splitFieldName.Length > 0 && uvRenderer.Fields[0] == splitFieldName)
                         {
-                            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, true);
+                            return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, true);
                         }
                         else if (fieldName != null && fieldName.Length > 0 && uvRenderer.Fields[0] == fieldName)
                         {
                             // On a match with the group-by field and no split match, the number of
                             // series alone decides between gray and schematic.
                             if (nSeries > 1)
-                                return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+                                return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
                             else
-                                return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, false);
+                                return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, false);
                         }
                     }
                 }
                 // Any renderer that did not return above, including an unmatched unique value
                 // renderer, gets schematic color only with a single series and no aggregation.
                 if (aggregation == LocalResources.ChartPaneRes.NONE && nSeries == 1)
-                    return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, false);
+                    return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, false);
             }
 
-            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+            return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
 
         }
 
@@ -360,17 +360,17 @@ namespace ArcGIS.Desktop.Charts
                         var nullColor = new CIMRGBColor() { R = 255, G = 255, B = 255, Alpha = 0, ColorSpace = null };
                         SymbolUtil.GetSymbolColor(singleSymbol, false, CimColorValues);
                         if (CimColorValues.All(c => CIMColor.AreEqual(c, nullColor)))
-                            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+                            return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
                         else if (singleSymbol.SymbolLayers?.Length > 0 && singleSymbol.SymbolLayers[0] is CIMPictureMarker)
-                            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+                            return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
                     }
 
                     //if ColorType is Schematic and nSeries >1, schematic color will not be used.
                     if (nSeries > 1)
-                        return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+                        return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
 
                     // if the layer use schematic renderer, use schematic colors for the line chart. colors for x/y values or y/x values will be consistent
-                    return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, true);
+                    return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, true);
                 }
 
                 // Unique value renderer
@@ -387,24 +387,24 @@ namespace ArcGIS.Desktop.Charts
                         // looked at, so several series can still get schematic color on this path.
                         if (splitFieldName != null && splitFieldName.Length > 0 && uvRenderer.Fields[0] == splitFieldName)
                         {
-                            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, true);
+                            return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, true);
                         }
                         else if (fieldName != null && fieldName.Length > 0 && uvRenderer.Fields[0] == fieldName)
                         {
                             if(nSeries > 1)
-                                return new Tuple<ChartColorType,bool >(ChartColorType.enumChartColor_Gray,false);
+                                return new Tuple<ChartColorType,bool >(ChartColorType.SingleColor,false);
                             else
-                                return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, false);
+                                return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, false);
                         }
                     }
                 }
                 // The same fallback as the bar method. Unmatched or other renderers get schematic
                 // color only with one series and aggregation equal to the localized NONE text.
                 if (aggregation == LocalResources.ChartPaneRes.NONE && nSeries == 1)
-                    return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Schematic, false);
+                    return new Tuple<ChartColorType, bool>(ChartColorType.ColorMatch, false);
             }
 
-            return new Tuple<ChartColorType, bool>(ChartColorType.enumChartColor_Gray, false);
+            return new Tuple<ChartColorType, bool>(ChartColorType.SingleColor, false);
         }
     }
 }

@@ -90,10 +90,10 @@ namespace ArcGIS.Desktop.Charts
 				case ChartEventArgs.ChartEventHint.Deactivated:
 					ChartActivatedEvent.Publish(new ChartActivatedEventArgs((Chart)null, false));
 					break;
-				case ChartEventArgs.ChartEventHint.Show:
+				case ChartEventArgs.ChartEventHint.RequestShow:
 					await Commands.OpenChart(chart, true);
 					break;
-				case ChartEventArgs.ChartEventHint.ShowWithoutProperties:
+				case ChartEventArgs.ChartEventHint.RequestShowNoPropertyPane:
 					await Commands.OpenChart(chart, false);
 					break;
 			}
@@ -348,7 +348,7 @@ namespace ArcGIS.Desktop.Charts
 
 			UpdateCIMChartCache(layerURI, chartName);
 
-			ISet<ChartPropertiesChangedHint> hintSet = new HashSet<ChartPropertiesChangedHint>();
+			HashSet<ChartPropertiesChangedHint> hintSet = new HashSet<ChartPropertiesChangedHint>();
 			bool noFire = false, noFireUI = false, updateCimOnly = false, miniplotSelectionChanged = false;
 			// Null hints are treated as no hints. Unknown hint strings are ignored.
 			foreach (string hint in hints ?? new string[0])
@@ -421,7 +421,7 @@ namespace ArcGIS.Desktop.Charts
 
 			ArcGIS.Desktop.Internal.Mapping.Utilities.RunOnUIThread(() =>
 			{
-				ChartEvent.Publish(new ChartEventArgs(mapMemberURI, chartName, openPropertyPane ? ChartEventArgs.ChartEventHint.Show : ChartEventArgs.ChartEventHint.ShowWithoutProperties));
+				ChartEvent.Publish(new ChartEventArgs(mapMemberURI, chartName, openPropertyPane ? ChartEventArgs.ChartEventHint.RequestShow : ChartEventArgs.ChartEventHint.RequestShowNoPropertyPane));
 			});
 		}
 

@@ -788,7 +788,7 @@ namespace ArcGIS.Desktop.Charts
           // The alias comes from field descriptions refreshed from the dataset. It is null when
           // the active column is not among them.
           aliasName = fieldDescriptions.FirstOrDefault(fi => fi.Name == activeField.Name)?.Alias;
-          string numberFormat = fieldDescriptions.FirstOrDefault(fi => fi.Name == activeField.Name)?.NumberFormat;
+          var numberFormat = fieldDescriptions.FirstOrDefault(fi => fi.Name == activeField.Name)?.NumberFormat;
 
           // When the alias is just the field name, the table definition's alias is tried instead.
           if (aliasName == activeField.Name)
@@ -803,7 +803,7 @@ namespace ArcGIS.Desktop.Charts
           var fieldDescriptions = new List<FieldDescription>(await ((IInternalMapMember)layer).GetFieldDescriptions());
 
           aliasName = fieldDescriptions.FirstOrDefault(fi => fi.Name == activeField.Name)?.Alias;
-          string numberFormat = fieldDescriptions.FirstOrDefault(fi => fi.Name == activeField.Name)?.NumberFormat;
+          var numberFormat = fieldDescriptions.FirstOrDefault(fi => fi.Name == activeField.Name)?.NumberFormat;
 
           if (aliasName == activeField.Name)
           {
@@ -858,7 +858,7 @@ namespace ArcGIS.Desktop.Charts
       // chart follows the map selection; otherwise it uses the query filter only.
       var selectionset = await SelectionSetInternal.QuerySelection(layer.Map, null, "");
       cimChart.MapSelectionHandling = selectionset.TotalCount(layer) > 0 ?
-          ChartMapSelectionHandling.QueryFilterWithMapSelection : ChartMapSelectionHandling.QueryFilterOnly;
+          ChartMapSelectionHandling.BuildFromSelectionSet : ChartMapSelectionHandling.None;
 
       // The data-changed flag is cleared first, then the edited definition is written and
       // committed, in that order.
@@ -917,7 +917,7 @@ namespace ArcGIS.Desktop.Charts
           var fieldDescriptions = await ChartUtils.GetFieldDescriptions(dispTable);
           fieldDescriptions = await ChartUtils.UpdateAliasFromDataset(fieldDescriptions, dispTable);
           aliasName = fieldDescriptions.FirstOrDefault(fi => fi.Name == activeField.Name)?.Alias;
-          string numberFormat = fieldDescriptions.FirstOrDefault(fi => fi.Name == activeField.Name)?.NumberFormat;
+          var numberFormat = fieldDescriptions.FirstOrDefault(fi => fi.Name == activeField.Name)?.NumberFormat;
 
           if (aliasName == activeField.Name)
           {
@@ -953,7 +953,7 @@ namespace ArcGIS.Desktop.Charts
 
       var selectionset = await SelectionSetInternal.QuerySelection(layer.Map, null, "");
       cimChart.MapSelectionHandling = selectionset.TotalCount(layer) > 0 ?
-          ChartMapSelectionHandling.QueryFilterWithMapSelection : ChartMapSelectionHandling.QueryFilterOnly;
+          ChartMapSelectionHandling.BuildFromSelectionSet : ChartMapSelectionHandling.None;
       
       chart.setDataChanged(false);
       await chart.updateCIMChart(cimChart, false);
@@ -1084,7 +1084,7 @@ namespace ArcGIS.Desktop.Charts
 
       var selectionset = await SelectionSetInternal.QuerySelection(layer.Map, null, "");
       cimChart.MapSelectionHandling = selectionset.TotalCount(layer) > 0 ?
-          ChartMapSelectionHandling.QueryFilterWithMapSelection : ChartMapSelectionHandling.QueryFilterOnly;
+          ChartMapSelectionHandling.BuildFromSelectionSet : ChartMapSelectionHandling.None;
 
       chart.setDataChanged(false);
       await chart.updateCIMChart(cimChart, false);
@@ -1115,7 +1115,7 @@ namespace ArcGIS.Desktop.Charts
       if (cvd != null && cvd.Count() > 0)
         fldType = ArcGIS.Core.CIM.esriFieldType.esriFieldTypeString;
       else
-        fldType = activeField.Type;
+        fldType = (ArcGIS.Core.CIM.esriFieldType)activeField.FieldType;
 
       // Numeric fields get a histogram, string fields a bar chart and date fields a line chart;
       // any other field type creates no chart at all.
@@ -1257,7 +1257,7 @@ namespace ArcGIS.Desktop.Charts
       if (chartTOC == null)
       {
         var mapTOC = ChartsModule.MappingInternal?.ActiveTOC;
-        var selectedItems = mapTOC?.TOC?.ItemSelection?.SelectedItems;
+        var selectedItems = (mapTOC as IInternalMapTOC)?.TOC?.ItemSelection?.SelectedItems;
         // Only the first selected item is used, and it must be a chart item in the contents pane.
         var chartTOCItem = selectedItems?.FirstOrDefault() as ChartTOCViewModel;
         if (chartTOCItem == null)
@@ -1331,7 +1331,7 @@ namespace ArcGIS.Desktop.Charts
     internal static async void DeleteChart()
     {
       var mapTOC = ChartsModule.MappingInternal?.ActiveTOC;
-      var selectedItems = mapTOC?.TOC?.ItemSelection?.SelectedItems;
+      var selectedItems = (mapTOC as IInternalMapTOC)?.TOC?.ItemSelection?.SelectedItems;
 
       // Non-chart items in the selection are skipped. Each chart is deleted under its own parent
       // layer, one at a time.
@@ -1368,7 +1368,7 @@ namespace ArcGIS.Desktop.Charts
       var mapTOC = ChartsModule.MappingInternal?.ActiveTOC;
       if (mapTOC == null)
         return;
-      var selectedItems = mapTOC?.TOC?.ItemSelection?.SelectedItems;
+      var selectedItems = (mapTOC as IInternalMapTOC)?.TOC?.ItemSelection?.SelectedItems;
 
       MapMember layer = null;
       if (selectedItems.Count() > 0)
@@ -1414,7 +1414,7 @@ namespace ArcGIS.Desktop.Charts
     internal static async void DuplicateChart()
     {
       var mapTOC = ChartsModule.MappingInternal?.ActiveTOC;
-      var selectedItems = mapTOC?.TOC?.ItemSelection?.SelectedItems;
+      var selectedItems = (mapTOC as IInternalMapTOC)?.TOC?.ItemSelection?.SelectedItems;
 
       for (int i = 0; i < selectedItems?.Count(); i++)
       {
@@ -1565,7 +1565,7 @@ namespace ArcGIS.Desktop.Charts
     internal static void AddChartToLayout()
     {
       var mapTOC = ChartsModule.MappingInternal?.ActiveTOC;
-      var selectedItems = mapTOC?.TOC.ItemSelection.SelectedItems;
+      var selectedItems = (mapTOC as IInternalMapTOC)?.TOC.ItemSelection.SelectedItems;
 
       for (int i = 0; i < selectedItems?.Count(); i++)
       {

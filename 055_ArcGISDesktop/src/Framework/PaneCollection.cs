@@ -36,6 +36,12 @@ namespace ArcGIS.Desktop.Framework
       get { lock (_lock) return _panes.Count; }
     }
 
+    /// <summary>The open pane at the index, in the order the panes were opened.</summary>
+    public Pane this[int index]
+    {
+      get { lock (_lock) return _panes[index]; }
+    }
+
     /// <summary>
     /// Grows by one each time a pane opens or closes: the project keeps its open panes, so it
     /// compares this with the count it saw at its last save.

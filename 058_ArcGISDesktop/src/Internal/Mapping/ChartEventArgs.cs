@@ -72,7 +72,15 @@ namespace ArcGIS.Desktop.Internal.Mapping
       /// <summary>
       /// Chart show request without showing the property pane
       /// </summary>
-      RequestShowNoPropertyPane
+      RequestShowNoPropertyPane,
+      /// <summary>
+      /// Chart activated in a view other than the chart pane
+      /// </summary>
+      Activated,
+      /// <summary>
+      /// Chart deactivated
+      /// </summary>
+      Deactivated
     }
   }
 }

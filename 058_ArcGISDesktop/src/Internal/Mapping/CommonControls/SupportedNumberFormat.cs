@@ -75,6 +75,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
     /// <summary>
     /// Exponential Number Format
     /// </summary>
-    Exponential = 16
+    Exponential = 16,
+    /// <summary>
+    /// No CIM number format (none given, or of a kind not listed here)
+    /// </summary>
+    NonCIM = 17
   }
 }
