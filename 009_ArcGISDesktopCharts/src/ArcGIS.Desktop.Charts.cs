@@ -88,6 +88,7 @@ namespace ArcGIS.Desktop.Charts
     /// </summary>
     public enum FormatStyleType
     {
+        enumStyleType_Invalid = -1,
         enumStyleType_All = 0,
         enumStyleType_Color = 1,
         enumStyleType_LineColor = 2,

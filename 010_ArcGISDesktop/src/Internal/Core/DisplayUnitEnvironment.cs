@@ -133,7 +133,7 @@ namespace ArcGIS.Desktop.Internal.Core
       IEnumerable<DisplayUnit> units = type switch
       {
         DisplayUnitType.Linear => MapLinearUnits,
-        DisplayUnitType.Page => PageUnits,
+        DisplayUnitType.Page or DisplayUnitType.Measurement => PageUnits,
         DisplayUnitType.Angular => MapAngularUnits,
         DisplayUnitType.Location => LocationUnits,
         DisplayUnitType.Any => MapLinearUnits.Concat<DisplayUnit>(PageUnits).Concat(MapAngularUnits).Concat(MapAreaUnits).Concat(LocationUnits),

@@ -9,6 +9,8 @@ namespace ArcGIS.Desktop.Internal.Core
         Linear,
         Page,
         Angular,
-        Location
+        Location,
+        /// <summary>The units sizes are measured in (points, inches, millimeters): the page units.</summary>
+        Measurement
     }
 }

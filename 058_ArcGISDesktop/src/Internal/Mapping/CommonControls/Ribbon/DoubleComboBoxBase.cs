@@ -15,6 +15,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls.Ribbon
     private bool _initialized;
     private bool _showing;
 
+    /// <summary>Set by a subclass while it shows a value, so that the text it sets is not applied.</summary>
+    protected bool _ignoreApply;
+
     protected DoubleComboBoxBase(DisplayUnit nativeUnit, DisplayUnit displayUnit, Attributes attributes = Attributes.None)
     {
       DoubleTextVM = new DoubleTextVM(this, nameof(DoubleTextVM), nativeUnit, displayUnit, attributes);
@@ -68,8 +71,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls.Ribbon
 
     protected override async void OnTextChange(string text)
     {
-      if (_showing)
+      if (_showing || _ignoreApply)
         return;
+      await InternalApplyAsync(text);
+    }
+
+    /// <summary>Reads the text as a number in display units and applies it when it is one.</summary>
+    protected async Task InternalApplyAsync(string text)
+    {
       DoubleTextVM.Text = text;
       if (DoubleTextVM.HasValue)
         await ApplyAsync(DoubleTextVM.Value.Value);
