@@ -88,6 +88,7 @@ namespace ArcGIS.Desktop.Charts
     /// </summary>
     public enum FormatStyleType
     {
+        enumStyleType_Invalid = -1,
         enumStyleType_All = 0,
         enumStyleType_Color = 1,
         enumStyleType_LineColor = 2,
@@ -187,6 +188,7 @@ namespace ArcGIS.Desktop.Charts
 
     public enum SeriesType
     {
+        enumSeriesType_None = -1,
         enumSeriesType_Column = 0,
         enumSeriesType_Bar = 1,
         enumSeriesType_Line = 2,
