@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The URI of the map the bookmark belongs to.</summary>
     public string MapURI { get; }
 
+    /// <summary>The bookmark's picture, where one was made for it.</summary>
+    internal System.Windows.Media.ImageSource Thumbnail { get; set; }
+
     /// <summary>The bookmark's CIM definition.</summary>
     public CIMBookmark GetDefinition() => _definition;
 

@@ -31,6 +31,12 @@ namespace ArcGIS.Desktop.Mapping
         /// <summary>The item's map; one not open yet is opened by the engine (on the worker thread).</summary>
         public Map GetMap() => MappingModule.Current.GetMap(Path);
 
+        /// <summary>The kind of the item's map (a map when it cannot be opened).</summary>
+        internal ArcGIS.Core.CIM.MapType MapType => GetMap()?.MapType ?? ArcGIS.Core.CIM.MapType.Map;
+
+        /// <summary>The item's thumbnail, read from the thumbnail file its item info names.</summary>
+        internal System.Windows.Media.ImageSource Thumbnail => ((IItemInternal)this).ThumbnailSource;
+
         /// <summary>
         /// How the map is viewed (map, local or global scene, stereo): as set here once the map was
         /// converted, else as the engine tells for the map of the item's path.

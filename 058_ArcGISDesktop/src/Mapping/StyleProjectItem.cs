@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Mapping
         if (searchCookie != Cookie)
           return false;
         foreach (var item in resultItem)
-          _found.Add(new StyleItemInternal(item.GetType(), item.GetXml()) { Name = item.GetName() });
+          _found.Add(new StyleItemInternal(item.GetType(), item.GetXml()) { Name = item.GetName(), ID = item.GetKey(), Group = item.GetCategory(), Container = item.GetStylePath() });
         return true;
       }
 

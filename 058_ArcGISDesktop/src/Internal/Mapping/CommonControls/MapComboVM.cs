@@ -4,6 +4,8 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
 using System.Collections.ObjectModel;
 
+using ArcGIS.Desktop.Internal.Mapping.Ribbon;
+
 namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 {
 	/// <summary>

@@ -10,12 +10,11 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Mapping.Framework;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 
 
-namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
+namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
 {
 	/// <summary>
 	/// One entry in a map picker or gallery: a map, a live map view, a bookmark, or the "none"
@@ -65,7 +64,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 		/// With no view the caption is the full-extent label; with a view it is replaced by the
 		/// view's zoom readout and a captured thumbnail.
 		/// </summary>
-		internal MapItem(MapProjectItem projItemInternal, MapViewInternal mapView = null)
+		internal MapItem(MapProjectItem projItemInternal, MapViewInternal mapView = null, string fullCaption = null)
 		{
 			Data = projItemInternal;
 			MapPath = projItemInternal.Path;
@@ -78,7 +77,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 			MapView = mapView;
 			if (mapView != null)
 			{
-				Caption = mapView.ZoomReadout;
+				Caption = fullCaption ?? mapView.ZoomReadout;
 				TooltipHeader = string.Format(LocalResources.CommonControls.MapGalleryViewTipHeader, projItemInternal.Name, mapView.ZoomReadout);
 				Tooltip = (projItemInternal.MapType == MapType.Scene) ? LocalResources.CommonControls.MapGallerySceneViewTip : LocalResources.CommonControls.MapGalleryMapViewTip;
 				// Runs asynchronously, so the project thumbnail set above shows until the capture
