@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
+using TextExpressionBuilder = ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Core;
 

@@ -83,6 +83,12 @@ namespace ServiceContracts
 		/// <summary>
 		/// The Arcade expression is used for measure visualization.
 		/// </summary>
-		MeasureVisualization
+		MeasureVisualization,
+
+		/// <summary>The calculate field tools' names of the kinds above (same values).</summary>
+		TEXT_EXPRESSION = CalcField,
+		ATTRIBUTE_RULE_EXPRESSION = AttributeRule,
+		GEOANALYTICS_RULE_EXPRESSION = GeoAnalytics,
+		MODELBUILDER = ModelBuilder
 	}
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
@@ -8,18 +7,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
   /// <summary>
   /// An expression written over the fields of a map member, with the title it is shown under.
   /// </summary>
-  internal class BasicExpressionViewModel : PropertyChangedBase
+  internal class BasicExpressionViewModel : TextExpressionViewModel
   {
-    private string _expression;
     private string _title;
-    private readonly string _originalExpression;
-    private readonly string _originalTitle;
 
     public BasicExpressionViewModel(MapMember mapMember, string expression, string title)
+      : base(mapMember, expression)
     {
-      MapMember = mapMember;
-      _expression = _originalExpression = expression ?? string.Empty;
-      _title = _originalTitle = title ?? string.Empty;
+      _title = title ?? string.Empty;
     }
 
     /// <summary>
@@ -36,34 +31,20 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
     /// <summary>An expression written over the fields that a data connection (no map member) gives.</summary>
     public BasicExpressionViewModel(CIMDataConnection dataConnection, string expression, string title,
       List<LabelExpressionEngine> expressionEngines, LabelExpressionEngine expressionEngine, params bool[] editorOptions)
-      : this((MapMember)null, expression, title)
+      : base(dataConnection, expression)
     {
-      DataConnection = dataConnection;
+      _title = title ?? string.Empty;
       LabelExpressionEngine = expressionEngine;
-    }
-
-    /// <summary>The data connection whose fields the expression reads, when no map member is given.</summary>
-    public CIMDataConnection DataConnection { get; }
-
-    /// <summary>The engine the expression is written in.</summary>
-    public LabelExpressionEngine LabelExpressionEngine { get; set; }
-
-    /// <summary>The expression or its title differs from the one the editor started with.</summary>
-    public bool ExpressionChanged => _expression != _originalExpression || _title != _originalTitle;
-
-    /// <summary>The map member whose fields the expression reads.</summary>
-    public MapMember MapMember { get; }
-
-    public string Expression
-    {
-      get => _expression;
-      set => SetProperty(ref _expression, value, () => Expression);
     }
 
     public string Title
     {
       get => _title;
-      set => SetProperty(ref _title, value, () => Title);
+      set
+      {
+        if (SetProperty(ref _title, value, () => Title))
+          ExpressionChanged = true;
+      }
     }
   }
 }

@@ -11,15 +11,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
   {
     private bool? _dialogResult;
 
-    public ExpressionBuilderPopupViewModel(BasicExpressionViewModel expressionViewModel)
+    public ExpressionBuilderPopupViewModel(TextExpressionViewModel expressionViewModel)
     {
       ExpressionViewModel = expressionViewModel;
     }
 
-    public BasicExpressionViewModel ExpressionViewModel { get; }
+    public TextExpressionViewModel ExpressionViewModel { get; }
 
     /// <summary>The expression edited (the expression view model under the name the callers read).</summary>
-    public BasicExpressionViewModel Properties => ExpressionViewModel;
+    public TextExpressionViewModel Properties => ExpressionViewModel;
 
     public bool? DialogResult
     {
