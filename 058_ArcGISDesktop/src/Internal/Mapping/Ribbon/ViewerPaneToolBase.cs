@@ -100,18 +100,38 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
     }
 
     /// <summary>Keeps where the button went down; a second left click is a double click.</summary>
-    protected override void OnMouseDown(MouseButtonEventArgs e)
+    protected override async void OnMouseDown(MouseButtonEventArgs e)
     {
       var element = ViewElement;
       if (element != null)
         ClickLocation = e.GetPosition(element);
       if (e.ChangedButton == MouseButton.Left && e.ClickCount == 2)
+      {
         OnDoubleClick(e);
+        await OnDoubleClickAsync(e, ClickLocation);
+      }
+      else
+        await OnMouseDownAsync(e, ClickLocation);
     }
+
+    /// <summary>A mouse button pressed in the view, with where (in the view).</summary>
+    protected virtual Task OnMouseDownAsync(MouseButtonEventArgs e, Point p) => Task.CompletedTask;
+
+    /// <summary>A mouse button released in the view, with where; the base click follows unless it is handled.</summary>
+    protected virtual Task OnMouseUpAsync(MouseButtonEventArgs e, Point p) => Task.CompletedTask;
+
+    /// <summary>The mouse moved in the view, with where.</summary>
+    protected virtual void OnMouseMoveAsync(MouseEventArgs e, Point p) { }
+
+    /// <summary>A double click of the left button in the view, with where.</summary>
+    protected virtual Task OnDoubleClickAsync(MouseButtonEventArgs e, Point p) => Task.CompletedTask;
+
+    protected override void OnMouseMove(MouseEventArgs e) => OnMouseMoveAsync(e, MousePosition());
 
     /// <summary>A left button released is a click, a right one opens the context menu.</summary>
     protected override async void OnMouseUp(MouseButtonEventArgs e)
     {
+      await OnMouseUpAsync(e, MousePosition());
       if (e.Handled)
         return;
       if (e.ChangedButton == MouseButton.Left)
