@@ -87,9 +87,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls.Ribbon
         : ItemCollection.OfType<StyleItemInternal>().FirstOrDefault(i => i.ItemXml == styleXml);
       SelectedItem = item;
       if (!_staticImage)
-        SmallImage = LargeImage = string.IsNullOrEmpty(styleXml) ? null : item?.GetImage() ?? await InitImageAsync(styleXml);
+        await ShowImageAsync(item, styleXml);
       _ignoreApply = false;
     }
+
+    /// <summary>Shows the picture of the item, else of the style.</summary>
+    private async Task ShowImageAsync(StyleItemInternal item, string styleXml) =>
+      SmallImage = LargeImage = string.IsNullOrEmpty(styleXml) ? null : item?.GetImage() ?? await InitImageAsync(styleXml);
 
     /// <summary>The preview of a style given as XML.</summary>
     protected async Task<ImageSource> InitImageAsync(string styleXml)
