@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -11,40 +10,46 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Mapping.CommonControls.Ribbon
 {
   /// <summary>
-  /// A ribbon combo box of the styles (Regular, Bold, ...) of the selected text's font: RefreshAsync lists
-  /// the styles of the font that QuerySelectedFontsAsync reads and shows the selection's style (empty when
-  /// the selection holds several); a style chosen goes to ApplyAsync with the selection's fonts.
+  /// The font style box: it lists the styles of the selected fonts' family, shows their style (none
+  /// when they differ) and hands a style typed or chosen, with the fonts, to ApplyAsync.
   /// </summary>
-  public abstract class FontStyleComboBox : ComboBox, IDisposable
+  public abstract class FontStyleComboBox : ComboBox
   {
-    private bool _initialized;
-    private bool _showing;
     private FontInfos _fonts;
+    private bool _initializing;
+    private bool _initialized;
 
+    protected FontStyleComboBox()
+    {
+      IsEditable = true;
+    }
+
+    /// <summary>The fonts of what is selected.</summary>
     protected abstract Task<FontInfos> QuerySelectedFontsAsync();
 
+    /// <summary>Applies the fonts; index i of each list describes the same font.</summary>
     public abstract Task ApplyAsync(IList<string> fontNames, IList<string> fontStyles, IList<FontType> fontTypes, IList<CIMFontVariation[]> fontVariations);
 
     public virtual bool IsEnabled() => true;
 
+    /// <summary>Reads the fonts anew, lists their family's styles and shows their style.</summary>
     public async Task RefreshAsync()
     {
       Enabled = IsEnabled();
-      _fonts = await QuerySelectedFontsAsync();
-      string name = _fonts?.fontNames?.FirstOrDefault();
-      var info = name == null ? null : await QueuedTask.Run(() => ((IMappingSettingsInternal)MappingModule.Current).QueryFontInfo(name));
-      _showing = true;
+      var fonts = await QuerySelectedFontsAsync();
+      _fonts = fonts;
+      var family = fonts?.fontNames?.FirstOrDefault(name => !string.IsNullOrEmpty(name));
+      var info = family == null ? null : await QueuedTask.Run(() => ((IMappingSettingsInternal)MappingModule.Current).QueryFontInfo(family));
+      var styles = fonts?.fontStyles?.Distinct().ToList();
+      _initializing = true;
       try
       {
-        Clear();
-        foreach (var style in info?.FontStyles ?? new List<string>())
-          Add(new ComboBoxItem(style));
-        var styles = _fonts?.fontStyles?.Distinct().ToArray();
-        Text = styles?.Length == 1 ? styles[0] : string.Empty;
+        CopyFrom(info?.FontStyles?.Select(style => (object)new ComboBoxItem(style)) ?? Enumerable.Empty<object>());
+        Text = styles?.Count == 1 ? styles[0] ?? string.Empty : string.Empty;
       }
       finally
       {
-        _showing = false;
+        _initializing = false;
       }
     }
 
@@ -56,14 +61,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls.Ribbon
       await RefreshAsync();
     }
 
-    protected override async void OnSelectionChange(ComboBoxItem item)
+    /// <summary>A style typed or chosen is applied to each of the fonts.</summary>
+    protected override async void OnTextChange(string text)
     {
-      if (_showing || item == null || _fonts?.fontNames == null)
+      var fonts = _fonts;
+      if (_initializing || string.IsNullOrWhiteSpace(text) || fonts?.fontNames == null)
         return;
-      int count = _fonts.fontNames.Length;
-      await ApplyAsync(_fonts.fontNames, Enumerable.Repeat(item.Text, count).ToList(), _fonts.fontTypes ?? new FontType[count], _fonts.fontVariations ?? new CIMFontVariation[count][]);
+      await ApplyAsync(fonts.fontNames, Enumerable.Repeat(text, fonts.fontNames.Length).ToList(), fonts.fontTypes, fonts.fontVariations);
     }
-
-    public virtual void Dispose() { }
   }
 }
