@@ -11,5 +11,10 @@ namespace ArcGIS.Desktop.LocationReferencing
     internal int LayerId { get; set; }
     internal string FeatureClassName { get; set; }
     internal Network Network { get; set; }
+    /// <summary>The LRS the layer belongs to; null for a layer of no LRS.</summary>
+    internal LrsModel Lrs { get; set; }
+    internal LrsEntityType LrsEntityType { get; set; } = LrsEntityType.none;
+    internal bool AllowEditing { get; set; }
+    internal LrsConnectionType LrsConnectionType { get; set; }
   }
 }

@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.LocationReferencing.Views
                 var featureClassName = featureClass.GetName();
                 // The feature class name is compared ignoring case; the first matching editable
                 // centerline entry wins.
-                var lrsLayerInfo = LocationReferencingModule.LocationReferencing.LRExtension.ActiveMapLrsLayerInfos.Safe().FirstOrDefault(info => info.LrsEntityType == LrsEntityType.Centerline &&
+                var lrsLayerInfo = LocationReferencingModule.LocationReferencing.LRExtension.ActiveMapLrsLayerInfos.Safe().FirstOrDefault(info => info.LrsEntityType == LrsEntityType.centerline &&
                                                                                                                                                     info.AllowEditing &&
                                                                                                                                                     info.FeatureClassName.Equals(featureClassName, StringComparison.OrdinalIgnoreCase));
                 if (lrsLayerInfo != null &&

@@ -3,6 +3,8 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
   /// <summary>The root of the LRS hierarchy tree: the LRS dataset itself.</summary>
   internal class LrsModel
   {
+    internal bool ConflictPreventionEnabled { get; set; }
+    internal int CalibrationPointServiceLayerId { get; set; }
   }
 
   internal enum NetworkType
