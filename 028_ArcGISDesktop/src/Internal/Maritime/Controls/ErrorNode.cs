@@ -529,7 +529,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                         var ellipseArc = EllipticArcBuilder.CreateEllipticArcSegment(centerPoint2,
                                                                                centerPoint2, new Coordinate2D(0, 0),
-                                                                               ArcOrientation.ArcClockwise, null);
+                                                                               esriArcOrientation.esriArcClockwise, null);
 
                         var polySym = PolygonBuilder.CreatePolygon(new List<Segment>() { ellipseArc }, null);
 
@@ -589,7 +589,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                     var ellipseArc = EllipticArcBuilder.CreateEllipticArcSegment(centerPoint,
                                                                            centerPoint, new Coordinate2D(0, 0),
-                                                                           ArcOrientation.ArcClockwise, null);
+                                                                           esriArcOrientation.esriArcClockwise, null);
 
                     var polySym = PolygonBuilder.CreatePolygon(new List<Segment>() { ellipseArc }, null);
 
@@ -610,7 +610,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                     var ellipseArc = EllipticArcBuilder.CreateEllipticArcSegment(centerPoint3,
                                                                            centerPoint3, new Coordinate2D(0, 0),
-                                                                           ArcOrientation.ArcClockwise, null);
+                                                                           esriArcOrientation.esriArcClockwise, null);
 
                     var polySym = PolygonBuilder.CreatePolygon(new List<Segment>() { ellipseArc }, null);
 
@@ -635,7 +635,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                     var ellipseArc = EllipticArcBuilder.CreateEllipticArcSegment(centerPoint3,
                                                                            centerPoint3, new Coordinate2D(0, 0),
-                                                                           ArcOrientation.ArcClockwise, null);
+                                                                           esriArcOrientation.esriArcClockwise, null);
 
                     var polySym = PolygonBuilder.CreatePolygon(new List<Segment>() { ellipseArc }, null);
 

@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 	/// Groups the map's top-level feature layers into group layers named by theme. Themes come from
 	/// the DBS_FC_VVT table in each layer's geodatabase.
 	/// </summary>
-	class GroupLayersByThemeCommand : Framework.Contracts.Button
+	class GroupLayersByThemeCommand : ArcGIS.Desktop.Framework.Contracts.Button
 	{
 		public GroupLayersByThemeCommand()
 		{

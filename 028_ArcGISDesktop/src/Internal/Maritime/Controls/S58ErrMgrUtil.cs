@@ -10,7 +10,6 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Desktop.Internal.Maritime.Resources;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Data.Validation;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
