@@ -445,7 +445,7 @@ namespace ArcGIS.Desktop.Sharing
 					try
 					{
                         eOverallProcessingStatus processingStatus = eOverallProcessingStatus.overallProcessingStatusUnknown;
-                        bool bSuccess = PublishingSubService.GetProcessingStatus(ref processingStatus, true);
+                        bool bSuccess = PublishingSubService.GetProcessingStatus(ref processingStatus, true) != 0;
                         // The status is stored even when GetProcessingStatus reports failure, so
                         // it may fall back to the unknown value it was initialised with.
                         _processingStatus = processingStatus;

@@ -633,7 +633,7 @@ namespace ArcGIS.Desktop.Sharing
 			object vsa;
 			try
 			{
-				vsa = await SharingModule.GetServerValueAsync(Project.Current.GetID(), connectionID.ToString(), "foldersAndIDs", "userContent");
+				vsa = await SharingModule.GetServerValueAsync(Project.Current.GetID(), connectionID.ToString(), "foldersAndIDs", "userContent", false);
 			}
 			catch
 			{
@@ -1535,7 +1535,7 @@ namespace ArcGIS.Desktop.Sharing
 				// opening without waiting returns false even if it succeeds.
 				if (wait)
 				{
-					await FrameworkExtender.CreateMapPaneAsync(FrameworkApplication.Panes, map);
+					await MapFrameworkExtender.CreateMapPaneAsync(FrameworkApplication.Panes, map);
 					return true;
 				}
 				else
