@@ -50,6 +50,8 @@ namespace ArcGIS.Desktop.Sharing
         public string layerPublishingProps;
         [MarshalAs(UnmanagedType.BStr)]
         public string sharingResults;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string map20CIMPath;
 
         /// <summary>Back to an unset job: no operation, no id, nothing to share, every text empty.</summary>
         public void Reset()
@@ -60,7 +62,7 @@ namespace ArcGIS.Desktop.Sharing
             manifestPaths = new string[0];
             selectedCategories = new string[0];
             connectionID = targetServerURL = sharingServerURL = userName = webItemName = webItemTitle = string.Empty;
-            sharedGroupIDs = stagingFolder = processingFolder = originalAPRX = miscConfigProps = layerPublishingProps = sharingResults = string.Empty;
+            sharedGroupIDs = stagingFolder = processingFolder = originalAPRX = miscConfigProps = layerPublishingProps = sharingResults = map20CIMPath = string.Empty;
         }
     }
 }

@@ -21,6 +21,11 @@ namespace ArcGIS.Desktop.Sharing
 		/// </summary>
 		internal AnalyzeSession AnalyzeSession { get; } = new AnalyzeSession();
 
+		/// <summary>
+		/// The sharing job that the session hands to the engine; a struct, so a changed copy is set back.
+		/// </summary>
+		internal SharingInfo SharingInfo { get; set; }
+
 		internal string GetSessionID()
 		{
 			return _sessionID;

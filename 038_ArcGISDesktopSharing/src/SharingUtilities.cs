@@ -840,7 +840,7 @@ namespace ArcGIS.Desktop.Sharing
 				manifestPathList.Add("ServiceURL | " + layer.URI);
 			else
 			{
-				CIMStandardDataConnection shpDataConn = ((IInternalLayer)layer).DataConnection as CIMStandardDataConnection;
+				CIMStandardDataConnection shpDataConn = ((IInternalMapMember)layer).DataConnection as CIMStandardDataConnection;
 				// Only connections whose string starts with "URL=" count as web services; file and
 				// database workspaces add no entry here.
 				if (shpDataConn != null && !string.IsNullOrWhiteSpace(shpDataConn.WorkspaceConnectionString) && shpDataConn.WorkspaceConnectionString.StartsWith("URL="))
@@ -855,7 +855,7 @@ namespace ArcGIS.Desktop.Sharing
 						manifestPathList.Add("WFSServiceURL | " + layer.URI);
 				}
 
-				CIMVectorTileDataConnection vtDataConn = ((IInternalLayer)layer).DataConnection as CIMVectorTileDataConnection;
+				CIMVectorTileDataConnection vtDataConn = ((IInternalMapMember)layer).DataConnection as CIMVectorTileDataConnection;
 				if (vtDataConn != null && !string.IsNullOrWhiteSpace(vtDataConn.URI))
 				{
 					Uri httpUri;
@@ -1732,19 +1732,19 @@ namespace ArcGIS.Desktop.Sharing
 				return new Tuple<bool, long>(false, 0);
 
 			string dataURI = "";
-			if (((IInternalLayer)layer).DataConnection is CIMSceneDataConnection)
+			if (((IInternalMapMember)layer).DataConnection is CIMSceneDataConnection)
 			{
-				CIMSceneDataConnection sceneDC = ((IInternalLayer)layer).DataConnection as CIMSceneDataConnection;
+				CIMSceneDataConnection sceneDC = ((IInternalMapMember)layer).DataConnection as CIMSceneDataConnection;
 				dataURI = sceneDC?.URI;
 			}
-			else if (((IInternalLayer)layer).DataConnection is CIMAGSServiceConnection)
+			else if (((IInternalMapMember)layer).DataConnection is CIMAGSServiceConnection)
 			{
-				CIMAGSServiceConnection sceneDC = ((IInternalLayer)layer).DataConnection as CIMAGSServiceConnection;
+				CIMAGSServiceConnection sceneDC = ((IInternalMapMember)layer).DataConnection as CIMAGSServiceConnection;
 				dataURI = sceneDC?.URL;
 			}
-			else if (((IInternalLayer)layer).DataConnection is CIMVoxelDataConnection)
+			else if (((IInternalMapMember)layer).DataConnection is CIMVoxelDataConnection)
 			{
-				CIMVoxelDataConnection voxelDC = ((IInternalLayer)layer).DataConnection as CIMVoxelDataConnection;
+				CIMVoxelDataConnection voxelDC = ((IInternalMapMember)layer).DataConnection as CIMVoxelDataConnection;
 				dataURI = voxelDC?.URI;
 			}
 
@@ -2187,14 +2187,14 @@ namespace ArcGIS.Desktop.Sharing
 			if ((layer as CompositeLayer) == null)
 			{
 				WorkspaceFactory workspaceFactory = WorkspaceFactory.Unknown;
-				CIMStandardDataConnection standardConn = ((IInternalLayer)layer).DataConnection as CIMStandardDataConnection;
+				CIMStandardDataConnection standardConn = ((IInternalMapMember)layer).DataConnection as CIMStandardDataConnection;
 				if (standardConn != null)
 				{
 					workspaceFactory = standardConn.WorkspaceFactory;
 				}
 				else
 				{
-					CIMFeatureDatasetDataConnection FDConnection = ((IInternalLayer)layer).DataConnection as CIMFeatureDatasetDataConnection;
+					CIMFeatureDatasetDataConnection FDConnection = ((IInternalMapMember)layer).DataConnection as CIMFeatureDatasetDataConnection;
 					if (FDConnection != null)
 						workspaceFactory = FDConnection.WorkspaceFactory;
 				}
@@ -2221,13 +2221,13 @@ namespace ArcGIS.Desktop.Sharing
 
 			// Service connections and http or https URIs count as service layers, and anything
 			// else as local. The return value only says the layer type matched.
-			if (((IInternalLayer)layer).DataConnection is CIMAGSServiceConnection)
+			if (((IInternalMapMember)layer).DataConnection is CIMAGSServiceConnection)
 			{
 				isServiceLayer = true;
 			}
 			else
 			{
-				CIMTiles3DDataConnection dataConn = ((IInternalLayer)layer).DataConnection as CIMTiles3DDataConnection;
+				CIMTiles3DDataConnection dataConn = ((IInternalMapMember)layer).DataConnection as CIMTiles3DDataConnection;
 				if (dataConn != null)
 				{
 					if (dataConn.URI.ToLower().StartsWith("https://") || dataConn.URI.ToLower().StartsWith("http://"))
@@ -2246,13 +2246,13 @@ namespace ArcGIS.Desktop.Sharing
 			if (((IInternalLayer)layer).LayerType != typeof(CIMGaussianSplatLayer).Name)
 				return false;
 
-			if (((IInternalLayer)layer).DataConnection is CIMAGSServiceConnection)
+			if (((IInternalMapMember)layer).DataConnection is CIMAGSServiceConnection)
 			{
 				isServiceLayer = true;
 			}
 			else
 			{
-				CIMTiles3DDataConnection dataConn = ((IInternalLayer)layer).DataConnection as CIMTiles3DDataConnection;
+				CIMTiles3DDataConnection dataConn = ((IInternalMapMember)layer).DataConnection as CIMTiles3DDataConnection;
 				if (dataConn != null)
 				{
 					if (dataConn.URI.ToLower().StartsWith("https://") || dataConn.URI.ToLower().StartsWith("http://"))
@@ -2423,7 +2423,7 @@ namespace ArcGIS.Desktop.Sharing
 				var contentsView = SharingModule.MappingInternal.ActiveMapView?.Contents?.ContentsView;
 				if (contentsView == null)
 					return;
-				var TOCView = contentsView.FindName("TOC") as TreeView;
+				var TOCView = contentsView.FindName("TOC") as System.Windows.Controls.TreeView;
 				if (TOCView == null)
 					return;
 				var myTOC = SharingModule.MappingInternal.ActiveTOC;

@@ -18,6 +18,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   {
     private readonly ObservableCollection<Layer> _selectedLayers = new ObservableCollection<Layer>();
     private readonly ObservableCollection<StandaloneTable> _selectedStandaloneTables = new ObservableCollection<StandaloneTable>();
+    private readonly ObservableCollection<StandaloneVideo> _selectedStandaloneVideos = new ObservableCollection<StandaloneVideo>();
     private readonly ObservableCollection<TimelineSwimlane> _selectedTimelineSwimlanes = new ObservableCollection<TimelineSwimlane>();
     private readonly ObservableCollection<TimelineLayer> _selectedTimelineLayers = new ObservableCollection<TimelineLayer>();
     private readonly ObservableCollection<DataSourceCategory> _selectedDataSourceCategories = new ObservableCollection<DataSourceCategory>();
@@ -45,6 +46,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The selected standalone tables, in the order they were selected.</summary>
     public ObservableCollection<StandaloneTable> SelectedStandaloneTables => _selectedStandaloneTables;
+
+    public ObservableCollection<StandaloneVideo> SelectedStandaloneVideos => _selectedStandaloneVideos;
 
     /// <summary>The layer selected last, or null.</summary>
     public Layer MostRecentlySelectedLayer => _selectedLayers.LastOrDefault();
@@ -110,10 +113,28 @@ namespace ArcGIS.Desktop.Internal.Mapping
       OnSelectionChanged();
     }
 
-    /// <summary>Unselects every layer and table.</summary>
+    /// <summary>
+    /// Selects the standalone videos; unless <paramref name="addToSelection"/> is set, what was
+    /// selected before is unselected first.
+    /// </summary>
+    public void SelectStandaloneVideos(IEnumerable<StandaloneVideo> videos, bool addToSelection = false)
+    {
+      if (!addToSelection)
+        Clear();
+      foreach (var video in videos ?? Enumerable.Empty<StandaloneVideo>())
+      {
+        if (video == null)
+          continue;
+        _selectedStandaloneVideos.Remove(video);
+        _selectedStandaloneVideos.Add(video);
+      }
+      OnSelectionChanged();
+    }
+
+    /// <summary>Unselects every layer, table and video.</summary>
     public void ClearSelection()
     {
-      if (_selectedLayers.Count == 0 && _selectedStandaloneTables.Count == 0 && _selectedTimelineSwimlanes.Count == 0
+      if (_selectedLayers.Count == 0 && _selectedStandaloneTables.Count == 0 && _selectedStandaloneVideos.Count == 0 && _selectedTimelineSwimlanes.Count == 0
           && _selectedTimelineLayers.Count == 0 && _selectedDataSourceCategories.Count == 0)
         return;
       Clear();
@@ -124,6 +145,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     {
       _selectedLayers.Clear();
       _selectedStandaloneTables.Clear();
+      _selectedStandaloneVideos.Clear();
       _selectedTimelineSwimlanes.Clear();
       _selectedTimelineLayers.Clear();
       _selectedDataSourceCategories.Clear();
