@@ -1,0 +1,30 @@
+using ArcGIS.Desktop.Mapping;
+using System.Collections.ObjectModel;
+
+namespace ArcGIS.Desktop.Sharing
+{
+  // The web layer page's request state (what SetInputParams keeps) and the layers and tables that it shares.
+  internal partial class WebLayerViewModel
+  {
+    private readonly object _locks = new object();
+    private Map _activeMap;
+    private string _manifestPath;
+    private string _targeServer;
+    private string _targetServerUrl;
+
+    public ObservableCollection<LayerItem> LayerItems { get; } = new ObservableCollection<LayerItem>();
+    public ObservableCollection<TableItem> TableItems { get; } = new ObservableCollection<TableItem>();
+
+    public bool ConfigOnly { get; set; }
+    public bool SelectionOnly { get; set; }
+    public bool Overwrite { get; set; }
+    public bool SaveServiceDefinition { get; set; }
+    public bool OfflineServiceDefinition { get; set; }
+    public string ServiceDefinitionSaveLocation { get; set; }
+
+    private bool _isScene, _isLinkChart, _publishToStandaloneServer;
+    public bool IsScene { get => _isScene; set => SetProperty(ref _isScene, value); }
+    public bool IsLinkChart { get => _isLinkChart; set => SetProperty(ref _isLinkChart, value); }
+    public bool PublishToStandaloneServer { get => _publishToStandaloneServer; set => SetProperty(ref _publishToStandaloneServer, value); }
+  }
+}
