@@ -149,6 +149,18 @@ namespace ArcGIS.Desktop.Sharing
     /// <summary>The page's own part of <see cref="Reset"/>.</summary>
     public virtual void ResetEx() { }
 
+    // The server connection that the page shares to: the module's current one unless the page connects to a server of its own.
+    protected int _serverConnectionID = -1;
+    internal virtual int GetServerConnectionID() => SharingModule.GetServerConnectionID();
+
+    // Where the page's service goes: a service definition (saved, or staged offline to the given place) and a portal or a
+    // standalone server.
+    public bool SaveServiceDefinition { get; set; }
+    public bool OfflineServiceDefinition { get; set; }
+    public string ServiceDefinitionSaveLocation { get; set; }
+    private bool _publishToStandaloneServer;
+    public bool PublishToStandaloneServer { get => _publishToStandaloneServer; set => SetProperty(ref _publishToStandaloneServer, value); }
+
     /// <summary>False (with the error shown) when the name is longer than the portal takes.</summary>
     public bool ValidateNameLength()
     {

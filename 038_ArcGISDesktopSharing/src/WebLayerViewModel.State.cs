@@ -18,13 +18,9 @@ namespace ArcGIS.Desktop.Sharing
     public bool ConfigOnly { get; set; }
     public bool SelectionOnly { get; set; }
     public bool Overwrite { get; set; }
-    public bool SaveServiceDefinition { get; set; }
-    public bool OfflineServiceDefinition { get; set; }
-    public string ServiceDefinitionSaveLocation { get; set; }
 
-    private bool _isScene, _isLinkChart, _publishToStandaloneServer;
+    private bool _isScene, _isLinkChart;
     public bool IsScene { get => _isScene; set => SetProperty(ref _isScene, value); }
     public bool IsLinkChart { get => _isLinkChart; set => SetProperty(ref _isLinkChart, value); }
-    public bool PublishToStandaloneServer { get => _publishToStandaloneServer; set => SetProperty(ref _publishToStandaloneServer, value); }
   }
 }
