@@ -1,5 +1,7 @@
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using System;
 using System.Collections.Generic;
@@ -160,6 +162,29 @@ namespace ArcGIS.Desktop.Sharing
     public string ServiceDefinitionSaveLocation { get; set; }
     private bool _publishToStandaloneServer;
     public bool PublishToStandaloneServer { get => _publishToStandaloneServer; set => SetProperty(ref _publishToStandaloneServer, value); }
+
+    protected readonly object _locks = new object();
+    protected int ProjectID => Project.Current.GetID();
+    public bool Overwrite { get; set; }
+    public string OverwriteDisplayName { get; set; }
+
+    // The server folder that the service goes to (-1: none chosen in the list).
+    private string _serverFolderDisplayName;
+    private int _serverFolderSelectedIndex = -1;
+    public string ServerFolderDisplayName { get => _serverFolderDisplayName; set => SetProperty(ref _serverFolderDisplayName, value); }
+    public int ServerFolderSelectedIndex { get => _serverFolderSelectedIndex; set => SetProperty(ref _serverFolderSelectedIndex, value); }
+
+    // Why the page can't share now, shown at the top of the pane.
+    private string _sharingPaneErrorMessage;
+    private Visibility _showSharingPaneErrorMessage = Visibility.Collapsed;
+    public string SharingPaneErrorMessage { get => _sharingPaneErrorMessage; set => SetProperty(ref _sharingPaneErrorMessage, value); }
+    public Visibility ShowSharingPaneErrorMessage { get => _showSharingPaneErrorMessage; set => SetProperty(ref _showSharingPaneErrorMessage, value); }
+
+    protected void SetSharingPaneErrorMessage(string message)
+    {
+      SharingPaneErrorMessage = message;
+      ShowSharingPaneErrorMessage = Visibility.Visible;
+    }
 
     /// <summary>False (with the error shown) when the name is longer than the portal takes.</summary>
     public bool ValidateNameLength()

@@ -6,7 +6,6 @@ namespace ArcGIS.Desktop.Sharing
   // The web layer page's request state (what SetInputParams keeps) and the layers and tables that it shares.
   internal partial class WebLayerViewModel
   {
-    private readonly object _locks = new object();
     private Map _activeMap;
     private string _manifestPath;
     private string _targeServer;
@@ -17,7 +16,6 @@ namespace ArcGIS.Desktop.Sharing
 
     public bool ConfigOnly { get; set; }
     public bool SelectionOnly { get; set; }
-    public bool Overwrite { get; set; }
 
     private bool _isScene, _isLinkChart;
     public bool IsScene { get => _isScene; set => SetProperty(ref _isScene, value); }
