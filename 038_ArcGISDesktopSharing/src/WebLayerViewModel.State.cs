@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using System.Collections.ObjectModel;
 
@@ -10,6 +11,8 @@ namespace ArcGIS.Desktop.Sharing
     private string _manifestPath;
     private string _targeServer;
     private string _targetServerUrl;
+
+    public TreeViewSelection ItemSelection { get; } = new TreeViewSelection();
 
     public ObservableCollection<LayerItem> LayerItems { get; } = new ObservableCollection<LayerItem>();
     public ObservableCollection<TableItem> TableItems { get; } = new ObservableCollection<TableItem>();
