@@ -399,6 +399,8 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 
 		#region "Implement Interface ValidationResultsContracts.IRulesExecutionCallback"
 		
+		public void OnExecutionStarted(ValidationResultsContracts.RuleExecutionInfo ruleExecutionInfo) => UpdateItemStatus(ruleExecutionInfo);
+
 		public async void OnExecutionCompleted(ValidationResultsContracts.RuleExecutionInfo ruleExecutionInfo)
 		{
 			// The item status is updated before the results refresh and before the log write, so

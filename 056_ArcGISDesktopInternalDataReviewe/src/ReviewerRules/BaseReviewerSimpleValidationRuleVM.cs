@@ -26,8 +26,6 @@ using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Internal.DataReviewer.Controls;
 using ArcGIS.Desktop.Internal.Core;
 using Version = System.Version;
-using RuleType = ArcGIS.Core.Data.DataReviewer.RuleType;
-using FrequencyUpdatingTypeIdentity = ArcGIS.Core.Data.DataReviewer.FrequencyUpdatingTypeIdentity;
 using System.Linq.Expressions;
 using ArcGIS.Desktop.Framework.Controls;
 using System.Diagnostics.CodeAnalysis;

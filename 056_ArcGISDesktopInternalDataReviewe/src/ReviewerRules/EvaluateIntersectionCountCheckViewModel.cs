@@ -15,7 +15,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder;
 using ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Ribbon.Internal.Mapping.Contrib;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {

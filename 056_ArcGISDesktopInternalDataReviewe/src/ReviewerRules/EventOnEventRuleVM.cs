@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.Events;
 using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using DataReviewer_Desktop;
 using ServiceContracts;
 using System;
 using System.CodeDom;

@@ -23,8 +23,6 @@ using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using RuleType = ArcGIS.Core.Data.DataReviewer.RuleType;
-using FrequencyUpdatingTypeIdentity = ArcGIS.Core.Data.DataReviewer.FrequencyUpdatingTypeIdentity;
 using ArcGIS.Desktop.Framework.Controls;
 using System.Diagnostics.CodeAnalysis;
 using ArcGIS.Desktop.Core.Events;

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Editing
@@ -27,5 +30,15 @@ namespace ArcGIS.Desktop.Internal.Editing
       base.OnUpdate();
       Enabled = !NeedsSelection || (MapView.Active?.Map?.SelectionCount ?? 0) > 0;
     }
+
+    protected override Task OnToolActivateAsync(bool hasMapViewChanged) => OnActivateImpl(hasMapViewChanged);
+
+    /// <summary>What the tool does when it is activated; the sketch tools add their own steps around it.</summary>
+    protected virtual Task OnActivateImpl(bool hasMapViewChanged) => base.OnToolActivateAsync(hasMapViewChanged);
+
+    protected override Task<bool> OnSketchCompleteAsync(Geometry geometry) => OnFinishSketch(geometry, null);
+
+    /// <summary>Takes the finished sketch, with the attributes of the feature it makes where there are any.</summary>
+    protected virtual Task<bool> OnFinishSketch(Geometry geometry, Dictionary<string, object> attributes) => base.OnSketchCompleteAsync(geometry);
   }
 }
