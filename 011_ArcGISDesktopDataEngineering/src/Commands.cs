@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Table;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.DataEngineering
 {
@@ -133,12 +134,12 @@ namespace ArcGIS.Desktop.DataEngineering
             foreach (var pane in FrameworkApplication.Panes)
             {
                 if (pane.ContentID == OutlineStatisticsViewModel.ViewPanelID)
-                    viewsHandles.Add(pane.InstanceID);
+                    viewsHandles.Add((uint)pane.InstanceID);
             }
 
             foreach (uint v in viewsHandles)
             {
-                var item = FrameworkApplication.Panes.FindPane(v);
+                var item = FrameworkApplication.Panes.FindPane((int)v);
                 outlineViewModel = item as OutlineStatisticsViewModel;
 
                 // A pane counts as a match only when its statistics belong to this layer's URI;
@@ -267,12 +268,12 @@ namespace ArcGIS.Desktop.DataEngineering
             foreach (var pane in FrameworkApplication.Panes)
             {
                 if (pane.ContentID == OutlineStatisticsViewModel.ViewPanelID)
-                    viewsHandles.Add(pane.InstanceID);
+                    viewsHandles.Add((uint)pane.InstanceID);
             }
 
             foreach (uint v in viewsHandles)
             {
-                var item = FrameworkApplication.Panes.FindPane(v);
+                var item = FrameworkApplication.Panes.FindPane((int)v);
                 outlineViewModel = item as OutlineStatisticsViewModel;
 
                 if (outlineViewModel.OutStats is not null &&

@@ -3,8 +3,14 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework;
+using DialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.DataEngineering
 {
@@ -105,9 +111,9 @@ namespace ArcGIS.Desktop.DataEngineering
 		}
 
 		/// <summary>A date shown in the given culture as the field's type shows it.</summary>
-		internal static string DateTimeToString(Field field, bool highPrecision, DateTime date, CultureInfo culture)
+		internal static string DateTimeToString(IDEField field, bool highPrecision, DateTime date, CultureInfo culture)
 		{
-			return FormatDate(date, GetDateType(field.FieldType, highPrecision), culture);
+			return FormatDate(date, GetDateType(field.Type, highPrecision), culture);
 		}
 
 		private static string FormatDate(DateTime date, short type, CultureInfo culture)
@@ -138,6 +144,64 @@ namespace ArcGIS.Desktop.DataEngineering
 			if (counts.Length > 1)
 				long.TryParse(counts[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out frequency);
 			return parts[0].Split(';').Select(v => DEField.GetValueFormatted(v, field, highPrecision).Replace("‽", ";")).ToArray();
+		}
+
+		/// <summary>The date and time reference a member's statistics are shown in; the module keeps one per member URI.</summary>
+		internal class TimeZoneSettings
+		{
+		}
+
+		/// <summary>Appended to a field name to carry the weight field of a raster chart.</summary>
+		internal const string weightFieldFormat = "__Weight__{0}";
+
+		/// <summary>The stored statistic types and the DEField properties that hold them.</summary>
+		internal static readonly Dictionary<DataEngineeringStatType, string> StatKeys = Enum.GetValues<DataEngineeringStatType>()
+			.ToDictionary(t => t, t => t.ToString());
+
+		/// <summary>Statistic columns whose value is a number whatever the field's type.</summary>
+		internal static readonly List<string> NumericColumnsForAlls = new List<string> { "Count", "NumberOfNulls", "NumberUniqueValues", "Outliers", "Skewness", "Kurtosis", "CoefficientOfVariation" };
+
+		/// <summary>Columns that hold text, copied as they are.</summary>
+		internal static readonly List<string> TextColumnsForAlls = new List<string> { "FieldName", "Alias", "NameToDisplay", "FieldTypeLabel" };
+
+		/// <summary>The layer selected in the contents, else the table selected there.</summary>
+		internal static MapMember GetSelectedMapMember()
+		{
+			var toc = DataEngineeringModule.MappingInternal?.ActiveTOC;
+			return (MapMember)toc?.MostRecentlySelectedLayer ?? toc?.MostRecentlySelectedStandaloneTable;
+		}
+
+		/// <summary>Whether the raster layer has an attribute table (image services never count).</summary>
+		internal static bool HasRAT(BasicRasterLayer layer)
+		{
+			return layer is not ImageServiceLayer && layer is not null && ((ArcGIS.Desktop.Internal.Mapping.IInternalLayer)layer).HasTable;
+		}
+
+		/// <summary>Asks whether to build the raster's attribute table and, on yes, opens the build tool for the layer.</summary>
+		internal static async Task ShowCreateRATToolMessageBox(string message, string layerURI, bool overwrite)
+		{
+			if (DialogManager.ShowMessageBox(message, LocalResources.DEResources.DataEngineering, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+				return;
+			var layer = await DataEngineeringModule.MappingInternal.GetMapMemberAsync(layerURI);
+			await Geoprocessing.OpenToolDialogAsync("management.BuildRasterAttributeTable", Geoprocessing.MakeValueArray(layer, overwrite ? "Overwrite" : "NONE"));
+		}
+
+		/// <summary>
+		/// The statistics of the member's open statistics pane; a pane that has none yet gets them read now. Null when no
+		/// pane shows the member.
+		/// </summary>
+		internal static async Task<OutlineStatistics> GetOutStatAsync(MapMember layer)
+		{
+			var vm = FrameworkApplication.Panes.OfType<OutlineStatisticsViewModel>().FirstOrDefault(p => p.LayerURI == layer.URI);
+			if (vm == null)
+				return null;
+			if (vm.OutStats == null)
+			{
+				var outStat = new OutlineStatistics(layer);
+				await outStat.ObtainFields();
+				vm.OutStats = outStat;
+			}
+			return vm.OutStats;
 		}
 	}
 }

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Windows;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Core.Controls;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.DataEngineering.LocalResources;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Geoprocessing;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Mapping;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.DragDrop;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using Button = ArcGIS.Desktop.Framework.Contracts.Button;
 

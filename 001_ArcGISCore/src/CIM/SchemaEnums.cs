@@ -632,6 +632,25 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the DataEngineeringStatType member of the CIM schema.</summary>
   public enum DataEngineeringStatType
   {
+    CoefficientOfVariation = 0,
+    Count = 1,
+    FirstQuartile = 2,
+    IQR = 3,
+    Kurtosis = 4,
+    LeastCommon = 5,
+    Maximum = 6,
+    Mean = 7,
+    Median = 8,
+    Minimum = 9,
+    Mode = 10,
+    NumberOfNulls = 11,
+    NumberUniqueValues = 12,
+    Outliers = 13,
+    Range = 14,
+    Skewness = 15,
+    StandardDeviation = 16,
+    Sum = 17,
+    ThirdQuartile = 18
   }
 
   /// <summary>Values of the DataEngineeringTreatFieldAsType member of the CIM schema.</summary>

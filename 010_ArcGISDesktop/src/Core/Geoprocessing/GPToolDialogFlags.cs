@@ -43,6 +43,15 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         /// </summary>
         ReturnLastParameterValues = 0x40,
 
+        /// <summary>The dialog shows in the task container</summary>
+        ShowTaskContainer = 0x80,
+
+        /// <summary>The dialog opens on its parameters tab</summary>
+        ShowOnParametersTab = 0x100,
+
+        /// <summary>The tab the dialog opens on becomes the active one</summary>
+        SetActiveTab = 0x200,
+
         /// <summary>
         /// GPPane | ShowEnv
         /// </summary>

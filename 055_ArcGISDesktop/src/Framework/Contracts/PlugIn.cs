@@ -307,6 +307,8 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>The ID of a configured command shown in its place, or null.</summary>
     public string ReferenceID { get; }
     public bool IsSeparator { get; }
+    public string TooltipHeading { get; internal set; }
+    public string Tooltip { get; internal set; }
   }
 
   /// <summary>
@@ -323,6 +325,13 @@ namespace ArcGIS.Desktop.Framework.Contracts
       bool isDefault = false, Delegate onClick = null, params object[] args)
     {
       _items.Add(new DynamicMenuItem(caption, image, isChecked, isEnabled, isDefault, onClick, args, null, false));
+    }
+
+    /// <summary>Adds an item with a tooltip (heading and text).</summary>
+    public void Add(string caption, object image, string tooltipHeading, string tooltip, object tooltipImage, bool isChecked,
+      bool isEnabled, bool isDefault, Delegate onClick, params object[] args)
+    {
+      _items.Add(new DynamicMenuItem(caption, image, isChecked, isEnabled, isDefault, onClick, args, null, false) { TooltipHeading = tooltipHeading, Tooltip = tooltip });
     }
 
     /// <summary>Shows the configured command with the given ID as an item.</summary>
