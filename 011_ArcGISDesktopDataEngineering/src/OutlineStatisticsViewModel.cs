@@ -31,7 +31,6 @@ namespace ArcGIS.Desktop.DataEngineering
             _view = view;
             _map = map;
             ContentID = ViewPanelID;
-            Content = new OutlineStatisticsView { DataContext = this };
         }
 
         /// <summary>Opens a pane on the member of the view's map; null without a map view.</summary>
@@ -46,6 +45,7 @@ namespace ArcGIS.Desktop.DataEngineering
             if (vm != null)
             {
                 vm.Caption = name;
+                vm.Content = new OutlineStatisticsView { DataContext = vm };
                 module.CacheOutStatVM(uri, vm);
             }
             return vm;

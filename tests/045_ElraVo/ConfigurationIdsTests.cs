@@ -81,6 +81,16 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
       // 012 (ArcGIS.Desktop.Defense)
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_defense_clearingGridsDrawGridsMapTool"),
+      // 011 (ArcGIS.Desktop.DataEngineering): the module, the statistics pane and the menus its menus show by reference
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_dataengineering"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_dataengineering_OutlineStatisticsViewModel"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_chartListMenu"), (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_chartListMenu_dataGrid"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_cleanToolsMenu"), (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_integrateToolsMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_formatToolsMenu"), (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_contructToolsMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_cleanToolsMenu_dataGrid"), (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_integrateToolsMenu_dataGrid"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_formatToolsMenu_dataGrid"), (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_contructToolsMenu_dataGrid"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_selectHeaderMenu"), (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_rowHeaderMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_columnHeaderMenu"), (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_chartHeaderMenu"),
       // 003 (ArcGIS.Desktop.Analyst3D)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_analyst3D_module"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_analyst3D_createTerrainDatasetWizard"),
