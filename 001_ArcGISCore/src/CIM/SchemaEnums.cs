@@ -657,11 +657,11 @@ namespace ArcGIS.Core.CIM
   public enum DataEngineeringTreatFieldAsType
   {
     NominalOrdinalText = 0,
-    NominalType = 1,
-    NumericType = 2,
+    NominalType = NominalOrdinalText,
     Quantitative = 3,
+    NumericType = Quantitative,
     Temporal = 4,
-    TimestampType = 5,
+    TimestampType = Temporal,
     UnSpecified = 6,
     Unknown = 7
   }
