@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Mapping
 			ItemType = itemType;
 		}
 
-		public StyleItemType ItemType { get; }
+		public StyleItemType ItemType { get; set; }
 
 		public string Name { get; set; }
 

@@ -88,6 +88,27 @@ namespace ArcGIS.Desktop.Mapping
   {
     public SymbolStyleItem(StyleItemType itemType) : base(itemType) { }
 
+    public SymbolStyleItem() : base(StyleItemType.Unknown) { }
+
+    /// <summary>The width in pixels of the patch that PreviewImage draws in.</summary>
+    public int PatchWidth { get; set; } = 50;
+
+    /// <summary>The height in pixels of the patch that PreviewImage draws in.</summary>
+    public int PatchHeight { get; set; } = 50;
+
+    /// <summary>The symbol drawn by the style service in a patch of PatchWidth by PatchHeight; none for an empty drawing.</summary>
+    public System.Windows.Media.ImageSource PreviewImage
+    {
+      get
+      {
+        var buffer = ArcGIS.Desktop.Internal.Mapping.Symbology.SymbolUtil.GenerateStyleItemPreviewBuffer(Symbol?.ToXml(),
+          new PatchShapeArgs { patchWidth = PatchWidth, patchHeight = PatchHeight });
+        if (buffer == null || buffer.GetSize() == 0)
+          return null;
+        return BitmapUtil.CreateBitmapFromBuffer(buffer.GetBuffer(), buffer.GetSize(), PatchHeight, PatchWidth);
+      }
+    }
+
     public CIMSymbol Symbol { get; set; }
 
     public override CIMObject GetObject() => Symbol;

@@ -33,5 +33,7 @@ public enum PatchType
 	eCube,
 	eSphere,
 	eCustom,
-	eDefault
+	eDefault,
+	/// <summary>The circle patch under its short name.</summary>
+	Circle = eCircle
 }

@@ -48,6 +48,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       }
     }
 
+    /// <summary>The color settings of the search are not taken from the active map (true unless a caller says otherwise).</summary>
+    public bool ForceNonMapContext { get; set; } = true;
+
     public StyleItemInternal SelectedItem
     {
       get => _selectedItem;
@@ -79,7 +82,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           Items.Clear();
         NotifyPropertyChanged(nameof(ObjectsFoundText));
         (service as IDesktopServiceRegisterSync)?.Advise(this);
-        var settings = Utilities.GetColorManagementSettingsFromActiveView(true);
+        var settings = Utilities.GetColorManagementSettingsFromActiveView(ForceNonMapContext);
         _searchCookie = service.StartSearch(null, _itemType, _contentFilter ?? service.CreateStyleContentFilterInterop(), text, true,
           StyleGroupOption.NoGrouping, true, settings.RGBColorProfile, settings.CMYKColorProfile, 32, false, -1);
         service.GetNextSearchResults(_searchCookie, 50, -1);
