@@ -110,6 +110,15 @@ namespace ArcGIS.Desktop.Mapping
       }
     }
 
+    /// <summary>The size that SetSize sets: the height of a text symbol, the largest marker of a point symbol, the widest stroke of another symbol; 0 for none.</summary>
+    public static double GetSize(this CIMSymbol symbol) => symbol switch
+    {
+      CIMTextSymbol text => text.Height,
+      CIMPointSymbol point => Layers(point).OfType<CIMMarker>().Select(m => m.Size).DefaultIfEmpty(0).Max(),
+      CIMMultiLayerSymbol multiLayer => Layers(multiLayer).OfType<CIMStroke>().Select(s => s.Width).DefaultIfEmpty(0).Max(),
+      _ => 0,
+    };
+
     /// <summary>Whether the symbol's sizes are in map units instead of points.</summary>
     public static void SetRealWorldUnits(this CIMSymbol symbol, bool useRealWorldUnits)
     {

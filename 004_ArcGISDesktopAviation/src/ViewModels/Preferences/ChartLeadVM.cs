@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
       {
         this._model.ToField = new ChartLeadText()
         {
-          Type = this.ToField.IsExpression ? ChartLeadFieldType.Expression : ChartLeadFieldType.Field,
+          Type = this.ToField.IsExpression ? ChartLeadFieldType.expression : ChartLeadFieldType.field,
           Value = this.ToField.IsExpression ? this.ToField.Expression : this.ToField.Field
         };
         this.Modified = this._model.IsEdited;
@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.Preferences
       {
         this._model.FromField = new ChartLeadText()
         {
-          Type = this.FromField.IsExpression ? ChartLeadFieldType.Expression : ChartLeadFieldType.Field,
+          Type = this.FromField.IsExpression ? ChartLeadFieldType.expression : ChartLeadFieldType.field,
           Value = this.FromField.IsExpression ? this.FromField.Expression : this.FromField.Field
         };
         this.Modified = this._model.IsEdited;
