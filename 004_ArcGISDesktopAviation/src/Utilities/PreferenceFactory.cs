@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Aviation.Utilities
                     Type = PreferenceType.AirspaceLines,
                     Types = new List<string>(),
                     Labels = new List<string>(),
-                    Units = ArcGIS.Core.CIM.esriUnits.DecimalDegrees.ToString(),
+                    Units = ArcGIS.Core.CIM.esriUnits.esriDecimalDegrees.ToString(),
                     ClusterTolerance = 0,
                     Filter = ""
                 };
