@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.TaskAssistant.Designer;
+using ArcGIS.Desktop.Internal.TaskAssistant.LocalResources;
+using System.Xml.Linq;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant
 {
@@ -154,6 +156,108 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       if (itemVM?.Model is TaskAssistantTaskItem task && TaskViewModel.CurrentTask?.Model != task)
         await ShowTaskSteps(task);
       Select(stepVM);
+    }
+
+    /// <summary>The designer's item: the current step or palette of the shown task, else the tree's selection.</summary>
+    private TaskAssistantTreeViewItemViewModel DesignerItem => HasControl ? TaskViewModel.CurrentStepOrPalette : SelectedTreeItem;
+
+    internal Task CreateNewTaskGroup()
+    {
+      var group = new TaskAssistantGroup(new XElement("group", new XElement("name", TaskAssistantViewRes.NewGroupName)));
+      return OperationManager.DoAsync(new NewTaskGroupOperation(group, TaskAssistantModel.CurrentTaskFile, SelectedTreeItem, ProjectItems, Tasks));
+    }
+
+    internal Task CreateNewTask()
+    {
+      var task = new TaskAssistantTask(TaskAssistantViewRes.NewTaskName);
+      return OperationManager.DoAsync(new NewTaskOperation(task, TaskAssistantModel.CurrentTaskFile, SelectedTreeItem, ProjectItems, Tasks));
+    }
+
+    /// <summary>Adds a step after the current one (in its palette for a palette step); an empty name takes the default.</summary>
+    internal async Task CreateNewStepAsync(bool isPaletteStep, string name, string tooltip, string description, bool autoRun)
+    {
+      if (!HasControl)
+        await ShowTaskSteps((SelectedTreeItem?.Model as TaskAssistantTreeViewItem)?.Item is TaskAssistantTask ? SelectedTreeItem.Model as TaskAssistantTaskItem
+          : SelectedTreeItem?.Parent?.Model as TaskAssistantTaskItem);
+      var step = new TaskAssistantStep(string.IsNullOrEmpty(name) ? TaskAssistantTaskViewRes.NewStepName : name)
+      { Tooltip = tooltip, UpperDescription = description, AutoRun = autoRun };
+      await OperationManager.DoAsync(new NewStepOperation(step, TaskAssistantModel.CurrentTaskFile, TaskViewModel, true, isPaletteStep));
+    }
+
+    internal Task CreateNewPaletteAsync()
+    {
+      var palette = new TaskAssistantPalette(TaskAssistantViewRes.NewPaletteName);
+      return OperationManager.DoAsync(new NewPaletteOperation(palette, TaskAssistantModel.CurrentTaskFile, TaskViewModel, TaskViewModel.CurrentStepOrPalette));
+    }
+
+    internal Task CreateNewPaletteStepAsync() => CreateNewStepAsync(true, "", "", "", false);
+
+    /// <summary>Puts the item's name in edit mode; the tree commits the new name.</summary>
+    internal void RenameItem()
+    {
+      if (DesignerItem != null)
+        DesignerItem.InEditMode = true;
+    }
+
+    internal Task DeleteItem()
+    {
+      var item = DesignerItem;
+      var file = TaskAssistantModel.CurrentTaskFile;
+      if (item is TaskAssistantGroupProjectItemViewModel group)
+        return OperationManager.DoAsync(new DeleteTaskGroupOperation(group, file, ProjectItems, Tasks));
+      if (item?.Model is TaskAssistantTaskItem)
+        return OperationManager.DoAsync(new DeleteTaskOperation(item, file, ProjectItems, Tasks));
+      if (item?.Model is TaskAssistantStepItem || item?.Model is TaskAssistantPaletteItem)
+        return OperationManager.DoAsync(new DeleteStepOperation(item, item.Parent, file, TaskViewModel));
+      return Task.CompletedTask;
+    }
+
+    internal void CutItem() => ToClipboard(true);
+
+    internal void CopyItem() => ToClipboard(false);
+
+    /// <summary>The clipboard keeps the item itself; a paste adds a copy of it (and deletes a cut item's node).</summary>
+    private void ToClipboard(bool isCut)
+    {
+      var item = DesignerItem;
+      if (item == null)
+        return;
+      foreach (var node in Tasks)
+        node.ClearCutItems();
+      TaskViewModel.CurrentTask?.ClearCutItems();
+      item.IsCut = isCut;
+      ClipboardHelper.CopyToClipboard(new List<TaskAssistantXMLObject> { ((TaskAssistantTreeViewItem)item.Model).Item }, isCut);
+    }
+
+    internal async Task PasteItem()
+    {
+      var file = TaskAssistantModel.CurrentTaskFile;
+      var cut = ClipboardHelper.IsCut ? Tasks.Select(n => n.CutItem).FirstOrDefault(n => n != null) ?? TaskViewModel.CurrentTask?.CutItem : null;
+      foreach (var item in TaskUtil.Safe(ClipboardHelper.ClipboardContents).ToList())
+      {
+        if (item is TaskAssistantGroup group)
+        {
+          var copy = new TaskAssistantGroup(new XElement("group", new XElement("name", group.Name), new XElement("description", group.Description)));
+          foreach (var task in group.Tasks)
+            copy.Tasks.Add((TaskAssistantTask)task.Clone());
+          await OperationManager.DoAsync(new PasteTaskGroupOperation(copy, cut, file, SelectedTreeItem, ProjectItems, Tasks));
+        }
+        else if (item is TaskAssistantTask task)
+        {
+          await OperationManager.DoAsync(new NewTaskOperation((TaskAssistantTask)task.Clone(), file, SelectedTreeItem, ProjectItems, Tasks));
+          if (cut != null)
+          {
+            cut.IsCut = false;
+            await OperationManager.DoAsync(new DeleteTaskOperation(cut, file, ProjectItems, Tasks));
+          }
+        }
+        else if (item is TaskAssistantStep step)
+          await OperationManager.DoAsync(new PasteStepOperation((TaskAssistantStep)step.Clone(), cut, file, TaskViewModel));
+        else if (item is TaskAssistantPalette palette)
+          await OperationManager.DoAsync(new PastePaletteOperation((TaskAssistantPalette)palette.Clone(), cut, file, TaskViewModel));
+      }
+      if (cut != null)
+        ClipboardHelper.ClearClipboard();
     }
 
     private async Task ShowTask(TaskAssistantXMLObject task)
