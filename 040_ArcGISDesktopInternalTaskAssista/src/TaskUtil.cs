@@ -10,6 +10,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   {
     internal static Guid NewGuid => Guid.NewGuid();
 
+    /// <summary>The folder of the task files that come with the program, a folder per language below it.</summary>
+    internal static string taskResourcesPath => System.IO.Path.Combine(ArcGIS.Desktop.Internal.Framework.FrameworkApplication.InstallPath, "Resources", "Tasks");
+
     /// <summary>
     /// Null when the text is no GUID.
     /// </summary>
