@@ -26,6 +26,8 @@ namespace ArcGIS.Desktop.Geostatistics
     public Dictionary<string, string> NewProps { get { return _newProps; } }
   }
 
+  internal delegate void GALayerChangedEventHandler(object sender, GALayerChangedEventArgs e);
+
   internal class GALayer : Layer, IDisposable
   {
     #region private members
@@ -83,6 +85,10 @@ namespace ArcGIS.Desktop.Geostatistics
         return false;  // notihing to update
       _settings[key] = value;
       return true;
+    }
+    internal Task<CIMGALayer> getCIMAsync()
+    {
+      return ((IInternalLayer)this).QueryCIMDefinitionAsync().ContinueWith(r => r.Result as CIMGALayer);
     }
     internal Task<bool> getIsoQualityAsync()
     {
