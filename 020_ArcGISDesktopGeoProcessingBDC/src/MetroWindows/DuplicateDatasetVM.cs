@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.GeoProcessing.BDC.Pages;
-using ArcGIS.Desktop.GeoProcessing.BDC.Util;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;

@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
                         // Each dataset path is the connection file path plus a backslash and the
                         // dataset name, and every entry starts with an empty
                         // QueryBuilderExpression.
-                        _BDCDatasetsList.Add(new BDCDatasetProperties(typeof(BDCDatasetProperties),
+                        _BDCDatasetsList.Add(new BDCDatasetProperties(
                             BDCWizard_SharedContent.Shared_BDCFilePath,
                             //name of dataset
                             tempJson.datasets[i].name.Value,

@@ -1,7 +1,5 @@
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.GeoProcessing.BDC.Exceptions;
-using ArcGIS.Desktop.GeoProcessing.BDC.Resources;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
