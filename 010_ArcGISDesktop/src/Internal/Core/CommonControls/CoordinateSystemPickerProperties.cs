@@ -41,6 +41,15 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 
     public SpatialReference SpatialReference => _spatialReference;
 
+    private int _selectedFactoryCode;
+
+    /// <summary>The factory code (WKID) of the coordinate system chosen, or the one the picker starts at.</summary>
+    public int SelectedFactoryCode
+    {
+      get => _selectedFactoryCode;
+      set => SetProperty(ref _selectedFactoryCode, value);
+    }
+
     /// <summary>The viewing mode of the map whose layers' coordinate systems the picker lists.</summary>
     public ArcGIS.Core.CIM.MapViewingMode MapViewingMode { get; set; }
 
@@ -50,6 +59,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
     public Task SetSpatialReference(SpatialReference spatialReference)
     {
       _spatialReference = spatialReference;
+      if (spatialReference != null)
+        SelectedFactoryCode = spatialReference.Wkid;
       NotifyPropertyChanged(nameof(SpatialReference));
       NotifyPropertyChanged(nameof(CoordinateSystemPickerPropertiesValidationResult));
       return Task.CompletedTask;
