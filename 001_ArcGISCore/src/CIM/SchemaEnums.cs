@@ -1775,7 +1775,16 @@ namespace ArcGIS.Core.CIM
   public enum SwipeDirection
   {
     None = 0,
-    Right = 1
+    Right = 1,
+    Left = 2,
+    Top = 3,
+    Bottom = 4,
+    Up = 5,
+    Unknown = 6,
+    FromOutOfFrameToRight = 7,
+    FromOutOfFrameToLeft = 8,
+    FromOutOfFrameToTop = 9,
+    FromOutOfFrameToBottom = 10
   }
 
   /// <summary>Values of the SnapRequestType member of the CIM schema.</summary>

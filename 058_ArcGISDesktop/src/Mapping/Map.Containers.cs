@@ -109,6 +109,7 @@ namespace ArcGIS.Desktop.Mapping
       var paths = tables?.Where(t => t != null && t.Map == this).Select(t => t.URI).ToArray();
       if (paths == null || paths.Length == 0)
         return;
+      Events.StandaloneTablesRemovingEvent.PublishAsync(new Events.StandaloneTablesRemovingEventArgs(tables.Where(t => t != null && t.Map == this)));
       MappingModule.Current.MapAuthoringService.RemoveStandaloneTables(Project.Current.GetID(), URI, paths, true);
     }
 

@@ -130,6 +130,7 @@ namespace ArcGIS.Desktop.Mapping
         public void OnRemoveFromProject()
         {
             ArcGIS.Desktop.Internal.Mapping.Events.MapRemovingInternalEvent.PublishAsync(new ArcGIS.Desktop.Internal.Mapping.Events.MapRemovingInternalEventArgs(Path));
+            Events.MapRemovingEvent.PublishAsync(new Events.MapRemovingEventArgs(Path));
             Events.MapRemovedEvent.Publish(new Events.MapRemovedEventArgs(Path));
         }
 

@@ -575,6 +575,7 @@ namespace ArcGIS.Desktop.Mapping
       if (layer == null || layer.LegendStatus != LegendStatus.Loaded)
         return;
       layer.SetLegendGroups(MapAuthoringService.LoadLayerLegend(repositoryID, layer.Map?.URI, layer.URI));
+      LegendClassChangedEvents.Publish(new LegendClassChangedEventArgs(layer));
       PublishMemberChanged(layer, MapMemberEventHint.Renderer);
     }
 

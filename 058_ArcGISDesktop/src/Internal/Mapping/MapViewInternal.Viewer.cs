@@ -179,7 +179,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Raised when the viewer's window changes its size.</summary>
     public event EventHandler ViewSizeChanged;
 
-    private void OnViewerHostSizeChanged(object sender, SizeChangedEventArgs e) => ViewSizeChanged?.Invoke(this, EventArgs.Empty);
+    private void OnViewerHostSizeChanged(object sender, SizeChangedEventArgs e)
+    {
+      ViewSizeChanged?.Invoke(this, EventArgs.Empty);
+      ArcGIS.Desktop.Mapping.Events.MapPaneSizeChangedEvent.Publish(new ArcGIS.Desktop.Mapping.Events.MapPaneSizeChangedEventArgs());
+    }
 
     #endregion
 
