@@ -26,5 +26,10 @@ namespace ArcGIS.Core.Internal.CIM
     [DescriptionAttribute("Indicates a Presentation Page transition by fading from one Presentation page to the next. The presentation will take specified duration seconds to fade from one page to the next.")]
     Fade = 2,
 
+    /// <summary>
+    /// Indicates a Presentation Page transition by flying the view from one Presentation page to the next, in the page transition's fly mode.
+    /// </summary>
+    Fly = 3,
+
   }
 }

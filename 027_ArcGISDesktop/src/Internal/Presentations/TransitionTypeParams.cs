@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				// Any transition other than a swipe reports Unknown no matter what direction was
 				// stored, so Equals and GetHashCode ignore the stored direction for those kinds
 				// and they compare equal by kind alone.
-				if (TransitionType != PresentationTransitionType.SwipeTransition)
+				if (TransitionType != PresentationTransitionType.Swipe)
 				{
 					return SwipeDirection.Unknown;
 				}
