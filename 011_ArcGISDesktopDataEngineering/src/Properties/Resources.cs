@@ -4,8 +4,8 @@ namespace ArcGIS.Desktop.DataEngineering.Properties
     internal static class Resources
     {
         /// <summary>
-        /// The summary toolbox that CalculateStatsUsingTool writes to the temp folder: its Summary tool takes the
-        /// table and the fields and reports them in an OUTPUT message (the plainest working form).
+        /// The summary toolbox that CalculateStatsUsingTool writes to the temp folder: its Summary tool reads the
+        /// table's fields and reports each one's count, minimum, maximum and mean as JSON in an OUTPUT message.
         /// </summary>
         internal static string ss => @"
 import arcpy as ARCPY
@@ -23,7 +23,15 @@ class Summary(object):
         param1 = ARCPY.Parameter(displayName=""Fields"", name=""fields"", datatype=""GPString"", parameterType=""Optional"", direction=""Input"")
         return [param0, param1]
     def execute(self, parameters, messages):
-        ARCPY.AddMessage(""OUTPUT"" + (parameters[1].valueAsText or """"))
+        import json
+        stats = {}
+        for field in [f.strip() for f in (parameters[1].valueAsText or """").replace("","", "";"").split("";"") if f.strip()]:
+            values = [row[0] for row in ARCPY.da.SearchCursor(parameters[0].valueAsText, [field]) if row[0] is not None]
+            numbers = [v for v in values if isinstance(v, (int, float))]
+            stats[field] = {""count"": len(values)}
+            if numbers:
+                stats[field].update(min=min(numbers), max=max(numbers), mean=sum(numbers) / len(numbers))
+        ARCPY.AddMessage(""OUTPUT"" + json.dumps(stats))
         return
 ";
     }
