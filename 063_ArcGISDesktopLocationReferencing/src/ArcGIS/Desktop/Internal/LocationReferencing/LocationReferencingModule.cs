@@ -68,7 +68,7 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
                 // role. Anything else, including null, reports none.
                 if (!(item is IInternalMapMember mapMember) || (!(item is Layer layer) && !(item is StandaloneTable table)))
                 {
-                    return ((int)LRSLayerInfoEntityType.none);
+                    return ((int)LrsEntityType.none);
                 }
 
                 var dataConnection = mapMember.DataConnection;
@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
 
                 //Check for null and empty
                 if(datasetName is null || datasetName.IsEmpty())
-                    return ((int)LRSLayerInfoEntityType.none);
+                    return ((int)LrsEntityType.none);
 
                 // Only layer infos tied to an LRS and matching this member's ID count. When
                 // several match, the first one decides the entity type.
@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
                 Logger.Error(e);
             }
 
-            return ((int)LRSLayerInfoEntityType.none);
+            return ((int)LrsEntityType.none);
         }
 
         internal static EditEventListener EditListener
