@@ -26,7 +26,7 @@ using WpfMessageBox = System.Windows.MessageBox;
 
 namespace ArcGIS.Desktop.Internal.Mapping.TOC
 {
-	public class TOCMapMemberViewModel : TOCItemViewModel, IAdornableTOCItem
+	public class TOCMapMemberViewModel : TOCItemViewModel, IAdornableTOCItem, ITOCDragSource
 	{
 		protected TOCView _tocView;
 		private MapMember _mapMember;
@@ -51,6 +51,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 			this._mapMember.PropertyChanged += new PropertyChangedEventHandler(this.MapMember_PropertyChanged);
 			_automationId = TOCUtils.FormatAutomationID(mapMember.GetType().Name, mapMember.Name);
 		}
+
+		public object DraggedModel => Model;
 
 		public override string ToString()
 		{
