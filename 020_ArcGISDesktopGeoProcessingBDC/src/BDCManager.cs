@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Framework.Dialogs;
+using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.GeoProcessing.BDC.LocalResources;
 using ArcGIS.Desktop.GeoProcessing.BDC.Pages;
 using ArcGIS.Desktop.Framework;

@@ -21,6 +21,7 @@ using System.Xml.Schema;
 using ProjItem = ArcGIS.Desktop.Core.Item;
 using ArcGIS.Desktop.GeoProcessing.BDC.Pages;
 using ArcGIS.Desktop.Internal.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.GeoProcessing.BDC
 {

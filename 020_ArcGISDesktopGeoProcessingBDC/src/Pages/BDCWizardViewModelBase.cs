@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
             {
                 // Any IsCurrentPage change on this page, whether it becomes true or false, makes
                 // it the shared CurrentPage.
-                BDCWizard_SharedContent.CurrentPage = (WizardPage)this;
+                BDCWizard_SharedContent.CurrentPage = this;
             }
         }
 

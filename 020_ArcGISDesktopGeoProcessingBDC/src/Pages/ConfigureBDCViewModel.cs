@@ -222,9 +222,7 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
                             }
                     }
                 }),
-                () => true,
-                commandExecuteOffUi: false,
-                commandCanExecuteOffUi: false);
+                () => true);
             }
         }
         // Called when a row is double clicked - same behaviour as the Properties button

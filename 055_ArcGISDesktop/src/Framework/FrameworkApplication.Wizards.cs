@@ -55,6 +55,7 @@ namespace ArcGIS.Desktop.Framework
       {
         if (!(CustomizationRegistry.CreateInstance(pageRecord) is WizardPage page))
           continue;
+        page.ID = pageRecord.ID;
         if (string.IsNullOrEmpty(page.Caption))
           page.Caption = pageRecord.Caption ?? string.Empty;
         pages.Add((pageRecord, page));

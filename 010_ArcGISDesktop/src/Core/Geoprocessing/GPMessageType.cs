@@ -54,6 +54,8 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
 		Start = ProcessStart,
 		Stop = ProcessEnd,
 		GPMessageTypeDefinition = ProcessDefinition,
-		GPMessageTypeWarning = Warning
+		GPMessageTypeWarning = Warning,
+		ErrorMessage = Error,
+		WarningMessage = Warning
 	}
 }

@@ -20,6 +20,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     private string _caption = string.Empty;
     private string _description = string.Empty;
 
+    /// <summary>The page's id in the configuration.</summary>
+    public string ID { get; internal set; }
+
     /// <summary>The data the pages of the wizard share.</summary>
     public object Data { get; set; }
 
