@@ -94,6 +94,11 @@ namespace Tests.ElraVo
       // 003 (ArcGIS.Desktop.Analyst3D)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_analyst3D_module"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_analyst3D_createTerrainDatasetWizard"),
+      // 020 (ArcGIS.Desktop.GeoProcessing.BDC)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_bdc_module"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_bdc_NewBigDataConnectionDockPane"),
+      (esriCustomizationRecordType.esriRecTypeWizard, "esri_bdc_NewBigDataConnection_Wizard"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_bdc_BDCDatasetsProperties"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
@@ -110,6 +115,7 @@ namespace Tests.ElraVo
     private static readonly (string Sheet, string Page)[] PagesLookedUp =
     {
       ("esri_core_optionsPropertySheet", "esri_core_locationSourcesPage"),
+      ("esri_bdc_BDCDatasetsProperties", "esri_bdc_BDCFieldsPage"),
     };
 
     private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
