@@ -193,7 +193,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
 			// The state and the button are switched together so the persisted-favorite condition
 			// matches the single toggle shown, either remove or add.
-			if (item.FavoriteState == FavoriteStates.PartOfNewProjects)
+			if (item.FavoriteState == FavoriteStates.Persist_Favorite)
 			{
 				ArcGIS.Desktop.Framework.FrameworkApplication.State.Activate("esri_favoriteItem_isPersisted");
 				AddReference("esri_favoriteItemRemoveFromNewProjectButton");

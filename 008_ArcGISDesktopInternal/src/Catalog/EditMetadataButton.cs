@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
 		{
 			// Lookup order matters: a catalog item takes precedence over a map item, and a map
 			// item over a layout item.
-			Core.Item selectedItem = GeoDatabaseModule.GetItem();
+			ArcGIS.Desktop.Core.Item selectedItem = GeoDatabaseModule.GetItem();
 			if (selectedItem == null)
 			{
 				selectedItem = GeoDatabaseModule.MappingMetadata.GetSelectedItem();

@@ -192,6 +192,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.LocalResources {
         /// <summary>
         ///   Looks up a localized string similar to Feature Dataset.
         /// </summary>
+        public static global::System.String UnknownLabel {
+            get {
+                return GetResourceString("UnknownLabel");
+            }
+        }
+        
         public static global::System.String FeatureDatasetLabel {
             get {
                 return GetResourceString("FeatureDatasetLabel");
