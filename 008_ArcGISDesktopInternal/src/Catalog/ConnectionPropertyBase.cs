@@ -17,6 +17,11 @@ namespace ArcGIS.Desktop.Internal.Catalog
 
     public abstract bool IsEnabled { get; set; }
 
+    /// <summary>Whether the field is the connection file's name, or the optional properties' grid.</summary>
+    public bool IsConnFileName => this is ConnFileNameProperty;
+
+    public bool IsOptional => this is OptionalProperty;
+
     public bool IsRequired
     {
       get { return _isRequired; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Security;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -209,6 +210,83 @@ namespace ArcGIS.Desktop.Internal.Catalog
       if (properties.TryGetValue("USER", out string user))
         UserName = user;
       NewDatabaseList = true;
+    }
+
+    /// <summary>The view's password box, registered on its first change so that it can be cleared.</summary>
+    public IPasswordView PasswordView { get; set; }
+
+    /// <summary>The BigQuery refresh token that the view's second password box holds.</summary>
+    public SecureString RefreshToken { get; set; } = new SecureString();
+
+    public IRefreshTokenPasswordView RefreshTokenView { get; set; }
+
+    /// <summary>A connection string that the dialog is opened with; the view reads it once when loaded.</summary>
+    public string ConnectionString { get; set; } = string.Empty;
+
+    private ObservableCollection<string> _databaseList = new ObservableCollection<string>();
+    public ObservableCollection<string> DatabaseList
+    {
+      get { return _databaseList; }
+      set { SetProperty(ref _databaseList, value, () => DatabaseList); }
+    }
+
+    private ObservableCollection<string> _bigQueryProjectIDList = new ObservableCollection<string>();
+    public ObservableCollection<string> BigQueryProjectIDList
+    {
+      get { return _bigQueryProjectIDList; }
+      set { SetProperty(ref _bigQueryProjectIDList, value, () => BigQueryProjectIDList); }
+    }
+
+    private ObservableCollection<string> _bigQueryDefaultDatasetList = new ObservableCollection<string>();
+    public ObservableCollection<string> BigQueryDefaultDatasetList
+    {
+      get { return _bigQueryDefaultDatasetList; }
+      set { SetProperty(ref _bigQueryDefaultDatasetList, value, () => BigQueryDefaultDatasetList); }
+    }
+
+    /// <summary>Reads the platform, instance, database and user that a connection string names.</summary>
+    public async void GetDatabaseConnectionPropertiesFromConnectionString(string connectionString)
+    {
+      string[] properties = await DatabaseConnectionUtil.ParseConnectionStringAsync(connectionString);
+      DatabasePlatform = DatabaseConnectionUtil.GetDatabasePlatform(properties);
+      DBMSInstance = DatabaseConnectionUtil.GetConnectionPropertyValue(properties, "INSTANCE");
+      DatabaseName = DatabaseConnectionUtil.GetConnectionPropertyValue(properties, "DATABASE");
+      UserName = DatabaseConnectionUtil.GetConnectionPropertyValue(properties, "USER");
+    }
+
+    public async void OnDatabaseDropdownList() => DatabaseList = await LoadDerivedAsync(DatabaseConnectionViewRes.Database);
+
+    public async void OnBigQueryProjectIDDropdownList() => BigQueryProjectIDList = await LoadDerivedAsync(DatabaseConnectionViewRes.CDWProjectIDLabel);
+
+    public async void OnBigQueryDefaultDatasetDropdownList() => BigQueryDefaultDatasetList = await LoadDerivedAsync(DatabaseConnectionViewRes.CDWDefaultDatasetLabel);
+
+    /// <summary>
+    /// The values that the platform's connection model lists for one of its derived properties (the
+    /// databases of the instance, BigQuery's projects and datasets), asked with the dialog's entries.
+    /// </summary>
+    private async Task<ObservableCollection<string>> LoadDerivedAsync(string resource)
+    {
+      DatabaseConnectionModel model = DatabaseConnectionUtil.GetDatabaseConnectionModel(DatabasePlatform);
+      if (model == null)
+        return new ObservableCollection<string>();
+      var properties = new Dictionary<string, ConnectionPropertyBase>();
+      foreach (ConnectionPropertyInfoBase info in model.GetConnectionProperties())
+      {
+        ConnectionPropertyBase property = info switch
+        {
+          TextBoxPropertyInfo t => new TextBoxProperty(t),
+          ServerPortPropertyInfo sp => new ServerPortProperty(sp),
+          ComboBoxPropertyInfo c => new ComboBoxProperty(c),
+          AuthenticationPropertyInfo a => new AuthenticationProperty(a),
+          DerivedPropertyInfo d => new DerivedProperty(model, d),
+          OptionalPropertyInfo o => new OptionalProperty(o),
+          _ => null
+        };
+        if (property != null)
+          properties[info.Key] = property;
+      }
+      model.PopulateConnectionProperties(DBMSInstance, DatabaseName, DatabaseConnectionUtil.GetAuthenticationType(AuthenticationType), UserName, UserPassword, properties);
+      return await model.LoadDerived(resource, properties) ?? new ObservableCollection<string>();
     }
 
     private static string StripPrefix(string value, string prefix)

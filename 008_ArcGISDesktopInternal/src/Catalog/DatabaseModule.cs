@@ -31,6 +31,7 @@ using ArcGIS.Desktop.Internal.Catalog.Properties;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using ArcGIS.Desktop.Internal.Catalog.DatabaseTools.CopyToDatabase.ViewModels;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using Utilities = ArcGIS.Desktop.Internal.Catalog.CatalogUtilities;
 

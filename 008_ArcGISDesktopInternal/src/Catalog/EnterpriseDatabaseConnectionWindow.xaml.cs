@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
     /// </summary>
     public static string GetUpdatePassword(UIElement element)
     {
-      return DatabaseConnectionDialogViewModel.SecureStringToString((System.Security.SecureString)element.GetValue(UpdatePasswordProperty));
+      return DatabaseConnectionUtil.SecureStringToString((System.Security.SecureString)element.GetValue(UpdatePasswordProperty));
     }
 
     /// <summary>
@@ -150,7 +150,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
     /// </summary>
     public static string GetUpdateRefreshTokenPassword(UIElement element)
     {
-      return DatabaseConnectionDialogViewModel.SecureStringToString((System.Security.SecureString)element.GetValue(UpdateRefreshTokenPasswordProperty));
+      return DatabaseConnectionUtil.SecureStringToString((System.Security.SecureString)element.GetValue(UpdateRefreshTokenPasswordProperty));
     }
 
     private static void OnUpdateRefreshTokenPasswordBindingPropertyChanged(DependencyObject d,

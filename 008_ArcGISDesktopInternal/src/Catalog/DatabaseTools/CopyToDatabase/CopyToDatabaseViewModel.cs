@@ -7,7 +7,7 @@ using System.Windows.Input;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 
-namespace ArcGIS.Desktop.Internal.Catalog
+namespace ArcGIS.Desktop.Internal.Catalog.DatabaseTools.CopyToDatabase.ViewModels
 {
   /// <summary>
   /// The view model of the copy to database dialog (CopyToDatabaseView) that the database module
@@ -124,6 +124,42 @@ namespace ArcGIS.Desktop.Internal.Catalog
     {
       return ConfigKeyword;
     }
+
+    /// <summary>The row whose target name is being edited, -1 when none.</summary>
+    public int CurrentRow { get; set; } = -1;
+
+    /// <summary>A network's target name before and after the user renamed it.</summary>
+    public string OldTargetName { get; set; } = string.Empty;
+
+    public string NewTargetName { get; set; } = string.Empty;
+
+    /// <summary>Whether a network's target name was edited and its junctions are still to be renamed.</summary>
+    public bool IsEditModeModified { get; private set; }
+
+    public void SetEditModeModified() => IsEditModeModified = true;
+
+    public void SetEditModeUnchanged() => IsEditModeModified = false;
+
+    public List<SourceTargetNames> GetSourceTarget() => SourceTargetNameCollection.ToList();
+
+    public string GetNewTargetName(int row) => row >= 0 && row < SourceTargetNameCollection.Count ? SourceTargetNameCollection[row].TargetName : string.Empty;
+
+    public string GetDataType(int row) => row >= 0 && row < SourceTargetNameCollection.Count ? SourceTargetNameCollection[row].SourceType ?? string.Empty : string.Empty;
+
+    /// <summary>Network datasets, trace and utility networks: their system junctions are named after them.</summary>
+    public bool IsNetworkDataType(string type) => type != null && type.EndsWith("_network", System.StringComparison.OrdinalIgnoreCase);
+
+    /// <summary>Renames the junctions of a renamed network ("old_Junctions" becomes "new_Junctions").</summary>
+    public void UpdateJunctionName(string oldTargetName, string newTargetName)
+    {
+      foreach (var names in SourceTargetNameCollection)
+      {
+        if (string.Equals(names.TargetName, oldTargetName + "_Junctions", System.StringComparison.OrdinalIgnoreCase))
+          names.TargetName = newTargetName + "_Junctions";
+      }
+    }
+
+    public static void Refresh(System.Windows.Controls.DataGrid dataGrid) => dataGrid.Items.Refresh();
 
     private static string Quote(string value)
     {

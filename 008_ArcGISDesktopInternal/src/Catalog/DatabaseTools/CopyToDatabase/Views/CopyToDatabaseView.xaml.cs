@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Internal.Framework.Metro;
+using ArcGIS.Desktop.Internal.Catalog.DatabaseTools.CopyToDatabase.ViewModels;
 using System;
 using System.Windows;
 using System.Windows.Controls;
