@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Shapes;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Core;
