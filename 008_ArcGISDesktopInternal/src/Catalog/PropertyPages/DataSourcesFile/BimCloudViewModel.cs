@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Catalog.PropertyPages;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
@@ -21,12 +20,9 @@ using ArcGIS.Desktop.Internal.Catalog.APIConnections;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Layouts;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;
-using WinUIGeometry = ArcGIS.Desktop.Internal.Framework.WinUI;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile

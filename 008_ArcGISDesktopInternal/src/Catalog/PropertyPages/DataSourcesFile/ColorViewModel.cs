@@ -8,7 +8,6 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Media;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Catalog.PropertyPages;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
@@ -16,12 +15,9 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Layouts;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Catalog.LocalResources;
-using WinUIGeometry = ArcGIS.Desktop.Internal.Framework.WinUI;
 using ArcGIS.Desktop.Internal.Catalog.Properties;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DataSourcesFile
