@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.RelationshipClass;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Table;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.Topology;
 using ArcGIS.Desktop.Internal.DesktopService;
 using Xunit;
@@ -58,5 +60,23 @@ namespace Tests.Catalog
       rule.AddRule = true;
       Assert.Equal(RulesViewModel.EditState.Modified, rule.EditState);
     }
-  }
+  
+    // Job: the table's relationships page lists each relationship class with its four main rows (the values taken
+    // out of the set) and its other properties under a group of their own.
+    [Fact]
+    public void RelationshipsPageListsClassesWithMainRowsAndOthers()
+    {
+      var info = new PropertySet().Add("INFO_ROLE", "Origin").Add("INFO_CARDINALITY", "1-M").Add("NOTIFICATION", "None");
+      var vm = new RelationshipsViewModel();
+      vm.LoadChildren(new PropertySet().Add("ParcelsToOwners", info).Add("skipped", "not a set"));
+
+      var relationship = vm.Children.Single();
+      Assert.Equal("ParcelsToOwners", relationship.Name);
+      var main = (DisplayPropertiesViewModel)relationship.Children[0];
+      Assert.Equal(new[] { "Origin", "", "1-M", "" }, main.Children.Select(r => r.PropertyValue));
+      Assert.False(info.ContainsKey("INFO_ROLE"));
+      var others = (DisplayPropertiesViewModel)((RelationshipPropertiesViewModel)relationship.Children[1]).Children.Single();
+      Assert.Single(others.Children);
+    }
+}
 }
