@@ -306,6 +306,9 @@ namespace ArcGIS.Desktop.Core
 
     IEnumerable<Item> IItemInternal.GetItems(BrowseConcerns concerns) => GetItemsCore(concerns);
 
+    /// <summary>The item's children, fetched on first use.</summary>
+    public IEnumerable<Item> GetItems() => GetItemsCore(null);
+
     void IItemInternal.RefreshChildren(BrowseConcerns concerns) => FetchChildren(concerns ?? BrowseConcerns.Refresh);
 
     /// <summary>A snapshot of the children fetched so far.</summary>
