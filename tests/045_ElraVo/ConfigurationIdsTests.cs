@@ -52,6 +52,18 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_addFavoriteButton"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_openFileLocation"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_addProjectItemToNewProjectsButton"),
+      // 008 (ArcGIS.Desktop.Catalog)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_geodatabase_module"),
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_database_module"),
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_propertyPage_module"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_tablePropertySheet"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_orientedImageryDatasetPropertySheet"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_topologyPropertySheet"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_traceNetworkPropertySheet"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_DataSourcesFilePropertySheet"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_databasePropertySheet"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_relationshipClassPropertySheet"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_projectItemEditMetadata"),
       // 058 (ArcGIS.Desktop.Mapping)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_mapping"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_mapping_mapPane"),
