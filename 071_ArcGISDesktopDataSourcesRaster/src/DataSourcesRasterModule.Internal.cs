@@ -80,5 +80,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       return handle == IntPtr.Zero ? null : Interop.CreateGeometryWrapperOnHandle(handle);
     }
 
+    #endregion
+
   }
 }
