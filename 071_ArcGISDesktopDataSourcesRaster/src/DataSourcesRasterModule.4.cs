@@ -97,23 +97,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       await ShowRFxPropertiesEditor(rfDescriptor);
     }
     
-    /// <summary>
-    /// Looked up lazily on first use. At that point the module is registered once with the service
-    /// through Advise, and the same instance is returned afterwards.
-    /// </summary>
-    internal static IRasterTypeService RasterTypeService
-    {
-      get
-      {
-        if (_rasterTypeService == null)
-        {
-          _rasterTypeService = ServiceManager.Find<IRasterTypeService>();
-          ((_rasterTypeService) as IDesktopServiceRegisterSync).Advise(DataSourcesRasterModule.Current);
-        }
-        return _rasterTypeService;
-      }
-    }
-
     internal static Task<string[]> QueryRasterTypeNames(Progressor prog)
     {
             return QueuedTask.Run(() => 

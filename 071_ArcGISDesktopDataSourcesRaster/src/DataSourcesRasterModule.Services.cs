@@ -89,6 +89,23 @@ namespace ArcGIS.Desktop.DataSourcesRaster
 
     internal static IRasterPropertiesService RasterPropertiesService => FindService(ref _rasterPropertiesService);
 
+    /// <summary>
+    /// Looked up lazily on first use. At that point the module is registered once with the service
+    /// through Advise, and the same instance is returned afterwards.
+    /// </summary>
+    internal static IRasterTypeService RasterTypeService
+    {
+      get
+      {
+        if (_rasterTypeService == null)
+        {
+          _rasterTypeService = ServiceManager.Find<IRasterTypeService>();
+          ((_rasterTypeService) as IDesktopServiceRegisterSync).Advise(DataSourcesRasterModule.Current);
+        }
+        return _rasterTypeService;
+      }
+    }
+
     internal static IImageClassificationService ImageClassificationService => FindService(ref _imageClassificationService);
 
     internal static IRasterFunctionEditorService RasterFunctionEditorService => FindService(ref _rasterFunctionEditorService);

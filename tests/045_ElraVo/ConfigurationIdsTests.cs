@@ -77,6 +77,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_taskassistant_DesignerViewModel"),
       // 071 (ArcGIS.Desktop.DataSourcesRaster)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_datasourcesraster"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_datasourcesraster_STACConnectionPropertySheet"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
       // 012 (ArcGIS.Desktop.Defense)

@@ -63,5 +63,22 @@ namespace Tests.DataSourcesRaster
       Assert.Equal("https://stac.example/data/items/a.json", Assert.Single(info.ItemLinks).Item1);
       Assert.False(info.HasSearchLinks);
     }
+
+    // A STAC item's assets take their role from their roles (the first known one, case ignored);
+    // the thumbnail's address is resolved against the item's, and only data assets are counted.
+    [Fact]
+    public void ItemAssetsTakeTheirRolesAndResolveTheirAddresses()
+    {
+      var feature = new Dictionary<string, object>(PortalUtils.ToJSONObject(
+        "{\"assets\":{" +
+        "\"B04\":{\"href\":\"B04.tif\",\"roles\":[\"reflectance\",\"DATA\"]}," +
+        "\"preview\":{\"href\":\"./preview.png\",\"roles\":[\"thumbnail\"]}," +
+        "\"info\":{\"href\":\"info.xml\",\"roles\":[\"other\"]}}}"));
+
+      var assets = new STACItemAssets("https://stac.example/items/a.json", feature, null, new System.Uri("https://stac.example/items/a.json"), false);
+
+      Assert.Equal(1, assets.GetDataAssetCount());
+      Assert.Equal("https://stac.example/items/preview.png", assets.ThumbnailHref);
+    }
   }
 }

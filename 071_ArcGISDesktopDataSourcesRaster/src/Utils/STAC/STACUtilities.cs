@@ -100,6 +100,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC
       return paths.Count > 0 ? paths : null;
     }
 
+    /// <summary>The asset's role: the first of its "roles" that names an AssetRole (case ignored); Unknown when none does.</summary>
+    public static AssetRole GetAssetRole(this IDictionary<string, object> asset)
+    {
+      if (asset.TryGetMemberArray<string>("roles", out var roles))
+        foreach (var role in roles)
+          if (Enum.TryParse(role, true, out AssetRole parsed) && Enum.IsDefined(parsed))
+            return parsed;
+      return AssetRole.Unknown;
+    }
+
     /// <summary>Adds the key with its value unless the set has it already.</summary>
     public static void TryAddKeyValue(this INativePropertySet propertySet, string key, object value)
     {

@@ -6,6 +6,7 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal;
+using DesktopService = ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.Utils.STAC.Models
 {
