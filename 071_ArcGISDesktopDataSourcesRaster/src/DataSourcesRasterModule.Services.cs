@@ -106,6 +106,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       }
     }
 
+    /// <summary>Whether the address is in a cloud store (a connection file's path or a cloud address).</summary>
+    internal static Task<bool> IsCloudStorage(string uri) =>
+      BackgroundTask.Run(() => RasterTypeService.IsCloudStorage(uri), BackgroundProgressor.None);
+
     internal static IImageClassificationService ImageClassificationService => FindService(ref _imageClassificationService);
 
     internal static IRasterFunctionEditorService RasterFunctionEditorService => FindService(ref _rasterFunctionEditorService);

@@ -116,6 +116,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       };
     }
 
+    /// <summary>A browse filter that takes what any of the named filters takes.</summary>
+    public static ArcGIS.Desktop.Core.BrowseProjectFilter CreateCompositeFilter(string[] filterNames)
+    {
+      var composite = new ArcGIS.Desktop.Core.BrowseProjectFilter();
+      foreach (var name in filterNames)
+        ((ArcGIS.Desktop.Internal.Core.IInternalBrowseFilter)composite).Merge(ArcGIS.Desktop.Core.BrowseProjectFilter.GetFilter(name));
+      return composite;
+    }
+
     /// <summary>
     /// Shows the message, followed by the error's details when there are any, in the notification
     /// (made when there is none yet) and returns it; an empty message hides the bar.
