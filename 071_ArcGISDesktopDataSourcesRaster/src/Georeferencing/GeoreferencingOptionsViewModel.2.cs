@@ -5,9 +5,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping;
-using glue = ArcGIS.Desktop.Internal.GlueClient.Raster.Georeferencing;
 using map = ArcGIS.Desktop.Mapping;
-using interop = ArcGIS.Desktop.Internal.GlueClient;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
 {

@@ -21,7 +21,6 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
-using GeometricTransform = ArcGIS.Core.Data.Raster.GeometricTransform;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
 {

@@ -19,7 +19,6 @@ using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
-using MessageBoxButton = ArcGIS.Desktop.Framework.Dialogs.MessageBoxButton;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.DataSourcesRaster.Properties;
 

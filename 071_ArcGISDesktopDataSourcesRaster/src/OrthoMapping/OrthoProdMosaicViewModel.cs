@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
 
 
-using DataSourcesRasterResources = ArcGIS.Desktop.DataSourcesRaster.Properties.Resources;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

@@ -15,7 +15,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 
-using GeodeticTransformation = ArcGIS.Core.Geometry.GeodeticTransformation;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {

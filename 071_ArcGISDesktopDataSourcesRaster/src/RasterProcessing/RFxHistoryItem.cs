@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterProcessing
 
     internal IProjectHistoryControl Parent { get { return _parent; } }
 
-    protected override void OnMakeContent(object flowdoc)
+    protected internal override void OnMakeContent(object flowdoc)
     {
       HistoryContentFormatter.Convert(flowdoc as FlowDocument, this);
     }
