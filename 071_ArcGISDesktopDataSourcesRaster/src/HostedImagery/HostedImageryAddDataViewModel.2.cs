@@ -10,7 +10,6 @@ using System.Collections.ObjectModel;
 using System;
 using System.Windows;
 using ArcGIS.Desktop.Internal.DesktopService;
-using CommandUtility = ArcGIS.Desktop.Internal.Framework.Utilities.CommandUtility;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
 {

@@ -46,6 +46,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
     public static string GetRMResultsFolderPath(IOrthoWorkspaceInfoInterop wksInfo) => wksInfo.GetFolderPath(esriOrthoWksFolderType.Products_Reality);
 
+    // A writable browsable property row hands its value on to its parent's property of that name
+    // (DestroyBrowsablePropertyInfo detaches this).
+    private static void OnBrowsablePropertyValueChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+    {
+      if (e.PropertyName != "PropertyValue")
+        return;
+      dynamic propInfo = sender;
+      ((ArcGIS.Desktop.Internal.Drone2Map.ObservableDynamicObject)propInfo.Parent)[(string)propInfo.ParentPropName] = propInfo.PropertyValue;
+    }
+
     public static void DeleteTempFolder(string folderPath)
     {
       try
