@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DataSourcesRaster;
+using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing;
 using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.DataSourcesRaster
@@ -36,7 +37,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
                     var itemTitle = string.Empty;
                     // Optional members are checked with HasDynamicMember first, because reading an
                     // absent member on a dynamic object throws.
-                    var outputWebItemInfoDynamic = outputWebItemInfo as Utils.ObservableDynamicObject;
+                    var outputWebItemInfoDynamic = outputWebItemInfo as ArcGIS.Desktop.Internal.DataSourcesRaster.Utils.ObservableDynamicObject;
                     if (outputWebItemInfoDynamic != null)
                     {
                         if (outputWebItemInfoDynamic.HasDynamicMember("ItemFolderID"))
