@@ -26,6 +26,15 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
 {
 	internal static class ReviewerUtils
 	{
+		/// <summary>The query builder expression's clauses name a field of a type the checks cannot read (see the attribute rules' check).</summary>
+		internal static bool InputFilterHasInvalidFieldType(this Mapping.Controls.QueryBuilder.QueryBuilderExpression expression, bool supportsFieldTypes32 = false) =>
+			Mapping.DesignView.AttributeRules.ReviewerUtils.InputFilterHasInvalidFieldType(expression, supportsFieldTypes32);
+
+		internal static bool InputFilterHasInvalidFieldType(this Mapping.Controls.QueryBuilder.QueryBuilderExpression expression, out string fieldName) =>
+			Mapping.DesignView.AttributeRules.ReviewerUtils.InputFilterHasInvalidFieldType(expression, out fieldName);
+
+		internal static void ClearQueryBuilderExpressionErrors(this Mapping.Controls.QueryBuilder.QueryBuilderExpression expression) => expression.Errors.Clear();
+
 		internal static async Task<string> GetUserName()
 		{
 			var signOnModel = DataReviewerModule.InternalCoreModule.GetSignOn();

@@ -386,6 +386,11 @@ namespace ArcGIS.Core.Internal.CIM
         NoneAsError,
         DecreasingValueAsError,
         IncreasingValueAsError,
+        // The names the reviewer's rule view models use: no direction reported (any), or the one reported.
+        Undefined = NoneAsError,
+        Any = NoneAsError,
+        Decreasing = DecreasingValueAsError,
+        Increasing = IncreasingValueAsError,
     }
 
     public enum ReviewerMonotonicityEvaluationType
@@ -395,6 +400,11 @@ namespace ArcGIS.Core.Internal.CIM
         EvaluateM,
         Z = EvaluateZ,
         M = EvaluateM,
+        // The names the reviewer's check view models use.
+        Undefined = EvaluateNone,
+        Invalid = EvaluateNone,
+        FromZ = EvaluateZ,
+        FromM = EvaluateM,
     }
 }
 

@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

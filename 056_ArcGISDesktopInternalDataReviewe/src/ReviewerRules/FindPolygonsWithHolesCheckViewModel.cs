@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
             // The constructor cannot await, so initialization runs in the background and
             // SetInitialized signals when it is done.
-            _ = Utilities.Utilities.SafeNotAwait(InitializeAsync(rule));
+            Utilities.Utilities.SafeNotAwait(InitializeAsync(rule));
         }
 
         private protected override async Task InitializeAsync(RunDataCheckRule rule)

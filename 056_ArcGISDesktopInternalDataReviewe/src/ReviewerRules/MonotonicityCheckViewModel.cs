@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
@@ -174,7 +175,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                 CheckParameters["ignoreduplicatemeasure"] = _ignoreDuplicateMeasure.ToString().ToLower();
             }
 
-            _ = Utilities.Utilities.SafeNotAwait(InitializeAsync(rule));
+            Utilities.Utilities.SafeNotAwait(InitializeAsync(rule));
         }
 
         private protected override async Task InitializeAsync(RunDataCheckRule rule)

@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         {
             // Initialization cannot be awaited in a constructor, so it runs in the background and
             // SetInitialized marks completion.
-            _ = Utilities.Utilities.SafeNotAwait(InitializeAsync(rule));
+            Utilities.Utilities.SafeNotAwait(InitializeAsync(rule));
         }
 
         private protected override async Task InitializeAsync(RunDataCheckRule rule)

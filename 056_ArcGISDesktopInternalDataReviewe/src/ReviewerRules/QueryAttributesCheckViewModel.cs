@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 			// getter initializes it on first use.
 			if (SelectedMapLayer != null && _queryExpression != null)
 			{
-				Utilities.Utilities.SafeNotAwait(_queryExpression.InitializeAsync(new object[1] { SelectedMapLayer }, QueryExpressionText, Progressor.None, keepOpenOnInvalid: false), "InitializeAsync", "C:\\ArcGIS\\PS-Products\\DataReviewer\\ReviewerDesktop\\ArcGIS.Desktop.DataReviewer\\ReviewerRules\\QueryAttributesCheckViewModel.cs", 54);
+				Utilities.Utilities.SafeNotAwait(_queryExpression.InitializeAsync(new object[1] { SelectedMapLayer }, QueryExpressionText, Progressor.None), "InitializeAsync", "C:\\ArcGIS\\PS-Products\\DataReviewer\\ReviewerDesktop\\ArcGIS.Desktop.DataReviewer\\ReviewerRules\\QueryAttributesCheckViewModel.cs", 54);
 			}
 			// Subscribed after base initialization, so layer changes raised during it do not
 			// re-initialize the expression here.
@@ -108,7 +108,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 					{
 						ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(async delegate
 						{
-							await _queryExpression.InitializeAsync(new object[1] { SelectedMapLayer }, QueryExpressionText, Progressor.None, keepOpenOnInvalid: false);
+							await _queryExpression.InitializeAsync(new object[1] { SelectedMapLayer }, QueryExpressionText, Progressor.None);
 						}, "QueryExpression", "C:\\ArcGIS\\PS-Products\\DataReviewer\\ReviewerDesktop\\ArcGIS.Desktop.DataReviewer\\ReviewerRules\\QueryAttributesCheckViewModel.cs", 91);
 					}
 				}
@@ -203,7 +203,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 				{
 					return;
 				}
-				Utilities.Utilities.SafeNotAwait(_queryExpression.InitializeAsync(new object[1] { SelectedMapLayer }, QueryExpressionText, Progressor.None, keepOpenOnInvalid: false), "InitializeAsync", "C:\\ArcGIS\\PS-Products\\DataReviewer\\ReviewerDesktop\\ArcGIS.Desktop.DataReviewer\\ReviewerRules\\QueryAttributesCheckViewModel.cs", 60);
+				Utilities.Utilities.SafeNotAwait(_queryExpression.InitializeAsync(new object[1] { SelectedMapLayer }, QueryExpressionText, Progressor.None), "InitializeAsync", "C:\\ArcGIS\\PS-Products\\DataReviewer\\ReviewerDesktop\\ArcGIS.Desktop.DataReviewer\\ReviewerRules\\QueryAttributesCheckViewModel.cs", 60);
 			}
 		}
 	}

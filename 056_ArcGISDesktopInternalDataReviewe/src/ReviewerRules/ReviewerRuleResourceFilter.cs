@@ -18,6 +18,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 	{
 		private readonly IList<IReviewerRuleResourceFilter> _childFilters = new List<IReviewerRuleResourceFilter>();
 
+		/// <summary>The filter's name, and the browse dialog filter that picks its resources from disk.</summary>
+		public string ID { get; set; }
+		public string BrowseFilterName { get; set; }
+
 		protected abstract Task<bool> CanAddImpl(object objResource);
 
 		/// <summary>

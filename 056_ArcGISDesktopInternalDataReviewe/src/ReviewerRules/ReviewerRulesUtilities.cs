@@ -58,6 +58,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         /// IsSingleDefaultEvaluateCheckParameter matches them by exact string equality. Changing
         /// one breaks that match.
         /// </summary>
+        public const string IsNull = "is null";
+        public const string IsNotNull = "is not null";
+        public const string IsEmpty = "is empty";
+        public const string IsNotEmpty = "is not empty";
         public const string EVALUATE_OPERATOR_EQ = "is equal to";
         public const string EVALUATE_OPERATOR_NEQ = "is not equal to";
         public const string EVALUATE_OPERATOR_LT = "is less than";
@@ -125,14 +129,14 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             // KeyNotFoundException.
             get
             {
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_SQ_KILOMETER], Value = UNIT_SQ_KILOMETER };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_SQ_METER], Value = UNIT_SQ_METER };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_SQ_MILE], Value = UNIT_SQ_MILE };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_SQ_YARD], Value = UNIT_SQ_YARD };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_SQ_FOOT], Value = UNIT_SQ_FOOT };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_SQ_USFOOT], Value = UNIT_SQ_USFOOT };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_ACRE], Value = UNIT_ACRE };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_HECTARE], Value = UNIT_HECTARE };
+                yield return new UnitVM(_pluralUnitNames[UNIT_SQ_KILOMETER], UNIT_SQ_KILOMETER);
+                yield return new UnitVM(_pluralUnitNames[UNIT_SQ_METER], UNIT_SQ_METER);
+                yield return new UnitVM(_pluralUnitNames[UNIT_SQ_MILE], UNIT_SQ_MILE);
+                yield return new UnitVM(_pluralUnitNames[UNIT_SQ_YARD], UNIT_SQ_YARD);
+                yield return new UnitVM(_pluralUnitNames[UNIT_SQ_FOOT], UNIT_SQ_FOOT);
+                yield return new UnitVM(_pluralUnitNames[UNIT_SQ_USFOOT], UNIT_SQ_USFOOT);
+                yield return new UnitVM(_pluralUnitNames[UNIT_ACRE], UNIT_ACRE);
+                yield return new UnitVM(_pluralUnitNames[UNIT_HECTARE], UNIT_HECTARE);
             }
         }
 
@@ -145,12 +149,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             // order here is independent of the dictionary.
             get
             {
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_METER], Value = UNIT_METER };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_KILOMETER], Value = UNIT_KILOMETER };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_MILE], Value = UNIT_MILE };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_YARD], Value = UNIT_YARD };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_FEET], Value = UNIT_FEET };
-                yield return new UnitVM { Name = _pluralUnitNames[UNIT_USFEET], Value = UNIT_USFEET };
+                yield return new UnitVM(_pluralUnitNames[UNIT_METER], UNIT_METER);
+                yield return new UnitVM(_pluralUnitNames[UNIT_KILOMETER], UNIT_KILOMETER);
+                yield return new UnitVM(_pluralUnitNames[UNIT_MILE], UNIT_MILE);
+                yield return new UnitVM(_pluralUnitNames[UNIT_YARD], UNIT_YARD);
+                yield return new UnitVM(_pluralUnitNames[UNIT_FEET], UNIT_FEET);
+                yield return new UnitVM(_pluralUnitNames[UNIT_USFEET], UNIT_USFEET);
             }
         }
 

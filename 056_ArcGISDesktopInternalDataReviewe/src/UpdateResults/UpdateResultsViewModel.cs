@@ -518,7 +518,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
         {
             // The results pane is looked up on every access, so callers always get the currently
             // registered pane, which can be null.
-            get { return FrameworkApplication.DockPaneManager.Find("esri_dataReviewer_reviewerResultsDockPane") as ReviewerResultsPaneViewModel; }
+            get { return ArcGIS.Desktop.Framework.FrameworkApplication.DockPaneManager.Find("esri_dataReviewer_reviewerResultsDockPane") as ReviewerResultsPaneViewModel; }
         }
         #region Private functions
         /// <summary>
@@ -591,7 +591,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
                 try
                 {
                     await UpdateAttributeTreeView(listSelectedItems);
-                    var rrdp = FrameworkApplication.DockPaneManager.Find("esri_dataReviewer_reviewerResultsDockPane") as ReviewerResultsPaneViewModel;
+                    var rrdp = ArcGIS.Desktop.Framework.FrameworkApplication.DockPaneManager.Find("esri_dataReviewer_reviewerResultsDockPane") as ReviewerResultsPaneViewModel;
                     if (!rrdp.IsVisible)
                     {
                         listSelectedItems = null;

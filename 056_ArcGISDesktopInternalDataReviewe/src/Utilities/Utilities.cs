@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Utilities
     /// <summary>
     /// Writes the exception, and where it was caught, to the event log when the log is on.
     /// </summary>
-    internal static void TraceException(Exception ex, [CallerMemberName] string callerName = "", [CallerFilePath] string callerFile = "", [CallerLineNumber] int callerLine = 0)
+    internal static void TraceException(this Exception ex, [CallerMemberName] string callerName = "", [CallerFilePath] string callerFile = "", [CallerLineNumber] int callerLine = 0)
     {
       if (ex == null || !EventLog.IsEnabled)
         return;

@@ -285,7 +285,7 @@ namespace ArcGIS.Desktop.DataReviewer
             {
               itemInfo.Path
             };
-            _ = Geoprocessing.OpenToolDialog("EnableDataReviewer_Reviewer", inputs.ToArray(), null, false,
+            Geoprocessing.OpenToolDialog("EnableDataReviewer_Reviewer", inputs.ToArray(), null, false,
               resultsHandler);
           }
         }
@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.DataReviewer
             {
               itemInfo.Path
             };
-            _ = Geoprocessing.OpenToolDialog("EnableDataReviewer_Reviewer", inputs.ToArray(), null, false,
+            Geoprocessing.OpenToolDialog("EnableDataReviewer_Reviewer", inputs.ToArray(), null, false,
               resultsHandler);
           }
         }
@@ -593,7 +593,7 @@ namespace ArcGIS.Desktop.DataReviewer
           GetWorkspacePath() ?? string.Empty,
           sessionItem.Session.ToString(true)
         };
-        _ = Geoprocessing.OpenToolDialog("DeleteReviewerSession_Reviewer", args, null, false, null);
+        Geoprocessing.OpenToolDialog("DeleteReviewerSession_Reviewer", args, null, false, null);
       }
     }
 
@@ -731,7 +731,7 @@ namespace ArcGIS.Desktop.DataReviewer
       var defaultDescription = drProjectItem?.DefaultSession?.ToString(true) ?? string.Empty;
 
       var args = new string[] { workspace, "", defaultDescription /* default description */};
-      _ = Geoprocessing.OpenToolDialog("CreateReviewerSession_Reviewer", args, null, false, null);
+      Geoprocessing.OpenToolDialog("CreateReviewerSession_Reviewer", args, null, false, null);
     }
 
     /// <summary>
@@ -1132,12 +1132,12 @@ namespace ArcGIS.Desktop.DataReviewer
             args.Add(extent);
 
             //Open GP Tool with batch job, production path, and extent as inputs
-            _ = Geoprocessing.OpenToolDialog("ExecuteReviewerBatchJob_Reviewer", args.ToArray(), null, false, resultsHandler);
+            Geoprocessing.OpenToolDialog("ExecuteReviewerBatchJob_Reviewer", args.ToArray(), null, false, resultsHandler);
           }
           else //otherwise the default extent is used
           {
             //Open GP Tool with batch job and production path as inputs
-            _ = Geoprocessing.OpenToolDialog("ExecuteReviewerBatchJob_Reviewer", args.ToArray(), null, false, resultsHandler);
+            Geoprocessing.OpenToolDialog("ExecuteReviewerBatchJob_Reviewer", args.ToArray(), null, false, resultsHandler);
           }
         }
         catch (Exception e)

@@ -165,6 +165,26 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
       return Task.CompletedTask;
     }
 
+    /// <summary>Starts the expression over on the sources and text, with no progress shown.</summary>
+    public Task InitializeAsync(object[] sourceItems, string expression) => InitializeAsync(sourceItems, expression, Progressor.None);
+
+    /// <summary>
+    /// Starts a field comparison expression over: fields of the sources compared with fields of the
+    /// second source.
+    /// </summary>
+    public Task InitializeAsync(object[] sourceItems, object comparisonSource, Progressor progressor, bool heterogenousSources, string expression)
+    {
+      ComparisonSource = comparisonSource;
+      IsFieldComparisonExpression = comparisonSource != null;
+      return InitializeAsync(sourceItems, expression, progressor, heterogenousSources);
+    }
+
+    /// <summary>The source whose fields a field comparison expression compares with.</summary>
+    public object ComparisonSource { get; private set; }
+
+    /// <summary>The names of the only fields the expression offers (all fields when null).</summary>
+    public string[] FieldNameFilter { get; set; }
+
     /// <summary>
     /// Ends the editing of a clause; the text is the SQL of the clauses.
     /// </summary>

@@ -32,6 +32,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
     /// <summary>
     /// The expression modified action
     /// </summary>
-    ExpressionModified
+    ExpressionModified,
+    UpdateTextFromExpression,
+    ButtonEvaluateClick,
+    // The names the reviewer's checks use for applying the expression.
+    Apply = ApplyExpression,
+    Execute = ApplyExpression
   }
 }

@@ -20,6 +20,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
     /// <summary>
     /// Only the where clause is built; the builder offers no other SQL clause
     /// </summary>
-    WhereClauseOnly
+    WhereClauseOnly,
+    // The names the reviewer's checks use: the clause builder, on attribute fields.
+    QueryBuilder = Normal,
+    Attribute = Normal
   }
 }
