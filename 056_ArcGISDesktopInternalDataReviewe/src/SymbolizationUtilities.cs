@@ -297,7 +297,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
         /// <param name="existingSymbologyLayer">The layer for which the associated results symbology layer should be removed. If null, the method attempts
         /// to find a suitable symbology layer to remove.</param>
         /// <returns>A task that represents the asynchronous operation.</returns>
-        internal static async Task RemoveResultsSymbologyLayer(Layer existingSymbologyLayer)
+        internal static async Task RemoveResultsSymbologyLayer(Layer existingSymbologyLayer = null)
         {
             try
             {

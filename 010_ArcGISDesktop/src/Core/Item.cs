@@ -308,6 +308,12 @@ namespace ArcGIS.Desktop.Core
 
     void IItemInternal.RefreshChildren(BrowseConcerns concerns) => FetchChildren(concerns ?? BrowseConcerns.Refresh);
 
+    /// <summary>Reads the item's children again.</summary>
+    public void Refresh() => FetchChildren(BrowseConcerns.Refresh);
+
+    /// <summary>Whether the item is to be refreshed on the main thread rather than the worker thread.</summary>
+    public virtual bool IsMainThreadRequired => false;
+
     /// <summary>A snapshot of the children fetched so far.</summary>
     protected internal Item[] GetChildren()
     {

@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules.Events;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
+using CheckBox = System.Windows.Controls.CheckBox;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 {

@@ -233,7 +233,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
             siblingNodeSelectionItems.Parent.Root == null || ((IMultiSelectTreeViewModel)siblingNodeSelectionItems.Parent.Root).ItemSelection == null)
           return;
 
-        ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ((IMultiSelectTreeViewModel)siblingNodeSelectionItems.Parent.Root).ItemSelection.SelectedItems;
+        var selectedItems = ((IMultiSelectTreeViewModel)siblingNodeSelectionItems.Parent.Root).ItemSelection.SelectedItems;
         bool changeAllToTrue = false;
         if (selectedItems.Count > 1)
         {

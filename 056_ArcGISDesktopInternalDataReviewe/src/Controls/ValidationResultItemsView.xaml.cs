@@ -6,6 +6,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 using QuaneniaSoftware.Windows.Controls.Ribbon.UI;
+using KeyTipService = QuaneniaSoftware.Windows.Controls.Ribbon.UI.KeyTipService;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 
@@ -85,7 +86,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
     {
       if (sender is UIElement element)
       {
-        var listBoxItem = element.FindVisualParent<ListBoxItem>();
+        var listBoxItem = UIHelper.FindVisualParent<ListBoxItem>(element);
         listBoxItem?.Focus();
       }
     }

@@ -372,7 +372,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Controls
 
       // ExecutionStartTime is an OLE Automation date, and ToString formats it with the current
       // culture.
-      vr.OnStarted(DateTime.FromOADate(ruleExecutionInfo.ExecutionStartTime).ToString());
+      vr.OnStarted(DateTime.FromOADate(double.Parse(ruleExecutionInfo.ExecutionStartTime, System.Globalization.CultureInfo.InvariantCulture)).ToString());
     }
 
     void IRulesExecutionCallback.OnExecutionCompleted(RuleExecutionInfo ruleExecutionInfo)

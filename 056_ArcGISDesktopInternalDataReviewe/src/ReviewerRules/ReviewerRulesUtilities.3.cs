@@ -378,7 +378,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                     // false when connection is null and the await is skipped.
                     isValid = isValid && await
                         MapUtilities.DesignViewItem.HasDataReviewerVisualReviewRuleAsync(
-                            connection.ToXml<CIMDataConnection>());
+                            connection.ToXml());
                     // Feature service layers additionally need the Archive capability; other
                     // workspace kinds skip that query.
                     isValid = isValid && (wksFactory != WorkspaceFactory.FeatureService ||

@@ -10,6 +10,16 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 	{
 		private sealed partial class RuleErrorMessageProvider
 		{
+			private readonly IReadOnlyDictionary<string, string> checkParameters;
+			private readonly GeometryType primaryGeomType;
+
+			/// <summary>The messages of a rule whose primary layer has the geometry type given.</summary>
+			internal RuleErrorMessageProvider(RunDataCheckRule rule, GeometryType primaryGeometryType)
+			{
+				checkParameters = rule.CheckParameters;
+				primaryGeomType = primaryGeometryType;
+			}
+
 			/// <summary>
 			/// Maps the evaluated geometry (whole polyline, parts or segments) and the comparison
 			/// operator to a message and error code. An unknown geometry or operator falls back to

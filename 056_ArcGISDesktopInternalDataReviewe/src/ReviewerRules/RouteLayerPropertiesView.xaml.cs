@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using CheckBox = System.Windows.Controls.CheckBox;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {

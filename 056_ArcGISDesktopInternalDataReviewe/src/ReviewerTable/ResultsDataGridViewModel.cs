@@ -77,6 +77,29 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 
     public Task PanToSelectedItems() => MoveToSelectedItems(false);
 
+    /// <summary>
+    /// Shows the metadata of the layer or table of the active map that the first selected result
+    /// was found in: it is selected in the view's contents, whose selection the metadata viewer shows.
+    /// </summary>
+    public async Task OpenMetadataSelectedItems()
+    {
+      var map = MapView.Active?.Map;
+      string source = SelectedItems?.OfType<IValidatedItem>().Select(item => item.SourceName).FirstOrDefault(name => !string.IsNullOrEmpty(name));
+      if (map == null || source == null)
+        return;
+      var layer = map.GetLayersAsFlattenedList().FirstOrDefault(l => string.Equals(l.Name, source, System.StringComparison.OrdinalIgnoreCase));
+      var table = layer == null ? map.GetStandaloneTablesAsFlattenedList().FirstOrDefault(t => string.Equals(t.Name, source, System.StringComparison.OrdinalIgnoreCase)) : null;
+      if (layer != null)
+        MapView.Active.SelectLayers(new[] { layer });
+      else if (table != null)
+        MapView.Active.SelectStandaloneTables(new[] { table });
+      else
+        return;
+      var metadata = ArcGIS.Desktop.DataReviewer.DataReviewerModule.InternalArcGISMetadata;
+      if (metadata != null)
+        await metadata.ViewMetadata();
+    }
+
     private async Task MoveToSelectedItems(bool zoom)
     {
       var manager = _itemManager as IRelatedFeatureItemManager;

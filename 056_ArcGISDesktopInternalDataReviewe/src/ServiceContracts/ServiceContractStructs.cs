@@ -93,6 +93,9 @@ namespace ServiceContracts
         public string FromDateFieldName;
         [MarshalAs(UnmanagedType.BStr)]
         public string ToDateFieldName;
+
+        /// <summary>The route id field of an event on one route: the from route's.</summary>
+        public string RouteIDFieldName { get => FromRouteIDFieldName; set => FromRouteIDFieldName = value; }
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.Utilities
     /// The number of the layer's or table's selected features or rows, and of those highlighted
     /// (0, 0 for other members). Runs on the QueuedTask thread.
     /// </summary>
-    internal static (int Selected, int Highlighted) GetMapMemberSelectionCount(MapMember mapMember)
+    internal static (int selected, int highlighted) GetMapMemberSelectionCount(MapMember mapMember)
     {
       long selected = mapMember switch
       {

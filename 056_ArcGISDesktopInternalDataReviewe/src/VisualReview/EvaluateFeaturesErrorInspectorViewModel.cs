@@ -38,6 +38,7 @@ using ArcGIS.Desktop.Internal.DataReviewer.VisualReview;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using SketchTool = ArcGIS.Desktop.Internal.Editing.SketchTool;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.VisualReview
 {

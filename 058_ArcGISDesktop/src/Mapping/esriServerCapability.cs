@@ -68,5 +68,9 @@ namespace ArcGIS.Desktop.Mapping
 		esriSCUNSupportsCircuitTrace = 52,
 		esriSCUNSupportsConnectivityInference = 53,
 		esriSCUNSupportsPropagatorResetters = 54,
+		// The capabilities the reviewer asks of a feature service: archiving, and drawing its layers as static images.
+		Archive = 55,
+		esriServerCapabilityRenderingModeFSAVRStaticImage = 56,
+		esriServerCapabilityRenderingModeSVRStaticImage = 57,
 	}
 }

@@ -16,5 +16,9 @@ namespace ArcGIS.Core.Internal.CIM
 
     /// <summary>The field the engine keeps the shapes' lengths in, empty where there is none.</summary>
     public string LengthFieldName { get; set; }
+
+    /// <summary>Whether the shapes have m values and z values.</summary>
+    public bool HasM { get; set; }
+    public bool HasZ { get; set; }
   }
 }

@@ -45,5 +45,24 @@ namespace ArcGIS.Core.Internal.CIM
 
     /// <summary>Whether the table's versioning is branch versioning.</summary>
     public bool IsBranch { get; set; }
+
+    /// <summary>The table's subtypes (null where it has none).</summary>
+    public DESubtype[] Subtypes { get; set; }
+  }
+
+  /// <summary>A subtype of a table: its code, name, and the domains its fields take in it.</summary>
+  [XmlType("Subtype")]
+  public class DESubtype
+  {
+    public int SubtypeCode { get; set; }
+    public string SubtypeName { get; set; }
+    public DESubtypeFieldInfo[] FieldInfos { get; set; }
+  }
+
+  [XmlType("SubtypeFieldInfo")]
+  public class DESubtypeFieldInfo
+  {
+    public string FieldName { get; set; }
+    public string DomainName { get; set; }
   }
 }

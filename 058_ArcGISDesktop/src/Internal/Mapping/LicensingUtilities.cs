@@ -14,5 +14,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
     {
       return LicenseManager.LicensingService.GetLicenseLevel() >= c_LicensingLevel_Advanced;
     }
+
+    /// <summary>
+    /// Whether the Data Reviewer extension is licensed beyond its basic level: its state is the
+    /// licensing's to activate, and is only read here (the callers ask without updating it).
+    /// </summary>
+    public static bool HasReviewerExtensionLicense(bool updateAppState) =>
+      ArcGIS.Desktop.Framework.FrameworkApplication.State.Contains("esri_license_hasReviewerExtensionBeyondBasicLicenseState");
   }
 }

@@ -1768,9 +1768,9 @@ namespace ArcGIS.Desktop.DataReviewer
         try
         {
           Guid executionGuid = Guid.NewGuid();
-          var parameters = rule.GetErrorMessageAndNumber();
-          string errorMessage = parameters.errMsg;
-          int errorNumber = parameters.errNum;
+          var parameters = ReviewerRulesUtilities.GetErrorMessageAndNumber(rule);
+          string errorMessage = parameters.ErrorMessage;
+          int errorNumber = parameters.Code;
           IReviewerRunDataCheckAttributeRuleService runDataCheckService = ReviewerRunDataCheckAttributeRuleService;
           int sessionID = MapUtilities.GetID(Project.Current);
           // The execution id is the GUID in braced uppercase form. The same form is built again
@@ -2156,9 +2156,9 @@ namespace ArcGIS.Desktop.DataReviewer
           foreach (var rule in rulesInLayer)
           {
             var name = EnsureUniqueRuleName(rule.Name, ref writtenRuleNames);
-            var errorParameters = rule.GetErrorMessageAndNumber();
-            string errorMessage = errorParameters.errMsg;
-            int errorNumber = errorParameters.errNum;
+            var errorParameters = ReviewerRulesUtilities.GetErrorMessageAndNumber(rule);
+            string errorMessage = errorParameters.ErrorMessage;
+            int errorNumber = errorParameters.Code;
             // A composite check is written as one row per child check. Each child row carries the
             // parent's error message and number, and the description lists all child names.
             // rulesCount counts rows, not selected checks.

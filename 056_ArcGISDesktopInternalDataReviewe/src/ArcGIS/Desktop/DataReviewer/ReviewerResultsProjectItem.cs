@@ -28,6 +28,9 @@ namespace ArcGIS.Desktop.DataReviewer
     private bool _blnLocksCleared;
     private bool _blnChildrenLoaded;
 
+    /// <summary>Whether the sessions under the item have been read.</summary>
+    internal bool ChildrenLoaded => _blnChildrenLoaded;
+
     private ReviewerDataset _reviewerDataset;
 
     private ImageSource _imageSmall, _imageLarge;
@@ -273,7 +276,7 @@ namespace ArcGIS.Desktop.DataReviewer
     /// Internal method used for adding session items when loading a project
     /// Keeps the project from becoming dirty
     /// </summary>
-    internal async Task<DataReviewerSessionItem> AddSession(Session session, bool isInvalidSession)
+    internal async Task<DataReviewerSessionItem> AddSession(Session session, bool isInvalidSession = false)
     {
       await FetchRefreshAsync();
 
