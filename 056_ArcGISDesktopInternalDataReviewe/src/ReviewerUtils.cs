@@ -84,7 +84,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
 		/// Raster layers are matched by the Layer branch first, so the raster check is reached only
 		/// by a raster member that is not a Layer.
 		/// </summary>
-		internal static CIMDataConnection GetDataConnectionFromSource(MapMember sourceItem)
+		internal static CIMDataConnection GetDataConnectionFromSource(this MapMember sourceItem)
 		{
 			try
 			{

@@ -1600,7 +1600,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer
                 queryFilter.SubFields = phaseFieldQualifiedName;
                 // File geodatabase results take a DISTINCT prefix. Other workspace types group by
                 // the phase field instead, so in both cases each phase value comes back once.
-                if (resultWorkspaceType == reviewerResultsWorkspaceType.Geodatabase)
+                if (resultWorkspaceType == reviewerResultsWorkspaceType.FileGDB)
                 {
                     queryFilter.PrefixClause = "DISTINCT";
                 }

@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
             var ruleParameters = new Dictionary<string, string>  { {@"ReviewerRuleType",  ((int)item.Type).ToString().ToLower() } };
             // SelectedMapLayer is dereferenced without a null check. This relies on the add
             // command being available only while CanAddCheck holds, which needs a selected layer.
-            var rule = new RunDataCheckRule(ruleParameters, SelectedMapLayer.URI, IsUseSelection, SourceMapView.MapURI, item.Name);
+            var rule = new RunDataCheckRule(ruleParameters, SelectedMapLayer.URI, IsUseSelection, SourceMapView.MapURI, item.Name, null, null);
             var check = ReviewerRulesUtilities.CreateNewReviewerRuleVM(rule, SourceMapView);
             check.CompositeParent = this;
             // The new child is not awaited. It is listed and opened for editing while its

@@ -72,9 +72,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 
 			SecondaryFilterActionCommand = new RelayCommand(action =>
 				ProcessQueryBuilderAction(action, SecondaryFilter, v => SecondaryFilterText = v, nameof(SecondaryFilter)),
-				canExecute: _ => true,
-				useAsynchronousExecution: true,
-				useSemaphore: true
+				_ => true, true, true
 			);
 
 			if (!CheckParameters.TryGetValue("comparefilters", out _secondaryFilterText))
@@ -255,7 +253,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 		/// <summary>
 		/// Gets whether the secondary layer should use it's selection (if any).
 		/// </summary>
-		public IReadOnlyList<bool> IsUseSelectionSecondaryMapLayers => new RepeatedValueList<bool>(SecondaryIsUseSelection && ShowSecondarySelectionInfo);
+		public IReadOnlyList<bool> IsUseSelectionSecondaryMapLayers => new[] { SecondaryIsUseSelection && ShowSecondarySelectionInfo };
 
 		/// <summary>
 		/// Indicates if the rule has a selection. Used when comparing as well as

@@ -109,7 +109,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 						ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(async delegate
 						{
 							await _queryExpression.InitializeAsync(new object[1] { SelectedMapLayer }, QueryExpressionText, Progressor.None);
-						}, "QueryExpression", "C:\\ArcGIS\\PS-Products\\DataReviewer\\ReviewerDesktop\\ArcGIS.Desktop.DataReviewer\\ReviewerRules\\QueryAttributesCheckViewModel.cs", 91);
+						}, null, "QueryExpression", "C:\\ArcGIS\\PS-Products\\DataReviewer\\ReviewerDesktop\\ArcGIS.Desktop.DataReviewer\\ReviewerRules\\QueryAttributesCheckViewModel.cs", 91);
 					}
 				}
 				return _queryExpression;

@@ -219,7 +219,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
         /// Gets the human readable title of a reviewer rule from the type.
         /// </summary>
         /// <param name="type">The type.</param>
-        internal static string GetTitleOfReviewerRule(ReviewerRuleType type)
+        internal static string GetTitleOfReviewerRule(this ReviewerRuleType type)
         {
             switch (type)
             {

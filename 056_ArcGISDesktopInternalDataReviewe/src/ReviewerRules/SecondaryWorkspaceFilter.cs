@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
     private static async Task<string> GetWorkspaceStringAsync(MapMember mapMember)
     {
       var workspaceConnection = await ReviewerUtils.GetWorkspaceConnectionFromSource(mapMember);
-      return await ReviewerUtils.QueryWorkspaceFromWorkspaceConnectionAsync(workspaceConnection);
+      return await ReviewerUtils.QueryWorkspaceFromWorkspaceConnectionAsync(workspaceConnection, ArcGIS.Desktop.Framework.Threading.Tasks.Progressor.None);
     }
 
     protected override async Task<bool> CanAddImpl(object objResource)

@@ -767,7 +767,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                 NotifyErrorChanged();
             }
         }
-        public IReadOnlyList<bool> IsUseSelectionSecondaryMapLayers => new ListOfOne<bool>(SecondaryIsUseSelection && ShowSecondarySelectionInfo);
+        public IReadOnlyList<bool> IsUseSelectionSecondaryMapLayers => new[] { SecondaryIsUseSelection && ShowSecondarySelectionInfo };
 
         public bool ShowSecondarySelectionInfo {
             get => _showSecondarySelectionInfo;

@@ -44,6 +44,10 @@ namespace ArcGIS.Desktop.Mapping
     public void SetVisibility(bool visibility) =>
       Map.UpdateMapMember(new MapMember[] { this }, LayerProperty.Visibility, new object[] { visibility });
 
+    /// <summary>Sets the layer's transparency (percent) in the engine, which then reports the change.</summary>
+    public void SetTransparency(double transparency) =>
+      Map.UpdateMapMember(new MapMember[] { this }, LayerProperty.Transparency, new object[] { transparency });
+
     /// <summary>Sets one of the layer's properties in its map; on the worker thread.</summary>
     internal void SetProperty(LayerProperty property, object value) => Map.UpdateMapMember(new MapMember[] { this }, property, new[] { value });
 

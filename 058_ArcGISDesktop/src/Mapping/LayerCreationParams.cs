@@ -24,6 +24,15 @@ namespace ArcGIS.Desktop.Mapping
   public class FeatureLayerCreationParams : LayerCreationParams
   {
     public FeatureLayerCreationParams(FeatureClass featureClass) : base(MappingModule.Current.GetDataConnectionForDataset(featureClass)) { }
+
+    /// <summary>A new feature layer of the feature class at the URI.</summary>
+    public FeatureLayerCreationParams(Uri uri) : base(uri) { }
+  }
+
+  /// <summary>A new empty group layer: its name and place only.</summary>
+  public class GroupLayerCreationParams : LayerCreationParams
+  {
+    public GroupLayerCreationParams() : base((Uri)null) { }
   }
 
   /// <summary>The sources of several new layers at once.</summary>

@@ -26,6 +26,8 @@ namespace ArcGIS.Desktop.Mapping
     /// </summary>
     public T CreateLayer<T>(LayerCreationParams layerParams, ILayerContainerEdit container) where T : Layer
     {
+      if (layerParams is GroupLayerCreationParams)
+        return CreateGroupLayer(container, ContainerInfo.GetContainerIndex(container, layerParams.MapMemberPosition, layerParams.MapMemberIndex), layerParams.Name) as T;
       if (layerParams == null || !layerParams.HasValidData)
         throw new InvalidOperationException("The layer creation parameters hold no data source.");
       var (canAdd, reason) = layerParams.CanAddToContainer(container, typeof(T));

@@ -58,6 +58,8 @@ namespace ArcGIS.Desktop.Mapping
 
     public bool PanTo(Geometry geometry) => GoTo(geometry?.Extent, false);
 
+    public bool ZoomTo(Geometry geometry) => GoTo(geometry?.Extent, true);
+
     private bool GoTo(Envelope extent, bool zoom)
     {
       if (MapViewInternal == null || extent == null || extent.IsEmpty)

@@ -95,10 +95,18 @@ namespace ArcGIS.Desktop.Mapping
         return;
       _eventsConnected = connect;
       if (connect)
+      {
         MapViewInternal.PropertyChanged += OnMapViewInternalPropertyChanged;
+        MapViewInternal.ViewerDrawingCompleted += OnViewerDrawingCompleted;
+      }
       else
+      {
         MapViewInternal.PropertyChanged -= OnMapViewInternalPropertyChanged;
+        MapViewInternal.ViewerDrawingCompleted -= OnViewerDrawingCompleted;
+      }
     }
+
+    private void OnViewerDrawingCompleted(object sender, System.EventArgs e) => DrawCompleteEvent.Publish(new MapViewEventArgs(this));
 
     private void OnMapViewInternalPropertyChanged(object sender, PropertyChangedEventArgs e)
     {

@@ -170,6 +170,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public string ID { get; internal set; }
 
+    /// <summary>The view that shows the dock pane, set by the window that hosts it; null until the dock pane is shown.</summary>
+    public System.Windows.DependencyObject Content { get; set; }
+
     /// <summary>The dock pane's shortcut tables whose conditions are true now.</summary>
     internal System.Collections.Generic.IEnumerable<string> ShortcutRecords => FrameworkApplication.ShortcutManager?.GetActiveTableIDs(ID);
 

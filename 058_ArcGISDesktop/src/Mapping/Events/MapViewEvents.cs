@@ -136,6 +136,25 @@ namespace ArcGIS.Desktop.Mapping.Events
     }
   }
 
+  /// <summary>Raised when a map view has finished drawing.</summary>
+  public sealed class DrawCompleteEvent : CompositePresentationEvent<MapViewEventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<MapViewEventArgs> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<DrawCompleteEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Action<MapViewEventArgs> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<DrawCompleteEvent>().Unregister(action);
+    }
+
+    internal static void Publish(MapViewEventArgs args)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<DrawCompleteEvent>().Broadcast(args);
+    }
+  }
+
   /// <summary>Raised when a scene view's field of view changes.</summary>
   public sealed class FieldOfViewChangedEvent : CompositePresentationEvent<MapViewEventArgs>
   {

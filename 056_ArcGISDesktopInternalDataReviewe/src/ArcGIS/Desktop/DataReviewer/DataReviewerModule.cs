@@ -218,6 +218,12 @@ namespace ArcGIS.Desktop.DataReviewer
     {
       get { return _reviewerRunDataCheckAttributeRuleService ??= ServiceManager.Find<IReviewerRunDataCheckAttributeRuleService>(); }
     }
+
+    private static ServiceContracts.IReviewerRulesService _reviewerRulesService = null;
+
+    /// <summary>The engine's reviewer rules service (the location referencing tables' field names).</summary>
+    internal static ServiceContracts.IReviewerRulesService ReviewerRulesService =>
+      _reviewerRulesService ??= ServiceManager.Find<ServiceContracts.IReviewerRulesService>();
     #endregion
 
     protected override void Uninitialize()

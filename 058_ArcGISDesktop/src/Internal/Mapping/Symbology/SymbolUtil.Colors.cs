@@ -5,6 +5,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
   public static partial class SymbolUtil
   {
+    public static CIMColor WhiteColor() => CIMColor.CreateRGBColor(255, 255, 255);
+
+    /// <summary>An enabled solid fill of the color.</summary>
+    public static CIMSolidFill DefaultSolidFill(CIMColor color) => new CIMSolidFill { Enable = true, Color = color };
+
     /// <summary>
     /// Adds to colors the colors of the symbol as ApplySymbolColor sets them: with outline its
     /// outline strokes', else its fills' (a line symbol's strokes'), going into the graphics of
