@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using System.Windows.Data;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
 {
@@ -46,7 +45,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerTable
         _data[index] = value;
         _modified.Add(index);
         IsDirty = true;
-        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(Binding.IndexerName));
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Item[]")); // the indexer, as bindings name it
       }
     }
 
