@@ -67,6 +67,13 @@ namespace ArcGIS.Desktop.Editing.Attributes
       }
     }
 
+    /// <summary>Gives the attribute a new value (as setting <see cref="CurrentValue"/> does).</summary>
+    public System.Threading.Tasks.Task SetValueAsync(object value)
+    {
+      CurrentValue = value;
+      return System.Threading.Tasks.Task.CompletedTask;
+    }
+
     /// <summary>Puts back the value the rows had when they were loaded.</summary>
     internal void Cancel()
     {

@@ -24,6 +24,9 @@ namespace ArcGIS.Desktop.Internal.Editing
 
     internal bool ShowOverlay { get; set; } = true;
 
+    /// <summary>The context toolbar the sketch shows, which the editing panes may change while the tool is active.</summary>
+    public new string ContextToolbarID { get => base.ContextToolbarID; set => base.ContextToolbarID = value; }
+
     /// <summary>A tool that needs a selection is enabled only while the active map has one.</summary>
     protected override void OnUpdate()
     {
