@@ -218,6 +218,12 @@ namespace ArcGIS.Desktop.DataReviewer
     {
       get { return _reviewerRunDataCheckAttributeRuleService ??= ServiceManager.Find<IReviewerRunDataCheckAttributeRuleService>(); }
     }
+
+    private static ServiceContracts.IReviewerRulesService _reviewerRulesService = null;
+
+    /// <summary>The engine's reviewer rules service (the location referencing tables' field names).</summary>
+    internal static ServiceContracts.IReviewerRulesService ReviewerRulesService =>
+      _reviewerRulesService ??= ServiceManager.Find<ServiceContracts.IReviewerRulesService>();
     #endregion
 
     protected override void Uninitialize()
@@ -285,7 +291,7 @@ namespace ArcGIS.Desktop.DataReviewer
             {
               itemInfo.Path
             };
-            _ = Geoprocessing.OpenToolDialog("EnableDataReviewer_Reviewer", inputs.ToArray(), null, false,
+            Geoprocessing.OpenToolDialog("EnableDataReviewer_Reviewer", inputs.ToArray(), null, false,
               resultsHandler);
           }
         }
@@ -325,7 +331,7 @@ namespace ArcGIS.Desktop.DataReviewer
             {
               itemInfo.Path
             };
-            _ = Geoprocessing.OpenToolDialog("EnableDataReviewer_Reviewer", inputs.ToArray(), null, false,
+            Geoprocessing.OpenToolDialog("EnableDataReviewer_Reviewer", inputs.ToArray(), null, false,
               resultsHandler);
           }
         }
@@ -593,7 +599,7 @@ namespace ArcGIS.Desktop.DataReviewer
           GetWorkspacePath() ?? string.Empty,
           sessionItem.Session.ToString(true)
         };
-        _ = Geoprocessing.OpenToolDialog("DeleteReviewerSession_Reviewer", args, null, false, null);
+        Geoprocessing.OpenToolDialog("DeleteReviewerSession_Reviewer", args, null, false, null);
       }
     }
 
@@ -731,7 +737,7 @@ namespace ArcGIS.Desktop.DataReviewer
       var defaultDescription = drProjectItem?.DefaultSession?.ToString(true) ?? string.Empty;
 
       var args = new string[] { workspace, "", defaultDescription /* default description */};
-      _ = Geoprocessing.OpenToolDialog("CreateReviewerSession_Reviewer", args, null, false, null);
+      Geoprocessing.OpenToolDialog("CreateReviewerSession_Reviewer", args, null, false, null);
     }
 
     /// <summary>
@@ -1132,12 +1138,12 @@ namespace ArcGIS.Desktop.DataReviewer
             args.Add(extent);
 
             //Open GP Tool with batch job, production path, and extent as inputs
-            _ = Geoprocessing.OpenToolDialog("ExecuteReviewerBatchJob_Reviewer", args.ToArray(), null, false, resultsHandler);
+            Geoprocessing.OpenToolDialog("ExecuteReviewerBatchJob_Reviewer", args.ToArray(), null, false, resultsHandler);
           }
           else //otherwise the default extent is used
           {
             //Open GP Tool with batch job and production path as inputs
-            _ = Geoprocessing.OpenToolDialog("ExecuteReviewerBatchJob_Reviewer", args.ToArray(), null, false, resultsHandler);
+            Geoprocessing.OpenToolDialog("ExecuteReviewerBatchJob_Reviewer", args.ToArray(), null, false, resultsHandler);
           }
         }
         catch (Exception e)
@@ -1768,9 +1774,9 @@ namespace ArcGIS.Desktop.DataReviewer
         try
         {
           Guid executionGuid = Guid.NewGuid();
-          var parameters = rule.GetErrorMessageAndNumber();
-          string errorMessage = parameters.errMsg;
-          int errorNumber = parameters.errNum;
+          var parameters = ReviewerRulesUtilities.GetErrorMessageAndNumber(rule);
+          string errorMessage = parameters.ErrorMessage;
+          int errorNumber = parameters.Code;
           IReviewerRunDataCheckAttributeRuleService runDataCheckService = ReviewerRunDataCheckAttributeRuleService;
           int sessionID = MapUtilities.GetID(Project.Current);
           // The execution id is the GUID in braced uppercase form. The same form is built again
@@ -2156,9 +2162,9 @@ namespace ArcGIS.Desktop.DataReviewer
           foreach (var rule in rulesInLayer)
           {
             var name = EnsureUniqueRuleName(rule.Name, ref writtenRuleNames);
-            var errorParameters = rule.GetErrorMessageAndNumber();
-            string errorMessage = errorParameters.errMsg;
-            int errorNumber = errorParameters.errNum;
+            var errorParameters = ReviewerRulesUtilities.GetErrorMessageAndNumber(rule);
+            string errorMessage = errorParameters.ErrorMessage;
+            int errorNumber = errorParameters.Code;
             // A composite check is written as one row per child check. Each child row carries the
             // parent's error message and number, and the description lists all child names.
             // rulesCount counts rows, not selected checks.
