@@ -7,6 +7,7 @@ namespace ArcGIS.Desktop.Mapping
   {
     private FeatureSceneLayerType _featureSceneLayerType;
     private bool _hasAssociatedFeatureService;
+    private bool _maskingEnabled;
 
     internal FeatureSceneLayer() { }
 
@@ -16,6 +17,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The scene service has a feature service behind it (its features can be queried and edited).</summary>
     public bool HasAssociatedFeatureService => _hasAssociatedFeatureService;
 
+    /// <summary>The layer masks (hides) parts of the scene where its features are.</summary>
+    public bool MaskingEnabled => _maskingEnabled;
+
     /// <summary>The descriptions of the layer's fields.</summary>
     public System.Collections.Generic.List<FieldDescription> GetFieldDescriptions() => GetFieldDescriptionsFromEngine(false);
 
@@ -24,6 +28,7 @@ namespace ArcGIS.Desktop.Mapping
       base.Initialize(properties, managedProperties, creating, fireAny);
       TrySetProperty(properties, LayerProperty.SceneServiceLayerProperty_Type, ref _featureSceneLayerType, false);
       TrySetProperty(properties, LayerProperty.SceneServiceLayerProperty_HasAssociatedFeatureService, ref _hasAssociatedFeatureService, false);
+      TrySetProperty(properties, LayerProperty.FSL_MaskingEnabled, ref _maskingEnabled, !creating);
     }
   }
 }

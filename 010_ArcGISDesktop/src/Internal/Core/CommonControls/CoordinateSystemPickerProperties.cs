@@ -50,6 +50,15 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       set => SetProperty(ref _selectedFactoryCode, value);
     }
 
+    private string _selectedWkt;
+
+    /// <summary>The well-known text of the coordinate system chosen (for one without a factory code).</summary>
+    public string SelectedWkt
+    {
+      get => _selectedWkt;
+      set => SetProperty(ref _selectedWkt, value);
+    }
+
     /// <summary>The viewing mode of the map whose layers' coordinate systems the picker lists.</summary>
     public ArcGIS.Core.CIM.MapViewingMode MapViewingMode { get; set; }
 
@@ -60,7 +69,10 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
     {
       _spatialReference = spatialReference;
       if (spatialReference != null)
+      {
         SelectedFactoryCode = spatialReference.Wkid;
+        SelectedWkt = spatialReference.Wkt;
+      }
       NotifyPropertyChanged(nameof(SpatialReference));
       NotifyPropertyChanged(nameof(CoordinateSystemPickerPropertiesValidationResult));
       return Task.CompletedTask;

@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.MotionImagery
 
         private static void ContentControl_PreviewMouseWheel(object? sender, MouseWheelEventArgs e)
         {
-            var scrollParent = SymbolizerUtils.FindVisualParent<ScrollViewer>(e.Source as UIElement);
+            var scrollParent = Utilities.FindVisualParent<ScrollViewer>(e.Source as UIElement);
 
             if (scrollParent == null)
                 return;

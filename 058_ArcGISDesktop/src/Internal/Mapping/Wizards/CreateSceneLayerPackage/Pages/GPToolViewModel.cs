@@ -104,7 +104,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Wizards.CreateSceneLayerPackage.Pages
 				layerNameToUse.Add(WizardContent.InputItem); 
 			layerNameToUse.Add(WizardContent.OutputFolderPath);
 
-			var controlContent = await WizardContent.GPToolDialogHelper.CreateToolDialogControlAsync(toolPath, layerNameToUse.ToArray());
+			var controlContent = await WizardContent.GPToolDialogHelper.CreateToolDialogControlAsync(toolPath, layerNameToUse.ToArray(), null);
 			UserControl gpContent = controlContent as UserControl;
 			// A result that is not a UserControl is dropped, leaving GpContent null.
 			if (gpContent != null)
