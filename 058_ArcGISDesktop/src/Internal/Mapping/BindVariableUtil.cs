@@ -59,6 +59,27 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return Tuple.Create(string.Empty, values);
     }
 
+    /// <summary>The bind variable type of a value of the .NET type: dates, then fractional and whole numbers; anything else is text.</summary>
+    public static BindVariableType GetBindVariableType(Type type)
+    {
+      if (type == typeof(DateTime))
+        return BindVariableType.Date;
+      if (type == typeof(double) || type == typeof(float) || type == typeof(decimal))
+        return BindVariableType.Double;
+      if (type == typeof(int) || type == typeof(short) || type == typeof(long) || type == typeof(byte))
+        return BindVariableType.Int;
+      return BindVariableType.Text;
+    }
+
+    /// <summary>Reads one value of the type from its text (in the current culture); null when it does not read.</summary>
+    public static object FromString(string text, BindVariableType dataType)
+    {
+      if (dataType == BindVariableType.Text)
+        return text;
+      var values = ParseValuesText(text, dataType).Item2;
+      return values != null && values.Count == 1 ? values[0] : null;
+    }
+
     /// <summary>Splits at the commas outside quotes, trimming each piece.</summary>
     private static IEnumerable<string> Split(string text)
     {
