@@ -8,7 +8,6 @@ using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ArcGIS.Desktop.Extensions;
 using Geom = ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Ribbon;

@@ -1,5 +1,4 @@
 using ArcGIS.Core.CIM;
-using ArcGIS.Core.Data.Internal.UDS;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

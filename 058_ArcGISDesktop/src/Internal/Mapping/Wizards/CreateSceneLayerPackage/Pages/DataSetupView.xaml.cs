@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.Views;
-using ArcGIS.Desktop.Layouts;
 using Clipboard = System.Windows.Clipboard;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
