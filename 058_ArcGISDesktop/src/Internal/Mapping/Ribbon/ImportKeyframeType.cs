@@ -1,16 +1,11 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Core.AnimationTransitions;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Internal.UIStyles;
 using ArcGIS.Desktop.Core;
 using System.Windows;
-using Keyframe = ArcGIS.Desktop.Core.AnimationTransitions.KeyframeType;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
 using Geom = ArcGIS.Core.Geometry;
