@@ -1,11 +1,28 @@
+using System;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Internal.Mapping.Controls;
+
 namespace ArcGIS.Desktop.Mapping
 {
   public sealed partial class MapView
   {
-    /// <summary>Shows an overlay's control over the view.</summary>
-    public void AddOverlayControl(IMapViewOverlayControl overlayControl) => AddOverlayControl(overlayControl.Control);
+    /// <summary>The extent the view shows (null without an internal view).</summary>
+    public Envelope Extent => MapViewInternal?.Extent;
 
-    /// <summary>Removes an overlay's control from the view; false when the view did not show it.</summary>
-    public bool RemoveOverlayControl(IMapViewOverlayControl overlayControl) => RemoveOverlayControl(overlayControl.Control);
+    /// <summary>Draws the geometry with the symbol over the view; disposing the result removes it.</summary>
+    public IDisposable AddOverlay(Geometry geometry, CIMSymbolReference symbol)
+    {
+      CIMGraphic graphic = geometry switch
+      {
+        MapPoint point => new CIMPointGraphic { Location = point, Symbol = symbol },
+        Polyline line => new CIMLineGraphic { Line = line, Symbol = symbol },
+        Polygon polygon => new CIMPolygonGraphic { Polygon = polygon, Symbol = symbol },
+        Multipoint points => new CIMMultipointGraphic { Multipoint = points, Symbol = symbol },
+        _ => new CIMMultiPatchGraphic { MultiPatch = geometry as Multipatch, Symbol = symbol },
+      };
+      int id = MapViewInternal?.AddOverlayGraphic(ArcGIS.Core.Internal.CIM.XmlUtil.ToXml(graphic)) ?? -1;
+      return new DisposeRemoveGraphicOverlay(MapViewInternal, id);
+    }
   }
 }
