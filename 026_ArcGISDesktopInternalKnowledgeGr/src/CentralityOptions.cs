@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		{
 			// Passing true reads the last applied configuration instead of the values currently
 			// being edited in the UI.
-			return refreshComputation ? _currentCentralityConfiguration.Normalization : _centralityMode;
+			return refreshComputation ? (CentralityScores)_currentCentralityConfiguration.Normalization : _centralityMode;
 		}
 
 
@@ -663,7 +663,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			bool requiresChanges = false;
 			if (centralityConfiguration != null)
 			{ 
-				CentralityMode = centralityConfiguration.Normalization;
+				CentralityMode = (CentralityScores)centralityConfiguration.Normalization;
 				CumulateImportance = centralityConfiguration.MultiedgeFactor > 0.5;
 				DefaultRelationshipCostFactor = (float)centralityConfiguration.DefaultRelationshipCost;
 				DefaultRelationshipImportanceFactor = (float)centralityConfiguration.DefaultRelationshipImportance;

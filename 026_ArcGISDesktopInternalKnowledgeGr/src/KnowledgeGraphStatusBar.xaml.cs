@@ -1,3 +1,4 @@
+using System;
 using ArcGIS.Desktop.Mapping;
 using System.Text.RegularExpressions;
 using System.Windows;

@@ -181,7 +181,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FFP
         /// </summary>
         private IEnumerable<CIMFilteredFindPathsPathFilter> ToCIMFilteredFindPathsPathFilters(PathFilter include, PathFilter exclude)
         {
-            var includes = ToCIMFilteredFindPathsPathFilters(include, KGPathFilterType.Include);//relationships & entities combined
+            var includes = ToCIMFilteredFindPathsPathFilters(include, KGPathFilterType.IncludeOnly);//relationships & entities combined
             var excludes = ToCIMFilteredFindPathsPathFilters(exclude, KGPathFilterType.Exclude);//relationships & entities combined
             return includes.Concat(excludes);
         }
