@@ -1,4 +1,4 @@
-using ArcGIS.Desktop.Internal.KnowledgeGraph;
+using System.Linq;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FFP;
 using Xunit;
 
@@ -6,18 +6,26 @@ namespace Tests.ArcGISDesktopKnowledgeGraph
 {
   public class FilteredFindPathsTestCaseTests
   {
-    [Fact]
-    public void TestCaseReadsFromJsonWithEnumNamesAndIdsNormalize()
-    {
-      var json = "{\"knowledge_graph\":{\"url\":\"u\",\"datamodel\":{\"entity_types\":[\"Person\"],\"properties\":{\"Person\":[{\"name\":\"age\",\"type\":\"esriFieldTypeInteger\"}]}}}," +
-                 "\"ffp_partial_config\":{\"origin\":{\"instances\":[{\"type\":\"Person\",\"id\":\"ab-12\"}]},\"relationship_traversal\":{\"default_traversal\":\"Backward\",\"traversal_by_type\":{\"Knows\":\"Forward\"}}}}";
-      var tc = FFPTestCase.FromJSON(json);
+    private const string Empty = "{\"instances\":[],\"types\":[],\"types_with_property_filters\":[]}";
 
-      Assert.Equal("age", tc.knowledge_graph.datamodel.properties["Person"][0].name);
-      Assert.Equal(TraversalDirectionType.Backward, tc.ffp_partial_config.relationship_traversal.default_traversal);
-      Assert.Equal(TraversalDirectionType.Forward, tc.ffp_partial_config.relationship_traversal.traversal_by_type["Knows"]);
-      Assert.Equal("{AB-12}", FFPPartialConfig.FormatID(tc.ffp_partial_config.origin.instances[0].id));
-      Assert.Equal("{AB-12}", FFPPartialConfig.FormatID("{ab-12}"));
+    [Fact]
+    public void TestCaseFromJsonBecomesAConfigurationWithIncludesFirstAndIdsNormalized()
+    {
+      var json = "{\"ffp_partial_config\":{" +
+        "\"origin\":{\"instances\":[{\"type\":\"Person\",\"id\":\"ab-12\"}],\"types\":[\"Place\"],\"types_with_property_filters\":[]}," +
+        "\"destination\":" + Empty + "," +
+        "\"include\":{\"entities\":{\"instances\":[],\"types\":[\"Person\"],\"types_with_property_filters\":[]},\"relationships\":{\"instances\":[],\"types\":[\"Knows\"],\"types_with_property_filters\":[]}}," +
+        "\"exclude\":{\"entities\":{\"instances\":[],\"types\":[],\"types_with_property_filters\":[{\"type\":\"Place\",\"property_filter\":\"x > 1\"}]},\"relationships\":" + Empty + "}," +
+        "\"relationship_traversal\":{\"default_traversal\":\"Backward\",\"traversal_by_type\":{\"Knows\":\"Forward\"}}}}";
+
+      var config = FFPTestCase.FromJSON(json).ffp_partial_config.ToPartialCIMFilteredFindPathsConfiguration();
+
+      Assert.Equal(new[] { "{AB-12}", null }, config.OriginEntities.Select(e => e.ID));
+      Assert.Equal(new[] { "Knows", "Person", "Place" }, config.PathFilters.Select(f => f.ItemTypeName));
+      Assert.Equal(new[] { "IncludeOnly", "IncludeOnly", "Exclude" }, config.PathFilters.Select(f => f.FilterType.ToString()));
+      Assert.Equal("x > 1", config.PathFilters[2].PropertyFilterPredicate);
+      Assert.Equal("Backward", config.DefaultTraversalDirectionType.ToString());
+      Assert.Equal("Forward", config.TraversalDirections.Single(d => d.RelationshipTypeName == "Knows").TraversalDirectionType.ToString());
     }
   }
 }
