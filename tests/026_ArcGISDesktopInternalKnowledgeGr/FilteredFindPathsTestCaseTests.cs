@@ -1,0 +1,31 @@
+using System.Linq;
+using ArcGIS.Desktop.Internal.KnowledgeGraph.FFP;
+using Xunit;
+
+namespace Tests.ArcGISDesktopKnowledgeGraph
+{
+  public class FilteredFindPathsTestCaseTests
+  {
+    private const string Empty = "{\"instances\":[],\"types\":[],\"types_with_property_filters\":[]}";
+
+    [Fact]
+    public void TestCaseFromJsonBecomesAConfigurationWithIncludesFirstAndIdsNormalized()
+    {
+      var json = "{\"ffp_partial_config\":{" +
+        "\"origin\":{\"instances\":[{\"type\":\"Person\",\"id\":\"ab-12\"}],\"types\":[\"Place\"],\"types_with_property_filters\":[]}," +
+        "\"destination\":" + Empty + "," +
+        "\"include\":{\"entities\":{\"instances\":[],\"types\":[\"Person\"],\"types_with_property_filters\":[]},\"relationships\":{\"instances\":[],\"types\":[\"Knows\"],\"types_with_property_filters\":[]}}," +
+        "\"exclude\":{\"entities\":{\"instances\":[],\"types\":[],\"types_with_property_filters\":[{\"type\":\"Place\",\"property_filter\":\"x > 1\"}]},\"relationships\":" + Empty + "}," +
+        "\"relationship_traversal\":{\"default_traversal\":\"Backward\",\"traversal_by_type\":{\"Knows\":\"Forward\"}}}}";
+
+      var config = FFPTestCase.FromJSON(json).ffp_partial_config.ToPartialCIMFilteredFindPathsConfiguration();
+
+      Assert.Equal(new[] { "{AB-12}", null }, config.OriginEntities.Select(e => e.ID));
+      Assert.Equal(new[] { "Knows", "Person", "Place" }, config.PathFilters.Select(f => f.ItemTypeName));
+      Assert.Equal(new[] { "IncludeOnly", "IncludeOnly", "Exclude" }, config.PathFilters.Select(f => f.FilterType.ToString()));
+      Assert.Equal("x > 1", config.PathFilters[2].PropertyFilterPredicate);
+      Assert.Equal("Backward", config.DefaultTraversalDirectionType.ToString());
+      Assert.Equal("Forward", config.TraversalDirections.Single(d => d.RelationshipTypeName == "Knows").TraversalDirectionType.ToString());
+    }
+  }
+}
