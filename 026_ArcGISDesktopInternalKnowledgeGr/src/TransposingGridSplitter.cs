@@ -1,8 +1,8 @@
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
   /// <summary>
-  /// The splitter that this part's views name: the program's transposing grid splitter (the data
-  /// reviewer's source, compiled in here as well).
+  /// The splitter that this part's views name: the program's transposing grid splitter, which the mapping part
+  /// holds for the data reviewer and this part.
   /// </summary>
   internal class TransposingGridSplitter : ArcGIS.Desktop.Internal.DataReviewer.UpdateResults.TransposingGridSplitter
   {

@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
     [TemplatePart(Name = VerticalToggleButtonElement, Type = typeof(RadioButton))]
     [TemplatePart(Name = VerticalNoToggleButtonElement, Type = typeof(RadioButton))]
     [TemplatePart(Name = VerticalSpacerElement, Type = typeof(Rectangle))]
-    class TransposingGridSplitter : GridSplitter
+    public class TransposingGridSplitter : GridSplitter
     {
         #region Template Parts
 
