@@ -28,6 +28,8 @@ namespace ArcGIS.Core.CIM {
 				RaisePropertyChanged(_xml_element_Name);
 			}
 		}
+		/// <summary>The chart of the older form that this definition holds (the profile graph's scatter chart).</summary>
+		public CIMChart Chart { get; set; }
 		private const string _xml_element_Series = "Series";
 		private CIMChartSeries[] _series;
 		public CIMChartSeries[] Series {

@@ -444,7 +444,8 @@ namespace ArcGIS.Core.CIM
     Line = 2,
     Pie = 3,
     ProfileGraph = 4,
-    esriChartTypeCombo = 5
+    esriChartTypeCombo = 5,
+    Scatter = 6
   }
 
   /// <summary>Values of the ChartValueType member of the CIM schema.</summary>

@@ -1,0 +1,26 @@
+using System.Linq;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>The layer of a trajectory dataset: its footprint and point sublayers.</summary>
+  public sealed class TrajectoryLayer : CompositeLayer
+  {
+    internal TrajectoryLayer() { }
+
+    /// <summary>The sublayer of the trajectory's points.</summary>
+    public FeatureTrajectorySubLayer GetPointLayer() =>
+      Layers.OfType<FeatureTrajectorySubLayer>().FirstOrDefault(l => l.ShapeType == ArcGIS.Core.CIM.mitaDorType.mitaDorPoint);
+  }
+
+  /// <summary>A sublayer of a trajectory layer (its footprints or its points).</summary>
+  public sealed class FeatureTrajectorySubLayer : FeatureLayer
+  {
+    internal FeatureTrajectorySubLayer() { }
+  }
+
+  /// <summary>A feature layer made of feature sublayers.</summary>
+  public sealed class CompositeFeatureLayer : CompositeLayer
+  {
+    internal CompositeFeatureLayer() { }
+  }
+}
