@@ -116,6 +116,31 @@ namespace ArcGIS.Desktop.Charts.ViewModels
             }
         }
 
+        /// <summary>
+        /// Makes an editor's pages in the order of its page enum: its data page (null where the kind has none
+        /// written), the axes page, the guides page (null: none), the format and general pages; they are
+        /// initialized once the member's source is connected, and the editor with them.
+        /// </summary>
+        protected async Task InitializePagesAsync(ChartViewModelBase dataPage, bool axes, GuideDirectionType? guides, bool useYAxis2 = false)
+        {
+            if (ViewModelInitialized || SelectedMapMember == null || SelectedChart == null)
+                return;
+            _children.Clear();
+            if (dataPage != null)
+                _children.Add(dataPage);
+            if (axes)
+                _children.Add(new ChartGenericAxesViewModel(SelectedMapMember, SelectedChart, true, true, useYAxis2));
+            if (guides != null)
+                _children.Add(new ChartGenericGuidesViewModel(SelectedMapMember, SelectedChart, guides.Value));
+            _children.Add(new ChartGenericFormatViewModel(SelectedMapMember, SelectedChart));
+            _children.Add(new ChartGenericGeneralViewModel(SelectedMapMember, SelectedChart, true, true, false, false));
+            if (SelectedMapMember.ConnectionStatus != ConnectionStatus.Connected)
+                return;
+            foreach (var page in _children)
+                await page.InitializeAsync();
+            ViewModelInitialized = true;
+        }
+
         internal virtual Task OnActivatedAsync(bool active)
         {
             // Child activation tasks are started but not awaited, so the returned task completes

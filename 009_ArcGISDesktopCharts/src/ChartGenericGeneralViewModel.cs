@@ -1,0 +1,31 @@
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Charts.ViewModels;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Charts
+{
+  /// <summary>A chart editor's general page: which of the title, subtitle, footnote and description it offers.</summary>
+  internal class ChartGenericGeneralViewModel : ChartViewModelBase
+  {
+    public ChartGenericGeneralViewModel(MapMember mapMember, Chart chart, bool showTitle, bool showSubtitle, bool showFootnote, bool showDescription)
+    {
+      SelectedMapMember = mapMember;
+      SelectedChart = chart;
+      ShowTitle = showTitle;
+      ShowSubtitle = showSubtitle;
+      ShowFootnote = showFootnote;
+      ShowDescription = showDescription;
+    }
+
+    public bool ShowTitle { get; }
+    public bool ShowSubtitle { get; }
+    public bool ShowFootnote { get; }
+    public bool ShowDescription { get; }
+
+    public override Task InitializeAsync()
+    {
+      ViewModelInitialized = true;
+      return Task.CompletedTask;
+    }
+  }
+}
