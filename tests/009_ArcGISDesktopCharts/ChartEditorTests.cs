@@ -1,0 +1,27 @@
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Charts;
+using ArcGIS.Desktop.Mapping;
+using Xunit;
+
+namespace Tests.Charts
+{
+  // A chart's editor in the chart properties pane, made for the chart of a table as the pane makes it.
+  public class ChartEditorTests
+  {
+    [Fact]
+    public async Task AnEditorIsReadyOnlyOnceItsTablesSourceIsConnected()
+    {
+      var table = new StandaloneTable { URI = "CIMPATH=map/table.json" };
+      var chart = new Chart(table.URI, "Chart 1");
+
+      table._connectionStatus = ConnectionStatus.Broken;
+      var editor = new LineChartViewModel(table, chart);
+      await editor.InitializeAsync();
+      Assert.False(editor.ViewModelInitialized);
+
+      table._connectionStatus = ConnectionStatus.Connected;
+      await editor.InitializeAsync();
+      Assert.True(editor.ViewModelInitialized);
+    }
+  }
+}
