@@ -235,13 +235,170 @@ namespace ArcGIS.Desktop.Charts
                 return paletteChanged;
             }
 
+            List<CIMChartTextProperties> chartTextPropertiesList = new List<CIMChartTextProperties>();
+            List<CIMChartLineSymbolProperties> chartLineSymbolPropertiesList = new List<CIMChartLineSymbolProperties>();
+            CIMChartFillSymbolProperties chartFillSymbolProperties = CollectFormatTargets(cimChart, formatElementType, chartTextPropertiesList, chartLineSymbolPropertiesList);
+
+            //Apply Changes
+            string[] formatStringList = formatStyleString.Split(';');
+
+            for (int i = 0; i < chartTextPropertiesList.Count; i++)
+            {
+                switch (formatStyleType)
+                {
+                    case FormatStyleType.enumStyleType_FontName:
+                        chartTextPropertiesList[i].FontFamilyName = (i < formatStringList.Length ? formatStringList[i] : formatStringList[0]);
+                        break;
+                    case FormatStyleType.enumStyleType_FontStrikethrough:
+                        // The whole string is read as one boolean for every target, and the
+                        // semicolon list is not used.
+                        chartTextPropertiesList[i].TextStrikethrough = Convert.ToBoolean(formatStyleString);
+                        break;
+                    case FormatStyleType.enumStyleType_FontStyle:
+                        string tempStr = (i < formatStringList.Length ? formatStringList[i] : formatStringList[0]);
+                        // Italic is set from the substring alone. Weight checks "Regular", then
+                        // "Bold", and anything else becomes Light. For example, "Bold Italic"
+                        // gives bold italic, but "Italic" alone gives light italic.
+                        chartTextPropertiesList[i].FontItalic = tempStr.Contains("Italic");
+                        if (tempStr.Contains("Regular"))
+                        {
+                            chartTextPropertiesList[i].FontWeight = ChartFontWeight.Normal;
+                        }
+                        else if (tempStr.Contains("Bold"))
+                        {
+                            chartTextPropertiesList[i].FontWeight = ChartFontWeight.Bold;
+                        }
+                        else
+                        {
+                            chartTextPropertiesList[i].FontWeight = ChartFontWeight.Light;
+                        }
+                        break;
+                    case FormatStyleType.enumStyleType_TextColor:
+                        // The await finishes before the loop moves on, so the lambda always sees
+                        // the current i. The whole string is read as one XML colour, so every
+                        // target gets the same colour.
+                        await QueuedTask.Run(() => chartTextPropertiesList[i].FontFillColor = XmlUtil.DeserializeXMLEx<CIMColor>(formatStyleString));
+                        break;
+                    case FormatStyleType.enumStyleType_TextSize:
+                        // Past the end of the list, the whole string is parsed. A single value
+                        // such as "12" therefore reaches every target, because entry 0 and the
+                        // fallback read the same text. double.Parse uses the current culture.
+                        chartTextPropertiesList[i].FontSize = (i < formatStringList.Length ? double.Parse(formatStringList[i]) : double.Parse(formatStyleString));
+                        break;
+                    case FormatStyleType.enumStyleType_Visibility:
+                        // bool.Parse accepts only "true" or "false", case-insensitive, and throws
+                        // on anything else.
+                        chartTextPropertiesList[i].Visible = (i < formatStringList.Length ? bool.Parse(formatStringList[i]) : bool.Parse(formatStringList[0]));
+                        break;
+                }
+            }
+
+            if (chartFillSymbolProperties != null)
+            {
+                switch (formatStyleType)
+                {
+                    // A fill takes only Color and Visibility. LineColor, Width and LineStyle leave
+                    // the background unchanged.
+                    case FormatStyleType.enumStyleType_Color:
+                        await QueuedTask.Run(() => chartFillSymbolProperties.Color = XmlUtil.DeserializeXMLEx<CIMColor>(formatStyleString));
+                        break;
+                    case FormatStyleType.enumStyleType_Visibility:
+                        // Visibility for the fill reads the whole string, not a list entry.
+                        chartFillSymbolProperties.Visible = bool.Parse(formatStyleString);
+                        break;
+                }
+            }
+            else
+            {
+                for (int i = 0; i < chartLineSymbolPropertiesList.Count; i++)
+                {
+
+                    switch (formatStyleType)
+                    {
+                        // Color and LineColor act the same way on lines.
+                        case FormatStyleType.enumStyleType_Color:
+                        case FormatStyleType.enumStyleType_LineColor:
+                            await QueuedTask.Run(() => chartLineSymbolPropertiesList[i].Color = XmlUtil.DeserializeXMLEx<CIMColor>(formatStyleString));
+                            break;
+                        case FormatStyleType.enumStyleType_Width:
+                            chartLineSymbolPropertiesList[i].Width = (i < formatStringList.Length ? double.Parse(formatStringList[i]) : double.Parse(formatStyleString));
+                            break;
+                        case FormatStyleType.enumStyleType_LineStyle:
+                            // The dash style is read from XML on the queued task thread and is the
+                            // same for every line.
+                            await QueuedTask.Run(() => chartLineSymbolPropertiesList[i].Style = XmlUtil.DeserializeXML<ChartLineDashStyle>(formatStyleString));
+                            break;
+                        case FormatStyleType.enumStyleType_Visibility:
+                            // Past the end of the list, the whole string is parsed, so a single
+                            // "true" or "false" reaches every line.
+                            chartLineSymbolPropertiesList[i].Visible = (i < formatStringList.Length ? bool.Parse(formatStringList[i]) : bool.Parse(formatStyleString));
+                            break;
+
+                    }
+                }
+            }
+            // The single-setting path never changes the palette, so this is false here.
+            return paletteChanged;
+        }
+
+        /// <summary>
+        /// The reading counterpart of ApplyFormatStyle: the setting of the element's parts in the form ApplyFormatStyle
+        /// takes it, one value when the parts agree and ';'-separated (one a part) when not; a colour or line style that
+        /// differs between the parts reads as empty. Null when the element has no part that takes the setting.
+        /// </summary>
+        internal static async Task<string> QueryFormatStyle(CIMChart cimChart, FormatElementType formatElementType, FormatStyleType formatStyleType)
+        {
+            if (cimChart == null)
+                return null;
+            var texts = new List<CIMChartTextProperties>();
+            var lines = new List<CIMChartLineSymbolProperties>();
+            var fill = CollectFormatTargets(cimChart, formatElementType, texts, lines);
+            Func<IEnumerable<string>, string> join = values => values.Distinct().Count() == 1 ? values.First() : string.Join(";", values);
+            switch (formatStyleType)
+            {
+                case FormatStyleType.enumStyleType_FontName:
+                case FormatStyleType.enumStyleType_FontStrikethrough:
+                case FormatStyleType.enumStyleType_FontStyle:
+                case FormatStyleType.enumStyleType_TextColor:
+                case FormatStyleType.enumStyleType_TextSize:
+                    return texts.Count == 0 ? null : await QueryTextFormatStyle(texts, formatStyleType);
+                case FormatStyleType.enumStyleType_Visibility:
+                    if (texts.Count > 0)
+                        return await QueryTextFormatStyle(texts, formatStyleType);
+                    if (fill != null)
+                        return fill.Visible.ToString();
+                    return lines.Count == 0 ? null : join(lines.Select(l => l.Visible.ToString()));
+                case FormatStyleType.enumStyleType_Color when fill != null:
+                    return await QueuedTask.Run(() => XmlUtil.SerializeCartoXObject(fill.Color));
+                case FormatStyleType.enumStyleType_Color:
+                case FormatStyleType.enumStyleType_LineColor:
+                    if (lines.Count == 0)
+                        return null;
+                    if (!lines.TrueForAll(l => l.Color.Values.SequenceEqual(lines[0].Color.Values)))
+                        return string.Empty;
+                    return await QueuedTask.Run(() => XmlUtil.SerializeCartoXObject(lines[0].Color));
+                case FormatStyleType.enumStyleType_Width:
+                    return lines.Count == 0 ? null : join(lines.Select(l => l.Width.ToString()));
+                case FormatStyleType.enumStyleType_LineStyle:
+                    if (lines.Count == 0)
+                        return null;
+                    return lines.TrueForAll(l => l.Style == lines[0].Style) ? await QueuedTask.Run(() => XmlUtil.SerializeCartoXObject(lines[0].Style)) : string.Empty;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The chart's own property objects that a format element covers (the text and line lists filled, the
+        /// background fill returned), so that a change to them changes the chart in place.
+        /// </summary>
+        private static CIMChartFillSymbolProperties CollectFormatTargets(CIMChart cimChart, FormatElementType formatElementType,
+            List<CIMChartTextProperties> chartTextPropertiesList, List<CIMChartLineSymbolProperties> chartLineSymbolPropertiesList)
+        {
             // The lists hold the chart's own property objects, so changing them below changes the
             // chart in place. The add helpers skip nulls, so a part with no properties object is
             // left unformatted without error.
-            List<CIMChartTextProperties> chartTextPropertiesList = new List<CIMChartTextProperties>();
             // Background is the only fill target. When it is set, the line list is never visited.
             CIMChartFillSymbolProperties chartFillSymbolProperties = null;
-            List<CIMChartLineSymbolProperties> chartLineSymbolPropertiesList = new List<CIMChartLineSymbolProperties>();
 
             Action<CIMChartTextProperties> addToTextPropertiesList = s => { if (s != null) { chartTextPropertiesList.Add(s); } };
             Action<CIMChartLineSymbolProperties> addToLineSymbolPropertiesList = s => { if (s != null) { chartLineSymbolPropertiesList.Add(s); } };
@@ -436,106 +593,7 @@ namespace ArcGIS.Desktop.Charts
                     break;
             }
 
-            //Apply Changes
-            string[] formatStringList = formatStyleString.Split(';');
-
-            for (int i = 0; i < chartTextPropertiesList.Count; i++)
-            {
-                switch (formatStyleType)
-                {
-                    case FormatStyleType.enumStyleType_FontName:
-                        chartTextPropertiesList[i].FontFamilyName = (i < formatStringList.Length ? formatStringList[i] : formatStringList[0]);
-                        break;
-                    case FormatStyleType.enumStyleType_FontStrikethrough:
-                        // The whole string is read as one boolean for every target, and the
-                        // semicolon list is not used.
-                        chartTextPropertiesList[i].TextStrikethrough = Convert.ToBoolean(formatStyleString);
-                        break;
-                    case FormatStyleType.enumStyleType_FontStyle:
-                        string tempStr = (i < formatStringList.Length ? formatStringList[i] : formatStringList[0]);
-                        // Italic is set from the substring alone. Weight checks "Regular", then
-                        // "Bold", and anything else becomes Light. For example, "Bold Italic"
-                        // gives bold italic, but "Italic" alone gives light italic.
-                        chartTextPropertiesList[i].FontItalic = tempStr.Contains("Italic");
-                        if (tempStr.Contains("Regular"))
-                        {
-                            chartTextPropertiesList[i].FontWeight = ChartFontWeight.Normal;
-                        }
-                        else if (tempStr.Contains("Bold"))
-                        {
-                            chartTextPropertiesList[i].FontWeight = ChartFontWeight.Bold;
-                        }
-                        else
-                        {
-                            chartTextPropertiesList[i].FontWeight = ChartFontWeight.Light;
-                        }
-                        break;
-                    case FormatStyleType.enumStyleType_TextColor:
-                        // The await finishes before the loop moves on, so the lambda always sees
-                        // the current i. The whole string is read as one XML colour, so every
-                        // target gets the same colour.
-                        await QueuedTask.Run(() => chartTextPropertiesList[i].FontFillColor = XmlUtil.DeserializeXMLEx<CIMColor>(formatStyleString));
-                        break;
-                    case FormatStyleType.enumStyleType_TextSize:
-                        // Past the end of the list, the whole string is parsed. A single value
-                        // such as "12" therefore reaches every target, because entry 0 and the
-                        // fallback read the same text. double.Parse uses the current culture.
-                        chartTextPropertiesList[i].FontSize = (i < formatStringList.Length ? double.Parse(formatStringList[i]) : double.Parse(formatStyleString));
-                        break;
-                    case FormatStyleType.enumStyleType_Visibility:
-                        // bool.Parse accepts only "true" or "false", case-insensitive, and throws
-                        // on anything else.
-                        chartTextPropertiesList[i].Visible = (i < formatStringList.Length ? bool.Parse(formatStringList[i]) : bool.Parse(formatStringList[0]));
-                        break;
-                }
-            }
-
-            if (chartFillSymbolProperties != null)
-            {
-                switch (formatStyleType)
-                {
-                    // A fill takes only Color and Visibility. LineColor, Width and LineStyle leave
-                    // the background unchanged.
-                    case FormatStyleType.enumStyleType_Color:
-                        await QueuedTask.Run(() => chartFillSymbolProperties.Color = XmlUtil.DeserializeXMLEx<CIMColor>(formatStyleString));
-                        break;
-                    case FormatStyleType.enumStyleType_Visibility:
-                        // Visibility for the fill reads the whole string, not a list entry.
-                        chartFillSymbolProperties.Visible = bool.Parse(formatStyleString);
-                        break;
-                }
-            }
-            else
-            {
-                for (int i = 0; i < chartLineSymbolPropertiesList.Count; i++)
-                {
-
-                    switch (formatStyleType)
-                    {
-                        // Color and LineColor act the same way on lines.
-                        case FormatStyleType.enumStyleType_Color:
-                        case FormatStyleType.enumStyleType_LineColor:
-                            await QueuedTask.Run(() => chartLineSymbolPropertiesList[i].Color = XmlUtil.DeserializeXMLEx<CIMColor>(formatStyleString));
-                            break;
-                        case FormatStyleType.enumStyleType_Width:
-                            chartLineSymbolPropertiesList[i].Width = (i < formatStringList.Length ? double.Parse(formatStringList[i]) : double.Parse(formatStyleString));
-                            break;
-                        case FormatStyleType.enumStyleType_LineStyle:
-                            // The dash style is read from XML on the queued task thread and is the
-                            // same for every line.
-                            await QueuedTask.Run(() => chartLineSymbolPropertiesList[i].Style = XmlUtil.DeserializeXML<ChartLineDashStyle>(formatStyleString));
-                            break;
-                        case FormatStyleType.enumStyleType_Visibility:
-                            // Past the end of the list, the whole string is parsed, so a single
-                            // "true" or "false" reaches every line.
-                            chartLineSymbolPropertiesList[i].Visible = (i < formatStringList.Length ? bool.Parse(formatStringList[i]) : bool.Parse(formatStyleString));
-                            break;
-
-                    }
-                }
-            }
-            // The single-setting path never changes the palette, so this is false here.
-            return paletteChanged;
+            return chartFillSymbolProperties;
         }
     }
 }

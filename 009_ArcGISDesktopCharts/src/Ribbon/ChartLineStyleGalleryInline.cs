@@ -31,34 +31,34 @@ namespace ArcGIS.Desktop.Charts.Ribbon
     protected override async Task LoadItemsAsync()
     {
       string lineStyleSolid = LocalResources.Local.LineStyleSolid;
-      BitmapSource image = await GetImageFromTypeAsync(ChartLineDashStyle.enumLineDashStyle_Solid);
-      Add(new ChartFormatGalleryItem<ChartLineDashStyle>(lineStyleSolid, ChartLineDashStyle.enumLineDashStyle_Solid,
+      BitmapSource image = await GetImageFromTypeAsync(ChartLineDashStyle.Solid);
+      Add(new ChartFormatGalleryItem<ChartLineDashStyle>(lineStyleSolid, ChartLineDashStyle.Solid,
         null, image, "Line Style"));
 
       string lineStyleDot = LocalResources.Local.LineStyleDot;
-      image = await GetImageFromTypeAsync(ChartLineDashStyle.enumLineDashStyle_Dot);
-      Add(new ChartFormatGalleryItem<ChartLineDashStyle>(lineStyleDot, ChartLineDashStyle.enumLineDashStyle_Dot, null,
+      image = await GetImageFromTypeAsync(ChartLineDashStyle.Dot);
+      Add(new ChartFormatGalleryItem<ChartLineDashStyle>(lineStyleDot, ChartLineDashStyle.Dot, null,
         image, "Line Style"));
 
       string lineStyleDash = LocalResources.Local.LineStyleDash;
-      image = await GetImageFromTypeAsync(ChartLineDashStyle.enumLineDashStyle_Dash);
-      Add(new ChartFormatGalleryItem<ChartLineDashStyle>(lineStyleDash, ChartLineDashStyle.enumLineDashStyle_Dash,
+      image = await GetImageFromTypeAsync(ChartLineDashStyle.Dash);
+      Add(new ChartFormatGalleryItem<ChartLineDashStyle>(lineStyleDash, ChartLineDashStyle.Dash,
         null, image, "Line Style"));
 
       string lineStyleDashDot = LocalResources.Local.LineStyleDashDot;
-      image = await GetImageFromTypeAsync(ChartLineDashStyle.enumLineDashStyle_DashDot);
+      image = await GetImageFromTypeAsync(ChartLineDashStyle.DashDot);
       Add(new ChartFormatGalleryItem<ChartLineDashStyle>(lineStyleDashDot,
-        ChartLineDashStyle.enumLineDashStyle_DashDot, null, image, "Line Style"));
+        ChartLineDashStyle.DashDot, null, image, "Line Style"));
 
       string lineStyleLongDash = LocalResources.Local.LineStyleLongDash;
-      image = await GetImageFromTypeAsync(ChartLineDashStyle.enumLineDashStyle_LongDash);
+      image = await GetImageFromTypeAsync(ChartLineDashStyle.LongDash);
       Add(new ChartFormatGalleryItem<ChartLineDashStyle>(lineStyleLongDash,
-        ChartLineDashStyle.enumLineDashStyle_LongDash, null, image, "Line Style"));
+        ChartLineDashStyle.LongDash, null, image, "Line Style"));
 
       string lineStyleLongDashDot = LocalResources.Local.LineStyleLongDashDot;
-      image = await GetImageFromTypeAsync(ChartLineDashStyle.enumLineDashStyle_LongDashDot);
+      image = await GetImageFromTypeAsync(ChartLineDashStyle.LongDashDot);
       Add(new ChartFormatGalleryItem<ChartLineDashStyle>(lineStyleLongDashDot,
-        ChartLineDashStyle.enumLineDashStyle_LongDashDot, null, image, "Line Style"));
+        ChartLineDashStyle.LongDashDot, null, image, "Line Style"));
     }
 
     /// <summary>

@@ -444,6 +444,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public void Clear() => ItemCollection.Clear();
 
+    public void Remove(T item) => ItemCollection.Remove(item);
+
+    /// <summary>Sets the gallery's items to the given ones (as CopyFrom).</summary>
+    public void SetItemCollection(IEnumerable<T> items) => CopyFrom(items);
+
     /// <summary>Replaces the gallery's items with the given ones (the collection stays the same).</summary>
     public void CopyFrom(IEnumerable<T> items)
     {
