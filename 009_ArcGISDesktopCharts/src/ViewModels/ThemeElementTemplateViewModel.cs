@@ -74,7 +74,7 @@ namespace ArcGIS.Desktop.Charts.ViewModels
                 SaveThemeCmd = new RelayCommand(async (sender) => await OnSaveThemeCmdAsync(sender), () => true, true, true);
 
                 // Combined Gallery VM;
-                CombinedGalleryVM = new GalleryDelegateViewModel<ChartThemeGalleryItem, ChartTheme>(FormatStyleType.enumStyleType_All);
+                CombinedGalleryVM = new GalleryDelegateViewModel<ChartThemeGalleryItem, ChartTheme>(FormatStyleType.enumStyleType_All, false);
                 CombinedGalleryVM.ItemCollection = await ChartUtils.GetThemeItemCollectionAsync();
 
                 // The default view is shared per collection instance, so the grouping is added
