@@ -13,6 +13,6 @@ namespace ArcGIS.Desktop.Charts
       SelectedChart = activeChart;
     }
 
-    public override Task InitializeAsync() => InitializePagesAsync(new ComboChartDataViewModel(SelectedMapMember, SelectedChart), true, GuideDirectionType.enumGuideDirectionType_ComboAll, true);
+    public override Task InitializeAsync() => InitializePagesAsync(() => new ComboChartDataViewModel(SelectedMapMember, SelectedChart), true, GuideDirectionType.enumGuideDirectionType_ComboAll, true);
   }
 }

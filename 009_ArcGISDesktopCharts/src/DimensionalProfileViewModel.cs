@@ -19,6 +19,6 @@ namespace ArcGIS.Desktop.Charts
     public SeriesType SeriesType { get; set; } = SeriesType.enumSeriesType_TemporalProfile;
 
     public override Task InitializeAsync() =>
-      InitializePagesAsync(new DimensionalProfileDataViewModel(SelectedMapMember, SelectedChart) { SeriesType = SeriesType }, true, GuideDirectionType.enumGuideDirectionType_BasicAll);
+      InitializePagesAsync(() => new DimensionalProfileDataViewModel(SelectedMapMember, SelectedChart) { SeriesType = SeriesType }, true, GuideDirectionType.enumGuideDirectionType_BasicAll);
   }
 }

@@ -13,6 +13,6 @@ namespace ArcGIS.Desktop.Charts
       SelectedChart = activeChart;
     }
 
-    public override Task InitializeAsync() => InitializePagesAsync(new ScatterPlotDataViewModel(SelectedMapMember, SelectedChart), true, GuideDirectionType.enumGuideDirectionType_BasicAll);
+    public override Task InitializeAsync() => InitializePagesAsync(() => new ScatterPlotDataViewModel(SelectedMapMember, SelectedChart), true, GuideDirectionType.enumGuideDirectionType_BasicAll);
   }
 }

@@ -117,17 +117,17 @@ namespace ArcGIS.Desktop.Charts.ViewModels
         }
 
         /// <summary>
-        /// Makes an editor's pages in the order of its page enum: its data page (null where the kind has none
-        /// written), the axes page, the guides page (null: none), the format and general pages; they are
+        /// Makes an editor's pages in the order of its page enum: its data page (made by the given function; null where
+        /// the kind has none written), the axes page, the guides page (null: none), the format and general pages; they are
         /// initialized once the member's source is connected, and the editor with them.
         /// </summary>
-        protected async Task InitializePagesAsync(ChartViewModelBase dataPage, bool axes, GuideDirectionType? guides, bool useYAxis2 = false)
+        protected async Task InitializePagesAsync(Func<ChartViewModelBase> dataPage, bool axes, GuideDirectionType? guides, bool useYAxis2 = false)
         {
             if (ViewModelInitialized || SelectedMapMember == null || SelectedChart == null)
                 return;
             _children.Clear();
             if (dataPage != null)
-                _children.Add(dataPage);
+                _children.Add(dataPage());
             if (axes)
                 _children.Add(new ChartGenericAxesViewModel(SelectedMapMember, SelectedChart, true, true, useYAxis2));
             if (guides != null)

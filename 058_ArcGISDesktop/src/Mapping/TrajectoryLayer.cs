@@ -11,16 +11,4 @@ namespace ArcGIS.Desktop.Mapping
     public FeatureTrajectorySubLayer GetPointLayer() =>
       Layers.OfType<FeatureTrajectorySubLayer>().FirstOrDefault(l => l.ShapeType == ArcGIS.Core.CIM.mitaDorType.mitaDorPoint);
   }
-
-  /// <summary>A sublayer of a trajectory layer (its footprints or its points).</summary>
-  public sealed class FeatureTrajectorySubLayer : FeatureLayer
-  {
-    internal FeatureTrajectorySubLayer() { }
-  }
-
-  /// <summary>A feature layer made of feature sublayers.</summary>
-  public sealed class CompositeFeatureLayer : CompositeLayer
-  {
-    internal CompositeFeatureLayer() { }
-  }
 }
