@@ -23,6 +23,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.Controls
     void setValueRaw(string val);
     void update_value();
     void bind(IValueEdit host);
+    /// <summary>Called when its page closes, after it is unbound; a control holds nothing to let go of unless it says so.</summary>
+    void OnClose() { }
   }
 
   /// <summary>
