@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using ArcGIS.Desktop.Core.Geoprocessing;
+using System.Windows.Input;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.GeoProcessing
@@ -23,6 +25,21 @@ namespace ArcGIS.Desktop.GeoProcessing
 
     /// <summary>The tool page asked for last; null while the pane shows its toolboxes.</summary>
     internal ToolPageRequest CurrentToolPage { get; private set; }
+
+    string _searchText;
+    /// <summary>The text searched for, as typed in the pane's search box.</summary>
+    internal string SearchText
+    {
+      get => _searchText;
+      set => SetProperty(ref _searchText, value);
+    }
+
+    /// <summary>Goes back from a tool's page to the toolboxes.</summary>
+    internal ICommand OnBack => new RelayCommand(() =>
+    {
+      CurrentToolPage = null;
+      NotifyPropertyChanged(nameof(CurrentToolPage));
+    }, () => CurrentToolPage != null);
 
     /// <summary>The tool located in the toolboxes last.</summary>
     internal IGPItemInfo LocatedTool { get; private set; }
