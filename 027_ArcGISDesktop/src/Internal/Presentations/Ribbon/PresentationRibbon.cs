@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
             }
         }
 
-        protected override bool OnMouseDown(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam)
+        public override bool OnMouseDown(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam)
         {
             if (!CanUpdateHyperlink) return base.OnMouseDown(hwnd, msg, wParam, lParam);
 
@@ -76,7 +76,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
             return base.OnMouseDown(hwnd, msg, wParam, lParam);
         }
 
-        protected override bool OnMouseMove(IntPtr hwnd, IntPtr wParam, IntPtr lParam)
+        public override bool OnMouseMove(IntPtr hwnd, IntPtr wParam, IntPtr lParam)
         {
             if (!CanUpdateHyperlink) return base.OnMouseMove(hwnd, wParam, lParam);
 

@@ -82,9 +82,16 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     {
       if (ReadOnly)
         return;
+      SuspendEvents(true);
       while (SelectedItems.Count > 0)
         SelectItem(SelectedItems[SelectedItems.Count - 1], false);
       AnchorItem = null;
+      SuspendEvents(false);
+    }
+
+    /// <summary>Begins (true) or ends (false) a batch of selection changes; a derived selection acts on the batch as it ends.</summary>
+    public virtual void SuspendEvents(bool suspend)
+    {
     }
   }
 

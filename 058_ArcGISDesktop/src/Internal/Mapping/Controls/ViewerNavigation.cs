@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 
     private bool Takes => !_isFeedbackActive || IsOverriding;
 
-    public bool OnMouseDown(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam)
+    public virtual bool OnMouseDown(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam)
     {
       if (!Takes || msg != WM_LBUTTONDOWN)
         return false;
@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
       return false;
     }
 
-    public bool OnMouseMove(IntPtr hwnd, IntPtr wParam, IntPtr lParam)
+    public virtual bool OnMouseMove(IntPtr hwnd, IntPtr wParam, IntPtr lParam)
     {
       _leftMouseAction?.Move(PointOf(lParam));
       if (_view is MapViewInternal mapView)
@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
     /// <summary>Whether the navigation is handing a message on (its action runs).</summary>
     public bool IsSendingEvent() => _sendingEvent;
 
-    public IViewerNavigation Clone() => new ViewerNavigation(_view, _cursor) { IsOverriding = IsOverriding, ViewHwndOverride = ViewHwndOverride };
+    public virtual IViewerNavigation Clone() => new ViewerNavigation(_view, _cursor) { IsOverriding = IsOverriding, ViewHwndOverride = ViewHwndOverride };
 
     /// <summary>The client point a mouse message's lParam holds (low word x, high word y, signed).</summary>
     internal static Point PointOf(IntPtr lParam)
