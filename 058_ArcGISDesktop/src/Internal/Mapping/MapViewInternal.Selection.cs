@@ -209,6 +209,16 @@ namespace ArcGIS.Desktop.Internal.Mapping
       QueuedTask.Run(() => mapViewer.GoToLayer(layerIds, true, !Is2D, true, DefaultNavigationDuration, 1.0, true));
     }
 
+    /// <summary>Zooms the view to the selected features of the layers.</summary>
+    public void ZoomToLayerSelection(Layer[] layers)
+    {
+      if (!_isViewerCreated || layers == null)
+        return;
+      var mapViewer = _viewer as IMapViewer;
+      int[] layerIds = layers.Where(layer => layer != null).Select(layer => ((IInternalMapMember)layer).ID).ToArray();
+      QueuedTask.Run(() => mapViewer.GoToLayerSelection(layerIds, true, true, !Is2D, DefaultNavigationDuration, 1.0));
+    }
+
     /// <summary>Zooms the view to a layer's extent.</summary>
     public void ZoomToLayer(Layer layer)
     {
