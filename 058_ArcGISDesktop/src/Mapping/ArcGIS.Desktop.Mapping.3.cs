@@ -741,7 +741,13 @@ namespace ArcGIS.Desktop.Mapping
         LegendItem,
         TableFrameField,
         AreaLegendPatch,
-        LineLegendPatch
+        LineLegendPatch,
+        LayoutElement,
+        Layout,
+        ArrowHeadStyle,
+        MapGridSymbol,
+        Attachment,
+        ProfileFrame
     }
     public enum SurfaceInterpolationMethod
     {

@@ -88,7 +88,19 @@ namespace ArcGIS.Desktop.Internal.Mapping
         MoveCursorToZ = 117,
         InvertSnappingOverride = 118,
         FullSymbolCurrentSegment = 119,
-        FullSymbolSketch = 120
+        FullSymbolSketch = 120,
+        // The text and radius properties under the names the layout's element code gives them.
+        RADIUS = esriSketchPropertyRadius,
+        Underline = TagTextUnderline,
+        AllCaps = TagTextAllcaps,
+        SmallCaps = TagTextSmallcaps,
+        Superscript = TagTextSuperscript,
+        Subscript = TagTextSubscript,
+        FontFamilyName = TagTextFontName,
+        FontSize = TagTextFontSize,
+        Color = TagTextCIMColor,
+        FontStyleName = TagTextFontStyle,
+        FontVariationSettings = TagTextFontVariationSettings
     };
 
     /// <summary>

@@ -5,6 +5,8 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
     FieldDrawOrder = 0,
     FieldIndex = 1,
     FieldName = 2,
+    /// <summary>The field taken by its draw order, under the name the template text dialog gives it.</summary>
+    FieldValue = FieldDrawOrder,
   }
 
   public enum ReportTextProperties
