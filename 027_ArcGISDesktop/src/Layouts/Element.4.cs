@@ -291,6 +291,13 @@ public abstract partial class Element : PropertyChangedBase, IEquatable<Element>
         return subStyles;
     }
 
+    /// <summary>Whether a selected element takes the style setting (a color, a size, a font...).</summary>
+    internal static bool IsSubStyleEnabled(SubStyle subStyle) => GetSelectedSubStyles(null).Contains(subStyle);
+
+    /// <summary>Whether a selected element's styles are of the kind (a north arrow's north arrow styles, a polygon's polygon symbols).</summary>
+    internal static bool IsShapeStyleEnabled(StyleItemType styleItemType) =>
+      ElementUtil.SelectedElements?.Any(e => e.GetStyleType() == styleItemType) ?? false;
+
     /// <summary>
     /// Merges the symbol kinds of all selected elements into one set, so shared kinds appear once.
     /// The types argument is not read here.

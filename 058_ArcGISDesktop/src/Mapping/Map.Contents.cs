@@ -96,6 +96,10 @@ namespace ArcGIS.Desktop.Mapping
 
     public IReadOnlyList<StandaloneTable> FindStandaloneTables(string name) => _standaloneTables.Where(t => t.Name == name).ToList();
 
+    /// <summary>Every standalone table: the map's own, then those of its composite layers at any depth.</summary>
+    public IReadOnlyList<StandaloneTable> GetStandaloneTablesAsFlattenedList() =>
+      _standaloneTables.Concat(GetLayersAsFlattenedList().OfType<CompositeLayerWithTables>().SelectMany(l => l.StandaloneTables)).ToList();
+
     IReadOnlyList<StandaloneTable> IStandaloneTableContainer.GetSnapshot() => _standaloneTables.ToList();
   }
 }

@@ -322,12 +322,12 @@ namespace ArcGIS.Desktop.Internal.Reports
 
         #region Error Handling
 
-        internal static void BlindCatchHandler(Exception e)
+        internal static void BlindCatchHandler(this Exception e)
         {
             Mapping.Utilities.LogInfo($"Exception caught: {e}");
         }
 
-        internal static void BlindCatchHandler(Action action)
+        internal static void BlindCatchHandler(this Action action)
         {
             void DelegateMethod()
             {
@@ -343,6 +343,9 @@ namespace ArcGIS.Desktop.Internal.Reports
 
             DelegateMethod();
         }
+
+        /// <summary>Starts the call without awaiting it; a failure is logged under the caller's name.</summary>
+        internal static void NonAwaitCall(this Func<Task> function, string caller) => Util.NonAwaitCall(function, caller);
 
         /// <summary>
         /// To handle calls where "await" is not possible

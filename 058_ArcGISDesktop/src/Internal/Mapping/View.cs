@@ -829,6 +829,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The element container's internal side (its selected element names, its element collection, ...).</summary>
     public IElementContainerInternal ElementContainerInternal => ElementContainer as IElementContainerInternal;
 
+    /// <summary>How many elements of the view's container are selected.</summary>
+    public int ElementSelectionCount => ElementContainerInternal?.SelectedElementNames?.Length ?? 0;
+
     /// <summary>The name of the element whose text is being edited in place in the view; null or empty when none is.</summary>
     public string InlineEditElementName { get; protected set; }
 

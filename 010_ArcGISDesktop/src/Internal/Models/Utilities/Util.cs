@@ -8,6 +8,16 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
   /// <summary>Helpers of the application's models: calls not awaited, numbers and paths.</summary>
   public static partial class Util
   {
+    /// <summary>The folder the application is installed in.</summary>
+    public static string GetInstallDir() => ArcGIS.Desktop.Internal.Core.ItemTraits.GetInstallDir();
+
+    /// <summary>The items ordered by their names as people read numbers in them ("Map 2" before "Map 10").</summary>
+    public static System.Collections.Generic.List<T> NaturalSort<T>(System.Collections.Generic.IEnumerable<T> items, Func<T, string> name)
+    {
+      using var comparer = new ArcGIS.Desktop.Core.NaturalSortComparer<string>(true);
+      return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OrderBy(items, name, comparer));
+    }
+
     /// <summary>
     /// Runs the task without awaiting it: a failure is raised again with the caller's member,
     /// file and line (to the application's handler of unhandled exceptions); afterwards always runs.

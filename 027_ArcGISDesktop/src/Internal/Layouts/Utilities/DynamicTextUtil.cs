@@ -8,6 +8,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {
   static class DynamicTextUtil
   {
+    /// <summary>The value of a parsed dynamic text tag's property; null when the tag lacks it.</summary>
+    internal static string GetSafeValue(this Dictionary<string, string> props, string key) =>
+      props != null && key != null && props.TryGetValue(key, out string value) ? value : null;
+
     internal static bool IsDynamicText(string text)
     {
       List<string> tokens = Parse(text);

@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
     /// Reads a property of an object by a dotted path such as "Graphic.Text". Returns the default
     /// when the object, a step of the path or the value is missing or of another type.
     /// </summary>
-    internal static T GetValue<T>(object obj, string propertyPath)
+    internal static T GetValue<T>(this object obj, string propertyPath)
     {
       var value = Resolve(obj, propertyPath, out var property, out var owner) ? property.GetValue(owner) : null;
       return value is T t ? t : default;
@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
     /// Writes a property of an object by a dotted path. Does nothing when a step of the path is
     /// missing (null on the way, or no such property).
     /// </summary>
-    internal static void SetValue<T>(object obj, string propertyPath, T value)
+    internal static void SetValue<T>(this object obj, string propertyPath, T value)
     {
       if (Resolve(obj, propertyPath, out var property, out var owner) && property.CanWrite)
         property.SetValue(owner, value);

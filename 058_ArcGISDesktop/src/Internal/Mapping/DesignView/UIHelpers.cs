@@ -6,6 +6,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView
 {
   internal static class UIHelpers
   {
+    /// <summary>A fraction as a whole percentage in the user interface's culture (1.5 is 150 %).</summary>
+    public static string FormatAsPercent(double fraction) => fraction.ToString("P0", System.Globalization.CultureInfo.CurrentUICulture);
+
     /// <summary>
     /// Walks up through content and visual parents; returns default when no ancestor of type T
     /// exists. The child itself is not tested.
