@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
@@ -11,6 +12,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Layouts.Events;
+using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Desktop.Mapping;
@@ -233,6 +235,43 @@ namespace ArcGIS.Desktop.Layouts
 
     /// <summary>Whether the text of an element is being edited in the active element view.</summary>
     internal static bool IsInlineEditing => !string.IsNullOrEmpty(ActiveElementView?.InlineEditElementName);
+
+    /// <summary>
+    /// Starts editing the selected text element in place (when it is a text the inline tool can edit), or ends it by going
+    /// back to the rectangle select tool when the inline tool is the current one.
+    /// </summary>
+    /// <summary>
+    /// The context menu of a right click in the active element view: the layout's where nothing is selected, the menu of the
+    /// kind of element where one is, the elements' menu where several are.
+    /// </summary>
+    internal static Task<Tuple<string, string>> ContextMenuSelector(System.Windows.Point point)
+    {
+      var selected = ElementUtil.SelectedElements;
+      string menu = selected == null || selected.Length == 0 ? Constants.LayoutContextMenuID
+        : selected.Length > 1 ? Constants.ElementContextMenuID
+        : selected[0] switch
+        {
+          MapFrame => Constants.MapFrameContextMenuID,
+          TextElement => Constants.TextContextMenuID,
+          GroupElement => Constants.GroupContextMenuID,
+          Legend => Constants.LegendContextMenuID,
+          TableFrame => Constants.TableFrameContextMenuID,
+          ChartFrame => Constants.ChartContextMenuID,
+          _ => Constants.ElementContextMenuID
+        };
+      return Task.FromResult(new Tuple<string, string>(menu, ""));
+    }
+
+    internal static void ActivateInlineEditTool(bool activate = true)
+    {
+      if (activate)
+      {
+        if (Internal.Layouts.Ribbon.InlineEditTool.IsEnabled)
+          FrameworkApplication.CurrentTool = Constants.InlineEditTool;
+      }
+      else if (FrameworkApplication.CurrentTool == Constants.InlineEditTool)
+        FrameworkApplication.CurrentTool = Constants.SelectTool;
+    }
 
     #endregion
   }

@@ -351,6 +351,9 @@ namespace ArcGIS.Desktop.Layouts
 
 
     internal static string SelectedMapURI => LayoutsModule.MappingInternal.ActiveMapView?.Map?.URI;
+
+    /// <summary>Whether the map member has attributes to show in a table (a feature layer or a standalone table).</summary>
+    internal static bool CheckMapMember(MapMember mapMember) => mapMember is IDisplayTable;
     internal static MapMember SelectedLayerOrTable
     {
       get

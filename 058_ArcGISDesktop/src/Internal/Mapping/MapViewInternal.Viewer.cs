@@ -54,6 +54,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The map the view shows (null for a view made from a stored view whose map is not loaded).</summary>
     public Map Map => _map;
 
+    /// <summary>The name of the layout's map frame that shows this view (null for a map pane's view).</summary>
+    public string ElementName { get; set; }
+
     /// <summary>The URI of the map the view shows.</summary>
     public string MapURI => _mapURI;
 

@@ -330,6 +330,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Removes the edit sketch.</summary>
     public void ClearEditSketch() => _viewer?.ClearEditSketch();
 
+    /// <summary>Cancels the sketch being edited (as the Esc key does when esc is true).</summary>
+    public void CancelEditSketch(bool esc = false) => _viewer?.CancelEditSketch(esc);
+
     /// <summary>Opens a change of an edit sketch property (ended by a final <see cref="SetEditSketchProperty"/>).</summary>
     public void BeginEditSketchProperty(SketchProperty property) => _viewer?.BeginEditSketchProperty(property);
 

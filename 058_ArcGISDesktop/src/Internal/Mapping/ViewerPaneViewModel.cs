@@ -24,6 +24,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// </summary>
   public abstract class ViewerPaneViewModel : ViewStatePane, IContentsProvider, IViewerPaneImpl
   {
+    /// <summary>The element type condition the pane turned on for its selection last (off again when the selection changes).</summary>
+    internal string LastElementState { get; set; }
+
+    /// <summary>The element part's format condition the pane turned on last.</summary>
+    internal string LastElementFormatState { get; set; }
+
     /// <summary>The pane's view (made by the derived pane from its view state).</summary>
     protected View _view;
     private bool _isViewerPaneInitialized;
