@@ -1,3 +1,4 @@
+using System.Linq;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Mapping;
@@ -49,6 +50,30 @@ namespace ArcGIS.Desktop.Layouts
         return false;
       LayoutViewInternal.ZoomToPageWidth();
       return true;
+    }
+
+    /// <summary>Zooms the view to the geometry's extent (on the worker thread).</summary>
+    public bool ZoomTo(ArcGIS.Core.Geometry.Geometry geometry)
+    {
+      var extent = geometry?.Extent;
+      if (LayoutViewInternal == null || extent == null || extent.IsEmpty)
+        return false;
+      LayoutViewInternal.ZoomTo(new ArcGIS.Core.Internal.CIM.EnvelopeN { XMin = extent.XMin, YMin = extent.YMin, XMax = extent.XMax, YMax = extent.YMax });
+      return true;
+    }
+
+    /// <summary>Zooms the view to the layout's selected elements (on the worker thread).</summary>
+    public bool ZoomToSelectedElements() => ZoomToElements(Layout?.SelectedElements);
+
+    public bool ZoomToElement(Element element) => element != null && ZoomToElements(new[] { element });
+
+    /// <summary>Zooms the view to the box around the elements as they are placed (on the worker thread).</summary>
+    public bool ZoomToElements(System.Collections.Generic.IEnumerable<Element> elements)
+    {
+      var bounds = elements?.Where(e => e != null).Select(e => Element.PlacementToBounds(e.QueryPlacement(), true)).ToList();
+      if (bounds == null || bounds.Count == 0)
+        return false;
+      return ZoomTo(ArcGIS.Core.Geometry.EnvelopeBuilderEx.CreateEnvelope(bounds.Min(b => b.XMin), bounds.Min(b => b.YMin), bounds.Max(b => b.XMax), bounds.Max(b => b.YMax)));
     }
 
     /// <summary>The map view that draws the map frame in this view, or null.</summary>

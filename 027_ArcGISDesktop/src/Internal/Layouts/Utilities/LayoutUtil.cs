@@ -57,6 +57,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
     #region property paths
 
+    /// <summary>Whether no element of the container (at any depth) has the name.</summary>
+    internal static bool IsNameUnique(ArcGIS.Desktop.Mapping.IElementContainer container, string name) => container?.FindElement(name) == null;
+
     /// <summary>
     /// Reads a property of an object by a dotted path such as "Graphic.Text". Returns the default
     /// when the object, a step of the path or the value is missing or of another type.
