@@ -36,6 +36,12 @@ namespace ArcGIS.Desktop.Layouts
 
     internal CIMAutoCamera CIMAutoCamera => CIMMapFrame?.AutoCamera;
 
+    /// <summary>The camera of the frame's view (its scale, center, ...).</summary>
+    public Camera Camera => CIMMapView?.Camera is CIMViewCamera c ? new Camera(c.X, c.Y, c.Z, c.Heading, c.Pitch, c.Roll, c.Scale, Map?.SpatialReference) : null;
+
+    /// <summary>Whether the frame shows its map in 2D or as a scene.</summary>
+    public MapViewingMode ViewingMode => CIMMapView?.ViewingMode ?? MapViewingMode.Map;
+
     /// <summary>The map that the frame shows, or null when it shows none.</summary>
     public Map Map
     {
