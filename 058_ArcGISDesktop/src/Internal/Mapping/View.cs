@@ -330,6 +330,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Removes the edit sketch.</summary>
     public void ClearEditSketch() => _viewer?.ClearEditSketch();
 
+    /// <summary>Cancels the sketch being edited (as the Esc key does when esc is true).</summary>
+    public void CancelEditSketch(bool esc = false) => _viewer?.CancelEditSketch(esc);
+
     /// <summary>Opens a change of an edit sketch property (ended by a final <see cref="SetEditSketchProperty"/>).</summary>
     public void BeginEditSketchProperty(SketchProperty property) => _viewer?.BeginEditSketchProperty(property);
 
@@ -828,6 +831,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The element container's internal side (its selected element names, its element collection, ...).</summary>
     public IElementContainerInternal ElementContainerInternal => ElementContainer as IElementContainerInternal;
+
+    /// <summary>How many elements of the view's container are selected.</summary>
+    public int ElementSelectionCount => ElementContainerInternal?.SelectedElementNames?.Length ?? 0;
 
     /// <summary>The name of the element whose text is being edited in place in the view; null or empty when none is.</summary>
     public string InlineEditElementName { get; protected set; }
