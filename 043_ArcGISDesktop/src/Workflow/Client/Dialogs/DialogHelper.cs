@@ -1,13 +1,15 @@
 using System;
 using System.Windows;
 using ArcGIS.Desktop.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
+using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client.WorkflowPane;
 
-namespace ArcGIS.Desktop.Workflow.Client.Dialogs
+namespace ArcGIS.Desktop.Internal.Workflow.Client.Dialogs
 {
 	internal class DialogHelper
 	{

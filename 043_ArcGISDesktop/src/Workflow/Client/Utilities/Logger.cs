@@ -20,6 +20,11 @@ internal class Logger
 
   public static int LogLevel => instance.Value.LogLevel;
 
+  /// <summary>The named levels that calls give in place of a number (lower numbers are more important).</summary>
+  internal enum Level { Error = 3, Warning = 4, WARNING = 4, Info = 5, VERBOSE = 5 }
+
+  public static void Log(Func<string?> messageFunc, Level level, [CallerMemberName] string caller = "") => Log(messageFunc, (int)level, caller);
+
 
   /// <summary>
   /// The previous logger is disposed only if it was ever created.
