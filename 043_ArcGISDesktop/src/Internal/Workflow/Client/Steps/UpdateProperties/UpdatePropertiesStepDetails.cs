@@ -3,6 +3,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client.Models;
+using ArcGIS.Desktop.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
 using System;
 using System.Collections.Generic;
