@@ -17,10 +17,10 @@ using ArcGIS.Desktop.Workflow.Client.JobDetailsPanel;
 using ArcGIS.Desktop.Workflow.Client.Events;
 using Attachment = ArcGIS.Desktop.Workflow.Client.Models.Attachment;
 
-namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
+namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 {
     //
     // Summary:
     //     Workflow pane modes.
-    internal enum PaneMode { Normal, Create, Portal, Error, Loading, JobProperties };
+    internal enum PaneMode { Normal, Create, Portal, Error, Loading, JobProperties, Configure, HelpLink };
 }
