@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Workflow.Client.Models;
+using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Api;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Model;
 using ArcGIS.Desktop.Workflow.Client.Utilities;
