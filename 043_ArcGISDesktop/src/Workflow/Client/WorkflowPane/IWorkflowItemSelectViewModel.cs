@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Workflow.Client.Events;
+using ArcGIS.Desktop.Internal.Workflow.Client.Events;
+using ArcGIS.Desktop.Workflow.Client;
 using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
 using ArcGIS.Desktop.Workflow.Client.Properties;
@@ -11,7 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
+namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 {
     /// <summary>
     /// Portal and workflow item selection used before the pane can show jobs.
