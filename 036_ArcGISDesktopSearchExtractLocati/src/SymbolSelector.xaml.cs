@@ -13,7 +13,7 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Core.Internal.CIM;
-using Utils = ArcGIS.Desktop.Internal.Framework.Utilities;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 
 namespace ArcGIS.Desktop.Search.ExtractLocations
 {
@@ -167,7 +167,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 			}
 			// Each dimension is padded by one pixel; the 20x16 default becomes a 21x17 patch.
 			var sbi = SymbolUtil.GenerateStyleItemPreviewBuffer(SymbolReferenceXML, new PatchShapeArgs { patchWidth = width + 1, patchHeight = height + 1 }, null, false, 0);
-			SymbolImageSource = Utils.BitmapUtil.CreateBitmapFromBuffer(sbi.GetBuffer(), sbi.GetSize());
+			SymbolImageSource = BitmapUtil.CreateBitmapFromBuffer(sbi.GetBuffer(), sbi.GetSize());
 			// Freezing makes the image read-only and usable from other threads.
 			SymbolImageSource?.Freeze();
 		}

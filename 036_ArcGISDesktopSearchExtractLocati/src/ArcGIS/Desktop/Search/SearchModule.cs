@@ -21,6 +21,9 @@ namespace ArcGIS.Desktop.Search
     private readonly ArcGISSearch _search = new ArcGISSearch();
     private bool _isPreDragDropEvent;
 
+    internal static ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule MappingInternal =>
+      ArcGIS.Desktop.Framework.FrameworkApplication.FindModule("esri_mapping") as ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule;
+
     protected override void Uninitialize()
     {
       base.Uninitialize();

@@ -13,7 +13,18 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   public class ColorPalette : Control
   {
     public static readonly DependencyProperty SelectedColorProperty =
-      DependencyProperty.Register(nameof(SelectedColor), typeof(CIMColor), typeof(ColorPalette));
+      DependencyProperty.Register(nameof(SelectedColor), typeof(CIMColor), typeof(ColorPalette),
+        new PropertyMetadata(null, (d, e) => ((ColorPalette)d).RaiseEvent(new RoutedEventArgs(SelectedColorChangedEvent))));
+
+    public static readonly RoutedEvent SelectedColorChangedEvent = EventManager.RegisterRoutedEvent(
+      nameof(SelectedColorChanged), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(ColorPalette));
+
+    /// <summary>Raised when SelectedColor changes (also to null).</summary>
+    public event RoutedEventHandler SelectedColorChanged
+    {
+      add => AddHandler(SelectedColorChangedEvent, value);
+      remove => RemoveHandler(SelectedColorChangedEvent, value);
+    }
 
     public CIMColor SelectedColor
     {

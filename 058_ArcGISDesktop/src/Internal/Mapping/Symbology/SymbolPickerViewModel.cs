@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
   /// <summary>
@@ -10,5 +13,21 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     /// <summary>Whether the page shows the gallery of style symbols (else the symbol's editor).</summary>
     public bool ShowGallery { get; set; }
+
+    /// <summary>Where the picked symbols go back to, the viewing mode they are shown for, and the symbols (XML) the page starts with.</summary>
+    public ISymbolApply SymbolApply { get; private set; }
+    public ArcGIS.Core.CIM.MapViewingMode MapViewingMode { get; private set; }
+    public List<string> SymbolsXml { get; private set; }
+
+    public Task InitAsync(ISymbolApply symbolApply, ArcGIS.Core.CIM.MapViewingMode mapViewingMode, List<string> symbolsXml)
+    {
+      SymbolApply = symbolApply;
+      MapViewingMode = mapViewingMode;
+      SymbolsXml = symbolsXml;
+      return Task.CompletedTask;
+    }
+
+    /// <summary>Runs the page's style search.</summary>
+    public Task InitializeAsync() => SymbolSearch?.InitializeAsync() ?? Task.CompletedTask;
   }
 }

@@ -33,5 +33,33 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           GetSymbolColor(character.Symbol, outline, colors);
       }
     }
+ 
+    /// <summary>The first color GetSymbolColor finds in the symbol, or null.</summary>
+    public static CIMColor GetColor(CIMSymbol symbol, bool outline)
+    {
+      var colors = new List<CIMColor>();
+      GetSymbolColor(symbol, outline, colors);
+      return colors.Count > 0 ? colors[0] : null;
+    }
+
+    /// <summary>Sets the color on the layers whose colors GetSymbolColor reads.</summary>
+    public static void ApplySymbolColor(CIMSymbol symbol, bool outline, CIMColor color)
+    {
+      if ((symbol as CIMMultiLayerSymbol)?.SymbolLayers is not { } layers)
+        return;
+      bool strokes = outline || symbol is CIMLineSymbol;
+      foreach (var layer in layers)
+      {
+        if (layer is CIMSolidStroke stroke && strokes)
+          stroke.Color = color;
+        else if (layer is CIMSolidFill fill && !outline)
+          fill.Color = color;
+        else if (layer is CIMVectorMarker { MarkerGraphics: { } graphics })
+          foreach (var graphic in graphics)
+            ApplySymbolColor(graphic.Symbol, outline, color);
+        else if (layer is CIMCharacterMarker character)
+          ApplySymbolColor(character.Symbol, outline, color);
+      }
+    }
   }
 }
