@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
         /// Entry 0 is the current map and later entries are its layers. SelIndex indexes this list,
         /// so that order must hold.
         /// </summary>
-        public ObservableCollection<LayerInfo> SpatialRefColl { get; } = new ObservableCollection<SRInfo>();
+        public ObservableCollection<LayerInfo> SpatialRefColl { get; } = new ObservableCollection<LayerInfo>();
         private object _spatialRefColl_LOCK = new object();
 
         public CoordSysControl()
