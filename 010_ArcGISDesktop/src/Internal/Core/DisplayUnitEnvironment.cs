@@ -180,11 +180,13 @@ namespace ArcGIS.Desktop.Internal.Core
         }
       }
       LinearDisplayUnit oldDefaultMapLinearUnit, newDefaultMapLinearUnit, old2D, old3D;
+      LocationDisplayUnit oldLocation, newLocation;
       lock (_lock)
       {
         oldDefaultMapLinearUnit = _mapLinearUnits == null ? null : DefaultOf(_mapLinearUnits, _settings?.MapLinearUnitCategory);
         old2D = _mapLinearUnits == null ? null : SymbolUnitOf(_settings?.Symbol2DUnitCategory);
         old3D = _mapLinearUnits == null ? null : SymbolUnitOf(_settings?.Symbol3DUnitCategory);
+        oldLocation = _locationUnits == null ? null : DefaultOf(_locationUnits, _settings?.LocationUnitCategory);
         _appDefaultAngularUnits ??= LoadAppDefaultUnits(g => g.QueryAngularUnitNames(), (g, code, name) =>
         {
           string displayName = name, pluralName = name, abbrevName = name;
@@ -207,6 +209,7 @@ namespace ArcGIS.Desktop.Internal.Core
         _locationUnits = ApplyCategory(_appDefaultLocationUnits, settings?.LocationUnitCategory, u => new LocationDisplayUnit(u));
         _syncedProjectID = projectID;
         newDefaultMapLinearUnit = DefaultOf(_mapLinearUnits, settings?.MapLinearUnitCategory);
+        newLocation = DefaultOf(_locationUnits, settings?.LocationUnitCategory);
       }
       // The first read of the units sets the default; a later one that changes it tells the program.
       if (oldDefaultMapLinearUnit != null && newDefaultMapLinearUnit != null && oldDefaultMapLinearUnit.PECode != newDefaultMapLinearUnit.PECode)
@@ -217,6 +220,8 @@ namespace ArcGIS.Desktop.Internal.Core
         DefaultSymbol2DUnitChangedEvent.Publish(new UnitChangedEventArgs(old2D, new2D));
       if (old3D != null && new3D != null && old3D.PECode != new3D.PECode)
         DefaultSymbol3DUnitChangedEvent.Publish(new UnitChangedEventArgs(old3D, new3D));
+      if (oldLocation != null && newLocation != null && oldLocation.PECode != newLocation.PECode)
+        DefaultLocationUnitChangedEvent.Publish(new UnitChangedEventArgs(oldLocation, newLocation));
     }
 
     /// <summary>The units less the category's excluded ones, with the category's names where it overrides them.</summary>

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Internal.Core.CommonControls
@@ -14,5 +15,8 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       _parent = parent;
       _propName = propName;
     }
+
+    /// <summary>The error text of the property, empty when it is valid; the base finds no error.</summary>
+    protected virtual Task<string> ValidatePropertyAsync(string propertyName) => Task.FromResult(string.Empty);
   }
 }
