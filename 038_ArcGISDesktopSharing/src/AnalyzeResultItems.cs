@@ -384,15 +384,15 @@ namespace ArcGIS.Desktop.Sharing
             {
                 if (_resultItem.resultType == enumAnalyzerResultType.analyzerResultTypeError)
                 {
-                    return ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.Errors;
+                    return ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.Errors;
                 }
                 else if (_resultItem.resultType == enumAnalyzerResultType.analyzerResultTypeMessage)
                 {
-                    return ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.Messages;
+                    return ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.Messages;
                 }
                 else
                 {
-                    return ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.Warnings;
+                    return ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.Warnings;
                 }
             }
         }

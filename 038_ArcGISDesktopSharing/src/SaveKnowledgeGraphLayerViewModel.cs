@@ -55,12 +55,12 @@ namespace ArcGIS.Desktop.Sharing
 
     public override string FinishSharingMessage
     {
-      get => Internal.Sharing.Views.SharingPaneViewRes.FinishSaving;
+      get => ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.FinishSaving;
     }
 
     public override string PublishButtonText
     {
-      get => Internal.Sharing.Views.SharingPaneViewRes.SaveText;
+      get => ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.SaveText;
     }
 
     /// <summary>

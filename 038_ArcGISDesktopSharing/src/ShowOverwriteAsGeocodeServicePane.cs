@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using PR = ArcGIS.Desktop.Sharing.Properties.Resources;
-using PRS = ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes;
+using PRS = ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes;
 using IteminfoValue = ESRI.ArcGIS.ItemIndex.ItemInfoValue;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;

@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.Sharing
       ItemInfoValue serviceContainingFolder = new ItemInfoValue();
 
       Internal.Core.BrowseEnvironment browseEnvironment = new Internal.Core.BrowseEnvironment("esri_browseDialogFilters_services_geoprocessing");
-      browseEnvironment.Title = @Internal.Sharing.Views.SharingPaneViewRes.GPBrowseServiceToOvewrite;
+      browseEnvironment.Title = @ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.GPBrowseServiceToOvewrite;
       browseEnvironment.IsSaveMode = false;
       // allow folder selection
       browseEnvironment.SaveLocation = true;

@@ -1116,7 +1116,7 @@ namespace ArcGIS.Desktop.Sharing
         /// </summary>
         internal virtual string GetCacheAutoDisabledTooltip()
         {
-            return ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.CacheAutoDisabledTooltip;
+            return ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.CacheAutoDisabledTooltip;
         }
     }
 }

@@ -293,8 +293,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return SDSFeatureService
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.CDWLayerOptionFeatureNoSnapshotInfotip
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.CDWLayerOptionMILInfotip;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.CDWLayerOptionFeatureNoSnapshotInfotip
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.CDWLayerOptionMILInfotip;
 			}
 		}
 
@@ -314,7 +314,7 @@ namespace ArcGIS.Desktop.Sharing
 		{
 			get
 			{
-				return ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.Option;
+				return ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.Option;
 			}
 		}
 
@@ -409,8 +409,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return PublishToStandaloneServer
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineMapServiceSD
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineSD;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineMapServiceSD
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineSD;
 			}
 		}
 
@@ -419,8 +419,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return PublishToStandaloneServer
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineMapServiceSDInfo
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineSDInfo;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineMapServiceSDInfo
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineSDInfo;
 			}
 		}
 
@@ -447,8 +447,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return AllowDrawFromCache
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.DrawFromCacheTooltip
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.DisableDrawCachTooltip;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.DrawFromCacheTooltip
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.DisableDrawCachTooltip;
 			}
 		}
 
@@ -457,8 +457,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return AllowDrawFromCache
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.DrawFromExistingCacheTooltip
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.DisableDrawCachTooltip;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.DrawFromExistingCacheTooltip
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.DisableDrawCachTooltip;
 			}
 		}
 
@@ -506,7 +506,7 @@ namespace ArcGIS.Desktop.Sharing
 		{
 			get
 			{
-				return DynamicMapService && IsLinkChart ? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UseLayersExtent : ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UseMapExtent;
+				return DynamicMapService && IsLinkChart ? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UseLayersExtent : ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UseMapExtent;
 			}
 		}
 
@@ -514,7 +514,7 @@ namespace ArcGIS.Desktop.Sharing
 		{
 			get
 			{
-				return DynamicMapService && IsLinkChart ? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UseLayersExtentTooltip : ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UseMapExtentTooltip;
+				return DynamicMapService && IsLinkChart ? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UseLayersExtentTooltip : ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UseMapExtentTooltip;
 			}
 		}
 
@@ -552,8 +552,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return IsGaussianSplat
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.GaussianSplatLayer
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.Tiles3D;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.GaussianSplatLayer
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.Tiles3D;
 			}
 		}
 
@@ -569,8 +569,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return IsGaussianSplat
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.GaussianSplatCacheOnClientInfo
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.Tiles3DCacheOnClientInfo;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.GaussianSplatCacheOnClientInfo
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.Tiles3DCacheOnClientInfo;
 			}
 		}
 		#endregion

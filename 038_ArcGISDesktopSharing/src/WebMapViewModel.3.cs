@@ -683,7 +683,7 @@ namespace ArcGIS.Desktop.Sharing
               invalidItemsMsg += "\n";
               invalidItemsMsg += item;
             }
-            DialogManager.ShowMessageBox(invalidItemsMsg, ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UpdateSharingTitle, MessageBoxButton.OK, MessageBoxImage.Information);
+            DialogManager.ShowMessageBox(invalidItemsMsg, ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UpdateSharingTitle, MessageBoxButton.OK, MessageBoxImage.Information);
           }
         }
       }
