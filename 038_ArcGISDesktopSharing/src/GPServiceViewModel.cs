@@ -261,7 +261,7 @@ namespace ArcGIS.Desktop.Sharing
                     return false; 
                 }
                 _overwriteItem = await sharingSession.GetServerServiceInfo(_serverConnectionID.ToString(),
-                    overwriteName, overwriteFolder, eSVCServiceType.em_gp);
+                    overwriteName, overwriteFolder, eSVCServiceType.GPServer);
                 // No folder index is selected while overwriting; the existing service's folder is
                 // shown by name, with an empty name meaning the root.
                 ServerFolderSelectedIndex = -1;
@@ -373,7 +373,7 @@ namespace ArcGIS.Desktop.Sharing
             _uploadOnline = !OfflineServiceDefinition;
             Tuple<FacadeManifest, string, eSVCServiceType, string> manret = await sharingSession.GetServiceConfiguration(
                 _manifestPath,
-                eSVCServiceType.em_gp,
+                eSVCServiceType.GPServer,
                 "",
                 GISClient.esriSVCServerType.esriSVCServerType_FullServer,
                 this.GetServerConnectionID(),
@@ -404,7 +404,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 FacadeManifest manifest = await sharingSession.UpdateOverwriteServiceConfig(
                     _manifestPath,
-                    eSVCServiceType.em_gp,
+                    eSVCServiceType.GPServer,
                     "",
                     this.Name,
                     _overwriteItem._serviceFolderName,
@@ -480,7 +480,7 @@ namespace ArcGIS.Desktop.Sharing
 
             }
             else
-                sharingSession.SetCurrentConfiguration(_manifestPath, eSVCServiceType.em_gp, "",
+                sharingSession.SetCurrentConfiguration(_manifestPath, eSVCServiceType.GPServer, "",
                                                    esriSVCServerType.esriSVCServerType_FullServer, this.GetServerConnectionID(), false);
 
             await GetServerFolders(SelectedFederatedServer);

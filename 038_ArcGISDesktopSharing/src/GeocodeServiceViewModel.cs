@@ -163,7 +163,7 @@ namespace ArcGIS.Desktop.Sharing
 				return false;
 			
 			// The connection index is passed as a string.
-			_overwriteItem = await sharingSession.GetServerServiceInfo(this._serverConnectionID.ToString(), overwriteName, overwriteFolder, eSVCServiceType.eSVCServiceGeocodeServer);
+			_overwriteItem = await sharingSession.GetServerServiceInfo(this._serverConnectionID.ToString(), overwriteName, overwriteFolder, eSVCServiceType.GeocodeServer);
 			
 			// Display selected overwritten service folder. 
 			this.ServerFolderSelectedIndex = -1;

@@ -152,7 +152,7 @@ namespace ArcGIS.Desktop.Sharing
             _overwriteItem = await sharingSession.GetServerServiceInfo(_serverConnectionID.ToString(),
                 overwriteName,
                 overwriteFolder,
-                eSVCServiceType.eSVCServiceTypeStandaloneGeodata);
+                eSVCServiceType.GeoDataServer);
             ServerFolderSelectedIndex = -1;
             if (string.IsNullOrEmpty(_overwriteItem._serviceFolderName))
             {

@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Sharing
             _avoidCopyingData = true;
             _copyingData = false;
 
-            await GetManifest(Internal.Core.Sharing.eSVCServiceType.eSVCMapService, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), "");
+            await GetManifest(Internal.Core.Sharing.eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), "");
             // Without data-source metadata only the folder is refreshed (mode 0). Otherwise the
             // full overwrite config is loaded (mode 2).
             await LoadServiceMetadata(!useServiceMetadata);

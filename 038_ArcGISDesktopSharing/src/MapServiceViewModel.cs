@@ -213,7 +213,7 @@ namespace ArcGIS.Desktop.Sharing
                     mapName = retValue.Item5;
                 }
 
-                _overwriteItem = await session.GetServerServiceInfo(_serverConnectionID.ToString(), overwriteName, overwriteFolder, eSVCServiceType.eSVCServiceTypeMapService);
+                _overwriteItem = await session.GetServerServiceInfo(_serverConnectionID.ToString(), overwriteName, overwriteFolder, eSVCServiceType.MapServer);
 
                 // No folder list entry is selected; the folder is fixed to the existing service's
                 // folder and shown as root when that name is empty.
@@ -301,7 +301,7 @@ namespace ArcGIS.Desktop.Sharing
             // Init the tiling scheme options
             var dpiDefault = await InitTileTilingScheme();
             // Load the serviceresource.xml...
-            await GetManifest(eSVCServiceType.eSVCServiceTypeMapService, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), dpiDefault);
+            await GetManifest(eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), dpiDefault);
 
             // Cache off current server connection details
             // Store the current setting...

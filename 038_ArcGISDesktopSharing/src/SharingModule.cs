@@ -1446,7 +1446,7 @@ namespace ArcGIS.Desktop.Sharing
             public string _title;
             public string _folder;
             public int _itemType;  // eServerItemType
-            public string _serviceSubType; // for EnterpriseserviceURLs(MapService): eSVCServiceType.eSVCServiceTypeMap, eSVCServiceType.eSVCServiceTypeKML,  eSVCServiceType.eSVCServiceTypeLeastCostPath		
+            public string _serviceSubType; // for EnterpriseserviceURLs(MapService): eSVCServiceType.MapServer, eSVCServiceType.KMLServer,  eSVCServiceType.eSVCServiceTypeLeastCostPath		
             public string _itemID;  // e.g. Used in reading the original config file
             public string _createDate;
             public string _accessAndSecurity;

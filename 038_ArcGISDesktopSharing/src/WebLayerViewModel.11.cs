@@ -105,7 +105,7 @@ namespace ArcGIS.Desktop.Sharing
       try
       {
         string sWebFeatureLayerLabel = Resources.WebFeatureLayerLower;
-        eSVCServiceType serviceType = eSVCServiceType.eSVCServiceTypeUnknown;
+        eSVCServiceType serviceType = eSVCServiceType.Unknown;
         string sConnectionName = "";
         var serverConnectionID = SharingModule.GetServerConnectionID();
         string sServerConnectionID = serverConnectionID.ToString();
@@ -117,13 +117,13 @@ namespace ArcGIS.Desktop.Sharing
         if (FeatureService)
         {
           sWebFeatureLayerLabel = Resources.WebFeatureLayer;
-          serviceType = eSVCServiceType.eSVCServiceTypeFeature;
+          serviceType = eSVCServiceType.FeatureServer;
           sConnectionName = "Feature Service";
         }
         else if (HostedTileService || DynamicMapService || (ExtractedCacheService && ExtractedCacheTile))
         {
           sWebFeatureLayerLabel = Resources.WebTileLayer;
-          serviceType = eSVCServiceType.eSVCServiceTypeMap;
+          serviceType = eSVCServiceType.MapServer;
           sConnectionName = "Map Service";
           if (DynamicMapService)
           {
@@ -135,7 +135,7 @@ namespace ArcGIS.Desktop.Sharing
         else if (SceneService || (ExtractedCacheService && ExtractedCacheServiceType == ExtractedCacheSceneService))
         {
           sWebFeatureLayerLabel = Resources.WebFeatureLayer;
-          serviceType = eSVCServiceType.eSVCServiceTypeScene;
+          serviceType = eSVCServiceType.SceneServer;
           sConnectionName = "Scene Service";
           // Duplicate checking is turned on only for scene caches built on the client or extracted
           // caches.
@@ -144,14 +144,14 @@ namespace ArcGIS.Desktop.Sharing
         else if (ImageService)
         {
           sWebFeatureLayerLabel = Resources.ImageServiceLayer;
-          serviceType = eSVCServiceType.eSVCServiceTypeImage;
+          serviceType = eSVCServiceType.ImageServer;
           sConnectionName = "Image Service";
           sServerConnectionID = GetServerConnectionID().ToString();
         }
         else if (ElevationService || (ExtractedCacheService && ExtractedCacheElevation))
         {
           sWebFeatureLayerLabel = Resources.WebElevationLayer;
-          serviceType = eSVCServiceType.eSVCServiceTypeImage;
+          serviceType = eSVCServiceType.ImageServer;
           sConnectionName = "Image Service";
           // A locally built elevation cache is checked with connection ID "0"; any other cache
           // option uses the federated server.
@@ -160,7 +160,7 @@ namespace ArcGIS.Desktop.Sharing
         else if (VectorTileService || (ExtractedCacheService && ExtractedCacheServiceType == ExtractedCacheVectorTileService))
         {
           sWebFeatureLayerLabel = Resources.VectorTileServiceLayer;
-          serviceType = eSVCServiceType.eSVCServiceTypeVectorTileService;
+          serviceType = eSVCServiceType.VectorTileServer;
           sConnectionName = "Vector Tile Service";
           // As with scene services, duplicate checking applies only to client-built or extracted
           // vector tile caches.
@@ -169,20 +169,20 @@ namespace ArcGIS.Desktop.Sharing
         else if (SDSFeatureService)
         {
           sWebFeatureLayerLabel = Resources.WebFeatureLayer;
-          serviceType = eSVCServiceType.eSVCServiceTypeFeature;
+          serviceType = eSVCServiceType.FeatureServer;
           sConnectionName = "Feature Service";
           sServerConnectionID = GetServerConnectionID().ToString();
         }
         else if (Tiles3DService || (ExtractedCacheService && ExtractedCacheServiceType == ExtractedCache3DTilesService))
         {
           sWebFeatureLayerLabel = Resources.ContentType3DTilesService;
-          serviceType = eSVCServiceType.eSVCServiceType3DTiles;
+          serviceType = eSVCServiceType.Tiles3DServer;
           sConnectionName = "3DTiles Service";
         }
         else if (VideoService)
         {
           sWebFeatureLayerLabel = Resources.ContentTypeVideoService;
-          serviceType = eSVCServiceType.eSVCServiceTypeVideo;
+          serviceType = eSVCServiceType.VideoServer;
           sConnectionName = "Video Service";
           sServerConnectionID = GetServerConnectionID().ToString();
         }
@@ -735,18 +735,18 @@ namespace ArcGIS.Desktop.Sharing
       // Vector tile is tested first, so it wins over any other service flag that is also set.
       // Extracted caches and other service types return unknown here.
       if (VectorTileService)
-        return eSVCServiceType.eSVCServiceTypeVectorTileService;
+        return eSVCServiceType.VectorTileServer;
 
       if (FeatureService)
-        return eSVCServiceType.eSVCServiceTypeFeature;
+        return eSVCServiceType.FeatureServer;
       else if (HostedTileService || DynamicMapService)
-        return eSVCServiceType.eSVCServiceTypeMap;
+        return eSVCServiceType.MapServer;
       else if (SceneService)
-        return eSVCServiceType.eSVCServiceTypeScene;
+        return eSVCServiceType.SceneServer;
       else if (ImageService)
-        return eSVCServiceType.eSVCServiceTypeImage;
+        return eSVCServiceType.ImageServer;
 
-      return eSVCServiceType.eSVCServiceTypeUnknown;
+      return eSVCServiceType.Unknown;
     }
 
     public override bool IsCandidateToSaveConnectedSD

@@ -849,7 +849,7 @@ namespace ArcGIS.Desktop.Sharing
 			_sdsFeatureService = false;
 			Tiles3DService = false;
 
-			if (serviceType == eSVCServiceType.eSVCServiceType_FeatureServer)
+			if (serviceType == eSVCServiceType.FeatureServer)
 			{
 				if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
 				{
@@ -862,7 +862,7 @@ namespace ArcGIS.Desktop.Sharing
 					_featureService = true;
 				}
 			}
-			else if (serviceType == eSVCServiceType.eSVCServiceType_MapServer)
+			else if (serviceType == eSVCServiceType.MapServer)
 			{
 				if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
 				{
@@ -884,7 +884,7 @@ namespace ArcGIS.Desktop.Sharing
 					_hostedTileService = true;
 				}
 			}
-			else if (serviceType == eSVCServiceType.eSVCServiceType_SceneServer)
+			else if (serviceType == eSVCServiceType.SceneServer)
 			{
 				if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
 				{
@@ -903,7 +903,7 @@ namespace ArcGIS.Desktop.Sharing
 				serviceSubType = ServiceSubType();
 				await SetSceneService();
 			}
-			else if (serviceType == eSVCServiceType.eSVCServiceType_VectorTileServer)
+			else if (serviceType == eSVCServiceType.VectorTileServer)
 			{
 				if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
 				{
@@ -923,7 +923,7 @@ namespace ArcGIS.Desktop.Sharing
 				// UpdateCDWLayerInfo.
 				return;
 			}
-			else if (serviceType == eSVCServiceType.eSVCServiceType_ImageServer)
+			else if (serviceType == eSVCServiceType.ImageServer)
 			{
 				// The subtype "ImageServiceLERC" selects the elevation service. Any other subtype
 				// means an image service.

@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.Sharing
                     #region scene service
                     if (_featureManifest != null)
                     {
-                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeWebFeature, ServiceSubType(),
+                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.FeatureServer, ServiceSubType(),
                             0, Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", sublayerList, tableList, "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                         if (manifestInfo != null)
                         {
@@ -99,7 +99,7 @@ namespace ArcGIS.Desktop.Sharing
                                 AvoidCopyingData = false;
                             if (SceneServiceByRef && Is3DBuilding)
                                 SceneConfigTabIndex = 0;
-                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeDynamicServer, GetServiceSubType(),
+                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.MapServer, GetServiceSubType(),
                                 GetServerConnectionID(), Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", sublayerList, tableList, "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_FullServer);
                             if (manifestInfo != null)
                             {
@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.Sharing
                                 _selectedLayerType = SharingLayerTypeOption.SharingLayerType_Scene_ByValue;
                                 _avoidCopyingData = false;
                                 _copyingData = true;
-                                await GetManifest(eSVCServiceType.SVCServiceTypeWebScene, ServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
+                                await GetManifest(eSVCServiceType.SceneServer, ServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
                                 if (!EnableSceneCacheOnServer)
                                 {
                                     SceneCacheOnClient = true;
@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.Sharing
                             // Repoints the session's dynamic-server config from the old manifest
                             // path to the new one only when the path actually changed.
                             if (newManifestPath.Length > 0 && newManifestPath != oldManifestPath)
-                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.SVCServiceTypeDynamicServer, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_FullServer, false);
+                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.MapServer, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_FullServer, false);
                         }
 
                         // By-reference scene layers are published to a server, so the server cache
@@ -150,7 +150,7 @@ namespace ArcGIS.Desktop.Sharing
                 else if (Tiles3DService && _featureManifest != null)
                 {
                     #region Tiles 3D service
-                    Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeWebFeature, ServiceSubType(),
+                    Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.FeatureServer, ServiceSubType(),
                         0, Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", sublayerList, tableList, "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                     if (manifestInfo != null)
                     {
@@ -162,7 +162,7 @@ namespace ArcGIS.Desktop.Sharing
                 else if (ElevationService && _elevationManifest != null)
                 {
                     #region Elevation service
-                    Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeFileTileCache, "ImageServiceLERC", DockPaneVM.IsPortal ? GetServerConnectionID() : 0,
+                    Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.ImageServer, "ImageServiceLERC", DockPaneVM.IsPortal ? GetServerConnectionID() : 0,
                         Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", _rasterDataPath, "", "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                     if (manifestInfo != null)
                     {
@@ -200,7 +200,7 @@ namespace ArcGIS.Desktop.Sharing
                     // otherwise only an already changed manifest path is repointed.
                     if (DockPaneVM.IsPortal && DockPaneVM.PortalVersion >= new Version("3.10"))
                     {
-                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeFileTileCache, "", GetServerConnectionID(),
+                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.MapServer, "", GetServerConnectionID(),
                             Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", _rasterDataPath, "", "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                         if (manifestInfo != null)
                         {
@@ -211,7 +211,7 @@ namespace ArcGIS.Desktop.Sharing
                         await CheckDefaultDMap107Server();
                     }
                     else if (newManifestPath.Length > 0 && newManifestPath != oldManifestPath)
-                        SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.SVCServiceTypeFileTileCache, "",
+                        SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.MapServer, "",
                             DockPaneVM.IsPortal ? GISClient.esriSVCServerType.esriSVCServerType_FullServer : GISClient.esriSVCServerType.esriSVCServerType_ArcGISServer, false);
                     #endregion
                 }
@@ -222,7 +222,7 @@ namespace ArcGIS.Desktop.Sharing
                     // other targets nothing is changed here.
                     if (DockPaneVM.IsPortal && DockPaneVM.PortalVersion >= new Version("10.1"))
                     {
-                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeFileTileCache, "", GetServerConnectionID(),
+                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.MapServer, "", GetServerConnectionID(),
                             Name, newManifestPath, "", _rasterDataPath, "", "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                         if (manifestInfo != null)
                         {
@@ -241,7 +241,7 @@ namespace ArcGIS.Desktop.Sharing
                     {
                         if (_videoServiceManifest != null)
                         {
-                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeFileTileCache, "", GetServerConnectionID(),
+                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.MapServer, "", GetServerConnectionID(),
                                 Name, newManifestPath, "", _rasterDataPath, "", "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                             if (manifestInfo != null)
                             {
@@ -251,7 +251,7 @@ namespace ArcGIS.Desktop.Sharing
                         }
                         else
                         {
-                            await GetManifest(eSVCServiceType.SVCServiceTypeFileTileCache, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), "");
+                            await GetManifest(eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), "");
                             newManifestPath = _manifestPath;
                         }
                     }
@@ -262,7 +262,7 @@ namespace ArcGIS.Desktop.Sharing
                     #region feature service
                     if (_featureManifest != null)
                     {
-                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeWebFeature, "", 0,
+                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.FeatureServer, "", 0,
                             Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", sublayerList, tableList, "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                         if (manifestInfo != null)
                         {
@@ -283,7 +283,7 @@ namespace ArcGIS.Desktop.Sharing
                         // 4.3 any cached drawing option is reset to dynamic drawing.
                         if (DockPaneVM.IsPortal && DockPaneVM.PortalVersion >= new Version("3.10"))
                         {
-                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeDynamicServer, "", GetServerConnectionID(),
+                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.MapServer, "", GetServerConnectionID(),
                                 Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", sublayerList, tableList, "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_FullServer);
                             if (manifestInfo != null)
                             {
@@ -317,7 +317,7 @@ namespace ArcGIS.Desktop.Sharing
                             if (newManifestPath.Length == 0 && oldManifestPath != _manifestPath)
                                 newManifestPath = _manifestPath;
                             if (newManifestPath.Length > 0 && newManifestPath != oldManifestPath)
-                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.SVCServiceTypeDynamicServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, false);
+                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, false);
                         }
 
                         // Server checks are repeated only for a new map image share; overwriting
@@ -335,7 +335,7 @@ namespace ArcGIS.Desktop.Sharing
                     {
                         if (DockPaneVM.IsPortal && DockPaneVM.PortalVersion >= new Version("3.10"))
                         {
-                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeFileTileCache, "", GetServerConnectionID(),
+                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.MapServer, "", GetServerConnectionID(),
                                 Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", _rasterDataPath, "", "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                             if (manifestInfo != null)
                             {
@@ -361,7 +361,7 @@ namespace ArcGIS.Desktop.Sharing
                             if (newManifestPath.Length == 0 && oldManifestPath != _manifestPath)
                                 newManifestPath = _manifestPath;
                             if (newManifestPath.Length > 0 && newManifestPath != oldManifestPath)
-                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.SVCServiceTypeFileTileCache, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, false);
+                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, false);
                         }
 
                         if (ImageService && !Overwrite)
@@ -380,7 +380,7 @@ namespace ArcGIS.Desktop.Sharing
                         // another type.
                         if (ShowSDSFeatureService)
                         {
-                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeWebFeature, "", GetServerConnectionID(),
+                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.FeatureServer, "", GetServerConnectionID(),
                                 Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", sublayerList, tableList, "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                             if (manifestInfo != null)
                             {
@@ -422,14 +422,14 @@ namespace ArcGIS.Desktop.Sharing
                             if (newManifestPath.Length == 0 && oldManifestPath != _manifestPath)
                                 newManifestPath = _manifestPath;
                             if (newManifestPath.Length > 0 && newManifestPath != oldManifestPath)
-                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.SVCServiceTypeWebFeature, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, false);
+                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.FeatureServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, false);
                         }
                     }
                     #endregion
 
                     if (_tileManifest != null)
                     {
-                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeDynamicServer, "", 0,
+                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.MapServer, "", 0,
                             Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", sublayerList, tableList, "", false, false, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                         if (manifestInfo != null)
                         {
@@ -448,7 +448,7 @@ namespace ArcGIS.Desktop.Sharing
                             if (!DockPaneVM.IsPortal || DockPaneVM.PortalVersion >= new Version("4.4"))
                                 GetDefaultVectorTileTilingScheme();
                         }
-                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeWebFeature, "", 0,
+                        Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.FeatureServer, "", 0,
                             Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", sublayerList, tableList, "", false, true, OfflineServiceDefinition, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                         if (manifestInfo != null)
                         {
@@ -476,7 +476,7 @@ namespace ArcGIS.Desktop.Sharing
                         // by-value.
                         if ((DockPaneVM.IsPortal && EnableVectorTileCacheOnServer))
                         {
-                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.SVCServiceTypeDynamicServer, "", GetServerConnectionID(),
+                            Tuple<FacadeManifest, string> manifestInfo = await SharingSession.UpdateServiceConfig(oldManifestPath, eSVCServiceType.MapServer, "", GetServerConnectionID(),
                                 Name, newManifestPath, _activeMap != null ? _activeMap.URI : "", sublayerList, tableList, "", false, true, false, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline);
                             if (manifestInfo != null)
                             {
@@ -496,7 +496,7 @@ namespace ArcGIS.Desktop.Sharing
                                 _selectedLayerType = SharingLayerTypeOption.SharingLayerType_VectorTile_ByValue;
                                 _avoidCopyingData = false;
                                 _copyingData = true;
-                                await GetManifest(eSVCServiceType.SVCServiceTypeVectorTileCache, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
+                                await GetManifest(eSVCServiceType.VectorTileServer, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
                                 if (!EnableVectorTileCacheOnServer)
                                 {
                                     VectorTileCacheOnClient = true;
@@ -508,7 +508,7 @@ namespace ArcGIS.Desktop.Sharing
                             if (newManifestPath.Length == 0 && oldManifestPath != _manifestPath)
                                 newManifestPath = _manifestPath;
                             if (newManifestPath.Length > 0 && newManifestPath != oldManifestPath)
-                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.SVCServiceTypeDynamicServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, true);
+                                SharingSession.UpdateServiceConfigManifestPath(oldManifestPath, newManifestPath, eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, true);
                         }
                     }
                 }
@@ -564,11 +564,11 @@ namespace ArcGIS.Desktop.Sharing
             if (srcManifest == null)
                 return false;
 
-            eSVCServiceType serviceType = eSVCServiceType.SVCServiceTypeDynamicServer;
+            eSVCServiceType serviceType = eSVCServiceType.MapServer;
             if (VectorTileService)
-                serviceType = VectorTileServiceByRef ? eSVCServiceType.SVCServiceTypeDynamicServer : eSVCServiceType.SVCServiceTypeWebFeature;
+                serviceType = VectorTileServiceByRef ? eSVCServiceType.MapServer : eSVCServiceType.FeatureServer;
             else if (ElevationService || ImageService)
-                serviceType = eSVCServiceType.SVCServiceTypeFileTileCache;
+                serviceType = eSVCServiceType.MapServer;
 
             object oldTilingSchemeFile = srcManifest.GetProperty("TileCacheSchemaFile", ePropertySet.ePropertySetStagingSettings, "");
             // The scheme file is unchanged, so the manifest is kept as is and the call counts as
@@ -627,11 +627,11 @@ namespace ArcGIS.Desktop.Sharing
                 (DynamicMapService && _dynamicManifest == null))
                 return false;
 
-            eSVCServiceType serviceType = eSVCServiceType.SVCServiceTypeDynamicServer;
+            eSVCServiceType serviceType = eSVCServiceType.MapServer;
             if (VectorTileService)
-                serviceType = VectorTileServiceByRef? eSVCServiceType.SVCServiceTypeDynamicServer : eSVCServiceType.SVCServiceTypeWebFeature;
+                serviceType = VectorTileServiceByRef? eSVCServiceType.MapServer : eSVCServiceType.FeatureServer;
             else if (ElevationService || ImageService)
-                serviceType = eSVCServiceType.SVCServiceTypeFileTileCache;
+                serviceType = eSVCServiceType.MapServer;
 
             bool isServerManifest = VectorTileServiceByRef || DynamicMapService || ImageService || ElevationService;
             FacadeManifest newManifest = await SharingSession.LoadTilingScheme(_manifestPath, _activeMap != null ? _activeMap.URI : string.Empty, "", iiv, true, isServerManifest, serviceType, VectorTileService);

@@ -73,19 +73,19 @@ namespace ArcGIS.Desktop.Sharing
                 return false;
             }
 
-            if (serviceType == eSVCServiceType.eSVCServiceTypeMap)
+            if (serviceType == eSVCServiceType.MapServer)
             {
                 _hostedTileService = true;
                 _featureService = false;
                 _sceneService = false;
-                await GetManifest(eSVCServiceType.eSVCServiceTypeMap, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0);
+                await GetManifest(eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0);
             }
             else
             {
                 _featureService = true;
                 _hostedTileService = false;
                 _sceneService = false;
-                await GetManifest(eSVCServiceType.eSVCServiceTypeFeature, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0);
+                await GetManifest(eSVCServiceType.FeatureServer, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0);
             }
             // Applied after the manifest for the chosen service type has been loaded.
             await UpdateOverwriteConfig(1);
@@ -123,11 +123,11 @@ namespace ArcGIS.Desktop.Sharing
             // Any item type other than feature or image service is treated as a map service here.
             // The type branches below still return false for anything but map service.
             if (iiv.type.ToLower() == "feature service")
-                serviceType = eSVCServiceType.eSVCServiceTypeFeature;
+                serviceType = eSVCServiceType.FeatureServer;
             else if (iiv.type.ToLower() == "image service")
-                serviceType = eSVCServiceType.eSVCServiceTypeImage;
+                serviceType = eSVCServiceType.ImageServer;
             else
-                serviceType = eSVCServiceType.eSVCServiceTypeMap;
+                serviceType = eSVCServiceType.MapServer;
 
             GISClient.esriSVCServerType serverType;
             // These type IDs mark services on a full (federated) server. All other IDs are treated
@@ -217,16 +217,16 @@ namespace ArcGIS.Desktop.Sharing
                 if (iiv.typeID == "portal_url_featureservice" || iiv.typeID == "portal_url_featureservice_cdw" || iiv.typeID == "portal_url_featureservice_docdb")
                 {
                     InitializeDefaultToSDSFeatureService();
-                    await GetManifest(eSVCServiceType.eSVCServiceTypeFeature, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID());
-                    await SetCurrentManifest(eSVCServiceType.eSVCServiceTypeFeature, "", serverType);
+                    await GetManifest(eSVCServiceType.FeatureServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID());
+                    await SetCurrentManifest(eSVCServiceType.FeatureServer, "", serverType);
                 }
                 else
                 {
                     _featureService = true;
                     _hostedTileService = false;
                     _sceneService = false;
-                    await GetManifest(eSVCServiceType.eSVCServiceTypeFeature, "", serverType, 0);
-                    await SetCurrentManifest(eSVCServiceType.eSVCServiceTypeFeature, "", serverType);
+                    await GetManifest(eSVCServiceType.FeatureServer, "", serverType, 0);
+                    await SetCurrentManifest(eSVCServiceType.FeatureServer, "", serverType);
                 }
             }
             else if (iiv.type.ToLower() == "map service")
@@ -252,8 +252,8 @@ namespace ArcGIS.Desktop.Sharing
 
                 _featureService = false;
                 _sceneService = false;
-                await GetManifest(eSVCServiceType.eSVCServiceTypeMap, "", serverType, serverConnectionID);
-                await SetCurrentManifest(eSVCServiceType.eSVCServiceTypeMap, "", serverType);
+                await GetManifest(eSVCServiceType.MapServer, "", serverType, serverConnectionID);
+                await SetCurrentManifest(eSVCServiceType.MapServer, "", serverType);
             }
             else if (iiv.type.ToLower() == "image service")
             {
@@ -272,8 +272,8 @@ namespace ArcGIS.Desktop.Sharing
                 _featureService = false;
                 _sceneService = false;
 
-                await GetManifest(eSVCServiceType.eSVCServiceTypeImage, "", serverType, serverConnectionID);
-                await SetCurrentManifest(eSVCServiceType.eSVCServiceTypeImage, "", serverType);
+                await GetManifest(eSVCServiceType.ImageServer, "", serverType, serverConnectionID);
+                await SetCurrentManifest(eSVCServiceType.ImageServer, "", serverType);
             }
             else
             {
@@ -296,11 +296,11 @@ namespace ArcGIS.Desktop.Sharing
                 _loadMDFromWebLayer = true;
             }
 
-            if (serviceType == eSVCServiceType.eSVCServiceTypeMap)
+            if (serviceType == eSVCServiceType.MapServer)
             {
                 await PopulateMapImageServiceConfigurationPropertiesAsync(iiv);
             }
-            else if (serviceType == eSVCServiceType.eSVCServiceTypeImage)
+            else if (serviceType == eSVCServiceType.ImageServer)
             {
                 await PopulateImageServiceConfigurationPropertiesAsync(iiv);
             }
@@ -374,7 +374,7 @@ namespace ArcGIS.Desktop.Sharing
                 }
                 else if (ImageService && _imageManifest == null)
                 {
-                    await GetManifest(eSVCServiceType.eSVCServiceTypeImage, "", DockPaneVM.IsPortal ? GISClient.esriSVCServerType.esriSVCServerType_FullServer : GISClient.esriSVCServerType.esriSVCServerType_UploadService, GetServerConnectionID());
+                    await GetManifest(eSVCServiceType.ImageServer, "", DockPaneVM.IsPortal ? GISClient.esriSVCServerType.esriSVCServerType_FullServer : GISClient.esriSVCServerType.esriSVCServerType_UploadService, GetServerConnectionID());
 
                     if (_imageManifest != null)
                     {
@@ -400,7 +400,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 if (_elevationManifest == null)
                 {
-                    await GetManifest(eSVCServiceType.eSVCServiceTypeImage, "ImageServiceLERC", DockPaneVM.IsPortal ? GISClient.esriSVCServerType.esriSVCServerType_FullServer : GISClient.esriSVCServerType.esriSVCServerType_UploadService, GetServerConnectionID());
+                    await GetManifest(eSVCServiceType.ImageServer, "ImageServiceLERC", DockPaneVM.IsPortal ? GISClient.esriSVCServerType.esriSVCServerType_FullServer : GISClient.esriSVCServerType.esriSVCServerType_UploadService, GetServerConnectionID());
                 }
             }
             else
@@ -415,7 +415,7 @@ namespace ArcGIS.Desktop.Sharing
                         _featureService = true;
                         if (_featureManifest == null)
                         {
-                            await GetManifest(eSVCServiceType.eSVCServiceTypeFeature, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0);
+                            await GetManifest(eSVCServiceType.FeatureServer, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0);
                         }
                         _hostedTileService = false;
                         _avoidCopyingData = false;

@@ -84,9 +84,9 @@ namespace ArcGIS.Desktop.Sharing
         // full server gets a map service configuration and an online server a feature service one.
         // The original serviceType is still used below to decide which manifest field gets the
         // result.
-        if (serviceType == eSVCServiceType.esriSVCServiceType3DTilesServer || serviceType == eSVCServiceType.esriSVCServiceTypeVectorTileServer || serviceType == eSVCServiceType.esriSVCServiceTypeSceneServer)
+        if (serviceType == eSVCServiceType.Tiles3DServer || serviceType == eSVCServiceType.VectorTileServer || serviceType == eSVCServiceType.SceneServer)
         {
-          inputServiceType = serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer ? eSVCServiceType.esriSVCServiceTypeMapServer : eSVCServiceType.esriSVCServiceTypeFeatureServer;
+          inputServiceType = serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer ? eSVCServiceType.MapServer : eSVCServiceType.FeatureServer;
         }
         Tuple<FacadeManifest, string, eSVCServiceType, string> result;
         // The two calls differ only in the flag after "true". It is true when no configuration
@@ -107,7 +107,7 @@ namespace ArcGIS.Desktop.Sharing
         // that call reads _manifestPath.
         UpdateManifestPath(result.Item2);
         sharingSession.SetCurrentConfiguration(_manifestPath, inputServiceType, serviceSubType, serverType, connectionID, VectorTileService);
-        if (serviceType == eSVCServiceType.esriSVCServiceTypeFeatureServer)
+        if (serviceType == eSVCServiceType.FeatureServer)
         {
           if (KnowledgeGraphLayerService)
           {
@@ -136,7 +136,7 @@ namespace ArcGIS.Desktop.Sharing
             }
           }
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeMapServer)
+        else if (serviceType == eSVCServiceType.MapServer)
         {
           if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
           {
@@ -156,7 +156,7 @@ namespace ArcGIS.Desktop.Sharing
             _tileManifest = result.Item1;
           }
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeVectorTileServer)
+        else if (serviceType == eSVCServiceType.VectorTileServer)
         {
           if (result.Item1 != null)
           {
@@ -174,7 +174,7 @@ namespace ArcGIS.Desktop.Sharing
             (VectorTileServiceByRef ? _vectorTileByRefManifest : _vectorTileByValueManifest).SetProperty("useMapServiceLayerID", ePropertySet.ePropertySetStagingSettings, "true", "");
           }
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeImageServer)
+        else if (serviceType == eSVCServiceType.ImageServer)
         {
           if (ExtractedCacheService)
           {
@@ -197,7 +197,7 @@ namespace ArcGIS.Desktop.Sharing
             }
           }
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceType3DTilesServer)
+        else if (serviceType == eSVCServiceType.Tiles3DServer)
         {
           if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
           {
@@ -216,7 +216,7 @@ namespace ArcGIS.Desktop.Sharing
             }
           }
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeSceneServer)
+        else if (serviceType == eSVCServiceType.SceneServer)
         {
           // Hosted SDS Scene Layer
           _featureManifest = result.Item1;
@@ -256,21 +256,21 @@ namespace ArcGIS.Desktop.Sharing
         _sdsFeatureService = false;
         Tiles3DService = false;
 
-        if (serviceType == eSVCServiceType.esriSVCServiceTypeFeatureServer)
+        if (serviceType == eSVCServiceType.FeatureServer)
         {
           if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
             SDSFeatureService = true;
           else
             _featureService = true;
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeMapServer)
+        else if (serviceType == eSVCServiceType.MapServer)
         {
           if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
             _dynamicMapService = true;
           else
             _hostedTileService = true;
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceType3DTilesServer)
+        else if (serviceType == eSVCServiceType.Tiles3DServer)
         {
           _sceneService = true;
           // A scene service is fetched as the configuration it depends on: a map service when by
@@ -278,14 +278,14 @@ namespace ArcGIS.Desktop.Sharing
           serviceSubType = ServiceSubType();
           if (SceneServiceByRef)
           {
-            serviceType = eSVCServiceType.esriSVCServiceTypeMapServer;
+            serviceType = eSVCServiceType.MapServer;
           }
           else
           {
-            serviceType = eSVCServiceType.esriSVCServiceTypeFeatureServer;
+            serviceType = eSVCServiceType.FeatureServer;
           }
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeImageServer)
+        else if (serviceType == eSVCServiceType.ImageServer)
         {
           if (serviceSubType == SharingUtilities.ServiceSubTypeImageServiceLERC)
           {
@@ -296,7 +296,7 @@ namespace ArcGIS.Desktop.Sharing
             _imageService = true;
           }
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeVectorTileServer)
+        else if (serviceType == eSVCServiceType.VectorTileServer)
         {
           _vectorTileService = true;
         }
@@ -305,15 +305,15 @@ namespace ArcGIS.Desktop.Sharing
       // A configuration is fetched only when the matching cached manifest is null, so repeated
       // calls reuse what was already built. Online-server services are tried first, then
       // full-server ones, which use the federated server connection.
-      if (((serviceType == eSVCServiceType.esriSVCServiceTypeFeatureServer && _featureService && _featureManifest == null) ||
-          (serviceType == eSVCServiceType.esriSVCServiceTypeMapServer && !DynamicMapService && !SceneServiceByRef && _tileManifest == null) ||
-          (serviceType == eSVCServiceType.esriSVCServiceTypeVectorTileServer && !AvoidCopyingData && _vectorTileByValueManifest == null) ||
-          (serviceType == eSVCServiceType.esriSVCServiceType3DTilesServer) && !AvoidCopyingData && _featureManifest == null))
+      if (((serviceType == eSVCServiceType.FeatureServer && _featureService && _featureManifest == null) ||
+          (serviceType == eSVCServiceType.MapServer && !DynamicMapService && !SceneServiceByRef && _tileManifest == null) ||
+          (serviceType == eSVCServiceType.VectorTileServer && !AvoidCopyingData && _vectorTileByValueManifest == null) ||
+          (serviceType == eSVCServiceType.Tiles3DServer) && !AvoidCopyingData && _featureManifest == null))
       {
         if (!await GetManifest(serviceType, serviceSubType, GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0, tilingSchemeFile))
           return false;
       }
-      else if (serviceType == eSVCServiceType.esriSVCServiceTypeFeatureServer &&
+      else if (serviceType == eSVCServiceType.FeatureServer &&
         SDSFeatureService && _sdsFeatureManifest == null)
       {
         if (!await GetManifest(serviceType, serviceSubType, GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), tilingSchemeFile))
@@ -321,7 +321,7 @@ namespace ArcGIS.Desktop.Sharing
       }
       else
       {
-        if ((serviceType == eSVCServiceType.esriSVCServiceTypeMapServer || serviceType == eSVCServiceType.esriSVCServiceType3DTilesServer) &&
+        if ((serviceType == eSVCServiceType.MapServer || serviceType == eSVCServiceType.Tiles3DServer) &&
           (DynamicMapService || SceneServiceByRef) &&
           _dynamicManifest == null)
         {
@@ -330,7 +330,7 @@ namespace ArcGIS.Desktop.Sharing
             return false;
           }
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeVectorTileServer && VectorTileServiceByRef &&
+        else if (serviceType == eSVCServiceType.VectorTileServer && VectorTileServiceByRef &&
           _vectorTileByRefManifest == null)
         {
           if (!await GetManifest(serviceType, serviceSubType, GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), tilingSchemeFile))
@@ -338,12 +338,12 @@ namespace ArcGIS.Desktop.Sharing
             return false;
           }
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeImageServer && ImageService && _imageManifest == null)
+        else if (serviceType == eSVCServiceType.ImageServer && ImageService && _imageManifest == null)
         {
           if (!await GetManifest(serviceType, serviceSubType, GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), tilingSchemeFile))
             return false;
         }
-        else if (serviceType == eSVCServiceType.esriSVCServiceTypeImageServer && serviceSubType == SharingUtilities.ServiceSubTypeImageServiceLERC && ElevationService && _elevationManifest == null)
+        else if (serviceType == eSVCServiceType.ImageServer && serviceSubType == SharingUtilities.ServiceSubTypeImageServiceLERC && ElevationService && _elevationManifest == null)
         {
           if (!await GetManifest(serviceType, serviceSubType, GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), tilingSchemeFile))
             return false;
@@ -360,22 +360,22 @@ namespace ArcGIS.Desktop.Sharing
         {
           if (VectorTileServiceByRef)
           {
-            serviceType = eSVCServiceType.esriSVCServiceTypeMapServer;
+            serviceType = eSVCServiceType.MapServer;
           }
           else
           {
-            serviceType = eSVCServiceType.esriSVCServiceTypeFeatureServer;
+            serviceType = eSVCServiceType.FeatureServer;
           }
         }
         else if(SceneService)
         {
           if (SceneServiceByRef)
           {
-            serviceType = eSVCServiceType.esriSVCServiceTypeMapServer;
+            serviceType = eSVCServiceType.MapServer;
           }
           else
           {
-            serviceType = eSVCServiceType.esriSVCServiceTypeFeatureServer;
+            serviceType = eSVCServiceType.FeatureServer;
           }
         }
         sharingSession.SetCurrentConfiguration(_manifestPath, serviceType, serviceSubType,
@@ -428,7 +428,7 @@ namespace ArcGIS.Desktop.Sharing
         facadeManifest.SetProperty("CookTilesLocally", ePropertySet.ePropertySetStagingSettings, SceneCacheOnServer ? "false" : "true", "");
       }
 
-      if (facadeManifest.GetServiceType() == eSVCServiceType.esriSVCServiceTypeVectorTileServer || forVectorTileService)
+      if (facadeManifest.GetServiceType() == eSVCServiceType.VectorTileServer || forVectorTileService)
       {
         facadeManifest.SetProperty("VectorTileServiceName", ePropertySet.ePropertySetStagingSettings, VectorTileService ? Name : "", "");
         // Tiles are cooked locally only for by-value vector tiles with client caching. Services by
@@ -544,8 +544,8 @@ namespace ArcGIS.Desktop.Sharing
 
       if (SceneService)
       {
-        if (facadeManifest.GetServiceType() == eSVCServiceType.esriSVCServiceTypeFeatureServer ||
-            facadeManifest.GetServiceType() == eSVCServiceType.esriSVCServiceTypeMapServer)
+        if (facadeManifest.GetServiceType() == eSVCServiceType.FeatureServer ||
+            facadeManifest.GetServiceType() == eSVCServiceType.MapServer)
         {
           // "0" means the scene cache is built manually and "1" means it is built automatically.
           facadeManifest.SetProperty("AutoBuildSceneCache", ePropertySet.ePropertySetConfigurationProperties, ManualBuildSceneCache ? "0" : "1", "");

@@ -60,19 +60,19 @@ namespace ArcGIS.Desktop.Sharing
       else if (VectorTileService)
       {
         manifest = VectorTileManifest;
-        eMapType = VectorTileServiceByRef ? eSVCServiceType.eSVCServiceTileMap : eSVCServiceType.eSVCServiceMapService;
+        eMapType = VectorTileServiceByRef ? eSVCServiceType.eSVCServiceTileMap : eSVCServiceType.MapServer;
         UpdateVectorServerExtensions();
       }
       else if (FeatureService)
       {
         manifest = FeatureManifest;
-        eMapType = eSVCServiceType.eSVCServiceMapService;
+        eMapType = eSVCServiceType.MapServer;
         UpdateFeatureServiceOGCService();
       }
       else if (SceneService)
       {
         manifest = SceneServiceByRef ? DynamicManifest : FeatureManifest;
-        eMapType = SceneServiceByRef ? eSVCServiceType.eSVCServiceTileMap : eSVCServiceType.eSVCServiceMapService; 
+        eMapType = SceneServiceByRef ? eSVCServiceType.eSVCServiceTileMap : eSVCServiceType.MapServer; 
         sSubType = ServiceSubType();
         SetSceneServiceProperties();
         UpdateSceneServerExtensions();
@@ -87,14 +87,14 @@ namespace ArcGIS.Desktop.Sharing
       else if (ImageService)
       {
         manifest = ImageServiceManifest;
-        eMapType = eSVCServiceType.eSVCServiceImageServer;
+        eMapType = eSVCServiceType.ImageServer;
         UpdateExtensions();
         UpdateCacheExtent();
       }
       else if (ElevationService)
       {
         manifest = ElevationServiceManifest;
-        eMapType = eSVCServiceType.eSVCServiceImageServer;
+        eMapType = eSVCServiceType.ImageServer;
         sSubType = "ImageServiceLERC";
         UpdateExtensions();
         if (_elevationManifest != null && ConfigOnly)
@@ -105,27 +105,27 @@ namespace ArcGIS.Desktop.Sharing
       else if (SDSFeatureService)
       {
         manifest = SDSFeatureManifest;
-        eMapType = eSVCServiceType.eSVCServiceMapService;
+        eMapType = eSVCServiceType.MapServer;
       }
       else if (ExtractedCacheService)
       {
         manifest = ExtractedCacheManifest;
-        eMapType = eSVCServiceType.eSVCServiceImageServer;
+        eMapType = eSVCServiceType.ImageServer;
       }
       else if (Tiles3DService)
       {
         manifest = FeatureManifest;
-        eMapType = eSVCServiceType.eSVCServiceMapService;
+        eMapType = eSVCServiceType.MapServer;
       }
       else if (KnowledgeGraphLayerService)
       {
         manifest = KnowledgeGraphLayerManifest;
-        eMapType = eSVCServiceType.eSVCServiceMapService;
+        eMapType = eSVCServiceType.MapServer;
       }
       else if (VideoService)
       {
         manifest = VideoServiceManifest;
-        eMapType = eSVCServiceType.eSVCServiceImageServer;
+        eMapType = eSVCServiceType.ImageServer;
       }
 
       // These service types, and elevation only when publishing to a portal, go to a full server
@@ -517,7 +517,7 @@ namespace ArcGIS.Desktop.Sharing
           // Item1 of the result says whether the layer is supported. Client-cached vector tiles
           // are checked as a vector tile layer file; every other case is checked as a map service.
           if ((await SharingModule.IsSupportedLayerAsync(project.GetID(), _activeMap!.URI!, inputLayer.URI!,
-            VectorTileService && VectorTileCacheOnClient ? eSVCServiceType.eSVCServiceVectorTileLayerFile : eSVCServiceType.eSVCServiceMapService,
+            VectorTileService && VectorTileCacheOnClient ? eSVCServiceType.eSVCServiceVectorTileLayerFile : eSVCServiceType.MapServer,
             ArcGIS.Desktop.Framework.Threading.Tasks.Progressor.None, false, sdVersion)).Item1)
             lock (_locks)
             {

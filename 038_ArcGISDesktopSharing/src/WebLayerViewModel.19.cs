@@ -231,7 +231,7 @@ namespace ArcGIS.Desktop.Sharing
             int serverConnectionId = GetServerConnectionID();
             return harvestingSvc.GetOrphanedCachedTilingSchemeFile(itemId, serverConnectionId.ToString(),
               _checkedOrphanedCacheFolder, _checkedOrphanedCacheName, DynamicMapService ?
-              eSVCServiceType.eSVCServiceTypeMapServer : eSVCServiceType.eSVCServiceTypeImageServer,
+              eSVCServiceType.MapServer : eSVCServiceType.ImageServer,
               out tilingSchemeFile, out cacheDirectory);
           }
           catch
@@ -281,27 +281,27 @@ namespace ArcGIS.Desktop.Sharing
       SharingSession ss = SharingModule.GetActiveSharingSession();
       if (ss == null) return;
 
-      eSVCServiceType serviceType = eSVCServiceType.eSVCServiceTypeNone;
+      eSVCServiceType serviceType = eSVCServiceType.Unknown;
       string subType = "";
       if (HostedTileService)
       {
         // Reading the manifest property has a side effect: it brings that manifest up to date
         // before the configuration is set.
         var cacheServiceManifest = this.TileManifest; // side-effect: force to update 
-        serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+        serviceType = eSVCServiceType.MapServer;
       }
       else if (VectorTileService)
       {
         var vectorServiceManifest = this.VectorTileManifest; // side-effect: force to update 
         // By-reference vector tiles are published from a map server; otherwise the source is a
         // feature server.
-        serviceType = VectorTileServiceByRef ? eSVCServiceType.eSVCServiceTypeMapServer : eSVCServiceType.eSVCServiceTypeFeatureServer;
+        serviceType = VectorTileServiceByRef ? eSVCServiceType.MapServer : eSVCServiceType.FeatureServer;
         this.UpdateVectorServerExtensions();
       }
       else if (FeatureService)
       {
         var featureManifest = this.FeatureManifest; // side-effect: force to update 
-        serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+        serviceType = eSVCServiceType.FeatureServer;
       }
       else if (SceneService)
       {
@@ -315,31 +315,31 @@ namespace ArcGIS.Desktop.Sharing
         {
           var sceneManifest = this.DynamicManifest; // side-effect: force to update 
         }
-        serviceType = SceneServiceByRef ? eSVCServiceType.eSVCServiceTypeMapServer : eSVCServiceType.eSVCServiceTypeFeatureServer;
+        serviceType = SceneServiceByRef ? eSVCServiceType.MapServer : eSVCServiceType.FeatureServer;
         subType = ServiceSubType();
         this.UpdateSceneServerExtensions();
       }
       else if (DynamicMapService)
       {
         var cacheServiceManifest = this.DynamicManifest; // side-effect: force to update 
-        serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+        serviceType = eSVCServiceType.MapServer;
         this.UpdateDynamicServerExtensions();
       }
       else if (ImageService)
       {
         var cacheServiceManifest = this.ImageServiceManifest; // side-effect: force to update 
-        serviceType = eSVCServiceType.eSVCServiceTypeImageServer;
+        serviceType = eSVCServiceType.ImageServer;
       }
       else if (ElevationService)
       {
         var elevationServiceManifest = this.ElevationServiceManifest; // side-effect: force to update 
-        serviceType = eSVCServiceType.eSVCServiceTypeImageServer;
+        serviceType = eSVCServiceType.ImageServer;
         subType = "ImageServiceLERC";
       }
       else if (SDSFeatureService)
       {
         var sdsFeatureManifest = this.SDSFeatureManifest; // side-effect: force to update 
-        serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+        serviceType = eSVCServiceType.FeatureServer;
       }
       GISClient.esriSVCServerType serverType = esriSVCServerType.esriSVCServerType_LightweightOnline;
       int serverConnectionID = 0;

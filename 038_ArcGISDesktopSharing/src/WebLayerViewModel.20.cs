@@ -886,11 +886,11 @@ namespace ArcGIS.Desktop.Sharing
                 return;
 
             // Elevation and image services both use the image service type; map is the default.
-            var serviceType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCMapService;
+            var serviceType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.MapServer;
             if (VectorTileService)
-                serviceType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCVectorTileService;
+                serviceType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.VectorTileServer;
             else if (ElevationService || ImageService)
-                serviceType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCImageService;
+                serviceType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.ImageServer;
 
             bool isMapService = false;
             if (DynamicMapService || ImageService)

@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Sharing
 
         private async Task SetConfigService()
         {
-            var serviceType = eSVCServiceType.eServiceFeatureServer;
+            var serviceType = eSVCServiceType.FeatureServer;
 
             SetItemDetails(_configServiceItemVM);
             Set_ManifestPath(_configServiceItemVM);
@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.Sharing
             // Only map-server configurations get default sync options. Every branch above leaves
             // serviceType at feature server except those whose init helper sets it through its
             // return value or out parameter.
-            if (serviceType == eSVCServiceType.eServiceMapServer)
+            if (serviceType == eSVCServiceType.MapServer)
             {
                 await SetDefaultSyncOptions();
             }
@@ -117,7 +117,7 @@ namespace ArcGIS.Desktop.Sharing
 
             await SetImageServiceProps(isLERC);
 
-            var serviceType = eSVCServiceType.eServiceImageServer;
+            var serviceType = eSVCServiceType.ImageServer;
 
             //Image Service
             var serviceSubType = isLERC ? "ImageServiceLERC" : "";
@@ -166,7 +166,7 @@ namespace ArcGIS.Desktop.Sharing
             // The empty subtype means a plain image service. "ImageServiceLERC" takes the
             // elevation branch below. Because serviceType was fixed to image server above, exactly
             // one branch runs.
-            if (serviceType == eSVCServiceType.eServiceImageServer && serviceSubType == "")
+            if (serviceType == eSVCServiceType.ImageServer && serviceSubType == "")
             {
                 InitializeDefaultToImageService();
                 var tilingScheme = await InitTileTilingScheme();
@@ -175,7 +175,7 @@ namespace ArcGIS.Desktop.Sharing
                 // connection ID, so _overwriteItem must already be filled in by
                 // ValidateOverwriteItem. Without that, a null item or a non-numeric connection ID
                 // would throw here.
-                await GetManifest(eSVCServiceType.eServiceImageServer, "", DockPaneVM.IsPortal ? esriSVCServerType.esriSVCServerType_FullServer : esriSVCServerType.esriSVCServerType_ArcGISServer,
+                await GetManifest(eSVCServiceType.ImageServer, "", DockPaneVM.IsPortal ? esriSVCServerType.esriSVCServerType_FullServer : esriSVCServerType.esriSVCServerType_ArcGISServer,
                     DockPaneVM.IsPortal && Overwrite ? Convert.ToInt32(_overwriteItem._connectionID) : GetServerConnectionID(), tilingScheme);
 
                 if (_imageManifest != null)
@@ -190,14 +190,14 @@ namespace ArcGIS.Desktop.Sharing
                 //Web Tile Layer tile schemes mismatch default spatial reference
                 CheckWebTileLayerMismatchSpatialRef();
             }
-            else if (serviceType == eSVCServiceType.eServiceImageServer && serviceSubType == "ImageServiceLERC")
+            else if (serviceType == eSVCServiceType.ImageServer && serviceSubType == "ImageServiceLERC")
             {
                 InitializeDefaultToImageServiceLERC();
 
                 // Place Initial Tiling Scheme before manifests
                 await InitialElevationTilingScheme();
 
-                await GetManifest(eSVCServiceType.eServiceImageServer, serviceSubType, DockPaneVM.IsPortal ? esriSVCServerType.esriSVCServerType_FullServer : esriSVCServerType.esriSVCServerType_ArcGISServer, GetServerConnectionID(),
+                await GetManifest(eSVCServiceType.ImageServer, serviceSubType, DockPaneVM.IsPortal ? esriSVCServerType.esriSVCServerType_FullServer : esriSVCServerType.esriSVCServerType_ArcGISServer, GetServerConnectionID(),
                     _initialElevationTilingScheme);// Elevation
 
                 if (_elevationManifest != null)
@@ -240,7 +240,7 @@ namespace ArcGIS.Desktop.Sharing
 
             // Table-only feature overwrites get the web-table caption; every other case gets the
             // web-layer caption.
-            var errorMsgCaption = _tableOnly && serviceType == eSVCServiceType.eServiceFeatureServer ? Resources.OverwriteWebTableCaption : Resources.OverwriteWebLayerCaption;
+            var errorMsgCaption = _tableOnly && serviceType == eSVCServiceType.FeatureServer ? Resources.OverwriteWebTableCaption : Resources.OverwriteWebLayerCaption;
 
             // A null result and a false Item1 both mean the item cannot be overwritten. When Item4
             // holds text it is shown as the reason; otherwise the generic message is used.
@@ -368,7 +368,7 @@ namespace ArcGIS.Desktop.Sharing
                 return false;
             }
 
-            SetDisplayTitles(serviceType == eSVCServiceType.eServiceImageServer, serviceName, title);
+            SetDisplayTitles(serviceType == eSVCServiceType.ImageServer, serviceName, title);
 
             LoadExistedServiceLayerInfo();
 
@@ -571,7 +571,7 @@ namespace ArcGIS.Desktop.Sharing
                     }
                 }
             }
-            else if (serviceType == eSVCServiceType.eServiceMapServer)
+            else if (serviceType == eSVCServiceType.MapServer)
             {
                 //Overwrite the exsiting on Portal without accessing local map service, there is no way to know whether the layers were hosted originally or on the fly created vector type maps.
                 if (Overwrite &&
@@ -590,7 +590,7 @@ namespace ArcGIS.Desktop.Sharing
                     // Map image manifests use the overwritten item's connection or the selected
                     // server's connection. The hosted tile branch below passes 0 with the
                     // lightweight online type.
-                    await GetManifest(eSVCServiceType.eServiceMapServer, "", esriSVCServerType.esriSVCServerType_FullServer,
+                    await GetManifest(eSVCServiceType.MapServer, "", esriSVCServerType.esriSVCServerType_FullServer,
                         (Overwrite && _overwriteItem != null) ? Convert.ToInt32(_overwriteItem._connectionID) : GetServerConnectionID(), tilingScheme);
 
                     await CheckSpecialData();
@@ -610,7 +610,7 @@ namespace ArcGIS.Desktop.Sharing
                     // Place Initial Tiling Scheme before manifests for Web Tile Layer by value
                     var tilingScheme = await InitTileTilingScheme();
 
-                    await GetManifest(eSVCServiceType.eServiceMapServer, "", esriSVCServerType.esriSVCServerType_LightweightOnline, 0, tilingScheme);
+                    await GetManifest(eSVCServiceType.MapServer, "", esriSVCServerType.esriSVCServerType_LightweightOnline, 0, tilingScheme);
 
                     //Web Tile Layer tile schemes mismatch default spatial reference
                     CheckWebTileLayerMismatchSpatialRef();
@@ -626,11 +626,11 @@ namespace ArcGIS.Desktop.Sharing
             {
                 InitializeDefaultToSDSFeatureService();
 
-                await GetManifest(eSVCServiceType.eServiceFeatureServer, "", esriSVCServerType.esriSVCServerType_FullServer,
+                await GetManifest(eSVCServiceType.FeatureServer, "", esriSVCServerType.esriSVCServerType_FullServer,
                    (Overwrite && _overwriteItem != null) ? Convert.ToInt32(_overwriteItem._connectionID) : GetServerConnectionID(), "");
 
             }
-            else if (serviceType == eSVCServiceType.eServiceImageServer)
+            else if (serviceType == eSVCServiceType.ImageServer)
             {
                 InitializeDefaultToImageService();
                 await InitImageService(false, overwriteIIV);
@@ -643,11 +643,11 @@ namespace ArcGIS.Desktop.Sharing
             else
             {
                 InitializeDefaultToFeatureService();
-                await GetManifest(eSVCServiceType.eServiceFeatureServer, "", esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
+                await GetManifest(eSVCServiceType.FeatureServer, "", esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
             }
 
             //Default To Sync if the service doesn't have a version manager
-            if (serviceType == eSVCServiceType.eServiceMapServer)
+            if (serviceType == eSVCServiceType.MapServer)
             {
                 await SetDefaultSyncOptions();
             }

@@ -673,10 +673,10 @@ namespace ArcGIS.Desktop.Sharing
 			// Only the lower-cased item types "feature service" and "image service" are told
 			// apart. Any other type, and a null item, is treated as a map service.
 			return (iiv?.type.ToLower() == "feature service")
-				? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapFeatureServer
+				? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.FeatureServer
 				: (iiv?.type.ToLower() == "image service")
-				? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeImageServer
-				: ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapServer;
+				? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.ImageServer
+				: ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.MapServer;
 		}
 
 		internal static void SetIIV(out ItemInfoValue? iiv, Tuple<bool, ItemInfoValue, ItemInfoValue> browseOverwriteServiceRetTuple, out ItemInfoValue? folderIiv)
@@ -728,20 +728,20 @@ namespace ArcGIS.Desktop.Sharing
 			// The checks run in order, so a non-hosted feature service item always gets the by-ref
 			// wording, even when it is table-only. The table wording applies only to hosted
 			// feature services.
-			var msg = (!_overwriteItem._isHosted && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapFeatureServer)
+			var msg = (!_overwriteItem._isHosted && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.FeatureServer)
 				? Properties.Resources.OverwriteMIByRefLayerWarningMessage
-				: ((_tableOnly && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapFeatureServer)
+				: ((_tableOnly && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.FeatureServer)
 					? Properties.Resources.OverwriteWebTableWarningMessage
 					: (_overwriteItem._byRef
 						? Properties.Resources.OverwriteMIByRefLayerWarningMessage
 						: Properties.Resources.OverwriteWebLayerWarningMessage));
-			var caption = (_tableOnly && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapFeatureServer)
+			var caption = (_tableOnly && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.FeatureServer)
 				? Properties.Resources.OverwriteWebTableCaption
 				: Properties.Resources.OverwriteWebLayerCaption;
 			// Cancel is the default button, so pressing Enter does not overwrite. The last
 			// argument differs for image services and for everything else.
 			return ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(null, msg, caption, MessageBoxButton.OKCancel, MessageBoxImage.Warning, MessageBoxResult.Cancel,
-				serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeImageServer
+				serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.ImageServer
 					? "120002530"
 					: "120001929");
 		}
@@ -990,7 +990,7 @@ namespace ArcGIS.Desktop.Sharing
 			_copyingData = true;
 			_selectedLayerType = SharingLayerTypeOption.SharingLayerType_Scene_ByValue;
 			// Scene layers by value always request a lightweight online manifest.
-			await GetManifest(ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeSceneServer, ServiceSubType(),
+			await GetManifest(ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.SceneServer, ServiceSubType(),
 				GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
 		}
 		#endregion

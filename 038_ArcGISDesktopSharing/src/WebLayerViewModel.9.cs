@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Sharing
       _copyingData = false;
       _enableByRefFeature = true;
       this._selectedLayerType = SharingLayerTypeOption.SharingLayerType_Scene_ByRef;
-      await GetManifest( eSVCServiceType.eSVCServiceTypeScene, ServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), "");
+      await GetManifest( eSVCServiceType.SceneServer, ServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), "");
     }
 
     /// <summary>
@@ -91,7 +91,7 @@ namespace ArcGIS.Desktop.Sharing
 
       // 3D tiles target a lightweight online server with connection ID 0, not the current server
       // connection.
-      await GetManifest(eSVCServiceType.eSVCServiceType3DTiles, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
+      await GetManifest(eSVCServiceType.Tiles3DServer, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
 
       await DockPaneVM.CheckIsPortalSupport3DTiles();
     }
@@ -235,7 +235,7 @@ namespace ArcGIS.Desktop.Sharing
       {
         if (ShowSDSFeatureService)
         {
-          serviceType = eSVCServiceType.eSVCServiceTypeWebFeature;
+          serviceType = eSVCServiceType.FeatureServer;
           defaultToMapImage = false;
         }
         else
@@ -243,7 +243,7 @@ namespace ArcGIS.Desktop.Sharing
           // Map image is the default only on a portal at version 3.10 or later.
           if (DockPaneVM.IsPortal && DockPaneVM.PortalVersion >= new Version("3.10"))
           {
-            serviceType = eSVCServiceType.eSVCServiceTypeMap;
+            serviceType = eSVCServiceType.MapServer;
             defaultToMapImage = true;
           }
         }
@@ -252,7 +252,7 @@ namespace ArcGIS.Desktop.Sharing
 
     private void InitServiceItemTypeMapImageLayer(ServiceItemViewModel configService, out eSVCServiceType serviceType, out bool editableMapImage)
     {
-      serviceType = eSVCServiceType.eSVCServiceTypeMap;
+      serviceType = eSVCServiceType.MapServer;
       _dynamicManifest = configService.ServiceManifest;
       editableMapImage = configService.IsEdit;
       if (configService.IsCached)
@@ -268,7 +268,7 @@ namespace ArcGIS.Desktop.Sharing
 
     private void InitServiceTypeElevationServiceLayer(ServiceItemViewModel configService, out eSVCServiceType serviceType, out string serviceSubType)
     {
-      serviceType = eSVCServiceType.eSVCServiceTypeElevation;
+      serviceType = eSVCServiceType.ImageServer;
       serviceSubType = "ImageServiceLERC";
       _elevationManifest = configService.ServiceManifest;
       IsTilingSchemeSameAsService = configService.IsTilingSchemeSameAsService;
@@ -287,7 +287,7 @@ namespace ArcGIS.Desktop.Sharing
 
     private eSVCServiceType InitServiceTypeWebSceneLayer(ServiceItemViewModel configService)
     {
-      eSVCServiceType serviceType = eSVCServiceType.eSVCServiceTypeScene;
+      eSVCServiceType serviceType = eSVCServiceType.SceneServer;
       SceneOnly = true;
       // By-reference needs both flags. By-reference keeps its manifest in _dynamicManifest, and
       // by-value keeps it in _featureManifest.
@@ -315,7 +315,7 @@ namespace ArcGIS.Desktop.Sharing
     private eSVCServiceType InitServiceTypeVectorTileServiceLayer(ServiceItemViewModel configService)
     {
       _vectorTileService = true;
-      eSVCServiceType serviceType = eSVCServiceType.eSVCServiceTypeMapTile;
+      eSVCServiceType serviceType = eSVCServiceType.VectorTileServer;
       _vectorTileManifest = configService.ServiceManifest;
       IsTilingSchemeSameAsService = configService.IsTilingSchemeSameAsService;
       TilingSchemeSourceName = configService.TilingSchemeSourceName;
@@ -328,7 +328,7 @@ namespace ArcGIS.Desktop.Sharing
     {
       // A hosted tile layer uses the map service type. It is told apart by _hostedTileService and
       // the Host_Tile layer type.
-      eSVCServiceType serviceType = eSVCServiceType.eSVCServiceTypeMap;
+      eSVCServiceType serviceType = eSVCServiceType.MapServer;
       _tileManifest = configService.ServiceManifest;
       IsTilingSchemeSameAsService = configService.IsTilingSchemeSameAsService;
       TilingSchemeSourceName = configService.TilingSchemeSourceName;
@@ -342,7 +342,7 @@ namespace ArcGIS.Desktop.Sharing
 
     private eSVCServiceType InitServiceTypeWebFeatureLayer(ServiceItemViewModel configService)
     {
-      eSVCServiceType serviceType = eSVCServiceType.eSVCServiceTypeWebFeature;
+      eSVCServiceType serviceType = eSVCServiceType.FeatureServer;
       _featureManifest = configService.ServiceManifest;
       InitialFSConfiguration();
       return serviceType;
@@ -411,7 +411,7 @@ namespace ArcGIS.Desktop.Sharing
       if (!imageService)
         return;
 
-      serviceType = eSVCServiceType.eSVCServiceTypeElevation;
+      serviceType = eSVCServiceType.ImageServer;
       // Only LERC image services get a subtype. Other image services get an empty one.
       serviceSubType = isLERC ? "ImageServiceLERC" : "";
     }

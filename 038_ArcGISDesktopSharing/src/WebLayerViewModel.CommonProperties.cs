@@ -453,7 +453,7 @@ namespace ArcGIS.Desktop.Sharing
 				if (_featureManifest == null)
 					InitializedManifest = false;
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceSvrFeature, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline))
+				if (await SetCurrentManifest(eSVCServiceType.FeatureServer, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline))
 				{
 					InitializedManifest = true;
 
@@ -483,7 +483,7 @@ namespace ArcGIS.Desktop.Sharing
 					InitializedManifest = false;
 				}
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceSvrFeature, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer))
+				if (await SetCurrentManifest(eSVCServiceType.FeatureServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer))
 				{
 					InitializedManifest = true;
 					InitialFSConfiguration();
@@ -511,7 +511,7 @@ namespace ArcGIS.Desktop.Sharing
 					tilingSchemeXmlStr = await InitTileTilingScheme();
 				}
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceDyn, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, tilingSchemeXmlStr))
+				if (await SetCurrentManifest(eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, tilingSchemeXmlStr))
 				{
 					// set the first time publish cache.
 					if (OfflineServiceDefinition)
@@ -545,7 +545,7 @@ namespace ArcGIS.Desktop.Sharing
 					tilingSchemeXmlStr = await InitTileTilingScheme();
 				}
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceDyn, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, tilingSchemeXmlStr))
+				if (await SetCurrentManifest(eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, tilingSchemeXmlStr))
 				{
 					InitializedManifest = true;
 					await CheckSpecialData();
@@ -577,7 +577,7 @@ namespace ArcGIS.Desktop.Sharing
 					if (_dynamicManifest == null)
 						InitializedManifest = false;
 
-					if (await SetCurrentManifest(eSVCServiceType.eSVCServiceScene, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_FullServer))
+					if (await SetCurrentManifest(eSVCServiceType.SceneServer, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_FullServer))
 					{
 						InitializedManifest = true;
 
@@ -591,7 +591,7 @@ namespace ArcGIS.Desktop.Sharing
 					if (_featureManifest == null)
 						InitializedManifest = false;
 
-					if (await SetCurrentManifest(eSVCServiceType.eSVCServiceScene, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline))
+					if (await SetCurrentManifest(eSVCServiceType.SceneServer, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline))
 					{
 						InitializedManifest = true;
 
@@ -622,7 +622,7 @@ namespace ArcGIS.Desktop.Sharing
 					tilingSchemeXmlStr = await InitTileTilingScheme();
 				}
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceVectorTile, "",
+				if (await SetCurrentManifest(eSVCServiceType.VectorTileServer, "",
 					AvoidCopyingData ? GISClient.esriSVCServerType.esriSVCServerType_FullServer : GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, tilingSchemeXmlStr))
 				{
 					InitializedManifest = true;

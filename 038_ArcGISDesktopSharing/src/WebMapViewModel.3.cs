@@ -230,14 +230,14 @@ namespace ArcGIS.Desktop.Sharing
       // listed below keep these defaults.
       GISClient.esriSVCServerType serverType = GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline;
       string subServiceType = "";
-      eSVCServiceType svcType = eSVCServiceType.eSVCServiceTypeUndefined;
+      eSVCServiceType svcType = eSVCServiceType.Unknown;
       if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeWebFeatureLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeFeature;
+        svcType = eSVCServiceType.FeatureServer;
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeWebTileLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeCache;
+        svcType = eSVCServiceType.MapServer;
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeWebSceneLayer)
       {
@@ -246,17 +246,17 @@ namespace ArcGIS.Desktop.Sharing
         // they are published as feature-based.
         if (serviceItem.IsByRefSceneService && serviceItem.IsByRefSceneSupported)
         {
-          svcType = eSVCServiceType.eSVCServiceTypeCache;
+          svcType = eSVCServiceType.SceneServer;
           serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
         }
         else
         {
-          svcType = eSVCServiceType.eSVCServiceTypeFeature;
+          svcType = eSVCServiceType.SceneServer;
         }
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeElevationServiceLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeMobile;
+        svcType = eSVCServiceType.ImageServer;
         subServiceType = "ImageServiceLERC";
         // Elevation layers target a portal server on a portal and a lightweight online server
         // elsewhere.
@@ -264,21 +264,21 @@ namespace ArcGIS.Desktop.Sharing
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeKMLLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeKML;
+        svcType = eSVCServiceType.KMLServer;
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeMapImageLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeCache;
+        svcType = eSVCServiceType.MapServer;
         serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemType3DTilesService)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeFeature;
+        svcType = eSVCServiceType.Tiles3DServer;
         subServiceType = GetSubServiceType(serviceItem);
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeVideoService)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeMobile;
+        svcType = eSVCServiceType.VideoServer;
       }
 
       var manifest = serviceItem.ServiceManifest;

@@ -91,9 +91,9 @@ namespace ArcGIS.Desktop.Sharing
                             // with the default lightweight online server type.
                             eSVCServiceType serviceType = (eSVCServiceType)(-1);
                             if (ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeWebFeatureLayer)
-                                serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+                                serviceType = eSVCServiceType.FeatureServer;
                             else if (ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeWebTileLayer)
-                                serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+                                serviceType = eSVCServiceType.MapServer;
                             else if (ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeWebSceneLayer)
                             {
                                 subType = GetSubServiceType(ServiceItemsVM[i - 1]);
@@ -103,20 +103,20 @@ namespace ArcGIS.Desktop.Sharing
                                 // is used when the manifest is generated further down.
                                 if (ServiceItemsVM[i - 1].IsByRefSceneService && ServiceItemsVM[i - 1].IsByRefSceneSupported)
                                 {
-                                    serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+                                    serviceType = eSVCServiceType.MapServer;
                                     serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
                                 }
                                 else
-                                    serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+                                    serviceType = eSVCServiceType.FeatureServer;
                             }
                             else if (ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeMapImageLayer)
                             {
-                                serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+                                serviceType = eSVCServiceType.MapServer;
                                 serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
                             }
                             else if (this._serviceItemVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeElevationServiceLayer)
                             {
-                                serviceType = eSVCServiceType.eSVCServiceTypeImageServer;
+                                serviceType = eSVCServiceType.ImageServer;
                                 subType = "ImageServiceLERC";
                                 // Elevation layers are staged on an on-premise lightweight server
                                 // when the target is a portal, and on the online one otherwise.
@@ -126,12 +126,12 @@ namespace ArcGIS.Desktop.Sharing
                             }
                             else if (this.ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemType3DTilesService)
                             {
-                                serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+                                serviceType = eSVCServiceType.FeatureServer;
                                 subType = GetSubServiceType(ServiceItemsVM[i - 1]);
                             }
                             else if (this._serviceItemVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeVideoService)
                             {
-                                serviceType = eSVCServiceType.eSVCServiceTypeImageServer;
+                                serviceType = eSVCServiceType.ImageServer;
                                 serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
                             }
                             // Deletes the staged configuration files before the entry leaves the
@@ -158,20 +158,20 @@ namespace ArcGIS.Desktop.Sharing
                         eSVCServiceType serviceType = (eSVCServiceType)(-1);
                         string subType = "";
                         if (this.ServiceItemsVM[i].ItemType == ServiceItemType.ServiceItemTypeWebFeatureLayer)
-                            serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+                            serviceType = eSVCServiceType.FeatureServer;
                         else if (this.ServiceItemsVM[i].ItemType == ServiceItemType.ServiceItemTypeWebTileLayer)
-                            serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+                            serviceType = eSVCServiceType.MapServer;
                         else if (this.ServiceItemsVM[i].ItemType == ServiceItemType.ServiceItemTypeWebSceneLayer)
                         {
                             subType = GetSubServiceType(this.ServiceItemsVM[i]);
                             if (this.ServiceItemsVM[i].IsByRefSceneService && this.ServiceItemsVM[i].IsByRefSceneSupported)
-                                serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+                                serviceType = eSVCServiceType.MapServer;
                             else
-                                serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+                                serviceType = eSVCServiceType.FeatureServer;
                         }
                         else if (this.ServiceItemsVM[i].ItemType == ServiceItemType.ServiceItemTypeElevationServiceLayer)
                         {
-                            serviceType = eSVCServiceType.eSVCServiceTypeImageServer;
+                            serviceType = eSVCServiceType.ImageServer;
                             subType = "ImageServiceLERC";
                             // If the stored connection is unset or no longer matches a federated
                             // server, it is replaced with the one chosen by
@@ -182,22 +182,22 @@ namespace ArcGIS.Desktop.Sharing
                         }
                         else if (this.ServiceItemsVM[i].ItemType == ServiceItemType.ServiceItemTypeKMLLayer)
                         {
-                            serviceType = eSVCServiceType.eSVCServiceTypeKmlServer;
+                            serviceType = eSVCServiceType.KMLServer;
                         }
                         else if (this.ServiceItemsVM[i].ItemType == ServiceItemType.ServiceItemTypeMapImageLayer)
                         {
-                            serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+                            serviceType = eSVCServiceType.MapServer;
                             if (this.ServiceItemsVM[i].ConnectionID < 0 || this.DockPaneVM.FederatedServerInfos.FirstOrDefault(x => x.Index == this.ServiceItemsVM[i].ConnectionID) == null)
                                 this.ServiceItemsVM[i].ConnectionID = GetServerConnectionID("");
                         }
                         else if (this.ServiceItemsVM[i].ItemType == ServiceItemType.ServiceItemType3DTilesService)
                         {
-                            serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+                            serviceType = eSVCServiceType.FeatureServer;
                             subType = GetSubServiceType(this.ServiceItemsVM[i]);
                         }
                         else if (this.ServiceItemsVM[i].ItemType == ServiceItemType.ServiceItemTypeVideoService)
                         {
-                            serviceType = eSVCServiceType.eSVCServiceTypeImageServer;
+                            serviceType = eSVCServiceType.ImageServer;
                             // Video services always take the connection that GetServerConnectionID
                             // returns for "VideoServer", whatever connection was stored before.
                             this.ServiceItemsVM[i].ConnectionID = this.GetServerConnectionID("VideoServer");
@@ -488,7 +488,7 @@ namespace ArcGIS.Desktop.Sharing
             // type, and tile layers pass false. The service type is always map server.
             var newFacadeManifest = await sharingSession.LoadTilingScheme(serviceItem.ManifestPath, _activeMap.URI, newTilingSchemeFile, default(ItemInfoValue), false,
                 serviceItem.ItemType != ServiceItemType.ServiceItemTypeWebTileLayer,
-                eSVCServiceType.eSVCServiceTypeMapServer, false);
+                eSVCServiceType.MapServer, false);
             if (newFacadeManifest == null)
                 return false;
 
@@ -697,28 +697,28 @@ namespace ArcGIS.Desktop.Sharing
                             string subType = "";
                             eSVCServiceType serviceType = (eSVCServiceType)(-1);
                             if (ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeWebFeatureLayer)
-                                serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+                                serviceType = eSVCServiceType.FeatureServer;
                             else if (ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeWebTileLayer)
-                                serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+                                serviceType = eSVCServiceType.MapServer;
                             else if (ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeWebSceneLayer)
                             {
                                 subType = GetSubServiceType(ServiceItemsVM[i - 1]);
                                 if (ServiceItemsVM[i - 1].IsByRefSceneService && ServiceItemsVM[i - 1].IsByRefSceneSupported)
                                 {
-                                    serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+                                    serviceType = eSVCServiceType.MapServer;
                                     serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
                                 }
                                 else
-                                    serviceType = eSVCServiceType.eSVCServiceTypeFeatureServer;
+                                    serviceType = eSVCServiceType.FeatureServer;
                             }
                             else if (ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeMapImageLayer)
                             {
-                                serviceType = eSVCServiceType.eSVCServiceTypeMapServer;
+                                serviceType = eSVCServiceType.MapServer;
                                 serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
                             }
                             else if (this._serviceItemVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeElevationServiceLayer)
                             {
-                                serviceType = eSVCServiceType.eSVCServiceTypeImageServer;
+                                serviceType = eSVCServiceType.ImageServer;
                                 subType = "ImageServiceLERC";
                                 serverType = this.DockPaneVM.IsPortal ? GISClient.esriSVCServerType.esriSVCServerType_LightweightOnPremise : GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline;
                             }
