@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ESRI.ArcGIS.ItemIndex;
-using Box = ESRI.ArcGIS.ItemIndex.Box;
 using ArcGIS.Core.Data;
 using Microsoft.Win32;
 

@@ -27,8 +27,6 @@ using System.IO.Compression;
 using Newtonsoft.Json;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using static ArcGIS.Desktop.Catalog.CatalogModule;
-using static ArcGIS.Desktop.Internal.Shared.Wpf.ExtensionRegistry;
 using ArcGIS.Desktop.Internal.Layouts;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 

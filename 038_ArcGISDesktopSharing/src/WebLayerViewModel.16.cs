@@ -18,7 +18,6 @@ using ArcGIS.Desktop.Sharing.Views;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using static GISClient.SVCManifest;
-using GISWPF = ESRI.ArcGIS.ItemIndex.WPF;
 using System.Data.SqlTypes;
 using System.Threading.Channels;
 using ArcGIS.Desktop.Sharing.Views;

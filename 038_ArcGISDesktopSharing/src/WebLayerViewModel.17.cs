@@ -22,7 +22,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Threading;
-using static ArcGIS.Desktop.Internal.Sharing.Wizards.WebLayer_SharingDrawer;
 
 
 namespace ArcGIS.Desktop.Sharing

@@ -18,7 +18,6 @@ using System.Windows.Controls;
 
 namespace ArcGIS.Desktop.Sharing
 {
-  using SharingUtilities = ArcGIS.Desktop.Internal.Sharing.Utilities;
   internal partial class WebLayerViewModel : PackageViewModelBase, IMultiSelectTreeViewModel
   {
     #region public methods

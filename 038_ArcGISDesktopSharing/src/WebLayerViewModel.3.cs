@@ -25,7 +25,6 @@ using System.Windows;
 using System.Windows.Input;
 using DesktopApp = ArcGIS.Desktop.Framework;
 using Item = ArcGIS.Desktop.Core.Item;
-using Portal = ESRI.ArcGIS.ItemIndex.Portal;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -27,7 +27,6 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing.Properties;
-using s3 = ArcGIS.Core.Internal.Data.UtilityNetwork.Server;
 using System.Collections.Concurrent;
 using PropertyDescriptor = System.ComponentModel.PropertyDescriptor;
 using Newtonsoft.Json.Linq;
@@ -38,13 +37,8 @@ using ArcGIS.Core.Data.Realtime;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Metadata;
 using ArcGIS.Desktop.Internal.Mapping;
-using static ArcGIS.Desktop.Internal.Mapping.Extensions;
-using static ArcGIS.Desktop.Internal.Mapping.StyleRuleExtension;
-using static ArcGIS.Desktop.Framework.Threading.Tasks.ProgressManager;
-using CIMRawJsonSettings = ArcGIS.Core.CIM.CIMRawJsonSettings;
 using toc = System.Xml.XmlConvert;
 using ArcGIS.Desktop.Internal.Core;
-using PrjCoordSysType = ArcGIS.Desktop.Mapping.PrjCoordSysType;
 namespace ArcGIS.Desktop.Sharing
 {
     partial class WebLayerViewModel : PackageViewModelBase, ArcGIS.Desktop.Internal.Framework.Utilities.IMultiSelectTreeViewModel

@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using GISClient;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Core.Data.UtilityNetwork;
-using GeodatabaseConstants = ArcGIS.Desktop.Core.Geodatabase.Constants;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Desktop.Catalog;
