@@ -55,5 +55,42 @@ namespace ArcGIS.Desktop.Sharing
         SetSharingPaneErrorMessage(Resources.ReadOnlyPortalTooltip);
       UpdateShareStatus();
     }
+
+    // The kinds of service the page shares, the manifest of each, and the configuration state that its pieces read
+    // (each over the field that the page's main piece keeps).
+    public bool DynamicMapService => _dynamicMapService;
+    public FacadeManifest DynamicManifest => _dynamicManifest;
+    public bool VectorTileService => _vectorTileService;
+    public bool ImageService => _imageService;
+    public ObservableCollection<TilingSchemaViewModel> TilingSchemaList => _tilingSchemaList ??= new ObservableCollection<TilingSchemaViewModel>();
+    public bool SceneService => _sceneService;
+    public bool FeatureService => _featureService;
+    public bool ElevationService => _elevationService;
+    public TilingSchemaViewModel SelectedTilingSchema { get => _selectedTilingSchema; set => SetProperty(ref _selectedTilingSchema, value); }
+    public bool HostedTileService => _hostedTileService;
+    public bool Tiles3DService { get => _3dTilesService; set => SetProperty(ref _3dTilesService, value); }
+    public bool InitializedManifest { get => _initializedManifest; set => SetProperty(ref _initializedManifest, value); }
+    public FacadeManifest ImageServiceManifest => _imageManifest;
+    public ObservableCollection<LayerConfigItemVM> LayerConfigsVM => _layerConfigsVM ??= new ObservableCollection<LayerConfigItemVM>();
+    public FacadeManifest FeatureManifest => _featureManifest;
+    public LayerConfigItemVM SelectedLayerConfig { get => _selectedLayerConfig; set => SetProperty(ref _selectedLayerConfig, value); }
+    public FacadeManifest VectorTileManifest => _vectorTileManifest;
+    public Map ActiveMap => _activeMap;
+    public int SceneConfigTabIndex { get => _sceneConfigTabIndex; set => SetProperty(ref _sceneConfigTabIndex, value); }
+    public string SelectedTilingSchemaName { get => _selectedTilingSchemaName; set => SetProperty(ref _selectedTilingSchemaName, value); }
+    public ObservableCollection<ServiceItemBaseViewModel> NewServiceItem => _newServiceItem ??= new ObservableCollection<ServiceItemBaseViewModel>();
+    public FacadeManifest TileManifest => _tileManifest;
+    public bool IsLocalScene { get => _isLocalScene; set => SetProperty(ref _isLocalScene, value); }
+    public bool ShowProperties { get => _showProperties; set => SetProperty(ref _showProperties, value); }
+    public bool ManualBuildSceneCache { get => _manualBuildSceneCache; set => SetProperty(ref _manualBuildSceneCache, value); }
+    public bool IsOverwriteCachedMapImageService => _isOverwriteCachedMapImageService;
+    public int VectorTileConfigTabIndex { get => _vectorTileConfigTabIndex; set => SetProperty(ref _vectorTileConfigTabIndex, value); }
+    public bool ShowConfig { get => _showConfig; set => SetProperty(ref _showConfig, value); }
+    public bool ValidToOverwrite { get => _validToOverwrite; set => SetProperty(ref _validToOverwrite, value); }
+    public bool AutoBuildSceneCache { get => _autoBuildSceneCache; set => SetProperty(ref _autoBuildSceneCache, value); }
+    public ObservableCollection<LayerConfigItem> PolygonLayerConfigs => _polygonLayerConfigs ??= new ObservableCollection<LayerConfigItem>();
+    public ObservableCollection<LayerConfigItem> PointLayerConfigs => _pointLayerConfigs ??= new ObservableCollection<LayerConfigItem>();
+    public ObservableCollection<LayerConfigItem> LineLayerConfigs => _lineLayerConfigs ??= new ObservableCollection<LayerConfigItem>();
+    public FacadeManifest ElevationServiceManifest => _elevationManifest;
   }
 }
