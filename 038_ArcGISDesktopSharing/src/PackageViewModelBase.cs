@@ -99,6 +99,21 @@ namespace ArcGIS.Desktop.Sharing
     public bool IsBusy { get => _isBusy; set { if (SetProperty(ref _isBusy, value)) UpdateShareStatus(); } }
 
     public bool IsModified { get => _isModified; set => SetProperty(ref _isModified, value); }
+    public void SetModified(bool modified = true) => IsModified = modified;
+
+    // The pane's federated servers that offer the kinds of service the page shares: with a '|' between the types a
+    // server offers any one of them, with ';' all of them (as the web map page picks its server); no types: all servers.
+    public ObservableCollection<ServerInfo> ValidFederatedServerInfos { get; } = new ObservableCollection<ServerInfo>();
+
+    protected void UpdateValidFederateServerInfo(string serverTypes)
+    {
+      bool any = serverTypes.Contains('|');
+      var types = serverTypes.Split(any ? '|' : ';', StringSplitOptions.RemoveEmptyEntries);
+      ValidFederatedServerInfos.Clear();
+      foreach (var server in DockPaneVM.FederatedServerInfos)
+        if (types.Length == 0 || (any ? types.Any(server.ServerTypes.Contains) : types.All(server.ServerTypes.Contains)))
+          ValidFederatedServerInfos.Add(server);
+    }
 
     /// <summary>The page's tab (0 the settings, 1 the analyzer's messages...).</summary>
     public int SelectedIndex { get => _selectedIndex; set { if (SetProperty(ref _selectedIndex, value)) SelectedTabChanged(); } }
@@ -153,6 +168,8 @@ namespace ArcGIS.Desktop.Sharing
 
     // The server connection that the page shares to: the module's current one unless the page connects to a server of its own.
     protected int _serverConnectionID = -1;
+    // The root of the server or portal folder tree that the page offers as the destination.
+    protected ServiceFolderItemViewModel _rootFolderItem;
     internal virtual int GetServerConnectionID() => SharingModule.GetServerConnectionID();
 
     // Where the page's service goes: a service definition (saved, or staged offline to the given place) and a portal or a

@@ -35,6 +35,14 @@ namespace ArcGIS.Desktop.Sharing
         UseExistingCache
     }
 
+    // How a cached service's tiles are built: by the server as it is published, later by hand, or here before upload.
+    internal enum CacheOption
+    {
+        AutoBuildCache,
+        ManualBuildCache,
+        LocalBuildCache
+    }
+
     internal enum ExpiredOpenOption
     {
         AllowOpen = 1,

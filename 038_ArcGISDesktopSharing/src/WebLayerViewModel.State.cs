@@ -92,5 +92,25 @@ namespace ArcGIS.Desktop.Sharing
     public ObservableCollection<LayerConfigItem> PointLayerConfigs => _pointLayerConfigs ??= new ObservableCollection<LayerConfigItem>();
     public ObservableCollection<LayerConfigItem> LineLayerConfigs => _lineLayerConfigs ??= new ObservableCollection<LayerConfigItem>();
     public FacadeManifest ElevationServiceManifest => _elevationManifest;
+
+    private CacheOption _cacheOption;
+    public CacheOption CacheOption { get => _cacheOption; set => SetProperty(ref _cacheOption, value); }
+
+    // What the shared scene layer is (its source and kind), set when the layers are read and cleared with the page.
+    public bool Is3DMultiPatch { get; set; }
+    public bool Is3DObject { get; set; }
+    public bool Is3DLine { get; set; }
+    public bool Is3DPoint { get; set; }
+    public bool Is3DPolygon { get; set; }
+    public bool IsPointCloud { get; set; }
+    public bool Is3DBuilding { get; set; }
+    public bool Is3DVoxel { get; set; }
+    public bool IsIntegratedMesh { get; set; }
+    public bool IsGaussianSplat { get; set; }
+    public bool IsShareSLPK { get; set; }
+    public long SLPKFileSize { get; set; } = -1;
+    public bool SceneOnly { get; set; }
+    public bool For3DNonSceneOnly { get; set; }
+    public bool IsOnlyHostedService { get; set; }
   }
 }
