@@ -1,5 +1,7 @@
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Mapping;
+using System.Collections.ObjectModel;
 
 namespace ArcGIS.Desktop.Sharing
 {
@@ -12,5 +14,15 @@ namespace ArcGIS.Desktop.Sharing
     public bool IsScene => DockPaneVM?.CurrentMapView?.MapViewingMode is MapViewingMode.SceneLocal or MapViewingMode.SceneGlobal;
 
     public bool IsLinkChart => DockPaneVM?.CurrentMapView?.Map?.MapType == MapType.LinkChart;
+
+    // The map it shares (the pane's current one, as above), the services that the web map's layers go to, the default tiling scheme of a scene or link
+    // chart's services, and why the last share failed.
+    private Map _activeMap => DockPaneVM?.CurrentMapView?.Map;
+    public Map ActiveMap => _activeMap;
+    public ObservableCollection<ServiceItemViewModel> ServiceItemsVM { get; } = new ObservableCollection<ServiceItemViewModel>();
+    public string DefaultTilingSchemeName { get; set; }
+    public string DefaultTilingSchemeFile { get; set; }
+    public bool FailedToShare { get; set; }
+    public string FailedToShareMessage { get; set; }
   }
 }
