@@ -101,6 +101,10 @@ namespace ArcGIS.Desktop.Sharing
     public bool IsModified { get => _isModified; set => SetProperty(ref _isModified, value); }
     public void SetModified(bool modified = true) => IsModified = modified;
 
+    // Whether the last share failed, and why.
+    public bool FailedToShare { get; set; }
+    public string FailedToShareMessage { get; set; }
+
     // The pane's federated servers that offer the kinds of service the page shares: with a '|' between the types a
     // server offers any one of them, with ';' all of them (as the web map page picks its server); no types: all servers.
     public ObservableCollection<ServerInfo> ValidFederatedServerInfos { get; } = new ObservableCollection<ServerInfo>();
@@ -124,6 +128,21 @@ namespace ArcGIS.Desktop.Sharing
 
     /// <summary>The sharing job the page started last (0 before one starts).</summary>
     public int CurrentJobID { get; set; }
+
+    // The current job as the sharing processes' log records it (read as the module reads the log); a job of unknown
+    // status while the log doesn't hold it.
+    public SharingJob CurrentSharingJob
+    {
+      get
+      {
+        var path = SharingProcessesPaneViewModel.SharingMainLogPath;
+        SharingProcessJobs jobs = null;
+        if (File.Exists(path))
+          using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            jobs = new System.Xml.Serialization.XmlSerializer(typeof(SharingProcessJobs)).Deserialize(stream) as SharingProcessJobs;
+        return jobs?.Items?.FirstOrDefault(j => j.JobID == CurrentJobID) ?? new SharingJob { JobID = CurrentJobID };
+      }
+    }
 
     /// <summary>The external sharing session that opened the page, if any.</summary>
     public string ExternalSessionID { get; set; }

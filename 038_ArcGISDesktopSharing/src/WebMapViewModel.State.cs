@@ -16,13 +16,11 @@ namespace ArcGIS.Desktop.Sharing
     public bool IsLinkChart => DockPaneVM?.CurrentMapView?.Map?.MapType == MapType.LinkChart;
 
     // The map it shares (the pane's current one, as above), the services that the web map's layers go to, the default tiling scheme of a scene or link
-    // chart's services, and why the last share failed.
+    // chart's services.
     private Map _activeMap => DockPaneVM?.CurrentMapView?.Map;
     public Map ActiveMap => _activeMap;
     public ObservableCollection<ServiceItemViewModel> ServiceItemsVM { get; } = new ObservableCollection<ServiceItemViewModel>();
     public string DefaultTilingSchemeName { get; set; }
     public string DefaultTilingSchemeFile { get; set; }
-    public bool FailedToShare { get; set; }
-    public string FailedToShareMessage { get; set; }
   }
 }
