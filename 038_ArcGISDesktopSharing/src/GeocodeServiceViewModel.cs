@@ -18,6 +18,7 @@ using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Desktop.Core.Portal;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {

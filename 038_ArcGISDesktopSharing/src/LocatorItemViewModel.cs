@@ -23,6 +23,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {

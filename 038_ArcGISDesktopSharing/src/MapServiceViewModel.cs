@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Sharing;
 
 using ESRI.ArcGIS.ItemIndex;
+using Version = System.Version;
 
 
 namespace ArcGIS.Desktop.Sharing

@@ -26,6 +26,7 @@ using ArcGIS.Desktop.Editing;
 using ESRI.ArcGIS.ItemIndex;
 using System.Web;
 using System.Linq.Expressions;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {

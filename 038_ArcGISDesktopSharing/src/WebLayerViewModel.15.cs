@@ -21,6 +21,7 @@ using Newtonsoft.Json;
 using ServiceContracts;
 using Resources = ArcGIS.Desktop.Sharing.Properties.Resources;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -22,6 +22,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using Version = System.Version;
 
 
 namespace ArcGIS.Desktop.Sharing

@@ -15,6 +15,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using PropertySet = GISClient.PropertySet;
+using PropertySetProperty = GISClient.PropertySetProperty;
 
 namespace ArcGIS.Desktop.Sharing
 {

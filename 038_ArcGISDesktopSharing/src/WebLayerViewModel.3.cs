@@ -25,6 +25,7 @@ using System.Windows;
 using System.Windows.Input;
 using DesktopApp = ArcGIS.Desktop.Framework;
 using Item = ArcGIS.Desktop.Core.Item;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {

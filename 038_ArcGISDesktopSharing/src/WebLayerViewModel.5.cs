@@ -39,6 +39,7 @@ using ArcGIS.Desktop.Metadata;
 using ArcGIS.Desktop.Internal.Mapping;
 using toc = System.Xml.XmlConvert;
 using ArcGIS.Desktop.Internal.Core;
+using Version = System.Version;
 namespace ArcGIS.Desktop.Sharing
 {
     partial class WebLayerViewModel : PackageViewModelBase, ArcGIS.Desktop.Internal.Framework.Utilities.IMultiSelectTreeViewModel

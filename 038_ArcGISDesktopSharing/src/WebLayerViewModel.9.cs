@@ -27,6 +27,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Sharing.Properties;
 using ESRI.ArcGIS.ItemIndex;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {

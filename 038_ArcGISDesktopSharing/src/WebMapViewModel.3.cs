@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing.Properties;
 using GISClient;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -24,6 +24,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using Button = System.Windows.Controls.Button;
 
 namespace ArcGIS.Desktop.Sharing.Views
 {
