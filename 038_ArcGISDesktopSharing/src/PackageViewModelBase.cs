@@ -316,7 +316,10 @@ namespace ArcGIS.Desktop.Sharing
     public virtual bool ShowFederatedServersList => false;
     public virtual bool ShowFederatedServerFolder => false;
     public virtual string FederatedServerTooltip => string.Empty;
-    public virtual ServerInfo SelectedFederatedServer { get; set; }
+    // The server the page shares to, and the service it overwrites (every page kind keeps them).
+    protected ServerInfo _selectedFederatedServer;
+    protected ServiceInfo _overwriteItem;
+    public virtual ServerInfo SelectedFederatedServer { get => _selectedFederatedServer; set => SetProperty(ref _selectedFederatedServer, value); }
     public virtual void ResetEstimateCache() { }
     public virtual void UpdateCacheInfo() { }
     public virtual void UpdateValidAOICacheWarning() { }

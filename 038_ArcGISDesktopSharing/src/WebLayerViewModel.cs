@@ -204,10 +204,8 @@ namespace ArcGIS.Desktop.Sharing
 		private Visibility _showHostedTableSOEMessage;
 		private Visibility _validAOICacheWarning;
 		private WebLayerItemType _currentConfigType;
-		protected ServerInfo _selectedFederatedServer;
 		private bool _drawImageServiceWebLayerFromCache;
 		private WebMapViewModel _parent;
-		protected ServiceInfo _overwriteItem;
 		private int _overwriteCachedMapImageServiceMinScaleLevel;
 		private int _overwriteCachedMapImageServiceMaxScaleLevel;
 		private string _overwriteCachedMapImageServiceCacheDirectory;
