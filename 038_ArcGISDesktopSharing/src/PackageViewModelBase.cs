@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Sharing
     private string _summary = string.Empty;
     private string _localFile = string.Empty;
     private string _folder = string.Empty;
-    private bool _uploadOnline = true;
+    protected bool _uploadOnline = true;
     private bool _saveLocal;
     private bool _isBusy;
     private bool _isModified;

@@ -11,10 +11,10 @@ namespace ArcGIS.Desktop.Sharing
   // The web layer page's request state (what SetInputParams keeps) and the layers and tables that it shares.
   internal partial class WebLayerViewModel
   {
-    private Map _activeMap;
-    private string _manifestPath;
+    protected Map _activeMap;
+    protected string _manifestPath;
     private string _targeServer;
-    private string _targetServerUrl;
+    protected string _targetServerUrl;
 
     public TreeViewSelection ItemSelection { get; } = new TreeViewSelection();
 
