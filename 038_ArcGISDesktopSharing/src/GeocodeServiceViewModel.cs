@@ -18,6 +18,7 @@ using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using ArcGIS.Desktop.Sharing.Properties;
 using ArcGIS.Desktop.Core.Portal;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {
@@ -163,7 +164,7 @@ namespace ArcGIS.Desktop.Sharing
 				return false;
 			
 			// The connection index is passed as a string.
-			_overwriteItem = await sharingSession.GetServerServiceInfo(this._serverConnectionID.ToString(), overwriteName, overwriteFolder, eSVCServiceType.eSVCServiceGeocodeServer);
+			_overwriteItem = await sharingSession.GetServerServiceInfo(this._serverConnectionID.ToString(), overwriteName, overwriteFolder, eSVCServiceType.GeocodeServer);
 			
 			// Display selected overwritten service folder. 
 			this.ServerFolderSelectedIndex = -1;

@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Sharing
     private string _summary = string.Empty;
     private string _localFile = string.Empty;
     private string _folder = string.Empty;
-    private bool _uploadOnline = true;
+    protected bool _uploadOnline = true;
     private bool _saveLocal;
     private bool _isBusy;
     private bool _isModified;
@@ -99,6 +99,25 @@ namespace ArcGIS.Desktop.Sharing
     public bool IsBusy { get => _isBusy; set { if (SetProperty(ref _isBusy, value)) UpdateShareStatus(); } }
 
     public bool IsModified { get => _isModified; set => SetProperty(ref _isModified, value); }
+    public void SetModified(bool modified = true) => IsModified = modified;
+
+    // Whether the last share failed, and why.
+    public bool FailedToShare { get; set; }
+    public string FailedToShareMessage { get; set; }
+
+    // The pane's federated servers that offer the kinds of service the page shares: with a '|' between the types a
+    // server offers any one of them, with ';' all of them (as the web map page picks its server); no types: all servers.
+    public ObservableCollection<ServerInfo> ValidFederatedServerInfos { get; } = new ObservableCollection<ServerInfo>();
+
+    protected void UpdateValidFederateServerInfo(string serverTypes)
+    {
+      bool any = serverTypes.Contains('|');
+      var types = serverTypes.Split(any ? '|' : ';', StringSplitOptions.RemoveEmptyEntries);
+      ValidFederatedServerInfos.Clear();
+      foreach (var server in DockPaneVM.FederatedServerInfos)
+        if (types.Length == 0 || (any ? types.Any(server.ServerTypes.Contains) : types.All(server.ServerTypes.Contains)))
+          ValidFederatedServerInfos.Add(server);
+    }
 
     /// <summary>The page's tab (0 the settings, 1 the analyzer's messages...).</summary>
     public int SelectedIndex { get => _selectedIndex; set { if (SetProperty(ref _selectedIndex, value)) SelectedTabChanged(); } }
@@ -109,6 +128,21 @@ namespace ArcGIS.Desktop.Sharing
 
     /// <summary>The sharing job the page started last (0 before one starts).</summary>
     public int CurrentJobID { get; set; }
+
+    // The current job as the sharing processes' log records it (read as the module reads the log); a job of unknown
+    // status while the log doesn't hold it.
+    public SharingJob CurrentSharingJob
+    {
+      get
+      {
+        var path = SharingProcessesPaneViewModel.SharingMainLogPath;
+        SharingProcessJobs jobs = null;
+        if (File.Exists(path))
+          using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            jobs = new System.Xml.Serialization.XmlSerializer(typeof(SharingProcessJobs)).Deserialize(stream) as SharingProcessJobs;
+        return jobs?.Items?.FirstOrDefault(j => j.JobID == CurrentJobID) ?? new SharingJob { JobID = CurrentJobID };
+      }
+    }
 
     /// <summary>The external sharing session that opened the page, if any.</summary>
     public string ExternalSessionID { get; set; }
@@ -153,6 +187,8 @@ namespace ArcGIS.Desktop.Sharing
 
     // The server connection that the page shares to: the module's current one unless the page connects to a server of its own.
     protected int _serverConnectionID = -1;
+    // The root of the server or portal folder tree that the page offers as the destination.
+    protected ServiceFolderItemViewModel _rootFolderItem;
     internal virtual int GetServerConnectionID() => SharingModule.GetServerConnectionID();
 
     // Where the page's service goes: a service definition (saved, or staged offline to the given place) and a portal or a
@@ -280,7 +316,10 @@ namespace ArcGIS.Desktop.Sharing
     public virtual bool ShowFederatedServersList => false;
     public virtual bool ShowFederatedServerFolder => false;
     public virtual string FederatedServerTooltip => string.Empty;
-    public virtual ServerInfo SelectedFederatedServer { get; set; }
+    // The server the page shares to, and the service it overwrites (every page kind keeps them).
+    protected ServerInfo _selectedFederatedServer;
+    protected ServiceInfo _overwriteItem;
+    public virtual ServerInfo SelectedFederatedServer { get => _selectedFederatedServer; set => SetProperty(ref _selectedFederatedServer, value); }
     public virtual void ResetEstimateCache() { }
     public virtual void UpdateCacheInfo() { }
     public virtual void UpdateValidAOICacheWarning() { }

@@ -20,14 +20,13 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Sharing.Properties;
-using eSVCContentType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCContentType;
 using eSVCServiceType = ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType;
-using SERVICE = ArcGIS.Desktop.Internal.Core.Sharing.SERVICE;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Editing;
 using ESRI.ArcGIS.ItemIndex;
 using System.Web;
 using System.Linq.Expressions;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {
@@ -849,7 +848,7 @@ namespace ArcGIS.Desktop.Sharing
 			_sdsFeatureService = false;
 			Tiles3DService = false;
 
-			if (serviceType == eSVCServiceType.eSVCServiceType_FeatureServer)
+			if (serviceType == eSVCServiceType.FeatureServer)
 			{
 				if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
 				{
@@ -862,7 +861,7 @@ namespace ArcGIS.Desktop.Sharing
 					_featureService = true;
 				}
 			}
-			else if (serviceType == eSVCServiceType.eSVCServiceType_MapServer)
+			else if (serviceType == eSVCServiceType.MapServer)
 			{
 				if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
 				{
@@ -884,7 +883,7 @@ namespace ArcGIS.Desktop.Sharing
 					_hostedTileService = true;
 				}
 			}
-			else if (serviceType == eSVCServiceType.eSVCServiceType_SceneServer)
+			else if (serviceType == eSVCServiceType.SceneServer)
 			{
 				if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
 				{
@@ -903,7 +902,7 @@ namespace ArcGIS.Desktop.Sharing
 				serviceSubType = ServiceSubType();
 				await SetSceneService();
 			}
-			else if (serviceType == eSVCServiceType.eSVCServiceType_VectorTileServer)
+			else if (serviceType == eSVCServiceType.VectorTileServer)
 			{
 				if (serverType == GISClient.esriSVCServerType.esriSVCServerType_FullServer)
 				{
@@ -923,7 +922,7 @@ namespace ArcGIS.Desktop.Sharing
 				// UpdateCDWLayerInfo.
 				return;
 			}
-			else if (serviceType == eSVCServiceType.eSVCServiceType_ImageServer)
+			else if (serviceType == eSVCServiceType.ImageServer)
 			{
 				// The subtype "ImageServiceLERC" selects the elevation service. Any other subtype
 				// means an image service.

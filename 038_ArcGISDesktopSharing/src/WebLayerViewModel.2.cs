@@ -15,10 +15,11 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using PropertySet = GISClient.PropertySet;
+using PropertySetProperty = GISClient.PropertySetProperty;
 
 namespace ArcGIS.Desktop.Sharing
 {
-  using SharingUtilities = ArcGIS.Desktop.Internal.Sharing.Utilities;
   internal partial class WebLayerViewModel : PackageViewModelBase, IMultiSelectTreeViewModel
   {
     #region public methods

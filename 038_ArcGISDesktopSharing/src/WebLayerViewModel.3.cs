@@ -25,7 +25,7 @@ using System.Windows;
 using System.Windows.Input;
 using DesktopApp = ArcGIS.Desktop.Framework;
 using Item = ArcGIS.Desktop.Core.Item;
-using Portal = ESRI.ArcGIS.ItemIndex.Portal;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {

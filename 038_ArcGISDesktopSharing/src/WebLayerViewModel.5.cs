@@ -27,7 +27,6 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing.Properties;
-using s3 = ArcGIS.Core.Internal.Data.UtilityNetwork.Server;
 using System.Collections.Concurrent;
 using PropertyDescriptor = System.ComponentModel.PropertyDescriptor;
 using Newtonsoft.Json.Linq;
@@ -38,13 +37,9 @@ using ArcGIS.Core.Data.Realtime;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Metadata;
 using ArcGIS.Desktop.Internal.Mapping;
-using static ArcGIS.Desktop.Internal.Mapping.Extensions;
-using static ArcGIS.Desktop.Internal.Mapping.StyleRuleExtension;
-using static ArcGIS.Desktop.Framework.Threading.Tasks.ProgressManager;
-using CIMRawJsonSettings = ArcGIS.Core.CIM.CIMRawJsonSettings;
 using toc = System.Xml.XmlConvert;
 using ArcGIS.Desktop.Internal.Core;
-using PrjCoordSysType = ArcGIS.Desktop.Mapping.PrjCoordSysType;
+using Version = System.Version;
 namespace ArcGIS.Desktop.Sharing
 {
     partial class WebLayerViewModel : PackageViewModelBase, ArcGIS.Desktop.Internal.Framework.Utilities.IMultiSelectTreeViewModel
@@ -1116,7 +1111,7 @@ namespace ArcGIS.Desktop.Sharing
         /// </summary>
         internal virtual string GetCacheAutoDisabledTooltip()
         {
-            return ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.CacheAutoDisabledTooltip;
+            return ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.CacheAutoDisabledTooltip;
         }
     }
 }

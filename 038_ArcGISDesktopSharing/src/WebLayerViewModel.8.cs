@@ -293,8 +293,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return SDSFeatureService
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.CDWLayerOptionFeatureNoSnapshotInfotip
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.CDWLayerOptionMILInfotip;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.CDWLayerOptionFeatureNoSnapshotInfotip
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.CDWLayerOptionMILInfotip;
 			}
 		}
 
@@ -314,7 +314,7 @@ namespace ArcGIS.Desktop.Sharing
 		{
 			get
 			{
-				return ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.Option;
+				return ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.Option;
 			}
 		}
 
@@ -409,8 +409,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return PublishToStandaloneServer
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineMapServiceSD
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineSD;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineMapServiceSD
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineSD;
 			}
 		}
 
@@ -419,8 +419,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return PublishToStandaloneServer
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineMapServiceSDInfo
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineSDInfo;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineMapServiceSDInfo
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.WriteOverwriteOfflineSDInfo;
 			}
 		}
 
@@ -447,8 +447,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return AllowDrawFromCache
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.DrawFromCacheTooltip
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.DisableDrawCachTooltip;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.DrawFromCacheTooltip
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.DisableDrawCachTooltip;
 			}
 		}
 
@@ -457,8 +457,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return AllowDrawFromCache
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.DrawFromExistingCacheTooltip
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.DisableDrawCachTooltip;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.DrawFromExistingCacheTooltip
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.DisableDrawCachTooltip;
 			}
 		}
 
@@ -506,7 +506,7 @@ namespace ArcGIS.Desktop.Sharing
 		{
 			get
 			{
-				return DynamicMapService && IsLinkChart ? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UseLayersExtent : ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UseMapExtent;
+				return DynamicMapService && IsLinkChart ? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UseLayersExtent : ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UseMapExtent;
 			}
 		}
 
@@ -514,7 +514,7 @@ namespace ArcGIS.Desktop.Sharing
 		{
 			get
 			{
-				return DynamicMapService && IsLinkChart ? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UseLayersExtentTooltip : ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UseMapExtentTooltip;
+				return DynamicMapService && IsLinkChart ? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UseLayersExtentTooltip : ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UseMapExtentTooltip;
 			}
 		}
 
@@ -552,8 +552,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return IsGaussianSplat
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.GaussianSplatLayer
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.Tiles3D;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.GaussianSplatLayer
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.Tiles3D;
 			}
 		}
 
@@ -569,8 +569,8 @@ namespace ArcGIS.Desktop.Sharing
 			get
 			{
 				return IsGaussianSplat
-					? ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.GaussianSplatCacheOnClientInfo
-					: ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.Tiles3DCacheOnClientInfo;
+					? ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.GaussianSplatCacheOnClientInfo
+					: ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.Tiles3DCacheOnClientInfo;
 			}
 		}
 		#endregion
@@ -673,10 +673,10 @@ namespace ArcGIS.Desktop.Sharing
 			// Only the lower-cased item types "feature service" and "image service" are told
 			// apart. Any other type, and a null item, is treated as a map service.
 			return (iiv?.type.ToLower() == "feature service")
-				? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapFeatureServer
+				? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.FeatureServer
 				: (iiv?.type.ToLower() == "image service")
-				? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeImageServer
-				: ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapServer;
+				? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.ImageServer
+				: ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.MapServer;
 		}
 
 		internal static void SetIIV(out ItemInfoValue? iiv, Tuple<bool, ItemInfoValue, ItemInfoValue> browseOverwriteServiceRetTuple, out ItemInfoValue? folderIiv)
@@ -728,20 +728,20 @@ namespace ArcGIS.Desktop.Sharing
 			// The checks run in order, so a non-hosted feature service item always gets the by-ref
 			// wording, even when it is table-only. The table wording applies only to hosted
 			// feature services.
-			var msg = (!_overwriteItem._isHosted && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapFeatureServer)
+			var msg = (!_overwriteItem._isHosted && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.FeatureServer)
 				? Properties.Resources.OverwriteMIByRefLayerWarningMessage
-				: ((_tableOnly && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapFeatureServer)
+				: ((_tableOnly && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.FeatureServer)
 					? Properties.Resources.OverwriteWebTableWarningMessage
 					: (_overwriteItem._byRef
 						? Properties.Resources.OverwriteMIByRefLayerWarningMessage
 						: Properties.Resources.OverwriteWebLayerWarningMessage));
-			var caption = (_tableOnly && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeMapFeatureServer)
+			var caption = (_tableOnly && serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.FeatureServer)
 				? Properties.Resources.OverwriteWebTableCaption
 				: Properties.Resources.OverwriteWebLayerCaption;
 			// Cancel is the default button, so pressing Enter does not overwrite. The last
 			// argument differs for image services and for everything else.
 			return ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(null, msg, caption, MessageBoxButton.OKCancel, MessageBoxImage.Warning, MessageBoxResult.Cancel,
-				serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeImageServer
+				serviceType == ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.ImageServer
 					? "120002530"
 					: "120001929");
 		}
@@ -990,7 +990,7 @@ namespace ArcGIS.Desktop.Sharing
 			_copyingData = true;
 			_selectedLayerType = SharingLayerTypeOption.SharingLayerType_Scene_ByValue;
 			// Scene layers by value always request a lightweight online manifest.
-			await GetManifest(ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeSceneServer, ServiceSubType(),
+			await GetManifest(ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.SceneServer, ServiceSubType(),
 				GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, 0, "");
 		}
 		#endregion

@@ -15,11 +15,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using System.Threading.Tasks;
-using GISClient = ESRI.ArcGIS.Interop.GISClient;
-using GDBM = ESRI.ArcGIS.Interop.GDBM;
-using ELF = ESRI.ArcGIS.Interop.ELF;
-using LTAM = ESRI.ArcGIS.Interop.LTAM;
-using RTL = ESRI.ArcGIS.Interop.RTL;
 using ESRI.ArcGIS.ItemIndex;
 using System.Linq;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
@@ -453,7 +448,7 @@ namespace ArcGIS.Desktop.Sharing
 				if (_featureManifest == null)
 					InitializedManifest = false;
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceSvrFeature, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline))
+				if (await SetCurrentManifest(eSVCServiceType.FeatureServer, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline))
 				{
 					InitializedManifest = true;
 
@@ -483,7 +478,7 @@ namespace ArcGIS.Desktop.Sharing
 					InitializedManifest = false;
 				}
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceSvrFeature, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer))
+				if (await SetCurrentManifest(eSVCServiceType.FeatureServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer))
 				{
 					InitializedManifest = true;
 					InitialFSConfiguration();
@@ -511,7 +506,7 @@ namespace ArcGIS.Desktop.Sharing
 					tilingSchemeXmlStr = await InitTileTilingScheme();
 				}
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceDyn, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, tilingSchemeXmlStr))
+				if (await SetCurrentManifest(eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, tilingSchemeXmlStr))
 				{
 					// set the first time publish cache.
 					if (OfflineServiceDefinition)
@@ -545,7 +540,7 @@ namespace ArcGIS.Desktop.Sharing
 					tilingSchemeXmlStr = await InitTileTilingScheme();
 				}
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceDyn, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, tilingSchemeXmlStr))
+				if (await SetCurrentManifest(eSVCServiceType.MapServer, "", GISClient.esriSVCServerType.esriSVCServerType_FullServer, tilingSchemeXmlStr))
 				{
 					InitializedManifest = true;
 					await CheckSpecialData();
@@ -577,7 +572,7 @@ namespace ArcGIS.Desktop.Sharing
 					if (_dynamicManifest == null)
 						InitializedManifest = false;
 
-					if (await SetCurrentManifest(eSVCServiceType.eSVCServiceScene, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_FullServer))
+					if (await SetCurrentManifest(eSVCServiceType.SceneServer, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_FullServer))
 					{
 						InitializedManifest = true;
 
@@ -591,7 +586,7 @@ namespace ArcGIS.Desktop.Sharing
 					if (_featureManifest == null)
 						InitializedManifest = false;
 
-					if (await SetCurrentManifest(eSVCServiceType.eSVCServiceScene, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline))
+					if (await SetCurrentManifest(eSVCServiceType.SceneServer, GetServiceSubType(), GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline))
 					{
 						InitializedManifest = true;
 
@@ -622,7 +617,7 @@ namespace ArcGIS.Desktop.Sharing
 					tilingSchemeXmlStr = await InitTileTilingScheme();
 				}
 
-				if (await SetCurrentManifest(eSVCServiceType.eSVCServiceVectorTile, "",
+				if (await SetCurrentManifest(eSVCServiceType.VectorTileServer, "",
 					AvoidCopyingData ? GISClient.esriSVCServerType.esriSVCServerType_FullServer : GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline, tilingSchemeXmlStr))
 				{
 					InitializedManifest = true;

@@ -1,16 +1,20 @@
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using System.Collections.ObjectModel;
+using System.Windows;
+using ArcGIS.Desktop.Internal.Framework.Controls;
+using ArcGIS.Desktop.Sharing.Properties;
+using ArcGIS.Desktop.Sharing.Views;
 
 namespace ArcGIS.Desktop.Sharing
 {
   // The web layer page's request state (what SetInputParams keeps) and the layers and tables that it shares.
   internal partial class WebLayerViewModel
   {
-    private Map _activeMap;
-    private string _manifestPath;
+    protected Map _activeMap;
+    protected string _manifestPath;
     private string _targeServer;
-    private string _targetServerUrl;
+    protected string _targetServerUrl;
 
     public TreeViewSelection ItemSelection { get; } = new TreeViewSelection();
 
@@ -23,5 +27,90 @@ namespace ArcGIS.Desktop.Sharing
     private bool _isScene, _isLinkChart;
     public bool IsScene { get => _isScene; set => SetProperty(ref _isScene, value); }
     public bool IsLinkChart { get => _isLinkChart; set => SetProperty(ref _isLinkChart, value); }
+
+    // The pane's tabs for a web layer: general, configuration and content (the messages tab is added when sharing runs).
+    public virtual ObservableCollection<PanelHeader> SharingMapPanelHeader
+    {
+      get
+      {
+        if (_panelHeader == null || _panelHeader.Count == 0)
+          _panelHeader = new ObservableCollection<PanelHeader> { new PanelHeader { Text = Resources.General },
+            new PanelHeader { Text = Resources.Configuration }, new PanelHeader { Text = Resources.Content } };
+        return _panelHeader;
+      }
+    }
+
+    public virtual string FinishSharingMessage => SaveServiceDefinition ? Resources.FinishStaging : SharingPaneViewRes.FinishPublishing;
+    public virtual string PublishButtonText => SharingPaneViewRes.Publish;
+    protected virtual SharingInfo GetUpdatedSharingInfo(SharingInfo sharingInfo) => sharingInfo;
+    protected virtual string GetConfigPropertyTitle() => Resources.ShowFeatureServiceProperties;
+
+    // Offline service definitions need no portal; otherwise the first failing portal check sets the pane's message.
+    public virtual void UpdateSharingPaneMessage()
+    {
+      ShowSharingPaneErrorMessage = Visibility.Collapsed;
+      if (!OfflineServiceDefinition && !DockPaneVM.IsPortal)
+        SetSharingPaneErrorMessage(Resources.ShareUnsupportedPortalTooltip);
+      else if (!OfflineServiceDefinition && DockPaneVM.IsReadOnlyPortal)
+        SetSharingPaneErrorMessage(Resources.ReadOnlyPortalTooltip);
+      UpdateShareStatus();
+    }
+
+    // The kinds of service the page shares, the manifest of each, and the configuration state that its pieces read
+    // (each over the field that the page's main piece keeps).
+    public bool DynamicMapService => _dynamicMapService;
+    public FacadeManifest DynamicManifest => _dynamicManifest;
+    public bool VectorTileService => _vectorTileService;
+    public bool ImageService => _imageService;
+    public ObservableCollection<TilingSchemaViewModel> TilingSchemaList => _tilingSchemaList ??= new ObservableCollection<TilingSchemaViewModel>();
+    public bool SceneService => _sceneService;
+    public bool FeatureService => _featureService;
+    public bool ElevationService => _elevationService;
+    public TilingSchemaViewModel SelectedTilingSchema { get => _selectedTilingSchema; set => SetProperty(ref _selectedTilingSchema, value); }
+    public bool HostedTileService => _hostedTileService;
+    public bool Tiles3DService { get => _3dTilesService; set => SetProperty(ref _3dTilesService, value); }
+    public bool InitializedManifest { get => _initializedManifest; set => SetProperty(ref _initializedManifest, value); }
+    public FacadeManifest ImageServiceManifest => _imageManifest;
+    public ObservableCollection<LayerConfigItemVM> LayerConfigsVM => _layerConfigsVM ??= new ObservableCollection<LayerConfigItemVM>();
+    public FacadeManifest FeatureManifest => _featureManifest;
+    public LayerConfigItemVM SelectedLayerConfig { get => _selectedLayerConfig; set => SetProperty(ref _selectedLayerConfig, value); }
+    public FacadeManifest VectorTileManifest => _vectorTileManifest;
+    public Map ActiveMap => _activeMap;
+    public int SceneConfigTabIndex { get => _sceneConfigTabIndex; set => SetProperty(ref _sceneConfigTabIndex, value); }
+    public string SelectedTilingSchemaName { get => _selectedTilingSchemaName; set => SetProperty(ref _selectedTilingSchemaName, value); }
+    public ObservableCollection<ServiceItemBaseViewModel> NewServiceItem => _newServiceItem ??= new ObservableCollection<ServiceItemBaseViewModel>();
+    public FacadeManifest TileManifest => _tileManifest;
+    public bool IsLocalScene { get => _isLocalScene; set => SetProperty(ref _isLocalScene, value); }
+    public bool ShowProperties { get => _showProperties; set => SetProperty(ref _showProperties, value); }
+    public bool ManualBuildSceneCache { get => _manualBuildSceneCache; set => SetProperty(ref _manualBuildSceneCache, value); }
+    public bool IsOverwriteCachedMapImageService => _isOverwriteCachedMapImageService;
+    public int VectorTileConfigTabIndex { get => _vectorTileConfigTabIndex; set => SetProperty(ref _vectorTileConfigTabIndex, value); }
+    public bool ShowConfig { get => _showConfig; set => SetProperty(ref _showConfig, value); }
+    public bool ValidToOverwrite { get => _validToOverwrite; set => SetProperty(ref _validToOverwrite, value); }
+    public bool AutoBuildSceneCache { get => _autoBuildSceneCache; set => SetProperty(ref _autoBuildSceneCache, value); }
+    public ObservableCollection<LayerConfigItem> PolygonLayerConfigs => _polygonLayerConfigs ??= new ObservableCollection<LayerConfigItem>();
+    public ObservableCollection<LayerConfigItem> PointLayerConfigs => _pointLayerConfigs ??= new ObservableCollection<LayerConfigItem>();
+    public ObservableCollection<LayerConfigItem> LineLayerConfigs => _lineLayerConfigs ??= new ObservableCollection<LayerConfigItem>();
+    public FacadeManifest ElevationServiceManifest => _elevationManifest;
+
+    private CacheOption _cacheOption;
+    public CacheOption CacheOption { get => _cacheOption; set => SetProperty(ref _cacheOption, value); }
+
+    // What the shared scene layer is (its source and kind), set when the layers are read and cleared with the page.
+    public bool Is3DMultiPatch { get; set; }
+    public bool Is3DObject { get; set; }
+    public bool Is3DLine { get; set; }
+    public bool Is3DPoint { get; set; }
+    public bool Is3DPolygon { get; set; }
+    public bool IsPointCloud { get; set; }
+    public bool Is3DBuilding { get; set; }
+    public bool Is3DVoxel { get; set; }
+    public bool IsIntegratedMesh { get; set; }
+    public bool IsGaussianSplat { get; set; }
+    public bool IsShareSLPK { get; set; }
+    public long SLPKFileSize { get; set; } = -1;
+    public bool SceneOnly { get; set; }
+    public bool For3DNonSceneOnly { get; set; }
+    public bool IsOnlyHostedService { get; set; }
   }
 }

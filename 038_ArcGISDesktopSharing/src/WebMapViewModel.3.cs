@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing.Properties;
 using GISClient;
+using Version = System.Version;
 
 namespace ArcGIS.Desktop.Sharing
 {
@@ -230,14 +231,14 @@ namespace ArcGIS.Desktop.Sharing
       // listed below keep these defaults.
       GISClient.esriSVCServerType serverType = GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline;
       string subServiceType = "";
-      eSVCServiceType svcType = eSVCServiceType.eSVCServiceTypeUndefined;
+      eSVCServiceType svcType = eSVCServiceType.Unknown;
       if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeWebFeatureLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeFeature;
+        svcType = eSVCServiceType.FeatureServer;
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeWebTileLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeCache;
+        svcType = eSVCServiceType.MapServer;
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeWebSceneLayer)
       {
@@ -246,17 +247,17 @@ namespace ArcGIS.Desktop.Sharing
         // they are published as feature-based.
         if (serviceItem.IsByRefSceneService && serviceItem.IsByRefSceneSupported)
         {
-          svcType = eSVCServiceType.eSVCServiceTypeCache;
+          svcType = eSVCServiceType.SceneServer;
           serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
         }
         else
         {
-          svcType = eSVCServiceType.eSVCServiceTypeFeature;
+          svcType = eSVCServiceType.SceneServer;
         }
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeElevationServiceLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeMobile;
+        svcType = eSVCServiceType.ImageServer;
         subServiceType = "ImageServiceLERC";
         // Elevation layers target a portal server on a portal and a lightweight online server
         // elsewhere.
@@ -264,21 +265,21 @@ namespace ArcGIS.Desktop.Sharing
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeKMLLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeKML;
+        svcType = eSVCServiceType.KMLServer;
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeMapImageLayer)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeCache;
+        svcType = eSVCServiceType.MapServer;
         serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemType3DTilesService)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeFeature;
+        svcType = eSVCServiceType.Tiles3DServer;
         subServiceType = GetSubServiceType(serviceItem);
       }
       else if (serviceItem.ItemType == ServiceItemType.ServiceItemTypeVideoService)
       {
-        svcType = eSVCServiceType.eSVCServiceTypeMobile;
+        svcType = eSVCServiceType.VideoServer;
       }
 
       var manifest = serviceItem.ServiceManifest;
@@ -683,7 +684,7 @@ namespace ArcGIS.Desktop.Sharing
               invalidItemsMsg += "\n";
               invalidItemsMsg += item;
             }
-            DialogManager.ShowMessageBox(invalidItemsMsg, ArcGIS.Desktop.Internal.Sharing.Views.SharingPaneViewRes.UpdateSharingTitle, MessageBoxButton.OK, MessageBoxImage.Information);
+            DialogManager.ShowMessageBox(invalidItemsMsg, ArcGIS.Desktop.Sharing.Views.SharingPaneViewRes.UpdateSharingTitle, MessageBoxButton.OK, MessageBoxImage.Information);
           }
         }
       }
