@@ -31,7 +31,7 @@ public partial class AddGridLayerNameView
                 if (string.IsNullOrWhiteSpace(AddGridLayerNameViewModel.InputLayerName) ||
                     !FeatureClassHelper.IsValidFeatureClassName(AddGridLayerNameViewModel.InputLayerName))
                 {
-                    MessageBox.Show(Resources.FeatureClassNameError, Resources.GridNameLabel, MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(Properties.Resources.FeatureClassNameError, Properties.Resources.GridNameLabel, MessageBoxButton.OK, MessageBoxImage.Error);
                     // Returning without a DialogResult leaves the dialog open so the user can
                     // correct the name.
                     return;

@@ -776,6 +776,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return viewer == null ? Task.CompletedTask : QueuedTask.Run(() => viewer.RemoveOverlayGraphic(graphicID));
     }
 
+    /// <summary>Replaces an overlay graphic in the viewer.</summary>
+    public void UpdateOverlayGraphic(ref int graphicID, string cimGraphicXml)
+    {
+      _viewer?.UpdateOverlayGraphic(ref graphicID, cimGraphicXml, false);
+    }
+
     #endregion
 
     #region Drag and drop

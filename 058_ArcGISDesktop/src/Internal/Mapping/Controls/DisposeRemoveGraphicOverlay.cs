@@ -16,6 +16,18 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 			_id = id;
     }
 
+    /// <summary>The symbol the overlay was drawn with (MapView.UpdateOverlay keeps it).</summary>
+    internal ArcGIS.Core.CIM.CIMSymbolReference Symbol { get; set; }
+
+    /// <summary>Replaces the graphic in the view; false once removed.</summary>
+    internal bool Update(ArcGIS.Core.CIM.CIMGraphic graphic)
+    {
+      if (_view == null || _id == -1)
+        return false;
+      _view.UpdateOverlayGraphic(ref _id, ArcGIS.Core.Internal.CIM.XmlUtil.ToXml(graphic));
+      return true;
+    }
+
     public void Dispose()
     {
       // Clearing both fields after removal makes a second Dispose a no-op.
