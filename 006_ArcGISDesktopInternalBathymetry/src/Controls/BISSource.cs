@@ -1,4 +1,3 @@
-using ArcGIS.Core.CoreHost;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.Data.Mapping;
