@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using ArcGIS.Core.Data.Mapping;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
@@ -48,6 +49,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
         public CatalogLayer() : base() { }
         #endregion
+
+        /// <summary>The catalog dataset the layer shows, opened through the engine. Must run on the MCT.</summary>
+        public CatalogDataset GetCatalogDataset()
+        {
+            global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+            return global::ArcGIS.Core.Internal.Interop.CreateWrapperOnDataHandle<CatalogDataset>(MappingModule.Current.MapAuthoringService.GetTableHandle(ProjectID, URI));
+        }
 
         #region Internal Methods
 
