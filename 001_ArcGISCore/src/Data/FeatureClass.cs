@@ -63,6 +63,13 @@ namespace ArcGIS.Core.Data
       }
     }
 
+    /// <summary>The feature of the object ID; null when none has it.</summary>
+    public Feature GetFeatureById(long objectId)
+    {
+      using (RowCursor cursor = Search(new QueryFilter { ObjectIDs = new[] { objectId } }, false))
+        return cursor.MoveNext() ? cursor.Current as Feature : null;
+    }
+
     /// <summary>
     /// Creates a feature from the row buffer.
     /// </summary>

@@ -553,7 +553,7 @@ namespace ArcGIS.Desktop.Indoors
         {
             try
             {
-                ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+                var selectedItems = ItemSelection.SelectedItems;
                 if (selectedItems.Count > 0)
                 {
                     int numberOfGroupsWithChildren = 0;
@@ -619,7 +619,7 @@ namespace ArcGIS.Desktop.Indoors
             {
                 // With no selection, or more than one item, this does nothing. CanRenameCmd also
                 // allows an empty selection.
-                ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+                var selectedItems = ItemSelection.SelectedItems;
                 if (selectedItems.Count == 1)
                 {
                     if (selectedItems[0] is CategoryGroupViewModel)
@@ -792,7 +792,7 @@ namespace ArcGIS.Desktop.Indoors
         {
             try
             {
-                ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+                var selectedItems = ItemSelection.SelectedItems;
                 // At least two items must be selected. Only CategoryViewModel ids are sent, and
                 // CanMakeGroupCmd already limits the selection to root categories.
                 if (selectedItems.Count > 1)
@@ -940,7 +940,7 @@ namespace ArcGIS.Desktop.Indoors
         /// </summary>
         internal bool CanRenameCmd()
         {
-            ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+            var selectedItems = ItemSelection.SelectedItems;
             if (selectedItems.Count > 1)
             {
                 return false;
@@ -950,7 +950,7 @@ namespace ArcGIS.Desktop.Indoors
         }
         private bool CanEditCategoryPropertyCmd()
         {
-            ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+            var selectedItems = ItemSelection.SelectedItems;
             if (selectedItems.Count == 1)
             {
                 if (selectedItems[0] is CategoryViewModel)
@@ -973,7 +973,7 @@ namespace ArcGIS.Desktop.Indoors
             int groupsSelected = 0;
             int categoriesSelected = 0;
             int categoriesInGroupSelected = 0;
-            ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+            var selectedItems = ItemSelection.SelectedItems;
             if (selectedItems.Count > 1)
             {
                 for (int i = 0; i < selectedItems.Count; i++)
@@ -1005,7 +1005,7 @@ namespace ArcGIS.Desktop.Indoors
         /// </summary>
         private bool CanEditIconsCmd()
         {
-            ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+            var selectedItems = ItemSelection.SelectedItems;
             if (selectedItems.Count == 1)
             {
                 if (selectedItems[0] is CategoryViewModel)
@@ -1092,7 +1092,7 @@ namespace ArcGIS.Desktop.Indoors
         /// </summary>
         internal async void ShowEditCategoryIconPane()
         {
-            ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+            var selectedItems = ItemSelection.SelectedItems;
             if (selectedItems.Count == 1)
             {
                 CategoryBase model = null;
@@ -1130,7 +1130,7 @@ namespace ArcGIS.Desktop.Indoors
 
         internal void ShowEditCategoryExpressionPane()
         {
-            ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+            var selectedItems = ItemSelection.SelectedItems;
             if (selectedItems.Count == 1)
             {
                 CategoryViewModel selectedCat = selectedItems[0] as CategoryViewModel;
@@ -1144,7 +1144,7 @@ namespace ArcGIS.Desktop.Indoors
 
         internal void ShowEditCategoryFieldMappingsPane()
         {
-            ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+            var selectedItems = ItemSelection.SelectedItems;
             if (selectedItems.Count == 1)
             {
                 CategoryViewModel selectedCat = selectedItems[0] as CategoryViewModel;
@@ -1158,7 +1158,7 @@ namespace ArcGIS.Desktop.Indoors
         
         internal void ShowEditCategorySearchFieldsPane()
         {
-            ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+            var selectedItems = ItemSelection.SelectedItems;
             if (selectedItems.Count == 1)
             {
                 CategoryViewModel selectedCat = selectedItems[0] as CategoryViewModel;
@@ -1172,7 +1172,7 @@ namespace ArcGIS.Desktop.Indoors
 
         internal void ShowEditCategorySuggestionTemplatePane()
         {
-            ReadOnlyObservableCollection<TreeViewItemViewModel> selectedItems = ItemSelection.SelectedItems;
+            var selectedItems = ItemSelection.SelectedItems;
             if (selectedItems.Count == 1)
             {
                 CategoryViewModel selectedCat = selectedItems[0] as CategoryViewModel;

@@ -267,7 +267,7 @@ namespace ArcGIS.Desktop.Indoors
             {
                 if (disconnectedLayersGrid.Parent != null)
                 {
-                    if (VisualHelper.FindAncestor<Grid>(disconnectedLayersGrid.Parent) is Grid grid)
+                    if (ArcGIS.Desktop.Framework.UIHelper.FindAncestor<Grid>(disconnectedLayersGrid.Parent) is Grid grid)
                     {
                         grid.UpdateLayout();
                     }

@@ -861,7 +861,7 @@ namespace ArcGIS.Desktop.Indoors
         {
             try
             {
-                ReadOnlyObservableCollection<TreeViewItemViewModel> categoryVms = ItemSelection.SelectedItems;
+                var categoryVms = ItemSelection.SelectedItems;
                 if (categoryVms.Count > 0)
                 {
                     List<Guid> categoryIdsToDelete = new List<Guid>();

@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Indoors
         private string _header = string.Empty;
 
         protected ConfigureCategoriesLayers_TreeViewItemViewModel(ConfigureCategoriesLayers_TreeViewModel rootVM, ConfigureCategoriesLayers_TreeViewItemViewModel parentVM) :
-             base(getRoot(rootVM, parentVM), parentVM: null, isRootNode: false)
+             base(getRoot(rootVM, parentVM), null)
         {
             Root = rootVM;
             Parent = parentVM;

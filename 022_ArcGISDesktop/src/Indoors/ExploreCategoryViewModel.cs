@@ -145,6 +145,7 @@ namespace ArcGIS.Desktop.Indoors
       LayerUri = category.LayerUri;
       QueryFilter = category.FilterExpression;
       SubtitleFieldName = category.SubtitleFieldName;
+      DisplayFieldName = category.DisplayFieldName;
       MediumIcon = category.MediumIcon;
       GroupId = parentGroupId;
       _parent = parent;
@@ -187,6 +188,9 @@ namespace ArcGIS.Desktop.Indoors
       get { return _subtitleFieldName; }
       set { SetProperty(ref _subtitleFieldName, value, () => SubtitleFieldName); }
     }
+
+    /// <summary>The category's display field name (empty: the layer's own)</summary>
+    public string DisplayFieldName { get; set; }
 
     /// <summary>
     /// Indicates if the item is selected in teh ExploreCategories listview

@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Indoors
       ItemsControl itemsControl = dropInfo.VisualTarget as ItemsControl;
       if (itemsControl != null)
       {
-        UIElement uie = itemsControl.GetItemContainerAt(dropInfo.DragEventArgs.GetPosition(itemsControl));
+        UIElement uie = itemsControl.InputHitTest(dropInfo.DragEventArgs.GetPosition(itemsControl)) is DependencyObject hit ? ItemsControl.ContainerFromElement(itemsControl, hit) as UIElement : null;
         if (uie != null)
         {
           ItemsControl parentControl = ItemsControl.ItemsControlFromItemContainer(uie);

@@ -33,15 +33,15 @@ namespace ArcGIS.Desktop.Indoors.PopulateFloorAwareProperties
                 var uiOperation = EditingModuleInternal.ReadUIOperation(editEventArgs.Operation);
                 // Any other UI operation leaves currentOperations unchanged from its last value.
                 // That value is normally None after the previous completion.
-                if(uiOperation == UIOperation.eCreateFeature)
+                if(uiOperation == UIOperation.CreateFeatures)
                 {
                     currentOperations = EditOperations.CreateFeatures;
                 }
-                else if(uiOperation == UIOperation.ePaste)
+                else if(uiOperation == UIOperation.PasteFeatures)
                 {
                     currentOperations = EditOperations.PasteFeatures;
                 }
-                else if(uiOperation ==  UIOperation.eDuplicateVertical)
+                else if(uiOperation ==  UIOperation.DuplicateVertical)
                 {
                     currentOperations = EditOperations.DuplicateVertical;
                 }

@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.Indoors.Utilities
     /// Clears both sets first so fields from a previously inspected table do not carry over; the
     /// sets keep the instances the selector already references.
     /// </summary>
-    public static void UpdateFieldsWithAttributeRule(ArcGIS.Core.Data.Table table)
+    public static void UpdateFieldsWithAttributeRule(this ArcGIS.Core.Data.Table table)
     {
       _fieldsWithAttributeRuleonInsert.Clear();
       _fieldsWithAttributeRuleonUpdate.Clear();
@@ -257,5 +257,14 @@ namespace ArcGIS.Desktop.Indoors.Utilities
 			// even through different Table instances.
 			return fcDef1.Handle == fcDef2.Handle;
 		}
+  
+    /// <summary>Gives every vertex of the feature's shape the Z, unless an attribute rule writes the shape field.</summary>
+    public static void SetFeatureZ(this ArcGIS.Core.Data.Feature feature, double z)
+    {
+      if (_fieldsWithAttributeRule.Contains(((ArcGIS.Core.Data.FeatureClass)feature.GetTable()).GetDefinition().GetShapeField()))
+        return;
+      if (feature.GetShape() is ArcGIS.Core.Geometry.Multipart shape)
+        feature.SetShape(ArcGIS.Core.Geometry.GeometryEngine.Instance.SetConstantZ(shape, z));
+    }
   }
 }

@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
         return;
       }
       
-      ReadOnlyObservableCollection<TreeViewItemViewModel> movingItems = payload.Selection.SelectedItems;
+      var movingItems = payload.Selection.SelectedItems;
       
       // A lone group that is already its parent's last child would not move when dropped below the
       // end.

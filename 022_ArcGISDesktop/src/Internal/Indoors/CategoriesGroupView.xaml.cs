@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
     public static void ShowValidationError(string title, string message)
     {
-      ErrorMessageDialog errorDialog = new ErrorMessageDialog(title, message) { WindowStartupLocation = WindowStartupLocation.CenterOwner };
+      ErrorMessageDialog errorDialog = new ErrorMessageDialog(title, message, MessageType.Error) { WindowStartupLocation = WindowStartupLocation.CenterOwner };
       errorDialog.ShowDialog();
     }
 

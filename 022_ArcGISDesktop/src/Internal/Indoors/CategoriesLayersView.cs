@@ -298,7 +298,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
       if (sender is Grid grid && grid.Visibility == Visibility.Collapsed && grid.Parent != null)
       {
         // find the parent grid and update its layout
-        var parentGrid = VisualHelper.FindAncestor<Grid>(grid.Parent);
+        var parentGrid = UIHelper.FindAncestor<Grid>(grid.Parent);
         if (parentGrid != null)
           parentGrid.UpdateLayout();
       }

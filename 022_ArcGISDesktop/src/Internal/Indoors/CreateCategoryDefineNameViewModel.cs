@@ -454,8 +454,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
                 // inside the lambda can be read right after it.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    var removeMe = args.RemovedLayerInfo;
-                    var found = this.Layers.FirstOrDefault(info => info.GetWorkingURI().Equals(removeMe.URI));
+                    var found = this.Layers.FirstOrDefault(info => args.RemovedLayerUris.Contains(info.GetWorkingURI()));
                     if (found != null)
                     {
                         this.Layers.Remove(found);

@@ -95,7 +95,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
             IndoorsItems = new ObservableCollection<ExploreCategoryViewModel>();
             FeatureList = new ObservableCollection<LayerItemViewModel>();
-            _backCmd = new RelayCommand(async () => await Back(), () => { return true; }, checkIcon: true, queue: false);
+            _backCmd = new RelayCommand(async () => await Back(), () => { return true; }, useCommandManager: true);
             _dropHandler = new ExploreViewDropHandler(this);
 
             _selectedItems = new ObservableCollection<ExploreCategoryViewModel>();
@@ -120,36 +120,36 @@ namespace ArcGIS.Desktop.Internal.Indoors
             UpdateGroupEvent.Subscribe(RefreshAfterExternalChange, false);
 
             _openCategoryWizardCommand = new RelayCommand(() => ShowCategoryWizard(),
-                                                           checkIcon: true);
+                                                           true);
             _createGroupCommand = new RelayCommand(() => CreateNewCategoryGroup(),
-                                                    checkIcon: true);
+                                                    true);
             _removeCategoriesCmd = new RelayCommand(() => OnRemoveCategoriesCmd(),
-                                                     checkIcon: true);
+                                                     true);
             _renameGroupClauseCmd = new RelayCommand(() => OnRenameGroupCmd(),
                                              () => CanRenameGroupCmd(),
-                                             checkIcon: true, queue: true);
+                                             true);
             _copyCategoryCmd = new RelayCommand(() => OnCopyCategoryCmd(),
-                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
+                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
 
             _makeStandaloneCategoryCmd = new RelayCommand(() => OnMakeStandaloneCategoryCmd(),
-                () => CanMakeStandaloneCmd(), checkIcon: true, queue: true);
+                () => CanMakeStandaloneCmd(), useCommandManager: true);
             // This command does nothing when run. The move is carried out by the group submenu
             // items built in LoadItems, and this command only supplies the enabled state.
             _moveToGroupCmd = new RelayCommand(() => { return; },
-                () => CanMoveToGroupCmd(), checkIcon: true, queue: true);
+                () => CanMoveToGroupCmd(), useCommandManager: true);
             _editCategoryExpressionCommand = new RelayCommand(() => ShowEditCategoryExpressionPane(),
-                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
+                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
             _editCategoryFieldMappingsCommand = new RelayCommand(() => ShowEditCategoryFieldMappingsPane(),
-                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
+                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
             _editCategorySearchFieldsCommand = new RelayCommand(() => ShowEditCategorySearchFieldsPane(),
-                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
+                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
             _editCategorySuggestionTemplateCommand = new RelayCommand(() => ShowEditCategorySuggestionTemplatePane(),
-                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
+                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
             _editCategoryIconsCommand = new RelayCommand(() => ShowEditCategoryIconPane(),
-                () => CanEditIconsCmd(), checkIcon: true, queue: true);
+                () => CanEditIconsCmd(), useCommandManager: true);
 
             _openDefaultCategoryCommand = new RelayCommand(() => ShowDefaultCategory(),
-                                                            checkIcon: true);
+                                                            true);
             CreateContextMenus();
             // One-shot half-second delay between selecting a newly added group and putting it into
             // edit mode.
@@ -352,7 +352,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
                                     // the layer's display field from its CIM definition is used.
                                     var displayFieldName = string.IsNullOrEmpty(categoryVM.DisplayFieldName) ? ((ArcGIS.Core.CIM.CIMDisplayTable)featureLayerDef.FeatureTable).DisplayField : categoryVM.DisplayFieldName;
                                     _currentFeatureClass = cLayer.GetFeatureClass();
-                                    var objectIdFieldName = _currentFeatureClass.GetObjectIdFieldName();
+                                    var objectIdFieldName = _currentFeatureClass.GetDefinition().GetObjectIDField();
 
                                     var objectIdFieldIndex = searchCursor.FindField(objectIdFieldName);
                                     var displayFieldIndex = searchCursor.FindField(displayFieldName);
@@ -967,7 +967,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
                         var group_menuitem = new MenuItem
                         {
                             Header = indoorGroup.Name,
-                            Command = new RelayCommand(async t => await OnMoveCategoryCommand(t), () => true, checkIcon: true, queue: true),
+                            Command = new RelayCommand(async t => await OnMoveCategoryCommand(t), () => true, useCommandManager: true),
                             CommandParameter = itemViewModel,
                         };
                         AutomationProperties.SetAutomationId(group_menuitem, indoorGroup.Name);

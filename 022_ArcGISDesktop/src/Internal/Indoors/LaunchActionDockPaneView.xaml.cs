@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 				var dataItem = button.DataContext as AppLaunchActionItem;
 				if (dataItem != null)
 				{
-					if (VisualHelper.FindAncestor<ListBox>(button) is ListBox listBox)
+					if (ArcGIS.Desktop.Framework.UIHelper.FindAncestor<ListBox>(button) is ListBox listBox)
 					{
 						// The ListBox's SelectedItem is bound to the view model's SelectedItem, so
 						// selecting first makes this row the item the edit acts on.

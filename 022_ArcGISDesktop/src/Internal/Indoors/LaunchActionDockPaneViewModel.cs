@@ -280,7 +280,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 				// A new menu is built on each read, and null is returned when the framework gives
 				// none. The data context is set so the menu's bindings resolve against this view
 				// model.
-				var contextMenu = FrameworkApplication.CreateContextMenu("LaunchActionContextMenu", () => { return this; });
+				var contextMenu = FrameworkApplication.CreateContextMenu("LaunchActionContextMenu");
 				if (contextMenu == null)
 					return null;
 

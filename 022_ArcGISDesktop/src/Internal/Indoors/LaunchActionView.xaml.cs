@@ -212,7 +212,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
             // positions are current before the next double-click.
             if (grid != null && grid.Visibility == Visibility.Collapsed && grid.Parent != null)
             {
-                Grid parent = VisualHelper.FindAncestor<Grid>(grid.Parent);
+                Grid parent = UIHelper.FindAncestor<Grid>(grid.Parent);
                 if (parent != null)
                     parent.UpdateLayout();
             }

@@ -165,5 +165,14 @@ namespace ArcGIS.Desktop.Mapping.Events
 		/// The solver properties of a network analysis layer changed.
 		/// </summary>
 		SolverProperties = 255,
+
+		/// <summary>The map member was added to or removed from its container.</summary>
+		AddedOrRemoved = 256,
+
+		/// <summary>A property that changes how the layer draws changed.</summary>
+		RenderingPropertyChanged = 257,
+
+		/// <summary>A map image layer was created.</summary>
+		ImageLayerCreation = 258,
 	}
 }

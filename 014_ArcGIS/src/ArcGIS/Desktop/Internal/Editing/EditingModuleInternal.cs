@@ -13,6 +13,15 @@ namespace ArcGIS.Desktop.Internal.Editing
     private static readonly ActivationExtensions _activationExtensions = new ActivationExtensions();
 
     /// <summary>The editing templates and the current template.</summary>
+    private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<EditOperation, object> _uiOperations = new System.Runtime.CompilerServices.ConditionalWeakTable<EditOperation, object>();
+
+    /// <summary>Marks the edit operation as started by the interactive operation (creating, pasting, duplicating features).</summary>
+    public static void WriteUIOperation(EditOperation operation, UIOperation uiOperation) => _uiOperations.AddOrUpdate(operation, uiOperation);
+
+    /// <summary>The interactive operation that started the edit operation; Default when none is marked.</summary>
+    public static UIOperation ReadUIOperation(EditOperation operation) =>
+      operation != null && _uiOperations.TryGetValue(operation, out object value) ? (UIOperation)value : UIOperation.Default;
+
     public static TemplateManager TemplateManager { get; } = new TemplateManager();
 
     /// <summary>

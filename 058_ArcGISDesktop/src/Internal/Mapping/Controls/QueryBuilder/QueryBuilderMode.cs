@@ -23,6 +23,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
     WhereClauseOnly,
     // The names the reviewer's checks use: the clause builder, on attribute fields.
     QueryBuilder = Normal,
-    Attribute = Normal
+    Attribute = Normal,
+    // The names the indoors expression pages use.
+    Free = Normal,
+    WhereClause = WhereClauseOnly
   }
 }
