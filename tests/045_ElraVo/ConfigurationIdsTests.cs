@@ -52,6 +52,15 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_addFavoriteButton"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_core_openFileLocation"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_addProjectItemToNewProjectsButton"),
+      // 022 (ArcGIS.Desktop.Indoors)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_indoors_module"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_indoors_configureCategoryDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_indoors_createCategoryDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_indoors_defaultCategoryDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_indoors_LaunchActionDockPane"),
+      (esriCustomizationRecordType.esriRecTypeWizard, "esri_indoors_createCategory_Wizard"),
+      (esriCustomizationRecordType.esriRecTypeWizard, "esri_indoors_defaultCategory_Wizard"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "LaunchActionContextMenu"),
       // 008 (ArcGIS.Desktop.Catalog)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_geodatabase_module"),
       (esriCustomizationRecordType.esriRecTypeModule, "esri_database_module"),
