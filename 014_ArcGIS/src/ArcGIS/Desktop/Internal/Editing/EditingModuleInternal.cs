@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Internal.Editing
   {
     private static readonly ActivationExtensions _activationExtensions = new ActivationExtensions();
 
-    /// <summary>The editing templates and the current template.</summary>
+    /// <summary>The interactive operation each edit operation is marked with.</summary>
     private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<EditOperation, object> _uiOperations = new System.Runtime.CompilerServices.ConditionalWeakTable<EditOperation, object>();
 
     /// <summary>Marks the edit operation as started by the interactive operation (creating, pasting, duplicating features).</summary>
@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Internal.Editing
     public static UIOperation ReadUIOperation(EditOperation operation) =>
       operation != null && _uiOperations.TryGetValue(operation, out object value) ? (UIOperation)value : UIOperation.Default;
 
+    /// <summary>The editing templates and the current template.</summary>
     public static TemplateManager TemplateManager { get; } = new TemplateManager();
 
     /// <summary>
