@@ -46,6 +46,11 @@ namespace ArcGIS.Desktop.Mapping
       SetDefinition(def);
     }
 
+    /// <summary>The renderer that the definition makes for the layer at the map's scale; the layer keeps its own renderer.</summary>
+    public CIMRenderer CreateRenderer(RendererDefinition rendererDefinition) =>
+      MappingModule.InternalCoreModule.CIMPayloadUtil.Deserialize<CIMRenderer>(MappingModule.Current.RendererService.CreateFeatureLayerRenderer(
+        ProjectID, Map.URI, URI, rendererDefinition.GetProperties(), false, SymbolizerUtils.GetMapScale(), RendererTarget.Default));
+
     public Task<CIMRenderer> GetRendererAsync(RendererTarget target = RendererTarget.Default) => QueuedTask.Run(() => GetRendererWorkerThread(target));
 
     public Task SetRendererAsync(CIMRenderer updatedRenderer) => QueuedTask.Run(() => SetRendererWorkerThread(updatedRenderer, RendererTarget.Default));

@@ -113,6 +113,9 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>How the layer's drawing is cached.</summary>
     public DisplayCacheType DisplayCacheType => _displayCacheType;
 
+    /// <summary>Clears the features the layer has cached for drawing, so that it draws afresh.</summary>
+    public void ClearDisplayCache() => MappingModule.Current.MapAuthoringService.ClearFeatureCache(ProjectID, new[] { URI });
+
     /// <summary>The name of the layer's CIM type (for example CIMFeatureLayer), as the engine reports it.</summary>
     public string LayerType => _layerType;
 

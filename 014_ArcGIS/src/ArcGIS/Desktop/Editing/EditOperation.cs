@@ -51,6 +51,9 @@ namespace ArcGIS.Desktop.Editing
     /// <summary>Whether the features the operation creates are selected afterwards.</summary>
     public bool SelectNewFeatures { get; set; }
 
+    /// <summary>Whether the features the operation changes are selected once it has run.</summary>
+    public bool SelectModifiedFeatures { get; set; }
+
     /// <summary>Whether no edit has been queued.</summary>
     public bool IsEmpty => _edits.Count == 0;
 
@@ -140,6 +143,23 @@ namespace ArcGIS.Desktop.Editing
       modified.AddRange(oids.Except(modified));
       _edits.Add(new QueuedEdit(() => ModifyRows(mapMember, oids, values), new List<MapMember> { mapMember },
         oids.Select(oid => Tuple.Create(mapMember, oid)).ToList(), new List<Dataset>(), null));
+    }
+
+    /// <summary>Queues the deletion of the map member's rows with the object ids.</summary>
+    public void Delete(MapMember mapMember, IEnumerable<long> oids)
+    {
+      if (mapMember == null)
+        throw new ArgumentNullException(nameof(mapMember));
+      var ids = oids?.ToList() ?? new List<long>();
+      _edits.Add(new QueuedEdit(() =>
+      {
+        using (var table = Inspector.GetTable(mapMember))
+        using (var cursor = table.Search(new QueryFilter { ObjectIDs = ids }, false))
+          while (cursor.MoveNext())
+            using (var row = cursor.Current)
+              row.Delete();
+        return Tuple.Create(true, (string)null);
+      }, new List<MapMember> { mapMember }, ids.Select(oid => Tuple.Create(mapMember, oid)).ToList(), new List<Dataset>(), null));
     }
 
     private Tuple<bool, string> ModifyRows(MapMember mapMember, List<long> oids, Dictionary<string, object> values)
