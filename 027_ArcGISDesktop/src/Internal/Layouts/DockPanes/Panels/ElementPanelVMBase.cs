@@ -138,6 +138,16 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       await (container as ArcGIS.Desktop.Internal.Mapping.IElementContainerInternal).OperationManager.DoAsync(op);
     }
 
+    /// <summary>The attributes of a value edited in the page units of the container's layout (millimeters where it has none).</summary>
+    internal static ArcGIS.Desktop.Internal.Core.CommonControls.DoubleEditAttributes GetPageUnitAttributes(IElementContainer container)
+    {
+      return new ArcGIS.Desktop.Internal.Core.CommonControls.DoubleEditAttributes
+      {
+        Type = ArcGIS.Desktop.Internal.Core.CommonControls.DoubleEditType.PageUnits,
+        Units = (container as ArcGIS.Desktop.Internal.Layouts.ILayout)?.DisplayUnit
+      };
+    }
+
     public string this[string propertyName] => ValidateProperty(propertyName);
 
     public string Error => null;
