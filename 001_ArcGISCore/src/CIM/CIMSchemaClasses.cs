@@ -201,13 +201,6 @@ namespace ArcGIS.Core.CIM
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMDoubleFillScaleBar");
   }
 
-  /// <summary>A label template of a custom grid.</summary>
-  public class CIMCustomGridLabelTemplate : CIMObject
-  {
-    // Placeholder class id (name-based): the native id of this class is not given in the code.
-    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMCustomGridLabelTemplate");
-  }
-
   /// <summary>A frame that shows attachments of features.</summary>
   public class CIMAttachmentFrame : CIMObject
   {

@@ -289,14 +289,19 @@ namespace ArcGIS.Desktop.Layouts
     /// <summary>The elements of the layout and of its groups, each group before its elements.</summary>
     public IReadOnlyList<Element> GetElementsAsFlattenedList() => GetFlattenedElements().OfType<Element>().ToList();
 
+    /// <summary>The elements of kind T of the layout and of its groups.</summary>
+    internal IEnumerable<T> GetFlattenedElements<T>() where T : Element => GetFlattenedElements().OfType<T>();
+
     /// <summary>The element of that name (searched in the groups too when recurse is true), or null.</summary>
-    public IElement FindElement(string elementName, bool recurse = true)
+    public Element FindElement(string elementName, bool recurse = true)
     {
       if (string.IsNullOrEmpty(elementName))
         return null;
       var elements = recurse ? GetFlattenedElements() : GetElements();
-      return elements.FirstOrDefault(e => e?.Name == elementName);
+      return elements.FirstOrDefault(e => e?.Name == elementName) as Element;
     }
+
+    IElement IElementContainer.FindElement(string elementName, bool recurse) => FindElement(elementName, recurse);
 
     /// <summary>The elements of those names that the layout holds.</summary>
     public IReadOnlyList<Element> FindElements(IEnumerable<string> elementNames) =>
@@ -490,6 +495,13 @@ namespace ArcGIS.Desktop.Layouts
       UnselectElements(elements?.Where(e => e != null).Select(e => e.Name), true, true);
 
     public void ClearSelection() => SelectElements(new string[0], true, true);
+
+    /// <summary>Selects, in the contents of each open view of the layout, the items of its selected elements.</summary>
+    internal void SetTOCSelection()
+    {
+      foreach (var pane in LayoutsModule.GetLayoutPanes(URI))
+        pane.LayoutViewInternal?.ContentsVM?.SyncSelection();
+    }
 
     /// <summary>The engine's selection changed: the layout's selected elements follow it, and the change is told.</summary>
     internal void OnSelectionChanged(string[] elementNames)

@@ -160,7 +160,7 @@ namespace ArcGIS.Desktop.Reports
 
     internal OperationManager OperationManager => Layout.OperationManager;
 
-    public IElement FindElement(string elementName, bool recurse = true) => Layout.FindElement(elementName, recurse);
+    public Element FindElement(string elementName, bool recurse = true) => Layout.FindElement(elementName, recurse);
 
     public void SelectElements(IEnumerable<Element> elements) => Layout.SelectElements(elements);
 

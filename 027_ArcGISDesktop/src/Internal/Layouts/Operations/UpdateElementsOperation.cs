@@ -184,7 +184,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
         var payloads = new ICIMPayload[_cimElements.Length];
         for (int i = 0; i < _cimElements.Length; i++)
         {
-          payloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(_cimElements[i], CIMPayloadFormat.Xml);
+          payloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(_cimElements[i], CIMPayloadFormat.XML);
         }
 
         //Save current element copy as payloads

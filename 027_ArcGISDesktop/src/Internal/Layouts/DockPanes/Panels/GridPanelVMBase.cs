@@ -680,6 +680,15 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       get { return _gridPanelModel?.ComponentsPanel; }
     }
 
+    private string _warningMessage = "";
+
+    /// <summary>The warning shown with the grid's options (its intervals too dense to draw); empty for none.</summary>
+    public string WarningMessage
+    {
+      get => _warningMessage;
+      set => SetProperty(ref _warningMessage, value, () => WarningMessage);
+    }
+
     public bool SingleSelection { get; set; }
     public bool SingleComponentSelected
     {
