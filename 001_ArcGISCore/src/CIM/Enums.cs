@@ -1688,7 +1688,11 @@ namespace ArcGIS.Core.CIM
     SimpleNorth,
     TrueNorth,
     GridNorth,
-    MagneticNorth
+    MagneticNorth,
+    // The short names that the north arrow panel reads and writes (Grid reads as GridNorth there).
+    True,
+    Grid,
+    Magnetic
   }
 
   public enum NumericAlignment

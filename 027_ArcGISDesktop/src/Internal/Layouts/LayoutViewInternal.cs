@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
       }
 
       // unsubscribe from events sunk by this class
-			ViewerExtentChanged.Unsubscribe((this.OnViewerExtentChanged));
+			Internal.Mapping.ViewerExtentChanged.Unsubscribe((this.OnViewerExtentChanged));
 			MapViewTimeChangedEvent.Unsubscribe(OnViewerChanged);
 			MapViewRangeChangedEvent.Unsubscribe(OnViewerChanged);
 			MapViewSliderSettingsChangedEvent.Unsubscribe(OnViewerChanged);
@@ -1665,6 +1665,9 @@ namespace ArcGIS.Desktop.Internal.Layouts
       DelayedUpdateMapView(eventArgs.MapView);
     }
 
+    /// <summary>Raised when this layout view's own extent changes (panned, zoomed or resized): the grid panels redraw their overlays.</summary>
+    internal event EventHandler ViewerExtentChanged;
+
     private void OnViewerExtentChanged(ViewEventArgs eventArgs)
     {
       if (eventArgs == null)
@@ -1676,6 +1679,8 @@ namespace ArcGIS.Desktop.Internal.Layouts
         // This event also fires for the layout's own view, where only the zoom readout needs
         // updating.
         UpdateZoomReadout();
+        if (eventArgs.View == this)
+          ViewerExtentChanged?.Invoke(this, EventArgs.Empty);
         return;
       }
 

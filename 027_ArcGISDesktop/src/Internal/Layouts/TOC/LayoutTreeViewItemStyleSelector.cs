@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
     {
       // The count is raised only when an active layout view has built its contents; otherwise
       // disposing does nothing.
-      if (LayoutsModule.ActiveLayoutView?.IsContentsCreated ?? false)
+      if (LayoutsModule.ActiveLayoutView?.IsContentsInitialized ?? false)
       {
         _toc = LayoutsModule.ActiveLayoutView?.Contents?.ContentsViewModel as TOCControlViewModel;
         if (_toc != null)

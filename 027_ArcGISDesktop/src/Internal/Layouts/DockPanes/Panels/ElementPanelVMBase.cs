@@ -138,6 +138,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       await (container as ArcGIS.Desktop.Internal.Mapping.IElementContainerInternal).OperationManager.DoAsync(op);
     }
 
+    /// <summary>The attributes of a length edited in the page units of the panel's layout.</summary>
+    public ArcGIS.Desktop.Internal.Core.CommonControls.DoubleEditAttributes PageUnitAttributes => GetPageUnitAttributes(_container);
+
     /// <summary>The attributes of a value edited in the page units of the container's layout (millimeters where it has none).</summary>
     internal static ArcGIS.Desktop.Internal.Core.CommonControls.DoubleEditAttributes GetPageUnitAttributes(IElementContainer container)
     {
