@@ -516,9 +516,19 @@ namespace ArcGIS.Desktop.Layouts
       // Parts of elements that are no longer selected leave the part selection.
       _selectedParts.RemoveAll(p => !selected.Contains(p.Element));
       NotifyPropertyChanged(nameof(SelectedElements));
+      // The views that show the layout publish the change as theirs; without one it is published here.
+      var selectionChanged = SelectionChanged;
+      if (selectionChanged != null)
+      {
+        selectionChanged(this, new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
+        return;
+      }
       var layoutView = LayoutsModule.ActiveLayoutView;
       ElementSelectionChangedEvent.Publish(new ElementSelectionChangedEventArgs(layoutView?.Layout == this ? layoutView : null, this));
     }
+
+    /// <summary>Raised when the selected elements change; the layout views connect to it (as to a graphics layer's).</summary>
+    internal event EventHandler<System.Collections.Specialized.NotifyCollectionChangedEventArgs> SelectionChanged;
 
     /// <summary>The selected parts of elements (map grids, extent indicators, legend items, fields...).</summary>
     internal CIMObject[] SelectedElementParts => _selectedParts.Select(p => p.Part).ToArray();

@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Reports;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
+using LocalResources = ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
