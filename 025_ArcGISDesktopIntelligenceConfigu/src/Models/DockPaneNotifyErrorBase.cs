@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Controls;
+using ArcGIS.Desktop.Internal.Intelligence.Models;
 using System;
 using System.Collections;
 using System.Collections.Generic;

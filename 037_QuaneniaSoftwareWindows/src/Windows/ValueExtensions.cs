@@ -23,6 +23,9 @@ namespace QuaneniaSoftware.Windows
 			return -tolerance < delta && delta < tolerance;
 		}
 
+		/// <summary>Returns whether the value is zero within a tolerance of rounding error.</summary>
+		public static bool IsEffectivelyZero(this double value) => IsEffectivelyEqual(value, 0.0);
+
 		/// <summary>Returns whether the value is greater than the other, and not effectively equal to it.</summary>
 		public static bool IsEffectivelyGreaterThan(this double value, double other) => value > other && !IsEffectivelyEqual(value, other);
 

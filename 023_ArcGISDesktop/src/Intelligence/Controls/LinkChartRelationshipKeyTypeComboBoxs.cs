@@ -20,16 +20,16 @@ namespace ArcGIS.Desktop.Intelligence.Controls
     }
 
     /// <summary>
-    /// Offers three fixed choices in this order. The Custom key type is labelled with the
-    /// KeyTypeNone resource text.
+    /// Offers three fixed choices in this order: None, Entities and Foreign, each labelled with
+    /// its resource text.
     /// </summary>
     internal class LinkChartRelationshipKeyTypeComboBox : ComboBox
     {
         public LinkChartRelationshipKeyTypeComboBox()
         {
-            base.AddChild(new LinkChartRelationshipKeyTypeItem(LinkChartRelationshipKeyType.Custom, LocalResources.CreateLinkSetViewRes.KeyTypeNone));
-            base.AddChild(new LinkChartRelationshipKeyTypeItem(LinkChartRelationshipKeyType.Destination, LocalResources.CreateLinkSetViewRes.KeyTypeEntities));
-            base.AddChild(new LinkChartRelationshipKeyTypeItem(LinkChartRelationshipKeyType.Origin, LocalResources.CreateLinkSetViewRes.KeyTypeForeign));
+            base.AddChild(new LinkChartRelationshipKeyTypeItem(LinkChartRelationshipKeyType.None, LocalResources.CreateLinkSetViewRes.KeyTypeNone));
+            base.AddChild(new LinkChartRelationshipKeyTypeItem(LinkChartRelationshipKeyType.Entities, LocalResources.CreateLinkSetViewRes.KeyTypeEntities));
+            base.AddChild(new LinkChartRelationshipKeyTypeItem(LinkChartRelationshipKeyType.Foreign, LocalResources.CreateLinkSetViewRes.KeyTypeForeign));
         }
     }
 }

@@ -257,6 +257,7 @@ namespace ArcGIS.Desktop.Framework.Utilities
 			Exception,
 			PlugInMessage,
 			Insight,
+			External,
 			// The other names of the levels above.
 			ERROR = Error,
 			DEBUG = Debug,

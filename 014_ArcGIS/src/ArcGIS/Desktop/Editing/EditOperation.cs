@@ -60,6 +60,20 @@ namespace ArcGIS.Desktop.Editing
     /// <summary>Whether the operation ran and every edit succeeded.</summary>
     public bool IsSucceeded { get; private set; }
 
+    /// <summary>Whether the operation has been executed.</summary>
+    public bool IsDone => _executed;
+
+    /// <summary>Whether an edit of the operation stopped it (aborted through its context).</summary>
+    public bool IsCancelled => _edits.Any(edit => edit.Context?.IsAborted == true);
+
+    /// <summary>The token that the operation's events carry (its id).</summary>
+    public object EventToken => Guid;
+
+    private Action _onUndone;
+
+    /// <summary>Sets the action run once the operation has been undone.</summary>
+    public void SetOnUndone(Action onUndone) => _onUndone = onUndone;
+
     /// <summary>
     /// Runs the queued edits. On the worker thread they run at once (and an operation that is
     /// already running there makes this one throw); elsewhere they run on the worker thread and
@@ -230,7 +244,11 @@ namespace ArcGIS.Desktop.Editing
 
       public override string Category => EditingModule.EditCategory;
 
-      protected override Task UndoAsync() => QueuedTask.Run(() => _operation.Rewrite(true));
+      protected override async Task UndoAsync()
+      {
+        await QueuedTask.Run(() => _operation.Rewrite(true));
+        _operation._onUndone?.Invoke();
+      }
 
       protected override Task RedoAsync() => QueuedTask.Run(() => _operation.Rewrite(false));
     }

@@ -16,6 +16,10 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         /// <summary>
         /// No error.
         /// </summary>
-        None
+        None,
+        /// <summary>
+        /// A notice that only informs.
+        /// </summary>
+        Information
     }
 }

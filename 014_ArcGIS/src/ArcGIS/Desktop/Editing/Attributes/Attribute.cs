@@ -37,6 +37,9 @@ namespace ArcGIS.Desktop.Editing.Attributes
 
     public object DefaultValue { get; }
 
+    /// <summary>Whether the field takes null values.</summary>
+    public bool IsNullable { get; internal set; }
+
     /// <summary>Whether the field is the object id, global id or geometry field, which the geodatabase keeps.</summary>
     public bool IsSystemField => FieldType == FieldType.OID || FieldType == FieldType.GlobalID || FieldType == FieldType.Geometry;
 
@@ -73,6 +76,9 @@ namespace ArcGIS.Desktop.Editing.Attributes
       CurrentValue = value;
       return System.Threading.Tasks.Task.CompletedTask;
     }
+
+    /// <summary>Gives the attribute a new value (as setting <see cref="CurrentValue"/> does).</summary>
+    public void SetValue(object value) => CurrentValue = value;
 
     /// <summary>Puts back the value the rows had when they were loaded.</summary>
     internal void Cancel()

@@ -223,10 +223,10 @@ namespace ArcGIS.Desktop.Editing.Attributes
         if (!string.IsNullOrEmpty(subtypeField) && string.Equals(field.Name, subtypeField, StringComparison.OrdinalIgnoreCase))
         {
           var subtypes = definition.GetSubtypes().Select(subtype => new SubtypeValue(subtype.GetCode(), subtype.GetName())).ToList();
-          attributes.Add(new SubtypeAttribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, defaultValue, values[i], subtypes));
+          attributes.Add(new SubtypeAttribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, defaultValue, values[i], subtypes) { IsNullable = field.IsNullable });
         }
         else
-          attributes.Add(new Attribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, field.GetDomain() != null, defaultValue, values[i]));
+          attributes.Add(new Attribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, field.GetDomain() != null, defaultValue, values[i]) { IsNullable = field.IsNullable });
       }
       return attributes;
     }

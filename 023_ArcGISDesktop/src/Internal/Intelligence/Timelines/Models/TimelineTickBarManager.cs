@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
+using QuaneniaSoftware.Windows;
 using QuaneniaSoftware.Windows.Extensions;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Models
