@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Interfaces
 	internal interface IImageSourceUtilities
 	{
 		// ReSharper disable once UnusedMember.Global
-		(ImageSource graphic, ImageSource overlay, CIMColor color) GetImageSource(Row row, CIMRenderer renderer, string layerURI);
+		(ImageSource LargeSwatch, ImageSource SmallSwatch, CIMColor Color) GetImageSource(Row row, CIMRenderer renderer, string layerURI);
 
         /// <summary>
 		///     Resets all caches stored.
@@ -38,17 +38,17 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Interfaces
 
 		void ResetOverrideSymbologyCache(List<string> uris);
 
-		(ImageSource overlay, ImageSource icon, CIMColor color) GetOverrideSymbology(string uri);
+		(ImageSource LargeSwatch, ImageSource SmallSwatch, CIMColor Color) GetOverrideSymbology(string uri);
 
 		/// <summary>
 		/// Replaces the cached override symbology for the URI.
 		/// </summary>
-		void UpdateOverrideSymbologyCache(string uri, (ImageSource overlay, ImageSource icon, CIMColor color) newOverrideSymbology);
+		void UpdateOverrideSymbologyCache(string uri, (ImageSource LargeSwatch, ImageSource SmallSwatch, CIMColor Color) newOverrideSymbology);
 
 		/// <summary>
 		/// Returns the cached override symbology for the URI, building it from the symbol reference
 		/// when none is cached.
 		/// </summary>
-		Task<(ImageSource overlay, ImageSource icon, CIMColor color)> GetOrAddOverrideSymbologyCacheAsync(string uri, string newOverrideSymbolReference);
+		Task<(ImageSource LargeSwatch, ImageSource SmallSwatch, CIMColor Color)> GetOrAddOverrideSymbologyCacheAsync(string uri, string newOverrideSymbolReference);
 	}
 }

@@ -131,7 +131,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Models
 
         #region Get Imagesource and Large and Small Swatches
 
-        public (ImageSource LargeSwatch, ImageSource SmallSwatch, CIMColor color) GetOverrideSymbology(string uri)
+        public (ImageSource LargeSwatch, ImageSource SmallSwatch, CIMColor Color) GetOverrideSymbology(string uri)
         {
             return _overrideImageSourceDictionary.TryGetValue(uri, out var imageSource) ? imageSource : DefaultImageSource;
         }
