@@ -9,9 +9,9 @@ namespace ArcGIS.Desktop.Intelligence.Controls;
 /// </summary>
 internal class LinkChartLabelingLinkLabelPlacementItem : ComboBoxItem
 {
-  internal Core.CIM.LinkChartLinkLabelPlacement Value { get; }
+  internal ArcGIS.Core.CIM.LinkChartLinkLabelPlacement Value { get; }
 
-  internal LinkChartLabelingLinkLabelPlacementItem(Core.CIM.LinkChartLinkLabelPlacement labelPlacement, string text) : base(text)
+  internal LinkChartLabelingLinkLabelPlacementItem(ArcGIS.Core.CIM.LinkChartLinkLabelPlacement labelPlacement, string text) : base(text)
   {
     Value = labelPlacement;
   }
