@@ -2,6 +2,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using ArcGIS.Desktop.Intelligence.Models;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration
 {
