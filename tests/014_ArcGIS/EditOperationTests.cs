@@ -49,9 +49,12 @@ namespace Tests.ArcGISDesktopEditing
       var op = new EditOperation { ErrorMessage = "Import failed." };
       op.Callback(context => { ran.Add(1); context.Abort("The file is locked."); });
       op.Callback(context => ran.Add(2), new List<ArcGIS.Core.Data.FeatureClass>());
+      Assert.False(op.IsDone);
       Assert.False(op.Execute());
       Assert.Equal("The file is locked.", op.ErrorMessage);
       Assert.Equal(new[] { 1 }, ran);
+      Assert.True(op.IsDone);
+      Assert.True(op.IsCancelled);
     }
 
     [Fact]
