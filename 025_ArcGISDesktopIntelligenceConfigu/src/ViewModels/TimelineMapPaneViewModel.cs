@@ -25,7 +25,7 @@ using ArcGIS.Desktop.Intelligence.Configuration.Controls;
 using ArcGIS.Desktop.Intelligence.Configuration.Enums;
 using ArcGIS.Desktop.Intelligence.Configuration.Events;
 using ArcGIS.Desktop.Intelligence.Configuration.Helpers;
-using ArcGIS.Desktop.Intelligence.Configuration.Input;
+using QuaneniaSoftware.Windows.Input;
 using ArcGIS.Desktop.Intelligence.Configuration.Interfaces.Timeline;
 using ArcGIS.Desktop.Intelligence.Configuration.LocalResources;
 using ArcGIS.Desktop.Intelligence.Configuration.Models;

@@ -1,6 +1,6 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Intelligence.Configuration.Enums;
-using ArcGIS.Desktop.Intelligence.Configuration.Input;
+using QuaneniaSoftware.Windows.Input;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
