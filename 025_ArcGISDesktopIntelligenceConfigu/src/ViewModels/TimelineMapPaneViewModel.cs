@@ -40,6 +40,7 @@ using ArcGIS.Desktop.Mapping.Events;
 using ICIMBasicFeatureLayer = ArcGIS.Core.CIM.ICIMBasicFeatureLayer;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
+using DebounceDispatcher = ArcGIS.Desktop.Intelligence.Configuration.Helpers.DebounceDispatcher;
 using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 using Timeline = ArcGIS.Desktop.Internal.Mapping.Timeline;
 using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
