@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Mapping
   /// The standard colors, and the creation and conversion of colors and the colors of a color ramp.
   /// Colors are converted through RGB (0-255 per channel, alpha as a percentage 0-100).
   /// </summary>
-  public sealed class ColorFactory
+  public sealed partial class ColorFactory
   {
     private static readonly Lazy<ColorFactory> _instance = new Lazy<ColorFactory>(() => new ColorFactory());
 

@@ -61,5 +61,10 @@ namespace ArcGIS.Desktop.Internal.Core
 		IInternalMapPreview CreatePreview(Item item);
 
 		Task<SpatialReference> GetCurrentMapSpatialReferenceAsync();
+
+		/// <summary>
+		/// Opens the scene layer package wizard in its dock pane.
+		/// </summary>
+		void CreateSceneLayerWizard();
 	}
 }

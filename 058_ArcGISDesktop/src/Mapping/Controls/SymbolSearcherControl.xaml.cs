@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Mapping.Controls;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Internal.Framework.Controls;
 using StyleItemType = ArcGIS.Desktop.Mapping.StyleItemType;
 
 namespace ArcGIS.Desktop.Mapping.Controls

@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
   /// A text box for search terms. It raises Search as the text changes (SearchMode Auto) or when
   /// Enter is pressed (Manual); Escape clears it.
   /// </summary>
-  public class SearchTextBox : TextBox
+  public partial class SearchTextBox : TextBox
   {
     public static readonly RoutedEvent SearchEvent = EventManager.RegisterRoutedEvent(
       "Search", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(SearchTextBox));
