@@ -17,5 +17,24 @@ namespace ArcGIS.Desktop.Internal.Mapping
       int end = url.IndexOfAny(new[] { '/', '?', '#' }, start);
       return end < 0 ? Tuple.Create(url, string.Empty) : Tuple.Create(url.Substring(0, end), url.Substring(end));
     }
+
+    /// <summary>
+    /// The absolute address of the text, or null when it is none. When the text holds encoded fields that are to stay,
+    /// their braces are escaped, and a text that starts with one (its address is a field's value) takes the encoded field
+    /// scheme that pop-ups accept.
+    /// </summary>
+    public static Uri SafeCreate(string url, bool keepEncodedFields)
+    {
+      if (string.IsNullOrWhiteSpace(url))
+        return null;
+      url = url.Trim();
+      if (keepEncodedFields)
+      {
+        url = url.StartsWith("{", StringComparison.Ordinal)
+          ? PopupUtilities.EncodedFieldScheme + ":" + Uri.EscapeDataString(url)
+          : url.Replace("{", "%7B").Replace("}", "%7D");
+      }
+      return Uri.TryCreate(url, UriKind.Absolute, out var uri) ? uri : null;
+    }
   }
 }

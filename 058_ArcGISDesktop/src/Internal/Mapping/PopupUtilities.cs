@@ -24,6 +24,7 @@ using ArcGIS.Desktop.Internal.Mapping.Popups.Pages;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
+using HtmlAgilityPack;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
@@ -656,10 +657,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
         TraverseFlowdocumentElements<Block>((element as Section).Blocks.AsEnumerable(), visitElement, parent, param);
         return;
       }
-      if (element is Table)
+      if (element is System.Windows.Documents.Table)
       {
-        TraverseFlowdocumentElements<TableColumn>((element as Table).Columns.AsEnumerable(), visitElement, parent, param);
-        TraverseFlowdocumentElements<TableRowGroup>((element as Table).RowGroups.AsEnumerable(), visitElement, parent, param);
+        TraverseFlowdocumentElements<TableColumn>((element as System.Windows.Documents.Table).Columns.AsEnumerable(), visitElement, parent, param);
+        TraverseFlowdocumentElements<TableRowGroup>((element as System.Windows.Documents.Table).RowGroups.AsEnumerable(), visitElement, parent, param);
         return;
       }
       if (element is TableRowGroup)
