@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Mapping
   /// How a layer or table shows one of its fields: the field's name and type, and the alias,
   /// visibility, editability, highlighting and number format its CIM field description holds.
   /// </summary>
-  public class FieldDescription
+  public partial class FieldDescription
   {
     internal FieldDescription(CIMFieldDescription cimFieldDescription, FieldType type)
     {
@@ -26,6 +26,7 @@ namespace ArcGIS.Desktop.Mapping
       : this(string.IsNullOrEmpty(cimFieldDescriptionXml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(cimFieldDescriptionXml) as CIMFieldDescription,
              FieldTypeOf(fieldXml))
     {
+      _fieldXml = fieldXml;
     }
 
     private static FieldType FieldTypeOf(string fieldXml)

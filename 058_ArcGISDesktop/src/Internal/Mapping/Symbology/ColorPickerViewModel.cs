@@ -41,6 +41,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     public bool ShowCaption { get => _showCaption; set => SetProperty(ref _showCaption, value); }
 
+    private string _sharedSizeGroup;
+
+    /// <summary>The size group that pickers shown side by side share, so that they line up.</summary>
+    public string SharedSizeGroup { get => _sharedSizeGroup; set => SetProperty(ref _sharedSizeGroup, value); }
+
     /// <summary>Reads the color (and its status) into _selectedColor and _status.</summary>
     public abstract Task QueryColor();
 
