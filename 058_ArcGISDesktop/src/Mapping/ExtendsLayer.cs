@@ -1,3 +1,4 @@
+using System.Linq;
 using ArcGIS.Core.CIM;
 
 namespace ArcGIS.Desktop.Mapping
@@ -10,5 +11,9 @@ namespace ArcGIS.Desktop.Mapping
     {
       return layer?.GetDataConnection() is CIMStandardDataConnection connection && connection.WorkspaceFactory == WorkspaceFactory.FeatureService;
     }
+
+    /// <summary>The map's layer (at any depth) whose ID in the map is the given one; null when it has none.</summary>
+    public static Layer GetLayer(Map map, int layerId) =>
+      map?.GetLayersAsFlattenedList().FirstOrDefault(layer => ((ArcGIS.Desktop.Internal.Mapping.IInternalMapMember)layer).ID == layerId);
   }
 }

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Mapping
   /// A layer of a map, or a sublayer of a composite layer. Its drawing properties (visibility,
   /// transparency, scale range, expansion in the contents) are kept as the engine reports them.
   /// </summary>
-  public abstract class Layer : MapMember
+  public abstract partial class Layer : MapMember
   {
     private bool _isVisible = true;
     private bool _isExpanded;

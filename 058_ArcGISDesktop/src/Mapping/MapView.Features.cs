@@ -28,6 +28,16 @@ namespace ArcGIS.Desktop.Mapping
         MapViewInternal?.FlashFeature(((IInternalMapMember)layer).ID, oid);
     }
 
+    /// <summary>Flashes each feature of the selection (the features of its feature layers).</summary>
+    public void FlashFeature(SelectionSet selection)
+    {
+      if (selection == null || MapViewInternal == null)
+        return;
+      foreach (var pair in selection.ToDictionary<BasicFeatureLayer>())
+        foreach (long oid in pair.Value)
+          MapViewInternal.FlashFeature(((IInternalMapMember)pair.Key).ID, oid);
+    }
+
     public Task<bool> ZoomToAsync(BasicFeatureLayer layer, IEnumerable<long> oids, TimeSpan? duration = null, bool selectedOnly = false) =>
       Task.FromResult(GoToFeatures(layer, oids, true));
 
