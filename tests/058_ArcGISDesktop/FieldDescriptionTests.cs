@@ -1,4 +1,5 @@
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Mapping;
 using Xunit;
 

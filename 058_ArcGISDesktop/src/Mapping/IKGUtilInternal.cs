@@ -33,6 +33,12 @@ namespace ArcGIS.Desktop.Mapping
     string GetServiceUriFromDC(CIMDataConnection dataConnection);
 
     /// <summary>
+    /// The path of a local knowledge graph or the URL of its service, as the knowledge graph's connection names it.
+    /// </summary>
+    /// <param name="kgPathOrServiceUri">The path or service URI of the connection.</param>
+    string GetPathOrServiceUrl(Uri kgPathOrServiceUri);
+
+    /// <summary>
     /// Translates OIDs from the map space to the knowledge graph space using the predefined connection types from the KnowledgeGraphLayer instance
     /// </summary>
     /// <param name="kgLayer"></param>

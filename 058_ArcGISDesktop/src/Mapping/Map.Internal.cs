@@ -203,19 +203,24 @@ namespace ArcGIS.Desktop.Mapping
     private sealed class SurfaceZsInterop : ISurfaceZsInterop
     {
       private readonly SpatialReference _spatialReference;
+      private readonly SurfaceZsMissingHandler _missingZHandler;
       private readonly TaskCompletionSource<SurfaceZsResult> _completed = new TaskCompletionSource<SurfaceZsResult>();
 
-      internal SurfaceZsInterop(SpatialReference spatialReference) => _spatialReference = spatialReference;
+      internal SurfaceZsInterop(SpatialReference spatialReference, SurfaceZsMissingHandler missingZHandler = null)
+      {
+        _spatialReference = spatialReference;
+        _missingZHandler = missingZHandler;
+      }
 
       internal SurfaceZsResult Result { get; } = new SurfaceZsResult { Status = SurfaceZsResultStatus.InvalidState };
 
       internal Task<SurfaceZsResult> Completed => _completed.Task;
 
-      public double GetMissingInputZ() => double.NaN;
+      public double GetMissingInputZ() => _missingZHandler?.InputZ ?? double.NaN;
 
-      public double GetMissingOutputZ() => double.NaN;
+      public double GetMissingOutputZ() => _missingZHandler?.OutputZ ?? double.NaN;
 
-      public bool GetOnlyProcessingMissingInputZs() => false;
+      public bool GetOnlyProcessingMissingInputZs() => _missingZHandler?.OnlyProcessMissingZs ?? false;
 
       /// <summary>The engine's outcomes are in the order of the result's statuses.</summary>
       public void SetOutcome(SurfaceZsStatusInterop outcome) => Result.Status = (SurfaceZsResultStatus)(int)outcome;

@@ -205,12 +205,15 @@ namespace ArcGIS.Desktop.Mapping
       var layers = members.OfType<Layer>().ToList();
       var tables = members.OfType<StandaloneTable>().ToList();
       var timelines = members.OfType<Timeline>().ToList();
+      var videos = members.OfType<StandaloneVideo>().ToList();
       if (layers.Count > 0)
         LayersAddedEvent.Publish(new LayerEventsArgs(layers));
       if (tables.Count > 0)
         StandaloneTablesAddedEvent.Publish(new StandaloneTableEventArgs(tables));
       if (timelines.Count > 0)
         TimelinesAddedEvent.Publish(new TimelineEventArgs(timelines));
+      if (videos.Count > 0)
+        StandaloneVideosAddedEvent.Publish(new StandaloneVideoEventArgs(videos));
     }
 
     private static void PublishMembersRemoved(IEnumerable<MapMember> members)
@@ -218,12 +221,15 @@ namespace ArcGIS.Desktop.Mapping
       var layers = members.OfType<Layer>().ToList();
       var tables = members.OfType<StandaloneTable>().ToList();
       var timelines = members.OfType<Timeline>().ToList();
+      var videos = members.OfType<StandaloneVideo>().ToList();
       if (layers.Count > 0)
         LayersRemovedEvent.Publish(new LayerEventsArgs(layers));
       if (tables.Count > 0)
         StandaloneTablesRemovedEvent.Publish(new StandaloneTableEventArgs(tables));
       if (timelines.Count > 0)
         TimelinesRemovedEvent.Publish(new TimelineEventArgs(timelines));
+      if (videos.Count > 0)
+        StandaloneVideosRemovedEvent.Publish(new StandaloneVideoEventArgs(videos));
     }
 
     /// <summary>The member of the path in the map: a layer or table at any depth, a video, link chart or timeline.</summary>
