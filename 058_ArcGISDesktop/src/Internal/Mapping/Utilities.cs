@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// Helpers the mapping code shares: running work on the UI thread or checking for the worker
   /// thread, logging, walking the visual tree, and checking names and paths.
   /// </summary>
-  public static class Utilities
+  public static partial class Utilities
   {
     /// <summary>The layer with the URI among the layers (and, when recursive, inside their composite layers).</summary>
     public static ArcGIS.Desktop.Mapping.Layer FindLayer(System.Collections.Generic.IEnumerable<ArcGIS.Desktop.Mapping.Layer> layers, string layerURI, bool recursive) =>

@@ -310,7 +310,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
 					// before the file is written.
 					html = Regex.Unescape(html);
 
-					var filter = BrowseProjectFilter.GetFilter("esri_browseDialogFilters_browseFiles");
+					var filter = ArcGIS.Desktop.Core.BrowseProjectFilter.GetFilter("esri_browseDialogFilters_browseFiles");
 					filter.BrowsingFilesMode = true;
 					filter.Name = "html (*.html)";
 					filter.FileExtension = "*.html";
