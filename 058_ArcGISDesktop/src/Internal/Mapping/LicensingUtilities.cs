@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// The product licence level as the licensing service answers it (100 Basic, 200 Standard,
   /// 300 Advanced; no licence answers below them).
   /// </summary>
-  internal static class LicensingUtilities
+  internal static partial class LicensingUtilities
   {
     private const int c_LicensingLevel_Advanced = 300;
 
