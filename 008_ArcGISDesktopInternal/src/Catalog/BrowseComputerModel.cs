@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 
 using ESRI.ArcGIS.ItemIndex;
+using QuaneniaSoftware.Shell;
 using System.Windows;
 
 using ArcGIS.Desktop.Core;

@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ESRI.ArcGIS.ItemIndex;
+using QuaneniaSoftware.Shell;
 using System;
 using System.Collections.Generic;
 using System.IO;

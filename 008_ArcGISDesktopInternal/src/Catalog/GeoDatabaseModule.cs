@@ -69,6 +69,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
     {
       ServiceManager.Register<IInternalCatalogFindManager>(_catalogFindManager);
       RegisterOnlineItemClasses();
+      RegisterComputerItemClasses();
       return true;
     }
 
@@ -92,6 +93,14 @@ namespace ArcGIS.Desktop.Internal.Catalog
       foreach (string projectItemTypeID in new[] { "portal_bpk", "portal_mpk", "portal_mpkx", "portal_mmpk", "portal_mspk", "portal_mapx", "portal_pagx",
         "portal_task", "portal_rptx", "portal_prsx", "portal_url_webmap", "portal_url_webscene", "portal_url_weblinkchart", "portal_url_geocodingservice" })
         ItemCacheFactory.RegisterItemClass(projectItemTypeID, iiv => new OnlineProjectItem(iiv));
+    }
+
+    /// <summary>The item cache makes the computer place and the shell's well-known folders under it with the catalog's classes.</summary>
+    internal static void RegisterComputerItemClasses()
+    {
+      ItemCacheFactory.RegisterItemClass("esri_browsePlaces_Computer", iiv => new BrowseComputerModel(iiv));
+      ItemCacheFactory.RegisterItemClass("folder_wellknown", iiv => new DesktopItem(iiv));
+      ItemCacheFactory.RegisterItemClass("folder_wellknownchild", iiv => new DesktopItem(iiv));
     }
 
     protected override bool CanUnload()

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using ESRI.ArcGIS.ItemIndex;
+using QuaneniaSoftware.Shell;
 using System.Windows;
 
 using ArcGIS.Desktop.Core;

@@ -161,7 +161,7 @@ namespace ArcGIS.Desktop.Core
 
     internal long FileSize { get; set; }
 
-    internal bool IsFetching { get; private set; }
+    internal bool IsFetching { get; set; }
 
     internal bool IsFetchingCancelled { get; set; }
 

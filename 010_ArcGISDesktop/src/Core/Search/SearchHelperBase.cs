@@ -169,6 +169,8 @@ namespace ArcGIS.Desktop.Core.Search
       CurrentTypeFilter = null;
       CurrentDateModifiedFilter = null;
       CurrentDateCreatedFilter = null;
+      _dateModifiedQuery = null;
+      _dateCreatedQuery = null;
       CurrentLocationFilter = null;
       foreach (var tag in TagFilterItems)
         tag.IsChecked = false;
@@ -190,11 +192,26 @@ namespace ArcGIS.Desktop.Core.Search
 
     protected abstract string GetFormattedModifiedDateString(long time1Unix, long time2Unix);
 
-    public string DateModifiedQuery =>
-      DateBounds(CurrentDateModifiedFilter, out var from, out var to) ? GetFormattedModifiedDateString(UnixTime(from), UnixTime(to)) : string.Empty;
+    private string _dateModifiedQuery;
+    private string _dateCreatedQuery;
 
-    public string DateCreatedQuery =>
-      DateBounds(CurrentDateCreatedFilter, out var from, out var to) ? string.Format(" created:[{0} TO {1}]", UnixTime(from), UnixTime(to)) : string.Empty;
+    /// <summary>
+    /// The chosen date filter's query; a query set here (by the catalog's date controls, empty to drop
+    /// the filter) takes its place until the filters are cleared.
+    /// </summary>
+    public string DateModifiedQuery
+    {
+      get => _dateModifiedQuery ??
+        (DateBounds(CurrentDateModifiedFilter, out var from, out var to) ? GetFormattedModifiedDateString(UnixTime(from), UnixTime(to)) : string.Empty);
+      set => _dateModifiedQuery = value;
+    }
+
+    public string DateCreatedQuery
+    {
+      get => _dateCreatedQuery ??
+        (DateBounds(CurrentDateCreatedFilter, out var from, out var to) ? string.Format(" created:[{0} TO {1}]", UnixTime(from), UnixTime(to)) : string.Empty);
+      set => _dateCreatedQuery = value;
+    }
 
     /// <summary>The time span a date filter stands for; a range is written "from - to" in its DateRange.</summary>
     private static bool DateBounds(FilterItem filter, out DateTime from, out DateTime to)

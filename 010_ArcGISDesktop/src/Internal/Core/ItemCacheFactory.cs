@@ -412,6 +412,9 @@ namespace ArcGIS.Desktop.Internal.Core
 
     internal bool RenameItem(Item item, string newName) => RenameItemAsync(item, newName).GetAwaiter().GetResult();
 
+    /// <summary>An item whose data was renamed outside (its name and path already updated): the views show the new name.</summary>
+    internal void RenameItem(Item item) => TellEach(item, (c, g) => c.OnRenamed(g));
+
     internal Task RenameAliasItemAsync(Item item, string alias)
     {
       item.Alias = alias;
