@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
             var iiv = ItemInfoValue;
             iiv.catalogPath = Path;
             // The value is copied, edited and assigned back so the new path is stored.
-            ItemInfoValue = iiv;
+            SetItemInfoValue(iiv);
         }
 
         // Async version of Rename
