@@ -73,6 +73,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_databasePropertySheet"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_relationshipClassPropertySheet"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_projectItemEditMetadata"),
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_bim_module"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_catalog_BimCloudItemPropertySheet"),
       // 058 (ArcGIS.Desktop.Mapping)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_mapping"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_mapping_mapPane"),

@@ -13,6 +13,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
     {
     }
 
+    /// <summary>Takes the record the item was made from (its name, type, path and properties) again, as the item's own.</summary>
+    protected void Init(ItemInfoValue iiv) => SetItemInfoValue(iiv);
+
     /// <summary>The sheet parameters of an item that supplies its own, else null.</summary>
     public PropertySheetParams PropertySheetParams() => (this as IPropertySheetParamsProvider)?.GetParams(this);
   }

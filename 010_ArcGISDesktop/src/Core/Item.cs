@@ -341,7 +341,7 @@ namespace ArcGIS.Desktop.Core
     }
 
     /// <summary>Adds children; with <paramref name="replace"/> they replace the children there were.</summary>
-    internal void AddRangeToChildren(List<Item> items, bool replace = false)
+    internal void AddRangeToChildren(IEnumerable<Item> items, bool replace = false)
     {
       lock (_childrenLock)
       {

@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
             var httpInfo = new ForgeConnectionServiceContract.HttpParamInfo();
             var paramInfo = httpInfo;
 
-            GeoDatabaseModule.ForgeService.GetProjects(ref paramInfo, hubId, out string json, out int statusCode, out string expiresIn);
+            BimConnectionModule.ForgeConnectionService.GetProjects(ref paramInfo, hubId, out string json, out int statusCode, out string expiresIn);
 
             // Each loop pass handles one page, and a non-200 status on any page ends the listing
             // quietly.
@@ -144,7 +144,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
                 // Starts again from the original request parameters, because the previous call may
                 // have changed paramInfo through ref.
                 paramInfo = httpInfo;
-                GeoDatabaseModule.ForgeService.FetchNextGroup(ref paramInfo, nextLink, out json, out statusCode, out expiresIn);
+                BimConnectionModule.ForgeConnectionService.FetchNextGroup(ref paramInfo, nextLink, out json, out statusCode, out expiresIn);
             }
         }
 

@@ -15,13 +15,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
     {
     }
 
-    /// <summary>The connection, added to the container; null when no path is given.</summary>
+    /// <summary>The connection to the BIM 360 cloud, added to the container; null when no path is given.</summary>
     public override Item CreateItem(string name, string path, string containerType, string data)
     {
       if (string.IsNullOrEmpty(path))
         return null;
-      Item item = CreateItemPrototype(name, path, containerType, data);
-      item.ContainerType = ContainerTypeName;
+      Item item = new Bim360ConnectionProjectItem(name, path);
       Add(item);
       return item;
     }

@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
     /// The same lazy caching applies here: a null lookup result is not kept and is retried on the
     /// next access.
     /// </summary>
-    public static Bim360Cloud Bim360 => _bim360 ??= BimCloudManager.Current.GetBimCloud(BimCloudManager.BimCloudType.BIM360) as Bim360Cloud;
+    public static Bim360Cloud Bim360 => _bim360 ??= ArcGIS.Desktop.Catalog.BimCloudConnections.BimCloudManager.Current.GetBimCloud(ArcGIS.Desktop.Catalog.BimCloudConnections.BimCloudManager.BimCloudType.BIM360) as Bim360Cloud;
 
     private static IItemInfoService _itemInfoService;
     public static IItemInfoService ItemInfoService => _itemInfoService ??= ServiceManager.Find<IItemInfoService>();
@@ -1029,7 +1029,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.APIConnections
 
     private async Task<bool> HandleSupportFiles(Bim360CloudFileItem bim360File, string parentItemPath, CancelableProgressorSource ProgressorSource, bool checkVersion = false)
     {
-      HttpParamInfo hpi = new HttpParamInfo();
+      ForgeConnectionServiceContract.HttpParamInfo hpi = new ForgeConnectionServiceContract.HttpParamInfo();
       var cancelled = false;
       var parentFileNameRoot = Path.GetFileNameWithoutExtension(parentItemPath);
       var parentFileDir = Path.GetDirectoryName(parentItemPath);
