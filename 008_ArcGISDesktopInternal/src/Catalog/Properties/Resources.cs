@@ -355,6 +355,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.Properties {
             }
         }
         
+        public static string SelectStagingFolder {
+            get {
+                return GetResourceString("SelectStagingFolder");
+            }
+        }
+        
         public static string SelectFolderConnectionTitle {
             get {
                 return GetResourceString("SelectFolderConnectionTitle");
