@@ -61,5 +61,10 @@ namespace ArcGIS.Desktop.Internal.Core
 		IInternalMapPreview CreatePreview(Item item);
 
 		Task<SpatialReference> GetCurrentMapSpatialReferenceAsync();
+
+		/// <summary>
+		/// Opens the wizard that creates a scene layer package.
+		/// </summary>
+		void CreateSceneLayerWizard();
 	}
 }
