@@ -23,8 +23,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
             int returnValue = 0;
 
-            var entityX = x as EntityInfoModel;
-            var entityY = y as EntityInfoModel;
+            var entityX = x as FilteredFindPaths.EntityInfoModel;
+            var entityY = y as FilteredFindPaths.EntityInfoModel;
             if (entityX != null && entityY != null)
             {
                 returnValue = CompareEntities(entityX, entityY);
@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// A row in search mode stays at the bottom because the descending flip applies only to the
         /// regular comparison. Any SortMemberPath not listed here throws NotSupportedException.
         /// </summary>
-        private int CompareEntities(EntityInfoModel entityX, EntityInfoModel entityY)
+        private int CompareEntities(FilteredFindPaths.EntityInfoModel entityX, FilteredFindPaths.EntityInfoModel entityY)
         {
             int returnValue = 0;
 

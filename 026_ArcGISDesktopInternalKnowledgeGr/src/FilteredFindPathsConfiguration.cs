@@ -20,10 +20,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   {
     #region Properties
 
-    private ObservableCollection<EntityInfoModel> _sourceEntities;
+    private ObservableCollection<FilteredFindPaths.EntityInfoModel> _sourceEntities;
     private ListCollectionView _sourceEntitiesView;
 
-    private ObservableCollection<EntityInfoModel> _targetEntities;
+    private ObservableCollection<FilteredFindPaths.EntityInfoModel> _targetEntities;
     private ListCollectionView _targetEntitiesView;
 
     private ObservableCollection<PathFilterInfoModel> _pathFilters;
@@ -710,8 +710,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       // see non-null instances.
       System.Windows.Application.Current.Dispatcher.Invoke(() =>
       {
-        _sourceEntities = new ObservableCollection<EntityInfoModel>();
-        _targetEntities = new ObservableCollection<EntityInfoModel>();
+        _sourceEntities = new ObservableCollection<FilteredFindPaths.EntityInfoModel>();
+        _targetEntities = new ObservableCollection<FilteredFindPaths.EntityInfoModel>();
         _pathFilters = new ObservableCollection<PathFilterInfoModel>();
         _traversalDirections = new ObservableCollection<TraversalDirectionInfoModel>();
         _timeEvents = new ObservableCollection<TimeEventInfoModel>();
@@ -752,7 +752,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// Add the item to the sourceEntitiesView's source collection.
     /// </summary>
     /// <param name="entity">The item to be added.</param>
-    public void AddSourceEntity(EntityInfoModel entity)
+    public void AddSourceEntity(FilteredFindPaths.EntityInfoModel entity)
     {
       System.Windows.Application.Current.Dispatcher.Invoke(() =>
       {
@@ -804,7 +804,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// Removes the specified source entity from the underlying collection managed by sourceEntitiesView.
     /// </summary>
     /// <param name="entity">The item to be removed.</param>
-    public void RemoveSourceEntity(EntityInfoModel entity)
+    public void RemoveSourceEntity(FilteredFindPaths.EntityInfoModel entity)
     {
       System.Windows.Application.Current.Dispatcher.Invoke(() =>
       {
@@ -825,7 +825,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// <param name="baseEntity">The item to be added before baseEntity.</param>
     /// <param name="newEntity">The item to be added.</param>
     /// <param name="removeBaseEntity">Boolean value to control removal of the baseEntity</param>
-    public void InsertSourceEntity(EntityInfoModel baseEntity, EntityInfoModel newEntity, bool removeBaseEntity)
+    public void InsertSourceEntity(FilteredFindPaths.EntityInfoModel baseEntity, FilteredFindPaths.EntityInfoModel newEntity, bool removeBaseEntity)
     {
       System.Windows.Application.Current.Dispatcher.Invoke(() =>
       {
@@ -852,7 +852,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// </summary>
     /// <param name="predicate">Predicate specifying filter condition.</param>
     /// <returns>True if the item was found; otherwise, false.</returns>
-    public bool GetSourceEntityExists(Predicate<EntityInfoModel> predicate)
+    public bool GetSourceEntityExists(Predicate<FilteredFindPaths.EntityInfoModel> predicate)
     {
       bool result = false;
 
@@ -860,7 +860,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       {
         lock (_sourceEntitiesLock)
         {
-          EntityInfoModel entity = _sourceEntities.FirstOrDefault(ent => predicate(ent));
+          FilteredFindPaths.EntityInfoModel entity = _sourceEntities.FirstOrDefault(ent => predicate(ent));
 
           result = entity != null;
         }
@@ -873,7 +873,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// Add the item to the targetEntitiesView's source collection.
     /// </summary>
     /// <param name="entity">The item to be added.</param>
-    public void AddTargetEntity(EntityInfoModel entity)
+    public void AddTargetEntity(FilteredFindPaths.EntityInfoModel entity)
     {
       System.Windows.Application.Current.Dispatcher.Invoke(() =>
       {
@@ -920,7 +920,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// Removes the specified target entity from the underlying collection managed by targetEntitiesView.
     /// </summary>
     /// <param name="entity">The item to be removed.</param>
-    public void RemoveTargetEntity(EntityInfoModel entity)
+    public void RemoveTargetEntity(FilteredFindPaths.EntityInfoModel entity)
     {
       System.Windows.Application.Current.Dispatcher.Invoke(() =>
       {
@@ -941,7 +941,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// <param name="baseEntity">The item to be added before baseEntity.</param>
     /// <param name="newEntity">The item to be added.</param>
     /// <param name="removeBaseEntity">Boolean value to control removal of the baseEntity</param>
-    public void InsertTargetEntity(EntityInfoModel baseEntity, EntityInfoModel newEntity, bool removeBaseEntity)
+    public void InsertTargetEntity(FilteredFindPaths.EntityInfoModel baseEntity, FilteredFindPaths.EntityInfoModel newEntity, bool removeBaseEntity)
     {
       System.Windows.Application.Current.Dispatcher.Invoke(() =>
       {
@@ -964,7 +964,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// </summary>
     /// <param name="predicate">Predicate specifying filter condition.</param>
     /// <returns>True if the item was found; otherwise, false.</returns>
-    public bool GetTargetEntityExists(Predicate<EntityInfoModel> predicate)
+    public bool GetTargetEntityExists(Predicate<FilteredFindPaths.EntityInfoModel> predicate)
     {
       bool result = false;
 
@@ -972,7 +972,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       {
         lock (_targetEntitiesLock)
         {
-          EntityInfoModel entity = _targetEntities.FirstOrDefault(ent => predicate(ent));
+          FilteredFindPaths.EntityInfoModel entity = _targetEntities.FirstOrDefault(ent => predicate(ent));
 
           result = entity != null;
         }
@@ -1400,16 +1400,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             // Search-mode rows are taken out separately so that each list ends with exactly one
             // search row after the swap. The IsSourceEntity flag is reset on every moved item to
             // match its new list.
-            List<EntityInfoModel> targetEntities =
+            List<FilteredFindPaths.EntityInfoModel> targetEntities =
               _sourceEntities.Where(ent => !ent.IsInSearchMode).ToList();
 
-            EntityInfoModel searchModeTargetEntity =
+            FilteredFindPaths.EntityInfoModel searchModeTargetEntity =
               _sourceEntities.FirstOrDefault(ent => ent.IsInSearchMode);
 
-            List<EntityInfoModel> sourceEntities =
+            List<FilteredFindPaths.EntityInfoModel> sourceEntities =
               _targetEntities.Where(ent => !ent.IsInSearchMode).ToList();
 
-            EntityInfoModel searchModeSourceEntity =
+            FilteredFindPaths.EntityInfoModel searchModeSourceEntity =
               _targetEntities.FirstOrDefault(ent => ent.IsInSearchMode);
 
             _sourceEntities.Clear();
@@ -1442,9 +1442,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// <summary>
     /// Returns a snapshot copy taken under the lock. Later changes to the list do not affect it.
     /// </summary>
-    public List<EntityInfoModel> GetSourceEntities()
+    public List<FilteredFindPaths.EntityInfoModel> GetSourceEntities()
     {
-      List<EntityInfoModel> result = new List<EntityInfoModel>();
+      List<FilteredFindPaths.EntityInfoModel> result = new List<FilteredFindPaths.EntityInfoModel>();
 
       lock (_sourceEntitiesLock)
       {
@@ -1454,9 +1454,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       return result;
     }
 
-    public List<EntityInfoModel> GetTargetEntities()
+    public List<FilteredFindPaths.EntityInfoModel> GetTargetEntities()
     {
-      List<EntityInfoModel> result = new List<EntityInfoModel>();
+      List<FilteredFindPaths.EntityInfoModel> result = new List<FilteredFindPaths.EntityInfoModel>();
 
       lock (_targetEntitiesLock)
       {
@@ -2083,7 +2083,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       {
         foreach (var originEntity in cimFilteredFindPathsConfiguration.OriginEntities)
         {
-          EntityInfoModel se = new EntityInfoModel(workspaceConnection);
+          FilteredFindPaths.EntityInfoModel se = new FilteredFindPaths.EntityInfoModel(workspaceConnection);
           se.IsSourceEntity = true;
           se.Type = originEntity.EntityTypeName;
           se.Id = originEntity.ID;
@@ -2125,7 +2125,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       {
         foreach (var destinationEntity in cimFilteredFindPathsConfiguration.DestinationEntities)
         {
-          EntityInfoModel de = new EntityInfoModel(workspaceConnection);
+          FilteredFindPaths.EntityInfoModel de = new FilteredFindPaths.EntityInfoModel(workspaceConnection);
           de.IsSourceEntity = false;
           de.Type = destinationEntity.EntityTypeName;
           de.Id = destinationEntity.ID;

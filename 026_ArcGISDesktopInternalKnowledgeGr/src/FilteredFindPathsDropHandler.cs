@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						// block it.
 						if (!_viewModel.CurrentConfiguration.GetSourceEntityExists(ent => (ent.Type == entity.Type) && (ent.OId == entity.ObjectID) && ent.IsInInstanceMode))
 						{
-							EntityInfoModel model = new EntityInfoModel(_viewModel.WorkspaceConnection)
+							FilteredFindPaths.EntityInfoModel model = new FilteredFindPaths.EntityInfoModel(_viewModel.WorkspaceConnection)
 							{
 								Type = entity.Type,
 								DisplayName = entity.DisplayExpressionValue,
@@ -207,7 +207,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					{
 						if (!_viewModel.CurrentConfiguration.GetTargetEntityExists(ent => (ent.Type == entity.Type) && (ent.OId == entity.ObjectID) && ent.IsInInstanceMode))
 						{
-							EntityInfoModel model = new EntityInfoModel(_viewModel.WorkspaceConnection)
+							FilteredFindPaths.EntityInfoModel model = new FilteredFindPaths.EntityInfoModel(_viewModel.WorkspaceConnection)
 							{
 								Type = entity.Type,
 								DisplayName = entity.DisplayExpressionValue,

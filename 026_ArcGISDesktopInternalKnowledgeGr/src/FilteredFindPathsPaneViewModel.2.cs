@@ -50,9 +50,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     private ObservableCollection<TypeFilterGroupInfoModel> _timeEventsTypeFilters = new ObservableCollection<TypeFilterGroupInfoModel>();
 
-    private ObservableCollection<EntityInfoModel> _selectedSourceEntities = new ObservableCollection<EntityInfoModel>();
+    private ObservableCollection<FilteredFindPaths.EntityInfoModel> _selectedSourceEntities = new ObservableCollection<FilteredFindPaths.EntityInfoModel>();
     private object _selectedSourceEntitiesLock = new object();
-    private ObservableCollection<EntityInfoModel> _selectedTargetEntities = new ObservableCollection<EntityInfoModel>();
+    private ObservableCollection<FilteredFindPaths.EntityInfoModel> _selectedTargetEntities = new ObservableCollection<FilteredFindPaths.EntityInfoModel>();
     private object _selectedTargetEntitiesLock = new object();
     private ObservableCollection<PathFilterInfoModel> _selectedPathFilters = new ObservableCollection<PathFilterInfoModel>();
     private object _selectedPathFiltersLock = new object();
@@ -460,12 +460,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// <summary>
     /// The Selected Source Entities list.
     /// </summary>
-    public ObservableCollection<EntityInfoModel> SelectedSourceEntities => _selectedSourceEntities;
+    public ObservableCollection<FilteredFindPaths.EntityInfoModel> SelectedSourceEntities => _selectedSourceEntities;
 
     /// <summary>
     /// The Selected Target Entities list.
     /// </summary>
-    public ObservableCollection<EntityInfoModel> SelectedTargetEntities => _selectedTargetEntities;
+    public ObservableCollection<FilteredFindPaths.EntityInfoModel> SelectedTargetEntities => _selectedTargetEntities;
 
     /// <summary>
     /// A search string to use to filter the entity types list.

@@ -598,7 +598,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
               if (!alreadyExists)
               {
-                var newModel = new EntityInfoModel(_workspaceConnection)
+                var newModel = new FilteredFindPaths.EntityInfoModel(_workspaceConnection)
                 {
                   Type = selectedItem.Type,
                   DisplayName = selectedItem.DisplayExpressionValue,
@@ -624,7 +624,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
               if (!alreadyExists)
               {
-                var newModel = new EntityInfoModel(_workspaceConnection)
+                var newModel = new FilteredFindPaths.EntityInfoModel(_workspaceConnection)
                 {
                   Type = selectedItem.Type,
                   DisplayName = selectedItem.DisplayExpressionValue,

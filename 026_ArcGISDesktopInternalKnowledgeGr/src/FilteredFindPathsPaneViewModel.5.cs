@@ -156,10 +156,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         // The filter's owner decides the value lookup. Entities always query in
                         // type mode, and path filters only when they target entities. If neither
                         // applies, an empty type is passed.
-                        if (_currentItem is EntityInfoModel)
+                        if (_currentItem is FilteredFindPaths.EntityInfoModel)
                         {
                             newIsInTypeMode = true;
-                            newType = (_currentItem as EntityInfoModel).Type;
+                            newType = (_currentItem as FilteredFindPaths.EntityInfoModel).Type;
                         }
                         else if (_currentItem is PathFilterInfoModel)
                         {
@@ -375,10 +375,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         bool newIsInTypeMode = true;
                         string newType = string.Empty;
 
-                        if (_currentItem is EntityInfoModel)
+                        if (_currentItem is FilteredFindPaths.EntityInfoModel)
                         {
                             newIsInTypeMode = true;
-                            newType = (_currentItem as EntityInfoModel).Type;
+                            newType = (_currentItem as FilteredFindPaths.EntityInfoModel).Type;
                         }
                         else if (_currentItem is PathFilterInfoModel)
                         {
@@ -565,14 +565,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     var sourceEntities = _currentConfiguration.GetSourceEntities();
                     // Type-mode entities are counted by query. Each instance-mode entity counts as
                     // one.
-                    List<EntityInfoModel> typeModeSourceEntities = sourceEntities.Where(se => se.IsInTypeMode).ToList();
+                    List<FilteredFindPaths.EntityInfoModel> typeModeSourceEntities = sourceEntities.Where(se => se.IsInTypeMode).ToList();
                     int instanceModeSourceEntitiesCount = sourceEntities.Count(se => se.IsInInstanceMode);
                     // The set removes duplicate types. Two type-mode rows of the same type are
                     // counted once.
                     sourceTypes = new HashSet<string>(typeModeSourceEntities.Select(te => te.Type));
 
                     var targetEntities = _currentConfiguration.GetTargetEntities();
-                    List<EntityInfoModel> typeModeTargetEntities = targetEntities.Where(se => se.IsInTypeMode).ToList();
+                    List<FilteredFindPaths.EntityInfoModel> typeModeTargetEntities = targetEntities.Where(se => se.IsInTypeMode).ToList();
                     int instanceModeTargetEntitiesCount = targetEntities.Count(se => se.IsInInstanceMode);
                     targetTypes = new HashSet<string>(typeModeTargetEntities.Select(te => te.Type));
 
