@@ -156,7 +156,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         protected internal override void Fetch(ArcGIS.Desktop.Internal.Core.BrowseConcerns concerns)
         {
             // The service call below blocks, so fetching must never run on the UI thread.
-            ArcGIS.Desktop.KnowledgeGraph.Utilities.ThreadHelper.EnsureWorkerThread();
+            Utilities.ThreadHelper.EnsureWorkerThread();
 
             base.Fetch(concerns);
 

@@ -308,7 +308,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             // or ones without a connection, leave the click with no effect.
             if (parentInvestigationItem.ProjectItem is KnowledgeGraphInvestigationProjectItem dmvConfigProjItem && dmvConfigProjItem.DataConnection != null)
             {
-                var serviceURI = ArcGIS.Desktop.KnowledgeGraph.Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(dmvConfigProjItem.DataConnection);
+                var serviceURI = Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(dmvConfigProjItem.DataConnection);
                 // An open designer for the same service URI is reused, so one service never gets
                 // two designer panes from this command.
                 var existingDesigner = FrameworkApplication.Panes.Find(KnowledgeGraphConstants.DataModelDesignerViewID)

@@ -214,7 +214,7 @@ namespace ArcGIS.Desktop.Core
     protected internal virtual string GetRepairPath() => Path;
 
     /// <summary>Points a broken item at a new path; true when the path exists.</summary>
-    internal bool Repair(string newPath)
+    public virtual bool Repair(string newPath)
     {
       if (string.IsNullOrEmpty(newPath) || !(File.Exists(newPath) || Directory.Exists(newPath)))
         return false;
@@ -341,7 +341,7 @@ namespace ArcGIS.Desktop.Core
     }
 
     /// <summary>Adds children; with <paramref name="replace"/> they replace the children there were.</summary>
-    internal void AddRangeToChildren(List<Item> items, bool replace = false)
+    internal void AddRangeToChildren(IEnumerable<Item> items, bool replace = false)
     {
       lock (_childrenLock)
       {
