@@ -214,7 +214,7 @@ namespace ArcGIS.Desktop.Core
     protected internal virtual string GetRepairPath() => Path;
 
     /// <summary>Points a broken item at a new path; true when the path exists.</summary>
-    internal bool Repair(string newPath)
+    public virtual bool Repair(string newPath)
     {
       if (string.IsNullOrEmpty(newPath) || !(File.Exists(newPath) || Directory.Exists(newPath)))
         return false;
