@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         #endregion
 
         #region Query UI Display
-        internal static string QueryTravelModeContextDisplayName(CIMNetworkTravelModeDefinitionContext? travelModeCtxt, bool verbose)
+        internal static string QueryTravelModeContextDisplayName(CIMNetworkTravelModeDefinitionContext? travelModeCtxt, bool verbose = false, bool useLowercase = false)
         {
             var tmSourceType = TravelModeSourceTypeEnumConverter(travelModeCtxt?.SourceType);
             // Only network dataset sources get the generic name when the travel mode name is
@@ -253,17 +253,17 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
             // fall back on the context name or its own generic text.
             var tmName = QueryTravelModeDisplayName(travelModeCtxt, tmSourceType == NDTravelModeContextSourceType.NetworkDataset);
             var ctxtName = travelModeCtxt?.Name ?? string.Empty;
-            return QueryTravelModeContextDisplayName(tmSourceType, tmName, ctxtName, verbose);
+            return QueryTravelModeContextDisplayName(tmSourceType, tmName, ctxtName, verbose, useLowercase);
         }
 
-        internal static string QueryTravelModeContextDisplayName(TravelModeQueryContextData tmqctxtData, bool verbose)
+        internal static string QueryTravelModeContextDisplayName(TravelModeQueryContextData tmqctxtData, bool verbose = false, bool useLowercase = false)
         {
             var tmSourceType = tmqctxtData.ContextSourceType;            
             var tmName = tmqctxtData.TravelModeName;
             var ctxtName = tmqctxtData.ContextName;
             // Unlike the CIM overload, this always asks for the generic name when the travel mode
             // name is empty, whatever the source type.
-            return QueryTravelModeContextDisplayName(tmSourceType, QueryTravelModeDisplayName(tmSourceType, tmName, true), ctxtName, verbose);
+            return QueryTravelModeContextDisplayName(tmSourceType, QueryTravelModeDisplayName(tmSourceType, tmName, true), ctxtName, verbose, useLowercase);
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         /// abbreviated network dataset and layer output uses the raw name. Unknown source types
         /// give an empty string.
         /// </summary>
-        internal static string QueryTravelModeContextDisplayName(NDTravelModeContextSourceType ndtmSourceType, string? tmName, string? ctxtName, bool verbose)
+        internal static string QueryTravelModeContextDisplayName(NDTravelModeContextSourceType ndtmSourceType, string? tmName, string? ctxtName, bool verbose = false, bool useLowercase = false)
         {
             var hasTMName = !string.IsNullOrEmpty(tmName);
             var hasCtxtName = !string.IsNullOrEmpty(ctxtName);
@@ -305,7 +305,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
                     break;
             }
 
-            return displayName;
+            return useLowercase ? displayName.ToLower(System.Globalization.CultureInfo.CurrentUICulture) : displayName;
         }
         internal static string QueryTravelModeDisplayName(CIMNetworkTravelModeDefinitionContext? travelModeCtxt, bool useGenericNameIfEmpty)
         {

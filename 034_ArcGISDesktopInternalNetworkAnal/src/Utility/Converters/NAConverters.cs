@@ -390,10 +390,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
                 case ArcGIS.Core.CIM.NDSRendererTarget.Turns:
                     desc = NetworkDatasetLayerRendererRes.RendererTarget_Turns;
                     break;
-                case ArcGIS.Core.CIM.NDSRendererTarget.TempLocTraffic:
+                case ArcGIS.Core.CIM.NDSRendererTarget.Traffic:
                     desc = NetworkDatasetLayerRendererRes.RendererTarget_Traffic;
                     break;
-                case ArcGIS.Core.CIM.NDSRendererTarget.TempLocDirtyAreas:
+                case ArcGIS.Core.CIM.NDSRendererTarget.DirtyAreas:
                     desc = NetworkDatasetLayerRendererRes.RendererTarget_DirtyAreas;
                     break;
                 default:
