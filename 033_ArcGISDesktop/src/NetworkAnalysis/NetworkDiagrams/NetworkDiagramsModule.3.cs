@@ -381,7 +381,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
         // Safe() guards against a null layer list; with no diagram layers an empty array is passed
         // to the zoom.
         var diagramLayers = mapView.Map.GetLayersAsFlattenedList().Safe().OfType<DiagramLayer>();
-        mapView.ZoomToLayers(diagramLayers.ToArray());
+        mapView.GotoLayer(diagramLayers.ToArray());
       }
     }
 

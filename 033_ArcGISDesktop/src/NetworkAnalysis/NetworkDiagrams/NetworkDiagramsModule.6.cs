@@ -149,17 +149,26 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
           {
             using (var ps = new ProgressorSource(progressorSource))
             {
-              // Reset before OpenDiagram runs, so a map left over from an earlier call is never
-              // mistaken for the new one.
-              this.newMap = null;
+              Map newMap = null;
 
-              await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(OpenDiagram, ps.Progressor);
+              await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+              {
+                // The diagram map gets a unique name, the diagram, and the user's background color.
+                newMap = MappingInternal.CreateNewMap(MapViewingMode.Map, MapType.NetworkDiagram, false, Current.CreateUniqueDiagramMapName(diagramName));
+                if (newMap != null)
+                {
+                  Current.AddDiagramToMap(newMap, unLayerURI, diagramName);
+                  CIMMap mapDef = newMap.GetDefinition();
+                  mapDef.BackgroundColor = CIMColor.GetColorObject(Settings.Default.DefaultBackgroundColor);
+                  newMap.SetDefinition(mapDef);
+                }
+              }, ps.Progressor);
 
-              if (this.newMap != null)
+              if (newMap != null)
               {
                 // Only the first diagram layer of the new map gets its layer consistency marked as
                 // checked and is passed to the post processes.
-                var oldDiagramLayer = this.newMap.Layers?.FirstOrDefault(layer => NetworkDiagramsUtil.IsDiagramLayer(layer));
+                var oldDiagramLayer = newMap.Layers?.FirstOrDefault(layer => NetworkDiagramsUtil.IsDiagramLayer(layer));
                 if (oldDiagramLayer as IInternalDiagramLayer is IInternalDiagramLayer tempInternalDiagramLayer)
                   tempInternalDiagramLayer.SetLayersConsistencyChecked(true);
 
@@ -170,7 +179,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
                 // create the diagram.
                 if (!postProcesses.IsNullOrEmpty())
                   await NetworkDiagramsModule.PostProcess(oldDiagramLayer as DiagramLayer, diagramTemplateName, postProcesses);
-                NetworkDiagramsModule.MappingInternal.OpenMapView(this.newMap.URI, MapViewingMode.Map);
+                NetworkDiagramsModule.MappingInternal.OpenMapView(newMap.URI, MapViewingMode.Map);
 
               }
             }

@@ -29,9 +29,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 
     internal static IEnumerable<T> Safe<T>(this IEnumerable<T> items) => items ?? Enumerable.Empty<T>();
 
-    internal static bool IsDiagramLayer(Layer layer) => layer is DiagramLayer;
+    internal static bool IsDiagramLayer(MapMember layer) => layer is DiagramLayer;
 
-    internal static bool IsNetworkLayer(Layer layer) => layer is UtilityNetworkLayer || layer is TraceNetworkLayer;
+    internal static bool IsNetworkLayer(MapMember layer) => layer is UtilityNetworkLayer || layer is TraceNetworkLayer;
 
     /// <summary>A layer that diagrams are made from or shown in: a network layer or a diagram layer.</summary>
     internal static bool IsDiagramContextLayer(Layer layer) => IsNetworkLayer(layer) || IsDiagramLayer(layer);

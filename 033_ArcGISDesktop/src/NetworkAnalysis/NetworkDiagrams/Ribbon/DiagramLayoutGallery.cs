@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon {
 				LargeImage = SmallImage = null;
 				Tooltip = "";
 			} else {
-				SmallImage = LargeImage = (ItemCollection[SelectedIndex] as GalleryItem).IconLarge;
+				SmallImage = LargeImage = (ItemCollection[SelectedIndex] as GalleryItem).Icon;
 				Tooltip = (ItemCollection[SelectedIndex] as GalleryItem).Tooltip;
 			}
 		}

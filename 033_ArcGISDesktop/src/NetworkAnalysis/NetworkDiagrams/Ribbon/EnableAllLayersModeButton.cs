@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon
 			if (diagram != null) {
 				diagram.AllLayersMode = allLayersMode;
 				IsChecked = allLayersMode;
-				if (IsChecked) {
+				if (IsChecked == true) {
 					FrameworkApplication.State.Activate("esri_networkdiagrams_allLayersModeState");
 				}
 				else {
@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon
 				try {
 					// The sublayers are replaced only after the mode and the framework state have
 					// been set.
-					NetworkDiagramsModule.ReplaceDiagramSubLayersAsync(NetworkDiagramsModule.NetworkDiagramContext?.ActiveDiagramLayer, string.Empty, diagram.IsStored, IsChecked);
+					NetworkDiagramsModule.ReplaceDiagramSubLayersAsync(NetworkDiagramsModule.NetworkDiagramContext?.ActiveDiagramLayer, string.Empty, diagram.IsStored, IsChecked == true);
 				}
 				catch (Exception ex) {
 					System.Diagnostics.Trace.WriteLine("--- EnableAllLayersModeButton.ApplyAsync() failed ---");
