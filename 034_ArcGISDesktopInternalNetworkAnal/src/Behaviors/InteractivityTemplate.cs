@@ -1,5 +1,6 @@
 using System.Windows;
-using System.Windows.Interactivity;
+using Microsoft.Xaml.Behaviors;
+using TriggerBase = Microsoft.Xaml.Behaviors.TriggerBase;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Behaviors
 {

@@ -2,7 +2,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Interactivity;
+using Microsoft.Xaml.Behaviors;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Behaviors
 {
