@@ -32,5 +32,6 @@ namespace ArcGIS.Core.Internal.CIM
     DATA32,
     DATA36,
     UNKNOWN,
+    PT_MIXED,
   }
 }
