@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     private readonly IRasterFunctionEditor _nativeEditor;
     private RasterFunctionsRegistry _registry;
 
-    private RFxEditorProxy(IRasterFunctionEditor nativeEditor, RasterFunctionsRegistry registry)
+    internal RFxEditorProxy(IRasterFunctionEditor nativeEditor, RasterFunctionsRegistry registry)
     {
       _nativeEditor = nativeEditor;
       _registry = registry;
