@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
   /// The public options class validates and clamps values before they reach these setters; the
   /// defaults below apply only while the engine holds no value for a key.
   /// </summary>
-  public sealed partial class DataSourcesRasterModule
+  public sealed partial class DataSourcesRasterModule : IRasterSettingsInternal
   {
     #region Raster settings store
 
