@@ -99,8 +99,8 @@ namespace ArcGIS.Desktop.Charts
           new DelayedInvoker(200).InvokeTask(async () =>
           {
             var theSymbol = await ChartUtils.GetSymbol(_symbol.Symbol, null, 1.0);
-            byte[] sym = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(theSymbol.Symbol);
-            var pBuffer = SymbolUtil.GenerateStyleItemPreviewBuffer(sym, 16, 16);
+            string sym = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(theSymbol.Symbol);
+            var pBuffer = SymbolUtil.GenerateStyleItemPreviewBuffer(sym, new ArcGIS.Desktop.Internal.Mapping.PatchShapeArgs { patchHeight = 16, patchWidth = 16 });
             // A null or empty buffer leaves the previous preview image in place.
             if (pBuffer != null && pBuffer.GetSize() != 0)
               SymbolImage = BitmapUtil.CreateBitmapFromBuffer(pBuffer.GetBuffer(), pBuffer.GetSize(), 16, 16);
