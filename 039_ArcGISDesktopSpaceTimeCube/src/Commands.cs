@@ -1,10 +1,8 @@
-using ArcGIS.Desktop.DataSourcesRaster.MosaicDataset.SchemaEditor;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.SDGCommon;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.SpaceTimeCube.LocalResources;
 using System;

@@ -280,12 +280,14 @@ namespace ArcGIS.Desktop.Framework
         editBox.SetBinding(System.Windows.Controls.TextBox.TextProperty, new Binding(nameof(EditBox.Text)) { Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
       else if (element is BarPopupButton popupButton)
         popupButton.SetBinding(QuaneniaSoftware.Windows.Controls.Bars.Primitives.BarPopupButtonBase.LabelProperty, new Binding(nameof(PlugIn.Caption)));
-      else if (element is ContentControl customControl && plugIn is CustomControl)
+      else if (element is ContentControl customControl && plugIn is CustomControl custom)
       {
         Record record = FindCommand(id);
         System.Xml.Linq.XElement content = record.GetContent().Elements().FirstOrDefault(e => e.Name.LocalName == "content");
         if (content?.Attribute("className") != null)
           customControl.Content = CustomizationRegistry.CreateInstance(new Record(content, record._containerType));
+        else
+          customControl.Content = custom.OnCreateContent();
       }
     }
   }

@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Mapping
   }
 
   /// <summary>Searches and reads the project's styles through the engine's style service.</summary>
-  public static class StyleHelper
+  public static partial class StyleHelper
   {
     /// <summary>
     /// The symbols of the kind in the style whose names, tags or categories match the search text (all of them

@@ -147,6 +147,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     protected internal virtual void OnDropDownOpened() { }
 
     protected internal virtual void OnDropDownClosed() { }
+
+    /// <summary>The control's view when its configuration names no content class; none unless the control makes one.</summary>
+    protected internal virtual System.Windows.FrameworkElement OnCreateContent() => null;
   }
 
   /// <summary>A text box on the ribbon; Enter calls OnEnter, each change OnTextChange.</summary>
