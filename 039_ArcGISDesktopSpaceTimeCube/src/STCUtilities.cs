@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.SpaceTimeCube
+{
+    /// <summary>Helpers of the cube's commands and controls: the layer chosen in the contents, its charts and its time.</summary>
+    internal static class STCUtilities
+    {
+        /// <summary>The layer most recently chosen in the active contents; null without one.</summary>
+        public static Layer GetCurrentLayer()
+        {
+            return SpaceTimeCubeModule.MappingInternal?.ActiveTOC?.MostRecentlySelectedLayer;
+        }
+
+        /// <summary>The charts stored in the layer's or table's definition; null for another kind of member or when the definition can't be read.</summary>
+        public static async Task<CIMChart[]> GetChartsAsyncSvc(MapMember mapMember)
+        {
+            try
+            {
+                if (mapMember is Layer layer)
+                    return (await QueuedTask.Run(() => layer.GetDefinition()))?.Charts;
+                if (mapMember is StandaloneTable table)
+                    return (await QueuedTask.Run(() => table.GetDefinition()))?.Charts;
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.Message);
+            }
+            return null;
+        }
+
+        /// <summary>Whether a series of the chart shows exactly the given fields, in their order.</summary>
+        public static bool CheckSameFields(CIMChart chart, string[] fields)
+        {
+            return chart?.Series != null && chart.Series.Any(series => series?.Fields != null && series.Fields.SequenceEqual(fields));
+        }
+
+        /// <summary>The time display of the layer's map and the time definition of the layer's table (null where there is none).</summary>
+        public static Task<(CIMMapTimeDisplay, CIMTimeDataDefinition)> GetTimeReferences(Layer layer)
+        {
+            return QueuedTask.Run(() =>
+            {
+                CIMMapTimeDisplay display = layer?.Map?.GetDefinition()?.TimeDisplay;
+                CIMTimeDataDefinition definition = (layer?.GetDefinition() as CIMBasicFeatureLayer)?.FeatureTable?.TimeDefinition;
+                return (display, definition);
+            });
+        }
+    }
+}
