@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Internal.Framework.Metro;
-using ArcGIS.Desktop.Wizard.GeostatisticalAnalystControls;
 using System.Windows;
 using System.Windows.Controls;
 
