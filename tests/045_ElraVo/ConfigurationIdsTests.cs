@@ -121,6 +121,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_bdc_NewBigDataConnectionDockPane"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_bdc_NewBigDataConnection_Wizard"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_bdc_BDCDatasetsProperties"),
+      // 021 (ArcGIS.Desktop.Geostatistics)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_geostatistics"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the

@@ -1,0 +1,24 @@
+using System.Linq;
+using System.Xml.Linq;
+using ArcGIS.Desktop.GAWizard;
+using Xunit;
+
+namespace Tests.ArcGISDesktopGAWizard
+{
+  // The wizard's commands to the engine: a page's values go out in the command, and its result comes back by the cookie.
+  public class WizardTests
+  {
+    [Fact]
+    public void Command_CarriesPageValues_AndResultReturnsByCookie()
+    {
+      string cmd = wizard_vm.make_command("kriging-nb-set-param", "kriging-nb-params-refresh",
+        new XElement("param", new XAttribute("name", "max")), 5, true);
+
+      XElement root;
+      Assert.Equal("kriging-nb-params-refresh", wizard_vm.parse_command(cmd, out root));
+      Assert.Equal("kriging-nb-set-param", (string)root.Attribute("name"));
+      Assert.Equal("max", (string)root.Element("param").Attribute("name"));
+      Assert.Equal(new[] { "5", "true" }, root.Elements("value").Select(v => v.Value));
+    }
+  }
+}
