@@ -72,6 +72,13 @@ namespace ArcGIS.Desktop.GAWizard
             }
         }
 
+        /// <summary>The value as the view shows and edits it.</summary>
+        public virtual string DisplayValue
+        {
+            get { return Value; }
+            set { Value = value; }
+        }
+
         public virtual string Validate(string str) => str;
 
         /// <summary>Takes the value the engine reports, as it stands.</summary>
@@ -153,13 +160,13 @@ namespace ArcGIS.Desktop.GAWizard
             base.setFromXML(v == null ? str : Convert.ToString(v.Value, CultureInfo.CurrentCulture));
         }
 
-        /// <summary>The value; null when its text does not read as T.</summary>
-        public T? ValueT => Number.TryFromString<T>(_value, false);
+        /// <summary>The value; default(T) when its text does not read as T.</summary>
+        public T ValueT => Number.TryFromString<T>(_value, false) ?? default(T);
 
         /// <summary>Sends the number in the invariant culture.</summary>
         public override XElement ToXML()
         {
-            var v = ValueT;
+            var v = Number.TryFromString<T>(_value, false);
             return new XElement("param", new XAttribute("name", Key ?? string.Empty),
                 v == null ? (_value ?? string.Empty) : Convert.ToString(v.Value, CultureInfo.InvariantCulture));
         }
