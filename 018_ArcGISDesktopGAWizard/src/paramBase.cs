@@ -180,6 +180,11 @@ namespace ArcGIS.Desktop.GAWizard
         }
     }
 
+    /// <summary>A plain horizontal rule between groups of parameters; no label, no value.</summary>
+    internal sealed class separator_hr : paramBase
+    {
+    }
+
     /// <summary>
     /// A choice among items (value, display text). Strict lists refuse a value that is none of
     /// their items; an editable one (AllowEdit) takes what the user types.

@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Core;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using static ArcGIS.Desktop.GAWizard.Strings;
 using System.Windows.Media.Media3D;
 
 namespace ArcGIS.Desktop.GAWizard
