@@ -55,6 +55,15 @@ namespace ArcGIS.Desktop.GAWizard
             set { SetProperty(ref _isEnabled, value, () => IsEnabled); }
         }
 
+        bool _auto_flag;
+
+        /// <summary>True while the engine is to choose the value itself (sent as auto="true").</summary>
+        public bool auto_flag
+        {
+            get { return _auto_flag; }
+            set { SetProperty(ref _auto_flag, value, () => auto_flag); }
+        }
+
         /// <summary>
         /// The value as text; a new value passes Validate first (which throws on a value it refuses,
         /// leaving the old one).
@@ -172,12 +181,16 @@ namespace ArcGIS.Desktop.GAWizard
         }
     }
 
-    /// <summary>A labelled break between groups of parameters; it holds no value.</summary>
+    /// <summary>A labelled break between groups of parameters; it holds no value. _name, when set, replaces the label.</summary>
     internal class separator : paramRes
     {
+        internal string _name;
+
         public separator(string res_key) : base(res_key)
         {
         }
+
+        public override string Name => _name ?? base.Name;
     }
 
     /// <summary>A plain horizontal rule between groups of parameters; no label, no value.</summary>
@@ -278,31 +291,28 @@ namespace ArcGIS.Desktop.GAWizard
     }
 
     /// <summary>
-    /// A number the engine can optimize: Optimize raises a change of the value, and the page then
-    /// sends the parameter with optimize="true", asking the engine for the optimal value.
+    /// A number the engine can optimize: while its optimize toggle (auto_flag) is on, it goes to the
+    /// engine with auto="true" and the engine sends back the optimal value.
     /// </summary>
     internal class param_optimize : paramResNumeric<double>
     {
-        bool _optimize;
-
         public param_optimize(string res_key) : base(res_key)
         {
         }
 
-        public ICommand Optimize => new ArcGIS.Desktop.Framework.RelayCommand(() =>
+        public override void setFromXML(XElement elem)
         {
-            _optimize = true;
-            NotifyPropertyChanged("Value");
-        }, () => IsEnabled);
+            base.setFromXML(elem);
+            var auto = (bool?)elem.Attribute("auto");
+            if (auto != null)
+                auto_flag = auto.Value;
+        }
 
         public override XElement ToXML()
         {
             var el = base.ToXML();
-            if (_optimize)
-            {
-                el.SetAttributeValue("optimize", "true");
-                _optimize = false;
-            }
+            if (auto_flag)
+                el.SetAttributeValue("auto", "true");
             return el;
         }
     }
@@ -316,5 +326,8 @@ namespace ArcGIS.Desktop.GAWizard
         }
 
         public ICommand Command { get; }
+
+        /// <summary>The button's tooltip text.</summary>
+        public string BtnInfo { get; set; }
     }
 }
