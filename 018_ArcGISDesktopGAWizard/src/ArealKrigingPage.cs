@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Core.Geometry;
 using System.Xml.Linq;
 using System.Threading;
-using ArcGIS.Desktop.GAWizard.Pages.Kriging;
 using WizardAPI;
 using System.ComponentModel;
 

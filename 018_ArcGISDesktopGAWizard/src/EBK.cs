@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Linq;
-using ArcGIS.Desktop.Internal.WPF;
 using WizardAPI;
 using ArcGIS.Core.Data;
 using System.Windows.Controls;

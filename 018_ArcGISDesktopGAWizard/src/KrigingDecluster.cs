@@ -274,7 +274,7 @@ namespace ArcGIS.Desktop.GAWizard
                     {
                         // The chart is resized on a worker thread with the last known size, and
                         // the index selects which chart to draw.
-                        _chart_view?.ReSize((int)_sz.Width, (int)_sz.Height, _active_chart_index.ToString(), out var ww, out ww);
+                        _chart_view?.ReSize((int)_sz.Width, (int)_sz.Height, _active_chart_index.ToString(), out double ww, out ww);
                     });
                 }
             }
@@ -338,7 +338,7 @@ namespace ArcGIS.Desktop.GAWizard
                 {
                     return;
                 }
-                _chart_view?.ReSize((int)_sz.Width, (int)_sz.Height, _active_chart_index.ToString(), out var ww, out ww);
+                _chart_view?.ReSize((int)_sz.Width, (int)_sz.Height, _active_chart_index.ToString(), out double ww, out ww);
             });
         }
 

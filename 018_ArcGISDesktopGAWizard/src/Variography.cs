@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.GAWizard
             get { return "variography"; }
         }
 
-        static separator _genaral = new separator("VARIOGRAM_GENERAL_SECTION") { Key = "-//-", _name = general_section_label };
+        static separator _genaral = new separator("VARIOGRAM_GENERAL_SECTION") { Key = "-//-", _name = WPageBaseInW.general_section_label };
         //--
         param_button _optimize_param;
 

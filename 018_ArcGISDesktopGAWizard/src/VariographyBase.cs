@@ -307,7 +307,7 @@ namespace ArcGIS.Desktop.GAWizard
                         // Measurement-error entries are refreshed pairwise from the nugget values.
                         // Zip stops at the shorter list, so surplus entries on either side are
                         // left untouched.
-                        _measurement_error.Values.Zip(_ng.Values, (a, b) => new { a, b }).ToList().ForEach(it => ((it.a as param_measurement_error.measurement_val).update_list((it.b as param_doubleM).ValueT)));
+                        _measurement_error.Values.Zip(_ng.Values, (a, b) => new { a, b }).ToList().ForEach(it => (it.a as param_measurement_error.measurement_val).update_list((it.b as param_doubleM).ValueT));
                         if (_dl2ds_info.Count > 1)
                         {
                             // Math.Min keeps the index inside both the data-item list and the
@@ -545,7 +545,7 @@ namespace ArcGIS.Desktop.GAWizard
                 {
                     case nameof(paramBase.Value):
                     case nameof(paramBase.DisplayValue):
-                    case nameof(paramBase.IsChecked):
+                    case nameof(param_auto.IsChecked):
                         NotifyPropertyChanged(nameof(Value));
                         break;
                 }

@@ -55,6 +55,15 @@ namespace ArcGIS.Desktop.GAWizard
             set { SetProperty(ref _isEnabled, value, () => IsEnabled); }
         }
 
+        bool _isVisible = true;
+
+        /// <summary>False while the page hides the parameter.</summary>
+        public bool IsVisible
+        {
+            get { return _isVisible; }
+            set { SetProperty(ref _isVisible, value, () => IsVisible); }
+        }
+
         bool _auto_flag;
 
         /// <summary>True while the engine is to choose the value itself (sent as auto="true").</summary>
@@ -259,6 +268,46 @@ namespace ArcGIS.Desktop.GAWizard
         }
 
         public override IEnumerable<KeyValuePair<string, string>> Items => _items;
+    }
+
+    /// <summary>A choice that heads a section of parameters: which of them follow depends on it.</summary>
+    internal class section_list : fixedList
+    {
+        public section_list(string res_key, IEnumerable<KeyValuePair<string, string>> items) : base(res_key, items)
+        {
+        }
+    }
+
+    /// <summary>A progress indicator the engine reports to: its position and message, shown while enabled.</summary>
+    internal sealed class progressor : PropertyChangedBase, WizardAPI.IGAProgressSync
+    {
+        bool _enabled;
+        int _pos;
+        string _message;
+
+        public bool enabled
+        {
+            get { return _enabled; }
+            set { SetProperty(ref _enabled, value, () => enabled); }
+        }
+
+        public int pos => _pos;
+
+        public string message => _message;
+
+        void WizardAPI.IGAProgressSync.OnProgressMessage(string txt)
+        {
+            _message = txt;
+            NotifyPropertyChanged("message");
+        }
+
+        void WizardAPI.IGAProgressSync.OnProgressPos(int pos)
+        {
+            _pos = pos;
+            NotifyPropertyChanged("pos");
+        }
+
+        int WizardAPI.IGAProgressSync.IsCanceled() => 0;
     }
 
     /// <summary>A yes/no parameter, held as "true"/"false".</summary>
