@@ -20,5 +20,16 @@ namespace Tests.ArcGISDesktopGAWizard
       Assert.Equal("max", (string)root.Element("param").Attribute("name"));
       Assert.Equal(new[] { "5", "true" }, root.Elements("value").Select(v => v.Value));
     }
+
+    [Fact]
+    public void NumericParameter_RefusesValueOutsideOpenBound_AndKeepsItsValue()
+    {
+      var bandwidth = new paramResNumeric<double>("MA_BANDWIDTH") { Key = "Bandwidth", Value = "1", _min = 0.0, _min_include = false };
+
+      Assert.Throws<System.OverflowException>(() => bandwidth.Value = "0");
+      Assert.Throws<System.OverflowException>(() => bandwidth.Value = "abc");
+      Assert.Equal(1.0, bandwidth.ValueT);
+      Assert.Equal("Bandwidth", (string)bandwidth.ToXML().Attribute("name"));
+    }
   }
 }
