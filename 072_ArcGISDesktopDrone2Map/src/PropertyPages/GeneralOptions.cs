@@ -10,7 +10,7 @@ using ArcGIS.Desktop.Drone2Map.Map.Model;
 using ArcGIS.Desktop.Drone2Map.Services;
 using ArcGIS.Desktop.Drone2Map.Sharing.Model;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Core.ItemInfoHelper;
+using static ArcGIS.Desktop.Internal.Core.ItemInfoHelper;
 using ArcGIS.Desktop.Mapping.Events;
 using ESRI.ArcGIS.ItemIndex;
 using Newtonsoft.Json;

@@ -22,6 +22,11 @@ namespace ArcGIS.Desktop.Drone2Map.Services
     {
         public static Drone2MapProcessingService Instance { get; } = new Drone2MapProcessingService();
 
+        /// <summary>
+        /// The machine's processor count, the most that processing may use.
+        /// </summary>
+        public int SystemProcessors => System.Environment.ProcessorCount;
+
         private IDrone2MapProcessingService _nativeService;
 
         /// <summary>

@@ -564,7 +564,7 @@ namespace ArcGIS.Desktop.Drone2Map.Workspace
                 CameraModel = image.CameraModel,
                 Columns = image.Width,
                 Rows = image.Height,
-                CameraParameterSource = "Image"
+                CameraParameterSource = CameraParameterSourceEnum.Image
             });
         }
 

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace ArcGIS.Desktop.Drone2Map.Camera.Model
 {
@@ -37,7 +38,14 @@ namespace ArcGIS.Desktop.Drone2Map.Camera.Model
         /// Where the parameters come from (the system camera database, the user's, the image).
         /// </summary>
         [JsonProperty("src")]
-        public string CameraParameterSource { get; set; }
+        [JsonConverter(typeof(StringEnumConverter))]
+        public CameraParameterSourceEnum CameraParameterSource { get; set; }
+
+        /// <summary>
+        /// The unique key of a profile in the user's camera database (a GUID given when it is added).
+        /// </summary>
+        [JsonProperty("alias")]
+        public string Alias { get; set; }
 
         public CameraParameters Clone() => (CameraParameters)MemberwiseClone();
     }
