@@ -65,6 +65,18 @@ namespace ArcGIS.Desktop.Drone2Map
     /// </summary>
     internal static IEditingSettingsInternal EditingInternal => SettingsHelper.EditingSettings;
 
+    /// <summary>
+    /// The mapping module's internal members (the active map view, the project's maps).
+    /// </summary>
+    internal static ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule MappingInternal =>
+      FrameworkApplication.FindModule("esri_mapping") as ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule;
+
+    /// <summary>
+    /// The editor of the editing module (none when that module isn't loaded).
+    /// </summary>
+    internal static ArcGIS.Desktop.Internal.Mapping.IEditor IEditor =>
+      FrameworkApplication.FindModule("esri_editing_EditingModule") as ArcGIS.Desktop.Internal.Mapping.IEditor;
+
     #endregion
 
     #region Module

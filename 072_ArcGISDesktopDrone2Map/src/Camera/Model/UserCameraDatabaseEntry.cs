@@ -36,6 +36,14 @@ namespace ArcGIS.Desktop.Drone2Map.Camera.Model
         public new UserCameraDatabaseEntry Clone() => (UserCameraDatabaseEntry)MemberwiseClone();
 
         /// <summary>
+        /// Profiles are one when their aliases are, so a copy handed out by the database finds its
+        /// stored profile (to remove it, for example).
+        /// </summary>
+        public override bool Equals(object obj) => obj is UserCameraDatabaseEntry other && string.Equals(Alias, other.Alias);
+
+        public override int GetHashCode() => Alias?.GetHashCode() ?? 0;
+
+        /// <summary>
         /// The profile as the raster type's camera properties (make, model, id, lens and sensor).
         /// </summary>
         public INativePropertySet ToNativePropertySet()
