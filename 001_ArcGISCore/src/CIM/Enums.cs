@@ -374,7 +374,8 @@ namespace ArcGIS.Core.CIM
     None,
     Site,
     Facility,
-    Level
+    Level,
+    Last
   }
 
   public enum FloorVisibilityMode

@@ -152,7 +152,12 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>
     /// Specifies the 3D Object scene layer
     /// </summary>
-    Object3D = 1
+    Object3D = 1,
+
+    /// <summary>
+    /// Specifies an indexed (3D object or point) scene layer
+    /// </summary>
+    Indexed = 2
   }
 
   /// <summary>
