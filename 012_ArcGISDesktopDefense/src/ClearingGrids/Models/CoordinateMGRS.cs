@@ -43,6 +43,8 @@ namespace ArcGIS.Desktop.Defense.ClearingGrids.Models
         public string Easting { get; set; }
         public string Northing { get; set; }
 
+        public override string ToString() => base.ToString() + Easting + Northing;
+
         #endregion -- public properties --
 
         #region -- public methods --
