@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Desktop.LocationReferencing.ViewModels;
 using ArcGIS.Desktop.Internal.Framework.Metro;
+using ArcGIS.Desktop.Indoors;
 using ArcGIS.Desktop.Mapping;
 using Button = System.Windows.Controls.Button;
 

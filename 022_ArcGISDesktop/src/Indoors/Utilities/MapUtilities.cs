@@ -18,6 +18,8 @@ namespace ArcGIS.Desktop.Indoors
 
     internal static Map ActiveMap => MapView.Active?.Map;
 
+    internal static MapView ActiveMapView => MapView.Active;
+
     /// <summary>The map's id in the engine; -1 for no map.</summary>
     internal static int GetMapId(Map map) => map is IInternalMap internalMap ? internalMap.ID : -1;
 
