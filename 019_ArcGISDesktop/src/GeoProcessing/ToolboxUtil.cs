@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Xml.Linq;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
@@ -26,6 +30,48 @@ namespace ArcGIS.Desktop.GeoProcessing
     {
       if (System.Windows.Application.Current?.Dispatcher.CheckAccess() == true)
         throw new ArcGIS.Core.CalledOnWrongThreadException();
+    }
+
+    /// <summary>The system toolboxes: the files of the system toolboxes' folder (none where it is missing).</summary>
+    internal static string[] system_toolboxes =>
+      Directory.Exists(SysToolsUtil.SystemToolboxesPath) ? Directory.GetFiles(SysToolsUtil.SystemToolboxesPath) : Array.Empty<string>();
+
+    /// <summary>
+    /// The toolbox at the path as the engine reads it: its toolbox elements, each holding its toolsets and tools and
+    /// carrying the path it was read from. Nothing where the engine gives nothing.
+    /// </summary>
+    internal static ToolInfo[] loadToolbox(string path)
+    {
+      var xml = GeoprocessingModule.getIGPService()?.QueryTools(path);
+      if (string.IsNullOrEmpty(xml))
+        return Array.Empty<ToolInfo>();
+      var toolboxes = XDocument.Parse(xml).Root.DescendantsAndSelf("toolbox").ToArray();
+      foreach (var toolbox in toolboxes)
+        if (toolbox.Attribute("path") == null)
+          toolbox.SetAttributeValue("path", path);
+      return toolboxes.Select(it => new ToolInfo(it)).ToArray();
+    }
+
+    /// <summary>The tools of the toolboxes, through their toolsets.</summary>
+    internal static IEnumerable<ToolInfo> toflat(ToolInfo[] toolboxes)
+    {
+      return toolboxes?.SelectMany(it => it.Node.Descendants("tool")).Select(it => new ToolInfo(it));
+    }
+
+    /// <summary>The toolboxes at the paths, read off the calling thread; a toolbox that fails to load is left out.</summary>
+    internal static Task<ToolInfo[]> LoadToolboxAsync(string[] paths)
+    {
+      return Task.Run(() => paths.SelectMany(path =>
+      {
+        try { return loadToolbox(path); }
+        catch { return Array.Empty<ToolInfo>(); }
+      }).ToArray());
+    }
+
+    /// <summary>The tools of the toolboxes at the paths.</summary>
+    internal static async Task<List<ToolInfo>> GetToolsAsync(string[] paths)
+    {
+      return toflat(await LoadToolboxAsync(paths)).ToList();
     }
   }
 }

@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.GeoProcessing
     }
 
     /// <summary>The name by which the tool is called: "name_alias" where its toolbox has an alias, with python_form "alias.name".</summary>
-    internal static string getExecutePathShort(ToolInfo ti, bool python_form)
+    internal static string getExecutePathShort(this ToolInfo ti, bool python_form)
     {
       var alias = ti.toolboxalias;
       if (string.IsNullOrEmpty(alias))
