@@ -37,39 +37,39 @@ namespace ArcGIS.Desktop.GeoProcessing
       Directory.Exists(SysToolsUtil.SystemToolboxesPath) ? Directory.GetFiles(SysToolsUtil.SystemToolboxesPath) : Array.Empty<string>();
 
     /// <summary>
-    /// The toolbox at the path as the engine reads it: its toolbox elements, each holding its toolsets and tools and
-    /// carrying the path it was read from. Nothing where the engine gives nothing.
+    /// The toolbox at the path as the engine reads it: the tree's entries of its toolbox elements, each holding its
+    /// toolsets and tools and carrying the path it was read from. Nothing where the engine gives nothing.
     /// </summary>
-    internal static ToolInfo[] loadToolbox(string path)
+    internal static ToolInfoViewModel[] loadToolbox(string path)
     {
       var xml = GeoprocessingModule.getIGPService()?.QueryTools(path);
       if (string.IsNullOrEmpty(xml))
-        return Array.Empty<ToolInfo>();
+        return Array.Empty<ToolInfoViewModel>();
       var toolboxes = XDocument.Parse(xml).Root.DescendantsAndSelf("toolbox").ToArray();
       foreach (var toolbox in toolboxes)
         if (toolbox.Attribute("path") == null)
           toolbox.SetAttributeValue("path", path);
-      return toolboxes.Select(it => new ToolInfo(it)).ToArray();
+      return toolboxes.Select(it => ToolInfoViewModel.create_VM(it, null)).ToArray();
     }
 
     /// <summary>The tools of the toolboxes, through their toolsets.</summary>
-    internal static IEnumerable<ToolInfo> toflat(ToolInfo[] toolboxes)
+    internal static IEnumerable<ToolInfoViewModel> toflat(ToolInfoViewModel[] toolboxes)
     {
-      return toolboxes?.SelectMany(it => it.Node.Descendants("tool")).Select(it => new ToolInfo(it));
+      return toolboxes?.SelectMany(it => it.Node.Descendants("tool")).Select(it => ToolInfoViewModel.create_VM(it, null));
     }
 
     /// <summary>The toolboxes at the paths, read off the calling thread; a toolbox that fails to load is left out.</summary>
-    internal static Task<ToolInfo[]> LoadToolboxAsync(string[] paths)
+    internal static Task<ToolInfoViewModel[]> LoadToolboxAsync(string[] paths)
     {
       return Task.Run(() => paths.SelectMany(path =>
       {
         try { return loadToolbox(path); }
-        catch { return Array.Empty<ToolInfo>(); }
+        catch { return Array.Empty<ToolInfoViewModel>(); }
       }).ToArray());
     }
 
     /// <summary>The tools of the toolboxes at the paths.</summary>
-    internal static async Task<List<ToolInfo>> GetToolsAsync(string[] paths)
+    internal static async Task<List<ToolInfoViewModel>> GetToolsAsync(string[] paths)
     {
       return toflat(await LoadToolboxAsync(paths)).ToList();
     }
