@@ -39,6 +39,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     public string ArcGISVersion { get; set; } = "";
     public string TaskFileVersion { get; set; } = "";
 
+    /// <summary>The version of the file's format, from its Config.xml (the ArcGIS version is the program's).</summary>
+    internal string InternalTaskFileVersion => TaskFileVersion;
+
     public ObservableCollectionEx<TaskAssistantTask> Tasks => _tasks;
 
     public ObservableCollectionEx<TaskAssistantGroup> TaskGroups => _taskGroups;

@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     /// <summary>The undo stack of the designer's operations, made when first used.</summary>
     public override OperationManager OperationManager => _operationManager ??= new OperationManager();
 
-    internal TaskAssistantModel TaskAssistantModel { get; } = new TaskAssistantModel();
+    internal TaskAssistant TaskAssistantModel { get; } = new TaskAssistant();
 
     /// <summary>The tree nodes of the file's groups and tasks.</summary>
     internal List<TaskAssistantTreeViewItem> ProjectItems { get; } = new List<TaskAssistantTreeViewItem>();
@@ -67,7 +67,17 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       if (!helper.ReadLocalTaskFile())
         throw new ArcGIS.Desktop.TaskAssistant.Exceptions.OpenTaskException(helper.ErrorMessage);
       var file = new TaskAssistantFile(helper.ConfigXDocument, helper.TaskXDocument);
+      TaskAssistantModel.AddTaskFile(file, null);
+      ShowTaskFile(file, show);
+      System.Guid.TryParse(file.Guid, out System.Guid guid);
+      return Task.FromResult(guid);
+    }
+
+    /// <summary>Makes the file the pane's one and shows its groups and tasks (activating the pane when show is set).</summary>
+    private void ShowTaskFile(TaskAssistantFile file, bool show)
+    {
       TaskAssistantModel.CurrentTaskFile = file;
+      TaskViewModel.CurrentTask = null;
       ProjectItems.Clear();
       Tasks.Clear();
       foreach (var group in file.TaskGroups)
@@ -86,8 +96,144 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       }
       if (show)
         Activate();
-      System.Guid.TryParse(file.Guid, out System.Guid guid);
-      return Task.FromResult(guid);
+    }
+
+    private bool _isLocked;
+    /// <summary>Set while a task file is being closed: the pane then takes no drops and no edits.</summary>
+    public bool IsLocked
+    {
+      get { return _isLocked; }
+      set { SetProperty(ref _isLocked, value, () => IsLocked); }
+    }
+
+    /// <summary>
+    /// Opens a local or online task file: a file of the project with the same task id is shown again, else the
+    /// file is added to the project's files; the file's task id.
+    /// </summary>
+    internal async Task<System.Guid> OpenTask(string taskFile, bool show)
+    {
+      var read = await TaskFileUtils.ReadLocalOrOnlineTaskFile(taskFile);
+      if (!read.Item1 || read.Item2 == null)
+        throw new ArcGIS.Desktop.TaskAssistant.Exceptions.OpenTaskException(string.IsNullOrEmpty(read.Item4)
+          ? string.Format(TaskAssistantViewRes.OpenTaskFileError_FileError, taskFile) : read.Item4);
+      System.Guid guid = TaskUtil.ParseGuid(read.Item2.Guid) ?? System.Guid.Empty;
+      var file = TaskAssistantModel.GetTaskFileFromProject(guid);
+      if (file == null)
+      {
+        file = read.Item2;
+        TaskAssistantModel.AddTaskFile(file, read.Item3);
+      }
+      ShowTaskFile(file, show);
+      return guid;
+    }
+
+    /// <summary>Shows the project's task item (read from the project the first time); the task item's id.</summary>
+    internal async Task<System.Guid> OpenTaskItem(System.Guid taskItemGuid, bool show)
+    {
+      var file = TaskAssistantModel.GetTaskFileFromProject(taskItemGuid);
+      if (file == null)
+      {
+        var read = await TaskFileUtils.ReadTaskFileFromProject(taskItemGuid.ToString("B"));
+        if (!read.Item1)
+          throw new ArcGIS.Desktop.TaskAssistant.Exceptions.OpenTaskException(string.IsNullOrEmpty(read.Item3)
+            ? TaskAssistantViewRes.OpenTaskFileError_NoTaskItem : read.Item3);
+        file = read.Item2;
+        // The project's xml holds only the task document: the file takes the item's id.
+        if (string.IsNullOrEmpty(file.Guid))
+          file.Guid = taskItemGuid.ToString("B");
+        TaskAssistantModel.AddTaskFile(file, null);
+      }
+      ShowTaskFile(file, show);
+      return taskItemGuid;
+    }
+
+    /// <summary>Shows the steps of the shown file's task with the given id; nothing when the file has none.</summary>
+    internal Task ShowTaskSteps(System.Guid taskGuid)
+    {
+      var task = ProjectItems.SelectMany(item => item is TaskAssistantGroupItem ? item.Children : new[] { item }.AsEnumerable())
+                             .OfType<TaskAssistantTaskItem>().FirstOrDefault(item => item.TaskItem.GUID == taskGuid);
+      return ShowTaskSteps(task);
+    }
+
+    /// <summary>Reads the project's task files again; a file that can't be read from the project stays as it is.</summary>
+    internal async Task LoadFiles()
+    {
+      foreach (var file in TaskAssistantModel.ProjectTaskFiles.ToList())
+      {
+        var read = await TaskFileUtils.ReadTaskFileFromProject(file.Guid);
+        if (!read.Item1)
+          continue;
+        read.Item2.Guid = file.Guid;
+        TaskAssistantModel.AddTaskFile(read.Item2, TaskAssistantModel.GetMetadata(TaskUtil.ParseGuid(file.Guid) ?? System.Guid.Empty));
+        if (TaskAssistantModel.CurrentTaskFile == file)
+          ShowTaskFile(read.Item2, false);
+      }
+    }
+
+    /// <summary>
+    /// Closes the shown tasks of the task item (and the designer on it when closeDesigner is set); the pane is
+    /// locked until the caller is done with the file.
+    /// </summary>
+    internal Task ClearTaskFile(System.Guid taskItemGuid, bool closeDesigner)
+    {
+      IsLocked = true;
+      var file = TaskAssistantModel.CurrentTaskFile;
+      if (file == null || TaskUtil.ParseGuid(file.Guid) != taskItemGuid)
+        return Task.CompletedTask;
+      if (closeDesigner)
+        IsDesignerEnabled = false;
+      TaskViewModel.CurrentTask = null;
+      ProjectItems.Clear();
+      Tasks.Clear();
+      TaskAssistantModel.CurrentTaskFile = null;
+      return Task.CompletedTask;
+    }
+
+    /// <summary>Takes the file out of the project's task files.</summary>
+    internal Task RemoveTaskFile(TaskAssistantFile taskFile)
+    {
+      TaskAssistantModel.RemoveTaskFile(taskFile);
+      return Task.CompletedTask;
+    }
+
+    /// <summary>
+    /// Writes the task file (and its metadata beside it) to the path, asked for in a save dialog when none is given;
+    /// the path written, or null when the dialog is cancelled or the write fails without throwing.
+    /// </summary>
+    internal async Task<string> ExportTaskFile(TaskAssistantFile taskFile, string metadataXml, string path, bool showErrors, bool throwErrors)
+    {
+      if (string.IsNullOrEmpty(path))
+      {
+        var dialog = new ArcGIS.Desktop.Catalog.SaveItemDialog
+        {
+          Title = TaskAssistantRes.ExportTaskItemCaption,
+          DefaultExt = TaskConstants.TaskFileExt,
+          OverwritePrompt = true
+        };
+        if (dialog.ShowDialog() != true)
+          return null;
+        path = dialog.FilePath;
+      }
+      var helper = new TaskFileHelper(path);
+      string error = null;
+      try
+      {
+        if (!await helper.WriteTaskFile(taskFile))
+          error = string.IsNullOrEmpty(helper.ErrorMessage) ? TaskAssistantRes.SaveTaskFileErrorMsg : helper.ErrorMessage;
+        else if (!string.IsNullOrEmpty(metadataXml))
+          System.IO.File.WriteAllText(path + ".xml", metadataXml);
+      }
+      catch (System.Exception e)
+      {
+        error = e.Message;
+      }
+      if (error == null)
+        return path;
+      if (throwErrors)
+        throw new ArcGIS.Desktop.TaskAssistant.Exceptions.ExportTaskException(error);
+      if (showErrors)
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(error, TaskAssistantRes.ErrorCaption);
+      return null;
     }
 
     /// <summary>Shows the task's steps and palettes (its nodes are made the first time it is shown).</summary>
@@ -303,9 +449,50 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     }
   }
 
-  /// <summary>The task file the assistant works on.</summary>
-  internal class TaskAssistantModel
+  /// <summary>The project's task files (with the metadata read beside them) and the one the assistant works on.</summary>
+  internal class TaskAssistant
   {
+    private readonly List<TaskAssistantFile> _projectTaskFiles = new List<TaskAssistantFile>();
+    private readonly Dictionary<System.Guid, string> _metadata = new Dictionary<System.Guid, string>();
+
     internal TaskAssistantFile CurrentTaskFile { get; set; }
+
+    internal IReadOnlyList<TaskAssistantFile> ProjectTaskFiles => _projectTaskFiles;
+
+    /// <summary>Adds the file to the project's task files, in place of one with the same task id.</summary>
+    internal void AddTaskFile(TaskAssistantFile taskFile, string metadataXml)
+    {
+      System.Guid guid = TaskUtil.ParseGuid(taskFile.Guid) ?? System.Guid.Empty;
+      int index = _projectTaskFiles.FindIndex(file => TaskUtil.ParseGuid(file.Guid) == guid);
+      if (index >= 0)
+      {
+        if (CurrentTaskFile == _projectTaskFiles[index])
+          CurrentTaskFile = taskFile;
+        _projectTaskFiles[index] = taskFile;
+      }
+      else
+        _projectTaskFiles.Add(taskFile);
+      _metadata[guid] = metadataXml;
+    }
+
+    internal void RemoveTaskFile(TaskAssistantFile taskFile)
+    {
+      _projectTaskFiles.Remove(taskFile);
+      _metadata.Remove(TaskUtil.ParseGuid(taskFile.Guid) ?? System.Guid.Empty);
+      if (CurrentTaskFile == taskFile)
+        CurrentTaskFile = null;
+    }
+
+    /// <summary>The project's task file of the task item; null when the project has none.</summary>
+    internal TaskAssistantFile GetTaskFileFromProject(System.Guid taskItemGuid)
+    {
+      return _projectTaskFiles.FirstOrDefault(file => TaskUtil.ParseGuid(file.Guid) == taskItemGuid);
+    }
+
+    /// <summary>The metadata read with the task item's file; null without any.</summary>
+    internal string GetMetadata(System.Guid taskItemGuid)
+    {
+      return _metadata.TryGetValue(taskItemGuid, out string metadataXml) ? metadataXml : null;
+    }
   }
 }

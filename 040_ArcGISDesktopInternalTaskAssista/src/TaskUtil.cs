@@ -10,6 +10,18 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   {
     internal static Guid NewGuid => Guid.NewGuid();
 
+    /// <summary>True on the UI thread, and where no WPF application runs.</summary>
+    internal static bool OnUIThread => Application.Current?.Dispatcher.CheckAccess() ?? true;
+
+    /// <summary>Whether the task designer is on in the task assistant's pane.</summary>
+    internal static bool IsDesignerEnabled => ArcGIS.Desktop.TaskAssistant.TaskAssistantModule.Current?.GetTaskAssistantViewModel()?.IsDesignerEnabled ?? false;
+
+    /// <summary>The metadata read with the project's task item; null without any.</summary>
+    internal static System.Threading.Tasks.Task<string> GetTaskItemMetadata(Guid taskItemGuid)
+    {
+      return System.Threading.Tasks.Task.FromResult(ArcGIS.Desktop.TaskAssistant.TaskAssistantModule.Current?.GetTaskAssistantViewModel()?.TaskAssistantModel.GetMetadata(taskItemGuid));
+    }
+
     /// <summary>The folder of the task files that come with the program, a folder per language below it.</summary>
     internal static string taskResourcesPath => System.IO.Path.Combine(ArcGIS.Desktop.Internal.Framework.FrameworkApplication.InstallPath, "Resources", "Tasks");
 

@@ -2,6 +2,7 @@ using ArcGIS.Desktop.Internal.TaskAssistant;
 using System;
 using System.Threading.Tasks;
 using ExceptionsError = ArcGIS.Desktop.TaskAssistant.Exceptions;
+using LocalResources = ArcGIS.Desktop.Internal.TaskAssistant.LocalResources;
 
 namespace ArcGIS.Desktop.TaskAssistant
 {
