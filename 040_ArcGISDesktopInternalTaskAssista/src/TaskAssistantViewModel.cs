@@ -204,15 +204,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     {
       if (string.IsNullOrEmpty(path))
       {
-        var dialog = new ArcGIS.Desktop.Catalog.SaveItemDialog
-        {
-          Title = TaskAssistantRes.ExportTaskItemCaption,
-          DefaultExt = TaskConstants.TaskFileExt,
-          OverwritePrompt = true
-        };
-        if (dialog.ShowDialog() != true)
+        path = AskExportPath();
+        if (path == null)
           return null;
-        path = dialog.FilePath;
       }
       var helper = new TaskFileHelper(path);
       string error = null;
@@ -232,9 +226,23 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       if (throwErrors)
         throw new ArcGIS.Desktop.TaskAssistant.Exceptions.ExportTaskException(error);
       if (showErrors)
-        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(error, TaskAssistantRes.ErrorCaption);
+        ShowError(error);
       return null;
     }
+
+    /// <summary>The task file's path chosen in a save dialog; null when it is cancelled.</summary>
+    private static string AskExportPath()
+    {
+      var dialog = new ArcGIS.Desktop.Catalog.SaveItemDialog
+      {
+        Title = TaskAssistantRes.ExportTaskItemCaption,
+        DefaultExt = TaskConstants.TaskFileExt,
+        OverwritePrompt = true
+      };
+      return dialog.ShowDialog() == true ? dialog.FilePath : null;
+    }
+
+    private static void ShowError(string message) => ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(message, TaskAssistantRes.ErrorCaption);
 
     /// <summary>Shows the task's steps and palettes (its nodes are made the first time it is shown).</summary>
     internal Task ShowTaskSteps(TaskAssistantTaskItem task)
