@@ -273,6 +273,19 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       return OperationManager.DoAsync(new MoveTasksOperation(items, index, newParent, TaskAssistantModel.CurrentTaskFile, ProjectItems, Tasks));
     }
 
+    /// <summary>Moves groups or tasks to the index at the top level of the tree (groups stay ahead of the tasks).</summary>
+    internal Task MoveStandaloneObjects(TaskAssistantTreeViewItemViewModel[] items, int index)
+    {
+      if (items.Length == 0)
+        return Task.CompletedTask;
+      if (items[0] is TaskAssistantGroupProjectItemViewModel)
+        return OperationManager.DoAsync(new MoveGroupsOperation(items, index, null, TaskAssistantModel.CurrentTaskFile, ProjectItems, Tasks));
+      return OperationManager.DoAsync(new MoveTasksOperation(items, index, null, TaskAssistantModel.CurrentTaskFile, ProjectItems, Tasks));
+    }
+
+    /// <summary>Imports a task file dropped on the pane into the project (activating the pane when show is set).</summary>
+    internal Task ImportTaskFile(string taskFile, bool show) => LoadTaskFile(taskFile, show);
+
     /// <summary>Selects the node of the group or task in the tree.</summary>
     internal Task MoveToItem(TaskAssistantXMLObject item)
     {

@@ -7,6 +7,7 @@ using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.DragDrop;
 using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.Catalog.Filters;
 using ArcGIS.Desktop.Internal.TaskAssistant;
 using ArcGIS.Desktop.TaskAssistant;
 using System.Windows;
