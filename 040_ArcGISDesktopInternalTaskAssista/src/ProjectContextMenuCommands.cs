@@ -109,7 +109,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
 				{
 					var tam = TaskAssistantModule.Current.GetTaskAssistantViewModel().TaskAssistantModel;
 					if(TaskAssistantModule.Current.GetTaskAssistantViewModel().IsDesignerEnabled &&
-							tam != null && tam.CurrentTaskFile != null && tam.CurrentTaskFile.Guid == guid)
+							tam != null && tam.CurrentTaskFile != null && TaskUtil.ParseGuid(tam.CurrentTaskFile.Guid) == guid)
 					{
 						Enabled = false;
 						return;

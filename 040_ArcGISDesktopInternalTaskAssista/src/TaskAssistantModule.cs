@@ -51,6 +51,16 @@ namespace ArcGIS.Desktop.TaskAssistant
       return GetTaskAssistantViewModel().LoadTaskFile(taskFile, show);
     }
 
+    /// <summary>Adds a new empty task file to the project and shows it in the task assistant's pane with the designer on.</summary>
+    internal System.Threading.Tasks.Task NewTaskFile()
+    {
+      var file = new TaskAssistantFile(null, null) { Guid = TaskUtil.NewGuid.ToString("B"), Title = ArcGIS.Desktop.Internal.TaskAssistant.LocalResources.TaskAssistantViewRes.NewTaskItem };
+      var vm = GetTaskAssistantViewModel();
+      vm.TaskAssistantModel.AddTaskFile(file, null);
+      vm.IsDesignerEnabled = true;
+      return vm.OpenTaskItem(TaskUtil.ParseGuid(file.Guid).Value, true);
+    }
+
     /// <summary>The designer's dock pane; null when it is not made yet and create is false.</summary>
     internal static DesignerViewModel FindDesignerDockPane(bool create)
     {

@@ -30,6 +30,16 @@ namespace ArcGIS.Desktop.TaskAssistant
     /// <summary>Imports the task file into the project and shows it in the task assistant's pane.</summary>
     internal Task ImportTaskFile() => TaskAssistantModule.Current.ImportTaskFile(Path, true);
 
+    /// <summary>Opens the item in the task assistant's pane with the designer on.</summary>
+    internal async Task EditView()
+    {
+      if (IsProjectTaskFile())
+        await TaskAssistantFactory.Instance.OpenTaskItemAsync(TaskItemGuid);
+      else
+        await TaskAssistantFactory.Instance.OpenTaskFileAsync(Path);
+      TaskAssistantModule.Current.GetTaskAssistantViewModel().IsDesignerEnabled = true;
+    }
+
     /// <summary>What the item holds: its name and id, and its tasks.</summary>
     public async Task<TaskItemInfo> GetTaskItemInfoAsync()
     {
