@@ -17,6 +17,7 @@ using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Bathymetry.Controls;
+using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Core;
@@ -200,7 +201,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
     {
       // Only data connection changes can alter whether a member is bathymetric. Other property
       // changes are ignored.
-      if (args.EventHints.Contains(MapMemberEventHint.DataConnection))
+      if (args.EventHints.Contains(MapMemberEventHint.DataSource))
       {
         QueuedTask.Run(() =>
         {
@@ -399,7 +400,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
                 // The match is case-sensitive and exact. Any other sort field keeps its direction.
                 if (featureSortInfo.FieldName.Equals("cd_draworder"))
                 {
-                  featureSortInfo.SortDirection = SortOrderType.ASC;
+                  featureSortInfo.SortDirection = SortOrderType.Ascending;
                 }
               }
               // Need to apply this only once.
