@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Mapping
   }
 
   /// <summary>A layer that draws an image service.</summary>
-  public class ImageServiceLayer : BasicRasterLayer
+  public partial class ImageServiceLayer : BasicRasterLayer
   {
     internal ImageServiceLayer() { }
   }

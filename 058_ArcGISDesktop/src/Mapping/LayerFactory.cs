@@ -37,7 +37,10 @@ namespace ArcGIS.Desktop.Mapping
       var layers = layerParams.CreateLayersFromDataConnections(container, index, layerParams.Name)
         ?? layerParams.CreateLayersFromItems(container, index, layerParams.Name)
         ?? layerParams.CreateLayersFromURIs(container, index, layerParams.Name);
-      return layers?.FirstOrDefault() as T;
+      var layer = layers?.FirstOrDefault() as T;
+      if (layerParams is CatalogLayerCreationParams { DefinitionQuery: not null } catalogParams && layer is global::ArcGIS.Desktop.Internal.Mapping.CatalogLayer catalogLayer)
+        catalogLayer.InsertDefinitionQuery(catalogParams.DefinitionQuery, true);
+      return layer;
     }
 
     /// <summary>Makes the layer of the data at the URI (a dataset, a layer file) at the index of the container.</summary>

@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>
     /// Catalog layer.
     /// </summary>
-    public sealed class CatalogLayer : CompositeLayer, ITableDefinitionQueries
+    public sealed partial class CatalogLayer : CompositeLayer, ITableDefinitionQueries
     {
         #region Private Members
 
