@@ -150,7 +150,7 @@ namespace ArcGIS.Desktop.Internal.Cad.Georeference
                         if(mapView != null)
                         {
                             var results = await mapView.Map.GetZsFromSurfaceAsync(newMapPoint, mapView.Map.GetGroundElevationSurfaceLayer());
-                            if (results.Status == SurfaceZsResultStatus.Success)
+                            if (results.Status == SurfaceZsResultStatus.Ok)
                             {
                                 if (results.Geometry is MapPoint)
                                 {
@@ -191,7 +191,7 @@ namespace ArcGIS.Desktop.Internal.Cad.Georeference
                     
                     // Only maps and scenes are updated. If one map throws, the remaining maps are
                     // skipped and false is returned.
-                    foreach (var mapItem in Project.Current.GetItems<MapProjectItem>().Where(m => m.MapType is MapType.Map or MapType.Scene).ToList())
+                    foreach (var mapItem in Project.Current.GetItems<MapProjectItem>().Where(m => (m.GetMap()?.MapType ?? MapType.Map) is MapType.Map or MapType.Scene).ToList())
                     {
                         var map = mapItem.GetMap();
                         GeoRefService.Update3dLayerProperties(ProjectDataConnection, map.URI, ref iiv);

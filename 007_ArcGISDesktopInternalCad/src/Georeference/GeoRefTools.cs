@@ -6,7 +6,7 @@ using ArcGIS.Core.Events;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Internal.Geometry;
-using ArcGIS.Core.Internal.Interop;
+using Interop = ArcGIS.Core.Internal.Interop;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -256,14 +256,14 @@ namespace ArcGIS.Desktop.Internal.Cad.Georeference
                             // Both points are wrapped as core objects whose handles are passed to
                             // the service, and the using blocks dispose them after the call
                             // returns.
-                            using (var fromCoreObject = (fromPoint).CreateCoreObjectsBaseFromGeometry())
-                            using (var toCoreObject = (toPoint).CreateCoreObjectsBaseFromGeometry())
+                            using (var fromCoreObject = Interop.CreateCoreObjectsBaseFromGeometry(fromPoint))
+                            using (var toCoreObject = Interop.CreateCoreObjectsBaseFromGeometry(toPoint))
                             {
                                 try
                                 {
                                     // A failed move is only traced to the log, so the user gets no
                                     // toast or notification from this tool.
-                                    CadModule.Current.GeoRefService.MoveFromTo(Project.Current.GetID(), _layer.URI, _view.MapURI, fromCoreObject.GetHandle(), toCoreObject.GetHandle());
+                                    CadModule.Current.GeoRefService.MoveFromTo(Project.Current.GetID(), _layer.URI, _view.MapURI, Interop.GetHandle(fromCoreObject), Interop.GetHandle(toCoreObject));
                                 }
                                 catch (Exception ex)
                                 {

@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Internal.Cad.Georeference.Dialog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Remoting;
 using ArcGIS.Desktop.Mapping;
 using Button = ArcGIS.Desktop.Framework.Contracts.Button;
 
