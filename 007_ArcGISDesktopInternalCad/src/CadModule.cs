@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -16,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Cad
 		private static CadModule _this;
 		private IGeoRefService _geoRefService;
 
-		public static CadModule Current => _this ??= (CadModule)FrameworkApplication.FindModule("esri_cad_module");
+		public static CadModule Current => _this ??= (CadModule)ArcGIS.Desktop.Internal.Framework.FrameworkApplication.FindModule("esri_cad_module");
 
 		public IGeoRefService GeoRefService => _geoRefService ??= ServiceManager.Find<IGeoRefService>();
 	}
@@ -24,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Cad
 	/// <summary>Shared lookups of the modules the part calls.</summary>
 	internal static class Statics
 	{
-		internal static IInternalMappingModule InternalMappingModule => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
+		internal static IInternalMappingModule InternalMappingModule => ArcGIS.Desktop.Internal.Framework.FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
 	}
 
 	/// <summary>Writes the part's failures to the trace output.</summary>

@@ -103,6 +103,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_datasourcesraster_STACConnectionPropertySheet"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
+      // 007 (ArcGIS.Desktop.Cad)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_cad_module"),
       // 012 (ArcGIS.Desktop.Defense)
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_defense_clearingGridsDrawGridsMapTool"),
       // 011 (ArcGIS.Desktop.DataEngineering): the module, the statistics pane and the menus its menus show by reference
