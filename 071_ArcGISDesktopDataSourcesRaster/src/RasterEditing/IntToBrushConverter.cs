@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
+using ArcGIS.Desktop.DataSourcesRaster.ImageClassification;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.RasterEditing
 {
@@ -15,7 +16,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterEditing
     {
       if (value is not int color || color < 0)
         return null;
-      return new SolidColorBrush(Color.FromRgb((byte)((color >> 16) & 0xFF), (byte)((color >> 8) & 0xFF), (byte)(color & 0xFF)));
+      return new SolidColorBrush(ImageClassificationUtils.GetColorFromValue(color));
     }
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
