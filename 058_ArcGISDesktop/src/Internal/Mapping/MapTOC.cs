@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private readonly ObservableCollection<TimelineSwimlane> _selectedTimelineSwimlanes = new ObservableCollection<TimelineSwimlane>();
     private readonly ObservableCollection<TimelineLayer> _selectedTimelineLayers = new ObservableCollection<TimelineLayer>();
     private readonly ObservableCollection<DataSourceCategory> _selectedDataSourceCategories = new ObservableCollection<DataSourceCategory>();
+    private readonly ObservableCollection<Map> _selectedMaps = new ObservableCollection<Map>();
     private readonly ObservableCollection<VoxelLockedSection> _selectedVoxelStaticSections = new ObservableCollection<VoxelLockedSection>();
 
     internal MapTOC(MapView mapView)
@@ -48,6 +49,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public ObservableCollection<StandaloneTable> SelectedStandaloneTables => _selectedStandaloneTables;
 
     public ObservableCollection<StandaloneVideo> SelectedStandaloneVideos => _selectedStandaloneVideos;
+
+    /// <summary>The selected maps (the map nodes of the contents), in the order they were selected.</summary>
+    public ObservableCollection<Map> SelectedMaps => _selectedMaps;
 
     /// <summary>The layer selected last, or null.</summary>
     public Layer MostRecentlySelectedLayer => _selectedLayers.LastOrDefault();
@@ -131,11 +135,29 @@ namespace ArcGIS.Desktop.Internal.Mapping
       OnSelectionChanged();
     }
 
+    /// <summary>
+    /// Selects the maps; unless <paramref name="addToSelection"/> is set, what was selected
+    /// before is unselected first.
+    /// </summary>
+    public void SelectMaps(IEnumerable<Map> maps, bool addToSelection = false)
+    {
+      if (!addToSelection)
+        Clear();
+      foreach (var map in maps ?? Enumerable.Empty<Map>())
+      {
+        if (map == null)
+          continue;
+        _selectedMaps.Remove(map);
+        _selectedMaps.Add(map);
+      }
+      OnSelectionChanged();
+    }
+
     /// <summary>Unselects every layer, table and video.</summary>
     public void ClearSelection()
     {
       if (_selectedLayers.Count == 0 && _selectedStandaloneTables.Count == 0 && _selectedStandaloneVideos.Count == 0 && _selectedTimelineSwimlanes.Count == 0
-          && _selectedTimelineLayers.Count == 0 && _selectedDataSourceCategories.Count == 0)
+          && _selectedTimelineLayers.Count == 0 && _selectedDataSourceCategories.Count == 0 && _selectedMaps.Count == 0)
         return;
       Clear();
       OnSelectionChanged();
@@ -149,6 +171,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       _selectedTimelineSwimlanes.Clear();
       _selectedTimelineLayers.Clear();
       _selectedDataSourceCategories.Clear();
+      _selectedMaps.Clear();
     }
 
     private void OnSelectionChanged()

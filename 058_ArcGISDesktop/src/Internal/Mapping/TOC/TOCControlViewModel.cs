@@ -74,6 +74,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
       var selected = TOCMapViewModel?.ItemSelection.SelectedItems.OfType<TOCItemViewModel>().Select(node => node.Model).ToList() ?? new List<object>();
       mapTOC.SelectLayers(selected.OfType<Layer>());
       mapTOC.SelectStandaloneTables(selected.OfType<StandaloneTable>(), true);
+      mapTOC.SelectMaps(selected.OfType<Map>(), true);
     }
 
     /// <summary>
