@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Core;
