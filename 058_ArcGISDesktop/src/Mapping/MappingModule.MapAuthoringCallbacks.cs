@@ -657,9 +657,14 @@ namespace ArcGIS.Desktop.Mapping
     public void OnSelectionComplete(int repositoryID, string mapPath, bool bPointSelection, long[] selection, string selectionIdentifier) =>
       PublishMapSelection(mapPath, bPointSelection);
 
-    /// <summary>As <see cref="OnSelectionComplete"/>; the engine's selection handle is not read, the map's selection is.</summary>
-    public void OnSelectionCompleteEx(int repositoryID, string mapPath, bool bPointSelection, int selectionCount, IntPtr selectionExHandle, string selectionIdentifier) =>
+    /// <summary>As <see cref="OnSelectionComplete"/>; the engine's selection handle is not read, the map's selection is; the count it gives is announced too.</summary>
+    public void OnSelectionCompleteEx(int repositoryID, string mapPath, bool bPointSelection, int selectionCount, IntPtr selectionExHandle, string selectionIdentifier)
+    {
       PublishMapSelection(mapPath, bPointSelection);
+      var map = FindMap(mapPath);
+      if (map != null)
+        ArcGIS.Desktop.Internal.Mapping.Events.MapSelectionChangedExEvent.Publish(new ArcGIS.Desktop.Internal.Mapping.Events.MapSelectionChangedExEventArgs(map, selectionCount));
+    }
 
     private void PublishMapSelection(string mapPath, bool isPointSelection)
     {

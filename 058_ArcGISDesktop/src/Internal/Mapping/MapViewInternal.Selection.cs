@@ -27,12 +27,23 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #region Selection
 
-    /// <summary>The number of features and rows selected in the view's map.</summary>
-    public int SelectionCount => _map?.SelectionCount ?? 0;
+    private int? _selectionCount;
+
+    /// <summary>
+    /// The number of features and rows selected in the view's map: the count the engine last
+    /// announced for it (MapSelectionChangedExEvent, which the selection tools copy here), else
+    /// the map's own count.
+    /// </summary>
+    public int SelectionCount
+    {
+      get => _selectionCount ?? _map?.SelectionCount ?? 0;
+      set => _selectionCount = value;
+    }
 
     /// <summary>Clears the selection of the view's map and the viewer's selection feedback.</summary>
     public void ClearMapSelection()
     {
+      _selectionCount = null;
       _map?.ClearSelection();
       _viewer?.ClearSelection(true);
     }
