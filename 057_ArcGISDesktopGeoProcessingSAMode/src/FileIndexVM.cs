@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Core;
 using ESRI.ArcGIS.ItemIndex;
-using Syncfusion.SfSkinManager;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Core;
 

@@ -128,6 +128,11 @@ namespace ArcGIS.Desktop.GeoProcessing
       return _GPOptions;
     }
 
+    static ISpatialAnalystService _saService;
+
+    /// <summary>The engine's spatial analyst service; null when the engine has none.</summary>
+    internal static ISpatialAnalystService SAService => _saService ??= ServiceManager.Find<ISpatialAnalystService>();
+
     /// <summary>The engine's geoprocessing service; null when the engine has none.</summary>
     internal static IGPService getIGPService()
     {

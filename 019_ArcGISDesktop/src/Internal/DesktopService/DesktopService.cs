@@ -10,17 +10,17 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// Members carry no explicit values, so each takes its position from zero upward; inserting
         /// or reordering members changes the numbers of the ones after it.
         /// </summary>
-        esriOSAMJobNew,
-        esriOSAMJobSubmitted,
-        esriOSAMJobWaiting,
-        esriOSAMJobExecuting,
-        esriOSAMJobSucceeded,
-        esriOSAMJobFailed,
-        esriOSAMJobTimedOut,
-        esriOSAMJobCancelling,
-        esriOSAMJobCancelled,
-        esriOSAMJobDeleting,
-        esriOSAMJobDeleted
+        esriOnlineSAMJobNew,
+        esriOnlineSAMJobSubmitted,
+        esriOnlineSAMJobWaiting,
+        esriOnlineSAMJobExecuting,
+        esriOnlineSAMJobSucceeded,
+        esriOnlineSAMJobFailed,
+        esriOnlineSAMJobTimedOut,
+        esriOnlineSAMJobCancelling,
+        esriOnlineSAMJobCancelled,
+        esriOnlineSAMJobDeleting,
+        esriOnlineSAMJobDeleted
     }
     /// <summary>
     /// Describes the severity of the analysis result.
