@@ -451,6 +451,23 @@ namespace ArcGIS.Desktop.Internal.Mapping.Events
         }
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="RenderingEffectEventArgs"/> class for an effect
+        /// that is switched on or off as well as changed (the visual and camera effects).
+        /// </summary>
+        public RenderingEffectEventArgs(MapViewInternal mapView, bool oldUseEffect, bool newUseEffect, CIMObject oldEffect, CIMObject newEffect)
+          : this(mapView, oldEffect, newEffect)
+        {
+            OldUseEffect = oldUseEffect;
+            NewUseEffect = newUseEffect;
+        }
+
+        /// <summary>Whether the effect was in use before the change.</summary>
+        public bool OldUseEffect { get; protected set; }
+
+        /// <summary>Whether the effect is in use after the change.</summary>
+        public bool NewUseEffect { get; protected set; }
+
+        /// <summary>
         /// Gets the MapView.
         /// </summary>
         /// <value>
