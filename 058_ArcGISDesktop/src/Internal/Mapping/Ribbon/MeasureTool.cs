@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
                                         {
                                             measureResultsViewModel.SetMapView(mv);
                                         }
-                                        var globeMode = mv.Map?.DefaultViewingMode == ArcGIS.Core.CIM.MapViewingMode.Globe; // defaults to false
+                                        var globeMode = mv.Map?.DefaultViewingMode == ArcGIS.Core.CIM.MapViewingMode.SceneGlobal; // defaults to false
 
                                         // Distance mode is used for the distance tool, and also
                                         // for vertical and terrain tools on a 2D view that is not
