@@ -1425,7 +1425,8 @@ namespace ArcGIS.Desktop.Core
       NOSQLDB = 288230376151711744UL,  // 0x400000000000000UL,
       Parquet = 576460752303423488UL,   // 0x800000000000000UL,
       NoInstallDirectories = 1152921504606846976UL,   // 0x1000000000000000UL,
-      NotDirectoriesNotFiles = 2305843009213693952UL   // 0x2000000000000000UL,
+      NotDirectoriesNotFiles = 2305843009213693952UL,   // 0x2000000000000000UL,
+      All = ulong.MaxValue   // every flag: as a must-not-be flag it keeps every flagged item out (a file browse then shows files only)
     }
 
     #endregion

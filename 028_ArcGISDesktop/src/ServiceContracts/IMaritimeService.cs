@@ -9,5 +9,10 @@ namespace ServiceContracts
     void SendHttpRequest(int projectId, int layerId, string url, out string response);
     /// <summary>The S-57 compilation scale bands, in ascending order.</summary>
     void GetScaleBands(out int[] scaleBands);
+    /// <summary>Exports the product of the workspace (clipped to the polygon parts when given) into the working folder;
+    /// the advised IMaritimeSync hears the steps and OnS57ProductSnapshotCreated at the end.</summary>
+    void GetS57ProductSnapshot(string workspacePath, string workingDirectory, string productName, string clipping, string productConfigFile, string featureConfigFile, bool clipAtCompilationScale);
+    /// <summary>Runs the S-58 checks on the exported file; false when they could not start. The results come through OnS57FileValidated.</summary>
+    bool ValidateS57File(string filePath, string outputDirectory, string[] options, int iencRegionRule, string ignoreListFile);
   }
 }

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Mapping
   /// A layer that draws features of a feature class: whether its features can be edited and
   /// selected, and their geometry type, as the engine reports them.
   /// </summary>
-  public abstract class BasicFeatureLayer : Layer, IDisplayTable
+  public abstract partial class BasicFeatureLayer : Layer, IDisplayTable
   {
     private bool _isEditable = true;
     private bool _isSelectable = true;

@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Mapping
   }
 
   /// <summary>Makes standalone tables in a map or group layer, as the layer factory makes layers.</summary>
-  public sealed class StandaloneTableFactory
+  public sealed partial class StandaloneTableFactory
   {
     public static StandaloneTableFactory Instance { get; } = new StandaloneTableFactory();
 

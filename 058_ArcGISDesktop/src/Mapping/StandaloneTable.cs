@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A table of a map that is not drawn: its rows are viewed and edited in a table pane.</summary>
-  public class StandaloneTable : MapMember, IDisplayTable
+  public partial class StandaloneTable : MapMember, IDisplayTable
   {
     private string _definitionQuery = string.Empty;
     private bool _isEditable = true;

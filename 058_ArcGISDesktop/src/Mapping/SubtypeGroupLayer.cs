@@ -1,7 +1,7 @@
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A layer that draws one feature class as a group of sublayers, one a subtype.</summary>
-  public sealed class SubtypeGroupLayer : CompositeLayer
+  public sealed partial class SubtypeGroupLayer : CompositeLayer
   {
     internal SubtypeGroupLayer() { }
   }

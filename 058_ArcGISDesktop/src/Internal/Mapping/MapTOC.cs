@@ -23,6 +23,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private readonly ObservableCollection<TimelineLayer> _selectedTimelineLayers = new ObservableCollection<TimelineLayer>();
     private readonly ObservableCollection<DataSourceCategory> _selectedDataSourceCategories = new ObservableCollection<DataSourceCategory>();
     private readonly ObservableCollection<Map> _selectedMaps = new ObservableCollection<Map>();
+    private readonly ObservableCollection<Category> _selectedCategories = new ObservableCollection<Category>();
     private readonly ObservableCollection<VoxelLockedSection> _selectedVoxelStaticSections = new ObservableCollection<VoxelLockedSection>();
 
     internal MapTOC(MapView mapView)
@@ -52,6 +53,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The selected maps (the map nodes of the contents), in the order they were selected.</summary>
     public ObservableCollection<Map> SelectedMaps => _selectedMaps;
+
+    /// <summary>The selected category nodes of the contents (a data source's, ...), in the order they were selected.</summary>
+    public ObservableCollection<Category> SelectedCategories => _selectedCategories;
 
     /// <summary>The layer selected last, or null.</summary>
     public Layer MostRecentlySelectedLayer => _selectedLayers.LastOrDefault();
@@ -153,11 +157,30 @@ namespace ArcGIS.Desktop.Internal.Mapping
       OnSelectionChanged();
     }
 
+    /// <summary>
+    /// Selects the categories; unless <paramref name="addToSelection"/> is set, what was selected
+    /// before is unselected first.
+    /// </summary>
+    public void SelectCategories(IEnumerable<Category> categories, bool addToSelection = false)
+    {
+      if (!addToSelection)
+        Clear();
+      foreach (var category in categories ?? Enumerable.Empty<Category>())
+      {
+        if (category == null)
+          continue;
+        _selectedCategories.Remove(category);
+        _selectedCategories.Add(category);
+      }
+      OnSelectionChanged();
+    }
+
     /// <summary>Unselects every layer, table and video.</summary>
     public void ClearSelection()
     {
       if (_selectedLayers.Count == 0 && _selectedStandaloneTables.Count == 0 && _selectedStandaloneVideos.Count == 0 && _selectedTimelineSwimlanes.Count == 0
-          && _selectedTimelineLayers.Count == 0 && _selectedDataSourceCategories.Count == 0 && _selectedMaps.Count == 0)
+          && _selectedTimelineLayers.Count == 0 && _selectedDataSourceCategories.Count == 0 && _selectedMaps.Count == 0
+          && _selectedCategories.Count == 0)
         return;
       Clear();
       OnSelectionChanged();
@@ -172,6 +195,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       _selectedTimelineLayers.Clear();
       _selectedDataSourceCategories.Clear();
       _selectedMaps.Clear();
+      _selectedCategories.Clear();
     }
 
     private void OnSelectionChanged()

@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Mapping
 {
   /// <summary>Builds a selection set of a map one selected object ID at a time.</summary>
-  public class SelectionSetBuilder
+  public partial class SelectionSetBuilder
   {
     private readonly MapMemberIDSetBuilder _ids;
 

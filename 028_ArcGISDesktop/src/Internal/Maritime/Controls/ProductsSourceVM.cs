@@ -16,6 +16,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Data;
+using SortDescription = System.ComponentModel.SortDescription;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
 {

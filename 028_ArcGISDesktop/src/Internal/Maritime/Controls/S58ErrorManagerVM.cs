@@ -13,7 +13,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Internal.Maritime.ServiceContracts;
+using ServiceContracts;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Framework.WPF.Controls;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Maritime.Resources;
 using System;
@@ -9,6 +8,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using TreeView = System.Windows.Controls.TreeView;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
 {

@@ -75,6 +75,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
       mapTOC.SelectLayers(selected.OfType<Layer>());
       mapTOC.SelectStandaloneTables(selected.OfType<StandaloneTable>(), true);
       mapTOC.SelectMaps(selected.OfType<Map>(), true);
+      mapTOC.SelectCategories(TOCMapViewModel?.ItemSelection.SelectedItems.OfType<TOCCategoryViewModel>().Select(node => node.Category).OfType<Category>(), true);
     }
 
     /// <summary>

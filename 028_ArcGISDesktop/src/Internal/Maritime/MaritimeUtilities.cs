@@ -1,0 +1,27 @@
+using System;
+using System.Linq;
+using ArcGIS.Core.Data;
+
+namespace ArcGIS.Desktop.Internal.Maritime
+{
+  /// <summary>Helpers shared by the maritime commands and panes: connection strings as keys, the verified fields of a maritime geodatabase.</summary>
+  internal static class MaritimeUtilities
+  {
+    /// <summary>
+    /// The connection string without blank parts and without spaces around its parts, so that two
+    /// connections to one workspace give one key; empty for null.
+    /// </summary>
+    internal static string TrimConnectionString(string connectionString) =>
+      string.Join(";", (connectionString ?? string.Empty).Split(';').Select(part => part.Trim()).Where(part => part.Length > 0));
+
+    /// <summary>
+    /// The verified, verifier and verified date fields of the maritime geodatabase that the table
+    /// (its ProductDefinitions table or a class of it) belongs to; null without a table.
+    /// </summary>
+    internal static Tuple<string, string, string> GetVerifiedFields(Table table) =>
+      table == null ? null : Tuple.Create(Constants.CommonFieldVerified, Constants.CommonFieldVerifier, Constants.CommonFieldVerifiedDate);
+
+    /// <summary>The verified field of the table's maritime geodatabase; empty without a table.</summary>
+    internal static string GetVerifiedField(Table table) => GetVerifiedFields(table)?.Item1 ?? string.Empty;
+  }
+}

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  /// <summary>The definition queries of a subtype group layer: its feature table's filters, which hold for all its sublayers.</summary>
+  public sealed partial class SubtypeGroupLayer
+  {
+    /// <summary>The where clause of the query in force; empty when there is none.</summary>
+    public string DefinitionQuery => MappingHelpers.QueryFromDefinitionFilter(MappingHelpers.GetDefinitionFilter(this));
+
+    /// <summary>The layer's definition queries, in the order of its filters.</summary>
+    public IReadOnlyList<DefinitionQuery> DefinitionQueries => MappingHelpers.ToDefinitionQueryList(this);
+
+    /// <summary>The definition query in force; null when there is none.</summary>
+    public DefinitionQuery ActiveDefinitionQuery => ArcGIS.Desktop.Mapping.DefinitionQuery.FromCIMDefinitionFilter(MappingHelpers.GetDefinitionFilter(this));
+
+    /// <summary>Makes the query of the name the one in force; an empty name leaves none in force.</summary>
+    public void SetActiveDefinitionQuery(string queryName) => MappingHelpers.ActivateDefinitionFilterByName(this, queryName);
+
+    /// <summary>Adds the query to the layer's filters; makeActive makes it the active one.</summary>
+    public void InsertDefinitionQuery(DefinitionQuery definitionQuery, bool makeActive = false) => MappingHelpers.InsertDefinitionQuery(this, definitionQuery, makeActive);
+
+    /// <summary>Removes the layer's filters of these names.</summary>
+    public void RemoveDefinitionQueries(IEnumerable<string> queryNames) => MappingHelpers.RemoveDefinitionQueries(this, queryNames);
+  }
+}
