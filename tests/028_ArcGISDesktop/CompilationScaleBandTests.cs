@@ -30,5 +30,21 @@ namespace Tests.Maritime
       Assert.Equal(IENCRegionRules.EU, read.IENCRegionRule);
       Assert.True(read.ClipAtM_CSCL);
     }
+
+    // The options dialog saves and closes only when each file it names exists; a missing ignore list keeps it open.
+    [Fact]
+    public async System.Threading.Tasks.Task ErrorManagerOptionsDialog_SavesOnlyExistingFiles()
+    {
+      string ignoreList = System.IO.Path.GetTempFileName();
+      var vm = new S58ErrorManagerOptionsViewModel { ProductConfigFile = "", ScaminConfigFile = "", IgnoreListFile = ignoreList + ".missing" };
+      await vm.OnOK();
+      Assert.Null(vm.DialogResult);
+
+      vm.IgnoreListFile = ignoreList;
+      await vm.OnOK();
+      Assert.True(vm.DialogResult);
+      Assert.Equal(ignoreList, new S58ErrorManagerOptionsModel().IgnoreListFile);
+      System.IO.File.Delete(ignoreList);
+    }
   }
 }

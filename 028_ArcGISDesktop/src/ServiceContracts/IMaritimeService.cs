@@ -14,5 +14,8 @@ namespace ServiceContracts
     void GetS57ProductSnapshot(string workspacePath, string workingDirectory, string productName, string clipping, string productConfigFile, string featureConfigFile, bool clipAtCompilationScale);
     /// <summary>Runs the S-58 checks on the exported file; false when they could not start. The results come through OnS57FileValidated.</summary>
     bool ValidateS57File(string filePath, string outputDirectory, string[] options, int iencRegionRule, string ignoreListFile);
+    /// <summary>Marks the selected features of the map's members verified: the verified, verifier and verified date fields
+    /// (the three field names) take true, the user and the date.</summary>
+    void VerifyFeatures(int projectId, int mapId, MapMemberSelection[] selections, int selectionCount, string verifiedField, string verifierField, string verifiedDateField, string userName, string date);
   }
 }
