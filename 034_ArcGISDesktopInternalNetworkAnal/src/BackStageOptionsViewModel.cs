@@ -4,19 +4,14 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;
-using ArcGIS.Desktop.Internal.Catalog.Wizard;
 using ArcGIS.Desktop.Internal.Catalog.Wizards;
-using ArcGIS.Desktop.Internal.Catalog.Wizards.Parameters;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Features;
-using ArcGIS.Desktop.Internal.Layouts.Utility;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
-using ArcGIS.Desktop.Internal.Geoprocessing;
 using System.Collections;
 using System;
 using System.Collections.Generic;
@@ -30,9 +25,7 @@ using Path = System.IO.Path;
 using ArcGIS.Desktop.Internal.Framework.Contracts;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Symbology;
-using ArcGIS.Desktop.Internal.Windows;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
-using ArcGIS.Desktop.Internal.Core.BackStageOptions;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 {

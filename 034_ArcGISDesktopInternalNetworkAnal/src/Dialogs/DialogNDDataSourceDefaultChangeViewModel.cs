@@ -15,8 +15,6 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Framework.Native;
-using ArcGIS.Desktop.Internal.Core.Browse.Filters;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Properties;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
 

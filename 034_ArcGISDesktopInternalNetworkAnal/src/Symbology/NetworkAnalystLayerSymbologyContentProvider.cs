@@ -18,8 +18,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
-using ArcGIS.Desktop.Internal.Mapping.TOC.Events;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.DesktopExtension;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSource.Symbology;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.NetworkDataset;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Linq;

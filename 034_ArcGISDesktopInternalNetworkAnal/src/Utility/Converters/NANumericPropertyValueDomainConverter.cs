@@ -3,7 +3,6 @@
 using System;
 using System.ComponentModel;
 
-using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.NumericLibrary;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters
 {

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Windows.Media;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ProSchema;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkDataSource;

@@ -5,7 +5,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.GeoProcessing.na_QueryCredits;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;

@@ -8,9 +8,6 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Properties;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Validate;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Shared.Controls;
-using ArcGIS.Desktop.Internal.Shared.Controls;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon
 {

@@ -1,4 +1,3 @@
-extern alias PSharedWPF;
 
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping.NA;
@@ -10,7 +9,6 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using System.Windows;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
-using PSharedWPF::ArcGIS.Desktop.Framework;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon
 {

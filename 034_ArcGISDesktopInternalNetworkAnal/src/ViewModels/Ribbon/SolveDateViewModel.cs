@@ -1,4 +1,3 @@
-extern alias PSharedWPF;
 
 using System;
 using System.Collections.Generic;
@@ -8,7 +7,6 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.Mapping.NA;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
-using PSharedWPF::ArcGIS.Desktop.Framework;
 using System.Windows;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;

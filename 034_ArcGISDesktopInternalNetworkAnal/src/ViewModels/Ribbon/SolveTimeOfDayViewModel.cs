@@ -1,4 +1,3 @@
-extern alias PSharedWPF;
 
 using System;
 using System.ComponentModel;
@@ -9,7 +8,6 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.Mapping.NA;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
-using PSharedWPF::ArcGIS.Desktop.Framework;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon
 {

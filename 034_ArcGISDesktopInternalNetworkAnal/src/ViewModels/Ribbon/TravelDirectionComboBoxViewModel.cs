@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract.EventArgs;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon

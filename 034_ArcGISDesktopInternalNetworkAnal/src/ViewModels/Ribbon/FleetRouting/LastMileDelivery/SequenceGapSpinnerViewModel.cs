@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Controls.Ribbon.Shared.ViewModels.Base;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 
