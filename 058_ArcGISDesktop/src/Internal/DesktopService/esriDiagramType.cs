@@ -9,5 +9,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     esriDiagramFromElements = 2,
     esriDiagramSystemFromFeatures = 3,
     esriDiagramSystemFromElements = 4,
+    esriSystemTraceDiagram = 5,
+    esriSystemTraceAlternateDiagram = 6,
   }
 }

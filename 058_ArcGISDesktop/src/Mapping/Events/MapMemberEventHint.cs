@@ -130,6 +130,16 @@ namespace ArcGIS.Desktop.Mapping.Events
 		DataSource = 16,
 
 		/// <summary>
+		/// The data connection of the layer changed (the layer property DataConnection).
+		/// </summary>
+		Connection = 11,
+
+		/// <summary>
+		/// The service of the layer changed (the layer property ServiceType).
+		/// </summary>
+		Service = 77,
+
+		/// <summary>
 		/// Text for defining automatic one-to-many and many-to-many layer relationships.
 		/// </summary>
 		SelectRelatedData = 78,
