@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Mapping;
@@ -21,6 +22,12 @@ namespace ArcGIS.Desktop.Charts
     public bool ShowSubtitle { get; }
     public bool ShowFootnote { get; }
     public bool ShowDescription { get; }
+
+    /// <summary>Asks the editor for a default it knows ("ChartTitle", "XAxisTitle", "YAxisTitle").</summary>
+    public event Func<string, string> OnQueryProperty;
+
+    /// <summary>The editor's default for the property; "" where it has none.</summary>
+    public string QueryProperty(string propertyName) => OnQueryProperty?.Invoke(propertyName) ?? "";
 
     public override Task InitializeAsync()
     {

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Mapping;
@@ -16,10 +17,20 @@ namespace ArcGIS.Desktop.Charts
 
     public GuideDirectionType AllowGuideDirection { get; set; }
 
-    public override Task InitializeAsync()
+    /// <summary>How the fields that guides may name are listed (the data page's settings, where it has them).</summary>
+    public FieldSettingsViewModel FieldSettingsVM { get; set; } = new FieldSettingsViewModel();
+
+    /// <summary>Tells the editor of a change on this page: "Guide" with the number of guides.</summary>
+    public event TabPropertyChange OnTabPropertyChange;
+
+    /// <summary>Counts the chart's guides (on all its axes) and tells the editor.</summary>
+    public override async Task InitializeAsync()
     {
+      var cimChart = await SelectedChart.getCIMChartAsync();
+      int guides = cimChart?.Axes?.Sum(axis => axis.Guides?.Length ?? 0) ?? 0;
       ViewModelInitialized = true;
-      return Task.CompletedTask;
+      if (OnTabPropertyChange != null)
+        await OnTabPropertyChange("Guide", guides, false);
     }
   }
 }
