@@ -15,6 +15,8 @@ namespace ArcGIS.Desktop.Charts
       UseXAxis = useXAxis;
       UseYAxis = useYAxis;
       UseYAxis2 = useYAxis2;
+      XAxisOptions = new AxisOptions(this, (doNavigation, updateChart) => UpdateChartProperties(doNavigation, updateChart));
+      YAxisOptions = new AxisOptions(this, (doNavigation, updateChart) => UpdateChartProperties(doNavigation, updateChart));
     }
 
     public bool UseXAxis { get; }
@@ -22,16 +24,14 @@ namespace ArcGIS.Desktop.Charts
     public bool UseYAxis2 { get; }
 
     /// <summary>The x axis's options; each edit writes them into the chart.</summary>
-    public AxisOptions XAxisOptions { get; private set; }
+    public AxisOptions XAxisOptions { get; }
 
     /// <summary>The y axis's options; each edit writes them into the chart.</summary>
-    public AxisOptions YAxisOptions { get; private set; }
+    public AxisOptions YAxisOptions { get; }
 
     /// <summary>Reads the axes' options from the chart's definition (the x axis first, then the y axis).</summary>
     public override async Task InitializeAsync()
     {
-      XAxisOptions = new AxisOptions(this, (doNavigation, updateChart) => UpdateChartProperties(doNavigation, updateChart));
-      YAxisOptions = new AxisOptions(this, (doNavigation, updateChart) => UpdateChartProperties(doNavigation, updateChart));
       var cimChart = await SelectedChart.getCIMChartAsync();
       if (cimChart?.Axes != null)
       {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -18,15 +19,114 @@ namespace ArcGIS.Desktop.Charts
       Expression = numberFormatOrExpression as CIMExpressionInfo;
     }
 
-    public string FieldName { get; set; }
+    private string _fieldName;
+    private string _fieldAlias;
+    private FieldType _fieldType;
+    private CIMExpressionInfo _expression;
 
-    public string FieldAlias { get; set; }
+    public virtual string FieldName
+    {
+      get => _fieldName;
+      set => SetProperty(ref _fieldName, value, () => FieldName);
+    }
 
-    public FieldType FieldType_ { get; set; }
+    public string FieldAlias
+    {
+      get => _fieldAlias;
+      set => SetProperty(ref _fieldAlias, value, () => FieldAlias);
+    }
+
+    public FieldType FieldType_
+    {
+      get => _fieldType;
+      set => SetProperty(ref _fieldType, value, () => FieldType_);
+    }
 
     public CIMNumberFormat NumberFormat { get; set; }
 
-    public CIMExpressionInfo Expression { get; set; }
+    public CIMExpressionInfo Expression
+    {
+      get => _expression;
+      set => SetProperty(ref _expression, value, () => Expression);
+    }
+  }
+
+  /// <summary>
+  /// A series of a combination chart, as a row of its field list: the field (or expression), how it is aggregated
+  /// and drawn (bar or line), or, where the list transforms its fields instead, the transformation and its two
+  /// parameters.
+  /// </summary>
+  internal class FieldInfoCombo : FieldInfo
+  {
+    private string _chartAggregationType;
+    private List<string> _chartAggregationList;
+    private SeriesType _seriesType;
+    private ChartDataTransformationType _dataTransformationType;
+    private bool _isSelected;
+
+    public FieldInfoCombo(string fieldName, string fieldAlias, FieldType fieldType, SeriesType seriesType, string chartAggregationType,
+      List<string> chartAggregationList = null, CIMExpressionInfo expression = null)
+      : base(fieldName, fieldAlias, fieldType, expression)
+    {
+      FieldNamePrev = fieldName;
+      _seriesType = seriesType;
+      _chartAggregationType = chartAggregationType;
+      _chartAggregationList = chartAggregationList;
+    }
+
+    public FieldInfoCombo(string fieldName, string fieldAlias, FieldType fieldType, ChartDataTransformationType dataTransformationType,
+      double transformationParameter1, double transformationParameter2, CIMExpressionInfo expression)
+      : base(fieldName, fieldAlias, fieldType, expression)
+    {
+      FieldNamePrev = fieldName;
+      _dataTransformationType = dataTransformationType;
+      DataTransformationParameters = new[] { transformationParameter1, transformationParameter2 };
+    }
+
+    /// <summary>The field the row held before the last change of its field.</summary>
+    public string FieldNamePrev { get; private set; }
+
+    public override string FieldName
+    {
+      get => base.FieldName;
+      set
+      {
+        FieldNamePrev = base.FieldName;
+        base.FieldName = value;
+      }
+    }
+
+    public string ChartAggregationType
+    {
+      get => _chartAggregationType;
+      set => SetProperty(ref _chartAggregationType, value, () => ChartAggregationType);
+    }
+
+    public List<string> ChartAggregationList
+    {
+      get => _chartAggregationList;
+      set => SetProperty(ref _chartAggregationList, value, () => ChartAggregationList);
+    }
+
+    public SeriesType SeriesType
+    {
+      get => _seriesType;
+      set => SetProperty(ref _seriesType, value, () => SeriesType);
+    }
+
+    public ChartDataTransformationType DataTransformationType
+    {
+      get => _dataTransformationType;
+      set => SetProperty(ref _dataTransformationType, value, () => DataTransformationType);
+    }
+
+    public double[] DataTransformationParameters { get; set; }
+
+    public bool IsSelected
+    {
+      get => _isSelected;
+      set => SetProperty(ref _isSelected, value, () => IsSelected);
+    }
   }
 
   /// <summary>A field of a list where each one is checked on or off.</summary>
