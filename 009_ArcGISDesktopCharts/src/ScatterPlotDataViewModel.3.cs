@@ -27,6 +27,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Xaml;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Charts
 {

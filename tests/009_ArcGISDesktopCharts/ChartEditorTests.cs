@@ -6,6 +6,7 @@ using Xunit;
 namespace Tests.Charts
 {
   // A chart's editor in the chart properties pane, made for the chart of a table as the pane makes it.
+  // (The pie chart's: its pages read nothing from the chart's definition, which the axes and guides pages read through the framework.)
   public class ChartEditorTests
   {
     [Fact]
@@ -15,7 +16,7 @@ namespace Tests.Charts
       var chart = new Chart(table.URI, "Chart 1");
 
       table._connectionStatus = ConnectionStatus.Broken;
-      var editor = new LineChartViewModel(table, chart);
+      var editor = new PieChartViewModel(table, chart);
       await editor.InitializeAsync();
       Assert.False(editor.ViewModelInitialized);
 
