@@ -441,27 +441,24 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 		}
 
 		/// <summary>
-		/// Verified, Suppressed, Unknown and Open map to verified. Disposed and Fixed map to
-		/// corrected. Info, Error and Exception map to review. Any other status leaves GroupName as
-		/// it was. The same instance is returned.
+		/// Groups the result by its lifecycle status as the tree does when it loads (through the
+		/// status converter): verified and exception statuses map to verified, corrected to
+		/// corrected, error and unknown to review. The same instance is returned.
 		/// </summary>
 		private ReviewerResultViewModel UpdateGroupName(ReviewerResultViewModel item)
 		{
-			if (item.Status == BJIListItemStatus.Verified || //verified
-				item.Status == BJIListItemStatus.Suppressed || //suppressed
-				item.Status == BJIListItemStatus.Unknown || //unknown
-				item.Status == BJIListItemStatus.Open)
+			var status = new StatusTooltipConverter().Convert(item.Status, typeof(string), null, null) as string;
+			if (status == PagedDataGridViewRes.VerifiedStatus ||
+				status == PagedDataGridViewRes.ExceptionStatus)
 			{
 				item.GroupName = UpdateResultsRes.TreeGroupVerfied;
 			}
-			else if ((item.Status == BJIListItemStatus.Disposed || //disposed
-				item.Status == BJIListItemStatus.Fixed)) //correct
+			else if (status == PagedDataGridViewRes.CorrectedStatus)
 			{
 				item.GroupName = UpdateResultsRes.TreeGroupCorrected;
 			}
-			else if (item.Status == BJIListItemStatus.Info || // informational
-				item.Status == BJIListItemStatus.Error || //error
-				item.Status == BJIListItemStatus.Exception)
+			else if (status == PagedDataGridViewRes.ErrorStatus ||
+				status == PagedDataGridViewRes.UnknownStatus)
 			{
 				item.GroupName = UpdateResultsRes.TreeGroupReview;
 			}

@@ -149,6 +149,9 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>The well-known text of the coordinate system.</summary>
     public string WKT { get; private set; }
 
+    /// <summary>The tolerance of m values, 0 where the XML gives none.</summary>
+    public double MTolerance { get; private set; }
+
     public void ReadXml(XmlReader reader)
     {
       reader.MoveToContent();
@@ -163,6 +166,7 @@ namespace ArcGIS.Core.Internal.CIM
           case "VCSWKID": VCSWKID = XmlConvert.ToInt32(text); VCSWKIDSpecified = true; break;
           case "LatestVCSWKID": LatestVCSWKID = XmlConvert.ToInt32(text); break;
           case "WKT": WKT = text; break;
+          case "MTolerance": MTolerance = XmlConvert.ToDouble(text); break;
         }
       }
     }

@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
   /// by field name, and written back by an edit operation (<see cref="EditOperation.Modify(Inspector)"/>
   /// or <see cref="ApplyAsync"/>). Enumerating it gives its attributes, filtered by the filter set on it.
   /// </summary>
-  public class Inspector : PropertyChangedBase, IEnumerable<Attribute>
+  public partial class Inspector : PropertyChangedBase, IEnumerable<Attribute>
   {
     private readonly List<Attribute> _attributes = new List<Attribute>();
     private readonly List<long> _oids = new List<long>();
