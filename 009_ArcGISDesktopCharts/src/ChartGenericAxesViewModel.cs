@@ -23,6 +23,23 @@ namespace ArcGIS.Desktop.Charts
     public bool UseYAxis { get; }
     public bool UseYAxis2 { get; }
 
+    private bool _xAxisUnitsOptionsEnabled;
+    private bool _yAxisScaleOptionsEnabled;
+
+    /// <summary>Whether the page offers the x axis's units (the surface profile's distance units).</summary>
+    public bool XAxisUnitsOptionsEnabled
+    {
+      get => _xAxisUnitsOptionsEnabled;
+      set => SetProperty(ref _xAxisUnitsOptionsEnabled, value, () => XAxisUnitsOptionsEnabled);
+    }
+
+    /// <summary>Whether the page offers the y axis's scale options.</summary>
+    public bool YAxisScaleOptionsEnabled
+    {
+      get => _yAxisScaleOptionsEnabled;
+      set => SetProperty(ref _yAxisScaleOptionsEnabled, value, () => YAxisScaleOptionsEnabled);
+    }
+
     /// <summary>The x axis's options; each edit writes them into the chart.</summary>
     public AxisOptions XAxisOptions { get; }
 

@@ -101,6 +101,7 @@ namespace ArcGIS.Desktop.Charts
     private static NumberFormatPickerProperties NumberFormatProperties(CIMChartAxis axis) =>
       new NumberFormatPickerProperties(false, false, false, true, false, ChartUtils.AvailableNumberFormats) { CurrentNumberFormat = axis.ValueNumberFormat };
 
+    // ChartUtils.IsNumeric2's test (ChartUtils.cs comes in with the chain; then this calls it).
     private static bool IsNumeric(FieldType type) =>
       type == FieldType.SmallInteger || type == FieldType.Integer || type == FieldType.BigInteger || type == FieldType.Single || type == FieldType.Double;
 
