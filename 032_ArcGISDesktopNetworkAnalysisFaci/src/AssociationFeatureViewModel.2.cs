@@ -13,16 +13,12 @@ using System.Windows.Input;
 using System.Windows;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Desktop.Mapping.Location;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Internal.Mapping.AttributeEditing;
-using System.Runtime.Remoting.Activation;
 using System.Windows.Data;
 using Geometry = ArcGIS.Core.Geometry;
 using System.Globalization;
-using ArcGIS.Desktop.Internal.Core.Commands;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

@@ -5,7 +5,6 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     using ArcGIS.Core.Data.Exceptions;
     using ArcGIS.Core.Data.UtilityNetwork;
     using ArcGIS.Core.Events;
-    using ArcGIS.Core.Exceptions;
     using ArcGIS.Core.Geometry;
     using ArcGIS.Desktop.Core;
     using ArcGIS.Desktop.Core.Geoprocessing;

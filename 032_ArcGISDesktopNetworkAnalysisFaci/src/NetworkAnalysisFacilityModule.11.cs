@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     /// Adds or updates a subnetwork controller as one undoable edit. With no active map it returns
     /// the input unchanged; otherwise it returns whatever the service left in sourceFeature.
     /// </summary>
-    public async Task<ControllerMapFeature> AddSubnetworkControllerAsync(ControllerMapFeature sourceFeature, bool isUpdate = false)
+    internal async Task<ControllerMapFeature> AddSubnetworkControllerAsync(ControllerMapFeature sourceFeature, bool isUpdate = false)
     {
       var activeView = MappingInternal.ActiveMapView;
       if (activeView == null || activeView.Map == null)
@@ -108,7 +108,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     /// Updates the terminal path of one feature or table row as an undoable edit. With no active
     /// map it does nothing.
     /// </summary>
-    public async Task UpdateTerminalPathAsync(TerminalMapFeature feature, TerminalPathInfo path)
+    internal async Task UpdateTerminalPathAsync(TerminalMapFeature feature, TerminalPathInfo path)
     {
       var activeView = MappingInternal.ActiveMapView;
       if (activeView == null || activeView.Map == null)
@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     /// Updates a line's terminal connections against a device as an undoable edit. Any change the
     /// service makes to lineFeature through ref is not returned.
     /// </summary>
-    public async Task UpdateTerminalConnectionsAsync(LineMapFeature lineFeature, DeviceMapFeature deviceFeature)
+    internal async Task UpdateTerminalConnectionsAsync(LineMapFeature lineFeature, DeviceMapFeature deviceFeature)
     {
       var activeView = MappingInternal.ActiveMapView;
       if (activeView == null || activeView.Map == null)
@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     /// Same edit as UpdateTerminalConnectionsAsync, but it returns lineFeature as the service left
     /// it through ref. With no active map it returns the input unchanged.
     /// </summary>
-    public async Task<LineMapFeature> UpdateTerminalConnections2Async(LineMapFeature lineFeature, DeviceMapFeature deviceFeature)
+    internal async Task<LineMapFeature> UpdateTerminalConnections2Async(LineMapFeature lineFeature, DeviceMapFeature deviceFeature)
     {
       var activeView = MappingInternal.ActiveMapView;
       if (activeView == null || activeView.Map == null)

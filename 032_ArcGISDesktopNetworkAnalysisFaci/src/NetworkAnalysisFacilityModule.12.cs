@@ -22,7 +22,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
-using DisplayFilter = ServiceContracts.DisplayFilter;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {
@@ -40,7 +39,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     #region RemoveSubnetworkControllerAsync
 
     /// <member cref="ArcGIS.Desktop.NetworkAnalysis.Facility.NetworkAnalysisFacilityModule.IFacilityNetworkAnalystServiceASync.RemoveSubnetworkControllerAsync"/>
-    public async Task RemoveSubnetworkControllerAsync(ControllerMapFeature sourceFeature)
+    internal async Task RemoveSubnetworkControllerAsync(ControllerMapFeature sourceFeature)
     {
       // Without an active map the method returns silently rather than throwing.
       var mapView = MappingInternal.ActiveMapView;
@@ -113,7 +112,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     #region RemoveTerminalConnectionAsync
 
     /// <member cref="ArcGIS.Desktop.NetworkAnalysis.Facility.NetworkAnalysisFacilityModule.IFacilityNetworkAnalystServiceASync.RemoveTerminalConnectionAsync"/>
-    public async Task RemoveTerminalConnectionAsync(ControllerMapFeature lineFeature, string deviceFeature)
+    internal async Task RemoveTerminalConnectionAsync(ControllerMapFeature lineFeature, string deviceFeature)
     {
       var edit = new EditOperation()
       {
@@ -184,7 +183,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     #region ReserveUnitIDsAsync
 
     /// <member cref="ArcGIS.Desktop.NetworkAnalysis.Facility.NetworkAnalysisFacilityModule.IFacilityNetworkAnalystServiceASync.ReserveUnitIDAsync"/>
-    public async Task ReserveUnitIDAsync(UnitInfo unitInfo, short reservationFirstUnit, short reservationNumUnits)
+    internal async Task ReserveUnitIDAsync(UnitInfo unitInfo, short reservationFirstUnit, short reservationNumUnits)
     {
       EditOperation edit = new EditOperation()
       {
@@ -284,7 +283,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     #region ResizeUnitIDsAsync
 
     /// <member cref="ArcGIS.Desktop.NetworkAnalysis.Facility.NetworkAnalysisFacilityModule.IFacilityNetworkAnalystServiceASync.ResizeUnitIDAsync"/>
-    public async Task ResizeUnitIDAsync(UnitInfo unitInfo, short resizedNumUnits)
+    internal async Task ResizeUnitIDAsync(UnitInfo unitInfo, short resizedNumUnits)
     {
       EditOperation edit = new EditOperation()
       {

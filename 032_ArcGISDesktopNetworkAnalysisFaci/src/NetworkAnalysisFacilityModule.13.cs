@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     /// <summary>
     /// Resets the unit ID as one undoable edit on the network layer, run on the queued thread.
     /// </summary>
-    public async Task ResetUnitID(ServiceContracts.UnitInfo unitInfo)
+    internal async Task ResetUnitID(ServiceContracts.UnitInfo unitInfo)
     {
       await QueuedTask.Run(async () =>
       {

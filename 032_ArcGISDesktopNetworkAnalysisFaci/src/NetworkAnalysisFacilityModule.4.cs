@@ -22,7 +22,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Internal.Editing.Events;
-using ArcGIS.Desktop.Internal.Editing.NetTopology;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
@@ -31,7 +30,7 @@ using ServiceContracts;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {
-  public partial class NetworkAnalysisFacilityModule : Module, IFacilityNetworkAnalystServiceSync, IInternalNetworkAnalysisFacilityModule
+  public partial class NetworkAnalysisFacilityModule : ArcGIS.Desktop.Framework.Contracts.Module, IFacilityNetworkAnalystServiceSync, IInternalNetworkAnalysisFacilityModule
   {
     /// <summary>
     /// Packs each association into one row of 29 columns in a fixed order. Whoever reads the array

@@ -16,10 +16,8 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Framework.Controls.FlyoutInternal;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.NetworkAnalysis.Facility.AssociationsPane;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Properties;
 using ServiceContracts;
 

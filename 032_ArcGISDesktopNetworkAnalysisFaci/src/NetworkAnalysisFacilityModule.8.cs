@@ -21,7 +21,6 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Editing.Events;
-using ArcGIS.Desktop.Editing.Controls;
 using ArcGIS.Desktop.NetworkAnalysis;
 using E = ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Mapping;

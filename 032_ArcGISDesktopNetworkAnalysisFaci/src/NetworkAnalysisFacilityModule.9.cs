@@ -14,7 +14,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.NetworkAnalysis.ServiceContracts;
+using ServiceContracts;
 using MapType = ArcGIS.Core.CIM.MapType;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility

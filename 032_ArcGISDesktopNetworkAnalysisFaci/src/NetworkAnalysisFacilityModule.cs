@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Location;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Properties;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -20,7 +19,6 @@ using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.NetworkAnalysis.Facility.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,7 +38,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
         private NetworkAnalysisFacilityContext _networkAnalysisFacilityContext;
         private bool _initialized = false;
-        private ArcGIS.Desktop.NetworkAnalysis.Facility.ServiceContracts.IFacilityNetworkAnalystService _networkAnalysisFacilityService = null;
+        private ServiceContracts.IFacilityNetworkAnalystService _networkAnalysisFacilityService = null;
         private string _startingLocationsPath;
         private string _barriersPath;
         private string _stoppingLocationsPath;
@@ -112,7 +110,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             foreach (KeyValuePair<string, ContainmentViewSettings> mapAndContainer in MapAndActiveContainer)
                 DisableContainerEditingMode(mapAndContainer.Key, Progressor.None);
 
-            var serviceSync = FacilityNetworkAnalystService as ArcGIS.Desktop.NetworkAnalysis.Facility.ServiceContracts.IFacilityNetworkAnalystService as IDesktopServiceRegisterSync;
+            var serviceSync = FacilityNetworkAnalystService as ServiceContracts.IFacilityNetworkAnalystService as IDesktopServiceRegisterSync;
             if (serviceSync != null)
                 serviceSync.Unadvise();
 
@@ -133,14 +131,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             }
         }
 
-        internal ArcGIS.Desktop.NetworkAnalysis.Facility.ServiceContracts.IFacilityNetworkAnalystService FacilityNetworkAnalystService
+        internal ServiceContracts.IFacilityNetworkAnalystService FacilityNetworkAnalystService
         {
             get
             {
                 // The service is looked up lazily and cached once found. A null result is not
                 // cached, so the lookup is retried on the next access.
                 if (_networkAnalysisFacilityService == null)
-                    _networkAnalysisFacilityService = ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Find<ArcGIS.Desktop.NetworkAnalysis.Facility.ServiceContracts.IFacilityNetworkAnalystService>();
+                    _networkAnalysisFacilityService = ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Find<ServiceContracts.IFacilityNetworkAnalystService>();
                 return _networkAnalysisFacilityService;
             }
         }

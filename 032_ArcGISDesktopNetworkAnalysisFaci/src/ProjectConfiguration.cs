@@ -24,11 +24,9 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
+using static ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.DataGrid.Contrib.Wpf;
 using ServiceContracts;
-using ArcGIS.Desktop.NetworkAnalysis.Facility.Res;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

@@ -16,6 +16,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Core.CIM;
 
 using ArcGIS.Desktop.Mapping.Events;
+using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Mapping;
 
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Facility;

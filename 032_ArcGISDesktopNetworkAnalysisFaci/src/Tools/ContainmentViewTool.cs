@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.Services;
 using ArcGIS.Desktop.Internal.Mapping;
 using System.Diagnostics;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Properties;
