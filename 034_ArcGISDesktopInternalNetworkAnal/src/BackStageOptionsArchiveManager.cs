@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;
-using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Computation;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Symbology;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;

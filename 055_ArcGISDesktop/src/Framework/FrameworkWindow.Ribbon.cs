@@ -115,6 +115,7 @@ namespace ArcGIS.Desktop.Framework
             BindControl(comboBox, false, forQuickAccess);
             (comboBox.DataContext as Contracts.ComboBox)?.OnDropDownOpened();
           };
+          comboBox.LostKeyboardFocus += (s, e) => (comboBox.DataContext as Contracts.ComboBox)?.OnLostKeyboardFocus(e);
           element = comboBox;
           break;
         case "editBox":

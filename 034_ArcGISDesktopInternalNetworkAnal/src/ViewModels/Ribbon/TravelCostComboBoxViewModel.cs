@@ -179,12 +179,12 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             this.SelectedItem = null;
         }
 
-        private static ComboBoxItem TravelCostVMFactory(NDAttribute cost)
+        private static ComboBoxItem TravelCostVMFactory(NDXAttribute cost)
         {
             // Only named attributes of cost usage become items. Returning null here is why Refill
             // filters nulls out.
             if (string.IsNullOrEmpty(cost.Name) ||
-                cost.UsageType != NDAttributeUsageType.Cost)
+                cost.ItemType != NDAttributeItemType.Cost)
                 return null;
 
             string toolTip;

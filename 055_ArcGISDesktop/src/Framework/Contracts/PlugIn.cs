@@ -281,6 +281,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
     protected internal virtual void OnTextChange(string text) { }
 
     protected internal virtual void OnDropDownOpened() { }
+
+    /// <summary>Called when the box loses the keyboard focus.</summary>
+    protected internal virtual void OnLostKeyboardFocus(System.Windows.Input.KeyboardFocusChangedEventArgs e) { }
   }
 
   /// <summary>An item that a <see cref="DynamicMenu"/> builds when it opens.</summary>
