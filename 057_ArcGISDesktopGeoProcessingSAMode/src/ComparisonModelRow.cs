@@ -87,6 +87,6 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         /// <summary>
         /// This is a WPF control, so it must only be touched on the UI thread that created it.
         /// </summary>
-        public CheckBox ModelCheckBox { get; set; }
+        public System.Windows.Controls.CheckBox ModelCheckBox { get; set; }
     }
 }
