@@ -9,22 +9,15 @@ using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Internal.Mapping.GraphsCharts;
-using ArcGIS.Desktop.Internal.Mapping.GraphsCharts.ChartService;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Data.UtilityNetwork;
-using ArcGIS.Core.Data.SAPackage;
 using ArcGIS.Core.Data.Exceptions;
-using ArcGIS.Desktop.Internal.Layouts.Editor;
-using ArcGIS.Desktop.Core.SAPackaging;
-using GlobalInfrastructureFramework;
 
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
-using Location = ArcGIS.Core.Geometry.Location;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {
