@@ -28,16 +28,28 @@ namespace ArcGIS.Desktop.Internal.Mapping
     #region Selection
 
     private int? _selectionCount;
+    private ArcGIS.Core.Events.SubscriptionToken _selectionCountResetToken;
 
     /// <summary>
     /// The number of features and rows selected in the view's map: the count the engine last
-    /// announced for it (MapSelectionChangedExEvent, which the selection tools copy here), else
-    /// the map's own count.
+    /// announced for it (MapSelectionChangedExEvent, which the selection tools copy here) until
+    /// the map's selection changes again, else the map's own count.
     /// </summary>
     public int SelectionCount
     {
       get => _selectionCount ?? _map?.SelectionCount ?? 0;
-      set => _selectionCount = value;
+      set
+      {
+        _selectionCount = value;
+        _selectionCountResetToken ??= MapSelectionChangedEvent.Subscribe(ResetSelectionCount);
+      }
+    }
+
+    /// <summary>A new selection of the view's map drops the count copied before it (the engine announces the new one after).</summary>
+    private void ResetSelectionCount(MapSelectionChangedEventArgs args)
+    {
+      if (args.Map == _map)
+        _selectionCount = null;
     }
 
     /// <summary>Clears the selection of the view's map and the viewer's selection feedback.</summary>
