@@ -1,4 +1,4 @@
-using ArcGIS.Desktop.DefenseMapping.Utilities;
+using ArcGIS.Desktop.DefenseMapping.Internal.Utilities;
 using ArcGIS.Desktop.Framework.Contracts;
 using System;
 using System.Collections;

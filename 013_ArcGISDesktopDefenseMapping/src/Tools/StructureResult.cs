@@ -1,6 +1,6 @@
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.DefenseMapping.Resources;
-using ArcGIS.Desktop.DefenseMapping.Utilities;
+using ArcGIS.Desktop.DefenseMapping.Internal.Resources;
+using ArcGIS.Desktop.DefenseMapping.Internal.Utilities;
 
 namespace ArcGIS.Desktop.DefenseMapping.Tools
 {

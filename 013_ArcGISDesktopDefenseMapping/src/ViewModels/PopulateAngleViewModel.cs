@@ -1,7 +1,9 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.DefenseMapping.Models;
-using ArcGIS.Desktop.DefenseMapping.Tools;
+using ArcGIS.Desktop.DefenseMapping.Internal.Models;
+using ArcGIS.Desktop.DefenseMapping.Internal.Core;
+using ArcGIS.Desktop.DefenseMapping.Internal.ViewModels;
+using ArcGIS.Desktop.DefenseMapping.Internal.Tools;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Controls;
@@ -134,7 +136,7 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
         var map = MapView.Active?.Map;
         // An empty dictionary with the New method clears the whole map selection, which fires a
         // selection change while IsExecuting is still true.
-        await QueuedTask.Run(() => map?.SetSelection(new Dictionary<MapMember, List<long>>(), SelectionCombinationMethod.New));
+        await QueuedTask.Run(() => map?.SetSelection(SelectionSet.FromDictionary(new Dictionary<MapMember, List<long>>()), SelectionCombinationMethod.New));
         // Cleared only after the selection reset, so the resulting selection event takes the
         // executing branch instead of recomputing state.
         IsExecuting = false;
@@ -324,7 +326,7 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
         string[] angleFieldList = PopulateAngleSettings.AngleFields.Split(',');
 
         // Should find selection with one valid layer and one valid OID.
-        if (selection.Where(f => f.Key is FeatureLayer && ((f.Key as FeatureLayer).GetFeatureClass().GetDefinition()).GetFields().Count(a => angleFieldList.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 0).Count() > 0)
+        if (selection.ToDictionary().Where(f => f.Key is FeatureLayer && ((f.Key as FeatureLayer).GetFeatureClass().GetDefinition()).GetFields().Count(a => angleFieldList.Contains(a.Name, StringComparer.OrdinalIgnoreCase)) > 0).Count() > 0)
         {
           HasAtLeastOneSelectedAngleFeature = true;
           SetError(EnumError.eOk);

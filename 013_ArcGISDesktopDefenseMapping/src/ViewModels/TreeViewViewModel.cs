@@ -9,10 +9,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DefenseMapping.Controls;
-using ArcGIS.Desktop.DefenseMapping.Events;
-using ArcGIS.Desktop.DefenseMapping.Properties;
-using ArcGIS.Desktop.DefenseMapping.Utilities;
+using ArcGIS.Desktop.DefenseMapping.Internal;
+using ArcGIS.Desktop.DefenseMapping.Internal.Controls;
+using ArcGIS.Desktop.DefenseMapping.Internal.ViewModels;
+using ArcGIS.Desktop.DefenseMapping.Internal.Properties;
+using ArcGIS.Desktop.DefenseMapping.Internal.Utilities;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -374,7 +375,7 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
       var orderedOids = oids.OrderBy(id => id).ToList();
 
       // The returned array is assumed to align by index with orderedOids.
-      string[] strItemDisplayExpressions = await QueuedTask.Run(() => pTable.QueryDisplayExpressions(orderedOids.ToArray()));
+      string[] strItemDisplayExpressions = await QueuedTask.Run(() => pTable.GetDisplayExpressions(orderedOids).ToArray());
 
       foreach (var subItem in item.Children.Cast<TreeViewObjectViewModel>())
       {

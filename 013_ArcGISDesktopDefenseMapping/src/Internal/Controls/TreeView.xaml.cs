@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.DefenseMapping.Internal.ViewModels;
+using ArcGIS.Desktop.DefenseMapping.ViewModels;
 using ArcGIS.Core.CIM;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Controls

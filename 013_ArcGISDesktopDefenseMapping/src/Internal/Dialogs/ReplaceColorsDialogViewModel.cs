@@ -11,7 +11,6 @@ using System.Windows.Input;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.DefenseMapping.Internal.Extensions;
 using ArcGIS.Desktop.DefenseMapping.Internal.Properties;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -26,6 +25,7 @@ using static ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using Microsoft.Win32;
+using ColorManagementSettings = ArcGIS.Desktop.Internal.Mapping.ColorManagementSettings;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Dialogs
 {

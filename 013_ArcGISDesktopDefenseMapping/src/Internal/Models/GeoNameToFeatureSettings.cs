@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using ArcGIS.Desktop.DefenseMapping.Internal.Resources;
+using ArcGIS.Desktop.DefenseMapping.Models;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Models
 {
@@ -22,7 +23,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Models
 
         internal override System.Configuration.ApplicationSettingsBase ApplicationSettingsDefault
         {
-            get { return ArcGIS.Desktop.DefenseMapping.Internal.Properties.GeoNameSettings.Default; }
+            get { return ArcGIS.Desktop.DefenseMapping.Properties.GeoNameSettings.Default; }
         }
 
 		#region properties

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using ArcGIS.Desktop.DefenseMapping.Internal.Resources;
+using ArcGIS.Desktop.DefenseMapping.Models;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Models
 {
@@ -18,7 +19,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Models
 
         internal override System.Configuration.ApplicationSettingsBase ApplicationSettingsDefault
         {
-            get { return ArcGIS.Desktop.DefenseMapping.Internal.Properties.PopulateAngleSettings.Default; }
+            get { return ArcGIS.Desktop.DefenseMapping.Properties.PopulateAngleSettings.Default; }
         }
 
         #region properties

@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using ArcGIS.Desktop.DefenseMapping.Internal.Resources;
+using ArcGIS.Desktop.DefenseMapping.Models;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Models
 {
@@ -50,7 +51,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.Models
 
         internal override System.Configuration.ApplicationSettingsBase ApplicationSettingsDefault
         {
-            get { return ArcGIS.Desktop.DefenseMapping.Internal.Properties.StructureSettings.Default; }
+            get { return ArcGIS.Desktop.DefenseMapping.Properties.StructureSettings.Default; }
         }
         #region properties
         //point area range: >=0 is less than a value

@@ -9,6 +9,7 @@ using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Desktop.DefenseMapping.Internal.Models;
 using ArcGIS.Desktop.DefenseMapping.Internal.Utilities;
 using ArcGIS.Desktop.DefenseMapping.Internal.ViewModels;
+using ArcGIS.Desktop.DefenseMapping.Tools;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

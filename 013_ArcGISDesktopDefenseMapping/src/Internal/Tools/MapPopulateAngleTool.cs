@@ -10,6 +10,7 @@ using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Desktop.DefenseMapping.Internal.Resources;
 using ArcGIS.Desktop.DefenseMapping.Internal.Utilities;
 using ArcGIS.Desktop.DefenseMapping.Internal.ViewModels;
+using ArcGIS.Desktop.DefenseMapping.ViewModels;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

@@ -17,6 +17,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.DefenseMapping.Internal.Models;
 using ArcGIS.Desktop.DefenseMapping.Internal.Utilities;
+using ArcGIS.Desktop.DefenseMapping.ViewModels;
 using ArcGIS.Core.CIM;
 using static ArcGIS.Desktop.DefenseMapping.Internal.Utilities.Utils;
 
@@ -106,8 +107,8 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
             _pointEditingTemplateNames = new ObservableRangeCollection<LayerTemplate>();
             _lineEditingTemplateNames = new ObservableRangeCollection<LayerTemplate>();
           
-            _collectionBinding.EnableSynchronization(ref _pointEditingTemplateNames);
-            _collectionBinding.EnableSynchronization(ref _lineEditingTemplateNames);
+            _collectionBinding.EnableSynchronization<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _pointEditingTemplateNames);
+            _collectionBinding.EnableSynchronization<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _lineEditingTemplateNames);
 
             await LoadTemplates();
 
@@ -283,7 +284,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
             {
                 // Synchronization is enabled again on every read, so a binding can attach to a
                 // list that was replaced after the last enable.
-                _collectionBinding.EnableSynchronization(ref _pointEditingTemplateNames, true);
+                _collectionBinding.EnableSynchronization<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _pointEditingTemplateNames, true);
                 return _pointEditingTemplateNames;
             }
         }
@@ -308,7 +309,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
         {
             get
             {
-                _collectionBinding.EnableSynchronization(ref _lineEditingTemplateNames, true);
+                _collectionBinding.EnableSynchronization<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _lineEditingTemplateNames, true);
                 return _lineEditingTemplateNames;
             }
         }
@@ -375,7 +376,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
                         editTemplates.Add(new LayerTemplate(t.Name, t.MapMember.URI));
                     }
 
-                    lock (_collectionBinding?.GetLock(ref _lineEditingTemplateNames))
+                    lock (_collectionBinding?.GetLock<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _lineEditingTemplateNames))
                     {
                         _lineEditingTemplateNames.Clear();
                         // The blank entry lets the user choose no template. It also makes the
@@ -398,7 +399,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
                         editTemplates.Add(new LayerTemplate(t.Name, t.MapMember.URI));
                     }
 
-                    lock (_collectionBinding.GetLock(ref _pointEditingTemplateNames))
+                    lock (_collectionBinding.GetLock<ObservableRangeCollection<LayerTemplate>, LayerTemplate>(ref _pointEditingTemplateNames))
                     {
                         _pointEditingTemplateNames.Clear();
                         _pointEditingTemplateNames.Add(new LayerTemplate("", ""));

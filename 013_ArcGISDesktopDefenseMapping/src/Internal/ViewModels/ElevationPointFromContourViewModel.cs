@@ -8,6 +8,7 @@ using ArcGIS.Desktop.DefenseMapping;
 using ArcGIS.Desktop.DefenseMapping.Internal.Properties;
 using ArcGIS.Desktop.DefenseMapping.Internal.Tools;
 using ArcGIS.Desktop.DefenseMapping.Internal.Utilities;
+using ArcGIS.Desktop.DefenseMapping.Internal.Core;
 using ArcGIS.Desktop.DefenseMapping.ServiceContracts;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Utilities;

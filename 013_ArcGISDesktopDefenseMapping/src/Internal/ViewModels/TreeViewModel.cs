@@ -17,6 +17,7 @@ using ArcGIS.Core.CIM;
 
 using ArcGIS.Desktop.DefenseMapping.Internal.Controls;
 using ArcGIS.Desktop.DefenseMapping.Internal.Utilities;
+using ArcGIS.Desktop.DefenseMapping.ViewModels;
 
 using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;
 using System.Windows;

@@ -90,6 +90,11 @@ namespace ArcGIS.Desktop.Mapping.Events
 		DefinitionQuery = 39,
 
 		/// <summary>
+		/// The display expression of the layer or table changed.
+		/// </summary>
+		DisplayExpressionPropertyChange = 259,
+
+		/// <summary>
 		/// Selectability associated with the layer changed.
 		/// </summary>
 		Selectability = 40,
