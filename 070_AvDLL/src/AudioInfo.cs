@@ -17,6 +17,8 @@ namespace AvDLL
         NONE = -1,
         VIDEO = 0,
         KLV = 1,
+        /// <summary>The name another version of the player gives the video track.</summary>
+        Video = VIDEO,
     }
 
     /// <summary>

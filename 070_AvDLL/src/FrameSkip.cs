@@ -19,6 +19,9 @@ namespace AvDLL
         /// <summary>
         /// Bit 1 is used, leaving bit 0 free.
         /// </summary>
-        SKIP_NONKEY = 0b0010
+        SKIP_NONKEY = 0b0010,
+        /// <summary>The names another version of the player gives: skip nothing, or any frame that is not a key frame.</summary>
+        None = SKIP_NONE,
+        Any = SKIP_NONKEY,
     }
 }

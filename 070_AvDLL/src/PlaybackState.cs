@@ -25,5 +25,13 @@ namespace AvDLL
         /// Set at the end of a clip alongside other state bits.
         /// </summary>
         PLAYBACK_EOM = 0x40,            // Marks the end of a clip
+        /// <summary>
+        /// The names another version of the player gives the same states.
+        /// </summary>
+        Stopped = PLAYBACK_STOPPED,
+        Paused = PLAYBACK_PAUSED,
+        Playing = PLAYBACK_PLAYING,
+        Disconnected = PLAYBACK_DISCONNECTED,
+        EndOfFile = PLAYBACK_EOM,
     }
 }

@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.FullMotionVideo.ArchivedVideo_DataSource;
 using ArcGIS.Desktop.FullMotionVideo.Events;
 using ArcGIS.Desktop.FullMotionVideo.FeedManager;
 using ArcGIS.Desktop.FullMotionVideo.Local;
@@ -26,7 +25,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Rasters;
 
 namespace ArcGIS.Desktop.FullMotionVideo
 {

@@ -1151,7 +1151,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
           catch (Exception)
           {
           }
-        }));
+        }, BackgroundProgressor.None));
     }
 
     #endregion IVideoReceiver
@@ -1262,7 +1262,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
         {
           _processingMISB = 0;
         }
-      });
+      }, BackgroundProgressor.None);
     }
 
     protected internal Task ProcessKLV()
@@ -1299,7 +1299,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
         {
           _processingKLV = 0;
         }
-      });
+      }, BackgroundProgressor.None);
     }
 
     private void OnVMTIRefreshTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)

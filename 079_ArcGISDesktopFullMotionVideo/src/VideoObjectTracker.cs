@@ -8,7 +8,6 @@ using System.Windows;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.FullMotionVideo.Klv;
 using ArcGIS.Desktop.FullMotionVideo.ServiceContracts;
-using ArcGIS.Desktop.FullMotionVideo.Platforms.ExtPureDataEngine;
 using static ArcGIS.Desktop.FullMotionVideo.Klv.Klv0903Parser;
 
 namespace ArcGIS.Desktop.FullMotionVideo

@@ -587,7 +587,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
                 await ToolGraphicsManagerHelper.InitializeGraphicsAsync(SketchingGraphicsManager, true);
 
                 // Default to the map cursor
-                _toolCursor = FrameworkApplication.ActiveTool?.Cursor;
+                _toolCursor = FrameworkApplication.ActiveTool?.Cursor as Cursor;
             }
             else
                 _toolCursor = null;

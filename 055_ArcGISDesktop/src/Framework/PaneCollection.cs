@@ -110,10 +110,12 @@ namespace ArcGIS.Desktop.Framework
         previous.IsActive = false;
         previous.OnActivate(false);
         ArcGIS.Desktop.Internal.Framework.FrameworkApplication.State.Deactivate(previous.ID);
+        previous.DeactivateImpersonation();
         _modules.ForEach(m => m.OnPaneDeactivated(previous));
       }
       ActivePane = pane;
       ArcGIS.Desktop.Internal.Framework.FrameworkApplication.State.Activate(pane.ID);
+      pane.ActivateImpersonation();
       pane.IsActive = true;
       pane.HasBeenActivated = true;
       pane.OnActivate(true);
@@ -157,6 +159,7 @@ namespace ArcGIS.Desktop.Framework
         pane.IsActive = false;
         pane.OnActivate(false);
         ArcGIS.Desktop.Internal.Framework.FrameworkApplication.State.Deactivate(pane.ID);
+        pane.DeactivateImpersonation();
         _modules.ForEach(m => m.OnPaneDeactivated(pane));
         ActivePane = null;
       }

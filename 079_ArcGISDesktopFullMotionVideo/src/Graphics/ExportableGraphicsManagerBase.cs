@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.FullMotionVideo.Services;
 using ArcGIS.Desktop.FullMotionVideo.Utilities;
 
 namespace ArcGIS.Desktop.FullMotionVideo.Graphics

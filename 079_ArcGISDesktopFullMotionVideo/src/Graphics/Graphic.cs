@@ -11,6 +11,11 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 	internal class Graphic
 	{
 		/// <summary>
+		/// A graphic with no coordinates yet, of the given map geometry type (null: the type's own),
+		/// which a sketch or measurement fills as it goes.
+		/// </summary>
+		public Graphic(ServiceContracts.GraphicType type, mitaDorType geomType = mitaDorType.mitaDorNull) : this(type, Enumerable.Empty<ACOMBase.WKSPointZ>(), geomType == mitaDorType.mitaDorNull ? GetMapGeometryType(type) : geomType) { }
+		/// <summary>
 		/// A single map coordinate is wrapped in a one-element sequence, so a point graphic takes
 		/// the same path as a multi-vertex one.
 		/// </summary>

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using ArcGIS.Desktop.FullMotionVideo.Services;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Events;

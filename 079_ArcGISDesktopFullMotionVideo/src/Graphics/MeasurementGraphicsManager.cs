@@ -553,7 +553,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 				if (addGraphic)
 				{
 					// Area is drawn as a polygon. Distance and height are drawn as lines.
-					GraphicType area = ((MeasureType != MeasureType.Area) ? GraphicType.Line : GraphicType.Polygon);
+					GraphicType area = ((MeasureType != MeasureType.Area) ? GraphicType.MeasureLength : GraphicType.MeasureArea);
 					Graphics.Add(new Graphic(area));
 				}
 			});

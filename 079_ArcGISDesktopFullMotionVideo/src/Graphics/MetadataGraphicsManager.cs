@@ -6,7 +6,6 @@ using ArcGIS.Desktop.FullMotionVideo.Metadata;
 using MetadataInfo = ArcGIS.Desktop.FullMotionVideo.Metadata.MetadataInfo;
 using ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options;
 using ArcGIS.Desktop.FullMotionVideo.Utilities;
-using ArcGIS.Desktop.FullMotionVideo.Views;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -17,6 +17,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using ArcGIS.Desktop.FullMotionVideo.Local;
+using ArcGIS.Desktop.FullMotionVideo.Klv;
 
 namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 {

@@ -1,7 +1,6 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal;
 using ArcGIS.Core.Threading.Tasks;
-using ArcGIS.Desktop.FullMotionVideo.Client.DataServices;
 using ArcGIS.Desktop.FullMotionVideo.Local;
 using ArcGIS.Desktop.FullMotionVideo.LocalResources;
 using ArcGIS.Desktop.FullMotionVideo.Metadata;

@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Klv
     public static KlvLocalDataSetParser GetParser(byte[] key) => _parsers.FirstOrDefault(p => p.Key.SequenceEqual(key));
   }
 
-  public static class KlvParser
+  public static partial class KlvParser
   {
     public static readonly DateTime UnixTime1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 

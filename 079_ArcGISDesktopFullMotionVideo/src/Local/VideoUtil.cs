@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
   /// The part's video helpers: the WGS84 reference that video coordinates are in, the time texts
   /// that go into export file names, unique export paths, the browses and the playback time box's input check.
   /// </summary>
-  internal static class VideoUtil
+  internal static partial class VideoUtil
   {
     internal static SpatialReference GetWGS84SpatialReference() => SpatialReferences.WGS84;
 

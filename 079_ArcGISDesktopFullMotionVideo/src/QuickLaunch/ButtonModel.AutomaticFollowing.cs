@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.FullMotionVideo.Controls;
-using ArcGIS.Desktop.FullMotionVideo.Models;
 using ArcGIS.Desktop.Framework;
 using System.Windows.Data;
 

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.FullMotionVideo.Controls;
-using ArcGIS.Desktop.FullMotionVideo.Interops;
 using ArcGIS.Desktop.Framework;
 using System;
 using System.Linq;

@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.FullMotionVideo.Controls;
 using ArcGIS.Desktop.FullMotionVideo.Graphics;
-using ArcGIS.Desktop.FullMotionVideo.Models;
 using ArcGIS.Desktop.Framework;
 using System.Windows.Data;
 

@@ -28,7 +28,7 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using ArcGIS.Desktop.FullMotionVideo.Local;
 using ArcGIS.Desktop.Internal.DesktopService;
-using Envelope = ArcGIS.Core.Internal.CIM.Envelope;
+using Envelope = ArcGIS.Core.Internal.CIM.Geometry;
 using Path = System.IO.Path;
 using Point = System.Drawing.Point;
 using Version = System.Version;

@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
     internal class VMTIToFeatureDialogViewModel : ExportDialogViewModelBase
     {
         public VMTIToFeatureDialogViewModel() :
-            base(ItemFilters.geodatabases, true)
+            base(ItemFilters.Geodatabases, true)
         {
             // Adds the per-data-packet frequency unit, which is specific to VMTI export.
             ExportFrequencyUnits.Add(PulseType.Data, FMVResources.ExportDialog_FreqUnit_VMTI);

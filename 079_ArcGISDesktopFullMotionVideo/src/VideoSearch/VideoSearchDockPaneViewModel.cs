@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
 
         private void AddVideos()
         {
-            BrowseEnvironment be = new BrowseEnvironment(ItemFilters.videos) { Title = LocalResources.FMVVideoSearchResources.AddVideos, IsSaveMode = false, IsMultipleSelect = true };
+            BrowseEnvironment be = new BrowseEnvironment(ItemFilters.Videos) { Title = LocalResources.FMVVideoSearchResources.AddVideos, IsSaveMode = false, IsMultipleSelect = true };
             if (BrowseDialog.ShowDialog(be).Value)
                 foreach (IItemInternal ib in be.SelectedItems)
                     if (ib != null)
@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
 
         private void AddFolders()
         {
-            BrowseEnvironment be = new BrowseEnvironment(ItemFilters.folders) { Title = LocalResources.FMVVideoSearchResources.AddFolders, IsSaveMode = false, IsMultipleSelect = true };
+            BrowseEnvironment be = new BrowseEnvironment(ItemFilters.Folders) { Title = LocalResources.FMVVideoSearchResources.AddFolders, IsSaveMode = false, IsMultipleSelect = true };
             if (BrowseDialog.ShowDialog(be).Value)
                 foreach (IItemInternal ib in be.SelectedItems)
                     if (ib != null)
@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
 
         private void AddFeatureClasses()
         {
-            BrowseEnvironment be = new BrowseEnvironment(ItemFilters.featureClasses_all) { Title = LocalResources.FMVVideoSearchResources.AddFeatureClasses, IsSaveMode = false, IsMultipleSelect = true };
+            BrowseEnvironment be = new BrowseEnvironment(ItemFilters.FeatureClasses_All) { Title = LocalResources.FMVVideoSearchResources.AddFeatureClasses, IsSaveMode = false, IsMultipleSelect = true };
             if (BrowseDialog.ShowDialog(be).Value)
                 foreach (IItemInternal ib in be.SelectedItems)
                     if (ib != null)

@@ -1,6 +1,5 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.FullMotionVideo.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
@@ -13,7 +12,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.FullMotionVideo.Config;
 using ArcGIS.Desktop.FullMotionVideo.Enums;
 using ArcGIS.Desktop.FullMotionVideo.GvPar;
 using ArcGIS.Desktop.FullMotionVideo.ServiceContracts;

@@ -5,7 +5,6 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.FullMotionVideo.Enums;
 using ArcGIS.Desktop.FullMotionVideo.Local;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Hosting;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 

@@ -60,7 +60,7 @@ namespace QuaneniaSoftware.Windows.Controls.Docking
 	}
 
 	/// <summary>A window that a <see cref="DockSite"/> docks, tabs or floats.</summary>
-	public abstract class DockingWindow : ContentControl
+	public abstract partial class DockingWindow : ContentControl
 	{
 		/// <summary>Identifies the <see cref="TabFlashMode"/> dependency property.</summary>
 		public static readonly DependencyProperty TabFlashModeProperty = DependencyProperty.Register(nameof(TabFlashMode), typeof(TabFlashMode), typeof(DockingWindow),
@@ -123,7 +123,7 @@ namespace QuaneniaSoftware.Windows.Controls.Docking
 	}
 
 	/// <summary>The tabbed container of the document windows in the middle of a dock site.</summary>
-	public class TabbedMdiContainer : TabControl
+	public partial class TabbedMdiContainer : TabControl
 	{
 		/// <summary>Initializes a new instance.</summary>
 		public TabbedMdiContainer()

@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// record (FrameworkApplication.Panes.Create), gives it an ID and an instance ID, and keeps
   /// track of which pane is active.
   /// </summary>
-  public abstract class Pane : ViewModelBase, IFrameworkWindow, ArcGIS.Desktop.Framework.DragDrop.IDropTarget
+  public abstract partial class Pane : ViewModelBase, IFrameworkWindow, ArcGIS.Desktop.Framework.DragDrop.IDropTarget
   {
     /// <summary>What is dragged over the pane's view (its view names the pane as its drop handler); the framework's default handling unless the pane overrides it.</summary>
     public virtual void OnDragOver(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo) =>

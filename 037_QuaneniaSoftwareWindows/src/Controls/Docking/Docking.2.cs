@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using QuaneniaSoftware.Windows.Controls.Docking.Primitives;
+
+namespace QuaneniaSoftware.Windows.Controls.Docking
+{
+	public abstract partial class DockingWindow
+	{
+		/// <summary>Gets or sets whether the window's tab can be dragged (to float or move it).</summary>
+		public bool CanDragTab { get; set; } = true;
+
+		/// <summary>Gets or sets whether the window can be closed from its tab.</summary>
+		public bool CanClose { get; set; } = true;
+
+		/// <summary>Floats the window through the dock site that holds it; nothing happens outside a site.</summary>
+		public Window Float()
+		{
+			DependencyObject parent = this;
+			while ((parent = (parent is Visual ? VisualTreeHelper.GetParent(parent) : null) ?? LogicalTreeHelper.GetParent(parent)) != null)
+			{
+				if (parent is DockSite site)
+					return site.Float(this);
+			}
+			return null;
+		}
+
+		/// <summary>Moves the window to the first tab of the container that holds it.</summary>
+		public void MoveToFirst()
+		{
+			if (ItemsControl.ItemsControlFromItemContainer(this) is TabbedMdiContainer container || (container = Parent as TabbedMdiContainer) != null)
+			{
+				int index = container.Items.IndexOf(this);
+				if (index > 0)
+				{
+					container.Items.RemoveAt(index);
+					container.Items.Insert(0, this);
+					container.SelectedItem = this;
+				}
+			}
+		}
+	}
+
+	public partial class TabbedMdiContainer
+	{
+		/// <summary>Gets the docking windows the container holds, in tab order.</summary>
+		public IList<DockingWindow> Windows => Items.OfType<DockingWindow>().ToList();
+
+		/// <summary>Gets the docking window of the selected tab.</summary>
+		public DockingWindow SelectedWindow => SelectedItem as DockingWindow;
+	}
+
+	/// <summary>
+	/// A container that lays its slots (SplitContainerPanel children of its panel) side by side,
+	/// each taking a share of the size.
+	/// </summary>
+	public class SplitContainer : ItemsControl
+	{
+		/// <summary>Initializes a new instance.</summary>
+		public SplitContainer()
+		{
+			this.DefaultStyleKey = typeof(SplitContainer);
+		}
+
+		/// <summary>Gets or sets whether the slots lie side by side (else one above the other).</summary>
+		public Orientation Orientation { get; set; } = Orientation.Horizontal;
+
+		/// <summary>Gives the slots the size shares in ratios, in order (a missing share leaves its slot as it is).</summary>
+		public void ResizeSlots(double[] ratios)
+		{
+			if (ratios == null)
+				return;
+			var slots = Items.OfType<FrameworkElement>().ToList();
+			for (int i = 0; i < slots.Count && i < ratios.Length; i++)
+				SplitContainerPanel.SetRatio(slots[i], ratios[i]);
+			InvalidateMeasure();
+		}
+	}
+}
+
+namespace QuaneniaSoftware.Windows.Controls.Docking.Primitives
+{
+	/// <summary>The panel of a SplitContainer's template; it keeps each slot's share of the size.</summary>
+	public class SplitContainerPanel : StackPanel
+	{
+		/// <summary>Identifies the Ratio attached property (a slot's share of the size).</summary>
+		public static readonly DependencyProperty RatioProperty = DependencyProperty.RegisterAttached("Ratio", typeof(double), typeof(SplitContainerPanel),
+			new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsParentMeasure));
+
+		/// <summary>Gets a slot's share of the size.</summary>
+		public static double GetRatio(DependencyObject element) => (double)element.GetValue(RatioProperty);
+
+		/// <summary>Sets a slot's share of the size.</summary>
+		public static void SetRatio(DependencyObject element, double value) => element.SetValue(RatioProperty, value);
+	}
+}
