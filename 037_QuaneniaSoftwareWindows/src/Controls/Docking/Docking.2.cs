@@ -53,7 +53,7 @@ namespace QuaneniaSoftware.Windows.Controls.Docking
 	}
 
 	/// <summary>
-	/// A container that lays its slots (SplitContainerPanel children of its panel) side by side,
+	/// A container whose slots (the items that its SplitContainerPanel lays out) lie side by side,
 	/// each taking a share of the size.
 	/// </summary>
 	public class SplitContainer : ItemsControl
@@ -63,9 +63,6 @@ namespace QuaneniaSoftware.Windows.Controls.Docking
 		{
 			this.DefaultStyleKey = typeof(SplitContainer);
 		}
-
-		/// <summary>Gets or sets whether the slots lie side by side (else one above the other).</summary>
-		public Orientation Orientation { get; set; } = Orientation.Horizontal;
 
 		/// <summary>Gives the slots the size shares in ratios, in order (a missing share leaves its slot as it is).</summary>
 		public void ResizeSlots(double[] ratios)
@@ -82,9 +79,44 @@ namespace QuaneniaSoftware.Windows.Controls.Docking
 
 namespace QuaneniaSoftware.Windows.Controls.Docking.Primitives
 {
-	/// <summary>The panel of a SplitContainer's template; it keeps each slot's share of the size.</summary>
-	public class SplitContainerPanel : StackPanel
+	/// <summary>
+	/// The panel of a SplitContainer's template: it lays its children side by side (or one above the
+	/// other), each taking its Ratio's share of the length.
+	/// </summary>
+	public class SplitContainerPanel : Panel
 	{
+		/// <summary>Gets or sets whether the children lie side by side (else one above the other).</summary>
+		public Orientation Orientation { get; set; } = Orientation.Horizontal;
+
+		protected override Size MeasureOverride(Size availableSize)
+		{
+			double along = 0, across = 0;
+			foreach (UIElement child in InternalChildren)
+			{
+				child.Measure(availableSize);
+				bool horizontal = Orientation == Orientation.Horizontal;
+				along += horizontal ? child.DesiredSize.Width : child.DesiredSize.Height;
+				across = System.Math.Max(across, horizontal ? child.DesiredSize.Height : child.DesiredSize.Width);
+			}
+			return Orientation == Orientation.Horizontal ? new Size(along, across) : new Size(across, along);
+		}
+
+		protected override Size ArrangeOverride(Size finalSize)
+		{
+			double total = 0;
+			foreach (UIElement child in InternalChildren)
+				total += System.Math.Max(0, GetRatio(child));
+			double length = Orientation == Orientation.Horizontal ? finalSize.Width : finalSize.Height;
+			double offset = 0;
+			foreach (UIElement child in InternalChildren)
+			{
+				double share = total > 0 ? length * System.Math.Max(0, GetRatio(child)) / total : length / InternalChildren.Count;
+				child.Arrange(Orientation == Orientation.Horizontal ? new Rect(offset, 0, share, finalSize.Height) : new Rect(0, offset, finalSize.Width, share));
+				offset += share;
+			}
+			return finalSize;
+		}
+
 		/// <summary>Identifies the Ratio attached property (a slot's share of the size).</summary>
 		public static readonly DependencyProperty RatioProperty = DependencyProperty.RegisterAttached("Ratio", typeof(double), typeof(SplitContainerPanel),
 			new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsParentMeasure));
