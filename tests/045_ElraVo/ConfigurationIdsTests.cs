@@ -127,6 +127,20 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_bdc_BDCDatasetsProperties"),
       // 021 (ArcGIS.Desktop.Geostatistics)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_geostatistics"),
+      // 056 (ArcGIS.Desktop.DataReviewer)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_dataReviewer_dataReviewerModule"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_dataReviewer_reviewerResultsDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_dataReviewer_ResultsPaneAttributeEditor"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_dataReviewer_evaluateFeaturesPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_dataReviewer_evaluateFeaturesErrorInspectorPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_dataReviewer_runDataCheckDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_mapping_exportBatchJobToAttributeRulesDockPane"),
+      (esriCustomizationRecordType.esriRecTypeTab, "esri_dataReviewer_ManageQualityTab"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataReviewer_batchJob_currentMapExtent"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataReviewer_FlagMissingMapTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataReviewer_evalfeaturesmapcoord"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataReviewer_ResultsPaneBurgerButtonContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataReviewer_EvaluateFeaturesContextMenu"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the

@@ -331,10 +331,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 					//check if the group exists
 					LifeCycleStatusGroupsViewModel targetGroup;
 
-					targetGroup = ReviewerResultsTree.Where(i => i.GroupName == updatedResult.StatusName).FirstOrDefault();
+					// The result's tree group (review, corrected, verified) follows from its new status.
+					UpdateGroupName(updatedResult);
+					targetGroup = ReviewerResultsTree.Where(i => i.GroupName == updatedResult.GroupName).FirstOrDefault();
 
 					// new group needs to be added
-                    targetGroup = new LifeCycleStatusGroupsViewModel(this, updatedResult.StatusName);
+                    targetGroup = new LifeCycleStatusGroupsViewModel(this, updatedResult.GroupName);
                     targetGroup.Children.Clear();
 
                     // Results sharing a status produce one new group, not one per result.
@@ -343,7 +345,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 						newgroups.Add(targetGroup);
 
 					//remove the child
-					strTargetGroupName = updatedResult.StatusName;
+					strTargetGroupName = updatedResult.GroupName;
 
 					//no need to move the child if the parent group is not changing
 					if (oldGroupName.ToUpper() == strTargetGroupName.ToUpper())
