@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
   /// <summary>
   /// Gallery entry with no single rule type, used for composite checks.
   /// </summary>
-  internal class CompositeRunDataCheckGalleryItem : GalleryItem
+  internal class CompositeRunDataCheckGalleryItem : ArcGIS.Desktop.Framework.Contracts.GalleryItem
   {
     public CompositeRunDataCheckGalleryItem(string text,
                                    object icon = null,

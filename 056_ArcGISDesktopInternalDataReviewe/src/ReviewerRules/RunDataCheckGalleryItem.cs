@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
   /// <summary>
   /// Gallery entry that runs one data check of a given rule type.
   /// </summary>
-  internal class RunDataCheckGalleryItem : GalleryItem
+  internal class RunDataCheckGalleryItem : ArcGIS.Desktop.Framework.Contracts.GalleryItem
   {
     /// <summary>
     /// The category enum is turned into its display string for the base gallery grouping.
