@@ -156,7 +156,7 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
         }
 
         /// <summary>
-        /// Only Valid and Uninitialized change the flags; any other state leaves IsEnabled and
+        /// Only Ready and UnInitialized change the flags; any other state leaves IsEnabled and
         /// IsInitialized as they were.
         /// </summary>
         private void QueryExpression_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -165,11 +165,11 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
             {
                 switch (QueryExpression.State)
                 {
-                    case QueryBuilderState.Valid:
+                    case QueryBuilderState.Ready:
                         IsInitialized = true;
                         IsEnabled = true;
                         break;
-                    case QueryBuilderState.Uninitialized:
+                    case QueryBuilderState.UnInitialized:
                         IsInitialized = false;
                         IsEnabled = false;
                         break;
@@ -315,17 +315,17 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
 
             switch (act)
         {
-                case (QueryBuilderExpressionAction.SAVE):
+                case (QueryBuilderExpressionAction.ApplyExpression):
                 {
                         Query.Filter = _queryExpression.Text;
                         break;
                     }
-                case (QueryBuilderExpressionAction.CLEAR):
+                case (QueryBuilderExpressionAction.ClearExpression):
             {
                         Query.Filter = string.Empty;
                         break;
                     }
-                case (QueryBuilderExpressionAction.CANCEL):
+                case (QueryBuilderExpressionAction.CancelExpression):
                 {
                         // Cancel discards the edited expression and rebuilds it from the saved
                         // query; because IsInitialized is usually still true, UpdateQuery may
