@@ -4,9 +4,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Catalog;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Aviation.Utilities
 {
@@ -68,5 +72,52 @@ namespace ArcGIS.Desktop.Aviation.Utilities
       propertySet is INativePropertySet set && set.ContainsKey(key) ? set.GetValue(key)?.ToString() : null;
 
     internal static string GetPropSetValue(object propertySet, string key) => GetValueFromPropertySet(propertySet, key);
+      /// <summary>The id of the open project (-1 with none), as the part's services take it.</summary>
+    internal static int CurrentProjectId => Project.Current is ArcGIS.Desktop.Internal.Core.IInternalProject project ? project.ID : -1;
+
+    /// <summary>The map of the active map view; null with none.</summary>
+    internal static Map ActiveMap => MapView.Active?.Map;
+
+    /// <summary>
+    /// Gives the plug-in with the id the tooltip: as its disabled tooltip when disabled is set
+    /// (the licence message of a control that a missing licence disables), else as its tooltip.
+    /// </summary>
+    internal static void SetUnlicensedTooltip(string id, string tooltip, bool disabled)
+    {
+      var wrapper = FrameworkApplication.GetPlugInWrapper(id);
+      if (wrapper == null)
+        return;
+      if (disabled)
+        wrapper.DisabledTooltip = tooltip;
+      else
+        wrapper.Tooltip = tooltip;
+    }
+
+    /// <summary>Metres in one of the unit; a unit that is no length (degrees, unknown) throws ArgumentException.</summary>
+    private static double MetersPerUnit(esriUnits unit) => unit switch
+    {
+      esriUnits.esriInches or esriUnits.esriIntInches => 0.0254,
+      esriUnits.esriPoints => 0.0254 / 72.0,
+      esriUnits.esriFeet or esriUnits.esriIntFeet => 0.3048,
+      esriUnits.esriYards or esriUnits.esriIntYards => 0.9144,
+      esriUnits.esriMiles or esriUnits.esriIntMiles => 1609.344,
+      esriUnits.esriNauticalMiles or esriUnits.esriIntNauticalMiles => 1852.0,
+      esriUnits.esriMillimeters => 0.001,
+      esriUnits.esriCentimeters => 0.01,
+      esriUnits.esriDecimeters => 0.1,
+      esriUnits.esriMeters => 1.0,
+      esriUnits.esriKilometers => 1000.0,
+      _ => throw new ArgumentException($"{unit} is not a unit of length.", nameof(unit))
+    };
+
+    /// <summary>The length given in one unit, in another (10 metres in feet give about 32.81).</summary>
+    internal static double ConvertUnits(double value, esriUnits fromUnits, esriUnits toUnits) =>
+      fromUnits == toUnits ? value : value * MetersPerUnit(fromUnits) / MetersPerUnit(toUnits);
+
+    /// <summary>The length given in the unit, in metres.</summary>
+    internal static double ConvertToMeters(double value, esriUnits fromUnits) => ConvertUnits(value, fromUnits, esriUnits.esriMeters);
+
+    /// <summary>The object (a CIM object, or any XML-serializable class) that the XML holds; null for blank XML.</summary>
+    internal static T Deserialize<T>(string xml) where T : class => XmlUtil.FromXml<T>(xml);
   }
 }

@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Framework.Dialogs;
-using static ArcGIS.Desktop.Aviation.Utilities.Enums;
+using ArcGIS.Desktop.Aviation.Utilities.Enums;
 
 
 namespace ArcGIS.Desktop.Aviation.ViewModels
