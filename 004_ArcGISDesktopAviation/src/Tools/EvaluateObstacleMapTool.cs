@@ -440,7 +440,7 @@ namespace ArcGIS.Desktop.Aviation.Tools
                     var coordinate = groundPoint.Point.Coordinate3D;
                     coordinate.Z = Convert.ToDouble(oisZ);
                     var outPoint = MapPointBuilder.CreateMapPoint(coordinate, groundPoint.Point.SpatialReference);
-                    var surfaceModel = new EvaluateObstacleModel(name.ToString(), Convert.ToInt64(oid), Convert.ToDouble(oisZ), Convert.ToDouble(groundZ), outPoint: outPoint, proposedHeight: groundPoint.ObstacleHeight, diffOfElevation: diffOfElevation, runwayDesignation: desg.ToString(), elevationSource: elevationSourceString, workspaceName: layer is not null ? ((IInternalMapMember)layer).WorkspaceName : "", shouldBeObstacle: diffOfElevation > 0);
+                    var surfaceModel = new EvaluateObstacleModel(name.ToString(), Convert.ToInt64(oid), Convert.ToDouble(oisZ), Convert.ToDouble(groundZ), mapPoint: outPoint, obstacleHeight: groundPoint.ObstacleHeight, deltaHeight: diffOfElevation, runwayDesignator: desg.ToString(), elevationLayerSource: elevationSourceString, oisLayerSource: layer is not null ? ((IInternalMapMember)layer).WorkspaceName : "", IsPenetrate: diffOfElevation > 0);
                     groundPoint.IntersectedSurfaces.Add(surfaceModel);
                 }
             }

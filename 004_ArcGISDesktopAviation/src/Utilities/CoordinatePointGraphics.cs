@@ -226,12 +226,12 @@ namespace ArcGIS.Desktop.Aviation.Utilities
             });
         }
         /// <summary>
-        /// Any graphic that is not text or a line is recorded as NotIntersected, including the
+        /// Any graphic that is not text or a line is recorded as Point, including the
         /// intersected point markers.
         /// </summary>
         private void AddGraphic(CIMGraphic graphic)
         {
-            GraphicType type = graphic is CIMTextGraphic ? GraphicType.Text : graphic is CIMLineGraphic ? GraphicType.Intersected : GraphicType.NotIntersected;
+            GraphicType type = graphic is CIMTextGraphic ? GraphicType.Text : graphic is CIMLineGraphic ? GraphicType.Line : GraphicType.Point;
             // With no active map view the graphic is still recorded, with a null handle, so later
             // disposal skips it.
             var overlay = MapView.Active?.AddOverlay(graphic);
