@@ -42,10 +42,9 @@ namespace ArcGIS.Desktop.Aviation
 
     internal static MapView ActiveMapView => MapView.Active;
 
-    private static ViewModels.EvaluateObstacleVM _evaluateObstacleVM;
-
-    /// <summary>The obstacle evaluation that the obstacle tool, its points and their labels share.</summary>
-    internal static ViewModels.EvaluateObstacleVM EvaluateObstacleVM => _evaluateObstacleVM ??= new ViewModels.EvaluateObstacleVM();
+    /// <summary>The obstacle evaluation dock pane, which the obstacle tool, its points and their labels share.</summary>
+    internal static ViewModels.EvaluateObstacleViewModel EvaluateObstacleVM =>
+      FrameworkApplication.DockPaneManager.Find(ViewModels.EvaluateObstacleViewModel.DockPaneId) as ViewModels.EvaluateObstacleViewModel;
 
     /// <summary>The map ID (and the workspace it was chosen from) last committed on the map's AOI page.</summary>
     internal string MapID { get; private set; }

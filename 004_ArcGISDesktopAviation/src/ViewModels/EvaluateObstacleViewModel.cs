@@ -12,9 +12,10 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
   /// <summary>
   /// The obstacle evaluation: the obstacle being evaluated (its units, height and points), the
   /// OIS layer and elevation source the obstacle tool evaluates against, the coordinate format,
-  /// the lines of the obstacles' labels and the coordinate under the mouse.
+  /// the lines of the obstacles' labels and the coordinate under the mouse. The module hands it
+  /// out as EvaluateObstacleVM.
   /// </summary>
-  internal class EvaluateObstacleVM : ViewModelBase
+  internal class EvaluateObstacleViewModel : DockPane
   {
     private CoordinateTypes _selectedCoordinateType = CoordinateTypes.DD;
     private string _selectedObserverLyrName = string.Empty;
@@ -22,7 +23,9 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
     private string _mouseLocation = string.Empty;
     private ICommand _mouseMovePoint;
 
-    public EvaluateObstacleVM()
+    internal const string DockPaneId = "esri_aviation_evaluateObstaclePane";
+
+    public EvaluateObstacleViewModel()
     {
       CurrentEvaluateObstacle = new EvaluatedObstacle(string.Empty, null, string.Empty);
       // The label lines in the order GraphicUtils writes them.
