@@ -93,7 +93,7 @@ namespace ArcGIS.Desktop.Aviation.Utilities
         wrapper.Tooltip = tooltip;
     }
 
-    /// <summary>Metres in one of the unit; a unit that is no length (degrees, unknown) throws ArgumentException.</summary>
+    /// <summary>Metres in one of the unit; NaN for a unit that is no length (degrees, unknown).</summary>
     private static double MetersPerUnit(esriUnits unit) => unit switch
     {
       esriUnits.esriInches or esriUnits.esriIntInches => 0.0254,
@@ -107,12 +107,18 @@ namespace ArcGIS.Desktop.Aviation.Utilities
       esriUnits.esriDecimeters => 0.1,
       esriUnits.esriMeters => 1.0,
       esriUnits.esriKilometers => 1000.0,
-      _ => throw new ArgumentException($"{unit} is not a unit of length.", nameof(unit))
+      _ => double.NaN
     };
 
-    /// <summary>The length given in one unit, in another (10 metres in feet give about 32.81).</summary>
-    internal static double ConvertUnits(double value, esriUnits fromUnits, esriUnits toUnits) =>
-      fromUnits == toUnits ? value : value * MetersPerUnit(fromUnits) / MetersPerUnit(toUnits);
+    /// <summary>
+    /// The length given in one unit, in another (10 metres in feet give about 32.81); where either unit is no
+    /// length (an obstacle's unit before it is first set is unknown) the value stays as it is.
+    /// </summary>
+    internal static double ConvertUnits(double value, esriUnits fromUnits, esriUnits toUnits)
+    {
+      double factor = MetersPerUnit(fromUnits) / MetersPerUnit(toUnits);
+      return fromUnits == toUnits || double.IsNaN(factor) ? value : value * factor;
+    }
 
     /// <summary>The length given in the unit, in metres.</summary>
     internal static double ConvertToMeters(double value, esriUnits fromUnits) => ConvertUnits(value, fromUnits, esriUnits.esriMeters);

@@ -34,9 +34,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
       {
         string bareName = tableName.Substring(tableName.LastIndexOf('.') + 1);
         string newName = unqualify ? bareName : qualifier + bareName;
-        // The table name as written or bare, not inside another name, followed by the field's dot.
-        string pattern = @"(?<![\w.])(" + Regex.Escape(tableName) + "|" + Regex.Escape(bareName) + @")(?=\.)";
-        expression = Regex.Replace(expression, pattern, newName.Replace("$", "$$"), RegexOptions.IgnoreCase);
+        // The table name as written or bare, not inside another name, followed by the field's dot;
+        // quoted values are matched first so that they stay as they are.
+        string pattern = @"'(?:[^']|'')*'|(?<![\w.])(?:" + Regex.Escape(tableName) + "|" + Regex.Escape(bareName) + @")(?=\.)";
+        expression = Regex.Replace(expression, pattern, match => match.Value.StartsWith('\'') ? match.Value : newName, RegexOptions.IgnoreCase);
       }
       return Task.FromResult(expression);
     }
