@@ -42,6 +42,10 @@ namespace ArcGIS.Desktop.Aviation
 
     internal static MapView ActiveMapView => MapView.Active;
 
+    /// <summary>The obstacle evaluation dock pane, which the obstacle tool, its points and their labels share.</summary>
+    internal static ViewModels.EvaluateObstacleViewModel EvaluateObstacleVM =>
+      FrameworkApplication.DockPaneManager.Find(ViewModels.EvaluateObstacleViewModel.DockPaneId) as ViewModels.EvaluateObstacleViewModel;
+
     /// <summary>The map ID (and the workspace it was chosen from) last committed on the map's AOI page.</summary>
     internal string MapID { get; private set; }
 
