@@ -346,7 +346,7 @@ namespace ArcGIS.Desktop.GAWizard
 
 			_method_areal._data_collection = new dataset_item[]
 			{
-				new areal_data_item(_d2z, _d2z_fields)
+				new areal_data_item(_d2z, _d2z_fields, false)
 				{
 					title = dataset[0].title + " 1",
 					_path_res = ga_res.items["AREAL_DATASET"], path = path_2
