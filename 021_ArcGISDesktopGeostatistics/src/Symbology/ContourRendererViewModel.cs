@@ -27,7 +27,6 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using GeostatisticalAnalystWizard;
 
 using ColorRampItem = ArcGIS.Desktop.Internal.Mapping.Symbology.ColorRampItem;
 using CIMClassificationMethod = ArcGIS.Core.CIM.ClassificationMethod;
@@ -1078,7 +1077,7 @@ namespace ArcGIS.Desktop.Geostatistics.Symbology
 
         public bool CanShowSymbolPicker { get { return false; } }
 
-        public Task ShowSymbolPicker(Layer selectedLayer, LegendClass selectedLegendClass, int symbolIndex = -1, RendererTarget target = RendererTarget.RendererPrimaryField)
+        public Task ShowSymbolPicker(Layer selectedLayer, LegendClass selectedLegendClass, int symbolIndex = -1, RendererTarget target = RendererTarget.Default)
         {
             return Task.FromResult(0);
         }
