@@ -31,5 +31,17 @@ namespace Tests.ArcGISDesktopGAWizard
       Assert.Equal(1.0, bandwidth.ValueT);
       Assert.Equal("Bandwidth", (string)bandwidth.ToXML().Attribute("name"));
     }
+
+    [Fact]
+    public void CrossValidationTable_SortsNumbersByValue_AndReversesOnSecondClick()
+    {
+      var t = new CrossValidation.table();
+      t.load(XElement.Parse("<table><column name='err'/><row err='10'/><row err='9'/><row err='-2'/></table>"));
+
+      t.sort(t.columns[0]);
+      Assert.Equal(new[] { "-2", "9", "10" }, t.rows.Select(r => r["err"]));
+      t.sort(t.columns[0]);
+      Assert.Equal(new[] { "10", "9", "-2" }, t.rows.Select(r => r["err"]));
+    }
   }
 }
