@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
   /// Base of the layer property sheet's pages: they edit the layers through the sheet's one
   /// <see cref="Views.PropertyPage.LayerPropertiesManager"/>, which the sheet's data holds.
   /// </summary>
-  public class LayerPropertyPage : Page
+  public partial class LayerPropertyPage : Page
   {
     public LayerPropertyPage()
     {
