@@ -7,5 +7,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
   {
     /// <summary>The layer the page edits: the sheet's first layer (null before the manager is set).</summary>
     public Layer Layer => LayerPropertiesManager?.Layers?.FirstOrDefault();
+
+    /// <summary>Marks the page changed, so the sheet commits it (the elevation modes call it on their page).</summary>
+    internal void SetPageModified()
+    {
+      IsModified = true;
+    }
   }
 }
