@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Mapping
                   if (parent.Header != null)
                   {
                     // If parent is a elevationsurface layer, also skip. indicates parent is a pseudo tvitem used to organize instead of treeview item layer parent itself
-                    if (parent.Header is LayerContainer || parent.Header is ElevationSurfaceLayerContainer)
+                    if (parent.Header is LayerContainer || parent.Header is ArcGIS.Desktop.Internal.Mapping.CommonControls.ElevationSurfaceLayerContainer)
                     {
                       e.Handled = true;
                       return;
