@@ -16,7 +16,7 @@ namespace ArcGIS.Core.Data
   /// done by its GeodatabaseCore: MemoryGeodatabase, ServiceGeodatabase, or the base class for
   /// the others.
   /// </summary>
-  public sealed class Geodatabase : Datastore
+  public sealed partial class Geodatabase : Datastore
   {
     private GeodatabaseCore _core;
     private readonly bool _isVersionedWorkspace;

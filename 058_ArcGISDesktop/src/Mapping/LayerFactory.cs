@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Mapping
   /// Makes layers in a map or group layer: the engine adds the data of the creation parameters
   /// and reports the new members to their map, where they are then found by URI.
   /// </summary>
-  public sealed class LayerFactory
+  public sealed partial class LayerFactory
   {
     public static LayerFactory Instance { get; } = new LayerFactory();
 

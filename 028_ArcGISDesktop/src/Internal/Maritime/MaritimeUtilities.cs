@@ -23,5 +23,8 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
     /// <summary>The verified field of the table's maritime geodatabase; empty without a table.</summary>
     internal static string GetVerifiedField(Table table) => GetVerifiedFields(table)?.Item1 ?? string.Empty;
+
+    /// <summary>True for null, empty or blank text.</summary>
+    internal static bool IsEmpty(string text) => string.IsNullOrWhiteSpace(text);
   }
 }

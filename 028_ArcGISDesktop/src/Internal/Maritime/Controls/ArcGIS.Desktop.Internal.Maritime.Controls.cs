@@ -1,3 +1,5 @@
+using Role = ArcGIS.Desktop.Maritime.Controls.Role;
+
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
 {
     /// <summary>

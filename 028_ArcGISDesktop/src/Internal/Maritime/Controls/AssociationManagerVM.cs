@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Maritime.S100;
 using ArcGIS.Desktop.Maritime;
+using Role = ArcGIS.Desktop.Maritime.Controls.Role;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System;

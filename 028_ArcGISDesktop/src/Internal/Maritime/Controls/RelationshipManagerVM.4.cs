@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
-using ArcGIS.Desktop.Internal.Maritime.Action;
 using ArcGIS.Desktop.Internal.Maritime.Resources;
 using ArcGIS.Desktop.Mapping;
 using System;

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Realtime;
 using ArcGIS.Desktop.Maritime;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;

@@ -18,10 +18,8 @@ using ArcGIS.Desktop.Internal.Maritime.Resources;
 using ArcGIS.Desktop.Mapping;
 using Newtonsoft.Json;
 using Microsoft.Xaml.Behaviors.Core;
-using ArcGIS.Core.Internal.Data.SchemaModel;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Internal.Mapping.Editing;
 using static ArcGIS.Desktop.Mapping.Map;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls

@@ -13,34 +13,25 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Mapping.MultiThread;
 using ArcGIS.Desktop.Internal.Framework;
 
-using ArcGIS.Desktop.Internal.Geoprocessing.UI;
 using ArcGIS.Desktop.Internal.Maritime.Resources;
 
 
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Internal.Geoprocessing;
 using System.IO;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.Geoprocessing.Events;
 using System.ComponentModel;
-using ArcGIS.Desktop.Internal.Mapping.State;
-using ArcGIS.Desktop.Internal.Maritime.Events;
-using ArcGIS.Desktop.Internal.DataGrid;
 using System.Windows.Threading;
 using maritime = ArcGIS.Desktop.Internal.Maritime.Resources;
 using System.Collections;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Internal.Core;
-using dataSource = ArcGIS.Desktop.Internal.Core.DataSource;
 using Microsoft.Win32;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using dataItems = ArcGIS.Desktop.Internal.Core.DataItems;
 using ArcGIS.Desktop.Core.Events;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
@@ -236,7 +227,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             if (selectedItemAfterRefresh != null)
                             {
                                 SelectedProductsDataSource.ItemSelection.ClearSelection();
-                                SelectedProductsDataSource.ItemSelection.SelectItem(selectedItemAfterRefresh);
+                                SelectedProductsDataSource.ItemSelection.SelectItem(selectedItemAfterRefresh, true);
                             }
                         }
                     });
@@ -667,7 +658,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             if (newSeries.Parent != null)
                                 newSeries.Parent.IsExpanded = true;
                             item.ProductsDataSource.ItemSelection.ClearSelection();
-                            item.ProductsDataSource.ItemSelection.SelectItem(newSeries);
+                            item.ProductsDataSource.ItemSelection.SelectItem(newSeries, true);
                             // The new series opens in rename mode so the user can replace the
                             // generated name right away.
                             newSeries.IsRenaming = true;
@@ -678,7 +669,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             var newSeriesName = GetNextSeriesName(SelectedProductsDataSource.PMTreeNodes.ToList()) ?? "";
                             var newSeries = SelectedProductsDataSource.FindOrCreateSeries(null, newSeriesName);
                             SelectedProductsDataSource.ItemSelection.ClearSelection();
-                            SelectedProductsDataSource.ItemSelection.SelectItem(newSeries);
+                            SelectedProductsDataSource.ItemSelection.SelectItem(newSeries, true);
                             newSeries.IsRenaming = true;
                         }
                     },
@@ -1061,7 +1052,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                 await pds.MoveToSeries(pds.CutProducts, seriesVM.Path);
                                 foreach (var prod in pds.CutProducts)
                                 {
-                                    SelectedProductsDataSource.ItemSelection.SelectItem(prod);
+                                    SelectedProductsDataSource.ItemSelection.SelectItem(prod, true);
                                 }
                                 seriesVM.IsExpanded = true;
                                 pds.ProductsPasted = true;
