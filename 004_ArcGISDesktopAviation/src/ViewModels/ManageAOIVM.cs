@@ -148,7 +148,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
           _selectedDBLocation = mapDef.CustomProperties?.FirstOrDefault(i => i.Key.ToLower() == "esri_aviation_mapID_workspace".ToLower())?.Value;
         }
 
-        string[] avpaths = ((IInternalAviationModule)AviationModule.This).GetAviationDataSourcePaths();
+        var avpaths = ((IInternalAviationModule)AviationModule.This).GetAviationDataSourcePaths();
         foreach (string path in avpaths)
         {
           // Each data source path is both the key and the displayed value.

@@ -27,7 +27,8 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
-using SelectionSet = ArcGIS.Desktop.Internal.Mapping.SelectionSet;
+using SelectionSet = ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter.SelectionSet;
+using esriFieldType = ArcGIS.Core.CIM.esriFieldType;
 
 namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 {

@@ -27,6 +27,7 @@ using System.Windows.Input;
 using ArcGIS.Desktop.Aviation.Utilities;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using CIM = ArcGIS.Core.Internal.CIM;
+using DataSourceMember = ArcGIS.Desktop.Internal.Mapping.DataSourceMember;
 
 namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 {

@@ -19,7 +19,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Linq;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
-using SelectionSet = ArcGIS.Desktop.Internal.Mapping.SelectionSet;
+using SelectionSet = ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter.SelectionSet;
+using esriFieldType = ArcGIS.Core.CIM.esriFieldType;
 
 
 

@@ -546,7 +546,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// Other is 14 only because of its position. It keeps that number only while no member is
 		/// inserted above it.
 		/// </summary>
-		Other
+		Other,
+		/// <summary>
+		/// A page finished its changes to the map definition's custom properties (the aviation map ID page).
+		/// </summary>
+		ShortcutPageComplete
 	}
 
 	/// <summary>
