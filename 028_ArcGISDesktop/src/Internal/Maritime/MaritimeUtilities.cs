@@ -26,5 +26,27 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
     /// <summary>True for null, empty or blank text.</summary>
     internal static bool IsEmpty(string text) => string.IsNullOrWhiteSpace(text);
+
+    /// <summary>True for the integer, floating point and decimal types (not nullable ones); false for null.</summary>
+    internal static bool IsNumeric(Type type)
+    {
+      switch (Type.GetTypeCode(type))
+      {
+        case TypeCode.Byte:
+        case TypeCode.SByte:
+        case TypeCode.Int16:
+        case TypeCode.UInt16:
+        case TypeCode.Int32:
+        case TypeCode.UInt32:
+        case TypeCode.Int64:
+        case TypeCode.UInt64:
+        case TypeCode.Single:
+        case TypeCode.Double:
+        case TypeCode.Decimal:
+          return true;
+        default:
+          return false;
+      }
+    }
   }
 }
