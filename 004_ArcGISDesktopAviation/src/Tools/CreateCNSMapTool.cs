@@ -253,9 +253,9 @@ namespace ArcGIS.Desktop.Aviation.Tools
     private async Task<bool> OnFinishForIrregularPolygons(Geometry geometry)
     {
       // Without a current template layer nothing is written, but true is still returned.
-      if (CurrentTemplate != null && CurrentTemplate.Layer != null)
+      if (EditingTemplate.Current != null && EditingTemplate.Current.Layer != null)
       {
-        var targetSpatRef = CurrentTemplate.Layer.GetSpatialReference();
+        var targetSpatRef = EditingTemplate.Current.Layer.GetSpatialReference();
         // The surface is projected into the layer's spatial reference before it is stored in the
         // shape field.
         var projectedGeom = GeometryEngine.Instance.Project(geometry, targetSpatRef);
@@ -319,7 +319,7 @@ namespace ArcGIS.Desktop.Aviation.Tools
           var MapSR = geometry.SpatialReference;
           var targetSR = await QueuedTask.Run(() =>
           {
-            return CurrentTemplate.Layer.GetSpatialReference();
+            return EditingTemplate.Current.Layer.GetSpatialReference();
           });
           // Checks run in order and stop at the first failure: vertical datum on both sides, then
           // projected map, then projected layer, then matching coordinate system names. Only one

@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Editing
   /// the operation is executed. An operation runs once; it fails as a whole when one of its edits
   /// fails, and <see cref="ErrorMessage"/> then tells why.
   /// </summary>
-  public sealed class EditOperation
+  public sealed partial class EditOperation
   {
     private static readonly object _runningLock = new object();
     private static EditOperation _running;
