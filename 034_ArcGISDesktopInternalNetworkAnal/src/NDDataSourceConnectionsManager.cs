@@ -149,8 +149,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
         {
             // Only a change to the default new-analysis source path triggers a reload. Other
             // option changes are ignored.
-            if ((eargs.Flags & BackStageOptionsEventArgs.EventFlags.DefaultNewAnalysisNetworkDataSourcePathChanged)
-                == BackStageOptionsEventArgs.EventFlags.DefaultNewAnalysisNetworkDataSourcePathChanged)
+            if ((eargs.Flags & (int)BackStageEventArgFlags.DefaultNetworkDataSourcePathChanged)
+                == (int)BackStageEventArgFlags.DefaultNetworkDataSourcePathChanged)
             {
                 var ndvd = await NetworkAnalysisTransportationModule.GetNetworkDatasetValidationDataFromNetworkDataSourcePathAsync(
                     BackStageOptionsArchiveManager.ExpandedDefaultNewAnalysisNetworkDataSourcePath,

@@ -364,10 +364,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 										string ttvmPSpropKey = tTVMpsProp.Key;
 										if (isSchedVals) {
 											if (!NetworkSchemaQueryContextModel.TravelModeAttributeAssignmentTypeByInnerPSKey.TryGetValue(ttvmPSpropKey, out NDTravelModeAttributeAssignmentType ndtamat) ||
-												ndtamat==NDTravelModeAttributeAssignmentType.Unknown ) {
+												ndtamat==NDTravelModeAttributeAssignmentType.None ) {
 												continue;
 											} 
-											// Assignment types are numbered from 1 with Unknown
+											// Assignment types are numbered from 1 with None
 											// skipped, so subtracting 1 turns them into zero-based
 											// slots in the combined array.
 											evaluatedOrdinal = (int)ndtamat - 1;

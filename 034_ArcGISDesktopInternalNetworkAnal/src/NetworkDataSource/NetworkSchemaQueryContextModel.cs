@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
       this.InitializeNetworkAttributePosByName();
       // Time reference is usable only when some travel attribute is a time zone usage item; a null
       // array gives false.
-      this.CanUseTimeReference = (this.TravelAttributeSchemaDataArray?.Any(sd => sd.ItemType == TravelAttributeItemType.TimeZoneUsage) == true);
+      this.CanUseTimeReference = (this.TravelAttributeSchemaDataArray?.Any(sd => sd.ItemType == TravelAttributeItemType.TimeZone) == true);
     }
     #endregion
 
