@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
     {
       Caption = caption;
       Description = description;
-      Image = string.IsNullOrEmpty(imageName) ? null : ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.ImageResourceUtility.FindResourceImage(imageName);
+      ImageName = imageName;
     }
 
     #region Properties
@@ -46,7 +46,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 
     public string Description { get; }
 
-    public ImageSource Image { get; }
+    /// <summary>The key of the mode's image in the application's resources; empty for none.</summary>
+    public string ImageName { get; }
+
+    public ImageSource Image => string.IsNullOrEmpty(ImageName) ? null : ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.ImageResourceUtility.FindResourceImage(ImageName);
 
     internal abstract LayerElevationType ElevationType { get; }
 
