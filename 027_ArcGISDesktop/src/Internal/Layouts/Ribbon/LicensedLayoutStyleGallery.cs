@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
     /// <summary>
     /// Adds or overwrites the license codes for an element name; names compare case-insensitively.
     /// </summary>
-    protected void AddLicensedStyle(string cimElementName, LicenseCode[] extensionCodes)
+    protected void AddLicensedStyle(string cimElementName, params LicenseCode[] extensionCodes)
     {
       if (!_licensedElements.ContainsKey(cimElementName))
       {

@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
   /// </summary>
   internal class MapSurroundGalleryItem : GalleryItem
   {
-    internal MapSurroundGalleryItem(string text, string imagePath, string toolTip, string group,
+    internal MapSurroundGalleryItem(string text, object imagePath, string toolTip, string group,
           ServiceContracts.LayoutElementType elemType, string elemSubType, Utilities.LicenseCode[] licenseCodes = null) : base(text, imagePath, toolTip, group)
     {
       ElementType = elemType;
@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
       SubType = elemSubType;
     }
 
-    internal MapSurroundGalleryItem(string text, string imagePath, string toolTip, string group,
+    internal MapSurroundGalleryItem(string text, object imagePath, string toolTip, string group,
         ServiceContracts.LayoutElementType elemType, string elemSubType, Utilities.LicenseCode licenseCode) :
                this(text, imagePath, toolTip, group, elemType, elemSubType, null)
     {

@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
   internal class LicenseUtil
   {
     private static Dictionary<LicenseCode, bool> _licenseMap = new Dictionary<LicenseCode, bool>();
-    internal static bool IsLicensed(LicenseCode[] licenseCodes)
+    internal static bool IsLicensed(params LicenseCode[] licenseCodes)
     {
       if (licenseCodes == null || licenseCodes.Length == 0) return false;
 
