@@ -1,7 +1,9 @@
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 
@@ -27,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
     /// the element part's token) and takes that kind of symbol, so the element pane shows its
     /// symbol gallery; nothing changes when no entry matches.
     /// </summary>
-    internal void SelectSubElement(string token, StyleItemType styleItemType)
+    internal static void SelectSubElement(string token, StyleItemType styleItemType)
     {
       SubElement subElement = LayoutsModule.SubElements?.FirstOrDefault(s =>
         s.StyleItemType == styleItemType && string.Compare(token, 0, s.Part, 0, token.Length) == 0);
@@ -39,6 +41,51 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
         pane.SelectedMainTab = tab;
       else
         LayoutsModule.SubElement = subElement;
+    }
+
+    /// <summary>
+    /// A copy of the symbol with its color, or with a polygon symbol's outline color, set; null
+    /// for no symbol.
+    /// </summary>
+    internal static Task<CIMSymbolReference> ApplySymbolColor(CIMSymbolReference symbolReference, CIMColor color, bool outline = false)
+    {
+      return QueuedTask.Run(() =>
+      {
+        var copy = symbolReference == null ? null : CIMObject.Clone(symbolReference) as CIMSymbolReference;
+        if (copy?.Symbol == null)
+          return null;
+        if (outline && copy.Symbol is CIMPolygonSymbol polygonSymbol)
+          polygonSymbol.SetOutlineColor(color);
+        else
+          copy.Symbol.SetColor(color);
+        return copy;
+      });
+    }
+
+    /// <summary>
+    /// A copy of the symbol with its size set (a point symbol's markers, a line symbol's or a
+    /// polygon symbol's outline width); null for no symbol.
+    /// </summary>
+    internal static Task<CIMSymbolReference> ApplySymbolSize(CIMSymbolReference symbolReference, double size)
+    {
+      return QueuedTask.Run(() =>
+      {
+        var copy = symbolReference == null ? null : CIMObject.Clone(symbolReference) as CIMSymbolReference;
+        if (copy?.Symbol == null)
+          return null;
+        copy.Symbol.SetSize(size);
+        return copy;
+      });
+    }
+
+    /// <summary>
+    /// Applies the value to that style of the elements' part (the sub element with its part token):
+    /// a color or a symbol in its XML form, a size or width as text.
+    /// </summary>
+    internal static Task ApplyStyleAsync(ArcGIS.Desktop.Internal.Mapping.View view, Element[] elements, object value, ServiceContracts.SubStyle subStyle, string subElementPart)
+    {
+      string styleXml = value is CIMObject cimObject ? cimObject.ToXml() : value?.ToString();
+      return Element.ApplyStyleAsync(view, elements, styleXml, subStyle, false, subElementPart);
     }
   }
 }

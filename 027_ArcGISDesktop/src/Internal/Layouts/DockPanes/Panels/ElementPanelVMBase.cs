@@ -120,12 +120,22 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         LayoutUtil.SetValue(cimElement, propertyName, value);
     }
 
-    /// <summary>Commits the changed definitions; with requery the panel reads the elements again afterwards (a rename's new name).</summary>
-    internal async Task CommitAsync(string description = null, bool requery = true)
+    /// <summary>Whether a commit of the panel is under way: the panels that write in several steps set it while they write, and edits that come meanwhile wait for it or give way.</summary>
+    internal bool Committing { get; set; }
+
+    /// <summary>Commits the changed definitions; where the commit may alter names the panel reads the elements again afterwards (a rename's new name).</summary>
+    internal async Task CommitAsync(string description = null, bool alterNames = true)
     {
       await DoUpdateOperation(_container, description);
-      if (requery)
+      if (alterNames)
         await Query();
+    }
+
+    /// <summary>Sets the value at the path on the panel's definitions (or parts) and commits them.</summary>
+    internal Task CommitAsync<T>(string propertyName, T value, string description)
+    {
+      WriteValue(propertyName, value);
+      return CommitAsync(description);
     }
 
     /// <summary>Replaces the elements' definitions with the panel's as one operation of the container.</summary>

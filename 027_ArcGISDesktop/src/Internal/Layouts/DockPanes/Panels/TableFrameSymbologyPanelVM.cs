@@ -241,7 +241,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         /// </summary>
         internal void OnAllTextSymbol()
         {
-            this.SymbolButton.SelectSubElement("text", StyleItemType.TextSymbol);
+            SymbolButton.SelectSubElement("text", StyleItemType.TextSymbol);
         }
 
         public CIMSymbolReference CellBorderSymbol { get; set; }
@@ -249,7 +249,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand CellBorderSymbolCmd { get; private set; }
         internal void OnCellBorderSymbol()
         {
-            this.SymbolButton.SelectSubElement("cellborder", StyleItemType.LineSymbol);
+            SymbolButton.SelectSubElement("cellborder", StyleItemType.LineSymbol);
         }
 
         public CIMSymbolReference CellLineSymbol { get; set; }
@@ -260,7 +260,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         /// </summary>
         internal void OnCellLineSymbol()
         {
-            this.SymbolButton.SelectSubElement("fieldverticalline", StyleItemType.LineSymbol);
+            SymbolButton.SelectSubElement("fieldverticalline", StyleItemType.LineSymbol);
         }
 
         public CIMSymbolReference ColumnBorderSymbol { get; set; }
@@ -268,7 +268,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand ColumnBorderSymbolCmd { get; private set; }
         internal void OnColumnBorderSymbol()
         {
-            this.SymbolButton.SelectSubElement("columnborder", StyleItemType.LineSymbol);
+            SymbolButton.SelectSubElement("columnborder", StyleItemType.LineSymbol);
         }
 
         #endregion
@@ -352,7 +352,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand HeadingTextSymbolCmd { get; private set; }
         internal void OnHeadingTextSymbol()
         {
-            this.SymbolButton.SelectSubElement("headingtext", StyleItemType.TextSymbol);
+            SymbolButton.SelectSubElement("headingtext", StyleItemType.TextSymbol);
         }
 
         public CIMSymbolReference HeadingBackgroundSymbol { get; set; }
@@ -360,7 +360,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand HeadingBackgroundSymbolCmd { get; private set; }
         internal void OnHeadingBackgroundSymbol()
         {
-            this.SymbolButton.SelectSubElement("headingbackground", StyleItemType.PolygonSymbol);
+            SymbolButton.SelectSubElement("headingbackground", StyleItemType.PolygonSymbol);
         }
 
         public CIMSymbolReference HeadingBorderSymbol { get; set; }
@@ -368,7 +368,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand HeadingBorderSymbolCmd { get; private set; }
         internal void OnHeadingBorderSymbol()
         {
-            this.SymbolButton.SelectSubElement("headingborder", StyleItemType.LineSymbol);
+            SymbolButton.SelectSubElement("headingborder", StyleItemType.LineSymbol);
         }
 
         public CIMSymbolReference HeadingLineSymbol { get; set; }
@@ -376,7 +376,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand HeadingLineSymbolCmd { get; private set; }
         internal void OnHeadingLineSymbol()
         {
-            this.SymbolButton.SelectSubElement("headingline", StyleItemType.LineSymbol);
+            SymbolButton.SelectSubElement("headingline", StyleItemType.LineSymbol);
         }
 
         #endregion
@@ -388,7 +388,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand RowTextSymbolCmd { get; private set; }
         internal void OnRowTextSymbol()
         {
-            this.SymbolButton.SelectSubElement("datatext", StyleItemType.TextSymbol);
+            SymbolButton.SelectSubElement("datatext", StyleItemType.TextSymbol);
         }
 
         public CIMSymbolReference RowBorderSymbol { get; set; }
@@ -396,7 +396,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand RowBorderSymbolCmd { get; private set; }
         internal void OnRowBorderSymbol()
         {
-            this.SymbolButton.SelectSubElement("rowborder", StyleItemType.LineSymbol);
+            SymbolButton.SelectSubElement("rowborder", StyleItemType.LineSymbol);
         }
 
         /// <summary>
@@ -413,7 +413,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand Alternate1RowBackgroundSymbolCmd { get; private set; }
         internal void OnAlternate1RowBackgroundSymbol()
         {
-            this.SymbolButton.SelectSubElement("alternate1rowbackground", StyleItemType.PolygonSymbol);
+            SymbolButton.SelectSubElement("alternate1rowbackground", StyleItemType.PolygonSymbol);
         }
 
         public int? Alternate1RowBackgroundCount
@@ -446,7 +446,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         public RelayCommand Alternate2RowBackgroundSymbolCmd { get; private set; }
         internal void OnAlternate2RowBackgroundSymbol()
         {
-            this.SymbolButton.SelectSubElement("alternate2rowbackground", StyleItemType.PolygonSymbol);
+            SymbolButton.SelectSubElement("alternate2rowbackground", StyleItemType.PolygonSymbol);
         }
 
         /// <summary>
