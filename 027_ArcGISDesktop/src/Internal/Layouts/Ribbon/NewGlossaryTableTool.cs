@@ -104,16 +104,16 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
               for (int i = 0; i < expectedFieldNames.Count; i++) {
                 // Name is compared ignoring case, type must match exactly; the stored name keeps
                 // the layer's own casing.
-                var field = remainingFields.Find((FieldDescription item) => {
+                var @field = remainingFields.Find((FieldDescription item) => {
                   return string.Equals(item.Name, expectedFieldNames[i], StringComparison.OrdinalIgnoreCase) && item.Type == expectedFieldTypes[i];
                 });
 
                 // didn't find a match
-                if (field == null)
+                if (@field == null)
                   break;
 
                 // add the match
-                matchedNames.Add(field.Name);
+                matchedNames.Add(@field.Name);
               }
 
               return matchedNames;

@@ -443,11 +443,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				if (!FieldItems.Any(item => item.FieldType == eFeatureGuideFieldType.IDNumberField))
 					fieldItems.Add(new FeatureGuideFieldItem("<Auto Generate ID Number>", TopographicRes.FeatureGuideIDNumberDisplayName, this, eFeatureGuideFieldType.IDNumberField, -1, true));
 
-				foreach (var field in LayerFields)
+				foreach (var @field in LayerFields)
 				{
 					// Ignore the Category Code field and fields already "taken"
-					if (!FieldItems.Any(item => item.Name == field.Name) && _categoryFieldName != field.Name)
-						fieldItems.Add(new FeatureGuideFieldItem(field.Name, field.AliasName, this, eFeatureGuideFieldType.None, -1, false));
+					if (!FieldItems.Any(item => item.Name == @field.Name) && _categoryFieldName != @field.Name)
+						fieldItems.Add(new FeatureGuideFieldItem(@field.Name, @field.AliasName, this, eFeatureGuideFieldType.None, -1, false));
 				}
 				return fieldItems;
 			}

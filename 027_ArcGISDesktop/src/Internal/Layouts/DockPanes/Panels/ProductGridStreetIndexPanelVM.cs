@@ -358,11 +358,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
                                      this, eFeatureGuideFieldType.GridReferenceField, -1, true));
         }
 
-        foreach (var field in LayerFields)
+        foreach (var @field in LayerFields)
         {
           // Layer fields already in the table are left out, matched by field name.
-          if (!FieldItems.Any(item => item.Name == field.Name))
-            availableFields.Add(new FeatureGuideFieldItem(field.Name, field.AliasName, this, eFeatureGuideFieldType.None, -1));
+          if (!FieldItems.Any(item => item.Name == @field.Name))
+            availableFields.Add(new FeatureGuideFieldItem(@field.Name, @field.AliasName, this, eFeatureGuideFieldType.None, -1));
         }
 
         return availableFields;
