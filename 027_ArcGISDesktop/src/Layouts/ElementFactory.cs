@@ -36,6 +36,22 @@ namespace ArcGIS.Desktop.Layouts
 			get { return _instance; }
 		}
 
+		/// <summary>
+		/// Inserts the definition into the view's layout as one operation of the layout, selected
+		/// (the report's insert operation where a report is hooked in); nothing without a layout or
+		/// a definition.
+		/// </summary>
+		internal static System.Threading.Tasks.Task InsertElement(LayoutViewInternal layoutView, CIMElement cimElement)
+		{
+			Layout layout = layoutView?.Layout;
+			if (layout == null || cimElement == null)
+				return System.Threading.Tasks.Task.CompletedTask;
+			var operation = LayoutsModule.ReportHook == null
+				? new InsertElementsOperation(layout, new CIMElement[] { cimElement }, null, null, -1, true)
+				: new ArcGIS.Desktop.Internal.Reports.ReportInsertElementOperation(layout, new CIMElement[] { cimElement }, null);
+			return layout.OperationManager.DoAsync(operation);
+		}
+
 		#region GraphicElement
 
 		///<summary>
