@@ -24,6 +24,6 @@ namespace ArcGIS.Desktop.Layouts
     /// Set page via framework dispatch
     /// </summary>
     /// <param name="page"></param>
-    internal Task SetPageAsync(CIMPage page, ServiceContracts.PageUpdateHint hint, bool resizeElements, Progressor progressor);
+    internal Task SetPageAsync(CIMPage page, ServiceContracts.PageUpdateHint hint, bool resizeElements = false, Progressor progressor = null);
   }
 }

@@ -170,7 +170,7 @@ namespace ArcGIS.Desktop.Layouts
         PageUpdateHint.Other, applyPageSizeToElements);
     }
 
-    internal Task SetPageAsync(CIMPage page, PageUpdateHint hint, bool resizeElements, Progressor progressor) =>
+    internal Task SetPageAsync(CIMPage page, PageUpdateHint hint, bool resizeElements = false, Progressor progressor = null) =>
       LayoutUtil.MakeBasicServiceCall(() => LayoutsModule.LayoutService.SetPage(ProjectID, URI,
         LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(page, CIMPayloadFormat.XML), hint, resizeElements), progressor ?? Progressor.None);
 

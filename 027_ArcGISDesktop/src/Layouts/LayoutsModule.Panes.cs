@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Layouts
     #region Panes
 
     /// <summary>Creates a layout pane for the layout of that path, from the view state (the layout's default one without it).</summary>
-    internal static Pane CreateLayoutPane(string layoutPath, CIMLayoutView viewState) =>
+    internal static Pane CreateLayoutPane(string layoutPath, CIMLayoutView viewState = null) =>
       FrameworkApplication.Panes.Create(Constants.LayoutPaneID, new object[] { viewState ?? LayoutPaneViewModel.GetDefaultViewState(layoutPath) });
 
     /// <summary>The open layout panes of the layout of that path.</summary>

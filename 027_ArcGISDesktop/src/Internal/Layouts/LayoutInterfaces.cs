@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
     /// The hint says what changed on the page. When resizeElements is true, elements are resized to
     /// fit the new page.
     /// </summary>
-    internal Task SetPageAsync(CIMPage page, ServiceContracts.PageUpdateHint hint, bool resizeElements, Progressor progressor);
+    internal Task SetPageAsync(CIMPage page, ServiceContracts.PageUpdateHint hint, bool resizeElements = false, Progressor progressor = null);
   }
 
   /// <summary>

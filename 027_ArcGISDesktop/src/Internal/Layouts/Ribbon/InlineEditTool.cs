@@ -235,7 +235,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			{
 				// The CIM definition is cloned so parsing the sketch attributes does not touch the
 				// live element before the operation applies it.
-				var cimElementClone = element.CIMElement.Clone();
+				var cimElementClone = CIMObject.Clone(element.CIMElement) as CIMElement;
 				var ge = cimElementClone as CIMGraphicElement;
 				var tgb = ge?.Graphic as CIMTextGraphicBase;
 
