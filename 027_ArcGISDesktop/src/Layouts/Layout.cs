@@ -417,13 +417,13 @@ namespace ArcGIS.Desktop.Layouts
     internal Task DoBulkUpdateAsync(string[] elementNames, bool showProgress, string operationName, Action<CIMElement, int> update) =>
       DoBulkUpdateAsync(this, elementNames, showProgress, operationName, update);
 
-    internal static Task DoBulkUpdateAsync(Layout layout, string[] elementNames, bool showProgress, string operationName, Action<CIMElement, int> update)
+    internal static Task DoBulkUpdateAsync(ArcGIS.Desktop.Mapping.IElementContainer container, string[] elementNames, bool showProgress, string operationName, Action<CIMElement, int> update)
     {
-      if (layout == null || elementNames == null || elementNames.Length == 0)
+      if (container == null || elementNames == null || elementNames.Length == 0)
         return Task.CompletedTask;
       return QueuedTask.Run(() =>
       {
-        var cimElements = Element.GetDefinitions(layout, elementNames);
+        var cimElements = Element.GetDefinitions(container, elementNames);
         if (cimElements == null)
           return;
         for (int i = 0; i < cimElements.Length; i++)
@@ -431,7 +431,7 @@ namespace ArcGIS.Desktop.Layouts
           if (cimElements[i] != null)
             update?.Invoke(cimElements[i], i);
         }
-        layout.OperationManager.Do(new UpdateElementsOperation(layout, elementNames, cimElements, operationName, showProgress));
+        (container as IElementContainerInternal)?.OperationManager.Do(new UpdateElementsOperation(container, elementNames, cimElements, operationName, showProgress));
       });
     }
 
@@ -554,15 +554,17 @@ namespace ArcGIS.Desktop.Layouts
       NotifyPropertyChanged(nameof(SelectedElementParts));
     }
 
-    internal void SelectElementParts(Element element, IEnumerable<CIMObject> parts, bool clearOthers)
+    internal void SelectElementParts(Element element, IEnumerable<object> parts, bool clearOthers, bool selectElement = false)
     {
       if (clearOthers)
         _selectedParts.Clear();
-      foreach (var part in parts ?? Enumerable.Empty<CIMObject>())
+      foreach (var part in (parts ?? Enumerable.Empty<object>()).OfType<CIMObject>())
       {
-        if (part != null && !IsElementPartSelected(element, part))
+        if (!IsElementPartSelected(element, part))
           _selectedParts.Add((element, part));
       }
+      if (selectElement && element != null && !IsSelected(element))
+        SelectElements(new[] { element.Name }, true, true);
       NotifyPropertyChanged(nameof(SelectedElementParts));
     }
 

@@ -423,7 +423,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
              if (!string.IsNullOrEmpty(layoutPath))
              {
-               _tempLayout = new Layout(virtualRepositoryID, layoutPath);
+               _tempLayout = new Layout(layoutPath, virtualRepositoryID);
                if (_tempLayout != null)
                {
                  _tempLayout.Page = cimPage;
