@@ -58,7 +58,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
       _hScrollbar.SizeChanged += Scrollbar_SizeChanged;
       OverlayMapControl.SizeChanged += OverlayMapControl_SizeChanged;
 
-      PresentationEvent.Subscribe(OnPresentationEventFired, false);
+      InternalPresentationEvent.Subscribe(OnPresentationEventFired, false);
     }
     #endregion
 
@@ -148,7 +148,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
     /// Reacts only to the view-ready event for this view's presentation. The pause text is added
     /// only when the grid is empty, so repeated events do not stack copies.
     /// </summary>
-    private void OnPresentationEventFired(PresentationEventArgs eventArgs)
+    private void OnPresentationEventFired(InternalPresentationEventArgs eventArgs)
     {
       var viewReadyArgs = eventArgs as PresentationViewReadyEventArgs;
       if (viewReadyArgs != null && viewReadyArgs.URI == VM.Presentation.URI)
@@ -567,7 +567,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
     /// </summary>
     public void Dispose()
     {
-      PresentationEvent.Unsubscribe(OnPresentationEventFired);
+      InternalPresentationEvent.Unsubscribe(OnPresentationEventFired);
     }
 
     #endregion

@@ -167,6 +167,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
     {
       // Subscribe to internal presentation event
       InternalPresentationEvent.Subscribe(OnPresentationChanged);
+      InternalPresentationEvent.Subscribe(OnPresentationEventHandler);
 
       Presentation = await PresentationsModule.Current.GetPresentationAsync(PresentationURI, true);
       await base.InitializeAsync();

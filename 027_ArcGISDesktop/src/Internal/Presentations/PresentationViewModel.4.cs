@@ -493,6 +493,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 		protected override void OnClosed()
 		{
 			InternalPresentationEvent.Unsubscribe(OnPresentationChanged);
+			InternalPresentationEvent.Unsubscribe(OnPresentationEventHandler);
 			InternalElementSelectionChangedEvent.Unsubscribe(OnElementSelectionChanged);
 			ActivePaneChangedEvent.Unsubscribe(OnActivePaneChanged);
 			ActiveToolChangedEvent.Unsubscribe(OnActiveToolChanged);

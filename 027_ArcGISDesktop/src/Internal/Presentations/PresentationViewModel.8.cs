@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 	{
 
 
-		private async void OnPresentationEventHandler(object sender, PresentationChangedEventArgs eventArgs)
+		private async void OnPresentationEventHandler(InternalPresentationEventArgs eventArgs)
 		{
 			// ignore events for other presentations
 			if (PresentationURI != eventArgs.URI)

@@ -175,7 +175,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				updatedPage.SpeakerNotes = xaml;
 
 				//Command the update for presentation to replace the content of the current page.
-				var op = new UpdatePresentationPageOperation(PresentationRes.UpdateSpeakerNotes, SourcePresentation.URI, page.URI, updatedPage) { NotifyFirstDo = true };
+				var op = new UpdatePresentationPageOperation(PresentationRes.UpdateSpeakerNotes, SourcePresentation.URI, page.URI, page.Definition, updatedPage) { NotifyFirstDo = true };
 				await SourcePresentation.OperationManager.DoAsync(op);
 			}
 			catch (Exception ex)
