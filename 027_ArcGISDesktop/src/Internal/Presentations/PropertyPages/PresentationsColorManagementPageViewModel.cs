@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.PropertyPages
                 string realRGBColorProfile = realColorProfiles.Item1;
                 string realCMYKColorProfile = realColorProfiles.Item2;
 
-                _RGBColorProfiles.AddEx(colorProfiles.RGBColorProfiles);
+                _RGBColorProfiles.AddEx(colorProfiles.RGBColorProfiles, true);
                 if (string.IsNullOrEmpty(realRGBColorProfile))
                     _currentRGBColorProfile = _RGBColorProfiles.FirstOrDefaultEx();
                 else if (_RGBColorProfiles.AnyEx(colorProfile => colorProfile.Name == realRGBColorProfile))
@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.PropertyPages
                     _currentRGBColorProfile = _RGBColorProfiles.FirstOrDefaultEx(colorProfile => colorProfile.Name == realRGBColorProfile);
                 }
 
-                _CMYKColorProfiles.AddEx(colorProfiles.CMYKColorProfiles);
+                _CMYKColorProfiles.AddEx(colorProfiles.CMYKColorProfiles, true);
                 if (string.IsNullOrEmpty(realCMYKColorProfile))
                     _currentCMYKColorProfile = _CMYKColorProfiles.FirstOrDefaultEx();
                 else if (_CMYKColorProfiles.AnyEx(colorProfile => colorProfile.Name == realCMYKColorProfile))
