@@ -88,7 +88,8 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
       _cancelMonitor = null;
     }
 
-    void IExportEventsCallback.OnAdvancedExportParams(ref AdvancedExportParams advancedExportParams, bool bLayoutMode)
+    // Another version's step of the export callback: the mapping part's IExportEventsCallback has no OnAdvancedExportParams.
+    private void OnAdvancedExportParams(ref AdvancedExportParams advancedExportParams, bool bLayoutMode)
     {
       Report report = _report;
       DDPInfo ddpInfo = new DDPInfo();
