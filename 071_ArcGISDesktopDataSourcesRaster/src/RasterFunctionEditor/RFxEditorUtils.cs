@@ -19,6 +19,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     /// <summary>The object as JSON text.</summary>
     public static string SerializeJSONObject(object value) => JsonConvert.SerializeObject(value);
 
+    /// <summary>A serializer that reads JSON objects into dictionaries and arrays into lists.</summary>
+    public static System.Web.Script.Serialization.JavaScriptSerializer CreateJsSerializer() => new System.Web.Script.Serialization.JavaScriptSerializer();
+
     /// <summary>The object, dictionary or list as JSON text.</summary>
     public static string JsonToString(object value) => SerializeJSONObject(value);
 
