@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster
   /// </summary>
   internal static class DataSourcesRasterUtils
   {
+    /// <summary>The raster resources that the application installs (Resources\Raster beside the raster functions).</summary>
+    public static string GetRasterResourcesFolder() => Path.Combine(FrameworkApplication.InstallPath, "Resources", "Raster");
+
     public static bool IsRunningAsPro => FrameworkApplication.IsRunningAsProProductType(ProProductType.Pro);
 
     public static bool IsRunningAsDrone2Map => FrameworkApplication.IsRunningAsProProductType(ProProductType.Drone2Map);

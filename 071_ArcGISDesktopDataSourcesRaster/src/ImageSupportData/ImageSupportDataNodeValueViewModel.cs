@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
        {
          return true;
        },
-        enableCanExecuteEvent: true, dispatcherExecute: true);
+        useCommandManager: true);
 
       // save binary command
       this._saveBinaryCommand = new RelayCommand(
@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
         {
           return true;
         },
-        enableCanExecuteEvent: true, dispatcherExecute: true);
+        useCommandManager: true);
     }
 
     /// <summary>

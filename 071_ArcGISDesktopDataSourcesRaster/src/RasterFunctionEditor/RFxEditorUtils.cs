@@ -19,6 +19,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     /// <summary>The object as JSON text.</summary>
     public static string SerializeJSONObject(object value) => JsonConvert.SerializeObject(value);
 
+    /// <summary>
+    /// Shows the save dialog with the title, the browse filter id, the start location and the default
+    /// extension; the chosen path, or null when the user cancels.
+    /// </summary>
+    public static string ShowSaveDialog(string title, string filter, string initialLocation, string defaultExt)
+    {
+      var dialog = new ArcGIS.Desktop.Catalog.SaveItemDialog { Title = title, Filter = filter, InitialLocation = initialLocation, DefaultExt = defaultExt };
+      return dialog.ShowDialog() == true ? dialog.FilePath : null;
+    }
+
     /// <summary>A serializer that reads JSON objects into dictionaries and arrays into lists.</summary>
     public static System.Web.Script.Serialization.JavaScriptSerializer CreateJsSerializer() => new System.Web.Script.Serialization.JavaScriptSerializer();
 
