@@ -135,7 +135,7 @@ namespace ArcGIS.Desktop.Sharing
 		
 		protected override async Task<bool> InitializeManifest(string manifestPath)
 		{
-			return await this.InitializeManifestImpl(manifestPath, eSharingOperation.eSharingOperationPublishGeocode, this.TargetServerUrl, GetServerConnectionID());
+			return await this.InitializeManifestImpl(manifestPath, eSharingOperation.StageAndUploadLocatorService, this.TargetServerUrl, GetServerConnectionID());
 		}
 		
 		protected override async Task<bool> InitOverwriteInfo(SharingSession sharingSession, ItemInfoValue? iiv)
@@ -185,7 +185,7 @@ namespace ArcGIS.Desktop.Sharing
 		
 		protected override Task UpdateConfig()
 		{
-			return base.UpdateConfigImpl(eSharingOperation.eSharingOperationPublishGeocode, this._targetServerUrl, GetServerConnectionID().ToString());
+			return base.UpdateConfigImpl(eSharingOperation.StageAndUploadLocatorService, this._targetServerUrl, GetServerConnectionID().ToString());
 		}
 		
 		protected override bool UpdateSharingPaneMessage()

@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.Sharing
 
             // The role alone is not enough; the publish-server bit must also be set in the
             // privilege mask.
-            if ((DockPaneVM.UserPrivilege & (int)esriPrivilege.esriPrivilege_PublishServer) == 0)
+            if ((DockPaneVM.UserPrivilege & (int)eUserPrivileges.ePrivilege_PublisherPublishServerService) == 0)
             {
                 SetSharingPaneErrorMessage(SharingPaneViewRes.GS_PublishServerPrivilegeWarning);
                 return false;
@@ -263,7 +263,7 @@ namespace ArcGIS.Desktop.Sharing
             if (!base.IsValidToShare())
                 return false;
 
-            if (!OfflineServiceDefinition && (DockPaneVM.UserPrivilege & (int)esriPrivilege.esriPrivilege_PublishServer) == 0)
+            if (!OfflineServiceDefinition && (DockPaneVM.UserPrivilege & (int)eUserPrivileges.ePrivilege_PublisherPublishServerService) == 0)
                 return false;
 
             return true;
@@ -271,7 +271,7 @@ namespace ArcGIS.Desktop.Sharing
 
         protected override async Task<bool> InitializeManifest(string manifestPath)
         {
-            return await InitializeManifestImpl(manifestPath, eSharingOperation.ePublishGeodataItem, 
+            return await InitializeManifestImpl(manifestPath, eSharingOperation.StageAndUploadGeodata, 
                 "", GetServerConnectionID());
         }
 
@@ -385,7 +385,7 @@ namespace ArcGIS.Desktop.Sharing
 
         protected override async Task UpdateConfig()
         {
-            await UpdateConfigImpl(eSharingOperation.ePublishGeodataItem, "", "");
+            await UpdateConfigImpl(eSharingOperation.StageAndUploadGeodata, "", "");
         }
 
         /// <summary>

@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.Sharing
 
         protected override async Task<bool> InitializeManifest(string manifestPath)
         {
-            return await InitializeManifestImpl(manifestPath, eSharingOperation.ePublishGeodataService,
+            return await InitializeManifestImpl(manifestPath, eSharingOperation.StageAndUploadGeodataService,
                 TargetServerUrl, GetServerConnectionID());
         }
 
@@ -172,7 +172,7 @@ namespace ArcGIS.Desktop.Sharing
         }
         protected override Task UpdateConfig()
         {
-            return UpdateConfigImpl(eSharingOperation.ePublishGeodataService, _targetServerUrl, GetServerConnectionID().ToString());
+            return UpdateConfigImpl(eSharingOperation.StageAndUploadGeodataService, _targetServerUrl, GetServerConnectionID().ToString());
         }
 
         public override bool UpdateSharingPaneMessage()

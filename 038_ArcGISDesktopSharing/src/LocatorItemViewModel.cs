@@ -230,7 +230,7 @@ namespace ArcGIS.Desktop.Sharing
 
     protected override async Task<bool> InitializeManifest(string manifestPath)
     {
-      return await InitializeManifestImpl(manifestPath, eSharingOperation.esriSharingCreate | eSharingOperation.esriSharingOverwrite | eSharingOperation.esriSharingConfigImport, string.Empty,
+      return await InitializeManifestImpl(manifestPath, eSharingOperation.StageAndUploadLocator, string.Empty,
         GetServerConnectionID());
     }
 
@@ -332,7 +332,7 @@ namespace ArcGIS.Desktop.Sharing
 
     protected override async Task UpdateConfig()
     {
-      await UpdateConfigImpl(eSharingOperation.esriSharingCreate | eSharingOperation.esriSharingOverwrite | eSharingOperation.esriSharingConfigImport, string.Empty, string.Empty);
+      await UpdateConfigImpl(eSharingOperation.StageAndUploadLocator, string.Empty, string.Empty);
     }
 
     protected override async Task<bool> CheckCanOverwrite()

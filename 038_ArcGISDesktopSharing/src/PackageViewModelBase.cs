@@ -209,6 +209,51 @@ namespace ArcGIS.Desktop.Sharing
     private int _serverFolderSelectedIndex = -1;
     public string ServerFolderDisplayName { get => _serverFolderDisplayName; set => SetProperty(ref _serverFolderDisplayName, value); }
     public int ServerFolderSelectedIndex { get => _serverFolderSelectedIndex; set => SetProperty(ref _serverFolderSelectedIndex, value); }
+    private string _serverFolder = string.Empty;
+    public string ServerFolder { get => _serverFolder; set => SetProperty(ref _serverFolder, value ?? string.Empty); }
+
+    // Fills the server's folder list once (the root first, then the server's folders); a failed call leaves the root
+    // alone and no folder chosen.
+    protected async Task GetServerFolders(ServerInfo serverInfo)
+    {
+      if (serverInfo == null)
+        return;
+      if (serverInfo.Folders != null && serverInfo.Folders.Count > 0)
+      {
+        if (ServerFolderSelectedIndex == -1 && string.IsNullOrWhiteSpace(ServerFolder))
+          ServerFolderSelectedIndex = 0;
+        return;
+      }
+      serverInfo.Folders = new ObservableCollection<FolderItem>();
+      System.Windows.Data.BindingOperations.EnableCollectionSynchronization(serverInfo.Folders, serverInfo.Lock);
+      serverInfo.Folders.Add(new FolderItem(Properties.Resources.ServerFolderRoot, true, false, true));
+      string[] folders = null;
+      await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+      {
+        try { folders = SharingModule.SharingService.GetServerFolders(ProjectID, serverInfo.Index.ToString()); }
+        catch { ServerFolderSelectedIndex = -1; }
+      });
+      foreach (var folder in folders ?? Array.Empty<string>())
+        if (!string.IsNullOrWhiteSpace(folder))
+          serverInfo.Folders.Add(new FolderItem(folder, false, false, false));
+      serverInfo.IsFolderLoaded = true;
+      NotifyPropertyChanged("Folders");
+      if (ServerFolderSelectedIndex == -1 && string.IsNullOrWhiteSpace(ServerFolder))
+        ServerFolderSelectedIndex = 0;
+    }
+
+    // The portal folder that the item goes to, as its list shows it, and the user's folders that the list offers.
+    protected readonly List<string> _portalFolders = new List<string>();
+    private string _portalFolderDisplayName;
+    private int _portalFolderSelectedIndex = -1;
+    private bool _portalFolderIsDropDownOpen;
+    public string PortalFolderDisplayName { get => _portalFolderDisplayName; set => SetProperty(ref _portalFolderDisplayName, value); }
+    public int PortalFolderSelectedIndex { get => _portalFolderSelectedIndex; set => SetProperty(ref _portalFolderSelectedIndex, value); }
+    public bool PortalFolderIsDropDownOpen { get => _portalFolderIsDropDownOpen; set => SetProperty(ref _portalFolderIsDropDownOpen, value); }
+
+    // The portal's root folder is the signed-in user's own content.
+    protected string GetPortalRootFolderName() =>
+      string.IsNullOrEmpty(DockPaneVM?.SignedUserName) ? Views.SharingPaneViewRes.GS_RootFolder : DockPaneVM.SignedUserName;
 
     // Why the page can't share now, shown at the top of the pane.
     private string _sharingPaneErrorMessage;

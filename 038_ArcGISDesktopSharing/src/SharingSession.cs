@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Sharing
 	/// One sharing session: the pane's work on one item (its id, the portal it shares to and the service
 	/// definition draft it was opened on). SharingModule holds the active and the cached session.
 	/// </summary>
-	internal class SharingSession
+	internal partial class SharingSession
 	{
 		private string _sessionID = "";
 

@@ -21,6 +21,9 @@ namespace ArcGIS.Desktop.Sharing
     public ObservableCollection<LayerItem> LayerItems { get; } = new ObservableCollection<LayerItem>();
     public ObservableCollection<TableItem> TableItems { get; } = new ObservableCollection<TableItem>();
 
+    // The active sharing session, which holds the page's service configurations.
+    protected SharingSession SharingSession => SharingModule.GetActiveSharingSession();
+
     public bool ConfigOnly { get; set; }
     public bool SelectionOnly { get; set; }
 

@@ -9,11 +9,16 @@ namespace ServiceContracts
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal interface IAnalyzingSubService
     {
+        // Analyzes the job's drafts; the records come back through ISharingSync.
+        int Analyze(ref ArcGIS.Desktop.Sharing.SharingInfo sharingInfo, bool forPackaging, bool performanceOnly);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal interface ICacheEstimateSubService
     {
+        bool UpdateStaticEstimates(int repositoryID, string sDDraftFile, string activeMapPath, bool isMapService, ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType eServiceType);
+
+        void EstimateTileCache(ref ArcGIS.Desktop.Sharing.SharingInfo sharingInfo, double quality, string levels, out string cacheSize, out string tileCount);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]

@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
   /// a project's locator item keeps one as a property set (ToPropertyXml writes it,
   /// LocatorConfigurationsManager.PropertySet2FindProvider reads it back).
   /// </summary>
-  public class FindProvider : IFindProvider
+  public partial class FindProvider : IFindProvider
   {
     public bool IsValid { get; set; }
 
