@@ -11,7 +11,7 @@ using System.Xml;
 using static ArcGIS.Desktop.Sharing.AnalyzerConst;
 using PosistionInt32 = System.Int32;
 using Project = ArcGIS.Desktop.Core.Project;
-using Properties = ArcGIS.Desktop.Sharing.Properties.Resources;
+using Resources = ArcGIS.Desktop.Sharing.Properties.Resources;
 
 namespace ArcGIS.Desktop.Sharing
 {
@@ -23,8 +23,8 @@ namespace ArcGIS.Desktop.Sharing
         bool _performanceAnalyzer;
         string _searchText = "";
         int _errorNum = 0, _warningNum = 0, _messageNum = 0;
-        string _currentStatus = Properties.NotAnalyzed;
-        string _itemsStatics = Properties.NoItems;
+        string _currentStatus = Resources.NotAnalyzed;
+        string _itemsStatics = Resources.NoItems;
         object _locks = new object();
         RelayCommand _updateResultCmd = null;
         ObservableCollection<GroupAnalyzeResultItems> _groupAnalyzeResults = null;
@@ -80,8 +80,8 @@ namespace ArcGIS.Desktop.Sharing
             _showMessage = true;
             _showUnresolveOnly = false;
             _isAnalyzing = false;
-            CurrentStatus = Properties.NotAnalyzed;
-            _itemsStatics = Properties.NoItems;
+            CurrentStatus = Resources.NotAnalyzed;
+            _itemsStatics = Resources.NoItems;
         }
         // After UI Controller set value of ResultTabView Context as this view model, call Init to initiate proper value for UI:
         public void Init()
@@ -177,7 +177,7 @@ namespace ArcGIS.Desktop.Sharing
             ErrorNum = 0;
             WarningNum = 0;
             MessageNum = 0;
-            ItemsStatics = Properties.NoItems;
+            ItemsStatics = Resources.NoItems;
             SelectedResult = null;
             SearchText = "";
             
@@ -260,14 +260,14 @@ namespace ArcGIS.Desktop.Sharing
                                 (GroupAnalyzeResults[groupIdx].Items[i].GroupDescription.Length > 0))
                             {
                                 GroupAnalyzeResults[groupIdx].Items[i].Description =
-                                    string.Format(Properties.GroupDescription,
+                                    string.Format(Resources.GroupDescription,
                                     GroupAnalyzeResults[groupIdx].Items[i].GroupDescription,
                                     GroupAnalyzeResults[groupIdx].Items[i].Children.Count);
                             }
                             else
                             {
                                 GroupAnalyzeResults[groupIdx].Items[i].Description =
-                                    string.Format(Properties.GroupDescription,
+                                    string.Format(Resources.GroupDescription,
                                     result.strDescription,
                                     GroupAnalyzeResults[groupIdx].Items[i].Children.Count);
                             }
@@ -408,11 +408,11 @@ namespace ArcGIS.Desktop.Sharing
             {
                 // The text shows the visible count against the total, for example 7 of 10 when
                 // three single results are filtered out.
-                ItemsStatics = string.Format(Properties.ItemsStatics, totalDisplayItemNum, ErrorNum + WarningNum + MessageNum);
+                ItemsStatics = string.Format(Resources.ItemsStatics, totalDisplayItemNum, ErrorNum + WarningNum + MessageNum);
             }
             else
             {
-                ItemsStatics = Properties.NoItems;
+                ItemsStatics = Resources.NoItems;
             }
 
 
@@ -433,8 +433,8 @@ namespace ArcGIS.Desktop.Sharing
                 xw.WriteStartElement("Messages");
                 // Requires an open current project, because both its name and its path go into the
                 // report header.
-                var reportTitle = string.Format(Properties.PPKXErrorReportTitle, ((ArcGIS.Desktop.Internal.Core.IInternalProject)Project.Current).Name);
-                var reportPath = string.Format(Properties.PPKXErrorReportPath, Project.Current.PhysicalPath);
+                var reportTitle = string.Format(Resources.PPKXErrorReportTitle, ((ArcGIS.Desktop.Internal.Core.IInternalProject)Project.Current).Name);
+                var reportPath = string.Format(Resources.PPKXErrorReportPath, Project.Current.PhysicalPath);
                 xw.WriteElementString("ReportTitle", reportTitle);
                 xw.WriteElementString("ReportPath", reportPath);
                 foreach (GroupAnalyzeResultItems group in GroupAnalyzeResults)
@@ -536,7 +536,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 // With the unresolved-only filter on, a row shows only if its Status equals the
                 // localized Unresolved text.
-                if (!ShowUnresolveOnly || (ShowUnresolveOnly && resultItem.Status == Properties.Unresolved))
+                if (!ShowUnresolveOnly || (ShowUnresolveOnly && resultItem.Status == Resources.Unresolved))
                 {
                     found = true;
                 }
@@ -547,14 +547,14 @@ namespace ArcGIS.Desktop.Sharing
             if (!found && ShowWarning && resultItem.ResultItem.resultType >= enumAnalyzerResultType.analyzerResultTypeGeneralWarning &&
                  resultItem.ResultItem.resultType < enumAnalyzerResultType.analyzerResultTypeMessage)
             {
-                if (!ShowUnresolveOnly || (ShowUnresolveOnly && resultItem.Status == Properties.Unresolved))
+                if (!ShowUnresolveOnly || (ShowUnresolveOnly && resultItem.Status == Resources.Unresolved))
                 {
                     found = true;
                 }
             }
             if (!found && ShowMessage && resultItem.ResultItem.resultType == enumAnalyzerResultType.analyzerResultTypeMessage)
             {
-                if (!ShowUnresolveOnly || (ShowUnresolveOnly && resultItem.Status == Properties.Unresolved))
+                if (!ShowUnresolveOnly || (ShowUnresolveOnly && resultItem.Status == Resources.Unresolved))
                 {
                     found = true;
                 }

@@ -228,15 +228,15 @@ namespace ArcGIS.Desktop.Sharing
                         confirmWithUser = vWebMap.IsModified;
                         makeChangeConfirmMessage = vWebMap.IsScene ? Properties.Resources.ChangeConfirmWebSceneMessage : Properties.Resources.ChangeConfirmWebMapMessage;
                         break;
-                    case WebLayerViewModel vWebLayer:
-                        confirmWithUser = vWebLayer.IsModified;
-                        makeChangeConfirmMessage = Properties.Resources.ChangeConfirmWebLayerMessage;
-                        break;
                     case WebImageLayerViewModel vWebImageLayer:
                         confirmWithUser = vWebImageLayer.IsModified;
                         makeChangeConfirmMessage = vWebImageLayer.PublishToStandaloneServer ? Properties.Resources.ChangeConfirmImageServiceMessage : Properties.Resources.ChangeConfirmWebLayerMessage;
                         if (vWebImageLayer.PublishToStandaloneServer)
                             keepCurrent = targetServer.Equals(vWebImageLayer.TargetServer) && dataPath.Equals(vWebImageLayer.RasterDataPath);
+                        break;
+                    case WebLayerViewModel vWebLayer:
+                        confirmWithUser = vWebLayer.IsModified;
+                        makeChangeConfirmMessage = Properties.Resources.ChangeConfirmWebLayerMessage;
                         break;
                     case ProjectPackageViewModel vProj:
                         confirmWithUser = vProj.IsModified;

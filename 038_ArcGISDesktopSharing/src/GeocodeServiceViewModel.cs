@@ -214,7 +214,7 @@ namespace ArcGIS.Desktop.Sharing
 			if (activeSession == null)
 				return false;
 			
-			(bool canOverwrite, string type, string itemID, string itemTitle, string errorMessage) value = await activeSession.CanOverwriteServerService(this._serverConnectionID.ToString(), this.OverwrittenServerServiceURL);
+			(bool canOverwrite, string existingSOEs, string existingServiceParameters, string errorMessage, string mapName) value = await activeSession.CanOverwriteServerService(this._serverConnectionID.ToString(), this.OverwrittenServerServiceURL);
 			
 			string errorMessage = value.errorMessage;
 			bool canOverwrite = value.canOverwrite;

@@ -188,7 +188,7 @@ namespace ArcGIS.Desktop.Sharing
                 Title = string.Format(Resources.OverwriteServiceTitleFormat, OverwriteDisplayName);
                 OverwrittenServerServiceURL = overwriteServiceIvv?.url;
 
-                Tuple<bool, string, string, string, string> retValue =
+                var retValue =
                            await session.CanOverwriteServerService(_serverConnectionID.ToString(), OverwrittenServerServiceURL);
                 if (!retValue.Item1)
                 {

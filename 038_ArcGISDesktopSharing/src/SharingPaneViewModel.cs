@@ -512,9 +512,7 @@ namespace ArcGIS.Desktop.Sharing
             _viewModels.Add(localVM);
           }
 
-          await localVM.InitAsync(dataPath: dataPath, serviceNameChanged: false, forceFeatureServices: false,
-                                  serviceName: null, overwriteOldService: false, targetServer: targetServer,
-                                  targetServerUrl: targetServerUrl);
+          await localVM.InitAsync(dataPath, targetServer: targetServer, targetServerUrl: targetServerUrl);
           CurrentViewModel = localVM;
         }
           break;
@@ -585,9 +583,7 @@ namespace ArcGIS.Desktop.Sharing
           }
           HelpContextID = "120003702";
 
-          await localVM.InitAsync(dataPath: dataPath, serviceNameChanged: false, forceFeatureServices: false,
-                                  serviceName: null, overwriteOldService: false, targetServer: targetServer,
-                                  targetServerUrl: targetServerUrl);
+          await localVM.InitAsync(dataPath, targetServer: targetServer, targetServerUrl: targetServerUrl);
           CurrentViewModel = localVM;
         }
           break;
@@ -687,7 +683,7 @@ namespace ArcGIS.Desktop.Sharing
             _viewModels.Add(mapservicevm);
           }
 
-          await mapservicevm.InitAsync(targetServer: targetServer, targetServerUrl: targetServerUrl, dataPath: dataPath);
+          await mapservicevm.InitAsync(targetServer: targetServer, targetServerUrl: targetServerUrl, mapPath: dataPath);
           CurrentViewModel = mapservicevm;
           Caption = Properties.Resources.PublishMapService;
           HelpContextID = "120001699";
@@ -887,9 +883,8 @@ namespace ArcGIS.Desktop.Sharing
             _viewModels.Add(overwriteGeocodeVM);
           }
 
-          await overwriteGeocodeVM.InitAsync(dataPath: dataPath, serviceNameChanged: false, forceFeatureServices: false,
-                                            serviceName: null, overwriteOldService: true, targetServer: targetServer,
-                                            targetServerUrl: targetServerUrl, overwriteServiceItemVersion: overwriteServiceIvv);
+          await overwriteGeocodeVM.InitAsync(dataPath, overwrite: true, targetServer: targetServer,
+                                            targetServerUrl: targetServerUrl, overwriteIiv: overwriteServiceIvv);
           CurrentViewModel = overwriteGeocodeVM;
         }
           break;

@@ -13,13 +13,23 @@ namespace ArcGIS.Desktop.Sharing
   {
     protected Map _activeMap;
     protected string _manifestPath;
-    private string _targeServer;
+    protected string _targeServer;
     protected string _targetServerUrl;
 
     public TreeViewSelection ItemSelection { get; } = new TreeViewSelection();
 
     public ObservableCollection<LayerItem> LayerItems { get; } = new ObservableCollection<LayerItem>();
     public ObservableCollection<TableItem> TableItems { get; } = new ObservableCollection<TableItem>();
+
+    // The item that the page overwrites: its portal, its ID and thumbnail, its owner (and whether the signed-in user is
+    // not the owner), the account that opened it, the server service's URL.
+    public string OverwrittenPortalURL { get; set; }
+    public string OverwriteItemItemID { get; set; }
+    public string OverwriteItemThumbnailUrl { get; set; }
+    public string OverwrittenItemOwner { get; set; }
+    public bool NonOwnerOverwrite { get; set; }
+    public string OverwrittenAccount { get; set; }
+    public string OverwrittenServerServiceURL { get; set; }
 
     // The active sharing session, which holds the page's service configurations.
     protected SharingSession SharingSession => SharingModule.GetActiveSharingSession();

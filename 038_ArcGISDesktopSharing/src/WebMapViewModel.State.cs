@@ -22,5 +22,13 @@ namespace ArcGIS.Desktop.Sharing
     public ObservableCollection<ServiceItemViewModel> ServiceItemsVM { get; } = new ObservableCollection<ServiceItemViewModel>();
     public string DefaultTilingSchemeName { get; set; }
     public string DefaultTilingSchemeFile { get; set; }
+
+    // The web map that the page overwrites: its portal, its ID, its owner and the owner's folder, and whether the signed-in
+    // user is not the owner.
+    public string OverwrittenPortalURL { get; set; }
+    public string OverwrittenItemID { get; set; }
+    public string OverwrittenItemOwner { get; set; }
+    public string OverwrittenItemOwnerFolder { get; set; }
+    public bool NonOwnerOverwrite { get; set; }
   }
 }
