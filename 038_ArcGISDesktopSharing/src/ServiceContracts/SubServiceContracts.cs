@@ -71,5 +71,11 @@ namespace ServiceContracts
         string InitNoSQLProperties(string connectionString);
 
         void UpdateNoSQLConnectionInfo(bool isNew, string propertiesJson, ref string connectionString);
+
+        // The data stores registered with the server of the connection.
+        ArcGIS.Desktop.Sharing.DataStoreItem[] GetDataStores(int repositoryID, string serverConnectionID);
+
+        // Validates the data stores; each result comes back through IDataStoreManagerSync.
+        void ValidateDataStores(int repositoryID, string serverConnectionID, string[] dataStoreNames);
     }
 }

@@ -457,6 +457,9 @@ namespace ArcGIS.Desktop.Internal.Core
       return Task.WhenAll(GetGraphItems(item).Select(g => g.ReloadAsync(BrowseConcerns.Refresh)));
     }
 
+    /// <summary>Fetches the signed-in user's online content again (after a share added to it).</summary>
+    internal Task RefreshOnlineUserContent() => OnlineGraphItem.ReloadAsync(BrowseConcerns.Refresh);
+
     /// <summary>The parent folder (id, title) of an online item, read from the online place's loaded children.</summary>
     internal Tuple<string, string> GetOnlineItemParentFolderInfo(string guid)
     {

@@ -469,7 +469,12 @@ namespace ArcGIS.Desktop.Internal.Core.Sharing
         /// <summary>
         /// Takes 1 by following Closed.
         /// </summary>
-        SharingPaneStatusSubmitJob
+        SharingPaneStatusSubmitJob,
+        // What the sharing pane tells an external sharing session: a share started, the pane's page is set up, the
+        // share's job is under way.
+        Start,
+        Initialized,
+        InitializationComplete
     };
 
     public struct FGDBConfigProps
