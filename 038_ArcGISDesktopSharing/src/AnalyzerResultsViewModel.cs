@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Xml;
-using static ArcGIS.Desktop.Sharing.AnalyzerConst;
 using PosistionInt32 = System.Int32;
 using Project = ArcGIS.Desktop.Core.Project;
 using Resources = ArcGIS.Desktop.Sharing.Properties.Resources;

@@ -277,6 +277,15 @@ namespace ArcGIS.Desktop.Sharing
       return false;
     }
 
+    /// <summary>Shows the tags of a comma separated list (an item's or a service's).</summary>
+    public void SetTags(string tags)
+    {
+      NewTags.Clear();
+      foreach (var tag in (tags ?? string.Empty).Split(','))
+        if (!string.IsNullOrWhiteSpace(tag))
+          NewTags.Add(tag.Trim());
+    }
+
     /// <summary>The tags as the sharing job takes them (comma separated).</summary>
     public string GetTags() => string.Join(",", NewTags.Select(t => t.Trim()).Where(t => t.Length > 0));
 

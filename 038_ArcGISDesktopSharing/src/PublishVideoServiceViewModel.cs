@@ -18,7 +18,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
-using static ArcGIS.Desktop.Sharing.WorkerHelper;
 
 namespace ArcGIS.Desktop.Sharing
 {

@@ -31,6 +31,11 @@ namespace ArcGIS.Desktop.Sharing
     public string OverwrittenAccount { get; set; }
     public string OverwrittenServerServiceURL { get; set; }
 
+    // The layers' publishing settings as the engine gives them, and whether the services keep the map's layer IDs.
+    public LayerConfigItems LayerConfigs { get; set; }
+    private bool _useServiceLayerIDs;
+    public bool UseServiceLayerIDs { get => _useServiceLayerIDs; set => SetProperty(ref _useServiceLayerIDs, value); }
+
     // The active sharing session, which holds the page's service configurations.
     protected SharingSession SharingSession => SharingModule.GetActiveSharingSession();
 

@@ -30,5 +30,14 @@ namespace ArcGIS.Desktop.Sharing
     public string OverwrittenItemOwner { get; set; }
     public string OverwrittenItemOwnerFolder { get; set; }
     public bool NonOwnerOverwrite { get; set; }
+
+    // How the web map's layers are shared (the configuration mode chosen), the layers' publishing settings as the
+    // engine gives them and their rows, and whether the services keep the map's layer IDs.
+    private WebMapConfigViewModel _selectedConfigMode;
+    public WebMapConfigViewModel SelectedConfigMode { get => _selectedConfigMode; set => SetProperty(ref _selectedConfigMode, value); }
+    public LayerConfigItems LayerConfigs { get; set; }
+    public ObservableCollection<LayerConfigItemVM> LayerConfigsVM { get; } = new ObservableCollection<LayerConfigItemVM>();
+    private bool _useServiceLayerIDs;
+    public bool UseServiceLayerIDs { get => _useServiceLayerIDs; set => SetProperty(ref _useServiceLayerIDs, value); }
   }
 }
