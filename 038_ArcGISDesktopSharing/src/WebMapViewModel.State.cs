@@ -2,6 +2,8 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
 using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core.Sharing;
 
 namespace ArcGIS.Desktop.Sharing
 {
@@ -39,5 +41,21 @@ namespace ArcGIS.Desktop.Sharing
     public ObservableCollection<LayerConfigItemVM> LayerConfigsVM { get; } = new ObservableCollection<LayerConfigItemVM>();
     private bool _useServiceLayerIDs;
     public bool UseServiceLayerIDs { get => _useServiceLayerIDs; set => SetProperty(ref _useServiceLayerIDs, value); }
+
+    // Starts the page on the pane's current map: a new web map (scene or link chart) named after it, its layers read into
+    // services with their configurations and drafts, and the page's message.
+    public async Task<bool> InitAsync()
+    {
+      if (SharingModule.GetActiveSharingSession() == null || _activeMap == null)
+        return false;
+      Reset();
+      SetPackageType(esriPackageType.esriPackageType_WebMap);
+      DisplayName = _activeMap.Name;
+      CheckInMemoryDB();
+      await UpdateViewingMode();
+      UpdateSharingPaneMessage();
+      IsModified = false;
+      return true;
+    }
   }
 }
