@@ -135,7 +135,7 @@ namespace ArcGIS.Desktop.Sharing
 		
 		protected override async Task<bool> InitializeManifest(string manifestPath)
 		{
-			return await this.InitializeManifestImpl(manifestPath, eSharingOperation.eSharingOperationPublishGeocode, this.TargetServerUrl, GetServerConnectionID());
+			return await this.InitializeManifestImpl(manifestPath, eSharingOperation.StageAndUploadLocatorService, this.TargetServerUrl, GetServerConnectionID());
 		}
 		
 		protected override async Task<bool> InitOverwriteInfo(SharingSession sharingSession, ItemInfoValue? iiv)
@@ -185,7 +185,7 @@ namespace ArcGIS.Desktop.Sharing
 		
 		protected override Task UpdateConfig()
 		{
-			return base.UpdateConfigImpl(eSharingOperation.eSharingOperationPublishGeocode, this._targetServerUrl, GetServerConnectionID().ToString());
+			return base.UpdateConfigImpl(eSharingOperation.StageAndUploadLocatorService, this._targetServerUrl, GetServerConnectionID().ToString());
 		}
 		
 		protected override bool UpdateSharingPaneMessage()
@@ -214,7 +214,7 @@ namespace ArcGIS.Desktop.Sharing
 			if (activeSession == null)
 				return false;
 			
-			(bool canOverwrite, string type, string itemID, string itemTitle, string errorMessage) value = await activeSession.CanOverwriteServerService(this._serverConnectionID.ToString(), this.OverwrittenServerServiceURL);
+			(bool canOverwrite, string existingSOEs, string existingServiceParameters, string errorMessage, string mapName) value = await activeSession.CanOverwriteServerService(this._serverConnectionID.ToString(), this.OverwrittenServerServiceURL);
 			
 			string errorMessage = value.errorMessage;
 			bool canOverwrite = value.canOverwrite;

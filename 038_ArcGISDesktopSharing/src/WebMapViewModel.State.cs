@@ -2,6 +2,8 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
 using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core.Sharing;
 
 namespace ArcGIS.Desktop.Sharing
 {
@@ -22,5 +24,38 @@ namespace ArcGIS.Desktop.Sharing
     public ObservableCollection<ServiceItemViewModel> ServiceItemsVM { get; } = new ObservableCollection<ServiceItemViewModel>();
     public string DefaultTilingSchemeName { get; set; }
     public string DefaultTilingSchemeFile { get; set; }
+
+    // The web map that the page overwrites: its portal, its ID, its owner and the owner's folder, and whether the signed-in
+    // user is not the owner.
+    public string OverwrittenPortalURL { get; set; }
+    public string OverwrittenItemID { get; set; }
+    public string OverwrittenItemOwner { get; set; }
+    public string OverwrittenItemOwnerFolder { get; set; }
+    public bool NonOwnerOverwrite { get; set; }
+
+    // How the web map's layers are shared (the configuration mode chosen), the layers' publishing settings as the
+    // engine gives them and their rows, and whether the services keep the map's layer IDs.
+    private WebMapConfigViewModel _selectedConfigMode;
+    public WebMapConfigViewModel SelectedConfigMode { get => _selectedConfigMode; set => SetProperty(ref _selectedConfigMode, value); }
+    public LayerConfigItems LayerConfigs { get; set; }
+    public ObservableCollection<LayerConfigItemVM> LayerConfigsVM { get; } = new ObservableCollection<LayerConfigItemVM>();
+    private bool _useServiceLayerIDs;
+    public bool UseServiceLayerIDs { get => _useServiceLayerIDs; set => SetProperty(ref _useServiceLayerIDs, value); }
+
+    // Starts the page on the pane's current map: a new web map (scene or link chart) named after it, its layers read into
+    // services with their configurations and drafts, and the page's message.
+    public async Task<bool> InitAsync()
+    {
+      if (SharingModule.GetActiveSharingSession() == null || _activeMap == null)
+        return false;
+      Reset();
+      SetPackageType(esriPackageType.esriPackageType_WebMap);
+      DisplayName = _activeMap.Name;
+      CheckInMemoryDB();
+      await UpdateViewingMode();
+      UpdateSharingPaneMessage();
+      IsModified = false;
+      return true;
+    }
   }
 }

@@ -9,11 +9,16 @@ namespace ServiceContracts
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal interface IAnalyzingSubService
     {
+        // Analyzes the job's drafts; the records come back through ISharingSync.
+        int Analyze(ref ArcGIS.Desktop.Sharing.SharingInfo sharingInfo, bool forPackaging, bool performanceOnly);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal interface ICacheEstimateSubService
     {
+        bool UpdateStaticEstimates(int repositoryID, string sDDraftFile, string activeMapPath, bool isMapService, ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType eServiceType);
+
+        void EstimateTileCache(ref ArcGIS.Desktop.Sharing.SharingInfo sharingInfo, double quality, string levels, out string cacheSize, out string tileCount);
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
@@ -66,5 +71,11 @@ namespace ServiceContracts
         string InitNoSQLProperties(string connectionString);
 
         void UpdateNoSQLConnectionInfo(bool isNew, string propertiesJson, ref string connectionString);
+
+        // The data stores registered with the server of the connection.
+        ArcGIS.Desktop.Sharing.DataStoreItem[] GetDataStores(int repositoryID, string serverConnectionID);
+
+        // Validates the data stores; each result comes back through IDataStoreManagerSync.
+        void ValidateDataStores(int repositoryID, string serverConnectionID, string[] dataStoreNames);
     }
 }
