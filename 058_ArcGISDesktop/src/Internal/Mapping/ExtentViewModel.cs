@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 	/// Reads an envelope from data-source properties and lists it as rows. Z and M rows appear only
 	/// when requested at construction.
 	/// </summary>
-	public class ExtentViewModel : ViewModelBase
+	public partial class ExtentViewModel : ViewModelBase
 	{
 
 		private readonly bool _hasZ;

@@ -2,6 +2,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using System;
+using ExtentViewModel = ArcGIS.Desktop.Internal.Mapping.ExtentViewModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ESRI.ArcGIS.ItemIndex;
 using System;
+using ExtentViewModel = ArcGIS.Desktop.Internal.Mapping.ExtentViewModel;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;

@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ESRI.ArcGIS.ItemIndex;
 
 using System;
+using ExtentViewModel = ArcGIS.Desktop.Internal.Mapping.ExtentViewModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;

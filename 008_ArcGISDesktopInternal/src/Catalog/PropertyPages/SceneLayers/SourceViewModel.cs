@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.SceneLayers
 
         if (DataConnection == null)
         {
-          PushErrorMessage(Properties.Resources.Error_CannotConnectToDatabase, replaceExisting: true);
+          PushErrorMessage(Properties.Resources.Error_CannotConnectToDatabase, true);
           return;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using ExtentViewModel = ArcGIS.Desktop.Internal.Mapping.ExtentViewModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
