@@ -146,13 +146,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.GnToUnMigration.Models
             // The combo box items pair localized display text with the enum value. Only Source and
             // Sink are offered.
             _controllerTypes = new ObservableCollection<KeyValuePair<string, SubnetworkControllerType>>();
-            _controllerTypes.Add(new KeyValuePair<string, SubnetworkControllerType>(LocalResources.GnToUnSource, SubnetworkControllerType.Source));
-            _controllerTypes.Add(new KeyValuePair<string, SubnetworkControllerType>(LocalResources.GnToUnSink, SubnetworkControllerType.Sink));
+            _controllerTypes.Add(new KeyValuePair<string, SubnetworkControllerType>(LocalResources.WizardsRes.GnToUnSource, SubnetworkControllerType.Source));
+            _controllerTypes.Add(new KeyValuePair<string, SubnetworkControllerType>(LocalResources.WizardsRes.GnToUnSink, SubnetworkControllerType.Sink));
 
             // Only Hierarchical and Partitioned are offered. The default tier type is Partitioned.
             _tierTypes = new ObservableCollection<KeyValuePair<string, TierType>>();
-            _tierTypes.Add(new KeyValuePair<string, TierType>(LocalResources.GnToUnHierarchical, TierType.Hierarchical));
-            _tierTypes.Add(new KeyValuePair<string, TierType>(LocalResources.GnToUnPartitioned, TierType.Partitioned));
+            _tierTypes.Add(new KeyValuePair<string, TierType>(LocalResources.WizardsRes.GnToUnHierarchical, TierType.Hierarchical));
+            _tierTypes.Add(new KeyValuePair<string, TierType>(LocalResources.WizardsRes.GnToUnPartitioned, TierType.Partitioned));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -136,7 +137,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.GnToUnMigration.Pages
                 List<TableViewModel> skippedTables = new();
                 foreach (var item in items)
                 {
-                    (bool firstDrop, TableViewModel table) = await GnToUnMigrationWizardContent.AddFcItem(item.ItemInfoValue, item.CatalogPath, isNetworkClass: true);
+                    (bool firstDrop, TableViewModel table) = await GnToUnMigrationWizardContent.AddFcItem(item.ItemInfoValue, item.CatalogPath, addToStandalone: true);
                     // A false firstDrop means the class was already present. The returned table is
                     // collected so its alias can be reported.
                     if (!firstDrop)

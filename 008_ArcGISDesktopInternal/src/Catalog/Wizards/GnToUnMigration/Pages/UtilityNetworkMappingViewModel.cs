@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -160,7 +161,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.GnToUnMigration.Pages
                 List<TableViewModel> skippedTables = new();
                 foreach (var item in items)
                 {
-                    (bool firstDrop, TableViewModel table) = await GnToUnMigrationWizardContent.AddFcItem(item.ItemInfoValue, item.CatalogPath, isNetworkClass: false);
+                    (bool firstDrop, TableViewModel table) = await GnToUnMigrationWizardContent.AddFcItem(item.ItemInfoValue, item.CatalogPath, addToStandalone: false);
                     // Tables that were already in the mapping are reported back, not added again.
                     if (!firstDrop)
                     {
