@@ -145,6 +145,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
     /// <summary>The pages of the page's wizard, in order.</summary>
     protected IReadOnlyList<WizardPage> GetWizardPages() => (IReadOnlyList<WizardPage>)Wizard?.Pages ?? new WizardPage[0];
 
+    /// <summary>The id of the page that the wizard moves on to from this page: by default the next visible page's.</summary>
+    protected virtual string GetNextPageID() => Wizard?.NextVisiblePage(this)?.ID;
+
+    internal string NextPageID => GetNextPageID();
+
     /// <summary>Called on every page once all the wizard's pages have been initialized.</summary>
     public virtual void OnAllPagesInitialized() { }
 
@@ -299,8 +304,22 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     private void MoveBy(int step)
     {
-      if ((step > 0 && CanMoveNext) || (step < 0 && CanMovePrevious))
+      if (step > 0 && CanMoveNext)
+      {
+        // The page that the current page names as its next, else the next visible one.
+        string nextPageID = _currentPage.NextPageID;
+        CurrentPage = Pages.FirstOrDefault(p => p.ID != null && p.ID == nextPageID) ?? Step(step);
+      }
+      else if (step < 0 && CanMovePrevious)
         CurrentPage = Step(step);
+    }
+
+    internal WizardPage NextVisiblePage(WizardPage page)
+    {
+      for (int i = Pages.IndexOf(page) + 1; i > 0 && i < Pages.Count; i++)
+        if (Pages[i].IsVisible)
+          return Pages[i];
+      return null;
     }
 
     /// <summary>Closes the wizard: every page is disposed.</summary>

@@ -4,7 +4,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Geodatabase.Topology
   /// The topology that the topology pages and the create topology wizard share: one instance, kept while
   /// pages or wizards hold a reference (AddRef) and dropped when the last one lets go (Reset).
   /// </summary>
-  internal class TopologyModel
+  internal partial class TopologyModel
   {
     private static TopologyModel _topologyModel;
     private int _refCount;
