@@ -38,6 +38,12 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
     /// <summary>The kind of a property's domain.</summary>
     public enum DomainType { CodedValue }
 
+    /// <summary>How the rows of an extended property table relate to a job.</summary>
+    public enum RelationshipType { OneToOne, OneToMany }
+
+    /// <summary>The kind of the portal item that hosts a feature service table.</summary>
+    public enum ItemType { Unknown, SurveyForm }
+
     /// <summary>The data type of a job property.</summary>
     public enum DataType { Unknown, String, Integer, Double, DateTime, Boolean }
 }

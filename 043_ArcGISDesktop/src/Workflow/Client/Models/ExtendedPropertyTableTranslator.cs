@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
 		/// Returns null, not an empty list, when the input is null. Tables are ordered by
 		/// TableOrder, and OrderBy keeps the server order for equal values.
 		/// </summary>
-		internal static List<ExtendedPropertyTableDefinition> ToExtendedPropertyTables(List<EsriWorkflowModelsRestExtendedPropertyTableDefinition> tables)
+		internal static List<ExtendedPropertyTableDefinition> ToExtendedPropertyTables(this List<EsriWorkflowModelsRestExtendedPropertyTableDefinition> tables)
 		{
 			if (tables == null)
 				return null;

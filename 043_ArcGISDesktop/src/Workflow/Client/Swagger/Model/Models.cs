@@ -109,10 +109,58 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestExtendedPropertyDefinition
     {
+        public string PropertyName { get; set; }
+        public string PropertyAlias { get; set; }
+        public long PropertyOrder { get; set; }
+        public EsriWorkflowModelsRestDataType DataType { get; set; }
+        public object DefaultValue { get; set; }
+        public long FieldLength { get; set; }
+        public bool Required { get; set; }
+        public bool Editable { get; set; }
+        public bool Visible { get; set; }
+        public EsriWorkflowModelsRestExtendedPropertyDomain Domain { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestExtendedPropertyDomain
+    {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum TypeEnum { CodedValue, Range }
+
+        public TypeEnum Type { get; set; }
+        public List<EsriWorkflowModelsRestCodedValue> CodedValues { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestCodedValue
+    {
+        public string Name { get; set; }
+        public string Code { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestExtendedPropertyTableDefinition
+    {
+        public string TableName { get; set; }
+        public string TableAlias { get; set; }
+        public int TableOrder { get; set; }
+        public EsriWorkflowModelsRestRelationshipType RelationshipType { get; set; }
+        public EsriWorkflowModelsRestFeatureServiceProperties FeatureServiceProperties { get; set; }
+        public List<EsriWorkflowModelsRestExtendedPropertyDefinition> ExtendedPropertyDefinitions { get; set; }
     }
 
     internal class EsriWorkflowModelsRestFeatureServiceProperties
     {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum PortalTypeEnum { Current, ArcGISOnline, Other }
+
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum ItemTypeEnum { Other, SurveyForm }
+
+        public string ItemId { get; set; }
+        public ItemTypeEnum? ItemType { get; set; }
+        public string LayerId { get; set; }
+        public PortalTypeEnum? PortalType { get; set; }
+        public string PortalUrl { get; set; }
+        public string FeatureServiceUniqueId { get; set; }
+        public bool? Secure { get; set; }
     }
 
     internal class EsriWorkflowModelsRestGetLogsResponse
@@ -218,6 +266,29 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestJobTemplate
     {
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum StateEnum { Draft, Active, Retired }
+
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public enum JobStartDateTypeEnum { CreationDate, SpecificDate }
+
+        public string JobTemplateId { get; set; }
+        public string JobTemplateName { get; set; }
+        public string Description { get; set; }
+        public string Category { get; set; }
+        public string DiagramName { get; set; }
+        public string DiagramId { get; set; }
+        public StateEnum State { get; set; }
+        public string DefaultDescription { get; set; }
+        public string DefaultAssignedTo { get; set; }
+        public EsriWorkflowModelsRestAssignedType DefaultAssignedType { get; set; }
+        public int? DefaultJobDuration { get; set; }
+        public DateTime? DefaultDueDate { get; set; }
+        public DateTime? DefaultStartDate { get; set; }
+        public string DefaultPriorityName { get; set; }
+        public string DefaultJobName { get; set; }
+        public JobStartDateTypeEnum? JobStartDateType { get; set; }
+        public List<EsriWorkflowModelsRestExtendedPropertyTableDefinition> ExtendedPropertyTableDefinitions { get; set; }
     }
 
     internal class EsriWorkflowModelsRestLocation
