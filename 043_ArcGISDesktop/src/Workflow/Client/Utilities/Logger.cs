@@ -25,6 +25,8 @@ internal class Logger
 
   public static void Log(Func<string?> messageFunc, Level level, [CallerMemberName] string caller = "") => Log(messageFunc, (int)level, caller);
 
+  public static void Log(Func<string?> messageFunc, SystemMessageType type, [CallerMemberName] string caller = "") => Log(messageFunc, (int)type, caller);
+
 
   /// <summary>
   /// The previous logger is disposed only if it was ever created.
