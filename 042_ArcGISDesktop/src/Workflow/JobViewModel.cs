@@ -15,7 +15,6 @@ using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
-using ArcGIS.Desktop.Workflow.Models.ConfigItems.UIDefinitions;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using ArcGIS.Core.CIM;
 using System;

@@ -1,5 +1,4 @@
 using QuaneniaSoftware.Windows.Controls.DataGrid;
-using QuaneniaSoftware.Windows.Controls.DataGrid.Models;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;

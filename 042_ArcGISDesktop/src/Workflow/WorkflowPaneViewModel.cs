@@ -11,7 +11,6 @@ using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Events;
-using ArcGIS.Desktop.Internal.Core.ProApp;
 using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Workflow;

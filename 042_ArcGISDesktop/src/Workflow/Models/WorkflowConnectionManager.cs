@@ -23,7 +23,6 @@ using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Core.Geoprocessing;
 using ArcGIS.Desktop.Internal.Workflow.WorkflowPane;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.Workflow.Models.WorkflowClasses;
 using ArcGIS.Desktop.Framework.Dialogs;
 using System.Windows;
 

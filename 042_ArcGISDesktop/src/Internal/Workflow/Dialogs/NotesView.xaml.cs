@@ -3,11 +3,7 @@ using System.Windows.Controls;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Core;
-using ArcGIS.Desktop.Workflow.ModelView;
-using ESRI.ArcGIS.JobStatusTools.Schema;
-using ArcGIS.Desktop.Core.Geodatabase;
 using ArcGIS.Core.Geometry;
-using JobStatusTools.Common;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Internal.Workflow.Views;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
 {

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Workflow;
-using ArcGIS.Desktop.Internal.Workflow.ServiceContracts;
-using ArcGIS.Desktop.Internal.Workflow.ServiceContracts.NativeWrappers;
+using ServiceContracts;
+using ServiceContracts.NativeWrappers;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Utilities
 {

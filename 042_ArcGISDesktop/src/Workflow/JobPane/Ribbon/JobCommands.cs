@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Workflow.JobPane.AttachmentPanels;
 using System.IO;
 using System.Windows.Media;
 using ArcGIS.Desktop.Workflow.JobPane.JobPanels;

@@ -3,7 +3,6 @@ using System;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
-using ArcGIS.Desktop.Native;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Workflow.Properties;

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ArcGIS.Desktop.Internal.Workflow.Core.Execution;
-using ArcGIS.Desktop.Internal.Workflow.Extended;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 {

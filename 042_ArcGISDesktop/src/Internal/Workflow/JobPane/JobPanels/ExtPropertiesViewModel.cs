@@ -9,7 +9,6 @@ using System.Windows.Threading;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Dialogs;
-using ArcGIS.Desktop.Internal.Workflow.DTF;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Workflow;

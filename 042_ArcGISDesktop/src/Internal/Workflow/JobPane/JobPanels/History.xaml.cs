@@ -2,9 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Workflow.Core.Execution;
-using ArcGIS.Desktop.Internal.Workflow.Extended;
-using ArcGIS.Desktop.Internal.Workflow.JobPane.MergeConflicts;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 {

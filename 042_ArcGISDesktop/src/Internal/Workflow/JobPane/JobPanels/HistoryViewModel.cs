@@ -7,7 +7,6 @@ using System.Windows.Data;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Dialogs;
-using ArcGIS.Desktop.Internal.Workflow.DTF;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Exceptions;

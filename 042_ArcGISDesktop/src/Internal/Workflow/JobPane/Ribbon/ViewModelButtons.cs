@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Workflow.Dialogs;
-using ArcGIS.Desktop.Internal.Workflow.JobPane.Views;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Internal.Workflow.Utilities;

@@ -1,4 +1,3 @@
-using Desktop.Shared.RuleEngine;
 
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;

@@ -1,19 +1,14 @@
-using Desktop.Shared.RuleEngine;
 
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Workflow;
-using Desktop.Shared.GP;
 using System.Windows;
-using ArcGIS.Desktop.Workflow.Models.Project;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Workflow.MapPane;
-using ArcGIS.Desktop.Internal.Workflow.Views;
 using ESRI.ArcGIS.ItemIndex;
-using ArcGIS.Desktop.Workflow.Util;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Mapping;
 

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Workflow.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Models;

@@ -1,4 +1,3 @@
-using Desktop.Shared.RuleEngine;
 
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Catalog;
@@ -16,7 +15,6 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Models;
-using ArcGIS.Desktop.Workflow.TaskExecution;
 
 using System;
 using System.Collections.Concurrent;

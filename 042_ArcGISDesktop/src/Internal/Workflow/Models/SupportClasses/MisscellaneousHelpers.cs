@@ -1,4 +1,3 @@
-using Desktop.Shared.RuleEngine;
 
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Catalog;
@@ -16,7 +15,6 @@ using ArcGIS.Desktop.TaskAssistant.Exceptions;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models;
-using ArcGIS.Desktop.Workflow.TaskExecution;
 
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework.Controls;
 using MindFusion.Diagramming.Wpf;
 
 using ArcGIS.Desktop.Workflow;
-using ArcGIS.Desktop.Internal.Workflow.Views;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Core.Data;

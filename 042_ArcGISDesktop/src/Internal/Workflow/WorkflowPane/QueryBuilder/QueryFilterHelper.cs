@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Workflow.Properties;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Internal.Workflow.Models;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
@@ -11,8 +10,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using ArcGIS.Desktop.Workflow;
 using System.Windows.Documents;
-using ArcGIS.Desktop.Editing.GeodatabaseWrappers;
-using ArcGIS.Desktop.Workflow.WorkflowDataModel;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 

@@ -11,8 +11,6 @@ using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Models;
-using ArcGIS.Desktop.Workflow.Properties;
-using ArcGIS.Desktop.Workflow.WorkflowDataModel;
 namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder
 {
     /// <summary>
