@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Internal.Services;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ESRI.ArcGIS.ItemIndex;

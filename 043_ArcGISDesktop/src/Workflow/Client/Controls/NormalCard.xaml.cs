@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Editing;
-using ArcGIS.Desktop.Workflow.Client.ViewModels;
 using System.Windows.Controls;
 
 namespace ArcGIS.Desktop.Workflow.Client.Controls

@@ -1,6 +1,5 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core.Portal;
-using ArcGIS.Desktop.Editing.TemplatePickers;
 using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;

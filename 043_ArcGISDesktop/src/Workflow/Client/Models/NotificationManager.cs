@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
-using ArcGIS.Desktop.Workflow.Client.Exceptions;
 using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 using Newtonsoft.Json.Linq;
 

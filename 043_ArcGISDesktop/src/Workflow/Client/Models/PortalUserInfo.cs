@@ -1,5 +1,3 @@
-using ArcGIS.Desktop.Core.Security;
-using ArcGIS.Desktop.Internal.Workflow.Client.Models;
 using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Workflow.Client.Models

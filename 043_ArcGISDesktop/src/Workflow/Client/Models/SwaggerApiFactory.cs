@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Internal.Workflow.Client;
 using ArcGIS.Desktop.Internal.Workflow.Client.Exceptions;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
-using ArcGIS.Desktop.Workflow.Client.Exceptions;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Client;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -12,13 +12,9 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Core.Internal.Geometry;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Geometry.Internal;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel.Design;
-using ArcGIS.Desktop.Core.Geometry;
-using ArcGIS.Desktop.Internal.Layouts.Commands;
-using ArcGIS.Desktop.Workflow.Client.Wizard;
 using ArcGIS.Core.Internal;
 
 namespace ArcGIS.Desktop.Workflow.Client.Steps

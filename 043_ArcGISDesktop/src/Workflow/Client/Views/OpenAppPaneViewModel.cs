@@ -14,7 +14,6 @@ using ArcGIS.Desktop.Workflow.Client.Dialogs;
 using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
 using ArcGIS.Desktop.Workflow.Client.Steps;
-using ArcGIS.Desktop.Workflow.Client.TaskAssistant;
 using ArcGIS.Desktop.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client.Views;
 using Microsoft.Web.WebView2.Core;

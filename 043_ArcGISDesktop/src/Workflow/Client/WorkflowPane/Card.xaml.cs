@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
 using System.Windows.Threading;
 using Newtonsoft.Json;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Model;
-using ArcGIS.Desktop.Workflow.Client.Steps.PromptForValue;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Workflow.Client.Steps.AddAttachment;
 

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Workflow.Client.WorkflowPane.WorkflowPopup;
 using System.Windows;
 using System.Windows.Controls;
 

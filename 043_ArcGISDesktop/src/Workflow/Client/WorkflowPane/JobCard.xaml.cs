@@ -8,13 +8,11 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.Templates;
 using ArcGIS.Desktop.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
 using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Steps;
 using ArcGIS.Desktop.Workflow.Client.Utilities;
-using ArcGIS.Desktop.Workflow.Client.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
 

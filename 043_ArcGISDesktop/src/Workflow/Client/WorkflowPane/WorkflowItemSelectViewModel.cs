@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Steps;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Workflow.Client.Utilities;
-using ArcGIS.Core.Internal.Framework;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
 using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
@@ -20,7 +19,6 @@ using System.Windows;
 using ArcGIS.Core.Threading.Tasks;
 using System.Windows.Input;
 using ArcGIS.Core.Events;
-using ArcGIS.Desktop.Workflow.Client.Services.Portal;
 
 namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
 {

@@ -1,6 +1,5 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Events;
-using ArcGIS.Core.Events.Struct;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -18,7 +17,6 @@ using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Workflow.Client;
-using ArcGIS.Desktop.Workflow.Client.Configuration;
 using ArcGIS.Desktop.Workflow.Client.Events;
 using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Models.Messages;

@@ -11,8 +11,6 @@ using ArcGIS.Desktop.Workflow.Client.Events;
 using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 using ArcGIS.Desktop.Workflow.Client.Utilities;
-using ArcGIS.Desktop.Workflow.Client.WorkflowApi;
-using ArcGIS.Desktop.Workflow.Client.WorkflowApi.MindFusion;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Threading.Tasks;
 using MindFusion.Diagramming.Wpf;

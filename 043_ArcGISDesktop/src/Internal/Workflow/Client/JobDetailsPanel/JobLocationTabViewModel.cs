@@ -1,7 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Client.Events;
-using ArcGIS.Desktop.Internal.Workflow.Client.Navigation;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Mapping.Controls;

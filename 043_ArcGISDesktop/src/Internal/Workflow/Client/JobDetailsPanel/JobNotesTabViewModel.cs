@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Client.Exceptions;
 using ArcGIS.Desktop.Internal.Workflow.Client.Events;
-using ArcGIS.Desktop.Internal.Workflow.Client.Navigation;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;

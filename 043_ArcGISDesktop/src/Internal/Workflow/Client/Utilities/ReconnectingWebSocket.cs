@@ -6,7 +6,6 @@ using System;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Workflow.Client;
 using System.Text;
-using ArcGIS.Desktop.Internal.Mapping.Search;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
 {

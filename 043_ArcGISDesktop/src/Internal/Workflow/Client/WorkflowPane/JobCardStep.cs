@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 using System;
 using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
-using ArcGIS.Desktop.Internal.Workflow.Client.Steps.Distribution;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps.AddAttachment;

@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Data;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Threading.Tasks;
-using ArcGIS.Core.Utils;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Framework;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ArcGIS.Desktop.Workflow.SubSystem;
 using Newtonsoft.Json;
 
 namespace ArcGIS.Desktop.Workflow.Client.Models.Messages

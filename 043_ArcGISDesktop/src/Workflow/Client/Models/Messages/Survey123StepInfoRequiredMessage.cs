@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Workflow.SubSystem;
 using Newtonsoft.Json;
 
 namespace ArcGIS.Desktop.Workflow.Client.Models.Messages

@@ -9,7 +9,6 @@ using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
 using ArcGIS.Desktop.Workflow.Client.Steps.AddAttachment;
 using ArcGIS.Desktop.Workflow.Client.Utilities;
-using ArcGIS.Desktop.Workflow.Client.ViewModels;
 using ArcGIS.Desktop.Workflow.Client.Views;
 using ArcGIS.Desktop.Workflow.Client.WorkflowPane;
 using System;

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Workflow.Client.Extensions;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client.Models;

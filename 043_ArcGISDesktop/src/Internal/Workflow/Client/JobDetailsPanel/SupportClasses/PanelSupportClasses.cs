@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Workflow.Client.Models;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps.AddAttachment;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client.Models;

@@ -16,7 +16,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Win32;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
-using ArcGIS.Desktop.Workflow.Client.OnlineService;
 using System.Windows;
 using ArcGIS.Core.Threading.Tasks;
 

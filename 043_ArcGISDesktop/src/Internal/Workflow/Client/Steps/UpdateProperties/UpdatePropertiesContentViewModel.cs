@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
 using ArcGIS.Desktop.Workflow.Client;
 using ArcGIS.Desktop.Workflow.Client.Models;
-using ArcGIS.Desktop.Workflow.Client.Models.TaskJobData;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
