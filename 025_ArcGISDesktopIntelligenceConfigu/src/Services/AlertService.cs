@@ -6,8 +6,8 @@ using System.Windows;
 using ArcGIS.Desktop.Intelligence.Configuration.Events;
 using ArcGIS.Desktop.Intelligence.Configuration.Helpers;
 using ArcGIS.Desktop.Intelligence.Configuration.Models;
-using ArcGIS.Desktop.Intelligence.Context;
 using ArcGIS.Desktop.Intelligence.Interfaces;
+using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.Proxy;
 using ArcGIS.Desktop.Intelligence.Configuration.LocalResources;
 

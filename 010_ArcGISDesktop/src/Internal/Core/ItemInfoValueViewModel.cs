@@ -38,6 +38,11 @@ namespace ArcGIS.Desktop.Internal.Core
       }
     }
 
+    /// <summary>
+    /// The time modified (local time) read from <see cref="LastModifiedTimeInRawSeconds"/>; 1970-01-01 when the item has none.
+    /// </summary>
+    public DateTime LastModifiedTime => DateTimeOffset.FromUnixTimeSeconds(LastModifiedTimeInRawSeconds).LocalDateTime;
+
     public void SetItemInfoValue(ItemInfoValue itemInfoValue)
     {
       _itemInfoValue = itemInfoValue;

@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls.Custom.TasksControl
 				}
 				else
 				{
-					TaskAssistantModule.OpenTaskItemAsync(((TaskProjectItem)args).TaskItemGuid);
+					TaskAssistantFactory.Instance.OpenTaskItemAsync(((TaskProjectItem)args).TaskItemGuid);
 				}
 			}, () => true);
 
