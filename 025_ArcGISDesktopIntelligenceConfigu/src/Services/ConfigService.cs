@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Intelligence.Configuration.Helpers;
 using ArcGIS.Desktop.Intelligence.Configuration.Models;
 using ArcGIS.Desktop.Intelligence.Configuration.Properties;
 using ArcGIS.Desktop.Intelligence.Geospatial;
-using ArcGIS.Desktop.Intelligence.Helpers.WPFHelper;
+using static ArcGIS.Desktop.Intelligence.Helpers.WPFHelper;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.Proxy;
 using ArcGIS.Desktop.Intelligence.Services;

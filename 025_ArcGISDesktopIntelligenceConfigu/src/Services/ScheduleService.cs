@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Intelligence.Configuration.Events;
 using ArcGIS.Desktop.Intelligence.Configuration.LocalResources;
 using ArcGIS.Desktop.Intelligence.Configuration.Models;
 using ArcGIS.Desktop.Intelligence.Geospatial;
-using ArcGIS.Desktop.Intelligence.Helpers.WPFHelper;
+using static ArcGIS.Desktop.Intelligence.Helpers.WPFHelper;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Internal.Mapping;
 using System;
