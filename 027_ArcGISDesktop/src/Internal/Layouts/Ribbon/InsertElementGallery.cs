@@ -99,7 +99,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
       if (!(item is InsertElementGalleryItem element))
         return;
 
-      Apply(activeElementView.ElementContainer, element);
+      Apply(activeElementView.ElementContainerInternal, element);
     }
 
     /// <summary>

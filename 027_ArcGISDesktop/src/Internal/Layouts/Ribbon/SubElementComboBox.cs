@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 				// Fill in the SubElements items
 				for (int index = 0; index < LayoutsModule.SubElements.Count; index++)
 				{
-					var item = new ComboBoxItem(LayoutsModule.SubElements[index].Caption, toolTip: LayoutsModule.SubElements[index].ToolTip);
+					var item = new ComboBoxItem(LayoutsModule.SubElements[index].Caption, tooltip: LayoutsModule.SubElements[index].ToolTip);
 					items.Add(item);
 					if (item.Text == currSubElementName)
 					{

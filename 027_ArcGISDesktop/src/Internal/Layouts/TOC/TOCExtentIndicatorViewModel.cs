@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
         if (_contextMenu == null)
         {
           // Created lazily on first access and reused afterwards.
-          _contextMenu = FrameworkApplication.CreateContextMenu("esri_layouts_extentIndicatorContextMenu", (Func<object>)null);
+          _contextMenu = FrameworkApplication.CreateContextMenu("esri_layouts_extentIndicatorContextMenu", (Func<System.Windows.Point?>)null);
         }
         return _contextMenu;
       }

@@ -76,7 +76,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 				List<MapFrame> mapframes = new List<MapFrame>();
 				ElementCollection elems = new ElementCollection();
 				// Flattened elements are used so surrounds and frames inside groups are found too.
-				foreach (var elem in _layout.GetFlattenedElements())
+				foreach (var elem in _layout.GetElementsAsFlattenedList())
 				{
 					if (elem is MapSurround)
 					{
