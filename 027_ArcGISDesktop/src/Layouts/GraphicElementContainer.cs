@@ -27,14 +27,14 @@ namespace ArcGIS.Desktop.Layouts
 		{
 			// Reads the active view's own container. This is used for selection and can be null
 			// when no element view is active.
-			return LayoutsModule.ActiveElementView.ElementContainer;
+			return LayoutsModule.ActiveElementView.ElementContainerInternal;
 		}
 
 		internal IElementContainerInternal GetContainerForAddingGraphics()
 		{
 			// Resolves a container that can take new graphics. The CanCreateGraphicElement comment
 			// says a Map view may be turned into a Layout view here.
-			return ElementUtil.GetElementContainer(LayoutsModule.ActiveElementView);
+			return ElementUtil.GetElementContainer(LayoutsModule.ActiveElementView) as IElementContainerInternal;
 		}
 		#endregion
 
@@ -294,7 +294,7 @@ namespace ArcGIS.Desktop.Layouts
 			var elements_to_delete = elements == null ? container.Elements.Cast<Element>() : ElementUtil.FilterMultilevel(elements);
 			// Deleting through an operation on the view's OperationManager makes the deletion
 			// undoable.
-			var op = new ArcGIS.Desktop.Internal.Layouts.Operations.DeleteElementsOperation(view, elements_to_delete.Select(e => e.Name).ToArray());
+			var op = new ArcGIS.Desktop.Internal.Layouts.Operations.DeleteElementsOperation(view as ArcGIS.Desktop.Mapping.IElementContainer, elements_to_delete.Select(e => e.Name).ToArray());
 			view.OperationManager.Do(op);
 		}
 		#endregion

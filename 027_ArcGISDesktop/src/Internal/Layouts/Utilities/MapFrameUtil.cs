@@ -260,7 +260,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 				String frameXML = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(mapFrame.CIMElement);
 				String gridXML = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(mapGrid);
 				List<string> xmlPolylines = LayoutsModule.LayoutService.GetMapGridXMLEdgeGeometries(
-					layout.ProjectID, layout.URI, frameXML, gridXML);
+					layout.ProjectID, layout.URI, frameXML, gridXML)?.ToList();
 
 				foreach (var sxmlLine in xmlPolylines)
 				{
@@ -285,7 +285,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 				var layout = mapFrame._host as Layout;
 
 				List<string> sxmlLines = LayoutsModule.LayoutService.GetMapGridEdgeGeometries(
-					layout.ProjectID, layout.URI, mapFrame.Name, mapGrid.Name);
+					layout.ProjectID, layout.URI, mapFrame.Name, mapGrid.Name)?.ToList();
 
 				foreach (var sxmlLine in sxmlLines)
 				{
