@@ -277,5 +277,17 @@ namespace ServiceContracts
     /// </summary>
     [return: MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_I8)]
     long[] GetPageIdsForExport(int repositoryID, [MarshalAs(UnmanagedType.BStr), In] string layoutPath, ExportPages pagesToExport, [MarshalAs(UnmanagedType.BStr), In] string customPages, bool orderByGroup);
+
+    /// <summary>The layout's color model (RGB or CMYK), which the color model operation sets and sets back on undo.</summary>
+    void SetColorModel(int repositoryID, [MarshalAs(UnmanagedType.BStr), In] string layoutPath, ColorModel colorModel);
+
+    /// <summary>
+    /// Inserts the elements given as CIM XML, each into the group element of the same index (none for an empty name) at the
+    /// index given with it.
+    /// </summary>
+    void InsertElements(int repositoryID, [MarshalAs(UnmanagedType.BStr), In] string layoutPath,
+      [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR), In] string[] elementXmls,
+      [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR), In] string[] groupElementNames,
+      [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_I4), In] int[] indices);
   }
 }

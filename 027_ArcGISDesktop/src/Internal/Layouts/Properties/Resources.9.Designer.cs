@@ -447,5 +447,23 @@ namespace ArcGIS.Desktop.Internal.Layouts.Properties
         public static string LowerUnit => GetResourceString("LowerUnit");
 
         public static string LowerScalebarUnitsDescription => GetResourceString("LowerScalebarUnitsDescription");
+
+        public static string HeightTip => GetResourceString("HeightTip");
+
+        public static string LayoutPageSize => GetResourceString("LayoutPageSize");
+
+        public static string OperationChangeColorModel => GetResourceString("OperationChangeColorModel");
+
+        public static string PageSizeName => GetResourceString("PageSizeName");
+
+        public static string PageSizeNameTip => GetResourceString("PageSizeNameTip");
+
+        public static string ShowTheLayoutPageSizeTitle => GetResourceString("ShowTheLayoutPageSizeTitle");
+
+        public static string Unit => GetResourceString("Unit");
+
+        public static string UnitTip => GetResourceString("UnitTip");
+
+        public static string WidthTip => GetResourceString("WidthTip");
     }
 }
