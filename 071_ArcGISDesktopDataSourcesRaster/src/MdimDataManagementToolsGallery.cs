@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
             var mRasterLayer = Internal.Mapping.Raster.DataSourceRasterHelper.GetMultidimensionalRasterLayer(DataSourcesRasterModule.MapTOC_MostRecentlySelectedLayer);
             // Both conditions must hold. Function raster layers and non-multidimensional layers
             // get only the first two tools.
-            if (mRasterLayer is Internal.Mapping.IInternalRasterLayer mdmIRL && mRasterLayer.IsMultidimensional && !mdmIRL.IsFunctionRasterLayer)
+            if (mRasterLayer is IInternalRasterLayer mdmIRL && mRasterLayer.IsMultidimensional && !mdmIRL.IsFunctionRasterLayer)
             {
                 Add(CreateGalleryItem(
                     "md.BuildMultidimensionalTranspose",
