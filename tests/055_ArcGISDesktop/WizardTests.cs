@@ -104,5 +104,30 @@ namespace Tests.ArcGISDesktop
       Assert.Equal(new[] { true, false }, results);
       Assert.Equal("dispose third", calls[calls.Count - 1]);
     }
+
+    private class SkippingPage : WizardPage
+    {
+      public string Next;
+      protected override string GetNextPageID() => Next ?? base.GetNextPageID();
+    }
+
+    // A page can name the page the wizard moves on to; otherwise the wizard goes to the next visible page.
+    [Fact]
+    public void Wizard_MovesToThePageThatTheCurrentPageNames()
+    {
+      var first = new SkippingPage { ID = "first" };
+      var second = new SkippingPage { ID = "second" };
+      var third = new SkippingPage { ID = "third" };
+      var wizard = new WizardViewModel(new WizardPage[] { first, second, third });
+
+      first.Next = "third";
+      wizard.MoveNextCommand.Execute(null);
+      Assert.Same(third, wizard.CurrentPage);
+
+      wizard.CurrentPage = first;
+      first.Next = null;
+      wizard.MoveNextCommand.Execute(null);
+      Assert.Same(second, wizard.CurrentPage);
+    }
   }
 }
