@@ -39,6 +39,21 @@ namespace Tests.Catalog
       Assert.Equal(string.Empty, section.Wkt);
     }
 
+    // Job: a parcel dataset's extent section reads the separate minimum and maximum values; Z rows show only
+    // when asked for, and with their values unread they show zeros.
+    [Fact]
+    public async System.Threading.Tasks.Task ExtentSectionReadsSeparateMinimumsAndMaximums()
+    {
+      var extent = new ArcGIS.Desktop.Internal.Mapping.ExtentViewModel(true, false);
+      await extent.Initialize(new PropertySet().Add("MINIMUM_X", 1.5).Add("MINIMUM_Y", 2.0).Add("MAXIMUM_X", double.NaN).Add("MAXIMUM_Y", 4.0)
+        .Add("MINIMUM_Z", 7.0).Add("XY_UNIT_ABBREVIATION", "m"), false, false);
+
+      Assert.Equal((1.5, 2.0, 0.0, 4.0), (extent.ExtentLeft, extent.ExtentBottom, extent.ExtentRight, extent.ExtentTop));
+      Assert.Equal(6, extent.ExtentRowsCollection.Count);
+      Assert.Equal(0.0, extent.ExtentMinZ);
+      Assert.Equal("m", extent.UnitAbbreviation);
+    }
+
     // The create topology wizard's commit names each rule as the add rule tool does: the words of the rule and
     // its shapes, hyphenated where the tool's names are.
     [Theory]
