@@ -46,6 +46,7 @@ namespace Tests.ArcGISDesktopMapping
         nameof(IPopupRelateInfoInterop.GetName) => Values.Name,
         nameof(IPopupRelateInfoInterop.GetCardinality) => PopupRelateCardinality.OneToMany,
         nameof(IPopupRelateInfoInterop.GetFields) => new[] { Values.Field },
+        nameof(IPopupRelateInfoInterop.GetTableName) => "INSPECTIONS",
         _ => false
       };
     }

@@ -20,6 +20,7 @@ namespace ArcGIS.Desktop.Mapping
     private static MappingModule _this;
 
     private _IMapAuthoringService _mapAuthoringService;
+    private ServiceContracts.ITextExpressionBuilderService _textExpressionBuilderService;
     private IRendererService _rendererService;
     private IStyleService _styleService;
     private IDesignViewService _designViewService;
@@ -76,6 +77,8 @@ namespace ArcGIS.Desktop.Mapping
     internal _IMapAuthoringService MapAuthoringService => FindService(ref _mapAuthoringService);
 
     internal IRendererService RendererService => FindService(ref _rendererService);
+
+    internal ServiceContracts.ITextExpressionBuilderService TextExpressionBuilderService => FindService(ref _textExpressionBuilderService);
 
     internal IStyleService StyleService => FindService(ref _styleService);
 

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.Relationship;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Mapping.Popups.Pages;
 using ArcGIS.Desktop.Mapping;

@@ -19,9 +19,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
   /// </summary>
   public class PopupData
   {
+    private readonly bool _isFeatureReductionPopup;
+
     public PopupData(MapMember mapMember, bool isFeatureReductionPopup = false)
     {
       MapMember = mapMember;
+      _isFeatureReductionPopup = isFeatureReductionPopup;
       var service = ServiceManager.Find<IPopupService>();
       int layerId = ((IInternalMapMember)mapMember).ID;
       var description = new PopupInfoDescription();
@@ -42,6 +45,62 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
     public List<PopupInfoExpression> Expressions { get; }
 
     public List<PopupRelationship> AllRelationships { get; }
+
+    /// <summary>The field that names a feature (the layer's display field), when the member's fields hold it.</summary>
+    public PopupInfoField DisplayField
+    {
+      get
+      {
+        var name = (MapMember as BasicFeatureLayer)?.DisplayField ?? (MapMember as StandaloneTable)?.DisplayField;
+        return string.IsNullOrEmpty(name) ? null : FieldInfos.FirstOrDefault(f => f.FieldName == name);
+      }
+    }
+
+    /// <summary>Where the element stands among the pop-up's elements; -1 when it is not one of them.</summary>
+    public int FindMediaInfoIndex(CIMMediaInfo mediaInfo) =>
+      mediaInfo == null || PopupInfo.MediaInfos == null ? -1 : Array.IndexOf(PopupInfo.MediaInfos, mediaInfo);
+
+    /// <summary>Puts newInfo in oldInfo's place, or after the pop-up's elements when oldInfo is not one of them.</summary>
+    public void AddOrReplace(CIMMediaInfo oldInfo, CIMMediaInfo newInfo)
+    {
+      int index = FindMediaInfoIndex(oldInfo);
+      if (index != -1)
+        PopupInfo.MediaInfos[index] = newInfo;
+      else
+        PopupInfo.MediaInfos = (PopupInfo.MediaInfos ?? Array.Empty<CIMMediaInfo>()).Append(newInfo).ToArray();
+    }
+
+    /// <summary>Takes the element out of the pop-up.</summary>
+    public void RemoveMediaInfo(CIMMediaInfo mediaInfo)
+    {
+      if (FindMediaInfoIndex(mediaInfo) != -1)
+        PopupInfo.MediaInfos = PopupInfo.MediaInfos.Where(m => m != mediaInfo).ToArray();
+    }
+
+    /// <summary>
+    /// Whether the pop-up is written over the fields it configures itself (its field descriptions)
+    /// because its source gives none.
+    /// </summary>
+    public bool IsConfigFields => FieldInfos.Count == 0 && PopupInfo.FieldDescriptions?.Length > 0;
+
+    /// <summary>The fields the pop-up configures, as its expressions are written over them.</summary>
+    public ArcGIS.Core.Internal.CIM.Fields GetConfigFields() => new ArcGIS.Core.Internal.CIM.Fields
+    {
+      FieldArray = (PopupInfo.FieldDescriptions ?? Array.Empty<CIMPopupFieldDescription>())
+        .Select(d => new CimField { Name = d.FieldName, AliasName = d.Alias ?? d.FieldName, Type = esriFieldType.esriFieldTypeString, IsNullable = true })
+        .ToArray()
+    };
+
+    /// <summary>The expression and the configured fields it is validated against.</summary>
+    public (string, ArcGIS.Core.Internal.CIM.Fields) GetConfigFieldsForValidate(string expression) => (expression, GetConfigFields());
+
+    /// <summary>Writes the pop-up info back to the map member; message names the edit.</summary>
+    public System.Threading.Tasks.Task CommitPopupInfo(string message)
+    {
+      var popupInfoXml = PopupInfo.ToXml();
+      return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+        ServiceManager.Find<IPopupService>().UpdatePopupInfo(MapMember.ProjectID, ((IInternalMapMember)MapMember).ID, _isFeatureReductionPopup, popupInfoXml));
+    }
   }
 
   /// <summary>A field a pop-up can show, of the member itself or of a related table ("relationships/name/field").</summary>
@@ -84,12 +143,19 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
     public PopupRelationship(IPopupRelateInfoInterop relateInfo)
     {
       Name = relateInfo.GetName();
+      TableName = relateInfo.GetTableName();
       Cardinality = (RelationshipCardinality)((int)relateInfo.GetCardinality() + 1);
       IsAttachmentRelationship = relateInfo.IsAttachmentRelationship();
       FieldInfos = new ObservableCollection<PopupInfoField>((relateInfo.GetFields() ?? Array.Empty<IFieldInfoInterop>()).Select(f => new PopupInfoField(f, Name)));
     }
 
     public string Name { get; }
+
+    /// <summary>The related table.</summary>
+    public string TableName { get; }
+
+    /// <summary>The relationship as its list shows it: its name, with its related table where that is known.</summary>
+    public string DisplayName => string.IsNullOrEmpty(TableName) ? Name : $"{Name} ({TableName})";
 
     public RelationshipCardinality Cardinality { get; }
 

@@ -37,6 +37,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
       LabelExpressionEngine = expressionEngine;
     }
 
+    /// <summary>An expression over fields set afterwards (no map member or data connection gives them).</summary>
+    public BasicExpressionViewModel(string expression, string title,
+      List<LabelExpressionEngine> expressionEngines, LabelExpressionEngine expressionEngine, params bool[] editorOptions)
+      : this((MapMember)null, expression, title, expressionEngines, expressionEngine, editorOptions)
+    {
+    }
+
     public string Title
     {
       get => _title;

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
@@ -103,6 +105,41 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
     {
       CustomFields[groupName ?? string.Empty] = names ?? Array.Empty<string>();
       NotifyPropertyChanged(nameof(CustomFields));
+    }
+
+    /// <summary>The key under which a knowledge graph's data connection is handed to the engine with the profile.</summary>
+    protected const string cKGDataConnection = Popups.PopupConstants.KGDataConnectionPropertyName;
+
+    /// <summary>
+    /// The profile the engine validates the expression in: where its fields come from (the map member,
+    /// the data connection or the listed fields).
+    /// </summary>
+    protected virtual void AddProfileDataToPropertySet(INativePropertySet propSet)
+    {
+      if (MapMember != null)
+      {
+        propSet.AddKeyValue("MapPath", MapMember.Map?.URI ?? string.Empty);
+        propSet.AddKeyValue("LayerPath", MapMember.URI);
+      }
+      if (DataConnection != null)
+        propSet.AddKeyValue("DataConnection", CartoXSerializer.SerializeObject(DataConnection));
+      if (Fields?.FieldArray != null)
+        propSet.AddKeyValue("Fields", Fields.FieldArray.Select(f => f.Name).ToArray());
+    }
+
+    /// <summary>
+    /// Has the engine validate the expression in its engine and kind over the profile; the engine reports
+    /// its messages to sync.
+    /// </summary>
+    internal virtual Task<bool> VerifyExpression(ITextExpressionBuilderServiceSync sync = null)
+    {
+      var expression = Expression;
+      return QueuedTask.Run(() =>
+      {
+        var propSet = MappingModule.Current.MapAuthoringService.CreateNativePropertySet();
+        AddProfileDataToPropertySet(propSet);
+        return MappingModule.Current.TextExpressionBuilderService.ValidateExpression(sync, expression, LabelExpressionEngine, ExpressionType, propSet);
+      });
     }
   }
 

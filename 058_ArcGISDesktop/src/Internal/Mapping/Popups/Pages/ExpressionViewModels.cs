@@ -76,8 +76,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 					_newExpressionCmd = new RelayCommand(
 				() => OnNewExpression(),
 				() => CanNewExpression(),
-				isSingleUse: true,
-				isExecuteOnUIThread: true);
+				execSync: true);
 				}
 
 				return _newExpressionCmd;
@@ -205,8 +204,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 					_editExpressionCmd = new RelayCommand(
 				() => OnEditExpression(),
 				() => CanEditExpression(),
-				isSingleUse: true,
-				isExecuteOnUIThread: true);
+				execSync: true);
 				}
 
 				return _editExpressionCmd;
@@ -238,8 +236,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 					_removeExpressionCmd = new RelayCommand(
 				() => OnRemoveExpression(),
 				() => CanRemoveExpression(),
-				isSingleUse: true,
-				isExecuteOnUIThread: true);
+				execSync: true);
 				}
 
 				return _removeExpressionCmd;
@@ -378,7 +375,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			// knowledge graph data connection
 			foreach (var v in _propertiesSource.SampleArcadeValues)
 			{
-				if (v.Key == PopupPropertySourceArcadeObject.KNOWLEDGE_GRAPH)
+				if (v.Key == PopupPropertySourceArcadeObject.KGGraphDataConnection)
 				{
 					var dataConnection = v.Value as CIMKnowledgeGraphDataConnection;
 					if (dataConnection != null)
@@ -417,7 +414,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			// knowledge graph data connection
 			foreach (var v in _propertiesSource.SampleArcadeValues)
 			{
-				if (v.Key == PopupPropertySourceArcadeObject.KNOWLEDGE_GRAPH)
+				if (v.Key == PopupPropertySourceArcadeObject.KGGraphDataConnection)
 				{
 					var dataConnection = v.Value as CIMKnowledgeGraphDataConnection;
 					if (dataConnection != null)

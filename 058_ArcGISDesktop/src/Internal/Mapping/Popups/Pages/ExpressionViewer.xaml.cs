@@ -3,11 +3,8 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Attributes.Controls;
-using ArcGIS.Desktop.Internal.Mapping.ArcadeExpressions;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Core.Utils;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages;
 

@@ -1,12 +1,9 @@
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Animations;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Mapping.TableControl;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -29,8 +29,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
         /// </summary>
         PopupHierarchicalFieldMenuItem GetFieldsMenu(
              Action<PopupHierarchicalFieldMenuItem> selectionCallback,
-             bool addNoneItem,
-             bool addRasterFields
+             bool addNoneItem = false,
+             bool addRasterFields = false
              );
         PopupHierarchicalFieldMenuItem GetAttachmentsFieldsMenu(
             Action<PopupHierarchicalFieldMenuItem> selectionCallback

@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Controls.ColorPicker.ColorPicker;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages

@@ -5,15 +5,10 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Popups.Html;
-using ArcGIS.Desktop.Core.UndoRedo;
-using ArcGIS.Desktop.Internal.Mapping.UndoRedo;
-using ArcGIS.Core.Util;
 using System.Windows;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Core.Utils;
 using System.Threading.Tasks.Dataflow;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Media;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Catalog.WPF;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Core;

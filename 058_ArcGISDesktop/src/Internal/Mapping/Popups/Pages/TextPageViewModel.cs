@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using ArcGIS.Core.CIM;
+using HtmlAgilityPack;
 using ArcGIS.Desktop.Internal.Mapping.Popups.Html.HtmlSanitizer;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Mapping;
@@ -119,7 +120,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			{
 				// Html font sizes 1 to 7 are sizes that maps to % of the font size.
 				// The default corresponds to 3, normal.  Smaller is 1, larger is 7.
-				return PopupUtilities.CurrentPopupTheme == PopupUtilities.Theme.Light ? 9 : 10;
+				return PopupUtilities.CurrentPopupTheme == DesktopService.PopupTheme.Light ? 9 : 10;
 			}
 		}
 
