@@ -30,7 +30,7 @@ using System.Windows.Media;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {
-    public partial class NetworkAnalysisFacilityModule : Module, ServiceContracts.IFacilityNetworkAnalystServiceSync, IInternalNetworkAnalysisFacilityModule
+    public partial class NetworkAnalysisFacilityModule : Module, ServiceContracts.IFacilityNetworkAnalystServiceSync, IInternalNetworkAnalysisFacilityModule, IUtilityNetworkLayerFinder
     {
         private ArcGIS.Desktop.Framework.Threading.Tasks.CancelableProgressorSource cps;
 
@@ -154,6 +154,12 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             PropertySheet.ShowDialog(optionsSheetID, defaultPageID, param);
         }
         #endregion IInternalNetworkAnalysisFacilityModule
+
+        #region IUtilityNetworkLayerFinder
+        UtilityNetworkLayer IUtilityNetworkLayerFinder.GetSelectedUtilityNetworkLayerInMap(Map map) => GetSelectedUtilityNetworkLayerInMap(map);
+
+        UtilityNetworkLayer IUtilityNetworkLayerFinder.FindUtilityNetworkLayer(Map map) => FindUtilityNetworkLayer(map);
+        #endregion IUtilityNetworkLayerFinder
 
         #region Internal helpers
         internal static IInternalNetworkAnalysisFacilityModule InternalNetworkAnalysisFacilityModule

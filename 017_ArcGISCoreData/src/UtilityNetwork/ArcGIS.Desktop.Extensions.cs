@@ -197,10 +197,10 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 				throw new InvalidOperationException(ArcGIS.Desktop.Internal.Extensions.LocalResources.DesktopExtensionsRes.ActiveMapViewErrorMessage);
 
 			//try to get the utility network from the selected layer if it's a utility network layer
-			var utilityNetworkLayer = ArcGIS.Desktop.NetworkAnalysis.Facility.NetworkAnalysisFacilityModule.GetSelectedUtilityNetworkLayerInMap(mapView.Map);
+			var utilityNetworkLayer = (ArcGIS.Desktop.Framework.FrameworkApplication.FindModule("esri_networkanalysis_utility_module") as ArcGIS.Desktop.Internal.Mapping.IUtilityNetworkLayerFinder)?.GetSelectedUtilityNetworkLayerInMap(mapView.Map);
 			//if we can't find any selected utility network layer, then find the first one
 			if (utilityNetworkLayer == null)
-				utilityNetworkLayer = ArcGIS.Desktop.NetworkAnalysis.Facility.NetworkAnalysisFacilityModule.FindUtilityNetworkLayer(mapView.Map);
+				utilityNetworkLayer = (ArcGIS.Desktop.Framework.FrameworkApplication.FindModule("esri_networkanalysis_utility_module") as ArcGIS.Desktop.Internal.Mapping.IUtilityNetworkLayerFinder)?.FindUtilityNetworkLayer(mapView.Map);
 
 			// Both lookups can return null, and this is the only place that case is turned into an
 			// exception. Callers never receive a null layer.
