@@ -36,6 +36,31 @@ namespace ArcGIS.Desktop.Sharing
     private bool _useServiceLayerIDs;
     public bool UseServiceLayerIDs { get => _useServiceLayerIDs; set => SetProperty(ref _useServiceLayerIDs, value); }
 
+    // The cache's draft: the hosted tile layer's, else the map image or image service's.
+    private FacadeManifest CacheManifest => HostedTileService ? _tileManifest : (_dynamicManifest ?? _imageManifest);
+
+    // The cache's first and last scale levels as its draft selects them (-1 without a draft), and those of the cached
+    // service that an overwrite keeps.
+    public int MinScaleLevel => CacheManifest?.GetMinSelectedScaleLevel() ?? -1;
+    public int MaxScaleLevel => CacheManifest?.GetMaxSelectedScaleLevel() ?? -1;
+    public int ServiceMinScaleLevel => _overwriteCachedMapImageServiceMinScaleLevel;
+    public int ServiceMaxScaleLevel => _overwriteCachedMapImageServiceMaxScaleLevel;
+
+    // An overwrite keeps the service's existing map cache, as the service's draft says.
+    public bool KeepExistingMapCache
+    {
+      get => (_dynamicManifest ?? _imageManifest)?.GetSVCManifest()?.KeepExistingMapCache == true;
+      set
+      {
+        var svcManifest = (_dynamicManifest ?? _imageManifest)?.GetSVCManifest();
+        if (svcManifest == null)
+          return;
+        svcManifest.KeepExistingMapCache = value;
+        NotifyPropertyChanged(nameof(KeepExistingMapCache));
+      }
+    }
+    public bool IsOverwriteCachedMapImageServiceAndKeepExistingMapCache => IsOverwriteCachedMapImageService && KeepExistingMapCache;
+
     // The active sharing session, which holds the page's service configurations.
     protected SharingSession SharingSession => SharingModule.GetActiveSharingSession();
 

@@ -42,6 +42,27 @@ namespace ArcGIS.Desktop.Sharing
     private bool _useServiceLayerIDs;
     public bool UseServiceLayerIDs { get => _useServiceLayerIDs; set => SetProperty(ref _useServiceLayerIDs, value); }
 
+    // The layers whose service settings were changed on the page, the map's tables that stay local and those that go to
+    // a service, and whether the services are being made now.
+    private readonly System.Collections.Generic.List<Layer> _changedLayers = new System.Collections.Generic.List<Layer>();
+    private readonly System.Collections.Generic.List<StandaloneTable> _localTables = new System.Collections.Generic.List<StandaloneTable>();
+    private readonly System.Collections.Generic.List<StandaloneTable> _serviceTables = new System.Collections.Generic.List<StandaloneTable>();
+    private bool _generatingServiceMap;
+
+    // An overwrite: the groups the overwritten web map was shared with, its reserved keyword, whether the old map is
+    // archived (where the portal can) and its forms kept, and whether the items it uses get the new sharing (their IDs
+    // and owners, comma separated).
+    private string _overwriteOrigSharedGroupIDs = string.Empty;
+    public string OverwrittenItemReservedKeyword { get; set; }
+    public bool SupportArchiveWebMap { get; set; }
+    private bool _archiveWebMap;
+    public bool ArchiveWebMap { get => _archiveWebMap; set => SetProperty(ref _archiveWebMap, value); }
+    private bool _keepExistingForms;
+    public bool KeepExistingForms { get => _keepExistingForms; set => SetProperty(ref _keepExistingForms, value); }
+    public bool UpdateSharing { get; set; }
+    public string UpdateSharingItemIDs { get; set; } = string.Empty;
+    public string UpdateSharingItemOwners { get; set; } = string.Empty;
+
     // Starts the page on the pane's current map: a new web map (scene or link chart) named after it, its layers read into
     // services with their configurations and drafts, and the page's message.
     public async Task<bool> InitAsync()

@@ -57,6 +57,18 @@ namespace GISClient
 
 		[XmlElement(Form = XmlSchemaForm.Unqualified)]
 		public SVCInitialCacheLevels InitCacheLevels { get; set; }
+
+		/// <summary>An overwrite keeps the service's existing map cache (written only when set).</summary>
+		[XmlElement(Form = XmlSchemaForm.Unqualified)]
+		public bool KeepExistingMapCache { get; set; }
+
+		public bool ShouldSerializeKeepExistingMapCache() => KeepExistingMapCache;
+
+		/// <summary>An overwrite keeps the service's existing data (written only when set).</summary>
+		[XmlElement(Form = XmlSchemaForm.Unqualified)]
+		public bool KeepExistingData { get; set; }
+
+		public bool ShouldSerializeKeepExistingData() => KeepExistingData;
 	}
 
 	[Serializable]
@@ -65,6 +77,10 @@ namespace GISClient
 	{
 		[XmlElement(Form = XmlSchemaForm.Unqualified)]
 		public string CIMPath { get; set; }
+
+		/// <summary>Where the resource's data stands on the publisher's machine.</summary>
+		[XmlElement(Form = XmlSchemaForm.Unqualified)]
+		public string OnPremisePath { get; set; }
 	}
 
 	[Serializable]
@@ -226,6 +242,10 @@ namespace GISClient
 		[XmlArray(Form = XmlSchemaForm.Unqualified)]
 		[XmlArrayItem("SVCInitialCacheInfo", Form = XmlSchemaForm.Unqualified)]
 		public SVCInitialCacheInfo[] InitialCacheInfos { get; set; }
+
+		/// <summary>The feature class whose features give the cache's extents (an area of interest).</summary>
+		[XmlElement(Form = XmlSchemaForm.Unqualified)]
+		public string ExtentsSourceFeatureClass { get; set; }
 	}
 
 	[Serializable]
