@@ -75,5 +75,17 @@ namespace Tests.ArcGISDesktopSharing
 
       Assert.Equal("Parcels", read.ItemInfo.Title);
     }
+
+    [Fact]
+    public void Draft_TellsAnOverwriteKeepsTheCacheOnlyWhenItDoes()
+    {
+      var serializer = new GISClientSerializer();
+      string kept = serializer.SerializeObject(new SVCManifest { Name = "Roads", KeepExistingMapCache = true });
+      string notKept = serializer.SerializeObject(new SVCManifest { Name = "Roads" });
+
+      Assert.True(WriteAndRead(new SVCManifest { Name = "Roads", KeepExistingMapCache = true }).KeepExistingMapCache);
+      Assert.Contains("KeepExistingMapCache", kept);
+      Assert.DoesNotContain("KeepExistingMapCache", notKept);
+    }
   }
 }
