@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
            NDXAttribute ndxAttribute)
         {
             Name = ndxAttribute.Name ?? string.Empty;
-            ItemType = ndxAttribute.ItemType;
+            ItemType = (TravelAttributeItemType)ndxAttribute.ItemType;
             TravelModeAttributeAssignmentType = NDTravelModeAttributeAssignmentType.None;
             // The source unit value is shifted down by one before the cast, so an NDX value of n
             // becomes esriNetworkAttributeUnits value n - 1.

@@ -39,6 +39,20 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
       out int activePortalIndex, out int defaultIndex, out NDDataSourceMatchType matchType);
 
     /// <summary>
+    /// The older connection list: the default for the map, the known network datasets (their data
+    /// connections and project paths, paired by index) and the given layers' sources.
+    /// </summary>
+    void GetNDSourceConnectionDatas(int projectID, int mapID, int[] layerIDs,
+      [MarshalAs(UnmanagedType.I1)] bool searchServices, [In] ref NDSourceConnectionData ndscdInputDefault,
+      string[] networkDatasetXMLConnections, string[] projectUrls,
+      out NDSourceConnectionData[] ndscds, out int activePortalIndex, out int defaultIndex);
+
+    /// <summary>
+    /// Tells the native side the map's default network data source (an empty connection for none).
+    /// </summary>
+    void SetCurrentDefaultNetworkDataSource(int projectID, int mapID, [MarshalAs(UnmanagedType.BStr)] string dataConnectionXML);
+
+    /// <summary>
     /// Both arrays are passed to native code in parallel; the result has one connection entry per
     /// input as the native side pairs them.
     /// </summary>

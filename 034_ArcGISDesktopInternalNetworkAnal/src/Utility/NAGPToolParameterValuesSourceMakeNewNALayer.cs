@@ -215,7 +215,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
                 {
                     ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract.NDSourceConnectionData defaultData = NetworkAnalysisTransportationModule.NDSourceConnections.GetDefault(activeProject, activeMap);
                     // When no default is cached, it is refreshed, which may await.
-                    if (defaultData.SourceType == NDSourceConnectionSourceType.None) { defaultData = await NetworkAnalysisTransportationModule.NDSourceConnections.RefreshDefaultAsync(activeProject, activeMap); }
+                    if (defaultData.SourceType == (int)ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract.NDSourceType.None) { defaultData = await NetworkAnalysisTransportationModule.NDSourceConnections.RefreshDefaultAsync(activeProject, activeMap); }
 
                     conn = new NDSourceConnectionModel(defaultData);
                     this.NDSourceConnectionModel = conn;

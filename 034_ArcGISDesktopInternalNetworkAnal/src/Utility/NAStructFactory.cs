@@ -390,6 +390,24 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
             return result;
         }
 
+        internal static NDSourceConnectionData NDSourceConnectionDataFactory(int projectID, int mapID)
+        {
+            // The undefined source type marks the record as not yet valid.
+            return new NDSourceConnectionData
+            {
+                SourceType = (int)NDSourceType.Undefined,
+                Url = string.Empty,
+                ConnectionFilePath = string.Empty,
+                DataConnectionXML = string.Empty,
+                ParentLocation = string.Empty,
+                Name = string.Empty,
+                Alias = string.Empty,
+                UserName = string.Empty,
+                ProjectID = projectID,
+                MapID = mapID
+            };
+        }
+
         internal static NDDataSourceConnectionData NDDataSourceConnectionDataFactory()
         {
             NDDataSourceConnectionData result;

@@ -8,7 +8,8 @@ namespace ArcGIS.Desktop.Internal.Core
     CurrentProject,
     CurrentContainer,
     AbsolutePath,
-    None
+    None,
+    All
   }
 
   /// <summary>
@@ -19,6 +20,8 @@ namespace ArcGIS.Desktop.Internal.Core
     Local,
     Online,
     Enterprise,
-    All
+    All,
+    Catalog,
+    Ready
   }
 }

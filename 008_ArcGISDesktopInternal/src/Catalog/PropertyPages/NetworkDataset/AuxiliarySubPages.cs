@@ -40,7 +40,19 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         Restriction,
         Descriptor,
         TimeZone,
-        Hierarchy
+        Hierarchy,
+        // the kinds that the transportation part's network queries read
+        BuiltInAttribute,
+        Static,
+        Assigned,
+        Computed,
+        Calculated,
+        SystemManaged,
+        Scheduleable,
+        Usage,
+        UseHierarchyPreference,
+        Descriptors,
+        Miscellaneous
     }
 
     /// <summary>

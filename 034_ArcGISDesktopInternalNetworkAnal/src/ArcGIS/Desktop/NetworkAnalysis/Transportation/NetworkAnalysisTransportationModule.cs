@@ -338,6 +338,39 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       }, progressor);
     }
 
+    internal static IEnumerable<Layer> FindTransportationNetworkLayers(Map map)
+      => map.GetNetworkLayers(onlyValidNetworkLayers: true);
+
+    internal static Task<NDSourceConnectionDatasQueryResult>
+      GetNDSourceConnectionDatasAsync(int projectID, int mapID, int[] layerIDs, bool searchServices,
+        NDSourceConnectionData ndscdInputDefault, string[] networkDatasetXMLConnections, string[] projectUrls,
+        Progressor progressor)
+    {
+      var failed = new NDSourceConnectionDatasQueryResult { NDSCDs = null, ActivePortalIndex = -1, DefaultIndex = -1 };
+      if (projectID < 0 || mapID < 0)
+        return Task.FromResult(failed);
+
+      return QueuedTask.Run(() =>
+      {
+        try
+        {
+          Singleton.NativeService.GetNDSourceConnectionDatas(projectID, mapID, layerIDs, searchServices,
+            ref ndscdInputDefault, networkDatasetXMLConnections, projectUrls,
+            out NDSourceConnectionData[] ndscds, out int activePortalIndex, out int defaultIndex);
+          return new NDSourceConnectionDatasQueryResult
+          {
+            NDSCDs = ndscds ?? [],
+            ActivePortalIndex = activePortalIndex,
+            DefaultIndex = defaultIndex
+          };
+        }
+        catch
+        {
+          return failed;
+        }
+      }, progressor);
+    }
+
     /// <summary>
     /// Retrieves solve types for which the input/target <see cref="NDDataSourceConnectionModel"/> produces full transportation results.
     /// </summary>
