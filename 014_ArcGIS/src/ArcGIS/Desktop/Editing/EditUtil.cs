@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Editing
 {
@@ -14,5 +16,17 @@ namespace ArcGIS.Desktop.Editing
     {
       Trace.TraceWarning("Editing: exception caught and not rethrown: {0}", e);
     }
+
+    /// <summary>Reports a fault the editing code found and goes on (written to the trace listeners).</summary>
+    internal static void MessageError(string message)
+    {
+      Trace.TraceError("Editing: {0}", message);
+    }
+
+    /// <summary>Whether editing handles the layer's kind: layers of features (feature, annotation, dimension layers).</summary>
+    internal static bool IsLayerTypeSupported(Layer layer) => layer is BasicFeatureLayer;
+
+    /// <summary>Whether the layer comes from a tiled (cached) service, whose features cannot be edited. On the worker thread.</summary>
+    internal static bool IsTiledService(Layer layer) => layer.GetDefinition() is CIMTiledServiceLayer;
   }
 }
