@@ -3,6 +3,7 @@ using System.Xml;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Shared.Internal.CIM;
 

@@ -3,6 +3,7 @@ using System.Xml;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 using Newtonsoft.Json.Linq;
 
 namespace ArcGIS.Core.CIM;

@@ -3,6 +3,7 @@ using System.Xml;
 using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 using ArcGIS.Shared.Internal.CIM;
 
 namespace ArcGIS.Core.CIM

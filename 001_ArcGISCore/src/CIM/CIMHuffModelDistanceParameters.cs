@@ -9,6 +9,7 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 using Newtonsoft.Json.Serialization;
 
 namespace ArcGIS.Core.CIM

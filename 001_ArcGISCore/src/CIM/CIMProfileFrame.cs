@@ -6,6 +6,7 @@ using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 using ArcGIS.Shared.Internal.CIM;
 
 namespace ArcGIS.Core.CIM

@@ -8,6 +8,7 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 using ArcGIS.Core.Internal.Geometry;
 
 using EnvelopeBuilder = ArcGIS.Core.Geometry.EnvelopeBuilder;

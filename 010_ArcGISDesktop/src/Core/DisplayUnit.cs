@@ -8,6 +8,7 @@ namespace ArcGIS.Desktop.Core
   using System.Xml.Serialization;
   using ArcGIS.Core.CIM;
   using ArcGIS.Core.Internal.CIM;
+  using LinearUnit = ArcGIS.Core.Internal.CIM.LinearUnit;
   using ArcGIS.Desktop.Internal.DesktopService;
   using ArcGIS.Desktop.Internal.Core;
   using System.Linq;
@@ -233,7 +234,7 @@ namespace ArcGIS.Desktop.Core
     public LinearDisplayUnit(LinearUnit linearUnit)
     {
       //Adapted code that returns the first quoted string
-      var wkt = linearUnit.Wkt;
+      var wkt = linearUnit.WKT;
       // Takes the text between the first two double quotes of the WKT, e.g. UNIT["Foot",0.3048]
       // gives Foot.
       var delimiters = new char[] { '"' };
@@ -242,7 +243,7 @@ namespace ArcGIS.Desktop.Core
       // Math.Max keeps the length non-negative when no closing quote follows.
       string unitName = wkt.Substring(index + 1, Math.Max(0, index2 - index - 1));
       // The WKT name is used for both singular and plural, with no abbreviation.
-      Define(unitName, unitName, "", linearUnit.FactoryCode);
+      Define(unitName, unitName, "", linearUnit.WKID);
       LinearUnit = linearUnit;
     }
     
@@ -287,7 +288,7 @@ namespace ArcGIS.Desktop.Core
       LinearUnit = XmlUtil.DeserializeXML<LinearUnit>(xml, false);
       string peName = GeodesyUtilities.GeodesyService.QueryUnitNameFromCode(peCode);
       Define(displayName, displayNamePlural, abbrevName, peName, peCode);
-      _metersPerUnit = LinearUnit.ConversionFactor;
+      _metersPerUnit = LinearUnit.StandardUnitsPerUnit;
       NumericFormat = new CIMNumericFormat();
     }
 

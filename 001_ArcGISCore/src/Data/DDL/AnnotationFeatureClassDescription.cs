@@ -7,6 +7,7 @@ using ArcGIS.Core.Data.Exceptions;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data.Mapping;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 using Unit = ArcGIS.Core.Geometry.Unit;
 
 namespace ArcGIS.Core.Data.DDL

@@ -3,6 +3,7 @@ using ArcGIS.Core.Data.Mapping;
 using ArcGIS.Core.Geometry;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 using Unit = ArcGIS.Core.Geometry.Unit;
 using System;
 using System.Collections.Generic;

@@ -42,7 +42,7 @@ namespace ArcGIS.Core.Internal.CIM
     private const string _json_property_storageURI = "storageURI";
     private CIMAirFlowRate[] _airFlowRates;
     private bool _interpolateAirFlowRates;
-    private LinearUnit _windSpeedDisplayUnits;
+    private ArcGIS.Core.Geometry.LinearUnit _windSpeedDisplayUnits;
     private TemperatureUnit _airTemperatureDisplayUnits;
     /// <summary>
     /// The initial values of 0.1, 1.0, 1.0 and 10.0 are repeated as defaults in the JSON writer and
@@ -86,7 +86,7 @@ namespace ArcGIS.Core.Internal.CIM
         this.RaisePropertyChanged("InterpolateAirFlowRates");
       }
     }
-    public LinearUnit WindSpeedDisplayUnits
+    public ArcGIS.Core.Geometry.LinearUnit WindSpeedDisplayUnits
     {
       get
       {
@@ -250,7 +250,7 @@ namespace ArcGIS.Core.Internal.CIM
       }
       if (reader.Name == "WindSpeedDisplayUnits")
       {
-        this._windSpeedDisplayUnits = reader.ReadGeometryElement<LinearUnit>();
+        this._windSpeedDisplayUnits = reader.ReadGeometryElement<ArcGIS.Core.Geometry.LinearUnit>();
         return true;
       }
       if (reader.Name == "AirTemperatureDisplayUnits")
@@ -313,7 +313,7 @@ namespace ArcGIS.Core.Internal.CIM
       base.WriteXmlElements(writer);
       writer.WriteArrayElement<CIMAirFlowRate>("AirFlowRates", this._airFlowRates, false);
       writer.WriteElement<bool>("InterpolateAirFlowRates", this._interpolateAirFlowRates, false);
-      writer.WriteGeometryElement<LinearUnit>("WindSpeedDisplayUnits", this._windSpeedDisplayUnits, false);
+      writer.WriteGeometryElement<ArcGIS.Core.Geometry.LinearUnit>("WindSpeedDisplayUnits", this._windSpeedDisplayUnits, false);
       writer.WriteElement<TemperatureUnit>("AirTemperatureDisplayUnits", this._airTemperatureDisplayUnits, false);
       writer.WriteElement<double>("MiddayAlbedo", this._middayAlbedo, false);
       writer.WriteElement<double>("BowenRatio", this._bowenRatio, false);
@@ -359,7 +359,7 @@ namespace ArcGIS.Core.Internal.CIM
       base.Deserialize(jObject, settings);
       jObject.TrySetCIMObjectArrayMember<CIMAirFlowRate>("airFlowRates", ref this._airFlowRates, settings);
       jObject.TrySetSimpleMember<bool>("interpolateAirFlowRates", ref this._interpolateAirFlowRates);
-      jObject.TrySetExternalObjectMember<LinearUnit>("windSpeedDisplayUnits", ref this._windSpeedDisplayUnits);
+      jObject.TrySetExternalObjectMember<ArcGIS.Core.Geometry.LinearUnit>("windSpeedDisplayUnits", ref this._windSpeedDisplayUnits);
       jObject.TrySetEnumMember<TemperatureUnit>("airTemperatureDisplayUnits", ref this._airTemperatureDisplayUnits);
       jObject.TrySetSimpleMember<double>("middayAlbedo", ref this._middayAlbedo);
       jObject.TrySetSimpleMember<double>("bowenRatio", ref this._bowenRatio);
@@ -404,7 +404,7 @@ namespace ArcGIS.Core.Internal.CIM
       // The boolean is stored in variant form, written by WriteVariantBool, not as a single .NET
       // byte.
       this._interpolateAirFlowRates = BinaryUtil.ReadVariantBool(reader, true);
-      BinaryUtil.ReadUnit<LinearUnit>(ref this._windSpeedDisplayUnits, reader);
+      BinaryUtil.ReadUnit<ArcGIS.Core.Geometry.LinearUnit>(ref this._windSpeedDisplayUnits, reader);
       // A stored integer with no matching enum member is still cast without error and yields an
       // undefined enum value.
       this._airTemperatureDisplayUnits = (TemperatureUnit) reader.ReadInt32();

@@ -102,9 +102,9 @@ namespace ArcGIS.Core.Internal.CIM
       }
     }
 
-    LinearUnit _exitVelocityDisplayUnits;
+    ArcGIS.Core.Geometry.LinearUnit _exitVelocityDisplayUnits;
 
-    public LinearUnit ExitVelocityDisplayUnits
+    public ArcGIS.Core.Geometry.LinearUnit ExitVelocityDisplayUnits
     {
       get { return _exitVelocityDisplayUnits; }
       set
@@ -126,9 +126,9 @@ namespace ArcGIS.Core.Internal.CIM
       }
     }
 
-    LinearUnit _stackHeightDisplayUnits;
+    ArcGIS.Core.Geometry.LinearUnit _stackHeightDisplayUnits;
 
-    public LinearUnit StackHeightDisplayUnits
+    public ArcGIS.Core.Geometry.LinearUnit StackHeightDisplayUnits
     {
       get { return _stackHeightDisplayUnits; }
       set
@@ -150,9 +150,9 @@ namespace ArcGIS.Core.Internal.CIM
       }
     }
 
-    LinearUnit _stackDiameterDisplayUnits;
+    ArcGIS.Core.Geometry.LinearUnit _stackDiameterDisplayUnits;
 
-    public LinearUnit StackDiameterDisplayUnits
+    public ArcGIS.Core.Geometry.LinearUnit StackDiameterDisplayUnits
     {
       get { return _stackDiameterDisplayUnits; }
       set
@@ -201,7 +201,7 @@ namespace ArcGIS.Core.Internal.CIM
         // The LinearUnit fields use the geometry reader, matching WriteGeometryElement in
         // WriteXmlElements. The emission and temperature units are plain enums and are read as
         // basic elements.
-        _exitVelocityDisplayUnits = reader.ReadGeometryElement<LinearUnit>();
+        _exitVelocityDisplayUnits = reader.ReadGeometryElement<ArcGIS.Core.Geometry.LinearUnit>();
         return true;
       }
       if (reader.Name == _xml_element_StackHeight)
@@ -211,7 +211,7 @@ namespace ArcGIS.Core.Internal.CIM
       }
       if (reader.Name == _xml_element_StackHeightDisplayUnits)
       {
-        _stackHeightDisplayUnits = reader.ReadGeometryElement<LinearUnit>();
+        _stackHeightDisplayUnits = reader.ReadGeometryElement<ArcGIS.Core.Geometry.LinearUnit>();
         return true;
       }
       if (reader.Name == _xml_element_StackDiameter)
@@ -221,7 +221,7 @@ namespace ArcGIS.Core.Internal.CIM
       }
       if (reader.Name == _xml_element_StackDiameterDisplayUnits)
       {
-        _stackDiameterDisplayUnits = reader.ReadGeometryElement<LinearUnit>();
+        _stackDiameterDisplayUnits = reader.ReadGeometryElement<ArcGIS.Core.Geometry.LinearUnit>();
         return true;
       }
       return false;

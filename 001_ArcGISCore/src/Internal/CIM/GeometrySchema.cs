@@ -303,6 +303,38 @@ namespace ArcGIS.Core.Internal.CIM
         return ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<ProjectedCoordinateSystem>(xml, false);
       return ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXML<GeographicCoordinateSystem>(xml, false);
     }
+
+    /// <summary>
+    /// The CIM form of a unit: a linear unit with its well-known text and meters per unit, any
+    /// other kind by its well-known ID; null for null.
+    /// </summary>
+    public static Unit ToCIMUnit(this ArcGIS.Core.Geometry.Unit unit)
+    {
+      if (unit == null)
+        return null;
+      if (unit is ArcGIS.Core.Geometry.LinearUnit)
+        return new LinearUnit { WKID = unit.FactoryCode, WKT = unit.Wkt, StandardUnitsPerUnit = unit.ConversionFactor };
+      return new Unit { WKID = unit.FactoryCode };
+    }
+
+    /// <summary>
+    /// The unit that a CIM unit names: by its well-known ID, else (a linear unit with an ID of 0)
+    /// by its well-known text; null for null.
+    /// </summary>
+    public static ArcGIS.Core.Geometry.Unit ToCoreUnit(this Unit unit)
+    {
+      if (unit == null)
+        return null;
+      if (unit.WKID == 0 && unit is LinearUnit linearUnit && !string.IsNullOrEmpty(linearUnit.WKT))
+        return ArcGIS.Core.Geometry.LinearUnit.CreateLinearUnit(linearUnit.WKT);
+      return ConstructUnit(unit.WKID);
+    }
+
+    /// <summary>The unit of a well-known ID (a linear, angular, area or grid unit).</summary>
+    public static ArcGIS.Core.Geometry.Unit ConstructUnit(int wkid)
+    {
+      return ArcGIS.Core.Geometry.Unit.ConstructFromID(wkid);
+    }
   }
 
   /// <summary>An envelope in CIM XML form: its bounds, Z and M ranges where set (not NaN), and spatial reference.</summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows  ;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 using ArcGIS.Core.Geometry;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using Unit = ArcGIS.Core.Geometry.Unit;

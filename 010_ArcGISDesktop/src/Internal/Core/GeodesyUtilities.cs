@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Internal.CIM.LinearUnit;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Core.Utilities;
 using SpatialReference = ArcGIS.Core.Internal.CIM.SpatialReference;

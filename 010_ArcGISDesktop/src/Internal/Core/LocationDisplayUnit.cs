@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Internal.CIM.LinearUnit;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using static ArcGIS.Desktop.Internal.Core.GeodesyUtilities;
@@ -143,7 +144,7 @@ namespace ArcGIS.Desktop.Internal.Core
             LinearUnit unit = SafeDeserializeXML<LinearUnit>(sXml);
             if (unit != null)
             {
-              _squareMetersPerUnit = unit.ConversionFactor;
+              _squareMetersPerUnit = unit.StandardUnitsPerUnit;
             }
             else
             {
@@ -271,7 +272,7 @@ namespace ArcGIS.Desktop.Internal.Core
         LinearUnit unit = SafeDeserializeXML<LinearUnit>(sXml);
         if (unit != null)
         {
-          _squareMetersPerUnit = unit.ConversionFactor;
+          _squareMetersPerUnit = unit.StandardUnitsPerUnit;
         }
         else
         {

@@ -12,6 +12,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation
   using ArcGIS.Core.Data;
   using ArcGIS.Core.Geometry;
   using ArcGIS.Core.Internal.CIM;
+  using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
   using ArcGIS.Core.Licensing;
   using ArcGIS.Desktop.Core;
   using ArcGIS.Desktop.Core.Events;

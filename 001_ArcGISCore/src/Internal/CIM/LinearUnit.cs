@@ -1,0 +1,15 @@
+namespace ArcGIS.Core.Internal.CIM
+{
+  /// <summary>
+  /// A linear unit in the form the CIM and the engine exchange it (a page's units, a display
+  /// unit's): its well-known ID and text and the meters in one unit.
+  /// </summary>
+  public class LinearUnit : Unit
+  {
+    /// <summary>The unit's well-known text, e.g. UNIT["Inch",0.0254,AUTHORITY["ESRI",109008]].</summary>
+    public string WKT { get; set; }
+
+    /// <summary>The meters in one unit.</summary>
+    public double StandardUnitsPerUnit { get; set; }
+  }
+}
