@@ -1,6 +1,7 @@
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
+using LinearUnit = ArcGIS.Core.Internal.CIM.LinearUnit;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 

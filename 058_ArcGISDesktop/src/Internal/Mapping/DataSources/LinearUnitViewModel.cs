@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Internal.Mapping.DataSources.Geoprocessing;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
