@@ -8,5 +8,8 @@ namespace ArcGIS.Core.Internal.CIM
   {
     /// <summary>The unit's well-known ID.</summary>
     public int WKID { get; set; }
+
+    /// <summary>Whether the unit is given by a well-known ID (0 is none).</summary>
+    public bool WKIDSpecified => WKID != 0;
   }
 }
