@@ -335,7 +335,9 @@ namespace ArcGIS.Core.CIM
     Default = 1,
     Bivariate = 2,
     /// <summary>The colors of a bivariate choropleth's grid.</summary>
-    Choropleth = 3
+    Choropleth = 3,
+    /// <summary>One color a field, in the fields' order (a pop-up chart's ramp).</summary>
+    FromFields = 4
   }
 
   /// <summary>

@@ -46,6 +46,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
 
     public List<PopupRelationship> AllRelationships { get; }
 
+    /// <summary>The fields a data element shows when it uses the layer's fields: the pop-up's configured field descriptions, else every field.</summary>
+    public IEnumerable<string> DefaultFields =>
+      PopupInfo.FieldDescriptions?.Length > 0 ? PopupInfo.FieldDescriptions.Select(d => d.FieldName) : FieldInfos.Select(f => f.FieldName);
+
     /// <summary>The field that names a feature (the layer's display field), when the member's fields hold it.</summary>
     public PopupInfoField DisplayField
     {

@@ -11,6 +11,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
   /// <summary>The previews the pop-up authoring pages show.</summary>
   internal static class PopupHelper
   {
+    /// <summary>Replaces a field or expression name in the text; false when the text does not hold it.</summary>
+    public static bool ReplaceFieldName(ref string text, string oldName, string newName)
+    {
+      if (string.IsNullOrEmpty(oldName) || string.IsNullOrEmpty(text) || !text.Contains(oldName))
+        return false;
+      text = text.Replace(oldName, newName ?? string.Empty);
+      return true;
+    }
+
     /// <summary>
     /// Has the engine render the pop-up with only the given element (its first feature's pop-up); the
     /// engine answers a row a pop-up: its title and the HTML file it wrote. Null when it rendered none.

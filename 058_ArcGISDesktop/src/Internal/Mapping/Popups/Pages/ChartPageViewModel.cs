@@ -534,7 +534,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 
 			// Renames, edits and removals replace the old expression name in every text. The
 			// definition is rebuilt only if some text actually changed.
-			if (args.Change == PopupExpressionChangedEventArgs.ExpressionChange.Edited || args.Change == PopupExpressionChangedEventArgs.ExpressionChange.Removed || args.HasNameChange)
+			if (args.Change == PopupExpressionChangedEventArgs.ExpressionChange.Updated || args.Change == PopupExpressionChangedEventArgs.ExpressionChange.Removed || args.HasNameChange)
 			{
 				var titleIsDirty = _titleViewModel.TextItem.ReplaceFieldName(args.ExpandedOldExpressionName, args.ExpandedNewExpressionName);
 				var captionIsDirty = _captionViewModel.TextItem.ReplaceFieldName(args.ExpandedOldExpressionName, args.ExpandedNewExpressionName);
