@@ -37,7 +37,6 @@ using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Core;
-using static ArcGIS.Desktop.Internal.Framework.UI.DataGrid.DataGridMultiSelectColumnHeader;
 using System.Collections.Concurrent;
 
 

@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
+using ArcGIS.Desktop.Workflow.Views;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
+using ArcGIS.Desktop.Workflow.JobPane.JobPanels;
 using Res = ArcGIS.Desktop.Internal.Workflow.Properties.Resources;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
