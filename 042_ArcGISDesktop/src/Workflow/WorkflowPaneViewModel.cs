@@ -42,7 +42,7 @@ using System.Windows.Data;
 using System.Xml;
 using System.Xml.Xsl;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using TextUtilities = ArcGIS.Desktop.Workflow.CommonUtilities.TextUtilities;
+using TextUtilities = ArcGIS.Desktop.Internal.Workflow.Utilities.TextUtilities;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
@@ -1177,7 +1177,7 @@ namespace ArcGIS.Desktop.Workflow
       {
         //not all closed
         DialogHelper.ShowDialog(Resources.Error,
-        Workflow.CommonUtilities.TextUtilities.TruncateListMessage(closedIDs,
+        TextUtilities.TruncateListMessage(closedIDs,
         Resources.ErrorClosingAllJobs, 150), MessageType.OK);
       }
     }
@@ -1203,7 +1203,7 @@ namespace ArcGIS.Desktop.Workflow
       {
         //not all reopened
         DialogHelper.ShowDialog(Resources.Error,
-        Workflow.CommonUtilities.TextUtilities.TruncateListMessage(reopenedIDs,
+        TextUtilities.TruncateListMessage(reopenedIDs,
         Resources.ErrorReopeningAllJobs, 150), MessageType.OK);
       }
     }
