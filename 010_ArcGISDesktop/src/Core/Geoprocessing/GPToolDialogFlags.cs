@@ -52,6 +52,18 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         /// <summary>The tab the dialog opens on becomes the active one</summary>
         SetActiveTab = 0x200,
 
+        /// <summary>The dialog opens minimized, its progress shown while the tool runs</summary>
+        ShowInminimizeDialog = 0x400,
+
+        /// <summary>The tool opens in a dialog of its own</summary>
+        ShowDialog = 0x800,
+
+        /// <summary>The dialog becomes the active one in the model view</summary>
+        SetActiveInModelView = 0x1000,
+
+        /// <summary>The dialog opens in a modeless panel</summary>
+        ShowInModelessPanel = 0x2000,
+
         /// <summary>
         /// GPPane | ShowEnv
         /// </summary>

@@ -6,5 +6,7 @@ public enum RendererTarget
 	PreviousObservations,
 	TrackLines,
 	Bins,
-	Clusters
+	Clusters,
+	Simple,
+	CIM
 }
