@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Symbology;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSource.Symbology {
