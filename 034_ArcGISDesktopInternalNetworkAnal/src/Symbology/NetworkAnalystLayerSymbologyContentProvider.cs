@@ -519,7 +519,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Symbology
         /// Returns the first candidate whose URI equals the context layer's URI. Returns null when
         /// there is no context, no list, or no match.
         /// </summary>
-        public Layer FindOwner(IList<MapMember> candidateMapMembers)
+        public Layer FindOwner(IReadOnlyList<MapMember> candidateMapMembers)
         {
             Layer viewLayer = this._contextLayer;
             if (viewLayer == null)
@@ -590,7 +590,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Symbology
 
                 // The legend is loaded first so that later reads of the layer's symbology see a
                 // populated legend.
-                if (selectedNetworkAnalystLayer.LegendStatus == LegendStatus.LegendRequired)
+                if (selectedNetworkAnalystLayer.LegendStatus == LegendStatus.Unloaded)
                 {
                     await QueuedTask.Run(() => selectedNetworkAnalystLayer.LoadLegend());
                 }
@@ -805,9 +805,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Symbology
 
             if (userSelectedColorUsage == NASharedSymbologyColorUsageType.SingleRepresentativeColor)
             {
-                // For FindClosestFacility a single color uses the BreakValues mode rather than
+                // For ClosestFacility a single color uses the BreakValues mode rather than
                 // None.
-                if (ContextNetworkAnalystLayer.SolveType == ArcGIS.Desktop.Mapping.NA.NASolveType.FindClosestFacility)
+                if (ContextNetworkAnalystLayer.SolveType == ArcGIS.Desktop.Mapping.NA.NASolveType.ClosestFacility)
                 {
                     applyProps.DynamicSymbologyMode = NALayerDynamicSymbologyMode.BreakValues;
                 }

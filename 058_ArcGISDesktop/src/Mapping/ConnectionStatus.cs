@@ -7,6 +7,8 @@ namespace ArcGIS.Desktop.Mapping
     Connected = 0,
     /// <summary>The data source is open (the name one caller reads).</summary>
     OK = Connected,
+    /// <summary>The data source is open (the name the network analyst layer's symbology reads).</summary>
+    Valid = Connected,
     /// <summary>The data source could not be found or opened.</summary>
     Broken = 1,
     /// <summary>There is no map member to ask.</summary>

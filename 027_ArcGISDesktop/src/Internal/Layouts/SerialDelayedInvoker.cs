@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
 	/// Only the most recent action runs; earlier calls made during the wait return without running
 	/// anything.
 	/// </summary>
-	internal class SerialDelayedInvoker
+	public class SerialDelayedInvoker
 	{
 		bool _waiting;
 		long _lastValue;

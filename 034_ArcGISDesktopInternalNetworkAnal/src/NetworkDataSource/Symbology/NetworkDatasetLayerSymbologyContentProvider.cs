@@ -1071,8 +1071,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         await internalSelectedNetworkDatasetLayer.InitializeRenderers(QueryNextRendererTypeNames());
         CIMNetworkDatasetRenderer[] ndRendererArray = NetworkDatasetLayerUtils.SafeGetRenderers(internalSelectedNetworkDatasetLayer);
         // LoadLegend runs inside QueuedTask.Run, and the legend is loaded only when it is still
-        // NotLoaded.
-        if (selectedNetworkDatasetLayer.LegendStatus == LegendStatus.NotLoaded) {
+        // Unloaded.
+        if (selectedNetworkDatasetLayer.LegendStatus == LegendStatus.Unloaded) {
           await QueuedTask.Run(() => selectedNetworkDatasetLayer.LoadLegend());
         }
 

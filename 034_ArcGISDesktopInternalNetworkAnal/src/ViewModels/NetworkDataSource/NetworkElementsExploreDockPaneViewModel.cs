@@ -7,8 +7,10 @@ using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
+using ArcGIS.Desktop.Internal.Layouts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Behaviors;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSource;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
@@ -31,6 +33,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Pane = ArcGIS.Desktop.Framework.Contracts.Pane;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkDataSource
 {
@@ -229,7 +232,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
                 ndSourceConnectionModel = new NDDataSourceConnectionModel(
                     projectID: project.GetID(),
                     mapID: ((IInternalMap)map).ID,
-                    ndscd: ndscd
+                    dscd: ndscd
                     );
             }
 
@@ -701,7 +704,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
             // Quick show/hide toggles pass through a 100 ms delayed invoker instead of each
             // redrawing at once.
             Util.NonAwaitCall(
-                asyncMethod: () =>
+                function: () =>
                     _updateShowDockPaneStatusInvoker.Invoke(() =>
                     {
                         IsInvisibiling = !isVisible;
@@ -789,7 +792,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
             {
                 TimeStampForAnyRefreshQuery = GetNowTimeStamp();
                 Util.NonAwaitCall(
-                    asyncMethod: () => RefreshQueryTravelModesAsync()
+                    function: () => RefreshQueryTravelModesAsync()
                     );
             }
         }
@@ -797,7 +800,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
         {
             NetworkAnalysisTransportationModule.AnalysisContext
                 .QueryContextKey(
-                    isGeoLocal: false,
+                    useContextData: false,
                     out Project project,
                     out Map map
                     );
@@ -844,7 +847,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
             // second is refused even while the first query is still running.
             TimeStampForAnyRefreshQuery = GetNowTimeStamp();
             Util.NonAwaitCall(
-                asyncMethod: () => QueryTravelAttributeValuesAsync()
+                function: () => QueryTravelAttributeValuesAsync()
                 );
 
             OnRefreshQueryValuesExecuted();
@@ -896,7 +899,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
             if (forceReQueryValues is bool reQueryBinding) { natureOfQueryBinding = reQueryBinding; }
             else { natureOfQueryBinding = true; /* the default to ensure query would be valid */ }
 
-            if (NetworkQueryProps.UpdateActiveModel(performSynchronize: false) || natureOfQueryBinding)
+            if (NetworkQueryProps.UpdateActiveModel(logAction: false) || natureOfQueryBinding)
             {
                 RefreshQueryValuesInternal();
             }
@@ -1131,7 +1134,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
         internal void ResetStatus()
         {
             ShowMessageLabel = false;
-            MessageSeverity = Severity.Normal;
+            MessageSeverity = Severity.None;
             MessageType = MessageType.None;
             MessageLabel = string.Empty;
             var basicDockPaneTitle = LocalResources.NetworkElementsExploreDockPaneViewRes.DockPaneBaseTitle;
@@ -1143,7 +1146,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
             }
             var caption = basicDockPaneTitle;
             // When the connection has a description, the caption is extended with it.
-            var expandedTitleDescriptor = NDDataSourceConnection?.QueryStandaloneSingleLineDescription(forDockPaneDisplay: true) ?? String.Empty;
+            var expandedTitleDescriptor = NDDataSourceConnection?.QueryStandaloneSingleLineDescription(verbose: true) ?? String.Empty;
             if (!string.IsNullOrWhiteSpace(expandedTitleDescriptor))
             {
                 caption = string.Format(LocalResources.NetworkElementsExploreDockPaneViewRes.DockPaneExpandedTitleFormat2Arg,
@@ -1491,9 +1494,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
                 }
 
                 SchemaQueryContextModel = new NetworkSchemaQueryContextModel(
-                    networkSourceSchemaArray: networkSourceSchemaDatas,
+                    netSourceSchemaDataArray: networkSourceSchemaDatas,
                     travelAttributeSchemaDataArray: travelAttributeSchemaDatas,
-                    travelModeQueryContextDataCandidatesSet: tmApplyCandidatesSet
+                    tmqctxtCandidatesSet: tmApplyCandidatesSet
                     );
             }
             else
@@ -1747,7 +1750,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
                 _updatedNAPropertyTypeRefreshTravelModesInvoker = new SerialDelayedInvoker(500);
             }
             Util.NonAwaitCall(
-                asyncMethod: () =>
+                function: () =>
                     _updatedNAPropertyTypeRefreshTravelModesInvoker.Invoke(() =>
                         RefreshQueryTravelModesInternal()
                         )
@@ -1770,7 +1773,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
                     ndSourceConnectionModel = new NDDataSourceConnectionModel(
                         projectID: project?.GetID() ?? -1,
                         mapID: ((IInternalMap)map)?.ID ?? -1,
-                        ndscd: dscd
+                        dscd: dscd
                         );
                 }
                 // While IsInitialized is false, OnQuerySketchCompleted stores the sketch in
@@ -1958,7 +1961,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
             if (uhrAttr != null)
             {
                 var tmac = tmqctxtData.UseHierarchy
-                    ? NDTravelModeAttributeAssignmentType.UseHierarchyPreference
+                    ? NDTravelModeAttributeAssignmentType.Hierarchy
                     : NDTravelModeAttributeAssignmentType.None
                     ;
                 uhrAttr.ActiveTravelModeAssignmentType = tmac;
@@ -2027,15 +2030,15 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
             var mapID = NDDataSourceConnection.MapID;
             var dscd = NDDataSourceConnection.Data;
 
-            NetworkQueryProps.ActiveNetworkQueryPropsData.InteropFactory(forAttributeValuesQuery: true);
+            NetworkQueryProps.ActiveNetworkQueryPropsData.InteropFactory(forceResetQueryTimeStamp: true);
 
             var (elts, qryResultsTimeStampData) = await NetworkAnalysisTransportationModule.QueryTravelAttributeValuesByElementIDsAsync(
                    project: Project.Current,
                    mapView: NetworkAnalysisTransportationModule.MappingInternal?.ActiveMapView?.ToMapView(),
-                   ndSourceConnectionModel: NDDataSourceConnection,
+                   dscm: NDDataSourceConnection,
                    nqpd: NetworkQueryProps.ActiveNetworkQueryPropsData,
-                   schemaQuery: this.SchemaQueryContextModel,
-                   elts: eltsByEIDs
+                   schemaQueryCtxtModel: this.SchemaQueryContextModel,
+                   dEIDsByEltType: eltsByEIDs
                    );
             // Query results are matched back to view models by element type and EID.
             var dictMatch = vmPrimaryElts.ToDictionary((vmelt) => (vmelt.ElementType, vmelt.EID), (vmelt) => vmelt);
@@ -2104,7 +2107,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
                 _updateGraphicsDelayedInvoker = new SerialDelayedInvoker(100);
             }
             Util.NonAwaitCall(
-                asyncMethod: () =>
+                function: () =>
                     _updateGraphicsDelayedInvoker.Invoke(() =>
                         UpdateActiveIdentifyGraphicsAsync(primaryElt:primaryElt, secondaryElt:secondaryElt, forceRedraw)
                         )
@@ -2179,7 +2182,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
         {
             var datePart = GetFormattedDatePart(synchronizeUsage, dt);
             var timePart = GetFormattedTimePart(synchronizeUsage, dt, isGeoLocalQuery);
-            var pieceDelim = StringUtility.DefaultListDelimiter(forSentence: true);
+            var pieceDelim = StringUtility.DefaultListDelimiter(forceSpaceAtEnd: true);
             // Now is shown as its date part followed by the time in parentheses. The other dated
             // usages join date and time with the list delimiter, None has its own text, and any
             // other value gives an empty string, which hides the message.
@@ -2381,7 +2384,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
                         dscm = new NDDataSourceConnectionModel(
                             projectID: project?.GetID() ?? -1,
                             mapID: ((IInternalMap)map)?.ID ?? -1,
-                            ndscd: availableDSCDs[matchIndex]
+                            dscd: availableDSCDs[matchIndex]
                             );
                         nullable_ndscd_next = dscm.Data;
                     }
@@ -2413,7 +2416,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
                     {
                         // For an unchanged source, pending edits in the query props can force a
                         // requery, and so can a fresh schema read.
-                        forceReQuery = NetworkQueryProps.UpdateActiveModel(performSynchronize: false);
+                        forceReQuery = NetworkQueryProps.UpdateActiveModel(logAction: false);
                     }
                     forceReQuery |= didSchemaQuery;
 

@@ -14,6 +14,17 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
 		public static string RootName => "root";
 
 		/// <summary>
+		/// The tree's own root: not an adjacency root, and not initialized until its elements are loaded.
+		/// </summary>
+		public RootNetworkQueryViewModel(bool supportsLogicalElevation = false)
+			: base(RootName, LocalResources.NetworkElementsExploreDockPaneViewRes.NetworkElementsTree_NetworkElements)
+		{
+			SupportsLogicalElevation = supportsLogicalElevation;
+			IsAdjacency              = false;
+			IsInitialized            = false;
+		}
+
+		/// <summary>
 		/// The adjacency root takes SupportsLogicalElevation from the element's own root; that
 		/// element must already sit under a root.
 		/// </summary>

@@ -138,7 +138,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   /// The view model of a dock pane. The framework creates one per configuration record the first
   /// time it is asked for (FrameworkApplication.DockPaneManager.Find) and keeps it.
   /// </summary>
-  public abstract class DockPane : ViewModelBase, IFrameworkWindow, ArcGIS.Desktop.Framework.DragDrop.IDropTarget
+  public abstract partial class DockPane : ViewModelBase, IFrameworkWindow, ArcGIS.Desktop.Framework.DragDrop.IDropTarget
   {
     /// <summary>What is dragged over the dock pane's view (its view names the dock pane as its drop handler); the framework's default handling unless the dock pane overrides it.</summary>
     public virtual void OnDragOver(ArcGIS.Desktop.Framework.DragDrop.DropInfo dropInfo) =>

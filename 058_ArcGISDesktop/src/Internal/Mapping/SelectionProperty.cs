@@ -22,5 +22,9 @@ public enum SelectionProperty
 	DefaultSelectionFillHatched,
 	DefaultHighlightColor,
 	EnableClickTolerance,
-	UseFeatureGeometryForSelection
+	UseFeatureGeometryForSelection,
+	/// <summary>The geometries drawn for the selection candidates changed.</summary>
+	SelectionCandidateGeometries,
+	/// <summary>The geometries drawn for the selection set changed.</summary>
+	SelectionSetGeometries
 }

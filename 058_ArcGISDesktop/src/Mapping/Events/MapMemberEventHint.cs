@@ -189,5 +189,11 @@ namespace ArcGIS.Desktop.Mapping.Events
 
 		/// <summary>A map image layer was created.</summary>
 		ImageLayerCreation = 258,
+
+		/// <summary>The definition (CIM) of the map member changed.</summary>
+		Definition = 260,
+
+		/// <summary>The map member's data source broke or was repaired.</summary>
+		Broken = 261,
 	}
 }

@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   /// The color ramp a symbology page draws its classes with: the ramp itself, or the ramp a style
   /// item or the ramp's XML holds.
   /// </summary>
-  public class ColorRampItem
+  public partial class ColorRampItem
   {
     public ColorRampItem(CIMColorRamp colorRamp, string colorRampXML = null)
     {
