@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Internal.Core
   /// An observable collection that worker threads may change while views are bound to it: the
   /// *Ex members take the collection's lock, and bound views read it under the same lock.
   /// </summary>
-  public class ThreadSafeObservableCollection<T> : ObservableCollection<T>
+  public partial class ThreadSafeObservableCollection<T> : ObservableCollection<T>
   {
     private readonly object _lock = new object();
 

@@ -152,7 +152,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
       set => this.SetProperty(ref this._messageLabel, value, () => this.MessageLabel);
       get => this._messageLabel;
     }
-    private Severity _messageSeverity = Severity.OK;
+    private Severity _messageSeverity = Severity.None;
     public Severity MessageSeverity
     {
       set => this.SetProperty(ref this._messageSeverity, value, () => this.MessageSeverity);
@@ -868,7 +868,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         string txtDefaultTravelModeName = this.NDXSchemaProperties.DefaultTravelModeName;
         if (!string.IsNullOrEmpty(txtDefaultTravelModeName))
         {
-          int idx = TravelModeQueryContextData.FindMatch(txtDefaultTravelModeName, lookupTravelModesNetDs, matchOption: 0);
+          int idx = TravelModeQueryContextData.FindMatch(txtDefaultTravelModeName, lookupTravelModesNetDs, startIndex: 0);
           if (idx >= 0)
           {
             noneTemplate = lookupTravelModesNetDs[idx];

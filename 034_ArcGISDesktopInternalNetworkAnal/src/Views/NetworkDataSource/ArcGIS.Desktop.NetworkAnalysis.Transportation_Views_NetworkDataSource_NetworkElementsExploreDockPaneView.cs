@@ -147,8 +147,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.NetworkDa
         return;
       if (e.RemovedItems.Count == 1 && e.RemovedItems[0] == this.travelAttributesSettingsSubTabItem)
       {
-        this.networkQuery_temporal_TimeOfDay_EditBox.Commit();
-        this.networkQuery_temporal_CalendarDate_EditBox.Commit();
+        this.networkQuery_temporal_TimeOfDay_EditBox.CommitText();
+        this.networkQuery_temporal_CalendarDate_EditBox.CommitText();
         (originalSource.DataContext as ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkDataSource.NetworkElementsExploreDockPaneViewModel)?.ApplyUpdatedQueryPropsCmd.Execute((object) false);
       }
       e.Handled = true;

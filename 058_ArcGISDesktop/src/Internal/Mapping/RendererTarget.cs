@@ -8,5 +8,7 @@ public enum RendererTarget
 	Bins,
 	Clusters,
 	Simple,
-	CIM
+	CIM,
+	/// <summary>No one renderer: the settings a symbology page applies to the whole layer (the network dataset layer's options).</summary>
+	PerLayer
 }
