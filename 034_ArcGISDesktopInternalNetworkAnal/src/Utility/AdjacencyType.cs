@@ -10,6 +10,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     Start = 2,
     End = 3,
     BothStartAndEnd = 4,
-    Interior = 5
+    Interior = 5,
+    /// <summary>The first edge of a turn whose edges make a cycle (no edge ends the turn).</summary>
+    Start_Cycle = 6
   }
 }

@@ -16,6 +16,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
   internal static class NAStringExtensions
   {
     /// <summary>
+    /// The text with its punctuation marked for the reading direction of the UI (the catalog's
+    /// StringUtility does the work).
+    /// </summary>
+    public static string AdornBidirectionalPunctuation(this string text, bool forceRTL = false)
+      => StringUtility.AdornBidirectionalPunctuation(text, forceRTL);
+
+    /// <summary>
     /// By default null and empty compare equal; with isNullEqualEmpty false, null equals only null.
     /// </summary>
     public static bool IsEquivalent(this string inputString, string otherString, StringComparison comparison = StringComparison.OrdinalIgnoreCase, bool isNullEqualEmpty = true)

@@ -655,22 +655,22 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The selection of the map is complete: the map's selection is announced.</summary>
     public void OnSelectionComplete(int repositoryID, string mapPath, bool bPointSelection, long[] selection, string selectionIdentifier) =>
-      PublishMapSelection(mapPath, bPointSelection);
+      PublishMapSelection(mapPath, bPointSelection, selectionIdentifier);
 
     /// <summary>As <see cref="OnSelectionComplete"/>; the engine's selection handle is not read, the map's selection is; the count it gives is announced too.</summary>
     public void OnSelectionCompleteEx(int repositoryID, string mapPath, bool bPointSelection, int selectionCount, IntPtr selectionExHandle, string selectionIdentifier)
     {
-      PublishMapSelection(mapPath, bPointSelection);
+      PublishMapSelection(mapPath, bPointSelection, selectionIdentifier);
       var map = FindMap(mapPath);
       if (map != null)
         ArcGIS.Desktop.Internal.Mapping.Events.MapSelectionChangedExEvent.Publish(new ArcGIS.Desktop.Internal.Mapping.Events.MapSelectionChangedExEventArgs(map, selectionCount));
     }
 
-    private void PublishMapSelection(string mapPath, bool isPointSelection)
+    private void PublishMapSelection(string mapPath, bool isPointSelection, string selectionIdentifier)
     {
       var map = FindMap(mapPath);
       if (map != null)
-        MapSelectionChangedEvent.Publish(new MapSelectionChangedEventArgs(map, map.GetSelection(), isPointSelection));
+        MapSelectionChangedEvent.Publish(new MapSelectionChangedEventArgs(map, map.GetSelection(), isPointSelection) { SelectionIdentifier = selectionIdentifier ?? string.Empty });
     }
 
     #endregion

@@ -62,6 +62,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
                     result = NetworkElementsExploreDockPaneViewRes.AdjacencyType_At;
                     break;
                 case AdjacencyType.Start:
+                case AdjacencyType.Start_Cycle:
                     result = NetworkElementsExploreDockPaneViewRes.AdjacencyType_Start;
                     break;
                 case AdjacencyType.End:

@@ -287,7 +287,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
 				string contextDisplayName = string.Empty;
 				if (itemType == TravelAttributeItemType.TravelMode)
 				{
-					contextDisplayName = tmqctxtData.ContextSourceType != NDTravelModeContextSourceType.Default ?
+					contextDisplayName = tmqctxtData.ContextSourceType != NDTravelModeContextSourceType.None ?
 						NetworkQueryUtils.QueryTravelModeContextDisplayName(tmqctxtData, false) : string.Empty;
 				}
 				if (string.IsNullOrWhiteSpace(contextDisplayName))

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// Builds a new <see cref="MapMemberIDSetInternal"/> from a copy of another set's object IDs,
   /// changed by set operations; the set it started from is left as it was.
   /// </summary>
-  public class MapMemberIDSetBuilder
+  public partial class MapMemberIDSetBuilder
   {
     private readonly Map _map;
     private readonly Dictionary<MapMember, HashSet<long>> _ids;

@@ -84,7 +84,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	{
 		#region Items Shaping Utilities
 
-		public static void InitializeSortGroupDescriptions(ICollectionView itemsView, string[] sortPropertyNames = null, string[] groupPropertyNames = null, bool doLiveSorting = true)
+		public static void InitializeSortGroupDescriptions(this ICollectionView itemsView, string[] sortPropertyNames = null, string[] groupPropertyNames = null, bool doLiveSorting = true)
 		{
 			// guard
 			if (itemsView == null)
@@ -197,7 +197,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			}
 		}
 
-		public static void InitializeFilterDescriptions(ICollectionView itemsView, Predicate<object> filterPredicate = null, string[] filterPropertyNames = null)
+		public static void InitializeFilterDescriptions(this ICollectionView itemsView, Predicate<object> filterPredicate = null, string[] filterPropertyNames = null)
 		{
 			// guard
 			if (itemsView == null)
