@@ -6,7 +6,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     Visibility,
     Selectability,
     Editability,
-    Snappability
+    Snappability,
+    Labeling
   }
 
   internal static class MapMemberFlagExtensions
@@ -22,6 +23,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
           return LayerProperty.Editability;
         case MapMemberFlag.Snappability:
           return LayerProperty.Snappability;
+        case MapMemberFlag.Labeling:
+          return LayerProperty.LabelVisibility;
         default:
           return LayerProperty.Visibility;
       }
@@ -38,6 +41,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
           return "IsEditable";
         case MapMemberFlag.Snappability:
           return "IsSnappable";
+        case MapMemberFlag.Labeling:
+          return "IsLabelVisible";
         default:
           return "IsVisible";
       }
