@@ -11,6 +11,7 @@ using System.IO;
 using System.Text;
 using System.Collections.Generic;
 using System.Linq;
+using HtmlAgilityPack;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
