@@ -1,0 +1,51 @@
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Core.Geoprocessing;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core;
+using ESRI.ArcGIS.ItemIndex;
+
+namespace ArcGIS.Desktop.GeoProcessing
+{
+  /// <summary>
+  /// A toolbox that the project connects to (its "GP" container holds it). Its geoprocessing record, the toolbox as
+  /// the engine reads it, is there once its children have been read.
+  /// </summary>
+  public sealed class GeoprocessingProjectItem : ProjectItem
+  {
+    internal const string ContainerTypeName = "GP";
+
+    internal GeoprocessingProjectItem(ItemInfoValue iiv)
+      : base(iiv)
+    {
+      IsContainer = true;
+      ContainerType = ContainerTypeName;
+    }
+
+    /// <summary>The toolbox as the engine reads it; null until the item's children have been read.</summary>
+    public IGPItemInfo GPItemInfo { get; private set; }
+
+    /// <summary>Whether the toolbox's limits name the limit ("create", ...).</summary>
+    public bool HasLimit(string name) => GPItemInfo?.HasLimit(name) ?? false;
+
+    /// <summary>Reads the toolbox through the engine and keeps its record, then its children as any container.</summary>
+    protected internal override void Fetch(BrowseConcerns concerns)
+    {
+      GPItemInfo = string.IsNullOrEmpty(Path) ? null : ToolboxUtil.loadToolbox(Path).FirstOrDefault();
+      base.Fetch(concerns);
+    }
+
+    /// <summary>Selects the project's toolbox item with the path in the catalog pane (and shows it, where asked).</summary>
+    internal static async Task make_selected(string path, bool expand)
+    {
+      if (Project.Current == null || string.IsNullOrEmpty(path))
+        return;
+      var container = Project.Current.GetProjectItemContainer(ContainerTypeName);
+      var item = await QueuedTask.Run(() => container?.GetItems().FirstOrDefault(it => string.Equals(it.Path, path, System.StringComparison.OrdinalIgnoreCase)));
+      var pane = Project.GetCatalogPane(true);
+      if (item != null && pane != null)
+        await pane.SelectItemAsync(item, true, expand, container);
+    }
+  }
+}
