@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Sharing.ViewModels
             await base.CommitAsync();
 
             // Sets the session to the upload dlpk VMs
-            await SharingModule.OpenPackageTabAsync(eSVCServiceType.DLPK, eSharingOperation.NONE);
+            await SharingModule.OpenPackageTabAsync(eSVCServiceType.DLPK, eSharingOperation.Unknown);
 
             // update DlpkVM properties
             UpdateProperties();

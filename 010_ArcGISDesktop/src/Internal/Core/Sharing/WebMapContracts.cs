@@ -358,7 +358,27 @@ namespace ArcGIS.Desktop.Internal.Core.Sharing
         // Knowledge Graph Layers
         SaveKnowledgeGraphLayer,
 
-        PublishVideoService
+        PublishVideoService,
+
+        // the sharing part's web layer, map service, web tool and deep learning pages name these
+        eSharingPublishing,
+        eSharingOperationBothService,
+        eShareFeatureService,
+        eShareCachedServiceToTargetServerURL,
+        eShareHostedService,
+        eShareVectorTileService,
+        eShareSceneService,
+        eShareLocalSceneService,
+        eShareMapImageService,
+        eShareImageService,
+        eShareElevationService,
+        eShareSDSFeatureService,
+        eShareExtractedCacheService,
+        eShare3DTilesService,
+        eShareKnowledgeGraphService,
+        eShareVideoService,
+        ePublishMap,
+        ePackage
     };
 
     /// <summary>
@@ -394,7 +414,19 @@ namespace ArcGIS.Desktop.Internal.Core.Sharing
         VectorTileServer,
         KMLServer,
         Tiles3DServer,
-        VideoServer
+        VideoServer,
+
+        // the sharing part's layer support checks, packages and viewers name these: a dynamic (SO) or cached
+        // (tile, tile map) map service, a vector tile layer file, a deep learning or web package, a viewer
+        eSVCServiceTypeSO,
+        eSVCServiceTypeTile,
+        eSVCServiceTileMap,
+        eSVCServiceVectorTileLayerFile,
+        eSVCServiceTypeESRI,
+        SVCServiceTypeMIL,
+        ePackageServiceTypeWeb,
+        DLPK,
+        serviceTypeViewer
     };
 
     /// <summary>
