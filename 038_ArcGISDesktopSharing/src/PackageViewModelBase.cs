@@ -377,5 +377,24 @@ namespace ArcGIS.Desktop.Sharing
     public virtual void ResetEstimateCache() { }
     public virtual void UpdateCacheInfo() { }
     public virtual void UpdateValidAOICacheWarning() { }
+
+    /// <summary>
+    /// Keeps the server object extensions of the overwritten service, as the server lists them: entries separated by
+    /// ';', each a name and whether it is enabled ("name|^|true"); a bare name is an enabled one.
+    /// </summary>
+    protected void ExtractExistingSOEs(string existingSOEs)
+    {
+      if (_overwriteItem == null)
+        return;
+      _overwriteItem._existingSOEs.Clear();
+      foreach (string entry in (existingSOEs ?? string.Empty).Split(';', System.StringSplitOptions.RemoveEmptyEntries))
+      {
+        string[] nameValue = entry.Split(new[] { "|^|" }, System.StringSplitOptions.None);
+        string name = nameValue[0].Trim();
+        if (name.Length == 0)
+          continue;
+        _overwriteItem._existingSOEs[name] = nameValue.Length < 2 || !bool.TryParse(nameValue[1], out bool enabled) || enabled;
+      }
+    }
   }
 }

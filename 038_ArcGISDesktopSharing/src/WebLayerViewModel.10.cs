@@ -29,67 +29,67 @@ namespace ArcGIS.Desktop.Sharing
 			if (!DynamicMapService || DynamicManifest == null)
 				return;
 
-			GISClient.SVCExtension featureServerExtension = DynamicManifest.GetExtension(PackageViewModelBase.FeatureServerExtension);
+			GISClient.SVCExtension featureServerExtension = DynamicManifest.GetExtension(WebLayerViewModel.FeatureServerExtension);
 			if (featureServerExtension != null && featureServerExtension.Enabled == true)
 			{
 				EnableByRefFeature = true;
 			}
 			//WMS enabled
-			GISClient.SVCExtension wmsServiceExtension = DynamicManifest.GetExtension(PackageViewModelBase.WMSServerExtension);
+			GISClient.SVCExtension wmsServiceExtension = DynamicManifest.GetExtension(WebLayerViewModel.WMSServerExtension);
 			if (wmsServiceExtension != null && wmsServiceExtension.Enabled == true)
 			{
 				_wmsEnabled = true;
 			}
 			//WFS enabled
-			GISClient.SVCExtension wfsServiceExtension = DynamicManifest.GetExtension(PackageViewModelBase.WFSServerExtension);
+			GISClient.SVCExtension wfsServiceExtension = DynamicManifest.GetExtension(WebLayerViewModel.WFSServerExtension);
 			if (wfsServiceExtension != null && wfsServiceExtension.Enabled == true)
 			{
 				_wfsEnabled = true;
 			}
 			//WCS enabled
-			GISClient.SVCExtension wcsServiceExtension = DynamicManifest.GetExtension(PackageViewModelBase.WCSServerExtension);
+			GISClient.SVCExtension wcsServiceExtension = DynamicManifest.GetExtension(WebLayerViewModel.WCSServerExtension);
 			if (wcsServiceExtension != null && wcsServiceExtension.Enabled == true)
 			{
 				_wcsEnabled = true;
 			}
 			//ogcEnabled enabled
-			GISClient.SVCExtension oGCServiceExtension = DynamicManifest.GetExtension(PackageViewModelBase.OGCServerExtension);
+			GISClient.SVCExtension oGCServiceExtension = DynamicManifest.GetExtension(WebLayerViewModel.OGCServerExtension);
 			if (oGCServiceExtension != null && oGCServiceExtension.Enabled == true)
 			{
 				_ogcEnabled = true;
 			}
 			//kml enabled
-			GISClient.SVCExtension kmlServiceExtension = DynamicManifest.GetExtension(PackageViewModelBase.KMLServerExtension);
+			GISClient.SVCExtension kmlServiceExtension = DynamicManifest.GetExtension(WebLayerViewModel.KMLServerExtension);
 			if (kmlServiceExtension != null && kmlServiceExtension.Enabled == true)
 			{
 				_kmlEnabled = true;
 			}
 			//NA enabled
-			GISClient.SVCExtension naServiceExtension = DynamicManifest.GetExtension(PackageViewModelBase.NAServerExtension);
+			GISClient.SVCExtension naServiceExtension = DynamicManifest.GetExtension(WebLayerViewModel.NAServerExtension);
 			if (naServiceExtension != null && naServiceExtension.Enabled == true)
 			{
 				NAEnabled = true;
 			}
 
-			GISClient.SVCExtension lrServiceExtension = DynamicManifest.GetExtension(PackageViewModelBase.LRServerExtension);
+			GISClient.SVCExtension lrServiceExtension = DynamicManifest.GetExtension(WebLayerViewModel.LRServerExtension);
 			if (lrServiceExtension != null && lrServiceExtension.Enabled == true)
 			{
 				_lrEnabled = true;
 			}
 
-			GISClient.SVCExtension vmextension = DynamicManifest.GetExtension(PackageViewModelBase.VersionManagementServerExtension);
+			GISClient.SVCExtension vmextension = DynamicManifest.GetExtension(WebLayerViewModel.VersionManagementServerExtension);
 			if (vmextension != null && vmextension.Enabled == true)
 			{
 				_versionManagementEnabled = true;
 			}
 
-			GISClient.SVCExtension drServiceExtension = DynamicManifest.GetExtension(PackageViewModelBase.DRServerExtension);
+			GISClient.SVCExtension drServiceExtension = DynamicManifest.GetExtension(WebLayerViewModel.DRServerExtension);
 			if (drServiceExtension != null && drServiceExtension.Enabled == true)
 			{
 				_drEnabled = true;
 			}
 			//validation enabled
-			GISClient.SVCExtension valExtension = DynamicManifest.GetExtension(PackageViewModelBase.ValidationServerExtension);
+			GISClient.SVCExtension valExtension = DynamicManifest.GetExtension(WebLayerViewModel.ValidationServerExtension);
 			if (valExtension != null && valExtension.Enabled == true)
 			{
 				_validationEnabled = true;
@@ -229,13 +229,13 @@ namespace ArcGIS.Desktop.Sharing
 				return;
 
 			//WMS enabled
-			GISClient.SVCExtension wmsServiceExtension = ImageServiceManifest.GetExtension(PackageViewModelBase.WMSServerExtension);
+			GISClient.SVCExtension wmsServiceExtension = ImageServiceManifest.GetExtension(WebLayerViewModel.WMSServerExtension);
 			if (wmsServiceExtension != null && wmsServiceExtension.Enabled == true)
 			{
 				_wmsEnabled = true;
 			}
 			//WCS enabled
-			GISClient.SVCExtension wcsServiceExtension = ImageServiceManifest.GetExtension(PackageViewModelBase.WCSServerExtension);
+			GISClient.SVCExtension wcsServiceExtension = ImageServiceManifest.GetExtension(WebLayerViewModel.WCSServerExtension);
 			if (wcsServiceExtension != null && wcsServiceExtension.Enabled == true)
 			{
 				_wcsEnabled = true;
