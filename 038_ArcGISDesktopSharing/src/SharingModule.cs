@@ -1269,7 +1269,7 @@ namespace ArcGIS.Desktop.Sharing
             return isConnectedToAGO;
         }
 
-        internal static async Task<Tuple<bool, bool>> IsServiceNameInUseAsync(int repositoryID, string connectionID, string serviceName, string serviceType, bool localCache, Progressor progressor)
+        internal static async Task<Tuple<bool, bool>> IsServiceNameInUseAsync(int repositoryID, string connectionID, string serviceName, string serviceType, bool localCache = false, Progressor progressor = null)
         {
 			bool isServiceNameInUse = false;
 			bool isInRecycleBin = false;
@@ -1519,7 +1519,7 @@ namespace ArcGIS.Desktop.Sharing
         /// and the folder "_AllFiles_" matches any folder. An item exists if one record matches all
         /// the criteria that were given. Matching ignores case.
         /// </summary>
-        internal static Task<bool> DoesServerItemExistAsync(int repositoryID, string connectionID, ServerItem serverItem, Progressor progressor, bool useCache)
+        internal static Task<bool> DoesServerItemExistAsync(int repositoryID, string connectionID, ServerItem serverItem, Progressor progressor = null, bool useCache = false)
         {
 			// Metadata needs to check for uniqueness of "Name, (Title)?, CreateDate, Item ID and Folder" before deleting
 			// Publishing server treats it as "Name and Folder" 
@@ -1592,7 +1592,7 @@ namespace ArcGIS.Desktop.Sharing
 			});
         }
 
-		internal static async Task<Tuple<bool, bool>> IsSupportedLayerAsync(int repositoryID, string mapPath, string layerPath, eSVCServiceType serviceType, Progressor progressor, bool isFeatureServiceEnabled = false, string offlineSDVersion = "", int connectionID = -1)
+		internal static async Task<Tuple<bool, bool>> IsSupportedLayerAsync(int repositoryID, string mapPath, string layerPath, eSVCServiceType serviceType, Progressor progressor = null, bool isFeatureServiceEnabled = false, string offlineSDVersion = "", int connectionID = -1)
         {
             bool isSupportedLayer = false;
             bool isFeatureServiceSupportedLayer = false;
@@ -1613,7 +1613,7 @@ namespace ArcGIS.Desktop.Sharing
             return new Tuple<bool, bool>(isSupportedLayer, isFeatureServiceSupportedLayer);
         }
 
-		internal static async Task<bool> IsWebMapSupportedLayerAsync(int repositoryID, string mapPath, string layerPath, bool isWebScene, bool isViewingModeGlobalScene,  Progressor progressor)
+		internal static async Task<bool> IsWebMapSupportedLayerAsync(int repositoryID, string mapPath, string layerPath, bool isWebScene, bool isViewingModeGlobalScene,  Progressor progressor = null)
         {
             bool isWebmapSupportedLayer = true;
             await QueuedTask.Run(() =>

@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Sharing
   {
     public GPPackageViewModel() : base(esriPackageType.esriPackageType_GPPackage) { }
     // The history entry (geoprocessing result) that is packaged.
-    public HistoryItem HistoryItem { get; set; }
+    public Item HistoryItem { get; set; }
     public Task<bool> InitAsync() => Start(esriPackageType.esriPackageType_GPPackage);
   }
 

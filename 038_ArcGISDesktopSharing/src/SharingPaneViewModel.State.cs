@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Sharing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Core;
@@ -20,7 +21,7 @@ namespace ArcGIS.Desktop.Sharing
     // are added on first use.
     private readonly List<object> _viewModels = new List<object>();
     private bool _initialized;
-    private HistoryItem _historyItem;
+    private Item _historyItem;
     private MapViewInternal _currentMapView;
     private string _sharingTargetURLOverwrite;
     private Dictionary<int, ItemInfoValueBasic> _serverConnectionItemInfos = new Dictionary<int, ItemInfoValueBasic>();
@@ -35,7 +36,7 @@ namespace ArcGIS.Desktop.Sharing
     private string _tabText;
     public string TabText { get => _tabText; set => SetProperty(ref _tabText, value); }
 
-    public HistoryItem HistoryItem { get => _historyItem; set => _historyItem = value; }
+    public Item HistoryItem { get => _historyItem; set => _historyItem = value; }
     public MapViewInternal CurrentMapView => _currentMapView;
     public bool CurrentMapHasBasemap { get; set; }
     public string SharingTargetURLOverwrite => _sharingTargetURLOverwrite;

@@ -99,31 +99,31 @@ namespace ArcGIS.Desktop.Sharing
             string hasSOELayersProperty = string.Empty, hasSOETablesProperty = string.Empty;
             if (soeName == NAServerExtension)
             {
-                hasSOELayersProperty = this.HasNetworkAnalysisLayers;
+                hasSOELayersProperty = HasNetworkAnalysisLayers;
                 hasSOETablesProperty = string.Empty;
                 if (DockPaneVM.PortalVersion >= new Version("10.3"))
                 {
-                    hasSOETablesProperty = this.HasNetworkDatasetLayers;
+                    hasSOETablesProperty = HasNetworkDatasetLayers;
                 }
             }
             else if (soeName == LRServerExtension)
             {
-                hasSOELayersProperty = this.HasLinearReferencingCapableLayers;
+                hasSOELayersProperty = HasLinearReferencingCapableLayers;
                 hasSOETablesProperty = string.Empty;
             }
             else if (soeName == VersionManagementServerExtension)
             {
-                hasSOELayersProperty = this.HasBranchVersionedRegisteredTable;
+                hasSOELayersProperty = HasBranchVersionedRegisteredTable;
                 hasSOETablesProperty = string.Empty;
             }
             else if (soeName == DRServerExtension)
             {
-                hasSOELayersProperty = this.HasReviewerValidationLayers;
+                hasSOELayersProperty = HasReviewerValidationLayers;
                 hasSOETablesProperty = string.Empty;
             }
             else if (soeName == ValidationServerExtension)
             {
-                hasSOELayersProperty = this.HasAttributeValidationLayers;
+                hasSOELayersProperty = HasAttributeValidationLayers;
                 hasSOETablesProperty = string.Empty;
             }
             else
@@ -172,27 +172,27 @@ namespace ArcGIS.Desktop.Sharing
             string serverSupportSOEProperty = string.Empty;
             if (soeName == NAServerExtension)
             {
-                serverSupportSOEProperty = this.ServerSupportsNetworkAnalystSOE;
+                serverSupportSOEProperty = ServerSupportsNetworkAnalystSOE;
             }
             else if (soeName == LRServerExtension)
             {
-                serverSupportSOEProperty = this.ServerSupportsLinearReferencingSOE;
+                serverSupportSOEProperty = ServerSupportsLinearReferencingSOE;
             }
             else if (soeName == VersionManagementServerExtension)
             {
-                serverSupportSOEProperty = this.ServerSupportsVersionManagementSOE;
+                serverSupportSOEProperty = ServerSupportsVersionManagementSOE;
             }
             else if (soeName == DRServerExtension)
             {
-                serverSupportSOEProperty = this.ServerSupportsDataReviewerSOE;
+                serverSupportSOEProperty = ServerSupportsDataReviewerSOE;
             }
             else if (soeName == ValidationServerExtension)
             {
-                serverSupportSOEProperty = this.ServerSupportsValidationSOE;
+                serverSupportSOEProperty = ServerSupportsValidationSOE;
             }
             else if (soeName == TopoMappingServerExtension)
             {
-                serverSupportSOEProperty = this.ServerSupportsTopoMappingSOE;
+                serverSupportSOEProperty = ServerSupportsTopoMappingSOE;
             }
             else 
                 return false;

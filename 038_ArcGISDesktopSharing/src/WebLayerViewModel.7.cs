@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Sharing
                 // "true" in any case.
                 if (!this._tableOnly && this.DockPaneVM.PortalVersion >= new Version("8.3") && this.DynamicMapService && !this.IsMapService && this.DynamicManifest != null)
                 {
-                    object property = this.DynamicManifest.GetProperty(this.ServerSupportsTopoMappingSOE, ePropertySet.ePropertySetStagingSettings, string.Empty);
+                    object property = this.DynamicManifest.GetProperty(ServerSupportsTopoMappingSOE, ePropertySet.ePropertySetStagingSettings, string.Empty);
                     if (property != null && property.ToString().Equals("true", StringComparison.CurrentCultureIgnoreCase))
                         return true;
                 }
@@ -74,9 +74,9 @@ namespace ArcGIS.Desktop.Sharing
 
         public bool NAEnabled { get; set; }
 
-        public bool ShowNetworkAnalystOption => !this._hostedMapImageLayer && this.ShowSOEOptions(this.NAServerExtension);
+        public bool ShowNetworkAnalystOption => !this._hostedMapImageLayer && this.ShowSOEOptions(NAServerExtension);
 
-        public bool CanShareNASOE => this.IsServerSupportSOE(this.NAServerExtension);
+        public bool CanShareNASOE => this.IsServerSupportSOE(NAServerExtension);
 
         public string CacheOnServerMessage => !this.DockPaneVM.IsPortal ? SharingPaneViewRes.CacheOnAGO : SharingPaneViewRes.CacheOnServer;
 
@@ -584,7 +584,7 @@ namespace ArcGIS.Desktop.Sharing
                 // The rule is read from the feature server extension's properties. A missing or
                 // unparseable value, matched case-insensitively, falls back to
                 // versionPerDownloadedMap.
-                object property = currentManifest.GetProperty("syncVersionCreationRule", ePropertySet.ePropertySetProps, this.FeatureServerExtension);
+                object property = currentManifest.GetProperty("syncVersionCreationRule", ePropertySet.ePropertySetProps, FeatureServerExtension);
                 SyncVersionCreationRule result;
                 return property != null && Enum.TryParse<SyncVersionCreationRule>(property.ToString(), true, out result) ? result : SyncVersionCreationRule.versionPerDownloadedMap;
             }
@@ -595,8 +595,8 @@ namespace ArcGIS.Desktop.Sharing
                     return;
                 // Both the version rule and the branch version rule get the same value, so they
                 // always stay in step. The getter reads only the first.
-                currentManifest.SetProperty("syncVersionCreationRule", ePropertySet.ePropertySetProps, value.ToString(), this.FeatureServerExtension);
-                currentManifest.SetProperty("syncBranchVersionCreationRule", ePropertySet.ePropertySetProps, value.ToString(), this.FeatureServerExtension);
+                currentManifest.SetProperty("syncVersionCreationRule", ePropertySet.ePropertySetProps, value.ToString(), FeatureServerExtension);
+                currentManifest.SetProperty("syncBranchVersionCreationRule", ePropertySet.ePropertySetProps, value.ToString(), FeatureServerExtension);
             }
         }
 

@@ -920,6 +920,17 @@ namespace ArcGIS.Desktop.Internal.Core
         ShowMessageBoxInternal(strErrorMessage, SignOnRes.SignInDialogTitle);
     }
 
+    // The calls for the active portal (the sharing part's panes sign in to it and ask about it).
+    public Task SignInAsync() => SignInAsync(System.IntPtr.Zero, GetActivePortal());
+
+    public Task SignInAsync(System.IntPtr appHwnd) => SignInAsync(appHwnd, GetActivePortal());
+
+    public Task<bool> GetIsSignedInAsync() => GetIsSignedInAsync(GetActivePortal());
+
+    public Task<bool> IsPortalAsync() => IsPortalAsync(GetActivePortal());
+
+    public Task<Version> GetPortalVersionAsync() => GetPortalVersionAsync(GetActivePortal());
+
     public async Task SignInAsync(BackgroundProgressor prog, System.IntPtr appHwnd, string portalURL)
     {
       string strErrorMessage = string.Empty;
