@@ -187,6 +187,8 @@ namespace ArcGIS.Desktop.Sharing
 
     // The server connection that the page shares to: the module's current one unless the page connects to a server of its own.
     protected int _serverConnectionID = -1;
+    // The view (its viewer ID) that the page shares from; -1 for none.
+    protected int _currentViewerID = -1;
     // The root of the server or portal folder tree that the page offers as the destination.
     protected ServiceFolderItemViewModel _rootFolderItem;
     internal virtual int GetServerConnectionID() => SharingModule.GetServerConnectionID();

@@ -22,6 +22,11 @@ namespace ArcGIS.Desktop.Sharing
         LayerServiceTypeReferenceService    = 8,
         GeocodeServiceType                  = 9,
         LayerServiceType3DTilesService      = 10,
+        // a point (or point-like) layer shared as a scene service
+        LayerServiceTypePointSceneService   = 11,
+        // the kind of service a service's layer tree stands in: a map's or a scene's
+        ServiceTypeMap                      = 12,
+        ServiceTypeScene                    = 13,
     }
 
     internal enum DrawingOption

@@ -52,6 +52,17 @@ namespace ArcGIS.Desktop.Sharing
         public string sharingResults;
         [MarshalAs(UnmanagedType.BStr)]
         public string map20CIMPath;
+        // The view the web map or layer is shared from, the web item's summary and tags, whether the scene is global,
+        // and a package's own settings (JSON).
+        public int viewerID;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string summary;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string tags;
+        [MarshalAs(UnmanagedType.VariantBool)]
+        public bool isViewingModeGlobalScene;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string packagingProps;
 
         /// <summary>Back to an unset job: no operation, no id, nothing to share, every text empty.</summary>
         public void Reset()
@@ -63,6 +74,8 @@ namespace ArcGIS.Desktop.Sharing
             selectedCategories = new string[0];
             connectionID = targetServerURL = sharingServerURL = userName = webItemName = webItemTitle = string.Empty;
             sharedGroupIDs = stagingFolder = processingFolder = originalAPRX = miscConfigProps = layerPublishingProps = sharingResults = map20CIMPath = string.Empty;
+            viewerID = -1;
+            summary = tags = packagingProps = string.Empty;
         }
     }
 }

@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Sharing
     /// folder not reachable, map not opened, no active sharing session, or a page's overwrite init
     /// failed. Every other path ends by storing the requested sharing type and returning true.
     /// </summary>
-    public async Task<bool> InitAsync(SharingType sharingType, string dataPath, string serviceName, string targetServer, string targetServerUrl, bool overwriteService, ItemInfoValue? overwriteServiceIvv, HistoryItem historyItem, String serviceDefinitionSaveLocation, string externalSessionID)
+    public async Task<bool> InitAsync(SharingType sharingType, string dataPath, string serviceName, string targetServer, string targetServerUrl, bool overwriteService, ItemInfoValue? overwriteServiceIvv, Item historyItem, String serviceDefinitionSaveLocation, string externalSessionID)
     {
       // Waits in 300 ms steps until the pane has finished its own setup. There is no timeout, so
       // if _initialized never becomes true this call never completes.

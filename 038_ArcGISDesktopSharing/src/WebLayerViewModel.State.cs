@@ -156,4 +156,12 @@ namespace ArcGIS.Desktop.Sharing
     public bool For3DNonSceneOnly { get; set; }
     public bool IsOnlyHostedService { get; set; }
   }
+
+  // The tabs of the web layer page's configuration (WebLayerConfigTabIndex): the advanced settings first, then the
+  // layers' properties.
+  internal enum WebLayerConfigTab
+  {
+    Advanced = 0,
+    Properties = 1
+  }
 }

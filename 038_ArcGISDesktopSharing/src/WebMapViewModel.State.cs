@@ -63,6 +63,51 @@ namespace ArcGIS.Desktop.Sharing
     public string UpdateSharingItemIDs { get; set; } = string.Empty;
     public string UpdateSharingItemOwners { get; set; } = string.Empty;
 
+    // What the portal takes in a web map's services, by its version: big data (BDAW) layers from 10.1, NoSQL document
+    // database and parquet layers and video services from 2025.2 (video sharing also needs the user's two video
+    // privileges), the layers' CIM symbols except on a portal before 10.3 (or where the user avoids them).
+    public bool IsBDAWSupported => DockPaneVM != null && DockPaneVM.PortalVersion >= new System.Version("10.1");
+    public bool IsNoSQLDocDbSupported => DockPaneVM != null && DockPaneVM.PortalVersion >= new System.Version("2025.2");
+    public bool IsParquetSupported => DockPaneVM != null && DockPaneVM.PortalVersion >= new System.Version("2025.2");
+    public bool SupportVideoService => DockPaneVM != null && DockPaneVM.IsPortal && DockPaneVM.PortalVersion >= new System.Version("2025.2");
+    public bool SupportShareVideoService => SupportVideoService && (DockPaneVM.UserPrivilege & 131072) != 0 && (DockPaneVM.UserPrivilege & 8388608) != 0;
+    public bool SupportCIMSymbols => !OfflineServiceDefinition && DockPaneVM != null && !(DockPaneVM.IsPortal && DockPaneVM.PortalVersion < new System.Version("10.3"));
+    private bool _avoidWriteCIMSymbolsToWebMap;
+    public bool AvoidWriteCIMSymbolsToWebMap { get => _avoidWriteCIMSymbolsToWebMap; set => SetProperty(ref _avoidWriteCIMSymbolsToWebMap, value); }
+
+    // Whether the web map makes services of its own (its services' tree is not empty).
+    public bool HasSubService => ServiceItemsVM.Count > 0;
+
+    // The configuration panel of a service of the web map: the service item it shows (the companion scene or map image
+    // service's, where the item has one) and the web layer page that configures it, a video page for a video service.
+    private TreeViewItemViewModel _selectedService;
+    private bool _showConfig;
+    public bool ShowConfig { get => _showConfig; set => SetProperty(ref _showConfig, value); }
+    public bool ConfigVideoLayer { get; private set; }
+    public WebLayerViewModel ServiceConfigVM { get; private set; }
+    public PublishVideoServiceViewModel VideoServiceConfigVM { get; private set; }
+
+    public async Task ShowWebLayerConfigForServiceItem(ServiceItemViewModel serviceItem)
+    {
+      if (serviceItem == null)
+        return;
+      _selectedService = serviceItem;
+      var configService = serviceItem.SceneServiceVM ?? serviceItem.MapImageServiceVM ?? serviceItem;
+      ConfigVideoLayer = configService.ItemType == ServiceItemType.ServiceItemTypeVideoService;
+      bool initialized;
+      if (ConfigVideoLayer)
+      {
+        VideoServiceConfigVM ??= new PublishVideoServiceViewModel();
+        initialized = await VideoServiceConfigVM.InitAsync(true, false, configService, Overwrite, this);
+      }
+      else
+      {
+        ServiceConfigVM ??= new WebLayerViewModel();
+        initialized = await ServiceConfigVM.InitAsync(true, false, configService, Overwrite, this);
+      }
+      ShowConfig = initialized;
+    }
+
     // Starts the page on the pane's current map: a new web map (scene or link chart) named after it, its layers read into
     // services with their configurations and drafts, and the page's message.
     public async Task<bool> InitAsync()
