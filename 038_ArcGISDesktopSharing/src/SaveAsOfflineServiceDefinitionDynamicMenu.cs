@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Sharing
             if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count > 0)
             {
                 // Check if this is the Knowledge Graph layer
-                if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count == 1 && SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is ArcGIS.Desktop.Mapping.KnowledgeGraphLayer)
+                if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count == 1 && SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer)
                     return;
 
                 // Feature service selections, hosted or not, are excluded, as in the web layer

@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Sharing
         return false;
 
       // Only a KnowledgeGraphLayer selection can be saved here; any other layer type ends init.
-      if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is not KnowledgeGraphLayer)
+      if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is not ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer)
         return false;
 
       // add the layer to layer list

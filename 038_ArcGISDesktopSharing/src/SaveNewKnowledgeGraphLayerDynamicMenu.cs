@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.Sharing
 
             if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count == 1)
             {
-                if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is ArcGIS.Desktop.Mapping.KnowledgeGraphLayer)
+                if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer)
                 {
                     // Layers whose connection uses the ArcGISPipeline workspace factory are
                     // excluded.

@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.Sharing
             if (!await signOn.GetIsSignedInAsync(""))
                 return;
             // Equivalent to: anything other than exactly one knowledge graph layer selected.
-            if(SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count != 1 || (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count == 1 && (!(SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is ArcGIS.Desktop.Mapping.KnowledgeGraphLayer))))
+            if(SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count != 1 || (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count == 1 && (!(SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer))))
                 return;
 
             await SharingUtilities.OpenSharingPane(Internal.Core.Sharing.SharingType.SaveAsNewKnowledgeGraphLayer);

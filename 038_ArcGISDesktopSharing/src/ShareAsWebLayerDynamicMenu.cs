@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 // A lone knowledge graph layer gets no entry; it still can when selected alongside
                 // other layers.
-                if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count == 1 && SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is ArcGIS.Desktop.Mapping.KnowledgeGraphLayer)
+                if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count == 1 && SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0] is ArcGIS.Desktop.Internal.Mapping.KnowledgeGraphLayer)
                     return;
                 // Feature service selections, hosted or not, are excluded here.
                 if (pane.State.Contains("esri_mapping_AllSameHostedFSLayersSelectedState") || pane.State.Contains("esri_mapping_AllSameFSLayersSelectedState"))

@@ -224,7 +224,7 @@ namespace ArcGIS.Desktop.Sharing
             this.HasOrientedImageryLayer = false;
             foreach (var layer in _validLayerList)
             {
-                if (layer is CatalogLayer)
+                if (layer is ArcGIS.Desktop.Internal.Mapping.CatalogLayer)
                     this.HasCatalogLayer = true;
                 else if (layer is OrientedImageryLayer)
                     this.HasOrientedImageryLayer = true;

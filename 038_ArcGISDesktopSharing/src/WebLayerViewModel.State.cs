@@ -88,6 +88,68 @@ namespace ArcGIS.Desktop.Sharing
     protected virtual SharingInfo GetUpdatedSharingInfo(SharingInfo sharingInfo) => sharingInfo;
     protected virtual string GetConfigPropertyTitle() => Resources.ShowFeatureServiceProperties;
 
+    // The properties panel of one kind of the service (or of one of its server object extensions, by its type name):
+    // titled by the page's properties for the service itself, by the extension's name for an extension.
+    public void ShowWebLayerProperties(WebLayerItemType itemType, string soeName)
+    {
+      CurrentConfigType = itemType;
+      CurrentSOEType = itemType == WebLayerItemType.WebLayerItemTypeCustomSOE ? soeName : null;
+      ConfigPropertyTitle = itemType switch
+      {
+        WebLayerItemType.WebLayerItemTypeCustomSOE => CurrentSOEVM?.DisplayName ?? soeName,
+        WebLayerItemType.WebLayerItemTypeFeature or WebLayerItemType.WebLayerItemTypeMapImage or WebLayerItemType.WebLayerItemTypeMapService => GetConfigPropertyTitle(),
+        _ => SharingPaneViewRes.Properties
+      };
+      NotifyPropertyChanged(nameof(ConfigPropertyTitle));
+      ShowProperties = true;
+    }
+
+    // Whether the page shows that the name is not valid.
+    private Visibility _validName = Visibility.Collapsed;
+    public Visibility ValidName { get => _validName; set => SetProperty(ref _validName, value); }
+
+    // The page's message on where the shared web layer is managed, and the analyze button's tooltip (the reason it is
+    // off, where it is).
+    public string ManageWebURLMessage => SharingPaneViewRes.ManageWebLayerMessage;
+    public string AnalyzeTooltip => EnableAnalyzeShare ? SharingPaneViewRes.Analyze : GetDisabledTooltip();
+
+    // Hides the last job's success and error messages.
+    protected void HideJobMessage()
+    {
+      ShowSuccess = Visibility.Collapsed;
+      ShowError = Visibility.Collapsed;
+    }
+
+    // The session's sharing record for the web layer: the item's name (in its folder) and title, summary and tags, the
+    // project and map it comes from and the view; unless only analyzing, the staging folder. Then the page's own
+    // settings (GetUpdatedSharingInfo). False without a session or a staging folder.
+    protected bool UpdateSharingInfo(bool analyzeOnly)
+    {
+      SharingSession sharingSession = SharingModule.GetActiveSharingSession();
+      if (sharingSession == null)
+        return false;
+      SharingInfo sharingInfo = sharingSession.SharingInfo;
+      string validName = SharingUtilities.UpdateFileName(Name);
+      sharingInfo.webItemName = Folder.Length > 0 ? Folder + "\\" + validName : validName;
+      sharingInfo.webItemTitle = Name;
+      sharingInfo.summary = Summary ?? string.Empty;
+      sharingInfo.tags = GetTags();
+      sharingInfo.originalAPRX = ArcGIS.Desktop.Core.Project.Current.PhysicalPath;
+      sharingInfo.map20CIMPath = _activeMap?.URI ?? string.Empty;
+      sharingInfo.viewerID = _currentViewerID;
+      if (!analyzeOnly && !ArcGIS.Desktop.Internal.Core.LocationOptionsManager.GetStagingLocation(ref sharingInfo.stagingFolder, true, true))
+        return false;
+      sharingSession.SharingInfo = GetUpdatedSharingInfo(sharingInfo);
+      return true;
+    }
+
+    // Back from the properties panel to the page.
+    public void GoBackToWebLayer()
+    {
+      ShowProperties = false;
+      CurrentSOEType = null;
+    }
+
     // Offline service definitions need no portal; otherwise the first failing portal check sets the pane's message.
     public virtual void UpdateSharingPaneMessage()
     {

@@ -251,7 +251,7 @@ namespace ArcGIS.Desktop.Sharing
             // info is replaced.
             if (!analyzeOnly)
             {
-                if (!Internal.Core.LocationOptionsManager.GetStagingLocation(ref newInfo.stagingFolder, suppressPrompt: true, allowUseOfTempForContentSource: true))
+                if (!Internal.Core.LocationOptionsManager.GetStagingLocation(ref newInfo.stagingFolder, false, true))
                     return false;
             }
 
