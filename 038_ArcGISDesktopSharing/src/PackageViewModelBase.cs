@@ -43,6 +43,7 @@ namespace ArcGIS.Desktop.Sharing
     public SharingPaneViewModel DockPaneVM => FrameworkApplication.DockPaneManager.Find("esri_sharing_sharingPane") as SharingPaneViewModel;
 
     internal esriPackageType PackageTypeID => _packageType;
+    public esriPackageType GetPackageType() => _packageType;
 
     protected void SetPackageType(esriPackageType packageType) => _packageType = packageType;
 
@@ -99,6 +100,8 @@ namespace ArcGIS.Desktop.Sharing
     public bool IsBusy { get => _isBusy; set { if (SetProperty(ref _isBusy, value)) UpdateShareStatus(); } }
 
     public bool IsModified { get => _isModified; set => SetProperty(ref _isModified, value); }
+    // Asks the name box to select its text (the watermark behavior of the page's name box listens).
+    public event EventHandler SelectComboboxTextEvent;
     public void SetModified(bool modified = true) => IsModified = modified;
 
     // Whether the last share failed, and why.
@@ -189,6 +192,8 @@ namespace ArcGIS.Desktop.Sharing
     protected int _serverConnectionID = -1;
     // The view (its viewer ID) that the page shares from; -1 for none.
     protected int _currentViewerID = -1;
+    // Whether a layer or table that the page shares comes from the in-memory workspace (it can't be shared).
+    public bool HasInMemoryDB { get; set; }
     // The root of the server or portal folder tree that the page offers as the destination.
     protected ServiceFolderItemViewModel _rootFolderItem;
     internal virtual int GetServerConnectionID() => SharingModule.GetServerConnectionID();
@@ -375,10 +380,31 @@ namespace ArcGIS.Desktop.Sharing
     // The server the page shares to, and the service it overwrites (every page kind keeps them).
     protected ServerInfo _selectedFederatedServer;
     protected ServiceInfo _overwriteItem;
+    // Why the overwrite can't go ahead (the page's message and the share button's tooltip).
+    public string OverwriteErrorMessage { get; set; }
+    public string OverwriteErrorTooltip { get; set; }
     public virtual ServerInfo SelectedFederatedServer { get => _selectedFederatedServer; set => SetProperty(ref _selectedFederatedServer, value); }
     public virtual void ResetEstimateCache() { }
     public virtual void UpdateCacheInfo() { }
     public virtual void UpdateValidAOICacheWarning() { }
+
+    /// <summary>
+    /// An overwrite keeps the item shared with the groups it was shared with that the signed-in user is not a member of
+    /// (the pane does not list them, so they can't be chosen): they are added to the chosen groups (IDs, comma separated).
+    /// </summary>
+    protected void CheckNonOwnedSharedGroupIDs(string origSharedGroupIDs, ref string sharedGroups)
+    {
+      if (string.IsNullOrEmpty(origSharedGroupIDs))
+        return;
+      var userGroupIDs = new HashSet<string>(DockPaneVM?.GroupItems?.Select(g => g.GroupID) ?? Enumerable.Empty<string>());
+      var groupIDs = (sharedGroups ?? string.Empty).Split(',', System.StringSplitOptions.RemoveEmptyEntries).ToList();
+      foreach (string groupID in origSharedGroupIDs.Split(',', System.StringSplitOptions.RemoveEmptyEntries))
+      {
+        if (!userGroupIDs.Contains(groupID) && !groupIDs.Contains(groupID))
+          groupIDs.Add(groupID);
+      }
+      sharedGroups = string.Join(",", groupIDs);
+    }
 
     /// <summary>
     /// Keeps the server object extensions of the overwritten service, as the server lists them: entries separated by

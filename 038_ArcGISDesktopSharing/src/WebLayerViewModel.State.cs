@@ -104,6 +104,10 @@ namespace ArcGIS.Desktop.Sharing
       ShowProperties = true;
     }
 
+    // The messages on tables that a hosted service takes (and their server object extensions).
+    private string _hostedTableMessage;
+    private string _hostedTableSOEMessage;
+
     // Whether the page shows that the name is not valid.
     private Visibility _validName = Visibility.Collapsed;
     public Visibility ValidName { get => _validName; set => SetProperty(ref _validName, value); }
@@ -141,6 +145,14 @@ namespace ArcGIS.Desktop.Sharing
         return false;
       sharingSession.SharingInfo = GetUpdatedSharingInfo(sharingInfo);
       return true;
+    }
+
+    // The service's name on the server (whitespace and characters a name can't hold replaced), in the server folder
+    // where the service kind goes in one.
+    protected string GetFullName(bool checkForFolder)
+    {
+      string serviceName = SharingUtilities.UpdateFileName(Name, true);
+      return checkForFolder && !string.IsNullOrEmpty(ServerFolder) ? ServerFolder + "/" + serviceName : serviceName;
     }
 
     // Back from the properties panel to the page.

@@ -75,6 +75,14 @@ namespace ArcGIS.Desktop.Sharing
     private bool _avoidWriteCIMSymbolsToWebMap;
     public bool AvoidWriteCIMSymbolsToWebMap { get => _avoidWriteCIMSymbolsToWebMap; set => SetProperty(ref _avoidWriteCIMSymbolsToWebMap, value); }
 
+    // A web map shared from a basemap (its services then group tiles by base and reference layers).
+    public bool IsBasemap => _activeMap?.MapType == MapType.Basemap;
+
+    // Whether the overwrite can go ahead (same portal, an account that may update the item) and, where not, why.
+    public bool ValidToOverwrite { get; set; } = true;
+    private System.Windows.Visibility _showOverwriteError = System.Windows.Visibility.Collapsed;
+    public System.Windows.Visibility ShowOverwriteError { get => _showOverwriteError; set => SetProperty(ref _showOverwriteError, value); }
+
     // Whether the web map makes services of its own (its services' tree is not empty).
     public bool HasSubService => ServiceItemsVM.Count > 0;
 

@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.Sharing.Models
 			if (eServiceType == eSVCServiceType.Unknown)
 				throw new Exception("Sharing service type cannot be unknown");
 
-			if (eServerType == eSVCServerType.Unknown)
+			if (eServerType == eSVCServerType.esriSVCServerType_Unknown)
 				throw new Exception("Target server type cannot be unknown");
 
 			ISharingService sharingService = SharingModule.SharingService;
@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.Internal.Sharing.Models
 			// The returned path is where CreateDefaultManifestBase writes the manifest, and it is
 			// also the value returned to the caller.
 			string manifestPath = sharingService.GenerateSDDraftFilePath(-2, eServiceType, sharingName, serverName, true);
-			SharingModule.SharingService.CreateDefaultManifestBase(sharingName, sharingFolder, eServiceType, serviceSubType, eServerType, nSharingTemplateID, layerList, tableList, manifestPath);
+			SharingModule.SharingService.CreateDefaultManifestBase(sharingName, sharingFolder, eServiceType, serviceSubType, Enum.Parse<esriSVCServerType>(eServerType.ToString()), nSharingTemplateID, layerList, tableList, manifestPath);
 			return manifestPath;
 		}
 
@@ -121,9 +121,9 @@ namespace ArcGIS.Desktop.Internal.Sharing.Models
 		/// </summary>
 		public Tuple<SharingJobStatus, string> CheckJobStatus(int jobID)
 		{
-			// A missing log means no job has been recorded, reported as Unknown.
+			// A missing log means no job has been recorded, reported as JobStatusUnknown.
 			if (!File.Exists(SharingProcessesPaneViewModel.SharingMainLogPath))
-				return new Tuple<SharingJobStatus, string>(SharingJobStatus.Unknown, "");
+				return new Tuple<SharingJobStatus, string>(SharingJobStatus.JobStatusUnknown, "");
 
 			int attempts = 0;
 			// Up to five reads in total, with a 300 ms pause before each retry, roughly 1.2 s of
@@ -146,34 +146,34 @@ namespace ArcGIS.Desktop.Internal.Sharing.Models
 
 					// A null Items collection means the log holds no jobs.
 					if (jobs.Items == null)
-						return new Tuple<SharingJobStatus, string>(SharingJobStatus.Unknown, "");
+						return new Tuple<SharingJobStatus, string>(SharingJobStatus.JobStatusUnknown, "");
 
 					SharingJob job = jobs.Items.FirstOrDefault(x => x.JobID == jobID);
 					if (job == null)
-						return new Tuple<SharingJobStatus, string>(SharingJobStatus.Unknown, "");
+						return new Tuple<SharingJobStatus, string>(SharingJobStatus.JobStatusUnknown, "");
 
 					// The states are checked in this order, so if more than one flag is set,
 					// succeeded wins over failed, canceling and running.
 					if (job.IsSucceeded)
-						return new Tuple<SharingJobStatus, string>(SharingJobStatus.Succeeded, job.URL);
+						return new Tuple<SharingJobStatus, string>(SharingJobStatus.JobStatusSucceeded, job.URL);
 
 					if (job.IsFailed)
-						return new Tuple<SharingJobStatus, string>(SharingJobStatus.Failed, "");
+						return new Tuple<SharingJobStatus, string>(SharingJobStatus.JobStatusFailed, "");
 
 					if (job.IsCanceling)
-						return new Tuple<SharingJobStatus, string>(SharingJobStatus.Canceling, "");
+						return new Tuple<SharingJobStatus, string>(SharingJobStatus.JobStatusCancelling, "");
 
 					if (job.IsRunning)
-						return new Tuple<SharingJobStatus, string>(SharingJobStatus.Running, "");
+						return new Tuple<SharingJobStatus, string>(SharingJobStatus.JobStatusInProgress, "");
 
-					return new Tuple<SharingJobStatus, string>(SharingJobStatus.Unknown, "");
+					return new Tuple<SharingJobStatus, string>(SharingJobStatus.JobStatusUnknown, "");
 				}
 				catch (Exception)
 				{
 					// After the fifth failed attempt the status is Unknown rather than an
 					// exception.
 					if (attempts >= 5)
-						return new Tuple<SharingJobStatus, string>(SharingJobStatus.Unknown, "");
+						return new Tuple<SharingJobStatus, string>(SharingJobStatus.JobStatusUnknown, "");
 				}
 			}
 		}
