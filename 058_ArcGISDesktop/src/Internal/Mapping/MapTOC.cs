@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// The contents of a map view: which of its map's layers and standalone tables are selected.
   /// Every change of the selection is announced through <see cref="TOCSelectionChangedEvent"/>.
   /// </summary>
-  public class MapTOC : IInternalMapTOC
+  public partial class MapTOC : IInternalMapTOC
   {
     private readonly ObservableCollection<Layer> _selectedLayers = new ObservableCollection<Layer>();
     private readonly ObservableCollection<StandaloneTable> _selectedStandaloneTables = new ObservableCollection<StandaloneTable>();
