@@ -47,6 +47,9 @@ namespace ArcGIS.Desktop.Sharing
     public bool IsTilingSchemeSameAsService { get; set; }
     public bool IsByRefSceneService { get; set; }
     public bool IsByRefSceneSupported { get; set; }
+    // Whether the scene service may be cached on the server, and edited where it references its data.
+    public bool IsSceneCacheOnServerSupported { get; set; }
+    public bool IsByRefSceneEditSupported { get; set; }
     public bool ManualBuildSceneCache { get; set; }
     public bool IsCustomizedName { get; set; }
     public bool IsCustomizedSummary { get; set; }

@@ -83,6 +83,29 @@ namespace ArcGIS.Desktop.Sharing
     private System.Windows.Visibility _showOverwriteError = System.Windows.Visibility.Collapsed;
     public System.Windows.Visibility ShowOverwriteError { get => _showOverwriteError; set => SetProperty(ref _showOverwriteError, value); }
 
+    // The rows of the map's layers (each holding its sublayers' rows), with the service each layer goes to: read from
+    // the map again, each classified by the engine and set for the chosen configuration mode. Point and point-like
+    // layers go to feature services (scene services of their own are not offered here).
+    public ObservableCollection<LayerItem> LayerItems { get; } = new ObservableCollection<LayerItem>();
+
+    private async Task UpdateLayerItemsAsync()
+    {
+      LayerItems.Clear();
+      if (_activeMap == null)
+        return;
+      bool isViewingModeSceneGlobal = DockPaneVM?.CurrentMapView?.MapViewingMode == MapViewingMode.SceneGlobal;
+      foreach (var layer in _activeMap.Layers)
+      {
+        var layerItem = new LayerItem(layer);
+        await LayerItem.InitialServiceTypeAsync(ProjectID, _activeMap.URI, layerItem, IsScene, IsBasemap, IsScene, false, false,
+          IsBDAWSupported, isViewingModeSceneGlobal, IsNoSQLDocDbSupported);
+        if (SelectedConfigMode != null)
+          LayerItem.UpdateLayerServiceConfig(layerItem, SelectedConfigMode.ConfigMode, false, ServiceType.LayerServiceTypeUnsupportLayer,
+            IsBDAWSupported, IsNoSQLDocDbSupported, IsParquetSupported);
+        LayerItems.Add(layerItem);
+      }
+    }
+
     // Whether the web map makes services of its own (its services' tree is not empty).
     public bool HasSubService => ServiceItemsVM.Count > 0;
 

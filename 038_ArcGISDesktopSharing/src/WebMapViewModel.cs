@@ -113,7 +113,7 @@ namespace ArcGIS.Desktop.Sharing
                                 serviceType = eSVCServiceType.MapServer;
                                 serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
                             }
-                            else if (this._serviceItemVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeElevationServiceLayer)
+                            else if (this.ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeElevationServiceLayer)
                             {
                                 serviceType = eSVCServiceType.ImageServer;
                                 subType = "ImageServiceLERC";
@@ -128,7 +128,7 @@ namespace ArcGIS.Desktop.Sharing
                                 serviceType = eSVCServiceType.FeatureServer;
                                 subType = GetSubServiceType(ServiceItemsVM[i - 1]);
                             }
-                            else if (this._serviceItemVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeVideoService)
+                            else if (this.ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeVideoService)
                             {
                                 serviceType = eSVCServiceType.ImageServer;
                                 serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
@@ -715,7 +715,7 @@ namespace ArcGIS.Desktop.Sharing
                                 serviceType = eSVCServiceType.MapServer;
                                 serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
                             }
-                            else if (this._serviceItemVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeElevationServiceLayer)
+                            else if (this.ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeElevationServiceLayer)
                             {
                                 serviceType = eSVCServiceType.ImageServer;
                                 subType = "ImageServiceLERC";
