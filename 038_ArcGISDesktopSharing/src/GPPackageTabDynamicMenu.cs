@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Sharing
 		protected override async void OnClick(int index)
 		{
 			base.OnClick(index);
-			var projContainer = Project.Current.GetProjectItemContainer("GPHistory");
+			var projContainer = ArcGIS.Desktop.Internal.Core.ItemCacheFactory.Current.GetProjectItemContainer("GPHistory");
 			// index is the clicked position and is only valid against the list built by the latest
 			// popup.
 			var historyItem = projContainer[_listIndex_containerIndex[index]];

@@ -35,12 +35,12 @@ namespace ArcGIS.Desktop.Sharing
         public static Item[] GetMultiSelectedFromHistory()
         {
             // Cast result is used without a null check, so the core module must exist.
-            var current = FrameworkApplication.FindModule("esri_core_module") as IInternalCoreModule;
+            var current = FrameworkApplication.FindModule("esri_core_module") as ArcGIS.Desktop.Internal.Core.IInternalCoreModule;
             var history = current.GetHistory();
             //we're somewhere not in gphistory - just return no selections
             if (history == null || "esri_geoprocessing_history_ctrl" != history.CurrentControlID)
                 return new Item[] { };
-            var projContainer = Project.Current.GetProjectItemContainer("GPHistory");
+            var projContainer = ArcGIS.Desktop.Internal.Core.ItemCacheFactory.Current.GetProjectItemContainer("GPHistory");
             var items = from it in history.GetSelectedItems() select projContainer[it.ID];
             // Drops selected IDs that the project container cannot resolve.
             return items.Where(it => it != null).ToArray();
@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Sharing
                 return false;
             // Only plain success counts; success with warnings is rejected here though the context
             // menu enables it.
-            if (item.Status != esriHistoryItemStatus.esriHistoryItemStatusSucceeded)
+            if (item.Status != esriHistoryItemStatus.Succeeded)
             {
                 errorMessage = Properties.Resources.GPWebToolHistoryMustBeSucceeded;
                 return false;
@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Sharing
                 // No open project gives an empty sequence.
                 var projContainer = Project.Current?.GetProjectItemContainer("GPHistory");
                 if (projContainer != null)
-                    return projContainer.Where(item =>
+                    return projContainer.GetItems().Where(item =>
                     {
                         // Local copy so the ref argument never overwrites the shared resource
                         // value; the message is discarded.

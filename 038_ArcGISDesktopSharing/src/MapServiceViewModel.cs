@@ -308,7 +308,7 @@ namespace ArcGIS.Desktop.Sharing
             // Store the current setting...
             _selectedFederatedServer = new ServerInfo(_serverConnectionID, ivb.m_isHosted, ivb.m_isFederatedServer,
                 ivb.m_serverIsReadOnly, ivb.m_userInAdminGroup, ivb.m_allowGPService, ivb.m_isKnowledgeServer, ivb.m_isEndeavour,
-                true, ivb.m_adminUrl, ivb.m_url, ivb.m_serverTypes, ivb.m_serverRole, ivb.m_serverVersion);
+                true, ivb.m_adminUrl, ivb.m_url, ivb.m_serverTypes, ivb.m_serverRole, ivb.m_serverVersion, null);
 
             // Check services directory for orphaned ArcGISCache
             // Need to do this after call to getmanifest for federated server selection caching

@@ -987,7 +987,7 @@ namespace ArcGIS.Desktop.Sharing
             }
         }
 
-		internal static async Task<bool> OpenPublishingTabAsync(eSVCServiceType eServiceType)
+		internal static async Task<bool> OpenPublishingTabAsync(eSVCServiceType eServiceType = eSVCServiceType.Unknown)
         {
 			_currentServiceType = eServiceType;
 			if (_currentServiceType == eSVCServiceType.Unknown)

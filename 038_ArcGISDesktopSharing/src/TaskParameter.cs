@@ -49,6 +49,22 @@ namespace ArcGIS.Desktop.Sharing
     public List<SubParameter> SubParameters { get; }
     public bool EnableDoEmptyValue { get; }
 
+    private bool _isExpanded;
+    private bool _scrollIntoView;
+
+    /// <summary>Whether the parameter's row is open (its settings shown), and whether the page brings it into view.</summary>
+    public bool IsExpanded
+    {
+      get => _isExpanded;
+      set => SetProperty(ref _isExpanded, value, () => IsExpanded);
+    }
+
+    public bool ScrollIntoView
+    {
+      get => _scrollIntoView;
+      set => SetProperty(ref _scrollIntoView, value, () => ScrollIntoView);
+    }
+
     /// <summary>Whether the web tool starts the parameter blank instead of with its default.</summary>
     public bool DoEmptyValue
     {

@@ -7,7 +7,7 @@ using static ArcGIS.Desktop.Sharing.GPSharingHelper;
 namespace ArcGIS.Desktop.Sharing
 {
     /// <summary>
-    /// Offers "new" or "overwrite" web tool for the history entry passed in as ContextItem.
+    /// Offers "new" or "overwrite" web tool for the history entry that the context menu was opened on.
     /// </summary>
     class webtoolChoiceMenu : DynamicMenu
     {
@@ -17,10 +17,10 @@ namespace ArcGIS.Desktop.Sharing
             base.OnPopup();
 
             var del = new webToolChoiceDelegate(this.webToolClick);
-            // ContextItem and the sharing type are passed as the delegate arguments, so the click
+            // The context menu's item and the sharing type are passed as the delegate arguments, so the click
             // handler receives them in this order.
-            Add(Properties.Resources.NewWebToolCaption, "GeoprocessingToolbox16", false, true, false, del, new object[] { ContextItem, SharingType.GPWebTool });
-            Add(Properties.Resources.OverwriteWebToolCaption, "GeoprocessingToolbox16", false, true, false, del, new object[] { ContextItem, SharingType.OverwriteWebTool });
+            Add(Properties.Resources.NewWebToolCaption, "GeoprocessingToolbox16", false, true, false, del, new object[] { ArcGIS.Desktop.Framework.FrameworkApplication.ContextMenuDataContext, SharingType.GPWebTool });
+            Add(Properties.Resources.OverwriteWebToolCaption, "GeoprocessingToolbox16", false, true, false, del, new object[] { ArcGIS.Desktop.Framework.FrameworkApplication.ContextMenuDataContext, SharingType.OverwriteWebTool });
         }
 
 
@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Sharing
         /// </summary>
         private async void webToolClick(object arg, SharingType type)
         {
-            var projContainer = Project.Current.GetProjectItemContainer("GPHistory");
+            var projContainer = ArcGIS.Desktop.Internal.Core.ItemCacheFactory.Current.GetProjectItemContainer("GPHistory");
             // arg is the history entry's path, used as the container key; an unknown key gives
             // whatever the indexer returns for a miss.
             var historyItem = projContainer[arg.ToString()];
