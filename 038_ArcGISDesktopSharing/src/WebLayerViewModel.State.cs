@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Sharing.Properties;
@@ -107,6 +108,41 @@ namespace ArcGIS.Desktop.Sharing
     // The messages on tables that a hosted service takes (and their server object extensions).
     private string _hostedTableMessage;
     private string _hostedTableSOEMessage;
+
+    // Where a cache is built: the map's extent, or the extent of an area of interest (the features of one of the map's
+    // polygon feature classes, listed by their layers), and whether the page warns that the chosen area is not valid.
+    private ExtentOption _extentOption = ExtentOption.UseMapExtent;
+    public ExtentOption ExtentOption
+    {
+      get => _extentOption;
+      set { if (SetProperty(ref _extentOption, value)) UpdateValidAOICacheWarning(); }
+    }
+    private Visibility _validAreaofInterest = Visibility.Collapsed;
+    public Visibility ValidAreaofInterest { get => _validAreaofInterest; set => SetProperty(ref _validAreaofInterest, value); }
+    public System.Collections.Generic.List<SelectionItemViewMode> AreaOfInterestList { get; } = new System.Collections.Generic.List<SelectionItemViewMode>();
+    private SelectionItemViewMode _areaofInterestSelectedItem;
+    public SelectionItemViewMode AreaofInterestSelectedItem
+    {
+      get => _areaofInterestSelectedItem;
+      set { if (SetProperty(ref _areaofInterestSelectedItem, value)) UpdateValidAOICacheWarning(); }
+    }
+
+    protected async System.Threading.Tasks.Task GetAreaOfInterestList()
+    {
+      AreaOfInterestList.Clear();
+      if (_activeMap != null)
+      {
+        var polygonLayers = _activeMap.GetLayersAsFlattenedList().OfType<FeatureLayer>()
+          .Where(l => l.ShapeType == ArcGIS.Core.CIM.mitaDorType.mitaDorPolygon).ToList();
+        var areas = await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => polygonLayers
+          .Select(l => (l.Name, Path: l.GetPath()))
+          .Where(a => a.Path != null)
+          .Select(a => new SelectionItemViewMode(a.Name, a.Path.IsFile ? a.Path.LocalPath : a.Path.OriginalString))
+          .ToList());
+        AreaOfInterestList.AddRange(areas);
+      }
+      NotifyPropertyChanged(nameof(AreaOfInterestList));
+    }
 
     // Whether the page shows that the name is not valid.
     private Visibility _validName = Visibility.Collapsed;
