@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Sharing.Properties;
@@ -88,6 +89,115 @@ namespace ArcGIS.Desktop.Sharing
     protected virtual SharingInfo GetUpdatedSharingInfo(SharingInfo sharingInfo) => sharingInfo;
     protected virtual string GetConfigPropertyTitle() => Resources.ShowFeatureServiceProperties;
 
+    // The properties panel of one kind of the service (or of one of its server object extensions, by its type name):
+    // titled by the page's properties for the service itself, by the extension's name for an extension.
+    public void ShowWebLayerProperties(WebLayerItemType itemType, string soeName)
+    {
+      CurrentConfigType = itemType;
+      CurrentSOEType = itemType == WebLayerItemType.WebLayerItemTypeCustomSOE ? soeName : null;
+      ConfigPropertyTitle = itemType switch
+      {
+        WebLayerItemType.WebLayerItemTypeCustomSOE => CurrentSOEVM?.DisplayName ?? soeName,
+        WebLayerItemType.WebLayerItemTypeFeature or WebLayerItemType.WebLayerItemTypeMapImage or WebLayerItemType.WebLayerItemTypeMapService => GetConfigPropertyTitle(),
+        _ => SharingPaneViewRes.Properties
+      };
+      NotifyPropertyChanged(nameof(ConfigPropertyTitle));
+      ShowProperties = true;
+    }
+
+    // The messages on tables that a hosted service takes (and their server object extensions).
+    private string _hostedTableMessage;
+    private string _hostedTableSOEMessage;
+
+    // Where a cache is built: the map's extent, or the extent of an area of interest (the features of one of the map's
+    // polygon feature classes, listed by their layers), and whether the page warns that the chosen area is not valid.
+    private ExtentOption _extentOption = ExtentOption.UseMapExtent;
+    public ExtentOption ExtentOption
+    {
+      get => _extentOption;
+      set { if (SetProperty(ref _extentOption, value)) UpdateValidAOICacheWarning(); }
+    }
+    private Visibility _validAreaofInterest = Visibility.Collapsed;
+    public Visibility ValidAreaofInterest { get => _validAreaofInterest; set => SetProperty(ref _validAreaofInterest, value); }
+    public System.Collections.Generic.List<SelectionItemViewMode> AreaOfInterestList { get; } = new System.Collections.Generic.List<SelectionItemViewMode>();
+    private SelectionItemViewMode _areaofInterestSelectedItem;
+    public SelectionItemViewMode AreaofInterestSelectedItem
+    {
+      get => _areaofInterestSelectedItem;
+      set { if (SetProperty(ref _areaofInterestSelectedItem, value)) UpdateValidAOICacheWarning(); }
+    }
+
+    protected async System.Threading.Tasks.Task GetAreaOfInterestList()
+    {
+      AreaOfInterestList.Clear();
+      if (_activeMap != null)
+      {
+        var polygonLayers = _activeMap.GetLayersAsFlattenedList().OfType<FeatureLayer>()
+          .Where(l => l.ShapeType == ArcGIS.Core.CIM.mitaDorType.mitaDorPolygon).ToList();
+        var areas = await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => polygonLayers
+          .Select(l => (l.Name, Path: l.GetPath()))
+          .Where(a => a.Path != null)
+          .Select(a => new SelectionItemViewMode(a.Name, a.Path.IsFile ? a.Path.LocalPath : a.Path.OriginalString))
+          .ToList());
+        AreaOfInterestList.AddRange(areas);
+      }
+      NotifyPropertyChanged(nameof(AreaOfInterestList));
+    }
+
+    // Whether the page shows that the name is not valid.
+    private Visibility _validName = Visibility.Collapsed;
+    public Visibility ValidName { get => _validName; set => SetProperty(ref _validName, value); }
+
+    // The page's message on where the shared web layer is managed, and the analyze button's tooltip (the reason it is
+    // off, where it is).
+    public string ManageWebURLMessage => SharingPaneViewRes.ManageWebLayerMessage;
+    public string AnalyzeTooltip => EnableAnalyzeShare ? SharingPaneViewRes.Analyze : GetDisabledTooltip();
+
+    // Hides the last job's success and error messages.
+    protected void HideJobMessage()
+    {
+      ShowSuccess = Visibility.Collapsed;
+      ShowError = Visibility.Collapsed;
+    }
+
+    // The session's sharing record for the web layer: the item's name (in its folder) and title, summary and tags, the
+    // project and map it comes from and the view; unless only analyzing, the staging folder. Then the page's own
+    // settings (GetUpdatedSharingInfo). False without a session or a staging folder.
+    protected bool UpdateSharingInfo(bool analyzeOnly)
+    {
+      SharingSession sharingSession = SharingModule.GetActiveSharingSession();
+      if (sharingSession == null)
+        return false;
+      SharingInfo sharingInfo = sharingSession.SharingInfo;
+      string validName = SharingUtilities.UpdateFileName(Name);
+      sharingInfo.webItemName = Folder.Length > 0 ? Folder + "\\" + validName : validName;
+      sharingInfo.webItemTitle = Name;
+      sharingInfo.summary = Summary ?? string.Empty;
+      sharingInfo.tags = GetTags();
+      sharingInfo.originalAPRX = ArcGIS.Desktop.Core.Project.Current.PhysicalPath;
+      sharingInfo.map20CIMPath = _activeMap?.URI ?? string.Empty;
+      sharingInfo.viewerID = _currentViewerID;
+      if (!analyzeOnly && !ArcGIS.Desktop.Internal.Core.LocationOptionsManager.GetStagingLocation(ref sharingInfo.stagingFolder, true, true))
+        return false;
+      sharingSession.SharingInfo = GetUpdatedSharingInfo(sharingInfo);
+      return true;
+    }
+
+    // The service's name on the server (whitespace and characters a name can't hold replaced), in the server folder
+    // where the service kind goes in one.
+    protected string GetFullName(bool checkForFolder)
+    {
+      string serviceName = SharingUtilities.UpdateFileName(Name, true);
+      return checkForFolder && !string.IsNullOrEmpty(ServerFolder) ? ServerFolder + "/" + serviceName : serviceName;
+    }
+
+    // Back from the properties panel to the page.
+    public void GoBackToWebLayer()
+    {
+      ShowProperties = false;
+      CurrentSOEType = null;
+    }
+
     // Offline service definitions need no portal; otherwise the first failing portal check sets the pane's message.
     public virtual void UpdateSharingPaneMessage()
     {
@@ -155,5 +265,13 @@ namespace ArcGIS.Desktop.Sharing
     public bool SceneOnly { get; set; }
     public bool For3DNonSceneOnly { get; set; }
     public bool IsOnlyHostedService { get; set; }
+  }
+
+  // The tabs of the web layer page's configuration (WebLayerConfigTabIndex): the advanced settings first, then the
+  // layers' properties.
+  internal enum WebLayerConfigTab
+  {
+    Advanced = 0,
+    Properties = 1
   }
 }
