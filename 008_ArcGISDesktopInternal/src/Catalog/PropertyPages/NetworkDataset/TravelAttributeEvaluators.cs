@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
-using Geodatabase=ArcGIS.Core.Internal.Geodatabase;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {
@@ -467,7 +466,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             return Factory(evaluatorGuidValue, dataDictionary);
         }
 
-        internal static Geodatabase.ScriptingLanguageType? QueryScriptingLanguageType(Dictionary<string, object> dataDictionary, bool fallbackToImplicitLanguage)
+        internal static ScriptingLanguageType? QueryScriptingLanguageType(Dictionary<string, object> dataDictionary, bool fallbackToImplicitLanguage)
         {
             var scriptingLanguageSerializeName = GetStringDataValue(dataDictionary, "Language");
 
@@ -480,16 +479,16 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                     var implicitScriptingLanguageType = ScriptEvaluatorBase.ScriptingLanguageSerializeNameToType(ScriptEvaluatorBase.ImplicitLanguage);
                     // A name that maps to no defined enum member gives null rather than an invalid
                     // value.
-                    return Enum.IsDefined(implicitScriptingLanguageType) ? implicitScriptingLanguageType : (Geodatabase.ScriptingLanguageType?)null;
+                    return Enum.IsDefined(implicitScriptingLanguageType) ? implicitScriptingLanguageType : (ScriptingLanguageType?)null;
                 }
                 else
                 {
-                    return (Geodatabase.ScriptingLanguageType?)null;
+                    return (ScriptingLanguageType?)null;
                 }
             }
 
             var scriptingLanguageType = ScriptEvaluatorBase.ScriptingLanguageSerializeNameToType(scriptingLanguageSerializeName);
-            return Enum.IsDefined(scriptingLanguageType) ? scriptingLanguageType : (Geodatabase.ScriptingLanguageType?)null;
+            return Enum.IsDefined(scriptingLanguageType) ? scriptingLanguageType : (ScriptingLanguageType?)null;
         }
 
         internal static EvaluatorBase Factory(System.Guid evaluatorGuidValue, Dictionary<string, object> data)
