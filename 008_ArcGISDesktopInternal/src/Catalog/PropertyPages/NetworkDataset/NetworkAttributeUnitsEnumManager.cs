@@ -70,5 +70,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     {
         /// <summary>The image resource key of a units domain, e.g. "UnitsDomainTime24x16".</summary>
         public static string UnitsDomainEnumValueToImageResourceKey(UnitsDomain domain, string resourceSuffix) => $"UnitsDomain{domain}{resourceSuffix}";
+
+        /// <summary>The image resource key of a travel mode category, e.g. "TravelModeCategoryWalk24x16".</summary>
+        public static string TravelModeCategoryTypeToImageResourceKey(TravelModeCategoryType categoryType, string resourceSuffix) => $"TravelModeCategory{categoryType}{resourceSuffix}";
     }
 }

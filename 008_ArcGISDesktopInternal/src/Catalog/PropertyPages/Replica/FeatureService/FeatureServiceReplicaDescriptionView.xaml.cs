@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Catalog.PropertyPages;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Framework;
 using ESRI.ArcGIS.ItemIndex;
 using System.Collections.ObjectModel;

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Desktop.Framework.Contracts;
-using ArcGIS.Desktop.Catalog.PropertyPages;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Framework;
 using ESRI.ArcGIS.ItemIndex;
 using System.Collections.ObjectModel;

@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Catalog.PropertyPages;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Collections.ObjectModel;
 using ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas.Geodatabase;
