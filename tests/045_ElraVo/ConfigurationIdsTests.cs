@@ -101,6 +101,7 @@ namespace Tests.ElraVo
       // 071 (ArcGIS.Desktop.DataSourcesRaster)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_datasourcesraster"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_datasourcesraster_STACConnectionPropertySheet"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_datasourcesraster_RFxEditorPaneViewModel"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
       // 007 (ArcGIS.Desktop.Cad)
