@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using ArcGIS.Desktop.DataSourcesRaster.HostedImagery;
 using ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis;
 using ArcGIS.Desktop.Internal.Drone2Map;
 using Xunit;
@@ -60,6 +61,24 @@ namespace Tests.DataSourcesRaster
       dynamic again = data.GetOutputWebItemInfoCopy();
       Assert.Equal("output", (string)again.ItemName);
       Assert.False(((ObservableDynamicObject)again).HasDynamicMember("ItemID"));
+    }
+
+    // The hosted imagery wizard keeps its input type by name, so the saved state reads back; a
+    // value it does not know, or none, reads as Unknown.
+    [Fact]
+    public void HostedImageryInputTypeIsKeptByName()
+    {
+      var data = new HostedImageryWizardData();
+      Assert.Equal(esriWebImageryLayerInputType.Unknown, data.ImageryLayerInputType);
+
+      data.ImageryLayerInputType = esriWebImageryLayerInputType.CollectionOfImages;
+      Assert.Equal("CollectionOfImages", data.GetValue("ImageryLayerInputType"));
+      var copy = new HostedImageryWizardData();
+      Assert.True(copy.FromJSON(data.ToJSON()));
+      Assert.Equal(esriWebImageryLayerInputType.CollectionOfImages, copy.ImageryLayerInputType);
+
+      data.SetValue("ImageryLayerInputType", "NoSuchType");
+      Assert.Equal(esriWebImageryLayerInputType.Unknown, data.ImageryLayerInputType);
     }
   }
 }

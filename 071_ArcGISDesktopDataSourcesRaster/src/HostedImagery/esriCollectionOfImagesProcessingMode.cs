@@ -10,6 +10,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
         /// </summary>
         MosaickedItem,
         DynamicImageCollectionItem,
-        IndividualItems
+        IndividualItems,
+        /// <summary>
+        /// Not chosen yet: what the wizard data reads when it holds no value.
+        /// </summary>
+        Unknown = -1
     }
 }

@@ -8,7 +8,7 @@ using INativePropertySet = ArcGIS.Desktop.Internal.DesktopService.INativePropert
 
 namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
 {
-    internal interface IRFxBatchEditorWizardData : IBasicWizardData
+    internal interface IRFxBatchEditorWizardData : DataSourcesRaster.Controls.IWizardData
     {
         HybridLayerWrapper MosaicLayer { get; }
 
