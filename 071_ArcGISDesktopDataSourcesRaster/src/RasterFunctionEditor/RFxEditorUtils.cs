@@ -16,6 +16,37 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
   /// </summary>
   internal static class RFxEditorUtils
   {
+    /// <summary>
+    /// Whether an argument's attribute entry is a choice list, "list( type : listId )".
+    /// </summary>
+    public static bool IsList(this string attribute) => IsEnclosedIn(attribute, "list");
+
+    /// <summary>
+    /// Whether an argument's attribute entry offers the fields of a table, "fields( ... )".
+    /// </summary>
+    public static bool IsTableFieldsList(this string attribute) => IsEnclosedIn(attribute, "fields");
+
+    /// <summary>
+    /// What stands between the parentheses of "name( ... )"; empty when the entry is not of that form.
+    /// </summary>
+    public static string ExtractEnclosedContent(this string attribute, string name)
+    {
+      if (!IsEnclosedIn(attribute, name))
+        return string.Empty;
+      string entry = attribute.Trim();
+      int open = entry.IndexOf('(');
+      return entry.Substring(open + 1, entry.Length - open - 2);
+    }
+
+    private static bool IsEnclosedIn(string attribute, string name)
+    {
+      if (string.IsNullOrEmpty(attribute))
+        return false;
+      string entry = attribute.Trim();
+      return entry.StartsWith(name, StringComparison.Ordinal) && entry.EndsWith(")", StringComparison.Ordinal)
+        && entry.Substring(name.Length).TrimStart().StartsWith("(", StringComparison.Ordinal);
+    }
+
     /// <summary>The object as JSON text.</summary>
     public static string SerializeJSONObject(object value) => JsonConvert.SerializeObject(value);
 
