@@ -18,6 +18,11 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
   internal class Network
   {
     internal NetworkType Type { get; set; }
+    /// <summary>The number of decimals the network's measures are shown with.</summary>
+    internal int MeasuresDisplayPrecision { get; set; }
+
+    /// <summary>A line network's routes belong to lines.</summary>
+    internal bool SupportsLines() => Type == NetworkType.LineNetwork;
   }
 
   /// <summary>An address schema class of the hierarchy.</summary>
