@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Editing
@@ -28,5 +33,66 @@ namespace ArcGIS.Desktop.Editing
 
     /// <summary>Whether the layer comes from a tiled (cached) service, whose features cannot be edited. On the worker thread.</summary>
     internal static bool IsTiledService(Layer layer) => layer.GetDefinition() is CIMTiledServiceLayer;
+
+    /// <summary>The layer as a layer of features (feature, annotation, dimension layer); null for any other layer.</summary>
+    internal static BasicFeatureLayer GetAsBasicFeatureLayer(Layer layer) => layer as BasicFeatureLayer;
+
+    /// <summary>The items, or none for a null list.</summary>
+    internal static IEnumerable<T> Safe<T>(IEnumerable<T> list) => list ?? Enumerable.Empty<T>();
+
+    /// <summary>Whether the framework's state (condition) of the ID is active.</summary>
+    internal static bool IsStateActive(string stateID) => FrameworkApplication.State.Contains(stateID);
+
+    /// <summary>Whether the layer or table is one of a knowledge graph layer's sublayers or tables.</summary>
+    internal static bool IsKGSubLayer(MapMember mapMember) =>
+      (mapMember as Layer)?.Parent is KnowledgeGraphLayer || (mapMember as StandaloneTable)?.Parent is KnowledgeGraphLayer;
+
+    /// <summary>
+    /// Whether the map holds maritime data: a layer or table of it in a geodatabase that holds the
+    /// S-100 code mapping table or the S-57 PLTS_FREL class (the tables the maritime data states
+    /// are activated from, for the active map only). On the worker thread.
+    /// </summary>
+    internal static bool IsMaritimeMap(Map map)
+    {
+      if (map == null)
+        return false;
+
+      var members = map.GetLayersAsFlattenedList().OfType<BasicFeatureLayer>().Cast<MapMember>().Concat(map.GetStandaloneTablesAsFlattenedList());
+      foreach (var member in members)
+      {
+        try
+        {
+          using (var table = Attributes.Inspector.GetTable(member))
+          using (var geodatabase = table?.GetDatastore() as Geodatabase)
+          {
+            if (geodatabase == null)
+              continue;
+            var syntax = geodatabase.GetSQLSyntax();
+            var (owner, dbo, _) = syntax.ParseTableName(table.GetName());
+            if (HasTable(geodatabase, syntax.QualifyTableName(owner, dbo, "S100CodeMapping")) ||
+                HasTable(geodatabase, syntax.QualifyTableName(owner, dbo, "PLTS_FREL")))
+              return true;
+          }
+        }
+        catch (Exception e)
+        {
+          BlindCatchHandler(e);
+        }
+      }
+      return false;
+    }
+
+    private static bool HasTable(Geodatabase geodatabase, string tableName)
+    {
+      try
+      {
+        using (geodatabase.GetDefinition<TableDefinition>(tableName))
+          return true;
+      }
+      catch (ArcGIS.Core.Data.Exceptions.GeodatabaseTableException)
+      {
+        return false;
+      }
+    }
   }
 }

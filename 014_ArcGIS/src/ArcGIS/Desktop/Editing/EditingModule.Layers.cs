@@ -1,4 +1,6 @@
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Editing;
+using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Editing
@@ -6,6 +8,9 @@ namespace ArcGIS.Desktop.Editing
   /// <summary>What the editing code asks the module about a layer: whether it shows, whether it may be edited, and the templates.</summary>
   internal sealed partial class EditingModule
   {
+    /// <summary>The mapping module's internal face (the active contents and their selection).</summary>
+    internal static IInternalMappingModule MappingInternal => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
+
     /// <summary>The editing templates of the map members (the internal module's manager).</summary>
     internal static TemplateManager TemplateManager => EditingModuleInternal.TemplateManager;
 

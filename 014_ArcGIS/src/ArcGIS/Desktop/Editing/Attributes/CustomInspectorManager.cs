@@ -86,7 +86,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
 
     private static Table GetTable(MapMember mapMember)
     {
-      return EditUtil.GetTable(mapMember);
+      return Inspector.GetTable(mapMember);
     }
 
     /// <summary>

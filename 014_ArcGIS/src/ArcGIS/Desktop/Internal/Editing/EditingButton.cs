@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Editing
 {
   /// <summary>
   /// The editing commands' button: a click runs OnClickAsync; one made with requiresEditing is
-  /// disabled while editing is not enabled.
+  /// disabled while editing is not enabled; on each update it shows checked as Checked says.
   /// </summary>
   internal abstract class EditingButton : Button
   {
@@ -22,8 +22,12 @@ namespace ArcGIS.Desktop.Internal.Editing
 
     protected override void OnClick() => _ = OnClickAsync();
 
+    /// <summary>Whether the button shows checked (its tool is current, its option is on...).</summary>
+    protected virtual bool Checked() => false;
+
     protected override void OnUpdate()
     {
+      IsChecked = Checked();
       if (_requiresEditing && Model.FindModule(EditingModule.ModuleID) is EditingModule module && !module.IsEditingEnabled)
         Enabled = false;
     }
