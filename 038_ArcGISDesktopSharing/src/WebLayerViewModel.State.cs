@@ -144,6 +144,23 @@ namespace ArcGIS.Desktop.Sharing
       NotifyPropertyChanged(nameof(AreaOfInterestList));
     }
 
+    // A cached (tile) service whose tiling scheme is in another coordinate system than the map: the page warns that the
+    // tiles will not line up with the map's other layers.
+    private void CheckWebTileLayerMismatchSpatialRef()
+    {
+      ShowWebTileLayerMismatchSpatialRef = Visibility.Collapsed;
+      if (!HostedTileService && !(DynamicMapService && DrawServiceOption != DrawingOption.DrawDynamically))
+        return;
+      var tilingSpatialReference = GetCurrentManifest()?.GetSVCManifest()?.CacheSchema?.TileCacheInfo?.SpatialReference;
+      var mapSpatialReference = _activeMap?.SpatialReference;
+      if (tilingSpatialReference == null || mapSpatialReference == null || tilingSpatialReference.WKID == 0)
+        return;
+      bool matches = tilingSpatialReference.WKID == mapSpatialReference.Wkid || tilingSpatialReference.LatestWKID == mapSpatialReference.Wkid
+        || tilingSpatialReference.WKID == mapSpatialReference.LatestWkid || tilingSpatialReference.LatestWKID == mapSpatialReference.LatestWkid;
+      if (!matches)
+        ShowWebTileLayerMismatchSpatialRef = Visibility.Visible;
+    }
+
     // Whether the page shows that the name is not valid.
     private Visibility _validName = Visibility.Collapsed;
     public Visibility ValidName { get => _validName; set => SetProperty(ref _validName, value); }
