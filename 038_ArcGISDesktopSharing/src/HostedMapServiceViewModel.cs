@@ -156,7 +156,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 try
                 {
-                    return SharingModule.SharingService.GetServiceItemIDFromData(Project.Current.GetID(), dataPath);
+                    return SharingModule.SharingService.GetServiceItemIDFromData(ArcGIS.Desktop.Core.Project.Current.GetID(), dataPath);
                 }
                 catch (Exception)
                 {
@@ -964,7 +964,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 // The response is JSON in the shape of LayerConfigItems. Only its first layer is
                 // applied, and only when its uri equals this item's URL.
-                string response = await session.CreateDefaultLayerPublishingProps(Project.Current.GetID(), SharingModule.MappingInternal.ActiveMapView.MapURI, resourceName, category);
+                string response = await session.CreateDefaultLayerPublishingProps(ArcGIS.Desktop.Core.Project.Current.GetID(), SharingModule.MappingInternal.ActiveMapView.MapURI, resourceName, category);
                 if (!string.IsNullOrWhiteSpace(response))
                 {
                     layerConfig = JsonSerializer.Deserialize<LayerConfigItems>(response);

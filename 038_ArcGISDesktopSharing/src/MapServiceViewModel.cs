@@ -34,6 +34,7 @@ namespace ArcGIS.Desktop.Sharing
     {
         private string _mapPath;
 
+        private string _targetServer;
         public string TargetServer
         {
             get { return _targetServer; }
