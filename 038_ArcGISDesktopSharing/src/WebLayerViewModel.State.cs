@@ -161,6 +161,39 @@ namespace ArcGIS.Desktop.Sharing
         ShowWebTileLayerMismatchSpatialRef = Visibility.Visible;
     }
 
+    // Before the map image service's draft is saved: each server extension of the service is on as the page has it
+    // (the inverse of PopulateMapImageServiceConfigurationPropertiesAsync); an extension the draft lacks stays absent.
+    private void UpdateDynamicServerExtensions()
+    {
+      if (_dynamicManifest == null)
+        return;
+      void SetEnabled(string extensionName, bool enabled)
+      {
+        var extension = _dynamicManifest.GetExtension(extensionName);
+        if (extension != null)
+          extension.Enabled = enabled;
+      }
+      SetEnabled(FeatureServerExtension, EnableByRefFeature);
+      SetEnabled(WMSServerExtension, _wmsEnabled);
+      SetEnabled(WFSServerExtension, _wfsEnabled);
+      SetEnabled(WCSServerExtension, _wcsEnabled);
+      SetEnabled(OGCServerExtension, _ogcEnabled);
+      SetEnabled(KMLServerExtension, _kmlEnabled);
+      SetEnabled(NAServerExtension, NAEnabled);
+      SetEnabled(LRServerExtension, _lrEnabled);
+      SetEnabled(VersionManagementServerExtension, _versionManagementEnabled);
+      SetEnabled(DRServerExtension, _drEnabled);
+      SetEnabled(ValidationServerExtension, _validationEnabled);
+    }
+
+    // Before the feature service's draft is saved: its OGC features extension is on as the page has it.
+    private void UpdateFeatureServiceOGCService()
+    {
+      var extension = _featureManifest?.GetExtension(OGCServerExtension);
+      if (extension != null)
+        extension.Enabled = _ogcEnabled;
+    }
+
     // Whether the page shows that the name is not valid.
     private Visibility _validName = Visibility.Collapsed;
     public Visibility ValidName { get => _validName; set => SetProperty(ref _validName, value); }
