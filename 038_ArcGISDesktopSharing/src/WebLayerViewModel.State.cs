@@ -194,6 +194,14 @@ namespace ArcGIS.Desktop.Sharing
         extension.Enabled = _ogcEnabled;
     }
 
+    // Whether the standalone server the page publishes to asks for a PKI client certificate; whether the page shows why
+    // the overwrite can't go ahead; the signed-in user and organization when the page was set up.
+    public bool PKIStandaloneServer { get; set; }
+    private Visibility _showOverwriteError = Visibility.Collapsed;
+    public Visibility ShowOverwriteError { get => _showOverwriteError; set => SetProperty(ref _showOverwriteError, value); }
+    private string _previousUser;
+    private string _previousUserOrg;
+
     // Whether the page shows that the name is not valid.
     private Visibility _validName = Visibility.Collapsed;
     public Visibility ValidName { get => _validName; set => SetProperty(ref _validName, value); }

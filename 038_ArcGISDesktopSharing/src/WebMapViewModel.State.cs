@@ -106,6 +106,13 @@ namespace ArcGIS.Desktop.Sharing
       }
     }
 
+    // The ground's elevation sources of a web scene that come from local data (their paths and mosaics) and those that
+    // are services already, as the engine reads them; and whether the page is sharing now.
+    private string[] _elevationDataPaths;
+    private string[] _elevationDataMosaics;
+    private string[] _existingElevationServices;
+    private bool _isSharing;
+
     // Whether the web map makes services of its own (its services' tree is not empty).
     public bool HasSubService => ServiceItemsVM.Count > 0;
 
