@@ -202,6 +202,17 @@ namespace ArcGIS.Desktop.Sharing
     private string _previousUser;
     private string _previousUserOrg;
 
+    // The shared service's REST URL and its item's link (a default message until a share gives them), whether the page
+    // is reading its layers again, and the save-a-service-definition option's tooltip (why it is off, where it is).
+    private string _restURL;
+    public string RestURL { get => _restURL; set => SetProperty(ref _restURL, value); }
+    private string _linkURL;
+    public string LinkURL { get => _linkURL; set => SetProperty(ref _linkURL, value); }
+    private bool _isRefreshing;
+    public bool IsRefreshing { get => _isRefreshing; set => SetProperty(ref _isRefreshing, value); }
+    private string _saveSDTooltip;
+    public string SaveSDTooltip { get => _saveSDTooltip; set => SetProperty(ref _saveSDTooltip, value); }
+
     // Whether the page shows that the name is not valid.
     private Visibility _validName = Visibility.Collapsed;
     public Visibility ValidName { get => _validName; set => SetProperty(ref _validName, value); }
