@@ -320,6 +320,7 @@ namespace ArcGIS.Desktop.Sharing
 
     // What the shared scene layer is (its source and kind), set when the layers are read and cleared with the page.
     public bool Is3DMultiPatch { get; set; }
+    public bool IsCADMultipatch { get; set; }
     public bool Is3DObject { get; set; }
     public bool Is3DLine { get; set; }
     public bool Is3DPoint { get; set; }
@@ -329,6 +330,7 @@ namespace ArcGIS.Desktop.Sharing
     public bool Is3DVoxel { get; set; }
     public bool IsIntegratedMesh { get; set; }
     public bool IsGaussianSplat { get; set; }
+    public bool IsTiles3DLayer { get; set; }
     public bool IsShareSLPK { get; set; }
     public long SLPKFileSize { get; set; } = -1;
     public bool SceneOnly { get; set; }
