@@ -144,6 +144,75 @@ namespace ArcGIS.Desktop.Sharing
       NotifyPropertyChanged(nameof(AreaOfInterestList));
     }
 
+    // A cached (tile) service whose tiling scheme is in another coordinate system than the map: the page warns that the
+    // tiles will not line up with the map's other layers.
+    private void CheckWebTileLayerMismatchSpatialRef()
+    {
+      ShowWebTileLayerMismatchSpatialRef = Visibility.Collapsed;
+      if (!HostedTileService && !(DynamicMapService && DrawServiceOption != DrawingOption.DrawDynamically))
+        return;
+      var tilingSpatialReference = GetCurrentManifest()?.GetSVCManifest()?.CacheSchema?.TileCacheInfo?.SpatialReference;
+      var mapSpatialReference = _activeMap?.SpatialReference;
+      if (tilingSpatialReference == null || mapSpatialReference == null || tilingSpatialReference.WKID == 0)
+        return;
+      bool matches = tilingSpatialReference.WKID == mapSpatialReference.Wkid || tilingSpatialReference.LatestWKID == mapSpatialReference.Wkid
+        || tilingSpatialReference.WKID == mapSpatialReference.LatestWkid || tilingSpatialReference.LatestWKID == mapSpatialReference.LatestWkid;
+      if (!matches)
+        ShowWebTileLayerMismatchSpatialRef = Visibility.Visible;
+    }
+
+    // Before the map image service's draft is saved: each server extension of the service is on as the page has it
+    // (the inverse of PopulateMapImageServiceConfigurationPropertiesAsync); an extension the draft lacks stays absent.
+    private void UpdateDynamicServerExtensions()
+    {
+      if (_dynamicManifest == null)
+        return;
+      void SetEnabled(string extensionName, bool enabled)
+      {
+        var extension = _dynamicManifest.GetExtension(extensionName);
+        if (extension != null)
+          extension.Enabled = enabled;
+      }
+      SetEnabled(FeatureServerExtension, EnableByRefFeature);
+      SetEnabled(WMSServerExtension, _wmsEnabled);
+      SetEnabled(WFSServerExtension, _wfsEnabled);
+      SetEnabled(WCSServerExtension, _wcsEnabled);
+      SetEnabled(OGCServerExtension, _ogcEnabled);
+      SetEnabled(KMLServerExtension, _kmlEnabled);
+      SetEnabled(NAServerExtension, NAEnabled);
+      SetEnabled(LRServerExtension, _lrEnabled);
+      SetEnabled(VersionManagementServerExtension, _versionManagementEnabled);
+      SetEnabled(DRServerExtension, _drEnabled);
+      SetEnabled(ValidationServerExtension, _validationEnabled);
+    }
+
+    // Before the feature service's draft is saved: its OGC features extension is on as the page has it.
+    private void UpdateFeatureServiceOGCService()
+    {
+      var extension = _featureManifest?.GetExtension(OGCServerExtension);
+      if (extension != null)
+        extension.Enabled = _ogcEnabled;
+    }
+
+    // Whether the standalone server the page publishes to asks for a PKI client certificate; whether the page shows why
+    // the overwrite can't go ahead; the signed-in user and organization when the page was set up.
+    public bool PKIStandaloneServer { get; set; }
+    private Visibility _showOverwriteError = Visibility.Collapsed;
+    public Visibility ShowOverwriteError { get => _showOverwriteError; set => SetProperty(ref _showOverwriteError, value); }
+    private string _previousUser;
+    private string _previousUserOrg;
+
+    // The shared service's REST URL and its item's link (a default message until a share gives them), whether the page
+    // is reading its layers again, and the save-a-service-definition option's tooltip (why it is off, where it is).
+    private string _restURL;
+    public string RestURL { get => _restURL; set => SetProperty(ref _restURL, value); }
+    private string _linkURL;
+    public string LinkURL { get => _linkURL; set => SetProperty(ref _linkURL, value); }
+    private bool _isRefreshing;
+    public bool IsRefreshing { get => _isRefreshing; set => SetProperty(ref _isRefreshing, value); }
+    private string _saveSDTooltip;
+    public string SaveSDTooltip { get => _saveSDTooltip; set => SetProperty(ref _saveSDTooltip, value); }
+
     // Whether the page shows that the name is not valid.
     private Visibility _validName = Visibility.Collapsed;
     public Visibility ValidName { get => _validName; set => SetProperty(ref _validName, value); }
@@ -251,6 +320,7 @@ namespace ArcGIS.Desktop.Sharing
 
     // What the shared scene layer is (its source and kind), set when the layers are read and cleared with the page.
     public bool Is3DMultiPatch { get; set; }
+    public bool IsCADMultipatch { get; set; }
     public bool Is3DObject { get; set; }
     public bool Is3DLine { get; set; }
     public bool Is3DPoint { get; set; }
@@ -260,6 +330,7 @@ namespace ArcGIS.Desktop.Sharing
     public bool Is3DVoxel { get; set; }
     public bool IsIntegratedMesh { get; set; }
     public bool IsGaussianSplat { get; set; }
+    public bool IsTiles3DLayer { get; set; }
     public bool IsShareSLPK { get; set; }
     public long SLPKFileSize { get; set; } = -1;
     public bool SceneOnly { get; set; }
