@@ -10,5 +10,10 @@ namespace ArcGIS.Core.Internal.CIM
   {
     esriModelTypeFullGeodatabase,
     esriModelTypeSimple,
+    // The replica model types that the catalog's replica pages read and show.
+    TwoWay,
+    OneWayFromChild,
+    esriReplicaModelFull,
+    esriReplicaModelSimple,
   }
 }

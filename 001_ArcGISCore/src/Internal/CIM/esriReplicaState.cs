@@ -12,5 +12,10 @@ namespace ArcGIS.Core.Internal.CIM
     esriReplicaStateWaitingForData,
     esriReplicaStateSendingAcknowledgment,
     esriReplicaStateNone,
+    // The replica states that the catalog's replica pages show.
+    esriReplicaDataSender,
+    esriReplicaDataReceiver,
+    esriReplicaDataReceiverUsingGPTasks,
+    esriReplicaOK,
   }
 }

@@ -516,6 +516,18 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         esriReplicaParentReadOnly = 2,
         esriReplicaBothReadWrite = 3,
         esriReplicaParentOrChildReadOnly = 4,
+        // The replica kinds that the catalog's replica pages name: the one-way and two-way kinds are the access
+        // types above (one way is parent to child, the child read-only); a check-out has a number of its own.
+        esriReplicaOneWay = esriReplicaChildReadOnly,
+        esriReplicaOneWayChildToParent = esriReplicaParentReadOnly,
+        esriReplicaTwoWay = esriReplicaBothReadWrite,
+        esriReplicaOneWayUsingArchiving = esriReplicaParentOrChildReadOnly,
+        esriReplicaCheckOut = 5,
+        esriReplicaAccessOneWayFromParent = esriReplicaOneWay,
+        esriReplicaAccessOneWayToParent = esriReplicaOneWayChildToParent,
+        esriReplicaAccessTwoWay = esriReplicaTwoWay,
+        esriReplicaAccessOneWay = esriReplicaOneWayUsingArchiving,
+        esriReplicaAccessCheckOut = esriReplicaCheckOut,
     }
     /// <summary>
     /// The values are powers of two, so states can be combined as bits.
@@ -536,6 +548,13 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         esriCheckOutTypeChild = 4,
         esriCheckOutTypeParent = 8,
         esriReplicaTypeAny = 15,
+        // A replica's role as the catalog's replica pages read it ("ROLE"): unknown, child or parent, and the
+        // partial parent and second generation child, which take bits above the types.
+        esriReplicaRoleUnknown = 0,
+        esriReplicaRoleChild = esriReplicaTypeChild,
+        esriReplicaRoleParent = esriReplicaTypeParent,
+        esriReplicaRoleParent_Partial = 16,
+        esriReplicaRoleDerived_2ndGen = 32,
     }
     /// <summary>
     /// The numbers identify the database kind to native code, so they must not be renumbered.

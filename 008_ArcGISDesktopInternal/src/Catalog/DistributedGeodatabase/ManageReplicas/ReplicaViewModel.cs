@@ -103,6 +103,43 @@ namespace ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas
             set { SetProperty(ref _isCardExpanded, value); }
         }
 
+        private string _nameBeforeRename;
+        private bool _isRenaming;
+        /// <summary>While set, the card's name box edits the name; the name it had is kept to cancel with.</summary>
+        public bool IsRenaming
+        {
+            get { return _isRenaming; }
+            set
+            {
+                if (value && !_isRenaming)
+                    _nameBeforeRename = _name;
+                SetProperty(ref _isRenaming, value);
+            }
+        }
+
+        private RelayCommand _renameReplicaCommand;
+        /// <summary>
+        /// Ends a rename: with true as its parameter it cancels and restores the name; else it renames the replica
+        /// to the edited name, and restores the name when the rename fails.
+        /// </summary>
+        public ICommand RenameReplicaCommand
+        {
+            get
+            {
+                return _renameReplicaCommand ??= new RelayCommand(async (object cancel) =>
+                {
+                    IsRenaming = false;
+                    if (cancel is true || string.IsNullOrWhiteSpace(Name) || Name == _nameBeforeRename)
+                    {
+                        Name = _nameBeforeRename ?? Name;
+                        return;
+                    }
+                    if (!await _externalDependencyModel.RenameReplicaFromItemInfoAsync(ParentItemInfo, Guid, Name))
+                        Name = _nameBeforeRename;
+                }, (object _) => true);
+            }
+        }
+
         /// <summary>Reads the replica again and takes its new properties.</summary>
         public ICommand RefreshReplicaCommand
         {

@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
             {
                 // The full exception is written to the trace before it is thrown again, so the
                 // caller still gets the failure.
-                System.Diagnostics.Trace.WriteLine($"--------> {nameof(ReplicatedDataItem)} : Unregistered failed, exception while unregistering a replica dataset from parent replica: \n" + ex);
+                System.Diagnostics.Trace.WriteLine($"--------> {nameof(ReplicatedDataItemViewModel)} : Unregistered failed, exception while unregistering a replica dataset from parent replica: \n" + ex);
 
                 // Throwing with "throw ex" resets the stack trace to this method.
                 throw ex;

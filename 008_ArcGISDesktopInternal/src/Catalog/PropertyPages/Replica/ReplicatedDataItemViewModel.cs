@@ -181,7 +181,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
 						// Supported-only rows are told apart by the two filter flags: query plus
 						// selection, query alone, selection alone, or neither, which reads the
 						// same as all rows.
-						case esriRowsType.esriRowsTypeSupportedOnly:
+						case esriRowsType.esriRowsTypeFilter:
 							if (_isUseDefQuery && _isUseSelection)
 							{
 								return _datasetType == esriDatasetType.esriDTTable
@@ -248,9 +248,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
 				{
 					switch (_direction)
 					{
-						case esriRelExtractDirection.esriRelExtractForward:
+						case esriRelExtractDirection.esriRelExtractDirectionForward:
 							return LocalResources.DistributedGeodatabase.Forward;
-						case esriRelExtractDirection.esriRelExtractBackward:
+						case esriRelExtractDirection.esriRelExtractDirectionBackward:
 							return LocalResources.DistributedGeodatabase.Backward;
 					}
 				}
@@ -354,7 +354,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica
 			switch (val)
 			{
 				case 2:
-					return esriRowsType.esriRowsTypeSupportedOnly;
+					return esriRowsType.esriRowsTypeFilter;
 				case 1:
 					return esriRowsType.esriRowsTypeAll;
 				case 0:

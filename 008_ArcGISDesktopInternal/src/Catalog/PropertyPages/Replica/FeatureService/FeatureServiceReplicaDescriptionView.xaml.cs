@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ESRI.ArcGIS.ItemIndex;
 using System.Collections.ObjectModel;

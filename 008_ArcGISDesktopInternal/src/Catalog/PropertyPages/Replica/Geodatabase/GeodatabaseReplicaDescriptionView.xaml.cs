@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ESRI.ArcGIS.ItemIndex;
 using System.Collections.ObjectModel;

@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using ArcGIS.Desktop.Internal.Catalog.DistributedGeodatabase.ManageReplicas.Geodatabase;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Core.Internal.CIM;
+using esriReplicaAccessType = ArcGIS.Desktop.Internal.DesktopService.esriReplicaAccessType;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.Replica.Geodatabase
 {
