@@ -91,7 +91,7 @@ internal static class BackStageOptionsArchiveManager
             }
 
             Settings.Default.DefaultNewAnalysisNetworkDataSourcePath = value;
-            flags |= (int)BackStageEventArgFlags.FilePath;
+            flags |= (int)BackStageEventArgFlags.DefaultNetworkDataSourcePathChanged;
         }
     }
 
@@ -99,7 +99,7 @@ internal static class BackStageOptionsArchiveManager
     /// The stored path keeps environment-variable tokens; this returns them expanded.
     /// </summary>
     internal static string ExpandedDefaultNewAnalysisNetworkDataSourcePath =>
-        SystemPathUtility.ExpandEnvironmentVariablesOfPath(DefaultNewAnalysisNetworkDataSourcePath);
+        Environment.ExpandEnvironmentVariables(DefaultNewAnalysisNetworkDataSourcePath);
 
     internal record SymbolStoreSet(
         IReadOnlyDictionary<PointGraphicType, CIMVectorMarker> LookupVectorMarkers,
@@ -159,7 +159,7 @@ internal static class BackStageOptionsArchiveManager
 
         // Falls back to the default highlight colour, then to RGB 255,255,0 with alpha 100 if map
         // settings are unavailable.
-        if (!HasColor(highlightColor))
+        if (!highlightColor.HasColor())
         {
             highlightColor =
             NetworkAnalysisTransportationModule.MapSettings?.DefaultHighlightColor ??
