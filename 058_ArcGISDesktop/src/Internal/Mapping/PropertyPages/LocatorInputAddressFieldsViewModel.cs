@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Internal.Catalog.DataStoreBrowse;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Threading.Tasks;

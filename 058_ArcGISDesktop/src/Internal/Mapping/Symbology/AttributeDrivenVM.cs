@@ -13,7 +13,6 @@ using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Controls;
-using ArcGIS.Desktop.Internal.Mapping.Extensions;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology

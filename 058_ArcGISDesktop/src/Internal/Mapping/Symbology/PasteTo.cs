@@ -1,15 +1,12 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Core.SymbolStyle;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.GalleryTemplates;
-using ArcGIS.Desktop.Mapping.Symbology.Editing.Templates;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -1,13 +1,11 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Core.SymbolStyle;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 using ArcGIS.Desktop.Internal.Framework.Win32;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping.Properties;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Mapping.Symbology.Editing.Templates;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -4,23 +4,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ArcGIS.Core.Data;
-using ArcGIS.Core.Data.UI;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
-using ArcGIS.Desktop.Internal.Mapping.CommonControls.Layout;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.ClassBreaks;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.DotDensity;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.Events;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.FindSymbol;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.GraduatedSymbols;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.Pickers;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.ProportionalSymbols;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.Stacked;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.UniqueValues;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using Microsoft.Xaml.Behaviors;
-using ArcGIS.Desktop.Internal.Mapping.Symbology.PropertyPages;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {

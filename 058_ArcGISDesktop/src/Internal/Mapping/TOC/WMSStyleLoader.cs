@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Core.UnitFormatting;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Mapping;
