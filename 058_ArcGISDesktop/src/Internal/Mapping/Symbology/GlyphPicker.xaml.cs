@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			ShowMinButton = false;
 			// Restores the saved window position; this needs a handle, so it runs on Loaded rather
 			// than in the constructor.
-			Win32.WindowPlacement.SetPlacement(new WindowInteropHelper(this).Handle, Mapping.Properties.Settings.Default.GlyphPickerPlacement, false);
+			Framework.Win32.WindowPlacement.SetPlacement(new WindowInteropHelper(this).Handle, Mapping.Properties.Settings.Default.GlyphPickerPlacement, false);
 		}
 
 		/// <summary>
@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 			// The placement is read while the handle still exists, during Closing, before the
 			// window is destroyed.
-			settings.GlyphPickerPlacement = Win32.WindowPlacement.GetPlacement(new WindowInteropHelper(this).Handle);
+			settings.GlyphPickerPlacement = Framework.Win32.WindowPlacement.GetPlacement(new WindowInteropHelper(this).Handle);
 			settings.Save();
 		}
 	}

@@ -1,0 +1,15 @@
+using System.Configuration;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Properties
+{
+  internal sealed partial class Settings
+  {
+    /// <summary>Where the glyph picker was last closed (its window placement text).</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string GlyphPickerPlacement
+    {
+      get => (string)this[nameof(GlyphPickerPlacement)];
+      set => this[nameof(GlyphPickerPlacement)] = value;
+    }
+  }
+}
