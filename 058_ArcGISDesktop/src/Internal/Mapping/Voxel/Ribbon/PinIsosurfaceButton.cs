@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Voxel.Ribbon
 			return Task.FromResult((bool?)selectedIsosurfaces.First().GetPropertyValue(VoxelIsosurfaceProperty.IsPinned));
 		}
 
-		protected override void OnUpdate()
+		protected internal override void OnUpdate()
 		{
 			base.OnUpdate();
 
