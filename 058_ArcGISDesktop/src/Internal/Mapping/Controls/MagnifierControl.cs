@@ -15,7 +15,6 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.Win32;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Resources;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Controls
 {
