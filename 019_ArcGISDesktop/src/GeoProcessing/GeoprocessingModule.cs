@@ -71,6 +71,15 @@ namespace ArcGIS.Desktop.GeoProcessing
     }
 
     /// <summary>
+    /// The project's toolboxes; null without a project. The core makes the container from the configuration when the
+    /// project opens, so asking to create it finds the same one.
+    /// </summary>
+    internal static GeoprocessingContainer GetProjectContainer(bool create)
+    {
+      return (ArcGIS.Desktop.Core.Project.Current as IInternalProject)?.GetProjectItemContainer(GeoprocessingProjectItem.ContainerTypeName) as GeoprocessingContainer;
+    }
+
+    /// <summary>
     /// Before a toolbox is written: a toolbox on a cloud drive is checked out (1), or can't be (0, with the drive's
     /// message); any other needs no check-out (-1).
     /// </summary>
