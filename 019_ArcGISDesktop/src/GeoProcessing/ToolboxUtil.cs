@@ -8,7 +8,7 @@ using System.Xml.Linq;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
-  /// <summary>The system toolboxes' helpers: where their caches lie and the thread they are read on.</summary>
+  /// <summary>The toolboxes' helpers: where their caches lie, the thread they are read on, and their loading.</summary>
   internal static class ToolboxUtil
   {
     /// <summary>
@@ -66,6 +66,28 @@ namespace ArcGIS.Desktop.GeoProcessing
         try { return loadToolbox(path); }
         catch { return Array.Empty<ToolInfoViewModel>(); }
       }).ToArray());
+    }
+
+    private static ToolInfoViewModel[] _portal_tools;
+    private static string _portal_tools_url;
+
+    /// <summary>
+    /// The tools of the active portal: the engine reads the portal's address as it reads a toolbox (its tools carry
+    /// web addresses as their paths). None without a portal that the user is signed on to. The list is kept for the
+    /// portal until a refresh is asked for or another portal is active.
+    /// </summary>
+    internal static async Task<ToolInfoViewModel[]> LoadPortalToolsAsync(bool refresh)
+    {
+      var portal = ArcGIS.Desktop.Core.ArcGISPortalManager.Current?.GetActivePortal();
+      if (portal == null || !portal.IsSignedOn())
+        return Array.Empty<ToolInfoViewModel>();
+      var url = portal.PortalUri.ToString();
+      if (!refresh && _portal_tools != null && _portal_tools_url == url)
+        return _portal_tools;
+      var tools = await LoadToolboxAsync(new[] { url });
+      _portal_tools_url = url;
+      _portal_tools = tools;
+      return tools;
     }
 
     /// <summary>The tools of the toolboxes at the paths.</summary>
