@@ -22,6 +22,24 @@ namespace ArcGIS.Core.CIM
   public class CIMBookmark : CIMObject
   {
     internal static Guid CLSID { get; } = new Guid(3346382249u, 16557, 17366, 130, 152, 61, 199, 122, 103, 106, 254);
+
+    /// <summary>The bookmark's name.</summary>
+    public string Name { get; set; }
+
+    /// <summary>The group the bookmark is listed in.</summary>
+    public string GroupName { get; set; }
+
+    /// <summary>The bookmark's description.</summary>
+    public string Description { get; set; }
+
+    /// <summary>The path of the bookmark's picture.</summary>
+    public string ThumbnailImagePath { get; set; }
+
+    /// <summary>The place the bookmark shows: the view's camera.</summary>
+    public CIMViewCamera Camera { get; set; }
+
+    /// <summary>The time the bookmark shows; null for none.</summary>
+    public TimeExtent TimeExtent { get; set; }
   }
 
   /// <summary>A datum transformation a map uses.</summary>

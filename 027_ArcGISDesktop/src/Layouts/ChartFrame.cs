@@ -53,9 +53,9 @@ namespace ArcGIS.Desktop.Layouts
 			if (e == null)
 				return;
 
-			// Only events with no hint, for the same map member and chart name, cause a refresh.
-			// Select and Open events, which this class publishes itself, are ignored here.
-			if (this.MapMemberUri == e.MapMemberUri && this.ChartName == e.ChartName && e.Hint == ChartEventArgs.ChartEventHint.None)
+			// Only changes, for the same map member and chart name, cause a refresh.
+			// Select and show requests, which this class publishes itself, are ignored here.
+			if (this.MapMemberUri == e.MapMemberUri && this.ChartName == e.ChartName && e.Hint == ChartEventArgs.ChartEventHint.Changed)
 			{
 				await RefreshPictureAsync();
 			}
@@ -84,10 +84,9 @@ namespace ArcGIS.Desktop.Layouts
 			if (mapMember == null)
 				return;
 
-			// Only appearance, query filter and definition query changes can alter the charted
+			// Only renderer and definition query changes can alter the charted
 			// data or symbols. Other hints are ignored.
-			if (obj.EventHints.Contains(MapMemberEventHint.Appearance) ||
-				obj.EventHints.Contains(MapMemberEventHint.QueryFilter) ||
+			if (obj.EventHints.Contains(MapMemberEventHint.Renderer) ||
 				obj.EventHints.Contains(MapMemberEventHint.DefinitionQuery))
 			{
 				await RefreshPictureAsync();
@@ -258,7 +257,7 @@ namespace ArcGIS.Desktop.Layouts
 
 			if (chartFrame != null)
 			{
-				ChartEvent.Publish(new ChartEventArgs(chartFrame.MapMemberUri, chartFrame.ChartName, ChartEventArgs.ChartEventHint.Select));
+				ChartEvent.Publish(new ChartEventArgs(chartFrame.MapMemberUri, chartFrame.ChartName, ChartEventArgs.ChartEventHint.RequestSelect));
 			}
 		}
 
@@ -281,7 +280,7 @@ namespace ArcGIS.Desktop.Layouts
 
 			if (chartFrame != null)
 			{
-				ChartEvent.Publish(new ChartEventArgs(chartFrame.MapMemberUri, chartFrame.ChartName, ChartEventArgs.ChartEventHint.Open));
+				ChartEvent.Publish(new ChartEventArgs(chartFrame.MapMemberUri, chartFrame.ChartName, ChartEventArgs.ChartEventHint.RequestShow));
 			}
 		}
 
@@ -447,7 +446,7 @@ namespace ArcGIS.Desktop.Layouts
 				if (layer != null)
 				{
 					CIMDefinition definition = layer.GetDefinition();
-					return definition?.Charts;
+					return (definition as CIMBaseLayer)?.Charts;
 				}
 				return null;
 			}
@@ -477,7 +476,7 @@ namespace ArcGIS.Desktop.Layouts
 				if (standaloneTable != null)
 				{
 					CIMDefinition definition = standaloneTable.GetDefinition();
-					return definition?.Charts;
+					return (definition as CIMStandaloneTable)?.Charts;
 				}
 				return null;
 			}

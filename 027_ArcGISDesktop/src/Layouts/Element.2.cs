@@ -231,7 +231,7 @@ namespace ArcGIS.Desktop.Layouts
 			get
 			{
 				// With no view model in the TOC, the element reads as collapsed.
-				var vm = TOCControlViewModel.FindTOCViewModel(this);
+				var vm = Internal.Layouts.TOC.TOCControlViewModel.FindTOCViewModel(this);
 				if (vm == null)
 					return false;
 				return vm.IsExpanded;
@@ -242,7 +242,7 @@ namespace ArcGIS.Desktop.Layouts
 				// set can still see the old state.
 				ArcGIS.Desktop.Internal.Mapping.Utilities.NonAwaitScheduleUIThread(() =>
 				{
-					var vm = TOCControlViewModel.FindTOCViewModel(this);
+					var vm = Internal.Layouts.TOC.TOCControlViewModel.FindTOCViewModel(this);
 					if (vm != null)
 						vm.IsExpanded = value;
 				} , DispatcherPriority.Normal);

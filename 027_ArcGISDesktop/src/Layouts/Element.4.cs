@@ -86,8 +86,8 @@ public abstract partial class Element : PropertyChangedBase, IEquatable<Element>
             return false;
         }
 
-        // Is leader a polygon style
-        return extentIndicators.All(ei => LeaderType.SolidLine < ei.LeaderType);
+        // Is leader a polygon style (a callout)
+        return extentIndicators.All(ei => LeaderType.LineThroughCenters < ei.LeaderType);
     }
 
     /// <summary>

@@ -547,7 +547,7 @@ namespace ArcGIS.Desktop.Layouts
 
 			Utilities.NonAwaitScheduleUIThread(new System.Action(() =>
 				{
-					ElementEvent.Publish(new ElementEventArgs(ElementEventHint.ElementModified,
+					ElementEvent.Publish(new ElementEventArgs(ElementEventHint.PropertyChanged,
 						view.ElementContainer, new IElement[] { element }));
 				}), DispatcherPriority.Normal);
 		}

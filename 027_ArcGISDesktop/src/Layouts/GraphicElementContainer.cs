@@ -167,7 +167,7 @@ namespace ArcGIS.Desktop.Layouts
 				is_srScreen = map_view.IsScreenCoordinateSystem(geometry.SpatialReference);
 			}
 			// The -1 is passed as is. A null active view makes this call do nothing.
-			view?.ExecuteElementSelectionGeometry(-1, geometry.ToXML(), isWhollyWithin, is_srScreen, is_screen, method);
+			view?.ExecuteElementSelectionGeometry(-1, geometry.ToXml(), isWhollyWithin, is_srScreen, is_screen, method);
 		}
 
 		/// <summary>

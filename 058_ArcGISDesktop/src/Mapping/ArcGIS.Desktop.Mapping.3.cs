@@ -641,8 +641,17 @@ namespace ArcGIS.Desktop.Mapping
         AngledEllipse,
         BezierLine,
         BezierPolygon,
+        /// <summary>The layout's graphic shapes (15 to 22).</summary>
+        Triangle,
+        RoundedRectangle,
+        HalfCircle,
+        Arc,
+        CubicBezier,
+        Freehand,
+        RectangleNoSnapping,
+        PolygonNoSnapping,
         /// <summary>
-        /// The numbers jump from 14 (BezierPolygon) to 28. Every member after this one counts up
+        /// The numbers jump from 22 (PolygonNoSnapping) to 28. Every member after this one counts up
         /// from 28, so GeoSphere3D is 29 and None is 33. Adding a member before None shifts None's
         /// number.
         /// </summary>

@@ -5,7 +5,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A named place of a map: the camera, time and range its definition keeps.</summary>
-  public sealed class Bookmark
+  public sealed partial class Bookmark
   {
     private readonly CIMBookmark _definition;
 

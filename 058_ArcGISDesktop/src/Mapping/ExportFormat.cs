@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Mapping
   [XmlInclude(typeof(AIXFormat)), XmlInclude(typeof(BMPFormat)), XmlInclude(typeof(EMFFormat)), XmlInclude(typeof(EPSFormat)),
    XmlInclude(typeof(GIFFormat)), XmlInclude(typeof(JPEGFormat)), XmlInclude(typeof(PDFFormat)), XmlInclude(typeof(PNGFormat)),
    XmlInclude(typeof(SVGFormat)), XmlInclude(typeof(TGAFormat)), XmlInclude(typeof(TIFFFormat)), XmlInclude(typeof(XLSXFormat))]
-  public abstract class ExportFormat
+  public abstract partial class ExportFormat
   {
     /// <summary>The full path of the file written.</summary>
     public string OutputFileName { get; set; }

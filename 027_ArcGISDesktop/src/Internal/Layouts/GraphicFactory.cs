@@ -109,7 +109,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
 				// The empty third argument means no dynamic "dyn" parameters, unlike the rounded
 				// rectangle and arrow calls. The service answers with a serialized CIMGraphic, or
 				// an empty string on failure.
-				var graph_desc = LayoutsModule.ElementService.CreateShapeGraphic((long)type, geometry.ToXML(), "");
+				var graph_desc = LayoutsModule.ElementService.CreateShapeGraphic((long)type, geometry.ToXml(), "");
 				if (!string.IsNullOrEmpty(graph_desc))
 				{
 					var graph = XmlUtil.DeserializeXMLEx<CIMGraphic>(graph_desc, false);
@@ -164,7 +164,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
 				var xml = "<dyn rounding=\"" + rounding + "\"/>";
 
 				// The rounding parameters only take effect together with shape type 14.
-				var graph_desc = LayoutsModule.ElementService.CreateShapeGraphic(14L, envelope.ToXML(), xml);
+				var graph_desc = LayoutsModule.ElementService.CreateShapeGraphic(14L, envelope.ToXml(), xml);
 				if (!string.IsNullOrEmpty(graph_desc))
 				{
 					var graph = XmlUtil.DeserializeXMLEx<CIMGraphic>(graph_desc, false);
@@ -225,7 +225,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
 				// forms are valid XML. Style paths and keys are inserted without escaping.
 				var xml = "<dyn arrowSize=\"" + arrowSizePts + "\" width=\"" + lineWidthPts + "\" styleName =\"" + style.StylePath + "\" styleKey=\"" + style.Key + "\" isTwoSided=\"" + isTwoSided + "\"/>";
 
-				var graph_desc = LayoutsModule.ElementService.CreateShapeGraphic((long)type, line.ToXML(), xml);
+				var graph_desc = LayoutsModule.ElementService.CreateShapeGraphic((long)type, line.ToXml(), xml);
 				if (!string.IsNullOrEmpty(graph_desc))
 				{
 					var graph = XmlUtil.DeserializeXMLEx<CIMGraphic>(graph_desc, false);
@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
 				// machine's locale.
 				var xml = $"<dyn unitCode=\"{unitCode}\" arrowSize=\"{arrowSizePts}\" width=\"{lineWidthPts}\" styleName=\"{style.StylePath}\" styleKey=\"{style.Key}\" isTwoSided=\"{isTwoSided}\"/>";
 
-				var graph_desc = LayoutsModule.ElementService.CreateShapeGraphic((long)type, line.ToXML(), xml);
+				var graph_desc = LayoutsModule.ElementService.CreateShapeGraphic((long)type, line.ToXml(), xml);
 				if (!string.IsNullOrEmpty(graph_desc))
 				{
 					var graph = XmlUtil.DeserializeXMLEx<CIMGraphic>(graph_desc, false);

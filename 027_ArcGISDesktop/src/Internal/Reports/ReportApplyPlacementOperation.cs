@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.Reports
 					var newPayloads = new ICIMPayload[_attachmentChanges.Count];
 					for (int i = 0; i < _attachmentChanges.Count; i++)
 					{
-						newPayloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(_attachmentChanges[i], CIMPayloadFormat.esriCIMPayloadJson);
+						newPayloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(_attachmentChanges[i], CIMPayloadFormat.JSON);
 					}
 					// Attachment payloads are swapped for all changed elements by name. The old
 					// payloads are queried first, so that Undo can restore them.

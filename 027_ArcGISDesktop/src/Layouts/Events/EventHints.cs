@@ -11,6 +11,20 @@ namespace ArcGIS.Desktop.Layouts.Events
     MapFrameNavigated = 6,
     MapFrameActivated = 7,
     MapFrameDeactivated = 8,
+    /// <summary>The contents of elements were read again (their text, for example).</summary>
+    ContentsInvalidated = 9,
+    /// <summary>An undo or redo changed elements.</summary>
+    UndoRedone = 10,
+    /// <summary>Several properties of elements changed at once.</summary>
+    PropertiesChanged = 11,
+    /// <summary>A map frame's view changed (its extent, camera or map).</summary>
+    MapFrameViewChanged = 12,
+    /// <summary>A map frame's interaction with its view (activation, navigation locks) changed.</summary>
+    MapFrameInteractionChanged = 13,
+    /// <summary>An element being edited in place was drawn again.</summary>
+    ModifiedElementInvalidated = 14,
+    /// <summary>An element being edited in place was updated.</summary>
+    ModifiedElementUpdated = 15,
   }
 
   /// <summary>

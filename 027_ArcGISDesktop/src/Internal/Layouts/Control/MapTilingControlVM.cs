@@ -538,7 +538,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
 
       if (overlap > 0)
       {
-        LinearDisplayUnit unit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(109016, DisplayUnitType.PreferredUnit) as LinearDisplayUnit;
+        LinearDisplayUnit unit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(109016, DisplayUnitType.Page) as LinearDisplayUnit;
         ArcGIS.Core.Internal.CIM.LinearUnit im = unit != null ? unit.LinearUnit : null;
         if (im != null)
         {
@@ -741,7 +741,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
       // With no layout or no linear display unit, the result is a single tile with no areas.
       if (layout == null)
         return new CalculatedTiles(1, 1, null, null);
-      LinearDisplayUnit unit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(109016, DisplayUnitType.PreferredUnit) as LinearDisplayUnit;
+      LinearDisplayUnit unit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(109016, DisplayUnitType.Page) as LinearDisplayUnit;
       ArcGIS.Core.Internal.CIM.LinearUnit im = unit != null ? unit.LinearUnit : null;
       if (im == null)
         return new CalculatedTiles(1, 1, null, null);

@@ -215,8 +215,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
 
         var oldUnits = _units;
         _units = SelectedPageUnit.LinearUnit;
-        SelectedUnitAttributes.Units = SelectedUnitAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(_units.WKID, DisplayUnitType.Default);
-        SelectedMarginAttributes.Units = SelectedMarginAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(_units.WKID, DisplayUnitType.Default);
+        SelectedUnitAttributes.Units = SelectedUnitAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(_units.WKID, DisplayUnitType.Page);
+        SelectedMarginAttributes.Units = SelectedMarginAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(_units.WKID, DisplayUnitType.Page);
         // Width and height are converted from the old unit to the new one before matching. For
         // example, 8.5 x 11 in becomes 215.9 x 279.4 mm, which is then searched among the
         // millimeter entries.
@@ -363,7 +363,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
         if (_selectedPageUnit == null)
           return _selectedUnitAttributes;
 
-        _selectedUnitAttributes.Units = _selectedUnitAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(_selectedPageUnit.LinearUnit.WKID, DisplayUnitType.Default);
+        _selectedUnitAttributes.Units = _selectedUnitAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(_selectedPageUnit.LinearUnit.WKID, DisplayUnitType.Page);
         switch (_selectedPageUnit.LinearUnit.WKID)
         {
           // The ranges are roughly equivalent across units: 1 to 3600 in equals 72 to 259200 pt,
@@ -403,7 +403,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
         if (_selectedPageUnit == null)
           return _selectedMarginAttributes;
 
-        _selectedMarginAttributes.Units = _selectedMarginAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(_selectedPageUnit.LinearUnit.WKID, DisplayUnitType.Default);
+        _selectedMarginAttributes.Units = _selectedMarginAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(_selectedPageUnit.LinearUnit.WKID, DisplayUnitType.Page);
         switch (_selectedPageUnit.LinearUnit.WKID)
         {
           // Inch and centimeter step by 0.1, millimeter and point by 1. Unlisted codes keep the

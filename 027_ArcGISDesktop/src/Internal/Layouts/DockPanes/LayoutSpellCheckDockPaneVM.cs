@@ -93,8 +93,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
     {
       switch (args?.Hint)
       {
-        case ElementEventHint.Added:
-        case ElementEventHint.Deleted:
+        case ElementEventHint.ElementAdded:
+        case ElementEventHint.ElementRemoved:
         case ElementEventHint.ContentsInvalidated:
           if (args?.Elements?.OfType<Element>().Where(e => Element.IsTextElement(e)).Any() == true)
           {

@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 					var indexes = new int[_cimElements.Length];
 					for (int i = 0; i < _cimElements.Length; ++i)
 					{
-						elementPayloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(_cimElements[i], CIMPayloadFormat.JsonRaw);
+						elementPayloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(_cimElements[i], CIMPayloadFormat.JSON);
 						// A negative index is passed unchanged to every element; otherwise
 						// elements go at consecutive positions, e.g. _insertIndex 3 with three
 						// elements gives 3, 4, 5.
@@ -149,7 +149,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 					var graphicPayloads = new ICIMPayload[_cimGraphics.Length];
 					for (int i = 0; i < _cimGraphics.Length; ++i)
 					{
-						graphicPayloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(_cimGraphics[i], CIMPayloadFormat.JsonRaw);
+						graphicPayloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(_cimGraphics[i], CIMPayloadFormat.JSON);
 					}
 					ICIMPayload[] customPropertyPayloads = null;
 					// Custom properties are sent only when there is exactly one entry per graphic;
@@ -159,7 +159,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 						customPropertyPayloads = new ICIMPayload[_customProperties.Length];
 						for (int i = 0; i < _customProperties.Length; i++)
 						{
-							customPropertyPayloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.SerializeArray(_customProperties[i], CIMPayloadFormat.JsonRaw);
+							customPropertyPayloads[i] = LayoutsModule.InternalCoreModule.CIMPayloadUtil.SerializeArray(_customProperties[i], CIMPayloadFormat.JSON);
 						}
 					}
 					// Overwrites any names from the element branch; each constructor sets only one

@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
   {
     public NewUSNGMeterReferenceGuideTool() 
       : base(Topographic.LocalResources.TopographicRes.USNationalGridReferenceGuide,
-             MapProductSpecType.USNG,
+             MapProductSpecType.USTOPO,
              SketchGeometryType.Rectangle,
              LayoutElementType.MeterReferenceGuide,
              "/ArcGIS.Desktop.Resources;component/Images/crosshair.cur", 

@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		{
 			// Acts only when the context hit was a segment. Any other hit part leaves the sketch
 			// unchanged.
-			if (EditVerticesTool.ContextPartType != GeometryHitPartType.Segment)
+			if (EditVerticesTool.ContextPartType != GeometryHitPartType.Boundary)
 			{
 				return;
 			}

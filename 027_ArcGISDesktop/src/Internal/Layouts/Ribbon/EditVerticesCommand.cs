@@ -366,7 +366,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			{
 				case GeometryHitPartType.Vertex:
 					return new Tuple<string, string>(VertexMenuID, "");
-				case GeometryHitPartType.Segment:
+				case GeometryHitPartType.Boundary:
 					return new Tuple<string, string>(SegmentMenuID, "");
 				default:
 					// A click off the sketch falls back to the general layout context menu.
@@ -549,7 +549,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		protected override async void OnClick()
 		{
 			// Adding a vertex only makes sense when the menu was opened over a segment.
-			if (EditVerticesTool.ContextPartType != GeometryHitPartType.Segment)
+			if (EditVerticesTool.ContextPartType != GeometryHitPartType.Boundary)
 			{
 				return;
 			}

@@ -89,7 +89,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         case ArcGIS.Desktop.Layouts.Events.ElementEventHint.PropertyChanged:
         case ArcGIS.Desktop.Layouts.Events.ElementEventHint.StyleChanged:
         // Property and size changes can also alter the text size, so they trigger a refresh too.
-        case ArcGIS.Desktop.Layouts.Events.ElementEventHint.Resized:
+        case ArcGIS.Desktop.Layouts.Events.ElementEventHint.PlacementChanged:
           Refresh(args?.Elements);
           break;
       }

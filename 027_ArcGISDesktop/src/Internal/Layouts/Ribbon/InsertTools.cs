@@ -56,21 +56,21 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
     {
 
         public NewBezierCurveTool()
-            : base(SketchGeometryType.BezierCurveWithStartPoints, LayoutElementType.BezierCurve, "/ArcGIS.Desktop.Resources;component/Cursors/InsertCurve.cur")
+            : base(SketchGeometryType.BezierLine, LayoutElementType.BezierCurve, "/ArcGIS.Desktop.Resources;component/Cursors/InsertCurve.cur")
         { }
     }
     internal class NewOneSidedCurvedArrowTool : NewElementToolBase
     {
 
         public NewOneSidedCurvedArrowTool()
-            : base(SketchGeometryType.BezierCurveWithStartPoints, LayoutElementType.OneSidedCurvedArrow, "/ArcGIS.Desktop.Resources;component/Cursors/InsertCurve.cur")
+            : base(SketchGeometryType.BezierLine, LayoutElementType.OneSidedCurvedArrow, "/ArcGIS.Desktop.Resources;component/Cursors/InsertCurve.cur")
         { }
     }
     internal class NewTwoSidedCurvedArrowTool : NewElementToolBase
     {
 
         public NewTwoSidedCurvedArrowTool()
-            : base(SketchGeometryType.BezierCurveWithStartPoints, LayoutElementType.TwoSidedCurvedArrow, "/ArcGIS.Desktop.Resources;component/Cursors/InsertCurve.cur")
+            : base(SketchGeometryType.BezierLine, LayoutElementType.TwoSidedCurvedArrow, "/ArcGIS.Desktop.Resources;component/Cursors/InsertCurve.cur")
         { }
     }
     internal class NewOpenLassoTool : NewElementToolBase

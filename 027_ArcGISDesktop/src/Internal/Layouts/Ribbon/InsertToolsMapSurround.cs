@@ -440,14 +440,14 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
     internal class NewTLMMeterReferenceGuideTool : NewMeterReferenceGuideToolBase
     {
         public NewTLMMeterReferenceGuideTool()
-            : base(Properties.Resources.TMMeterReferenceGuide, MapProductSpecType.TopographicProductionMap, SketchGeometryType.Rectangle, LayoutElementType.MeterReferenceGuide, "/ArcGIS.Desktop.Resources;component/Images/crosshair.cur", new[] { LicenseCode.TopographicMapping, LicenseCode.Defense })
+            : base(Properties.Resources.TMMeterReferenceGuide, MapProductSpecType.TLM, SketchGeometryType.Rectangle, LayoutElementType.MeterReferenceGuide, "/ArcGIS.Desktop.Resources;component/Images/crosshair.cur", new[] { LicenseCode.TopographicMapping, LicenseCode.Defense })
         { }
     }
 
     internal class NewICMMeterReferenceGuideTool : NewMeterReferenceGuideToolBase
     {
         public NewICMMeterReferenceGuideTool()
-            : base(Properties.Resources.ICMMeterReferenceGuide, MapProductSpecType.ImageryProductionMap, SketchGeometryType.Rectangle, LayoutElementType.MeterReferenceGuide, "/ArcGIS.Desktop.Resources;component/Images/crosshair.cur", new[] { LicenseCode.TopographicMapping, LicenseCode.Defense })
+            : base(Properties.Resources.ICMMeterReferenceGuide, MapProductSpecType.ICM, SketchGeometryType.Rectangle, LayoutElementType.MeterReferenceGuide, "/ArcGIS.Desktop.Resources;component/Images/crosshair.cur", new[] { LicenseCode.TopographicMapping, LicenseCode.Defense })
         { }
     }
 }

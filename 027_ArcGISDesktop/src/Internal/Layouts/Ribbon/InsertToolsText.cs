@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
     internal class NewSplinedTextTool : NewTextToolBase
     {
         public NewSplinedTextTool()
-            : base(SketchGeometryType.BezierCurveWithStartPoints, LayoutElementType.SplinedText, "/ArcGIS.Desktop.Resources;component/Cursors/InsertCurveText.cur")
+            : base(SketchGeometryType.BezierLine, LayoutElementType.SplinedText, "/ArcGIS.Desktop.Resources;component/Cursors/InsertCurveText.cur")
         {
         }
     }

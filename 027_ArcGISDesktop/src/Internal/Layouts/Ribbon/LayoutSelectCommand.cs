@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
   {
     public LayoutSelectTool() : base()
     {
-      _selectionType = SelectionType.Geometry;
+      _selectionType = SelectionType.ElementSelection;
       _sketchType = SketchGeometryType.Rectangle;
       base.InitContextMenu("esri_layouts_layoutContextMenu", string.Empty, LayoutsModule.ContextMenuSelector);
       _cursorFile = @"/ArcGIS.Desktop.Resources;component/Cursors/LayoutRectangleSelectTool32.cur";
@@ -179,7 +179,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
   {
     private LayoutSelectByPolygonTool() : base()
     {
-      _selectionType = SelectionType.Geometry;
+      _selectionType = SelectionType.ElementSelection;
       _sketchType = SketchGeometryType.Polygon;
       _cursorFile = @"/ArcGIS.Desktop.Resources;component/Cursors/LayoutPolygonSelectTool32.cur";
     }
@@ -189,7 +189,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
   {
     private LayoutSelectByCircleTool() : base()
     {
-      _selectionType = SelectionType.Geometry;
+      _selectionType = SelectionType.ElementSelection;
       _sketchType = SketchGeometryType.Circle;
       _cursorFile = @"/ArcGIS.Desktop.Resources;component/Cursors/LayoutCircleSelectTool32.cur";
     }
@@ -199,7 +199,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
   {
     private LayoutSelectByLassoTool() : base()
     {
-      _selectionType = SelectionType.Geometry;
+      _selectionType = SelectionType.ElementSelection;
       _sketchType = SketchGeometryType.Lasso;
       _cursorFile = @"/ArcGIS.Desktop.Resources;component/Cursors/LayoutLassoSelectTool32.cur";
     }
@@ -209,7 +209,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
   {
     private LayoutSelectByLineTool() : base()
     {
-      _selectionType = SelectionType.Geometry;
+      _selectionType = SelectionType.ElementSelection;
       _sketchType = SketchGeometryType.Line;
       _cursorFile = @"/ArcGIS.Desktop.Resources;component/Cursors/LayoutLineSelectTool32.cur";
     }

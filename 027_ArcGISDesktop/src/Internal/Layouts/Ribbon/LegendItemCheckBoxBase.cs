@@ -125,9 +125,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
                 cloneCimLegend.Items[selIdx].NewColumn = !cloneCimLegend.Items[selIdx].NewColumn;
                 break;
               case LegendItemToggle.KeepTogether:
-                // Turning keep-together on always sets All, whatever option the item had before it
+                // Turning keep-together on always sets Groups, whatever option the item had before it
                 // was set to None.
-                cloneCimLegend.Items[selIdx].KeepTogetherOption = (cloneCimLegend.Items[selIdx].KeepTogetherOption == LegendKeepTogetherOption.None) ? LegendKeepTogetherOption.All : LegendKeepTogetherOption.None;
+                cloneCimLegend.Items[selIdx].KeepTogetherOption = (cloneCimLegend.Items[selIdx].KeepTogetherOption == LegendKeepTogetherOption.None) ? LegendKeepTogetherOption.Groups : LegendKeepTogetherOption.None;
                 break;
             }
           }

@@ -269,8 +269,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		{
 			switch (args?.Hint)
 			{
-				case ElementEventHint.Added:
-				case ElementEventHint.Removed:
+				case ElementEventHint.ElementAdded:
+				case ElementEventHint.ElementRemoved:
 					await this.RefreshAsync();
 					break;
 			}

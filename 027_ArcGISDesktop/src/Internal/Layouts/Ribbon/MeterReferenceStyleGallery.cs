@@ -421,14 +421,14 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
     internal class MapGridStyleGallery : ArcGIS.Desktop.Internal.Layouts.Ribbon.LayoutStyleGalleryBase
     {
         private Dictionary<int, StyleItemInternal> _restoreItems = new Dictionary<int, StyleItemInternal>();
-        public MapGridStyleGallery() : base(StyleItemType.MapGrid, true, "", false, true, false)
+        public MapGridStyleGallery() : base(StyleItemType.MapGridSymbol, true, "", false, true, false)
         {
             _staticImage = true;
             _patchSize = 170;
             _selectOnRefresh = false;
         }
 
-        public MapGridStyleGallery(bool isInLine) : base(StyleItemType.MapGrid, false, "", isInLine, false, false)
+        public MapGridStyleGallery(bool isInLine) : base(StyleItemType.MapGridSymbol, false, "", isInLine, false, false)
         {
             _patchSize = 170;
             _selectOnRefresh = false;
@@ -589,7 +589,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
                 return false;
             if (lvi.DefaultMapFrame.ViewingMode != MapViewingMode.Map)
                 return false;
-            return (!_isInLine || Element.IsShapeStyleEnabled(StyleItemType.MapGrid));
+            return (!_isInLine || Element.IsShapeStyleEnabled(StyleItemType.MapGridSymbol));
         }
 
         /// <summary>

@@ -304,7 +304,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
             switch (_sketchType)
             {
                 case SketchGeometryType.Point:
-                case SketchGeometryType.MultiPoint:
+                case SketchGeometryType.Multipoint:
                     if (active)
                         ArcGISDefaultPointSymbolChangedEvents.Subscribe(OnDefaultStyleChanged);
                     else

@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Styles
   {
     internal override Type ObjectType => Type.GetType("CIMMapGrid");
 
-    internal override StyleItemType StyleItemType => StyleItemType.MapGrid;
+    internal override StyleItemType StyleItemType => StyleItemType.MapGridSymbol;
 
     /// <summary>
     /// Grid lines are read only from measured grids, graticules and reference grids; other grids

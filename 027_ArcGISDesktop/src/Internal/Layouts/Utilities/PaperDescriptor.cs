@@ -73,7 +73,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       }
       
       var env = Core.DisplayUnitEnvironment.GetEnvironment;
-      symbol = env.GetDisplayUnit(units.WKID, Core.DisplayUnitType.PageUnit)?.AbbreviationName;
+      symbol = env.GetDisplayUnit(units.WKID, Core.DisplayUnitType.Page)?.AbbreviationName;
 
       // Units with no page display unit or abbreviation get an empty description instead of a
       // malformed one.

@@ -261,13 +261,13 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 		private FieldSortInfo GetSortInfo(bool ascending, bool isCaseSensitive)
 		{
 			if (ascending && isCaseSensitive)
-				return FieldSortInfo.AscendingCaseSensitive;
+				return FieldSortInfo.AscCase;
 			else if (ascending && !isCaseSensitive)
-				return FieldSortInfo.AscendingCaseInsensitive;
+				return FieldSortInfo.Asc;
 			else if (!ascending && isCaseSensitive)
-				return FieldSortInfo.DescendingCaseSensitive;
+				return FieldSortInfo.DescCase;
 			else if (!ascending && !isCaseSensitive)
-				return FieldSortInfo.DescendingCaseInsensitive;
+				return FieldSortInfo.Desc;
 			return FieldSortInfo.None;
 		}
 

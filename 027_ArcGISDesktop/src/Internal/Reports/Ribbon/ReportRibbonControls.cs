@@ -484,11 +484,11 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
       if (orderString == ReportRes.WizardReportSortAscending)
         return FieldSortInfo.Ascending;
       if (orderString == ReportRes.WizardReportSortAscendingCase)
-        return FieldSortInfo.AscendingCaseSensative;
+        return FieldSortInfo.AscCase;
       if (orderString == ReportRes.WizardReportSortDescending)
         return FieldSortInfo.Descending;
       if (orderString == ReportRes.WizardReportSortDescendingCase)
-        return FieldSortInfo.DescendingCaseSensative;
+        return FieldSortInfo.DescCase;
 
       // Text that matches no item maps to None.
       return FieldSortInfo.None;

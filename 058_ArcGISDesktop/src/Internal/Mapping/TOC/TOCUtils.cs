@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Mapping.TOC
 {
   /// <summary>What the contents tree's nodes share: the node made for each kind of map member, and their automation ids.</summary>
-  internal static class TOCUtils
+  internal static partial class TOCUtils
   {
     /// <summary>The automation id of a node: its kind and its name.</summary>
     internal static string FormatAutomationID(string typeName, string name)

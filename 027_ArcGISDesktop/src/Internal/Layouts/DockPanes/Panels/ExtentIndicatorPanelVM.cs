@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
       DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(
         109016,
-        DisplayUnitType.Convertible);
+        DisplayUnitType.Page);
       var unit = DisplayUnitEnvironment.GetEnvironment.DefaultSymbol2DUnit;
 
       // Map series refreshes change which options are enabled, so the panel listens for them.
@@ -158,7 +158,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
     /// <summary>
     /// Runs after every load and every map series refresh. When the selected frame draws its own
-    /// extent and also drives the map series, the shape type is forced to EnvelopesOnly and its
+    /// extent and also drives the map series, the shape type is forced to Rectangle and its
     /// editor is disabled. In every other case the editor is left enabled.
     /// </summary>
     private async void ValidateSelfReference(bool doCommit = true)
@@ -167,11 +167,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       if (_sourceMapFrame == (_elements?.FirstOrDefault() as MapFrame)?.Name
           && IsMapSeriesMapFrame)
       {
-          // Commit only when the value actually changes. A frame already set to EnvelopesOnly
+          // Commit only when the value actually changes. A frame already set to Rectangle
           // costs no edit operation.
-          if (_shapeType != ExtentIndicatorType.EnvelopesOnly)
+          if (_shapeType != ExtentIndicatorType.Rectangle)
           {
-            _shapeType = ExtentIndicatorType.EnvelopesOnly;
+            _shapeType = ExtentIndicatorType.Rectangle;
             NotifyPropertyChanged("ShapeType");
             // Query passes false because it has only read the values, so nothing needs saving. A
             // map series refresh passes true, so the forced shape type is stored.
@@ -231,14 +231,14 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         return Task.FromResult(0);
 
       // This entry stands for whichever frame drives the series, not a frame name. It is replaced
-      // by the series frame's actual name, and the shape type is locked to EnvelopesOnly in the
+      // by the series frame's actual name, and the shape type is locked to Rectangle in the
       // same commit.
       if (value == Resources.MapSeriesMapFrame)
       {
         //extent indicator options are locked - in addition to setting sourcemapframe to source frame name,
-        //  we're also forcing extentindicatortype to EnvelopesOnly
+        //  we're also forcing extentindicatortype to Rectangle
         WriteValue<string>("SourceMapFrame", (_container as Layout)?.MapSeries.MapFrame?.Name);
-        WriteValue<ExtentIndicatorType>("ExtentIndicatorType", ExtentIndicatorType.EnvelopesOnly);
+        WriteValue<ExtentIndicatorType>("ExtentIndicatorType", ExtentIndicatorType.Rectangle);
       }
       else
         WriteValue<string>("SourceMapFrame", value);

@@ -553,8 +553,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         guideSortItems.Sort((si1, si2) => si1.order.CompareTo(si2.order));
         foreach (var guideSortItem in guideSortItems)
         {
-          var sortType = (guideSortItem.info == FieldSortInfo.CaseInsensitiveAscend) || (guideSortItem.info == FieldSortInfo.CaseSensitiveAscend);
-          var caseSensitive = (guideSortItem.info == FieldSortInfo.CaseSensitiveAscend) || (guideSortItem.info == FieldSortInfo.CaseSensitiveDescend);
+          var sortType = (guideSortItem.info == FieldSortInfo.Asc) || (guideSortItem.info == FieldSortInfo.AscCase);
+          var caseSensitive = (guideSortItem.info == FieldSortInfo.AscCase) || (guideSortItem.info == FieldSortInfo.DescCase);
           tmpSortFieldItems.Add(new FeatureGuideSortFieldItem(guideSortItem.name, guideSortItem.alias, sortType, caseSensitive, this));
         }
       }
@@ -629,13 +629,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           {
             //true/false = asc/desc; true/false = respect/ignore case
             if (item.Ascending && item.IsCaseSensitive)
-              ctf.SortInfo = FieldSortInfo.CaseSensitiveAscend;
+              ctf.SortInfo = FieldSortInfo.AscCase;
             else if (item.Ascending && !item.IsCaseSensitive)
-              ctf.SortInfo = FieldSortInfo.CaseInsensitiveAscend;
+              ctf.SortInfo = FieldSortInfo.Asc;
             else if (!item.Ascending && item.IsCaseSensitive)
-              ctf.SortInfo = FieldSortInfo.CaseSensitiveDescend;
+              ctf.SortInfo = FieldSortInfo.DescCase;
             else if (!item.Ascending && !item.IsCaseSensitive)
-              ctf.SortInfo = FieldSortInfo.CaseInsensitiveDescend;
+              ctf.SortInfo = FieldSortInfo.Desc;
 
             ctf.SortOrder = order++;
           }
@@ -881,7 +881,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       if (featureLayer == null)
         return false;
 
-      if (featureLayer.ConnectionStatus == ArcGIS.Desktop.Mapping.ConnectionStatus.BrokenNoPath)
+      if (featureLayer.ConnectionStatus == ArcGIS.Desktop.Mapping.ConnectionStatus.Broken)
         return false;
 
       //At least one field is supposed to be selected
@@ -998,7 +998,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       if (featureLayer == null)
         return false;
 
-      if (featureLayer.ConnectionStatus == ArcGIS.Desktop.Mapping.ConnectionStatus.BrokenNoPath)
+      if (featureLayer.ConnectionStatus == ArcGIS.Desktop.Mapping.ConnectionStatus.Broken)
         return false;
 
       return true;

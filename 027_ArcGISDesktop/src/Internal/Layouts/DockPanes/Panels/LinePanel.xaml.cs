@@ -254,7 +254,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           NotifyPropertyChanged("IsNewColumnEnabled");
 
           // When there is no common value, it falls back to "not kept together".
-          _keepTogetherOption = InitialValue<LegendKeepTogetherOption?>("KeepTogetherOption", LegendKeepTogetherOption.NoGroupKeepTogether);
+          _keepTogetherOption = InitialValue<LegendKeepTogetherOption?>("KeepTogetherOption", LegendKeepTogetherOption.None);
 
           NotifyPropertyChanged("KeepTogetherOption");
           NotifyPropertyChanged("KeepTogether");
@@ -602,13 +602,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
     public bool? KeepTogether
     {
-      // Null (mixed) counts as kept together, because only the explicit NoGroupKeepTogether value
+      // Null (mixed) counts as kept together, because only the explicit None value
       // reads as false.
-      get => _keepTogetherOption != LegendKeepTogetherOption.NoGroupKeepTogether;
+      get => _keepTogetherOption != LegendKeepTogetherOption.None;
       set
       {
-        // Both false and null map to NoGroupKeepTogether.
-        KeepTogetherOption = value is true ? LegendKeepTogetherOption.GroupKeepTogetherAsync : LegendKeepTogetherOption.NoGroupKeepTogether;
+        // Both false and null map to None.
+        KeepTogetherOption = value is true ? LegendKeepTogetherOption.Groups : LegendKeepTogetherOption.None;
       }
     }
 

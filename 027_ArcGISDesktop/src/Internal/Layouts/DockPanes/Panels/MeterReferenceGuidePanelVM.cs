@@ -30,10 +30,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 		{
 			base.Create();
 
-			_typeItems.Add(new MeterReferenceTypeItem(MapProductSpecType.TopographicMaps));
-			_typeItems.Add(new MeterReferenceTypeItem(MapProductSpecType.ImageCityMaps));
+			_typeItems.Add(new MeterReferenceTypeItem(MapProductSpecType.TLM));
+			_typeItems.Add(new MeterReferenceTypeItem(MapProductSpecType.ICM));
 			_typeItems.Add(new MeterReferenceTypeItem(MapProductSpecType.JointOperationGraphics));
-			_typeItems.Add(new MeterReferenceTypeItem(MapProductSpecType.USTopographicMaps));
+			_typeItems.Add(new MeterReferenceTypeItem(MapProductSpecType.USTOPO));
 
 			NotifyPropertyChanged(() => TypeItems);
 
@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			_mapFrameName = InitialValue("MapFrame", string.Empty);
 			NotifyPropertyChanged(() => MapFrameName);
 
-			var specType = InitialValue("ProductSpecification", MapProductSpecType.TopographicMaps);
+			var specType = InitialValue("ProductSpecification", MapProductSpecType.TLM);
 			// Null when the stored specification is not one of the four listed types, and
 			// TypeToolTip then returns an empty string.
 			_typeItem = _typeItems.Where(item => item.ProductSpecification == specType).FirstOrDefault();
@@ -239,13 +239,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				{
 					switch (_typeItem.ProductSpecification)
 					{
-						case MapProductSpecType.TopographicMaps:
+						case MapProductSpecType.TLM:
 							return Resources.TopographicMaps;
-						case MapProductSpecType.ImageCityMaps:
+						case MapProductSpecType.ICM:
 							return Resources.ImageCityMaps;
 						case MapProductSpecType.JointOperationGraphics:
 							return Resources.JointOperationGraphics;
-						case MapProductSpecType.USTopographicMaps:
+						case MapProductSpecType.USTOPO:
 							return TopographicRes.USTopographicMaps;
 					}
 				}

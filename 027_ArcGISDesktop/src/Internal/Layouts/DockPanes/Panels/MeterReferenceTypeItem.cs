@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				// US topographic products use the US National Grid icon; all others share the
 				// generic metre-reference icon.
-				if (ProductSpecification == MapProductSpecType.USTopographic)
+				if (ProductSpecification == MapProductSpecType.USTOPO)
 					Thumbnail = Application.Current.Resources["USNationalGridReference16"] as ImageSource;
 				else
 					Thumbnail = Application.Current.Resources["MeterReference16"] as ImageSource;
@@ -32,16 +32,16 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			// Types not listed leave Caption null.
 			switch (type)
 			{
-				case MapProductSpecType.Topographic:
+				case MapProductSpecType.TLM:
 					Caption = Properties.Resources.TopographicMaps;
 					break;
-				case MapProductSpecType.ImageCity:
+				case MapProductSpecType.ICM:
 					Caption = Properties.Resources.ImageCityMaps;
 					break;
 				case MapProductSpecType.JointOperationGraphics:
 					Caption = Properties.Resources.JointOperationGraphics;
 					break;
-				case MapProductSpecType.USTopographic:
+				case MapProductSpecType.USTOPO:
 					Caption = Topographic.LocalResources.TopographicRes.USTopographicMaps;
 					break;
 			}
@@ -76,7 +76,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				// needs its own licence and the rest need the military licence.
 				if (LicenseUtil.IsLicensed(LicenseCode.TopographicMapping))
 					return true;
-				else if (ProductSpecification == MapProductSpecType.USTopographic)
+				else if (ProductSpecification == MapProductSpecType.USTOPO)
 					return LicenseUtil.IsLicensed(LicenseCode.USTopographicMapping);
 				else
 					return LicenseUtil.IsLicensed(LicenseCode.MilitaryTopographicMapping);
@@ -89,13 +89,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				switch (ProductSpecification)
 				{
-					case MapProductSpecType.Topographic:
+					case MapProductSpecType.TLM:
 						return Properties.Resources.TopographicMaps;
-					case MapProductSpecType.ImageCity:
+					case MapProductSpecType.ICM:
 						return Properties.Resources.ImageCityMaps;
 					case MapProductSpecType.JointOperationGraphics:
 						return Properties.Resources.JointOperationGraphics;
-					case MapProductSpecType.USTopographic:
+					case MapProductSpecType.USTOPO:
 						return Topographic.LocalResources.TopographicRes.USTopographicMaps;
 				}
 				return string.Empty;

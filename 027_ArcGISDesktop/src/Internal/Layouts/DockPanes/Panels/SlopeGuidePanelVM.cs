@@ -337,8 +337,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           _contourInvervalAttributes.Type = DoubleEditType.Integer;
           // The same unit code is used for both the stored units and the display units, so no
           // conversion is applied.
-          _contourInvervalAttributes.Units = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(9001, DisplayUnitType.Base);
-          _contourInvervalAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(9001, DisplayUnitType.Base);
+          _contourInvervalAttributes.Units = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(9001, DisplayUnitType.Linear);
+          _contourInvervalAttributes.DisplayUnits = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(9001, DisplayUnitType.Linear);
           _contourInvervalAttributes.Increment = 1;
           _contourInvervalAttributes.Minimum = 1;
           _contourInvervalAttributes.Maximum = 200;

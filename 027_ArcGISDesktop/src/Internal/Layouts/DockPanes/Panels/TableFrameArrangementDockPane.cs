@@ -502,7 +502,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       var lstSortFields = new List<SortInfo>();
       foreach (CIMTableField f in ctf.Fields)
       {
-        if (f.SortInfo != FieldSortInfo.OnlyShowWhenMatchesQuery && 0 <= f.SortOrder)
+        if (f.SortInfo != FieldSortInfo.None && 0 <= f.SortOrder)
           lstSortFields.Add(new SortInfo()
           {
             name = f.Name,
@@ -522,10 +522,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         foreach (var f in lstSortFields)
         {
           // Each FieldSortInfo value is split into two flags. For example,
-          // SortDescendingCaseSensitive gives ascending false and case-sensitive true.
+          // DescCase gives ascending false and case-sensitive true.
           // CommitSortFields joins them back into the same four values.
-          bool ascending = (f.info == FieldSortInfo.SortAscending || f.info == FieldSortInfo.SortAscendingCaseSensitive);
-          bool isCaseSensitive = (f.info == FieldSortInfo.SortAscendingCaseSensitive || f.info == FieldSortInfo.SortDescendingCaseSensitive);
+          bool ascending = (f.info == FieldSortInfo.Asc || f.info == FieldSortInfo.AscCase);
+          bool isCaseSensitive = (f.info == FieldSortInfo.AscCase || f.info == FieldSortInfo.DescCase);
           fields.Add(new SortFieldItem(f.name, f.alias, ascending, isCaseSensitive, this));
         }
       }
@@ -564,7 +564,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
           foreach (var cimField in cimTableFrame.Fields)
           {
             var f = (CIMTableField)cimField;
-            f.SortInfo = FieldSortInfo.OnlyShowWhenMatchesQuery;
+            f.SortInfo = FieldSortInfo.None;
             f.SortOrder = -1;
           }
 
@@ -588,13 +588,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
               if (f != null)
               {
                 if (item.Ascending && item.IsCaseSensitive)
-                  ((CIMTableField)f).SortInfo = FieldSortInfo.SortAscendingCaseSensitive;
+                  ((CIMTableField)f).SortInfo = FieldSortInfo.AscCase;
                 else if (item.Ascending && !item.IsCaseSensitive)
-                  ((CIMTableField)f).SortInfo = FieldSortInfo.SortAscending;
+                  ((CIMTableField)f).SortInfo = FieldSortInfo.Asc;
                 else if (!item.Ascending && item.IsCaseSensitive)
-                  ((CIMTableField)f).SortInfo = FieldSortInfo.SortDescendingCaseSensitive;
+                  ((CIMTableField)f).SortInfo = FieldSortInfo.DescCase;
                 else if (!item.Ascending && !item.IsCaseSensitive)
-                  ((CIMTableField)f).SortInfo = FieldSortInfo.SortDescending;
+                  ((CIMTableField)f).SortInfo = FieldSortInfo.Desc;
 
                 ((CIMTableField)f).SortOrder = sortOrder++;
               }
