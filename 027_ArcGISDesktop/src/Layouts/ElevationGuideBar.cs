@@ -31,5 +31,13 @@ namespace ArcGIS.Desktop.Layouts
     }
 
     protected override StyleItemType GetStyleType() => StyleItemType.MapSurround;
+
+    /// <summary>The guide bar's icon (16 or 32 pixels), the map surround's where it has none.</summary>
+    internal static System.Windows.Media.ImageSource ImageUriPath(bool useSmall = false)
+    {
+      var size = useSmall ? "16" : "32";
+      return System.Windows.Application.Current.Resources["ElevationGuideBar" + size] as System.Windows.Media.ImageSource
+        ?? System.Windows.Application.Current.Resources["MapSurround" + size] as System.Windows.Media.ImageSource;
+    }
   }
 }

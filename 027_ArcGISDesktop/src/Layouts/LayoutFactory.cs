@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.Layouts
             Layout layout = null;
             try
             {
-                int projectID = Core.InternalProjectExtensions.GetID(Project.Current);
+                int projectID = Project.Current.GetID();
                 LayoutsModule.ValidateContainer();
                 LayoutsModule lytMod = LayoutsModule.Current;
 

@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
     {
       ShowSelectionSymbologyIndexFeatures = true;
       PageRangeStr = string.Empty;
-      ExportPageOptions = ExportPageOptions.CurrentPage;
+      ExportPageOptions = ExportPageOptions.ExportCurrentPageOnly;
       ExportFileOptions = ExportFileOptions.ExportAsSinglePDF;
       MapSeriesEnabled = false;
     }
@@ -179,7 +179,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
                 ddpInfo.ExportPageOptions = settings.PageOptions;
                 // The selection symbology flag is only copied for the selected index features
                 // option; otherwise it keeps its default of true.
-                if (ddpInfo.ExportPageOptions == ExportPageOptions.SelectedIndexFeatures)
+                if (ddpInfo.ExportPageOptions == ExportPageOptions.ExportSelectedIndexFeatures)
                 {
                   ddpInfo.ShowSelectionSymbologyIndexFeatures = settings.ShowSelectionSymbologyIndexFeatures;
                 }
@@ -191,15 +191,15 @@ namespace ArcGIS.Desktop.Internal.Layouts
               {
                 switch (option)
                 {
-                  case ArcGIS.Desktop.Mapping.ExportPageOptions.AllPages:
+                  case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportAllPages:
                     return ArcGIS.Desktop.Layouts.ExportPages.All;
-                  case ArcGIS.Desktop.Mapping.ExportPageOptions.CustomRange:
+                  case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportByPageRange:
                     return ArcGIS.Desktop.Layouts.ExportPages.Custom;
-                  case ArcGIS.Desktop.Mapping.ExportPageOptions.SelectedIndexFeatures:
+                  case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportSelectedIndexFeatures:
                     return ArcGIS.Desktop.Layouts.ExportPages.SelectedIndexFeatures;
-                  case ArcGIS.Desktop.Mapping.ExportPageOptions.SelectedPages:
+                  case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportSelectedTOCPages:
                     return ArcGIS.Desktop.Layouts.ExportPages.SelectedPages;
-                  case ArcGIS.Desktop.Mapping.ExportPageOptions.CurrentPage:
+                  case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportCurrentPageOnly:
                     return ArcGIS.Desktop.Layouts.ExportPages.Current;
                   // Unknown options fall back to exporting all pages.
                   default:
@@ -210,7 +210,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
               var pages = new long[] { };
               switch (ddpInfo.ExportPageOptions)
               {
-                case ArcGIS.Desktop.Mapping.ExportPageOptions.SelectedPages:
+                case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportSelectedTOCPages:
                   {
                     //get selected pages from layoutview contents
                     var pageIDsList = new List<long>();
@@ -233,10 +233,10 @@ namespace ArcGIS.Desktop.Internal.Layouts
                     pages = pageIDsList.ToArray();
                   }
                   break;
-                case ArcGIS.Desktop.Mapping.ExportPageOptions.AllPages:
-                case ArcGIS.Desktop.Mapping.ExportPageOptions.CurrentPage:
-                case ArcGIS.Desktop.Mapping.ExportPageOptions.SelectedIndexFeatures:
-                case ArcGIS.Desktop.Mapping.ExportPageOptions.CustomRange:
+                case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportAllPages:
+                case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportCurrentPageOnly:
+                case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportSelectedIndexFeatures:
+                case ArcGIS.Desktop.Mapping.ExportPageOptions.ExportByPageRange:
                   {
                     //get page ids here
                     var projId = Project.Current.GetID();
@@ -244,7 +244,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
                     var ePagesToExport = toPages(ddpInfo.ExportPageOptions);
                     // The range text is only passed for the custom range option; the other options
                     // send an empty string.
-                    var customPage = ddpInfo.ExportPageOptions == ArcGIS.Desktop.Mapping.ExportPageOptions.CustomRange ? ddpInfo.PageRangeStr : string.Empty;
+                    var customPage = ddpInfo.ExportPageOptions == ArcGIS.Desktop.Mapping.ExportPageOptions.ExportByPageRange ? ddpInfo.PageRangeStr : string.Empty;
                     // Page IDs are resolved on the queued worker thread because the layout service
                     // is called there.
                     pages = await QueuedTask.Run(() => LayoutsModule.LayoutService.GetPageIdsForExport(projId, layoutPath, ePagesToExport, customPage, false));

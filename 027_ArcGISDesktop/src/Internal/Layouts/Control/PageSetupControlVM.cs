@@ -93,15 +93,15 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
           if (paperDescriptions.Any())
             pageSizeList.AddRange(paperDescriptions);
         }
-        foreach (var item in PageUtil.ANSISizes)
+        foreach (PaperDescriptor item in PageUtil.ANSISizes)
         {
           pageSizeList.Add(item.Clone());
         }
-        foreach (var item in PageUtil.ArchitecturalSizes)
+        foreach (PaperDescriptor item in PageUtil.ArchitecturalSizes)
         {
           pageSizeList.Add(item.Clone());
         }
-        foreach (var item in PageUtil.ISOSizes)
+        foreach (PaperDescriptor item in PageUtil.ISOSizes)
         {
           pageSizeList.Add(item.Clone());
         }

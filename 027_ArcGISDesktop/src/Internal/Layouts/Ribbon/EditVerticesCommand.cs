@@ -306,7 +306,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 					var rotationCenter = element2.RotationCenter;
 
 					// 2) Use the old rotation to back out the new geometry so it is unrotated from the old state
-					geometry = ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(geometry, rotationCenter, -element2.Rotation.ConvertDegreesToRadians());
+					geometry = ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(geometry, rotationCenter, -element2.Rotation * Math.PI / 180.0);
 
 					// 3) Find the anchor point of the unrotated geometry
 					var anchorPoint = FindAnchorPoint(geometry, element2.Anchor);
@@ -314,7 +314,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 					if (anchorPoint != null)
 					{
 						//4) Rotate the rotation center by the old rotation around the point determined in step 3
-						var newCenter = ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(rotationCenter, anchorPoint, element2.Rotation.ConvertDegreesToRadians()) as ArcGIS.Core.Geometry.MapPoint;
+						var newCenter = ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(rotationCenter, anchorPoint, element2.Rotation * Math.PI / 180.0) as ArcGIS.Core.Geometry.MapPoint;
 
 						//5) Compute the difference between step 4 and the elements rotation center
 						var d = ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(rotationCenter.X - newCenter.X, rotationCenter.Y - newCenter.Y, rotationCenter.SpatialReference);

@@ -1047,7 +1047,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       if (featureGeom == null || featureGeom.IsEmpty)
         return;
 
-      var mapViewExtent = mapView.Extent.ToCoreGeometry<Envelope>();
+      var mapViewExtent = mapView.Extent;
       if (mapViewExtent == null || mapViewExtent.IsEmpty)
         return;
 
@@ -1168,7 +1168,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         // the order given by the sort fields.
         var inExtFilter = new SpatialQueryFilter
         {
-          FilterGeometry = mapView.Extent.ToCoreGeometry<Envelope>(),
+          FilterGeometry = mapView.Extent,
           SpatialRelationship = SpatialRelationship.EnvelopeIntersects,
           PostfixClause = sSortFields
         };

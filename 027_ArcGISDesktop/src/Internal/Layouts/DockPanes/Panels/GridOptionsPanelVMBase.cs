@@ -467,7 +467,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       // the density check still runs in map units instead of failing.
       var viewExtentResult = await QueuedTask.Run(() =>
       {
-        Geometry viewExtent = mapExtent.ToCoreGeometry<Envelope>();
+        Geometry viewExtent = mapExtent;
         try
         {
           return GeometryEngine.Instance.Project(viewExtent, sr?.ToCoreSpatialReference());
