@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Mapping
 	/// <summary>
 	/// An item of a style: its kind, its name and the CIM object it holds.
 	/// </summary>
-	public class StyleItem
+	public partial class StyleItem
 	{
 		protected StyleItem(StyleItemType itemType)
 		{

@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.Mapping
       if (styleProjectItem == null)
         return new List<SymbolStyleItem>();
       return SearchItems(styleProjectItem.Path, itemType, searchString, Utilities.GetColorManagementSettingsFromActiveView(true))
-        .Select(item => new SymbolStyleItem(item.ItemType) { Name = item.Name, Symbol = item.GetObject() as CIMSymbol }).ToList();
+        .Select(item => new SymbolStyleItem(item.ItemType) { Name = item.Name, Key = item.ID, StylePath = item.Container, Symbol = item.GetObject() as CIMSymbol }).ToList();
     }
 
     /// <summary>
