@@ -264,20 +264,20 @@ namespace ArcGIS.Desktop.Internal.Layouts
     }
 
     /// <summary>
-    /// Create adds a chart frame through the gallery only when the map member still resolves.
-    /// Delete removes frames matching both the member URI and the chart name, so other charts on
+    /// AddToLayout adds a chart frame through the gallery only when the map member still resolves.
+    /// Removed removes frames matching both the member URI and the chart name, so other charts on
     /// the same layer stay.
     /// </summary>
     private async void OnChartEvent(ChartEventArgs e)
     {
-      if (e != null && e.Hint == ChartEventArgs.ChartEventHint.Create)
+      if (e != null && e.Hint == ChartEventArgs.ChartEventHint.AddToLayout)
       {
         //Create new instances of Chart Frame for each Layout
         MapMember layer = await LayoutsModule.MappingInternal.GetMapMemberAsync(e.MapMemberUri);
         if (layer != null)
           await Ribbon.ChartGalleryViewModel.CreateChartAsync(layer, e.ChartName);
       }
-      else if (e != null && e.Hint == ChartEventArgs.ChartEventHint.Delete)
+      else if (e != null && e.Hint == ChartEventArgs.ChartEventHint.Removed)
       {
         if (Project.Current == null)
           return;
