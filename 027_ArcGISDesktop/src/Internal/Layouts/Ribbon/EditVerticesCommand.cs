@@ -306,7 +306,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 					var rotationCenter = element2.RotationCenter;
 
 					// 2) Use the old rotation to back out the new geometry so it is unrotated from the old state
-					geometry = ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(geometry, rotationCenter, -element2.Rotation.ConvertDegreesToRadians());
+					geometry = ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(geometry, rotationCenter, -element2.Rotation * Math.PI / 180.0);
 
 					// 3) Find the anchor point of the unrotated geometry
 					var anchorPoint = FindAnchorPoint(geometry, element2.Anchor);
@@ -314,7 +314,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 					if (anchorPoint != null)
 					{
 						//4) Rotate the rotation center by the old rotation around the point determined in step 3
-						var newCenter = ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(rotationCenter, anchorPoint, element2.Rotation.ConvertDegreesToRadians()) as ArcGIS.Core.Geometry.MapPoint;
+						var newCenter = ArcGIS.Core.Geometry.GeometryEngine.Instance.Rotate(rotationCenter, anchorPoint, element2.Rotation * Math.PI / 180.0) as ArcGIS.Core.Geometry.MapPoint;
 
 						//5) Compute the difference between step 4 and the elements rotation center
 						var d = ArcGIS.Core.Geometry.MapPointBuilder.CreateMapPoint(rotationCenter.X - newCenter.X, rotationCenter.Y - newCenter.Y, rotationCenter.SpatialReference);
@@ -366,7 +366,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			{
 				case GeometryHitPartType.Vertex:
 					return new Tuple<string, string>(VertexMenuID, "");
-				case GeometryHitPartType.Segment:
+				case GeometryHitPartType.Boundary:
 					return new Tuple<string, string>(SegmentMenuID, "");
 				default:
 					// A click off the sketch falls back to the general layout context menu.
@@ -549,7 +549,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		protected override async void OnClick()
 		{
 			// Adding a vertex only makes sense when the menu was opened over a segment.
-			if (EditVerticesTool.ContextPartType != GeometryHitPartType.Segment)
+			if (EditVerticesTool.ContextPartType != GeometryHitPartType.Boundary)
 			{
 				return;
 			}
