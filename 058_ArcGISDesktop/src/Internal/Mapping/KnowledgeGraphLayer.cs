@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// <summary>
   /// A knowledge graph layer. 
   /// </summary>
-  public sealed class KnowledgeGraphLayer : CompositeLayerWithTables
+  public sealed partial class KnowledgeGraphLayer : CompositeLayerWithTables
   {
     internal KnowledgeGraphLayer()
     {
