@@ -64,16 +64,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           // Skips unselected templates and repeated property names, so the first selected template
           // for a name decides its value and the dictionary Add below cannot throw on a duplicate
           // key.
-          if (template.IsSelected == false || propertiesToReturn.ContainsKey(template.PropertyName))
+          if (template.IsSelected == false || propertiesToReturn.ContainsKey(template.Name))
             continue;
 
           object value;
 
           // Uses a value from the caller's sample dictionary when one exists. Otherwise it falls
           // back to a generated sample for the field type, with no popup field description.
-          value = sampleValues.ContainsKey(template.PropertyName) ? sampleValues[template.PropertyName] : GetSampleValueStringByType(template.EsriFieldType, null);
+          value = sampleValues.ContainsKey(template.Name) ? sampleValues[template.Name] : GetSampleValueStringByType(template.FieldType, null);
 
-          switch (template.PropertyName)
+          switch (template.Name)
           {
             // The object ID is always shown as 0, whatever sample value was found for it.
             case ObjectIDPropName:
@@ -82,7 +82,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             default:
               break;
           }
-          propertiesToReturn.Add(template.PropertyName, value);
+          propertiesToReturn.Add(template.Name, value);
         }
 
         return propertiesToReturn;

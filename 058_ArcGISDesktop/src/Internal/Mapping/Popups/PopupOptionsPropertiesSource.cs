@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups;
 /// <summary>
 /// One property that a properties source offers to its popup, as a field: its name, alias and type.
 /// </summary>
-public class PopupOptionsPropertiesSourcePropertyInfo
+public partial class PopupOptionsPropertiesSourcePropertyInfo
 {
     public PopupOptionsPropertiesSourcePropertyInfo(string name, string alias, esriFieldType fieldType)
     {
