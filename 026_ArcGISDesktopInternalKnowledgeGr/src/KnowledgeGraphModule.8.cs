@@ -186,7 +186,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     private void OnMapViewClosed(MapClosedEventArgs obj)
     {
       // Handle Map view closed event: we close the linkchart overview view for a given map when the map is being closed for the last mapview
-      if (obj?.MapPane?.MapView?.Map?.MapType != MapType.KnowledgeGraph)
+      if (obj?.MapPane?.MapView?.Map?.MapType != MapType.LinkChart)
         return;
 
       // Determine if the map view closed event was raised for the last map view of this map being closed by comparing
@@ -240,7 +240,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       if (map == null)
         return;
 
-      if (map.MapType != MapType.KnowledgeGraph)
+      if (map.MapType != MapType.LinkChart)
         return;
 
       // Only the first knowledge graph layer of the map is used to find its chart.
@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           while (query.MoveNext())
           {
             var item = query.Current;
-            if (item != null && item.MapType == MapType.KnowledgeGraph)
+            if (item != null && item.MapType == MapType.LinkChart)
             {
               LinkChartRef linkChartRef;
 
@@ -402,7 +402,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       if (map == null)
         return;
 
-      if (map.MapType != MapType.KnowledgeGraph)
+      if (map.MapType != MapType.LinkChart)
         return;
 
       // An unknown map is still saved, with an empty reference, after the warning.
@@ -505,7 +505,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       // Untrack deleted LWCs
       if (eventArgs?.Action == NotifyCollectionChangedAction.Remove
           && eventArgs?.ProjectItem is MapProjectItem item
-          && item.MapType == MapType.KnowledgeGraph)
+          && item.MapType == MapType.LinkChart)
       {
         // Lookup local LC by path.
         var lc = GetLinkChartByMapPath(item.Path);
@@ -529,7 +529,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       // Track new LWCs
       else if (eventArgs?.Action == NotifyCollectionChangedAction.Add
                && eventArgs?.ProjectItem is MapProjectItem item2
-               && item2.MapType == MapType.KnowledgeGraph )
+               && item2.MapType == MapType.LinkChart )
       {
         await QueuedTask.Run(() =>
         {
@@ -667,7 +667,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       });
 
       // Only deal with knowledge graph maps
-      if (map.MapType == MapType.KnowledgeGraph)
+      if (map.MapType == MapType.LinkChart)
       {
         var lc = GetLinkChart(kgLayer);
         if (lc != null)
