@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Core
   /// current root), with the places as a tree (<see cref="ProjectTOCVM"/>) shown in the contents
   /// pane. Its list, search, sort and clipboard state are held by <see cref="CatalogVM"/>.
   /// </summary>
-  internal class ProjectPaneVM : Pane, IProjectVM, IProjectWindow, IProjectWindowInternal, IProjectWindowCopyPaste, IContentsProvider
+  internal partial class ProjectPaneVM : Pane, IProjectVM, IProjectWindow, IProjectWindowInternal, IProjectWindowCopyPaste, IContentsProvider
   {
     private IProjectViewDetails _view;
     private bool _isDetailsView = true;
