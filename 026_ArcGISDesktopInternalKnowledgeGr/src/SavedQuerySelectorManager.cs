@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 {
                     // Worked out before any change, because deleting or renaming may remove the
                     // selected item. Needs a selection and at least one targeted item.
-                    bool isSelected = SelectedSavedQuery.Name.Equals(obj.TargettedItems[0].Item1) && !SelectedSavedQuery.IsNewItem;
+                    bool isSelected = SelectedSavedQuery.Name.Equals(obj.TargettedItems[0].Name) && !SelectedSavedQuery.IsNewItem;
 
                     switch (obj.Operation)
                     {
@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             {
                                 SavedQueries.Add(new SavedQueryGroupItem()
                                 {
-                                    Name = obj.TargettedItems[0].Item1,
+                                    Name = obj.TargettedItems[0].Name,
                                     InvestigationCimPath = obj.Source,
                                 });
                                 // The refresh is queued rather than run inline, so it runs after
@@ -84,7 +84,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                     // With no match c is null, and Remove returns false without
                                     // changing the list.
                                     var c = SavedQueries.FirstOrDefault(p =>
-                                        p.Name.Equals(targettedItems.Item1) && !p.IsNewItem);
+                                        p.Name.Equals(targettedItems.Name) && !p.IsNewItem);
                                     SavedQueries.Remove(c);
                                 }
 
@@ -117,7 +117,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 // For a rename, the first targeted item holds the old name and the
                                 // second holds the new one.
                                 var p = SavedQueries.FirstOrDefault(p =>
-                                    p.Name.Equals(obj.TargettedItems[0].Item1) && !p.IsNewItem);
+                                    p.Name.Equals(obj.TargettedItems[0].Name) && !p.IsNewItem);
                                 if (p != null)
                                 {
                                     var i = SavedQueries.IndexOf(p);
@@ -129,7 +129,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                         SavedQueries.RemoveAt(i);
                                         var np = new SavedQueryGroupItem(p)
                                         {
-                                            Name = obj.TargettedItems[1].Item1,
+                                            Name = obj.TargettedItems[1].Name,
                                         };
                                         SavedQueries.Insert(i, np);
                                         if (isSelected)

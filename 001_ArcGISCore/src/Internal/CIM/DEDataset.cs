@@ -8,5 +8,8 @@ namespace ArcGIS.Core.Internal.CIM
   {
     /// <summary>The name of the dataset.</summary>
     public string Name { get; set; }
+
+    /// <summary>The dataset's path in the catalog (its workspace's path, then its name), as the document gives it.</summary>
+    public string CatalogPath { get; set; }
   }
 }
