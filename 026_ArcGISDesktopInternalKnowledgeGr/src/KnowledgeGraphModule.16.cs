@@ -744,7 +744,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
             // Cancellation is checked before success, so a canceled operation throws
             // OperationCanceledException, not the generic error.
-            if (editOperation.IsCanceled)
+            if (editOperation.IsCancelled)
             {
                 throw new OperationCanceledException();
             }

@@ -250,7 +250,11 @@ namespace ArcGIS.Desktop.Editing
         _operation._onUndone?.Invoke();
       }
 
-      protected override Task RedoAsync() => QueuedTask.Run(() => _operation.Rewrite(false));
+      protected override async Task RedoAsync()
+      {
+        await QueuedTask.Run(() => _operation.Rewrite(false));
+        _operation._onRedone?.Invoke();
+      }
     }
 
     private bool ExecuteOnWorker()
