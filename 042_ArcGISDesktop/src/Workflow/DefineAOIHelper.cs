@@ -31,6 +31,7 @@ using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 
 using MapView = ArcGIS.Desktop.Mapping.MapView;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Workflow
 {

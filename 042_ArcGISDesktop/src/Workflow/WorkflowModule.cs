@@ -45,6 +45,7 @@ using System.Windows.Media;
 using System.Xml.Linq;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using Properties = ArcGIS.Desktop.Internal.Workflow.Properties;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Workflow
 {

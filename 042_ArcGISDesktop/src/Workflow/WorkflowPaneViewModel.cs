@@ -47,6 +47,7 @@ using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
 
 namespace ArcGIS.Desktop.Workflow
 {

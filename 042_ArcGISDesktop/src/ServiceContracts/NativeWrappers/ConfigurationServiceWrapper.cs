@@ -12,6 +12,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using JobStatus = ArcGIS.Desktop.Workflow.Models.JobModels.JobStatus;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ServiceContracts.NativeWrappers
 {

@@ -13,6 +13,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ServiceContracts.NativeWrappers
 {

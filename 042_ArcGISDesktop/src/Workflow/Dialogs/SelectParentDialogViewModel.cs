@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Workflow.Models.Queries;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Framework;
+using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
 
 namespace ArcGIS.Desktop.Workflow.Dialogs
 {

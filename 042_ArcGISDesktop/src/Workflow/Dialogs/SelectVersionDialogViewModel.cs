@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Desktop.Workflow.Models.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using ArcGIS.Desktop.Workflow.Models;
+using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
 
 namespace ArcGIS.Desktop.Workflow.Dialogs
 {

@@ -58,6 +58,7 @@ using JobWorkflow = ArcGIS.Desktop.Workflow.Models.JobModels.JobWorkflow;
 using LinkedRecordFieldMLT = ArcGIS.Desktop.Workflow.Models.JobModels.LinkedRecordFieldMLT;
 using LinkedRecordFieldValueList = ArcGIS.Desktop.Workflow.Models.JobModels.LinkedRecordFieldValueList;
 using LinkedRecordFieldValueText = ArcGIS.Desktop.Workflow.Models.JobModels.LinkedRecordFieldValueText;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 using LinkedTables = ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels.LinkedTable;
 using MLTLoader = ArcGIS.Desktop.Workflow.Models.JobModels.MLTLoader;
 using MLTModel = ArcGIS.Desktop.Internal.Workflow.Dialogs.MLTFieldViewModel;

@@ -25,6 +25,7 @@ using ArcGIS.Desktop.Internal.Workflow.WorkflowPane;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Dialogs;
 using System.Windows;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Workflow.Models
 {

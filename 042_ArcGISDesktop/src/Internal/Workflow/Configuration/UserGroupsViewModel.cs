@@ -13,6 +13,8 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 
 using Logger = ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses.Logger;
+using CheckBox = System.Windows.Controls.CheckBox;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Configuration
 {

@@ -7,11 +7,13 @@ using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.Queries;
+using ArcGIS.Desktop.Workflow.Dialogs;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Resources = ArcGIS.Desktop.Internal.Workflow.Properties.Resources;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
 {

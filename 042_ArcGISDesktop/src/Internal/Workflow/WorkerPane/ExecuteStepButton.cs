@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Internal.Workflow.WorkerPane
 {

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane
 {

@@ -14,6 +14,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
 
 namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 {

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
+using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
 
 namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 {

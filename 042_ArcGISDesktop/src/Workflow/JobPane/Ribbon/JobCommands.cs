@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using Properties = ArcGIS.Desktop.Internal.Workflow.Properties;
 using System.Windows;
+using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
 
 namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
 {

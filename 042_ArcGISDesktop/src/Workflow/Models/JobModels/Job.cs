@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Core.Internal.CIM;
 using Resources = ArcGIS.Desktop.Internal.Workflow.Properties.Resources;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Workflow.Models.JobModels
 {

@@ -29,6 +29,7 @@ using ArcGIS.Desktop.Workflow.Utilities;
 using Button_WF = ArcGIS.Desktop.Framework.Contracts.Button;
 using Logger = ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses.Logger;
 using Properties = ArcGIS.Desktop.Internal.Workflow.Properties;
+using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
 
 namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
 {

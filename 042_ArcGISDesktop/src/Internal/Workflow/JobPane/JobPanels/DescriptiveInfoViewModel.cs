@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
+using ArcGIS.Desktop.Workflow.JobPane.JobPanels;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
+using ArcGIS.Desktop.Workflow.JobPane.JobPanels;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 {

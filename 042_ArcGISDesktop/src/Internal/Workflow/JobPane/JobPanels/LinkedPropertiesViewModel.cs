@@ -23,6 +23,7 @@ using ArcGIS.Desktop.Workflow.Models.JobModels;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Desktop.Workflow.JobPane.JobPanels;
 using Res = ArcGIS.Desktop.Internal.Workflow.Properties.Resources;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 {

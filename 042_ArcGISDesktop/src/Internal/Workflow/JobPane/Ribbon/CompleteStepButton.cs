@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using MessageType = ArcGIS.Desktop.Internal.Framework.Controls.MessageType;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
 {

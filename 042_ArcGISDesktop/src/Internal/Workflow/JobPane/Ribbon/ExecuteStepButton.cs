@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Exceptions;
 using MessageType = ArcGIS.Desktop.Internal.Framework.Controls.MessageType;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
 {

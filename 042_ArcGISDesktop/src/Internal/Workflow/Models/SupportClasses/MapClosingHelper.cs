@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
+using ArcGIS.Desktop.Workflow.Models.Exceptions;
 
 
 namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
