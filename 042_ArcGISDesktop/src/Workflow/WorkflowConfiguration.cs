@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using System.Collections.ObjectModel;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 
 namespace ArcGIS.Desktop.Workflow

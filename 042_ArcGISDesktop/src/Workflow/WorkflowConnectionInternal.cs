@@ -38,6 +38,7 @@ using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Core;
 using System.Collections.Concurrent;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 
 namespace ArcGIS.Desktop.Workflow

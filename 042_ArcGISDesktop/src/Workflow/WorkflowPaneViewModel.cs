@@ -48,6 +48,7 @@ using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Workflow
 {

@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Workflow.Models.Exceptions;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using ArcGIS.Desktop.Workflow.Models;
 using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Workflow.Dialogs
 {

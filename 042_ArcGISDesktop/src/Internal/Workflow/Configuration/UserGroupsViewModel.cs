@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using Logger = ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses.Logger;
 using CheckBox = System.Windows.Controls.CheckBox;
 using ArcGIS.Desktop.Workflow.Models.Exceptions;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Configuration
 {

@@ -14,6 +14,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Desktop.Workflow.Models.Exceptions;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane
 {

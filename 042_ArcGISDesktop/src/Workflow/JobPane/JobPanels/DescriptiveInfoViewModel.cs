@@ -15,6 +15,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 {

@@ -18,6 +18,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 {

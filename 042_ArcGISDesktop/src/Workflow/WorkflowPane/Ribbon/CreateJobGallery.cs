@@ -30,6 +30,7 @@ using Button_WF = ArcGIS.Desktop.Framework.Contracts.Button;
 using Logger = ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses.Logger;
 using Properties = ArcGIS.Desktop.Internal.Workflow.Properties;
 using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
 {

@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using System.Windows;
 using ArcGIS.Desktop.Workflow.Models.Queries;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
 {

@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using ArcGIS.Desktop.Workflow.JobPane.JobPanels;
 using ArcGIS.Desktop.Workflow.Models.Exceptions;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 {

@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using ArcGIS.Desktop.Workflow.JobPane.JobPanels;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 {

@@ -24,6 +24,7 @@ using ArcGIS.Desktop.Workflow.Models.ConfigItems;
 using ArcGIS.Desktop.Workflow.JobPane.JobPanels;
 using Res = ArcGIS.Desktop.Internal.Workflow.Properties.Resources;
 using ArcGIS.Desktop.Workflow.Models.Exceptions;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 {

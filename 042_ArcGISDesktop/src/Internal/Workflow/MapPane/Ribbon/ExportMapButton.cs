@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Workflow.Models;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
 
 
 namespace ArcGIS.Desktop.Internal.Workflow.MapPane.Ribbon
