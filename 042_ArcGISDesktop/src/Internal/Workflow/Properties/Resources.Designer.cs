@@ -1764,5 +1764,11 @@ namespace ArcGIS.Desktop.Internal.Workflow.Properties {
                 return ResourceManager.GetString("WorkflowConnectionItemDisplayType", resourceCulture);
             }
         }
+        
+        public static string Workflow {
+            get {
+                return ResourceManager.GetString("Workflow", resourceCulture);
+            }
+        }
     }
 }

@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using Properties = ArcGIS.Desktop.Internal.Workflow.Properties;
 using System.Windows;
 using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
+using WorkflowViewModel = ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels.WorkflowViewModel;
 
 namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
 {
