@@ -16,9 +16,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
     {
 		/// <summary>
 		/// Shows a modeless message window and returns true. In test mode, errors throw and other
-		/// messages are only logged, returning false.
+		/// messages are only logged, returning false. Without a message type the message is an error.
 		/// </summary>
-		public static bool? ShowDialog(string title, string msg, MessageType msgType)
+		public static bool? ShowDialog(string title, string msg, MessageType msgType = MessageType.Error)
 		{
 			if (FrameworkApplication.TestMode)
 			{

@@ -15,5 +15,11 @@ namespace ArcGIS.Desktop.Workflow.Models.Queries
         public string JobID { get; }
 
         public object[] Values { get; }
+
+        /// <summary>
+        /// The job's details shown under the row when it is expanded (name, type, creator, priority,
+        /// assignee, status, percent complete and the open command), filled when the row is expanded.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<object> Details { get; } = new System.Collections.ObjectModel.ObservableCollection<object>();
     }
 }

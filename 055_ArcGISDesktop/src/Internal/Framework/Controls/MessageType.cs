@@ -72,6 +72,14 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         /// <summary>No message: the operation was cancelled or needs none.</summary>
         Cancel = 19,
         /// <summary>A notice for the user's information.</summary>
-        Notice = 20
+        Notice = 20,
+        /// <summary>A warning (the other name of Warning).</summary>
+        Exclamation = Warning,
+        /// <summary>A message that only needs to be acknowledged (the other name of OK).</summary>
+        OKOnly = OK,
+        /// <summary>A question for the user (the other name of Confirmation).</summary>
+        Question = Confirmation,
+        /// <summary>An error that stops the operation (the other name of Error).</summary>
+        Stop = Error
     }
 }
