@@ -132,7 +132,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
                         await SaveExtPropAsync(path, jobID);
                     }
                 }
-                catch (ArcGIS.Desktop.Workflow.Exceptions.ExtPropNotFoundException ex)
+                catch (ArcGIS.Desktop.Workflow.Models.Exceptions.ExtPropNotFoundException ex)
                 {
                     string msg = IsRelatedProperties ? "Failed to save rel properties: " : "Failed to save ext properties: ";
                     Logger.Log(() => { return msg + ex.Message; }, 3, "InitializeAsync");
@@ -312,7 +312,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
 
                 await job.SaveLinkedPropAsync(Progressor.None, -1, changedset.Item1, changedset.Item2, changedset.Item3);
             }
-            catch (ArcGIS.Desktop.Workflow.Exceptions.ExtPropNotFoundException ex)
+            catch (ArcGIS.Desktop.Workflow.Models.Exceptions.ExtPropNotFoundException ex)
             {
                 Logger.Log(() => { return "Failed to save linked properties: " + ex.Message; }, 3, "SaveRelPropAsync");
                 DialogHelper.ShowDialog(Resources.Error, ex.Message);

@@ -1770,5 +1770,53 @@ namespace ArcGIS.Desktop.Internal.Workflow.Properties {
                 return ResourceManager.GetString("Workflow", resourceCulture);
             }
         }
+        
+        public static string ErrorUpdatingGroups {
+            get {
+                return ResourceManager.GetString("ErrorUpdatingGroups", resourceCulture);
+            }
+        }
+        
+        public static string ErrorAddingUserToGroups {
+            get {
+                return ResourceManager.GetString("ErrorAddingUserToGroups", resourceCulture);
+            }
+        }
+        
+        public static string ErrorInitializingConfiguration {
+            get {
+                return ResourceManager.GetString("ErrorInitializingConfiguration", resourceCulture);
+            }
+        }
+        
+        public static string ErrorRemovingingUserFromGroups {
+            get {
+                return ResourceManager.GetString("ErrorRemovingingUserFromGroups", resourceCulture);
+            }
+        }
+        
+        public static string Groups {
+            get {
+                return ResourceManager.GetString("Groups", resourceCulture);
+            }
+        }
+        
+        public static string LoadingVersions {
+            get {
+                return ResourceManager.GetString("LoadingVersions", resourceCulture);
+            }
+        }
+        
+        public static string SelectUserToAddToGroups {
+            get {
+                return ResourceManager.GetString("SelectUserToAddToGroups", resourceCulture);
+            }
+        }
+        
+        public static string UpdateUsersAndGroups {
+            get {
+                return ResourceManager.GetString("UpdateUsersAndGroups", resourceCulture);
+            }
+        }
     }
 }

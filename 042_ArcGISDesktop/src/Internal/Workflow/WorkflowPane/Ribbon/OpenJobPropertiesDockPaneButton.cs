@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
+using WorkflowPaneViewModel = ArcGIS.Desktop.Workflow.WorkflowPaneViewModel;
 
 namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.Ribbon
 {

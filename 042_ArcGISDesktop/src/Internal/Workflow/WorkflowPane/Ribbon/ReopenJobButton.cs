@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Windows;
+using WorkflowPaneViewModel = ArcGIS.Desktop.Workflow.WorkflowPaneViewModel;
 
 namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.Ribbon
 {
