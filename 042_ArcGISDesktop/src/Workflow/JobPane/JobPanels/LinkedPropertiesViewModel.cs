@@ -19,6 +19,8 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
 using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
+using Logger = ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses.Logger;
+using LogType = ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses.LogType;
 
 namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 {

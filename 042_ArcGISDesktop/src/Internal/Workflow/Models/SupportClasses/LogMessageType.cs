@@ -31,8 +31,38 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
     public const int LOGTYPE_WARNING = LogMessageType.Warning;
   }
 
+  /// <summary>
+  /// The same levels under the names that the dialogs, the attachment buttons and the native wrappers use.
+  /// </summary>
+  internal static class LogLevel
+  {
+    public const int ERROR = LogMessageType.ERROR;
+    public const int Error = LogMessageType.ERROR;
+    public const int Critical = LogMessageType.ERROR;
+    public const int WARNING = LogMessageType.Warning;
+    public const int Warning = LogMessageType.Warning;
+    public const int Fine = LogMessageType.Debug;
+  }
+
   internal partial class Logger
   {
+    /// <summary>
+    /// The same levels under the names that the job panels and the create job gallery use.
+    /// </summary>
+    internal static class Level
+    {
+      public const int Severe = LogMessageType.ERROR;
+      public const int Error = LogMessageType.ERROR;
+    }
+
+    /// <summary>
+    /// The level of the connection and configuration start-up messages, written at the default level.
+    /// </summary>
+    internal static class Priority
+    {
+      public const int HIGH = LogMessageType.INFO;
+    }
+
     /// <summary>
     /// The same levels under the names that the workflow module uses.
     /// </summary>
