@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Core
   /// <summary>
   /// Makes the item of a path on disk or of an item of the active portal (by its item ID).
   /// </summary>
-  public sealed class ItemFactory
+  public sealed partial class ItemFactory
   {
     /// <summary>What the text handed to <see cref="Create"/> names.</summary>
     public enum ItemType

@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Core
   /// <summary>
   /// Opens the dataset that a catalog item of a geodatabase stands for (on the engine's thread).
   /// </summary>
-  public static class DataFactory
+  public static partial class DataFactory
   {
     /// <summary>
     /// The feature dataset, feature class, relationship class or table of the item, opened from
