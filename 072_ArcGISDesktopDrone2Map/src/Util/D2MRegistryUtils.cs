@@ -67,5 +67,41 @@ namespace ArcGIS.Desktop.Drone2Map.Util
             }
             return defaultValue;
         }
+
+        /// <summary>
+        /// Deletes a setting of the current user's registry given by its whole path: the key of that
+        /// path with its subkeys, or else the value named by the path's last part under the key before
+        /// it (as <c>SOFTWARE\ESRI\Drone2Map\Raster\MosaicDataset.Synchronize.ParallelThreshold</c>).
+        /// Nothing happens where neither stands or there is no registry on this system.
+        /// </summary>
+        public static void DeleteUserKey(string path)
+        {
+            int index = path.LastIndexOf('\\');
+            if (index <= 0)
+                return;
+            string parentPath = path.Substring(0, index);
+            string name = path.Substring(index + 1);
+            try
+            {
+                using (var parent = Registry.CurrentUser?.OpenSubKey(parentPath, true))
+                {
+                    if (parent == null)
+                        return;
+                    using (var key = parent.OpenSubKey(name))
+                    {
+                        if (key != null)
+                        {
+                            key.Close();
+                            parent.DeleteSubKeyTree(name, false);
+                            return;
+                        }
+                    }
+                    parent.DeleteValue(name, false);
+                }
+            }
+            catch (Exception ex) when (ex is PlatformNotSupportedException || ex is System.Security.SecurityException || ex is UnauthorizedAccessException)
+            {
+            }
+        }
     }
 }

@@ -105,6 +105,30 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
+        /// True when the file geodatabase of the path holds a mosaic dataset by the name.
+        /// </summary>
+        public Task<bool> MosaicDatasetExistsAsync(string mosaicDatasetPath)
+        {
+            return QueuedTask.Run(() =>
+            {
+                var (gdbPath, name) = SplitDatasetPath(mosaicDatasetPath);
+                if (gdbPath == null || name == null || !Directory.Exists(gdbPath))
+                    return false;
+                try
+                {
+                    using (var gdb = OpenGeodatabase(gdbPath))
+                    using (gdb.OpenDataset<ArcGIS.Core.Data.Raster.MosaicDataset>(name))
+                        return true;
+                }
+                catch (Exception ex)
+                {
+                    Drone2MapLogger.Debug(ex.Message, nameof(DatasetUtils), nameof(MosaicDatasetExistsAsync));
+                    return false;
+                }
+            });
+        }
+
+        /// <summary>
         /// Deletes the feature class of the path from its geodatabase; a message given is written to
         /// the project's log first.
         /// </summary>
