@@ -136,7 +136,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
                     MetadataStr = Metadata?.GetXml();
                 });
 
-                await BackgroundTask.Run(TaskPriority.High, () =>
+                await BackgroundTask.Run(TaskPriority.high, () =>
                 {
                     // If the metadata step throws, this step is skipped, CatalogItems stays unset,
                     // and the error is only logged.
