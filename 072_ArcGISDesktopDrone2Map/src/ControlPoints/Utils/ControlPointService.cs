@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.ControlPoints.Model;
 
@@ -18,5 +21,15 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils
         /// Writes the control types of the control points to their features in the feature class.
         /// </summary>
         internal abstract Task UpdateGcpFeaturesControlTypeAsync(string fcPath, IList<SpatialControlPoint> gcps);
+
+        /// <summary>
+        /// True when the ground control point has a control photo of the photo's file name already
+        /// (photos are copied into the point's own folder under their file names).
+        /// </summary>
+        internal virtual bool ControlPhotoExistsForControPoint(string photoPath, GroundControlPoint gcp)
+        {
+            string fileName = Path.GetFileName(photoPath);
+            return gcp?.ImageSwatches?.Any(x => string.Equals(Path.GetFileName(x), fileName, StringComparison.OrdinalIgnoreCase)) == true;
+        }
     }
 }
