@@ -1,0 +1,64 @@
+using System.IO;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Internal.MotionImagery;
+
+namespace ArcGIS.Desktop.MotionImagery
+{
+  /// <summary>
+  /// The motion imagery module ("esri_motionimagery"): the measure type of the video measure tools, the
+  /// mapping module, the native motion imagery service, the licence check of the panes and the video cache.
+  /// </summary>
+  internal class MotionImageryModule : Module
+  {
+    internal const string ModuleID = "esri_motionimagery";
+
+    private static MotionImageryModule _this;
+    private static IMotionImageryService _motionImageryService;
+
+    public MotionImageryModule()
+    {
+      _this = this;
+    }
+
+    internal static MotionImageryModule Current => _this ??= FrameworkApplication.FindModule(ModuleID) as MotionImageryModule;
+
+    internal static IInternalMappingModule InternalMappingModule => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
+
+    internal static IMotionImageryService MotionImageryService => _motionImageryService ??= ServiceManager.Find<IMotionImageryService>();
+
+    /// <summary>What the video measure tools measure.</summary>
+    internal static MeasureType MeasureType { get; set; } = MeasureType.Distance;
+
+    /// <summary>
+    /// True when the image analyst licence is missing: the panes that call it hide themselves then.
+    /// </summary>
+    internal static bool ValidateLicense() => !LicensingUtilities.HasImageAnalystExtensionLicense(false);
+
+    internal static Task<bool> ValidateLicenseAsync() => Task.Run(ValidateLicense);
+
+    /// <summary>
+    /// Deletes the files of the video cache folder, and with <paramref name="recursive"/> its subfolders too.
+    /// </summary>
+    internal static Task ClearVideoCacheAsync(string cacheFolderPath, bool recursive)
+    {
+      return Task.Run(() =>
+      {
+        if (string.IsNullOrEmpty(cacheFolderPath) || !Directory.Exists(cacheFolderPath))
+          return;
+
+        foreach (var file in Directory.GetFiles(cacheFolderPath))
+          File.Delete(file);
+
+        if (recursive)
+        {
+          foreach (var folder in Directory.GetDirectories(cacheFolderPath))
+            Directory.Delete(folder, true);
+        }
+      });
+    }
+  }
+}
