@@ -136,6 +136,7 @@ namespace ArcGIS.Desktop.Internal.Core
         DisplayUnitType.Page or DisplayUnitType.Measurement => PageUnits,
         DisplayUnitType.Angular => MapAngularUnits,
         DisplayUnitType.Location => LocationUnits,
+        DisplayUnitType.MapUnits => MapLinearUnits.Concat<DisplayUnit>(MapAngularUnits).Concat(MapAreaUnits),
         DisplayUnitType.Any => MapLinearUnits.Concat<DisplayUnit>(PageUnits).Concat(MapAngularUnits).Concat(MapAreaUnits).Concat(LocationUnits),
         _ => Enumerable.Empty<DisplayUnit>(),
       };

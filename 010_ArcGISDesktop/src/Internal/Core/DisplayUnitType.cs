@@ -11,6 +11,8 @@ namespace ArcGIS.Desktop.Internal.Core
         Angular,
         Location,
         /// <summary>The units sizes are measured in (points, inches, millimeters): the page units.</summary>
-        Measurement
+        Measurement,
+        /// <summary>The map's units: its linear, angular and area units.</summary>
+        MapUnits
     }
 }
