@@ -24,6 +24,14 @@ namespace ArcGIS.Desktop.Internal.Maritime
     /// <summary>The verified field of the table's maritime geodatabase; empty without a table.</summary>
     internal static string GetVerifiedField(Table table) => GetVerifiedFields(table)?.Item1 ?? string.Empty;
 
+    /// <summary>The parts of a parsed table name (database, owner, table) as three values.</summary>
+    internal static void Deconstruct(Tuple<string, string, string> parts, out string databaseName, out string ownerName, out string tableName)
+    {
+      databaseName = parts.Item1;
+      ownerName = parts.Item2;
+      tableName = parts.Item3;
+    }
+
     /// <summary>True for null, empty or blank text.</summary>
     internal static bool IsEmpty(string text) => string.IsNullOrWhiteSpace(text);
 

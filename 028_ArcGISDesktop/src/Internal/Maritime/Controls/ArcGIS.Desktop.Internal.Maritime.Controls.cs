@@ -809,14 +809,14 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 {
                     Name = ArcGIS.Desktop.Internal.Maritime.Resources.AssociationManagerRes.FeatureAssociations,
                     MemberType = AssociationCollection.AssociationType.eFeature,
-                    Items = new System.Collections.ObjectModel.ObservableCollection<FeatureAssociation>(),
+                    Items = new System.Collections.ObjectModel.ObservableCollection<AssociationBase>(),
                     ParentFeatureRelationship = this
                 },
                 new AssociationCollection
                 {
                     Name = ArcGIS.Desktop.Internal.Maritime.Resources.AssociationManagerRes.InformationAssociations,
                     MemberType = AssociationCollection.AssociationType.eInformation,
-                    Items = new System.Collections.ObjectModel.ObservableCollection<InformationAssociation>(),
+                    Items = new System.Collections.ObjectModel.ObservableCollection<AssociationBase>(),
                     ParentFeatureRelationship = this
                 }
             };

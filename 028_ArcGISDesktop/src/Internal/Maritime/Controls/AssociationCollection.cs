@@ -1,4 +1,4 @@
-using System.Collections;
+using System.Collections.ObjectModel;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
 {
@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
         }
 
         private string _name;
-        private IEnumerable _items;
+        private ObservableCollection<AssociationBase> _items;
         private FeatureRelationship _parentFeatureRelationship;
         private AssociationType _memberType = AssociationType.eUnknown;
 
@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
             set { SetProperty(ref _name, value, nameof(Name)); }
         }
 
-        public IEnumerable Items
+        public ObservableCollection<AssociationBase> Items
         {
             get { return _items; }
             set { SetProperty(ref _items, value, nameof(Items)); }
