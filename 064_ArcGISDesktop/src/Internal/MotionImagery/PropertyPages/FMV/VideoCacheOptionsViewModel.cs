@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.PropertyPages.FMV
       }
     }
 
-    internal async Task CommitAsyncInternal()
+    internal override async Task CommitAsyncInternal()
     {
       // Settings are written before any cache clear, so they are kept even if the clear fails.
       if (_modified.Count > 0)
