@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
                 {
                     // Brushes, pens and bitmaps are built on the UI thread so that dependency
                     // properties bound to them can use them.
-                    Utilities.RunOnUIThread(() =>
+                    ArcGIS.Desktop.Internal.Mapping.Utilities.RunOnUIThread(() =>
                     {
                         _statusIconDictionary = new Dictionary<VideoObjectTrackerStatus, ImageSource>();
 
