@@ -23,6 +23,11 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils
         internal abstract Task UpdateGcpFeaturesControlTypeAsync(string fcPath, IList<SpatialControlPoint> gcps);
 
         /// <summary>
+        /// The current project's spatial control points whose features are selected on the map.
+        /// </summary>
+        internal abstract Task<IList<SpatialControlPoint>> GetSelectedSpatialControlPointsAsync();
+
+        /// <summary>
         /// True when the ground control point has a control photo of the photo's file name already
         /// (photos are copied into the point's own folder under their file names).
         /// </summary>

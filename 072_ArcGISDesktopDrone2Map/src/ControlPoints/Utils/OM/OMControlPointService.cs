@@ -444,6 +444,61 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils.OM
         }
 
         /// <summary>
+        /// The current project's spatial control points whose features are selected in the active
+        /// map's layers of the project's control feature class. A feature's control id is the cached
+        /// one for its object id, else the one its tag names.
+        /// </summary>
+        internal override Task<IList<SpatialControlPoint>> GetSelectedSpatialControlPointsAsync()
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run<IList<SpatialControlPoint>>(() =>
+            {
+                var selectedPoints = new List<SpatialControlPoint>();
+                var project = Drone2MapModule.Instance.D2MService.CurrentD2MProject;
+                var fcPath = project?.ProjectOutputs.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.Gcp)?.OutputPath;
+                var map = ArcGIS.Desktop.Mapping.MapView.Active?.Map;
+                if (string.IsNullOrWhiteSpace(fcPath) || map == null || project.ControlPointCollection == null)
+                    return selectedPoints;
+
+                var selectedIds = new HashSet<string>();
+                foreach (var layer in map.GetLayersAsFlattenedList().OfType<ArcGIS.Desktop.Mapping.FeatureLayer>())
+                {
+                    using (var fc = layer.GetFeatureClass())
+                    {
+                        if (fc == null || !string.Equals(FileSystem.FileUtils.Instance.NormalizePath(fc.GetPath()?.LocalPath),
+                            FileSystem.FileUtils.Instance.NormalizePath(fcPath), StringComparison.OrdinalIgnoreCase))
+                            continue;
+                    }
+                    using (var selection = layer.GetSelection())
+                    {
+                        if (selection == null)
+                            continue;
+                        using (var rc = selection.Search(null, false))
+                        {
+                            while (rc.MoveNext())
+                            {
+                                using (var row = rc.Current)
+                                {
+                                    var objectId = row.GetObjectID();
+                                    var d2mId = LookupControlObjectId(objectId);
+                                    if (string.IsNullOrWhiteSpace(d2mId) && row.FindField("Tag") > -1)
+                                    {
+                                        d2mId = GetControlIdFromTag(row["Tag"] as string);
+                                        if (!string.IsNullOrWhiteSpace(d2mId))
+                                            CacheControlObjectId(objectId, d2mId);
+                                    }
+                                    if (!string.IsNullOrWhiteSpace(d2mId))
+                                        selectedIds.Add(d2mId);
+                                }
+                            }
+                        }
+                    }
+                }
+                selectedPoints.AddRange(project.ControlPointCollection.Points.OfType<SpatialControlPoint>().Where(x => selectedIds.Contains(x.Id)));
+                return selectedPoints;
+            });
+        }
+
+        /// <summary>
         /// Updates the Control Type on Control Points -> used to set HIDE the control points, and SHOW again
         /// </summary>
         internal override async Task UpdateGcpFeaturesControlTypeAsync(string fcPath, IList<SpatialControlPoint> gcps)
