@@ -1,6 +1,10 @@
+using System.Linq;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
+using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service
 {
@@ -93,6 +97,35 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service
                 default:
                     return DrawOrderOther;
             }
+        }
+
+        /// <summary>
+        /// The path of the first catalog dataset of the type that a catalog layer of the project's
+        /// map (then of its scene) shows; empty when there is none. Runs on the QueuedTask thread.
+        /// </summary>
+        public async Task<string> GetCatalogDatasetInProjectAsync(IDroneProject project, CatalogDatasetTypeEnum type)
+        {
+            if (project is not MapSupportDroneProject msdp)
+                return string.Empty;
+            foreach (var mapUri in new[] { msdp.MapViewLayersInfo?.MapUri, msdp.SceneViewLayersInfo?.MapUri })
+            {
+                if (string.IsNullOrWhiteSpace(mapUri))
+                    continue;
+                var map = Drone2MapModule.MappingInternal?.FindMap(mapUri);
+                if (map == null)
+                    continue;
+                foreach (var layer in map.GetLayersAsFlattenedList().OfType<CatalogLayer>())
+                {
+                    var path = layer.GetPath()?.LocalPath;
+                    if (string.IsNullOrEmpty(path))
+                        continue;
+                    var catalog = new Model.CatalogDataset(path);
+                    await catalog.InitializeAsync();
+                    if (catalog.CatalogType == type)
+                        return path;
+                }
+            }
+            return string.Empty;
         }
     }
 }
