@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using ComboBox = System.Windows.Controls.ComboBox;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ArcGIS.Core.Data;
