@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Metro;
+using ArcGIS.Desktop.Internal.Mapping.MaskingAndModification;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.IntegratedMeshLayer
