@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Mapping
   /// <summary>
   /// A layer that references a parcel topology or a set of parcel layers within a parcel fabric.
   /// </summary>
-  public sealed class ParcelLayer : CompositeLayer , ITopologyLayerContainer
+  public sealed partial class ParcelLayer : CompositeLayer , ITopologyLayerContainer
   {
     /// <summary>
     /// Internal constructor: code outside this assembly cannot create instances.

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using ArcGIS.Core.Licensing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
@@ -36,6 +37,9 @@ namespace ArcGIS.Desktop.Editing
 
     /// <summary>The layer as a layer of features (feature, annotation, dimension layer); null for any other layer.</summary>
     internal static BasicFeatureLayer GetAsBasicFeatureLayer(Layer layer) => layer as BasicFeatureLayer;
+
+    /// <summary>Whether the application runs under a Standard or Advanced licence (the licensing's level).</summary>
+    internal static bool HasStandardLicense() => LicenseInformation.Level >= LicenseLevels.Standard;
 
     /// <summary>The items, or none for a null list.</summary>
     internal static IEnumerable<T> Safe<T>(IEnumerable<T> list) => list ?? Enumerable.Empty<T>();

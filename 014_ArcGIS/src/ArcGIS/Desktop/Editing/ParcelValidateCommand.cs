@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Editing;
-using ArcGIS.Desktop.Internal.Editing.TopologyPane;
 
 namespace ArcGIS.Desktop.Editing
 {
