@@ -18,7 +18,5 @@ namespace Tests.ArcGISDesktopEditing
       Assert.False(op.Execute());
       Assert.StartsWith("The layer", op.ErrorMessage);
     }
-
-    }
   }
 }
