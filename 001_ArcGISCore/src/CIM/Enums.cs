@@ -108,7 +108,8 @@ namespace ArcGIS.Core.CIM
   {
     Hollow,
     Alternating,
-    DoubleAlternating
+    DoubleAlternating,
+    XXInvalidXX
   }
 
   public enum EditingElevationCaptureMode { Off, Constant, Surface }

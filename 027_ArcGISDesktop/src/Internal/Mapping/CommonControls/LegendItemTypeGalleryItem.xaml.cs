@@ -12,15 +12,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 	/// </summary>
 	internal class LegendItemTypeGalleryItem : RendererGalleryItem
 	{
-		private LegendItemType _legendItemType = null;
+		private LegendItemType _legendItemType;
 
 		/// <summary>
 		/// Constructor for the Legend Item Type gallery item
 		/// </summary>
 		public LegendItemTypeGalleryItem(ImageSource imagePath, string group, string heading, string description, LegendItemType legendItemType) : base(description, imagePath, group, heading)
 		{
-			// The only assignment, so the type never changes after construction; a null argument
-			// is stored as is.
+			// The only assignment, so the type never changes after construction.
 			_legendItemType = legendItemType;
 
 			// Every item of this kind starts out visible.
