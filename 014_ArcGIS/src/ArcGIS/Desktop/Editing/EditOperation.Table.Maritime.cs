@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Editing
@@ -37,6 +38,42 @@ namespace ArcGIS.Desktop.Editing
         return Tuple.Create(true, (string)null);
       }, new List<MapMember>(), new List<Tuple<MapMember, long>>(), new List<Dataset> { table }, null));
       return token;
+    }
+
+    /// <summary>
+    /// Queues the change of the table's row with the object id to the values given by field name.
+    /// The table hears of the change first (the row changed event); a subscriber that cancels it
+    /// fails the operation.
+    /// </summary>
+    public void Modify(Table table, long oid, Dictionary<string, object> values)
+    {
+      if (table == null)
+        throw new ArgumentNullException(nameof(table));
+      var changes = values?.ToDictionary(value => value.Key, value => value.Value) ?? new Dictionary<string, object>();
+      _edits.Add(new QueuedEdit(() =>
+      {
+        using (var cursor = table.Search(new QueryFilter { ObjectIDs = new List<long> { oid } }, false))
+        {
+          while (cursor.MoveNext())
+          {
+            using (var row = cursor.Current)
+            {
+              SetValues(row, changes);
+              var args = new RowChangedEventArgs(row, EditType.Change, Guid);
+              ArcGIS.Desktop.Internal.Framework.FrameworkApplication.EventAggregator.GetEvent<RowChangedEvent>().Publish(args);
+              if (args.IsCanceled)
+              {
+                if (args.ShowCancelMessage)
+                  ShowModalMessageAfterFailure = true;
+                args.CancelCallback?.Invoke();
+                return Tuple.Create(false, args.CancelMessage);
+              }
+              row.Store();
+            }
+          }
+        }
+        return Tuple.Create(true, (string)null);
+      }, new List<MapMember>(), new List<Tuple<MapMember, long>>(), new List<Dataset> { table }, null));
     }
 
     /// <summary>Queues the deletion of the table's row with the object id.</summary>

@@ -203,7 +203,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                 // Execute the operation
                                 if (!await deleteFeatureOp.ExecuteAsync())
                                 {
-                                    if (!deleteFeatureOp.IsCanceled && !FrameworkApplication.TestMode)
+                                    if (!deleteFeatureOp.IsCancelled && !FrameworkApplication.TestMode)
                                         DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorDeleteRelationship, RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
                                     return;
                                 }
@@ -319,7 +319,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                     SetBusy(true);
                                     if (!await deleteFeatureOp.ExecuteAsync())
                                     {
-                                        if (!deleteFeatureOp.IsCanceled && !FrameworkApplication.TestMode)
+                                        if (!deleteFeatureOp.IsCancelled && !FrameworkApplication.TestMode)
                                             DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorDeleteRelationship,
                                                 RelationshipManagerRes.Error,
                                                 MessageBoxButton.OK, MessageBoxImage.Error);
@@ -530,7 +530,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                         // queued task that no collection exists, so the
                                         // member-adding step and the undo path are both skipped.
                                         token = null;
-                                        if (!addCollectionOp.IsCanceled && !FrameworkApplication.TestMode)
+                                        if (!addCollectionOp.IsCancelled && !FrameworkApplication.TestMode)
                                         {
                                             DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorCreateCollection,
                                                 RelationshipManagerRes.Error, MessageBoxButton.OK,

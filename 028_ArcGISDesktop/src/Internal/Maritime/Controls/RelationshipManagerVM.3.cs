@@ -105,7 +105,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                     // shows no error message.
                                     if (!await deleteFeatureOp.ExecuteAsync())
                                     {
-                                        if (!deleteFeatureOp.IsCanceled && !FrameworkApplication.TestMode)
+                                        if (!deleteFeatureOp.IsCancelled && !FrameworkApplication.TestMode)
                                             DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorDeleteCollection, RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
                                         return;
                                     }
@@ -577,7 +577,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                             if (!addSlaveOp.Execute())
                                             {
                                                 token = null;
-                                                if (!addSlaveOp.IsCanceled && !FrameworkApplication.TestMode)
+                                                if (!addSlaveOp.IsCancelled && !FrameworkApplication.TestMode)
                                                     DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorAddEquipment, RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
                                                 return;
                                             }

@@ -961,7 +961,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     // returns early and leaves the tree as it was.
                     if (!await deleteFeatureOp.ExecuteAsync())
                     {
-                        if ((!deleteFeatureOp.IsCanceled) && (!FrameworkApplication.TestMode))
+                        if ((!deleteFeatureOp.IsCancelled) && (!FrameworkApplication.TestMode))
                         {
                             DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorDeleteRelationship,
                                                          RelationshipManagerRes.Error,
@@ -1078,7 +1078,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                     if (!await deleteFeatureOp.ExecuteAsync())
                     {
-                        if ((!deleteFeatureOp.IsCanceled) && (!FrameworkApplication.TestMode))
+                        if ((!deleteFeatureOp.IsCancelled) && (!FrameworkApplication.TestMode))
                         {
                             DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorDeleteRelationship,
                                                          RelationshipManagerRes.Error,
@@ -1170,7 +1170,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                     if (!await deleteFeatureOp.ExecuteAsync())
                     {
-                        if ((!deleteFeatureOp.IsCanceled) && (!FrameworkApplication.TestMode))
+                        if ((!deleteFeatureOp.IsCancelled) && (!FrameworkApplication.TestMode))
                         {
                             DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorDeleteCollection,
                                                          RelationshipManagerRes.Error,
@@ -1442,7 +1442,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         {
                             bEditCommitted = true;
                         }
-                        else if ((!insertOp.IsCanceled) && (!FrameworkApplication.TestMode))
+                        else if ((!insertOp.IsCancelled) && (!FrameworkApplication.TestMode))
                         {
                             DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorAddingFeatureRelationships,
                                                          RelationshipManagerRes.Error,

@@ -327,7 +327,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 						// The count is cleared so that nothing downstream treats the failed or
 						// cancelled edit as having created relationships.
 						iRelationshipCreationCount = 0;
-						if (!insertOp.IsCanceled && !FrameworkApplication.TestMode)
+						if (!insertOp.IsCancelled && !FrameworkApplication.TestMode)
 						    DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorAddMember,
 								    RelationshipManagerRes.Error, MessageBoxButton.OK, MessageBoxImage.Error);
 						return;

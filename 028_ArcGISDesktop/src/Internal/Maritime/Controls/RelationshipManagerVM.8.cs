@@ -363,7 +363,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                 if (!insertOp.Execute())
                 {
                     // Send an error to the users or log an error.
-                    if (!insertOp.IsCanceled && !FrameworkApplication.TestMode)
+                    if (!insertOp.IsCancelled && !FrameworkApplication.TestMode)
                     {
                         DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorAddEquipment, RelationshipManagerRes.Error,
                             System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
