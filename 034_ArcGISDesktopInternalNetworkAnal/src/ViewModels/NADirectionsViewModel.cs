@@ -411,18 +411,65 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
             List<NADirectionsRouteViewModel> routeItems = new List<NADirectionsRouteViewModel>();
             if (directionsData.RoutesSource != null)
             {
+                NADirectionsRouteFeatureFields routeFields =
+                    new NADirectionsRouteFeatureFields(directionsData.RoutesSource.GetDefinition(),
+                        directionsData.Context.TimeAttributeName, directionsData.Context.LengthAttributeName,
+                        isVRP: directionsData.Context.IsVRP);
+
                 using (RowCursor routeCursor = directionsData.RoutesSource.Search())
                 {
                     while (routeCursor.MoveNext())
                     {
-                        // The route view model reads its totals, points, lines and geometry itself
-                        // when its directions are loaded; only the routes' direction points are
-                        // looked up here.
-                        long routeID = routeCursor.Current.GetObjectID();
-                        if (FindDirectionPoints(routeID, directionsData.DirectionsPointsSource).Count > 0)
+                        // VRP solves report units through separate field-unit settings from the
+                        // network attribute units.
+                        esriNetworkAttributeUnits timeUnits = directionsData.Context.IsVRP ? directionsData.Context.TimeFieldUnits : directionsData.Context.TimeUnits;
+                        esriNetworkAttributeUnits lengthUnits = directionsData.Context.IsVRP ? directionsData.Context.LengthFieldUnits : directionsData.Context.LengthUnits;
+
+                        NADirectionsRouteFeature routeFeature = new NADirectionsRouteFeature(routeCursor.Current,
+                            routeFields, timeUnits, lengthUnits);
+
+
+                        List<NADirectionsPointFeature> pointFeatures = FindDirectionPoints(routeFeature,
+                            directionsData.DirectionsPointsSource);
+
+                        if (pointFeatures.Count > 0)
                         {
-                            routeItems.Add(new NADirectionsRouteViewModel(directionsData.RoutesSource, routeID, directionsData.Context,
-                                directionsData.DirectionsPointsSource, directionsData.DirectionsLinesSource, directionsData.StopsFeatureClasses));
+                            // For each maneuver, get the lines and append the geometry to the lists
+                            // for the parent route.
+                            List<MapPoint> directionGeometry = new List<MapPoint>();
+                            List<Envelope> directionExtents = new List<Envelope>();
+                            foreach (NADirectionsPointFeature pointFeature in pointFeatures)
+                            {
+                                List<NADirectionsLineFeature> lineFeatures = FindDirectionsLines(routeFeature,
+                                    pointFeature, directionsData.DirectionsLinesSource);
+
+                                // Null rather than an empty list marks a maneuver that has no
+                                // lines.
+                                pointFeature.Lines = lineFeatures.Count > 0 ? lineFeatures : null;
+
+                                directionGeometry.Add(pointFeature.Geometry);
+
+                                // Each maneuver's extent covers its point and all of its lines,
+                                // for zooming to that step.
+                                var extent = pointFeature.Geometry.Extent;
+                                foreach (NADirectionsLineFeature lineFeature in lineFeatures)
+                                {
+                                    extent = extent.Union(lineFeature.Geometry.Extent);
+                                }
+
+                                directionExtents.Add(extent);
+                            }
+                            routeFeature.SetGeometry(directionGeometry, directionExtents);
+
+                            NADirectionsPointFeatureFields pointFields =
+                                new NADirectionsPointFeatureFields(directionsData.DirectionsPointsSource.GetDefinition());
+                            // StopIDIndex is -1 when the points table has no stop field. Stops are
+                            // used only for VRP.
+                            bool hasStopInDirections = (pointFields.StopIDIndex != -1);
+                            bool supportsStops = hasStopInDirections && directionsData.Context.IsVRP;
+                            routeItems.Add(new NADirectionsRouteViewModel(routeFeature, directionsData.Context, pointFeatures,
+                                directionsData.StopsSource, directionsData.IncidentsSource, directionsData.FacilitiesSource, directionsData.OrdersSource,
+                                directionsData.BreaksSource, directionsData.DepotVisitsSource, directionsData.DepotsSource, supportsStops));
                         }
                     }
                 }
@@ -459,7 +506,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
             return lineItems;
         }
 
-        private List<NADirectionsPointFeature> FindDirectionPoints(long routeID,
+        private List<NADirectionsPointFeature> FindDirectionPoints(NADirectionsRouteFeature routeFeature,
             FeatureClass directionsPointsSource)
         {
             List<NADirectionsPointFeature> pointItems = new List<NADirectionsPointFeature>();
@@ -470,7 +517,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
             }
 
             QueryFilter queryFilter = new QueryFilter();
-            queryFilter.WhereClause = "RouteID=" + routeID.ToString();
+            queryFilter.WhereClause = "RouteID=" + routeFeature.ID.ToString();
             // Sequence ordering keeps the maneuvers in travel order.
             queryFilter.PostfixClause = "ORDER BY Sequence";
 
