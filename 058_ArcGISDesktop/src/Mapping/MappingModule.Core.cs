@@ -82,6 +82,10 @@ namespace ArcGIS.Desktop.Mapping
 
     internal IStyleService StyleService => FindService(ref _styleService);
 
+    /// <summary>The styles of the current project; none without a project.</summary>
+    internal StyleContainer StyleContainer =>
+      (ArcGIS.Desktop.Core.Project.Current as IInternalProject)?.GetProjectItemContainer(StyleContainer.ContainerType) as StyleContainer;
+
     internal IDesignViewService DesignViewService => FindService(ref _designViewService);
 
     internal ILinkChartService LinkChartService => FindService(ref _linkChartService);

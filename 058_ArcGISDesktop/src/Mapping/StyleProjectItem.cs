@@ -27,6 +27,13 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The kind of items that the style's view shows (Unknown: every kind).</summary>
     public StyleItemType ItemTypeFilter { get; set; }
 
+    /// <summary>The kind of the style (personal, user, core, mobile or web) as the style service tells; Invalid without the service.</summary>
+    internal StyleType StyleType => ServiceManager.Find<IStyleService>()?.GetStyleType(Path) ?? StyleType.Invalid;
+
+    /// <summary>How the project holds the style, as the style service tells; None without the service.</summary>
+    internal ArcGIS.Desktop.Internal.Mapping.Symbology.StyleUtil.StyleFlags StyleFlags =>
+      (ArcGIS.Desktop.Internal.Mapping.Symbology.StyleUtil.StyleFlags)(ServiceManager.Find<IStyleService>()?.GetStyleFlags(Path) ?? 0);
+
     /// <summary>The count of the style's items of each kind, as the style service counts them; none without the service.</summary>
     public Dictionary<StyleItemType, int> GetCounts()
     {
@@ -172,7 +179,7 @@ namespace ArcGIS.Desktop.Mapping
         if (searchCookie != Cookie)
           return false;
         foreach (var item in resultItem)
-          _found.Add(new StyleItemInternal(item.GetType(), item.GetXml()) { Name = item.GetName(), ID = item.GetKey(), Group = item.GetCategory(), Container = item.GetStylePath() });
+          _found.Add(new StyleItemInternal(item));
         return true;
       }
 

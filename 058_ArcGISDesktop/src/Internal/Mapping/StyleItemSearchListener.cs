@@ -45,13 +45,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         return false;
       foreach (var item in resultItem)
       {
-        var styleItem = new StyleItemInternal(item.GetType(), item.GetXml())
-        {
-          Name = item.GetName(),
-          ID = item.GetKey(),
-          Group = item.GetCategory(),
-          Container = item.GetStylePath()
-        };
+        var styleItem = new StyleItemInternal(item);
         styleItem.PreviewImage = DrawPreview(styleItem);
         _found.Add(styleItem);
       }

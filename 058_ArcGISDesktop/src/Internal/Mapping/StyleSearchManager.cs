@@ -16,6 +16,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public static IStyleContentFilterInterop CreateStyleContentFilterInterop() =>
       ServiceManager.Find<IStyleService>()?.CreateStyleContentFilterInterop();
 
+    /// <summary>The engine's item of the kind with the key in the style of the path; none when there is none or without the service.</summary>
+    public static IStyleItemInterop LookupStyleItem(StyleItemType type, string stylePath, string key) =>
+      ServiceManager.Find<IStyleService>()?.LookupStyleItem(type, stylePath, key);
+
     /// <summary>
     /// Searches the style of the path (or all system styles) for the items of the kind that match the search text on
     /// the queued thread, a page of pageCount results at a time up to maximumCount (-1: no limit), then hands what it

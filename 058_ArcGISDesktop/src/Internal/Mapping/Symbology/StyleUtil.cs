@@ -6,12 +6,19 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
   public static partial class StyleUtil
   {
+    /// <summary>How the project holds a style, as the style service's flags tell.</summary>
+    [System.Flags]
+    public enum StyleFlags
+    {
+      None = 0,
+      Referenced = 1
+    }
+
     /// <summary>The item of the type with the key in the named style (on the queued thread); null when there is none.</summary>
     public static StyleItemInternal LookupStyleItem(StyleItemType type, string styleName, string key)
     {
       var item = ServiceManager.Find<IStyleService>()?.LookupStyleItem(type, styleName, key);
-      return item == null ? null
-        : new StyleItemInternal(item.GetType(), item.GetXml()) { Name = item.GetName(), ID = item.GetKey(), Group = item.GetCategory(), Container = item.GetStylePath() };
+      return item == null ? null : new StyleItemInternal(item);
     }
   }
 }
