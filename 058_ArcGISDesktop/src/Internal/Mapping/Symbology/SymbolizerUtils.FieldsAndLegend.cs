@@ -35,9 +35,35 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// field's type (the layer's own fields, which every renderer target reads); null when the expression does
     /// more or names no field of the layer.
     /// </summary>
-    internal static async Task<Tuple<string, esriFieldType>> GetFieldNameFromArcadeExpression(Layer layer, string expression, RendererTarget rendererTarget)
+    internal static Task<Tuple<string, esriFieldType>> GetFieldNameFromArcadeExpression(Layer layer, string expression, RendererTarget rendererTarget) =>
+      GetFieldOfLayer(layer, SingleFieldArcade.Match(expression ?? string.Empty));
+
+    /// <summary>A VBScript expression that reads nothing but one field: [NAME].</summary>
+    private static readonly Regex SingleFieldVB = new Regex(@"^\s*\[(?<name>[^\[\]]+)\]\s*$");
+
+    /// <summary>The VBScript expression reading one field: [NAME]; empty for no field.</summary>
+    internal static string MakeVBExpressionFromFieldName(string fieldName) =>
+      string.IsNullOrEmpty(fieldName) ? string.Empty : $"[{fieldName}]";
+
+    /// <summary>
+    /// The field a VBScript expression reads when it reads nothing but one field of the layer, with the
+    /// field's type; null when the expression does more or names no field of the layer.
+    /// </summary>
+    internal static Task<Tuple<string, esriFieldType>> GetFieldNameFromVBExpression(Layer layer, string expression, RendererTarget rendererTarget) =>
+      GetFieldOfLayer(layer, SingleFieldVB.Match(expression ?? string.Empty));
+
+    /// <summary>The field name that an Arcade expression reading one field names (whether the layer has it or not); null for any other expression.</summary>
+    internal static string CheckForInvalidFieldNameInArcadeExpression(string expression) =>
+      FieldNameOf(SingleFieldArcade.Match(expression ?? string.Empty));
+
+    /// <summary>The field name that a VBScript expression reading one field names (whether the layer has it or not); null for any other expression.</summary>
+    internal static string CheckForInvalidFieldNameInVBExpression(string expression) =>
+      FieldNameOf(SingleFieldVB.Match(expression ?? string.Empty));
+
+    private static string FieldNameOf(Match match) => match.Success ? match.Groups["name"].Value : null;
+
+    private static async Task<Tuple<string, esriFieldType>> GetFieldOfLayer(Layer layer, Match match)
     {
-      var match = SingleFieldArcade.Match(expression ?? string.Empty);
       if (!match.Success || layer is not IInternalMapMember mapMember)
         return null;
       var name = match.Groups["name"].Value;
