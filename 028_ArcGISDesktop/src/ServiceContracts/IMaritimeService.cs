@@ -17,5 +17,10 @@ namespace ServiceContracts
     /// <summary>Marks the selected features of the map's members verified: the verified, verifier and verified date fields
     /// (the three field names) take true, the user and the date.</summary>
     void VerifyFeatures(int projectId, int mapId, MapMemberSelection[] selections, int selectionCount, string verifiedField, string verifierField, string verifiedDateField, string userName, string date);
+    /// <summary>The S-100 feature catalogue that the geodatabase at the path holds, one text entry a definition for each kind;
+    /// spec names the product specification, messages what went wrong in reading it.</summary>
+    void GetFeatureCatalog(string gdbPath, out string[] featureTypes, out string[] complexAttributes, out string[] simpleAttributes, out string[] featureAssociations, out string[] informationTypes, out string[] informationAssociations, out string[] roles, out string spec, out string[] messages);
+    /// <summary>Whether the value's text matches the S-57 format of the attribute with the acronym.</summary>
+    bool IsAttributeFormatValid(string value, string acronym, string format);
   }
 }

@@ -11,11 +11,8 @@ using System.Windows;
 using ArcGIS.Desktop.Framework.Dialogs;
 using System;
 using ArcGIS.Core.Geometry;
-using ArcGIS.Desktop.Mapping.Charts;
-using ArcGIS.Core.Data.UtilityNetwork.Trace.Exceptions;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
-using static ArcGIS.Desktop.Mapping.CIMAccess;
 
 namespace ArcGIS.Desktop.Internal.Maritime.S100
 {

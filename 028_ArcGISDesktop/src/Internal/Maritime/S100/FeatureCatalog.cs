@@ -151,14 +151,14 @@ namespace ArcGIS.Desktop.Internal.Maritime.S100
 		public bool IsSimple => AttributeBindingDefinition?.RefAttributeDefinition is SimpleAttributeDefinition;
 		public bool IsComplex => AttributeBindingDefinition?.RefAttributeDefinition is ComplexAttributeDefinition;
 
-		public Editing.Attributes.Attribute GDBAttribute { get; set; }
+		public ArcGIS.Desktop.Editing.Attributes.Attribute GDBAttribute { get; set; }
 		/// <summary>
 		/// A null binding marks an attribute that has no catalogue binding; for such an attribute
 		/// IsSimple and IsComplex are both false.
 		/// </summary>
 		public bool IsSystemAttribute => AttributeBindingDefinition == null;
 
-		public S100AttributeModel(Editing.Attributes.Attribute attribute, AttributeBindingDefinition? abDefn)
+		public S100AttributeModel(ArcGIS.Desktop.Editing.Attributes.Attribute attribute, AttributeBindingDefinition? abDefn)
 		{
 			AttributeBindingDefinition = abDefn;
 			GDBAttribute = attribute;

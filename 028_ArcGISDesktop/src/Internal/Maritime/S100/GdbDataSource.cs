@@ -23,6 +23,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using Attribute = ArcGIS.Desktop.Editing.Attributes.Attribute;
+using CodedValueDomain = ArcGIS.Core.Data.CodedValueDomain;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
 namespace ArcGIS.Desktop.Internal.Maritime.S100

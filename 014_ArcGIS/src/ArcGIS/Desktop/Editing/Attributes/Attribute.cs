@@ -57,6 +57,15 @@ namespace ArcGIS.Desktop.Editing.Attributes
     /// <summary>Whether a value has been given since the rows were loaded.</summary>
     public bool IsDirty { get; private set; }
 
+    /// <summary>The field's domain (null when it has none).</summary>
+    public ArcGIS.Core.Data.Domain CurrentDomain { get; internal set; }
+
+    /// <summary>Whether the layer's renderer draws its classes by this field.</summary>
+    public bool IsRendererField { get; internal set; }
+
+    /// <summary>Whether the value can be written: a field that takes no nulls needs a value, unless the rows keep their differing values.</summary>
+    public bool IsValid => HasMultipleValues || IsNullable || (CurrentValue != null && CurrentValue != DBNull.Value);
+
     public object CurrentValue
     {
       get => _currentValue;

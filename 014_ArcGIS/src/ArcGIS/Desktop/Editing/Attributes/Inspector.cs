@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
   /// by field name, and written back by an edit operation (<see cref="EditOperation.Modify(Inspector)"/>
   /// or <see cref="ApplyAsync"/>). Enumerating it gives its attributes, filtered by the filter set on it.
   /// </summary>
-  public partial class Inspector : PropertyChangedBase, IEnumerable<Attribute>
+  public partial class Inspector : PropertyChangedBase, IEnumerable<Attribute>, IDisposable
   {
     private readonly List<Attribute> _attributes = new List<Attribute>();
     private readonly List<long> _oids = new List<long>();
@@ -97,8 +97,21 @@ namespace ArcGIS.Desktop.Editing.Attributes
     {
       if (mapMember == null)
         throw new ArgumentNullException(nameof(mapMember));
-      var ids = oids?.Distinct().ToList() ?? new List<long>();
       using (var table = GetTable(mapMember))
+        Load(mapMember, table, oids);
+    }
+
+    /// <summary>Loads one row of a table that no layer shows. Call on the worker thread.</summary>
+    public void Load(Table table, long oid)
+    {
+      if (table == null)
+        throw new ArgumentNullException(nameof(table));
+      Load(null, table, new[] { oid });
+    }
+
+    private void Load(MapMember mapMember, Table table, IEnumerable<long> oids)
+    {
+      var ids = oids?.Distinct().ToList() ?? new List<long>();
       {
         var fields = table.GetDefinition().GetFields();
         var values = fields.Select(field => new List<object>()).ToList();
@@ -194,6 +207,9 @@ namespace ArcGIS.Desktop.Editing.Attributes
       _oids.AddRange(oids);
       _attributes.Clear();
       _attributes.AddRange(attributes);
+      var rendererFields = RendererFields(mapMember);
+      foreach (var attribute in _attributes)
+        attribute.IsRendererField = rendererFields.Contains(attribute.FieldName, StringComparer.OrdinalIgnoreCase);
       NotifyPropertyChanged(string.Empty);
     }
 
@@ -211,6 +227,20 @@ namespace ArcGIS.Desktop.Editing.Attributes
       }
     }
 
+    /// <summary>The fields that the feature layer's unique value or class breaks renderer draws by.</summary>
+    private static IEnumerable<string> RendererFields(MapMember mapMember)
+    {
+      switch ((mapMember as FeatureLayer)?.GetRenderer())
+      {
+        case ArcGIS.Core.CIM.CIMUniqueValueRenderer uniqueValueRenderer:
+          return uniqueValueRenderer.Fields ?? Array.Empty<string>();
+        case ArcGIS.Core.CIM.CIMClassBreaksRenderer classBreaksRenderer:
+          return new[] { classBreaksRenderer.Field };
+        default:
+          return Array.Empty<string>();
+      }
+    }
+
     private static List<Attribute> Attributes(Table table, IReadOnlyList<Field> fields, List<List<object>> values)
     {
       var definition = table.GetDefinition();
@@ -223,10 +253,10 @@ namespace ArcGIS.Desktop.Editing.Attributes
         if (!string.IsNullOrEmpty(subtypeField) && string.Equals(field.Name, subtypeField, StringComparison.OrdinalIgnoreCase))
         {
           var subtypes = definition.GetSubtypes().Select(subtype => new SubtypeValue(subtype.GetCode(), subtype.GetName())).ToList();
-          attributes.Add(new SubtypeAttribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, defaultValue, values[i], subtypes) { IsNullable = field.IsNullable });
+          attributes.Add(new SubtypeAttribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, defaultValue, values[i], subtypes) { IsNullable = field.IsNullable, CurrentDomain = field.GetDomain() });
         }
         else
-          attributes.Add(new Attribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, field.GetDomain() != null, defaultValue, values[i]) { IsNullable = field.IsNullable });
+          attributes.Add(new Attribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, field.GetDomain() != null, defaultValue, values[i]) { IsNullable = field.IsNullable, CurrentDomain = field.GetDomain() });
       }
       return attributes;
     }
@@ -234,5 +264,8 @@ namespace ArcGIS.Desktop.Editing.Attributes
     public IEnumerator<Attribute> GetEnumerator() => (_filter == null ? _attributes : _attributes.Where(_filter)).GetEnumerator();
 
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+    /// <summary>Lets go of the loaded rows' attributes.</summary>
+    public void Dispose() => Clear();
   }
 }
