@@ -1,7 +1,6 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Framework.WPF;
 using ArcGIS.Desktop.Internal.Maritime.Resources;
 using ArcGIS.Desktop.Internal.Maritime.S100;
 using ArcGIS.Desktop.Mapping;

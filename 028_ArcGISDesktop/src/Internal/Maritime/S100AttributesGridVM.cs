@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Maritime.S100;
-using ArcGIS.Desktop.Internal.Maritime.SE;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

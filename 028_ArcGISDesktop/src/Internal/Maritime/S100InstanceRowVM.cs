@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Maritime.S100;
 using ArcGIS.Desktop.Internal.Maritime.Resources;
-using ArcGIS.Desktop.Maritime.S100Attributes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Maritime.S100Attributes;
 
 namespace ArcGIS.Desktop.Internal.Maritime
 {

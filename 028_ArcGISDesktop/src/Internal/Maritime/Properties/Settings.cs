@@ -94,5 +94,24 @@ namespace ArcGIS.Desktop.Internal.Maritime.Properties
         this["S58ErrorManagerOptions"] = value;
       }
     }
+
+    /// <summary>
+    /// Which attribute groups the S-57 attribute editor shows expanded: name@True or name@False,
+    /// the groups separated by '!'.
+    /// </summary>
+    [UserScopedSetting]
+    [DebuggerNonUserCode]
+    [DefaultSettingValue("")]
+    public string AttributeGroupsExpandedState
+    {
+      get
+      {
+        return (string)this["AttributeGroupsExpandedState"];
+      }
+      set
+      {
+        this["AttributeGroupsExpandedState"] = value;
+      }
+    }
   }
 }

@@ -57,11 +57,27 @@ namespace ArcGIS.Desktop.Editing.Attributes
     /// <summary>Whether a value has been given since the rows were loaded.</summary>
     public bool IsDirty { get; private set; }
 
-    /// <summary>The field's domain (null when it has none).</summary>
-    public ArcGIS.Core.Data.Domain CurrentDomain { get; internal set; }
+    /// <summary>The field's coded value domain as the desktop keeps it (null when it has none or has a range domain).</summary>
+    public Domain CurrentDomain { get; internal set; }
 
     /// <summary>Whether the layer's renderer draws its classes by this field.</summary>
     public bool IsRendererField { get; internal set; }
+
+    /// <summary>Whether the layer shows the field (as its field descriptions say).</summary>
+    public bool IsVisible { get; internal set; } = true;
+
+    /// <summary>Whether a new feature's attributes ask for this field's value.</summary>
+    public bool IsPrompted { get; private set; }
+
+    /// <summary>Sets whether a new feature's attributes ask for this field's value.</summary>
+    public void SetPrompt(bool prompt)
+    {
+      IsPrompted = prompt;
+      NotifyPropertyChanged(nameof(IsPrompted));
+    }
+
+    /// <summary>The subtype whose code the field holds now; only a subtype field has one.</summary>
+    public virtual SubtypeValue CurrentSubtype => null;
 
     /// <summary>Whether the value can be written: a field that takes no nulls needs a value, unless the rows keep their differing values.</summary>
     public bool IsValid => HasMultipleValues || IsNullable || (CurrentValue != null && CurrentValue != DBNull.Value);
@@ -147,7 +163,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
     public IReadOnlyList<SubtypeValue> Subtypes { get; }
 
     /// <summary>The subtype whose code the field holds now; null when the rows differ or the code is no subtype.</summary>
-    public SubtypeValue CurrentSubtype
+    public override SubtypeValue CurrentSubtype
     {
       get
       {

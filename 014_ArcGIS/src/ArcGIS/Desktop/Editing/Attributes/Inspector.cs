@@ -208,8 +208,12 @@ namespace ArcGIS.Desktop.Editing.Attributes
       _attributes.Clear();
       _attributes.AddRange(attributes);
       var rendererFields = RendererFields(mapMember);
+      var hiddenFields = HiddenFields(mapMember);
       foreach (var attribute in _attributes)
+      {
         attribute.IsRendererField = rendererFields.Contains(attribute.FieldName, StringComparer.OrdinalIgnoreCase);
+        attribute.IsVisible = !hiddenFields.Contains(attribute.FieldName, StringComparer.OrdinalIgnoreCase);
+      }
       NotifyPropertyChanged(string.Empty);
     }
 
@@ -241,6 +245,24 @@ namespace ArcGIS.Desktop.Editing.Attributes
       }
     }
 
+    /// <summary>The fields that the layer's or table's field descriptions hide.</summary>
+    private static IEnumerable<string> HiddenFields(MapMember mapMember)
+    {
+      var descriptions = mapMember switch
+      {
+        BasicFeatureLayer layer => layer.GetFieldDescriptions(),
+        StandaloneTable table => table.GetFieldDescriptions(),
+        _ => null
+      };
+      return descriptions?.Where(description => !description.IsVisible).Select(description => description.Name) ?? Enumerable.Empty<string>();
+    }
+
+    /// <summary>A geodatabase coded value domain as the desktop keeps it, its codes in the geodatabase's order.</summary>
+    private static Domain DesktopDomain(ArcGIS.Core.Data.Domain domain) =>
+      domain is ArcGIS.Core.Data.CodedValueDomain codedValueDomain
+        ? new CodedValueDomain(domain.GetName(), domain.GetDescription(), codedValueDomain.GetCodedValuePairs().Select(pair => new CodedValueDomain.CodedValue(pair.Value, pair.Key)))
+        : null;
+
     private static List<Attribute> Attributes(Table table, IReadOnlyList<Field> fields, List<List<object>> values)
     {
       var definition = table.GetDefinition();
@@ -253,10 +275,10 @@ namespace ArcGIS.Desktop.Editing.Attributes
         if (!string.IsNullOrEmpty(subtypeField) && string.Equals(field.Name, subtypeField, StringComparison.OrdinalIgnoreCase))
         {
           var subtypes = definition.GetSubtypes().Select(subtype => new SubtypeValue(subtype.GetCode(), subtype.GetName())).ToList();
-          attributes.Add(new SubtypeAttribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, defaultValue, values[i], subtypes) { IsNullable = field.IsNullable, CurrentDomain = field.GetDomain() });
+          attributes.Add(new SubtypeAttribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, defaultValue, values[i], subtypes) { IsNullable = field.IsNullable, CurrentDomain = DesktopDomain(field.GetDomain()) });
         }
         else
-          attributes.Add(new Attribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, field.GetDomain() != null, defaultValue, values[i]) { IsNullable = field.IsNullable, CurrentDomain = field.GetDomain() });
+          attributes.Add(new Attribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, field.GetDomain() != null, defaultValue, values[i]) { IsNullable = field.IsNullable, CurrentDomain = DesktopDomain(field.GetDomain()) });
       }
       return attributes;
     }
