@@ -656,14 +656,14 @@ namespace ArcGIS.Desktop.Internal.Maritime
                     continue;
                 }
 
-                var propName = attrModel.GDBAttribute.AttributeName;
+                var propName = attrModel.GDBAttribute.FieldName;
 
                 // _isEditing is true only around the call that starts the write; IsEditing exposes
                 // it under the same lock.
                 lock (_isEditingLock)
                     _isEditing = true;
 
-                System.Diagnostics.Debug.WriteLine("ABOUT TO UPDATE!!!: attrModel.GDBAttribute.AttributeName: " + attrModel.GDBAttribute.AttributeName + ", attrModel.GDBAttribute.CurrentValue: " + attrModel.GDBAttribute.CurrentValue.DBNullIfNullOrEmpty() + ", attrValue: " + attrValue.DBNullIfNullOrEmpty());
+                System.Diagnostics.Debug.WriteLine("ABOUT TO UPDATE!!!: attrModel.GDBAttribute.AttributeName: " + attrModel.GDBAttribute.FieldName + ", attrModel.GDBAttribute.CurrentValue: " + attrModel.GDBAttribute.CurrentValue.DBNullIfNullOrEmpty() + ", attrValue: " + attrValue.DBNullIfNullOrEmpty());
 
                 // Using Set Attribute Value instead of Set Attribute Value Async will make the ArcGIS UI jump all over the place when you navigate, highlight, zoom, etc from within the pane, so then
                 // Feature model would not be able to find the feature after it had been updated and you'd get the "could not find inspected feature" exception.  

@@ -19,6 +19,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S100
     URN = 11,
     S100_CodeList = 12,
     S100_TruncatedDate = 13,
-    InvalidAttributeType = 14
+    InvalidAttributeType = 14,
+    None = 15
   }
 }
