@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using ArcGIS.Desktop.Maritime.Controls;
 
 namespace ArcGIS.Desktop.Internal.Maritime.Controls
 {
