@@ -13,8 +13,9 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
-using ArcGIS.Desktop.Internal.Maritime.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.Internal.Maritime.Resources;
+using CodedValueDomain = ArcGIS.Core.Data.CodedValueDomain;
 
 namespace ArcGIS.Desktop.Internal.Maritime.S101
 {
@@ -656,6 +657,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.S101
                     out string[] informationTypes,
                     out string[] informationAssociations,
                     out string[] roles,
+                    out _,
                     out string[] messages);
                 ParseFeatureCatalog(featureTypes, complexAttributes, simpleAttributes, featureAssociations, informationTypes, informationAssociations, roles, messages);
             }
