@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays;
 
 namespace ArcGIS.Desktop.MotionImagery.Controls
 {

@@ -41,6 +41,25 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ExportDialogs
     private readonly Validator _vTargetPath;
     private readonly Validator _vProductPrefix;
 
+    /// <summary>
+    /// browseEnvFilter is the browse filter of the target (Folders or Geodatabases); isGDBPrefix
+    /// checks the prefix by the feature-name rules.
+    /// </summary>
+    protected ExportDialogViewModelBase(string browseEnvFilter, bool isGDBPrefix)
+    {
+      _browseEnvFilter = browseEnvFilter;
+      _isGDBPrefix = isGDBPrefix;
+      _vTargetPath = new Validator(ValidateTargetPathAsync);
+      _vProductPrefix = new Validator(ValidateProductPrefixAsync);
+      ExportFrequencyUnits = new Dictionary<PulseType, string>()
+      {
+        [PulseType.Data] = nameof(PulseType.Data),
+        [PulseType.Time] = nameof(PulseType.Time),
+      };
+      OkCmd = new RelayCommand(OK, CanOK);
+      BrowseCmd = new RelayCommand(Browse, () => true);
+    }
+
     public bool IsValid
     {
       get => _isValid;
@@ -107,7 +126,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ExportDialogs
           if (string.IsNullOrWhiteSpace(targetPath)) //Not Intialized Value
             return ["Empty TargetPath"];
 
-          var info = ItemInfoHelper.GetValidatedItemInfoValue(targetPath);
+          var info = ItemInfoHelper.GetValidatedItemInfoValue(targetPath, "");
           // A path passes only when its item type matches the browse filter. With any filter other
           // than Folders or Geodatabases it always fails.
           if (info != null
@@ -166,10 +185,12 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ExportDialogs
     }
 
     protected static ExportParams GetDefaultParameters(
+      ExportType type,
       string prefix,
       string location)
       => new ExportParams()
       {
+        ExportType = type,
         ProductPrefix = prefix,
         TargetPath = location,
         FrequencyInterval = 15,
@@ -226,9 +247,9 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ExportDialogs
 
     bool INotifyDataErrorInfoImpl.IsValidating { get; set; }
 
-    Dictionary<string, List<string>> INotifyDataErrorInfoImpl.Errors { get; }
+    Dictionary<string, List<string>> INotifyDataErrorInfoImpl.Errors { get; } = [];
 
-    Dictionary<string, Validation> INotifyDataErrorInfoImpl.Validations { get; }
+    Dictionary<string, Validation> INotifyDataErrorInfoImpl.Validations { get; } = [];
 
     void INotifyDataErrorInfoImpl.InvokeErrorsChanged(string propertyName)
       => ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));

@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.MotionImagery.LocalResources;
-using ArcGIS.Desktop.Internal.MotionImagery.Prompt;
 using ArcGIS.Desktop.Mapping.Events;
 using System.Linq.Expressions;
 using System.Windows;
@@ -38,20 +37,20 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ExportDialogs
         #region Naming Template
 
         /// <inheritdoc />
-        public override string NamingTemplateLabel => LocalResources.ExportDialogs.Output_FeatureClassPrefix_Label;
+        public override string ProductPrefixLabel => LocalResources.ExportDialogs.Output_FeatureClassPrefix_Label;
         /// <inheritdoc />
-        public override string NamingTemplateError => LocalResources.ExportDialogs.Output_FeatureClassPrefix_Error;
+        public override string ProductPrefixError => LocalResources.ExportDialogs.Output_FeatureClassPrefix_Error;
         /// <inheritdoc />
-        public override string NamingTemplateDescription => LocalResources.ExportDialogs.Output_FeatureClassPrefix_Description;
+        public override string ProductPrefixDescription => LocalResources.ExportDialogs.Output_FeatureClassPrefix_Description;
 
         #endregion
 
         #region Target Location
 
         /// <inheritdoc />
-        public override string TargetLocationLabel => LocalResources.ExportDialogs.Output_TargetGeodatabase_Label;
+        public override string TargetPathLabel => LocalResources.ExportDialogs.Output_TargetGeodatabase_Label;
         /// <inheritdoc />
-        public override string TargetLocationError => LocalResources.ExportDialogs.Output_TargetGeodatabase_Error;
+        public override string TargetPathError => LocalResources.ExportDialogs.Output_TargetGeodatabase_Error;
 
         #endregion
 
@@ -87,10 +86,10 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ExportDialogs
         {
             // Output is named after the video plus "_trackers"; with no open project the target
             // geodatabase path is empty.
-            p = GetDefaultParameters(ExportType.TrackersToFeatures, video.Name.FormatVideoName() + "_trackers", Project.Current?.DefaultGeodatabasePath ?? string.Empty);
+            p = GetDefaultParameters(ExportType.TrackersToFeatures, Utilities.FormatVideoName(video.Name) + "_trackers", Project.Current?.DefaultGeodatabasePath ?? string.Empty);
             // Tracks are sampled by time at a rate of 1, and adding to the map is on by default.
-            p.RateUnit = PulseType.Time;
-            p.Rate = 1;
+            p.FrequencyUnit = PulseType.Time;
+            p.FrequencyInterval = 1;
             p.AddToMap = true;
             // The view model is disposed once the dialog returns; p then holds whatever the user
             // confirmed.
