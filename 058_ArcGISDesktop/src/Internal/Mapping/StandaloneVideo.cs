@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// stream). Its display settings (visibility, footprint color, where playing stopped, the KLV
   /// channels shown) are those of its CIM definition, which the engine holds.
   /// </summary>
-  public sealed class StandaloneVideo : MapMember
+  public sealed partial class StandaloneVideo : MapMember
   {
     private bool _isPlayerOpen;
 

@@ -23,6 +23,17 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.FeedManager {
     #endregion Private Fields
 
     #region Public Constructors
+    /// <summary>
+    /// With feedVM the dialog edits that feed (its name and source filled in); without it, it adds one.
+    /// </summary>
+    public AddEditFeedDialogViewModel(FeedViewModel feedVM) {
+      _vSource = new Validator(ValidateSourceAsync);
+      DialogTitle = feedVM is null ? LocalResources.FeedManagerRes.AddFeedDialog_Title_Add : LocalResources.FeedManagerRes.AddFeedDialog_Title_Edit;
+      OKButtonText = feedVM is null ? LocalResources.FeedManagerRes.AddFeed : LocalResources.FeedManagerRes.EditFeed;
+      OKCmd = new RelayCommand(OK, CanOK);
+      _name = feedVM?.Name;
+      Source = feedVM?.Source;
+    }
     #region IDisposable Support
     /// <summary>
     /// The finalizer passes false, so OKCmd is disconnected only when Dispose is called explicitly.
@@ -174,9 +185,9 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.FeedManager {
 
     bool INotifyDataErrorInfoImpl.IsValidating { get; set; }
 
-    Dictionary<string, List<string>> INotifyDataErrorInfoImpl.Errors { get; }
+    Dictionary<string, List<string>> INotifyDataErrorInfoImpl.Errors { get; } = [];
 
-    Dictionary<string, Validation> INotifyDataErrorInfoImpl.Validations { get; }
+    Dictionary<string, Validation> INotifyDataErrorInfoImpl.Validations { get; } = [];
 
     void INotifyDataErrorInfoImpl.InvokeErrorsChanged(string propertyName) {
       ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(propertyName));

@@ -10,7 +10,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.MotionImagery.Controls.Extensions;
 using ArcGIS.Desktop.MotionImagery;
 using ArcGIS.Desktop.MotionImagery.Controls.Extensions;
-using ArcGIS.Desktop.MotionImagery.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -144,7 +143,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.FeedManager {
     internal Task OpenFeedsAsync(IList<FeedViewModel> feeds) {
       // If there is no active map view or map, nothing opens and the task still completes. All
       // sources are passed in one call.
-      return QueuedTask.Run(() => MotionImageryModule.InternalMappingModule?.ActiveMapView?.Map?.AddURIData([.. feeds.Select(f => f.Source)]));
+      return QueuedTask.Run(() => (MotionImageryModule.InternalMappingModule?.ActiveMapView?.Map as IInternalMap)?.AddURIData([.. feeds.Select(f => f.Source)]));
     }
     /// <summary>
     /// All refreshes start at once. The task completes when every refresh has finished.

@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.FeedManager {
         while (d is not null) {
           var fe = d as FrameworkElement;
           if (isLeftClick) {
-            if (fe is ToggleButton or CheckBox) {
+            if (fe is ToggleButton or System.Windows.Controls.CheckBox) {
               return null;
             }
           }
