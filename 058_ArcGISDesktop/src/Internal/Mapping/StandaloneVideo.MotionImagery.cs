@@ -9,5 +9,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>False when the source's connection needs the user's credentials.</summary>
     public bool IsAnonymousConnection => GetDefinition()?.DataConnection?.Anonymous ?? true;
+
+    public bool IsFrameCenterGraphicVisible => GetDefinition()?.FrameCenterGraphic?.Visible ?? false;
+
+    public bool IsFrameOutlineGraphicVisible => GetDefinition()?.FrameOutlineGraphic?.Visible ?? false;
+
+    public bool IsPlatformTrailGraphicVisible => GetDefinition()?.PlatformTrailGraphic?.Visible ?? false;
+
+    public bool IsPlatformPositionGraphicVisible => GetDefinition()?.PlatformPositionGraphic?.Visible ?? false;
   }
 }

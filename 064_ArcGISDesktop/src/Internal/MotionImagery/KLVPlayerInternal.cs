@@ -17,17 +17,14 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.MotionImagery.Events;
 using ArcGIS.Desktop.Internal.MotionImagery.ExportDialogs;
-using ArcGIS.Desktop.Internal.MotionImagery.Interfaces;
 using ArcGIS.Desktop.Internal.MotionImagery.LocalResources;
 using ArcGIS.Desktop.Internal.MotionImagery.PropertyPages.FMV;
-using ArcGIS.Desktop.Internal.MotionImagery.UI.Controls;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.MotionImagery.Layouts;
 using ArcGIS.Desktop.MotionImagery.PlugIns;
-using ArcGIS.Desktop.MotionImagery.Utilities;
 using ArcGIS.Core.Threading.Tasks;
 using System.Linq;
 using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.MotionImagery
 {
@@ -57,7 +54,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 
 		#region Methods
 
-		protected override IPlayerService FindPlayerService() => ServiceManager.Find<IKLVPlayerService>();
+		protected override IPlayerService FindPlayerService() => ServiceManager.Find<IKLVPlayerService>() as IPlayerService;
 
 		protected override async Task<bool> DatasetPropertyChanged()
 		{
@@ -382,8 +379,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 
 		private Task UpdateVMTIPropertiesAsync(int attribute) => BackgroundTask.Run(() =>
 		{
-			// Attribute values outside the enum fall back to Off.
-			var selection = Enum.IsDefined(typeof(VMTIVideoDisplayAttribute), attribute) ? (VMTIVideoDisplayAttribute)attribute : VMTIVideoDisplayAttribute.Off;
+			// Attribute values outside the enum fall back to None.
+			var selection = Enum.IsDefined(typeof(VMTIVideoDisplayAttribute), attribute) ? (VMTIVideoDisplayAttribute)attribute : VMTIVideoDisplayAttribute.None;
 			// Empty style and selector strings are passed when the custom VMTI style is not in
 			// use.
 			var style = FMVWorkspace.UseVMTIStyle ? FMVWorkspace.VMTIStyle : string.Empty;
@@ -551,10 +548,10 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 						case -2147213312:
 							{
 								if (DialogManager.ShowMessageBox(
-									message: ExportMessagesAndNotifications.General_Message_PreviousExportActive,
-									caption: LocalResources.ExportDialogs.MetadataToText, buttonStyle: MessageBoxButton.YesNo,
-									yesButtonLabel: ExportMessagesAndNotifications.General_Message_PreviousExportActive_Continue,
-									noButtonLabel: ExportMessagesAndNotifications.General_Message_PreviousExportActive_StartNew,
+									text: ExportMessagesAndNotifications.General_Message_PreviousExportActive,
+									caption: LocalResources.ExportDialogs.MetadataToText, button: MessageBoxButton.YesNo, okButtonText: null, cancelButtonText: null,
+									yesButtonText: ExportMessagesAndNotifications.General_Message_PreviousExportActive_Continue,
+									noButtonText: ExportMessagesAndNotifications.General_Message_PreviousExportActive_StartNew,
 									image: MessageBoxImage.Question) == MessageBoxResult.Yes)
 								{
 									// Choosing Yes keeps the export that is already running and
@@ -661,10 +658,10 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 									// shown.
 									dialog.Hide();
 									if (DialogManager.ShowMessageBox(
-										message: ExportMessagesAndNotifications.General_Message_PreviousExportActive,
-										caption: LocalResources.ExportDialogs.MetadataToFeatures, buttonStyle: MessageBoxButton.YesNo,
-										yesButtonLabel: ExportMessagesAndNotifications.General_Message_PreviousExportActive_Continue,
-										noButtonLabel: ExportMessagesAndNotifications.General_Message_PreviousExportActive_StartNew,
+										text: ExportMessagesAndNotifications.General_Message_PreviousExportActive,
+										caption: LocalResources.ExportDialogs.MetadataToFeatures, button: MessageBoxButton.YesNo, okButtonText: null, cancelButtonText: null,
+										yesButtonText: ExportMessagesAndNotifications.General_Message_PreviousExportActive_Continue,
+										noButtonText: ExportMessagesAndNotifications.General_Message_PreviousExportActive_StartNew,
 										image: MessageBoxImage.Question) == MessageBoxResult.Yes)
 									{
 										return true;
@@ -827,10 +824,10 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 								// The progress dialog is hidden before the modal prompt is shown.
 								dialog.Hide();
 								if (DialogManager.ShowMessageBox(
-									message: ExportMessagesAndNotifications.General_Message_PreviousExportActive,
-									caption: LocalResources.ExportDialogs.VMTIToFeatures, buttonStyle: MessageBoxButton.YesNo,
-									yesButtonLabel: ExportMessagesAndNotifications.General_Message_PreviousExportActive_Continue,
-									noButtonLabel: ExportMessagesAndNotifications.General_Message_PreviousExportActive_StartNew,
+									text: ExportMessagesAndNotifications.General_Message_PreviousExportActive,
+									caption: LocalResources.ExportDialogs.VMTIToFeatures, button: MessageBoxButton.YesNo, okButtonText: null, cancelButtonText: null,
+									yesButtonText: ExportMessagesAndNotifications.General_Message_PreviousExportActive_Continue,
+									noButtonText: ExportMessagesAndNotifications.General_Message_PreviousExportActive_StartNew,
 									image: MessageBoxImage.Question) == MessageBoxResult.Yes)
 								{
 									return true;

@@ -15,7 +15,7 @@ using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.MotionImagery
 {
-  public class Utilities
+  public partial class Utilities
   {
     public static readonly string FilterFolder = ItemFilters.Folders;
     public static readonly string FilterGeodatabase = ItemFilters.Geodatabases;

@@ -4,9 +4,9 @@ using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.MotionImagery.PlugIns
 {
-    internal class SyncMapTimeToVideoPlugin : PlugIn<KLVPlayerInternal>
+    internal class SyncMapTimeToVideoPlugIn : PlugIn<KLVPlayerInternal>
     {
-        public SyncMapTimeToVideoPlugin(KLVPlayerInternal player) : base(player)
+        public SyncMapTimeToVideoPlugIn(KLVPlayerInternal player) : base(player)
         {
         }
 
@@ -21,6 +21,16 @@ namespace ArcGIS.Desktop.MotionImagery.PlugIns
             // IsChecked already holds the new toggle state here, so the click passes it straight
             // through to turn syncing on or off.
             return _player.EnableSyncTaldaFenVideo(IsChecked);
+        }
+
+        /// <summary>
+        /// Stops the syncing when it is on, as the player closes, so the map's time sliders work again.
+        /// </summary>
+        internal Task DisableSyncMapTimeToVideoAsync()
+        {
+            if (!IsChecked) { return Task.CompletedTask; }
+            IsChecked = false;
+            return _player.EnableSyncTaldaFenVideo(false);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Events
   /// ended a deferred batch (Key is its name, Value null), or a map's workspace was loaded whole
   /// (Key null: every key counts as updated).
   /// </summary>
-  internal class FMVWorkspaceUpdatedEventArgs : EventArgs
+  public class FMVWorkspaceUpdatedEventArgs : EventArgs
   {
     public FMVWorkspaceUpdatedEventArgs(string mapURI)
       : this(mapURI, null, null)

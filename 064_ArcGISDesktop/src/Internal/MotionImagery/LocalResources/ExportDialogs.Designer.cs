@@ -85,5 +85,35 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.LocalResources {
                 return GetResourceString("VMTIToFeatures");
             }
         }
+        
+        public static string Output_FileNamePrefix_Description {
+            get {
+                return GetResourceString("Output_FileNamePrefix_Description");
+            }
+        }
+        
+        public static string Output_FileNamePrefix_Error {
+            get {
+                return GetResourceString("Output_FileNamePrefix_Error");
+            }
+        }
+        
+        public static string Output_FileNamePrefix_Label {
+            get {
+                return GetResourceString("Output_FileNamePrefix_Label");
+            }
+        }
+        
+        public static string Output_TargetFolder_Error {
+            get {
+                return GetResourceString("Output_TargetFolder_Error");
+            }
+        }
+        
+        public static string Output_TargetFolder_Label {
+            get {
+                return GetResourceString("Output_TargetFolder_Label");
+            }
+        }
     }
 }
