@@ -30,6 +30,9 @@ namespace ArcGIS.Desktop.MotionImagery
 
     internal static IMotionImageryService MotionImageryService => _motionImageryService ??= ServiceManager.Find<IMotionImageryService>();
 
+    /// <summary>The player of the active pane; null when the active pane holds no player.</summary>
+    internal static PlayerInternal ActivePlayerInternal => (FrameworkApplication.Panes.ActivePane as IPlayerPane)?.Player;
+
     /// <summary>What the video measure tools measure.</summary>
     internal static MeasureType MeasureType { get; set; } = MeasureType.Distance;
 

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.MotionImagery.PlugIns
 	/// whether the player can do it now, IsChecked holds a toggle's state, ClickAsync does it. The
 	/// export plug-ins report through DisplayNotification.
 	/// </summary>
-	internal abstract class PlugIn<TPlayer> : PropertyChangedBase where TPlayer : PlayerInternal
+	internal abstract class PlugIn<TPlayer> : PropertyChangedBase, IPlayerPlugIn where TPlayer : PlayerInternal
 	{
 		protected readonly TPlayer _player;
 		private bool _isChecked;
@@ -33,6 +33,8 @@ namespace ArcGIS.Desktop.MotionImagery.PlugIns
 		/// </summary>
 		internal virtual Task ClickAsync(object args = null) => Task.CompletedTask;
 
+		Task IPlayerPlugIn.ClickAsync(object args) => ClickAsync(args);
+
 		internal void DisplayNotification(Notification notification, Notification.SeverityLevel severity)
 		{
 			notification.Severity = severity;
@@ -40,5 +42,17 @@ namespace ArcGIS.Desktop.MotionImagery.PlugIns
 				notification.Title = _player?.Video?.Name;
 			FrameworkApplication.AddNotification(notification);
 		}
+	}
+
+	/// <summary>
+	/// What the buttons see of a plug-in, whatever its player.
+	/// </summary>
+	internal interface IPlayerPlugIn
+	{
+		bool IsEnabled { get; }
+
+		bool IsChecked { get; set; }
+
+		Task ClickAsync(object args = null);
 	}
 }
