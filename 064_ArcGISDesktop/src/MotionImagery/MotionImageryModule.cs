@@ -2,9 +2,11 @@ using System.IO;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.MotionImagery;
+using ArcGIS.Desktop.MotionImagery.Events;
 
 namespace ArcGIS.Desktop.MotionImagery
 {
@@ -22,6 +24,23 @@ namespace ArcGIS.Desktop.MotionImagery
     public MotionImageryModule()
     {
       _this = this;
+    }
+
+    /// <summary>
+    /// Hands each change of the active pane's player on as an ActivePlayerChangedEvent.
+    /// </summary>
+    protected override bool Initialize()
+    {
+      ActivePaneChangedEvent.Subscribe(OnActivePaneChanged);
+      return true;
+    }
+
+    private static void OnActivePaneChanged(PaneEventArgs e)
+    {
+      var incoming = (e.IncomingPane as IPlayerPane)?.Player;
+      var outgoing = (e.OutgoingPane as IPlayerPane)?.Player;
+      if (incoming != outgoing)
+        ActivePlayerChangedEvent.Publish(new ActivePlayerChangedEventArgs(Player.Create(incoming), Player.Create(outgoing)));
     }
 
     internal static MotionImageryModule Current => _this ??= FrameworkApplication.FindModule(ModuleID) as MotionImageryModule;

@@ -7,6 +7,8 @@ using System.Windows.Media.Imaging;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.MotionImagery.Events;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.MotionImagery.PlugIns;
@@ -18,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 	/// and the overlay graphics that the native video receiver reports, and it holds the video's own
 	/// plug-ins (the window box).
 	/// </summary>
-	public class VideoPlayerInternal : KLVPlayerInternal, IVideoReceiver
+	public class VideoPlayerInternal : KLVPlayerInternal, IVideoReceiver, IKLVLocalSetReceiver
 	{
 		#region Constructors
 
@@ -119,6 +121,18 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 		}
 
 		#endregion IVideoReceiver
+
+		#region KLV Local Sets
+
+		public event EventHandler<KLVPublishedEventArgs> KLV0102Published;
+
+		public event EventHandler<KLVPublishedEventArgs> KLV0601Published;
+
+		void IKLVLocalSetReceiver.Publish0102(INativePropertySet klv) => KLV0102Published?.Invoke(this, new KLVPublishedEventArgs(klv));
+
+		void IKLVLocalSetReceiver.Publish0601(INativePropertySet klv) => KLV0601Published?.Invoke(this, new KLVPublishedEventArgs(klv));
+
+		#endregion KLV Local Sets
 
 		#region Plugins
 
