@@ -63,6 +63,11 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 
         string DisableVMTIToFeatures();
 
+        /// <summary>
+        /// Starts the export that @params names; a second call with only its ExportType ends it.
+        /// </summary>
+        void Export(ExportParams @params);
+
         void ZoomTo(MotionImageryEnvelope envelope);
 
         /// <summary>

@@ -20,5 +20,16 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
         /// Results come back in a native property set rather than managed types.
         /// </summary>
         ArcGIS.Desktop.Internal.DesktopService.INativePropertySet QueryAllDataSourceInfo(string source);
+
+        /// <summary>
+        /// Loads the native object tracking module; false when it can't be loaded.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.I1)]
+        bool LoadObjectTrackingModule();
+
+        /// <summary>
+        /// Extracts the archive at filePath (a deep learning package) into folderPath.
+        /// </summary>
+        void Unzip(string filePath, string folderPath);
     }
 }

@@ -134,6 +134,37 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 
 		#endregion KLV Local Sets
 
+		#region Object Tracking
+
+		internal ObjectTracking.VideoObjectTracker VideoObjectTracker => _videoObjectTracker ??= new ObjectTracking.VideoObjectTracker(VideoPlayer, this);
+		private ObjectTracking.VideoObjectTracker _videoObjectTracker;
+
+		/// <summary>
+		/// While on, the pane hands clicks and boxes drawn on the video to the tracker's tool; in move
+		/// mode a box moves the selected object.
+		/// </summary>
+		internal bool IsObjectTrackingToolEnabled
+		{
+			get => _isObjectTrackingToolEnabled;
+			private set => SetProperty(ref _isObjectTrackingToolEnabled, value);
+		}
+
+		internal bool IsObjectTrackingMoveMode { get; private set; }
+
+		internal void ToggleObjectTrackingTool(bool isMove)
+		{
+			IsObjectTrackingMoveMode = isMove;
+			IsObjectTrackingToolEnabled = true;
+		}
+
+		internal void DisableIsObjectTrackingTool()
+		{
+			IsObjectTrackingMoveMode = false;
+			IsObjectTrackingToolEnabled = false;
+		}
+
+		#endregion Object Tracking
+
 		#region Plugins
 
 		internal WindowBoxPlugIn WindowBoxPlugIn => _pluginWindowBox ??= new WindowBoxPlugIn(this);
@@ -155,6 +186,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery
 		private ImageSource _graphics;
 		private Size _frameSize;
 		private double[] _northArrowTransform;
+		private bool _isObjectTrackingToolEnabled;
 
 		#endregion Private Data Members
 	}

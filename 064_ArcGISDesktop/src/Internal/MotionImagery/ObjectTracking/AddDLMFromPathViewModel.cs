@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
                     string outputName = Path.GetFileNameWithoutExtension(browseEnvironment.SelectedText);
                     // An invalid name shows an error and the loop opens the dialog again instead
                     // of returning.
-                    if (outputName.IsValidName(true))
+                    if (Utilities.IsValidName(outputName, true))
                     {
                         fileName = browseEnvironment.SelectedText;
                     }
