@@ -8,5 +8,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
   {
     /// <summary>Whether an item of this type is renamed through the catalog: it renames its data and it is not a default item.</summary>
     internal static bool CanRenameType(Item item) => ProjectOperationRegistry.CanRename(item);
+
+    /// <summary>Whether the item is a feature class, by its item type.</summary>
+    internal static bool IsFeatureClass(Item item) => ItemInfoHelper.IsFeatureClass(item);
   }
 }

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
   /// <summary>
   /// Opens the design views for a catalog item; each returns the pane it opened.
   /// </summary>
-  public interface IDesignViewItem
+  public partial interface IDesignViewItem
   {
     Task<Pane> OpenDomainsViewFromItemAsync(object sourceItem);
     /// <summary>

@@ -235,8 +235,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.FeatureClass
 
                 await module.CreateVisualReviewRulesAsync(gdbItemInfoValue,
                                                           _projectItem.Name,
-                                                          _cimDataConnection,
-                                                          gdbItemInfoValue.catalogPath);
+                                                          [],
+                                                          false,
+                                                          _cimDataConnection);
             }
             else if (HasVisualReviewRules && !IsVisualReviewEnabled) // need to remove visual review rule
             {

@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset {
 
 		public NetworkSourceDirections SourceDirectionsModel { get; }
 
-		public GroupConnectivityNetworkSourceSchema GroupConnectivitySourceSchema { get; }
+		public GroupConnectivityNetworkSource GroupConnectivitySourceSchema { get; }
 
 		public ClassUseAsNetworkSourceRequiredReasonEnum ClassUseAsNetworkSourceRequiredReason { get; set; }
 		public ClassUseAsNetworkSourceProhibitedReasonEnumFlag ClassUseAsNetworkSourceProhibitedReasons { get; set; }

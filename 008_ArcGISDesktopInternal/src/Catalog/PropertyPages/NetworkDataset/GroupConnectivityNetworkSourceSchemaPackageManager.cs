@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {
     /// <summary>
     /// Maps a network source's connectivity property set to and from a
-    /// GroupConnectivityNetworkSourceSchema. The reader and writer must agree on every key name and
+    /// GroupConnectivityNetworkSource. The reader and writer must agree on every key name and
     /// every value type.
     /// </summary>
     static internal class GroupConnectivityNetworkSourceSchemaPackageManager
@@ -73,7 +73,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         /// junction source. Missing keys fall back to defaults, so an empty record yields the
         /// built-in policy.
         /// </summary>
-        static internal GroupConnectivityNetworkSourceSchema ConvertPropertySetToGroupConnectivitySourceSchema(
+        static internal GroupConnectivityNetworkSource ConvertPropertySetToGroupConnectivitySourceSchema(
               ArcGIS.Core.Internal.CIM.NetworkSource networkSourceModel
             , NetworkDatasetSchemaProps networkDatasetSchemaProps
         )
@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                 default: { return null; }
             }
 
-            var defaultPolicyValue = edgeNotJunction ? GroupConnectivityNetworkSourceSchema.DefaultEdgePolicy : GroupConnectivityNetworkSourceSchema.DefaultJunctionPolicy;
+            var defaultPolicyValue = edgeNotJunction ? GroupConnectivityNetworkSource.DefaultEdgePolicy : GroupConnectivityNetworkSource.DefaultJunctionPolicy;
 
             var groupConnectivityPropertySet = GetGroupConnectivityPropertySet(networkSourceModel);
             // An absent or empty property array becomes an empty dictionary, so every lookup below
@@ -119,14 +119,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             // Edges store one default group position. Junctions store a counted list of them.
             if (edgeNotJunction)
             {
-                int posAsInt = GroupConnectivityNetworkSourceSchema.GroupPosSystemLowerBound;
+                int posAsInt = GroupConnectivityNetworkSource.GroupPosSystemLowerBound;
                 {
                     object valueObj;
                     if (props.TryGetValue(PropKeyEdgeGroupPosDefault, out valueObj))
                     {
                         // A missing key gives the system lower bound. A stored value of zero or
                         // less (the writer stores -1 in subtype mode) adds no default group.
-                        posAsInt = (int?)valueObj ?? GroupConnectivityNetworkSourceSchema.GroupPosSystemLowerBound;
+                        posAsInt = (int?)valueObj ?? GroupConnectivityNetworkSource.GroupPosSystemLowerBound;
                     }
                 }
                 if (posAsInt > 0) { defaultGroupPosSet.Add(posAsInt); }
@@ -139,7 +139,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                     {
                         // The count is capped at the upper bound, and a negative count reads
                         // nothing. Keys read are "ClassGroupName0" up to "ClassGroupName{n-1}".
-                        var posRange = Math.Min((int?)valueObj ?? 0, GroupConnectivityNetworkSourceSchema.GroupPosSystemUpperBound);
+                        var posRange = Math.Min((int?)valueObj ?? 0, GroupConnectivityNetworkSource.GroupPosSystemUpperBound);
                         for (int pos = 0; pos < posRange; ++pos)
                         {
                             var posAsString = pos.ToString(CultureInfo.InvariantCulture);
@@ -171,7 +171,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             var networkElementType = edgeNotJunction ? esriNetworkElementType.esriNETEdge : esriNetworkElementType.esriNETJunction;
             // The initializer runs after the constructor, so these property values replace the
             // constructor's usesSubtypes: false.
-            var result = new GroupConnectivityNetworkSourceSchema(0, type: networkElementType, usesSubtypes: false, defaultGroupPosSet: defaultGroupPosSet) 
+            var result = new GroupConnectivityNetworkSource(0, usesSubtypes: false, defaultGroupPosSet: defaultGroupPosSet) 
             { 
                 PolicyDefaultEnumValue = policyDefaultEnumValue, 
                 DefaultGroupPosSet = defaultGroupPosSet,
@@ -294,7 +294,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                                             // Same cap as the class-level junction list. For
                                             // example, a stored count of 3 reads
                                             // "Subtype0GroupName0" through "Subtype0GroupName2".
-                                            var posRange = Math.Min((int?)valueObj2 ?? 0, GroupConnectivityNetworkSourceSchema.GroupPosSystemUpperBound);
+                                            var posRange = Math.Min((int?)valueObj2 ?? 0, GroupConnectivityNetworkSource.GroupPosSystemUpperBound);
                                             for (int gnPos = 0; gnPos < posRange; ++gnPos)
                                             {
                                                 var gnPosAsString = gnPos.ToString(CultureInfo.InvariantCulture);
@@ -361,7 +361,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         /// per-subtype arrays must be at least as long as subtypeCodes and in the same order.
         /// </summary>
         static private PropertySet ConvertGroupConnectivitySourceSchemaToPropertySet(
-            GroupConnectivityNetworkSourceSchema groupConnectivitySourceSchema,
+            GroupConnectivityNetworkSource groupConnectivitySourceSchema,
             esriNetworkElementType networkElementType,
             int[] subtypeCodes = null
         )
@@ -394,19 +394,19 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             primaryKey = PropKeyPolicyDefault;
             // In subtype mode, the class-level slot gets the built-in default. The edited class
             // policy is only persisted when subtypes are off.
-            od.Add(primaryKey, usesSubtypes ? (edgeNotJunction ? GroupConnectivityNetworkSourceSchema.DefaultEdgePolicy : GroupConnectivityNetworkSourceSchema.DefaultJunctionPolicy) : groupConnectivitySourceSchema.PolicyDefaultEnumValue);
+            od.Add(primaryKey, usesSubtypes ? (edgeNotJunction ? GroupConnectivityNetworkSource.DefaultEdgePolicy : GroupConnectivityNetworkSource.DefaultJunctionPolicy) : groupConnectivitySourceSchema.PolicyDefaultEnumValue);
 
             var precludeGroupPos = usesSubtypes;
             // In subtype mode no class-level groups are written. For edges, that comes out as -1,
             // which the reader ignores.
             var defaultGroupPosSet = precludeGroupPos ? new HashSet<int>() : groupConnectivitySourceSchema.DefaultGroupPosSet;
-            var defaultGroupPosSetSize = precludeGroupPos ? 0 : Math.Min(defaultGroupPosSet.Count, GroupConnectivityNetworkSourceSchema.GroupPosSystemUpperBound);
+            var defaultGroupPosSetSize = precludeGroupPos ? 0 : Math.Min(defaultGroupPosSet.Count, GroupConnectivityNetworkSource.GroupPosSystemUpperBound);
 
             if (edgeNotJunction) 
             {
                 // Stores the lowest position, raised to at least the lower bound. For example, {5,
                 // 3} stores 3, and an empty set stores the lower bound.
-                var posAsInt = precludeGroupPos ? -1 : Math.Max((defaultGroupPosSetSize > 0) ? defaultGroupPosSet.Min() : 0, GroupConnectivityNetworkSourceSchema.GroupPosSystemLowerBound);
+                var posAsInt = precludeGroupPos ? -1 : Math.Max((defaultGroupPosSetSize > 0) ? defaultGroupPosSet.Min() : 0, GroupConnectivityNetworkSource.GroupPosSystemLowerBound);
                 od.Add(PropKeyEdgeGroupPosDefault, posAsInt); 
             }
             else
@@ -476,14 +476,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                     od.Add(primaryKey, subtypeCode);
 
                     var groupPosSetBySubtype = groupConnectivitySourceSchema.ArrayOfGroupPosSetBySubtypeIndex[ndx];
-                    var groupPosSetBySubtypeSize2 = Math.Min(groupPosSetBySubtype.Count, GroupConnectivityNetworkSourceSchema.GroupPosSystemUpperBound);
+                    var groupPosSetBySubtypeSize2 = Math.Min(groupPosSetBySubtype.Count, GroupConnectivityNetworkSource.GroupPosSystemUpperBound);
 
                     if (edgeNotJunction)
                     {
                         primaryKey = PropKeyGroupPosBase + ndxAsString;
                         // An edge subtype keeps only one position: the lowest one in its set, or
                         // the lower bound if the set is empty.
-                        var posAsInt = Math.Max((groupPosSetBySubtypeSize2 > 0) ? groupPosSetBySubtype.Min() : 0, GroupConnectivityNetworkSourceSchema.GroupPosSystemLowerBound);
+                        var posAsInt = Math.Max((groupPosSetBySubtypeSize2 > 0) ? groupPosSetBySubtype.Min() : 0, GroupConnectivityNetworkSource.GroupPosSystemLowerBound);
                         od.Add(primaryKey, posAsInt);
                     }
                     else

@@ -22,6 +22,7 @@ using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using NetworkTravelMode = ArcGIS.Core.CIM.NetworkTravelMode;
+using esriFieldType = ArcGIS.Core.CIM.esriFieldType;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

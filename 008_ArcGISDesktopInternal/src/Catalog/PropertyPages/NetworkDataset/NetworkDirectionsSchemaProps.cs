@@ -7,9 +7,6 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 
-using NativeGDBSchemaDomainItem = ArcGIS.Desktop.DataGridWpf.Contrib.Internal.NativeGDBSchemaDomainItem;
-using NativeGDBSchemaInfo = ArcGIS.Desktop.DataGridWpf.Contrib.Internal.NativeGDBSchemaInfo;
-using NativeGDBSchemaRow = ArcGIS.Desktop.DataGridWpf.Contrib.Internal.NativeGDBSchemaRow;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		public NetworkSource SourceModel { get; }
 		public NetworkSourceDirections SourceDirectionsModel { get; }
 		public NDSourceSchema SourceSchema { get; }
-		public GroupConnectivityNetworkSourceSchema GroupConnectivitySourceSchema { get; }
+		public GroupConnectivityNetworkSource GroupConnectivitySourceSchema { get; }
 		internal NetworkSourceSettingsSchemaProps SchemaProps { get; }
 		public bool IsActive { get; set; }
 		public ClassUseAsNetworkSourceRequiredReasonEnum ClassUseAsNetworkSourceRequiredReason { get; set; }
@@ -349,7 +349,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			// The maximum group position counts only sources that already existed and have group
 			// connectivity data.
 			var maxUsedGroupPos = GroupConnectivityNetworkSourceViewModel.ValidateGroupPos(
-				GroupConnectivityNetworkSourceSchema.
+				GroupConnectivityNetworkSource.
 					GetSourcesMaxUsedGroupPos(
 						tempSsPackages.
 							Where(pkg => pkg.IsActive).ToArray().

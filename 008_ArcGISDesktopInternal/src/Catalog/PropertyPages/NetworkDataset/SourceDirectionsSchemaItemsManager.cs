@@ -5,7 +5,6 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
   using ArcGIS.Core.Internal.CIM;
   using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
   using ArcGIS.Desktop.Internal.DesktopService;
-  using DGUtil2 = ArcGIS.Desktop.DataGridWpf.Contrib.NativeGDBDataGridHelper;
   using NetworkAttributeDataType = ArcGIS.Core.Internal.CIM.esriNetworkAttributeDataType;
   using NetworkAttributeUsageType = ArcGIS.Core.Internal.CIM.esriNetworkAttributeUsageType;
 

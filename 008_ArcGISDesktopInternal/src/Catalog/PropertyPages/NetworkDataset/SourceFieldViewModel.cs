@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
+using esriFieldType = ArcGIS.Core.CIM.esriFieldType;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

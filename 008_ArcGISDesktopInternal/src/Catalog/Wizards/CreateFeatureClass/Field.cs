@@ -8,6 +8,7 @@ using System.Windows.Data;
 using ArcGIS.Core.Internal.CIM;
 using fieldPropertyDataType = ArcGIS.Core.CIM.esriFieldType;
 using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 
@@ -24,6 +25,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass
         private ObservableCollection<FieldProperty> _properties;
         private bool _isReadOnly;
         private bool _isNameReadOnly;
+        private bool _isRequiredField;
         private bool _isValid = true;
         private bool _isNameValid = true;
         private bool _arePropertiesValid = true;
@@ -49,6 +51,63 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass
             {
                 this.IsReadOnly = false;
             }
+        }
+
+        /// <summary>
+        /// A default column of the annotation, dimension and catalog dataset wizards: its alias,
+        /// nullability, length (a negative length keeps the type's default), default value and
+        /// domain are set as given.
+        /// </summary>
+        public Field(string name, fieldPropertyDataType dataType, string alias, string geometry, bool allowNull, int length, object defaultValue, string domain)
+            : this(name, dataType, alias, geometry)
+        {
+            // These are the column's starting values, as the settings of a new column are: they are
+            // set before the watched settings are validated, so no validation runs here.
+            foreach (FieldProperty fieldProperty in this._properties)
+            {
+                fieldProperty.PropertyChanged -= FieldProperty_PropertyChanged;
+                switch (fieldProperty.FieldPropertyType)
+                {
+                    case fieldPropertyType.fpAllowNull:
+                        fieldProperty.PropertyValue = allowNull;
+                        break;
+                    case fieldPropertyType.fpLength:
+                        if (length >= 0)
+                            fieldProperty.PropertyValue = length;
+                        break;
+                    case fieldPropertyType.fpDefault:
+                        if (defaultValue != null)
+                            fieldProperty.PropertyValue = defaultValue;
+                        break;
+                }
+                if (fieldProperty.FieldPropertyType == fieldPropertyType.fpDefault || fieldProperty.FieldPropertyType == fieldPropertyType.fpLength)
+                    fieldProperty.PropertyChanged += FieldProperty_PropertyChanged;
+            }
+            if (domain != null)
+                this._properties.Add(new FieldProperty(LocalResources.CreateFeatureClassWizardRes.Domain, domain, 0, fieldPropertyType.fpDomain));
+        }
+
+        /// <summary>
+        /// A copy of a default column for the wizard of the given item: the name, type, settings
+        /// and flags are copied, so the wizard's edits leave the shared default lists unchanged.
+        /// </summary>
+        public Field(Field field, Item projectItem)
+        {
+            this.InitializeDataTypeList();
+
+            this._name = field._name;
+            this._dataType = field._dataType;
+            this.Properties = new ObservableCollection<FieldProperty>();
+            foreach (FieldProperty fieldProperty in field._properties)
+            {
+                var copy = new FieldProperty(fieldProperty.PropertyName, fieldProperty.PropertyValue, fieldProperty.DisplayTrigger, fieldProperty.FieldPropertyType);
+                if (fieldProperty.FieldPropertyType == fieldPropertyType.fpDefault || fieldProperty.FieldPropertyType == fieldPropertyType.fpLength)
+                    copy.PropertyChanged += FieldProperty_PropertyChanged;
+                this._properties.Add(copy);
+            }
+            this.IsReadOnly = field.IsReadOnly;
+            this.IsNameReadOnly = field.IsNameReadOnly;
+            this.IsRequiredField = field.IsRequiredField;
         }
 
         /// <summary>
@@ -221,6 +280,22 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass
             set
             {
                 this.SetProperty(ref this._isReadOnly, value, () => IsReadOnly);
+            }
+        }
+
+        /// <summary>
+        /// A column that the kind of feature class requires: it is kept when the wizard checks the
+        /// column list, and is created as required.
+        /// </summary>
+        public bool IsRequiredField
+        {
+            get
+            {
+                return this._isRequiredField;
+            }
+            set
+            {
+                this.SetProperty(ref this._isRequiredField, value, () => IsRequiredField);
             }
         }
 

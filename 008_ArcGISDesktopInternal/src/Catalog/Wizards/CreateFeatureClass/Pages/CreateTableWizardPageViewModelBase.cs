@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.Catalog.Wizards.CreateTable;
+using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass.Pages
 {
