@@ -1,0 +1,41 @@
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+
+namespace ServiceContracts
+{
+  /// <summary>
+  /// Where a calculation runs (041's copy of the contracts gives the first three, in this order; the part's
+  /// colour-coded layer also names Supplemental and BIGS, which follow them).
+  /// </summary>
+  [EditorBrowsable(EditorBrowsableState.Never)]
+  public enum CalcSource { Local, Online, CustomData, Supplemental, BIGS }
+
+  /// <summary>
+  /// Identifies the data source used for calculations: where it runs, the vintage, country and dataset
+  /// (the fields and their marshalling as 041's copy of the contracts declares them).
+  /// </summary>
+  [EditorBrowsable(EditorBrowsableState.Never)]
+  public struct DataSourceInfo
+  {
+    [MarshalAs(UnmanagedType.U4)]
+    public CalcSource source;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string vintage;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string countryID;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string countryHierarchy;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string datasetID;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string alias;
+    [MarshalAs(UnmanagedType.I1)]
+    public bool hasMOE;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string businessDataset;
+    [MarshalAs(UnmanagedType.I1)]
+    public bool isLicensed;
+    [MarshalAs(UnmanagedType.VariantBool)]
+    public bool isStreetMapLicensed;
+  }
+}
