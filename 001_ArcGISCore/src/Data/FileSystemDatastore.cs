@@ -7,7 +7,7 @@ namespace ArcGIS.Core.Data
   /// <summary>
   /// A folder of data files of one kind: shapefiles, rasters, CAD drawings, TINs or LAS datasets.
   /// </summary>
-  public sealed class FileSystemDatastore : Datastore
+  public sealed partial class FileSystemDatastore : Datastore
   {
     private readonly FileSystemDatastoreType _type;
 

@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Internal.Core
   /// containers, and the views (clients) that are told when items are added, removed, renamed or
   /// loaded.
   /// </summary>
-  public class ItemCacheFactory
+  public partial class ItemCacheFactory
   {
     /// <summary>The category of the configuration whose components are the project's item containers.</summary>
     internal const string ProjectContainersCategory = "esri_core_projectContainers";

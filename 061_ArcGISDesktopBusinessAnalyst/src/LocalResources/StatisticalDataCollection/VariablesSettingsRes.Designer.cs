@@ -51,6 +51,15 @@ namespace ArcGIS.Desktop.BusinessAnalyst.LocalResources.StatisticalDataCollectio
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Category_DefaultValue.
+        /// </summary>
+        public static string Category_DefaultValue {
+            get {
+                return ResourceManager.GetString("Category_DefaultValue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to VariablesEditorMultipleSelection_Label.
         /// </summary>
         public static string VariablesEditorMultipleSelection_Label {

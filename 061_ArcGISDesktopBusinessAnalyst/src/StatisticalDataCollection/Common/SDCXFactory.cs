@@ -13,6 +13,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
   using System.Linq;
   using ArcGIS.Core.CIM;
   using ArcGIS.Core.Data;
+  using StatisticalDataCollectionSummaryType = ArcGIS.Core.Internal.CIM.StatisticalDataCollectionSummaryType;
 
   using LocalResProperty = ArcGIS.Desktop.BusinessAnalyst.LocalResources.StatisticalDataCollection.VariablesSettingsRes;
 

@@ -1,7 +1,6 @@
 namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
 {
   using ArcGIS.Desktop.BusinessAnalyst.DataCollection;
-  using ArcGIS.Desktop.BusinessAnalyst.LocalResources.Common;
   using ArcGIS.Desktop.BusinessAnalyst.LocalResources.StatisticalDataCollection;
   using ArcGIS.Desktop.Catalog;
   using ArcGIS.Desktop.Core;
@@ -19,11 +18,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
   using ArcGIS.Core.CIM;
   using ArcGIS.Core.Data;
 
-  using ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Dialogs.ApportionmentMethod;
-  using ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Dialogs.SelectDataset;
-  using static ArcGIS.Desktop.BusinessAnalyst.Common.Tools.Async;
 
-  using LocalResProperty = ArcGIS.Desktop.BusinessAnalyst.LocalResources.StatisticalDataCollection.SDCEditorRes;
 
   internal static class SDCXTools
   {
@@ -199,7 +194,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
         if (projectWindow != null)
         {
           var sdcItemContainer = ((IInternalProject)Project.Current).GetProjectItemContainer("StatisticalDataCollection") as Item;
-          await projectWindow.SelectItemAsync(sdcxItem, isCollapseNodes: true, isInInsertMode: false, startNode: sdcItemContainer);
+          await projectWindow.SelectItemAsync(sdcxItem, select: true, expand: false, container: sdcItemContainer);
         }
       }
     }
