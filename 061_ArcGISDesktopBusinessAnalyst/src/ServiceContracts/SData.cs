@@ -38,4 +38,22 @@ namespace ServiceContracts
     [MarshalAs(UnmanagedType.VariantBool)]
     public bool isStreetMapLicensed;
   }
+
+  /// <summary>
+  /// A category of data collections (041's copy of the contracts declares it so).
+  /// </summary>
+  [EditorBrowsable(EditorBrowsableState.Never)]
+  public struct Category
+  {
+    [MarshalAs(UnmanagedType.BStr)]
+    public string Alias;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string Description;
+    [MarshalAs(UnmanagedType.I4)]
+    public int DisplayOrder;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string Id;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string Name;
+  }
 }

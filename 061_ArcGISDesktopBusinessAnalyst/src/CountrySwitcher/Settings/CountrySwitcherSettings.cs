@@ -1,6 +1,6 @@
 using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
-using ArcGIS.Desktop.BusinessAnalyst.CountrySwitcher.ServiceContracts;
+using ServiceContracts;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.CountrySwitcher.Settings
@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.CountrySwitcher.Settings
         {
             // Local sources keep only the dataset ID, and online sources keep only the country and
             // hierarchy IDs; the unused IDs are set to empty strings.
-            if (dataSource.source == DataSourceType.Local)
+            if (dataSource.source == CalcSource.Local)
             {
                 return new CountrySwitcherSettings(dataSource.datasetID);
             }

@@ -1,5 +1,4 @@
 using System;
-using ArcGIS.Desktop.BusinessAnalyst.ServiceContracts;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common
 {

@@ -1,0 +1,21 @@
+using ArcGIS.Desktop.BusinessAnalyst.Services.Interfaces;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ServiceContracts;
+
+namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
+{
+  /// <summary>
+  /// The analyst's services as the application's service manager finds them (the native engine's,
+  /// or ones registered in the process); null where there is none.
+  /// </summary>
+  internal sealed class BAServicesManager : IServicesManager
+  {
+    public static BAServicesManager Instance { get; } = new BAServicesManager();
+
+    private BAServicesManager()
+    {
+    }
+
+    public IDatabaseSupportService DatabaseSupportService => ServiceManager.Find<IDatabaseSupportService>();
+  }
+}
