@@ -166,6 +166,12 @@ namespace ArcGIS.Desktop.LocationReferencing
       return (collection == null || collection.Count == 0);
     }
 
+    /// <summary>True when the collection holds at least one item (a null one holds none).</summary>
+    public static bool IsNotEmpty<T>(this ICollection<T> collection)
+    {
+      return !collection.IsEmpty();
+    }
+
     public static bool IsSingle<T>(this IEnumerable<T> list)
     {
       int count = 0;
@@ -305,7 +311,7 @@ namespace ArcGIS.Desktop.LocationReferencing
     /// This is a hack because you cannot box a static class into an instance, therefore when
     /// invoked as an extension method the expression is treated as an object type.
     /// </summary>
-    internal static string GetPropertyName<T>(Expression<Func<T>> expression)
+    internal static string GetPropertyName<T>(this Expression<Func<T>> expression)
     {
       return GetPropertyName((LambdaExpression)expression);
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {
@@ -38,6 +39,20 @@ namespace ArcGIS.Desktop.LocationReferencing
 
     internal DateTime? OperationTime { get; set; }
 
+    /// <summary>The object ids of the centerlines chosen on the active map for a route edit.</summary>
+    internal List<long> ActiveMapChosenCenterlines { get; } = new List<long>();
+
+    /// <summary>
+    /// Caches the LRS layer rows of the map from the engine (none when no map is active or no
+    /// engine service is registered).
+    /// </summary>
+    internal void CacheLrsLayers(int mapId)
+    {
+      var service = ServiceManager.Find<ServiceContracts.ILocationReferencingService>();
+      object[,] rows = mapId >= 0 && service != null ? service.GetLrsLayerInfos(MapUtilities.CurrentProjectId, mapId) : null;
+      ActiveMapLrsLayerInfos = LrsLayerInfo.FromRows(rows);
+    }
+
     public void Dispose()
     {
       ActiveMapLrsLayerInfos = new List<LrsLayerInfo>();
@@ -45,6 +60,7 @@ namespace ArcGIS.Desktop.LocationReferencing
       SelectedRouteId = SelectedRouteName = SelectedToRouteId = SelectedToRouteName = SelectedTargetRouteId = SelectedTargetRouteName = null;
       SelectedRouteStartDate = OperationTime = null;
       FromMeasurePoint = ToMeasurePoint = ToClickedMapPoint = null;
+      ActiveMapChosenCenterlines.Clear();
     }
   }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.LocationReferencing;
 
 namespace ArcGIS.Desktop.LocationReferencing
@@ -16,5 +18,30 @@ namespace ArcGIS.Desktop.LocationReferencing
     internal LrsEntityType LrsEntityType { get; set; } = LrsEntityType.none;
     internal bool AllowEditing { get; set; }
     internal LrsConnectionType LrsConnectionType { get; set; }
+
+    /// <summary>
+    /// The rows of the engine's layer info table, one a layer, in the column order of the
+    /// properties above: layer id, feature class name, entity type, editing allowed, connection
+    /// type. No rows give an empty list.
+    /// </summary>
+    internal static List<LrsLayerInfo> FromRows(object[,] rows)
+    {
+      var infos = new List<LrsLayerInfo>();
+      if (rows == null)
+        return infos;
+      for (int row = rows.GetLowerBound(0); row <= rows.GetUpperBound(0); row++)
+      {
+        int column = rows.GetLowerBound(1);
+        infos.Add(new LrsLayerInfo
+        {
+          LayerId = Convert.ToInt32(rows[row, column]),
+          FeatureClassName = rows[row, column + 1] as string,
+          LrsEntityType = (LrsEntityType)Convert.ToInt32(rows[row, column + 2]),
+          AllowEditing = Convert.ToBoolean(rows[row, column + 3]),
+          LrsConnectionType = (LrsConnectionType)Convert.ToInt32(rows[row, column + 4])
+        });
+      }
+      return infos;
+    }
   }
 }

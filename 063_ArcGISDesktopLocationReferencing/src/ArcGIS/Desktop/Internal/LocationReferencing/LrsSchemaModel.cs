@@ -3,6 +3,8 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
   /// <summary>The root of the LRS hierarchy tree: the LRS dataset itself.</summary>
   internal class LrsModel
   {
+    /// <summary>The LRS dataset's name.</summary>
+    internal string Name { get; set; }
     internal bool ConflictPreventionEnabled { get; set; }
     internal int CalibrationPointServiceLayerId { get; set; }
   }

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Core.Internal;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
+
+namespace ArcGIS.Desktop.LocationReferencing
+{
+  /// <summary>
+  /// The edits and look-ups of the engine's location referencing service as the views run them:
+  /// the project is the current one, managed geometries go to the engine as native geometries and
+  /// come back as managed ones. The Async forms run on the worker thread.
+  /// </summary>
+  internal static class ServiceMethods
+  {
+    private static ServiceContracts.ILocationReferencingService Service => ServiceManager.Find<ServiceContracts.ILocationReferencingService>();
+
+    private static int ProjectId => MapUtilities.CurrentProjectId;
+
+    /// <summary>The point at the measure along the polyline (the first or the last where the measure occurs twice); null when none.</summary>
+    internal static MapPoint GetPointAtM(Polyline polyline, double measure, bool first)
+    {
+      using (var polylineHandle = Interop.GeometryHandle.CreateWithSR(polyline))
+      {
+        IntPtr point = Service.GetPointAtM(polylineHandle.GetIntPtr(), measure, first);
+        if (point == IntPtr.Zero)
+          return null;
+        using (var pointHandle = Interop.GeometryHandle.Create(point))
+          return Geometry.GeometryFromAOHandle(pointHandle.GetIntPtr(), polyline.SpatialReference) as MapPoint;
+      }
+    }
+
+    internal static Task<MapPoint> GetPointAtMAsync(Polyline polyline, double measure, bool first)
+      => QueuedTask.Run(() => GetPointAtM(polyline, measure, first));
+
+    internal static Task<bool> IsRouteBecomesUncalibratedAsync(int networkLayerId, long calibrationPointObjectId)
+      => QueuedTask.Run(() => Service.IsRouteBecomesUncalibrated(ProjectId, networkLayerId, calibrationPointObjectId));
+
+    internal static Task DeleteCalibrationPointAsync(int calibrationPointLayerId, long objectId)
+      => QueuedTask.Run(() => Service.DeleteCalibrationPoint(ProjectId, calibrationPointLayerId, objectId));
+
+    internal static Task<bool> IsEditedCalibrationPointMonotonicAsync(int calibrationPointLayerId, int networkLayerId, long objectId, double newMeasure, DateTime newFromDate, DateTime newToDate, bool recalibrateDownstream)
+      => QueuedTask.Run(() => Service.IsEditedCalibrationPointMonotonic(ProjectId, calibrationPointLayerId, networkLayerId, objectId, newMeasure, newFromDate, newToDate, recalibrateDownstream));
+
+    internal static Task EditCalibrationPointAsync(int calibrationPointLayerId, long objectId, double newMeasure, DateTime newFromDate, DateTime newToDate, bool recalibrateDownstream)
+      => QueuedTask.Run(() => Service.EditCalibrationPoint(ProjectId, calibrationPointLayerId, objectId, newMeasure, newFromDate, newToDate, recalibrateDownstream));
+
+    /// <summary>Retires the route between the measures (the whole route when they are its ends) as of the date.</summary>
+    internal static Task<bool> RetireRouteAsync(int networkLayerId, string routeId, DateTime effectiveDate, double fromMeasure, double toMeasure, bool retireWholeRoute, bool recalibrateDownstream)
+      => QueuedTask.Run(() => Service.RetireRoute(ProjectId, networkLayerId, routeId, effectiveDate.ToOADate(), fromMeasure, toMeasure,
+        retireWholeRoute ? ServiceContracts.RetireRouteType.retireWholeRoute : ServiceContracts.RetireRouteType.retirePartialRoute, recalibrateDownstream));
+
+    internal static Task<bool> ReverseRouteAsync(int networkLayerId, DateTime effectiveDate, string routeId)
+      => QueuedTask.Run(() => Service.ReverseRoute(ProjectId, networkLayerId, effectiveDate.ToOADate(), routeId));
+
+    internal static Task<bool> ExtendRouteAsync(int networkLayerId, long[] centerlineIds, long[] flippedCenterlineIds, string routeId, double fromMeasure, double toMeasure, bool recalibrateDownstream, DateTime effectiveDate, bool isExtendAtBegin)
+      => QueuedTask.Run(() => Service.ExtendRoute(ProjectId, networkLayerId, centerlineIds, flippedCenterlineIds, routeId, fromMeasure, toMeasure, recalibrateDownstream,
+        effectiveDate.ToOADate(), new FieldValues(), isExtendAtBegin));
+
+    /// <summary>Splits the centerline at the point; the object ids of the centerlines the split makes.</summary>
+    internal static Task<long[]> SplitCenterlineAsync(int centerlineLayerId, long centerlineOid, MapPoint point)
+      => QueuedTask.Run(() =>
+      {
+        using (var pointHandle = Interop.GeometryHandle.CreateWithSR(point))
+          return Service.SplitCenterline(ProjectId, centerlineLayerId, centerlineOid, pointHandle.GetIntPtr());
+      });
+
+    internal static Task<long[]> SplitCenterlinesIntoSinglepartFeaturesAsync(int centerlineLayerId, long[] centerlineOids)
+      => QueuedTask.Run(() => Service.SplitCenterlinesIntoSinglepartFeatures(ProjectId, centerlineLayerId, centerlineOids));
+
+    internal static Task<long[]> SplitEventAsync(int eventLayerId, long eventOid, string routeId, double measure, DateTime fromDate, DateTime toDate, FieldValues attributes, FieldValues attributes2)
+      => QueuedTask.Run(() => Service.SplitEvent(ProjectId, eventLayerId, eventOid, routeId, measure, fromDate, toDate, attributes, attributes2));
+
+    /// <summary>The attribute set of the routes from the event layers (a native table; zero when none).</summary>
+    internal static Task<IntPtr> QueryAttributeSetAsync(int networkLayerId, string[] routeIds, int[] eventLayerIds)
+      => QueuedTask.Run(() => Service.QueryAttributeSet(ProjectId, networkLayerId, routeIds, eventLayerIds, new int[0], new ServiceContracts.IFieldValues[0]));
+
+    /// <summary>Adds one event to each layer, all on the one shape (the routes and measures are in the attributes).</summary>
+    internal static Task<bool> AddEventsAsync(int[] eventLayerIds, FieldValues[] attributes, Polyline eventShape, bool allowMerge, bool retireMeasureOverlap, bool retireByEventId)
+      => QueuedTask.Run(() =>
+      {
+        using (var shapeHandle = eventShape != null ? Interop.GeometryHandle.CreateWithSR(eventShape) : null)
+        {
+          IntPtr shape = shapeHandle?.GetIntPtr() ?? IntPtr.Zero;
+          return eventLayerIds.Length == 1
+            ? Service.AddEvent(ProjectId, eventLayerIds[0], attributes[0], shape, allowMerge, retireMeasureOverlap, retireByEventId)
+            : Service.AddMultipleEvents(ProjectId, eventLayerIds, attributes.Cast<ServiceContracts.IFieldValues>().ToArray(), shape, allowMerge, retireMeasureOverlap, retireByEventId);
+        }
+      });
+  }
+
+  /// <summary>Field values by field name, as the engine's edits take them.</summary>
+  internal sealed class FieldValues : ServiceContracts.IFieldValues
+  {
+    private readonly List<KeyValuePair<string, object>> _values = new List<KeyValuePair<string, object>>();
+
+    internal FieldValues Set(string field, object value)
+    {
+      int index = _values.FindIndex(pair => string.Equals(pair.Key, field, StringComparison.OrdinalIgnoreCase));
+      if (index >= 0)
+        _values[index] = new KeyValuePair<string, object>(field, value);
+      else
+        _values.Add(new KeyValuePair<string, object>(field, value));
+      return this;
+    }
+
+    public int Count() => _values.Count;
+
+    public string Field(int index) => _values[index].Key;
+
+    public object Value(int index) => _values[index].Value;
+
+    public object Get(string name) => _values.FirstOrDefault(pair => string.Equals(pair.Key, name, StringComparison.OrdinalIgnoreCase)).Value;
+  }
+}
