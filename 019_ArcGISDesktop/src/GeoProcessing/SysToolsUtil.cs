@@ -42,17 +42,23 @@ namespace ArcGIS.Desktop.GeoProcessing
       return File.Exists(path) ? File.ReadAllText(path) : null;
     }
 
-    static readonly Lazy<HashSet<string>> _systemAliases = new Lazy<HashSet<string>>(() =>
+    /// <summary>The system toolboxes' aliases with their toolboxes' display names (the alias where the toolbox element is not read).</summary>
+    static readonly Lazy<Dictionary<string, string>> _systemAliases = new Lazy<Dictionary<string, string>>(() =>
     {
-      var aliases = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+      var aliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
       try
       {
         var service = GeoprocessingModule.getIGPService();
         if (service != null && Directory.Exists(SystemToolboxesPath))
           foreach (var toolbox in Directory.EnumerateFiles(SystemToolboxesPath))
-            foreach (var alias in XDocument.Parse(service.QueryTools(toolbox)).Descendants()
-                       .Select(it => it.Attribute("toolboxalias")?.Value).Where(it => !string.IsNullOrEmpty(it)))
-              aliases.Add(alias);
+            foreach (var node in XDocument.Parse(service.QueryTools(toolbox)).Descendants())
+            {
+              var alias = node.Attribute("toolboxalias")?.Value;
+              if (node.Name.LocalName == "toolbox" && !string.IsNullOrEmpty(node.Attribute("alias")?.Value))
+                aliases[node.Attribute("alias").Value] = toolInfoExt.getDisplayName(in node);
+              else if (!string.IsNullOrEmpty(alias))
+                aliases.TryAdd(alias, alias);
+            }
       }
       catch
       {
@@ -62,7 +68,13 @@ namespace ArcGIS.Desktop.GeoProcessing
     });
 
     /// <summary>The alias names a system toolbox (as the engine reads the system toolboxes' folder).</summary>
-    public static bool isSystemAlias(string alias) => !string.IsNullOrEmpty(alias) && _systemAliases.Value.Contains(alias);
+    public static bool isSystemAlias(string alias) => !string.IsNullOrEmpty(alias) && _systemAliases.Value.ContainsKey(alias);
+
+    /// <summary>The display name of the system toolbox of the alias; the alias itself where no system toolbox has it.</summary>
+    public static string AliasToDisplayName(in string alias)
+    {
+      return !string.IsNullOrEmpty(alias) && _systemAliases.Value.TryGetValue(alias, out var name) ? name : alias;
+    }
 
     /// <summary>A tool or toolbox that lies in the system toolboxes' folder.</summary>
     public static bool isSystem(IGPItemInfo item)

@@ -117,6 +117,12 @@ namespace ArcGIS.Desktop.GeoProcessing
       return text.Split(',').Select(it => it.Trim()).Where(it => it.Length > 0).ToHashSet();
     }
 
+    /// <summary>The tool has the attribute (among its attributes attribute's names).</summary>
+    internal static bool has_attribute(this ToolInfo ti, string attribute)
+    {
+      return ti.all_attribute().Contains(attribute);
+    }
+
     /// <summary>The tool's keywords in lower case, split at commas and semicolons.</summary>
     internal static ISet<string> getKeys(ToolInfo ti)
     {

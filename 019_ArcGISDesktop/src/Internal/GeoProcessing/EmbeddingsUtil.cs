@@ -360,7 +360,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
         internal static string make_source(in IGPItemInfo item)
         {
             var t = item as ToolInfo;
-            var path = item.getExecutePathShort(true);
+            var path = t.getExecutePathShort(true);
             var title = item.Title;
             var desc = t.description();
             return EmbeddingsHelper.make_source(in path, in title, desc, t.keys);

@@ -298,7 +298,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing {
       var check = sensitive_content.Value;
       if(check is not null)
         try {
-          return words.Any(it => check.Contains((uint)embeddings.get_hcode(it)));
+          return words.Any(it => check.Contains((uint)embeddings.get_hcode(it, 0)));
         }
         catch {
         }
