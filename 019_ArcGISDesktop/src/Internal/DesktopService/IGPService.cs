@@ -27,6 +27,12 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
     /// <summary>An editor of the properties of the tool at the path (an empty path: a tool made new).</summary>
     IGPToolPropertyEditor ToolPropertyEditor([In, MarshalAs(UnmanagedType.BStr)] string toolPath);
+
+    /// <summary>
+    /// The tool prediction model's next tool (its vocabulary token) after the prompt of tool tokens, sampled with the
+    /// temperature and top-p given; 0 where it has none. A null prompt probes the model (E_NOTIMPL where there is none).
+    /// </summary>
+    int GenerateNextSuggestion([In] int[] prompt, [In] float temperature, [In] float topp);
   }
 
   /// <summary>The properties of a model or script tool as XML, read and changed through the engine.</summary>

@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Core.Assistant;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.GeoProcessing.ModelBuilder;
 
 
 namespace ArcGIS.Desktop.Internal.GeoProcessing
