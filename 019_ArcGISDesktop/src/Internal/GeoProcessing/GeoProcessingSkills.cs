@@ -180,9 +180,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 
             try
             {
-                // The local named eps is passed as thr and the one named thr as perc; both are
-                // 0.9, so swapping them changes nothing today.
-                var suggestion = (await suggestions.predict_next_async(recent.Take(max_source_tools).ToList(), thr: eps, perc: thr, limit: max_target_tools))?.Distinct()?.ToArray();
+                // The local named eps is passed as the temperature and the one named thr as top-p;
+                // both are 0.9, so swapping them changes nothing today.
+                var suggestion = (await suggestions.predict_next_async(recent.Take(max_source_tools).ToList<IGPItemInfo>(), temperature: eps, topp: thr, max_gen: max_target_tools))?.Distinct()?.Cast<ToolInfo>().ToArray();
                 elevateToolList(ref suggestion);
                 return suggestion;
             }
