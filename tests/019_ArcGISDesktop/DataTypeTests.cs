@@ -23,6 +23,7 @@ namespace Tests.ArcGISDesktopGeoProcessing
         "<datatype name='GPString'><displayname>String</displayname></datatype></datatypes>";
       public IGPToolProcessor NewToolProcessor(string toolPath) => null;
       public IGPToolPropertyEditor ToolPropertyEditor(string toolPath) => null;
+      public int GenerateNextSuggestion(int[] prompt, float temperature, float topp) => 0;
     }
 
     private static void LoadLabels()

@@ -89,6 +89,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_geoprocessing_valueControls"),
       (esriCustomizationRecordType.esriRecTypeCategory, "gpDataTypeFilters"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_toolBoxes"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_customizedCommandsCategory"),
       // 014 (ArcGIS.Desktop.Editing)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_editing_EditingModule"),
       // 029 (ArcGIS.Desktop.Metadata)
