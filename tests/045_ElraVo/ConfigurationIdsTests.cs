@@ -90,6 +90,10 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCategory, "gpDataTypeFilters"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_toolBoxes"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_customizedCommandsCategory"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_gpDefaultProjectTools"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_gpDefaultUserFavoriteTools"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_geoprocessing_FavoritesItemMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_geoprocessing_UserFavoritesItemMenu"),
       // 014 (ArcGIS.Desktop.Editing)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_editing_EditingModule"),
       // 029 (ArcGIS.Desktop.Metadata)

@@ -42,6 +42,29 @@ namespace ArcGIS.Desktop.GeoProcessing
     /// <summary>Whether the tools can be searched by meaning (the embeddings are configured and loaded).</summary>
     internal static bool IsSemanticSearchAvailable { get; set; }
 
+    private static UserFavorites _userFavorites;
+
+    /// <summary>The user's favorite tools, read once from their file (none where it is missing); each change writes it again.</summary>
+    internal static UserFavorites UserFavorites
+    {
+      get
+      {
+        if (_userFavorites == null)
+        {
+          var favorites = new UserFavorites();
+          if (System.IO.File.Exists(UserFavorites.userFavoritesPath))
+            favorites.FromXML(System.Xml.Linq.XDocument.Load(UserFavorites.userFavoritesPath));
+          _userFavorites = favorites;
+        }
+        return _userFavorites;
+      }
+    }
+
+    private static Favorites _projectFavorites;
+
+    /// <summary>The project's favorite tools, made on first use.</summary>
+    internal static Favorites ProjectFavorites => _projectFavorites ??= new Favorites();
+
     public GeoprocessingModule()
     {
       _module = this;
