@@ -4,7 +4,6 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Internal.Core.Assistant;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using ArcGIS.Desktop.GeoProcessing.ModelBuilder;
 
 
 namespace ArcGIS.Desktop.Internal.GeoProcessing
@@ -182,9 +180,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 
             try
             {
-                // The local named eps is passed as thr and the one named thr as perc; both are
-                // 0.9, so swapping them changes nothing today.
-                var suggestion = (await suggestions.predict_next_async(recent.Take(max_source_tools).ToList(), thr: eps, perc: thr, limit: max_target_tools))?.Distinct()?.ToArray();
+                // The local named eps is passed as the temperature and the one named thr as top-p;
+                // both are 0.9, so swapping them changes nothing today.
+                var suggestion = (await suggestions.predict_next_async(recent.Take(max_source_tools).ToList<IGPItemInfo>(), temperature: eps, topp: thr, max_gen: max_target_tools))?.Distinct()?.Cast<ToolInfo>().ToArray();
                 elevateToolList(ref suggestion);
                 return suggestion;
             }
