@@ -92,5 +92,81 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         public Task<ValidationResponse> SyncPointCloudLayersAsync() => Task.FromResult(new ValidationResponse());
 
         public Task<Envelope> GetLayerExtentForOutputAsync(ProjectView view, IProjectOutput output) => Task.FromResult<Envelope>(null);
+
+        /// <summary>
+        /// The project's map of the view (its scene for the 3D view); null when the project has none
+        /// or it is not in the Pro project.
+        /// </summary>
+        private ArcGIS.Desktop.Mapping.Map GetProjectMap(ProjectView view)
+        {
+            var mapUri = view == ProjectView.View3D ? SceneViewLayersInfo?.MapUri : MapViewLayersInfo?.MapUri;
+            return string.IsNullOrWhiteSpace(mapUri) ? null : Drone2MapModule.MappingInternal?.FindMap(mapUri);
+        }
+
+        /// <summary>
+        /// The layers of the view's map whose data source is the output's path.
+        /// </summary>
+        private IReadOnlyList<ArcGIS.Desktop.Mapping.Layer> GetLayersForOutput(ProjectView view, IProjectOutput output)
+        {
+            var map = GetProjectMap(view);
+            if (map == null || string.IsNullOrWhiteSpace(output?.OutputPath))
+                return Array.Empty<ArcGIS.Desktop.Mapping.Layer>();
+            var outputPath = FileSystem.FileUtils.Instance.NormalizePath(output.OutputPath);
+            return map.GetLayersAsFlattenedList().Where(x => x is not ArcGIS.Desktop.Mapping.GroupLayer
+                && string.Equals(FileSystem.FileUtils.Instance.NormalizePath(x.GetPath()?.LocalPath), outputPath, StringComparison.OrdinalIgnoreCase)).ToList();
+        }
+
+        /// <summary>
+        /// Runs on the worker thread. The first layer of the view's map that shows the output; when
+        /// there is none and createIfNoExists is set, a layer of the output's data is added to the map.
+        /// </summary>
+        public Task<ArcGIS.Desktop.Mapping.Layer> GetLayerForOutputAsync(ProjectView view, IProjectOutput output, bool createIfNoExists = false)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+            {
+                var layer = GetLayersForOutput(view, output).FirstOrDefault();
+                if (layer == null && createIfNoExists && !string.IsNullOrWhiteSpace(output?.OutputPath) && GetProjectMap(view) is { } map)
+                    layer = ArcGIS.Desktop.Mapping.LayerFactory.Instance.CreateLayer(new Uri(output.OutputPath), map);
+                return layer;
+            });
+        }
+
+        /// <summary>
+        /// Runs on the worker thread. Removes from the project's maps the layers of the output whose
+        /// data source no longer connects, so the output's layer is made again when it is asked for.
+        /// </summary>
+        public Task ValidateLayersForOutputAsync(IProjectOutput output)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+            {
+                foreach (var view in new[] { ProjectView.View2D, ProjectView.View3D })
+                {
+                    var map = GetProjectMap(view);
+                    var broken = GetLayersForOutput(view, output).Where(x => !x.Valid).ToList();
+                    if (map != null && broken.Count > 0)
+                        map.RemoveLayers(broken);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs on the worker thread. Shows or hides the output's layers in both views; shown layers
+        /// also make the group layers that hold them visible.
+        /// </summary>
+        public Task SetProductOutputLayerVisiblilityRecursiveAsync(IProjectOutput output, bool visible)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+            {
+                foreach (var view in new[] { ProjectView.View2D, ProjectView.View3D })
+                {
+                    foreach (var layer in GetLayersForOutput(view, output))
+                    {
+                        layer.SetVisibility(visible);
+                        for (var parent = layer.Parent as ArcGIS.Desktop.Mapping.Layer; visible && parent != null; parent = parent.Parent as ArcGIS.Desktop.Mapping.Layer)
+                            parent.SetVisibility(true);
+                    }
+                }
+            });
+        }
     }
 }

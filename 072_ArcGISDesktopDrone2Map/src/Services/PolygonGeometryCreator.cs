@@ -149,7 +149,7 @@ namespace ArcGIS.Desktop.Drone2Map.Services
                     var output = msdp.ProjectOutputs.FirstOrDefault(x => x.Type == productType);
                     if (output != null)
                     {
-                        var layer = await msdp.GetLayerForOutputAsync(is2DMapViewActive ? ProjectView.MapView : ProjectView.Model, output, createIfNoExists);
+                        var layer = await msdp.GetLayerForOutputAsync(is2DMapViewActive ? ProjectView.View2D : ProjectView.View3D, output, createIfNoExists);
                         if (layer != null)
                         {
                             var tuple = new Tuple<ProjectProductTypeEnum, Layer>(productType, layer);
@@ -276,7 +276,7 @@ namespace ArcGIS.Desktop.Drone2Map.Services
                                 // The output is removed from the project even when it had no
                                 // features, as long as it has a path. DeleteFeatureClassOnClear
                                 // decides whether the feature class itself is deleted as well.
-                                await project.RemoveOutputAsync(output, updateLayers: true, deleteFeatureClass: DeleteFeatureClassOnClear);
+                                await project.RemoveOutputAsync(output, deleteFromDisk: DeleteFeatureClassOnClear);
                             }
                             output = null;
                         }
@@ -354,7 +354,7 @@ namespace ArcGIS.Desktop.Drone2Map.Services
                 // the end, and only when an output was actually added.
                 if (project.EnabledOutputProductTypes.FirstOrDefault(x => x.Type == outputToCreate) == null)
                 {
-                    project.AddEnabledOutputProductType(outToCreate.AsInfo(), saveProject: false);
+                    project.AddEnabledOutputProductType(outToCreate.AsInfo(), save: false);
                 }
 
                 using (var prog = new ProgressDialog(CreatingOutputMessage,false))
@@ -362,7 +362,7 @@ namespace ArcGIS.Desktop.Drone2Map.Services
                     try
                     {
                         prog.Show();
-                        var result = await project.AddOutputAsync(outToCreate, updateLayers: true, askForOverwrite: true, updateProjectLayerFile: false, activateMapTabOnLayerAdd: true);
+                        var result = await project.AddOutputAsync(outToCreate);
                         if (!result.IsSuccess)
                         {
                             if (showErrors && Drone2MapModule.Instance.D2MService.IsCurrentOpenedProject(project))
@@ -435,7 +435,7 @@ namespace ArcGIS.Desktop.Drone2Map.Services
                 });
                 if (layer != null)
                 {
-                    await Drone2MapModule.IEditor.ActivateTemplateAsync(layer);
+                    await Drone2MapModule.IEditor.ActivateTemplateAsync(layer, null, null);
                 }
             }
             if (ActivateEditRibbonPaneOnCreateFeatures)

@@ -319,5 +319,19 @@ namespace ArcGIS.Desktop.Drone2Map.Util
                 }
             });
         }
+
+        /// <summary>
+        /// The spatial reference of the feature class of the path; null when it can't be opened.
+        /// </summary>
+        public Task<ArcGIS.Core.Geometry.SpatialReference> GetFeatureClassSpatialReferenceAsync(string featureClassPath)
+        {
+            return QueuedTask.Run(() =>
+            {
+                using (var featureClass = GetFeatureClass(featureClassPath, true))
+                {
+                    return featureClass?.GetDefinition()?.GetSpatialReference();
+                }
+            });
+        }
     }
 }

@@ -38,6 +38,12 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
         public GenerateLasPointCloudParameters GenerateLasPointCloudParameters { get; set; } = new GenerateLasPointCloudParameters();
 
         /// <summary>
+        /// The image collection's options; null until they are set.
+        /// </summary>
+        [JsonProperty("imageCollection")]
+        public ImageCollectionParameters ImageCollectionParameters { get; set; }
+
+        /// <summary>
         /// A copy made through the options' JSON, which the options pages change before they are
         /// applied.
         /// </summary>
