@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Internal.Core;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Drone2Map.Services.SURE {
     using Geometry = ArcGIS.Core.Geometry.Geometry;
