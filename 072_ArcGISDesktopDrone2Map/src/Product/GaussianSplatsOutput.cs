@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace ArcGIS.Desktop.Drone2Map.Product
+namespace ArcGIS.Desktop.Drone2Map.Product.Model
 {
     /// <summary>
     /// Gaussian splats of the scene (a 3D product): written in a format
