@@ -216,7 +216,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
 
         /// <summary>
         /// A new output of the product type, of the engine's own kind where it has one (null for a
-        /// type whose output the engine doesn't make: the other vector products, the mosaic datasets and
+        /// type whose output the engine doesn't make: the other vector products, the DEM tile mosaic datasets and
         /// the shaded relief wait for their outputs).
         /// </summary>
         public override ProjectOutput CreateOutput(ProjectProductTypeEnum projectType)
@@ -237,6 +237,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.UserAddedDsm: return new UserAddedDsmOutput();
                 case ProjectProductTypeEnum.UserAddedDtm: return new UserAddedDtmOutput();
                 case ProjectProductTypeEnum.UserAddedOMWorkspaceMosaicDataset: return new UserAddedOMWorkspaceMosaicDatasetOutput();
+                case ProjectProductTypeEnum.OMWorkspaceMosaicDataset: return new OMWorkspaceMosaicDatasetOutput();
 
                 // Point clouds
                 case ProjectProductTypeEnum.LasPointCloud: return new OM3DLasPointCloudOutput();
