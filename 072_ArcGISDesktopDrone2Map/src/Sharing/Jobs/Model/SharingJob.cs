@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
         {
             ShareItem = shareItem;
             ShareItemParameters = shareParameters;
-            JobStatus = JobStatus.Queued;
+            JobStatus = JobState.Queued;
         }
 
         public async Task<bool> IsShareDataValidAsync()
@@ -151,20 +151,20 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
         public override async Task<ISchedulerResult> RunAsync(CancellationToken token)
         {
             Drone2MapModule.EnsureWorkerThread();
-            JobStatus = JobStatus.Processing;
+            JobStatus = JobState.Processing;
             // A null result leaves the job Failed and is returned as null. Composite jobs treat
             // that as a failed child.
             var result = await _shareService.PublishAsync(ShareItem, ShareItemParameters, token);
             if (result == null)
             {
-                JobStatus = JobStatus.Failed;
+                JobStatus = JobState.Failed;
                 return null;
             }
 
             // When the service reports a cancellation, that wins over the error flag.
             if (result.WasCancelled)
             {
-                JobStatus = JobStatus.Cancelled;
+                JobStatus = JobState.Cancelled;
             }
             else
             {
@@ -173,11 +173,11 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
                 result.WasCancelled = token.IsCancellationRequested;
                 if (token.IsCancellationRequested)
                 {
-                    JobStatus = JobStatus.Cancelled;
+                    JobStatus = JobState.Cancelled;
                 }
                 else
                 {
-                    JobStatus = result.IsError ? JobStatus.Failed : JobStatus.Completed;
+                    JobStatus = result.IsError ? JobState.Failed : JobState.Completed;
                 }
             }
             
