@@ -104,6 +104,28 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         }
 
         /// <summary>
+        /// Makes the pane of the project's 2D map the active view; false when no pane shows it.
+        /// </summary>
+        public bool TryToSet2DMapAsActiveMap() => TryToActivateMapPane(MapViewLayersInfo?.MapUri);
+
+        /// <summary>
+        /// Makes the pane of the project's scene the active view; false when no pane shows it.
+        /// </summary>
+        public bool TryToSet3DMapAsActiveMap() => TryToActivateMapPane(SceneViewLayersInfo?.MapUri);
+
+        private static bool TryToActivateMapPane(string mapUri)
+        {
+            if (string.IsNullOrWhiteSpace(mapUri))
+                return false;
+            var pane = ArcGIS.Desktop.Framework.FrameworkApplication.Panes.OfType<ArcGIS.Desktop.Mapping.IMapPane>()
+                .FirstOrDefault(x => string.Equals(x.MapView?.Map?.URI, mapUri, StringComparison.OrdinalIgnoreCase)) as ArcGIS.Desktop.Framework.Contracts.Pane;
+            if (pane == null)
+                return false;
+            Drone2MapModule.RunOnUIThread(pane.Activate);
+            return true;
+        }
+
+        /// <summary>
         /// The layers of the view's map whose data source is the output's path.
         /// </summary>
         private IReadOnlyList<ArcGIS.Desktop.Mapping.Layer> GetLayersForOutput(ProjectView view, IProjectOutput output)

@@ -333,5 +333,26 @@ namespace ArcGIS.Desktop.Drone2Map.Util
                 }
             });
         }
+    
+
+        /// <summary>
+        /// Clips the features of a feature class to the polygons of another into a new feature
+        /// class, in the spatial reference given (else in the input's). False when the project can't
+        /// run geoprocessing or the tool fails.
+        /// </summary>
+        public async Task<bool> ClipFeatureClassAsync(IDroneProject project, string inputFeatureClass, string clipFeatureClass, string outputFeatureClass,
+            ArcGIS.Core.Geometry.SpatialReference outputSpatialReference = null)
+        {
+            if (project is not Project.Interfaces.IGeoprocessingProject gpProject
+                || string.IsNullOrWhiteSpace(inputFeatureClass) || string.IsNullOrWhiteSpace(clipFeatureClass) || string.IsNullOrWhiteSpace(outputFeatureClass))
+                return false;
+            var environments = outputSpatialReference == null ? null
+                : new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("outputCoordinateSystem", outputSpatialReference.Wkt) };
+            var tool = new GP.GPToolInfo(Properties.GeoprocessingLabels.ClippingFeatures, "analysis.Clip", ProjectWorkflowCategory.Clipping,
+                ArcGIS.Desktop.Core.Geoprocessing.Geoprocessing.MakeValueArray(inputFeatureClass, clipFeatureClass, outputFeatureClass),
+                ArcGIS.Desktop.Core.Geoprocessing.GPExecuteToolFlags.RefreshProjectItems, environments);
+            var result = await gpProject.ExecuteGPToolAsync(tool);
+            return result?.Success == true;
+        }
     }
 }

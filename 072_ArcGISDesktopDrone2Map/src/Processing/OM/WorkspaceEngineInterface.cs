@@ -292,6 +292,8 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.CatalogDataset: return new CatalogDatasetOutput();
                 case ProjectProductTypeEnum.ClipArea: return new ClipAreaOutput();
                 case ProjectProductTypeEnum.ProjectArea: return new ProjectAreaOutput();
+                case ProjectProductTypeEnum.CorrectionFeature: return new CorrectionFeatureOutput();
+                case ProjectProductTypeEnum.MultipatchCorrectionFeature: return new MultipatchCorrectionFeatureOutput();
                 case ProjectProductTypeEnum.Unknown: return new UnknownOutput();
                 default:
                     return null;
