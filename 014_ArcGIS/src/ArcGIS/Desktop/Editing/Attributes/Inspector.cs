@@ -131,7 +131,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
             }
           }
         }
-        Fill(mapMember, loaded, Attributes(table, fields, values));
+        Fill(mapMember, loaded, Attributes(mapMember, table, fields, values));
       }
     }
 
@@ -147,7 +147,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
       using (var table = GetTable(mapMember))
       {
         var fields = table.GetDefinition().GetFields();
-        Fill(mapMember, new List<long>(), Attributes(table, fields, fields.Select(field => new List<object>()).ToList()));
+        Fill(mapMember, new List<long>(), Attributes(mapMember, table, fields, fields.Select(field => new List<object>()).ToList()));
       }
     }
 
@@ -207,13 +207,6 @@ namespace ArcGIS.Desktop.Editing.Attributes
       _oids.AddRange(oids);
       _attributes.Clear();
       _attributes.AddRange(attributes);
-      var rendererFields = RendererFields(mapMember);
-      var hiddenFields = HiddenFields(mapMember);
-      foreach (var attribute in _attributes)
-      {
-        attribute.IsRendererField = rendererFields.Contains(attribute.FieldName, StringComparer.OrdinalIgnoreCase);
-        attribute.IsVisible = !hiddenFields.Contains(attribute.FieldName, StringComparer.OrdinalIgnoreCase);
-      }
       NotifyPropertyChanged(string.Empty);
     }
 
@@ -263,7 +256,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
         ? new CodedValueDomain(domain.GetName(), domain.GetDescription(), codedValueDomain.GetCodedValuePairs().Select(pair => new CodedValueDomain.CodedValue(pair.Value, pair.Key)))
         : null;
 
-    private static List<Attribute> Attributes(Table table, IReadOnlyList<Field> fields, List<List<object>> values)
+    private static List<Attribute> Attributes(MapMember mapMember, Table table, IReadOnlyList<Field> fields, List<List<object>> values)
     {
       var definition = table.GetDefinition();
       string subtypeField = definition.GetSubtypeField();
@@ -279,6 +272,13 @@ namespace ArcGIS.Desktop.Editing.Attributes
         }
         else
           attributes.Add(new Attribute(field.Name, field.AliasName, field.FieldType, field.IsEditable, field.GetDomain() != null, defaultValue, values[i]) { IsNullable = field.IsNullable, CurrentDomain = DesktopDomain(field.GetDomain()) });
+      }
+      var rendererFields = RendererFields(mapMember);
+      var hiddenFields = HiddenFields(mapMember);
+      foreach (var attribute in attributes)
+      {
+        attribute.IsRendererField = rendererFields.Contains(attribute.FieldName, StringComparer.OrdinalIgnoreCase);
+        attribute.IsVisible = !hiddenFields.Contains(attribute.FieldName, StringComparer.OrdinalIgnoreCase);
       }
       return attributes;
     }
