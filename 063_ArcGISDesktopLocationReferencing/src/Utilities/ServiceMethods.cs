@@ -60,6 +60,9 @@ namespace ArcGIS.Desktop.LocationReferencing
       => QueuedTask.Run(() => Service.ExtendRoute(ProjectId, networkLayerId, centerlineIds, flippedCenterlineIds, routeId, fromMeasure, toMeasure, recalibrateDownstream,
         effectiveDate.ToOADate(), new FieldValues(), isExtendAtBegin));
 
+    internal static Task<bool> RenameRouteAsync(int networkLayerId, string existingName, string newName, bool isLineName)
+      => QueuedTask.Run(() => Service.RenameRoute(ProjectId, networkLayerId, existingName, newName, isLineName));
+
     /// <summary>Splits the centerline at the point; the object ids of the centerlines the split makes.</summary>
     internal static Task<long[]> SplitCenterlineAsync(int centerlineLayerId, long centerlineOid, MapPoint point)
       => QueuedTask.Run(() =>
