@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Contracts;
 
@@ -60,11 +61,14 @@ namespace ArcGIS.Desktop.Editing.Attributes
     /// <summary>The field's coded value domain as the desktop keeps it (null when it has none or has a range domain).</summary>
     public Domain CurrentDomain { get; internal set; }
 
-    /// <summary>Whether the layer's renderer draws its classes by this field.</summary>
-    public bool IsRendererField { get; internal set; }
+    /// <summary>The layer or table whose rows the inspector loaded (null for a table no map shows).</summary>
+    internal ArcGIS.Desktop.Mapping.MapMember MapMember { get; set; }
 
-    /// <summary>Whether the layer shows the field (as its field descriptions say).</summary>
-    public bool IsVisible { get; internal set; } = true;
+    /// <summary>Whether the layer's renderer draws its classes by this field (read from the layer when asked).</summary>
+    public bool IsRendererField => Inspector.RendererFields(MapMember).Contains(FieldName, StringComparer.OrdinalIgnoreCase);
+
+    /// <summary>Whether the layer shows the field, as its field descriptions say (read from the layer when asked).</summary>
+    public bool IsVisible => !Inspector.HiddenFields(MapMember).Contains(FieldName, StringComparer.OrdinalIgnoreCase);
 
     /// <summary>Whether a new feature's attributes ask for this field's value.</summary>
     public bool IsPrompted { get; private set; }

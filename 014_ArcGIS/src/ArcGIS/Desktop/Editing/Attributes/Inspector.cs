@@ -207,13 +207,8 @@ namespace ArcGIS.Desktop.Editing.Attributes
       _oids.AddRange(oids);
       _attributes.Clear();
       _attributes.AddRange(attributes);
-      var rendererFields = RendererFields(mapMember);
-      var hiddenFields = HiddenFields(mapMember);
       foreach (var attribute in _attributes)
-      {
-        attribute.IsRendererField = rendererFields.Contains(attribute.FieldName, StringComparer.OrdinalIgnoreCase);
-        attribute.IsVisible = !hiddenFields.Contains(attribute.FieldName, StringComparer.OrdinalIgnoreCase);
-      }
+        attribute.MapMember = mapMember;
       NotifyPropertyChanged(string.Empty);
     }
 
@@ -232,7 +227,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
     }
 
     /// <summary>The fields that the feature layer's unique value or class breaks renderer draws by.</summary>
-    private static IEnumerable<string> RendererFields(MapMember mapMember)
+    internal static IEnumerable<string> RendererFields(MapMember mapMember)
     {
       switch ((mapMember as FeatureLayer)?.GetRenderer())
       {
@@ -246,7 +241,7 @@ namespace ArcGIS.Desktop.Editing.Attributes
     }
 
     /// <summary>The fields that the layer's or table's field descriptions hide.</summary>
-    private static IEnumerable<string> HiddenFields(MapMember mapMember)
+    internal static IEnumerable<string> HiddenFields(MapMember mapMember)
     {
       var descriptions = mapMember switch
       {
