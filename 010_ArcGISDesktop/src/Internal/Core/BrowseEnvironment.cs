@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.Core
   /// What a browse for items asks (its filter, title, save or open, one or many, where it starts) and,
   /// once the browse is over, what the user chose.
   /// </summary>
-  public class BrowseEnvironment
+  public partial class BrowseEnvironment
   {
     /// <summary>A browse with the named filter of the configuration.</summary>
     public BrowseEnvironment(string filterName) : this(BrowseProjectFilter.GetFilter(filterName) ?? new BrowseProjectFilter(filterName)) { }

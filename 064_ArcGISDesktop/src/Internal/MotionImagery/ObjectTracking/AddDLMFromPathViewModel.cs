@@ -156,7 +156,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
                 IsMultipleSelect = false,
                 OverwritePrompt = false,
                 IsSaveMode = false,
-                ActionButtonText = "Add",
+                ActionButtonAltText = "Add",
                 OutputFileExists = outputFileExists,
             };
             try

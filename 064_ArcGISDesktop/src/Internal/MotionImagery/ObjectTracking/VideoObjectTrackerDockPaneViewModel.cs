@@ -567,7 +567,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.ObjectTracking
                 IsMultipleSelect = false,
                 OverwritePrompt = false,
                 IsSaveMode = false,
-                ActionButtonText = VideoObjectTrackingRes.Add ?? "",
+                ActionButtonAltText = VideoObjectTrackingRes.Add ?? "",
                 OutputFileExists = outputFileExists,
             };
 
