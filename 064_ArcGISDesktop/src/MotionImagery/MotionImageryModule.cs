@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -51,6 +53,10 @@ namespace ArcGIS.Desktop.MotionImagery
 
     /// <summary>The player of the active pane; null when the active pane holds no player.</summary>
     internal static PlayerInternal ActivePlayerInternal => (FrameworkApplication.Panes.ActivePane as IPlayerPane)?.Player;
+
+    /// <summary>The open video player panes that play the video of the given URI.</summary>
+    internal static IList<IVideoPlayerPane> GetVideoPlayerPanes(string videoURI) =>
+      FrameworkApplication.Panes.OfType<IVideoPlayerPane>().Where(pane => pane.Player?.VideoURI == videoURI).ToList();
 
     /// <summary>What the video measure tools measure.</summary>
     internal static MeasureType MeasureType { get; set; } = MeasureType.Distance;

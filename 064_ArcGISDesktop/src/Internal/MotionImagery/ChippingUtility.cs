@@ -2,7 +2,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.MotionImagery.Controls;
 using ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays;
-using ArcGIS.Desktop.Internal.MotionImagery.Utilities;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
