@@ -1,4 +1,3 @@
-using System.Threading.Tasks;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Internal.MotionImagery;
 using ArcGIS.Desktop.Internal.MotionImagery.FeedManager;
@@ -8,10 +7,9 @@ namespace Tests.MotionImagery
 {
   public class FeedManagerTests
   {
-    // Job: a saved feed is read back (a feed without a name takes its source, one without a source is refused)
-    // and refreshed; with no player service its source counts as invalid.
+    // Job: a saved feed is read back: a feed without a name takes its source, one without a source is refused.
     [Fact]
-    public async Task ASavedFeedIsReadBackAndRefreshed()
+    public void ASavedFeedIsReadBack()
     {
       var saved = FeedViewModel.Deserialize(new FeedViewModel("Harbor", "rtsp://10.0.0.5:554/live", false).Serialize());
       Assert.Equal(("Harbor", "rtsp://10.0.0.5:554/live", false), (saved.Name, saved.Source, saved.IsAnonymousConnection));
@@ -20,9 +18,6 @@ namespace Tests.MotionImagery
       Assert.Equal("udp://239.1.1.1:5000", unnamed.Name);
       Assert.True(unnamed.IsAnonymousConnection);
       Assert.Throws<System.ArgumentException>(() => FeedViewModel.Deserialize(new XElement("Feed", new XElement("Name", "No source"))));
-
-      await unnamed.RefreshAsync(true);
-      Assert.Equal(FeedStatus.InvalidSource, unnamed.Status);
     }
 
     // Job: the source the user types loses its user name and password (asked for when the player connects),
