@@ -142,6 +142,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataReviewer_evalfeaturesmapcoord"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataReviewer_ResultsPaneBurgerButtonContextMenu"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataReviewer_EvaluateFeaturesContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_motionimagery_metadataViewerDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_motionimagery_VideoObjectTrackerDockPane"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
