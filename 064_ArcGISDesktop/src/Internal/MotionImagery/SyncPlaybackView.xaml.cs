@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Core.Mosaics;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 using ArcGIS.Desktop.Mapping;
