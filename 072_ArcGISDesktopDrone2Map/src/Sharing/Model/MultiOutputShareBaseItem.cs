@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.Product;
-using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.Model
 {
@@ -11,20 +10,16 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Model
     /// A share item made of several output products shown under one label; it can be shared while
     /// one of its outputs' data exists.
     /// </summary>
-    internal class MultiOutputShareBaseItem : PropertyChangedBase, IShareItem, IMultiOutputShareItem
+    internal class MultiOutputShareBaseItem : ShareItemBase, IMultiOutputShareItem
     {
         protected readonly List<IProjectOutput> _outputs = new List<IProjectOutput>();
-        private bool _isSelectedForShare;
-        private bool _isEnabled = true;
 
         /// <summary>
         /// The paths of the outputs, which together tell the item apart.
         /// </summary>
-        public virtual string Id => string.Join(";", _outputs.Select(x => x.OutputPath));
+        public override string Id => string.Join(";", _outputs.Select(x => x.OutputPath));
 
-        public virtual string Label => GroupingLabel;
-
-        public string DisplayType { get; protected set; } = string.Empty;
+        public override string Label => GroupingLabel;
 
         /// <summary>
         /// The label of the first output.
@@ -46,44 +41,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Model
                 || string.Equals(x.OutputName, id, StringComparison.OrdinalIgnoreCase));
         }
 
-        public event EventHandler<EventArgs> IsEnabledChanged;
-
-        public event EventHandler<EventArgs> IsSelectedChanged;
-
-        /// <summary>
-        /// Whether the item can be shared; RefreshAsync sets it from the outputs' data.
-        /// </summary>
-        public bool IsEnabled
-        {
-            get => _isEnabled;
-            private set
-            {
-                if (SetProperty(ref _isEnabled, value))
-                    IsEnabledChanged?.Invoke(this, EventArgs.Empty);
-            }
-        }
-
-        public bool IsSelectedForShare
-        {
-            get => _isSelectedForShare;
-            set
-            {
-                if (SetProperty(ref _isSelectedForShare, value))
-                    IsSelectedChanged?.Invoke(this, EventArgs.Empty);
-            }
-        }
-
-        /// <summary>
-        /// Enables the item while its data can be shared; a disabled item is unselected.
-        /// </summary>
-        public async Task RefreshAsync()
-        {
-            IsEnabled = await IsShareDataValidAsync();
-            if (!IsEnabled)
-                IsSelectedForShare = false;
-        }
-
-        public virtual async Task<bool> IsShareDataValidAsync()
+        public override async Task<bool> IsShareDataValidAsync()
         {
             foreach (var output in _outputs)
             {
