@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.Internal.Editing
     public static UIOperation ReadUIOperation(EditOperation operation) =>
       operation != null && _uiOperations.TryGetValue(operation, out object value) ? (UIOperation)value : UIOperation.Default;
 
+    /// <summary>Whether the license allows editing parcel fabrics (Standard or above, as the parcel commands ask).</summary>
+    internal static bool HasParcelsLicense() => EditUtil.HasStandardLicense();
+
     /// <summary>The editing templates and the current template.</summary>
     public static TemplateManager TemplateManager { get; } = new TemplateManager();
 

@@ -1,0 +1,8 @@
+namespace ArcGIS.Desktop.Editing
+{
+  internal sealed partial class EditingModule
+  {
+    /// <summary>The align parcel tool's state while the tool has one; null otherwise.</summary>
+    internal static AlignParcelViewModel ParcelAlignmentValue { get; set; }
+  }
+}
