@@ -41,6 +41,41 @@ namespace ArcGIS.Desktop.Editing
     /// <summary>Whether the application runs under a Standard or Advanced licence (the licensing's level).</summary>
     internal static bool HasStandardLicense() => LicenseInformation.Level >= LicenseLevels.Standard;
 
+    /// <summary>Runs the task without awaiting it; a fault is written to the trace listeners.</summary>
+    internal static void NonAwaitCall(System.Threading.Tasks.Task task) => ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(task);
+
+    /// <summary>Runs the function without awaiting it; a fault is written to the trace listeners.</summary>
+    internal static void NonAwaitCall(Func<System.Threading.Tasks.Task> function) => ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(function);
+
+    /// <summary>Runs the function on the worker thread: at once when already on it, else queued there.</summary>
+    internal static System.Threading.Tasks.Task ConditionalStartNew(Func<System.Threading.Tasks.Task> function) =>
+      ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.OnWorker ? function() : ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(function);
+
+    /// <summary>
+    /// The distance, given in the linear unit of the spatial reference (meters when it has none or
+    /// an angular one), in the linear unit of the code.
+    /// </summary>
+    internal static double ConvertDistanceFromLayerUnit(double distance, ArcGIS.Core.Geometry.SpatialReference spatialReference, int linearUnitCode)
+    {
+      var layerUnit = spatialReference?.Unit as ArcGIS.Core.Geometry.LinearUnit ?? ArcGIS.Core.Geometry.LinearUnit.Meters;
+      return ArcGIS.Core.Geometry.LinearUnit.CreateLinearUnit(linearUnitCode).ConvertFromMeters(layerUnit.ConvertToMeters(distance));
+    }
+
+    /// <summary>Whether the layer is an annotation or dimension layer.</summary>
+    internal static bool IsAnnotationOrDimension(this Layer layer) => layer is AnnotationLayer || layer is DimensionLayer;
+
+    /// <summary>The geometry type of the layer's features; Unknown for a layer of no features.</summary>
+    internal static ArcGIS.Core.Geometry.GeometryType GetShapeType(Layer layer) => (layer as BasicFeatureLayer)?.ShapeType switch
+    {
+      mitaDorType.mitaDorPoint => ArcGIS.Core.Geometry.GeometryType.Point,
+      mitaDorType.mitaDorMultipoint => ArcGIS.Core.Geometry.GeometryType.Multipoint,
+      mitaDorType.mitaDorPolyline or mitaDorType.mitaDorLine => ArcGIS.Core.Geometry.GeometryType.Polyline,
+      mitaDorType.mitaDorPolygon => ArcGIS.Core.Geometry.GeometryType.Polygon,
+      mitaDorType.mitaDorEnvelope => ArcGIS.Core.Geometry.GeometryType.Envelope,
+      mitaDorType.mitaDorMultiPatch => ArcGIS.Core.Geometry.GeometryType.Multipatch,
+      _ => ArcGIS.Core.Geometry.GeometryType.Unknown
+    };
+
     /// <summary>The items, or none for a null list.</summary>
     internal static IEnumerable<T> Safe<T>(IEnumerable<T> list) => list ?? Enumerable.Empty<T>();
 

@@ -39,6 +39,12 @@ namespace ArcGIS.Desktop.Editing.Templates
 
     public CIMEditingTemplate GetDefinition() => _definition;
 
+    /// <summary>Whether the template is a preset: one made of several templates (a group template).</summary>
+    public bool IsPresetTemplate => _definition is CIMGroupEditingTemplate;
+
+    /// <summary>The geometry type of the features the template makes; Unknown for a table's rows.</summary>
+    public ArcGIS.Core.Geometry.GeometryType GetShapeType() => EditUtil.GetShapeType(Layer);
+
     /// <summary>
     /// The attributes of the rows the template creates: the map member's fields with the
     /// template's default values. Read on the worker thread the first time.
