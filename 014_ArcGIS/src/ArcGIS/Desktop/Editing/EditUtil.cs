@@ -41,11 +41,13 @@ namespace ArcGIS.Desktop.Editing
     /// <summary>Whether the application runs under a Standard or Advanced licence (the licensing's level).</summary>
     internal static bool HasStandardLicense() => LicenseInformation.Level >= LicenseLevels.Standard;
 
-    /// <summary>Runs the task without awaiting it; a fault is written to the trace listeners.</summary>
-    internal static void NonAwaitCall(System.Threading.Tasks.Task task) => ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(task);
+    /// <summary>Runs the task without awaiting it (the core's Util.NonAwaitCall: a fault is raised again under the caller's name; afterwards always runs).</summary>
+    internal static void NonAwaitCall(System.Threading.Tasks.Task task, Action afterwards = null, [System.Runtime.CompilerServices.CallerMemberName] string callerName = "") =>
+      ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(task, afterwards, callerName);
 
-    /// <summary>Runs the function without awaiting it; a fault is written to the trace listeners.</summary>
-    internal static void NonAwaitCall(Func<System.Threading.Tasks.Task> function) => ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(function);
+    /// <summary>Starts the function's task without awaiting it, as NonAwaitCall(Task) does.</summary>
+    internal static void NonAwaitCall(Func<System.Threading.Tasks.Task> function, Action afterwards = null, [System.Runtime.CompilerServices.CallerMemberName] string callerName = "") =>
+      ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(function, afterwards, callerName);
 
     /// <summary>Runs the function on the worker thread: at once when already on it, else queued there.</summary>
     internal static System.Threading.Tasks.Task ConditionalStartNew(Func<System.Threading.Tasks.Task> function) =>
@@ -59,6 +61,29 @@ namespace ArcGIS.Desktop.Editing
     {
       var layerUnit = spatialReference?.Unit as ArcGIS.Core.Geometry.LinearUnit ?? ArcGIS.Core.Geometry.LinearUnit.Meters;
       return ArcGIS.Core.Geometry.LinearUnit.CreateLinearUnit(linearUnitCode).ConvertFromMeters(layerUnit.ConvertToMeters(distance));
+    }
+
+    /// <summary>Whether the caller runs on the UI thread (or no application runs).</summary>
+    internal static bool OnUIThread => System.Windows.Application.Current?.Dispatcher.CheckAccess() ?? true;
+
+    /// <summary>Reports a fault when the test fails and goes on.</summary>
+    internal static void Assert(bool test)
+    {
+      if (!test)
+        MessageError("Assert failed");
+    }
+
+    /// <summary>The items that are not null.</summary>
+    internal static IEnumerable<T> SkipDefault<T>(this IEnumerable<T> items) where T : class => Safe(items).Where(item => item != null);
+
+    /// <summary>What to do when a property of the name changes; Publish runs it, names without an entry do nothing.</summary>
+    internal sealed class PropertyChangedEventsDictionary : Dictionary<string, Action>
+    {
+      internal void Publish(string propertyName)
+      {
+        if (propertyName != null && TryGetValue(propertyName, out var action))
+          action();
+      }
     }
 
     /// <summary>Whether the layer is an annotation or dimension layer.</summary>

@@ -12,6 +12,9 @@ namespace ArcGIS.Desktop.Editing
     /// <summary>The chosen topology or parcel layer; null when none is chosen.</summary>
     internal Layer SelectedTopologyLayer { get; set; }
 
+    /// <summary>How new vertices get their heights.</summary>
+    internal CurrentZ CurrentZ { get; } = new CurrentZ();
+
     /// <summary>
     /// Brings the chosen topology up to date with the active map: a layer that is no longer in it
     /// is let go, and with none chosen the map's first topology or parcel layer is taken.
