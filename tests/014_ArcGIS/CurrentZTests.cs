@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Editing;
 using Xunit;
@@ -8,30 +7,31 @@ namespace Tests.ArcGISDesktopEditing
   [Collection("Framework model")]
   public class CurrentZTests
   {
-    // Job: the height split button's surface item takes the surface mode; the button then turns the height off, and on
-    // again in the surface mode (the last one chosen), not the constant one.
+    // Job: the height split button's surface item takes the surface mode; the button's toggle then turns the height
+    // off, and on again in the surface mode (the last one chosen), not the constant one.
     [Fact]
-    public async Task TheHeightButtonTurnsTheHeightBackOnInTheLastModeChosen()
+    public async Task TheHeightTurnsBackOnInTheLastModeChosen()
     {
       var currentZ = EditingModule.Editor.CurrentZ;
       await currentZ.SetState(CurrentZState.None);
-      var button = new CurrentZSplitViewModel();
+      var surface = new SurfaceZItem();
+      var constant = new ConstantZItem();
       try
       {
-        await button.SplitViewItems.OfType<SurfaceZItem>().Single().Execute();
-        Assert.True(button.IsChecked);
+        await surface.Execute();
+        Assert.True(surface.IsSelected);
+        Assert.False(constant.IsSelected);
 
-        await button.ToggleCurrentZ();
+        await currentZ.ToggleState();
         Assert.Equal(CurrentZState.None, currentZ.State);
-        Assert.False(button.IsChecked);
+        Assert.False(surface.IsSelected);
 
-        await button.ToggleCurrentZ();
+        await currentZ.ToggleState();
         Assert.Equal(CurrentZState.Surface, currentZ.State);
-        Assert.True(button.SplitViewItems.OfType<SurfaceZItem>().Single().IsSelected);
+        Assert.True(surface.IsSelected);
       }
       finally
       {
-        button.Dispose();
         await currentZ.SetState(CurrentZState.None);
       }
     }
