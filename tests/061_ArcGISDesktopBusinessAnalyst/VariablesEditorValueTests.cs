@@ -1,4 +1,5 @@
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.BusinessAnalyst.ViewModels.VariablesEditor.Variable;
 using ArcGIS.Desktop.BusinessAnalyst.ViewModels.VariablesEditor.Variable.Base;
 using Xunit;
 
@@ -23,6 +24,19 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
       value.SelectedValue = 2;
       value.SaveToSource();
       Assert.All(fields, f => Assert.Equal(2, f.Precision));
+    }
+
+    [Fact]
+    public void AValueThatTheRuleRefusesIsAnErrorButTheDefaultNever()
+    {
+      var fields = new[] { new CIMStatisticalDataCollectionField { Precision = 1 }, new CIMStatisticalDataCollectionField { Precision = 2 } };
+      var value = new IntegerValueViewModel(fields, f => f.Precision, "Precision");
+      value.AddValidateFunc(v => v >= 0);
+      Assert.False(value.HasError);
+
+      value.Value = -5;
+      Assert.True(value.HasError);
+      Assert.Equal("Precision", value.Error);
     }
   }
 }
