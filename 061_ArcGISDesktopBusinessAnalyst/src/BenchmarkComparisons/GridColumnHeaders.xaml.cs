@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using ArcGIS.Core.Hosting;
 using ArcGIS.Desktop.BusinessAnalyst.BenchmarkComparisons.ViewModels;
-using ArcGIS.Desktop.BusinessAnalyst.Common.Wpf.Tools;
 using C1.WPF.Grid;
 
 
