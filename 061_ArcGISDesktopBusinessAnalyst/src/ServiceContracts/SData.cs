@@ -56,4 +56,27 @@ namespace ServiceContracts
     [MarshalAs(UnmanagedType.BStr)]
     public string Name;
   }
+
+  /// <summary>
+  /// A geography level of a country's hierarchy (041's copy of the contracts declares it so).
+  /// </summary>
+  [EditorBrowsable(EditorBrowsableState.Never)]
+  public struct GeographyLevelInfo
+  {
+    [MarshalAs(UnmanagedType.BStr)]
+    public string ID;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string Name;
+    /// <summary>
+    /// The 4-byte Win32 BOOL, which keeps the offsets of the fields that follow.
+    /// </summary>
+    [MarshalAs(UnmanagedType.Bool)]
+    public bool IsWholeCountry;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string AdminLevel;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string SingularName;
+    [MarshalAs(UnmanagedType.BStr)]
+    public string PluralName;
+  }
 }
