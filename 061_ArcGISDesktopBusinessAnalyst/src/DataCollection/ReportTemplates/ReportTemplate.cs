@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.BusinessAnalyst.ServiceContracts;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.ReportTemplates
 {
@@ -34,7 +33,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.ReportTemplates
         /// initializes internals from ReportTemplate server info
         /// </summary>
         /// <param name="info">ReportTemplate server info</param>
-        internal ReportTemplate(ServiceContracts.ReportTemplate info) : this(info.Key, info.Value)
+        internal ReportTemplate(ServiceContracts.ReportTemplate info) : this(info.Id, info.Name)
         {
         }
     }
