@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
 
 		private void InvokeExportFolderCmd()
 		{
-			var itemsSelected = VideoUtil.ShowContentBrowser("esri_browseDialogFilters_folders", FMVResources.GlobalOptionsExportFolderBrowseDialogTitle, false, null);
+			var itemsSelected = VideoUtil.ShowContentBrowser("esri_browseDialogFilters_folders", FMVPropertiesResources.BrowseDialogTitle_Folder, false, null);
 			if (itemsSelected != null)
 			{
 				// Only the first selected item is used; cancelling or an empty selection keeps the

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.Docking;
+using QuaneniaSoftware.Windows.Controls.Docking.Primitives;
 using System.Linq;
 using QuaneniaSoftware.Windows.Controls.Ribbon.Controls;
 using ArcGIS.Desktop.FullMotionVideo.Controls;

@@ -754,8 +754,8 @@ namespace ArcGIS.Desktop.FullMotionVideo
                     }
                 }
 
-                if (Video.MISBMetadata.TryGetAttribute<double>(MetaDataUID.PlatformHeadingAngle, out double platfromHeadingAngle) &&
-                    Video.MISBMetadata.TryGetAttribute<double>(MetaDataUID.PlatformPitchAngle, out double platfromPitchAngle))
+                if (Video.MISBMetadata.TryGetAttribute<double>(MetaDataUID.UID_PLATFORM_HEADING_ANGLE, out double platfromHeadingAngle) &&
+                    Video.MISBMetadata.TryGetAttribute<double>(MetaDataUID.UID_PLATFORM_PITCH_ANGLE, out double platfromPitchAngle))
                 {
                     // The arrow is rotated by the negated sum of platform heading and pitch. Both
                     // attributes must be present, otherwise null is returned. The group order is
@@ -1349,7 +1349,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
 
                     if (Video.MISBMetadata is MetadataInfo metadata)
                     {
-                        if (metadata.TryGetAttribute(MetaDataUID.PrecisionTimeStampSet, out DateTime curTime))
+                        if (metadata.TryGetAttribute(MetaDataUID.UID_UNIX_TIME_STAMP, out DateTime curTime))
                             UpdateMapTime(curTime, false);
                     }
 
@@ -1643,7 +1643,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
             //update map time
             if (IsSyncMapTimeToVideoEnabled)
             {
-                if (metadataInfo.TryGetAttribute(MetaDataUID.PrecisionTimeStampSet, out DateTime curTime))
+                if (metadataInfo.TryGetAttribute(MetaDataUID.UID_UNIX_TIME_STAMP, out DateTime curTime))
                     UpdateMapTime(curTime, true);
             }
 

@@ -214,7 +214,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
                             // The trail feature keeps one row per trail; only its end time changes
                             // after the first save, so start time is written once when
                             // _cptFeatureOID is -1.
-                            var platformTime = metadata.MetadataAttributes[AvDLL.MetaDataUID.PlatformTime].Value;
+                            var platformTime = metadata.MetadataAttributes[AvDLL.MetaDataUID.UID_UNIX_TIME_STAMP].Value;
 
                             FeatureClassParams fcParams = CreateFeatureClassParamsForMetadataExport(FMVResources.FMVPlatformTrailFeatureClassName, GraphicType.CameraPointTrail);
 

@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading.Tasks;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.FullMotionVideo.Local
 {

@@ -323,13 +323,13 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
 					case "Platform Position":
 						return metadata.CameraPoint;
 					case "Frame Corner 1":
-						return GetCorner(MetaDataUID.ULCornerLong, MetaDataUID.ULCornerLat);
+						return GetCorner(MetaDataUID.UID_CORNER_LONGITUDE_POINT_1, MetaDataUID.UID_CORNER_LATITUDE_POINT_1);
 					case "Frame Corner 2":
-						return GetCorner(MetaDataUID.URCornerLong, MetaDataUID.URCornerLat);
+						return GetCorner(MetaDataUID.UID_CORNER_LONGITUDE_POINT_2, MetaDataUID.UID_CORNER_LATITUDE_POINT_2);
 					case "Frame Corner 3":
-						return GetCorner(MetaDataUID.LRCornerLong, MetaDataUID.LRCornerLat);
+						return GetCorner(MetaDataUID.UID_CORNER_LONGITUDE_POINT_3, MetaDataUID.UID_CORNER_LATITUDE_POINT_3);
 					case "Frame Corner 4":
-						return GetCorner(MetaDataUID.LLCornerLong, MetaDataUID.LLCornerLat);
+						return GetCorner(MetaDataUID.UID_CORNER_LONGITUDE_POINT_4, MetaDataUID.UID_CORNER_LATITUDE_POINT_4);
 					default:
 						return null;
 				}
