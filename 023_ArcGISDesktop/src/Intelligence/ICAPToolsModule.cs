@@ -494,7 +494,7 @@ namespace ArcGIS.Desktop.Intelligence
             private set => SetProperty(ref _defaultSymbolImageSources, value);
         }
 
-        public AlertingSettings AlertingSettings { get; } = new AlertingSettings();
+        public Models.AlertingSettings AlertingSettings { get; } = new Models.AlertingSettings();
 
         internal ConcurrentDictionary<string, ConcurrentDictionary<string, List<string>>>
             LinkChart2LayerUri2BackingFieldNames

@@ -5,6 +5,7 @@ using System.Linq;
 using ArcGIS.Desktop.Internal.Intelligence.Models;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
 using ArcGIS.Desktop.Mapping;
+using TimeRange = ArcGIS.Desktop.Internal.Intelligence.Timelines.Models.TimeRange;
 
 namespace ArcGIS.Desktop.Intelligence.Timelines.Helpers
 {

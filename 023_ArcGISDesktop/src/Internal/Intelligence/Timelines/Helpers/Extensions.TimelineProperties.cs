@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.Intelligence.Timelines.Enums;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
+using TimeRange = ArcGIS.Desktop.Internal.Intelligence.Timelines.Models.TimeRange;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers;
 
