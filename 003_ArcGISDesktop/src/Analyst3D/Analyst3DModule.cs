@@ -18,6 +18,11 @@ namespace ArcGIS.Desktop.Analyst3D
     /// <summary>The line of sight data that the graph panes share, made on first use.</summary>
     internal static Internal.Analyst3D.LineOfSight.LineOfSight LineOfSight => _lineOfSight ??= new Internal.Analyst3D.LineOfSight.LineOfSight();
 
+    private static Internal.Analyst3D.LineOfSight.LineOfSightService _lineOfSightService;
+
+    /// <summary>The line of sight service calls of the graph pane.</summary>
+    internal static Internal.Analyst3D.LineOfSight.LineOfSightService LineOfSightService => _lineOfSightService ??= new Internal.Analyst3D.LineOfSight.LineOfSightService();
+
     protected override void Uninitialize()
     {
       _lineOfSight?.Dispose();
