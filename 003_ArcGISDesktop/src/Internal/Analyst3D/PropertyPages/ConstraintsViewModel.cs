@@ -14,6 +14,8 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Analyst3D.LocalResources;
 using ArcGIS.Desktop.Internal.Analyst3DDataset;
+using ArcGIS.Desktop.Internal.Catalog.Analyst3DDataset.Analyst3DDatasetUtils;
+using esriTinSurfaceType = ArcGIS.Desktop.Internal.Catalog.Analyst3DDataset.esriTinSurfaceType;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 
@@ -520,7 +522,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
                     await Analyst3DDatasetHelper.AddSurfaceConstraintToLasDatasetAsync(DatasetInterop,
                         ((IItemInternal)item).ItemInfoValue,
                         this.HeightSourceFilter,
-                        surfaceType,
+                        (Analyst3DDataset.esriTinSurfaceType)surfaceType,
                         cps.Progressor);
                 if (null != resultSet)
                 {

@@ -2,6 +2,8 @@ using System.Windows.Media;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Analyst3D.LocalResources;
 using ArcGIS.Desktop.Internal.Analyst3DDataset;
+using ArcGIS.Desktop.Internal.Catalog.Analyst3DDataset.Analyst3DDatasetUtils;
+using esriTinSurfaceType = ArcGIS.Desktop.Internal.Catalog.Analyst3DDataset.esriTinSurfaceType;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
 {
