@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using FieldType = ArcGIS.Core.Data.FieldType;
 using static ArcGIS.Desktop.Charts.ChartUtils;
 using ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
@@ -59,7 +60,7 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
             CurrentCIMChart.GeneralProperties.PaletteColorRamp = _paletteColorRamp.ColorRamp;
             for (int i = 0; i < CurrentCIMChart.Series.Length; i++) {
                 CIMChartBarSeries cs = CurrentCIMChart.Series[i] as CIMChartBarSeries;
-                cs.ColorType = ChartColorType.ChartColorType_Color;
+                cs.ColorType = ChartColorType.SingleColor;
                 // Series i takes palette colour i modulo the class count, so with 12 series and 10
                 // classes series 10 reuses colour 0 and series 11 reuses colour 1.
                 cs.FillSymbolProperties.Color = _paletteColors[i % _numberOfPaletteClasses];
@@ -428,10 +429,10 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
 
         // Sorting is off with no category field, when the first series matches layer symbology, or
         // when the field is a date.
-        if (_xAxisSelectedItem == null || string.IsNullOrEmpty(_xAxisSelectedItem.FieldName) || bIsArcGIS)
+        if (_categorySelectedItem == null || string.IsNullOrEmpty(_categorySelectedItem.FieldName) || bIsArcGIS)
             IsSortEnabled = false;
         else
-            IsSortEnabled = ChartUtils.IsDate2(_xAxisSelectedItem.FieldType_) ? false : true;
+            IsSortEnabled = ChartUtils.IsDate2(_categorySelectedItem.FieldType_) ? false : true;
     }
 
     #region "Expression Builder .... xAxis ......"
@@ -465,7 +466,7 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
                 LabelExpressionEngine.Arcade,
                 true, true) {
                 ExpressionReturnType = ExpressionReturnType.String,
-                ExpressionType = ExpressionType.LabelText
+                ExpressionType = ExpressionType.Charts
             };
 
             var popupVm = new ExpressionBuilderPopupViewModel(vm);
@@ -589,7 +590,7 @@ internal partial class BarChartDataViewModel : ChartViewModelBase {
                 LabelExpressionEngine.Arcade,
                 true, true) {
                 ExpressionReturnType = ExpressionReturnType.String,
-                ExpressionType = ExpressionType.LabelText
+                ExpressionType = ExpressionType.Charts
             };
 
             var popupVm = new ExpressionBuilderPopupViewModel(vm);

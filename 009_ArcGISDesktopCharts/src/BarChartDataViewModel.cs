@@ -126,19 +126,19 @@ namespace ArcGIS.Desktop.Charts
     private bool _bCategoryUpdating = false;
 
     /// <summary>
-    /// Starts at SortType.NONE, so no sort is checked at first.
+    /// Starts at SortType.enumSortType_UNKNOWN, so no sort is checked at first.
     /// </summary>
-    private SortType _eCheckedSort = SortType.NONE;
+    private SortType _eCheckedSort = SortType.enumSortType_UNKNOWN;
     private bool _bScrollToBottom = false;
     private bool _bPreserveCustomSort = false;
     #endregion
 
     private bool _isSortEnabled = false;
     /// <summary>
-    /// Holds a SortType value as an int and starts at SortType.NONE, the same value as
+    /// Holds a SortType value as an int and starts at SortType.enumSortType_UNKNOWN, the same value as
     /// _eCheckedSort.
     /// </summary>
-    private int _sortSelectedIndex = (int)SortType.NONE;
+    private int _sortSelectedIndex = (int)SortType.enumSortType_UNKNOWN;
 
 
     private int _seriesDisplaySelectedIndex = 0;

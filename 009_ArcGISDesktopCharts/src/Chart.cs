@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -61,6 +62,25 @@ namespace ArcGIS.Desktop.Charts
     public Task setNoFireOnChartPropertiesChanged(bool noFire) => SetPropAsync("NoFire", noFire.ToString());
 
     public Task setUpdateCimOnlyChanged(bool updateCimOnly) => SetPropAsync("UpdateCimOnly", updateCimOnly.ToString());
+
+    /// <summary>Tells the next commit whether the categories' sort changed (ChartsModule reads the hint as chartSorted).</summary>
+    public Task setChartSorted(bool chartSorted) => SetPropAsync("HintChartSorted", chartSorted.ToString());
+
+    /// <summary>The distinct values of a field (or of an expression, as its CIM XML) over the chart's layer or table.</summary>
+    public Task<string[]> getUniqueValuesAsync(string fieldName) => QueuedTask.Run(() => Service.QueryUniqueValues(fieldName));
+
+    /// <summary>The type that an Arcade expression returns over the chart's layer or table, and whether the service could tell it.</summary>
+    public Task<(FieldType, bool)> getExpressionReturnTypeAsync(string expression) => QueuedTask.Run(() =>
+    {
+      try
+      {
+        return (Service.QueryExpressionReturnType(expression), true);
+      }
+      catch (System.Runtime.InteropServices.COMException)
+      {
+        return (FieldType.String, false);
+      }
+    });
 
     private IChartsService Service =>
       _service ??= ServiceManager.Find<IChartsModuleService>().GetChartsService(Project.Current.GetID(), _layerURI, _chartName);

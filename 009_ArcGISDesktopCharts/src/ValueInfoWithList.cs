@@ -9,7 +9,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 // still take (those no other row of its grid holds).
 namespace ArcGIS.Desktop.Charts
 {
-  internal class ValueInfoWithList : PropertyChangedBase
+  internal class ValueInfoWithList : PropertyChangedBase, IDataGridInfo
   {
     private string _value;
     private string _label;
@@ -18,6 +18,7 @@ namespace ArcGIS.Desktop.Charts
     private CIMChartTextProperties _dataLabelTextProps;
     private ImageSource _dataLabelTextImage;
     private bool _isSelected;
+    private bool _isEditing;
     private List<string> _valueList;
     private ObservableCollection<ValueInfoWithList> _collection;
 
@@ -81,6 +82,13 @@ namespace ArcGIS.Desktop.Charts
     {
       get => _isSelected;
       set => SetProperty(ref _isSelected, value, () => IsSelected);
+    }
+
+    /// <summary>The row's label is being edited in the grid.</summary>
+    public bool IsEditing
+    {
+      get => _isEditing;
+      set => SetProperty(ref _isEditing, value, () => IsEditing);
     }
 
     /// <summary>All the values of the series.</summary>

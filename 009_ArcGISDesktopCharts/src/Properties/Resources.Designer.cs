@@ -47,6 +47,12 @@ namespace ArcGIS.Desktop.Charts.Properties {
             }
         }
         
+        internal static string NullCategoryTag {
+            get {
+                return ResourceManager.GetString("NullCategoryTag", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Toggles visibility.
         /// </summary>

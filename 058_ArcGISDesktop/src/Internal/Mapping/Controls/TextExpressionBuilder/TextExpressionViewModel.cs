@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
   /// data connection or of a list of fields: what the expression builder edits. Editing the expression
   /// marks it changed.
   /// </summary>
-  internal class TextExpressionViewModel : PropertyChangedBase
+  internal partial class TextExpressionViewModel : PropertyChangedBase
   {
     private string _expression = string.Empty;
     private string _codeBlock = string.Empty;
