@@ -69,6 +69,9 @@ namespace ArcGIS.Desktop.Charts
     /// <summary>The distinct values of a field (or of an expression, as its CIM XML) over the chart's layer or table.</summary>
     public Task<string[]> getUniqueValuesAsync(string fieldName) => QueuedTask.Run(() => Service.QueryUniqueValues(fieldName));
 
+    /// <summary>Whether the chart's data is queried in its database (the pages then offer what that engine computes).</summary>
+    public Task<bool> getIsDBMSEngineEnabledAsync() => QueuedTask.Run(() => Service.IsDBMSEngineEnabled());
+
     /// <summary>The type that an Arcade expression returns over the chart's layer or table, and whether the service could tell it.</summary>
     public Task<(FieldType, bool)> getExpressionReturnTypeAsync(string expression) => QueuedTask.Run(() =>
     {
