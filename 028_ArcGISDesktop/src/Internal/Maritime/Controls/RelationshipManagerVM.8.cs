@@ -31,12 +31,24 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
         /// <summary>
         /// Links each selected Master to the Slave it intersects and queues one relationship row
-        /// per pair on insertOp. The first layer visited sets sConnectionString and the
+        /// per pair on insertOp. Only layers of the workspace named by sTargetConnectionString
+        /// give candidates. The first layer visited sets sConnectionString and the
         /// relationship table. Every later layer must share that connection string, or the method
         /// shows an error and stops.
         /// </summary>
-        async Task CreateStructureEquipment()
+        async Task CreateStructureEquipment(string sTargetConnectionString)
         {
+            bool bCancelled = false;
+            EditOperation insertOp = new EditOperation();
+            string sConnectionString = "";
+            MasterSlaveConfiguration msConfig = null;
+            Table frelTable = null;
+            S57GdbRelationships selectedS57GdbRelationship = null;
+            List<S57Master> listSelectedMasters = new List<S57Master>();
+            List<S57RelationshipChild> listSelectedCandidateSlaves = new List<S57RelationshipChild>();
+            List<System.Tuple<S57Master, S57RelationshipChild, RowToken>> listNewRelationshipsToCreate = new List<Tuple<S57Master, S57RelationshipChild, RowToken>>();
+            int iScaleBandMismatchCount = 0;
+            List<S57RelationshipChild> listAmbiguousSlaves = new List<S57RelationshipChild>();
             S57CompilationScale s57CompilationScale = await S57CompilationScale.GetInstanceAsync();
             // The dictionary enumerator is a struct and is held in a local, so MoveNext advances
             // this copy. Copying it elsewhere would restart or stall the iteration.
