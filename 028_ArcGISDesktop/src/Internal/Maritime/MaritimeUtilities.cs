@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using ArcGIS.Core.Data;
 
@@ -30,6 +32,21 @@ namespace ArcGIS.Desktop.Internal.Maritime
       databaseName = parts.Item1;
       ownerName = parts.Item2;
       tableName = parts.Item3;
+    }
+
+    /// <summary>True when the two names are equal without regard to case (two nulls are equal).</summary>
+    internal static bool CompareStringsIgnoreCase(string first, string second) =>
+      string.Equals(first, second, StringComparison.OrdinalIgnoreCase);
+
+    /// <summary>
+    /// field IN (...) over the values: GUIDs in braces and upper case as GlobalID fields hold them,
+    /// quoted as text unless isNumeric; a quote inside a value is doubled.
+    /// </summary>
+    internal static string BuildInWhereClause<T>(IEnumerable<T> values, string fieldName, bool isNumeric = false)
+    {
+      var items = values.Select(value => value is Guid guid ? guid.ToString("B").ToUpperInvariant() : Convert.ToString(value, CultureInfo.InvariantCulture))
+                        .Select(text => isNumeric ? text : "'" + text.Replace("'", "''") + "'");
+      return fieldName + " IN (" + string.Join(",", items) + ")";
     }
 
     /// <summary>True for null, empty or blank text.</summary>
