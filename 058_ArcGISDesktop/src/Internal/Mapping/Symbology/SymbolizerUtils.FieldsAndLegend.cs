@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// The Arcade expression reading one field: $feature.NAME, or $feature['NAME'] when the layer has
     /// joins (its field names are qualified by their table) or the name is no plain identifier.
     /// </summary>
-    internal static string MakeArcadeExpressionFromFieldName(this string fieldName, bool layerHasJoins)
+    internal static string MakeArcadeExpressionFromFieldName(this string fieldName, bool layerHasJoins = false)
     {
       if (string.IsNullOrEmpty(fieldName))
         return string.Empty;
