@@ -42,6 +42,21 @@ namespace ArcGIS.Desktop.LocationReferencing
     internal static Task DeleteCalibrationPointAsync(int calibrationPointLayerId, long objectId)
       => QueuedTask.Run(() => Service.DeleteCalibrationPoint(ProjectId, calibrationPointLayerId, objectId));
 
+    /// <summary>Whether the new point keeps the route's measures monotonic (the same arguments as AddCalibrationPoint).</summary>
+    internal static Task<bool> IsNewCalibrationPointMonotonicAsync(int networkLayerId, string routeId, int networkId, MapPoint point, double measure, DateTime fromDate, DateTime toDate, bool recalibrateDownstream, double existingMeasureAtJunctionPoint, bool retireExistingCp)
+      => QueuedTask.Run(() =>
+      {
+        using (var pointHandle = Interop.GeometryHandle.CreateWithSR(point))
+          return Service.IsNewCalibrationPointMonotonic(ProjectId, networkLayerId, routeId, networkId, pointHandle.GetIntPtr(), measure, fromDate, toDate, recalibrateDownstream, existingMeasureAtJunctionPoint, retireExistingCp);
+      });
+
+    internal static Task<bool> AddCalibrationPointAsync(int networkLayerId, string routeId, int networkId, MapPoint point, double measure, DateTime fromDate, DateTime toDate, bool recalibrateDownstream, double existingMeasureAtJunctionPoint, bool retireExistingCp)
+      => QueuedTask.Run(() =>
+      {
+        using (var pointHandle = Interop.GeometryHandle.CreateWithSR(point))
+          return Service.AddCalibrationPoint(ProjectId, networkLayerId, routeId, networkId, pointHandle.GetIntPtr(), measure, fromDate, toDate, recalibrateDownstream, existingMeasureAtJunctionPoint, retireExistingCp);
+      });
+
     internal static Task<bool> IsEditedCalibrationPointMonotonicAsync(int calibrationPointLayerId, int networkLayerId, long objectId, double newMeasure, DateTime newFromDate, DateTime newToDate, bool recalibrateDownstream)
       => QueuedTask.Run(() => Service.IsEditedCalibrationPointMonotonic(ProjectId, calibrationPointLayerId, networkLayerId, objectId, newMeasure, newFromDate, newToDate, recalibrateDownstream));
 

@@ -19,6 +19,7 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
   /// <summary>An LRS network of the hierarchy (the base object of a network node).</summary>
   internal class Network
   {
+    internal int NetworkId { get; set; }
     internal NetworkType Type { get; set; }
     /// <summary>The number of decimals the network's measures are shown with.</summary>
     internal int MeasuresDisplayPrecision { get; set; }
