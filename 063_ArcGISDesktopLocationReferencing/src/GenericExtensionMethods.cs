@@ -18,6 +18,12 @@ namespace ArcGIS.Desktop.LocationReferencing
 {
   internal static class GenericExtensionMethods
   {
+    /// <summary>Disposes the object when it is disposable (a dialog's view model once its dialog closes); null or not, nothing else.</summary>
+    public static void SafeDispose(this object obj)
+    {
+      (obj as IDisposable)?.Dispose();
+    }
+
     #region IEnumerables
 
     /// <summary>
