@@ -3,5 +3,8 @@ namespace ArcGIS.Desktop.Internal.Mapping;
 public enum SelectionType
 {
 	FeatureSelection,
-	ElementSelection
+	ElementSelection,
+	Pick,
+	Rectangle,
+	Rubberband
 }

@@ -17,7 +17,34 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>
     /// A layout's page takes the input (no number is given for it: the next flag after the five kinds).
     /// </summary>
-    LayoutTool = 32
+    LayoutTool = 32,
+    /// <summary>
+    /// The modes that the tools of other parts set (none numbered in their files): one flag each after LayoutTool; None is the empty set.
+    /// </summary>
+    None = 0,
+    Tool = 64,
+    EditSketch = 128,
+    SelectionReturnAll = 256,
+    Selection = 512,
+    Click = 1024,
+    DoubleClick = 2048,
+    MouseMove = 4096,
+    MouseUp = 8192,
+    MouseDown = 16384,
+    KeyDown = 32768,
+    AllowZooming = 65536,
+    AllowPanning = 131072,
+    AllowSnapping = 262144,
+    ClickSelect = 524288,
+    AllGraphicsOnTop = 1048576,
+    MapActionsDisabled = 2097152,
+    VideoGraphicsEdit = 4194304,
+    ForbidScalingOutOfDefaultGridAndMultiSelect = 8388608,
+    CanSketch = 16777216,
+    CanSelectFeatures = 33554432,
+    CanUseViewerFeedback = 67108864,
+    CanChangeCurrentTool = 134217728,
+    MapViewMapFOVMouseSelectPoint = 268435456
   }
 
   [Flags]

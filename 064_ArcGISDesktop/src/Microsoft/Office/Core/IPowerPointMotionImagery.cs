@@ -3,10 +3,8 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Core
 {
   /// <summary>
-  /// TypeIdentifier makes this local enum type-equivalent to the Office library type with that GUID
-  /// and name, so names and values must match the library's.
+  /// The values travel to and from PowerPoint over COM, so names and values must match the Office library's.
   /// </summary>
-  [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoShapeType")]
   public enum MsoShapeType
   {
     /// <summary>
@@ -41,7 +39,6 @@ namespace Microsoft.Office.Core
     msoWebVideo = 26,
   }
 
-  [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoTriState")]
   public enum MsoTriState
   {
     /// <summary>
@@ -54,7 +51,6 @@ namespace Microsoft.Office.Core
     msoTriStateMixed = -2,
   }
 
-  [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoZOrderCmd")]
   public enum MsoZOrderCmd
   {
     /// <summary>

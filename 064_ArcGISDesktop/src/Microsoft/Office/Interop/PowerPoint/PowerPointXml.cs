@@ -7,7 +7,6 @@ namespace Microsoft.Office.Interop.PowerPoint
   /// Specifies a format for saving a presentation.
   /// </summary>
   [Guid("01F8F37D-78D4-4920-B2A2-227B23A7ED66")]
-  [TypeIdentifier("91493440-5a91-11cf-8700-00aa0060263b", "Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType")]
   public enum PpSaveAsFileType
   {
     ppSaveAsPresentation = 1,
@@ -60,7 +59,6 @@ namespace Microsoft.Office.Interop.PowerPoint
   /// </summary>
   [ComImport]
   [Guid("91493475-5A91-11CF-8700-00AA0060263B")]
-  [TypeIdentifier]
   public interface Shapes : System.Collections.IEnumerable
   {
     /// <summary>
@@ -88,7 +86,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
   [ComImport]
   [Guid("91493479-5A91-11CF-8700-00AA0060263B")]
-  [TypeIdentifier]
   public interface Shape
   {
     [DispId(11)]
@@ -139,7 +136,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
   [ComImport]
   [Guid("91493469-5A91-11CF-8700-00AA0060263B")]
-  [TypeIdentifier]
   public interface Slides : Collection
   {
     /// <summary>
@@ -165,7 +161,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
   [ComImport]
   [Guid("914934B9-5A91-11CF-8700-00AA0060263B")]
-  [TypeIdentifier]
   public interface Tags : Collection
   {
     /// <summary>
@@ -178,7 +173,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
   [ComImport]
   [Guid("91493484-5A91-11CF-8700-00AA0060263B")]
-  [TypeIdentifier]
   public interface TextFrame
   {
     [DispId(2004)]
@@ -192,7 +186,6 @@ namespace Microsoft.Office.Interop.PowerPoint
   [ComImport]
   [Guid("91493462-5A91-11CF-8700-00AA0060263B")]
   [DefaultMember("Item")]
-  [TypeIdentifier]
   public interface Presentations : Collection
   {
     /// <summary>
