@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoGeoreference {
           return DeactivateTool();
 
         _view.UserInputMode = UserInputMode.MapViewMapFOVMouseSelectPoint;
-        _view.Feedback = new MapPointSelectFeedback(_view, this.Cursor);
+        _view.Feedback = new MapPointSelectFeedback(_view, this.Cursor as Cursor);
 
         // Only a dock pane that implements IMapPointReceiver is told; an empty or unknown ID just
         // skips the notice.

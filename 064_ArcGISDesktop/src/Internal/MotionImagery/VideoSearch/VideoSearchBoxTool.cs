@@ -76,7 +76,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 
         _view.UserInputMode = UserInputMode.CanSketch | UserInputMode.CanSelectFeatures |
                               UserInputMode.CanUseViewerFeedback | UserInputMode.CanChangeCurrentTool;
-        _view.Feedback = new VideoSearchBoxFeedback(_view, Cursor);
+        _view.Feedback = new VideoSearchBoxFeedback(_view, Cursor as Cursor);
 
         // Lets the video search pane subscribe to box selections made with this tool.
         FrameworkApplication.DockPaneManager.DockPanes.OfType<VideoSearchDockPaneViewModel>().FirstOrDefault()?.OnSearchBoxToolActivate(this);
