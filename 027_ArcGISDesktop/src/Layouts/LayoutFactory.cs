@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.Layouts
             Layout layout = null;
             try
             {
-                int projectID = Project.Current.GetID();
+                int projectID = ArcGIS.Desktop.Internal.Core.InternalProjectExtensions.GetID(Project.Current);
                 LayoutsModule.ValidateContainer();
                 LayoutsModule lytMod = LayoutsModule.Current;
 

@@ -132,6 +132,27 @@ namespace ArcGIS.Desktop.Layouts
       return scale == null ? 0 : scale.Value;
     }
 
+    /// <summary>
+    /// The extent of the map that the active element view shows, picked as GetActiveMapScale picks
+    /// its map view; null when there is none.
+    /// </summary>
+    internal static ArcGIS.Core.Geometry.Envelope GetActiveMapExtent()
+    {
+      var mapView = ActiveElementView is LayoutViewInternal layoutView
+        ? layoutView.GetMapView(layoutView.DefaultMapFrame)
+        : ActiveElementView as MapViewInternal;
+      return mapView?.Extent;
+    }
+
+    /// <summary>
+    /// Refuses to make a layout where the current project has no layouts container to hold it.
+    /// </summary>
+    internal static void ValidateContainer()
+    {
+      if (Project.Current == null || !((IInternalProject)Project.Current).ExistsProjectItemContainer("Layout"))
+        throw new InvalidOperationException("The current project has no layouts container.");
+    }
+
     #endregion
 
     #region Layouts

@@ -533,7 +533,7 @@ namespace ArcGIS.Desktop.Layouts
         SpatialReferenceField = SpatialMapSeries.FindDefaultField(fieldDescriptions, SpatialMapSeries.SpatialReferenceFieldTypes, SpatialMapSeries.SpatialReferenceFieldHints, false),
         ScaleRounding = 1000,
         Margin = 10,
-        MarginType = default(UnitType)
+        MarginType = default(ArcGIS.Core.Geometry.UnitType)
       };
     }
 

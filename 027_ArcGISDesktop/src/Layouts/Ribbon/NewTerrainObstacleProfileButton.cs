@@ -174,7 +174,7 @@ namespace ArcGIS.Desktop.Layouts.Ribbon
       }
       catch (Exception)
       {
-        DialogManager.ShowMessageBox(Properties.Resources.CreateFailure, "", MessageBoxButton.OK, MessageBoxImage.Question);
+        DialogManager.ShowMessageBox(ArcGIS.Desktop.Internal.Layouts.Properties.Resources.CreateFailure, "", MessageBoxButton.OK, MessageBoxImage.Question);
       }
     }
 

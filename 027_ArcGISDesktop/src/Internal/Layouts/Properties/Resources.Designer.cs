@@ -1576,6 +1576,15 @@ namespace ArcGIS.Desktop.Internal.Layouts.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Update Dual Scale Bar Parts.
+        /// </summary>
+        public static string OperationUpdateDualScaleBarParts {
+            get {
+                return GetResourceString("OperationUpdateDualScaleBarParts");
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Update Scale Bars.
         /// </summary>
         public static string OperationUpdateScaleBars {

@@ -110,7 +110,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				_units.Add(u);
 
 			// update selected index without setting
-			var newUnit = InitialValue<Unit>("Units", null, (a, b) => a.FactoryCode == b.FactoryCode);
+			var newUnit = InitialValue<ArcGIS.Core.Geometry.Unit>("Units", null, (a, b) => a.FactoryCode == b.FactoryCode);
 			if (newUnit is not null)
 			{
 				var ndx = 0;
@@ -372,7 +372,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			catch (Exception) { }
 		}
 
-		internal async Task<LinearUnit> GetUnit(int peCode)
+		internal async Task<ArcGIS.Core.Geometry.LinearUnit> GetUnit(int peCode)
 		{
 			return await QueuedTask.Run(() =>
 			{
@@ -380,7 +380,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				{
 					// An unknown code or a non-linear unit gives null, which CommitUnit treats as
 					// nothing to commit.
-					return CIMGeomertyHelper.ConstructUnit(peCode) as LinearUnit;
+					return CIMGeomertyHelper.ConstructUnit(peCode) as ArcGIS.Core.Geometry.LinearUnit;
 				}
 				catch (Exception) { return null; }
 			});
