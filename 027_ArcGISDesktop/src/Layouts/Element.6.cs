@@ -291,7 +291,7 @@ namespace ArcGIS.Desktop.Layouts
 			}
 
 			string style = null;
-			var styleFilter = LayoutStyleUtil.GetStyleFilter(subStyle);
+			var styleFilter = ArcGIS.Desktop.Internal.Layouts.LayoutStyleUtil.GetStyleFilter(subStyle);
 			for (int i = 0; i < elements.Count(); i++)
 			{
 				if (queriedStyles[i] != null)
@@ -306,7 +306,7 @@ namespace ArcGIS.Desktop.Layouts
 						{
 							style = s;
 						}
-						else if (!LayoutStyleUtil.XmlCompare(s, style, styleFilter))
+						else if (!ArcGIS.Desktop.Internal.Layouts.LayoutStyleUtil.XmlCompare(s, style, styleFilter))
 						{
 							style = String.Empty;
 							break;

@@ -330,7 +330,7 @@ namespace ArcGIS.Desktop.Reports
 				Element = "37A3D19A-276F-4F66-B3EF-68939818EB3D",
 				Field = reportField.Name,
 				Format = cimNumericFormat,
-				Statistic = FieldStatisticsFlag.FieldStatisticsNone
+				Statistic = ArcGIS.Core.CIM.FieldStatisticsFlag.NoStatistics
 			}, reportSection);
 
 			// Create the element using inner type to avoid duplicate setting creation.

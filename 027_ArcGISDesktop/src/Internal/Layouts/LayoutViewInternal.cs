@@ -51,6 +51,7 @@ using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 using ColorManagementSettings = ArcGIS.Desktop.Internal.Mapping.ColorManagementSettings;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Internal.Mapping.DesignView;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {

@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Internal.Reports
               MapFrameName = mapFrame.Name,
               ScaleRounding = 1000,
               Margin = 10,
-              MarginType = UnitType.Percent
+              MarginType = ArcGIS.Core.Geometry.UnitType.Percent
             };
 
             reportElementFieldProperties = new CIMReportMapFrameElementProperties()

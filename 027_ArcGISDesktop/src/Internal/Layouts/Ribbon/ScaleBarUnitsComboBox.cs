@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Core;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {

@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Presentations;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 
 namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 {
@@ -410,7 +411,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
                 PageOrientation orientation = PageUtil.InferOrientation(newPageSettings);
                 newPageSettings.Width = orientation == PageOrientation.Portrait ? paper.Width : paper.Height;
                 newPageSettings.Height = orientation == PageOrientation.Portrait ? paper.Height : paper.Width;
-                newPageSettings.Units = paper.Units != null ? CIMGeomertyHelper.ToCoreUnit((Unit)paper.Units) as LinearUnit : null;
+                newPageSettings.Units = paper.Units != null ? CIMGeomertyHelper.ToCoreUnit((ArcGIS.Core.Internal.CIM.Unit)paper.Units) as LinearUnit : null;
                 // Margins are cleared since they may not fit the new size.
                 newPageSettings.Margin = null;
 

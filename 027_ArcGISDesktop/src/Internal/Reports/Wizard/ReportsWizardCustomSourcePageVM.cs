@@ -230,7 +230,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
           var provider = Internal.Framework.Utilities.ServiceManager.Find<Internal.DesktopService.IPopupService>();
           if (mapMember != null)
           {
-            relInfos = provider.GetRelateInfo(Project.Current.GetID(),
+            relInfos = provider.GetRelateInfo(ArcGIS.Desktop.Core.Project.Current.GetID(),
               (mapMember as IInternalMapMember).ID,
               mapMember.Map.URI,
               Internal.Mapping.RelateRole.RelateRoleDestination,
@@ -239,7 +239,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
           else
           {
             relInfos = provider.GetDBRelateInfo(
-              Project.Current.GetID(),
+              ArcGIS.Desktop.Core.Project.Current.GetID(),
               String.Empty,
               ArcGIS.Core.Internal.CIM.XmlUtil.ToXml(dataConnection),
               Internal.Mapping.RelateRole.RelateRoleDestination,
@@ -258,7 +258,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
               {
                 var sourceMapURI = mapMember == null ? string.Empty : mapMember.Map.URI;
                 var dataConnectionXML = ArcGIS.Core.Internal.CIM.XmlUtil.ToXml(dataConnection);
-                cimPath = provider.GetRelatedDatapath(Project.Current.GetID(), (mapMember as IInternalMapMember)?.ID ?? -1, sourceMapURI, info.GetName(), info.GetTableName(), dataConnectionXML);
+                cimPath = provider.GetRelatedDatapath(ArcGIS.Desktop.Core.Project.Current.GetID(), (mapMember as IInternalMapMember)?.ID ?? -1, sourceMapURI, info.GetName(), info.GetTableName(), dataConnectionXML);
               }
 
               // A "CIMPATH=" prefix marks a map member path. Any other non-empty string is read as

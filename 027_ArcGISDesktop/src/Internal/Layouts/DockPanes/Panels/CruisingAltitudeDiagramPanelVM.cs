@@ -416,8 +416,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         var diameterDisplayUnitPECode = 0;
         if (diameterUnits != null)
         {
-          var cimDiameterUnits = diameterUnits.ToCIMUnit();
-          var du = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(cimDiameterUnits);
+          var du = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(diameterUnits.FactoryCode);
           if (du != null)
             diameterDisplayUnitPECode = du.PECode;
         }

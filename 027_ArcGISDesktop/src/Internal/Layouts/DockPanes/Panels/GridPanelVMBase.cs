@@ -415,7 +415,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
              {
                Height = 11,
                Width = 8.5,
-               Units = CIMGeomertyHelper.ConstructUnit(LinearUnit.Inches.WKID)
+               Units = ArcGIS.Core.Geometry.LinearUnit.Inches
              };
              var payLoad = LayoutsModule.InternalCoreModule.CIMPayloadUtil.Serialize(cimPage);
 

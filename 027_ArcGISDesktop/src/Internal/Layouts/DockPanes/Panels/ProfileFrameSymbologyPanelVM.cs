@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using System;
 using System.Threading.Tasks;
 using Unit = ArcGIS.Core.Geometry.Unit;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {
@@ -83,7 +84,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         LinearUnit hUnit = GetValue<LinearUnit, CIMProfileGrid>("Grid", "HorizontalScaleUnits", null);
         if (hUnit != null)
         {
-          var hUnitDisplayUnit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(hUnit.ToCIMUnit());
+          var hUnitDisplayUnit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(hUnit.FactoryCode);
           if (hUnitDisplayUnit != null)
             peCode = hUnitDisplayUnit.PECode;
 
@@ -93,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         LinearUnit vUnit = GetValue<LinearUnit, CIMProfileGrid>("Grid", "VerticalScaleUnits", null);
         if (vUnit != null)
         {
-          var vUnitDisplayUnit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(vUnit.ToCIMUnit());
+          var vUnitDisplayUnit = DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(vUnit.FactoryCode);
           if (vUnitDisplayUnit != null)
             peCode = vUnitDisplayUnit.PECode;
         }

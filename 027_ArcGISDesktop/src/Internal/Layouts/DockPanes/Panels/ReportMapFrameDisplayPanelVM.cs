@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				Enabled = true,
 				ScaleRounding = 1000,
 				Margin = 10,
-				MarginType = UnitType.Percent
+				MarginType = ArcGIS.Core.Geometry.UnitType.Percent
 			};
 			_cimView = new CIMMapView { Camera = new CIMViewCamera() };
 			ElementEvent.Subscribe(OnMapFrameViewChanged);
@@ -544,9 +544,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 					marginCode = (DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(unit) as LinearDisplayUnit)?.PECode;
 				}
 
-				if (!marginCode.HasValue && _spatialSeriesProps.MarginType == UnitType.Map)
+				if (!marginCode.HasValue && _spatialSeriesProps.MarginType == ArcGIS.Core.Geometry.UnitType.Map)
 					marginCode = DisplayUnitEnvironment.GetEnvironment.DefaultMapLinearUnit.PECode;
-				if (!marginCode.HasValue && _spatialSeriesProps.MarginType == UnitType.Page)
+				if (!marginCode.HasValue && _spatialSeriesProps.MarginType == ArcGIS.Core.Geometry.UnitType.Page)
 					marginCode = DisplayUnitEnvironment.GetEnvironment.DefaultPageUnit.PECode;
 
 				if (marginCode.HasValue)

@@ -13,6 +13,7 @@ using System.Reflection;
 using System.Text.Json;
 using System.Threading.Tasks;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
+using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
 {
