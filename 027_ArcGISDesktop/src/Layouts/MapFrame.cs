@@ -10,6 +10,10 @@ using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Models.Utilities;
+using ArcGIS.Desktop.Internal.Layouts.Operations;
+using ArcGIS.Desktop.Internal.Framework;
+using System.Windows;
 
 namespace ArcGIS.Desktop.Layouts
 {
@@ -232,6 +236,69 @@ namespace ArcGIS.Desktop.Layouts
       if (frameWidth > 0 && pageUnits != null && mapUnit != null)
         camera.Scale = extent.Width * mapUnit.ConversionFactor / (frameWidth * pageUnits.MetersPerUnit);
       cimMapFrame.View.Camera = camera;
+    }
+
+    #endregion
+
+    #region Layer visibility overrides
+
+    /// <summary>
+    /// Turns the frame's layer visibility overrides on, or off after the user agrees to remove the
+    /// overrides it holds (turning them off removes them); true when the change was made.
+    /// </summary>
+    internal async Task<bool> ToggleLayerVisibilityOverrides()
+    {
+      var cimMapFrame = await Util.CloneAsync(CIMMapFrame);
+      if (cimMapFrame == null)
+        return false;
+      if (cimMapFrame.OverrideLayerVisibility && cimMapFrame.LayerVisibilityOverrides?.Any() == true &&
+          DialogManager.ShowMessageBox(Resources.OverrideLayerVisibilityRemove, Resources.OverrideLayerVisibilityRemoveTitle,
+            MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+        return false;
+      cimMapFrame.OverrideLayerVisibility = !cimMapFrame.OverrideLayerVisibility;
+      if (!cimMapFrame.OverrideLayerVisibility)
+        cimMapFrame.LayerVisibilityOverrides = null;
+      await (_host as IElementContainerInternal).OperationManager.DoAsync(new UpdateElementsOperation(_host, new[] { Name }, new CIMElement[] { cimMapFrame }));
+      return true;
+    }
+
+    /// <summary>Toggles the layer visibility overrides of the map frame, as its own toggle does.</summary>
+    internal static Task<bool> ToggleLayerVisibilityOverrides(MapFrame mapFrame) =>
+      mapFrame?.ToggleLayerVisibilityOverrides() ?? Task.FromResult(false);
+
+    /// <summary>
+    /// Turns the layer visibility overrides of the map frames on or off, each frame whose setting
+    /// differs toggled as its own toggle does.
+    /// </summary>
+    internal static async Task SetOverrideLayerVisibility(MapFrame[] mapFrames, bool value)
+    {
+      foreach (var mapFrame in mapFrames ?? new MapFrame[0])
+      {
+        if (mapFrame?.CIMMapFrame != null && mapFrame.CIMMapFrame.OverrideLayerVisibility != value)
+          await mapFrame.ToggleLayerVisibilityOverrides();
+      }
+    }
+
+    /// <summary>
+    /// Sets the visibility that the frame shows each map member with, replacing the override that
+    /// the frame held for it.
+    /// </summary>
+    internal async Task SetLayerVisibilityOverrides(MapMember[] mapMembers, bool[] visibilities)
+    {
+      var cimMapFrame = await Util.CloneAsync(CIMMapFrame);
+      if (cimMapFrame == null || mapMembers == null || visibilities == null || mapMembers.Length != visibilities.Length)
+        return;
+      var overrides = (cimMapFrame.LayerVisibilityOverrides ?? new CIMLayerOverrideSet[0]).ToList();
+      for (int i = 0; i < mapMembers.Length; i++)
+      {
+        var uri = mapMembers[i]?.URI;
+        if (uri == null)
+          continue;
+        overrides.RemoveAll(o => o.LayerURI == uri);
+        overrides.Add(new CIMLayerOverrideSet { LayerURI = uri, Value = visibilities[i] });
+      }
+      cimMapFrame.LayerVisibilityOverrides = overrides.ToArray();
+      await (_host as IElementContainerInternal).OperationManager.DoAsync(new UpdateElementsOperation(_host, new[] { Name }, new CIMElement[] { cimMapFrame }));
     }
 
     #endregion

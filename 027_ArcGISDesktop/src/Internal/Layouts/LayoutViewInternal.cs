@@ -816,6 +816,19 @@ namespace ArcGIS.Desktop.Internal.Layouts
         }
       }
     }
+    /// <summary>Zooms the view to the full extent of the layout.</summary>
+    public void ZoomToFullExtent()
+    {
+      try
+      {
+        _viewer?.ZoomToFullExtent(0);
+      }
+      catch
+      {
+        // connection to the viewer service lost
+      }
+    }
+
     public void ZoomToPercentage(double percentage)
     {
       if (_viewer != null)
