@@ -284,6 +284,30 @@ namespace ArcGIS.Desktop.Layouts
                 (SpatialReference)null);
         }
 
+        /// <summary>The element's box on the page, in page units.</summary>
+        internal Envelope GetGraphicExtent() => GetExtent();
+
+        /// <summary>
+        /// Moves and sizes the element so that its box on the page is the envelope (in page units).
+        /// </summary>
+        internal void SetGraphicExtent(Envelope extent)
+        {
+            LayoutUtil.EnsureCIMThread();
+            if (extent == null || extent.IsEmpty)
+                return;
+            var placement = QueryPlacement(ServiceContracts.ElementPlacementOptions.Simple, true);
+            double deltaX = extent.XMin - placement.left;
+            double deltaY = extent.YMin - placement.bottom;
+            placement.x += deltaX;
+            placement.y += deltaY;
+            placement.left = extent.XMin;
+            placement.bottom = extent.YMin;
+            placement.width = extent.Width;
+            placement.height = extent.Height;
+            placement.sizeChanged = true;
+            ApplyPlacementChange(placement);
+        }
+
         internal virtual void SetExtent(double left, double bottom, double right, double top)
         {
             LayoutUtil.EnsureCIMThread();

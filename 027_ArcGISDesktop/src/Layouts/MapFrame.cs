@@ -240,6 +240,13 @@ namespace ArcGIS.Desktop.Layouts
 
     #endregion
 
+    /// <summary>Whether the map series of the frame's layout pages through this map frame.</summary>
+    internal bool IsMapSeriesMapFrame() => Name != null && (_host as Layout)?.MapSeries?.MapFrame?.Name == Name;
+
+    /// <summary>Whether this frame shows an extent indicator of the other map frame.</summary>
+    internal bool ContainsExtentIndicator(MapFrame mapFrame) =>
+      mapFrame != null && CIMMapFrame?.ExtentIndicators?.Any(indicator => indicator?.SourceMapFrame == mapFrame.Name) == true;
+
     #region Layer visibility overrides
 
     /// <summary>
