@@ -226,7 +226,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
 
          IsBestFitEnabled = indexLayer.ShapeType != mitaDorType.mitaDorPoint;
          if (!IsBestFitEnabled && ExtentOptions == ExtentFitType.BestFit)
-            ExtentOptions = ExtentFitType.CenterMaintainScale;
+            ExtentOptions = ExtentFitType.ExtentCenter;
 
          IsClippingEnabled = indexLayer.ShapeType == mitaDorType.mitaDorPolygon;
 
@@ -437,7 +437,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
          if (ScaleFieldProperties == null)
             return;
 
-         if (_extentOptions != ExtentFitType.DataDrivenScale)
+         if (_extentOptions != ExtentFitType.DataDriven)
             return;
 
          if (!string.IsNullOrEmpty(FromNone(ScaleFieldProperties.SelectedFieldName)))

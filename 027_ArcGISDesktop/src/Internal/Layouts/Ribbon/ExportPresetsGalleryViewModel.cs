@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 								continue;
 							//Filre preset not in the current export do not appear
 							var preset = new ExportPreset();
-							if (preset.ReadFromoFile(filePath).Code != ExportPreset.ReadResult.ResultCode.OK)
+							if (preset.ReadFromoFile(filePath).Code != ExportPreset.ReadResultCode.Success)
 								continue;
 							// A map preset is dropped unless a map pane is active, and the same
 							// rule holds for layouts and presentations. So with a layout active,
@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			{
 				var preset = new ExportPreset();
 				var presetReadResult = preset.ReadFromoFile(presetFilePath);
-				if (presetReadResult.Code != ExportPreset.ReadResult.ResultCode.OK)
+				if (presetReadResult.Code != ExportPreset.ReadResultCode.Success)
 				{
 					if (!string.IsNullOrEmpty(presetReadResult.Message))
 						DialogManager.ShowMessageBox(presetReadResult.Message, Resources.ErrorReadingPreset, MessageBoxButton.OK, MessageBoxImage.Question);

@@ -126,7 +126,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			{
 				// The panel edits its own copy of the view, and DoUpdateOperation writes a copy
 				// back to the frame when committing.
-				_cimView = await cimView.CloneAsync();
+				_cimView = await Util.CloneAsync(cimView);
 			}
 
 			await QuerySettings();
@@ -185,7 +185,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
 			//If we can't enable best fit and it's selected, default back to center and maintain scale
 			if (!IsBestFitEnabled && _spatialSeriesProps.ExtentOptions == ExtentFitType.BestFit)
-				_spatialSeriesProps.ExtentOptions = ExtentFitType.CenterAndMaintainScale;
+				_spatialSeriesProps.ExtentOptions = ExtentFitType.ExtentCenter;
 			NotifyPropertyChanged(() => ExtentOptions);
 
 			if (!(_activeReportSection is ReportDetails) && !(_activeReportSection is ReportGroupHeader) && !(_activeReportSection is ReportGroupFooter))
@@ -431,12 +431,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
 			if (cimMapFrame != null)
 			{
-				cimMapFrame.View = await _cimView.CloneAsync();
+				cimMapFrame.View = await Util.CloneAsync(_cimView);
 			}
 
 			// The operation gets its own copy of the series, so later edits in the panel do not
 			// change the recorded undo state.
-			var clonedSeries = await _spatialSeriesProps.CloneAsync<CIMSpatialMapSeries>();
+			var clonedSeries = await Util.CloneAsync(_spatialSeriesProps);
 
 			Committing = false;
 			var undo = new ReportUpdateMapFrameElementOperation(layout, elementNames, this._cimElements, clonedSeries, HighlightFeatures, description, true);
@@ -472,7 +472,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
 			_spatialSeriesProps.ExtentOptions = value;
 			//Preset a camera scale or height based on the fixed map frame scale
-			if (value == ExtentFitType.CenterAndMaintainScale)
+			if (value == ExtentFitType.ExtentCenter)
 			{
 				if (Is2D)
 					_cimView.Camera.Scale = MapFrameScale.Value;
