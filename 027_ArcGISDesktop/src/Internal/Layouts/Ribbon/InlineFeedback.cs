@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
 		public Cursor Cursor
 		{
-			get { return _parent.Cursor; }
+			get { return _parent.Cursor as Cursor; }
 			set { _parent.Cursor = value; }
 		}
 

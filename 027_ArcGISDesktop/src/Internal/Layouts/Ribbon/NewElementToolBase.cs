@@ -375,7 +375,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         //
         protected override void UpdateCursor()
         {
-            _cursor = base.Cursor;
+            _cursor = base.Cursor as Cursor;
         }
 
         public SketchGeometryType SketchType
