@@ -513,11 +513,11 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 		{
 			// A negative ID means the clone holds no repository; the page is then listed without
 			// an image.
-			if (_virtualRepository == null || _virtualRepository.VirtualRepositoryID < 0)
+			if (_virtualRepository == null || _virtualRepository.RepositoryID < 0)
 			{
 				return null;
 			}
-			int repositoryID = _virtualRepository.VirtualRepositoryID;
+			int repositoryID = _virtualRepository.RepositoryID;
 
 			System.Windows.Media.ImageSource thumbnail = null;
 			try

@@ -407,7 +407,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
            try
            {
              _virtualRepository.CreateClone(Project.Current.GetID(), null, true);
-             var virtualRepositoryID = _virtualRepository.VirtualRepositoryID;
+             var virtualRepositoryID = _virtualRepository.RepositoryID;
 
              var app = System.Windows.Application.Current;
 
