@@ -730,7 +730,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       {
         if (ddp.MainTabs != null)
         {
-          foreach (ElementTabMenuItem mi in ddp.MainTabs)
+          foreach (var mi in ddp.MainTabs)
           {
             if (mi.TabText == Properties.Resources.SENeatLine)
             {

@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			ElementDockPaneVM pane = ElementDockPaneVM.GetElementDockPane();
 			if (pane != null && pane.MainTabs != null)
 			{
-				foreach (ElementTabMenuItem item in pane.MainTabs)
+				foreach (var item in pane.MainTabs)
 				{
 					// The units tab is found by its displayed caption, so this depends on the
 					// localized resource text matching.
