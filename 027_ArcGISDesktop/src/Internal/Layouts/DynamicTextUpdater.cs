@@ -104,7 +104,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
         {
             // The delay is started on the UI thread so the DelayedExecute timer is driven from one
             // thread.
-            Utilities.StartOnUIThread(() =>
+            ArcGIS.Desktop.Internal.Mapping.Utilities.StartOnUIThread(() =>
             {
                 //Delaying execution helps prevent sluggish map navigation when using
                 //dynamic text on the map. Ex. map scale, center x/y

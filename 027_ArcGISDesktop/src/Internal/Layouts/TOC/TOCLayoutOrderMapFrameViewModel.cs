@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ElementCollection = System.Collections.Generic.List<ArcGIS.Desktop.Layouts.Element>;
+using ArcGIS.Desktop.Internal.Mapping.TOC;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {

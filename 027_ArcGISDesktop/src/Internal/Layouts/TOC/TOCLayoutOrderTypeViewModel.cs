@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
+using ArcGIS.Desktop.Internal.Mapping.TOC;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {

@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
+using ArcGIS.Desktop.Internal.Mapping.TOC;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {

@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 		{
 			// Unhooking and base disposal run together on the UI thread, the thread the bindings
 			// use.
-			Utilities.StartOnUIThread(() =>
+			ArcGIS.Desktop.Internal.Mapping.Utilities.StartOnUIThread(() =>
 			{
 				if (MapGrid != null)
 					MapGrid.PropertyChanged -= MapGrid_PropertyChanged;

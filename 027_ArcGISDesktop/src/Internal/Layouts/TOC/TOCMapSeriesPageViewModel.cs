@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ArcGIS.Desktop.Layouts;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using ArcGIS.Desktop.Internal.Mapping.TOC;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {
