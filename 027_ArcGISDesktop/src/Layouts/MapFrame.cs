@@ -275,15 +275,17 @@ namespace ArcGIS.Desktop.Layouts
 
     /// <summary>
     /// Turns the layer visibility overrides of the map frames on or off, each frame whose setting
-    /// differs toggled as its own toggle does.
+    /// differs toggled as its own toggle does; true when every frame now has the setting.
     /// </summary>
-    internal static async Task SetOverrideLayerVisibility(MapFrame[] mapFrames, bool value)
+    internal static async Task<bool> SetOverrideLayerVisibility(MapFrame[] mapFrames, bool value)
     {
+      bool done = true;
       foreach (var mapFrame in mapFrames ?? new MapFrame[0])
       {
         if (mapFrame?.CIMMapFrame != null && mapFrame.CIMMapFrame.OverrideLayerVisibility != value)
-          await mapFrame.ToggleLayerVisibilityOverrides();
+          done &= await mapFrame.ToggleLayerVisibilityOverrides();
       }
+      return done;
     }
 
     /// <summary>

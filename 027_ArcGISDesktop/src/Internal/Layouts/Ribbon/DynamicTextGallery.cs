@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		/// </summary>
 		private void OnLayoutEvent(LayoutEventArgs args)
 		{
-			if (args?.Hint.HasValue == true && args.Hint.Value == LayoutEventHint.MapSeriesRefreshed)
+			if (args?.Hint == LayoutEventHint.MapSeriesRefreshed)
 			{
 				Init();
 			}

@@ -120,7 +120,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
     private void AddChild(TOCElementPartViewModelBase vm, object part)
     {
       Children.Add(vm);
-      Root.ItemSelection.SelectItem(vm, Layout.IsElementPartSelected(ProfileFrame, part));
+      Root.ItemSelection.SelectItem(vm, Layout.IsElementPartSelected(ProfileFrame, part as CIMObject));
     }
 
     /// <summary>The expander shows while the frame has surfaces or obstacles.</summary>

@@ -93,7 +93,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			NotifyPropertyChanged(() => ChartTitles);
 			// ChartTitle is raised on a later dispatcher pass so the bound list already holds the
 			// new items when the selection is applied.
-			Utilities.NonAwaitScheduleUIThread(() => NotifyPropertyChanged(() => ChartTitle), DispatcherPriority.Normal);
+			ArcGIS.Desktop.Internal.Mapping.Utilities.NonAwaitScheduleUIThread(() => NotifyPropertyChanged(() => ChartTitle), DispatcherPriority.Normal);
 
 			_isDynamic = InitialValue<bool?>("IsDynamic", true);
 			NotifyPropertyChanged(() => IsDynamic);

@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         return _graticuleContextMenu;
 
       // WPF menu items must be created on the UI thread.
-      await Utilities.StartOnUIThread(() =>
+      await ArcGIS.Desktop.Internal.Mapping.Utilities.StartOnUIThread(() =>
       {
         _graticuleContextMenu = new ContextMenu();
 

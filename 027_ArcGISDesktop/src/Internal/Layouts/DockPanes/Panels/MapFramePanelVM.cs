@@ -136,7 +136,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
       // The field is updated only after the toggle reports success, so a failed toggle leaves the
       // checkbox showing the old state.
-      if (await MapFrame.ToggleLayerVisibilityOverrides())
+      if (await MapFrame.SetOverrideLayerVisibility(_elements.OfType<MapFrame>().ToArray(), value.Value))
       {
         // update this value after action is complete
         SetProperty(ref _overrideLayerVisibility, value, "OverrideLayerVisibility");
