@@ -1,0 +1,76 @@
+using System;
+using System.Globalization;
+using System.IO;
+using ArcGIS.Desktop.Internal.DesktopService;
+
+namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
+{
+  /// <summary>The ortho helpers that turn a workspace's settings into the values its processing steps take.</summary>
+  internal static partial class OrthoUtils
+  {
+    /// <summary>
+    /// The workspace's own parallel processing factor (an empty one leaves the environment out), else the default.
+    /// </summary>
+    public static string GetParallelProcessingFactor(IOrthoWorkspaceInfoInterop wksInfo, string defaultValue)
+    {
+      object factor = wksInfo?.GetProperty(esriOrthoWksProperty.ParallelProcessingFactor);
+      return factor == null ? defaultValue : Convert.ToString(factor, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The product's cell size as a tool takes it: "Cellsize" itself, or, with "UseCellsizeFactor", that many
+    /// times the source resolution (gsd); "#" (the tool's default) where there is no usable size.
+    /// </summary>
+    public static string GetCellsizeAsGPValueString(INativePropertySet nps, double gsd)
+    {
+      double cellsize = GetValue(nps, "Cellsize", double.NaN);
+      if (GetValue(nps, "UseCellsizeFactor", false))
+        cellsize *= gsd;
+      if (double.IsNaN(cellsize) || double.IsInfinity(cellsize) || cellsize <= 0)
+        return "#";
+      return cellsize.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// Moves the key's value, when it is a T, from one property set to the other (replacing the value there);
+    /// the key leaves the source set in any case.
+    /// </summary>
+    public static void MoveProperty<T>(INativePropertySet from, INativePropertySet to, string key)
+    {
+      if (from == null || !from.ContainsKey(key))
+        return;
+      if (to != null && from.GetValue(key) is T value)
+      {
+        if (to.ContainsKey(key))
+          to.SetValue(key, value);
+        else
+          to.AddKeyValue(key, value);
+      }
+      from.RemoveKey(key);
+    }
+
+    /// <summary>The title of a workspace's portal item: the workspace's name, with the product after it where there is one.</summary>
+    public static string GetRecommendedPortalWksItemTitle(string wksName, string product) =>
+      string.IsNullOrEmpty(product) ? wksName : $"{wksName}_{product}";
+
+    /// <summary>
+    /// A shapefile path in a new folder under the workspace's temp folder (given back in tempFolder, for
+    /// DeleteTempFolder once the step has run); without genTempAlways the temp folder itself is used and
+    /// tempFolder stays empty.
+    /// </summary>
+    public static string GetTempShapeFilePath(IOrthoWorkspaceInfoInterop wksInfo, bool genTempAlways, out string tempFolder)
+    {
+      tempFolder = string.Empty;
+      string folder = wksInfo.GetFolderPath(esriOrthoWksFolderType.Temp);
+      if (string.IsNullOrEmpty(folder))
+        return null;
+      if (genTempAlways)
+      {
+        folder = Path.Combine(folder, "tmp" + Guid.NewGuid().ToString("N"));
+        tempFolder = folder;
+      }
+      Directory.CreateDirectory(folder);
+      return Path.Combine(folder, "TempShapeFile.shp");
+    }
+  }
+}
