@@ -106,6 +106,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       }
     }
 
+    /// <summary>A new, empty engine property set, made on the engine's thread.</summary>
+    internal static Task<INativePropertySet> CreatePropertySetAsync() =>
+      ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => RasterTypeService.CreateNativePropertySet());
+
     /// <summary>Whether the address is in a cloud store (a connection file's path or a cloud address).</summary>
     internal static Task<bool> IsCloudStorage(string uri) =>
       BackgroundTask.Run(() => RasterTypeService.IsCloudStorage(uri), BackgroundProgressor.None);

@@ -159,6 +159,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       return results == null || results.Count == 0 ? null : results.Values.Last();
     }
 
+    /// <summary>The results of the last run's steps by their keys.</summary>
+    public IReadOnlyDictionary<string, IGPResult> GetResults() =>
+      (_gpToolExecuteInfo?.GPToolResults as Dictionary<string, IGPResult>) ?? new Dictionary<string, IGPResult>();
+
     /// <summary>A result that exists and neither failed nor was canceled.</summary>
     public static bool IsResultValid(IGPResult result) => result != null && !result.IsFailed && !result.IsCanceled;
 

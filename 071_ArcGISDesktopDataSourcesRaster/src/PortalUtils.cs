@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
   /// dictionaries: objects become dictionaries of their members, arrays object arrays, and the
   /// members are read with a type.
   /// </summary>
-  internal static class PortalUtils
+  internal static partial class PortalUtils
   {
     /// <summary>The JSON object in the text as a dictionary; null when the text holds none.</summary>
     public static IDictionary<string, object> ToJSONObject(this string json)

@@ -137,7 +137,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                 var type = this.WorkspaceInfo.GetType();
                 // Aerial workspaces always get the batch option. AerialDigital gets it only when
                 // the mode is not "Refine".
-                if (type == esriOrthoWksType.Aerial ||                                                                          // Pairwise optimization is recommended for large frame
+                if (type == esriOrthoWksType.AerialScanned ||                                                                          // Pairwise optimization is recommended for large frame
                     (type == esriOrthoWksType.AerialDigital && mode != "Refine"))                                               // not for refine
                 {
                     adjustOpionsList.Add("# batch true");

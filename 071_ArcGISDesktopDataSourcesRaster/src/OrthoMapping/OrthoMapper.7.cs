@@ -205,7 +205,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 								// Suppressed inspection gives Estimated on the first pass and
 								// Refined afterwards. Otherwise the state jumps to Solved, for
 								// example Estimated becomes Solved when control points are reused.
-								nextWksStateValue = (suppressInspectionAction ? ((currentWksState < esriOrthoWksState.Adjustment_Estimated) ? esriOrthoWksState.Adjustment_Estimated : esriOrthoWksState.Adjustment_Refined) : esriOrthoWksState.Adjustment_Solved);
+								nextWksStateValue = (suppressInspectionAction ? ((currentWksState < esriOrthoWksState.Adjustment_Estimated) ? esriOrthoWksState.Adjustment_Estimated : esriOrthoWksState.Adjustment_Refined) : esriOrthoWksState.Adjustment_RefinedPlus);
 
 								wksSubItems = new Dictionary<esriOrthoWksItemType, string>();
 								if (suppressInspectionAction)
@@ -223,7 +223,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
 								adjustmentTaskInfos.Add(computeCameraModelTool.Item1);
 
-								nextWksStateValue = (suppressInspectionAction ? esriOrthoWksState.Adjustment_Estimated : esriOrthoWksState.Adjustment_Solved);
+								nextWksStateValue = (suppressInspectionAction ? esriOrthoWksState.Adjustment_Estimated : esriOrthoWksState.Adjustment_RefinedPlus);
 							}
 
 							else
@@ -262,7 +262,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
 								// There is one quality flag per sub item, in the same order as the
 								// keys. Flags are true only when the new state is Solved or later.
-								bool[] qualityDetailsForHybrid = Enumerable.ToArray<bool>(Enumerable.Repeat<bool>(nextWksStateValue >= esriOrthoWksState.Adjustment_Solved, wksSubItems.Count<KeyValuePair<esriOrthoWksItemType, string>>()));
+								bool[] qualityDetailsForHybrid = Enumerable.ToArray<bool>(Enumerable.Repeat<bool>(nextWksStateValue >= esriOrthoWksState.Adjustment_RefinedPlus, wksSubItems.Count<KeyValuePair<esriOrthoWksItemType, string>>()));
 
 								if (wksSubItems.ContainsKey(esriOrthoWksItemType.SolutionDSM))
 

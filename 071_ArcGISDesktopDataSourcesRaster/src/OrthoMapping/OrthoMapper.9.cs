@@ -19,8 +19,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 				string text2 = string.Empty;
 				esriOrthoWksType type = WorkspaceInfo.GetType();
 				// The state after this run is Adjustment_Refined if the workspace has already
-				// reached Adjustment_Initial, otherwise Adjustment_Initial.
-				esriOrthoWksState nextState = ((WorkspaceInfo.GetState() >= esriOrthoWksState.Adjustment_Initial) ? esriOrthoWksState.Adjustment_Refined : esriOrthoWksState.Adjustment_Initial);
+				// reached Adjustment_Estimated, otherwise Adjustment_Estimated.
+				esriOrthoWksState nextState = ((WorkspaceInfo.GetState() >= esriOrthoWksState.Adjustment_Estimated) ? esriOrthoWksState.Adjustment_Refined : esriOrthoWksState.Adjustment_Estimated);
 				Dictionary<esriOrthoWksItemType, string> itemPaths = new Dictionary<esriOrthoWksItemType, string>();
 				// Item paths are the recommended paths for the next state, not the current one.
 				Action<esriOrthoWksItemType> addItemPath = itemType => itemPaths[itemType] = WorkspaceInfo.GetRecommendedPathForProcessData(nextState, itemType);

@@ -568,6 +568,17 @@ namespace ArcGIS.Desktop.Internal.DesktopService {
     }
     
     /// <summary>
+    /// How an image collection's band combination picks its bands: by band IDs or by band names
+    /// (the loader options' BandCombinationMethod, 0 or 1).
+    /// </summary>
+    internal enum esriBandCombinationMethod {
+        
+        BC_IDs,
+        
+        BC_Names,
+    }
+    
+    /// <summary>
     /// An enum to declare the tie point addition mode
     /// </summary>
     internal enum esriTiePointAddMode {
