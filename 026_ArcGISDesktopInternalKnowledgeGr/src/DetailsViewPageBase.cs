@@ -33,7 +33,7 @@ using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
-  public abstract class DetailsViewPageBase : PropertyChangedBase,
+  public abstract partial class DetailsViewPageBase : PropertyChangedBase,
     IKnowledgeGraphQueryCallback,
     ISupportAdvancedSelection,
     ISupportAdvancedDataGridFocus,

@@ -568,8 +568,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// This adds the investigation's selected items according to the retrieval mode. Items that are
     /// not named objects, or whose type is not in the valid names, are ignored.
     /// </summary>
-    private void RetrieveSelectionFromInvestigation()
+    private void RetrieveSelectionFromInvestigation(IEnumerable<QueryResultValue_SelectableObject> items = null)
     {
+      items ??= _activeInvestigation?.SelectedItemsInView;
       List<string> validEntityTypeNames;
       List<string> validRelationshipTypeNames;
 
@@ -579,9 +580,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         validRelationshipTypeNames = _validRelationshipTypeNames.ToList();
       }
 
-      if (_activeInvestigation != null && _activeInvestigation.SelectedItemsInView != null)
+      if (items != null)
       {
-        foreach (QueryResultValue_SelectableObject selectedItemObject in _activeInvestigation.SelectedItemsInView.ToList())
+        foreach (QueryResultValue_SelectableObject selectedItemObject in items.ToList())
         {
           QueryResultValue_NamedObject selectedItem = selectedItemObject as QueryResultValue_NamedObject;
           if (selectedItem != null)

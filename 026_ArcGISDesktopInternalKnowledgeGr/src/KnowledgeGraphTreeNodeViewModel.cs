@@ -46,7 +46,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			IsBroken = ParentTocVM.TocBlocked;
 		}
 
-		public override ListCollectionView SortedChildren { get { return _sortedChildren; } }
+		public ListCollectionView SortedChildren { get { return _sortedChildren; } }
 		public void Sort(TocSortType sort)
 		{
 			// Each case replaces CustomSort, and Refresh then reorders the view without touching
