@@ -109,7 +109,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						var dataType = sourceItem.UnderlyingFieldType;
 						// Object ID columns become plain integer properties, since the source
 						// table's object ID is not carried over as an ID.
-						if (sourceItem.UnderlyingFieldType == esriFieldType.esriFieldTypeOID)
+						if ((esriFieldType)sourceItem.UnderlyingFieldType == esriFieldType.esriFieldTypeOID)
 						{
 							dataType = SupportedEsriFieldType.Integer;
 						}

@@ -322,7 +322,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
 				}
 				else if (_entityTypeModels.ContainsKey(TypeName))
 				{
-					GraphPropertyInfoModel graphPropertyInfoModel = _entityTypeModels[TypeName].FirstOrDefault((GraphPropertyInfoModel prop) => prop.Type == esriFieldType.esriFieldTypeGeometry);
+					GraphPropertyInfoModel graphPropertyInfoModel = _entityTypeModels[TypeName].FirstOrDefault((GraphPropertyInfoModel prop) => (esriFieldType)prop.Type == esriFieldType.esriFieldTypeGeometry);
 					if (graphPropertyInfoModel != null)
 					{
 						// Format is forced to Geometry when the entry was editable as a new type,
@@ -372,7 +372,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
 			}
 			else if (_entityTypeModels.ContainsKey(TypeName))
 			{
-				GraphPropertyInfoModel geometryProperty = _entityTypeModels[TypeName].FirstOrDefault((GraphPropertyInfoModel prop) => prop.Type == esriFieldType.esriFieldTypeGeometry);
+				GraphPropertyInfoModel geometryProperty = _entityTypeModels[TypeName].FirstOrDefault((GraphPropertyInfoModel prop) => (esriFieldType)prop.Type == esriFieldType.esriFieldTypeGeometry);
 				SpatialInfoModel newSpatial;
 				if (geometryProperty != null)
 				{

@@ -154,7 +154,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                         canEdit = existingPropertyType.IsNewProperty;
                         SupportedEsriFieldType fieldType = existingPropertyType.Type;
                         // A cached object-ID type is offered as Integer.
-                        if (existingPropertyType.Type == esriFieldType.esriFieldTypeOID)
+                        if ((esriFieldType)existingPropertyType.Type == esriFieldType.esriFieldTypeOID)
                         {
                             fieldType = SupportedEsriFieldType.Integer;
                         }
@@ -181,7 +181,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                     {
                         canEdit = existingPropertyType.IsNewProperty;
                         SupportedEsriFieldType fieldType = existingPropertyType.Type;
-                        if (existingPropertyType.Type == esriFieldType.esriFieldTypeOID)
+                        if ((esriFieldType)existingPropertyType.Type == esriFieldType.esriFieldTypeOID)
                         {
                             fieldType = SupportedEsriFieldType.Integer;
                         }
@@ -258,7 +258,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                     property.CanEditFieldType = false;
                     property.Name = match;
                     SupportedEsriFieldType fieldType = existingPropertyType.Type;
-                    if (existingPropertyType.Type == esriFieldType.esriFieldTypeOID)
+                    if ((esriFieldType)existingPropertyType.Type == esriFieldType.esriFieldTypeOID)
                     {
                         fieldType = SupportedEsriFieldType.Integer;
                     }
@@ -296,7 +296,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                     property.CanEditFieldType = false;
                     property.Name = match;
                     SupportedEsriFieldType fieldType = existingPropertyType.Type;
-                    if (existingPropertyType.Type == esriFieldType.esriFieldTypeOID)
+                    if ((esriFieldType)existingPropertyType.Type == esriFieldType.esriFieldTypeOID)
                     {
                         fieldType = SupportedEsriFieldType.Integer;
                     }

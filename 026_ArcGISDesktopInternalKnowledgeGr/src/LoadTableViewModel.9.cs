@@ -126,8 +126,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 								var propInfo = new GraphPropertyInfoModel
 								{
 									Name = property.Name,
-									Type = property.Type,
-									Geometry = (mitaDorType)(int)(property.GeometryDef?.GeometryType ?? 0)
+									Type = (SupportedEsriFieldType)property.Type,
+									Geometry = (SupportedMitaDorType)(int)(property.GeometryDef?.GeometryType ?? 0)
 								};
 
 								_entityTypeModels[entityName].Add(propInfo);
@@ -166,8 +166,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 								var propInfo = new GraphPropertyInfoModel
 								{
 									Name = property.Name,
-									Type = property.Type,
-									Geometry = (mitaDorType)(int)(property.GeometryDef?.GeometryType ?? 0)
+									Type = (SupportedEsriFieldType)property.Type,
+									Geometry = (SupportedMitaDorType)(int)(property.GeometryDef?.GeometryType ?? 0)
 								};
 
 								_relationshipTypeModels[relationshipName].Add(propInfo);

@@ -781,8 +781,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
               {
                 // Name choices leave out geometry properties and, when an OID property is known,
                 // the property with that name, compared case-insensitively.
-                var allowedProperties = newTypeProperties.Where(gp => gp.Geometry == GraphGeometryType.None && _oidPropertyInfo is null
-                  || gp.Geometry == GraphGeometryType.None && _oidPropertyInfo is not null && !string.Equals(gp.Name, _oidPropertyInfo.Value.Item1, StringComparison.CurrentCultureIgnoreCase)).ToList();
+                var allowedProperties = newTypeProperties.Where(gp => gp.Geometry == SupportedMitaDorType.None && _oidPropertyInfo is null
+                  || gp.Geometry == SupportedMitaDorType.None && _oidPropertyInfo is not null && !string.Equals(gp.Name, _oidPropertyInfo.Value.Item1, StringComparison.CurrentCultureIgnoreCase)).ToList();
                 _allowedPropertyNames.AddRange(allowedProperties.Select(prop => prop.Name));
               }
             }
