@@ -41,8 +41,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     {
         public Task<FindPathsResult> FindPathsAsync(
             LinkChart linkChart,
-            LinkChartStatsForFindPathsDlg stats,
-            (EntityModel[] Entities, RelationshipModel[] Relationships)? precomputedEntitiesAndRelationships,
+            FindPathsStats stats,
+            PathsEntitiesAndRelationshipsInternal? precomputedEntitiesAndRelationships,
             KnowledgeGraphLayer knowledgeGraphLayer,
             string cmdName,
             string cmdProgressMsg,
@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             bool createdNewLinkChart = false,
             AllPaths foundPaths = default,
             long progressKey = 0,
-            (EntityModel[] Entities, RelationshipModel[] Relationships) entitiesAndRelationships = default)
+            PathsEntitiesAndRelationshipsInternal entitiesAndRelationships = default)
         {
             bool canUseOriginsAsTreeRoots = MayAssignOriginsAsRootTreeNodes(linkChart);
             AllPaths? preview = null;
