@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   /// <see cref="ISupportProvenanceInfo.Provenances"/> holds. Members come with the load table
   /// view model that fills it.
   /// </summary>
-  public class ProvenanceInfoModel : PropertyChangedBase
+  public partial class ProvenanceInfoModel : PropertyChangedBase
   {
   }
 }
