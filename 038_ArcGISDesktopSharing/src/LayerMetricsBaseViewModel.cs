@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Sharing;
 /// What every row of the performance results shares: the layer it stands for, its draw time, and
 /// whether it is the totals row or a layer for which no metrics came back.
 /// </summary>
-internal abstract class LayerMetricsBaseViewModel : PropertyChangedBase
+internal abstract partial class LayerMetricsBaseViewModel : PropertyChangedBase
 {
   private string _layerURI;
   public string LayerURI

@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Sharing.Views;
 namespace ArcGIS.Desktop.Sharing;
 
 /// <summary>View model for one row of the 3D layers' performance results, or their totals row.</summary>
-internal sealed class ThreeDMetricViewModel : LayerMetricsBaseViewModel
+internal sealed partial class ThreeDMetricViewModel : LayerMetricsBaseViewModel
 {
   private ulong? _featureCount;
   public ulong? FeatureCount

@@ -4,7 +4,7 @@ namespace ArcGIS.Desktop.Sharing;
 
 // A row of the 2D drawing metrics: for each drawing phase (geography, annotation, selection, labeling, masking) its time
 // and the features it drew; the first row holds the totals.
-internal sealed class TwoDMetricsViewModel : LayerMetricsBaseViewModel
+internal sealed partial class TwoDMetricsViewModel : LayerMetricsBaseViewModel
 {
   private double? _geographyTime;
   public double? GeographyTime

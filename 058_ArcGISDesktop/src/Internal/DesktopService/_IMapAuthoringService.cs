@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     [Guid("A70454B7-7294-4BD6-9341-EF40B1A3D542")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [EditorBrowsable(EditorBrowsableState.Never)]
-    internal interface _IMapAuthoringService
+    internal partial interface _IMapAuthoringService
     {
         /// <summary>
         /// PreserveSig is not set on any member, so a failing HRESULT from the engine surfaces as

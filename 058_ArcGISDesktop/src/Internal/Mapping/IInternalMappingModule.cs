@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 	/// <summary>
 	/// Module Functions for Mapping / Compilation
 	/// </summary>
-	public interface IInternalMappingModule
+	public partial interface IInternalMappingModule
 	{
 		#region Core
 
