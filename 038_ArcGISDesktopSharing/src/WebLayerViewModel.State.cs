@@ -283,11 +283,11 @@ namespace ArcGIS.Desktop.Sharing
     public bool DynamicMapService => _dynamicMapService;
     public FacadeManifest DynamicManifest => _dynamicManifest;
     public bool VectorTileService => _vectorTileService;
-    public bool ImageService => _imageService;
+    public bool ImageService { get => _imageService; set => SetProperty(ref _imageService, value); }
     public ObservableCollection<TilingSchemaViewModel> TilingSchemaList => _tilingSchemaList ??= new ObservableCollection<TilingSchemaViewModel>();
     public bool SceneService => _sceneService;
     public bool FeatureService => _featureService;
-    public bool ElevationService => _elevationService;
+    public bool ElevationService { get => _elevationService; set => SetProperty(ref _elevationService, value); }
     public TilingSchemaViewModel SelectedTilingSchema { get => _selectedTilingSchema; set => SetProperty(ref _selectedTilingSchema, value); }
     public bool HostedTileService => _hostedTileService;
     public bool Tiles3DService { get => _3dTilesService; set => SetProperty(ref _3dTilesService, value); }
