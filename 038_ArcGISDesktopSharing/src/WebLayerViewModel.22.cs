@@ -155,7 +155,7 @@ namespace ArcGIS.Desktop.Sharing
 				return false;
 
 			double cacheSize = 0;
-			ArcGIS.Desktop.Internal.Core.Sharing.enumCacheExtentDimension dimension = ArcGIS.Desktop.Internal.Core.Sharing.enumCacheExtentDimension.dimensionUnknown;
+			enumCacheExtentDimension dimension = enumCacheExtentDimension.dimensionUnknown;
 			manifest.GetEstimatedCacheSize(false, ref cacheSize, ref dimension);
 			// The dimension of estimated cache size is approximation.
 			// To counteract it, we divide it by an estimation ratio.
@@ -164,22 +164,22 @@ namespace ArcGIS.Desktop.Sharing
 			// After dividing by the estimate ratio, the size is normalised to gigabytes so it can
 			// be compared with the multi-TPKX threshold; a gigabyte dimension falls through
 			// unchanged.
-			if (dimension == ArcGIS.Desktop.Internal.Core.Sharing.enumCacheExtentDimension.dimensionTerraByte)
+			if (dimension == enumCacheExtentDimension.dimensionTerraByte)
 			{
 				// Terabytes to gigabytes, for example 1.5 TB becomes 1536 GB.
 				cacheSize = cacheSize * 1024;
 			}
-			else if (dimension == ArcGIS.Desktop.Internal.Core.Sharing.enumCacheExtentDimension.dimensionMegaByte)
+			else if (dimension == enumCacheExtentDimension.dimensionMegaByte)
 			{
 				cacheSize = cacheSize / 1024;
 			}
-			else if (dimension == ArcGIS.Desktop.Internal.Core.Sharing.enumCacheExtentDimension.dimensionKiloByte)
+			else if (dimension == enumCacheExtentDimension.dimensionKiloByte)
 			{
 				// Kilobytes to gigabytes divides by 1024 * 1024, for example 2,097,152 KB becomes
 				// 2 GB.
 				cacheSize = cacheSize / (1024 * 1024);
 			}
-			else if (dimension == ArcGIS.Desktop.Internal.Core.Sharing.enumCacheExtentDimension.dimensionUnknown)
+			else if (dimension == enumCacheExtentDimension.dimensionUnknown)
 			{
 				// An unknown dimension cannot be converted, so the cache is never split in that
 				// case.
