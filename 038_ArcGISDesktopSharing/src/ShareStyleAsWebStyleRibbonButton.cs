@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Sharing
             var container = ((IInternalProject)Project.Current).GetProjectItemContainer("Style") as StyleContainer;
             // With no style container or no styles, the list stays empty and no menu entries are
             // added.
-            if (container == null || container.Count < 1)
+            if (container == null || container.Count() < 1)
                 return;
 
             //sort by Style name

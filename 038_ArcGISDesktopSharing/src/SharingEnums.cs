@@ -315,7 +315,15 @@ namespace ArcGIS.Desktop.Sharing
         ServiceItemTypeStreamService,
         ServiceItemTypeVideoService,
         ServiceItemTypeVideo,
-        ServiceItemTypeWCSLayer
+        ServiceItemTypeWCSLayer,
+        // The existing service's nodes of an overwrite (its feature service, layers and tables, a standalone
+        // server's map service) and the preview's image, scene and table layers.
+        ServiceItemTypeFeatureService,
+        ServiceItemTypeFeatureLayer,
+        ServiceItemTypeMapArcGISServerStandalone,
+        ServiceItemTypeImageLayer,
+        ServiceItemTypeSceneLayer,
+        ServiceItemTypeWebTableLayer
     }
 
     internal enum WebLayerItemType

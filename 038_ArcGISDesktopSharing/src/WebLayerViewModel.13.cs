@@ -182,7 +182,7 @@ namespace ArcGIS.Desktop.Sharing
                     }
                     // The layer type follows AvoidCopyingData after the adjustment above, so an
                     // online target always ends up with the plain elevation type.
-                    _selectedLayerType = AvoidCopyingData ? SharingLayerTypeOption.SharingLayerType_Elevation_ByRef : SharingLayerTypeOption.SharingLayerType_Elevation;
+                    _selectedLayerType = AvoidCopyingData ? SharingLayerTypeOption.SharingLayerType_Elevation_ByRef : SharingLayerTypeOption.SharingLayerType_Elevation_ByValue;
                     // Outside a portal the cache option is forced to LocalBuildCache; on a portal
                     // older than 5.3 LocalBuildCache is replaced by AutoBuildCache. Neither
                     // applies in configuration-only sharing.

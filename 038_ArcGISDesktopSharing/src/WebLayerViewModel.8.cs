@@ -850,7 +850,7 @@ namespace ArcGIS.Desktop.Sharing
 			{
 				AvoidCopyingData = _overwriteItem != null ? _overwriteItem._byRef : false;
 				if (this.DynamicMapService)
-					SelectedLayerType = AvoidCopyingData ? SharingLayerTypeOption.SharingLayerType_MIL_ByRef : SharingLayerTypeOption.SharingLayerType_MIL_ByValue;
+					SelectedLayerType = AvoidCopyingData ? SharingLayerTypeOption.SharingLayerType_MapImage_ByRef : SharingLayerTypeOption.SharingLayerType_MapImage_ByValue;
 				else if (this.ImageService)
 					SelectedLayerType = AvoidCopyingData ? SharingLayerTypeOption.SharingLayerType_Imagery_ByRef : SharingLayerTypeOption.SharingLayerType_Imagery_ByValue;
 			}
@@ -981,7 +981,7 @@ namespace ArcGIS.Desktop.Sharing
 			_avoidCopyingData = byRef;
 			_copyingData = !byRef;
 			Tiles3DService = false;
-			_selectedLayerType = byRef ? SharingLayerTypeOption.SharingLayerType_MIL_ByRef : SharingLayerTypeOption.SharingLayerType_MIL_ByValue;
+			_selectedLayerType = byRef ? SharingLayerTypeOption.SharingLayerType_MapImage_ByRef : SharingLayerTypeOption.SharingLayerType_MapImage_ByValue;
 		}
 
 		private async Task InitSceneServiceByVal()

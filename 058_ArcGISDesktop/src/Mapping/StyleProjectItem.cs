@@ -14,7 +14,7 @@ using ESRI.ArcGIS.ItemIndex;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A style the project references (its path is the style file): an item of the project's style container.</summary>
-  public sealed class StyleProjectItem : Item, IProjectItem
+  public sealed partial class StyleProjectItem : Item, IProjectItem
   {
     public StyleProjectItem(ItemInfoValue iiv) : base(iiv) { }
 
