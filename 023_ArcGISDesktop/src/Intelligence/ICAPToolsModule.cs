@@ -10,8 +10,6 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Navigation.Wpf;
-using ArcGIS.Desktop.Intelligence.Converters;
 using ArcGIS.Desktop.Intelligence.Interfaces;
 using ArcGIS.Desktop.Intelligence.Events;
 using ArcGIS.Desktop.Intelligence.Helpers;

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.ViewModels;
 using ArcGIS.Desktop.Intelligence.yFiles.Extensions;
 using static ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
-using ArcGIS.Desktop.Internal.Intelligence.Models.LinkChart;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Intelligence.Enums;

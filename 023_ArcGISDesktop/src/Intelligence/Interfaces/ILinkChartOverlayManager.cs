@@ -18,6 +18,6 @@ namespace ArcGIS.Desktop.Intelligence.Interfaces
 		/// <summary>
 		/// Each tuple pairs a target id in one layer with a source id in another.
 		/// </summary>
-		Task<Envelope> ShowLinksOnMapAsync(string mapURI, List<(string layerCIMURI, string layerUri, long targetId, string sourceInLayerUri, long sourceId, bool showTime, LinkChartLinkDrawingInfo info)> linkInfo);
+		Task<Envelope> ShowLinksOnMapAsync(string mapURI, List<(string UniqueId, string SourceLayerUri, long SourceObjectId, string DestinationLayerUri, long DestinationObjectId, bool DirectedLink, LinkChartLinkDrawingInfo LinkDrawingInfo)> linkInfo);
 	}
 }

@@ -25,7 +25,6 @@ using ArcGIS.Desktop.Intelligence.yFiles.Extensions;
 using ArcGIS.Desktop.Intelligence.yFiles.InputModes;
 using ArcGIS.Desktop.Intelligence.yFiles.Models;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Intelligence.Models.LinkChart;
 using ArcGIS.Desktop.Internal.Intelligence.yFiles.Models;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;

@@ -15,7 +15,6 @@ using ArcGIS.Desktop.Intelligence.yFiles.Extensions;
 using ArcGIS.Desktop.Intelligence.yFiles.Helpers;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
-using ArcGIS.Desktop.Internal.Intelligence.Models.LinkChart;
 using ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;

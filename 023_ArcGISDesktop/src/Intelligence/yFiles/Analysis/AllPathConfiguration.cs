@@ -41,7 +41,7 @@ internal sealed class AllPathConfiguration : PathConfigurationBase
             // Runs the algorithm for the graph
             var result = new yWorks.Analysis.Paths
             {
-                Directed = AnalysisDirection != AnalysisDirection.BiDirectional,
+                Directed = AnalysisDirection != LinkChartAnalysisDirection.AllDirections,
                 StartNodes =
                 {
                     Source = sourceNodes

@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
 
 		internal abstract LinkChartAnalysisMethod Method { get; }
 
-		internal LinkChartAnalysisDirection AnalysisDirection { get; set; } = LinkChartAnalysisDirection.Undirected;
+		internal LinkChartAnalysisDirection AnalysisDirection { get; set; } = LinkChartAnalysisDirection.AllDirections;
 		internal virtual bool SupportsDirectedAndUndirected => false;
 		internal virtual bool SupportsWeightedEdges => false;
 		

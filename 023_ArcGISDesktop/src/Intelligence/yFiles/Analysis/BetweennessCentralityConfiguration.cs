@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
 			{
 				var betweennessCentrality = new BetweennessCentrality
 				{
-					Directed = AnalysisDirection != LinkChartAnalysisDirection.Undirected
+					Directed = AnalysisDirection != LinkChartAnalysisDirection.AllDirections
 				};
 				var betweennessCentralityResult = betweennessCentrality.Run(graph);
 				// Uses normalized scores. Nodes whose rounded score is zero are left out of the

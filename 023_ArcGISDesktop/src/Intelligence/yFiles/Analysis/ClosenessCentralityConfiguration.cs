@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
 			{
 				var closenessCentrality = new ClosenessCentrality
 				{
-					Directed = AnalysisDirection != LinkChartAnalysisDirection.Undirected,
+					Directed = AnalysisDirection != LinkChartAnalysisDirection.AllDirections,
 					// Only process nodes that are linked to others nodes
 					SubgraphNodes = { Delegate = node => graph.Degree(node) > 0 }
 				};

@@ -57,8 +57,6 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
 			{
 				case LinkChartAnalysisMethod.BiconnectedComponent:
 				case LinkChartAnalysisMethod.KMeansClustering:
-				case LinkChartAnalysisMethod.KMedoidClustering:
-				case LinkChartAnalysisMethod.MarkovClustering:
 					// The results can be a single node or a node sequence. Any other type,
 					// including null, leaves the graph unmarked.
 					switch (args.Results)

@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
       {
         var instance = new EdgeBetweennessClustering
         {
-          Directed = AnalysisDirection != AnalysisDirection.UnDirected,
+          Directed = AnalysisDirection != LinkChartAnalysisDirection.AllDirections,
           MaximumClusterCount = -1,
           MinimumClusterCount = -1,
           QualityTimeRatio = 0.5,

@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
         // source before this runs.
         var sourceName = sourceNodes[0].INodeToString();
         var resultItems = neighborhoodNodes
-          .Select(node => new Models.LinkChartAnalysisNeighborhoodResultItem(node, sourceName, Distance)).ToList();
+          .Select(node => new Intelligence.Models.LinkChartAnalysisNeighborhoodResultItem(node, sourceName, Distance)).ToList();
         return (neighborhoodNodes, resultItems);
       });
 
@@ -77,7 +77,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
       ClearNodeMarkings(sourceNodes);
       MarkSourceNodes(sourceNodes);
       graph.InvalidateDisplays();
-      Models.ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Information, "Performance", "LinkChart.Analysis", "RunNeighborhoodConfigurationAnalysis", Convert.ToUInt32(stopwatch.ElapsedMilliseconds));
+      Intelligence.Models.ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Information, "Performance", "LinkChart.Analysis", "RunNeighborhoodConfigurationAnalysis", Convert.ToUInt32(stopwatch.ElapsedMilliseconds));
 
       Events.LinkChartAnalysisCompletedEvent.Publish(new Events.LinkChartAnalysisCompletedEventArgs(LinkChartUri, Method, result.resultItems));
     }

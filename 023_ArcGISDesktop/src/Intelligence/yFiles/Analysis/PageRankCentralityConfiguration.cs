@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
         var totalDegreeCount = pageRankResults.RankSum;
         return (results, totalDegreeCount);
       });
-      Models.ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Information, "Performance", "LinkChart.Analysis", "RunPageRankCentralityAnalysis", Convert.ToUInt32(stopwatch.ElapsedMilliseconds));
+      Intelligence.Models.ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Information, "Performance", "LinkChart.Analysis", "RunPageRankCentralityAnalysis", Convert.ToUInt32(stopwatch.ElapsedMilliseconds));
       Events.LinkChartAnalysisCompletedEvent.Publish(new Events.LinkChartAnalysisCompletedEventArgs(LinkChartUri, Method, result));
     }
   }

@@ -172,11 +172,11 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
         case Enums.LinkChartAnalysisMethod.AllPaths:
         case Enums.LinkChartAnalysisMethod.ShortestPath:
         {
-          if (args.Results is Models.LinkChartPathResultItem pathResultItem)
+          if (args.Results is Intelligence.Models.LinkChartPathResultItem pathResultItem)
           {
             MarkPath(graph, pathResultItem);
           }
-          else if (args.Results is IEnumerable<Models.LinkChartPathResultItem> pathResultIems)
+          else if (args.Results is IEnumerable<Intelligence.Models.LinkChartPathResultItem> pathResultIems)
           {
             MarkPaths(graph, pathResultIems);
             // Clearing first lets the later marks win over path styling on the same nodes.

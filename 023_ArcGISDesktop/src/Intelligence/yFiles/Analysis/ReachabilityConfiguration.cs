@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
       {
         var reachableNodes = new yWorks.Analysis.Reachability()
         {
-          Directed = AnalysisDirection != Enums.LinkChartAnalysisDirection.Undirected,
+          Directed = AnalysisDirection != Enums.LinkChartAnalysisDirection.AllDirections,
           StartNodes = { Source = sourceNodes }
         }.Run(graph).ReachableNodes.ToList();
 
@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
         {
           Source = { Source = sourceNodes },
           Sinks = { Source = reachableNodes },
-          Directed = AnalysisDirection != Enums.LinkChartAnalysisDirection.Undirected
+          Directed = AnalysisDirection != Enums.LinkChartAnalysisDirection.AllDirections
         }.Run(graph);
         // Results are labelled with the first source's name even when distances are measured from
         // all sources.
@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
         {
           to = a,
           toName = a.node.INodeToString()
-        }).Select(a => new Models.LinkChartAnalysisReachabilityResultItem(sourceNodeName, a.to.node, a.to.distance)).ToList();
+        }).Select(a => new Intelligence.Models.LinkChartAnalysisReachabilityResultItem(sourceNodeName, a.to.node, a.to.distance)).ToList();
         return (reachableNodes, results);
       });
 
@@ -77,7 +77,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
       MarkSourceNodes(sourceNodes);
       graph.InvalidateDisplays();
 
-      Models.ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Information, "Performance", "LinkChart.Analysis", "RunReachabilityAnalysis", Convert.ToUInt32(stopwatch.ElapsedMilliseconds));
+      Intelligence.Models.ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Information, "Performance", "LinkChart.Analysis", "RunReachabilityAnalysis", Convert.ToUInt32(stopwatch.ElapsedMilliseconds));
 
       Events.LinkChartAnalysisCompletedEvent.Publish(new Events.LinkChartAnalysisCompletedEventArgs(LinkChartUri, Method, result.results));
     }

@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
       {
         var shortestPathsResults = new yWorks.Analysis.AllPairsShortestPaths()
         {
-          Directed = AnalysisDirection != Enums.LinkChartAnalysisDirection.Undirected,
+          Directed = AnalysisDirection != Enums.LinkChartAnalysisDirection.AllDirections,
           Costs = {Delegate = GetEdgeWeight},
           Sources = { Source = sourceNodes },
           Sinks = { Source = targetNodes }
@@ -42,11 +42,11 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Analysis
         // Paths are numbered from 1 in the order yFiles returns them; the counter is captured by
         // the lambda, so ToList must run once.
         int iterator = 1;
-        var results = shortestPathsResults.Paths.Select((path) => new Models.LinkChartPathResultItem(path, iterator++))
+        var results = shortestPathsResults.Paths.Select((path) => new Intelligence.Models.LinkChartPathResultItem(path, iterator++))
           .ToList();
         return results;
       });
-      Models.ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Information, "Performance", "LinkChart.Analysis", "RunShortestPathAnalysis", Convert.ToUInt32(stopwatch.ElapsedMilliseconds));
+      Intelligence.Models.ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Information, "Performance", "LinkChart.Analysis", "RunShortestPathAnalysis", Convert.ToUInt32(stopwatch.ElapsedMilliseconds));
       // Only the endpoints are marked here; the path edges are highlighted when the results event
       // comes back through HandleOnLinkChartAnalysisMarkResultsEvent.
       MarkSourceAndTargetNodes(sourceNodes, targetNodes);

@@ -1,7 +1,5 @@
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Intelligence.Helpers;
-using ArcGIS.Desktop.Intelligence.CIMExtensions;
-using ArcGIS.Desktop.Intelligence.Conversion;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using ArcGIS.Desktop.Intelligence.Helpers;
 using static ArcGIS.Desktop.Intelligence.Helpers.ExtensionsForLinkChart;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.Services;
-using ArcGIS.Desktop.Intelligence.yFiles.Adorners.Factories;
 using ArcGIS.Desktop.Intelligence.yFiles.Styles.Fast;
 using ArcGIS.Desktop.Intelligence.yFiles.Styles.LevelOfDetail;
 using ArcGIS.Desktop.Intelligence.yFiles.Styles.Virtualization;

@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Interfaces
 
         string OverrideSymbolReferenceXml { get; }
 
-        (ImageSource imgSource, ImageSource overviewImgSource, CIMColor overviewImgColor) OverrideSymbolImageSources { get; }
+        (ImageSource smallSymbolImageSource, ImageSource largeSymbolImageSource, CIMColor backgroundColor) OverrideSymbolImageSources { get; }
 
         /// <summary>
         /// Only when this is true should OverviewSymbolColor replace the overview symbol's own
