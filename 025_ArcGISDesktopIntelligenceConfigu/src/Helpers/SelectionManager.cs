@@ -7,7 +7,7 @@ using System.Windows.Input;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
 {
-    internal static class SelectionManager
+    internal static partial class SelectionManager
     {
         /// <summary>
         /// Selection is cleared only with no modifiers or with Ctrl+Shift. Other modifier

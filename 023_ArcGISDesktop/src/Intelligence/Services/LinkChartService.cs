@@ -46,6 +46,8 @@ using yWorks.Layout.Router.Polyline;
 using yWorks.Layout.Tree;
 using static ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
 using LayoutOrientation = yWorks.Layout.LayoutOrientation;
+using LinkChart = ArcGIS.Desktop.Internal.Mapping.LinkChart;
+using IMapMember = ArcGIS.Desktop.Intelligence.Configuration.Interfaces.IMapMember;
 
 namespace ArcGIS.Desktop.Intelligence.Services
 {
@@ -905,7 +907,7 @@ namespace ArcGIS.Desktop.Intelligence.Services
         ModifierKeys modifierKeys = ModifierKeys.None)
       {
         foreach (var keyValuePair in dictionaryEntitySourceMapUri2IMapMembers)
-          ArcGIS.Desktop.Intelligence.Helpers.SelectionManager.ClearSelection(keyValuePair.Value, modifierKeys);
+          ArcGIS.Desktop.Intelligence.Configuration.Helpers.SelectionManager.ClearSelection(keyValuePair.Value, modifierKeys);
       }
 
       /// <summary>

@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
     /// Occurs when ArcGIS Pro triggers the edit operation completed event.
     /// </summary>
     /// <param name="args">The <see cref="EditCompletedEventArgs" />.</param>
-    protected override async Task OnEditCompletedEvent(EditCompletedEventArgs args)
+    protected async Task OnEditCompletedEvent(EditCompletedEventArgs args)
     {
       if (args.EventToken is NoFurtherAction)
         return;
@@ -158,7 +158,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
     /// Occurs when the Link Chart has loaded.
     /// </summary>
     /// <param name="linkChartLoadEventArgs"><see cref="LinkChartLoadEventArgs"/></param>
-    protected async override void OnLinkChartLoadCompletedEvent(LinkChartLoadEventArgs linkChartLoadEventArgs)
+    protected async void OnLinkChartLoadCompletedEvent(LinkChartLoadEventArgs linkChartLoadEventArgs)
     {
       if (!IsSameLinkChart(linkChartLoadEventArgs?.LinkChartUri))
         return;

@@ -354,7 +354,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 {
                     await QueuedTask.Run(() =>
                     {
-                        SelectionManager.ClearSelection(mapMember);
+                        Configuration.Helpers.SelectionManager.ClearSelection(mapMember);
                     });
                     continue;
                 }

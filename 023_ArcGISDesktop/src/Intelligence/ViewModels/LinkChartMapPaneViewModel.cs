@@ -26,6 +26,7 @@ using yWorks.Graph;
 using yWorks.Graph.LabelModels;
 using yWorks.Graph.Styles;
 using yWorks.Layout;
+using IMapMember = ArcGIS.Desktop.Intelligence.Configuration.Interfaces.IMapMember;
 
 namespace ArcGIS.Desktop.Intelligence.ViewModels
 {
