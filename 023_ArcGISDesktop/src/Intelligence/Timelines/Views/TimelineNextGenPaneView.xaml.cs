@@ -3,7 +3,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Core.Duo;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Views;
 using ArcGIS.Desktop.Internal.Mapping;
@@ -11,7 +10,6 @@ using ArcGIS.Desktop.Internal.Mapping.Identify;
 using ArcGIS.Desktop.Internal.Mapping.Ribbon;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.Timelines.Interfaces;
-using ArcGIS.Desktop.Intelligence.Timelines.ViewModels;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System;
@@ -23,9 +21,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.Intelligence.Models.MapHandling;
 using ArcGIS.Desktop.Framework.Utilities;
-using ArcGIS.Desktop.Layouts.Internal;
 using MessageBox = System.Windows.MessageBox;
 
 

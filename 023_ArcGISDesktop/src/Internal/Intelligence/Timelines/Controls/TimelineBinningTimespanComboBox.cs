@@ -7,7 +7,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Core.Converters;
 using ArcGIS.Desktop.Internal.Intelligence.Events;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Enums;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Events;

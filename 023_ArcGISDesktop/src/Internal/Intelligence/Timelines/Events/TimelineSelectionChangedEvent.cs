@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Intelligence.Common.Modules;
 using ArcGIS.Desktop.Internal.Intelligence.Events;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
 using ArcGIS.Desktop.Mapping;
+using TimeRange = ArcGIS.Desktop.Internal.Intelligence.Timelines.Models.TimeRange;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Events
 {

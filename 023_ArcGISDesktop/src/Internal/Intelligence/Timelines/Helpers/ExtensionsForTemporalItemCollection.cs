@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using TimeRange = ArcGIS.Desktop.Internal.Intelligence.Timelines.Models.TimeRange;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
 {

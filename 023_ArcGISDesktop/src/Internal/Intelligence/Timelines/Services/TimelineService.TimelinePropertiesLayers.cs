@@ -19,7 +19,6 @@ using ArcGIS.Desktop.Intelligence.Common.Services;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.Interfaces;
 using ArcGIS.Desktop.Intelligence.Models;
-using ArcGIS.Desktop.Intelligence.ObjectModel;
 using ArcGIS.Desktop.Intelligence.Proxy;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Intelligence.Models;

@@ -2,11 +2,9 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Intelligence.Helpers;
-using ArcGIS.Desktop.Internal.Intelligence.Timelines.Converter;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Shell.App;
 using System;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels

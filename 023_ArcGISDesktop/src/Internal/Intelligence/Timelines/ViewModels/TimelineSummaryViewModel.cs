@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using ArcGIS.Core.Events;
-using ArcGIS.Desktop.Core.Commands;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
@@ -14,14 +13,12 @@ using ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Services;
 using ArcGIS.Desktop.Internal.Mapping;
-using ArcGIS.Desktop.Internal.Mapping.Commands;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ArcGIS.Desktop.Internal.Ribbon;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.Timelines.Helpers;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Extensions;
+using TimeRange = ArcGIS.Desktop.Internal.Intelligence.Timelines.Models.TimeRange;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 {

@@ -1,4 +1,3 @@
-using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels.Pane_Tabs.TabContent;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels {
   /// <summary>

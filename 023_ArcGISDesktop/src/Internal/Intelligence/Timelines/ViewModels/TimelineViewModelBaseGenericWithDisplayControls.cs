@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Enums;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Services;
-using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels.Pane_Tabs.TabContent;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels {
   internal abstract class TimelineViewModelBaseGenericWithDisplayControls<T> : TimelineViewModelBaseGeneric<T>

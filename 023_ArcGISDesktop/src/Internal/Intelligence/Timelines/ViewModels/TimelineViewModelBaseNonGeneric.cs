@@ -8,10 +8,8 @@ using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.Intelligence.Common.Models;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Enums;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
-using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels.Pane_Tabs.TabContent;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels {
   /// <summary>
