@@ -6,9 +6,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using static ArcGIS.Desktop.Framework.Utilities.EventLog;
 using ArcGIS.Desktop.Intelligence.Common.Helpers;
 using ArcGIS.Desktop.Intelligence.Helpers;
-using ArcGIS.Desktop.Intelligence.Content;
 using ArcGIS.Desktop.Intelligence.Events;
-using ArcGIS.Desktop.Intelligence.Extensions;
 using ArcGIS.Desktop.Intelligence.LocalResources;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.yFiles.Extensions;
@@ -117,7 +115,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
     /// Occurs when ArcGIS Pro triggers the edit operation completed event.
     /// </summary>
     /// <param name="args">The <see cref="EditCompletedEventArgs" />.</param>
-    protected override async Task OnEditCompletedEvent(EditCompletedEventArgs args)
+    protected async Task OnEditCompletedEvent(EditCompletedEventArgs args)
     {
       if (args.EventToken is NoFurtherAction)
         return;
@@ -160,7 +158,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
     /// Occurs when the Link Chart has loaded.
     /// </summary>
     /// <param name="linkChartLoadEventArgs"><see cref="LinkChartLoadEventArgs"/></param>
-    protected async override void OnLinkChartLoadCompletedEvent(LinkChartLoadEventArgs linkChartLoadEventArgs)
+    protected async void OnLinkChartLoadCompletedEvent(LinkChartLoadEventArgs linkChartLoadEventArgs)
     {
       if (!IsSameLinkChart(linkChartLoadEventArgs?.LinkChartUri))
         return;

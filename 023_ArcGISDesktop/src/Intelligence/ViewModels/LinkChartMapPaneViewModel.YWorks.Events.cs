@@ -8,20 +8,16 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence.Common;
 using ArcGIS.Desktop.Intelligence.Configuration;
-using ArcGIS.Desktop.Intelligence.Extensions;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.Interfaces;
 using ArcGIS.Desktop.Intelligence.Models;
-using ArcGIS.Desktop.Intelligence.Resources;
 using ArcGIS.Desktop.Intelligence.Services;
-using ArcGIS.Desktop.Intelligence.ViewModels.yWorks;
 using ArcGIS.Desktop.Intelligence.yFiles;
 using ArcGIS.Desktop.Intelligence.yFiles.Events;
 using ArcGIS.Desktop.Intelligence.yFiles.Extensions;
 using ArcGIS.Desktop.Intelligence.yFiles.InputModes;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
-using ArcGIS.Desktop.Internal.Mapping.LayoutManagers;
 using ArcGIS.Desktop.Internal.Mapping.Ribbon;
 using ArcGIS.Desktop.Mapping;
 using System;
@@ -358,7 +354,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 {
                     await QueuedTask.Run(() =>
                     {
-                        SelectionManager.ClearSelection(mapMember);
+                        Configuration.Helpers.SelectionManager.ClearSelection(mapMember);
                     });
                     continue;
                 }
