@@ -414,7 +414,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
                 NADirectionsRouteFeatureFields routeFields =
                     new NADirectionsRouteFeatureFields(directionsData.RoutesSource.GetDefinition(),
                         directionsData.Context.TimeAttributeName, directionsData.Context.LengthAttributeName,
-                        isVRP: directionsData.Context.IsVRP);
+                        namesWithAttributes: !directionsData.Context.IsVRP);
 
                 using (RowCursor routeCursor = directionsData.RoutesSource.Search())
                 {
@@ -426,7 +426,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
                         esriNetworkAttributeUnits lengthUnits = directionsData.Context.IsVRP ? directionsData.Context.LengthFieldUnits : directionsData.Context.LengthUnits;
 
                         NADirectionsRouteFeature routeFeature = new NADirectionsRouteFeature(routeCursor.Current,
-                            routeFields, timeUnits, lengthUnits);
+                            routeFields, timeUnits, lengthUnits, directionsData.Context.IsLMD, directionsData.Context.IsWC,
+                            directionsData.Context.HasStartTimeOnly ? TimeOnly.FromDateTime(directionsData.Context.StartTimeOnly) : null);
 
 
                         List<NADirectionsPointFeature> pointFeatures = FindDirectionPoints(routeFeature,
@@ -459,7 +460,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
 
                                 directionExtents.Add(extent);
                             }
-                            routeFeature.SetGeometry(directionGeometry, directionExtents);
+                            // The route view model gathers the route's points and extents itself (LoadDirections).
 
                             NADirectionsPointFeatureFields pointFields =
                                 new NADirectionsPointFeatureFields(directionsData.DirectionsPointsSource.GetDefinition());
@@ -467,9 +468,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
                             // used only for VRP.
                             bool hasStopInDirections = (pointFields.StopIDIndex != -1);
                             bool supportsStops = hasStopInDirections && directionsData.Context.IsVRP;
-                            routeItems.Add(new NADirectionsRouteViewModel(routeFeature, directionsData.Context, pointFeatures,
-                                directionsData.StopsSource, directionsData.IncidentsSource, directionsData.FacilitiesSource, directionsData.OrdersSource,
-                                directionsData.BreaksSource, directionsData.DepotVisitsSource, directionsData.DepotsSource, supportsStops));
+                            routeItems.Add(new NADirectionsRouteViewModel(directionsData.RoutesSource, routeFeature.ID, directionsData.Context,
+                                directionsData.DirectionsPointsSource, directionsData.DirectionsLinesSource, directionsData.StopsFeatureClasses));
                         }
                     }
                 }
