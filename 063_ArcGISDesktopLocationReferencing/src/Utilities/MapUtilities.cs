@@ -17,6 +17,9 @@ namespace ArcGIS.Desktop.LocationReferencing
 
     internal static MapView ActiveMapView => MapView.Active;
 
+    /// <summary>The view the tools draw their graphics in: the active one.</summary>
+    internal static MapView ActiveMapViewInternal => MapView.Active;
+
     internal static Map ActiveMap => MapView.Active?.Map;
 
     /// <summary>The map's id in the engine; -1 for no map.</summary>

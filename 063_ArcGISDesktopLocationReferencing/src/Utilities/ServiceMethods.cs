@@ -108,6 +108,14 @@ namespace ArcGIS.Desktop.LocationReferencing
             : Service.AddMultipleEvents(ProjectId, eventLayerIds, attributes.Cast<ServiceContracts.IFieldValues>().ToArray(), shape, allowMerge, retireMeasureOverlap, retireByEventId);
         }
       });
+
+    /// <summary>Takes the conflict prevention lock of the route or line on the network layer.</summary>
+    internal static Task<esriLockAcquireStatus> AcquireLockAsync(int networkLayerId, string routeOrLineId)
+      => QueuedTask.Run(() => Service.AcquireLockOperation(ProjectId, networkLayerId, routeOrLineId, out _, out _));
+
+    /// <summary>Gives back the locks of the routes or lines (isLines: 1 for a line id) on their service layers.</summary>
+    internal static Task<esriLockReleaseStatus> ReleaseLocksAsync(int lrsLayerId, string[] lineOrRouteIds, int[] serviceLayerIds, int[] isLines)
+      => QueuedTask.Run(() => Service.ReleaseLocksOperation(ProjectId, lrsLayerId, lineOrRouteIds, serviceLayerIds, isLines));
   }
 
   /// <summary>Field values by field name, as the engine's edits take them.</summary>

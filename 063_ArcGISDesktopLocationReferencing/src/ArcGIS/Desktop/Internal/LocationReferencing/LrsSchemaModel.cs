@@ -23,9 +23,31 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     internal NetworkType Type { get; set; }
     /// <summary>The number of decimals the network's measures are shown with.</summary>
     internal int MeasuresDisplayPrecision { get; set; }
+    internal string Name { get; set; }
+    /// <summary>The network's layer id in its feature service.</summary>
+    internal int ServiceLayerId { get; set; }
+    /// <summary>The unit the network's measures are in.</summary>
+    internal ArcGIS.Core.CIM.esriUnits UnitsOfMeasure { get; set; }
+    /// <summary>Whether new routes get their ids from the network rather than from the user.</summary>
+    internal bool AutoGenerateRouteId { get; set; }
+    internal string PersistedFeatureClassRouteIdFieldName { get; set; }
+    internal string RouteNameFieldName { get; set; }
+    internal string FromDateFieldName { get; set; }
+    internal string ToDateFieldName { get; set; }
+    internal string LineIdFieldName { get; set; }
+    internal string LineNameFieldName { get; set; }
+    internal string LineOrderFieldName { get; set; }
+    /// <summary>The fields a multi-field route id is made of, in order (empty for a single-field id).</summary>
+    internal System.Collections.Generic.List<RouteIdField> RouteFieldNames { get; set; } = new System.Collections.Generic.List<RouteIdField>();
 
     /// <summary>A line network's routes belong to lines.</summary>
     internal bool SupportsLines() => Type == NetworkType.LineNetwork;
+  }
+
+  /// <summary>One of the fields a multi-field route id is made of.</summary>
+  internal class RouteIdField
+  {
+    internal string Name { get; set; }
   }
 
   /// <summary>An address schema class of the hierarchy.</summary>
