@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 
       // Only an editable calibration point layer on the same network decides whether
       // station-series parsing applies; no match passes null.
-      var lrsLayer = LRExtension.ActiveMapLrsLayerInfos.FirstOrDefault(obj => (obj.LrsEntityType == LrsType.calibrationPoint) && obj.AllowEditing && obj.Network.NetworkId == ViewModel.Network.NetworkId);
+      var lrsLayer = LRExtension.ActiveMapLrsLayerInfos.FirstOrDefault(obj => (obj.LrsEntityType == LrsEntityType.calibrationPoint) && obj.AllowEditing && obj.Network.NetworkId == ViewModel.Network.NetworkId);
       var measure = ViewModel.MeasureStr.ToNullableDouble(ViewModel.IsStationSeriesNetwork(lrsLayer));
       if (measure.HasValue)
       {

@@ -1,5 +1,6 @@
 using QuaneniaSoftware.Windows.Controls.Editors;
 using ArcGIS.Desktop.Framework.Utilities;
+using ArcGIS.Desktop.Indoors;
 using ArcGIS.Desktop.LocationReferencing.Utilities;
 using ArcGIS.Desktop.Mapping;
 using System;

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Indoors;
 using ArcGIS.Desktop.Internal.LocationReferencing;
 using ArcGIS.Desktop.LocationReferencing.Models;
 using ArcGIS.Desktop.LocationReferencing.Utilities;
@@ -168,7 +169,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 
       // The first editable layer of the same network in the active map. Null when there is none.
       var networkLayerInfo = LocationReferencingModule.LocationReferencing.LRExtension.ActiveMapLrsLayerInfos
-        .FirstOrDefault(obj => obj.LrsEntityType == LrsEntityType.Network && obj.AllowEditing && obj.Network.NetworkId == _calibrationPointModel.Network.NetworkId);
+        .FirstOrDefault(obj => obj.LrsEntityType == LrsEntityType.network && obj.AllowEditing && obj.Network.NetworkId == _calibrationPointModel.Network.NetworkId);
 
       try
       {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using ArcGIS.Desktop.Internal.LocationReferencing.Models;
-using ArcGIS.Desktop.Internal.LocationReferencing.Utilities;
 using ArcGIS.Desktop.LocationReferencing.Utilities;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

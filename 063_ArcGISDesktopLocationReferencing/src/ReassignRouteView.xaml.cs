@@ -11,8 +11,6 @@ using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.LocationReferencing;
-using ArcGIS.Desktop.Internal.LocationReferencing.LocationReferencingControls;
-using ArcGIS.Desktop.Internal.LocationReferencing.LocationReferencingModule;
 using ArcGIS.Desktop.LocationReferencing.Utilities;
 using ArcGIS.Desktop.Mapping;
 

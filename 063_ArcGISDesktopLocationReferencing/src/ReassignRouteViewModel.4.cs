@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Core;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Editing.Templates;
-using WPFControls.Contracts;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {

@@ -10,13 +10,9 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
-using ArcGIS.Desktop.LocationReferencing.Database._Lrs_Service.V102;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ArcGIS.Desktop.Mapping.Events.Args;
-using ServiceContracts = ArcGIS.Desktop.Mapping.ServiceContracts;
-using ArcGIS.Desktop.Mapping.Extensions.EmbeddableControls;
-using ServiceWCF = ArcGIS.Desktop.Editing.Services;
+using ServiceContracts = global::ServiceContracts;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
@@ -640,7 +636,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 							ToMeasureStr = ToMeasure.Value.ToString(this.MeasureFormat);
 							if (this.SelectedMethod == ReassignRouteViewRes.Method_TransferToAnotherLine && this._lrExtension.NewRouteAttributes.Count > 0)
 							{
-								var version = ((this._lrExtension.NewRouteAttributes[this._lrExtension.NewRouteAttributes.Count - 1])) as Mapping.ServiceContracts.IFieldValuesEdit;
+								var version = ((this._lrExtension.NewRouteAttributes[this._lrExtension.NewRouteAttributes.Count - 1])) as ServiceContracts.IFieldValuesEdit;
 								version.Update("ToMeasure", ToMeasure.Value);
 							}
 						}

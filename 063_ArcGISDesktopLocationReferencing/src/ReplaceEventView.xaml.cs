@@ -2,8 +2,6 @@ using System;
 using System.Linq.Expressions;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.LocationReferencing.Models;
-using ArcGIS.Desktop.Internal.LocationReferencing.Utilities;
-using ArcGIS.Desktop.LocationReferencing.Properties;
 using ArcGIS.Desktop.LocationReferencing.Utilities;
 
 namespace ArcGIS.Desktop.LocationReferencing

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using System;
 using System.ComponentModel;
+using ArcGIS.Desktop.Internal.LocationReferencing.Models;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {

@@ -4,7 +4,7 @@ using ArcGIS.Core.CIM;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>What a layer's data connection tells about it.</summary>
-  public static class ExtendsLayer
+  public static partial class ExtendsLayer
   {
     /// <summary>True when the layer's data comes from a feature service.</summary>
     public static bool IsFeatureServiceLayer(this FeatureLayer layer)
@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Mapping
     }
 
     /// <summary>The map's layer (at any depth) whose ID in the map is the given one; null when it has none.</summary>
-    public static Layer GetLayer(Map map, int layerId) =>
+    public static Layer GetLayer(this Map map, int layerId) =>
       map?.GetLayersAsFlattenedList().FirstOrDefault(layer => ((ArcGIS.Desktop.Internal.Mapping.IInternalMapMember)layer).ID == layerId);
   }
 }

@@ -1,4 +1,6 @@
 using System;
+using ArcGIS.Core.Data;
+using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.LocationReferencing;
 
 namespace ArcGIS.Desktop.LocationReferencing.Models
@@ -22,5 +24,48 @@ namespace ArcGIS.Desktop.LocationReferencing.Models
     internal string LineId { get; set; }
     internal string LineName { get; set; }
     internal int? LineOrder { get; set; }
+
+    /// <summary>
+    /// The first route of the network's feature class that the filter finds (null when none), with
+    /// what its row holds of the fields the network names. Runs on the worker thread.
+    /// </summary>
+    internal static Route GetRoute(Network network, FeatureClass featureClass, QueryFilter queryFilter)
+    {
+      using (var cursor = featureClass.Search(queryFilter, false))
+      {
+        if (!cursor.MoveNext() || cursor.Current is not Feature feature)
+          return null;
+
+        using (feature)
+        {
+          var route = new Route
+          {
+            ObjectId = feature.GetObjectID(),
+            Network = network,
+            RouteId = Read(feature, network.PersistedFeatureClassRouteIdFieldName) as string,
+            RouteName = Read(feature, network.RouteNameFieldName) as string,
+            FromDate = Read(feature, network.FromDateFieldName) as DateTime?,
+            ToDate = Read(feature, network.ToDateFieldName) as DateTime?,
+            LineId = Read(feature, network.LineIdFieldName) as string,
+            LineName = Read(feature, network.LineNameFieldName) as string
+          };
+          var lineOrder = Read(feature, network.LineOrderFieldName);
+          if (lineOrder != null)
+            route.LineOrder = Convert.ToInt32(lineOrder);
+          if (feature.GetShape() is Polyline shape && shape.PointCount > 0)
+            route.StartMeasure = shape.Points[0].M;
+          return route;
+        }
+      }
+    }
+
+    /// <summary>The row's value of the field; null where the network names no such field or the value is empty.</summary>
+    private static object Read(Feature feature, string fieldName)
+    {
+      if (string.IsNullOrEmpty(fieldName) || feature.FindField(fieldName) < 0)
+        return null;
+      var value = feature[fieldName];
+      return value is DBNull ? null : value;
+    }
   }
 }

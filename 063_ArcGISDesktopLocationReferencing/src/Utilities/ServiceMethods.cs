@@ -109,6 +109,18 @@ namespace ArcGIS.Desktop.LocationReferencing
         }
       });
 
+    /// <summary>Makes a route over the centerlines (in route order, the flipped ones against their direction) with the attributes, measured from begin to end (NaN: from the centerlines).</summary>
+    internal static Task<bool> CreateRouteAsync(int networkLayerId, long[] centerlineIds, long[] flippedCenterlineIds, FieldValues attributes, double beginMeasure, double endMeasure)
+      => QueuedTask.Run(() => Service.CreateRoute(ProjectId, networkLayerId, centerlineIds, flippedCenterlineIds, attributes, beginMeasure, endMeasure, false));
+
+    /// <summary>Moves the route's part between the source measures onto the centerlines, measured from realignFromM to realignToM, as of the date.</summary>
+    internal static Task<bool> RealignRouteAsync(int networkLayerId, long[] centerlineOids, long[] flippedCenterlineOids, string routeId, DateTime effectiveDate, double sourceFromM, double sourceToM, double realignFromM, double realignToM, bool recalibrateDownstream)
+      => QueuedTask.Run(() => Service.RealignRoute(ProjectId, networkLayerId, centerlineOids, flippedCenterlineOids, routeId, effectiveDate, sourceFromM, sourceToM, realignFromM, realignToM, recalibrateDownstream));
+
+    /// <summary>Merges the events into one that keeps the row of eventOidToPreserve, in force from fromDate to toDate (DateTime.MinValue: no end); the merged event's object ids.</summary>
+    internal static Task<long[]> MergeEventsAsync(int eventLayerId, long[] eventOids, long eventOidToPreserve, DateTime fromDate, DateTime toDate, FieldValues attributes)
+      => QueuedTask.Run(() => Service.MergeEvents(ProjectId, eventLayerId, eventOids, eventOidToPreserve, fromDate, toDate, attributes ?? new FieldValues()));
+
     /// <summary>Takes the conflict prevention lock of the route or line on the network layer.</summary>
     internal static Task<esriLockAcquireStatus> AcquireLockAsync(int networkLayerId, string routeOrLineId)
       => QueuedTask.Run(() => Service.AcquireLockOperation(ProjectId, networkLayerId, routeOrLineId, out _, out _));

@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     using System.Windows;
     using Desktop.LocationReferencing;
     using Desktop.LocationReferencing.Listeners;
-    using Models = Desktop.LocationReferencing.Models;
+    using LRModels = Desktop.LocationReferencing.Models;
     using ArcGIS.Core.CIM;
     using ArcGIS.Desktop.Framework;
     using ArcGIS.Desktop.Framework.Contracts;
@@ -261,19 +261,19 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
             ShowRouteEditView(ToolNameRes.RenameRoute, new RenameRouteView(), "120003911", "120003912");
         }
 
-        internal static void ShowAddCalibrationPointView(Models.CalibrationPointModel calibrationPointModel)
+        internal static void ShowAddCalibrationPointView(LRModels.CalibrationPointModel calibrationPointModel)
         {
             ShowRouteEditView(ToolNameRes.AddCalibrationPoint, new AddCalibrationPointView(calibrationPointModel),
                 "120002548", "120003612", false, false);
         }
 
-        internal static void ShowEditCalibrationPointView(Models.CalibrationPointModel calibrationPointModel)
+        internal static void ShowEditCalibrationPointView(LRModels.CalibrationPointModel calibrationPointModel)
         {
             ShowRouteEditView(ToolNameRes.EditCalibrationPoint, new EditCalibrationPointView(calibrationPointModel),
                 "120002549", "120003613", false, false);
         }
 
-        internal static void ShowDeleteCalibrationPointView(Models.CalibrationPointModel calibrationPointModel)
+        internal static void ShowDeleteCalibrationPointView(LRModels.CalibrationPointModel calibrationPointModel)
         {
             ShowRouteEditView(ToolNameRes.DeleteCalibrationPoint, new DeleteCalibrationPointView(calibrationPointModel),
                 "120002550", "120003614", false, false);
@@ -340,7 +340,7 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
             view.ParentViewModel = dockpane;
 
             // Select the help context document: RH or APR 
-            var editingSettings = new Models.EditingSettings();
+            var editingSettings = new LRModels.EditingSettings();
             // Help ids of empty or "0" count as absent. The APR id is used only in APR
             // documentation mode and the RH id only in RH mode. In every other case the help icon
             // is hidden, so a view given no ids never shows a stale link from the last view.

@@ -40,6 +40,14 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     /// <summary>The fields a multi-field route id is made of, in order (empty for a single-field id).</summary>
     internal System.Collections.Generic.List<RouteIdField> RouteFieldNames { get; set; } = new System.Collections.Generic.List<RouteIdField>();
 
+    /// <summary>Whether the network's routes are measured in postmiles (its line rows then carry no line names of their own).</summary>
+    internal bool Postmile { get; set; }
+    internal bool IsPostmile() => Postmile;
+
+    /// <summary>Routes are named where the network makes their ids, else told by their id.</summary>
+    internal ArcGIS.Desktop.LocationReferencing.Models.RouteIdType GetRouteIdType() =>
+      AutoGenerateRouteId ? ArcGIS.Desktop.LocationReferencing.Models.RouteIdType.routeName : ArcGIS.Desktop.LocationReferencing.Models.RouteIdType.persisted;
+
     /// <summary>A line network's routes belong to lines.</summary>
     internal bool SupportsLines() => Type == NetworkType.LineNetwork;
   }
