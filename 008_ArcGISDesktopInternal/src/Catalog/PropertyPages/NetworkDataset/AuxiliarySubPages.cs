@@ -88,6 +88,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
     public enum UnitsDomain
     {
+        Undefined = -1,
         Other,
         Time,
         Distance,

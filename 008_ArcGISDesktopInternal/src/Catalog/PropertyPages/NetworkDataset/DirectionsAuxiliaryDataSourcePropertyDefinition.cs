@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			if (IsSignpostsKey(this.KeyName))
 			{
 				var isSignpostsFeatures = IsSignpostsFeaturesKey(this.KeyName);
-				this.PropertyPairedType = isSignpostsFeatures ? PropertyPairedType.Left : PropertyPairedType.Right;
+				this.PropertyPairedType = isSignpostsFeatures ? PropertyPairedType.First : PropertyPairedType.Second;
 				this.PairedKeyName = isSignpostsFeatures ? KeyNameSignpostsStreetsTable : KeyNameSignpostsFeatures;
 			}
 			#endregion

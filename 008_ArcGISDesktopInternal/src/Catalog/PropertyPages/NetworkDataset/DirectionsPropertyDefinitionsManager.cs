@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                     var defaultDefinitionArray = DirectionsAttributePropertyDefinition.QueryDefaultPropertyDefinitionArray();
                     // The same schema query feeds the data source field array; only the attribute
                     // mappings are used here.
-                    NetworkDatasetSchemaService.QueryNetworkDirectionsMappingSchemaItems(
+                    NetworkDatasetSchemaHelper.NetworkDatasetSchemaService.QueryNetworkDirectionsMappingSchemaItems(
                         out INDSchemaDirectionsAttributeMappingInterop[] directionsAttributeMappingArray,
                         out INDSchemaSourceDirectionsFieldMappingInterop[] directionsFieldMappingArray);
 
@@ -68,7 +68,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                 if (_directionsDataSourceFieldPropertyDefinitionArray is null)
                 {
                     var defaultDirectionsDataSourceFieldNamePartPropertyDefinitionArray = DirectionsDataSourceFieldNamePartPropertyDefinition.QueryDefaultPropertyDefinitionArray();
-                    NetworkDatasetSchemaService.QueryNetworkDirectionsMappingSchemaItems(
+                    NetworkDatasetSchemaHelper.NetworkDatasetSchemaService.QueryNetworkDirectionsMappingSchemaItems(
                         out INDSchemaDirectionsAttributeMappingInterop[] directionsAttributeArray,
                         out INDSchemaSourceDirectionsFieldMappingInterop[] directionsFieldMappingArray);
 

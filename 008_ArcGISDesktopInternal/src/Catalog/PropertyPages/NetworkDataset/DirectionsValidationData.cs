@@ -261,7 +261,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
         invalidCustomSearchToleranceAdornedSpatialLandmarksDataSourceNames =
           invalidSetAssignments
-          .Select(a => string.Format(adornedLandmarksFormat2Arg, a.LandmarksDataSourceName, (a.GuidanceType == DirectionsGuidanceType.Confirmation ? confirmationGuidanceName : turnGuidanceName))).ToList();
+          .Select(a => string.Format(adornedLandmarksFormat2Arg, a.LandmarksDataSourceName, (a.GuidanceType == SpatialLandmarksGuidanceType.Confirmation ? confirmationGuidanceName : turnGuidanceName))).ToList();
       }
 
       var landmarksViewModel = new DirectionsLandmarksValidationData()

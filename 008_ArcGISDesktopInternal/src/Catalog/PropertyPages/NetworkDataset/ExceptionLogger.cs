@@ -14,5 +14,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         return;
       EventLog.Write(EventLog.EventType.Error, exception.ToString(), false);
     }
+
+    /// <summary>Names the place the exception was caught in before it.</summary>
+    public static void Log(Exception exception, string context)
+    {
+      if (exception == null)
+        return;
+      EventLog.Write(EventLog.EventType.Error, string.IsNullOrWhiteSpace(context) ? exception.ToString() : context + ": " + exception, false);
+    }
   }
 }

@@ -39,6 +39,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             _ => UnitsDomain.Distance,
         };
 
+        /// <summary>The second units enum has the same values as the first.</summary>
+        public static UnitsDomain GetUnitsDomain(ArcGIS.Core.Internal.CIM.esriNetworkAttributeUnits2 units) => GetUnitsDomain((esriNetworkAttributeUnits)units);
+
         private static NetworkAttributeUnitsDescriptor[] _descriptors;
 
         /// <summary>One descriptor a unit, in the enum's order.</summary>

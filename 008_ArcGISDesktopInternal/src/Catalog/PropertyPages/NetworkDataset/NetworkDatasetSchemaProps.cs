@@ -1352,7 +1352,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
                     if (scriptUsagesFlag != QueryValueUsagesEnumFlag.None)
                     {
-                        var scriptingLanguageTypeEnum = EvaluatorBase.QueryScriptingLanguageType(assignmentModel.NetworkEvaluatorData.QueryDictionary(), enableFunctionHeuristicForLegacyArcade: true);
+                        var scriptingLanguageTypeEnum = EvaluatorBase.QueryScriptingLanguageType(assignmentModel.NetworkEvaluatorData.QueryDictionary(), fallbackToImplicitLanguage: true);
 
                         if (scriptingLanguageTypeEnum.HasValue && unsupportedScriptingLanguageTypes.Contains(scriptingLanguageTypeEnum.Value))
                             unsupportedScriptingLangQueryValueUsagesValueFlag |= scriptUsagesFlag;
@@ -1430,7 +1430,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             if (scriptUsagesFlag == QueryValueUsagesEnumFlag.None)
                 return QueryValueUsagesEnumFlag.None;
 
-            var scriptingLanguageTypeEnum = EvaluatorBase.QueryScriptingLanguageType(assignmentModel.NetworkEvaluatorData.QueryDictionary(), enableFunctionHeuristicForLegacyArcade: true);
+            var scriptingLanguageTypeEnum = EvaluatorBase.QueryScriptingLanguageType(assignmentModel.NetworkEvaluatorData.QueryDictionary(), fallbackToImplicitLanguage: true);
 
             if (scriptingLanguageTypeEnum.HasValue == false)
                 return QueryValueUsagesEnumFlag.None;

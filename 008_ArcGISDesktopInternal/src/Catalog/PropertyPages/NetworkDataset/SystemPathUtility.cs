@@ -8,5 +8,23 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
   {
     /// <summary>The install's Resources folder (ArcToolBox and the system files under it).</summary>
     public static string ProSystemResourcesPath => Path.Combine(FrameworkApplication.InstallPath, "Resources");
+
+    /// <summary>The Network Analyst folder under the install's Resources folder.</summary>
+    public static string NAXSystemResourcesPath => Path.Combine(ProSystemResourcesPath, "NetworkAnalyst");
+
+    /// <summary>The full path without a trailing separator; empty for a blank or invalid path.</summary>
+    public static string NormalizeFilePath(string filePath)
+    {
+      if (string.IsNullOrWhiteSpace(filePath))
+        return string.Empty;
+      try
+      {
+        return Path.TrimEndingDirectorySeparator(Path.GetFullPath(filePath.Trim()));
+      }
+      catch (System.Exception)
+      {
+        return string.Empty;
+      }
+    }
   }
 }

@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
+{
+	/// <summary>
+	/// Carries the old and new value of the schema's unsupported scripting language query value
+	/// usages flag.
+	/// </summary>
+	public sealed class ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventArgs : EventArgs
+	{
+		public ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventArgs(QueryValueUsagesEnumFlag oldValue, QueryValueUsagesEnumFlag newValue)
+		{
+			OldValue = oldValue;
+			NewValue = newValue;
+		}
+
+		public QueryValueUsagesEnumFlag OldValue { get; }
+
+		public QueryValueUsagesEnumFlag NewValue { get; }
+	}
+
+	public sealed class ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher
+	{
+		public event EventHandler<ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventArgs> EventHandler;
+
+		public void Notify(QueryValueUsagesEnumFlag oldValue, QueryValueUsagesEnumFlag newValue)
+		{
+			this.EventHandler?.Invoke(this, new ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventArgs(oldValue, newValue));
+		}
+	}
+
+	/// <summary>
+	/// Holds the schema properties of the network dataset whose property sheet is open, shared by
+	/// its pages, and tells the pages of the changes that concern more than one of them.
+	/// </summary>
+	internal static class NetworkDatasetSchemaPropertiesUpdateManager
+	{
+		/// <summary>
+		/// The schema properties of the network dataset being edited; null while no sheet is open.
+		/// </summary>
+		public static NetworkDatasetSchemaProps NetworkDatasetSchemaProps { get; set; }
+
+		public static ChangedActiveNetworkSourcesEventPublisher ChangedActiveNetworkSourcesEventPublisher { get; } = new ChangedActiveNetworkSourcesEventPublisher();
+
+		public static ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher { get; } = new ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher();
+
+		/// <summary>
+		/// Raised when the loaded pages are to recompute their schema edit status (their
+		/// sub pages' ResetSubPageSchemaEditStatus).
+		/// </summary>
+		public static event EventHandler ResetSchemaEditStatusOfLoadedPagesRequested;
+
+		internal static void ResetSchemaEditStatusOfLoadedPages()
+		{
+			ResetSchemaEditStatusOfLoadedPagesRequested?.Invoke(NetworkDatasetSchemaProps, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Recomputes the flag from the schema's assignments; a change is stored and published.
+		/// </summary>
+		internal static void UpdateUnsupportedScriptingLanguageQueryValueUsagesEnumFlag()
+		{
+			var props = NetworkDatasetSchemaProps;
+			if (props == null)
+				return;
+
+			var oldValue = props.UnsupportedScriptingLanguageQueryValueUsagesEnumFlag;
+			var newValue = props.QueryUnsupportedScriptingLanguageQueryValueUsagesEnumFlag();
+			if (oldValue == newValue)
+				return;
+
+			props.UnsupportedScriptingLanguageQueryValueUsagesEnumFlag = newValue;
+			ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher.Notify(oldValue, newValue);
+		}
+
+		/// <summary>
+		/// Recomputes the names of the attributes with traffic evaluator assignments.
+		/// </summary>
+		internal static void UpdateTrafficEvaluatorAssignmentUsages()
+		{
+			var props = NetworkDatasetSchemaProps;
+			if (props == null)
+				return;
+
+			props.TrafficEvaluatorAssignmentUsages = props.QueryTrafficEvaluatorAssignmentUsages();
+		}
+	}
+}
