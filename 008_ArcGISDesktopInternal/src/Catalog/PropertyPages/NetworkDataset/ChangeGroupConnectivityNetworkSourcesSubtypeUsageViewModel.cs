@@ -110,7 +110,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             if (gcnsViewModel == null)
                 return;
             // Ignore changes raised before the source has a model.
-            if (gcnsViewModel.SourceModel == null) // not yet initialized
+            if (gcnsViewModel.NetworkSourceModel == null) // not yet initialized
                 return;
 
             string propertyName = e.PropertyName;

@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		/// <summary>
 		/// select those members of the sequence that match the type T and return the enumeration
 		/// </summary>
-		internal static IEnumerable<T> ConvertAll<T>(IEnumerable items) where T : class
+		internal static IEnumerable<T> ConvertAll<T>(this IEnumerable items) where T : class
 		{
 			if (items == null)
 			{

@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
       this.IsBuiltIn = KeyName.IndexOf(BuiltInKeyNamePrefix, StringComparison.OrdinalIgnoreCase) == 0;
       // Every mapping type other than Undirected counts as paired, with From/To display names and
       // along/against field names.
-      IsPairedMappingType = ndSourceDirectionsFieldMappingSchema.MappingType != DirectionsMappingType.Undirected;
+      IsPairedMappingType = (DirectionsMappingType)ndSourceDirectionsFieldMappingSchema.MappingType != DirectionsMappingType.Undirected;
       BasicDisplayName = ndSourceDirectionsFieldMappingSchema.BasicDisplayName;
       FromDisplayName = ndSourceDirectionsFieldMappingSchema.FromDisplayName;
       ToDisplayName = ndSourceDirectionsFieldMappingSchema.ToDisplayName;

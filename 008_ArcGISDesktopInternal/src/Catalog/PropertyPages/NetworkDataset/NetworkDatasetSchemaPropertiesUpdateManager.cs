@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {
@@ -41,6 +42,16 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		/// The schema properties of the network dataset being edited; null while no sheet is open.
 		/// </summary>
 		public static NetworkDatasetSchemaProps NetworkDatasetSchemaProps { get; set; }
+
+		/// <summary>
+		/// The network sources added since the schema was read (and not removed again).
+		/// </summary>
+		internal static HashSet<NetworkSource> AddedSourceSet { get; } = new HashSet<NetworkSource>();
+
+		/// <summary>
+		/// The network sources removed since the schema was read (and not added again).
+		/// </summary>
+		internal static HashSet<NetworkSource> RemovedSourceSet { get; } = new HashSet<NetworkSource>();
 
 		public static ChangedActiveNetworkSourcesEventPublisher ChangedActiveNetworkSourcesEventPublisher { get; } = new ChangedActiveNetworkSourcesEventPublisher();
 
