@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     }
 
     internal static GPToolInfo CreateTaskInfo(string caption, string portalURL, esriRemoteTaskType taskType, string taskName,
-      Dictionary<string, string> taskParams, Func<bool, IGPResult, Task<bool>> callback, Func<string, string> progress) =>
+      Dictionary<string, string> taskParams, Func<bool, IGPResult, Task<bool>> callback, Func<string, string> progress = null) =>
       new GPToolInfo(caption, new RemoteTaskProxy(portalURL, taskType, taskName, taskParams), callback, progress);
 
     internal static GPToolInfo PrepareResetImageCollectionTaskInfo(string portalURL, esriRemoteTaskType taskType, string imageCollection,

@@ -1,7 +1,11 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
+using ObservableDynamicObject = ArcGIS.Desktop.Internal.DataSourcesRaster.Utils.ObservableDynamicObject;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 {
@@ -71,6 +75,52 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       }
       Directory.CreateDirectory(folder);
       return Path.Combine(folder, "TempShapeFile.shp");
+    }
+  
+    /// <summary>
+    /// The workspace's portal item defaults (its portal workspace id, user, folder, project item, description,
+    /// tags and sharing) as a dynamic object whose Tags are a list, as the output service items take them;
+    /// null when the workspace has none.
+    /// </summary>
+    public static dynamic GetPortalItemDefaults(IOrthoWorkspaceInfoInterop wksInfo)
+    {
+      var values = FromJSONString<object>(wksInfo?.GetPortalItemDefaultsJSON());
+      if (values == null)
+        return null;
+      var defaults = new ObservableDynamicObject();
+      foreach (var value in values)
+        defaults[value.Key] = Convert.ToString(value.Value, CultureInfo.InvariantCulture) ?? string.Empty;
+      string tags = values.TryGetValue("Tags", out var tagsValue) ? Convert.ToString(tagsValue, CultureInfo.InvariantCulture) : null;
+      defaults["Tags"] = new ObservableCollection<string>((tags ?? string.Empty).Split(',').Select(t => t.Trim()).Where(t => t.Length > 0));
+      return defaults;
+    }
+
+    /// <summary>
+    /// The name of a workspace's item on the portal: the workspace's portal id (OMWksPortalWksUID), with the
+    /// product after it for a product's service; empty without defaults.
+    /// </summary>
+    public static string GetRecommendedPortalWksItemName(dynamic portalItemDefaults, string product)
+    {
+      var defaults = portalItemDefaults as ObservableDynamicObject;
+      if (defaults == null || !defaults.HasDynamicMember("OMWksPortalWksUID"))
+        return string.Empty;
+      string uid = Convert.ToString(defaults["OMWksPortalWksUID"], CultureInfo.InvariantCulture);
+      return string.IsNullOrEmpty(product) ? uid : $"{uid}_{product}";
+    }
+  
+    /// <summary>
+    /// Gives the raster type's properties a "CurrentParameters" set (a new, empty one) where they have none,
+    /// so the loader options can be written into it.
+    /// </summary>
+    public static async Task EnsureRasterTypeParametersExistAsync(INativePropertySet rasterTypeProps)
+    {
+      if (rasterTypeProps == null || rasterTypeProps.GetValue("CurrentParameters") is INativePropertySet)
+        return;
+      var currentParameters = await DataSourcesRasterModule.CreatePropertySetAsync();
+      if (rasterTypeProps.ContainsKey("CurrentParameters"))
+        rasterTypeProps.SetValue("CurrentParameters", currentParameters);
+      else
+        rasterTypeProps.AddKeyValue("CurrentParameters", currentParameters);
     }
   }
 }
