@@ -145,6 +145,12 @@ namespace ArcGIS.Desktop.Layouts
     }
 
     /// <summary>
+    /// The export page options last chosen for each layout (by its path): the pages, the files, the
+    /// page range and the PDF settings that the next export of that layout starts from.
+    /// </summary>
+    internal Dictionary<string, DDPSettings> ExportPageSettings { get; } = new Dictionary<string, DDPSettings>();
+
+    /// <summary>
     /// Refuses to make a layout where the current project has no layouts container to hold it.
     /// </summary>
     internal static void ValidateContainer()

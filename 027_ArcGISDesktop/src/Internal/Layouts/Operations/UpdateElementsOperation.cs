@@ -38,13 +38,21 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 
     private double _mapScale;
     private bool _needsRedraw;
+    private bool _canUndo = true;
+    private bool _canRedo = true;
 
     #region Constructors
 
-    public UpdateElementsOperation(IElementContainer container, string[] names, CIMElement[] cimElements, string description = null, bool showProgress = true, bool needsRedraw = true)
+    /// <param name="addToHistory">False: the update is left out of the undo history (it can be neither undone nor redone).</param>
+    /// <param name="allowUndo">False: the update cannot be undone.</param>
+    /// <param name="allowRedo">False: the update cannot be redone.</param>
+    public UpdateElementsOperation(IElementContainer container, string[] names, CIMElement[] cimElements, string description = null, bool showProgress = true, bool needsRedraw = true,
+      bool addToHistory = true, bool allowUndo = true, bool allowRedo = true)
       : base(showProgress)
     {
       InternalConstruct(container, names, cimElements, description, showProgress, needsRedraw);
+      _canUndo = addToHistory && allowUndo;
+      _canRedo = addToHistory && allowRedo;
     }
 
     #endregion Constructors
@@ -133,6 +141,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
     {
       get { return Properties.Resources.Operations_ElementCategory; }
     }
+
+    public override bool CanUndo => _canUndo;
+
+    public override bool CanRedo => _canRedo;
 
     #endregion Overrides
 
