@@ -368,6 +368,13 @@ namespace ArcGIS.Desktop.Layouts
     internal Task DeleteElementsAsync(string[] elementNames, Progressor progressor) =>
       LayoutUtil.MakeBasicServiceCall(() => LayoutsModule.ElementService.DeleteElements(ProjectID, URI, elementNames), progressor ?? Progressor.None);
 
+    /// <summary>
+    /// Turns spell checking of the layout's text elements on or off as the application's setting
+    /// says (runs on the worker thread, as the layout view calls it).
+    /// </summary>
+    internal void UpdateSpellCheckEnabled() =>
+      LayoutsModule.ElementService?.EnableSpellChecking(ProjectID, URI, FrameworkApplication.ApplicationProperties.IsSpellCheckingEnabled);
+
     /// <summary>Groups the elements into a new group element.</summary>
     public GroupElement GroupElements(IEnumerable<Element> elements, string groupName = "") =>
       ElementFactory.Instance.CreateGroupElement(this, elements, groupName);

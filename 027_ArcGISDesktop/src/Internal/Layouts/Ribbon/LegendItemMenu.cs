@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         string caption = ArcGIS.Desktop.Internal.Layouts.Properties.Resources.LegendItem;
         string tooltip = ArcGIS.Desktop.Internal.Layouts.Properties.Resources.LegendItemTip;
 
-        Add(name, smallImage, caption, tooltip);
+        Add(name, smallImage, caption, tooltip, null, false, true, false, null);
       }
     }
 
