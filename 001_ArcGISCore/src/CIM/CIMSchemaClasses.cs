@@ -63,7 +63,7 @@ namespace ArcGIS.Core.CIM
   }
 
   /// <summary>A symbol class of a restriction status renderer.</summary>
-  public class CIMRestrictionStatusSymbolClass : CIMObject
+  public partial class CIMRestrictionStatusSymbolClass : CIMObject
   {
     internal static Guid CLSID { get; } = new Guid(3870716676u, 38530, 18596, 178, 14, 163, 2, 168, 236, 42, 86);
   }

@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 	        // than a full width.
 	        double pixelTolerance = NetworkAnalysisTransportationModule.MappingInternal.SelectionSettings.EnableClickTolerance
 	            ? NetworkAnalysisTransportationModule.MappingInternal.SelectionSettings.InteractivePixelTolerance * 0.5
-	            : NetworkAnalysisTransportationModule.MappingInternal.SelectionSettings.DefaultInteractivePixelTolerance * 0.5;
+	            : SelectionSettings.DefaultInteractivePixelTolerance * 0.5;
 
             // TFS Bug 633347: NetworkAnalystTool`2::ClosePopupAndRedrawNextLocation fails in the middle of editing
             // Reduces the chance of this bug by enlarging the tolerance in world units for the hittest
@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
                     if (UseScreenCoordinates)
                         _sketchId = _view.StartEditSketchScreen(SketchGeometryType);
                     else
-                        _sketchId = _view.StartEditSketch(SketchGeometryType);
+                        _sketchId = _view.StartEditSketch(SketchGeometryType, null);
 				});
 			}
 			#endregion
@@ -412,7 +412,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 			/// <summary>
 			/// False when there is no view, so map coordinates are the default.
 			/// </summary>
-			internal bool UseScreenCoordinates => _useScreenCoordinatesFor3D && _view?.Is2D == false;
+			internal bool UseScreenCoordinates => _useScreenCoordinatesFor3D && (_view as MapViewInternal)?.Is2D == false;
 
 			#endregion
 		}

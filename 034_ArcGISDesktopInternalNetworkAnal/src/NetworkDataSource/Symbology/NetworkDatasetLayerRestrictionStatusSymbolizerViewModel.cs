@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Internal.Layouts.DockPanes;
 using ArcGIS.Desktop.Internal.Mapping.DesignView;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Models.Utilities;
@@ -650,9 +651,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         #endregion
 
         // The picker type is taken from the first status symbol. If there are no status classes
-        // the type is NotSet and no picker opens.
+        // the type is Unknown and no picker opens.
         var symbolPIcker = SymbolizerUtils.GetStyleItemTypeFromSymbol(ndRestrictionStatusRenderer.RestrictionStatusSymbolClasses.FirstOrDefault()?.Symbol);
-        if (symbolPIcker == StyleItemType.NotSet)
+        if (symbolPIcker == StyleItemType.Unknown)
         {
           await Task.FromResult(0);
           return;
@@ -949,7 +950,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         // The picker's style item type comes from the first symbol only. A symbol of an
         // unsupported type (NotSet) shows no picker.
         var symbolPIcker = SymbolizerUtils.GetStyleItemTypeFromSymbol(updateSymbols.FirstOrDefault());
-        if (symbolPIcker == StyleItemType.NotSet)
+        if (symbolPIcker == StyleItemType.Unknown)
         {
           await Task.FromResult(0);
           return;
@@ -1162,7 +1163,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         ColorManagementSettings colorSettings = Utilities.GetColorManagementSettingsFromActiveView(false);
 
         int dynamicClasses = ndRestrictionStatusRenderer.RestrictionStatusSymbolClasses.Length;
-        ReadOnlyObservableCollection<LegendClass> dynamicClassSymbols =
+        IReadOnlyList<LegendClass> dynamicClassSymbols =
                                              base.SelectedLayer.LegendGroups[dynamicClassGroupIndex].LegendClasses;
         #region refresh restriction status values
         // Restriction status symbol classes map one to one, in order, onto consecutive legend
@@ -1194,8 +1195,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         // one-way adorners are also called 'traversable directions adorners' in renderer class names and symbols
         TraversableDirectionsAdornerPointSymbologyContainer rsv2 = null;
         bool hasAdornerInRendererSymbolClasses = false;
-        // The adorner is only shown when this view model targets the restriction status renderer.
-        if (updatedRendererTarget == NDSRendererTarget.RestrictionStatus)
+        // The adorner (the one-way arrows) is only shown when this view model draws the edges target.
+        if (updatedRendererTarget == NDSRendererTarget.Edges)
         {
 
           int adorners = ndRestrictionStatusRenderer.TraversableDirectionsAdornerPointSymbolClasses.SafeFindIndex(a => a.TraversableDirections == TraversableDirections.OneWayIndirectionDirection);
@@ -1264,7 +1265,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
     {
       // The loading message is only toggled here when nothing else is showing it, so an outer
       // operation's message is not hidden when this finishes.
-      bool updateShowLoadingMessageState = !ShowLoadingMessage.GetValueOrDefault(false) ? true : false;
+      bool updateShowLoadingMessageState = !ShowLoadingMessage ? true : false;
       try
       {
         if (SelectedLayer == null)
@@ -1315,7 +1316,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 
         // Refresh UI      
         int dynamicClasses = ndRestrictionStatusRenderer.RestrictionStatusSymbolClasses.Length;
-        ReadOnlyObservableCollection<LegendClass> dynamicClassSymbols =
+        IReadOnlyList<LegendClass> dynamicClassSymbols =
                                              base.SelectedLayer.LegendGroups[dynamicClassGroupIndex].LegendClasses;
         #region reload restriction status labels and symbol images
         ImageSource[] legendPatchImageSources = new ImageSource[dynamicClasses];
@@ -1354,7 +1355,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         #region code refactored into NetworkDatasetLayerUtils into a function
         var updatedRendererTarget = NetworkDatasetLayerUtils.GetRendererTargetOfRendererAssignmentType(_symbolizerVMBaseHelper.RendererAssignmentType);
         #endregion code refactored into NetworkDatasetLayerUtils into a function
-        if (updatedRendererTarget == NDSRendererTarget.RestrictionStatus)
+        if (updatedRendererTarget == NDSRendererTarget.Edges)
         {
           TraversableDirectionsAdornerPointSymbologyContainer rsv2 = null;
           bool hasAdornerInRendererSymbolClasses = false;

@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
     /// renderer of type T among the layer's renderers.
     /// </summary>
     public NetworkDatasetLayerSimpleSymbolizerViewModel(NDSRendererTarget rendererTarget, NetworkDatasetLayer selectedLayer)
-      : base(selectedLayer, RendererTarget.notSpecified)
+      : base(selectedLayer, RendererTarget.Default)
     {
       // Both commands are async, and their can-execute delegates depend on ViewModelInitialized.
       _updateSymbolizerCmd = new RelayCommand(
@@ -234,7 +234,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
     {
       // The loading message is shown and hidden here only if it was not already showing, so a
       // refresh nested inside another busy operation leaves the caller's indicator alone.
-      bool updateShowLoadingMessageState = !this.ShowLoadingMessage.GetValueOrDefault();
+      bool updateShowLoadingMessageState = !this.ShowLoadingMessage;
       try
       {
         if (this.SelectedLayer == null)
@@ -350,7 +350,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
             var ctab = await NetworkAnalysisTransportationModule.MappingInternal.QueryLayerSymbolAsync(
               Project.Current.GetID(), this.SelectedLayer.Map.URI, this.SelectedLayer.URI,
               this._selectedLegendClass.GroupIndex, this._selectedLegendClass.ClassIndex, -1,
-              RendererTarget.notSpecified, Progressor.None);
+              RendererTarget.Default, Progressor.None);
 
             await NetworkDatasetLayerSymbologyContentProvider.DoOperation(
               new NetworkDatasetLayerSymbolizerUpdateTOCSymbolOperation(
@@ -362,7 +362,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
             await NetworkAnalysisTransportationModule.MappingInternal.UpdateLayerSymbolAsync(
               Project.Current.GetID(), this.SelectedLayer.Map.URI, this.SelectedLayer.URI,
               this._selectedLegendClass.GroupIndex, this._selectedLegendClass.ClassIndex, -1,
-              symbolsXml.First(), string.Empty, RendererTarget.notSpecified, Progressor.None);
+              symbolsXml.First(), string.Empty, RendererTarget.Default, Progressor.None);
           }
 
           if (this.ViewModelInitialized == true)

@@ -121,8 +121,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
                 }
 
                 // Loads the entry's current symbol first so the picker opens on it; -1 and
-                // RendererTarget.Undefined are passed as they stand.
-                symbolXml = await ArcGIS.Desktop.NetworkAnalysis.Transportation.NetworkAnalysisTransportationModule.MappingInternal.QueryLayerSymbolAsync(InternalProjectExtensions.GetID(Project.Current), selectedNetworkDatasetLayer.Map.URI, selectedNetworkDatasetLayer.URI, selectedLegendClass.GroupIndex, selectedLegendClass.ClassIndex, -1, RendererTarget.Undefined, Progressor.None);
+                // RendererTarget.Default are passed as they stand.
+                symbolXml = await ArcGIS.Desktop.NetworkAnalysis.Transportation.NetworkAnalysisTransportationModule.MappingInternal.QueryLayerSymbolAsync(InternalProjectExtensions.GetID(Project.Current), selectedNetworkDatasetLayer.Map.URI, selectedNetworkDatasetLayer.URI, selectedLegendClass.GroupIndex, selectedLegendClass.ClassIndex, -1, RendererTarget.Default, Progressor.None);
                 if (string.IsNullOrEmpty(symbolXml))
                 {
                     throw new Exception("symbol xml is null");
@@ -133,7 +133,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
                 {
                     symbolXml
                 };
-                await ndsSymbologyContentProvider.ShowSymbolPickerPage(_symbolizerVMBase, styleItemType, selectedNetworkDatasetLayer.Map.DefaultViewingMode, symbolXmls);
+                await ndsSymbologyContentProvider.ShowSymbolPickerPage(_symbolizerVMBase as ISymbolApply, styleItemType, selectedNetworkDatasetLayer.Map.DefaultViewingMode, symbolXmls);
                 // Runs only after the picker page's task completes, so the selection reset
                 // reflects the symbol as it stands then.
                 _symbolizerVMBase.ResetSelectedLegendClass(selectedLegendClass, -1);

@@ -1363,8 +1363,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         if (mapViewInternal == null || mapViewInternal.Map == null)
           throw new Exception("map view map is null");
 
-        TOCInternal tocInternal = NetworkAnalysisTransportationModule.MappingInternal.ActiveTOC;
-        ReadOnlyObservableCollection<Layer> mapSelectedLayers = tocInternal.SelectedLayers;
+        MapTOC tocInternal = NetworkAnalysisTransportationModule.MappingInternal.ActiveTOC;
+        ObservableCollection<Layer> mapSelectedLayers = tocInternal.SelectedLayers;
         if (mapSelectedLayers.Count != 1)
           throw new Exception("selected layer count not in expected range");
         // test and guard access to the context selected network dataset layer
@@ -1390,8 +1390,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         if (mapViewInternal == null || mapViewInternal.Map == null)
           throw new Exception("map view map is null");
 
-        TOCInternal tocInternal = NetworkAnalysisTransportationModule.MappingInternal.ActiveTOC;
-        ReadOnlyObservableCollection<Layer> mapSelectedLayers = tocInternal.SelectedLayers;
+        MapTOC tocInternal = NetworkAnalysisTransportationModule.MappingInternal.ActiveTOC;
+        ObservableCollection<Layer> mapSelectedLayers = tocInternal.SelectedLayers;
         if (mapSelectedLayers.Count != 1)
           throw new Exception("selected layer count not in expected range");
         // test and guard access to the context selected network dataset layer
@@ -1426,8 +1426,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         if (mapViewInternal == null || mapViewInternal.Map == null)
           throw new Exception("map view map is null");
 
-        TOCInternal tocInternal = NetworkAnalysisTransportationModule.MappingInternal.ActiveTOC;
-        ReadOnlyObservableCollection<Layer> mapSelectedLayers = tocInternal.SelectedLayers;
+        MapTOC tocInternal = NetworkAnalysisTransportationModule.MappingInternal.ActiveTOC;
+        ObservableCollection<Layer> mapSelectedLayers = tocInternal.SelectedLayers;
         // Zero or several selected layers abort the update. A single non-network layer returns
         // silently.
         if (mapSelectedLayers.Count != 1)

@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Internal.Layouts.DockPanes;
 using ArcGIS.Desktop.Internal.Mapping.DesignView;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Models.Utilities;
@@ -76,13 +77,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
     /// <param name="rendererTarget">The renderer target.</param>
     /// <param name="selectedNetworkDatasetLayer">The associated NetworkDatasetLayer.</param>
     public NetworkDatasetLayerTrafficSymbolizerViewModel(NDSRendererTarget rendererTarget, NetworkDatasetLayer selectedNetworkDatasetLayer)
-      : base(selectedNetworkDatasetLayer, RendererTarget.NetworkDatasetLayer)
+      : base(selectedNetworkDatasetLayer, RendererTarget.Default)
     {
       // input
       var internalSelectedNDLayer = selectedNetworkDatasetLayer as IInternalNetworkDatasetLayer;
 
       // traffic renderer is available or not
-      _canSymbolizeLiveTraffic = internalSelectedNDLayer.Capabilities.HasFlag(NDLayerCapabilityFlag.CanSupportLiveTrafficSource);
+      _canSymbolizeLiveTraffic = internalSelectedNDLayer.Capabilities.HasFlag(NDLayerCapabilityFlag.LiveTraffic);
 
       // INotifyCollectionChanged collections with thread protection
       BindingOperations.EnableCollectionSynchronization(ClassBreaksCollection, _classBreaksCollectionLock);
@@ -267,7 +268,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
       try
       {
         // cast argument to expected object
-        RowEditingArgs rowEdit = args as RowEditingArgs;
+        DataGridBehavior.RowEditingArgs rowEdit = args as DataGridBehavior.RowEditingArgs;
         if (rowEdit == null)
           return;
 
@@ -709,7 +710,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 
         // style type from the symbol of the first break
         StyleItemType itemType = SymbolizerUtils.GetStyleItemTypeFromSymbol(ndClassBreaksTrafficRenderer.Breaks.FirstOrDefault()?.Symbol);
-        if (itemType == StyleItemType.None)
+        if (itemType == StyleItemType.Unknown)
         {
           await Task.FromResult(0);
           return;
@@ -839,7 +840,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 
         // get StyleType
         StyleItemType itemType = SymbolizerUtils.GetStyleItemTypeFromSymbol(updateSymbols.FirstOrDefault());
-        if (itemType == StyleItemType.None)
+        if (itemType == StyleItemType.Unknown)
         {
           await Task.FromResult(0);
           return;
@@ -909,7 +910,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 
         ShowLoadingMessage = true;
 
-        ColorManagementSettings colorSettings = Utilities.GetColorManagementSettingsFromActiveView(useDisplayColorSpaceIfAvailable: false);
+        ColorManagementSettings colorSettings = Utilities.GetColorManagementSettingsFromActiveView(false);
 
         // Single/multi apply mode is used only while initialized and when the picker recorded
         // target rows. Otherwise the call is treated as a direct symbol update of one legend
@@ -931,7 +932,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
           {
             // In direct mode the current symbol is read from the layer before replacing it, so the
             // operation holds both the old and the new symbol.
-            var symbol = await NOperation.MappingInternal.QueryLayerSymbolAsync(Project.Current.GetID(), SelectedLayer.Map.URI, SelectedLayer.URI, _selectedLegendClass.GroupIndex, _selectedLegendClass.ClassIndex, -1, RendererTarget.NetworkDatasetLayer, Progressor.None);
+            var symbol = await NOperation.MappingInternal.QueryLayerSymbolAsync(Project.Current.GetID(), SelectedLayer.Map.URI, SelectedLayer.URI, _selectedLegendClass.GroupIndex, _selectedLegendClass.ClassIndex, -1, RendererTarget.Default, Progressor.None);
             // fire operation complete event
             await NetworkDatasetLayerSymbologyContentProvider.DoOperation(new NetworkDatasetLayerSymbolizerUpdateTOCSymbolOperation(SelectedLayer as NetworkDatasetLayer, (NDSRendererTarget)ndRendererIndex, symbolsXml.First(), symbol, _selectedLegendClass.GroupIndex, _selectedLegendClass.ClassIndex));
           }
@@ -1182,7 +1183,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
           throw new Exception("traffic renderer is null");
 
         // settings
-        ColorManagementSettings colorSettings = Utilities.GetColorManagementSettingsFromActiveView(useDisplayColorSpaceIfAvailable: false);
+        ColorManagementSettings colorSettings = Utilities.GetColorManagementSettingsFromActiveView(false);
 
         var groupAndClassIndex = NetworkDatasetLayerUtils.FindGroupAndFirstLegendClassIndexesOfRenderers(selectedNetworkDatasetLayer, ndRendererArray);
         var (legendGroupIndex, firstLegendClassIndex) = groupAndClassIndex[ndRendererIndex];
@@ -1202,7 +1203,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
           // Only the last row is flagged as the last break. The grid uses this to keep that row's
           // upper value from being edited.
           ClassBreakContainer symbolContainerVM = new ClassBreakContainer(nameString, symbolClass.UpperBound, Utilities.QueryLegendPatchForColorSettings(lc, colorSettings), symbolClass.CriticalBreak,
-            null, null, false, symbolClass.Description, false, isLastBreak);
+            null, null, false, symbolClass.Description, false, isLastBreak, this);
           this.ClassBreaksCollection.Add(symbolContainerVM);
         }
 
@@ -1245,7 +1246,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
     {
       // The loading message is shown and hidden here only if nobody else already showed it, so a
       // Refresh nested inside another operation does not hide that operation's indicator early.
-      bool updateShowLoadingMessageState = !ShowLoadingMessage.GetValueOrDefault();
+      bool updateShowLoadingMessageState = !ShowLoadingMessage;
       try
       {
         // target NetworkDatasetLayer - must exist
@@ -1302,7 +1303,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 
         // for efficiency, update all images first using a list, then update the collection
         List<ImageSource> patchImageSources = new List<ImageSource>();
-        var colorSettings = Utilities.GetColorManagementSettingsFromActiveView(useDisplayColorSpaceIfAvailable: false); //Get the Active View color management settings
+        var colorSettings = Utilities.GetColorManagementSettingsFromActiveView(false); //Get the Active View color management settings
 
         // For each class break
         for (int i = 0; i < expectedBreaksCount; i++)

@@ -153,8 +153,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         /// only read them while HasActiveNetworkSource is true.
         /// </summary>
         public ulong SubsetOfCreditConsumingAnalysisTypesEncodedValue => this.DataSource.SubsetOfCreditConsumingAnalysisTypesEncodedValue;
-        public string ConsolidatedAssociatedNetworkDatasetLayersQualifiedNamePaths => this.DataSource.QueryConsolidatedAssociatedNetworkDatasetLayersQualifiedNamePaths(true, 80, hideURIs: true, addLabel: true);
-        public string ConsolidatedAssociatedNetworkAnalystLayersQualifiedNamePaths => this.DataSource.QueryConsolidatedAssociatedNetworkAnalystLayersQualifiedNamePaths(true, 80, hideURIs: true, addLabel: true);
+        public string ConsolidatedAssociatedNetworkDatasetLayersQualifiedNamePaths => this.DataSource.QueryConsolidatedAssociatedNetworkDatasetLayersQualifiedNamePaths(true, 80, true, true);
+        public string ConsolidatedAssociatedNetworkAnalystLayersQualifiedNamePaths => this.DataSource.QueryConsolidatedAssociatedNetworkAnalystLayersQualifiedNamePaths(true, 80, true, true);
 
         private string FullPrimaryActiveItemInfo { get; set; }
 

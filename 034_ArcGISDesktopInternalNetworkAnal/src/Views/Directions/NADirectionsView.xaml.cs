@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.Direction
       if (e.Selection == null) return;
       // Unlike the print handlers, this assumes the DataContext is an NADirectionsViewModel.
       var nav = this.DataContext as NADirectionsViewModel;
-      nav.CurrentSelection = e.Selection;
+      nav.CurrentSelection = e.Selection.ToDictionary();
       nav.UpdateCurrentRouteItem(false);
     }
 

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
   ///   </DataGrid.Resources>
   /// </summary>
   /// <remarks>https://www.wpftutorial.net/DataGridTemplateColumns.html</remarks>
-  internal class BindingProxy : Freezable
+  public class BindingProxy : Freezable
   {
     #region Overrides of Freezable
 

@@ -6,7 +6,7 @@ using System.Diagnostics;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView
 {
-  public class DataGridBehavior
+  public partial class DataGridBehavior
   {
     #region markers
 

@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// <summary>
     /// The layer whose renderer the page edits.
     /// </summary>
-    public Layer SelectedLayer { get; }
+    public Layer SelectedLayer { get; set; }
 
     /// <summary>
     /// The renderer of the layer the page edits (the layer's own, its clusters', ...).
