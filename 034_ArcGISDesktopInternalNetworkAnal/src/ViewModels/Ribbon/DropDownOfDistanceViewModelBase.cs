@@ -594,25 +594,25 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             switch (units)
             {
                 case esriUnits.esriInches: { return UnitTypeCode.Inch_US; }
-                case esriUnits.esriPoints: { return UnitTypeCode.Point; }
-                case esriUnits.esriFeet: { return UnitTypeCode.Foot_US; }
+                case esriUnits.esriPoints: { return UnitTypeCode.Points; }
+                case esriUnits.esriFeet: { return UnitTypeCode.FeetUS; }
                 case esriUnits.esriYards: { return UnitTypeCode.Yard; }
                 case esriUnits.esriMiles: { return UnitTypeCode.Mile_US; }
-                case esriUnits.esriNauticalMiles: { return UnitTypeCode.NauticalMile_US; }
-                case esriUnits.esriMillimeters: { return UnitTypeCode.Millimeter; }
+                case esriUnits.esriNauticalMiles: { return UnitTypeCode.Nautical_Mile_US; }
+                case esriUnits.esriMillimeters: { return UnitTypeCode.Millimeters; }
                 case esriUnits.esriCentimeters: { return UnitTypeCode.Centimeter; }
                 case esriUnits.esriMeters: { return UnitTypeCode.Meter; }
                 case esriUnits.esriKilometers: { return UnitTypeCode.Kilometer; }
                 case esriUnits.esriDecimalDegrees: { return UnitTypeCode.DecimalDegree; }
-                case esriUnits.esriDecimeters: { return UnitTypeCode.Decimeter; }
+                case esriUnits.esriDecimeters: { return UnitTypeCode.Decimeters; }
                 case esriUnits.esriIntInches: { return UnitTypeCode.Inch; }
                 case esriUnits.esriIntFeet: { return UnitTypeCode.Foot; }
-                case esriUnits.esriIntYards: { return UnitTypeCode.Yard_International; }
+                case esriUnits.esriIntYards: { return UnitTypeCode.InternationalYard; }
                 case esriUnits.esriIntMiles: { return UnitTypeCode.Mile; }
-                case esriUnits.esriIntNauticalMiles: { return UnitTypeCode.NauticalMile; }
-                case esriUnits.esriUnknownUnits: { return UnitTypeCode.Unknown; }
-                // Values not listed here, including raw casts, map to Unknown.
-                default: { return UnitTypeCode.Unknown; }
+                case esriUnits.esriIntNauticalMiles: { return UnitTypeCode.NauticalMiles; }
+                case esriUnits.esriUnknownUnits: { return default; }
+                // Values not listed here, including raw casts, map to 0, which names no unit.
+                default: { return default; }
             } //switch
         }
 

@@ -1,4 +1,5 @@
 
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Mapping.NA;
 using System;
@@ -97,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
 
             // The item list depends on the solve type, so it is rebuilt before the selection is
             // restored from the new properties.
-            if (e.PropertyName == NetworkAnalysisTransportationModule.AnalysisContext.GetPropertyName(() => NetworkAnalysisTransportationModule.AnalysisContext.NAGenericProperties))
+            if (e.PropertyName == nameof(AnalysisContext.NAGenericProperties))
             {
                 Refill();
                 RefreshProperties();

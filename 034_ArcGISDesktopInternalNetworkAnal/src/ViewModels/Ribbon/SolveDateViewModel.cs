@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
@@ -99,7 +100,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 return;
             }
 
-            if (e.PropertyName == NetworkAnalysisTransportationModule.AnalysisContext.GetPropertyName(() => NetworkAnalysisTransportationModule.AnalysisContext.NAGenericProperties))
+            if (e.PropertyName == nameof(AnalysisContext.NAGenericProperties))
             {
                 Refresh();
             }

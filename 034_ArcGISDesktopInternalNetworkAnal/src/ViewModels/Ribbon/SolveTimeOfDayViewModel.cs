@@ -1,6 +1,7 @@
 
 using System;
 using System.ComponentModel;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources;
@@ -82,7 +83,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             }
 
             // Only refresh if properties have potentially changed
-            if (e.PropertyName == NetworkAnalysisTransportationModule.AnalysisContext.GetPropertyName(() => NetworkAnalysisTransportationModule.AnalysisContext.NAGenericProperties))
+            if (e.PropertyName == nameof(AnalysisContext.NAGenericProperties))
             {
                 Refresh();
             }
