@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             }
 
             return NetworkAnalysisTransportationModule.MappingInternal
-                .ShowLayerProperties(activeLayers, propertyTabIDsToActivate: null, proppageID, showHelp: true);
+                .ShowLayerProperties(activeLayers, null, proppageID, true);
         }
     }
 }

@@ -181,7 +181,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
       var naStageType = NetworkAnalysisTransportationModule.NATaskGroupContext.GroupStageType;
       // The button is disabled in any other stage, so a new solve cannot start while one is
       // running.
-      Enabled = ((naStageType == NAStageType.Stopped) || (naStageType == NAStageType.Finished));
+      Enabled = ((naStageType == NAStageType.None) || (naStageType == NAStageType.Finished));
     }
 
     private static string RunAnalysisCategoryTypeBaseImageResourceKey(bool usesAGOL, bool usesPortal)
