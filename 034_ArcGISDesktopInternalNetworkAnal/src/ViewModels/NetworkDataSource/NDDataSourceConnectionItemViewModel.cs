@@ -68,10 +68,9 @@ public sealed class NDDataSourceConnectionItemViewModel : PropertyChangedBase
 				case NDDataSourceType.Enterprise:
 					levelInPrivatePortal = 1;
 					break;
-				// An unlisted category type falls through to the Automatic level 2 and is never
+				// An unlisted category type falls through to the automatic level 2 and is never
 				// rejected.
 				default:
-				case NDDataSourceType.Automatic:
 					levelInPrivatePortal = 2;
 					break;
 			}

@@ -166,7 +166,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                     _solverPropertyType = NAPropertyType.FloatingDayType;
                     break;
             }
-            var dateTimeStr = NAEnumConverter.GetArriveDepartDateString(genericProperties);
+            var dateTimeStr = NAEnumConverter.GetSolveDateString(genericProperties);
             // Cleared before Text is set, so the next commit is not skipped as a duplicate of the
             // refreshed text.
             _enteredText = string.Empty;
