@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
       // Adjusts the punctuation for right-to-left text without adding isolate marks.
       return StringUtility.AdornBidirectionalPunctuation(
-        result, adornWithIsolateMarks: false);
+        result, false);
     }
 
     public object ConvertBack(object value, Type targetType, 

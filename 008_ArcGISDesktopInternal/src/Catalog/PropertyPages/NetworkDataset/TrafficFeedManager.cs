@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset {
 					}
 				}
 				var  authorizationPortalArray = await ItemInfoHelper.GetNDTrafficFeedGPServiceAuthorizationPortalsAsync (usedPortalUrl, usedTaskName, hintTaskName);
-				PostInitializeFeedProps (authorizationPortalArray, trafficFeedAuthorizedByCredentialsFeedUrl, trafficFeedAuthorizedByCredentialsErrorMessage);
+				PostInitializeFeedProps (authorizationPortalArray?.Select (interop => NDStructFactory.NDTrafficFeedGPServiceAuthorizationPortalFactory (interop)).ToArray () ?? [], trafficFeedAuthorizedByCredentialsFeedUrl, trafficFeedAuthorizedByCredentialsErrorMessage);
 			} catch (Exception ex) {
 				ExceptionLogger.Log (ex);
 			}
