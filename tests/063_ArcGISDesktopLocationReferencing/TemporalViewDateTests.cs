@@ -1,6 +1,6 @@
 using System;
 using ArcGIS.Core.Data;
-using ArcGIS.Desktop.Internal.Indoors;
+using DBMSType = ArcGIS.Desktop.Internal.Indoors.DBMSType;
 using ArcGIS.Desktop.LocationReferencing;
 using Xunit;
 
