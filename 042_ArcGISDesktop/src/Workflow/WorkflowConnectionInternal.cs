@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.Workflow
 
 		private void UpdateExecutionStatus(object sender, JobExecutionStatusChangedEventArgs e)
 		{
-			if (e.ExecutionStatus == JobsManager.ExecutionStatus.None)
+			if (e.ExecutionStatus == ArcGIS.Desktop.Workflow.Models.JobModels.ExecutionStatus.None)
 				ExecutingJobs.Remove(e.JobID);
 			else
 				ExecutingJobs[e.JobID] = e.StepID;

@@ -104,7 +104,7 @@ namespace ServiceContracts.NativeWrappers
             // The using block disposes the progressor source as soon as the task is handed back,
             // which may be before the queued work has run. This source is also never passed to
             // QueuedTask.Run.
-            using (var progressSource = new ProgressorSource(Properties.Resources.CreatingJob, false))
+            using (var progressSource = new ProgressorSource(ArcGIS.Desktop.Internal.Workflow.Properties.Resources.CreatingJob, false))
             {
                 return QueuedTask.Run(() =>
                 {
@@ -132,7 +132,7 @@ namespace ServiceContracts.NativeWrappers
         /// </summary>
         public Task<string[]> CloseJobs(string[] jobIDs)
         {
-            using (var progressSource = new ProgressorSource(Properties.Resources.CloseJobs, true))
+            using (var progressSource = new ProgressorSource(ArcGIS.Desktop.Internal.Workflow.Properties.Resources.CloseJobs, true))
             {
                 return QueuedTask.Run(() =>
                 {
@@ -143,7 +143,7 @@ namespace ServiceContracts.NativeWrappers
 
         public Task<string[]> ReopenJobs(string[] jobIDs)
         {
-            using (var progressSource = new ProgressorSource(Properties.Resources.ReopenClosedJobs, true))
+            using (var progressSource = new ProgressorSource(ArcGIS.Desktop.Internal.Workflow.Properties.Resources.ReopenClosedJobs, true))
             {
                 return QueuedTask.Run(() =>
                 {
@@ -168,7 +168,7 @@ namespace ServiceContracts.NativeWrappers
         /// </summary>
         public Task<string> CreateJob(string jobTypeID)
         {
-            using (var progressSource = new ProgressorSource(Properties.Resources.CreatingJob, false))
+            using (var progressSource = new ProgressorSource(ArcGIS.Desktop.Internal.Workflow.Properties.Resources.CreatingJob, false))
             {
                 return QueuedTask.Run(() =>
                 {
@@ -197,7 +197,7 @@ namespace ServiceContracts.NativeWrappers
         public Task<string[]> CreateJobsWithLOI(string jobTypeID, int projectID, int mapID, bool merge,
             double bufferDistance, esriUnits bufferUnits)
         {
-            using (ProgressorSource progressSource = new ProgressorSource(Properties.Resources.CreatingJob, false))
+            using (ProgressorSource progressSource = new ProgressorSource(ArcGIS.Desktop.Internal.Workflow.Properties.Resources.CreatingJob, false))
             {
                 return QueuedTask.Run(() =>
                 {
@@ -413,7 +413,7 @@ namespace ServiceContracts.NativeWrappers
                 catch (COMException e)
                 {
                     if (e.ErrorCode == WorkflowErrorCodes.E_JTXCORE_ERR_JOB_NOT_FOUND)
-                        throw new WorkflowExecutionJobNotFoundException(Properties.Resources.JobNotFound, e);
+                        throw new WorkflowExecutionJobNotFoundException(ArcGIS.Desktop.Internal.Workflow.Properties.Resources.JobNotFound, e);
                     throw;
                 }
             }, TaskCreationOptions.None);

@@ -1869,7 +1869,7 @@ namespace ArcGIS.Desktop.Workflow.Models
 					await
 						Geoprocessing.ExecuteToolAsync(gdbTask.GPTool, new[] {workspacePath, fgdbFileName},
 							environments: null, cancelToken: gdbTask.CancelToken,
-							updateCallback: gdbTask.ToolExecuteEventHandler,
+							callback: gdbTask.ToolExecuteEventHandler,
 							flags: GPExecuteToolFlags.GPThread | GPExecuteToolFlags.RefreshProjectItems);
 
 					// The tool can fail without throwing. When it logged no message, a generic one

@@ -302,7 +302,7 @@ namespace ArcGIS.Desktop.Workflow.Models
     /// </summary>
     private void OpenGPTool(string strWMXDBTool, string[] toolArgs, string newSDEFile, string path)
     {
-      var ret = Geoprocessing.OpenToolDialog(strWMXDBTool, toolArgs, null, true, (status, obj) => 
+      Geoprocessing.OpenToolDialog(strWMXDBTool, toolArgs, null, true, (status, obj) => 
       {
         if (status == "OnEndExecute")
         {

@@ -976,15 +976,15 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
     /// </summary>
     private void HandleResult(string stepID, WorkflowExecutionResult result)
     {
-      if (result.SplitExecutionMode == jobSplitExecutionMode.Auto)
+      if (result.SplitExecutionMode == ServiceContracts.jobSplitExecutionMode.Auto)
       {
         JobsManager.OnJobExecutionStatusChanged(this, ID, stepID, ExecutionStatus.WaitingForResponse, false);
       }
-      else if (result.SplitExecutionMode == jobSplitExecutionMode.AutoNoPause)
+      else if (result.SplitExecutionMode == ServiceContracts.jobSplitExecutionMode.AutoNoPause)
       {
         JobsManager.OnJobExecutionStatusChanged(this, ID, stepID, ExecutionStatus.WaitingForResponse, true);
       }
-      else if (result.SplitExecutionMode == jobSplitExecutionMode.None)
+      else if (result.SplitExecutionMode == ServiceContracts.jobSplitExecutionMode.NotSupported)
       {
         JobsManager.OnJobExecutionStatusChanged(this, ID, stepID, ExecutionStatus.Stopped, false);
         FrameworkApplication.State.Deactivate("esri_workflow_jobExecutingState");
