@@ -8,6 +8,7 @@ using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using Properties = ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using System;
+using SystemUtilities = ArcGIS.Desktop.Workflow.Utilities.SystemUtilities;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Threading.Tasks;

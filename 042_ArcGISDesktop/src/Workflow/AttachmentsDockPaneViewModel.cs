@@ -1,4 +1,5 @@
 using System;
+using SystemUtilities = ArcGIS.Desktop.Workflow.Utilities.SystemUtilities;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;

@@ -1790,7 +1790,7 @@ namespace ArcGIS.Desktop.Workflow
             // The XSL calls helper functions through this namespace, so it must match the prefix
             // declared in the stylesheet resource.
             argsList.AddExtensionObject(@"http://ESRI.ElraVo.JTX",
-              Activator.CreateInstance(typeof(XsltHelper)));
+              Activator.CreateInstance(typeof(ArcGIS.Desktop.Internal.Workflow.WorkflowPane.XsltHelper)));
 
             // The second argument, false, overwrites an existing file instead of appending to it.
             using (TextWriter writer = new StreamWriter(strFilename, false))

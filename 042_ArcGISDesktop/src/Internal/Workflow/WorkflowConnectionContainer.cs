@@ -73,7 +73,7 @@ namespace ArcGIS.Desktop.Internal.Workflow
         {
             ItemInfoValue iiv = new ItemInfoValue()
             {
-                guid = Guid.NewGuid().ToString(),
+                guid = System.Guid.NewGuid().ToString(),
                 name = name,
                 typeID = "WorkflowConnection",
                 type = "WorkflowConnection",

@@ -31,6 +31,7 @@ using Logger = ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses.Logger;
 using Properties = ArcGIS.Desktop.Internal.Workflow.Properties;
 using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Dialogs.DialogHelper;
 using ConfigurationManager = ArcGIS.Desktop.Workflow.Models.ConfigurationManager;
+using TextUtilities = ArcGIS.Desktop.Internal.Workflow.Utilities.TextUtilities;
 
 namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
 {

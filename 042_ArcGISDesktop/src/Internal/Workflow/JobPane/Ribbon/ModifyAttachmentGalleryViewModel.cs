@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Internal.Workflow.Utilities;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using System;
+using SystemUtilities = ArcGIS.Desktop.Workflow.Utilities.SystemUtilities;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

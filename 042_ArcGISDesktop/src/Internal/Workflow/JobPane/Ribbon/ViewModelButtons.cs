@@ -95,7 +95,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
             manager.JobExecutionStatusChanged += (s, e) =>
             {
                 if (jobView != null && jobView.JobID == e.JobID)
-                    UpdateButtonState(false, null, e.ExecutionStatus != ExecutionStatus.None);
+                    UpdateButtonState(false, null, e.ExecutionStatus != ArcGIS.Desktop.Workflow.Models.JobModels.ExecutionStatus.None);
             };
         }
 
