@@ -27,6 +27,11 @@ namespace ArcGIS.Desktop.Sharing
         [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)]
         public string[] solutionIndexes;
         public AnalyzeResultObjectInfo objectInfo;
+        /// <summary>The name of the layer or table the record is about and of its map, as the results list shows them.</summary>
+        [MarshalAs(UnmanagedType.BStr)]
+        public string strName;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string strMap;
     }
 
     /// <summary>

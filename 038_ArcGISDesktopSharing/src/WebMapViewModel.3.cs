@@ -10,6 +10,7 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Sharing;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Layouts;
