@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 // The legend is loaded on the worker thread first, because indexing LegendGroups
                 // before loading would find nothing to select.
-                if (currentLayer.LegendStatus == LegendStatus.NotLoaded)
+                if (currentLayer.LegendStatus == LegendStatus.Unloaded)
                 {
                     await QueuedTask.Run(() => { currentLayer.LoadLegend(); });
                 }

@@ -548,7 +548,9 @@ namespace ArcGIS.Desktop.Sharing
         esriManagedDataStoreTypeTileCache = 1,
         esriManagedDataStoreTypeSpatiotemporal = 2,
         esriManagedDataStoreTypeGraphStore = 3,
-        esriManagedDataStoreTypeQueueStore = 4
+        esriManagedDataStoreTypeQueueStore = 4,
+        // The server's relational data store (its managed database for hosted data).
+        esriManagedDataStoreTypeRelational = 5
     }
 
     /// <summary>

@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.Sharing
           {
             _videoServiceManifest = result.Item1;
           }
-          else if (serviceSubType == SharingUtilities.ServiceSubTypeImageServiceLERC)
+          else if (serviceSubType == Constants.SubTypeImageServiceLERC)
           {
             _elevationManifest = result.Item1;
           }
@@ -286,7 +286,7 @@ namespace ArcGIS.Desktop.Sharing
         }
         else if (serviceType == eSVCServiceType.ImageServer)
         {
-          if (serviceSubType == SharingUtilities.ServiceSubTypeImageServiceLERC)
+          if (serviceSubType == Constants.SubTypeImageServiceLERC)
           {
             _elevationService = true;
           }
@@ -342,7 +342,7 @@ namespace ArcGIS.Desktop.Sharing
           if (!await GetManifest(serviceType, serviceSubType, GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), tilingSchemeFile))
             return false;
         }
-        else if (serviceType == eSVCServiceType.ImageServer && serviceSubType == SharingUtilities.ServiceSubTypeImageServiceLERC && ElevationService && _elevationManifest == null)
+        else if (serviceType == eSVCServiceType.ImageServer && serviceSubType == Constants.SubTypeImageServiceLERC && ElevationService && _elevationManifest == null)
         {
           if (!await GetManifest(serviceType, serviceSubType, GISClient.esriSVCServerType.esriSVCServerType_FullServer, GetServerConnectionID(), tilingSchemeFile))
             return false;

@@ -246,6 +246,10 @@ namespace GISClient
 		/// <summary>The feature class whose features give the cache's extents (an area of interest).</summary>
 		[XmlElement(Form = XmlSchemaForm.Unqualified)]
 		public string ExtentsSourceFeatureClass { get; set; }
+
+		/// <summary>How the initial cache is built ("0" for an elevation layer's, as the web map's sharing sets it); absent when not set.</summary>
+		[XmlElement(Form = XmlSchemaForm.Unqualified)]
+		public string CacheMethod { get; set; }
 	}
 
 	[Serializable]
