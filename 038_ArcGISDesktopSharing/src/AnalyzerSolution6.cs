@@ -91,7 +91,7 @@ namespace ArcGIS.Desktop.Sharing
             // their spatial reference fixes the tiling scheme the map must match.
             foreach (var lyr in SharingModule.MappingInternal.ActiveMapView.Map.Layers)
             {
-                if (lyr.MapLayerType == MapLayerType.BasemapBackground || lyr.MapLayerType == MapLayerType.BasemapReference)
+                if (lyr.MapLayerType == MapLayerType.BasemapBackground || lyr.MapLayerType == MapLayerType.BasemapTopReference)
                 {
                     var internalLyr = lyr as ArcGIS.Desktop.Internal.Mapping.IInternalLayer;
                     if (internalLyr != null)
