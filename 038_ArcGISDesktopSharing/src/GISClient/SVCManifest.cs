@@ -180,6 +180,11 @@ namespace GISClient
 		[XmlArrayItem("String", Form = XmlSchemaForm.Unqualified)]
 		public string[] Tags { get; set; }
 
+		/// <summary>The portal item's type keywords (a 3D building scene layer's "Building").</summary>
+		[XmlArray(Form = XmlSchemaForm.Unqualified)]
+		[XmlArrayItem("String", Form = XmlSchemaForm.Unqualified)]
+		public string[] TypeKeywords { get; set; }
+
 		[XmlElement(Form = XmlSchemaForm.Unqualified)]
 		public string Url { get; set; }
 
