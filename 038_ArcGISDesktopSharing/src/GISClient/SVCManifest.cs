@@ -180,6 +180,11 @@ namespace GISClient
 		[XmlArrayItem("String", Form = XmlSchemaForm.Unqualified)]
 		public string[] Tags { get; set; }
 
+		/// <summary>The portal item's type keywords (a 3D building scene layer's "Building").</summary>
+		[XmlArray(Form = XmlSchemaForm.Unqualified)]
+		[XmlArrayItem("String", Form = XmlSchemaForm.Unqualified)]
+		public string[] TypeKeywords { get; set; }
+
 		[XmlElement(Form = XmlSchemaForm.Unqualified)]
 		public string Url { get; set; }
 
@@ -246,6 +251,10 @@ namespace GISClient
 		/// <summary>The feature class whose features give the cache's extents (an area of interest).</summary>
 		[XmlElement(Form = XmlSchemaForm.Unqualified)]
 		public string ExtentsSourceFeatureClass { get; set; }
+
+		/// <summary>How the initial cache is built ("0" for an elevation layer's, as the web map's sharing sets it); absent when not set.</summary>
+		[XmlElement(Form = XmlSchemaForm.Unqualified)]
+		public string CacheMethod { get; set; }
 	}
 
 	[Serializable]
