@@ -207,7 +207,7 @@ namespace ArcGIS.Desktop.Charts
         /// Construct the viewmodel for the Chart property pane
         /// </summary>
         /// <param name="activelayer"></param>
-        public ProbabilityPlotViewModel(MapMember activelayer, Chart activechart) : base(queueInitialize: false)
+        public ProbabilityPlotViewModel(MapMember activelayer, Chart activechart) : base(false)
         {
             // special handling for creating the default chart
             if ((activelayer == null) || (activechart == null))

@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Charts
         /// Always enabled. Opens the profile graph help topic.
         /// </summary>
         private RelayCommand _onHelpCmd =
-            new RelayCommand(() => { FrameworkApplication.ShowHelpTopic(LocalResources.Local.ProfileGraphHelpID); }, () => { return true; }, false, false);
+            new RelayCommand(() => { ArcGIS.Desktop.Framework.FrameworkApplication.ShowHelpTopic(LocalResources.Local.ProfileGraphHelpID); }, () => { return true; }, false, false);
 
         public ICommand OnHelpProfileGraph
         {

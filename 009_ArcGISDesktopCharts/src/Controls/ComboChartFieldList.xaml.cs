@@ -15,6 +15,7 @@ using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
+using ExpressionBuilderPopupViewModel = ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder.ExpressionBuilderPopupViewModel;
 using System.Windows.Controls.Primitives;
 using ArcGIS.Core.Data;
 using System.Diagnostics;
@@ -233,7 +234,7 @@ namespace ArcGIS.Desktop.Charts.Controls
                                     true, true, false)
                 {
                     ExpressionReturnType = ExpressionReturnType.Numeric,
-                    ExpressionType = ServiceContracts.ExpressionType.Chart
+                    ExpressionType = ServiceContracts.ExpressionType.Charts
                 };
 
                 var kvm = new ExpressionBuilderPopupViewModel(bevm);
