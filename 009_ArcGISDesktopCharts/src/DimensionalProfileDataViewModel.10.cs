@@ -24,6 +24,7 @@ using ArcGIS.Core.Internal.Data;
 using System.Diagnostics;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Core;
+using static ArcGIS.Desktop.Charts.Controls.ChartTimeBinning;
 
 namespace ArcGIS.Desktop.Charts
 {

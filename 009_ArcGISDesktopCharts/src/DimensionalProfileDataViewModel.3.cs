@@ -23,6 +23,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using Field = ArcGIS.Core.Data.Field;
+using static ArcGIS.Desktop.Charts.Controls.ChartTimeBinning;
 
 namespace ArcGIS.Desktop.Charts
 {

@@ -28,6 +28,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Ink;
+using static ArcGIS.Desktop.Charts.Controls.ChartTimeBinning;
 
 namespace ArcGIS.Desktop.Charts
 {

@@ -31,6 +31,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Core.Data.DDL;
 using ArcGIS.Desktop.Charts.LocalResources;
+using static ArcGIS.Desktop.Charts.Controls.ChartTimeBinning;
 
 namespace ArcGIS.Desktop.Charts
 {

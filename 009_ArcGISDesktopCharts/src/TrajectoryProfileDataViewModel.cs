@@ -23,6 +23,7 @@ using ArcGIS.Desktop.Charts.ViewModels;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Editing.Templates;
+using static ArcGIS.Desktop.Charts.Controls.ChartTimeBinning;
 
 namespace ArcGIS.Desktop.Charts
 {

@@ -38,5 +38,23 @@ namespace Tests.Charts
       Assert.Equal(new[] { "Region" }, chart.Series[0].OrderFields);
       Assert.Equal(new[] { 0 }, chart.Series[0].OrderFieldsSortTypes);
     }
+
+    [Fact]
+    public void TheSortIsReadBackFromTheOrderFieldsItWasWrittenInto()
+    {
+      var chart = TwoSeriesChart();
+
+      ChartUtils.UpdateOrderFields(chart, SortType.enumSortType_XDSC, null, null);
+      Assert.Equal(SortType.enumSortType_XDSC, ChartUtils.GetSortTypeFromCIM(chart));
+
+      ChartUtils.UpdateOrderFields(chart, SortType.enumSortType_YASC, null, null);
+      Assert.Equal(SortType.enumSortType_YASC, ChartUtils.GetSortTypeFromCIM(chart));
+    }
+
+    [Fact]
+    public void AChartWithoutOrderFieldsHasNoKnownSort()
+    {
+      Assert.Equal(SortType.enumSortType_UNKNOWN, ChartUtils.GetSortTypeFromCIM(TwoSeriesChart()));
+    }
   }
 }
