@@ -24,7 +24,6 @@ using System.Windows.Media;
 
 using System.Collections;
 using ArcGIS.Desktop.Internal.Core;
-using ArcGIS.Desktop.Internal.KnowledgeGraph;
 using Range = System.Range;
 using ArcGIS.Desktop.DataSourcesRaster.Properties;
 

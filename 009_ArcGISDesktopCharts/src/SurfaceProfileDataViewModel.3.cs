@@ -26,6 +26,7 @@ using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using System.Drawing;
 using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Charts.ViewModels;
 
 namespace ArcGIS.Desktop.Charts
 {
