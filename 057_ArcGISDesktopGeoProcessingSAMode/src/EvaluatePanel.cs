@@ -1,7 +1,6 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.GeoProcessing.SAModels.LocalResources;
-using ArcGIS.Desktop.GeoProcessing.ToolParameters;
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {
     /// <summary>
