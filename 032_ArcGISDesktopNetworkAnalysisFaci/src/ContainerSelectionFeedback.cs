@@ -89,7 +89,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         /// </summary>
         public void Deactivate()
         {
-            _viewer.EndSelectionState();
+            (_viewer as Desktop.Internal.Mapping.MapViewInternal)?.EndSelectionState();
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         {
             // The empty string is passed as the last argument to the selection state. Pair every
             // Activate with a Deactivate so the viewer does not remain in selection state.
-            _viewer.StartSelectionState(InternalSelectionType.Standard, _selectionType, "");
+            (_viewer as Desktop.Internal.Mapping.MapViewInternal)?.StartSelectionState(InternalSelectionType.Standard, _selectionType, "");
         }
 
         #endregion IViewerFeedback Implementation

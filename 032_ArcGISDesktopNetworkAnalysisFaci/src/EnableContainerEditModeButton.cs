@@ -118,7 +118,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             {
                 // turn on view associations (bounding box = current view)
                 Envelope currentExtent = view.GetExtent();
-                ArcGIS.Core.Internal.CIM.Envelope drawExtent = null;
+                ArcGIS.Core.Internal.CIM.EnvelopeN drawExtent = null;
                 await QueuedTask.Run(() =>
                 {
                     // A ratio of 0.99 shrinks the extent by 1% about its center; a 1000 by 500

@@ -202,12 +202,12 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 			return layerIds.ToArray();
 		}
 
-		internal override Dictionary<int, List<int>> GetFeatureIDs(bool justParentLayer)
+		internal override Dictionary<int, List<long>> GetFeatureIDs(bool justParentLayer)
 		{
-			Dictionary<int, List<int>> lyrFeaturesLookup = new Dictionary<int, List<int>>();
+			Dictionary<int, List<long>> lyrFeaturesLookup = new Dictionary<int, List<long>>();
 			if (IsTerminalFeatureSelected)
 			{
-				lyrFeaturesLookup.Add(_selectedTerminalFeature.layerID, new List<int>(_selectedTerminalFeature.OID));
+				lyrFeaturesLookup.Add(_selectedTerminalFeature.layerID, new List<long> { _selectedTerminalFeature.OID });
 			}
 			return lyrFeaturesLookup;
 		}

@@ -343,7 +343,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       return false;
     }
 
-    internal Task EnableViewAssociationsModeAsync(MapViewInternal mapView, ArcGIS.Core.Internal.CIM.Envelope drawExtent, Progressor progressor)
+    internal Task EnableViewAssociationsModeAsync(MapViewInternal mapView, ArcGIS.Core.Internal.CIM.EnvelopeN drawExtent, Progressor progressor)
     {
       return QueuedTask.Run(() =>
       {
@@ -381,7 +381,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
           // The draw extent is projected into the utility network layer's spatial reference before
           // its bounds are handed to the service.
-          ArcGIS.Core.Geometry.Envelope envelope = drawExtent.ToCoreGeometry<ArcGIS.Core.Geometry.Envelope>();
+          ArcGIS.Core.Geometry.Envelope envelope = CIMGeomertyHelper.ToCoreGeometry<ArcGIS.Core.Geometry.Envelope>(drawExtent);
           ArcGIS.Core.Geometry.SpatialReference layerSR = (unLayer as ArcGIS.Desktop.Mapping.Layer).GetSpatialReference();
           ArcGIS.Core.Geometry.ProjectionTransformation projection = ArcGIS.Core.Geometry.ProjectionTransformation.Create(envelope.SpatialReference, layerSR);
           ArcGIS.Core.Geometry.Envelope viewExtent = ArcGIS.Core.Geometry.GeometryEngine.Instance.ProjectEx(envelope, projection) as ArcGIS.Core.Geometry.Envelope;
@@ -644,7 +644,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             var key = new Tuple<int, string>(mapView.ViewerID, mapView.MapURI);
             if (EnabledAssociationsViews.TryGetValue(key, out associationsViews))
             {
-              ArcGIS.Core.Geometry.Envelope envelope = associationsViews.ViewExtent.ToCoreGeometry<ArcGIS.Core.Geometry.Envelope>();
+              ArcGIS.Core.Geometry.Envelope envelope = CIMGeomertyHelper.ToCoreGeometry<ArcGIS.Core.Geometry.Envelope>(associationsViews.ViewExtent);
 
               // Preview pictures are rendered at 100 by 100 pixels and 96 DPI.
               int width = 100;

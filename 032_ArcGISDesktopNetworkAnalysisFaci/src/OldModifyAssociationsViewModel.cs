@@ -287,15 +287,15 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         /// whether or not its layer has been resolved.
         /// </summary>
         internal override
-            System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>> GetFeatureIDs(
+            System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<long>> GetFeatureIDs(
             bool justParentLayer)
         {
-            Dictionary<int, List<int>> ret = new Dictionary<int, List<int>>();
+            Dictionary<int, List<long>> ret = new Dictionary<int, List<long>>();
             var parent = GetSelectedParent();
 
             if (parent != null)
             {
-                ret.Add(parent.Association().layerID, new List<int> { parent.OID });
+                ret.Add(parent.Association().layerID, new List<long> { parent.OID });
             }
 
             if (justParentLayer == false)
@@ -308,7 +308,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
                     if (!ret.ContainsKey(layerID))
                     {
-                        ret[layerID] = new List<int>();
+                        ret[layerID] = new List<long>();
                     }
 
                     ret[layerID].Add(child.OID);

@@ -171,7 +171,11 @@ namespace ArcGIS.Desktop.Framework.Contracts
     public string ID { get; internal set; }
 
     /// <summary>The view that shows the dock pane, set by the window that hosts it; null until the dock pane is shown.</summary>
-    public System.Windows.DependencyObject Content { get; set; }
+    public System.Windows.DependencyObject Content { get => _content; set { _content = value; OnSetContent(); } }
+    private System.Windows.DependencyObject _content;
+
+    /// <summary>The dock pane's view was set (Content); a dock pane that hooks its view's events overrides it.</summary>
+    protected internal virtual void OnSetContent() { }
 
     /// <summary>The dock pane's shortcut tables whose conditions are true now.</summary>
     internal System.Collections.Generic.IEnumerable<string> ShortcutRecords => FrameworkApplication.ShortcutManager?.GetActiveTableIDs(ID);

@@ -6,5 +6,6 @@ public enum SelectionType
 	ElementSelection,
 	Pick,
 	Rectangle,
-	Rubberband
+	Rubberband,
+	Standard
 }

@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
     /// feature. If that click hit an interactive analysis, its properties open and the analysis
     /// interaction tool becomes current.
     /// </summary>
-    private async void SelectionChanged(MapSelectionChangedEventArgs e)
+    protected virtual async void SelectionChanged(MapSelectionChangedEventArgs e)
     {
       var activeMap = MappingModule.ActiveMapViewInternal;
       if (activeMap == null || e.Map != MappingModule.ActiveMapViewInternal.Map)
