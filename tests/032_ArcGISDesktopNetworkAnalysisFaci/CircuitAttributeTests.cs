@@ -1,0 +1,41 @@
+using System;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.NetworkAnalysis.Facility;
+using Xunit;
+
+namespace Tests.ArcGISDesktopNetworkAnalysisFacility
+{
+  public class CircuitAttributeTests
+  {
+    // A value outside a range domain is dropped and the field keeps its last value.
+    [Fact]
+    public void ARangeFieldKeepsItsValueWhenANewOneIsOutOfRange()
+    {
+      var attribute = CircuitAttribute.CreateRangeCircuitAttribute("Telecom", "Pairs", "Pairs", esriFieldType.esriFieldTypeInteger, 12, 1, 24);
+
+      attribute.Value = 30;
+      Assert.Equal(12, attribute.Value);
+
+      attribute.Value = 24;
+      Assert.Equal(24, attribute.Value);
+    }
+
+    // A date picked outside the range is not taken; one inside becomes the field's value in the
+    // picker's display form.
+    [Fact]
+    public void ADatePickedOutsideTheRangeIsNotTaken()
+    {
+      var attribute = CircuitAttribute.CreateRangeCircuitAttribute("Telecom", "Installed", "Installed", esriFieldType.esriFieldTypeDate,
+        new DateTime(2020, 5, 1), new DateTime(2020, 1, 1), new DateTime(2020, 12, 31));
+      object before = attribute.Value;
+      Assert.NotNull(before);
+
+      attribute.DateTimePickerHelper.Date = new DateTime(2021, 2, 1);
+      Assert.Equal(before, attribute.Value);
+
+      attribute.DateTimePickerHelper.Date = new DateTime(2020, 7, 1);
+      Assert.Equal(attribute.DateTimePickerHelper.DisplayValue, attribute.Value);
+      Assert.NotEqual(before, attribute.Value);
+    }
+  }
+}
