@@ -94,7 +94,7 @@ namespace ArcGIS.Core.CIM
   /// <summary>
   /// Permanent is 0, so an unset cache type is Permanent rather than None.
   /// </summary>
-  public enum DisplayCacheType { Permanent, InSession, None, MaxAge, EphemeralFiles }
+  public enum DisplayCacheType { Permanent, InSession, None, MaxAge, EphemeralFiles, Memory }
 
   public enum DisplayFilterType
   {

@@ -2,7 +2,6 @@ using System;
 using ArcGIS.Desktop.Framework;
 using System.Collections.Concurrent;
 using ArcGIS.Desktop.Mapping;
-using System.Reactive;
 using System.Windows;
 using ServiceContracts;
 using TDL = ArcGIS.Desktop.TerritoryDesign.LocalResources;
@@ -12,7 +11,6 @@ using System.ServiceModel;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Dialogs;
-using WNDS = ArcGIS.Desktop.Mapping.Windows.Domains;
 
 namespace ArcGIS.Desktop.TerritoryDesign
 {

@@ -9,7 +9,6 @@ using esriMapping = ArcGIS.Desktop.Mapping;
 using esriGisCore = ArcGIS.Desktop.Core;
 using esriEditing = ArcGIS.Desktop.Editing;
 using esriInternalCore = ArcGIS.Desktop.Internal.Core;
-using seldaRex = ESRI.ArcGIS.TerritoryDesign;
 using esriSystem = ESRI.ArcGIS.esriSystem;
 using System.Windows.Media;
 using System.Windows.Controls;
@@ -18,6 +17,8 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 
 namespace ArcGIS.Desktop.TerritoryDesign
 {
+    // Inside the namespace: the name seldaRex is also a namespace of the program (085).
+    using seldaRex = ESRI.ArcGIS.TerritoryDesign;
     public sealed class TerritoryDesignModule : Module, ServiceContracts.ITerritoryDesignServiceSync, IDisposable
     {
         private static TerritoryDesignModule _thisModule = null;

@@ -8,6 +8,39 @@ namespace ArcGIS.Desktop.TerritoryDesign
     /// </summary>
     internal class TerritoryDesignModel
     {
+        private TerritoryDesignSolution _activeSolution;
+
+        /// <summary>
+        /// Raised with the new solution when the active solution changes (null when none is active).
+        /// </summary>
+        internal event Action<TerritoryDesignSolution> ActiveSolutionChanged;
+
+        /// <summary>
+        /// The solution the territory design commands work on; setting another one cleans up the
+        /// highlight of the previous one and tells the subscribers.
+        /// </summary>
+        internal TerritoryDesignSolution ActiveSolution
+        {
+            get { return _activeSolution; }
+            set
+            {
+                if (object.ReferenceEquals(_activeSolution, value))
+                    return;
+                _activeSolution?.Cleanup();
+                _activeSolution = value;
+                ActiveSolutionChanged?.Invoke(value);
+            }
+        }
+
+        /// <summary>
+        /// Lets go of the active solution when the module is disposed.
+        /// </summary>
+        internal void Dispose()
+        {
+            _activeSolution?.Cleanup();
+            _activeSolution = null;
+        }
+
         /// <summary>
         /// Runs the action. A failure to reach the solution for want of access rights is told to the
         /// user (TDAccessError); every failure is then passed on to the caller.

@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Events;
-using ArcGIS.Desktop.Events;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
@@ -28,12 +27,13 @@ using ADP = ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.TerritoryDesign.Properties;
 
-using seldaRex = ESRI.ArcGIS.JTXCOMTerritoryDesign;
 using ArcGIS.Desktop.TerritoryDesign.Events;
 
 
 namespace ArcGIS.Desktop.TerritoryDesign
 {
+	// Inside the namespace: the name seldaRex is also a namespace of the program (085).
+	using seldaRex = ESRI.ArcGIS.TerritoryDesign;
 	public class TerritoryDesignSolution
 	{
 		private const string _databaseToken = "DATABASE";
