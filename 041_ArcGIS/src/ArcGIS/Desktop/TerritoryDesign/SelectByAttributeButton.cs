@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts = ArcGIS.Desktop.TerritoryDesign.ServiceContracts;
 
 namespace ArcGIS.Desktop.TerritoryDesign
 {

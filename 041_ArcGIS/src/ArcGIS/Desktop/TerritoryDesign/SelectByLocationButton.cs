@@ -5,7 +5,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Windows;
 using ServiceContracts;
 using TDL = ArcGIS.Desktop.TerritoryDesign.LocalResources;
-using WNDS = ArcGIS.Desktop.Mapping.Windows.Domains;
 
 using System.Collections.Concurrent;
 using System.ServiceModel;
@@ -15,8 +14,6 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Dialogs;
-using ArcGIS.Desktop.TerritoryDesign.D2DMetricsModels;
-using ArcGIS.Desktop.TerritoryDesign.TerritoryTaskList;
 
 namespace ArcGIS.Desktop.TerritoryDesign
 {    
