@@ -6,7 +6,7 @@ using System.Windows.Media;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant
 {
-  internal static class TaskUtil
+  internal static partial class TaskUtil
   {
     internal static Guid NewGuid => Guid.NewGuid();
 
