@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       Vertex = Snapping.GetSnapMode(SnapMode.Vertex);
       Edge = Snapping.GetSnapMode(SnapMode.Edge);
       Intersection = Snapping.GetSnapMode(SnapMode.Intersection);
-      MidPoint = Snapping.GetSnapMode(SnapMode.MidPoint);
+      MidPoint = Snapping.GetSnapMode(SnapMode.Midpoint);
       Tangent = Snapping.GetSnapMode(SnapMode.Tangent);
       Guide = Snapping.GetSnapMode(SnapMode.Guide);
       Element = Snapping.GetSnapMode(SnapMode.Element);
@@ -76,7 +76,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       Snapping.SetSnapMode(SnapMode.Vertex, Vertex);
       Snapping.SetSnapMode(SnapMode.Edge, Edge);
       Snapping.SetSnapMode(SnapMode.Intersection, Intersection);
-      Snapping.SetSnapMode(SnapMode.MidPoint, MidPoint);
+      Snapping.SetSnapMode(SnapMode.Midpoint, MidPoint);
       Snapping.SetSnapMode(SnapMode.Tangent, Tangent);
       Snapping.SetSnapMode(SnapMode.Guide, Guide);
       Snapping.SetSnapMode(SnapMode.Element, Element);

@@ -694,7 +694,9 @@ namespace ArcGIS.Desktop.Mapping
         Edge,
         Midpoint,
         Intersection,
-        Tangent
+        Tangent,
+        Guide,
+        Element
     }
     /// <summary>
     /// The values are distinct powers of two, so they can be combined with |, for example Endpoint
