@@ -33,5 +33,14 @@ namespace AvDLL
         Playing = PLAYBACK_PLAYING,
         Disconnected = PLAYBACK_DISCONNECTED,
         EndOfFile = PLAYBACK_EOM,
+        /// <summary>
+        /// Playing, in either direction: this player's state tells no direction, so both are PLAYING.
+        /// </summary>
+        Forward = PLAYBACK_PLAYING,
+        Reverse = PLAYBACK_PLAYING,
+        /// <summary>
+        /// A stop that the other version reports apart from Stopped; this player's native state never sets it.
+        /// </summary>
+        Stop = 0x80,
     }
 }

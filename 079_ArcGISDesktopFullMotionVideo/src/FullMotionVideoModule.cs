@@ -751,9 +751,9 @@ namespace ArcGIS.Desktop.FullMotionVideo
 		{
 			if (args?.Project?.GetInternal() is IInternalProject project)
 			{
-				// Settings are loaded here only for the New open mode. Initialize loads them for a
+				// Settings are loaded here only for a newly created project. Initialize loads them for a
 				// project that is already open.
-				if (args.ProjectOpenMode == ProjectOpenMode.New)
+				if (args.ProjectOpenMode is ProjectOpenMode.CreateBlank or ProjectOpenMode.CreateFromTemplate)
 				{
 					await LoadModuleSettings(project);
 				}

@@ -250,7 +250,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
                 if (!await Video.InitializeAsync(_cimView))
                     throw new InvalidOperationException("The video has not been properly created");
 
-                Impersonate(ArcGIS.Desktop.Mapping.Constants.MapPaneTypeId);
+                Impersonate("esri_mapping_mapPane");
 
                 // Backup to find a map view on this video's map
                 if (String.IsNullOrEmpty(MapURI) && Video.AssociatedMap.URI is string uri)
@@ -709,7 +709,7 @@ namespace ArcGIS.Desktop.FullMotionVideo
 
         private Task<Transform> CalcuNorthArrowTransform(double frameWidth, double frameHeight)
         {
-            return BackgroundTask.Run(() =>
+            return BackgroundTask.Run<Transform>(() =>
             {
                 // The arrow is scaled to 10% of the shorter view side. The point table spans
                 // -0.5..0.5, so the arrow's full extent equals this size.

@@ -18,6 +18,7 @@ namespace ArcGIS.Core.CIM
 		private const string _xml_element_ViewableObjectPath = "ViewableObjectPath";
 		private const string _xml_element_ViewType = "ViewType";
 		private const string _xml_element_InstanceID = "InstanceID";
+		private const string _xml_element_ViewXML = "ViewXML";
 		#endregion XML
 
 		#region JSON
@@ -28,11 +29,13 @@ namespace ArcGIS.Core.CIM
 		private const string _json_property_viewableObjectPath = "viewableObjectPath";
 		private const string _json_property_viewType = "viewType";
 		private const string _json_property_instanceID = "instanceID";
+		private const string _json_property_viewXML = "viewXML";
 		#endregion JSON
 
 		private string _viewableObjectPath;
     private string _viewType;
     private int _instanceID;
+    private string _viewXML;
 
     /// <summary>
     /// Get and set the ViewableObject path.
@@ -74,6 +77,16 @@ namespace ArcGIS.Core.CIM
 
     }
 
+    /// <summary>
+    /// Get or set the XML (or other text) that a view keeps to restore itself.
+    /// </summary>
+    /// <remarks>It is kept in the XML and JSON forms only: the binary layout stays path, type, instance ID.</remarks>
+    public string ViewXML
+    {
+      get { return _viewXML; }
+      set { _viewXML = value; RaisePropertyChanged(_xml_element_ViewXML); }
+    }
+
     #region XML Serialization 
     /// <summary>
     /// Read an XML element.
@@ -105,6 +118,11 @@ namespace ArcGIS.Core.CIM
           _instanceID = reader.ReadBasicElement<int>();
           return true;
         }
+        if (reader.Name == _xml_element_ViewXML)
+        {
+          _viewXML = reader.ReadBasicElement<string>();
+          return true;
+        }
         // Returning false leaves the element unhandled, so the caller decides what happens to
         // names this class does not know.
         return false;
@@ -123,6 +141,7 @@ namespace ArcGIS.Core.CIM
       writer.WriteElement(_xml_element_ViewableObjectPath, _viewableObjectPath, false);
       writer.WriteElement(_xml_element_ViewType, _viewType, false);
       writer.WriteElement(_xml_element_InstanceID, _instanceID, false);
+      writer.WriteElement(_xml_element_ViewXML, _viewXML, false);
     }
     #endregion XML Serialization
 
@@ -141,6 +160,7 @@ namespace ArcGIS.Core.CIM
       // The 0 passed here is the default for the instance ID, so the settings can decide whether a
       // zero value is written at all.
       jObject.AddValueProperty(_json_property_instanceID, _instanceID, 0, settings);
+      jObject.AddValueProperty(_json_property_viewXML, _viewXML, true);
     }
 
     /// <summary>
@@ -157,6 +177,7 @@ namespace ArcGIS.Core.CIM
       jObject.TrySetSimpleMember(_json_property_viewableObjectPath, ref _viewableObjectPath);
       jObject.TrySetSimpleMember(_json_property_viewType, ref _viewType);
       jObject.TrySetSimpleMember(_json_property_instanceID, ref _instanceID);
+      jObject.TrySetSimpleMember(_json_property_viewXML, ref _viewXML);
     }
     #endregion JSON Serialization
 

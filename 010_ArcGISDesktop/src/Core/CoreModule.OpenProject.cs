@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.Core
         project.SetReadOnly(true);
       else if (result.status == OpenProjectStatus.Autorepaired)
         project.SetDirty(true);
-      await AnnounceOpenedAsync(project, path, !isPortalProject);
+      await AnnounceOpenedAsync(project, path, !isPortalProject, ProjectOpenMode.OpenExisting);
       return project;
     }
 
@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Core
       await SubstantiateProjectDefaultsAsync(project, true, false, isUntitled);
       if (!isUntitled)
         await project.InternalSaveAsync(true, PortalProjectSyncType.Push);
-      await AnnounceOpenedAsync(project, path, !isUntitled);
+      await AnnounceOpenedAsync(project, path, !isUntitled, ProjectOpenMode.CreateFromTemplate);
       return project;
     }
 
@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.Core
     }
 
     /// <summary>The window shows the project; a saved one goes to the recent projects; the opened events are raised.</summary>
-    private async Task AnnounceOpenedAsync(Project project, string path, bool addToRecent)
+    private async Task AnnounceOpenedAsync(Project project, string path, bool addToRecent, ProjectOpenMode openMode)
     {
       project.UpdateAppTitle();
       FrameworkApplication.CloseBackstage();
@@ -144,7 +144,7 @@ namespace ArcGIS.Desktop.Core
         await AddRecentProject(project, 0);
         AddToJumpListRecentDocs(path);
       }
-      var args = new ProjectEventArgs(project);
+      var args = new ProjectEventArgs(project) { ProjectOpenMode = openMode };
       await ProjectOpenedAsyncEvent.PublishAsync(args);
       ProjectOpenedEvent.Publish(args);
       await StartAutoStartModulesAsync(project);

@@ -47,6 +47,12 @@ namespace ArcGIS.Desktop.Framework
     {
     }
 
+    /// <summary>A command whose action returns the task it starts; the task is not waited for.</summary>
+    public RelayCommand(Func<Task> execute, bool useCommandManager, bool acceptsMouseInvokeOnly = false)
+      : this(execute, null, useCommandManager, acceptsMouseInvokeOnly)
+    {
+    }
+
     public RelayCommand(Action<object> execute, Func<bool> canExecute, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false)
       : this(execute, canExecute == null ? null : new Func<object, bool>(_ => canExecute()), useCommandManager, acceptsMouseInvokeOnly)
     {

@@ -11,9 +11,9 @@ namespace ArcGIS.Desktop.Mapping
       End = end;
     }
 
-    public DateTime Start { get; }
+    public DateTime Start { get; set; }
 
-    public DateTime End { get; }
+    public DateTime End { get; set; }
 
     /// <summary>
     /// The date moved by the length of time: calendar units (months, years, decades, centuries)

@@ -422,7 +422,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Graphics
 				// geometry is written in WGS84, and any failure returns an empty string.
 				return (useVideoGeometry ?
 							_videoGeometry :
-							((sr == null) ? _mapGeometry : GeometryEngine.Instance.Project(_mapGeometry, sr))).ToXML();
+							((sr == null) ? _mapGeometry : GeometryEngine.Instance.Project(_mapGeometry, sr))).ToXml();
 			}
 			catch
 			{

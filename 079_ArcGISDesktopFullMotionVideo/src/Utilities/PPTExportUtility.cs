@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Utilities
 				{
 					// Reuses a running PowerPoint only when it reports itself active; any failure
 					// to attach falls through to starting a new instance.
-					if (Marshal.GetActiveObject("PowerPoint.Application") is Microsoft.Office.Interop.PowerPoint.Application rValue)
+					if (ComMarshal.GetActiveObject("PowerPoint.Application") is Microsoft.Office.Interop.PowerPoint.Application rValue)
 					{
 						if (rValue.Active != MsoTriState.msoFalse)
 							return rValue;

@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
 			{
 				var service = FullMotionVideoModule.Current.FMVService;
 				// A null geometry or time is passed as null, so that criterion is left unset.
-				service.BeginVideoSearch(inputFiles.ToArray(), PropertyPages.Options.Utilities.GetVideoSearchGDB(), Geometry?.ToXML(), StartTime?.ToString(DateTimeFormat), EndTime?.ToString(DateTimeFormat));
+				service.BeginVideoSearch(inputFiles.ToArray(), PropertyPages.Options.Utilities.GetVideoSearchGDB(), Geometry?.ToXml(), StartTime?.ToString(DateTimeFormat), EndTime?.ToString(DateTimeFormat));
 			});
 		}
 

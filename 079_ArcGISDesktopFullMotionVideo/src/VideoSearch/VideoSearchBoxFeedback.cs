@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.VideoSearch
 
 		public void Activate()
 		{
-			_viewer.StartSelectionState(SelectionType.Rubberband, ArcGIS.Desktop.Mapping.SketchGeometryType.Rectangle);
+			_viewer.StartSelectionState(SelectionType.Rubberband, ArcGIS.Desktop.Mapping.SketchGeometryType.Rectangle, "");
 		}
 	}
 }

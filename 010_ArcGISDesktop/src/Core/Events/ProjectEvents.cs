@@ -35,6 +35,9 @@ namespace ArcGIS.Desktop.Core.Events
 
     /// <summary>False when handlers must not change the project while it is saved.</summary>
     public bool AllowProjectModification { get; internal set; } = true;
+
+    /// <summary>How the opened project came to be: opened from its file or newly created.</summary>
+    public ProjectOpenMode ProjectOpenMode { get; internal set; }
   }
 
   /// <summary>The arguments of ProjectClosingEvent; a handler sets Cancel to keep the project open.</summary>

@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     #region Edit sketches
 
     /// <summary>Starts an edit sketch in screen coordinates; returns its id (-1 without a viewer).</summary>
-    public int StartEditSketchScreen(SketchGeometryType geometryType) => _viewer?.StartEditSketchScreen(geometryType) ?? -1;
+    public int StartEditSketchScreen(SketchGeometryType geometryType) => _viewer?.StartEditSketchScreen(RecordEditSketchType(geometryType)) ?? -1;
 
     /// <summary>Removes the edit sketch.</summary>
     public void ClearEditSketch() => _viewer?.ClearEditSketch();
@@ -349,10 +349,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public void ClientToWorld(int x, int y, ref double worldX, ref double worldY) => _viewer?.ClientToWorld(x, y, ref worldX, ref worldY);
 
     /// <summary>Starts an edit sketch drawn with the symbol; returns its id (-1 without a viewer).</summary>
-    public int StartEditSketch(SketchGeometryType geometryType, string symbolXml) => _viewer?.StartEditSketch(geometryType, symbolXml) ?? -1;
+    public int StartEditSketch(SketchGeometryType geometryType, string symbolXml) => _viewer?.StartEditSketch(RecordEditSketchType(geometryType), symbolXml) ?? -1;
 
     /// <summary>Starts an edit sketch of a graphic drawn with the symbol; returns its id (-1 without a viewer).</summary>
-    public int StartGraphicsEditSketch(SketchGeometryType geometryType, string symbolXml) => _viewer?.StartGraphicsEditSketch(geometryType, symbolXml) ?? -1;
+    public int StartGraphicsEditSketch(SketchGeometryType geometryType, string symbolXml) => _viewer?.StartGraphicsEditSketch(RecordEditSketchType(geometryType), symbolXml) ?? -1;
 
     /// <summary>Completes the edit sketch.</summary>
     public void FinishEditSketch() => _viewer?.FinishEditSketch();
@@ -669,7 +669,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     #region Extent
 
-    /// <summary>The extent the view shows, as an envelope in the viewer's units (null before the viewer exists).</summary>
+    /// <summary>The extent the view shows, as an envelope in the viewer's units (null before the viewer exists); set, the view shows the envelope.</summary>
     public ArcGIS.Core.Internal.CIM.Geometry Extent
     {
       get
@@ -680,6 +680,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         _viewer.GetExtent(ref xMin, ref yMin, ref xMax, ref yMax);
         return new EnvelopeN { XMin = xMin, YMin = yMin, XMax = xMax, YMax = yMax };
       }
+      set => ZoomTo(value as EnvelopeN);
     }
 
     /// <summary>Makes the view show the envelope.</summary>

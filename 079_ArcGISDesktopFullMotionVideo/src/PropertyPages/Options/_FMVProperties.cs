@@ -322,7 +322,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.PropertyPages.Options
 
     private static FMVWorkspaceItem FindFMVWorkspaceItem(string key)
     {
-      var container = ItemCacheFactory.Current.GetProjectItemContainer(FMVWorkspaceType) as FMVWorkspaceItemContainer;
+      var container = (Project.Current?.GetInternal() as IInternalProject)?.GetProjectItemContainer(FMVWorkspaceType) as FMVWorkspaceItemContainer;
       if (container != null)
       {
         var item = container[key];

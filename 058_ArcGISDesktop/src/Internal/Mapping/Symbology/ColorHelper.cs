@@ -9,7 +9,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
   /// <summary>Describes and draws CIM colors for the color controls.</summary>
-  internal static class ColorHelper
+  internal static partial class ColorHelper
   {
     /// <summary>The color's model and values ("RGB: 255, 0, 0"), with its transparency on a second line when asked.</summary>
     public static string ColorDescription(CIMColor color, bool withTransparency)

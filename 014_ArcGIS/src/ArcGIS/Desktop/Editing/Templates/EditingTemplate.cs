@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Editing.Templates
   /// A template of a map member's new rows: its CIM definition (name, description, tags, default
   /// values) and the tool that creates with it. The current template is the template manager's.
   /// </summary>
-  public abstract class EditingTemplate
+  public abstract partial class EditingTemplate
   {
     private readonly CIMEditingTemplate _definition;
     private Inspector _inspector;
