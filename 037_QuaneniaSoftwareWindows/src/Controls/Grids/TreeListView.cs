@@ -26,6 +26,18 @@ namespace QuaneniaSoftware.Windows.Controls.Grids
 
 		/// <summary>Gets the columns.</summary>
 		public ObservableCollection<TreeListViewColumn> Columns { get; } = new ObservableCollection<TreeListViewColumn>();
+
+		/// <summary>Gets the selected items: the selected item, or none.</summary>
+		public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
+
+		/// <inheritdoc/>
+		protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+		{
+			base.OnSelectedItemChanged(e);
+			SelectedItems.Clear();
+			if (e.NewValue != null)
+				SelectedItems.Add(e.NewValue);
+		}
 	}
 
 	/// <summary>A column of a <see cref="TreeListView"/>.</summary>

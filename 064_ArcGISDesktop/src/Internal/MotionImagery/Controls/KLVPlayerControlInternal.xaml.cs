@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.MotionImagery;
+using ArcGIS.Desktop.Internal.MotionImagery.MetadataViewer;
 using System;
 using System.Linq;
 using System.Text;
