@@ -9,7 +9,7 @@ using esriMapping = ArcGIS.Desktop.Mapping;
 using esriGisCore = ArcGIS.Desktop.Core;
 using esriEditing = ArcGIS.Desktop.Editing;
 using esriInternalCore = ArcGIS.Desktop.Internal.Core;
-using esriSystem = ESRI.ArcGIS.esriSystem;
+using esriSystem = braroZo;
 using System.Windows.Media;
 using System.Windows.Controls;
 
