@@ -15,6 +15,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     }
 
     /// <summary>
+    /// Item collection state of a source settings sub-page.
+    /// </summary>
+    public interface ISourceSettingsSubPageOfItemCollectionSupport : ISubPageOfItemCollectionSupport
+    {
+    }
+
+    /// <summary>
     /// Adds create, duplicate, delete, default and rename commands for travel attribute lists;
     /// check each Can property before the matching call.
     /// </summary>

@@ -33,6 +33,58 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	}
 
 	/// <summary>
+	/// Tells that the auxiliary usages of the network dataset (directions, traffic...) changed.
+	/// </summary>
+	public sealed class ChangedAuxiliaryUsageTypesFlagEventArgs : EventArgs
+	{
+		public ChangedAuxiliaryUsageTypesFlagEventArgs(AuxiliaryUsageTypesFlag oldValue, AuxiliaryUsageTypesFlag newValue)
+		{
+			OldValue = oldValue;
+			NewValue = newValue;
+		}
+
+		public AuxiliaryUsageTypesFlag OldValue { get; }
+
+		public AuxiliaryUsageTypesFlag NewValue { get; }
+	}
+
+	public sealed class ChangedAuxiliaryUsageTypesFlagEventPublisher
+	{
+		public event EventHandler<ChangedAuxiliaryUsageTypesFlagEventArgs> EventHandler;
+
+		/// <summary>
+		/// Stores the new flag in the shared schema properties and raises the event; nothing
+		/// happens when the flag is unchanged.
+		/// </summary>
+		public void Notify(AuxiliaryUsageTypesFlag oldValue, AuxiliaryUsageTypesFlag newValue)
+		{
+			if (oldValue == newValue)
+				return;
+			var props = NetworkDatasetSchemaPropertiesUpdateManager.NetworkDatasetSchemaProps;
+			if (props != null)
+				props.AuxiliaryUsageTypesFlag = newValue;
+			this.EventHandler?.Invoke(this, new ChangedAuxiliaryUsageTypesFlagEventArgs(oldValue, newValue));
+		}
+	}
+
+	/// <summary>
+	/// Tells that the field mappings of the network sources (directions, elevation fields) changed.
+	/// </summary>
+	public sealed class ChangedMappingsPropertiesEventArgs : EventArgs
+	{
+	}
+
+	public sealed class ChangedMappingsPropertiesEventPublisher
+	{
+		public event EventHandler<ChangedMappingsPropertiesEventArgs> EventHandler;
+
+		public void Notify()
+		{
+			this.EventHandler?.Invoke(this, new ChangedMappingsPropertiesEventArgs());
+		}
+	}
+
+	/// <summary>
 	/// Holds the schema properties of the network dataset whose property sheet is open, shared by
 	/// its pages, and tells the pages of the changes that concern more than one of them.
 	/// </summary>
@@ -54,6 +106,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		internal static HashSet<NetworkSource> RemovedSourceSet { get; } = new HashSet<NetworkSource>();
 
 		public static ChangedActiveNetworkSourcesEventPublisher ChangedActiveNetworkSourcesEventPublisher { get; } = new ChangedActiveNetworkSourcesEventPublisher();
+
+		public static ChangedAuxiliaryUsageTypesFlagEventPublisher ChangedAuxiliaryUsageTypesFlagEventPublisher { get; } = new ChangedAuxiliaryUsageTypesFlagEventPublisher();
+
+		public static ChangedMappingsPropertiesEventPublisher ChangedMappingsPropertiesEventPublisher { get; } = new ChangedMappingsPropertiesEventPublisher();
 
 		public static ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher { get; } = new ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher();
 

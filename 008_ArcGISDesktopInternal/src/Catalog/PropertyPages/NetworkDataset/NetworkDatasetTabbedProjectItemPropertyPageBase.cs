@@ -187,9 +187,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     /// </summary>
     internal void UpdateStatus()
     {
+      UpdateStatusOfSubPages();
+      ValidateSubPages();
+    }
+
+    internal void UpdateStatusOfSubPages()
+    {
       foreach (var subPage in GenericSubPages)
         subPage?.UpdateStatus();
-      ValidateSubPages();
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
         private readonly object _verticalConnectivityPolicyFieldsSourcesLock;
 
-        private ObservableCollection<VerticalConnectivityPolicyFieldsNetworkSourceViewModel> _verticalConnectivityPolicyFieldsSources;
+        private ObservableCollection<VerticalConnectivityFieldsModeNetworkSourceViewModel> _verticalConnectivityPolicyFieldsSources;
 
         private readonly object _groupConnectivitySourcesLock;
 
@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             // PropertyChanged subscription through NewItems.
             NetworkSources.CollectionChanged += NetworkSources_CollectionChanged;
             _verticalConnectivityPolicyFieldsSourcesLock = new object();
-            _verticalConnectivityPolicyFieldsSources = new ObservableCollection<VerticalConnectivityPolicyFieldsNetworkSourceViewModel>();
+            _verticalConnectivityPolicyFieldsSources = new ObservableCollection<VerticalConnectivityFieldsModeNetworkSourceViewModel>();
             BindingOperations.EnableCollectionSynchronization(_verticalConnectivityPolicyFieldsSources, _verticalConnectivityPolicyFieldsSourcesLock);
             VerticalConnectivityPolicyFieldsSources.CollectionChanged += VerticalConnectivityPolicyFieldsSources_CollectionChanged;
             _groupConnectivitySourcesLock = new object();
@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         /// Gets or sets the network sources respective to the <see cref="SourceSettingsVerticalConnectivitySubPage"/>.
         /// </summary>
         /// <value>The vertical connectivity policy per-FCBI fields and associated network source data.</value>
-        public ObservableCollection<VerticalConnectivityPolicyFieldsNetworkSourceViewModel> VerticalConnectivityPolicyFieldsSources
+        public ObservableCollection<VerticalConnectivityFieldsModeNetworkSourceViewModel> VerticalConnectivityPolicyFieldsSources
         {
             get
             {
@@ -417,12 +417,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                 if (eargs.NewItems is not null)
                 {
                     foreach (var item in eargs.NewItems)
-                        ((VerticalConnectivityPolicyFieldsNetworkSourceViewModel)item).PropertyChanged += VerticalConnectivityPolicyFieldsSource_PropertyChanged;
+                        ((VerticalConnectivityFieldsModeNetworkSourceViewModel)item).PropertyChanged += VerticalConnectivityPolicyFieldsSource_PropertyChanged;
                 }
                 if (eargs.OldItems is not null)
                 {
                     foreach (var item in eargs.OldItems)
-                        ((VerticalConnectivityPolicyFieldsNetworkSourceViewModel)item).PropertyChanged -= VerticalConnectivityPolicyFieldsSource_PropertyChanged;
+                        ((VerticalConnectivityFieldsModeNetworkSourceViewModel)item).PropertyChanged -= VerticalConnectivityPolicyFieldsSource_PropertyChanged;
                 }
 
                 if (wasInitialized)
@@ -441,7 +441,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
         private void VerticalConnectivityPolicyFieldsSource_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (sender is not VerticalConnectivityPolicyFieldsNetworkSourceViewModel vmGeneralSource)
+            if (sender is not VerticalConnectivityFieldsModeNetworkSourceViewModel vmGeneralSource)
                 return;
 
             if (!IsInitialized)
@@ -458,7 +458,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             {
                 // Only a change of the selected data source field counts as a vertical
                 // connectivity edit. Status is refreshed before the tab is marked modified.
-                case nameof(VerticalConnectivityPolicyFieldsNetworkSourceViewModel.DataSourceField):
+                case nameof(VerticalConnectivityFieldsModeNetworkSourceViewModel.DataSourceField):
                     VerticalConnectivitySubPage.UpdateStatus();
                     modified = true;
                     break;
@@ -573,7 +573,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             var unrestrictedUpdate = NetworkDatasetSchemaProps?.IsSchemaUpdateUnrestricted ?? false;
 
             var sources1 = new List<NetworkSourceViewModel>();
-            var sources2 = new List<VerticalConnectivityPolicyFieldsNetworkSourceViewModel>();
+            var sources2 = new List<VerticalConnectivityFieldsModeNetworkSourceViewModel>();
             var sources3 = new List<GroupConnectivityNetworkSourceViewModel>();
 
             var isFirstFeatureClass = true;
@@ -603,13 +603,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                                     // An edge source yields two rows, First for the from-elevation
                                     // field and Second for the to-elevation field. A junction
                                     // source yields a single Distinct row.
-                                    VerticalConnectivityPolicyFieldsNetworkSourceViewModel newSource = new(package, unrestrictedUpdate, index, PropertyPairedType.First);
+                                    VerticalConnectivityFieldsModeNetworkSourceViewModel newSource = new(package, unrestrictedUpdate, index, PropertyPairedType.First);
                                     newSource.Initialize();
                                     sources2.Add(newSource);
                                 }
                                 {
                                     var index = Array.IndexOf(package.SchemaSourceItemStruct.FieldNames, edgeFeatureSource.ToElevationFieldName ?? string.Empty);
-                                    VerticalConnectivityPolicyFieldsNetworkSourceViewModel newSource = new(package, unrestrictedUpdate, index, PropertyPairedType.Second);
+                                    VerticalConnectivityFieldsModeNetworkSourceViewModel newSource = new(package, unrestrictedUpdate, index, PropertyPairedType.Second);
                                     newSource.Initialize();
                                     sources2.Add(newSource);
                                 }
@@ -617,7 +617,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                             case JunctionFeatureSource junctionFeatureSource:
                                 {
                                     var index = Array.IndexOf(package.SchemaSourceItemStruct.FieldNames, junctionFeatureSource.ElevationFieldName ?? string.Empty);
-                                    VerticalConnectivityPolicyFieldsNetworkSourceViewModel newSource = new(package, unrestrictedUpdate, index, PropertyPairedType.Distinct);
+                                    VerticalConnectivityFieldsModeNetworkSourceViewModel newSource = new(package, unrestrictedUpdate, index, PropertyPairedType.Distinct);
                                     newSource.Initialize();
                                     sources2.Add(newSource);
                                 }

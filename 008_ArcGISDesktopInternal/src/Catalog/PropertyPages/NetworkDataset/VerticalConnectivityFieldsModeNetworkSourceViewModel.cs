@@ -6,7 +6,7 @@ using System.Windows.Data;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset {
 	public sealed class VerticalConnectivityFieldsModeNetworkSourceViewModel : FieldMappingNetworkSourceViewModelBase {
-		public VerticalConnectivityFieldsModeNetworkSourceViewModel(DataSourceSchemaPackage dataSourceSchemaPackage, bool isEditable, int fieldIndex = -1, PropertyPairedType propertyPairedType = PropertyPairedType.Distinct)
+		public VerticalConnectivityFieldsModeNetworkSourceViewModel(DataSchemaSourceInfoPackage dataSourceSchemaPackage, bool isEditable, int fieldIndex = -1, PropertyPairedType propertyPairedType = PropertyPairedType.Distinct)
 		: base(dataSourceSchemaPackage, isEditable, fieldIndex, propertyPairedType) {
 		}
 

@@ -29,4 +29,29 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
       return viewModels?.Select((viewModel, index) => viewModel.Value ? index + 1 : 0).Where(pos => pos > 0).ToArray() ?? new int[0];
     }
   }
+
+  internal static class ViewModelOfBoolValueCollectionExtensions
+  {
+    /// <summary>
+    /// Sets the collection to the count of flags, all cleared.
+    /// </summary>
+    internal static void ResetValues(this System.Collections.ObjectModel.ObservableCollection<ViewModelOfBoolValue> flags, int count)
+    {
+      flags.Clear();
+      for (var i = 0; i < count; i++)
+        flags.Add(new ViewModelOfBoolValue(false));
+    }
+
+    /// <summary>
+    /// Adds cleared flags at the end or drops the last ones until the collection has the count.
+    /// </summary>
+    internal static void ResizeValues(this System.Collections.ObjectModel.ObservableCollection<ViewModelOfBoolValue> flags, int count)
+    {
+      count = System.Math.Max(count, 0);
+      while (flags.Count > count)
+        flags.RemoveAt(flags.Count - 1);
+      while (flags.Count < count)
+        flags.Add(new ViewModelOfBoolValue(false));
+    }
+  }
 }
