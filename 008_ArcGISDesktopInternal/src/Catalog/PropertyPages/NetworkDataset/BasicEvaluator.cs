@@ -76,9 +76,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 				EvaluatedNetworkAttributeViewModel attrVM = assignVM.Attribute;
 				if (attrVM is null) return;
 
-				// Editing needs both the caller's permission and an assignment whose dataset
-				// reference is an editable item; either one alone leaves the context read-only.
-				_isReadOnly = !isEditable || (assignVM.CategoryDescriptor.ReferenceType != NetworkDatasetItemReferenceType.EditableItem);
+				// Editing needs both the caller's permission and an assignment that holds its own
+				// evaluator (one that refers to the default or the other direction has none to edit);
+				// either one alone leaves the context read-only.
+				_isReadOnly = !isEditable || (assignVM.CategoryDescriptor.ReferenceType != EvaluatorRefType.RefNone);
 				_profile = evalVM?.EvaluatorModel?.EvaluatorType ?? EvaluatorType.None;
 				_netAttributeName = attrVM.Name;
 				_netSourceName = assignVM.NetworkSourceSubModel?.Name ?? string.Empty;

@@ -11,7 +11,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {
-    public class ScriptEvaluatorDefinition: EvaluatorDefinition
+    public class ScriptEvaluatorDefinition: BasicEvaluator
     {
         private ScriptingLanguageType _languageType;
         private string _returnStatementCode = "";
