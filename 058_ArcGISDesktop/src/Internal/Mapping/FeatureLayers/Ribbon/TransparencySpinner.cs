@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.FeatureLayers.Ribbon
       }
 
       // Disable the control for WMS sublayer or Scene Service Integrated Mesh
-      Enabled = (MappingModule.ActiveTOC.SelectedLayers.OfType<WMSSubLayer>().Any() == false && MappingModule.ActiveTOC.SelectedLayers.OfType<SceneServiceLayer>().Any(p => p.SceneServiceLayerType == esriSceneServiceLayerType.IntegratedMesh) == false);
+      Enabled = (MappingModule.ActiveTOC.SelectedLayers.OfType<WMSSubLayer>().Any() == false && MappingModule.ActiveTOC.SelectedLayers.OfType<IntegratedMeshSceneLayer>().Any() == false);
     }
 
     /// <summary>
