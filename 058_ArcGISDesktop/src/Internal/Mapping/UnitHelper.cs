@@ -34,5 +34,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
       }
       return ScalesHelper.MeterUnit;
     }
+
+    /// <summary>A copy of a number format, for a dialog to edit without touching the original.</summary>
+    internal static CIMObject CopyNumberFormat(CIMNumberFormat numberFormat) => CIMObject.Clone(numberFormat);
   }
 }
