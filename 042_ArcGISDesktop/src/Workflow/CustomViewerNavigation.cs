@@ -228,7 +228,7 @@ namespace ArcGIS.Desktop.Workflow
 			if (CanExecuteOpenJobCommand(content))
 			{
 				string jobID = ((JobPropertiesPopupContent)content).JobID;
-				WorkflowModule.Current.OpenJobView(jobID, path);
+				WorkflowModule.Current.OpenJobView(jobID, path, null);
 			}
 		}
 

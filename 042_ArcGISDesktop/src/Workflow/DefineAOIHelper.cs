@@ -288,7 +288,7 @@ namespace ArcGIS.Desktop.Workflow
           }
         }
         // Always clear selection, too
-        view.ClearSelection();
+        view.ClearMapSelection();
       }
     }
 
@@ -335,7 +335,7 @@ namespace ArcGIS.Desktop.Workflow
             var prog = progSource.Progressor;
             // A sketch still in progress is finished first, so its feature is part of the saved
             // LOI.
-            if (finishSketchCommand != null && view.CanFinishEditSketchPart) //Ensure final feature is created
+            if (finishSketchCommand != null && view.CanFinishEditSketchPart()) //Ensure final feature is created
               await finishSketchCommand();
             // A buffer is applied only when it is enabled and its distance is positive; a zero
             // distance falls through to the unbuffered path.
@@ -387,7 +387,7 @@ namespace ArcGIS.Desktop.Workflow
             return;
           }
           // Clear selection to avoid attempting to apply edits to deleted scratch LOIs
-          WorkflowModule.MappingInternal.ActiveMapView.ClearSelection();
+          WorkflowModule.MappingInternal.ActiveMapView.ClearMapSelection();
           await Project.Current.SaveEditsAsync();
         }
         else

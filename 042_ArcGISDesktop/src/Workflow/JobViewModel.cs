@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels;
 using ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses;
 using ArcGIS.Desktop.Internal.Workflow.Properties;
 using ArcGIS.Desktop.Internal.Workflow.Utilities;
+using ArcGIS.Desktop.Workflow.Utilities;
 using ArcGIS.Desktop.Workflow;
 using ArcGIS.Desktop.Workflow.Exceptions;
 using ArcGIS.Desktop.Workflow.Models;
@@ -496,7 +497,7 @@ namespace ArcGIS.Desktop.Workflow
             SaveJobPropertiesAsync();
         }
         // assign job to user.
-        await WorkflowModule.GetManager<JobsManager>(Path).AssignJobsAsync(new string[] { Job.ID }, JobAssignmentType.AssignedToUser, user.UserName);
+        await WorkflowModule.GetManager<JobsManager>(Path).AssignJobsAsync(new string[] { Job.ID }, (int)JobAssignmentType.AssignedToUser, user.UserName);
       }
       else
       {
@@ -1024,7 +1025,7 @@ namespace ArcGIS.Desktop.Workflow
     }
 
     #region IWorkflowPaneViewModel
-    uint IWorkflowPaneViewModel.InstanceID => InstanceID;
+    uint IWorkflowPaneViewModel.InstanceID => (uint)InstanceID;
     #endregion
   }
 

@@ -689,7 +689,7 @@ namespace ArcGIS.Desktop.Workflow
       return new SimpleRendererDefinition() {SymbolTemplate = new CIMSymbolReference() {Symbol = symbol},};
     }
 
-    uint IWorkflowPaneViewModel.InstanceID => InstanceID;
+    uint IWorkflowPaneViewModel.InstanceID => (uint)InstanceID;
 
     private bool closed;
 
@@ -765,7 +765,7 @@ namespace ArcGIS.Desktop.Workflow
         bool deleteVersion;
         UserDetails currentUser = WorkflowModule.GetUser(Path);
 
-        using (var vm = new Dialogs.ConfirmDeleteViewModel())
+        using (var vm = new Internal.Workflow.Dialogs.ConfirmDeleteViewModel())
         {
           vm.DeleteVersionEnabled = currentUser.HasPrivilege("DeleteVersion");
           DialogManager.ShowDialog(vm);
@@ -964,7 +964,7 @@ namespace ArcGIS.Desktop.Workflow
       {
         // Selection is cleared only when the view is idle.
         if (!MapView.Busy)
-          MapView.ClearSelection();
+          MapView.ClearMapSelection();
         try
         {
           if (LOIMap.Layers.FirstOrDefault(l => l.Name.Contains("JTX_JOBS_AOI")) is FeatureLayer fl)
@@ -1314,7 +1314,7 @@ namespace ArcGIS.Desktop.Workflow
         for(int i=0; i<jobIDs.Length ; i++) {
           if(jobsDeleted.Contains(jobIDs[i])) {
             JobViewModel view = WorkflowModule.Current.FindJobView(Path, jobIDs[i]);
-            view?.RefreshJob(suppressDirtyMessage: true, showError: false);
+            view?.RefreshJob(promptUserToSave: false);
           }
         }
       }

@@ -391,7 +391,7 @@ namespace ArcGIS.Desktop.Internal.Workflow
 
                 // Stored paths can be relative to the project, so both ends are made absolute
                 // before the file is moved.
-                string originalPath = _itemInfoValue.catalogPath;
+                string originalPath = ((IItemInternal)this).ItemInfoValue.catalogPath;
                 if (!System.IO.Path.IsPathRooted(originalPath))
                 {
                     originalPath = PathUtilities.MakeAbsolutePath(originalPath, projPath);

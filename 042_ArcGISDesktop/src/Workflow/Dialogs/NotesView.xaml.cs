@@ -1,4 +1,5 @@
 using System.Windows;
+using ArcGIS.Desktop.Internal.Workflow.Dialogs;
 
 namespace ArcGIS.Desktop.Workflow.Dialogs
 {

@@ -247,7 +247,7 @@ namespace ArcGIS.Desktop.Workflow.Dialogs
 						}
 					}
 
-					using (var vm = new CreateVersionViewModel())
+					using (var vm = new ArcGIS.Desktop.Internal.Workflow.Dialogs.CreateVersionViewModel())
 					{
 						vm.Initialize(jobVersion);
 

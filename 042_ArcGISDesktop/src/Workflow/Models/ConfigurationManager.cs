@@ -294,6 +294,17 @@ namespace ArcGIS.Desktop.Workflow.Models
 		}
 
 		/// <summary>
+		/// A yes/no setting: the stored text is TRUE/FALSE or 1/0; a setting that is not stored gives defaultValue.
+		/// </summary>
+		internal async Task<bool> GetConfigurationPropertyAsync(string name, bool defaultValue)
+		{
+			string value = await GetConfigurationPropertyAsync(name, (string)null);
+			if (string.IsNullOrEmpty(value))
+				return defaultValue;
+			return value == "1" || value.Equals(bool.TrueString, StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>
 		/// Stores a map in the repository under its name; a map of that name is replaced only when
 		/// overwrite is true. The map belongs to no workflow project (0).
 		/// </summary>

@@ -505,7 +505,7 @@ namespace ArcGIS.Desktop.Workflow.Models
 			return JobService.CreateJob(jobTypeID);
 		}
 
-		internal Task<string[]> CreateJobsWithLOIAsync(string jobTypeID, int projectID, int mapID, bool merge, double bufferDistance, esriUnits bufferUnits)
+		internal Task<string[]> CreateJobsWithLOIAsync(string jobTypeID, int projectID, int mapID, bool merge, double bufferDistance = 0d, esriUnits bufferUnits = esriUnits.esriMeters)
 		{
 			if (string.IsNullOrEmpty(jobTypeID))
 				throw new InvalidJobTypeException();

@@ -187,7 +187,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Configuration
 
 				foreach (UserInfo user in config.Users.Values.OrderBy(i => i.FullName))
 				{
-					var assignment = new AssignmentComboBoxItem(user.FullName, Models.JobModels.JobAssignmentType.AssignedToUser, user.UserName);
+					var assignment = new AssignmentComboBoxItem(user.FullName, ArcGIS.Desktop.Workflow.Models.JobModels.JobAssignmentType.AssignedToUser, user.UserName);
 
 					users.Add(assignment);
 				}
@@ -283,7 +283,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Configuration
 		{
 			var user = args.User;
 
-			var assignment = new AssignmentComboBoxItem(user.FullName, Models.JobModels.JobAssignmentType.AssignedToUser, user.UserName);
+			var assignment = new AssignmentComboBoxItem(user.FullName, ArcGIS.Desktop.Workflow.Models.JobModels.JobAssignmentType.AssignedToUser, user.UserName);
 
 			var users = new List<AssignmentComboBoxItem>(this.userList);
 

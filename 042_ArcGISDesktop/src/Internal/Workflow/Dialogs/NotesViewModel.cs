@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Resources = ArcGIS.Desktop.Internal.Workflow.Properties.Resources;
+using NotesView = ArcGIS.Desktop.Workflow.Dialogs.NotesView;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
 {

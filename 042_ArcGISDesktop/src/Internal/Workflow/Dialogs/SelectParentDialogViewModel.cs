@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
                     ParentJob = new Tuple<string, string>(row.JobID, row.Values[2].ToString());
                     DialogResult = true;
                 }
-                else if (JobSelectionType == JobSelectionType.NoParentJob)
+                else if (JobSelectionType == JobSelectionType.None)
                 {
                     // A pair of nulls with a true result means the user chose no parent, as
                     // opposed to cancelling.
@@ -202,7 +202,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
                 SetProperty(ref selectedType, value, () => JobSelectionType);
                 // Clears the entered ID when the user leaves the by-ID option, so a stale value is
                 // not shown.
-                if (selectedType == JobSelectionType.NoParentJob || selectedType == JobSelectionType.ByJobList)
+                if (selectedType == JobSelectionType.None || selectedType == JobSelectionType.ByJobList)
                     JobIDEntered = null;
 
                 if (selectedType == JobSelectionType.ByJobList &&

@@ -25,8 +25,8 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
             }
             catch (Exception ex)
             {
-                Logger.Log(() => $"Failed to clone job: {ex.ToString()}", Framework.Contracts.LOGTYPE.LOGTYPE_WARNING);
-                Dialogs.DialogHelper.ShowDialog(Resources.Error, ex.Message, Internal.Framework.Controls.MessageType.OK);
+                Logger.Log(() => $"Failed to clone job: {ex.ToString()}", LOGTYPE.LOGTYPE_WARNING);
+                Internal.Workflow.Dialogs.DialogHelper.ShowDialog(Resources.Error, ex.Message, Internal.Framework.Controls.MessageType.OK);
             }
         }
     }

@@ -256,7 +256,7 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
 			{
 				if (jobView != null && jobView.JobID == e.JobID)
 				{
-					UpdateButtonState(false, null, e.ExecutionStatus != Models.JobExecutionStatus.NotExecuting);
+					UpdateButtonState(false, null, e.ExecutionStatus != Models.JobModels.ExecutionStatus.NotExecuting);
 				}
 			};
 		}
@@ -604,7 +604,7 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
 			{
 				if (jobView != null && jobView.JobID == e.JobID)
 				{
-					UpdateButtonState(false, null, e.ExecutionStatus != Models.JobExecutionStatus.NotExecuting);
+					UpdateButtonState(false, null, e.ExecutionStatus != Models.JobModels.ExecutionStatus.NotExecuting);
 				}
 			};
 		}

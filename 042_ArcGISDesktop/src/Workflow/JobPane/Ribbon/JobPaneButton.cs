@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
                 if (jobView != null && jobView.JobID == e.JobID)
                 {
                     // Any status other than NotExecuting counts as executing.
-                    UpdateButtonState(isExecuting: e.ExecutionStatus != JobExecutionStatus.NotExecuting);
+                    UpdateButtonState(isExecuting: e.ExecutionStatus != ExecutionStatus.NotExecuting);
                 }
             };
         }

@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
                 {
                     // The using block spans the await, so the view model is disposed only after
                     // the add finishes.
-                    using (var vm = new AddAttachmentViewModel())
+                    using (var vm = new Internal.Workflow.Dialogs.AddAttachmentViewModel())
                     {
                         DialogManager.ShowDialog(vm);
                         // A dialog closed without a result counts as cancelled.
@@ -139,7 +139,7 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
             catch
             {
                 // Any failure leaves Enabled and the tooltip unchanged.
-                Logger.Log(() => $"Unable to update New Attachment button state", Framework.Contracts.LOGTYPE.LOGTYPE_ERROR);
+                Logger.Log(() => $"Unable to update New Attachment button state", LOGTYPE.LOGTYPE_ERROR);
             }
         }
     }

@@ -1219,7 +1219,7 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
         Map aoiMap,
         int aoiLayerID,
         int poiLayerID,
-        double bufferDistance,
+        double bufferDistance = 0d,
         esriUnits bufferUnits = esriUnits.esriMeters)
     {
       return JobsManager.SaveJobLOIAsync(p, ID, aoiMap, aoiLayerID, poiLayerID, bufferDistance, bufferUnits);

@@ -471,7 +471,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 				}
 				catch (Exception ex)
 				{
-					Logger.Log(() => $"Failed to save job: {ex.Message}", Logger.LogLevel.Error);
+					Logger.Log(() => $"Failed to save job: {ex.Message}", LogLevel.Error);
 					DialogHelper.ShowDialog(Resources.Error, Resources.FailedToSaveJob, Framework.Controls.MessageType.OK);
 				}
 			}, () => _isDirty);
@@ -622,7 +622,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 
 			try
 			{
-				using (SelectVersionDialogViewModel vm = new SelectVersionDialogViewModel())
+				using (ArcGIS.Desktop.Workflow.Dialogs.SelectVersionDialogViewModel vm = new ArcGIS.Desktop.Workflow.Dialogs.SelectVersionDialogViewModel())
 				{
 					var user = WorkflowModule.GetUser(parentViewModel.Path);
 					// Creating a version needs both property-edit rights and the CreateVersion
@@ -655,7 +655,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 			}
 			catch (Exception ex)
 			{
-				Logger.Log(() => $"Error initializing select version dialog: {ex.Message}", Logger.LogLevel.Critical);
+				Logger.Log(() => $"Error initializing select version dialog: {ex.Message}", LogLevel.Critical);
 				DialogHelper.ShowDialog(Resources.Error, ex.Message, Framework.Controls.MessageType.OK);
 			}
 		}
@@ -932,7 +932,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 			var dataworkspaces = await configManager.GetDataWorkspacesAsync();
 			DataWorkspaces = dataworkspaces.Values.OrderBy(x => x.Name).ToList();
 			// The entry with an empty ID is inserted after sorting so that it stays first.
-			DataWorkspaces.Insert(0, new DataWorkspaceInfo("", Properties.Resources.NoDataWorkspaceSelected, "", isEnterprise: false, isFeatureService: false));
+			DataWorkspaces.Insert(0, new DataWorkspaceInfo("", Properties.Resources.NoDataWorkspaceSelected, "", individual: false, isFeatureService: false));
 		}
 
 		private void parentViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)

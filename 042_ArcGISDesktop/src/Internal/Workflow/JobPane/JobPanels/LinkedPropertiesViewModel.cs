@@ -105,7 +105,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
                     if ((SelectedTable.SelectedItem == null) || (SelectedTable.SelectedItem.ID == -1))
                     {
                         CanAdd = true;
-                        BindExtProp(ParentVM.Path, new List<AuxRecord>() { SelectedTable.EmptyRecord }, isEditing: true, isForSchemaUpdate: true);
+                        BindExtProp(ParentVM.Path, new List<AuxRecord>() { SelectedTable.EmptyRecord }, enforcePrivs: true, isLinkedProp: true);
                         // A new record with no field errors can be saved at once, without waiting
                         // for a lost-focus validation.
                         if (lstFieldsHasErrors.Count == 0)
@@ -114,7 +114,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
                     else
                     {
                         CanAdd = false;
-                        BindExtProp(ParentVM.Path, new List<AuxRecord>() { SelectedTable.SelectedItem }, isEditing: true, isForSchemaUpdate: true);
+                        BindExtProp(ParentVM.Path, new List<AuxRecord>() { SelectedTable.SelectedItem }, enforcePrivs: true, isLinkedProp: true);
                     }
                 }));
             }
@@ -356,12 +356,12 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
                 }
                 catch (ExtPropNotFoundException e)
                 {
-                    Logger.Log(() => { return "Failed to save linked properties: " + e.Message; }, Framework.Diagnostics.LogMessageType.ERROR, "InitializeAsync");
+                    Logger.Log(() => { return "Failed to save linked properties: " + e.Message; }, LogMessageType.ERROR, "InitializeAsync");
                     DialogHelper.ShowDialog(Res.Error, e.Message, MessageType.Exclamation);
                 }
                 catch (Exception e)
                 {
-                    Logger.Log(() => { return "Failed to save linked properties: " + e.Message; }, Framework.Diagnostics.LogMessageType.ERROR, "InitializeAsync");
+                    Logger.Log(() => { return "Failed to save linked properties: " + e.Message; }, LogMessageType.ERROR, "InitializeAsync");
                     DialogHelper.ShowDialog(Res.Error, e.Message, MessageType.Exclamation);
                 }
             }, () => { return IsSavable; });
@@ -374,7 +374,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
                 }
                 catch (Exception e)
                 {
-                    Logger.Log(() => { return "Failed to revert linked properties: " + e.Message; }, Framework.Diagnostics.LogMessageType.ERROR, "InitializeAsync");
+                    Logger.Log(() => { return "Failed to revert linked properties: " + e.Message; }, LogMessageType.ERROR, "InitializeAsync");
                     DialogHelper.ShowDialog(Res.Error, e.Message, MessageType.Exclamation);
                 }
             }, () => { return IsRevertable; });
@@ -388,7 +388,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
                 }
                 catch (Exception e)
                 {
-                    Logger.Log(() => { return "Failed to cancel selection: " + e.Message; }, Framework.Diagnostics.LogMessageType.ERROR, "InitializeAsync");
+                    Logger.Log(() => { return "Failed to cancel selection: " + e.Message; }, LogMessageType.ERROR, "InitializeAsync");
                     DialogHelper.ShowDialog(Res.Error, e.Message, MessageType.Exclamation);
                 }
             }, () => { return true; });
@@ -416,7 +416,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
                 }
                 catch (Exception e)
                 {
-                    Logger.Log(() => { return "Failed to delete selected linked prop: " + e.Message; }, Framework.Diagnostics.LogMessageType.ERROR, "InitializeAsync");
+                    Logger.Log(() => { return "Failed to delete selected linked prop: " + e.Message; }, LogMessageType.ERROR, "InitializeAsync");
                     DialogHelper.ShowDialog(Res.Error, e.Message, MessageType.Exclamation);
                 }
             }, () => { return true; });

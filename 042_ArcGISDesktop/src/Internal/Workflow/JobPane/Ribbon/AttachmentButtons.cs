@@ -116,10 +116,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
                         var job = currentJob ?? currentJobView.Job;
                         // CanCreateAttachment is evaluated twice, once for the flag and again for
                         // the message, so both values come from separate calls.
-                        Enabled = job.CanCreateAttachment().success;
+                        Enabled = job.CanCreateAttachment().Item1;
                         if (!Enabled)
                         {
-                            DisabledTooltip = job.CanCreateAttachment().errorMessage;
+                            DisabledTooltip = job.CanCreateAttachment().Item2;
                         }
                     }
                 }
@@ -225,10 +225,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
                 if (ignoreInitialized || currentJobView.Initialized)
                 {
                     var job = currentJob ?? currentJobView.Job;
-                    Enabled = job.CanCreateAttachment().success;
+                    Enabled = job.CanCreateAttachment().Item1;
                     if (!Enabled)
                     {
-                        DisabledTooltip = job.CanCreateAttachment().errorMessage;
+                        DisabledTooltip = job.CanCreateAttachment().Item2;
                         return;
                     }
                     else

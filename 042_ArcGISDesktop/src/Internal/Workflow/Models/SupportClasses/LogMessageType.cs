@@ -44,6 +44,19 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
     public const int Fine = LogMessageType.Debug;
   }
 
+  /// <summary>
+  /// The same levels under the names that the workflow helpers and the user configuration pane use.
+  /// </summary>
+  internal static class Category
+  {
+    public const int Debug = LogMessageType.Debug;
+  }
+
+  internal static class KindCode
+  {
+    public const int Error = LogMessageType.ERROR;
+  }
+
   internal partial class Logger
   {
     /// <summary>
