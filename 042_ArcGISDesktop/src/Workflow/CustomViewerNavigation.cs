@@ -16,6 +16,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using System.Web.UI;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
@@ -95,7 +96,7 @@ namespace ArcGIS.Desktop.Workflow
 				Dictionary<BasicFeatureLayer, List<long>> results = await QueuedTask.Run(() =>
 				{
 					ArcGIS.Core.Geometry.MapPoint mapPoint = MapPointBuilder.CreateMapPoint(clientPoint.X, clientPoint.Y);
-					return mapView.GetFeatures(mapPoint);
+					return mapView.GetFeatures(mapPoint)?.ToDictionary<BasicFeatureLayer>();
 				});
 
 				if (results != null)

@@ -250,7 +250,7 @@ namespace ArcGIS.Desktop.Workflow
         itemInfos[0].type = "File Geodatabase Feature Class";
         itemInfos[0].typeID = "fgdb_fc_polygon";
       }
-      await ((IInternalMap)map).AddItemInfosAsync(itemInfos);
+      await ((IInternalMap)map).AddItemInfosAsync(itemInfos, -1);
 
       // The new layer is found by its feature class file name, so it must be renamed afterwards; a
       // layer already in the map with that name would match first.

@@ -257,7 +257,7 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
             return QueuedTask.Run(() =>
             {
                 int count = 0;
-                foreach (KeyValuePair<MapMember, List<long>> selection in map.GetSelection())
+                foreach (KeyValuePair<MapMember, List<long>> selection in map.GetSelection().ToDictionary())
                 {
                     if (selection.Key is FeatureLayer featureLayer)
                     {
@@ -473,7 +473,7 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
     {
         protected override void OnClick()
         {
-            Geoprocessing.OpenToolDialog("CreateNewJobs_wmx");
+            Geoprocessing.OpenToolDialog("CreateNewJobs_wmx", null);
         }
     }
 }

@@ -354,7 +354,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
                                 return false;
                             });
                             break;
-                        case EditType.Modify:
+                        case EditType.Change:
                             args.CancelEdit(Properties.Resources.ModifiedFeatureOutsideAOI_NoSelect, false);
                             break;
                         case EditType.Delete:
@@ -404,7 +404,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
                                     return false;
                                 });
                                 break;
-                            case EditType.Modify:
+                            case EditType.Change:
                                 // The second argument is true in Warn mode, which lets the user
                                 // choose to go ahead, whereas NoSelect passes false.
                                 args.CancelEdit(Properties.Resources.ModifiedFeatureOutsideAOI_Warning, true);
@@ -480,7 +480,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
             var lockDescriptor = WorkflowModule.Current.MapLocker.GetMapLockDescriptor(map.URI);
             // An AOI-type lock, like a missing lock, gives no edit restriction. The URI is still
             // recorded so that closing the map later clears its cache entry.
-            if (lockDescriptor == null || (lockDescriptor != null && lockDescriptor is AOIMapLockDescriptor))
+            if (lockDescriptor == null || (lockDescriptor != null && lockDescriptor is DefineAOIHelper.AOIMapLockDescriptor))
             {
                 // Job for this map is not checked out, so clear the cached map uri and aoi extent
                 mapURI = map.URI; // Still cache away the URI so we can remove the cached AOI if the map is later removed

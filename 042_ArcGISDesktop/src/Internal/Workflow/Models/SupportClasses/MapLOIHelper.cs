@@ -128,7 +128,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
         Width = 2
       };
       //Draw the diagonal lines
-      var fill = SymbolUtil.DefaultHatchFill(color_RedBoundaryShadeBlueFill, rotation: 45, size: 4);
+      var fill = SymbolUtil.DefaultHatchFill(color_RedBoundaryShadeBlueFill, rotation: 45, spacing: 4);
       
       //Construct the symbol
       CIMSymbol lineSymbol = null;
