@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Mapping.Events
   }
 
   /// <summary>Raised before a map leaves the project; subscribers return a task.</summary>
-  public sealed class MapRemovingEvent : AsyncPresentationEvent<MapRemovingEventArgs>
+  public sealed partial class MapRemovingEvent : AsyncPresentationEvent<MapRemovingEventArgs>
   {
     public static SubscriptionToken Subscribe(Func<MapRemovingEventArgs, Task> action, bool keepSubscriberAlive = false) =>
       FrameworkApplication.EventAggregator.GetEvent<MapRemovingEvent>().Register(action, keepSubscriberAlive);
