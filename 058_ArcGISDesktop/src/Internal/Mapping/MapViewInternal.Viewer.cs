@@ -36,10 +36,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private bool _isCameraStale;
     private string _spatialReferenceXML;
     private ArcGIS.Core.Internal.CIM.SpatialReference _cimSpatialReference;
-    private double _coordX = double.NaN;
-    private double _coordY = double.NaN;
-    private double _cursorX = double.NaN;
-    private double _cursorY = double.NaN;
     private string _coordinateReadout = string.Empty;
     private SubscriptionToken _mapPropertyChangedToken;
     private SubscriptionToken _layersAddedToken;
@@ -460,18 +456,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return ApplyZoomScale(scale);
     }
 
-    /// <summary>The x of the map point under the pointer, in the map's coordinates (NaN off the map).</summary>
-    public double CoordX => _coordX;
-
-    /// <summary>The y of the map point under the pointer.</summary>
-    public double CoordY => _coordY;
-
-    /// <summary>The x of the pointer in the viewer's window.</summary>
-    public double CursorX => _cursorX;
-
-    /// <summary>The y of the pointer in the viewer's window.</summary>
-    public double CursorY => _cursorY;
-
     /// <summary>The location readout of the point under the pointer.</summary>
     public string CoordinateReadout
     {
@@ -548,12 +532,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public void ClientToWorld3D(double x, double y, bool hitSuccessOnly, bool hitTerrainOnly, ref double worldX, ref double worldY, ref double worldZ)
     {
       _viewer?.ClientToWorld3D((int)x, (int)y, hitSuccessOnly, hitTerrainOnly, ref worldX, ref worldY, ref worldZ);
-    }
-
-    /// <summary>The client point of the viewer's window of a map point.</summary>
-    public void WorldToClient(double x, double y, ref double clientX, ref double clientY)
-    {
-      _viewer?.WorldToClient(x, y, ref clientX, ref clientY);
     }
 
     /// <summary>The client point of the viewer's window of a map point with z.</summary>

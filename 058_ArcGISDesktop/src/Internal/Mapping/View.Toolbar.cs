@@ -1,6 +1,6 @@
 namespace ArcGIS.Desktop.Internal.Mapping
 {
-  public partial class MapViewInternal
+  public abstract partial class View
   {
     private string _toolbarID;
 
