@@ -632,7 +632,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
 
     public override double PointToWorld(double value)
     {
-      LinearUnit lu = (Layout?.DisplayUnit as LinearDisplayUnit)?.LinearUnit;
+      ArcGIS.Core.Internal.CIM.LinearUnit lu = (Layout?.DisplayUnit as LinearDisplayUnit)?.LinearUnit;
       if (lu == null)
         return 0;
 
@@ -2056,7 +2056,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
       // method.
       if (paneId < 0 || string.IsNullOrEmpty(layoutUri) || string.IsNullOrEmpty(elementName))
         return;
-      var pane = FrameworkApplication.Panes.FindPane(paneId);
+      var pane = FrameworkApplication.Panes.FindPane((int)paneId);
       if (pane == null)
         return;
       pane.Activate();
@@ -2099,7 +2099,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
 			// the muted gray brush.
 			detailedMessage = System.Windows.Markup.XamlWriter.Save(flow);
 
-			uint paneId = (_viewerPane as ViewerPaneViewModel)?.InstanceID ?? 0;
+			uint paneId = (uint)((_viewerPane as ViewerPaneViewModel)?.InstanceID ?? 0);
       // The alert's hash is the notification ID, so repeated alerts with the same hash map to one
       // item. Always-show alerts are warnings, and all other alert types are errors.
       return new CustomNotificationItem(((uint)alert.GetValue("HASH")).ToString(), GetDrawingAlertGroup(),

@@ -37,29 +37,23 @@ namespace ArcGIS.Desktop.Mapping.Events
   }
 
   /// <summary>The map view whose time changed, with the time it shows now.</summary>
-  public sealed class MapViewTimeChangedEventArgs : EventArgs
+  public sealed class MapViewTimeChangedEventArgs : MapViewEventArgs
   {
-    public MapViewTimeChangedEventArgs(MapView mapView, TimeExtent currentTimeExtent)
+    public MapViewTimeChangedEventArgs(MapView mapView, TimeExtent currentTimeExtent) : base(mapView)
     {
-      MapView = mapView;
       CurrentTimeExtent = currentTimeExtent;
     }
-
-    public MapView MapView { get; }
 
     public TimeExtent CurrentTimeExtent { get; }
   }
 
   /// <summary>The map view whose floor filter changed, with its settings now.</summary>
-  public sealed class MapViewFloorChangedEventArgs : EventArgs
+  public sealed class MapViewFloorChangedEventArgs : MapViewEventArgs
   {
-    public MapViewFloorChangedEventArgs(MapView mapView, CIMFloorFilterSettings floorFilterSettings)
+    public MapViewFloorChangedEventArgs(MapView mapView, CIMFloorFilterSettings floorFilterSettings) : base(mapView)
     {
-      MapView = mapView;
       FloorFilterSettings = floorFilterSettings;
     }
-
-    public MapView MapView { get; }
 
     public CIMFloorFilterSettings FloorFilterSettings { get; }
   }
