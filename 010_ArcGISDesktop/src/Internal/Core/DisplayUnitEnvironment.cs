@@ -180,14 +180,19 @@ namespace ArcGIS.Desktop.Internal.Core
           settings = null;
         }
       }
-      LinearDisplayUnit oldDefaultMapLinearUnit, newDefaultMapLinearUnit, old2D, old3D;
+      LinearDisplayUnit oldDefaultMapLinearUnit, newDefaultMapLinearUnit, old2D, old3D, oldPage, newPage;
       LocationDisplayUnit oldLocation, newLocation;
+      AngularDisplayUnit oldAngular, newAngular;
+      AreaDisplayUnit oldArea, newArea;
       lock (_lock)
       {
         oldDefaultMapLinearUnit = _mapLinearUnits == null ? null : DefaultOf(_mapLinearUnits, _settings?.MapLinearUnitCategory);
         old2D = _mapLinearUnits == null ? null : SymbolUnitOf(_settings?.Symbol2DUnitCategory);
         old3D = _mapLinearUnits == null ? null : SymbolUnitOf(_settings?.Symbol3DUnitCategory);
         oldLocation = _locationUnits == null ? null : DefaultOf(_locationUnits, _settings?.LocationUnitCategory);
+        oldPage = _pageUnits == null ? null : DefaultOf(_pageUnits, _settings?.PageUnitCategory);
+        oldAngular = _mapAngularUnits == null ? null : DefaultOf(_mapAngularUnits, _settings?.MapAngularUnitCategory);
+        oldArea = _mapAreaUnits == null ? null : DefaultOf(_mapAreaUnits, _settings?.MapAreaUnitCategory);
         _appDefaultAngularUnits ??= LoadAppDefaultUnits(g => g.QueryAngularUnitNames(), (g, code, name) =>
         {
           string displayName = name, pluralName = name, abbrevName = name;
@@ -211,6 +216,9 @@ namespace ArcGIS.Desktop.Internal.Core
         _syncedProjectID = projectID;
         newDefaultMapLinearUnit = DefaultOf(_mapLinearUnits, settings?.MapLinearUnitCategory);
         newLocation = DefaultOf(_locationUnits, settings?.LocationUnitCategory);
+        newPage = DefaultOf(_pageUnits, settings?.PageUnitCategory);
+        newAngular = DefaultOf(_mapAngularUnits, settings?.MapAngularUnitCategory);
+        newArea = DefaultOf(_mapAreaUnits, settings?.MapAreaUnitCategory);
       }
       // The first read of the units sets the default; a later one that changes it tells the program.
       if (oldDefaultMapLinearUnit != null && newDefaultMapLinearUnit != null && oldDefaultMapLinearUnit.PECode != newDefaultMapLinearUnit.PECode)
@@ -223,6 +231,12 @@ namespace ArcGIS.Desktop.Internal.Core
         DefaultSymbol3DUnitChangedEvent.Publish(new UnitChangedEventArgs(old3D, new3D));
       if (oldLocation != null && newLocation != null && oldLocation.PECode != newLocation.PECode)
         DefaultLocationUnitChangedEvent.Publish(new UnitChangedEventArgs(oldLocation, newLocation));
+      if (oldPage != null && newPage != null && oldPage.PECode != newPage.PECode)
+        DefaultPageUnitChangedEvent.Publish(new UnitChangedEventArgs(oldPage, newPage));
+      if (oldAngular != null && newAngular != null && oldAngular.PECode != newAngular.PECode)
+        DefaultMapAngularUnitChangedEvent.Publish(new UnitChangedEventArgs(oldAngular, newAngular));
+      if (oldArea != null && newArea != null && oldArea.PECode != newArea.PECode)
+        DefaultMapAreaUnitChangedEvent.Publish(new UnitChangedEventArgs(oldArea, newArea));
     }
 
     /// <summary>The units less the category's excluded ones, with the category's names where it overrides them.</summary>

@@ -35,7 +35,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private bool _pauseSymbolAnimation;
     private bool _isCameraStale;
     private string _spatialReferenceXML;
-    private ArcGIS.Core.Internal.CIM.SpatialReference _cimSpatialReference;
     private string _coordinateReadout = string.Empty;
     private SubscriptionToken _mapPropertyChangedToken;
     private SubscriptionToken _layersAddedToken;
@@ -137,13 +136,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     {
       get => _spatialReferenceXML;
       private set => _spatialReferenceXML = value;
-    }
-
-    /// <summary>The map's spatial reference in its CIM form.</summary>
-    public ArcGIS.Core.Internal.CIM.SpatialReference CIMSpatialReference
-    {
-      get => _cimSpatialReference;
-      private set => _cimSpatialReference = value;
     }
 
     /// <summary>Whether a spatial reference is the screen's (an image coordinate system without a map unit).</summary>
