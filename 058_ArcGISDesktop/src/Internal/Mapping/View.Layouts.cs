@@ -55,6 +55,25 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Moves a guide of the view from one position to another.</summary>
     public void MoveGuide(bool isVertical, double from, double to) => _viewer?.MoveGuide(isVertical, from, to);
 
+    /// <summary>The zoom levels that the view offers by default (a layout's percentages).</summary>
+    public System.Collections.ObjectModel.ObservableCollection<string> DefaultZoomStrings { get; protected set; }
+
+    private bool _pauseSymbolAnimationOverride;
+
+    /// <summary>Holds the view's animated symbols paused until the view decides whether they play (a layout checks its frames first).</summary>
+    public bool PauseSymbolAnimationOverride
+    {
+      get => _pauseSymbolAnimationOverride;
+      set
+      {
+        _pauseSymbolAnimationOverride = value;
+        _viewer?.PauseSymbolAnimation(value);
+      }
+    }
+
+    /// <summary>The group that the view's drawing alerts are listed under in the notifications: the name of what it shows.</summary>
+    protected virtual string GetDrawingAlertGroup() => DatasetName;
+
     #region Element selection
 
     /// <summary>Whether the view's container has selected elements to clear.</summary>
