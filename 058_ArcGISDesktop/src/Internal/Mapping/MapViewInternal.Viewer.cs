@@ -35,11 +35,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private bool _pauseSymbolAnimation;
     private bool _isCameraStale;
     private string _spatialReferenceXML;
-    private ArcGIS.Core.Internal.CIM.SpatialReference _cimSpatialReference;
-    private double _coordX = double.NaN;
-    private double _coordY = double.NaN;
-    private double _cursorX = double.NaN;
-    private double _cursorY = double.NaN;
     private string _coordinateReadout = string.Empty;
     private SubscriptionToken _mapPropertyChangedToken;
     private SubscriptionToken _layersAddedToken;
@@ -141,13 +136,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     {
       get => _spatialReferenceXML;
       private set => _spatialReferenceXML = value;
-    }
-
-    /// <summary>The map's spatial reference in its CIM form.</summary>
-    public ArcGIS.Core.Internal.CIM.SpatialReference CIMSpatialReference
-    {
-      get => _cimSpatialReference;
-      private set => _cimSpatialReference = value;
     }
 
     /// <summary>Whether a spatial reference is the screen's (an image coordinate system without a map unit).</summary>
@@ -460,18 +448,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return ApplyZoomScale(scale);
     }
 
-    /// <summary>The x of the map point under the pointer, in the map's coordinates (NaN off the map).</summary>
-    public double CoordX => _coordX;
-
-    /// <summary>The y of the map point under the pointer.</summary>
-    public double CoordY => _coordY;
-
-    /// <summary>The x of the pointer in the viewer's window.</summary>
-    public double CursorX => _cursorX;
-
-    /// <summary>The y of the pointer in the viewer's window.</summary>
-    public double CursorY => _cursorY;
-
     /// <summary>The location readout of the point under the pointer.</summary>
     public string CoordinateReadout
     {
@@ -548,12 +524,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public void ClientToWorld3D(double x, double y, bool hitSuccessOnly, bool hitTerrainOnly, ref double worldX, ref double worldY, ref double worldZ)
     {
       _viewer?.ClientToWorld3D((int)x, (int)y, hitSuccessOnly, hitTerrainOnly, ref worldX, ref worldY, ref worldZ);
-    }
-
-    /// <summary>The client point of the viewer's window of a map point.</summary>
-    public void WorldToClient(double x, double y, ref double clientX, ref double clientY)
-    {
-      _viewer?.WorldToClient(x, y, ref clientX, ref clientY);
     }
 
     /// <summary>The client point of the viewer's window of a map point with z.</summary>
