@@ -18,15 +18,21 @@ namespace ArcGIS.Desktop.Internal.Mapping
       OnClearDrawingAlerts();
     }
 
-    /// <summary>Lets go of the map events that the view still follows.</summary>
+    /// <summary>
+    /// Lets go of the map events that the view still follows and closes its pop-ups; called once the viewer is shut
+    /// down (UninitializeView), when the view is not shown again.
+    /// </summary>
     public void Dispose()
     {
       ConnectToMapEvents(false);
+      SelectionSettingsChangedEvents.Unsubscribe(OnSelectionSettingsChanged);
+      ArcGIS.Desktop.Framework.Events.ActiveToolChangedEvent.Unsubscribe(OnToolChanged);
       if (_selectionCountResetToken != null)
       {
         MapSelectionChangedEvent.Unsubscribe(_selectionCountResetToken);
         _selectionCountResetToken = null;
       }
+      ClosePopups();
     }
   }
 }

@@ -20,21 +20,5 @@ namespace ArcGIS.Desktop.Internal.Mapping
       UpdateZoomReadout();
       return Task.FromResult(true);
     }
-
-    /// <summary>
-    /// Ends the view's own event subscriptions and closes its pop-ups; called once the viewer is shut
-    /// down (UninitializeView), when the view is not shown again.
-    /// </summary>
-    public void Dispose()
-    {
-      SelectionSettingsChangedEvents.Unsubscribe(OnSelectionSettingsChanged);
-      ArcGIS.Desktop.Framework.Events.ActiveToolChangedEvent.Unsubscribe(OnToolChanged);
-      if (_selectionCountResetToken != null)
-      {
-        MapSelectionChangedEvent.Unsubscribe(_selectionCountResetToken);
-        _selectionCountResetToken = null;
-      }
-      ClosePopups();
-    }
   }
 }
