@@ -115,6 +115,11 @@ namespace ArcGIS.Desktop.Framework
             BindControl(comboBox, false, forQuickAccess);
             (comboBox.DataContext as Contracts.ComboBox)?.OnDropDownOpened();
           };
+          comboBox.KeyDown += (s, e) =>
+          {
+            if (e.Key == Key.Enter)
+              (comboBox.DataContext as Contracts.ComboBox)?.OnEnter();
+          };
           comboBox.LostKeyboardFocus += (s, e) => (comboBox.DataContext as Contracts.ComboBox)?.OnLostKeyboardFocus(e);
           element = comboBox;
           break;

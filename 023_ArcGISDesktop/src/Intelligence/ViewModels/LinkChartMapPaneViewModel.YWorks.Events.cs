@@ -49,22 +49,6 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
     {
         #region Events
 
-        /// <summary>
-        /// The drag can move nodes, so the project is marked dirty and the undo state is refreshed
-        /// afterwards.
-        /// </summary>
-        private async void MoveInputModeOnDragFinished(object sender, InputModeEventArgs e)
-        {
-            // For some reason yFiles is not updating the CanvasControl.InputMode.GraphSelection
-            // But we need that when saving the project, so update here.
-            // yFilesService.WriteToImageFilesAsync() relies on it
-            YWorksGraphControl.UpdateCurrentInputModeGraphSelection();
-            
-            SetProjectDirty();
-
-            await UpdateYFilesUndoEnabledAsync();
-        }
-
         private void Graph_LabelTextChanged(object sender, yWorks.Graph.ItemChangedEventArgs<yWorks.Graph.ILabel, string> e)
         {
             // Every label add, remove or text change recomputes the override flag for that label,
@@ -572,27 +556,6 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
         }
         #endregion
 
-        private async Task OnProjectSavingEvent(ProjectEventArgs args)
-        {
-            if (!IsLoading && !IsRunningLayout)
-            {
-                // Committing and writing the image files run on the QueuedTask thread. Saving
-                // during a load or a layout skips both.
-                await QueuedTask.Run(async () =>
-                {
-                    bool isDirty = await IsGraphDirtySinceSaveAsync(false);
-
-                    if (isDirty && CanCommitEdit == true)
-                    {
-                        await CommitEdit();
-                    }
-                    // Image files are written whether or not anything was committed; they use the
-                    // input mode GraphSelection, which MoveInputModeOnDragFinished keeps current.
-                    await WriteToImageFilesAsync();
-                });
-            }
-        }
-
         private void OnLinkChartEntitiesAddedEvent(LinkChartEntitiesAddedEventArgs args)
         {
             if (args.Entities?.Any() != true)
@@ -678,9 +641,5 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 ProHelper.NonAwaitCall(LoadDiagramData(commandTemplates1, false));
             }
         }
-
-        internal int LinkChartRelationshipCount => LinkChartMapping?.LinkSets is null
-            ? 0
-            : System.Linq.Enumerable.Count<Internal.Mapping.LinkChartRelationship>(LinkChartMapping.LinkSets);
     }
 }

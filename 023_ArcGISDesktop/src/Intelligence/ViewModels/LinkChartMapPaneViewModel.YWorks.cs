@@ -88,18 +88,6 @@ internal partial class LinkChartMapPaneViewModel : ArcGIS.Desktop.Mapping.TOCMap
         return false;
     }
 
-    private async Task StopLayoutExecutor()
-    {
-        if (_layoutExecutor != null)
-        {
-            // The field is cleared before awaiting Stop so that a layout started meanwhile, or a
-            // second call, does not stop the same executor twice or null out a newer executor.
-            LayoutExecutor layoutExecutorCopy = _layoutExecutor;
-            _layoutExecutor = null;
-            await layoutExecutorCopy.Stop();
-        }
-    }
-
     private async Task RunLayout(LayoutConfiguration layout)
     {
         if (!HasNodesVisible)

@@ -93,11 +93,6 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             Trace.WriteLine($"Native Links added as Edges : {(Stopwatch.GetElapsedTime(starttime)).TotalMilliseconds}");
         }
 
-        private async Task AddEdgesFromNative(IntelLinkChartLinkData intelLinkData)
-        {
-            await Utilities.StartOnUIThread(() => LynxHelper.ParseNativeLinks(intelLinkData, this));
-        }
-
         private void RemoveEdgesByRelationshipId(string linkChartUri, List<string> relationshipIds)
         {
             //if relationship was deleted, we need to remove the links with this linkset uri
@@ -192,48 +187,6 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
         private yWorks.Graph.IMapper<yWorks.Graph.IEdge, bool> MovedEdgesMapper => FullGraph.GetMovedEdgesMapper();
 
         #region ApplyLayout
-
-        internal async Task ValidateGraphML(bool setFixed = false)
-        {
-            if (IsLoading)
-            {
-                return;
-            }
-
-            if (LinkChartMapping == null)
-            {
-                return;
-            }
-
-            if (FullGraph == null)
-            {
-                return;
-            }
-
-            if (YWorksGraphControl == null)
-            {
-                return;
-            }
-
-            // Items are marked fixed before validation runs, so validation sees the fixed state.
-            if (setFixed)
-            {
-                await Utilities.StartOnUIThread(() =>
-                {
-                    LynxHelper.SetFixed(this);
-                });
-            }
-
-            //set fixed for any links that lack lat/long
-            try
-            {
-                ValidateGraphmlService.ValidateGraphML(FullGraph);
-            }
-            catch (Exception ex)
-            {
-                ProDiagnosticsEventLogger.Instance?.EventLogException(ex);
-            }
-        }
 
         /// <summary>
         /// An item counts as fixed when its partial mapper value is false. Other model items, such

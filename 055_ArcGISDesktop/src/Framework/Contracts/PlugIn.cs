@@ -282,6 +282,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     protected internal virtual void OnDropDownOpened() { }
 
+    /// <summary>Called when Enter is pressed in the box.</summary>
+    protected internal virtual void OnEnter() { }
+
     /// <summary>Called when the box loses the keyboard focus.</summary>
     protected internal virtual void OnLostKeyboardFocus(System.Windows.Input.KeyboardFocusChangedEventArgs e) { }
   }
