@@ -174,6 +174,8 @@ namespace ArcGIS.Desktop.Intelligence
             // for that chart.
             UpdateMapHasAtLeastOneFeatureLayerOrOneStandaloneTableState(MapView.Active?.Map);
             UpdateLinkChartHasAtLeastOneEntityTypeState(obj?.LinkChartViewModel?.LinkChartMapping);
+            if (obj?.IsActive == true)
+                LastActiveLinkChartMapPane = obj.LinkChartViewModel;
         }
 
         private void OnLinkChartLoadStartedEvent(LinkChartLoadEventArgs args)
@@ -479,6 +481,17 @@ namespace ArcGIS.Desktop.Intelligence
         }
 
         internal Interfaces.IEventLogger EventLogger { get; set; }
+
+        /// <summary>
+        /// The module when it is loaded already, without loading it; null before that.
+        /// </summary>
+        internal static ICAPToolsModule InstanceInternal => _this;
+
+        /// <summary>
+        /// The link chart pane that was active last, which the link chart commands act on while
+        /// another pane is active.
+        /// </summary>
+        internal LinkChartMapPaneViewModel LastActiveLinkChartMapPane { get; set; }
 
         internal string DefaultSymbolReferenceXml
         {

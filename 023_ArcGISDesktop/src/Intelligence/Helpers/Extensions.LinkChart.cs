@@ -17,6 +17,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Intelligence.Enums;
 using yWorks.Controls;
 using yWorks.Graph;
+using AlgorithmType = ArcGIS.Core.CIM.LinkChartLayoutAlgorithm;
 
 namespace ArcGIS.Desktop.Intelligence.Helpers
 {

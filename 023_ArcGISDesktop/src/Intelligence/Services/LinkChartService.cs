@@ -48,6 +48,7 @@ using static ArcGIS.Desktop.Intelligence.yFiles.Helpers.GraphStyler;
 using LayoutOrientation = yWorks.Layout.LayoutOrientation;
 using LinkChart = ArcGIS.Desktop.Internal.Mapping.LinkChart;
 using IMapMember = ArcGIS.Desktop.Intelligence.Configuration.Interfaces.IMapMember;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 
 namespace ArcGIS.Desktop.Intelligence.Services
 {
@@ -1386,18 +1387,18 @@ namespace ArcGIS.Desktop.Intelligence.Services
         {
           switch (linkChartLayoutAlgorithm)
           {
-            case LinkChartLayoutAlgorithm.Hierarchic_Default_Left:
-            case LinkChartLayoutAlgorithm.Hierarchic_Default_Right:
-            case LinkChartLayoutAlgorithm.Hierarchic_Default_Top:
-            case LinkChartLayoutAlgorithm.Hierarchic_Default_Bottom:
-            case LinkChartLayoutAlgorithm.Hierarchic_Curves_Left:
-            case LinkChartLayoutAlgorithm.Hierarchic_Curves_Right:
-            case LinkChartLayoutAlgorithm.Hierarchic_Curves_Top:
-            case LinkChartLayoutAlgorithm.Hierarchic_Curves_Bottom:
-            case LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Left:
-            case LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Right:
-            case LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Top:
-            case LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Bottom:
+            case LinkChartLayoutAlgorithm.Hierarchy_LeftToRight:
+            case LinkChartLayoutAlgorithm.Hierarchy_RightToLeft:
+            case LinkChartLayoutAlgorithm.Hierarchy_TopToBottom:
+            case LinkChartLayoutAlgorithm.Hierarchy_BottomToTop:
+            case LinkChartLayoutAlgorithm.Hierarchy_Curves_LeftToRight:
+            case LinkChartLayoutAlgorithm.Hierarchy_Curves_RightToLeft:
+            case LinkChartLayoutAlgorithm.Hierarchy_Curves_TopToBottom:
+            case LinkChartLayoutAlgorithm.Hierarchy_Curves_BottomToTop:
+            case LinkChartLayoutAlgorithm.Hierarchy_Flowchart_LeftToRight:
+            case LinkChartLayoutAlgorithm.Hierarchy_Flowchart_RightToLeft:
+            case LinkChartLayoutAlgorithm.Hierarchy_Flowchart_TopToBottom:
+            case LinkChartLayoutAlgorithm.Hierarchy_Flowchart_BottomToTop:
               return CreateLayoutData_Hierarchic(graph, graphSelection,
                                                  layoutAlgorithm as HierarchicLayout, linkChartLayoutAlgorithm);
             case LinkChartLayoutAlgorithm.Circular_Default:
@@ -1405,28 +1406,28 @@ namespace ArcGIS.Desktop.Intelligence.Services
             case LinkChartLayoutAlgorithm.Circular_Substructures:
               return CreateLayoutData_Circular(graph, graphSelection,
                                                layoutAlgorithm as CircularLayout, linkChartLayoutAlgorithm);
-            case LinkChartLayoutAlgorithm.Organic_Default:
+            case LinkChartLayoutAlgorithm.Organic:
             case LinkChartLayoutAlgorithm.Organic_Substructures:
-            case LinkChartLayoutAlgorithm.Organic_ClusteredSubstructures:
-            case LinkChartLayoutAlgorithm.Organic_Clustered_Default:
+            case LinkChartLayoutAlgorithm.Organic_Clustered_Substructures:
+            case LinkChartLayoutAlgorithm.Organic_Clustered:
 
               return CreateLayoutData_Organic(graph, graphSelection,
                                               layoutAlgorithm as OrganicLayout, linkChartLayoutAlgorithm);
-            case LinkChartLayoutAlgorithm.Tree_MultiParentTree_Left:
-            case LinkChartLayoutAlgorithm.Tree_MultiParentTree_Right:
-            case LinkChartLayoutAlgorithm.Tree_MultiParentTree_Top:
-            case LinkChartLayoutAlgorithm.Tree_MultiParentTree_Bottom:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Left:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Right:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Top:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Bottom:
-            case LinkChartLayoutAlgorithm.Tree_Compact_Left:
-            case LinkChartLayoutAlgorithm.Tree_Compact_Right:
-            case LinkChartLayoutAlgorithm.Tree_Compact_Top:
-            case LinkChartLayoutAlgorithm.Tree_Compact_Bottom:
+            case LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_LeftToRight:
+            case LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_RightToLeft:
+            case LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_TopToBottom:
+            case LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_BottomToTop:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_LeftToRight:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_RightToLeft:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_TopToBottom:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_BottomToTop:
+            case LinkChartLayoutAlgorithm.Tree_Compact_LeftToRight:
+            case LinkChartLayoutAlgorithm.Tree_Compact_RightToLeft:
+            case LinkChartLayoutAlgorithm.Tree_Compact_TopToBottom:
+            case LinkChartLayoutAlgorithm.Tree_Compact_BottomToTop:
               return CreateLayoutData_Tree(graph, linkChartLayoutAlgorithm);
             case LinkChartLayoutAlgorithm.Balloon_Default:
-            case LinkChartLayoutAlgorithm.Balloon_RayLike:
+            case LinkChartLayoutAlgorithm.Balloon_Ray_Like:
               return CreateLayoutData_Balloon(graph, graphSelection, layoutAlgorithm,
                                               linkChartLayoutAlgorithm);
 
@@ -1484,95 +1485,95 @@ namespace ArcGIS.Desktop.Intelligence.Services
                        LinkChartLayoutAlgorithm.Circular_SelfLoops);
           AddToLayouts(GetCircularLayout_Substructures(layoutStageForLabels),
                        LinkChartLayoutAlgorithm.Circular_Substructures);
-          AddToLayouts(GetOrganicLayout_Default(layoutStageForLabels), LinkChartLayoutAlgorithm.Organic_Default);
+          AddToLayouts(GetOrganicLayout_Default(layoutStageForLabels), LinkChartLayoutAlgorithm.Organic);
           AddToLayouts(GetOrganicLayout_Substructures(layoutStageForLabels),
                        LinkChartLayoutAlgorithm.Organic_Substructures);
           AddToLayouts(GetOrganicLayout_ClusteredSubstructures(layoutStageForLabels),
-                       LinkChartLayoutAlgorithm.Organic_ClusteredSubstructures);
+                       LinkChartLayoutAlgorithm.Organic_Clustered_Substructures);
           AddToLayouts(GetOrganicLayout_Clustered_Default(layoutStageForLabels),
-                       LinkChartLayoutAlgorithm.Organic_Clustered_Default);
+                       LinkChartLayoutAlgorithm.Organic_Clustered);
 
           AddToLayouts(GetTreeLayout_MultiParentTree(layoutStageForLabels),
-                       LinkChartLayoutAlgorithm.Tree_MultiParentTree_Left);
+                       LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_LeftToRight);
           AddToLayouts(GetTreeLayout_MultiParentTree(layoutStageForLabels, LayoutOrientation.BottomToTop),
-                       LinkChartLayoutAlgorithm.Tree_MultiParentTree_Right);
+                       LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_RightToLeft);
           AddToLayouts(
             GetTreeLayout_MultiParentTree(layoutStageForLabels,
                                           GetCorrectedLayoutOrientation(LayoutOrientation.LeftToRight)),
-            LinkChartLayoutAlgorithm.Tree_MultiParentTree_Top);
+            LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_TopToBottom);
           AddToLayouts(
             GetTreeLayout_MultiParentTree(layoutStageForLabels,
                                           GetCorrectedLayoutOrientation(LayoutOrientation.RightToLeft)),
-            LinkChartLayoutAlgorithm.Tree_MultiParentTree_Bottom);
+            LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_BottomToTop);
 
-          AddToLayouts(GetTreeLayout_Mindmap(layoutStageForLabels), LinkChartLayoutAlgorithm.Tree_Mindmap_Left);
+          AddToLayouts(GetTreeLayout_Mindmap(layoutStageForLabels), LinkChartLayoutAlgorithm.Tree_Mindmap_LeftToRight);
           AddToLayouts(GetTreeLayout_Mindmap(layoutStageForLabels, LayoutOrientation.BottomToTop),
-                       LinkChartLayoutAlgorithm.Tree_Mindmap_Right);
+                       LinkChartLayoutAlgorithm.Tree_Mindmap_RightToLeft);
           AddToLayouts(
             GetTreeLayout_Mindmap(layoutStageForLabels,
                                   GetCorrectedLayoutOrientation(LayoutOrientation.LeftToRight)),
-            LinkChartLayoutAlgorithm.Tree_Mindmap_Top);
+            LinkChartLayoutAlgorithm.Tree_Mindmap_TopToBottom);
           AddToLayouts(
             GetTreeLayout_Mindmap(layoutStageForLabels,
                                   GetCorrectedLayoutOrientation(LayoutOrientation.RightToLeft)),
-            LinkChartLayoutAlgorithm.Tree_Mindmap_Bottom);
+            LinkChartLayoutAlgorithm.Tree_Mindmap_BottomToTop);
 
-          AddToLayouts(GetTreeLayout_Compact(layoutStageForLabels), LinkChartLayoutAlgorithm.Tree_Compact_Left);
+          AddToLayouts(GetTreeLayout_Compact(layoutStageForLabels), LinkChartLayoutAlgorithm.Tree_Compact_LeftToRight);
           AddToLayouts(GetTreeLayout_Compact(layoutStageForLabels, LayoutOrientation.BottomToTop),
-                       LinkChartLayoutAlgorithm.Tree_Compact_Right);
+                       LinkChartLayoutAlgorithm.Tree_Compact_RightToLeft);
           AddToLayouts(
             GetTreeLayout_Compact(layoutStageForLabels,
                                   GetCorrectedLayoutOrientation(LayoutOrientation.LeftToRight)),
-            LinkChartLayoutAlgorithm.Tree_Compact_Top);
+            LinkChartLayoutAlgorithm.Tree_Compact_TopToBottom);
           AddToLayouts(
             GetTreeLayout_Compact(layoutStageForLabels,
                                   GetCorrectedLayoutOrientation(LayoutOrientation.RightToLeft)),
-            LinkChartLayoutAlgorithm.Tree_Compact_Bottom);
+            LinkChartLayoutAlgorithm.Tree_Compact_BottomToTop);
 
           AddToLayouts(GetBalloonLayout_Default(layoutStageForLabels),
                        LinkChartLayoutAlgorithm.Balloon_Default);
           AddToLayouts(GetBalloonLayout_RayLike(layoutStageForLabels),
-                       LinkChartLayoutAlgorithm.Balloon_RayLike);
+                       LinkChartLayoutAlgorithm.Balloon_Ray_Like);
 
           AddToLayouts(GetRadialLayout_Default(layoutStageForLabels), LinkChartLayoutAlgorithm.Radial_Default);
           AddToLayouts(GetRadialLayout_Dendrogram(layoutStageForLabels),
                        LinkChartLayoutAlgorithm.Radial_Dendrogram);
 
           AddToLayouts(GetHierarchicLayout_Default(layoutStageForLabels),
-                       LinkChartLayoutAlgorithm.Hierarchic_Default_Left);
+                       LinkChartLayoutAlgorithm.Hierarchy_LeftToRight);
           AddToLayouts(GetHierarchicLayout_Default(layoutStageForLabels, LayoutOrientation.BottomToTop),
-                       LinkChartLayoutAlgorithm.Hierarchic_Default_Right);
+                       LinkChartLayoutAlgorithm.Hierarchy_RightToLeft);
           AddToLayouts(
             GetHierarchicLayout_Default(layoutStageForLabels,
                                         GetCorrectedLayoutOrientation(LayoutOrientation.LeftToRight)),
-            LinkChartLayoutAlgorithm.Hierarchic_Default_Top);
+            LinkChartLayoutAlgorithm.Hierarchy_TopToBottom);
           AddToLayouts(
             GetHierarchicLayout_Default(layoutStageForLabels,
                                         GetCorrectedLayoutOrientation(LayoutOrientation.RightToLeft)),
-            LinkChartLayoutAlgorithm.Hierarchic_Default_Bottom);
-          AddToLayouts(GetHierarchicLayout_Curves(layoutStageForLabels), LinkChartLayoutAlgorithm.Hierarchic_Curves_Left);
+            LinkChartLayoutAlgorithm.Hierarchy_BottomToTop);
+          AddToLayouts(GetHierarchicLayout_Curves(layoutStageForLabels), LinkChartLayoutAlgorithm.Hierarchy_Curves_LeftToRight);
           AddToLayouts(GetHierarchicLayout_Curves(layoutStageForLabels, LayoutOrientation.BottomToTop),
-                       LinkChartLayoutAlgorithm.Hierarchic_Curves_Right);
+                       LinkChartLayoutAlgorithm.Hierarchy_Curves_RightToLeft);
           AddToLayouts(
             GetHierarchicLayout_Curves(layoutStageForLabels,
                                        GetCorrectedLayoutOrientation(LayoutOrientation.LeftToRight)),
-            LinkChartLayoutAlgorithm.Hierarchic_Curves_Top);
+            LinkChartLayoutAlgorithm.Hierarchy_Curves_TopToBottom);
           AddToLayouts(
             GetHierarchicLayout_Curves(layoutStageForLabels,
                                        GetCorrectedLayoutOrientation(LayoutOrientation.RightToLeft)),
-            LinkChartLayoutAlgorithm.Hierarchic_Curves_Bottom);
+            LinkChartLayoutAlgorithm.Hierarchy_Curves_BottomToTop);
           AddToLayouts(GetHierarchicLayout_Flowchart(layoutStageForLabels),
-                       LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Left);
+                       LinkChartLayoutAlgorithm.Hierarchy_Flowchart_LeftToRight);
           AddToLayouts(GetHierarchicLayout_Flowchart(layoutStageForLabels, LayoutOrientation.BottomToTop),
-                       LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Right);
+                       LinkChartLayoutAlgorithm.Hierarchy_Flowchart_RightToLeft);
           AddToLayouts(
             GetHierarchicLayout_Flowchart(layoutStageForLabels,
                                           GetCorrectedLayoutOrientation(LayoutOrientation.LeftToRight)),
-            LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Top);
+            LinkChartLayoutAlgorithm.Hierarchy_Flowchart_TopToBottom);
           AddToLayouts(
             GetHierarchicLayout_Flowchart(layoutStageForLabels,
                                           GetCorrectedLayoutOrientation(LayoutOrientation.RightToLeft)),
-            LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Bottom);
+            LinkChartLayoutAlgorithm.Hierarchy_Flowchart_BottomToTop);
 
           return layouts;
         }
@@ -1708,46 +1709,46 @@ namespace ArcGIS.Desktop.Intelligence.Services
           switch (layoutItem.LinkChartLayoutAlgorithm)
           {
             // a bus router
-            case LinkChartLayoutAlgorithm.Hierarchic_Default_Left:
-            case LinkChartLayoutAlgorithm.Hierarchic_Default_Right:
-            case LinkChartLayoutAlgorithm.Hierarchic_Default_Top:
-            case LinkChartLayoutAlgorithm.Hierarchic_Default_Bottom:
-            case LinkChartLayoutAlgorithm.Hierarchic_Curves_Left:
-            case LinkChartLayoutAlgorithm.Hierarchic_Curves_Right:
-            case LinkChartLayoutAlgorithm.Hierarchic_Curves_Top:
-            case LinkChartLayoutAlgorithm.Hierarchic_Curves_Bottom:
-            case LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Left:
-            case LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Right:
-            case LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Top:
-            case LinkChartLayoutAlgorithm.Hierarchic_Flowchart_Bottom:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Left:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Right:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Top:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Bottom:
-            case LinkChartLayoutAlgorithm.Tree_Compact_Left:
-            case LinkChartLayoutAlgorithm.Tree_Compact_Right:
-            case LinkChartLayoutAlgorithm.Tree_Compact_Top:
-            case LinkChartLayoutAlgorithm.Tree_Compact_Bottom:
-            case LinkChartLayoutAlgorithm.Tree_MultiParentTree_Left:
-            case LinkChartLayoutAlgorithm.Tree_MultiParentTree_Right:
-            case LinkChartLayoutAlgorithm.Tree_MultiParentTree_Top:
-            case LinkChartLayoutAlgorithm.Tree_MultiParentTree_Bottom:
+            case LinkChartLayoutAlgorithm.Hierarchy_LeftToRight:
+            case LinkChartLayoutAlgorithm.Hierarchy_RightToLeft:
+            case LinkChartLayoutAlgorithm.Hierarchy_TopToBottom:
+            case LinkChartLayoutAlgorithm.Hierarchy_BottomToTop:
+            case LinkChartLayoutAlgorithm.Hierarchy_Curves_LeftToRight:
+            case LinkChartLayoutAlgorithm.Hierarchy_Curves_RightToLeft:
+            case LinkChartLayoutAlgorithm.Hierarchy_Curves_TopToBottom:
+            case LinkChartLayoutAlgorithm.Hierarchy_Curves_BottomToTop:
+            case LinkChartLayoutAlgorithm.Hierarchy_Flowchart_LeftToRight:
+            case LinkChartLayoutAlgorithm.Hierarchy_Flowchart_RightToLeft:
+            case LinkChartLayoutAlgorithm.Hierarchy_Flowchart_TopToBottom:
+            case LinkChartLayoutAlgorithm.Hierarchy_Flowchart_BottomToTop:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_LeftToRight:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_RightToLeft:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_TopToBottom:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_BottomToTop:
+            case LinkChartLayoutAlgorithm.Tree_Compact_LeftToRight:
+            case LinkChartLayoutAlgorithm.Tree_Compact_RightToLeft:
+            case LinkChartLayoutAlgorithm.Tree_Compact_TopToBottom:
+            case LinkChartLayoutAlgorithm.Tree_Compact_BottomToTop:
+            case LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_LeftToRight:
+            case LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_RightToLeft:
+            case LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_TopToBottom:
+            case LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_BottomToTop:
               layout = GetBusEdgeRouter(partialEdgesMapper);
               break;
 
-            case LinkChartLayoutAlgorithm.Organic_Default:
+            case LinkChartLayoutAlgorithm.Organic:
             case LinkChartLayoutAlgorithm.Radial_Default:
             case LinkChartLayoutAlgorithm.Radial_Dendrogram:
               layout = GetOrganicEdgeRouter(partialEdgesMapper);
               break;
             case LinkChartLayoutAlgorithm.Balloon_Default:
-            case LinkChartLayoutAlgorithm.Balloon_RayLike:
+            case LinkChartLayoutAlgorithm.Balloon_Ray_Like:
             case LinkChartLayoutAlgorithm.Circular_Default:
             case LinkChartLayoutAlgorithm.Circular_SelfLoops:
             case LinkChartLayoutAlgorithm.Circular_Substructures:
             case LinkChartLayoutAlgorithm.Organic_Substructures:
-            case LinkChartLayoutAlgorithm.Organic_ClusteredSubstructures:
-            case LinkChartLayoutAlgorithm.Organic_Clustered_Default:
+            case LinkChartLayoutAlgorithm.Organic_Clustered_Substructures:
+            case LinkChartLayoutAlgorithm.Organic_Clustered:
             default:
               layout = GetStraightLineEdgeRouter(partialNodesMapper);
               break;
@@ -2158,10 +2159,10 @@ namespace ArcGIS.Desktop.Intelligence.Services
         {
           LayoutData layoutData;
           switch (linkChartLayoutAlgorithm) {
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Left:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Right:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Top:
-            case LinkChartLayoutAlgorithm.Tree_Mindmap_Bottom:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_LeftToRight:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_RightToLeft:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_TopToBottom:
+            case LinkChartLayoutAlgorithm.Tree_Mindmap_BottomToTop:
               layoutData = CreateTreeLayoutData_Mindmap(graph);
               break;
             default:

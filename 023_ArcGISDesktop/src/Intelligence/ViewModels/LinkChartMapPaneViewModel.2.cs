@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 
 namespace ArcGIS.Desktop.Intelligence.ViewModels
 {
@@ -280,7 +281,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             var map = MapView?.Map;
             // A chart with no name, or no chart at all, gets a generated unique caption instead of
             // an empty one.
-            Caption = string.IsNullOrWhiteSpace(chart?.Name) ? LinkChartModule.GetLinkChartUniqueName()  : chart.Name;
+            Caption = string.IsNullOrWhiteSpace(chart?.Name) ? LinkChartModule.Instance.GetLinkChartUniqueName(LocalResources.LinkChartRes.LinkChart)  : chart.Name;
 
             await InitializeYWorksAsync();
 

@@ -16,6 +16,8 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using yWorks.Controls.Input;
 using yWorks.Graph;
+using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 namespace ArcGIS.Desktop.Intelligence.ViewModels
 {
 	internal partial class LinkChartMapPaneViewModel : TOCMapPaneProviderPane
@@ -56,7 +58,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			_ = MapView?.Map;
 			// The caption falls back to a generated unique name when the chart is null, is not a
 			// MapMember, or has a blank name.
-			Caption = (string.IsNullOrWhiteSpace((linkChartMapping as MapMember)?.Name) ? LinkChartModule.GetLinkChartUniqueName() : ((MapMember)linkChartMapping).Name);
+			Caption = (string.IsNullOrWhiteSpace((linkChartMapping as MapMember)?.Name) ? LinkChartModule.Instance.GetLinkChartUniqueName(LinkChartRes.LinkChart) : ((MapMember)linkChartMapping).Name);
 			InitializeYWorksAsync();
 			// Only the first pane to start becomes the last active pane here. Later panes do not
 			// replace it.

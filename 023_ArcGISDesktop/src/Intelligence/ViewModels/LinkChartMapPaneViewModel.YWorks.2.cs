@@ -27,6 +27,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Threading;
+using IntelService = ArcGIS.Desktop.Intelligence.Services.IntelService;
 
 namespace ArcGIS.Desktop.Intelligence.ViewModels
 {

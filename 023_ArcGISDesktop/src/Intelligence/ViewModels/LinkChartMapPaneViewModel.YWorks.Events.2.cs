@@ -23,6 +23,7 @@ using yWorks.Graph;
 using yWorks.Graph.Labels;
 using yWorks.Graph.Styles;
 using yWorks.Model;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 
 namespace ArcGIS.Desktop.Intelligence.ViewModels
 {

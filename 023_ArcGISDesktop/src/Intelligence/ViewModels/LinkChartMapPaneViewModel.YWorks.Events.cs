@@ -40,6 +40,7 @@ using yWorks.Utils;
 using static ArcGIS.Desktop.Intelligence.Services.LinkChartService;
 using Color = System.Windows.Media.Color;
 using ExtensionsForIGraph = ArcGIS.Desktop.Intelligence.yFiles.Extensions.ExtensionsForIGraph;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 
 #endregion
 

@@ -27,6 +27,7 @@ using yWorks.Graph.LabelModels;
 using yWorks.Graph.Styles;
 using yWorks.Layout;
 using IMapMember = ArcGIS.Desktop.Intelligence.Configuration.Interfaces.IMapMember;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 
 namespace ArcGIS.Desktop.Intelligence.ViewModels
 {
@@ -401,7 +402,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 // The module is told before the local field changes. Other panes that query the
                 // module may therefore see the new loading state before this pane's own bindings
                 // update.
-                LinkChartModule.Instance.UpdateLinkChartIsLoadingState(LinkChartUri, value);
+                LinkChartModule.Instance.SetIsLinkChartBusyDictionary(LinkChartUri, value);
                 SetProperty(ref _isLoading, value, nameof(IsLoading));
                 NotifyPropertyChanged(nameof(InitializedButNoDiagram));
                 NotifyPropertyChanged(nameof(IsLoadingAnimation));

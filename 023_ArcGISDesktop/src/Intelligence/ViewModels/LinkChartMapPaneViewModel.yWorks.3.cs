@@ -32,6 +32,9 @@ using yWorks.Graph;
 using yWorks.Layout;
 using yWorks.Layout.Tree;
 using yWorks.Utils;
+using ExtensionsForLinkChart = ArcGIS.Desktop.Intelligence.yFiles.Extensions.ExtensionsForLinkChart;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using IntelService = ArcGIS.Desktop.Intelligence.Services.IntelService;
 
 namespace ArcGIS.Desktop.Intelligence.ViewModels
 {

@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Intelligence.ViewModels;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 
 namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutBalloonDefaultButton
     : LinkChartChangeLayoutButtonBase
 {
-    public LinkChartLayoutBalloonDefaultButton() : base(LinkChartLayoutAlgorithm.Balloon)
+    public LinkChartLayoutBalloonDefaultButton() : base(LinkChartLayoutAlgorithm.Balloon_Default)
     {
     }
 }

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutBalloonRayLikeButton
     : LinkChartChangeLayoutButtonBase
 {
-    public LinkChartLayoutBalloonRayLikeButton() : base(LinkChartLayoutAlgorithm.BalloonRayLike)
+    public LinkChartLayoutBalloonRayLikeButton() : base(LinkChartLayoutAlgorithm.Balloon_Ray_Like)
     {
     }
 }

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutCircularDefaultButton
     : LinkChartChangeLayoutButtonBase
 {
-    public LinkChartLayoutCircularDefaultButton() : base(LinkChartLayoutAlgorithm.Circular)
+    public LinkChartLayoutCircularDefaultButton() : base(LinkChartLayoutAlgorithm.Circular_Default)
     {
     }
 }

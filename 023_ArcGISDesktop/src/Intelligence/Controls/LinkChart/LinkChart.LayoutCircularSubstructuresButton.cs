@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutCircularSubstructuresButton : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutCircularSubstructuresButton()
-        : base(LinkChartLayoutAlgorithm.CircularSubstructure)
+        : base(LinkChartLayoutAlgorithm.Circular_Substructures)
     {
     }
 }

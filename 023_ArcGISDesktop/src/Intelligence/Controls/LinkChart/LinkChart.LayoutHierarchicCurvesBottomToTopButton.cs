@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutHierarchicCurvesBottomToTopButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutHierarchicCurvesBottomToTopButton()
-        : base(LinkChartLayoutAlgorithm.HierarchicCurvesBottomToTop)
+        : base(LinkChartLayoutAlgorithm.Hierarchy_Curves_BottomToTop)
     {
     }
 }

@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutHierarchicCurvesLeftToRightButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutHierarchicCurvesLeftToRightButton()
-        : base(LinkChartLayoutAlgorithm.HierarchicCurvesLeftToRight)
+        : base(LinkChartLayoutAlgorithm.Hierarchy_Curves_LeftToRight)
     {
     }
 }

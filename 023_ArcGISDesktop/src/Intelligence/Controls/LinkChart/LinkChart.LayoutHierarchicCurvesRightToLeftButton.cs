@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutHierarchicCurvesRightToLeftButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutHierarchicCurvesRightToLeftButton()
-        : base(LinkChartLayoutAlgorithm.HierarchicCurvesRightToLeft)
+        : base(LinkChartLayoutAlgorithm.Hierarchy_Curves_RightToLeft)
     {
     }
 }

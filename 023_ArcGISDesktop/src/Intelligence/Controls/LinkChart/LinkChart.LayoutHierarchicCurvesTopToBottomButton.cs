@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutHierarchicCurvesTopToBottomButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutHierarchicCurvesTopToBottomButton()
-        : base(LinkChartLayoutAlgorithm.HierarchicCurves)
+        : base(LinkChartLayoutAlgorithm.Hierarchy_Curves_TopToBottom)
     {
     }
 }

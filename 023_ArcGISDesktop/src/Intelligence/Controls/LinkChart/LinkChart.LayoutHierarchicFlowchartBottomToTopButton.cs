@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutHierarchicFlowchartBottomToTopButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutHierarchicFlowchartBottomToTopButton()
-        : base(LinkChartLayoutAlgorithm.HierarchicFlowchartBottomToTop)
+        : base(LinkChartLayoutAlgorithm.Hierarchy_Flowchart_BottomToTop)
     {
     }
 }

@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutHierarchicFlowchartLeftToRightButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutHierarchicFlowchartLeftToRightButton()
-        : base(LinkChartLayoutAlgorithm.HierarchicFlowchartLeftToRight)
+        : base(LinkChartLayoutAlgorithm.Hierarchy_Flowchart_LeftToRight)
     {
     }
 }

@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutHierarchicFlowchartRightToLeftButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutHierarchicFlowchartRightToLeftButton()
-        : base(LinkChartLayoutAlgorithm.HierarchicFlowchartRightToLeft)
+        : base(LinkChartLayoutAlgorithm.Hierarchy_Flowchart_RightToLeft)
     {
     }
 }

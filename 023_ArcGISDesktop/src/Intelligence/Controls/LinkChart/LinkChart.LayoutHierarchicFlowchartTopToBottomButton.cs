@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutHierarchicFlowchartTopToBottomButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutHierarchicFlowchartTopToBottomButton()
-        : base(LinkChartLayoutAlgorithm.HierarchicFlowchart)
+        : base(LinkChartLayoutAlgorithm.Hierarchy_Flowchart_TopToBottom)
     {
     }
 }

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutHierarchyLeftToRightButton
     : LinkChartChangeLayoutButtonBase
 {
-    public LinkChartLayoutHierarchyLeftToRightButton() : base(LinkChartLayoutAlgorithm.Hierarchic)
+    public LinkChartLayoutHierarchyLeftToRightButton() : base(LinkChartLayoutAlgorithm.Hierarchy_LeftToRight)
     {
     }
 }

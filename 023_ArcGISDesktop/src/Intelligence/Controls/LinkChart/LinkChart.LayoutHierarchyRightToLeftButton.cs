@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutHierarchyRightToLeftButton
     : LinkChartChangeLayoutButtonBase
 {
-    public LinkChartLayoutHierarchyRightToLeftButton() : base(LinkChartLayoutAlgorithm.HierarchicRightToLeft)
+    public LinkChartLayoutHierarchyRightToLeftButton() : base(LinkChartLayoutAlgorithm.Hierarchy_RightToLeft)
     {
     }
 }

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutOrganicClusteredButton
     : LinkChartChangeLayoutButtonBase
 {
-    public LinkChartLayoutOrganicClusteredButton() : base(LinkChartLayoutAlgorithm.OrganicClustered)
+    public LinkChartLayoutOrganicClusteredButton() : base(LinkChartLayoutAlgorithm.Organic_Clustered)
     {
     }
 }

@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutOrganicClusteredSubstructuresButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutOrganicClusteredSubstructuresButton()
-        : base(LinkChartLayoutAlgorithm.OrganicClusteredSubstructure)
+        : base(LinkChartLayoutAlgorithm.Organic_Clustered_Substructures)
     {
     }
 }

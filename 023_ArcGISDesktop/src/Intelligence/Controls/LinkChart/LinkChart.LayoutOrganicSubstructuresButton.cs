@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutOrganicSubstructuresButton : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutOrganicSubstructuresButton()
-        : base(LinkChartLayoutAlgorithm.OrganicSubstructure)
+        : base(LinkChartLayoutAlgorithm.Organic_Substructures)
     {
     }
 }

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutRadialDefaultButton
     : LinkChartChangeLayoutButtonBase
 {
-    public LinkChartLayoutRadialDefaultButton() : base(LinkChartLayoutAlgorithm.Radial)
+    public LinkChartLayoutRadialDefaultButton() : base(LinkChartLayoutAlgorithm.Radial_Default)
     {
     }
 }

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 internal sealed class LinkChartLayoutRadialDendrogramButton
     : LinkChartChangeLayoutButtonBase
 {
-    public LinkChartLayoutRadialDendrogramButton() : base(LinkChartLayoutAlgorithm.RadialDendrogram)
+    public LinkChartLayoutRadialDendrogramButton() : base(LinkChartLayoutAlgorithm.Radial_Dendrogram)
     {
     }
 }

@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeCompactBottomToTopButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeCompactBottomToTopButton()
-        : base(LinkChartLayoutAlgorithm.TreeCompactBottomToTop)
+        : base(LinkChartLayoutAlgorithm.Tree_Compact_BottomToTop)
     {
     }
 }

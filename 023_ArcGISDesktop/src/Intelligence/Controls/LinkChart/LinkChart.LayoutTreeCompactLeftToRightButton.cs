@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeCompactLeftToRightButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeCompactLeftToRightButton()
-        : base(LinkChartLayoutAlgorithm.TreeCompactLeftToRight)
+        : base(LinkChartLayoutAlgorithm.Tree_Compact_LeftToRight)
     {
     }
 }

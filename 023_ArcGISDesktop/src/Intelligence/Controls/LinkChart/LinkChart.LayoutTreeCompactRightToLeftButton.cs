@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeCompactRightToLeftButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeCompactRightToLeftButton()
-        : base(LinkChartLayoutAlgorithm.TreeCompactRightToLeft)
+        : base(LinkChartLayoutAlgorithm.Tree_Compact_RightToLeft)
     {
     }
 }

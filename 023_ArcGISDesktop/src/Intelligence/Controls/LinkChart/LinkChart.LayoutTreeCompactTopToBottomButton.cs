@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeCompactTopToBottomButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeCompactTopToBottomButton()
-        : base(LinkChartLayoutAlgorithm.TreeCompact)
+        : base(LinkChartLayoutAlgorithm.Tree_Compact_TopToBottom)
     {
     }
 }

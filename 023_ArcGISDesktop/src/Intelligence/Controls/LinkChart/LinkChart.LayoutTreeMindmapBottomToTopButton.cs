@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeMindmapBottomToTopButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeMindmapBottomToTopButton()
-        : base(LinkChartLayoutAlgorithm.TreeMindmapBottomToTop)
+        : base(LinkChartLayoutAlgorithm.Tree_Mindmap_BottomToTop)
     {
     }
 }

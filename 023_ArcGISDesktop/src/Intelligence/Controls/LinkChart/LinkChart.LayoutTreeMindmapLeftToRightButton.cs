@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeMindmapLeftToRightButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeMindmapLeftToRightButton()
-        : base(LinkChartLayoutAlgorithm.TreeMindmapLeftToRight)
+        : base(LinkChartLayoutAlgorithm.Tree_Mindmap_LeftToRight)
     {
     }
 }

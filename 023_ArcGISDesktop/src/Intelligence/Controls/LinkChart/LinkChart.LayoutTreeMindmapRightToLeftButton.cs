@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeMindmapRightToLeftButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeMindmapRightToLeftButton()
-        : base(LinkChartLayoutAlgorithm.TreeMindmapRightToLeft)
+        : base(LinkChartLayoutAlgorithm.Tree_Mindmap_RightToLeft)
     {
     }
 }

@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeMindmapTopToBottomButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeMindmapTopToBottomButton()
-        : base(LinkChartLayoutAlgorithm.TreeMindmap)
+        : base(LinkChartLayoutAlgorithm.Tree_Mindmap_TopToBottom)
     {
     }
 }

@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeMultiParentTreeBottomToTopButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeMultiParentTreeBottomToTopButton()
-        : base(LinkChartLayoutAlgorithm.TreeMultiParentBottomToTop)
+        : base(LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_BottomToTop)
     {
     }
 }

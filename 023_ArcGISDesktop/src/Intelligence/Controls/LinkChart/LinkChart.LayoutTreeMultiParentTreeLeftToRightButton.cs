@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeMultiParentTreeLeftToRightButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeMultiParentTreeLeftToRightButton()
-        : base(LinkChartLayoutAlgorithm.TreeMultiParentLeftToRight)
+        : base(LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_LeftToRight)
     {
     }
 }

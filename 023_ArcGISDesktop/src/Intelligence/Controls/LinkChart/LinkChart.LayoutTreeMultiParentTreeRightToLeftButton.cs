@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeMultiParentTreeRightToLeftButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeMultiParentTreeRightToLeftButton()
-        : base(LinkChartLayoutAlgorithm.TreeMultiParentRightToLeft)
+        : base(LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_RightToLeft)
     {
     }
 }

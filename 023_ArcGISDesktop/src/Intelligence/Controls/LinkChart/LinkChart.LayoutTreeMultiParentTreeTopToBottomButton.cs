@@ -9,7 +9,7 @@ internal sealed class LinkChartLayoutTreeMultiParentTreeTopToBottomButton
     : LinkChartChangeLayoutButtonBase
 {
     public LinkChartLayoutTreeMultiParentTreeTopToBottomButton()
-        : base(LinkChartLayoutAlgorithm.TreeMultiParent)
+        : base(LinkChartLayoutAlgorithm.Tree_Multi_Parent_Tree_TopToBottom)
     {
     }
 }

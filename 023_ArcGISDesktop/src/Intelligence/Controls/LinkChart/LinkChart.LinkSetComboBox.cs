@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Internal.Intelligence.Events;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ComboBox = ArcGIS.Desktop.Framework.Contracts.ComboBox;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 
 namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart;
 

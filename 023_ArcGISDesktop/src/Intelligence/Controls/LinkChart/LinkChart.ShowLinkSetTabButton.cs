@@ -3,6 +3,7 @@ using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Intelligence.ViewModels;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
 {

@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
 {

@@ -67,12 +67,12 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
 
     internal sealed class LinkChartLayoutHierarchyTopToBottomButton : LinkChartChangeLayoutButtonBase
     {
-        public LinkChartLayoutHierarchyTopToBottomButton() : base(LinkChartLayoutAlgorithm.HierarchyTopToBottom) { }
+        public LinkChartLayoutHierarchyTopToBottomButton() : base(LinkChartLayoutAlgorithm.Hierarchy_TopToBottom) { }
     }
 
     internal sealed class LinkChartLayoutHierarchyBottomToTopButton : LinkChartChangeLayoutButtonBase
     {
-        public LinkChartLayoutHierarchyBottomToTopButton() : base(LinkChartLayoutAlgorithm.HierarchyBottomToTop) { }
+        public LinkChartLayoutHierarchyBottomToTopButton() : base(LinkChartLayoutAlgorithm.Hierarchy_BottomToTop) { }
     }
     #endregion
 

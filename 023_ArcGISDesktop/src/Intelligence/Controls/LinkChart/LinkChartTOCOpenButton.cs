@@ -2,6 +2,7 @@ using System.Linq;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Internal.Mapping;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 
 namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
 {
@@ -17,7 +18,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
       // Only opens charts that LinkChartModule reports as not busy. When the module instance is
       // null, the comparison is false, so every chart is skipped.
       var linkCharts = LinkChartTOCHelper.GetSelectedLinkCharts()?
-        .Where(p => LinkChartModule.InstanceInternal?.IsLinkChartBusy(p.URI) == false).ToList();
+        .Where(p => LinkChartModule.InstanceInternal?.GetIsLinkChartBusy(p.URI) == false).ToList();
 
       if (linkCharts == null)
       {
@@ -42,6 +43,6 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
     /// Disabled if any selected chart is busy. With no module instance, charts count as not busy.
     /// </summary>
     internal bool IsEnabled => !LinkChartTOCHelper
-      .GetSelectedLinkCharts().Any(p => LinkChartModule.InstanceInternal?.IsLinkChartBusy(p.URI) ?? false);
+      .GetSelectedLinkCharts().Any(p => LinkChartModule.InstanceInternal?.GetIsLinkChartBusy(p.URI) ?? false);
   }
 }
