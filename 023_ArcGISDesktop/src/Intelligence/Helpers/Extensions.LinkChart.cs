@@ -216,9 +216,9 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
       {
         return intelSymbologyType switch
         {
-          LinkChartNodeSymbologyType.MapSymbology => LinkChartSymbolizationSource.Map,
-          LinkChartNodeSymbologyType.SingleSymbology => LinkChartSymbolizationSource.Single,
-          _ => LinkChartSymbolizationSource.Map
+          LinkChartNodeSymbologyType.MapSymbology => LinkChartSymbolizationSource.MapSymbology,
+          LinkChartNodeSymbologyType.SingleSymbology => LinkChartSymbolizationSource.SingleSymbology,
+          _ => LinkChartSymbolizationSource.MapSymbology
         };
       }
 
@@ -260,8 +260,8 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
       {
         return symbologyType switch
         {
-          LinkChartSymbolizationSource.Map => LinkChartNodeSymbologyType.MapSymbology,
-          LinkChartSymbolizationSource.Single => LinkChartNodeSymbologyType.SingleSymbology,
+          LinkChartSymbolizationSource.MapSymbology => LinkChartNodeSymbologyType.MapSymbology,
+          LinkChartSymbolizationSource.SingleSymbology => LinkChartNodeSymbologyType.SingleSymbology,
           _ => LinkChartNodeSymbologyType.MapSymbology,
         };
       }

@@ -272,10 +272,10 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 chart.IsGraphMLDirty = false;
                 // Backing fields are set directly so that restoring lock and layout mode does not
                 // run the setters' side effects while the pane is still initializing.
-                _isLocked = chart.IsLocked;
+                _isLocked = chart.Locked;
                 // Paused is the inverse of interactive layout mode: an interactive chart starts
                 // unpaused.
-                _isPaused = !chart.IsInteractiveLayoutMode;
+                _isPaused = !chart.InteractiveLayoutMode;
             }
 
             var map = MapView?.Map;
@@ -480,12 +480,12 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
         {
             // Lock is applied before the interactive layout mode and layout algorithm, each
             // awaited in turn.
-            var tLockChart = obj.GetLinkChartWithHint(LinkChartUri, LinkChartProperty.IsLocked);
-            if (tLockChart != null) await SetLockedAsync(tLockChart.IsLocked);
+            var tLockChart = obj.GetLinkChartWithHint(LinkChartUri, LinkChartProperty.Locked);
+            if (tLockChart != null) await SetLockedAsync(tLockChart.Locked);
 
 
-            var tInteractiveChart = obj.GetLinkChartWithHint(LinkChartUri, LinkChartProperty.IsInteractiveLayoutMode);
-            if (tInteractiveChart != null) await SetInteractiveLayoutModeAsync(tInteractiveChart.IsInteractiveLayoutMode);
+            var tInteractiveChart = obj.GetLinkChartWithHint(LinkChartUri, LinkChartProperty.InteractiveLayoutMode);
+            if (tInteractiveChart != null) await SetInteractiveLayoutModeAsync(tInteractiveChart.InteractiveLayoutMode);
 
             var tFilterByMinChart = obj.GetLinkChartWithHint(LinkChartUri, LinkChartProperty.FilterByMinLinks);
             if (tFilterByMinChart != null) LinkChartFilterByLinksVM.FilterByMinLinks = tFilterByMinChart.FilterByMinLinks;

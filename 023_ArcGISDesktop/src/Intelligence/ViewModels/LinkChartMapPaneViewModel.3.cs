@@ -51,9 +51,9 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 				// The flag is cleared after the rebuild, so restoring the chart does not itself
 				// leave the GraphML marked dirty.
 				linkChartMapping.IsGraphMLDirty = false;
-				_isLocked = linkChartMapping.IsLocked;
+				_isLocked = linkChartMapping.Locked;
 				// Paused is the inverse of interactive layout mode.
-				_isPaused = !linkChartMapping.IsInteractiveLayoutMode;
+				_isPaused = !linkChartMapping.InteractiveLayoutMode;
 			}
 			_ = MapView?.Map;
 			// The caption falls back to a generated unique name when the chart is null, is not a

@@ -258,6 +258,8 @@ namespace ArcGIS.Desktop.Framework.Utilities
 			PlugInMessage,
 			Insight,
 			External,
+			Monitoring,
+			TimingPerformance,
 			// The other names of the levels above.
 			ERROR = Error,
 			DEBUG = Debug,

@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// copy the engine hands over and hands each change on to the engine's link chart service,
   /// which calls the mapping module back with what changed.
   /// </summary>
-  public sealed class LinkChart : MapMember, IInternalLinkChart, IInternalLinkChartFilteringExtensions
+  public sealed partial class LinkChart : MapMember, IInternalLinkChart, IInternalLinkChartFilteringExtensions
   {
     private readonly ObservableCollection<LinkChartEntity> _entities = new ObservableCollection<LinkChartEntity>();
     private readonly ObservableCollection<LinkChartRelationship> _relationships = new ObservableCollection<LinkChartRelationship>();

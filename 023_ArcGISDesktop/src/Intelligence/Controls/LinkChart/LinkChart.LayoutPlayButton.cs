@@ -44,7 +44,7 @@ internal sealed class LinkChartLayoutPlayButton : LinkChartButtonBase
 
         // The current mode is read here, before the queued work runs, and its inverse is what gets
         // applied.
-        var currentInteractiveLayoutMode = linkChart.IsInteractiveLayoutMode;
+        var currentInteractiveLayoutMode = linkChart.InteractiveLayoutMode;
         // The mode change runs on the worker thread through QueuedTask.
         return QueuedTask.Run(() => { internalLinkChart.SetInteractiveLayoutMode(!currentInteractiveLayoutMode); });
     }
@@ -62,7 +62,7 @@ internal sealed class LinkChartLayoutPlayButton : LinkChartButtonBase
         // Without a pane the button keeps whatever images and caption it last showed.
         if (CurrentLinkChartPane is null) return;
         // A pane without a chart is shown as stopped, so the button offers Play.
-        var isInteractiveLayoutMode = CurrentPaneLinkChart?.IsInteractiveLayoutMode ?? false;
+        var isInteractiveLayoutMode = CurrentPaneLinkChart?.InteractiveLayoutMode ?? false;
         UpdateButtonDisplay(isInteractiveLayoutMode);
         base.OnUpdate();
     }

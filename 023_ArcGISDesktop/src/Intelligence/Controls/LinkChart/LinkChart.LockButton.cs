@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
       if (linkChart.Map == null)
         return Task.CompletedTask;
 
-      bool currentLockedState = linkChart.IsLocked;
+      bool currentLockedState = linkChart.Locked;
       // SetLocked runs on the QueuedTask thread rather than the UI thread.
       return QueuedTask.Run(() => internalLinkChart.SetLocked(!currentLockedState));
     }
@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
         return;
 
       // With no link chart the button shows as unlocked.
-      bool isLocked = CurrentPaneLinkChart?.IsLocked ?? false;
+      bool isLocked = CurrentPaneLinkChart?.Locked ?? false;
 
       UpdateButtonIcon(isLocked);
       if (isLocked)

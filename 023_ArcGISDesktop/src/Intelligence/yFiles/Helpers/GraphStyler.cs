@@ -543,9 +543,9 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Helpers
 					// Any placement other than the two handled values falls back to parallel.
 					switch (labelingInfo.LabelPlacement)
 					{
-						case LinkChartLinkLabelPlacement.ParallelToLink:
+						case LinkChartLinkLabelPlacement.Parallel:
 							return ParallelLabelModelParameter;
-						case LinkChartLinkLabelPlacement.PerpendicularToLink:
+						case LinkChartLinkLabelPlacement.Perpendicular:
 							return PerpendicularLabelModelParameter;
 						default:
 							return DefaultLabelModelParameter;
