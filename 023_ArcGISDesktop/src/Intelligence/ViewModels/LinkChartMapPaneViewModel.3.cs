@@ -123,9 +123,9 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 									// The graph handlers are detached while edge labels are
 									// rewritten, so those changes do not reach the pane's own
 									// event handlers. They are attached again right afterwards.
-									HookEventsForYWorks(isAdding: false);
+									HookEventsForYWorks(hook: false);
 									LinkChartService.yFilesService.UpdateEdgeLabels(FullGraph, LinkChartMapping.Relationships.ToList(), CurrentLinkChartEdgeStyles);
-									HookEventsForYWorks(isAdding: true);
+									HookEventsForYWorks(hook: true);
 									ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventLog.EventType.Debug, $"After Updating Edge Labels : {Stopwatch.GetElapsedTime(startTimeForLog).TotalMilliseconds}", false, "LoadDiagramDataImpl", "C:\\ArcGIS\\ArcGISDesktop\\ArcGISIntelligence\\ArcGIS.Desktop.Intelligence\\ViewModels\\LinkChartMapPaneViewModel.Utils.cs", 100);
 									if (!_cancelableProgressorSource.CancellationTokenSource.IsCancellationRequested)
 									{

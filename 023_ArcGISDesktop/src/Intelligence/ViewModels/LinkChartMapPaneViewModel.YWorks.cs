@@ -144,7 +144,7 @@ internal partial class LinkChartMapPaneViewModel : ArcGIS.Desktop.Mapping.TOCMap
                     StopLayoutExecutor();
                 }
             }
-        }, DispatcherPriority.Normal, allowInvoke: true);
+        }, DispatcherPriority.Normal, forceAsync: false);
     }
 
     private void LayoutExecutorOnLayoutFinished(object sender, LayoutEventArgs args)
@@ -386,7 +386,7 @@ internal partial class LinkChartMapPaneViewModel : ArcGIS.Desktop.Mapping.TOCMap
         }
         // Events are unhooked from the old input mode before it is replaced and hooked again on
         // the new one at the end.
-        HookEventsForYWorks(subscribe: false);
+        HookEventsForYWorks(hook: false);
         YWorksGraphControl.InputMode = null;
         YWorksGraphControl.ContextMenu = null;
         switch (tool)
@@ -416,7 +416,7 @@ internal partial class LinkChartMapPaneViewModel : ArcGIS.Desktop.Mapping.TOCMap
                 YWorksGraphControl.InputMode = new SelectAndMoveInputMode(LinkChartUri, IsLocked);
                 break;
         }
-        HookEventsForYWorks(subscribe: true);
+        HookEventsForYWorks(hook: true);
     }
 
     private void UncheckCurrentTool(string tool)
