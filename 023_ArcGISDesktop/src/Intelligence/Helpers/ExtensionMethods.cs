@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
             for (int i = 0; i < li.Count; i++)
             {
                 var p = li[i];
-                if (p is FeatureLayer fl && ((IInternalMapMember)fl).TableFlags.HasFlag(TableFlags.EnableObjectIDField))
+                if (p is FeatureLayer fl && ((IInternalMapMember)fl).TableFlags.HasFlag(TableFlags.eHasOid))
                 {
                     has = true;
                     break;
@@ -111,7 +111,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
             bool has = false;
             for (int i = 0; i < map.StandaloneTables.Count; i++)
             {
-                if (((IInternalMapMember)map.StandaloneTables[i]).TableFlags.HasFlag(TableFlags.EnableObjectIDField))
+                if (((IInternalMapMember)map.StandaloneTables[i]).TableFlags.HasFlag(TableFlags.eHasOid))
                 {
                     has = true;
                     break;
