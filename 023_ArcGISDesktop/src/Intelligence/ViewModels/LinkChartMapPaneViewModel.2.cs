@@ -283,7 +283,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             // an empty one.
             Caption = string.IsNullOrWhiteSpace(chart?.Name) ? LinkChartModule.Instance.GetLinkChartUniqueName(LocalResources.LinkChartRes.LinkChart)  : chart.Name;
 
-            await InitializeYWorksAsync();
+            InitializeYWorksAsync();
 
             // Only the first pane to initialize becomes the last active pane; later panes leave an
             // existing value in place.

@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
           var edgeStyle = linkInfo.edgeStyle ?? GraphStyler.EdgeStyler.DefaultEdgeStyle;
 
           edgeList.Add((source, destination, edgeStyle,
-          new LinkChartLinkViewModel(linkmapURI, hasRelationshipPendingChangesInAttributeTable: false)));
+          new LinkChartLinkViewModel(linkmapURI)));
         }
       }, BackgroundProgressor.None);
 

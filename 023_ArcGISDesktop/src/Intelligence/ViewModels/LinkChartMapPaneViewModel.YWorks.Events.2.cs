@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             // Entities and Properties are parallel arrays: index i pairs an entity with one
             // changed property. If the lengths differ, the pairing cannot be trusted and the whole
             // event is ignored.
-            if (!args.Entities.Length.Equals(args.Properties.Length))
+            if (!args.Entities.Count.Equals(args.Properties.Count))
                 return;
 
             var entityIdToPropertyChange = new Dictionary<string, Dictionary<LinkChartEntityProperty, object>>();
@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             var labelColorsToUpdate = new List<string>();
             var symbolImageSources = new Dictionary<(string, long), ImageSourceCacheItem>();
 
-            for (int i = 0; i < args.Properties.Length; i++)
+            for (int i = 0; i < args.Properties.Count; i++)
             {
                 var entity = args.Entities[i];
                 var entityId = entity.ID;
@@ -384,7 +384,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             var relationshipsWithStyleUpdates = new List<string>();
 
             // Relationships and Properties are read as parallel arrays indexed together.
-            for (int i = 0; i < args.Properties.Length; i++)
+            for (int i = 0; i < args.Properties.Count; i++)
             {
                 var relationshipId = args.Relationships[i].ID;
                 switch (args.Properties[i])
