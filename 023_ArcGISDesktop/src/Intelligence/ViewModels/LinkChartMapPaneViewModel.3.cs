@@ -16,6 +16,8 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using yWorks.Controls.Input;
 using yWorks.Graph;
+using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 namespace ArcGIS.Desktop.Intelligence.ViewModels
 {
 	internal partial class LinkChartMapPaneViewModel : TOCMapPaneProviderPane
@@ -49,14 +51,14 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 				// The flag is cleared after the rebuild, so restoring the chart does not itself
 				// leave the GraphML marked dirty.
 				linkChartMapping.IsGraphMLDirty = false;
-				_isLocked = linkChartMapping.IsLocked;
+				_isLocked = linkChartMapping.Locked;
 				// Paused is the inverse of interactive layout mode.
-				_isPaused = !linkChartMapping.IsInteractiveLayoutMode;
+				_isPaused = !linkChartMapping.InteractiveLayoutMode;
 			}
 			_ = MapView?.Map;
 			// The caption falls back to a generated unique name when the chart is null, is not a
 			// MapMember, or has a blank name.
-			Caption = (string.IsNullOrWhiteSpace((linkChartMapping as MapMember)?.Name) ? LinkChartModule.GetLinkChartUniqueName() : ((MapMember)linkChartMapping).Name);
+			Caption = (string.IsNullOrWhiteSpace((linkChartMapping as MapMember)?.Name) ? LinkChartModule.Instance.GetLinkChartUniqueName(LinkChartRes.LinkChart) : ((MapMember)linkChartMapping).Name);
 			InitializeYWorksAsync();
 			// Only the first pane to start becomes the last active pane here. Later panes do not
 			// replace it.
@@ -121,9 +123,9 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 									// The graph handlers are detached while edge labels are
 									// rewritten, so those changes do not reach the pane's own
 									// event handlers. They are attached again right afterwards.
-									HookEventsForYWorks(isAdding: false);
+									HookEventsForYWorks(hook: false);
 									LinkChartService.yFilesService.UpdateEdgeLabels(FullGraph, LinkChartMapping.Relationships.ToList(), CurrentLinkChartEdgeStyles);
-									HookEventsForYWorks(isAdding: true);
+									HookEventsForYWorks(hook: true);
 									ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventLog.EventType.Debug, $"After Updating Edge Labels : {Stopwatch.GetElapsedTime(startTimeForLog).TotalMilliseconds}", false, "LoadDiagramDataImpl", "C:\\ArcGIS\\ArcGISDesktop\\ArcGISIntelligence\\ArcGIS.Desktop.Intelligence\\ViewModels\\LinkChartMapPaneViewModel.Utils.cs", 100);
 									if (!_cancelableProgressorSource.CancellationTokenSource.IsCancellationRequested)
 									{

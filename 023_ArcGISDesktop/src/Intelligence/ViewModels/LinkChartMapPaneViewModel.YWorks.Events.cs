@@ -40,6 +40,7 @@ using yWorks.Utils;
 using static ArcGIS.Desktop.Intelligence.Services.LinkChartService;
 using Color = System.Windows.Media.Color;
 using ExtensionsForIGraph = ArcGIS.Desktop.Intelligence.yFiles.Extensions.ExtensionsForIGraph;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 
 #endregion
 
@@ -48,22 +49,6 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
     internal partial class LinkChartMapPaneViewModel : TOCMapPaneProviderPane
     {
         #region Events
-
-        /// <summary>
-        /// The drag can move nodes, so the project is marked dirty and the undo state is refreshed
-        /// afterwards.
-        /// </summary>
-        private async void MoveInputModeOnDragFinished(object sender, InputModeEventArgs e)
-        {
-            // For some reason yFiles is not updating the CanvasControl.InputMode.GraphSelection
-            // But we need that when saving the project, so update here.
-            // yFilesService.WriteToImageFilesAsync() relies on it
-            YWorksGraphControl.UpdateCurrentInputModeGraphSelection();
-            
-            SetProjectDirty();
-
-            await UpdateYFilesUndoEnabledAsync();
-        }
 
         private void Graph_LabelTextChanged(object sender, yWorks.Graph.ItemChangedEventArgs<yWorks.Graph.ILabel, string> e)
         {
@@ -572,27 +557,6 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
         }
         #endregion
 
-        private async Task OnProjectSavingEvent(ProjectEventArgs args)
-        {
-            if (!IsLoading && !IsRunningLayout)
-            {
-                // Committing and writing the image files run on the QueuedTask thread. Saving
-                // during a load or a layout skips both.
-                await QueuedTask.Run(async () =>
-                {
-                    bool isDirty = await IsGraphDirtySinceSaveAsync(false);
-
-                    if (isDirty && CanCommitEdit == true)
-                    {
-                        await CommitEdit();
-                    }
-                    // Image files are written whether or not anything was committed; they use the
-                    // input mode GraphSelection, which MoveInputModeOnDragFinished keeps current.
-                    await WriteToImageFilesAsync();
-                });
-            }
-        }
-
         private void OnLinkChartEntitiesAddedEvent(LinkChartEntitiesAddedEventArgs args)
         {
             if (args.Entities?.Any() != true)
@@ -678,9 +642,5 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 ProHelper.NonAwaitCall(LoadDiagramData(commandTemplates1, false));
             }
         }
-
-        internal int LinkChartRelationshipCount => LinkChartMapping?.LinkSets is null
-            ? 0
-            : System.Linq.Enumerable.Count<Internal.Mapping.LinkChartRelationship>(LinkChartMapping.LinkSets);
     }
 }

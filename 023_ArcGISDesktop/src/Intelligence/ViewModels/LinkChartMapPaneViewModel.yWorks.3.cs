@@ -32,6 +32,9 @@ using yWorks.Graph;
 using yWorks.Layout;
 using yWorks.Layout.Tree;
 using yWorks.Utils;
+using ExtensionsForLinkChart = ArcGIS.Desktop.Intelligence.yFiles.Extensions.ExtensionsForLinkChart;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using IntelService = ArcGIS.Desktop.Intelligence.Services.IntelService;
 
 namespace ArcGIS.Desktop.Intelligence.ViewModels
 {
@@ -91,11 +94,6 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             starttime = Stopwatch.GetTimestamp();
             await AddEdgesFromNative(intelLinkData);
             Trace.WriteLine($"Native Links added as Edges : {(Stopwatch.GetElapsedTime(starttime)).TotalMilliseconds}");
-        }
-
-        private async Task AddEdgesFromNative(IntelLinkChartLinkData intelLinkData)
-        {
-            await Utilities.StartOnUIThread(() => LynxHelper.ParseNativeLinks(intelLinkData, this));
         }
 
         private void RemoveEdgesByRelationshipId(string linkChartUri, List<string> relationshipIds)
@@ -192,48 +190,6 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
         private yWorks.Graph.IMapper<yWorks.Graph.IEdge, bool> MovedEdgesMapper => FullGraph.GetMovedEdgesMapper();
 
         #region ApplyLayout
-
-        internal async Task ValidateGraphML(bool setFixed = false)
-        {
-            if (IsLoading)
-            {
-                return;
-            }
-
-            if (LinkChartMapping == null)
-            {
-                return;
-            }
-
-            if (FullGraph == null)
-            {
-                return;
-            }
-
-            if (YWorksGraphControl == null)
-            {
-                return;
-            }
-
-            // Items are marked fixed before validation runs, so validation sees the fixed state.
-            if (setFixed)
-            {
-                await Utilities.StartOnUIThread(() =>
-                {
-                    LynxHelper.SetFixed(this);
-                });
-            }
-
-            //set fixed for any links that lack lat/long
-            try
-            {
-                ValidateGraphmlService.ValidateGraphML(FullGraph);
-            }
-            catch (Exception ex)
-            {
-                ProDiagnosticsEventLogger.Instance?.EventLogException(ex);
-            }
-        }
 
         /// <summary>
         /// An item counts as fixed when its partial mapper value is false. Other model items, such
