@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 						{
 							// Remote orthomosaic output goes to a newly created image service. If
 							// that creation fails, the whole plan is abandoned.
-							WksProdItemURI outputDOMURI = await CreateProductImageServiceAsync("Orthomosaic");
+							WksProdItemURI outputDOMURI = await CreateAndSharePSAIS("Orthomosaic");
 							if (outputDOMURI == null)
 							{
 								return null;

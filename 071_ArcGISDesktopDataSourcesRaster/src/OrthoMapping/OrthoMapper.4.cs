@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
               // front; other products are recorded with empty paths.
               if (productItemType == esriOrthoWksItemType.ProductDSM || productItemType == esriOrthoWksItemType.ProductDTM || productItemType == esriOrthoWksItemType.ProductDSMOrthomosaic)
               {
-                OrthoMapper.OrthoMapperSession.WksProdItemURI wksProdItemURI = await this.CreateProductImageServiceAsync(strArray[i]);
+                OrthoMapper.OrthoMapperSession.WksProdItemURI wksProdItemURI = await this.CreateAndSharePSAIS(strArray[i]);
                 // If one image service fails, the method stops with false. URIs already added stay
                 // in prodURIs and no task is queued.
                 if (wksProdItemURI == null)

@@ -238,7 +238,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
 									computeGCPsParams = this.WorkspaceInfo.GetProcessingParameters(esriOrthoWksProcessingParamsType.ComputeGCPsParams);
 								}
-								Tuple<List<GPToolInfo>, IDictionary<esriOrthoWksItemType, string>, string> result2 = await this.PrepareBlockAdjustmentToolInfoAsync(adjustmentParams, computeGCPsParams);
+								Tuple<List<GPToolInfo>, IDictionary<esriOrthoWksItemType, string>, string> result2 = await this.PreparePostEditToolInfos(adjustmentParams, computeGCPsParams);
 
 								Tuple<List<GPToolInfo>, IDictionary<esriOrthoWksItemType, string>, string> blockAdjustmentTool = result2;
 								wksSubItems = blockAdjustmentTool.Item2;

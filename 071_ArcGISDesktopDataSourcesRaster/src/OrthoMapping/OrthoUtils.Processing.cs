@@ -122,5 +122,42 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       else
         rasterTypeProps.AddKeyValue("CurrentParameters", currentParameters);
     }
-  }
+  
+    /// <summary>The adjustment's image location accuracy (HIGH, MEDIUM, LOW), MEDIUM where the parameters give none.</summary>
+    public static string GetLocationAccuracyValue(INativePropertySet nps) => GetValue(nps, "LocationAccuracy", "MEDIUM");
+
+    /// <summary>
+    /// The DTM's ground classification options: for a remote task a JSON object, for a tool the values
+    /// separated by spaces ("CONSERVATIVE false").
+    /// </summary>
+    public static string GetClassifyGroundOptsAsStr(INativePropertySet genDEMParams, bool forTask)
+    {
+      string method = GetValue(genDEMParams, "ClassifyGroundMethod", "CONSERVATIVE");
+      bool reuseGround = GetValue(genDEMParams, "ReuseGround", false);
+      if (forTask)
+        return ToJSONString(new System.Collections.Generic.Dictionary<string, object>() { { "method", method }, { "reuseGround", reuseGround } });
+      return string.Format(CultureInfo.InvariantCulture, "{0} {1}", method, reuseGround ? "true" : "false");
+    }
+
+    /// <summary>
+    /// A reality mapping product's folder in the workspace's results folder (named as the reconstruction
+    /// names its products, e.g. "DSM", "Point_Cloud"), or the file name in it where one is given.
+    /// </summary>
+    public static string GetRMProductPathWithinResultsFolder(IOrthoWorkspaceInfoInterop wksInfo, esriOrthoWksItemType itemType, string fileName)
+    {
+      string folder = itemType switch
+      {
+        esriOrthoWksItemType.ProductDSM => "DSM",
+        esriOrthoWksItemType.ProductDTM => "DTM",
+        esriOrthoWksItemType.ProductDSMOrthomosaic => "True_Ortho",
+        esriOrthoWksItemType.ProductDSMMesh => "DSM_Mesh",
+        esriOrthoWksItemType.ProductMesh => "Mesh",
+        esriOrthoWksItemType.ProductGaussianSplats => "Gaussian_Splats",
+        esriOrthoWksItemType.ProductPointCloud => "Point_Cloud",
+        _ => string.Empty
+      };
+      string path = Path.Combine(GetRMResultsFolderPath(wksInfo) ?? string.Empty, folder);
+      return string.IsNullOrEmpty(fileName) ? path : Path.Combine(path, fileName);
+    }
+}
 }
