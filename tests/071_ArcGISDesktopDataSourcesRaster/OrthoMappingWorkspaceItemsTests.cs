@@ -21,6 +21,23 @@ namespace Tests.DataSourcesRaster
       public void RemoveKey(string key) => _items.RemoveAll(i => i.Key == key);
     }
 
+    // The products wizard's pages edit each product's set through the wizard data; a change lands
+    // in the session's processing parameters, and a product the parameters lack has no set.
+    [Fact]
+    public void ProductsWizardEditsTheSessionsProductSets()
+    {
+      var seamlines = new PropertySet().Add("BlendWidth", 10.0);
+      var processing = new PropertySet().Add("SeamlineGenerationParameters", seamlines);
+      var data = new OrthoProductsWizardData(processing, esriOrthoProductsWizardMode.Orthomosaic, 0.1, "Meters", false, false);
+
+      var wrapper = data.SeamlineGenerationParameters;
+      Assert.Equal(10.0, wrapper["BlendWidth"]);
+      wrapper["BlendWidth"] = 5.0;
+      Assert.Equal(5.0, seamlines.GetValue("BlendWidth"));
+      Assert.Same(wrapper, data.SeamlineGenerationParameters);
+      Assert.Null(data.ColorBalancingParameters);
+    }
+
     // The reality container makes reality workspace items named after the workspace file; the
     // workflow map's URI set on the item is what the project keeps for it.
     [Fact]
