@@ -107,6 +107,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_datasourcesraster"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_datasourcesraster_STACConnectionPropertySheet"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_datasourcesraster_RFxEditorPaneViewModel"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_orthoMappingGCPManager"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_orthoMappingImageInspector"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
       // 007 (ArcGIS.Desktop.Cad)
