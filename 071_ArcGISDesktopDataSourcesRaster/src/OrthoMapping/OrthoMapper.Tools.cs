@@ -229,7 +229,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
           WorkspaceInfo.GetRecommendedDefaultNameForItemType(dsm ? esriOrthoWksItemType.ProductDSM : esriOrthoWksItemType.ProductDTM));
         return PrepareInterpolateDEMFromPointCloudToolInfo(genDEMParams, false, pointCloud, outputExtent, outputDEM);
       }
-    
+
       // The point cloud and DEM steps of a product DEM. Locally the point cloud is generated once a
       // run (by the DSM step when both are made) into the workspace's point cloud folder and the DEM
       // interpolated from it; remotely the DEM goes to a new image service of the product. Null
@@ -334,6 +334,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       {
         prodURIs.Add(new WksProdItemURI(OrthoUtils.GetRMProductPathWithinResultsFolder(WorkspaceInfo, itemType, ""), itemType, ""));
       }
-}
+
+      // Remotely the GCPs are computed against the reference image by their own task before the
+      // adjustment's; false where it fails.
+      private async Task<bool> LaunchComputeGCPsAsync(INativePropertySet computeGCPsParams) =>
+        await ExecuteGPToolsAsync(new[] { await PrepareComputeControlPointsTaskInfoAsync(computeGCPsParams) });
+    }
   }
 }

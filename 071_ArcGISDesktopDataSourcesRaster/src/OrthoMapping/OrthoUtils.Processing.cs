@@ -122,7 +122,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       else
         rasterTypeProps.AddKeyValue("CurrentParameters", currentParameters);
     }
-  
+
     /// <summary>The adjustment's image location accuracy (HIGH, MEDIUM, LOW), MEDIUM where the parameters give none.</summary>
     public static string GetLocationAccuracyValue(INativePropertySet nps) => GetValue(nps, "LocationAccuracy", "MEDIUM");
 
@@ -159,5 +159,5 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       string path = Path.Combine(GetRMResultsFolderPath(wksInfo) ?? string.Empty, folder);
       return string.IsNullOrEmpty(fileName) ? path : Path.Combine(path, fileName);
     }
-}
+  }
 }
