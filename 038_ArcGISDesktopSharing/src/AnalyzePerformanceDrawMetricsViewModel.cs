@@ -778,7 +778,7 @@ namespace ArcGIS.Desktop.Sharing
 				// The Where is deferred, so ShowLayerInDrawMetrics runs again each time layers is
 				// enumerated. That happens in the Any check, in ToList and in the later Where
 				// calls, always against the same activeMapView.
-				var layers = ((IInternalMap)map).GetLayersAsFlattenedListEx(true, true)?.Where(x => Utilities.ShowLayerInDrawMetrics(x, activeMapView));
+				var layers = map?.GetLayersAsFlattenedList()?.Where(x => Utilities.ShowLayerInDrawMetrics(x, activeMapView));
 
 				if (layers == null || !layers.Any())
 				{
@@ -855,7 +855,7 @@ namespace ArcGIS.Desktop.Sharing
 					foreach (var layer in metricsLayers)
 					{
 						// get 2D metrics, is null if not found
-						if (layer is not CatalogDynamicGroupLayer &&
+						if (((IInternalLayer)layer).LayerType != nameof(ArcGIS.Core.CIM.CIMCatalogDynamicGroupLayer) &&
 							!((layer as ElevationSurfaceLayer)?.GetLayersAsFlattenedList()?.Count <= 0))
 						{
 							var layer2DMetrics = layers2DMetrics?.FirstOrDefault(m => m.GetLayerURI() == layer.URI);
@@ -946,7 +946,7 @@ namespace ArcGIS.Desktop.Sharing
 					{
 						foreach (var layer in threeDLayers)
 						{
-							if (layer is not CatalogDynamicGroupLayer &&
+							if (((IInternalLayer)layer).LayerType != nameof(ArcGIS.Core.CIM.CIMCatalogDynamicGroupLayer) &&
 								!((layer as ElevationSurfaceLayer)?.GetLayersAsFlattenedList()?.Count <= 0))
 							{
 								// get 3D metrics, is null if not found

@@ -18,6 +18,21 @@ namespace ArcGIS.Desktop.Sharing
 
 		public ObservableCollection<AnalyzeResult> PerformanceAnalyzerResultsCollection { get; } = new ObservableCollection<AnalyzeResult>();
 
+		// The performance analyzer draws the map in the view and records what each layer's drawing takes; its records come
+		// back through the module into the performance results.
+		internal async System.Threading.Tasks.Task StartAnalysisDrawingPerformance(int projectID, string mapURI, ArcGIS.Desktop.Framework.Threading.Tasks.Progressor progressor)
+		{
+			PerformanceAnalyzerResultsCollection.Clear();
+			AnalyzeStatus = Resources.AnalyzingProgress;
+			var info = new SharingInfo();
+			info.Reset();
+			info.map20CIMPath = mapURI ?? string.Empty;
+			var view = SharingModule.MappingInternal.ActiveMapView as ArcGIS.Desktop.Internal.Mapping.View;
+			info.viewerID = view != null ? view.ViewerID : 0;
+			await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => SharingModule.AnalyzingSubService.Analyze(ref info, false, true), progressor);
+			AnalyzeStatus = string.Empty;
+		}
+
 		public String AnalyzeStatus
 		{
 			get { return _analyzeStatus; }

@@ -53,7 +53,9 @@ namespace ArcGIS.Desktop.Sharing
         MapProject_KeepOriginal_Note,
         Map_ProjectionNotMatch_Warning,
         PublishCheckScene_NoImportBasemapLayer,
-        ValidateDatabaseConnection_3DPackage
+        ValidateDatabaseConnection_3DPackage,
+        // The warning that the shared data has fields of types that older clients can't read.
+        NewFieldTypes
     }
 
     /// <summary>The kinds of the entries of an analyzer result's object info (its types, beside its typeIDs).</summary>
@@ -84,6 +86,15 @@ namespace ArcGIS.Desktop.Sharing
         analyzerObjectTypeUnknown = 0,
         analyzerObjectTypeFeatureClass,
         analyzerObjectTypeTable
+    }
+
+    /// <summary>
+    /// The bases of the sharing errors' codes: an analyzer code plus the Python errors' base is its help topic. No file
+    /// gives the base's number, so the help topic is the analyzer code itself.
+    /// </summary>
+    internal enum eSharingErrorCodeBase
+    {
+        pythonErrorCodeBase = 0
     }
 
     /// <summary>The analyzer's error codes for map properties that the map solution clears.</summary>

@@ -138,7 +138,7 @@ namespace ArcGIS.Desktop.Sharing
                         bCacheLevel = true;
 
                     var tile = new TilesViewModel(this, Convert.ToInt32(lodInfo.LevelID), scaleText, 0, Convert.ToInt64(lodInfo.NumberOfTiles),
-                        Convert.ToInt64(lodInfo.NumberOfTiles), 0, 0, lodInfo.Size, bCacheLevel, bCacheLevel);
+                        Convert.ToInt64(lodInfo.NumberOfTiles), 0, 0, Convert.ToDouble(lodInfo.Size), bCacheLevel, bCacheLevel);
 
                     tile.SetIsSelected(IsSelectedLOD(Convert.ToInt32(lodInfo.LevelID), selectedLODs));
                     _tilesList.Add(tile);

@@ -27,7 +27,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Catalog;
-using GISClient = Esri.ArcGISRuntime.ArcGISServices;
+
 using Task = System.Threading.Tasks.Task;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Sharing.Properties;

@@ -185,7 +185,7 @@ namespace ArcGIS.Desktop.Sharing
                 // is checked against tile.
                 if (isWebScene && layerItem.Layer.SceneLayerType == SceneLayerType.None)
                 {
-                    (bool, bool) results = await SharingModule.IsSupportedLayerAsync(repositoryID, mapPath, layerItem.Layer.URI, layer.LayerType == typeof(CIMCatalogLayer).Name || layer.LayerType == typeof(CIMOrientedImageryLayer).Name ? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeSO : ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeTile);
+                    var results = await SharingModule.IsSupportedLayerAsync(repositoryID, mapPath, layerItem.Layer.URI, layer.LayerType == typeof(CIMCatalogLayer).Name || layer.LayerType == typeof(CIMOrientedImageryLayer).Name ? ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeSO : ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeTile);
                     // LAS, building and local voxel layers become scene services first, even when
                     // the support check fails. A voxel layer that comes from an ArcGIS Server
                     // service falls through to the later checks.
@@ -374,7 +374,7 @@ namespace ArcGIS.Desktop.Sharing
                         else
                             layerItem.LayerServiceType = ServiceType.LayerServiceTypeTileService;
                     }
-                    else if (layer.LayerType == typeof(CIMParcelFabricLayer).Name || parentLayer is Internal.Mapping.ParcelFabricLayer || layer.LayerType == typeof(CIMParcelLayer).Name || parentLayer is ParcelLayer)
+                    else if (layer.LayerType == typeof(CIMParcelFabricLayer).Name || parentLayer is ParcelLayer || layer.LayerType == typeof(CIMParcelLayer).Name || parentLayer is ParcelLayer)
                     {
                         layerItem.IsFeatureServiceByRefSupported = true;
                         var checkedResult = await SharingModule.IsSupportedLayerAsync(repositoryID, mapPath, layerItem.Layer.URI, ArcGIS.Desktop.Internal.Core.Sharing.eSVCServiceType.eSVCServiceTypeSO);

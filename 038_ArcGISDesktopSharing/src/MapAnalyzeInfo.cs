@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Sharing
 
 			if (AnalyzerResults == null)
 			{
-				AnalyzerResults = new AnalyzerResultsViewModel(isLocal: true);
+				AnalyzerResults = new AnalyzerResultsViewModel(true);
 			}
 
 			// Init runs on every call, so reused view models are reinitialized along with new

@@ -135,7 +135,7 @@ namespace ArcGIS.Desktop.Sharing
             ValidAreaofInterest = Visibility.Collapsed;
             await GetAreaOfInterestList();
 
-            DisplayName = SharingUtilities.UpdateFileName(_activeMap.Name, replaceSpaceWithUnderscore: true, includeExtOnFile: false);
+            DisplayName = SharingUtilities.UpdateFileName(_activeMap.Name, isServiceName: true);
             // A map name that cleans down to nothing falls back to "Default", so the service name
             // is never empty.
             if (DisplayName.Length == 0) DisplayName = "Default";
@@ -320,8 +320,8 @@ namespace ArcGIS.Desktop.Sharing
             if (Overwrite) // need to (re)config
             {
                 AvoidCopyingData = _overwriteItem._byRef;
-                SelectedLayerType = AvoidCopyingData? SharingLayerTypeOption.CreateWMSMapService:
-                                                            SharingLayerTypeOption.CreateMapImageLayer;
+                SelectedLayerType = AvoidCopyingData? SharingLayerTypeOption.SharingLayerType_MapImage_ByRef:
+                                                            SharingLayerTypeOption.SharingLayerType_MapImage_ByValue;
 
                 await UpdateOverwriteConfig(1);
 

@@ -251,6 +251,11 @@ namespace ArcGIS.Desktop.Sharing
 
     // The portal folder that the item goes to, as its list shows it, and the user's folders that the list offers.
     protected readonly List<string> _portalFolders = new List<string>();
+    public List<string> PortalFolders
+    {
+      get => _portalFolders;
+      set { if (value == _portalFolders) return; _portalFolders.Clear(); if (value != null) _portalFolders.AddRange(value); }
+    }
     private string _portalFolderDisplayName;
     private int _portalFolderSelectedIndex = -1;
     private bool _portalFolderIsDropDownOpen;

@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Sharing
   /// A service of the sharing pane's service tree, with the settings that its configuration page keeps for it
   /// (its manifest, folders, tiling scheme, connection) while the web map's services are configured one by one.
   /// </summary>
-  internal class ServiceItemViewModel : ServiceItemBaseViewModel
+  internal partial class ServiceItemViewModel : ServiceItemBaseViewModel
   {
     public ServiceItemViewModel(ITreeViewRootNode root, TreeViewItemViewModel parent, bool isExpanded, string name,
       ServiceItemType itemType, string portalFolder = "", string serverFolder = "", string manifestPath = "")
@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.Sharing
     public ServiceType LayerServiceType { get; }
 
     /// <summary>The scene service's layer settings (null for other services).</summary>
-    public LayerConfigItems LayerConfigs { get; }
+    public LayerConfigItems LayerConfigs { get; set; }
 
     public bool ShowServiceLayerID { get; }
     public bool Editable { get; set; }

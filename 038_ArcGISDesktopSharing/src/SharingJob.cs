@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.Sharing
     public const string status_Failed = "Failed";
     public const string status_Canceling = "Canceling";
     public const string status_Manual = "Manual";
+    // The type that the log and the update sharing list give a hosted map image service's item (the portal's other
+    // item types are named as the portal names them: "Map Service", "Feature Service"...).
+    public const string type_HostedMapService = "Hosted Map Service";
 
     public int JobID { get; set; }
     public string Name { get; set; }

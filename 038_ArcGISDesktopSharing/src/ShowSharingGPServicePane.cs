@@ -90,7 +90,7 @@ namespace ArcGIS.Desktop.Sharing
           // call to GPSharingHelper
           var additionals = items.Skip(1);
           // The connection path and URL are passed so the pane targets this server.
-          await GPSharingHelper.LaunchPaneAsync(SharingType.GPService, historyItem, "", item.PhysicalPath, serverConnection.URL,
+          await GPSharingHelper.LaunchPaneAsync(ArcGIS.Desktop.Internal.Core.Sharing.SharingType.GPService, historyItem, "", item.PhysicalPath, serverConnection.URL,
             null,
             additionals);
         }

@@ -447,7 +447,7 @@ namespace ArcGIS.Desktop.Sharing
         List<string> typeKeywordsList = new List<string>(existingTypeKeywords ?? Enumerable.Empty<string>());
         typeKeywordsList.Add(TerritoryDesignSolution);
         // QueryExtent must run on the MCT.
-        Envelope layerExtent = await QueuedTask.Run(() =>selectedSolutionLayer.QueryExtent(false));
+        Envelope layerExtent = await QueuedTask.Run(() =>selectedSolutionLayer.QueryExtent());
         ret = await SetExtentAndTypeKeywords(portalItem, typeKeywordsList, layerExtent);
       }
       return ret;

@@ -235,7 +235,7 @@ namespace ArcGIS.Desktop.Sharing
             // In test mode the dialog is not shown and nothing is written to the manifest.
             if (!ArcGIS.Desktop.Framework.FrameworkApplication.TestMode)
             {
-                DialogManager.ShowDialog(_buildTilesViewModel, this);
+                DialogManager.ShowDialog(_buildTilesViewModel);
                 if (_buildTilesViewModel.DialogResult.HasValue && _buildTilesViewModel.DialogResult.Value == true)
                 {
                     WriteCacheProcessingInfoToManifest(_buildTilesViewModel.TilesList);
@@ -263,7 +263,7 @@ namespace ArcGIS.Desktop.Sharing
 
             if (!ArcGIS.Desktop.Framework.FrameworkApplication.TestMode)
             {
-                DialogManager.ShowDialog(_estimateCacheSizeViewModel, this);
+                DialogManager.ShowDialog(_estimateCacheSizeViewModel);
                 if (_estimateCacheSizeViewModel.DialogResult.HasValue && _estimateCacheSizeViewModel.DialogResult.Value == true)
                 {
                     // The storage text is updated only after a confirmed dialog with a successful
@@ -405,7 +405,7 @@ namespace ArcGIS.Desktop.Sharing
                 {
                     //return default cache location
                     _localCacheFolder = SharingUtilities.GetUserCacheLocation();
-                    manifest.SetProperty("TileCachePath", Shared.Catalog.ePropertySet.ePropertySetStagingSettings, _localCacheFolder, string.Empty);
+                    manifest.SetProperty("TileCachePath", ePropertySet.ePropertySetStagingSettings, _localCacheFolder, string.Empty);
                 }
             }
             else

@@ -916,7 +916,7 @@ namespace ArcGIS.Desktop.Sharing
             // are set up.
             await CheckTheGlobalWebSceneDefault(true);
             SetConfigOnlyLayerItems(_configServiceItemVM);
-            await SetSelectedFederatedServer();
+            await SetSelectedFederatedServer(true, false);
             await SetConfigService();
 
             // Cache directory and area-of-interest lists are only needed when a dynamic map

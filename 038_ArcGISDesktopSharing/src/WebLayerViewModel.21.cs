@@ -84,8 +84,8 @@ namespace ArcGIS.Desktop.Sharing
             {
                 InitServiceItemTypeMapImageLayer(_configServiceItemVM, out serviceType, out bool byRef);
 
-                InitializeDefaultToMIL(setCheck: true, defaultToByVal: byRef);// MapImageLayer by default  
-                LoadCustomSOE(addToPubSettingsParameters: false);
+                InitializeDefaultToMIL(byRef, false);// MapImageLayer by default  
+                LoadCustomSOE(false);
                 await PopulateMapImageServiceConfigurationPropertiesAsync(null);
 
                 InitialOGCProperties();
@@ -423,7 +423,7 @@ namespace ArcGIS.Desktop.Sharing
 
             // Custom SOEs are loaded into the publishing parameters only after the configuration
             // has been populated.
-            LoadCustomSOE(addToPubSettingsParameters: true);
+            LoadCustomSOE(true);
 
             return true;
         }
@@ -437,7 +437,7 @@ namespace ArcGIS.Desktop.Sharing
                 return false;
             }
 
-            await CheckTheGlobalWebSceneDefault();
+            await CheckTheGlobalWebSceneDefault(false);
 
             var serviceType = GetEServiceType(activeSession);
 
@@ -501,7 +501,7 @@ namespace ArcGIS.Desktop.Sharing
             // the type taken from the existing item.
             if (!Overwrite)
             {
-                DefaultToMILByRef(ref serviceType, ref defaultToMapImage);
+                DefaultToMILByRef(ref serviceType, ref defaultToMapImage, false);
             }
 
             var isMapOrSingleLayer = IsMapOrSingleLayer(SelectionOnly);
@@ -582,7 +582,7 @@ namespace ArcGIS.Desktop.Sharing
 
                 if (defaultToMapImage)
                 {
-                    InitializeDefaultToMIL(setCheck: true, defaultToByVal: For3DNonSceneOnly && !Overwrite);
+                    InitializeDefaultToMIL(For3DNonSceneOnly && !Overwrite, false);
 
                     // Place Initial Tiling Scheme before manifests
                     var tilingScheme = await InitTileTilingScheme();
@@ -595,7 +595,7 @@ namespace ArcGIS.Desktop.Sharing
 
                     await CheckSpecialData();
 
-                    LoadCustomSOE(addToPubSettingsParameters: false);
+                    LoadCustomSOE(false);
 
                     if (!Overwrite)
                     {

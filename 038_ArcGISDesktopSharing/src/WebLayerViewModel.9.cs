@@ -615,9 +615,9 @@ namespace ArcGIS.Desktop.Sharing
           break;
         }
 
-        // Non-feature layers keep the dimension geometry type, so they never match the geometry
+        // Non-feature layers keep the null geometry type, so they never match the geometry
         // test below.
-        var geoType = mitaDorType.mitaDorDimension;
+        var geoType = mitaDorType.mitaDorNull;
         if (layer is BasicFeatureLayer)
           geoType = (layer as BasicFeatureLayer).ShapeType;
         if (geoType == mitaDorType.mitaDorMultiPatch ||

@@ -654,7 +654,7 @@ namespace ArcGIS.Desktop.Sharing
 				if (_imageManifest != null)
 					return;
 
-				var tuple = await InitImageService(false);
+				await InitImageService(false, null);
 				await LoadMapOrLayerMetadata();
 			}
 		}

@@ -434,7 +434,7 @@ namespace ArcGIS.Desktop.Sharing
         }
         else if (child == layer)
         {
-          if (container is NetworkAnalystLayer || container is ParcelFabricLayer || container is SubtypeGroupLayer)
+          if (container is NetworkAnalystLayer || container is ParcelLayer || container is SubtypeGroupLayer)
           {
             // leaf layer - we dont support splitting layers in these groups
             if (index > 0)

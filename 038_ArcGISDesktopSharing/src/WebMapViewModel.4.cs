@@ -259,7 +259,7 @@ namespace ArcGIS.Desktop.Sharing
         /// </summary>
         private void UpdateSceneServiceInfo(ServiceItemViewModel item, LayerItem layerItem)
         {
-            Tuple<bool, string> SLPKInfo = SharingUtilities.IsSLPKLayer(layerItem.Layer);
+            Tuple<bool, long> SLPKInfo = SharingUtilities.IsSLPKLayer(layerItem.Layer);
             if (SLPKInfo.Item1)
             {
                 item.IsSceneCacheOnServerSupported = false;

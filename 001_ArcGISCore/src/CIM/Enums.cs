@@ -1351,7 +1351,11 @@ namespace ArcGIS.Core.CIM
     BasemapTopReference,
     MapNotes,
     Reference,
-    Mixed
+    Mixed,
+    /// <summary>
+    /// A layer whose map layer type is not known (the sharing pages publish none).
+    /// </summary>
+    Unknown
   }
 
   /// <summary>
@@ -1399,7 +1403,11 @@ namespace ArcGIS.Core.CIM
     /// <summary>
     /// MapStereo.
     /// </summary>
-    MapStereo
+    MapStereo,
+    /// <summary>
+    /// A drawing map (the performance analyzer takes none).
+    /// </summary>
+    DrawingMap
   }
 
   public enum MaplexAbbreviationType

@@ -22,7 +22,9 @@ namespace ArcGIS.Desktop.Internal.Catalog
         public enum ConnectionsTabsEnum
         {
             ConnectionPropertiesTab,
-            GeodatabasePropertiesTab
+            GeodatabasePropertiesTab,
+            // A new connection (the sharing pane's data store registration opens the dialog on it)
+            NewConnection
         }
 
         public NewDatabaseConnectionDialogViewModel NewDatabaseConnectionDialogViewModel

@@ -205,7 +205,9 @@ namespace ArcGIS.Desktop.Internal.DatabaseConnectionServiceContract
         Project = 0,
         Favourites = 1,
         SystemTemp = 2,
-        TargetLocation = 3
+        TargetLocation = 3,
+        // The program's own location, which the caller reads the file back from (data store registration)
+        Internal = 4
     }
 
     /// <summary>

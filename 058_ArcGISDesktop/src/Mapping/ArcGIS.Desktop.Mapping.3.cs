@@ -547,7 +547,14 @@ namespace ArcGIS.Desktop.Mapping
         SceneLayer2D,
         KML,
         ElevationSurfaceLayer,
-        Simulation
+        Simulation,
+        // The kinds that the sharing pages and the performance pane tell apart: none (a 3D layer of a web scene), a
+        // 3D layer, a layer of an elevation source, another 3D layer, a point cloud.
+        None,
+        Layer3D,
+        ElevationSource,
+        Other,
+        PointCloud
     }
     public enum SelectionCombinationMethod
     {

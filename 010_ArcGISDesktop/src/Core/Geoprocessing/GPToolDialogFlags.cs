@@ -64,6 +64,9 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         /// <summary>The dialog opens in a modeless panel</summary>
         ShowInModelessPanel = 0x2000,
 
+        /// <summary>The tool's results may come from a plug-in (the deep learning package page's tools)</summary>
+        AllowPlugInResults = 0x4000,
+
         /// <summary>
         /// GPPane | ShowEnv
         /// </summary>
