@@ -87,6 +87,16 @@ namespace ArcGIS.Desktop.Sharing
       UpdateShareStatus();
     }
 
+    // The analyzer's solution for a service whose layer IDs clash: the service's layers take IDs of their own (its draft
+    // stops using the map's layer IDs) and the draft is saved.
+    public Task<bool> AutoAssignLayerIDs(ServiceItemViewModel serviceItem)
+    {
+      var manifest = serviceItem?.ServiceManifest;
+      if (manifest == null || !manifest.SetProperty("useMapServiceLayerID", ePropertySet.ePropertySetStagingSettings, "false"))
+        return Task.FromResult(false);
+      return Task.FromResult(manifest.SaveManifest(serviceItem.ManifestPath));
+    }
+
     // The draft of a new service of the web map, made by the engine from the map's layers that go to it.
     private async Task CreateDefaultManifest(ServiceItemViewModel serviceItem)
     {
