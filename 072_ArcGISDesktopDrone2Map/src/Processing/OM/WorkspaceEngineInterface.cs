@@ -15,6 +15,8 @@ using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Product.OM;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.Management.Model;
+using ArcGIS.Desktop.Drone2Map.Project.Management.Model.Product;
+using ArcGIS.Desktop.Drone2Map.Project.Management.Model.Product.OM;
 using ArcGIS.Desktop.Drone2Map.Project.Model;
 using ArcGIS.Desktop.Drone2Map.Project.NewProject;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
@@ -302,9 +304,9 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
 
         public override IDrone2MapProcessingTask GetTaskForDerivedOutput(IProjectOutput output) => null;
 
-        public override IReadOnlyList<ProductModel> Get2DProductsModels(IDroneProject project) => new List<ProductModel>();
+        public override IReadOnlyList<ProductModel> Get2DProductsModels(IDroneProject project) => new List<ProductModel> { new OrthoProductModel(project) };
 
-        public override IReadOnlyList<ProductModel> Get3DProductsModels(IDroneProject project) => new List<ProductModel>();
+        public override IReadOnlyList<ProductModel> Get3DProductsModels(IDroneProject project) => new List<ProductModel> { new OM3DMeshProductModel(project) };
 
         #endregion
 
