@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using ArcGIS.Desktop.Drone2Map.Camera.Model;
 using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Drone2Map.Project.Templates;
 
 namespace ArcGIS.Desktop.Drone2Map.Util
 {
@@ -23,6 +24,13 @@ namespace ArcGIS.Desktop.Drone2Map.Util
 
         public bool IsFishEyeProject(IDroneProject project) =>
             project?.CameraParameters?.Any(x => x?.LensType == LensType.Fisheye) == true;
+
+        /// <summary>
+        /// The product that a product string names (the names of Constants' products, in any case);
+        /// null for a string that names none.
+        /// </summary>
+        public Drone2MapProductEnum? ProductTypeFromString(string product) =>
+            Enum.TryParse<Drone2MapProductEnum>(product, true, out var result) && Enum.IsDefined(result) ? result : null;
 
         private static bool IsProduct(IDroneProject project, string product) =>
             string.Equals(project?.GetProjectParameter(ProjectParametersEnum.Product), product, StringComparison.OrdinalIgnoreCase);
