@@ -6,7 +6,10 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows.Controls;
+using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.LocationReferencing.Utilities;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {
@@ -144,6 +147,47 @@ namespace ArcGIS.Desktop.LocationReferencing
     {
       ValidationMessage = null;
       Parent?.ClearValidationMessage(new HashSet<ValidationMessageType>());
+    }
+
+    #endregion
+
+    #region Measure and coordinate graphics
+
+    // The points picked for the from and the to location, labelled with their measure: one
+    // graphic each, which a new pick of the same end replaces.
+    private readonly CalibrationGraphic _fromMeasureGraphic = new CalibrationGraphic();
+    private readonly CalibrationGraphic _toMeasureGraphic = new CalibrationGraphic();
+    private readonly CalibrationGraphic _fromCoordinateGraphic = new CalibrationGraphic();
+    private readonly CalibrationGraphic _toCoordinateGraphic = new CalibrationGraphic();
+
+    /// <summary>Shows the point at the from (or to) measure on the map view, labelled with the measure.</summary>
+    public async Task AddMeasureGraphic(MapView mapView, MapPoint point, double measure, bool isFrom)
+    {
+      await ClearMeasureGraphic(mapView, isFrom);
+      await (isFrom ? _fromMeasureGraphic : _toMeasureGraphic).Add(mapView, point, measure.ToString(MeasureFormat));
+    }
+
+    public Task ClearMeasureGraphic(MapView mapView, bool isFrom)
+    {
+      return (isFrom ? _fromMeasureGraphic : _toMeasureGraphic).Clear(mapView);
+    }
+
+    public Task ClearAllMeasureGraphics()
+    {
+      return Task.WhenAll(_fromMeasureGraphic.ClearAll(), _toMeasureGraphic.ClearAll());
+    }
+
+    /// <summary>Shows the point the from (or to) coordinates give on the map view, labelled with its measure.</summary>
+    public async Task AddCoordinateGraphic(MapView mapView, MapPoint point, double measure, bool isFrom)
+    {
+      var graphic = isFrom ? _fromCoordinateGraphic : _toCoordinateGraphic;
+      await graphic.Clear(mapView);
+      await graphic.Add(mapView, point, measure.ToString(MeasureFormat));
+    }
+
+    public Task ClearAllCoordinateGraphics()
+    {
+      return Task.WhenAll(_fromCoordinateGraphic.ClearAll(), _toCoordinateGraphic.ClearAll());
     }
 
     #endregion

@@ -15,6 +15,8 @@ namespace ArcGIS.Desktop.LocationReferencing
   internal class LocationReferencingExtension : PropertyChangedBase, IDisposable
   {
     private LrsLayerInfo _selectedNetwork;
+    private double _selectedRouteClickPointMeasure = double.NaN;
+    private double _selectedTargetRouteClickPointMeasure = double.NaN;
 
     internal List<LrsLayerInfo> ActiveMapLrsLayerInfos { get; set; } = new List<LrsLayerInfo>();
 
@@ -38,6 +40,44 @@ namespace ArcGIS.Desktop.LocationReferencing
     internal double ToMeasure { get; set; }
 
     internal DateTime? OperationTime { get; set; }
+
+    /// <summary>The route chosen for an event edit, and the one the select route tool picked.</summary>
+    internal Models.Route SelectedRoute { get; set; }
+    internal Models.Route SelectedRouteViaSelectRouteTool { get; set; }
+    internal DateTime? SelectedRouteEndDate { get; set; }
+    internal DateTime? SelectedToRouteEndDate { get; set; }
+
+    /// <summary>
+    /// The point clicked on the chosen (target) route and its measure (NaN: none); a change of the
+    /// measure is announced, the route and measure controls follow it.
+    /// </summary>
+    internal MapPoint SelectedRouteClickPoint { get; set; }
+    internal double SelectedRouteClickPointMeasure
+    {
+      get => _selectedRouteClickPointMeasure;
+      set => SetProperty(ref _selectedRouteClickPointMeasure, value, () => SelectedRouteClickPointMeasure);
+    }
+    internal MapPoint SelectedTargetRouteClickPoint { get; set; }
+    internal double SelectedTargetRouteClickPointMeasure
+    {
+      get => _selectedTargetRouteClickPointMeasure;
+      set => SetProperty(ref _selectedTargetRouteClickPointMeasure, value, () => SelectedTargetRouteClickPointMeasure);
+    }
+
+    /// <summary>The attribute values of the route edited and of the new routes an edit makes.</summary>
+    internal ServiceContracts.IFieldValues Attributes { get; set; }
+    internal List<ServiceContracts.IFieldValues> NewRouteAttributes { get; set; }
+
+    /// <summary>Clears what an event edit chose: its routes, their dates, click points and measure points.</summary>
+    internal void ResetEvent()
+    {
+      SelectedRoute = SelectedRouteViaSelectRouteTool = null;
+      SelectedRouteId = SelectedRouteName = SelectedToRouteId = SelectedToRouteName = null;
+      SelectedRouteStartDate = SelectedRouteEndDate = SelectedToRouteEndDate = null;
+      SelectedRouteClickPoint = SelectedTargetRouteClickPoint = null;
+      SelectedRouteClickPointMeasure = SelectedTargetRouteClickPointMeasure = double.NaN;
+      FromMeasurePoint = ToMeasurePoint = ToClickedMapPoint = null;
+    }
 
     /// <summary>The object ids of the centerlines chosen on the active map for a route edit.</summary>
     internal List<long> ActiveMapChosenCenterlines { get; } = new List<long>();

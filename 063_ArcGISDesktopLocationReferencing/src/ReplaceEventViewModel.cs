@@ -6,7 +6,7 @@ using ArcGIS.Desktop.Internal.LocationReferencing.Models;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {
-  internal class ReplaceEventViewModel : BaseRouteEditViewModel, IDisposable, IDataErrorInfo
+  internal partial class ReplaceEventViewModel : BaseRouteEditViewModel, IDisposable, IDataErrorInfo
   {
     private readonly LocationReferencingExtension _lrExtension;
 

@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using ArcGIS.Desktop.Internal.Indoors;
 
 namespace ArcGIS.Desktop.Indoors
 {

@@ -128,6 +128,21 @@ namespace ArcGIS.Desktop.LocationReferencing
     /// <summary>Gives back the locks of the routes or lines (isLines: 1 for a line id) on their service layers.</summary>
     internal static Task<esriLockReleaseStatus> ReleaseLocksAsync(int lrsLayerId, string[] lineOrRouteIds, int[] serviceLayerIds, int[] isLines)
       => QueuedTask.Run(() => Service.ReleaseLocksOperation(ProjectId, lrsLayerId, lineOrRouteIds, serviceLayerIds, isLines));
+
+    /// <summary>
+    /// The locks held in the LRS of the layer (no filter on networks, routes, users, versions or
+    /// events), with their releasable status; the engine hands them back as an array of its lock rows.
+    /// </summary>
+    internal static Task<DetailedLockInfo[]> QueryLocksAsync(int lrsLayerId)
+      => QueuedTask.Run(() =>
+      {
+        Service.QueryLocksOperation(ProjectId, lrsLayerId, new int[0], new string[0], new string[0], new string[0], new string[0], true, out IntPtr lockInfos, out int size);
+        var locks = new DetailedLockInfo[lockInfos == IntPtr.Zero ? 0 : size];
+        int rowSize = System.Runtime.InteropServices.Marshal.SizeOf<DetailedLockInfo>();
+        for (int i = 0; i < locks.Length; i++)
+          locks[i] = System.Runtime.InteropServices.Marshal.PtrToStructure<DetailedLockInfo>(lockInfos + i * rowSize);
+        return locks;
+      });
   }
 
   /// <summary>Field values by field name, as the engine's edits take them.</summary>

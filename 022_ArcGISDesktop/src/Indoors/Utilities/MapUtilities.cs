@@ -11,7 +11,7 @@ using DialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
 namespace ArcGIS.Desktop.Indoors
 {
   /// <summary>The part's way into the mapping module, the active map and the project.</summary>
-  internal static class MapUtilities
+  internal static partial class MapUtilities
   {
     /// <summary>The mapping module's own view of the active map (null when none is active).</summary>
     internal static MapViewInternal ActiveMapViewInternal => (FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule)?.ActiveMapView;

@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 namespace ArcGIS.Desktop.Internal.Indoors
 {
   /// <summary>The part's small conversions: a property's name from its expression, and a whole number from a field or JSON value.</summary>
-  internal static class GenericExtensionMethods
+  internal static partial class GenericExtensionMethods
   {
     internal static string GetPropertyName<T>(Expression<Func<T>> expression)
     {

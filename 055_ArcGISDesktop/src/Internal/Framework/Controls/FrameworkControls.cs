@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
   }
 
   /// <summary>A data grid of the framework's look.</summary>
-  public class EsriDataGrid : EditSafeDataGrid
+  public partial class EsriDataGrid : EditSafeDataGrid
   {
   }
 
