@@ -5,6 +5,8 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
   {
     /// <summary>The LRS dataset's name.</summary>
     internal string Name { get; set; }
+    /// <summary>The LRS dataset's id (empty while unknown).</summary>
+    internal System.Guid Id { get; set; }
     internal bool ConflictPreventionEnabled { get; set; }
     internal int CalibrationPointServiceLayerId { get; set; }
   }
