@@ -601,7 +601,7 @@ namespace ArcGIS.Desktop.LocationReferencing
     /// <summary>
     /// Tests if M1 and M2 values are with in tolerance and not NaN/Infinity.
     /// </summary>
-    public static bool IsWithinTolerance(double m1, double m2, double tolerance)
+    public static bool IsWithinTolerance(this double m1, double m2, double tolerance)
     {
         // NaN or infinite inputs always give false rather than comparing, so two NaN measures
         // never count as equal.

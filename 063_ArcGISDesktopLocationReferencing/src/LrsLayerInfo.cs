@@ -24,6 +24,12 @@ namespace ArcGIS.Desktop.LocationReferencing
     /// properties above: layer id, feature class name, entity type, editing allowed, connection
     /// type. No rows give an empty list.
     /// </summary>
+    /// <summary>The M tolerance the layer's measures are compared with (see MapUtilities.GetMTolerance).</summary>
+    internal System.Threading.Tasks.Task<double> GetMTolerance(ArcGIS.Core.Geometry.SpatialReference spatialReference) => MapUtilities.GetMTolerance(this, spatialReference);
+
+    /// <summary>The calibration point feature class's name as a direct geodatabase connection opens it.</summary>
+    internal string GetCalibrationPointNameForClientConnection() => Lrs?.CalibrationPointFeatureClassName;
+
     internal static List<LrsLayerInfo> FromRows(object[,] rows)
     {
       var infos = new List<LrsLayerInfo>();

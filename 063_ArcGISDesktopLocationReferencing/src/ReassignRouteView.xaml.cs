@@ -413,10 +413,10 @@ namespace ArcGIS.Desktop.LocationReferencing
         /// <seealso cref="System.Windows.RoutedEventArgs" />
         private void DisplayHelp_Click(object sender, RoutedEventArgs e)
         {
-            if (sender is Button && this.DataContext is ReassignRouteViewModel)
+            if (sender is System.Windows.Controls.Button && this.DataContext is ReassignRouteViewModel)
             {
                 // get html file for parameter
-                string parameter = (e.Source as Button).DataContext as string;
+                string parameter = (e.Source as System.Windows.Controls.Button).DataContext as string;
                 ViewModel.ShowMethodHelp(parameter);
             }
         }

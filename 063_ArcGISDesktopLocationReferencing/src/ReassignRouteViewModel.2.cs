@@ -10,6 +10,9 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Indoors;
+using ArcGIS.Desktop.Internal.Indoors;
+using ArcGIS.Desktop.LocationReferencing.Models;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {
@@ -160,7 +163,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 				}
 				catch (Exception e) // Not expected.
 				{
-					Logger?.ErrorException(@"PopulateLineProperties() failed.", e);
+					Logger.ErrorException(@"PopulateLineProperties() failed.", e);
 				}
 				finally
 				{
@@ -205,7 +208,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 				}
 				catch (Exception e) // Not expected.
 				{
-					Logger?.ErrorException(@"PopulateTargetLineProperties() failed.", e);
+					Logger.ErrorException(@"PopulateTargetLineProperties() failed.", e);
 				}
 				finally
 				{
@@ -262,7 +265,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 				}
 				catch (Exception e) //Not expected.
 				{
-					Logger?.ErrorException (@"ValidateLine() failed.", e);
+					Logger.ErrorException (@"ValidateLine() failed.", e);
 					return @"ValidateLine() failed: " + e.Message;
 				}
 			});
@@ -332,8 +335,8 @@ namespace ArcGIS.Desktop.LocationReferencing
 					var reassignouteShape = reassignFeature.GetShape() as Polyline;
 					// Both source points use full precision measures; only the comparisons below
 					// are rounded to the network's display precision.
-					var srcFromPoint = await ServiceMethods.GetPointAtMAsync(srcRouteShape, FromMeasureFullPrecision, true, null);
-					var srcToPoint = await ServiceMethods.GetPointAtMAsync(toRouteShape, ToMeasureFullPrecision, false, null);
+					var srcFromPoint = await ServiceMethods.GetPointAtMAsync(srcRouteShape, FromMeasureFullPrecision, true);
+					var srcToPoint = await ServiceMethods.GetPointAtMAsync(toRouteShape, ToMeasureFullPrecision, false);
 					var reassignFromPoint = reassignouteShape.FromPoint();
 					var reassignToPoint = reassignouteShape.ToPoint();
 
@@ -363,7 +366,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 				}
 				catch (Exception e) // Not expected.
 				{
-					Logger?.ErrorException(@"ValidateResultantRouteGeometry() failed.", e);
+					Logger.ErrorException(@"ValidateResultantRouteGeometry() failed.", e);
 					result = false;
 					errorMsg = @"ValidateResultantRouteGeometry() failed: " + e.Message;
 				}
@@ -424,7 +427,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 			}
 
 			// validate route id and route name
-			errorMsg = await ValidateRouteId(_routeInfo.RouteId);
+			errorMsg = await ValidateRouteId(_routeInfo.RouteId, true);
 
 			if (!string.IsNullOrEmpty(errorMsg))
 			{

@@ -1,3 +1,6 @@
+using System;
+using ArcGIS.Desktop.Indoors;
+
 namespace ArcGIS.Desktop.LocationReferencing
 {
 	internal partial class ReassignRouteViewModel : BaseRouteEditViewModel, System.IDisposable, System.ComponentModel.IDataErrorInfo

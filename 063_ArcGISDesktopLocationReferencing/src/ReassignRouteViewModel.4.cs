@@ -3,6 +3,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Indoors;
 using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;

@@ -7,6 +7,7 @@ using System.Windows;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.LocationReferencing;
 using ArcGIS.Desktop.Mapping;
 
@@ -252,6 +253,133 @@ namespace ArcGIS.Desktop.LocationReferencing
         SelectedMethod);
       Parent.ShowToolView(Parent.DisplayName, view2);
       return false;
+    }
+
+    /// <summary>
+    /// The method's own rules, checked before any query: a target route is named, a transfer goes
+    /// to another line, and a merge goes into a route other than the source routes.
+    /// </summary>
+    private string ValidateReassignMethodRules(bool reassignToNewRoute)
+    {
+      if (RouteIdViewModel.IsAutoGenerateRouteId ? string.IsNullOrWhiteSpace(RouteIdViewModel.RouteName) : string.IsNullOrWhiteSpace(RouteIdViewModel.RouteId))
+        return RouteIdViewModel.IsAutoGenerateRouteId ? ReassignRouteViewRes.ProvideTargetRouteName : ReassignRouteViewRes.ProvideTargetRouteId;
+
+      if (SelectedMethod == ReassignRouteViewRes.Method_TransferToAnotherLine)
+      {
+        if (!string.IsNullOrEmpty(TargetLineName) && TargetLineName == LineName)
+          return ReassignRouteViewRes.TargetLineNameCannotBeSourceLineName;
+        if (!string.IsNullOrEmpty(TargetLineId) && TargetLineId == LineId)
+          return ReassignRouteViewRes.TargetLineIdCannotBeSourceLineId;
+      }
+      else if (!reassignToNewRoute && !RouteIdViewModel.IsAutoGenerateRouteId
+        && (RouteIdViewModel.RouteId == RouteId || RouteIdViewModel.RouteId == ToRouteId))
+      {
+        return ReassignRouteViewRes.TargetRouteIsOneOfSourceRoutes;
+      }
+
+      return string.Empty;
+    }
+
+    /// <summary>
+    /// The rules the network's routes set: the source and its measures are valid, the target route
+    /// exists at the effective date for a merge, and is new, retired or the source itself for a new
+    /// route; the resultant route keeps its measures monotonic.
+    /// </summary>
+    private async Task<string> ValidateReassignRules()
+    {
+      if (!await ValidateInputsBasic())
+        return ReassignRouteViewRes.UnableToReassign;
+
+      var target = await QueryNetworkForRoute(RouteIdViewModel.RouteName, RouteIdViewModel.IsAutoGenerateRouteId ? null : RouteIdViewModel.RouteId);
+      bool targetIsNew = target.Item1;
+      string targetRouteId = target.Item3;
+      bool targetRetired = target.Item5;
+      if (SelectedMethod == ReassignRouteViewRes.Method_MergeToAdjacentRoute && targetIsNew)
+        return ReassignRouteViewRes.TargetRouteDoesNotExistForTvd;
+      if (SelectedMethod == ReassignRouteViewRes.Method_FormNewRoute && !targetIsNew && !targetRetired && targetRouteId != RouteId)
+        return ReassignRouteViewRes.TargetRouteMustBeNewOrRetiredOrSameAsSource;
+
+      var geometry = await ValidateResultantRouteGeometry();
+      return geometry.Item1 ? string.Empty : geometry.Item2;
+    }
+
+    /// <summary>The measures can be suggested once the source route, its section and the target route are known.</summary>
+    private bool ValidateMeasureCalculationTool()
+    {
+      return _networkFeatureClass != null && !string.IsNullOrWhiteSpace(RouteId) && RouteIdViewModel != null && !string.IsNullOrWhiteSpace(RouteIdViewModel.RouteId)
+        && !double.IsNaN(FromMeasureFullPrecision) && !double.IsNaN(ToMeasureFullPrecision);
+    }
+
+    /// <summary>
+    /// The section of the source route(s) between the from and the to measure, with its length:
+    /// on one route the part between the measures; across two routes of a line the from route's
+    /// part from the from measure on joined to the to route's part up to the to measure.
+    /// </summary>
+    private async Task<Tuple<Polyline, double>> GetReassignSegment()
+    {
+      Polyline fromRouteShape = await GetRouteShape(await GetRouteFeature(RouteName, RouteId));
+      if (fromRouteShape == null)
+        return Tuple.Create<Polyline, double>(null, 0d);
+
+      Polyline segment;
+      if (string.IsNullOrEmpty(ToRouteId) || ToRouteId == RouteId)
+      {
+        segment = GeometryEngine.Instance.GetSubCurveBetweenMs(fromRouteShape, FromMeasureFullPrecision, ToMeasureFullPrecision);
+      }
+      else
+      {
+        Polyline toRouteShape = await GetRouteShape(await GetRouteFeature(ToRouteName, ToRouteId));
+        segment = GeometryEngine.Instance.GetSubCurveBetweenMs(fromRouteShape, FromMeasureFullPrecision, fromRouteShape.ToPoint().M);
+        if (toRouteShape != null)
+          segment = (Polyline)await GeometryUtils.Union(segment, GeometryEngine.Instance.GetSubCurveBetweenMs(toRouteShape, toRouteShape.FromPoint().M, ToMeasureFullPrecision), segment.HasZ && toRouteShape.HasZ);
+      }
+
+      return Tuple.Create(segment, segment.IsNullOrEmpty() ? 0d : segment.Length);
+    }
+
+    /// <summary>The route's measure where the point lies on it; NaN when it lies off the route (beyond the XY tolerance).</summary>
+    private Task<double> GetMeasureAtIntersection(Polyline routeShape, MapPoint point)
+    {
+      return QueuedTask.Run(() =>
+      {
+        if (routeShape.IsNullOrEmpty() || point.IsNullOrEmpty())
+          return double.NaN;
+        var onRoute = GeometryEngine.Instance.QueryPointAndDistance(routeShape, SegmentExtensionType.NoExtension, point, AsRatioOrLength.AsLength,
+          out _, out double distanceFromRoute, out _);
+        double tolerance = routeShape.SpatialReference?.XYTolerance ?? 0d;
+        return onRoute != null && distanceFromRoute <= tolerance ? onRoute.M : double.NaN;
+      });
+    }
+
+    /// <summary>
+    /// The point of the target route nearest to where the section starts, and the gap between them
+    /// (the upstream gap the section's measures continue across).
+    /// </summary>
+    private Tuple<MapPoint, double> GetClosestPoint(Network network, Polyline segment, Polyline targetRouteShape)
+    {
+      if (segment.IsNullOrEmpty() || targetRouteShape.IsNullOrEmpty())
+        return Tuple.Create<MapPoint, double>(null, double.NaN);
+      var closest = GeometryEngine.Instance.QueryPointAndDistance(targetRouteShape, SegmentExtensionType.NoExtension, segment.FromPoint(), AsRatioOrLength.AsLength,
+        out _, out double gapLength, out _);
+      return Tuple.Create(closest, gapLength);
+    }
+
+    /// <summary>Suggests the reassign to measure: the from measure on the target route plus the section's length.</summary>
+    private async Task CalculateReassignToMeasure()
+    {
+      if (!ValidateMeasureCalculationTool() || SelectedNetworkLayer == null || SelectedNetworkLayer.Lrs == null)
+        return;
+
+      if (!ReassignFromMeasure.HasValue || double.IsNaN(ReassignFromMeasureFullPrecision))
+      {
+        await CalculateReassignFromMeasure(true);
+        return;
+      }
+
+      double length = (await GetReassignSegment()).Item2;
+      ReassignToMeasureFullPrecision = ReassignFromMeasureFullPrecision + length;
+      ReassignToMeasure = GenericExtensionMethods.Round(ReassignToMeasureFullPrecision, SelectedNetworkLayer.Network.MeasuresDisplayPrecision, MidpointRounding.ToEven);
+      ReassignToMeasureStr = ReassignToMeasure.Value.ToString(MeasureFormat);
     }
 
     /// <summary>Shows the help of the dock pane's tool (the reassign methods are described there).</summary>

@@ -9,10 +9,10 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Indoors;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
-using ServiceContracts = global::ServiceContracts;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
@@ -591,7 +591,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 					// the edit date, so measures match the timeslice being edited.
 					temporalFeatureClassHelper.AddTemporalFilter(queryFilter, false);
 
-					using (RowCursor routeCursor = this._networkFeatureClass.Search(queryFilter, recycling: true))
+					using (RowCursor routeCursor = this._networkFeatureClass.Search(queryFilter, useRecyclingCursor: true))
 					{
 						if (!routeCursor.MoveNext())
 							return;
@@ -667,7 +667,7 @@ namespace ArcGIS.Desktop.LocationReferencing
                                                                                                 this._networkFeatureClass.GetDBMSType());
                 temporalFeatureClassHelper.AddTemporalFilter(queryFilter, false);
 
-                using (RowCursor routeCursor = this._networkFeatureClass.Search(queryFilter, recycling: true))
+                using (RowCursor routeCursor = this._networkFeatureClass.Search(queryFilter, useRecyclingCursor: true))
                 {
                     if (!routeCursor.MoveNext())
                         return;
@@ -746,7 +746,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 
 				// A non-recycling cursor, because the returned feature is used after the cursor is
 				// disposed.
-				using (RowCursor routeCursor = this._networkFeatureClass.Search(queryFilter, recycling: false))
+				using (RowCursor routeCursor = this._networkFeatureClass.Search(queryFilter, useRecyclingCursor: false))
 				{
 					if (!routeCursor.MoveNext())
 						return null;

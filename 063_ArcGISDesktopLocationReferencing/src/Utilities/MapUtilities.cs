@@ -1,4 +1,9 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
+using ArcGIS.Core.Data;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 using System.Windows;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
@@ -31,6 +36,22 @@ namespace ArcGIS.Desktop.LocationReferencing
     internal static int CurrentProjectId => Project.Current.GetID();
 
     internal static void ShowDialog(ViewModelBase viewModel) => DialogManager.ShowDialog(viewModel);
+
+    /// <summary>
+    /// The M tolerance measures of the network layer are compared with: the spatial reference's
+    /// when one is given, else the one the engine keeps for the layer. Runs on the worker thread.
+    /// </summary>
+    internal static Task<double> GetMTolerance(LrsLayerInfo networkLayer, SpatialReference spatialReference) =>
+      QueuedTask.Run(() => spatialReference != null ? spatialReference.MTolerance
+        : ServiceManager.Find<ServiceContracts.ILocationReferencingService>().GetMTolerance(CurrentProjectId, networkLayer.LayerId));
+
+    /// <summary>Whether the route feature at the index runs against its measures (its first point's M above its last's); false for no such feature.</summary>
+    internal static bool IsRouteReversed(List<Feature> routeFeatures, int index)
+    {
+      if (index < 0 || index >= routeFeatures.Count || routeFeatures[index].GetShape() is not Polyline shape || shape.IsNullOrEmpty())
+        return false;
+      return shape.FromPoint().M > shape.ToPoint().M;
+    }
 
     /// <summary>Shows the message on the application's thread, from whichever thread asks.</summary>
     internal static Task<MessageBoxResult> ShowMessageBox(string message, string caption, MessageBoxButton button, MessageBoxImage image) =>

@@ -130,6 +130,30 @@ namespace ArcGIS.Desktop.LocationReferencing
       => QueuedTask.Run(() => Service.ReleaseLocksOperation(ProjectId, lrsLayerId, lineOrRouteIds, serviceLayerIds, isLines));
 
     /// <summary>
+    /// Whether the new polylines (a reassigned or retired section) leave a gap that the existing
+    /// ones (none: null) do not have; the engine compares them, in 3D unless dontConsiderZs.
+    /// </summary>
+    internal static Task<bool> IsIntroducingNewGap(List<Polyline> existingPolylines, List<Polyline> newPolylines, bool dontConsiderZs, bool retiring, bool reassigning)
+      => QueuedTask.Run(() =>
+      {
+        var handles = new List<Interop.GeometryHandle>();
+        try
+        {
+          IntPtr[] ToHandles(List<Polyline> polylines) => polylines?.Select(polyline =>
+          {
+            var handle = Interop.GeometryHandle.CreateWithSR(polyline);
+            handles.Add(handle);
+            return handle.GetIntPtr();
+          }).ToArray() ?? new IntPtr[0];
+          return Service.IsIntroducingNewGap(ToHandles(existingPolylines), ToHandles(newPolylines), dontConsiderZs, retiring, reassigning);
+        }
+        finally
+        {
+          handles.ForEach(handle => handle.Dispose());
+        }
+      });
+
+    /// <summary>
     /// The locks held in the LRS of the layer (no filter on networks, routes, users, versions or
     /// events), with their releasable status; the engine hands them back as an array of its lock rows.
     /// </summary>

@@ -9,6 +9,26 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     internal System.Guid Id { get; set; }
     internal bool ConflictPreventionEnabled { get; set; }
     internal int CalibrationPointServiceLayerId { get; set; }
+    /// <summary>The name of the LRS's calibration point feature class in its geodatabase.</summary>
+    internal string CalibrationPointFeatureClassName { get; set; }
+    /// <summary>The field names of the LRS's own feature classes.</summary>
+    internal LrsFieldNames FieldNames { get; set; } = new LrsFieldNames();
+  }
+
+  /// <summary>The field names of the LRS's feature classes (the calibration points').</summary>
+  internal class LrsFieldNames
+  {
+    internal CalibrationPointFieldNames CalibrationPoint { get; set; } = new CalibrationPointFieldNames();
+  }
+
+  /// <summary>The calibration point feature class's fields; the LRS's default names until its schema says otherwise.</summary>
+  internal class CalibrationPointFieldNames
+  {
+    internal string Measure { get; set; } = "Measure";
+    internal string FromDate { get; set; } = "FromDate";
+    internal string ToDate { get; set; } = "ToDate";
+    internal string RouteId { get; set; } = "RouteId";
+    internal string NetworkId { get; set; } = "NetworkId";
   }
 
   internal enum NetworkType
@@ -45,6 +65,8 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     /// <summary>Whether the network's routes are measured in postmiles (its line rows then carry no line names of their own).</summary>
     internal bool Postmile { get; set; }
     internal bool IsPostmile() => Postmile;
+    /// <summary>How a gap along a route is measured: 0 for no measure across it, else the gap's length counts.</summary>
+    internal int GapCalibration { get; set; }
 
     /// <summary>Routes are named where the network makes their ids, else told by their id.</summary>
     internal ArcGIS.Desktop.LocationReferencing.Models.RouteIdType GetRouteIdType() =>
