@@ -11,8 +11,7 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.LocationReferencing;
-using ArcGIS.Desktop.Internal.LocationReferencing.LocationReferencingControls;
-using ArcGIS.Desktop.Internal.LocationReferencing.LocationReferencingModule;
+using static ArcGIS.Desktop.Internal.LocationReferencing.LocationReferencingModule;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.LocationReferencing

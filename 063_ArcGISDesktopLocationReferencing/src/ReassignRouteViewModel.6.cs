@@ -242,8 +242,15 @@ namespace ArcGIS.Desktop.LocationReferencing
         return false;
 
       bool reassignWholeRoute = await isReassignWholeRoute();
+      // A whole-route reassignment retires the source route.
+      var routesToRetire = new List<RetireRouteInfo>();
+      var sourceRoute = reassignWholeRoute ? await GetRouteFeature(RouteName, RouteId) : null;
+      if (sourceRoute != null)
+        routesToRetire.Add(new RetireRouteInfo { ObjectId = sourceRoute.GetObjectID(), RouteId = RouteId, RouteName = RouteName,
+          FromMeasure = FromMeasureFullPrecision, ToMeasure = ToMeasureFullPrecision, MinMeasure = FromMeasureFullPrecision, MaxMeasure = ToMeasureFullPrecision,
+          LineOrder = (int)LineOrder });
       var view2 = new ReassignRouteView2();
-      await view2.InitializeParameters(new List<RetireRouteInfo>(), _networkFeatureClass, ReassignRouteView, Parent, SelectedNetworkLayer,
+      await view2.InitializeParameters(routesToRetire, _networkFeatureClass, ReassignRouteView, Parent, SelectedNetworkLayer,
         FromMeasureClickPoint, ToMeasureClickPoint, LineId, LineName, LineOrder, RouteId, RouteName,
         ToRouteId, ToRouteName, OperationTime, FromMeasureFullPrecision, ToMeasureFullPrecision, reassignWholeRoute,
         reassignToNewRoute,
