@@ -128,6 +128,53 @@ namespace ArcGIS.Desktop.LocationReferencing
     /// <summary>Gives back the locks of the routes or lines (isLines: 1 for a line id) on their service layers.</summary>
     internal static Task<esriLockReleaseStatus> ReleaseLocksAsync(int lrsLayerId, string[] lineOrRouteIds, int[] serviceLayerIds, int[] isLines)
       => QueuedTask.Run(() => Service.ReleaseLocksOperation(ProjectId, lrsLayerId, lineOrRouteIds, serviceLayerIds, isLines));
+
+    /// <summary>Reassigns the section of the source route to the target route (a new one when no route of the id exists).</summary>
+    internal static Task<bool> ReassignRouteAsync(int networkLayerId, DateTime effectiveDate, string sourceRouteId, double sourceFromM, double sourceToM, bool reassignWholeRoute, string reassignRouteId, string reassignRouteName, double reassignFromM, double reassignToM, bool recalibrateSourceRouteDownstream, bool recalibrateReassignRouteDownstream, ServiceContracts.IFieldValues attributes, bool transferIntermediateCps)
+      => QueuedTask.Run(() => Service.ReassignRoute(ProjectId, networkLayerId, effectiveDate.ToOADate(), sourceRouteId, sourceFromM, sourceToM, reassignWholeRoute, reassignRouteId, reassignRouteName, reassignFromM, reassignToM, recalibrateSourceRouteDownstream, recalibrateReassignRouteDownstream, attributes ?? new FieldValues(), transferIntermediateCps));
+
+    /// <summary>Reassigns the section of a station series line's routes, retiring the routes listed (their measures as text).</summary>
+    internal static Task<bool> ReassignStationSeriesRoutesAsync(int networkLayerId, DateTime effectiveDate, string[] routesToRetireRouteIds, string[] routesToRetireFromMeasures, string[] routesToRetireToMeasures, int[] routesToRetireLineOrders, string[] routesToRetireMinMeasures, string[] routesToRetireMaxMeasures, string sourceLineName, long sourceLineOrder, string targetLineName, long targetLineOrder, string sourceRouteId, string sourceToRouteId, double sourceFromM, double sourceToM, bool reassignWholeRoute, string reassignRouteId, string reassignRouteName, double reassignFromM, double reassignToM, bool recalibrateSourceRouteDownstream, bool recalibrateReassignRouteDownstream, ServiceContracts.IFieldValues[] newRouteAttributes, bool transferIntermediateCps, bool transferToAnotherLine)
+      => QueuedTask.Run(() => Service.ReassignStationSeriesRoutes(ProjectId, networkLayerId, effectiveDate.ToOADate(), routesToRetireRouteIds, routesToRetireFromMeasures, routesToRetireToMeasures, routesToRetireLineOrders, routesToRetireMinMeasures, routesToRetireMaxMeasures, sourceLineName, sourceLineOrder, targetLineName, targetLineOrder, sourceRouteId, sourceToRouteId, sourceFromM, sourceToM, reassignWholeRoute, reassignRouteId, reassignRouteName, reassignFromM, reassignToM, recalibrateSourceRouteDownstream, recalibrateReassignRouteDownstream, newRouteAttributes, transferIntermediateCps, transferToAnotherLine));
+
+    /// <summary>
+    /// Whether the new polylines (a reassigned or retired section) leave a gap that the existing
+    /// ones (none: null) do not have; the engine compares them, in 3D unless dontConsiderZs.
+    /// </summary>
+    internal static Task<bool> IsIntroducingNewGap(List<Polyline> existingPolylines, List<Polyline> newPolylines, bool dontConsiderZs, bool retiring, bool reassigning)
+      => QueuedTask.Run(() =>
+      {
+        var handles = new List<Interop.GeometryHandle>();
+        try
+        {
+          IntPtr[] ToHandles(List<Polyline> polylines) => polylines?.Select(polyline =>
+          {
+            var handle = Interop.GeometryHandle.CreateWithSR(polyline);
+            handles.Add(handle);
+            return handle.GetIntPtr();
+          }).ToArray() ?? new IntPtr[0];
+          return Service.IsIntroducingNewGap(ToHandles(existingPolylines), ToHandles(newPolylines), dontConsiderZs, retiring, reassigning);
+        }
+        finally
+        {
+          handles.ForEach(handle => handle.Dispose());
+        }
+      });
+
+    /// <summary>
+    /// The locks held in the LRS of the layer (no filter on networks, routes, users, versions or
+    /// events), with their releasable status; the engine hands them back as an array of its lock rows.
+    /// </summary>
+    internal static Task<DetailedLockInfo[]> QueryLocksAsync(int lrsLayerId)
+      => QueuedTask.Run(() =>
+      {
+        Service.QueryLocksOperation(ProjectId, lrsLayerId, new int[0], new string[0], new string[0], new string[0], new string[0], true, out IntPtr lockInfos, out int size);
+        var locks = new DetailedLockInfo[lockInfos == IntPtr.Zero ? 0 : size];
+        int rowSize = System.Runtime.InteropServices.Marshal.SizeOf<DetailedLockInfo>();
+        for (int i = 0; i < locks.Length; i++)
+          locks[i] = System.Runtime.InteropServices.Marshal.PtrToStructure<DetailedLockInfo>(lockInfos + i * rowSize);
+        return locks;
+      });
   }
 
   /// <summary>Field values by field name, as the engine's edits take them.</summary>
