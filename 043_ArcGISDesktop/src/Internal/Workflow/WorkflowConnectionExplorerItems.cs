@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.Internal.Workflow
             // match and remove it. The Guid is new on every run.
             ItemInfoValue v = new ItemInfoValue()
             {
-              guid = Guid.NewGuid().ToString(),
+              guid = System.Guid.NewGuid().ToString(),
               name = name,
               typeID = WorkflowConnectionCategoryID,
               type = WorkflowConnectionCategoryID,

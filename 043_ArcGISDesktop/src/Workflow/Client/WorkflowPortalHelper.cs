@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Workflow.Client.Exceptions;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
+using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client;
 using Newtonsoft.Json.Linq;

@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client.WorkflowPane;
+using Logger = ArcGIS.Desktop.Internal.Workflow.Client.Utilities.Logger;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.Dialogs
 {
@@ -46,13 +47,15 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Dialogs
 
 			return Application.Current.Dispatcher.Invoke(showFunc);
 		}
-		public static bool ShowConfirmationDialog(string title, string msg, string option1Caption, Action option1, string option2Caption = null, Action option2 = null)
+		public static bool ShowConfirmationDialog(string title, string msg, string option1Caption, Action option1, string option2Caption = null, Action option2 = null,
+			ConfirmationIconType iconType = ConfirmationIconType.None, string message = null)
 		{
 			if (FrameworkApplication.TestMode)
 			{
 				return false;
 			}
-			using (var vm = new ConfirmationViewModel(title, msg, option1Caption, option1, option2Caption, option2))
+			// A message given beside msg is the explanation shown above it (msg is then, for example, the url asked about).
+			using (var vm = new ConfirmationViewModel(title, string.IsNullOrEmpty(message) ? msg : message + Environment.NewLine + msg, option1Caption, option1, option2Caption, option2) { IconType = iconType })
 			{
 				// The dialog is modal, so DialogResult is set by a command before the view model
 				// is disposed below.
@@ -119,6 +122,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Dialogs
 				base.SetProperty(ref showTwoOptions, value, () => ShowTwoOptions);
 			}
 		}
+
+		public ConfirmationIconType IconType { get; set; }
 
 		private bool? dialogResult;
 
