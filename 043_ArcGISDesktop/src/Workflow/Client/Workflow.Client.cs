@@ -34,6 +34,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 
 namespace ArcGIS.Desktop.Workflow.Client
 {

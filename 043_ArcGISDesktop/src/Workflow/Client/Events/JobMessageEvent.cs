@@ -1,5 +1,6 @@
 using ArcGIS.Core.Events;
 
+using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 using ArcGIS.Desktop.Framework;
 using System;

@@ -1802,7 +1802,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
 						}
 						else
 						{
-							if (results.Item2 == FeatureLayerPropertyQueryFlag.Survey123IncorrectUniqueId)
+							if (results.Item2 == FeatureLayerPropertyQueryFlag.IncorrectSurveyUniqueId)
 							{
 								this.projectHelper.ShowNotification(Resources.Error, string.Format(Resources.Survey123IncorrectUniqueIdMessage, fsUniqueValue), "GenericErrorStop32");
 							}

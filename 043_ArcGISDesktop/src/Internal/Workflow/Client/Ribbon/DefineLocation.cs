@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
 using System;
 using System.Linq;
+using ArcGIS.Desktop.Workflow.Client.WorkflowPane;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.Ribbon
 {

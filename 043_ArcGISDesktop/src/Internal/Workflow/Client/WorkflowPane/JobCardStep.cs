@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Internal.Workflow.Client.Steps.AddAttachment;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps.AdvancedAssignment;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps.Question;
 using ArcGIS.Desktop.Internal.Workflow.Client.Steps.UpdateProperties;
+using ArcGIS.Desktop.Workflow.Client.WorkflowPane;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 {

@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Workflow.Client.Models;
+using ArcGIS.Desktop.Workflow.Client.WorkflowPane;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 {

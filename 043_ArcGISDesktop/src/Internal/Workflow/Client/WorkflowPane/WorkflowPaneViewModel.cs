@@ -29,6 +29,9 @@ using ArcGIS.Desktop.Workflow.Client;
 using ArcGIS.Desktop.Workflow.Client.Events;
 using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Models.Messages;
+using SearchPanelType = ArcGIS.Desktop.Workflow.Client.WorkflowPane.SearchPanelType;
+using SearchResultsFilter = ArcGIS.Desktop.Workflow.Client.WorkflowPane.SearchResultsFilter;
+using StepExecutionMode = ArcGIS.Desktop.Workflow.Client.WorkflowPane.StepExecutionMode;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 {
