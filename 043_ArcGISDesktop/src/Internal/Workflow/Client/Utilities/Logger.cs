@@ -9,6 +9,12 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
     /// </summary>
     internal enum VerbosityLevel { Error = 3, Warning = 4, Info = 5, Debug = 6 }
 
+    /// <summary>The level names that the job details tabs and the message handlers give.</summary>
+    internal enum LogLevel { Error = 3, Warn = 4, Warning = 4, Info = 5, Debug = 6 }
+
+    /// <summary>How bad a failure is, as the attachments tab and the step content view models give it.</summary>
+    internal enum LogSeverity { Critical = 2, Error = 3, Warning = 4 }
+
     /// <summary>
     /// The logger of the Internal client. It writes through the client's file logger
     /// (ArcGIS.Desktop.Workflow.Client.Utilities.Logger), so both write one log with one level setting.
@@ -24,21 +30,25 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
         /// <summary>The level names that the job details panel gives.</summary>
         internal enum Level { Error = 3, Warning = 4, WARNING = 4, Message = 5, Info = 5, VERBOSE = 5 }
 
-        public static void Log(Func<string> messageFunc, int logLevel = 5, [CallerMemberName] string caller = "")
-            => global::ArcGIS.Desktop.Workflow.Client.Utilities.Logger.Log(messageFunc, logLevel, caller);
+        public static void Log(Func<string> messageFunc, int logLevel = 5, [CallerMemberName] string methodName = "")
+            => global::ArcGIS.Desktop.Workflow.Client.Utilities.Logger.Log(messageFunc, logLevel, methodName);
 
-        public static void Log(Func<string> messageFunc, VerbosityLevel level, [CallerMemberName] string caller = "") => Log(messageFunc, (int)level, caller);
+        public static void Log(Func<string> messageFunc, VerbosityLevel level, [CallerMemberName] string methodName = "") => Log(messageFunc, (int)level, methodName);
 
-        public static void Log(Func<string> messageFunc, LogLevel level, [CallerMemberName] string caller = "") => Log(messageFunc, (int)level, caller);
+        public static void Log(Func<string> messageFunc, LogLevel level, [CallerMemberName] string methodName = "") => Log(messageFunc, (int)level, methodName);
 
-        public static void Log(Func<string> messageFunc, Severity level, [CallerMemberName] string caller = "") => Log(messageFunc, (int)level, caller);
+        public static void Log(Func<string> messageFunc, Severity level, [CallerMemberName] string methodName = "") => Log(messageFunc, (int)level, methodName);
 
-        public static void Log(Func<string> messageFunc, Level level, [CallerMemberName] string caller = "") => Log(messageFunc, (int)level, caller);
+        public static void Log(Func<string> messageFunc, Utilities.LogLevel level, [CallerMemberName] string methodName = "") => Log(messageFunc, (int)level, methodName);
+
+        public static void Log(Func<string> messageFunc, LogSeverity level, [CallerMemberName] string methodName = "") => Log(messageFunc, (int)level, methodName);
+
+        public static void Log(Func<string> messageFunc, Level level, [CallerMemberName] string methodName = "") => Log(messageFunc, (int)level, methodName);
 
         /// <summary>
         /// A dialog's message type as the level: errors and warnings keep their weight, the rest log as information.
         /// </summary>
-        public static void Log(Func<string> messageFunc, MessageType type, [CallerMemberName] string caller = "")
-            => Log(messageFunc, type == MessageType.Error ? (int)VerbosityLevel.Error : type == MessageType.Warning ? (int)VerbosityLevel.Warning : (int)VerbosityLevel.Info, caller);
+        public static void Log(Func<string> messageFunc, MessageType type, [CallerMemberName] string methodName = "")
+            => Log(messageFunc, type == MessageType.Error ? (int)VerbosityLevel.Error : type == MessageType.Warning ? (int)VerbosityLevel.Warning : (int)VerbosityLevel.Info, methodName);
     }
 }
