@@ -28,6 +28,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     internal static bool IsAnyFleetRoutingAnalysisType(this NASolveType solveType)
       => solveType == NASolveType.VehicleRoutingProblem || solveType == NASolveType.LastMileDelivery || solveType == NASolveType.WasteCollection;
 
+    /// <summary>The generic vehicle routing problem (not one of the fleet routing types made for one purpose).</summary>
+    internal static bool IsGenericFleetRoutingAnalysisType(this NASolveType solveType)
+      => solveType == NASolveType.VehicleRoutingProblem;
+
     /// <summary>The fleet routing types made for one purpose (not the generic vehicle routing problem).</summary>
     internal static bool IsSpecificFleetRoutingAnalysisType(this NASolveType solveType)
       => solveType == NASolveType.LastMileDelivery || solveType == NASolveType.WasteCollection;

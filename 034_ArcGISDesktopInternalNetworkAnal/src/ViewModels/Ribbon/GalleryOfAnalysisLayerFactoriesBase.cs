@@ -347,14 +347,14 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
       // still listed, but disabled.
       return [.. new NASolveType[]
       {
-        NASolveType.RouteSolver,
-        NASolveType.ClosestFacilitySolver,
-        NASolveType.ServiceAreaSolver,
-        NASolveType.VehicleRoutingSolver,
-        NASolveType.LocationAllocationSolver,
-        NASolveType.OriginDestinationCostMatrixSolver,
-        NASolveType.UtilityNetworkTraceSolver,
-        NASolveType.RouteTest
+        NASolveType.Route,
+        NASolveType.ClosestFacility,
+        NASolveType.ServiceArea,
+        NASolveType.VehicleRoutingProblem,
+        NASolveType.LocationAllocation,
+        NASolveType.OriginDestinationCostMatrix,
+        NASolveType.LastMileDelivery,
+        NASolveType.WasteCollection
       }.Select((NASolveType solveType) => new SolveTypeStatusInfo(solveType, enabledSolveTypeLookup[solveType]))];
     }
     private async void OpenPortalOrLocalNetworkDataSourceSelectorDialog()

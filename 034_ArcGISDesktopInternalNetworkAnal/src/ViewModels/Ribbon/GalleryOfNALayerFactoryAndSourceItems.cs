@@ -124,7 +124,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
 
             // Fixed display order for the gallery, independent of the order the supported types
             // arrive in.
-            var canonicalSolveTypes = new NASolveType[] { NASolveType.ServiceArea, NASolveType.Route, NASolveType.ClosestFacility, NASolveType.LocationAllocation, NASolveType.OD, NASolveType.VRP };
+            var canonicalSolveTypes = new NASolveType[] { NASolveType.ServiceArea, NASolveType.Route, NASolveType.ClosestFacility, NASolveType.LocationAllocation, NASolveType.OriginDestinationCostMatrix, NASolveType.VehicleRoutingProblem };
             var orderedSolveTypesInfo = canonicalSolveTypes.Select(solveType => new
                 {
                     SolveType = solveType,

@@ -75,17 +75,17 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
 
             NAClassType? sourceSubLayerType = null;
             //If we are loading stops, and if the layer supports line-based inputs, try querying fields
-            if (naLayer.SolveType == NASolveType.RouteRenewals && SubDataLayerType == NAClassType.Stops)
+            if (naLayer.SolveType == NASolveType.WasteCollection && SubDataLayerType == NAClassType.VRP_Stops)
             {
-                sourceSubLayerType = NAClassType.Routes;
+                sourceSubLayerType = NAClassType.VRP_Routes;
             }
             if (sourceSubLayerType != null)
                 sourceMapMember = internalNALayer.FindSubDataLayer(sourceSubLayerType.Value);
 
             // The field map is built only for RouteRenewals stops loaded from Routes. In every
             // other case it stays "#".
-            if (sourceMapMember != null && naLayer.SolveType == NASolveType.RouteRenewals &&
-                sourceSubLayerType == NAClassType.Routes)
+            if (sourceMapMember != null && naLayer.SolveType == NASolveType.WasteCollection &&
+                sourceSubLayerType == NAClassType.VRP_Routes)
             {
                 //Query the FieldMap parameter value for RouteRenewals
                 fieldMapParmValueText = await QueryRouteRenewalsFieldMapParamValueTextAsync(internalNALayer);
@@ -138,7 +138,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         private static async Task<string> QueryRouteRenewalsFieldMapParamValueTextAsync(IInternalNetworkAnalystLayer internalNALayer)
         {
             //Get the default name from the first element of the sublayer named 'FacilityType'
-            var defaultNameSubLayer = internalNALayer.FindSubDataLayer(NAClassType.FacilityType) as FeatureLayer;
+            var defaultNameSubLayer = internalNALayer.FindSubDataLayer(NAClassType.VRP_Renewals) as FeatureLayer;
 
             // Reading the table has to run on the QueuedTask thread.
             string defaultName = await QueuedTask.Run(() =>

@@ -242,12 +242,12 @@ internal sealed class OutputLinearShapeTypeViewModel : ComboBox, IDisposable
         bool canShowItems;
         switch (solveType)
         {
-            case NASolveType.Closest_Facility:
-            case NASolveType.Service_Area:
-            case NASolveType.Vehicle_Route:
-            case NASolveType.Location_Allocation:
-            case NASolveType.Single_Depot_Multiple_Vehicle_Route:
-            case NASolveType.Multiple_Depot_Multiple_Vehicle_Route:
+            case NASolveType.ClosestFacility:
+            case NASolveType.ServiceArea:
+            case NASolveType.VehicleRoutingProblem:
+            case NASolveType.LocationAllocation:
+            case NASolveType.LastMileDelivery:
+            case NASolveType.WasteCollection:
                 canShowItems = true;
                 break;
             default:
@@ -256,9 +256,9 @@ internal sealed class OutputLinearShapeTypeViewModel : ComboBox, IDisposable
         }
 
         // Picks the icon variant for solvers whose routes join different kinds of endpoints.
-        bool usageForHeterogeneousEndpoints = solveType == NASolveType.Closest_Facility
-            || solveType == NASolveType.Vehicle_Route
-            || solveType == NASolveType.Location_Allocation;
+        bool usageForHeterogeneousEndpoints = solveType == NASolveType.ClosestFacility
+            || solveType == NASolveType.VehicleRoutingProblem
+            || solveType == NASolveType.LocationAllocation;
 
         //exclude NALinearShapeType.Undefined and NALinearShapeType.TrueShapeNoMeasures
         HashSet<NALinearShapeType> excludeOptions = new HashSet<NALinearShapeType>(new[] { NALinearShapeType.Undefined, NALinearShapeType.TrueShapeNoMeasures });
@@ -270,7 +270,7 @@ internal sealed class OutputLinearShapeTypeViewModel : ComboBox, IDisposable
                 excludeOptions.Add(NALinearShapeType.Straight);
             }
         }
-        else if (solveType == NASolveType.Vehicle_Route || solveType == NASolveType.Location_Allocation)
+        else if (solveType == NASolveType.VehicleRoutingProblem || solveType == NASolveType.LocationAllocation)
         {
             // Vehicle Route and Location Allocation outside the fleet routing group do not offer
             // the measured true shape.

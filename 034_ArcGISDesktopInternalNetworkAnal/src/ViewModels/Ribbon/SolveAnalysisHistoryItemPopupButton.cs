@@ -157,7 +157,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 string msg2Argtooldisp = string.Format(LocalResources.NASolveRes.GPResultTitle_Format2ArgToolAndLayer,
                     toolOfInterest, naPopupQualifiedName);
                 string msg3Argtoolresultdesc = string.Empty;
-                GPMessageBoxStyle msgBoxStyle = GPMessageBoxStyle.Informative;
+                GPMessageBoxStyle msgBoxStyle = GPMessageBoxStyle.Default;
                 IGPMessage[] msgs = Array.Empty<IGPMessage>();
                 if (historyItemMatch != null && gpResultMatch != null)
                 {
@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                     }
                     else
                     {
-                        msgBoxStyle = GPMessageBoxStyle.Informative;
+                        msgBoxStyle = GPMessageBoxStyle.Default;
                         msg3Argtoolresultdesc = LocalResources.NASolveRes.GPResultType_Succeeded;
                     }
                 }

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using System.Windows;
+using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;
 
@@ -150,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                         // analysis unchanged.
                         if (newValue != NASynchronizeUsageType.None)
                         {
-                            AnalysisContext.SetSolverPropertyNotify(timeOfDayRelevant ? NAPropertyType.SynchronizeTimeType : NAPropertyType.VRPSynchronizeTimeType, newValue);
+                            AnalysisContext.SetSolverPropertyNotify(timeOfDayRelevant ? NAPropertyType.TimeSynchronizeUsageType : NAPropertyType.DaySynchronizeUsageType, newValue);
                         }
                     }
                 }

@@ -9,6 +9,6 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         /// Facility count cutoff for closest facility, built from a counts domain with the flag set
         /// to false.
         /// </summary>
-        private FacilityCountCutoffEditBoxViewModel() : base(NAStructFactory.NANumericPropertyValueDomainFactoryOfCounts(NAPropertyType.ClosestFacility_Facility_CountCutoff, false)) { }
+        private FacilityCountCutoffEditBoxViewModel() : base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.ClosestFacility_Facility_CountCutoff, false, false)) { }
     }
 }

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
     internal sealed class FacilityCountCutoffSpinnerViewModel : IntegralValueSpinnerViewModelBase
     {
         private FacilityCountCutoffSpinnerViewModel() :
-            base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.ClosestFacility_Facility_CountCutoff, allowsSpecialValue: false,isUsingStandardValues: false))
+            base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.ClosestFacility_Facility_CountCutoff, isDynamicPropertyChangedName: false, isNullable: false))
         {
         }
     }

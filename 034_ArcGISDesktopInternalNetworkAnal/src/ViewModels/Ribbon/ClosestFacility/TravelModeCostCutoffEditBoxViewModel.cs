@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         /// value is allowed.
         /// </summary>
         private TravelModeCostCutoffEditBoxViewModel() :
-            base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.ClosestFacility_CostCutoff, allowsSpecialValue: false,isUsingStandardValues: true, useNormalizedValues:true))
+            base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.ClosestFacility_CostCutoff, isDynamicPropertyChangedName: false, constrainToNonNegativeValues: true, isNullable: false))
         {
         }
     }

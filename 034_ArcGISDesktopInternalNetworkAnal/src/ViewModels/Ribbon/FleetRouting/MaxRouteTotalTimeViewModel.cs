@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
     /// limit on the max route total time.
     /// </summary>
     private MaxRouteTotalTimeViewModel() : 
-      base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.FleetRouting_MaxRouteTotalTime, allowNegativeValues: true, allowZeroValues: true, allowPositiveValues: true))
+      base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.FleetRouting_MaxRouteTotalTime, isDynamicPropertyChangedName: true, constrainToNonNegativeValues: false, isNullable: false))
     {
       
     }

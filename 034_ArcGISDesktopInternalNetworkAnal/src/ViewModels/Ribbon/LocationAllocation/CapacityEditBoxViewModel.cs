@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
   {
     #region Private Constructors
 
-    private CapacityEditBoxViewModel() : base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.LocationAllocation_Capacity, allowNone: false, allowDefault: true, allowUnknown: false))
+    private CapacityEditBoxViewModel() : base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.LocationAllocation_Capacity, isDynamicPropertyChangedName: false, constrainToNonNegativeValues: true, isNullable: false))
     {
 
     }

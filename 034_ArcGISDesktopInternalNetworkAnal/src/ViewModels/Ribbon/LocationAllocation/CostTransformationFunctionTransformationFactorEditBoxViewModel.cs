@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
   {
     #region Private Constructors
 
-    private CostTransformationFunctionTransformationFactorEditBoxViewModel() : base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.LocationAllocation_CostTransformationFunction_TransformationFactor, allowNone: false, allowDefault: false, allowUnknown: false))
+    private CostTransformationFunctionTransformationFactorEditBoxViewModel() : base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.LocationAllocation_CostTransformationFunction_TransformationFactor, isDynamicPropertyChangedName: false, constrainToNonNegativeValues: false, isNullable: false))
     {
 
     }

@@ -9,6 +9,6 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         /// Facility count cutoff for location-allocation, built from a counts domain with the flag
         /// set to false.
         /// </summary>
-        private FacilityCountCutoffEditBoxViewModel() : base(NAStructFactory.NANumericPropertyValueDomainFactoryOfCounts(NAPropertyType.LocationAllocation_Facility_CountCutoff, false)) { }
+        private FacilityCountCutoffEditBoxViewModel() : base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.LocationAllocation_Facility_CountCutoff, false, false)) { }
     }
 }

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
     /// integral values, so it holds whole counts only.
     /// </summary>
     private FacilityCountCutoffSpinnerViewModel() : 
-      base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.LocationAllocation_Facility_CountCutoff))
+      base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.LocationAllocation_Facility_CountCutoff, isDynamicPropertyChangedName: false, isNullable: false))
     {
       
     }

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
     /// default sign flags, unlike the max route time box.
     /// </summary>
     private TravelModeCostCutoffEditBoxViewModel() : 
-      base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.LocationAllocation_CostCutoff))
+      base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.LocationAllocation_CostCutoff, isDynamicPropertyChangedName: false, constrainToNonNegativeValues: true, isNullable: true))
     {
       
     }

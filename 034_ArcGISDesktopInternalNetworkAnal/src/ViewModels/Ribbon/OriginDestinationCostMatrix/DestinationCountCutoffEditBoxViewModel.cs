@@ -9,6 +9,6 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         /// Destination count cutoff for the origin-destination cost matrix. The flag passed here is
         /// true, unlike in the facility count editors.
         /// </summary>
-        private DestinationCountCutoffEditBoxViewModel() : base(NAStructFactory.NANumericPropertyValueDomainFactoryOfCounts(NAPropertyType.OriginDestinationCostMatrix_Destination_CountCutoff, true)) { }
+        private DestinationCountCutoffEditBoxViewModel() : base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.OriginDestinationCostMatrix_Destination_CountCutoff, false, true)) { }
     }
 }

@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
   {
     #region Private Constructors
 
-    private TravelModeCostCutoffEditBoxViewModel() : base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.OriginDestinationCostMatrix_CostCutoff, allowNone: false, allowDefault: true, allowUnknown: true))
+    private TravelModeCostCutoffEditBoxViewModel() : base(NAStructFactory.NAFloatingPointValuesDomainFactory(NAPropertyType.OriginDestinationCostMatrix_CostCutoff, isDynamicPropertyChangedName: false, constrainToNonNegativeValues: true, isNullable: false))
     {
 
     }
@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
   {
     #region Private Constructors
 
-    private DestinationCountCutoffSpinnerViewModel() : base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.OriginDestinationCostMatrix_Destination_CountCutoff, allowNone: false, allowDefault: true))
+    private DestinationCountCutoffSpinnerViewModel() : base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.OriginDestinationCostMatrix_Destination_CountCutoff, isDynamicPropertyChangedName: false, isNullable: false))
     {
 
     }

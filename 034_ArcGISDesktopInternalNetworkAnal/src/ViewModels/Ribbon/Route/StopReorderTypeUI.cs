@@ -161,7 +161,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
           NARouteStopReorderType __value = NAEnumConverter.ParseRouteStopReorderType(__text);
           // Text that does not parse to a known reorder type is ignored rather than sent to the
           // solver.
-          if (__value == NARouteStopReorderType.Unknown)
+          if (__value == NARouteStopReorderType.Undefined)
             return;
           AnalysisContext.SetSolverPropertyNotify(NAPropertyType.Route_StopReorderType, __value);
         }
@@ -246,7 +246,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
       Clear();
 
       // Add Items
-      foreach (ComboBoxItem __item in System.Enum.GetValues<NARouteStopReorderType>().Where(reorderType => reorderType != NARouteStopReorderType.Unknown).Select(ReorderTypeVMFactory).Where(cbi => cbi != null))
+      foreach (ComboBoxItem __item in System.Enum.GetValues<NARouteStopReorderType>().Where(reorderType => reorderType != NARouteStopReorderType.Undefined).Select(ReorderTypeVMFactory).Where(cbi => cbi != null))
         Add(__item);
 
       // Leaves the freshly filled list with nothing selected until RefreshProperties sets the

@@ -81,8 +81,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         protected NetworkAttributeUnitsDescriptor[] UnitsDescriptors { get; set; }
 
         protected NAPropertyType PropertyType => UnitsDomain == UnitsDomain.Time
-                                                   ? NAPropertyType.VehicleRoutingProblem_TimeFieldUnits
-                                                   : NAPropertyType.VehicleRoutingProblem_DistanceFieldUnits;
+                                                   ? NAPropertyType.FleetRouting_TimeUnits
+                                                   : NAPropertyType.FleetRouting_DistanceUnits;
 
         /// <summary>
         /// Context changes may arrive on a worker thread. They are marshalled to the UI thread
@@ -227,7 +227,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             // Time lists every known time unit except the "Other" entry. Unlike the distance
             // branch, a null descriptor list stays null here.
             UnitsDescriptors = Internal.Catalog.PropertyPages.NetworkDataset.NetworkAttributeUnitsEnumManager.NetworkAttributeUnitsDescriptors?.Where(
-                u => u.DomainEnumValue == UnitsDomain && u.EnumValue != esriNetworkAttributeUnits.esriNAUOther)
+                u => u.DomainEnumValue == UnitsDomain && u.EnumValue != esriNetworkAttributeUnits.esriNAUUnknown)
                 .ToArray();
         }
 

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         /// The constructor is private, so instances cannot be created with new from other classes.
         /// </summary>
         private SequenceGapSpinnerViewModel() :
-            base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.LastMileDelivery_SequenceGap, allowsSpecialValue: false,isUsingStandardValues: false))
+            base(NAStructFactory.NAIntegralPositiveValuesDomainFactory(NAPropertyType.LastMileDelivery_SequenceGap, isDynamicPropertyChangedName: false, isNullable: false))
         {
         }
     }
