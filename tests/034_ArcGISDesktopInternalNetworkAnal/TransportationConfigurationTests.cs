@@ -30,6 +30,12 @@ namespace Tests.ArcGISDesktopNetworkAnalysisTransportation
       Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeModule, "esri_networkanalysis_transportation_module"));
       Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_networkanalysis_transportation_Directions_DockPane"));
       Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_networkanalysis_transportation_NetworkElementsExplore_DockPane"));
+      // The location allocation controls that the enable and buddy labels find by id, and the import buttons the
+      // module lists for a solve type (their ids name the sublayer they load).
+      foreach (string id in new[] { "LocationAllocation_ProblemType_Capacity_Edit", "LocationAllocation_ProblemType_CostTransformationFunction_TransformationFactor_Edit",
+        "LocationAllocation_ProblemType_CostTransformationFunction_Type_Cbo", "LocationAllocation_ProblemType_TargetMarketSharePercentage_Spinner",
+        "InputData_Import_RTE_Stops", "InputData_Import_VRP_Orders" })
+        Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, "esri_networkanalysis_transportation_" + id));
 
       // Read from the assembly's metadata: the views' WPF bases do not load here.
       using var peReader = new PEReader(File.OpenRead(typeof(NetworkAnalysisTransportationModule).Assembly.Location));
