@@ -155,7 +155,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Ribbon
 			var toolParameters = new List<string>();
 
 			// trace tools take the network layer, the trace type, the starting locations and the barriers
-			if (selectedItem.ToolType == esriUtilityNetworkToolType.esriUNTTTrace)
+			if (selectedItem.ToolType == esriUtilityNetworkToolType.esriUNTTTracing)
 			{
 				// assign first strict parameter
 				toolParameters.Add(utilityNetworkLayer.URI);
