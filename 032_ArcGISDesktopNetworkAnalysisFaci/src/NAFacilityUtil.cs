@@ -61,6 +61,15 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       }
     }
 
+    /// <summary>The map of the view; null without a view.</summary>
+    internal static ArcGIS.Desktop.Mapping.Map GetMap(MapViewInternal mapView) => mapView?.Map;
+
+    /// <summary>The project's map with the id, or null.</summary>
+    internal static ArcGIS.Desktop.Mapping.Map GetMap(int mapID) =>
+      Project.Current?.GetItems<ArcGIS.Desktop.Mapping.MapProjectItem>()
+        .Select(item => (ArcGIS.Desktop.Framework.FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule)?.FindMap(item.Path))
+        .FirstOrDefault(map => map != null && ((IInternalMap)map).ID == mapID);
+
     /// <summary>The folder of the current project's file; null when no project is open.</summary>
     internal static string GetProjectPath()
     {

@@ -230,7 +230,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
               var (baseNetworkLayerType, path) = GetBaseNetworkLayerTypeAndPath(map);
               // Thrown inside the callback, so the general catch below turns it into a failed
               // result carrying this message instead of letting it escape the edit.
-              if (path == string.Empty || baseNetworkLayerType == esriBaseNetworkLayerType.esriBaseNetworkLayerTypeNone)
+              if (path == string.Empty || baseNetworkLayerType == esriBaseNetworkLayerType.esriBNLTUnknown)
                 throw new Exception(ModifyStartingPointsAndBarriersRes.MapTypeNotSupported);
 
               // The ref write lands on the unitInfo captured by the lambda. The caller's own
@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
               var mapID = ((IInternalMap)map).ID;
 
               var (baseNetworkLayerType, path) = GetBaseNetworkLayerTypeAndPath(map);
-              if (path == string.Empty || baseNetworkLayerType == esriBaseNetworkLayerType.esriBaseNetworkLayerTypeNone)
+              if (path == string.Empty || baseNetworkLayerType == esriBaseNetworkLayerType.esriBNLTUnknown)
                 throw new Exception(ModifyStartingPointsAndBarriersRes.MapTypeNotSupported);
 
               // The ref write lands on the unitInfo captured by the lambda. The caller's own

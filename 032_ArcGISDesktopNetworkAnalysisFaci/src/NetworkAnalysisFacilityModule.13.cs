@@ -75,7 +75,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
                 // An empty gdb path or no base network layer type means this map kind cannot be
                 // reset; the throw is caught below and returned as a failed result.
-                if ((facilityGdbPath == string.Empty) || (baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriBaseNetworkLayerNone))
+                if ((facilityGdbPath == string.Empty) || (baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriBNLTUnknown))
                   throw new Exception(ModifyStartingPointsAndBarriersRes.MapTypeNotSupported);
 
                 // unitInfo is passed by ref, so the service can write values back into it.

@@ -289,7 +289,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     List<ServiceContracts.TraceConfigurationInfo> tracecConfigurations = new List<ServiceContracts.TraceConfigurationInfo>();
                     // With no recognised network layer or an empty layer path, the service is
                     // never called and an empty list is returned.
-                    if ((baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriUndefinedNetworkLayer) ||
+                    if ((baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriBNLTUnknown) ||
                         networkLayerPath == "")
                     {
                         return tracecConfigurations;
@@ -317,7 +317,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     MapViewInternal activeMapView = MappingInternal.ActiveMapView;
                     ServiceContracts.esriBaseNetworkLayerType baseNetworkLayerType = Singleton.GetBaseNetworkLayerType(activeMapView.Map);
                     string networkLayerPath = Singleton.GetBaseNetworkLayerPath(activeMapView.Map, baseNetworkLayerType);
-                    if ((baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriUndefinedNetworkLayer) ||
+                    if ((baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriBNLTUnknown) ||
                         networkLayerPath == "")
                     {
                         // Without a network layer the request is dropped silently, so the caller
@@ -344,7 +344,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     MapViewInternal activeMapView = MappingInternal.ActiveMapView;
                     ServiceContracts.esriBaseNetworkLayerType baseNetworkLayerType = Singleton.GetBaseNetworkLayerType(activeMapView.Map);
                     string networkLayerPath = Singleton.GetBaseNetworkLayerPath(activeMapView.Map, baseNetworkLayerType);
-                    if ((baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriUndefinedNetworkLayer) ||
+                    if ((baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriBNLTUnknown) ||
                         networkLayerPath == "")
                     {
                         return new List<ServiceContracts.TraceConfigurationInfo>();

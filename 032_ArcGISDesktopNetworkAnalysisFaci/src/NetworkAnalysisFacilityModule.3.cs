@@ -240,7 +240,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
           MapViewInternal mapView = MappingInternal.ActiveMapView;
 
-          Map map = mapView.GetMap();
+          Map map = mapView.Map;
           Layer networkLayer = null;
 
           if (isUtilityNetwork)
@@ -361,7 +361,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       UtilityNetworkLayer fn = null;
       var dbUserNames = new List<string>();
 
-      Map map = MappingInternal.ActiveMapView.GetMap();
+      Map map = MappingInternal.ActiveMapView.Map;
       if (MappingInternal.ActiveTOC.SelectedLayers.Any())
       {
         foreach (Layer layer in MappingInternal.ActiveTOC.SelectedLayers)
@@ -424,7 +424,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       TraceNetworkLayer tn = null;
       var dbUserNames = new List<string>();
 
-      Map map = MappingInternal.ActiveMapView.GetMap();
+      Map map = MappingInternal.ActiveMapView.Map;
       if (MappingInternal.ActiveTOC.SelectedLayers.Any())
       {
         foreach (Layer layer in MappingInternal.ActiveTOC.SelectedLayers)
@@ -688,7 +688,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     internal static async Task PropagateSelection(Map targetMap)
     {
       MapViewInternal mapView = MappingInternal.ActiveMapView;
-      Map map = mapView.GetMap();
+      Map map = mapView.Map;
       var singleton1 = Singleton;
       UtilityNetworkLayer utilityNetworkLayer = singleton1.GetUNLayer(map);
 

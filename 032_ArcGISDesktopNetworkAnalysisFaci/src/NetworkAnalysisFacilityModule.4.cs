@@ -133,7 +133,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           // when that returns null.
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(activeMapView.Map);
+            utilNetworkLayer = FindUtilityNetworkLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
             throw new Exception(FindSubnetworkRes.NoUtilityNetworkInMap);
           string subnetworksTable = this.FacilityNetworkAnalystService.GetSubnetworksTable(Project.Current.GetID(), utilNetworkLayer.URI);
@@ -160,7 +160,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           MapViewInternal activeMapView = NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView;
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(activeMapView.Map);
+            utilNetworkLayer = FindUtilityNetworkLayer(activeMapView.Map);
           // With no utility network layer, this returns an empty list instead of throwing as the
           // other lookups do.
           if (utilNetworkLayer == null)
@@ -206,7 +206,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         catch (COMException ex)
         {
           // Only COM errors are passed through Translate. Other exceptions propagate unchanged.
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           MapViewInternal activeMapView = NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView;
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(activeMapView.Map);
+            utilNetworkLayer = FindUtilityNetworkLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
             throw new Exception(FindSubnetworkRes.NoUtilityNetworkInMap);
           object[,] subnetworksInSubnetworksTable = this.FacilityNetworkAnalystService.GetSubnetworksInSubnetworksTable((int) Project.Current.GetID(), utilNetworkLayer.URI, queryExpression, maxRecordCount);
@@ -256,7 +256,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         }
         catch (COMException ex)
         {
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -273,14 +273,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             return string.Empty;
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(activeMapView.Map);
+            utilNetworkLayer = FindUtilityNetworkLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
             throw new Exception(FindSubnetworkRes.NoUtilityNetworkInMap);
           return this.FacilityNetworkAnalystService.GetActiveSubnetwork(Project.Current.GetID(), activeMapView.Map.URI, utilNetworkLayer.URI);
         }
         catch (COMException ex)
         {
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -297,14 +297,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             return;
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(map);
+            utilNetworkLayer = FindUtilityNetworkLayer(map);
           if (utilNetworkLayer == null)
             throw new Exception(FindSubnetworkRes.NoUtilityNetworkInMap);
           this.FacilityNetworkAnalystService.RenderSubnetworkFeatures(Project.Current.GetID(), mapPath, utilNetworkLayer.URI, subnetworkID, backgroundTransparencyValue);
         }
         catch (COMException ex)
         {
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -320,14 +320,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             return;
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(map);
+            utilNetworkLayer = FindUtilityNetworkLayer(map);
           if (utilNetworkLayer == null)
             throw new Exception(FindSubnetworkRes.NoUtilityNetworkInMap);
           this.FacilityNetworkAnalystService.RenderSubnetworkFeaturesFromName(Project.Current.GetID(), mapPath, utilNetworkLayer.URI, subnetworkName, backgroundTransparencyValue);
         }
         catch (COMException ex)
         {
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -341,14 +341,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           MapViewInternal activeMapView = NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView;
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(activeMapView.Map);
+            utilNetworkLayer = FindUtilityNetworkLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
             throw new Exception(FindSubnetworkRes.NoUtilityNetworkInMap);
           return this.FacilityNetworkAnalystService.ResetActiveSubnetworkRenderer(Project.Current.GetID(), activeMapView.Map.URI, utilNetworkLayer.URI);
         }
         catch (COMException ex)
         {
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -363,7 +363,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       {
         UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(mapView.Map);
         if (utilNetworkLayer == null)
-          utilNetworkLayer = this.FindUtilityNetworkLayer(mapView.Map);
+          utilNetworkLayer = FindUtilityNetworkLayer(mapView.Map);
         if (utilNetworkLayer == null)
           throw new Exception(FindSubnetworkRes.NoUtilityNetworkInMap);
         // subnetwork is a value-type parameter, since it is built with default() and then has
@@ -373,7 +373,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       }
       catch (COMException ex)
       {
-        throw this.Translate(ex);
+        throw Translate(ex);
       }
     }
 
@@ -414,7 +414,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         }
         catch (COMException ex)
         {
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -429,7 +429,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           IEnumerable<FeatureLayer> source = activeMapView.Map.GetLayersAsFlattenedList().OfType<FeatureLayer>().Where<FeatureLayer>((Func<FeatureLayer, bool>) (item => ((IInternalMapMember) item).ID == (long) subnetwork.layerID));
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(activeMapView.Map);
+            utilNetworkLayer = FindUtilityNetworkLayer(activeMapView.Map);
           // Returns false without calling the service when the subnetwork's layer is not in the
           // active map.
           if (source.IsEmpty<FeatureLayer>())
@@ -453,7 +453,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         }
         catch (COMException ex)
         {
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -467,12 +467,12 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           MapViewInternal activeMapView = NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView;
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(activeMapView.Map);
+            utilNetworkLayer = FindUtilityNetworkLayer(activeMapView.Map);
           return Singleton.FacilityNetworkAnalystService.IsNetworkTopologyEnabledFromSubnetworkPane(Project.Current.GetID(), activeMapView.MapURI, utilNetworkLayer.URI);
         }
         catch (COMException ex)
         {
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -486,12 +486,12 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           MapViewInternal activeMapView = NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView;
           UtilityNetworkLayer utilNetworkLayer = this.GetUNLayer(activeMapView.Map);
           if (utilNetworkLayer == null)
-            utilNetworkLayer = this.FindUtilityNetworkLayer(activeMapView.Map);
+            utilNetworkLayer = FindUtilityNetworkLayer(activeMapView.Map);
           return Singleton.FacilityNetworkAnalystService.SelectSubnetworkControllersFromSubnetwork(Project.Current.GetID(), activeMapView.MapURI, utilNetworkLayer.URI, subnetwork.subnetworkName);
         }
         catch (COMException ex)
         {
-          throw this.Translate(ex);
+          throw Translate(ex);
         }
       }));
     }
@@ -520,7 +520,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           // the map captured before queuing.
           utilityNetworkLayer = this.GetUNLayer((Map) null);
           if (utilityNetworkLayer == null)
-            utilityNetworkLayer = this.FindUtilityNetworkLayer(map);
+            utilityNetworkLayer = FindUtilityNetworkLayer(map);
           if (utilityNetworkLayer == null)
             return status;
           status = Singleton.FacilityNetworkAnalystService.UpdateSubnetwork(projectId, mapPath, utilityNetworkLayer.URI, flag, subnetwork);

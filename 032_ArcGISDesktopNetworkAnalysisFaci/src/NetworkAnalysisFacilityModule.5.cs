@@ -232,7 +232,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           var (esriBaseNetworkLayerType, baseNetworkLayerPath) = GetBaseNetworkLayerTypeAndPath(mapView.Map);
           // Only utility network and other base network layers with a path are supported; anything
           // else ends the trace with an exception.
-          if (baseNetworkLayerPath == string.Empty || esriBaseNetworkLayerType == esriBaseNetworkLayerType.esriBNLTNone)
+          if (baseNetworkLayerPath == string.Empty || esriBaseNetworkLayerType == esriBaseNetworkLayerType.esriBNLTUnknown)
           {
             throw new Exception(ModifyStartingPointsAndBarriersRes.MapTypeNotSupported);
           }

@@ -525,7 +525,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                 var isCircuitBlade = false;
                 // With no base network layer or no path, the service is not called, and the result
                 // is an empty list with isCircuitBlade false.
-                if (type == esriBaseNetworkLayerType.esriNetworkLayerTypeNone || path == string.Empty)
+                if (type == esriBaseNetworkLayerType.esriBNLTUnknown || path == string.Empty)
                 {
                     return (namedTraceConfigurations, isCircuitBlade);
                 }

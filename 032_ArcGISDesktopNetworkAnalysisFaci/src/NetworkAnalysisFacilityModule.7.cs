@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                 var networkPath = Singleton.GetBaseNetworkLayerPath(view.Map, networkLayerType);
                 // With no base network layer or no path, the call returns quietly and none of the
                 // points are sent.
-                if (networkLayerType == esriBaseNetworkLayerType.esriBNLTNone || networkPath == "")
+                if (networkLayerType == esriBaseNetworkLayerType.esriBNLTUnknown || networkPath == "")
                     return;
                 try
                 {
@@ -429,7 +429,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     // before the service reads it, so this lookup only works from a single
                     // selected feature.
                     if (MappingInternal.ActiveMapView.SelectionCount > 1)
-                        MappingInternal.ActiveMapView.ClearSelection();
+                        MappingInternal.ActiveMapView.ClearMapSelection();
 
                     List<ControllerMapFeature> result = new List<ControllerMapFeature>();
                     string[] associationFeatures = new string[0];
@@ -447,7 +447,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     // filled them.
                     if (arraySize == 0 || arraySize != controllerFeatures.Length)
                     {
-                        MappingInternal.ActiveMapView.ClearSelection();
+                        MappingInternal.ActiveMapView.ClearMapSelection();
                         return new Tuple<IEnumerable<ControllerMapFeature>, string[], string[]>(result.ToList(), associationFeatures, controllerFeatures);
                     }
 

@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Properties;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Dialogs;
+using ArcGIS.Core;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.NetworkDiagrams;
@@ -19,6 +20,8 @@ using ArcGIS.Core.Data.UtilityNetwork;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.NetworkAnalysis.Facility.Models;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -572,7 +575,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     // Refuses maps where no base network layer path or type could be resolved.
                     // That exception is caught by the general handler below and rethrown with the
                     // same message.
-                    if (baseNetworkLayerPath == string.Empty || baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriBaseNetworkUnknown)
+                    if (baseNetworkLayerPath == string.Empty || baseNetworkLayerType == ServiceContracts.esriBaseNetworkLayerType.esriBNLTUnknown)
                         throw new Exception(ModifyStartingPointsAndBarriersRes.MapTypeNotSupported);
 
                     Singleton.FacilityNetworkAnalystService.QueryUnitIdentifiable(Project.Current.GetID(),

@@ -27,6 +27,7 @@ using ArcGIS.Desktop.Mapping.Controls;
 using static ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ArcGIS.Desktop.Editing;
 using ServiceContracts;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {
