@@ -12,6 +12,8 @@ using System.Windows.Media;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.Tools;
+using Button = System.Windows.Controls.Button;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {

@@ -1907,7 +1907,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             {
                 if (IsContainerToolActive || IsStructureToolActive || IsFromConnectionToolActive)
                 {
-                    ModifyMessage = ModifyAssociationsRes.MakeSelection;
+                    ModifyMessage = GenericRes.MakeSelection;
                     hasInfo = true;
                 }
             }
@@ -2639,7 +2639,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                 return;
             }
 
-            System.Collections.Generic.List<int> lst = new System.Collections.Generic.List<int>();
+            System.Collections.Generic.List<long> lst = new System.Collections.Generic.List<long>();
             lst.Add(item.OID);
 
             var mapView = NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView;
@@ -2778,7 +2778,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                         combinationType = ArcGIS.Desktop.Mapping.SelectionCombinationMethod.Subtract;
                     }
 
-                    return mapView.Map.SetSelection(selection, combinationType);
+                    mapView.Map.SetSelection(SelectionSet.FromDictionary(selection), combinationType);
                 }, System.Threading.Tasks.TaskCreationOptions.None);
             }
         }

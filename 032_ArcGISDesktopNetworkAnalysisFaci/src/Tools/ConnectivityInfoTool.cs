@@ -17,6 +17,7 @@ using ArcGIS.Desktop.NetworkAnalysis.Facility.ViewModels;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using System.Windows;
+using Point = System.Windows.Point;
 using ArcGIS.Desktop.NetworkAnalysis.Facility.LocalResources;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
