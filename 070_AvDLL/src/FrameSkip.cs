@@ -23,5 +23,7 @@ namespace AvDLL
         /// <summary>The names another version of the player gives: skip nothing, or any frame that is not a key frame.</summary>
         None = SKIP_NONE,
         Any = SKIP_NONKEY,
+        /// <summary>A further name for skipping every frame that is not a key frame.</summary>
+        KeyFrameOnly = SKIP_NONKEY,
     }
 }

@@ -159,6 +159,12 @@ namespace AvDLL
         /// </summary>
         UNKNOWN = -1,
         SOURCE_KLV,
-        SOURCE_ESD
+        SOURCE_ESD,
+        /// <summary>
+        /// The KLV sets that another version of the player tells apart (the Predator set and the ITU/MISB 0601
+        /// set); this player reports both as SOURCE_KLV and never sets these.
+        /// </summary>
+        Predator,
+        ITU0601
     }
 }

@@ -42,5 +42,17 @@ namespace AvDLL
         /// A stop that the other version reports apart from Stopped; this player's native state never sets it.
         /// </summary>
         Stop = 0x80,
+        /// <summary>
+        /// The other version's names for the load and connection states: Null is no state, Loading is
+        /// UNLOADED (may be attempting to load), Connecting is DISCONNECTED (server unreachable).
+        /// </summary>
+        Null = PLAYBACK_NONE,
+        Loading = PLAYBACK_UNLOADED,
+        Connecting = PLAYBACK_DISCONNECTED,
+        /// <summary>
+        /// States the other version reports that this player's native state never sets.
+        /// </summary>
+        Seeking = 0x100,
+        Recording = 0x200,
     }
 }

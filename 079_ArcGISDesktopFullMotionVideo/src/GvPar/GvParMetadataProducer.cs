@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.GvPar
         {
             if (VideoMetadataChanged != null)
             {
-                _metadata.TryPopulateSpecialValues(true, true, true);
+                _metadata.TryPopulateSpecialValues();
 
                 // VideoMetadataChanged is checked again because a handler can be removed after
                 // TryPopulateSpecialValues runs.

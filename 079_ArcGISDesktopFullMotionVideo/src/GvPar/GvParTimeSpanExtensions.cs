@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.GvPar
             return position/100; // 100-nanosecond (1 ten-millionth of a second)
         }
 
-        public static long TicksToPosition(long ticks)
+        public static long TicksToPosition(this long ticks)
         {
             // Can overflow long for ticks above long.MaxValue / 100.
             return ticks*100; // 100-nanosecond (1 ten-millionth of a second) units

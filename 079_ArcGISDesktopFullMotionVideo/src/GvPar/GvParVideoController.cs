@@ -1,5 +1,4 @@
 using ArcGIS.Desktop.Framework.Contracts;
-using Buffer = AvDLL.Buffer;
 using System;
 using System.Windows;
 using System.Windows.Media;
@@ -8,7 +7,6 @@ using System.IO;
 using System.Runtime.ExceptionServices;
 using ArcGIS.Desktop.FullMotionVideo.Base;
 using ArcGIS.Desktop.FullMotionVideo.Enums;
-using PlaybackState = AvDLL.PlaybackState;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.FullMotionVideo.Events;
 using ArcGIS.Desktop.FullMotionVideo.Local;
@@ -17,6 +15,9 @@ using System.Drawing;
 
 namespace ArcGIS.Desktop.FullMotionVideo.GvPar
 {
+  // Inside the namespace, so it wins over the part's own PlaybackState in the enclosing namespace.
+  using PlaybackState = AvDLL.PlaybackState;
+
   /// <summary>
   /// Controls two players: the primary one for the source, and an optional buffer player that
   /// replays a live stream's replay file. While the buffer player exists, every control goes

@@ -102,6 +102,15 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
 
 		internal static bool ValidateFolder(string path) => Directory.Exists(path);
 
+		/// <summary>
+		/// Tells the user that a stream could not be played from the address (or the file named) given.
+		/// </summary>
+		internal static void UDPAddressIsInvalidMessage(string address)
+		{
+			ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show($"{FMVResources.UDPAddressIsInvalid} {address}", FMVResources.RealTimeVideoStream,
+				MessageBoxButton.OK, MessageBoxImage.Warning);
+		}
+
 		/// <summary>A file geodatabase folder (.gdb) or a database connection file (.sde) that stands.</summary>
 		internal static bool ValidateGeodatabase(string path) =>
 			!string.IsNullOrEmpty(path) && (Path.GetExtension(path).Equals(".gdb", StringComparison.OrdinalIgnoreCase) ? Directory.Exists(path)

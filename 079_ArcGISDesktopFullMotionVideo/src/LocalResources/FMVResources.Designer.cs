@@ -756,5 +756,32 @@ namespace ArcGIS.Desktop.FullMotionVideo.LocalResources {
                 return GetResourceString("PowerPointTemplateErrorMessage");
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Real-time video stream.
+        /// </summary>
+        public static string RealTimeVideoStream {
+            get {
+                return GetResourceString("RealTimeVideoStream");
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The stream address is not a valid UDP address.
+        /// </summary>
+        public static string UDPAddressIsInvalid {
+            get {
+                return GetResourceString("UDPAddressIsInvalid");
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Buffering a live video stream requires a UDP stream.
+        /// </summary>
+        public static string VideoStreamRequiresUDP {
+            get {
+                return GetResourceString("VideoStreamRequiresUDP");
+            }
+        }
     }
 }

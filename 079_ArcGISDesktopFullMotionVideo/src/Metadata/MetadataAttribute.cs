@@ -177,6 +177,10 @@ namespace ArcGIS.Desktop.FullMotionVideo.Metadata
 		public string Units { get; set; }
 		public string Format { get; set; }
 		public string ShortName { get; set; }
+		/// <summary>The entry's value as the player returned it, before any conversion.</summary>
+		public object ReturnValue { get; set; }
+		/// <summary>The .NET type of the entry's value, as the player's definitions give it.</summary>
+		public System.Type SystemType { get; set; }
 
 		/// <summary>
 		/// Resolved lazily and cached. An explicitly set non-empty name always wins; setting null
