@@ -23,6 +23,13 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
 		}
 
 		/// <summary>
+		/// The colour table a new video's footprint colour is drawn from: the named WPF colours, Transparent
+		/// among them (the caller draws again on it).
+		/// </summary>
+		internal static readonly System.Windows.Media.Color[] GenerateRandomColor =
+			typeof(System.Windows.Media.Colors).GetProperties().Select(p => (System.Windows.Media.Color)p.GetValue(null)).ToArray();
+
+		/// <summary>
 		/// Runs the function on the UI thread (inline when already there, in test mode or without a
 		/// dispatcher) and gives its result as a task.
 		/// </summary>

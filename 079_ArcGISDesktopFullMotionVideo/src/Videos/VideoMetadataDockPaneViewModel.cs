@@ -101,7 +101,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
       if (metadataAttribute.ReturnValue is byte[])
       {
         formattedValue = MetadataAttribute.ConvertByteArray((byte[])metadataAttribute.ReturnValue);
-        if (GeneralUtil.IsMISBMetadataValueValid(formattedValue))
+        if (GeneralUtil.IsMISBMetadataValueInvalid(formattedValue))
         {
           formattedValue = string.Empty;
         }
@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Videos
       else
       {
         formattedValue = metadataAttribute.ReturnValue.ToString();
-        if (GeneralUtil.IsMISBMetadataValueValid(formattedValue))
+        if (GeneralUtil.IsMISBMetadataValueInvalid(formattedValue))
         {
           formattedValue = string.Empty;
         }
