@@ -23,6 +23,13 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
 		}
 
 		/// <summary>
+		/// The colour table a new video's footprint colour is drawn from: the named WPF colours, Transparent
+		/// among them (the caller draws again on it).
+		/// </summary>
+		internal static readonly System.Windows.Media.Color[] GenerateRandomColor =
+			typeof(System.Windows.Media.Colors).GetProperties().Select(p => (System.Windows.Media.Color)p.GetValue(null)).ToArray();
+
+		/// <summary>
 		/// Runs the function on the UI thread (inline when already there, in test mode or without a
 		/// dispatcher) and gives its result as a task.
 		/// </summary>
@@ -101,6 +108,15 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
 		}
 
 		internal static bool ValidateFolder(string path) => Directory.Exists(path);
+
+		/// <summary>
+		/// Tells the user that a stream could not be played from the address (or the file named) given.
+		/// </summary>
+		internal static void UDPAddressIsInvalidMessage(string address)
+		{
+			ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show($"{FMVResources.UDPAddressIsInvalid} {address}", FMVResources.RealTimeVideoStream,
+				MessageBoxButton.OK, MessageBoxImage.Warning);
+		}
 
 		/// <summary>A file geodatabase folder (.gdb) or a database connection file (.sde) that stands.</summary>
 		internal static bool ValidateGeodatabase(string path) =>
