@@ -64,6 +64,15 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         /// <summary>The dialog opens in a modeless panel</summary>
         ShowInModelessPanel = 0x2000,
 
+        /// <summary>The dialog's content is kept, not made again, when it opens once more</summary>
+        NoRecreateContent = 0x4000,
+
+        /// <summary>The dialog generates no command line for the tool</summary>
+        NoGenerateCommandLine = 0x8000,
+
+        /// <summary>The dialog opens with the parameter values of the history</summary>
+        UseHistoryValues = 0x10000,
+
         /// <summary>
         /// GPPane | ShowEnv
         /// </summary>

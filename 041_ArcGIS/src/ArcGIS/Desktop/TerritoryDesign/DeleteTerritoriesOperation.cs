@@ -69,7 +69,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
                 return false;
 
             bool success = false;
-            Helpers.WrapTDSolutionOperation(OperationsRes.DeleteTerritoryButtonProgressMessage, blockUI: false, () =>
+            Helpers.WrapTDSolutionOperation(OperationsRes.DeleteTerritoryButtonProgressMessage, false, () =>
             {
                 // Level indexes grow toward parents, so activeLevelIndex - 1 is the base level
                 // under the deleted one. Its layers change when its parents go.
@@ -110,7 +110,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
         private bool RestoreTerritories()
         {
             bool success = false;
-            Helpers.WrapTDSolutionOperation(OperationsRes.RestoringTerritoriesProgress, blockUI: false, () =>
+            Helpers.WrapTDSolutionOperation(OperationsRes.RestoringTerritoriesProgress, false, () =>
             {
                 List<TerritoryProperties> parentInfo = null;
                 if (_baseHistory?.Count > 0)
@@ -222,7 +222,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
 
             return QueuedTask.Run(() =>
             {
-                Helpers.WrapTDSolutionOperation(OperationsRes.DeleteTerritoryButtonProgressMessage, blockUI: true, () =>
+                Helpers.WrapTDSolutionOperation(OperationsRes.DeleteTerritoryButtonProgressMessage, true, () =>
                 {
                     var activeLevelIndex = _activeSolution.Levels.FindIndex(id => id.Equals(_baseLevelID));
                     var deleteLevelIndex = _activeSolution.Levels.FindIndex(id => id.Equals(_levelID));

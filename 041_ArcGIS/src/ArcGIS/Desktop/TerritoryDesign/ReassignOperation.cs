@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
                 return false;
 
             bool success = false;
-            Helpers.WrapTDSolutionOperation(Helpers.IsObjectNullOrEmpty(_destinationTerrID) ? CommandButtonsRes.UnassignTerritoryButtonProgressMessage : ModifyTerritoriesViewRes.ReassignTerritoryProgressMessage, blockUI: false, () =>
+            Helpers.WrapTDSolutionOperation(Helpers.IsObjectNullOrEmpty(_destinationTerrID) ? CommandButtonsRes.UnassignTerritoryButtonProgressMessage : ModifyTerritoriesViewRes.ReassignTerritoryProgressMessage, false, () =>
             {
                 if (_tProperties == null)
                     _tProperties = _activeSolution.GetLevelTerritoryProperties(_selectionLevel, _selectedOIDs);
@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
                 return false;
 
             bool success = false;
-            using (ProgressDialog dialog = new ProgressDialog(ModifyTerritoriesViewRes.ReassignTerritoryProgressMessage, blockUI: false))
+            using (ProgressDialog dialog = new ProgressDialog(ModifyTerritoriesViewRes.ReassignTerritoryProgressMessage, false))
             {
                 dialog.Show();
 

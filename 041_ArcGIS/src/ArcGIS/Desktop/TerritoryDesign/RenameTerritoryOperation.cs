@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
                 return false;
 
             bool success = false;
-            Helpers.WrapTDSolutionOperation(ModifyTerritoriesViewRes.RenameTerritoryProgressMessage, blockUI: false, () =>
+            Helpers.WrapTDSolutionOperation(ModifyTerritoriesViewRes.RenameTerritoryProgressMessage, false, () =>
             {
                 _activeSolution.RenameTerritory(_TerrID, _activeLevelID, _doTerrName);
                 success = true;    

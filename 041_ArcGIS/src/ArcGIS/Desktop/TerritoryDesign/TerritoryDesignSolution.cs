@@ -349,7 +349,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
 			}
 			return layer as FeatureLayer;
 		}
-		internal Layer GetLevelLayer(ServiceContracts.ETDTerritoryLayerType layerType, int level)
+		internal Layer GetLevelLayer(ServiceContracts.ETDTerritoryLayerType layerType, int level = -1)
 		{
 			var internalMappingModule = FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
 			Layer layer = null;
@@ -383,7 +383,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
 			}
 			return layer;
 		}
-		internal TerritoryProperties[] GetLevelTerritoryProperties(int level, IReadOnlyList<int> territoryOIDs)
+		internal TerritoryProperties[] GetLevelTerritoryProperties(int level, IReadOnlyList<int> territoryOIDs = null)
 		{
 			// level is an index into Levels, not a level ID.
 			return TerritoryDesignModule.Instance.GetLevelTerritoryProperties(this.Datasource, this.Levels[level], 362143, territoryOIDs, Progressor.None);
