@@ -33,6 +33,13 @@ namespace ArcGIS.Desktop.TerritoryDesign
         }
 
         /// <summary>
+        /// True when the active pane's state holds the territory design layer selected state, i.e. a territory design
+        /// layer is selected in the contents.
+        /// </summary>
+        internal static bool IsTerritoryDesignLayerSelectedInTOC =>
+            ArcGIS.Desktop.Framework.FrameworkApplication.Panes.ActivePane?.State.Contains(TerritoryDesignModule.Constants.TerritoryDesignLayerSelectedStateID) == true;
+
+        /// <summary>
         /// Lets go of the active solution when the module is disposed.
         /// </summary>
         internal void Dispose()
