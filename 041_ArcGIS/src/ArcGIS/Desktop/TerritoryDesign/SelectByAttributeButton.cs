@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
                 baseLayerURI = baseLayer?.URI;
             });
 
-            var internalMap = (FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule);
+            var internalMap = (ArcGIS.Desktop.Framework.FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule);
             // Uses the application's current selection combination method so the dialog starts
             // with it.
             var method = internalMap.SelectionSettings.CombinationMethod;
