@@ -67,6 +67,15 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         /// <summary>The tool's results may come from a plug-in (the deep learning package page's tools)</summary>
         AllowPlugInResults = 0x4000,
 
+        /// <summary>The dialog's content is kept, not made again, when it opens once more</summary>
+        NoRecreateContent = 0x8000,
+
+        /// <summary>The dialog generates no command line for the tool</summary>
+        NoGenerateCommandLine = 0x10000,
+
+        /// <summary>The dialog opens with the parameter values of the history</summary>
+        UseHistoryValues = 0x20000,
+
         /// <summary>
         /// GPPane | ShowEnv
         /// </summary>
