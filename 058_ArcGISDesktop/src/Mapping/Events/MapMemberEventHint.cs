@@ -195,5 +195,11 @@ namespace ArcGIS.Desktop.Mapping.Events
 
 		/// <summary>The map member's data source broke or was repaired.</summary>
 		Broken = 261,
+
+		/// <summary>The layer was removed from the map's contents.</summary>
+		RemovedFromTOC = 262,
+
+		/// <summary>The standalone table was removed from the map's contents.</summary>
+		TableRemoved = 263,
 	}
 }

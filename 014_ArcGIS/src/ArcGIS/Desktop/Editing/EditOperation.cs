@@ -98,7 +98,9 @@ namespace ArcGIS.Desktop.Editing
         var progressorSource = new ProgressorSource(ProgressMessage ?? Name ?? string.Empty);
         succeeded = await QueuedTask.Run(ExecuteOnWorker, progressorSource.Progressor);
       }
-      if (succeeded && _changed.Count > 0)
+      if (succeeded && _chainedTo != null)
+        _chainedTo._changed.AddRange(_changed);
+      else if (succeeded && _changed.Count > 0)
         _changed[0].MapMember.Map?.OperationManager.AddUndoOperation(new UndoableEdit(this));
       if (succeeded)
         _ = EditCompletedEvent.PublishAsync(new EditCompletedEventArgs(EditCompletedType.Operation, null, SelectionSet.FromDictionary(_modifies), null));

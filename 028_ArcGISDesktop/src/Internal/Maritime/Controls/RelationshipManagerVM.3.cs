@@ -388,7 +388,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                     }
 
                                     // check if compilation scale are the same and also the IS_CONFLATE
-                                    if (!S57CompilationScale.Instance.AreSameScaleBand(slave.CompilationScale, selectedMasterObject.CompilationScale))
+                                    if (!(await S57CompilationScale.GetInstanceAsync()).AreSameScaleBand(slave.CompilationScale, selectedMasterObject.CompilationScale))
                                     {
                                         // if there's a mismatch, use the lower scale value if the "Is_Conflate" is true for that master/slave object
                                         if (!(slave.IsConflate && slave.CompilationScale < selectedMasterObject.CompilationScale) 

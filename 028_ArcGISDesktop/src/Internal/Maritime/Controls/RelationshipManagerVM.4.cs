@@ -1279,7 +1279,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                 // the same workspace that matches either the class ID and class
                                 // name, or the subtype name. If nothing matches, the name stays
                                 // empty.
-                                foreach (Layer mapLayer in s57Layers.Values)
+                                foreach (FeatureLayer mapLayer in s57Layers.Values)
                                 {
                                     if (MaritimeUtilities.HasSameConnectionPath(relTypeInfo.Workspace,
                                                                                 MaritimeUtilities.GetLayerS57GdbVersion(mapLayer)))

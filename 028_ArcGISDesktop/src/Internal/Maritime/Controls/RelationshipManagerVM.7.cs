@@ -139,7 +139,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 				    {
 					    WhereClause = sWhereClause,
 					    SubFields = $"{targetFeatureTableDefn.GetObjectIDField()}, {targetFeatureTableDefn.GetGlobalIDField()}, " +
-					                $"{targetFeatureTableDefn.GetSubtypeField()}, LNAM, {Schema.PLTS_COMP_SCALE}, {Schema.IS_CONFLATE}"
+					                $"{targetFeatureTableDefn.GetSubtypeField()}, LNAM, {Constants.CompScaleField}, {Constants.IsConflateField}"
 				    };
 				    if (targetFeatureTableDefn is FeatureClassDefinition fcFD)
 				    {
@@ -180,12 +180,12 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 						    // null or cannot be converted to an unsigned integer.
 						    try
 						    {
-							    uiScale = Convert.ToUInt32(selectedRow[Schema.PLTS_COMP_SCALE]);
+							    uiScale = Convert.ToUInt32(selectedRow[Constants.CompScaleField]);
 						    }
 						    catch { }
 						    // IS_CONFLATE holding null counts as not conflated; only the value 1
 						    // counts as conflated.
-						    Boolean isConflated = ((int?)selectedRow[Schema.IS_CONFLATE]).GetValueOrDefault() == 1;
+						    Boolean isConflated = ((int?)selectedRow[Constants.IsConflateField]).GetValueOrDefault() == 1;
 						    if (isConflated)
 						    {
 							    // uiInUseScale ends up as the largest scale among the conflated
@@ -227,8 +227,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 							    .FirstOrDefault()?.GetName();
 						    attributes.Add("DEST_SUB", destSubtype);
 						    attributes.Add("DEST_LNAM", selectedLNAM);
-						    attributes.Add(Schema.PLTS_COMP_SCALE, uiScale);
-						    attributes.Add(Schema.IS_CONFLATE, Convert.ToInt32(isConflated));
+						    attributes.Add(Constants.CompScaleField, uiScale);
+						    attributes.Add(Constants.IsConflateField, Convert.ToInt32(isConflated));
 						    attributes.Add("NIS_PRODUCTS", 1);
 						    // The row is only queued here; nothing is written until Execute runs,
 						    // so all records and the scale update are applied or undone together
@@ -283,8 +283,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 						    // New collection requires a scale update for added features
 						    if (uiInUseScale > 0)
 						    {
-							    attributes[Schema.PLTS_COMP_SCALE] = uiInUseScale;
-							    attributes[Schema.IS_CONFLATE] = 1;
+							    attributes[Constants.CompScaleField] = uiInUseScale;
+							    attributes[Constants.IsConflateField] = 1;
 						    }
 					    }
 				    }
@@ -307,9 +307,9 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 					    // exist.
 					    if (uiInUseScale > 0 && iExistingConflatedCount + iConflatedCount > 1)
 					    {
-						    attributes[Schema.PLTS_COMP_SCALE] = uiInUseScale;
+						    attributes[Constants.CompScaleField] = uiInUseScale;
 						    if (!collection.IsConflate)
-							    attributes[Schema.IS_CONFLATE] = 1;
+							    attributes[Constants.IsConflateField] = 1;
 					    }
 				    }
 

@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
       set { SetProperty(ref _isRefreshing, value); }
     }
 
-    private void SetBusy(bool bBusy)
+    private void SetBusy(bool bBusy = true)
     {
       // IsBusy has no setter, so the change is raised through this method only.
       SetProperty(ref _isBusy, bBusy, () => IsBusy);
@@ -113,6 +113,20 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
     {
       get { return _isBusy; }
     }
+
+    /// <summary>The aggregations and associations of every workspace shown, in the tree's order.</summary>
+    public List<S57Collection> Collections
+    {
+      get { return S57GdbRelationships.SelectMany(gdbRel => gdbRel.Aggregations.Concat(gdbRel.Associations)).ToList(); }
+    }
+
+    /// <summary>The place in <see cref="Collections"/> of the collection that new members are added to.</summary>
+    public int SelectedCollectionIndex { get; set; }
+
+    // An undone or redone relationship edit changed the tables under the tree: it is read again.
+    private async void ResetAfterUndo() => await RefreshRelationshipsAsync(true);
+
+    private async void ResetAfterRedo() => await RefreshRelationshipsAsync(true);
 
     public bool AddRelationshipCompleted
     {
