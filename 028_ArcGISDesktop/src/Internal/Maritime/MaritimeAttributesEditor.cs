@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 				return Task.CompletedTask;
 
 			MapMember mm = Inspector.MapMember;
-			ReadOnlyObservableCollection<long> oids = Inspector.OIDSet;
+			IReadOnlyList<long> oids = Inspector.OIDSet;
 			bool isMMHighlighted = IsMapMemberHighlighted;
 			// Reload is skipped for the same layer when it stays highlighted or the OID set has
 			// not changed.
@@ -144,7 +144,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 				return Task.CompletedTask;
 
 			MapMember mm = Inspector.MapMember;
-			ReadOnlyObservableCollection<long> oids = Inspector.OIDSet;
+			IReadOnlyList<long> oids = Inspector.OIDSet;
 			// Any earlier load of the same layer makes the template load a no-op.
 			if (_currentMapMember != null && _currentMapMember.Equals(mm))
 				return Task.CompletedTask;

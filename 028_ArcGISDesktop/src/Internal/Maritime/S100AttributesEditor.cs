@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 				// The inspector is reverted before the model is rebuilt, so the grid reloads from
 				// the original values rather than the pending ones.
 				_inspector.Cancel();
-				var (model, flatModel) = await GdbDataSource.GetS100FeatureModelAsync(_inspector);
+				var (model, flatModel) = await GdbDataSource.GetS100FeatureModelAsync(_inspector, Progressor.None);
 				_attributesGridVM.Load(model, flatModel);
 			});
 		}
@@ -132,7 +132,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
 				try
                 {
-					var (model, flatModel) = await GdbDataSource.GetS100FeatureModelAsync(_inspector);
+					var (model, flatModel) = await GdbDataSource.GetS100FeatureModelAsync(_inspector, Progressor.None);
 					_attributesGridVM.Load(model, flatModel);
 					_currentMapMember = mapMember;
 					FeatureCatalogBase = model.FeatureDefinition;
@@ -265,7 +265,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
 						// After the cancel occurs, the inspector is going to refresh the map features' attributes to cache,
 						//     then we can recreate the model
-						var result = await GdbDataSource.GetS100FeatureModelAsync(_inspector);
+						var result = await GdbDataSource.GetS100FeatureModelAsync(_inspector, Progressor.None);
 						// The reload is skipped when no model comes back, leaving the grid as it
 						// was.
 						if (result != null && result.Item1 != null) _attributesGridVM.Load(result.Item1, result.Item2);

@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Editing.Events
   }
 
   /// <summary>The edit that completed: how, and the features (by map member) that it created, changed and deleted.</summary>
-  public sealed class EditCompletedEventArgs : EventArgs
+  public sealed partial class EditCompletedEventArgs : EventArgs
   {
     public EditCompletedEventArgs(EditCompletedType completedType, SelectionSet creates, SelectionSet modifies, SelectionSet deletes)
     {
