@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
 				TerritoryDesignSolution territoryDesignSolution = ActiveSolution;
 				List<int> territoryOIDs = new List<int> { row.TerritoryPrimaryOID };
 				int level = _activeLevel;
-				await lockOperation.Execute(territoryDesignSolution, territoryOIDs, level, applyToCenter, bPreview: false, locked).ContinueWith(delegate
+				await lockOperation.Execute(territoryDesignSolution, territoryOIDs, level, applyToCenter, applyToParent: false, locked).ContinueWith(delegate
 				{
 					NotifyPropertyChanged("InfoMessage");
 					SetBusy(busy: false);
