@@ -73,6 +73,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 						return; //No change;
 
 					_Loading = value;
+					StyleProjectItem.SetContentLoading(_StylePath, value);
 				}
 			}
 		}
