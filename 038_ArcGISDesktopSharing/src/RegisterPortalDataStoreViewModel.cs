@@ -9,6 +9,9 @@ namespace ArcGIS.Desktop.Sharing
     private readonly esriDataStoreType _dataStoreType;
     private readonly ManageDataStoresPaneViewModel _manageDataStoresPaneVM;
 
+    // Asks the name box to select its text (the watermark behavior of the dialog's name box listens).
+    public event System.EventHandler SelectComboboxTextEvent;
+
     internal RegisterPortalDataStoreViewModel(string portalURL, esriDataStoreType dataStoreType, bool isAnalyzerMode, ManageDataStoresPaneViewModel manageDataStoresPaneVM)
     {
       _dataStoreType = dataStoreType;
