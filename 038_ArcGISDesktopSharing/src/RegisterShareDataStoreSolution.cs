@@ -318,7 +318,7 @@ namespace ArcGIS.Desktop.Sharing
                 return true;
 
             //hosting GIS server 10.7: old pane; hosting GIS server > 10.7: data broswer page:the current Sharing Pane
-            var svrConns = await SharingModule.GetServerConnectionsAsync(ownerOnly: true);
+            var svrConns = await SharingModule.GetServerConnectionsAsync(portalOnly: true);
             // Only the first hosted server decides; exactly 10.7 means the old pane, any other
             // version the current one, and no hosted server means the old pane.
             foreach (var item in svrConns)
