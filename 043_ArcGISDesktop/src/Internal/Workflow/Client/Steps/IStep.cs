@@ -1,19 +1,22 @@
+using ArcGIS.Desktop.Workflow.Client.Models;
+using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
+using ArcGIS.Desktop.Workflow.Client.Utilities;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 {
     /// <summary>
-    /// How a step run in the client ended. Success is zero so a default value reads as success; Ok is another name for it.
+    /// Success is zero so a default value reads as success.
     /// </summary>
     internal enum RunStatus { Success = 0, Ok = Success, Error, Cancel }
 
     /// <summary>
-    /// The kinds of step the client runs itself; Unknown covers step types with no handler.
+    /// Unknown is last and covers step types with no handler.
     /// </summary>
     internal enum StepType { ProMapping = 0, DefineLocation, OpenApp, ProGP, Unknown }
 
     /// <summary>
-    /// What every step the client runs does: check its arguments, run, then finish, stop or be deactivated.
+    /// Contract every step type implements: validate, run, then finish or stop.
     /// </summary>
     internal interface IStep
     {
@@ -21,9 +24,11 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
         /// Called before RunStep to reject arguments the step cannot use.
         /// </summary>
         bool ValidateStepArgs(StepArgs stepArgs);
-
         Task<RunStatus> RunStep(StepArgs stepArgs);
 
+        /// <summary>
+        /// Comment defaults to empty, so finishing without a comment sends an empty string.
+        /// </summary>
         Task FinishStep(string jobId, string stepId, string comment = "");
 
         Task StopStep(string jobId, string stepId);
