@@ -1,9 +1,10 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Workflow.Client.Properties;
+using ArcGIS.Desktop.Workflow.Client;
 using ArcGIS.Desktop.Workflow.Client.Models;
 using System;
 
-namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
+namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 {
     /// <summary>
     /// Holds button enablement and disabled-reason tooltips for one step card. UpdateUIElements
@@ -39,9 +40,12 @@ namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
 
         private bool canSkip = false;
 
-        public ExecutionViewModel(bool hasCurrentSteps, bool canSkip)
+        private readonly User currentUser;
+
+        public ExecutionViewModel(bool hasCurrentSteps, bool canSkip, User currentUser)
         {
             this.hasCurrentSteps = hasCurrentSteps;
+            this.currentUser = currentUser;
 
             // With no current steps the job counts as closed. These tooltips last until
             // UpdateUIElements overwrites them.
@@ -144,9 +148,6 @@ namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
 						|| executionState == StepExecutionState.Running
 						|| executionState == StepExecutionState.Stopping
 						|| executionState == StepExecutionState.StepInfoRequired;
-
-			// Get the current user
-			User currentUser = WorkflowClientModule.ConfigurationManager.GetCurrentUser();
 
 			// Flag if step is assigned to current user
 			bool isAssigned = assignedTo?.Equals(currentUser.Username, StringComparison.CurrentCultureIgnoreCase) ?? false;
