@@ -199,6 +199,8 @@ namespace ArcGIS.Desktop.Layouts
 
     string[] IElementContainerInternal.SelectedElementNames => HostInternal?.SelectedElementNames;
 
+    void IElementContainerInternal.SelectElements(IEnumerable<string> names, bool syncViewer, bool syncTOC) => HostInternal?.SelectElements(names, syncViewer, syncTOC);
+
     void IElementContainerInternal.InsertElements(IElement[] elements, int[] indices)
     {
       for (int i = 0; i < (elements?.Length ?? 0); i++)

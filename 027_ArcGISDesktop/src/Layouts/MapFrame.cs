@@ -159,6 +159,49 @@ namespace ArcGIS.Desktop.Layouts
       _ = mapView.SetDefinition(CIMMapView);
     }
 
+    /// <summary>
+    /// Writes the view of the frame's map view (its camera, time, ranges, ...) into the frame: a navigation of the frame, kept out of
+    /// the undo history and without making the contents again.
+    /// </summary>
+    internal Task SetViewAsync(MapViewInternal mapView, Progressor progressor)
+    {
+      if (mapView == null || CIMMapFrame == null)
+        return Task.CompletedTask;
+      return QueuedTask.Run(() =>
+      {
+        var cimMapFrame = CIMMapFrame;
+        cimMapFrame.View ??= new CIMMapView();
+        mapView.QueryDefinition(cimMapFrame.View);
+        var container = _host as IElementContainerInternal;
+        container?.OperationManager?.Do(new UpdateElementsOperation(_host, new[] { Name }, new CIMElement[] { cimMapFrame },
+          Resources.OperationNavigateMapFrame, addToHistory: false, suppressLayersSync: true));
+      }, progressor);
+    }
+
+    /// <summary>
+    /// The contents' items of the frame's parts (grids, extent indicators) in the panes showing its layout tell again whether the
+    /// part shows at the frame's scale.
+    /// </summary>
+    internal void RefreshScaleThreshold()
+    {
+      if (_host is not Layout layout)
+        return;
+      foreach (var pane in ArcGIS.Desktop.Framework.FrameworkApplication.Panes.FindLayoutPanes(layout)?.OfType<LayoutPaneViewModel>() ?? Enumerable.Empty<LayoutPaneViewModel>())
+      {
+        var items = new Stack<ArcGIS.Desktop.Internal.Framework.Utilities.TreeViewItemViewModel>();
+        if (pane.LayoutViewInternal?.ContentsRoot is { } root)
+          items.Push(root);
+        while (items.Count > 0)
+        {
+          var item = items.Pop();
+          if (item is ArcGIS.Desktop.Internal.Layouts.TOC.TOCElementPartViewModelBase part && part.Element == this)
+            part.RefreshScaleThreshold();
+          foreach (var child in item.Children ?? Enumerable.Empty<ArcGIS.Desktop.Internal.Framework.Utilities.TreeViewItemViewModel>())
+            items.Push(child);
+        }
+      }
+    }
+
     /// <summary>The layout view showing the frame's layout makes the map view of the frame.</summary>
     internal Task InitViewers()
     {

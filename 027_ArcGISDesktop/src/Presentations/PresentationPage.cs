@@ -530,6 +530,8 @@ namespace ArcGIS.Desktop.Presentations
 
 		string[] IElementContainerInternal.SelectedElementNames => ((IElementContainerInternal)ElementContainer).SelectedElementNames;
 
+		void IElementContainerInternal.SelectElements(System.Collections.Generic.IEnumerable<string> names, bool syncViewer, bool syncTOC) => ((IElementContainerInternal)ElementContainer).SelectElements(names, syncViewer, syncTOC);
+
 		void IElementContainerInternal.InsertElements(ArcGIS.Desktop.Mapping.IElement[] elements, int[] indices)
 		{
 			((IElementContainerInternal)ElementContainer).InsertElements(elements, indices);

@@ -215,6 +215,9 @@ namespace ArcGIS.Desktop.Mapping
       (Map as IElementContainerInternal)?.SetCallbackElementClipboard(elementClipboard);
     }
 
+    /// <summary>This layer's selection becomes the elements of those names (the other graphics layers keep theirs).</summary>
+    void IElementContainerInternal.SelectElements(IEnumerable<string> names, bool syncViewer, bool syncTOC) => SelectElements(names);
+
     #endregion IElementContainerInternal implementation
 
     #region ISuspendableObservableCollection

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Internal.Mapping;
 
@@ -60,5 +61,12 @@ namespace ArcGIS.Desktop.Mapping
     }
 
     void IElementContainerInternal.SetCallbackElementClipboard(IElementClipboard elementClipboard) => ElementClipboard = elementClipboard;
+
+    /// <summary>The map's selection is its graphics layers' elements of those names (the service sets it for all of them at once).</summary>
+    void IElementContainerInternal.SelectElements(IEnumerable<string> names, bool syncViewer, bool syncTOC)
+    {
+      if (ArcGIS.Desktop.Core.Project.Current != null)
+        MappingModule.Current.MapAuthoringService.SelectGraphics(ArcGIS.Desktop.Internal.Core.InternalProjectExtensions.GetID(ArcGIS.Desktop.Core.Project.Current), URI, names?.ToArray() ?? new string[0]);
+    }
   }
 }

@@ -1,5 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Core;
@@ -40,19 +41,39 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
     private bool _needsRedraw;
     private bool _canUndo = true;
     private bool _canRedo = true;
+    private bool _rebuildTOC;
+    private bool _notifyElementEvent;
 
     #region Constructors
 
     /// <param name="addToHistory">False: the update is left out of the undo history (it can be neither undone nor redone).</param>
     /// <param name="allowUndo">False: the update cannot be undone.</param>
     /// <param name="allowRedo">False: the update cannot be redone.</param>
+    /// <param name="dragging">True: a step of a drag in progress, kept out of the undo history like addToHistory false.</param>
+    /// <param name="rebuildTOC">True: the contents of the panes that show the layout are made again after the update and its undo
+    /// (the update reorders what the contents show, extent indicators or grids moved between map frames).</param>
+    /// <param name="suppressLayersSync">True: the contents, with the map frames' layers, are not made again (a map frame's camera alone moves).</param>
+    /// <param name="update">False: the elements are updated without drawing the layout again.</param>
+    /// <param name="notifyElementEvent">True: the update and its undo publish the elements' PropertiesChanged element event.</param>
     public UpdateElementsOperation(IElementContainer container, string[] names, CIMElement[] cimElements, string description = null, bool showProgress = true, bool needsRedraw = true,
-      bool addToHistory = true, bool allowUndo = true, bool allowRedo = true)
+      bool addToHistory = true, bool allowUndo = true, bool allowRedo = true, bool dragging = false, bool rebuildTOC = false, bool suppressLayersSync = false,
+      bool update = true, bool notifyElementEvent = false)
       : base(showProgress)
     {
-      InternalConstruct(container, names, cimElements, description, showProgress, needsRedraw);
-      _canUndo = addToHistory && allowUndo;
-      _canRedo = addToHistory && allowRedo;
+      InternalConstruct(container, names, cimElements, description, showProgress, needsRedraw && update);
+      _canUndo = addToHistory && allowUndo && !dragging;
+      _canRedo = addToHistory && allowRedo && !dragging;
+      _rebuildTOC = rebuildTOC && !suppressLayersSync;
+      _notifyElementEvent = notifyElementEvent;
+    }
+
+    /// <summary>
+    /// For an update whose elements are known only when it runs: the derived operation gives them to InternalConstruct then.
+    /// </summary>
+    protected UpdateElementsOperation(IElementContainer container)
+      : base(true)
+    {
+      InternalConstruct(container, null, null);
     }
 
     #endregion Constructors
@@ -218,6 +239,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 
         //Update new names for new CIM elements on Try
         _newNames = oldElements?.Select(e => e?.CIMElement?.Name)?.ToArray();
+        AfterUpdate(oldElements);
       }
       catch (Exception exc)
       {
@@ -257,6 +279,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
         //undo associatedNames if exsists
         if (_associatedNames?.Any() == true)
           LayoutsModule.ElementService.UpdateElements(_projID, (_container as IElementContainerInternal).URI, _associatedNames, _oldAssociatedPayloads, _mapScale, true);
+
+        AfterUpdate(_newNames.Select(name => _container.FindElement(name, true) as Element).ToList());
 
         //remove map grid/extent indicators selections from the container
         var selElmtParts = (_container as Layout)?.SelectedElementParts;
@@ -304,5 +328,30 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
       }
     }
     #endregion Overrides
+
+    /// <summary>
+    /// What the update and its undo tell once the elements changed: the element event for them and the contents made again, as the
+    /// operation was asked.
+    /// </summary>
+    private void AfterUpdate(IList<Element> elements)
+    {
+      if (_notifyElementEvent)
+        ArcGIS.Desktop.Layouts.Events.ElementEvent.Publish(new ArcGIS.Desktop.Layouts.Events.ElementEventArgs(
+          ArcGIS.Desktop.Layouts.Events.ElementEventHint.PropertiesChanged, _container, elements.Where(e => e != null).ToArray()));
+
+      if (!_rebuildTOC || !(_container is Layout layout))
+        return;
+      ArcGIS.Desktop.Internal.Mapping.Utilities.NonAwaitScheduleUIThread(() =>
+      {
+        foreach (var pane in FrameworkApplication.Panes.FindLayoutPanes(layout)?.OfType<LayoutPaneViewModel>() ?? Enumerable.Empty<LayoutPaneViewModel>())
+        {
+          var contents = pane.LayoutViewInternal?.ContentsVM;
+          if (contents == null)
+            continue;
+          contents.Create();
+          contents.SyncSelection();
+        }
+      }, System.Windows.Threading.DispatcherPriority.Normal);
+    }
   }
 }

@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
   /// the tree's root (and holds its selection) until a layout or presentation takes it into its
   /// own tree.
   /// </summary>
-  public class TOCMapViewModel : TOCItemViewModel, ITreeViewRootNode
+  public partial class TOCMapViewModel : TOCItemViewModel, ITreeViewRootNode
   {
     private readonly TreeViewSelection _itemSelection = new TreeViewSelection();
     private IList<object> _movedViewModels = new List<object>();
