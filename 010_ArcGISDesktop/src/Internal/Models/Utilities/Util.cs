@@ -63,11 +63,19 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
     }
 
     /// <summary>True when the two numbers are equal once rounded to the decimals.</summary>
-    public static bool IsAboutEqual(double a, double b, int decimals = 6)
+    public static bool IsAboutEqual(this double a, double b, int decimals = 6)
     {
       if (double.IsNaN(a) || double.IsNaN(b))
         return false;
       return Math.Round(a - b, Math.Max(0, Math.Min(15, decimals))) == 0;
+    }
+
+    /// <summary>True when both values are missing, or both are given and equal once rounded to the decimals.</summary>
+    public static bool IsAboutEqual(double? a, double? b, int decimals = 6)
+    {
+      if (!a.HasValue || !b.HasValue)
+        return !a.HasValue && !b.HasValue;
+      return IsAboutEqual(a.Value, b.Value, decimals);
     }
 
     /// <summary>The text with its %variables% of the environment expanded; the text as it is when that fails.</summary>

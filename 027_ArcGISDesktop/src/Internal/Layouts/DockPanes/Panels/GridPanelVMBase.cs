@@ -1047,53 +1047,53 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         custom.EdgeLabelAngles = null;
     }
 
-    internal async Task SetLabelVerticalAsync(bool? vertN, bool? vertS, bool? vertE, bool? vertW)
+    internal async Task SetLabelVerticalAsync(bool? verticalN = null, bool? verticalS = null, bool? verticalE = null, bool? verticalW = null)
     {
       await SetGridLineProperty(gridLine =>
       {
         if (gridLine.GridLineOrientation == GridLineOrientation.Latitude)
         {
           // East <--> West
-          if (vertW.HasValue)
-            SetTextSymbolAngle(gridLine.FromTick.GridEndpoint.GridLabelTemplate, vertW.Value ? 90 : 0);
-          if (vertE.HasValue)
-            SetTextSymbolAngle(gridLine.ToTick.GridEndpoint.GridLabelTemplate, vertE.Value ? 90 : 0);
+          if (verticalW.HasValue)
+            SetTextSymbolAngle(gridLine.FromTick.GridEndpoint.GridLabelTemplate, verticalW.Value ? 90 : 0);
+          if (verticalE.HasValue)
+            SetTextSymbolAngle(gridLine.ToTick.GridEndpoint.GridLabelTemplate, verticalE.Value ? 90 : 0);
         }
         else
         {
           // South <--> North
-          if (vertS.HasValue)
-            SetTextSymbolAngle(gridLine.FromTick.GridEndpoint.GridLabelTemplate, vertS.Value ? 90 : 0);
-          if (vertN.HasValue)
-            SetTextSymbolAngle(gridLine.ToTick.GridEndpoint.GridLabelTemplate, vertN.Value ? 90 : 0);
+          if (verticalS.HasValue)
+            SetTextSymbolAngle(gridLine.FromTick.GridEndpoint.GridLabelTemplate, verticalS.Value ? 90 : 0);
+          if (verticalN.HasValue)
+            SetTextSymbolAngle(gridLine.ToTick.GridEndpoint.GridLabelTemplate, verticalN.Value ? 90 : 0);
         }
       });
     }
 
     /// <summary>
-    /// vertX applies to longitude lines and vertY to latitude lines, setting both ends of each line
+    /// verticalX applies to longitude lines and verticalY to latitude lines, setting both ends of each line
     /// together.
     /// </summary>
-    internal async Task SetLabelVerticalAsync(bool? vertX, bool? vertY)
+    internal async Task SetLabelVerticalAsync(bool? verticalX = null, bool? verticalY = null)
     {
       await SetGridLineProperty(gridLine =>
       {
         if (gridLine.GridLineOrientation == GridLineOrientation.Latitude)
         {
           // North <--> South
-          if (vertY.HasValue)
+          if (verticalY.HasValue)
           {
-            SetTextSymbolAngle(gridLine.FromTick.GridEndpoint.GridLabelTemplate, vertY.Value ? 90 : 0);
-            SetTextSymbolAngle(gridLine.ToTick.GridEndpoint.GridLabelTemplate, vertY.Value ? 90 : 0);
+            SetTextSymbolAngle(gridLine.FromTick.GridEndpoint.GridLabelTemplate, verticalY.Value ? 90 : 0);
+            SetTextSymbolAngle(gridLine.ToTick.GridEndpoint.GridLabelTemplate, verticalY.Value ? 90 : 0);
           }
         }
         else // Longitude
         {
           // East <--> West
-          if (vertX.HasValue)
+          if (verticalX.HasValue)
           {
-            SetTextSymbolAngle(gridLine.FromTick.GridEndpoint.GridLabelTemplate, vertX.Value ? 90 : 0);
-            SetTextSymbolAngle(gridLine.ToTick.GridEndpoint.GridLabelTemplate, vertX.Value ? 90 : 0);
+            SetTextSymbolAngle(gridLine.FromTick.GridEndpoint.GridLabelTemplate, verticalX.Value ? 90 : 0);
+            SetTextSymbolAngle(gridLine.ToTick.GridEndpoint.GridLabelTemplate, verticalX.Value ? 90 : 0);
           }
         }
       });
