@@ -36,5 +36,8 @@ namespace ServiceContracts
     public bool scaleSymbols;
     [MarshalAs(UnmanagedType.VariantBool)]
     public bool reprojected;
+
+    /// <summary>A copy of the placement to change apart from it (the struct holds values only, so the copy is a whole one).</summary>
+    public Placement Clone() => this;
   }
 }

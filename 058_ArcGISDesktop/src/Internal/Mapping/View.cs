@@ -773,6 +773,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return embeddedOnly ? _overlayElements.Where(_embeddedOverlayElements.Contains).ToList() : _overlayElements.ToList();
     }
 
+    /// <summary>Adds a graphic (its CIM XML) over the viewer; the ID that RemoveOverlayGraphicAsync and UpdateOverlayGraphic take, -1 without a viewer.</summary>
+    public Task<int> AddOverlayGraphicAsync(string cimGraphicXml, bool snappable)
+    {
+      var viewer = _viewer;
+      return viewer == null ? Task.FromResult(-1) : QueuedTask.Run(() => viewer.AddOverlayGraphic(cimGraphicXml, snappable));
+    }
+
     /// <summary>Removes an overlay graphic from the viewer.</summary>
     public Task RemoveOverlayGraphicAsync(int graphicID)
     {
