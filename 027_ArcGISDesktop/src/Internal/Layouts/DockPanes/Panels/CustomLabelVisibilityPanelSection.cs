@@ -348,7 +348,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 					{
 						CIMGridLine gridLine = mgr.GridLines.ElementAt(gridLineSelection);
 
-						var edgesVisible = IsComponentEdgeBased(gridLine, _edgeVM.Edges.ToArray());
+						var edgesVisible = _vm.IsComponentEdgeBased(gridLine, _edgeVM.Edges.ToArray());
 						_edgeVM.InitAllEdges(!edgesVisible, false);
 
 						if (!edgesVisible)
@@ -412,7 +412,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			var parallel = northing.FromTick?.GridEndpoint?.DrawLabelsParallel;
 			_edgeVM.EdgeVerticalEnabled = !(parallel ?? false);
 
-			bool edgesVisible = IsComponentEdgeBased(northing, _edgeVM.Edges.ToArray());
+			bool edgesVisible = _vm.IsComponentEdgeBased(northing, _edgeVM.Edges.ToArray());
 			// Only the first selected component, or the sole one when exactly one is selected,
 			// sets the hint values; later components in the same pass leave them as the first one
 			// set them.

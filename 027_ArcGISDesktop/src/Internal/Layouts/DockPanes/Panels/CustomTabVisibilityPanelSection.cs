@@ -213,7 +213,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 						CIMGridLine sel = mgr.GridLines.ElementAt(selectedIndex);
 						// A tab line that is not edge based uses all-edges mode and needs no
 						// overlay.
-						bool useSimple = !IsComponentEdgeBased(sel, _edgeVM.Edges.ToArray());
+						bool useSimple = !_vm.IsComponentEdgeBased(sel, _edgeVM.Edges.ToArray());
 						bool allEdges = useSimple;
 						_edgeVM.InitAllEdges(allEdges, false); if (allEdges)
 							_edgeVM.ClearEdgeOverlay();
