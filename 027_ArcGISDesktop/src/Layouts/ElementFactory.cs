@@ -787,7 +787,7 @@ namespace ArcGIS.Desktop.Layouts
 
 			// The call blocks until the new map frame's view exists. When the container is a group
 			// element, the cast gives null and a null URI is passed.
-			LayoutsModule.LayoutService.WaitForMapFrameView((elementContainer as Layout)?.URI, result.Name);
+			LayoutsModule.LayoutService.WaitForMapFrameView((elementContainer as Layout)?.URI, result.Name, true);
 			return result;
 		}
 

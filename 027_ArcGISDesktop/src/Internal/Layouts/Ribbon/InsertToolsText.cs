@@ -63,7 +63,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         public NewAutoTextTool()
             : base(SketchGeometryType.Point, LayoutElementType.AutoText, "/ArcGIS.Desktop.Resources;component/Cursors/AutoTextTool.cur")
         {
-            InitContextMenu("esri_layouts_autoTextToolContextMenu");
+            InitContextMenu("esri_layouts_autoTextToolContextMenu", ContextToolbar);
         }
 
         #region Internal methods

@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
                         BalloonStyle = BalloonCalloutStyle.RoundedRectangle,
                         BackgroundSymbol = new CIMPolygonSymbol()
                         {
-                            SymbolLayers = new[]
+                            SymbolLayers = new CIMSymbolLayer[]
                             {
                                   SymbolUtil.DefaultStroke(CIMColor.CreateRGBColor(125, 125, 125, 70), 1.0),
                                   SymbolUtil.DefaultFill(CIMColor.CreateRGBColor(255, 255, 190, 90))

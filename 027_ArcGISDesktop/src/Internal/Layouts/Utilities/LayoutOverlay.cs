@@ -75,7 +75,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       var pt = TransformFromPixels(_drawingCanvas, xClient, yClient);
 
       // HACK - for dialogs that have been dragged and zoomed, need take into account the offset
-      var visual = _drawingCanvas.GetVisualAncestor(typeof (Grid));
+      var visual = _drawingCanvas.GetVisualAncestor<Grid>();
       if (visual != null)
       {
         var scaleFactor = (visual as UIElement).RenderTransform as ScaleTransform;

@@ -227,9 +227,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 				if (comp.IsSelected && comp.EastingIndex >= 0 && comp.NorthingIndex >= 0)
 				{
 					CIMGridLine n = gridLines[comp.NorthingIndex];
-					CIMGridLine e = gridLines[comp.EastingIndex];
+					CIMGridLine eastingLine = gridLines[comp.EastingIndex];
 
-					SetComponentValuesAsync(n, e, comp.ElementType);
+					SetComponentValuesAsync(n, eastingLine, comp.ElementType);
 					// The edge selection is stored on each selected component, so
 					// SelectedComponentChanged can restore it later.
 					comp.SaveEdgeSelectionState(EdgeVM.Edges.ToArray());        // cache the edge selection state on the component for saving if required
