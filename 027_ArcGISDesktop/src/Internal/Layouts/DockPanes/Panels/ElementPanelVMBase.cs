@@ -138,6 +138,10 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       return CommitAsync(description);
     }
 
+    /// <summary>CommitAsync of the value, started from a property setter that can't await it (a failure is raised again under this name).</summary>
+    internal void Commit<T>(string propertyName, T value, string description) =>
+      ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(() => CommitAsync(propertyName, value, description), nameof(Commit));
+
     /// <summary>Replaces the elements' definitions with the panel's as one operation of the container.</summary>
     protected virtual async Task DoUpdateOperation(IElementContainer container, string description = null)
     {
