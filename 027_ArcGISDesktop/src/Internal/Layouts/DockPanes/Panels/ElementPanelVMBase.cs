@@ -120,13 +120,25 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
         LayoutUtil.SetValue(cimElement, propertyName, value);
     }
 
+    /// <summary>Whether the commit under way goes into the undo history.</summary>
+    private bool _addToHistory = true;
+
     /// <summary>Whether a commit of the panel is under way: the panels that write in several steps set it while they write, and edits that come meanwhile wait for it or give way.</summary>
     internal bool Committing { get; set; }
 
     /// <summary>Commits the changed definitions; where the commit may alter names the panel reads the elements again afterwards (a rename's new name).</summary>
-    internal async Task CommitAsync(string description = null, bool alterNames = true)
+    /// <remarks>With addToHistory false the update is left out of the undo history (the panel's own update operation reads it).</remarks>
+    internal async Task CommitAsync(string description = null, bool alterNames = true, bool addToHistory = true)
     {
-      await DoUpdateOperation(_container, description);
+      _addToHistory = addToHistory;
+      try
+      {
+        await DoUpdateOperation(_container, description);
+      }
+      finally
+      {
+        _addToHistory = true;
+      }
       if (alterNames)
         await Query();
     }
@@ -148,7 +160,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
       if (container == null || _elements == null || _elements.Length < 1)
         return;
       string[] names = _elements.Select(e => e.Name).ToArray();
-      var op = new UpdateElementsOperation(container, names, _cimElements, description);
+      var op = new UpdateElementsOperation(container, names, _cimElements, description, addToHistory: _addToHistory);
       await (container as ArcGIS.Desktop.Internal.Mapping.IElementContainerInternal).OperationManager.DoAsync(op);
     }
 
