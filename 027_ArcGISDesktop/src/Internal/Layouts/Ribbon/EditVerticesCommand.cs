@@ -431,7 +431,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 		}
 		protected override void OnUpdate()
 		{
-			base.Enabled = Framework.FrameworkApplication.CurrentTool == EditVerticesTool.ToolID;
+			base.Enabled = ArcGIS.Desktop.Framework.FrameworkApplication.CurrentTool == EditVerticesTool.ToolID;
 			base.IsChecked = _mode == CurrentMode;
 		}
 	}

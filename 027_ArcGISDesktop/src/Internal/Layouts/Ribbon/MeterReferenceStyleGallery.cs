@@ -151,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
         protected override void SetCurrentTool()
         {
-            Framework.FrameworkApplication.CurrentTool = "esri_layouts_newElevationGuideBarTool";
+            ArcGIS.Desktop.Framework.FrameworkApplication.CurrentTool = "esri_layouts_newElevationGuideBarTool";
         }
 
         public override void SortItems(ref List<StyleItemInternal> items)
@@ -208,7 +208,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
         protected override void SetCurrentTool()
         {
-            Framework.FrameworkApplication.CurrentTool = "esri_layouts_newSlopeGuideTool";
+            ArcGIS.Desktop.Framework.FrameworkApplication.CurrentTool = "esri_layouts_newSlopeGuideTool";
         }
 
         public override void SortItems(ref List<StyleItemInternal> items)
@@ -270,7 +270,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
         protected override void SetCurrentTool()
         {
-            Framework.FrameworkApplication.CurrentTool = "esri_layouts_newProductFeatureGuideTool";
+            ArcGIS.Desktop.Framework.FrameworkApplication.CurrentTool = "esri_layouts_newProductFeatureGuideTool";
         }
 
         public override void SortItems(ref List<StyleItemInternal> items)
@@ -332,7 +332,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
         protected override void SetCurrentTool()
         {
-            Framework.FrameworkApplication.CurrentTool = "esri_layouts_newProductGridStreetIndexTool";
+            ArcGIS.Desktop.Framework.FrameworkApplication.CurrentTool = "esri_layouts_newProductGridStreetIndexTool";
         }
 
         public override void SortItems(ref List<StyleItemInternal> items)
@@ -394,7 +394,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
         protected override void SetCurrentTool()
         {
-            Framework.FrameworkApplication.CurrentTool = "esri_layouts_newGlossaryTableTool";
+            ArcGIS.Desktop.Framework.FrameworkApplication.CurrentTool = "esri_layouts_newGlossaryTableTool";
         }
 
         public override void SortItems(ref List<StyleItemInternal> items)

@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
         // On cancel, fall back to the rectangle select tool unless the user chose to keep the last
         // tool active.
         if (!Settings.Default.LastToolActive)
-          Framework.FrameworkApplication.CurrentTool = "esri_layouts_selectByRectangleTool";
+          ArcGIS.Desktop.Framework.FrameworkApplication.CurrentTool = "esri_layouts_selectByRectangleTool";
 
         return false;
       }
@@ -399,7 +399,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
       if (!res.GetValueOrDefault())
       {
         if (!Settings.Default.LastToolActive)
-          Framework.FrameworkApplication.CurrentTool = "esri_layouts_selectByRectangleTool";
+          ArcGIS.Desktop.Framework.FrameworkApplication.CurrentTool = "esri_layouts_selectByRectangleTool";
 
         return false;
       }
