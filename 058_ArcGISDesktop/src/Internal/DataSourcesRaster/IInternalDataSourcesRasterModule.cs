@@ -55,10 +55,25 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster
         Line,
         Polygon,
         Lasso,
+        LineFixed,
+        Polyline,
         /// <summary>
         /// Selector tools start at 101 to stay apart from shape tools; SegmentSelector is 102.
         /// </summary>
         FeatureSelector = 101,
         SegmentSelector,
+        /// <summary>
+        /// The pages name the separator and the two selectors each in their own way; these are
+        /// the same entries under those names.
+        /// </summary>
+        Separator = None,
+        Separator_3 = None,
+        FeatureSelection = FeatureSelector,
+        SelFeature = FeatureSelector,
+        SelfTransform = FeatureSelector,
+        SelectTrajectory = FeatureSelector,
+        SegmentSelection = SegmentSelector,
+        SelectSegment = SegmentSelector,
+        SelByRectangle = SegmentSelector,
     }
 }
