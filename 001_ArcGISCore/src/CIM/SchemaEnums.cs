@@ -379,14 +379,24 @@ namespace ArcGIS.Core.CIM
   public enum ChartSPMSortByType
   {
     RMSE = 0,
-    TrendLine = 1
+    TrendLine = 1,
+    // The sort choices that the scatter plot page offers and writes.
+    PearsonsR = 2,
+    RSquared = 3,
+    Alphabetical = 4,
+    ValueViewRank = 5,
+    SeparatePattern = 6
   }
 
   /// <summary>Values of the ChartScatterDisplayOption member of the CIM schema.</summary>
   public enum ChartScatterDisplayOption
   {
     ClusterAndOutliers = 0,
-    HotspotAndColdspot = 1
+    HotspotAndColdspot = 1,
+    // The display choices that the scatter plot page offers.
+    Scatterplot = 2,
+    PearsonsR = 3,
+    RSquared = 4
   }
 
   /// <summary>Values of the ChartSortDirection member of the CIM schema.</summary>

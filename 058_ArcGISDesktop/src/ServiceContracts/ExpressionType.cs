@@ -85,6 +85,14 @@ namespace ServiceContracts
 		/// </summary>
 		MeasureVisualization,
 
+		/// <summary>
+		/// The chart pages' expressions: a scatter plot's category and axes, a scatter plot's
+		/// size by area or length, a feature layer's feature reduction selection.
+		/// </summary>
+		ScatterCategory,
+		GeometryAreaAndLength,
+		FeatureLayer_FeatureReduction_Selection,
+
 		/// <summary>The calculate field tools' names of the kinds above (same values).</summary>
 		TEXT_EXPRESSION = CalcField,
 		ATTRIBUTE_RULE_EXPRESSION = AttributeRule,
