@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using ServiceContracts;
 using System;
+using FieldType = ArcGIS.Core.Data.FieldType;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -111,7 +112,7 @@ namespace ArcGIS.Desktop.Charts
      /// Acts as a toggle: an existing outline graphic is removed and nothing is redrawn, otherwise
      /// an outline is added when a custom AOI geometry is set and enabled.
      /// </summary>
-     private async Task UpdateCustomAOIBoundsAsync()
+     private async Task ToggleCustomLocationGraphicAsync()
      {
         if (_customAOIGraphicID >= 0)
         {

@@ -168,7 +168,7 @@ namespace ArcGIS.Desktop.Charts
           }
           else if (!c_ct_cb.Item2)
           {
-            if (c_ct_cb.Item1 == ChartColorType.MultiColor && sctr_series.ColorType == ChartColorType.MultiColor)
+            if (c_ct_cb.Item1 == ChartColorType.ColorMatch && sctr_series.ColorType == ChartColorType.ColorMatch)
             {
               // A multi-colour series shows the mixed-colour icon instead of a symbol.
               siList[i].Symbol = null;
@@ -266,8 +266,8 @@ namespace ArcGIS.Desktop.Charts
         CurrentCIMChart.EnableServerSideProcessing = SSPEnabled;
         // Highlighting selected marks is replaced by showing only selected marks while server-side
         // processing is on.
-        if (SSPEnabled && CurrentCIMChart.MapSelectionHandling == ChartMapSelectionHandling.HighlightSelectedMarks)
-          CurrentCIMChart.MapSelectionHandling = ChartMapSelectionHandling.ShowOnlySelectedMarks;
+        if (SSPEnabled && CurrentCIMChart.MapSelectionHandling == ChartMapSelectionHandling.Highlight)
+          CurrentCIMChart.MapSelectionHandling = ChartMapSelectionHandling.BuildFromSelectionSet;
         if (resetCIM)
           await SelectedChart.setDataChanged(false);
         // Write the edited CIM without committing, then commit once.

@@ -336,7 +336,7 @@ namespace ArcGIS.Desktop.Charts
 
             // The ramp is replaced only when the lookup found the style item.
             if (styleItem != null)
-                DisplayColorRamp = new ColorRampItem(styleItem, false);
+                DisplayColorRamp = new ColorRampItem(styleItem);
         }
 
         public ObservableCollection<ValueInfoWithList> SeriesInfoCollection
@@ -773,7 +773,7 @@ namespace ArcGIS.Desktop.Charts
             {
                 for (int i = 0; i < CurrentCIMChart.Series.Length; i++)
                 {
-                    CurrentCIMChart.Series[i].ColorType = ChartColorType.FromtheLayerSymbology;
+                    CurrentCIMChart.Series[i].ColorType = ChartColorType.ColorMatch;
 
                     // clear the other props that are changed in mixed mode but tobe reset in normal mode  
                     CurrentCIMChart.Series[i].DataLabelText = null;

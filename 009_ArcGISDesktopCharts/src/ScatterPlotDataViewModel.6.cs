@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Internal.Mapping.Locate;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using System;
+using FieldType = ArcGIS.Core.Data.FieldType;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
@@ -299,8 +300,8 @@ namespace ArcGIS.Desktop.Charts
                     return;
                 }
 
-                CIMExpressionInfo oldExpressionInfo = _zAxisSelectedItem.Expression;
-                var textExpressionViewModel = new BasicExpressionViewModel(SelectedMapMember, oldExpressionInfo?.Expression ?? SymbolizerUtils.MakeArcadeExpressionFromFieldName(_zAxisSelectedItem.FieldName),
+                CIMExpressionInfo oldExpressionInfo = _zFieldSelectedItem.Expression;
+                var textExpressionViewModel = new BasicExpressionViewModel(SelectedMapMember, oldExpressionInfo?.Expression ?? SymbolizerUtils.MakeArcadeExpressionFromFieldName(_zFieldSelectedItem.FieldName),
                     oldExpressionInfo?.Title, new List<LabelExpressionEngine>() { LabelExpressionEngine.Arcade }, LabelExpressionEngine.Arcade, true, true, false);
                 textExpressionViewModel.ExpressionReturnType = ExpressionReturnType.Numeric;
                 textExpressionViewModel.ExpressionType = ExpressionType.ScatterCategory;
@@ -318,26 +319,26 @@ namespace ArcGIS.Desktop.Charts
                     Title = textExpressionViewModel.Title,
                     Name = $"e_{Guid.NewGuid().ToString()}"
                 };
-                var newSelectedItem = ZAxisFieldList.FirstOrDefault(e => e.Expression?.Title == updatedExpressionInfo.Title);
+                var newSelectedItem = ZFieldList.FirstOrDefault(e => e.Expression?.Title == updatedExpressionInfo.Title);
                 if (newSelectedItem == null)
                 {
-                    ZAxisFieldList.Add(new FieldInfo(updatedExpressionInfo.Name, $"<{updatedExpressionInfo.Title}>", FieldType.Double, updatedExpressionInfo));
+                    ZFieldList.Add(new FieldInfo(updatedExpressionInfo.Name, $"<{updatedExpressionInfo.Title}>", FieldType.Double, updatedExpressionInfo));
 
-                    ZAxisFieldList = ZAxisFieldList.ToList();
-                    ZAxisSelectedItem = ZAxisFieldList[ZAxisFieldList.Count - 1];
+                    ZFieldList = ZFieldList.ToList();
+                    ZFieldSelectedItem = ZFieldList[ZFieldList.Count - 1];
                 }
                 else
                 {
                     newSelectedItem.Expression = updatedExpressionInfo;
                     newSelectedItem.FieldName = updatedExpressionInfo.Name;
-                    ZAxisFieldList = ZAxisFieldList.ToList();
-                    if (newSelectedItem == ZAxisSelectedItem)
+                    ZFieldList = ZFieldList.ToList();
+                    if (newSelectedItem == ZFieldSelectedItem)
                     {
                         UpdateChartProperties(true);
                     }
                     else
                     {
-                        ZAxisSelectedItem = newSelectedItem;
+                        ZFieldSelectedItem = newSelectedItem;
                     }
                 }
             }
