@@ -18,6 +18,8 @@ namespace ArcGIS.Desktop.LocationReferencing
     internal LrsEntityType LrsEntityType { get; set; } = LrsEntityType.none;
     internal bool AllowEditing { get; set; }
     internal LrsConnectionType LrsConnectionType { get; set; }
+    /// <summary>The event table of an event layer (its event type); null for other layers.</summary>
+    internal EventTable EventInfo { get; set; }
 
     /// <summary>
     /// The rows of the engine's layer info table, one a layer, in the column order of the

@@ -69,6 +69,35 @@ namespace ArcGIS.Desktop.LocationReferencing.Utilities
       }
     }
 
+    /// <summary>
+    /// The Release Locks button: gives back the releasable locks that the engine reports on each
+    /// network of the active map whose LRS, reached through a service, has conflict prevention on.
+    /// </summary>
+    public static async Task ReleaseLocks(LocationReferencingExtension extension)
+    {
+      var networks = extension?.ActiveMapLrsLayerInfos.Safe().Where(info => info.LrsEntityType == LrsEntityType.network &&
+                                                                            info.LrsConnectionType == LrsConnectionType.service &&
+                                                                            info.Lrs != null && info.Lrs.ConflictPreventionEnabled).ToList();
+      foreach (var network in networks.Safe())
+      {
+        try
+        {
+          var locks = (await ServiceMethods.QueryLocksAsync(network.LayerId)).Where(l => l.LockReleasableStatus == ReleasableStatus.Yes).ToList();
+          if (locks.Count == 0)
+            continue;
+
+          var status = await ServiceMethods.ReleaseLocksAsync(network.LayerId, locks.Select(l => l.RouteId).ToArray(),
+            locks.Select(l => l.ServiceLayerId).ToArray(), locks.Select(l => l.IsLineId ? 1 : 0).ToArray());
+          if (status != esriLockReleaseStatus.esriSuccess)
+            Logger.Warn(LockRes.CannotReleaseAllLocks + " " + status);
+        }
+        catch (Exception e)
+        {
+          Logger.Error(e);
+        }
+      }
+    }
+
     /// <summary>Whether the layer's data is in a geodatabase without versions or on its default version.</summary>
     private static Task<bool> IsOnDefaultVersion(int layerId)
     {

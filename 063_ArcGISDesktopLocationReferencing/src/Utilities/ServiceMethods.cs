@@ -96,6 +96,14 @@ namespace ArcGIS.Desktop.LocationReferencing
     internal static Task<IntPtr> QueryAttributeSetAsync(int networkLayerId, string[] routeIds, int[] eventLayerIds)
       => QueuedTask.Run(() => Service.QueryAttributeSet(ProjectId, networkLayerId, routeIds, eventLayerIds, new int[0], new ServiceContracts.IFieldValues[0]));
 
+    /// <summary>The name of the attribute set saved on the event layer (empty when none).</summary>
+    internal static Task<string> GetAttributeSetAsync(int eventLayerId)
+      => QueuedTask.Run(() => Service.GetAttributeSet(ProjectId, eventLayerId));
+
+    /// <summary>The map's default attribute set of point or line events.</summary>
+    internal static Task<string> GetAttributeSetDefaultAsync(bool isPoint)
+      => QueuedTask.Run(() => Service.GetAttributeSetDefault(ProjectId, MapUtilities.ActiveMapId, isPoint));
+
     /// <summary>Adds one event to each layer, all on the one shape (the routes and measures are in the attributes).</summary>
     internal static Task<bool> AddEventsAsync(int[] eventLayerIds, FieldValues[] attributes, Polyline eventShape, bool allowMerge, bool retireMeasureOverlap, bool retireByEventId)
       => QueuedTask.Run(() =>

@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.LocationReferencing;
 using ArcGIS.Desktop.Mapping.Events;
+using ArcGIS.Desktop.LocationReferencing.Utilities;
 
 using ArcGIS.Desktop.Mapping;
 

@@ -108,6 +108,7 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     /// <summary>False for an external event (virtual or in another database).</summary>
     internal bool IsLocal { get; set; }
     internal bool IsVirtualEvent { get; set; }
+    internal bool IsPointEvent => Type == EventType.PointEvent;
     internal bool CanSpanRoutes => Type == EventType.LineEventSpanningRoutes;
   }
 }
