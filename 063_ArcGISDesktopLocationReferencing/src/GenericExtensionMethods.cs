@@ -879,6 +879,17 @@ namespace ArcGIS.Desktop.LocationReferencing
     }
 
     /// <summary>
+    /// Parses a measure as entered, plain or in station notation ("12+34.5" is 1234.5); false (and
+    /// NaN) when it is neither.
+    /// </summary>
+    public static bool TryParseStation(this string value, out double result)
+    {
+      var parsed = value.ToNullableDouble(true);
+      result = parsed ?? double.NaN;
+      return parsed.HasValue;
+    }
+
+    /// <summary>
     /// Converts an nullable object to a nullable DateTime. If the object is null, DBNull.Value, or cannot be parsed, null will be returned.
     /// </summary>
     public static DateTime? ToNullableDateTime(this object value)

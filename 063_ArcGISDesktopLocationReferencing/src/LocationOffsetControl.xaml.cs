@@ -10,8 +10,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.LocationReferencing;
 using ArcGIS.Desktop.Internal.LocationReferencing.Models;
-using ArcGIS.Desktop.LocationReferencing.Properties;
-using ArcGIS.Core.Data.LocationReferencing.QueryLocation;
 using ArcGIS.Desktop.Internal.Core.Events;
 using ArcGIS.Desktop.LocationReferencing.Utilities;
 using ArcGIS.Desktop.Mapping;
@@ -129,7 +127,7 @@ namespace ArcGIS.Desktop.LocationReferencing
     private async void RouteNameOrIdCombo_LostFocus(object sender, System.Windows.RoutedEventArgs e)
     {
       LocationOffsetControlViewModel vm = DataContext as LocationOffsetControlViewModel;
-      ComboBox box = sender as ComboBox;
+      System.Windows.Controls.ComboBox box = sender as System.Windows.Controls.ComboBox;
 
       // Same rules as the text box, but with no reset when the text is empty.
       if (box.Text != vm.LastRouteSelection)

@@ -3,6 +3,7 @@ using ArcGIS.Desktop.LocationReferencing.Utilities;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Internal.LocationReferencing.Models;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {

@@ -16,6 +16,8 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.LocationReferencing;
 using ArcGIS.Desktop.Internal.LocationReferencing.Models;
+using ArcGIS.Desktop.LocationReferencing.Models;
+using ArcGIS.Desktop.LocationReferencing.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 
@@ -775,8 +777,8 @@ namespace ArcGIS.Desktop.LocationReferencing
 					var sqlSyntax = dataStore.GetSQLSyntax();
 					if (sqlSyntax != null)
 					{
-						LIKE = sqlSyntax.GetFunctionName(ArcGIS.Core.Data.SQLFunction.ToUpper);
-						percentOpt = sqlSyntax.GetSpecialCharacter(ArcGIS.Core.Data.SQLSpecialCharacter.AnyCharactersWildcard);
+						LIKE = sqlSyntax.GetFunctionName(ArcGIS.Core.Data.SQLFunction.Upper);
+						percentOpt = sqlSyntax.GetSpecialCharacter(ArcGIS.Core.Data.SQLSpecialCharacter.WildcardManyMatch);
 					}
 				}
 				var searchAllRoutesQueryFilter = new QueryFilter

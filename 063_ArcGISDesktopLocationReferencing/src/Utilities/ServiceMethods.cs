@@ -104,6 +104,13 @@ namespace ArcGIS.Desktop.LocationReferencing
     internal static Task<string> GetAttributeSetDefaultAsync(bool isPoint)
       => QueuedTask.Run(() => Service.GetAttributeSetDefault(ProjectId, MapUtilities.ActiveMapId, isPoint));
 
+    /// <summary>
+    /// Retires the events of the first layers along the routes between the measures and adds the
+    /// replacing events to the second layers (one set of attributes a layer), in effect from the date.
+    /// </summary>
+    internal static Task<bool> RetireAndReplaceEventsAsync(int[] eventLayerIdsToRetire, int[] eventLayerIdsToReplace, FieldValues[] attributesForReplace, FieldValues[] attributesForRetire, double fromMeasure, double toMeasure, DateTime fromDate, DateTime toDate, string fromRouteId, string toRouteId, string lineId)
+      => QueuedTask.Run(() => Service.RetireAndReplaceEvents(ProjectId, eventLayerIdsToRetire, eventLayerIdsToReplace, attributesForReplace, attributesForRetire, fromMeasure, toMeasure, fromDate, toDate, fromRouteId, toRouteId, lineId));
+
     /// <summary>Adds one event to each layer, all on the one shape (the routes and measures are in the attributes).</summary>
     internal static Task<bool> AddEventsAsync(int[] eventLayerIds, FieldValues[] attributes, Polyline eventShape, bool allowMerge, bool retireMeasureOverlap, bool retireByEventId)
       => QueuedTask.Run(() =>

@@ -52,6 +52,8 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     internal ArcGIS.Core.CIM.esriUnits UnitsOfMeasure { get; set; }
     /// <summary>Whether new routes get their ids from the network rather than from the user.</summary>
     internal bool AutoGenerateRouteId { get; set; }
+    /// <summary>The name of the network's feature class in its geodatabase.</summary>
+    internal string PersistedFeatureClassName { get; set; }
     internal string PersistedFeatureClassRouteIdFieldName { get; set; }
     internal string RouteNameFieldName { get; set; }
     internal string FromDateFieldName { get; set; }
@@ -74,6 +76,8 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
 
     /// <summary>A line network's routes belong to lines.</summary>
     internal bool SupportsLines() => Type == NetworkType.LineNetwork;
+    /// <summary>True when the network names its routes (it has a route name field).</summary>
+    internal bool IsRouteNamePresent() => !string.IsNullOrEmpty(RouteNameFieldName);
   }
 
   /// <summary>One of the fields a multi-field route id is made of.</summary>
