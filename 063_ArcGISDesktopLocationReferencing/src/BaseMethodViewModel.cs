@@ -102,11 +102,9 @@ namespace ArcGIS.Desktop.LocationReferencing
       _ = ClearAllMeasureGraphics();
     }
 
-    /// <summary>Called when the screen shows again (after a back step): the graphics are put back.</summary>
+    /// <summary>Called when the screen shows again (after a back step); each method puts its own graphics and handlers back.</summary>
     public virtual void RewireExtension()
     {
-      if (EventModel != null)
-        EventModel.DisplayGraphics = true;
     }
 
     #endregion
