@@ -27,9 +27,9 @@ namespace Tests.ArcGISDesktopLocationReferencing
       var config = XDocument.Load(Path.Combine(RepositoryFolder(), "063_ArcGISDesktopLocationReferencing", "src", "Config.daml"));
       Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.LocationReferencing.dll"));
       Assert.Equal(typeof(LocationReferencingModule).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeModule, "esri_locationreferencing_module")?.ClassName);
-      Assert.Equal(typeof(LRDockPaneViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_locationreferencing_dockPane")?.ClassName);
-      Assert.Equal(typeof(LRLocksTableDockPaneViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_locationreferencing_locks_table_dockPane")?.ClassName);
-      Assert.Equal(typeof(LRSHierarchyDockPaneViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_locationreferencing_hierarchy_dockPane")?.ClassName);
+      Assert.Equal("ArcGIS.Desktop.LocationReferencing.LRDockPaneViewModel", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_locationreferencing_dockPane")?.ClassName);
+      Assert.Equal("ArcGIS.Desktop.LocationReferencing.LRLocksTableDockPaneViewModel", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_locationreferencing_locks_table_dockPane")?.ClassName);
+      Assert.Equal("ArcGIS.Desktop.LocationReferencing.LRSHierarchyDockPaneViewModel", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_locationreferencing_hierarchy_dockPane")?.ClassName);
     }
 
     // Job: a value edited in the attribute set grid goes into the set's row of the same layer and field, and the
