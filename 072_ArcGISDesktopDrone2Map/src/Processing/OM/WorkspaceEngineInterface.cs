@@ -219,7 +219,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         /// <summary>
         /// A new output of the product type, of the engine's own kind where it has one (null for a
         /// type whose output the engine doesn't make: the other vector products, the DEM tile mosaic datasets and
-        /// the shaded relief wait for their outputs).
+        /// the terrain shaded relief wait for their outputs).
         /// </summary>
         public override ProjectOutput CreateOutput(ProjectProductTypeEnum projectType)
         {
@@ -235,6 +235,8 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.ClippedDtm: return new ClippedOMDtmOutput();
                 case ProjectProductTypeEnum.OrthorectificationDsm: return new OrthorectificationDsmOutput();
                 case ProjectProductTypeEnum.Ndvi: return new NdviOutput();
+                case ProjectProductTypeEnum.DsmShadedRelief: return new OMDsmShadedReliefOutput();
+                case ProjectProductTypeEnum.ClippedDsmShadedRelief: return new ClippedDsmShadedReliefOutput();
                 case ProjectProductTypeEnum.UserAddedOrthomosaic: return new UserAddedOrthomosaicOutput();
                 case ProjectProductTypeEnum.UserAddedDsm: return new UserAddedDsmOutput();
                 case ProjectProductTypeEnum.UserAddedDtm: return new UserAddedDtmOutput();
