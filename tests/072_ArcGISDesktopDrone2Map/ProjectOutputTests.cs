@@ -118,6 +118,7 @@ namespace Tests.Drone2Map
             Assert.Contains(ProjectProductTypeEnum.LasPointCloud, made);
             Assert.Contains(ProjectProductTypeEnum.SlpkMesh3D, made);
             Assert.Contains(ProjectProductTypeEnum.DsmContours, made);
+            Assert.Contains(ProjectProductTypeEnum.DsmShadedRelief, made);
             Assert.Contains(ProjectProductTypeEnum.Gcp, made);
             Assert.DoesNotContain(ProjectProductTypeEnum.DtmContours, made);
 

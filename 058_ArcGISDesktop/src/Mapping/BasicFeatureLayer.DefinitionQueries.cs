@@ -11,6 +11,16 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The definition query in force; null when there is none.</summary>
     public DefinitionQuery ActiveDefinitionQuery => ArcGIS.Desktop.Mapping.DefinitionQuery.FromCIMDefinitionFilter(MappingHelpers.GetDefinitionFilter(this));
 
+    /// <summary>
+    /// Gives the query in force the where clause (a new query is made the one in force when there
+    /// is none); an empty clause leaves none in force. Returns the query in force.
+    /// </summary>
+    public DefinitionQuery SetDefinitionQuery(string whereClause)
+    {
+      MappingHelpers.SetDefinitionFilter(this, whereClause);
+      return ActiveDefinitionQuery;
+    }
+
     /// <summary>Makes the query of the name the one in force; an empty name leaves none in force.</summary>
     public void SetActiveDefinitionQuery(string queryName) => MappingHelpers.ActivateDefinitionFilterByName(this, queryName);
 

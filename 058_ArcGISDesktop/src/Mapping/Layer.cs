@@ -44,6 +44,10 @@ namespace ArcGIS.Desktop.Mapping
     public void SetVisibility(bool visibility) =>
       Map.UpdateMapMember(new MapMember[] { this }, LayerProperty.Visibility, new object[] { visibility });
 
+    /// <summary>Expands or collapses the layer in the contents in the engine, which then reports the change.</summary>
+    public void SetExpanded(bool expand) =>
+      Map.UpdateMapMember(new MapMember[] { this }, LayerProperty.Expansion, new object[] { expand });
+
     /// <summary>Sets the layer's transparency (percent) in the engine, which then reports the change.</summary>
     public void SetTransparency(double transparency) =>
       Map.UpdateMapMember(new MapMember[] { this }, LayerProperty.Transparency, new object[] { transparency });

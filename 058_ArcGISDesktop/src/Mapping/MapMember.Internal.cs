@@ -21,6 +21,7 @@ namespace ArcGIS.Desktop.Mapping
       LayerProperty.OrthoWorkspaceItemCategory, LayerProperty.CanExportData, LayerProperty.Versioned, LayerProperty.ChartCount,
       LayerProperty.ServiceSubLayer_SourceLayerType, LayerProperty.CurrentRepresentationClassName, LayerProperty.RepresentationClassNames,
       LayerProperty.TrackIdFieldName, LayerProperty.HasNonSpatialTracks,
+      LayerProperty.LabelVisibility, LayerProperty.ShowPopups,
     };
 
     private readonly Dictionary<LayerProperty, object> _internalProperties = new Dictionary<LayerProperty, object>();
