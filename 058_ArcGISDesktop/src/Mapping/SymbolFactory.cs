@@ -46,6 +46,10 @@ namespace ArcGIS.Desktop.Mapping
     public CIMMarker ConstructMarker(CIMColor color, double size, Polygon markerShape) =>
       ShapeMarker(new CIMPolygonSymbol { SymbolLayers = new CIMSymbolLayer[] { ConstructSolidFill(color) } }, size, markerShape);
 
+    /// <summary>A marker of the given shape drawn with the polygon symbol.</summary>
+    public CIMMarker ConstructMarker(CIMPolygonSymbol polygonSymbol, double size, Polygon markerShape) =>
+      ShapeMarker(polygonSymbol, size, markerShape);
+
     /// <summary>A marker of the given shape drawn by its outline only.</summary>
     public CIMMarker ConstructMarker(CIMStroke outline, double size, Polygon markerShape) =>
       ShapeMarker(new CIMPolygonSymbol { SymbolLayers = new CIMSymbolLayer[] { outline } }, size, markerShape);
