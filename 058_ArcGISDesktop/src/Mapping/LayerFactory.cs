@@ -40,6 +40,9 @@ namespace ArcGIS.Desktop.Mapping
       var layer = layers?.FirstOrDefault() as T;
       if (layerParams is CatalogLayerCreationParams { DefinitionQuery: not null } catalogParams && layer is global::ArcGIS.Desktop.Internal.Mapping.CatalogLayer catalogLayer)
         catalogLayer.InsertDefinitionQuery(catalogParams.DefinitionQuery, true);
+      if (layerParams is RasterLayerCreationParams { ColorizerDefinition: not null } rasterParams && layer is BasicRasterLayer rasterLayer
+          && MappingModule.Current.InternalCreateColorizer(rasterLayer.ProjectID, rasterLayer.Map?.URI, rasterLayer.URI, rasterParams.ColorizerDefinition.GetProperties()) is { } colorizer)
+        rasterLayer.SetColorizer(colorizer);
       return layer;
     }
 
