@@ -140,6 +140,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
             _portalSharingPrivileges = null;
             _canDoRemoteOrthoMapping = null;
             _canDoRemoteRasterAnalysis = null;
+            _ = RefreshActivePortalAsync();
         }
         #endregion
     }

@@ -66,6 +66,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     private static bool Succeeded(IDictionary<string, object> answer) =>
       answer != null && answer.TryGetMemberValue("success", out bool success) && success;
 
+    /// <summary>The portal's record of itself (portals/self) or of its signed-in user (community/self); null when it can't be read.</summary>
+    public static async Task<IDictionary<string, object>> GetPortalSelfAsync(string portalURL, string resource)
+    {
+      var portal = GetPortal(portalURL);
+      string url = portal?.PortalUri == null ? null : $"{portal.PortalUri.GetLeftPart(UriPartial.Path).TrimEnd('/')}/sharing/rest/{resource}";
+      return (await GetAsync(url))?.ToJSONObject();
+    }
+
     /// <summary>The user's item as the portal gives it ({"item": ..., "sharing": ...}, or {"error": ...}); null when it can't be asked.</summary>
     public static async Task<IDictionary<string, object>> GetPortalUserItemInfoAsync(string itemId, string folderId, string portalURL) =>
       (await GetAsync(GetUserItemURL(itemId, folderId, portalURL)))?.ToJSONObject();

@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls
     private bool _showOutputTypeOptions;
     private bool _isRemoteProcessingMode;
     private bool _outputAsTiledImageryLayer;
-    private dynamic _outputTypeInfo;
+    private object _outputTypeInfo;
     private string _helpContextID = string.Empty;
 
     protected ContentsProviderHostBase()
@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls
     public dynamic OutputTypeInfo
     {
       get => _outputTypeInfo;
-      private set => SetProperty(ref _outputTypeInfo, value, () => OutputTypeInfo);
+      private set => SetProperty(ref _outputTypeInfo, (object)value);
     }
 
     public string HelpContextID => _helpContextID;
