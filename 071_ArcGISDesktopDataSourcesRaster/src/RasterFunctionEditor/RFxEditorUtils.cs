@@ -201,5 +201,20 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     }
 
     public static bool IsCtrlKeyPressed() => Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl);
+
+    /// <summary>
+    /// A new editing session and, in it, a new function of that URI. Both are null when the session
+    /// can't open the function; the caller closes the session when done.
+    /// </summary>
+    public static void CreateRasterFunctionContainer(string fxURI, out RFxEditorProxy editor, out RFxContainerProxy container)
+    {
+      editor = RFxEditorProxy.Create(null);
+      container = editor?.OpenNewFunction(fxURI, false);
+      if (container == null)
+      {
+        editor?.Close();
+        editor = null;
+      }
+    }
   }
 }
