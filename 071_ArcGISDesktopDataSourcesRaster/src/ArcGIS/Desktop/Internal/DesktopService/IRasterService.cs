@@ -101,6 +101,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         string QueryImageGeometryBandValues(int projectID, string mapPath, string layerPath, string dataConnectionXml, nint geometry);
         [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
         string QueryImageSensorAndBandMetadata(string dataConnectionXml);
+        // The cloud store's folders (a connection file's path with the folder under it).
+        bool CloudFolderExists(string folder);
+        bool CreateCloudFolder(string folder);
+        bool DeleteCloudFolder(string folder);
+        bool RenameCloudFolder(string oldPath, string newPath);
     }
     #nullable restore
 }
