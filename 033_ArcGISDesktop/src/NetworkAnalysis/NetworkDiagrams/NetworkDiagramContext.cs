@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
     /// template and layout. The dictionaries are read and written under _managerLock. The active-*
     /// fields are assigned outside it.
     /// </summary>
-    internal sealed class NetworkDiagramContext : PropertyChangedBase, IDisposable
+    internal sealed partial class NetworkDiagramContext : PropertyChangedBase, IDisposable
     {
         #region Private Members
 

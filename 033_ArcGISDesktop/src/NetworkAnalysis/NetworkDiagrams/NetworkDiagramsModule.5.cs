@@ -457,13 +457,13 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 			NetworkDiagramsService.AddDiagramToMap(Project.Current.GetID(), map.URI, activeLayer.URI, diagramName, displayAllLayers);
 		}
 
-		private void AddDiagramToMap(Map map, string activeLayerURI, string diagramName)
+		internal void AddDiagramToMap(Map map, string activeLayerURI, string diagramName)
 		{
 			bool displayAllLayers = ArcGIS.Desktop.Internal.NetworkAnalysis.NetworkDiagrams.Properties.Settings.Default?.DisplayAllLayers ?? false;
 			NetworkDiagramsService.AddDiagramToMap(Project.Current.GetID(), map.URI, activeLayerURI, diagramName, displayAllLayers);
 		}
 
-		private string CreateUniqueDiagramMapName(string baseName)
+		internal string CreateUniqueDiagramMapName(string baseName)
 		{
 			return NetworkDiagramsService.CreateUniqueDiagramMapName(Project.Current.GetID(), baseName);
 		}

@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
     internal static async Task NewDiagram(string diagramTemplateName, bool fromLocation = false, string circuitName = "")
     {
       // retrieve the pointer to the active map
-      var geoMap = MappingModuleInternal.Active.Map;
+      var geoMap = MappingInternal.ActiveMapView.Map;
       // create a unique diagram name for the network
       DiagramLayer diagramLayer = null;
 
@@ -60,8 +60,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
       {
         // The diagram layer is passed twice, presumably in two parameter positions the location
         // tool expects. The polygon drawn in the location picker supplies the diagram location.
-        var parameters = Geoprocessing.MakeValueArray(diagramLayer, geoMap.ActiveView, diagramLayer,
-                                                      LocationPicker.PolygonGeometry, diagramLayer.UtilityNetwork);
+        var parameters = Geoprocessing.MakeValueArray(diagramLayer, MappingInternal.ActiveMapView, diagramLayer,
+                                                      LocationPicker.PolygonGeometry, NetworkDiagramContext.GetParentNetworkLayer(diagramLayer));
         await ExecuteWithProgressSourceAsync(DynamicDiagramsUtil.DiagramLocationToolName, parameters);
       }
     }
