@@ -151,6 +151,16 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataReviewer_EvaluateFeaturesContextMenu"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_motionimagery_metadataViewerDockPane"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_motionimagery_VideoObjectTrackerDockPane"),
+      // 033 (ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_networkdiagrams_module"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_networkdiagrams_findDiagramsPane"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_enableAllLayersModeButton"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_diagramLayoutButton"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_setRootTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_setEndTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_setPivotTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_setBarrierTool"),
+      (esriCustomizationRecordType.esriRecTypeCategory, "esri_networkdiagrams_layouts"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
