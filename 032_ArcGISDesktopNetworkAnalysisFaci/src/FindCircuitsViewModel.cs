@@ -415,7 +415,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         }
 
         private RelayCommand _filterByQueryExpressionCmd;
-        public ICommand FilterByQueryExpressionCmd => _filterByQueryExpressionCmd ??= new RelayCommand(async () => { await FilterByQueryExpression(); }, () => { return QueryExpression.State != QueryBuilderState.None; }, true);
+        public ICommand FilterByQueryExpressionCmd => _filterByQueryExpressionCmd ??= new RelayCommand(async () => { await FilterByQueryExpression(); }, () => { return QueryExpression.State != QueryBuilderState.UnInitialized; }, true);
         private async Task FilterByQueryExpression()
         {
             ClearMessageLabel();
@@ -455,8 +455,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         public ICommand CopyCircuitNameCmd => _copyCircuitNameCmd ??= new RelayCommand(CopyCircuitName, () => { return SelectedCircuits.Count == 1; }, true);
         private void CopyCircuitName()
         {
-            _ = VirtualClipboard.Clear();
-            _ = VirtualClipboard.SetText(SelectedCircuits[0].Name);
+            VirtualClipboard.Clear();
+            VirtualClipboard.SetText(SelectedCircuits[0].Name);
         }
 
         private RelayCommand _selectCmd;
@@ -693,7 +693,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     string[] selectedCircuits = [.. SelectedCircuits.Select(circuit => circuit.Name)];
                     var arguments = new List<string>() { unLayer.URI, SelectedTelecomDomainNetworkName, string.Join(',', selectedCircuits) };
 
-                    _ = Geoprocessing.OpenToolDialog(VerifyCircuitsToolName, arguments);
+                    Geoprocessing.OpenToolDialog(VerifyCircuitsToolName, arguments);
                 }
             }
             catch (Exception ex)
@@ -838,7 +838,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             {
                 if (_onMapClosingToken != null)
                 {
-                    _ = ArcGISMapClosingEvents.Unsubscribe(_onMapClosingToken);
+                    ArcGISMapClosingEvents.Unsubscribe(_onMapClosingToken);
                 }
 
                 _onMapClosingToken = null;
@@ -1093,7 +1093,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         {
             // Only initialize the query expression once
             // This will allow the user to still work with whatever clause that was specified in the query expression if they switch map views until they click reset.
-            if (QueryExpression.State != QueryBuilderState.None || string.IsNullOrEmpty(SelectedTelecomDomainNetworkName))
+            if (QueryExpression.State != QueryBuilderState.UnInitialized || string.IsNullOrEmpty(SelectedTelecomDomainNetworkName))
             {
                 return;
             }

@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.NetworkAnalysis.Facility.Properties;
 using ServiceContracts;
 using System;
 using System.Collections.Generic;

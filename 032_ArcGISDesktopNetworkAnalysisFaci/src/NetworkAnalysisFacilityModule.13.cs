@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Facility;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.NetworkAnalysis;
+using ArcGIS.Desktop.NetworkAnalysis.Facility.Properties;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility

@@ -397,6 +397,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 			});
 		}
 
+		// The global ID of the last row that AddContainerContentAsync handled.
+		private Guid _lastGuid;
+
 		internal Task AddContainerContentAsync(string mapPath, RowChangedEventArgs rowArgs)
 		{
 			MapAndActiveContainer.TryGetValue(mapPath, out var containerMap);
@@ -615,7 +618,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 		/// Returns a name for every selected object ID, grouped by map member. Null or empty input,
 		/// a count mismatch or any service failure gives an empty dictionary, never a partial one.
 		/// </summary>
-		internal Dictionary<MapMember, List<(long, string)>> GetDisplayNamesMapping(Map map, Dictionary<MapMember, List<long>> selectionSetDictionary)
+		internal Dictionary<MapMember, List<(long objectId, string displayValue)>> GetDisplayNamesMapping(Map map, Dictionary<MapMember, List<long>> selectionSetDictionary)
 		{
 			if (selectionSetDictionary == null || selectionSetDictionary.Count < 1)
 			{

@@ -10,14 +10,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
   public partial class NetworkAnalysisFacilityModule
   {
     /// <summary>The verification's error code, message, and whether the circuit was deleted.</summary>
-    internal Task<(int, string, bool)> VerifyCircuit(string telecomDomainNetworkName, string circuitName)
+    internal Task<(int, string, bool?)> VerifyCircuit(string telecomDomainNetworkName, string circuitName)
     {
       return QueuedTask.Run(() =>
       {
         string path = GetUtilityNetworkLayerPath(MappingInternal.ActiveMapView?.Map);
         FacilityNetworkAnalystService.VerifyCircuit(CurrentProjectID, path, telecomDomainNetworkName, circuitName,
           out int errorCode, out string errorMessage, out bool isDeleted);
-        return (errorCode, errorMessage, isDeleted);
+        return (errorCode, errorMessage, (bool?)isDeleted);
       });
     }
 

@@ -57,6 +57,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       }
     }
 
+    /// <summary>The path of the map's network layer, of whichever kind the map holds.</summary>
+    internal string GetBaseNetworkLayerPath(Map map) => GetBaseNetworkLayerPath(map, GetBaseNetworkLayerType(map));
+
     internal (esriBaseNetworkLayerType, string) GetBaseNetworkLayerTypeAndPath(Map map)
     {
       var type = GetBaseNetworkLayerType(map);

@@ -116,6 +116,30 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Properties {
             }
         }
         
+        public static string RemoveTerminalConnectionOpCancel {
+            get {
+                return GetResourceString("RemoveTerminalConnectionOpCancel");
+            }
+        }
+
+        public static string RemoveTerminalConnectionOpError {
+            get {
+                return GetResourceString("RemoveTerminalConnectionOpError");
+            }
+        }
+
+        public static string RemoveTerminalConnectionOpName {
+            get {
+                return GetResourceString("RemoveTerminalConnectionOpName");
+            }
+        }
+
+        public static string RemoveTerminalConnectionOpProgress {
+            get {
+                return GetResourceString("RemoveTerminalConnectionOpProgress");
+            }
+        }
+
         public static string ModifySubnetworkControllerOpCancel {
             get {
                 return GetResourceString("ModifySubnetworkControllerOpCancel");

@@ -777,7 +777,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 				await QueuedTask.Run(() =>
 				{
 					// on the map select
-					return view.Map.SetSelection(SelectionSet.FromDictionary(selection),
+					view.Map.SetSelection(SelectionSet.FromDictionary(selection),
 						select ? SelectionCombinationMethod.New : SelectionCombinationMethod.Subtract);
 				});
 			}
@@ -799,7 +799,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 				await QueuedTask.Run(() =>
 				{
 					// on the map select
-					return view.Map.SetSelection(selection.ToPublicSelectionSet(),
+					view.Map.SetSelection(selection.ToPublicSelectionSet(),
 						select ? SelectionCombinationMethod.New : SelectionCombinationMethod.Subtract);
 				});
 			}

@@ -191,7 +191,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
         _isToolSelection = true;
         await QueuedTask.Run(() =>
         {
-          return map.SetSelection(newSelection.ToPublicSelectionSet(), SelectionCombinationMethod.New);
+          map.SetSelection(newSelection.ToPublicSelectionSet(), SelectionCombinationMethod.New);
         });
         
         return true;

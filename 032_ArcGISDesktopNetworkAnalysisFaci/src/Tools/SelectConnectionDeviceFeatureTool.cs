@@ -107,7 +107,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
     /// </summary>
     private async void SelectionChanged(MapSelectionChangedEventArgs e)
     {
-      if (!_isToolSelection && (!_selectionChipOpen))
+      if (!_isToolSelection && (!this.SelectionChipOpen))
       {
         // Do not read the selection, if the selection was not made by this tool
         // Also do not select if the Shift (selection chip) is pressed
