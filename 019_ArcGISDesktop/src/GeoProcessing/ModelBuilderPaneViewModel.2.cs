@@ -20,7 +20,6 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using mbex = ArcGIS.Desktop.Internal.Mapping.Controls.ModelBuilder;
 using Microsoft.Win32;
 using System.Windows.Controls;
 using MindFusion.Common;

@@ -9,8 +9,6 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
-using ArcGIS.Desktop.Layouts;
-using ArcGIS.Desktop.Layouts.Display;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
 using MindFusion.Diagramming.Wpf;

@@ -11,8 +11,6 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
-using ArcGIS.Desktop.Layouts.ScreenCapture;
-using ArcGIS.Desktop.Layouts.ScreenCapture.INGDocs;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using MindFusion.Diagramming.Wpf;

@@ -172,8 +172,6 @@ namespace ArcGIS.Desktop.GeoProcessing
 
         private bool isShiftPressed = false;
         private Point mousePosition;
-        private static Cursor zoomInCursor = null;
-        private static Cursor zoomOutCursor = null;
 
         private Behavior _mode;
         private bool? _zoomToSelection;

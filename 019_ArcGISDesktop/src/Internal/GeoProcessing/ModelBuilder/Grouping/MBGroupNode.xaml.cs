@@ -15,7 +15,6 @@ using MindFusion.Diagramming.Wpf.Adorners;
 
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
-using GPObject = ESRI.ArcGIS.Geoprocessing;
 using ArcGIS.Desktop.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 
