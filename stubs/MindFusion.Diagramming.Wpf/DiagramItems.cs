@@ -798,9 +798,32 @@ namespace MindFusion.Diagramming.Wpf
       ResetPoints();
     }
 
-    public DiagramNode Origin { get; internal set; }
+    private DiagramNode _origin;
+    private DiagramNode _destination;
 
-    public DiagramNode Destination { get; internal set; }
+    /// <summary>The node the link starts from; set anew, a link held by the diagram moves to the new node's links.</summary>
+    public DiagramNode Origin
+    {
+      get { return _origin; }
+      set
+      {
+        if (_origin != null && _origin.OutgoingLinks.Remove(this))
+          value?.OutgoingLinks.Add(this);
+        _origin = value;
+      }
+    }
+
+    /// <summary>The node the link ends at; set anew, a link held by the diagram moves to the new node's links.</summary>
+    public DiagramNode Destination
+    {
+      get { return _destination; }
+      set
+      {
+        if (_destination != null && _destination.IncomingLinks.Remove(this))
+          value?.IncomingLinks.Add(this);
+        _destination = value;
+      }
+    }
 
     public PointCollection ControlPoints { get; } = new PointCollection();
 
