@@ -5,6 +5,13 @@ using ArcGIS.Desktop.Framework.Contracts;
 // element, showing the colour of a symbol, or for a font swatch of the element's text settings.
 namespace ArcGIS.Desktop.Charts
 {
+  /// <summary>The chart elements whose swatch the scatter plot and profile pages show.</summary>
+  internal enum ColorSwatchesType
+  {
+    TrendLine,
+    PointSymbol,
+  }
+
   internal class ColorSwatchesHelper : PropertyChangedBase
   {
     private CIMSymbol _colorSwatchesSymbol;
@@ -21,6 +28,12 @@ namespace ArcGIS.Desktop.Charts
         CIMPointSymbol => ColorSwatchesImageType.Marker,
         _ => ColorSwatchesImageType.None
       };
+    }
+
+    /// <summary>The swatch of a trend line (a line) or of the point symbols (a marker), with its symbol.</summary>
+    public ColorSwatchesHelper(ColorSwatchesType type, CIMSymbol symbol)
+      : this(symbol, type == ColorSwatchesType.TrendLine ? ColorSwatchesImageType.Line : ColorSwatchesImageType.Marker)
+    {
     }
 
     public ColorSwatchesImageType ImageType { get; }

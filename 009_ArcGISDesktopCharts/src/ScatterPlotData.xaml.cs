@@ -144,12 +144,6 @@ namespace ArcGIS.Desktop.Charts
 
      #region Enums
 
-     private enum ColorSwatchesType
-     {
-        TrendLine,
-        PointSymbol,
-     }
-
      public delegate Task TabPropertyChange(string propertyName, object propertyValue, bool canUpdate = true);
 
      #endregion
