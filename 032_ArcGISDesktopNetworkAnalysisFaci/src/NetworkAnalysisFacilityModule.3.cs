@@ -273,7 +273,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                 domainExtent = networkLayer.QueryExtent(false).ToXml();
 
               Singleton.FacilityNetworkAnalystService.ValidateBaseNetwork(Project.Current.GetID(), networkLayer.URI,
-                domainExtent, runAsAsync, preserveEID, respectDA, out hasErrors, out hasEmptyArea);
+                domainExtent, runAsAsync, preserveEID, respectDA, ref hasErrors, ref hasEmptyArea);
 
 
               // This runs only when validation returns without throwing, so a failed validation

@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
               mapView.ViewerID,
               mapView.Map.URI,
               utilityNetworkLayer.URI,
-              ref subnetwork))
+              ref subnetwork, false, false, false))
             {
               // A missing line feature gives null to ShowPopup instead of a dictionary.
               return null;
@@ -154,7 +154,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
               mapView.ViewerID,
               mapView.Map.URI,
               utilityNetworkLayer.URI,
-              ref subnetwork))
+              ref subnetwork, false, false, false))
             {
               // Only a failed lookup reports false; an exception is traced and success stays true.
               return false;

@@ -592,9 +592,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     throw new Exception(e.Message, e);
                 }
 
-                // Table names and layer ids are returned together as a pair in the last tuple
-                // element, not as separate top-level items.
-                return (starts, ends, sourceIds, globalIds, oids, firstUnits, numUnits, (tableNames, layerIds));
+                // Table names and layer ids are the last two of the nine items, as the caller takes them apart.
+                return (starts, ends, sourceIds, globalIds, oids, firstUnits, numUnits, tableNames, layerIds);
             });
         }
 
@@ -607,7 +606,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     // As with the other unit ID operations, COM errors are rethrown with the unit
                     // ID code prefix and all other errors are rewrapped with their original
                     // message, both on the queued task.
-                    Singleton.FacilityNetworkAnalystService.ReserveUnitID(unitInfo, reservationFirstUnit, reservationNumUnits);
+                    var map = MappingInternal.ActiveMapView.Map;
+                    Singleton.FacilityNetworkAnalystService.ReserveUnitID(InternalProjectExtensions.GetID(Project.Current), ((IInternalMap)map).ID,
+                        GetBaseNetworkLayerTypeAndPath(map).Item2, ref unitInfo, reservationFirstUnit, reservationNumUnits);
                 }
                 catch (COMException e)
                 {
@@ -626,7 +627,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             {
                 try
                 {
-                    Singleton.FacilityNetworkAnalystService.ResizeUnitID(unitInfo, resizedNumUnits);
+                    var map = MappingInternal.ActiveMapView.Map;
+                    Singleton.FacilityNetworkAnalystService.ResizeUnitID(InternalProjectExtensions.GetID(Project.Current), ((IInternalMap)map).ID,
+                        GetBaseNetworkLayerTypeAndPath(map).Item2, ref unitInfo, resizedNumUnits);
                 }
                 catch (COMException e)
                 {
