@@ -176,7 +176,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
         }
         catch
         { }
-      }, false, selectableLayerIDs);
+      }, selectableLayerIDs, false);
     }
 
     protected override async void OnKeyDown(System.Windows.Input.KeyEventArgs k)
