@@ -68,6 +68,20 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal(new[] { nameof(Layer.IsVisible), nameof(MapMember.Name) }, changed);
     }
 
+    // The layer's label and pop-up switches are read as the engine reports them.
+    [Fact]
+    public void FeatureLayerReadsItsLabelAndPopupSwitchesFromTheEngine()
+    {
+      var layer = new FeatureLayer();
+      layer.Initialize(new PropertySet((LayerProperty.LabelVisibility, true)), null);
+      Assert.True(layer.IsLabelVisible);
+      Assert.False(layer.ShowPopups);
+      layer.SyncProperty(LayerProperty.ShowPopups, true);
+      layer.SyncProperty(LayerProperty.LabelVisibility, false);
+      Assert.True(layer.ShowPopups);
+      Assert.False(layer.IsLabelVisible);
+    }
+
     // Bringing an existing layer up to date announces each change; creating it announces none.
     [Fact]
     public void OnlyAnUpdateAnnouncesTheChangedProperties()
