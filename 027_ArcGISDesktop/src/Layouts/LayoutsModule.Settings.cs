@@ -50,6 +50,13 @@ namespace ArcGIS.Desktop.Layouts
     internal static void ShowElementDockPane() =>
       ArcGIS.Desktop.Framework.FrameworkApplication.DockPaneManager.Find(Constants.ElementDockPane)?.Activate();
 
+    /// <summary>The select tool's double click on the selection shows the element pane for it; with nothing selected it does nothing.</summary>
+    internal static void DoubleClickElement()
+    {
+      if ((ActiveElementView?.ElementContainerInternal?.SelectedElementNames?.Length ?? 0) > 0)
+        ShowElementDockPane();
+    }
+
     #region ILayoutSettingsInternal
 
     bool ILayoutSettingsInternal.LastToolActive
