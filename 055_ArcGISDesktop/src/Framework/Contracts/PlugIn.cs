@@ -455,6 +455,8 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public void Remove(T item) => ItemCollection.Remove(item);
 
+    public void RemoveAt(int index) => ItemCollection.RemoveAt(index);
+
     /// <summary>Sets the gallery's items to the given ones (as CopyFrom).</summary>
     public void SetItemCollection(IEnumerable<T> items) => CopyFrom(items);
 

@@ -132,7 +132,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			/// source item stays in its own group.
 			/// </summary>
 			internal InsertElementGalleryItem(InsertElementGalleryItem galleryItem)
-				: base(galleryItem.Caption, galleryItem.Icon, galleryItem.Tooltip, galleryItem.Group)
+				: base(galleryItem.Text, galleryItem.Icon, galleryItem.Tooltip, galleryItem.Group)
 			{
 				ToolID = galleryItem.ToolID;
 			}

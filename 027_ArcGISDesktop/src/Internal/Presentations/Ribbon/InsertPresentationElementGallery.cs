@@ -113,7 +113,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
             /// Copy constructor used to place a duplicate in the Recent group while the original
             /// stays in its own group.
             /// </summary>
-            internal InsertElementGalleryItem(InsertElementGalleryItem galleryItem) : base (galleryItem.Caption, galleryItem.Icon, galleryItem.Tooltip, galleryItem.Group)
+            internal InsertElementGalleryItem(InsertElementGalleryItem galleryItem) : base (galleryItem.Text, galleryItem.Icon, galleryItem.Tooltip, galleryItem.Group)
             {
                 ToolID = galleryItem.ToolID;
             }
