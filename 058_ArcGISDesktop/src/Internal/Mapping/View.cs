@@ -342,6 +342,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Sets an edit sketch property; <paramref name="final"/> ends the change.</summary>
     public void SetEditSketchProperty(SketchProperty property, object value, bool final) => _viewer?.SetEditSketchProperty(property, value, final);
 
+    /// <summary>The number of sides of the regular polygons the edit sketch draws; a sketch under way takes it at once.</summary>
+    public void SetRegularPolygonSides(int sides)
+    {
+      BeginEditSketchProperty(SketchProperty.esriSketchPropertyRegularPolySegments);
+      SetEditSketchProperty(SketchProperty.esriSketchPropertyRegularPolySegments, sides, true);
+    }
+
     /// <summary>Modifies the edit sketch (the kind of change by its code).</summary>
     public void ModifyEditSketch(int type) => _viewer?.ModifyEditSketch(type);
 
