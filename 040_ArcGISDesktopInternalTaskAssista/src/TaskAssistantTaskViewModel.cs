@@ -17,7 +17,11 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     public TaskAssistantTreeViewItemViewModel CurrentTask
     {
       get { return _currentTask; }
-      set { SetProperty(ref _currentTask, value, () => CurrentTask); }
+      set
+      {
+        if (SetProperty(ref _currentTask, value, () => CurrentTask))
+          NotifyPropertyChanged(() => TotalSteps);
+      }
     }
 
     private int _currentStepIndex = -1;
@@ -47,6 +51,30 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
           return step.Children.ElementAtOrDefault(SubPanelIndex) ?? step;
         return step;
       }
+    }
+
+    /// <summary>The number of the task's children (its steps and palettes).</summary>
+    public int TotalSteps => CurrentTask?.Children.Count ?? 0;
+
+    private bool _stepsExpanded = true;
+    /// <summary>Whether the task view shows its list of steps.</summary>
+    public bool StepsExpanded
+    {
+      get { return _stepsExpanded; }
+      set { SetProperty(ref _stepsExpanded, value, () => StepsExpanded); }
+    }
+
+    /// <summary>Tells the task view that a palette's steps were changed, so it shows them again.</summary>
+    internal void RefreshPaletteSteps()
+    {
+      NotifyPropertyChanged(nameof(RefreshPaletteSteps));
+    }
+
+    /// <summary>In designer mode a step is not run: the designer is told that the current step or palette step changed.</summary>
+    internal Task RunForDesigner()
+    {
+      NotifyPropertyChanged(() => CurrentStepOrPalette);
+      return Task.CompletedTask;
     }
 
     /// <summary>Makes the task's child at the index current and selects it.</summary>
