@@ -290,17 +290,29 @@ namespace ArcGIS.Desktop.Mapping
 
     #region IVoxelLayerSync Members
 
-    public void OnIsosurfacePropertyChanged(int repositoryID, string mapPath, string layerPath, string[] variableNames, int[] itemIndices, VoxelIsosurfaceProperty[] properties, object[] values) =>
+    public void OnIsosurfacePropertyChanged(int repositoryID, string mapPath, string layerPath, string[] variableNames, int[] itemIndices, VoxelIsosurfaceProperty[] properties, object[] values)
+    {
+      OnVoxelIsosurfacePropertiesChanged(repositoryID, layerPath, variableNames, itemIndices, properties, values);
       OnVoxelLayerChanged(repositoryID, layerPath);
+    }
 
-    public void OnIsosurfaceCreated(int repositoryID, string mapPath, string layerPath, IIsosurfaceInterop isosurfaceInterop) =>
+    public void OnIsosurfaceCreated(int repositoryID, string mapPath, string layerPath, IIsosurfaceInterop isosurfaceInterop)
+    {
+      OnVoxelIsosurfaceCreated(repositoryID, layerPath, isosurfaceInterop, true);
       OnVoxelLayerChanged(repositoryID, layerPath);
+    }
 
-    public void OnIsosurfaceDefinitionUpdated(int repositoryID, string mapPath, string layerPath, int index, IIsosurfaceInterop isosurfaceInterop) =>
+    public void OnIsosurfaceDefinitionUpdated(int repositoryID, string mapPath, string layerPath, int index, IIsosurfaceInterop isosurfaceInterop)
+    {
+      OnVoxelIsosurfaceCreated(repositoryID, layerPath, isosurfaceInterop, false);
       OnVoxelLayerChanged(repositoryID, layerPath);
+    }
 
-    public void OnIsosurfaceRemoved(int repositoryID, string mapPath, string layerPath, string[] variableNames, int[] itemIndices) =>
+    public void OnIsosurfaceRemoved(int repositoryID, string mapPath, string layerPath, string[] variableNames, int[] itemIndices)
+    {
+      OnVoxelIsosurfacesRemoved(repositoryID, layerPath, variableNames, itemIndices);
       OnVoxelLayerChanged(repositoryID, layerPath);
+    }
 
     public void OnVoxelSliceCreated(int repositoryID, string mapPath, string layerPath, int index, IVoxelPlaneInterop sliceInterop) =>
       OnVoxelLayerChanged(repositoryID, layerPath);

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Mapping
   /// A voxel layer of a scene: a volume of cells from a multidimensional data source, drawn with
   /// its isosurfaces, sections and slices.
   /// </summary>
-  public sealed class VoxelLayer : Layer
+  public sealed partial class VoxelLayer : Layer
   {
     private readonly Dictionary<string, IVoxelVariableStatisticsInterop> _variableStatistics = new Dictionary<string, IVoxelVariableStatisticsInterop>();
 

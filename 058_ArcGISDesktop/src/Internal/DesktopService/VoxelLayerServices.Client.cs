@@ -42,7 +42,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         Name,
         Color,
         Value,
-        IsCustomColor
+        IsCustomColor,
+        IsPinned,
+        Sliceable
     }
 
     /// <summary>

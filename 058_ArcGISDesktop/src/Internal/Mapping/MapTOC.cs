@@ -180,7 +180,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     {
       if (_selectedLayers.Count == 0 && _selectedStandaloneTables.Count == 0 && _selectedStandaloneVideos.Count == 0 && _selectedTimelineSwimlanes.Count == 0
           && _selectedTimelineLayers.Count == 0 && _selectedDataSourceCategories.Count == 0 && _selectedMaps.Count == 0
-          && _selectedCategories.Count == 0)
+          && _selectedCategories.Count == 0 && _selectedIsosurfaces.Count == 0)
         return;
       Clear();
       OnSelectionChanged();
@@ -196,6 +196,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       _selectedDataSourceCategories.Clear();
       _selectedMaps.Clear();
       _selectedCategories.Clear();
+      _selectedIsosurfaces.Clear();
     }
 
     private void OnSelectionChanged()

@@ -6,14 +6,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Core.Internal.Pooling;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.Operations;
-using ArcGIS.Desktop.Internal.Models.Threading;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
 
