@@ -17,5 +17,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
     }
 
     public IDatabaseSupportService DatabaseSupportService => ServiceManager.Find<IDatabaseSupportService>();
+
+    public IDataSourceService DataSourceService => ServiceManager.Find<IDataSourceService>();
   }
 }

@@ -1,5 +1,5 @@
 using System;
-using ArcGIS.Desktop.BusinessAnalyst.ServiceContracts;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common
 {

@@ -8,5 +8,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Services.Interfaces
   internal interface IServicesManager
   {
     IDatabaseSupportService DatabaseSupportService { get; }
+
+    IDataSourceService DataSourceService { get; }
   }
 }
