@@ -19,5 +19,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
     public IDatabaseSupportService DatabaseSupportService => ServiceManager.Find<IDatabaseSupportService>();
 
     public IDataSourceService DataSourceService => ServiceManager.Find<IDataSourceService>();
+
+    public IDataCollectionService DataCollectionService => ServiceManager.Find<IDataCollectionService>();
   }
 }

@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Countries
       if (null == _coutries)
       {
         var svc = BAServicesManager.Instance.DataSourceService;
-        _coutries = svc.Countries.Count.MakeList(svc.Countries.GetCountry);
+        _coutries = Tools.EnumerableTools.MakeList(svc.Countries.Count, svc.Countries.GetCountry);
       }
       return _coutries;
     }

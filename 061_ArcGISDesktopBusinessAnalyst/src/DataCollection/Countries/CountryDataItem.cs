@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common;
-using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common.EnumerableFilter;
 using ArcGIS.Desktop.BusinessAnalyst.Services;
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Countries
 {

@@ -10,5 +10,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Services.Interfaces
     IDatabaseSupportService DatabaseSupportService { get; }
 
     IDataSourceService DataSourceService { get; }
+
+    IDataCollectionService DataCollectionService { get; }
   }
 }
