@@ -3,9 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Tools;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common;
-using ArcGIS.Desktop.BusinessAnalyst.DataCollection.ListTools;
-using ArcGIS.Desktop.BusinessAnalyst.DataCollection.SavedLists;
-using ArcGIS.Desktop.BusinessAnalyst.ServiceContracts;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common
 {
