@@ -17,5 +17,9 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
     }
 
     public IDatabaseSupportService DatabaseSupportService => ServiceManager.Find<IDatabaseSupportService>();
+
+    public IDataSourceService DataSourceService => ServiceManager.Find<IDataSourceService>();
+
+    public IDataCollectionService DataCollectionService => ServiceManager.Find<IDataCollectionService>();
   }
 }

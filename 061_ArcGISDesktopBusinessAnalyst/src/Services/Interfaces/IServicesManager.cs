@@ -8,5 +8,9 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Services.Interfaces
   internal interface IServicesManager
   {
     IDatabaseSupportService DatabaseSupportService { get; }
+
+    IDataSourceService DataSourceService { get; }
+
+    IDataCollectionService DataCollectionService { get; }
   }
 }
