@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using GeoprocessingModule;
 
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels

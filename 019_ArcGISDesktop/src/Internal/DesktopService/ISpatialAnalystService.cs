@@ -17,5 +17,59 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
     /// <summary>Adds the service that a finished job made (its properties in the set) to the active map.</summary>
     void AddJobResultServiceToMap([In] INativePropertySet props);
+
+    /// <summary>A new, empty property set to hand the service's calls their arguments in.</summary>
+    INativePropertySet CreateNativePropertySet();
+
+    /// <summary>Whether the raster analysis server offers the named task ("GenerateRaster", "LocateRegions").</summary>
+    bool CheckTaskAvailability([In, MarshalAs(UnmanagedType.BStr)] string taskName);
+
+    /// <summary>Whether the dataset at the path (in the workspace given, or a full path) exists.</summary>
+    bool DatasetExists([In, MarshalAs(UnmanagedType.BStr)] string workspace, [In, MarshalAs(UnmanagedType.BStr)] string datasetPath);
+
+    /// <summary>Deletes the datasets that the set names (with its "DeleteDataMethod").</summary>
+    void DeleteDatasets([In] INativePropertySet props);
+
+    /// <summary>Whether the data connection (its XML) still opens a dataset.</summary>
+    bool IsValidDataConnection([In, MarshalAs(UnmanagedType.BStr)] string xmlDataConnection);
+
+    /// <summary>Whether the two rasters' processing extent (their overlap) is empty.</summary>
+    bool ProcessingExtentIsEmpty([In, MarshalAs(UnmanagedType.BStr)] string xmlDataConnection1, [In, MarshalAs(UnmanagedType.BStr)] string xmlDataConnection2);
+
+    /// <summary>The names and field types of a raster's attribute table.</summary>
+    void GetRasterFields([In, MarshalAs(UnmanagedType.BStr)] string xmlDataConnection, bool hasJoin, bool includeAll, out string[] fields, out int[] fieldTypes);
+
+    /// <summary>The values of a raster attribute table's field.</summary>
+    int[] GetRasterFieldValues([In, MarshalAs(UnmanagedType.BStr)] string xmlDataConnection, bool hasJoin, [In, MarshalAs(UnmanagedType.BStr)] string fieldName);
+
+    /// <summary>The spatial reference (its XML) of a coordinate system given as text.</summary>
+    string GetSpatialReferenceFromText([In, MarshalAs(UnmanagedType.BStr)] string coordinateSystemText);
+
+    /// <summary>The unique-value raster colorizer (its XML) of a transform.</summary>
+    string GetUniqueRasterColorizer([In] INativePropertySet props);
+
+    /// <summary>The unique-value raster colorizer (its XML) of an evaluate layer.</summary>
+    string GetUniqueRasterColorizerForEvaluate([In] INativePropertySet props);
+
+    /// <summary>Masks the suitability data; the result holds "OutputConnectXML".</summary>
+    INativePropertySet ApplyMaskToSuitabilityData([In] INativePropertySet props);
+
+    /// <summary>Creates the final suitability map and returns its data (XML).</summary>
+    string CreateSuitabilityMap([In] INativePropertySet props);
+
+    /// <summary>Computes the suitability map; the result holds its statistics and "SuitabilityConnectXML".</summary>
+    INativePropertySet GetSuitabilityMap([In] INativePropertySet props);
+
+    /// <summary>Runs a query on the suitability map; the result holds the query layer's data.</summary>
+    INativePropertySet GetSuitabilityQuery([In] INativePropertySet props);
+
+    /// <summary>The defaults of the locate regions task for its input (XML).</summary>
+    INativePropertySet GetLocateRegionsDefaults([In, MarshalAs(UnmanagedType.BStr)] string inputXml);
+
+    /// <summary>A chart's series data and metadata ("ChartSeriesData", "ChartSeriesMetaData").</summary>
+    INativePropertySet GetChartData([In] INativePropertySet props);
+
+    /// <summary>Saves a comparison's results; the result holds the saved connections.</summary>
+    INativePropertySet SaveComparisonResults([In] INativePropertySet props);
   }
 }
