@@ -51,6 +51,16 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         public static NetworkAttributeUnitsDescriptor Find(esriNetworkAttributeUnits units) =>
             NetworkAttributeUnitsDescriptors.FirstOrDefault(d => d.EnumValue == units);
 
+        public static NetworkAttributeUnitsDescriptor Find(ArcGIS.Core.Internal.CIM.esriNetworkAttributeUnits2 units) => Find((esriNetworkAttributeUnits)units);
+
+        /// <summary>The descriptors of the speed units.</summary>
+        public static IEnumerable<NetworkAttributeUnitsDescriptor> SpeedNetworkAttributeUnitsDescriptors =>
+            NetworkAttributeUnitsDescriptors.Where(d => d.DomainEnumValue == UnitsDomain.Speed);
+
+        /// <summary>The descriptors of the time units.</summary>
+        public static IEnumerable<NetworkAttributeUnitsDescriptor> TimeNetworkAttributeUnitsDescriptors =>
+            NetworkAttributeUnitsDescriptors.Where(d => d.DomainEnumValue == UnitsDomain.Time);
+
         /// <summary>The descriptors of the given units, in the order given; unknown values are skipped.</summary>
         public static IEnumerable<NetworkAttributeUnitsDescriptor> CustomNetworkAttributeUnitsDescriptorsFactory(IEnumerable<esriNetworkAttributeUnits> units) =>
             units?.Select(Find).Where(d => d != null);

@@ -9,6 +9,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     /// <summary>The install's Resources folder (ArcToolBox and the system files under it).</summary>
     public static string ProSystemResourcesPath => Path.Combine(FrameworkApplication.InstallPath, "Resources");
 
+    /// <summary>The install folder of the host.</summary>
+    public static string ElraVoInstallFolder => FrameworkApplication.InstallPath;
+
     /// <summary>The Network Analyst folder under the install's Resources folder.</summary>
     public static string NAXSystemResourcesPath => Path.Combine(ProSystemResourcesPath, "NetworkAnalyst");
 

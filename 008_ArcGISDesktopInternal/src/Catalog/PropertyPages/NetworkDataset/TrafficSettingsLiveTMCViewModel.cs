@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
+using PropertyChanged;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -166,7 +167,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                         }
 
                         // This runs only once, after the field name and feed type have settled.
-                        _ = SetParentSubPageModified();
+                        SetParentSubPageModified();
                     }
                 }
             }
@@ -184,7 +185,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                     if (GrandParentPage.IsInitialized && trafficDataModel != null)
                     {
                         trafficDataModel.DynamicTrafficTMCFieldName = value;
-                        _ = SetParentSubPageModified();
+                        SetParentSubPageModified();
                     }
                 }
             }
@@ -413,7 +414,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                     case nameof(TrafficFeedPropsViewModelBase.FeedPropsValueDescription):
                     case nameof(TrafficFeedPropsViewModelBase.StatusMessage):
                     case nameof(TrafficFeedPropsViewModelBase.StatusMessageType):
-                        _ = SetParentSubPageModified();
+                        SetParentSubPageModified();
                         break;
 
                     default:
@@ -833,7 +834,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             ActiveFeedProps = newFeedProps;
             mgrTMCLiveTrafficFeeds.ActiveFeedUpdateType = feedUpdateType;
 
-            _ = SetParentSubPageModified();
+            SetParentSubPageModified();
 
             IsUpdatingFeedType = false;
             return true;
