@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>
     /// Create item
     /// </summary>
-    public static async Task<string> CreatePortalItemInFolderAsync(ArcGISPortal portal, string portalUsername, string folderID, string trafficServiceUrl, string username, SecureString password)
+    public static async Task<string> CreatePortalItemInFolderAsync(this ArcGISPortal portal, string portalUsername, string folderID, string trafficServiceUrl, string username, SecureString password)
     {
       HttpContent content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
       {
@@ -59,7 +59,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>
     /// Share portal item with organization.
     /// </summary>
-    public static async Task SharePortalItemWithOrgAsync(ArcGISPortal portal, string itemID, string portalUserName)
+    public static async Task SharePortalItemWithOrgAsync(this ArcGISPortal portal, string itemID, string portalUserName)
     {
       HttpContent content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
       {
@@ -86,7 +86,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>
     /// Disable item updates.
     /// </summary>
-    public static async Task ProtectPortalItemAsync(ArcGISPortal portal, string itemID, string portalUserName)
+    public static async Task ProtectPortalItemAsync(this ArcGISPortal portal, string itemID, string portalUserName)
     {
       HttpContent content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
         {
@@ -110,7 +110,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>
     /// Query the URL of a portal item.
     /// </summary>
-    public static async Task<string> GetPortalItemInfoAsync(ArcGISPortal portal, string itemID)
+    public static async Task<string> GetPortalItemInfoAsync(this ArcGISPortal portal, string itemID)
     {
       HttpContent content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
         {
@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>
     /// Update portal with new traffic service data.
     /// </summary>
-    public static async Task UpdatePortalItemAsync(ArcGISPortal portal, string portalUserName, string trafficServiceUrl,
+    public static async Task UpdatePortalItemAsync(this ArcGISPortal portal, string portalUserName, string trafficServiceUrl,
       string itemID, string userName, SecureString password)
     {
       HttpContent content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
@@ -192,7 +192,7 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>
     /// Create folder in the portal.
     /// </summary>
-    public static async Task<string> CreatePortalFolderAsync(ArcGISPortal portal, string portalUserName, string folderName)
+    public static async Task<string> CreatePortalFolderAsync(this ArcGISPortal portal, string portalUserName, string folderName)
     {
       HttpContent content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
         {

@@ -53,6 +53,23 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
         public static NetworkAttributeUnitsDescriptor Find(ArcGIS.Core.Internal.CIM.esriNetworkAttributeUnits2 units) => Find((esriNetworkAttributeUnits)units);
 
+        /// <summary>
+        /// True when the units belong to the system of measurement (metric or imperial) of the
+        /// current region; units of time, and units of neither system, always do.
+        /// </summary>
+        public static bool IsUnitsMemberOfPreferredSubDomainOfUnitsDomain(ArcGIS.Core.Internal.CIM.esriNetworkAttributeUnits2 units)
+        {
+            bool? isMetric = (esriNetworkAttributeUnits)units switch
+            {
+                esriNetworkAttributeUnits.esriNAUMillimeters or esriNetworkAttributeUnits.esriNAUCentimeters or esriNetworkAttributeUnits.esriNAUDecimeters
+                    or esriNetworkAttributeUnits.esriNAUMeters or esriNetworkAttributeUnits.esriNAUKilometers or esriNetworkAttributeUnits.esriNAUKilometersPerHour => true,
+                esriNetworkAttributeUnits.esriNAUInches or esriNetworkAttributeUnits.esriNAUFeet or esriNetworkAttributeUnits.esriNAUYards
+                    or esriNetworkAttributeUnits.esriNAUMiles or esriNetworkAttributeUnits.esriNAUMilesPerHour => false,
+                _ => null,
+            };
+            return isMetric is null || isMetric == System.Globalization.RegionInfo.CurrentRegion.IsMetric;
+        }
+
         /// <summary>The descriptors of the speed units.</summary>
         public static IEnumerable<NetworkAttributeUnitsDescriptor> SpeedNetworkAttributeUnitsDescriptors =>
             NetworkAttributeUnitsDescriptors.Where(d => d.DomainEnumValue == UnitsDomain.Speed);

@@ -488,7 +488,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			var d2 = d1.Add(ts1);
 			FirstTimeSliceStartTimeForCalendar = d2;
 
-			esriNetworkAttributeUnits2 defaultSpeedUnits = theTrafficDataInstance?.JoinTableBaseSpeedUnits ?? esriNetworkAttributeUnits2.esriMetersPerSecond;
+			esriNetworkAttributeUnits2 defaultSpeedUnits = theTrafficDataInstance?.JoinTableBaseSpeedUnits ?? esriNetworkAttributeUnits2.esriNAUKilometersPerHour;
 			FreeflowSpeedUnitsDescriptor = NetworkAttributeUnitsEnumManager.Find(defaultSpeedUnits);
 			esriNetworkAttributeUnits2 defaultTimeUnits = theTrafficDataInstance?.JoinTableBaseTravelTimeUnits ?? esriNetworkAttributeUnits2.esriMinutes;
 			FreeflowTimeUnitsDescriptor = NetworkAttributeUnitsEnumManager.Find(defaultTimeUnits);
@@ -532,7 +532,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			// and so on. This relies on the array having just been padded or trimmed to seven.
 			var displayOrderFieldAssignments = theTotalDaysOfWeekAsOrderedEnumNamesArray.Zip(profileIDFieldNamesSchemaReference, (DayOfWeek dow, string fn) => new TrafficStreetsProfileIDFieldAssignmentViewModel(dow, fn, this)).ToArray();
 			// Then we need to shift the array positions by 'numOfRotations'
-			displayOrderFieldAssignments.Rotate(numOfRotations);
+			ArrayUtility.Rotate(displayOrderFieldAssignments, numOfRotations);
 
 			ProfileIDFieldAssignments.Clear();
 			ProfileIDFieldAssignments.AddRange(displayOrderFieldAssignments);
@@ -679,7 +679,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 				}
 			}
 
-			var displayText = string.Join(StringUtility.DefaultListDelimiter(useReadableDelimiter: true, useTrailingSpaceForReadableDelimiter: true), [.. collectMissingHistoricalTrafficComponents]);
+			var displayText = string.Join(StringUtility.DefaultListDelimiter(forceSpaceAtEnd: true), [.. collectMissingHistoricalTrafficComponents]);
 			return displayText;
 		}
 

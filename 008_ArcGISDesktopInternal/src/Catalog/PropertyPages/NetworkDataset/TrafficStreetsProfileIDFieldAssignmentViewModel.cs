@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// <summary>
 	/// The assignment of the streets join table's profile ID field of one day of the week.
 	/// </summary>
-	public class TrafficStreetsProfileIDFieldAssignmentViewModel : ArcGIS.Desktop.Framework.Contracts.ViewModelBase
+	public partial class TrafficStreetsProfileIDFieldAssignmentViewModel : ArcGIS.Desktop.Framework.Contracts.ViewModelBase
 	{
 		/// <summary>
 		/// The schema flag of the day's profile ID field (Sunday to Saturday are bits 8 to 14).
