@@ -400,7 +400,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         {
                             if (param is S57Collection) //We already have our collection in the selection.
                             {
-                                await AddSelectedToCollectionAsync(param);
+                                SelectedCollectionIndex = Collections.IndexOf((S57Collection)param);
+                                await QueuedTask.Run(() => AddToSelectedCollectionAsync(false));
                                 AddRelationshipCompleted = true;
                             }
                         }
@@ -610,8 +611,9 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                     {
                                         try
                                         {
-                                            bool bAdded =
-                                                await AddSelectedToCollectionAsync(newCollection, true, addCollectionOp);
+                                            SelectedCollectionIndex = Collections.IndexOf(newCollection);
+                                            await AddToSelectedCollectionAsync(true);
+                                            bool bAdded = true;
                                             bCollectionMembersAdded = bAdded;
                                         }
                                         catch (Exception ex)
