@@ -60,5 +60,15 @@ namespace ArcGIS.Desktop.Drone2Map.Map
                 return stream.ToArray();
             }
         }
+
+        /// <summary>
+        /// Runs on the worker thread. The properties that the raster indices gallery sets on a new
+        /// index layer, in a property set of the engine. No file names a colorize key, so the set
+        /// holds none and the engine colors the index layer by its defaults.
+        /// </summary>
+        internal ArcGIS.Desktop.Internal.DesktopService.INativePropertySet GetColorizeRasterIndexProperties()
+        {
+            return ArcGIS.Desktop.DataSourcesRaster.DataSourcesRasterModule.RasterTypeService.CreateNativePropertySet();
+        }
     }
 }

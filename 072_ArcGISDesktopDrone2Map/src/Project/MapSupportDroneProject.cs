@@ -154,6 +154,33 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         }
 
         /// <summary>
+        /// The group layer of the view's map that holds the project's imagery products; null when
+        /// the project has no such map or group.
+        /// </summary>
+        public Task<ArcGIS.Desktop.Mapping.Layer> GetImageryProductsGroupLayerAsync(ProjectView view)
+        {
+            var groupLayerUri = view == ProjectView.View3D ? SceneViewLayersInfo?.ImageryProductsGroupLayerUri : MapViewLayersInfo?.ImageryProductsGroupLayerUri;
+            var map = GetProjectMap(view);
+            return Task.FromResult(map == null || string.IsNullOrWhiteSpace(groupLayerUri) ? null : map.FindLayer(groupLayerUri));
+        }
+
+        /// <summary>
+        /// Runs on the worker thread. The project output that the layer of the view's map shows:
+        /// the output whose path is the layer's URI (a layer product) or the data source of the layer;
+        /// null when the layer shows none of them.
+        /// </summary>
+        public Task<IProjectOutput> GetOutputForLayerAsync(ProjectView view, ArcGIS.Desktop.Mapping.Layer layer)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+            {
+                if (layer == null)
+                    return null;
+                return ProjectOutputs.FirstOrDefault(x => x != null && (string.Equals(x.OutputPath, layer.URI, StringComparison.OrdinalIgnoreCase)
+                    || GetLayersForOutput(view, x).Any(l => string.Equals(l.URI, layer.URI, StringComparison.OrdinalIgnoreCase))));
+            });
+        }
+
+        /// <summary>
         /// Runs on the worker thread. Removes from the project's maps the layers of the output whose
         /// data source no longer connects, so the output's layer is made again when it is asked for.
         /// </summary>

@@ -235,6 +235,18 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.ClippedDtm: return new ClippedOMDtmOutput();
                 case ProjectProductTypeEnum.OrthorectificationDsm: return new OrthorectificationDsmOutput();
                 case ProjectProductTypeEnum.Ndvi: return new NdviOutput();
+                case ProjectProductTypeEnum.NDVIIndexLayer: return new SpectralIndexOutput(projectType, ProjectProductTypeEnum.ClippedNDVIIndexLayer, Properties.OutputProductNames.Ndvi);
+                case ProjectProductTypeEnum.GreenNDVIIndexLayer: return new SpectralIndexOutput(projectType, ProjectProductTypeEnum.ClippedGreenNDVIIndexLayer, Properties.OutputProductNames.GreenNdvi);
+                case ProjectProductTypeEnum.RedEdgeNDVIIndexLayer: return new SpectralIndexOutput(projectType, ProjectProductTypeEnum.ClippedRedEdgeNDVIIndexLayer, Properties.OutputProductNames.RedEdgeNdvi);
+                case ProjectProductTypeEnum.SAVIIndexLayer: return new SpectralIndexOutput(projectType, ProjectProductTypeEnum.ClippedSAVIIndexLayer, Properties.OutputProductNames.SAVI);
+                case ProjectProductTypeEnum.TSAVIIndexLayer: return new SpectralIndexOutput(projectType, ProjectProductTypeEnum.ClippedTSAVIIndexLayer, Properties.OutputProductNames.TSAVI);
+                case ProjectProductTypeEnum.MSAVIIndexLayer: return new SpectralIndexOutput(projectType, ProjectProductTypeEnum.ClippedMSAVIIndexLayer, Properties.OutputProductNames.Msavi);
+                case ProjectProductTypeEnum.ClippedNDVIIndexLayer: return new ClippedSpectralIndexOutput(projectType, ProductConstants.c_ClippedNdviIndexLayer);
+                case ProjectProductTypeEnum.ClippedGreenNDVIIndexLayer: return new ClippedSpectralIndexOutput(projectType, ProductConstants.c_ClippedGreenNdviIndexLayer);
+                case ProjectProductTypeEnum.ClippedRedEdgeNDVIIndexLayer: return new ClippedSpectralIndexOutput(projectType, ProductConstants.c_ClippedRedEdgeNdviIndexLayer);
+                case ProjectProductTypeEnum.ClippedSAVIIndexLayer: return new ClippedSpectralIndexOutput(projectType, ProductConstants.c_ClippedSaviIndexLayer);
+                case ProjectProductTypeEnum.ClippedTSAVIIndexLayer: return new ClippedSpectralIndexOutput(projectType, ProductConstants.c_ClippedTSaviIndexLayer);
+                case ProjectProductTypeEnum.ClippedMSAVIIndexLayer: return new ClippedSpectralIndexOutput(projectType, ProductConstants.c_ClippedMSaviIndexLayer);
                 case ProjectProductTypeEnum.DsmShadedRelief: return new OMDsmShadedReliefOutput();
                 case ProjectProductTypeEnum.ClippedDsmShadedRelief: return new ClippedDsmShadedReliefOutput();
                 case ProjectProductTypeEnum.UserAddedOrthomosaic: return new UserAddedOrthomosaicOutput();

@@ -286,7 +286,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                     // A clipped source gets the clipped index product type and any other source
                     // gets the unclipped one. An unrecognised indexId leaves the output null, so
                     // nothing is recorded or saved.
-                    if (sourceOutput is ClippedOutput)
+                    if (sourceOutput is IClippedOutput)
                     {
                         alVirtualRasterLayerOutput_ColorizedImage = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.ClippedNDVIIndexLayer) as VirtualRasterLayerOutput;
                     }
@@ -296,7 +296,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                     }
                     break;
                 case "esri_rasterIndex_SAVI":
-                    if (sourceOutput is ClippedOutput)
+                    if (sourceOutput is IClippedOutput)
                     {
                         alVirtualRasterLayerOutput_ColorizedImage = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.ClippedSAVIIndexLayer) as VirtualRasterLayerOutput;
                     }
@@ -306,7 +306,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                     }
                     break;
                 case "esri_rasterIndex_TSAVI":
-                    if (sourceOutput is ClippedOutput)
+                    if (sourceOutput is IClippedOutput)
                     {
                         alVirtualRasterLayerOutput_ColorizedImage = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.ClippedTSAVIIndexLayer) as VirtualRasterLayerOutput;
                     }
@@ -316,7 +316,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                     }
                     break;
                 case "esri_rasterIndex_MSAVI":
-                    if (sourceOutput is ClippedOutput)
+                    if (sourceOutput is IClippedOutput)
                     {
                         alVirtualRasterLayerOutput_ColorizedImage = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.ClippedMSAVIIndexLayer) as VirtualRasterLayerOutput;
                     }
@@ -326,7 +326,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                     }
                     break;
                 case "esri_rasterIndex_GNDVI":
-                    if (sourceOutput is ClippedOutput)
+                    if (sourceOutput is IClippedOutput)
                     {
                         alVirtualRasterLayerOutput_ColorizedImage = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.ClippedGreenNDVIIndexLayer) as VirtualRasterLayerOutput;
                     }
@@ -336,7 +336,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                     }
                     break;
                 case "esri_rasterIndex_NDVIre":
-                    if (sourceOutput is ClippedOutput)
+                    if (sourceOutput is IClippedOutput)
                     {
                         alVirtualRasterLayerOutput_ColorizedImage = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.ClippedRedEdgeNDVIIndexLayer) as VirtualRasterLayerOutput;
                     }
@@ -370,7 +370,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                 // computed layer.
                 alVirtualRasterLayerOutput_ColorizedImage.SourceProductPath = computedLayerUri;
 
-                var result = await Drone2MapModule.Instance.D2MService.CurrentD2MProject.AddOutputAsync(alVirtualRasterLayerOutput_ColorizedImage, addToMap: true, treatAddedAsIntermediate: true);
+                var result = await Drone2MapModule.Instance.D2MService.CurrentD2MProject.AddOutputAsync(alVirtualRasterLayerOutput_ColorizedImage);
 
                 if (result.IsSuccess)
                 {
@@ -385,7 +385,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                         if (clippedProduct != null)
                         {
                             clippedProduct.SourceProductPath = alVirtualRasterLayerOutput_ColorizedImage.OutputPath;
-                            await Drone2MapModule.Instance.D2MService.CurrentD2MProject.AddOutputAsync(clippedProduct, addToMap: true, treatAddedAsIntermediate: true);
+                            await Drone2MapModule.Instance.D2MService.CurrentD2MProject.AddOutputAsync(clippedProduct);
                         }
                     }
 
