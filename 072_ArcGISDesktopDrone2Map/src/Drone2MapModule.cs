@@ -296,6 +296,11 @@ namespace ArcGIS.Desktop.Drone2Map
     internal static void RunOnUIThread(Action action) => MappingUtilities.RunOnUIThread(action);
 
     /// <summary>
+    /// Runs the function on the UI thread and gives its result.
+    /// </summary>
+    internal static T RunOnUIThread<T>(Func<T> function) => MappingUtilities.RunOnUIThread(function);
+
+    /// <summary>
     /// Starts the function on the UI thread; the task ends when the function's task does.
     /// </summary>
     internal static Task RunOnUIThread(Func<Task> function) => MappingUtilities.RunOnUIThread(function);

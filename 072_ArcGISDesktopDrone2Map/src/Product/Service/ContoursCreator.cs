@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
                     }
                     catch (Exception ex)
                     {
-                        Drone2MapLogger.Error(ex, nameof(ContoursCreator), nameof(CancelCreateContours), ApplicationLoggerType.Main);
+                        Drone2MapLogger.Error(ex, nameof(ContoursCreator), nameof(CancelCreateContours), ServiceContracts.ApplicationLoggerType.Main);
                     }
                 }
                 _createContoursCancellationTokenSource?.Cancel();
@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
             }
             catch (Exception ex)
             {
-                Drone2MapLogger.Error(ex, nameof(ContoursCreator), nameof(CreateContoursAsync), ApplicationLoggerType.Main);
+                Drone2MapLogger.Error(ex, nameof(ContoursCreator), nameof(CreateContoursAsync), ServiceContracts.ApplicationLoggerType.Main);
             }
             finally
             {

@@ -192,7 +192,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
 			{
 				vm = new CreateShadedReliefViewModel();
 				vm.Initialize(project, shadedReliefSource);
-				_createShadedReliefWindow = (Window)DialogManager.Show(vm);
+				_createShadedReliefWindow = (Window)DialogManager.Show(vm, null);
 				vm.CloseAction = () => { _createShadedReliefWindow?.Close(); };
 				_createShadedReliefWindow.Closing += CreateShadedReliefWindowClosing;
 				return;
