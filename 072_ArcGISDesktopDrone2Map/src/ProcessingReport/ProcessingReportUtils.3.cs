@@ -261,7 +261,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
         {
             var resType = project.GetOutputProductSetting<ResolutionType>(ProjectProductTypeEnum.Orthomosaic, "resolutionType");
             double orthoRes = 1;
-            if (resType == ResolutionType.auto)
+            if (resType == ResolutionType.AutoResolution)
             {
                 orthoRes = project.GetOutputProductSetting<double>(ProjectProductTypeEnum.Orthomosaic, "autoResolution");
             }
@@ -273,7 +273,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             // A caller-supplied gsd skips the lookup, and the lookup casts project to
             // OMDroneProject.
             var processingGSD = gsd.HasValue ? gsd.Value : OMTaskUtils.Instance.GetProcessingGsdForProjectOutput((OMDroneProject)project, ProjectProductTypeEnum.Orthomosaic, 1.0);
-            if (resType == ResolutionType.auto)
+            if (resType == ResolutionType.AutoResolution)
             {
                 // In auto mode orthoRes is a multiplier of the processing GSD, so it is shown as
                 // "N x GSD". In user mode it is a size in cm per pixel, and its converted value is
@@ -503,7 +503,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
         {
 
             int numImages = project.ControlPointCollection.Points.Where(x => x.ControlType.Type == type && x.ImageLinks > 0).Count();
-            string tmpStr = type == ControlType.GCP ? Properties.ProcessingReportStrings.GCPs : Properties.ProcessingReportStrings.CPs;
+            string tmpStr = type == ControlType.Gcp ? Properties.ProcessingReportStrings.GCPs : Properties.ProcessingReportStrings.CPs;
             return $"{numImages.ToString("N0")} {tmpStr}, {Properties.ProcessingReportStrings.XYZ} {Properties.ProcessingReportStrings.RMSE} {units}: {rmseX.ToString("N3")}, {rmseY.ToString("N3")}, {rmseZ.ToString("N3")}";
 
         }
@@ -515,7 +515,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             // The tolerance is expressed in multiples of the GSD: 3 GSD for ground control points
             // and 5 GSD for check points. For example, a GSD of 0.02 gives 0.06 or 0.10. Each axis
             // is tested on its own, and any single axis over the tolerance produces the warning.
-            var threshold = ((type == ControlType.GCP ? 3 : 5) * gsd);
+            var threshold = ((type == ControlType.Gcp ? 3 : 5) * gsd);
             if ((dX > threshold) || (dY > threshold) || (dZ > threshold))
             {
                 return GenericWarningImage;

@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
         /// Returns the root-mean-square X, Y and Z offsets for one control type. Any failure is
         /// logged and yields (0, 0, 0).
         /// </summary>
-        private (double, double, double) GetControlPointResiduals(IDroneProject project, ControlType controlType)
+        private (double ResidualX, double ResidualY, double ResidualZ) GetControlPointResiduals(IDroneProject project, ControlType controlType)
         {
             if (project == null)
             {
@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 
                 // The native diff call and the filter below both use this code: 2 selects ground
                 // control points, and every other control type maps to 3.
-                int type = controlType == ControlType.GCP ? 2 : 3;
+                int type = controlType == ControlType.Gcp ? 2 : 3;
 
                 // Both the solution points table and the tie point table must exist before
                 // differences can be read. Without them the sums stay zero and the result is 0 for
