@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Project.Templates;
+using ArcGIS.Desktop.Drone2Map.Services;
 using ArcGIS.Desktop.Drone2Map.Util;
 using Xunit;
 using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
@@ -207,6 +208,32 @@ namespace Tests.Drone2Map
             dsm.SourceProductPath = inPlace;
             Assert.True(await dsm.CopyToAsync(project, CreateProjectOutputFlags.CreateInPlace));
             Assert.Equal(inPlace, dsm.OutputPath);
+        }
+
+        // A spectral index layer that the indices gallery records is made in place: its path is
+        // the index layer's URI and it keeps the product it was computed from; its clipped
+        // counterpart is the clipped index layer of its kind.
+        [Fact]
+        public async Task IndexLayerIsRecordedInPlaceAndClipsToItsKind()
+        {
+            var project = await NewProjectAsync(_folder, "Site I");
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var ortho = workspace.CreateOutput(ProjectProductTypeEnum.Orthomosaic);
+            ortho.SourceProductPath = WriteTiff("ortho.tif", 4);
+            Assert.True(await ortho.CopyToAsync(project, CreateProjectOutputFlags.Overwrite));
+
+            var index = Assert.IsType<SpectralIndexOutput>(workspace.CreateOutput(ProjectProductTypeEnum.SAVIIndexLayer));
+            index.SetLayerSource(ortho);
+            index.SourceProductPath = "CIMPATH=map/savi_ortho.json";
+            Assert.True(await index.CopyToAsync(project, CreateProjectOutputFlags.Overwrite));
+            Assert.Equal("CIMPATH=map/savi_ortho.json", index.OutputPath);
+            Assert.True(await index.OutputExistsAsync());
+            Assert.Equal(ortho.OutputPath, index.LayerSourcePath);
+
+            var clipped = ClipAreaService.Instance.GetCorrespondingClippedProduct(project, index);
+            Assert.IsType<ClippedSpectralIndexOutput>(clipped);
+            Assert.Equal(ProjectProductTypeEnum.ClippedSAVIIndexLayer, clipped.Type);
+            Assert.Null(ClipAreaService.Instance.GetCorrespondingClippedProduct(project, null));
         }
 
         // The surface contours are backed up beside the surface model's results and their
