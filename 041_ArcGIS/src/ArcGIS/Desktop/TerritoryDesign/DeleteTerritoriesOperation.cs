@@ -136,8 +136,9 @@ namespace ArcGIS.Desktop.TerritoryDesign
                 if ((parentInfo?.Count > 0) || (tpInfo?.Count > 0))
                 {
                     _activeSolution.RestoreLevelSolution(_baseLevelID, _levelID,
-                            spFieldParams: parentInfo, spMask: SPParams.TerrID | SPParams.ParID | SPParams.FeatErrors, filterWhere: null, processingStep: 0,
-                            tpFieldParams: tpInfo, tpMask: TPParams.ParID | TPParams.PrefLastName | TPParams.FeatErrors | TPParams.ErrorMsg, filterTPWhere: null);
+                            baseTerrProps: parentInfo, basePropsToSet: (int)(SPParams.TerrID | SPParams.ParID | SPParams.FeatErrors),
+                            terrPropsToUpdate: null, terrPropsToUpdateToUse: 0,
+                            terrPropsToCreate: tpInfo, terrPropsToCreateToUse: (int)(TPParams.ParID | TPParams.PrefLastName | TPParams.FeatErrors | TPParams.ErrorMsg), terrIDsToDelete: null);
                     _activeSolution.UpdateLayer();
                     var baseLevelIndex = _activeSolution.Levels.FindIndex(id => id.Equals(_baseLevelID));
                     if (baseLevelIndex >= 0)

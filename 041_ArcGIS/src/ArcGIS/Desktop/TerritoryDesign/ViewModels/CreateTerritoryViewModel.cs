@@ -6,9 +6,9 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.TerritoryDesign.Events;
-using ArcGIS.Desktop.TerritoryDesign.Helpers;
+using static ArcGIS.Desktop.TerritoryDesign.Helpers;
 using ArcGIS.Desktop.TerritoryDesign.LocalResources;
-using ArcGIS.Desktop.TerritoryDesign.ServiceContracts;
+using ServiceContracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -188,7 +188,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
                                 // Blocks inside the queued task so the progress dialog stays up
                                 // until the map layers are refreshed; the layer index is one above
                                 // the level index.
-                                _currentSolution.UpdateMapLayersAsync(activeLevel+1).Wait();
+                                _currentSolution.UpdateMapLayersAsync(activeLevel+1, true).Wait();
                             }
                         });
                     });

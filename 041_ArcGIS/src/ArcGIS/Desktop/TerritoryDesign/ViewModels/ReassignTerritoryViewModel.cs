@@ -6,9 +6,9 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.TerritoryDesign.Events;
-using ArcGIS.Desktop.TerritoryDesign.Helpers;
+using static ArcGIS.Desktop.TerritoryDesign.Helpers;
 using ArcGIS.Desktop.TerritoryDesign.LocalResources;
-using ArcGIS.Desktop.TerritoryDesign.ServiceContracts;
+using ServiceContracts;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -233,7 +233,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
                                     ETDTerritoryLayerType.esriTDTerritoryLevelPrimary,
                                     _selectedTerritory.ID);
                                 // Actually wait
-                                _currentSolution.UpdateMapLayersAsync(activeLevel+1).Wait();
+                                _currentSolution.UpdateMapLayersAsync(activeLevel+1, true).Wait();
                             }
                         });
                     });
