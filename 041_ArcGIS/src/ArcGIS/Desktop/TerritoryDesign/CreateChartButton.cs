@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
-using ServiceContracts = ArcGIS.Desktop.TerritoryDesign.ServiceContracts;
 
 namespace ArcGIS.Desktop.TerritoryDesign
 {

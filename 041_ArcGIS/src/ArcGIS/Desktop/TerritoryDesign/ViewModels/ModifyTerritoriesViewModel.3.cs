@@ -8,7 +8,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.TerritoryDesign.Controls;
 using ArcGIS.Desktop.TerritoryDesign.LocalResources;
-using ArcGIS.Desktop.TerritoryDesign.ServiceContracts;
+using ServiceContracts;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

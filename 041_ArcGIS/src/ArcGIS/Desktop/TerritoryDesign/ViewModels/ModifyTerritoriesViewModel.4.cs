@@ -20,7 +20,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.TerritoryDesign.Controls;
 using ArcGIS.Desktop.TerritoryDesign.Events;
 using ArcGIS.Desktop.TerritoryDesign.LocalResources;
-using ArcGIS.Desktop.TerritoryDesign.ServiceContracts;
+using ServiceContracts;
 using seldaRex;
 
 namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
