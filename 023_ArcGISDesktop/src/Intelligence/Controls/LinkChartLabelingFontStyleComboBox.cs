@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
 
             // Entities with no labeling info count as an empty style name, so a mix of labeled and
             // unlabeled entities yields two distinct values and the box shows no style.
-            var mnStyles = linkChartNodeSets.Select(x => x.LabelingInfo?.LabelFontStyleName ?? string.Empty).Distinct().ToArray();
+            var mnStyles = linkChartNodeSets.Select(x => x.LabelingInfo?.FontStyleName ?? string.Empty).Distinct().ToArray();
             // Only one style shared by every selected entity is shown. For example, "Bold", "Bold"
             // and "Italic" give two distinct names, and the result is an empty string.
             if (mnStyles.Length == 1)
@@ -119,7 +119,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
             if (linkChartRelationships == null || linkChartRelationships.Count == 0)
                 return string.Empty;
 
-            var mnStyles = linkChartRelationships.Select(x => x.LabelingInfo?.LabelFontStyleName ?? string.Empty).Distinct().ToArray();
+            var mnStyles = linkChartRelationships.Select(x => x.LabelingInfo?.FontStyleName ?? string.Empty).Distinct().ToArray();
             if (mnStyles.Length == 1)
             {
                 return mnStyles[0];
@@ -177,8 +177,8 @@ namespace ArcGIS.Desktop.Intelligence.Controls
             // Font name and size changes also trigger a refresh, since the style list offered
             // depends on the selected font.
             if (obj.Properties.Contains(LinkChartEntityProperty.LabelFontName) ||
-                obj.Properties.Contains(LinkChartEntityProperty.LabelFontSize) ||
-                obj.Properties.Contains(LinkChartEntityProperty.LabelFontStyleName))
+                obj.Properties.Contains(LinkChartEntityProperty.LabelingInfo_FontSize) ||
+                obj.Properties.Contains(LinkChartEntityProperty.LabelingInfo_FontStyleName))
             {
                 ProHelper.NonAwaitCall(RefreshAsync);
             }
@@ -191,8 +191,8 @@ namespace ArcGIS.Desktop.Intelligence.Controls
                 return;
 
             if (obj.Properties.Contains(LinkChartRelationshipProperty.LabelFontName) ||
-                obj.Properties.Contains(LinkChartRelationshipProperty.LabelFontSize) ||
-                obj.Properties.Contains(LinkChartRelationshipProperty.LabelFontStyleName))
+                obj.Properties.Contains(LinkChartRelationshipProperty.LabelingInfo_FontSize) ||
+                obj.Properties.Contains(LinkChartRelationshipProperty.LabelingInfo_FontStyleName))
             {
                 ProHelper.NonAwaitCall(RefreshAsync);
             }

@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (!LinkChartTOCHelper.GetSelectedEntitiesAsHashSet().Any())
         return;
 
-      if (obj.Properties.Contains(LinkChartEntityProperty.ShowLabels))
+      if (obj.Properties.Contains(LinkChartEntityProperty.LabelingInfo_ShowLabels))
       {
         OnUpdate();
       }
@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (!LinkChartTOCHelper.GetSelectedRelationshipsAsHashSet().Any())
         return;
 
-      if (obj.Properties.Contains(LinkChartRelationshipProperty.ShowLabels))
+      if (obj.Properties.Contains(LinkChartRelationshipProperty.LabelingInfo_ShowLabels))
       {
         OnUpdate();
       }
@@ -186,14 +186,14 @@ namespace ArcGIS.Desktop.Intelligence.Controls
 
       if (entities is not null && entities.Length > 0)
       {
-        return ((IInternalLinkChart)linkChart).UpdateEntitiesAsync(entities, LinkChartEntityProperty.ShowLabels, showLabels, true);
+        return ((IInternalLinkChart)linkChart).UpdateEntitiesAsync(entities, LinkChartEntityProperty.LabelingInfo_ShowLabels, showLabels, true);
       }
 
       var relationships = LinkChartTOCHelper.GetSelectedRelationships()?.ToArray();
 
       if (relationships is not null && relationships.Length > 0)
       {
-        return ((IInternalLinkChart)linkChart).UpdateRelationshipsAsync(relationships, LinkChartRelationshipProperty.ShowLabels, showLabels);
+        return ((IInternalLinkChart)linkChart).UpdateRelationshipsAsync(relationships, LinkChartRelationshipProperty.LabelingInfo_ShowLabels, showLabels);
       }
 
       return Task.CompletedTask;

@@ -131,7 +131,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (!LinkChartTOCHelper.GetSelectedRelationshipsAsHashSet().Any())
         return;
 
-      if (obj.Properties.Contains(LinkChartRelationshipProperty.LabelPlacement))
+      if (obj.Properties.Contains(LinkChartRelationshipProperty.LabelingInfo_LabelPlacement))
       {
         ProHelper.NonAwaitCall(RefreshAsync);
       }
@@ -278,7 +278,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (selectedRelationships is { Length: > 0 })
       {
         return ((IInternalLinkChart)linkChartLayer).UpdateRelationshipsAsync(selectedRelationships,
-          LinkChartRelationshipProperty.LabelPlacement, value);
+          LinkChartRelationshipProperty.LabelingInfo_LabelPlacement, value);
       }
 
       return Task.CompletedTask;

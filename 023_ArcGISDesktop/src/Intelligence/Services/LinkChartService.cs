@@ -499,7 +499,7 @@ namespace ArcGIS.Desktop.Intelligence.Services
           // the entity fields alone are returned.
           var currentRelationships =
             relationships.Where(p =>
-                p.KeyType == LinkChartRelationshipKeyType.JoinProperty &&
+                p.KeyType == LinkChartRelationshipKeyType.Foreign &&
                 !string.IsNullOrWhiteSpace(p.SourceEntityKeyField) &&
                 !string.IsNullOrWhiteSpace(p.TargetEntityKeyField))
               .ToList();
@@ -580,7 +580,7 @@ namespace ArcGIS.Desktop.Intelligence.Services
           return entityRelationMapUri2BackingFieldName;
 
         try {
-          var relationshipClassRelationships = relationships.Where(r => r.KeyType == LinkChartRelationshipKeyType.RelationshipClass)
+          var relationshipClassRelationships = relationships.Where(r => r.KeyType == LinkChartRelationshipKeyType.Entities)
             .ToList();
           if (relationshipClassRelationships.Count > 0) { // RelationshipClass only
             IEnumerable<(string, string)> sourceFields = relationshipClassRelationships.Select(x => (
@@ -610,7 +610,7 @@ namespace ArcGIS.Desktop.Intelligence.Services
               .ToDictionary(p => p.Key, p => p.Value);
           }
 
-          var joinPropertyRelationships = relationships.Where(r => r.KeyType == LinkChartRelationshipKeyType.JoinProperty)
+          var joinPropertyRelationships = relationships.Where(r => r.KeyType == LinkChartRelationshipKeyType.Foreign)
             .ToList();
           if (joinPropertyRelationships.Count > 0) {
             IEnumerable<(string, string)> mapMemberSourceFields = joinPropertyRelationships.Select(x => (x.MapMemberURI, x.SourceEntityBackingField));
@@ -1402,7 +1402,6 @@ namespace ArcGIS.Desktop.Intelligence.Services
               return CreateLayoutData_Hierarchic(graph, graphSelection,
                                                  layoutAlgorithm as HierarchicLayout, linkChartLayoutAlgorithm);
             case LinkChartLayoutAlgorithm.Circular_Default:
-            case LinkChartLayoutAlgorithm.Circular_SelfLoops:
             case LinkChartLayoutAlgorithm.Circular_Substructures:
               return CreateLayoutData_Circular(graph, graphSelection,
                                                layoutAlgorithm as CircularLayout, linkChartLayoutAlgorithm);
@@ -1479,10 +1478,7 @@ namespace ArcGIS.Desktop.Intelligence.Services
               layouts.Add(layoutItem);
           }
 
-          // Circular_SelfLoops is built exactly like Circular_Default.
           AddToLayouts(GetCircularLayout_Default(layoutStageForLabels), LinkChartLayoutAlgorithm.Circular_Default);
-          AddToLayouts(GetCircularLayout_Default(layoutStageForLabels),
-                       LinkChartLayoutAlgorithm.Circular_SelfLoops);
           AddToLayouts(GetCircularLayout_Substructures(layoutStageForLabels),
                        LinkChartLayoutAlgorithm.Circular_Substructures);
           AddToLayouts(GetOrganicLayout_Default(layoutStageForLabels), LinkChartLayoutAlgorithm.Organic);
@@ -1744,7 +1740,6 @@ namespace ArcGIS.Desktop.Intelligence.Services
             case LinkChartLayoutAlgorithm.Balloon_Default:
             case LinkChartLayoutAlgorithm.Balloon_Ray_Like:
             case LinkChartLayoutAlgorithm.Circular_Default:
-            case LinkChartLayoutAlgorithm.Circular_SelfLoops:
             case LinkChartLayoutAlgorithm.Circular_Substructures:
             case LinkChartLayoutAlgorithm.Organic_Substructures:
             case LinkChartLayoutAlgorithm.Organic_Clustered_Substructures:

@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			{
 				return; // no selected link chart found/not initialized. return.
 			}
-			if (obj.Properties.Contains(Internal.DesktopService.LinkChartEntityProperty.LabelFontColor))
+			if (obj.Properties.Contains(Internal.DesktopService.LinkChartEntityProperty.LabelingInfo_FontColor))
 			{
 				ProHelper.NonAwaitCall(this.RefreshAsync);
 			}
@@ -162,7 +162,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			{
 				return; // no selected link chart found/not initialized. return.
 			}
-			if (obj.Properties.Contains(Internal.DesktopService.LinkChartRelationshipProperty.LabelFontColor))
+			if (obj.Properties.Contains(Internal.DesktopService.LinkChartRelationshipProperty.LabelingInfo_FontColor))
 			{
 				ProHelper.NonAwaitCall(this.RefreshAsync);
 			}
@@ -289,7 +289,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			{
 				return;
 			}
-			_selectedColor = firstNodeSet.LabelingInfo?.LabelFontColor ?? SymbolUtil.BlackColor();
+			_selectedColor = firstNodeSet.LabelingInfo?.FontColor ?? SymbolUtil.BlackColor();
 			Enabled = true;
 		}
 
@@ -318,7 +318,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			{
 				return;
 			}
-			_selectedColor = firstNodeSet.LabelingInfo?.LabelFontColor ?? SymbolUtil.BlackColor();
+			_selectedColor = firstNodeSet.LabelingInfo?.FontColor ?? SymbolUtil.BlackColor();
 			Enabled = true;
 		}
 
@@ -339,7 +339,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			if (selectedEntities is not null && selectedEntities.Any())
 			{
 				return ((IInternalLinkChart)focusElement).UpdateEntitiesAsync(selectedEntities, 
-													Internal.DesktopService.LinkChartEntityProperty.LabelFontColor, 
+													Internal.DesktopService.LinkChartEntityProperty.LabelingInfo_FontColor, 
 													color,
 													true);
 			}
@@ -348,7 +348,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			if (selectedRelationships is not null && selectedRelationships.Any())
 			{
 				return ((IInternalLinkChart)focusElement).UpdateRelationshipsAsync(selectedRelationships,
-															Internal.DesktopService.LinkChartRelationshipProperty.LabelFontColor,
+															Internal.DesktopService.LinkChartRelationshipProperty.LabelingInfo_FontColor,
 															color);
 			}
 
@@ -370,7 +370,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			CIMColor firstValue = null;
 			for (int i = 0; i < nodeSets.Count; i++)
 			{
-				var currValue = nodeSets[i]?.LabelingInfo?.LabelFontColor ?? SymbolUtil.BlackColor();
+				var currValue = nodeSets[i]?.LabelingInfo?.FontColor ?? SymbolUtil.BlackColor();
 				if (currValue == null)
 				{
 					continue;
@@ -405,7 +405,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 			CIMColor firstValue = null;
 			for (int i = 0; i < linkSets.Count; i++)
 			{
-				var currValue = linkSets[i]?.LabelingInfo?.LabelFontColor ?? SymbolUtil.BlackColor();
+				var currValue = linkSets[i]?.LabelingInfo?.FontColor ?? SymbolUtil.BlackColor();
 				if (currValue == null)
 				{
 					continue;

@@ -493,8 +493,6 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             var tMinChart = obj.GetLinkChartWithHint(LinkChartUri, LinkChartProperty.MinLinks);
             if (tMinChart != null) LinkChartFilterByLinksVM.MinLinks = tMinChart.MinLinks;
 
-            obj.GetLinkChartWithHint(LinkChartUri, LinkChartProperty.NodeSize);
-
             var tLayoutAlgoChart = obj.GetLinkChartWithHint(LinkChartUri, LinkChartProperty.LayoutAlgorithm);
             if (tLayoutAlgoChart != null) await SetLayoutAsync(tLayoutAlgoChart.LayoutAlgorithm);
             

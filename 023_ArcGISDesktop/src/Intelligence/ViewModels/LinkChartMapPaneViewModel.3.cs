@@ -130,7 +130,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 									if (!_cancelableProgressorSource.CancellationTokenSource.IsCancellationRequested)
 									{
 										ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventLog.EventType.Debug, $"Update Edge and Edge Label Styles : {Stopwatch.GetElapsedTime(startTimeForLog).TotalMilliseconds}", false, "LoadDiagramDataImpl", "C:\\ArcGIS\\ArcGISDesktop\\ArcGISIntelligence\\ArcGIS.Desktop.Intelligence\\ViewModels\\LinkChartMapPaneViewModel.Utils.cs", 105);
-										LinkChartService.yFilesService.UpdateEdgeAndEdgeLabelStyles(FullGraph, CurrentLinkChartEdgeStyles, justSymbologyUpdate: false, new List<string>());
+										LinkChartService.yFilesService.UpdateEdgeAndEdgeLabelStyles(FullGraph, CurrentLinkChartEdgeStyles, updateOnlyUserDrawnEdgeStyles: false, new List<string>());
 										ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventLog.EventType.Debug, $"Update Edge and Edge Label descriptors : {Stopwatch.GetElapsedTime(startTimeForLog).TotalMilliseconds}", false, "LoadDiagramDataImpl", "C:\\ArcGIS\\ArcGISDesktop\\ArcGISIntelligence\\ArcGIS.Desktop.Intelligence\\ViewModels\\LinkChartMapPaneViewModel.Utils.cs", 109);
 									}
 								}

@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             var mapMembers = obj.MapMembers.ToList();
             var eventHints = obj.EventHints.ToList();
 
-            if (obj.GetMapMemberWithHint(LinkChartUri, (MapMemberEventHint)3) is LinkChart linkChart)
+            if (Configuration.Helpers.ExtensionsForMapMemberPropertiesChangedEventArgs.GetMapMemberWithHint(obj, LinkChartUri, (MapMemberEventHint)3) is LinkChart linkChart)
             {
                 // A blank or whitespace name is ignored, so the caption keeps its previous value.
                 if (!string.IsNullOrWhiteSpace(linkChart.Name))

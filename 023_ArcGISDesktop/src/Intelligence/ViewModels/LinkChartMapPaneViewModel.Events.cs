@@ -189,7 +189,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
         // A missing stored viewport marks a new chart, which gets a first-time layout.
         bool isNewLinkChart = this.LinkChartMapping?.Viewport == null;
         this.YWorksGraphControl?.ApplyViewport(this.LinkChartMapping?.Viewport);
-        await this.ApplyLayout(firstTimeLayout: isNewLinkChart);
+        await this.ApplyLayout(animateViewport: isNewLinkChart);
 
         ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Monitoring, "Show links on map");
 

@@ -90,11 +90,11 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             if (entityIds != null)
             {
                 return IntelService.GetLinkChartNodeDataForEntities(projectId, mapUri, linkChartUri, entityIds.ToArray(),
-                    dpiX, dpiY, imageScaler, ProHelper.DefaultColor.Values);
+                    dpiX, dpiY, imageScaler, SelectionEnvironment.DefaultColor.Values);
             }
 
             return IntelService.GetLinkChartNodeData(projectId, mapUri, linkChartUri, dpiX, dpiY, imageScaler,
-                ProHelper.DefaultColor.Values);
+                SelectionEnvironment.DefaultColor.Values);
         }
 
         // Gets temporary nodes for entities with ids, which is required for link chart features.
@@ -147,9 +147,9 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 return Task.CompletedTask;
             }
 
-            // Setting the Map_ID property marks the link chart's nodes as needing an update; a
-            // missing link chart makes this a no-op.
-            return ilc.UpdateLinkChartAsync(new[] { LinkChartProperty.Map_ID }, new object[] { true });
+            // Setting the InvalidateNodeCache property marks the link chart's nodes as needing an
+            // update; a missing link chart makes this a no-op.
+            return ilc.UpdateLinkChartAsync(new[] { LinkChartProperty.InvalidateNodeCache }, new object[] { true });
         }
 
         private async Task LoadYWorksNodes()
@@ -208,7 +208,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
         private static async Task AddNodes(DefaultGraph defaultGraph, IGraph graph, IRenderContext renderContext, LinkChartEntity entity, IEnumerable<TempNodeDetails> nativeTempNodes, NodeDataEntityDetails[] entityDetailsArray, CancelableProgressorSource cancelableProgressorSource)
         {
             ProDiagnosticsEventLogger.Instance?.EventLogWrite(EventType.Information, "Add Nodes");
-            bool nodeSymbologyOverridden = entity.DrawingInfo.NodeSymbology != NodeSymbology.Default;
+            bool nodeSymbologyOverridden = entity.DrawingInfo.NodeSymbology != ArcGIS.Core.CIM.LinkChartSymbolizationSource.MapSymbology;
             bool nodeOverviewSymbolColorOverridden = entity.DrawingInfo.OverrideOverviewSymbolColor;
             var nodeOverviewSymbolColorFromNodeSettings = entity.DrawingInfo.OverviewSymbolColor;
 
@@ -273,10 +273,10 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                         linkChartNode.BackingFieldValues.TryAdd(backingFieldName, new List<object>() { backingfieldvalue.Item1 });
                     }
 
-                    var linkChartNodeViewModel = new LinkChartNodeViewModel(linkChartNode, FontHelper.BuildTypeface(entity.LabelingInfo.LabelFontFamilyName, entity.LabelingInfo.LabelFontStyleName, entity.LabelingInfo.LabelFontStyleName))
+                    var linkChartNodeViewModel = new LinkChartNodeViewModel(linkChartNode, FontHelper.BuildTypeface(entity.LabelingInfo.FontFamilyName, entity.LabelingInfo.FontStyleName, entity.LabelingInfo.FontStyleName))
                     {
-                        FontSize = entity.LabelingInfo.LabelFontSize,
-                        FontColorBrush = entity.LabelingInfo.LabelFontColor.GetSolidColorBrushAsFrozen(),
+                        FontSize = entity.LabelingInfo.FontSize,
+                        FontColorBrush = entity.LabelingInfo.FontColor.GetSolidColorBrushAsFrozen(),
                         DisplayNodeFrame = entity.DrawingInfo.ShowNodeFrames,
                         DisplayNodeLabel = entity.LabelingInfo.ShowLabels
                     };

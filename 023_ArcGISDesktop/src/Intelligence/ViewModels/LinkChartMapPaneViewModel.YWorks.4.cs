@@ -142,7 +142,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
           // A relationship URI without a configured style leaves linkInfo at its default, whose
           // null edgeStyle falls back to the default style.
           edgeStyleDictionary.TryGetValue(linkmapURI, out var linkInfo);
-          var edgeStyle = linkInfo.edgeStyle ?? GraphStyler.EdgeStyler.DefaultEdgeStyle;
+          var edgeStyle = linkInfo.EdgeStyle ?? GraphStyler.EdgeStyler.DefaultEdgeStyle;
 
           edgeList.Add((source, destination, edgeStyle,
           new LinkChartLinkViewModel(linkmapURI)));

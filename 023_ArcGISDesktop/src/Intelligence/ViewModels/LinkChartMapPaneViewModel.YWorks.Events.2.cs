@@ -35,13 +35,13 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
         private async void OnLinkChartRelationshipsRemovedEvent(LinkChartRelationshipsRemovedEventArgs args)
         {
-            if (args.LinkSets == null || !args.LinkSets.Any())
+            if (args.Relationships == null || !args.Relationships.Any())
                 return;
 
             if (args.LinkCharts == null || !args.LinkCharts.ContainsUri(LinkChartUri))
                 return;
 
-            var relationshipIds = args.LinkSets.Select(x => x.ID).Distinct().ToList();
+            var relationshipIds = args.Relationships.Select(x => x.ID).Distinct().ToList();
 
             // Backing field names are rebuilt before any edge is removed, so the removal and later
             // loads see the chart's current layer fields.
@@ -78,10 +78,10 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
         internal async void OnLinkChartEntityPropertiesChangedEvent(LinkChartEntityPropertiesChangedEventArgs args)
         {
-            if (args?.LinkChart == null)
+            if (args?.LinkCharts == null)
                 return;
 
-            if (!IsSameLinkChart(args.LinkChart?.URI)) 
+            if (!args.LinkCharts.ContainsUri(LinkChartUri)) 
                 return;
 
             // Entities and Properties are parallel arrays: index i pairs an entity with one
@@ -127,13 +127,13 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
                 switch (property)
                 {
-                    case LinkChartEntityProperty.ID:
+                    case LinkChartEntityProperty.Id:
                         propertyChanges.Add(property, entity.ID);
                         break;
                     case LinkChartEntityProperty.Name:
                         propertyChanges.Add(property, entity.Name);
                         break;
-                    case LinkChartEntityProperty.KeyFieldNames:
+                    case LinkChartEntityProperty.KeyFields:
                         propertyChanges.Add(property, entity.KeyFieldNames);
                         break;
                     // A new label field changes the label text, so the entity's label must be
@@ -153,70 +153,70 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                         break;
                     // CollapseDuplicates, ID, Name and KeyFieldNames go into no refresh list. If
                     // an event carries only these, the early return below drops it.
-                    case LinkChartEntityProperty.CollapseDuplicates:
+                    case LinkChartEntityProperty.DrawingInfo_CollapseDuplicates:
                         propertyChanges.Add(property, entity.DrawingInfo.CollapseDuplicates);
                         break;
-                    case LinkChartEntityProperty.OverrideOverviewSymbolColor:
+                    case LinkChartEntityProperty.DrawingInfo_OverrideOverviewSymbolColor:
                         propertyChanges.Add(property, entity.DrawingInfo.OverrideOverviewSymbolColor);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         clearSymbolCache.Add(entityId);
                         returnLabelNamesServices2Update.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.OverviewSymbolColor:
+                    case LinkChartEntityProperty.DrawingInfo_OverviewSymbolColor:
                         propertyChanges.Add(property, entity.DrawingInfo.OverviewSymbolColor);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         clearSymbolCache.Add(entityId);
                         returnLabelNamesServices2Update.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.NodeSymbology:
+                    case LinkChartEntityProperty.DrawingInfo_NodeSymbology:
                         propertyChanges.Add(property, entity.DrawingInfo.NodeSymbology);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         clearSymbolCache.Add(entityId);
                         returnLabelNamesServices2Update.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.OverrideSymbol:
+                    case LinkChartEntityProperty.DrawingInfo_OverrideSymbol:
                         propertyChanges.Add(property, entity.DrawingInfo.OverrideSymbol);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         clearSymbolCache.Add(entityId);
                         returnLabelNamesServices2Update.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.ShowNodeFrames:
+                    case LinkChartEntityProperty.DrawingInfo_ShowNodeFrames:
                         propertyChanges.Add(property, entity.DrawingInfo.ShowNodeFrames);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.ShowLabels:
+                    case LinkChartEntityProperty.LabelingInfo_ShowLabels:
                         propertyChanges.Add(property, entity.LabelingInfo.ShowLabels);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.LabelFontFamilyName:
-                        propertyChanges.Add(property, entity.LabelingInfo.LabelFontFamilyName);
+                    case LinkChartEntityProperty.LabelingInfo_FontFamilyName:
+                        propertyChanges.Add(property, entity.LabelingInfo.FontFamilyName);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.LabelFontStyleName:
-                        propertyChanges.Add(property, entity.LabelingInfo.LabelFontStyleName);
+                    case LinkChartEntityProperty.LabelingInfo_FontStyleName:
+                        propertyChanges.Add(property, entity.LabelingInfo.FontStyleName);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.LabelFontType:
-                        propertyChanges.Add(property, entity.LabelingInfo.LabelFontType);
+                    case LinkChartEntityProperty.LabelingInfo_FontType:
+                        propertyChanges.Add(property, entity.LabelingInfo.FontType);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.LabelFontSize:
-                        propertyChanges.Add(property, entity.LabelingInfo.LabelFontSize);
+                    case LinkChartEntityProperty.LabelingInfo_FontSize:
+                        propertyChanges.Add(property, entity.LabelingInfo.FontSize);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         break;
                     // Label colors change no text or size, so they only mark the entity for a
                     // color update and do not clear the size cache.
-                    case LinkChartEntityProperty.LabelFontColor:
-                        propertyChanges.Add(property, entity.LabelingInfo.LabelFontColor);
+                    case LinkChartEntityProperty.LabelingInfo_FontColor:
+                        propertyChanges.Add(property, entity.LabelingInfo.FontColor);
                         labelColorsToUpdate.Add(entityId);
                         break;
-                    case LinkChartEntityProperty.LabelBackgroundColor:
-                        propertyChanges.Add(property, entity.LabelingInfo.LabelBackgroundColor);
+                    case LinkChartEntityProperty.LabelingInfo_BackgroundColor:
+                        propertyChanges.Add(property, entity.LabelingInfo.BackgroundColor);
                         labelColorsToUpdate.Add(entityId);
                         break;
-                    // No value is passed for a renderer change; nodes pick up the new renderer
-                    // through the rebuilt symbols.
-                    case LinkChartEntityProperty.Renderer:
+                    // No value is passed when the symbology cache is invalidated (a renderer
+                    // change); nodes pick up the new renderer through the rebuilt symbols.
+                    case LinkChartEntityProperty.InvalidateSymbologyCache:
                         propertyChanges.Add(property, null);
                         entityPreferredSizeCacheToClear.Add(entityId);
                         clearSymbolCache.Add(entityId);
@@ -231,7 +231,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 return;
 
             if (layersAndFieldNames.Any())
-                CheckAndRebuildBackingFieldCollection(args.LinkChart.URI, layersAndFieldNames);
+                CheckAndRebuildBackingFieldCollection(LinkChartUri, layersAndFieldNames);
 
             // Temp nodes hold the per-feature label index and symbol index; they are only fetched
             // when a label or symbol must be computed again.
@@ -328,11 +328,11 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             // Cached preferred sizes are cleared before nodes are measured again, so the new sizes
             // are not read from stale cache entries.
             if (entityPreferredSizeCacheToClear.Any())
-                ClearDisplayLabelNodePreferredSizeCache(args.LinkChart.URI, entityPreferredSizeCacheToClear);
+                ClearDisplayLabelNodePreferredSizeCache(LinkChartUri, entityPreferredSizeCacheToClear);
 
             // Node sizing and links-on-map updates are skipped in test mode.
             if (entityNodePreferredSizeToUpdate.Any() && !FrameworkApplication.TestMode)
-                await UpdateNodePreferredSizeAndApply(args.LinkChart.URI, entityNodePreferredSizeToUpdate, _cancelableProgressorSource);
+                await UpdateNodePreferredSizeAndApply(LinkChartUri, entityNodePreferredSizeToUpdate, _cancelableProgressorSource);
 
             if (entityLinksOnMapUpdate.Any() && !FrameworkApplication.TestMode)
                 await UpdateShowLinksOnMapAsync();
@@ -376,7 +376,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
         internal void OnLinkChartRelationshipPropertiesChangedEvent(LinkChartRelationshipPropertiesChangedEventArgs args)
         {
-            if (!IsSameLinkChart(args?.LinkChart?.URI))
+            if (args?.LinkCharts == null || !args.LinkCharts.ContainsUri(LinkChartUri))
                 return;
 
             var relationshipsWithLabelStyleUpdates = new List<string>();
@@ -389,27 +389,23 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 var relationshipId = args.Relationships[i].ID;
                 switch (args.Properties[i])
                 {
-                    case LinkChartRelationshipProperty.ShowLabels:
-                    case LinkChartRelationshipProperty.LabelFontColor:
-                    case LinkChartRelationshipProperty.LabelBackgroundColor:
-                    case LinkChartRelationshipProperty.LabelFontFamilyName:
-                    case LinkChartRelationshipProperty.LabelFontStyleName:
-                    case LinkChartRelationshipProperty.LabelFontType:
-                    case LinkChartRelationshipProperty.LabelFontSize:
-                    case LinkChartRelationshipProperty.LabelPlacement:
+                    case LinkChartRelationshipProperty.LabelingInfo_ShowLabels:
+                    case LinkChartRelationshipProperty.LabelingInfo_FontColor:
+                    case LinkChartRelationshipProperty.LabelingInfo_BackgroundColor:
+                    case LinkChartRelationshipProperty.LabelingInfo_FontFamilyName:
+                    case LinkChartRelationshipProperty.LabelingInfo_FontStyleName:
+                    case LinkChartRelationshipProperty.LabelingInfo_FontType:
+                    case LinkChartRelationshipProperty.LabelingInfo_FontSize:
+                    case LinkChartRelationshipProperty.LabelingInfo_LabelPlacement:
                         relationshipsWithLabelStyleUpdates.Add(relationshipId);
                         break;
-                    case LinkChartRelationshipProperty.LabelFieldName:
+                    case LinkChartRelationshipProperty.LabelingInfo_DefaultLabel:
                         relationshipsWithLabelingTextUpdates.Add(relationshipId);
                         break;
-                    case LinkChartRelationshipProperty.LinkColor:
-                    case LinkChartRelationshipProperty.LinkWidth:
-                    case LinkChartRelationshipProperty.ShowArrowheads:
-                    case LinkChartRelationshipProperty.DashStyle:
-                    case LinkChartRelationshipProperty.OverrideSymbol:
-                    case LinkChartRelationshipProperty.LinkSymbology:
-                    case LinkChartRelationshipProperty.OverrideOverviewSymbolColor:
-                    case LinkChartRelationshipProperty.OverviewSymbolColor:
+                    case LinkChartRelationshipProperty.DrawingInfo_LinkColor:
+                    case LinkChartRelationshipProperty.DrawingInfo_LinkWidth:
+                    case LinkChartRelationshipProperty.DrawingInfo_ShowDirection:
+                    case LinkChartRelationshipProperty.DrawingInfo_LinkDashStyle:
                         relationshipsWithStyleUpdates.Add(relationshipId);
                         break;
                 }
@@ -430,7 +426,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                     // it follows the changed relationship style.
                     if (DrawLinkToolEnabled)
                     {
-                        SetEdgeStyleWithLinkSetUri(args.LinkChart.URI, CurrentLinkSetUri);
+                        SetEdgeStyleWithLinkSetUri(LinkChartUri, CurrentLinkSetUri);
                     }
                 });
             }

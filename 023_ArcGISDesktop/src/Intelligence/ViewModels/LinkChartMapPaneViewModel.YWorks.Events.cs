@@ -203,7 +203,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
                 if (!IsPaused)
                 {
                     ClearAllMappers();
-                    await ApplyLayout(doApplyLayout: false);
+                    await ApplyLayout(animateViewport: false);
                 }
 
                 await UpdateIntelDefaultGraph();
@@ -612,7 +612,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
         private async void OnLinkChartRelationshipsAddedEvent(LinkChartRelationshipsAddedEventArgs args)
         {
-            if (args.LinkSets?.Any() != true)
+            if (args.Relationships?.Any() != true)
             {
                 return;
             }

@@ -261,7 +261,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
         private LayoutItem GetIntelLayoutItem(ArcGIS.Core.CIM.LinkChartLayoutAlgorithm layoutAlgorithm)
         {
-            string layoutName = ExtensionsForLinkChart.SharedCIMAndMappingConversions.GetIntelLayoutAlgorithm(layoutAlgorithm);
+            string layoutName = Helpers.ExtensionsForLinkChart.SharedCIMAndMappingConversions.GetIntelLayoutAlgorithm(layoutAlgorithm);
 
             if (string.IsNullOrWhiteSpace(layoutName))
             {

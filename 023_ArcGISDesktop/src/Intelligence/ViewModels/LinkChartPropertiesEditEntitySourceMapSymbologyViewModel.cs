@@ -56,7 +56,7 @@ internal sealed class LinkChartPropertiesEditEntitySourceMapSymbologyViewModel :
                         {
                             UpdateEntitySymbology
                             (
-                                LinkChartEntityProperty.NodeSymbology,
+                                LinkChartEntityProperty.DrawingInfo_NodeSymbology,
                                 value.GetCIMLinkChartSymbolizationSource()
                             );
 
@@ -72,7 +72,7 @@ internal sealed class LinkChartPropertiesEditEntitySourceMapSymbologyViewModel :
                         (
                             new LinkChartEntityProperty[]
                             {
-                                LinkChartEntityProperty.NodeSymbology,
+                                LinkChartEntityProperty.DrawingInfo_NodeSymbology,
                                 LinkChartEntityProperty.NodeSymbolReferenceXml,
                             },
                             new object[] { colorProp, inputSymbolReference }
@@ -94,7 +94,7 @@ internal sealed class LinkChartPropertiesEditEntitySourceMapSymbologyViewModel :
             if (SetProperty(ref _displayNodeFrame, value))
                 _displayNodeFrameDeboncer.Debounce
                 (
-                    () => UpdateEntitySymbology(LinkChartEntityProperty.ShowNodeFrames, value),
+                    () => UpdateEntitySymbology(LinkChartEntityProperty.DrawingInfo_ShowNodeFrames, value),
                     200,
                     DispatcherPriority.ApplicationIdle
                 );
@@ -175,9 +175,9 @@ internal sealed class LinkChartPropertiesEditEntitySourceMapSymbologyViewModel :
                         // The colour is written before the override flag, so turning the override
                         // on never applies a stale colour.
                         if (value)
-                            UpdateEntitySymbology(LinkChartEntityProperty.OverviewSymbolColor, OverviewSymbolColor);
+                            UpdateEntitySymbology(LinkChartEntityProperty.DrawingInfo_OverviewSymbolColor, OverviewSymbolColor);
 
-                        UpdateEntitySymbology(LinkChartEntityProperty.OverrideOverviewSymbolColor, value);
+                        UpdateEntitySymbology(LinkChartEntityProperty.DrawingInfo_OverrideOverviewSymbolColor, value);
                     },
                     200,
                     DispatcherPriority.ApplicationIdle
@@ -194,7 +194,7 @@ internal sealed class LinkChartPropertiesEditEntitySourceMapSymbologyViewModel :
             if (SetProperty(ref _overviewSymbolColor, value))
                 _overviewSymbolColorDebouncer.Debounce
                 (
-                    () => UpdateEntitySymbology(LinkChartEntityProperty.OverviewSymbolColor, value),
+                    () => UpdateEntitySymbology(LinkChartEntityProperty.DrawingInfo_OverviewSymbolColor, value),
                     200,
                     DispatcherPriority.ApplicationIdle
                 );

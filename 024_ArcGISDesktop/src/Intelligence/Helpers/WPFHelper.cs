@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
             }
         }
 
-		public static SolidColorBrush GetSolidColorBrushAsFrozen(Color color)
+		public static SolidColorBrush GetSolidColorBrushAsFrozen(this Color color)
 		{
 			var brush = ArcGIS.Desktop.Intelligence.Common.Helpers.CIMColorCache.GetOrAddBrush(color);
 			return brush;
@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
 			return color;
         }
 
-		public static SolidColorBrush GetSolidColorBrushAsFrozen(CIMColor CIMColor)
+		public static SolidColorBrush GetSolidColorBrushAsFrozen(this CIMColor CIMColor)
 		{
 			var brush = ArcGIS.Desktop.Intelligence.Common.Helpers.CIMColorCache.GetOrAddBrush(CIMColor);
 			return brush;

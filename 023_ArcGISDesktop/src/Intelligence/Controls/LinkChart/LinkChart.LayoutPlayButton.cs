@@ -21,7 +21,7 @@ internal sealed class LinkChartLayoutPlayButton : LinkChartButtonBase
     protected override void OnClick()
     {
         // The toggle is started without being awaited so the click handler returns at once.
-        OnChangeInteractiveLayoutModeAsync(CurrentPaneLinkChart).NonAwaitCall();
+        ProHelper.NonAwaitCall(OnChangeInteractiveLayoutModeAsync(CurrentPaneLinkChart));
     }
 
     /// <summary>

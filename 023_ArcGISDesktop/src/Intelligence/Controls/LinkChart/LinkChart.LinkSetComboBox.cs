@@ -277,7 +277,7 @@ internal class LinkSetComboBox : ComboBox, IDisposable
     {
         // Only a name change on this box's own chart alters what is shown, so other changes are
         // ignored.
-        if (obj.LinkChart == null || !obj.LinkChart.URI.Equals(_linkChartUri)) return;
+        if (obj.LinkCharts == null || !obj.LinkCharts.Any(linkChart => linkChart.URI.Equals(_linkChartUri))) return;
 
         if (!obj.Properties.Contains(LinkChartRelationshipProperty.Name)) return;
 

@@ -139,9 +139,9 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Extensions
 
                 // The three edge styles come from the same drawing info and differ only in the
                 // colour override: null keeps the drawing info's own colour, hover uses
-                // ProHelper.DefaultColor, and selected uses royal blue.
+                // SelectionEnvironment.DefaultColor, and selected uses royal blue.
                 IEdgeStyle edgeStyleRegular = GraphStyler.EdgeStyler.GetEdgeStyleFromLinkChartLinkDrawingInfo(relationship.DrawingInfo, null);
-                IEdgeStyle edgeStyleHover = GraphStyler.EdgeStyler.GetEdgeStyleFromLinkChartLinkDrawingInfo(relationship.DrawingInfo, ProHelper.DefaultColor);
+                IEdgeStyle edgeStyleHover = GraphStyler.EdgeStyler.GetEdgeStyleFromLinkChartLinkDrawingInfo(relationship.DrawingInfo, SelectionEnvironment.DefaultColor);
                 IEdgeStyle edgeStyleSelected = GraphStyler.EdgeStyler.GetEdgeStyleFromLinkChartLinkDrawingInfo(relationship.DrawingInfo, ColorFactory.Instance.CreateColor(System.Drawing.Color.RoyalBlue));
                 ILabelStyle labelStyle = GraphStyler.LabelStyler.GetLabelStyleFromLinkChartLinkLabelingInfo(relationship.LabelingInfo);
                 yWorks.Graph.LabelModels.ILabelModelParameter labelModelParameter = GraphStyler.LabelStyler.LabelPlacement.GetLabelModelParameterFromLinkChartLinkLabelingInfo(relationship.LabelingInfo);

@@ -191,7 +191,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Helpers
 					// The override colour wins over the link's own colour, but dash style, width
 					// and direction still come from drawingInfo.
 					var colorBrush = (overrideColor ?? drawingInfo.LinkColor).GetSolidColorBrushAsFrozen();
-					var dashStyle = drawingInfo.LinkDashStyle.GetIntelEdgeLinkDashStyle();
+					var dashStyle = SharedCIMAndMappingConversions.GetIntelEdgeLinkDashStyle(drawingInfo.LinkDashStyle);
 					var thickness = drawingInfo.LinkWidth;
 					var directional = drawingInfo.ShowDirection;
 					// A failure while reading drawingInfo is logged and falls back to
@@ -318,7 +318,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Helpers
 			/// <returns></returns>
 			private static IEdgeStyle GetEdgeStyleSelection(DashStyle dashStyle, double thickness)
 			{
-				var colorBrush = ProHelper.DefaultColor.GetSolidColorBrushAsFrozen();
+				var colorBrush = ArcGIS.Desktop.Mapping.SelectionEnvironment.DefaultColor.GetSolidColorBrushAsFrozen();
 				var edgePen = GetEdgePen(colorBrush, dashStyle, thickness);
 				return new PolylineEdgeStyle
 				{
@@ -417,19 +417,19 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Helpers
 						return VoidLabelStyle.Instance;
 					}
 
-					var textBrush = linkLabelingInfo.LabelFontColor.GetSolidColorBrushAsFrozen();
+					var textBrush = linkLabelingInfo.FontColor.GetSolidColorBrushAsFrozen();
 					// The fast intermediate label style draws with this stroke, whose width equals
 					// the font size.
-					var stroke = new Pen(textBrush, linkLabelingInfo.LabelFontSize);
+					var stroke = new Pen(textBrush, linkLabelingInfo.FontSize);
 					stroke.Freeze();
 					// Arial is the fallback typeface passed to BuildTypeface.
-					var typeface = FontHelper.BuildTypeface(linkLabelingInfo.LabelFontFamilyName,
-						linkLabelingInfo.LabelFontStyleName,
-						linkLabelingInfo.LabelFontStyleName,
+					var typeface = FontHelper.BuildTypeface(linkLabelingInfo.FontFamilyName,
+						linkLabelingInfo.FontStyleName,
+						linkLabelingInfo.FontStyleName,
 						"Arial");
 					var defaultStyle = new DefaultLabelStyle
 					{
-						TextSize = linkLabelingInfo.LabelFontSize,
+						TextSize = linkLabelingInfo.FontSize,
 						Insets = new InsetsD(5),
 						Typeface = typeface,
 						TextBrush = textBrush
