@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Intelligence.Interfaces;
 using ArcGIS.Desktop.Intelligence.Events;
 using ArcGIS.Desktop.Intelligence.Helpers;
+using ArcGIS.Desktop.Intelligence.Common.Models;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.Properties;
 using ArcGIS.Desktop.Intelligence.Services;
@@ -443,7 +444,7 @@ namespace ArcGIS.Desktop.Intelligence
             // returned.
             if (mapView != null)
             {
-                var lce = await LinkChartService.Create(mapView, internalLinkChart, Instance.EventLogger);
+                var lce = await LinkChartService.Create(mapView, internalLinkChart);
                 return lce;
             }
 
@@ -500,7 +501,7 @@ namespace ArcGIS.Desktop.Intelligence
             private set => SetProperty(ref _defaultSymbolReferenceXml, value);
         }
 
-        internal (ImageSource smallImage, ImageSource largeImage, CIMColor color) DefaultSymbolImageSources
+        internal ImageSourceCacheItem DefaultSymbolImageSources
         {
             get => _defaultSymbolImageSources;
             private set => SetProperty(ref _defaultSymbolImageSources, value);
@@ -605,7 +606,7 @@ namespace ArcGIS.Desktop.Intelligence
 
         private string _defaultSymbolReferenceXml = string.Empty;
 
-        private (ImageSource smallImage, ImageSource largeImage, CIMColor color) _defaultSymbolImageSources =
+        private ImageSourceCacheItem _defaultSymbolImageSources =
             ImageSourceUtilities.NullImageSource;
 
         private static ICAPToolsModule _this;

@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
         }
     }
 
-    internal static class ExtensionsForIEnumerableMapMember
+    internal static partial class ExtensionsForIEnumerableMapMember
     {
         public static bool ContainsUri(this IEnumerable<MapMember> mapMembers, string uri)
         {

@@ -65,7 +65,7 @@ namespace ArcGIS.Desktop.Intelligence.Services
                             // Rows with a null or non-geometry shape keep their earlier value.
                             if (row[geometryFieldName] is not Geometry geometry)
                                 continue;
-                            var result = targetFeatureLayer.Map.GetZsFromSurface(geometry);
+                            var result = targetFeatureLayer.MapMember.Map.GetZsFromSurface(geometry);
                             // If no surface heights come back, the plain geometry is kept.
                             linkGeometryDictionary[id] = result.Geometry ?? geometry;
                         }

@@ -1905,6 +1905,19 @@ namespace ArcGIS.Desktop.Intelligence.Services
           return layoutData;
         }
 
+        /// <summary>
+        /// The hierarchic layouts built here lay the whole graph out from scratch (no incremental
+        /// mode), so they take no hints from the graph or the selection and need no data; null is
+        /// returned, as for a circular layout without custom groups or marked edges.
+        /// </summary>
+        private static LayoutData CreateLayoutData_Hierarchic(IGraph graph,
+          IGraphSelection graphSelection,
+          HierarchicLayout layout,
+          LinkChartLayoutAlgorithm linkChartLayoutAlgorithm)
+        {
+          return null;
+        }
+
         private static HierarchicLayout GetHierarchicLayout_Base(ILayoutStage labelLayoutStage, LayoutOrientation layoutOrientation = LayoutOrientation.TopToBottom)
         {
           var layout = new HierarchicLayout

@@ -243,15 +243,15 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
 
         protected override async Task InitializeAsync()
         {
-            string mapUri = _cimView.ViewProperties["MAPURI"] as string;
+            string mapUri = ((CIMGenericView)_cimView).ViewProperties["MAPURI"] as string;
             await SetMapURI(mapUri);
 
             await base.InitializeAsync();
             _linkChartOverlayManager = new LinkChartOverlayManager();
             
-            if (_cimView.ViewProperties.ContainsKey("LinkChartUriKey"))
+            if (((CIMGenericView)_cimView).ViewProperties.ContainsKey("LinkChartUriKey"))
             {
-                var linkChartUri = _cimView.ViewProperties["LinkChartUriKey"].ToString();
+                var linkChartUri = ((CIMGenericView)_cimView).ViewProperties["LinkChartUriKey"].ToString();
                 if (!string.IsNullOrWhiteSpace(linkChartUri))
                     LinkChartUri = linkChartUri;
             }
@@ -369,7 +369,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
         {
             // The event fires for every map view; only the view of the awaited pane triggers the
             // one-time draw and unsubscribe.
-            if (args.MapView == pane.MapView)
+            if (args.MapView == (pane as IMapPane)?.MapView)
             {
                 MapViewInitializedEvent.Unsubscribe(_eventMapViewInitializedToken);
                 _eventMapViewInitializedToken = null;

@@ -488,7 +488,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.InputModes
       // even if the hover changes.
       selectConnectedMenuItem.Click += (o, e) =>
       {
-        ExpandSelection(node);
+        ExpandSelection(new[] { node });
       };
       menu.Items.Add(selectConnectedMenuItem);
 

@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Models
             _nodeSymbologyType = LinkChartNodeSymbologyType.MapSymbology;
             _overrideSymbolReferenceXml = String.Empty;
             // Starts as the shared null image tuple rather than as null.
-            _overrideSymbolImageSources = ImageSourceUtilities.NullImageSource;
+            _overrideSymbolImageSources = (ImageSourceUtilities.NullImageSource.DefaultImageSource, ImageSourceUtilities.NullImageSource.HighlightedImageSource, ImageSourceUtilities.NullImageSource.AverageColor);
         }
 
         #endregion CTORS
