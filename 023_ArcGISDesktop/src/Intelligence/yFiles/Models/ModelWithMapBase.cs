@@ -37,7 +37,8 @@ namespace ArcGIS.Desktop.Intelligence.yFiles.Models
     {
       // ReSharper disable once ExceptionNotDocumentedOptional
       ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
-      return string.IsNullOrWhiteSpace(MapUri) ? null : _mapUri.GetMap();
+      // The project's map item whose path is the map URI opens the map.
+      return string.IsNullOrWhiteSpace(MapUri) ? null : System.Linq.Enumerable.FirstOrDefault(ArcGIS.Desktop.Core.Project.Current.GetItems<ArcGIS.Desktop.Mapping.MapProjectItem>(), item => item.Path == _mapUri)?.GetMap();
     }
 
     /// <summary>
