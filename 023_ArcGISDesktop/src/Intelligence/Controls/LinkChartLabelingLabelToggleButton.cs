@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (obj.EventHints is null)
         return;
 
-      if (!obj.MapMembers.Any(x => x is LinkChart))
+      if (!obj.MapMembers.Any(x => x is Internal.Mapping.LinkChart))
         return;
 
       if (obj.EventHints.Contains(MapMemberEventHint.AttributesChanged))

@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       }
 
       // Only link chart members can carry link label placement.
-      if (!obj.MapMembers.Any(_ => _ is LinkChart))
+      if (!obj.MapMembers.Any(_ => _ is Internal.Mapping.LinkChart))
         return;
 
       if (obj.EventHints.Contains(MapMemberEventHint.PropertyChanged))
@@ -142,7 +142,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (e.Action == NotifyCollectionChangedAction.Reset)
       {
         // Refreshes only on reset with at most one selected link chart.
-        if (sender is not IList<LinkChart> linkCharts || linkCharts.Count > 1)
+        if (sender is not IList<Internal.Mapping.LinkChart> linkCharts || linkCharts.Count > 1)
           return;
         ProHelper.NonAwaitCall(RefreshAsync);
       }

@@ -89,11 +89,11 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             // chart are fetched.
             if (entityIds != null)
             {
-                return IntelService.GetLinkChartNodeDataForEntities(projectId, mapUri, linkChartUri, entityIds.ToArray(),
+                return Common.Services.IntelService.GetLinkChartNodeDataForEntities(projectId, mapUri, linkChartUri, entityIds.ToArray(),
                     dpiX, dpiY, imageScaler, SelectionEnvironment.DefaultColor.Values);
             }
 
-            return IntelService.GetLinkChartNodeData(projectId, mapUri, linkChartUri, dpiX, dpiY, imageScaler,
+            return Common.Services.IntelService.GetLinkChartNodeData(projectId, mapUri, linkChartUri, dpiX, dpiY, imageScaler,
                 SelectionEnvironment.DefaultColor.Values);
         }
 

@@ -89,7 +89,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
             AnimationMessage = LinkChartMapPaneViewRes.MsgLoadingLinks;
             starttime = Stopwatch.GetTimestamp();
             IntelLinkChartLinkData intelLinkData = await QueuedTask.Run(() =>
-                                                                            IntelService.GetLinkChartLinkData(Project.Current.ID, MapURI, linkChart.URI));
+                                                                            Common.Services.IntelService.GetLinkChartLinkData(Project.Current.ID, MapURI, linkChart.URI));
             Trace.WriteLine($"Native GetTempLinks : {(Stopwatch.GetElapsedTime(starttime)).TotalMilliseconds}");
             starttime = Stopwatch.GetTimestamp();
             await AddEdgesFromNative(intelLinkData);

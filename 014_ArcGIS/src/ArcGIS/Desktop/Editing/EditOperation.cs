@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Editing
       else if (succeeded && _changed.Count > 0)
         _changed[0].MapMember.Map?.OperationManager.AddUndoOperation(new UndoableEdit(this));
       if (succeeded)
-        _ = EditCompletedEvent.PublishAsync(new EditCompletedEventArgs(EditCompletedType.Operation, null, SelectionSet.FromDictionary(_modifies), null));
+        _ = EditCompletedEvent.PublishAsync(new EditCompletedEventArgs(EditCompletedType.Operation, null, SelectionSet.FromDictionary(_modifies), null) { EventToken = EventToken });
       return succeeded;
     }
 
