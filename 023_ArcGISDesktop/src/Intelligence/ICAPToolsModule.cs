@@ -7,12 +7,14 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Internal.Intelligence.Converters;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Intelligence.Interfaces;
 using ArcGIS.Desktop.Intelligence.Events;
 using ArcGIS.Desktop.Intelligence.Helpers;
+using ArcGIS.Desktop.Intelligence.Common.Models;
 using ArcGIS.Desktop.Intelligence.Models;
 using ArcGIS.Desktop.Intelligence.Properties;
 using ArcGIS.Desktop.Intelligence.Services;
@@ -442,7 +444,7 @@ namespace ArcGIS.Desktop.Intelligence
             // returned.
             if (mapView != null)
             {
-                var lce = await LinkChartService.Create(mapView, internalLinkChart, Instance.EventLogger);
+                var lce = await LinkChartService.Create(mapView, internalLinkChart);
                 return lce;
             }
 
@@ -499,7 +501,7 @@ namespace ArcGIS.Desktop.Intelligence
             private set => SetProperty(ref _defaultSymbolReferenceXml, value);
         }
 
-        internal (ImageSource smallImage, ImageSource largeImage, CIMColor color) DefaultSymbolImageSources
+        internal ImageSourceCacheItem DefaultSymbolImageSources
         {
             get => _defaultSymbolImageSources;
             private set => SetProperty(ref _defaultSymbolImageSources, value);
@@ -604,7 +606,7 @@ namespace ArcGIS.Desktop.Intelligence
 
         private string _defaultSymbolReferenceXml = string.Empty;
 
-        private (ImageSource smallImage, ImageSource largeImage, CIMColor color) _defaultSymbolImageSources =
+        private ImageSourceCacheItem _defaultSymbolImageSources =
             ImageSourceUtilities.NullImageSource;
 
         private static ICAPToolsModule _this;

@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       }
 
       // Only link chart members can carry link label placement.
-      if (!obj.MapMembers.Any(_ => _ is LinkChart))
+      if (!obj.MapMembers.Any(_ => _ is Internal.Mapping.LinkChart))
         return;
 
       if (obj.EventHints.Contains(MapMemberEventHint.PropertyChanged))
@@ -131,7 +131,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (!LinkChartTOCHelper.GetSelectedRelationshipsAsHashSet().Any())
         return;
 
-      if (obj.Properties.Contains(LinkChartRelationshipProperty.LabelPlacement))
+      if (obj.Properties.Contains(LinkChartRelationshipProperty.LabelingInfo_LabelPlacement))
       {
         ProHelper.NonAwaitCall(RefreshAsync);
       }
@@ -142,7 +142,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (e.Action == NotifyCollectionChangedAction.Reset)
       {
         // Refreshes only on reset with at most one selected link chart.
-        if (sender is not IList<LinkChart> linkCharts || linkCharts.Count > 1)
+        if (sender is not IList<Internal.Mapping.LinkChart> linkCharts || linkCharts.Count > 1)
           return;
         ProHelper.NonAwaitCall(RefreshAsync);
       }
@@ -278,7 +278,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (selectedRelationships is { Length: > 0 })
       {
         return ((IInternalLinkChart)linkChartLayer).UpdateRelationshipsAsync(selectedRelationships,
-          LinkChartRelationshipProperty.LabelPlacement, value);
+          LinkChartRelationshipProperty.LabelingInfo_LabelPlacement, value);
       }
 
       return Task.CompletedTask;
