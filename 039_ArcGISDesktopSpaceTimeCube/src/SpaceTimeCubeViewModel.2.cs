@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
         public string SpatialExtentURI { get; set; }
 
         public ConfigureExtentViewModel.SpatialExtentOption CurrentSpatialExtentOption
-        { get; set; } = ConfigureExtentViewModel.SpatialExtentOption.Full;//by default the spatial extent is the whole cube
+        { get; set; } = ConfigureExtentViewModel.SpatialExtentOption.None;//by default the spatial extent is the whole cube
 
         /// <summary>
         /// Returns the start labels, end labels, selected start index, selected end index and the
