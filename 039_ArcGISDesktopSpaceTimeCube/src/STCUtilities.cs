@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 
@@ -49,6 +51,27 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                 CIMTimeDataDefinition definition = (layer?.GetDefinition() as CIMBasicFeatureLayer)?.FeatureTable?.TimeDefinition;
                 return (display, definition);
             });
+        }
+
+        /// <summary>A new view model for a layer made from the cube layer template, its metadata taken from the template's
+        /// parameters (where the module stores it back); null for any other layer.</summary>
+        public static Task<SpaceTimeCubeViewModel> GetCurrentCubeVM(FeatureLayer layer)
+        {
+            return QueuedTask.Run(() =>
+            {
+                CIMBaseLayer definition = layer?.GetDefinition();
+                if (definition?.LayerTemplate == null || definition.LayerTemplate.LayerTemplateId != "spacetimecubelayer")
+                    return (SpaceTimeCubeViewModel)null;
+                Dictionary<string, string> metadata = (definition.LayerTemplate.Parameters ?? new Dictionary<string, object>())
+                    .ToDictionary(parameter => parameter.Key, parameter => parameter.Value?.ToString());
+                return new CubeViewModel(layer.URI, metadata, layer.GetFieldDescriptions(), layer.ShapeType);
+            });
+        }
+
+        /// <summary>Has the geoprocessing pane made now (finding a pane creates it), so that a tool opened next does not race its creation.</summary>
+        public static void PreLoadGPPane()
+        {
+            FrameworkApplication.DockPaneManager.Find("esri_geoprocessing_toolBoxes");
         }
     }
 }
