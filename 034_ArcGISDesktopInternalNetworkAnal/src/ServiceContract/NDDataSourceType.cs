@@ -10,6 +10,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract
     AGOL = 2,
     Portal = 3,
     Geodatabase = 4,
-    Enterprise  = 5
+    Enterprise  = 5,
+    File = 6,
+    Shapefile = 7,
+    Other = 8
   }
 }
