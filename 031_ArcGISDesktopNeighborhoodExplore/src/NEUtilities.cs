@@ -1,3 +1,4 @@
+using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core;
@@ -30,7 +31,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
         public static NeighborhoodDockPaneViewModel GetMainDockPanel() =>
             FrameworkApplication.DockPaneManager.Find(_dockPaneID) as NeighborhoodDockPaneViewModel;
 
-        public static bool InTestEnvironment() => Application.Current == null;
+        public static bool InTestEnvironment() => System.Windows.Application.Current == null;
 
         public static void Status(string layerURI, int executed)
         {
@@ -61,10 +62,10 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
         }
 
         public static FeatureLayer GetAuxiliarLayerInNEGroupLayer(ILayerWithNeighborhoodInfo layer) =>
-            GetGroupLayer(layer, layer?.Layer?.Map)?.Layers.OfType<FeatureLayer>().FirstOrDefault(l => l.ShapeType != esriGeometryType.esriGeometryPolyline);
+            GetGroupLayer(layer, layer?.Layer?.Map)?.Layers.OfType<FeatureLayer>().FirstOrDefault(l => l.ShapeType != mitaDorType.mitaDorPolyline);
 
         public static FeatureLayer GetSpiderLayer(ILayerWithNeighborhoodInfo layer) =>
-            GetGroupLayer(layer, layer?.Layer?.Map)?.Layers.OfType<FeatureLayer>().FirstOrDefault(l => l.ShapeType == esriGeometryType.esriGeometryPolyline);
+            GetGroupLayer(layer, layer?.Layer?.Map)?.Layers.OfType<FeatureLayer>().FirstOrDefault(l => l.ShapeType == mitaDorType.mitaDorPolyline);
 
         /// <summary>The object id of the first feature of the layer in the selection, or -1.</summary>
         public static long GetOID(SelectionSet selectionSet, ILayerWithNeighborhoodInfo layer)
