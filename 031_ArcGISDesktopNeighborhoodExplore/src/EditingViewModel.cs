@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Input;
 using ArcGIS.Desktop.NeighborhoodExplorer.LocalResources;
 using static ArcGIS.Desktop.NeighborhoodExplorer.NeighborhoodUtils;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.NeighborhoodExplorer
 {

@@ -38,6 +38,21 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
         /// <summary>The value of the named setting with which the neighborhood was calculated.</summary>
         bool GetPropertyUsed(string propertyName, out string value);
 
+        /// <summary>Whether the pane's Apply is enabled for the layer.</summary>
+        bool EnabledApply_Layer { get; set; }
+
+        /// <summary>The field that identifies the features to the neighborhood.</summary>
+        string FieldName { get; set; }
+
+        /// <summary>The URI of the auxiliary layer in the explorer's group layer.</summary>
+        string URIinGroup { get; }
+
+        void Update(string fieldName, ArcGIS.Core.CIM.mitaDorType shapeType);
+
+        void StopProcessing(string layerURI);
+
+        void ClearEditingViewModel();
+
         /// <summary>Takes the id field's name again after a join changed the layer's fields.</summary>
         void UpdateFieldNameFromJoin();
     }

@@ -205,6 +205,36 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
             return neighbors;
         }
 
+        /// <summary>The field that identifies the features to the neighborhood.</summary>
+        public string FieldName { get; set; }
+
+        /// <summary>The URI of the auxiliary layer in the explorer's group layer, or null while there is none.</summary>
+        public string URIinGroup => NEUtilities.GetAuxiliarLayerInNEGroupLayer(this)?.URI;
+
+        /// <summary>Takes a new id field and shape type; the neighborhood has to be calculated again.</summary>
+        public void Update(string fieldName, mitaDorType shapeType)
+        {
+            FieldName = fieldName;
+            GeometryType = shapeType;
+            IsApplied = false;
+        }
+
+        /// <summary>Gives a neighbor about to be added the service's default weight between it and the focal feature.</summary>
+        public async Task SetDefaultWeight(Neighbor neighbor)
+        {
+            if (neighbor == null || SelectedNeighbor == null) return;
+            var values = await QueuedTask.Run(() => Service?.GetDefaultWeightForConceptualization(Layer?.URI, SelectedNeighbor.UniqueID, neighbor.UniqueID));
+            if (values != null && values.Length > 0) neighbor.Weight = values[0];
+        }
+
+        public Task<bool> DiscardAllEdits() => EditingViewModel.DiscardAllEdits(Service, Layer);
+
+        public void StartEditingNeighborhood()
+        {
+            EditingViewModel.SetUpLayerInfo(Layer, URIinGroup);
+            EditingViewModel.StartEditingNeighborhood(SelectedNeighbor, SelectionData);
+        }
+
         public void ClearEditingViewModel()
         {
             EditingViewModel?.ClearLayerInfo();
@@ -212,7 +242,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
             NotifyPropertyChanged(nameof(EditingViewModel));
         }
 
-        public Task<bool> ResolveEditingChanges(string operation, bool? saveChanges, bool clearHighlighting) =>
+        public Task<bool> ResolveEditingChanges(string operation, bool? saveChanges = null, bool clearHighlighting = false) =>
             EditingViewModel.EndEditingNeighborhood(Service, operation, saveChanges, clearHighlighting);
 
         public void SetSelectionDataSorting(string property, bool asc)

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Resources;
-using static ArcGIS.Desktop.NeighborhoodExplorer.NEUtilities;
+using static ArcGIS.Desktop.NeighborhoodExplorer.NeighborhoodUtils;
 
 
 namespace ArcGIS.Desktop.NeighborhoodExplorer
