@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
 
         public Task<string> GetStatus() => QueuedTask.Run(() => Service?.GetStatus(Layer?.URI));
 
-        public void GetStatistics() => Statistics = Service?.GetStatistics(Layer?.URI);
+        public Task GetStatistics() => QueuedTask.Run(() => { Statistics = Service?.GetStatistics(Layer?.URI); });
 
         /// <summary>The neighborhood id of a feature and its centroid; id -1 when the feature has no entry.</summary>
         public async Task<(long, double[])> GetMasterIdAndCentroid(long oid)
