@@ -528,7 +528,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
             _ = FocusManager.GetFocusedElement(Application.Current.MainWindow);
 
             // Check Table of Contents
-            if (MapView.Active?.Map?.GetMapPanes() is null)
+            if (MapView.Active?.Map is null)
             {
                 return;
             }

@@ -153,9 +153,21 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
             MapView.Active.ZoomTo(multipoint.Extent.Expand(1.2, 1.2, true));
         });
 
-        public static void ZoomToSelected() => QueuedTask.Run(() => MapView.Active?.ZoomToSelected());
+        /// <summary>Zooms the active view to the features selected in its map, a layer at a time.</summary>
+        public static void ZoomToSelected() => QueuedTask.Run(() =>
+        {
+            var view = MapView.Active;
+            if (view?.Map == null) return;
+            foreach (var pair in view.Map.GetSelection().ToDictionary<BasicFeatureLayer>()) view.ZoomTo(pair.Key, pair.Value);
+        });
 
-        public static void PanToSelected() => QueuedTask.Run(() => MapView.Active?.PanToSelected());
+        /// <summary>Pans the active view to the features selected in its map, a layer at a time.</summary>
+        public static void PanToSelected() => QueuedTask.Run(() =>
+        {
+            var view = MapView.Active;
+            if (view?.Map == null) return;
+            foreach (var pair in view.Map.GetSelection().ToDictionary<BasicFeatureLayer>()) view.PanToAsync(pair.Key, pair.Value);
+        });
 
         /// <summary>A browse environment over the given filters.</summary>
         public static BrowseEnvironment createBrowserDialog(List<BrowseProjectFilter> filters, bool isMultipleSelect)
