@@ -400,8 +400,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         {
                             if (param is S57Collection) //We already have our collection in the selection.
                             {
-                                SelectedCollectionIndex = Collections.IndexOf((S57Collection)param);
-                                await QueuedTask.Run(() => AddToSelectedCollectionAsync(false));
+                                await AddSelectedToCollectionAsync(param);
                                 AddRelationshipCompleted = true;
                             }
                         }
@@ -611,9 +610,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                     {
                                         try
                                         {
-                                            SelectedCollectionIndex = Collections.IndexOf(newCollection);
-                                            await AddToSelectedCollectionAsync(true);
-                                            bool bAdded = true;
+                                            bool bAdded =
+                                                await AddSelectedToCollectionAsync(newCollection, true, addCollectionOp);
                                             bCollectionMembersAdded = bAdded;
                                         }
                                         catch (Exception ex)

@@ -170,8 +170,8 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                         string sTargetConnectionString = "";
                         // If the parameter is not a RelationshipGroup, the target connection
-                        // string stays empty. No layer then matches it and the matching links
-                        // nothing.
+                        // string stays empty. The FREL lookup below then fails and the command
+                        // ends without doing anything.
                         if (param is RelationshipGroup)
                         {
                             RelationshipGroup group = param as RelationshipGroup;
@@ -180,8 +180,285 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
 
                         try
                         {
-                            // The structure and equipment matching runs on the class's own relationship model.
-                            await QueuedTask.Run(() => CreateStructureEquipment(sTargetConnectionString));
+                            bool bCancelled = false;
+                            EditOperation insertOp = new EditOperation();
+                            string sConnectionString = "";
+                            ArcGIS.Desktop.Mapping.Map msConfig = null;
+                            Table frelTable = null;
+                            S57GdbRelationships selectedS57GdbRelationship = null;
+                            List<S57Master> listSelectedMasters = new List<S57Master>();
+                            List<S57RelationshipChild> listSelectedCandidateSlaves = new List<S57RelationshipChild>();
+                            // Each entry pairs the master with the slave and with the RowToken of
+                            // its queued FREL row. After the operation executes, the token
+                            // supplies the new ObjectID, which is stored as the slave's
+                            // RelationshipRowOID.
+                            List<System.Tuple<S57Master, S57RelationshipChild, RowToken>> listNewRelationshipsToCreate = new List<Tuple<S57Master, S57RelationshipChild, RowToken>>();
+                            int iScaleBandMismatchCount = 0;
+                            List<S57RelationshipChild> listAmbiguousSlaves = new List<S57RelationshipChild>();
+
+                            await QueuedTask.Run(async () =>
+                            {
+                                // Nothing is selected, so the command is treated as cancelled and
+                                // returns quietly with no message.
+                                if (m_mapSelection.Count <= 0)
+                                {
+                                    bCancelled = true;
+                                    return;
+                                }
+
+                                // The first selected member whose map holds more than one member,
+                                // and whose map is not named "Routes", decides the map used. A
+                                // network-analysis map cancels the command.
+                                foreach (KeyValuePair<MapMember, List<long>> kvp in m_mapSelection)
+                                {
+                                    // Ensure enough map selection
+                                    Map configMap = kvp.Key.Map as Map;
+                                    if (configMap == null || configMap.GetAllMapMembers().Count <= 1 || kvp.Key.Map.Name == "Routes")
+                                        continue;
+                                    else
+                                    {
+                                        msConfig = configMap;
+                                        break;
+                                    }
+                                }
+
+                                if (msConfig == null || msConfig.MapType == MapType.NetworkAnalysis)
+                                {
+                                    bCancelled = true;
+                                    return;
+                                }
+
+                                // determine if a Relationship already exists
+                                if (!m_mapFRELTables.TryGetValue(sTargetConnectionString, out frelTable))
+                                {
+                                    bCancelled = true;
+                                    return;
+                                }
+                                else
+                                    sConnectionString = sTargetConnectionString;
+                                
+                                // assume there's only one S57_GDB_FREL in the current map. Later consider other combination
+                                if (m_mapS57GdbRelationships.TryGetValue(sConnectionString, out selectedS57GdbRelationship))
+                                {
+                                    foreach (KeyValuePair<MapMember, List<long>> kvp in m_mapSelection)
+                                    {
+                                        // an S57_Master, can also be a ZOC candidate slave
+                                        if (FAMS_MapMemberToS57_Master.TryGetValue(kvp.Key, out S57Master selectedMaster, selectedS57GdbRelationship))
+                                        {
+                                            listSelectedMasters.Add(selectedMaster);
+                                            foreach (long oid in kvp.Value)
+                                            {
+                                                // only include a candidate slave if it does not have a master yet
+                                                if (selectedMaster.MapCandidateSlaves.TryGetValue(oid, out S57RelationshipChild candidateSlave))
+                                                    listSelectedCandidateSlaves.Add(candidateSlave);
+                                            }
+                                        }
+
+                                        // an S57_Slave, can also be a ZOC candidate master
+                                        if (FAMS_MapMemberToS57_Slave.TryGetValue(kvp.Key, out S57RelationshipChild selectedSlave, selectedS57GdbRelationship))
+                                        {
+                                            // A selected equipment layer is matched the other way
+                                            // round. For each selected OID, the slave's
+                                            // relationship paths in this geodatabase name the
+                                            // master GUIDs it may belong to. Those masters are
+                                            // added once each, and the slave is added only if it
+                                            // has no relationship yet.
+                                            foreach (long oid in kvp.Value)
+                                            {
+                                                foreach (System.Tuple<string, Guid, long, MapMember> tuple in selectedSlave.AllRelationshipFullPaths)
+                                                {
+                                                    if (tuple.Item3 == oid && tuple.Item1 == sConnectionString)
+                                                    {
+                                                        selectedS57GdbRelationship.Masters.TryGetValue(tuple.Item2, out S57Master master);
+                                                        if (master != null && !selectedSlave.HasRelationship)  // only include a candidate slave if it does not have a master yet
+                                                        {
+                                                            if (!listSelectedMasters.Contains(master))
+                                                                listSelectedMasters.Add(master);
+                                                            listSelectedCandidateSlaves.Add(selectedSlave);
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+
+                                // Each candidate slave has to end up with exactly one master.
+                                // Masters are kept only if they are selected and are named in the
+                                // slave's paths for this geodatabase. A slave with no such master
+                                // is skipped without a message.
+                                foreach (S57RelationshipChild slave in listSelectedCandidateSlaves)
+                                {
+                                    // for each candidate S57_Slave, determine candidates of S57_Master to be its relationship
+                                    // the candidates is determined by finding the one Master whose geometry if intersecting the Slave
+                                    List<S57Master> listCandidateMasters = new List<S57Master>();
+                                    foreach (System.Tuple<string, Guid, long, MapMember> tuple in slave.AllRelationshipFullPaths)
+                                    {
+                                        if (tuple.Item1 == sConnectionString)
+                                        {
+                                            foreach (S57Master master in listSelectedMasters)
+                                            {
+                                                if (tuple.Item2 == master.GUID)
+                                                {
+                                                    if (!listCandidateMasters.Contains(master))
+                                                        listCandidateMasters.Add(master);
+                                                }
+                                            }
+                                        }
+                                    }
+
+                                    if (listCandidateMasters.Count == 0)
+                                        continue;
+
+                                    // default case: assume that each slave has only one candidate master
+                                    S57Master selectedMasterObject = listCandidateMasters[0];
+
+                                    // find the geometry type of this slave
+                                    bool bIsPointSlave = false;
+                                    // The slave's SHAPE field decides which geometry test applies.
+                                    // Points and multipoints must lie inside the master, while
+                                    // other shapes only need to touch or overlap it.
+                                    if (slave.gdbFields.TryGetValue("SHAPE", out object slaveShape))
+                                    {
+                                        if (((ArcGIS.Core.Geometry.Geometry)slaveShape).GeometryType == ArcGIS.Core.Geometry.GeometryType.Point
+                                            || ((ArcGIS.Core.Geometry.Geometry)slaveShape).GeometryType == ArcGIS.Core.Geometry.GeometryType.Multipoint)
+                                            bIsPointSlave = true;
+                                    }
+
+                                    ArcGIS.Core.Geometry.Geometry slaveGeometry;
+                                    // A slave with no geometry ends the whole loop, not just this
+                                    // slave. Slaves after it are neither linked nor reported.
+                                    if (slaveShape is ArcGIS.Core.Geometry.Geometry)
+                                        slaveGeometry = (ArcGIS.Core.Geometry.Geometry)slaveShape;
+                                    else
+                                        break;
+
+                                    // if this slave's possible master object count is more than one
+                                    if (listCandidateMasters.Count > 1)
+                                    {
+                                        // subset of this slave's possible master that are actually intersecting the slave
+                                        List<S57Master> listActualIntersectingMasterObjects = new List<S57Master>();
+
+                                        // find out which of this slave's possible master objects, are actually intersecting the slave
+                                        for (var iCandidateMasterIndex = 0; iCandidateMasterIndex < listCandidateMasters.Count; iCandidateMasterIndex++)
+                                        {
+                                            // find the geometry of this possible master object
+                                            if (listCandidateMasters[iCandidateMasterIndex].gdbFields.TryGetValue("SHAPE", out object masterShape))
+                                            {
+                                                if (masterShape is ArcGIS.Core.Geometry.Geometry && slaveGeometry is ArcGIS.Core.Geometry.Geometry)
+                                                {
+                                                    // compare the master shape with slave shape and determine whether this master is actually intersecting the slave
+                                                    // when comparing, consider the slave type - whether its a point or a polyline, combined with the master type - whether its an area or a line
+                                                    ArcGIS.Core.Geometry.Geometry masterGeometry = (ArcGIS.Core.Geometry.Geometry)masterShape;
+
+                                                    // A point slave can only be contained by a polygon,
+                                                    // point or multipoint master. Line masters are never
+                                                    // matched to a point slave.
+                                                    if (bIsPointSlave)
+                                                    {
+                                                        //if slave is a point
+                                                        if ((masterGeometry.GeometryType == ArcGIS.Core.Geometry.GeometryType.Polygon
+                                                            || masterGeometry.GeometryType == ArcGIS.Core.Geometry.GeometryType.Point
+                                                            || masterGeometry.GeometryType == ArcGIS.Core.Geometry.GeometryType.Multipoint)
+                                                            && GeometryEngine.Instance.Contains(masterGeometry, slaveGeometry))
+                                                            listActualIntersectingMasterObjects.Add(listCandidateMasters[iCandidateMasterIndex]);
+                                                    }
+                                                    else
+                                                    {
+                                                        //if slave is not a point
+                                                        if (GeometryEngine.Instance.Contains(masterGeometry, slaveGeometry) 
+                                                            || GeometryEngine.Instance.Disjoint(masterGeometry, slaveGeometry, ArcGIS.Core.Geometry.BinaryRelationshipType.Touches) == false)
+                                                            listActualIntersectingMasterObjects.Add(listCandidateMasters[iCandidateMasterIndex]);
+                                                    }
+                                                }
+                                            }
+                                        }
+
+                                        // Exactly one intersecting master settles the choice. Two
+                                        // or more mark the slave ambiguous: it is reported later
+                                        // and not linked. If none intersect, the first candidate
+                                        // is used.
+                                        if (listActualIntersectingMasterObjects.Count == 1)
+                                            selectedMasterObject = listActualIntersectingMasterObjects[0];
+                                        else if (listActualIntersectingMasterObjects.Count > 1)
+                                        {
+                                            listAmbiguousSlaves.Add(slave);
+                                            continue;
+                                        }
+                                    }
+
+                                    // check if compilation scale are the same and also the IS_CONFLATE
+                                    if (!(await S57CompilationScale.GetInstanceAsync()).AreSameScaleBand(slave.CompilationScale, selectedMasterObject.CompilationScale))
+                                    {
+                                        // if there's a mismatch, use the lower scale value if the "Is_Conflate" is true for that master/slave object
+                                        if (!(slave.IsConflate && slave.CompilationScale < selectedMasterObject.CompilationScale) 
+                                            && !(selectedMasterObject.IsConflate && selectedMasterObject.CompilationScale < slave.CompilationScale))
+                                        {
+                                            iScaleBandMismatchCount++;
+                                            continue;
+                                        }
+                                    }
+
+                                    // create the records.
+                                    var attributes = new Dictionary<string, object>()
+                                        {
+                                            { "RIND", 2 },
+                                            { "SRC_UID", selectedMasterObject.GUID },
+                                            { "SRC_FC", selectedMasterObject.TableName },
+                                            { "SRC_SUB", selectedMasterObject.Subtype },
+                                            { "SRC_LNAM", selectedMasterObject.LNAM },
+                                            { "DEST_UID", slave.GUID },
+                                            { "DEST_FC", slave.TableName },
+                                            { "DEST_SUB", slave.Subtype },
+                                            { "DEST_LNAM", slave.LNAM },
+                                            { "PLTS_COMP_SCALE", selectedMasterObject.CompilationScale },
+                                            { "IS_CONFLATE", Convert.ToInt32(selectedMasterObject.IsConflate) },
+                                            { "NIS_PRODUCTS", selectedMasterObject.NISProductType },
+                                         };
+                                    // Create only queues the row inside insertOp. Its ObjectID is
+                                    // read from the token after the operation executes.
+                                    var newRelationship = new System.Tuple<S57Master, S57RelationshipChild, RowToken>(selectedMasterObject, slave, insertOp.Create(frelTable, attributes));
+                                    listNewRelationshipsToCreate.Add(newRelationship);
+                                }
+
+                                // No undo or redo callbacks are set on this operation, so undoing
+                                // it leaves the in-memory links as they are until something else
+                                // refreshes them.
+                                if (listNewRelationshipsToCreate.Count > 0)
+                                {
+                                    insertOp.Name = RelationshipManagerRes.AddEquipment;
+                                    // If the execute fails, the list is cleared, so the model
+                                    // update below adds nothing and reports zero created.
+                                    if (!await insertOp.ExecuteAsync())
+                                        listNewRelationshipsToCreate.Clear();
+                                }
+                            });
+
+                            if (bCancelled)
+                                return;
+
+                            // if there's a slaves in list of ambiguous master, show them all together in a message box and do not create.
+                            if (listAmbiguousSlaves.Count > 0)
+                            {
+                                string strSlaveList = RelationshipManagerRes.AmbiguousMasterMessage;
+                                foreach (S57RelationshipChild slave in listAmbiguousSlaves)
+                                    strSlaveList = strSlaveList + "\n" + slave.LNAM + " (" + slave.Subtype + ")";
+
+                                MessageBox.Show(strSlaveList, "", MessageBoxButton.OK, MessageBoxImage.Warning);
+                            }
+
+                            // add the master to the slave objects' property and update slaves' master
+                            lock (_lockObj)
+                            {
+                                foreach (System.Tuple<S57Master, S57RelationshipChild, RowToken> tuple in listNewRelationshipsToCreate)
+                                {
+                                    tuple.Item1.AddSlave(tuple.Item2);
+                                    tuple.Item2.RelationshipRowOID = tuple.Item3.ObjectID.Value;
+                                    selectedS57GdbRelationship.AddMaster(tuple.Item1);
+                                }
+                                RelationshipCreationCount = listNewRelationshipsToCreate.Count;
+                                AddRelationshipCompleted = true;
+                            }
                         }
                         catch (Exception e)
                         {

@@ -1180,6 +1180,364 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     }
                 #endregion
 
+                    HashSet<Table> hashRelTables = new HashSet<Table>();
+                    HashSet<Table> hashCollectionTables = new HashSet<Table>();
+                    // Both the relationship table and the collection table must exist and pass
+                    // verification. If either fails, the whole query is skipped and the tree is
+                    // replaced with an empty one.
+                    using (Table table = MaritimeModule.UserPreferences.GetObjectRelationshipTable())
+                    {
+                        if ((table == null) || (!MaritimeModule.UserPreferences.VerifyObjRelTable(table, bSuppressDialogs)))
+                        {
+                            return;
+                        }
+
+                        if (!hashRelTables.Contains(table))
+                        {
+                            hashRelTables.Add(table);
+                        }
+                    }
+
+                    using (Table table = MaritimeModule.UserPreferences.GetObjectRelationshipCollectionTable())
+                    {
+                        if ((table == null) || (!MaritimeModule.UserPreferences.VerifyObjRelCollectionTable(table, bSuppressDialogs)))
+                        {
+                            return;
+                        }
+
+                        if (!hashCollectionTables.Contains(table))
+                        {
+                            hashCollectionTables.Add(table);
+                        }
+                    }
+
+                    // Only S-57 layers that are visible and drawn in their parent maps are used.
+                    // The dictionary is keyed by feature class, so two layers on the same class
+                    // would throw on ToDictionary.
+                    var s57Layers = m_activeMapView.Map.GetLayersAsFlattenedList().OfType<FeatureLayer>().Where((currFLayer) =>
+                    {
+                        bool bIsVisible;
+                        bool bShouldDraw;
+                        CIMFeatureTable featureTable = currFLayer.GetFeatureTable();
+
+                        if (!S57Definitions.IsS57Layer(featureTable))
+                        {
+                            return false;
+                        }
+
+                        // The processed count advances only for S-57 layers, so the progressor
+                        // reflects S-57 layers rather than all layers.
+                        if (FrameworkApplication.ProjectWindow != null)
+                        {
+                            FrameworkApplication.ProjectWindow.SetProgressorPosition(_progressHandler, iS57LayerProcessedCount, true);
+                        }
+
+                        bIsVisible = currFLayer.IsVisible;
+
+                        bShouldDraw = currFLayer.IsDrawingParentMaps();
+
+                        iS57LayerProcessedCount++;
+
+                        return (bIsVisible && bShouldDraw);
+                    }).ToDictionary((layer) =>
+                    {
+                        return layer.GetFeatureClass();
+                    });
+
+                    if (FrameworkApplication.ProjectWindow != null)
+                    {
+                        FrameworkApplication.ProjectWindow.HideProgressor();
+                    }
+
+                    foreach (Table frelRelTable in hashRelTables)
+                    {
+                        RowCursor frelCursor = null;
+                        RowCursor collectionCursor = null;
+                        try
+                        {
+                            // Each configured relationship type builds one candidate master. The
+                            // candidates are then grouped per workspace connection string.
+                            var iter = MaritimeModule.AddObjectRelationshipPreferences.RelationshipTypeIterator;
+                            while (iter.HasNext())
+                            {
+                                S57RelationshipTypeInfo relTypeInfo = iter.Next();
+
+                                S57GdbRelationships gdbRelationship;
+                                // One S57GdbRelationships entry exists per connection string.
+                                // Relationship types that share a workspace reuse it.
+                                if (!s57GdbRelationships.TryGetValue(relTypeInfo.ConnectionString, out gdbRelationship))
+                                {
+                                    gdbRelationship = new S57GdbRelationships(relTypeInfo.ConnectionString,
+                                                                              relTypeInfo.DatasetPath,
+                                                                              relTypeInfo.DatasetName,
+                                                                              relTypeInfo.FullConnectionPath);
+                                    s57GdbRelationships.Add(relTypeInfo.ConnectionString, gdbRelationship);
+                                }
+
+                                string strMasterMapName = "";
+                                // The display name for the master is taken from the first layer in
+                                // the same workspace that matches either the class ID and class
+                                // name, or the subtype name. If nothing matches, the name stays
+                                // empty.
+                                foreach (FeatureLayer mapLayer in s57Layers.Values)
+                                {
+                                    if (MaritimeUtilities.HasSameConnectionPath(relTypeInfo.Workspace,
+                                                                                MaritimeUtilities.GetLayerS57GdbVersion(mapLayer)))
+                                    {
+                                        if ((relTypeInfo.Master_ObjectClassID == mapLayer.GetTable().GetID()) &&
+                                            MaritimeUtilities.CompareStringsIgnoreCase(relTypeInfo.Master_ObjectClassName, mapLayer.Name))
+                                        {
+                                            strMasterMapName = mapLayer.Name;
+                                            break;
+                                        }
+
+                                        if ((!String.IsNullOrEmpty(relTypeInfo.Master_ObjectClassSubtypeName)) &&
+                                            MaritimeUtilities.CompareStringsIgnoreCase(relTypeInfo.Master_ObjectClassSubtypeName, mapLayer.Name))
+                                        {
+                                            strMasterMapName = mapLayer.Name;
+                                            break;
+                                        }
+                                    }
+                                }
+
+                                S57Master newMaster = new S57Master(relTypeInfo.RelationshipTypeName,
+                                                                    relTypeInfo.Master_ObjectClassName,
+                                                                    strMasterMapName,
+                                                                    relTypeInfo.Master_ObjectClassSubtypeName,
+                                                                    relTypeInfo.Master_ObjectClassSubtypeCode)
+                                {
+                                    ParentS57GdbRelationships = gdbRelationship
+                                };
+
+                                QueryFilter qfFrel = relTypeInfo.GetRestrictiveFRELQueryFilter();
+                                QueryFilter qfCollection = relTypeInfo.GetRestrictiveCollectionQueryFilter();
+
+                                // A selection count of zero or more means masters come from the
+                                // current map selection. A negative count falls through to
+                                // searching the whole master table with the FREL filter.
+                                if (0 <= MaritimeModule.AddObjectRelationshipPreferences.MapSelectionCount)
+                                {
+                                    foreach (Feature feature in s57Layers.Values.SelectMany(x => x.GetSelection().Cast<Feature>()))
+                                    {
+                                        S57ObjectBase relationshipObj;
+                                        featureID masterFeatureId = new featureID();
+
+                                        // A feature becomes a master only if it has no
+                                        // relationship yet, has an OID, lives in the relationship
+                                        // type's workspace, belongs to the master class, and meets
+                                        // the subtype requirement. The conditions short-circuit in
+                                        // that order, so the OID is filled before the subtype
+                                        // check uses masterFeatureId.
+                                        if (!newMaster.IsRelationshipPresent(feature,
+                                                                             m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].m_relationshipObjectLookup) &&
+                                            feature.TryGetOID(out masterFeatureId.oid) &&
+                                            MaritimeUtilities.HasSameConnectionPath(feature.GetTable().GetDatastore().GetConnectionPath(),
+                                                                                    relTypeInfo.Workspace.GetConnectionPath()) &&
+                                            MaritimeUtilities.CompareStringsIgnoreCase(relTypeInfo.Master_ObjectClassName, feature.GetTable().GetName()) &&
+                                            relTypeInfo.VerifySubtypeValueRequirement(feature, masterFeatureId))
+                                        {
+                                            CIMFeature cimMasterFeature = (CIMFeature)feature.GetDefinition();
+                                            masterFeatureId.s57GUID = cimMasterFeature.GetS57GUID();
+
+                                            Geometry masterGeometry;
+                                            // The first time a GUID is seen, it is registered with
+                                            // its master layer and OID, so later zoom and pan can
+                                            // find the feature on the map.
+                                            if (!m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                    m_mapFeaturesToDisplay.TryGetValue(masterFeatureId.s57GUID,
+                                                                                       out Tuple<FeatureLayer, long> mapFeatureLayer))
+                                            {
+                                                FeatureLayer featureLayer = s57Layers[MasterObjectClass(newMaster.ObjectClassName, relTypeInfo.Workspace)];
+                                                m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                    m_mapFeaturesToDisplay[masterFeatureId.s57GUID] = Tuple.Create(featureLayer, (long)masterFeatureId.oid);
+                                            }
+
+                                            masterGeometry = feature.GetShape();
+                                            // Slaves are searched only around masters with a real
+                                            // shape that touches the current view. Masters off
+                                            // screen are still listed when
+                                            // ShowOnlyExistingRelationships is off.
+                                            if ((masterGeometry != null) &&
+                                                (!masterGeometry.IsEmpty) &&
+                                                masterGeometry.Extent.Intersects(currentExtent))
+                                            {
+                                                featureID slaveFeatureId = new featureID();
+                                                newMaster.AddSlavesFromSpatialFilter(masterFeatureId,
+                                                                                     masterGeometry,
+                                                                                     gdbRelationship,
+                                                                                     distinctSlavePairs,
+                                                                                     m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                                                         m_mapFeaturesToDisplay,
+                                                                                     slaveFeatureId,
+                                                                                     relTypeInfo);
+                                            }
+
+                                            // With ShowOnlyExistingRelationships on, masters
+                                            // without slaves are dropped. Masters of the same name
+                                            // are merged, and their slaves are added to the
+                                            // existing entry.
+                                            if ((newMaster.Slaves.Count > 0) || (!this.ShowOnlyExistingRelationships))
+                                            {
+                                                if (!gdbRelationship.Masters.TryGetValue(newMaster.Name, out S57Master masterLayerEntry))
+                                                {
+                                                    gdbRelationship.Masters.Add(newMaster);
+                                                }
+                                                else
+                                                {
+                                                    masterLayerEntry.AddSlaves(newMaster.Slaves.ToHashSet());
+                                                    newMaster = masterLayerEntry;
+                                                }
+
+                                                // The lookup keeps the first object registered for a
+                                                // GUID, and later matches do not overwrite it.
+                                                if (!m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                        m_relationshipObjectLookup.TryGetValue(masterFeatureId.s57GUID, out relationshipObj))
+                                                {
+                                                    m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                        m_relationshipObjectLookup[masterFeatureId.s57GUID] = newMaster;
+                                                }
+
+                                                // When reverse associations are not limited, this
+                                                // stops scanning more selected features once a
+                                                // master has as many slaves as the selection count.
+                                                // For example, a count of 3 stops the loop at the
+                                                // third slave.
+                                                if ((!MaritimeModule.AddObjectRelationshipPreferences.LimitReverseAssociations) && 
+                                                    (-1 < MaritimeModule.AddObjectRelationshipPreferences.MapSelectionCount) &&
+                                                    (newMaster.Slaves.Count >= MaritimeModule.AddObjectRelationshipPreferences.MapSelectionCount))
+                                                {
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    // The cursor is disposed in finally, so a failure in one
+                                    // relationship type does not leak it. The type is skipped with
+                                    // only a debug trace.
+                                    RowCursor masterCursor = null;
+                                    try
+                                    {
+                                        using (Table masterTable = relTypeInfo.Master_ObjectClassTable)
+                                        {
+                                            masterCursor = masterTable.Search(qfFrel, false);
+
+                                            while (masterCursor.MoveNext())
+                                            {
+                                                S57ObjectBase relationshipObj;
+                                                featureID masterFeatureId = new featureID();
+                                                var masterFeature = masterCursor.Current as Feature;
+
+                                                // The table search already restricts to the master
+                                                // class, so only the workspace and subtype are
+                                                // checked here. The workspace is checked through the
+                                                // cursor's table.
+                                                if (!newMaster.IsRelationshipPresent(masterFeature,
+                                                                                     m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].m_relationshipObjectLookup) &&
+                                                    masterFeature.TryGetOID(out masterFeatureId.oid) &&
+                                                    MaritimeUtilities.HasSameConnectionPath(masterCursor.Handle.GetDatastore().GetConnectionPath(),
+                                                                                            relTypeInfo.Workspace.GetConnectionPath()) &&
+                                                    relTypeInfo.VerifySubtypeValueRequirement(masterFeature, masterFeatureId))
+                                                {
+                                                    CIMFeature cimMasterFeature = (CIMFeature)masterFeature.GetDefinition();
+                                                    masterFeatureId.s57GUID = cimMasterFeature.GetS57GUID();
+
+                                                    Geometry masterGeometry;
+                                                    if (!m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                            m_mapFeaturesToDisplay.TryGetValue(masterFeatureId.s57GUID,
+                                                                                               out Tuple<FeatureLayer, long> mapFeatureLayer))
+                                                    {
+                                                        FeatureLayer featureLayer = s57Layers[MasterObjectClass(newMaster.ObjectClassName,
+                                                                                                                relTypeInfo.Workspace)];
+                                                        m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                            m_mapFeaturesToDisplay[masterFeatureId.s57GUID] = Tuple.Create(featureLayer, (long)masterFeatureId.oid);
+                                                    }
+
+                                                    masterGeometry = masterFeature.GetShape();
+                                                    if ((masterGeometry != null) &&
+                                                        (!masterGeometry.IsEmpty) &&
+                                                        masterGeometry.Extent.Intersects(currentExtent))
+                                                    {
+                                                        featureID slaveFeatureId = new featureID();
+                                                        newMaster.AddSlavesFromSpatialFilter(masterFeatureId,
+                                                                                             masterGeometry,
+                                                                                             gdbRelationship,
+                                                                                             distinctSlavePairs,
+                                                                                             m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                                                                 m_mapFeaturesToDisplay,
+                                                                                             slaveFeatureId,
+                                                                                             relTypeInfo);
+                                                    }
+
+
+                                                    if ((newMaster.Slaves.Count > 0) || (!this.ShowOnlyExistingRelationships))
+                                                    {
+                                                        if (!gdbRelationship.Masters.TryGetValue(newMaster.Name, out S57Master masterLayerEntry))
+                                                        {
+                                                            gdbRelationship.Masters.Add(newMaster);
+                                                        }
+                                                        else
+                                                        {
+                                                            masterLayerEntry.AddSlaves(newMaster.Slaves.ToHashSet());
+                                                            newMaster = masterLayerEntry;
+                                                        }
+
+                                                        if (!m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                                m_relationshipObjectLookup.TryGetValue(masterFeatureId.s57GUID, out relationshipObj))
+                                                        {
+                                                            m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].
+                                                                m_relationshipObjectLookup[masterFeatureId.s57GUID] = newMaster;
+                                                        }
+
+                                                        // This is the same early stop as in the selection
+                                                        // branch, applied to the table scan.
+                                                        if ((!MaritimeModule.AddObjectRelationshipPreferences.LimitReverseAssociations) && 
+                                                            (-1 < MaritimeModule.AddObjectRelationshipPreferences.MapSelectionCount) &&
+                                                            (newMaster.Slaves.Count >= MaritimeModule.AddObjectRelationshipPreferences.MapSelectionCount))
+                                                        {
+                                                            break;
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        System.Diagnostics.Debug.WriteLine(ex.Message);
+                                    }
+                                    finally
+                                    {
+                                        masterCursor?.Dispose();
+                                        masterCursor = null;
+                                    }
+                                }
+
+                                // When reverse associations are limited, reaching the count stops
+                                // processing the remaining relationship types altogether, not just
+                                // the current feature loop.
+                                if ((MaritimeModule.AddObjectRelationshipPreferences.LimitReverseAssociations) &&
+                                    (-1 < MaritimeModule.AddObjectRelationshipPreferences.MapSelectionCount) &&
+                                    (newMaster.Slaves.Count >= MaritimeModule.AddObjectRelationshipPreferences.MapSelectionCount))
+                                {
+                                    break;
+                                }
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            System.Diagnostics.Debug.WriteLine(ex.Message);
+                        }
+                        finally
+                        {
+                            frelCursor?.Dispose();
+                            frelCursor = null;
+                            collectionCursor?.Dispose();
+                            collectionCursor = null;
+                        }
+                    }
                     return;
                 }, TaskCreationOptions.None);
 
@@ -1642,6 +2000,289 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     collection.ParentS57GdbRelationships.RemoveCollection(collection);
                 }
             }
+        }
+
+        /// <summary>
+        /// Creates relationship rows in the collection for the features selected under each child
+        /// in m_childrenSelectedList. It returns true only when the edit committed and created at
+        /// least one row. When chainedOp is given, the inserts join that operation's undo step.
+        /// </summary>
+        private async Task<bool> AddSelectedToCollectionAsync(object param, bool bNewCollection = false, EditOperation chainedOp = null)
+        {
+            S57Collection collection = param as S57Collection;
+            if (collection != null)
+            {
+                int iRelationshipCreationCount = 0;
+                // A chained operation belongs to its parent, so the name and undo handlers are set
+                // only on a standalone operation.
+                EditOperation insertOp = (chainedOp != null) ? chainedOp.CreateChainedOperation() : new EditOperation();
+                if (chainedOp == null)
+                {
+                    insertOp.Name = RelationshipManagerRes.AddCollectionMember;
+
+                    insertOp.SetOnUndone(() => 
+                    {
+                        this.AddRelationshipCompleted = true;
+                        // Undo reports a negative count, so listeners can tell removal from
+                        // creation. For example, 3 created rows undo as -3.
+                        this.RelationshipCreationCount = -1 * iRelationshipCreationCount;
+                    });
+                    insertOp.SetOnRedone(() =>
+                    {
+                        this.AddRelationshipCompleted = true;
+                        this.RelationshipCreationCount = iRelationshipCreationCount;
+                    });
+                }
+
+                List<Tuple<RowToken, S57RelationshipChild>> newMemberList = new List<Tuple<RowToken, S57RelationshipChild>>();
+                bool bEditCommitted = false;
+                try
+                {
+                    await QueuedTask.Run(async () =>
+                    {
+                        string strVerifiedField = MaritimeUtilities.GetVerifiedField(collection.GetCollectionTable());
+
+                        // For an existing collection, every workspace that does not yet hold a row
+                        // for it gets one. Any copy of the collection already listed there is
+                        // removed first, so it is not shown twice.
+                        if (!bNewCollection)
+                        {
+                            Dictionary<string, Task<bool>> hashFRELTasks = new Dictionary<string, Task<bool>>();
+
+                            foreach (S57GdbRelationships childGDBRelationships in this.S57GdbRelationships)
+                            {
+                                hashFRELTasks[childGDBRelationships.ConnectionString] = TableExistsAsync(childGDBRelationships.DatasetPath,
+                                                                                                         childGDBRelationships.DatasetName,
+                                                                                                         RelationshipCollectionConstants.
+                                                                                                             s_strFeatureRelationshipTableName);
+                                if (!collection.ContainsConnectionString(childGDBRelationships.ConnectionString))
+                                {
+                                    S57Collection selectedCollection = childGDBRelationships.Aggregations.
+                                                                                             Where((col) => { return (col.OID == collection.OID); }).FirstOrDefault();
+                                    if (selectedCollection == null)
+                                    {
+                                        selectedCollection = childGDBRelationships.Associations.
+                                                                                   Where((col) => { return (col.OID == collection.OID); }).FirstOrDefault();
+                                    }
+
+                                    if (selectedCollection != null)
+                                    {
+                                        selectedCollection.ParentS57GdbRelationships.RemoveCollection(selectedCollection);
+                                    }
+                                    insertOp.Create(collection.GetCollectionTable(), collection.GetRowDictionary());
+                                }
+                            }
+
+                            // This loops until TableExistBuildRowAsync reports there is nothing
+                            // more to wait for among the table-exists checks.
+                            bool bStillWaiting = true;
+                            while (bStillWaiting)
+                            {
+                                bStillWaiting = TableExistBuildRowAsync(hashFRELTasks);
+                            }
+                        }
+
+                        foreach (S57RelationshipChild childNode in this.m_childrenSelectedList)
+                        {
+                            // Children whose workspace has no collection table or no FREL table
+                            // are skipped rather than failing the whole add.
+                            if (!m_mapCollectionTables.TryGetValue(childNode.ParentS57GdbRelationships?.ConnectionString, out Table collectionTable))
+                            {
+                                continue;
+                            }
+
+                            if (!m_mapFRELTables.TryGetValue(childNode.ParentS57GdbRelationships?.ConnectionString, out Table frelTable))
+                            {
+                                continue;
+                            }
+
+                            // A new collection gets one row per workspace it touches. The row OID
+                            // is recorded, or -1 when it is not known yet, so later children in
+                            // the same workspace do not create a second row.
+                            if (bNewCollection && !collection.ContainsConnectionString(childNode.ParentS57GdbRelationships?.ConnectionString))
+                            {
+                                RowToken rowToken = insertOp.Create(collection.GetCollectionTable(), collection.GetRowDictionary());
+                                if (rowToken != null)
+                                {
+                                    if (rowToken.ObjectID.HasValue)
+                                    {
+                                        collection.AddRowToDictionary((long)rowToken.ObjectID.Value, 
+                                                                      childNode.ParentS57GdbRelationships.ConnectionString);
+                                    }
+                                    else
+                                    {
+                                        collection.AddRowToDictionary(-1, 
+                                                                      childNode.ParentS57GdbRelationships.ConnectionString);
+                                    }
+                                }
+                            }
+
+                            Dictionary<string, object> hashRelationshipAttributes = new Dictionary<string, object>() 
+                                { 
+                                    { RelationshipCollectionConstants.s_strOriginGUIDFieldName, null },
+                                    { RelationshipCollectionConstants.s_strDestGUIDFieldName, null },
+                                    { strVerifiedField, 1 }
+                                };
+
+                            string originClassName = "";
+                            string destClassName = "";
+                            // The roles depend on the parent and the collection kind. Under a
+                            // master, the master GUID is the origin with Related or Part naming.
+                            // Otherwise the roles swap, and bIsMasterOrigin decides which GUID
+                            // goes in which field.
+                            bool bIsMasterOrigin = true;
+                            if (childNode.Parent is S57Master) // relative to the collection, the master is the origin
+                            {
+                                originClassName = collection.IsAssociation() ?
+                                                  RelationshipCollectionConstants.s_strRelatedClassName :
+                                                  RelationshipCollectionConstants.s_strPartClassName;
+                                destClassName = collection.IsAssociation() ?
+                                                RelationshipCollectionConstants.s_strMasterClassName :
+                                                RelationshipCollectionConstants.s_strAssemblyClassName;
+                            }
+                            else // relative to the collection, the slave is the origin
+                            {
+                                originClassName = collection.IsAssociation() ?
+                                                  RelationshipCollectionConstants.s_strMasterClassName :
+                                                  RelationshipCollectionConstants.s_strAssemblyClassName;
+                                destClassName = collection.IsAssociation() ?
+                                                RelationshipCollectionConstants.s_strRelatedClassName :
+                                                RelationshipCollectionConstants.s_strPartClassName;
+                                bIsMasterOrigin = false;
+                            }
+
+                            foreach (Feature selectedFeature in childNode.SelectedFeatureData)
+                            {
+                                CIMFeature cimFeature = (CIMFeature)selectedFeature?.GetDefinition();
+                                string strSelectedFeatureGuid = cimFeature?.GetS57GUID();
+                                // Features without an S-57 GUID cannot be referenced by a
+                                // relationship row and are skipped.
+                                if (String.IsNullOrEmpty(strSelectedFeatureGuid))
+                                {
+                                    continue;
+                                }
+
+                                hashRelationshipAttributes[RelationshipCollectionConstants.s_strOriginGUIDFieldName] = bIsMasterOrigin ?
+                                                                                                                       childNode.Parent.GUID : 
+                                                                                                                       strSelectedFeatureGuid;
+                                hashRelationshipAttributes[RelationshipCollectionConstants.s_strDestGUIDFieldName] = bIsMasterOrigin ?
+                                                                                                                     strSelectedFeatureGuid : 
+                                                                                                                     childNode.Parent.GUID;
+
+                                // An identical origin, destination and verified row already in the
+                                // FREL table means no new row is made. If the search throws, the
+                                // row is still created.
+                                bool bIsRelationshipNeeded = true;
+                                RowCursor cursor = null;
+                                try
+                                {
+                                    cursor = frelTable.Search(RelationshipCollectionConstants.GetQueryFilter(hashRelationshipAttributes, 
+                                                                                                             frelTable.GetDefinition()), 
+                                                              false);
+                                    bIsRelationshipNeeded = !cursor.MoveNext();
+                                }
+                                catch
+                                {
+                                }
+                                finally
+                                {
+                                    if (cursor != null)
+                                    {
+                                        cursor.Dispose();
+                                    }
+                                }
+
+                                if (bIsRelationshipNeeded)
+                                {
+                                    RowToken fRelRowToken = insertOp.Create(frelTable, hashRelationshipAttributes);
+                                    if (fRelRowToken != null)
+                                    {
+                                        string strOriginClassName = originClassName;
+                                        if (childNode.Parent is S57Master)
+                                        {
+                                            S57Master parentAsMaster = ((S57Master)childNode.Parent);
+                                            // When the master has a related subtype, its GUID is
+                                            // recorded under the origin class, and the displayed
+                                            // origin name gets the subtype name as a prefix.
+                                            if (!String.IsNullOrEmpty(parentAsMaster.Related_SubtypeName))
+                                            { 
+                                                childNode.ParentS57GdbRelationships?.UpdateMasterGUIDs(strOriginClassName, parentAsMaster.Name, parentAsMaster.Origin_SubtypeName, parentAsMaster.GUID);
+                                                strOriginClassName = parentAsMaster.Origin_SubtypeName + " " + strOriginClassName;
+                                            }
+                                        }
+
+                                        string strDestClassName = destClassName;
+                                        S57ObjectBase s57Obj = StandaloneTableConversions.AsObject(selectedFeature);
+                                        // The destination name is prefixed with the feature's own
+                                        // name only when that name differs from the generic
+                                        // destination class name, ignoring case.
+                                        if ((s57Obj != null) &&
+                                            !String.IsNullOrEmpty(s57Obj.Name) &&
+                                            !s57Obj.Name.Equals(destClassName, StringComparison.OrdinalIgnoreCase))
+                                        {
+                                            childNode.ParentS57GdbRelationships?.UpdateMasterGUIDs(strDestClassName, s57Obj.Name, null, strSelectedFeatureGuid);
+                                            strDestClassName = s57Obj.Name + " " + strDestClassName;
+                                        }
+
+                                        S57RelationshipChild newChild = new S57RelationshipChild(childNode.ParentS57GdbRelationships,
+                                                                                                 strOriginClassName,
+                                                                                                 strDestClassName,
+                                                                                                 fRelRowToken.ObjectID.HasValue ? 
+                                                                                                    fRelRowToken.ObjectID.Value : -1,
+                                                                                                 selectedFeature)
+                                        {
+                                            Parent = collection
+                                        };
+
+                                        newMemberList.Add(Tuple.Create(fRelRowToken, newChild));
+                                        iRelationshipCreationCount++;
+                                    }
+                                }
+                            }
+                        }
+
+                        // The edit executes inside the queued task, and the tree is updated only
+                        // when it commits.
+                        if (await insertOp.ExecuteAsync())
+                        {
+                            bEditCommitted = true;
+                        }
+                        else if ((!insertOp.IsCancelled) && (!FrameworkApplication.TestMode))
+                        {
+                            DialogManager.ShowMessageBox(RelationshipManagerRes.ErrorAddingFeatureRelationships,
+                                                         RelationshipManagerRes.Error,
+                                                         MessageBoxButton.OK,
+                                                         MessageBoxImage.Error);
+                        }
+                    });
+                }
+                catch (Exception e)
+                {
+                    MessageBox.Show(e.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+
+                // The tree is updated only when the edit committed and created at least one row.
+                // Each new member takes the OID that the committed row token now holds.
+                if (bEditCommitted && (iRelationshipCreationCount > 0))
+                {
+                    lock (_lockObj)
+                    {
+                        foreach (Tuple<RowToken, S57RelationshipChild> newMember in newMemberList)
+                        {
+                            newMember.Item2.RelationshipRowOID = newMember.Item1.ObjectID.Value;
+                            collection.Members.Add(newMember.Item2);
+                        }
+
+                        // The count is set before the completion flag, so a handler reacting to
+                        // the flag already sees the new count.
+                        this.RelationshipCreationCount = iRelationshipCreationCount;
+                        this.AddRelationshipCompleted = true;
+                    }
+
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }
