@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
   /// maritime data in the active map, and fills default compilation scales on new rows of the map's
   /// tables.
   /// </summary>
-  public class MaritimeModule : Module
+  public partial class MaritimeModule : Module
   {
     private static MaritimeModule _thisModule;
     private S57CompilationScale _s57CompScale;

@@ -73,5 +73,21 @@ namespace ArcGIS.Desktop.Internal.Maritime
           return false;
       }
     }
+
+    /// <summary>Whether the two paths name one workspace: the same path, whatever the case and the slashes.</summary>
+    internal static bool HasSameConnectionPath(string firstPath, string secondPath)
+    {
+      if (string.IsNullOrEmpty(firstPath) || string.IsNullOrEmpty(secondPath))
+        return false;
+      string Normalize(string path) => path.Trim().Replace('\\', '/').TrimEnd('/');
+      return string.Equals(Normalize(firstPath), Normalize(secondPath), StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>Whether the two datastores are one workspace (by their paths).</summary>
+    internal static bool HasSameConnectionPath(Datastore first, Datastore second) =>
+      first != null && second != null && HasSameConnectionPath(first.GetConnectionPath(), second.GetConnectionPath());
+
+    /// <summary>The workspace of the S-57 geodatabase that the layer draws from; null for a layer without a table.</summary>
+    internal static Datastore GetLayerS57GdbVersion(ArcGIS.Desktop.Mapping.FeatureLayer layer) => layer?.GetTable()?.GetDatastore();
   }
 }

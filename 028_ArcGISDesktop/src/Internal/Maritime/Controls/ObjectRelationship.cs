@@ -12,7 +12,7 @@ using static ArcGIS.Desktop.Internal.Maritime.Controls.RelationshipGroup;
 namespace ArcGIS.Desktop.Internal.Maritime.Controls {
 
 	// Root of the treeview in the relationship window
-	internal class S57GdbRelationships : TreeViewItemBase {
+	internal partial class S57GdbRelationships : TreeViewItemBase {
 
 		private ObservableCollection<RelationshipGroup> _relationshipGroups;
 		private string _connectionString = "";
@@ -206,7 +206,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls {
 		}
 	}
 	// Object that can have relationships
-	internal class S57ObjectBase : TreeViewItemBase {
+	internal partial class S57ObjectBase : TreeViewItemBase {
 		private string _LNAM = "";
 		private string _tableName = "";
 		private Geometry _geometry;
@@ -318,7 +318,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls {
 	}
 
 	// Object that can be a member of an aggregation/association
-	internal class S57RelationshipChild : S57ObjectBase {
+	internal partial class S57RelationshipChild : S57ObjectBase {
 
 		private bool _hasRelationship;
 		private S57ObjectBase _parent;
@@ -358,7 +358,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls {
 		}
 	}
 
-	internal class S57Master : S57ObjectBase {
+	internal partial class S57Master : S57ObjectBase {
 		private ObservableCollection<RelationshipGroup> _slavesAndCandidates;
 
 		/// <summary>
@@ -486,7 +486,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls {
 	}
 
 	// collection
-	internal class S57Collection : S57ObjectBase {
+	internal partial class S57Collection : S57ObjectBase {
 		public enum CollectionType {
 			eInvalid,
 			eAggregation,

@@ -1437,7 +1437,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                                                 if (!newMaster.IsRelationshipPresent(masterFeature,
                                                                                      m_mapConnectionToFeatureCache[gdbRelationship.ConnectionString].m_relationshipObjectLookup) &&
                                                     masterFeature.TryGetOID(out masterFeatureId.oid) &&
-                                                    MaritimeUtilities.HasSameConnectionPath(masterCursor.Handle.GetDatastore().GetConnectionPath(),
+                                                    MaritimeUtilities.HasSameConnectionPath(masterTable.GetDatastore().GetConnectionPath(),
                                                                                             relTypeInfo.Workspace.GetConnectionPath()) &&
                                                     relTypeInfo.VerifySubtypeValueRequirement(masterFeature, masterFeatureId))
                                                 {

@@ -51,6 +51,15 @@ namespace ArcGIS.Desktop.Internal.Maritime.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Error adding feature relationships.
+        /// </summary>
+        public static string ErrorAddingFeatureRelationships {
+            get {
+                return GetResourceString("ErrorAddingFeatureRelationships");
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Add Collection Member.
         /// </summary>
         public static string AddCollectionMember {
