@@ -58,6 +58,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
           return new TOCServiceCompositeSubLayerViewModel(serviceCompositeSubLayer, control, root, parent);
         case SubtypeGroupLayer subtypeGroupLayer:
           return new TOCSubtypeGroupLayerViewModel(subtypeGroupLayer, control, root, parent);
+        case VoxelLayer voxelLayer:
+          return new ArcGIS.Desktop.Internal.Mapping.Voxel.TOC.TOCVoxelLayerViewModel(voxelLayer, control, root, parent);
         case NitfScreenOverlaySubLayer nitfScreenOverlaySubLayer:
           return new TOCNitfScreenOverlaySubLayerViewModel(nitfScreenOverlaySubLayer, control, root, parent);
         case ImageServiceLayer imageServiceLayer:
