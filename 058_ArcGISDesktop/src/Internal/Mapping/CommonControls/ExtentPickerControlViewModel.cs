@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Controls;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -5,9 +6,26 @@ using ArcGIS.Desktop.Framework.Contracts;
 namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 {
   /// <summary>The extent an extent picker holds (null until one is picked).</summary>
-  public class ExtentPickerControlViewModel : PropertyChangedBase
+  public class ExtentPickerControlViewModel : PropertyChangedBase, IDisposable
   {
     private Envelope _extent;
+
+    /// <summary>Lets the picker go (the dialogs that show it dispose it when they close, accepted or not).</summary>
+    public void Dispose()
+    {
+      Dispose(false);
+      GC.SuppressFinalize(this);
+    }
+
+    /// <summary>
+    /// Releases what the picker holds; <paramref name="garbageCollector"/> is true when the finalizer calls
+    /// (the derived pickers let their commands go only on an explicit Dispose). The picker itself holds only its extent.
+    /// </summary>
+    protected virtual void Dispose(bool garbageCollector)
+    {
+      if (!garbageCollector)
+        _extent = null;
+    }
 
     public Envelope Extent
     {
