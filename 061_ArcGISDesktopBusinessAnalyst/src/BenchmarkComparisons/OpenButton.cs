@@ -21,6 +21,6 @@ namespace ArcGIS.Desktop.BusinessAnalyst.BenchmarkComparisons
     /// Returns null when the "esri_mapping" module is not found or does not implement the internal
     /// interface.
     /// </summary>
-    internal static ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule MappingInternal => FrameworkApplication.FindModule("esri_mapping") as ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule;
+    internal static ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule MappingInternal => ArcGIS.Desktop.Framework.FrameworkApplication.FindModule("esri_mapping") as ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule;
   }
 }

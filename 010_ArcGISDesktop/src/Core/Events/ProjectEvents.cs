@@ -41,13 +41,11 @@ namespace ArcGIS.Desktop.Core.Events
   }
 
   /// <summary>The arguments of ProjectClosingEvent; a handler sets Cancel to keep the project open.</summary>
-  public class ProjectClosingEventArgs : EventArgs
+  public class ProjectClosingEventArgs : System.ComponentModel.CancelEventArgs
   {
     internal ProjectClosingEventArgs(Project project) { Project = project; }
 
     public Project Project { get; }
-
-    public bool Cancel { get; set; }
   }
 
   /// <summary>The arguments of ProjectItemsChangedEvent: an item added to or removed from the project.</summary>
