@@ -109,6 +109,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePane, "esri_datasourcesraster_RFxEditorPaneViewModel"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_orthoMappingGCPManager"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_orthoMappingImageInspector"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_measurementResults"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_datasourcesraster_SketchToolsetTool"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
