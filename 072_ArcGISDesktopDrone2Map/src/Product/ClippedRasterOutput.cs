@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product
     /// A raster clipped to the project's clip area: before the copy its source is clipped with the
     /// raster clip tool, and the clipped raster comes into the project.
     /// </summary>
-    internal abstract class ClippedRasterOutput : RasterOutput, IClippedOutput
+    internal abstract class ClippedRasterOutput : RasterOutput, IClippedRasterOutput
     {
         protected ClippedRasterOutput()
         {

@@ -21,4 +21,19 @@ namespace ArcGIS.Desktop.Drone2Map.Product
     internal interface IClippedMeshOutput : IClippedOutput
     {
     }
+
+    /// <summary>
+    /// A raster clipped to the clip area; its tile package source is labelled as clipped.
+    /// </summary>
+    internal interface IClippedRasterOutput : IClippedOutput
+    {
+    }
+
+    /// <summary>
+    /// A virtual raster layer (a spectral index of a raster) clipped to the clip area; its tile
+    /// package source is labelled as clipped.
+    /// </summary>
+    internal interface IClippedVirtualRasterOutput : IClippedOutput
+    {
+    }
 }

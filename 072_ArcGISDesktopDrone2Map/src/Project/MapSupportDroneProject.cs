@@ -217,5 +217,32 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 }
             });
         }
+
+        /// <summary>
+        /// Runs on the worker thread. The datum transformations of the view's map (its scene for the
+        /// 3D view); none when the project has no such map.
+        /// </summary>
+        public Task<IReadOnlyList<ArcGIS.Core.CIM.CIMDatumTransform>> GetMapDatumTransformationsAsync(ProjectView view)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+                (IReadOnlyList<ArcGIS.Core.CIM.CIMDatumTransform>)(GetProjectMap(view)?.GetDefinition()?.DatumTransforms?.ToList()
+                ?? new List<ArcGIS.Core.CIM.CIMDatumTransform>()));
+        }
+
+        /// <summary>
+        /// Runs on the worker thread. The colorizer of a new layer of the output where the view's map
+        /// has none: elevation outputs are stretched over their range with the application's stretch
+        /// color ramp; other outputs take the layer's default (null).
+        /// </summary>
+        public Task<ArcGIS.Desktop.Mapping.RasterColorizerDefinition> GetRasterColorizerDefinitionAsync(ProjectView view, IProjectOutput output)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+            {
+                if (output is not Product.Model.DemOutput && output is not ClippedDEMOutput)
+                    return null;
+                return (ArcGIS.Desktop.Mapping.RasterColorizerDefinition)new ArcGIS.Desktop.Mapping.StretchColorizerDefinition(0, ArcGIS.Core.CIM.RasterStretchType.MinimumMaximum, 1.0,
+                    ArcGIS.Desktop.Core.ApplicationOptions.RasterImageryOptions.GetStretchedColorRamp());
+            });
+        }
     }
 }

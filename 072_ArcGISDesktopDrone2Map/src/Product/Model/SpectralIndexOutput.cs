@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
     /// <summary>
     /// A spectral index layer over a clipped imagery product, or the clipped copy of an index layer.
     /// </summary>
-    internal class ClippedSpectralIndexOutput : SpectralIndexOutput, IClippedOutput
+    internal class ClippedSpectralIndexOutput : SpectralIndexOutput, IClippedVirtualRasterOutput
     {
         public ClippedSpectralIndexOutput(ProjectProductTypeEnum type, string label) : base(type, type, label)
         {

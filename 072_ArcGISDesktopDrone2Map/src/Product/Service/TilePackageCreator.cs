@@ -20,6 +20,7 @@ using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.Service
@@ -301,7 +302,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
 				}
 				else
 				{
-					response.Message = Sharing.CouldNotPrepareProductForTileExport;
+					response.Message = Properties.Sharing.CouldNotPrepareProductForTileExport;
 				}
 
 
