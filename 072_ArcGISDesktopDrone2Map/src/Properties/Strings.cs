@@ -6020,5 +6020,29 @@ namespace ArcGIS.Desktop.Drone2Map.Properties {
         }
 
         static System.Collections.Generic.List<string> DontChangeStrings = new System.Collections.Generic.List<string>() { "OpenInElraVo", "OpenInElraVoRequiresMin", "OpenInElraVoConfirmation" };
+
+        public static string AlsoExportShapefile {
+            get {
+                return GetResourceString("AlsoExportShapefile", new string[] {});
+            }
+        }
+
+        public static string ContourBase {
+            get {
+                return GetResourceString("ContourBase", new string[] {});
+            }
+        }
+
+        public static string ContourInterval {
+            get {
+                return GetResourceString("ContourInterval", new string[] {});
+            }
+        }
+
+        public static string ContourZFactor {
+            get {
+                return GetResourceString("ContourZFactor", new string[] {});
+            }
+        }
     }
 }

@@ -84,6 +84,13 @@ namespace ArcGIS.Desktop.Drone2Map.Services
             NativeService.GetProcessingGSDInfo(mosaicDatasetPath, solutionPointsPath);
 
         /// <summary>
+        /// Whether the mosaic dataset has a stereo model (made by the build stereo model step);
+        /// false for no path.
+        /// </summary>
+        public bool MosaicDatasetHasStereoModel(string mosaicDatasetPath) =>
+            !string.IsNullOrWhiteSpace(mosaicDatasetPath) && Drone2MapModule.Instance.D2MService.Drone2MapNativeService.MosaicDatasetHasStereoModel(mosaicDatasetPath);
+
+        /// <summary>
         /// Creates a polygon feature class <paramref name="name"/> in the file geodatabase
         /// <paramref name="gdbPath"/>, with a text field of the name given to hold each geometry's
         /// JSON where one is given.

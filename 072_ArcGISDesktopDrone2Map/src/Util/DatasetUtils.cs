@@ -354,5 +354,13 @@ namespace ArcGIS.Desktop.Drone2Map.Util
             var result = await gpProject.ExecuteGPToolAsync(tool);
             return result?.Success == true;
         }
+        /// <summary>
+        /// The statistics skip factors for a product of the project's template: the wanted ones, at
+        /// least 1 (1 reads every pixel).
+        /// </summary>
+        public (long xSkip, long ySkip) ComputeXYSkipForTemplate(IDroneProject project, Product.ProjectProductTypeEnum productType, long xSkipFactor, long ySkipFactor)
+        {
+            return (System.Math.Max(1, xSkipFactor), System.Math.Max(1, ySkipFactor));
+        }
     }
 }

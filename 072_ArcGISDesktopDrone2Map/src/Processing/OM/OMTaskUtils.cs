@@ -16,6 +16,32 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         public static OMTaskUtils Instance { get; } = new OMTaskUtils();
 
         /// <summary>
+        /// The type of each task id: the first of this assembly's ortho mapping tasks (with a
+        /// constructor without parameters) that reports the id, read once.
+        /// </summary>
+        private static readonly Lazy<IReadOnlyDictionary<OMProcessingTaskId, Type>> _taskTypes = new(() =>
+        {
+            var types = new Dictionary<OMProcessingTaskId, Type>();
+            foreach (var type in typeof(OMProcessingTask).Assembly.GetTypes()
+                .Where(x => !x.IsAbstract && typeof(OMProcessingTask).IsAssignableFrom(x) && x.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null)
+                .OrderBy(x => x.FullName, StringComparer.Ordinal))
+            {
+                var task = (OMProcessingTask)Activator.CreateInstance(type, true);
+                types.TryAdd(task.TaskId, type);
+            }
+            return types;
+        });
+
+        /// <summary>
+        /// A new task of the id, to run on its own (outside a processing run); null when no task of
+        /// this assembly has the id.
+        /// </summary>
+        public OMProcessingTask FromTaskId(OMProcessingTaskId taskId)
+        {
+            return _taskTypes.Value.TryGetValue(taskId, out var type) ? (OMProcessingTask)Activator.CreateInstance(type, true) : null;
+        }
+
+        /// <summary>
         /// Adds the files of the folder (not those listed, the product itself) to the output's
         /// auxiliary source files, so that they come into the project with it.
         /// </summary>

@@ -79,5 +79,42 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
             return Task.FromResult(new GPToolInfo(GeoprocessingLabels.SetRasterProperties, "management.SetRasterProperties", ProjectWorkflowCategory.Product,
                 Geoprocessing.MakeValueArray(OutputPath, project.IsRGBProject ? "PROCESSED" : "GENERIC")));
         }
+        /// <summary>
+        /// The tool that builds the pyramids and statistics of the mosaic dataset's items. Null
+        /// before the dataset has a path.
+        /// </summary>
+        internal GPToolInfo CreateBuildPyramidsAndStatisticsGpToolInfo(IDroneProject project)
+        {
+            if (project == null || string.IsNullOrWhiteSpace(OutputPath))
+                return null;
+            return new GPToolInfo(GeoprocessingLabels.BuildingPyramidsAndStats, "management.BuildPyramidsAndStatistics", ProjectWorkflowCategory.Product,
+                Geoprocessing.MakeValueArray(OutputPath, "NONE", "BUILD_PYRAMIDS", "CALCULATE_STATISTICS"));
+        }
+
+        /// <summary>
+        /// The tool that color balances the mosaic dataset by dodging over a second order surface.
+        /// Null before the dataset has a path.
+        /// </summary>
+        internal GPToolInfo CreateColorBalanceGpToolInfo(IDroneProject project)
+        {
+            if (project == null || string.IsNullOrWhiteSpace(OutputPath))
+                return null;
+            return new GPToolInfo(GeoprocessingLabels.ColorBalancing, "management.ColorBalanceMosaicDataset", ProjectWorkflowCategory.Product,
+                Geoprocessing.MakeValueArray(OutputPath, "DODGING", "SECOND_ORDER"));
+        }
+
+        /// <summary>
+        /// The tool that builds the mosaic dataset's seamlines by the parameters' method, blend type
+        /// and width ("#" leaves a value to the tool). Null before the dataset has a path.
+        /// </summary>
+        internal GPToolInfo CreateBuildSeamlinesGpToolInfo(IDroneProject project, Processing.OM.Parameters.BuildSeamlinesParameters parms)
+        {
+            if (project == null || string.IsNullOrWhiteSpace(OutputPath))
+                return null;
+            parms ??= new Processing.OM.Parameters.BuildSeamlinesParameters();
+            return new GPToolInfo(GeoprocessingLabels.BuildingSeamlines, "management.BuildSeamlines", ProjectWorkflowCategory.Product,
+                Geoprocessing.MakeValueArray(OutputPath, "#", "NORTH_WEST", "ASCENDING", "#", "#", "#", parms.ComputationMethod,
+                    parms.BlendWidth.HasValue ? parms.BlendWidth.Value.ToString(CultureInfo.InvariantCulture) : "#", parms.BlendType));
+        }
     }
 }

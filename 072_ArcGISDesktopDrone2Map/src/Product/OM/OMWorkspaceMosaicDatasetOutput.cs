@@ -31,6 +31,13 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
     public const string ATGsd = "ATGsd";
     public const string BlockAdjusted = "BlockAdjusted";
     public const string BlockAdjustSource = "BlockAdjustSource";
+
+    /// <summary>
+    /// The output's properties (the block adjustment's source among them), as the project output
+    /// holds them.
+    /// </summary>
+    [Newtonsoft.Json.JsonIgnore]
+    internal IReadOnlyDictionary<string, object> Properties => ((IProjectOutput)this).Properties;
     public override string OutputName => OutputProjectGdbNames.ImageCollection;
     public override string RemoveMessage => OMProcessingTasks.RemovingMosaicDataset;
 

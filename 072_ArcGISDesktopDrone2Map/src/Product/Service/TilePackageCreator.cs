@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Service
 			{
 				vm = new CreateTilePackageViewModel();
 				vm.Initialize(project, selectedTilePackageSource);
-				_createTilePackageWindow = (Window)DialogManager.Show(vm);
+				_createTilePackageWindow = (Window)DialogManager.Show(vm, null);
 				vm.CloseAction = () => { _createTilePackageWindow?.Close(); };
 				_createTilePackageWindow.Closing += CreateTilePackageWindowClosing;
 				return;
