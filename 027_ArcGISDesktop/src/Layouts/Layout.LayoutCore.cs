@@ -1,0 +1,25 @@
+using ArcGIS.Desktop.Internal.Layouts.Properties;
+using ServiceContracts;
+
+namespace ArcGIS.Desktop.Layouts
+{
+  public partial class Layout
+  {
+    /// <summary>
+    /// The name of an element flag as the undo history shows it (visible, locked); the expanded
+    /// flags, which are not kept in the history, have none.
+    /// </summary>
+    internal static string ToString(ElementFlagTypes flagType)
+    {
+      switch (flagType)
+      {
+        case ElementFlagTypes.VisibilityFlag:
+          return Resources.Visible;
+        case ElementFlagTypes.LockedFlag:
+          return Resources.Locked;
+        default:
+          return "";
+      }
+    }
+  }
+}
