@@ -55,7 +55,7 @@ using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {
-  public class LayoutViewInternal : View, ServiceContracts.ILayoutViewerSync, ILayoutViewInternal, INotifyPropertyChanged
+  public partial class LayoutViewInternal : View, ServiceContracts.ILayoutViewerSync, ILayoutViewInternal, INotifyPropertyChanged
   {
     private double _lastCenterX = double.NaN;
     private double _lastCenterY = double.NaN;

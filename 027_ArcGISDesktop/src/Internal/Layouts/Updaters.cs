@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
 			// background view cannot change the published selection.
 			if (obj?.View != LayoutsModule.ActiveElementView)
 				return;
-			ElementEvent.Publish(new ElementEventArgs(ElementEventHint.SelectionChanged, obj?.View?.ElementContainer, (obj?.View?.ElementContainer as IElementContainerInternal).SelectedElement));
+			ElementEvent.Publish(new ElementEventArgs(ElementEventHint.SelectionChanged, obj?.View?.ElementContainer, new ArcGIS.Desktop.Mapping.IElement[] { (obj?.View?.ElementContainer as IElementContainerInternal).SelectedElement }));
 		}
 	}
 

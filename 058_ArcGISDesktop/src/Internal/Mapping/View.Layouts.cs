@@ -108,8 +108,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     /// <summary>Publishes that the selected elements of a container changed in this view.</summary>
-    public void FireElementSelectionChanged(IElementContainer container) =>
-      Events.ElementSelectionChangedEvent.Publish(new Events.ElementSelectionChangedEventArgs(this, container));
+    public void FireElementSelectionChanged(IElementContainer container)
+    {
+      var args = new Events.ElementSelectionChangedEventArgs(this, container);
+      Events.InternalElementSelectionChangedEvent.Publish(args);
+      Events.ElementSelectionChangedEvent.Publish(args);
+    }
 
     /// <summary>Publishes an element selection change of this view to its own handlers (a null container: the handlers read the selection again).</summary>
     public void FireInternalElementSelectionChanged(IElementContainer container) => OnElementSelectionChanged(container, null);
@@ -150,6 +154,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
       _viewer.StartEditSketchTextElement(elementName, 0.0);
     });
 
+    /// <summary>The element whose vertices are being edited in the view (null when none).</summary>
+    public string EditElementName { get; protected set; }
+
     /// <summary>Starts editing an element's vertices (null: ends it), its sketch drawn with a transparency (0 to 1).</summary>
     public Task ActivateElementEditingAsync(string elementName, double transparency) => QueuedTask.Run(() =>
     {
@@ -158,9 +165,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
       if (string.IsNullOrEmpty(elementName))
       {
         EndElementSketch();
+        EditElementName = null;
         return;
       }
       IsSketchCancelled = false;
+      EditElementName = elementName;
       _viewer.StartEditSketchGraphicElement(elementName, transparency);
     });
 

@@ -876,7 +876,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Publishes that the selected elements of the container (the sender) changed in this view.</summary>
     protected void OnElementSelectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
     {
-      Events.ElementSelectionChangedEvent.Publish(new Events.ElementSelectionChangedEventArgs(this, sender as IElementContainer));
+      var args = new Events.ElementSelectionChangedEventArgs(this, sender as IElementContainer);
+      Events.InternalElementSelectionChangedEvent.Publish(args);
+      Events.ElementSelectionChangedEvent.Publish(args);
     }
 
     #endregion

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
   /// The top of a layout view's contents tree in one of its orders (drawing order, by map frame,
   /// by type): the tree's root, which holds its selection, for the layout of the view.
   /// </summary>
-  internal abstract class TOCLayoutViewModelBase : TOCItemViewModelBase, ITreeViewRootNode
+  internal abstract partial class TOCLayoutViewModelBase : TOCItemViewModelBase, ITreeViewRootNode
   {
     private readonly TreeViewSelection _itemSelection = new TreeViewSelection();
     private ICommand _filterCmd;

@@ -2161,7 +2161,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
               (graphic as CIMPolygonGraphic).Symbol = LayoutsModule.InsertDefaults.GetDefaultSymbolRef("POLYGON");
             break;
           }
-        case GeometryType.MultiPatch:
+        case GeometryType.Multipatch:
           throw new NotSupportedException("MultiPatch graphic element is not supported");
         case GeometryType.GeometryBag:
           throw new NotSupportedException("GeometryBag graphic element is not supported");

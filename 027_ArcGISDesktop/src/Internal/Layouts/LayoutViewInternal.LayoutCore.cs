@@ -1,0 +1,10 @@
+using ArcGIS.Desktop.Internal.Mapping;
+
+namespace ArcGIS.Desktop.Internal.Layouts
+{
+  public partial class LayoutViewInternal
+  {
+    /// <summary>A link clicked in a drawing alert's detailed message opens as the popups' links do.</summary>
+    private static void OnClickHyperlinkInDetailedMessage(object link) => PopupUtilities.OpenLink(link?.ToString());
+  }
+}
