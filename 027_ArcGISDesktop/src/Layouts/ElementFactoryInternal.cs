@@ -830,7 +830,7 @@ namespace ArcGIS.Desktop.Layouts
         // Layers selected in the table of contents limit the legend only when they come from this
         // frame's map. Every other layer of that map is excluded. With no usable selection, all
         // top-level map layers are added.
-        var selectedLayers = LayoutsModule.MappingInternal.ActiveTOC?.SelectedLayers;
+        IList<Layer> selectedLayers = LayoutsModule.MappingInternal.ActiveTOC?.SelectedLayers;
         if (selectedLayers != null && selectedLayers.Any())
         {
           if (mf.Map.URI != selectedLayers[0].Map?.URI)

@@ -1,3 +1,4 @@
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ServiceContracts;
 
@@ -9,6 +10,15 @@ namespace ArcGIS.Desktop.Layouts
     /// The name of an element flag as the undo history shows it (visible, locked); the expanded
     /// flags, which are not kept in the history, have none.
     /// </summary>
+    /// <summary>
+    /// A scratch layout that belongs to no project (no path): the layout setup pages collect a new
+    /// layout's page and name in it, starting from a default page.
+    /// </summary>
+    internal Layout() : this(null, -1)
+    {
+      _definition = new CIMLayout { Page = new CIMPage() };
+    }
+
     /// <summary>
     /// The layout's own part of a selection change that a view has told (the view publishes it): the
     /// contents of the layout's views select the items of its selected elements, and its selection is told changed.

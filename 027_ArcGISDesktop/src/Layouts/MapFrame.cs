@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Layouts
   /// of it (extent, camera), its grids and extent indicators. While a layout view shows it, the map
   /// is drawn by a map view made for the frame.
   /// </summary>
-  public class MapFrame : Element
+  public partial class MapFrame : Element
   {
     private Map _map;
     private readonly List<MapViewInternal> _mapViewInternals = new List<MapViewInternal>();
