@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 	/// <summary>
 	/// The class used by the TOC to represent a map frame in a layout
 	/// </summary>
-	internal class TOCMapFrameViewModel : TOCElementViewModel, ITOCExpanderCallback, IVisibilityOverrideProvider
+	internal partial class TOCMapFrameViewModel : TOCElementViewModel, ITOCExpanderCallback, IVisibilityOverrideProvider
 	{
 
 		private LayoutViewInternal _layoutViewInternal;
@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 				DisposeAndClearChildren();
 
 				//Update the map node by adding in the mapview's TOC
-				var mapNode = (mapView?.Contents?.ContentsViewModel as TOCControlViewModel)?.TOCMapViewModel;
+				var mapNode = (mapView?.Contents?.ContentsViewModel as ArcGIS.Desktop.Internal.Mapping.TOC.TOCControlViewModel)?.TOCMapViewModel;
 
 				if (null != mapNode)
 				{
@@ -378,7 +378,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 			if (host != null)
 				host.Contents = LayoutsModule.MappingInternal.ActiveMapView?.Contents;
 			if (LayoutsModule.MappingInternal.ActiveTOC != null)
-				LayoutsModule.MappingInternal.ActiveTOC.TOC = LayoutsModule.MappingInternal.ActiveMapView?.Contents?.ContentsViewModel as IMultiSelectTreeViewModel;
+				LayoutsModule.MappingInternal.ActiveTOC.Internal.TOC = LayoutsModule.MappingInternal.ActiveMapView?.Contents?.ContentsViewModel as IMultiSelectTreeViewModel;
 		}
 
 		internal override bool HasParts

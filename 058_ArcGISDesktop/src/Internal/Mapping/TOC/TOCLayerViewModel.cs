@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
   /// The node of a layer in a map's contents: it shows the layer's name and follows the layer's
   /// expansion, which is kept with the map; its children are what its view loads for the layer.
   /// </summary>
-  public class TOCLayerViewModel : TOCMapMemberViewModel
+  public partial class TOCLayerViewModel : TOCMapMemberViewModel
   {
     protected Layer _layer;
     private bool _isLoading;

@@ -178,7 +178,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			}
 
 			// cache these for the setters, just to avoid looping thru each time
-			_mapFrame = CurrentLayout?.SelectedElements?.FirstOrDefault() as MapFrame;
+			_mapFrame = _parent.CurrentLayout?.SelectedElements?.FirstOrDefault() as MapFrame;
 			_currentGrids = grids.OfType<CIMCustomGrid>().ToArray();
 			if (_currentGrids != null)
 			{

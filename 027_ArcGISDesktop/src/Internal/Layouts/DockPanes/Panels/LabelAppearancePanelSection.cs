@@ -7,7 +7,7 @@ using util = ArcGIS.Desktop.Internal.Models.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {
-	internal class LabelAppearancePanelSection : PanelSection
+	internal partial class LabelAppearancePanelSection : PanelSection
     {
 		public LabelAppearancePanelSection(GridPanelVMBase vm)
             : base(Properties.Resources.Appearance, vm)

@@ -15,7 +15,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {
-  internal class TextPanelVM : GeneralPanelVM
+  internal partial class TextPanelVM : GeneralPanelVM
   {
     private bool _isTextEnabled = true;
     private string _dynamicToolTip;
