@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
   /// Helpers the layout code shares: thread checks, engine calls, CIM property paths, file names,
   /// drag data and name matching.
   /// </summary>
-  internal static class LayoutUtil
+  internal static partial class LayoutUtil
   {
     #region threads
 

@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       {
         // The thumbnail is stored as a concurrent read-only image, so a null value cannot be
         // assigned.
-        _thumbnail = value.GetConcurrentReadOnlyImage();
+        _thumbnail = ArcGIS.Desktop.Internal.Models.Utilities.Util.GetConcurrentReadOnlyImage(value);
       }
     }
 

@@ -126,8 +126,8 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
         _isLoaded = true;
     }
 
-    /// <summary>The tree this node belongs to.</summary>
-    public ITreeViewRootNode Root { get; protected set; }
+    /// <summary>The tree this node belongs to; a node moved into another tree (a map's contents put in a layout's) takes that tree's root.</summary>
+    public ITreeViewRootNode Root { get; set; }
 
     public TreeViewItemViewModel Parent { get; set; }
 

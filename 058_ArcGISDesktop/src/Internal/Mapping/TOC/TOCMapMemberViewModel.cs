@@ -26,7 +26,7 @@ using WpfMessageBox = System.Windows.MessageBox;
 
 namespace ArcGIS.Desktop.Internal.Mapping.TOC
 {
-	public class TOCMapMemberViewModel : TOCItemViewModel, IAdornableTOCItem, ITOCDragSource
+	public partial class TOCMapMemberViewModel : TOCItemViewModel, IAdornableTOCItem, ITOCDragSource
 	{
 		protected TOCView _tocView;
 		private MapMember _mapMember;
@@ -183,6 +183,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
 		{
 			get
 			{
+				// The visibility that the map's item gives the member (a map frame's override) wins over its own.
+				if (_tocView.MapMemberFlag == MapMemberFlag.Visibility && GetOverrideVisibility() is bool overridden)
+					return overridden;
 				// A missing member or property yields null, meaning indeterminate rather than
 				// false.
 				var value = _mapMember?.GetProperty(_tocView.MapMemberFlag.ToLayerProperty());

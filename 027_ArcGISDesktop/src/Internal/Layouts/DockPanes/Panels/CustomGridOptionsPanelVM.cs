@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			if (_mapFrame?.Map == null)
 				_isUseClipShapeEnabled = false;
 			else
-				_isUseClipShapeEnabled = cimMap == null ? true : cimMap.ClippingMode != ClippingType.Disabled;
+				_isUseClipShapeEnabled = cimMap == null ? true : cimMap.ClippingMode != ClippingMode.None;
 
 			// get LayerURI
 			IEnumerable<string> uriList = _currentGrids?.Select(g => g?.LayerURI).Distinct();
