@@ -5,6 +5,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {
   internal static partial class LayoutUtil
   {
+    /// <summary>Page units offered by default: inches, or millimetres where the region is metric (as the page's units are kept).</summary>
+    internal static ArcGIS.Core.Internal.CIM.LinearUnit Inches => PageUtil.Inches;
+
+    internal static ArcGIS.Core.Internal.CIM.LinearUnit Millimeters => PageUtil.Millimeters;
+
     private static readonly Regex _tag = new Regex(@"<[^>]*>", RegexOptions.Compiled);
     private static readonly Regex _address = new Regex(@"\b(?:https?://|ftp://|mailto:|www\.)[^\s<>""]+", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 

@@ -103,15 +103,6 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 
     #endregion
 
-    #region units
-
-    /// <summary>Page units offered by default: inches, or millimetres where the region is metric.</summary>
-    internal static LinearUnit Inches => LinearUnit.Inches;
-
-    internal static LinearUnit Millimeters => LinearUnit.Millimeters;
-
-    #endregion
-
     #region files
 
     /// <summary>

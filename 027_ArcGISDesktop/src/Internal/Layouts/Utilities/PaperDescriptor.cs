@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
   /// Describes one paper size for the page gallery: dimensions in its own units, a caption, a
   /// localized description, an optional thumbnail and an orientation.
   /// </summary>
-  internal class PaperDescriptor : PropertyChangedBase
+  internal partial class PaperDescriptor : PropertyChangedBase
   {
     public PaperDescriptor(string caption, string description, PaperSizes paperID,
                            double width, double height,
