@@ -33,6 +33,9 @@ namespace ArcGIS.Desktop.Layouts
         element.SaveAsStyle();
     }
 
+    /// <summary>Deletes the selected elements of the active element view (the cut of the inline text editor's menu).</summary>
+    internal static Task DeleteElementsAsync() => DeleteSelectedElementsAsync();
+
     /// <summary>The container's selection holds graphics whose outline a map frame can be clipped to.</summary>
     internal bool CanGenerateOutlineForClipping(IElementContainer container) =>
       ElementUtil.GetSelectedElements(container)?.Any(element => element is GraphicElement) ?? false;
