@@ -1,4 +1,7 @@
+using System.Linq;
 using System.Text;
+using ArcGIS.Desktop.Internal.Layouts.TOC;
+using ArcGIS.Desktop.Layouts;
 using System.Text.RegularExpressions;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Utilities
@@ -9,6 +12,11 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
     internal static ArcGIS.Core.Internal.CIM.LinearUnit Inches => PageUtil.Inches;
 
     internal static ArcGIS.Core.Internal.CIM.LinearUnit Millimeters => PageUtil.Millimeters;
+
+    /// <summary>The ids of the map series pages selected in the contents of the active layout view (none when it shows no pages).</summary>
+    internal static long[] ExportSelectedTOCPages() =>
+      LayoutsModule.ActiveLayoutView?.ContentsVM?.ItemSelection?.SelectedItems?.OfType<TOCMapSeriesPageViewModel>()
+        .Select(page => page.PageID).ToArray() ?? new long[0];
 
     private static readonly Regex _tag = new Regex(@"<[^>]*>", RegexOptions.Compiled);
     private static readonly Regex _address = new Regex(@"\b(?:https?://|ftp://|mailto:|www\.)[^\s<>""]+", RegexOptions.Compiled | RegexOptions.IgnoreCase);
