@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
   /// Helpers the layout code shares: thread checks, engine calls, CIM property paths, file names,
   /// drag data and name matching.
   /// </summary>
-  internal static class LayoutUtil
+  internal static partial class LayoutUtil
   {
     #region threads
 
@@ -100,15 +100,6 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       }
       return false;
     }
-
-    #endregion
-
-    #region units
-
-    /// <summary>Page units offered by default: inches, or millimetres where the region is metric.</summary>
-    internal static LinearUnit Inches => LinearUnit.Inches;
-
-    internal static LinearUnit Millimeters => LinearUnit.Millimeters;
 
     #endregion
 

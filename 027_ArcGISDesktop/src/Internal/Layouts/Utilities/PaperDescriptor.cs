@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
   /// Describes one paper size for the page gallery: dimensions in its own units, a caption, a
   /// localized description, an optional thumbnail and an orientation.
   /// </summary>
-  internal class PaperDescriptor : PropertyChangedBase
+  internal partial class PaperDescriptor : PropertyChangedBase
   {
     public PaperDescriptor(string caption, string description, PaperSizes paperID,
                            double width, double height,
@@ -134,7 +134,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       {
         // The thumbnail is stored as a concurrent read-only image, so a null value cannot be
         // assigned.
-        _thumbnail = value.GetConcurrentReadOnlyImage();
+        _thumbnail = ArcGIS.Desktop.Internal.Models.Utilities.Util.GetConcurrentReadOnlyImage(value);
       }
     }
 

@@ -1,0 +1,45 @@
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Internal.Layouts.Properties;
+using ServiceContracts;
+
+namespace ArcGIS.Desktop.Layouts
+{
+  public partial class Layout
+  {
+    /// <summary>
+    /// The name of an element flag as the undo history shows it (visible, locked); the expanded
+    /// flags, which are not kept in the history, have none.
+    /// </summary>
+    /// <summary>
+    /// A scratch layout that belongs to no project (no path): the layout setup pages collect a new
+    /// layout's page and name in it, starting from a default page.
+    /// </summary>
+    internal Layout() : this(null, -1)
+    {
+      _definition = new CIMLayout { Page = new CIMPage() };
+    }
+
+    /// <summary>
+    /// The layout's own part of a selection change that a view has told (the view publishes it): the
+    /// contents of the layout's views select the items of its selected elements, and its selection is told changed.
+    /// </summary>
+    internal void OnSelectionChanged()
+    {
+      SetTOCSelection();
+      NotifyPropertyChanged(nameof(SelectedElements));
+    }
+
+    internal static string ToString(ElementFlagTypes flagType)
+    {
+      switch (flagType)
+      {
+        case ElementFlagTypes.VisibilityFlag:
+          return Resources.Visible;
+        case ElementFlagTypes.LockedFlag:
+          return Resources.Locked;
+        default:
+          return "";
+      }
+    }
+  }
+}
