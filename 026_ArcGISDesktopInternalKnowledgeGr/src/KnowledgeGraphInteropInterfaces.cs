@@ -248,6 +248,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             out string propertyFilterSyntaxError, out GraphElementsWithExternalIndex subGraphEntities,
             out double[] entityScores);
 
+        /// <summary>
+        /// A property of the service at the URI, by name (e.g. "ServiceOwner").
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetPropertyValue(int repoID, string serviceURI, string propertyName);
     }
 
     /// <summary>

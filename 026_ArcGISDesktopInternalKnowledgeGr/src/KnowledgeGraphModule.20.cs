@@ -106,7 +106,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 // Test mode skips the confirmation and carries on as if the user had accepted.
                 if (!FrameworkApplication.TestMode)
                 {
-                    List<string> deletedTypes = activeDataModelDesigner.CurrentConfiguration.GetTypesMarkedAsDeleted();
+                    var deletedTypes = activeDataModelDesigner.CurrentConfiguration.GetTypesMarkedAsDeleted();
                     var result = ApplyDesignChangesViewModel.ShowDialog(deletedTypes);
                     if (!result)
                     {
@@ -169,6 +169,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         await QueuedTask.Run(() =>
                         {
                             owner = KnowledgeGraphService.GetPropertyValue(currentProject.ID, activeDataModelDesigner.ServiceURI, "ServiceOwner");
+                            Current.SynchronizeWithServer(activeDataModelDesigner, currentProject, logs, systemGeneratedPropertyNames);
                         });
 
                         await activeDataModelDesigner.CleanupAfterSynchronizationAsync();

@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         List<NewProp> props = new List<NewProp>();
 
                         // first add if necessary spatial
-                        var prop = entityType.Properties.FirstOrDefault(prop => prop.GeometryType != ArcGIS.Core.CIM.mitaDorType.mitaDorNull);
+                        var prop = entityType.Properties.FirstOrDefault(prop => (ArcGIS.Core.CIM.mitaDorType)prop.GeometryType != ArcGIS.Core.CIM.mitaDorType.mitaDorNull);
                         if (prop != null)
                         {
                             NewProp newProp = new NewProp();

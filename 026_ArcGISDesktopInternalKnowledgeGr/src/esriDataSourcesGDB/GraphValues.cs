@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 #region esriDataSourcesGDB
@@ -189,8 +190,30 @@ namespace esriDataSourcesGDB {
     {
     }
 
+    /// <summary>
+    /// The outcome of a data model sync: its own error and warnings, and one result per synced
+    /// item, each with its error and warnings.
+    /// </summary>
     public interface ISyncDataModelResults
     {
+        bool HasError { get; }
+
+        bool HasWarnings { get; }
+
+        int SyncDataModelResultsCount { get; }
+
+        ISyncDataModelResult this[int index] { get; }
+
+        void GetError(out long errorCode, out string errorDescription);
+
+        void GetAllWarnings(out Array warningCodes, out Array warningMessages);
+    }
+
+    public interface ISyncDataModelResult
+    {
+        void GetError(out long errorCode, out string errorDescription);
+
+        void GetAllWarnings(out Array warningCodes, out Array warningMessages);
     }
 
     public interface IAsyncStatusKey
