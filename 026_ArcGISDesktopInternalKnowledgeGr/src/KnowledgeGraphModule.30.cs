@@ -201,11 +201,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				}
 				else if (contextMenuDataContextViewModel is PropertiesDetailsPage pdp && pdp.ContextMenuItem is InstanceProperty propInst2)
 				{
-					GetDataConnGraphNameAndInvCimPathFromProperty(selectedNames, pdp, out dataConnection, out graphName, out investigationCimPath);
+					GetSelectedItemsAndConnection(selectedNames, pdp, out dataConnection, out graphName, out investigationCimPath);
 				}
 				else if (contextMenuDataContextViewModel is InstanceProperty propInst && propInst.Parent is PropertiesDetailsPage nodeContextVM2)
 				{
-					GetDataConnGraphNameAndInvCimPathFromProperty(selectedNames, nodeContextVM2, out dataConnection, out graphName, out investigationCimPath);
+					GetSelectedItemsAndConnection(selectedNames, nodeContextVM2, out dataConnection, out graphName, out investigationCimPath);
 				}
 				else if ((contextMenuDataContextViewModel is TOCControlViewModel tocContextVM) && (tocContextVM.KnowledgeGraphViewVM?.SelectedItemInTOC?.Any() == true))
 				{

@@ -29,5 +29,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
             return command(CancelableProgressor.None);
         }
+
+        /// <summary>
+        /// Whether an undo step is a layout applied to a link chart (the edit operation that
+        /// ApplyLayoutToLinkChartMap names with ApplyLayoutTitle).
+        /// </summary>
+        private static bool IsLayoutOperation(ArcGIS.Desktop.Framework.Contracts.Operation operation)
+        {
+            return operation?.Name == LocalResources.LinkChartRes.ApplyLayoutTitle;
+        }
     }
 }

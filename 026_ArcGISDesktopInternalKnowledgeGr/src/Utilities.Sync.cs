@@ -1,11 +1,22 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
     internal static partial class Utilities
     {
+        /// <summary>
+        /// Runs the function on the worker thread with the source's progressor; an exception that
+        /// the function throws is thrown again from the task.
+        /// </summary>
+        internal static Task<T> QueuedTaskHandlerThrowIfErrored<T>(Func<T> function, CancelableProgressorSource cancellationTokenSource = null)
+        {
+            return QueuedTask.Run(function, cancellationTokenSource?.Progressor);
+        }
+
         // The lines of a sync's messages that its short summary shows.
         private const int ShortErrorStringLines = 2;
 

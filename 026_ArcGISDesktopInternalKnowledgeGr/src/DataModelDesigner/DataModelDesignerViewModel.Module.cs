@@ -68,6 +68,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
 
     public DataModelVisualizationConfiguration CurrentConfiguration => _currentConfiguration;
 
+    /// <summary>The designer's data model view, made once and kept.</summary>
+    internal KnowledgeGraphDataModelViewInternal DataModelViewInternal => _dataModelViewInternal ??= new KnowledgeGraphDataModelViewInternal(this);
+
     /// <summary>The pane's view; null until the pane is shown.</summary>
     internal object View => Content;
 
