@@ -133,6 +133,57 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
     private readonly object _entityTypeCountsSync = new object();
     private readonly Dictionary<string, int> _entityTypeCounts = new Dictionary<string, int>();
 
+    /// <summary>
+    /// A row of the actual endpoints query (origin labels, relationship type, destination
+    /// labels): each origin label with each destination label is an endpoint the data holds.
+    /// </summary>
+    private void OnActualEndpoint(int queryID, esriDataSourcesGDB.IGraphRow row, QueryHelper queryHelper)
+    {
+      if (row[1] is not string relationshipType)
+        return;
+      List<string> originTypes = Labels(row[0]);
+      List<string> destinationTypes = Labels(row[2]);
+      lock (_actualEndpointsSync)
+      {
+        foreach (string originType in originTypes)
+          foreach (string destinationType in destinationTypes)
+            _actualEndpoints.Add(new ActualEndpointInfo(originType, relationshipType, destinationType));
+      }
+    }
+
+    /// <summary>
+    /// A row of the entity count query (type name, count); the name may come as the first
+    /// element of an array value, and a row without a name is skipped.
+    /// </summary>
+    private void OnEntityCount(int queryID, esriDataSourcesGDB.IGraphRow row, QueryHelper queryHelper)
+    {
+      object nameValue = row[0] is esriDataSourcesGDB.IGraphArrayValue array ? array[0] : row[0];
+      if (nameValue is not string typeName)
+        return;
+      long count = (long)row[1];
+      lock (_entityTypeCountsSync)
+      {
+        _entityTypeCounts[typeName] = (int)count;
+      }
+    }
+
+    // The labels of a node, which come as an array value (or as one name).
+    private static List<string> Labels(object value)
+    {
+      var labels = new List<string>();
+      if (value is esriDataSourcesGDB.IGraphArrayValue array)
+      {
+        for (int i = 0; i < array.Count; i++)
+          if (array[i] is string label)
+            labels.Add(label);
+      }
+      else if (value is string label)
+      {
+        labels.Add(label);
+      }
+      return labels;
+    }
+
     #endregion
   }
 }
