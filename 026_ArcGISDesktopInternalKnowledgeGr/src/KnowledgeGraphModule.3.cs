@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Media;
 using ArcGIS.Core;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;

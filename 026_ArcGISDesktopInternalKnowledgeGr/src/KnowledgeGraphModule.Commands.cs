@@ -31,6 +31,19 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
 
         /// <summary>
+        /// Whether a view's connection reaches the same knowledge graph service as the connection
+        /// given as XML.
+        /// </summary>
+        private static bool HasSameDataConnection(ArcGIS.Core.CIM.CIMWorkspaceConnection dataConnection, string dataConnectionXML)
+        {
+            if (dataConnection == null || string.IsNullOrEmpty(dataConnectionXML))
+                return false;
+            var other = ArcGIS.Core.Internal.CIM.XmlUtil.FromXml<ArcGIS.Core.CIM.CIMWorkspaceConnection>(dataConnectionXML);
+            return string.Equals(Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(dataConnection),
+                Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(other), StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
         /// Whether an undo step is a layout applied to a link chart (the edit operation that
         /// ApplyLayoutToLinkChartMap names with ApplyLayoutTitle).
         /// </summary>
