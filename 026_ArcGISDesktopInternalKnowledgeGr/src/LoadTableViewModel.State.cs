@@ -17,6 +17,42 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   /// </summary>
   public partial class LoadTableViewModel
   {
+    #region Pages
+
+    // The pages in the order the navigation steps through them (forward adds one, back takes one;
+    // the settings page comes last and returns to the page it was opened from).
+    private readonly int _welcomePageId = 0;
+    private readonly int _entitiesPageId = 1;
+    private readonly int _relationshipsPageId = 2;
+    private readonly int _propertiesPageId = 3;
+    private readonly int _spatialsPageId = 4;
+    private readonly int _provenancesPageId = 5;
+    private readonly int _reviewRunPageId = 6;
+    private readonly int _settingsPageId = 7;
+
+    private ObservableCollection<PageHeader> _pages = new ObservableCollection<PageHeader>();
+    private int _selectedPage;
+    private int _settingsNavigationSourceIndex;
+
+    /// <summary>
+    /// The page shown: a change finishes the page left and prepares the page entered
+    /// (ValidatePageTransition), then shows only the selected page's details.
+    /// </summary>
+    public int SelectedPage
+    {
+      get { return _selectedPage; }
+      set
+      {
+        int sourcePage = _selectedPage;
+        _selectedPage = value;
+        ValidatePageTransition(sourcePage, _selectedPage);
+        ValidatePageDetailsVisibility();
+        NotifyPropertyChanged(nameof(SelectedPage));
+      }
+    }
+
+    #endregion
+
     #region Locks
 
     private readonly object _provenancesSync = new object();
