@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Windows.Media;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
@@ -10,8 +9,8 @@ namespace ArcGIS.Desktop.Mapping
   /// </summary>
   internal class SceneLayerCategory : ArcGIS.Desktop.Internal.Mapping.TOC.Categories.OrderedCategory
   {
-    internal SceneLayerCategory(string name, SceneLayerType layerType, ImageSource imagePath = null)
-      : base(name, imagePath)
+    internal SceneLayerCategory(string name, SceneLayerType layerType)
+      : base(name)
     {
       LayerType = layerType;
     }
