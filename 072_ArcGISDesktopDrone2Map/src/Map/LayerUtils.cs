@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 
@@ -69,6 +70,37 @@ namespace ArcGIS.Desktop.Drone2Map.Map
         internal ArcGIS.Desktop.Internal.DesktopService.INativePropertySet GetColorizeRasterIndexProperties()
         {
             return ArcGIS.Desktop.DataSourcesRaster.DataSourcesRasterModule.RasterTypeService.CreateNativePropertySet();
+        }
+        /// <summary>
+        /// Runs on the worker thread. The color ramp of the ArcGIS Colors style whose key (else
+        /// name) is the given one; null when the project has no such style or the style no such ramp.
+        /// </summary>
+        internal CIMColorRamp CreateColorRamp(string colorRampName)
+        {
+            var style = ArcGIS.Desktop.Core.Project.Current?.GetItems<ArcGIS.Desktop.Mapping.StyleProjectItem>()
+                .FirstOrDefault(x => x.Name == Constants.c_ColorRamp_Style_Key);
+            return (ArcGIS.Desktop.Mapping.StyleHelper.LookupItem(style, ArcGIS.Desktop.Mapping.StyleItemType.ColorRamp, colorRampName)
+                as ArcGIS.Desktop.Mapping.ColorRampStyleItem)?.ColorRamp;
+        }
+
+        /// <summary>
+        /// Runs on the worker thread. Labels the layer's features with the field's values (its first
+        /// label class takes the field) and shows the labels.
+        /// </summary>
+        internal void SetLabelAttribute(ArcGIS.Desktop.Mapping.FeatureLayer layer, string fieldName)
+        {
+            if (layer?.GetDefinition() is not CIMGeoFeatureLayerBase definition || string.IsNullOrWhiteSpace(fieldName))
+                return;
+            var labelClass = definition.LabelClasses?.FirstOrDefault();
+            if (labelClass == null)
+            {
+                labelClass = new CIMLabelClass { Name = fieldName, Visibility = true };
+                definition.LabelClasses = new[] { labelClass };
+            }
+            labelClass.ExpressionEngine = LabelExpressionEngine.Arcade;
+            labelClass.Expression = "$feature['" + fieldName.Replace("'", "\\'") + "']";
+            definition.LabelVisibility = true;
+            layer.SetDefinition(definition);
         }
     }
 }

@@ -321,6 +321,23 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
+        /// The number of rows of the feature class of the path that the where clause selects (all
+        /// rows for a blank clause); 0 when it can't be opened.
+        /// </summary>
+        public Task<long> GetFeatureCountAsync(string featureClassPath, string whereClause = "")
+        {
+            return QueuedTask.Run(() =>
+            {
+                using (var featureClass = GetFeatureClass(featureClassPath, true))
+                {
+                    if (featureClass == null)
+                        return 0L;
+                    return featureClass.GetCount(new QueryFilter { WhereClause = whereClause ?? "" });
+                }
+            });
+        }
+
+        /// <summary>
         /// The spatial reference of the feature class of the path; null when it can't be opened.
         /// </summary>
         public Task<ArcGIS.Core.Geometry.SpatialReference> GetFeatureClassSpatialReferenceAsync(string featureClassPath)

@@ -11,7 +11,11 @@ namespace ArcGIS.Core.CIM
 		SingleColor = 0,
 		ColorMatch = 1,
 		ByTheme = 2,
-		OneColor = 3
+		OneColor = 3,
+		/// <summary>
+		/// One color that the series' own symbol gives (set in code rather than picked from a theme).
+		/// </summary>
+		SimpleColorCustom = 4
 	}
 
 	// Summary:

@@ -22,7 +22,18 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         private static readonly Lazy<IReadOnlyDictionary<OMProcessingTaskId, Type>> _taskTypes = new(() =>
         {
             var types = new Dictionary<OMProcessingTaskId, Type>();
-            foreach (var type in typeof(OMProcessingTask).Assembly.GetTypes()
+            Type[] assemblyTypes;
+            try
+            {
+                assemblyTypes = typeof(OMProcessingTask).Assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                // Types whose references can't be loaded (the screens, without their framework)
+                // are no tasks; the others are still read.
+                assemblyTypes = e.Types.Where(x => x != null).ToArray();
+            }
+            foreach (var type in assemblyTypes
                 .Where(x => !x.IsAbstract && typeof(OMProcessingTask).IsAssignableFrom(x) && x.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null)
                 .OrderBy(x => x.FullName, StringComparer.Ordinal))
             {
@@ -31,6 +42,26 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
             }
             return types;
         });
+
+        /// <summary>
+        /// Whether the processing runs on a graphics card: the machine has a CUDA card (the first
+        /// one is used).
+        /// </summary>
+        public bool UseGPU(Project.IDroneProject project = null) => Util.CudaUtils.GetGPUInfo().Count > 0;
+
+        /// <summary>
+        /// The ground sample distance that the product is processed at: the image collection's GSD
+        /// that the block adjustment found (kept as its ATGsd property) times the factor; null before
+        /// the images are adjusted.
+        /// </summary>
+        public double? GetProcessingGsdForProjectOutput(Project.IDroneProject project, ProjectProductTypeEnum productType, double factor = 1.0)
+        {
+            var imageCollection = project?.ProjectOutputs?.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.OMWorkspaceMosaicDataset);
+            if (imageCollection == null || !imageCollection.Properties.TryGetValue(Product.OM.OMWorkspaceMosaicDatasetOutput.ATGsd, out var value) || value == null)
+                return null;
+            return double.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float,
+                System.Globalization.CultureInfo.InvariantCulture, out var gsd) && gsd > 0 ? gsd * factor : null;
+        }
 
         /// <summary>
         /// A new task of the id, to run on its own (outside a processing run); null when no task of

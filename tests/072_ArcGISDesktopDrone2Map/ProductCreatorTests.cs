@@ -1,0 +1,31 @@
+using ArcGIS.Desktop.Drone2Map.Processing.OM;
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
+using ArcGIS.Desktop.Drone2Map.Product.View;
+using Xunit;
+
+namespace Tests.Drone2Map
+{
+    public class ProductCreatorTests
+    {
+        [Fact]
+        public void The_task_factory_makes_a_new_task_of_the_id_and_none_for_an_id_no_task_has()
+        {
+            var task = OMTaskUtils.Instance.FromTaskId(OMProcessingTaskId.FilterImages);
+
+            Assert.NotNull(task);
+            Assert.Equal(OMProcessingTaskId.FilterImages, task.TaskId);
+            Assert.NotSame(task, OMTaskUtils.Instance.FromTaskId(OMProcessingTaskId.FilterImages));
+            Assert.Null(OMTaskUtils.Instance.FromTaskId(OMProcessingTaskId.BuildStereoModel));
+        }
+
+        [Fact]
+        public void A_tile_package_is_proposed_in_the_products_folder_under_the_sources_name_with_the_kinds_extension()
+        {
+            var path = CreateTilePackageViewModel.GetDefaultOutputPath("/products", "Clipped Ortho/1", CreateTilePackageViewModel.TilePackageType);
+
+            Assert.Equal(System.IO.Path.Combine("/products", "Clipped_Ortho_1.tpk"), path);
+            Assert.EndsWith(".tpkx", CreateTilePackageViewModel.GetDefaultOutputPath("/products", "Ortho", CreateTilePackageViewModel.TilePackageXType));
+            Assert.Null(CreateTilePackageViewModel.GetDefaultOutputPath(null, "Ortho", CreateTilePackageViewModel.TilePackageType));
+        }
+    }
+}
