@@ -47,6 +47,48 @@ namespace ArcGIS.Desktop.Drone2Map.Camera.Model
         [JsonProperty("alias")]
         public string Alias { get; set; }
 
+        /// <summary>
+        /// The camera body's serial number, where the images give one.
+        /// </summary>
+        [JsonProperty("serial", NullValueHandling = NullValueHandling.Ignore)]
+        public string SerialNumber { get; set; }
+
+        /// <summary>
+        /// The principal point's offsets from the image centre (millimetres); null when not
+        /// calibrated.
+        /// </summary>
+        [JsonProperty("x0", NullValueHandling = NullValueHandling.Ignore)]
+        public float? X0 { get; set; }
+
+        [JsonProperty("y0", NullValueHandling = NullValueHandling.Ignore)]
+        public float? Y0 { get; set; }
+
+        /// <summary>
+        /// The radial (K1 to K3) and tangential (P1, P2) distortion coefficients; null when not
+        /// calibrated.
+        /// </summary>
+        [JsonProperty("k1", NullValueHandling = NullValueHandling.Ignore)]
+        public double? K1 { get; set; }
+
+        [JsonProperty("k2", NullValueHandling = NullValueHandling.Ignore)]
+        public double? K2 { get; set; }
+
+        [JsonProperty("k3", NullValueHandling = NullValueHandling.Ignore)]
+        public double? K3 { get; set; }
+
+        [JsonProperty("p1", NullValueHandling = NullValueHandling.Ignore)]
+        public double? P1 { get; set; }
+
+        [JsonProperty("p2", NullValueHandling = NullValueHandling.Ignore)]
+        public double? P2 { get; set; }
+
+        /// <summary>
+        /// 1 when the camera has a rolling shutter (its images are corrected for it), 0 for a
+        /// global shutter; null when unknown.
+        /// </summary>
+        [JsonProperty("rollingShutter", NullValueHandling = NullValueHandling.Ignore)]
+        public int? RollingShutter { get; set; }
+
         public CameraParameters Clone() => (CameraParameters)MemberwiseClone();
     }
 }

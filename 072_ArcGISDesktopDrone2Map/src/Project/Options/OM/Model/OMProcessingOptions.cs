@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
     /// The processing options of a project of the engine, kept in the project's processing options
     /// file: the resources processing may use and the options of each processing step.
     /// </summary>
-    internal class OMProcessingOptions
+    internal partial class OMProcessingOptions
     {
         /// <summary>
         /// The processors that processing may use; 0 for all.
