@@ -15,6 +15,27 @@ namespace ArcGIS.Desktop.Drone2Map.Geometry
         public static GeometryUtils Instance { get; } = new GeometryUtils();
 
         /// <summary>
+        /// The name of the default transformation between the spatial references for the extent
+        /// (with the vertical one where asked); a composite transformation's steps are joined with
+        /// " + ". Null when either is missing, they are the same or no transformation is needed.
+        /// </summary>
+        public string GetDefaultTransformationName(SpatialReference from, SpatialReference to, Envelope extentOfInterest, bool applyVerticalTransform)
+        {
+            if (from == null || to == null || SpatialReference.AreEqual(from, to, false, applyVerticalTransform))
+                return null;
+            var projection = applyVerticalTransform
+                ? ProjectionTransformation.CreateWithVertical(from, to, extentOfInterest)
+                : ProjectionTransformation.Create(from, to, extentOfInterest);
+            return projection?.Transformation switch
+            {
+                GeographicTransformation geographic => geographic.Name,
+                CompositeGeographicTransformation composite when composite.Transformations?.Count > 0 => string.Join(" + ", composite.Transformations.Select(x => x.Name)),
+                HVDatumTransformation vertical => vertical.Name,
+                _ => null
+            };
+        }
+
+        /// <summary>
         /// The extent of the images' GPS positions in WGS84; null when no image has a position.
         /// </summary>
         public Task<Envelope> CalculateProjectImagesWgs84ExtentAsync(IEnumerable<ProjectImageInfo> images)

@@ -12,6 +12,18 @@ namespace ArcGIS.Desktop.Drone2Map.Image
         public static ImageUtils Instance { get; } = new ImageUtils();
 
         /// <summary>
+        /// The images grouped by the camera that took them (an image without a camera id goes under
+        /// the empty id); with enabledOnly, disabled images are left out.
+        /// </summary>
+        public IReadOnlyDictionary<string, List<ProjectImageInfo>> SeparateImagesByCamID(IEnumerable<ProjectImageInfo> images, bool enabledOnly)
+        {
+            return (images ?? Enumerable.Empty<ProjectImageInfo>())
+                .Where(x => x != null && (!enabledOnly || x.IsEnabled))
+                .GroupBy(x => x.CameraIdentifier ?? string.Empty)
+                .ToDictionary(x => x.Key, x => x.ToList());
+        }
+
+        /// <summary>
         /// The images' pixels in whole gigapixels (rounded up, so any image counts).
         /// </summary>
         public int GetGigpixelCountForImages(IEnumerable<ImageInfo> images)
