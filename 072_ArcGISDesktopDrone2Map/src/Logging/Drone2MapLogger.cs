@@ -29,6 +29,10 @@ namespace ArcGIS.Desktop.Drone2Map.Logging
 
         public static void Debug(Exception ex, string className = "", string methodName = "", ApplicationLoggerType loggerType = ApplicationLoggerType.Main) => Log(LoggerLevel.Debug, ex?.ToString(), className, methodName, loggerType);
         public static void Warn(Exception ex, string className = "", string methodName = "", ApplicationLoggerType loggerType = ApplicationLoggerType.Main) => Log(LoggerLevel.Warn, ex?.ToString(), className, methodName, loggerType);
+        /// <summary>
+        /// A warning of the exception under the class name of the object it came from.
+        /// </summary>
+        public static void Warn(Exception ex, object source) => Warn(ex, source?.GetType().Name ?? "");
         public static void Error(Exception ex, string className = "", string methodName = "", ApplicationLoggerType loggerType = ApplicationLoggerType.Main) => Log(LoggerLevel.Error, ex?.ToString(), className, methodName, loggerType);
         public static void Error(Exception ex, object caller, string methodName, ApplicationLoggerType loggerType = ApplicationLoggerType.Main) => Log(LoggerLevel.Error, ex?.ToString(), caller?.GetType().Name, methodName, loggerType);
 

@@ -31,6 +31,7 @@ using ArcGIS.Desktop.Drone2Map.ControlPoints;
 
 namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
 {
+    using Map = ArcGIS.Desktop.Mapping.Map;
     internal partial class ProcessingReportUtils
     {
         #region Fields

@@ -1,0 +1,32 @@
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Drone2Map.Map
+{
+    /// <summary>
+    /// Helpers of the project's maps and their layers.
+    /// </summary>
+    internal class MapUtils
+    {
+        public static MapUtils Instance { get; } = new MapUtils();
+
+        /// <summary>
+        /// Draws the image centers layer's points as blue circles of the size (points), without
+        /// outline, so the images' positions stand apart from the adjusted positions drawn over them.
+        /// </summary>
+        public Task SetImageCenterSymbologyAsync(FeatureLayer imageCentersLayer, double size)
+        {
+            if (imageCentersLayer == null)
+                return Task.CompletedTask;
+            return QueuedTask.Run(() =>
+            {
+                var marker = SymbolFactory.Instance.ConstructMarker(ColorFactory.Instance.CreateRGBColor(0, 112, 255, 100), size, SimpleMarkerStyle.Circle) as CIMVectorMarker;
+                (marker?.MarkerGraphics?[0]?.Symbol as CIMPolygonSymbol)?.SetOutlineColor(CIMColor.NoColor());
+                var symbol = SymbolFactory.Instance.ConstructPointSymbol(marker);
+                imageCentersLayer.SetRenderer(new CIMSimpleRenderer { Symbol = symbol.MakeSymbolReference() });
+            });
+        }
+    }
+}
