@@ -1,3 +1,6 @@
+using ArcGIS.Desktop.Drone2Map.Image;
+using ArcGIS.Desktop.Drone2Map.Image.Model;
+using ArcGIS.Desktop.Drone2Map.Image.Model.OM;
 using ArcGIS.Desktop.Drone2Map.Processing.OM;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
 using ArcGIS.Desktop.Drone2Map.Product.View;
@@ -16,6 +19,24 @@ namespace Tests.Drone2Map
             Assert.Equal(OMProcessingTaskId.FilterImages, task.TaskId);
             Assert.NotSame(task, OMTaskUtils.Instance.FromTaskId(OMProcessingTaskId.FilterImages));
             Assert.Null(OMTaskUtils.Instance.FromTaskId(OMProcessingTaskId.BuildStereoModel));
+        }
+
+        [Fact]
+        public void The_report_groups_images_by_camera_and_leaves_disabled_ones_out_only_when_asked()
+        {
+            var images = new ProjectImageInfo[]
+            {
+                new OMDroneProjectImage { Path = "a.jpg", CameraIdentifier = "cam1" },
+                new OMDroneProjectImage { Path = "b.jpg", CameraIdentifier = "cam1", Status = ImageStatusEnum.Disabled },
+                new OMDroneProjectImage { Path = "c.jpg", CameraIdentifier = "cam2" },
+            };
+
+            var all = ImageUtils.Instance.SeparateImagesByCamID(images, false);
+            var enabled = ImageUtils.Instance.SeparateImagesByCamID(images, true);
+
+            Assert.Equal(2, all["cam1"].Count);
+            Assert.Single(all["cam2"]);
+            Assert.Single(enabled["cam1"]);
         }
 
         [Fact]
