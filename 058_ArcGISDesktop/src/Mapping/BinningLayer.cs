@@ -19,10 +19,13 @@ namespace ArcGIS.Desktop.Mapping
     internal Task SetContextAsync(RendererTarget rendererTarget) => SetContextAsync(RendererTargetToContext(rendererTarget));
 
     /// <summary>Switches the layer to the bins' or the features' context (on the worker thread).</summary>
-    internal Task SetContextAsync(bool useBins) => QueuedTask.Run(() =>
+    internal Task SetContextAsync(bool useBins) => QueuedTask.Run(() => SetContext(useBins));
+
+    /// <summary>Switches the layer to the bins' or the features' context (called on the worker thread).</summary>
+    internal void SetContext(bool useBins)
     {
       MappingModule.Current.MapAuthoringService.SetBinningLayerContext(ProjectID, URI, useBins);
       UseBinsContext = useBins;
-    });
+    }
   }
 }

@@ -157,9 +157,12 @@ namespace ArcGIS.Desktop.Mapping
     /// workspace connection string points at (a database path or a service URL); null when the
     /// member has no such connection.
     /// </summary>
-    internal T OpenDatasetOfDataConnection<T>() where T : Dataset
+    internal T OpenDatasetOfDataConnection<T>() where T : Dataset => OpenDatasetOfDataConnection<T>(GetDataConnection());
+
+    /// <summary>The dataset that a standard data connection names (as above); null for any other connection.</summary>
+    internal static T OpenDatasetOfDataConnection<T>(CIMDataConnection dataConnection) where T : Dataset
     {
-      if (GetDataConnection() is not CIMStandardDataConnection connection || string.IsNullOrEmpty(connection.Dataset))
+      if (dataConnection is not CIMStandardDataConnection connection || string.IsNullOrEmpty(connection.Dataset))
         return null;
       string database = null, url = null;
       foreach (string pair in (connection.WorkspaceConnectionString ?? string.Empty).Split(';'))

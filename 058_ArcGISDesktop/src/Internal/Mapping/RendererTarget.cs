@@ -10,5 +10,9 @@ public enum RendererTarget
 	Simple,
 	CIM,
 	/// <summary>No one renderer: the settings a symbology page applies to the whole layer (the network dataset layer's options).</summary>
-	PerLayer
+	PerLayer,
+	/// <summary>No target named: the member's fields as it stands (reports, the sharing analyzers' class visibility).</summary>
+	Undefined,
+	/// <summary>No renderer at all: the member's own fields.</summary>
+	None
 }

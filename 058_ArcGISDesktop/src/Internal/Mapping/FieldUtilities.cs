@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Data;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Mapping.CommonControls;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Internal.Mapping
+{
+  /// <summary>
+  /// The fields of a map member or of a data connection as field descriptions (the reports list
+  /// them, group and sort on them and bind their tokens to them), and the kinds of field types.
+  /// </summary>
+  internal static class FieldUtilities
+  {
+    /// <summary>
+    /// The member's fields as the engine describes them (called on the worker thread). Unless
+    /// <paramref name="includeHiddenFields"/> is set, the fields the member hides are left out. A
+    /// renderer target other than Undefined or None reads a binning layer in that target's context
+    /// (its bins or its features).
+    /// </summary>
+    internal static FieldDescription[] GetFieldDescriptions(MapMember mapMember, bool includeHiddenFields = false, RendererTarget rendererTarget = RendererTarget.Undefined)
+    {
+      if (mapMember == null)
+        return null;
+      if (mapMember is BinningLayer binningLayer && rendererTarget != RendererTarget.Undefined && rendererTarget != RendererTarget.None)
+        binningLayer.SetContext(BinningLayer.RendererTargetToContext(rendererTarget));
+      return mapMember.GetFieldDescriptionsFromEngine(mapMember is StandaloneTable)
+        .Where(description => includeHiddenFields || description.IsVisible).ToArray();
+    }
+
+    /// <summary>The fields of the table that a standard data connection names (called on the worker thread); null when it opens none.</summary>
+    internal static FieldDescription[] GetFieldDescriptions(CIMDataConnection dataConnection)
+    {
+      using global::ArcGIS.Core.Data.Table table = MapMember.OpenDatasetOfDataConnection<global::ArcGIS.Core.Data.Table>(dataConnection);
+      return table?.GetDefinition().GetFields()
+        .Select(field => new FieldDescription(new CIMFieldDescription { FieldName = field.Name, Alias = field.AliasName, Visible = true }, field.FieldType))
+        .ToArray();
+    }
+
+    internal static Task<FieldDescription[]> GetFieldDescriptionsAsync(MapMember mapMember, bool includeHiddenFields = false, RendererTarget rendererTarget = RendererTarget.Undefined) =>
+      QueuedTask.Run(() => GetFieldDescriptions(mapMember, includeHiddenFields, rendererTarget));
+
+    internal static Task<FieldDescription[]> GetFieldDescriptionsAsync(CIMDataConnection dataConnection) =>
+      QueuedTask.Run(() => GetFieldDescriptions(dataConnection));
+
+    /// <summary>A field's name without the database, owner and table that qualify it.</summary>
+    internal static string GetUnqualifiedFieldName(string fieldName)
+    {
+      if (string.IsNullOrEmpty(fieldName))
+        return fieldName;
+      int dot = fieldName.LastIndexOf('.');
+      return dot < 0 ? fieldName : fieldName.Substring(dot + 1);
+    }
+
+    internal static bool IsTextField(this FieldType fieldType) => fieldType == FieldType.String;
+
+    internal static bool IsTextField(this FieldType? fieldType) => fieldType.HasValue && fieldType.Value.IsTextField();
+
+    internal static bool IsNumericField(this FieldType fieldType) =>
+      fieldType is FieldType.SmallInteger or FieldType.Integer or FieldType.BigInteger or FieldType.Single or FieldType.Double;
+
+    internal static bool IsNumericField(this FieldType? fieldType) => fieldType.HasValue && fieldType.Value.IsNumericField();
+
+    /// <summary>A date, a date only, a time only or a date with its offset.</summary>
+    internal static bool IsAnyDateField(this FieldType fieldType) =>
+      fieldType is FieldType.Date or FieldType.DateOnly or FieldType.TimeOnly or FieldType.TimestampOffset;
+
+    internal static bool IsAnyDateField(this FieldType? fieldType) => fieldType.HasValue && fieldType.Value.IsAnyDateField();
+
+    /// <summary>The one number format that writes a date field's values of its type; null for a field of no date type.</summary>
+    internal static SupportedNumberFormat? GetSupportedDateNumberFormat(this FieldType fieldType) => fieldType switch
+    {
+      FieldType.Date => SupportedNumberFormat.Date,
+      FieldType.DateOnly => SupportedNumberFormat.DateOnly,
+      FieldType.TimeOnly => SupportedNumberFormat.TimeOnly,
+      FieldType.TimestampOffset => SupportedNumberFormat.TimestampOffset,
+      _ => null
+    };
+  }
+}
