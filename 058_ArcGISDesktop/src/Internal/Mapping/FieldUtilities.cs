@@ -4,14 +4,13 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
   /// <summary>
   /// The fields of a map member or of a data connection as field descriptions (the reports list
-  /// them, group and sort on them and bind their tokens to them), and the kinds of field types.
+  /// them, group and sort on them and bind their tokens to them), and field names.
   /// </summary>
   internal static class FieldUtilities
   {
@@ -54,30 +53,5 @@ namespace ArcGIS.Desktop.Internal.Mapping
       int dot = fieldName.LastIndexOf('.');
       return dot < 0 ? fieldName : fieldName.Substring(dot + 1);
     }
-
-    internal static bool IsTextField(this FieldType fieldType) => fieldType == FieldType.String;
-
-    internal static bool IsTextField(this FieldType? fieldType) => fieldType.HasValue && fieldType.Value.IsTextField();
-
-    internal static bool IsNumericField(this FieldType fieldType) =>
-      fieldType is FieldType.SmallInteger or FieldType.Integer or FieldType.BigInteger or FieldType.Single or FieldType.Double;
-
-    internal static bool IsNumericField(this FieldType? fieldType) => fieldType.HasValue && fieldType.Value.IsNumericField();
-
-    /// <summary>A date, a date only, a time only or a date with its offset.</summary>
-    internal static bool IsAnyDateField(this FieldType fieldType) =>
-      fieldType is FieldType.Date or FieldType.DateOnly or FieldType.TimeOnly or FieldType.TimestampOffset;
-
-    internal static bool IsAnyDateField(this FieldType? fieldType) => fieldType.HasValue && fieldType.Value.IsAnyDateField();
-
-    /// <summary>The one number format that writes a date field's values of its type; null for a field of no date type.</summary>
-    internal static SupportedNumberFormat? GetSupportedDateNumberFormat(this FieldType fieldType) => fieldType switch
-    {
-      FieldType.Date => SupportedNumberFormat.Date,
-      FieldType.DateOnly => SupportedNumberFormat.DateOnly,
-      FieldType.TimeOnly => SupportedNumberFormat.TimeOnly,
-      FieldType.TimestampOffset => SupportedNumberFormat.TimestampOffset,
-      _ => null
-    };
   }
 }
