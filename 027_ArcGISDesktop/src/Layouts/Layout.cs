@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Layouts
   /// in step by the engine's callbacks (elements inserted, removed, updated, selected), and it hands
   /// every change on to the engine's layout and element services.
   /// </summary>
-  public class Layout : PropertyChangedBase, IElementContainer, IElementContainerInternal, ArcGIS.Desktop.Internal.Layouts.ILayout, ILayout, ISuspendableObservableCollection
+  public partial class Layout : PropertyChangedBase, IElementContainer, IElementContainerInternal, ArcGIS.Desktop.Internal.Layouts.ILayout, ILayout, ISuspendableObservableCollection
   {
     private readonly BulkObservableCollection<Element> _elements = new BulkObservableCollection<Element>();
     private readonly ReadOnlyObservableCollection<Element> _readOnlyElements;

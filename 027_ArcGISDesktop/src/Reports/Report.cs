@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Reports
   /// data connection and, while the report is shown, its active section. The report service calls
   /// the report back through <see cref="ReportSync"/>.
   /// </summary>
-  public class Report : PropertyChangedBase, IDisposable
+  public partial class Report : PropertyChangedBase, IDisposable
   {
     private CIMReport _definition;
     private ReportSectionElement _activeSection;

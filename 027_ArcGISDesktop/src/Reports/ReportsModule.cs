@@ -411,10 +411,10 @@ namespace ArcGIS.Desktop.Reports
     /// </summary>
     private void PortalProjectUpdate(PortalProjectUpdateEventArgs args)
     {
-      if (_reloadReport && args.IsInProgress)
+      if (_reloadReport && args.IsUpdating)
         return;
 
-      if (_reloadReport && !args.IsInProgress && _reports != null)
+      if (_reloadReport && !args.IsUpdating && _reports != null)
       {
         ReportUtilities.BlindCatchStartOnUIThread(() =>
                                                   {
@@ -426,7 +426,7 @@ namespace ArcGIS.Desktop.Reports
                                                     }
                                                   });
       }
-      _reloadReport = args.IsInProgress;
+      _reloadReport = args.IsUpdating;
     }
 
     /// <summary>

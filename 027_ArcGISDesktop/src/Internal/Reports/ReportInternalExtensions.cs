@@ -23,7 +23,7 @@ using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Reports
 {
-  public static class ReportInternalExtensions
+  public static partial class ReportInternalExtensions
   {
     public static Report FindReport(this Layout layout)
     {
