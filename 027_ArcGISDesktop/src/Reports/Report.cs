@@ -54,8 +54,12 @@ namespace ArcGIS.Desktop.Reports
     /// <summary>The layout that holds the report's sections.</summary>
     public Layout Layout { get; }
 
-    /// <summary>The name of the report (the name of its layout).</summary>
-    public string Name => Layout?.Name;
+    /// <summary>The name of the report (the name of its layout); set, it renames the report (on the worker thread).</summary>
+    public string Name
+    {
+      get => Layout?.Name;
+      set => SetName(value);
+    }
 
     /// <summary>The report of the active report view; null when no report view is active.</summary>
     public static Report Active => ReportView.Active?.Report;

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Reports;
 
 namespace ArcGIS.Desktop.Internal.Reports.Wizard
 {
