@@ -78,4 +78,14 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         CompareSuitability,
         CompareCriteria
     }
+
+    /// <summary>
+    /// The kind of raster layer the evaluate pane adds to the model's map: a statistic of the suitability map, in
+    /// its own values or as the distance from its mean.
+    /// </summary>
+    internal enum eEvaluateLayerType
+    {
+        StatisticGeneral,
+        StatisticFromMean
+    }
 }

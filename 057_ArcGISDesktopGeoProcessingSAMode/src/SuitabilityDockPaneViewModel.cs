@@ -1,0 +1,32 @@
+using ArcGIS.Desktop.Framework.Contracts;
+
+namespace ArcGIS.Desktop.GeoProcessing.SAModels
+{
+    /// <summary>
+    /// The suitability modeler's dock pane ("esri_geoprocessing_suitabilityDockPane"): it holds the model's panels,
+    /// among them the evaluate panel while a model is evaluated (none otherwise).
+    /// </summary>
+    internal class SuitabilityDockPaneViewModel : DockPane
+    {
+        internal const string DockPaneId = "esri_geoprocessing_suitabilityDockPane";
+
+        private EvaluatePanelViewModel _evaluatePane;
+
+        internal EvaluatePanelViewModel EvaluatePane
+        {
+            get { return _evaluatePane; }
+            set { SetProperty(ref _evaluatePane, value, () => EvaluatePane); }
+        }
+    }
+
+    /// <summary>The dock pane that shares a suitability model ("esri_geoprocessing_suitabilitySharePane").</summary>
+    internal class SuitabilitySharePaneViewModel : DockPane
+    {
+        internal const string DockPaneId = "esri_geoprocessing_suitabilitySharePane";
+    }
+
+    /// <summary>The suitability dock pane's evaluate panel (its tabs' charts read it).</summary>
+    internal class EvaluatePanelViewModel : EvaluatePanel
+    {
+    }
+}
