@@ -10,6 +10,33 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     {
         public string[] SeriesType; // matched to Series by index
         public DiscreteSeries[][] Series;
+
+        // The chart page reads the series under these names.
+        public object getSeriesData()
+        {
+            return new { seriesType = SeriesType, series = Series };
+        }
+    }
+
+    /// <summary>
+    /// A chart's data over a continuous range (a histogram of the values, with lines added over it): the kind of each
+    /// series and the series' points.
+    /// </summary>
+    class ContinuousChartSeries
+    {
+        public string[] SeriesType; // matched to Series by index
+        public ContinuousSeries[][] Series;
+
+        public object getSeriesData()
+        {
+            return new { seriesType = SeriesType, series = Series };
+        }
+    }
+
+    /// <summary>A bar or point over a continuous range: the suitability charts' point (its x, its y and its color).</summary>
+    [Serializable]
+    class ContinuousSeries : SASeries
+    {
     }
 
     /// <summary>A class's bar: its class as text, its count and its color ("rgba(r,g,b,a)").</summary>
