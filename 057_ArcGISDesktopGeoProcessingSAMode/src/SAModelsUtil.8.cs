@@ -2,11 +2,37 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.GeoProcessing.SAEnvironments;
+using Newtonsoft.Json.Linq;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {
   internal partial class SAModelsUtil
   {
+    #region Containers
+    /// <summary>
+    /// The names of the models a container file lists (in its Info's ModelNames, in their order): a .sam file's
+    /// suitability models under "SAModels", a .sac file's comparison models under "SAComparisonModels". Null when the
+    /// file is missing, empty or not such a file, so that the catalog keeps the children it has.
+    /// </summary>
+    internal string[] GetModelNamesFromContainer(string path, bool isComparison)
+    {
+      if (string.IsNullOrEmpty(path) || !System.IO.File.Exists(path) || new System.IO.FileInfo(path).Length == 0)
+        return null;
+      try
+      {
+        var root = JObject.Parse(System.IO.File.ReadAllText(path))[isComparison ? "SAComparisonModels" : "SAModels"];
+        if (root == null)
+          return null;
+        var names = root["Info"]?["ModelNames"] as JArray;
+        return names == null ? Array.Empty<string>() : names.Select(it => (string)it).ToArray();
+      }
+      catch (Newtonsoft.Json.JsonException)
+      {
+        return null;
+      }
+    }
+    #endregion
+
     #region Pane environments
     /// <summary>
     /// The value an environment of the suitability ("SuitabilityEnvironments") or locate ("LocateEnvironments") pane shows:
