@@ -1,3 +1,5 @@
+using ArcGIS.Desktop.Mapping;
+
 namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 {
   /// <summary>
@@ -6,6 +8,15 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
   /// </summary>
   internal static class Constants
   {
+    /// <summary>
+    /// The renderer of the flow direction layer that the service adds to the map: the edges drawn
+    /// as plain black lines, the service placing its direction arrows on them.
+    /// </summary>
+    internal static string FlowDirectionRendererXml => ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(new ArcGIS.Core.CIM.CIMSimpleRenderer
+    {
+      Symbol = ArcGIS.Desktop.Mapping.SymbolFactory.Instance.ConstructLineSymbol(ArcGIS.Desktop.Mapping.ColorFactory.Instance.BlackRGB, 1.5).MakeSymbolReference()
+    });
+
     internal const int NumberOfColumnsInTracingPoint = 21;
     internal const int NumberOfColumnsInTraceFunctionResults = 7;
     internal const int NumberOfColumnsInNamedConfigurationsTracePane = 6;

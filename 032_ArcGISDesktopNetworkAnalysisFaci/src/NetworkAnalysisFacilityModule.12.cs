@@ -112,7 +112,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
     #region RemoveTerminalConnectionAsync
 
     /// <member cref="ArcGIS.Desktop.NetworkAnalysis.Facility.NetworkAnalysisFacilityModule.IFacilityNetworkAnalystServiceASync.RemoveTerminalConnectionAsync"/>
-    internal async Task RemoveTerminalConnectionAsync(ControllerMapFeature lineFeature, string deviceFeature)
+    internal async Task RemoveTerminalConnectionAsync(LineMapFeature lineFeature, DeviceMapFeature deviceFeature)
     {
       var edit = new EditOperation()
       {

@@ -662,7 +662,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                 connectivitySymbol = SymbolHelper.PreviousUtilityNetworkConnectivityAssociationSymbol_GetSymbol();
               }
 
-              UtilityNetworkLayer unLayer = associationsViews.MapView.Map.FindLayer(associationsViews.UtilityNetworkLayerPath, true as bool?) as UtilityNetworkLayer;
+              UtilityNetworkLayer unLayer = associationsViews.MapView.Map.FindLayer(associationsViews.UtilityNetworkLayerPath, true) as UtilityNetworkLayer;
               // The symbol is passed through the layer's replacer before use, so the overlay and
               // preview both use the completed symbol.
               var completeConnectivitySymbol = unLayer.UtilityNetworkSymbolReplacer.ReplaceConnectivityAssociationSymbol(connectivitySymbol);

@@ -415,6 +415,36 @@ namespace ServiceContracts
     bool OpenSubnetworkDiagramFromSubnetworkPane(int projectID, string mapPath, string utilityNetworkPath, string diagramName);
 
     bool IsNetworkTopologyEnabledFromSubnetworkPane(int projectID, string mapPath, string utilityNetworkPath);
+
+    // The calls below follow the ones above in the table, in the order the module's source,
+    // terminal and device passages came to call them.
+
+    int AddFacilityController(int projectID, string layerName, int layerID, int controllerSourceID, int sourceType, int subtype, int controllerType,
+      Guid globalID, int oid, string displayName, int terminalCount, int[] terminalIDs, int[] oids, int[] sourceIDs);
+
+    int UpdateFacilityController(int projectID, string layerName, int layerID, int controllerSourceID, int sourceType, int subtype, int controllerType,
+      Guid globalID, int oid, string displayName, int terminalCount, int[] terminalIDs, int[] oids, int[] sourceIDs);
+
+    void DeleteSource(NetworkSourceMapFeature source, int projectID, int controllerSourceID, int sourceType, Guid globalID, int oid, string displayName);
+
+    /// <summary>
+    /// The terminal, object id, downstream terminal and source id arrays are parallel, totalCount
+    /// long.
+    /// </summary>
+    void ModifyTerminalPaths(int projectID, string layerName, int layerID, int terminalID, string displayName, int totalCount,
+      int[] terminalIDs, int[] oids, int[] downstreamTerminalIDs, int[] terminalSourceIDs);
+
+    void ModifyTerminalConnections(int projectID, string lineLayerName, string deviceLayerName, int deviceSourceID, long lineOID, long deviceOID,
+      string[] terminalNames, int[] terminalIDs, int connectionCount);
+
+    void RemoveTerminalConnections(int projectID, string lineLayerName, string deviceLayerName, int deviceSourceID, long lineOID, long deviceOID,
+      string[] terminalNames, int[] terminalIDs, int connectionCount, out LineMapFeature removedConnectionLineFeature);
+
+    object[,] GetDeviceInfoFromSelection(int projectID, int viewerID, string mapPath, string utilityNetworkLayerPath, [In, Out] ref LineMapFeature lineFeature, [In, Out] ref DeviceMapFeature deviceFeature);
+
+    object[,] GetTerminalInfoFromSelection(int projectID, int viewerID, string mapPath, string utilityNetworkLayerPath, bool includeRowSelection, [In, Out] ref TerminalMapFeature feature);
+
+    void UpdateTerminalConfiguration(int projectID, string mapPath, string utilityNetworkLayerPath, [In, Out] ref TerminalMapFeature feature);
   }
 
   /// <summary>
@@ -439,6 +469,14 @@ namespace ServiceContracts
     [MarshalAs(UnmanagedType.BStr)] public string displayName;
     public int fromTerminalID;
     public int toTerminalID;
+
+    // A line is the same line when every field is; a lifted comparison with null is always unequal.
+    public static bool operator ==(LineMapFeature left, LineMapFeature right) => left.Equals(right);
+    public static bool operator !=(LineMapFeature left, LineMapFeature right) => !left.Equals(right);
+    public override bool Equals(object obj) => obj is LineMapFeature other && layerID == other.layerID && layerName == other.layerName
+      && networkSourceID == other.networkSourceID && subtype == other.subtype && assetType == other.assetType && globalID == other.globalID
+      && OID == other.OID && displayName == other.displayName && fromTerminalID == other.fromTerminalID && toTerminalID == other.toTerminalID;
+    public override int GetHashCode() => HashCode.Combine(layerID, globalID, OID);
   }
 
   [ComVisible(true)]
@@ -501,6 +539,7 @@ namespace ServiceContracts
     [MarshalAs(UnmanagedType.BStr)] public string displayName;
     [MarshalAs(UnmanagedType.BStr)] public string terminalConfigName;
     [MarshalAs(UnmanagedType.BStr)] public string terminalPathName;
+    public int terminalID;
   }
 
   [ComVisible(true)]
@@ -512,6 +551,15 @@ namespace ServiceContracts
     [MarshalAs(UnmanagedType.BStr)] public string terminalConfigurationName;
     public bool isDefault;
     public bool isValid;
+    // The path's terminals as the modify call sends them: the layer, then parallel arrays
+    // totalCount long.
+    [MarshalAs(UnmanagedType.BStr)] public string layerName;
+    public int layerID;
+    public int totalCount;
+    public int[] terminalIDs;
+    public int[] OIDs;
+    public int[] downstreamTerminalIDs;
+    public int[] terminalSourceIDs;
   }
 
   [ComVisible(true)]

@@ -97,5 +97,45 @@ namespace ServiceContracts
     [MarshalAs(UnmanagedType.BStr)] public string subnetworkName;
     [MarshalAs(UnmanagedType.BStr)] public string description;
     [MarshalAs(UnmanagedType.BStr)] public string notes;
+    // The controller as a network source: its source id and type, controller type and the
+    // terminal configurations it controls.
+    public int controllerSourceID;
+    public int sourceType;
+    public int controllerType;
+    public ControllerTerminalConfiguration[] terminalConfigurations;
+
+    /// <summary>The controller's name, its display name.</summary>
+    public string Name => displayName;
+  }
+
+  /// <summary>One terminal that a controller controls: the feature's object id, the terminal and the controller's source.</summary>
+  [ComVisible(true)]
+  [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+  internal struct ControllerTerminalConfiguration
+  {
+    public int oid;
+    public int terminalID;
+    public int controllerSourceID;
+  }
+
+  /// <summary>A network source's name and id, as a source delete names the source.</summary>
+  internal sealed class NetworkSourceCIM
+  {
+    public string Name { get; set; }
+    public int ID { get; set; }
+  }
+
+  /// <summary>The network source a source delete passes to the service.</summary>
+  [ComVisible(true)]
+  internal sealed class NetworkSourceMapFeature
+  {
+    public NetworkSourceMapFeature(NetworkSourceCIM source)
+    {
+      Name = source.Name;
+      ID = source.ID;
+    }
+
+    public string Name { get; }
+    public int ID { get; }
   }
 }

@@ -169,6 +169,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		LayerUpdateHintElevationSurfaceOther = 27,
 		LayerUpdateHintDefinitionQueryChange = 28, 
 		LayerUpdateHintSimulationProperties = 29, 
+		// The network topology of a utility or trace network layer was validated.
+		NetworkTopology = 31,
 		LayerUpdateHintEffects = 30
 	};
 }

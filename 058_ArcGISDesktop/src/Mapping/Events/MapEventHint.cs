@@ -26,6 +26,11 @@ namespace ArcGIS.Desktop.Mapping.Events
 		SpatialReference = 3,
 
 		/// <summary>
+		/// The map's editing mode changed (the utility network's association view follows it).
+		/// </summary>
+		EditingMode = 14,
+
+		/// <summary>
 		/// The elevation surface properties (from Map.GetSurfaces() method) of the map changed.
 		/// </summary>
 		ElevationSurfaces = 13
