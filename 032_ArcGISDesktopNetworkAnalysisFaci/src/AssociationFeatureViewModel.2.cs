@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         _layerName = layer.Name;
       IsSelected = false;
       _parent = parent;
-      _oid = feature.OID;
+      _oid = (int)feature.OID;
       _globalID = feature.globalID;
 
       _subtype = feature.subtype;

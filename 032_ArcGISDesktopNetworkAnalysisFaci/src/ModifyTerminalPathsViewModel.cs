@@ -224,7 +224,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                 // The previous list and message are cleared first, so a failed load leaves an
                 // empty pane showing the error.
                 Reset();
-                var selectionTuple = await NetworkAnalysisFacilityModule.Singleton.GetAllTerminalInfoFromSelectionAsync(NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView);
+                var selectionTuple = await NetworkAnalysisFacilityModule.Singleton.GetAllTerminalInfoFromSelectionAsync(NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView, true);
                 List<Tuple<ServiceContracts.TerminalMapFeature, IEnumerable<ServiceContracts.TerminalPathInfo>>> terminalMapFeaturesAndTerminalPathInfos = selectionTuple.Item1;
                 bool hasOmittedFeatures = selectionTuple.Item2;
 

@@ -17,6 +17,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
   /// <summary>Helpers of the utility network's panes, tools and module: empty and null collections, the UI thread, calls not awaited, images and field values.</summary>
   internal static class NAFacilityUtil
   {
+    /// <summary>The member's name as the lists of features show it (a subtype layer or table with its group's).</summary>
+    internal static string GenerateMapMemberDisplayName(ArcGIS.Desktop.Mapping.MapMember mapMember) => mapMember?.GenerateMapMemberDisplayName();
+
     /// <summary>True when the list is null or has no item.</summary>
     internal static bool IsEmpty<T>(this IEnumerable<T> list)
     {

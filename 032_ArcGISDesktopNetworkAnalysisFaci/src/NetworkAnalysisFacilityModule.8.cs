@@ -254,7 +254,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             layerNames[0] = lineFeature.layerName;
             // The line layer is taken from the first layer in the current selection, so a
             // selection must exist.
-            var currentlayer = selected.Keys.First()[0] as BasicFeatureLayer;
+            var currentlayer = selected.Keys.First() as BasicFeatureLayer;
             string lineLayerName = currentlayer.Name;
             LineMapFeature removedConnectiondLineFeature;
             this.FacilityNetworkAnalystService.RemoveTerminalConnections(CurrentProjectID, lineLayerName, deviceFeature.layerName, deviceFeature.sourceID,
@@ -266,8 +266,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
               rowIDs.Add(removedConnectiondLineFeature.OID);
               // The layer's selection is cleared first, so that only the returned line's object ID
               // ends up selected.
-              currentlayer.Select(new List<long>(), SelectionCombinationMethod.New);
-              long result = currentlayer.Select(new ArcGIS.Core.Data.QueryFilter() { ObjectIDs = rowIDs.ToArray() }, SelectionCombinationMethod.New);
+              currentlayer.Select(new ArcGIS.Core.Data.QueryFilter() { ObjectIDs = new List<long>() }, SelectionCombinationMethod.New);
+              long result = currentlayer.Select(new ArcGIS.Core.Data.QueryFilter() { ObjectIDs = rowIDs.ToArray() }, SelectionCombinationMethod.New).GetCount();
               selectEnum.MoveNext();
               selected = selectEnum.Current;
               selected[currentlayer] = new List<long>(selected[currentlayer].Concat(rowIDs));

@@ -80,7 +80,8 @@ namespace ServiceContracts
   /// </summary>
   [ComVisible(true)]
   [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-  internal struct ControllerMapFeature
+  [StructLayout(LayoutKind.Sequential)]
+  internal class ControllerMapFeature
   {
     public int layerID;
     [MarshalAs(UnmanagedType.BStr)] public string layerName;

@@ -14,7 +14,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
       ConnectedCircuitSectionCircle = connectedCircuitSectionCircle;
     }
 
-    public DirectedLine DirectedLine { get; }
+    public DirectedLine DirectedLine { get; private set; }
     public Border ConnectedCircuitSectionCircle { get; }
+
+    /// <summary>The line drawn for the link now.</summary>
+    public void UpdateDirectedLine(DirectedLine directedLine) => DirectedLine = directedLine;
   }
 }

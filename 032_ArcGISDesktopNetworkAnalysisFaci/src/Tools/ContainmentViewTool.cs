@@ -185,7 +185,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
         var newSelection = new SelectionSetBuilder();
         foreach (var item in selection.GetSelection())
         {
-          newSelection.Add(item.MapMember, item.OIDs);
+          newSelection.Add(item.MapMember, item.Oids);
         }
         // Marks the coming selection change as the tool's own so the handler processes it.
         _isToolSelection = true;

@@ -17,5 +17,24 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Views
         viewModel.CurrentItem = element;
       }
     }
+
+    // A click on a node of either tree makes it the pane's current element; the click is handled
+    // there so that the nodes above it do not take it too.
+    private void networkTree_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) => SelectClickedNode(sender, e);
+
+    private void adjacentTree_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) => SelectClickedNode(sender, e);
+
+    private void SelectClickedNode(object sender, System.Windows.Input.MouseButtonEventArgs e)
+    {
+      if (!(sender is System.Windows.Controls.TreeViewItem item))
+        return;
+      item.IsSelected = true;
+      if (DataContext is ArcGIS.Desktop.NetworkAnalysis.Facility.ViewModels.ConnectivityInfoPaneViewModel viewModel
+          && item.DataContext is ArcGIS.Desktop.NetworkAnalysis.Facility.ViewModels.NetworkElementViewModel element)
+      {
+        viewModel.CurrentItem = element;
+      }
+      e.Handled = true;
+    }
   }
 }

@@ -7,7 +7,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A standalone table shown as a group of tables, one for each subtype value of its data source; it may be expanded in the contents.</summary>
-  public sealed class SubtypeGroupTable : StandaloneTable
+  public sealed partial class SubtypeGroupTable : StandaloneTable
   {
     private bool _isExpanded;
 

@@ -5,7 +5,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A layer that draws a utility network: its sublayers are the network's feature classes.</summary>
-  public sealed class UtilityNetworkLayer : CompositeLayer
+  public sealed partial class UtilityNetworkLayer : CompositeLayer
   {
     private int _unVersion;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
@@ -17,6 +18,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
           builder._ids.Union(current);
         return builder;
       }, progressor);
+
+    /// <summary>Adds each of the object IDs of the member.</summary>
+    public void Add(MapMember member, IEnumerable<long> oids)
+    {
+      foreach (long oid in oids ?? new long[0])
+        _ids.Add(member, oid);
+    }
 
     /// <summary>Whether the built set holds the member's object ID.</summary>
     public bool Contains(MapMember member, long oid) => _ids.ToMapMemberIDSet().Contains(member, oid);
