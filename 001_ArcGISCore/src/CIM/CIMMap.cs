@@ -55,6 +55,7 @@ namespace ArcGIS.Core.CIM
 		private const string _xml_element_ElevationSurfaces = "ElevationSurfaces";
 		private const string _xml_element_BackgroundColor = "BackgroundColor";
 		private const string _xml_element_Bookmarks = "Bookmarks";
+		private const string _xml_element_ValidationRules = "ValidationRules";
 		private const string _xml_element_ClipToFullExtent = "ClipToFullExtent";
 		private const string _xml_element_Attribution = "Attribution";
 		private const string _xml_element_CustomFullExtent = "CustomFullExtent";
@@ -139,6 +140,7 @@ namespace ArcGIS.Core.CIM
     private const string _json_property_elevationSurfaces = "elevationSurfaces";
     private const string _json_property_backgroundColor = "backgroundColor";
     private const string _json_property_bookmarks = "bookmarks";
+    private const string _json_property_validationRules = "validationRules";
     private const string _json_property_clipToFullExtent = "clipToFullExtent";
     private const string _json_property_attribution = "attribution";
     private const string _json_property_customFullExtent = "customFullExtent";
@@ -223,6 +225,7 @@ namespace ArcGIS.Core.CIM
 		private CIMMapElevationSurface[] _elevationSurfaces;
 		private CIMColor _backgroundColor;
 		private CIMBookmark[] _bookmarks;
+		private CIMValidationRule[] _validationRules;
 		private bool _clipToFullExtent;
 		private string _attribution;
 		private Polygon _customFullExtent;
@@ -617,6 +620,18 @@ namespace ArcGIS.Core.CIM
 			{
 				_bookmarks = value;
 				RaisePropertyChanged(_xml_element_Bookmarks);
+			}
+		}
+
+		/// <summary>The validation rules saved with the map (the data reviewer's rules among them).</summary>
+		[XmlArray(_xml_element_ValidationRules)]
+		public CIMValidationRule[] ValidationRules
+		{
+			get { return _validationRules; }
+			set
+			{
+				_validationRules = value;
+				RaisePropertyChanged(_xml_element_ValidationRules);
 			}
 		}
 
@@ -1343,6 +1358,11 @@ namespace ArcGIS.Core.CIM
 				_bookmarks = reader.ReadCIMArrayElement<CIMBookmark>();
 				return true;
 			}
+			if (reader.Name == _xml_element_ValidationRules)
+			{
+				_validationRules = reader.ReadCIMArrayElement<CIMValidationRule>();
+				return true;
+			}
 			if (reader.Name == _xml_element_ClipToFullExtent)
 			{
 				_clipToFullExtent = reader.ReadBasicElement<bool>();
@@ -1627,6 +1647,7 @@ namespace ArcGIS.Core.CIM
 			writer.WriteArrayElement(_xml_element_ElevationSurfaces, _elevationSurfaces);
 			writer.WriteElement(_xml_element_BackgroundColor, _backgroundColor);
 			writer.WriteArrayElement(_xml_element_Bookmarks, _bookmarks);
+			writer.WriteArrayElement(_xml_element_ValidationRules, _validationRules);
 			writer.WriteElement(_xml_element_ClipToFullExtent, _clipToFullExtent);
 			writer.WriteElement(_xml_element_Attribution, _attribution);
 			// Geometry needs WriteGeometryElement so that ReadGeometryElement can read it back.
@@ -1726,6 +1747,7 @@ namespace ArcGIS.Core.CIM
       SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_elevationSurfaces, _elevationSurfaces, settings);
       SharedJObjectExtensions.AddCIMObjectProperty(jObject, _json_property_backgroundColor, _backgroundColor, settings);
       SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_bookmarks, _bookmarks, settings);
+      SharedJObjectExtensions.AddCIMObjectArrayProperty(jObject, _json_property_validationRules, _validationRules, settings);
       // false matches the initial value of _clipToFullExtent.
       SharedJObjectExtensions.AddValueProperty(jObject, _json_property_clipToFullExtent, _clipToFullExtent, false, settings);
       SharedJObjectExtensions.AddValueProperty(jObject, _json_property_attribution, _attribution, true);
@@ -1827,6 +1849,7 @@ namespace ArcGIS.Core.CIM
 			// whatever TryGetCIMColorMember returns, whether or not the property is present.
 			_backgroundColor = jObject.TryGetCIMColorMember(_json_property_backgroundColor, settings);
 			JsonUtils.TrySetCIMObjectArrayMember(jObject, _json_property_bookmarks, ref _bookmarks, settings);
+			JsonUtils.TrySetCIMObjectArrayMember(jObject, _json_property_validationRules, ref _validationRules, settings);
 			JsonUtils.TrySetSimpleMember(jObject, _json_property_clipToFullExtent, ref _clipToFullExtent);
 			JsonUtils.TrySetSimpleMember(jObject, _json_property_attribution, ref _attribution);
 			// Geometry is read through ProJsonUtils, mirroring AddExternalObjectProperty in
@@ -1975,6 +1998,7 @@ namespace ArcGIS.Core.CIM
 			_weatherEffect = BinaryUtil.ReadCIMObject(reader) as CIMWeatherEffect;
 			_backgroundColor = BinaryUtil.ReadCIMObject(reader) as CIMColor;
 			BinaryUtil.ReadCIMObjectArray(ref _bookmarks, reader);
+			BinaryUtil.ReadCIMObjectArray(ref _validationRules, reader);
 			// Bools are stored as variant bools, not with BinaryReader's one-byte bool, so reads
 			// and writes must both use the variant helpers.
 			_clipToFullExtent = BinaryUtil.ReadVariantBool(reader);
@@ -2080,6 +2104,7 @@ namespace ArcGIS.Core.CIM
 			BinaryUtil.WriteCIMObject(_weatherEffect, writer);
 			BinaryUtil.WriteCIMObject(_backgroundColor, writer);
 			BinaryUtil.WriteCIMObjectArray(_bookmarks, writer);
+			BinaryUtil.WriteCIMObjectArray(_validationRules, writer);
 			// Variant bool, paired with ReadVariantBool.
 			BinaryUtil.WriteVariantBool(_clipToFullExtent, writer);
 			BinaryUtil.WriteString(_attribution, writer, BinaryUtil.StringSizeType.CharacterCount);

@@ -926,6 +926,8 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the ReviewerSimpleValidationRuleType member of the CIM schema.</summary>
   public enum ReviewerSimpleValidationRuleType
   {
+    InvalidGeometry = 0,
+    QueryAttributes = 1
   }
 
   /// <summary>Values of the RotationOrder member of the CIM schema.</summary>

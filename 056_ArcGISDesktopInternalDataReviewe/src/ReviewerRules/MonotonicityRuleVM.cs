@@ -382,7 +382,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                     LayerAwareType type = await ReviewerRulesUtilities.GetLayerAwareType(layer);
                     // The first Z-only layer stops the scan, so ZM-aware layers after it are not
                     // recorded by this loop.
-                    if (type == LayerAwareType.Z)
+                    if (type == LayerAwareType.ZAwareOnly)
                     {
                         EnableMOption = false;
                         EvaluationType = ReviewerMonotonicityEvaluationType.Z;

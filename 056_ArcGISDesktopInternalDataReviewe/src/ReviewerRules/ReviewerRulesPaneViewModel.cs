@@ -950,7 +950,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                                 {
                                     //Route Rule from Line layer
                                     var routeLayerVM = new RouteLayerViewModel(lyr, "", false, reviewerLayerResourceType.primary, true);
-                                    await routeLayerVM.InitializeAsync("");
+                                    await routeLayerVM.InitializeAsync("", null);
                                     List<string> lyrFieldDesc = routeLayerVM.SourceLayerFields.ToList();
                                     (itmPane as EventOnEventRuleVM).MapLayers.Add(routeLayerVM);                                    
                                 }
@@ -959,7 +959,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                                 {                                    
                                     //Event Rule from Line layer
                                     var eventLayerVMPrimary = new EventLayerViewModel(lyr, "", false, reviewerLayerResourceType.secondary, true);
-                                    await eventLayerVMPrimary.InitializeAsync("");
+                                    await eventLayerVMPrimary.InitializeAsync("", null);
                                     (itmPane as EventOnEventRuleVM).MapOverlayEventLayers.Add(eventLayerVMPrimary);
                                 }
                             }

@@ -49,7 +49,7 @@ using System.Web;
 
 namespace ArcGIS.Desktop.DataReviewer
 {
-  internal sealed class DataReviewerModule : Module
+  internal sealed partial class DataReviewerModule : Module
   {
     //internal constructor so that this class cannot be publicly instantiated
     internal DataReviewerModule()
