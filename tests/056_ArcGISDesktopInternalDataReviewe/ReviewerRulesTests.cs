@@ -12,14 +12,29 @@ namespace Tests.ArcGISDesktopDataReviewer
     private static CIMRuleLayerDescription Layer(string uri, string definitionExpression = "") =>
       new CIMRuleLayerDescription() { LayerURI = uri, DefinitionExpression = definitionExpression };
 
+    // Job: the rules saved in a map definition (written and read back as XML) come back as the pane's
+    // rule view models of their kind; a simple rule by its rule type.
     [Fact]
-    public void SavedRulesComeBackAsTheViewModelsOfTheirKind()
+    public void RulesSavedInTheMapComeBackAsTheViewModelsOfTheirKind()
     {
-      Assert.IsType<CutbacksRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(new CIMCutbacksRule()));
-      Assert.IsType<QueryAttributesRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(
-        new CIMReviewerSimpleValidationRule() { RuleType = ReviewerSimpleValidationRuleType.QueryAttributes }));
-      Assert.IsType<InvalidGeometryRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(
-        new CIMReviewerSimpleValidationRule() { RuleType = ReviewerSimpleValidationRuleType.InvalidGeometry }));
+      var cim = new CIMMap
+      {
+        URI = "CIMPATH=map/map.xml",
+        ValidationRules = new CIMValidationRule[]
+        {
+          new CIMCutbacksRule() { RuleID = "{1}", MinAngle = 15, ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml") } },
+          new CIMReviewerSimpleValidationRule() { RuleID = "{2}", RuleType = ReviewerSimpleValidationRuleType.QueryAttributes },
+          new CIMReviewerSimpleValidationRule() { RuleID = "{3}", RuleType = ReviewerSimpleValidationRuleType.InvalidGeometry },
+        },
+      };
+      var definition = XmlUtil.DeserializeCIMObject(cim.ToXml()) as CIMMap;
+
+      Assert.Equal(3, definition.ValidationRules.Length);
+      var cutbacks = Assert.IsType<CutbacksRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(definition.ValidationRules[0]));
+      Assert.Equal(15, cutbacks.MinAngle);
+      Assert.Equal("CIMPATH=map/roads.xml", Assert.Single(cutbacks.ParticipatingLayers).LayerURI);
+      Assert.IsType<QueryAttributesRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(definition.ValidationRules[1]));
+      Assert.IsType<InvalidGeometryRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(definition.ValidationRules[2]));
     }
 
     [Fact]
