@@ -1,0 +1,60 @@
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules;
+using Xunit;
+
+namespace Tests.ArcGISDesktopDataReviewer
+{
+  // The rules pane turns the validation rules saved in a map into rule view models, and marks a rule
+  // that repeats another (same check, same layers) as a duplicate.
+  public class ReviewerRulesTests
+  {
+    private static CIMRuleLayerDescription Layer(string uri, string definitionExpression = "") =>
+      new CIMRuleLayerDescription() { LayerURI = uri, DefinitionExpression = definitionExpression };
+
+    // Job: the rules saved in a map definition (written and read back as XML) come back as the pane's
+    // rule view models of their kind; a simple rule by its rule type.
+    [Fact]
+    public void RulesSavedInTheMapComeBackAsTheViewModelsOfTheirKind()
+    {
+      var cim = new CIMMap
+      {
+        URI = "CIMPATH=map/map.xml",
+        ValidationRules = new CIMValidationRule[]
+        {
+          new CIMCutbacksRule() { RuleID = "{1}", MinAngle = 15, ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml") } },
+          new CIMReviewerSimpleValidationRule() { RuleID = "{2}", RuleType = ReviewerSimpleValidationRuleType.QueryAttributes },
+          new CIMReviewerSimpleValidationRule() { RuleID = "{3}", RuleType = ReviewerSimpleValidationRuleType.InvalidGeometry },
+        },
+      };
+      var definition = XmlUtil.DeserializeCIMObject(cim.ToXml()) as CIMMap;
+
+      Assert.Equal(3, definition.ValidationRules.Length);
+      var cutbacks = Assert.IsType<CutbacksRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(definition.ValidationRules[0]));
+      Assert.Equal(15, cutbacks.MinAngle);
+      Assert.Equal("CIMPATH=map/roads.xml", Assert.Single(cutbacks.ParticipatingLayers).LayerURI);
+      Assert.IsType<QueryAttributesRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(definition.ValidationRules[1]));
+      Assert.IsType<InvalidGeometryRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(definition.ValidationRules[2]));
+    }
+
+    [Fact]
+    public void RuleOnTheSameLayersInAnotherOrderIsADuplicate()
+    {
+      var rule = new CutbacksRuleVM(new CIMCutbacksRule() { MinAngle = 15, ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml"), Layer("CIMPATH=map/rivers.xml") } });
+      var same = new CutbacksRuleVM(new CIMCutbacksRule() { MinAngle = 15, ParticipatingLayers = new[] { Layer("CIMPATH=map/rivers.xml"), Layer("CIMPATH=map/roads.xml") } });
+
+      Assert.Equal(0, rule.CompareTo(same));
+    }
+
+    [Fact]
+    public void RuleOnALayerWithAnotherDefinitionExpressionIsNoDuplicate()
+    {
+      var rule = new CutbacksRuleVM(new CIMCutbacksRule() { MinAngle = 15, ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml") } });
+      var filtered = new CutbacksRuleVM(new CIMCutbacksRule() { MinAngle = 15, ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml", "TYPE = 2") } });
+      var fewer = new CutbacksRuleVM(new CIMCutbacksRule() { MinAngle = 15, ParticipatingLayers = new CIMRuleLayerDescription[0] });
+
+      Assert.Equal(1, rule.CompareTo(filtered));
+      Assert.Equal(1, rule.CompareTo(fewer));
+    }
+  }
+}
