@@ -143,6 +143,21 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		}
 
 		/// <summary>
+		/// Sets or clears the usage flag in the shared schema properties; a change is published
+		/// (the publisher stores it).
+		/// </summary>
+		internal static void UpdateAuxiliaryUsageTypesFlag(AuxiliaryUsageTypesFlag usageTypesFlag, bool isUsed)
+		{
+			var props = NetworkDatasetSchemaProps;
+			if (props == null)
+				return;
+
+			var oldValue = props.AuxiliaryUsageTypesFlag;
+			var newValue = isUsed ? (oldValue | usageTypesFlag) : (oldValue & ~usageTypesFlag);
+			ChangedAuxiliaryUsageTypesFlagEventPublisher.Notify(oldValue, newValue);
+		}
+
+		/// <summary>
 		/// Recomputes the names of the attributes with traffic evaluator assignments.
 		/// </summary>
 		internal static void UpdateTrafficEvaluatorAssignmentUsages()
