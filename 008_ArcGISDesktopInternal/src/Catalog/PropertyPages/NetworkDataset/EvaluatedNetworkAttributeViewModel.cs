@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// attributes page lists it: its model, its units, the travel modes that use it and the
 	/// attributes that it depends on.
 	/// </summary>
-	public class EvaluatedNetworkAttributeViewModel : ViewModelBase
+	public class EvaluatedNetworkAttributeViewModel : NetworkAttributeViewModelBase
 	{
 		public const string PN_Name = nameof(Name);
 
@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		internal NetworkDatasetSchemaProps NetworkDatasetSchemaProps { get; }
 
-		public string Name
+		public override string Name
 		{
 			get => AttributeModel.Name;
 			set
@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		/// <summary>
 		/// Setting the units also sets them on the model.
 		/// </summary>
-		public NetworkAttributeUnitsDescriptor NetworkAttributeUnitsDescriptor
+		public override NetworkAttributeUnitsDescriptor NetworkAttributeUnitsDescriptor
 		{
 			get => _networkAttributeUnitsDescriptor;
 			set

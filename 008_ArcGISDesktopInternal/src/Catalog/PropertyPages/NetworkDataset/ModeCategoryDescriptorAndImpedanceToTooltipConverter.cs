@@ -35,18 +35,18 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             if (networkAttribute == null)
                 return DependencyProperty.UnsetValue;
 
-            // Null names and units become empty or Other, so that string.Format always gets its
-            // four arguments.
+            // Null names become empty and missing units the Other domain and unknown units, so that
+            // string.Format always gets its four arguments.
             string modeCategoryLocalizedName = modeCategoryDescriptor.LocalizedName ?? string.Empty;
             string networkAttributeName = networkAttribute.Name ?? string.Empty;
             string networkAttributeUnitsLocalizedName = ConverterHelper.ConvertUnitsDomainEnumValueToLocalizedString(
                 networkAttribute.NetworkAttributeUnitsDescriptor?.DomainEnumValue ??
                 UnitsDomain.Other);
             ArcGIS.Core.Internal.CIM.esriNetworkAttributeUnits2 enum2Value = networkAttribute.NetworkAttributeUnitsDescriptor?.Enum2Value ??
-                                 ArcGIS.Core.Internal.CIM.esriNetworkAttributeUnits2.esriNAUOther;
+                                 ArcGIS.Core.Internal.CIM.esriNetworkAttributeUnits2.esriNAUUnknown;
 	        // If a unit has no plural name in the table, the plural name for miles is used
 	        // instead, so the tooltip still reads as a full sentence.
-	        if (!NetworkAttributeUnitsEnumManager.PluralNames.TryGetValue(enum2Value, out var networkAttributeUnitsPluralName))
+	        if (!NetworkAttributeUnitsEnumManager.PluralNames.TryGetValue((ArcGIS.Core.CIM.esriNetworkAttributeUnits)enum2Value, out var networkAttributeUnitsPluralName))
 		        networkAttributeUnitsPluralName = NetworkAttributeUnitsEnumManager.PluralNames[ArcGIS.Core.CIM.esriNetworkAttributeUnits.esriNAUMiles];
 			return string.Format(TravelAttributesPropertyPageViewRes.TravelModeCategoryAndImpedanceTooltipFormat4Arg,
                 modeCategoryLocalizedName,

@@ -103,5 +103,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
         /// <summary>The image resource key of a travel mode category, e.g. "TravelModeCategoryWalk24x16".</summary>
         public static string TravelModeCategoryTypeToImageResourceKey(TravelModeCategoryType categoryType, string resourceSuffix) => $"TravelModeCategory{categoryType}{resourceSuffix}";
+
+        /// <summary>The image resource key of a mode category with the units domain of its impedance, e.g. "ModeCategoryWalkTime32".</summary>
+        public static string ModeCategoryAndUnitsDomainPairToImageResourceKey(ModeCategory modeCategory, UnitsDomain unitsDomain, int size) => $"ModeCategory{modeCategory}{unitsDomain}{size}";
+
+        /// <summary>The image resource key of an allowed U-turn policy, e.g. "AllowedUTurnTypeesriNFSBAllowBacktrack".</summary>
+        public static string AllowedUTurnTypeToImageResourceKey(ArcGIS.Core.CIM.esriNetworkForwardStarBacktrack uTurnType, string resourceSuffix) => $"AllowedUTurnType{uTurnType}{resourceSuffix}";
     }
 }

@@ -1,0 +1,15 @@
+using ArcGIS.Desktop.Framework.Contracts;
+
+namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
+{
+	/// <summary>
+	/// A network attribute as a travel attributes tab shows it: its name and its units, which the
+	/// mode category converters read for the icon and the tooltip.
+	/// </summary>
+	public abstract class NetworkAttributeViewModelBase : ViewModelBase
+	{
+		public abstract string Name { get; set; }
+
+		public abstract NetworkAttributeUnitsDescriptor NetworkAttributeUnitsDescriptor { get; set; }
+	}
+}
