@@ -111,6 +111,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		public static ChangedMappingsPropertiesEventPublisher ChangedMappingsPropertiesEventPublisher { get; } = new ChangedMappingsPropertiesEventPublisher();
 
+		public static ChangedActiveNetworkAttributesEventPublisher ChangedActiveNetworkAttributesEventPublisher { get; } = new ChangedActiveNetworkAttributesEventPublisher();
+
+		public static ChangedNetworkAttributePropertyTypesFlagEventPublisher ChangedNetworkAttributePropertyTypesFlagEventPublisher { get; } = new ChangedNetworkAttributePropertyTypesFlagEventPublisher();
+
 		public static ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher { get; } = new ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher();
 
 		/// <summary>
@@ -155,6 +159,19 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			var oldValue = props.AuxiliaryUsageTypesFlag;
 			var newValue = isUsed ? (oldValue | usageTypesFlag) : (oldValue & ~usageTypesFlag);
 			ChangedAuxiliaryUsageTypesFlagEventPublisher.Notify(oldValue, newValue);
+		}
+
+		/// <summary>
+		/// The directions settings changed: their validation is done again on the shared schema
+		/// properties.
+		/// </summary>
+		internal static void NotifyChangedDirectionsProperties()
+		{
+			var props = NetworkDatasetSchemaProps;
+			if (props?.DirectionsValidationData == null)
+				return;
+
+			DirectionsValidationData.UpdateValidationData(props);
 		}
 
 		/// <summary>

@@ -190,6 +190,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			EvaluatedAttributes.Add(attribute);
 			SetModified(itemType);
 			UpdateSubPageOfItemType(itemType);
+			// The directions page lists the attributes for its assignments.
+			NetworkDatasetSchemaPropertiesUpdateManager.ChangedActiveNetworkAttributesEventPublisher.Notify(CollectionChangeEnum.Add, [attributeModel]);
 			return attribute;
 		}
 
@@ -204,6 +206,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			NetworkDatasetSchemaProps?.RemoveEvaluatedNetworkAttribute(attribute.AttributeModel, attribute.QueryAssignmentModels());
 			EvaluatedAttributes.Remove(attribute);
 			UpdateSubPageOfItemType(attribute.ItemType);
+			NetworkDatasetSchemaPropertiesUpdateManager.ChangedActiveNetworkAttributesEventPublisher.Notify(CollectionChangeEnum.Remove, [attribute.AttributeModel]);
 		}
 
 		/// <summary>
@@ -215,6 +218,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 				return;
 			attribute.NetworkAttributeUnitsDescriptor = units;
 			SetModified(attribute.ItemType);
+			NetworkDatasetSchemaPropertiesUpdateManager.ChangedNetworkAttributePropertyTypesFlagEventPublisher.Notify(attribute.AttributeModel);
 		}
 
 		private string[] QueryAttributeNames() =>
