@@ -111,6 +111,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		public static ChangedMappingsPropertiesEventPublisher ChangedMappingsPropertiesEventPublisher { get; } = new ChangedMappingsPropertiesEventPublisher();
 
+		public static ChangedActiveNetworkAttributesEventPublisher ChangedActiveNetworkAttributesEventPublisher { get; } = new ChangedActiveNetworkAttributesEventPublisher();
+
+		public static ChangedNetworkAttributePropertyTypesFlagEventPublisher ChangedNetworkAttributePropertyTypesFlagEventPublisher { get; } = new ChangedNetworkAttributePropertyTypesFlagEventPublisher();
+
 		public static ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher { get; } = new ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher();
 
 		/// <summary>
@@ -140,6 +144,34 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 			props.UnsupportedScriptingLanguageQueryValueUsagesEnumFlag = newValue;
 			ChangedUnsupportedScriptingLanguageQueryValueUsagesEnumFlagEventPublisher.Notify(oldValue, newValue);
+		}
+
+		/// <summary>
+		/// Sets or clears the usage flag in the shared schema properties; a change is published
+		/// (the publisher stores it).
+		/// </summary>
+		internal static void UpdateAuxiliaryUsageTypesFlag(AuxiliaryUsageTypesFlag usageTypesFlag, bool isUsed)
+		{
+			var props = NetworkDatasetSchemaProps;
+			if (props == null)
+				return;
+
+			var oldValue = props.AuxiliaryUsageTypesFlag;
+			var newValue = isUsed ? (oldValue | usageTypesFlag) : (oldValue & ~usageTypesFlag);
+			ChangedAuxiliaryUsageTypesFlagEventPublisher.Notify(oldValue, newValue);
+		}
+
+		/// <summary>
+		/// The directions settings changed: their validation is done again on the shared schema
+		/// properties.
+		/// </summary>
+		internal static void NotifyChangedDirectionsProperties()
+		{
+			var props = NetworkDatasetSchemaProps;
+			if (props?.DirectionsValidationData == null)
+				return;
+
+			DirectionsValidationData.UpdateValidationData(props);
 		}
 
 		/// <summary>
