@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Framework.Events;
 using quaraRel;
+using esriFieldType = ArcGIS.Core.CIM.esriFieldType;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths;

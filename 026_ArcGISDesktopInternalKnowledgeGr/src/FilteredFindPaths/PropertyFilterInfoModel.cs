@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using ArcGIS.Core.CIM;
-using esriFieldType = quaraRel.esriFieldType;
+using esriFieldType = ArcGIS.Core.CIM.esriFieldType;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 
