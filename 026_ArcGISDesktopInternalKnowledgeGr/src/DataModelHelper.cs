@@ -1233,6 +1233,21 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		}
 
 		/// <summary>
+		/// Reads the connection's schema again: the service refreshes its data model and the cached
+		/// copy is dropped, so the next GetDataModel fetches the new one. On the worker thread.
+		/// </summary>
+		internal static KnowledgeGraphModule.RefreshResult RefreshSchema(string dataConnectionXML)
+		{
+			ThreadHelper.EnsureWorkerThread();
+
+			var workspaceConnection = string.IsNullOrEmpty(dataConnectionXML) ? null : XmlUtil.FromXml<CIMWorkspaceConnection>(dataConnectionXML);
+			if (workspaceConnection == null || !ForceRefresh(workspaceConnection))
+				return KnowledgeGraphModule.RefreshResult.UnexpectedError;
+			DataModelUpdate(workspaceConnection);
+			return KnowledgeGraphModule.RefreshResult.RefreshSucceded;
+		}
+
+		/// <summary>
 		/// Clears/updates the cached DataModel.
 		/// </summary>
 		/// <param name="workspaceConnectionString">The workspace connection</param>

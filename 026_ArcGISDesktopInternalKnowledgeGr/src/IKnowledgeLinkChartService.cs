@@ -67,6 +67,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     void UpdateChronoLayoutOverlays(ref LinkChartRef linkChart);
 
+    /// <summary>
+    /// The chart's types that can supply time events, as parallel arrays: an entity type (or,
+    /// where that entry is empty, a relationship type) with its start and end property names.
+    /// </summary>
+    void GetPotentialEventDefinitions(ref LinkChartRef linkChart, out string[] entityType, out string[] relationshipType, out string[] startProperty, out string[] endProperty);
+
     void ComputeCommunities(long progressKey, ref LinkChartRef linkChart, CommunityDetectionAlgo algo, CentralityWithDocuments withDocuments,
       out long[] tableOids, out int[] typeIndices, out string[] typeIndexToTypeName, out long[] communities);
 

@@ -421,6 +421,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 		#endregion
 		#endregion
+		#region Progress keys
+		/// <summary>
+		/// The first key that the module hands out for a cancelable progressor (CreateProgressKey);
+		/// the callers pass 0 for "no progress key", so keys start above it.
+		/// </summary>
+		internal static long knowledgeGraphUpdaterBaseKey = 1;
+		#endregion
 		#region Capabilities
 		internal static string Capability_Query = "Query";
 		internal static string Capability_Create = "Create";

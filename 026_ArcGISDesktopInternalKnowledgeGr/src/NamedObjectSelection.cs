@@ -9,6 +9,18 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 	/// </summary>
 	internal sealed class NamedObjectSelection
 	{
+		public NamedObjectSelection()
+		{
+		}
+
+		/// <summary>
+		/// An empty selection of the graph behind the connection (a catalog item's graph).
+		/// </summary>
+		public NamedObjectSelection(CIMWorkspaceConnection dataConnection)
+		{
+			DataConnection = dataConnection;
+		}
+
 		public CIMWorkspaceConnection DataConnection { get; set; }
 		public Dictionary<string, List<long>> SelectionByType { get; set; } = new Dictionary<string, List<long>>();
 

@@ -360,6 +360,18 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Properties {
                 return ResourceManager.GetString("RefreshFailed", resourceCulture);
             }
         }
+
+        public static string RefreshDataModel_SchemaReceived {
+            get {
+                return ResourceManager.GetString("RefreshDataModel_SchemaReceived", resourceCulture);
+            }
+        }
+
+        public static string RefreshDataModel_Succeeded {
+            get {
+                return ResourceManager.GetString("RefreshDataModel_Succeeded", resourceCulture);
+            }
+        }
         
         public static string RefreshingDataStoreItems {
             get {

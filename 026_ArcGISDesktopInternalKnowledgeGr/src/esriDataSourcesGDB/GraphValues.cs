@@ -186,8 +186,17 @@ namespace esriDataSourcesGDB {
         IGraphRelationshipValue get_Relationship(ulong index);
     }
 
+    /// <summary>
+    /// The edits of one edit session: for the added, updated and deleted rows, the type names, how
+    /// many IDs each type has and the IDs in type order.
+    /// </summary>
     public interface IKnowledgeGraphEdits
     {
+        void GetAdds(out string[] typeNames, out ArcGIS.Desktop.Internal.KnowledgeGraph.array_uint typeNameIDCounts, out ArcGIS.Desktop.Internal.KnowledgeGraph.array_uint IDs);
+
+        void GetUpdates(out string[] typeNames, out ArcGIS.Desktop.Internal.KnowledgeGraph.array_uint typeNameIDCounts, out ArcGIS.Desktop.Internal.KnowledgeGraph.array_uint IDs);
+
+        void GetDeletes(out string[] typeNames, out ArcGIS.Desktop.Internal.KnowledgeGraph.array_uint typeNameIDCounts, out ArcGIS.Desktop.Internal.KnowledgeGraph.array_uint IDs);
     }
 
     /// <summary>
