@@ -417,8 +417,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 // No longer "needs update" as no edits have been made to link chart
                 linkChart.UpdateNeeded = false;
 
-                // overwrite is false, so an existing entry for this layer URI is not replaced.
-                AddLinkChart(kgLayer, linkChart, overwrite: false);
+                // forceUpdate is false, so an existing entry for this layer URI is not replaced.
+                AddLinkChart(kgLayer, linkChart, forceUpdate: false);
             }
             else
             {

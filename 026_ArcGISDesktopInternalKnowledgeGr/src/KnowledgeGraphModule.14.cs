@@ -243,7 +243,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				   QueuedTask.Run(() =>
 				   {
 					   contentOperation.DoEdit(linkChart, out layoutExtents, out topologyChanged);
-					   MayNotifyTopologyChanged(topologyChanged, notifyNotUndo: true, linkChart);
+					   MayNotifyTopologyChanged(topologyChanged, true, linkChart);
 
 					   contentOperation.UpdateSelection();
 					   contentOperation.Refresh();
@@ -256,9 +256,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				   QueuedTask.Run(() =>
 				   {
 					   contentOperation.UndoEdit(out layoutExtents, out topologyChanged);
-					   // Redo and undo both pass notifyNotUndo: true. Only the initial execute
+					   // Redo and undo both pass true. Only the initial execute
 					   // passes false.
-					   MayNotifyTopologyChanged(topologyChanged, notifyNotUndo: true, linkChart);
+					   MayNotifyTopologyChanged(topologyChanged, true, linkChart);
 
 					   contentOperation.UpdateSelectionForUndo();
 					   contentOperation.Refresh();
@@ -269,7 +269,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			// checks below run either way.
 			if (op.Execute())
 			{
-				MayNotifyTopologyChanged(topologyChanged, notifyNotUndo: false, linkChart);
+				MayNotifyTopologyChanged(topologyChanged, false, linkChart);
 
 				bool includeElementsSelected = false;
 				HandleZoom(linkChartKGLayer?.Map, layoutExtents, includeElementsSelected);

@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		/// Each group holds the link chart table code, then the number of IDs,
 		/// then the IDs themselves.
 		/// </summary>
-		public long[] MapMemberIDSetToLinkChartMemberIDArray(MapMemberIDSet mmIDSet, int mask = 15, List<string> typeNames = null)
+		public long[] MapMemberIDSetToLinkChartMemberIDArray(MapMemberIDSet mmIDSet, long mask = 15, List<string> typeNames = null)
 		{
 			// If the set carries no map URI, the first knowledge graph member's map URI is used
 			// instead, and it is kept for all later members.
@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			return selSetBuilder.ToPublicSelectionSet();
 		}
 
-		public long[] GetLinkChartSelectionAsEncodedArray(KnowledgeGraphLayer knowledgeGraphLayer, int mask = 15, List<string> typeNames = null)
+		public long[] GetLinkChartSelectionAsEncodedArray(KnowledgeGraphLayer knowledgeGraphLayer, long mask = 15, List<string> typeNames = null)
 		{
 			var selSet = GetLinkChartSelection(knowledgeGraphLayer);
 			return MapMemberIDSetToLinkChartMemberIDArray(selSet, mask, typeNames);

@@ -150,8 +150,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 inputSelection, null);
                         }
 
-                        newLCLayoutOperation.SetOnRedone(() => MayNotifyTopologyChanged(topologyChanged, isUndoRedo:true, linkChart));
-                        newLCLayoutOperation.SetOnUndone(() => MayNotifyTopologyChanged(topologyChanged, isUndoRedo:true, linkChart));
+                        newLCLayoutOperation.SetOnRedone(() => MayNotifyTopologyChanged(topologyChanged, true, linkChart));
+                        newLCLayoutOperation.SetOnUndone(() => MayNotifyTopologyChanged(topologyChanged, true, linkChart));
 
                         bool executed = newLCLayoutOperation.Execute();
 
@@ -161,7 +161,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             throw new Exception("Unexpected Error of Edit Operation");
                         }
 
-                        MayNotifyTopologyChanged(topologyChanged, isUndoRedo:false, linkChart);
+                        MayNotifyTopologyChanged(topologyChanged, false, linkChart);
 
                         if (createdNewLinkChart)
                         {
@@ -333,12 +333,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     KnowledgeLinkChartService.ApplyLayout(ref linkChartRef, outputSelection, out layoutExtents);
                     return new Tuple<bool, string>(true, string.Empty);
                 }, null, null);
-                chained2.SetOnRedone(() => MayNotifyTopologyChanged(topologyChanged, isUndoRedo: true, linkChart));
-                chained2.SetOnUndone(() => MayNotifyTopologyChanged(topologyChanged, isUndoRedo: true, linkChart));
+                chained2.SetOnRedone(() => MayNotifyTopologyChanged(topologyChanged, true, linkChart));
+                chained2.SetOnUndone(() => MayNotifyTopologyChanged(topologyChanged, true, linkChart));
                 chained2.Execute();
                 ThrowIfErrored(chained2);
 
-                MayNotifyTopologyChanged(topologyChanged, isUndoRedo: false, linkChart);
+                MayNotifyTopologyChanged(topologyChanged, false, linkChart);
 
 #if DEBUG
                 Trace.WriteLine($"{nameof(AddSelectedNodesAsync)}: Successfully updated all the selected layouts");

@@ -575,6 +575,39 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				var deletedTypedIDs = GetTypedIDs(typeNames, typeNameIDCounts, IDs);
 
 				await DataUpdated(wc, addedTypedIDs, updatedTypedIDs, deletedTypedIDs, null, null);
+
+				// The edit report gives the type names, how many IDs each has and the IDs in that order;
+				// they are grouped by type into the entity, relationship and provenance (meta) sets. Types
+				// that the data model no longer names are left out.
+				ERMTypedIDs GetTypedIDs(string[] names, array_uint idCounts, array_uint ids)
+				{
+					var entityIDs = new Dictionary<string, List<object>>();
+					var relationshipIDs = new Dictionary<string, List<object>>();
+					var metaIDs = new Dictionary<string, List<object>>();
+					int next = 0;
+					for (int t = 0; t < (names?.Length ?? 0); ++t)
+					{
+						int count = idCounts != null && t < idCounts.Count ? (int)idCounts[t] : 0;
+						var typeIDs = new List<object>(count);
+						for (int k = 0; k < count && ids != null && next < ids.Count; ++k)
+							typeIDs.Add((long)ids[next++]);
+						var name = names[t];
+						Dictionary<string, List<object>> target = null;
+						if (entityTypeNames?.Contains(name) ?? false)
+							target = entityIDs;
+						else if (relationshipTypeNames?.Contains(name) ?? false)
+							target = relationshipIDs;
+						else if (name == provenanceTypeName)
+							target = metaIDs;
+						if (target == null || typeIDs.Count == 0)
+							continue;
+						if (target.TryGetValue(name, out var existing))
+							existing.AddRange(typeIDs);
+						else
+							target[name] = typeIDs;
+					}
+					return new ERMTypedIDs(entityIDs, relationshipIDs, metaIDs);
+				}
 			}
 			catch (System.Exception ex)
 			{

@@ -23,11 +23,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
         /// <summary>
         /// Runs a link chart command on the caller's thread, which is already the worker thread,
-        /// with a progressor that nothing cancels.
+        /// with the progressor of the command's dialog where one runs it (ExpandLinkChartAsyncUsingProgressor),
+        /// else with a progressor that nothing cancels.
         /// </summary>
         private T InvokeCore<T>(Func<CancelableProgressor, T> command)
         {
-            return command(CancelableProgressor.None);
+            return command(_commandProgressor ?? CancelableProgressor.None);
         }
 
         /// <summary>

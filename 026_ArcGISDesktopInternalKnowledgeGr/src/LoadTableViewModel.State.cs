@@ -98,6 +98,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     private ObservableCollection<SupportedEsriFieldType> _availableDataTypes = new ObservableCollection<SupportedEsriFieldType>();
     private ObservableCollection<SpatialFormat> _allowedSpatialFormats = new ObservableCollection<SpatialFormat>();
     private ObservableCollection<ImportColumnInfoModel> _allowedSpatialColumns = new ObservableCollection<ImportColumnInfoModel>();
+    private ObservableCollection<UnitInfoModel> _units = new ObservableCollection<UnitInfoModel>();
 
     #endregion
 
@@ -105,6 +106,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     private EntityInfoModel _selectedEntity;
     private ImportProgressInfoModel _importProgress;
+    // The running import's progressor: its cancellation stops the import (LoadTableViewModel.3).
+    private ArcGIS.Core.Threading.Tasks.BackgroundProgressorSource _importProgressor;
     private string _newPropertyName;
     private RelationshipInfoModel _selectedRelationship;
     private SpatialInfoModel _selectedSpatial;

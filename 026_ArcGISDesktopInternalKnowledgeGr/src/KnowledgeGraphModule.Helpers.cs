@@ -1,0 +1,374 @@
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.KnowledgeGraph;
+using ArcGIS.Desktop.Mapping;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Media;
+using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
+
+namespace ArcGIS.Desktop.Internal.KnowledgeGraph
+{
+  public sealed partial class KnowledgeGraphModule
+  {
+    #region Default data models of the open projects
+
+    /// <summary>
+    /// A project's default data models: the catalog path of the investigation that the project's
+    /// default filtered find paths configuration is made for.
+    /// </summary>
+    internal sealed class ProjectDataModels
+    {
+      internal string Investigation { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// The default data models by project URI, filled when a project opens.
+    /// </summary>
+    private readonly Dictionary<string, ProjectDataModels> _dataModelsMap = new Dictionary<string, ProjectDataModels>();
+
+    /// <summary>
+    /// Records the project's default data models under its URI: its first investigation that has
+    /// no filtered find paths configuration yet (none leaves the investigation empty, so nothing is
+    /// made for it).
+    /// </summary>
+    private static void GetDefaultDataModelsFromProject(Project project, Dictionary<string, ProjectDataModels> dataModelsMap)
+    {
+      if (project == null || dataModelsMap == null)
+        return;
+      var dataModels = new ProjectDataModels();
+      foreach (var investigation in project.GetItems<KnowledgeGraphInvestigationProjectItem>())
+      {
+        if (string.IsNullOrEmpty(investigation.InvestigationCimPath))
+          continue;
+        try
+        {
+          if (KGService_GetAllFilteredFindPathsConfigNames(project.ID, investigation.InvestigationCimPath).Any())
+            continue;
+        }
+        catch (Exception)
+        {
+          continue;
+        }
+        dataModels.Investigation = investigation.InvestigationCimPath;
+        break;
+      }
+      dataModelsMap[project.URI] = dataModels;
+    }
+
+    /// <summary>
+    /// Whether the link analysis (filtered find paths) can run here: the knowledge graph service
+    /// the module finds through the service manager is there.
+    /// </summary>
+    private static bool GetKnowledgeLink()
+    {
+      try
+      {
+        return KnowledgeLinkChartService != null;
+      }
+      catch (Exception)
+      {
+        return false;
+      }
+    }
+
+    #endregion
+
+    #region Data model refresh notifications
+
+    private static void ShowNotificationThatSchemaWasReceived() =>
+      AddRefreshNotification(Resources.RefreshDataModel_SchemaReceived, "GenericInformation32");
+
+    private static void ShowNotificationThatSchemaRefreshSucceeded() =>
+      AddRefreshNotification(Resources.RefreshDataModel_Succeeded, "GenericInformation32");
+
+    private static void ShowNotificationThatRefreshSchemaFailed() =>
+      AddRefreshNotification(Resources.RefreshFailed, "GenericError32");
+
+    /// <summary>
+    /// A toast titled with the refresh command; the image is the application's resource of that
+    /// key, where it has one.
+    /// </summary>
+    private static void AddRefreshNotification(string message, string imageKey)
+    {
+      if (FrameworkApplication.TestMode)
+        return;
+      FrameworkApplication.AddNotification(new Notification
+      {
+        Title = Resources.RefreshDataModel,
+        Message = message,
+        ImageSource = Application.Current?.Resources[imageKey] as ImageSource
+      });
+    }
+
+    #endregion
+
+    #region Link chart expansion with a progressor
+
+    /// <summary>
+    /// The progressor of the command that runs on this thread; InvokeCore hands it to the
+    /// command (none outside RunCommandWithAutoRefreshDataModel).
+    /// </summary>
+    [ThreadStatic]
+    private static CancelableProgressor _commandProgressor;
+
+    /// <summary>
+    /// Runs the batched expansion of the kind with the progressor of the command's dialog, under
+    /// the kind's edit operation strings (those ExpandLinkChartAsync shows).
+    /// </summary>
+    private ExpansionResult ExpandLinkChartAsyncUsingProgressor(CancelableProgressor cps, List<string> relationshipTypeNames, ExpansionKind kind)
+    {
+      string cmdName, cmdProgressMsg, cmdCancelMsg, cmdErrorMsg;
+      switch (kind)
+      {
+        case ExpansionKind.Connect:
+          cmdName = LocalResources.LinkChartRes.ConnectLinkChartTitle;
+          cmdProgressMsg = LocalResources.LinkChartRes.ProgressConnectingLinkChart;
+          cmdCancelMsg = LocalResources.LinkChartRes.CancelConnectLinkChart;
+          cmdErrorMsg = LocalResources.LinkChartRes.ErrorConnectLinkChart;
+          break;
+        case ExpansionKind.Expand:
+          cmdName = LocalResources.LinkChartRes.ExpandLinkChartTitle;
+          cmdProgressMsg = LocalResources.LinkChartRes.ProgressExpandingLinkChart;
+          cmdCancelMsg = LocalResources.LinkChartRes.CancelExpandLinkChart;
+          cmdErrorMsg = LocalResources.LinkChartRes.ErrorExpandLinkChart;
+          break;
+        case ExpansionKind.FindBetween:
+          cmdName = LocalResources.LinkChartRes.FindBetweenLinkChartTitle;
+          cmdProgressMsg = LocalResources.LinkChartRes.ProgressFindBetweenLinkChart;
+          cmdCancelMsg = LocalResources.LinkChartRes.CancelFindBetweenLinkChart;
+          cmdErrorMsg = LocalResources.LinkChartRes.ErrorFindBetweenLinkChart;
+          break;
+        default:
+          cmdName = LocalResources.LinkChartRes.SelectBetweenLinkChartTitle;
+          cmdProgressMsg = LocalResources.LinkChartRes.ProgressSelectBetweenLinkChart;
+          cmdCancelMsg = LocalResources.LinkChartRes.CancelSelectBetweenLinkChart;
+          cmdErrorMsg = LocalResources.LinkChartRes.ErrorSelectBetweenLinkChart;
+          break;
+      }
+      var previous = _commandProgressor;
+      _commandProgressor = cps;
+      try
+      {
+        return ExpandLinkChart(kind, relationshipTypeNames, cmdName, cmdProgressMsg, cmdCancelMsg, cmdErrorMsg);
+      }
+      finally
+      {
+        _commandProgressor = previous;
+      }
+    }
+
+    #endregion
+
+    #region Layout helpers
+
+    /// <summary>
+    /// A new link chart may take the path origins as the roots of its tree layout unless roots
+    /// were chosen for it already.
+    /// </summary>
+    private static bool MayAssignOriginsAsRootTreeNodes(LinkChart linkChart)
+    {
+      return linkChart == null || linkChart.RootNodeOIDs == null || linkChart.RootNodeOIDs.Length == 0;
+    }
+
+    /// <summary>
+    /// Lays the chronological chart out again after entities were collapsed or uncollapsed, so
+    /// its bounding box holds the changed events, and redraws its time overlays. The extents are
+    /// the engine's answer for this call only (the argument is a copy).
+    /// </summary>
+    private static void UpdateChronoLayoutBoundingBox(LayoutExtents layoutExtents, LinkChart linkChart)
+    {
+      var linkChartRef = linkChart.ToLinkChartStruct();
+      KnowledgeLinkChartService.ApplyLayout(ref linkChartRef, Array.Empty<long>(), out layoutExtents);
+      KnowledgeLinkChartService.UpdateChronoLayoutOverlays(ref linkChartRef);
+    }
+
+    /// <summary>
+    /// Lays the geographic chart out again after entities were collapsed or uncollapsed, so the
+    /// nonspatial entities are placed within the bounding box of the spatial ones.
+    /// </summary>
+    private static void UpdateGeographicLayoutBoundingBox(LayoutExtents layoutExtents, LinkChart linkChart)
+    {
+      var linkChartRef = linkChart.ToLinkChartStruct();
+      KnowledgeLinkChartService.ApplyLayout(ref linkChartRef, Array.Empty<long>(), out layoutExtents);
+    }
+
+    /// <summary>
+    /// Leaving a chronological layout while relationships are collapsed: collapses them again,
+    /// so the collapsed relationships of the new layout are drawn as one.
+    /// </summary>
+    private static void ReapplyTCModifier(KnowledgeGraphLayer knowledgeGraphLayer, List<FeatureLayer> featureLayers)
+    {
+      var linkChart = GetLinkChart(knowledgeGraphLayer);
+      if (linkChart == null || !linkChart.CollapseRelationships)
+        return;
+      var linkChartRef = linkChart.ToLinkChartStruct();
+      KnowledgeLinkChartService.CollapseAllRelationships(ref linkChartRef);
+    }
+
+    /// <summary>
+    /// Going to a chronological layout: the chart's time overlays (the events on their time
+    /// lines) are made again for the layers that hold rows.
+    /// </summary>
+    private static void UpdateChronologicalItems(KnowledgeGraphLayer knowledgeGraphLayer, List<FeatureLayer> featureLayers)
+    {
+      var linkChart = GetLinkChart(knowledgeGraphLayer);
+      if (linkChart == null || featureLayers == null || featureLayers.Count == 0)
+        return;
+      var linkChartRef = linkChart.ToLinkChartStruct();
+      KnowledgeLinkChartService.UpdateChronoLayoutOverlays(ref linkChartRef);
+    }
+
+    #endregion
+
+    #region Link charts of the layers
+
+    /// <summary>
+    /// Drops the layer's link chart from the charts the module keeps, when it is the one given.
+    /// </summary>
+    internal void RemoveLinkChart(Layer layer, LinkChart linkChart)
+    {
+      if (layer is null || linkChart is null)
+        return;
+      lock (_linkChartLock)
+      {
+        if (_linkCharts.TryGetValue(layer.URI, out var kept) && ReferenceEquals(kept, linkChart))
+          _linkCharts.Remove(layer.URI);
+      }
+    }
+
+    /// <summary>
+    /// The selection of the investigation view that the context menu was opened on: the active
+    /// pane's, else the first open view's (empty with none).
+    /// </summary>
+    private static Task<NamedObjectSelection> GetNamedObjectSelectionFromMappedIV()
+    {
+      var knowledgeGraphView = FrameworkApplication.Panes?.ActivePane as KnowledgeGraphViewVM
+        ?? FrameworkApplication.Panes?.OfType<KnowledgeGraphViewVM>().FirstOrDefault();
+      return SelectFromIV(knowledgeGraphView);
+    }
+
+    #endregion
+
+    #region Time events of a link chart
+
+    /// <summary>
+    /// The time event definitions a link chart's types could give: parallel arrays, one entry a
+    /// definition (the entity type, or the relationship type where that is empty, with its start
+    /// and end properties).
+    /// </summary>
+    internal struct PotentialEventDefinitions
+    {
+      public string[] entityType;
+      public string[] relationshipType;
+      public string[] startProperty;
+      public string[] endProperty;
+    }
+
+    internal static PotentialEventDefinitions KGService_GetPotentialEventDefinitionsFromLinkChart(LinkChartRef linkChartRef)
+    {
+      ThrowOnWrongThread();
+      try
+      {
+        KnowledgeLinkChartService.GetPotentialEventDefinitions(ref linkChartRef, out var entityType, out var relationshipType, out var startProperty, out var endProperty);
+        return new PotentialEventDefinitions
+        {
+          entityType = entityType ?? Array.Empty<string>(),
+          relationshipType = relationshipType ?? Array.Empty<string>(),
+          startProperty = startProperty ?? Array.Empty<string>(),
+          endProperty = endProperty ?? Array.Empty<string>()
+        };
+      }
+      catch (System.Runtime.InteropServices.COMException ex)
+      {
+        throw TranslateCOMException(ex);
+      }
+    }
+
+    #endregion
+
+    #region Data model sync of a file knowledge graph
+
+    /// <summary>
+    /// Whether the user may change the knowledge graph's files: a connection to a folder or file
+    /// on disk (not a service), which the user can edit and which is not read-only.
+    /// </summary>
+    private static bool HasFileSystemEditPermissions(Project project, string dataConnectionXML)
+    {
+      if (project == null || string.IsNullOrEmpty(dataConnectionXML))
+        return false;
+      var workspaceConnection = XmlUtil.FromXml<CIMWorkspaceConnection>(dataConnectionXML);
+      var path = Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(workspaceConnection);
+      if (string.IsNullOrEmpty(path))
+        return false;
+      if (Uri.TryCreate(path, UriKind.Absolute, out var uri) && !uri.IsFile)
+        return false;
+      if (!File.Exists(path) && !Directory.Exists(path))
+        return false;
+      if ((File.GetAttributes(path) & FileAttributes.ReadOnly) != 0)
+        return false;
+      return KnowledgeGraphService.UserCanEdit(dataConnectionXML);
+    }
+
+    /// <summary>
+    /// Syncs the data model with no dialog: failures and warnings go to the notifications and the
+    /// log; a clean sync refreshes the data model of the views on that connection.
+    /// </summary>
+    private static async Task SyncDataModelSilentlyAsync(CIMWorkspaceConnection workspaceConnection)
+    {
+      if (workspaceConnection == null || Project.Current is not Project project)
+        return;
+      var dataConnectionXML = workspaceConnection.ToXml();
+      try
+      {
+        var serviceName = KnowledgeGraphService.GetServiceNameFromDataConnection(dataConnectionXML);
+        var syncResult = await QueuedTask.Run(() => KnowledgeGraphService.SyncDataModel(project, serviceName));
+        if (syncResult != null && (syncResult.HasError || syncResult.HasWarnings))
+        {
+          syncResult.GetError(out long errorCode, out string errorDescription);
+          var messages = new List<string>();
+          if (!string.IsNullOrEmpty(errorDescription))
+            messages.Add(errorDescription);
+          syncResult.GetAllWarnings(out Array datasetTypes, out Array warnings);
+          ConvertWarnings(datasetTypes, warnings, messages);
+          foreach (var message in messages)
+            EventLog.Write(syncResult.HasError ? EventLog.EventType.Error : EventLog.EventType.Warning, $"SyncDataModelSilentlyAsync: {message}");
+          if (syncResult.HasError)
+          {
+            ShowNotificationThatRefreshSchemaFailed();
+            return;
+          }
+        }
+        await OnRefreshAll(() => Task.FromResult(false), () => { }, dataConnectionXML);
+      }
+      catch (Exception ex)
+      {
+        EventLog.Write(EventLog.EventType.Error, $"SyncDataModelSilentlyAsync, unexpected error. {ex.Message}");
+        ShowNotificationThatRefreshSchemaFailed();
+      }
+    }
+
+    #endregion
+  }
+
+  /// <summary>
+  /// The data model sync as .30 calls it: for a project, by the service's name.
+  /// </summary>
+  internal static class KnowledgeGraphServiceSyncExtensions
+  {
+    internal static esriDataSourcesGDB.ISyncDataModelResults SyncDataModel(this IKnowledgeGraphService service, Project project, string serviceName)
+    {
+      return service.SyncDataModel(project.ID, serviceName);
+    }
+  }
+}
