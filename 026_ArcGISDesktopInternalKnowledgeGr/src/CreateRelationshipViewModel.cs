@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using static ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities;
 using ArcGIS.Desktop.Mapping;
+using ItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

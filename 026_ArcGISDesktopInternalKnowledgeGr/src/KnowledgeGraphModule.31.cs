@@ -105,7 +105,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 	}
 
-	public sealed class LinkChart
+	public sealed partial class LinkChart
 	{
 		private readonly Dictionary<int, int> _overlayIDs = new Dictionary<int, int>();
 

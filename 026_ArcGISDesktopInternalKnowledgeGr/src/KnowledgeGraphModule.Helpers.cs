@@ -277,7 +277,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     internal static PotentialEventDefinitions KGService_GetPotentialEventDefinitionsFromLinkChart(LinkChartRef linkChartRef)
     {
-      ThrowOnWrongThread();
+      ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
       try
       {
         KnowledgeLinkChartService.GetPotentialEventDefinitions(ref linkChartRef, out var entityType, out var relationshipType, out var startProperty, out var endProperty);

@@ -7,5 +7,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
   {
     Collapse,
     Expand,
+    // Each relationship drawn as its own edge: what the graph behaviour's grouping rules call
+    // the expanded group.
+    Individual = Expand,
   }
 }
