@@ -107,6 +107,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     void SelectFromOIDs(ref LinkChartRef linkChart, long[] oids);
 
+    /// <summary>
+    /// The selection that a collapse or uncollapse answers (TryCollapseNodes and the others give it as
+    /// unsigned ids).
+    /// </summary>
+    void SelectFromOIDs(ref LinkChartRef linkChart, uint[] oids);
+
     void SelectInLinkChart(ref LinkChartRef linkChart, string[] types, string[] oids, SelectionCombinationMethod method, bool notify);
 
     void SelectFromLinkChart(ref LinkChartRef linkChart, string mapURI, SelectionCombinationMethod method, bool notify);
@@ -125,13 +131,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     bool ValidateNodesToCollapse(ref LinkChartRef linkChart);
 
-    bool TryCollapseNodes(ref LinkChartRef linkChart, long[] inputSelection, string displayNameProperty, out long[] outputSelection);
+    bool TryCollapseNodes(ref LinkChartRef linkChart, long[] inputSelection, string displayNameProperty, out uint[] outputSelection);
 
-    bool TryCollapseRelationships(ref LinkChartRef linkChart, long[] inputSelection, out long[] outputSelection);
+    bool TryCollapseRelationships(ref LinkChartRef linkChart, long[] inputSelection, out uint[] outputSelection);
 
-    bool TryUncollapse(ref LinkChartRef linkChart, long[] inputSelection, out long[] outputSelection);
+    bool TryUncollapse(ref LinkChartRef linkChart, long[] inputSelection, out uint[] outputSelection);
 
-    bool TryUncollapseRelationships(ref LinkChartRef linkChart, long[] inputSelection, out long[] outputSelection);
+    bool TryUncollapseRelationships(ref LinkChartRef linkChart, long[] inputSelection, out uint[] outputSelection);
 
     bool RemoveFeatures(ref LinkChartRef linkChart, long[] inputSelection);
 

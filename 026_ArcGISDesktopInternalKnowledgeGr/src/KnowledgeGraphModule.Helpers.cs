@@ -207,7 +207,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// Leaving a chronological layout while relationships are collapsed: collapses them again,
     /// so the collapsed relationships of the new layout are drawn as one.
     /// </summary>
-    private static void ReapplyTCModifier(KnowledgeGraphLayer knowledgeGraphLayer, List<FeatureLayer> featureLayers)
+    private static void ReapplyTCModifier(KnowledgeGraphLayer knowledgeGraphLayer, List<MapMember> featureLayers)
     {
       var linkChart = GetLinkChart(knowledgeGraphLayer);
       if (linkChart == null || !linkChart.CollapseRelationships)
@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// Going to a chronological layout: the chart's time overlays (the events on their time
     /// lines) are made again for the layers that hold rows.
     /// </summary>
-    private static void UpdateChronologicalItems(KnowledgeGraphLayer knowledgeGraphLayer, List<FeatureLayer> featureLayers)
+    private static void UpdateChronologicalItems(KnowledgeGraphLayer knowledgeGraphLayer, List<MapMember> featureLayers)
     {
       var linkChart = GetLinkChart(knowledgeGraphLayer);
       if (linkChart == null || featureLayers == null || featureLayers.Count == 0)

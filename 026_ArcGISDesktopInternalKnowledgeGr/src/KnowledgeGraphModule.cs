@@ -6,6 +6,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
+using ProjectTOCVM = ArcGIS.Desktop.Core.ProjectPaneVM.ProjectTOCVM;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
