@@ -67,6 +67,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     void UpdateChronoLayoutOverlays(ref LinkChartRef linkChart);
 
+    /// <summary>
+    /// The chart's types that can supply time events, as parallel arrays: an entity type (or,
+    /// where that entry is empty, a relationship type) with its start and end property names.
+    /// </summary>
+    void GetPotentialEventDefinitions(ref LinkChartRef linkChart, out string[] entityType, out string[] relationshipType, out string[] startProperty, out string[] endProperty);
+
     void ComputeCommunities(long progressKey, ref LinkChartRef linkChart, CommunityDetectionAlgo algo, CentralityWithDocuments withDocuments,
       out long[] tableOids, out int[] typeIndices, out string[] typeIndexToTypeName, out long[] communities);
 
@@ -101,6 +107,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     void SelectFromOIDs(ref LinkChartRef linkChart, long[] oids);
 
+    /// <summary>
+    /// The selection that a collapse or uncollapse answers (TryCollapseNodes and the others give it as
+    /// unsigned ids).
+    /// </summary>
+    void SelectFromOIDs(ref LinkChartRef linkChart, uint[] oids);
+
     void SelectInLinkChart(ref LinkChartRef linkChart, string[] types, string[] oids, SelectionCombinationMethod method, bool notify);
 
     void SelectFromLinkChart(ref LinkChartRef linkChart, string mapURI, SelectionCombinationMethod method, bool notify);
@@ -119,13 +131,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     bool ValidateNodesToCollapse(ref LinkChartRef linkChart);
 
-    bool TryCollapseNodes(ref LinkChartRef linkChart, long[] inputSelection, string displayNameProperty, out long[] outputSelection);
+    bool TryCollapseNodes(ref LinkChartRef linkChart, long[] inputSelection, string displayNameProperty, out uint[] outputSelection);
 
-    bool TryCollapseRelationships(ref LinkChartRef linkChart, long[] inputSelection, out long[] outputSelection);
+    bool TryCollapseRelationships(ref LinkChartRef linkChart, long[] inputSelection, out uint[] outputSelection);
 
-    bool TryUncollapse(ref LinkChartRef linkChart, long[] inputSelection, out long[] outputSelection);
+    bool TryUncollapse(ref LinkChartRef linkChart, long[] inputSelection, out uint[] outputSelection);
 
-    bool TryUncollapseRelationships(ref LinkChartRef linkChart, long[] inputSelection, out long[] outputSelection);
+    bool TryUncollapseRelationships(ref LinkChartRef linkChart, long[] inputSelection, out uint[] outputSelection);
 
     bool RemoveFeatures(ref LinkChartRef linkChart, long[] inputSelection);
 
