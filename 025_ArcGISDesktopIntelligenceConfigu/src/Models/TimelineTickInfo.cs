@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Models
     /// </summary>
     /// <param name="datetime">Date of the tick item</param>
     /// <param name="isMajor">Indicator if the tick item if major type</param>
-    public TimelineTickInfo(DateTime datetime, bool isMajor)
+    public TimelineTickInfo(DateTime datetime, bool isMajor = false)
     {
       TickDateTime = datetime;
       IsMajor = isMajor;
