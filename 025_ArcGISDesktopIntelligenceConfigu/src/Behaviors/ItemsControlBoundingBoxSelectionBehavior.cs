@@ -3,6 +3,7 @@ using ArcGIS.Desktop.Intelligence.Configuration.Controls;
 using ArcGIS.Desktop.Intelligence.Configuration.Controls.TimelinePanel;
 using ArcGIS.Desktop.Intelligence.Configuration.Models;
 using ArcGIS.Desktop.Intelligence.Helpers;
+using ArcGIS.Desktop.Intelligence.Configuration.Helpers;
 using ArcGIS.Desktop.Mapping;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,6 +3,7 @@ using ArcGIS.Desktop.Intelligence.Configuration.Controls.TimelinePanel;
 using ArcGIS.Desktop.Intelligence.Configuration.Models;
 using ArcGIS.Desktop.Intelligence.Configuration.ViewModels;
 using ArcGIS.Desktop.Intelligence.Helpers;
+using ArcGIS.Desktop.Intelligence.Configuration.Helpers;
 using static ArcGIS.Desktop.Intelligence.Services.CoreService;
 using System.Collections.Generic;
 using System.Linq;
