@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using MindFusion.Diagramming.Wpf;
 using System.Windows;
-using ModelBuilder = ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
+using InternalModelBuilder = ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         public string ParentId;
         public string AttachedToId;
 
-        public ModelBuilder.MBElementType mbType;
+        public InternalModelBuilder.MBElementType mbType;
 
         public System.Drawing.Color _NodeColor;
         public System.Drawing.Color _TextColor;
@@ -40,19 +40,19 @@ namespace ArcGIS.Desktop.GeoProcessing
 
         public MBClipBoardVisualElement() { }
 
-        public MBClipBoardVisualElement(ModelBuilder.Grouping.MBGroupNode node)
+        public MBClipBoardVisualElement(InternalModelBuilder.Grouping.MBGroupNode node)
         {
             InitCommmon(node);
             // Groups take their name from Caption, replacing the Text set by InitCommmon.
             Name = node.Caption;
-            mbType = ModelBuilder.MBElementType.mbETGroupNode;
+            mbType = InternalModelBuilder.MBElementType.mbETGroupNode;
             FoldedSize = node.FoldedSize;
             UnfoldedSize = node.UnfoldedSize;
             isFolded = node.Folded;
             
         }
 
-        public MBClipBoardVisualElement(ModelBuilder.MBNode node)
+        public MBClipBoardVisualElement(InternalModelBuilder.MBNode node)
         {
             InitCommmon(node);
             mbType = node.MBElementType;                        
@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         public MBClipBoardVisualElement(ShapeNode node)
         {
             InitCommmon(node);
-            mbType = ModelBuilder.MBElementType.mbETLabel;
+            mbType = InternalModelBuilder.MBElementType.mbETLabel;
         }
 
         private void InitCommmon(DiagramNode diagNode)
@@ -118,8 +118,8 @@ namespace ArcGIS.Desktop.GeoProcessing
             
             switch(node)
             {
-                case ModelBuilder.Grouping.MBGroupNode:
-                case ModelBuilder.MBNode:
+                case InternalModelBuilder.Grouping.MBGroupNode:
+                case InternalModelBuilder.MBNode:
                     break;
                 default:
                     ShapeNode shapeNode = node as ShapeNode;

@@ -5,6 +5,8 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System.Windows.Input;
 using ArcGIS.Desktop.Core.Events;
+using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
+using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
 
 
 namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder

@@ -470,7 +470,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
 		}
 
 		#endregion API
-		public override void Draw(System.Windows.Media.DrawingContext graphics, RenderOptions options)
+		public override void Draw(System.Windows.Media.DrawingContext graphics, MindFusion.Diagramming.Wpf.RenderOptions options)
 		{
 			base.Draw(graphics, options);
 		}
