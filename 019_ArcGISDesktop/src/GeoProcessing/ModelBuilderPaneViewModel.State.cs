@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows;
+
+using ArcGIS.Desktop.Core.Events;
+using ArcGIS.Desktop.Internal.GeoProcessing;
+
+namespace ArcGIS.Desktop.GeoProcessing
+{
+	/// <summary>
+	/// The model pane's state as its commands, check boxes, ribbon controls and operations read
+	/// it: loaded, new, autosave, grid, the current settings, the place for new elements, the
+	/// model's path and caption, its open dialogs and the project's closing.
+	/// </summary>
+	internal partial class ModelBuilderPaneViewModel
+	{
+		/// <summary>Set once the diagram has loaded (the pane's _isPaneLoaded handle is signalled).</summary>
+		internal bool isPaneLoaded => _isPaneLoaded.WaitOne(0);
+
+		/// <summary>A model not yet changed since it was created; the first change clears it.</summary>
+		internal bool IsNewModel
+		{
+			get { return _isNewModel; }
+			set { SetProperty(ref _isNewModel, value, () => IsNewModel); }
+		}
+
+		/// <summary>When set, a schema change saves the model once the application is idle.</summary>
+		internal bool AutoSave
+		{
+			get { return _autoSave; }
+			set { SetProperty(ref _autoSave, value, () => AutoSave); }
+		}
+
+		internal bool ShowGrid
+		{
+			get { return _ShowGrid; }
+			set { SetProperty(ref _ShowGrid, value, () => ShowGrid); }
+		}
+
+		/// <summary>The model builder options in force for this pane (the routing grid's among them).</summary>
+		internal MBOptions Settings => _MBCurrentSettings;
+
+		/// <summary>
+		/// Where new elements go: the last point the mouse gave, else the middle of what the view
+		/// shows.
+		/// </summary>
+		internal Point ElementInsertPos
+		{
+			get
+			{
+				if (mousePosition != default(Point))
+					return mousePosition;
+				var viewport = DiagramView?.Viewport ?? Rect.Empty;
+				if (viewport.IsEmpty)
+					return new Point(_x, _y);
+				return new Point(viewport.X + viewport.Width / 2, viewport.Y + viewport.Height / 2);
+			}
+		}
+
+		/// <summary>The engine's diagram XML writes numbers in the invariant culture.</summary>
+		internal static double ConvertToDouble(string value)
+		{
+			return double.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>The model's path: the one it was opened from, else the one it was last saved or renamed to.</summary>
+		internal string GetPath()
+		{
+			return _toolPath ?? (_toolPath = _toolPathCurrent);
+		}
+
+		/// <summary>
+		/// Takes the path that a save or rename gave back: the pane's caption becomes the model's
+		/// name. A null path (the processor failed) changes nothing.
+		/// </summary>
+		internal bool UpdateCaption(string path, out string previousPath)
+		{
+			previousPath = _toolPathCurrent;
+			if (string.IsNullOrEmpty(path))
+				return false;
+			_toolPathCurrent = path;
+			Caption = Path.GetFileName(path.TrimEnd('\\', '/'));
+			return true;
+		}
+
+		/// <summary>Closes one of the pane's element dialogs and forgets it.</summary>
+		internal void CloseDialog(KeyValuePair<string, Window> dialog)
+		{
+			_dialogs.Remove(dialog.Key);
+			dialog.Value?.Close();
+		}
+
+		internal void ClearSelection()
+		{
+			diagram?.Selection.Clear();
+		}
+
+		private void ProjectEventsSubscribe()
+		{
+			_ProjectClosingToken = ProjectClosingEvent.Subscribe(OnProjectClosingAsync);
+			_ProjectCloseCancelledToken = ProjectCloseCanceledEvent.Subscribe(OnProjectCloseCanceled);
+		}
+
+		/// <summary>
+		/// The project closes: a model with unsaved changes is saved first when autosave is on;
+		/// the pane's dialogs are closed.
+		/// </summary>
+		private async Task OnProjectClosingAsync(ProjectClosingEventArgs args)
+		{
+			if (_disposed || args.Cancel) return;
+			if (_dirty && _autoSave)
+				await SaveModelAsync(false);
+			foreach (var dialog in new List<KeyValuePair<string, Window>>(_dialogs))
+				CloseDialog(dialog);
+		}
+
+		/// <summary>The closing was cancelled: a pending autosave may be queued again.</summary>
+		private void OnProjectCloseCanceled(ProjectEventArgs args)
+		{
+			System.Threading.Interlocked.Exchange(ref _autosave_pending, 0);
+		}
+	}
+}
