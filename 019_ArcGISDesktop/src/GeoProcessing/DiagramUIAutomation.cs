@@ -66,8 +66,8 @@ namespace ArcGIS.Desktop.GeoProcessing
             MinimumNodeSize = MBConstants.DVMinNodeSize;
             RestrictItemsToBounds = RestrictToBounds.None;
             ModificationEffect = ModificationEffect.None;
-            HorizontalAlignment = HorizontalAlignment.Center;
-            VerticalAlignment = VerticalAlignment.Center;
+            HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
+            VerticalAlignment = System.Windows.VerticalAlignment.Center;
             OverrideCursor = null;
             // Text options
             fontFamily = new FontFamily(MBExSettings.fontname);

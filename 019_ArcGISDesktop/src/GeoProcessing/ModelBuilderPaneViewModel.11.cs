@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                     return _processor is null ? (ulong)0 : _processor.SaveDiagram();
                 }
                 catch { }
-                return 0;
+                return (ulong)0;
             });
         }
 

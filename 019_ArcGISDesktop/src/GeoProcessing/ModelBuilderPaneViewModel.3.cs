@@ -778,11 +778,11 @@ namespace ArcGIS.Desktop.GeoProcessing
             {
                 if ((myKey.GetValue(keyStringTest, "NotSet") as string) != GetVersionString())
                 {
-                    Settings.Default.MBOptions = new MBOptionSettings();
-                    Settings.Default.MBExtendedOptions = new ArcGIS.Desktop.Internal.GeoProcessing.MBExtendedOptionSettings();
+                    ArcGIS.Desktop.Internal.GeoProcessing.Properties.Settings.Default.MBOptions = new MBOptionSettings();
+                    ArcGIS.Desktop.Internal.GeoProcessing.Properties.Settings.Default.MBExtendedOptions = new ArcGIS.Desktop.Internal.GeoProcessing.MBExtendedOptionSettings();
                     // Settings are saved before the marker is written. If saving throws, the
                     // marker stays unchanged and the reset is tried again next time.
-                    Settings.Default.Save();
+                    ArcGIS.Desktop.Internal.GeoProcessing.Properties.Settings.Default.Save();
                     myKey.SetValue(keyStringTest, GetVersionString(), RegistryValueKind.String);
                 }
             }

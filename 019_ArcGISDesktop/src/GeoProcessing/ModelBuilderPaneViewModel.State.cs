@@ -7,6 +7,9 @@ using System.Windows;
 
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Internal.GeoProcessing;
+using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
+using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
+using MindFusion.Diagramming.Wpf;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
@@ -121,6 +124,69 @@ namespace ArcGIS.Desktop.GeoProcessing
 		private void OnProjectCloseCanceled(ProjectEventArgs args)
 		{
 			System.Threading.Interlocked.Exchange(ref _autosave_pending, 0);
+		}
+			/// <summary>The shape of the model's links; setting it (even to itself) reshapes every link.</summary>
+		internal LinkShape LinkShape
+		{
+			get { return _linkShape; }
+			set
+			{
+				_linkShape = value;
+				if (_diagram != null)
+				{
+					_diagram.LinkShape = value;
+					foreach (DiagramLink link in _diagram.Links)
+						link.Shape = value;
+				}
+				NotifyPropertyChanged(nameof(LinkShape));
+			}
+		}
+
+		/// <summary>The pan commands move the view by a tenth of what it shows.</summary>
+		private const double PanStep = 0.1;
+
+		internal void IncreaseExtent() => extentManager.Pan(0, -diagram.Viewport.Height * PanStep);
+		internal void DecreaseExtent() => extentManager.Pan(0, diagram.Viewport.Height * PanStep);
+		internal void Extent_Left() => extentManager.Pan(-diagram.Viewport.Width * PanStep, 0);
+		internal void Extent_Right() => extentManager.Pan(diagram.Viewport.Width * PanStep, 0);
+
+		/// <summary>Opens a folded group: its caption grows back and the diagram is laid out and routed again.</summary>
+		internal async Task UnfoldContainerAsync(MBGroupNode group)
+		{
+			group.CaptionHeight = MBConstants.GroupCaptionHeight;
+			group.Folded = false;
+			await AutoLayoutAsync(false);
+			diagram.RouteAllLinks();
+		}
+
+		/// <summary>Opens the selected folded groups, each as an undoable step.</summary>
+		internal async void ExpandGroup()
+		{
+			foreach (var group in new List<MBGroupNode>(SelectedGroups()))
+			{
+				if (!group.Folded) continue;
+				await UnfoldContainerAsync(group);
+				await OperationManager.DoAsync(new GroupFoldedOperation(this, group.Id?.ToString(), group.Caption, false));
+			}
+		}
+
+		/// <summary>Folds the selected open groups, each as an undoable step.</summary>
+		internal async void CollapseGroup()
+		{
+			foreach (var group in new List<MBGroupNode>(SelectedGroups()))
+			{
+				if (group.Folded) continue;
+				group.CaptionHeight = MBConstants.GroupFoldedCaptionHeight;
+				group.Folded = true;
+				await OperationManager.DoAsync(new GroupFoldedOperation(this, group.Id?.ToString(), group.Caption, true));
+			}
+		}
+
+		private IEnumerable<MBGroupNode> SelectedGroups()
+		{
+			foreach (DiagramNode node in diagram.Selection.Nodes)
+				if (node is MBGroupNode group)
+					yield return group;
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 		/// </summary>
 		private void cmbItem_PreviewMouseDown(object sender, MouseButtonEventArgs e)
 		{
-			var item = sender as ComboBoxItem;
+			var item = sender as System.Windows.Controls.ComboBoxItem;
 			if (item != null)
 			{
 				var valueText = item.Content.ToString();
@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 		/// </summary>
 		private void OnComboKeyDown(object sender, KeyEventArgs e)
 		{
-			var combo = sender as ComboBox;
+			var combo = sender as System.Windows.Controls.ComboBox;
 			if (e.Key == Key.Enter || e.Key == Key.Tab)
 				ViewModel._mbPane.SetZoomFactor(ZoomFactorFromText(combo.Text));
 		}

@@ -544,8 +544,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
 			diagramUI.DiagramLinkStyle = DiagramLinkStyle;
 
 			diagramUI.RoutingOptions.Anchoring = Anchoring.Eight;           //possible points are intercardinal
-			diagramUI.RoutingOptions.EndOrientation = Orientation.Free;
-			diagramUI.RoutingOptions.StartOrientation = Orientation.Free;
+			diagramUI.RoutingOptions.EndOrientation = MindFusion.Diagramming.Wpf.Orientation.Free;
+			diagramUI.RoutingOptions.StartOrientation = MindFusion.Diagramming.Wpf.Orientation.Free;
 			diagramUI.RoutingOptions.GridSize = 16;
 			diagramUI.RoutingOptions.NodeVicinityCost = 1;
 			diagramUI.RoutingOptions.NodeVicinitySize = 50;
