@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.GeoProcessing
   /// the engine's geoprocessing service to the part's classes (pushing the options the engine reads
   /// first) and answers the core's questions about the options (IGPSettingsInternal).
   /// </summary>
-  public sealed class GeoprocessingModule : ArcGIS.Desktop.Framework.Contracts.Module, IGPSettingsInternal, IDisposable
+  public sealed partial class GeoprocessingModule : ArcGIS.Desktop.Framework.Contracts.Module, IGPSettingsInternal, IDisposable
   {
     static GeoprocessingModule _module;
     static GPOptions _GPOptions;
