@@ -3,6 +3,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.GeoProcessing.ModelBuilder;
 using ArcGIS.Core.Events;
+using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Events;
 
 namespace ArcGIS.Desktop.GeoProcessing.ModelBuilder.Ribbon
 {
