@@ -393,7 +393,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         else if (isValid && !hasError && isCurrent)
           mbNode.Status = ElementStatusEnum.succeeded;
         else
-          mbNode.Status = isValid ? ElementStatusEnum.succeeded : ElementStatusEnum.failed;
+          mbNode.Status = isValid ? ElementStatusEnum.succeeded : ElementStatusEnum.Failed;
       }
 
       // precondition

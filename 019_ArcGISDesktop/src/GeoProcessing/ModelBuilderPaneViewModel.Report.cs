@@ -38,6 +38,14 @@ namespace ArcGIS.Desktop.GeoProcessing
 			_reportPane?.doRefresh();
 		}
 
+		/// <summary>Find and replace works on the report's rows: the report opens with its find bar shown.</summary>
+		internal void ShowFindAndReplace()
+		{
+			ShowModelReportView();
+			if (_reportPane != null)
+				_reportPane.ShowFindReplace = true;
+		}
+
 		internal async Task ReplaceValueByTagAsync(ReplaceValue value)
 		{
 			await OperationManager.DoAsync(new ModifyValuesOperation(this, value));

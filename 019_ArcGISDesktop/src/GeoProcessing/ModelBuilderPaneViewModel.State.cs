@@ -43,6 +43,19 @@ namespace ArcGIS.Desktop.GeoProcessing
 			set { SetProperty(ref _ShowGrid, value, () => ShowGrid); }
 		}
 
+		/// <summary>Whether the pane shows its settings panel (the status bar's settings button flips it).</summary>
+		internal bool ShowSettingsPanel
+		{
+			get { return _ShowSettingsPanel; }
+			set { SetProperty(ref _ShowSettingsPanel, value, () => ShowSettingsPanel); }
+		}
+
+		/// <summary>Waits (off the calling thread) up to the given milliseconds for the diagram to load.</summary>
+		internal Task<bool> WaitForPaneLoadedAsync(int milliseconds)
+		{
+			return Task.Run(() => _isPaneLoaded.WaitOne(milliseconds));
+		}
+
 		/// <summary>The model builder options in force for this pane (the routing grid's among them).</summary>
 		internal MBOptions Settings => _MBCurrentSettings;
 

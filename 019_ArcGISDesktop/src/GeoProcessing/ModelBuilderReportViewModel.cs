@@ -87,6 +87,19 @@ namespace ArcGIS.Desktop.GeoProcessing
 		public bool FilterTools { get { return _filterTools; } set { SetProperty(ref _filterTools, value, () => FilterTools); } }
 		public bool FilterErrors { get { return _filterErrors; } set { SetProperty(ref _filterErrors, value, () => FilterErrors); } }
 
+		private ModelBuilderFindReplaceVM _findReplace;
+		private bool _showFindReplace;
+
+		/// <summary>The find and replace over the rows, made when first asked for.</summary>
+		public ModelBuilderFindReplaceVM FindReplace => _findReplace ??= new ModelBuilderFindReplaceVM(this);
+
+		/// <summary>Whether the find and replace bar shows above the rows.</summary>
+		public bool ShowFindReplace
+		{
+			get { return _showFindReplace; }
+			set { SetProperty(ref _showFindReplace, value, () => ShowFindReplace); }
+		}
+
 		internal void ResetFilters()
 		{
 			FilterInputs = FilterOutputs = FilterParameter = FilterTools = FilterErrors = false;
