@@ -7,6 +7,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder;
 using ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping;
+using LocalResources = ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using MindFusion.Diagramming.Wpf;
 using MindFusion.Diagramming.Wpf.Layout;
@@ -569,7 +570,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             catch { }
         }
 
-        internal async void AddModelToolAsync(string toolName, bool iterator)
+        internal async void AddModelToolAsync(string toolName, bool iterator = true)
         {
             if (iterator)
             {
