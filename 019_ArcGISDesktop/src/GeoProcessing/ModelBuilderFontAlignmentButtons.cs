@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel view))
                 return;
 
-            view.SetElementAlignmentStateAsync(this._alignAction, !this.IsChecked);
+            view.SetElementAlignmentStateAsync(this._alignAction, this.IsChecked != true);
         }
     }
 

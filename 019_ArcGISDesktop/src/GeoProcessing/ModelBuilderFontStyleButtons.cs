@@ -59,7 +59,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             if (!(FrameworkApplication.Panes.ActivePane is ModelBuilderPaneViewModel view))
                 return;
 
-            view.SetElemenStyleStateAsync(this._styleAction, !this.IsChecked);
+            view.SetElemenStyleStateAsync(this._styleAction, this.IsChecked != true);
         }
     }
 

@@ -239,7 +239,7 @@ namespace ArcGIS.Desktop.GeoProcessing
             catch (System.Exception) { }
             _PerfLog.MetricStop("RefreshModelAsync");
         }
-        internal async Task ValidateModelAsync(bool reset, bool SetDirtyArg = false)
+        internal async Task ValidateModelAsync(bool reset = true, bool SetDirtyArg = false)
         {
             if (!isPaneLoaded) return;
 

@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 		string GetBounds();
 		int GetHasIterator();
 		bool GetNodeInfo(string elementName, out int elemType, out int nodeType, out string typeName);
-		void SetLayoutProperty(string name, string value);
+		void SetLayoutProperty(string name, int value);
 
 		string PasteData(int type, string data, double x, double y);
 		string PasteElements(byte[] modelData, long x, long y);
