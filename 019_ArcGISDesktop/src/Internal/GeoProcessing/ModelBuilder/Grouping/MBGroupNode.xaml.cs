@@ -199,7 +199,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
 		#region Overrides
 		public override void DrawHandles(System.Windows.Media.DrawingContext graphics, HandlesVisualStyle handleStyle)
 		{
-			Rect r = new Rect(Size);
+			Rect r = new Rect(Bounds.Size);
 			// The selection highlight is drawn 7 units outside the node on each side, in local
 			// coordinates starting at the origin.
 			r.Inflate(7, 7);
@@ -230,7 +230,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
                         // Only process steps are counted. Data and other element nodes are
                         // excluded from the tooltip count.
                         if (mbnode != null)
-						    if (mbnode.MBElementType == MdElementTypeEnum.mdETProcess)
+						    if (mbnode.ElementType == MdElementTypeEnum.mdETProcess)
 							    ++count1;
 					}
 				}
@@ -449,7 +449,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
 			returnList = PopulateAllNestedMembers(returnList);
 
 			// These will always be specifically the links on the edge of the group, that link to outside the group.
-			return returnList.Select(delegate (DiagramItem it)
+			return returnList.Select<DiagramItem, DiagramItem>(delegate (DiagramItem it)
 			{
 				DiagramLink link = it as DiagramLink;
 				if (link != null)
@@ -591,7 +591,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder.Grouping
 
 			List<DiagramLink> LinksInGroup =
 				(from DiagramLink l in this.Parent.Links
-				 where l.Origin is MBNode && (l.Origin as MBNode).MBElementType == MdElementTypeEnum.mdETProcess && NodesInGroup.Exists(delegate(DiagramNode p) { return p.Id == l.Origin.Id; }) || l.Destination is MBNode && (l.Destination as MBNode).MBElementType == MdElementTypeEnum.mdETProcess && NodesInGroup.Exists(delegate(DiagramNode p) { return p.Id == l.Destination.Id; })
+				 where l.Origin is MBNode && (l.Origin as MBNode).ElementType == MdElementTypeEnum.mdETProcess && NodesInGroup.Exists(delegate(DiagramNode p) { return p.Id == l.Origin.Id; }) || l.Destination is MBNode && (l.Destination as MBNode).ElementType == MdElementTypeEnum.mdETProcess && NodesInGroup.Exists(delegate(DiagramNode p) { return p.Id == l.Destination.Id; })
 				 select l).ToList();
 			memberList.AddRange(LinksInGroup);
 
