@@ -265,7 +265,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 			}
 
 			// When a tool is selected, also collect linked datasets
-			if (n.MBElementType == MBElementTypeEnum.ToolNode)
+			if (n.MBElementType == MBElementType.mbETProcess)
 			{
 				// Outputs of a tool are added one level deep only, with no recursion from them.
 				foreach (DiagramLink link in n.OutgoingLinks)
