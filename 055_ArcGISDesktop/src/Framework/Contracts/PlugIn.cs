@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   }
 
   /// <summary>A combo box on the ribbon; choosing an item calls OnSelectionChange.</summary>
-  public abstract class ComboBox : PlugIn
+  public abstract partial class ComboBox : PlugIn
   {
     private object _selectedItem;
     private string _text = string.Empty;
