@@ -195,6 +195,24 @@ namespace ArcGIS.Desktop.GeoProcessing
 			}
 		}
 
+		/// <summary>
+		/// Moves the active item to the next (or previous) element of the diagram, wrapping
+		/// round, and selects it alone.
+		/// </summary>
+		internal void TabCyclelActiveItems(bool forward)
+		{
+			var nodes = new List<DiagramNode>();
+			foreach (DiagramNode node in diagram.Nodes)
+				if (node is MBNode)
+					nodes.Add(node);
+			if (nodes.Count == 0) return;
+			int index = nodes.IndexOf(diagram.ActiveItem as DiagramNode);
+			index = forward ? (index + 1) % nodes.Count : (index <= 0 ? nodes.Count - 1 : index - 1);
+			diagram.Selection.Clear();
+			nodes[index].Selected = true;
+			diagram.ActiveItem = nodes[index];
+		}
+
 		private IEnumerable<MBGroupNode> SelectedGroups()
 		{
 			foreach (DiagramNode node in diagram.Selection.Nodes)
