@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -16,6 +18,9 @@ namespace Tests.ArcGISDesktopGeoProcessingSAModels
   [Collection("Framework model")]
   public class PaneEnvironmentsTests
   {
+    private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
+      Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", ".."));
+
     private sealed class Service : IGPEnvironmentService
     {
       public string QueryEnvironmentsInfo() => null;
@@ -25,7 +30,13 @@ namespace Tests.ArcGISDesktopGeoProcessingSAModels
     [Fact]
     public async Task SuitabilityPane_ShowsItsEditedEnvironment_OverTheEngineValue()
     {
+      // The controls are looked up in the configurations' registry, which is read once: load it as the program does.
       Model.Reset();
+      foreach (var daml in new[] { Path.Combine("019_ArcGISDesktop", "src", "ADGeoProcessing.daml"), Path.Combine("080_GeoprocessingControls", "src", "GeoprocessingControls.daml") })
+      {
+        var config = XDocument.Load(Path.Combine(RepositoryFolder(), daml));
+        Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, (string)config.Root.Attribute("defaultAssembly")));
+      }
       var saved = SuitabilityPaneEnvironments._env_last;
       try
       {
