@@ -49,5 +49,28 @@ namespace ArcGIS.Desktop.Charts
       get => _textProps;
       set => SetProperty(ref _textProps, value, () => TextProps);
     }
+
+    /// <summary>
+    /// A 16x16 swatch of a data label's text settings: an "A" in the font's family, weight and fill colour
+    /// (none without settings).
+    /// </summary>
+    public static System.Windows.Media.ImageSource CreateTextSymbolImage(CIMChartTextProperties textProps)
+    {
+      if (textProps == null)
+        return null;
+      var typeface = new System.Windows.Media.Typeface(new System.Windows.Media.FontFamily(textProps.FontFamilyName ?? "Segoe UI"),
+        System.Windows.FontStyles.Normal, textProps.FontWeight == ChartFontWeight.Bold ? System.Windows.FontWeights.Bold : System.Windows.FontWeights.Normal,
+        System.Windows.FontStretches.Normal);
+      var brush = textProps.FontFillColor == null ? System.Windows.Media.Brushes.Black : ChartTheme.FromCIMColorToBrush(textProps.FontFillColor);
+      var text = new System.Windows.Media.FormattedText("A", System.Globalization.CultureInfo.CurrentUICulture, System.Windows.FlowDirection.LeftToRight,
+        typeface, 14, brush, 1.0);
+      var drawing = new System.Windows.Media.DrawingGroup();
+      drawing.Children.Add(new System.Windows.Media.GeometryDrawing(System.Windows.Media.Brushes.Transparent, null,
+        new System.Windows.Media.RectangleGeometry(new System.Windows.Rect(0, 0, 16, 16))));
+      drawing.Children.Add(new System.Windows.Media.GeometryDrawing(brush, null, text.BuildGeometry(new System.Windows.Point((16 - text.Width) / 2, (16 - text.Height) / 2))));
+      var img = new System.Windows.Media.DrawingImage(drawing);
+      img.Freeze();
+      return img;
+    }
   }
 }

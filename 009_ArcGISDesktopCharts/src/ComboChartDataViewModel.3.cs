@@ -26,6 +26,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using ArcGIS.Core.Geometry;
 using System.Windows.Threading;
+using FieldType = ArcGIS.Core.Data.FieldType;
 using static ArcGIS.Desktop.Charts.ChartUtils;
 
 namespace ArcGIS.Desktop.Charts

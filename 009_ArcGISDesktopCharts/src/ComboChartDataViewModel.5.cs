@@ -11,6 +11,8 @@ namespace ArcGIS.Desktop.Charts
     {
       SelectedMapMember = mapMember;
       SelectedChart = chart;
+      _categoryOrderSelectionChangeCmd = new ArcGIS.Desktop.Framework.RelayCommand(sender => OnCategoryOrderSelectionChange(sender), () => true);
+      _updateNullCategoryLabelCmd = new ArcGIS.Desktop.Framework.RelayCommand(() => UpdateNullCategoryLabel(), () => true);
     }
 
     /// <summary>Fills the page's lists from the member's fields and the chart's definition (UpdateFields).</summary>

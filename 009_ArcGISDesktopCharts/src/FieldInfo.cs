@@ -19,6 +19,16 @@ namespace ArcGIS.Desktop.Charts
       Expression = numberFormatOrExpression as CIMExpressionInfo;
     }
 
+    /// <summary>A field of the length given (the blank entry of a category list).</summary>
+    public FieldInfo(string fieldName, string fieldAlias, FieldType fieldType, int length)
+      : this(fieldName, fieldAlias, fieldType)
+    {
+      Length = length;
+    }
+
+    /// <summary>The field's length, where the list gives one.</summary>
+    public int Length { get; }
+
     private string _fieldName;
     private string _fieldAlias;
     private FieldType _fieldType;

@@ -11,7 +11,13 @@ namespace ArcGIS.Core.CIM
 		SingleColor = 0,
 		ColorMatch = 1,
 		ByTheme = 2,
-		OneColor = 3
+		OneColor = 3,
+		// The combination chart's data page (009) marks each series with how its colour was set.
+		CustomedColor = 4,
+		AutomaticColor = 5,
+		Multiple = 6,
+		Palette = 7,
+		Symbol = 8
 	}
 
 	// Summary:
@@ -65,6 +71,9 @@ namespace ArcGIS.Core.CIM
 		None = 0,
 		Highlight = 1,
 		BuildFromSelectionSet = 2,
+		// The combination chart's data page (009) moves a chart of embedded data to selection handling.
+		EmbeddedData = 3,
+		Selection = 4,
 	}
 
 	// Summary:
@@ -91,6 +100,9 @@ namespace ArcGIS.Core.CIM
 		/// Stacked100 stacks each bar to a full 100 percent rather than to its raw total.
 		/// </summary>
 		Stacked100 = 3,
+		// The combination chart's data page (009): bars drawn over one another; Side is another name for SideBySide.
+		Overlapped = 4,
+		Side = SideBySide,
 	}
 
 	// Summary:
@@ -104,6 +116,11 @@ namespace ArcGIS.Core.CIM
 		Null = 0,
 		Zero = 1,
 		Interpolate = 2,
+		// Names other versions give to the same values (009's combination chart): a gap and a bar with no data are null, a
+		// skipped null is joined over as Interpolate joins it.
+		Gap = Null,
+		NoData = Null,
+		Skip = Interpolate,
 	}
 
 	// Summary:
