@@ -119,6 +119,9 @@ namespace ArcGIS.Desktop.Charts
         enumGuideDirectionType_BasicAll = 3,
         enumGuideDirectionType_ComboAll = 7,
         enumGuideDirectionType_BasicRightAll = 5,
+        // The trajectory profile's names: vertical guides alone (over time), or vertical and horizontal ones.
+        enumGuideDirectionType_VerticalOnly = enumGuideDirectionType_Vertical,
+        enumGuideDirectionType_VerticalHorizontal = enumGuideDirectionType_BasicAll,
     }
 
     internal enum HistogramDockPanePage

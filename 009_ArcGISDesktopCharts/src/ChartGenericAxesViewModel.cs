@@ -40,6 +40,15 @@ namespace ArcGIS.Desktop.Charts
       set => SetProperty(ref _yAxisScaleOptionsEnabled, value, () => YAxisScaleOptionsEnabled);
     }
 
+    private bool _dateTimeOptionsEnabled;
+
+    /// <summary>Whether the page offers the x axis's date and time options (a time field on the x axis).</summary>
+    public bool DateTimeOptionsEnabled
+    {
+      get => _dateTimeOptionsEnabled;
+      set => SetProperty(ref _dateTimeOptionsEnabled, value, () => DateTimeOptionsEnabled);
+    }
+
     /// <summary>The x axis's options; each edit writes them into the chart.</summary>
     public AxisOptions XAxisOptions { get; }
 

@@ -13,6 +13,19 @@ namespace ArcGIS.Desktop.Mapping
     public SelectionSet GetFeatures(Geometry geometry, bool visualIntersect = true, bool whollyWithin = false) =>
       MapViewInternal?.GetFeatures(geometry, visualIntersect, whollyWithin);
 
+    /// <summary>
+    /// Selects in the map the features that a geometry intersects (or contains, with <paramref name="whollyWithin"/>),
+    /// combined with the selection as the method says; returns them (null without an internal view). On the worker thread.
+    /// </summary>
+    public SelectionSet SelectFeatures(Geometry geometry, SelectionCombinationMethod method = SelectionCombinationMethod.New,
+      bool visualIntersect = true, bool whollyWithin = false)
+    {
+      var features = GetFeatures(geometry, visualIntersect, whollyWithin);
+      if (features != null)
+        Map?.SetSelection(features, method);
+      return features;
+    }
+
     /// <summary>Throws the current edit sketch away.</summary>
     public Task ClearSketchAsync()
     {

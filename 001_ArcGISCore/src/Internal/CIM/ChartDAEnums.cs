@@ -155,6 +155,9 @@ namespace ArcGIS.Core.CIM
 		RoundToLatest = 5,
 		ReferenceTime = 6,
 		Total = 7,
+		// The trajectory profile (009) aggregates its values by time interval or by trajectory object.
+		Interval = 8,
+		Object = 9,
 	}
 }
 

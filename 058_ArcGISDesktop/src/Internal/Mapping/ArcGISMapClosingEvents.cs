@@ -13,6 +13,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     public MapViewInternal MapView { get; }
+
+    /// <summary>
+    /// Set by a handler that wants the map kept: the handlers after it leave it alone. The pane raises the event once
+    /// it has closed, so it closes all the same.
+    /// </summary>
+    public bool Cancel { get; set; }
   }
 
   /// <summary>Raised when a map pane is about to close, while its view still holds its map.</summary>
