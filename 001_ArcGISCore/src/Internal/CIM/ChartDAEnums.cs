@@ -15,7 +15,13 @@ namespace ArcGIS.Core.CIM
 		/// <summary>
 		/// One color that the series' own symbol gives (set in code rather than picked from a theme).
 		/// </summary>
-		SimpleColorCustom = 4
+		SimpleColorCustom = 4,
+		// The combination chart's data page (009) marks each series with how its colour was set.
+		CustomedColor = 5,
+		AutomaticColor = 6,
+		Multiple = 7,
+		Palette = 8,
+		Symbol = 9
 	}
 
 	// Summary:
@@ -69,6 +75,9 @@ namespace ArcGIS.Core.CIM
 		None = 0,
 		Highlight = 1,
 		BuildFromSelectionSet = 2,
+		// The combination chart's data page (009) moves a chart of embedded data to selection handling.
+		EmbeddedData = 3,
+		Selection = 4,
 	}
 
 	// Summary:
@@ -95,6 +104,9 @@ namespace ArcGIS.Core.CIM
 		/// Stacked100 stacks each bar to a full 100 percent rather than to its raw total.
 		/// </summary>
 		Stacked100 = 3,
+		// The combination chart's data page (009): bars drawn over one another; Side is another name for SideBySide.
+		Overlapped = 4,
+		Side = SideBySide,
 	}
 
 	// Summary:
@@ -108,6 +120,11 @@ namespace ArcGIS.Core.CIM
 		Null = 0,
 		Zero = 1,
 		Interpolate = 2,
+		// Names other versions give to the same values (009's combination chart): a gap and a bar with no data are null, a
+		// skipped null is joined over as Interpolate joins it.
+		Gap = Null,
+		NoData = Null,
+		Skip = Interpolate,
 	}
 
 	// Summary:
@@ -142,6 +159,9 @@ namespace ArcGIS.Core.CIM
 		RoundToLatest = 5,
 		ReferenceTime = 6,
 		Total = 7,
+		// The trajectory profile (009) aggregates its values by time interval or by trajectory object.
+		Interval = 8,
+		Object = 9,
 	}
 }
 
