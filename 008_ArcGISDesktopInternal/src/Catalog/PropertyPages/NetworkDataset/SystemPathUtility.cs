@@ -15,6 +15,12 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     /// <summary>The Network Analyst folder under the install's Resources folder.</summary>
     public static string NAXSystemResourcesPath => Path.Combine(ProSystemResourcesPath, "NetworkAnalyst");
 
+    /// <summary>The path with its environment variables (%NAME%) expanded; a blank path as it is.</summary>
+    public static string ExpandEnvironmentVariablesOfPath(string path)
+    {
+      return string.IsNullOrEmpty(path) ? path : System.Environment.ExpandEnvironmentVariables(path);
+    }
+
     /// <summary>The full path without a trailing separator; empty for a blank or invalid path.</summary>
     public static string NormalizeFilePath(string filePath)
     {
