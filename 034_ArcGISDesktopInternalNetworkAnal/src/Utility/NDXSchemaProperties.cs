@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Mapping.NA;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 {
@@ -25,5 +26,22 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
     public bool HasAnyTimeAwareAttributes;
     public bool HasAnyNonAdjustableTemporalAttributes;
     public NDDataSourceType DataSourceType;
+
+    /// <summary>
+    /// Whether the solver can take the travel mode: the fleet routing solvers schedule by time, so
+    /// they need a mode with a time attribute; the others take any mode.
+    /// </summary>
+    public bool CanApplyTravelModeToSolver(NDXNativeBasedTravelMode travelMode, NASolveType solveType)
+    {
+      switch (solveType)
+      {
+        case NASolveType.VehicleRoutingProblem:
+        case NASolveType.LastMileDelivery:
+        case NASolveType.WasteCollection:
+          return !string.IsNullOrWhiteSpace(travelMode.TimeAttributeName);
+        default:
+          return true;
+      }
+    }
   }
 }
