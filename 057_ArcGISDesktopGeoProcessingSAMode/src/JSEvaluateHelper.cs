@@ -1,4 +1,5 @@
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Charts;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,4 +1,5 @@
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Charts;
 using ArcGIS.Desktop.Framework;
 using System;
 using System.Collections.Generic;

@@ -30,16 +30,6 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     }
   }
 
-  /// <summary>The chart page's colors that are set apart from its series (numbered as the page reads them).</summary>
-  public enum MiscColorType
-  {
-    enumMiscColorType_Selection,
-    enumMiscColorType_TooltipBG,
-    enumMiscColorType_TooltipText,
-    enumMiscColorType_TooltipBorder,
-    enumMiscColorType_Background
-  }
-
   /// <summary>What a drag in the chart page does (numbered as the page reads it).</summary>
   public enum MouseModeType
   {

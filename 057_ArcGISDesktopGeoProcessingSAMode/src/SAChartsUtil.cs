@@ -1,4 +1,5 @@
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Charts;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;

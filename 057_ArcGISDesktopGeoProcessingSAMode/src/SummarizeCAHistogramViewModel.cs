@@ -18,6 +18,7 @@ using System.Windows.Media;
 using System.Xaml;
 using System.Globalization;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Charts;
 using ArcGIS.Core.Internal.CIM.Conversion;
 using ArcGIS.Desktop.Core;
 
