@@ -30,6 +30,9 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 		OtherPopupOpened,
 
 		/// <summary>The popup was closed by pressing the system menu key.</summary>
-		SystemMenuKeyPressed
+		SystemMenuKeyPressed,
+
+		/// <summary>The popup was closed by the code after the user's input was applied.</summary>
+		UserInput
 	}
 }
