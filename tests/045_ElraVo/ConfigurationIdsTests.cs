@@ -110,7 +110,10 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_orthoMappingGCPManager"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_orthoMappingImageInspector"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_measurementResults"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_imageClassificationTools"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_imageClassificationReview"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_datasourcesraster_SketchToolsetTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_datasourcesraster_EventingSketchTool"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
       // 007 (ArcGIS.Desktop.Cad)
