@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Aviation.Utilities;
 using ArcGIS.Desktop.Aviation.ViewModels;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Templates;
+using ArcGIS.Desktop.Extensions;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
@@ -253,9 +254,9 @@ namespace ArcGIS.Desktop.Aviation.Tools
     private async Task<bool> OnFinishForIrregularPolygons(Geometry geometry)
     {
       // Without a current template layer nothing is written, but true is still returned.
-      if (EditingTemplate.Current != null && EditingTemplate.Current.Layer != null)
+      if (CurrentTemplate != null && CurrentTemplate.Layer != null)
       {
-        var targetSpatRef = EditingTemplate.Current.Layer.GetSpatialReference();
+        var targetSpatRef = CurrentTemplate.Layer.GetSpatialReference();
         // The surface is projected into the layer's spatial reference before it is stored in the
         // shape field.
         var projectedGeom = GeometryEngine.Instance.Project(geometry, targetSpatRef);
@@ -319,7 +320,7 @@ namespace ArcGIS.Desktop.Aviation.Tools
           var MapSR = geometry.SpatialReference;
           var targetSR = await QueuedTask.Run(() =>
           {
-            return EditingTemplate.Current.Layer.GetSpatialReference();
+            return CurrentTemplate.Layer.GetSpatialReference();
           });
           // Checks run in order and stop at the first failure: vertical datum on both sides, then
           // projected map, then projected layer, then matching coordinate system names. Only one

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Editing.Templates;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
@@ -49,6 +50,12 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The sketch follows the current editing template.</summary>
     protected bool UsesCurrentTemplate { get; set; }
+
+    /// <summary>The editing part's current template; the editing module's template manager sets it.</summary>
+    internal static Func<EditingTemplate> CurrentTemplateSource { get; set; }
+
+    /// <summary>The editing template the tool creates with: the current one while UsesCurrentTemplate is set, else none.</summary>
+    protected EditingTemplate CurrentTemplate => UsesCurrentTemplate ? CurrentTemplateSource?.Invoke() : null;
 
     /// <summary>A sketch is finished when the mouse button is released (a drag sketch).</summary>
     protected bool CompleteSketchOnMouseUp { get; set; }

@@ -20,6 +20,11 @@ namespace ArcGIS.Desktop.Internal.Editing
     private readonly object _currentLock = new object();
     private EditingTemplate _current;
 
+    public TemplateManager()
+    {
+      ArcGIS.Desktop.Mapping.MapTool.CurrentTemplateSource = () => CurrentTemplate;
+    }
+
     /// <summary>The template the create tools use now.</summary>
     public EditingTemplate CurrentTemplate
     {

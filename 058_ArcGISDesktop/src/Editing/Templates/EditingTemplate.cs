@@ -1,20 +1,18 @@
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Framework;
-using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Editing.Templates
 {
   /// <summary>
   /// A template of a map member's new rows: its CIM definition (name, description, tags, default
-  /// values) and the tool that creates with it. The current template is the template manager's.
+  /// values) and the tool that creates with it. The current template (Current), the template's shape type
+  /// (GetShapeType) and its attributes (Inspector) are the editing part's (EditingTemplateExtensions).
   /// </summary>
   public abstract partial class EditingTemplate
   {
     private readonly CIMEditingTemplate _definition;
-    private Inspector _inspector;
 
     internal EditingTemplate(MapMember mapMember, CIMEditingTemplate definition, string defaultToolID)
     {
@@ -22,9 +20,6 @@ namespace ArcGIS.Desktop.Editing.Templates
       _definition = definition;
       DefaultToolID = defaultToolID;
     }
-
-    /// <summary>The template the create tools use now (null when none is current).</summary>
-    public static EditingTemplate Current => EditingModuleInternal.TemplateManager.CurrentTemplate;
 
     public string Name => _definition.Name;
 
@@ -41,35 +36,6 @@ namespace ArcGIS.Desktop.Editing.Templates
 
     /// <summary>Whether the template is a preset: one made of several templates (a group template).</summary>
     public bool IsPresetTemplate => _definition is CIMGroupEditingTemplate;
-
-    /// <summary>The geometry type of the features the template makes; Unknown for a table's rows.</summary>
-    public ArcGIS.Core.Geometry.GeometryType GetShapeType() => EditUtil.GetShapeType(Layer);
-
-    /// <summary>
-    /// The attributes of the rows the template creates: the map member's fields with the
-    /// template's default values. Read on the worker thread the first time.
-    /// </summary>
-    public Inspector Inspector
-    {
-      get
-      {
-        if (_inspector == null)
-        {
-          var inspector = new Inspector();
-          inspector.LoadSchema(MapMember);
-          if (_definition is CIMBasicRowTemplate rowTemplate && rowTemplate.DefaultValues != null)
-          {
-            foreach (var value in rowTemplate.DefaultValues)
-            {
-              if (inspector.FindInspectorAttribute(value.Key) != null)
-                inspector[value.Key] = value.Value;
-            }
-          }
-          _inspector = inspector;
-        }
-        return _inspector;
-      }
-    }
 
     /// <summary>Makes the template's tool the current tool.</summary>
     public Task ActivateDefaultToolAsync() => FrameworkApplication.SetCurrentToolAsync(DefaultToolID);
