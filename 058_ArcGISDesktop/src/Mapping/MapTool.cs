@@ -51,11 +51,8 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The sketch follows the current editing template.</summary>
     protected bool UsesCurrentTemplate { get; set; }
 
-    /// <summary>The editing part's current template; the editing module's template manager sets it.</summary>
-    internal static Func<EditingTemplate> CurrentTemplateSource { get; set; }
-
     /// <summary>The editing template the tool creates with: the current one while UsesCurrentTemplate is set, else none.</summary>
-    protected EditingTemplate CurrentTemplate => UsesCurrentTemplate ? CurrentTemplateSource?.Invoke() : null;
+    protected EditingTemplate CurrentTemplate => UsesCurrentTemplate ? EditingTemplate.CurrentTemplateSource?.Invoke() : null;
 
     /// <summary>A sketch is finished when the mouse button is released (a drag sketch).</summary>
     protected bool CompleteSketchOnMouseUp { get; set; }

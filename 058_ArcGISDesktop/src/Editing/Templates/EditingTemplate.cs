@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
@@ -20,6 +21,9 @@ namespace ArcGIS.Desktop.Editing.Templates
       _definition = definition;
       DefaultToolID = defaultToolID;
     }
+
+    /// <summary>Reads the editing part's current template (its template manager sets it); MapTool.CurrentTemplate reads it.</summary>
+    internal static Func<EditingTemplate> CurrentTemplateSource { get; set; }
 
     public string Name => _definition.Name;
 

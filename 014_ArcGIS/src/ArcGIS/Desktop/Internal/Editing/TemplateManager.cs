@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Editing
 
     public TemplateManager()
     {
-      ArcGIS.Desktop.Mapping.MapTool.CurrentTemplateSource = () => CurrentTemplate;
+      EditingTemplate.CurrentTemplateSource = () => CurrentTemplate;
     }
 
     /// <summary>The template the create tools use now.</summary>
