@@ -11,6 +11,12 @@ namespace ArcGIS.Desktop.Mapping
       Move,
       MoveFinished,
       Clear,
-      Reset
+      Reset,
+      /// <summary>A bookmark added anew (the layouts part updates the layouts that show its map's bookmarks).</summary>
+      AddNew,
+      /// <summary>A map series page changed its map's bookmarks (a rename of existing bookmarks, then an add).</summary>
+      MapSeriesUpdate,
+      /// <summary>The map's bookmark selection changed as a whole, for one map path.</summary>
+      MapSelectionUpdate
     }
 }

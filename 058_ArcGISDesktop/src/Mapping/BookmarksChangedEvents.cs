@@ -131,5 +131,15 @@ namespace ArcGIS.Desktop.Mapping
     /// the list need to be scrolled to the previous position
     /// </summary>
     public double ScrollOffset { get; internal set; } = double.NaN;
+
+    /// <summary>
+    /// The path of the map whose bookmarks changed (set where the event has no bookmark, such as a map series update).
+    /// </summary>
+    public string MapPath { get; internal set; }
+
+    /// <summary>
+    /// The bookmark's name before a rename; null otherwise.
+    /// </summary>
+    public string OldName { get; internal set; }
   }
 }

@@ -28,6 +28,13 @@ namespace ArcGIS.Desktop.Mapping
 
     internal sealed class SnappingOptions
     {
+      /// <summary>Whether the views snap at all.</summary>
+      public bool SnappingOn
+      {
+        get => Settings.Default.SnappingOn;
+        set { Settings.Default.SnappingOn = value; Settings.Default.Save(); }
+      }
+
       /// <summary>What the views snap to (the engine's snap type flags).</summary>
       public uint SnapType
       {

@@ -52,6 +52,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
       set => this[nameof(SnapType)] = value;
     }
 
+    /// <summary>Whether the views snap at all.</summary>
+    [UserScopedSetting, DefaultSettingValue("True")]
+    public bool SnappingOn
+    {
+      get => (bool)this[nameof(SnappingOn)];
+      set => this[nameof(SnappingOn)] = value;
+    }
+
     /// <summary>Whether the map views show what the pointer snapped to.</summary>
     [UserScopedSetting, DefaultSettingValue("True")]
     public bool SnapChipEnabled
