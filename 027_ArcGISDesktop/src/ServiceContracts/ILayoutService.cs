@@ -171,7 +171,7 @@ namespace ServiceContracts
     void UpdateColorManagement(long repositoryID, [MarshalAs(UnmanagedType.BStr), In] string layoutPath, ColorModel colorModel, [MarshalAs(UnmanagedType.BStr), In] string RGBColorProfile, [MarshalAs(UnmanagedType.BStr), In] string CMYKColorProfile);
 
     void UpdateBookmark(int repositoryID, [MarshalAs(UnmanagedType.BStr), In] string mapPath, [MarshalAs(UnmanagedType.BStr), In] string bookmarkName, 
-      [MarshalAs(UnmanagedType.BStr), In] string oldBookmarkName, ArcGIS.Desktop.Internal.Mapping.BookmarkEvent hint);
+      [MarshalAs(UnmanagedType.BStr), In] string oldBookmarkName, ArcGIS.Desktop.Mapping.BookmarkEvent hint);
 
     [return: MarshalAs(UnmanagedType.BStr)]
     string RefreshChart(long repositoryID, [MarshalAs(UnmanagedType.BStr), In] string layoutPath, [MarshalAs(UnmanagedType.BStr), In] string chartFrame);

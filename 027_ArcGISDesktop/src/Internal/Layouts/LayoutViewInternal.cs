@@ -48,6 +48,7 @@ using ArcGIS.Desktop.Internal.Mapping.Views;
 using ArcGIS.Desktop.Internal.DesktopService;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
+using SnappingSettings = ArcGIS.Desktop.Mapping.DisplaySettings;
 using ColorManagementSettings = ArcGIS.Desktop.Internal.Mapping.ColorManagementSettings;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Internal.Mapping.DesignView;

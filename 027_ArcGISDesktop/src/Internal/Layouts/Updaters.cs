@@ -16,6 +16,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
+using BookmarkEvent = ArcGIS.Desktop.Mapping.BookmarkEvent;
 
 namespace ArcGIS.Desktop.Internal.Layouts
 {
