@@ -33,6 +33,9 @@ namespace ArcGIS.Desktop.Layouts
         element.SaveAsStyle();
     }
 
+    /// <summary>Elements were copied and can be pasted (the paste special dialog's elements).</summary>
+    internal static bool HasCopiedElements => _clipboard.Elements?.Any() == true;
+
     /// <summary>Deletes the selected elements of the active element view (the cut of the inline text editor's menu).</summary>
     internal static Task DeleteElementsAsync() => DeleteSelectedElementsAsync();
 
