@@ -47,8 +47,18 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
     /// <summary>The layout view whose contents the item is in.</summary>
     internal LayoutViewInternal LayoutViewInternal => (Root as TOCLayoutViewModelBase)?.LayoutViewInternal;
 
-    /// <summary>The element's name.</summary>
-    public string Name => Element?.Name;
+    /// <summary>The element's name; set, the element is renamed (an undoable update on the CIM thread).</summary>
+    public string Name
+    {
+      get => Element?.Name;
+      set
+      {
+        var element = Element;
+        if (element == null || string.IsNullOrEmpty(value) || value == element.Name)
+          return;
+        QueuedTask.Run(() => element.SetName(value));
+      }
+    }
 
     public override string ToString() => Name;
 
