@@ -193,6 +193,10 @@ namespace ArcGIS.Desktop.Mapping.Events
 		/// <summary>The definition (CIM) of the map member changed.</summary>
 		Definition = 260,
 
+		/// <summary>The layouts part's names of Expansion and Definition (same values).</summary>
+		Expanded = Expansion,
+		CIM = Definition,
+
 		/// <summary>The map member's data source broke or was repaired.</summary>
 		Broken = 261,
 

@@ -30,7 +30,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls.Ribbon
     /// <summary>
     /// Decrease Indent
     /// </summary>
-    DecreaseIndent
+    DecreaseIndent,
+    // The layout text controls' names of the same commands.
+    AddBulletedList = AddBullets,
+    RemoveBulletedList = RemoveBullets,
+    Increase = IncreaseIndent,
+    Decrease = DecreaseIndent
   }
   /// <summary>
   /// Bullets and Numbering Information

@@ -37,6 +37,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
     ButtonEvaluateClick,
     // The names the reviewer's checks use for applying the expression.
     Apply = ApplyExpression,
-    Execute = ApplyExpression
+    Execute = ApplyExpression,
+    // The layout panels' query actions (command parameters): the apply and remove buttons, the
+    // builder cancelled and the expression removed.
+    ApplyButton = ButtonEvaluateClick + 1,
+    Cancelled,
+    RemoveButton,
+    Removed
   }
 }
