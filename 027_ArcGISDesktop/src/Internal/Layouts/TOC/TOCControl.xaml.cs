@@ -30,6 +30,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using TOCElementViewModel = ArcGIS.Desktop.Internal.Layouts.TOC.TOCElementViewModel;
 using CheckBox = System.Windows.Controls.CheckBox;
+using QuaneniaSoftware.Windows;
 
 namespace ArcGIS.Desktop.Internal.Layouts.TOC
 {
@@ -122,7 +123,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 			//However the element comes back with its original name and InEditMode = false
 			//Ensure that you exit the edit mode only if the TextBox control is actually shown - otherwise currently editing fails
 			if (treeViewItemVM.InEditMode
-				&& vm.FindAncestor<TextBox>() == null)
+				&& vm.GetAncestor<TextBox>() == null)
 			{
 				treeViewItemVM.InEditMode = false;
 				return;
