@@ -46,6 +46,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 
     public ObservableCollection<MainTab> MainTabs { get; } = new ObservableCollection<MainTab>();
 
+    /// <summary>The tabs' panel items, one a tab in the tabs' order; an options panel hides those it does not offer (IsVisible).</summary>
+    public ObservableCollection<object> Tabs { get; } = new ObservableCollection<object>();
+
     /// <summary>The chosen tab; its entry is the layouts module's current one and its plug-in is shown.</summary>
     public MainTab SelectedMainTab
     {
@@ -91,6 +94,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
         MainTabs.Clear();
         foreach (SubElement subElement in subElements ?? Enumerable.Empty<SubElement>())
           MainTabs.Add(new MainTab(subElement));
+        Tabs.Clear();
+        foreach (MainTab tab in MainTabs)
+          Tabs.Add(new ElementTabPanelItem(tab.SubElement, tab.SubElement.PlugInVM));
         _selectedMainTab = MainTabs.FirstOrDefault(t => t.SubElement.Part == part) ?? MainTabs.FirstOrDefault();
         LayoutsModule.SubElement = _selectedMainTab?.SubElement;
         NotifyPropertyChanged(() => SelectedMainTab);
