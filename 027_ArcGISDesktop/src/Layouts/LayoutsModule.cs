@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Layouts
 {
 	public sealed partial class LayoutsModule : Module, ILayoutSync, IElementSync, IDefaultStyleSync, IInternalLayoutsModule, IArcGISModuleMetadata, IElementClipboard, ILayoutSettingsInternal
 	{
-		internal static IReportHook ReportHook;
+		internal static ArcGIS.Desktop.Internal.Reports.IReportHook ReportHook;
 
 
 		#region align helper functions and commands

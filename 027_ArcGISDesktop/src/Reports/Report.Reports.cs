@@ -3,6 +3,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Layouts;
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Layouts;
 using XmlUtil = ArcGIS.Core.Internal.CIM.XmlUtil;
 
@@ -54,5 +57,26 @@ namespace ArcGIS.Desktop.Reports
     /// <summary>Sets the fields of the related report section's data source (called on the worker thread).</summary>
     internal void SetRelatedDataSourceFields(string relatedReportSectionName, IEnumerable<CIMReportField> fields) =>
       ReportsModule.ReportService.SetRelatedDataSourceFields(ProjectID, URI, XmlUtil.SerializeCartoXObject(fields?.ToArray()), relatedReportSectionName);
+    /// <summary>
+    /// Exports the report's pages in the format (called on the worker thread): the pages chosen for the report in the
+    /// export dialog (all pages where none were chosen), the callback told of the export's progress.
+    /// </summary>
+    internal void Export(ExportFormat exportFormat, IExportEventsCallback exportEventsCallback)
+    {
+      var advFormat = Internal.Mapping.Utilities.PopulateExportParameters(exportFormat);
+      var parameters = advFormat.Item1;
+      var props = new esriBGLExploratoryAnalysisProps();
+      LayoutsModule.Current.ExportPageSettings.TryGetValue(URI, out DDPSettings settings);
+      ReportsModule.ReportService.Export(ProjectID, URI, advFormat.Item2, ref parameters, ref props, exportEventsCallback, 0, -1,
+        settings?.PageOptions ?? ExportPageOptions.ExportAllPages, settings?.PageRange ?? string.Empty);
+    }
+
+    /// <summary>
+    /// Makes the report's preview pages in the repository (a clone of the project) and keeps their paths in
+    /// <see cref="PreviewPages"/>: as many pages as the report options ask for (0, all of them).
+    /// </summary>
+    internal void GetReportPreviewPages(int repositoryID, IExportEventsCallback exportEventsCallback) =>
+      PreviewPages = ReportsModule.ReportService.GetReportPreviewPages(repositoryID, URI,
+        ArcGIS.Desktop.Internal.Layouts.Properties.Settings.Default.ReportPreviewPageNumber, exportEventsCallback);
   }
 }

@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Reports
 	/// overlay is held apart in _overlayElement so it never shows in the UI but is written back
 	/// when the CIM is serialized.
 	/// </summary>
-	public abstract class ReportSectionElement : GroupElement
+	public abstract partial class ReportSectionElement : GroupElement
 	{
 		/// <summary>
 		/// The report that this section belongs to

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Reports
   /// The report pane (esri_reports_reportPane, and esri_reportTemplates_reportTemplatePane for a
   /// template): a layout pane whose view is the view of a report of the reports module.
   /// </summary>
-  internal class ReportPaneViewModel : LayoutPaneViewModel, IReportPane
+  internal partial class ReportPaneViewModel : LayoutPaneViewModel, IReportPane
   {
     public ReportPaneViewModel(CIMView cimView)
       : base(cimView)
