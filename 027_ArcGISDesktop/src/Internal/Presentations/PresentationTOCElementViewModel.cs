@@ -27,12 +27,12 @@ using ActiveMapViewPane = ArcGIS.Desktop.Internal.Mapping.DockPanes.ActiveMapVie
 using ReferenceScalePane = ArcGIS.Desktop.Internal.Mapping.DockPanes.ReferenceScalePane;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Core.Events;
-using ChartElement = ArcGIS.Desktop.Layouts.ChartElement;
+using ChartElement = ArcGIS.Desktop.Layouts.ChartFrame;
 using System.Collections.ObjectModel;
 using System.Windows.Threading;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Mapping.Events;
-using LegendElement = ArcGIS.Desktop.Layouts.LegendElement;
+using LegendElement = ArcGIS.Desktop.Layouts.Legend;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using Legend = ArcGIS.Desktop.Layouts.Legend;
 
