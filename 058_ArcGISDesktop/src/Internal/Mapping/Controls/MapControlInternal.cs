@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
   /// (with its navigation), then InitializeComponent hosts the view's viewer in the control; Dispose lets the view go
   /// again (its owner disposes the view itself).
   /// </summary>
-  public class MapControlInternal : ContentControl, IDisposable
+  public class MapControlInternal : ViewerControl, IDisposable
   {
     private View _activeView;
 
