@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Presentations;
+using PresentationUtils = ArcGIS.Desktop.Internal.Presentations.PresentationUtils;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using Envelope = ArcGIS.Core.Geometry.Envelope;

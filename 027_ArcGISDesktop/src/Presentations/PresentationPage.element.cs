@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Internal.Layouts.Operations;
 using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Presentations;
+using PresentationUtils = ArcGIS.Desktop.Internal.Presentations.PresentationUtils;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;

@@ -4,7 +4,13 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Windows;
+using System.Windows.Media;
+using ArcGIS.Core.CIM;
+using PresentationTransitionType = ArcGIS.Core.Internal.CIM.PresentationTransitionType;
+using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.Layouts.Utilities;
+using ArcGIS.Desktop.Internal.Mapping;
 using Screen = System.Windows.Forms.Screen;
 
 namespace ArcGIS.Desktop.Internal.Presentations
@@ -141,5 +147,90 @@ namespace ArcGIS.Desktop.Internal.Presentations
     }
 
     #endregion
+    #region Icons
+
+    // The application's image of the key, where its resources hold one.
+    private static ImageSource FindImage(string key) => Application.Current?.TryFindResource(key) as ImageSource;
+
+    /// <summary>The icon of a page of the kind at the size (16 or 32).</summary>
+    internal static ImageSource GetPageIcon(PresentationPageType pageType, int size) => pageType switch
+    {
+      PresentationPageType.Map => FindImage($"Map{size}"),
+      PresentationPageType.Image => FindImage($"Picture{size}"),
+      PresentationPageType.Video => FindImage($"Video{size}"),
+      _ => FindImage($"PresentationPage{size}")
+    };
+
+    /// <summary>The icon of a map page of the viewing mode (a map or a scene) at the size.</summary>
+    internal static ImageSource GetMapPageIcon(MapViewingMode viewingMode, int size) =>
+      viewingMode == MapViewingMode.Map ? FindImage($"Map{size}") : FindImage($"Scene{size}");
+
+    /// <summary>The image of a page transition: its kind, and a swipe's direction.</summary>
+    internal static ImageSource GetTransitionImage(TransitionTypeParams transition)
+    {
+      var type = transition?.TransitionType ?? PresentationTransitionType.None;
+      return type == PresentationTransitionType.Swipe
+        ? FindImage($"PresentationTransitionSwipe{transition.SwipeDirection}16")
+        : FindImage($"PresentationTransition{type}16");
+    }
+
+    #endregion
+
+    #region Cameras and extents
+
+    /// <summary>Two cameras of a 2D view show the same: both missing, or the same place (within the spatial reference's tolerance), scale and heading.</summary>
+    internal static bool IsEqual2DCamera(CIMViewCamera camera1, CIMViewCamera camera2, SpatialReference sr)
+    {
+      if (camera1 == null || camera2 == null)
+        return camera1 == camera2;
+      double tolerance = Tolerance(sr);
+      return Math.Abs(camera1.X - camera2.X) <= tolerance && Math.Abs(camera1.Y - camera2.Y) <= tolerance &&
+             IsRelativelyEqual(camera1.Scale, camera2.Scale) && Math.Abs(camera1.Heading - camera2.Heading) <= AngleTolerance;
+    }
+
+    /// <summary>Two cameras of a 3D view show the same: both missing, or the same place, height and direction (heading, pitch, roll).</summary>
+    internal static bool IsEqual3DCamera(CIMViewCamera camera1, CIMViewCamera camera2, SpatialReference sr)
+    {
+      if (camera1 == null || camera2 == null)
+        return camera1 == camera2;
+      double tolerance = Tolerance(sr);
+      return Math.Abs(camera1.X - camera2.X) <= tolerance && Math.Abs(camera1.Y - camera2.Y) <= tolerance &&
+             Math.Abs(camera1.Z - camera2.Z) <= Math.Max(tolerance, sr?.ZTolerance ?? 0) &&
+             Math.Abs(camera1.Heading - camera2.Heading) <= AngleTolerance && Math.Abs(camera1.Pitch - camera2.Pitch) <= AngleTolerance &&
+             Math.Abs(camera1.Roll - camera2.Roll) <= AngleTolerance;
+    }
+
+    private const double AngleTolerance = 1e-6;
+
+    private static double Tolerance(SpatialReference sr) => sr != null && sr.XYTolerance > 0 ? sr.XYTolerance : 1e-9;
+
+    private static bool IsRelativelyEqual(double a, double b) => Math.Abs(a - b) <= 1e-9 * Math.Max(1.0, Math.Max(Math.Abs(a), Math.Abs(b)));
+
+    /// <summary>
+    /// The page's area in the view's local coordinates at the aspect ratio: the local extent's centre, as high as the
+    /// extent (as wide, where the ratio would make the area wider than the extent).
+    /// </summary>
+    internal static Rect CalculateZoomExtent(PageCoordinateSystem coordinateSystem, double aspectRatio)
+    {
+      if (coordinateSystem == null)
+        return Rect.Empty;
+      WKSEnvelope extent = coordinateSystem.LocalExtent;
+      double extentWidth = extent.XMax - extent.XMin, extentHeight = extent.YMax - extent.YMin;
+      if (double.IsNaN(aspectRatio) || aspectRatio <= 0)
+        aspectRatio = extentHeight > 0 ? extentWidth / extentHeight : 1.0;
+      double height = extentHeight, width = height * aspectRatio;
+      if (width > extentWidth)
+      {
+        width = extentWidth;
+        height = width / aspectRatio;
+      }
+      double centerX = (extent.XMin + extent.XMax) / 2.0, centerY = (extent.YMin + extent.YMax) / 2.0;
+      return new Rect(centerX - width / 2.0, centerY - height / 2.0, width, height);
+    }
+
+    #endregion
+
+    /// <summary>The element states of the presentation view's pane, as a layout pane sets them for its selection.</summary>
+    internal static void SetElementState(ViewerPaneViewModel pane) => ElementUtil.SetElementState(pane);
   }
 }
