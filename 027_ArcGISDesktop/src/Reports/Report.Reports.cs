@@ -78,5 +78,15 @@ namespace ArcGIS.Desktop.Reports
     internal void GetReportPreviewPages(int repositoryID, IExportEventsCallback exportEventsCallback) =>
       PreviewPages = ReportsModule.ReportService.GetReportPreviewPages(repositoryID, URI,
         ArcGIS.Desktop.Internal.Layouts.Properties.Settings.Default.ReportPreviewPageNumber, exportEventsCallback);
+    /// <summary>
+    /// Gives the section the report's expressions (called on the worker thread). The report service takes the
+    /// expressions alone; the names an expression had and has now (in the same order) are the ones the page renamed.
+    /// </summary>
+    internal void SetExpressions(IEnumerable<CIMExpressionInfo> expressions, string sectionName, IEnumerable<string> originalExpressionNames, IEnumerable<string> renamedExpressionNames) =>
+      ReportsModule.ReportService.SetReportExpressions(ProjectID, URI, XmlUtil.SerializeCartoXObject(expressions?.ToArray()), sectionName);
+
+    /// <summary>Renames the related report's section (called on the worker thread).</summary>
+    internal void SetRelatedReportName(string relatedReportSectionName, string name) =>
+      (FindElement(relatedReportSectionName) as ReportRelateSection)?.SetName(name);
   }
 }

@@ -12,6 +12,13 @@ namespace ArcGIS.Desktop.Reports
 
     public Report GetReport() => ReportsModule.Current.LoadReportModel(Path);
 
+    /// <summary>Opens the report in a report view.</summary>
+    internal System.Threading.Tasks.Task<IReportPane> OpenReportViewAsync() => GetReport()?.OpenView() ?? System.Threading.Tasks.Task.FromResult<IReportPane>(null);
+
+    /// <summary>Shows the report's property sheet.</summary>
+    internal void OpenReportProperties() =>
+      ArcGIS.Desktop.Framework.PropertySheet.ShowDialog(ArcGIS.Desktop.Internal.Reports.ReportConstants.ReportPropertySheetID, ArcGIS.Desktop.Internal.Reports.ReportConstants.ReportGeneralPageID, GetReport());
+
     public ProjectItemInfo GetInfo() => new ProjectItemInfo
     {
       Name = Name,

@@ -68,6 +68,10 @@ namespace ArcGIS.Desktop.Internal.Reports
       }
       return string.Empty;
     }
+
+    /// <summary>The group field of a group header or footer section; null for any other element.</summary>
+    public static string GetGroupFieldName(this Element element) =>
+      (element as ReportGroupHeader)?.GroupFieldName ?? (element as ReportGroupFooter)?.GroupFieldName;
   }
 
   internal class ReportHook : IReportHook

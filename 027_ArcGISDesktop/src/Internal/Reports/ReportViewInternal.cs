@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.Reports
   /// The view of a report's layout in a report pane: a layout view that knows its report and
   /// hands out the report view of the public API.
   /// </summary>
-  internal class ReportViewInternal : LayoutViewInternal
+  internal partial class ReportViewInternal : LayoutViewInternal
   {
     internal ReportViewInternal(int projectID, Report report, CIMLayoutView cimLayoutView)
       : base(projectID, report?.Layout, cimLayoutView)
