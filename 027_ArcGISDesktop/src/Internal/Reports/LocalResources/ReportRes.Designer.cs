@@ -283,6 +283,24 @@ namespace ArcGIS.Desktop.Internal.Reports.LocalResources {
             }
         }
         
+        public static string PrintCancel {
+            get {
+                return GetResourceString("PrintCancel");
+            }
+        }
+        
+        public static string ExportProgress {
+            get {
+                return GetResourceString("ExportProgress");
+            }
+        }
+        
+        public static string ExportCancel {
+            get {
+                return GetResourceString("ExportCancel");
+            }
+        }
+        
         public static string RemoveReportErrorFMT {
             get {
                 return GetResourceString("RemoveReportErrorFMT");

@@ -109,7 +109,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
         settings = exportpageSettings[report.URI];
 
       settings.PageOptions = ddpInfo.ExportPageOptions;
-      settings.ShowSelectionSymbology = ddpInfo.ShowSelectionSymbology;
+      settings.ShowSelectionSymbologyIndexFeatures = ddpInfo.ShowSelectionSymbologyIndexFeatures;
       settings.PageRange = ddpInfo.PageRangeStr;
       settings.FileOptions = ddpInfo.ExportFileOptions;
       settings.ImageCompression = advancedExportParams.imageCompression;

@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
     private ReportsWizardData _wizardData;
 
     // Page properties
-    public bool NewReport => _wizardData != null && (_wizardData.WizardMode == ReportWizardMode.New || _wizardData.WizardMode == ReportWizardMode.NewSubreport);
+    public bool NewReport => _wizardData != null && (_wizardData.WizardMode == ReportWizardMode.NewReport || _wizardData.WizardMode == ReportWizardMode.NewSubreport);
 
     // Template selection
     public bool IsCustomTemplate

@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
     public bool IsNewReport
     {
       // Original reports and new subreports count as new; related-report mode does not.
-      get { return _wizardData != null && (_wizardData.WizardMode == ReportWizardMode.OriginalReport || _wizardData.WizardMode == ReportWizardMode.NewSubreport); }
+      get { return _wizardData != null && (_wizardData.WizardMode == ReportWizardMode.NewReport || _wizardData.WizardMode == ReportWizardMode.NewSubreport); }
     }
 
     public ICommand HelpCmd
