@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
   /// The countries, local datasets and data browser models of the data source service. Read it on
   /// the queued task, as the service asks.
   /// </summary>
-  internal sealed class DataCollections : IDataCollectionProvider
+  internal sealed partial class DataCollections : IDataCollectionProvider
   {
     public static DataCollections Instance { get; } = new DataCollections();
 

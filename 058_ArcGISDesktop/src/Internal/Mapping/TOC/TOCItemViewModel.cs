@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
   /// </summary>
   public abstract class TOCItemViewModel : ConnectedTreeViewItemViewModel
   {
-    private Visibility _expanderVisibility = Visibility.Visible;
+    protected Visibility _expanderVisibility = Visibility.Visible;
 
     /// <summary>The id of the node's context menu (<see cref="ContextMenuID"/>).</summary>
     protected string _contextMenuID;
