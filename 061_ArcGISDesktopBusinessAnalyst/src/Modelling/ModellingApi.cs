@@ -35,19 +35,23 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Modelling
       new RunHuffModel(path).Run();
     }
 
+    /// <summary>
+    /// The factory codes of LinearUnit's named units (Inches, Points, Feet, Yards, Miles, NauticalMiles,
+    /// Millimeters, Centimeters, Meters, Kilometers, Decimeters).
+    /// </summary>
     private static readonly Dictionary<int, esriUnits> UnitsByFactoryCode = new Dictionary<int, esriUnits>
     {
-      { LinearUnit.Inches.FactoryCode, esriUnits.esriInches },
-      { LinearUnit.Points.FactoryCode, esriUnits.esriPoints },
-      { LinearUnit.Feet.FactoryCode, esriUnits.esriFeet },
-      { LinearUnit.Yards.FactoryCode, esriUnits.esriYards },
-      { LinearUnit.Miles.FactoryCode, esriUnits.esriMiles },
-      { LinearUnit.NauticalMiles.FactoryCode, esriUnits.esriNauticalMiles },
-      { LinearUnit.Millimeters.FactoryCode, esriUnits.esriMillimeters },
-      { LinearUnit.Centimeters.FactoryCode, esriUnits.esriCentimeters },
-      { LinearUnit.Meters.FactoryCode, esriUnits.esriMeters },
-      { LinearUnit.Kilometers.FactoryCode, esriUnits.esriKilometers },
-      { LinearUnit.Decimeters.FactoryCode, esriUnits.esriDecimeters },
+      { 109008, esriUnits.esriInches },
+      { 109016, esriUnits.esriPoints },
+      { 9002, esriUnits.esriFeet },
+      { 9096, esriUnits.esriYards },
+      { 9093, esriUnits.esriMiles },
+      { 9030, esriUnits.esriNauticalMiles },
+      { 1025, esriUnits.esriMillimeters },
+      { 1033, esriUnits.esriCentimeters },
+      { 9001, esriUnits.esriMeters },
+      { 9036, esriUnits.esriKilometers },
+      { 109005, esriUnits.esriDecimeters },
     };
 
     /// <summary>
