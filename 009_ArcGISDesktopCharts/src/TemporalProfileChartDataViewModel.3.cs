@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Charts
   /// View model for the temporal profile chart's data settings; it writes the panel's selections
   /// into the chart's CIM series definition and commits it.
   /// </summary>
-  internal class TemporalProfileChartDataViewModel : ChartViewModelBase
+  internal partial class TemporalProfileChartDataViewModel : ChartViewModelBase
   {
     #region Private & Internal Methods
 
