@@ -77,7 +77,7 @@ namespace ArcGIS.Desktop.Charts
 
 		}
 
-		public static string ToCSSColor(CIMRGBColor rgbColor)
+		public static string ToCSSColor(this CIMRGBColor rgbColor)
 		{
 			// A null colour yields black with an alpha of 100.
 			if (rgbColor == null) return "rgba(0, 0, 0, 100)";

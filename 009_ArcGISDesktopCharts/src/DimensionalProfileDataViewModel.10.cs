@@ -348,8 +348,8 @@ namespace ArcGIS.Desktop.Charts
         return;
 
       // lcurVal and lNewVal convert interval and unit to seconds for comparison.
-      long lcurVal = ChartUtils.GetTimeInSeconds(_defaultTimeInterval, _defaultTimeUnits);
-      long lNewVal = ChartUtils.GetTimeInSeconds(IntervalSize, iTimeUnits);
+      long lcurVal = (long)ChartUtils.GetTimeInSeconds(_defaultTimeInterval, _defaultTimeUnits);
+      long lNewVal = (long)ChartUtils.GetTimeInSeconds(IntervalSize, iTimeUnits);
 
       // The text keeps a trailing space. Example: 5 with a unit named Days gives "5 Days ". The
       // chart refresh happens only when this text differs from the cached one.

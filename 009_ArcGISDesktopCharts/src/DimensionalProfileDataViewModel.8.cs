@@ -25,6 +25,7 @@ using Geometry = ArcGIS.Core.Geometry.Geometry;
 using Polygon = ArcGIS.Core.Geometry.Polygon;
 using Polyline = ArcGIS.Core.Geometry.Polyline;
 using EnvelopeBuilder = ArcGIS.Core.Geometry.EnvelopeBuilder;
+using Button = System.Windows.Controls.Button;
 
 namespace ArcGIS.Desktop.Charts
 {

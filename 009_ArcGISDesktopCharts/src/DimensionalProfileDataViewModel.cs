@@ -303,7 +303,7 @@ namespace ArcGIS.Desktop.Charts
         private void OnMapMemberPropertiesChanged(MapMemberPropertiesChangedEventArgs obj)
         {
             // Only visibility changes matter here. Other map member property changes are ignored.
-            const MapMemberEventHint hintVisibilityChanged = MapMemberEventHint.Visible;
+            const MapMemberEventHint hintVisibilityChanged = MapMemberEventHint.Visibility;
             if (obj.EventHints.Contains(hintVisibilityChanged))
             {
                 var found = obj.MapMembers.Where(it => it.URI == this.SelectedMapMember.URI).FirstOrDefault();
@@ -459,7 +459,7 @@ namespace ArcGIS.Desktop.Charts
                         bandDefinition.Add(bandDef);
                     }
                     CCDCOptions = new CCDCOptions(bandDefinition);
-                    LandTrendrOptions = new LandTrendrOptions();
+                    LandTrendrOptions = new LandTrendROptions();
 
                     // The options objects are replaced rather than changed in place, so the view
                     // is notified explicitly to pick up the new instances.

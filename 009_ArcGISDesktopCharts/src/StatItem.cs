@@ -18,6 +18,15 @@ namespace ArcGIS.Desktop.Charts
       Value = value;
     }
 
+    /// <summary>
+    /// The dimensional profile's page passes six more values after the value, in every call the same
+    /// empty ones ("", "", false, false, null, null); nothing reads them, so they are not kept.
+    /// </summary>
+    public StatItem(string statName, string name, string valueLabel, string value, params object[] unusedValues)
+      : this(statName, name, valueLabel, value)
+    {
+    }
+
     public string StatName { get; }
 
     public string Name { get; }

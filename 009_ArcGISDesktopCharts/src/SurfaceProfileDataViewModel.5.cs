@@ -35,6 +35,7 @@ using System.Collections.Generic;
 using System.Text.Json;
 using System.IO;
 using System.Diagnostics;
+using Button = System.Windows.Controls.Button;
 
 namespace ArcGIS.Desktop.Charts
 {

@@ -523,7 +523,7 @@ namespace ArcGIS.Desktop.Charts
         /// Any exception, including JSON that does not match the expected shape, is caught here and
         /// not raised out of this async void method, so the statistics are left as they were.
         /// </summary>
-        private async void UpdateStatistics(string metadata, CIMChart cimChart)
+        private async void UpdateStatistics(string metadata, CIMChart cimChart = null)
         {
             try
             {

@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Charts
     /// <summary>
     /// The dock pane opens on the Data tab until another page is chosen.
     /// </summary>
-    private SurfaceProfileDockPanePage _selectedPage = SurfaceProfileDockPanePage.Data;
+    private SurfaceProfileDockPanePage _selectedPage = SurfaceProfileDockPanePage.SurfaceProfileDataPage;
 
     #region Ribbon Help Buttons
 

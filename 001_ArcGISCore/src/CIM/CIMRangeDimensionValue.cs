@@ -13,7 +13,7 @@ namespace ArcGIS.Core.CIM
 {
   ///<summary>A single range dimension query expression consisting of the range dimension name and range dimension values.</summary>
   [CIMClassAttribute(Version = 1)]
-  public class CIMRangeDimensionValue : CIMObject
+  public partial class CIMRangeDimensionValue : CIMObject
   {
     #region XML Element Names
 

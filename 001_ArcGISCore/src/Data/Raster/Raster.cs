@@ -91,6 +91,14 @@ namespace ArcGIS.Core.Data.Raster
     /// <summary>Sets the number of rows.</summary>
     public void SetHeight(int height) => Call(() => Interop.RasterProps.RasterProps_SetHeight(Handle, height));
 
+    /// <summary>The mean cell size of the raster: its width (x) and height (y) in map units.</summary>
+    public Tuple<double, double> GetMeanCellSize()
+    {
+      double x = 0, y = 0;
+      Call(() => Interop.RasterProps.RasterProps_GetMeanCellSize(Handle, out x, out y));
+      return Tuple.Create(x, y);
+    }
+
     /// <summary>The extent the raster covers.</summary>
     public Envelope GetExtent()
     {

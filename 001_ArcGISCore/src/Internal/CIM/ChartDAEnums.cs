@@ -162,6 +162,8 @@ namespace ArcGIS.Core.CIM
 		// The trajectory profile (009) aggregates its values by time interval or by trajectory object.
 		Interval = 8,
 		Object = 9,
+		// The dimensional profile (009) groups by the interval size and units that its page sets.
+		Custom = 10,
 	}
 }
 

@@ -201,5 +201,8 @@ namespace ArcGIS.Desktop.Mapping.Events
 
 		/// <summary>The standalone table was removed from the map's contents.</summary>
 		TableRemoved = 263,
+
+		/// <summary>The shape of the layer's surface or features changed (the profile pages redraw their locations).</summary>
+		ShapeChanged = 264,
 	}
 }

@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// The size that SetSize writes: the largest marker of a point symbol, the widest stroke of a
     /// line or polygon symbol, the height of a text symbol; 0 for none.
     /// </summary>
-    public static double GetSymbolSize(CIMSymbol symbol) => symbol switch
+    public static double GetSymbolSize(this CIMSymbol symbol) => symbol switch
     {
       CIMTextSymbol text => text.Height,
       CIMPointSymbol point => point.SymbolLayers?.OfType<CIMMarker>().Select(m => m.Size).DefaultIfEmpty().Max() ?? 0,
@@ -52,6 +52,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         item.PreviewImage = image;
       }
     }
+
+    /// <summary>The same previews drawn on the queued thread, opaque and unfitted.</summary>
+    public static Task BuildPreviews(List<StyleItemInternal> items, int Width, int Height) =>
+      QueuedTask.Run(() => BuildPreviews(items, Width, Height, false, 0));
 
     /// <summary>
     /// Converts the symbol's sizes (on the queued thread) between points and real-world units when

@@ -17,6 +17,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       return MappingModule.Current.StyleService.GenerateStyleItemPreviewBuffer(symbolXml, null, ref patchShapeArgs, highlightColorXml, null, fitSymbol, transparency);
     }
 
+    /// <summary>The preview of a symbol reference in a patch of the given size, with no highlight, opaque.</summary>
+    public static IPreviewBufferInterop GenerateStyleItemPreviewBuffer(string symbolXml, int width, int height, bool fitSymbol)
+    {
+      return GenerateStyleItemPreviewBuffer(symbolXml, new PatchShapeArgs { patchWidth = width, patchHeight = height }, null, fitSymbol, 0);
+    }
+
     /// <summary>The same preview drawn with the color management arguments given.</summary>
     public static IPreviewBufferInterop GenerateStyleItemPreviewBuffer(string symbolXml, PatchShapeArgs patchShapeArgs, string highlightColorXml, IColorMgmtArgsInterop colorMgmtArgs, bool fitSymbol, double transparency)
     {
