@@ -641,13 +641,19 @@ namespace MindFusion.Diagramming.Wpf
     /// <summary>Grows the container to hold its children with its margin and caption (shrinks it too when AutoShrink is on).</summary>
     public void UpdateBounds()
     {
+      UpdateBounds(AutoShrink);
+    }
+
+    /// <summary>Grows the container to hold its children with its margin and caption; shrinks it to them too when allowShrink is set.</summary>
+    public void UpdateBounds(bool allowShrink)
+    {
       if (_folded || _updatingBounds || _children.Count == 0)
         return;
       Rect content = Rect.Empty;
       foreach (DiagramNode child in _children)
         content.Union(child.Bounds);
       content = new Rect(content.X - Margin, content.Y - Margin - CaptionHeight, content.Width + 2 * Margin, content.Height + 2 * Margin + CaptionHeight);
-      Rect bounds = AutoShrink ? content : Rect.Union(Bounds, content);
+      Rect bounds = allowShrink ? content : Rect.Union(Bounds, content);
       bounds.Width = Math.Max(bounds.Width, MinimumSize.Width);
       bounds.Height = Math.Max(bounds.Height, MinimumSize.Height);
       _updatingBounds = true;

@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.GeoProcessing;
 using System.Collections;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
@@ -76,7 +77,7 @@ namespace ArcGIS.Desktop.GeoProcessing
       f1.Filters.Add(flt.First());
       foreach (var it in flt.Skip(1))
       {
-        all.Merge(it);
+        ((IInternalBrowseFilter)all).Merge(it);
         f1.Filters.Add(it);
       }
       return f1;
@@ -97,7 +98,7 @@ namespace ArcGIS.Desktop.GeoProcessing
         }
         else
         {
-          if (all.AllowSet.Count > 0)
+          if (((IInternalBrowseFilter)all).AllowSet.Count > 0)
           {
             all.AddCanBeTypeId("file_lyrx");
             all.AddCanBeTypeId("layer_general");
@@ -255,7 +256,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
       // the undo stack.
       var idSet = _mbPaneVM.GenerateIdSet();
       bool blankModel = idSet.Count == 0 ? true : false;
-      await _mbPaneVM.AddSystemToolWithXYOp(_toolName, _x, _y);
+      await _mbPaneVM.AddSystemToolWithXYOpAsync(_toolName, _x, _y);
       var final = _mbPaneVM.GenerateIdSet();
       if (idSet.Count > 0)
         _currentId = _mbPaneVM.FindAddedElement(idSet);

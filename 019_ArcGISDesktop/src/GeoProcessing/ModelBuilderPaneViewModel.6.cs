@@ -743,7 +743,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                 if (diagram.Selection.Links.Count > 0 && !Copy)
                 {
                     //Only if the links that not have MDGraphicElementType.None
-                    return diagram.Selection.Links.Any(dLink => (dLink.Origin as MBNode).MBElementType != ModelBuilderElementType.MDTypeNone);
+                    return diagram.Selection.Links.Any(dLink => (dLink.Origin as MBNode).MBElementType != MBElementType.MDTypeNone);
                 }
             }
             return false;

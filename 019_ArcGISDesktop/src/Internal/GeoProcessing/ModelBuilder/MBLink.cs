@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
 {
     #region MBLink
 
-    internal abstract class MBLink : DiagramLink
+    internal abstract partial class MBLink : DiagramLink
     {
         public static readonly DependencyProperty LinkTypeProperty = DependencyProperty.Register("LinkType", typeof(LinkTypeEnum), typeof(MBLink));
 

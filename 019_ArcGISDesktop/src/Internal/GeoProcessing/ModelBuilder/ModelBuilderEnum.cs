@@ -6,7 +6,12 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
     mbETVariable,
     mbETParameter,
     mbETLabel,
-    mbETGroupNode
+    mbETGroupNode,
+    /// <summary>A model element and a model's data: kinds the engine names; MBNode reports neither for the diagram's own nodes.</summary>
+    Model,
+    mbETModelData,
+    /// <summary>No kind (a link's end that is not a model element).</summary>
+    MDTypeNone = -1
   }
 
   public enum MdNodeTypeEnum
@@ -41,7 +46,18 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.ModelBuilder
     mdETReadOnlyProcess = 10,
     mdETProcess,
     mdETVariable = 20,
-    mdETParameter
+    mdETParameter,
+    /// <summary>
+    /// The processor's other numbers read through this type: the kinds of data pasted or dropped
+    /// (PasteData: 2 data paths, 3 a tool, 4 the history's entries), the kind DisconnectElements
+    /// answers for an element left without the link (an item or a variable), and the first
+    /// element type that a model parameter's data takes (variables and parameters from 20 on).
+    /// </summary>
+    Tool = 3,
+    History = 4,
+    mdElementTypeItem = 1,
+    mdElementTypeVariable = 2,
+    ModelParameterEsriType = mdETVariable
   }
 
   public enum ElementStatusEnum

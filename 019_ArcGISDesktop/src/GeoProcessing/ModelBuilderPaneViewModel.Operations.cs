@@ -1,0 +1,25 @@
+using System.Threading.Tasks;
+
+namespace ArcGIS.Desktop.GeoProcessing
+{
+	/// <summary>
+	/// The calls that the undoable operations outside the pane make: marking the model changed for
+	/// a reason, and taking one element away again by its id.
+	/// </summary>
+	internal partial class ModelBuilderPaneViewModel
+	{
+		/// <summary>Marks the model changed for the reason given (the report pane refreshes by it; a schema edit queues an autosave).</summary>
+		internal void SetDirty(ModelBuilderReportViewModel.RefreshReason enumReason)
+		{
+			OnModelChanged(enumReason);
+		}
+
+		/// <summary>Cuts the element with the id given (the undo of an added tool).</summary>
+		internal Task CutElementOp(string elementId)
+		{
+			if (string.IsNullOrEmpty(elementId))
+				return Task.CompletedTask;
+			return CutElementsOpAsync(new[] { elementId });
+		}
+	}
+}
