@@ -24,6 +24,7 @@ namespace Tests.ArcGISDesktopGeoProcessing
       public IGPToolProcessor NewToolProcessor(string toolPath) => null;
       public IGPToolPropertyEditor ToolPropertyEditor(string toolPath) => null;
       public int GenerateNextSuggestion(int[] prompt, float temperature, float topp) => 0;
+      public string RepairToolbox(string sourcePath, string newPath) => null;
     }
 
     private static void LoadLabels()

@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using Properties = ArcGIS.Desktop.Internal.GeoProcessing.Properties;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using IProjectWindow = ArcGIS.Desktop.Core.IProjectWindow;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

@@ -408,7 +408,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
 		internal static void gdbCreateRelationshipClass()
 		{
-			Cmd.OpenToolDialog("management.CreateRelationshipClass");
+			Cmd.OpenToolDialog("management.CreateRelationshipClass", null);
 		}
 
 		internal static void gdbCreateRasterCatalog()

@@ -26,6 +26,9 @@ namespace ArcGIS.Desktop.GeoProcessing
     /// <summary>The toolbox as the engine reads it; null until the item's children have been read.</summary>
     public IGPItemInfo GPItemInfo { get; private set; }
 
+    /// <summary>The toolbox's tool information as read on the last fetch; null before it.</summary>
+    internal ToolInfo ToolInfo => GPItemInfo as ToolInfo;
+
     /// <summary>Whether the toolbox's limits name the limit ("create", ...).</summary>
     public bool HasLimit(string name) => GPItemInfo?.HasLimit(name) ?? false;
 

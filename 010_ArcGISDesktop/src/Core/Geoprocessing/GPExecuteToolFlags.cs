@@ -40,6 +40,11 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         InheritGPOptions = 0x20,
 
         /// <summary>
+        /// setting refreshes the map's table of contents after the tool has run (a selection made on a layer)
+        /// </summary>
+        RefreshTOC = 0x40,
+
+        /// <summary>
         /// Default == AddOutputsToMap | RefreshProjectItems
         /// </summary>
         Default=0x5,

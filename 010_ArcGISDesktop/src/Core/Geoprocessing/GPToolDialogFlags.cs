@@ -76,6 +76,18 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         /// <summary>The dialog opens with the parameter values of the history</summary>
         UseHistoryValues = 0x20000,
 
+        /// <summary>The tool's outputs that are selections are made as selection layers (the select by attributes and location commands)</summary>
+        CreateSelectionLayers = 0x40000,
+
+        /// <summary>The dialog lays its parameters out by the command's own layout, not the tool's shared one</summary>
+        PrivateParameterLayouts = 0x80000,
+
+        /// <summary>The dialog's browse offers no database connections</summary>
+        NoDatabaseConnections = 0x100000,
+
+        /// <summary>The dialog shows no parameters: the values it is opened with run the tool</summary>
+        HideParameters = 0x200000,
+
         /// <summary>
         /// GPPane | ShowEnv
         /// </summary>

@@ -33,6 +33,10 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     /// temperature and top-p given; 0 where it has none. A null prompt probes the model (E_NOTIMPL where there is none).
     /// </summary>
     int GenerateNextSuggestion([In] int[] prompt, [In] float temperature, [In] float topp);
+
+    /// <summary>Writes a repaired copy of the damaged toolbox (.atbx) at the source path to the new path; its messages.</summary>
+    [return: MarshalAs(UnmanagedType.BStr)]
+    string RepairToolbox([In, MarshalAs(UnmanagedType.BStr)] string sourcePath, [In, MarshalAs(UnmanagedType.BStr)] string newPath);
   }
 
   /// <summary>The properties of a model or script tool as XML, read and changed through the engine.</summary>

@@ -28,6 +28,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
     eIsJoined = 1,
     eHasRelates = 16,
     eCanSelect = 256,
-    eHasOid = 4096
+    eHasOid = 4096,
+    /// <summary>The names the table commands read the same flags by.</summary>
+    Joined = eIsJoined,
+    Related = eHasRelates,
+    ExistingObjectId = eHasOid
   }
 }
