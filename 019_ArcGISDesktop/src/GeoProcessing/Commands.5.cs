@@ -842,7 +842,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 			var activePane = FrameworkApplication.Panes.ActivePane as ModelBuilderPaneViewModel;
 			// A checked button applies the opposite of its own action. For example, clicking a
 			// checked Lock applies false, which unlocks.
-			activePane?.SetElementLockStateAsync(IsChecked ? !_lockAction : _lockAction);
+			activePane?.SetElementLockStateAsync(IsChecked == true ? !_lockAction : _lockAction);
 		}
 	}
 

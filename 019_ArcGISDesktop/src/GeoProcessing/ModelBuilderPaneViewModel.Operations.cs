@@ -14,6 +14,12 @@ namespace ArcGIS.Desktop.GeoProcessing
 			OnModelChanged(enumReason);
 		}
 
+		/// <summary>Refreshes every element from the processor at the top level (0: styles reset too), as after the assistant has changed the model.</summary>
+		internal Task RefreshModelAsync()
+		{
+			return RefreshModelAsync(0);
+		}
+
 		/// <summary>Cuts the element with the id given (the undo of an added tool).</summary>
 		internal Task CutElementOp(string elementId)
 		{
