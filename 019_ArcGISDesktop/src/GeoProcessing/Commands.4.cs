@@ -14,6 +14,7 @@ using System.Windows;
 
 using CIMField = ArcGIS.Core.Internal.CIM.Field;
 using LocalResources = ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
+using Resources = ArcGIS.Desktop.Internal.GeoProcessing.Properties.Resources;
 using ProMapping = ArcGIS.Desktop.Internal.Mapping;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
