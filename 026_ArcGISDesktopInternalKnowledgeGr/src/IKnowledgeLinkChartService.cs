@@ -146,6 +146,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     void TranslateFromLinkChartKGOIDsToMapOIDs(int projectID, string mapURI, string layerURI, string connectionXML, string[] types, string[] ids, out long[] mapOIDs);
 
     void TranslateFromMapOIDsToKGOIDs(int projectID, string mapURI, string layerURI, string connectionXML, string[] types, long[] ids, out string[] linkChartTypes, out long[] linkChartIDs);
+
+    /// <summary>Removes the chart's sub layers that no longer draw anything; says whether its knowledge graph layer and the map's drawing need an update.</summary>
+    void TryRemoveObsoleteSublayers(ref LinkChartRef linkChart, out bool updateKnowledgeGraphLayerNeeded, out bool updateMapRenderNeeded);
+
+    /// <summary>Merges the link chart of the map into the chart of the knowledge graph layer; false when they could not be merged.</summary>
+    bool MergeLinkCharts(string fromMapURI, string toKnowledgeGraphLayerURI);
   }
 
   /// <summary>

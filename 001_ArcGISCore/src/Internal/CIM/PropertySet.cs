@@ -24,6 +24,10 @@ namespace ArcGIS.Core.Internal.CIM
       }
       return result;
     }
+
+    /// <summary>A property set of these values by key, in the dictionary's order (the reverse of <see cref="ToDictionary"/>).</summary>
+    public static PropertySet ToPropertySet(IDictionary<string, object> values) =>
+      new PropertySet { PropertyArray = (values ?? new Dictionary<string, object>()).Select(pair => new PropertySetProperty { Key = pair.Key, Value = pair.Value }).ToArray() };
   }
 
   /// <summary>A key of a property set and its value.</summary>

@@ -882,6 +882,15 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetTypeNameFromLinkChartSubLayer(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string mapURI, [MarshalAs(UnmanagedType.BStr)] string layerURI);
 
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetKnowledgeGraphLayerOverrides(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string layerURI);
+
+        void SetKnowledgeGraphLayerOverrides(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string layerURI, [MarshalAs(UnmanagedType.BStr)] string overridesXML);
+
+        void ResetKnowledgeGraphLayerLabelOverrides(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string layerURI);
+
+        void SetKnowledgeGraphLayerSchema(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string layerURI, [MarshalAs(UnmanagedType.BStr)] string schema);
+
         void CancelExistingFillCacheRequests();
 
         /// <summary>

@@ -27,5 +27,31 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The layer's sub layers at every depth, then its standalone tables: every member that holds one of its types.</summary>
     public IReadOnlyList<MapMember> GetMapMembersAsFlattenedList() =>
       GetLayersAsFlattenedList().Cast<MapMember>().Concat(StandaloneTables).ToList();
+
+    /// <summary>Points the layer at another knowledge graph: the connection is written into the layer's definition (called on the worker thread).</summary>
+    public void SetDataConnection(CIMDataConnection dataConnection)
+    {
+      if (GetDefinition() is not CIMKnowledgeGraphLayer definition)
+        return;
+      definition.DataConnection = dataConnection;
+      SetDefinition(definition);
+      DataConnection = dataConnection;
+    }
+
+    /// <summary>The layer's overrides of its sub layers' settings as the engine keeps them (XML), to hand to another layer.</summary>
+    public string GetOverrides() =>
+      MappingModule.Current.MapAuthoringService.GetKnowledgeGraphLayerOverrides(ProjectID, URI);
+
+    /// <summary>Gives the layer these overrides (as <see cref="GetOverrides"/> reads them).</summary>
+    public void SetOverrides(string overrides) =>
+      MappingModule.Current.MapAuthoringService.SetKnowledgeGraphLayerOverrides(ProjectID, URI, overrides);
+
+    /// <summary>Drops the label overrides of the layer's sub layers: they label as their types' defaults again.</summary>
+    public void ResetLabelOverrides() =>
+      MappingModule.Current.MapAuthoringService.ResetKnowledgeGraphLayerLabelOverrides(ProjectID, URI);
+
+    /// <summary>Sets the data model schema the layer keeps (null: the engine reads it again from the knowledge graph).</summary>
+    public void SetSchema(string schema) =>
+      MappingModule.Current.MapAuthoringService.SetKnowledgeGraphLayerSchema(ProjectID, URI, schema);
   }
 }
