@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Windows.Data;
 using System.Windows.Threading;
 using ConfigurationItemType = ArcGIS.Core.CIM.KGPathFilterItemType;
+using CIMFilteredFindPathsPathFilter = ArcGIS.Core.Internal.CIM.CIMFilteredFindPathsPathFilter;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {

@@ -56,6 +56,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		public string CimPath { get { return _cimPath; } }
 
 		/// <summary>
+		/// The CIM path of the investigation that holds the configuration (the path it was made with), by the name the pane reads.
+		/// </summary>
+		public string InvestigationCimPath { get { return _cimPath; } }
+
+		/// <summary>
 		/// The investigation name of the configuration.
 		/// </summary>
 		public string InvestigationName

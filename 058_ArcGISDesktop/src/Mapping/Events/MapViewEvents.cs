@@ -143,6 +143,11 @@ namespace ArcGIS.Desktop.Mapping.Events
       FrameworkApplication.EventAggregator.GetEvent<DrawCompleteEvent>().Unregister(action);
     }
 
+    public static void Unsubscribe(SubscriptionToken token)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<DrawCompleteEvent>().Unregister(token);
+    }
+
     internal static void Publish(MapViewEventArgs args)
     {
       FrameworkApplication.EventAggregator.GetEvent<DrawCompleteEvent>().Broadcast(args);
