@@ -5,7 +5,7 @@ using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 {
-  internal static class RevUtils
+  internal static partial class RevUtils
   {
     /// <summary>True when a clause's field is of a type the reviewer rules can't filter on (big integer, date only, time only, timestamp offset).</summary>
     internal static bool InputFilterHasInvalidFieldType(IEnumerable<QueryBuilderExpressionClause> clauses)
