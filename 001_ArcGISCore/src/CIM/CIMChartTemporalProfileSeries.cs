@@ -1,332 +1,16 @@
-using ArcGIS.Core.Internal.CIM;
-using ArcGIS.Shared.Internal.CIM;
-using Newtonsoft.Json.Linq;
 using System.Xml;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Core.CIM
 {
   /// <summary>
-  /// A temporal profile chart's series: the variables or bands drawn over time, their dimension values,
-  /// the time intervals and their aggregation, the trend line and the change detection arguments.
+  /// Chart series settings for a temporal profile plot: the variables or bands to draw, dimension
+  /// values, and how time is split into intervals and aggregated.
   /// </summary>
-  public class CIMChartTemporalProfileSeries : CIMChartSeries
+  public partial class CIMChartTemporalProfileSeries : CIMChartSeries
   {
-    #region Properties
-
-    public ChartTemporalProfilePlotType PlotType
-    {
-      get { return _plotType; }
-      set { _plotType = value; RaisePropertyChanged(_xml_element_PlotType); }
-    }
-
-    public CIMChartTemporalProfileVariable[] Variables
-    {
-      get { return _variables; }
-      set { _variables = value; RaisePropertyChanged(_xml_element_Variables); }
-    }
-
-    public CIMChartTemporalProfileBands Bands
-    {
-      get { return _bands; }
-      set { _bands = value; RaisePropertyChanged(_xml_element_Bands); }
-    }
-
-    public CIMChartTemporalProfileDimensionValues DimensionValues
-    {
-      get { return _dimensionValues; }
-      set { _dimensionValues = value; RaisePropertyChanged(_xml_element_DimensionValues); }
-    }
-
-    public bool StandardizeValues
-    {
-      get { return _standardizeValues; }
-      set { _standardizeValues = value; RaisePropertyChanged(_xml_element_StandardizeValues); }
-    }
-
-    public double TimeIntervalSize
-    {
-      get { return _timeIntervalSize; }
-      set { _timeIntervalSize = value; RaisePropertyChanged(_xml_element_TimeIntervalSize); }
-    }
-
-    public esriTimeUnits TimeIntervalUnits
-    {
-      get { return _timeIntervalUnits; }
-      set { _timeIntervalUnits = value; RaisePropertyChanged(_xml_element_TimeIntervalUnits); }
-    }
-
-    public ChartTimeAggregationType TimeAggregationType
-    {
-      get { return _timeAggregationType; }
-      set { _timeAggregationType = value; RaisePropertyChanged(_xml_element_TimeAggregationType); }
-    }
-
-    public bool TrimIncompleteTimeInterval
-    {
-      get { return _trimIncompleteTimeInterval; }
-      set { _trimIncompleteTimeInterval = value; RaisePropertyChanged(_xml_element_TrimIncompleteTimeInterval); }
-    }
-
-    public string DateTimeFormat
-    {
-      get { return _dateTimeFormat; }
-      set { _dateTimeFormat = value; RaisePropertyChanged(_xml_element_DateTimeFormat); }
-    }
-
-    public CIMChartLineSymbolProperties TrendLineSymbolProperties
-    {
-      get { return _trendLineSymbolProperties; }
-      set { _trendLineSymbolProperties = value; RaisePropertyChanged(_xml_element_TrendLineSymbolProperties); }
-    }
-
-    public bool ShowTrendLine
-    {
-      get { return _showTrendLine; }
-      set { _showTrendLine = value; RaisePropertyChanged(_xml_element_ShowTrendLine); }
-    }
-
-    public ChartTrendLineFitType TrendLineFitType
-    {
-      get { return _trendLineFitType; }
-      set { _trendLineFitType = value; RaisePropertyChanged(_xml_element_TrendLineFitType); }
-    }
-
-    public int TrendOrder
-    {
-      get { return _trendOrder; }
-      set { _trendOrder = value; RaisePropertyChanged(_xml_element_TrendOrder); }
-    }
-
-
-    public ChartAggregationType SpatialAggregationType
-    {
-      get { return _spatialAggregationType; }
-      set { _spatialAggregationType = value; RaisePropertyChanged(_xml_element_SpatialAggregationType); }
-    }
-
-    public CIMChartTemporalProfileCCDCArguments CCDCArguments
-    {
-      get { return _cCDCArguments; }
-      set { _cCDCArguments = value; RaisePropertyChanged(_xml_element_CCDCArguments); }
-    }
-
-    public CIMChartTemporalProfileLandTrendRArguments LandTrendRArguments
-    {
-      get { return _landTrendRArguments; }
-      set { _landTrendRArguments = value; RaisePropertyChanged(_xml_element_LandTrendRArguments); }
-    }
-
-    public TimeExtent TimeExtent
-    {
-      get { return _timeExtent; }
-      set { _timeExtent = value; RaisePropertyChanged(_xml_element_TimeExtent); }
-    }
-
-
-    #endregion Properties
-
-    #region ReadXmlElement
-
-    /// <summary>
-    /// Offers one XML element to the base class first, then matches it against this class's element
-    /// names. Returning false tells the caller the element was not recognized, so it can skip or
-    /// handle it. Element order in the XML does not matter here, because each branch is keyed by
-    /// name.
-    /// </summary>
-    protected override bool ReadXmlElement(XmlReader reader)
-    {
-      if (base.ReadXmlElement(reader))
-        return true;
-
-      // Each branch assigns the backing field directly rather than the property, so reading XML
-      // raises no property-changed notifications.
-      if (reader.Name == _xml_element_PlotType)
-        _plotType = reader.ReadBasicElement<ChartTemporalProfilePlotType>(); 
-      else if (reader.Name == _xml_element_Variables)
-        _variables = reader.ReadCIMArrayElement<CIMChartTemporalProfileVariable>(); 
-      else if (reader.Name == _xml_element_Bands)
-        _bands = reader.ReadCIMElement<CIMChartTemporalProfileBands>(); 
-      else if (reader.Name == _xml_element_DimensionValues)
-        _dimensionValues = reader.ReadCIMElement<CIMChartTemporalProfileDimensionValues>(); 
-      else if (reader.Name == _xml_element_StandardizeValues)
-        _standardizeValues = reader.ReadBasicElement<bool>(); 
-      else if (reader.Name == _xml_element_TimeIntervalSize)
-        _timeIntervalSize = reader.ReadBasicElement<double>(); 
-      else if (reader.Name == _xml_element_TimeIntervalUnits)
-        _timeIntervalUnits = reader.ReadBasicElement<esriTimeUnits>(); 
-      else if (reader.Name == _xml_element_TimeAggregationType)
-        _timeAggregationType = reader.ReadBasicElement<ChartTimeAggregationType>(); 
-      else if (reader.Name == _xml_element_TrimIncompleteTimeInterval)
-        _trimIncompleteTimeInterval = reader.ReadBasicElement<bool>(); 
-      else if (reader.Name == _xml_element_DateTimeFormat)
-        _dateTimeFormat = reader.ReadBasicElement<string>(); 
-      else if (reader.Name == _xml_element_TrendLineSymbolProperties)
-        _trendLineSymbolProperties = reader.ReadCIMElement<CIMChartLineSymbolProperties>(); 
-      else if (reader.Name == _xml_element_ShowTrendLine)
-        _showTrendLine = reader.ReadBasicElement<bool>(); 
-      else if (reader.Name == _xml_element_TrendLineFitType)
-        _trendLineFitType = reader.ReadBasicElement<ChartTrendLineFitType>(); 
-      else if (reader.Name == _xml_element_TrendOrder)
-        _trendOrder = reader.ReadBasicElement<int>(); 
-      else if (reader.Name == _xml_element_SpatialAggregationType)
-        _spatialAggregationType = reader.ReadBasicElement<ChartAggregationType>(); 
-      else if (reader.Name == _xml_element_CCDCArguments)
-        _cCDCArguments = reader.ReadCIMElement<CIMChartTemporalProfileCCDCArguments>(); 
-      else if (reader.Name == _xml_element_LandTrendRArguments)
-        _landTrendRArguments = reader.ReadCIMElement<CIMChartTemporalProfileLandTrendRArguments>(); 
-      else if (reader.Name == _xml_element_TimeExtent)
-        _timeExtent = reader.ReadExternalElement<TimeExtent>(); 
-      else
-        return false;
-
-      return true;
-    }
-
-    #endregion ReadXmlElement
-
-    #region WriteXmlElements
-
-    /// <summary>
-    /// Writes the base class elements first, then this class's elements in a fixed order. The
-    /// reader matches elements by name, so this order concerns only the shape of the output.
-    /// </summary>
-    protected override void WriteXmlElements(XmlWriter writer)
-    {
-      base.WriteXmlElements(writer);
-
-      writer.WriteElement<ChartTemporalProfilePlotType>(_xml_element_PlotType, _plotType);
-      writer.WriteArrayElement<CIMChartTemporalProfileVariable>(_xml_element_Variables, _variables);
-      writer.WriteElement<CIMChartTemporalProfileBands>(_xml_element_Bands, _bands);
-      writer.WriteElement<CIMChartTemporalProfileDimensionValues>(_xml_element_DimensionValues, _dimensionValues);
-      writer.WriteElement<bool>(_xml_element_StandardizeValues, _standardizeValues);
-      writer.WriteElement<double>(_xml_element_TimeIntervalSize, _timeIntervalSize);
-      writer.WriteElement<esriTimeUnits>(_xml_element_TimeIntervalUnits, _timeIntervalUnits);
-      writer.WriteElement<ChartTimeAggregationType>(_xml_element_TimeAggregationType, _timeAggregationType);
-      writer.WriteElement<bool>(_xml_element_TrimIncompleteTimeInterval, _trimIncompleteTimeInterval);
-      writer.WriteElement<string>(_xml_element_DateTimeFormat, _dateTimeFormat);
-      writer.WriteElement<CIMChartLineSymbolProperties>(_xml_element_TrendLineSymbolProperties, _trendLineSymbolProperties);
-      writer.WriteElement<bool>(_xml_element_ShowTrendLine, _showTrendLine);
-      writer.WriteElement<ChartTrendLineFitType>(_xml_element_TrendLineFitType, _trendLineFitType);
-      writer.WriteElement<int>(_xml_element_TrendOrder, _trendOrder);
-      writer.WriteElement<ChartAggregationType>(_xml_element_SpatialAggregationType, _spatialAggregationType);
-      writer.WriteElement<CIMChartTemporalProfileCCDCArguments>(_xml_element_CCDCArguments, _cCDCArguments);
-      writer.WriteElement<CIMChartTemporalProfileLandTrendRArguments>(_xml_element_LandTrendRArguments, _landTrendRArguments);
-      writer.WriteElement<TimeExtent>(_xml_element_TimeExtent, _timeExtent);
-    }
-
-    #endregion WriteXmlElements
-
-    #region Serialize
-
-    //The schema defines values out of line from the object as JSON properties, with same name, but camel-cased
-    internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
-    {
-      // The base properties go into the same JObject before this class adds its own, so the
-      // property names must not collide with the base class's names.
-      base.Serialize(jObject, settings);
-
-      //Default = "Variables"
-      jObject[_json_property_plotType] = _plotType.ToString();
-      //Expect properties JSON array
-      jObject.AddCIMObjectArrayProperty(_json_property_variables, _variables, settings);
-      jObject.AddCIMObjectProperty(_json_property_bands, _bands, settings);
-      jObject.AddCIMObjectProperty(_json_property_dimensionValues, _dimensionValues, settings);
-      //Default = false
-      jObject.AddValueProperty(_json_property_standardizeValues, _standardizeValues, false, settings);
-      //Default = -1
-      jObject.AddValueProperty(_json_property_timeIntervalSize, _timeIntervalSize, -1d, settings);
-      //Default = "Months"
-      jObject[_json_property_timeIntervalUnits] = _timeIntervalUnits.ToString();
-      jObject[_json_property_timeAggregationType] = _timeAggregationType.ToString();
-      //Default = false
-      jObject.AddValueProperty(_json_property_trimIncompleteTimeInterval, _trimIncompleteTimeInterval, false, settings);
-      // This is the only value property written through the overload that takes a bool instead of
-      // a default and settings. It differs from the neighbouring calls, so keep that in mind
-      // before reworking it.
-      jObject.AddValueProperty(_json_property_dateTimeFormat, _dateTimeFormat, true);
-      jObject.AddCIMObjectProperty(_json_property_trendLineSymbolProperties, _trendLineSymbolProperties, settings);
-      //Default = false
-      jObject.AddValueProperty(_json_property_showTrendLine, _showTrendLine, false, settings);
-      jObject[_json_property_trendLineFitType] = _trendLineFitType.ToString();
-      //Default = 1
-      jObject.AddValueProperty(_json_property_trendOrder, _trendOrder, 1, settings);
-      //Default = false
-      jObject[_json_property_spatialAggregationType] = _spatialAggregationType.ToString();
-      jObject.AddCIMObjectProperty(_json_property_cCDCArguments, _cCDCArguments, settings);
-      jObject.AddCIMObjectProperty(_json_property_landTrendRArguments, _landTrendRArguments, settings);
-      jObject.AddCIMObjectProperty(_json_property_timeExtent, _timeExtent, settings);
-      //Default = true
-    }
-
-    #endregion Serialize
-
-    #region Deserialize
-
-    //The schema defines values out of line from the object as JSON properties, with same name, but camel-cased
-    internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
-    {
-      // The base members are read first, from the same JObject. Each TrySet call reads one
-      // property by its camel-cased name. The order of the calls does not affect the result.
-      base.Deserialize(jObject, settings);
-
-      jObject.TrySetEnumMember<ChartTemporalProfilePlotType>(_json_property_plotType, ref _plotType);
-      jObject.TrySetCIMObjectArrayMember(_json_property_variables, ref _variables, settings);
-      jObject.TrySetCIMObjectMember(_json_property_bands, ref _bands, settings);
-      jObject.TrySetCIMObjectMember(_json_property_dimensionValues, ref _dimensionValues, settings);
-      jObject.TrySetSimpleMember<bool>(_json_property_standardizeValues, ref _standardizeValues);
-      jObject.TrySetSimpleMember<double>(_json_property_timeIntervalSize, ref _timeIntervalSize);
-      jObject.TrySetEnumMember<esriTimeUnits>(_json_property_timeIntervalUnits, ref _timeIntervalUnits);
-      jObject.TrySetEnumMember<ChartTimeAggregationType>(_json_property_timeAggregationType, ref _timeAggregationType);
-      jObject.TrySetSimpleMember<bool>(_json_property_trimIncompleteTimeInterval, ref _trimIncompleteTimeInterval);
-      jObject.TrySetSimpleMember<string>(_json_property_dateTimeFormat, ref _dateTimeFormat);
-      jObject.TrySetCIMObjectMember(_json_property_trendLineSymbolProperties, ref _trendLineSymbolProperties, settings);
-      jObject.TrySetSimpleMember<bool>(_json_property_showTrendLine, ref _showTrendLine);
-      jObject.TrySetEnumMember<ChartTrendLineFitType>(_json_property_trendLineFitType, ref _trendLineFitType);
-      jObject.TrySetSimpleMember<int>(_json_property_trendOrder, ref _trendOrder);
-      jObject.TrySetEnumMember<ChartAggregationType>(_json_property_spatialAggregationType, ref _spatialAggregationType);
-      jObject.TrySetCIMObjectMember(_json_property_cCDCArguments, ref _cCDCArguments, settings);
-      jObject.TrySetCIMObjectMember(_json_property_landTrendRArguments, ref _landTrendRArguments, settings);
-      jObject.TrySetCIMObjectMember(_json_property_timeExtent, ref _timeExtent, settings);
-    }
-
-    #endregion Deserialize
-
-    #region From JSON
-
-    /// <summary>
-    /// Builds an instance of the CIM object from the specified JSON string.
-    /// </summary>
-    /// <param name="json">JSON representation of a CIM object.</param>
-    /// <param name="settings"></param>
-    /// <returns>The parsed CIM object.</returns>
-    public static CIMChartTemporalProfileSeries FromJson(string json, JsonDeserializationSettings settings = null)
-    {
-      // Parses into this concrete type. The settings argument may be null, as its default shows.
-      return JsonUtils.FromJson<CIMChartTemporalProfileSeries>(json, settings);
-    }
-
-    #endregion From JSON
-
-    #region To JSON
-
-    /// <summary>
-    /// JSON representation of this instance.
-    /// </summary>
-    public override string ToJson(JsonSerializationSettings settings = null)
-    {
-      return JsonUtils.ToJson(this, settings);
-    }
-
-    #endregion To JSON
-
-
-    #region Private members
-
-
-    /// <summary>
-    /// These strings are the XML element names on the wire. Renaming one makes existing documents
-    /// stop matching in ReadXmlElement.
-    /// </summary>
+    #region Constants
     private const string _xml_element_PlotType = "PlotType";
     private const string _xml_element_Variables = "Variables";
     private const string _xml_element_Bands = "Bands";
@@ -337,64 +21,214 @@ namespace ArcGIS.Core.CIM
     private const string _xml_element_TimeAggregationType = "TimeAggregationType";
     private const string _xml_element_TrimIncompleteTimeInterval = "TrimIncompleteTimeInterval";
     private const string _xml_element_DateTimeFormat = "DateTimeFormat";
-    private const string _xml_element_TrendLineSymbolProperties = "TrendLineSymbolProperties";
-    private const string _xml_element_ShowTrendLine = "ShowTrendLine";
-    private const string _xml_element_TrendLineFitType = "TrendLineFitType";
-    private const string _xml_element_TrendOrder = "TrendOrder";
-    private const string _xml_element_SpatialAggregationType = "SpatialAggregationType";
-    private const string _xml_element_CCDCArguments = "CCDCArguments";
-    private const string _xml_element_LandTrendRArguments = "LandTrendRArguments";
-    private const string _xml_element_TimeExtent = "TimeExtent";
-
+    #endregion
+    #region Fields
+    private ChartTemporalProfilePlotType _plotType;
     /// <summary>
-    /// JSON names are the XML names in camel case. "cCDCArguments" follows that rule literally:
-    /// only the first letter is lowered.
+    /// -1 marks an interval size that was never set; a caller reading this must not treat it as a
+    /// real size.
     /// </summary>
-    private const string _json_property_plotType = "plotType";
-    private const string _json_property_variables = "variables";
-    private const string _json_property_bands = "bands";
-    private const string _json_property_dimensionValues = "dimensionValues";
-    private const string _json_property_standardizeValues = "standardizeValues";
-    private const string _json_property_timeIntervalSize = "timeIntervalSize";
-    private const string _json_property_timeIntervalUnits = "timeIntervalUnits";
-    private const string _json_property_timeAggregationType = "timeAggregationType";
-    private const string _json_property_trimIncompleteTimeInterval = "trimIncompleteTimeInterval";
-    private const string _json_property_dateTimeFormat = "dateTimeFormat";
-    private const string _json_property_trendLineSymbolProperties = "trendLineSymbolProperties";
-    private const string _json_property_showTrendLine = "showTrendLine";
-    private const string _json_property_trendLineFitType = "trendLineFitType";
-    private const string _json_property_trendOrder = "trendOrder";
-    private const string _json_property_spatialAggregationType = "spatialAggregationType";
-    private const string _json_property_cCDCArguments = "cCDCArguments";
-    private const string _json_property_landTrendRArguments = "landTrendRArguments";
-    private const string _json_property_timeExtent = "timeExtent";
-
+    private double _timeIntervalSize = -1;
     /// <summary>
-    /// Field initializers set the values a new instance starts with. The JSON defaults in Serialize
-    /// repeat them: -1 for the interval size and 1 for the trend order.
+    /// Months is the default unit, so a document with no TimeIntervalUnits element reads back as
+    /// months.
     /// </summary>
-    private ChartTemporalProfilePlotType _plotType = ChartTemporalProfilePlotType.Variables;
+    private esriTimeUnits _timeIntervalUnits = esriTimeUnits.esriTimeUnitsMonths;
     private CIMChartTemporalProfileVariable[] _variables;
     private CIMChartTemporalProfileBands _bands;
     private CIMChartTemporalProfileDimensionValues _dimensionValues;
     private bool _standardizeValues;
-    /// <summary>
-    /// -1 is the starting interval size, and the JSON writer uses it as the default for this
-    /// property.
-    /// </summary>
-    private double _timeIntervalSize = -1;
-    private esriTimeUnits _timeIntervalUnits = esriTimeUnits.esriTimeUnitsMonths;
     private ChartTimeAggregationType _timeAggregationType;
     private bool _trimIncompleteTimeInterval;
     private string _dateTimeFormat;
-    private CIMChartLineSymbolProperties _trendLineSymbolProperties;
-    private bool _showTrendLine;
-    private ChartTrendLineFitType _trendLineFitType;
-    private int _trendOrder = 1;
-    private ChartAggregationType _spatialAggregationType;
-    private CIMChartTemporalProfileCCDCArguments _cCDCArguments;
-    private CIMChartTemporalProfileLandTrendRArguments _landTrendRArguments;
-    private TimeExtent _timeExtent;
-    #endregion Private members
+    #endregion
+    #region Properties
+    public ChartTemporalProfilePlotType PlotType
+    {
+      get { return _plotType; }
+      set
+      {
+        _plotType = value;
+        RaisePropertyChanged(_xml_element_PlotType);
+      }
+    }
+    public CIMChartTemporalProfileVariable[] Variables
+    {
+      get { return _variables; }
+      set
+      {
+        _variables = value;
+        RaisePropertyChanged(_xml_element_Variables);
+      }
+    }
+    public CIMChartTemporalProfileBands Bands
+    {
+      get { return _bands; }
+      set
+      {
+        _bands = value;
+        RaisePropertyChanged(_xml_element_Bands);
+      }
+    }
+    public CIMChartTemporalProfileDimensionValues DimensionValues
+    {
+      get { return _dimensionValues; }
+      set
+      {
+        _dimensionValues = value;
+        RaisePropertyChanged(_xml_element_DimensionValues);
+      }
+    }
+    public bool StandardizeValues
+    {
+      get { return _standardizeValues; }
+      set
+      {
+        _standardizeValues = value;
+        RaisePropertyChanged(_xml_element_StandardizeValues);
+      }
+    }
+    public double TimeIntervalSize
+    {
+      get { return _timeIntervalSize; }
+      set
+      {
+        _timeIntervalSize = value;
+        RaisePropertyChanged(_xml_element_TimeIntervalSize);
+      }
+    }
+    public esriTimeUnits TimeIntervalUnits
+    {
+      get { return _timeIntervalUnits; }
+      set
+      {
+        _timeIntervalUnits = value;
+        RaisePropertyChanged(_xml_element_TimeIntervalUnits);
+      }
+    }
+    public ChartTimeAggregationType TimeAggregationType
+    {
+      get { return _timeAggregationType; }
+      set
+      {
+        _timeAggregationType = value;
+        RaisePropertyChanged(_xml_element_TimeAggregationType);
+      }
+    }
+    public bool TrimIncompleteTimeInterval
+    {
+      get { return _trimIncompleteTimeInterval; }
+      set
+      {
+        _trimIncompleteTimeInterval = value;
+        RaisePropertyChanged(_xml_element_TrimIncompleteTimeInterval);
+      }
+    }
+    public string DateTimeFormat
+    {
+      get { return _dateTimeFormat; }
+      set
+      {
+        _dateTimeFormat = value;
+        RaisePropertyChanged(_xml_element_DateTimeFormat);
+      }
+    }
+    #endregion
+    /// <summary>
+    /// Each recognised element returns true at once, so elements may arrive in any order; an
+    /// element repeated in the XML overwrites the earlier one.
+    /// </summary>
+    protected override bool ReadXmlElement(System.Xml.XmlReader reader)
+    {
+      if (base.ReadXmlElement(reader))
+        return true;
+      if (reader.Name == _xml_element_PlotType)
+      {
+        // Enum values go through ReadBasicElement, so the XML holds the enum text form that
+        // WriteElement emits for the same type.
+        _plotType = XmlReaderExtensions.ReadBasicElement<ChartTemporalProfilePlotType>(reader);
+        return true;
+      }
+      if (reader.Name == _xml_element_Variables)
+      {
+        // Variables is an array, while Bands and DimensionValues below are single nested objects,
+        // so they use different read calls.
+        _variables = reader.ReadCIMArrayElement<CIMChartTemporalProfileVariable>();
+        return true;
+      }
+      if (reader.Name == _xml_element_Bands)
+      {
+        _bands = reader.ReadCIMElement<CIMChartTemporalProfileBands>();
+        return true;
+      }
+      if (reader.Name == _xml_element_DimensionValues)
+      {
+        _dimensionValues = reader.ReadCIMElement<CIMChartTemporalProfileDimensionValues>();
+        return true;
+      }
+      if (reader.Name == _xml_element_StandardizeValues)
+      {
+        _standardizeValues = XmlReaderExtensions.ReadBasicElement<bool>(reader);
+        return true;
+      }
+      if (reader.Name == _xml_element_TimeIntervalSize)
+      {
+        _timeIntervalSize = XmlReaderExtensions.ReadBasicElement<double>(reader);
+        return true;
+      }
+      if (reader.Name == _xml_element_TimeIntervalUnits)
+      {
+        _timeIntervalUnits = XmlReaderExtensions.ReadBasicElement<esriTimeUnits>(reader);
+        return true;
+      }
+      if (reader.Name == _xml_element_TimeAggregationType)
+      {
+        _timeAggregationType = XmlReaderExtensions.ReadBasicElement<ChartTimeAggregationType>(reader);
+        return true;
+      }
+      if (reader.Name == _xml_element_TrimIncompleteTimeInterval)
+      {
+        _trimIncompleteTimeInterval = XmlReaderExtensions.ReadBasicElement<bool>(reader);
+        return true;
+      }
+      if (reader.Name == _xml_element_DateTimeFormat)
+      {
+        _dateTimeFormat = XmlReaderExtensions.ReadBasicElement<string>(reader);
+        return true;
+      }
+      if (ReadTrendXmlElement(reader))
+        return true;
+      return false;
+    }
+    /// <summary>
+    /// Base elements first, then this class's in declaration order; a nested object that is null is
+    /// passed to WriteElement like any other value.
+    /// </summary>
+    protected override void WriteXmlElements(XmlWriter writer)
+    {
+      base.WriteXmlElements(writer);
+      writer.WriteElement(_xml_element_PlotType, _plotType, false);
+      writer.WriteArrayElement(_xml_element_Variables, _variables, false);
+      writer.WriteElement(_xml_element_Bands, _bands, false);
+      writer.WriteElement(_xml_element_DimensionValues, _dimensionValues, false);
+      writer.WriteElement(_xml_element_StandardizeValues, _standardizeValues, false);
+      // Written even while still -1, so the unset marker survives a round trip.
+      writer.WriteElement(_xml_element_TimeIntervalSize, _timeIntervalSize, false);
+      writer.WriteElement(_xml_element_TimeIntervalUnits, _timeIntervalUnits, false);
+      writer.WriteElement(_xml_element_TimeAggregationType, _timeAggregationType, false);
+      writer.WriteElement(_xml_element_TrimIncompleteTimeInterval, _trimIncompleteTimeInterval, false);
+      writer.WriteElement(_xml_element_DateTimeFormat, _dateTimeFormat, false);
+      WriteTrendXmlElements(writer);
+    }
+    #region Public members
+    public static CIMChartTemporalProfileSeries FromXml(string xml)
+    {
+      return XmlReaderExtensions.FromXml<CIMChartTemporalProfileSeries>(xml);
+    }
+    public override string ToXml()
+    {
+      return XmlWriterExtensions.ToXml<CIMChartTemporalProfileSeries>(this);
+    }
+    #endregion
   }
 }
