@@ -270,7 +270,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
 		#endregion
 
-        internal override bool CanOpenView()
+        protected internal override bool CanOpenView()
         {
             return true;
         }

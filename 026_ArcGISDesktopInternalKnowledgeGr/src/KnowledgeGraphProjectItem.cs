@@ -408,7 +408,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		public string KnowledgeGraphName { get; set; }
 
 		// returns true to allow double-click to make/return view FROM project.
-		internal override bool CanOpenView()
+		protected internal override bool CanOpenView()
 		{
 			return true;
 		}

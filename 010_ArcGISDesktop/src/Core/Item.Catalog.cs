@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.Core
     public ItemIsInvalidReasonEnum IsInvalidReason { get; set; }
 
     /// <summary>The menu the item shows inside a project container (else its own menu).</summary>
-    internal string ContextMenuID_ProjectItem { get; set; }
+    protected internal virtual string ContextMenuID_ProjectItem { get; set; }
 
     /// <summary>The container that holds the item in the project, if any.</summary>
     internal IProjectItemContainer Container { get; set; }
@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Core
     internal int NextStart { get; set; }
 
     /// <summary>Items of a higher group order are listed first.</summary>
-    internal virtual int GroupSortOrder
+    protected internal virtual int GroupSortOrder
     {
       get => _groupSortOrder ?? (IsContainer ? 1 : 0);
       set => _groupSortOrder = value;
@@ -49,9 +49,12 @@ namespace ArcGIS.Desktop.Core
     internal virtual string Owner => null;
     internal virtual bool SupportsOwner => false;
 
-    public string DataLastModifiedTime => _iiv.lastModifiedTime;
+    public string DataLastModifiedTime => _itemInfoValue.lastModifiedTime;
 
-    internal bool HasChildren => GetChildren().Length > 0;
+    protected internal bool HasChildren => GetChildren().Length > 0;
+
+    /// <summary>The constraints on the item's use ("delete" among them keeps it from being deleted).</summary>
+    public string AccessConstraints => _itemInfoValue.accessConstraints;
 
     /// <summary>A search of the catalog may look into the item.</summary>
     protected virtual bool IsSearchable => true;
@@ -59,7 +62,7 @@ namespace ArcGIS.Desktop.Core
     internal virtual bool GetIsSearchable() => IsSearchable;
 
     /// <summary>The item opens a view of its own (a map, a layout ...).</summary>
-    internal virtual bool CanOpenView() => false;
+    protected internal virtual bool CanOpenView() => false;
 
     /// <summary>The portal categories of the item; none for an item that is not on a portal.</summary>
     internal virtual CoreModule.OnlineCategories GetCategories() => null;
@@ -88,12 +91,12 @@ namespace ArcGIS.Desktop.Core
         {
           var file = new FileInfo(path);
           FileSize = file.Length;
-          _iiv.lastModifiedTime = file.LastWriteTime.ToString("o");
+          _itemInfoValue.lastModifiedTime = file.LastWriteTime.ToString("o");
         }
         else if (Directory.Exists(path))
         {
           var folder = new DirectoryInfo(path);
-          _iiv.lastModifiedTime = folder.LastWriteTime.ToString("o");
+          _itemInfoValue.lastModifiedTime = folder.LastWriteTime.ToString("o");
           if (allowGdbOperations && path.EndsWith(".gdb", StringComparison.OrdinalIgnoreCase))
             FileSize = folder.EnumerateFiles("*", SearchOption.AllDirectories).Sum(f => f.Length);
         }

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Core
   {
     public bool CanEdit()
     {
-      return ItemInfoHelper.GetCanEditMetadata(_iiv);
+      return ItemInfoHelper.GetCanEditMetadata(_itemInfoValue);
     }
 
     public string GetXml()
@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Core
       ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
       try
       {
-        var itemInfoValue = _iiv;
+        var itemInfoValue = _itemInfoValue;
         return ItemInfoHelper.GetMetadata(ref itemInfoValue).xml;
       }
       catch (Exception)
@@ -37,8 +37,8 @@ namespace ArcGIS.Desktop.Core
         throw new CalledOnWrongThreadException();
       if (!CanEdit())
         throw new InvalidOperationException(@"The metadata for this item cannot be edited");
-      ItemInfoHelper.PutMetadata(_iiv, xml);
-      ItemInfoHelper.ItemInfoService.UpdateItemInfoByMetadata(ref _iiv, xml, false);
+      ItemInfoHelper.PutMetadata(_itemInfoValue, xml);
+      ItemInfoHelper.ItemInfoService.UpdateItemInfoByMetadata(ref _itemInfoValue, xml, false);
     }
 
     public string Synchronize()
@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Core
         throw new CalledOnWrongThreadException();
       try
       {
-        return ItemInfoHelper.Synchronize(ref _iiv);
+        return ItemInfoHelper.Synchronize(ref _itemInfoValue);
       }
       catch (Exception)
       {
@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Core
       try
       {
         var itemInfoValueSource = sourceItem.ItemInfoValue;
-        ItemInfoHelper.ImportMetadata(ref _iiv, ref itemInfoValueSource, MDImportExportOption.esriMetadataStyleNone, string.Empty);
+        ItemInfoHelper.ImportMetadata(ref _itemInfoValue, ref itemInfoValueSource, MDImportExportOption.esriMetadataStyleNone, string.Empty);
       }
       catch (Exception)
       {
@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.Core
         throw new CalledOnWrongThreadException();
       try
       {
-        ItemInfoHelper.ImportMetadata(ref _iiv, catalogPathOrMDUri, importType, styleSheetPath);
+        ItemInfoHelper.ImportMetadata(ref _itemInfoValue, catalogPathOrMDUri, importType, styleSheetPath);
       }
       catch (Exception)
       {
@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Core
         throw new CalledOnWrongThreadException();
       try
       {
-        ItemInfoHelper.ExportMetadata(ref _iiv, outputFilePath, exportType, removalOption, styleSheetPath);
+        ItemInfoHelper.ExportMetadata(ref _itemInfoValue, outputFilePath, exportType, removalOption, styleSheetPath);
       }
       catch (Exception)
       {
@@ -111,7 +111,7 @@ namespace ArcGIS.Desktop.Core
         throw new CalledOnWrongThreadException();
       try
       {
-        ItemInfoHelper.SaveMetadataAsXML(ref _iiv, outputFilePath, outputType);
+        ItemInfoHelper.SaveMetadataAsXML(ref _itemInfoValue, outputFilePath, outputType);
       }
       catch (Exception)
       {
@@ -124,7 +124,7 @@ namespace ArcGIS.Desktop.Core
         throw new CalledOnWrongThreadException();
       try
       {
-        ItemInfoHelper.SaveMetadataAsHTML(ref _iiv, outputFilePath, outputType);
+        ItemInfoHelper.SaveMetadataAsHTML(ref _itemInfoValue, outputFilePath, outputType);
       }
       catch (Exception)
       {
@@ -137,7 +137,7 @@ namespace ArcGIS.Desktop.Core
         throw new CalledOnWrongThreadException();
       try
       {
-        ItemInfoHelper.SaveMetadataAsUsingCustomXSLT(ref _iiv, customXSLTFilePath, outputFilePath);
+        ItemInfoHelper.SaveMetadataAsUsingCustomXSLT(ref _itemInfoValue, customXSLTFilePath, outputFilePath);
       }
       catch (Exception)
       {
@@ -150,7 +150,7 @@ namespace ArcGIS.Desktop.Core
         throw new CalledOnWrongThreadException();
       try
       {
-        ItemInfoHelper.UpgradeMetadata(ref _iiv, upgradeOption);
+        ItemInfoHelper.UpgradeMetadata(ref _itemInfoValue, upgradeOption);
       }
       catch (Exception)
       {
@@ -163,7 +163,7 @@ namespace ArcGIS.Desktop.Core
         throw new CalledOnWrongThreadException();
       try
       {
-        ItemInfoHelper.DeleteMetadataContent(ref _iiv, deleteOption);
+        ItemInfoHelper.DeleteMetadataContent(ref _itemInfoValue, deleteOption);
       }
       catch (Exception)
       {

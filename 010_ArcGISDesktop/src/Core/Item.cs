@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.Core
   /// </summary>
   public partial class Item : PropertyChangedBase, IItemInternal, IProjectItemConsolidation
   {
-    private ItemInfoValue _iiv;
+    protected internal ItemInfoValue _itemInfoValue;
     private readonly List<Item> _children = new List<Item>();
     private readonly object _childrenLock = new object();
     private bool _fetched;
@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Core
 
     protected internal Item(ItemInfoValue iiv)
     {
-      _iiv = iiv;
+      _itemInfoValue = iiv;
     }
 
     #region Creation
@@ -65,26 +65,26 @@ namespace ArcGIS.Desktop.Core
 
     #region Information
 
-    internal ItemInfoValue ItemInfoValue => _iiv;
+    internal ItemInfoValue ItemInfoValue => _itemInfoValue;
 
-    ItemInfoValue IItemInternal.ItemInfoValue => _iiv;
+    ItemInfoValue IItemInternal.ItemInfoValue => _itemInfoValue;
 
     /// <summary>The record itself, for callers that change it in place.</summary>
-    internal ref ItemInfoValue GetItemInfoValue() => ref _iiv;
+    internal ref ItemInfoValue GetItemInfoValue() => ref _itemInfoValue;
 
     /// <summary>Takes a newer information record of the same item.</summary>
-    internal void SetItemInfoValue(ItemInfoValue iiv) => _iiv = iiv;
+    internal void SetItemInfoValue(ItemInfoValue iiv) => _itemInfoValue = iiv;
 
     public virtual string Name
     {
-      get => string.IsNullOrEmpty(_iiv.name) ? _iiv.title : _iiv.name;
-      protected internal set => _iiv.name = value;
+      get => string.IsNullOrEmpty(_itemInfoValue.name) ? _itemInfoValue.title : _itemInfoValue.name;
+      protected internal set => _itemInfoValue.name = value;
     }
 
     public virtual string Path
     {
-      get => _iiv.catalogPath;
-      protected set => _iiv.catalogPath = value;
+      get => _itemInfoValue.catalogPath;
+      protected set => _itemInfoValue.catalogPath = value;
     }
 
     /// <summary>Sets the item's path (after the item was renamed or moved).</summary>
@@ -92,45 +92,45 @@ namespace ArcGIS.Desktop.Core
 
     public string Title
     {
-      get => string.IsNullOrEmpty(_iiv.title) ? Name : _iiv.title;
-      set => _iiv.title = value;
+      get => string.IsNullOrEmpty(_itemInfoValue.title) ? Name : _itemInfoValue.title;
+      set => _itemInfoValue.title = value;
     }
 
     public string Type
     {
-      get => _iiv.type;
-      protected set => _iiv.type = value;
+      get => _itemInfoValue.type;
+      protected set => _itemInfoValue.type = value;
     }
 
     /// <summary>The item's summary (its snippet).</summary>
-    public string Summary => _iiv.snippet;
+    public string Summary => _itemInfoValue.snippet;
 
     public string TypeID
     {
-      get => _iiv.typeID;
-      internal set => _iiv.typeID = value;
+      get => _itemInfoValue.typeID;
+      internal set => _itemInfoValue.typeID = value;
     }
 
     public string ID { get; protected internal set; }
 
-    public string Guid => _iiv.guid;
+    public string Guid => _itemInfoValue.guid;
 
-    public string Url => _iiv.url;
+    public string Url => _itemInfoValue.url;
 
     public string PhysicalPath
     {
-      get => string.IsNullOrEmpty(_iiv.physicalPath) ? Path : _iiv.physicalPath;
-      protected internal set => _iiv.physicalPath = value;
+      get => string.IsNullOrEmpty(_itemInfoValue.physicalPath) ? Path : _itemInfoValue.physicalPath;
+      protected internal set => _itemInfoValue.physicalPath = value;
     }
 
-    public string TypeKeywords => _iiv.typeKeywords;
+    public string TypeKeywords => _itemInfoValue.typeKeywords;
 
-    public string CreatedTime => _iiv.lastModifiedTime;
+    public string CreatedTime => _itemInfoValue.lastModifiedTime;
 
-    public virtual string DisplayType
+    protected internal virtual string DisplayType
     {
-      get => _displayType ?? (string.IsNullOrEmpty(_iiv.typeInfo) ? _iiv.type : _iiv.typeInfo);
-      protected internal set => _displayType = value;
+      get => _displayType ?? (string.IsNullOrEmpty(_itemInfoValue.typeInfo) ? _itemInfoValue.type : _itemInfoValue.typeInfo);
+      set => _displayType = value;
     }
     private string _displayType;
 
@@ -145,10 +145,10 @@ namespace ArcGIS.Desktop.Core
     /// <summary>Items of the same kind share a cache ID; a place built anew gets a new one.</summary>
     internal string CacheID { get; set; }
 
-    public bool IsContainer
+    public virtual bool IsContainer
     {
-      get => string.Equals(_iiv.isContainer, "true", StringComparison.OrdinalIgnoreCase);
-      internal set => _iiv.isContainer = value ? "true" : "false";
+      get => string.Equals(_itemInfoValue.isContainer, "true", StringComparison.OrdinalIgnoreCase);
+      internal set => _itemInfoValue.isContainer = value ? "true" : "false";
     }
 
     /// <summary>True for the project's default geodatabase, toolbox or home folder.</summary>
@@ -179,7 +179,7 @@ namespace ArcGIS.Desktop.Core
 
     string IItemInternal.DisplayType => DisplayType;
 
-    void IItemInternal.SetGuid(string guid) => _iiv.guid = guid;
+    void IItemInternal.SetGuid(string guid) => _itemInfoValue.guid = guid;
 
     void IItemInternal.SetID(string id) => ID = id;
 
@@ -206,7 +206,7 @@ namespace ArcGIS.Desktop.Core
     void IItemInternal.GetDetails() => GetDetailsAsync(true).Wait();
 
     BitmapSource IItemInternal.ThumbnailSource =>
-      !string.IsNullOrEmpty(_iiv.thumbnailPath) && File.Exists(_iiv.thumbnailPath) ? new BitmapImage(new Uri(_iiv.thumbnailPath)) : null;
+      !string.IsNullOrEmpty(_itemInfoValue.thumbnailPath) && File.Exists(_itemInfoValue.thumbnailPath) ? new BitmapImage(new Uri(_itemInfoValue.thumbnailPath)) : null;
 
     InternalItemPopupInfo? IItemInternal.GetItemPopupInfo() => null;
 
@@ -219,7 +219,7 @@ namespace ArcGIS.Desktop.Core
       if (string.IsNullOrEmpty(newPath) || !(File.Exists(newPath) || Directory.Exists(newPath)))
         return false;
       Path = newPath;
-      _iiv.physicalPath = newPath;
+      _itemInfoValue.physicalPath = newPath;
       IsInvalid = false;
       return true;
     }

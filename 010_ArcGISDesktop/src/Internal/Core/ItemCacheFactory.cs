@@ -369,7 +369,7 @@ namespace ArcGIS.Desktop.Internal.Core
     internal void NotifyItemsRenamed(GraphItem graphItem) => Tell(c => c.OnRenamed(graphItem));
 
     /// <summary>The item was renamed: each of its graph items is told.</summary>
-    internal void NotifyItemsRenamed(Item item) => TellEach(item, (c, g) => c.OnRenamed(g));
+    public void NotifyItemsRenamed(Item item) => TellEach(item, (c, g) => c.OnRenamed(g));
 
     internal void NotifyItemsClearRename(GraphItem graphItem) => Tell(c => c.OnClearRename(graphItem));
 
