@@ -2,9 +2,12 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Charts;
 using ArcGIS.Desktop.Mapping;
 
-namespace ArcGIS.Desktop.Charts
+// In the root namespace, where every reader of a theme file finds it (the charts, and the modules whose charts
+// read their own themes, which do not import the charts' namespace).
+namespace ArcGIS.Desktop
 {
   /// <summary>
   /// The look of a chart saved as a theme (a .ctx file in a gallery folder): the text, line and fill

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop;
 using ArcGIS.Desktop.Charts;
 using Xunit;
 
