@@ -24,6 +24,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Task = System.Threading.Tasks.Task;
+using IProjectWindow = ArcGIS.Desktop.Core.IProjectWindow;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {

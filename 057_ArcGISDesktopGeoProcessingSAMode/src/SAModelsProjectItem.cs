@@ -24,6 +24,7 @@ using ArcGIS.Desktop.Internal.GeoProcessing.SAModels;
 
 using ArcGIS.Desktop.GeoProcessing.SAModels.LocalResources;
 using IProjectItemRename = ArcGIS.Desktop.Internal.Core.IProjectItemRename;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels

@@ -31,6 +31,35 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         return null;
       }
     }
+
+    /// <summary>
+    /// Renames a model of a container file (a .sam file's suitability model, a .sac file's comparison): its entry
+    /// keeps its place and content under the new name, and its name in the Info's ModelNames changes with it; the
+    /// file is written again off the UI thread. False when the file or the model is missing, or the container
+    /// already holds a model of the new name.
+    /// </summary>
+    internal System.Threading.Tasks.Task<bool> UpdateSAModelName(string path, string oldName, string newName, bool isComparison)
+    {
+      return System.Threading.Tasks.Task.Run(() =>
+      {
+        if (string.IsNullOrEmpty(newName) || !System.IO.File.Exists(path))
+          return false;
+        var jobj = JObject.Parse(System.IO.File.ReadAllText(path));
+        var models = jobj[isComparison ? "SAComparisonModels" : "SAModels"] as JObject;
+        var model = models?.Property(oldName);
+        if (model == null || models.Property(newName) != null)
+          return false;
+
+        model.Replace(new JProperty(newName, model.Value));
+        if (models["Info"]?["ModelNames"] is JArray names)
+        {
+          foreach (var entry in names.Where(it => (string)it == oldName).ToList())
+            entry.Replace(newName);
+        }
+        System.IO.File.WriteAllText(path, jobj.ToString(Newtonsoft.Json.Formatting.Indented));
+        return true;
+      });
+    }
     #endregion
 
     #region Pane environments

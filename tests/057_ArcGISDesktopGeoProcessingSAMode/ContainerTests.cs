@@ -34,5 +34,30 @@ namespace Tests.ArcGISDesktopGeoProcessingSAModels
         File.Delete(path);
       }
     }
+
+    [Fact]
+    public void SuitabilityModel_RenamedInItsContainer_KeepsItsPlaceAndRefusesATakenName()
+    {
+      string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sam");
+      File.WriteAllText(path,
+        "{\"SAModels\":{\"Info\":{\"ModelNames\":[\"A\",\"B\"],\"ModelTypes\":[\"S\",\"S\"]}," +
+        "\"A\":{\"General\":{\"x\":1}},\"B\":{\"General\":{}}}}");
+      try
+      {
+        var util = new SAModelsUtil();
+        Assert.False(util.UpdateSAModelName(path, "A", "B", false).Result);
+        Assert.False(util.UpdateSAModelName(path, "A", "C", true).Result);
+        Assert.True(util.UpdateSAModelName(path, "A", "C", false).Result);
+
+        Assert.Equal(new[] { "C", "B" }, util.GetModelNamesFromContainer(path, false));
+        var models = JObject.Parse(File.ReadAllText(path))["SAModels"];
+        Assert.Null(models["A"]);
+        Assert.Equal(1, (int)models["C"]["General"]["x"]);
+      }
+      finally
+      {
+        File.Delete(path);
+      }
+    }
   }
 }
