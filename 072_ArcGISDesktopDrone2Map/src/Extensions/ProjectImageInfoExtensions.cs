@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Drone2Map.Extensions
             var fields = new[]
             {
                 Text(image.Name),
-                image.DateTaken?.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) ?? string.Empty,
+                image.DateTaken == default ? string.Empty : image.DateTaken.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
                 Text(image.Path),
                 Number(image.Latitude),
                 Number(image.Longitude),

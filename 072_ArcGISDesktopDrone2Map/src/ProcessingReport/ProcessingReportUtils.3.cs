@@ -307,7 +307,7 @@ namespace ArcGIS.Desktop.Drone2Map.ProcessingReport
             return ((OMDroneProject)project).ProcessingOptions.ComputeCameraModelParameters.UseImageOrientations;
         }
 
-        internal List<(string CameraId, double Initial, double Final, double PercentChange)> GetOptimizedFocalLengths(IDroneProject project)
+        internal List<(string cameraId, double InitialFocalLenght, double FocalLength, double OptimizedFocalLength)> GetOptimizedFocalLengths(IDroneProject project)
         {
             var cameraChanges = new List<(string CameraId, double Initial, double Final, double PercentChange)>();
             foreach (CameraParameters camera in project.CameraParameters)

@@ -193,6 +193,15 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return true;
     }
 
+    /// <summary>Puts a geometry given as XML in place of the sketch's.</summary>
+    public bool SetEditSketchGeometry(string geometryXml)
+    {
+      if (_viewer == null || string.IsNullOrEmpty(geometryXml))
+        return false;
+      _viewer.SetEditSketchGeometry(geometryXml);
+      return true;
+    }
+
     public int GetEditSketchVertexSelectionCount() => _viewer?.GetEditSketchVertexSelectionCount() ?? 0;
 
     public bool AddSketchVertex(double xMouse, double yMouse) => _viewer?.AddSketchVertex(xMouse, yMouse) ?? false;

@@ -349,8 +349,14 @@ namespace ArcGIS.Desktop.Internal.Mapping
       SetEditSketchProperty(SketchProperty.esriSketchPropertyRegularPolySegments, sides, true);
     }
 
-    /// <summary>Modifies the edit sketch (the kind of change by its code).</summary>
-    public void ModifyEditSketch(int type) => _viewer?.ModifyEditSketch(type);
+    /// <summary>Modifies the edit sketch (the kind of change by its code); false when the view has no viewer.</summary>
+    public bool ModifyEditSketch(int type)
+    {
+      if (_viewer == null)
+        return false;
+      _viewer.ModifyEditSketch(type);
+      return true;
+    }
 
     /// <summary>Converts a client point of the viewer's window to world coordinates.</summary>
     public void ClientToWorld(int x, int y, ref double worldX, ref double worldY) => _viewer?.ClientToWorld(x, y, ref worldX, ref worldY);

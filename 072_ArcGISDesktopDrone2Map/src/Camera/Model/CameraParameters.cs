@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Drone2Map.Camera.Model
         public LensType LensType { get; set; } = LensType.Perspective;
 
         [JsonProperty("focal")]
-        public double FocalLength { get; set; }
+        public double? FocalLength { get; set; }
 
         [JsonProperty("pixelSize")]
         public double PixelSize { get; set; }

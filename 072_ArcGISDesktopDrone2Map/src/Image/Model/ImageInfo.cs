@@ -30,8 +30,11 @@ namespace ArcGIS.Desktop.Drone2Map.Image.Model
         [JsonProperty("altSrc")]
         public string AltitudeSource { get; set; }
 
+        /// <summary>
+        /// When the image was taken; DateTime's default (MinValue) when its metadata gives no date.
+        /// </summary>
         [JsonProperty("date")]
-        public DateTime? DateTaken { get; set; }
+        public DateTime DateTaken { get; set; }
 
         [JsonProperty("make")]
         public string CameraMake { get; set; }

@@ -29,6 +29,14 @@ namespace ArcGIS.Desktop.Drone2Map.Image.Model
         [JsonIgnore]
         public bool IsEnabled => Status != ImageStatusEnum.Disabled;
 
+        /// <summary>True when processing dropped the image.</summary>
+        [JsonIgnore]
+        public bool IsDropped => Status == ImageStatusEnum.Dropped;
+
+        /// <summary>True when the user turned the image off or it was filtered out as oblique.</summary>
+        [JsonIgnore]
+        public bool IsDisabledOrFiltered => Status == ImageStatusEnum.Disabled || Status == ImageStatusEnum.Oblique;
+
         [JsonProperty("x")]
         public double X { get; set; } = double.NaN;
 

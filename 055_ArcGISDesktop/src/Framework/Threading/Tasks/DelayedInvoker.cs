@@ -17,9 +17,9 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
     private Func<Task> _lastFunction;
 
     /// <summary>The delay in milliseconds (0 runs the work at once).</summary>
-    public DelayedInvoker(int delay = 200)
+    public DelayedInvoker(int deferMS = 200)
     {
-      _delay = delay;
+      _delay = deferMS;
     }
 
     /// <summary>Runs the action once no other call came in for the delay.</summary>
