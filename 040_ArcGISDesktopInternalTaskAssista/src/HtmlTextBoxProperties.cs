@@ -1,5 +1,7 @@
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Dialogs;
+using ArcGIS.Desktop.Internal.Mapping;
+using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -41,6 +41,15 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return root;
     }
 
+    /// <summary>
+    /// The markup of the HTML as text, with the sizes of its styles applied (for a text block, which has no
+    /// paragraph style of its own).
+    /// </summary>
+    public static string ConvertHtmlToXaml(string htmlString, bool asFlowDocument)
+    {
+      return new HtmlToXamlConverter().ConvertHtmlToXaml(htmlString, asFlowDocument, true)?.OuterXml;
+    }
+
     private static bool IsBlock(HtmlNode node) => node.NodeType == HtmlNodeType.Element && BlockTags.Contains(node.Name.ToLowerInvariant());
 
     /// <summary>
