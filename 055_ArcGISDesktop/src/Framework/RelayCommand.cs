@@ -58,6 +58,12 @@ namespace ArcGIS.Desktop.Framework
     {
     }
 
+    /// <summary>A command whose condition is asked again by itself (through the command manager) when it tracks its condition.</summary>
+    public RelayCommand(Action<object> execute, Func<bool> canExecute, bool autoNotifyCanExecuteTracking, bool useBindingPropertyChangedTracking, bool acceptsMouseInvokeOnly = false)
+      : this(execute, canExecute, autoNotifyCanExecuteTracking || useBindingPropertyChangedTracking, acceptsMouseInvokeOnly)
+    {
+    }
+
     public RelayCommand(Action<object> execute, bool useCommandManager)
       : this(execute, (Func<object, bool>)null, useCommandManager)
     {

@@ -84,6 +84,24 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	{
 		#region Items Shaping Utilities
 
+		/// <summary>As the form above, with the sort in the given direction (descending when not ascending).</summary>
+		public static void InitializeSortGroupDescriptions(this ICollectionView itemsView, string[] sortPropertyNames, string[] groupPropertyNames, bool sortAscending, bool doLiveSorting = true)
+		{
+			InitializeSortGroupDescriptions(itemsView, sortPropertyNames, groupPropertyNames, doLiveSorting);
+			if (sortAscending || itemsView == null || !itemsView.CanSort)
+			{
+				return;
+			}
+
+			var sortDesc = itemsView.SortDescriptions;
+			var descending = sortDesc.Select(d => new SortDescription(d.PropertyName, ListSortDirection.Descending)).ToArray();
+			sortDesc.Clear();
+			foreach (var description in descending)
+			{
+				sortDesc.Add(description);
+			}
+		}
+
 		public static void InitializeSortGroupDescriptions(this ICollectionView itemsView, string[] sortPropertyNames = null, string[] groupPropertyNames = null, bool doLiveSorting = true)
 		{
 			// guard

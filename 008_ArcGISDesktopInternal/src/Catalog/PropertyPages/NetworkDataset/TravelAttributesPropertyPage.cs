@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// hierarchy tabs list the evaluated attributes of the schema, which the page holds in one
 	/// collection, and edit them.
 	/// </summary>
-	internal sealed class TravelAttributesPropertyPage : NetworkDatasetTabbedProjectItemPropertyPageBase<TravelAttributeItemType>
+	internal sealed partial class TravelAttributesPropertyPage : NetworkDatasetTabbedProjectItemPropertyPageBase<TravelAttributeItemType>
 	{
 		public TravelAttributesPropertyPage()
 		{
@@ -24,6 +24,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			RestrictionsSubPage = new TravelAttributesRestrictionsSubPage(this);
 			DescriptorsSubPage = new TravelAttributesDescriptorsSubPage(this);
 			HierarchySubPage = new TravelAttributesHierarchySubPage(this);
+			TravelModesSubPage = new TravelAttributesTravelModesSubPage(this);
 		}
 
 		public ObservableCollection<EvaluatedNetworkAttributeViewModel> EvaluatedAttributes { get; }
@@ -36,7 +37,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		public TravelAttributesHierarchySubPage HierarchySubPage { get; }
 
-		private IEnumerable<TravelAttributesSubPageBase> SubPages => [CostsSubPage, RestrictionsSubPage, DescriptorsSubPage, HierarchySubPage];
+		private IEnumerable<TravelAttributesSubPageBase> SubPages => [CostsSubPage, RestrictionsSubPage, DescriptorsSubPage, HierarchySubPage, TravelModesSubPage];
 
 		protected override IEnumerable<GenericSubPageBase<TravelAttributeItemType>> GenericSubPages => SubPages;
 
@@ -46,6 +47,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			TravelAttributeItemType.Restriction => RestrictionsSubPage,
 			TravelAttributeItemType.Descriptor => DescriptorsSubPage,
 			TravelAttributeItemType.Hierarchy => HierarchySubPage,
+			TravelAttributeItemType.TravelMode => TravelModesSubPage,
 			_ => null
 		};
 
@@ -245,6 +247,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 			var assignmentsKey = NetworkDatasetSchemaProps.QueryPropKeyName(NetworkDatasetUpdateSchemaPropKeyEnum.NetworkAssignments);
 			commitDataPropSet.SetValueEx(assignmentsKey, (schemaProps.NetworkAssignmentModels ?? []).Select(a => XmlUtil.SerializeCartoXObject(a)).ToArray());
+
+			UpdateCommitTravelModes(commitDataPropSet);
 
 			var auxiliarySchemaProps = schemaProps.AuxiliaryNetworkAttributesSchemaProps;
 			if (auxiliarySchemaProps != null && auxiliarySchemaProps.AreHierarchyMaxValuesModified())

@@ -457,6 +457,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res
         public static string NetworkDatasetInformation_NoDescriptorAttributes_WithAddNewInstructions { get { return GetResourceString("NetworkDatasetInformation_NoDescriptorAttributes_WithAddNewInstructions"); } }
         public static string NetworkDatasetInformation_NoRestrictionAttributes { get { return GetResourceString("NetworkDatasetInformation_NoRestrictionAttributes"); } }
         public static string NetworkDatasetInformation_NoRestrictionAttributes_WithAddNewInstructions { get { return GetResourceString("NetworkDatasetInformation_NoRestrictionAttributes_WithAddNewInstructions"); } }
+        public static string NetworkDatasetInformation_NoRestrictionAttributes_ThusNoAbilityToUseTravelModeRestrictions { get { return GetResourceString("NetworkDatasetInformation_NoRestrictionAttributes_ThusNoAbilityToUseTravelModeRestrictions"); } }
+        public static string NetworkDatasetWarning_NoCostAttributes_ButRequiredForTravelModes { get { return GetResourceString("NetworkDatasetWarning_NoCostAttributes_ButRequiredForTravelModes"); } }
+        public static string NetworkDatasetWarning_NoTravelModes { get { return GetResourceString("NetworkDatasetWarning_NoTravelModes"); } }
+        public static string NetworkDatasetWarning_NoTravelModes_WithAddNewInstructions { get { return GetResourceString("NetworkDatasetWarning_NoTravelModes_WithAddNewInstructions"); } }
         public static string RestrictionsSubPageHeaderWithAccessKey { get { return GetResourceString("RestrictionsSubPageHeaderWithAccessKey"); } }
         public static string TimeZoneSubPageHeaderWithAccessKey { get { return GetResourceString("TimeZoneSubPageHeaderWithAccessKey"); } }
         public static string TravelModeAttributeAssignmentType_DistanceCost { get { return GetResourceString("TravelModeAttributeAssignmentType_DistanceCost"); } }
