@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// Auxiliary data source entry. An empty or whitespace table name makes it the unset
 	/// placeholder, with null geometry and no auxiliary flags.
 	/// </summary>
-	public sealed class AuxiliaryDataSourceViewModel
+	public sealed partial class AuxiliaryDataSourceViewModel
 		: DataSourceViewModelBase
 	{
 		#region Constructors

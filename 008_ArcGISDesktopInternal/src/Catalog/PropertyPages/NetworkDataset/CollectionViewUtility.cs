@@ -12,9 +12,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
   {
     /// <summary>
     /// Makes the item the current one; with the delayed strategy the move is queued on the
-    /// dispatcher, for callers that run inside the view's own CurrentChanged.
+    /// dispatcher, for callers that run inside the view's own CurrentChanged. With
+    /// ensureCurrentItemInView, a view that does not hold the item makes its first item current.
     /// </summary>
-    public static bool SafeMoveCurrentTo(this ICollectionView itemsView, object item, bool useDelayedReentrantMoveStrategy = false)
+    public static bool SafeMoveCurrentTo(this ICollectionView itemsView, object item, bool useDelayedReentrantMoveStrategy = false, bool ensureCurrentItemInView = false)
     {
       if (itemsView == null)
         return false;
@@ -23,10 +24,14 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         var dispatcher = Application.Current?.Dispatcher;
         if (useDelayedReentrantMoveStrategy && dispatcher != null)
         {
-          dispatcher.BeginInvoke(new Action(() => SafeMoveCurrentTo(itemsView, item)));
+          dispatcher.BeginInvoke(new Action(() => SafeMoveCurrentTo(itemsView, item, false, ensureCurrentItemInView)));
           return true;
         }
-        return itemsView.MoveCurrentTo(item);
+        if (itemsView.MoveCurrentTo(item))
+          return true;
+        if (ensureCurrentItemInView)
+          itemsView.MoveCurrentToFirst();
+        return false;
       }
       catch (Exception e)
       {

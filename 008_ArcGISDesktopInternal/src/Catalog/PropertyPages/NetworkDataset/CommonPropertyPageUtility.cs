@@ -102,6 +102,37 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			}
 		}
 
+		/// <summary>
+		/// As the form below, with the group names sorted on first; when the sort is case sensitive, a
+		/// list view compares the text values of the sort properties by their ordinal values.
+		/// </summary>
+		public static void InitializeSortGroupDescriptions(this ICollectionView itemsView, IEnumerable<string> orderedSortPropertyNames = null, IEnumerable<string> orderedGroupAndSortPropertyNames = null, bool orderedGroupSortCaseSensitive = false, bool doLiveSorting = true)
+		{
+			InitializeSortGroupDescriptions(itemsView, orderedSortPropertyNames?.ToArray(), orderedGroupAndSortPropertyNames?.ToArray(), doLiveSorting);
+			if (!orderedGroupSortCaseSensitive || !(itemsView is ListCollectionView listView) || listView.SortDescriptions.Count == 0)
+			{
+				return;
+			}
+
+			var sortPropertyNames = listView.SortDescriptions.Select(d => d.PropertyName).ToArray();
+			listView.CustomSort = Comparer<object>.Create((a, b) =>
+			{
+				foreach (var propertyName in sortPropertyNames)
+				{
+					var valueA = a?.GetType().GetProperty(propertyName)?.GetValue(a);
+					var valueB = b?.GetType().GetProperty(propertyName)?.GetValue(b);
+					var result = valueA is string textA && valueB is string textB
+						? string.CompareOrdinal(textA, textB)
+						: Comparer.Default.Compare(valueA, valueB);
+					if (result != 0)
+					{
+						return result;
+					}
+				}
+				return 0;
+			});
+		}
+
 		public static void InitializeSortGroupDescriptions(this ICollectionView itemsView, string[] sortPropertyNames = null, string[] groupPropertyNames = null, bool doLiveSorting = true)
 		{
 			// guard

@@ -6,7 +6,7 @@ using ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {
-	internal sealed class DirectionsSettingsFieldMappingsSubPage : DirectionsSettingsSubPageBase
+	internal sealed partial class DirectionsSettingsFieldMappingsSubPage : DirectionsSettingsSubPageBase
 	{
 		public DirectionsSettingsFieldMappingsSubPage(DirectionsSettingsPropertyPage parentPage)
 			: base(DirectionsSettingsItemType.FieldMappings, parentPage, DirectionsSettingsPropertyPageViewRes.FieldMappings_SubPageHeaderWithAccessKey)

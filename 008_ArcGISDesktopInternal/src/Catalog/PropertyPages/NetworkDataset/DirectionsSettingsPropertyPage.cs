@@ -979,8 +979,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             // updated.
             switch (eargs.CollectionChangeType)
             {
-                case CollectionChangeEnum.ElementAdded:
-                case CollectionChangeEnum.ElementRemoved:
+                case CollectionChangeEnum.Add:
+                case CollectionChangeEnum.Remove:
                     InitializeDirectionsFieldMappingNetworkSources();
                     break;
                 default:
@@ -1238,7 +1238,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                 // edge sources become target names.
                 if (DataSchemaSourceInfoPackage.QueryHasLandmarksDataSource(infoPkg.SchemaSourceItemStruct))
                 {
-                    var modelView = new AuxiliaryDataSourceViewModel(infoPkg, isEditable: true);
+                    var modelView = new AuxiliaryDataSourceViewModel(infoPkg, isActive: true);
                     candidateSpatialLandmarksDataSources.Add(modelView);
                 }
             }
@@ -1641,7 +1641,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         {
             var pkg = NetworkDatasetSchemaProps;
             var directionsElementSources = pkg?.DataSchemaSourceInfoPackageArray ?? Array.Empty<DataSchemaSourceInfoPackage>();
-            var modelViews = directionsElementSources.Select(dataSchemaSourceInfoPackage => new AuxiliaryDataSourceViewModel(dataSchemaSourceInfoPackage, isEditable: true)).ToList();
+            var modelViews = directionsElementSources.Select(dataSchemaSourceInfoPackage => new AuxiliaryDataSourceViewModel(dataSchemaSourceInfoPackage, isActive: true)).ToList();
             // The unmapped entry is placed at index 0, ahead of every package-based source.
             modelViews.Insert(0, AuxiliaryDataSourceViewModel.UnmappedAuxiliaryDataSource);
             DirectionsAuxiliaryDataSources = modelViews.ToArray();
@@ -1706,7 +1706,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             {
                 // withUpdate: true lets the container commit its pending child states while
                 // reporting what changed.
-                if (containerItem.QueryChildrenChangeSets(out var addedItemChildren, out var removedItemChildren, withUpdate: true))
+                if (containerItem.QueryChildrenChangeSets(out var addedItemChildren, out var removedItemChildren, applyEditStates: true))
                 {
                     anyChildItems = true;
                     AddAndRemoveSpatialLandmarksPropertyAssignmentSetsEnumerableFactory(containerItem.Name, addedItemChildren, removedItemChildren, out var addedColl, out var removedColl);
@@ -1817,7 +1817,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                 // turning it on twice creates no duplicate.
                 if (assignmentSet == null)
                 {
-                    LandmarksSourcePropsModel defaultLandmarksSourcePropsModel = SpatialLandmarksPropertyAssignmentSet.QueryDefaultLandmarksSourcePropsModel(landmarksDataSourceName, landmarksDataSetLabelFieldName, landmarksDataSetLevelFieldName);
+                    DirectionsLandmarkSource defaultLandmarksSourcePropsModel = SpatialLandmarksPropertyAssignmentSet.QueryDefaultLandmarksSourcePropsModel(landmarksDataSourceName, landmarksDataSetLabelFieldName, landmarksDataSetLevelFieldName);
 
                     var assignmentSet1 = new SpatialLandmarksPropertyAssignmentSet(defaultLandmarksSourcePropsModel, addedChildItem.Category, addedChildItem.Name);
                     addedSpatialLandmarksPropertyAssignmentSets_.Add(assignmentSet1);

@@ -6,6 +6,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using QuaneniaSoftware.Windows.Controls.Editors;
+using Utilities = ArcGIS.Desktop.Framework.UIHelper;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

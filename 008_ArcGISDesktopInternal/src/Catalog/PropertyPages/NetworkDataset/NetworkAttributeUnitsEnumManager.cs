@@ -70,6 +70,16 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
             return isMetric is null || isMetric == System.Globalization.RegionInfo.CurrentRegion.IsMetric;
         }
 
+        /// <summary>The distance units share their numbers with the linear units (esriUnits) up to decimeters.</summary>
+        public static NetworkAttributeUnitsDescriptor Find(esriUnits units) =>
+            units <= esriUnits.esriDecimeters ? Find((esriNetworkAttributeUnits)units) : null;
+
+        /// <summary>The descriptors of the ground distance units (not points nor decimal degrees), as a search tolerance takes them.</summary>
+        public static IEnumerable<NetworkAttributeUnitsDescriptor> BasicDistanceNetworkAttributeUnitsDescriptors =>
+            NetworkAttributeUnitsDescriptors.Where(d => d.DomainEnumValue == UnitsDomain.Distance &&
+                                                        d.EnumValue != esriNetworkAttributeUnits.esriNAUPoints &&
+                                                        d.EnumValue != esriNetworkAttributeUnits.esriNAUDecimalDegrees);
+
         /// <summary>The descriptors of the speed units.</summary>
         public static IEnumerable<NetworkAttributeUnitsDescriptor> SpeedNetworkAttributeUnitsDescriptors =>
             NetworkAttributeUnitsDescriptors.Where(d => d.DomainEnumValue == UnitsDomain.Speed);

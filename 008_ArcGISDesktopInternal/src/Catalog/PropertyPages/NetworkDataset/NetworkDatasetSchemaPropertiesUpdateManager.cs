@@ -39,13 +39,13 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	{
 		public ChangedAuxiliaryUsageTypesFlagEventArgs(AuxiliaryUsageTypesFlag oldValue, AuxiliaryUsageTypesFlag newValue)
 		{
-			OldValue = oldValue;
-			NewValue = newValue;
+			FromAuxiliaryUsageTypesFlag = oldValue;
+			ToAuxiliaryUsageTypesFlag = newValue;
 		}
 
-		public AuxiliaryUsageTypesFlag OldValue { get; }
+		public AuxiliaryUsageTypesFlag FromAuxiliaryUsageTypesFlag { get; }
 
-		public AuxiliaryUsageTypesFlag NewValue { get; }
+		public AuxiliaryUsageTypesFlag ToAuxiliaryUsageTypesFlag { get; }
 	}
 
 	public sealed class ChangedAuxiliaryUsageTypesFlagEventPublisher
@@ -172,6 +172,36 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 				return;
 
 			DirectionsValidationData.UpdateValidationData(props);
+		}
+
+		/// <summary>
+		/// Adds and removes spatial landmarks assignment sets in the shared schema properties; the
+		/// merged assignments and the landmarks validation follow.
+		/// </summary>
+		internal static void AddRemoveSpatialLandmarksPropertyAssignmentSets(SpatialLandmarksPropertyAssignmentSet[] addedAssignmentSets, SpatialLandmarksPropertyAssignmentSet[] removedAssignmentSets)
+		{
+			var props = NetworkDatasetSchemaProps;
+			if (props == null)
+				return;
+
+			var assignmentSets = (props.SpatialLandmarksPropertyAssignmentSetArray ?? []).ToList();
+			foreach (var removed in removedAssignmentSets ?? [])
+				assignmentSets.Remove(removed);
+			assignmentSets.AddRange((addedAssignmentSets ?? []).Where(a => a != null && !assignmentSets.Contains(a)));
+			props.SpatialLandmarksPropertyAssignmentSetArray = assignmentSets.ToArray();
+
+			props.RefreshMergedSpatialLandmarksAssignments();
+			DirectionsValidationData.UpdateSpatialLandmarksValidationData(props);
+		}
+
+		/// <summary>Sets the names of the reference landmarks tables that the directions use.</summary>
+		internal static void UpdateActiveReferenceLandmarksTableNameSet(HashSet<string> tableNameSet)
+		{
+			var props = NetworkDatasetSchemaProps;
+			if (props == null)
+				return;
+
+			props.ReferenceLandmarksTableNameArray = tableNameSet?.ToArray() ?? [];
 		}
 
 		/// <summary>

@@ -482,11 +482,11 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     /// <summary>
     /// Notification name for an added or removed collection change.
     /// </summary>
-    /// <param name="isAdd"></param>
+    /// <param name="added"></param>
     /// <returns></returns>
-    public static string CollectionChangedNotifyName(bool isAdd)
+    public static string CollectionChangedNotifyName(bool added)
     {
-      char addOrRemove = (isAdd) ? '+' : '-';
+      char addOrRemove = (added) ? '+' : '-';
       string eventName = $"{addOrRemove}CollectionChanged";
       return eventName;
     }
