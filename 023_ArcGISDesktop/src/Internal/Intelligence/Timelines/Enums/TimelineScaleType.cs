@@ -31,6 +31,17 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Enums
 		/// FullExtent (8) is not a fixed time unit, yet sorts after Decade.
 		/// </summary>
 		[LocalizableDescription("EnumTimelineScaleTypeFullExtent", typeof(Resource))]
-		FullExtent
+		FullExtent,
+		/// <summary>
+		/// The view spans of fixed length that the timeline view centers on a date (after FullExtent, so the units above keep their values).
+		/// </summary>
+		Configurable1Hour,
+		Configurable2Hour,
+		Configurable4Hour,
+		Configurable8Hour,
+		Configurable12Hour,
+		Configurable1Day,
+		Configurable7Day,
+		Configurable14Day
 	}
 }

@@ -62,6 +62,22 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
 				return TimeSpan.FromDays(365.0).Ticks;
 			case TimelineScaleType.Decade:
 				return TimeSpan.FromDays(3650.0).Ticks;
+			case TimelineScaleType.Configurable1Hour:
+				return TimeSpan.FromHours(1.0).Ticks;
+			case TimelineScaleType.Configurable2Hour:
+				return TimeSpan.FromHours(2.0).Ticks;
+			case TimelineScaleType.Configurable4Hour:
+				return TimeSpan.FromHours(4.0).Ticks;
+			case TimelineScaleType.Configurable8Hour:
+				return TimeSpan.FromHours(8.0).Ticks;
+			case TimelineScaleType.Configurable12Hour:
+				return TimeSpan.FromHours(12.0).Ticks;
+			case TimelineScaleType.Configurable1Day:
+				return TimeSpan.FromDays(1.0).Ticks;
+			case TimelineScaleType.Configurable7Day:
+				return TimeSpan.FromDays(7.0).Ticks;
+			case TimelineScaleType.Configurable14Day:
+				return TimeSpan.FromDays(14.0).Ticks;
 			default:
 				throw new ArgumentOutOfRangeException("scaleType", scaleType, null);
 			}

@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Models
 				}
 			}
 
-			ViewboxWidth = 4.0;
+			ViewboxWidth = 4;
 		}
 
 		public int ItemCount
