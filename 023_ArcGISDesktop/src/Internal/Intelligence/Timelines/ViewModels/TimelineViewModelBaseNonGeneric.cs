@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels {
     public void UpdateFilteredTemporalItemsCount() {
       // Not recomputed on its own; call this after filters change. Counts items whose IsFilteredBy
       // is not None.
-      FilteredTemporalItemsCount = TemporalItems.WhereEx(f => f.IsFilteredBy != FilterType.None).Count;
+      FilteredTemporalItemsCount = TemporalItems.WhereEx(f => f.IsFilteredBy != TimelineFilteredByEnum.None).Count;
     }
 
     /// <summary>
