@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels;
 using static ArcGIS.Desktop.Intelligence.Services.CoreService;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
+using ArcGIS.Desktop.Intelligence.Configuration.Controls.TimelinePanel;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Behaviors
 {
