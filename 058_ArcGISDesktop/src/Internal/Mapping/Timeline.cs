@@ -58,7 +58,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   }
 
   /// <summary>A layer of a timeline swimlane: the events its data sources give.</summary>
-  public sealed class TimelineLayer
+  public sealed partial class TimelineLayer
   {
     private readonly List<TimelineLaneDataSource> _dataSources = new List<TimelineLaneDataSource>();
 
