@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.Analyst3D
             IReadOnlyList<string> valueArray = Geoprocessing.MakeValueArray(gpToolParams);
             // The tool runs on the geoprocessing thread, refreshes the project, adds its outputs
             // to the map and is recorded in history.
-            GPExecuteToolFlags gpFlags = GPExecuteToolFlags.RefreshProject | GPExecuteToolFlags.GPThread
+            GPExecuteToolFlags gpFlags = GPExecuteToolFlags.RefreshProjectItems | GPExecuteToolFlags.GPThread
               | GPExecuteToolFlags.AddOutputsToMap| GPExecuteToolFlags.AddToHistory;
             // The returned task is not awaited, so the command returns before the dialog is shown.
             Geoprocessing.OpenToolDialogAsync(gptool, valueArray, null, null, gpFlags);
@@ -86,7 +86,7 @@ namespace ArcGIS.Desktop.Analyst3D
 
         internal static void RunGpTool(string gptool)
         {
-            GPExecuteToolFlags gpFlags = GPExecuteToolFlags.RefreshProject | GPExecuteToolFlags.GPThread
+            GPExecuteToolFlags gpFlags = GPExecuteToolFlags.RefreshProjectItems | GPExecuteToolFlags.GPThread
               | GPExecuteToolFlags.AddOutputsToMap | GPExecuteToolFlags.AddToHistory;
             // No values are pre-filled. This is used for tools whose first input is not the
             // selected layer.
