@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 		/// <summary>
 		/// New connections default to hard lines.
 		/// </summary>
-		private TinLineType _selectedLineType = TinLineType.HardLine;
+		private TinLineType _selectedLineType = TinLineType.Hard;
 
 		public TinEditorConnectNodesOverlayModel()
 		{
