@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
+using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkDataSource;
 using ESRI.ArcGIS.ItemIndex;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -309,7 +310,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Dialogs
                             return NetworkAnalysisTransportationModule.Current.NativeService
                                 .GetAuxiliaryNDDataSourceConnectionDatas(
                                     dataConnections,
-                                    catalogPaths);
+                                    catalogPaths).Select(i => NAStructFactory.NDDataSourceConnectionDataFactory(i)).ToArray();
                         }
                         catch (OperationCanceledException)
                         {
@@ -514,7 +515,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Dialogs
                             NetworkAnalysisTransportationModule.Current.NativeService.
                                 GetAuxiliaryNDDataSourceConnectionDatas(
                                     dataConnectionXMLs,
-                                    catalogPaths);
+                                    catalogPaths).Select(i => NAStructFactory.NDDataSourceConnectionDataFactory(i)).ToArray();
                         NDDataSourceConnectionData? auxNDSCD = null;
                         if (auxNDSCDs.Any())
                         {

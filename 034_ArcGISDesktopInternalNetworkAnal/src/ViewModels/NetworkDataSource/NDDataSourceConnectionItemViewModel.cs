@@ -46,6 +46,12 @@ public sealed class NDDataSourceConnectionItemViewModel : PropertyChangedBase
 
 	public bool UsesService => Model.UsesService;
 
+	/// <summary>
+	/// The source's path or portal URL as a network data source parameter takes it; empty when the
+	/// source cannot be one (the default data source dialog accepts a browsed item only then).
+	/// </summary>
+	public string Url => Model.NetworkDataSourcePath;
+
 	public ImageSource? Image => NAEnumConverter.NDDataSourceTypeToImage(Model.CategoryType, false, 32);
 
 	private void InitializeSortLevel(bool isLowPriority=false)

@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ServiceContract;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkDataSource;
+using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Dialogs;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.NA;
 using ArcGIS.Desktop.NetworkAnalysis.Transportation;

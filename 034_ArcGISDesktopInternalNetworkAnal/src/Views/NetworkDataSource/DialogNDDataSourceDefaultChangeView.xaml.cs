@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.NetworkDataSource;
+using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Dialogs;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.NetworkDataSource
 {

@@ -418,6 +418,9 @@ namespace ArcGIS.Desktop.Framework.Contracts
 
     public ObservableCollection<T> ItemCollection { get; } = new ObservableCollection<T>();
 
+    /// <summary>A copy of the gallery's items (a List of T), to read while the gallery's own collection may change.</summary>
+    public IEnumerable<T> ItemCollectionCopy => new List<T>(ItemCollection);
+
     /// <summary>When true OnClick is called even when the chosen item was already selected.</summary>
     public bool AlwaysFireOnClick { get; set; }
 

@@ -155,6 +155,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Transportation
       }
     }
 
+    /// <summary>The module's instance (Singleton), under the name the data source dialog asks for.</summary>
+    internal static NetworkAnalysisTransportationModule Current => Singleton;
+
     internal INetworkAnalysisTransportationService NativeService
     {
       // The native service is resolved once and then cached for the module's lifetime.
