@@ -45,6 +45,11 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         RefreshTOC = 0x40,
 
         /// <summary>
+        /// setting marks the tool as not safe to run on the GP multithreaded background execution environment
+        /// </summary>
+        GPThreadUnsafe = 0x80,
+
+        /// <summary>
         /// Default == AddOutputsToMap | RefreshProjectItems
         /// </summary>
         Default=0x5,

@@ -486,6 +486,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         esriHistoryItemStatusExecuting = Executing,
         esriHistoryItemStatusSucceed = Succeeded,
         esriHistoryItemStatusCancel = Canceled,
+        // A state outside the native numbers: an item whose state is not known yet.
+        esriHistoryItemStatusUnknown = -1,
     }
     /// <summary>
     /// The values start at 1, so default(esriHistoryItemType), which is 0, is not a named member.

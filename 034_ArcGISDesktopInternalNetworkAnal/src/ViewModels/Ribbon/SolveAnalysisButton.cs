@@ -170,8 +170,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             if (theCreditsReport != null)
             {
                 bool isExceeded;
-                // The returned user action is not used. Only isExceeded can stop the solve.
-                var theUserAction = CreditsReportUtility.ShowCreditCheckReport(theCreditsReport.Value, out isExceeded, true, false, false);
+                // No user action is returned. Only isExceeded can stop the solve.
+                CreditsReportUtility.ShowCreditCheckReport(theCreditsReport.Value, out isExceeded, true, false, false);
                 // if exceeded, stop here and return
                 if (isExceeded)
                 {
