@@ -129,7 +129,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public bool EnableNavigationBelowGround => _enableNavigationBelowGround;
 
     /// <summary>The spatial reference of the map (null when it has none).</summary>
-    public GeometrySpatialReference SpatialReference => _map?.SpatialReference;
+    public override GeometrySpatialReference SpatialReference => _map?.SpatialReference;
 
     /// <summary>The map's spatial reference as XML.</summary>
     public string SpatialReferenceXML

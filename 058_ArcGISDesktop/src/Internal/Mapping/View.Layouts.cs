@@ -38,6 +38,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The spatial reference of what the view shows (a map's) in its CIM form.</summary>
     public ArcGIS.Core.Internal.CIM.SpatialReference CIMSpatialReference { get; protected set; }
 
+    /// <summary>The spatial reference of what the view shows; a map view gives its map's, other views none.</summary>
+    public virtual ArcGIS.Core.Geometry.SpatialReference SpatialReference => null;
+
     /// <summary>Whether a pane shows the view (it has one and the pane is not closed).</summary>
     public bool IsVisible => _viewerPane is ArcGIS.Desktop.Framework.Contracts.Pane pane && !pane.IsClosed;
 
