@@ -15,6 +15,9 @@ namespace ArcGIS.Desktop.Mapping
     /// </summary>
     ExportAllPages = 0,
 
+    /// <summary>Export all report pages (the name the report export options and the export pane use).</summary>
+    AllPages = ExportAllPages,
+
     /// <summary>
     /// Export only the report page currently selected in the report.
     /// </summary>

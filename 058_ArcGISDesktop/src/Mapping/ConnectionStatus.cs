@@ -11,6 +11,8 @@ namespace ArcGIS.Desktop.Mapping
     Valid = Connected,
     /// <summary>The data source could not be found or opened.</summary>
     Broken = 1,
+    /// <summary>The data source could not be validated, the cause not known (the name the reports set and read).</summary>
+    BrokenUnknownCause = Broken,
     /// <summary>There is no map member to ask.</summary>
     Invalid = 2,
     /// <summary>Not yet determined.</summary>

@@ -190,9 +190,9 @@ namespace ArcGIS.Desktop.Mapping
       return map == null || map.MapType != mapType ? null : new MapViewInternal(projectID, map, cimMapView);
     }
 
-    /// <summary>The view of a presentation page: a sub view of the presentation's viewer when it has one (parentViewID not negative).</summary>
+    /// <summary>The view of a presentation page: a sub view of the presentation's viewer when it has one (parentViewID not negative), else the presentation's own view.</summary>
     public MapViewInternal CreatePresentationView(int projectID, Map map, CIMMapView cimMapView, int parentViewID, int subViewID) =>
-      parentViewID >= 0 ? new PresentationSubView(projectID, map, cimMapView, parentViewID) : new MapViewInternal(projectID, map, cimMapView);
+      parentViewID >= 0 ? new PresentationSubView(projectID, map, cimMapView, parentViewID) : new PresentationViewInternal(projectID, map, cimMapView);
 
     public MapViewInternal CreateTimelineView(int projectID, Map map, CIMMapView cimMapView) => new MapViewInternal(projectID, map, cimMapView);
 

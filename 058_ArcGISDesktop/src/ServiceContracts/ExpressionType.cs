@@ -97,6 +97,8 @@ namespace ServiceContracts
 		TEXT_EXPRESSION = CalcField,
 		ATTRIBUTE_RULE_EXPRESSION = AttributeRule,
 		GEOANALYTICS_RULE_EXPRESSION = GeoAnalytics,
-		MODELBUILDER = ModelBuilder
+		MODELBUILDER = ModelBuilder,
+		/// <summary>The report's expressions (the Layout kind, which the comment above gives to the Report class).</summary>
+		Report = Layout
 	}
 }

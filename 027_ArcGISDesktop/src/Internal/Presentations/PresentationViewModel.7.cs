@@ -129,7 +129,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
 		void ILayoutViewInternal.MoveGuide(bool isVertical, double from, double to)
 		{
-			ShowGuides(true, isVertical, from, to);
+			PublishGuideRefresh(true, isVertical, from, to);
 		}
 
 		double ILayoutViewInternal.FromPixels(double dip, int? units)
@@ -396,7 +396,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
 		#region Guides
 
-		private void ShowGuides(bool show, bool isVertical, double from, double to)
+		private void PublishGuideRefresh(bool show, bool isVertical, double from, double to)
 		{
 			// The guide refresh event is published from the worker thread; guides are shown only
 			// when requested and the page settings have guides switched on.

@@ -207,6 +207,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// </summary>
 		MapViewInternal CreatePresentationView(int projectID, Map map, CIMMapView cimMapView, int parentViewID, int subViewID);
 
+		/// <summary>The presentation's own view (no parent view).</summary>
+		MapViewInternal CreatePresentationView(int projectID, Map map, CIMMapView cimMapView) => CreatePresentationView(projectID, map, cimMapView, -1, -1);
+
 		MapViewInternal CreateTimelineView(int projectID, Map map, CIMMapView cimMapView);
 
 		#endregion

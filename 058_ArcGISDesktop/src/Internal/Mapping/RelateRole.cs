@@ -7,5 +7,8 @@ public enum RelateRole
 	/// </summary>
 	RelateRoleAny = 1,
 	RelateRoleOrigin,
-	RelateRoleDestination
+	RelateRoleDestination,
+	/// <summary>The names the reports' relate lookups use.</summary>
+	Destination = RelateRoleDestination,
+	origin = RelateRoleOrigin
 }

@@ -1,0 +1,10 @@
+namespace ArcGIS.Desktop.Internal.Mapping.DockPanes
+{
+  /// <summary>
+  /// The mapping's reference scale pane, which the presentations' contents element item names by
+  /// an alias; no file uses a member of it. Declared beside its only user.
+  /// </summary>
+  internal class ReferenceScalePane
+  {
+  }
+}
