@@ -14,6 +14,12 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	internal interface IGPModelToolProcessor
 	{
+		/// <summary>Opens the model at the path: its diagram XML, "&lt;error&gt;NoDiagram&lt;/error&gt;" where it has none, or the path of a converted 10.x diagram (.tmp).</summary>
+		string Open(string modelPath);
+		/// <summary>Makes a new model in the toolbox (and category); an element whose name and path attributes give the model made.</summary>
+		string New(string toolbox, string category, string name, string displayName);
+		/// <summary>Ends the processor's model (the processor is not used after it).</summary>
+		void Shutdown();
 		string Refresh(bool full, long level);
 		string Validate(bool reset);
 		string RedrawDiagram();

@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   /// </summary>
   [EditorBrowsable(EditorBrowsableState.Never)]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  public interface IGPService
+  public partial interface IGPService
   {
     /// <summary>Sets an engine option by name; values are "true"/"false" or the setting's text.</summary>
     void SetOption([In, MarshalAs(UnmanagedType.BStr)] string name, [In, MarshalAs(UnmanagedType.BStr)] string value);
