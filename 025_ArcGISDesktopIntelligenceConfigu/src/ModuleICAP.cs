@@ -27,6 +27,8 @@ using ArcGIS.Desktop.Mapping.Events;
 using Newtonsoft.Json;
 using static ArcGIS.Core.Internal.Interop;
 using Timeline = ArcGIS.Desktop.Internal.Mapping.Timeline;
+using ProDiagnosticsEventLogger = ArcGIS.Desktop.Intelligence.Models.ProDiagnosticsEventLogger;
+using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
 
 
 namespace ArcGIS.Desktop.Intelligence.Configuration

@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using static ArcGIS.Desktop.Framework.FrameworkApplication;
+using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Models
 {

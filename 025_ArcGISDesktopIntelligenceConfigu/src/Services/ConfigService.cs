@@ -23,6 +23,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using ProDiagnosticsEventLogger = ArcGIS.Desktop.Intelligence.Models.ProDiagnosticsEventLogger;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Services
 {

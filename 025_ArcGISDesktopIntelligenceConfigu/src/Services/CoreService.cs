@@ -24,6 +24,8 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using CodedValueDomain = ArcGIS.Core.Data.CodedValueDomain;
+using IEventLogger = ArcGIS.Desktop.Intelligence.Interfaces.IEventLogger;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Services
 {

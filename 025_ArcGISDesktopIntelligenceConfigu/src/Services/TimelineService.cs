@@ -24,6 +24,7 @@ using ArcGIS.Desktop.Intelligence.Proxy;
 using ArcGIS.Desktop.Intelligence.Services;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
+using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Services
 {

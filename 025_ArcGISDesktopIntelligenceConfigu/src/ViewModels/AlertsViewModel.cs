@@ -19,6 +19,8 @@ using ArcGIS.Desktop.Intelligence.Interfaces;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
+using CoreService = ArcGIS.Desktop.Intelligence.Configuration.Services.CoreService;
+using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 {

@@ -45,6 +45,8 @@ using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
 using Timeline = ArcGIS.Desktop.Internal.Mapping.Timeline;
 using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ViewEventArgs = ArcGIS.Desktop.Internal.Mapping.ViewEventArgs;
+using CoreService = ArcGIS.Desktop.Intelligence.Configuration.Services.CoreService;
+using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 {

@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Interfaces.Timeline
     /// Contract for a map pane that hosts a timeline. It covers the pane's lifecycle flags, the
     /// active tool and its commands.
     /// </summary>
-    internal interface ITimelineMapPaneViewModel
+    internal partial interface ITimelineMapPaneViewModel
     {
         string TimelineUri { get; }
         bool IsClosed { get; }
