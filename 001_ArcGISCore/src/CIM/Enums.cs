@@ -1786,7 +1786,12 @@ namespace ArcGIS.Core.CIM
     /// Custom stays at 100 however many shapes come before it. Values between the last built-in
     /// shape and 100 name no member.
     /// </summary>
-    Custom = 100
+    Custom = 100,
+    /// <summary>The layout code's name of Undefined.</summary>
+    None = Undefined,
+    /// <summary>Another version's line and closed path shapes; the layout's patch factories reject them.</summary>
+    Line = 101,
+    ClosedPath = 102
   }
 
   public enum PlacementAroundPolygonPosition

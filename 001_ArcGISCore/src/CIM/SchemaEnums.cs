@@ -41,7 +41,12 @@ namespace ArcGIS.Core.CIM
     TopLeftCorner = 16,
     TopMidPoint = 17,
     TopMiddle = 18,
-    TopRightCorner = 19
+    TopRightCorner = 19,
+    /// <summary>The edge midpoints under the names the vertex editing reads.</summary>
+    LeftPoint = LeftMidPoint,
+    RightPoint = RightMidPoint,
+    TopPoint = TopMidPoint,
+    BottomPoint = BottomMidPoint
   }
 
   /// <summary>Values of the AngleAlignment member of the CIM schema.</summary>

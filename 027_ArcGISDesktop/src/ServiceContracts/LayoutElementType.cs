@@ -108,5 +108,11 @@ namespace ServiceContracts
     ShapeTypeTwoSidedBlockArrow = 91,
     ShapeTypeTwoSidedCurveArrow = 92,
     TriangularWedge = 93,
+    /// <summary>Further kinds that the layout code names, in the order of their names.</summary>
+    DynamicText = 94,
+    LineGraphic = 95,
+    Polyline = 96,
+    TableDynamicText = 97,
+    TextParagraph = 98,
   }
 }

@@ -421,7 +421,7 @@ namespace ArcGIS.Core.Internal.CIM
   }
 
   /// <summary>A polygon in CIM XML form.</summary>
-  public sealed class PolygonN : Geometry
+  public sealed partial class PolygonN : Geometry
   {
   }
 

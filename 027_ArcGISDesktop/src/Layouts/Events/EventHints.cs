@@ -36,6 +36,12 @@ namespace ArcGIS.Desktop.Layouts.Events
     PageChanged = 1,
     MapSeriesRefreshed = 2,
     MapSeriesPageChanged = 3,
+    /// <summary>The layout changed as a whole (the grid panels read it).</summary>
+    Changed = 4,
+    /// <summary>A layout is being activated in a view; no layout when none is.</summary>
+    Activating = 5,
+    /// <summary>No particular change.</summary>
+    Default = 6,
   }
 
   /// <summary>

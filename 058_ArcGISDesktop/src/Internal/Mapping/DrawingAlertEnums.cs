@@ -34,6 +34,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
   public enum esriDrawingAlertType
   {
     Warning = 0,
-    Error = 1
+    Error = 1,
+    /// <summary>The layout view's name of the alerts always shown, which it shows as warnings.</summary>
+    esriAlwaysShowAlert = Warning
   }
 }

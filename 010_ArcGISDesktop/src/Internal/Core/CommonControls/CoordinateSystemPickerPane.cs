@@ -80,6 +80,11 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 		PageUnits = 7,  // Page units ( inches, points, cm,  etc. )
 		Symbol2DUnits = 8, // 2D symbol based units ( inches, points, cm,  etc. )
 		Symbol3DUnits = 9  // 3D symbol based units ( inches, points, cm,  etc. )
+		,
+		// The layout dialogs' names: a plain double, a whole number, a page measurement in the layout's units.
+		Double = None,
+		Integer = 10,
+		Millimeters = PageUnits
 	}
 
 	/// <summary>

@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       internal SuspendMappingEvents()
       {
         LayoutUtil.EnsureCIMThread();
-        ArcGIS.Desktop.Internal.Mapping.Updaters.SuspendEvents = true;
+        ArcGIS.Desktop.Internal.Layouts.Updaters.SuspendEvents = true;
       }
       #region IDisposable
 
@@ -338,7 +338,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
             ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
             {
               var suspend = false;
-              ArcGIS.Desktop.Internal.Mapping.Updaters.SuspendEvents = suspend;
+              ArcGIS.Desktop.Internal.Layouts.Updaters.SuspendEvents = suspend;
               return suspend;
             });
           }, DispatcherPriority.Normal, true);
