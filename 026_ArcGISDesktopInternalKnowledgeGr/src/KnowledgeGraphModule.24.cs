@@ -8,6 +8,7 @@ using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.CIM;
+using KnowledgeLinkChartLayoutAlgorithm = ArcGIS.Core.CIM.KnowledgeLinkChartLayoutAlgorithm;
 using ArcGIS.Core.Internal.Data.Knowledge.Analytics;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Editing;

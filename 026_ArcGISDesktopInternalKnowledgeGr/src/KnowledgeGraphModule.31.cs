@@ -15,6 +15,8 @@ using ArcGIS.Core.Data.Knowledge;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
+using KnowledgeLinkChartLayoutAlgorithm = ArcGIS.Core.CIM.KnowledgeLinkChartLayoutAlgorithm;
+using CIMKnowledgeLinkChartLayout = ArcGIS.Core.CIM.CIMKnowledgeLinkChartLayout;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Events;
 using ArcGIS.Desktop.Framework;

@@ -370,5 +370,76 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     {
       return service.SyncDataModel(project.ID, serviceName);
     }
+
+    #region Opening the investigation view and the details pages of a context menu
+
+    /// <summary>
+    /// Opens the investigation view of the selected catalog item (the investigation, its graph or a
+    /// type in it, or the contents' tree node): an open view of the same investigation is activated,
+    /// else a new one is made from the selection.
+    /// </summary>
+    internal static void OnKnowledgeGraphViewOpen() => OnKnowledgeGraphViewOpenInternal(null, null, null);
+
+    /// <summary>An entity or relationship type item opens the view of its investigation, as the graph does.</summary>
+    internal static void OnKnowledgeGraphViewOpenItem(object item = null) => OnKnowledgeGraphViewOpen();
+
+    internal static void OnKnowledgeGraphViewOpenItemTOC() => OnKnowledgeGraphViewOpen();
+
+    internal static void OnKnowledgeGraphViewOpenFolder() => OnKnowledgeGraphViewOpen();
+
+    internal static void OnKnowledgeGraphViewOpenInternal() => OnKnowledgeGraphViewOpen();
+
+    /// <summary>The view of the investigation item (its name, graph and path), or of the selection where they are null.</summary>
+    internal static void OnKnowledgeGraphViewOpenInternal(string investigationName, string graphName, KnowledgeGraphInvestigationProjectItem item)
+    {
+      string path = item?.InvestigationCimPath ?? KnowledgeGraphViewVM.GetInvestigationUri();
+      var pane = string.IsNullOrEmpty(path) ? null : FrameworkApplication.Panes.Find(KnowledgeGraphConstants.KnowledgeGraphViewID)
+        .OfType<KnowledgeGraphViewVM>().FirstOrDefault(view => view.InvestigationCimPath == path);
+      pane ??= KnowledgeGraphViewVM.CreatePane(investigationName, graphName, path, RunTOCQueryOnInitialization.Yes);
+      pane?.Activate();
+    }
+
+    /// <summary>
+    /// A new data loading configuration of the selected catalog item's investigation: its view is
+    /// opened (or activated) and the load table editor opened on it, where the configuration is made
+    /// and saved.
+    /// </summary>
+    internal static async Task InternalCreateDataLoadingConfigurationAsync()
+    {
+      var selectedItem = CoreModule.Current.GetSelectedItem(false, true);
+      if (selectedItem == null || FindInvestigationParent(selectedItem)?.ProjectItem is not KnowledgeGraphInvestigationProjectItem investigation)
+        return;
+      await OpenKnowledgeGraphAsync(investigation.InvestigationCimPath);
+      OnKnowledgeGraphViewOpenInternal(investigation.Name, investigation.KnowledgeGraphName, investigation);
+      OnLoadTableViewOpen();
+    }
+
+    internal static void GetDocumentsDetailsPageAndARI(object item, out DocumentsDetailsPage page, out AggregatedResultInstance ari) =>
+      GetDetailsPageAndARI(item, out page, out ari);
+
+    internal static void GetRelationshipsDetailsPageAndARI(object item, out RelationshipsDetailsPage page, out AggregatedResultInstance ari) =>
+      GetDetailsPageAndARI(item, out page, out ari);
+
+    /// <summary>
+    /// The page and the instance of a context menu's target, as for the properties page: the page
+    /// holding the right-clicked instance, or an instance whose parent is the page; else both null.
+    /// </summary>
+    private static void GetDetailsPageAndARI<TPage>(object item, out TPage page, out AggregatedResultInstance ari) where TPage : DetailsViewPageBase
+    {
+      page = null;
+      ari = null;
+      if (item is TPage itemPage && itemPage.ContextMenuItem is AggregatedResultInstance menuInstance)
+      {
+        page = itemPage;
+        ari = menuInstance;
+      }
+      else if (item is AggregatedResultInstance instance && instance.Parent is TPage parentPage)
+      {
+        page = parentPage;
+        ari = instance;
+      }
+    }
+
+    #endregion
   }
 }

@@ -2,6 +2,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Events;
 using ArcGIS.Core.Internal.CIM;
+using KnowledgeLinkChartLayoutAlgorithm = ArcGIS.Core.CIM.KnowledgeLinkChartLayoutAlgorithm;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;

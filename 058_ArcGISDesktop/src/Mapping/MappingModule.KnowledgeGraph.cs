@@ -1,4 +1,8 @@
+using System.Linq;
 using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
 {
@@ -9,5 +13,18 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The map of the path, opened by the engine on the worker thread where it is not open yet.</summary>
     internal Task<Map> InternalGetMapAsync(string mapPath) => GetMapAsync(mapPath);
+
+    /// <summary>
+    /// Hands the engine new definitions of the maps (on the calling thread), each map's payload in the
+    /// format given; the engine's default format is XML.
+    /// </summary>
+    internal void UpdateMapDefinitions(int repositoryID, string[] mapPaths, CIMMap[] maps, MapUpdateHint[] mapUpdateHints,
+      CIMPayloadFormat format = CIMPayloadFormat.XML)
+    {
+      if (format == CIMPayloadFormat.kDEFAULT)
+        format = CIMPayloadFormat.XML;
+      MapAuthoringService.UpdateMapDefinitions(repositoryID, mapPaths,
+        maps.Select(map => InternalCoreModule.CIMPayloadUtil.Serialize(map, format)).ToArray(), mapUpdateHints);
+    }
   }
 }

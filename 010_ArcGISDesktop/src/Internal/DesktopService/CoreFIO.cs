@@ -118,6 +118,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         XML,
         // The binary encoding the property managers read definitions in, and JSON text.
         BenCode,
-        JSON
+        JSON,
+        // The engine's default format (XML for the map calls) and gzipped XML.
+        kDEFAULT,
+        XMLGZIP
     };
 }
