@@ -359,17 +359,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     }
 
     #endregion
-  }
-
-  /// <summary>
-  /// The data model sync as .30 calls it: for a project, by the service's name.
-  /// </summary>
-  internal static class KnowledgeGraphServiceSyncExtensions
-  {
-    internal static esriDataSourcesGDB.ISyncDataModelResults SyncDataModel(this IKnowledgeGraphService service, Project project, string serviceName)
-    {
-      return service.SyncDataModel(project.ID, serviceName);
-    }
 
     #region Opening the investigation view and the details pages of a context menu
 
@@ -441,5 +430,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     }
 
     #endregion
+  }
+
+  /// <summary>
+  /// The data model sync as .30 calls it: for a project, by the service's name.
+  /// </summary>
+  internal static class KnowledgeGraphServiceSyncExtensions
+  {
+    internal static esriDataSourcesGDB.ISyncDataModelResults SyncDataModel(this IKnowledgeGraphService service, Project project, string serviceName)
+    {
+      return service.SyncDataModel(project.ID, serviceName);
+    }
   }
 }
