@@ -15,6 +15,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.LocalResources
 
         public static string AddRegion => GetResourceString("AddRegion");
 
+        public static string FillRegion => GetResourceString("FillRegion");
+
+        public static string PasteRegion => GetResourceString("PasteRegion");
+
         public static string AddRegionAndAutoRemove => GetResourceString("AddRegionAndAutoRemove");
 
         public static string AddToSelectedRegion => GetResourceString("AddToSelectedRegion");

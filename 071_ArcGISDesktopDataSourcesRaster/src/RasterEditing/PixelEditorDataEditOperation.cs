@@ -7,6 +7,7 @@ using System.Windows.Media;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.RasterEditing
 {

@@ -87,6 +87,13 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 		void Save(string sessionId);
 
 		void ProcessEvent([In][MarshalAs(UnmanagedType.BStr)] string sessionId, [In][MarshalAs(UnmanagedType.BStr)] string eventType);
+
+		// Undo, redo and removal of the session's operations by the IDs their calls returned.
+		void UndoOperations(string sessionId, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_I4)] int[] ids);
+
+		void RedoOperations(string sessionId, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_I4)] int[] ids);
+
+		void RemoveOperations(string sessionId, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_I4)] int[] ids);
 	}
 
 }
