@@ -1,3 +1,4 @@
+using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Threading.Tasks;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -6,6 +7,8 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
 using ESRI.ArcGIS.ItemIndex;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.DataSourcesRaster
@@ -67,6 +70,18 @@ namespace ArcGIS.Desktop.DataSourcesRaster
 
     internal static Task<string> QueryImageInformationAsync(string dataConnectionXml) =>
       BackgroundTask.Run(() => RasterPropertiesService.QueryImageInformation(dataConnectionXml), BackgroundProgressor.None);
+
+    /// <summary>All the dataset's information (raster info, metadata, processing history) as the engine reads it.</summary>
+    internal static Task<INativePropertySet> QueryAllDataSourceInfoAsync(string dataConnectionXml, INativePropertySet overriddenProperties, Progressor progressor) =>
+      QueuedTask.Run(() => RasterPropertiesService.QueryAllDataSourceInfo(dataConnectionXml, overriddenProperties), progressor);
+
+    /// <summary>
+    /// The geographic transformations from the spatial references to the target within the extent;
+    /// with no references, every transformation the engine knows.
+    /// </summary>
+    internal static Task<string[]> GetAllGeoTransformationsAsync(IEnumerable<SpatialReference> fromSRs, SpatialReference toSR, Envelope extent) =>
+      BackgroundTask.Run(() => RasterPropertiesService.GetAllGeoTransformations(fromSRs?.Select(sr => sr?.Wkt).ToArray(), toSR?.Wkt, extent?.ToXml()),
+                         BackgroundProgressor.None);
 
     internal static Task UpdateMultidimensionalInfoAsync(int repositoryID, string dataConnectionXml, string updatedMdimInfoPropsJSON) =>
       QueuedTask.Run(() => RasterPropertiesService.UpdateMultidimensionalInfo(repositoryID, dataConnectionXml, updatedMdimInfoPropsJSON));
