@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   [Guid("5A0B7C0E-2F4D-4C39-9E5B-8C3E1D6A7B21")]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
   [EditorBrowsable(EditorBrowsableState.Never)]
-  interface ITimelineService
+  partial interface ITimelineService
   {
     ICIMPayload[] QueryTimelineDefinitions(int projectID,
       [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)] string[] mapPaths,

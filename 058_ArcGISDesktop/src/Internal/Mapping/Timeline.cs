@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// A timeline of a map: its swimlanes, each drawing timeline layers, each reading its events
   /// from lane data sources. The engine owns the timeline; this keeps the parts it reports.
   /// </summary>
-  public sealed class Timeline : MapMember
+  public sealed partial class Timeline : MapMember
   {
     private readonly List<TimelineSwimlane> _swimlanes = new List<TimelineSwimlane>();
 
@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   }
 
   /// <summary>One lane of a timeline.</summary>
-  public sealed class TimelineSwimlane
+  public sealed partial class TimelineSwimlane
   {
     private readonly List<TimelineLayer> _layers = new List<TimelineLayer>();
 

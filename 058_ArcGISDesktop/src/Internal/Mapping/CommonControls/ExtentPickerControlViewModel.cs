@@ -6,7 +6,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 {
   /// <summary>The extent an extent picker holds (null until one is picked).</summary>
-  public class ExtentPickerControlViewModel : PropertyChangedBase, IDisposable
+  public partial class ExtentPickerControlViewModel : ViewModelBase, IDisposable
   {
     private Envelope _extent;
 
