@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   }
 
   /// <summary>One lane of a timeline.</summary>
-  public sealed class TimelineSwimlane
+  public sealed partial class TimelineSwimlane
   {
     private readonly List<TimelineLayer> _layers = new List<TimelineLayer>();
 
