@@ -9,6 +9,12 @@ using ArcGIS.Desktop.GeoProcessing.SAModels.LocalResources;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
+using SummarizeSuitabilityAreaHistogramViewModel = ArcGIS.Desktop.GeoProcessing.SAModels.SummarizeSAHistogramViewModel;
+using SummarizeSuitabilityAreaStatisticsViewModel = ArcGIS.Desktop.GeoProcessing.SAModels.SummarizeSAStatisticsViewModel;
+using SummarizeSuitabilityAreaQueryViewModel = ArcGIS.Desktop.GeoProcessing.SAModels.SummarizeSAQueryViewModel;
+using SummarizeCriterionAreaHistogramViewModel = ArcGIS.Desktop.GeoProcessing.SAModels.SummarizeCAHistogramViewModel;
+using SummarizeCriterionAreaStatisticsViewModel = ArcGIS.Desktop.GeoProcessing.SAModels.SummarizeCAStatisticsViewModel;
+using SummarizeCriterionAreaQueryViewModel = ArcGIS.Desktop.GeoProcessing.SAModels.SummarizeCAQueryViewModel;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {

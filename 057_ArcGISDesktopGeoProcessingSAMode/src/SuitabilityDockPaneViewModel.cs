@@ -12,6 +12,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
         private EvaluatePanelViewModel _evaluatePane;
 
+        /// <summary>The pane's panels by name ("Control", "Suitability", "Transform", "Locate", ...), as SAModelsUtil.GetPanelParameters finds them.</summary>
+        internal readonly System.Collections.Generic.Dictionary<string, object> Panels = new System.Collections.Generic.Dictionary<string, object>();
+
         internal EvaluatePanelViewModel EvaluatePane
         {
             get { return _evaluatePane; }
@@ -28,5 +31,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     /// <summary>The suitability dock pane's evaluate panel (its tabs' charts read it).</summary>
     internal class EvaluatePanelViewModel : EvaluatePanel
     {
+        /// <summary>The panel's pages; each is null until the page is made.</summary>
+        internal EvaluateOverviewViewModel EvaluateOverview { get; set; }
+        internal EvaluateCriteriaViewModel EvaluateCriteria { get; set; }
+        internal EvaluateValidateViewModel EvaluateValidate { get; set; }
+        internal EvaluateLocateViewModel EvaluateLocate { get; set; }
     }
 }

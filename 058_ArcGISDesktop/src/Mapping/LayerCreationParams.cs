@@ -18,6 +18,9 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The new layer's name; empty lets the engine name it.</summary>
     public string Name { get; set; } = "";
+
+    /// <summary>Whether the new layer draws; a layer made hidden is turned off once it is in its container.</summary>
+    public bool IsVisible { get; set; } = true;
   }
 
   /// <summary>A new feature layer of a feature class (made on the worker thread, which gives the class's data connection).</summary>

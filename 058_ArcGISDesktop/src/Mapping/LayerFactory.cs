@@ -43,6 +43,8 @@ namespace ArcGIS.Desktop.Mapping
       if (layerParams is RasterLayerCreationParams { ColorizerDefinition: not null } rasterParams && layer is BasicRasterLayer rasterLayer
           && MappingModule.Current.InternalCreateColorizer(rasterLayer.ProjectID, rasterLayer.Map?.URI, rasterLayer.URI, rasterParams.ColorizerDefinition.GetProperties()) is { } colorizer)
         rasterLayer.SetColorizer(colorizer);
+      if (!layerParams.IsVisible)
+        layer?.SetVisibility(false);
       return layer;
     }
 

@@ -12,5 +12,7 @@ public enum NativeColorSpaceType
 	ColorSpaceTypeGray,
 	ColorSpaceTypeLAB,
 	ColorSpaceTypeXYZ,
-	ColorSpaceTypeSpot
+	ColorSpaceTypeSpot,
+	/// <summary>The color as a CIMRGBColor: the RGB space under the name that the chart pages ask for.</summary>
+	NativeColorSpaceType_CIMRGBColor = ColorSpaceTypeRGB
 }

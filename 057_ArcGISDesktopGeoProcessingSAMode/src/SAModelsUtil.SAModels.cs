@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
+using Newtonsoft.Json.Linq;
+
+namespace ArcGIS.Desktop.GeoProcessing.SAModels
+{
+  internal partial class SAModelsUtil
+  {
+    /// <summary>
+    /// The suitability dock pane's panel of the name ("Control", "Suitability", "Transform", "Locate",
+    /// "EvaluateSuitability", "EvaluateLocate"); null when the pane is not open or holds no such panel.
+    /// </summary>
+    internal object GetPanelParameters(string panelName)
+    {
+      var pane = Framework.FrameworkApplication.DockPaneManager.Find(SuitabilityDockPaneViewModel.DockPaneId) as SuitabilityDockPaneViewModel;
+      if (pane == null || string.IsNullOrEmpty(panelName))
+        return null;
+      return pane.Panels.TryGetValue(panelName, out var panel) ? panel : null;
+    }
+
+    /// <summary>The flag stored under the key of a model file's object; the default when it is missing or no flag.</summary>
+    internal bool GetJObjectBoolValue(JObject obj, string key, bool defaultValue)
+    {
+      var tok = obj?[key];
+      if (tok == null || tok.Type != JTokenType.Boolean)
+        return defaultValue;
+      return (bool)tok;
+    }
+
+    /// <summary>
+    /// The data connection (XML) of the layer's dataset, or else of the dataset at the path; empty when neither
+    /// gives one. The layer's connection is read on the QueuedTask thread.
+    /// </summary>
+    internal async Task<string> GetDatasetConnectionFromLayerOrDatasetAsync(Layer lyr, string path = "")
+    {
+      CIMDataConnection dataConn = null;
+      if (lyr != null)
+        dataConn = await QueuedTask.Run(() => lyr.GetDataConnection());
+      else if (!string.IsNullOrEmpty(path))
+        dataConn = await QueuedTask.Run(() => GeoprocessingModule.MappingInternal?.GetDataConnectionForURI(new Uri(path, UriKind.RelativeOrAbsolute)));
+      return dataConn == null ? string.Empty : XmlUtil.SerializeCartoXObject(dataConn);
+    }
+
+    /// <summary>True when the XML is a data connection; for a workspace on disk (DATABASE=...) the workspace must still be there.</summary>
+    internal bool IsValidDBPath(string xmlConn)
+    {
+      if (string.IsNullOrEmpty(xmlConn))
+        return false;
+      var dataConn = XmlUtil.DeserializeXMLEx<CIMDataConnection>(xmlConn, false);
+      if (dataConn == null)
+        return false;
+      var wks = (dataConn as CIMStandardDataConnection)?.WorkspaceConnectionString;
+      if (string.IsNullOrEmpty(wks) || !wks.StartsWith("DATABASE=", StringComparison.OrdinalIgnoreCase))
+        return true;
+      string dbPath = wks.Substring("DATABASE=".Length).Split(';')[0];
+      return System.IO.Directory.Exists(dbPath) || System.IO.File.Exists(dbPath);
+    }
+
+    /// <summary>The map of the active map view, which the model's layers are added to; null without one.</summary>
+    internal Map GetLocalMap()
+    {
+      return GeoprocessingModule.MappingInternal?.ActiveMapView?.Map;
+    }
+
+    /// <summary>
+    /// Where a suitability layer goes in its group: the model's results (the suitability map, the suitable
+    /// locations, the statistics) on top, the criteria and their transforms under the group's layers.
+    /// </summary>
+    internal int GetSuitabilityLayerPosition(eSuitabilityLayerType layerType, GroupLayer groupLayer)
+    {
+      switch (layerType)
+      {
+        case eSuitabilityLayerType.SuitabilityMap:
+        case eSuitabilityLayerType.SuitableLocations:
+        case eSuitabilityLayerType.StatisticGeneral:
+        case eSuitabilityLayerType.StatisticFromMean:
+          return 0;
+        default:
+          return groupLayer?.Layers.Count ?? 0;
+      }
+    }
+
+    /// <summary>Where an evaluate statistic layer goes in its group: on top, else the general statistic above the one from the mean.</summary>
+    internal int GetEvaluateLayerPosition(eEvaluateLayerType layerType, bool onTop)
+    {
+      return onTop ? 0 : (int)layerType;
+    }
+
+    /// <summary>Every layer of the local map, the layers of its groups included.</summary>
+    internal IReadOnlyList<Layer> GetAllLayersInContents()
+    {
+      return GetLocalMap()?.GetLayersAsFlattenedList() ?? (IReadOnlyList<Layer>)Array.Empty<Layer>();
+    }
+
+    /// <summary>The layer whose path in the contents (its groups' names and its own, joined as a path) is the one given.</summary>
+    internal Layer FindMatchingLayer(IEnumerable<Layer> layers, string layerPath)
+    {
+      return layers?.FirstOrDefault(lyr => string.Equals(GetLayerPath(lyr), layerPath, StringComparison.OrdinalIgnoreCase));
+    }
+
+    private static string GetLayerPath(Layer lyr)
+    {
+      string path = lyr.Name;
+      for (var parent = lyr.Parent as Layer; parent != null; parent = parent.Parent as Layer)
+        path = System.IO.Path.Combine(parent.Name, path);
+      return path;
+    }
+  }
+}
