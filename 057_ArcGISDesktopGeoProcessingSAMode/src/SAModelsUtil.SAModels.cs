@@ -111,5 +111,23 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         path = System.IO.Path.Combine(parent.Name, path);
       return path;
     }
+
+    /// <summary>
+    /// The engine's histogram of the raster of the connection, in binCount bins (natural breaks with useJenks), of
+    /// the field's values where one is named: its counts and breaks ("HistogramCounts", "HistogramBreaks"). Null
+    /// without the engine's service or a connection.
+    /// </summary>
+    internal Internal.DesktopService.INativePropertySet GetHistogramProperties(string connect, int binCount, bool useJenks, string field)
+    {
+      var srv = GeoprocessingModule.SAService;
+      if (srv == null || string.IsNullOrEmpty(connect))
+        return null;
+      var props = srv.CreateNativePropertySet();
+      props.AddKeyValue("DataConnection", connect);
+      props.AddKeyValue("NumberOfBins", binCount);
+      props.AddKeyValue("UseJenks", useJenks);
+      props.AddKeyValue("Field", field ?? string.Empty);
+      return srv.GetHistogramProperties(props);
+    }
   }
 }

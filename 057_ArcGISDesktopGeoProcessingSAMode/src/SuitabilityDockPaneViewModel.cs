@@ -34,6 +34,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         /// <summary>The panel's pages; each is null until the page is made.</summary>
         internal EvaluateOverviewViewModel EvaluateOverview { get; set; }
         internal EvaluateCriteriaViewModel EvaluateCriteria { get; set; }
+        internal EvaluateSummarizeViewModel EvaluateSummarize { get; set; }
         internal EvaluateValidateViewModel EvaluateValidate { get; set; }
         internal EvaluateLocateViewModel EvaluateLocate { get; set; }
     }

@@ -71,5 +71,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
     /// <summary>Saves a comparison's results; the result holds the saved connections.</summary>
     INativePropertySet SaveComparisonResults([In] INativePropertySet props);
+
+    /// <summary>A raster's histogram ("HistogramCounts", "HistogramBreaks") for its connection, bins and field in the set.</summary>
+    INativePropertySet GetHistogramProperties([In] INativePropertySet props);
   }
 }

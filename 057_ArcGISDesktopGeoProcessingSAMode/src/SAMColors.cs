@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Desktop.GeoProcessing.SAModels
+{
+  /// <summary>
+  /// The suitability modeler's colors: for each number of classes (bins) up to MaxClasses, the colors of the
+  /// suitability ramp (low to high: red, yellow, green) and of the evaluate statistics' ramp (light yellow to
+  /// dark blue), one a class.
+  /// </summary>
+  internal sealed class SAMColors
+  {
+    private const int MaxClasses = 100;
+
+    public static SAMColors Instance { get; } = new SAMColors();
+
+    public readonly Dictionary<int, CIMColor[]> colors = new Dictionary<int, CIMColor[]>();
+    public readonly Dictionary<int, CIMColor[]> evaluate_stat_colors = new Dictionary<int, CIMColor[]>();
+
+    private SAMColors()
+    {
+      for (int n = 1; n <= MaxClasses; n++)
+      {
+        colors[n] = Ramp(n, new[] { 215.0, 25, 28 }, new[] { 255.0, 255, 191 }, new[] { 26.0, 150, 65 });
+        evaluate_stat_colors[n] = Ramp(n, new[] { 255.0, 255, 204 }, new[] { 65.0, 182, 196 }, new[] { 37.0, 52, 148 });
+      }
+    }
+
+    /// <summary>n colors spread evenly from the first anchor through the middle one to the last.</summary>
+    private static CIMColor[] Ramp(int n, double[] low, double[] mid, double[] high)
+    {
+      var result = new CIMColor[n];
+      for (int i = 0; i < n; i++)
+      {
+        double t = n == 1 ? 1.0 : (double)i / (n - 1);
+        double[] a = t <= 0.5 ? low : mid, b = t <= 0.5 ? mid : high;
+        double f = t <= 0.5 ? t * 2 : (t - 0.5) * 2;
+        result[i] = CIMColor.CreateRGBColor(a[0] + (b[0] - a[0]) * f, a[1] + (b[1] - a[1]) * f, a[2] + (b[2] - a[2]) * f);
+      }
+      return result;
+    }
+  }
+}
