@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.DefenseMapping.Internal.Dialogs;
 using ArcGIS.Desktop.DefenseMapping.Internal.Utilities;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal
 {

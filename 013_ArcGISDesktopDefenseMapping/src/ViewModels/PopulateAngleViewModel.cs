@@ -19,6 +19,7 @@ using System.Xml.Linq;
 
 namespace ArcGIS.Desktop.DefenseMapping.ViewModels
 {
+  using Resources = ArcGIS.Desktop.DefenseMapping.Internal.Resources;
   /// <summary>
   /// View model for the populate angle tool.
   /// </summary>

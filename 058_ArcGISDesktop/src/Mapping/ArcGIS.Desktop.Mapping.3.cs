@@ -791,6 +791,7 @@ namespace ArcGIS.Desktop.Mapping
         /// Ok is 0, so a status field left unset reads as success.
         /// </summary>
         Ok,
+        OK = Ok,
         NoVisibleSource,
         Canceled,
         OutsideDomain,

@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Mapping
   /// screen coordinates) and hears when the sketch is finished or cancelled, and the tool's
   /// embeddable control (ControlID) and overlay control (OverlayControlID) are made for it.
   /// </summary>
-  public abstract class MapTool : Tool
+  public abstract partial class MapTool : Tool
   {
     private MapViewInternal _activeView;
     private SubscriptionToken _sketchCompleteToken;
@@ -200,7 +200,7 @@ namespace ArcGIS.Desktop.Mapping
       _overlayControl = null;
       _overlayEmbeddableControl?.Dispose();
       _overlayEmbeddableControl = null;
-      if (!hasMapViewChanged)
+      if (!hasMapViewChanged && !KeepControlOpenAfterDeactivation)
       {
         EmbeddableControl?.Dispose();
         EmbeddableControl = null;

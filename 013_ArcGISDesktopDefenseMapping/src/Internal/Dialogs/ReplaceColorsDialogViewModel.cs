@@ -29,6 +29,7 @@ using ColorManagementSettings = ArcGIS.Desktop.Internal.Mapping.ColorManagementS
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Dialogs
 {
+    using Resources = ArcGIS.Desktop.DefenseMapping.Internal.Properties.Resources;
   internal class ReplaceColorsDialogViewModel : ViewModelBase, IColorManagementSettingsProvider
   {
     #region public members

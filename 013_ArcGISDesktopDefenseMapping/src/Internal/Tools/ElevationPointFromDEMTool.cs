@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
 {
+    using Resources = ArcGIS.Desktop.DefenseMapping.Internal.Properties.Resources;
     internal sealed class ElevationPointFromDEMTool : MapTool
     {
         public ElevationPointFromDEMTool()

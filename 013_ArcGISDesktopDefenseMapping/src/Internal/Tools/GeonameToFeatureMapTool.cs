@@ -14,6 +14,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Domain = ArcGIS.Core.Data.Domain;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
 {

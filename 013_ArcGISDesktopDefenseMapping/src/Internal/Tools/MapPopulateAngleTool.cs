@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using CodedValueDomain = ArcGIS.Core.Data.CodedValueDomain;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Tools
 {

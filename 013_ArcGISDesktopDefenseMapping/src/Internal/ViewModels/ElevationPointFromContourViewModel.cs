@@ -27,9 +27,11 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Mapping.Events;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using Attribute = ArcGIS.Desktop.Editing.Attributes.Attribute;
+using ArcGIS.Desktop.DefenseMapping.ViewModels;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 {
+    using Resources = ArcGIS.Desktop.DefenseMapping.Internal.Properties.Resources;
 	/// <summary>
 	/// View model for the contour elevation-point pane. The defense mapping service calls back into
 	/// it through IElevationPointsCallback to fill the tree and to poll for cancellation.

@@ -1,6 +1,7 @@
 using ArcGIS.Desktop.DefenseMapping.Internal.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
+using ArcGIS.Desktop.DefenseMapping.ViewModels;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Views
 {

@@ -502,6 +502,7 @@ namespace ArcGIS.Desktop.Editing
 	{
 		Off,
 		Constant,
+		ConstantValue = Constant,
 		Surface,
 	}
 	enum CircularArcLengthMethod

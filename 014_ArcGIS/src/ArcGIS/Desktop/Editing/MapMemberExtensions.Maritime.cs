@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Editing
 {
   /// <summary>Editing helpers on map members.</summary>
-  public static class MapMemberExtensions
+  public static partial class MapMemberExtensions
   {
     /// <summary>An inspector loaded with the map member's row (or feature) of the object id. Call on the worker thread.</summary>
     public static Inspector Inspect(this MapMember mapMember, long oid)

@@ -59,6 +59,9 @@ namespace ArcGIS.Desktop.Internal.Editing
     public Task<IEnumerable<EditingTemplate>> GetTemplatesAsync(MapMember mapMember) =>
       QueuedTask.Run(() => Templates(mapMember).ToList().AsEnumerable());
 
+    /// <summary>The map member's template of the name (null when it has none). Runs on the worker thread.</summary>
+    public EditingTemplate GetTemplate(MapMember mapMember, string name) => Templates(mapMember).FirstOrDefault(template => template.Name == name);
+
     /// <summary>Whether the map member has a template. Runs on the worker thread.</summary>
     public bool HasAnyTemplatesForMember(MapMember mapMember) => Templates(mapMember).Count > 0;
 
