@@ -166,6 +166,10 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_setPivotTool"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_setBarrierTool"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_networkdiagrams_layouts"),
+      // 057 (ArcGIS.Desktop.GeoProcessing.SAModels)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_samodels_module"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_suitabilityDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_suitabilitySharePane"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
