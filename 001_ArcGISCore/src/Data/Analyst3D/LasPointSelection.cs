@@ -16,5 +16,8 @@ namespace ArcGIS.Core.Data.Analyst3D {
     ClassCode,
     Return,
     MostFrequentClassCode,
+    /// <summary>The names the pyramid page reads ZMin and ZMax by.</summary>
+    Minimum = ZMin,
+    Maximum = ZMax,
   }
 }
