@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Collections.Immutable;
 using System.Collections.ObjectModel;
 using System.IO;

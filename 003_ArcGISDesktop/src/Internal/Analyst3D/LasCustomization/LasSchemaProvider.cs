@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
 using ArcGIS.Core.Data.Analyst3D;
 using ArcGIS.Desktop.Analyst3D;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
