@@ -121,6 +121,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         JSON,
         // The engine's default format (XML for the map calls) and gzipped XML.
         kDEFAULT,
-        XMLGZIP
+        XMLGZIP,
+        // The text form of a definition, read back as XML.
+        Text = XML
     };
 }
