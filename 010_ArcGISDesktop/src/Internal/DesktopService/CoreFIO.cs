@@ -116,13 +116,13 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     {
         Binary,
         XML,
+        // The text form of a definition, read back as XML (BenCode still follows at 2).
+        Text = XML,
         // The binary encoding the property managers read definitions in, and JSON text.
         BenCode,
         JSON,
         // The engine's default format (XML for the map calls) and gzipped XML.
         kDEFAULT,
-        XMLGZIP,
-        // The text form of a definition, read back as XML.
-        Text = XML
+        XMLGZIP
     };
 }
