@@ -116,6 +116,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     {
         Binary,
         XML,
+        // The text form of a definition, read back as XML (BenCode still follows at 2).
+        Text = XML,
         // The binary encoding the property managers read definitions in, and JSON text.
         BenCode,
         JSON,
