@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
 namespace ArcGIS.Desktop.GeoProcessing;
 
 /// <summary>The environments' lists.</summary>
-internal class EnvironmentsViewModel
+internal partial class EnvironmentsViewModel
 {
   /// <summary>An environment's control in a list, with the name it is searched by and its place (score) in the sorted list.</summary>
   internal class filteredItem : PropertyChangedBase

@@ -21,7 +21,9 @@ namespace ArcGIS.Desktop.GeoProcessing
       string Title,
       IEnumerable<string> Values,
       IEnumerable<KeyValuePair<string, string>> Environments,
-      GPToolExecuteEventHandler Callback);
+      GPToolExecuteEventHandler Callback,
+      GPExecuteToolFlags ExecuteFlags = GPExecuteToolFlags.Default,
+      GPToolDialogFlags DialogFlags = GPToolDialogFlags.Default);
 
     /// <summary>The tool page asked for last; null while the pane shows its toolboxes.</summary>
     internal ToolPageRequest CurrentToolPage { get; private set; }
@@ -45,11 +47,14 @@ namespace ArcGIS.Desktop.GeoProcessing
     internal IGPItemInfo LocatedTool { get; private set; }
 
     internal void ShowToolPage(bool newPane, string toolPath, string title, IEnumerable<string> values,
-      IEnumerable<KeyValuePair<string, string>> environments, GPToolExecuteEventHandler callback)
+      IEnumerable<KeyValuePair<string, string>> environments, GPToolExecuteEventHandler callback,
+      GPExecuteToolFlags executeFlags = GPExecuteToolFlags.Default, GPToolDialogFlags dialogFlags = GPToolDialogFlags.Default,
+      bool activate = true)
     {
-      CurrentToolPage = new ToolPageRequest(newPane, toolPath, title, values, environments, callback);
+      CurrentToolPage = new ToolPageRequest(newPane, toolPath, title, values, environments, callback, executeFlags, dialogFlags);
       NotifyPropertyChanged(nameof(CurrentToolPage));
-      Activate(true);
+      if (activate)
+        Activate(true);
     }
 
     /// <summary>Shows the toolboxes with the tool selected in them.</summary>

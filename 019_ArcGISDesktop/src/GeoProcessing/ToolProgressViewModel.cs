@@ -3,6 +3,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 namespace ArcGIS.Desktop.GeoProcessing;
 
 /// <summary>The progress of the tools that run, as a progress window shows it.</summary>
-internal class ToolProgressViewModel : PropertyChangedBase
+internal partial class ToolProgressViewModel : PropertyChangedBase
 {
 }

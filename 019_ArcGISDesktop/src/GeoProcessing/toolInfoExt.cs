@@ -132,5 +132,8 @@ namespace ArcGIS.Desktop.GeoProcessing
         .Where(it => it.Length > 0)
         .ToHashSet();
     }
+
+    /// <summary>The keywords of a tool given by its item information (none where it is no tool of the toolboxes).</summary>
+    internal static ISet<string> getKeys(ArcGIS.Desktop.Core.Geoprocessing.IGPItemInfo ti) => ti is ToolInfo tool ? getKeys(tool) : new HashSet<string>();
   }
 }
