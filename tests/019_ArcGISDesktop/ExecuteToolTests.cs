@@ -8,6 +8,7 @@ using System.Threading;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.GeoProcessing;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using Xunit;
@@ -15,8 +16,8 @@ using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace Tests.ArcGISDesktopGeoProcessing
 {
-  // A tool run through the core's Geoprocessing.ExecuteToolAsync: the core finds the geoprocessing module by its
-  // configuration's id, the module hands the run to the engine's service and reads the run's result back.
+  // A tool run as the core's Geoprocessing.ExecuteToolAsync makes it: the geoprocessing module, found by its
+  // configuration's id as the core's IGeoprocessing2, hands the run to the engine's service and reads the result back.
   [Collection("Framework model")]
   public class ExecuteToolTests
   {
@@ -25,8 +26,10 @@ namespace Tests.ArcGISDesktopGeoProcessing
 
     // The engine as far as a run goes: it reports the run's start and a message, asks whether to cancel, and answers
     // the result as the history keeps it.
-    private sealed class RunService : IGPService
+    private sealed class RunService : IGPService, IDesktopServiceRegisterSync
     {
+      public void Advise(object pSync) { }
+      public void Unadvise() { }
       internal string[] Values;
       public void SetOption(string name, string value) { }
       public string QueryTools(string toolboxPath) => "<tools/>";
@@ -47,6 +50,9 @@ namespace Tests.ArcGISDesktopGeoProcessing
           "<return_value>C:\\data\\out.gdb\\points</return_value><messages><msg type='0'>Start Time</msg></messages></result>";
       }
     }
+
+    private static IGeoprocessing2 Module() =>
+      Assert.IsAssignableFrom<IGeoprocessing2>(Model.FindModule("esri_geoprocessing_module"));
 
     private static RunService Start()
     {
@@ -75,7 +81,7 @@ namespace Tests.ArcGISDesktopGeoProcessing
       try
       {
         var events = new List<(string name, object value)>();
-        var result = Geoprocessing.ExecuteToolAsync("management.XYTableToPoint", new[] { "trees.csv" }, null, null,
+        var result = Module().ExecuteTool("management.XYTableToPoint", new[] { "trees.csv" }, null, null,
           (name, o) => { lock (events) events.Add((name, o)); }, GPExecuteToolFlags.None).GetAwaiter().GetResult();
 
         Assert.Equal(new[] { "trees.csv" }, service.Values);
@@ -100,7 +106,7 @@ namespace Tests.ArcGISDesktopGeoProcessing
       try
       {
         var cancelled = new CancellationToken(true);
-        var result = Geoprocessing.ExecuteToolAsync("management.XYTableToPoint", new[] { "trees.csv" }, null, cancelled, null,
+        var result = Module().ExecuteTool("management.XYTableToPoint", new[] { "trees.csv" }, null, (CancellationToken?)cancelled, null,
           GPExecuteToolFlags.None).GetAwaiter().GetResult();
         Assert.True(result.IsCanceled);
         Assert.True(result.IsFailed);

@@ -42,8 +42,8 @@ namespace ArcGIS.Desktop.GeoProcessing
       }, flags);
 
     /// <summary>
-    /// Runs the tool on the engine's service (on the geoprocessing thread where the flags ask for it, else on the queued
-    /// thread): the run's events go to the callback (OnBeginExecute with the run's id, OnProgressMessage, OnProgressPos,
+    /// Runs the tool on the engine's service (on the geoprocessing thread, marked busy meanwhile, where the flags ask for
+    /// it, else on the queued thread): the run's events go to the callback (OnBeginExecute with the run's id, OnProgressMessage, OnProgressPos,
     /// OnMessage with the message, OnEndExecute with the result). Without the engine's service the result is a failed one.
     /// </summary>
     internal static Task<IGPResult> RunToolAsync(string toolPath, IEnumerable<string> values, IEnumerable<KeyValuePair<string, string>> environments,
@@ -61,7 +61,10 @@ namespace ArcGIS.Desktop.GeoProcessing
           callback?.Invoke("OnEndExecute", result);
           return result;
         }
-        SetGPThreadBusy(true);
+        // A run on the geoprocessing thread marks it busy while it lasts.
+        bool gpThread = flags.HasFlag(GPExecuteToolFlags.GPThread);
+        if (gpThread)
+          SetGPThreadBusy(true);
         try
         {
           var xml = srv.ExecuteTool(toolPath, valueList.ToArray(), envList.Select(it => it.Key).ToArray(),
@@ -77,7 +80,8 @@ namespace ArcGIS.Desktop.GeoProcessing
         }
         finally
         {
-          SetGPThreadBusy(false);
+          if (gpThread)
+            SetGPThreadBusy(false);
         }
         if (!((IGPResult)result).IsFailed && flags.HasFlag(GPExecuteToolFlags.RefreshProjectItems))
           result.refresh_project_by_result();

@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.GeoProcessing
       _path = string.IsNullOrEmpty(path) ? null : path;
       if (_cimView is CIMGenericView view)
         view.ViewableObjectPath = _path ?? "";
-      Caption = _path == null ? "Notebook" : System.IO.Path.GetFileNameWithoutExtension(_path);
+      Caption = _path == null ? ArcGIS.Desktop.Internal.GeoProcessing.LocalResources.GpResources.NewNotebook : System.IO.Path.GetFileNameWithoutExtension(_path);
     }
 
     static ProNotebookPaneViewModel Find(string path) =>
