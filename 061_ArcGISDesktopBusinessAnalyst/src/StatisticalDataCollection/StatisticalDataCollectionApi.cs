@@ -27,6 +27,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using Item = ArcGIS.Desktop.Core.Item;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using ILocalDatasets = ServiceContracts.ILocalDatasets;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection
 {

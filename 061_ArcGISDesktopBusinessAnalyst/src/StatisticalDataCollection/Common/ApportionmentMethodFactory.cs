@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using ArcGIS.Core.CIM;
+
 namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
 {
   /// <summary>
@@ -12,6 +16,18 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
     public static string GetDefaultDatasetApportionmentMethod(string baDatasetId)
     {
       return SDCXFactory.GeomApportionmentMethod;
+    }
+
+    /// <summary>
+    /// The methods a field of the collection's calculator may take: geometric apportionment and
+    /// those its fields already use, each once.
+    /// </summary>
+    public static IEnumerable<string> GetSDCXApportionmentMethods(string sdcxPath, CIMStatisticalDataCollectionFeatureLayerCalculator calculator)
+    {
+      return new[] { GetDefaultDatasetApportionmentMethod(calculator?.DatasetID) }
+        .Concat((calculator?.Fields ?? new CIMStatisticalDataCollectionField[0]).Select(field => field.ApportionmentMethod))
+        .Where(method => !string.IsNullOrEmpty(method))
+        .Distinct();
     }
   }
 }

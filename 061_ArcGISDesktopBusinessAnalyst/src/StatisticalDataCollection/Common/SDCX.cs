@@ -43,6 +43,14 @@ namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Common
       }
     }
 
+    /// <summary>
+    /// Writes the document to its path, replacing the file there.
+    /// </summary>
+    public void Save()
+    {
+      File.WriteAllText(SDCXPath, Document.ToXml());
+    }
+
     public void AddToProject()
     {
       SDCXTools.AddToProject(SDCXPath);

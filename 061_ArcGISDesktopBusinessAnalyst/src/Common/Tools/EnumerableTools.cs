@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace ArcGIS.Desktop.BusinessAnalyst.Common.Tools
+{
+  /// <summary>
+  /// Sequences read from the service contracts' indexed lists.
+  /// </summary>
+  internal static class EnumerableTools
+  {
+    /// <summary>
+    /// The items at indexes 0 to count-1, read lazily; those the filter refuses are skipped (a
+    /// null filter keeps every item).
+    /// </summary>
+    public static IEnumerable<T> MakeSequence<T>(long count, Func<long, T> getItem, Func<T, bool> filter)
+    {
+      for (var i = 0L; i < count; ++i)
+      {
+        var item = getItem(i);
+        if (filter == null || filter(item))
+          yield return item;
+      }
+    }
+  }
+}
