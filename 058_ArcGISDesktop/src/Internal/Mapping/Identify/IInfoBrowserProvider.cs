@@ -19,6 +19,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
     /// </summary>
     void SetupMediaRefresh(int mediaId, double refreshSeconds, bool hasFields);
 
+    /// <summary>A link of the pop-up page was followed.</summary>
+    void OpenLink(string link);
+
+    /// <summary>The folder the pop-up page loads its resources from.</summary>
+    string GetResourceFolder();
+
     /// <summary>
     /// ActiveItem and InfoWindowViewModel give the browser its current item and the window it
     /// belongs to.

@@ -25,6 +25,7 @@ using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Identify;
 using Microsoft.Web.WebView2.Core;
+using TreeView = System.Windows.Controls.TreeView;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Identify
 {

@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Mapping.Identify
 {
   /// <summary>A node of the identify window's tree: a layer, a relate or a feature, with its parent and children.</summary>
-  public class InfoWindowTreeViewItemViewModel : PropertyChangedBase
+  public partial class InfoWindowTreeViewItemViewModel : PropertyChangedBase
   {
     public InfoWindowTreeViewItemViewModel(InfoWindowTreeViewItemViewModel parent, string displayName)
     {
@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
   }
 
   /// <summary>A feature of the identify tree, with the pop-up content shown for it.</summary>
-  public class InfoWindowItemViewModel : InfoWindowTreeViewItemViewModel
+  public partial class InfoWindowItemViewModel : InfoWindowTreeViewItemViewModel
   {
     public InfoWindowItemViewModel(InfoWindowTreeViewItemViewModel parent, PopupContent popupContent)
       : base(parent, popupContent?.Title)
@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
   }
 
   /// <summary>The identify window: its tree of results and the window's own settings.</summary>
-  public class InfoWindowViewModel : PropertyChangedBase
+  public partial class InfoWindowViewModel : PropertyChangedBase
   {
     private bool _isPrintEnabled = true;
 
