@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private SubscriptionToken _layerPropertiesChangedToken;
     private SubscriptionToken _tablesAddedToken;
     private SubscriptionToken _tablesRemovedToken;
-    private FrameworkElement _viewerHost;
+    private ViewerHost _viewerHost;
 
     #region Map
 
@@ -152,7 +152,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     /// <summary>The element that hosts the viewer's window in the pane.</summary>
-    public FrameworkElement ViewerHost
+    public ViewerHost ViewerHost
     {
       get => _viewerHost;
       set

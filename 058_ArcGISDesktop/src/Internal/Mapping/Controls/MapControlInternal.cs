@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
         Content = null;
         return;
       }
-      var host = new Grid();
+      var host = new ViewerHost();
       mapView.ViewerHost = host;
       Content = host;
     }
