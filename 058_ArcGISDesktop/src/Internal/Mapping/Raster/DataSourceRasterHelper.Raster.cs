@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Mapping.Raster
 {
   /// <summary>Raster layer helpers that the raster extensions share.</summary>
-  internal static class DataSourceRasterHelper
+  internal static partial class DataSourceRasterHelper
   {
     /// <summary>
     /// The raster layer that holds a layer's multidimensional properties: a mosaic layer's image
