@@ -35,9 +35,5 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// <summary>The tick: a vertical line from -5 to 5.</summary>
     public static ArcGIS.Core.Internal.CIM.Geometry ShapeAsTick() =>
       CIMGeomertyHelper.ToCIMGeometry(PolylineBuilder.CreatePolyline(new[] { new Coordinate2D(0, -5), new Coordinate2D(0, 5) }));
-
-    /// <summary>CIMGeomertyHelper.ToCoreGeometry called on the CIM geometry.</summary>
-    public static T ToCoreGeometry<T>(this ArcGIS.Core.Internal.CIM.Geometry cimGeometry) where T : ArcGIS.Core.Geometry.Geometry =>
-      CIMGeomertyHelper.ToCoreGeometry<T>(cimGeometry);
   }
 }
