@@ -166,6 +166,12 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_setPivotTool"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_networkdiagrams_setBarrierTool"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_networkdiagrams_layouts"),
+      // 009 (ArcGIS.Desktop.Charts)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_charts"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_charts_chartsPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_charts_ChartsDockPane"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_charts_chartTOCMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_charts_chartNodeTOCMenu"),
       // 057 (ArcGIS.Desktop.GeoProcessing.SAModels)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_samodels_module"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_suitabilityDockPane"),
