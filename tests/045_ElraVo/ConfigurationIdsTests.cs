@@ -86,6 +86,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeDockPane, "JPDataCnv_CheckMOJ_DockPane"),
       // 019 (ArcGIS.Desktop.GeoProcessing)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_geoprocessing_module"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_geoprocessing_proNotebookPane"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_geoprocessing_valueControls"),
       (esriCustomizationRecordType.esriRecTypeCategory, "gpDataTypeFilters"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_toolBoxes"),
