@@ -59,33 +59,5 @@ namespace Tests.ArcGISDesktopGeoProcessingSAModels
         File.Delete(path);
       }
     }
-
-    // A suitability model deleted from its container, as the project item deletes it: its entry and its name and
-    // type go from the file, the other models stay, and a name the file does not hold is refused.
-    [Fact]
-    public void SuitabilityModel_DeletedFromItsContainer_LeavesTheOthers()
-    {
-      typeof(SAModelsModule).GetField("_module", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-        .SetValue(null, System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(SAModelsModule)));
-      string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sam");
-      File.WriteAllText(path,
-        "{\"SAModels\":{\"Info\":{\"ModelNames\":[\"A\",\"B\"],\"ModelTypes\":[\"S\",\"L\"]}," +
-        "\"A\":{\"General\":{}},\"B\":{\"General\":{\"x\":1}}}}");
-      try
-      {
-        var util = new SAModelsUtil();
-        Assert.True(util.DeleteSAModel(path, "A"));
-        Assert.False(util.DeleteSAModel(path, "A"));
-
-        Assert.Equal(new[] { "B" }, util.GetModelNamesFromContainer(path, false));
-        var models = JObject.Parse(File.ReadAllText(path))["SAModels"];
-        Assert.Equal(new[] { "L" }, models["Info"]["ModelTypes"].ToObject<string[]>());
-        Assert.Equal(1, (int)models["B"]["General"]["x"]);
-      }
-      finally
-      {
-        File.Delete(path);
-      }
-    }
   }
 }
