@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Intelligence.Models
     /// <summary>
     /// Symbol images of link chart and timeline items.
     /// </summary>
-    internal static class ImageSourceUtilities
+    internal static partial class ImageSourceUtilities
     {
         /// <summary>
         /// The images of an item with no symbol: no images, and the default node grey as their average colour.

@@ -15,7 +15,7 @@ using SimpleLineStyle = ArcGIS.Desktop.Mapping.SimpleLineStyle;
 
 namespace ArcGIS.Desktop.Intelligence.Services
 {
-    internal static class IntelService
+    internal static partial class IntelService
     {
         /// <summary>
         /// Replaces each requested OID's entry in the dictionary with its geometry, with surface

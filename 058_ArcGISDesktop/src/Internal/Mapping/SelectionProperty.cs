@@ -26,5 +26,7 @@ public enum SelectionProperty
 	/// <summary>The geometries drawn for the selection candidates changed.</summary>
 	SelectionCandidateGeometries,
 	/// <summary>The geometries drawn for the selection set changed.</summary>
-	SelectionSetGeometries
+	SelectionSetGeometries,
+	/// <summary>The lollipop points drawn between a link chart's nodes and their map locations changed.</summary>
+	LollipopPoints
 }

@@ -208,5 +208,14 @@ namespace ArcGIS.Desktop.Mapping.Events
 
 		/// <summary>The shape of the layer's surface or features changed (the profile pages redraw their locations).</summary>
 		ShapeChanged = 264,
+
+		/// <summary>The attributes (field values) of the map member's rows changed.</summary>
+		AttributesChanged = 265,
+
+		/// <summary>A property of the map member changed (the link chart labeling controls re-read theirs).</summary>
+		PropertyChanged = 266,
+
+		/// <summary>The map member has finished its pending changes and is idle.</summary>
+		Idle = 267,
 	}
 }
