@@ -4,7 +4,7 @@ using yWorks.Geometry;
 
 namespace ArcGIS.Desktop.Intelligence.Helpers
 {
-  internal static class ExtensionsForGraphControl
+  internal static partial class ExtensionsForGraphControl
   {
     /// <summary>
     /// A null viewport leaves the current view unchanged.
