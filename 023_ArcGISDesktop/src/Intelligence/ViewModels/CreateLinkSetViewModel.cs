@@ -1,4 +1,5 @@
 using System;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;

@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Intelligence.LocalResources;
 using ArcGIS.Desktop.Intelligence.Services;
 using ArcGIS.Desktop.Mapping;
 using System;
+using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

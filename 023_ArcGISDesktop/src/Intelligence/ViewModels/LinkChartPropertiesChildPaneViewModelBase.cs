@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Intelligence.ViewModels
     /// shown as notify items (each "property: message"; a key data source error as an error, the
     /// rest as warnings, as the properties dock pane shows them).
     /// </summary>
-    internal abstract class LinkChartPropertiesChildPaneViewModelBase : ViewModelBase, INotifyDataErrorInfo
+    internal abstract partial class LinkChartPropertiesChildPaneViewModelBase : ViewModelBase, INotifyDataErrorInfo
     {
         private readonly object _lock = new object();
         private readonly Dictionary<string, ICollection<string>> _validationErrors = new Dictionary<string, ICollection<string>>();
