@@ -36,6 +36,21 @@ namespace ArcGIS.Desktop.Layouts
     }
 
     /// <summary>
+    /// Copies of the text symbols of the selected elements' text graphics, one array an element in the order of
+    /// ElementUtil.SelectedElements (empty for an element without text), for the font controls to change and apply
+    /// as the elements' styles; null when nothing is selected.
+    /// </summary>
+    internal static System.Collections.Generic.IList<CIMSymbolReference[]> GetTextSymbols()
+    {
+      var elements = ElementUtil.SelectedElements;
+      if (elements == null || elements.Length == 0)
+        return null;
+      return elements.Select(element => ((element?.CIMElement as CIMGraphicElement)?.Graphic as CIMTextGraphicBase)?.Symbol)
+        .Select(symbol => symbol == null ? new CIMSymbolReference[0] : new[] { (CIMSymbolReference)CIMObject.Clone(symbol) })
+        .ToList();
+    }
+
+    /// <summary>
     /// Brings forward the ribbon's design tab of the one selected element of the active element view, where
     /// its kind has one (a map frame, a north arrow, a scale bar).
     /// </summary>

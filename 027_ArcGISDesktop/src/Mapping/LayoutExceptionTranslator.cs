@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using GroupElement = ArcGIS.Desktop.Layouts.GroupElement;
 using System.Runtime.InteropServices;
 using System;
+using ExceptionTranslator = ArcGIS.Core.ExceptionTranslator;
 
 namespace ArcGIS.Desktop.Mapping
 {
@@ -49,15 +50,15 @@ namespace ArcGIS.Desktop.Mapping
       {
         if (msgDel == null)
         {
-          if (hr == (int)MappingErrorCodes.esriIMappingExceededDefaultElementCount)
+          if (hr == (int)MappingErrorCodes.E_GRAPHIC_ELEMENT_COUNT_LIMIT_REACHED)
             return new InvalidOperationException(Resources.ElementCountReached, comEx);
-          if (hr == (int)MappingErrorCodes.esriIMappingExceededDefaultElementMemory)
+          if (hr == (int)MappingErrorCodes.E_GRAPHIC_ELEMENT_SIZE_LIMIT_REACHED)
             return new InvalidOperationException(Resources.ElementStorageReached, comEx);
         }
         else
         {
-          if (hr == (int)MappingErrorCodes.esriIMappingExceededDefaultElementCount ||
-              hr == (int) MappingErrorCodes.esriIMappingExceededDefaultElementMemory ||
+          if (hr == (int)MappingErrorCodes.E_GRAPHIC_ELEMENT_COUNT_LIMIT_REACHED ||
+              hr == (int) MappingErrorCodes.E_GRAPHIC_ELEMENT_SIZE_LIMIT_REACHED ||
               hr == (int) MappingErrorCodes.esriIMappingLayerLimit)
             return new InvalidOperationException(msgDel((MappingErrorCodes)hr, null), comEx);
         }
