@@ -15,6 +15,14 @@ namespace ArcGIS.Desktop.Layouts
   /// </summary>
   public sealed partial class LayoutsModule
   {
+    /// <summary>The active layout's properties opened at its map series page (a series type picked in the gallery is set up there).</summary>
+    internal void ShowSeriesProperties()
+    {
+      var layout = ActiveLayoutView?.Layout;
+      if (layout != null)
+        PropertySheet.ShowDialog(Internal.Layouts.Constants.LayoutPropertySheetID, Internal.Layouts.Constants.LayoutMapSeriesPageID, layout);
+    }
+
     /// <summary>The one selected element of the active element view, null when none or several are selected.</summary>
     private static Element GetSingleSelectedElement()
     {

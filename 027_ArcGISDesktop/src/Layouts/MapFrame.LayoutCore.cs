@@ -11,6 +11,10 @@ namespace ArcGIS.Desktop.Layouts
 {
   public partial class MapFrame
   {
+    /// <summary>The layer or standalone table of the frame's map with the name given (layers first); null when none has it.</summary>
+    internal ArcGIS.Desktop.Mapping.MapMember FindMapMemberByName(string name) =>
+      string.IsNullOrEmpty(name) ? null : Map?.GetMapMembersAsFlattenedList().FirstOrDefault(member => member.Name == name);
+
     /// <summary>
     /// Reference grids are drawn on rectangular frames only. Before the frame takes a shape that is not a
     /// rectangle, the user is asked whether its reference grids may go: false when the user keeps them (the

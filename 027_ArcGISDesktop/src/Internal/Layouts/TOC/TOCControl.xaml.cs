@@ -209,7 +209,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.TOC
 				// that case.
 				if (Keyboard.IsKeyDown(Key.F4) || Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt)) // for tables
 				{
-					var mapMember = ((ViewModelBase)lyr).Model as MapMember;
+					var mapMember = (lyr as ArcGIS.Desktop.Internal.Mapping.TOC.TOCItemViewModel)?.Model as MapMember;
 					if (mapMember != null)
 						TableManager.OpenTablePane(mapMember, TableViewMode.eAllRecords);
 				}
