@@ -15,7 +15,7 @@ using InternalLayoutProperties = ArcGIS.Desktop.Internal.Layouts.Properties;
 
 namespace ArcGIS.Desktop.Layouts
 {
-	public sealed class ChartFrame : MapSurround
+	public sealed partial class ChartFrame : MapSurround
 	{
 		private string _type = "ArcGIS.Desktop.Layouts.ChartFrame";
 		private bool _refreshing = false;

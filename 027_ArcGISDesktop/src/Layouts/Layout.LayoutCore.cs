@@ -6,6 +6,10 @@ namespace ArcGIS.Desktop.Layouts
 {
   public partial class Layout
   {
+    /// <summary>Exports the layout to the export format's file, as the layout view's export does (call off the UI thread).</summary>
+    public void Export(ArcGIS.Desktop.Mapping.ExportFormat exportFormat) =>
+      ArcGIS.Desktop.Internal.Layouts.LayoutViewInternal.ExportInternal(ProjectID, URI, exportFormat);
+
     /// <summary>
     /// The name of an element flag as the undo history shows it (visible, locked); the expanded
     /// flags, which are not kept in the history, have none.
