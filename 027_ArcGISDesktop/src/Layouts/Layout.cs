@@ -128,8 +128,12 @@ namespace ArcGIS.Desktop.Layouts
 
     #region Page
 
-    /// <summary>The layout's page as last read from its definition.</summary>
-    internal CIMPage Page => _definition?.Page;
+    /// <summary>The layout's page as last read from its definition; a scratch layout (the grid panels') is given its page here.</summary>
+    internal CIMPage Page
+    {
+      get => _definition?.Page;
+      set => (_definition ??= new CIMLayout()).Page = value;
+    }
 
     /// <summary>Whether the align commands align the selected elements to the page's margins (the ribbon's align to page choice).</summary>
     internal bool AlignToMargins { get; set; }
@@ -208,7 +212,14 @@ namespace ArcGIS.Desktop.Layouts
     /// <summary>The layout's map series, or null when it has none.</summary>
     public MapSeries MapSeries => _mapSeries;
 
-    internal MapSeriesType MapSeriesType => MapSeries.QueryType(_mapSeries);
+    /// <summary>The kind of the layout's map series; the series gallery sets the kind picked, which stands until the series changes.</summary>
+    internal MapSeriesType MapSeriesType
+    {
+      get => _pickedMapSeriesType ?? MapSeries.QueryType(_mapSeries);
+      set => _pickedMapSeriesType = value;
+    }
+
+    private MapSeriesType? _pickedMapSeriesType;
 
     /// <summary>Gives the layout the map series (null removes it).</summary>
     public void SetMapSeries(MapSeries mapSeries)
@@ -240,6 +251,7 @@ namespace ArcGIS.Desktop.Layouts
       var pageNumbers = _mapSeries?.PageNumbers;
       var pageGroups = _mapSeries?.PageGroups;
       _mapSeries = MapSeries.Create(this, cimMapSeries);
+      _pickedMapSeriesType = null;
       if (_mapSeries != null)
       {
         _mapSeries.PageIDs = pageIDs;
