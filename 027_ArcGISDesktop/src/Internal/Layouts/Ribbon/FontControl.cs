@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
           }
         }
         // Styles are sent in the same order as the symbol arrays, one string per array.
-        Element.ApplyStyle(LayoutsModule.ActiveElementView, Utilities.ElementUtil.SelectedElements, styles.ToArray(), ServiceContracts.SubStyle.All, inlineEdit: true);
+        Element.ApplyStyle(LayoutsModule.ActiveElementView, Utilities.ElementUtil.SelectedElements, styles.ToArray(), ServiceContracts.SubStyle.All);
       }
     }
 

@@ -31,7 +31,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
     {
       // The strings "-1" and "-2" are passed as the text size style value to pick increase or
       // decrease.
-      await ArcGIS.Desktop.Layouts.Element.ApplyStyleAsync(_increase ? "-1" : "-2", ServiceContracts.SubStyle.TextSize, inlineEdit: true);
+      await ArcGIS.Desktop.Layouts.Element.ApplyStyleAsync(_increase ? "-1" : "-2", ServiceContracts.SubStyle.TextSize);
     }
 
     public override bool IsEnabled()
@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
         if (value == queryValue)
           return;
 
-        await ArcGIS.Desktop.Layouts.Element.ApplyStyleAsync(value.ToString(), ServiceContracts.SubStyle.TextSize, inlineEdit: true);
+        await ArcGIS.Desktop.Layouts.Element.ApplyStyleAsync(value.ToString(), ServiceContracts.SubStyle.TextSize);
       });
     }
 
@@ -126,7 +126,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
       if (!Enabled)
         return null;
 
-      string value = await ArcGIS.Desktop.Layouts.Element.QueryStyleAsync(ServiceContracts.SubStyle.TextSize, inlineEdit: true);
+      string value = await ArcGIS.Desktop.Layouts.Element.QueryStyleAsync(ServiceContracts.SubStyle.TextSize);
       // Parsing uses the current culture, so the queried string must be formatted the same way as
       // the local number format.
       if (value != null && double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out double fontSize))

@@ -106,7 +106,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 
     private void OnElementEvent(ArcGIS.Desktop.Layouts.Events.ElementEventArgs args)
     {
-      if ((args?.Hint == Events.ElementEventHint.PropertyChanged) && (args?.Elements?.OfType<MapFrame>()?.Any() ?? false))
+      if ((args?.Hint == ArcGIS.Desktop.Layouts.Events.ElementEventHint.PropertyChanged) && (args?.Elements?.OfType<MapFrame>()?.Any() ?? false))
       {
         if (_showEdgesOnLayout)
         {

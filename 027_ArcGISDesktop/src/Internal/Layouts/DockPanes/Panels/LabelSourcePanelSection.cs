@@ -308,7 +308,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 			}
 
 			_selectedFieldType = await TableUtil.GetFieldTypeAsync(MapMember, fieldProps.SelectedFieldName);
-			fieldProps.SelectedFieldType = _selectedFieldType;
+			fieldProps.SelectedFieldType = (ArcGIS.Core.CIM.esriFieldType)_selectedFieldType;
 			fieldProps.PropertyChanged += OnFieldChanged;
 			// Assigned after the handler is attached and the selection is set, because setting the
 			// table loads the field names.
