@@ -11,6 +11,34 @@ namespace ArcGIS.Desktop.Layouts
 {
   public partial class MapFrame
   {
+    /// <summary>
+    /// The map grid style picked in an in-line grid gallery applied to the selected map grids of the frame given, else of
+    /// every map frame of the layout: each selected grid is replaced by a copy of the style's grid under its own name.
+    /// </summary>
+    internal static System.Threading.Tasks.Task ApplyMapGridStyleAsync(Layout layout, MapFrame mapFrame, CIMMapGrid style)
+    {
+      if (layout == null || style == null)
+        return System.Threading.Tasks.Task.CompletedTask;
+      var selected = (mapFrame != null ? new[] { mapFrame } : layout.GetFlattenedElements<MapFrame>())
+        .Select(frame => (frame.Name, Grids: frame.CIMMapFrame?.Grids?.Where(grid => layout.IsElementPartSelected(frame, grid)).Select(grid => grid.Name).ToList()))
+        .Where(frame => frame.Grids?.Count > 0).ToDictionary(frame => frame.Name, frame => frame.Grids);
+      if (selected.Count == 0)
+        return System.Threading.Tasks.Task.CompletedTask;
+      return Layout.DoBulkUpdateAsync(layout, selected.Keys.ToArray(), false, Resources.OperationUpdateMapGrids, (cimElement, i) =>
+      {
+        if (cimElement is not CIMMapFrame cimMapFrame || cimMapFrame.Grids == null || !selected.TryGetValue(cimMapFrame.Name, out var names))
+          return;
+        cimMapFrame.Grids = cimMapFrame.Grids.Select(grid =>
+        {
+          if (!names.Contains(grid.Name))
+            return grid;
+          var styled = (CIMMapGrid)CIMObject.Clone(style);
+          styled.Name = grid.Name;
+          return styled;
+        }).ToArray();
+      });
+    }
+
     /// <summary>The layer or standalone table of the frame's map with the name given (layers first); null when none has it.</summary>
     internal ArcGIS.Desktop.Mapping.MapMember FindMapMemberByName(string name) =>
       string.IsNullOrEmpty(name) ? null : Map?.GetMapMembersAsFlattenedList().FirstOrDefault(member => member.Name == name);
