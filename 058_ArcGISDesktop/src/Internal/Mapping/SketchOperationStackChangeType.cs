@@ -5,6 +5,12 @@ namespace ArcGIS.Desktop.Internal.Mapping;
 /// </summary>
 public enum SketchOperationStackChangeType
 {
+	// The changes that the editing sketch event handler (014) tells apart, numbered below UndoPush so that the others keep their values.
+	Clear = -5,
+	Redo,
+	Reset,
+	OneClick,
+	Undo,
 	UndoPush,
 	UndoPop,
 	UndoClear,

@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using SketchOperationType = ArcGIS.Desktop.Mapping.Events.SketchOperationType;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 
 namespace ArcGIS.Desktop.Internal.Editing
 {

@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Editing
   /// The base of the editing tools that sketch on the map: a sketching map tool with the flags that the tools set
   /// (whether it works on the selection, takes several parts, needs a selection, shows its overlay).
   /// </summary>
-  public class SketchTool : ArcGIS.Desktop.Mapping.MapTool
+  public partial class SketchTool : ArcGIS.Desktop.Mapping.MapTool
   {
     public SketchTool()
     {
