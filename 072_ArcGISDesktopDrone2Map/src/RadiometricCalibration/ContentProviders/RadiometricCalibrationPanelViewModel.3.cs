@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Drone2Map.Logging;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using SketchCompletedEvent = ArcGIS.Desktop.Mapping.SketchCompletedEvent;
 
 namespace ArcGIS.Desktop.Drone2Map.RadiometricCalibration.ContentProviders
 {
