@@ -129,6 +129,17 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     }
 
     /// <summary>
+    /// Lets the user pick one folder with the named browse filter, starting at the given location;
+    /// false when the dialog is cancelled.
+    /// </summary>
+    public static bool BrowseFolder(string title, string filterName, string initialLocation, out string path)
+    {
+      var browser = new ArcGIS.Desktop.Internal.Core.BrowseEnvironment(filterName) { Title = title, InitialLocation = initialLocation, IsSaveMode = false, IsMultipleSelect = false };
+      path = ArcGIS.Desktop.Internal.Core.BrowseDialog.ShowDialog(browser) == true ? System.Linq.Enumerable.FirstOrDefault(browser.SelectedItems)?.Path : null;
+      return !string.IsNullOrEmpty(path);
+    }
+
+    /// <summary>
     /// Shows the message, followed by the error's details when there are any, in the notification
     /// (made when there is none yet) and returns it; an empty message hides the bar.
     /// </summary>
