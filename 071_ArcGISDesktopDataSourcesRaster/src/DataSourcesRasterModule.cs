@@ -400,10 +400,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     #endregion
 
     #region Georeferencing
-    internal static GeoreferencingEditor GeoreferencingEditor
-    {
-      get { return GeoreferencingEditor.Instance; }
-    }
     #endregion
 
     #region RasterFunctionEditor
@@ -619,11 +615,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster
         Trace.WriteLine(ex.Message);
         Trace.WriteLine("---------- End: Process.Mosaic() ---------------");
       }
-    }
-
-    internal static PixelEditor PixelEditor
-    {
-      get { return PixelEditor.Instance; }
     }
 
     internal static void ShowImageInformationDockPane()
