@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
   /// Helpers of the raster function editor and the raster pages: JSON text to and from objects,
   /// value conversion, commands and the keyboard state.
   /// </summary>
-  internal static class RFxEditorUtils
+  internal static partial class RFxEditorUtils
   {
     /// <summary>
     /// Whether an argument's attribute entry is a choice list, "list( type : listId )".

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Internal.Core;
+
+namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
+{
+  internal static partial class RFxEditorUtils
+  {
+    /// <summary>
+    /// Opens the project's browse dialog with the named filter; the chosen items, null when the
+    /// dialog is cancelled.
+    /// </summary>
+    public static IEnumerable<Item> ShowContentBrowser(string filterName, string title, bool multiSelect = true, string initialLocation = null)
+    {
+      return ShowContentBrowser(new BrowseEnvironment(filterName), title, multiSelect, initialLocation);
+    }
+
+    /// <summary>Opens the project's browse dialog with the filter; the chosen items, null when cancelled.</summary>
+    public static IEnumerable<Item> ShowContentBrowser(BrowseProjectFilter filter, string title, bool multiSelect = true, string initialLocation = null)
+    {
+      return ShowContentBrowser(new BrowseEnvironment(filter), title, multiSelect, initialLocation);
+    }
+
+    private static IEnumerable<Item> ShowContentBrowser(BrowseEnvironment browser, string title, bool multiSelect, string initialLocation)
+    {
+      browser.Title = title;
+      browser.IsMultipleSelect = multiSelect;
+      browser.InitialLocation = initialLocation;
+      return BrowseDialog.ShowDialog(browser) == true ? browser.SelectedItems : null;
+    }
+
+    /// <summary>
+    /// Opens the system's file dialog with a filter of "description|pattern|..." pairs; the chosen
+    /// file, or null when cancelled.
+    /// </summary>
+    public static string ShowFileBrowser(string title, string filter)
+    {
+      var dialog = new Microsoft.Win32.OpenFileDialog { Title = title, Filter = filter, Multiselect = false };
+      return dialog.ShowDialog() == true ? dialog.FileName : null;
+    }
+  }
+}
