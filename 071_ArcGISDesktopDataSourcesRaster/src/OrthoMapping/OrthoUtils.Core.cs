@@ -16,6 +16,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
     public static string ToJSONString(this object value) => PortalUtils.ToJSONString(value);
 
+    /// <summary>The observable record over the property set, kept in step with it as the mode says.</summary>
+    public static ArcGIS.Desktop.Internal.DataSourcesRaster.Utils.ObservableNativePSWrapper MakeObservable(INativePropertySet propertySet, ArcGIS.Desktop.Internal.DataSourcesRaster.Utils.ONPSWSyncMode syncMode) =>
+      ArcGIS.Desktop.Internal.DataSourcesRaster.Utils.ObservableNativePSWrapperExtensions.MakeObservable(propertySet, syncMode);
+
     /// <summary>The JSON object's members, or null when the text is no JSON object.</summary>
     public static IDictionary<string, T> FromJSONString<T>(string json)
     {

@@ -30,6 +30,18 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     }
 
     /// <summary>
+    /// Opens the project's browse dialog on rasters (and image services when asked for); the chosen
+    /// items, null when cancelled.
+    /// </summary>
+    public static IEnumerable<Item> ShowRasterBrowser(string initialLocation, bool multiSelect, string title, bool includeImageServices)
+    {
+      var filter = includeImageServices
+        ? DataSourcesRasterUtils.CreateCompositeFilter(new[] { "esri_browseDialogFilters_rasters", "esri_browseDialogFilters_services_image" })
+        : BrowseProjectFilter.GetFilter("esri_browseDialogFilters_rasters");
+      return ShowContentBrowser(new BrowseEnvironment(filter), title, multiSelect, initialLocation);
+    }
+
+    /// <summary>
     /// Opens the system's file dialog with a filter of "description|pattern|..." pairs; the chosen
     /// file, or null when cancelled.
     /// </summary>
