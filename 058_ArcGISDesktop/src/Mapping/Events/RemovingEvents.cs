@@ -13,6 +13,12 @@ namespace ArcGIS.Desktop.Mapping.Events
     public MapRemovingEventArgs(string mapPath) => MapPath = mapPath;
 
     public string MapPath { get; }
+
+    /// <summary>
+    /// Set by a subscriber that wants the map kept (a map in use). The removal is raised as the item leaves the project,
+    /// so it goes on all the same.
+    /// </summary>
+    public bool Cancel { get; set; }
   }
 
   /// <summary>Raised before a map leaves the project; subscribers return a task.</summary>
