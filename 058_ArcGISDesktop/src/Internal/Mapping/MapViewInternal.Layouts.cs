@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// Lets go of the map events that the view still follows and closes its pop-ups; called once the viewer is shut
     /// down (UninitializeView), when the view is not shown again.
     /// </summary>
-    public void Dispose()
+    public override void Dispose()
     {
       ConnectToMapEvents(false);
       SelectionSettingsChangedEvents.Unsubscribe(OnSelectionSettingsChanged);

@@ -20,5 +20,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
       UpdateZoomReadout();
       return Task.FromResult(true);
     }
+
+    /// <summary>Clears the selection of the view's map and the viewer's selection feedback.</summary>
+    public void ClearSelection() => ClearSelection(true);
   }
 }
