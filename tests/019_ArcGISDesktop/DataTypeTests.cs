@@ -25,6 +25,7 @@ namespace Tests.ArcGISDesktopGeoProcessing
       public IGPToolPropertyEditor ToolPropertyEditor(string toolPath) => null;
       public int GenerateNextSuggestion(int[] prompt, float temperature, float topp) => 0;
       public string RepairToolbox(string sourcePath, string newPath) => null;
+      IGPModelToolProcessor IGPService.NewModelToolProcessor() => null;
       string IGPService.ExecuteTool(string toolPath, string[] values, string[] environmentNames, string[] environmentValues, int flags, IGPToolExecuteSync sync) =>
         throw new System.NotSupportedException();
     }

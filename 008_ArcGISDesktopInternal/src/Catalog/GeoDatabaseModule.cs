@@ -101,6 +101,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
       ItemCacheFactory.RegisterItemClass("esri_browsePlaces_Computer", iiv => new BrowseComputerModel(iiv));
       ItemCacheFactory.RegisterItemClass("folder_wellknown", iiv => new DesktopItem(iiv));
       ItemCacheFactory.RegisterItemClass("folder_wellknownchild", iiv => new DesktopItem(iiv));
+      ItemCacheFactory.RegisterItemClass("file_ipynb", iiv => new NotebookItem(iiv));
     }
 
     protected override bool CanUnload()

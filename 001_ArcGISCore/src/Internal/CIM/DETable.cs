@@ -46,6 +46,9 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>Whether the table's versioning is branch versioning.</summary>
     public bool IsBranch { get; set; }
 
+    /// <summary>The field that holds the rows' subtype codes (null where the table has no subtypes).</summary>
+    public string SubtypeFieldName { get; set; }
+
     /// <summary>The table's subtypes (null where it has none).</summary>
     public DESubtype[] Subtypes { get; set; }
   }

@@ -51,6 +51,9 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>The table's field this description was read from, null for one made in code.</summary>
     internal ArcGIS.Core.Data.Field Source { get; private set; }
 
+    /// <summary>A table's field read as its description (a table pane's active column).</summary>
+    public static implicit operator Field(ArcGIS.Core.Data.Field field) => FromField(field);
+
     /// <summary>The description of a table's field.</summary>
     internal static Field FromField(ArcGIS.Core.Data.Field field)
     {

@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Mapping
 {
   /// <summary>Helpers that the assistant extensions share.</summary>
-  public static class AIUtilities
+  public static partial class AIUtilities
   {
     /// <summary>
     /// The layer or standalone table of the active map that the layer information names (by its URI), as the result.

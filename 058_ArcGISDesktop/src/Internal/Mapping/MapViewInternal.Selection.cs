@@ -232,6 +232,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
       QueuedTask.Run(() => mapViewer.GoToLayer(layerIds, true, !Is2D, true, DefaultNavigationDuration, 1.0, true));
     }
 
+    /// <summary>Zooms the view to the layers' extent.</summary>
+    public void ZoomToLayers(Layer[] layers) => GotoLayer(layers);
+
     /// <summary>Zooms the view to the selected features of the layers.</summary>
     public void ZoomToLayerSelection(Layer[] layers)
     {

@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.Internal.Core.Operations
 				QueuedTask.Run(
 					() => CoreModule.CurrentProject?.InternalAddProjectItem(containerType, path, name, data) ?? false);
 		}
-		public static bool AddProjectItem(string containerType, string path, string name, string data)
+		public static bool AddProjectItem(string containerType, string path, string name, string data = null)
 		{
 			return CoreModule.CurrentProject.InternalAddProjectItem(containerType, path, name, data);
 		}
