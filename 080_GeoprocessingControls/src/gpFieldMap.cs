@@ -34,6 +34,7 @@ using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Mapping.Locate;
 using Geoprocessing.Controls.Properties;
 using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
+using FiltersUtil = ArcGIS.Desktop.Internal.GeoProcessing.FiltersUtil;
 
 namespace Geoprocessing.Controls
 {
