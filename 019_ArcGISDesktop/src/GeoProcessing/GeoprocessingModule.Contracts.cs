@@ -160,15 +160,11 @@ namespace ArcGIS.Desktop.GeoProcessing
 
     string IGeoprocessing.MakeValueString(object arg, out object arg_obj) => ObjectToValueConverter.ToString(arg, out arg_obj);
 
-    /// <summary>The notebook's pane (the open one where it is open already); a path naming no file opens none.</summary>
-    void IGeoprocessing2.OpenNotebook(string path)
-    {
-      if (System.IO.File.Exists(path))
-        ProNotebookPaneViewModel.CreatePane(path)?.Activate();
-    }
+    /// <summary>The notebook's pane and tab (the catalog's selected notebook where no path is given); a path naming no file opens none.</summary>
+    void IGeoprocessing2.OpenNotebook(string path) => Commands.OnOpenNotebook(path);
 
-    void IGeoprocessing2.RenameNotebook(string oldPath, string newPath) => ProNotebookPaneViewModel.RenameNotebook(oldPath, newPath);
-    void IGeoprocessing2.SaveNotebook(string path) => ProNotebookPaneViewModel.SaveData(path);
+    void IGeoprocessing2.RenameNotebook(string oldPath, string newPath) => Commands.RenameNotebook(oldPath, newPath);
+    void IGeoprocessing2.SaveNotebook(string path) => Commands.SaveNotebook(path);
 
     /// <summary>
     /// The values of the tool's last run in the project's history (the tool named as alias.name), the value given put at
