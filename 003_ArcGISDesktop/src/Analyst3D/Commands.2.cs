@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Analyst3D;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Utility;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Analyst3D
 {
@@ -16,7 +17,7 @@ namespace ArcGIS.Desktop.Analyst3D
         internal static void ShowLasProfileEditor()
         {
             // get the dockpane object
-            var dp = FrameworkApplication.DockPaneManager.Find("esri_analyst3D_lasProfileEditorDockPane");
+            var dp = FrameworkApplication.DockPaneManager.Find(LasProfileEditorViewModel.DockPaneID);
             // Nothing happens if the dock pane isn't found or is of a different view model type.
             // Otherwise it is just brought up.
             var wizardPane = dp as LasProfileEditorViewModel;
