@@ -140,9 +140,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       IsLoading = false;
     }
 
-    private DetailsViewNamedObject ToDetails(object value) => value is IGraphNamedObjectValue named
-      ? new DetailsViewNamedObject(new QueryResultValue_NamedObject(named, null, _dataConnection, KnowledgeGraphConstants.KnowledgeGraphQueryResultItemMenuID))
-      : null;
+    private DetailsViewNamedObject ToDetails(object value) => value switch
+    {
+      IGraphRelationshipValue relationship => new DetailsViewNamedObject(QueryResultValue_Relationship.CreateInstance_NoTracking(relationship, null, _dataConnection)),
+      IGraphEntityValue entity => new DetailsViewNamedObject(QueryResultValue_Entity.CreateInstance_NoTracking(entity, null, _dataConnection)),
+      _ => null
+    };
 
     /// <summary>A documents row is (n, r, t); an opened document's row is its url and content type.</summary>
     public override void OnQueryCallback(int queryID, IGraphRow graphRow)

@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		internal bool? GetShowNonspatialForCurrentLinkChart()
 		{
 			var linkChart = GetActiveLinkChart();
-			var showNonspatial = linkChart?.NonspatialDataDisplay.Mode == KnowledgeNonspatialDataDisplayMode.DisplayNonspatialWithSpatial;
+			var showNonspatial = linkChart?.NonspatialDataDisplay.Mode == KnowledgeNonspatialDataDisplayMode.Visible;
 			return showNonspatial;
 		}
 		internal async Task SetShowNonspatialForCurrentLinkChart(bool showNonspatial)
@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			// update throws.
 			Project.Current?.SetDirty(true);
 			// Set before ToLinkChartStruct so the struct sent to the service carries the new mode.
-			linkChart.NonspatialDataDisplay.Mode = showNonspatial ? KnowledgeNonspatialDataDisplayMode.DisplayNonspatialWithSpatial : KnowledgeNonspatialDataDisplayMode.DisplayOnlySpatialData;
+			linkChart.NonspatialDataDisplay.Mode = showNonspatial ? KnowledgeNonspatialDataDisplayMode.Visible : KnowledgeNonspatialDataDisplayMode.Hidden;
 			try
 			{
 				var lctyp = linkChart.ToLinkChartStruct();

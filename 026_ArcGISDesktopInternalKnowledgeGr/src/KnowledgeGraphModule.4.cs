@@ -285,7 +285,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     // property names and values are comma-separated lists whose positions pair up.
                     var copiedQueryDef = new ArcGIS.Desktop.Core.ClipboardItem()
                     {
-                        Operation = OperationMode.COPY,
+                        Operation = OperationMode.Copy,
                         Data = cimQueryDefinition.ToXml(),
                         ProcessID = Process.GetCurrentProcess().Id,
                         ItemInfoValue = new ESRI.ArcGIS.ItemIndex.ItemInfoValue()

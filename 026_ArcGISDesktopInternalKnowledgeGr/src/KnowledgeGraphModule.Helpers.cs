@@ -389,6 +389,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     }
 
     /// <summary>
+    /// The object IDs by type turned into the graph's IDs by type (the engine's translation of the
+    /// connection's object IDs); a type without object IDs gets an empty list.
+    /// </summary>
+    internal static Dictionary<string, List<object>> ConvertTypeOIDDict_to_TypeIDDict(string dataConnectionXml, Dictionary<string, List<long>> typesAndOIDs) =>
+      (typesAndOIDs ?? new Dictionary<string, List<long>>()).ToDictionary(kvp => kvp.Key,
+        kvp => ArcGIS.Core.Internal.Interop.TransformObjectIDsToIDs(dataConnectionXml, kvp.Key, (kvp.Value ?? new List<long>()).ToArray()).ToList());
+
+    /// <summary>
     /// A new data loading configuration of the selected catalog item's investigation: its view is
     /// opened (or activated) and the load table editor opened on it, where the configuration is made
     /// and saved.

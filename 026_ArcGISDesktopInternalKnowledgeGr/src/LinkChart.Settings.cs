@@ -66,5 +66,33 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
       }
     }
+
+    /// <summary>The algorithm of the chart's active layout.</summary>
+    public KnowledgeLinkChartLayoutAlgorithm ActiveLayoutAlgorithm => ActiveLayout.Algorithm;
+
+    /// <summary>
+    /// An organic layout setting's default, in the form of the properties above: the repulsion radius
+    /// negative where the layout computes it, the absolute ideal edge length positive.
+    /// </summary>
+    public double GetOrganicLayoutSettingDefaultValue(OrganicLayoutSettingDefaultValueType type)
+    {
+      var defaults = new CIMKnowledgeLinkChartOrganicLayoutSettings();
+      return type switch
+      {
+        OrganicLayoutSettingDefaultValueType.ComputationBudget => defaults.ComputationTimeBudget,
+        OrganicLayoutSettingDefaultValueType.RepulsionRadius => defaults.AutoComputeRepulsionRadius ? -1 : defaults.RepulsionRadiusMultiplier,
+        OrganicLayoutSettingDefaultValueType.IdealEdgeLengthMultiplicative => defaults.MultiplicativeIdealEdgeLength,
+        _ => defaults.AbsoluteIdealEdgeLength
+      };
+    }
+  }
+
+  /// <summary>The organic layout settings whose defaults the layout settings pane resets to.</summary>
+  public enum OrganicLayoutSettingDefaultValueType
+  {
+    ComputationBudget,
+    RepulsionRadius,
+    IdealEdgeLengthMultiplicative,
+    IdealEdgeLengthAbsolute
   }
 }

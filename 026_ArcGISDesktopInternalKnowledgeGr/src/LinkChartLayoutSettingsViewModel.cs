@@ -287,15 +287,15 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             var linkChart = ActiveLinkChart;
             if (linkChart != null)
             {
-                IsComputationBudgetEnabled = linkChart.ActiveLayoutAlgorithm is KnowledgeLinkChartLayoutAlgorithm.OrganicOrthogonalDrawing or KnowledgeLinkChartLayoutAlgorithm.OrganicStraightEdgeDrawing or KnowledgeLinkChartLayoutAlgorithm.SeriesCircleOrthogonalDrawing or KnowledgeLinkChartLayoutAlgorithm.SeriesCircleStraightEdgeDrawing or KnowledgeLinkChartLayoutAlgorithm.HierarchicalLayout;
-                IsRepulsionRadiusEnabled = linkChart.ActiveLayoutAlgorithm is KnowledgeLinkChartLayoutAlgorithm.OrganicOrthogonalDrawing or KnowledgeLinkChartLayoutAlgorithm.OrganicStraightEdgeDrawing or KnowledgeLinkChartLayoutAlgorithm.SeriesCircleOrthogonalDrawing or KnowledgeLinkChartLayoutAlgorithm.SeriesCircleStraightEdgeDrawing or KnowledgeLinkChartLayoutAlgorithm.HierarchicalLayout;
-                IsIdealEdgeLengthEnabled = linkChart.ActiveLayoutAlgorithm == KnowledgeLinkChartLayoutAlgorithm.OrganicStraightEdgeDrawing;
+                IsComputationBudgetEnabled = linkChart.ActiveLayoutAlgorithm is KnowledgeLinkChartLayoutAlgorithm.Organic_Standard or KnowledgeLinkChartLayoutAlgorithm.Organic_LeafCircle or KnowledgeLinkChartLayoutAlgorithm.Organic_Fusiform or KnowledgeLinkChartLayoutAlgorithm.Organic_Community or KnowledgeLinkChartLayoutAlgorithm.Hierarchical_TopToBottom or KnowledgeLinkChartLayoutAlgorithm.Hierarchical_BottomToTop;
+                IsRepulsionRadiusEnabled = linkChart.ActiveLayoutAlgorithm is KnowledgeLinkChartLayoutAlgorithm.Organic_Standard or KnowledgeLinkChartLayoutAlgorithm.Organic_LeafCircle or KnowledgeLinkChartLayoutAlgorithm.Organic_Fusiform or KnowledgeLinkChartLayoutAlgorithm.Organic_Community or KnowledgeLinkChartLayoutAlgorithm.Hierarchical_TopToBottom or KnowledgeLinkChartLayoutAlgorithm.Hierarchical_BottomToTop;
+                IsIdealEdgeLengthEnabled = linkChart.ActiveLayoutAlgorithm == KnowledgeLinkChartLayoutAlgorithm.Organic_Standard;
                 // This reads the backing fields just set above, so the order of these assignments
                 // matters.
                 CanExecute = _isComputationBudgetEnabled || _isRepulsionRadiusEnabled || _isIdealEdgeLengthEnabled;
                 // Keep-extent needs the straight-edge organic layout and at least one editable
                 // setting.
-                IsKeepCurrentExtentEnabled = linkChart.ActiveLayoutAlgorithm == KnowledgeLinkChartLayoutAlgorithm.OrganicStraightEdgeDrawing && _canExecute;
+                IsKeepCurrentExtentEnabled = linkChart.ActiveLayoutAlgorithm == KnowledgeLinkChartLayoutAlgorithm.Organic_Standard && _canExecute;
                 if (!_isKeepCurrentExtentEnabled)
                 {
                     KeepCurrentExtent = false;

@@ -213,11 +213,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 switch (_idealEdgeLengthMode)
                 {
                     case IdealEdgeLengthMode.Absolute:
-                        settings.IdealEdgeLengthType = ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.Absolute;
+                        settings.IdealEdgeLengthType = ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.AbsoluteValue;
                         settings.AbsoluteIdealEdgeLength = _idealEdgeLength;
                         break;
                     case IdealEdgeLengthMode.Multiplicative:
-                        settings.IdealEdgeLengthType = ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.Multiplicative;
+                        settings.IdealEdgeLengthType = ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.Multiplier;
                         settings.MultiplicativeIdealEdgeLength = _idealEdgeLength;
                         break;
                 }
@@ -263,22 +263,22 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             RepulsionRadius = settings.RepulsionRadiusMultiplier;
             switch (settings.IdealEdgeLengthType)
             {
-                case ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.Absolute:
+                case ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.AbsoluteValue:
                     // The field is used so the mode setter does not load a stored length; the
                     // matching length is assigned in the next switch.
                     _idealEdgeLengthMode = IdealEdgeLengthMode.Absolute;
                     break;
-                case ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.Multiplicative:
+                case ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.Multiplier:
                     _idealEdgeLengthMode = IdealEdgeLengthMode.Multiplicative;
                     break;
             }
             NotifyPropertyChanged("IdealEdgeLengthMode");
             switch (settings.IdealEdgeLengthType)
             {
-                case ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.Absolute:
+                case ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.AbsoluteValue:
                     IdealEdgeLength = settings.AbsoluteIdealEdgeLength;
                     break;
-                case ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.Multiplicative:
+                case ArcGIS.Core.CIM.LinkChartLayoutIdealEdgeLengthType.Multiplier:
                     IdealEdgeLength = settings.MultiplicativeIdealEdgeLength;
                     break;
             }

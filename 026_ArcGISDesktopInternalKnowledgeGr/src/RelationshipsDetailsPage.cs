@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ArcGIS.Core.CIM;
+using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -166,9 +167,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       }
     }
 
-    private DetailsViewNamedObject ToDetails(object value) => value is IGraphNamedObjectValue named
-      ? new DetailsViewNamedObject(new QueryResultValue_NamedObject(named, null, _dataConnection, KnowledgeGraphConstants.KnowledgeGraphQueryResultItemMenuID))
-      : null;
+    private DetailsViewNamedObject ToDetails(object value) => value switch
+    {
+      IGraphRelationshipValue relationship => new DetailsViewNamedObject(QueryResultValue_Relationship.CreateInstance_NoTracking(relationship, null, _dataConnection)),
+      IGraphEntityValue entity => new DetailsViewNamedObject(QueryResultValue_Entity.CreateInstance_NoTracking(entity, null, _dataConnection)),
+      _ => null
+    };
 
     /// <summary>A relationships row is (n, r, t); a search row is the found entity.</summary>
     public override void OnQueryCallback(int queryID, IGraphRow graphRow)
