@@ -8,5 +8,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   public class KnowledgeGraphModel
   {
     public CIMWorkspaceConnection DataConnection { get; set; }
+
+    /// <summary>The investigation's name, by which the open graph views are ordered.</summary>
+    public string Title { get; set; }
   }
 }

@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using EventLog = ArcGIS.Desktop.Framework.Utilities.EventLog;
+using KnowledgeLinkChartLayoutAlgorithm = ArcGIS.Core.CIM.KnowledgeLinkChartLayoutAlgorithm;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
@@ -387,6 +388,79 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       pane ??= KnowledgeGraphViewVM.CreatePane(investigationName, graphName, path, RunTOCQueryOnInitialization.Yes);
       pane?.Activate();
     }
+
+    /// <summary>The open link charts of the services (the active map's left out where asked).</summary>
+    internal static List<LinkChart> GetAssociatedLinkCharts(HashSet<string> kgServiceURIs, bool excludeActiveMap) =>
+      GetAssociatedLinkCharts(kgServiceURIs, excludeActiveMap, ItemState.Open);
+
+    /// <summary>A map definition set outside the undo stack, without an update hint.</summary>
+    internal static void SetMapDefinitionInternal_NotUndoable(ArcGIS.Desktop.Mapping.Map map, CIMMap updatedMap) =>
+      SetMapDefinitionInternal_NotUndoable(map, updatedMap, MapUpdateHint.None);
+
+    /// <summary>A link chart updated without a progressor (nothing to cancel it).</summary>
+    private Task<(bool, bool)> UpdateLinkChartAsync(LinkChart linkChart) => UpdateLinkChartAsync(linkChart, null);
+
+    /// <summary>The active link chart's layout applied again, its extent kept where asked.</summary>
+    internal static async Task ReapplyLayoutToLinkChartMap(bool preserveExtent)
+    {
+      var linkChart = Current.GetActiveLinkChart();
+      var kgLayer = linkChart?.KnowledgeGraphLayer;
+      if (kgLayer == null)
+        return;
+      var algorithm = linkChart.ActiveLayout.Algorithm;
+      await ApplyLayoutToLinkChartMap(kgLayer, algorithm, algorithm, preserveExtent);
+    }
+
+    /// <summary>A layout applied without a progress dialog (the API's call): the extent is not kept.</summary>
+    internal Task ApplyLayoutToLinkChartInternal(KnowledgeGraphLayer knowledgeGraphLayer, KnowledgeLinkChartLayoutAlgorithm originalLayout,
+      KnowledgeLinkChartLayoutAlgorithm newLayout) => ApplyLayoutToLinkChartInternal(knowledgeGraphLayer, originalLayout, newLayout, false, null);
+
+    /// <summary>The graph model registered for an investigation (on its opening or its loading); null before.</summary>
+    internal KnowledgeGraphModel GetKnowledgeGraph(string investigationPath)
+    {
+      if (string.IsNullOrEmpty(investigationPath))
+        return null;
+      lock (_knowledgeGraphsDictionary_LOCK)
+        return _knowledgeGraphs.TryGetValue(investigationPath, out var model) ? model : null;
+    }
+
+    private static KnowledgeGraphModel RegisterKnowledgeGraph(string investigationPath, CIMWorkspaceConnection dataConnection)
+    {
+      var model = new KnowledgeGraphModel
+      {
+        DataConnection = dataConnection,
+        Title = Project.Current?.GetItems<KnowledgeGraphInvestigationProjectItem>().FirstOrDefault(i => i.InvestigationCimPath == investigationPath)?.Name
+      };
+      lock (Current._knowledgeGraphsDictionary_LOCK)
+      {
+        if (Current._knowledgeGraphs.TryGetValue(investigationPath, out var registered))
+          return registered;
+        Current._knowledgeGraphs[investigationPath] = model;
+      }
+      return model;
+    }
+
+    /// <summary>Registers the investigation's graph model, its connection read from the service (on the calling thread), unless registered.</summary>
+    internal static void LoadKnowledgeGraph(string investigationPath)
+    {
+      if (string.IsNullOrEmpty(investigationPath) || Current.GetKnowledgeGraph(investigationPath) != null)
+        return;
+      var xml = KnowledgeGraphService.GetDataConnection(Project.Current.ID, investigationPath);
+      RegisterKnowledgeGraph(investigationPath, string.IsNullOrEmpty(xml) ? null : XmlUtil.FromXml<CIMWorkspaceConnection>(xml));
+    }
+
+    /// <summary>The investigation's graph model, registered first with its connection where not yet.</summary>
+    internal static async Task<KnowledgeGraphModel> GetKnowledgeGraphAsync(string investigationPath)
+    {
+      var model = Current.GetKnowledgeGraph(investigationPath);
+      if (model != null || string.IsNullOrEmpty(investigationPath))
+        return model;
+      var dataConnection = await Utilities.DataConnectionHelper.GetDataConnectionFromInvestigationCimPath(investigationPath);
+      return RegisterKnowledgeGraph(investigationPath, dataConnection);
+    }
+
+    /// <summary>Opening an investigation's graph: its model is registered with its connection.</summary>
+    internal static Task OpenKnowledgeGraphAsync(string investigationPath) => GetKnowledgeGraphAsync(investigationPath);
 
     /// <summary>
     /// The object IDs by type turned into the graph's IDs by type (the engine's translation of the
