@@ -1,7 +1,7 @@
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>The range a view shows, by which a search of a layer or table can be limited.</summary>
-  public class RangeExtent
+  public partial class RangeExtent
   {
   }
 }

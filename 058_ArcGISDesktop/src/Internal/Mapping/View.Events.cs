@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   }
 
   /// <summary>Raised when the extent a view shows changes (a map view's, a layout view's).</summary>
-  public sealed class ViewerExtentChanged : CompositePresentationEvent<ViewEventArgs>
+  public sealed partial class ViewerExtentChanged : CompositePresentationEvent<ViewEventArgs>
   {
     public static SubscriptionToken Subscribe(Action<ViewEventArgs> action, bool keepSubscriberAlive = false) =>
       FrameworkApplication.EventAggregator.GetEvent<ViewerExtentChanged>().Register(action, keepSubscriberAlive);

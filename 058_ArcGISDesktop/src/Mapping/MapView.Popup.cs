@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace ArcGIS.Desktop.Mapping
+{
+  public sealed partial class MapView
+  {
+    /// <summary>The name of the range (of the layers' range definitions) that the view's range slider applies; null for none.</summary>
+    public string ActiveRangeName { get; set; }
+
+    /// <summary>Shows the features (object IDs by layer or table) as the view's pop-up.</summary>
+    public void ShowPopup(IReadOnlyDictionary<MapMember, List<long>> features) => MapViewInternal?.ShowPopup(features);
+  }
+}
