@@ -375,7 +375,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration
     /// </summary>
     private static void UpdateLocateXTLicenseState()
     {
-      if (LicenseInformation.IsAvailable(LicenseCodes.LocateXT))
+      if (LicenseInformation.IsCheckedOut(LicenseCodes.LocateXT))
       {
         FrameworkApplication.State.Activate("esri_intel_LocateXT_licenseCondition");
         return;

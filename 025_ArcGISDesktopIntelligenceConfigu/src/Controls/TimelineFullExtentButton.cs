@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Controls
 {
@@ -39,7 +40,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls
                 if (Enabled)
                     Enabled = false;
 
-                if (IsChecked)
+                if (IsChecked == true)
                     IsChecked = false;
 
                 return;

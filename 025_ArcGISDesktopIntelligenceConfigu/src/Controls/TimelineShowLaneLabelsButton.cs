@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls
 
 			// The flipped value comes from the label setting alone, so it may differ from what the
 			// button shows while lanes are hidden.
-			return QueuedTask.Run(() => internalTimeline.SetShowSwimlaneLabels(!currentShowLaneLabelsState));
+			return QueuedTask.Run(() => internalTimeline.UpdateTimelineProperties(new[] { TimelineProperty.ShowSwimlaneLabels }, new object[] { !currentShowLaneLabelsState }));
 		}
 
 		/// <summary>
@@ -55,7 +55,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls
 					Enabled = false;
 				}
 
-				if (IsChecked)
+				if (IsChecked == true)
 				{
 					IsChecked = false;
 				}

@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls
 
 			// The current value is read before queuing so the toggle flips the state seen at click
 			// time; the setter runs on the SDK worker thread.
-			return QueuedTask.Run(() => internalTimeline.SetShowSwimlanes(!currentShowSwimlanesState));
+			return QueuedTask.Run(() => internalTimeline.UpdateTimelineProperties(new[] { TimelineProperty.ShowSwimlanes }, new object[] { !currentShowSwimlanesState }));
 		}
 
 		/// <summary>
@@ -57,7 +57,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Controls
 					Enabled = false;
 				}
 
-				if (IsChecked)
+				if (IsChecked == true)
 				{
 					IsChecked = false;
 				}

@@ -10,19 +10,21 @@ using ArcGIS.Desktop.Mapping;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using WPFHelper = ArcGIS.Desktop.Intelligence.Helpers.WPFHelper;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
 {
     /// <summary>
     /// Project, map and UI helpers shared by the add-in.
     /// </summary>
-    internal class ProHelper : ArcGIS.Desktop.Intelligence.Helpers.ProHelper
+    internal partial class ProHelper : ArcGIS.Desktop.Intelligence.Helpers.ProHelper
     {
         #region GetAlternateThumbnailPath
 

@@ -137,7 +137,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
                     }
                 }
                 return null;
-            }, progress: BackgroundProgressor.None);
+            }, progressor: BackgroundProgressor.None);
         }
 
 

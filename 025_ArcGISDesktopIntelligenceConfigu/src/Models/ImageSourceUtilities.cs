@@ -21,7 +21,7 @@ using Newtonsoft.Json;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Models
 {
-    internal class ImageSourceUtilities : IImageSourceUtilities
+    internal partial class ImageSourceUtilities : IImageSourceUtilities
     {
         internal static CIMColor DefaultCimColor = CIMColor.CreateRGBColor(230, 230, 230);
 

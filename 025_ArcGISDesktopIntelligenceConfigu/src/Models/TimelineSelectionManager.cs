@@ -17,6 +17,7 @@ using System.Windows;
 using System.Windows.Input;
 using static ArcGIS.Desktop.Framework.FrameworkApplication;
 using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
+using MapProxy = ArcGIS.Desktop.Intelligence.Configuration.Proxy.MapProxy;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Models
 {
@@ -59,7 +60,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Models
         //we need an updated dictionary with the actual member i.e. Feature Layer or Standalone Table. not the one from our time line config. 
         var updatedDictionary = await QueuedTask.Run(() =>
         {
-          var temp = activeMap.SetSelection(obj.DictionaryMapMember2OIDs, obj.Keys.GetMapSelectionCombinationMethod());
+          activeMap.SetSelection(SelectionSet.FromDictionary(obj.DictionaryMapMember2OIDs), obj.Keys.GetMapSelectionCombinationMethod()); var temp = activeMap.GetSelection().ToDictionary();
           return temp;
         });
       }
@@ -112,7 +113,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Models
       if (!(_timelineMapPaneViewModel is TimelineMapPaneViewModel tm && obj.Map.URI == tm.MapURI))
         return;
 
-      await this.SetTemporalItemsSelection(obj.Selection);
+      await this.SetTemporalItemsSelection(obj.Selection.ToDictionary());
 
       if (_timelineMapPaneViewModel.SelectionFilterEnabled)
       {

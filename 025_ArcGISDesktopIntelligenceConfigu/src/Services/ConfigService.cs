@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Services
                 var dp = CoreService.GetDockPaneByDamlId(dockPaneId);
 
                 if (dp?.IsVisible != true)
-                    dockingWindow.TabFlashMode = makeFlash ? TabFlashMode.OnFlash : TabFlashMode.Off;
+                    dockingWindow.TabFlashMode = makeFlash ? TabFlashMode.Continue : TabFlashMode.Stop;
             });
         }
 

@@ -322,7 +322,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Services
 				// task already has that name, so repeated loads do not create duplicates.
 				foreach (var taskFile in taskFiles)
 				{
-					var taskInfo = await TaskAssistantModule.GetTaskItemInfoAsync(taskFile);
+					var taskInfo = await TaskAssistantFactory.Instance.GetTaskItemInfoAsync(taskFile);
 					if (!currentProjectTaskNames.Contains(taskInfo.Name))
 					{
 						notFoundTaskFiles.Add(taskFile);
@@ -341,7 +341,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Services
 
 					foreach (var taskFile in notFoundTaskFiles)
 					{
-						var guid = await TaskAssistantModule.ImportTaskAsync(taskFile);
+						var guid = await TaskAssistantFactory.Instance.ImportTaskFileAsync(taskFile);
 						hasImportCompleteFirstLoad = true;
 						ModuleICAP.Instance.EventLogger.EventLogWrite(EventLog.EventType.Information, $"Loading task file into project : guid = {guid}, {taskFile}", false, nameof(LoadTaskFilesIntoCurrentProject));
 					}
@@ -372,7 +372,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Services
 			var hasLayerInConditionCollection = false;
 			var hasLayerInTimelineCollection = false;
 
-			var uris = arg.Layers.GetLayerUris();
+			var uris = arg.Layers.GetLayerUris().ToList();
 			// No layer URIs means there is nothing to check.
 			if (!uris.Any())
 			{
@@ -417,7 +417,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Services
 		/// <summary>
 		/// Should be called on QueuedTask
 		/// </summary>
-		internal static (object, string, string) GetFieldValueAndCodedDomainValue(IReadOnlyList<Field> fields, int fieldIndex, Row row)
+		internal static (object rawValue, string stringValue, string codedDomainValue) GetFieldValueAndCodedDomainValue(IReadOnlyList<Field> fields, int fieldIndex, Row row)
 		{
 			// A negative index or null fields returns three nulls. A null cell value does the
 			// same.

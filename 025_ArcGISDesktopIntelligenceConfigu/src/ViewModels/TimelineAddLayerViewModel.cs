@@ -6,6 +6,8 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence.Configuration.LocalResources;
+using ArcGIS.Desktop.Intelligence.Configuration.Helpers;
+using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
@@ -112,7 +114,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 
             // Marking the project dirty, clearing busy and closing the window happen only in the
             // continuation of the insert.
-            ProHelper.NonAwaitCall(it.InsertTimelineLayerAsync(cimTL), () =>
+            ProHelper.NonAwaitCall(it.InsertTimelineSwimlaneAsync(new CIMTimelineSwimlane { ID = Guid.NewGuid().ToString(), Alias = layer.Name, Layers = new[] { cimTL } }), () =>
             {
                 Project.Current?.SetDirty(true);
                 _isBusy = false;

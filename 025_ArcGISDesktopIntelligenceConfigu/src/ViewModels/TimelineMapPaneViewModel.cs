@@ -50,7 +50,7 @@ using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 {
-    internal sealed class TimelineMapPaneViewModel : TOCMapPaneProviderPane, ITimelineMapPaneViewModel
+    internal sealed partial class TimelineMapPaneViewModel : TOCMapPaneProviderPane, ITimelineMapPaneViewModel
     {
         #region primary field/properties/commands
         private TimelineSelectionManager _timelineSelectionManager;
@@ -848,9 +848,13 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 
                 switch (obj.Properties[i])
                 {
-                    case TimelineProperty.Visible:
+                    case TimelineProperty.Any:
+                    case TimelineProperty.Swimlanes:
+                    case TimelineProperty.ViewType:
                         break;
-                    case TimelineProperty.Interactive:
+                    case TimelineProperty.BinningTimespan:
+                    case TimelineProperty.SelectionSetURI:
+                    case TimelineProperty.InvalidateTemporalItemCache:
                         break;
                     case TimelineProperty.Units:
                         // A Units change raised by this pane's own zoom leaves the range alone;
@@ -922,21 +926,32 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 
                 switch (obj.Properties[i])
                 {
-                    case TimelineLayerProperty.Visible:
+                    case TimelineLayerProperty.Visibility:
                         break;
-                    case TimelineLayerProperty.Interactive:
+                    case TimelineLayerProperty.Any:
+                    case TimelineLayerProperty.Id:
+                    case TimelineLayerProperty.LayerType:
                         break;
-                    case TimelineLayerProperty.Alias:
+                    case TimelineLayerProperty.InvalidateSymbologyCache:
                         break;
-                    case TimelineLayerProperty.TimeProperties:
+                    case TimelineLayerProperty.DrawingInfo_ViewType:
+                    case TimelineLayerProperty.DrawingInfo_MaxNumberOfCascadeRows:
+                    case TimelineLayerProperty.DrawingInfo_TimespanSymbology_Type:
+                    case TimelineLayerProperty.DrawingInfo_TimespanSymbology_Boundaries:
+                    case TimelineLayerProperty.DrawingInfo_TimespanSymbology_Thickness:
+                    case TimelineLayerProperty.DrawingInfo_TimespanSymbology_SingleColor:
+                    case TimelineLayerProperty.DrawingInfo_TimespanSymbology_ColorRamp:
+                    case TimelineLayerProperty.DrawingInfo_TimespanSymbology_Transparency:
+                    case TimelineLayerProperty.DrawingInfo_TimespanSymbology_TimespanSymbol:
                         break;
-                    case TimelineLayerProperty.SwimlaneValueDefinition:
+                    // The lane's name is the layer's Alias, which the Name property sets.
+                    case TimelineLayerProperty.Name:
                         TimelineControlViewModel.Swimlanes.SetSwimlaneAlias(layer);
                         break;
-                    // Changing a start or end time field moves every item, so the whole timeline
+                    // Changing the data sources (their time fields) moves every item, so the whole timeline
                     // is reloaded.
-                    case TimelineLayerProperty.LayerStartTimeFieldValueDefinition:
-                    case TimelineLayerProperty.LayerEndTimeFieldValueDefinition:
+                    case TimelineLayerProperty.DataSources:
+                    case TimelineLayerProperty.InvalidateTemporalItemCache:
                         LoadTimelineWithLayerInfo().NonAwaitCall(null, "OnTimelineLayerPropertiesChangedEvent");
                         break;
                     default:
@@ -956,7 +971,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
             if (timeline == null)
                 return;
 
-            var mapMemberProperties = obj.GetMapMemberWithHint(TimelineUri, MapMemberEventHint.Properties);
+            var mapMemberProperties = obj.GetMapMemberWithHint(TimelineUri, MapMemberEventHint.Name);
             // A rename of this timeline updates the pane caption; an empty name is ignored.
             if (mapMemberProperties is Timeline timelineNameChange
                 && !string.IsNullOrWhiteSpace(timelineNameChange.Name))
@@ -982,13 +997,13 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
             if (!hasTimelineTracking)
                 return;
 
-            if (eventHints.Any(p => p == MapMemberEventHint.IsSelectable))
+            if (eventHints.Any(p => p == MapMemberEventHint.Selectability))
             {
                 // EventHints and MapMembers are parallel lists, so index i pairs each hint with
                 // the map member it is about.
                 for (var i = 0; i < eventHints.Count; i++)
                 {
-                    if (eventHints[i] == MapMemberEventHint.IsSelectable)
+                    if (eventHints[i] == MapMemberEventHint.Selectability)
                     {
                         var mapMemberUri = mapMembers[i].URI;
                         var curItems = TimelineControlViewModel.TemporalItems
@@ -998,7 +1013,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
                         {
                             // get the display table from the event member.
                             // only affects the layer, not the group layer.
-                            var isLayerSelectable = obj.GetMapMemberWithHint(mapMemberUri, MapMemberEventHint.IsSelectable)
+                            var isLayerSelectable = obj.GetMapMemberWithHint(mapMemberUri, MapMemberEventHint.Selectability)
                                 is IDisplayTable displayTable
                                 ? (displayTable.IsSelectable)
                                 : true;
@@ -1036,7 +1051,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 
             // A CIM change that is part of a visibility change is skipped, because the debounced
             // full reload above already rebuilds the symbols.
-            if (eventHints.Contains(MapMemberEventHint.CIMDefinitionChanged) && !hasVisibilityChanged)
+            if (eventHints.Contains(MapMemberEventHint.Definition) && !hasVisibilityChanged)
             {
                 IsLoading = true;
                 await ResetLayerSymbols();
@@ -1100,7 +1115,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
                 return;
             // Only a change of selection colour affects how items are drawn, so other settings are
             // ignored.
-            if (args.PropertyName != SelectionProperty.Color)
+            if (args.PropertyName != SelectionProperty.DefaultSelectionColor)
                 return;
 
             IsLoading = true;
@@ -1269,9 +1284,9 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
             {
                 // Filtering by time is cleared only when the map time has neither a start nor an
                 // end; with either bound present, SyncTimeFilter treats the missing side as open.
-                if (!(args?.CurrentTime?.Start != null))
+                if (!(args?.CurrentTimeExtent?.StartTimeSpecified == true))
                 {
-                    if (!(args?.CurrentTime?.End != null))
+                    if (!(args?.CurrentTimeExtent?.EndTimeSpecified == true))
                     {
                         TimelineControlViewModel.TemporalItems.ClearFilteredBy(TimelineFilteredByEnum.Time);
                         TriggerTimelineControlRefresh();
@@ -1279,7 +1294,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
                     }
                 }
 
-                await SyncTimeFilter(args.CurrentTime.Start, args.CurrentTime.End);
+                await SyncTimeFilter(args.CurrentTimeExtent.StartTimeSpecified ? args.CurrentTimeExtent.StartTime : null, args.CurrentTimeExtent.EndTimeSpecified ? args.CurrentTimeExtent.EndTime : null);
                 TimelineControlViewModel.FilteredTemporalItemsCount = TimelineControlViewModel.TemporalItems.Count(x => x.IsFilteredBy != TimelineFilteredByEnum.NotFiltered);
             }
         }
@@ -1797,7 +1812,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 
         bool ITimelineMapPaneViewModel.IsClosed => IsClosed;
         void ITimelineMapPaneViewModel.Close() => Close();
-        uint ITimelineMapPaneViewModel.InstanceID => InstanceID;
+        uint ITimelineMapPaneViewModel.InstanceID => (uint)InstanceID;
 
         #endregion
     }

@@ -5,5 +5,8 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Interfaces.Timeline
     {
         /// <summary>Raises the change of the selection readout.</summary>
         void TriggerNotifyPropertyChangedForSelectionReadout();
+
+        /// <summary>Redraws the timeline control (after its items' selection or filters changed).</summary>
+        void TriggerTimelineControlRefresh();
     }
 }
