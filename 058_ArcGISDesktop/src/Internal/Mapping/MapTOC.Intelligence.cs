@@ -8,7 +8,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private readonly ObservableCollection<LinkChart> _selectedLinkCharts = new ObservableCollection<LinkChart>();
     private readonly ObservableCollection<LinkChartEntity> _selectedLinkChartEntities = new ObservableCollection<LinkChartEntity>();
     private readonly ObservableCollection<LinkChartRelationship> _selectedLinkChartRelationships = new ObservableCollection<LinkChartRelationship>();
-    private readonly ObservableCollection<Timeline> _selectedTimelines = new ObservableCollection<Timeline>();
 
     /// <summary>The link charts selected in the contents, the most recent last.</summary>
     public ObservableCollection<LinkChart> SelectedLinkCharts => _selectedLinkCharts;
@@ -18,9 +17,6 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The link charts' relationship (link) sets selected in the contents, the most recent last.</summary>
     public ObservableCollection<LinkChartRelationship> SelectedLinkChartRelationships => _selectedLinkChartRelationships;
-
-    /// <summary>The timelines selected in the contents, the most recent last.</summary>
-    public ObservableCollection<Timeline> SelectedTimelines => _selectedTimelines;
 
     public LinkChart MostRecentlySelectedLinkChart => _selectedLinkCharts.LastOrDefault();
     public LinkChartEntity MostRecentlySelectedLinkChartEntity => _selectedLinkChartEntities.LastOrDefault();
