@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Mapping
   /// resized, and where it first stands (its position relative to the view and the ratios of the
   /// view's width and height).
   /// </summary>
-  public class MapViewOverlayControl : IMapViewOverlayControl
+  public partial class MapViewOverlayControl : IMapViewOverlayControl
   {
     public MapViewOverlayControl(FrameworkElement control, bool canMove, bool canResizeHorizontally, bool canResizeVertically,
       OverlayControlRelativePosition relativePosition = OverlayControlRelativePosition.TopLeft, double initialXRatio = 0.0, double initialYRatio = 0.0)
