@@ -27,7 +27,7 @@ namespace Tests.ArcGISDesktopNetworkAnalysisFacility
       foreach (string pane in new[] { "ModifyStartingPointsAndBarriersPane", "ModifyAssociationsPane", "ModifyControllerPane", "FindSubnetworkPane",
         "FindCircuitsPane", "CreateCircuitPane", "ConnectivityInfo_Pane", "UnitIDOperationsPane", "ModifyTerminalPathsPane", "ModifyTerminalConnectionsPane" })
         Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_networkanalysis_utility_" + pane));
-      foreach (string command in new[] { "associations_SelectContainersTool", "associations_SelectSourceFeatureTool", "Containment_Btn", "Flash_NetworkElement" })
+      foreach (string command in new[] { "associations_SelectContainersTool", "associations_SelectSourceFeatureTool", "Containment_Btn", "Flash_NetworkElement", "TracingSelectUNFeaturesTool" })
         Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, "esri_networkanalysis_utility_" + command));
       Assert.True(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypePropertySheet, "esri_traceNetwork_optionsPropertySheet") is PropertySheetRecord);
       Assert.True(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypePropertySheet, "esri_utilityNetwork_optionsPropertySheet") is PropertySheetRecord);

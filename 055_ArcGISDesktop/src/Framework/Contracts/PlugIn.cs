@@ -409,7 +409,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   }
 
   /// <summary>A gallery of items on the ribbon; choosing one calls OnClick with it.</summary>
-  public abstract class Gallery<T> : PlugIn
+  public abstract partial class Gallery<T> : PlugIn
   {
     private T _selectedItem;
     private bool _isInitialized;
