@@ -93,6 +93,57 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestDiagramDiagram
     {
+        public string DiagramId { get; set; }
+        public string DiagramName { get; set; }
+        public long DiagramVersion { get; set; }
+        public List<EsriWorkflowModelsRestDiagramStep> Steps { get; set; }
+        public List<EsriWorkflowModelsRestDiagramAnnotation> Annotations { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestDiagramStep
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string StepTemplateId { get; set; }
+        public int Shape { get; set; }
+        public EsriWorkflowModelsRestDiagramStepAction Action { get; set; }
+        public string Color { get; set; }
+        public string OutlineColor { get; set; }
+        public string LabelColor { get; set; }
+        public string Position { get; set; }
+        public List<EsriWorkflowModelsRestDiagramStepPath> Paths { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestDiagramStepAction
+    {
+        public string ActionType { get; set; }
+        public object Args { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestDiagramStepPath
+    {
+        public string NextStep { get; set; }
+        public string Label { get; set; }
+        public string AssignedTo { get; set; }
+        public EsriWorkflowModelsRestAssignedType AssignedType { get; set; }
+        public string LineColor { get; set; }
+        public string LabelColor { get; set; }
+        public List<EsriWorkflowModelsRestDiagramPoint> Points { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestDiagramPoint
+    {
+        public int X { get; set; }
+        public int Y { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestDiagramAnnotation
+    {
+        public string Text { get; set; }
+        public string Color { get; set; }
+        public string OutlineColor { get; set; }
+        public string LabelColor { get; set; }
+        public string Position { get; set; }
     }
 
     internal class EsriWorkflowModelsRestDiagramUpgradedDiagramResponse
