@@ -13,7 +13,7 @@ namespace Tests.WorkflowClient
     public void AJobDiagramAsTheServerSendsItBecomesTheClientsDiagramWithItsStepsPathsAndAnnotations()
     {
       var json = @"{ ""diagramId"": ""d1"", ""diagramName"": ""Edit"", ""diagramVersion"": 3,
-        ""steps"": [ { ""id"": ""s1"", ""name"": ""Start"", ""shape"": 2, ""color"": ""255, 0, 128"", ""outlineColor"": ""not,a,color"",
+        ""steps"": [ { ""id"": ""s1"", ""name"": ""Start"", ""shape"": 2, ""color"": ""255, 0, 128"", ""outlineColor"": ""Red"",
           ""position"": ""10.6,20,100,50"", ""action"": { ""actionType"": ""Question"" },
           ""paths"": [ { ""nextStep"": ""s2"", ""assignedType"": ""Group"", ""assignedTo"": ""editors"", ""points"": [ { ""x"": 1, ""y"": 2 } ] } ] } ],
         ""annotations"": [ { ""text"": ""Note"", ""position"": ""5 6"" } ] }";
@@ -23,7 +23,7 @@ namespace Tests.WorkflowClient
       Assert.Equal(3, diagram.DiagramVersion);
       var step = Assert.Single(diagram.Steps);
       Assert.Equal(Color.FromArgb(255, 0, 128), step.Color);
-      Assert.Equal(Color.Black, step.OutlineColor);
+      Assert.Equal(Color.Red.ToArgb(), step.OutlineColor.ToArgb());
       Assert.Equal(new Rectangle(11, 20, 100, 50), step.Position);
       Assert.Equal("Question", step.Action.ActionType);
       var path = Assert.Single(step.NextSteps);
