@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Collections.Specialized;
 using ArcGIS.Desktop.Framework.Contracts;
 
@@ -84,6 +86,24 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     }
 
     /// <summary>Another relationship has the same type between the same entities (the view model checks).</summary>
+    private readonly List<PropertyInfoModel> _entitySourceProperties = new List<PropertyInfoModel>();
+    private readonly List<PropertyInfoModel> _entityDestinationProperties = new List<PropertyInfoModel>();
+
+    /// <summary>The properties made from columns for the relationship's source end (a copy: cleaning one up changes the list).</summary>
+    public List<PropertyInfoModel> EntitySourceProperties => _entitySourceProperties.ToList();
+
+    /// <summary>The properties made from columns for the relationship's target end (a copy).</summary>
+    public List<PropertyInfoModel> EntityDestinationProperties => _entityDestinationProperties.ToList();
+
+    internal void AddEndProperty(PropertyInfoModel property, bool isTarget) =>
+      (isTarget ? _entityDestinationProperties : _entitySourceProperties).Add(property);
+
+    internal void RemoveEndProperty(PropertyInfoModel property)
+    {
+      _entitySourceProperties.Remove(property);
+      _entityDestinationProperties.Remove(property);
+    }
+
     public bool HasDuplicate
     {
       get => _hasDuplicate;

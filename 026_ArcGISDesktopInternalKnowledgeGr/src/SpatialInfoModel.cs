@@ -111,9 +111,23 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// A setting that creates geometry in a format needs a geometry type and its columns: one for a geometry
     /// column, at least two for coordinates.
     /// </summary>
-    public bool HasError => _createSpatial && _format != SpatialFormat.None
-      && (_geometryType == SupportedMitaDorType.None || ImportColumns.Count == 0
-          || _format == SpatialFormat.Coordinates && ImportColumns.Count < 2);
+    /// The load table also marks a setting in error (with its message) when its columns are taken away.
+    public bool HasError
+    {
+      get => _hasError || _createSpatial && _format != SpatialFormat.None
+        && (_geometryType == SupportedMitaDorType.None || ImportColumns.Count == 0
+            || _format == SpatialFormat.Coordinates && ImportColumns.Count < 2);
+      set { _hasError = value; NotifyPropertyChanged(nameof(HasError)); }
+    }
+
+    private bool _hasError;
+    private string _errorMessage;
+
+    public string ErrorMessage
+    {
+      get => _errorMessage;
+      set => SetProperty(ref _errorMessage, value);
+    }
 
     /// <summary>A column of the saved setting that the current table lacks.</summary>
     public bool HasWarning => _createSpatial && ImportColumns.Any(column => column.IsInvalid);

@@ -413,6 +413,15 @@ namespace ArcGIS.Desktop.Framework.Utilities
 			EventLogWriteEx((int)type, entry, func, code, elapsed, flush);
 		}
 
+		/// <summary>
+		/// As above, for callers that say whether the log view highlights the entry; the native log
+		/// keeps no highlighting, so the entry is written the same way either way.
+		/// </summary>
+		public static void Write(EventType type, string entry, string func, string code, bool colorizeEntry, uint elapsed = 0, bool flush = false)
+		{
+			EventLogWriteEx((int)type, entry, func, code, elapsed, flush);
+		}
+
 		public static void Write(EventType type, (string,string)[] customEventData, string func, string code, uint elapsed = 0, bool flush = false)
 		{
 			int num = customEventData.Length;

@@ -5,6 +5,8 @@ namespace ArcGIS.Desktop.Internal.Mapping;
 /// </summary>
 public enum ItemState
 {
+	/// <summary>Every item, open or not (the knowledge graph module's name for OpenOrClosed).</summary>
+	Closed = OpenOrClosed,
 	Open = 0,
 	OpenOrClosed
 }
