@@ -109,20 +109,26 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         _sourceLoadConfigurationNames.Add(name);
     }
 
-    /// <summary>While an import runs, closing asks whether to cancel it or keep the view open.</summary>
+    /// <summary>
+    /// While an import runs, closing asks whether to cancel it or keep the view open; an import that ends while
+    /// the question is open answers it (without a result) and the view closes.
+    /// </summary>
     protected override void OnClosing(CancelRoutedEventArgs e)
     {
       if (!_isImportRunning || FrameworkApplication.TestMode)
         return;
+      var dialog = new ClosingLoadTableViewModel();
       lock (_closeViewSync)
-        _closeViewDialogViewModel = new ClosingLoadTableViewModel();
-      DialogManager.ShowDialog(_closeViewDialogViewModel);
-      if (_closeViewDialogViewModel.IsCancel)
-        _importProgressor?.CancellationTokenSource?.Cancel();
-      else
-        e.Cancel = true;
+        _closeViewDialogViewModel = dialog;
+      DialogManager.ShowDialog(dialog);
       lock (_closeViewSync)
+      {
+        if (dialog.DialogResult == true && dialog.IsCancel)
+          _importProgressor?.CancellationTokenSource?.Cancel();
+        else if (dialog.DialogResult != false)
+          e.Cancel = true;
         _closeViewDialogViewModel = null;
+      }
     }
 
     private void ToggleBusyState(bool isBusy, string message)
