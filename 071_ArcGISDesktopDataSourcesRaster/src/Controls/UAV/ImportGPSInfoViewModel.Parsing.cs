@@ -61,8 +61,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
     }
 
     /// <summary>
-    /// Points the named mapping at the header that names it: its name or label, or a header that starts
-    /// with its name ("Latitude" for Lat); a perspective centre also takes a bare "X", "Y" or "Z".
+    /// Points the named mapping at the header that names it: its name or label, a header that starts
+    /// with its name ("Latitude" for Lat) or that its name starts with ("Image" for ImageID); a
+    /// perspective centre also takes a bare "X", "Y" or "Z".
     /// After an angle format change the angles are matched by their new labels and lose a column no
     /// header names.
     /// </summary>
@@ -81,7 +82,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
           return false;
         if (fromAngleFormat)
           return h == label;
-        return h == name || h == label || h.StartsWith(name, StringComparison.Ordinal) || h == bare;
+        return h == name || h == label || h.StartsWith(name, StringComparison.Ordinal) || (h.Length >= 3 && name.StartsWith(h, StringComparison.Ordinal)) || h == bare;
       });
       if (index >= 0)
         mapping.FieldIndex = index;

@@ -62,18 +62,22 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls.UAV
             OrientationParameters.ImagesFolderPropInfo = CreateImageFolderPropInfo();
         }
         if (OrientationParameters.CanDefineGTs)
-        {
-          OrientationParameters.CSTransformationsPropInfo = OrthoUtils.CreateBrowsablePropertyInfo(
-            OrientationParameters.HorizontalGeoTransformations != null ? RasterResources.Defined : RasterResources.None,
-            new CommandInfo(new RelayCommand(() => Util.NonAwaitCall(OnEditGTsAsync), true), RasterResources.GeoTransformations,
-              RasterResources.GeoTransformations, Application.Current?.Resources["GenericProperties16"] as System.Windows.Media.ImageSource, "_editGTs", ""),
-            "_gpsTransformations", false);
-        }
+          OrientationParameters.CSTransformationsPropInfo = CreateGTsPropInfo();
       }
       catch (Exception e)
       {
         OrthoUtils.ProcessException(nameof(ImportGPSInfoViewModel), nameof(Initialize), e);
       }
+    }
+
+    /// <summary>The transformations row: Defined or None, its button opens the transformations picker.</summary>
+    private dynamic CreateGTsPropInfo()
+    {
+      return OrthoUtils.CreateBrowsablePropertyInfo(
+        OrientationParameters.HorizontalGeoTransformations != null ? RasterResources.Defined : RasterResources.None,
+        new CommandInfo(new RelayCommand(() => Util.NonAwaitCall(OnEditGTsAsync), true), RasterResources.GeoTransformations,
+          RasterResources.GeoTransformations, Application.Current?.Resources["GenericProperties16"] as System.Windows.Media.ImageSource, "_editGTs", ""),
+        "_gpsTransformations", false);
     }
 
     /// <summary>Parses the GPS file again and checks its image names, as a commit does before reading the parameters back.</summary>
