@@ -6,6 +6,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Presentations;
+using ArcGIS.Desktop.Internal.Core;
 using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
 
 namespace ArcGIS.Desktop.Internal.Presentations

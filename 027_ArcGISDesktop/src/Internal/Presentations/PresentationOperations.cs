@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Presentations;
+using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {
@@ -160,7 +161,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
                         // Reads the current order before inserting so Undo can restore it.
                         _oldPageURIs = presentationService.GetPresentationPageURIs(projectId, _presentationURI);
-                        _newPageURIs = presentationService.InsertPresentationPages(projectId, _presentationURI, _insertIndex, pageDefinitionsAsXML, null, _graphicsMapURI, true);
+                        _newPageURIs = presentationService.InsertPresentationPages(projectId, _presentationURI, _insertIndex, pageDefinitionsAsXML, _graphicsMapURI, null, true);
 
                         _isInitialized = true;
                     }

@@ -492,6 +492,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
 		protected override void OnClosed()
 		{
+			_disposed = true;
 			InternalPresentationEvent.Unsubscribe(OnPresentationChanged);
 			InternalPresentationEvent.Unsubscribe(OnPresentationEventHandler);
 			InternalElementSelectionChangedEvent.Unsubscribe(OnElementSelectionChanged);

@@ -101,7 +101,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action<object> execute = (save) => this.ExitMapNavigation(save);
           Func<bool> canExecute = () => this.CanExitMapNavigation;
-          _exitMapNavigationCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _exitMapNavigationCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _exitMapNavigationCmd;
       }
@@ -143,7 +143,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.NewMapPageFromCurrentExtent();
           Func<bool> canExecute = () => this.CanExitMapNavigation;
-          _newMapPageFromCurrentExtentCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _newMapPageFromCurrentExtentCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _newMapPageFromCurrentExtentCmd;
       }
@@ -161,7 +161,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.Play(reset: false);
           Func<bool> canExecute = () => this.CanPlay;
-          _playCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _playCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _playCmd;
       }
@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.Pause();
           Func<bool> canExecute = () => this.CanPause;
-          _pauseCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _pauseCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _pauseCmd;
       }
@@ -479,7 +479,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.TogglePlayPause();
           Func<bool> canExecute = () => this.CanPlay || this.CanPause;
-          _togglePlayPauseCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _togglePlayPauseCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _togglePlayPauseCmd;
       }
@@ -512,7 +512,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.ToggleMute();
           Func<bool> canExecute = () => this.CanToggleMute;
-          _toggleMuteCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _toggleMuteCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _toggleMuteCmd;
       }
@@ -567,7 +567,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.ZoomToFullPageExtentAsync();
           Func<bool> canExecute = () => this.IsInitialized;
-          _fulPageExtentCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _fulPageExtentCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _fulPageExtentCmd;
       }
@@ -581,7 +581,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.ToggleFullScreen();
           Func<bool> canExecute = () => (this.ViewController != null && ((this.HasActivePage && !this.IsInlineEditing) || this.IsPresenting));
-          _toggleFullScreenCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _toggleFullScreenCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _toggleFullScreenCmd;
       }
@@ -615,7 +615,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.ExitFullScreen();
           Func<bool> canExecute = () => (this.ViewController != null && this.HasActivePage && this.IsPresenting);
-          _exitFullScreenCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _exitFullScreenCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _exitFullScreenCmd;
       }
@@ -936,7 +936,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.PresentPreviousPage();
           Func<bool> canExecute = () => this.CanShowPreviousPage;
-          _presentPreviousPageCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _presentPreviousPageCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _presentPreviousPageCmd;
       }
@@ -985,7 +985,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.PresentNextPage();
           Func<bool> canExecute = () => this.CanPresentNextPage;
-          _presentNextPageCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
+          _presentNextPageCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
         }
         return _presentNextPageCmd;
       }
