@@ -180,10 +180,16 @@ namespace ArcGIS.Desktop.Reports
     internal ReportSectionElement FindContainerReportSectionElement(Element element) =>
       ReportSectionElement.FindContainerReportSectionElement(element);
 
-    /// <summary>The section with a data source (the report section or a related report's section) that holds the named element.</summary>
-    internal ReportSectionElement FindContainerReportSection(string elementName) =>
-      FindDataSourceSection(FindContainerReportSectionElement(elementName));
+    /// <summary>The root report section (not a group or related report's section, however deep they nest) that holds the named element.</summary>
+    internal ReportSection FindContainerReportSection(string elementName)
+    {
+      for (var element = FindContainerReportSectionElement(elementName) as Element; element != null; element = element.Parent as Element)
+        if (element is ReportSection section)
+          return section;
+      return null;
+    }
 
+    /// <summary>The section with a data source (the report section or a related report's section) that holds the element.</summary>
     private static ReportSectionElement FindDataSourceSection(Element element)
     {
       while (element != null)

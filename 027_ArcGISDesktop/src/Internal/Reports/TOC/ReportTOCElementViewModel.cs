@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.Internal.Reports.TOC
                     }
                 }
 
-                (Root as TOCLayoutViewModelBase)?.RunFilterAndSearch();
+                (Root as TOCLayoutViewModelBase)?.RunFilterAndSearch(false);
 
             }
             catch (Exception e)

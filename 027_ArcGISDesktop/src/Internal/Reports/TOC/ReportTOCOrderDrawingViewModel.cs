@@ -178,7 +178,7 @@ namespace ArcGIS.Desktop.Internal.Reports.TOC
             // disposed.
             this.LayoutViewInternal?.Layout?.SetTOCSelection();
 
-            (Root as TOCLayoutViewModelBase)?.RunFilterAndSearch();
+            (Root as TOCLayoutViewModelBase)?.RunFilterAndSearch(false);
         }
 
         public override void ItemProperties()
