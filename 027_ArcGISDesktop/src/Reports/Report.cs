@@ -86,7 +86,7 @@ namespace ArcGIS.Desktop.Reports
     public bool IsTemplate { get; private set; }
 
     /// <summary>The template file the report was opened from or last saved to.</summary>
-    internal string TemplateFile { get; private set; }
+    internal string TemplateFile { get; set; }
 
     /// <summary>Whether the template changed since it was opened or saved.</summary>
     internal bool IsTemplateDirty => IsTemplate && _isTemplateDirty;

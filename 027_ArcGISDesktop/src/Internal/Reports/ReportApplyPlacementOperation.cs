@@ -172,7 +172,7 @@ namespace ArcGIS.Desktop.Internal.Reports
 			}
 			catch (Exception ex)
 			{
-				BlindCatchHandler(ex);
+				ex.BlindCatchHandler();
 			}
 			return false;
 		}
@@ -180,7 +180,7 @@ namespace ArcGIS.Desktop.Internal.Reports
 		private void InternalUndo()
 		{
 			Interop.ThrowOnWrongThread();
-			BlindCatchHandler(() =>
+			ReportUtilities.BlindCatchHandler(() =>
 			{
 				// Undo restores the page, then the sections, attachments and placements, in the
 				// same order as Do.
@@ -228,7 +228,7 @@ namespace ArcGIS.Desktop.Internal.Reports
 						// NaN in the new placement means "unchanged": each missing field is filled
 						// from the current placement, so the later bounds math works on real
 						// numbers.
-						elementChange.OldPlacement = LayoutsModule.ElementService.QueryElementPlacement(_currentProjectID, _layout.URI, elementChange.ElementName);
+						elementChange.OldPlacement = LayoutsModule.ElementService.QueryElementPlacement(_currentProjectID, _layout.URI, elementChange.ElementName, ServiceContracts.ElementPlacementOptions.Simple);
 						EnsureNotNaN(ref elementChange.NewPlacement.bottom, elementChange.OldPlacement.bottom);
 						EnsureNotNaN(ref elementChange.NewPlacement.height, elementChange.OldPlacement.height);
 						EnsureNotNaN(ref elementChange.NewPlacement.left, elementChange.OldPlacement.left);
@@ -303,7 +303,7 @@ namespace ArcGIS.Desktop.Internal.Reports
 			catch (Exception ex)
 			{
 				// Something bad happened with the initial placement. The best we can do is punt and not do anything.
-				BlindCatchHandler(ex);
+				ex.BlindCatchHandler();
 			}
 		}
 

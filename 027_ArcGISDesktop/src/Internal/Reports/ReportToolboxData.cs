@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.Internal.Reports {
 				var cloneUri = ReportsModule.ReportService.ImportReportJSON(report.Layout.ProjectID, json, true, true, true);
 				Report = ReportsModule.Current.LoadReportModel(cloneUri);
 			} catch (Exception ex) {
-				Framework.Utilities.EventLog.Write(Framework.Utilities.EventLog.EventType.Error, "TemporaryReportClone.Create: " + ex.Message, false);
+				ArcGIS.Desktop.Framework.Utilities.EventLog.Write(ArcGIS.Desktop.Framework.Utilities.EventLog.EventType.Error, "TemporaryReportClone.Create: " + ex.Message, false);
 			}
 		}
 		/// <summary>
@@ -116,7 +116,7 @@ namespace ArcGIS.Desktop.Internal.Reports {
 						ReportsModule.ReportService.RemoveReport(Report.Layout.ProjectID, Report.URI, true);
 					}
 				} catch (Exception ex) {
-					Framework.Utilities.EventLog.Write(Framework.Utilities.EventLog.EventType.Error, "TemporaryReportClone.Dispose: " + ex.Message, false);
+					ArcGIS.Desktop.Framework.Utilities.EventLog.Write(ArcGIS.Desktop.Framework.Utilities.EventLog.EventType.Error, "TemporaryReportClone.Dispose: " + ex.Message, false);
 				}
 			});
 		}

@@ -1700,7 +1700,7 @@ namespace ArcGIS.Desktop.Internal.Reports
                 }
 
                 var sourceData = new ReportsWizardSourceData() { MapMember = mapMember, DataConnection = dataConn };
-                sourceData.LoadFields();
+                sourceData.LoadFields(null);
 
                 // We need to update the field names which are dependent on the "field-index" and the field-alias... could be different depending on the specified mapmember / data source.
                 List<TemplateTokenFieldInfo> fieldMap = new List<TemplateTokenFieldInfo>();

@@ -199,7 +199,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 		{
 			get
 			{
-				return _newExpressionCmd ?? (_newExpressionCmd = new RelayCommand(() => OnNewExpression(), canExecute: true));
+				return _newExpressionCmd ?? (_newExpressionCmd = new RelayCommand(() => OnNewExpression(), () => true));
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 		{
 			get
 			{
-				return _editSelectedCmd ?? (_editSelectedCmd = new RelayCommand(() => OnEditSelected(), canExecute: true));
+				return _editSelectedCmd ?? (_editSelectedCmd = new RelayCommand(() => OnEditSelected(), () => true));
 			}
 		}
 
@@ -240,7 +240,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 		{
 			get
 			{
-				return _removeSelectedCmd ?? (_removeSelectedCmd = new RelayCommand(() => OnRemoveSelected(), canExecute: true));
+				return _removeSelectedCmd ?? (_removeSelectedCmd = new RelayCommand(() => OnRemoveSelected(), () => true));
 			}
 		}
 
@@ -291,7 +291,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 				return _helpCmd ?? (_helpCmd = new RelayCommand(() =>
 				{
 					FrameworkApplication.ShowHelpTopic("120004891");
-				}, () => { return true; }, refreshOnPropChange: false, async: false));
+				}, () => { return true; }, useCommandManager: false, execSync: true));
 			}
 		}
 		#endregion

@@ -177,7 +177,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
             //
             // Set up the browse environment.
             //
-            BrowseEnvironment benv = new BrowseEnvironment();
+            BrowseEnvironment benv = new BrowseEnvironment(parser);
             benv.Filter = parser;
             benv.Title = ReportRes.ReportCustomTemplateLoadBrowseName;
             benv.IsSaveMode = false;
@@ -251,7 +251,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
             //
             // Set up the browse environment.
             //
-            BrowseEnvironment benv = new BrowseEnvironment();
+            BrowseEnvironment benv = new BrowseEnvironment(parser);
             benv.Filter = parser;
             benv.Title = ReportRes.ReportCustomTemplateLoadBrowseName;
             benv.IsSaveMode = false;
@@ -368,7 +368,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
             //
             // Set up the browse environment.
             //
-            BrowseEnvironment benv = new BrowseEnvironment();
+            BrowseEnvironment benv = new BrowseEnvironment(parser);
             benv.Filter = parser;
             benv.Title = ReportRes.ReportCustomTemplateSaveBrowseName;
             benv.IsSaveMode = true;

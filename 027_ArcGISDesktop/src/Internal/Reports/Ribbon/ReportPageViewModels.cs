@@ -206,7 +206,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
 			// Skips the click that setting SelectedIndex in Init raises.
 			if (_initializing)
 				return;
-			Util.NonAwaitCall(() => ApplyAsync(Report.Active, item), @"OnClick", @"C:\ArcGIS\ArcGISDesktop\ArcGISLayout\ArcGIS.Desktop.Layouts\Reports\Ribbon\ReportPageViewModels.cs", 208);
+			Util.NonAwaitCall(() => ApplyAsync(Report.Active, item), @"OnClick");
 		}
 
 		public Task ApplyAsync(Report report, object item)

@@ -241,7 +241,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Wizard
           _sourceData?.DataConnection != null)
       {
         // A map member takes precedence when both are set.
-        object source = _sourceData.MapMember ?? _sourceData.DataConnection;
+        object source = (object)_sourceData.MapMember ?? _sourceData.DataConnection;
 
         ReportSourceItem reportSource = _sourceList.FirstOrDefault(x => x.Source == source);
         // A stored connection not yet in the list is reinserted at index 0; a missing map member
