@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using Task = System.Threading.Tasks.Task;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
+using PresentationUtils = ArcGIS.Desktop.Internal.Presentations.PresentationUtils;
 
 namespace ArcGIS.Desktop.Presentations
 {

@@ -23,6 +23,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using BookmarkEvent = ArcGIS.Desktop.Mapping.BookmarkEvent;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -26,6 +26,7 @@ using MenuItem = System.Windows.Controls.MenuItem;
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Models;
+using IProjectWindow = ArcGIS.Desktop.Core.IProjectWindow;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

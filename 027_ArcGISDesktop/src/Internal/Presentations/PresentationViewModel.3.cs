@@ -28,6 +28,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Presentations;
 using ArcGIS.Desktop.Presentations.Events;
 using ArcGIS.Desktop.Core.Events;
+using Point = System.Windows.Point;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -44,6 +44,7 @@ using Newtonsoft.Json.Linq;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using HorizontalAlignment = ArcGIS.Core.CIM.HorizontalAlignment;
 using CoreFramework = ArcGIS.Desktop.Framework;
+using GraphicFactory = ArcGIS.Desktop.Layouts.GraphicFactory;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

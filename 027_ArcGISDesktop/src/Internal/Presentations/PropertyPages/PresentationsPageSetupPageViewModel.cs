@@ -13,6 +13,7 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
+using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
 
 namespace ArcGIS.Desktop.Internal.Presentations.PropertyPages
 {

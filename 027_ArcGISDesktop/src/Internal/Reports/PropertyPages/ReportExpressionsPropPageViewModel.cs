@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ReportRes = ArcGIS.Desktop.Internal.Reports.LocalResources.ReportRes;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 {
