@@ -11,6 +11,7 @@ using ArcGIS.Desktop.Internal.Mapping.TOC;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Presentations;
+using PresentationTransitionType = ArcGIS.Core.Internal.CIM.PresentationTransitionType;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

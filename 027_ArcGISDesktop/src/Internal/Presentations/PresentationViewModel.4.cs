@@ -428,7 +428,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			// below is skipped for them.
 			if (eventArgs is PresentationColorManagementChangedEventArgs)
 			{
-				Util.NonAwaitCall(CancelPreview(updateUI: true), nameof(OnPresentationChanged));
+				Util.NonAwaitCall(CancelPreview(updateUI: true), callerName: nameof(OnPresentationChanged));
 				Util.NonAwaitCall(async () => await UpdateMapColorizingAsync(), nameof(OnPresentationChanged));
 				return;
 			}
@@ -817,7 +817,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 						"Save CVD to page definition: " + ex.Message);
 				}
 
-			}), nameof(OnColorVisionModeChanged));
+			}), callerName: nameof(OnColorVisionModeChanged));
 		}
 
 		private void OnProjectItemDeleted(ProjectItemDeletedEventArgs e)
@@ -839,7 +839,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				shouldCancelPreview = true;
 
 			if (IsPreview && shouldCancelPreview)
-				Util.NonAwaitCall(CancelPreview(updateUI: true), nameof(ReadoutViewModel_PropertyChanged));
+				Util.NonAwaitCall(CancelPreview(updateUI: true), callerName: nameof(ReadoutViewModel_PropertyChanged));
 		}
 
 		/// <summary>

@@ -120,7 +120,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			// The hit tolerance is 8 device-independent pixels converted to page units at the
 			// current zoom, so the grab distance stays constant on screen; a guide farther than
 			// that from the cursor returns null even if it is the nearest.
-			return ((ILayoutViewInternal)this).FromPixels(8) < closest
+			return ((ILayoutViewInternal)this).FromPixels(8, null) < closest
 				? null
 				: result;
 		}

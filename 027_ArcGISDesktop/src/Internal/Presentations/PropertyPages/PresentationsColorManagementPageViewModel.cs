@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.PropertyPages
 
                 _RGBColorProfiles.AddEx(colorProfiles.RGBColorProfiles, true);
                 if (string.IsNullOrEmpty(realRGBColorProfile))
-                    _currentRGBColorProfile = _RGBColorProfiles.FirstOrDefaultEx();
+                    _currentRGBColorProfile = _RGBColorProfiles.FirstOrDefaultEx(_ => true);
                 else if (_RGBColorProfiles.AnyEx(colorProfile => colorProfile.Name == realRGBColorProfile))
                     _currentRGBColorProfile = _RGBColorProfiles.FirstOrDefaultEx(colorProfile => colorProfile.Name == realRGBColorProfile);
                 else
@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.PropertyPages
 
                 _CMYKColorProfiles.AddEx(colorProfiles.CMYKColorProfiles, true);
                 if (string.IsNullOrEmpty(realCMYKColorProfile))
-                    _currentCMYKColorProfile = _CMYKColorProfiles.FirstOrDefaultEx();
+                    _currentCMYKColorProfile = _CMYKColorProfiles.FirstOrDefaultEx(_ => true);
                 else if (_CMYKColorProfiles.AnyEx(colorProfile => colorProfile.Name == realCMYKColorProfile))
                     _currentCMYKColorProfile = _CMYKColorProfiles.FirstOrDefaultEx(colorProfile => colorProfile.Name == realCMYKColorProfile);
                 else

@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 			if (selectedGuide == null)
 				return false;
 
-			double distance = LayoutViewInternal.FromPixels(10);
+			double distance = LayoutViewInternal.FromPixels(10, null);
 			foreach (var guide in Layout.Page.Guides)
 			{
 				if (guide.Orientation == selectedGuide.Orientation && System.Math.Abs(guide.Position - selectedGuide.Position) < distance)

@@ -111,7 +111,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
                 catch (Exception)
                 { }
                 return;
-            }), nameof(OnClick));
+            }), callerName: nameof(OnClick));
             base.OnClick(item);
         }
     }

@@ -437,7 +437,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
         protected override void OnClick()
         {
             // Opens the page setup dialog without awaiting it.
-            Util.NonAwaitCall(PresentationsModule.Current.OpenPresentationPageSetup(), nameof(OnClick));
+            Util.NonAwaitCall(PresentationsModule.Current.OpenPresentationPageSetup(), callerName: nameof(OnClick));
         }
     }
     #endregion

@@ -68,7 +68,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 			if (Layout != null)
 			{
 				var page = await Util.CloneCIMObjectAsync(Layout.Page);
-				page.ShowRulers = IsChecked;
+				page.ShowRulers = IsChecked == true;
 				await Layout.SetPageAsync(page, PageUpdateHint.Other);
 			}
 		}
@@ -89,7 +89,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 			if (Layout != null)
 			{
 				var page = await Util.CloneCIMObjectAsync(Layout.Page);
-				page.ShowGuides = IsChecked;
+				page.ShowGuides = IsChecked == true;
 				await Layout.SetPageAsync(page, PageUpdateHint.Guides);
 			}
 		}
