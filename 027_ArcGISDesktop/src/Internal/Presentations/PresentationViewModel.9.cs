@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
 		private async void UpdateAllPageThumbnails()
 		{
-			List<PresentationPageViewModel> pageItems = _pageItems.ToList();
+			List<PresentationPageViewModel> pageItems = PageItems.ToList();
 
 			var progDlg = new ProgressorWindowVM
 			{
@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			// Only pages with no thumbnail yet are visited; pages that already have one are never
 			// redrawn here.
 			var pagesToLoad = new List<(string, PresentationPageViewModel)>();
-			foreach (PresentationPageViewModel page in _pageItems)
+			foreach (PresentationPageViewModel page in PageItems)
 			{
 				if (page.ThumbnailImageSource == null)
 					pagesToLoad.Add((page.Label, page));
@@ -301,7 +301,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 					CompositeOperation cop = PresentationOperationFactory.CreateInsertPagesOperation(guid, pres, PresentationRes.PastePages, new CIMPresentationPage[] { page }, insertPos);
 					// Running the insert through the operation manager makes the paste a single
 					// undoable step.
-					_om.Do(cop);
+					OperationManager.Do(cop);
 				}
 				catch (Exception)
 				{
