@@ -34,6 +34,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Application = System.Windows.Application;
 using Timer = System.Timers.Timer;
+using PresentationUtils = ArcGIS.Desktop.Internal.Presentations.PresentationUtils;
 
 namespace ArcGIS.Desktop.Presentations
 {
@@ -829,7 +830,7 @@ namespace ArcGIS.Desktop.Presentations
 
         internal void InsertImagePage()
         {
-            _ = ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(
+            ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(
             async () =>
             {
                 string imageURI = string.Empty;
@@ -878,13 +879,13 @@ namespace ArcGIS.Desktop.Presentations
             pageDef.EndTime = double.MaxValue;
             pageDef.VideoSource = new CIMVideoDataConnection() { URI = videoURI };
 
-            _ = ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(
+            ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(
                    () => QueuedTask.Run(() => InsertPage(pageDef)), nameof(InsertVideoPage));
         }
 
         internal void InsertBlankPage()
         {
-            _ = ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(
+            ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(
                    () => QueuedTask.Run(() => InsertPage(new CIMPresentationPage())), nameof(InsertBlankPage));
         }
 
