@@ -19,7 +19,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
-using BlankPageTemplateType = ArcGIS.Desktop.Presentations.BlankPageTemplateType;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

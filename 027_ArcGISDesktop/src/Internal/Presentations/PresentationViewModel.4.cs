@@ -45,7 +45,6 @@ using Geometry = ArcGIS.Core.Geometry.Geometry;
 using HorizontalAlignment = ArcGIS.Core.CIM.HorizontalAlignment;
 using CoreFramework = ArcGIS.Desktop.Framework;
 using GraphicFactory = ArcGIS.Desktop.Layouts.GraphicFactory;
-using BlankPageTemplateType = ArcGIS.Desktop.Presentations.BlankPageTemplateType;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -16,7 +16,6 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Presentations;
 using CIMPresentationPage = ArcGIS.Core.CIM.CIMPresentationPage;
-using BlankPageTemplateType = ArcGIS.Desktop.Presentations.BlankPageTemplateType;
 
 
 namespace ArcGIS.Desktop.Internal.Presentations
