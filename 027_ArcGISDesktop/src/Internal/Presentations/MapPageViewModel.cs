@@ -19,6 +19,9 @@ namespace ArcGIS.Desktop.Internal.Presentations
     /// The page the viewer zooms from: the nearest earlier map page of the same map, so that a
     /// move between two pages of one map flies rather than cuts. Null when there is none.
     /// </summary>
+    /// <summary>The path of the page's map source.</summary>
+    public string MapURI => (Page as MapPresentationPage)?.MapURI;
+
     public PresentationPage GetZoomMapPage()
     {
       var mapPage = Page as MapPresentationPage;

@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 	/// View model for one slide; Create picks the map, image or video subclass from the page type
 	/// and falls back to this base class for blank pages.
 	/// </summary>
-	internal class PresentationPageViewModel : ArcGIS.Desktop.Framework.Contracts.ViewModelBase
+	internal partial class PresentationPageViewModel : ArcGIS.Desktop.Framework.Contracts.ViewModelBase
 	{
 		protected int _index;
 		protected bool _isSelected;

@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
   /// Static accessors for the presentation editor's localized text. Every property looks its key up
   /// again on each read, so each read reflects the current UI culture and application name.
   /// </summary>
-  internal class PresentationRes
+  internal partial class PresentationRes
   {
     /// <summary>
     /// Created on first use by the ResourceManager property below and then reused for the life of
