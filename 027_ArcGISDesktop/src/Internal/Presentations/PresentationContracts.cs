@@ -92,6 +92,9 @@ namespace ArcGIS.Desktop.Internal.Presentations
     Title = 3,
     Separator = 4,
     Placeholder = 5,
+    // A map of the project without an open view, and a map's title cell in the gallery (or a map with its view).
+    Project = 6,
+    Map = 7,
   }
 
   internal enum PresentationSnapMode

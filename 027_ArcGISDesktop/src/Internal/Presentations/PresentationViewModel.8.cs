@@ -74,7 +74,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				}
 				else
 				{
-					ShowGuides(!IsPresenting, false);
+					ShowGuides(!IsPresenting, false, double.NaN, double.NaN);
 				}
 
 				PresentationEvent.Publish(new PresentationEventArgs
@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				// Same re-check after awaiting the guide color load.
 				if (!IsPresentationViewInitialized || MapView?.PresentationViewer == null)
 					return;
-				ShowGuides(true, false);
+				ShowGuides(true, false, double.NaN, double.NaN);
 
 				// page navigation
 				var pageNavigationTakenActive = this.IsMapPage && !IsPageNavigationMode;

@@ -443,7 +443,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
                     }
                     else
                     {
-                        _prevCursor = FrameworkApplication.ActiveTool?.Cursor;
+                        _prevCursor = FrameworkApplication.ActiveTool?.Cursor as System.Windows.Input.Cursor;
                     }
                 }
                 else

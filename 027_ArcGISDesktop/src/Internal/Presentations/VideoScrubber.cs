@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
     private void VideoScrubber_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
     {
       IsScrubbing = true;
-      DefaultCursor = FrameworkApplication.ActiveTool?.Cursor;
+      DefaultCursor = FrameworkApplication.ActiveTool?.Cursor as Cursor;
       Cursor = Cursors.Hand;
       // Capture keeps move and release events arriving when the pointer leaves the bar mid-drag.
       Mouse.Capture(this);

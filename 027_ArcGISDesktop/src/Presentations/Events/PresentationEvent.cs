@@ -36,6 +36,9 @@ namespace ArcGIS.Desktop.Presentations.Events
         Deactivated,
         ExtentChanged,
         DrawingComplete,
-        PauseDrawingChanged
+        PauseDrawingChanged,
+        // The presentation's active map view changed to another or was cleared (published on leaving a map page's view).
+        ActiveMapViewChanged,
+        ActiveMapViewCleared
     }
 }
