@@ -357,7 +357,7 @@ namespace ArcGIS.Desktop.Presentations
         return;
 
       // Selects everything the container holds, on the active page only.
-      ElementContainer.SelectElements(ElementContainer.GetElements());
+      ElementContainer.SelectElements(ElementContainer.GetElements().OfType<Element>());
     }
 
     /// <summary>

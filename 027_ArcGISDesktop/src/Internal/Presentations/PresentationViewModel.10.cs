@@ -209,7 +209,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
                 // navigation with saveChanges set.
                 if (subView != null && saveChanges && value)
                 {
-                    var dpi = PresentationUtils.GetDpiScaleForWindow(this._view.GetWindowHandle()) * 96;
+                    var dpi = PresentationUtils.GetDpiScaleForWindow(this._view.GetWindowHandle(IntPtr.Zero)) * 96;
 
                     if (mapPageItem != null)
                     {
@@ -493,7 +493,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
                         if (animateBlank)
                         {
-                            GraphicsLayerExtensions.SelectElements(page.ElementContainer, page.ElementContainer.GetElements());
+                            GraphicsLayerExtensions.SelectElements(page.ElementContainer, page.ElementContainer.GetElements().OfType<Element>());
                         }
                     }
                     catch (Exception)

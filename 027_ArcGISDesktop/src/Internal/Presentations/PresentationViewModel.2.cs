@@ -603,7 +603,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
             disableInput = true;
             if (ActivePage?.IsLocked == true)
             {
-              _ = ZoomToFullPageExtentAsync();
+              ZoomToFullPageExtentAsync();
             }
           }
           if (disableInput)

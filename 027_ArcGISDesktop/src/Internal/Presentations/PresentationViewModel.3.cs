@@ -180,7 +180,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         Contents.OperationManager = PageGraphicsMap.OperationManager;
 
         FrameworkApplication.CurrentTool = "esri_presentations_pageNavigaionTool";
-        ColorMgmtArgsInterop = Mapping.Utilities.CreateColorSettingsArgsFromActiveView();
+        ColorMgmtArgsInterop = Mapping.Utilities.CreateColorSettingsArgsFromActiveView(false);
         (MapView?.PresentationViewer as IViewer)?.SetSnapEnabled(true);
         await Mapping.Utilities.StartOnUIThread(async () =>
           {
@@ -281,7 +281,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           // Reference DPI is the window scale times 96. For example, 150 percent scaling gives
           // 144.
-          double rcs = PresentationUtils.GetDpiScaleForWindow(_view.GetWindowHandle()) * 96d;
+          double rcs = PresentationUtils.GetDpiScaleForWindow(_view.GetWindowHandle(IntPtr.Zero)) * 96d;
           if (mapPage != null)
           {
             mapPage.CanCommit = true;
@@ -324,7 +324,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
             {
               if (graphicsLayer != null)
               {
-                graphicsLayer.SelectElements(graphicsLayer.GetElements());
+                graphicsLayer.SelectElements(graphicsLayer.GetElements().OfType<Element>());
               }
             }
           }
@@ -416,7 +416,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
           ExitFullScreenCmd.Execute(null);
           break;
         case "esri_presentations_showTiledView":
-          ViewController?.ShowTiledView();
+          ViewController?.ShowTiledView(true);
           break;
         case "esri_presentations_toggleMute":
           ToggleMuteCmd.Execute(null);

@@ -366,7 +366,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
                 // Already in page navigation mode, select elements here
                 if (ActivePage?.ElementContainer != null)
                 {
-                    await QueuedTask.Run(() => ActivePage.ElementContainer.SelectElements(ActivePage.ElementContainer.GetElements()));
+                    await QueuedTask.Run(() => ActivePage.ElementContainer.SelectElements(ActivePage.ElementContainer.GetElements().OfType<Element>()));
                 }
 
                 // The tool is set again only when it differs, which avoids a tool change event.

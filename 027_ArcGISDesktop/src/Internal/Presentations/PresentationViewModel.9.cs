@@ -246,7 +246,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				if (isRedrawNeeded)
 				{
 					// After a template has been filled, all of its new elements are selected.
-					GraphicsLayerExtensions.SelectElements(page.ElementContainer, page.ElementContainer.GetElements());
+					GraphicsLayerExtensions.SelectElements(page.ElementContainer, page.ElementContainer.GetElements().OfType<ArcGIS.Desktop.Layouts.Element>());
 				}
 			}
 			catch (Exception)
