@@ -309,7 +309,7 @@ namespace ArcGIS.Desktop.Internal.Reports
                 var center = MapPointBuilder.CreateMapPoint(p.x, p.y);
                 // The rotation is about the anchor point, not the centre of the box, and the
                 // result is the axis-aligned extent of the rotated box.
-                poly = GeometryEngine.Instance.Rotate(poly, center, p.rotation.ConvertDegreesToRadians());
+                poly = GeometryEngine.Instance.Rotate(poly, center, p.rotation.ConvertDegreesToRadians()) as Polygon;
                 return (CIMGeomertyHelper.ToCIMGeometry(poly.Extent)) as EnvelopeN;
             }
             catch (Exception)

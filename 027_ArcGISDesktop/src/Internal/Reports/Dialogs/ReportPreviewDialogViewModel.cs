@@ -421,7 +421,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Dialogs
 				{
 					// The time stamp is applied before cloning so the clone holds the report as it
 					// is now.
-					LayoutsModule.LayoutService.ApplyTimeStamp(projectId.Value, _report.URI);
+					LayoutsModule.LayoutService.ApplyTimeStamp(projectId.Value, _report.URI, false);
 					virtualRepository.CreateClone(projectId.Value);
 				});
 

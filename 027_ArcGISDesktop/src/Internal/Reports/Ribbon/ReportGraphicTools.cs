@@ -326,7 +326,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
           sectionName = report.Name;
 
         DialogManager.ShowMessageBox(ReportRes.NoAttachmentsMsg, sectionName,
-          buttons: MessageBoxButton.OK, image: MessageBoxImage.Question);
+          button: MessageBoxButton.OK, image: MessageBoxImage.Question);
         return false;
       }
 
