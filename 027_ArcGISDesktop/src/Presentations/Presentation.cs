@@ -425,7 +425,7 @@ namespace ArcGIS.Desktop.Presentations
 			if (mapPrj == null)
 				return null;
 
-			var mapItem = new PresentationMapItem(mapPrj);
+			var mapItem = new PresentationMapItem(mapPrj, (MapViewInternal)null);
 			mapItem.Map = map;
 
 			var def = PresentationUtils.CreateMapPage(this, mapItem);
@@ -1615,7 +1615,7 @@ namespace ArcGIS.Desktop.Presentations
 
 		private void PortalProjectUpdate(PortalProjectUpdateEventArgs args)
 		{
-			if (!args.IsInProgress || !Initialized)
+			if (!args.IsUpdating || !Initialized)
 				return;
 
 			// The pages are disposed only while a portal project update is in progress on an
@@ -1715,7 +1715,7 @@ namespace ArcGIS.Desktop.Presentations
 								Presentation = this,
 								Hint = PresentationEventHint.PropertyChanged,
 							});
-						}), "OnPresentationChanged");
+						}), callerName: "OnPresentationChanged");
 					}
 					break;
 				case ServiceContracts.PresentationChangedHints.PresentationRenamed:

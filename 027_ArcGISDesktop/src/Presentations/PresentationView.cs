@@ -260,7 +260,7 @@ namespace ArcGIS.Desktop.Presentations
       if (!placements.Any())
         return false;
 
-      var bounds = Element.PlacementToBounds(placements.First());
+      var bounds = Element.PlacementToBounds(placements.First(), true);
       WKSEnvelope env = new WKSEnvelope { XMin = bounds.XMin, YMin = bounds.YMin, XMax = bounds.XMax, YMax = bounds.YMax };
       PresentationViewModel.ZoomToPageExtent(env);
       return true;
@@ -293,7 +293,7 @@ namespace ArcGIS.Desktop.Presentations
       var placements = Element.QueryPlacementsAsync(elements.ToArray()).Result;
       foreach (var placement in placements)
       {
-        var curBounds = Element.PlacementToBounds(placement);
+        var curBounds = Element.PlacementToBounds(placement, true);
         if (curBounds.XMin < bounds.XMin)
           bounds.XMin = curBounds.XMin;
         if (curBounds.YMin < bounds.YMin)
