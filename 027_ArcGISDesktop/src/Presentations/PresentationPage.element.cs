@@ -459,7 +459,7 @@ namespace ArcGIS.Desktop.Presentations
 		{
 			if (ElementContainer == null)
 				return null;
-			return ElementContainer.FindElement(elementName);
+			return ElementContainer.FindElement(elementName) as Element;
 		}
 
 		/// <summary>

@@ -73,8 +73,8 @@ namespace ArcGIS.Desktop.Internal.Presentations
       return a;
     }
 
-    /// <summary>The width of the primary monitor over its height.</summary>
-    internal static double GetMonitorAspectRatio() =>
-      SystemParameters.PrimaryScreenHeight > 0 ? SystemParameters.PrimaryScreenWidth / SystemParameters.PrimaryScreenHeight : PresentationsModule.DefaultAspectRatio;
+    /// <summary>The aspect ratio of the primary monitor (its width and height); 16:9 where the monitor gives none.</summary>
+    internal static AspectRatio GetMonitorAspectRatio() =>
+      SystemParameters.PrimaryScreenHeight > 0 ? new AspectRatio(SystemParameters.PrimaryScreenWidth, SystemParameters.PrimaryScreenHeight) : new AspectRatio(16, 9);
   }
 }
