@@ -578,7 +578,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
             if (!isFinished)
             {
                 isFinished = true;
-                progDlg.ShowDialog(progDlg.Title);
+                progDlg.ShowDialog();
             }
         }
         #endregion
@@ -741,7 +741,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
             if (!isFinished)
             {
                 isFinished = true;
-                progDlg.ShowDialog(progDlg.Title);
+                progDlg.ShowDialog();
             }
         }
 
