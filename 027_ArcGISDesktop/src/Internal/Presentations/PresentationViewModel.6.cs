@@ -596,10 +596,10 @@ namespace ArcGIS.Desktop.Internal.Presentations
         if (IsPreview)
         {
           await CancelPreview(true);
-          await StartPresenting(fullScreenView: false);
+          await StartPresenting(false);
         }
         else if (!IsPresenting)
-          await StartPresenting(fullScreenView: false);
+          await StartPresenting(false);
         else
         {
           await StopPresenting();

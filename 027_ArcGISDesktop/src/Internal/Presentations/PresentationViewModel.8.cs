@@ -165,7 +165,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 						Time = DateTime.Now,
 						Source = this.ActivePageItem
 					};
-					await UpdateThumbnail(stamp, updateSourceThumbnail: true);
+					await UpdateThumbnail(stamp, true);
 				}
 
 				string[] activePageURI = null;
