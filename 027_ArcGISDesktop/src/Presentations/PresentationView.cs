@@ -16,6 +16,7 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using Task = System.Threading.Tasks.Task;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
+using PresentationUtils = ArcGIS.Desktop.Internal.Presentations.PresentationUtils;
 
 namespace ArcGIS.Desktop.Presentations
 {
@@ -259,7 +260,7 @@ namespace ArcGIS.Desktop.Presentations
       if (!placements.Any())
         return false;
 
-      var bounds = Element.PlacementToBounds(placements.First());
+      var bounds = Element.PlacementToBounds(placements.First(), true);
       WKSEnvelope env = new WKSEnvelope { XMin = bounds.XMin, YMin = bounds.YMin, XMax = bounds.XMax, YMax = bounds.YMax };
       PresentationViewModel.ZoomToPageExtent(env);
       return true;
@@ -292,7 +293,7 @@ namespace ArcGIS.Desktop.Presentations
       var placements = Element.QueryPlacementsAsync(elements.ToArray()).Result;
       foreach (var placement in placements)
       {
-        var curBounds = Element.PlacementToBounds(placement);
+        var curBounds = Element.PlacementToBounds(placement, true);
         if (curBounds.XMin < bounds.XMin)
           bounds.XMin = curBounds.XMin;
         if (curBounds.YMin < bounds.YMin)
@@ -356,7 +357,7 @@ namespace ArcGIS.Desktop.Presentations
         return;
 
       // Selects everything the container holds, on the active page only.
-      ElementContainer.SelectElements(ElementContainer.GetElements());
+      ElementContainer.SelectElements(ElementContainer.GetElements().OfType<Element>());
     }
 
     /// <summary>

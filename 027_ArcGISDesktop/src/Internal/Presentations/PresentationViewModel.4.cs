@@ -44,6 +44,7 @@ using Newtonsoft.Json.Linq;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using HorizontalAlignment = ArcGIS.Core.CIM.HorizontalAlignment;
 using CoreFramework = ArcGIS.Desktop.Framework;
+using GraphicFactory = ArcGIS.Desktop.Layouts.GraphicFactory;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {
@@ -427,7 +428,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 			// below is skipped for them.
 			if (eventArgs is PresentationColorManagementChangedEventArgs)
 			{
-				Util.NonAwaitCall(CancelPreview(updateUI: true), nameof(OnPresentationChanged));
+				Util.NonAwaitCall(CancelPreview(updateUI: true), callerName: nameof(OnPresentationChanged));
 				Util.NonAwaitCall(async () => await UpdateMapColorizingAsync(), nameof(OnPresentationChanged));
 				return;
 			}
@@ -492,6 +493,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 
 		protected override void OnClosed()
 		{
+			_disposed = true;
 			InternalPresentationEvent.Unsubscribe(OnPresentationChanged);
 			InternalPresentationEvent.Unsubscribe(OnPresentationEventHandler);
 			InternalElementSelectionChangedEvent.Unsubscribe(OnElementSelectionChanged);
@@ -815,7 +817,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 						"Save CVD to page definition: " + ex.Message);
 				}
 
-			}), nameof(OnColorVisionModeChanged));
+			}), callerName: nameof(OnColorVisionModeChanged));
 		}
 
 		private void OnProjectItemDeleted(ProjectItemDeletedEventArgs e)
@@ -837,7 +839,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				shouldCancelPreview = true;
 
 			if (IsPreview && shouldCancelPreview)
-				Util.NonAwaitCall(CancelPreview(updateUI: true), nameof(ReadoutViewModel_PropertyChanged));
+				Util.NonAwaitCall(CancelPreview(updateUI: true), callerName: nameof(ReadoutViewModel_PropertyChanged));
 		}
 
 		/// <summary>

@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ReportRes = ArcGIS.Desktop.Internal.Reports.LocalResources.ReportRes;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 {
@@ -199,7 +200,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 		{
 			get
 			{
-				return _newExpressionCmd ?? (_newExpressionCmd = new RelayCommand(() => OnNewExpression(), canExecute: true));
+				return _newExpressionCmd ?? (_newExpressionCmd = new RelayCommand(() => OnNewExpression(), () => true));
 			}
 		}
 
@@ -220,7 +221,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 		{
 			get
 			{
-				return _editSelectedCmd ?? (_editSelectedCmd = new RelayCommand(() => OnEditSelected(), canExecute: true));
+				return _editSelectedCmd ?? (_editSelectedCmd = new RelayCommand(() => OnEditSelected(), () => true));
 			}
 		}
 
@@ -240,7 +241,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 		{
 			get
 			{
-				return _removeSelectedCmd ?? (_removeSelectedCmd = new RelayCommand(() => OnRemoveSelected(), canExecute: true));
+				return _removeSelectedCmd ?? (_removeSelectedCmd = new RelayCommand(() => OnRemoveSelected(), () => true));
 			}
 		}
 
@@ -291,7 +292,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 				return _helpCmd ?? (_helpCmd = new RelayCommand(() =>
 				{
 					FrameworkApplication.ShowHelpTopic("120004891");
-				}, () => { return true; }, refreshOnPropChange: false, async: false));
+				}, () => { return true; }, useCommandManager: false, execSync: true));
 			}
 		}
 		#endregion
