@@ -169,8 +169,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
     /// </summary>
     public class CoordinateSystemWithTransform : ViewModelBase, IEquatable<CoordinateSystemWithTransform>
     {
-        private CoordinateSystem _xyCoordinateSystem;
-        private CoordinateSystem _zCoordinateSystem;
+        private Views.PropertyPages.Map.CoordinateSystem _xyCoordinateSystem;
+        private Views.PropertyPages.Map.CoordinateSystem _zCoordinateSystem;
         private ObservableCollection<Transform> _availableTransformations;
         private Transform _selectedTransformation;
         private bool _isDatumTransformsEnabled;
@@ -227,13 +227,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
             }            
         }
 
-        public CoordinateSystem XYCoordinateSystem
+        public Views.PropertyPages.Map.CoordinateSystem XYCoordinateSystem
         {
             get { return _xyCoordinateSystem; }
             set { SetProperty(ref _xyCoordinateSystem, value, () => XYCoordinateSystem); }
         }
 
-        public CoordinateSystem ZCoordinateSystem
+        public Views.PropertyPages.Map.CoordinateSystem ZCoordinateSystem
         {
             get { return _zCoordinateSystem; }
             set { SetProperty(ref _zCoordinateSystem, value, () => ZCoordinateSystem); }

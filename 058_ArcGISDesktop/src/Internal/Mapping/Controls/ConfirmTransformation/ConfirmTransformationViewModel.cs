@@ -68,7 +68,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.ConfirmTransformation
     private async Task UpdateCIMTransforms()
     {
       // The project ID is read before switching to the worker thread.
-      string projectID = Project.Current.GetID();
+      int projectID = Project.Current.GetID();
       await QueuedTask.Run(() =>
         {
           List<CIMDatumTransform> datumTransforms = new List<CIMDatumTransform>();
@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.ConfirmTransformation
           }
           foreach (Transform transform in selectedTransformations.Where(p => p.IsHVDatumTransformation == true))
           {
-            CompositeHVDatumTransformation compHV = CompositeHVDatumTransformation.CreateFromXML(transform.DatumTransformationXml);
+            CompositeHVDatumTransformation compHV = CompositeHVDatumTransformation.CreateFromXml(transform.DatumTransformationXml);
             if (compHV != null)
               compositeHVDatumTransformations.Add(compHV);
           }
