@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.LocalResources {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
-    internal class TransformationViewModelRes {
+    internal partial class TransformationViewModelRes {
         
         /// <summary>
         /// Created on first use without a lock, and then reused for every lookup.

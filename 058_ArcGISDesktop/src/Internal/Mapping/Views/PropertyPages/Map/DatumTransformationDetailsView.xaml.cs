@@ -33,6 +33,8 @@ using static ArcGIS.Desktop.Internal.Mapping.LocalResources.TransformationViewMo
 
 namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Map
 {
+	// The resource class: the namespace Internal.Mapping.CommonControls would hide it from the name below.
+	using CommonControls = ArcGIS.Desktop.Internal.Mapping.LocalResources.CommonControls;
 	/// <summary>
 	/// Interaction logic for DatumTransformationDetailsView.xaml
 	/// </summary>
