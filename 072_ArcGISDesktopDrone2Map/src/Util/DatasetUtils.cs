@@ -379,5 +379,19 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         {
             return (System.Math.Max(1, xSkipFactor), System.Math.Max(1, ySkipFactor));
         }
+
+        /// <summary>
+        /// Repairs the geometries of a feature class in place (the Repair Geometry tool), shown
+        /// under the label given.
+        /// </summary>
+        public async Task<bool> RepairGeometryAsync(Project.Interfaces.IGeoprocessingProject project, string featureClassPath, string label)
+        {
+            if (project == null || string.IsNullOrWhiteSpace(featureClassPath))
+                return false;
+            var tool = new GP.GPToolInfo(label, "management.RepairGeometry", ProjectWorkflowCategory.Processing,
+                ArcGIS.Desktop.Core.Geoprocessing.Geoprocessing.MakeValueArray(featureClassPath));
+            var result = await project.ExecuteGPToolAsync(tool);
+            return result?.Success == true;
+        }
     }
 }

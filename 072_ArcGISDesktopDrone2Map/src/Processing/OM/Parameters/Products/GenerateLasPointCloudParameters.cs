@@ -16,6 +16,12 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products
     /// </summary>
     internal class GenerateDynamicMosaicLasPointCloudParameters : DynamicMosaic.IDynamicMosaicProductParameters
     {
+        /// <summary>
+        /// The method used when the options name none: semi-global matching (the multispectral and
+        /// thermal templates choose extended terrain matching instead).
+        /// </summary>
+        public const string DefaultMatchingMethod = "SGM";
+
         [JsonProperty("matchingMethod")]
         public string MatchingMethod { get; set; }
     }
