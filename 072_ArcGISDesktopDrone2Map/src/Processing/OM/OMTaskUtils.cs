@@ -194,5 +194,35 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         {
             return type.ToString().ToLowerInvariant();
         }
+
+        /// <summary>
+        /// How a raster product is written: the resampling of its pyramids, their compression (the
+        /// product's own, lossless for elevation), the compression quality and the tile size; the
+        /// cell size is the processing GSD times the factor (0 before the images are adjusted).
+        /// </summary>
+        public RasterGenerationInfo GetRasterGenerationInfo(Project.IDroneProject project, ProjectProductTypeEnum productType, double gsdFactor = 1.0)
+        {
+            var output = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(productType) as RasterOutput;
+            return new RasterGenerationInfo
+            {
+                ResampleMethod = "BILINEAR",
+                Compression = output?.GetPyramidCompression(project) ?? "DEFAULT",
+                CompressionQuality = 75,
+                TileSize = 256,
+                CellSize = GetProcessingGsdForProjectOutput(project, productType, gsdFactor) ?? 0
+            };
+        }
+
+        /// <summary>
+        /// The writing settings of a raster product (see GetRasterGenerationInfo).
+        /// </summary>
+        internal class RasterGenerationInfo
+        {
+            public string ResampleMethod { get; set; }
+            public string Compression { get; set; }
+            public int CompressionQuality { get; set; }
+            public int TileSize { get; set; }
+            public double CellSize { get; set; }
+        }
     }
 }

@@ -124,8 +124,8 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
 
                 var solPtOutShapePath = solPtOut.OutputPath;
                 // The cast result is not null-checked, so this depends on the workspace engine
-                // returning an OMBlockAdjustDsmOutput for BlockAdjustDsm.
-                var demOutput = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.BlockAdjustDsm) as OMBlockAdjustDsmOutput;
+                // returning an OrthorectificationDsmOutput for BlockAdjustDsm.
+                var demOutput = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.OrthorectificationDsm) as OrthorectificationDsmOutput;
 
                 // The raster file and its folder come from the same helper the sparse point cloud
                 // task uses, so both tasks write the block adjustment DSM to the same place.
@@ -154,7 +154,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
 
                 // A missing GSD records an error but does not stop the task, so the tool still
                 // runs with a cell size of 0 from GetValueOrDefault.
-                var gsd = OMTaskUtils.Instance.GetProcessingGsdForProjectOutput(project, ProjectProductTypeEnum.BlockAdjustDsm);
+                var gsd = OMTaskUtils.Instance.GetProcessingGsdForProjectOutput(project, ProjectProductTypeEnum.OrthorectificationDsm);
                 if (!gsd.HasValue)
                     response.AddError(Properties.OMProcessingTasks.CouldNotEstimateCellSize);
 
@@ -267,7 +267,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
     /// <summary>
     /// Generate DSM to Mosaic Dataset Task
     /// </summary>
-    internal class GenerateAndApplyDSMToMosaicDatasetTask : DynamicMosaicInterpolateFromPointCloudTask, IOMAdjustImagesProcessingTask
+    internal partial class GenerateAndApplyDSMToMosaicDatasetTask : DynamicMosaicInterpolateFromPointCloudTask, IOMAdjustImagesProcessingTask
     {
         /// <summary>
         /// Gets the task identifier.
@@ -330,7 +330,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
         {
             // Only block adjustment DSM outputs get a path; any other output type, or a null
             // project, gives an empty string.
-            var dsmOutput = output as OMBlockAdjustDsmOutput;
+            var dsmOutput = output as OrthorectificationDsmOutput;
             if (project == null || dsmOutput == null)
                 return string.Empty;
 
@@ -354,7 +354,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
             var res = await base.ExecuteAsync(project, procParams, processingId, token);
 
             // get the res output
-            var dsmOutput = project.ProjectOutputs.FirstOrDefault(x=>x.Type == ProjectProductTypeEnum.BlockAdjustDsm) as OMBlockAdjustDsmOutput;
+            var dsmOutput = project.ProjectOutputs.FirstOrDefault(x=>x.Type == ProjectProductTypeEnum.OrthorectificationDsm) as OrthorectificationDsmOutput;
             // Looks up the output by type rather than using the base response, so it finds
             // whatever BlockAdjustDsm output the project now holds.
             dsmOutput?.AddProperty("ProductSource", "SparsePointCloud");
@@ -416,7 +416,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
         /// <value>
         /// The output product type.
         /// </value>
-        public override ProjectProductTypeEnum OutputProductType => ProjectProductTypeEnum.BlockAdjustDsm;
+        public override ProjectProductTypeEnum OutputProductType => ProjectProductTypeEnum.OrthorectificationDsm;
     }
 
     /// <summary> Defines the <see cref="PrepareTilesResponse" /> </summary>

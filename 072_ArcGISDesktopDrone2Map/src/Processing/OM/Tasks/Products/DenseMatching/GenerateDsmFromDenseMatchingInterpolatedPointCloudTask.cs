@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products.DenseMatching
   /// Builds the DSM raster by interpolating the dense-matched point cloud. The base class does the
   /// work, and this class only decides whether the step runs at all.
   /// </summary>
-  internal class GenerateDsmFromDenseMatchingInterpolatedPointCloudTask : DenseMatchingInterpolateFromPointCloudTask, IRemoveMapProductLayersBeforeRun, IOM2DProductProcessingTask
+  internal partial class GenerateDsmFromDenseMatchingInterpolatedPointCloudTask : DenseMatchingInterpolateFromPointCloudTask, IRemoveMapProductLayersBeforeRun, IOM2DProductProcessingTask
   {
     public int Product2DStepOrder => 2;
 

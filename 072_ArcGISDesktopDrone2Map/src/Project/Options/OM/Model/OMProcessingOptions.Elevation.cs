@@ -1,0 +1,20 @@
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products;
+using Newtonsoft.Json;
+
+namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
+{
+    internal partial class OMProcessingOptions
+    {
+        /// <summary>
+        /// The options of the digital surface model.
+        /// </summary>
+        [JsonProperty("generateDsm")]
+        public GenerateDsmParameters GenerateDsmParameters { get; set; } = new GenerateDsmParameters();
+
+        /// <summary>
+        /// The options of the digital terrain model.
+        /// </summary>
+        [JsonProperty("generateDtm")]
+        public GenerateDtmParameters GenerateDtmParameters { get; set; } = new GenerateDtmParameters();
+    }
+}
