@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products
                 // generation, use it.
                 if (project.EnabledOutputProductTypes.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.Dsm) != null)
                 {
-                  if (await project.AddOutputAsync(dsmOutput, addAuxToMap: true))
+                  if (await project.AddOutputAsync(dsmOutput))
                   {
                     response.AddOutput(dsmOutput);
                   }

@@ -170,7 +170,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products
                 dtmOutput.AddProperty("bandCount", 1); // we are generating a single band dtm
                 dtmOutput.SourceProductPath = finalFilePath;
                 OMTaskUtils.Instance.AddFilesInFolderToSourceAuxProductOutput(dtmOutput, tempOutputFolder, new List<string>() { finalFilePath });
-                if (await project.AddOutputAsync(dtmOutput, addAuxToMap: true))
+                if (await project.AddOutputAsync(dtmOutput))
                 {
                   response.AddOutput(dtmOutput);
                 }
