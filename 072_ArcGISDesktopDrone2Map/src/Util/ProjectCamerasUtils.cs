@@ -34,5 +34,18 @@ namespace ArcGIS.Desktop.Drone2Map.Util
 
         private static bool IsProduct(IDroneProject project, string product) =>
             string.Equals(project?.GetProjectParameter(ProjectParametersEnum.Product), product, StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The band count of the project's imagery that its image collection is created with: three
+        /// for RGB, one for thermal or panchromatic imagery; 0 (the tool's own count) otherwise.
+        /// </summary>
+        public int GetProjectBandCount(IDroneProject project)
+        {
+            if (project == null)
+                return 0;
+            if (IsThermalProject(project) || IsPanchromaticProject(project))
+                return 1;
+            return project.IsRGBProject ? 3 : 0;
+        }
     }
 }

@@ -224,5 +224,31 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
             public int TileSize { get; set; }
             public double CellSize { get; set; }
         }
+
+        /// <summary>
+        /// The products made from the image collection's sparse point cloud (the block adjustment's):
+        /// a rerun of the collection or of the adjustment removes them.
+        /// </summary>
+        public IReadOnlyList<ProjectProductTypeEnum> MosaicDatasetCloudProducts { get; } = new List<ProjectProductTypeEnum>
+        {
+            ProjectProductTypeEnum.SparsePointCloud, ProjectProductTypeEnum.OrthorectificationDsm, ProjectProductTypeEnum.DynamicMosaicDataset
+        };
+
+        /// <summary>
+        /// The tables that the camera model's computation (the adjustment) writes.
+        /// </summary>
+        public IReadOnlyList<ProjectProductTypeEnum> ComputeCameraModelProducts { get; } = new List<ProjectProductTypeEnum>
+        {
+            ProjectProductTypeEnum.SolutionTable, ProjectProductTypeEnum.SolutionPointTable, ProjectProductTypeEnum.TiepointTable
+        };
+
+        /// <summary>
+        /// The dense matching's point clouds and surface reconstruction, made from the adjusted images.
+        /// </summary>
+        public IReadOnlyList<ProjectProductTypeEnum> DenseProducts { get; } = new List<ProjectProductTypeEnum>
+        {
+            ProjectProductTypeEnum.DSMPointCloud, ProjectProductTypeEnum.RawPointCloud, ProjectProductTypeEnum.ProcessingLasPointCloud3D,
+            ProjectProductTypeEnum.ProcessingLasPointCloudDSM, ProjectProductTypeEnum.OMSurfaceReconstruction
+        };
     }
 }

@@ -25,6 +25,11 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
         }
 
         /// <summary>
+        /// The band count the mosaic dataset is created with; 0 lets the tool take its default.
+        /// </summary>
+        internal virtual int CreationBandCount { get; set; }
+
+        /// <summary>
         /// The tools that prepare the mosaic dataset for processing; none unless the dataset needs
         /// some.
         /// </summary>
@@ -56,7 +61,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
             }
 
             var created = await gpProject.ExecuteGPToolAsync(new GPToolInfo(Label, Constants.c_CreateMosaicDataset_management, ProjectWorkflowCategory.Product,
-                Geoprocessing.MakeValueArray(gdbPath, name, spatialReference)));
+                Geoprocessing.MakeValueArray(gdbPath, name, spatialReference, CreationBandCount > 0 ? CreationBandCount.ToString(CultureInfo.InvariantCulture) : "#")));
             if (created?.Success != true)
             {
                 Drone2MapLogger.Error("Could not create mosaic dataset " + mosaicDatasetPath, nameof(MosaicDatasetOutput), nameof(CreateAsync));

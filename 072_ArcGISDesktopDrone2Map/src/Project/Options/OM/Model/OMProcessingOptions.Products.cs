@@ -16,5 +16,11 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
         /// </summary>
         [JsonProperty("generateDtm")]
         public GenerateDtmParameters GenerateDtmParameters { get; set; } = new GenerateDtmParameters();
+
+        /// <summary>
+        /// The options of the image collection's creation.
+        /// </summary>
+        [JsonProperty("createMosaicDataset")]
+        public Processing.OM.Parameters.CreateMosaicDatasetParameters CreateMosaicDatasetParameters { get; set; } = new Processing.OM.Parameters.CreateMosaicDatasetParameters();
     }
 }
