@@ -125,5 +125,27 @@ namespace ArcGIS.Desktop.Drone2Map.Services
                 return false;
             }
         }
+
+        /// <summary>
+        /// Makes the terrain model <paramref name="outDtmPath"/> of the surface model's tiles in the
+        /// folder: the tiles are joined into one function raster (in a temp folder of its own), whose
+        /// terrain the engine then makes; false when the engine fails (logged) or makes no file.
+        /// </summary>
+        public Task<bool> DSMTilesToDTM(IDroneProject project, string dsmTilesFolder, string outDtmPath) =>
+            QueuedTask.Run(() =>
+            {
+                try
+                {
+                    var functionRaster = Path.Combine(Drone2MapModule.Instance.GetEmptyTempDirectory(true), "dsm.afr");
+                    NativeService.TilesToFunctionRaster(dsmTilesFolder, functionRaster);
+                    NativeService.DSMToDTM(functionRaster, outDtmPath);
+                    return File.Exists(outDtmPath);
+                }
+                catch (System.Exception ex)
+                {
+                    Drone2MapLogger.Error(ex, nameof(Drone2MapProcessingService), nameof(DSMTilesToDTM));
+                    return false;
+                }
+            });
     }
 }
