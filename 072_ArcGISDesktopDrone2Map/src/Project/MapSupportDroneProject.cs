@@ -244,5 +244,15 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                     ArcGIS.Desktop.Core.ApplicationOptions.RasterImageryOptions.GetStretchedColorRamp());
             });
         }
+
+        /// <summary>
+        /// The 2D map's layer of the project's elevation profile output; null without the output or
+        /// its layer.
+        /// </summary>
+        public Task<ArcGIS.Desktop.Mapping.Layer> GetElevationProfileMapLayerAsync()
+        {
+            var output = ProjectOutputs?.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.ElevationProfile);
+            return output == null ? Task.FromResult<ArcGIS.Desktop.Mapping.Layer>(null) : GetLayerForOutputAsync(ProjectView.View2D, output);
+        }
     }
 }
