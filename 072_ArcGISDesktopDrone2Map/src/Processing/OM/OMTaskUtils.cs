@@ -231,7 +231,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         /// </summary>
         public IReadOnlyList<ProjectProductTypeEnum> MosaicDatasetCloudProducts { get; } = new List<ProjectProductTypeEnum>
         {
-            ProjectProductTypeEnum.SparsePointCloud, ProjectProductTypeEnum.OrthorectificationDsm, ProjectProductTypeEnum.DynamicMosaicDataset
+            ProjectProductTypeEnum.SparsePointCloud, ProjectProductTypeEnum.OrthorectificationDsm
         };
 
         /// <summary>
@@ -243,12 +243,12 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         };
 
         /// <summary>
-        /// The dense matching's point clouds and surface reconstruction, made from the adjusted images.
+        /// The dense matching's point clouds, made from the adjusted images.
         /// </summary>
         public IReadOnlyList<ProjectProductTypeEnum> DenseProducts { get; } = new List<ProjectProductTypeEnum>
         {
             ProjectProductTypeEnum.DSMPointCloud, ProjectProductTypeEnum.RawPointCloud, ProjectProductTypeEnum.ProcessingLasPointCloud3D,
-            ProjectProductTypeEnum.ProcessingLasPointCloudDSM, ProjectProductTypeEnum.OMSurfaceReconstruction
+            ProjectProductTypeEnum.ProcessingLasPointCloudDSM
         };
     }
 }

@@ -22,5 +22,11 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
         /// </summary>
         [JsonProperty("createMosaicDataset")]
         public Processing.OM.Parameters.CreateMosaicDatasetParameters CreateMosaicDatasetParameters { get; set; } = new Processing.OM.Parameters.CreateMosaicDatasetParameters();
+
+        /// <summary>
+        /// The images that the next processing takes out of the image collection.
+        /// </summary>
+        [JsonProperty("removeRasters")]
+        public Processing.OM.Parameters.RemoveRastersParameters RemoveRastersParameters { get; set; } = new Processing.OM.Parameters.RemoveRastersParameters();
     }
 }
