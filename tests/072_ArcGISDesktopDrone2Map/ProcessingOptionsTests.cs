@@ -3,12 +3,13 @@ using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products.DenseMatching;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
+using System.Linq;
 using Newtonsoft.Json;
 using Xunit;
 
 namespace Tests.Drone2Map
 {
-    public class ElevationOptionsTests
+    public class ProcessingOptionsTests
     {
         [Fact]
         public void The_elevation_options_are_saved_and_read_back_with_their_point_cloud_settings()
@@ -34,6 +35,17 @@ namespace Tests.Drone2Map
 
             Assert.IsType<GenerateAndApplyDSMToMosaicDatasetTask>(task);
             Assert.Same(new OMProcessingOptions().GenerateDsmParameters.GetType(), task.GetParametersFromOptions(new OMProcessingOptions()).GetType());
+        }
+
+        [Fact]
+        public void Removing_images_removes_every_product_made_from_the_image_collection_in_order()
+        {
+            var task = new RemoveRastersTask();
+            var expected = OMTaskUtils.Instance.MosaicDatasetCloudProducts
+                .Concat(OMTaskUtils.Instance.ComputeCameraModelProducts)
+                .Concat(OMTaskUtils.Instance.DenseProducts);
+
+            Assert.Equal(expected, task.RemoveOutputs);
         }
     }
 }
