@@ -194,5 +194,61 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         {
             return type.ToString().ToLowerInvariant();
         }
+
+        /// <summary>
+        /// How a raster product is written: the resampling of its pyramids, their compression (the
+        /// product's own, lossless for elevation), the compression quality and the tile size; the
+        /// cell size is the processing GSD times the factor (0 before the images are adjusted).
+        /// </summary>
+        public RasterGenerationInfo GetRasterGenerationInfo(Project.IDroneProject project, ProjectProductTypeEnum productType, double gsdFactor = 1.0)
+        {
+            var output = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(productType) as RasterOutput;
+            return new RasterGenerationInfo
+            {
+                ResampleMethod = "BILINEAR",
+                Compression = output?.GetPyramidCompression(project) ?? "DEFAULT",
+                CompressionQuality = 75,
+                TileSize = 256,
+                CellSize = GetProcessingGsdForProjectOutput(project, productType, gsdFactor) ?? 0
+            };
+        }
+
+        /// <summary>
+        /// The writing settings of a raster product (see GetRasterGenerationInfo).
+        /// </summary>
+        internal class RasterGenerationInfo
+        {
+            public string ResampleMethod { get; set; }
+            public string Compression { get; set; }
+            public int CompressionQuality { get; set; }
+            public int TileSize { get; set; }
+            public double CellSize { get; set; }
+        }
+
+        /// <summary>
+        /// The products made from the image collection's sparse point cloud (the block adjustment's):
+        /// a rerun of the collection or of the adjustment removes them.
+        /// </summary>
+        public IReadOnlyList<ProjectProductTypeEnum> MosaicDatasetCloudProducts { get; } = new List<ProjectProductTypeEnum>
+        {
+            ProjectProductTypeEnum.SparsePointCloud, ProjectProductTypeEnum.OrthorectificationDsm
+        };
+
+        /// <summary>
+        /// The tables that the camera model's computation (the adjustment) writes.
+        /// </summary>
+        public IReadOnlyList<ProjectProductTypeEnum> ComputeCameraModelProducts { get; } = new List<ProjectProductTypeEnum>
+        {
+            ProjectProductTypeEnum.SolutionTable, ProjectProductTypeEnum.SolutionPointTable, ProjectProductTypeEnum.TiepointTable
+        };
+
+        /// <summary>
+        /// The dense matching's point clouds, made from the adjusted images.
+        /// </summary>
+        public IReadOnlyList<ProjectProductTypeEnum> DenseProducts { get; } = new List<ProjectProductTypeEnum>
+        {
+            ProjectProductTypeEnum.DSMPointCloud, ProjectProductTypeEnum.RawPointCloud, ProjectProductTypeEnum.ProcessingLasPointCloud3D,
+            ProjectProductTypeEnum.ProcessingLasPointCloudDSM
+        };
     }
 }

@@ -1,0 +1,32 @@
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products;
+using Newtonsoft.Json;
+
+namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
+{
+    internal partial class OMProcessingOptions
+    {
+        /// <summary>
+        /// The options of the digital surface model.
+        /// </summary>
+        [JsonProperty("generateDsm")]
+        public GenerateDsmParameters GenerateDsmParameters { get; set; } = new GenerateDsmParameters();
+
+        /// <summary>
+        /// The options of the digital terrain model.
+        /// </summary>
+        [JsonProperty("generateDtm")]
+        public GenerateDtmParameters GenerateDtmParameters { get; set; } = new GenerateDtmParameters();
+
+        /// <summary>
+        /// The options of the image collection's creation.
+        /// </summary>
+        [JsonProperty("createMosaicDataset")]
+        public Processing.OM.Parameters.CreateMosaicDatasetParameters CreateMosaicDatasetParameters { get; set; } = new Processing.OM.Parameters.CreateMosaicDatasetParameters();
+
+        /// <summary>
+        /// The images that the next processing takes out of the image collection.
+        /// </summary>
+        [JsonProperty("removeRasters")]
+        public Processing.OM.Parameters.RemoveRastersParameters RemoveRastersParameters { get; set; } = new Processing.OM.Parameters.RemoveRastersParameters();
+    }
+}
