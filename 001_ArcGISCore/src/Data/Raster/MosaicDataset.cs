@@ -7,7 +7,7 @@ namespace ArcGIS.Core.Data.Raster
   /// <summary>
   /// A mosaic dataset of a geodatabase: a catalog of rasters seen as one mosaicked image.
   /// </summary>
-  public sealed class MosaicDataset : Dataset
+  public sealed partial class MosaicDataset : Dataset
   {
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal MosaicDataset(IntPtr mosaicDatasetHandle, Datastore datastore) : base(mosaicDatasetHandle, datastore)
