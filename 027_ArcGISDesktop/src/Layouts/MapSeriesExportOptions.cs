@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Layouts
     public MapSeriesExportOptions()
     {      
       CustomPages = "";
-      ExportFileOptions = ArcGIS.Desktop.Mapping.ExportFileOptions.ExportAsImage;
+      ExportFileOptions = ArcGIS.Desktop.Internal.Mapping.ExportFileOptions.ExportMultiplePDFNames;
       ExportPages = ExportPages.All;
       ShowSelectedSymbology = true;
       DoOrderPagesByGrouping = false;

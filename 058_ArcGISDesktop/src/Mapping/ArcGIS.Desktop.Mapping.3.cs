@@ -316,7 +316,14 @@ namespace ArcGIS.Desktop.Mapping
     {
         Unsupported,
         Unloaded,
-        Loaded
+        Loaded,
+        // The legend states that the layout's legend reads of a layer (appended: nothing sets them here yet, so a
+        // layer's legend is taken as it loaded): it cannot show on its own, it shows as one group, a group layer's
+        // heading shows or is hidden.
+        CannotDisplay,
+        CanDisplaySingleGroup,
+        GroupLayer,
+        HideGroupLayer
     }
     /// <summary>
     /// Center and Scale are separate bits, so Center | Scale is 3 and keeps both links. None is 0,
@@ -479,6 +486,14 @@ namespace ArcGIS.Desktop.Mapping
         /// bit that HighPrint carries. It holds neither Open nor Secure.
         /// </summary>
         AllMaster = 2108,
+        // The permissions under the names the export pane gives them (its PDF security options).
+        PermitsNone = None,
+        PermitsCopying = Copy,
+        PermitAccessibilityExtractContent = Accessible,
+        PermitsInsertingDeletingRotating = DocAssembly,
+        PermitsFillingSigning = FillAndSign,
+        PermitsCommentingFillingSigning = EditNotes | FillAndSign,
+        PermitAnyExceptExtractingPagesCropping = Edit | EditNotes | FillAndSign | DocAssembly,
     }
     public enum PNGColorMode
     {

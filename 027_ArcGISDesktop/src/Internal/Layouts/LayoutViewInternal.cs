@@ -2151,7 +2151,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
       {
         LayoutsModule.LayoutService.Export(repositoryID, layoutURI,
           advFormat.Item2/*format*/, advFormat.Item1/*param*/,
-          ArcGIS.Desktop.Mapping.ExportFileOptions.None, ref props,
+          ArcGIS.Desktop.Internal.Mapping.ExportFileOptions.ExportAsSinglePDF, ref props,
           new long[] { }, exportEvents);
       }
       catch (System.Exception e)

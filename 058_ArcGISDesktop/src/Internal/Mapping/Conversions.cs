@@ -100,7 +100,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
         FontSize = TagTextFontSize,
         Color = TagTextCIMColor,
         FontStyleName = TagTextFontStyle,
-        FontVariationSettings = TagTextFontVariationSettings
+        FontVariationSettings = TagTextFontVariationSettings,
+        // The text edited in place grows (1) or shrinks (-1) a font size step: the font size buttons' increase and decrease.
+        AutoSizeMode = TagTextIncreaseFontSize
     };
 
     /// <summary>

@@ -93,25 +93,25 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The colors of viewsheds, lines of sight or threat domes.</summary>
     public void SetExploratoryAnalysisColors(ExploratoryAnalysisType type, CIMColor visibleColor, CIMColor notVisibleColor, CIMColor outOfRangeColor, CIMColor multipleCoverageColor, CIMColor wireframeColor)
-      => MapViewer?.SetExploratoryAnalysisColors(type, ColorXml(visibleColor), ColorXml(notVisibleColor), ColorXml(outOfRangeColor), ColorXml(multipleCoverageColor), ColorXml(wireframeColor));
+      => RecordColors(type, visibleColor, notVisibleColor, outOfRangeColor, multipleCoverageColor, wireframeColor)?.SetExploratoryAnalysisColors(type, ColorXml(visibleColor), ColorXml(notVisibleColor), ColorXml(outOfRangeColor), ColorXml(multipleCoverageColor), ColorXml(wireframeColor));
 
-    public void SetExploratoryAnalysisLOSLineWidth(double width, bool forceMaxDistance) => MapViewer?.SetExploratoryAnalysisLOSLineWidth(width, forceMaxDistance);
+    public void SetExploratoryAnalysisLOSLineWidth(double width, bool forceMaxDistance) => RecordLineOfSight(width, forceMaxDistance)?.SetExploratoryAnalysisLOSLineWidth(width, forceMaxDistance);
 
-    public void SetExploratoryAnalysisLOSMarkerOptions(bool enable, esriUnits unit) => MapViewer?.SetExploratoryAnalysisLOSMarkerOptions(enable, unit);
+    public void SetExploratoryAnalysisLOSMarkerOptions(bool enable, esriUnits unit) => RecordLineOfSightMarkers(enable, unit)?.SetExploratoryAnalysisLOSMarkerOptions(enable, unit);
 
     public void SetExploratoryAnalysisSliceColors(ExploratoryAnalysisType type, CIMColor wireframeColor, CIMColor constructionColor)
-      => MapViewer?.SetExploratoryAnalysisSliceColors(type, ColorXml(wireframeColor), ColorXml(constructionColor));
+      => RecordSliceColors(wireframeColor, constructionColor)?.SetExploratoryAnalysisSliceColors(type, ColorXml(wireframeColor), ColorXml(constructionColor));
 
-    public void SetExploratoryAnalysisSliceCutGeometryColor(CIMColor color) => MapViewer?.SetExploratoryAnalysisSliceCutGeometryColor(ColorXml(color));
+    public void SetExploratoryAnalysisSliceCutGeometryColor(CIMColor color) => RecordSliceCutColor(color)?.SetExploratoryAnalysisSliceCutGeometryColor(ColorXml(color));
 
     public void SetExploratoryAnalysisSliceDefaults(WKSPointZ angles, double width, double height, double depth, ExploratoryAnalysisCullDirection cullDirection)
       => MapViewer?.SetExploratoryAnalysisSliceDefaults(angles, width, height, depth, cullDirection);
 
     public void SetExploratoryAnalysisCutAndFillColors(ExploratoryAnalysisType type, CIMColor wireframeColor, CIMColor wireframeFillColor)
-      => MapViewer?.SetExploratoryAnalysisCutAndFillColors(type, ColorXml(wireframeColor), ColorXml(wireframeFillColor));
+      => RecordCutAndFillColors(wireframeColor, wireframeFillColor)?.SetExploratoryAnalysisCutAndFillColors(type, ColorXml(wireframeColor), ColorXml(wireframeFillColor));
 
     public void SetExploratoryAnalysisCutAndFillVolumeColors(CIMColor cutColor, CIMColor fillColor)
-      => MapViewer?.SetExploratoryAnalysisCutAndFillVolumeColors(ColorXml(cutColor), ColorXml(fillColor));
+      => RecordCutAndFillVolumeColors(cutColor, fillColor)?.SetExploratoryAnalysisCutAndFillVolumeColors(ColorXml(cutColor), ColorXml(fillColor));
 
     public void GetExploratoryAnalysisViewshed(int id, ref CameraInfo camera, ref WKSPoint fieldOfView, ref double minDistance, ref double maxDistance)
       => MapViewer?.GetExploratoryAnalysisViewshed(id, ref camera, ref fieldOfView, ref minDistance, ref maxDistance);
