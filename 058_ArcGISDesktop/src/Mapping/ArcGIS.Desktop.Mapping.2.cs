@@ -52,6 +52,12 @@ namespace ArcGIS.Desktop.Mapping
     /// Export only even report pages.
     /// </summary>
     ExportEvenPagesOnly = 7,
+
+    /// <summary>The page shown in the active view (the export pane's presentation export makes it a one-page range).</summary>
+    CurrentVisible = ExportCurrentPageOnly,
+
+    /// <summary>The pages of a range, under the name the export pane gives it.</summary>
+    PageRange = ExportByPageRange,
   }
 
   /// <summary>

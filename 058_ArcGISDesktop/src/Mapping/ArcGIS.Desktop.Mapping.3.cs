@@ -189,7 +189,16 @@ namespace ArcGIS.Desktop.Mapping
         LZW,
         JPEG,
         Adaptive,
-        JPEG2000
+        JPEG2000,
+        // The compressions under the names the export pane's PDF, AIX and EMF plug-ins give them.
+        NONE = None,
+        PDFNone = None,
+        PDFRLE = RLE,
+        PDFDeflate = Deflate,
+        PDFLZW = LZW,
+        PDFJPEG = JPEG,
+        PDFAdaptive = Adaptive,
+        PDFJPEG2000 = JPEG2000
     }
     public enum ImageQuality
     {
@@ -232,7 +241,9 @@ namespace ArcGIS.Desktop.Mapping
         /// Numbering starts at 1, so an unset field holds 0, which is not a defined mode.
         /// </summary>
         EightBitGrayScale = 1,
-        TwentyFourBitTrueColor
+        TwentyFourBitTrueColor,
+        /// <summary>Gray scale under the name the export pane's JPEG plug-in gives it.</summary>
+        ClrgbGrayScale = EightBitGrayScale
     }
     public enum KnowledgeGraphFilterType
     {

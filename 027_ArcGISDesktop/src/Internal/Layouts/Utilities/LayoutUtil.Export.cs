@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 
@@ -20,6 +22,29 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
         case TIFFFormat tiff: tiff.HasColorProfile &= hasProfile; break;
         case AIXFormat aix: aix.HasColorProfile &= hasProfile; break;
       }
+    }
+
+    /// <summary>
+    /// Clears the selection of a spatial series' index layer (an export of the selected index features' pages without
+    /// their selection drawn) and gives the ids that were selected, to be selected again after (call on the CIM thread).
+    /// </summary>
+    internal static IReadOnlyList<long> ClearMapSeriesFeatureSelection(Layout layout)
+    {
+      var indexLayer = (layout?.MapSeries as SpatialMapSeries)?.IndexLayer;
+      if (indexLayer == null)
+        return null;
+      var selected = indexLayer.GetSelection()?.GetObjectIDs();
+      indexLayer.ClearSelection();
+      return selected;
+    }
+
+    /// <summary>Selects the index features again that <see cref="ClearMapSeriesFeatureSelection"/> cleared (call on the CIM thread).</summary>
+    internal static void RestoreMapSeriesFeatureSelection(Layout layout, IReadOnlyList<long> objectIDs)
+    {
+      var indexLayer = (layout?.MapSeries as SpatialMapSeries)?.IndexLayer;
+      if (indexLayer == null || objectIDs == null || objectIDs.Count == 0)
+        return;
+      indexLayer.Select(new ArcGIS.Core.Data.QueryFilter { ObjectIDs = objectIDs }, SelectionCombinationMethod.New);
     }
   }
 }
