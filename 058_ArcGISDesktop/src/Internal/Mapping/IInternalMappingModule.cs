@@ -614,6 +614,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// outside this Task.
 		/// </summary>
 		Task ExportMap(ArcGIS.Desktop.Mapping.ExportFormat exportFormat, IExportEventsCallback exportEventsCallback);
+		/// <summary>The map export in a run mode: 0 in the background, 1 in the foreground.</summary>
+		Task ExportMap(ArcGIS.Desktop.Mapping.ExportFormat exportFormat, int runMode, IExportEventsCallback exportEventsCallback);
 
 		void CancelExport();
 
