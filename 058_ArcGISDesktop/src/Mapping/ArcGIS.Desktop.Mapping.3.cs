@@ -243,7 +243,9 @@ namespace ArcGIS.Desktop.Mapping
         EightBitGrayScale = 1,
         TwentyFourBitTrueColor,
         /// <summary>Gray scale under the name the export pane's JPEG plug-in gives it.</summary>
-        ClrgbGrayScale = EightBitGrayScale
+        ClrgbGrayScale = EightBitGrayScale,
+        /// <summary>24 bit color under the name the export pane's JPEG plug-in gives it.</summary>
+        Clrgb24bit = TwentyFourBitTrueColor
     }
     public enum KnowledgeGraphFilterType
     {

@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
   /// Equality depends only on ColorMode. GetHashCode and Equals(object) are not overridden, so
   /// hashed collections still compare by reference.
   /// </summary>
-  internal class ColorDepthItem : IEquatable<ColorDepthItem>
+  internal partial class ColorDepthItem : IEquatable<ColorDepthItem>
   {
     internal ColorMode ColorMode { get; set; }
 
