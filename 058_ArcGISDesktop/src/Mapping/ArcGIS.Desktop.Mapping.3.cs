@@ -189,7 +189,16 @@ namespace ArcGIS.Desktop.Mapping
         LZW,
         JPEG,
         Adaptive,
-        JPEG2000
+        JPEG2000,
+        // The compressions under the names the export pane's PDF, AIX and EMF plug-ins give them.
+        NONE = None,
+        PDFNone = None,
+        PDFRLE = RLE,
+        PDFDeflate = Deflate,
+        PDFLZW = LZW,
+        PDFJPEG = JPEG,
+        PDFAdaptive = Adaptive,
+        PDFJPEG2000 = JPEG2000
     }
     public enum ImageQuality
     {
@@ -232,7 +241,11 @@ namespace ArcGIS.Desktop.Mapping
         /// Numbering starts at 1, so an unset field holds 0, which is not a defined mode.
         /// </summary>
         EightBitGrayScale = 1,
-        TwentyFourBitTrueColor
+        TwentyFourBitTrueColor,
+        /// <summary>Gray scale under the name the export pane's JPEG plug-in gives it.</summary>
+        ClrgbGrayScale = EightBitGrayScale,
+        /// <summary>24 bit color under the name the export pane's JPEG plug-in gives it.</summary>
+        Clrgb24bit = TwentyFourBitTrueColor
     }
     public enum KnowledgeGraphFilterType
     {
@@ -316,7 +329,14 @@ namespace ArcGIS.Desktop.Mapping
     {
         Unsupported,
         Unloaded,
-        Loaded
+        Loaded,
+        // The legend states that the layout's legend reads of a layer (appended: nothing sets them here yet, so a
+        // layer's legend is taken as it loaded): it cannot show on its own, it shows as one group, a group layer's
+        // heading shows or is hidden.
+        CannotDisplay,
+        CanDisplaySingleGroup,
+        GroupLayer,
+        HideGroupLayer
     }
     /// <summary>
     /// Center and Scale are separate bits, so Center | Scale is 3 and keeps both links. None is 0,
@@ -479,6 +499,14 @@ namespace ArcGIS.Desktop.Mapping
         /// bit that HighPrint carries. It holds neither Open nor Secure.
         /// </summary>
         AllMaster = 2108,
+        // The permissions under the names the export pane gives them (its PDF security options).
+        PermitsNone = None,
+        PermitsCopying = Copy,
+        PermitAccessibilityExtractContent = Accessible,
+        PermitsInsertingDeletingRotating = DocAssembly,
+        PermitsFillingSigning = FillAndSign,
+        PermitsCommentingFillingSigning = EditNotes | FillAndSign,
+        PermitAnyExceptExtractingPagesCropping = Edit | EditNotes | FillAndSign | DocAssembly,
     }
     public enum PNGColorMode
     {
