@@ -10,6 +10,7 @@ using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
 {
+  using Geoprocessing = ArcGIS.Desktop.Core.Geoprocessing.Geoprocessing;
   /// <summary>
   /// Gallery for multiple options when adding data with the Add Data button from the ribbon.
   /// </summary>
