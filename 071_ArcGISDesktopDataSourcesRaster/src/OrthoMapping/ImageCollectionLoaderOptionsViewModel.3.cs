@@ -15,9 +15,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
   internal partial class ImageCollectionLoaderOptionsViewModel : ViewModelBase, IContentProviderSubPage
   {
     /// <summary>
-    /// Typed as object, so the page holds and binds whatever settings instance it is given; only
-    /// this class can replace it.
+    /// The page's options, an ObservableDynamicObject read and written by member name; only this
+    /// class can replace it.
     /// </summary>
-    public object Settings { get; private set; }
+    public dynamic Settings { get; private set; }
   }
 }
