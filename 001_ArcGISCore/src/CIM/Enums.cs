@@ -326,6 +326,13 @@ namespace ArcGIS.Core.CIM
     AllOriginsAnyDestination = 2,
     AllOriginsAllDestinations = 3,
     EachPair = 4,
+    AnyOriginEachDestination = AnyOriginAllDestinations,
+    EachOriginAnyDestination = AllOriginsAnyDestination,
+    EachOriginEachDestination = AllOriginsAllDestinations,
+    OneEntityPerExtremity = AnyOriginAnyDestination,
+    ExactlyOneEntity = AnyOriginAllDestinations,
+    ExactlyOneEntityPair = AllOriginsAnyDestination,
+    AllEntitiesForEachExtremity = AllOriginsAllDestinations,
   }
 
   /// <summary>
@@ -752,6 +759,10 @@ namespace ArcGIS.Core.CIM
     Exclude,
     MakeNonEvent,
     MakePunctualEvent
+    , PathsDoNotContainEvents = Exclude
+    , PathsContainEvents = MakeNonEvent
+    , ConvertedToPunctualEvents = MakePunctualEvent
+    , TreatAsSingleTime = MakePunctualEvent
   }
 
   /// <summary>
@@ -765,6 +776,11 @@ namespace ArcGIS.Core.CIM
     MakeMinPunctualEvent,
     MakeMaxPunctualEvent,
     MakeDurativeEvent
+    , PathsDoNotContainEvents = Exclude
+    , PathsContainEvents = MakeNonEvent
+    , ConvertedToPunctualEventsKeepMin = MakeMinPunctualEvent
+    , ConvertedToPunctualEventsKeepMax = MakeMaxPunctualEvent
+    , KeepAsDurativeEvents = MakeDurativeEvent
   }
 
   /// <summary>
@@ -775,6 +791,8 @@ namespace ArcGIS.Core.CIM
     Error,
     Exclude,
     MakeNonEvent
+    , PathsDoNotContainEvents = Exclude
+    , PathsContainEvents = MakeNonEvent
   }
 
   public enum KGFilterType { Include, Exclude }
@@ -804,6 +822,10 @@ namespace ArcGIS.Core.CIM
     Exclude,
     MandatoryWaypoint,
     OptionalWaypoint
+    , PathWillOnlyContain = IncludeOnly
+    , PathCannotContain = Exclude
+    , PathMustContain = MandatoryWaypoint
+    , PathMustContainAnyOf = OptionalWaypoint
   }
 
   /// <summary>

@@ -93,6 +93,10 @@ namespace quaraRel {
         esriGraphPropertyRoleEditorTrackingCreateDate = 18,
         esriGraphPropertyRoleEditorTrackingEditor = 19,
         esriGraphPropertyRoleEditorTrackingEditDate = 20
+      , esriGraphPropertyRoleDocumentUri = esriGraphPropertyRoleDocumentUrl
+      , esriGraphPropertyRoleEditorTrackingCreateUser = esriGraphPropertyRoleEditorTrackingCreator
+      , esriGraphPropertyRoleEditorTrackingUpdateUser = esriGraphPropertyRoleEditorTrackingEditor
+      , esriGraphPropertyRoleEditorTrackingUpdateDate = esriGraphPropertyRoleEditorTrackingEditDate
     }
 
     [Guid("87A323BB-741E-43AF-98EF-85A1B77DE5E7")]

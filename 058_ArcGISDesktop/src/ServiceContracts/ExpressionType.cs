@@ -100,5 +100,7 @@ namespace ServiceContracts
 		MODELBUILDER = ModelBuilder,
 		/// <summary>The report's expressions (the Layout kind, which the comment above gives to the Report class).</summary>
 		Report = Layout
+		, Label = Labeling
+		, LabelExpression = Labeling
 	}
 }

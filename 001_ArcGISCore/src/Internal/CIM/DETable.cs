@@ -10,6 +10,9 @@ namespace ArcGIS.Core.Internal.CIM
   [XmlInclude(typeof(DEFeatureClass))]
   public class DETable : DEDataset
   {
+    /// <summary>The table's alias name (empty where it has none).</summary>
+    public string AliasName { get; set; }
+
     /// <summary>Whether the table has an object ID field.</summary>
     public bool HasOID { get; set; }
 

@@ -11,5 +11,8 @@ namespace ArcGIS.Core.Internal.CIM
     esriMPTSumValues,
     esriMPTAreaWeighted,
     esriMPTDefaultValue,
+    esriMergeSum = esriMPTSumValues,
+    esriMergeWeightedSum = esriMPTAreaWeighted,
+    esriMergeDefault = esriMPTDefaultValue,
   }
 }

@@ -59,6 +59,36 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
       set => SetProperty(ref _selectedWkt, value);
     }
 
+    private bool _isVcsEnabled;
+
+    /// <summary>Whether a vertical coordinate system can be chosen beside the horizontal one.</summary>
+    public bool IsVcsEnabled
+    {
+      get => _isVcsEnabled;
+      set => SetProperty(ref _isVcsEnabled, value);
+    }
+
+    private int _selectedVcsFactoryCode;
+
+    /// <summary>The factory code (WKID) of the vertical coordinate system chosen.</summary>
+    public int SelectedVcsFactoryCode
+    {
+      get => _selectedVcsFactoryCode;
+      set => SetProperty(ref _selectedVcsFactoryCode, value);
+    }
+
+    private string _selectedVcsWkt;
+
+    /// <summary>The well-known text of the vertical coordinate system chosen.</summary>
+    public string SelectedVcsWkt
+    {
+      get => _selectedVcsWkt;
+      set => SetProperty(ref _selectedVcsWkt, value);
+    }
+
+    /// <summary>Whether the picker is laid out for a dock pane (narrow) rather than a dialog.</summary>
+    public bool IsDockPaneLayout { get; set; }
+
     /// <summary>The viewing mode of the map whose layers' coordinate systems the picker lists.</summary>
     public ArcGIS.Core.CIM.MapViewingMode MapViewingMode { get; set; }
 
