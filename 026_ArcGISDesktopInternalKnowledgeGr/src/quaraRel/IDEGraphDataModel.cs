@@ -45,6 +45,14 @@ namespace quaraRel
         string EditorProperty { get; }
 
         string EditDateProperty { get; }
+
+        string CreatorPropertyAlias { get; }
+
+        string CreateDatePropertyAlias { get; }
+
+        string EditorPropertyAlias { get; }
+
+        string EditDatePropertyAlias { get; }
     }
 
     public interface IDEGraphSourceTypeValueBehaviors
@@ -90,6 +98,14 @@ namespace quaraRel
         IGraphProperties Properties { get; }
 
         IIndexes Indexes { get; }
+
+        bool HasOID { get; }
+
+        string OIDPropertyName { get; }
+
+        bool HasGlobalID { get; }
+
+        string GlobalIDPropertyName { get; }
     }
 
     public interface IDEGraphRelationshipType
@@ -103,6 +119,14 @@ namespace quaraRel
         IGraphProperties Properties { get; }
 
         IIndexes Indexes { get; }
+
+        bool HasOID { get; }
+
+        string OIDPropertyName { get; }
+
+        bool HasGlobalID { get; }
+
+        string GlobalIDPropertyName { get; }
     }
 
     public interface IDEGraphEndPoints
