@@ -257,6 +257,19 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
             }
         }
 
+        private bool _hasInstances;
+
+        /// <summary>Whether the knowledge graph holds instances of the type (the designer counts them).</summary>
+        public bool HasInstances
+        {
+            get { return _hasInstances; }
+            set
+            {
+                _hasInstances = value;
+                NotifyPropertyChanged("HasInstances");
+            }
+        }
+
         public ObservableCollection<TypePropertyInfo> Properties
         {
             get { return _properties; }
