@@ -275,4 +275,24 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     public KnowledgeGraphViewVM AssociatedInvestigationView { get; }
   }
+  /// <summary>
+  /// The search of the active investigation view is asked to open (the module publishes it, the views open their search).
+  /// </summary>
+  public class OpenSearchRequestedEvent : CompositePresentationEvent<EventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<EventArgs> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<OpenSearchRequestedEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Action<EventArgs> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<OpenSearchRequestedEvent>().Unregister(action);
+    }
+
+    public static void Publish(EventArgs args)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<OpenSearchRequestedEvent>().Broadcast(args);
+    }
+  }
 }

@@ -33,6 +33,7 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Search;
 using ArcGIS.Desktop.KnowledgeGraph;
 using ESRI.ArcGIS.ItemIndex;
 using SortDescription = System.ComponentModel.SortDescription;
+using DialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
