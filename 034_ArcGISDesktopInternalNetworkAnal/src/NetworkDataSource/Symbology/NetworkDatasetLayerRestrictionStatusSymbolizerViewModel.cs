@@ -26,6 +26,7 @@ using NetworkDatasetLayerRendererRes = ArcGIS.Desktop.Internal.NetworkAnalysis.T
 using OperationsRes = ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.LocalResources.OperationsRes;
 using System.Diagnostics;
 using System.Windows.Media;
+using BindingProxy = ArcGIS.Desktop.Internal.Layouts.DockPanes.BindingProxy;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSource.Symbology
 {

@@ -29,6 +29,7 @@ using System.Windows.Media.Imaging;
 using System.Diagnostics;
 
 using NOperation = ArcGIS.Desktop.NetworkAnalysis.Transportation.NetworkAnalysisTransportationModule;
+using BindingProxy = ArcGIS.Desktop.Internal.Layouts.DockPanes.BindingProxy;
 
 namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSource.Symbology
 {
