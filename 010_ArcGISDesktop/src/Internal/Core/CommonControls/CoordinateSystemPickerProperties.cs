@@ -92,6 +92,18 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
     /// <summary>The viewing mode of the map whose layers' coordinate systems the picker lists.</summary>
     public ArcGIS.Core.CIM.MapViewingMode MapViewingMode { get; set; }
 
+    /// <summary>Whether every vertical coordinate system is listed, whatever the map's viewing mode (a global scene lists them all too).</summary>
+    public bool ShowAllVCSForGlobalScene { get; set; }
+
+    /// <summary>Lists the coordinate systems of the layers of the map the picker serves, beside the factory's.</summary>
+    public ICoordinateSystemsProvider UserDefinedCoordinateSystemsProvider { get; set; }
+
+    /// <summary>Makes a projection fitted to the map the picker serves when a custom projection item is chosen.</summary>
+    public ICustomProjectionProvider CustomProjectionCoordinateSystemProvider { get; set; }
+
+    /// <summary>Sets the filters (extent of the map the picker serves) that narrow what the picker lists.</summary>
+    public ICoordinateSystemFilterProvider UserFilterProvider { get; set; }
+
     public CoordinateSystemPickerValidationResult CoordinateSystemPickerPropertiesValidationResult =>
       new CoordinateSystemPickerValidationResult(_spatialReference != null);
 
