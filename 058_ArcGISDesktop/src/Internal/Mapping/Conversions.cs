@@ -89,6 +89,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
         InvertSnappingOverride = 118,
         FullSymbolCurrentSegment = 119,
         FullSymbolSketch = 120,
+        // Whether the sketch snaps (the georeferencing tools turn it on for their sketch; numbered after the last).
+        Snapping = 121,
         // The text and radius properties under the names the layout's element code gives them.
         RADIUS = esriSketchPropertyRadius,
         Underline = TagTextUnderline,

@@ -48,5 +48,13 @@ public enum SketchOperationType
 	ModifyDimension = 38,
 	UpdateVertexElevation = 39,
 	SplitPlane = 40,
+	// The kinds the georeferencing and page navigation tools (007, 027) tell apart: a move of the whole sketch is its transform,
+	// a change of its geometry is a set geometry; the sketch's creation, reshape, attribute update and cancelling take new numbers.
+	Move = GeometryTransform,
+	ChangeGeometry = SetGeometry,
+	Create = 42,
+	Reshape = 43,
+	UpdateAttribute = 44,
+	Cancel = 45,
 	InsertSegmentGroup = 41
 }
