@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Geostatistics.LocalResources;
 using ArcGIS.Desktop.Geostatistics.Symbology;
 
@@ -25,5 +28,15 @@ namespace ArcGIS.Desktop.Geostatistics
       new DisplayType { name = "Quantile", disp_name = Local.Quantile, type = GALayer.eOutputType.eOutputTypeQuantile },
       new DisplayType { name = "ConditionNumber", disp_name = Local.ConditionNumber, type = GALayer.eOutputType.eOutputTypeConditionNumber },
     });
+
+    /// <summary>The color of the symbol's first color-bearing layer; null when it has none.</summary>
+    internal static CIMColor getSymbolColor(CIMSymbol symbol) => symbol?.GetColor();
+
+    /// <summary>Sets the color of every unlocked color-bearing layer of the symbol.</summary>
+    internal static void setSymbolColor(CIMSymbol symbol, CIMColor color) => symbol.SetColor(color);
+
+    /// <summary>The template under the key in the resource dictionary at the URI; null when the dictionary holds none.</summary>
+    internal static DataTemplate FindDataTemplateFromResourceDictionary(string dictionaryPath, UriKind uriKind, string key) =>
+      new ResourceDictionary { Source = new Uri(dictionaryPath, uriKind) }[key] as DataTemplate;
   }
 }

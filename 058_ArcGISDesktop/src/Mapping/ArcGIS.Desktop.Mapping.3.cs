@@ -336,7 +336,9 @@ namespace ArcGIS.Desktop.Mapping
         CannotDisplay,
         CanDisplaySingleGroup,
         GroupLayer,
-        HideGroupLayer
+        HideGroupLayer,
+        // Not loaded yet, under the name the geostatistical contour renderer (021) reads.
+        NotLoaded = Unloaded
     }
     /// <summary>
     /// Center and Scale are separate bits, so Center | Scale is 3 and keeps both links. None is 0,
