@@ -17,6 +17,9 @@ namespace ArcGIS.Desktop.Aviation.Utilities
   /// <summary>The part's shared helpers: data and workspace connections, list comparison.</summary>
   internal static class Utils
   {
+    /// <summary>Starts the call without waiting for it (the framework's fire-and-forget, which reports a failure).</summary>
+    internal static void NonAwaitCall(Func<Task> function) => ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(function);
+
     /// <summary>Whether the two lists hold the same strings in the same order.</summary>
     internal static bool CompareStringLists(List<string> first, List<string> second) =>
       first == null || second == null ? first == second : first.SequenceEqual(second);

@@ -10,6 +10,8 @@ using ArcGIS.Desktop.Aviation.Utilities;
 
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using Domain = ArcGIS.Core.Data.Domain;
+using CodedValueDomain = ArcGIS.Core.Data.CodedValueDomain;
 
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -793,7 +793,8 @@ namespace ArcGIS.Desktop.Mapping
         ArrowHeadStyle,
         MapGridSymbol,
         Attachment,
-        ProfileFrame
+        ProfileFrame,
+        ProceduralSymbol
     }
     public enum SurfaceInterpolationMethod
     {
