@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
     private void Pane_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       var pane = (SignsPanelViewModel)sender;
-      if (e.PropertyName == nameof(SignsPanelViewModel.IsValid))
+      if (e.PropertyName == nameof(SignsPanelViewModel.IsValid) || e.PropertyName == nameof(SignsPanelViewModel.ToolTip))
       {
         if (pane.IsValid)
           _invalidPanels.Remove(pane);
