@@ -795,7 +795,8 @@ namespace ArcGIS.Desktop.Mapping
         ArrowHeadStyle,
         MapGridSymbol,
         Attachment,
-        ProfileFrame
+        ProfileFrame,
+        ProceduralSymbol
     }
     public enum SurfaceInterpolationMethod
     {
