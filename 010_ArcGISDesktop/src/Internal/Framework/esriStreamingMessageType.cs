@@ -13,6 +13,8 @@ namespace ArcGIS.Desktop.Internal.Framework
   public enum esriStreamingMessageType
   {
     esriStreamingMessageTextUTF8 = 1,
+    esriStreamingMessageText = esriStreamingMessageTextUTF8,
+    esriStreamingMessageTypeText = esriStreamingMessageTextUTF8,
     esriStreamingMessageBinary = 2,
     esriStreamingMessageJSONUTF8 = 3,
     esriStreamingMessageUnknown = 4,

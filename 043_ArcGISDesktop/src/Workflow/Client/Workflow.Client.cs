@@ -35,6 +35,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Module = ArcGIS.Desktop.Framework.Contracts.Module;
+using MessageType = ArcGIS.Desktop.Internal.Framework.Controls.MessageType;
+using NotificationManager = ArcGIS.Desktop.Workflow.Client.Models.NotificationManager;
+using PortalManager = ArcGIS.Desktop.Workflow.Client.Models.PortalManager;
 
 namespace ArcGIS.Desktop.Workflow.Client
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 
 namespace ArcGIS.Desktop.Workflow.Client.Models
 {

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
         public string CommentId { get; set; }
         public string Comment { get; set; }
         public string JobId { get; set; }
-        public DateTime LastModified { get; set; }
+        public DateTime? LastModified { get; set; }
         public string LastModifiedBy { get; set; }
     }
 
@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
         public string Alias { get; set; }
         public string Folder { get; set; }
         public string Url { get; set; }
-        public DateTime LastModified { get; set; }
+        public DateTime? LastModified { get; set; }
         public string LastModifiedBy { get; set; }
     }
 
@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
         public string Alias { get; set; }
         public string Folder { get; set; }
         public string Uri { get; set; }
-        public DateTime LastModified { get; set; }
+        public DateTime? LastModified { get; set; }
         public string LastModifiedBy { get; set; }
     }
 

@@ -14,6 +14,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
     /// Unknown is the fallback for unrecognised or missing types and is never published as an
     /// event.
     /// </summary>
-    StepProgress, StepReassigned, StepStarted, StepStopped, StepWarningStopped, StepStopping, StepHeld, StepHoldReleased, Unknown
+    StepProgress, StepReassigned, StepStarted, StepStopped, StepWarningStopped, StepStopping, StepHeld, StepHoldReleased, Unknown,
+    JobLocationUpdated
   }
 }

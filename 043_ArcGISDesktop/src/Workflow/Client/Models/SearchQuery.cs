@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
         }
     }
 
-    public class SortField
+    public partial class SortField
     {
         public string FieldName { get; set; }
         public SortOrder SortOrder { get; set; }

@@ -7,6 +7,9 @@ using JWP = ArcGIS.Desktop.Workflow.Client.WorkflowPane;
 
 using System;
 using System.Threading.Tasks;
+using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Client.Dialogs.DialogHelper;
+using Logger = ArcGIS.Desktop.Internal.Workflow.Client.Utilities.Logger;
+using LogLevel = ArcGIS.Desktop.Internal.Workflow.Client.Utilities.Logger.LogLevel;
 
 namespace ArcGIS.Desktop.Workflow.Client.Ribbon
 {

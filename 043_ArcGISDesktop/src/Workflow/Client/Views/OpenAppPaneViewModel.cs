@@ -20,6 +20,7 @@ using Microsoft.Web.WebView2.Core;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
+using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Client.Dialogs.DialogHelper;
 
 
 namespace ArcGIS.Desktop.Workflow.Client.Views
@@ -185,6 +186,6 @@ namespace ArcGIS.Desktop.Workflow.Client.Views
     /// <summary>
     /// Explicit interface member that exposes the pane's own InstanceID.
     /// </summary>
-    uint IOpenAppPaneViewModel.InstanceID => base.InstanceID;
+    uint IOpenAppPaneViewModel.InstanceID => (uint)base.InstanceID;
   }
 }

@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
         /// <summary>
         /// The connected flag tells the view model whether a connection already exists.
         /// </summary>
-        Task InitializePortalSelect(WorkflowConnectionInfo connInfo, bool connected);
+        Task InitializePortalSelect(WorkflowConnectionInfo connInfo = null, bool connected = false);
 
         string SelectedPortal { get; set; }
 

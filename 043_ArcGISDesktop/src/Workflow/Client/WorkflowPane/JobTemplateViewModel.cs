@@ -7,6 +7,11 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Workflow.Client.Utilities;
 using System;
 using System.Windows.Input;
+using WorkflowPaneViewModel = ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane.WorkflowPaneViewModel;
+using IProjectHelper = ArcGIS.Desktop.Internal.Workflow.Client.Steps.IProjectHelper;
+using ProjectHelper = ArcGIS.Desktop.Internal.Workflow.Client.Steps.ProjectHelper;
+using WorkflowManagerConnectionException = ArcGIS.Desktop.Internal.Workflow.Client.Exceptions.WorkflowManagerConnectionException;
+using Logger = ArcGIS.Desktop.Internal.Workflow.Client.Utilities.Logger;
 
 namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
 {

@@ -27,6 +27,8 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using AttachmentState = ArcGIS.Desktop.Workflow.Client.Steps.AddAttachment.AttachmentState;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
 {

@@ -17,6 +17,7 @@ using MindFusion.Diagramming.Wpf;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Logger = ArcGIS.Desktop.Internal.Workflow.Client.Utilities.Logger;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
 {
@@ -69,7 +70,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
             {
                 // True only when a current step is assigned directly to this user by username.
                 // Group assignments do not count.
-                return job.CurrentSteps.Any((step) => { return step.AssignedType == Workflow.Client.Models.AssignedType.User && step.AssignedTo == currentUser.Username; });
+                return job.CurrentSteps.Any((step) => { return step.AssignedType == AssignedType.User && step.AssignedTo == currentUser.Username; });
             }
         }
 

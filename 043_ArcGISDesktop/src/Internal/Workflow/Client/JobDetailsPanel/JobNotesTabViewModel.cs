@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Workflow.Client;
 using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 using ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane;
+using ArcGIS.Desktop.Workflow.Client.Events;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
 {

@@ -23,6 +23,9 @@ using JobUpdatedMessageEvent = ArcGIS.Desktop.Internal.Workflow.Client.Events.Jo
 using Resources = ArcGIS.Desktop.Internal.Workflow.Client.Properties.Resources;
 using System.Collections.ObjectModel;
 using ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel;
+using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using ArcGIS.Desktop.Workflow.Client;
+using static ArcGIS.Desktop.Workflow.Client.Utilities.DateExtensions;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
 {

@@ -14,6 +14,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Workflow.Client.Ribbon;
+using ArcGIS.Desktop.Workflow.Client;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 {

@@ -24,6 +24,8 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using ILocationHelper = ArcGIS.Desktop.Workflow.Client.Steps.ILocationHelper;
+using MessageType = ArcGIS.Desktop.Internal.Framework.Controls.MessageType;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 {

@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using IGPHelper = ArcGIS.Desktop.Workflow.Client.Steps.IGPHelper;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 {

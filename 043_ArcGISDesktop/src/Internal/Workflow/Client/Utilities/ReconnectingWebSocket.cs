@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Internal.Core.Web;
 using ArcGIS.Desktop.Internal.Workflow.Client.Exceptions;
 using ArcGIS.Desktop.Internal.Workflow.Client.Events;
 using System;

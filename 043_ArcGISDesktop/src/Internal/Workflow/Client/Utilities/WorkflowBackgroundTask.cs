@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
     /// <summary>
     /// Wraps <see cref="ArcGIS.Core.Threading.Tasks.BackgroundTask"/> to handle TestMode
     /// </summary>
-    internal class WorkflowBackgroundTask
+    internal partial class WorkflowBackgroundTask
     {
         public static Task Run(Action action, BackgroundProgressor progressor, TaskContinuationOptions options = TaskContinuationOptions.None)
         {

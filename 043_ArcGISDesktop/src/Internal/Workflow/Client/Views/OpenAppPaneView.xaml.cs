@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using System.Windows.Controls;
+using OpenAppPaneViewModel = ArcGIS.Desktop.Workflow.Client.Views.OpenAppPaneViewModel;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.Views
 {

@@ -16,6 +16,9 @@ using ArcGIS.Desktop.Internal.Workflow.Client.Steps;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Workflow.Client;
 using ArcGIS.Desktop.Workflow.Client.Models;
+using MessageType = ArcGIS.Desktop.Internal.Framework.Controls.MessageType;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using WorkflowServerConnectionViewModel = ArcGIS.Desktop.Workflow.Client.Dialogs.WorkflowServerConnectionViewModel;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 {

@@ -32,6 +32,9 @@ using ArcGIS.Desktop.Workflow.Client.Models.Messages;
 using SearchPanelType = ArcGIS.Desktop.Workflow.Client.WorkflowPane.SearchPanelType;
 using SearchResultsFilter = ArcGIS.Desktop.Workflow.Client.WorkflowPane.SearchResultsFilter;
 using StepExecutionMode = ArcGIS.Desktop.Workflow.Client.WorkflowPane.StepExecutionMode;
+using JobTemplateViewModel = ArcGIS.Desktop.Workflow.Client.WorkflowPane.JobTemplateViewModel;
+using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using static ArcGIS.Desktop.Workflow.Client.Utilities.DateExtensions;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 {

@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
+using ILocationHelper = ArcGIS.Desktop.Workflow.Client.Steps.ILocationHelper;
 
 namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
 {

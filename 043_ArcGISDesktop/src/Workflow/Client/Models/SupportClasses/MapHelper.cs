@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
     using Properties = ArcGIS.Desktop.Internal.Workflow.Client.Properties;
     using Steps = ArcGIS.Desktop.Internal.Workflow.Client.Steps;
 
-    internal class MapHelper: IMapHelper
+    internal partial class MapHelper: IMapHelper
     {
         private IProjectHelper projectHelper = null;
 

@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using ArcGIS.Desktop.Internal.Workflow.Client.Views;
 using System;
 using System.Windows;
+using OpenAppPaneViewModel = ArcGIS.Desktop.Workflow.Client.Views.OpenAppPaneViewModel;
 
 namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
 {
@@ -42,7 +43,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
             {
                 var message = Resources.WorkflowServerDisconnectedMessage;
 
-                DialogHelper.ShowDialog(Resources.FailedToFinishStep, message, MessageType.Error);
+                DialogHelper.ShowDialog(Resources.FailedToFinishStep, message, ArcGIS.Desktop.Internal.Framework.Controls.MessageType.Error);
                 WorkflowClientModule.WorkflowPane.HandleServerError(true);
                 WorkflowClientModule.WorkflowPane.HandleStepExecutionMode(jobId);
             }
@@ -50,7 +51,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
             {
                 var message = Resources.WorkflowServerDisconnectedMessage;
 
-                DialogHelper.ShowDialog(Resources.FailedToFinishStep, message, MessageType.Error);
+                DialogHelper.ShowDialog(Resources.FailedToFinishStep, message, ArcGIS.Desktop.Internal.Framework.Controls.MessageType.Error);
                 WorkflowClientModule.WorkflowPane.HandleUpgradeError();
                 WorkflowClientModule.WorkflowPane.HandleStepExecutionMode(jobId);
             }

@@ -61,6 +61,14 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestActiveVersion
     {
+        public string Name { get; set; }
+        public string Url { get; set; }
+        public string LayerItemId { get; set; }
+        public string VersionId { get; set; }
+        public string PrivateUrl { get; set; }
+        public string ReplicaId { get; set; }
+        public string ReplicaLocation { get; set; }
+        public string ReplicaName { get; set; }
     }
 
     internal class EsriWorkflowModelsRestAssignmentBody
@@ -81,6 +89,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestCreateJobsResponse
     {
+        public List<string> JobIds { get; set; }
+        public bool? AutoExecuted { get; set; }
     }
 
     internal class EsriWorkflowModelsRestCreateWorkflowItemParameters
@@ -89,6 +99,12 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestCurrentStep
     {
+        public string StepId { get; set; }
+        public string StepName { get; set; }
+        public string AssignedTo { get; set; }
+        public EsriWorkflowModelsRestAssignedType? AssignedType { get; set; }
+        public bool? ManualHold { get; set; }
+        public DateTime? HoldScheduledRelease { get; set; }
     }
 
     internal class EsriWorkflowModelsRestDiagramDiagram
@@ -228,6 +244,16 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestHold
     {
+        public string JobId { get; set; }
+        public string StepId { get; set; }
+        public string HoldId { get; set; }
+        public string SetBy { get; set; }
+        public DateTime SetDate { get; set; }
+        public DateTime? ScheduledRelease { get; set; }
+        public string ReleasedBy { get; set; }
+        public DateTime? ReleasedDate { get; set; }
+        public string DependentJobId { get; set; }
+        public string DependentStepId { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobActionBody
@@ -256,6 +282,9 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestJobExtendedPropertyTable
     {
+        public string TableName { get; set; }
+        public EsriWorkflowModelsRestFeatureServiceProperties FeatureServiceProperties { get; set; }
+        public List<EsriWorkflowModelsRestJobProperty> Properties { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobManageBody
@@ -294,8 +323,26 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
         public int NextStart { get; set; }
     }
 
+    /// <summary>A job's value of one extended property.</summary>
+    internal class EsriWorkflowModelsRestJobProperty
+    {
+        public string PropertyName { get; set; }
+        public object Value { get; set; }
+    }
+
+    /// <summary>One entry (record) of a job's related property table.</summary>
+    internal class EsriWorkflowModelsRestRelatedPropertyEntry
+    {
+        public string Id { get; set; }
+        public DateTime CreatedDate { get; set; }
+        public List<EsriWorkflowModelsRestJobProperty> Properties { get; set; }
+    }
+
     internal class EsriWorkflowModelsRestJobRelatedPropertyTable
     {
+        public string TableName { get; set; }
+        public EsriWorkflowModelsRestFeatureServiceProperties FeatureServiceProperties { get; set; }
+        public List<EsriWorkflowModelsRestRelatedPropertyEntry> Entries { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobStatistics

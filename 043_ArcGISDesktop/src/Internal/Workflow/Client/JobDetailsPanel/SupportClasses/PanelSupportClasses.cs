@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Workflow.Client;
+using AttachmentState = ArcGIS.Desktop.Workflow.Client.Steps.AddAttachment.AttachmentState;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel.SupportClasses
 {

@@ -18,6 +18,7 @@ using Microsoft.Win32;
 using ArcGIS.Desktop.Internal.Workflow.Client.Utilities;
 using System.Windows;
 using ArcGIS.Core.Threading.Tasks;
+using AttachmentState = ArcGIS.Desktop.Workflow.Client.Steps.AddAttachment.AttachmentState;
 
 namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps.AddAttachment
 {
