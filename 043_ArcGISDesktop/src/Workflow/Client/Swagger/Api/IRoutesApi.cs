@@ -6,5 +6,12 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Api
     /// <summary>The server routes that the program calls.</summary>
     internal interface IRoutesApi : IApiAccessor
     {
+        EsriWorkflowModelsRestUser GetUser(string username, string orgId, string itemId, string token = null);
+        Groups GetWorkflowGroups(string orgId, string itemId, string token = null);
+        EsriWorkflowModelsRestItemDetails GetWorkflowItem(string orgId, string itemId, string token = null);
+        EsriWorkflowModelsRestJobTemplate GetJobTemplate(string jobTemplateId, string orgId, string itemId, string token = null);
+        JobTemplateDescriptions GetJobTemplates(string orgId, string itemId, string token = null);
+        Lookups GetLookups(string lookupType, string orgId, string itemId, string token = null);
+        EsriWorkflowModelsRestCreateJobsResponse CreateJobs(string jobTemplateId, string orgId, string itemId, string token = null, CreateJobOverrides createJobOverrides = null);
     }
 }
