@@ -9,5 +9,5 @@ namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
     //
     // Summary:
     //     Define the type of label as defined by REST API.
-    internal enum LabelType { Success, Warning, Error, Hold, ScheduledHold, Dependency }
+    internal enum LabelType { Success, Warning, Error, Hold, ScheduledHold, Dependency, None }
 }

@@ -68,9 +68,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
                 };
                 viewModel.SelectedTab.SavedSearch.DisplayNames = new List<string>()
                 {
-                    Resources.DueLabel,
-                    Resources.TypeLabel,
-                    Resources.StepLabel
+                    Properties.Resources.DueLabel,
+                    Properties.Resources.TypeLabel,
+                    Properties.Resources.StepLabel
                 };
                 // Reassigning the same tab runs the SelectedTab setter again so the changed saved
                 // search is picked up.

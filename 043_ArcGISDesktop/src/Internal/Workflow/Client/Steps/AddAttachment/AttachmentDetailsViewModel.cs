@@ -29,6 +29,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps.AddAttachment
 			Embedded,
 			Url,
 			File,
+			// the job details' attachments tab tells the project's resource file and text links apart
+			ResourceFile,
+			Link,
 			Text
 		}
 
