@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Dialogs
 {
 	internal class DialogHelper
 	{
-		public static bool? ShowDialog(string title, string msg, MessageType msgType)
+		public static bool? ShowDialog(string title, string msg, MessageType msgType = MessageType.Error)
 		{
 			// In test mode errors become exceptions so tests fail visibly, and other dialogs are
 			// skipped with false so nothing blocks.

@@ -21,6 +21,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using DialogHelper = ArcGIS.Desktop.Internal.Workflow.Client.Dialogs.DialogHelper;
+using StepHelper = ArcGIS.Desktop.Internal.Workflow.Client.Steps.StepHelper;
 
 
 namespace ArcGIS.Desktop.Workflow.Client.Views

@@ -176,7 +176,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
             catch (WorkflowManagerServerException e)
             {
                 Logger.Log(() => $"Failed to make connection to Workflow Server: {e}", Helpers.SeverityLevel.Error, nameof(Retry));
-                WorkflowClientModule.WorkflowPane.HandleServerError(isConnectionError: true);
+                WorkflowClientModule.WorkflowPane.HandleServerError(true);
             }
         }
 
@@ -244,7 +244,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
                 {
                     Logger.Log(() => $"Failed to make connection to Workflow Server: {ex}",
                         Helpers.SeverityLevel.Error, nameof(ReconnectingWebSocket_Closed));
-                    WorkflowClientModule.WorkflowPane.HandleServerError(isConnectionError: true);
+                    WorkflowClientModule.WorkflowPane.HandleServerError(true);
                 }
             }
         }

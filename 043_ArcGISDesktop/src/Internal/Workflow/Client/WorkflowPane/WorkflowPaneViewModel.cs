@@ -2043,7 +2043,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
                           
                           try
                           {
-                              job = WorkflowClientModule.JobsManagerInternal.GetJob(jobId, queryFlags: false, includeGraphics: false);
+                              job = WorkflowClientModule.JobsManagerInternal.GetJob(jobId, false, false);
 
                               if (job != null)
                               {
