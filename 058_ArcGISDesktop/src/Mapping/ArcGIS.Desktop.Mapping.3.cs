@@ -887,7 +887,9 @@ namespace ArcGIS.Desktop.Mapping
         Packbits,
         JPEG,
         LZW,
-        Deflate
+        Deflate,
+        /// <summary>CCITT group 3 fax compression (one-bit images); the TIFF plug-in's compression where none is picked.</summary>
+        CCITT3
     }
     [System.ComponentModel.DescriptionAttribute("The view mode for the table pane. This determines which records are shown in the table pane.")]
     public enum TableViewMode

@@ -3,6 +3,9 @@ namespace ArcGIS.Desktop.Mapping
   /// <summary>Export to a Windows bitmap (.bmp).</summary>
   public class BMPFormat : ExportFormat
   {
+    /// <summary>The colors the image holds.</summary>
+    public BMPColorMode ColorMode { get; set; } = BMPColorMode.TwentyFourBitTrueColor;
+
     /// <summary>Whether a world file is written beside the image to place it on the map.</summary>
     public bool HasWorldFile { get; set; }
 
@@ -17,6 +20,7 @@ namespace ArcGIS.Desktop.Mapping
     internal override void SetExportParameters(ref Internal.DesktopService.ExportParameters parameters)
     {
       base.SetExportParameters(ref parameters);
+      parameters.colorMode = (int)ColorMode;
       parameters.hasWorldFile = HasWorldFile;
       parameters.geoReferenceMapFrameName = GeoReferenceMapFrameName;
       parameters.threshold = Threshold;

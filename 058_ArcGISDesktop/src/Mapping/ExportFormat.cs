@@ -8,7 +8,8 @@ namespace ArcGIS.Desktop.Mapping
   /// <remarks>The export pane saves a format as this type in XML, so the serializer is told of every format.</remarks>
   [XmlInclude(typeof(AIXFormat)), XmlInclude(typeof(BMPFormat)), XmlInclude(typeof(EMFFormat)), XmlInclude(typeof(EPSFormat)),
    XmlInclude(typeof(GIFFormat)), XmlInclude(typeof(JPEGFormat)), XmlInclude(typeof(PDFFormat)), XmlInclude(typeof(PNGFormat)),
-   XmlInclude(typeof(SVGFormat)), XmlInclude(typeof(TGAFormat)), XmlInclude(typeof(TIFFFormat)), XmlInclude(typeof(XLSXFormat))]
+   XmlInclude(typeof(SVGFormat)), XmlInclude(typeof(TGAFormat)), XmlInclude(typeof(TIFFFormat)), XmlInclude(typeof(XLSXFormat)),
+   XmlInclude(typeof(AnimatedGIFFormat)), XmlInclude(typeof(AVIVideoFormat)), XmlInclude(typeof(MP4VideoFormat))]
   public abstract partial class ExportFormat
   {
     /// <summary>The full path of the file written.</summary>

@@ -563,7 +563,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
           }
         case XLSXExportPlugInVM vm:
           {
-            exportSettings = new Mapping.XLSXFormat
+            exportSettings = new ArcGIS.Desktop.Mapping.XLSXFormat
             {
               OutputFileName = ExportLocation,
               AutoRowHeight = vm.AutoRowHeight,

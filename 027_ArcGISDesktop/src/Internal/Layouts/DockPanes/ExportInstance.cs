@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
             IReadOnlyList<long> selectedOIDs = null;
             await QueuedTask.Run(async () =>
             {
-                LayoutsModule.LayoutService.ApplyTimeStamp(Project.Current.GetID(), Layout.URI, forceUpdate: false);
+                LayoutsModule.LayoutService.ApplyTimeStamp(Project.Current.GetID(), Layout.URI, isPrintCommand: false);
                 if (_exportParams.MapSeriesExportOptions != null)
                 {
                     // Only gather page ids for multi-page export
@@ -375,7 +375,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
             // Note that we won't be able to trace the root cause of slow exports in this method.
             if (EventLog.IsEnabled)
             {
-                EventLog.Write(EventLog.EventType.Information, $"Start layout export", "ExportInstance.ExportLayoutAsync");
+                EventLog.Write(EventLog.EventType.Information, $"Start layout export", "ExportInstance.ExportLayoutAsync", "");
                 sw.Start();
             }
             if (_exportParams.MapSeriesExportOptions != null)
@@ -400,7 +400,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
             {
                 await QueuedTask.Run(() =>
                 {
-                    LayoutsModule.LayoutService.ApplyTimeStamp(Project.Current.GetID(), Report.URI, forceUpdate: false);
+                    LayoutsModule.LayoutService.ApplyTimeStamp(Project.Current.GetID(), Report.URI, isPrintCommand: false);
                     virtualRepository.CreateClone(Project.Current.GetID());
                     // A return here only leaves the lambda; the status check after the await is
                     // what stops the export.

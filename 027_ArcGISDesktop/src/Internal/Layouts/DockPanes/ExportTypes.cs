@@ -19,24 +19,6 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
     Text = 3,
   }
 
-  /// <summary>
-  /// The color depths the raster formats offer; numbered as the TIFF, PNG and TGA color modes of the mapping
-  /// part, so a format's mode converts by number. The last three name the GIF choices.
-  /// </summary>
-  internal enum ColorMode
-  {
-    EightBitAdaptivePalette = 0,
-    EightBitGray = 1,
-    TwentyFourBitBGR = 2,
-    ThirtyTwoBitBGRWithAlpha = 3,
-    ThirtyTwoBitCMYK = 4,
-    FortyBitCMYKWithAlpha = 5,
-    OneBitThreshold = 6,
-    Monochrome = OneBitThreshold,
-    _8_bit = EightBitAdaptivePalette,
-    _24_bit = TwentyFourBitBGR,
-  }
-
   internal enum ExportPane
   {
     None = 0,

@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Export
             dialog.AlwaysUseInitialLocation = true;
             dialog.AllowImpliedNewFolderInResultPath = true;
             dialog.Title = Resources.TemplatePathTitle;
-            dialog.ActionButtonText = Resources.Ok;
+            dialog.ActionButtonAltText = Resources.Ok;
 
             var ok = Core.BrowseDialog.ShowDialog(dialog);
             // A cancelled or dismissed browse leaves the folder as it was.

@@ -57,6 +57,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
     private void Map_PropertyChanged(object sender, PropertyChangedEventArgs e) => _map_PropertyChanged(sender, e);
     private void OnPresentationPropertyChanged(object sender, PropertyChangedEventArgs e) => Presentation_PropertyChanged(sender, e);
 
+    /// <summary>Follows the changes of the layout exported from.</summary>
+    protected void Connect() => SetLayout(_layout);
+
     /// <summary>Follows the layout exported from, its property changes reaching _layout_PropertyChanged.</summary>
     protected void SetLayout(Layout layout)
     {

@@ -106,9 +106,6 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
       ChooseMapFrame(_mapFrameName);
     }
 
-    /// <summary>Follows the changes of the layout exported from.</summary>
-    protected void Connect() => SetLayout(_layout);
-
     protected void OnActiveLayoutChanged(LayoutViewEventArgs args)
     {
       SetLayout(args?.LayoutView?.Layout);
