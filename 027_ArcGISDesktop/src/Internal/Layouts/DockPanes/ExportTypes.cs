@@ -89,14 +89,6 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
     XLSX = 15,
   }
 
-  /// <summary>A choice of where an export runs: mode names it ("Default" in the background, "Main" in the foreground).</summary>
-  public class RunModePickerItem
-  {
-    public string mode { get; set; }
-    public string mode_title { get; set; }
-    public string mode_desc { get; set; }
-  }
-
   /// <summary>The pages an export writes: which (all, the current, a range), the range typed, and the page numbers shown.</summary>
   internal class AdvancedExportPageOptions
   {
