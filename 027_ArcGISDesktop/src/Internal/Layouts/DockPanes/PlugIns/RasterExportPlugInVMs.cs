@@ -63,6 +63,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.PlugIns
       RefreshGeo(exportPane, initialize, exportSettings, settings =>
       {
         var bmp = (BMPFormat)settings;
+        SetColorMode((int)bmp.ColorMode);
         HasWorldFile = bmp.HasWorldFile;
         Threshold = bmp.Threshold;
       });
