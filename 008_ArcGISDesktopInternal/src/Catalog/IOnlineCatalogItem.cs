@@ -34,6 +34,8 @@ namespace ArcGIS.Desktop.Internal.Catalog
     Group,
     Folder,
     ItemData
+    // No item type forced: the model takes the type the item's own reply gives.
+    , NONE
   }
 
   /// <summary>
