@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.Model
     /// A product that is a layer of the project's maps (a raster function layer over another
     /// product) rather than a file: it is made in place, and its path is the layer's URI.
     /// </summary>
-    internal abstract class VirtualRasterLayerOutput : ProjectOutput, IAddableToMap
+    internal abstract partial class VirtualRasterLayerOutput : ProjectOutput, IAddableToMap
     {
         protected VirtualRasterLayerOutput()
         {
