@@ -27,6 +27,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     public enum DataModelFilterType
     {
         Types,
+        FullTexts = Types,
         Properties,
         FieldTypes
     }

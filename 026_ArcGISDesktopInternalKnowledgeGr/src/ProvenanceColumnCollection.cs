@@ -27,6 +27,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     public bool IsNullAllowed { get; set; }
 
+    public bool IsRequired { get; set; }
+
+    public bool IsSystemMaintained { get; set; }
+
     public bool IsAlwaysVisible { get; set; }
 
     public object DefaultValue { get; set; }

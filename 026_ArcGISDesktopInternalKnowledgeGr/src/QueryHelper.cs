@@ -3772,6 +3772,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       GetSelectedIdProvenanceCount = 49,
       GetPropertyValuesForInstanceIDs = 50,
       GetDocumentsCountofEntity = 51,
+      /// <summary>No query type (what a reference object without one reads as).</summary>
+      Unknown = -1,
     }
 
     internal enum SearchType

@@ -97,6 +97,19 @@ namespace quaraRel {
       , esriGraphPropertyRoleEditorTrackingCreateUser = esriGraphPropertyRoleEditorTrackingCreator
       , esriGraphPropertyRoleEditorTrackingUpdateUser = esriGraphPropertyRoleEditorTrackingEditor
       , esriGraphPropertyRoleEditorTrackingUpdateDate = esriGraphPropertyRoleEditorTrackingEditDate
+      // Roles that Utilities.7's role tests name and that no value above stands for: appended, so the
+      // tests compile; no property of this engine reports them.
+      , esriGraphPropertyRoleDocumentDate = 22
+      , esriGraphPropertyRoleDocumentExtent = 23
+      , esriGraphPropertyRoleDocumentIdentifier = 24
+      , esriGraphPropertyRoleDocumentStatus = 25
+      , esriGraphPropertyRoleDocumentString = 26
+      , esriGraphPropertyRoleProvenanceGeorefPrecision = 27
+      , esriGraphPropertyRoleProvenanceGeorefMethod = 28
+      , esriGraphPropertyRoleProvenanceAccuracy = 29
+      , esriGraphPropertyRoleProvenanceProcessStep = 30
+      , esriGraphPropertyRoleProvenanceGroup = 31
+      , esriGraphPropertyRoleProvenanceUser = 32
     }
 
     [Guid("87A323BB-741E-43AF-98EF-85A1B77DE5E7")]
