@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// Investigation entry shown as a container with four children, in this order: graph,
     /// collections, load data configurations and filtered find paths configurations.
     /// </summary>
-    public sealed class KnowledgeGraphInvestigationProjectItem : BaseKnowledgeGraphProjectItem, IProjectItem, IMappableItem,IProjectItemRename, IProjectItemEdit, IPortalProjectItem
+    public sealed partial class KnowledgeGraphInvestigationProjectItem : BaseKnowledgeGraphProjectItem, IProjectItem, IMappableItem,IProjectItemRename, IProjectItemEdit, IPortalProjectItem
     {
         /// <summary>
         /// Children are built on first Fetch and then reused. Setting one to null makes the next
