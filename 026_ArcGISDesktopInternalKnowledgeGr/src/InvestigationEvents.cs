@@ -50,6 +50,21 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     public object EventValue { get; }
 
     public InvestigationEventAction InvestigationEventAction { get; }
+
+    /// <summary>The investigation the event is about, for the handlers that read it as a map (its URI) or a target (its CIM path).</summary>
+    public InvestigationEventTarget Map => new InvestigationEventTarget(InvestigationPath);
+
+    public InvestigationEventTarget Target => Map;
+  }
+
+  /// <summary>An investigation named by its path: URI and CimPath are both that path.</summary>
+  public sealed class InvestigationEventTarget
+  {
+    public InvestigationEventTarget(string path) => URI = path;
+
+    public string URI { get; }
+
+    public string CimPath => URI;
   }
 
   /// <summary>
