@@ -11,6 +11,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   {
     [LocalizedCaption(Token = "Nonspatial")]
     None,
+    /// <summary>The data model tree's name for None (a property without a geometry type).</summary>
+    Null = None,
     [LocalizedCaption(Token = "Ltp_GeometryTypePoint")]
     Point,
     [LocalizedCaption(Token = "Ltp_GeometryTypeMultiPoint")]
