@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths
   /// joined to the rows above it by And/Or. A list ends with a placeholder row where the user
   /// starts a new filter; the module serializes the other rows to openCypher and reads them back.
   /// </summary>
-  public class PropertyFilterInfoModel : PropertyChangedBase
+  public partial class PropertyFilterInfoModel : PropertyChangedBase
   {
     private List<Tuple<string, esriFieldType>> _availableProperties;
     private string _propertyName;
