@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using esriDataSourcesGDB;
@@ -38,6 +39,29 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths
       esriFieldType.esriFieldTypeTimestampOffset => Utilities.GetFormatStringForDateTimeOffset(),
       _ => string.Empty,
     };
+
+    /// <summary>
+    /// Reads the saved openCypher filter text back into rows (the module's reading of what it wrote),
+    /// put before the list's placeholder row; false, leaving the list as it was, when the text can't be read.
+    /// </summary>
+    public static bool TryRestorePropertyFilters(List<System.Tuple<string, esriFieldType>> properties, string propertyFiltersText,
+      ObservableCollection<PropertyFilterInfoModel> propertyFilters)
+    {
+      List<PropertyFilterInfoModel> restored;
+      try
+      {
+        restored = KnowledgeGraphModule.DeserializePropertyFilters(propertyFiltersText, properties).ToList();
+      }
+      catch (System.Exception)
+      {
+        return false;
+      }
+      int index = propertyFilters.Count > 0 && propertyFilters[propertyFilters.Count - 1].IsPlaceholder ? propertyFilters.Count - 1 : propertyFilters.Count;
+      foreach (var propertyFilter in restored)
+        propertyFilters.Insert(index++, propertyFilter);
+      ValidatePropertyFilters(propertyFilters);
+      return true;
+    }
 
     /// <summary>One query of a property's distinct values: its rows' first column, collected until it is done.</summary>
     private sealed class PropertyValuesQuery : IKnowledgeGraphQueryCallback
