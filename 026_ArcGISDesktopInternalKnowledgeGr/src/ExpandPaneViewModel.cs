@@ -33,6 +33,8 @@ using ArcGIS.Desktop.Internal.KnowledgeGraph.Properties;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using static ArcGIS.Desktop.Internal.KnowledgeGraph.KnowledgeGraphConstants;
+using Utils = ArcGIS.Desktop.Internal.KnowledgeGraph;
+using DataConnectionHelper = ArcGIS.Desktop.Internal.KnowledgeGraph.Utilities.DataConnectionHelper;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
