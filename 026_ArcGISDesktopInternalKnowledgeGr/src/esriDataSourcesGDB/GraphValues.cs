@@ -138,7 +138,8 @@ namespace esriDataSourcesGDB {
     /// </summary>
     public interface IGraphObjectValue : IGraphValue
     {
-        object QueryValue(string name);
+        /// <summary>A property's value (a VARIANT of the engine, dynamic as the row's values are).</summary>
+        dynamic QueryValue(string name);
 
         void GetAll(out System.Array names, out System.Array values);
 
