@@ -277,7 +277,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// <summary>
         /// Search helpers for the WPF visual and logical trees.
         /// </summary>
-        internal static class VisualLogicalTreeHelper
+        internal static partial class VisualLogicalTreeHelper
         {
             /// <summary>
             /// The child itself counts as a match. Each step uses GetParent below, which tries the
