@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.KnowledgeGraph;
+using CIMFilteredFindPathsPathFilter = ArcGIS.Core.Internal.CIM.CIMFilteredFindPathsPathFilter;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
