@@ -145,6 +145,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     }
 
     public KnowledgeGraphViewVM Investigation { get; }
+
+    /// <summary>The investigation view whose search panel raised the event.</summary>
+    public KnowledgeGraphViewVM PaneSource => Investigation;
   }
 
   public class SPM_QueryDefinitionChangedEvent : CompositePresentationEvent<SPM_QueryDefinitionEventArgs>
@@ -219,6 +222,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     public InvestigationSearchMode FromMode { get; }
 
     public InvestigationSearchMode ToMode { get; }
+
+    /// <summary>The investigation view whose search panel raised the event.</summary>
+    public KnowledgeGraphViewVM PaneSource => Investigation;
   }
 
   /// <summary>

@@ -56,6 +56,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     public enum CentralityWithDocuments
     {
         Yes = 0,
+        /// <summary>The analyses' names: documents used as asked (Yes), or, when not asked, only where they are global (No).</summary>
+        AlwaysUseDocuments = Yes,
+        WhenAreGlobalDocuments = No,
         No = 1
     }
 

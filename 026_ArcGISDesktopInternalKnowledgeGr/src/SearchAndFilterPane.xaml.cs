@@ -68,6 +68,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       QueryDeleted,
       QueryUpdatedWithConflicts,
       QueryUpdatedNoConflicts,
+      /// <summary>A pick in the saved query list (the investigation view then selects its node in the contents).</summary>
+      SavedQueryListSelectionChanged = 10,
       QueryUpdatedNotSelected
     }
 
