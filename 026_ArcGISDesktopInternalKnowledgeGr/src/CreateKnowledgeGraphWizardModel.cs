@@ -86,6 +86,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     public string FileKnowledgeGraphFolder { get; set; }
 
     public bool ArcGISManagedData { get; set; }
+    public bool ShareToOrg { get; set; }
+    public string UniqueIdentifierFieldName { get; set; }
     public bool SupportsDocuments { get; set; }
     public bool SupportsSearch { get; set; }
     public bool SupportsProvenance { get; set; }
@@ -143,6 +145,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       ServiceTags = KnowledgeGraphServiceTags,
       DataSourceItemID = ExistingServiceItem?.ID,
       PortalFolderName = PortalFolderName,
+      ShareToOrg = ShareToOrg,
+      UniqueIdentifierFieldName = UniqueIdentifierFieldName,
       ArcGISManagedData = ArcGISManagedData,
       SupportsDocuments = SupportsDocuments,
       SupportsSearch = SupportsSearch,
