@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   /// pages read, the selection of the view handed to the pages (limited by the multi-selection option),
   /// the navigation from item to item, and the pending edits prompts.
   /// </summary>
-  public partial class KnowledgeGraphViewDetailsControlVM : PropertyChangedBase
+  public partial class KnowledgeGraphViewDetailsControlVM : PropertyChangedBase, IProvenancePropertyNameHelper
   {
     internal QueryResultsManager _qrm;
     internal Dictionary<ProvenancePropertyNameEnum, string> _provenancePropertyNameDictionary = new Dictionary<ProvenancePropertyNameEnum, string>();
