@@ -301,4 +301,26 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       FrameworkApplication.EventAggregator.GetEvent<OpenSearchRequestedEvent>().Broadcast(args);
     }
   }
+
+  /// <summary>
+  /// The investigation view's contents were refreshed and the search panels are asked to reset
+  /// their search (the view publishes it, the search panels reset).
+  /// </summary>
+  public class ResetSearchRequestedEvent : CompositePresentationEvent<EventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<EventArgs> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<ResetSearchRequestedEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Action<EventArgs> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<ResetSearchRequestedEvent>().Unregister(action);
+    }
+
+    public static void Publish(EventArgs args)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<ResetSearchRequestedEvent>().Broadcast(args);
+    }
+  }
 }
