@@ -145,6 +145,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     }
 
     public KnowledgeGraphViewVM Investigation { get; }
+
+    /// <summary>The investigation view whose search panel raised the event.</summary>
+    public KnowledgeGraphViewVM PaneSource => Investigation;
   }
 
   public class SPM_QueryDefinitionChangedEvent : CompositePresentationEvent<SPM_QueryDefinitionEventArgs>
@@ -219,6 +222,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     public InvestigationSearchMode FromMode { get; }
 
     public InvestigationSearchMode ToMode { get; }
+
+    /// <summary>The investigation view whose search panel raised the event.</summary>
+    public KnowledgeGraphViewVM PaneSource => Investigation;
   }
 
   /// <summary>
@@ -293,6 +299,28 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     public static void Publish(EventArgs args)
     {
       FrameworkApplication.EventAggregator.GetEvent<OpenSearchRequestedEvent>().Broadcast(args);
+    }
+  }
+
+  /// <summary>
+  /// The investigation view's contents were refreshed and the search panels are asked to reset
+  /// their search (the view publishes it, the search panels reset).
+  /// </summary>
+  public class ResetSearchRequestedEvent : CompositePresentationEvent<EventArgs>
+  {
+    public static SubscriptionToken Subscribe(Action<EventArgs> action, bool keepSubscriberAlive = false)
+    {
+      return FrameworkApplication.EventAggregator.GetEvent<ResetSearchRequestedEvent>().Register(action, keepSubscriberAlive);
+    }
+
+    public static void Unsubscribe(Action<EventArgs> action)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<ResetSearchRequestedEvent>().Unregister(action);
+    }
+
+    public static void Publish(EventArgs args)
+    {
+      FrameworkApplication.EventAggregator.GetEvent<ResetSearchRequestedEvent>().Broadcast(args);
     }
   }
 }
