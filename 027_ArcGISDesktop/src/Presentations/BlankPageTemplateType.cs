@@ -8,5 +8,7 @@ namespace ArcGIS.Desktop.Presentations
     Blank = 0,
     Title = 1,
     TitleAndParagraph = 2,
+    /// <summary>No template: the new page is left as inserted (nothing marks it).</summary>
+    None,
   }
 }

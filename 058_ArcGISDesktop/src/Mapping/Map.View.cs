@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Takes the graphics layer that new graphics go to (see <see cref="IInternalMap.InitTargetGraphicsLayer"/>).</summary>
     internal void InitTargetGraphicsLayer() => ((IInternalMap)this).InitTargetGraphicsLayer();
 
-    /// <summary>The graphics layer that new graphics go to, as last taken (null for none).</summary>
-    internal GraphicsLayer TargetGraphicsLayer => _targetGraphicsLayer as GraphicsLayer;
+    /// <summary>The graphics layer that new graphics go to, as last taken or set (null for none).</summary>
+    internal GraphicsLayer TargetGraphicsLayer { get => _targetGraphicsLayer as GraphicsLayer; set => _targetGraphicsLayer = value; }
   }
 }

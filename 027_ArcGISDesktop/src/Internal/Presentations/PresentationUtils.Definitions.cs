@@ -32,8 +32,5 @@ namespace ArcGIS.Desktop.Internal.Presentations
             page.BlankTemplate = templateType;
         }
       };
-
-    internal static Action<Presentation, string[]> SetBlankPageTemplateAction(BlankPageTemplateType templateType) =>
-      SetBlankPageTemplateAction((PublicBlankPageTemplateType)(int)templateType);
   }
 }

@@ -152,7 +152,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     /// <summary>The element that hosts the viewer's window in the pane.</summary>
-    public ViewerHost ViewerHost
+    public override ViewerHost ViewerHost
     {
       get => _viewerHost;
       set

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// viewer is the presentation viewer (media, transitions, the page zoom); the map pages' views are
   /// its sub views.
   /// </summary>
-  public class PresentationViewInternal : MapViewInternal
+  public partial class PresentationViewInternal : MapViewInternal
   {
     public PresentationViewInternal(int projectID, Map map, CIMMapView cimMapView)
       : base(projectID, map, cimMapView, false)

@@ -922,11 +922,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public virtual void OnInitialDraw()
     {
       _initialDrawComplete = true;
+      RaiseInitialDraw();
     }
 
     public virtual void OnDrawingStarted()
     {
       IsDrawing = true;
+      RaiseViewerDrawingStarted();
     }
 
     public virtual void OnDrawingComplete(bool geoFeatures)
