@@ -31,5 +31,11 @@ namespace ArcGIS.Core.Internal.CIM
     /// </summary>
     Fly = 3,
 
+    /// <summary>The transition a page is shown with where it can't take its own: the first page, or a Fly between pages of different maps.</summary>
+    FromPrevious,
+
+    /// <summary>No transition (the name the presentations' transition buttons read).</summary>
+    NoTransition = None,
+
   }
 }
