@@ -17,6 +17,9 @@ using System.Windows.Media.Imaging;
 using Task = System.Threading.Tasks.Task;
 using Geometry = ArcGIS.Core.Geometry.Geometry;
 using PresentationUtils = ArcGIS.Desktop.Internal.Presentations.PresentationUtils;
+using POINT = ArcGIS.Desktop.Internal.Mapping.Win32.POINT;
+using RECT = ArcGIS.Desktop.Internal.Mapping.Win32.RECT;
+using Win32Helper = ArcGIS.Desktop.Internal.Mapping.Win32.Win32Helper;
 
 namespace ArcGIS.Desktop.Presentations
 {

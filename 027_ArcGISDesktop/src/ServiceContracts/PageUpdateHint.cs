@@ -10,5 +10,7 @@ namespace ServiceContracts
     Guides = 2,
     Margins = 3,
     Color = 4,
+    /// <summary>The pages' thumbnails, as the presentation service reads its page hints.</summary>
+    Thumbnail = (int)PresentationPageUpdateHints.Thumbnail,
   }
 }

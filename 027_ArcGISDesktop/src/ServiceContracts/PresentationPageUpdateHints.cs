@@ -19,5 +19,11 @@ namespace ServiceContracts
     Thumbnail = 11,
     Visibility = 12,
     Locked = 13,
+    /// <summary>The pages' visibility toggled (the name the presentation's contents use).</summary>
+    ChangeVisibility = Visibility,
+    /// <summary>The pages' lock toggled (the name the presentation's contents use).</summary>
+    LockVisibility = Locked,
+    /// <summary>A map page's layer visibility overrides (the name the map page uses).</summary>
+    LayerOverrides = MapLayerVisibility,
   }
 }

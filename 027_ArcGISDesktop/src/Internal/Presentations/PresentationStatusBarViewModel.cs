@@ -11,6 +11,8 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using Util = ArcGIS.Desktop.Internal.Models.Utilities.Util;
 using ArcGIS.Desktop.Internal.Mapping.DesignView;
+using RECT = ArcGIS.Desktop.Internal.Mapping.Win32.RECT;
+using Win32Helper = ArcGIS.Desktop.Internal.Mapping.Win32.Win32Helper;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

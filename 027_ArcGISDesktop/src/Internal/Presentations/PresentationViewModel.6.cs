@@ -35,6 +35,8 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using ILayout = ArcGIS.Desktop.Internal.Layouts.ILayout;
+using RECT = ArcGIS.Desktop.Internal.Mapping.Win32.RECT;
+using Win32Helper = ArcGIS.Desktop.Internal.Mapping.Win32.Win32Helper;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -57,7 +57,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     LockPan = 1,
     LockZoom = 2,
     LockRotation = 4,
-    LockAspect = 8
+    LockAspect = 8,
+    /// <summary>Every lock (pan, zoom, rotation and aspect).</summary>
+    All = LockPan | LockZoom | LockRotation | LockAspect
   }
 
   /// <summary>

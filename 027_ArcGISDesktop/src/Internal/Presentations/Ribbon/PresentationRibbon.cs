@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Presentations;
 
 using Button = ArcGIS.Desktop.Framework.Contracts.Button;
 using Point = System.Windows.Point;
+using Win32 = ArcGIS.Desktop.Internal.Mapping.Win32;
 
 
 namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
