@@ -18,5 +18,7 @@ public enum MajorOperationsCode
 	/// <summary>A map frame is inserted in the layout.</summary>
 	InsertingMapFrame = MapFrameAdd,
 	/// <summary>The map a map frame shows is set (replaced).</summary>
-	MapFrameSetView = MapFrameReplace
+	MapFrameSetView = MapFrameReplace,
+	/// <summary>The extent the view shows changed (appended: no native number given).</summary>
+	MapExtentChanged = None + 1
 }

@@ -979,7 +979,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     public virtual void OnStereoCursorChanged(WKSPointZ position) { }
 
-    public virtual void OnMajorOperationCompleted(MajorOperationsCode code, bool succeeded) { }
+    public virtual void OnMajorOperationCompleted(MajorOperationsCode code, bool succeeded) => MajorOperationCompleted?.Invoke(this, code, succeeded);
 
     public virtual void OnStereoViewChanged(StereoViewHint hint) { }
 
