@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   internal static partial class ColorHelper
   {
     /// <summary>The color as an RGB color under the color management arguments (null for no color).</summary>
-    public static CIMColor ConvertToRGB(CIMColor color, IColorMgmtArgsInterop colorMgmtArgsInterop) =>
-      color == null ? null : ColorService().ConvertToRGB(XmlUtil.ToXml(color), colorMgmtArgsInterop).DeserializeCIMObject() as CIMColor;
+    public static CIMRGBColor ConvertToRGB(CIMColor color, IColorMgmtArgsInterop colorMgmtArgsInterop) =>
+      color == null ? null : ColorService().ConvertToRGB(XmlUtil.ToXml(color), colorMgmtArgsInterop).DeserializeCIMObject() as CIMRGBColor;
   }
 }
