@@ -8,5 +8,11 @@ public enum InputMouseLayout
 	LeftButton,
 	MiddleButton,
 	RightButton,
-	Wheel
+	Wheel,
+	/// <summary>The left button (the name the presentation pane sets it by).</summary>
+	LBtn = LeftButton,
+	/// <summary>The right button (the name the presentation pane sets it by).</summary>
+	RBtn = RightButton,
+	/// <summary>The wheel (the name the presentation pane sets it by).</summary>
+	MouseWheel = Wheel
 }

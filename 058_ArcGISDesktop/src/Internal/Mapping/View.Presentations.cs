@@ -16,6 +16,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Clears the selection of the view's container on the worker thread.</summary>
     public Task ClearElementSelectionAsync() => QueuedTask.Run(ClearElementSelection);
 
+    /// <summary>Gives the mouse button or wheel the action in the viewer (the presentation pane takes them away while presenting).</summary>
+    public void SetMouseLayout(InputMouseLayout mousePart, InputMouseAction action) => _viewer?.SetMouseLayout(mousePart, action);
+
+    /// <summary>The viewer no longer takes the key action.</summary>
+    public void DisableKeyAction(InputKeyAction action) => _viewer?.DisableInputKeysAction(action);
+
     /// <summary>Raised when the viewer drew for the first time.</summary>
     public event EventHandler InitialDraw;
 
