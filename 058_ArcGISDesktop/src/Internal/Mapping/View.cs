@@ -922,11 +922,13 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public virtual void OnInitialDraw()
     {
       _initialDrawComplete = true;
+      RaiseInitialDraw();
     }
 
     public virtual void OnDrawingStarted()
     {
       IsDrawing = true;
+      RaiseViewerDrawingStarted();
     }
 
     public virtual void OnDrawingComplete(bool geoFeatures)
@@ -977,7 +979,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     public virtual void OnStereoCursorChanged(WKSPointZ position) { }
 
-    public virtual void OnMajorOperationCompleted(MajorOperationsCode code, bool succeeded) { }
+    public virtual void OnMajorOperationCompleted(MajorOperationsCode code, bool succeeded) => MajorOperationCompleted?.Invoke(this, code, succeeded);
 
     public virtual void OnStereoViewChanged(StereoViewHint hint) { }
 
