@@ -159,6 +159,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Mensuration
       pane.Activate();
     }
 
+    /// <summary>The same for the module's active (internal) map view.</summary>
+    internal static Task ShowMensurationResultsAsync(ArcGIS.Desktop.Internal.Mapping.MapViewInternal mapView) =>
+      ShowMensurationResultsAsync(DataSourcesRasterModule.MappingInternal.GetPublicMapView(mapView));
+
     /// <summary>The engine's default symbols a measurement kind (Point, Distance, Area, Volume), from its JSON.</summary>
     internal static Task<Dictionary<string, object>> GetDefaultSymbolsAsync()
     {

@@ -1,0 +1,163 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Catalog;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.DataSourcesRaster.Mensuration;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.DataSourcesRaster;
+using ArcGIS.Desktop.Internal.DataSourcesRaster.Mensuration;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Mapping;
+using ESRI.ArcGIS.ItemIndex;
+
+namespace ArcGIS.Desktop.DataSourcesRaster
+{
+  /// <summary>
+  /// The module's members that other parts call through IInternalArcGISRasterModule and
+  /// IInternalDataSourcesRasterModule, and the engine's raster service and progress callbacks.
+  /// </summary>
+  public sealed partial class DataSourcesRasterModule
+  {
+    private static readonly MensurationInternal _mensurationInternal = new MensurationInternal();
+
+    /// <summary>The progressor the engine's progress reports (IProgressSync) go to; none by default.</summary>
+    internal static Progressor EngineProgressor { get; set; } = Progressor.None;
+
+    private static string ActiveMapURI => MappingInternal?.ActiveMapView?.Map?.URI;
+
+    private static int ProjectID => Project.Current?.GetID() ?? 0;
+
+    #region IInternalArcGISRasterModule
+
+    // The raster picked in the browse dialog, as the catalog describes it; null where nothing is picked.
+    ItemInfoValue? IInternalArcGISRasterModule.ShowRasterDataLoaderDialog()
+    {
+      var browser = new BrowseEnvironment(new BrowseProjectFilter("esri_browseDialogFilters_rasters")) { IsSaveMode = false };
+      if (BrowseDialog.ShowDialog(browser) != true)
+        return null;
+      return (browser.SelectedItems?.FirstOrDefault() as IItemInternal)?.ItemInfoValue;
+    }
+
+    // No writer in the build turns a colorizer into a template file: nothing is saved.
+    Task<bool> IInternalArcGISRasterModule.SaveRasterColorizerAsRasterFunctionTemplateAsync(CIMRasterColorizer colorizer) => Task.FromResult(false);
+
+    Task<string[]> IInternalArcGISRasterModule.ShowRasterFxBrowserAsync(string title, bool multiselect, bool createTempCopy)
+    {
+      var browser = new BrowseEnvironment(new BrowseProjectFilter("esri_browseDialogFilters_rasterFunctionTemplates"))
+      { Title = title, IsSaveMode = false, IsMultipleSelect = multiselect };
+      if (BrowseDialog.ShowDialog(browser) != true)
+        return Task.FromResult<string[]>(null);
+      var paths = browser.SelectedItems.Select(i => i.Path).ToArray();
+      if (createTempCopy)
+        paths = paths.Select(p =>
+        {
+          var copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(p));
+          System.IO.File.Copy(p, copy, true);
+          return copy;
+        }).ToArray();
+      return Task.FromResult(paths);
+    }
+
+    Task<bool> IInternalArcGISRasterModule.OnOrthoMappingWorkflowMapLoadedAsync(int projectId, string mapPath) =>
+      OrthoMapper.OnOrthoMappingWorkflowMapLoadedAsync(projectId, mapPath);
+
+    // No multidimensional loader dialog stands in the build.
+    Task<bool> IInternalArcGISRasterModule.ShowMultidimensionalLoaderDialog() => Task.FromResult(false);
+
+    // Pyramids and statistics are built with the settings the engine proposes for the item; none: nothing to do.
+    Task<bool> IInternalArcGISRasterModule.OptimizeForDisplayIfRasterDataAsync(string uri) => QueuedTask.Run(() =>
+    {
+      if (ItemFactory.Instance.Create(uri) is not IItemInternal item)
+        return false;
+      var iiv = item.ItemInfoValue;
+      var settings = RasterService.QueryOptimizeForDisplaySettings(ref iiv);
+      if (settings == null)
+        return false;
+      RasterService.BuildPyramids(ref iiv, settings, null);
+      RasterService.CalculateStatistics(ref iiv, settings, null);
+      return true;
+    });
+
+    // The cloud storage connection dialog has no model in the build: no connection is made.
+    Tuple<bool, string> IInternalArcGISRasterModule.ShowACSDialog(string file, Version enterpriseVersion, bool isStacMode) => Tuple.Create(false, file);
+
+    // No dialog view takes the connection model here; a new connection has no file yet.
+    Tuple<bool, string> IInternalArcGISRasterModule.ShowSTACConnectionDialog(bool isNew) => Tuple.Create(false, string.Empty);
+
+    Task<string> IInternalArcGISRasterModule.ShowCoordinateSystemPickerDialog(string spatialReferenceXML) => Task.FromResult(spatialReferenceXML);
+
+    // A time series renders where the engine reads the item's variable as multidimensional.
+    Task<bool> IInternalArcGISRasterModule.CheckTimeSeriesRender(ItemInfoValue itemInfoRaster, string defaulVar) => QueuedTask.Run(() =>
+    {
+      var info = RasterService.QueryMultidimensionalInfo(ProjectID, string.Empty, itemInfoRaster.catalogPath);
+      return info != null && !string.IsNullOrEmpty(defaulVar);
+    });
+
+    void IInternalArcGISRasterModule.UpdateCurrentDisplaySliceUI(CIMRasterMultidimensionalDisplayDefinition displayDef) =>
+      CurrentDisplaySliceChanged?.Invoke(displayDef);
+
+    void IInternalDataSourcesRasterModule.UpdateCurrentDisplaySliceUI(CIMRasterMultidimensionalDisplayDefinition displayDef) =>
+      CurrentDisplaySliceChanged?.Invoke(displayDef);
+
+    /// <summary>The current display slice's controls listen here for a layer's new slice.</summary>
+    internal static event Action<CIMRasterMultidimensionalDisplayDefinition> CurrentDisplaySliceChanged;
+
+    // The PDF's options (no password) make its raster layer in the active map.
+    Task<bool?> IInternalArcGISRasterModule.ShowPDFOptions(string path) => QueuedTask.Run<bool?>(() =>
+    {
+      var map = ActiveMapURI;
+      if (map == null)
+        return null;
+      var options = RasterService.GetPDFOptions(path, string.Empty);
+      if (options == null)
+        return false;
+      RasterService.CreatePDFRasterLayer(ProjectID, map, options);
+      return true;
+    });
+
+    // The hyperspectral data dialog's view takes no model in the build.
+    Task<bool?> IInternalArcGISRasterModule.ShowHyperspectralDataDialog() => Task.FromResult<bool?>(null);
+
+    Task<bool> IInternalArcGISRasterModule.SetImageCollectionAsStereoMapSourceAsync(string mapURI, ItemInfoValue item) => QueuedTask.Run(() =>
+    {
+      var viewerID = MappingInternal?.ActiveMapView?.Map?.URI == mapURI ? MappingInternal.ActiveMapView.ViewerID : 0;
+      var ids = StereoMappingService.SetStereoMapSourceCollection(ProjectID, mapURI, viewerID, ref item, string.Empty);
+      return ids != null && ids.Length > 0;
+    });
+
+    void IInternalArcGISRasterModule.LaunchSTACSearch() =>
+      FrameworkApplication.DockPaneManager.Find("esri_datasourcesraster_stacSearchDockPane")?.Activate();
+
+    #endregion
+
+    #region IInternalDataSourcesRasterModule
+
+    IInternalMensuration IInternalDataSourcesRasterModule.MensurationInternal => _mensurationInternal;
+
+    #endregion
+
+    #region _IRasterServiceCallback, IProgressSync
+
+    void _IRasterServiceCallback.OnOperationStatusChanged(string operation, string status) =>
+      Trace.WriteLine($"DataSourcesRasterModule: {operation}: {status}");
+
+    // The history pane refreshes itself from the engine's history (no history manager stands in the build).
+    void _IRasterServiceCallback.OnNotifyHistoryItemStatus(string itemID, string name, esriHistoryItemType type, esriHistoryItemStatus status, bool refresh) =>
+      Trace.WriteLine($"DataSourcesRasterModule: {name} ({itemID}): {status}");
+
+    // No options dialog stands in the build: the engine's proposed options are taken as they are.
+    void _IRasterServiceCallback.OnShowRasterDataOptimizationOptions(ref RasterDataOptimizationParams @params) =>
+      @params.DialogYes0No1Cancel2 = 0;
+
+    void IProgressSync.OnProgressMessage(string txt) => EngineProgressor.Message = txt;
+
+    void IProgressSync.OnProgressPos(int pos) => EngineProgressor.Value = (uint)Math.Max(0, pos);
+
+    #endregion
+  }
+}
