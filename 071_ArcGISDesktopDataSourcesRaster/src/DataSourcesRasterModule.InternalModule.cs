@@ -17,17 +17,9 @@ using ESRI.ArcGIS.ItemIndex;
 
 namespace ArcGIS.Desktop.DataSourcesRaster
 {
-  /// <summary>
-  /// The module's members that other parts call through IInternalArcGISRasterModule and
-  /// IInternalDataSourcesRasterModule, and the engine's raster service and progress callbacks.
-  /// </summary>
+  /// <summary>The module's members that other parts call through IInternalArcGISRasterModule.</summary>
   public sealed partial class DataSourcesRasterModule
   {
-    private static readonly MensurationInternal _mensurationInternal = new MensurationInternal();
-
-    /// <summary>The progressor the engine's progress reports (IProgressSync) go to; none by default.</summary>
-    internal static Progressor EngineProgressor { get; set; } = Progressor.None;
-
     private static string ActiveMapURI => MappingInternal?.ActiveMapView?.Map?.URI;
 
     private static int ProjectID => Project.Current?.GetID() ?? 0;
@@ -101,12 +93,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     void IInternalArcGISRasterModule.UpdateCurrentDisplaySliceUI(CIMRasterMultidimensionalDisplayDefinition displayDef) =>
       CurrentDisplaySliceChanged?.Invoke(displayDef);
 
-    void IInternalDataSourcesRasterModule.UpdateCurrentDisplaySliceUI(CIMRasterMultidimensionalDisplayDefinition displayDef) =>
-      CurrentDisplaySliceChanged?.Invoke(displayDef);
-
-    /// <summary>The current display slice's controls listen here for a layer's new slice.</summary>
-    internal static event Action<CIMRasterMultidimensionalDisplayDefinition> CurrentDisplaySliceChanged;
-
     // The PDF's options (no password) make its raster layer in the active map.
     Task<bool?> IInternalArcGISRasterModule.ShowPDFOptions(string path) => QueuedTask.Run<bool?>(() =>
     {
@@ -135,29 +121,5 @@ namespace ArcGIS.Desktop.DataSourcesRaster
 
     #endregion
 
-    #region IInternalDataSourcesRasterModule
-
-    IInternalMensuration IInternalDataSourcesRasterModule.MensurationInternal => _mensurationInternal;
-
-    #endregion
-
-    #region _IRasterServiceCallback, IProgressSync
-
-    void _IRasterServiceCallback.OnOperationStatusChanged(string operation, string status) =>
-      Trace.WriteLine($"DataSourcesRasterModule: {operation}: {status}");
-
-    // The history pane refreshes itself from the engine's history (no history manager stands in the build).
-    void _IRasterServiceCallback.OnNotifyHistoryItemStatus(string itemID, string name, esriHistoryItemType type, esriHistoryItemStatus status, bool refresh) =>
-      Trace.WriteLine($"DataSourcesRasterModule: {name} ({itemID}): {status}");
-
-    // No options dialog stands in the build: the engine's proposed options are taken as they are.
-    void _IRasterServiceCallback.OnShowRasterDataOptimizationOptions(ref RasterDataOptimizationParams @params) =>
-      @params.DialogYes0No1Cancel2 = 0;
-
-    void IProgressSync.OnProgressMessage(string txt) => EngineProgressor.Message = txt;
-
-    void IProgressSync.OnProgressPos(int pos) => EngineProgressor.Value = (uint)Math.Max(0, pos);
-
-    #endregion
   }
 }

@@ -210,7 +210,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
       foreach (var child in childrenToAdd)
       {
         numberOfSearchResults++;
-        Children.Add(child);
+        Children.Add((ImageSupportDataNodeViewModel)child);
       }
       return numberOfSearchResults;
     }
