@@ -84,9 +84,9 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     /// </summary>
     internal enum esriImgWksCreationMode
     {
-        OM, RM, Both,
+        OM, RM, Both
         // The module's launchers name the modes so; a reality workspace may go into the selected container.
-        esriImgWksCreationModeOM = OM, esriImgWksCreationModeRM = RM, esriImgWksCreationModeRMSelectedContainer
+        , esriImgWksCreationModeOM = OM, esriImgWksCreationModeRM = RM, esriImgWksCreationModeRMSelectedContainer
     }
 
     /// <summary>
