@@ -85,6 +85,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     internal enum esriImgWksCreationMode
     {
         OM, RM, Both
+        // The module's launchers name the modes so; a reality workspace may go into the selected container.
+        , esriImgWksCreationModeOM = OM, esriImgWksCreationModeRM = RM, esriImgWksCreationModeRMSelectedContainer
     }
 
     /// <summary>
