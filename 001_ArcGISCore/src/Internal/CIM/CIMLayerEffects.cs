@@ -7,19 +7,21 @@ namespace ArcGIS.Core.Internal.CIM
   /// <summary>A visual effect applied to a layer's drawing.</summary>
   public class CIMLayerEffect : CIMObject
   {
+    /// <summary>The display effects the layer draws with, in drawing order.</summary>
+    public CIMDisplayEffect[] Effects { get; set; }
     internal static Guid CLSID { get; } = new Guid(3525765877u, 56085, 17423, 152, 151, 111, 91, 21, 210, 195, 124);
   }
 
   // The effects below are the display effects that a layer effect holds (CIMDisplayEffect, below).
   /// <summary>The bloom layer effect.</summary>
-  public class CIMBloomEffect : CIMDisplayEffect
+  public class CIMBloomEffect : CIMRasterDisplayEffect
   {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMBloomEffect");
   }
 
   /// <summary>The blur layer effect.</summary>
-  public class CIMBlurEffect : CIMDisplayEffect
+  public class CIMBlurEffect : CIMRasterDisplayEffect
   {
     public double BlurRadius { get; set; }
     // Placeholder class id (name-based): the native id of this class is not given in the code.
@@ -43,7 +45,7 @@ namespace ArcGIS.Core.Internal.CIM
   }
 
   /// <summary>The drop shadow layer effect.</summary>
-  public class CIMDropShadowEffect : CIMDisplayEffect
+  public class CIMDropShadowEffect : CIMRasterDisplayEffect
   {
     public double ShadowRadius { get; set; }
     public double XOffset { get; set; }
@@ -109,11 +111,20 @@ namespace ArcGIS.Core.Internal.CIM
     internal static Guid CLSID { get; } = new Guid(3651837288u, 47376, 16734, 134, 145, 186, 2, 161, 181, 92, 183);
   }
 
-  /// <summary>A layer effect that applies within a scale range.</summary>
-  public class CIMScaleDependentLayerEffect : CIMObject
+  /// <summary>A display effect drawn on the layer's rasterized image (blur, bloom, drop shadow): a layer holds one of each kind at most.</summary>
+  public class CIMRasterDisplayEffect : CIMDisplayEffect
   {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
-    internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMScaleDependentLayerEffect");
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMRasterDisplayEffect");
+  }
+
+  /// <summary>A layer effect that applies within a scale range.</summary>
+  public class CIMScaleDependentLayerEffect : CIMLayerEffect
+  {
+    /// <summary>The scale the effects are set for.</summary>
+    public double Scale { get; set; }
+    // Placeholder class id (name-based): the native id of this class is not given in the code.
+    internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMScaleDependentLayerEffect");
   }
 
   /// <summary>The effects of a feature layer.</summary>
