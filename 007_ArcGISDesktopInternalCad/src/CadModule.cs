@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Cad
 	/// <summary>
 	/// The CAD module: holds the engine's georeferencing service for the part's tools and buttons.
 	/// </summary>
-	internal class CadModule : Module
+	internal partial class CadModule : Module
 	{
 		private static CadModule _this;
 		private IGeoRefService _geoRefService;

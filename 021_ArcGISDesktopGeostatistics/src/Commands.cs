@@ -86,6 +86,7 @@ namespace ArcGIS.Desktop.Geostatistics
     }
     internal static async void ShowSymbologyPane()
     {
+      GASymbologyUtil.ShowContourRenderer(selectedlayer());
       await GAModule.MappingInternal.ShowSymbologyPane();
     }
 

@@ -35,6 +35,18 @@ namespace ArcGIS.Desktop.Geostatistics
     /// <summary>Sets the color of every unlocked color-bearing layer of the symbol.</summary>
     internal static void setSymbolColor(CIMSymbol symbol, CIMColor color) => symbol.SetColor(color);
 
+    /// <summary>
+    /// Puts the contour renderer in the symbology pane for the layer unless the pane holds its content already: the
+    /// mapping module shows a layer type it does not symbolize itself with the content the pane holds for it.
+    /// </summary>
+    internal static void ShowContourRenderer(GALayer layer)
+    {
+      var pane = ArcGIS.Desktop.Internal.Mapping.Symbology.SymbolizerUtils.InstantiateSymbologyDockPane();
+      if (layer == null || pane == null || pane.GetLayerContent(new ArcGIS.Desktop.Internal.Mapping.Symbology.LayerContentIdentifier(layer)) != null)
+        return;
+      pane.ShowLayerContent(new ArcGIS.Desktop.Internal.Mapping.Symbology.LayerContentIdentifier(layer), new ContourRendererViewModel(layer));
+    }
+
     /// <summary>The template under the key in the resource dictionary at the URI; null when the dictionary holds none.</summary>
     internal static DataTemplate FindDataTemplateFromResourceDictionary(string dictionaryPath, UriKind uriKind, string key) =>
       new ResourceDictionary { Source = new Uri(dictionaryPath, uriKind) }[key] as DataTemplate;
