@@ -1,3 +1,4 @@
+using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Layouts.Properties;
 using ServiceContracts;
@@ -6,6 +7,12 @@ namespace ArcGIS.Desktop.Layouts
 {
   public partial class Layout
   {
+    /// <summary>The names of the selected elements; with withGroupMembers, followed by the names of the elements inside the selected groups.</summary>
+    internal string[] GetSelectedElementNames(bool withGroupMembers) =>
+      withGroupMembers
+        ? GetSelectedElementNames().Concat(SelectedElements.OfType<GroupElement>().SelectMany(g => g.GetFlattenedElements()).Select(e => e.Name)).Distinct().ToArray()
+        : GetSelectedElementNames();
+
     /// <summary>Exports the layout to the export format's file, as the layout view's export does (call off the UI thread).</summary>
     public void Export(ArcGIS.Desktop.Mapping.ExportFormat exportFormat) =>
       ArcGIS.Desktop.Internal.Layouts.LayoutViewInternal.ExportInternal(ProjectID, URI, exportFormat);

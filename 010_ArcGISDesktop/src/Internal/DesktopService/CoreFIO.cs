@@ -123,6 +123,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         JSON,
         // The engine's default format (XML for the map calls) and gzipped XML.
         kDEFAULT,
-        XMLGZIP
+        XMLGZIP,
+        // The reports' names of the payloads they serialize pages and elements in (no file gives their forms): the
+        // serializer's default XML, the one form besides Binary that it writes and reads.
+        Regular = XML,
+        Value = XML,
+        IL = XML
     };
 }

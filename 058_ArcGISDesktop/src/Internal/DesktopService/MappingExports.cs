@@ -657,6 +657,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         E_GRAPHIC_ELEMENT_SIZE_LIMIT_REACHED = unchecked((int)0x80043019),
         E_FAIL_ELEVATION_SOURCE_INVALID_RASTERBANDS = unchecked((int)0x8004301B),
         E_PICTURE_ELEMENT_SIZE_LIMIT_REACHED = unchecked((int)0x8004301E),
+        // Appended: the map's layer limit reached (the layout exception translator reads it; no file gives its number).
+        esriIMappingLayerLimit = unchecked((int)0x8004301F),
     }
 
     internal enum MosaicSubLayerType

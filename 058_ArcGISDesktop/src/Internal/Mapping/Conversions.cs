@@ -104,7 +104,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
         FontStyleName = TagTextFontStyle,
         FontVariationSettings = TagTextFontVariationSettings,
         // The text edited in place grows (1) or shrinks (-1) a font size step: the font size buttons' increase and decrease.
-        AutoSizeMode = TagTextIncreaseFontSize
+        AutoSizeMode = TagTextIncreaseFontSize,
+        // Appended (no file gives its number): the bold and italic commands held off while the text edited in place takes inserted tags.
+        TextSetBoldItalicDisabled = 110
     };
 
     /// <summary>

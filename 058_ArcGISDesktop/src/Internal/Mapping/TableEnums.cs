@@ -32,6 +32,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The names the table commands read the same flags by.</summary>
     Joined = eIsJoined,
     Related = eHasRelates,
-    ExistingObjectId = eHasOid
+    ExistingObjectId = eHasOid,
+    /// <summary>The table's rows can be selected (a report's source that supports a selection set).</summary>
+    Selection = eCanSelect
   }
 }

@@ -217,5 +217,11 @@ namespace ArcGIS.Desktop.Mapping.Events
 
 		/// <summary>The map member has finished its pending changes and is idle.</summary>
 		Idle = 267,
+
+		/// <summary>The map member was selected in the contents (appended: no file publishes it yet).</summary>
+		Selected = 268,
+
+		/// <summary>The layer's definition changed (appended: no file publishes it yet).</summary>
+		LayerDefinition = 269,
 	}
 }
