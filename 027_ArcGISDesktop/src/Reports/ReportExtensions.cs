@@ -13,6 +13,11 @@ namespace ArcGIS.Desktop.Reports
   /// </summary>
   public static class ReportExtensions
   {
+    /// <summary>An element a report section takes (pasted or inserted): graphics, pictures, text, map and chart frames, groups.</summary>
+    internal static bool IsSupportedReportElement(ArcGIS.Core.CIM.CIMElement element) =>
+      element is ArcGIS.Core.CIM.CIMGraphicElement || element is ArcGIS.Core.CIM.CIMMapFrame || element is ArcGIS.Core.CIM.CIMChartFrame
+      || element is ArcGIS.Core.CIM.CIMGroupElement;
+
     internal static bool IsGroupElement(this ReportSectionElement section) => section is ReportGroupHeader || section is ReportGroupFooter;
 
     /// <summary>Whether the element is the group header or footer of that group field (a blank field name matches none).</summary>

@@ -5,6 +5,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 {
   public static partial class Utilities
   {
+    /// <summary>Writes an information entry to the event log (as LogError writes an error).</summary>
+    public static void LogInfo(string message, bool flush = false) => WriteToLog(ArcGIS.Desktop.Framework.Utilities.EventLog.EventType.Info, message, flush);
+
     /// <summary>Runs the function on the UI thread (as StartOnUIThread runs an action) and completes when the task it gives completes.</summary>
     public static Task StartOnUIThread(Func<Task> function, System.Windows.Threading.DispatcherPriority priority = System.Windows.Threading.DispatcherPriority.Normal)
     {
