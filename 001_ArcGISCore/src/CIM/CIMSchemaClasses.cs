@@ -219,9 +219,19 @@ namespace ArcGIS.Core.CIM
     internal static new Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMDoubleFillScaleBar");
   }
 
-  /// <summary>A frame that shows attachments of features.</summary>
-  public class CIMAttachmentFrame : CIMObject
+  /// <summary>A frame that shows attachments of features: a page element whose images stand in a grid of rows and columns.</summary>
+  public class CIMAttachmentFrame : CIMFrameElement
   {
+    /// <summary>The rows and columns of the image grid.</summary>
+    public int GridRows { get; set; }
+
+    public int GridColumns { get; set; }
+
+    /// <summary>The size of each image in page units (a resized frame rescales its images to fill it).</summary>
+    public double ImageHeight { get; set; }
+
+    public double ImageWidth { get; set; }
+
     // Placeholder class id (name-based): the native id of this class is not given in the code.
     internal static Guid CLSID { get; } = PlaceholderGuid.For("ArcGIS.Core.CIM.CIMAttachmentFrame");
   }

@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Operations
 	/// Undoable insertion of either CIM elements or CIM graphics into a container; undo deletes
 	/// them by the names the service assigned.
 	/// </summary>
-	internal class InsertElementsOperation : LayoutOperationBase
+	internal partial class InsertElementsOperation : LayoutOperationBase
 	{
 		protected IElementContainer _container;
 		protected CIMElement[] _cimElements;
