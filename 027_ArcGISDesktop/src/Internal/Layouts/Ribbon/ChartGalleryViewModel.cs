@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
     internal MapMember MapMember { get; private set; }
     internal string ChartName { get; private set; }
   }
-  internal class ChartGalleryViewModel : Gallery
+  internal partial class ChartGalleryViewModel : Gallery
   {
     #region Constructor
     internal ChartGalleryViewModel()
