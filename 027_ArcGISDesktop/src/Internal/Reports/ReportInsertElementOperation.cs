@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Reports
   /// Insert-elements operation that also adds the new elements' field bindings to their section and
   /// any missing fields to the section's data source, with before states for undo.
   /// </summary>
-  internal class ReportInsertElementOperation : InsertElementsOperation
+  internal partial class ReportInsertElementOperation : InsertElementsOperation
   {
     private bool _initialized;
     private ArcGIS.Desktop.Reports.Report _report;
