@@ -21,5 +21,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
     public IDataSourceService DataSourceService => ServiceManager.Find<IDataSourceService>();
 
     public IDataCollectionService DataCollectionService => ServiceManager.Find<IDataCollectionService>();
+
+    public IStandardGeographiesService StandardGeographiesService => ServiceManager.Find<IStandardGeographiesService>();
   }
 }
