@@ -33,6 +33,7 @@ using ArcGIS.Core.Geometry;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 {
+  using ServiceContracts = global::ServiceContracts;
     internal partial class BAColorCodedLayerSymbologyViewModel : DefaultViewModelBase, IResultsPaneSync
     {
 		#region initialization

@@ -2,6 +2,7 @@ using System;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common
 {
+  using ServiceContracts = global::ServiceContracts;
   /// <summary>
   /// Represents group of data Collections.
   /// </summary>

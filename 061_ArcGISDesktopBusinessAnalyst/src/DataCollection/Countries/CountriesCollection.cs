@@ -4,6 +4,7 @@ using System.Linq;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Countries
 {
+  using ServiceContracts = global::ServiceContracts;
   /// <summary>
   /// Represents collection of countries.
   /// </summary>

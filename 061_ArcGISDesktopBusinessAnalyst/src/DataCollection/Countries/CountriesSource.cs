@@ -7,6 +7,7 @@ using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Countries
 {
+  using ServiceContracts = global::ServiceContracts;
   class CountriesSource : IDataSource<CountryItem>
   {
     private List<ServiceContracts.ICountry> _coutries;

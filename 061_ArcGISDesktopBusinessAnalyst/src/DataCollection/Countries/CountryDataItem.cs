@@ -4,6 +4,7 @@ using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common;
 using ArcGIS.Desktop.BusinessAnalyst.Services;
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Countries
 {
+  using ServiceContracts = global::ServiceContracts;
   internal class CountryDataItem : IDataItem<CountryItem>
   {
     private static Dictionary<string, int> _popularCountries;

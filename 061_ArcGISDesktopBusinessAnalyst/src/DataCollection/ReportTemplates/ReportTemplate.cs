@@ -1,6 +1,7 @@
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.ReportTemplates
 {
+  using ServiceContracts = global::ServiceContracts;
     /// <summary>
     /// Information about single report template
     /// </summary>

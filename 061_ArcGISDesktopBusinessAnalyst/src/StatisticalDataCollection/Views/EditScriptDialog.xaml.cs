@@ -12,6 +12,7 @@ using ArcGIS.Core.CIM;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.Views
 {
+  using ServiceContracts = global::ServiceContracts;
     /// <summary>
     /// Interaction logic for EditScriptDialog.xaml
     /// </summary>

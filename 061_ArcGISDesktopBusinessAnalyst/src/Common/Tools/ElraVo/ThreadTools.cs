@@ -1,3 +1,4 @@
+extern alias mapping;
 using System;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -21,7 +22,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Common.Tools.ElraVo
 
     public static void RunInUIThread(Action action)
     {
-      ArcGIS.Desktop.Internal.Mapping.Utilities.RunOnUIThread(action);
+      // 058's Utilities class; the part declares a namespace of that name for the module's import.
+      mapping::ArcGIS.Desktop.Internal.Mapping.Utilities.RunOnUIThread(action);
     }
   }
 }

@@ -4,6 +4,7 @@ using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.Common.Wpf.Behaviors.EUEI
 {
+  using ServiceContracts = global::ServiceContracts;
   internal class EUEILoggedControlUtilities
   {
     #region Public Methods

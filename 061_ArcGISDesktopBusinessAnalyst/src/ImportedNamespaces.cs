@@ -1,0 +1,11 @@
+// Namespaces that the part's own imports name (the module's usings) but whose types no file of the
+// part holds; declared here so that the imports resolve. ArcGIS.Desktop.Internal.Mapping.Utilities is
+// 058's static class: its namespace here makes the module's using-namespace line bind (the part reaches
+// the class through the "mapping" alias). ArcGIS.Desktop.BusinessAnalyst.ServiceContracts is the one
+// the data collection API imports; the files that name the global ServiceContracts alias it inside
+// their namespaces.
+namespace ArcGIS.Desktop.BusinessAnalyst.Controls.Subscription { }
+namespace ArcGIS.Desktop.BusinessAnalyst.Controls.TargetGroupList { }
+namespace ArcGIS.Desktop.Foundation { }
+namespace ArcGIS.Desktop.Internal.Mapping.Utilities { }
+namespace ArcGIS.Desktop.BusinessAnalyst.ServiceContracts { }
