@@ -991,7 +991,7 @@ namespace ArcGIS.Core.CIM
 
   public enum LASStretchDrawingType { Symbol, Splat, SymbolTint }
 
-  public enum LASStretchStatsType { AreaOfView, Dataset, GlobalStats }
+  public enum LASStretchStatsType { AreaOfView, Dataset, GlobalStats, GlobalStatsValues = GlobalStats }
 
   public enum LASStretchType
   {
@@ -1000,7 +1000,10 @@ namespace ArcGIS.Core.CIM
     MinimumMaximum,
     StandardDeviations,
     Histogram,
-    PercentMinMax
+    PercentMinMax,
+    None = DefaultFromSource,
+    MinMax = MinimumMaximum,
+    StdDev = StandardDeviations
   }
 
   public enum LabelExpressionEngine
