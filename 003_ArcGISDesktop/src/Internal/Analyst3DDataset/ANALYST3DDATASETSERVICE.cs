@@ -234,7 +234,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3DDataset
     AsSpecified = 0,
     FromSurface = 1,
     MaxZFromSurface = 2,
-    MinZFromSurface = 3
+    MinZFromSurface = 3,
+    Constant = AsSpecified
   };
 
   public enum TinLineType

@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Events;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 {
@@ -192,7 +193,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 				bool editStarted = false;
 				try
 				{
-					long projectID = Project.Current.GetID();
+					int projectID = Project.Current.GetID();
 					var editable = Analyst3DModule.Analyst3DDatasetService.GetTinIsEditable(projectID, layer.URI);
 					if (editable)
 					{

@@ -41,7 +41,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 			MapViewInternal view = e.MapView;
 			// A connection needs only two nodes, so the sketch finishes as soon as a part can be
 			// completed.
-			if (view.CanFinishEditSketchPart)
+			if (view.CanFinishEditSketchPart())
 				view.FinishEditSketch();
 			return Task.CompletedTask;
 		}
