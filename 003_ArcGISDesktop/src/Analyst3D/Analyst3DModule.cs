@@ -23,6 +23,14 @@ namespace ArcGIS.Desktop.Analyst3D
     /// <summary>The line of sight service calls of the graph pane.</summary>
     internal static Internal.Analyst3D.LineOfSight.LineOfSightService LineOfSightService => _lineOfSightService ??= new Internal.Analyst3D.LineOfSight.LineOfSightService();
 
+    /// <summary>The TIN editor follows the active view and drops the sessions of removed layers.</summary>
+    protected override bool Initialize()
+    {
+      ArcGIS.Desktop.Mapping.Events.LayersRemovedEvent.Subscribe(Internal.Analyst3D.TinEditor.TinEditor.Instance.OnLayerRemoved);
+      ArcGIS.Desktop.Mapping.Events.ActiveMapViewChangedEvent.Subscribe(Internal.Analyst3D.TinEditor.TinEditor.Instance.OnActiveViewChanged);
+      return base.Initialize();
+    }
+
     protected override void Uninitialize()
     {
       _lineOfSight?.Dispose();
