@@ -1,3 +1,4 @@
+using ArcGIS.Desktop.Internal.Analyst3D.LocalResources;
 using ArcGIS.Desktop.Internal.Analyst3D.TinEditor;
 using ArcGIS.Desktop.Internal.Analyst3DDataset;
 using Xunit;
@@ -14,6 +15,7 @@ namespace Tests.Analyst3D
       var model = new TinEditorAddLineOverlayModel();
       Assert.Equal(4, model.HeightSources.Count); // Constant is another name of AsSpecified, listed once
       model.LocalizedHeightSource = model.HeightSources[TinLineHeightSource.AsSpecified];
+      Assert.Equal(TinDatasetRes.TinLineHeightSource__AsSpecified, model.LocalizedHeightSource.Item2);
       model.Height = 12.5;
       Assert.Equal(12.5, model.Height);
 
