@@ -13,6 +13,9 @@ namespace ArcGIS.Desktop.Analyst3D
 
     internal static IAnalyst3DDatasetService Analyst3DDatasetService => Analyst3DDatasetHelper.Analyst3DDatasetService;
 
+    /// <summary>The engine's surface layer service.</summary>
+    internal static ServiceContracts.ISurfaceLayerService SurfaceLayerService => Internal.Framework.Utilities.ServiceManager.Find<ServiceContracts.ISurfaceLayerService>();
+
     private static Internal.Analyst3D.LineOfSight.LineOfSight _lineOfSight;
 
     /// <summary>The line of sight data that the graph panes share, made on first use.</summary>

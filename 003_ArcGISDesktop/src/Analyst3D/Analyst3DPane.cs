@@ -13,6 +13,7 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.Utility;
 using ArcGIS.Desktop.Mapping;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Analyst3D
 {
@@ -61,9 +62,9 @@ namespace ArcGIS.Desktop.Analyst3D
                     {
                         // A false result means no session was started, and the user gets an error
                         // box instead.
-                        string notificationCaption = LocalResources.TinDatasetRes.CannotEditNotification_Title;
+                        string notificationCaption = Internal.Analyst3D.LocalResources.TinDatasetRes.CannotEditNotification_Title;
                         DialogManager.ShowMessageBox(
-                          LocalResources.TinDatasetRes.CannotEditNotification_Message,
+                          Internal.Analyst3D.LocalResources.TinDatasetRes.CannotEditNotification_Message,
                           notificationCaption,
                           System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                     }
