@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
 {
   /// <summary>The task designer's dock pane; the sub-panel index picks the panel shown (TaskAssistantModule.DesignerPanelTypes).</summary>
-  internal class DesignerViewModel : DockPane
+  internal partial class DesignerViewModel : DockPane
   {
     internal const string DockPaneID = "esri_taskassistant_DesignerViewModel";
 
