@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using UnknownValue = ArcGIS.Desktop.Internal.Maritime.UnknownValue;
 
 namespace ArcGIS.Desktop.Maritime.Controls
 {
