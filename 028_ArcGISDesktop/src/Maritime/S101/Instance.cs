@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnknownValue = ArcGIS.Desktop.Internal.Maritime.UnknownValue;
 
 namespace ArcGIS.Desktop.Maritime.S101
 {
@@ -223,7 +224,7 @@ namespace ArcGIS.Desktop.Maritime.S101
                         AreEqual(CachedValue, Value) ? EditState.Clean :
                         CachedValue == null ? EditState.New :
                         Value == null ? EditState.Deleted :
-                        EditState.Dirty;
+                        EditState.Modified;
 
             if (newEditState != _editState)
             {
@@ -339,7 +340,7 @@ namespace ArcGIS.Desktop.Maritime.S101
                         SubAttributes.All(x => x.EditState == EditState.New || x.EditState == EditState.Null) ? EditState.New :
                         SubAttributes.All(x => x.EditState == EditState.Deleted || x.EditState == EditState.Null) ? EditState.Deleted :
                         SubAttributes.All(x => x.EditState == EditState.Clean || x.EditState == EditState.Null) ? EditState.Clean :
-                        EditState.Dirty;
+                        EditState.Modified;
             if (newEditState != _editState)
             {
                 _editState = newEditState;
@@ -404,7 +405,7 @@ namespace ArcGIS.Desktop.Maritime.S101
                         Instances.All(x => x.EditState == EditState.New || x.EditState == EditState.Null) ? EditState.New :
                         Instances.All(x => x.EditState == EditState.Deleted || x.EditState == EditState.Null) ? EditState.Deleted :
                         Instances.All(x => x.EditState == EditState.Clean || x.EditState == EditState.Null) ? EditState.Clean :
-                        EditState.Dirty;
+                        EditState.Modified;
 
             if (newEditState != _editState)
             {
@@ -649,7 +650,7 @@ namespace ArcGIS.Desktop.Maritime.S101
                         Attributes.All(x => x.EditState == EditState.New || x.EditState == EditState.Null) ? EditState.New :
                         Attributes.All(x => x.EditState == EditState.Deleted || x.EditState == EditState.Null) ? EditState.Deleted :
                         Attributes.All(x => x.EditState == EditState.Clean || x.EditState == EditState.Null) ? EditState.Clean :
-                        EditState.Dirty;
+                        EditState.Modified;
             // Unlike the other levels, the feature has no parent to notify.
             if (newEditState != _editState)
             {
