@@ -1,5 +1,6 @@
 using ArcGIS.Desktop.Maritime.S101;
 using ArcGIS.Desktop.Maritime.ViewModels;
+using AttributeGroup = ArcGIS.Desktop.Internal.Maritime.AttributeGroup;
 
 namespace ArcGIS.Desktop.Maritime
 {
