@@ -11,6 +11,11 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Realtime;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Mapping;
+using S57AttributeBinding = ArcGIS.Desktop.Internal.Maritime.S57AttributeBinding;
+using S57DataDictionary = ArcGIS.Desktop.Internal.Maritime.S57DataDictionary;
+using AttributeGroup = ArcGIS.Desktop.Internal.Maritime.AttributeGroup;
+using S57Attribute = ArcGIS.Desktop.Internal.Maritime.S57Attribute;
+using IntMagnitudeComparer = ArcGIS.Desktop.Internal.Maritime.IntMagnitudeComparer;
 
 
 namespace ArcGIS.Desktop.Maritime
@@ -207,7 +212,7 @@ internal class S57Config
             foreach (var attrBinding in s57Attributes)
             {
                 
-                if (attrBinding.S57Attribute.Type == S57AttributeType.List)
+                if (attrBinding.S57Attribute.Type == Internal.Maritime.S57AttributeType.List)
                 {
                     // Domains are looked up by the GDB field name with a "NAUTICAL_" prefix; if
                     // none matches, the binding keeps the value list it was given when the
