@@ -27,6 +27,8 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
     public static readonly DependencyProperty ShowOffSetProperty = DependencyProperty.Register("ShowOffset", typeof(bool), typeof(DateTimePicker), new PropertyMetadata(false, OnPartsChanged));
     public static readonly DependencyProperty ShowTextBoxProperty = DependencyProperty.Register("ShowTextBox", typeof(bool), typeof(DateTimePicker), new PropertyMetadata(true, OnPartsChanged));
     public static readonly DependencyProperty IsNullAllowedProperty = DependencyProperty.Register("IsNullAllowed", typeof(bool), typeof(DateTimePicker), new PropertyMetadata(true));
+    /// <summary>Whether a clear button is asked for beside the date (pages that edit a value turn it off); the picker draws none.</summary>
+    public static readonly DependencyProperty ClearButtonVisibilityProperty = DependencyProperty.Register("ClearButtonVisibility", typeof(bool), typeof(DateTimePicker), new PropertyMetadata(true));
     public static readonly DependencyProperty NullDateTextProperty = DependencyProperty.Register("NullDateText", typeof(string), typeof(DateTimePicker), new PropertyMetadata(string.Empty, OnPartsChanged));
 
     public DateTimePicker()
@@ -57,6 +59,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
     public bool ShowOffset { get => (bool)GetValue(ShowOffSetProperty); set => SetValue(ShowOffSetProperty, value); }
     public bool ShowTextBox { get => (bool)GetValue(ShowTextBoxProperty); set => SetValue(ShowTextBoxProperty, value); }
     public bool IsNullAllowed { get => (bool)GetValue(IsNullAllowedProperty); set => SetValue(IsNullAllowedProperty, value); }
+    public bool ClearButtonVisibility { get => (bool)GetValue(ClearButtonVisibilityProperty); set => SetValue(ClearButtonVisibilityProperty, value); }
     public string NullDateText { get => (string)GetValue(NullDateTextProperty); set => SetValue(NullDateTextProperty, value); }
 
     public bool PopupIsOpen { get => _datePicker.IsDropDownOpen; set => _datePicker.IsDropDownOpen = value; }
