@@ -45,6 +45,16 @@ namespace Tests.ArcGISDesktop
       protected internal override void OnClick() => Clicks++;
     }
 
+    internal class MethodCommands
+    {
+      public static int Runs;
+      public static bool Allowed;
+
+      public bool CanRun => Allowed;
+
+      internal static void Run() => Runs++;
+    }
+
     internal class TestTool : Tool
     {
       public readonly List<bool> Activations = new List<bool>();
@@ -94,6 +104,8 @@ namespace Tests.ArcGISDesktop
       TestModule.Uninitialized = 0;
       SaveButton.Clicks = 0;
       SaveButton.Busy = false;
+      MethodCommands.Runs = 0;
+      MethodCommands.Allowed = true;
       TestDockPane.Created = 0;
       var config = XDocument.Parse($@"
 <ArcGIS xmlns='urn:test-config'>
@@ -106,6 +118,7 @@ namespace Tests.ArcGISDesktop
     <insertModule id='test_module' className='{Name<TestModule>()}'>
       <controls>
         <button id='test_save' className='{Name<SaveButton>()}' caption='Save' condition='canSave'/>
+        <button id='test_method' className='{Name<MethodCommands>()}.Run'/>
         <tool id='test_tool_a' className='{Name<TestTool>()}'/>
         <tool id='test_tool_b' className='{Name<TestTool>()}' condition='mapOpen'/>
         <tool id='test_tool_c' className='{Name<PaneKeepingTool>()}'/>
@@ -179,6 +192,19 @@ namespace Tests.ArcGISDesktop
 
       Assert.Equal(new[] { "test_save", "test_save" }, filter.Seen);
       Assert.Equal(2, SaveButton.Clicks);
+    }
+
+    // A command whose class name ends with a static method (the geostatistics layer commands) runs it while the class's Can property allows.
+    [Fact]
+    public void Command_NamingAStaticMethodRunsItWhileItsCanPropertyAllows()
+    {
+      Configure();
+
+      Assert.True(Model.ExecuteCommand("test_method"));
+      MethodCommands.Allowed = false;
+      Assert.False(Model.ExecuteCommand("test_method"));
+
+      Assert.Equal(1, MethodCommands.Runs);
     }
 
     [Fact]

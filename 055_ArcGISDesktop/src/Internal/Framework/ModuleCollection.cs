@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.Internal.Framework
     /// <summary>The command records by ID.</summary>
     internal Dictionary<string, Record> GetRecords() => _registry.GetCustomizationRecords(esriCustomizationRecordType.esriRecTypeCommand);
 
-    /// <summary>The plug-in of the command, made (with its module loaded first) on the first call; null if none is configured or the command has no class.</summary>
+    /// <summary>The plug-in of the command, made (with its module loaded first) on the first call (a button calling the static method its class name ends with, where it names one); null if none is configured or the command has no class.</summary>
     internal PlugIn GetPlugIn(string id)
     {
       lock (_lock)
@@ -138,7 +138,7 @@ namespace ArcGIS.Desktop.Internal.Framework
       if (record == null || string.IsNullOrEmpty(record.ClassName))
         return null;
       _modules.Find(record.ModuleID);
-      var created = (PlugIn)CustomizationRegistry.CreateInstance(record);
+      PlugIn created = MethodButton.Create(record.ClassName, record._containerType) ?? (PlugIn)CustomizationRegistry.CreateInstance(record);
       created.ID = id;
       created.Condition = record.Condition;
       if (string.IsNullOrEmpty(created.Caption))
