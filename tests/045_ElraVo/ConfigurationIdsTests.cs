@@ -269,7 +269,7 @@ namespace Tests.ElraVo
     }
 
     // The configurations as the start reads them hold each id that the parts' code looks up, and each class
-    // they name is found in the assembly that the configuration's root names (or the one named with the class).
+    // they name (or whose static method they name) is found in the assembly that the configuration's root names (or the one named with the class).
     [Fact]
     public void LaidOutConfigurations_HoldEachIdTheCodeLooksUp()
     {
@@ -294,7 +294,7 @@ namespace Tests.ElraVo
         .SelectMany(assembly => DeclaredTypes(Path.Combine(AppContext.BaseDirectory, assembly))));
       bool Declared(string name) => name.Contains(',')
         ? DeclaredTypes(Path.Combine(AppContext.BaseDirectory, name.Split(',')[1].Trim() + ".dll")).Contains(name.Split(',')[0].Trim())
-        : declared.Contains(name);
+        : declared.Contains(name) || declared.Contains(name.Substring(0, Math.Max(0, name.LastIndexOf('.')))); // or a class's static method
       var unresolved = configurations.SelectMany(c => c.Daml.Descendants().Select(e => (string)e.Attribute("className")).Where(n => n != null && !Declared(n))
         .Select(n => Path.GetFileName(c.Path) + ": " + n)).ToList();
       Assert.True(unresolved.Count == 0, string.Join("\n", unresolved));
