@@ -838,7 +838,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
 
     private async void UpdateInformationAsync(Geometry geometry = null)
     {
-      BasicRasterLayer selectedLayer = DataSourcesRasterModule.MapTOC_MostRecentlySelectedRasterLayer;
+      BasicRasterLayer selectedLayer = DataSourcesRasterModule.MapTOC_MostRecentlySelectedRasterLayer as BasicRasterLayer;
       if (selectedLayer == null) { return; }
 
       // A geometry is passed only when a point is locked. That forces the update past the locked
@@ -974,7 +974,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageInfo
       int maxValue = 0;
       try
       {
-        string portalID = Project.Current.GetID();
+        string portalID = Project.Current.GetID().ToString();
         string mapURI = layer.Map.URI;
         string layerURI = layer.URI;
 

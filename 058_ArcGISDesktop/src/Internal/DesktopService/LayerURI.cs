@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 	/// layer URI identifies a layer across the boundary.
 	/// </summary>
 	[EditorBrowsable(EditorBrowsableState.Never)]
-	public struct LayerURI
+	public partial struct LayerURI
 	{
 		public int ProjectID;
 		[MarshalAs(UnmanagedType.BStr)]
