@@ -26,6 +26,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
     public double Progress { get => _progress; set => SetProperty(ref _progress, value); }
     public string Message { get => _message; set => SetProperty(ref _message, value); }
     public Func<string, string, object> OutputInfoRowMaker { get; private set; }
+    public System.Collections.ObjectModel.ObservableCollection<object> OutputInfoRows { get; } = new();
 
     public void SetOutputInfoRowMakerFunc(Func<string, string, object> rowMaker) => OutputInfoRowMaker = rowMaker;
 
