@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
                 keyValue = srcImageryURLs;
             }
             
-            if (HIWizardData.ImageryLayerInputType == esriWebImageryLayerInputType.SingleImage)
+            if (HIWizardData.ImageryLayerInputType == esriWebImageryLayerInputType.OneImage)
             {
                 // A single image always reads only the first URL and ignores keyName/keyValue.
                 taskParams.Add("inputRaster", PortalUtils.ToJSONString(new Dictionary<string, object>() { { "uri", srcImageryURLs[0] } }));
