@@ -213,6 +213,7 @@ namespace ArcGIS.Desktop.Charts
         enumSeriesType_SurfaceProfile = 18,
         enumSeriesType_TrajectoryProfile = 19,
         enumSeriesType_Combo = 20,
+        Bar = enumSeriesType_Bar, // the name territory design asks for
     }
 
     public enum SortType
