@@ -121,7 +121,10 @@ namespace ArcGIS.Desktop.Mapping
     Selected = 1,
 
     /// <summary> Attempt to outline just features contained in the extent </summary>
-    Visible = 2
+    Visible = 2,
+
+    /// <summary> The space time cube's name for Selected (same value) </summary>
+    Selection = Selected
   }
 
   /// <summary>

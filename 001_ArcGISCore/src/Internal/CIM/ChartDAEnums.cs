@@ -21,7 +21,9 @@ namespace ArcGIS.Core.CIM
 		AutomaticColor = 6,
 		Multiple = 7,
 		Palette = 8,
-		Symbol = 9
+		Symbol = 9,
+		// The space time cube's name for a colour set in code (same value as CustomedColor).
+		UserSpecifiedColor = CustomedColor
 	}
 
 	// Summary:

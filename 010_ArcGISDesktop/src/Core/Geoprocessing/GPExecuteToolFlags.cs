@@ -53,5 +53,8 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         /// Default == AddOutputsToMap | RefreshProjectItems
         /// </summary>
         Default=0x5,
+
+        /// <summary>The space time cube's name for GPThread (same value)</summary>
+        GPThreadCapable = GPThread,
     }
 }

@@ -91,6 +91,9 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         /// <summary>
         /// GPPane | ShowEnv
         /// </summary>
-        Default = GPPane | ShowEnvironment
+        Default = GPPane | ShowEnvironment,
+
+        /// <summary>The space time cube's name for ShowInModelessPanel (same value)</summary>
+        ModelessDialog = ShowInModelessPanel
     }
 }

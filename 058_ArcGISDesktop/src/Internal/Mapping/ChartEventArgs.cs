@@ -80,7 +80,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
       /// <summary>
       /// Chart deactivated
       /// </summary>
-      Deactivated
+      Deactivated,
+      /// <summary>
+      /// Chart added to the map member (the space time cube's charts)
+      /// </summary>
+      Add
     }
   }
 }

@@ -223,5 +223,8 @@ namespace ArcGIS.Desktop.Mapping.Events
 
 		/// <summary>The layer's definition changed (appended: no file publishes it yet).</summary>
 		LayerDefinition = 269,
+
+		/// <summary>The space time cube's name for RenderingPropertyChanged (same value).</summary>
+		AppearanceUpdated = RenderingPropertyChanged,
 	}
 }
