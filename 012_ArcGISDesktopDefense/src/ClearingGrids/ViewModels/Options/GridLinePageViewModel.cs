@@ -206,7 +206,7 @@ internal class GridLinePageViewModel : Page
         catch (Exception ex)
         {
             // Failures are only logged; the picker gives the user no error dialog.
-            _ = EventLog.Write(EventLog.EventType.Error, ex.Message);
+            EventLog.Write(EventLog.EventType.Error, ex.Message);
         }
     }
 
