@@ -1,3 +1,5 @@
+extern alias comlib;
+
 using System;
 using System.Collections.Generic;
 using com.esri.collections;
@@ -236,36 +238,34 @@ namespace com.esri.lib3d.buffers
             }
         }
 
+        /// <summary>
+        /// The face cut into triangles by com's (073) tessellator, its holes bridged in; the
+        /// corner identity handed as texture indices gives back corner indices.
+        /// </summary>
         private int[] TriangulateFace(int face, int[] first)
         {
             int count = Counts[face];
             if (count < 3)
                 return Array.Empty<int>();
-            var ring = new List<int>(count);
-            for (int i = 0; i < count; i++)
-                ring.Add(first[face] + i);
             Vector3Df n = new Vector3Df(Normals, 3 * face);
             if (n.LengthSquared == 0f)
                 return Array.Empty<int>();
-            Vector3Df u = n.Cross(Math.Abs(n.Y) < 0.9f ? Vector3Df.C_Y : Vector3Df.C_X).Normalize();
-            Vector3Df v = n.Cross(u);
+            var holeRanges = new List<int>();
             IntList holes = HoleHelper.GetHoles(face);
             if (holes != null)
             {
                 foreach (int h in holes)
                 {
-                    if (Counts[h] < 3)
-                        continue;
-                    var hole = new List<int>(Counts[h]);
-                    for (int i = 0; i < Counts[h]; i++)
-                        hole.Add(first[h] + i);
-                    Bridge(ring, hole, u, v);
+                    holeRanges.Add(first[h]);
+                    holeRanges.Add(first[h] + Counts[h]);
                 }
             }
-            return EarClip(ring, u, v);
+            int[] corners = new int[CornerIndices.Length];
+            for (int i = 0; i < corners.Length; i++)
+                corners[i] = i;
+            return comlib::org.renleza.lib3d2.tesselator.C3DGLUTessellator.tessellate(Positions, CornerIndices, first[face],
+                first[face] + count, holeRanges.Count == 0 ? null : holeRanges.ToArray(), n.c, null, corners).indicesTexCoords;
         }
-
-        private float U(int corner, Vector3Df u) => Pos(corner).Dot(u);
 
         /// <summary>
         /// A point on the face where a handle can sit: the centre of its largest triangle, since
@@ -291,114 +291,6 @@ namespace com.esri.lib3d.buffers
         }
 
         private Vector3Df Pos(int corner) => C3DGeometryContainerUtils.GetVertexPosition(CornerIndices[corner], Positions);
-
-        /// <summary>
-        /// Joins a hole into the outer ring by a two-way cut from the hole corner farthest along
-        /// u to the nearest ring corner, which makes one ring of both.
-        /// </summary>
-        private void Bridge(List<int> ring, List<int> hole, Vector3Df u, Vector3Df v)
-        {
-            int hi = 0;
-            for (int i = 1; i < hole.Count; i++)
-                if (U(hole[i], u) > U(hole[hi], u))
-                    hi = i;
-            Vector3Df hp = Pos(hole[hi]);
-            int ri = 0;
-            float best = float.MaxValue;
-            for (int i = 0; i < ring.Count; i++)
-            {
-                float d = Pos(ring[i]).DistanceSquared(hp);
-                if (d < best)
-                {
-                    best = d;
-                    ri = i;
-                }
-            }
-            var merged = new List<int>(hole.Count + 2);
-            for (int i = 0; i <= hole.Count; i++)
-                merged.Add(hole[(hi + i) % hole.Count]);
-            merged.Add(ring[ri]);
-            ring.InsertRange(ri + 1, merged);
-        }
-
-        /// <summary>
-        /// Cuts ears off the ring (projected on u, v) until one triangle is left; a ring without
-        /// a valid ear is closed as a fan.
-        /// </summary>
-        private int[] EarClip(List<int> ring, Vector3Df u, Vector3Df v)
-        {
-            var pts = new Dictionary<int, (float x, float y)>();
-            foreach (int c in ring)
-            {
-                Vector3Df p = Pos(c);
-                pts[c] = (p.Dot(u), p.Dot(v));
-            }
-            var poly = new List<int>(ring);
-            double area = 0;
-            for (int i = 0; i < poly.Count; i++)
-            {
-                var a = pts[poly[i]];
-                var b = pts[poly[(i + 1) % poly.Count]];
-                area += a.x * b.y - b.x * a.y;
-            }
-            float sign = area >= 0 ? 1f : -1f;
-            var result = new List<int>(3 * (poly.Count - 2));
-            int guard = 0;
-            while (poly.Count > 3 && guard < poly.Count * poly.Count + 10)
-            {
-                guard++;
-                bool cut = false;
-                for (int i = 0; i < poly.Count; i++)
-                {
-                    int ia = poly[(i + poly.Count - 1) % poly.Count], ib = poly[i], ic = poly[(i + 1) % poly.Count];
-                    var a = pts[ia];
-                    var b = pts[ib];
-                    var c = pts[ic];
-                    float cross = ((b.x - a.x) * (c.y - a.y) - (b.y - a.y) * (c.x - a.x)) * sign;
-                    if (cross <= 0f)
-                        continue;
-                    bool empty = true;
-                    foreach (int o in poly)
-                    {
-                        if (o == ia || o == ib || o == ic)
-                            continue;
-                        var p = pts[o];
-                        if ((p.x == a.x && p.y == a.y) || (p.x == b.x && p.y == b.y) || (p.x == c.x && p.y == c.y))
-                            continue;
-                        if (InTriangle(p, a, b, c, sign))
-                        {
-                            empty = false;
-                            break;
-                        }
-                    }
-                    if (!empty)
-                        continue;
-                    result.Add(ia);
-                    result.Add(ib);
-                    result.Add(ic);
-                    poly.RemoveAt(i);
-                    cut = true;
-                    break;
-                }
-                if (!cut)
-                    break;
-            }
-            for (int i = 1; i + 1 < poly.Count; i++)
-            {
-                result.Add(poly[0]);
-                result.Add(poly[i]);
-                result.Add(poly[i + 1]);
-            }
-            return result.ToArray();
-        }
-
-        private static bool InTriangle((float x, float y) p, (float x, float y) a, (float x, float y) b, (float x, float y) c, float sign)
-        {
-            float d1 = ((b.x - a.x) * (p.y - a.y) - (b.y - a.y) * (p.x - a.x)) * sign;
-            float d2 = ((c.x - b.x) * (p.y - b.y) - (c.y - b.y) * (p.x - b.x)) * sign;
-            float d3 = ((a.x - c.x) * (p.y - c.y) - (a.y - c.y) * (p.x - c.x)) * sign;
-            return d1 >= 0 && d2 >= 0 && d3 >= 0;
-        }
 
         /// <summary>
         /// The triangles of each face, corner after corner: position, then the face normal when
