@@ -63,6 +63,12 @@ namespace ArcGIS.Desktop.Editing
       return ArcGIS.Core.Geometry.LinearUnit.CreateLinearUnit(linearUnitCode).ConvertFromMeters(layerUnit.ConvertToMeters(distance));
     }
 
+    /// <summary>Throws when called off the worker (main CIM) thread.</summary>
+    internal static void ValidateMainCIMThread() => ArcGIS.Desktop.Internal.Mapping.Utilities.EnsureWorkerThread();
+
+    /// <summary>Runs the function on a background thread and hands back its result.</summary>
+    internal static System.Threading.Tasks.Task<T> RunOnBackground<T>(Func<T> function) => System.Threading.Tasks.Task.Run(function);
+
     /// <summary>Whether the caller runs on the UI thread (or no application runs).</summary>
     internal static bool OnUIThread => System.Windows.Application.Current?.Dispatcher.CheckAccess() ?? true;
 
@@ -102,7 +108,7 @@ namespace ArcGIS.Desktop.Editing
     };
 
     /// <summary>The items, or none for a null list.</summary>
-    internal static IEnumerable<T> Safe<T>(IEnumerable<T> list) => list ?? Enumerable.Empty<T>();
+    internal static IEnumerable<T> Safe<T>(this IEnumerable<T> list) => list ?? Enumerable.Empty<T>();
 
     /// <summary>Whether the framework's state (condition) of the ID is active.</summary>
     internal static bool IsStateActive(string stateID) => FrameworkApplication.State.Contains(stateID);

@@ -43,6 +43,29 @@ namespace ArcGIS.Desktop.Editing
       }
     }
 
+    /// <summary>
+    /// The engine's definition type of a circular arc course: the bearing it is entered by
+    /// (chord, entrance or exit tangent, entrance or exit radial) with the curve parameter
+    /// (chord length, arc length or delta angle).
+    /// </summary>
+    internal static ServiceContracts.esriCOGODefinitionType GetCOGODefinitionType(BearingTypeEnum bearingType, CurveParameterEnum curveParameter)
+    {
+      int i = curveParameter == CurveParameterEnum.chordLength ? 0 : curveParameter == CurveParameterEnum.arcLength ? 1 : 2;
+      switch (bearingType)
+      {
+        case BearingTypeEnum.chordBearing:
+          return new[] { ServiceContracts.esriCOGODefinitionType.esriCOGOChordBearingChordLength, ServiceContracts.esriCOGODefinitionType.esriCOGOChordBearingArcLength, ServiceContracts.esriCOGODefinitionType.esriCOGOChordBearingDelta }[i];
+        case BearingTypeEnum.exitTangentBearing:
+          return new[] { ServiceContracts.esriCOGODefinitionType.esriCOGOTangentExitBearingChordLength, ServiceContracts.esriCOGODefinitionType.esriCOGOTangentExitBearingArcLength, ServiceContracts.esriCOGODefinitionType.esriCOGOTangentExitBearingDelta }[i];
+        case BearingTypeEnum.entranceRadialBearing:
+          return new[] { ServiceContracts.esriCOGODefinitionType.esriCOGORadialEntranceBearingChordLength, ServiceContracts.esriCOGODefinitionType.esriCOGORadialEntranceBearingArcLength, ServiceContracts.esriCOGODefinitionType.esriCOGORadialEntranceBearingDelta }[i];
+        case BearingTypeEnum.exitRadialBearing:
+          return new[] { ServiceContracts.esriCOGODefinitionType.esriCOGORadialExitBearingChordLength, ServiceContracts.esriCOGODefinitionType.esriCOGORadialExitBearingArcLength, ServiceContracts.esriCOGODefinitionType.esriCOGORadialExitBearingDelta }[i];
+        default:
+          return new[] { ServiceContracts.esriCOGODefinitionType.esriCOGOTangentEntranceBearingChordLength, ServiceContracts.esriCOGODefinitionType.esriCOGOTangentEntranceBearingArcLength, ServiceContracts.esriCOGODefinitionType.esriCOGOTangentEntranceBearingDelta }[i];
+      }
+    }
+
     private static double Normalize(double degrees)
     {
       double normalized = degrees % 360.0;
