@@ -230,8 +230,11 @@ namespace com.esri.lib3d.buffers
                 {
                     int[][] t = new int[FaceCount][];
                     int[] first = Components.FirstEdge;
+                    int[] corners = new int[CornerIndices.Length];
+                    for (int i = 0; i < corners.Length; i++)
+                        corners[i] = i;
                     for (int f = 0; f < t.Length; f++)
-                        t[f] = HoleHelper.IsUnfilledHole(f) ? Array.Empty<int>() : TriangulateFace(f, first);
+                        t[f] = HoleHelper.IsUnfilledHole(f) ? Array.Empty<int>() : TriangulateFace(f, first, corners);
                     triangulation = t;
                 }
                 return triangulation;
@@ -242,7 +245,7 @@ namespace com.esri.lib3d.buffers
         /// The face cut into triangles by com's (073) tessellator, its holes bridged in; the
         /// corner identity handed as texture indices gives back corner indices.
         /// </summary>
-        private int[] TriangulateFace(int face, int[] first)
+        private int[] TriangulateFace(int face, int[] first, int[] corners)
         {
             int count = Counts[face];
             if (count < 3)
@@ -260,9 +263,6 @@ namespace com.esri.lib3d.buffers
                     holeRanges.Add(first[h] + Counts[h]);
                 }
             }
-            int[] corners = new int[CornerIndices.Length];
-            for (int i = 0; i < corners.Length; i++)
-                corners[i] = i;
             return comlib::org.renleza.lib3d2.tesselator.C3DGLUTessellator.tessellate(Positions, CornerIndices, first[face],
                 first[face] + count, holeRanges.Count == 0 ? null : holeRanges.ToArray(), n.c, null, corners).indicesTexCoords;
         }
