@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Mapping
   /// The display options of the map views, kept in the user's settings: what they snap to and
   /// whether they show the snap chip, and the speed of their automatic navigation.
   /// </summary>
-  internal sealed class DisplaySettings
+  internal sealed partial class DisplaySettings
   {
     /// <summary>The snapping part of the options.</summary>
     internal static SnappingOptions Snapping { get; } = new SnappingOptions();
