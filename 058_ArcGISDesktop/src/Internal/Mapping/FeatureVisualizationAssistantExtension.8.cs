@@ -21,7 +21,7 @@ using System.Windows;
 namespace ArcGIS.Desktop.Internal.Mapping
 {
   [Description("Update how a feature layer is drawn or symbolized or renderer by creating a new renderer, updating properties of existing renderer, creating new visual variables, updating properties of existing visual variables. Creating and updating these renderer types: simple, single symbol, graduated color, graduated symbol, unique value, proportional, dot density, heat map.Updating properties of existing renderer like classes, classification method, normalization, fields, color ramps, color schemes, and symbol properties (like the shape or model used, color, size) to name a few.Changing or updating symbol properties like  shape or model used, color, outline color, fill color, size, etc.Updating properties of existing visual variables like field, color scheme, color ramp, classes, size range, and show legend to name a few.Add and Remove size variation, color variations, transparency variation, rotation variation.Add and remove vary symbology based on attribute.")]
-  internal class FeatureVisualizationAssistantExtension : AIAssistantExtension
+  internal partial class FeatureVisualizationAssistantExtension : AIAssistantExtension
   {
     // Skill 1 - Update renderer properties if the renderer type is Unique Value
     private static async Task<AIFunctionResult> UpdateUniqueValueRendererProperties(FeatureLayer layer, string rendererSchemaJSON, string updatedRendererPropertiesJSON, string fullUserRequest, string visualVariablePartOfUserRequest)
