@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls
     /// host (initialized, current, dirty), its notification bar and the geoprocessing tools it
     /// runs through the host.
     /// </summary>
-    internal abstract class ContentsProviderBase : PropertyChangedBase, IContentsProvider
+    internal abstract partial class ContentsProviderBase : PropertyChangedBase, IContentsProvider
     {
         #region Fields
         private NotificationInfo _notificationInfo = new NotificationInfo(false);

@@ -20,7 +20,27 @@ namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
 
     void IProgressSync.OnProgressPos(int pos) => UpdateTaskInfo(DataUploadTaskInfo, progress: pos);
 
-    // The summary requests no raster dataset information.
-    void _IRasterDatasetInfoCallback.OnRequestedInfo(string joStr) { }
+    /// <summary>
+    /// While the prepared collection is staged the engine reports each of its items
+    /// ({"totalItems", "files": [...], "size"}); the files make the upload list.
+    /// </summary>
+    void _IRasterDatasetInfoCallback.OnRequestedInfo(string joStr)
+    {
+      var jo = joStr?.ToJSONObject();
+      if (jo == null)
+        return;
+      if (jo.TryGetMemberValue("totalItems", out int totalItems))
+        _totalItemsInPDIC = totalItems;
+      if (jo.TryGetMemberArray("files", out string[] files))
+      {
+        _currentItemInPDIC++;
+        foreach (var f in files)
+          _uniqueDataPathsInPDIC.Add(f);
+      }
+      if (jo.TryGetMemberValue("size", out double size))
+        _totalUploadSizeForPDIC += size;
+      if (_totalItemsInPDIC > 0)
+        UpdateTaskInfo(DataUploadTaskInfo, progress: 100.0 * _currentItemInPDIC / _totalItemsInPDIC);
+    }
   }
 }
