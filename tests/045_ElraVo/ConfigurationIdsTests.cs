@@ -114,6 +114,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_imageClassificationTools"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_imageClassificationReview"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_hostedImageryWizard"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_datasourcesraster_hostedImageryRTPropertySheet"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_datasourcesraster_SketchToolsetTool"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_datasourcesraster_EventingSketchTool"),
       // 004 (ArcGIS.Desktop.Aviation)

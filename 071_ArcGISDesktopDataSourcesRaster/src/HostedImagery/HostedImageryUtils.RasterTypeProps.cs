@@ -50,6 +50,13 @@ namespace ArcGIS.Desktop.DataSourcesRaster.HostedImagery
       return GetStrings(allProps, "ProcessingTemplates").Count > 1;
     }
 
+    /// <summary>The processing templates the type offers for the product type ("ProcessingTemplates_<product>" where it names them per product).</summary>
+    internal static List<string> GetProcessingTemplates(INativePropertySet allProps, string productType)
+    {
+      var perProduct = string.IsNullOrEmpty(productType) ? new List<string>() : GetStrings(allProps, "ProcessingTemplates_" + productType);
+      return (perProduct.Count > 0 ? perProduct : GetStrings(allProps, "ProcessingTemplates")).ToList();
+    }
+
     internal static string GetDefaultProductType(INativePropertySet allProps) =>
       GetValue<string>(allProps, "ProductType") ?? GetStrings(allProps, "ProductTypes").FirstOrDefault() ?? string.Empty;
 
