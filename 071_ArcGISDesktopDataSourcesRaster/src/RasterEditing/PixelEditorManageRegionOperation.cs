@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Models.Utilities;
 using System;
 using System.Threading.Tasks;
+using esriPixelEditorRegionMode = ArcGIS.Desktop.Internal.DesktopService.esriPixelEditorRegionMode;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.RasterEditing
 {
