@@ -670,6 +670,11 @@ namespace ArcGIS.Core.CIM
     /// ordered comparisons that include it need care.
     /// </summary>
     ICM = 7
+    ,
+    // The street index and feature guide panels' names: MGRS at 1 km (same value), and UTM references with their
+    // coordinate labels centered (another version's level, a number no file gives).
+    MGRS_1x1km = PrecisionLevel1km,
+    eUTMGridReferenceCoordinateLabelsCentered = 100
   }
 
   public enum GroundToGridScaleType
@@ -1041,6 +1046,15 @@ namespace ArcGIS.Core.CIM
     CalloutToCenter,
     CalloutToEdge,
     CalloutToEdges
+    ,
+    // The extent indicator's leader shapes of another version (numbers no file gives): from a point or a polygon's
+    // border to the polygon, polygon corner to corner, and the normals to a line or a point and the normal arrow.
+    PointToPolyBorder = 100,
+    PolyBorderToPoly = 101,
+    Poly2PolyCorner = 102,
+    Normal2Line = 103,
+    NormalArrow = 104,
+    Normal2Point = 105
   }
 
   public enum LegendFittingStrategy
@@ -1050,6 +1064,12 @@ namespace ArcGIS.Core.CIM
     AdjustColumnsAndSize,
     AdjustFrame,
     ManualColumns
+    ,
+    // The legend panel's names of another version: the font size adjusted (AdjustSize), and the best fit in one or
+    // more columns (numbers no file gives).
+    AdjustFontSize = AdjustSize,
+    BestFitSingleColumn = 100,
+    BestFitMultipleColumns = 101
   }
 
   public enum LegendItemArrangement

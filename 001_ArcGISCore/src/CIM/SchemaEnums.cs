@@ -983,6 +983,12 @@ namespace ArcGIS.Core.CIM
     HeightChangesMarkPlacementOnly = 15,
     Resizable = 16,
     XXInvalidXX = 17
+    ,
+    // The scale bar panel's names of another version (same values): the bar's width adjusted, the number of
+    // divisions adjusted, the division value adjusted.
+    ScaleBarWidth = AdjustWidth,
+    DivisionCount = AdjustNumberOfDivisions,
+    ScaleDifference = AdjustDivision
   }
 
   /// <summary>Values of the ScaleBarFrequency member of the CIM schema.</summary>

@@ -559,6 +559,17 @@ namespace ArcGIS.Desktop.Mapping
         UniqueValueColorizer,
         VectorFieldColorizer,
         ShadedReliefColorizer
+        ,
+        // The legend item gallery's names of the colorizers above (same values), and its kinds that no colorizer above is.
+        Unassigned = UnknownColorizer,
+        RGBRendererType = RGBColorizer,
+        Stretch = StretchColorizer,
+        ClassifyType = ClassifyColorizer,
+        Unique = UniqueValueColorizer,
+        PVRendererType = 10,
+        ATRendererType = 11,
+        ARRendererType = 12,
+        UntypedRenderer = 13
     }
     internal enum ReorderLayersOption
     {

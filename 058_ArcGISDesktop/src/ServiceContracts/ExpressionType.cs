@@ -102,5 +102,13 @@ namespace ServiceContracts
 		Report = Layout
 		, Label = Labeling
 		, LabelExpression = Labeling
+		/// <summary>The layout side's kinds of another version (numbers no file gives): a report text element's and a
+		/// dynamic text's expression, an Arcade table text, a grid label source's expression, a dynamic picture's
+		/// extension script, a report template's element relationship.</summary>
+		, Text = 100
+		, Arcade = 101
+		, Expression = 102
+		, ExtensionScript = 103
+		, ReportTemplateElementRelationship = 104
 	}
 }

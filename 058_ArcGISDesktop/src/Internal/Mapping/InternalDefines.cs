@@ -992,6 +992,22 @@ public enum FeatureRendererType
 	HeatMapRenderer = 13,
 	UnclassedChoroplethRenderer = 14,
 	BivariateChoroplethRenderer = 15,
+	// The legend item gallery's names of the renderers above (same values), and its kinds that no renderer above is.
+	Simple = SimpleRenderer,
+	Unique = UniqueValueRenderer,
+	ClassBreaks = GraduatedColorsRenderer,
+	ProportionalSymbol = GraduatedSymbolsRenderer,
+	Proportional = ProportionalRenderer,
+	DotDensity = DotDensityRenderer,
+	Pie_Chart = ChartPieRenderer,
+	Bar_Chart = ChartBarRenderer,
+	Heatmap = HeatMapRenderer,
+	RampGen = UnclassedChoroplethRenderer,
+	Bivariate = BivariateChoroplethRenderer,
+	Uniform = 16,
+	Pie = 17,
+	Proportional_Polygon = 18,
+	ScaleDependent = 19,
 }
 
 /// <summary>

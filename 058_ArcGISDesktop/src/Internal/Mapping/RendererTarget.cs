@@ -15,4 +15,7 @@ public enum RendererTarget
 	Undefined,
 	/// <summary>No renderer at all: the member's own fields.</summary>
 	None
+,
+	/// <summary>The layer's own renderer (the legend item gallery's name of Default).</summary>
+	Normal = Default
 }

@@ -13,4 +13,9 @@ public enum SketchModificationType
 	VertexMove = 32,
 	VertexDelete = 64,
 	TextEdit = 128
+	,
+	// The layout's vertex edit buttons' names (same values), and continuing the sketch (a flag no file numbers).
+	Add = VertexAdd,
+	Delete = VertexDelete,
+	Continue = 256
 }

@@ -18,4 +18,11 @@ public enum SketchOperationStackChangeType
 	RedoPop,
 	RedoClear,
 	NoChange
+	,
+	// The inline edit tool's names of another version (numbers no file gives): an operation done in part or in
+	// whole, a redo or an undo that succeeded.
+	DoPartial = 100,
+	DoSucceeded = 101,
+	RedoSucceeded = 102,
+	UndoSucceeded = 103
 }

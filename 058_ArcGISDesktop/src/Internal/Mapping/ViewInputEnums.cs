@@ -60,6 +60,15 @@ namespace ArcGIS.Desktop.Internal.Mapping
     LockAspect = 8,
     /// <summary>Every lock (pan, zoom, rotation and aspect).</summary>
     All = LockPan | LockZoom | LockRotation | LockAspect
+    ,
+    // The map frame's locks of another version (flags no file numbers): while zooming or panning, while a tool is
+    // used, the selection, scrolling, the position, the geographic scale.
+    WhileZoomingPanning = 16,
+    WhileUsingTool = 32,
+    Selection = 64,
+    Scrolling = 128,
+    Position = 256,
+    LockScaleGeo = 512
   }
 
   /// <summary>

@@ -80,5 +80,18 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
     /// No CIM number format (none given, or of a kind not listed here)
     /// </summary>
     NonCIM = 17
+    ,
+    // The report text dialog's formats of another version: the number (Numeric, same value), and the file size,
+    // coordinate, string, date and time formats (numbers no file gives).
+    Number = Numeric,
+    FileSize = 18,
+    Coordinate = 19,
+    String = 20,
+    ShortDate = 21,
+    LongDate = 22,
+    ShortTime = 23,
+    LongTime = 24,
+    ShortDateShortTime = 25,
+    LongDateShortTime = 26
   }
 }

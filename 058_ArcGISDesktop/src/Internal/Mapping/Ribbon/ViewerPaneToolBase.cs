@@ -33,6 +33,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
     /// <summary>The ID of the tool's context menu.</summary>
     protected string ContextMenu { get; set; }
 
+    /// <summary>Whether a right click opens the tool's context menu (the layout's inline edit tool turns it on).</summary>
+    protected bool ContextMenuEnabled { get; set; } = true;
+
     /// <summary>The ID of the tool's context toolbar.</summary>
     protected string ContextToolbar { get; set; }
 
@@ -64,6 +67,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
     /// <summary>Shows the tool's context menu at the last click; false when the tool has none.</summary>
     protected virtual async Task<bool> ShowContextMenu()
     {
+      if (!ContextMenuEnabled)
+        return false;
       string menuID = ContextMenu;
       if (_contextMenuSelector != null)
       {

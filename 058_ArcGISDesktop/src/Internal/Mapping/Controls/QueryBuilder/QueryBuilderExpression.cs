@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder
   /// messages its last check gave. While it has clauses its text is their SQL; text set directly
   /// replaces them.
   /// </summary>
-  public class QueryBuilderExpression : PropertyChangedBase, IDisposable
+  public partial class QueryBuilderExpression : PropertyChangedBase, IDisposable
   {
     private string _text = string.Empty;
     private string _initialText = string.Empty;

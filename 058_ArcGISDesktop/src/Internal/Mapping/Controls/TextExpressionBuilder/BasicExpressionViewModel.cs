@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
   /// <summary>
   /// An expression written over the fields of a map member, with the title it is shown under.
   /// </summary>
-  internal class BasicExpressionViewModel : TextExpressionViewModel
+  internal partial class BasicExpressionViewModel : TextExpressionViewModel
   {
     private string _title;
 

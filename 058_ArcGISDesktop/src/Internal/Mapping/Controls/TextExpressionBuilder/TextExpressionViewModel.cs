@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
       _expression = expression ?? string.Empty;
     }
 
-    public string Name { get; }
+    public string Name { get; set; }
 
     /// <summary>The map member whose fields the expression reads.</summary>
     public MapMember MapMember { get; set; }
