@@ -32,6 +32,12 @@ namespace ArcGIS.Desktop.Internal.Reports
 		private string[] _newAttachmentNames;
 		private ReportChangeSectionHeightOperation _heightOperation;
 
+		/// <summary>The placement applied with no interactive edit under way (the token -1, as the placement panel passes it).</summary>
+		public ReportApplyPlacementOperation(int currentProjectID, string layoutPath, string[] elementNames, ServiceContracts.Placement[] placements)
+			: this(currentProjectID, layoutPath, elementNames, placements, -1)
+		{
+		}
+
 		public ReportApplyPlacementOperation(int currentProjectID, string layoutPath, string[] elementNames, ServiceContracts.Placement[] placements, int interactiveToken)
 		{
 			_currentProjectID = currentProjectID;

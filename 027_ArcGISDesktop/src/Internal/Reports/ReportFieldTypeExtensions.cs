@@ -38,5 +38,11 @@ namespace ArcGIS.Desktop.Internal.Reports
       FieldType.TimestampOffset => SupportedNumberFormat.TimestampOffset,
       _ => null
     };
+
+    /// <summary>A text field, whose statistics (count, minimum, maximum) read as text rather than numbers.</summary>
+    internal static bool IsReportStatisticTextField(this FieldType fieldType) => fieldType.IsTextField();
+
+    /// <summary>The CIM's field type of the same kind (the two enums number their kinds alike).</summary>
+    internal static ArcGIS.Core.CIM.esriFieldType ToEsriFieldType(this FieldType fieldType) => (ArcGIS.Core.CIM.esriFieldType)(int)fieldType;
   }
 }

@@ -321,6 +321,20 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 
         protected static NewProductionToolBase PlaceHolderTool { get; set; }
 
+        /// <summary>
+        /// The placeholder takes on the face of the production tool routed through it: its caption, tooltips and
+        /// images (the caller keeps the placeholder's own caption).
+        /// </summary>
+        internal void CopyFrom(NewProductionToolBase tool)
+        {
+            Caption = tool.Caption;
+            Tooltip = tool.Tooltip;
+            TooltipHeading = tool.TooltipHeading;
+            DisabledTooltip = tool.DisabledTooltip;
+            SmallImage = tool.SmallImage;
+            LargeImage = tool.LargeImage;
+        }
+
         protected override Task OnActivateAsync(bool isActive)
         {
             // The placeholder activates normally; any other production tool only hands itself over

@@ -15,7 +15,7 @@ using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {
-	internal static class PageUtil
+	internal static partial class PageUtil
 	{
 		public const string FormatSpecifier = "F2";
 

@@ -42,5 +42,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
       return fieldType == FieldType.SmallInteger || fieldType == FieldType.Integer || fieldType == FieldType.BigInteger
         || fieldType == FieldType.Single || fieldType == FieldType.Double;
     }
+
+    /// <summary>Whether a field type, if one is known, holds numbers (the report text dialog's selected field's type may be unknown).</summary>
+    internal static bool IsNumeric(FieldType? fieldType) => fieldType.HasValue && IsNumeric(fieldType.Value);
   }
 }

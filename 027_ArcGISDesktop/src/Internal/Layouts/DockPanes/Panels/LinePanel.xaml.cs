@@ -19,7 +19,7 @@ using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {
-  internal class LegendItemPanelVM : ElementPartPanelVMBase, System.ComponentModel.IDataErrorInfo
+  internal partial class LegendItemPanelVM : ElementPartPanelVMBase, System.ComponentModel.IDataErrorInfo
   {
     /// <summary>
     /// Swaps the view model's parts for a copy without the "&lt;default&gt;" legend item for the
