@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Presentations
   /// When a <see cref="Presentation"/> is present, the <see cref="MapProjectItem"/> are no longer seen whether in the Project pane or in the <see cref="Project"/> object.
   /// Only <see cref="MapPresentationPage"/> instances are visible.
   /// </remarks>
-  public sealed class MapPresentationPage : PresentationPage
+  public sealed partial class MapPresentationPage : PresentationPage
   {
     private class LayerVisInfo
     {

@@ -38,6 +38,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Presentations;
 using QuaneniaSoftware.Windows.Controls.Editors.Primitives;
+using InputKeyboardManager = System.Windows.Input.Keyboard;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 	[Guid("7E8D2C0E-6728-4685-BF2F-857FF15674C5")]
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-	public interface IPresentationViewer
+	public partial interface IPresentationViewer
 	{
 		void SetZoomPercentageLimits(double minPercentage, double maxPercentage);
 
