@@ -40,7 +40,7 @@ using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Core
 {
-	public class ItemInfoHelper
+	public partial class ItemInfoHelper
 	{
 		private static IItemInfoService _itemInfoService;
 

@@ -534,6 +534,12 @@ namespace ArcGIS.Desktop.Internal.DesktopService {
         string GetNDCandidateTrafficFeedGPServiceAuthorizedByCredentialsStatusInfo(string trafficFeedGPServiceXml, [MarshalAs(UnmanagedType.BStr)] out string errorMessage);
 
         NDTrafficFeedGPServiceAuthorizationPortal[] GetNDTrafficFeedGPServiceAuthorizationPortals(string usedPortalUrl, string usedTaskName, string hintTaskName);
+
+        /// <summary>
+        /// The parcel dataset's rules, one property set a rule, keyed by rule name (read by the catalog's parcel dataset
+        /// properties). Added last so that the slots above keep their places.
+        /// </summary>
+        INativePropertySet GetParcelRulesPropertiesFromItemInfo(ref ItemInfoValue itemInfoValue);
     }
 
     /// <summary>
