@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Internal.Core;
+using HtmlAgilityPack;
 
 // ReSharper disable once CheckNamespace
 namespace ArcGIS.Desktop.Core
