@@ -315,6 +315,7 @@ namespace ArcGIS.Desktop.Drone2Map
     /// handler of unhandled exceptions.
     /// </summary>
     internal static void NonAwaitCall(Func<Task> function) => ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(function);
+    internal static void NonAwaitCall(Func<Task> function, string caller) => ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall(function, caller);
 
     #endregion
   }

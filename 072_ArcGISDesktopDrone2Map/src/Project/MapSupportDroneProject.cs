@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
     /// keeps the group layer infos of each view (saved with the project) with the maps handed to
     /// it, and answers the map settings of its outputs.
     /// </summary>
-    internal abstract class MapSupportDroneProject : LoggingAndGpSupport, IMapSupportDroneProject
+    internal abstract partial class MapSupportDroneProject : LoggingAndGpSupport, IMapSupportDroneProject
     {
         private const string c_AddToMapSetting = "addToMap";
         private const string c_KeepOnMapSetting = "keepOnMap";

@@ -305,6 +305,8 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.SolutionPointTable: return new OMSolutionPointTableOutput();
                 case ProjectProductTypeEnum.TiepointTable: return new OMTiepointTableOutput();
                 case ProjectProductTypeEnum.Gcp: return new OMControlOutput();
+                case ProjectProductTypeEnum.ImageCenters: return new OMImageCentersOutput();
+                case ProjectProductTypeEnum.FlightLines: return new FlightLinesOutput();
                 case ProjectProductTypeEnum.CatalogDataset: return new CatalogDatasetOutput();
                 case ProjectProductTypeEnum.ClipArea: return new ClipAreaOutput();
                 case ProjectProductTypeEnum.ProjectArea: return new ProjectAreaOutput();
