@@ -99,6 +99,23 @@ namespace Tests.Drone2Map
             return path;
         }
 
+        // A saved project's flight data (its image centers and flight lines) opens again as such, not as
+        // outputs of a type the engine doesn't know.
+        [Fact]
+        public void SavedImageCentersAndFlightLinesOpenAgainAsFlightData()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var serializer = Newtonsoft.Json.JsonSerializer.Create(ArcGIS.Desktop.Drone2Map.Workspace.WorkspaceInterface.DefaultJsonSerializerSettings);
+            var flightLines = new FlightLinesOutput();
+
+            var saved = Newtonsoft.Json.Linq.JObject.FromObject(flightLines, serializer);
+            var opened = workspace.ParseProjectOutputJson(saved, serializer);
+
+            Assert.IsType<FlightLinesOutput>(opened);
+            Assert.Equal(ProjectProductTypeEnum.FlightLines, opened.Type);
+            Assert.IsAssignableFrom<ImageCentersOutput>(workspace.ParseProjectOutputJson(Newtonsoft.Json.Linq.JObject.Parse("{\"type\":\"Image Centers\"}"), serializer));
+        }
+
         // The engine makes each product it knows as an output of that product's type, with the
         // kind of data the type is; a type it doesn't make gives no output.
         [Fact]

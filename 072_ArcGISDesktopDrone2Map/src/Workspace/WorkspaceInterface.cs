@@ -127,7 +127,7 @@ namespace ArcGIS.Desktop.Drone2Map.Workspace
             if (tok is not JObject obj)
                 return null;
             var typeName = obj.Value<string>(Constants.c_TypeJsonAttribute);
-            if (IsValidOutputType(typeName) && Enum.TryParse(typeName, false, out ProjectProductTypeEnum type))
+            if (TryParseOutputType(typeName, out ProjectProductTypeEnum type))
             {
                 if (type == ProjectProductTypeEnum.Unknown)
                 {
@@ -151,9 +151,21 @@ namespace ArcGIS.Desktop.Drone2Map.Workspace
             return new UnknownOutput() { UnknownRep = obj };
         }
 
-        public bool IsValidOutputType(string outputType) =>
-            !string.IsNullOrWhiteSpace(outputType) && char.IsLetter(outputType[0]) &&
-            Enum.TryParse(outputType, false, out ProjectProductTypeEnum type) && Enum.IsDefined(typeof(ProjectProductTypeEnum), type);
+        public bool IsValidOutputType(string outputType) => TryParseOutputType(outputType, out _);
+
+        /// <summary>
+        /// An output's type as the project file stores it: the type's EnumMember string (for example
+        /// "Flight Lines"), which the enum's converter reads; a string that it doesn't know reads as
+        /// Unknown and is no valid type.
+        /// </summary>
+        private static bool TryParseOutputType(string outputType, out ProjectProductTypeEnum type)
+        {
+            type = ProjectProductTypeEnum.Unknown;
+            if (string.IsNullOrWhiteSpace(outputType) || !char.IsLetter(outputType[0]))
+                return false;
+            type = new JValue(outputType).ToObject<ProjectProductTypeEnum>();
+            return type != ProjectProductTypeEnum.Unknown || outputType == JToken.FromObject(ProjectProductTypeEnum.Unknown).Value<string>();
+        }
 
         #endregion
 
