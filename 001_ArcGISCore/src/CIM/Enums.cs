@@ -857,7 +857,11 @@ namespace ArcGIS.Core.CIM
   {
     Forward,
     Backward,
-    Unconstrained
+    Unconstrained,
+    // Other names of Unconstrained that the filtered find paths pane and its description use
+    // (after it, so its JSON still writes Unconstrained).
+    Alternating = Unconstrained,
+    Unrestricted = Unconstrained
   }
 
   /// <summary>
@@ -874,6 +878,9 @@ namespace ArcGIS.Core.CIM
     /// The traversal can go in the main direction of the relationship type.
     /// </summary>
     Forward = 1,
+
+    // The filtered find paths description's name for Any (either direction).
+    Both = Any,
 
     /// <summary>
     /// The traversal can go in the opposite direction of the relationship type.
