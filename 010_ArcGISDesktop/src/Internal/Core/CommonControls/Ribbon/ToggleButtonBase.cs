@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls.Ribbon
   /// A ribbon button with a checked state that lives in the application: QueryAsync reads the
   /// state, ApplyAsync writes it, and a click applies the opposite of what the button shows.
   /// </summary>
-  public abstract class ToggleButtonBase : Button
+  public abstract partial class ToggleButtonBase : Button
   {
     /// <summary>Reads the state to show; null shows the button as indeterminate.</summary>
     public abstract Task<bool?> QueryAsync();
@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls.Ribbon
     /// <summary>Shows the state that QueryAsync reads.</summary>
     public async Task RefreshAsync()
     {
-      IsChecked = await QueryAsync();
+      base.IsChecked = await QueryAsync();
     }
 
     protected internal override void OnUpdate()
