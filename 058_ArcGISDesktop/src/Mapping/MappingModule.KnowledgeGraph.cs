@@ -15,6 +15,13 @@ namespace ArcGIS.Desktop.Mapping
     internal Task<Map> InternalGetMapAsync(string mapPath) => GetMapAsync(mapPath);
 
     /// <summary>
+    /// The value's text in the number format (on the calling thread), as the knowledge graph part shows
+    /// its numeric property values; a null format goes to the engine as QueryStringFromNumberFormat hands it.
+    /// </summary>
+    internal string InternalQueryStringFromNumberFormat(CIMNumberFormat numberFormat, double value)
+      => MapAuthoringService.QueryFormattedStringFromNumberFormat(numberFormat?.ToXml(), value);
+
+    /// <summary>
     /// Hands the engine new definitions of the maps (on the calling thread), each map's payload in the
     /// format given; the engine's default format is XML.
     /// </summary>
