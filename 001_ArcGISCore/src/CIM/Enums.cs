@@ -857,11 +857,11 @@ namespace ArcGIS.Core.CIM
   {
     Forward,
     Backward,
-    Unconstrained,
+    Unconstrained
     // Other names of Unconstrained that the filtered find paths pane and its description use
     // (after it, so its JSON still writes Unconstrained).
-    Alternating = Unconstrained,
-    Unrestricted = Unconstrained
+    , Alternating = Unconstrained
+    , Unrestricted = Unconstrained
   }
 
   /// <summary>

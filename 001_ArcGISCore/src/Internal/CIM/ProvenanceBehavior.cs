@@ -13,11 +13,11 @@ namespace ArcGIS.Core.Internal.CIM
 		/// <summary>
 		/// Provenance sources are shown with all other relationships.
 		/// </summary>
-		Include = 1,
+		Include = 1
 
 		// The search panel's names of the same values (IncludeProvenance chooses UseProvenance);
 		// declared after them, so the CIM's JSON still writes Exclude and Include.
-		UseNoProvenance = Exclude,
-		UseProvenance = Include
+		, UseNoProvenance = Exclude
+		, UseProvenance = Include
 	}
 }
