@@ -29,6 +29,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// Display the filter as optional path between origin and destination
     /// </summary>
     [LocalizedCaption(Token = "Ffp_OptionalWaypointCaption")] OptionalWaypoint
+    // No filter group chosen yet (the pane's start); no path filter is of it.
+    , None = -1
     #endregion
   }
 }

@@ -182,6 +182,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		/// Minimal HTML document that can stand in for content when nothing else is shown.
 		/// </summary>
 		internal static string BlankState = "<html></html>";
+		/// <summary>The name of the saved query list's blank placeholder (the new query entry).</summary>
+		internal static string Blank = string.Empty;
 		#endregion
 
 		#region Default spatial property name

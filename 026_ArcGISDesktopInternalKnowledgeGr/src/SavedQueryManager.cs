@@ -676,8 +676,11 @@ public class SavedQueryManager : PropertyChangedBase, ISavedQueryInformationProv
     /// prompt.
     /// </summary>
     QuerySaved = 0,
+    // The investigation view's names: Success for a saved query, Cancel for the prompt's Cancel.
+    Success = QuerySaved,
     QueryNotSaved = 1,
     QueryNotNeededToBeSaved = 2,
+    Cancel = UserCanceled,
     UserCanceled = 3
   }
 }

@@ -164,6 +164,8 @@ namespace quaraRel {
         esriGraphSearchTargetRelationships = 0x2,
         esriGraphSearchTargetBoth = 0x4,
         esriGraphSearchTargetProvenance = 0x8
+        // No target bit: the service supports no search target (the search panel's fallback).
+        , esriGraphSearchTargetNone = 0x0
     }
 
     /// <summary>
