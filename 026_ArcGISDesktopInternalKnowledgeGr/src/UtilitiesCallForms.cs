@@ -1,0 +1,17 @@
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Desktop.Internal.KnowledgeGraph
+{
+  /// <summary>
+  /// Utilities' search helpers in the form the list view model and the query helper call them, on
+  /// the value (Utilities declares them as plain static methods, which the search panel calls).
+  /// </summary>
+  internal static class UtilitiesCallForms
+  {
+    internal static string VerifySearchTermEnhancement(this string searchTerm)
+      => Utilities.VerifySearchTermEnhancement(searchTerm);
+
+    internal static quaraRel.esriGraphSearchTarget Map_KnowledgeGraphSearchFilterScope_To_esriGraphSearchTarget(this KnowledgeGraphSearchFilterScope scope)
+      => Utilities.Map_KnowledgeGraphSearchFilterScope_To_esriGraphSearchTarget(scope);
+  }
+}
