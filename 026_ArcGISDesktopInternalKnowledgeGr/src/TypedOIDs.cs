@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   /// Object IDs grouped under the type they belong to.
   /// </summary>
   [ComVisible(true)]
-  public struct TypedOIDs
+  public partial struct TypedOIDs
   {
     [MarshalAs(UnmanagedType.BStr)]
     public string typeName;
