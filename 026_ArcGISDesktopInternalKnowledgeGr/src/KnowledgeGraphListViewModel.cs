@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// through IKnowledgeGraphQueryCallback, and keeps the last query so it can be replayed after
     /// edits, data model changes or a manual refresh.
     /// </summary>
-    public class KnowledgeGraphListViewModel : ViewModelBase, IKnowledgeGraphQueryCallback, IDisposable
+    public partial class KnowledgeGraphListViewModel : ViewModelBase, IKnowledgeGraphQueryCallback, IDisposable
     {
         #region Private Fields
 
