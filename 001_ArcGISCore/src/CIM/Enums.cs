@@ -863,6 +863,10 @@ namespace ArcGIS.Core.CIM
     Forward,
     Backward,
     Unconstrained
+    // Other names of Unconstrained that the filtered find paths pane and its description use
+    // (after it, so its JSON still writes Unconstrained).
+    , Alternating = Unconstrained
+    , Unrestricted = Unconstrained
   }
 
   /// <summary>
@@ -879,6 +883,9 @@ namespace ArcGIS.Core.CIM
     /// The traversal can go in the main direction of the relationship type.
     /// </summary>
     Forward = 1,
+
+    // The filtered find paths description's name for Any (either direction).
+    Both = Any,
 
     /// <summary>
     /// The traversal can go in the opposite direction of the relationship type.
