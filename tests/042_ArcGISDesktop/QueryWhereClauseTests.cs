@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder;
+using Xunit;
+
+namespace Tests.Workflow
+{
+  public class QueryWhereClauseTests
+  {
+    // A job query over fields of other tables: each such table is joined to the jobs table by its join key
+    // (once, however many of its fields are picked), and the user's own clause is ANDed after the joins.
+    [Fact]
+    public void AJobQueryJoinsEachPickedTableOnceAndAddsTheUsersClause()
+    {
+      var walker = new SchemaXMLWalker();
+      SchemaField holdsJoin = new SchemaField { FieldFullName = "JTX_HOLDS.JOB_ID", JoinKey = "JTX_JOBS.JOB_ID" };
+      SchemaField usersJoin = new SchemaField { FieldFullName = "JTX_USERS.USER_NAME", JoinKey = "JTX_JOBS.ASSIGNED_TO" };
+      var joinMap = new Dictionary<SchemaField, SchemaField>
+      {
+        { new SchemaField { FieldFullName = "JTX_HOLDS.HOLD_TYPE" }, holdsJoin },
+        { new SchemaField { FieldFullName = "JTX_HOLDS.HOLD_DATE" }, holdsJoin },
+        { new SchemaField { FieldFullName = "JTX_USERS.FULL_NAME" }, usersJoin },
+        { new SchemaField { FieldFullName = "JTX_JOBS.JOB_NAME" }, null },
+      };
+
+      string system = QueryUtilities.GetStandardSystemWhereClause(walker, joinMap);
+      string where = QueryUtilities.GetStandardWhereClause(system, "JTX_HOLDS.HOLD_TYPE=2");
+
+      Assert.Equal("JTX_JOBS.JOB_ID=JTX_HOLDS.JOB_ID AND JTX_JOBS.ASSIGNED_TO=JTX_USERS.USER_NAME AND JTX_HOLDS.HOLD_TYPE=2", where);
+      Assert.Equal("JTX_JOBS.JOB_NAME LIKE 'A%'", QueryUtilities.GetStandardWhereClause("", "JTX_JOBS.JOB_NAME LIKE 'A%'"));
+    }
+  }
+}
