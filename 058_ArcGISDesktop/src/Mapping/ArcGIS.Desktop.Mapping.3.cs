@@ -593,6 +593,8 @@ namespace ArcGIS.Desktop.Mapping
         Subtract,
         And,
         XOR
+        // The workflow client's name for Subtract (same value); the comma leads the line so the one above stays as it was.
+        , Remove = Subtract
     }
     public enum SelectionMethod
     {

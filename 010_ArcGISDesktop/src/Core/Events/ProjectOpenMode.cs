@@ -24,5 +24,7 @@ namespace ArcGIS.Desktop.Core.Events
 		/// Create a project based off a project template
 		/// </summary>
 		CreateFromTemplate
+		// The workflow client's name for OpenExisting (same value); the comma leads the line so the one above stays as it was.
+		, ExistingProject = OpenExisting
 	}
 }

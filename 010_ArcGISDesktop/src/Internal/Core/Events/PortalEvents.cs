@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.Internal.Core.Events
   }
 
   /// <summary>The arguments of PortalAvailableStateEvent.</summary>
-  public class PortalAvailableStateEventArgs : EventArgs
+  public partial class PortalAvailableStateEventArgs : EventArgs
   {
     public PortalAvailableStateEventArgs(SignOn signOn, string portalURL, bool isAvailable)
     {
