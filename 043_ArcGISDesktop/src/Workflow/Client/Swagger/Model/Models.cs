@@ -464,6 +464,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class JobAttachmentResult
     {
+        /// <summary>Where the server keeps the added attachment; its last segment is the attachment's id.</summary>
+        public string Url { get; set; }
     }
 
     internal class JobComment
@@ -492,6 +494,9 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class Success
     {
+        /// <summary>The server's success flag (the body's "success"; the generated name keeps it apart from the class).</summary>
+        [Newtonsoft.Json.JsonProperty("success")]
+        public bool _Success { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobTemplateDescription
