@@ -15,6 +15,9 @@ using ArcGIS.Desktop.Workflow.Client.Models.SupportClasses;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Api;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Client;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Model;
+// The generated client's names of the job's location and diagram bodies.
+using EsriWorkflowModelsRestJobLocation = ArcGIS.Desktop.Workflow.Client.Swagger.Model.EsriWorkflowModelsRestLocation;
+using EsriWorkflowModelsRestJobDiagram = ArcGIS.Desktop.Workflow.Client.Swagger.Model.EsriWorkflowModelsRestDiagramDiagram;
 
 namespace ArcGIS.Desktop.Workflow.Client.Models
 {
