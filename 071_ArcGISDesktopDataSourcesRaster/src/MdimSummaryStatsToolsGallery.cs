@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     /// Each item runs ia.AggregateMultidimensionalRaster directly on the selected raster layer. The
     /// item's tag is passed as the aggregation method.
     /// </summary>
-    internal class MdimSummaryStatsToolsGallery : Gallery
+    internal partial class MdimSummaryStatsToolsGallery : Gallery
     {
         protected override void OnDropDownOpened()
         {

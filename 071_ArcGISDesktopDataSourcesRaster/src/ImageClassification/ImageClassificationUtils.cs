@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
   /// Helpers of the image classification tools and of the tools that name their outputs the same
   /// way.
   /// </summary>
-  internal static class ImageClassificationUtils
+  internal static partial class ImageClassificationUtils
   {
     /// <summary>The name without the characters a file name can't hold.</summary>
     internal static string RemoveInvalidFileNameChars(string name)
