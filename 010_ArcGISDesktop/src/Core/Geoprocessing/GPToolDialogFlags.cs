@@ -94,6 +94,9 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         Default = GPPane | ShowEnvironment,
 
         /// <summary>The space time cube's name for ShowInModelessPanel (same value)</summary>
-        ModelessDialog = ShowInModelessPanel
+        ModelessDialog = ShowInModelessPanel,
+
+        /// <summary>No flags (the intelligence part's select by date and movement tracks commands)</summary>
+        NoneFlag = 0
     }
 }
