@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
 	/// The Python window (its id esri_geoprocessing_pythonWindow): its command line, which other
 	/// panes fill with a script to run (the model pane's Send To Python window).
 	/// </summary>
-	internal class PythonWindowDockPaneViewModel : DockPane
+	internal partial class PythonWindowDockPaneViewModel : DockPane
 	{
 		internal const string c_id = "esri_geoprocessing_pythonWindow";
 
