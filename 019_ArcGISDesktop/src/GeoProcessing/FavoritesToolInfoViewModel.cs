@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 	/// Tool entry shown in the gallery, favorites, recent, suggested or search lists, or a group
 	/// separator when built without an element.
 	/// </summary>
-	internal sealed class FavoritesToolInfoViewModel : ToolInfoViewModelBase
+	internal sealed partial class FavoritesToolInfoViewModel : ToolInfoViewModelBase
 	{
 		/// <summary>
 		/// Wraps one run-history entry so it can be listed under its tool and reopened with that

@@ -18,6 +18,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Xml.Linq;
 using static ArcGIS.Desktop.Internal.GeoProcessing.suggestions;
+using LocalResources = ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
@@ -406,7 +407,7 @@ namespace ArcGIS.Desktop.GeoProcessing
     }
   }
 
-  class FavoritesDropHandler : DropHandlerBase, IDragSource
+  partial class FavoritesDropHandler : DropHandlerBase, IDragSource
   {
     private ProjectFavoritesItems _vm;
 
