@@ -7,7 +7,7 @@ using System.Windows.Media;
 namespace ArcGIS.Desktop.Internal.Framework.DragDrop
 {
   /// <summary>Finding elements in the visual tree and the items of items controls, for dragging and dropping.</summary>
-  public static class VisualTreeExtensions
+  public static partial class VisualTreeExtensions
   {
     /// <summary>The nearest ancestor of the type (not the element itself); null when none.</summary>
     public static T GetVisualAncestor<T>(this DependencyObject element) where T : class
