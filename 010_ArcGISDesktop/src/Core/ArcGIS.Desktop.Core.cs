@@ -562,12 +562,10 @@ namespace ArcGIS.Desktop.Core
             Scene,
             Globe,
             ImageWorkspace,
-            // The names another version gave the map and the untitled (no template) kinds; the
-            // repeat of ImageWorkspace after them keeps Investigations' value.
-            MapTemplate = Map,
-            EmptyTemplate = Untitled,
-            ImageWorkspaceValue = ImageWorkspace,
             Investigations
+            // The names another version gave the map and the untitled (no template) kinds.
+            , MapTemplate = Map
+            , EmptyTemplate = Untitled
         }
 
         private TemplateType _projectTemplateType;

@@ -10,10 +10,8 @@ namespace ArcGIS.Desktop.Core
 		ComputerTemplate,
         Online,
         LocalAndOnline,
-        // The name another version gave the browse for templates on this computer; the repeat of
-        // LocalAndOnline after it keeps All's value.
-        Local = ComputerTemplate,
-        LocalAndOnlineValue = LocalAndOnline,
         All
+        // The name another version gave the browse for templates on this computer.
+        , Local = ComputerTemplate
 	}
 }
