@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Framework
   /// the result changes. A command made with showAsync runs its action after the call returns, on the
   /// thread that invoked it (its synchronization context), when it has one.
   /// </summary>
-  public class RelayCommand : ICommand
+  public partial class RelayCommand : ICommand
   {
     private readonly Action<object> _execute;
     private readonly Func<object, bool> _canExecute;

@@ -58,6 +58,11 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>The pages of a range, under the name the export pane gives it.</summary>
     PageRange = ExportByPageRange,
+
+    /// <summary>
+    /// Export a range of a presentation's frames (appended: a presentation's export takes it as all pages).
+    /// </summary>
+    FrameRange = 8,
   }
 
   /// <summary>

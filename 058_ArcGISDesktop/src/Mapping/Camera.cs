@@ -46,10 +46,20 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>Whether the position is the eye (look from) or the point looked at.</summary>
     public CameraViewpoint Viewpoint { get; set; } = CameraViewpoint.LookFrom;
 
+    /// <summary>The height of the viewport the camera shows (in map units; 0 when not known).</summary>
+    public double ViewportHeight { get; set; }
+
+    /// <summary>The width of the viewport the camera shows (in map units; 0 when not known).</summary>
+    public double ViewportWidth { get; set; }
+
     /// <summary>The camera of a viewer (in the spatial reference given, if any).</summary>
     internal static Camera From(CameraInfo camera, SpatialReference spatialReference = null)
     {
-      return new Camera(camera.EyeXYZ.X, camera.EyeXYZ.Y, camera.EyeXYZ.Z, camera.Heading, camera.Pitch, camera.Roll, camera.Scale, spatialReference, camera.Viewpoint);
+      return new Camera(camera.EyeXYZ.X, camera.EyeXYZ.Y, camera.EyeXYZ.Z, camera.Heading, camera.Pitch, camera.Roll, camera.Scale, spatialReference, camera.Viewpoint)
+      {
+        ViewportHeight = camera.ViewportHeight,
+        ViewportWidth = camera.ViewportWidth,
+      };
     }
 
     /// <summary>The camera as a viewer takes it.</summary>
@@ -61,6 +71,8 @@ namespace ArcGIS.Desktop.Mapping
       Roll = Roll,
       Scale = Scale,
       Viewpoint = Viewpoint,
+      ViewportHeight = ViewportHeight,
+      ViewportWidth = ViewportWidth,
     };
 
     /// <summary>The camera in its CIM form.</summary>
@@ -73,6 +85,8 @@ namespace ArcGIS.Desktop.Mapping
       Pitch = Pitch,
       Roll = Roll,
       Scale = Scale,
+      ViewportHeight = ViewportHeight,
+      ViewportWidth = ViewportWidth,
     };
 
     public static implicit operator Camera(CameraInfo camera) => From(camera);

@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Mapping
   /// Graphics within a graphics layer can be added, modified or removed using methods exposed in this class.
   /// Graphics can be selected as well.
   /// </remarks>
-  public sealed class GraphicsLayer : Layer, IElementContainer, IElementContainerInternal, ISuspendableObservableCollection, IGraphicsLayer
+  public sealed partial class GraphicsLayer : Layer, IElementContainer, IElementContainerInternal, ISuspendableObservableCollection, IGraphicsLayer
   {
     #region Const
     // This value applies to locator graphics layer when it was added in a map

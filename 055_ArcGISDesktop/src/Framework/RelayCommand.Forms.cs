@@ -1,0 +1,20 @@
+using System;
+
+namespace ArcGIS.Desktop.Framework
+{
+  public partial class RelayCommand
+  {
+    // The forms the layout panels call by name (addDefaultHotKey:, addDefaultDisplay:). The two flags are
+    // nullable so that no positional call of four arguments binds here instead of the bool forms above.
+    // No list of default hot keys or display names stands in the framework; the command runs as the plain form.
+    public RelayCommand(Action execute, Func<bool> canExecute, bool? addDefaultHotKey, bool? addDefaultDisplay)
+      : this(execute, canExecute, false)
+    {
+    }
+
+    public RelayCommand(Action<object> execute, Func<bool> canExecute, bool? addDefaultHotKey, bool? addDefaultDisplay)
+      : this(execute, canExecute, false)
+    {
+    }
+  }
+}
