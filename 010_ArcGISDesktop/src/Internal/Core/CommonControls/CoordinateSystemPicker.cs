@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 
     private static List<Entry> ReadEntries(CoordinateSystemPickerProperties props)
     {
-      var filter = CoordinateSystemFilter.GeographicCoordinateSystem;
+      var filter = props.ShowGcs ? CoordinateSystemFilter.GeographicCoordinateSystem : (CoordinateSystemFilter)0;
       if (props.ShowPcs)
         filter |= CoordinateSystemFilter.ProjectedCoordinateSystem;
       var entries = GeometryEngine.Instance.GetPredefinedCoordinateSystemList(filter)

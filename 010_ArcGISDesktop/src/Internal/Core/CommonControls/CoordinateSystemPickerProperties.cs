@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
   /// What a coordinate system picker shows (projected and vertical coordinate systems beside the
   /// geographic ones) and the spatial reference chosen in it; a choice is valid once one is made.
   /// </summary>
-  public class CoordinateSystemPickerProperties : PropertyChangedBase
+  public partial class CoordinateSystemPickerProperties : PropertyChangedBase
   {
     private bool _showPcs = true;
     private bool _showVcs;
