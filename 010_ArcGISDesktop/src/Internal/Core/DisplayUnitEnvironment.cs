@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Internal.Core
   /// geodesy engine knows (the application's defaults), and the project's map linear units made
   /// from them by the project's display unit settings (units left out, names overridden).
   /// </summary>
-  public sealed class DisplayUnitEnvironment
+  public sealed partial class DisplayUnitEnvironment
   {
     private static DisplayUnitEnvironment _environment;
     private static readonly object _lock = new object();
