@@ -60,24 +60,19 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 	}
 
 	/// <summary>An edit box for a <see cref="double"/> value.</summary>
-	public class DoubleEditBox : PartEditBoxBase<double>
+	public partial class DoubleEditBox : PartEditBoxBase<double>
 	{
 		/// <inheritdoc/>
 		protected override string ConvertToString(double? value, string format) => DoubleHelper.ConvertToString(value, DoubleHelper.GetResolvedFormat(format, this.Culture));
 
 		/// <inheritdoc/>
-		protected override bool TryConvertFromString(string text, string format, out double? value) => DoubleHelper.TryConvertFromString(text, DoubleHelper.GetResolvedFormat(format, this.Culture), out value);
+		protected override bool TryConvertFromString(string text, string format, out double? value) => this.TryConvertFromString(text, false, out value);
 
 		/// <inheritdoc/>
 		protected override double Coerce(double value, double? minimum, double? maximum) => DoubleHelper.Range(value, minimum ?? double.MinValue, maximum ?? double.MaxValue, null, true, true, true);
 
 		/// <inheritdoc/>
-		protected override double Spin(double value, IncrementalChangeRequestKind kind)
-		{
-			var request = new IncrementalChangeRequest<double?>(kind, value) { Minimum = this.Minimum, Maximum = this.Maximum, SmallChange = this.SmallChange, LargeChange = this.LargeChange, SpinWrapping = this.SpinWrapping };
-			new DoublePart().ApplyIncrementalChange(request);
-			return request.Value ?? value;
-		}
+		protected override double Spin(double value, IncrementalChangeRequestKind kind) => this.CreateIncrementalChangeRequest(kind).Value ?? value;
 	}
 
 	/// <summary>An edit box for a <see cref="Guid"/> value; spinning leaves the value as it is.</summary>

@@ -11,6 +11,14 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 		MultipleDecrease,
 		/// <summary>One large step up.</summary>
 		MultipleIncrease,
+		/// <summary>The same as <see cref="Decrease"/>.</summary>
+		Decrement = Decrease,
+		/// <summary>The same as <see cref="Increase"/>.</summary>
+		Increment = Increase,
+		/// <summary>The same as <see cref="MultipleDecrease"/>.</summary>
+		LargeDecrement = MultipleDecrease,
+		/// <summary>The same as <see cref="MultipleIncrease"/>.</summary>
+		LargeIncrement = MultipleIncrease,
 	}
 
 	/// <summary>
