@@ -113,6 +113,9 @@ namespace ArcGIS.Desktop.Drone2Map
       if (droneProject == null)
         Drone2MapLogger.Warn($"No drone project beside {projectUri}", nameof(Drone2MapModule), nameof(OpenD2mxProject));
       D2MService.SetCurrentProjects(proProject, droneProject);
+      // Repaths and map cleanups written to the project's sync file are applied as it opens.
+      if (droneProject != null)
+        await Project.DroneProjectSync.SynchronizeProjectAsync(droneProject);
     }
 
     /// <summary>
