@@ -56,6 +56,7 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
 		GPMessageTypeDefinition = ProcessDefinition,
 		GPMessageTypeWarning = Warning,
 		ErrorMessage = Error,
-		WarningMessage = Warning
+		WarningMessage = Warning,
+		esriGPMessageTypeWarning = Warning
 	}
 }

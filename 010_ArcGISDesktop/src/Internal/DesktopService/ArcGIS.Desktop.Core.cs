@@ -488,6 +488,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         esriHistoryItemStatusCancel = Canceled,
         // A state outside the native numbers: an item whose state is not known yet.
         esriHistoryItemStatusUnknown = -1,
+        // The names the raster function history gives them; it reads every state below
+        // esriJobSkipped as still running, so that name stands on the first final state.
+        esriJobPending = Pending,
+        esriJobExecuting = Executing,
+        esriJobSkipped = Succeeded,
     }
     /// <summary>
     /// The values start at 1, so default(esriHistoryItemType), which is 0, is not a named member.
@@ -499,6 +504,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         // The names the geoprocessing history gives them.
         esriHistoryItemTypeLocal = Local,
         esriHistoryItemTypeRemote = Portal,
+        // The names the raster function history gives them.
+        esriLocalRasterJob = Local,
+        esriRemoteRasterJob = Portal,
     }
     /// <summary>
     /// These lower-case member names must be kept as they stand, because code binds to them.
