@@ -265,6 +265,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster.LocalResources
 
         public static string WorkspaceExists => GetResourceString("WorkspaceExists");
 
+        public static string WorkspaceConfigurationPageTitle => GetResourceString("WorkspaceConfigurationPageTitle");
+
+        public static string WorkspaceImportDataPageTitle => GetResourceString("WorkspaceImportDataPageTitle");
+
         public static string WorkspaceImageCollectionPageTitle => GetResourceString("WorkspaceImageCollectionPageTitle");
 
         public static string WorkspaceImageCollectionSubPage2Title => GetResourceString("WorkspaceImageCollectionSubPage2Title");
