@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
   /// A page's layer picker: the active map's layers that pass its filters, the one picked (told to the
   /// page's handler with its URI), and a browse command for data outside the map.
   /// </summary>
-  internal class LayerListViewModel : PropertyChangedBase, IDisposable
+  internal partial class LayerListViewModel : PropertyChangedBase, IDisposable
   {
     private readonly Action<object, string> _onSelected;
     private readonly List<Predicate<Layer>> _filters;
@@ -48,13 +48,13 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
       }
     }
 
-    /// <summary>Fills the list from the active map (each filter must pass).</summary>
+    /// <summary>Fills the list from the active map: the layers of any kind the filters name (all layers when none).</summary>
     public Task InitializeAsync()
     {
       Layers.Clear();
       var map = MapView.Active?.Map;
       if (map != null)
-        foreach (var layer in map.GetLayersAsFlattenedList().Where(l => _filters.All(f => f(l))))
+        foreach (var layer in map.GetLayersAsFlattenedList().Where(l => _filters.Count == 0 || _filters.Any(f => f(l))))
           Layers.Add(layer);
       return Task.CompletedTask;
     }

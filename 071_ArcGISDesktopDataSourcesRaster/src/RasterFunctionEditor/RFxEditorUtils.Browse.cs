@@ -41,6 +41,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
       return ShowContentBrowser(new BrowseEnvironment(filter), title, multiSelect, initialLocation);
     }
 
+    /// <summary>Opens the project's browse dialog on polygon feature classes (clipping geometries); the chosen items, null when cancelled.</summary>
+    public static IEnumerable<Item> ShowClippingGeometryBrowser(bool multiSelect)
+    {
+      return ShowContentBrowser("esri_browseDialogFilters_featureClasses_polygon", LocalResources.RasterResources.Browse, multiSelect);
+    }
+
     /// <summary>
     /// Opens the system's file dialog with a filter of "description|pattern|..." pairs; the chosen
     /// file, or null when cancelled.
