@@ -3,7 +3,7 @@ using System;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.ChangeDetection
 {
-  internal class BandDifferenceViewModel : ChangeDetectionContentsProviderBase
+  internal partial class BandDifferenceViewModel : ChangeDetectionContentsProviderBase
   {
     #region override
 
