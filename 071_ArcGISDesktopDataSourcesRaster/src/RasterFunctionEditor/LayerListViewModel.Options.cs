@@ -8,17 +8,17 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
   internal partial class LayerListViewModel
   {
     /// <summary>
-    /// The picker as the wizard pages make it: with its texts, the automation ids of the list and
+    /// The picker as the wizard pages make it: with its caption and description, the automation ids of the list and
     /// of the browse button, and options offered beside the layers (key and caption, asked for each
     /// time the list opens).
     /// </summary>
     public LayerListViewModel(Action<object, string> onSelected, List<Predicate<Layer>> filters, ICommand browseCommand,
-      string watermark, string tooltip, string automationId, string browseAutomationId, string browseTooltip,
+      string caption, string description, string automationId, string browseAutomationId, string browseTooltip,
       Func<IReadOnlyDictionary<object, string>> customOptions, string customOptionsHeader, bool allowMultiple = false)
       : this(onSelected, filters, browseCommand)
     {
-      Watermark = watermark;
-      Tooltip = tooltip;
+      Caption = caption;
+      Description = description;
       AutomationId = automationId;
       BrowseAutomationId = browseAutomationId;
       BrowseTooltip = browseTooltip;
@@ -29,8 +29,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
 
     private readonly Func<IReadOnlyDictionary<object, string>> _customOptions;
 
-    public string Watermark { get; }
-    public string Tooltip { get; }
+    public string Caption { get; }
+    public string Description { get; }
     public string AutomationId { get; }
     public string BrowseAutomationId { get; }
     public string BrowseTooltip { get; }
