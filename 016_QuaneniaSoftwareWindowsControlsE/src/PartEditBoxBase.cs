@@ -50,8 +50,24 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 			new FrameworkPropertyMetadata(false));
 
 		/// <summary>Identifies the <see cref="SpinnerVisibility"/> dependency property.</summary>
-		public static readonly DependencyProperty SpinnerVisibilityProperty = DependencyProperty.Register(nameof(SpinnerVisibility), typeof(Visibility), typeof(PartEditBoxBase<T>),
-			new FrameworkPropertyMetadata(Visibility.Visible));
+		public static readonly DependencyProperty SpinnerVisibilityProperty = DependencyProperty.Register(nameof(SpinnerVisibility), typeof(SpinnerVisibility), typeof(PartEditBoxBase<T>),
+			new FrameworkPropertyMetadata(SpinnerVisibility.Visible));
+
+		/// <summary>Identifies the <see cref="CommitTriggers"/> dependency property.</summary>
+		public static readonly DependencyProperty CommitTriggersProperty = DependencyProperty.Register(nameof(CommitTriggers), typeof(PartEditBoxCommitTriggers), typeof(PartEditBoxBase<T>),
+			new FrameworkPropertyMetadata(PartEditBoxCommitTriggers.LostFocus | PartEditBoxCommitTriggers.EnterKey | PartEditBoxCommitTriggers.Explicit));
+
+		/// <summary>Identifies the <see cref="HasPopup"/> dependency property.</summary>
+		public static readonly DependencyProperty HasPopupProperty = DependencyProperty.Register(nameof(HasPopup), typeof(bool), typeof(PartEditBoxBase<T>),
+			new FrameworkPropertyMetadata(false));
+
+		/// <summary>Identifies the <see cref="IsPopupOpen"/> dependency property.</summary>
+		public static readonly DependencyProperty IsPopupOpenProperty = DependencyProperty.Register(nameof(IsPopupOpen), typeof(bool), typeof(PartEditBoxBase<T>),
+			new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+		/// <summary>Identifies the <see cref="PopupPickerStyle"/> dependency property.</summary>
+		public static readonly DependencyProperty PopupPickerStyleProperty = DependencyProperty.Register(nameof(PopupPickerStyle), typeof(Style), typeof(PartEditBoxBase<T>),
+			new FrameworkPropertyMetadata(null));
 
 		/// <summary>Identifies the <see cref="ValueChanged"/> routed event.</summary>
 		public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent(nameof(ValueChanged), RoutingStrategy.Bubble,
@@ -107,10 +123,38 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 		}
 
 		/// <summary>Gets or sets whether the spinner buttons show.</summary>
-		public Visibility SpinnerVisibility
+		public SpinnerVisibility SpinnerVisibility
 		{
-			get => (Visibility)GetValue(SpinnerVisibilityProperty);
+			get => (SpinnerVisibility)GetValue(SpinnerVisibilityProperty);
 			set => SetValue(SpinnerVisibilityProperty, value);
+		}
+
+		/// <summary>Gets or sets when the text is read back into the value.</summary>
+		public PartEditBoxCommitTriggers CommitTriggers
+		{
+			get => (PartEditBoxCommitTriggers)GetValue(CommitTriggersProperty);
+			set => SetValue(CommitTriggersProperty, value);
+		}
+
+		/// <summary>Gets or sets whether the box offers a popup of values to pick from.</summary>
+		public bool HasPopup
+		{
+			get => (bool)GetValue(HasPopupProperty);
+			set => SetValue(HasPopupProperty, value);
+		}
+
+		/// <summary>Gets or sets whether the popup of values is open.</summary>
+		public bool IsPopupOpen
+		{
+			get => (bool)GetValue(IsPopupOpenProperty);
+			set => SetValue(IsPopupOpenProperty, value);
+		}
+
+		/// <summary>Gets or sets the style of the picker the popup shows.</summary>
+		public Style PopupPickerStyle
+		{
+			get => (Style)GetValue(PopupPickerStyleProperty);
+			set => SetValue(PopupPickerStyleProperty, value);
 		}
 
 		/// <summary>Gets or sets what happens when the value is spun past a bound.</summary>
@@ -154,7 +198,7 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 		/// <inheritdoc/>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
-			if (e.Key == Key.Enter)
+			if (e.Key == Key.Enter && (this.CommitTriggers & PartEditBoxCommitTriggers.EnterKey) != 0)
 			{
 				this.CommitText();
 				e.Handled = true;
@@ -179,8 +223,32 @@ namespace QuaneniaSoftware.Windows.Controls.Editors
 		protected override void OnLostKeyboardFocus(KeyboardFocusChangedEventArgs e)
 		{
 			base.OnLostKeyboardFocus(e);
+			if ((this.CommitTriggers & PartEditBoxCommitTriggers.LostFocus) == 0)
+				return;
 			if (!this.CommitText() && !this.KeepTextOnFocusLost)
 				this.UpdateText();
+		}
+
+		/// <inheritdoc/>
+		protected override void OnTextChanged(TextChangedEventArgs e)
+		{
+			base.OnTextChanged(e);
+			// Typed text is read into the value as it changes; the text itself is left as typed.
+			if (this.isUpdatingText || (this.CommitTriggers & PartEditBoxCommitTriggers.Change) == 0)
+				return;
+			if (!this.TryConvertFromString(this.Text, this.Format, out var value))
+				return;
+			if (value.HasValue)
+				value = this.Coerce(value.Value, this.Minimum, this.Maximum);
+			this.isUpdatingText = true;
+			try
+			{
+				this.Value = value;
+			}
+			finally
+			{
+				this.isUpdatingText = false;
+			}
 		}
 
 		/// <summary>Gets the culture the text is read and written in.</summary>

@@ -16,6 +16,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
 
 namespace ArcGIS.Desktop.Internal.Core.CommonControls
 {

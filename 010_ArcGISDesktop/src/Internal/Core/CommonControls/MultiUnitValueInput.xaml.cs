@@ -5,6 +5,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Core.Properties;
 using System.Collections.Generic;
 using System.Windows.Data;
+using UnitType = ArcGIS.Core.Geometry.UnitType;
 
 namespace ArcGIS.Desktop.Internal.Core.CommonControls
 {
