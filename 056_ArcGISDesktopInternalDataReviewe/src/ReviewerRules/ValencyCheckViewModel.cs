@@ -8,6 +8,7 @@ using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Text.Json;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 using System.Text.Json.Nodes;
 using System.Threading;
 using System.Threading.Tasks;

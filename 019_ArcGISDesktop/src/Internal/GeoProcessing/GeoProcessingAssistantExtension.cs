@@ -16,6 +16,7 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Collections.Generic;
 using System.Text.Json;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 
 namespace ArcGIS.Desktop.Internal.GeoProcessing
 {
