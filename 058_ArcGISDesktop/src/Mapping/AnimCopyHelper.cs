@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.Mapping
   /// Copies of the CIM parts of animation keyframes, and the points of the exploratory analyses
   /// that keyframes hold, read and written as plain coordinates.
   /// </summary>
-  internal static class AnimCopyHelper
+  internal static partial class AnimCopyHelper
   {
     /// <summary>Deep copies of the layer ranges; null stays null.</summary>
     internal static CIMLayerRange[] CopyLayerRanges(CIMLayerRange[] ranges)

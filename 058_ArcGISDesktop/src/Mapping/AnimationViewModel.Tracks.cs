@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Mapping
     internal bool HasTrack() => _tracks.Count > 0;
 
     /// <summary>The track of that name; null when the map has none.</summary>
-    internal CIMViewTrack FindTrack(string name) => _tracks.FirstOrDefault(track => track.Name == name);
+    internal CIMViewTrack FindTrack(string name) => _tracks.FirstOrDefault(track => track.Name == (name ?? _currentTrackName));
 
     /// <summary>The active track with the keyframes as they are now; null when no track is active.</summary>
     internal CIMViewTrack GetActiveTrack()

@@ -10,6 +10,11 @@ namespace ArcGIS.Desktop.Mapping
     /// </summary>
     internal AnimationViewModel AnimationVM { get; private set; }
 
+    /// <summary>The animation of the map (its tracks, read and written through the map's animation view model).</summary>
+    public Animation Animation => _animation ??= new Animation(URI);
+
+    private Animation _animation;
+
     /// <summary>Enables the map's animation: its view model is made and takes the tracks.</summary>
     internal void EnableAnimation(CIMViewTrack[] tracks)
     {

@@ -3,7 +3,7 @@ using System;
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A span of time between two dates, and the moving of a date by a length of time.</summary>
-  public class TimeRange
+  public partial class TimeRange
   {
     public TimeRange(DateTime start, DateTime end)
     {

@@ -5,7 +5,7 @@ using Anchor = ArcGIS.Core.CIM.Anchor;
 namespace ArcGIS.Desktop.Internal.Mapping
 {
   /// <summary>Point and anchor arithmetic of the screen overlays' oriented bounding boxes.</summary>
-  internal static class ScreenOverlayHelpers
+  internal static partial class ScreenOverlayHelpers
   {
     /// <summary>The point put through the transform, its translation included.</summary>
     public static Vector TransformPoint(Matrix transform, Vector point) => (Vector)transform.Transform((Point)point);
