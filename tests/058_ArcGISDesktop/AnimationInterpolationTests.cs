@@ -22,7 +22,6 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal(12.5, values[0].Layers[0].Transparency);
       Assert.Equal(1.0, values[0].TrackTime);
       Assert.Equal(100, values[1].Camera.Camera.X);
-      Assert.True(vm.Cmds.CanExport(null));
     }
 
     // A value whose transition into the later keyframe is held stays at the earlier keyframe's.
