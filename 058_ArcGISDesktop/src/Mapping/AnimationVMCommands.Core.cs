@@ -86,6 +86,9 @@ namespace ArcGIS.Desktop.Mapping
     {
       if (_vm.ExportingVideo && !_vm.ExportingPreview)
         return false;
+      // The active track takes the keyframes as they are now, so that the export copies them.
+      if (trackName == null || trackName == _vm.CurrentTrackName)
+        _vm.GetActiveTrack();
       return _vm.FindTrack(trackName)?.Keyframes?.Length > 0;
     }
 

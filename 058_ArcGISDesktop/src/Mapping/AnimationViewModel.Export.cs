@@ -32,11 +32,21 @@ namespace ArcGIS.Desktop.Mapping
     /// </summary>
     internal AnimEditProperties EditPaneProps { get; } = new AnimEditProperties();
 
-    /// <summary>Frames a second of playback and export.</summary>
+    /// <summary>Frames a second of playback and export: the active track's when it has one, else the last set (30 at first).</summary>
     public double FrameRate
     {
-      get => _frameRate;
-      set => SetProperty(ref _frameRate, value);
+      get
+      {
+        var track = FindTrack(_currentTrackName);
+        return track?.FrameRate > 0 ? track.FrameRate : _frameRate;
+      }
+      set
+      {
+        var track = FindTrack(_currentTrackName);
+        if (track != null)
+          track.FrameRate = value;
+        SetProperty(ref _frameRate, value);
+      }
     }
 
     /// <summary>The viewer that plays the animation; -1 when changes come from the API and no viewer is told.</summary>
@@ -177,8 +187,24 @@ namespace ArcGIS.Desktop.Mapping
     internal int StartFrame { get; set; }
     internal int EndFrame { get; set; } = -1;
 
-    /// <summary>The video's data rate factor (5 to 150), the quality of an export.</summary>
-    internal double DataRateFactor { get; set; } = 75;
+    /// <summary>The video's data rate factor (5 to 150), the quality of an export: the active track's when it has one, else the last set (75 at first).</summary>
+    internal double DataRateFactor
+    {
+      get
+      {
+        var track = FindTrack(_currentTrackName);
+        return track?.DataRateFactor > 0 ? track.DataRateFactor : _dataRateFactor;
+      }
+      set
+      {
+        var track = FindTrack(_currentTrackName);
+        if (track != null)
+          track.DataRateFactor = value;
+        _dataRateFactor = value;
+      }
+    }
+
+    private double _dataRateFactor = 75;
 
     /// <summary>The chosen export preset (a "Draft" preset renders in draft mode); null for none.</summary>
     internal ExportPresetInfo ExportPreset { get; set; }
