@@ -26,6 +26,7 @@ using static ArcGIS.Desktop.Charts.ViewModels.ChartViewModel;
 using static ArcGIS.Desktop.Mapping.Charts.ChartBase;
 using static ArcGIS.Desktop.Mapping.Charts.DimensionalChart;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
+using Range = System.Range;
 using Microsoft.Win32;
 using static ArcGIS.Desktop.Charts.ViewModels.TrainingSampleViewModel;
 using ArcGIS.Desktop.DataSourcesRaster;
