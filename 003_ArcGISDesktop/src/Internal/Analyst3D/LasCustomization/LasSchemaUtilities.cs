@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.Analyst3D.LasCustomization.Data;

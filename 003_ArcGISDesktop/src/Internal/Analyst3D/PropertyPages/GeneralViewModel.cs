@@ -27,6 +27,7 @@ using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
 {
+  using Core = ArcGIS.Desktop.Core;
   internal class GeneralViewModel : LasDatasetItemPropertyPage
   {
     private Core.Item _projectItem;
