@@ -136,6 +136,11 @@ namespace Tests.ElraVo
       // 003 (ArcGIS.Desktop.Analyst3D)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_analyst3D_module"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_analyst3D_createTerrainDatasetWizard"),
+      (esriCustomizationRecordType.esriRecTypeTab, "esri_analyst3D_TinEditorTab"),
+      (esriCustomizationRecordType.esriRecTypeTab, "esri_analyst3D_TINLayerDataTab"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_analyst3d_terrainWizardDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_analyst3d_lasCustomization_profileEditorView"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_analyst3D_LasPointEditingTool"),
       // 020 (ArcGIS.Desktop.GeoProcessing.BDC)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_bdc_module"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_bdc_NewBigDataConnectionDockPane"),
