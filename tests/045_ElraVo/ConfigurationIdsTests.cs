@@ -141,6 +141,16 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_analyst3d_terrainWizardDockPane"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_analyst3d_lasCustomization_profileEditorView"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_analyst3D_LasPointEditingTool"),
+      // 028 (ArcGIS.Desktop.Maritime)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_maritime_maritimeModule"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_maritime_associationManagerDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_maritime_mcsDisplayProperties"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_maritime_relationshipManagerDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_maritime_s100ExchangeSetEditorDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_maritime_s57ProductManagerDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_maritime_s58ErrorManagerDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_maritime_vpfNotesEditorDockPane"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_maritime_DisplaceDepthAnnotationTool"),
       // 020 (ArcGIS.Desktop.GeoProcessing.BDC)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_bdc_module"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_bdc_NewBigDataConnectionDockPane"),

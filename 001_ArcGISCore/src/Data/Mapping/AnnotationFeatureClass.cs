@@ -97,7 +97,7 @@ namespace ArcGIS.Core.Data.Mapping
   /// <summary>
   /// A feature of an annotation feature class.
   /// </summary>
-  public sealed class AnnotationFeature : Feature
+  public sealed partial class AnnotationFeature : Feature
   {
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal AnnotationFeature(IntPtr featureHandle, TableDefinition tableDefinition = null) : base(featureHandle, tableDefinition)
