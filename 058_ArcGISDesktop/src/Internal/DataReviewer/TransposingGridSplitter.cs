@@ -428,7 +428,28 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
             this.SplitterPercentage = this.LastLeftSize / (this.LastLeftSize + this.LastRightSize);
             this.LastSplitterPercentage = this.SplitterPercentage;
         }
-        private void DoRightExpand()
+        /// <summary>
+        /// Lays the grid out for <see cref="UseHorizontally"/>; with restoreLastSizes the sizes that an
+        /// expand goes back to are taken from <see cref="LastSplitterPercentage"/> (as the views set it
+        /// from their saved settings before calling this), in the default sizes' star scale.
+        /// </summary>
+        public void OrientationSetup(bool restoreLastSizes)
+        {
+            // Transposed only when the grid is still laid out the other way (as a size read checks).
+            if (this.Grid != null && ((this.UseHorizontally && Grid.RowDefinitions.Count == 0)
+              || (!this.UseHorizontally && Grid.ColumnDefinitions.Count == 0)))
+            {
+                UpdateOrientation();
+            }
+            if (restoreLastSizes && LastSplitterPercentage > 0 && LastSplitterPercentage < 1)
+            {
+                double total = this.DefaultLeftSize + this.DefaultRightSize;
+                this.LastLeftSize = total * LastSplitterPercentage;
+                this.LastRightSize = total * (1.0 - LastSplitterPercentage);
+            }
+        }
+
+        public void DoRightExpand()
         {
             if (this.SplitterCausedLastResize && this.LastRightSize <= 0)
             {
