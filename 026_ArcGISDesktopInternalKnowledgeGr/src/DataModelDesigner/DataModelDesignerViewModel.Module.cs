@@ -50,6 +50,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
       _dataConnection = dataConnection;
       _serviceURI = Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(dataConnection);
       _currentConfiguration = new DataModelVisualizationConfiguration(_serviceURI);
+      _tocViewModel = new DataModelTocViewModel(this);
     }
 
     /// <summary>
