@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
     /// position, properties and indexes. Edits of its properties, indexes, name and position are
     /// passed on to the listeners (the design records them to undo them).
     /// </summary>
-    public class EntityTypeInfo : PropertyChangedBase, ISupportSelection, ISupportTypeProperties, ISupportCreationStates, ISupportTypeIndexes, ISupportNameInfo, ISupportErrorInfo
+    public partial class EntityTypeInfo : PropertyChangedBase, ISupportSelection, ISupportTypeProperties, ISupportCreationStates, ISupportTypeIndexes, ISupportNameInfo, ISupportErrorInfo
     {
         public event Action<object> TypeValidationRequested;
         public event Action<object, DiagramPositionChangedEventArgs> DiagramPositionChanged;

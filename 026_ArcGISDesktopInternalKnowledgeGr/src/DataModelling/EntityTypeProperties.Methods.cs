@@ -53,7 +53,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
     }
 
     // Enhanced connected entity info that tracks relationship details
-    public class ConnectedEntityInfo : IEquatable<ConnectedEntityInfo>
+    public partial class ConnectedEntityInfo : IEquatable<ConnectedEntityInfo>
     {
         private readonly EntityTypeInfo _entity1;
         private readonly EntityTypeInfo _entity2;
