@@ -209,6 +209,35 @@ namespace yWorks.Layout
     }
   }
 
+  /// <summary>
+  /// Routes the self-loops (edges from a node to itself) around their node's top right corner, the
+  /// loops of one node stacked outwards; other edges are left as they are.
+  /// </summary>
+  public class SelfLoopRouter : LayoutStageBase
+  {
+    /// <summary>The distance of a node's first loop from the node, and between its loops.</summary>
+    public double LineDistance { get; set; } = 10;
+
+    internal override void Arrange(IGraph graph, IList<INode> nodes, LayoutData data)
+    {
+      base.Arrange(graph, nodes, data);
+      foreach (var loops in graph.Edges.Where(e => e.SourceNode == e.TargetNode).GroupBy(e => e.SourceNode).ToList())
+      {
+        var box = loops.Key.Layout;
+        double offset = LineDistance;
+        foreach (IEdge loop in loops)
+        {
+          foreach (IBend bend in loop.Bends.ToList())
+            graph.Remove(bend);
+          graph.AddBend(loop, new PointD(box.X + box.Width * 0.75, box.Y - offset));
+          graph.AddBend(loop, new PointD(box.X + box.Width + offset, box.Y - offset));
+          graph.AddBend(loop, new PointD(box.X + box.Width + offset, box.Y + box.Height * 0.25));
+          offset += LineDistance;
+        }
+      }
+    }
+  }
+
   /// <summary>A stage that passes the graph to its core layout.</summary>
   public abstract class LayoutStageBase : LayoutAlgorithm, ILayoutStage
   {
