@@ -1,0 +1,10 @@
+using System;
+
+namespace ArcGIS.Desktop.Internal.KnowledgeGraph
+{
+  internal static partial class Utilities
+  {
+    /// <summary>True when the text (a slice of a filter clause) has no characters.</summary>
+    public static bool IsEmpty(ReadOnlySpan<char> text) => text.IsEmpty;
+  }
+}
