@@ -22,17 +22,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
   public sealed partial class KnowledgeGraphModule
   {
-    /// <summary>
-    /// Draws the link chart's root nodes overlay in every view of the map (as the roots' setting
-    /// does after the roots change); call on the worker thread.
-    /// </summary>
-    internal static void MakeRootNodesOverlay(Map map, LinkChart linkChart)
-    {
-      if (map == null || linkChart == null)
-        return;
-      Current?.MakeRootNodesOverlay(MappingInternal.GetMapViews(map), linkChart);
-    }
-
     #region Default data models of the open projects
 
     /// <summary>
