@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   /// <summary>
   /// Utility class used to configure Find Paths operations.
   /// </summary>
-  public class FilteredFindPathsConfiguration : PropertyChangedBase
+  public partial class FilteredFindPathsConfiguration : PropertyChangedBase
   {
     #region Properties
 
