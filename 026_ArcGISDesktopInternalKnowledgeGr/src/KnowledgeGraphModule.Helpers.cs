@@ -22,6 +22,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
   public sealed partial class KnowledgeGraphModule
   {
+    /// <summary>
+    /// Applies the new layout to the link chart of the layer, the view going to the laid out chart
+    /// (as the ribbon's layout command applies a chosen layout).
+    /// </summary>
+    internal static Task ApplyLayoutToLinkChartMap(KnowledgeGraphLayer knowledgeGraphLayer, KnowledgeLinkChartLayoutAlgorithm originalLayout,
+                                                   KnowledgeLinkChartLayoutAlgorithm newLayout)
+      => ApplyLayoutToLinkChartMap(knowledgeGraphLayer, originalLayout, newLayout, false);
+
     #region Default data models of the open projects
 
     /// <summary>
