@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
   public sealed partial class KnowledgeGraphModule
   {
+    /// <summary>True when the name is a keyword of the query language (no workspace); on the worker thread.</summary>
+    internal static bool KGService_IsSQLKeyword(string name) => KGService_Call(s => s.IsSqlKeyword(name));
+
     /// <summary>
     /// Applies the new layout to the link chart of the layer, the view going to the laid out chart
     /// (as the ribbon's layout command applies a chosen layout).
