@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelling
 	/// old values (so they can be undone) and fan out to the aggregated properties, which mirror
 	/// their system-maintained parent property.
 	/// </summary>
-	public class TypePropertyInfo : PropertyChangedBase, ISupportCreationStates, ISupportNameInfo, ISupportErrorInfo
+	public partial class TypePropertyInfo : PropertyChangedBase, ISupportCreationStates, ISupportNameInfo, ISupportErrorInfo
 	{
 		#region Events
 
