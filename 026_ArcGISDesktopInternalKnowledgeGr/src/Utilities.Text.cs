@@ -6,5 +6,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   {
     /// <summary>True when the text (a slice of a filter clause) has no characters.</summary>
     public static bool IsEmpty(ReadOnlySpan<char> text) => text.IsEmpty;
+
+    /// <summary>The name of a knowledge graph type's object ID property (KnowledgeGraphConstants.DefaultIdentifierName).</summary>
+    internal const string ObjectIDPropName = "objectid";
   }
 }
