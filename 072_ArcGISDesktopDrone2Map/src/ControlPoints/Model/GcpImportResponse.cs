@@ -8,6 +8,16 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Model
         public GcpImportData ImportedData { get; set; } = new GcpImportData();
 
         public bool IsSuccess { get; set; }
+
+        /// <summary>
+        /// The import's callers read IsSuccess under this name.
+        /// </summary>
+        public bool Success { get => IsSuccess; set => IsSuccess = value; }
+
+        /// <summary>
+        /// Why the import failed; null where it didn't.
+        /// </summary>
+        public string Message { get; set; }
     }
 
     /// <summary>

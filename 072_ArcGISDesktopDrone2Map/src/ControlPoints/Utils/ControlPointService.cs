@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils
     /// <summary>
     /// The control point work of a workspace engine (linking, syncing and estimating control).
     /// </summary>
-    internal abstract class ControlPointService
+    internal abstract partial class ControlPointService
     {
         /// <summary>
         /// Writes the accuracies to the features of the control points in the feature class.

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Drone2Map.ControlPoints.Model;
+using ArcGIS.Desktop.Drone2Map.Image.Model;
+using ArcGIS.Desktop.Drone2Map.Project;
+
+namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils
+{
+    using Geometry = ArcGIS.Core.Geometry.Geometry;
+
+    internal abstract partial class ControlPointService
+    {
+        /// <summary>
+        /// The image of the project (the current one when none is given) that has the file name of
+        /// the link's image; null when it has none.
+        /// </summary>
+        internal ProjectImageInfo GetImageForImageLink(ImageLink link, IDroneProject project = null)
+        {
+            project ??= Drone2MapModule.Instance.D2MService.CurrentD2MProject;
+            var name = Path.GetFileName(link?.ImagePath ?? string.Empty);
+            if (project == null || string.IsNullOrEmpty(name))
+                return null;
+            return project.ProjectImages?.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// The ground control points that lie outside the area (the project area widened); with no
+        /// area none is outside.
+        /// </summary>
+        internal async Task<GcpDistanceValidationResponse> ValidateGcpDistanceFromProjectAreaAsync(Geometry area, IList<GroundControlPoint> gcps)
+        {
+            var response = new GcpDistanceValidationResponse();
+            if (area == null || area.IsEmpty)
+                return response;
+            foreach (var gcp in gcps ?? new List<GroundControlPoint>())
+            {
+                var point = await gcp.GetMapPointAsync();
+                if (point != null && area.SpatialReference != null && point.SpatialReference != null
+                    && !SpatialReference.AreEqual(point.SpatialReference, area.SpatialReference, false, false))
+                    point = GeometryEngine.Instance.Project(point, area.SpatialReference) as MapPoint;
+                if (point == null || !GeometryEngine.Instance.Contains(area, point))
+                    response.InvalidControlPoints.Add(gcp);
+            }
+            return response;
+        }
+    }
+
+    /// <summary>
+    /// The control points a distance check found outside the project area.
+    /// </summary>
+    internal class GcpDistanceValidationResponse
+    {
+        public List<GroundControlPoint> InvalidControlPoints { get; } = new List<GroundControlPoint>();
+    }
+}
