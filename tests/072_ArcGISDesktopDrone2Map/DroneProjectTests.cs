@@ -93,6 +93,33 @@ namespace Tests.Drone2Map
             Assert.Equal(2, workspace.GetDroneProjectDetails(opened.ProjectFilePath).ImageCount);
         }
 
+        // The job of importing ground control from another project's export into a project: the points
+        // are added, their links land on the project's images of the same file names (a link to an image
+        // the project lacks is dropped), and both are there when the project opens again.
+        [Fact]
+        public async Task GcpsOfAnExportAreImportedAndKeptWhenTheProjectOpensAgain()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var project = new OMDroneProject() { Name = "g", ProjectFolder = Path.Combine(_folder, "g"), Template = Drone2MapTemplate.FromTemplateEnum(workspace.DefaultTemplate) };
+            project.InitializeProjectFolders();
+            Assert.True(project.Save());
+            var imagePath = Path.Combine(_folder, "DJI_0001.JPG");
+            File.WriteAllText(project.ImagesJsonPath, Newtonsoft.Json.JsonConvert.SerializeObject(new List<OMDroneProjectImage> { new OMDroneProjectImage { Path = imagePath } }, ArcGIS.Desktop.Drone2Map.Workspace.WorkspaceInterface.DefaultJsonSerializerSettings));
+            var opened = (OMDroneProject)await workspace.LoadDroneProjectAsync(project.ProjectFilePath);
+            var import = new ArcGIS.Desktop.Drone2Map.ControlPoints.Model.GcpImportResponse { Success = true };
+            var gcp = new ArcGIS.Desktop.Drone2Map.ControlPoints.Model.GroundControlPoint(47.55, -122.31, 100) { Name = "GCP 1" };
+            import.ImportedData.GroundControlPoints.Add(gcp);
+            import.ImportedData.ImageLinks.Add(new ArcGIS.Desktop.Drone2Map.ControlPoints.Model.ImageLink { Id = "a", ControlId = gcp.Id, ImagePath = Path.Combine("other", "dji_0001.jpg"), X = 5, Y = 6 });
+            import.ImportedData.ImageLinks.Add(new ArcGIS.Desktop.Drone2Map.ControlPoints.Model.ImageLink { Id = "b", ControlId = gcp.Id, ImagePath = Path.Combine("other", "DJI_0009.JPG") });
+
+            Assert.Equal(1, await ArcGIS.Desktop.Drone2Map.ControlPoints.Utils.GcpImporterExporter.Instance.ImportIntoProjectAsync(import, opened));
+
+            var reopened = (OMDroneProject)await workspace.LoadDroneProjectAsync(project.ProjectFilePath);
+            Assert.Equal("GCP 1", Assert.Single(reopened.ControlPointCollection.Points).Name);
+            var link = Assert.Single(reopened.ImageLinksCollection.ImagePoints);
+            Assert.Equal((imagePath, gcp.Id), (link.ImagePath, link.ControlId));
+        }
+
         // The image filter of processing: the enabled images whose camera looks further from straight
         // down than the angle (by the drone's pitch, or by omega and phi) are marked oblique, and stay
         // so when the project opens again; a disabled image stays disabled.

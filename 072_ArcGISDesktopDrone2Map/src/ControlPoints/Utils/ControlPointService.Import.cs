@@ -20,11 +20,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils
         /// </summary>
         internal ProjectImageInfo GetImageForImageLink(ImageLink link, IDroneProject project = null)
         {
-            project ??= Drone2MapModule.Instance.D2MService.CurrentD2MProject;
-            var name = Path.GetFileName(link?.ImagePath ?? string.Empty);
-            if (project == null || string.IsNullOrEmpty(name))
-                return null;
-            return project.ProjectImages?.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
+            return GcpImporterExporter.FindProjectImage(link, project ?? Drone2MapModule.Instance.D2MService.CurrentD2MProject);
         }
 
         /// <summary>

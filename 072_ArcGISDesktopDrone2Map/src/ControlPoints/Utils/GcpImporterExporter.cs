@@ -4,6 +4,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Drone2Map.ControlPoints.Model;
+using ArcGIS.Desktop.Drone2Map.Image.Model;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Workspace;
@@ -57,6 +58,17 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils
             return response;
         }
 
+        /// <summary>
+        /// The image of the project that has the file name of the link's image; null when it has none.
+        /// </summary>
+        internal static ProjectImageInfo FindProjectImage(ImageLink link, IDroneProject project)
+        {
+            var name = Path.GetFileName(link?.ImagePath ?? string.Empty);
+            if (project == null || string.IsNullOrEmpty(name))
+                return null;
+            return project.ProjectImages?.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
         private static T Read<T>(ZipArchiveEntry entry)
         {
             using (var reader = new StreamReader(entry.Open()))
@@ -74,11 +86,10 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils
                 return 0;
             var before = project.ControlPointCollection?.Count ?? 0;
             await project.SyncControlPointDataAsync(points);
-            var service = Drone2MapModule.Instance.WorkspaceEngineInterface.ControlPointService;
             bool linked = false;
             foreach (var link in import.ImportedData.ImageLinks?.ImagePoints ?? Enumerable.Empty<ImageLink>())
             {
-                var image = service.GetImageForImageLink(link, project);
+                var image = FindProjectImage(link, project);
                 if (image == null)
                     continue;
                 link.ImagePath = image.Path;
