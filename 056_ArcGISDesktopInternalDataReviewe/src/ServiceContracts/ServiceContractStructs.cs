@@ -136,6 +136,9 @@ namespace ServiceContracts
         /// Plain integer as sent by the native side. No clamping to 0..100 is done here.
         /// </summary>
         public Int32 PercentComplete;
+        // The execution the progress is of (the validation results gallery finds its item by it).
+        [MarshalAs(UnmanagedType.BStr)]
+        public string ExecutionID;
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
