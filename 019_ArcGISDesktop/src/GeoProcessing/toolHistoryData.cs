@@ -17,7 +17,7 @@ using System.Xml.Linq;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
-  internal class toolHistoryData : PropertyChangedBase
+  internal partial class toolHistoryData : PropertyChangedBase
   {
     XElement _dataXML;
 
