@@ -9,6 +9,7 @@ using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.GeoProcessing;
+using GpResources = ArcGIS.Desktop.Internal.GeoProcessing.LocalResources.GpResources;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
