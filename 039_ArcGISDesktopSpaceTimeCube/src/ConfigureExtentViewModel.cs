@@ -12,6 +12,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using LayerListViewModel = ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor.LayerListViewModel;
+using ActiveViewLayerListBuilder = ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor.ActiveViewLayerListBuilder;
 
 namespace ArcGIS.Desktop.SpaceTimeCube
 {

@@ -11,7 +11,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.SpaceTimeCube
 {
     /// <summary>Helpers of the cube's commands and controls: the layer chosen in the contents, its charts and its time.</summary>
-    internal static class STCUtilities
+    internal static partial class STCUtilities
     {
         /// <summary>The layer most recently chosen in the active contents; null without one.</summary>
         public static Layer GetCurrentLayer()

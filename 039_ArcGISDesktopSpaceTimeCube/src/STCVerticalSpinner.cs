@@ -5,6 +5,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using System;
 using System.Collections.Specialized;
 using System.Diagnostics;
+using System.Linq;
 
 namespace ArcGIS.Desktop.SpaceTimeCube
 {

@@ -2,6 +2,7 @@ using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Editing.MapTool;
+using MapTool = ArcGIS.Desktop.Internal.Editing.MapTool.MapTool;
 using ArcGIS.Desktop.Mapping;
 using System.Collections.Generic;
 using System.Threading.Tasks;

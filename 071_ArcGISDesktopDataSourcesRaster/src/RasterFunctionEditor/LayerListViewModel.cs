@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     /// <summary>The text the picker shows (a layer's name or a browsed path).</summary>
     public string TextInput { get; set; } = string.Empty;
 
-    public string SelectedURI { get; private set; } = string.Empty;
+    public string SelectedURI { get; set; } = string.Empty;
 
     public object SelectedItem
     {
