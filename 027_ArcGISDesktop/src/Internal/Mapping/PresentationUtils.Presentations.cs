@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     internal static MapViewInternal FromMapView(MapView mapView) => mapView?.MapViewInternal;
 
     /// <summary>The internal view of the map pane with the pane's caption and the view's map; empty for a pane that is no map pane.</summary>
-    internal static (MapViewInternal view, string name, string mapURI) FromMapPane(IMapPane mapPane)
+    internal static (MapViewInternal View, string name, string mapURI) FromMapPane(IMapPane mapPane)
     {
       var view = FromMapView(mapPane?.MapView);
       return (view, mapPane?.Caption, view?.MapURI);

@@ -659,6 +659,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         E_PICTURE_ELEMENT_SIZE_LIMIT_REACHED = unchecked((int)0x8004301E),
         // Appended: the map's layer limit reached (the layout exception translator reads it; no file gives its number).
         esriIMappingLayerLimit = unchecked((int)0x8004301F),
+        // Appended: the presentation's limits (its element count, its element storage, a picture's size): the presentation
+        // reads them by these names; they stand for the graphic element limits above, which the engine raises for the page graphics.
+        PresentationVariableReachMaximum = E_GRAPHIC_ELEMENT_COUNT_LIMIT_REACHED,
+        PresentationVariableReachSizeLimit = E_GRAPHIC_ELEMENT_SIZE_LIMIT_REACHED,
+        PresentationPictureSizeExceeded = E_PICTURE_ELEMENT_SIZE_LIMIT_REACHED,
     }
 
     internal enum MosaicSubLayerType

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// The floor filter of a map pane: the floor filter settings (site, facility, level) of the
   /// pane's map view.
   /// </summary>
-  internal class FloorFilterViewModel : PropertyChangedBase
+  internal partial class FloorFilterViewModel : PropertyChangedBase
   {
     private CIMFloorFilterSettings _floorFilterSettings;
 

@@ -71,5 +71,7 @@ public enum InputKeyAction
 	ToggleStatsOverlay,
 	SelectPan,
 	SelectZoom,
-	PanWithZoomEnvKeyFallback
+	PanWithZoomEnvKeyFallback,
+	/// <summary>The wheel taken as a key action (appended: the presentation pane turns it off while presenting).</summary>
+	KeyMouseWheel
 }

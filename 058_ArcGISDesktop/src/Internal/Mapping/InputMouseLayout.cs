@@ -14,5 +14,7 @@ public enum InputMouseLayout
 	/// <summary>The right button (the name the presentation pane sets it by).</summary>
 	RBtn = RightButton,
 	/// <summary>The wheel (the name the presentation pane sets it by).</summary>
-	MouseWheel = Wheel
+	MouseWheel = Wheel,
+	/// <summary>A drag with the left button (appended after the wheel).</summary>
+	LBtnDrag = Wheel + 1
 }

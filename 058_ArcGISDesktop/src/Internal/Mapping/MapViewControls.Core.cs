@@ -91,7 +91,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     private CIMLayerRange ActiveLayerRange => _fieldRangeInfos?.FirstOrDefault(info => info.IsActiveRange)?.LayerRange;
 
     /// <summary>Takes the layer ranges of a stored view (their current ranges make them active).</summary>
-    private void InitializeRanges(CIMLayerRange[] layerRanges)
+    internal void InitializeRanges(CIMLayerRange[] layerRanges)
     {
       _fieldRangeInfos = new List<FieldRangeInfo>();
       if (layerRanges != null)

@@ -10,5 +10,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// again (the presenter window) lays its own copy of the control over its copy of the view.
     /// </summary>
     public event EventHandler OverlayControlChanged;
+
+    /// <summary>Tells the view's listeners that a control was laid over the view or taken away from it.</summary>
+    internal void RaiseOverlayControlChanged(Controls.OverlayControlEventArgs args) => OverlayControlChanged?.Invoke(this, args);
   }
 }

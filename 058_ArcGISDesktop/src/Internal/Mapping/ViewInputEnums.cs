@@ -68,7 +68,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     Selection = 64,
     Scrolling = 128,
     Position = 256,
-    LockScaleGeo = 512
+    LockScaleGeo = 512,
+    /// <summary>The view's scrolling locked (the name the presentation pane sets it by: its pages scroll through its own controls).</summary>
+    ScrollControls = Scrolling
   }
 
   /// <summary>

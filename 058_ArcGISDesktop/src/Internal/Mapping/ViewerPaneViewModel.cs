@@ -165,8 +165,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
     #region Sliders over the view
 
     private TimeSliderViewModel _timeSliderVM;
-    private RangeSliderViewModel _rangeSliderVM;
-    private FloorFilterViewModel _floorFilterVM;
+    internal RangeSliderViewModel _rangeSliderVM;
+    internal FloorFilterViewModel _floorFilterVM;
 
     /// <summary>The time slider shown over the view (null: none).</summary>
     internal TimeSliderViewModel TimeSliderVM

@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
 	/// One entry in a map picker or gallery: a map, a live map view, a bookmark, or the "none"
 	/// placeholder. Equality compares only MapPath and Caption.
 	/// </summary>
-	public class MapItem : PropertyChangedBase, IEquatable<MapItem>
+	public partial class MapItem : PropertyChangedBase, IEquatable<MapItem>
 	{
 		private ImageSource _thumbnail;
 		/// <summary>

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.RangeSlider
 	/// The range slider of a map pane: the range that the pane's map view shows (the active field
 	/// range of the view's controls), with its name, relation and the two ends in use.
 	/// </summary>
-	internal class RangeSliderViewModel : PropertyChangedBase, IDisposable
+	internal partial class RangeSliderViewModel : PropertyChangedBase, IDisposable
 	{
 		private MapViewInternal _currentView;
 		private bool _rangeEnabled;
