@@ -1494,6 +1494,10 @@ namespace ArcGIS.Core.CIM
     /// A drawing map (the performance analyzer takes none).
     /// </summary>
     DrawingMap
+    /// <summary>
+    /// Appended: a map in a view of the presentation's 3D capable kind (the presentation takes it as a 2D map).
+    /// </summary>
+    , Map3D
   }
 
   public enum MaplexAbbreviationType

@@ -2308,7 +2308,7 @@ namespace ArcGIS.Desktop.Core {
 		}
 
 		/// <summary>The catalog item that the view model shows.</summary>
-		public object Model { get; set; }
+		public new object Model { get => base.Model; set => base.Model = value; }
 
 		public void ReSortChildren(IComparer<Item> comparer) {
 			lock (_vmLock) {

@@ -32,7 +32,7 @@ using ServiceManager = ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManage
 
 namespace ArcGIS.Desktop.Presentations
 {
-	public class Presentation : ViewModelBase, ServiceContracts.IPresentationCallback, ILayout
+	public partial class Presentation : ViewModelBase, ServiceContracts.IPresentationCallback, ILayout
 	{
 		//The shortest side of page size.
 		internal double ShortSide { get; private set; } = 5.625;

@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Presentations
     /// <summary>
     /// This class provides the main entry point for all Data Presentation functionality
     /// </summary>
-    internal sealed class PresentationsModule : Module, IPresentationCallback
+    internal sealed partial class PresentationsModule : Module, IPresentationCallback
     {
         #region Internal constants
 

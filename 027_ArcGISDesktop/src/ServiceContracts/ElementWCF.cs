@@ -43,6 +43,8 @@ namespace ServiceContracts
         Graphic,
         RotatedGraphic,
         Distribute
+        // The rotated bounds by the name the presentation asks for them (its element's rotated shape).
+        , Rotated = RotatedGraphic
     }
 
     /// <summary>
@@ -56,6 +58,8 @@ namespace ServiceContracts
         ExpandedFlag,
         ExtentIndicatorsExpandedFlag,
         MapGridsExpandedFlag
+        // Appended: whether the element prints (and shows in a presentation page's contents).
+        , PrintFlag
     }
 
     /// <summary>

@@ -15,5 +15,7 @@ namespace ServiceContracts
     PagesUpdated = 7,
     PagesReordered = 8,
     DefinitionUpdated = 9,
+    // Appended: the presentation closed (its pane and views let go of it).
+    ClosePresentation = 10,
   }
 }

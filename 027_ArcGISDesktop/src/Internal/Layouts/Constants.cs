@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Layouts
   /// built against an old value keeps that value until it is rebuilt. Each ID here is a full
   /// identifier string, and changing one changes the identifier at every place that uses it.
   /// </summary>
-  static class Constants
+  static partial class Constants
   {
     /// <summary>
     /// LayoutType and Layout hold the same text, so code that compares against either one matches

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
   /// Makes the undoable page operations of a presentation as one step each (a composite, so that the
   /// callers can join more operations to them).
   /// </summary>
-  internal static class PresentationOperationFactory
+  internal static partial class PresentationOperationFactory
   {
     /// <summary>
     /// Inserts the pages at the index given (past the end: appended). Once the first Do has inserted them,

@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Presentations;
 using ArcGIS.Desktop.Presentations.Events;
+using CIMPresentationTransitionType = ArcGIS.Core.Internal.CIM.PresentationTransitionType;
 
 namespace ArcGIS.Desktop.Internal.Presentations
 {

@@ -18,7 +18,7 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
   /// element view (a layout or map view). The entries name their plug-in among the four the pane
   /// holds.
   /// </summary>
-  internal class ElementDockPaneVM : DockPane
+  internal partial class ElementDockPaneVM : DockPane
   {
     internal static ElementOptionsPlugInVM ElementOptionsPlugInVM { get; } = new ElementOptionsPlugInVM();
 

@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
     /// goes to the hyperlink feedback, and mouse moves keep the viewer's link hover location
     /// current.
     /// </summary>
-    internal class FullScreenNavigation : ViewerNavigation
+    internal partial class FullScreenNavigation : ViewerNavigation
     {
         internal FullScreenNavigation(View view, FullScreenHyperlinkFeedback hyperlinkFeedback, Cursor cursor = null)
             : base(view, cursor)
@@ -291,7 +291,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
         }
     }
 
-    internal class MonitorGallery : Gallery
+    internal partial class MonitorGallery : Gallery
     {
         /// <summary>
         /// Static so the last monitor list found is shared by every gallery and compared on each

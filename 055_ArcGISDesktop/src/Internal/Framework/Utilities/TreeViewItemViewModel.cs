@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
   /// loads its children (LoadChildren, then LoadChildrenAsync) the first time it is expanded.
   /// Its selection goes through the tree's <see cref="TreeViewSelection"/>.
   /// </summary>
-  public class TreeViewItemViewModel : PropertyChangedBase, IDisposable
+  public class TreeViewItemViewModel : ArcGIS.Desktop.Framework.Contracts.ViewModelBase, IDisposable
   {
     /// <summary>The placeholder child of a node whose children are not loaded yet (so that it shows as expandable).</summary>
     protected static readonly TreeViewItemViewModel DummyChild = new TreeViewItemViewModel();

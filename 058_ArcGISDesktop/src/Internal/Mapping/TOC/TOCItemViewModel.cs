@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     public TOCControlViewModel TOCControlViewModel { get; }
 
     /// <summary>What the node stands for (a map, a map member, ...).</summary>
-    public object Model { get; protected set; }
+    public new object Model { get => base.Model; protected set => base.Model = value; }
 
     /// <summary>The id of the node's context menu; empty for none.</summary>
     public string ContextMenuID
