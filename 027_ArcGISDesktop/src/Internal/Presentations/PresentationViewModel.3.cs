@@ -734,6 +734,10 @@ namespace ArcGIS.Desktop.Internal.Presentations
          ((List<IViewerItem>)mapViewHost.Items).RemoveAll(e => guides.Contains(e as UIElement));
          guides.ForEach(e => mapViewHost.Add(e));
 
+         // Another version's step: there MapView could be a map page's sub view, whose guides are copied onto its master view.
+         // Here MapView is the presentation's own view (PresentationViewInternal, no sub view), so the step never runs and, the
+         // two view types being unrelated, does not compile: it is left out of the build.
+#if PRESENTATION_VIEW_AS_SUB_VIEW
          var sv = MapView as PresentationSubView;
          if (sv != null && sv.Master?.HasViews == true)
          {                 
@@ -767,6 +771,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
                 masterHost.Add(item);
             });
          }
+#endif
        });
     }
 

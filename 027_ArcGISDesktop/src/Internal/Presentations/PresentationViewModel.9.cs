@@ -263,6 +263,10 @@ namespace ArcGIS.Desktop.Internal.Presentations
 		}
 		#endregion
 
+		// Another version's paste of pages: it takes a page view model's page as the page's CIM definition and the page's
+		// presentation map view as a CIM map view, which these types are not (so it does not compile); nothing calls it. Left
+		// out of the build.
+#if PRESENTATION_PAGE_ITEMS_AS_CIM
 		private async void AddPages(Presentation pres, List<PresentationPageViewModel> pageItems, PresentationFeatureFlags insertFlags, int insertPos)
 		{
 			if (pageItems == null || pageItems.Count == 0)
@@ -309,5 +313,6 @@ namespace ArcGIS.Desktop.Internal.Presentations
 				}
 			});
 		}
+#endif
 	}
 }

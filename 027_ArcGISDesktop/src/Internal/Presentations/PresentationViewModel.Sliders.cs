@@ -234,9 +234,6 @@ namespace ArcGIS.Desktop.Internal.Presentations
     /// <summary>The line of the page's edge guides.</summary>
     private GuideLineType ShowGuidePageType => GuideLineType.Solid;
 
-    /// <summary>The line of the view's edge guides over a map page (a view finer than the page's: dotted, else dashed).</summary>
-    private GuideLineType ShowGuideEdgeType => MapView?.ActiveSubView?.IsActive == true ? GuideLineType.Dotted : GuideLineType.Dashed;
-
     /// <summary>Whether the page's camera is a scene's (it looks from a height).</summary>
     private static bool IsValid3dSceneCamera(CameraInfo? camera) =>
       camera.HasValue && !camera.Value.IsEmpty && !double.IsNaN(camera.Value.EyeXYZ.Z) && camera.Value.EyeXYZ.Z != 0d;

@@ -63,12 +63,6 @@ namespace ArcGIS.Desktop.Internal.Presentations
       }, brush, lineType);
     }
 
-    /// <summary>The view's edges (a map page's view inside the presentation's).</summary>
-    internal static IEnumerable<UIElement> ShowViewEdgeGuides(GuideLineType lineType)
-    {
-      yield return Mark(new Rectangle(), null, lineType);
-    }
-
     /// <summary>
     /// The ruler's guide being dragged: a line across the view at <paramref name="from"/> (a vertical line for the
     /// horizontal ruler's guide when <paramref name="isVertical"/>), and a second at <paramref name="to"/> when it is a number.
@@ -100,45 +94,5 @@ namespace ArcGIS.Desktop.Internal.Presentations
   {
     /// <summary>A side of a standard page size (page units) and its guides' dark mode color. No file gives the sizes: none are known.</summary>
     internal static readonly Dictionary<double, Color> StandardPageSizes = new Dictionary<double, Color>();
-  }
-
-  /// <summary>A guide's position in a view (its left and top).</summary>
-  internal readonly record struct GuidePosition(double dX, double dY);
-
-  /// <summary>The presentation's guides taken from the presentation's view into a map page's view over it (the names the guides' code uses).</summary>
-  internal static class GuideItemExtensions
-  {
-    extension(UIElement item)
-    {
-      /// <summary>Whether the guide shows.</summary>
-      internal bool Visible3D => item.Visibility == Visibility.Visible;
-
-      /// <summary>The guide's position in the host it was laid over (its offset from the host's corner).</summary>
-      internal GuidePosition Opacity3D
-      {
-        get
-        {
-          var host = VisualTreeHelper.GetParent(item) as UIElement;
-          if (host == null)
-            return new GuidePosition(double.NaN, double.NaN);
-          var point = item.TranslatePoint(new Point(0, 0), host);
-          return new GuidePosition(point.X, point.Y);
-        }
-      }
-    }
-
-    /// <summary>
-    /// The step that carries a guide from the host over another view (<paramref name="master"/>) into this host: it lays the
-    /// guide where it shows in that view and tells whether it could (both hosts shown).
-    /// </summary>
-    internal static Func<bool> TaldaFen(this ViewerHost host, ViewerHost master, UIElement item) => () =>
-    {
-      if (host == null || master == null || item == null || !host.IsLoaded || !master.IsLoaded)
-        return false;
-      var offset = master.TranslatePoint(new Point(0, 0), host);
-      if (item is FrameworkElement element)
-        element.RenderTransform = new TranslateTransform(-offset.X, -offset.Y);
-      return true;
-    };
   }
 }

@@ -28,7 +28,7 @@ using HtmlAgilityPack;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
-  public static class PopupUtilities
+  public static partial class PopupUtilities
   {
     private static int _startupApplicationTheme = -1;
 

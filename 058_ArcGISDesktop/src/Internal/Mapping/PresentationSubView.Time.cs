@@ -25,8 +25,5 @@ namespace ArcGIS.Desktop.Internal.Mapping
   {
     /// <summary>The view of the map page the presentation shows now (null on other pages).</summary>
     public PresentationSubView ActiveSubView { get; set; }
-
-    /// <summary>Whether the user can move around in the view: a map page's view is shown (its sub view is active).</summary>
-    public bool CanNavigate => ActiveSubView?.IsActive == true;
   }
 }
