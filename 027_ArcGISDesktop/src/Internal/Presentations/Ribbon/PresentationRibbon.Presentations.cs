@@ -1,4 +1,6 @@
+using System.Threading.Tasks;
 using System.Windows.Input;
+using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
 {
@@ -12,5 +14,17 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
     {
         /// <summary>Clears the chosen monitor without choosing another (nothing is clicked).</summary>
         private void ClearSelection() => SelectedItem = null;
+    }
+
+    public partial class ExploreTool
+    {
+        /// <summary>Activates the tool (its navigation over the active view) or lets it go, as the framework does.</summary>
+        internal Task ActivateTool(bool active) => OnActivateAsync(active);
+    }
+
+    /// <summary>The activation of a presentation tool by the framework's call, which the tool asks for itself.</summary>
+    internal static class PresentationToolActivation
+    {
+        internal static Task OnActivateAsync(this Tool tool, bool active) => (tool as ExploreTool)?.ActivateTool(active) ?? Task.CompletedTask;
     }
 }

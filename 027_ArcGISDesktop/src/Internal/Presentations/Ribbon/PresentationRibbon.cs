@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
         }
     }
 
-    public class ExploreTool : ArcGIS.Desktop.Internal.Mapping.Ribbon.ExploreTool
+    public partial class ExploreTool : ArcGIS.Desktop.Internal.Mapping.Ribbon.ExploreTool
     {
         /// <summary>
         /// Holds the most recently constructed instance; each new tool replaces it.
