@@ -17,6 +17,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Turns the identify of a click back on (a map page is explored, or the presentation is left).</summary>
     internal static void RestoreIdentify() => IsIdentifyDisabled = false;
 
+    /// <summary>
+    /// Whether the views draw through DirectX 11 (whose windows the main window is hidden and shown again to redraw). No
+    /// native viewer draws here (the engine is a stand-in): false.
+    /// </summary>
+    internal static bool IsDirect11 => false;
+
     /// <summary>Whether the map navigation keys are the full screen presentation's (true while presenting) rather than the map's.</summary>
     internal static bool UsesPresentingShortcuts { get; private set; }
 
