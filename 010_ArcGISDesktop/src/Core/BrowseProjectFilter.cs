@@ -1426,6 +1426,8 @@ namespace ArcGIS.Desktop.Core
       Parquet = 576460752303423488UL,   // 0x800000000000000UL,
       NoInstallDirectories = 1152921504606846976UL,   // 0x1000000000000000UL,
       NotDirectoriesNotFiles = 2305843009213693952UL,   // 0x2000000000000000UL,
+      // Appended: the container of the server connections (the report browse keeps out of it as of the connections themselves).
+      ServerConnectionsContainer = 4611686018427387904UL,   // 0x4000000000000000UL,
       All = ulong.MaxValue   // every flag: as a must-not-be flag it keeps every flagged item out (a file browse then shows files only)
     }
 

@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Layouts
 	///<summary>
 	///Factory for creating layout elements.
 	///</summary>
-	public class ElementFactory : IElementFactory
+	public partial class ElementFactory : IElementFactory
 	{
 		/// <summary>
 		/// A single instance is created by the static constructor. The private constructor prevents

@@ -25,7 +25,7 @@ using ReportElementFactory = ArcGIS.Desktop.Reports.ReportElementFactory;
 
 namespace ArcGIS.Desktop.Layouts
 {
-  internal static class ElementFactoryInternal
+  internal static partial class ElementFactoryInternal
   {
     internal static Element Create(CIMElement cimElement, IElementContainer parent, IElementContainer host)
     {

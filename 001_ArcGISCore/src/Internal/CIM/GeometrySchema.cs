@@ -249,6 +249,20 @@ namespace ArcGIS.Core.Internal.CIM
   /// <summary>A geographic coordinate system in CIM XML form.</summary>
   public sealed class GeographicCoordinateSystem : SpatialReference
   {
+    /// <summary>
+    /// The same coordinate system under the projected form's class: the grid panels hold a
+    /// graticule's or a measured grid's system in one variable and read only its XML.
+    /// </summary>
+    public static implicit operator ProjectedCoordinateSystem(GeographicCoordinateSystem coordinateSystem)
+    {
+      if (coordinateSystem == null)
+        return null;
+      var projected = new ProjectedCoordinateSystem();
+      if (!string.IsNullOrEmpty(coordinateSystem.Xml))
+        using (var reader = XmlReader.Create(new StringReader(coordinateSystem.Xml)))
+          projected.ReadXml(reader);
+      return projected;
+    }
   }
 
   /// <summary>

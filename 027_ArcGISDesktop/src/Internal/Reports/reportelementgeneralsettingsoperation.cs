@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Reports
 	/// Undoable change of one report section's general options; the old values are read on first
 	/// run so undo writes back exactly what was there before.
 	/// </summary>
-	internal class ReportElementGeneralSettingsOperation : Operation
+	internal partial class ReportElementGeneralSettingsOperation : Operation
 	{
 		private Report _report;
 		private Layout _layout;

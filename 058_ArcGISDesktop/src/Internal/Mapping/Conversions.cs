@@ -106,7 +106,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
         // The text edited in place grows (1) or shrinks (-1) a font size step: the font size buttons' increase and decrease.
         AutoSizeMode = TagTextIncreaseFontSize,
         // Appended (no file gives its number): the bold and italic commands held off while the text edited in place takes inserted tags.
-        TextSetBoldItalicDisabled = 110
+        TextSetBoldItalicDisabled = 110,
+        // Appended (no file gives its number): the segment kind the sketch's next segments take (the arc tools' tangent arcs).
+        SnapSettingsArc = 122
     };
 
     /// <summary>

@@ -14,7 +14,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     EndPointArc = 2,
     TangentArc = 3,
     Bezier = 4,
-    Midpoint = 9
+    Midpoint = 9,
+    // A circular arc tangent to the previous segment, as the layout's arc tool names it.
+    CircularTangentToPrevious = TangentArc
   }
 
   /// <summary>

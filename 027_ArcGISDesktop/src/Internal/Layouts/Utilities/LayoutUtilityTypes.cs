@@ -11,6 +11,13 @@ namespace ArcGIS.Desktop.Internal.Layouts.Utilities
     Defense = 49,
     aviationcharting = 53,
     airport = 70,
+    // Named by the aviation and topographic panels; no file gives their native codes, so they
+    // stand at numbers no extension has and the native check answers them unlicensed.
+    CruisingAltitudeDiagram = -1,
+    AeronauticalChartsCartography = -2,
+    USTopographicMapping = -3,
+    MilitaryTopographicMapping = -4,
+    TopographicMappingEurope = -5,
   }
 
   internal enum PaperSizes

@@ -25,6 +25,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Layouts.Events;
 using ArcGIS.Core.Internal.CIM;
+// The feature guide panel reads the product frame's map frame and layer, and the street index's category field, off the feature guide definition.
+using CIMProductFrame = ArcGIS.Core.CIM.CIMMapProductFeatureGuide;
+using CIMBaseStreetIndex = ArcGIS.Core.CIM.CIMMapProductFeatureGuide;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {
