@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Layouts
     internal ViewLocking ViewLocking => MapViewInternals?.FirstOrDefault()?.Locking ?? ViewLocking.LockNone;
 
     /// <summary>Zooms the frame's view to the extent the map view shows.</summary>
-    internal void ZoomToMapView(MapView mapView)
+    internal void ZoomToMapView(MapViewInternal mapView)
     {
       var extent = mapView?.Extent;
       if (extent != null)

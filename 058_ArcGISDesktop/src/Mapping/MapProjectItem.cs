@@ -19,7 +19,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 
 namespace ArcGIS.Desktop.Mapping
 {
-   public sealed class MapProjectItem : MapItem, IProjectItem, IProjectMultiItem, IProjectMultiItemEx, IProjectItemRename
+   public sealed partial class MapProjectItem : MapItem, IProjectItem, IProjectMultiItem, IProjectMultiItemEx, IProjectItemRename
     {
         public MapProjectItem(ItemInfoValue iiv)
             : base(iiv)

@@ -298,7 +298,7 @@ namespace ArcGIS.Core.Internal.CIM
     /// The spatial reference of a CIM coordinate system: the unknown one where it holds no
     /// definition, else the one its XML describes.
     /// </summary>
-    public static ArcGIS.Core.Geometry.SpatialReference ToCoreSpatialReference(SpatialReference coordinateSystem)
+    public static ArcGIS.Core.Geometry.SpatialReference ToCoreSpatialReference(this SpatialReference coordinateSystem)
     {
       if (coordinateSystem == null)
         return null;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 
@@ -19,6 +20,24 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
 
     public RulerControlVM()
     {
+      lock (_rulers)
+      {
+        _rulers.RemoveAll(r => !r.TryGetTarget(out _));
+        _rulers.Add(new System.WeakReference<RulerControlVM>(this));
+      }
+    }
+
+    /// <summary>The rulers made so far and still alive (the views' horizontal and vertical rulers).</summary>
+    private static readonly System.Collections.Generic.List<System.WeakReference<RulerControlVM>> _rulers = new System.Collections.Generic.List<System.WeakReference<RulerControlVM>>();
+
+    /// <summary>Syncs every live ruler with its view (after the ruler settings changed).</summary>
+    internal static void SyncAll()
+    {
+      RulerControlVM[] rulers;
+      lock (_rulers)
+        rulers = _rulers.Select(r => r.TryGetTarget(out var ruler) ? ruler : null).Where(r => r != null).ToArray();
+      foreach (var ruler in rulers)
+        ruler.Sync();
     }
 
     /// <summary>The view the ruler measures.</summary>
