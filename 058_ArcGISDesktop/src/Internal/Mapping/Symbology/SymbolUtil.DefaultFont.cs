@@ -38,5 +38,16 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// <summary>Makes the font the default font of new text; on the queued thread.</summary>
     public static void SetDefaultFont(FontInfo fontInfo) =>
       MappingModule.Current.SetDefaultFont(fontInfo.FontName, fontInfo.FontStyle, fontInfo.FontType, fontInfo.FontVariation ?? Array.Empty<CIMFontVariation>());
+
+    /// <summary>
+    /// Makes the text symbol's own font (Tahoma Regular, as SymbolFactory's text symbols take it)
+    /// the default font of new text again.
+    /// </summary>
+    public static System.Threading.Tasks.Task ResetDefaultFont() =>
+      ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+      {
+        var info = ((IMappingSettingsInternal)MappingModule.Current).QueryFontInfo("Tahoma");
+        SetDefaultFont(new FontInfo("Tahoma", "Regular", info?.FontType ?? FontType.Unspecified, info?.FontVariations?.ToArray()));
+      });
   }
 }
