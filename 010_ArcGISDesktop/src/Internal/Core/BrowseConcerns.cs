@@ -23,6 +23,9 @@ namespace ArcGIS.Desktop.Internal.Core
     public static BrowseConcerns Create(BrowseViewName viewName, BrowseViewDetail viewDetail, BrowseProjectFilter filter) =>
       new BrowseConcerns { ViewName = viewName, ViewDetail = viewDetail, BrowseFilter = filter };
 
+    /// <summary>The concerns of a browse mode: a files browse lists the files of folders; the others browse objects.</summary>
+    public static BrowseConcerns Create(BrowseViewMode mode) => new BrowseConcerns { IsBrowsingFiles = mode == BrowseViewMode.BrowsingFiles };
+
     public bool IsRefresh { get; private set; }
 
     public bool IsBrowsingFiles { get; private set; }

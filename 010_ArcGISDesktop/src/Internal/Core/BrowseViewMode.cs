@@ -7,5 +7,7 @@ namespace ArcGIS.Desktop.Internal.Core
     {
         BrowsingObjects = 0,
         BrowsingFiles = 1,
+        /// <summary>Objects browsed with only the thumbnails fetched fast (a gallery of templates).</summary>
+        FastThumbnails = 2,
     }
 }

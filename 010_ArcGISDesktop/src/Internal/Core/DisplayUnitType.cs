@@ -13,6 +13,8 @@ namespace ArcGIS.Desktop.Internal.Core
         /// <summary>The units sizes are measured in (points, inches, millimeters): the page units.</summary>
         Measurement,
         /// <summary>The map's units: its linear, angular and area units.</summary>
-        MapUnits
+        MapUnits,
+        /// <summary>The second unit of a category: for linear units, the page units (a report's column gap).</summary>
+        Secondary
     }
 }

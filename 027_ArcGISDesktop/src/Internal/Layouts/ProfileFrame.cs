@@ -375,6 +375,10 @@ namespace ArcGIS.Desktop.Internal.Layouts
             return StyleItemType.ProfileFrame;
         }
 
+        /// <summary>The field check against the layout view's default map frame.</summary>
+        internal static Task<System.Tuple<bool, string, string, string, bool>> CheckFields(LayoutViewInternal layoutView, string layerOrTableUri) =>
+            CheckFields(layoutView, layoutView?.DefaultMapFrame?.Name, layerOrTableUri);
+
         /// <summary>
         /// Stateless version of the field check used before a frame exists. It returns (valid,
         /// runway field, description field, name field, has pathid), and every failure gives

@@ -10,6 +10,9 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
     {
         internal IItemInternal Item;
 
+        /// <summary>The large icon, the item's thumbnail once its details are loaded.</summary>
+        public object IconLarge { get; set; }
+
         public LayoutTemplateItem(string group, IItemInternal item)
             : base("", null, "", group)
         {
