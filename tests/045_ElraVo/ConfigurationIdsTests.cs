@@ -179,6 +179,21 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_samodels_module"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_suitabilityDockPane"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_suitabilitySharePane"),
+      // 027 (ArcGIS.Desktop.Layouts)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_layouts"),
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_reports_module"),
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_presentations"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_layouts_layoutPane"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_reports_reportPane"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_reportTemplates_reportTemplatePane"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_presentations_viewPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_layouts_elementDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_layouts_exportDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_reports_reportsWizardDockPane"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_defineSeries"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_layoutContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_reports_reportsContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_presentationContextMenu"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
