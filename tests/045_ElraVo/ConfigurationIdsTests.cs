@@ -194,6 +194,12 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_layoutContextMenu"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_reports_reportsContextMenu"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_presentationContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_selectByRectangleTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_newRectangleTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_reports_newReportChartFrameTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_exploreTool"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_reports_propertySheet"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_presentations_propertySheet"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
@@ -211,6 +217,8 @@ namespace Tests.ElraVo
     {
       ("esri_core_optionsPropertySheet", "esri_core_locationSourcesPage"),
       ("esri_bdc_BDCDatasetsProperties", "esri_bdc_BDCFieldsPage"),
+      ("esri_reports_propertySheet", "esri_reports_reportGeneralPage"),
+      ("esri_presentations_propertySheet", "esri_presentations_presentationPageSetupPage"),
     };
 
     private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
