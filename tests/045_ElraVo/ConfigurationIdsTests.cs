@@ -200,6 +200,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_exploreTool"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_reports_propertySheet"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_presentations_propertySheet"),
+      (esriCustomizationRecordType.esriRecTypeTab, "esri_layouts_mapFrameDesignTab"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
@@ -219,6 +220,7 @@ namespace Tests.ElraVo
       ("esri_bdc_BDCDatasetsProperties", "esri_bdc_BDCFieldsPage"),
       ("esri_reports_propertySheet", "esri_reports_reportGeneralPage"),
       ("esri_presentations_propertySheet", "esri_presentations_presentationPageSetupPage"),
+      ("esri_core_optionsPropertySheet", "esri_reports_reportPage"),
     };
 
     private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
