@@ -201,6 +201,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_reports_propertySheet"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_presentations_propertySheet"),
       (esriCustomizationRecordType.esriRecTypeTab, "esri_layouts_mapFrameDesignTab"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_reports_reportSectionContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_mapNavigaionContextMenu"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
