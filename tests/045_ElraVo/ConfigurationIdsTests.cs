@@ -198,6 +198,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_newRectangleTool"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_reports_newReportChartFrameTool"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_exploreTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_pageNavigaionTool"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_reports_propertySheet"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_presentations_propertySheet"),
       (esriCustomizationRecordType.esriRecTypeTab, "esri_layouts_mapFrameDesignTab"),
