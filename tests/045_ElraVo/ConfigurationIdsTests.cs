@@ -194,6 +194,31 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_samodels_module"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_suitabilityDockPane"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_geoprocessing_suitabilitySharePane"),
+      // 027 (ArcGIS.Desktop.Layouts)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_layouts"),
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_reports_module"),
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_presentations"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_layouts_layoutPane"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_reports_reportPane"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_reportTemplates_reportTemplatePane"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_presentations_viewPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_layouts_elementDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_layouts_exportDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_reports_reportsWizardDockPane"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_defineSeries"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_layoutContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_reports_reportsContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_presentationContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_selectByRectangleTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_layouts_newRectangleTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_reports_newReportChartFrameTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_exploreTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_pageNavigaionTool"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_reports_propertySheet"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_presentations_propertySheet"),
+      (esriCustomizationRecordType.esriRecTypeTab, "esri_layouts_mapFrameDesignTab"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_reports_reportSectionContextMenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_mapNavigaionContextMenu"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the
@@ -211,6 +236,9 @@ namespace Tests.ElraVo
     {
       ("esri_core_optionsPropertySheet", "esri_core_locationSourcesPage"),
       ("esri_bdc_BDCDatasetsProperties", "esri_bdc_BDCFieldsPage"),
+      ("esri_reports_propertySheet", "esri_reports_reportGeneralPage"),
+      ("esri_presentations_propertySheet", "esri_presentations_presentationPageSetupPage"),
+      ("esri_core_optionsPropertySheet", "esri_reports_reportPage"),
     };
 
     private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
