@@ -1463,7 +1463,11 @@ namespace ArcGIS.Core.CIM
     TPC,
     EVC,
     JointOperationGraphics = JOG,
-    USTopoStandard = USTOPO
+    USTopoStandard = USTOPO,
+    // Appended: the north types the topographic panel lists (after EVC; the aliases above would otherwise carry on from USTOPO).
+    Grid = EVC + 1,
+    Straight,
+    True
   }
 
   /// <summary>
@@ -1760,7 +1764,12 @@ namespace ArcGIS.Core.CIM
     /// <summary>
     /// The seamline sublayer.
     /// </summary>
-    Seamline
+    Seamline,
+
+    /// <summary>
+    /// Appended: the catalog sublayer (the spatial series' index layer may be one; not the raster or footprint).
+    /// </summary>
+    esriMosaicSubLayerTypeCatalog
   }
 
   public enum NDSRendererTarget
