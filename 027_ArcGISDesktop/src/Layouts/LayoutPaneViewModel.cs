@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Layouts
   /// the pane's view state (the layout's path). Its content id is the layout's path, by which the
   /// program finds the pane of a layout. While it is the active pane its view is the active layout view.
   /// </summary>
-  internal class LayoutPaneViewModel : ViewerPaneViewModel, ILayoutPane
+  internal partial class LayoutPaneViewModel : ViewerPaneViewModel, ILayoutPane
   {
     private const string LayoutPaneActiveState = "esri_layouts_layoutPaneActiveState";
 
