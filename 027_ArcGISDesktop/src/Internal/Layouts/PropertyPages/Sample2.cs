@@ -3,6 +3,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
+using UnitType = ArcGIS.Core.Geometry.UnitType;
 
 namespace ArcGIS.Desktop.Internal.Layouts.PropertyPages
 {
