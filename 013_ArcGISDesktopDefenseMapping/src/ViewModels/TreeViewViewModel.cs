@@ -117,7 +117,7 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
     }
     #endregion
   }
-  internal class TreeViewObjectViewModel : TreeViewItemViewModel
+  internal partial class TreeViewObjectViewModel : TreeViewItemViewModel
   {
     #region fields
 
@@ -296,7 +296,7 @@ namespace ArcGIS.Desktop.DefenseMapping.ViewModels
   /// <summary>
   /// This manager is used to query the features in the select layers and produces the necessary detail for selection display within the view model.
   /// </summary>
-  internal class SelectionQueryManager
+  internal partial class SelectionQueryManager
   {
     private TreeViewModel _treeVM;
     private DefenseMappingManager _defenseManager = new DefenseMappingManager();

@@ -13,6 +13,8 @@ using CIM = ArcGIS.Core.CIM;
 
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Dialogs
 {
+    // Core here is the desktop core (the item's Name and Path), not this part's Internal.Core.
+    using Core = ArcGIS.Desktop.Core;
     /// <summary>
     /// Interaction logic for ReplaceColorsDialogView.xaml
     /// </summary>

@@ -30,6 +30,8 @@ using ColorManagementSettings = ArcGIS.Desktop.Internal.Mapping.ColorManagementS
 namespace ArcGIS.Desktop.DefenseMapping.Internal.Dialogs
 {
     using Resources = ArcGIS.Desktop.DefenseMapping.Internal.Properties.Resources;
+    // Utilities here is the mapping's (the color settings provider), not this part's Internal.Utilities namespace.
+    using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
   internal class ReplaceColorsDialogViewModel : ViewModelBase, IColorManagementSettingsProvider
   {
     #region public members

@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal.ViewModels
 	/// View model for the contour elevation-point pane. The defense mapping service calls back into
 	/// it through IElevationPointsCallback to fill the tree and to poll for cancellation.
 	/// </summary>
-	internal class ElevationPointFromContourViewModel : BaseSelectToolViewModel, IElevationPointsCallback
+	internal partial class ElevationPointFromContourViewModel : BaseSelectToolViewModel, IElevationPointsCallback
 	{
 		private RelayCommand _cancelCmd;
 

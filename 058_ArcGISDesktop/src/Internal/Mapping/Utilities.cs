@@ -60,6 +60,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// settings outside a map's context), RGB without profiles when no map view is active.
     /// </summary>
     public static ColorManagementSettings GetColorManagementSettingsFromActiveView(bool forceNonMapContext = false) =>
+      _colorManagementSettingsProvider?.GetColorManagementSettings() ?? // a registered provider's settings come first
       ArcGIS.Desktop.Mapping.MappingModule.ActiveMapViewInternal?.GetColorManagementSettings(forceNonMapContext)
       ?? new ColorManagementSettings(ArcGIS.Core.CIM.ColorModel.RGB, string.Empty, string.Empty);
 
