@@ -61,6 +61,13 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_indoors_createCategory_Wizard"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_indoors_defaultCategory_Wizard"),
       (esriCustomizationRecordType.esriRecTypeCommand, "LaunchActionContextMenu"),
+      // 013 (ArcGIS.Desktop.DefenseMapping)
+      (esriCustomizationRecordType.esriRecTypeModule, "esri_defensemapping_defensemodule"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_defensemapping_treecontextmenu"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_defensemapping_createstructures"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_defensemapping_geonametofeature"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_defensemapping_populateangle"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_defensemapping_elevationpointfromcontour"),
       // 008 (ArcGIS.Desktop.Catalog)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_geodatabase_module"),
       (esriCustomizationRecordType.esriRecTypeModule, "esri_database_module"),
