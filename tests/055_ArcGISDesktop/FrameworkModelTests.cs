@@ -33,6 +33,8 @@ namespace Tests.ArcGISDesktop
       protected internal override void OnPaneActivated(Pane pane) => Heard.Add("activated " + pane.Caption);
 
       protected internal override void OnPaneClosed(Pane pane) => Heard.Add("closed " + pane.Caption);
+
+      internal void Refresh() => Heard.Add("refresh");
     }
 
     internal class SaveButton : Button
@@ -119,6 +121,7 @@ namespace Tests.ArcGISDesktop
       <controls>
         <button id='test_save' className='{Name<SaveButton>()}' caption='Save' condition='canSave'/>
         <button id='test_method' className='{Name<MethodCommands>()}.Run'/>
+        <button id='test_module_method' className='{Name<TestModule>()}.Refresh'/>
         <tool id='test_tool_a' className='{Name<TestTool>()}'/>
         <tool id='test_tool_b' className='{Name<TestTool>()}' condition='mapOpen'/>
         <tool id='test_tool_c' className='{Name<PaneKeepingTool>()}'/>
@@ -205,6 +208,20 @@ namespace Tests.ArcGISDesktop
       Assert.False(Model.ExecuteCommand("test_method"));
 
       Assert.Equal(1, MethodCommands.Runs);
+    }
+
+    // A command whose class name ends with a method of a module's class (the defense mapping module's replace-colors
+    // methods) runs it on the module that the configuration declares, loading no second one.
+    [Fact]
+    public void Command_NamingAModulesMethodRunsItOnTheLoadedModule()
+    {
+      Configure();
+
+      Assert.True(Model.ExecuteCommand("test_module_method"));
+
+      var module = (TestModule)Model.FindModule("test_module");
+      Assert.Equal(new[] { "refresh" }, module.Heard);
+      Assert.Equal(1, TestModule.Created);
     }
 
     [Fact]

@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.DefenseMapping.Internal
     /// <summary>
     /// This is the Defense Mapping specific module.
     /// </summary>
-    public class DefenseMappingModule : ArcGIS.Desktop.Framework.Contracts.Module
+    public partial class DefenseMappingModule : ArcGIS.Desktop.Framework.Contracts.Module
     {
         #region Private Members
 
