@@ -1618,7 +1618,9 @@ namespace ArcGIS.Core.CIM
     Table = 27,
     Text = 28,
     Unknown = 29,
-    WFS = 30
+    WFS = 30,
+    // A knowledge graph's connection through the pipeline (the sharing menu keeps such layers out of its save entry).
+    ArcGISPipeline = 31
   }
 
   /// <summary>Values of the esriAnimationTransitionMode member of the CIM schema.</summary>
