@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.TOC;
@@ -26,6 +27,30 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>Selects the map of the view (its node in the contents).</summary>
     public void SelectMap() => SelectMaps(new[] { MapView?.Map });
+
+    private readonly ObservableCollection<LabelClass> _selectedLabelClasses = new ObservableCollection<LabelClass>();
+
+    /// <summary>The label classes selected in the contents (the list by labeling).</summary>
+    public ObservableCollection<LabelClass> SelectedLabelClasses => _selectedLabelClasses;
+
+    /// <summary>Selects the label class (besides what is selected); the analyzer's solutions point at it so.</summary>
+    public void SelectLabelClass(LabelClass labelClass)
+    {
+      if (labelClass == null)
+        return;
+      _selectedLabelClasses.Remove(labelClass);
+      _selectedLabelClasses.Add(labelClass);
+      OnSelectionChanged();
+    }
+
+    /// <summary>Selects the legend class (a layer's symbol class) in the view's contents.</summary>
+    public void SelectLegendClass(LegendClass legendClass)
+    {
+      if (legendClass == null)
+        return;
+      MapView?.SelectLegendClasses(new[] { legendClass });
+      OnSelectionChanged();
+    }
 
     /// <summary>Opens every group above the layer, so that the layer shows in the contents.</summary>
     public Task ExpandAncestors(Layer layer)

@@ -181,7 +181,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
       if (_selectedLayers.Count == 0 && _selectedStandaloneTables.Count == 0 && _selectedStandaloneVideos.Count == 0 && _selectedTimelineSwimlanes.Count == 0
           && _selectedTimelineLayers.Count == 0 && _selectedDataSourceCategories.Count == 0 && _selectedMaps.Count == 0
           && _selectedCategories.Count == 0 && _selectedIsosurfaces.Count == 0 && _selectedLinkCharts.Count == 0
-          && _selectedLinkChartEntities.Count == 0 && _selectedLinkChartRelationships.Count == 0)
+          && _selectedLinkChartEntities.Count == 0 && _selectedLinkChartRelationships.Count == 0
+          && _selectedLabelClasses.Count == 0)
         return;
       Clear();
       OnSelectionChanged();
@@ -201,6 +202,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       _selectedLinkCharts.Clear();
       _selectedLinkChartEntities.Clear();
       _selectedLinkChartRelationships.Clear();
+      _selectedLabelClasses.Clear();
     }
 
     private void OnSelectionChanged()
