@@ -33,6 +33,22 @@ namespace Tests.ArcGISDesktopSharing
       Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, "esri_sharing_analyzerContextMenu"));
     }
 
+    // Job: an analyzer finding's solution button: the result names its solution by id, the solution category of the
+    // configuration gives the class that runs it.
+    [Fact]
+    public void AnalyzerSolutionNamedByAResult_IsFoundInTheSolutionCategory()
+    {
+      Model.Reset();
+      var config = XDocument.Load(Path.Combine(RepositoryFolder(), "038_ArcGISDesktopSharing", "src", "Config.daml"));
+      Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Sharing.dll"));
+
+      // (Making the component loads WPF; the class it would make is read from the category.)
+      var solutions = AnalyzerSolutions.SolutionFactoriesMap;
+      Assert.Equal(typeof(OpenSymbologyPaneSoltuion).FullName, solutions["esri_sharing_OpenSymbologyPaneSoltuion"].ReadAttribute("className"));
+      Assert.Equal(typeof(ShowLabelingPaneSolution).FullName, solutions["esri_sharing_ShowLabelingPaneSolution"].ReadAttribute("className"));
+      Assert.Null(AnalyzerSolutions.GetSolutionFromIndex("esri_sharing_NoSuchSolution", null));
+    }
+
     // Job: a map's name becomes its service's name (the map service page): the characters a service name can't hold
     // become the replacement character, the others stay.
     [Fact]
