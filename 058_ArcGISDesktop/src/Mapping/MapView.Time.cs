@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Mapping
           return;
         controls.CurrentTimeExtent = value == null ? null : new TimeExtent
         {
-          StartTime = value.Start, StartTimeSpecified = true, EndTime = value.End, EndTimeSpecified = true,
+          StartTime = value.Start ?? default, StartTimeSpecified = value.Start.HasValue, EndTime = value.End, EndTimeSpecified = true,
           TimeReference = controls.CurrentTimeExtent?.TimeReference
         };
       }

@@ -11,7 +11,8 @@ namespace ArcGIS.Desktop.Mapping
       End = end;
     }
 
-    public DateTime Start { get; set; }
+    /// <summary>The start; null leaves the range open before its end (a view showing only its end instant).</summary>
+    public DateTime? Start { get; set; }
 
     public DateTime End { get; set; }
 
