@@ -23,7 +23,7 @@ namespace Tests.WorkflowClient
       Assert.Equal(3, diagram.DiagramVersion);
       var step = Assert.Single(diagram.Steps);
       Assert.Equal(Color.FromArgb(255, 0, 128), step.Color);
-      Assert.Equal(Color.Red.ToArgb(), step.OutlineColor.ToArgb());
+      Assert.Equal(Color.Red.ToArgb(), step.OutlineColor.Value.ToArgb());
       Assert.Equal(new Rectangle(11, 20, 100, 50), step.Position);
       Assert.Equal("Question", step.Action.ActionType);
       var path = Assert.Single(step.NextSteps);

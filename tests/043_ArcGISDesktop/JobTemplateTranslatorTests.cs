@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Workflow.Client.Models;
 using ArcGIS.Desktop.Workflow.Client.Swagger.Model;
 using Newtonsoft.Json;
 using Xunit;
+using ItemType = ArcGIS.Desktop.Workflow.Client.Models.PortalItemType;
 
 namespace Tests.WorkflowClient
 {

@@ -40,6 +40,9 @@ namespace ArcGIS.Core.CIM
 
     /// <summary>The time the bookmark shows; null for none.</summary>
     public TimeExtent TimeExtent { get; set; }
+
+    /// <summary>The extent the bookmark shows, where it is given as one instead of a camera.</summary>
+    public ArcGIS.Core.Geometry.Envelope Location { get; set; }
   }
 
   /// <summary>A datum transformation a map uses.</summary>

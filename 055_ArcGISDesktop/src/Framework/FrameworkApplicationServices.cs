@@ -313,6 +313,17 @@ namespace ArcGIS.Desktop.Framework
       };
     }
 
+    /// <summary>
+    /// The action that the module declaring the command of the ID runs with the command's arguments (its
+    /// ExecuteCommandArgs); null when no command of the ID is configured or its module has no such action.
+    /// </summary>
+    public static System.Func<object[], Task> ExecuteCommandArgs(string id)
+    {
+      if (CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, id) is not CommandRecord record)
+        return null;
+      return FindModule(record.ModuleID)?.ExecuteCommandArgs(id);
+    }
+
     /// <summary>The nearest ancestor of the type in the visual (then logical) tree.</summary>
     public static T FindAncestor<T>(DependencyObject element) where T : DependencyObject =>
       UIHelper.FindAncestor<T>(element);

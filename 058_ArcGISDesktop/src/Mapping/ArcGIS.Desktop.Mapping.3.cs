@@ -596,6 +596,8 @@ namespace ArcGIS.Desktop.Mapping
         ElevationSource,
         Other,
         PointCloud
+        // The kind the workflow client adds a file geodatabase feature class as: a feature layer.
+        , Feature
     }
     public enum SelectionCombinationMethod
     {

@@ -38,6 +38,7 @@ using Module = ArcGIS.Desktop.Framework.Contracts.Module;
 using MessageType = ArcGIS.Desktop.Internal.Framework.Controls.MessageType;
 using NotificationManager = ArcGIS.Desktop.Workflow.Client.Models.NotificationManager;
 using PortalManager = ArcGIS.Desktop.Workflow.Client.Models.PortalManager;
+using ConfigurationManager = ArcGIS.Desktop.Workflow.Client.Models.ConfigurationManager;
 
 namespace ArcGIS.Desktop.Workflow.Client
 {

@@ -514,6 +514,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// This is 262, a separate value from ShowLegendClassVisibility = 253 higher up.
 		/// </summary>
 		RasterLayer_ShowLegendClassVisibility = 262,
+		/// <summary>The workflow client discards a member's unsaved edits through it (no number is given in the code: the next free one).</summary>
+		DiscardEdits = 266,
 	}
 
 	/// <summary>

@@ -226,5 +226,8 @@ namespace ArcGIS.Desktop.Mapping.Events
 
 		/// <summary>The space time cube's name for RenderingPropertyChanged (same value).</summary>
 		AppearanceUpdated = RenderingPropertyChanged,
+
+		/// <summary>The member's unsaved edits are discarded (the workflow client's hint to the map).</summary>
+		DiscardEdits = 270,
 	}
 }

@@ -12,7 +12,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
     public enum JobTemplateState { Draft, Active, Retired }
 
     /// <summary>The kind of a portal item a step opens.</summary>
-    public enum PortalItemType { Invalid, Map, WebMap, FeatureService, Survey, Task }
+    /// Unknown and SurveyForm are the names under which a feature service's hosting item is read (FeatureServiceProperties.ItemType).
+    public enum PortalItemType { Invalid, Map, WebMap, FeatureService, Survey, Task, Unknown = Invalid, SurveyForm = Survey }
 
     /// <summary>The kind of a project item a step opens.</summary>
     public enum ProItemType { Map, Scene, Layout, Task }
@@ -40,9 +41,6 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
 
     /// <summary>How the rows of an extended property table relate to a job.</summary>
     public enum RelationshipType { OneToOne, OneToMany }
-
-    /// <summary>The kind of the portal item that hosts a feature service table.</summary>
-    public enum ItemType { Unknown, SurveyForm }
 
     /// <summary>The data type of a job property.</summary>
     public enum DataType { Unknown, String, Integer, Double, DateTime, Boolean }

@@ -3,6 +3,7 @@ using ArcGIS.Desktop.Workflow.Client.Swagger.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ItemType = ArcGIS.Desktop.Workflow.Client.Models.PortalItemType;
 
 namespace ArcGIS.Desktop.Workflow.Client.Models
 {

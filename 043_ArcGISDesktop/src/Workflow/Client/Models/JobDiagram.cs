@@ -23,8 +23,9 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
         public Rectangle Position { get; set; }
         public int Shape { get; set; }
         public Color Color { get; set; }
-        public Color OutlineColor { get; set; }
-        public Color LabelColor { get; set; }
+        // Outline and label colours are optional (the diagram view falls back to black where one is missing).
+        public Color? OutlineColor { get; set; }
+        public Color? LabelColor { get; set; }
         public StepAction Action { get; set; }
         public IList<StepPath> NextSteps { get; set; }
     }
@@ -44,7 +45,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
         public AssignedType AssignedType { get; set; }
         public List<Point> Points { get; set; }
         public Color LineColor { get; set; }
-        public Color LabelColor { get; set; }
+        public Color? LabelColor { get; set; }
     }
 
     internal class DiagramAnnotation

@@ -18,6 +18,11 @@ using ArcGIS.Desktop.Workflow.Client.Swagger.Model;
 // The generated client's names of the job's location and diagram bodies.
 using EsriWorkflowModelsRestJobLocation = ArcGIS.Desktop.Workflow.Client.Swagger.Model.EsriWorkflowModelsRestLocation;
 using EsriWorkflowModelsRestJobDiagram = ArcGIS.Desktop.Workflow.Client.Swagger.Model.EsriWorkflowModelsRestDiagramDiagram;
+// ... and of the comment and attachment answers.
+using EsriWorkflowModelsRestJobCommentAddSuccessful = ArcGIS.Desktop.Workflow.Client.Swagger.Model.AddJobCommentResponse;
+using EsriWorkflowModelsRestJobCommentsResult = ArcGIS.Desktop.Workflow.Client.Swagger.Model.JobComments;
+using EsriWorkflowModelsRestJobAttachments = ArcGIS.Desktop.Workflow.Client.Swagger.Model.JobAttachmentDescriptions;
+using EsriWorkflowModelsRestJobAttachmentLinkedSuccessReport = ArcGIS.Desktop.Workflow.Client.Swagger.Model.JobAttachmentLinkedResults;
 
 namespace ArcGIS.Desktop.Workflow.Client.Models
 {

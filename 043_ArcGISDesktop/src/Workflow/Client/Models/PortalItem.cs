@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
   /// <summary>
   /// Portal item to be imported into ArcGIS Pro.
   /// </summary>
-  public class PortalItem
+  public partial class PortalItem
   {
     /// <summary>
     /// Item name

@@ -36,5 +36,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Steps
         /// </summary>
         Task<string> CreateLocationBookmark(string jobId, Map map);
         Task<bool> ClearLocation(Map map);
+        /// <summary>The job location's geometry in the map's spatial reference; null where the job has none or it cannot be read.</summary>
+        Task<ArcGIS.Core.Geometry.Geometry> GetLocationGeometry(string jobId, JobLocation location, Map map);
     }
 }

@@ -60,6 +60,9 @@ namespace ArcGIS.Desktop.Internal.Editing
       QueuedTask.Run(() => Templates(mapMember).ToList().AsEnumerable());
 
     /// <summary>The map member's template of the name (null when it has none). Runs on the worker thread.</summary>
+    /// <summary>The map member's templates. Call on the worker thread.</summary>
+    public IList<EditingTemplate> GetTemplates(MapMember mapMember) => Templates(mapMember).ToList();
+
     public EditingTemplate GetTemplate(MapMember mapMember, string name) => Templates(mapMember).FirstOrDefault(template => template.Name == name);
 
     /// <summary>Whether the map member has a template. Runs on the worker thread.</summary>

@@ -61,7 +61,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
         ArcGIS.Desktop.Workflow.Client.Views.OpenAppPaneViewModel GetActiveOpenAppPane();
         void ShowNotification(string msg);
         void ShowNotification(string title, string msg, string imageUrl);
-        MapViewInternal GetActiveMapView();
+        /// <summary>The active map view; the define location step reads whether its sketch can finish as a property.</summary>
+        ActiveMapView GetActiveMapView();
         Task<ArcGIS.Desktop.Mapping.Map> GetMapByURI(string mapUri);
         Task SaveEdits();
         Task DiscardEdits();

@@ -183,10 +183,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
             return MapView.Active?.Map?.URI;
         }
 
-        public MapViewInternal GetActiveMapView()
+        public ActiveMapView GetActiveMapView()
         {
             var mapView = MapView.Active;
-            return mapView == null ? null : MapViewInternal.FromMapView(mapView);
+            return mapView == null ? null : new ActiveMapView(MapViewInternal.FromMapView(mapView));
         }
 
         public OpenAppPaneViewModel GetActiveOpenAppPane()

@@ -22,7 +22,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
     internal enum MessageVerbosityLevel { Error = 3, Warning = 4 }
 
     /// <summary>The level names that the job diagram tab gives.</summary>
-    internal enum LogMessageType { ERROR = 3, Warning = 4, VERBOSE = 6 }
+    internal enum LogMessageType { ERROR = 3, Warning = 4, VERBOSE = 6, VERBOSE_DEBUG_MESSAGE = 6 }
 
     /// <summary>The level names that the reconnecting socket gives.</summary>
     internal static class Helpers

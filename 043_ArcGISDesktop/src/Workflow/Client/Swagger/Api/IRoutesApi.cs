@@ -7,6 +7,10 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Api
     internal interface IRoutesApi : IApiAccessor
     {
         EsriWorkflowModelsRestUser GetUser(string username, string orgId, string itemId, string token = null);
+        /// <summary>The users of the workflow item (community/users).</summary>
+        UserDescriptions GetUsers(string orgId, string itemId, string token = null);
+        /// <summary>The saved searches of the workflow item (searches), of the given type where one is given.</summary>
+        SavedSearches GetSavedSearches(string orgId, string itemId, string token = null, string searchType = null);
         Groups GetWorkflowGroups(string orgId, string itemId, string token = null);
         EsriWorkflowModelsRestItemDetails GetWorkflowItem(string orgId, string itemId, string token = null);
         EsriWorkflowModelsRestJobTemplate GetJobTemplate(string jobTemplateId, string orgId, string itemId, string token = null);

@@ -29,6 +29,16 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Api
     /// <summary>The routes whose plain calls the other pieces make but whose requests they lack.</summary>
     internal partial class RoutesApi
     {
+        /// <summary>The saved searches of the workflow item, which the jobs manager lists.</summary>
+        public SavedSearches GetSavedSearches(string orgId, string itemId, string token = null, string searchType = null)
+            => this.SendRequestAsync<SavedSearches>("GetSavedSearches", "/{orgId}/{itemId}/searches" + (searchType == null ? "" : "?searchType=" + System.Uri.EscapeDataString(searchType)), EsriHttpMethod.GET,
+                new() { ["orgId"] = orgId, ["itemId"] = itemId }, token, null).GetAwaiter().GetResult().Data;
+
+        /// <summary>The users of the workflow item, which the configuration manager lists.</summary>
+        public UserDescriptions GetUsers(string orgId, string itemId, string token = null)
+            => this.SendRequestAsync<UserDescriptions>("GetUsers", "/{orgId}/{itemId}/community/users", EsriHttpMethod.GET,
+                new() { ["orgId"] = orgId, ["itemId"] = itemId }, token, null).GetAwaiter().GetResult().Data;
+
         public ApiResponse<EsriWorkflowModelsRestItemDetails> GetWorkflowItemWithHttpInfo(string orgId, string itemId, string token = null)
             => this.SendRequestAsync<EsriWorkflowModelsRestItemDetails>("GetWorkflowItem", "/{orgId}/admin/{itemId}", EsriHttpMethod.GET,
                 new() { ["orgId"] = orgId, ["itemId"] = itemId }, token, null).GetAwaiter().GetResult();

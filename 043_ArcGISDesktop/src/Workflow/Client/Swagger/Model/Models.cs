@@ -6,6 +6,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 {
     internal class AddJobCommentResponse
     {
+        public string CommentId { get; set; }
     }
 
     internal class ArcadeExpressionResult
@@ -73,6 +74,14 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestAssignmentBody
     {
+        public EsriWorkflowModelsRestAssignmentBody(string assignedTo, EsriWorkflowModelsRestAssignedType assignedType)
+        {
+            AssignedTo = assignedTo;
+            AssignedType = assignedType;
+        }
+
+        public string AssignedTo { get; set; }
+        public EsriWorkflowModelsRestAssignedType AssignedType { get; set; }
     }
 
     internal class EsriWorkflowModelsRestAutomationDetails
@@ -278,6 +287,35 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestJobAttachmentLinkedBody
     {
+        public EsriWorkflowModelsRestJobAttachmentLinkedBody(List<EsriWorkflowModelsRestJobAttachmentLinked> attachments, string stepId)
+        {
+            Attachments = attachments;
+            StepId = stepId;
+        }
+
+        public List<EsriWorkflowModelsRestJobAttachmentLinked> Attachments { get; set; }
+        public string StepId { get; set; }
+    }
+
+    /// <summary>An attachment that links to a url, under its name and folder.</summary>
+    internal class EsriWorkflowModelsRestJobAttachmentLinked
+    {
+        public EsriWorkflowModelsRestJobAttachmentLinked(string url, string alias, string folder)
+        {
+            Url = url;
+            Alias = alias;
+            Folder = folder;
+        }
+
+        public string Url { get; set; }
+        public string Alias { get; set; }
+        public string Folder { get; set; }
+    }
+
+    internal class EsriWorkflowModelsRestJobAttachmentLinkedResult
+    {
+        public string AttachmentId { get; set; }
+        public string Url { get; set; }
     }
 
     internal class EsriWorkflowModelsRestJobExtendedPropertyTable
@@ -408,6 +446,26 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class EsriWorkflowModelsRestSavedSearch
     {
+        public string SearchId { get; set; }
+        public string Name { get; set; }
+        public string Folder { get; set; }
+        public int? SortIndex { get; set; }
+        public EsriWorkflowModelsRestSearchDefinition Definition { get; set; }
+    }
+
+    /// <summary>A saved search's query: its text, the fields and their display names, and the sort.</summary>
+    internal class EsriWorkflowModelsRestSearchDefinition
+    {
+        public string Q { get; set; }
+        public List<string> Fields { get; set; }
+        public List<string> DisplayNames { get; set; }
+        public List<EsriWorkflowModelsRestSortField> SortFields { get; set; }
+    }
+
+    /// <summary>The saved searches of the workflow item.</summary>
+    internal class SavedSearches
+    {
+        public List<EsriWorkflowModelsRestSavedSearch> Searches { get; set; }
     }
 
     internal class EsriWorkflowModelsRestTemplate
@@ -452,14 +510,18 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class Groups
     {
+        [Newtonsoft.Json.JsonProperty("groups")]
+        public List<EsriWorkflowModelsRestGroup> GroupList { get; set; }
     }
 
     internal class JobAttachmentDescriptions
     {
+        public List<EsriWorkflowModelsRestJobAttachmentDescription> Attachments { get; set; }
     }
 
     internal class JobAttachmentLinkedResults
     {
+        public List<EsriWorkflowModelsRestJobAttachmentLinkedResult> Attachments { get; set; }
     }
 
     internal class JobAttachmentResult
@@ -470,10 +532,18 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class JobComment
     {
+        public JobComment(string comment)
+        {
+            Comment = comment;
+        }
+
+        public string Comment { get; set; }
     }
 
     internal class JobComments
     {
+        [Newtonsoft.Json.JsonProperty("jobComments")]
+        public List<EsriWorkflowModelsRestJobComment> _JobComments { get; set; }
     }
 
     internal class JobHistoryRecords
@@ -486,10 +556,21 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
     internal class JobTemplateDescriptions
     {
+        public List<EsriWorkflowModelsRestJobTemplateDescription> JobTemplates { get; set; }
     }
 
     internal class Lookups
     {
+        [Newtonsoft.Json.JsonProperty("lookups")]
+        public List<EsriWorkflowModelsRestLookup> _Lookups { get; set; }
+    }
+
+    /// <summary>An entry of a lookup table: its code (the number the program sorts by) and the value shown.</summary>
+    internal class EsriWorkflowModelsRestLookup
+    {
+        public string LookupType { get; set; }
+        public string Code { get; set; }
+        public string Value { get; set; }
     }
 
     internal class Success
@@ -524,6 +605,9 @@ namespace ArcGIS.Desktop.Workflow.Client.Swagger.Model
 
         public string FieldName { get; set; }
         public SortOrderEnum? SortOrder { get; set; }
+        /// <summary>The saved searches read the field's name as Field.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string Field { get => FieldName; set => FieldName = value; }
     }
     internal class EsriWorkflowModelsRestQueryResultFieldDefinition
     {

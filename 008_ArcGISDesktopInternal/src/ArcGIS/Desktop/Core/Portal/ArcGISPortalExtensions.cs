@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Core.Portal;
+using ArcGIS.Desktop.Internal.Catalog;
+using ArcGIS.Desktop.Internal.Core;
+using Newtonsoft.Json;
+
+namespace ArcGIS.Desktop.Core
+{
+  /// <summary>The portal's own description and its content search, asked of the portal's sharing REST endpoints.</summary>
+  public static class ArcGISPortalExtensions
+  {
+    /// <summary>The portal's description (portals/self).</summary>
+    public static async Task<PortalInfo> GetPortalInfoAsync(this ArcGISPortal portal)
+    {
+      string url = PortalRequestHelper.UrlAppend(portal, "sharing/rest/portals/self?f=json");
+      string json = await PortalRequestHelper.MakeRequestAndCheckResponse(url, url);
+      var info = JsonConvert.DeserializeObject<Dictionary<string, object>>(json);
+      return new PortalInfo().Init(portal, info, json);
+    }
+
+    /// <summary>
+    /// One page of the portal items that the query finds; the next page's query when the portal has more.
+    /// </summary>
+    public static async Task<PortalQueryResultSet<PortalItem>> SearchForContentAsync(this ArcGISPortal portal, PortalQueryParameters queryParameters)
+    {
+      queryParameters.Validate();
+      string query = string.Concat(queryParameters.GetQueryParameters().Select(p => "&" + p.Key + "=" + Uri.EscapeDataString(p.Value)));
+      string url = PortalRequestHelper.UrlAppend(portal, "sharing/rest/search?f=json" + query);
+      string json = await PortalRequestHelper.MakeRequestAndCheckResponse(url, url);
+      var response = JsonConvert.DeserializeObject<OnlineResponse>(json) ?? new OnlineResponse();
+      string portalUrl = portal.PortalUri.AbsoluteUri;
+      PortalQueryParameters next = null;
+      if (response.NextStart > 0)
+      {
+        next = queryParameters.Clone();
+        next.StartIndex = response.NextStart;
+      }
+      return new PortalQueryResultSet<PortalItem>
+      {
+        QueryParameters = queryParameters,
+        NextQueryParameters = next,
+        TotalResultsCount = response.Total,
+        Results = response.Results.Select(r => r.CreateModel(OnlineItemType.ItemData, portalUrl, string.Empty, "search")).OfType<PortalItem>().ToList()
+      };
+    }
+  }
+}
