@@ -37,7 +37,9 @@ namespace Tests.WorkflowClient
       }
       public Lookups GetLookups(string lookupType, string orgId, string itemId, string token = null) =>
         JsonConvert.DeserializeObject<Lookups>("{\"lookups\":[{\"lookupType\":\"priority\",\"code\":2,\"value\":\"High\"},{\"lookupType\":\"priority\",\"code\":0,\"value\":\"Low\"}]}");
-      public SavedSearches GetSavedSearches(string orgId, string itemId, string token = null, string searchType = null) => throw new NotSupportedException();
+      public SavedSearches GetSavedSearches(string orgId, string itemId, string token = null, string searchType = null) =>
+        JsonConvert.DeserializeObject<SavedSearches>("{\"searches\":[{\"searchId\":\"s1\",\"name\":\"Mine\",\"folder\":\"Team\",\"sortIndex\":2,\"definition\":" +
+          "{\"q\":\"assignedTo=ann\",\"fields\":[\"jobName\"],\"displayNames\":[\"Job Name\"],\"sortFields\":[{\"fieldName\":\"dueDate\",\"sortOrder\":\"Asc\"}]}}]}");
       public EsriWorkflowModelsRestItemDetails GetWorkflowItem(string orgId, string itemId, string token = null) => throw new NotSupportedException();
       public EsriWorkflowModelsRestJobTemplate GetJobTemplate(string jobTemplateId, string orgId, string itemId, string token = null) => throw new NotSupportedException();
       public JobTemplateDescriptions GetJobTemplates(string orgId, string itemId, string token = null) => throw new NotSupportedException();
@@ -105,6 +107,18 @@ namespace Tests.WorkflowClient
       var priorities = configuration.GetLookUpTable("priority").OrderBy(entry => entry.Value).ToList();
       Assert.Equal(new[] { "Low", "High" }, priorities.Select(entry => entry.LookUpName));
       Assert.Equal(new[] { 0, 2 }, priorities.Select(entry => entry.Value));
+    }
+
+    [Fact]
+    public void TheItemsSavedSearchesAreListedWithTheirQueryFieldsAndSort()
+    {
+      var search = Assert.Single(new JobsManager(new Module()).GetSavedSearches());
+
+      Assert.Equal(("Mine", "Team", "s1", 2), (search.Name, search.Folder, search.SearchId, search.SearchIndex));
+      Assert.Equal("assignedTo=ann", search.SearchQuery);
+      Assert.Equal(new[] { "Job Name" }, search.DisplayNames);
+      var sort = Assert.Single(search.SortFields);
+      Assert.Equal(("dueDate", SortOrder.Asc), (sort.FieldName, sort.SortOrder));
     }
   }
 }
