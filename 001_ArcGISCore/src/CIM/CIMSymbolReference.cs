@@ -10,7 +10,7 @@ namespace ArcGIS.Core.CIM
     /// <summary>
 	/// Represents a symbol reference.
 	/// </summary>
-	public class CIMSymbolReference : CIMObject
+	public partial class CIMSymbolReference : CIMObject
   {
 	/// <summary>
 	/// Written ahead of the binary form to identify this class, so its value must stay fixed for
