@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.UI
     /// Start page view model that lists system and user project templates and a combined, sortable,
     /// filterable view of pinned and recent projects.
     /// </summary>
-    internal sealed class StartPageViewModel : BackstageTab, IDisposable
+    internal sealed partial class StartPageViewModel : BackstageTab, IDisposable
     {
         #region Fields
 

@@ -47,6 +47,7 @@ using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
 using ViewEventArgs = ArcGIS.Desktop.Internal.Mapping.ViewEventArgs;
 using CoreService = ArcGIS.Desktop.Intelligence.Configuration.Services.CoreService;
 using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
+using ImageSourceUtilities = ArcGIS.Desktop.Intelligence.Configuration.Models.ImageSourceUtilities;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 {
