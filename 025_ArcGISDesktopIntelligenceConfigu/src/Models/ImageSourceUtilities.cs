@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using Newtonsoft.Json;
+using INativePropertySet = ArcGIS.Desktop.Intelligence.Configuration.Models.ImageSourceUtilities.PatchSizePropertySet;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Models
 {

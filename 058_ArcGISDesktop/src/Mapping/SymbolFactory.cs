@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Mapping
   /// character, point, line, polygon and text symbols, strokes and fills. Marker shapes are drawn in
   /// a frame of -10 to 10 on both axes; the marker's size scales the frame.
   /// </summary>
-  public sealed class SymbolFactory
+  public sealed partial class SymbolFactory
   {
     private const double FrameHalf = 10;
     private static readonly Lazy<SymbolFactory> _instance = new Lazy<SymbolFactory>(() => new SymbolFactory());

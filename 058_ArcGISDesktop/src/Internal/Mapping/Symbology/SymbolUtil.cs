@@ -28,5 +28,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
       return MappingModule.Current.StyleService.GenerateStyleItemPreviewBuffer(symbolXml, null, ref patchShapeArgs, highlightColorXml, colorMgmtArgs, fitSymbol, transparency);
     }
+
+    /// <summary>The preview of a symbol reference in a patch of the size (height first), drawn with the color management arguments, with no highlight, opaque.</summary>
+    public static IPreviewBufferInterop GenerateStyleItemPreviewBuffer(string symbolXml, int height, int width, IColorMgmtArgsInterop colorMgmtArgs, bool fitSymbol) =>
+      GenerateStyleItemPreviewBuffer(symbolXml, new PatchShapeArgs { patchHeight = height, patchWidth = width }, null, colorMgmtArgs, fitSymbol, 0);
   }
 }
