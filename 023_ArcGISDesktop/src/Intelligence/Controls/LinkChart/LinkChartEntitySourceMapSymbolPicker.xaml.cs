@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
+using ImageSourceUtilities = ArcGIS.Desktop.Intelligence.Models.ImageSourceUtilities;
 
 namespace ArcGIS.Desktop.Intelligence.Controls.LinkChart
 {
