@@ -1382,7 +1382,17 @@ namespace ArcGIS.Core.CIM
     /// <summary>
     /// The relationship uses the foreign key fields.
     /// </summary>
-    Foreign = 2
+    Foreign = 2,
+
+    /// <summary>
+    /// The name another version gives Entities: the link's keys are fields of the source and target entities.
+    /// </summary>
+    RelationshipWithSourceEntityKey = Entities,
+
+    /// <summary>
+    /// The name another version gives Foreign: a relationship table holds the keys of both entities.
+    /// </summary>
+    RelationshipWithRelationshipKey = Foreign
   }
 
   /// <summary>

@@ -29,10 +29,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Media;
+using ImageSourceUtilities = ArcGIS.Desktop.Intelligence.Models.ImageSourceUtilities;
 
 namespace ArcGIS.Desktop.Intelligence
 {
-    internal class ICAPToolsModule : Module
+    internal partial class ICAPToolsModule : Module
     {
         public static ICAPToolsModule Instance =>
             _this ?? (_this = (ICAPToolsModule) FrameworkApplication.FindModule("ICAPTools_Module"));

@@ -49,6 +49,7 @@ using LayoutOrientation = yWorks.Layout.LayoutOrientation;
 using LinkChart = ArcGIS.Desktop.Internal.Mapping.LinkChart;
 using IMapMember = ArcGIS.Desktop.Intelligence.Configuration.Interfaces.IMapMember;
 using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
+using ImageSourceUtilities = ArcGIS.Desktop.Intelligence.Models.ImageSourceUtilities;
 
 namespace ArcGIS.Desktop.Intelligence.Services
 {

@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Intelligence.Services;
 using ArcGIS.Desktop.Mapping;
 using System;
 using LinkChartModule = ArcGIS.Desktop.Intelligence.ICAPToolsModule;
+using ProHelper = ArcGIS.Desktop.Intelligence.Helpers.AwaitableProHelper;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
+using ImageSourceUtilities = ArcGIS.Desktop.Intelligence.Models.ImageSourceUtilities;
 using yWorks.Controls;
 using yWorks.Geometry;
 using yWorks.Graph;
