@@ -60,6 +60,7 @@ namespace Tests.ArcGISDesktop.Intelligence.Configuration
       Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Intelligence.Configuration.dll"));
 
       Assert.Equal(typeof(ModuleICAP).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeModule, "ICAPConfiguration_Module")?.ClassName);
+      Assert.Equal(typeof(AlertingDockPaneViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_icap_AlertingDockPane")?.ClassName);
       Assert.Equal(typeof(TimelineMapPaneViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypePane, "ICAPTools_TimelineMapPaneView")?.ClassName);
       foreach (var id in new[] { "esri_intel_timeline_addLayerButton", "esri_intel_timeline_panButton", "esri_intel_timeline_zoomToolButton", "esri_intel_timeline_selectToolButton" })
         Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, id));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
@@ -33,5 +34,18 @@ namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
 			}
 			return Task.FromResult<FeatureLayer>(null);
 		}
+
+		/// <summary>The same search over feature layers of every shape type (the alerts tab's form, which knows only the layer's name).</summary>
+		public static Task<FeatureLayer> FeatureLayerExists(this Map map, string featureLayerName)
+		{
+			if (map == null || string.IsNullOrWhiteSpace(featureLayerName))
+			{
+				return Task.FromResult<FeatureLayer>(null);
+			}
+			return Task.FromResult(map.GetLayersAsFlattenedList().OfType<FeatureLayer>().FirstOrDefault(layer => featureLayerName.Equals(layer.Name, StringComparison.CurrentCulture)));
+		}
+
+		/// <summary>Selects the features of the IDs given for each map member (the alerts tab's form of the selection).</summary>
+		public static void SetSelection(this Map map, Dictionary<MapMember, List<long>> selection) => map.SetSelection(SelectionSet.FromDictionary(selection));
 	}
 }

@@ -21,6 +21,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using CoreService = ArcGIS.Desktop.Intelligence.Configuration.Services.CoreService;
 using ProHelper = ArcGIS.Desktop.Intelligence.Configuration.Helpers.ProHelper;
+using OIDRecord = ArcGIS.Desktop.Intelligence.Models.OIDRecord;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 {

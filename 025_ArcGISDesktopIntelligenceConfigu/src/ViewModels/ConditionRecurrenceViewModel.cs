@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Intelligence.Configuration.Services;
 using ArcGIS.Desktop.Intelligence.Events;
 using ArcGIS.Desktop.Intelligence.Interfaces;
 using ArcGIS.Desktop.Internal.Mapping;
+using ProjectSettingsEventType = ArcGIS.Desktop.Intelligence.Events.ProjectSettingsEventType;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.ViewModels
 {
