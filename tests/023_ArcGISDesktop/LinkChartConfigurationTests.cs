@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Xml.Linq;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Registry;
 using ArcGIS.Desktop.Intelligence;
 using ArcGIS.Desktop.Intelligence.Helpers;
@@ -28,6 +29,19 @@ namespace Tests.ArcGISDesktop.Intelligence
       Assert.StartsWith("CIMPATH=graphml/suspects_", first);
       Assert.EndsWith(".xml", first);
       Assert.NotEqual(first, second);
+    }
+
+    // A link set made with the dialog's key type names (the other version's) is stored under the key type's own name and
+    // read back as the same key type.
+    [Fact]
+    public void LinkSetKeyType_IsStoredUnderItsOwnName()
+    {
+      var relationship = new CIMLinkChartRelationship { ID = "r1", KeyType = LinkChartRelationshipKeyType.RelationshipWithSourceEntityKey };
+
+      var xml = relationship.ToXml();
+
+      Assert.Contains("<KeyType>Entities</KeyType>", xml);
+      Assert.Equal(LinkChartRelationshipKeyType.Entities, ((CIMLinkChartRelationship)ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeCIMObject(xml)).KeyType);
     }
 
     // The configuration declares the module, the link chart pane and the tool buttons by the ids the part's code finds them by.
