@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using DataGridBehavior = ArcGIS.Desktop.Internal.Mapping.DesignView.DataGridBehavior;
 
 namespace ArcGIS.Desktop.Mapping {
     internal partial class ThreeDInputDeviceOptionsView {
