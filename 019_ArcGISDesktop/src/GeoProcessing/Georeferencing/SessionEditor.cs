@@ -18,6 +18,7 @@ using System.Linq;
 namespace ArcGIS.Desktop.GeoProcessing.Georeferencing
 {
     class SessionEditor
+        : ArcGIS.Desktop.Internal.Mapping.Georeference.ISessionEditor
     {
         #region Fields
 
@@ -31,6 +32,8 @@ namespace ArcGIS.Desktop.GeoProcessing.Georeferencing
         #region Constructor
         private SessionEditor()
         {
+            // The mapping part's move, scale and rotate tools read the current session through its SessionEditor.
+            ArcGIS.Desktop.Internal.Mapping.Georeference.SessionEditor.Register(this);
             // The constructor is private and runs once through Instance, so this close handler is
             // registered only once.
             SessionBaseEvent<ClosedEventArgs>.Subscribe(args => OnGeorefernceSessionClosed(args), false);
