@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Mapping
   /// Each edit returns the id under which the engine keeps the step (-1 when nothing was done);
   /// the bookmark operations hand that id back here to undo, redo or drop the step.
   /// </summary>
-  internal class BookmarksManager
+  internal partial class BookmarksManager
   {
     private static IBookmarkService BookmarkService => ServiceManager.Find<IBookmarkService>();
 
