@@ -62,6 +62,12 @@ namespace ArcGIS.Desktop.Internal.Models.Utilities
       NonAwaitCall(function, null, caller);
     }
 
+    /// <summary>Runs the task without awaiting it; a failure is raised again under the given caller's name.</summary>
+    public static void NonAwaitCall(Task task, string caller)
+    {
+      NonAwaitCall(task, null, caller);
+    }
+
     /// <summary>True when the two numbers are equal once rounded to the decimals.</summary>
     public static bool IsAboutEqual(this double a, double b, int decimals = 6)
     {
