@@ -46,6 +46,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 		Percentage = 0x3,
 		IncludeNegativeSign = 0x4,
 		AllowNegative = 0x8
+		, RangeFrom0To1 = 0x10 // a fraction from 0 to 1 (the style boxes' corner rounding)
 	}
 
 	public enum MapUnitType

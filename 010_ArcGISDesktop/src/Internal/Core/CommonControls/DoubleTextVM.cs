@@ -269,6 +269,10 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
 				if (val < 0)
 					return false;
 				break;
+			case Attributes.RangeFrom0To1:
+				if (val < 0 || val > 1)
+					return false;
+				break;
 			}
 
 			if (_displayUnit != null)

@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Core;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 {
+#if GLOSSARY_TABLE_STYLE_BUTTON
 	internal class DefaultGlossaryTableStyleButton : GlossaryTableStyleButton
 	{
 		private DefaultGlossaryTableStyleButton() : base(isSymbol: true)
@@ -44,6 +45,8 @@ namespace ArcGIS.Desktop.Internal.Layouts.Ribbon
 			FrameworkApplication.CurrentTool = "esri_layouts_newGlossaryTableTool";
 		}
 	}
+
+#endif
 
 	internal abstract class StyleComboBoxBase : DoubleComboBoxBase, IDisposable
 	{

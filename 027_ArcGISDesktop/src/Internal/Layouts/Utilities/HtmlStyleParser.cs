@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace ArcGIS.Desktop.Internal.Layouts.Utilities
 {
+    using Core = HtmlAgilityPack; // the HTML attribute of the parser the core uses
     /* When tag has style attribute, we need to richtext tags adorned with the equivalent style
      * It could pick font settings and force color (mostly). Might not be worth the trouble
      */

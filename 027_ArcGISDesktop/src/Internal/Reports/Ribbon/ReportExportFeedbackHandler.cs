@@ -88,6 +88,7 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
       _cancelMonitor = null;
     }
 
+#if ADVANCED_EXPORT_PARAMS_CALLBACK
     // Another version's step of the export callback: the mapping part's IExportEventsCallback has no OnAdvancedExportParams.
     private void OnAdvancedExportParams(ref AdvancedExportParams advancedExportParams, bool bLayoutMode)
     {
@@ -122,6 +123,8 @@ namespace ArcGIS.Desktop.Internal.Reports.Ribbon
       // mark project as "dirty" so the modified information is saved at project save/close
       Project.Current.SetDirty(true);
     }
+
+#endif
 
     bool IExportEventsCallback.IsMapSeriesExport()
     {
