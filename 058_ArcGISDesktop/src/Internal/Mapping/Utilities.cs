@@ -160,8 +160,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return null;
     }
 
+    // The visual tree searches constrain T to a class only: a constraint naming a WPF type makes this class unloadable
+    // where WPF is absent (the tests), and every worker-thread check goes through it.
     /// <summary>The first element of the type below the parent (depth first); null if none.</summary>
-    public static T FindVisualChild<T>(DependencyObject parent) where T : DependencyObject
+    public static T FindVisualChild<T>(DependencyObject parent) where T : class
     {
       if (parent == null)
         return null;
@@ -178,7 +180,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     /// <summary>The nearest element of the type above the element; null if none.</summary>
-    public static T GetParentOfType<T>(DependencyObject element) where T : DependencyObject
+    public static T GetParentOfType<T>(DependencyObject element) where T : class
     {
       for (var parent = Parent(element); parent != null; parent = Parent(parent))
         if (parent is T typed)
@@ -187,7 +189,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     }
 
     /// <summary>The nearest visual parent of the type (the layouts part's name for GetParentOfType).</summary>
-    public static T FindVisualParent<T>(DependencyObject element) where T : DependencyObject => GetParentOfType<T>(element);
+    public static T FindVisualParent<T>(DependencyObject element) where T : class => GetParentOfType<T>(element);
 
     /// <summary>Whether the element is the container or lies below it.</summary>
     public static bool IsElementWithinContainer(DependencyObject container, DependencyObject element)
