@@ -12,7 +12,12 @@ namespace ArcGIS.Desktop.Internal.Layouts.Control
   {
     public LayoutReadoutControl()
     {
-      Loaded += (sender, e) => DataContext ??= new LayoutReadoutControlViewModel();
+      // The pane view's data context (the pane's view model) is inherited; the readout takes its own.
+      Loaded += (sender, e) =>
+      {
+        if (DataContext is not LayoutReadoutControlViewModel)
+          DataContext = new LayoutReadoutControlViewModel();
+      };
       Unloaded += (sender, e) =>
       {
         (DataContext as LayoutReadoutControlViewModel)?.Dispose();
