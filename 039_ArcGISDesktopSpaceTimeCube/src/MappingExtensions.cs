@@ -27,17 +27,6 @@ namespace ArcGIS.Desktop.SpaceTimeCube
             return geometries.Count == 0 ? null : GeometryEngine.Instance.Union(geometries);
         }
 
-        /// <summary>
-        /// Stand-in: the view's HTML pop-up window is not rebuilt; the features found are flashed by
-        /// the caller and the contents are kept as the view's last pop-up.
-        /// </summary>
-        internal static void ShowCustomPopup(this MapView mapView, IList<PopupContent> popups, IEnumerable<PopupCommand> commands, bool includeDefaultCommands)
-        {
-            LastPopup = popups?.ToList() ?? new List<PopupContent>();
-        }
-
-        internal static List<PopupContent> LastPopup { get; private set; }
-
         /// <summary>The values of the variable from the given element index along the cube's first dimension.</summary>
         internal static object[] GetValuesByDimIndex(this INetCDFService service, string workspacePath, string variable, long startingValueIndex)
             => service.GetValuesByDimIndex(workspacePath, variable, startingValueIndex, 0);

@@ -9,5 +9,9 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Shows the features (object IDs by layer or table) as the view's pop-up.</summary>
     public void ShowPopup(IReadOnlyDictionary<MapMember, List<long>> features) => MapViewInternal?.ShowPopup(features);
+
+    /// <summary>Shows the given contents in a pop-up window of the view, with the commands on each of its features.</summary>
+    public void ShowCustomPopup(IList<PopupContent> popups, IEnumerable<PopupCommand> commands = null, bool includeDefaultCommands = true) =>
+      MapViewInternal?.IdentifyWindowManager.ShowCustomPopup(popups, commands, includeDefaultCommands);
   }
 }

@@ -57,5 +57,7 @@ namespace ArcGIS.Desktop.Layouts.Events
     Deactivated = 5,
     Closing = 6,
     Closed = 7,
+    /// <summary>A layout pane is about to close; a handler that sets Cancel keeps it open.</summary>
+    BeforeTabDestroy = 8,
   }
 }

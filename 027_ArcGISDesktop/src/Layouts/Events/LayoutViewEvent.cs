@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.Layouts.Events
     public LayoutViewEventHint Hint { get; }
 
     public bool? PauseDrawing { get; }
+
+    /// <summary>Set by a handler of a BeforeTabDestroy hint to keep the layout pane open.</summary>
+    public bool Cancel { get; set; }
   }
 
   public sealed class LayoutViewEvent : CompositePresentationEvent<LayoutViewEventArgs>

@@ -224,6 +224,9 @@ namespace ArcGIS.Desktop.Mapping.Events
 		/// <summary>The layer's definition changed (appended: no file publishes it yet).</summary>
 		LayerDefinition = 269,
 
+		/// <summary>Whether the layer supports transparency changed (appended: no file publishes it yet).</summary>
+		IsLayerTransparencySupportedChanged = 270,
+
 		/// <summary>The space time cube's name for RenderingPropertyChanged (same value).</summary>
 		AppearanceUpdated = RenderingPropertyChanged,
 	}

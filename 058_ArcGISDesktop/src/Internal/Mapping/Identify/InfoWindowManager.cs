@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Identify
 {
@@ -11,6 +14,33 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
 
     public InfoWindowManager(MapViewInternal mapView)
     {
+    }
+
+    /// <summary>
+    /// Opens a pop-up window of the given contents (a feature of the tree each, the first one shown) with the
+    /// commands in its features' menu; the view closes it with its other pop-ups. The window has no commands of
+    /// its own, so includeDefaultCommands adds none.
+    /// </summary>
+    public void ShowCustomPopup(IList<PopupContent> popups, IEnumerable<PopupCommand> commands, bool includeDefaultCommands)
+    {
+      if (popups == null || popups.Count == 0)
+        return;
+      var viewModel = new InfoWindowViewModel { Title = popups[0].Title };
+      foreach (var popup in popups)
+        viewModel.AddItem(new InfoWindowItemViewModel(null, popup));
+      viewModel.SelectNode(viewModel.Items[0], false);
+      var control = new InfoWindowControlBase { DataContext = viewModel };
+      if (control.Resources["featureMenu"] is ContextMenu featureMenu)
+        foreach (var command in commands ?? Enumerable.Empty<PopupCommand>())
+        {
+          var item = new MenuItem { Header = command.Tooltip, Command = command.Command };
+          item.SetBinding(MenuItem.CommandParameterProperty, new Binding());
+          featureMenu.Items.Add(item);
+        }
+      var window = new Window { Title = viewModel.Title, Content = control, Width = 400, Height = 500 };
+      window.Closed += (s, e) => _windows.Remove(window);
+      _windows.Add(window);
+      window.Show();
     }
 
     /// <summary>Closes every pop-up window of the view.</summary>
