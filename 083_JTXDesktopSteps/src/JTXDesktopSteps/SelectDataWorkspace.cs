@@ -7,6 +7,8 @@ using ArcGIS.Desktop.Workflow.Models;
 using JTXDesktopSteps.Properties;
 using System;
 using System.Windows;
+using SelectDataWorkspaceDialogViewModel = ArcGIS.Desktop.Workflow.Dialogs.SelectDataWorkspaceDialogViewModel;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace JTXDesktopSteps
 {
