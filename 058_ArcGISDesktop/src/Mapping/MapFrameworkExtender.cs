@@ -15,5 +15,13 @@ namespace ArcGIS.Desktop.Mapping
       (mapPane as Pane)?.Activate();
       return Task.FromResult(mapPane);
     }
+
+    /// <summary>Opens a new map pane on the map in its default viewing mode and sends its view to the bookmark (when the view is made).</summary>
+    public static async Task<IMapPane> CreateMapPaneAsync(this PaneCollection panes, Map map, Bookmark bookmark)
+    {
+      var mapPane = await panes.CreateMapPaneAsync(map, map?.DefaultViewingMode ?? MapViewingMode.Map);
+      mapPane?.MapView?.ZoomTo(bookmark);
+      return mapPane;
+    }
   }
 }

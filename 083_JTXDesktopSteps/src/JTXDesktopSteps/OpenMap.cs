@@ -23,6 +23,7 @@ using ArcGIS.Desktop.Workflow.Models;
 using ArcGIS.Desktop.Workflow.Models.JobModels;
 using JTXDesktopSteps.Properties;
 using DatabaseModule = ArcGIS.Desktop.Internal.Catalog.DatabaseModule;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace JTXDesktopSteps;
 

@@ -897,6 +897,9 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
       return FinishSplitExecutionStepAsync((string)null, args, WorkflowExecutionCallbackFactory.GetDefaultCallback());
     }
 
+    /// <summary>Completes a split job with one argument (the open map step's "/cancel" or "/noProjectItemsOpened").</summary>
+    internal Task<WorkflowExecutionResult> FinishSplitExecutionStepAsync(string arg) => FinishSplitExecutionStepAsync(new[] { arg });
+
     /// <summary>
     /// Completes a split job that's in SplitState.BeginSplitAfter.
     /// </summary>

@@ -57,6 +57,8 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
 	{
 		Link = 1,
 		InDB = 2,
+		/// <summary>A tool's log file: stored in the repository, as the step deletes the file once attached (the other name of InDB).</summary>
+		Log = InDB,
 		Url = 3
 	}
 

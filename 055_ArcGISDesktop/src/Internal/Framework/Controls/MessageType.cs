@@ -77,6 +77,8 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         Exclamation = Warning,
         /// <summary>A message that only needs to be acknowledged (the other name of OK).</summary>
         OKOnly = OK,
+        /// <summary>A message that only needs to be acknowledged (the steps' name of OK).</summary>
+        Ok = OK,
         /// <summary>A question for the user (the other name of Confirmation).</summary>
         Question = Confirmation,
         /// <summary>An error that stops the operation (the other name of Error).</summary>

@@ -11,6 +11,20 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
     public const int Warning = 2;
     public const int INFO = 3;
     public const int Debug = 5;
+    public const int ERROR_MSG = ERROR;
+    public const int WARNING_MSG = Warning;
+  }
+
+  /// <summary>
+  /// The same levels under the names that the steps use (the geoprocessing tool step's log).
+  /// </summary>
+  internal static class LoggerBase
+  {
+    internal static class LogType
+    {
+      public const int Error = LogMessageType.ERROR;
+      public const int Debug = LogMessageType.Debug;
+    }
   }
 
   /// <summary>
