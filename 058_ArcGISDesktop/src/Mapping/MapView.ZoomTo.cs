@@ -9,6 +9,6 @@ namespace ArcGIS.Desktop.Mapping
     public bool ZoomTo(Geometry geometry, TimeSpan? duration, bool maintainViewDirection = false) => ZoomTo(geometry);
 
     /// <summary>Sends the view to the bookmark's camera; false without a view or a bookmark camera.</summary>
-    public bool ZoomTo(Bookmark bookmark, TimeSpan? duration = null) => MapViewInternal?.ZoomToBookmark(bookmark, false).Result ?? false;
+    public bool ZoomTo(Bookmark bookmark) => MapViewInternal?.ZoomToBookmark(bookmark, false).Result ?? false;
   }
 }
