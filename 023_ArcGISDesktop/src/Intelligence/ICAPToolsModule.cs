@@ -428,7 +428,7 @@ namespace ArcGIS.Desktop.Intelligence
             // A pane already showing this link chart's URI is activated and returned instead of
             // opening a second view.
             var existingPane = FrameworkApplication.Panes
-                ?.Find("ICAPTools_LinkChartMapPane")
+                ?.Find("esri_intel_linkchart_MapPane")
                 ?.FirstOrDefault(p =>
                     p is LinkChartMapPaneViewModel lCMVM &&
                     lCMVM.LinkChartUri.Equals(((MapMember) internalLinkChart).URI));
