@@ -727,7 +727,7 @@ namespace ArcGIS.Desktop.Workflow
 
       OpenJobPropertiesDockPaneCommand = new RelayCommand(() =>
       {
-        WorkflowPane.JobPropertiesDockPaneViewModel pane = FrameworkApplication.DockPaneManager.Find("esri_workflow_jobPropertiesDockPane") as WorkflowPane.JobPropertiesDockPaneViewModel;
+        Internal.Workflow.WorkflowPane.JobPropertiesDockPaneViewModel pane = FrameworkApplication.DockPaneManager.Find("esri_workflow_jobPropertiesDockPane") as Internal.Workflow.WorkflowPane.JobPropertiesDockPaneViewModel;
         pane?.Activate();
       }, () => { return HasSelectedItems(); });
 
