@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Mapping.Controls
   /// record of the project maps removed while it may show them, so that a removed map is not
   /// shown again; a new map made under the same URI clears the record.
   /// </summary>
-  public class MapControl : ContentControl
+  public partial class MapControl : ContentControl
   {
     private static readonly HashSet<string> _removedMaps = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Mapping.Controls
   /// What a <see cref="MapControl"/> shows: a map or a set of layers, where it opens (an extent
   /// or a camera) and its viewing mode. The native viewer of the control loads it.
   /// </summary>
-  public sealed class MapControlContent
+  public sealed partial class MapControlContent
   {
     internal MapControlContent(Map map, IReadOnlyList<Layer> layers, Envelope extent, Camera camera, MapViewingMode viewingMode)
     {

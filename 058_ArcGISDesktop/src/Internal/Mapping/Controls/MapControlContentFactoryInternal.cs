@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Linq;
+using ArcGIS.Core.CIM;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Mapping.Controls;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Controls
+{
+  /// <summary>Makes the content a map control shows from layer definitions given as XML.</summary>
+  public static class MapControlContentFactoryInternal
+  {
+    /// <summary>The layers of the XML documents (empty ones are left out), opened at the extent.</summary>
+    public static MapControlContent Create(IEnumerable<string> layerXMLs, Envelope extent) =>
+      new MapControlContent(layerXMLs?.Select(XmlUtil.FromXml<CIMBaseLayer>).Where(l => l != null).ToArray(), extent);
+  }
+}
