@@ -3,7 +3,7 @@ using System.Configuration;
 namespace ArcGIS.Desktop.Aviation
 {
   /// <summary>The part's user settings: the text symbol of an obstacle's information label.</summary>
-  internal sealed class Settings : ApplicationSettingsBase
+  internal sealed partial class Settings : ApplicationSettingsBase
   {
     public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 

@@ -2,6 +2,7 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter;
 using ArcGIS.Desktop.Internal.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Aviation.Controls
 {

@@ -9,6 +9,7 @@ namespace ArcGIS.Desktop.Aviation.Models
 	/// </summary>
 	internal enum CR_ChangeStatus
 	{
+		None = -1, // not read yet; the stored values from ToReview on keep 0, 1, 2
 		ToReview,
 		Reviewed,
 		Verified

@@ -46,7 +46,7 @@ namespace ServiceContracts
 	[Guid("1B678122-AD06-416C-9C6A-0C02881C9D62")]
 	[ComImport]
 	[EditorBrowsableAttribute(EditorBrowsableState.Never)]
-	interface IAviationChartingService
+	partial interface IAviationChartingService
 	{
 		void ListAOI(Int32 ProjectID, string LayerURL, out string[] FeatureMapIDs);
 		void GetAOI(IntPtr datasetHandle, out string[] FeatureMapIDs);

@@ -32,7 +32,7 @@ using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
 namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 {
-    internal class CRLastTreeItemViewModel : CRTreeItemViewModel, ICRLastTreeItem
+    internal partial class CRLastTreeItemViewModel : CRTreeItemViewModel, ICRLastTreeItem
     {
         private ChangeReporterSessionViewModel _ParentSession;
 

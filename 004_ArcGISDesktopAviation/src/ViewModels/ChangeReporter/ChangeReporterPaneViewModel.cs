@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
     /// View model for the pane that lists chart change report sessions, their grouped changes,
     /// status menu and related map layers.
     /// </summary>
-    internal class ChangeReporterPaneViewModel : AviationPaneViewModel
+    internal partial class ChangeReporterPaneViewModel : AviationPaneViewModel
     {
         /// <summary>
         /// Stays empty until SetChangesTable supplies a name.

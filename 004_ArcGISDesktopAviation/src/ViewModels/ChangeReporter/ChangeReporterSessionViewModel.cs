@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
     /// View model for one change-reporter session: holds the session's version pair and connection,
     /// loads its change rows and builds them into a tree whose levels follow HierarchyList.
     /// </summary>
-    internal class ChangeReporterSessionViewModel : ViewModelBase, IChangeReporterSession, IHierarchy
+    internal partial class ChangeReporterSessionViewModel : ViewModelBase, IChangeReporterSession, IHierarchy
 
     {
         private ChangeReporterPaneViewModel _paneParent;
