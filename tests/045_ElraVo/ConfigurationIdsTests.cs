@@ -119,6 +119,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_datasourcesraster_EventingSketchTool"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_aviation_changeReporterPane"),
       // 007 (ArcGIS.Desktop.Cad)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_cad_module"),
       // 012 (ArcGIS.Desktop.Defense)

@@ -388,7 +388,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
                     string result = String.Empty;
                     // The lookup uses the pane's connection, not this session's CIMConnection. An
                     // empty result means no connection was found, and the Exists flag stays false.
-                    var retCode = AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, comparisonVersion, ref result);
+                    AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, comparisonVersion, ref result);
                     var cimDataConnection = string.IsNullOrWhiteSpace(result) ? null : Util.DeserializeCIMObject<CIMDataConnection>(result);
 
                     if (cimDataConnection != null)
@@ -406,7 +406,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 
 
                     string result2 = String.Empty;
-                    var retCode2 = AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, baseVersion, ref result2);
+                    AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, baseVersion, ref result2);
                     var cimDataConnection2 = string.IsNullOrWhiteSpace(result2) ? null : Util.DeserializeCIMObject<CIMDataConnection>(result2);
 
                     if (cimDataConnection2 != null)

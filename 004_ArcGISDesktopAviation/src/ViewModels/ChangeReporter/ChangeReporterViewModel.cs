@@ -717,7 +717,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
     {
       var groupLayers = (FrameworkApplication.Panes.ActivePane as ChangeReporterPaneViewModel).MapLayers;
 
-      MapViewInternal mapView = AviationModule.ActiveMapView as MapViewInternal;
+      MapViewInternal mapView = MapViewInternal.FromMapView(AviationModule.ActiveMapView);
       int oid = (int)OID;
       int[] oids = new int[] { oid };
 
