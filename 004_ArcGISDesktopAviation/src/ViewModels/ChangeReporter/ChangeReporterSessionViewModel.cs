@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
     /// View model for one change-reporter session: holds the session's version pair and connection,
     /// loads its change rows and builds them into a tree whose levels follow HierarchyList.
     /// </summary>
-    internal class ChangeReporterSessionViewModel : ViewModelBase, IChangeReporterSession, IHierarchy
+    internal partial class ChangeReporterSessionViewModel : ViewModelBase, IChangeReporterSession, IHierarchy
 
     {
         private ChangeReporterPaneViewModel _paneParent;
@@ -388,7 +388,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
                     string result = String.Empty;
                     // The lookup uses the pane's connection, not this session's CIMConnection. An
                     // empty result means no connection was found, and the Exists flag stays false.
-                    var retCode = AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, comparisonVersion, ref result);
+                    AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, comparisonVersion, ref result);
                     var cimDataConnection = string.IsNullOrWhiteSpace(result) ? null : Util.DeserializeCIMObject<CIMDataConnection>(result);
 
                     if (cimDataConnection != null)
@@ -406,7 +406,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 
 
                     string result2 = String.Empty;
-                    var retCode2 = AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, baseVersion, ref result2);
+                    AviationModule.AviationChartingService.GetCIMConnectionForVersion(XmlUtil.ToXml(_paneParent._cimDataConnection), _paneParent.ChangesTableFound, baseVersion, ref result2);
                     var cimDataConnection2 = string.IsNullOrWhiteSpace(result2) ? null : Util.DeserializeCIMObject<CIMDataConnection>(result2);
 
                     if (cimDataConnection2 != null)
