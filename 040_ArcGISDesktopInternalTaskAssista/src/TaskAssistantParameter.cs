@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   /// Describes one map, layout, layer, table or geoprocessing item by key and type. Only Name can
   /// change after construction.
   /// </summary>
-  internal class TaskAssistantParameter : TaskAssistantXMLObject
+  internal partial class TaskAssistantParameter : TaskAssistantXMLObject
   {
     private string _key;
     private string _type;

@@ -24,6 +24,7 @@ using ArcGIS.Desktop.TaskAssistant;
 using ArcGIS.Desktop.Editing.Attributes;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Editing;
+using TaskDataType = ArcGIS.Desktop.Internal.TaskAssistant.ParameterType;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant
 {

@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Layouts
   /// The view of a layout pane: the layout it shows, its default map frame and its zoom. It stands
   /// for the pane's internal layout view, which draws the layout through the engine's viewer.
   /// </summary>
-  public sealed class LayoutView
+  public sealed partial class LayoutView
   {
     internal LayoutView(LayoutViewInternal layoutViewInternal)
     {

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// A selection of a map: the selected object IDs of its members. It is read from the map (or
   /// from a selection buffer of the engine) and can be made the map's selection.
   /// </summary>
-  public class SelectionSetInternal : MapMemberIDSetInternal
+  public partial class SelectionSetInternal : MapMemberIDSetInternal
   {
     public SelectionSetInternal(Map map) : base(map) { }
 

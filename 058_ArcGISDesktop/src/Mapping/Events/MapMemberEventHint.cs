@@ -197,6 +197,13 @@ namespace ArcGIS.Desktop.Mapping.Events
 		Expanded = Expansion,
 		CIM = Definition,
 
+		/// <summary>The task assistant's names of Visibility, Selectability, Snappability, LabelVisibility and Editability (same values).</summary>
+		IsVisible = Visibility,
+		IsSelectable = Selectability,
+		IsSnappable = Snappability,
+		IsLabeled = LabelVisibility,
+		IsEditable = Editability,
+
 		/// <summary>The map member's data source broke or was repaired.</summary>
 		Broken = 261,
 
