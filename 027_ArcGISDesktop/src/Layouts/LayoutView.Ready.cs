@@ -2,7 +2,7 @@ namespace ArcGIS.Desktop.Layouts
 {
   public sealed partial class LayoutView
   {
-    /// <summary>Whether the view shows its layout yet (callers wait for it before acting on a new pane).</summary>
-    public bool IsReady => Layout != null;
+    /// <summary>Whether the view can be worked with: its viewer is initialized and not busy (callers wait for it on a new pane).</summary>
+    public bool IsReady => LayoutViewInternal?.IsReady ?? false;
   }
 }
