@@ -238,6 +238,6 @@ namespace ArcGIS.Desktop.Mapping.Events
 		AppearanceUpdated = RenderingPropertyChanged,
 
 		/// <summary>The member's unsaved edits are discarded (the workflow client's hint to the map).</summary>
-		DiscardEdits = 270,
+		DiscardEdits = 271,
 	}
 }
