@@ -136,8 +136,8 @@ namespace ArcGIS.Desktop.Internal.Core
 
     private static readonly Dictionary<string, Func<ItemInfoValue, Item>> _itemClasses = new Dictionary<string, Func<ItemInfoValue, Item>>(StringComparer.OrdinalIgnoreCase);
 
-    /// <summary>Lets an extension make the items of a type id with its own class (the catalog's portal places, groups and folders).</summary>
-    internal static void RegisterItemClass(string typeID, Func<ItemInfoValue, Item> create)
+    /// <summary>Lets an extension make the items of a type id with its own class (the catalog's portal places, groups and folders, the workflow connections).</summary>
+    public static void RegisterItemClass(string typeID, Func<ItemInfoValue, Item> create)
     {
       lock (_itemClasses)
         _itemClasses[typeID] = create;

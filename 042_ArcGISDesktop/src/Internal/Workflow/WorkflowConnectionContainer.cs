@@ -33,6 +33,9 @@ namespace ArcGIS.Desktop.Internal.Workflow
     {
         internal WorkflowConnectionContainer() : base("WorkflowConnection") { }
 
+        // The project makes this container from Config.daml before it reads its saved items back, so the item cache makes them as connection items.
+        static WorkflowConnectionContainer() => ItemCacheFactory.RegisterItemClass("WorkflowConnection", iiv => new WorkflowConnectionItem(iiv));
+
         protected override string ContextMenuID
         {
             get
