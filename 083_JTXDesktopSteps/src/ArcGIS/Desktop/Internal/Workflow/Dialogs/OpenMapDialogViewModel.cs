@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
@@ -35,6 +36,14 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
     public ObservableCollection<MapName> SelectedMapNames { get; } = new ObservableCollection<MapName>();
 
     public MessageResponse Response { get; set; } = MessageResponse.Negative;
+
+    /// <summary>OK: the user goes on with the checked maps; the window closes.</summary>
+    public RelayCommand OKCommand => new RelayCommand(() =>
+    {
+      Response = MessageResponse.Affirmative;
+      if (((IView)this).View is System.Windows.Window window)
+        window.DialogResult = true;
+    });
 
     /// <summary>Lists the project's maps by name.</summary>
     public async Task InitializeAsync()
