@@ -5,7 +5,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 namespace ArcGIS.Desktop.LocationReferencing
 {
   /// <summary>The geometry operations of the route edits that may take the Zs into account.</summary>
-  internal static class GeometryUtils
+  internal static partial class GeometryUtils
   {
     /// <summary>The union of the two geometries, on the worker thread (the Zs of both are kept as they are).</summary>
     internal static Task<Geometry> Union(Geometry geometry1, Geometry geometry2, bool considerZs)

@@ -11,6 +11,7 @@ using ArcGIS.Desktop.LocationReferencing.Models;
 using ArcGIS.Desktop.LocationReferencing.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
+using static ArcGIS.Desktop.Indoors.WorkspaceUtilities;
 
 // ReSharper disable CheckNamespace
 

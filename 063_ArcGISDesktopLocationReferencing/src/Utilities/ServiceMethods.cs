@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.LocationReferencing
   /// the project is the current one, managed geometries go to the engine as native geometries and
   /// come back as managed ones. The Async forms run on the worker thread.
   /// </summary>
-  internal static class ServiceMethods
+  internal static partial class ServiceMethods
   {
     private static ServiceContracts.ILocationReferencingService Service => ServiceManager.Find<ServiceContracts.ILocationReferencingService>();
 

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.LocationReferencing.Utilities
   /// The checks the map tools and route edits make on the LRS layers of the active map before they
   /// run: whether the layer they need is in the map and is drawn.
   /// </summary>
-  internal static class ToolUtilities
+  internal static partial class ToolUtilities
   {
     /// <summary>
     /// Whether a calibration point layer of the LRS (the one whose calibration point service layer
