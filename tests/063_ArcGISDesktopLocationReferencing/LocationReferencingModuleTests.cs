@@ -30,6 +30,7 @@ namespace Tests.ArcGISDesktopLocationReferencing
       Assert.Equal("ArcGIS.Desktop.LocationReferencing.LRDockPaneViewModel", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_locationreferencing_dockPane")?.ClassName);
       Assert.Equal("ArcGIS.Desktop.LocationReferencing.LRLocksTableDockPaneViewModel", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_locationreferencing_locks_table_dockPane")?.ClassName);
       Assert.Equal("ArcGIS.Desktop.LocationReferencing.LRSHierarchyDockPaneViewModel", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_locationreferencing_hierarchy_dockPane")?.ClassName);
+      Assert.Equal("ArcGIS.Desktop.LocationReferencing.IdentifyToMeasureTool", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, "esri_locationReferencing_IdentifyToMeasureTool")?.ClassName);
     }
 
     // Job: a value edited in the attribute set grid goes into the set's row of the same layer and field, and the

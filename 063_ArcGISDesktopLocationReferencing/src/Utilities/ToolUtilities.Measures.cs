@@ -89,7 +89,11 @@ namespace ArcGIS.Desktop.LocationReferencing.Utilities
         return Task.FromResult(double.NaN);
       if (measures.Length == 1 && !alwaysAsk)
         return Task.FromResult(measures[0]);
+      return AskForMeasureAsync(measures, precision);
+    }
 
+    private static Task<double> AskForMeasureAsync(double[] measures, int precision)
+    {
       return FrameworkApplication.Current.Dispatcher.InvokeAsync(() =>
       {
         var list = new ListBox { ItemsSource = measures, ItemStringFormat = "F" + precision, SelectedIndex = 0, Margin = new Thickness(8) };
