@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 
 namespace ArcGIS.Desktop.LocationReferencing.Utilities
 {
-  internal static class FieldUtilities
+  internal static partial class FieldUtilities
   {
     /// <summary>
     /// Whether a number or date typed for a field lies within the field's range domain (no value does);

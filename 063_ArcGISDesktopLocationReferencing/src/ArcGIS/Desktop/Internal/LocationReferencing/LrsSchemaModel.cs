@@ -1,7 +1,7 @@
 namespace ArcGIS.Desktop.Internal.LocationReferencing
 {
   /// <summary>The root of the LRS hierarchy tree: the LRS dataset itself.</summary>
-  internal class LrsModel
+  internal partial class LrsModel
   {
     /// <summary>The LRS dataset's name.</summary>
     internal string Name { get; set; }
@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
   }
 
   /// <summary>The field names of the LRS's feature classes (the calibration points').</summary>
-  internal class LrsFieldNames
+  internal partial class LrsFieldNames
   {
     internal CalibrationPointFieldNames CalibrationPoint { get; set; } = new CalibrationPointFieldNames();
   }
