@@ -30,7 +30,12 @@ namespace ArcGIS.Core.Internal.CIM
     /// Fills a part of the layout while maintaining aspect ratio. The video is contained within the page and background color or image margin fill the rest of the page depending on aspect ratios.
     /// </summary>
     [DescriptionAttribute("Fills a part of the layout while maintaining aspect ratio. The image is contained within the page and background color or image margin fill the rest of the page depending on aspect ratios.")]
-    Center = 3
+    Center = 3,
+
+    /// <summary>
+    /// The media stretch option's name for Center: the content kept whole within the page, aspect ratio kept.
+    /// </summary>
+    Fit = Center
 
   }
 }
