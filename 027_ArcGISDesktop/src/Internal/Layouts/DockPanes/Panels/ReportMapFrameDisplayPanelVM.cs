@@ -23,6 +23,8 @@ using ArcGIS.Desktop.Reports;
 using IElementContainer = ArcGIS.Desktop.Mapping.IElementContainer;
 using LocalResources = ArcGIS.Desktop.Internal.Reports.LocalResources;
 using ArcGIS.Desktop.Core;
+using static ArcGIS.Core.Internal.CIM.CIMGeomertyHelper;
+using static ArcGIS.Desktop.Internal.Layouts.PropertyPages.DisplayUnitEnvironmentExtensions;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes.Panels
 {
