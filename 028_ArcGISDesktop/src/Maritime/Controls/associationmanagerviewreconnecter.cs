@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using AssociationManagerVM = ArcGIS.Desktop.Internal.Maritime.Controls.AssociationManagerVM;
 
 namespace ArcGIS.Desktop.Maritime.Controls
 {
