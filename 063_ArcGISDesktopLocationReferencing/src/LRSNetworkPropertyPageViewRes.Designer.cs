@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.LocationReferencing {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class LRSNetworkPropertyPageViewRes {
+    internal partial class LRSNetworkPropertyPageViewRes {
         
         private static global::System.Resources.ResourceManager resourceMan;
 

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.LocationReferencing
   /// One layer or table of the active map that takes part in an LRS, as the extension caches it:
   /// the map layer's id, the feature class behind it and, for a network layer, its network.
   /// </summary>
-  internal class LrsLayerInfo
+  internal partial class LrsLayerInfo
   {
     internal int LayerId { get; set; }
     internal string FeatureClassName { get; set; }

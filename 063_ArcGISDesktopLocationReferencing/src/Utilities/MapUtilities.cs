@@ -16,7 +16,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.LocationReferencing
 {
   /// <summary>The part's way into the mapping module, the active map and the project.</summary>
-  internal static class MapUtilities
+  internal static partial class MapUtilities
   {
     internal static IInternalMappingModule InternalMapping => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
 

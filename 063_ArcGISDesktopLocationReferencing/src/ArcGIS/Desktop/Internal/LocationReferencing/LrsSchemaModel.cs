@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
   }
 
   /// <summary>An address schema class of the hierarchy.</summary>
-  internal class AddressClass
+  internal partial class AddressClass
   {
   }
 
