@@ -46,7 +46,7 @@ namespace ArcGIS.Core.CIM
   }
 
   /// <summary>A datum transformation a map uses.</summary>
-  public class CIMDatumTransform : CIMObject
+  public partial class CIMDatumTransform : CIMObject
   {
     internal static Guid CLSID { get; } = new Guid(660767849u, 62589, 19035, 165, 94, 210, 111, 6, 71, 178, 10);
   }

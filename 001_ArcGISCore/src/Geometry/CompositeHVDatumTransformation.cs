@@ -11,7 +11,7 @@ namespace ArcGIS.Core.Geometry
   /// <summary>
   /// Composite horizontal-vertical datum transformation
   /// </summary>
-  public sealed class CompositeHVDatumTransformation : DatumTransformation
+  public sealed partial class CompositeHVDatumTransformation : DatumTransformation
   {
     /// <summary>
     /// Null only for the internal parameterless instance; every other constructor assigns a list,

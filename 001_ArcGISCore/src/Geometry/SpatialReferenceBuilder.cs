@@ -10,7 +10,7 @@ namespace ArcGIS.Core.Geometry
   /// <summary>
   /// Builder class to create new <c>SpatialReference</c> instances or modify its properties.
   /// </summary>
-  public sealed class SpatialReferenceBuilder : CoreObjectsBase
+  public sealed partial class SpatialReferenceBuilder : CoreObjectsBase
   {
     #region Public Interface
 

@@ -7,6 +7,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     public enum CoordSystemShowType
     {
         show_horizontal,
+        // The transformation picker's names: the 3D query (a number of this program's own) and the horizontal one.
+        CoordsysShow3D = 300,
+        CoordsysShowHorizontal = show_horizontal,
         show_vertical
     }
 }

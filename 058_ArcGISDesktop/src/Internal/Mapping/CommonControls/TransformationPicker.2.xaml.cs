@@ -22,7 +22,7 @@ using ICommand = System.Windows.Input.ICommand;
 
 namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 {
-    internal class TransformationPickerViewModel : ViewModelBase
+    internal partial class TransformationPickerViewModel : ViewModelBase
     {
         private TransformationPickerProperties _properties;
 
