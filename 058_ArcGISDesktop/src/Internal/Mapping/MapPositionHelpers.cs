@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// Headings are the camera's: degrees counterclockwise from north in [-180, 180] (an azimuth of
   /// 90, east, is a heading of -90).
   /// </summary>
-  internal static class MapPositionHelpers
+  internal static partial class MapPositionHelpers
   {
     private const double EarthRadiusMeters = 6371008.8;
 

@@ -605,11 +605,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
     #region Sub views
 
     /// <summary>Shows another view of the map (a magnifier) in a rectangle of the viewer; returns its id.</summary>
-    public int AddSubView(WKSEnvelope viewRect, bool interactive, OverlayViewType viewType, double linkExtentExpansion = 1.0, CameraInfo camera = default, MapViewingMode mapViewingMode = MapViewingMode.Map, string timeValue = null, esriTimeRelation timeRelation = esriTimeRelation.esriTimeRelationOverlaps, string range = null, string floor = null)
+    public int AddSubView(WKSEnvelope viewRect, bool interactive, OverlayViewType viewType, double linkExtentExpansion = 1.0, CameraInfo camera = default, MapViewingMode mapViewingMode = MapViewingMode.Map, string xmlTimeValue = null, esriTimeRelation esriTimeRelation = esriTimeRelation.esriTimeRelationOverlaps, string xmlRangesLayersString = null, string xmlFloorFilterSettings = null)
     {
       if (!_isViewerCreated)
         return -1;
-      return (_viewer as IMapViewer).AddSubView(viewRect, interactive, viewType, linkExtentExpansion, camera, mapViewingMode, _mapURI, timeValue, timeRelation, range, floor);
+      return (_viewer as IMapViewer).AddSubView(viewRect, interactive, viewType, linkExtentExpansion, camera, mapViewingMode, _mapURI, xmlTimeValue, esriTimeRelation, xmlRangesLayersString, xmlFloorFilterSettings);
     }
 
     /// <summary>Moves a sub view (and with a camera, points it).</summary>

@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.Win32;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
+using Point = System.Windows.Point;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Controls
 {
@@ -633,6 +634,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 			if (!_parentMapView.Controls.ValidMagnifierLocation && !updateViewPosition && !_fovChanged)
 				return;
 
+			// The rest stands in a block of its own: its subViewRect would otherwise clash with the ones of the blocks above.
+			{
 			var cameraChanged = true;
 			WKSEnvelope subViewRect;
 			if (_parentMapView.Controls.ValidMagnifierLocation)
@@ -665,6 +668,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
 			_parentMapView.UpdateSubView(_subViewId, subViewRect, Interactive, OverlayViewType.ViewMagnifier, scaleFieldOfView: scaleFieldOfView, camera: camera);
 			// A negative XMax means off screen. The next update then re-reads the look-at point.
 			_viewHidden = subViewRect.XMax < 0;
+			}
 		}
 
 		private void OnCameraChanged(MapViewCameraChangedEventArgs args)
