@@ -14,6 +14,9 @@ using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
+    // Framework.Threading below is the framework's, which ArcGIS.Desktop.Internal.Framework would hide here.
+    using Framework = ArcGIS.Desktop.Framework;
+
     [Description("Add data to the map. Add data to the map by specifying the name of the dataset. Add data to the map by specifying path to the data. Add layer to the map. Add standalone table to the map." +
         "Add url to the map. Search for data by name and add to the map.")]
     internal class AddDataAssistantExtension : AIAssistantExtension

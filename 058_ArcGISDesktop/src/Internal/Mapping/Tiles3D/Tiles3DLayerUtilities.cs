@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Tiles3D
 	/// Helpers that decide whether a catalog item, path or service URI can back a 3D tiles or
 	/// Gaussian splat layer.
 	/// </summary>
-	public static class Tiles3DLayerUtilities
+	public static partial class Tiles3DLayerUtilities
 	{
 		/// <summary>
 		/// Quick check mechanism for ItemInfoValue.
