@@ -16,6 +16,9 @@ using System.Windows.Input;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Layer
 {
+  // Mapping.Layer below is the public layer, which ArcGIS.Desktop.Internal.Mapping would hide here.
+  using Mapping = ArcGIS.Desktop.Mapping;
+
   /// <summary>
   /// Property page that edits a single layer's custom request parameters. Rows call back through
   /// ICustomParametersCallback to validate and remove themselves.
