@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Mapping
   /// of their graphics or characters), and the fill of a text symbol. Layers whose color is locked
   /// keep their color.
   /// </summary>
-  public static class SymbolExtensionMethods
+  public static partial class SymbolExtensionMethods
   {
     /// <summary>A reference to the symbol, as renderers and graphics hold it.</summary>
     public static CIMSymbolReference MakeSymbolReference(this CIMSymbol symbol) => new CIMSymbolReference { Symbol = symbol };

@@ -6,6 +6,9 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Layouts;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Framework;
+using ArcGIS.Desktop.Internal.Mapping.Symbology;
+using XmlUtil = ArcGIS.Core.Internal.CIM.XmlUtil;
 
 namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
 {
@@ -41,6 +44,19 @@ namespace ArcGIS.Desktop.Internal.Layouts.DockPanes
         pane.SelectedMainTab = tab;
       else
         LayoutsModule.SubElement = subElement;
+    }
+
+    /// <summary>
+    /// The symbol gallery of the default symbols: the style item picker for that kind of symbol
+    /// shown with the title; the symbol picked, or null when it is cancelled or nothing is picked.
+    /// </summary>
+    internal static async Task<CIMSymbolReference> ShowSymbolGalleryAsync(string title, StyleItemType styleItemType)
+    {
+      var picker = new StyleItemPickerViewModel(title, styleItemType, title);
+      DialogManager.ShowDialog(picker);
+      if (!picker.DialogResult.GetValueOrDefault() || picker.SelectedItem?.ItemXml == null)
+        return null;
+      return await QueuedTask.Run(() => XmlUtil.DeserializeCIMObject(picker.SelectedItem.ItemXml) as CIMSymbolReference);
     }
 
     /// <summary>
