@@ -23,6 +23,10 @@ using ArcGIS.Desktop.TaskAssistant;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant
 {
+    // Inside the namespace, Editing would name ArcGIS.Desktop.Internal.Editing; the step's attribute is the editing one.
+    using Editing = ArcGIS.Desktop.Editing;
+    using FieldType = ArcGIS.Core.Data.FieldType;
+    using GpEmbeddedViewModel = ArcGIS.Desktop.Internal.TaskAssistant.Designer.GpEmbeddedViewModel;
     /// <summary>
     /// One step of a workflow that fills a field on the selected features of one layer by running
     /// the Calculate Field geoprocessing tool. The expression may contain task variables written as

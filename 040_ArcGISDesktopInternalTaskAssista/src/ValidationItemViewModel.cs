@@ -40,8 +40,10 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
             IsVisible = true;
         }
 
-        internal ValidationItemViewModel(string message, ValidationItemType itemType, string desc, TaskAssistantXMLObject obj, TaskAssistantXMLObject parent, TaskAssistantXMLObject gParent, bool isActionError = false)
+        internal ValidationItemViewModel(string message, ValidationItemType itemType, string desc, TaskAssistantXMLObject obj, TaskAssistantXMLObject parent, TaskAssistantXMLObject gParent, bool isActionError = false, bool hasSR = false)
         {
+            // hasSR: the result is about a resource of a step's action (its layer or field), which counts as an action error.
+            isActionError |= hasSR;
             _message = message;
             _itemType = itemType;
             _description = desc;

@@ -191,7 +191,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder
   /// The expression builder: it reads the fields the edited expression can use (those of its map
   /// member, else its list of fields, else its custom names).
   /// </summary>
-  internal class TextExpressionBuilderViewModel : PropertyChangedBase, IDisposable
+  internal partial class TextExpressionBuilderViewModel : PropertyChangedBase, IDisposable
   {
     private TextExpressionViewModel _textExpressionVM;
 
