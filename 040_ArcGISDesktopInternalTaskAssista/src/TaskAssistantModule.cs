@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.TaskAssistant
   /// The task assistant's module (esri_taskassistant_TaskAssistantModule in its configuration):
   /// the core and mapping modules that the task steps reach, and the map they act on.
   /// </summary>
-  internal sealed class TaskAssistantModule : Module
+  internal sealed partial class TaskAssistantModule : Module
   {
     internal const string ModuleID = "esri_taskassistant_TaskAssistantModule";
 

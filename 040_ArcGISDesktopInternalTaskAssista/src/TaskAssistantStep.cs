@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   /// descriptions and behavior are read here; the step's other child elements are kept as read and
   /// written back unchanged.
   /// </summary>
-  internal class TaskAssistantStep : TaskAssistantBaseItem
+  internal partial class TaskAssistantStep : TaskAssistantBaseItem
   {
     private string _name = "";
     private string _tooltip = "";
@@ -54,7 +54,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       _optional = ReadNonNullBoolean(p, "optional");
       _autoRun = ReadNonNullBoolean(p, "autoRun");
       _autoProceed = ReadNonNullBoolean(p, "autoProceed");
-      _otherElements = p.Elements().Where(el => !_keys.Contains(el.Name.LocalName)).Select(el => new XElement(el)).ToList();
+      _otherElements = p.Elements().Where(el => !_keys.Contains(el.Name.LocalName) && !_actionKeys.Contains(el.Name.LocalName)).Select(el => new XElement(el)).ToList();
+      ReadActions(p);
     }
 
     public string Name
@@ -141,6 +142,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       if (Optional.HasValue)
         p.Add(new XAttribute("optional", Optional));
       p.Add(new XElement("upperDescription", UpperDescription), new XElement("lowerDescription", LowerDescription));
+      p.Add(ActionElements());
       p.Add(_otherElements.Select(el => new XElement(el)));
       return p;
     }

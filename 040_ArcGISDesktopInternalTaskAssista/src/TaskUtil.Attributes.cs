@@ -62,5 +62,29 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       await inspector.LoadSchemaAsync(mapMember);
       return inspector.FindInspectorAttribute(fieldName);
     }
+      /// <summary>The features of the set that meet the where clause (each map member's rows searched among its selected ones).</summary>
+    internal static Task<SelectionSetInternal> WhereClause(SelectionSetInternal selection, string whereClause)
+    {
+      return QueuedTask.Run(() =>
+      {
+        var found = new Dictionary<MapMember, HashSet<long>>();
+        foreach (var (mapMember, oids) in selection.GetSelection())
+        {
+          var ids = new HashSet<long>();
+          using (var table = Inspector.GetTable(mapMember))
+          using (var cursor = table.Search(new QueryFilter { WhereClause = whereClause, ObjectIDs = oids.ToList() }, false))
+          {
+            while (cursor.MoveNext())
+            {
+              using (var row = cursor.Current)
+                ids.Add(row.GetObjectID());
+            }
+          }
+          if (ids.Count > 0)
+            found[mapMember] = ids;
+        }
+        return new SelectionSetInternal(selection.Map, found);
+      });
+    }
   }
 }
