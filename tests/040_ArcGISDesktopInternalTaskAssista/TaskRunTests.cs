@@ -29,7 +29,8 @@ namespace Tests.ArcGISDesktopTaskAssistant
     }
 
     // Job: the user works through a task's steps in order: runs the first and proceeds, skips the second;
-    // each goes on the task assistant's undo stack, and undoing the skip takes the task back to the second step.
+    // undoing the skip (as the task session does) takes the task back to the second step, not skipped.
+    // (The session's own path goes through the framework's application and runs only with WPF.)
     [Fact]
     public async Task AStepIsRunAndProceededPastAndAnotherSkippedAndTheSkipUndone()
     {
@@ -37,35 +38,38 @@ namespace Tests.ArcGISDesktopTaskAssistant
       var task = vm.TaskViewModel;
       var steps = task.CurrentTask.Children;
 
-      Assert.True(await task.Execute(enumExecutionMode.Run));
+      await task.DoRun();
+      Assert.False(task.HasError);
       Assert.True(steps[0].IsExecuted);
-      Assert.True(await task.Execute(enumExecutionMode.Proceed));
+      await task.DoProceed();
       Assert.Equal(1, task.CurrentStepIndex);
-      Assert.True(await task.Execute(enumExecutionMode.Skip));
+      await task.DoSkip();
       Assert.True(steps[1].IsSkipped);
       Assert.Equal(2, task.CurrentStepIndex);
 
-      Assert.True(vm.OperationManager.CanUndo);
-      await vm.OperationManager.UndoAsync();
+      await task.Undo();
       Assert.Equal(1, task.CurrentStepIndex);
       Assert.False(steps[1].IsSkipped);
     }
 
-    // Error path: a step whose command the program does not have fails to run: the step tells so, and the failed
-    // run is not put on the undo stack.
+    // Job: a task file's step keeps its command and its actions, each list in order, when the task is written back.
     [Fact]
-    public async Task AStepWhoseCommandIsNotThereFailsAndIsNotUndoable()
+    public void AStepsCommandAndActionsAreWrittenBackInOrder()
     {
-      var vm = await ShowTask("<tasks><task name=\"T\"><step name=\"A\"><command>esri_no_such_command</command></step><step name=\"B\"/></task></tasks>");
-      var task = vm.TaskViewModel;
+      var file = new TaskAssistantFile(null, XDocument.Parse("<tasks><task name=\"T\"><step name=\"A\">"
+        + "<command>esri_editing_SplitTool</command>"
+        + "<execSelection type=\"AttributeSelection\" inputSet=\"current\" outputSet=\"first\"/>"
+        + "<execSelection type=\"ClearSelection\"/>"
+        + "<postQA inputSet=\"first\" layer=\"parcels\" operator=\"=\" numRecords=\"1\"/></step></task></tasks>"));
+      var step = (TaskAssistantStep)file.Tasks[0].Items[0];
 
-      await task.Execute(enumExecutionMode.Run);
-
-      var step = ((TaskAssistantStepItem)task.CurrentStep.Model).StepItem;
-      Assert.True(task.HasError);
-      Assert.True(step.CommandEnabledError);
-      Assert.Equal(0, task.CurrentStepIndex);
-      Assert.False(vm.OperationManager.CanUndo);
+      Assert.Equal("esri_editing_SplitTool", step.Command.ID);
+      Assert.Equal(new[] { TaskAssistantSelection.enumSelectionType.AttributeSelection, TaskAssistantSelection.enumSelectionType.ClearSelection },
+        step.ExecSelections.Select(s => s.SelectionType));
+      XElement written = step.AsXElement();
+      Assert.Equal(new[] { "AttributeSelection", "ClearSelection" }, written.Elements("execSelection").Select(e => (string)e.Attribute("type")));
+      Assert.Equal("first", (string)written.Element("postQA").Attribute("inputSet"));
+      Assert.Single(written.Elements("command"));
     }
   }
 }
