@@ -32,5 +32,14 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       else
         Add(item);
     }
+  
+    /// <summary>Puts the new item where the old one stands; the index, or -1 (nothing changed) when the old one is not there.</summary>
+    internal int ReplaceObject(T oldItem, T newItem)
+    {
+      int index = IndexOf(oldItem);
+      if (index >= 0)
+        this[index] = newItem;
+      return index;
+    }
   }
 }

@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   /// A task file: its metadata from the Config.xml document (null when the task document came
   /// from the project) and its groups and tasks, in document order, from the task document.
   /// </summary>
-  internal class TaskAssistantFile : TaskAssistantXMLObject
+  internal partial class TaskAssistantFile : TaskAssistantXMLObject
   {
     private const string TaskDocumentName = "tasks";
 

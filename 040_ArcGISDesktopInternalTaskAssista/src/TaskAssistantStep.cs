@@ -22,8 +22,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     private Guid _guid;
     private bool? _visible;
     private bool? _optional;
-    private bool _autoRun;
-    private bool _autoProceed;
+    private bool? _autoRun;
+    private bool? _autoProceed;
     private List<XElement> _otherElements = new List<XElement>();
 
     private static readonly string[] _keys = { "name", "guid", "tooltip", "visible", "optional", "autoRun", "autoProceed", "upperDescription", "lowerDescription" };
@@ -99,13 +99,13 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       set { SetProperty(ref _optional, value, "Optional"); }
     }
 
-    public bool AutoRun
+    public bool? AutoRun
     {
       get { return _autoRun; }
       set { SetProperty(ref _autoRun, value, "AutoRun"); }
     }
 
-    public bool AutoProceed
+    public bool? AutoProceed
     {
       get { return _autoProceed; }
       set { SetProperty(ref _autoProceed, value, "AutoProceed"); }
@@ -137,8 +137,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
                    new XAttribute("guid", GUID),
                    new XAttribute("tooltip", Tooltip),
                    new XAttribute("visible", Visible),
-                   new XAttribute("autoRun", AutoRun),
-                   new XAttribute("autoProceed", AutoProceed));
+                   new XAttribute("autoRun", AutoRun ?? false),
+                   new XAttribute("autoProceed", AutoProceed ?? false));
       if (Optional.HasValue)
         p.Add(new XAttribute("optional", Optional));
       p.Add(new XElement("upperDescription", UpperDescription), new XElement("lowerDescription", LowerDescription));

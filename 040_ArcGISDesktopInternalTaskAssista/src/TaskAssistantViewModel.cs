@@ -510,6 +510,12 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       return _projectTaskFiles.FirstOrDefault(file => TaskUtil.ParseGuid(file.Guid) == taskItemGuid);
     }
 
+    /// <summary>Keeps the task item's metadata as changed in the designer.</summary>
+    internal void SetMetadata(System.Guid taskItemGuid, string metadataXml)
+    {
+      _metadata[taskItemGuid] = metadataXml;
+    }
+
     /// <summary>The metadata read with the task item's file; null without any.</summary>
     internal string GetMetadata(System.Guid taskItemGuid)
     {
