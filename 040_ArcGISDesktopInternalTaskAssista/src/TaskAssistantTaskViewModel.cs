@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   /// The view model of the task being shown: the task node, whose children are its step and palette nodes, and the
   /// current step: its index among the task's children and, inside a palette, its index in the palette (the sub-panel).
   /// </summary>
-  internal partial class TaskAssistantTaskViewModel : ViewModelBase
+  internal partial class TaskAssistantTaskViewModel : HostDialog
   {
     /// <summary>Whether the task assistant's pane is in designer mode.</summary>
     public bool IsDesignerEnabled => ArcGIS.Desktop.TaskAssistant.TaskAssistantModule.Current?.GetTaskAssistantViewModel()?.IsDesignerEnabled ?? false;

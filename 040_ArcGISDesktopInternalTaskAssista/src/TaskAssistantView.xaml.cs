@@ -14,6 +14,7 @@ using ArcGIS.Desktop.Internal.Framework.Controls;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant
 {
+    using TreeView = System.Windows.Controls.TreeView;
     /// <summary>
     /// Interaction logic for TaskAssistantView.xaml
     /// </summary>

@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   /// The task assistant's dock pane: the tree of the task file's groups and tasks, the task being shown, and the
   /// undo stack of the designer's operations.
   /// </summary>
-  internal class TaskAssistantViewModel : DockPane
+  internal partial class TaskAssistantViewModel : DockPane
   {
     internal const string DockPaneID = "esri_taskassistant_TaskAssistantViewModel";
     private OperationManager _operationManager;
@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     internal TaskAssistantTaskViewModel TaskViewModel { get; } = new TaskAssistantTaskViewModel();
 
     /// <summary>The task's view shown in the pane in place of the tree once a task is opened; none before.</summary>
-    internal object Control => TaskViewModel.CurrentTask != null ? TaskViewModel : null;
+    internal HostDialog Control => TaskViewModel.CurrentTask != null ? TaskViewModel : null;
 
     internal bool HasControl => Control != null;
 
@@ -78,6 +78,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     {
       TaskAssistantModel.CurrentTaskFile = file;
       TaskViewModel.CurrentTask = null;
+      NotifyPropertyChanged("Control");
       ProjectItems.Clear();
       Tasks.Clear();
       foreach (var group in file.TaskGroups)
@@ -183,6 +184,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       if (closeDesigner)
         IsDesignerEnabled = false;
       TaskViewModel.CurrentTask = null;
+      NotifyPropertyChanged("Control");
       ProjectItems.Clear();
       Tasks.Clear();
       TaskAssistantModel.CurrentTaskFile = null;
@@ -260,6 +262,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         }
       }
       TaskViewModel.CurrentTask = new TaskAssistantTaskProjectItemViewModel(task);
+      NotifyPropertyChanged("Control");
       return Task.CompletedTask;
     }
 
