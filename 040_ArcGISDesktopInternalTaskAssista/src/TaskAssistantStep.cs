@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   /// descriptions and behavior are read here; the step's other child elements are kept as read and
   /// written back unchanged.
   /// </summary>
-  internal class TaskAssistantStep : TaskAssistantBaseItem
+  internal partial class TaskAssistantStep : TaskAssistantBaseItem
   {
     private string _name = "";
     private string _tooltip = "";
@@ -22,8 +22,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     private Guid _guid;
     private bool? _visible;
     private bool? _optional;
-    private bool _autoRun;
-    private bool _autoProceed;
+    private bool? _autoRun;
+    private bool? _autoProceed;
     private List<XElement> _otherElements = new List<XElement>();
 
     private static readonly string[] _keys = { "name", "guid", "tooltip", "visible", "optional", "autoRun", "autoProceed", "upperDescription", "lowerDescription" };
@@ -54,7 +54,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       _optional = ReadNonNullBoolean(p, "optional");
       _autoRun = ReadNonNullBoolean(p, "autoRun");
       _autoProceed = ReadNonNullBoolean(p, "autoProceed");
-      _otherElements = p.Elements().Where(el => !_keys.Contains(el.Name.LocalName)).Select(el => new XElement(el)).ToList();
+      _otherElements = p.Elements().Where(el => !_keys.Contains(el.Name.LocalName) && !_actionKeys.Contains(el.Name.LocalName)).Select(el => new XElement(el)).ToList();
+      ReadActions(p);
     }
 
     public string Name
@@ -98,13 +99,13 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       set { SetProperty(ref _optional, value, "Optional"); }
     }
 
-    public bool AutoRun
+    public bool? AutoRun
     {
       get { return _autoRun; }
       set { SetProperty(ref _autoRun, value, "AutoRun"); }
     }
 
-    public bool AutoProceed
+    public bool? AutoProceed
     {
       get { return _autoProceed; }
       set { SetProperty(ref _autoProceed, value, "AutoProceed"); }
@@ -136,11 +137,12 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
                    new XAttribute("guid", GUID),
                    new XAttribute("tooltip", Tooltip),
                    new XAttribute("visible", Visible),
-                   new XAttribute("autoRun", AutoRun),
-                   new XAttribute("autoProceed", AutoProceed));
+                   new XAttribute("autoRun", AutoRun ?? false),
+                   new XAttribute("autoProceed", AutoProceed ?? false));
       if (Optional.HasValue)
         p.Add(new XAttribute("optional", Optional));
       p.Add(new XElement("upperDescription", UpperDescription), new XElement("lowerDescription", LowerDescription));
+      p.Add(ActionElements());
       p.Add(_otherElements.Select(el => new XElement(el)));
       return p;
     }
