@@ -1401,6 +1401,11 @@ namespace ArcGIS.Core.CIM
   public enum LinkChartSymbolizationSource
   {
     /// <summary>
+    /// Symbolize using the color of each node's row (another version's source; this engine gives none).
+    /// </summary>
+    RowColor = 320,
+
+    /// <summary>
     /// Symbolize using underlying map layer's symbology.
     /// </summary>
     MapSymbology = 0,

@@ -12,5 +12,9 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
         /// </summary>
         internal static Task UpdateEntitiesAsync(this IInternalLinkChart linkChart, LinkChartEntity[] entities, LinkChartEntityProperty prop, object value, bool flag) =>
             linkChart.UpdateEntitiesAsync(entities, prop, value);
+
+        /// <summary>The entities' properties set to the values, in the form the symbology page calls (the same fourth flag).</summary>
+        internal static Task UpdateEntitiesAsync(this IInternalLinkChart linkChart, LinkChartEntity[] entities, LinkChartEntityProperty[] props, object[] values, bool flag) =>
+            linkChart.UpdateEntitiesAsync(entities, props, values);
     }
 }

@@ -436,6 +436,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// come before KeyField. The numbers are the contract, so a new member needs an unused
         /// number, not the next position.
         /// </summary>
+        /// <remarks>NodeSymbolReferenceXml: the other version's name of the node's override symbol (its symbol reference, as XML).</remarks>
+        NodeSymbolReferenceXml = DrawingInfo_OverrideSymbol,
         Any = 0,
         Id = 1,
         Name = 2,
