@@ -102,8 +102,10 @@ namespace ArcGIS.Desktop.Editing
         _chainedTo._changed.AddRange(_changed);
       else if (succeeded && _changed.Count > 0)
         _changed[0].MapMember.Map?.OperationManager.AddUndoOperation(new UndoableEdit(this));
+      if (succeeded && (SelectNewFeatures || SelectModifiedFeatures))
+        await SelectEdited();
       if (succeeded)
-        _ = EditCompletedEvent.PublishAsync(new EditCompletedEventArgs(EditCompletedType.Operation, null, SelectionSet.FromDictionary(_modifies), null) { EventToken = EventToken });
+        _ = EditCompletedEvent.PublishAsync(new EditCompletedEventArgs(EditCompletedType.Operation, CreatedSet(), SelectionSet.FromDictionary(_modifies), null) { EventToken = EventToken });
       return succeeded;
     }
 
@@ -219,6 +221,7 @@ namespace ArcGIS.Desktop.Editing
     // Puts the rows' values back (undo) or gives them again (redo), row by row.
     private void Rewrite(bool undo)
     {
+      RewriteCreates(undo);
       foreach (var changed in undo ? Enumerable.Reverse(_changed) : _changed)
       {
         using (var table = Inspector.GetTable(changed.MapMember))

@@ -12,7 +12,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Editing
 {
   /// <summary>Small helpers the editing code shares.</summary>
-  internal static class EditUtil
+  internal static partial class EditUtil
   {
     /// <summary>
     /// Handles an exception that is caught so that a UI callback goes on: it is written to the

@@ -5,7 +5,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Editing
 {
   /// <summary>The queries the editing commands make of layers' data (EditingModule.QueryService).</summary>
-  internal sealed class EditingQueryService
+  internal sealed partial class EditingQueryService
   {
     /// <summary>
     /// The least cluster tolerance the layer's data allows: its spatial reference's XY tolerance,

@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Editing
   /// The editor's state that the editing commands share: the topology (a topology or parcel layer
   /// of the active map) that the topology and parcel commands validate and build.
   /// </summary>
-  internal sealed class Editor
+  internal sealed partial class Editor
   {
     /// <summary>The chosen topology or parcel layer; null when none is chosen.</summary>
     internal Layer SelectedTopologyLayer { get; set; }

@@ -6,6 +6,9 @@ using ArcGIS.Desktop.Mapping;
 using System;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 
+using SelectionSet = ArcGIS.Desktop.Internal.Mapping.SelectionSetBuilder;
+using Settings = ArcGIS.Desktop.Internal.Editing.Properties.Settings;
+
 namespace ArcGIS.Desktop.Editing
 {
 	/// <summary>

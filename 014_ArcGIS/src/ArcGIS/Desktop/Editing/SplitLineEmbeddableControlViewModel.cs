@@ -1,6 +1,8 @@
 using System.Threading.Tasks;
 using System.Xml.Linq;
 
+using HostDialog = ArcGIS.Desktop.Framework.Contracts.HostDialog;
+
 namespace ArcGIS.Desktop.Editing
 {
 	internal sealed class SplitLineEmbeddableControlViewModel : HostDialogEmbeddableControlViewModel

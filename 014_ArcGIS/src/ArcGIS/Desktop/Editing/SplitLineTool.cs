@@ -14,6 +14,9 @@ using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 
+using SelectionSet = ArcGIS.Desktop.Internal.Mapping.SelectionSetBuilder;
+using Settings = ArcGIS.Desktop.Internal.Editing.Properties.Settings;
+
 namespace ArcGIS.Desktop.Editing
 {
 	/// <summary>

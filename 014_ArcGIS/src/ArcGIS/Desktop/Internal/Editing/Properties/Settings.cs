@@ -522,5 +522,21 @@ namespace ArcGIS.Desktop.Internal.Editing.Properties
       get => (double)this[nameof(SegmentWidth)];
       set => this[nameof(SegmentWidth)] = value;
     }
+
+    /// <summary>Whether the split (cut) feature tool cuts the features its line crosses without a selection.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool CutWithoutSelection
+    {
+      get => (bool)this[nameof(CutWithoutSelection)];
+      set => this[nameof(CutWithoutSelection)] = value;
+    }
+
+    /// <summary>Whether the split line tool splits the line under the clicked point without a selection.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool SplitWithoutSelection
+    {
+      get => (bool)this[nameof(SplitWithoutSelection)];
+      set => this[nameof(SplitWithoutSelection)] = value;
+    }
   }
 }
