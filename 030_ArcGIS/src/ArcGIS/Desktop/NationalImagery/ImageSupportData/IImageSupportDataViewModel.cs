@@ -1,3 +1,4 @@
+using ImageSupportDataViewModel = ArcGIS.Desktop.DataSourcesRaster.ImageSupportData.ImageSupportDataViewModel;
 namespace ArcGIS.Desktop.NationalImagery.ImageSupportData
 {
 	/// <summary>

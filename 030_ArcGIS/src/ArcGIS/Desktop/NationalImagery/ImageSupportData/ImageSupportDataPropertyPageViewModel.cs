@@ -1,3 +1,4 @@
+using ImageSupportDataViewModel = ArcGIS.Desktop.DataSourcesRaster.ImageSupportData.ImageSupportDataViewModel;
 using ArcGIS.Desktop.Internal.Mapping.PropertyPages;
 using ArcGIS.Desktop.Mapping;
 using System.Threading.Tasks;
