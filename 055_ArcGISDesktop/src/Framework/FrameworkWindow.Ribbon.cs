@@ -294,6 +294,9 @@ namespace ArcGIS.Desktop.Framework
           customControl.Content = CustomizationRegistry.CreateInstance(new Record(content, record._containerType));
         else
           customControl.Content = custom.OnCreateContent();
+        // The control's view model reaches its view and keytip through these.
+        custom.Content = customControl.Content;
+        custom.Keytip = record.GetContent().Attribute("keytip")?.Value;
       }
     }
   }

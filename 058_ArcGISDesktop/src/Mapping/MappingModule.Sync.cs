@@ -260,37 +260,39 @@ namespace ArcGIS.Desktop.Mapping
     void _ILabelingServiceCallback.OnLayerLabelClassesChanged(int repositoryID, int layerid, string layerpath, ILabelClassPropertySet[] labelClasses)
     {
       if (IsCurrentProject(repositoryID))
-        PublishMapMembersChanged(MapMemberEventHint.LabelClasses, new[] { FindSyncLayer(layerid, layerpath) });
+        PublishLabelClassesChanged(FindSyncLayer(layerid, layerpath));
     }
 
     void _ILabelingServiceCallback.OnLabelClassPropertiesChanged(int repositoryID, string[] layerPaths, string[] labelClassNames, LabelClassProperty[] properties, object[] values)
     {
       if (IsCurrentProject(repositoryID) && layerPaths != null)
         PublishMapMembersChanged(MapMemberEventHint.LabelClasses, layerPaths.Select(layerPath => FindSyncLayer(-1, layerPath)));
+      if (IsCurrentProject(repositoryID))
+        LabelClassPropertiesChangedEvent.Publish(new LabelClassPropertiesChangedEventArgs(layerPaths, labelClassNames, properties));
     }
 
     void _ILabelingServiceCallback.OnLabelClassCreated(int repositoryID, int layerid, string layerPath, ILabelClassPropertySet[] labelClasses, string labelClassName)
     {
       if (IsCurrentProject(repositoryID))
-        PublishMapMembersChanged(MapMemberEventHint.LabelClasses, new[] { FindSyncLayer(layerid, layerPath) });
+        PublishLabelClassesChanged(FindSyncLayer(layerid, layerPath));
     }
 
     void _ILabelingServiceCallback.OnLabelClassRemoved(int repositoryID, int layerid, string layerPath, string[] labelClassNames)
     {
       if (IsCurrentProject(repositoryID))
-        PublishMapMembersChanged(MapMemberEventHint.LabelClasses, new[] { FindSyncLayer(layerid, layerPath) });
+        PublishLabelClassesChanged(FindSyncLayer(layerid, layerPath));
     }
 
     void _ILabelingServiceCallback.OnLabelClassRenamed(int repositoryID, int layerid, string layerPath, string labelClassName, string newLabelClassName)
     {
       if (IsCurrentProject(repositoryID))
-        PublishMapMembersChanged(MapMemberEventHint.LabelClasses, new[] { FindSyncLayer(layerid, layerPath) });
+        PublishLabelClassesChanged(FindSyncLayer(layerid, layerPath));
     }
 
     void _ILabelingServiceCallback.OnLabelClassMoved(int repositoryID, int layerid, string layerPath, string[] labelClassNames, int[] insertionIndices)
     {
       if (IsCurrentProject(repositoryID))
-        PublishMapMembersChanged(MapMemberEventHint.LabelClasses, new[] { FindSyncLayer(layerid, layerPath) });
+        PublishLabelClassesChanged(FindSyncLayer(layerid, layerPath));
     }
 
     /// <summary>The annotation classes of the layer's feature class changed (their symbols or names): any property of the layer may show it.</summary>

@@ -142,7 +142,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   }
 
   /// <summary>A control of the add-in's own design on the ribbon.</summary>
-  public abstract class CustomControl : PlugIn
+  public abstract partial class CustomControl : PlugIn
   {
     protected internal virtual void OnDropDownOpened() { }
 
