@@ -26,17 +26,17 @@ namespace Tests.ArcGISDesktopMapping
           }
         }
       };
-      Assert.Equal(new[] { ("Main", "TYPE = 'Main'"), ("King's", "(TYPE = 'King''s') OR (TYPE = 'Queen''s')") }, Util.SymbologyClasses(uniqueValues).ToArray());
+      Assert.Equal(new[] { ("Main", "TYPE = 'Main'"), ("King's", "(TYPE = 'King''s') OR (TYPE = 'Queen''s')") }, LabelingUtil.SymbologyClasses(uniqueValues).ToArray());
 
       var classBreaks = new CIMClassBreaksRenderer
       {
         Field = "POP", MinimumBreak = 0,
         Breaks = new[] { new CIMClassBreak { Label = "Small", UpperBound = 100 }, new CIMClassBreak { Label = "Large", UpperBound = 1000.5 } }
       };
-      Assert.Equal(new[] { ("Small", "POP >= 0 AND POP <= 100"), ("Large", "POP > 100 AND POP <= 1000.5") }, Util.SymbologyClasses(classBreaks).ToArray());
+      Assert.Equal(new[] { ("Small", "POP >= 0 AND POP <= 100"), ("Large", "POP > 100 AND POP <= 1000.5") }, LabelingUtil.SymbologyClasses(classBreaks).ToArray());
 
       // A renderer of an expression gives none.
-      Assert.Empty(Util.SymbologyClasses(new CIMUniqueValueRenderer { Fields = new[] { "TYPE" }, ValueExpressionInfo = new CIMExpressionInfo() }));
+      Assert.Empty(LabelingUtil.SymbologyClasses(new CIMUniqueValueRenderer { Fields = new[] { "TYPE" }, ValueExpressionInfo = new CIMExpressionInfo() }));
     }
   }
 }

@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Labeling
 
     private void Refresh()
     {
-      var labelClass = Util.MapTOC_MostRecentlySelectedLabelClass;
+      var labelClass = LabelingUtil.MapTOC_MostRecentlySelectedLabelClass;
       if (labelClass == null)
       {
         SelectedLabelClassVM = null;

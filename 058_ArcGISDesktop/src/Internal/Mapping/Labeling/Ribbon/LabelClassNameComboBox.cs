@@ -13,6 +13,9 @@ using System;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Labeling.Ribbon
 {
+  // Util here is the labeling one (the upper parts that see this namespace have 010's Util too).
+  using Util = LabelingUtil;
+
   /// <summary>
   /// Ribbon combo box listing the label class names of the most recently selected feature layer.
   /// Picking a name selects that class in the TOC, and TOC or label class changes refill the list

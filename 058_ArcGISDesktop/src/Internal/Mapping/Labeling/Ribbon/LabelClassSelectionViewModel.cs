@@ -11,6 +11,9 @@ using System.Windows.Input;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Labeling.Ribbon
 {
+  // Util here is the labeling one (the upper parts that see this namespace have 010's Util too).
+  using Util = LabelingUtil;
+
   /// <summary>
   /// Backs the combo box and the two create buttons. Whether import from symbology is allowed is
   /// re-evaluated on TOC selection and map member property changes.

@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Labeling.Ribbon
   /// <summary>
   /// The labeling controls' view of the active contents' label class selection, and the label class commands they start.
   /// </summary>
-  internal static class Util
+  internal static class LabelingUtil
   {
     /// <summary>The label class the labeling controls work on (see MapTOC.MostRecentlySelectedLabelClass).</summary>
     internal static LabelClass MapTOC_MostRecentlySelectedLabelClass => MappingModule.ActiveTOC?.MostRecentlySelectedLabelClass;
