@@ -17,7 +17,7 @@ using IElement = ArcGIS.Desktop.Mapping.IElement;
 
 namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
 {
-  internal static class AIElementUtil
+  internal static partial class AIElementUtil
   {
     /// <summary>
     /// Ensures the element's frame has background, border and shadow symbols, so later symbol edits

@@ -42,6 +42,10 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
       }
     }
 
+    /// <summary>The objects of each text (a JSON object or array of them), in order.</summary>
+    internal static List<Dictionary<string, object>> Parse(string[] jsons) =>
+      (jsons ?? new string[0]).SelectMany(Parse).ToList();
+
     /// <summary>
     /// The properties an ask names, each under the key it is read by: nested objects become dotted keys (except under the preserved
     /// keys, whose objects stay whole), the synonyms map the model's spellings, and in a query (or with placeholders normalized) the
