@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using System.Windows.Media;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Mapping;
 
@@ -88,10 +87,9 @@ namespace ArcGIS.Internal.Desktop.Layouts.AIAssistant
 
     private static CIMColor ToColor(string word)
     {
-      var property = typeof(Colors).GetProperty(word, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.IgnoreCase);
-      if (property == null)
+      var color = System.Drawing.Color.FromName(word);
+      if (!color.IsKnownColor || color.IsSystemColor)
         return null;
-      var color = (Color)property.GetValue(null);
       return CIMColor.CreateRGBColor(color.R, color.G, color.B, color.A * 100.0 / 255.0);
     }
   }
