@@ -178,5 +178,17 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       }
       return true;
     }
+  
+    /// <summary>A copy of the step with all its properties and actions, its guid too (a snapshot of the step as it is).</summary>
+    internal TaskAssistantStep CloneProperties()
+    {
+      return new TaskAssistantStep(AsXElement());
+    }
+
+    /// <summary>Only a step with a command can run (and proceed) by itself.</summary>
+    internal bool CanModifyBehavior => Command != null;
+
+    /// <summary>Only a step that runs and proceeds by itself can be hidden (a hidden step the user cannot run).</summary>
+    internal bool CanBeHidden => AutoRun == true && AutoProceed == true;
   }
 }

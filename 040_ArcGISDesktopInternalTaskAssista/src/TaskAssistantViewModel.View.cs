@@ -31,5 +31,12 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         node.ClearCutItems();
       TaskViewModel.CurrentTask?.ClearCutItems();
     }
+  
+    /// <summary>Stops the recording of a command into a step in the designer (only one step records at a time).</summary>
+    internal System.Threading.Tasks.Task RecordsCommandsStop()
+    {
+      var actions = ArcGIS.Desktop.TaskAssistant.TaskAssistantModule.FindDesignerDockPane(false)?.ItemVM as Designer.StepActionsViewModel;
+      return actions?.StopRecording() ?? System.Threading.Tasks.Task.CompletedTask;
+    }
   }
 }

@@ -18,6 +18,14 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
         private TaskAssistantXMLObject _item;
         private TaskAssistantTask _parentTask = null;
 
+        /// <summary>Sets a list that the view reads through another property (a collection made from the list), and raises that property.</summary>
+        protected bool SetProperty<T, TView>(ref T backingField, T value, System.Linq.Expressions.Expression<System.Func<TView>> viewProperty)
+        {
+            backingField = value;
+            NotifyPropertyChanged(viewProperty);
+            return true;
+        }
+
         public TaskAssistantXMLObject Parent
         {
             get { return _parent; }

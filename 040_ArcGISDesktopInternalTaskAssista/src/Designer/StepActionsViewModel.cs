@@ -13,6 +13,7 @@ using System.Windows.Input;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
 {
+    using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
     /// <summary>
     /// View model for task step actions view.
     /// </summary>

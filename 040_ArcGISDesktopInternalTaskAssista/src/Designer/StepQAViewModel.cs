@@ -18,6 +18,7 @@ using Page = System.Windows.Controls.Page;
 
 namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
 {
+    using ComboBoxItem = ArcGIS.Desktop.Framework.Contracts.ComboBoxItem;
     internal class StepQAViewModel : BaseActionDesignerItemViewModel
     {
         internal StepQAViewModel()

@@ -176,7 +176,7 @@ namespace ArcGIS.Desktop.Framework.Contracts
   }
 
   /// <summary>An item of a ribbon combo box.</summary>
-  public class ComboBoxItem
+  public partial class ComboBoxItem
   {
     /// <summary>An item whose text, icon and tooltip are set afterwards.</summary>
     public ComboBoxItem()
