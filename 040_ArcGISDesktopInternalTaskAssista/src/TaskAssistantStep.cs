@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     private string _upperDescription = "";
     private string _lowerDescription = "";
     private Guid _guid;
-    private bool? _visible;
+    private StepVisibility _visible;
     private bool? _optional;
     private bool? _autoRun;
     private bool? _autoProceed;
@@ -87,9 +87,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     /// <summary>
     /// A step with no visible value reads as visible.
     /// </summary>
-    public bool Visible
+    public StepVisibility Visible
     {
-      get { return _visible ?? true; }
+      get { return _visible; }
       set { SetProperty(ref _visible, value, "Visible"); }
     }
 
