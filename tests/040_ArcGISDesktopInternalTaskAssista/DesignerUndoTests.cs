@@ -1,0 +1,31 @@
+using System.Linq;
+using System.Xml.Linq;
+using ArcGIS.Desktop.Internal.TaskAssistant;
+using Xunit;
+
+namespace Tests.ArcGISDesktopTaskAssistant
+{
+  public class DesignerUndoTests
+  {
+    // Job: the designer changes a step's actions (here its selections and its name) after copying the task file;
+    // undoing puts every task's steps back as the copy has them, in grouped and ungrouped tasks alike.
+    [Fact]
+    public void UndoingAnActionChangePutsTheStepsBackFromTheFilesCopy()
+    {
+      var file = new TaskAssistantFile(null, XDocument.Parse("<tasks><group name=\"G\"><task name=\"T1\"><step name=\"A\">"
+        + "<execSelection type=\"ClearSelection\"/></step></task></group><task name=\"T2\"><step name=\"B\"/></task></tasks>"));
+      var copy = (TaskAssistantFile)file.Clone();
+      var a = (TaskAssistantStep)file.TaskGroups[0].Tasks[0].Items[0];
+      var b = (TaskAssistantStep)file.Tasks[0].Items[0];
+
+      a.ExecSelections.Clear();
+      a.PostQA.Add(new TaskAssistantQA());
+      b.Name = "Renamed";
+      file.RestoreSteps(copy);
+
+      Assert.Equal(TaskAssistantSelection.enumSelectionType.ClearSelection, Assert.Single(a.ExecSelections).SelectionType);
+      Assert.Empty(a.PostQA);
+      Assert.Equal("B", b.Name);
+    }
+  }
+}
