@@ -40,10 +40,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
             IsVisible = true;
         }
 
-        internal ValidationItemViewModel(string message, ValidationItemType itemType, string desc, TaskAssistantXMLObject obj, TaskAssistantXMLObject parent, TaskAssistantXMLObject gParent, bool isActionError = false, bool hasSR = false)
+        internal ValidationItemViewModel(string message, ValidationItemType itemType, string desc, TaskAssistantXMLObject obj, TaskAssistantXMLObject parent, TaskAssistantXMLObject gParent, bool isActionError = false)
         {
-            // hasSR: the result is about a resource of a step's action (its layer or field), which counts as an action error.
-            isActionError |= hasSR;
             _message = message;
             _itemType = itemType;
             _description = desc;
@@ -52,6 +50,12 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
             _gParent = gParent;
             _isActionError = isActionError;
             IsVisible = true;
+        }
+
+        /// <summary>hasSR: the result is about a resource of a step's action (its layer or field), which counts as an action error.</summary>
+        internal ValidationItemViewModel(string message, ValidationItemType itemType, string desc, TaskAssistantXMLObject obj, TaskAssistantXMLObject parent, TaskAssistantXMLObject gParent, bool? hasSR)
+            : this(message, itemType, desc, obj, parent, gParent, hasSR == true)
+        {
         }
 
         public string Name
