@@ -82,5 +82,12 @@ namespace ArcGIS.Desktop.Internal.Core
   {
     /// <summary>A copy of the items, taken under the collection's lock.</summary>
     public static List<T> ToListEx<T>(this ThreadSafeObservableCollection<T> collection) => collection.WhereEx(_ => true);
+
+    /// <summary>Removes each of the items (one change notice each).</summary>
+    public static void RemoveEx<T>(this ThreadSafeObservableCollection<T> collection, IEnumerable<T> items)
+    {
+      foreach (var item in items.ToList())
+        collection.RemoveEx(item);
+    }
   }
 }

@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   }
 
   /// <summary>A source of a timeline layer's events (a layer or table of the map).</summary>
-  public sealed class TimelineLaneDataSource
+  public partial class TimelineLaneDataSource
   {
     internal TimelineLaneDataSource(TimelineLayer timelineLayer, string id)
     {

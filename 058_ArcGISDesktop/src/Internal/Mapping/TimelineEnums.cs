@@ -5,6 +5,16 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// </summary>
   public enum TimelineLaneDataSourceProperty
   {
+    /// <summary>The other version's name of <see cref="MapMemberURI"/>.</summary>
+    MapMemberUri = MapMemberURI,
+    /// <summary>The type of the display field's values.</summary>
+    DisplayFieldType = 320,
+    /// <summary>Whether the lane shows its time stops.</summary>
+    ShowTimeStops = 321,
+    /// <summary>Whether the lane reads its events from an offline copy.</summary>
+    OfflineMode = 322,
+    /// <summary>The statistics of the offline copy's features.</summary>
+    OfflineFeaturesStatistics = 323,
     Any = 0,
     Id = 1,
     DataSourceType = 2,

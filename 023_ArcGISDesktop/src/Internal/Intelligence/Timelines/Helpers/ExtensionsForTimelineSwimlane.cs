@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
