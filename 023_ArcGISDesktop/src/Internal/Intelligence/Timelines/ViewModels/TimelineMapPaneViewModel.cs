@@ -5,16 +5,19 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Intelligence.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
-using ArcGIS.Desktop.Intelligence;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 {
   /// <summary>
   /// The timeline pane (esri_intel_timeline_MapPaneView): one timeline of a map, shown under the
   /// map's view, whose contents are the map's. It finds its timeline by <see cref="TimelineUri"/>.
+  /// Its id is the common part's (IntelConstants.Timeline.DamlIds.Viewer of 024); this part's own
+  /// constant names ICAPTools_TimelineMapPaneView, which the configuration part's pane of the other
+  /// version holds.
   /// </summary>
   internal sealed partial class TimelineMapPaneViewModel : TOCMapPaneProviderPane
   {
+    internal const string PaneId = "esri_intel_timeline_MapPaneView";
     private const string MapUriKey = "MAPURI";
     private const string TimelineUriKey = "TimelineUriKey";
     private string _timelineUri;
@@ -66,11 +69,11 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 
       var cimView = new CIMGenericView
       {
-        ViewType = IntelConstants.Timeline.DamlIds.Viewer,
+        ViewType = PaneId,
         ViewProperties = new Dictionary<string, object> { [MapUriKey] = map.URI, [TimelineUriKey] = timeline.URI },
         ViewableObjectPath = map.URI
       };
-      if (FrameworkApplication.Panes.Create(IntelConstants.Timeline.DamlIds.Viewer, cimView) is not TimelineMapPaneViewModel pane)
+      if (FrameworkApplication.Panes.Create(PaneId, cimView) is not TimelineMapPaneViewModel pane)
         return Task.FromResult<TimelineMapPaneViewModel>(null);
 
       pane.Caption = string.IsNullOrWhiteSpace(timeline.Name) ? TimelineRes.Timeline : timeline.Name;
