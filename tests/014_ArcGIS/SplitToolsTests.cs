@@ -1,10 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Editing.Events;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Registry;
 using Xunit;
+using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace Tests.ArcGISDesktopEditing
 {
@@ -37,6 +44,26 @@ namespace Tests.ArcGISDesktopEditing
       await EditCompletedEvent.PublishAsync(Created(line, 11));
 
       Assert.Equal(new long[] { 8, 9 }, heard);
+    }
+
+    private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
+      Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", ".."));
+
+    // The ids the split code asks for (the commands' checked tool, the dialogs' tools) and the embeddable controls
+    // of the split dialogs. (Making the tools loads WPF; the classes are read from the records.)
+    [Fact]
+    public void ConfigurationDeclaresTheSplitToolsCommandAndControls()
+    {
+      Model.Reset();
+      var config = XDocument.Load(Path.Combine(RepositoryFolder(), "014_ArcGIS", "src", "ADEditing.daml"));
+      Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Editing.dll"));
+
+      Assert.Equal("ArcGIS.Desktop.Editing.SplitFeatureTool", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, "esri_editing_SplitFeatureTool")?.ClassName);
+      Assert.Equal("ArcGIS.Desktop.Editing.SplitLineTool", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, "esri_editing_SplitLineTool")?.ClassName);
+      Assert.Equal("ArcGIS.Desktop.Editing.SplitFeatureCommand", Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, "esri_editing_SplitFeatureCommand")?.ClassName);
+      var controls = Categories.GetComponentElements("esri_embeddableControls").Select(element => element.ID).ToList();
+      Assert.Contains("esri_editing_SplitEmbeddableControlViewModel", controls);
+      Assert.Contains("esri_editing_SplitLineEmbeddableControlViewModel", controls);
     }
   }
 }
