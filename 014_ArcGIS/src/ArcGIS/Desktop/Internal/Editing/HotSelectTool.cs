@@ -51,6 +51,10 @@ namespace ArcGIS.Desktop.Internal.Editing
         MapSelectionChangedEvent.Unsubscribe(_selectionChanged);
       _selectionChanged = null;
       await ActivateSelect(false);
+      // The tool's cursor feedback goes with the tool.
+      var view = ActiveMapViewInternal;
+      if (view != null && view.Feedback is ToolCursorFeedback)
+        view.Feedback = null;
       await OnDeactivateImpl(hasMapViewChanged);
       await base.OnToolDeactivateAsync(hasMapViewChanged);
     }
