@@ -6,6 +6,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     public enum DatumType
     {
         GeoidBased,
+        // The name that the coordinate system editor's datum type row uses (the next member stays 1).
+        GeoidModelBased = GeoidBased,
         SpheroidEllipsoidBased
     }
 }
