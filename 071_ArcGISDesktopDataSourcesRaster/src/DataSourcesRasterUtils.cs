@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
   /// the UI or worker thread, the product the application runs as, and small file and visual tree
   /// helpers.
   /// </summary>
-  internal static class DataSourcesRasterUtils
+  internal static partial class DataSourcesRasterUtils
   {
     /// <summary>The raster resources that the application installs (Resources\Raster beside the raster functions).</summary>
     public static string GetRasterResourcesFolder() => Path.Combine(FrameworkApplication.InstallPath, "Resources", "Raster");

@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster
 	/// Parses the multidimensional info JSON into variables, per-variable dimension names and
 	/// per-dimension values; IsValid is true only after a full parse.
 	/// </summary>
-	internal class MultidimensionalInfoHelper2
+	internal partial class MultidimensionalInfoHelper2
     {
         private Dictionary<string, object> _mdimInfoProps = new Dictionary<string, object>();
         private Dictionary<string, string> _variableInfos = new Dictionary<string, string>();

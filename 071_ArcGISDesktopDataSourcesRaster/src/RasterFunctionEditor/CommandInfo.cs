@@ -179,7 +179,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     /// <summary>
     /// Contains the Command info for a toggle command
     /// </summary>
-    internal class ToggleCommandInfo : CommandInfo
+    internal partial class ToggleCommandInfo : CommandInfo
     {
         public ToggleCommandInfo(ICommand command, string caption, string tooltip, ImageSource icon, string automationId = "", bool isChecked = false, string disabledText = "")
             : base(command, caption, tooltip, icon, automationId, disabledText)

@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
     /// Keeps a raster layer's multidimensional display in step with the chosen variables and
     /// dimension extents.
     /// </summary>
-    internal interface IMultidimensionalExtentSync
+    internal partial interface IMultidimensionalExtentSync
     {
         /// <summary>
         /// While this is true the display is being changed by this object, so handlers can skip
