@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Internal.Core.CommonControls;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Map;
 using ICommand = System.Windows.Input.ICommand;
+using CoordinateSystemUtil = ArcGIS.Desktop.Internal.Core.CoordinateSystemUtil;
 
 namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 {
