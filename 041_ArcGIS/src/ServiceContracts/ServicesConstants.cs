@@ -450,6 +450,8 @@ namespace seldaRex
     {
         esriTDMeasureUnits_Unknown = 0,
         esriTDMeasureUnits_Meters = 1,
+        // The name the territory list gives meters (its default distance constraint unit).
+        esriTDMUMeters = esriTDMeasureUnits_Meters,
         esriTDMeasureUnits_Miles = 2,
         esriTDMeasureUnits_NauticalMiles = 3,
         esriTDMeasureUnits_Kilometers = 4,

@@ -338,7 +338,9 @@ namespace ArcGIS.Desktop.Mapping
         GroupLayer,
         HideGroupLayer,
         // Not loaded yet, under the name the geostatistical contour renderer (021) reads.
-        NotLoaded = Unloaded
+        NotLoaded = Unloaded,
+        // Not loaded yet, under the name the territory list (041) reads.
+        LoadNeeded = Unloaded
     }
     /// <summary>
     /// Center and Scale are separate bits, so Center | Scale is 3 and keeps both links. None is 0,

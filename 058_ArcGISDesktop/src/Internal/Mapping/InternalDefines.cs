@@ -1008,6 +1008,8 @@ public enum FeatureRendererType
 	Pie = 17,
 	Proportional_Polygon = 18,
 	ScaleDependent = 19,
+	// The territory list's name of the class breaks (graduated colors) renderer.
+	ClassBreaksRenderer = GraduatedColorsRenderer,
 }
 
 /// <summary>

@@ -17,5 +17,7 @@ public enum RendererTarget
 	None
 ,
 	/// <summary>The layer's own renderer (the legend item gallery's name of Default).</summary>
-	Normal = Default
+	Normal = Default,
+	/// <summary>The renderer that draws the layer's features in tables and lists (the territory list's name of Default).</summary>
+	DisplayTable = Default
 }

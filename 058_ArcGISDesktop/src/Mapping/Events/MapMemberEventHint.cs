@@ -239,5 +239,13 @@ namespace ArcGIS.Desktop.Mapping.Events
 
 		/// <summary>The member's unsaved edits are discarded (the workflow client's hint to the map).</summary>
 		DiscardEdits = 271,
+		/// <summary>The member's data implementation changed (the territory list rebuilds its table).</summary>
+		DataImplemenationChange = 440,
+		/// <summary>A data source was added to the member.</summary>
+		DataSourceAdded = 441,
+		/// <summary>The member's data source definition changed.</summary>
+		DataSourceDefinition = 442,
+		/// <summary>The member's filter changed.</summary>
+		FilterChanged = 443,
 	}
 }

@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
     /// With deleteParents their parents one level up are deleted instead. Undo restores the deleted
     /// territories and reattaches their former children.
     /// </summary>
-    internal class DeleteTerritoriesOperation : Operation
+    internal partial class DeleteTerritoriesOperation : Operation
     {
         private TerritoryDesignSolution _activeSolution;
         private int _levelID = -1;

@@ -14,7 +14,7 @@ using  ArcGIS.Desktop.TerritoryDesign.LocalResources;
 
 namespace ArcGIS.Desktop.TerritoryDesign
 {
-    public class Helpers
+    public partial class Helpers
     {
         [DllImport("user32.dll", SetLastError = true, CharSet = CharSet.Auto)]
         private static extern System.IntPtr LoadImage(System.IntPtr hinst, string lpszName, uint uType, int cxDesired, int cyDesired, uint fuLoad);

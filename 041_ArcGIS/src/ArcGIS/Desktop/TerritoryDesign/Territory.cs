@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
     /// One row in the territory list: name editing, lock flags, rule violations and constraint
     /// flags for the current level.
     /// </summary>
-    internal class Territory : PropertyChangedBase
+    internal partial class Territory : PropertyChangedBase
     {
         #region Private/Public Fields 
 

@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
 {
 	// Inside the namespace: the name seldaRex is also a namespace of the program (085).
 	using seldaRex = ESRI.ArcGIS.TerritoryDesign;
-	public class TerritoryDesignSolution
+	public partial class TerritoryDesignSolution
 	{
 		private const string _databaseToken = "DATABASE";
 		private const string _URLToken = "URL"; // no trailing "="

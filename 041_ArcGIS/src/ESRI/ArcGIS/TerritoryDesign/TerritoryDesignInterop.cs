@@ -8,7 +8,7 @@ namespace ESRI.ArcGIS.TerritoryDesign
   /// <summary>A level's basic options (constraints, adjacency, advanced options), read from and written to the engine as JSON.</summary>
   [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
   [Guid("685473C8-B0AC-4317-A835-895DC20767F3")]
-  public interface ITDLevelBasicOptions
+  public interface ITDLevelBasicOptions : seldaRex.ITDLevelBasicOptions
   {
   }
 
@@ -42,7 +42,7 @@ namespace ESRI.ArcGIS.TerritoryDesign
   /// <summary>A level's variables, read from and written to the engine as JSON.</summary>
   [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
   [Guid("E1DD8588-CFA2-4B14-9B3D-080F2C4E97CF")]
-  public interface ITDLevelVariables
+  public interface ITDLevelVariables : seldaRex.ITDLevelVariables
   {
   }
 

@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
     /// <summary>
     /// The columns of a DataTableSource, head columns and the columns linked to them.
     /// </summary>
-    public class DataTableSourceColumns : List<DataTableSourceColumn>
+    public partial class DataTableSourceColumns : List<DataTableSourceColumn>
     {
         public DataTableSourceColumns() { }
         public DataTableSourceColumns(IEnumerable<DataTableSourceColumn> columns) : base(columns) { }
@@ -20,7 +20,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
     /// <summary>
     /// One row of a DataTableSource: a cell per head column, found by the column's RowBinding.
     /// </summary>
-    public class DataTableSourceRow : List<object>
+    public partial class DataTableSourceRow : List<object>
     {
     }
 }

@@ -1,3 +1,4 @@
+using DataTableSourceRows = System.Collections.ObjectModel.ObservableCollection<ArcGIS.Desktop.TerritoryDesign.Controls.DataTableSourceRow>;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,7 @@ using System.Windows;
 
 namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
 {
-    internal class SelectionDropHandler : DropHandlerBase
+    internal partial class SelectionDropHandler : DropHandlerBase
     {
         ModifyTerritoriesViewModel _vm;
 
