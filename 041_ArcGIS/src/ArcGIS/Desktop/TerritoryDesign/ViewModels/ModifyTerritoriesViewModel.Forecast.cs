@@ -42,8 +42,11 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
             set { if (SetProperty(ref _bIsShowForecastOn, value)) UpdateForecast(); }
         }
 
-        /// <summary>The forecast controls show above level 0 when the level has territory design variables.</summary>
-        public bool IsShowForecastControls => _activeLevel > 0 && HasTDVariableColumns;
+        /// <summary>
+        /// The forecast controls show above level 0 when the level has territory design variables (read
+        /// from the territory table: the current table depends on this).
+        /// </summary>
+        public bool IsShowForecastControls => _activeLevel > 0 && _terrsData != null && _terrsData.Columns.TDVarColumnsCnt > 0;
 
         /// <summary>The assign/unassign forecast table is shown while the forecast controls show and the inline forecast is off.</summary>
         public bool IsForecastTableVisible => IsShowForecastControls && !IsForecastOn;
