@@ -7,7 +7,7 @@ using ArcGIS.Desktop.Internal.Mapping;
 namespace ArcGIS.Desktop.Analyst3D
 {
   /// <summary>The 3D analyst module (esri_analyst3D_module): the part's way to the mapping module and its engine services.</summary>
-  public class Analyst3DModule : Module
+  public partial class Analyst3DModule : Module
   {
     internal static IInternalMappingModule MappingInternal => FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule;
 

@@ -13,3 +13,21 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.LasCustomization.UI.LasClassPickers 
 namespace ArcGIS.Desktop.Internal.Mapping.LocalSceneCreation { }
 namespace ArcGIS.Desktop.Internal.Catalog.Symbology { }
 namespace ArcGIS.Desktop.Internal.Analyst3D.Models { }
+
+// Imported by SurfaceLayerExtensions.cs, which uses no type of them.
+namespace ArcGIS.Desktop.Internal.Core.HelperDataTypes { }
+namespace ArcGIS.Desktop.Internal.Mapping.LocationServices { }
+namespace ArcGIS.Desktop.Mapping.Search { }
+
+namespace ArcGIS.Desktop.Analyst3D
+{
+  /// <summary>
+  /// LASStretchStatsType under the names SurfaceLayerExtensions.cs uses: it names the statistics
+  /// of the area in view CurrentDisplay.
+  /// </summary>
+  internal static class LASStretchStatsTypeNames
+  {
+    internal const ArcGIS.Core.CIM.LASStretchStatsType CurrentDisplay = ArcGIS.Core.CIM.LASStretchStatsType.AreaOfView;
+    internal const ArcGIS.Core.CIM.LASStretchStatsType GlobalStats = ArcGIS.Core.CIM.LASStretchStatsType.GlobalStats;
+  }
+}

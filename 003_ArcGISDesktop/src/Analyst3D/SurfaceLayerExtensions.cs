@@ -23,6 +23,7 @@ using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Linq;
+using LASStretchStatsType = ArcGIS.Desktop.Analyst3D.LASStretchStatsTypeNames;
 
 namespace ArcGIS.Desktop.Analyst3D
 {

@@ -7,7 +7,7 @@ namespace ArcGIS.Core.Data.Analyst3D
   /// <summary>
   /// A LAS dataset: LAS and zLAS files (with their surface constraints) read as one point cloud.
   /// </summary>
-  public sealed class LasDataset : Dataset
+  public sealed partial class LasDataset : Dataset
   {
     [EditorBrowsable(EditorBrowsableState.Never)]
     internal LasDataset() { }

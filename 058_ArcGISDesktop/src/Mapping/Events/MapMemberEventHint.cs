@@ -239,5 +239,8 @@ namespace ArcGIS.Desktop.Mapping.Events
 
 		/// <summary>The member's unsaved edits are discarded (the workflow client's hint to the map).</summary>
 		DiscardEdits = 271,
+
+		/// <summary>The layer's properties were changed from outside the control that shows them (the LAS elevation filter reloads on it).</summary>
+		LayerPropertiesAlteredExternally = 460,
 	}
 }
