@@ -999,6 +999,11 @@ namespace ArcGIS.Core.CIM
     ScanAngle,
     GPSTime,
     None
+    ,
+    /// <summary>The name another version gives GPSTime (read, never written).</summary>
+    GpsTime = GPSTime,
+    /// <summary>The name another version gives ScanAngle (read, never written).</summary>
+    ScanAngleRank = ScanAngle
   }
 
   public enum LASStretchDrawingType { Symbol, Splat, SymbolTint }
