@@ -36,3 +36,15 @@ namespace ArcGIS.Desktop.Analyst3D
     }
   }
 }
+
+namespace ArcGIS.Desktop.Analyst3D
+{
+  public partial class Analyst3DModule
+  {
+    /// <summary>Puts a symbol (CIM symbol reference XML) on one legend class of the surface layer.</summary>
+    internal static Task InternalUpdateSurfaceLayerSymbol(int projectID, string mapPath, string layerPath, int groupIndex, int classIndex, string symbolXml, Progressor progressor)
+    {
+      return QueuedTask.Run(() => SurfaceLayerService.UpdateSurfaceLayerSymbol(projectID, mapPath, layerPath, groupIndex, classIndex, symbolXml), progressor);
+    }
+  }
+}
