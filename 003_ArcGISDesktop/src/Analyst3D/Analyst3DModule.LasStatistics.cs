@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using ArcGIS.Core;
@@ -41,6 +42,27 @@ namespace ArcGIS.Desktop.Analyst3D
           return Tuple.Create(statsCodes, filterCodes, statsReturns, filterReturns, cFlagPoints, miscInfo, flags);
         });
       }
+    }
+  }
+}
+
+namespace ArcGIS.Desktop.Analyst3D
+{
+  public partial class Analyst3DModule
+  {
+    /// <summary>
+    /// The statistics (minimum, maximum, mean, standard deviation) of a LAS attribute of the layer, one item each
+    /// histogram the engine gives (its CIM XML), without a heading; null when it gives none.
+    /// </summary>
+    internal static Task<Internal.Analyst3D.Symbology.StatisticsItem[]> InternalLoadLasAttributeStatistics(int projectID, string mapPath, string layerPath,
+      Internal.Analyst3D.LasAttributeTypeInternal lasAttribute, Progressor progressor)
+    {
+      return QueuedTask.Run(() =>
+      {
+        var histograms = SurfaceLayerService.GetAttributeStatsFromLasDatasetLayer(projectID, mapPath, layerPath, lasAttribute);
+        return histograms?.Select(xml => new Internal.Analyst3D.Symbology.StatisticsItem(
+          string.Empty, ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<ArcGIS.Core.CIM.StatsHistogram>(xml, false))).ToArray();
+      }, progressor);
     }
   }
 }

@@ -18,4 +18,9 @@ public enum RendererTarget
 ,
 	/// <summary>The layer's own renderer (the legend item gallery's name of Default).</summary>
 	Normal = Default
+	,
+	/// <summary>The layer's own (Esri) renderer: the surface symbolizers' name of Default.</summary>
+	Esri = Default,
+	/// <summary>The map member's own renderer: the surface symbolizers' name of Default.</summary>
+	MapMember = Default
 }

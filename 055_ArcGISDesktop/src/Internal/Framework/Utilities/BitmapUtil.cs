@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
   /// Reads images: from an add-in's archive, from a file, a pack or web address, from a buffer the
   /// engine fills (an encoded image, or pixels) and from GDI bitmap handles (symbol patches).
   /// </summary>
-  public static class BitmapUtil
+  public static partial class BitmapUtil
   {
     /// <summary>
     /// The image at imagePath inside the add-in archive (a zip file); null when the archive or the

@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   /// fields, its heading (group), count, visibility and whether it is the "all other values" row.
   /// A row made from the engine's result reads the class (label, symbol, count, image) on first use.
   /// </summary>
-  public class UniqueValueContainer : UVCBContainerBase
+  public partial class UniqueValueContainer : UVCBContainerBase
   {
     private string _heading;
     private long _count;
