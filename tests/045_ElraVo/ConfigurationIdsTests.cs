@@ -143,6 +143,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_columnHeaderMenu"), (esriCustomizationRecordType.esriRecTypeCommand, "esri_dataengineering_chartHeaderMenu"),
       // 003 (ArcGIS.Desktop.Analyst3D)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_analyst3D_module"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_analyst3D_LasClassFlagModelKeyNoChangeButton"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_analyst3D_createTerrainDatasetWizard"),
       (esriCustomizationRecordType.esriRecTypeTab, "esri_analyst3D_TinEditorTab"),
       (esriCustomizationRecordType.esriRecTypeTab, "esri_analyst3D_TINLayerDataTab"),

@@ -18,5 +18,10 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
     internal static Task<(int Width, int Height)> QuerySymbolPatchSizeAsync(this IInternalMappingModule mappingModule, string symbolReferenceXML,
       bool scaleToMapScale, Progressor progressor) =>
       mappingModule.QuerySymbolPatchSizeAsync(symbolReferenceXML, scaleToMapScale, progressor, default, null);
+
+    /// <summary>The symbol (CIM symbol reference XML) of one legend class of the layer for the renderer target.</summary>
+    internal static Task<string> QueryLayerSymbolAsync(this IInternalMappingModule mappingModule, int repositoryID, string mapPath, string layerPath,
+      int groupIndex, int classIndex, int symbolIndex, RendererTarget renderTarget, Progressor progressor) =>
+      mappingModule.QueryLayerSymbolAsync(repositoryID, mapPath, layerPath, groupIndex, classIndex, symbolIndex, renderTarget, progressor);
   }
 }
