@@ -180,5 +180,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		// The network topology of a utility or trace network layer was validated.
 		NetworkTopology = 31,
 		LayerUpdateHintEffects = 30
+		,
+		/// <summary>No particular hint (the surface symbology's name of Other): the whole layer is updated.</summary>
+		None = LayerUpdateHintOther
 	};
 }

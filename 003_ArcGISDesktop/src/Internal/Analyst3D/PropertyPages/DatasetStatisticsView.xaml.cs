@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows;
 using QuaneniaSoftware.Windows.Media;
+using QuaneniaSoftware.Windows;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Analyst3DDataset;
 

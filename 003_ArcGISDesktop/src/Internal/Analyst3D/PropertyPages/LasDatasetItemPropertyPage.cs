@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
   /// Base for LAS dataset pages that share one sheet data object, which holds the dataset interop
   /// and coordinates commit and cancel across the pages.
   /// </summary>
-  internal abstract class LasDatasetItemPropertyPage : ProjectItemPropertyPage
+  internal abstract partial class LasDatasetItemPropertyPage : ProjectItemPropertyPage
   {
     private LasDatasetPropertySheetDataViewModel _propertySheetData = null;
 

@@ -201,7 +201,7 @@ namespace ArcGIS.Desktop.Framework.Threading.Tasks
   /// The progress dialog of a queued task: its message, the text shown while it cancels, and the
   /// current progress. Show and Hide open and close it; a view binds to it.
   /// </summary>
-  public class ProgressDialog : PropertyChangedBase, IProgressDialog, IDisposable
+  public partial class ProgressDialog : PropertyChangedBase, IProgressDialog, IDisposable
   {
     private bool _isShown;
     private string _status = string.Empty;
