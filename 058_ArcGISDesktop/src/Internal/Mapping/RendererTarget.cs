@@ -20,4 +20,9 @@ public enum RendererTarget
 	Normal = Default,
 	/// <summary>The renderer that draws the layer's features in tables and lists (the territory list's name of Default).</summary>
 	DisplayTable = Default
+	,
+	/// <summary>The layer's own (Esri) renderer: the surface symbolizers' name of Default.</summary>
+	Esri = Default,
+	/// <summary>The map member's own renderer: the surface symbolizers' name of Default.</summary>
+	MapMember = Default
 }

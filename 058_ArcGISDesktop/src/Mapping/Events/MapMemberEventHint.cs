@@ -247,5 +247,7 @@ namespace ArcGIS.Desktop.Mapping.Events
 		DataSourceDefinition = 442,
 		/// <summary>The member's filter changed.</summary>
 		FilterChanged = 443,
+		/// <summary>The layer's properties were changed from outside the control that shows them (the LAS elevation filter reloads on it).</summary>
+		LayerPropertiesAlteredExternally = 460,
 	}
 }
