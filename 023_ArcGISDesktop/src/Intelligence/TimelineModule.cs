@@ -22,6 +22,11 @@ using ArcGIS.Desktop.Intelligence.Common;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.Models;
+using System;
+using System.Linq;
+using ArcGIS.Desktop.Intelligence.Configuration.Helpers;
+using ProHelper = ArcGIS.Desktop.Intelligence.Helpers.ProHelper;
+using ImageSourceUtilities = ArcGIS.Desktop.Intelligence.Models.ImageSourceUtilities;
 
 
 namespace ArcGIS.Desktop.Intelligence

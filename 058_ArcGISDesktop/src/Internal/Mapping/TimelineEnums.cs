@@ -74,5 +74,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     DrawingInfo_TimespanSymbology_ColorRamp = 15,
     DrawingInfo_TimespanSymbology_Transparency = 16,
     DrawingInfo_TimespanSymbology_TimespanSymbol = 17
+    /// <summary>The key of the swimlane's cached stops; a new value makes the cache rebuild (the timeline module sets it when a member's renderer, theme or time changes).</summary>
+    , CacheKey = 522
   }
 }

@@ -247,5 +247,9 @@ namespace ArcGIS.Desktop.Mapping.Events
 		DataSourceDefinition = 442,
 		/// <summary>The member's filter changed.</summary>
 		FilterChanged = 443,
+		/// <summary>The theme of the member changed (the timelines drop the cached stops of its swimlanes).</summary>
+		Theme = 520,
+		/// <summary>The member's time definition changed (the timelines drop the cached stops of its swimlanes).</summary>
+		TimeDefinition = 521,
 	}
 }

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Mapping;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Timelineing
+{
+  /// <summary>The stored definitions of a new timeline and of its swimlanes (the timeline module and the add layer dialog make them).</summary>
+  internal static partial class CIMCreationHelpers
+  {
+    /// <summary>
+    /// A new timeline of the given name beside the map (the same folder as the map's path), expanded, its swimlanes and their
+    /// labels shown, with one swimlane for each map member.
+    /// </summary>
+    internal static CIMTimeline GetCIMTimeline(string name, string mapURI, IList<MapMember> mapMembers)
+    {
+      var mapRoot = "CIMPATH=Timeline";
+      var index = mapURI?.LastIndexOf("/") ?? -1;
+      if (index > 0)
+        mapRoot = mapURI.Substring(0, index);
+
+      return new CIMTimeline
+      {
+        URI = $"{mapRoot}/{Guid.NewGuid()}.xml",
+        Name = name,
+        Expanded = true,
+        ShowSwimlanes = true,
+        ShowSwimlaneLabels = true,
+        Swimlanes = (mapMembers ?? []).Select(GetCIMTimelineSwimlane).ToArray(),
+      };
+    }
+
+    /// <summary>A swimlane named after the map member that holds one visible timeline layer of it.</summary>
+    internal static CIMTimelineSwimlane GetCIMTimelineSwimlane(MapMember mapMember)
+    {
+      var timelineLayer = new CIMTimelineLayer
+      {
+        ID = Guid.NewGuid().ToString(),
+        Alias = mapMember.Name,
+        LayerURI = mapMember.URI,
+        Visibility = true,
+        LayerType = TimelineLayerType.Layer,
+      };
+      return GetCIMTimelineSwimlane([timelineLayer], mapMember.Name);
+    }
+
+    /// <summary>A new visible, expanded swimlane of the given name that holds the timeline layers.</summary>
+    internal static CIMTimelineSwimlane GetCIMTimelineSwimlane(CIMTimelineLayer[] timelineLayers, string name) => new CIMTimelineSwimlane
+    {
+      ID = Guid.NewGuid().ToString(),
+      Alias = name,
+      Expanded = true,
+      Visibility = true,
+      Layers = timelineLayers ?? [],
+    };
+  }
+}
