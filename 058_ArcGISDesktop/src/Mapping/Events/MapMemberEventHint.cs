@@ -249,5 +249,9 @@ namespace ArcGIS.Desktop.Mapping.Events
 		FilterChanged = 443,
 		/// <summary>The layer's properties were changed from outside the control that shows them (the LAS elevation filter reloads on it).</summary>
 		LayerPropertiesAlteredExternally = 460,
+		/// <summary>The theme of the member changed (the timelines drop the cached stops of its swimlanes).</summary>
+		Theme = 520,
+		/// <summary>The member's time definition changed (the timelines drop the cached stops of its swimlanes).</summary>
+		TimeDefinition = 521,
 	}
 }
