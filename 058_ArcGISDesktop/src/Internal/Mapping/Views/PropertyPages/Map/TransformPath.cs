@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Map
 {
+  using CommonControls = ArcGIS.Desktop.Internal.Mapping.LocalResources.CommonControls;
   /// <summary>
   /// One row of the transformation table: a source XY/Z coordinate system pair, a target pair, and
   /// the datum transformation chosen between them. Transform.None is always the first entry of the
