@@ -1,7 +1,7 @@
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A sublayer of a WMS layer, one layer of the web map service.</summary>
-  public sealed class WMSSubLayer : Layer
+  public sealed partial class WMSSubLayer : Layer
   {
     internal WMSSubLayer() { }
   }
