@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
   /// A visibility setting for some of a map's layers, round-tripped through a "layersSettings"
   /// element: the map members' keys ("Map/Layer") as "mapMember" children, and a "visible" attribute.
   /// </summary>
-  internal class TaskAssistantLayerSettings : TaskAssistantXMLObject
+  internal partial class TaskAssistantLayerSettings : TaskAssistantXMLObject
   {
     private readonly List<string> _mapMembers;
     private bool? _visible;
@@ -28,6 +28,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         return;
       _mapMembers.AddRange(ReadStringList(p, "mapMember"));
       _visible = ReadBoolean(p, "visible");
+      ReadSettings(p);
     }
 
     public override object Clone()
@@ -44,6 +45,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       XElement xSettings = new XElement("layersSettings");
       if (_visible != null)
         xSettings.Add(new XAttribute("visible", _visible));
+      xSettings.Add(SettingAttributes());
       xSettings.Add(_mapMembers.Select(key => new XElement("mapMember", key)));
       return xSettings;
     }

@@ -248,6 +248,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
 			}
 		}
 
+		/// <summary>Applies the map's settings and leaves its views open or closed as they are.</summary>
+		public Task Execute() => Execute(null);
+
 		/// <summary>
 		/// open true opens a view, false closes it, and null leaves views as they are. Activation
 		/// and layer settings still run in every case. Nothing happens unless the name is in the

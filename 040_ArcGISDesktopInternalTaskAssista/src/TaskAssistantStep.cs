@@ -56,6 +56,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       _autoProceed = ReadNonNullBoolean(p, "autoProceed");
       _otherElements = p.Elements().Where(el => !_keys.Contains(el.Name.LocalName) && !_actionKeys.Contains(el.Name.LocalName)).Select(el => new XElement(el)).ToList();
       ReadActions(p);
+      ReadViews(p);
     }
 
     public string Name
@@ -143,6 +144,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         p.Add(new XAttribute("optional", Optional));
       p.Add(new XElement("upperDescription", UpperDescription), new XElement("lowerDescription", LowerDescription));
       p.Add(ActionElements());
+      p.Add(ViewElements());
       p.Add(_otherElements.Select(el => new XElement(el)));
       return p;
     }
