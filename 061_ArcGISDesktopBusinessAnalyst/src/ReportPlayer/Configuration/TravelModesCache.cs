@@ -8,6 +8,7 @@ using ArcGIS.Desktop.BusinessAnalyst.Common.Tools;
 using ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Configuration.Models;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using JsonTools = ArcGIS.Desktop.BusinessAnalyst.ReportEditor.JsonTools;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Configuration
 {

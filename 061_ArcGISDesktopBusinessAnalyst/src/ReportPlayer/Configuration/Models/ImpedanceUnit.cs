@@ -33,6 +33,9 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Configuration.Models
 
     public ImpedanceUnitType Type { get; }
 
+    /// <summary>The unit as the network analysis tools name it (Miles, Minutes, ...).</summary>
+    public string NAUnit => Id;
+
     public static IReadOnlyList<ImpedanceUnit> GetUnitsByType(ImpedanceUnitType type) => AllUnits.Where(u => u.Type == type).ToList();
 
     /// <summary>
