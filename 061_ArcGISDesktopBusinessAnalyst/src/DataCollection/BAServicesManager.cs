@@ -23,5 +23,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
     public IDataCollectionService DataCollectionService => ServiceManager.Find<IDataCollectionService>();
 
     public IStandardGeographiesService StandardGeographiesService => ServiceManager.Find<IStandardGeographiesService>();
+
+    public ArcGIS.Desktop.Internal.DesktopService.IGPEnvironmentService GPEnvironmentService => ServiceManager.Find<ArcGIS.Desktop.Internal.DesktopService.IGPEnvironmentService>();
   }
 }
