@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Tests.ArcGISDesktopBusinessAnalyst
 {
+  [Collection("BA engine services")]
   public class EvaluateSiteWizardTests
   {
     /// <summary>The engine's data source service with one network: its licence, two travel modes and one search tolerance unit.</summary>

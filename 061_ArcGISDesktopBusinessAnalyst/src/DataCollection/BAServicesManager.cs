@@ -24,6 +24,6 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
 
     public IStandardGeographiesService StandardGeographiesService => ServiceManager.Find<IStandardGeographiesService>();
 
-    public ArcGIS.Desktop.Internal.DesktopService.IGPEnvironmentService GPEnvironmentService => ServiceManager.Find<ArcGIS.Desktop.Internal.DesktopService.IGPEnvironmentService>();
+    public ITargetMarketingService TargetMarketingService => ServiceManager.Find<ITargetMarketingService>();
   }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Wizard;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection;
@@ -12,14 +11,12 @@ namespace ArcGIS.Desktop.BusinessAnalyst.TargetMarketing
   internal class TargetMarketingWizardModel : BaseWizardModel
   {
     /// <summary>
-    /// Whether segments are shown by name with their IDs: the analyst's "baUseSegmentNames"
-    /// environment is DISPLAY_NAMES_IDS (DISPLAY_IDS, or no environment service, shows IDs only).
+    /// Whether segments are shown by name with their IDs (the analyst's option that the target
+    /// marketing service keeps); IDs only where there is no service.
     /// </summary>
     public static Task<bool> GetUseSegmentNamesAsync()
     {
-      return QueuedTask.Run(() => string.Equals(
-        BAServicesManager.Instance.GPEnvironmentService?.QueryEnvironmentValue("baUseSegmentNames"),
-        "DISPLAY_NAMES_IDS", StringComparison.OrdinalIgnoreCase));
+      return QueuedTask.Run(() => BAServicesManager.Instance.TargetMarketingService?.GetUseSegmentNames() ?? false);
     }
   }
 }

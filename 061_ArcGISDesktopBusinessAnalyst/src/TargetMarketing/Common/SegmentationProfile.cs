@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.Common
   /// A segmentation profile: its document as the profile file holds it (CIM XML, the form the target
   /// group file is written in).
   /// </summary>
-  internal class SegmentationProfile
+  internal partial class SegmentationProfile
   {
     /// <summary>
     /// The profile document that the file at the path holds; throws where the file can't be read,

@@ -4,6 +4,9 @@ using ArcGIS.Desktop.BusinessAnalyst.Common.Tools.ElraVo;
 using ArcGIS.Desktop.BusinessAnalyst.LocalResources.AnalysisRibbon;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.BusinessAnalyst.DataCollection;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.Common
 {
@@ -16,6 +19,14 @@ namespace ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.Common
     internal const string TargetMarketingDockPaneId = "esri_businessAnalyst_targetMarketing_TargetMarketingDockPane";
     internal const string SegmentationProfileFilter = "esri_browseDialogFilters_composite_segmentationprofile";
     internal const string TargetGroupFilter = "esri_browseDialogFilters_composite_targetgroup";
+
+    /// <summary>
+    /// How the dataset's segments are sorted (by the target marketing service); numbers then text where there is no service.
+    /// </summary>
+    public static Task<ClustersSortType> GetClustersSortType(string datasetID)
+    {
+      return QueuedTask.Run(() => BAServicesManager.Instance.TargetMarketingService?.GetClustersSortType(datasetID) ?? ClustersSortType.NumPlusString);
+    }
 
     public static Task CreateCustomerProfile()
     {
