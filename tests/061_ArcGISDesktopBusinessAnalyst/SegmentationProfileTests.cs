@@ -18,12 +18,14 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
     /// <summary>The engine's data source service: a data source of the Tapestry segmentation with three segments.</summary>
     public class Engine : DispatchProxy
     {
+      internal static string System = "Tapestry";
+
       protected override object Invoke(MethodInfo method, object[] args)
       {
         switch (method.Name)
         {
           case "GetSegmentationSystem":
-            return "Tapestry";
+            return System;
           case "GetSegmentationClustersInfo":
             return typeof(DispatchProxy).GetMethod(nameof(DispatchProxy.Create), 2, Type.EmptyTypes)
               .MakeGenericMethod(method.ReturnType, typeof(Engine)).Invoke(null, null);
@@ -52,10 +54,17 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
       try
       {
         File.WriteAllText(path, document.ToXml());
+        Engine.System = "Tapestry";
         var viewer = await SegProfileViewerViewModel.Create(path, new DataSourceInfo());
         Assert.False(viewer.ShowSegmentationWarning);
         Assert.Equal(new[] { "1B", "1A", "1C" }, viewer.SegmentDescriptions.Select(d => d.SegmentID));
         Assert.Equal(0.5, viewer.SegmentDescriptions[0].Percent);
+
+        // A data source of another segmentation warns and numbers the segments instead.
+        Engine.System = "Mosaic";
+        viewer = await SegProfileViewerViewModel.Create(path, new DataSourceInfo());
+        Assert.True(viewer.ShowSegmentationWarning);
+        Assert.DoesNotContain(viewer.SegmentDescriptions, d => d.SegmentID == "1B");
       }
       finally
       {
