@@ -1494,7 +1494,7 @@ namespace ArcGIS.Core.CIM
   /// The values follow declaration order: Map is 0 and LinkChart is 5. Adding a member before
   /// LinkChart changes the number of every member after it.
   /// </summary>
-  public enum MapType { Map, Scene, Basemap, NetworkDiagram, ContainmentMap, LinkChart, BasicScene, NetworkAnalysis }
+  public enum MapType { Map, Scene, Basemap, NetworkDiagram, ContainmentMap, LinkChart, BasicScene, NetworkAnalysis, BasicMap = 700 }
 
   public enum MapViewingMode
   {
