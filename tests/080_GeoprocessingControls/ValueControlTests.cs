@@ -184,5 +184,22 @@ namespace Tests.GeoprocessingControls
       ctrl.Params[2].Value = "5";
       Assert.Equal(new[] { "1 2 5 4 GEOGCS[\"GCS_WGS_1984\"]" }, host.Updates);
     }
+
+    // A code block parameter gets the code block control: the value's escaped line breaks become lines, shown with
+    // Windows line breaks and handed back with plain ones and tabs as spaces.
+    [Fact]
+    public void CodeBlockParameter_EditsTheBlockAsLines()
+    {
+      var ctrl = ValueControlBase.createControl(Parameter("code_block", "GPString", "esri_geoprocessing_gpCodeBlockEdit"));
+      Assert.Equal("Geoprocessing.Controls.gpCodeBlockEdit", ctrl.GetType().FullName);
+
+      var host = new Host();
+      ctrl.bind(host);
+      ctrl.setValueRaw("def f(x):\\n    return x");
+      Assert.Equal("def f(x):\r\n    return x", Property(ctrl, "Text"));
+
+      ctrl.GetType().GetProperty("Text").SetValue(ctrl, "def f(x):\r\n\treturn 2");
+      Assert.Equal(new[] { "def f(x):\n    return 2" }, host.Updates);
+    }
   }
 }
