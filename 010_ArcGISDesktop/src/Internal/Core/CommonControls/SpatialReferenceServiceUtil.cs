@@ -1,10 +1,11 @@
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 
-namespace ArcGIS.Desktop.Internal.Core.CommonControls
+namespace ArcGIS.Desktop.Internal.Core
 {
   /// <summary>
   /// The one place the coordinate system controls find the engine's spatial reference service.
+  /// In ArcGIS.Desktop.Internal.Core, where the geoprocessing coordinate system control names it.
   /// </summary>
   public sealed class SpatialReferenceServiceUtil
   {
