@@ -17,7 +17,7 @@ using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 {
-	internal sealed class RunDataCheckRule
+	internal sealed partial class RunDataCheckRule
 	{
 		public RunDataCheckRule(ReviewerRuleType ruleType)
 		{

@@ -680,7 +680,7 @@ class MappingAssistantExtension
 }
 
 [Description("Class containing information about each layer in a map.")]
-  public class AILayerInformation
+  public partial class AILayerInformation
   {
     [Description("Name of the layer in the map. Layer names are not unique.")]
     public string Name { get; set; }
