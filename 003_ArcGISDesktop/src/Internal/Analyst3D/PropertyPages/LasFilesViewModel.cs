@@ -15,6 +15,9 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using System.Diagnostics;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using StatsNameFileCountItem = ArcGIS.Desktop.Internal.Catalog.PropertyPages.LASDataset.StatsNameFileCountItem;
+using StatsNameFileIndexItem = ArcGIS.Desktop.Internal.Catalog.PropertyPages.LASDataset.StatsNameFileIndexItem;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
 {
@@ -23,7 +26,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
   /// missing files, files without a spatial reference and outdated files, and runs add, remove and
   /// statistics actions against DatasetInterop.
   /// </summary>
-  internal sealed class LasFilesViewModel: SchemaAwareLasDatasetPropertyPage
+  internal sealed partial class LasFilesViewModel: SchemaAwareLasDatasetPropertyPage
   {
     #region Private Members
 
