@@ -31,3 +31,6 @@ namespace ArcGIS.Desktop.Analyst3D
     internal const ArcGIS.Core.CIM.LASStretchStatsType GlobalStats = ArcGIS.Core.CIM.LASStretchStatsType.GlobalStats;
   }
 }
+
+// Imported by PointCloudLayerSymbologyView.xaml.cs, which uses no type of it.
+namespace ArcGIS.Desktop.Internal.Mapping.Symbology.Pages { }

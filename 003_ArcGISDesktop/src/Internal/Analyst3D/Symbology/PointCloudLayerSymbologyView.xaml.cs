@@ -5,9 +5,12 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Mapping.Symbology.Pages;
 using System.Windows.Controls;
+using PointCloudRendererType = ArcGIS.Desktop.Mapping.PointCloudRendererType;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 {
+  // Core.CIM below is the core's CIM, not ArcGIS.Desktop.Internal.Core (which this namespace's lookup meets first).
+  using Core = global::ArcGIS.Core;
   /// <summary>
   /// Interaction logic for PointCloudLayerSymbologyView.xaml
   /// </summary>

@@ -5,7 +5,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
   /// <summary>An item of a symbology picker's gallery: its picture, group, heading and description, and whether it shows.</summary>
-  public class RendererGalleryItem : PropertyChangedBase
+  public partial class RendererGalleryItem : PropertyChangedBase
   {
     private Visibility _visible;
 
