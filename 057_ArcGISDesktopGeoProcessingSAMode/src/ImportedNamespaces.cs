@@ -5,6 +5,6 @@ namespace ArcGIS.Core.Internal.CIM.Conversion { }
 namespace ArcGIS.Desktop.Internal.Mapping.Commands { }
 namespace ArcGIS.Desktop.Internal.Mapping.EditingTemplate { }
 namespace ArcGIS.Desktop.Internal.Mapping.MapPane { }
-// Imported by the compare parameters panel's tabs (ParametersComparisonViewModel.cs).
+// Imported by the compare parameters panel's tabs (ParametersComparisonViewModel.cs, held), which use no type of them.
 namespace ArcGIS.Desktop.GeoProcessing.SAModels.Translations.ObjectWrappers { }
 namespace ArcGIS.Desktop.GeoProcessing.SAModels.Translations.ObjectWrappers.Geoprocessing { }
