@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace ArcGIS.Desktop.Intelligence.Configuration.Helpers
 {
-    internal static class ExtensionsForDependencyObject
+    internal static partial class ExtensionsForDependencyObject
     {
         /// <summary>
         /// Find the closest parent of type T, or null if none found.

@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
     /// <summary>
     /// Helpers over the application's panes, maps, geodatabases and tasks.
     /// </summary>
-    internal class ProHelper
+    internal partial class ProHelper
     {
         #region PromptUserWithWarningAndAskToProceed
 

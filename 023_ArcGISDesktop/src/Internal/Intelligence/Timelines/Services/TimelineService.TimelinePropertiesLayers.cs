@@ -34,6 +34,12 @@ using static ArcGIS.Desktop.Intelligence.Common.Modules;
 using Size = System.Drawing.Size;
 using SummaryTemporalItem = ArcGIS.Desktop.Internal.Intelligence.Timelines.Models.SummaryTemporalItem;
 using TimeRange = ArcGIS.Desktop.Internal.Intelligence.Timelines.Models.TimeRange;
+using TimelineModule = ArcGIS.Desktop.Intelligence.TimelineModule;
+using ImageSourceUtilities = ArcGIS.Desktop.Intelligence.Models.ImageSourceUtilities;
+using static ArcGIS.Desktop.Intelligence.Configuration.Helpers.ExtensionsForDependencyObject;
+// The timeline border of the timeline panes as the common configuration part builds it (this part's own border,
+// Controls\TimelineBorder.cs, waits on the selection events that stay out); the line goes when that one comes in.
+using TimelineBorder = ArcGIS.Desktop.Intelligence.Configuration.Controls.TimelineBorder;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Services;
 
@@ -69,17 +75,26 @@ internal class TimelineService
         // the end becomes 11 seconds later plus 999.9999 ms, which is 12:00:14.9999999.
         if (timelineDateTimespan.TotalSeconds < 15)
         {
+            // TimelineDateTimes is immutable (init-only ranges): the widened range is set on a copy.
+#if TIMELINE_DATETIMES_SET_IN_PLACE
             retTdt.DataTimeRange = new TimeRange
             {
                 Start = seedTimelineDateTimes.MinimumDateTime,
                 End = baseTdt.MinimumDateTime.AddSeconds(15).AddTicks(-1)
             };
+#else
+            retTdt = retTdt with { DataTimeRange = new TimeRange { Start = seedTimelineDateTimes.MinimumDateTime, End = baseTdt.MinimumDateTime.AddSeconds(15).AddTicks(-1) } };
+#endif
             baseTdt = retTdt;
         }
 
         // The view range is taken from the seed's minimum and maximum. The result is then
         // recentred on its midpoint at the requested scale.
+#if TIMELINE_DATETIMES_SET_IN_PLACE
         retTdt.TimelineViewTimeRange = new TimeRange(baseTdt.MinimumDateTime, baseTdt.MaximumDateTime);
+#else
+        retTdt = retTdt with { TimelineViewTimeRange = new TimeRange(baseTdt.MinimumDateTime, baseTdt.MaximumDateTime) };
+#endif
         baseTdt = retTdt;
 
         DateTime tdtMiddleDateForStartAndEnd = baseTdt.TimelineViewTimeRange.GetMiddleDateForStartAndEnd();
