@@ -16,6 +16,8 @@ using ArcGIS.Desktop.Mapping;
 using TimeRange = ArcGIS.Desktop.Internal.Intelligence.Timelines.Models.TimeRange;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers;
+// Framework.Utilities.EventLog below means the desktop framework's: this alias is found before ArcGIS.Desktop.Internal.Framework.
+using Framework = ArcGIS.Desktop.Framework;
 
 internal static class ExtensionsForTimeline
 {

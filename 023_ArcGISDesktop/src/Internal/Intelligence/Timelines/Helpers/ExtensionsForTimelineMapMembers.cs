@@ -26,6 +26,10 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers
         internal static Task<long> GetRowCountForMapMemberURIsAsync(this IEnumerable<string> mapMemberURIs) =>
             QueuedTask.Run(() => mapMemberURIs.Select(uri => Modules.InternalMappingModule?.GetMapMember(uri)).Sum(GetRowCount));
 
+        /// <summary>The map members found by these paths, in their order; a path that finds none is left out.</summary>
+        internal static Task<IReadOnlyList<MapMember>> GetMapMembersForURIsAsync(this IEnumerable<string> mapMemberURIs) =>
+            QueuedTask.Run(() => (IReadOnlyList<MapMember>)mapMemberURIs.Select(uri => Modules.InternalMappingModule?.GetMapMember(uri)).Where(member => member != null).ToList());
+
         private static long GetRowCount(MapMember mapMember)
         {
             if (mapMember is not IDisplayTable displayTable)
