@@ -194,7 +194,7 @@ namespace ArcGIS.Desktop.Mapping
     public MapViewInternal CreatePresentationView(int projectID, Map map, CIMMapView cimMapView, int parentViewID, int subViewID) =>
       parentViewID >= 0 ? new PresentationSubView(projectID, map, cimMapView, parentViewID) : new PresentationViewInternal(projectID, map, cimMapView);
 
-    public MapViewInternal CreateTimelineView(int projectID, Map map, CIMMapView cimMapView) => new MapViewInternal(projectID, map, cimMapView);
+    public MapViewInternal CreateTimelineView(int projectID, Map map, CIMMapView cimMapView) => new TimelineViewInternal(projectID, map, cimMapView);
 
     public SketchGeometryType GetSketchTypeByTool(string id) => SelectTool.GetSketchTypeByTool(id);
 

@@ -13,6 +13,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 	public interface ITimelineViewer
 	{
 		void SetTimelinePath([In][MarshalAs(UnmanagedType.BStr)] string timelineURI);
+		/// <summary>Sets up the viewer's feedback (sketch and tool graphics) once the timeline path is set.</summary>
+		void InitializeViewFeedback();
 	}
 
 }
