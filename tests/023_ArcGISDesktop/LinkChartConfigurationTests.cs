@@ -55,6 +55,7 @@ namespace Tests.ArcGISDesktop.Intelligence
       Assert.Equal(typeof(ICAPToolsModule).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeModule, "ICAPTools_Module")?.ClassName);
       Assert.Equal(typeof(LinkChartMapPaneViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypePane, "esri_intel_linkchart_MapPane")?.ClassName);
       Assert.Equal(typeof(ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels.TimelineMapPaneViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypePane, ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels.TimelineMapPaneViewModel.PaneId)?.ClassName);
+      Assert.Equal(typeof(ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels.TimelineNextGenViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypePane, "esri_intel_timeline_nextGen_paneView")?.ClassName);
       Assert.Equal(typeof(LinkChartPropertiesViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_intel_linkchart_PropertiesDockPane")?.ClassName);
       foreach (var id in new[] { "esri_intel_controls_linkChartNavigationButton", "esri_intel_controls_linkChartDrawLinksTool", "esri_intel_controls_linkChartRectangleZoomButton",
                                  "esri_intel_linkChartAnalysisToolButton", "esri_intel_controls_linkChartSelectTool" })

@@ -135,6 +135,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
         BinningTimespan,
         SelectionSetURI,
         InvalidateTemporalItemCache
+        /// <summary>The timeline's current time data, which a refresh clears (no CIM member holds it).</summary>
+        , CurrentTimeData = 604
     }
 
     

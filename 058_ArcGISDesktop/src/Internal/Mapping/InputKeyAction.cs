@@ -74,4 +74,6 @@ public enum InputKeyAction
 	PanWithZoomEnvKeyFallback,
 	/// <summary>The wheel taken as a key action (appended: the presentation pane turns it off while presenting).</summary>
 	KeyMouseWheel
+	// The editor's delete key, which the timeline views turn off.
+	, EditorDelete = 603
 }

@@ -19,4 +19,6 @@ public enum InputMouseAction
 	ZoomAboutCenterPoint,
 	/// <summary>No action: the same as DoNothing.</summary>
 	None = DoNothing
+	// The timeline views' names: a rectangle zoom in, the map's zoom by the wheel.
+	, ZoomRectangle = ZoomInRectangle, MapZoom = 602
 }

@@ -17,4 +17,6 @@ public enum InputMouseLayout
 	MouseWheel = Wheel,
 	/// <summary>A drag with the left button (appended after the wheel).</summary>
 	LBtnDrag = Wheel + 1
+	// The timeline views' names: the buttons and the wheel, the layout of a drag with the default button, touch.
+	, Left = LeftButton, Right = RightButton, MiddleWheel = Wheel, Default = 600, Touch = 601
 }

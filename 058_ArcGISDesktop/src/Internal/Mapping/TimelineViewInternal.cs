@@ -16,5 +16,15 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The native viewer's timeline side; null until the viewer is made.</summary>
     public ITimelineViewer TimelineViewer => _viewer as ITimelineViewer;
+
+    /// <summary>Whether the view keeps the mouse layout its pane set when the current tool changes (as the presentation view's).</summary>
+    public bool BlockDefaultMouseActionsReset { get; set; }
+
+    /// <inheritdoc/>
+    public override void SetDefaultMouseActions()
+    {
+      if (!BlockDefaultMouseActionsReset)
+        base.SetDefaultMouseActions();
+    }
   }
 }

@@ -71,6 +71,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
     LockScaleGeo = 512,
     /// <summary>The view's scrolling locked (the name the presentation pane sets it by: its pages scroll through its own controls).</summary>
     ScrollControls = Scrolling
+    /// <summary>The view's scrolling locked (the name the timeline views set it by).</summary>
+    , Scroll = Scrolling
   }
 
   /// <summary>

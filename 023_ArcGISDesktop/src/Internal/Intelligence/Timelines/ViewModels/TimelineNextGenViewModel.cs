@@ -30,6 +30,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using Scale = ArcGIS.Desktop.Internal.Mapping.Scale;
+using TimelineModule = ArcGIS.Desktop.Intelligence.TimelineModule;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 {
