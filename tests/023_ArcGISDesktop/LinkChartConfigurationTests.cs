@@ -58,7 +58,8 @@ namespace Tests.ArcGISDesktop.Intelligence
       Assert.Equal(typeof(ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels.TimelineNextGenViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypePane, "esri_intel_timeline_nextGen_paneView")?.ClassName);
       Assert.Equal(typeof(LinkChartPropertiesViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_intel_linkchart_PropertiesDockPane")?.ClassName);
       foreach (var id in new[] { "esri_intel_controls_linkChartNavigationButton", "esri_intel_controls_linkChartDrawLinksTool", "esri_intel_controls_linkChartRectangleZoomButton",
-                                 "esri_intel_linkChartAnalysisToolButton", "esri_intel_controls_linkChartSelectTool" })
+                                 "esri_intel_linkChartAnalysisToolButton", "esri_intel_controls_linkChartSelectTool",
+                                 "esri_intel_timeline_mapPanTool", "esri_intel_timeline_mapZoomTool" })
         Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, id));
     }
   }

@@ -646,8 +646,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     private bool _isNavToolActive;
 
-    /// <summary>Whether the active tool is a navigation tool (the explore tool).</summary>
-    public bool IsNavToolActive => _isNavToolActive;
+    /// <summary>Whether the active tool is a navigation tool (the explore tool); a tool that drives the view itself sets it off.</summary>
+    public bool IsNavToolActive { get => _isNavToolActive; set => _isNavToolActive = value; }
 
     /// <summary>The active tool changed: the view notes whether it navigates.</summary>
     private void OnToolChanged(ToolEventArgs args)
