@@ -59,7 +59,7 @@ namespace Tests.ArcGISDesktop.Intelligence
       Assert.Equal(typeof(LinkChartPropertiesViewModel).FullName, Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeDockPane, "esri_intel_linkchart_PropertiesDockPane")?.ClassName);
       foreach (var id in new[] { "esri_intel_controls_linkChartNavigationButton", "esri_intel_controls_linkChartDrawLinksTool", "esri_intel_controls_linkChartRectangleZoomButton",
                                  "esri_intel_linkChartAnalysisToolButton", "esri_intel_controls_linkChartSelectTool",
-                                 "esri_intel_timeline_mapPanTool", "esri_intel_timeline_mapZoomTool" })
+                                 "esri_intel_timeline_mapPanTool", "esri_intel_timeline_mapZoomTool", "esri_intel_controls_openTimelineNextGenButton" })
         Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, id));
     }
   }
