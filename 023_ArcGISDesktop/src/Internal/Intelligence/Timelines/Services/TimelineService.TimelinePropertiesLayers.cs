@@ -76,25 +76,17 @@ internal class TimelineService
         if (timelineDateTimespan.TotalSeconds < 15)
         {
             // TimelineDateTimes is immutable (init-only ranges): the widened range is set on a copy.
-#if TIMELINE_DATETIMES_SET_IN_PLACE
-            retTdt.DataTimeRange = new TimeRange
+            retTdt = retTdt with { DataTimeRange = new TimeRange
             {
                 Start = seedTimelineDateTimes.MinimumDateTime,
                 End = baseTdt.MinimumDateTime.AddSeconds(15).AddTicks(-1)
-            };
-#else
-            retTdt = retTdt with { DataTimeRange = new TimeRange { Start = seedTimelineDateTimes.MinimumDateTime, End = baseTdt.MinimumDateTime.AddSeconds(15).AddTicks(-1) } };
-#endif
+            } };
             baseTdt = retTdt;
         }
 
         // The view range is taken from the seed's minimum and maximum. The result is then
         // recentred on its midpoint at the requested scale.
-#if TIMELINE_DATETIMES_SET_IN_PLACE
-        retTdt.TimelineViewTimeRange = new TimeRange(baseTdt.MinimumDateTime, baseTdt.MaximumDateTime);
-#else
         retTdt = retTdt with { TimelineViewTimeRange = new TimeRange(baseTdt.MinimumDateTime, baseTdt.MaximumDateTime) };
-#endif
         baseTdt = retTdt;
 
         DateTime tdtMiddleDateForStartAndEnd = baseTdt.TimelineViewTimeRange.GetMiddleDateForStartAndEnd();

@@ -8,11 +8,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence;
-// The common part's Modules is a class, which a using of a namespace cannot name (CS0138); the file's bare
-// module names come from the using static line below.
-#if COMMON_MODULES_AS_NAMESPACE
-using ArcGIS.Desktop.Intelligence.Common.Modules;
-#endif
+// The common part's Modules is a class: its members are imported statically.
 using static ArcGIS.Desktop.Intelligence.Common.Modules;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.Timelines.Interfaces;
