@@ -8,7 +8,8 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence;
-using ArcGIS.Desktop.Intelligence.Common.Modules;
+// The common part's Modules is a class: its members are imported statically.
+using static ArcGIS.Desktop.Intelligence.Common.Modules;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.Timelines.Interfaces;
 using ArcGIS.Desktop.Intelligence.Timelines.Models;
@@ -25,6 +26,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
 using Scale = ArcGIS.Desktop.Internal.Mapping.Scale;
+using TimelineModule = ArcGIS.Desktop.Intelligence.TimelineModule;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 {
