@@ -31,7 +31,7 @@ namespace Tests.DataSourcesRaster
       }
     }
 
-    private static T Answer<T>(params (string Name, object Value)[] results)
+    internal static T Answer<T>(params (string Name, object Value)[] results)
     {
       var proxy = DispatchProxy.Create<T, Answerer>();
       foreach (var (name, value) in results)

@@ -43,9 +43,17 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
       Settings.IsRangeDirectionForward = true;
       Settings.LockVariable = false;
       Settings.LockTime = true;
+      Settings.PlayTimeCmd = null;
+      Settings.PlayRangeCmd = null;
+      Settings.PlayTimeDirectionCmd = null;
+      Settings.PlayRangeDirectionCmd = null;
+      Settings.StepThruTimeSliceCmd = null;
+      Settings.StepThruRangeSliceCmd = null;
+      Settings.PlaySlicesStdTimeDesc = string.Empty;
+      Settings.PlaySlicesRangeDim = string.Empty;
+      Settings.PlaySlicesRangeDimDesc = string.Empty;
       ConnectPropChanged();
       DataSourcesRasterModule.CurrentDisplaySliceChanged += OnCurrentDisplaySliceChanged;
-      MapViewRangeChangedEvent.Subscribe(OnMapViewRangeChanged, false);
     }
 
     public dynamic Settings => _settings;
@@ -70,7 +78,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
       Settings.IsPlayingRange = false;
       DisconnectPropChanged();
       DataSourcesRasterModule.CurrentDisplaySliceChanged -= OnCurrentDisplaySliceChanged;
-      MapViewRangeChangedEvent.Unsubscribe(OnMapViewRangeChanged);
       (Settings as IDisposable)?.Dispose();
       _disposed = true;
     }
@@ -367,8 +374,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
     }
 
     /// <summary>
-    /// A view that shows time or a range shows the chosen time or range value; the range change
-    /// this makes is not taken back as the user's choice.
+    /// A view that shows time or a range shows the chosen time or range value; the range is set
+    /// with the map range flag up, as range playback does.
     /// </summary>
     private Task RefresMapViewTimeAndRange(MapView mapView, string propertyName)
     {
@@ -472,17 +479,6 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster.Controls
       {
         ConnectPropChanged();
       }
-    }
-
-    /// <summary>The view's range moved: the range value that starts there is chosen.</summary>
-    private void OnMapViewRangeChanged(MapViewRangeChangedEventArgs args)
-    {
-      if (_ignoreMapRangeChanged || args?.CurrentRange == null || !(bool)Settings.HasRangeDimension)
-        return;
-      var values = Settings.RangeDimensionValues as ReadOnlyCollection<DimensionValue>;
-      var value = values?.FirstOrDefault(v => v.MinDbl == args.CurrentRange.Min);
-      if (value != null && value != Settings.SelectedZ as DimensionValue)
-        Settings.SelectedZ = value;
     }
 
     #endregion
