@@ -124,6 +124,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_datasourcesraster_hostedImageryRTPropertySheet"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_datasourcesraster_SketchToolsetTool"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_datasourcesraster_EventingSketchTool"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_datasourcesraster_currentDisplaySliceControl"),
       // 004 (ArcGIS.Desktop.Aviation)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_aviation_module"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_aviation_changeReporterPane"),
