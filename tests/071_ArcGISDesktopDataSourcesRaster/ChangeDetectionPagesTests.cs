@@ -58,5 +58,31 @@ namespace Tests.DataSourcesRaster
       Assert.False(page.Applies);
       Assert.Equal(0, (int)page.Settings.SelectedDifferenceType);
     }
+
+    // Job: on the change detection wizard's configuration page the chosen method goes into the wizard's
+    // data with what it implies (classifying the difference is off for the two colour view), and the
+    // page is valid once both rasters are given.
+    [Fact]
+    public void TheChosenMethodGoesIntoTheWizardsData()
+    {
+      var data = Answer<ICDWizardData>();
+      var wizard = Answer<IWizard>(("get_WizardData", data));
+      var page = new CDWizardConfigurationViewModel(wizard);
+
+      page.Settings.SelectedMethod = ChangeDetectionMethod.CategoricalChange;
+      Assert.Equal(ChangeDetectionMethod.CategoricalChange, data.ChangeDetectionMethod);
+      Assert.True((bool)page.Settings.IsCategoricalChange);
+      Assert.True(data.IsClassifyDifferenceEnabled);
+
+      page.Settings.SelectedMethod = ChangeDetectionMethod.TwoColorViewChange;
+      Assert.True((bool)page.Settings.IsPixelValueChange);
+      Assert.False(data.IsClassifyDifferenceEnabled);
+      Assert.False(page.IsValid);
+
+      data.FromRaster = "C:\\data\\before.tif";
+      page.Settings.ToRaster = "C:\\data\\after.tif";
+      Assert.Equal("C:\\data\\after.tif", data.ToRaster);
+      Assert.True(page.IsValid);
+    }
   }
 }

@@ -11,7 +11,7 @@ namespace ESRI.ArcGIS.ItemIndex
   /// scale range as numbers.
   /// </summary>
   [StructLayout(LayoutKind.Sequential)]
-  public struct ItemInfoValue
+  public partial struct ItemInfoValue
   {
     [MarshalAs(UnmanagedType.BStr)] public string accessConstraints;
     [MarshalAs(UnmanagedType.BStr)] public string browseDialogOnly;

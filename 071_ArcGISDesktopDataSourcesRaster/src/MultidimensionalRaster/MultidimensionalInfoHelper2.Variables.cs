@@ -23,6 +23,20 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster
     public IEnumerable<string> GetSupportedDimensionNames(string variableName) => GetDimensionNames(variableName);
 
     /// <summary>
+    /// The variable's values of a dimension but the excluded one; a single-value list (not isRange)
+    /// starts with the blank "all" entry. Null when the variable lacks the dimension.
+    /// </summary>
+    public IReadOnlyList<DimensionValue> GetDimensionValuesExcept(string variableName, string dimensionName, DimensionValue excludedValue, bool isRange)
+    {
+      if (GetDimensionNames(variableName)?.Contains(dimensionName, StringComparer.OrdinalIgnoreCase) != true)
+        return null;
+      var values = GetDimensionValuesExcept(dimensionName, excludedValue);
+      if (values == null || isRange)
+        return values;
+      return new[] { new DimensionValue("", "", string.Compare(dimensionName, "StdTime", true) == 0) }.Concat(values).ToList().AsReadOnly();
+    }
+
+    /// <summary>
     /// True when at least one of the variables has the flag: HasTime when it has a StdTime dimension,
     /// HasRangeDimension when it has another dimension; any other flag is the raster's.
     /// </summary>
