@@ -23,7 +23,7 @@ namespace ArcGIS.Desktop.Mapping
       return overlay is DisposeRemoveGraphicOverlay graphic && graphic.Update(ToOverlayGraphic(geometry, graphic.Symbol));
     }
 
-    private static CIMGraphic ToOverlayGraphic(Geometry geometry, CIMSymbolReference symbol) => geometry switch
+    internal static CIMGraphic ToOverlayGraphic(Geometry geometry, CIMSymbolReference symbol) => geometry switch
     {
       MapPoint point => new CIMPointGraphic { Location = point, Symbol = symbol },
       Polyline line => new CIMLineGraphic { Line = line, Symbol = symbol },
