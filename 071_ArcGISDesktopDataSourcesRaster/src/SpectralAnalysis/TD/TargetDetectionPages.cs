@@ -13,6 +13,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.TD
       Settings = new ObservableDynamicObject();
       Settings.InputImage = string.Empty;
       Settings.SelectedBands = string.Empty;
+      Settings.BandSelectionMethod = BandSelectionMethod.All;
       Settings.InputImagePicker = null;
       Settings.BandSelectionTable = null;
       Settings.ProcessingExtentPicker = null;
