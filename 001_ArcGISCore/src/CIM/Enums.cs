@@ -345,7 +345,12 @@ namespace ArcGIS.Core.CIM
     /// <summary>The colors of a bivariate choropleth's grid.</summary>
     Choropleth = 3,
     /// <summary>One color a field, in the fields' order (a pop-up chart's ramp).</summary>
-    FromFields = 4
+    FromFields = 4,
+    /// <summary>The plain row of colors, under the name the color ramp editor gives it.</summary>
+    FixedColors = Default,
+    /// <summary>The square grid of a bivariate ramp, under the names the color ramp editor gives it.</summary>
+    Quadratic = Bivariate,
+    BidirectionalColors = Bivariate
   }
 
   /// <summary>

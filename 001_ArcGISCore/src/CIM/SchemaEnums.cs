@@ -758,6 +758,12 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the PolarDirection member of the CIM schema.</summary>
   public enum PolarDirection
   {
+    /// <summary>Round the hue circle by the shorter way.</summary>
+    Auto = 560,
+    /// <summary>Round the hue circle with the hue rising.</summary>
+    Clockwise = 561,
+    /// <summary>Round the hue circle with the hue falling.</summary>
+    CounterClockwise = 562
   }
 
   /// <summary>Values of the PolygonSymbolColorTarget member of the CIM schema.</summary>

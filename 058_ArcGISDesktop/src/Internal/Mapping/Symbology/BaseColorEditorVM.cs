@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     }
 
     /// <summary>Hue (0 to 360), saturation and the maximum channel (0 to 100) of red, green and blue (0 to 255).</summary>
-    protected static (double h, double s, double v) ToHSV(double r, double g, double b)
+    protected internal static (double h, double s, double v) ToHSV(double r, double g, double b)
     {
       r /= 255; g /= 255; b /= 255;
       double max = Math.Max(r, Math.Max(g, b)), min = Math.Min(r, Math.Min(g, b)), d = max - min;
