@@ -12,12 +12,32 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// Takes the results of one style search (the style service calls it back on the queued thread) and draws their
   /// previews; Deliver hands them to the collection that it fills.
   /// </summary>
-  internal class StyleItemSearchListener : IStyleSync
+  internal class StyleItemSearchListener : IStyleSync, IStyleSearchListener
   {
     private readonly ObservableCollection<StyleItem> _styleItems;
+    private readonly ICollection<StyleItemInternal> _internalItems;
     private readonly List<StyleItem> _found = new List<StyleItem>();
 
     public StyleItemSearchListener(ObservableCollection<StyleItem> styleItems) => _styleItems = styleItems;
+
+    /// <summary>A listener that fills a collection of the style items as the style service reads them.</summary>
+    public StyleItemSearchListener(ICollection<StyleItemInternal> styleItems) => _internalItems = styleItems;
+
+    /// <summary>Set when the search is given up: what it found is not delivered.</summary>
+    public bool IsCancelled { get; set; }
+
+    /// <summary>Whether the previews are drawn later, as the items show.</summary>
+    public bool ImageIsVirtualized { get; set; }
+
+    int IStyleSearchListener.SearchCookie => Cookie;
+
+    int IStyleSearchListener.PatchSize { get => PreviewSize; set => PreviewSize = value; }
+
+    void IStyleSearchListener.OnSearchStart(int searchCookie) => ((IStyleSync)this).OnSearchStart(searchCookie);
+
+    bool IStyleSearchListener.OnSearchResult(int searchCookie, IStyleItemInterop[] resultItem) => ((IStyleSync)this).OnSearchResult(searchCookie, resultItem);
+
+    void IStyleSearchListener.OnSearchComplete(int searchCookie) => ((IStyleSync)this).OnSearchComplete(searchCookie);
 
     /// <summary>Whether a point symbol's preview is fitted to its patch (else drawn at its own size).</summary>
     public bool FitSizeForPointSymbol { get; set; }
@@ -62,7 +82,14 @@ namespace ArcGIS.Desktop.Internal.Mapping
     internal void Deliver()
     {
       foreach (var item in _found)
-        _styleItems.Add(item);
+      {
+        if (IsCancelled)
+          break;
+        if (_internalItems != null)
+          _internalItems.Add((StyleItemInternal)item);
+        else
+          _styleItems.Add(item);
+      }
       _found.Clear();
     }
 

@@ -32,24 +32,46 @@ namespace ArcGIS.Desktop.Internal.Mapping
       var service = ServiceManager.Find<IStyleService>();
       if (service == null || listener == null)
         return;
-      await QueuedTask.Run(() =>
-      {
-        (service as IDesktopServiceRegisterSync)?.Advise(listener);
-        try
-        {
-          listener.PreviewSize = previewSize;
-          listener.Cookie = service.StartSearch(stylePath, itemTypeFilter, listener.ContentFilter ?? service.CreateStyleContentFilterInterop(),
-            searchFilter ?? string.Empty, isAllSystemStyles, groupOption, sortResultsByName, colorManagementSettings?.RGBColorProfile,
-            colorManagementSettings?.CMYKColorProfile, previewSize, false, maximumCount);
-          service.GetNextSearchResults(listener.Cookie, pageCount, maximumCount);
-          service.CloseSearch(listener.Cookie);
-        }
-        finally
-        {
-          (service as IDesktopServiceRegisterSync)?.Advise(MappingModule.Current);
-        }
-      });
+      await QueuedTask.Run(() => Search(service, listener, stylePath, itemTypeFilter, searchFilter, isAllSystemStyles, groupOption,
+        sortResultsByName, previewSize, pageCount, maximumCount, colorManagementSettings));
       listener.Deliver();
+    }
+
+    /// <summary>
+    /// The same search of one style, waited for: the caller's thread blocks until the style service has answered, then the
+    /// listener's collection takes what it found. The style service's search has no exact mode of its own: the search text goes
+    /// to it as it is.
+    /// </summary>
+    public static void SearchStyleItems(StyleItemSearchListener listener, string stylePath, StyleItemType itemTypeFilter, string searchFilter,
+      bool exactSearch, StyleGroupOption groupOption, bool sortResultsByName, int previewSize, bool ignoreCache, int pageCount,
+      int maximumCount, Progressor progressor, bool defaultSymbolsOnly, ColorManagementSettings colorManagementSettings = null)
+    {
+      var service = ServiceManager.Find<IStyleService>();
+      if (service == null || listener == null)
+        return;
+      QueuedTask.Run(() => Search(service, listener, stylePath, itemTypeFilter, searchFilter, false, groupOption, sortResultsByName,
+        previewSize, pageCount, maximumCount, colorManagementSettings), progressor).Wait();
+      listener.Deliver();
+    }
+
+    private static void Search(IStyleService service, StyleItemSearchListener listener, string stylePath, StyleItemType itemTypeFilter,
+      string searchFilter, bool isAllSystemStyles, StyleGroupOption groupOption, bool sortResultsByName, int previewSize, int pageCount,
+      int maximumCount, ColorManagementSettings colorManagementSettings)
+    {
+      (service as IDesktopServiceRegisterSync)?.Advise(listener);
+      try
+      {
+        listener.PreviewSize = previewSize;
+        listener.Cookie = service.StartSearch(stylePath, itemTypeFilter, listener.ContentFilter ?? service.CreateStyleContentFilterInterop(),
+          searchFilter ?? string.Empty, isAllSystemStyles, groupOption, sortResultsByName, colorManagementSettings?.RGBColorProfile,
+          colorManagementSettings?.CMYKColorProfile, previewSize, false, maximumCount);
+        service.GetNextSearchResults(listener.Cookie, pageCount, maximumCount);
+        service.CloseSearch(listener.Cookie);
+      }
+      finally
+      {
+        (service as IDesktopServiceRegisterSync)?.Advise(MappingModule.Current);
+      }
     }
   }
 }
