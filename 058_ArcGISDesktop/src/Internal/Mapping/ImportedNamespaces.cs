@@ -2,3 +2,5 @@
 // type: each is declared here, empty, so that those using lines compile (an empty namespace is not written into the
 // assembly). To be dropped when a part that owns a namespace declares a type in it.
 namespace ArcGIS.Desktop.Internal.Framework.Sound { }
+// The field groups dialog's view model imports the framework's dialogs namespace and takes nothing from it.
+namespace ArcGIS.Desktop.Internal.Framework.Dialogs { }

@@ -10,5 +10,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView
     New,
     Modified,
     Deleted,
+    /// <summary>The name the field groups and rules views read for Unchanged.</summary>
+    Unmodified = Unchanged,
   }
 }

@@ -9,6 +9,8 @@ using QuaneniaSoftware.Windows.Controls.DataGrid;
 using QuaneniaSoftware.Windows.Controls.Editors;
 using QuaneniaSoftware.Windows.Media;
 using ArcGIS.Desktop.Framework;
+// The grid's row lookup stands in the design views' helper.
+using DataGridExtensions = ArcGIS.Desktop.Internal.Mapping.DesignView.Helper;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.FieldGroup
 {
