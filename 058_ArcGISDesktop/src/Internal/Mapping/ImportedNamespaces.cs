@@ -4,3 +4,5 @@
 namespace ArcGIS.Desktop.Internal.Framework.Sound { }
 // The field groups dialog's view model imports the framework's dialogs namespace and takes nothing from it.
 namespace ArcGIS.Desktop.Internal.Framework.Dialogs { }
+// The locator geocoding options page imports 008's catalog property pages namespace (an upper part) and takes nothing from it.
+namespace ArcGIS.Desktop.Catalog.PropertyPages { }
