@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using System.Xml;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
-using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
 {
@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
       _projectID = projectID;
       _viewerID = viewerID;
       _mapPath = mapPath ?? string.Empty;
-      var findManager = MappingModule.Internal.CatalogFindManager;
+      var findManager = ServiceManager.Find<IInternalCatalogFindManager>();
       if (findManager == null)
         return;
       foreach (var provider in FindProviders)
@@ -99,7 +99,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
     /// <summary>Writes the changed definitions to their locators through the find service.</summary>
     public async Task ApplyAsync()
     {
-      var findManager = MappingModule.Internal.CatalogFindManager;
+      var findManager = ServiceManager.Find<IInternalCatalogFindManager>();
       if (findManager == null)
         return;
       foreach (var provider in _toModify.ToList())
