@@ -87,6 +87,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePane, "esri_mapping_mapPane"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_mapping_createSceneLayerPackage_Wizard"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_mapping_fieldValueTemplate"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_mapping_locatorPropertySheet"),
+      (esriCustomizationRecordType.esriRecTypeCommand, "esri_mapping_locatorFileLocatorProperties"),
       // 068 (the OBVOZO.ElraVo add-in)
       (esriCustomizationRecordType.esriRecTypeModule, "JPDataCnv_Module"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "JPDataCnv_MOJ_DockPane"),
