@@ -485,8 +485,8 @@ namespace ArcGIS.Desktop.Mapping
     #region IDesignViewItem
 
     // The program holds no design view panes (fields, domains, subtypes, versions, attribute
-    // rules, contingent values) nor the field groups dialog's view models: the view does not open,
-    // which the callers take from the null pane.
+    // rules, contingent values): the view does not open, which the callers take from the null
+    // pane. The field groups dialog opens (MappingModule.FieldGroups.cs).
 
     Task<Pane> IDesignViewItem.OpenDomainsViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
@@ -502,7 +502,7 @@ namespace ArcGIS.Desktop.Mapping
 
     Task<Pane> IDesignViewItem.OpenContingentValuesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
-    Task IDesignViewItem.OpenFieldGroupsDialogFromItemAsync(object sourceItem) => Task.CompletedTask;
+    Task IDesignViewItem.OpenFieldGroupsDialogFromItemAsync(object sourceItem) => OpenFieldGroupsDialogAsync(sourceItem);
 
     /// <summary>The program holds no coordinate system providers of a catalog item's layers.</summary>
     Tuple<ICoordinateSystemsProvider, ICustomProjectionProvider, ICoordinateSystemFilterProvider> IDesignViewItem.GetCoordinatePickerLayerProperties() =>
