@@ -89,6 +89,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_mapping_fieldValueTemplate"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_mapping_locatorPropertySheet"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_mapping_locatorFileLocatorProperties"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_mapping_versionsPane"),
       // 068 (the OBVOZO.ElraVo add-in)
       (esriCustomizationRecordType.esriRecTypeModule, "JPDataCnv_Module"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "JPDataCnv_MOJ_DockPane"),

@@ -25,8 +25,7 @@ namespace ArcGIS.Desktop.Mapping
     /// </summary>
     private async Task OpenFieldGroupsDialogAsync(object sourceItem)
     {
-      ItemInfoValue? itemInfo = sourceItem is ItemInfoValue value ? value
-        : sourceItem is Item item ? ItemInfoHelper.GetItemInfoValue(item.Path, item.TypeID) : null;
+      ItemInfoValue? itemInfo = ToItemInfoValue(sourceItem);
       var dataConnection = await ItemInfoHelper.GetCIMDataConnectionFromItemInfoValueAsync(itemInfo);
       if (dataConnection == null)
         return;
@@ -35,6 +34,10 @@ namespace ArcGIS.Desktop.Mapping
       var view = new FieldGroupDialogView { DataContext = dialog, Owner = System.Windows.Application.Current?.MainWindow };
       view.ShowDialog();
     }
+
+    /// <summary>The item info of a catalog item (or the item info handed on as it is).</summary>
+    private static ItemInfoValue? ToItemInfoValue(object sourceItem) =>
+      sourceItem is ItemInfoValue value ? value : sourceItem is Item item ? ItemInfoHelper.GetItemInfoValue(item.Path, item.TypeID) : null;
 
     /// <summary>The table's field groups and its fields, with the kinds of field the geodatabase keeps itself.</summary>
     private (List<FieldGroupViewModel>, List<FieldViewModel>) ReadFieldGroups(CIMDataConnection dataConnection)

@@ -484,9 +484,9 @@ namespace ArcGIS.Desktop.Mapping
 
     #region IDesignViewItem
 
-    // The program holds no design view panes (fields, domains, subtypes, versions, attribute
-    // rules, contingent values): the view does not open, which the callers take from the null
-    // pane. The field groups dialog opens (MappingModule.FieldGroups.cs).
+    // The program holds no design view panes (fields, domains, subtypes, attribute rules,
+    // contingent values): the view does not open, which the callers take from the null pane.
+    // The versions view and the field groups dialog open (MappingModule.Versions.cs, .FieldGroups.cs).
 
     Task<Pane> IDesignViewItem.OpenDomainsViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
@@ -496,7 +496,7 @@ namespace ArcGIS.Desktop.Mapping
 
     Task<Pane> IDesignViewItem.OpenSubtypesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
-    Task<Pane> IDesignViewItem.OpenVersionsViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
+    Task<Pane> IDesignViewItem.OpenVersionsViewFromItemAsync(object sourceItem) => OpenVersionsViewAsync(sourceItem);
 
     Task<Pane> IDesignViewItem.OpenAttributeRulesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
