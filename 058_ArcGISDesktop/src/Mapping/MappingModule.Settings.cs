@@ -484,9 +484,9 @@ namespace ArcGIS.Desktop.Mapping
 
     #region IDesignViewItem
 
-    // The program holds no design view panes (fields, domains, subtypes, versions, attribute
-    // rules, contingent values) nor the field groups dialog's view models: the view does not open,
-    // which the callers take from the null pane.
+    // The program holds no design view panes (fields, domains, subtypes, attribute rules,
+    // contingent values): the view does not open, which the callers take from the null pane.
+    // The versions view and the field groups dialog open (MappingModule.Versions.cs, .FieldGroups.cs).
 
     Task<Pane> IDesignViewItem.OpenDomainsViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
@@ -496,13 +496,13 @@ namespace ArcGIS.Desktop.Mapping
 
     Task<Pane> IDesignViewItem.OpenSubtypesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
-    Task<Pane> IDesignViewItem.OpenVersionsViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
+    Task<Pane> IDesignViewItem.OpenVersionsViewFromItemAsync(object sourceItem) => OpenVersionsViewAsync(sourceItem);
 
     Task<Pane> IDesignViewItem.OpenAttributeRulesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
     Task<Pane> IDesignViewItem.OpenContingentValuesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
-    Task IDesignViewItem.OpenFieldGroupsDialogFromItemAsync(object sourceItem) => Task.CompletedTask;
+    Task IDesignViewItem.OpenFieldGroupsDialogFromItemAsync(object sourceItem) => OpenFieldGroupsDialogAsync(sourceItem);
 
     /// <summary>The program holds no coordinate system providers of a catalog item's layers.</summary>
     Tuple<ICoordinateSystemsProvider, ICustomProjectionProvider, ICoordinateSystemFilterProvider> IDesignViewItem.GetCoordinatePickerLayerProperties() =>
