@@ -4,7 +4,7 @@ using QuaneniaSoftware.Windows.Media;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView
 {
-  internal static class Helper
+  internal static partial class Helper
   {
     /// <summary>The cell of a data grid's row and column (the row is brought into view when it has no container yet); null when there is none.</summary>
     internal static DataGridCell GetCell(DataGrid dataGrid, int rowIndex, int columnIndex)
