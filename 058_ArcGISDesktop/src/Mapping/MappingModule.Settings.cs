@@ -494,7 +494,7 @@ namespace ArcGIS.Desktop.Mapping
 
     Task<Pane> IDesignViewItem.OpenFieldsViewFromItemForAddAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
-    Task<Pane> IDesignViewItem.OpenSubtypesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
+    Task<Pane> IDesignViewItem.OpenSubtypesViewFromItemAsync(object sourceItem) => OpenSubtypesViewAsync(sourceItem);
 
     Task<Pane> IDesignViewItem.OpenVersionsViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 
