@@ -85,6 +85,7 @@ namespace Tests.ElraVo
       // 058 (ArcGIS.Desktop.Mapping)
       (esriCustomizationRecordType.esriRecTypeModule, "esri_mapping"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_mapping_mapPane"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_mapping_SubtypesPaneViewModel"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_mapping_createSceneLayerPackage_Wizard"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_mapping_fieldValueTemplate"),
       // 068 (the OBVOZO.ElraVo add-in)
