@@ -7,7 +7,7 @@ using ArcGIS.Core.Data;
 namespace ArcGIS.Desktop.Internal.Maritime
 {
   /// <summary>Helpers shared by the maritime commands and panes: connection strings as keys, the verified fields of a maritime geodatabase.</summary>
-  internal static class MaritimeUtilities
+  internal static partial class MaritimeUtilities
   {
     /// <summary>
     /// The connection string without blank parts and without spaces around its parts, so that two
