@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.Internal.Maritime
     /// button is dragged. Each line snaps to the ends of neighbouring sectors and arcs, and the
     /// result is written on mouse up as one edit operation.
     /// </summary>
-    internal class EditLightSectorTool : MapTool
+    internal partial class EditLightSectorTool : MapTool
     {
         /// <summary>
         /// Layers count as light sector layers when their feature class name contains this text,
