@@ -25,6 +25,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Button = System.Windows.Controls.Button;
+using VisualTreeHelperExtensions = ArcGIS.Desktop.Framework.UIHelper;
 
 namespace ArcGIS.Desktop.Sharing.Views
 {
