@@ -30,7 +30,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     {
         DefaultSide,
         RightSide, // --> left-turn traffic
-        LeftSide // --> right-turn traffic
+        LeftSide, // --> right-turn traffic
+        // the names that the turn category penalty view model writes the side under
+        Right = RightSide,
+        Left = LeftSide
     }
 
     public enum TravelAttributeItemType

@@ -6,6 +6,7 @@ using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ESRI.ArcGIS.ItemIndex;
+using NDSourceSchema = ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.NDSchemaSource;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {

@@ -14,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// attributes page lists it: its model, its units, the travel modes that use it and the
 	/// attributes that it depends on.
 	/// </summary>
-	public class EvaluatedNetworkAttributeViewModel : NetworkAttributeViewModelBase
+	public partial class EvaluatedNetworkAttributeViewModel : NetworkAttributeViewModelBase
 	{
 		public const string PN_Name = nameof(Name);
 

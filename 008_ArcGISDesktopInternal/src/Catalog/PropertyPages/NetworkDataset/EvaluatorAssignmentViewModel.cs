@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// One evaluator assignment of a travel attribute (an attribute on a source, in one direction,
 	/// or an element type's default), holding the view model of its evaluator.
 	/// </summary>
-	public sealed class EvaluatorAssignmentViewModel : ViewModelBase
+	public sealed partial class EvaluatorAssignmentViewModel : ViewModelBase
 	{
 		private EvaluatorViewModelBase _evaluator;
 

@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// evaluator assignment. The derived view models set <see cref="IsInitialized"/> once they have
 	/// loaded their model; edits made before that do not count as modifications.
 	/// </summary>
-	public abstract class EvaluatorViewModelBase : ViewModelBase
+	public abstract partial class EvaluatorViewModelBase : ViewModelBase
 	{
 		private bool _isInitialized;
 		private bool _isModified;

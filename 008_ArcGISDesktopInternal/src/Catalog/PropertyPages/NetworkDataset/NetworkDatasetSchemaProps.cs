@@ -16,7 +16,7 @@ using ESRI.ArcGIS.ItemIndex;
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 {
     #region Class NetworkDatasetSchemaProps
-    internal sealed class NetworkDatasetSchemaProps : GeoDatasetSchemaPropsBase
+    internal sealed partial class NetworkDatasetSchemaProps : GeoDatasetSchemaPropsBase
     {
         #region Public Properties
 

@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// One row of the turn category penalty table: a turn delay category of the network, read as
 	/// a turn type and the road classes turned from, onto and across.
 	/// </summary>
-	public sealed class TurnCategoryItemViewModel : ViewModelBase
+	public sealed partial class TurnCategoryItemViewModel : ViewModelBase
 	{
 		public TurnCategoryItemViewModel(NetworkGlobalTurnDelayCategory categoryModel)
 		{

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using ArcGIS.Desktop.Framework;
+
+namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
+{
+	/// <summary>
+	/// Maps the network dataset property sheet's pages and dialogs to their help topics.
+	/// </summary>
+	public static class NetworkDatasetPropertySheetHelpTopicsManager
+	{
+		private static Dictionary<Type, Uri> _helpUrisByType;
+
+		/// <summary>
+		/// No file gives the topics of these pages; a type without an entry opens no topic.
+		/// </summary>
+		internal static Dictionary<Type, Uri> HelpUrisByType => _helpUrisByType ??= new Dictionary<Type, Uri>();
+
+		public static void ShowContextualHelp(Type contextualType, bool supportOverride)
+		{
+			if (contextualType != null && HelpUrisByType.TryGetValue(contextualType, out Uri helpUri))
+				FrameworkApplication.ShowHelpTopic(helpUri.OriginalString);
+		}
+	}
+}
