@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
 
@@ -13,5 +14,10 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 			=> (AttributeModel.AttributeParameters ?? new NetworkAttributeParameter[0])
 				.Where(p => p != null && p.ParameterUsageType == esriNetworkAttributeParameterUsageType.esriNAPUTGeneral)
 				.Select(p => new NetworkAttributeParameterViewModel(p));
+
+		/// <summary>
+		/// The evaluator assignments of the attribute (its element type defaults and its source assignments).
+		/// </summary>
+		public ObservableCollection<EvaluatorAssignmentViewModel> EvaluatorAssignments { get; } = new ObservableCollection<EvaluatorAssignmentViewModel>();
 	}
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Core.Internal.CIM;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
@@ -36,6 +39,29 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		/// Whether the assignment refers to its element type's default instead of holding an evaluator of its own.
 		/// </summary>
 		public bool RefDefault => CategoryDescriptor?.ReferenceType == EvaluatorRefType.RefDefault;
+
+		/// <summary>
+		/// The default of the assignment's element type among the given assignments; none for a default itself.
+		/// </summary>
+		public EvaluatorAssignmentViewModel GetAssociatedDefault(IEnumerable<EvaluatorAssignmentViewModel> siblingAssignments)
+		{
+			if (IsDefault || siblingAssignments == null)
+				return null;
+			return siblingAssignments.FirstOrDefault(a => a != null && a != this && a.IsDefault && a.NetworkElementType == NetworkElementType);
+		}
+
+		/// <summary>
+		/// The assignment of the same source in the other edge direction, among the attribute's assignments.
+		/// </summary>
+		public EvaluatorAssignmentViewModel GetOppositeDirectionAssignment()
+		{
+			if (IsDefault || NetworkSourceSubModel == null || Attribute == null)
+				return null;
+			return Attribute.EvaluatorAssignments.FirstOrDefault(a => a != null && a != this && !a.IsDefault
+				&& a.NetworkElementType == NetworkElementType
+				&& string.Equals(a.NetworkSourceSubModel?.Name, NetworkSourceSubModel.Name, StringComparison.OrdinalIgnoreCase)
+				&& a.DirectionType != DirectionType);
+		}
 	}
 
 }

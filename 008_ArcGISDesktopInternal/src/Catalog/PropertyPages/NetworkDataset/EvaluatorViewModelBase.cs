@@ -162,7 +162,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// Base of the field script and element script evaluator view models: the script's
 	/// expression, pre-logic and language, read from and written to the script evaluator model.
 	/// </summary>
-	public abstract class ScriptEvaluatorViewModelBase : EvaluatorViewModelBase
+	public abstract partial class ScriptEvaluatorViewModelBase : EvaluatorViewModelBase
 	{
 		protected ScriptEvaluatorViewModelBase(ScriptEvaluatorBase evaluatorModel, EvaluatorAssignmentViewModel parent)
 			: base(evaluatorModel, parent)

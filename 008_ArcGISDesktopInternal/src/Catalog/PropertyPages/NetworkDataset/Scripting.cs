@@ -33,6 +33,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
         Snippet,
         Numeric,
         Text,
-        Other
+        Other,
+        // no category: a filter that yields no inserters
+        None = 720
     }
 }

@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset.Res
     /// property is resolved afresh on every read for the current UI culture, so bindings that
     /// re-read a property pick up a new display language.
     /// </summary>
-    internal class TravelAttributesPropertyPageViewRes
+    internal partial class TravelAttributesPropertyPageViewRes
     {
         /// <summary>
         /// Created on first use by ResourceManager and then shared by every property for the life
