@@ -11,6 +11,8 @@ using System.Globalization;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Framework.Metro;
 using QuaneniaSoftware.Windows.Media;
+using QuaneniaSoftware.Windows;
+using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
 using Controls = ArcGIS.Desktop.Internal.Framework.Controls;
 
 namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
