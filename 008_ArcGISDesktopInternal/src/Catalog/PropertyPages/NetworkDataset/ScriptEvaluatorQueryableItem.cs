@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset;
 /// A selectable field, network attribute or script parameter for the evaluator script editor, with
 /// its data type category and where it is inserted into the script.
 /// </summary>
-public class ScriptEvaluatorQueryableItem : IComparable<ScriptEvaluatorQueryableItem> {
+public partial class ScriptEvaluatorQueryableItem : IComparable<ScriptEvaluatorQueryableItem> {
   private static readonly Dictionary<QueryableItemDataType, esriFieldType[]> _fieldTypesByQueryableItemDataTypeDictionary;
   private static readonly Dictionary<QueryableItemDataType, esriNetworkAttributeDataType[]> _netAttributeDataTypesByQueryableItemDataTypeDictionary;
   private static readonly Dictionary<QueryableItemDataType, VarEnum[]> _varEnumParameterTypesByQueryableItemDataTypeDictionary;
