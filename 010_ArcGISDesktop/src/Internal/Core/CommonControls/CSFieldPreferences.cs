@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Core.CommonControls
   /// <summary>
   /// What the coordinate system editor is opened for: the kind of system and the map's viewing mode.
   /// </summary>
-  internal class CSFieldPreferences
+  internal partial class CSFieldPreferences
   {
     public CoordinateSystemCategories CsType { get; set; }
     public bool ShowAllVerticalDatum { get; set; }
