@@ -199,11 +199,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
                             // names are dropped first.
                             // A collection expression has no type of its own to call Where on (CS9176): the
                             // same names are given as an array.
-#if COLLECTION_EXPRESSION_RECEIVER
-                            var excludedNames = new HashSet<string>([_netAttributeName, _auxAttributeTimeZoneName, _auxAttributeHierarchyName].Where(s => !string.IsNullOrWhiteSpace(s)), StringComparer.OrdinalIgnoreCase);
-#else
                             var excludedNames = new HashSet<string>(new[] { _netAttributeName, _auxAttributeTimeZoneName, _auxAttributeHierarchyName }.Where(s => !string.IsNullOrWhiteSpace(s)), StringComparer.OrdinalIgnoreCase);
-#endif
                             var attributeItems = ScriptEvaluatorQueryableItem.QueryAttributeCategoryQueryableItems(_netAttributeInfos, excludedNames);
                             items.AddRange(attributeItems);
                             break;
