@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// evaluator assignment. The derived view models set <see cref="IsInitialized"/> once they have
 	/// loaded their model; edits made before that do not count as modifications.
 	/// </summary>
-	public abstract class EvaluatorViewModelBase : ViewModelBase
+	public abstract partial class EvaluatorViewModelBase : ViewModelBase
 	{
 		private bool _isInitialized;
 		private bool _isModified;
@@ -162,7 +162,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 	/// Base of the field script and element script evaluator view models: the script's
 	/// expression, pre-logic and language, read from and written to the script evaluator model.
 	/// </summary>
-	public abstract class ScriptEvaluatorViewModelBase : EvaluatorViewModelBase
+	public abstract partial class ScriptEvaluatorViewModelBase : EvaluatorViewModelBase
 	{
 		protected ScriptEvaluatorViewModelBase(ScriptEvaluatorBase evaluatorModel, EvaluatorAssignmentViewModel parent)
 			: base(evaluatorModel, parent)
