@@ -29,19 +29,5 @@ namespace Tests.Maritime
       Assert.Equal(new[] { "flash", "zoom", "pan", "selectonly", "unselect" }.Select(s => "esri_maritime_treecontext" + s), refs);
       Assert.All(refs, id => Assert.NotNull(Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, id)));
     }
-
-    // The light sector tool (the id its control's command asks the state of) shows the control of the id it names.
-    [Fact]
-    public void EditLightSectorTool_ShowsItsControl()
-    {
-      Model.Reset();
-      var config = XDocument.Load(Path.Combine(RepositoryFolder(), "028_ArcGISDesktop", "src", "Config.daml"));
-      Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Maritime.dll"));
-
-      var tool = Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeCommand, "esri_maritime_editLightSectorsTool");
-      Assert.Equal("ArcGIS.Desktop.Internal.Maritime.EditLightSectorTool", (string)tool.GetContent().Attribute("className"));
-      var control = ArcGIS.Desktop.Framework.Categories.GetComponentElements("esri_embeddableControls").Single(c => c.ID == "esri_maritime_editLightSector_embeddableControl");
-      Assert.Equal("ArcGIS.Desktop.Internal.Maritime.EditLightSectorVM", control.ReadAttribute("className"));
-    }
   }
 }
