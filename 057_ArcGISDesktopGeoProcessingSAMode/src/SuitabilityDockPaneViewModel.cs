@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     /// The suitability modeler's dock pane ("esri_geoprocessing_suitabilityDockPane"): it holds the model's panels,
     /// among them the evaluate panel while a model is evaluated (none otherwise).
     /// </summary>
-    internal class SuitabilityDockPaneViewModel : DockPane
+    internal partial class SuitabilityDockPaneViewModel : DockPane
     {
         internal const string DockPaneId = "esri_geoprocessing_suitabilityDockPane";
 
