@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Internal.DesktopService;
 namespace ArcGIS.Desktop.Mapping.Voxel
 {
   /// <summary>One variable of a voxel layer's data, with the layer it belongs to.</summary>
-  public sealed class VoxelVariableProfile
+  public sealed partial class VoxelVariableProfile
   {
     internal VoxelVariableProfile(VoxelLayer voxelLayer, string variable)
     {

@@ -11,5 +11,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       : base(layer as Layer, rendererTarget)
     {
     }
+
+    /// <summary>The number format picked in the format labels page: the renderer's classes are labelled anew with it.</summary>
+    internal System.Threading.Tasks.Task NumberFormatChanged(ArcGIS.Core.CIM.CIMNumberFormat updatedNumberFormat, string identifier = null) =>
+      RelabelClassBreaksAsync(updatedNumberFormat, identifier);
   }
 }

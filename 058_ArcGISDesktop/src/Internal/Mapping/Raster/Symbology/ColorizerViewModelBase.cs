@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
   /// <summary>
   /// The base of the symbology pane's colorizer pages of a raster layer.
   /// </summary>
-  public abstract class ColorizerViewModelBase : SymbolizerViewModelBase
+  public abstract partial class ColorizerViewModelBase : SymbolizerViewModelBase
   {
     protected ColorizerViewModelBase(BasicRasterLayer layer)
       : base(layer, RendererTarget.Default)
