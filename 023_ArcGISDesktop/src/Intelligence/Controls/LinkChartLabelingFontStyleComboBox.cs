@@ -5,7 +5,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Events;
-using ArcGIS.Desktop.Intelligence.Common.Modules;
+// Modules is a class, not a namespace: its members are imported statically.
+using static ArcGIS.Desktop.Intelligence.Common.Modules;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping;

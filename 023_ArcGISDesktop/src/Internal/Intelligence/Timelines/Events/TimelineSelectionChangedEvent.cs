@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using System.Windows.Input;
 using ArcGIS.Core.Events;
-using ArcGIS.Desktop.Intelligence.Common.Modules;
+// Modules is a class, not a namespace: its members are imported statically.
+using static ArcGIS.Desktop.Intelligence.Common.Modules;
 using ArcGIS.Desktop.Internal.Intelligence.Events;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Models;
 using ArcGIS.Desktop.Mapping;
