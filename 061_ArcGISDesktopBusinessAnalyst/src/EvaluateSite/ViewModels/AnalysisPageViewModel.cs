@@ -7,7 +7,8 @@ using System.Windows.Input;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Wizard;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser.Common.VariableList;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.DataCollection.Variable;
-using ArcGIS.Desktop.BusinessAnalyst.LocalResources.CommonRes;
+// CommonRes is a class, not a namespace: its members are imported statically.
+using static ArcGIS.Desktop.BusinessAnalyst.LocalResources.CommonRes;
 using ArcGIS.Desktop.BusinessAnalyst.GPControls.DataBrowser;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Tools;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;

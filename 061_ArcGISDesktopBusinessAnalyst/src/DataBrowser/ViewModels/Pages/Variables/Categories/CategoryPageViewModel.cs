@@ -12,7 +12,8 @@ using ArcGIS.Desktop.BusinessAnalyst.Common.Tools;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.DataCollection;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.DataCollection.Variable;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection;
-using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common.CollectionsGroup;
+// CollectionsGroup is a class, not a namespace: its members are imported statically.
+using static ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common.CollectionsGroup;
 using ArcGIS.Desktop.BusinessAnalyst.Images;
 using ArcGIS.Desktop.BusinessAnalyst.LocalResources.DataBrowser;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -6,7 +6,8 @@ using System.Windows.Media.Imaging;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.DataCollection;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.DataCollection.Variable;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection;
-using ArcGIS.Desktop.BusinessAnalyst.Images.ResourceImages;
+// ResourceImages is a class, not a namespace: its members are imported statically.
+using static ArcGIS.Desktop.BusinessAnalyst.Images.ResourceImages;
 using ArcGIS.Desktop.BusinessAnalyst.LocalResources.DataBrowser;
 using System.Windows.Threading;
 using System.Threading.Tasks;

@@ -1,5 +1,6 @@
 using System.Windows.Media;
-using ArcGIS.Desktop.BusinessAnalyst.Images.ResourceImages;
+// ResourceImages is a class, not a namespace: its members are imported statically.
+using static ArcGIS.Desktop.BusinessAnalyst.Images.ResourceImages;
 using ArcGIS.Desktop.BusinessAnalyst.LocalResources.DataBrowser;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.Categories.CustomData
