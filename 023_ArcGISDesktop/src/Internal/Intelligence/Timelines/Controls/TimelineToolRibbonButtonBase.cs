@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
 	/// Base for exclusive tool buttons: clicking one unchecks the active tool and then sets this
 	/// one.
 	/// </summary>
-	internal class TimelineToolRibbonButtonBase : TimelineRibbonCommandButtonBase
+	internal partial class TimelineToolRibbonButtonBase : TimelineRibbonCommandButtonBase
 	{
 		/// <summary>
 		/// This default is not "Pan" or "Zoom", so update treats it as the select tool.
