@@ -29,5 +29,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>Whether the timeline shows only the events within the map's range.</summary>
     public bool HonorRange { get; internal set; }
+
+    /// <summary>Whether the timeline shows its events on a slider or in swimlanes.</summary>
+    public TimelineViewType ViewType { get; internal set; }
   }
 }

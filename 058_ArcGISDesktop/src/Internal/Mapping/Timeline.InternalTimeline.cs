@@ -35,6 +35,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       HonorSelection = definition.HonorSelection;
       HonorExtent = definition.HonorExtent;
       HonorRange = definition.HonorRange;
+      ViewType = definition.ViewType;
       SelectionSetURI = definition.SelectionSetURI;
     }
 

@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
 	/// <summary>
 	/// Base for buttons that change the current timeline asynchronously.
 	/// </summary>
-	internal abstract class TimelineRibbonButtonApplyChangeAsyncBase : TimelineRibbonButtonBase
+	internal abstract partial class TimelineRibbonButtonApplyChangeAsyncBase : TimelineRibbonButtonBase
 	{
 		protected abstract Task ApplyChangeAsync(Timeline timeline);
 
