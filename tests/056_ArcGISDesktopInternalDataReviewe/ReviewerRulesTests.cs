@@ -56,5 +56,26 @@ namespace Tests.ArcGISDesktopDataReviewer
       Assert.Equal(1, rule.CompareTo(filtered));
       Assert.Equal(1, rule.CompareTo(fewer));
     }
+
+    // Job: a saved feature on feature rule comes back as its view model; it can run only with its primary and secondary
+    // layers, and a rule with another spatial relationship is no duplicate.
+    [Fact]
+    public void SavedFeatureOnFeatureRuleComesBackRunnableOnlyWithBothLayers()
+    {
+      var saved = new CIMFeatureOnFeatureRule() { ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml") }, SecondaryLayers = new[] { Layer("CIMPATH=map/rivers.xml") } };
+      var noSecondary = new FeatureOnFeatureRuleVM(new CIMFeatureOnFeatureRule() { ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml") } });
+      var otherRelation = new FeatureOnFeatureRuleVM(new CIMFeatureOnFeatureRule()
+      {
+        ParticipatingLayers = new[] { Layer("CIMPATH=map/roads.xml") }, SecondaryLayers = new[] { Layer("CIMPATH=map/rivers.xml") },
+        SpatialRelationship = esriSpatialRelEnum.esriSpatialRelTouches,
+      });
+
+      var rule = Assert.IsType<FeatureOnFeatureRuleVM>(ReviewerRulesUtilities.CreateNewReviewerRuleVM<object>(saved));
+
+      Assert.True(rule.IsRuleValid);
+      Assert.False(noSecondary.IsRuleValid);
+      Assert.Equal(0, rule.CompareTo(new FeatureOnFeatureRuleVM(new CIMFeatureOnFeatureRule() { ParticipatingLayers = saved.ParticipatingLayers, SecondaryLayers = saved.SecondaryLayers })));
+      Assert.Equal(1, rule.CompareTo(otherRelation));
+    }
   }
 }

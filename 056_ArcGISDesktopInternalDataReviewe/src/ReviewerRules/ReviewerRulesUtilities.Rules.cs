@@ -122,6 +122,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
                 CIMDomainRule domain => new DomainRuleVM(domain),
                 CIMDuplicateFeatureRule duplicateFeature => new DuplicateFeatureRuleVM(duplicateFeature),
                 CIMEventOnEventRule eventOnEvent => new EventOnEventRuleVM(eventOnEvent),
+                CIMFeatureOnFeatureRule featureOnFeature => new FeatureOnFeatureRuleVM(featureOnFeature),
                 CIMInvalidEventRule invalidEvent => new InvalidEventRuleVM(invalidEvent),
                 CIMMonotonicityRule monotonicity => new MonotonicityRuleVM(monotonicity),
                 CIMSubtypeRule subtype => new SubtypeRuleVM(subtype),
