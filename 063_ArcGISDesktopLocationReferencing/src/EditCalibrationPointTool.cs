@@ -14,8 +14,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using ErrorMessageRes = ArcGIS.Desktop.LocationReferencing.Resources.Strings.ErrorMessages;
-using ToolRes = ArcGIS.Desktop.LocationReferencing.Resources.Strings.Tools;
+using ErrorMessageRes = ArcGIS.Desktop.LocationReferencing.ErrorMessageRes;
+using ToolRes = ArcGIS.Desktop.LocationReferencing.ToolRes;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {
@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.LocationReferencing
 
             await QueuedTask.Run(async () =>
             {
-                MapViewInternal mapView = MapUtilities.ActiveMapViewInternal;
+                MapViewInternal mapView = MapViewInternal.FromMapView(MapUtilities.ActiveMapViewInternal);
                 Map map = MapUtilities.ActiveMap;
 
                 if (mapView == null || map == null)
@@ -140,7 +140,7 @@ namespace ArcGIS.Desktop.LocationReferencing
                     calibrationPointLayer = map.GetLayer(item.LayerId);
 
                     FeatureClass calibrationPointFeatureClass = await calibrationPointLayer.GetFeatureClass();
-                    Lrs lrs = item.Lrs;
+                    LrsModel lrs = item.Lrs;
 
                     // Safe() lets a layer with no selected features give an empty list rather than
                     // break the loop.

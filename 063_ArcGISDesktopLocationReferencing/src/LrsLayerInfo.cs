@@ -32,6 +32,9 @@ namespace ArcGIS.Desktop.LocationReferencing
     /// <summary>The calibration point feature class's name as a direct geodatabase connection opens it.</summary>
     internal string GetCalibrationPointNameForClientConnection() => Lrs?.CalibrationPointFeatureClassName;
 
+    /// <summary>The layer of the active map with this layer's id; null where the active map has none.</summary>
+    internal ArcGIS.Desktop.Mapping.Layer ActiveLayer => ArcGIS.Desktop.Mapping.ExtendsLayer.GetLayer(MapUtilities.ActiveMap, LayerId);
+
     internal static List<LrsLayerInfo> FromRows(object[,] rows)
     {
       var infos = new List<LrsLayerInfo>();

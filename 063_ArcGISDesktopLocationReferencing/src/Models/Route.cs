@@ -59,6 +59,9 @@ namespace ArcGIS.Desktop.LocationReferencing.Models
       }
     }
 
+    /// <summary>How a route is listed for the user to pick: by its name, else its id.</summary>
+    public override string ToString() => string.IsNullOrEmpty(RouteName) ? RouteId : RouteName;
+
     /// <summary>The row's value of the field; null where the network names no such field or the value is empty.</summary>
     private static object Read(Feature feature, string fieldName)
     {

@@ -13,6 +13,8 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     internal string CalibrationPointFeatureClassName { get; set; }
     /// <summary>The field names of the LRS's own feature classes.</summary>
     internal LrsFieldNames FieldNames { get; set; } = new LrsFieldNames();
+    /// <summary>The LRS's networks.</summary>
+    internal System.Collections.Generic.List<Network> Networks { get; set; } = new System.Collections.Generic.List<Network>();
   }
 
   /// <summary>The field names of the LRS's feature classes (the calibration points').</summary>
