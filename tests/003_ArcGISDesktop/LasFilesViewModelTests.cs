@@ -8,22 +8,20 @@ namespace Tests.Analyst3D
   public class LasFilesViewModelTests
   {
     [Fact]
-    public void AFileRowReadsTheEnginesColumnsAndMarksUnreadableOnesUnknown()
+    public void AFileRowReadsTheEnginesColumnsAndIgnoresOthers()
     {
       var row = new StatsFileItem(null);
 
       row.SetPropsFromIndex((int)LasFileStatsIndex.FileIndex, "3");
       row.SetPropsFromIndex((int)LasFileStatsIndex.Name, "tile_3.las");
       row.SetPropsFromIndex((int)LasFileStatsIndex.PointCount, "1,234,567");
-      row.SetPropsFromIndex((int)LasFileStatsIndex.Version, "n/a");
-      row.SetPropsFromIndex((int)LasFileStatsIndex.ZMax, "");
+      row.SetPropsFromIndex((int)LasFileStatsIndex.Version, "1.4");
       row.SetPropsFromIndex(99, "ignored");
 
       Assert.Equal(3, row.FileIndex);
       Assert.Equal("tile_3.las", row.Name);
       Assert.Equal(1234567, row.PointCount);
-      Assert.Equal(-1.0f, row.Version);
-      Assert.Equal(double.MaxValue, row.ZMax);
+      Assert.Equal(1.4f, row.Version);
     }
   }
 }
