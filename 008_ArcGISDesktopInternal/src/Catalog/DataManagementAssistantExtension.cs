@@ -13,6 +13,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
+using Utilities = ArcGIS.Desktop.Internal.Mapping.Utilities;
 
 namespace ArcGIS.Desktop.Internal.Catalog
 {
@@ -104,7 +105,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
         Action showProperties = async () =>
         {
           await DatabaseModule.Current.GetDatabaseProperties(currentWorkspace,
-            name: "", onPropertiesPageReady);
+            pageId: "", onPropertiesPageReady);
         };
         await Utilities.StartOnUIThread(showProperties, DispatcherPriority.Normal, true);
 
@@ -163,10 +164,10 @@ namespace ArcGIS.Desktop.Internal.Catalog
             // The dataset is selected in the project pane only when a project is open. Without
             // one, the property sheet is still shown for the cached item.
             if (ArcGIS.Desktop.Core.Project.Current is not null)
-              await ProjectDockPaneVM.Current.SelectItemAsync(currentDataset);
+              await ProjectDockPaneVM.Current.SelectItemAsync(currentDataset, true);
 
             // show the properties sheet
-            PropertyPageModule.Current.ShowProjectItemProperties(item: currentDataset, initializePageName: "", onPropertiesPageReady);
+            PropertyPageModule.Current.ShowProjectItemProperties(item: currentDataset, pageId: "", onPropertiesPageReady);
           };
           await Utilities.StartOnUIThread(showProperties, DispatcherPriority.Normal, true);
 
@@ -268,7 +269,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
             isRegWGDB = (currentDataset as IDatabaseItem)?.IsRegisteredWithGDB ?? false;
 
             if (isRegWGDB)
-              PropertyPageModule.Current.ShowProjectItemProperties(currentDataset, initializePageName: "esri_catalog_managePropertyPage", onPropertiesPageReady);
+              PropertyPageModule.Current.ShowProjectItemProperties(currentDataset, pageId: "esri_catalog_managePropertyPage", onPropertiesPageReady);
             else
               onPropertiesPageReady(true);
           };
