@@ -12,6 +12,8 @@ using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Labeling.Ribbon
 {
+  using Util = LabelingUtil;
+
   /// <summary>
   /// Base for scale boxes tied to the TOC's selected label classes. It refreshes when that
   /// selection changes or when a class's minimum or maximum scale changes; subclasses read and
