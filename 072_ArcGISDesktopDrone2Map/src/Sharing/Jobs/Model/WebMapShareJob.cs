@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
             res.ShareItem = ShareItem;
 
             var operationalServiceItems = new List<WebMapServiceItem>();
-            JobStatus = JobStatus.Processing;
+            JobStatus = JobState.Processing;
             foreach (var subJob in ChildShareJobs)
             {
                 // Cancellation is checked only between children, so a child already running
@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
                 {
                     res.IsError = true;
                     res.Message = Properties.Sharing.SharingCancelled;
-                    JobStatus = JobStatus.Cancelled;
+                    JobStatus = JobState.Cancelled;
                     break;
                 }
                 Label = $@"{Properties.Sharing.PublishingService} {subJob.ShareItemParameters.Label}";
@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
                     {
                         await ShareAsync(webMapResult.ItemId);
                         res.IsError = false;
-                        JobStatus = JobStatus.Completed;
+                        JobStatus = JobState.Completed;
                         // The URL, id and name are stored only when a URL came back, so
                         // HasServiceItemUrl stays false otherwise.
                         if (!string.IsNullOrWhiteSpace(webMapResult.ItemUrl))
@@ -79,14 +79,14 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model
                     else
                     {
                         res.IsError = true;
-                        JobStatus = JobStatus.Failed;
+                        JobStatus = JobState.Failed;
                     }
                 }
                 else
                 {
                     res.IsError = true;
                     res.Message = Properties.Sharing.AnUnknownSharingErrorOccurred;
-                    JobStatus = JobStatus.Failed;
+                    JobStatus = JobState.Failed;
                 }
             }
             return res;
