@@ -32,5 +32,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>Whether the timeline shows its events on a slider or in swimlanes.</summary>
     public TimelineViewType ViewType { get; internal set; }
+
+    /// <summary>The time units the timeline bins its events by.</summary>
+    public esriTimeUnits BinningTimespan { get; internal set; }
   }
 }

@@ -36,6 +36,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
       HonorExtent = definition.HonorExtent;
       HonorRange = definition.HonorRange;
       ViewType = definition.ViewType;
+      BinningTimespan = definition.BinningTimespan;
       SelectionSetURI = definition.SelectionSetURI;
     }
 

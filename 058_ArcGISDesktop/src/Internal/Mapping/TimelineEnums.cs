@@ -47,7 +47,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     DrawingInfo_TimespanSymbology_SingleColor = 13,
     DrawingInfo_TimespanSymbology_ColorRamp = 14,
     DrawingInfo_TimespanSymbology_Transparency = 15,
-    DrawingInfo_TimespanSymbology_TimespanSymbol = 16
+    DrawingInfo_TimespanSymbology_TimespanSymbol = 16,
+    /// <summary>The other version's name of <see cref="DrawingInfo_ViewType"/>.</summary>
+    View = DrawingInfo_ViewType
   }
 
   /// <summary>
@@ -75,6 +77,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
     DrawingInfo_TimespanSymbology_Transparency = 16,
     DrawingInfo_TimespanSymbology_TimespanSymbol = 17
     /// <summary>The key of the swimlane's cached stops; a new value makes the cache rebuild (the timeline module sets it when a member's renderer, theme or time changes).</summary>
-    , CacheKey = 522
+    , CacheKey = 522,
+    /// <summary>The other version's name of <see cref="DrawingInfo_ViewType"/>.</summary>
+    View = DrawingInfo_ViewType
   }
 }

@@ -14,4 +14,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>How the layer's lane draws its events.</summary>
     public TimelineLaneDrawingInfo DrawingInfo { get; } = new TimelineLaneDrawingInfo();
   }
+
+  public sealed partial class TimelineSwimlane
+  {
+    /// <summary>How the lane draws its events (the CIM swimlane's drawing info).</summary>
+    public TimelineLaneDrawingInfo DrawingInfo { get; } = new TimelineLaneDrawingInfo();
+  }
 }

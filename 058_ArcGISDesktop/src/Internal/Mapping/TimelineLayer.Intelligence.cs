@@ -11,5 +11,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     /// <summary>The field whose value labels each event (the CIM timeline layer's DisplayField).</summary>
     public string DisplayField { get; internal set; }
+
+    /// <summary>What the layer draws: a layer's events, a category value's, the leftovers or every other event (the CIM timeline layer's LayerType).</summary>
+    public ArcGIS.Core.CIM.TimelineLayerType LayerType { get; internal set; }
   }
 }

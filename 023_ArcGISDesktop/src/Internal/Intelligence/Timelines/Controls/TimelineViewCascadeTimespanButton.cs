@@ -18,6 +18,7 @@ using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using static ArcGIS.Desktop.Intelligence.Common.Modules;
+using TimelineModule = ArcGIS.Desktop.Intelligence.TimelineModule;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls
 {
