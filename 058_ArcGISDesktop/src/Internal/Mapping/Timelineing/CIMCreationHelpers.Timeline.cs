@@ -54,5 +54,34 @@ namespace ArcGIS.Desktop.Internal.Mapping.Timelineing
       Visibility = true,
       Layers = timelineLayers ?? [],
     };
+
+    /// <summary>
+    /// A timeline layer of the map member whose one data source is the map member: its events labeled by the display field
+    /// and sorted by the category field; a filter layer keeps the events of one category value (its type given) and is
+    /// named after that value when asked, else the layer takes the map member's name.
+    /// </summary>
+    internal static CIMTimelineLayer GetCIMTimelineLayer(MapMember mapMember, TimelineLayerType layerType, string categoryField,
+      esriFieldType categoryValueType, object categoryValue, string displayField, bool visibility, bool namedAfterCategoryValue) => new CIMTimelineLayer
+    {
+      ID = Guid.NewGuid().ToString(),
+      Alias = namedAfterCategoryValue ? Convert.ToString(categoryValue) : mapMember.Name,
+      LayerURI = mapMember.URI,
+      DisplayField = displayField,
+      CategoryField = categoryField,
+      Visibility = visibility,
+      LayerType = layerType,
+      DataSources =
+      [
+        new CIMTimelineLaneMapMemberDataSource
+        {
+          ID = Guid.NewGuid().ToString(),
+          MapMemberURI = mapMember.URI,
+          DisplayField = displayField,
+          CategoryField = categoryField,
+          CategoryValue = categoryValue,
+          CategoryValueType = categoryValueType,
+        }
+      ],
+    };
   }
 }

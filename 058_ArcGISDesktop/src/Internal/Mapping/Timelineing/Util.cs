@@ -7,6 +7,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Timelineing
   /// <summary>Timeline property values as the engine passes them, in the types the timeline settings keep.</summary>
   internal static class Util
   {
+    /// <summary>The types of the fields whose values can sort a timeline layer's events into categories.</summary>
+    internal static readonly esriFieldType[] AllowedFieldTypes =
+    [
+      esriFieldType.esriFieldTypeString, esriFieldType.esriFieldTypeDate, esriFieldType.esriFieldTypeDouble, esriFieldType.esriFieldTypeInteger,
+      esriFieldType.esriFieldTypeOID, esriFieldType.esriFieldTypeSingle, esriFieldType.esriFieldTypeSmallInteger, esriFieldType.esriFieldTypeBigInteger,
+      esriFieldType.esriFieldTypeGlobalID, esriFieldType.esriFieldTypeGUID, esriFieldType.esriFieldTypeXML, esriFieldType.esriFieldTypeDateOnly,
+      esriFieldType.esriFieldTypeTimeOnly, esriFieldType.esriFieldTypeTimestampOffset
+    ];
+
     /// <summary>
     /// The value of any timeline property: the colors, color ramps and symbols of the timespan
     /// symbology come as CIM objects or as their XML or JSON text and are read back as CIM

@@ -13,9 +13,11 @@ using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Intelligence;
 using static ArcGIS.Desktop.Intelligence.Common.Modules;
+using TimelineModule = ArcGIS.Desktop.Intelligence.TimelineModule;
 using ArcGIS.Desktop.Intelligence.Helpers;
 using ArcGIS.Desktop.Intelligence.LocalResources;
 using ArcGIS.Desktop.Intelligence.Models;
+using ArcGIS.Desktop.Internal.Intelligence.Timelines.Helpers;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Services;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
@@ -187,7 +189,7 @@ internal sealed class TimelineAddLayerViewModel : ViewModelBase, IDisposable
 
             // Warn about large row counts before anything is built; if the user declines, nothing
             // is added and the dialog stays open.
-            var shouldContinue = TimelineService.HandleWarnUserOfFeatureCount(await mapMember.GetRowCountAsync(true));
+            var shouldContinue = TimelineService.HandleWarnUserOfFeatureCount(await mapMember.GetRowCountAsync());
             if (!shouldContinue)
             {
                 _isBusy = false;
