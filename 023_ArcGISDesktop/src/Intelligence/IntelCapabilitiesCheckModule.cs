@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using ArcGIS.Desktop.Core.Intelligence;
-using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core;
 
