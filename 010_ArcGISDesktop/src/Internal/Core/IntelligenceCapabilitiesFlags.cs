@@ -11,8 +11,8 @@ namespace ArcGIS.Desktop.Internal.Core
     None = 0b0,
     TimelineBasicNextGen = 0b1,
     UseTimelineModule = 0b10,
-    // The timeline and data store menus' capabilities (no file gives their values): neither holds the other's bits nor the two above.
-    TimeSeries = 1540,
-    Datastore = 1544,
+    // The timeline and data store menus' capabilities (no file gives their values): the next two bits.
+    TimeSeries = 0b100,
+    Datastore = 0b1000,
   }
 }
