@@ -668,9 +668,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             {
                 var chronologicalLayout = CurrentLinkChart.ActiveLayout.ChronologicalLayoutSettings;
 
-                chronologicalLayout.TimeDirection = _timeDirection;
+                chronologicalLayout.TimeDirection = (LinkChartLayoutDirection)_timeDirection;
                 chronologicalLayout.TimeBannerUTCOffsetInMinutes = _timeBannerUtcOffsetInMinutes;
-                chronologicalLayout.EventsTicksVisualization = _eventTicksVisualization;
+                chronologicalLayout.EventsTicksVisualization = (EventsTicksVisualization)_eventTicksVisualization;
                 chronologicalLayout.ShowDurationLineForNonZeroDurationEntityEvents = _showDurationLineForNonZeroDurationEntityEvents;
                 chronologicalLayout.DurationLineWidth = _durationLineWidth;
                 chronologicalLayout.EntityPositionAtDurationRatio = _entityPositionAtDurationRatio;
@@ -729,7 +729,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             // The radio fields are written directly, not through their setters, so loading a
             // direction does not call TryAutoApply. The string notifications below refresh the
             // bindings.
-            TimeDirection = settings.TimeDirection;
+            TimeDirection = (TimeDirection)settings.TimeDirection;
 
             _isTimeDirectionTop = _timeDirection == TimeDirection.Top;
             _isTimeDirectionBottom = _timeDirection == TimeDirection.Bottom;
@@ -744,7 +744,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             // These setters each call TryAutoApply. Outside initialization, a reset can trigger
             // applies while values are still being copied.
             TimeBannerUtcOffsetInMinutes = settings.TimeBannerUTCOffsetInMinutes;
-            EventTicksVisualization = settings.EventsTicksVisualization;
+            EventTicksVisualization = (EventTicksVisualization)settings.EventsTicksVisualization;
             ShowDurationLineForNonZeroDurationEntityEvents = settings.ShowDurationLineForNonZeroDurationEntityEvents;
             DurationLineWidth = settings.DurationLineWidth;
             EntityPositionAtDurationRatio = settings.EntityPositionAtDurationRatio;

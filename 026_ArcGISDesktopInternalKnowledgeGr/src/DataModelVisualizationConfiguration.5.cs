@@ -95,7 +95,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
               // The geometry type is copied only onto a geometry field and only when the entity
               // type declares one. The cast assumes the two enums share numeric values.
-              if (cimProperty.PropertyType == ArcGIS.Core.CIM.esriFieldType.esriFieldTypeGeometry && cimEntityType.GeometryType != CIMKnowledgeGraphGeometryFeatureType.None)
+              if (cimProperty.PropertyType == ArcGIS.Core.CIM.esriFieldType.esriFieldTypeGeometry && cimEntityType.GeometryType != ArcGIS.Core.CIM.mitaDorType.mitaDorNull)
               {
                 propertyInfo.GeometryType = (SupportedMitaDorType)cimEntityType.GeometryType;
               }

@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 										{
 											// System-maintained fields stay locked, except that a
 											// geometry field may still change its geometry type.
-											prop.CanEditFieldType = prop.GeometryType != GeometryType.Unknown;
+											prop.CanEditFieldType = prop.GeometryType != SupportedMitaDorType.None;
 										}
 									}
 

@@ -17,7 +17,11 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// <summary>
     /// Refresh to a new configuration
     /// </summary>
-    RefreshOnNewConfig
+    RefreshOnNewConfig,
+    /// <summary>
+    /// Refresh that rebuilds the configuration from the data model alone (another version's name; no file gives its value)
+    /// </summary>
+    RefreshAll = 1000
     #endregion
   }
 }

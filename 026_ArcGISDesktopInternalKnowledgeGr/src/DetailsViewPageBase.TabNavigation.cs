@@ -8,6 +8,18 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   /// </summary>
   public abstract partial class DetailsViewPageBase
   {
+    private bool _finishEdit;
+
+    /// <summary>
+    /// Flipped by the grid behaviours each time an edit is committed; the value carries no
+    /// meaning, only its change does.
+    /// </summary>
+    public bool FinishEdit
+    {
+      get => _finishEdit;
+      set => SetProperty(ref _finishEdit, value, () => FinishEdit);
+    }
+
     void ITabNavigation.MoveForward(FlexGrid dataGrid, ref int nextRow, ref int nextColumn, int maxColumn, ref bool tabStopFound, int startingColumn, int startingRow)
     {
       for (int row = startingRow, column = startingColumn + 1; row < dataGrid.Rows.Count; row++, column = 0)

@@ -211,7 +211,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     AllDestinationsAreExcluded,
     AllOptionalWaypointsAreExcluded,
     AtLeastOneMandatoryEntityWaypointIsExcluded,
-    AtLeastOneMandatoryRelationshipWaypointIsExcluded
+    AtLeastOneMandatoryRelationshipWaypointIsExcluded,
+    /// <summary>The module's further explanations: ReachedMaxPathLength as 001's copy numbers it, NoPathError given by no file.</summary>
+    NoPathError = 1000,
+    ReachedMaxPathLength = 6
   }
 
   public enum PathTimeFlow

@@ -497,7 +497,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		/// </summary>
 		private void SortRelationships()
 		{
-			Utils.ThreadHelper.RunOnUIThread(() =>
+			Utils.Utilities.ThreadHelper.RunOnUIThread(() =>
 			{
 				lock (_relationshipCountsLock)
 				{
@@ -687,7 +687,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			long totalRelationshipCount = 0;
 			bool countsAreLimited = false;
 
-			Utils.ThreadHelper.RunOnUIThread(() =>
+			Utils.Utilities.ThreadHelper.RunOnUIThread(() =>
 			{
 				lock (_relationshipCountsLock)
 				{
@@ -869,7 +869,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				CancelQuery(false);
 			}
 
-			Utils.ThreadHelper.RunOnUIThread(() =>
+			Utils.Utilities.ThreadHelper.RunOnUIThread(() =>
 			{
 				SelectedItems?.Clear();
 

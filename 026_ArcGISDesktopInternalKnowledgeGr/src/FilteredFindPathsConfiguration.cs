@@ -1735,7 +1735,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           CIMFilteredFindPathsPathFilter cimPathFilter = new CIMFilteredFindPathsPathFilter();
           cimPathFilter.ItemType = pathFilter.ItemType;
           cimPathFilter.ItemTypeName = pathFilter.Type;
-          cimPathFilter.FilterType = pathFilter.FilterType;
+          cimPathFilter.FilterType = (KGPathFilterType)pathFilter.FilterType;
 
           if (IsValidID(pathFilter.Id))
             cimPathFilter.ID = (dynamic)pathFilter.Id;
@@ -1768,10 +1768,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       cimFilteredFindPathsConfiguration.RelationshipCostProperty = _relationshipCostProperty;
       cimFilteredFindPathsConfiguration.DefaultRelationshipCost = _defaultRelationshipCost;
 
-      cimFilteredFindPathsConfiguration.NegativeCostBehaviour = _negativeCostConversion;
+      cimFilteredFindPathsConfiguration.NegativeCostBehaviour = (KGNegativeCostBehaviour)_negativeCostConversion;
       cimFilteredFindPathsConfiguration.DefaultTraversalDirectionType = (KGTraversalDirectionType)_defaultTraversalDirection;
-      cimFilteredFindPathsConfiguration.EntityUsage = _entityUsage;
-      cimFilteredFindPathsConfiguration.PathMode = _pathMode;
+      cimFilteredFindPathsConfiguration.EntityUsage = (FilteredFindPathsEntityUsage)_entityUsage;
+      cimFilteredFindPathsConfiguration.PathMode = (KGPathMode)_pathMode;
       // These uint-to-int casts wrap silently for values above int.MaxValue. The load path casts
       // back to uint.
       cimFilteredFindPathsConfiguration.MinPathLength = (int)_minPathLength;
@@ -1779,7 +1779,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       cimFilteredFindPathsConfiguration.MinPathCost = _minPathCost;
       cimFilteredFindPathsConfiguration.MaxPathCost = _maxPathCost;
       cimFilteredFindPathsConfiguration.MaxCountPaths = (int)_maxCountPaths;
-      cimFilteredFindPathsConfiguration.ClosedPathPolicy = _closedPathPolicy;
+      cimFilteredFindPathsConfiguration.ClosedPathPolicy = (KGClosedPathPolicy)_closedPathPolicy;
       cimFilteredFindPathsConfiguration.TimeFilter = GetCIMTimeFilter();
 
       return cimFilteredFindPathsConfiguration;
@@ -1791,7 +1791,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         new CIMKGTimeFilter
         {
           Enabled = IsTimeFilterEnabled,
-          KGPathTimeFlow = TimeFlow,
+          KGPathTimeFlow = (KGPathTimeFlow)TimeFlow,
           TimeWindow = GetCIMTimeWindow(),
           EventsDefinitions = GetCIMEventsDefinitions(),
           DurativeEventsDurationConstraint = GetCIMDurativeEventsDurationConstraints(),
@@ -1818,7 +1818,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         return;
       }
       IsTimeFilterEnabled = filter.Enabled;
-      TimeFlow = filter.KGPathTimeFlow;
+      TimeFlow = (TimeFlowType)filter.KGPathTimeFlow;
       UseCIMTimeWindow(filter.TimeWindow);
       UseCIMEventsDefinitions(filter.EventsDefinitions);
       UseCIMDurativeEventsDurationConstraints(filter.DurativeEventsDurationConstraint);
@@ -1874,9 +1874,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     {
       return new CIMKGEventErrorHandling
         {
-          KGEventMissingAllTimesBehaviour = NoTimeErrorHandling,
-          KGDurativeEventMissingOneTimeBehaviour = OneMissingTimeErrorHandling,
-          KGDurativeEventSwappedTimesBehaviour = StartAfterEndTimeErrorHandling
+          KGEventMissingAllTimesBehaviour = (KGEventMissingAllTimesBehaviour)NoTimeErrorHandling,
+          KGDurativeEventMissingOneTimeBehaviour = (KGDurativeEventMissingOneTimeBehaviour)OneMissingTimeErrorHandling,
+          KGDurativeEventSwappedTimesBehaviour = (KGDurativeEventSwappedTimesBehaviour)StartAfterEndTimeErrorHandling
         };
     }
 
@@ -1889,9 +1889,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         StartAfterEndTimeErrorHandling = TimeEventStartAfterEndTimeErrorHandlingType.Error;
         return;
       }
-      NoTimeErrorHandling = handling.KGEventMissingAllTimesBehaviour;
-      OneMissingTimeErrorHandling = handling.KGDurativeEventMissingOneTimeBehaviour;
-      StartAfterEndTimeErrorHandling = handling.KGDurativeEventSwappedTimesBehaviour;
+      NoTimeErrorHandling = (TimeEventNoTimeErrorHandlingType)handling.KGEventMissingAllTimesBehaviour;
+      OneMissingTimeErrorHandling = (TimeEventOneMissingTimeErrorHandlingType)handling.KGDurativeEventMissingOneTimeBehaviour;
+      StartAfterEndTimeErrorHandling = (TimeEventStartAfterEndTimeErrorHandlingType)handling.KGDurativeEventSwappedTimesBehaviour;
     }
 
     private static esriTimeUnits ToEsriTimeUnits(TimeEventDurationType t)
@@ -2166,7 +2166,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           PathFilterInfoModel pf = new PathFilterInfoModel(workspaceConnection);
           pf.ItemType = cimPathFilter.ItemType;
           pf.Type = cimPathFilter.ItemTypeName;
-          pf.FilterType = cimPathFilter.FilterType;
+          pf.FilterType = (FindPathsFilterType)cimPathFilter.FilterType;
           pf.Id = cimPathFilter.ID;
           pf.RestorePropertyFilters(cimPathFilter.PropertyFilterPredicate);
 
@@ -2228,13 +2228,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         cimFilteredFindPathsConfiguration.DefaultRelationshipCost;
 
       filteredFindPathsConfiguration.NegativeCostConversion =
-        cimFilteredFindPathsConfiguration.NegativeCostBehaviour;
+        (NegativeCostConversion)cimFilteredFindPathsConfiguration.NegativeCostBehaviour;
 
       filteredFindPathsConfiguration.EntityUsage =
-        cimFilteredFindPathsConfiguration.EntityUsage;
+        (EntityUsageType)cimFilteredFindPathsConfiguration.EntityUsage;
 
       filteredFindPathsConfiguration.PathMode =
-        cimFilteredFindPathsConfiguration.PathMode;
+        (PathMode)cimFilteredFindPathsConfiguration.PathMode;
 
       filteredFindPathsConfiguration.MinPathLength =
         (uint)cimFilteredFindPathsConfiguration.MinPathLength;
@@ -2252,7 +2252,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         (uint)cimFilteredFindPathsConfiguration.MaxCountPaths;
 
       filteredFindPathsConfiguration.ClosedPathPolicy =
-        cimFilteredFindPathsConfiguration.ClosedPathPolicy;
+        (ClosedPathPolicy)cimFilteredFindPathsConfiguration.ClosedPathPolicy;
 
       filteredFindPathsConfiguration.UseCIMTimeFilter(cimFilteredFindPathsConfiguration.TimeFilter);
 

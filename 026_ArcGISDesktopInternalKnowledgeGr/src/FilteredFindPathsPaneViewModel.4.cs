@@ -144,7 +144,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 var typeFilter = new TypeFilterInfoModel()
                 {
                   IsSelected = false,
-                  ItemType = KnowledgeGraph.ItemType.Entity,
+                  ItemType = ArcGIS.Core.CIM.KGPathFilterItemType.Entity,
                   Name = entityTypeName,
                   PropertyNames = entityTypes[entityTypeName].OrderBy((name) => name).ToList(),
                 };
@@ -162,7 +162,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 var typeFilter = new TypeFilterInfoModel()
                 {
                   IsSelected = false,
-                  ItemType = KnowledgeGraph.ItemType.Relationship,
+                  ItemType = ArcGIS.Core.CIM.KGPathFilterItemType.Relationship,
                   Name = relationshipTypeName,
                   PropertyNames = relationshipTypes[relationshipTypeName].OrderBy((name) => name).ToList()
                 };

@@ -93,7 +93,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   /// </summary>
   public class QueryDefinitionChangedEventArgs : EventArgs
   {
-    public QueryDefinitionChangedEventArgs(string source, CRUDOperation operation, CIMKnowledgeGraphQueryDefinition[] targettedItems)
+    public QueryDefinitionChangedEventArgs(string source, CRUDOperation operation, params CIMKnowledgeGraphQueryDefinition[] targettedItems)
     {
       Source = source;
       Operation = operation;
@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   /// </summary>
   public class FilteredFindPathsConfigurationChangedEventArgs : EventArgs
   {
-    public FilteredFindPathsConfigurationChangedEventArgs(string source, CRUDOperation operation, string[] targetItems)
+    public FilteredFindPathsConfigurationChangedEventArgs(string source, CRUDOperation operation, params string[] targetItems)
     {
       Source = source;
       Operation = operation;

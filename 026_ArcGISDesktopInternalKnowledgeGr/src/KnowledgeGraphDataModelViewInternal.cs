@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 	/// <returns>Returns a KnowledgeGraph for the service URI, or null if there is no service URI</returns>
 	internal ArcGIS.Core.Data.Knowledge.KnowledgeGraph GetKnowledgeGraph()
 	{
-	  Core.Internal.Interop.ThrowOnWrongThread();
+	  ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
 
 	  var uri = _vm.ServiceURI;
 	  ArcGIS.Core.Data.Knowledge.KnowledgeGraph kg = null;

@@ -962,7 +962,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                     {
                                         //set the query using the named QueryDef
                                         InvestigationExecuteQueryRequest.Publish(
-                                            new InvestigationExecuteQueryRequestArgs(_parent,
+                                            new InvestigationExecuteQueryRequestArgs(_parent as KnowledgeGraphViewVM,
                                                 useThisQueryDef,
                                                 ExecuteQuerySource.KGListViewModel));
                                     }
@@ -1209,7 +1209,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             QueryResultsMgr.RowSelectionMode =
                 KnowledgeGraphModule.KnowledgeGraphQueryService.QueryHasOneColumnOfNamedObjects(
                     queryDef.OpenCypherQuery);
-            _queryHelper?.SendDirectQuery(queryDef, QueryHelper.QueryType.DirectQuery);
+            _queryHelper?.SendDirectQuery(queryDef, QueryHelper.QueryType.DirectQuery, false);
 
             _parent.UpdateIsLoading();
         }
@@ -1452,7 +1452,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
                     case QueryDetails_Custom queryDetails:
                         _queryHelper.SendDirectQuery(queryDetails.queryDefinition,
-                            QueryHelper.QueryType.DirectQuery);
+                            QueryHelper.QueryType.DirectQuery, false);
                         break;
 
                     case QueryDetails_CustomWithBoundParams queryDetails:

@@ -406,7 +406,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 KnowledgeLinkChartService.Create(ref linkChartStruct);
 
                 // Change to a transparent background for the Link Chart Map
-                Internal.Mapping.KG.LinkChartMap.ChangeLinkChartMapBackground(linkChartMap);
+                Internal.Mapping.KG.LinkChartMap.ChangeLinkChartMapBackground(linkChartMap, null);
 
                 // Add the knowledge graph layer
                 Layer kgLayer = Internal.Mapping.KG.LinkChartMap.AddKGLayerToLinkChart(linkChartMap, serviceURI);

@@ -488,7 +488,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		{
 			displayNames = null;
 			var displayFields = new List<string>();
-			var lcDataConnection = XmlUtil.DeserializeXML<CIMDataConnection>(KnowledgeLinkChartService.QueryLinkChartDataConnection(ref lcRef), throwException: false);
+			var lcDataConnection = XmlUtil.DeserializeXML<CIMDataConnection>(KnowledgeLinkChartService.QueryLinkChartDataConnection(ref lcRef), bThrow: false);
 			var wsConnector = Utilities.DataConnectionHelper.GetWorkspaceConnectionFromKGDataConnection(lcDataConnection);
 			// One display field per type name, kept in typenames order. The first type without a
 			// display property faults the task and leaves displayNames null.

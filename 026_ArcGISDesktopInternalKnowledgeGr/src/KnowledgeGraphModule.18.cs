@@ -643,7 +643,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
                 SetActiveLinkChartRootNodes(knowledgeGraphLayer, roidList);
                 // The overlay is rebuilt after the roots change so the map shows the new set.
-                KnowledgeGraphModule.MakeRootNodesOverlay(map, lc);
+                KnowledgeGraphModule.Current.MakeRootNodesOverlay(map, lc);
                 return;
             }
             catch (Exception ex)

@@ -540,9 +540,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     // get every item in this KG
                     selection.SelectionByType.Clear();
                     var kgItems = await QueuedTask.Run(() => investigationItem.GetItems());
-                    foreach (var kgItem in kgItems)
+                    foreach (var investigationKGItem in kgItems)
                     {
-                        if (kgItem is KnowledgeGraphProjectItem prjItem &&
+                        if (investigationKGItem is KnowledgeGraphProjectItem prjItem &&
                             (prjItem.Dataset == KnowledgeGraphItemType.Graph ||
                              prjItem.Dataset == KnowledgeGraphItemType.FileKnowledgeGraph))
                         {

@@ -83,7 +83,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             var vm = FrameworkApplication.ActiveWindow;
 
             if (vm is ContentsDockPaneViewModel cdpVM)
-                vm = cdpVM.Contents?.ContentsViewModel;
+                vm = cdpVM.Contents?.ContentsViewModel as IFrameworkWindow;
 
             // Reference comparison: the edit state is recomputed only for the investigation that
             // is currently active.

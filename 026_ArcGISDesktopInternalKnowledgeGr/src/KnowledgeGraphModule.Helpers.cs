@@ -33,6 +33,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                                    KnowledgeLinkChartLayoutAlgorithm newLayout)
       => ApplyLayoutToLinkChartMap(knowledgeGraphLayer, originalLayout, newLayout, false);
 
+    /// <summary>The link chart of the map's knowledge graph layer (null for a map without one).</summary>
+    internal static LinkChart GetLinkChart(Map map)
+      => GetLinkChart(map?.GetLayersAsFlattenedList()?.OfType<KnowledgeGraphLayer>().FirstOrDefault());
+
     #region Default data models of the open projects
 
     /// <summary>

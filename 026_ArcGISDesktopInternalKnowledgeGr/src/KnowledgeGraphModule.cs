@@ -457,7 +457,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 // counts as invalid.
                 bool ok = true;
                 foreach (var i in items)
-                    ok = ok && (!i.IsInvalid && Map.CanAdd(i));
+                    ok = ok && (!i.IsInvalid && Map.CanAdd(i.TypeID, null, null, i.Type));
 
                 return ok;
             }
@@ -584,7 +584,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             if (kv == null)
                 return;
 
-            await kv.DoAddNewEntityTypeCommand();
+            await kv.DoAddNewEntityTypeCommand(null);
         }
 
         internal async void AddNewEntityCommand()

@@ -1290,7 +1290,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         await RefreshEntityTypesAsync();
 
         // Populate for search and query state
-        this.SavedQueryManager = new SavedQueryManager(this, InvestigationCimPath);
+        this.SavedQueryManager = new SavedQueryManager(this, InvestigationCimPath, false);
 
         var sq = new SearchPanelManager(this, DataConnection, this.SavedQueryManager);
         await sq.InitializeAsync();
@@ -1761,7 +1761,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 {
                                   Trace.WriteLine("Failed to open query help link: " + ex.Message);
                                 }
-                              }, () => true, refreshOnUIThread: true, invokeTargetOnUIThread: true);
+                              }, () => true);
 
         return _showQueryHelpCommand;
       }
@@ -1781,7 +1781,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 {
                                   Trace.WriteLine("Failed to reset view layout: " + ex.Message);
                                 }
-                              }, () => true, refreshOnUIThread: true, invokeTargetOnUIThread: true);
+                              }, () => true);
 
         return _resetViewLayoutCommand;
       }
@@ -1859,7 +1859,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       get => Caption;
       set => Caption = value;
     }
-    uint IKnowledgeGraphViewVM.InstanceID { get => InstanceID; }
+    uint IKnowledgeGraphViewVM.InstanceID { get => (uint)InstanceID; }
     #endregion  IKnowledgeGraphViewVM
 
     public string InvestigationName
@@ -1981,7 +1981,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     #region ISavedQueryManagerHelper
     uint ISavedQueryManagerHelper.InstanceID
     {
-      get => InstanceID;
+      get => (uint)InstanceID;
     }
 
     string ISavedQueryManagerHelper.Caption
@@ -2602,7 +2602,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         // Listeners are raised only when visibility actually changes.
         if (SetProperty(ref _isVisible, value))
         {
-          IsVisibleChanged?.Invoke(this, new IsVisibleChangedArgs(InstanceID, value));
+          IsVisibleChanged?.Invoke(this, new IsVisibleChangedArgs((uint)InstanceID, value));
         }
       }
     }

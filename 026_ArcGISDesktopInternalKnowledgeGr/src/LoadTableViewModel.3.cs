@@ -255,7 +255,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     int errors = KnowledgeGraphModule.KGEditService_LoadTable(
                         currentProject.ID,
                         AssociatedKnowledgeGraph.InvestigationCimPath,
-                        InstanceID,
+                        (uint)InstanceID,
                         Resources.Ltp_LoadDataOp,
                         SourceTableLocation,
                         XmlUtil.ToXml(_currentDataLoadingConfiguration),

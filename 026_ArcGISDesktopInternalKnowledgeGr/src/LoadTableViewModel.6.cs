@@ -352,7 +352,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                     GraphPropertyInfoModel item = new GraphPropertyInfoModel
                     {
                         Name = propertyName,
-                        Type = fieldType,
+                        Type = (SupportedEsriFieldType)fieldType,
                         IsNewProperty = true
                     };
                     _entityTypeModels[name].Add(item);
@@ -387,7 +387,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                         GraphPropertyInfoModel item2 = new GraphPropertyInfoModel
                         {
                             Name = propertyName,
-                            Type = fieldType,
+                            Type = (SupportedEsriFieldType)fieldType,
                             IsNewProperty = true
                         };
                         _entityTypeModels[name].Add(item2);
@@ -400,7 +400,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                     GraphPropertyInfoModel item3 = new GraphPropertyInfoModel
                     {
                         Name = propertyName,
-                        Type = fieldType,
+                        Type = (SupportedEsriFieldType)fieldType,
                         IsNewProperty = true
                     };
                     _entityTypeModels[name].Add(item3);
@@ -425,7 +425,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                     GraphPropertyInfoModel item4 = new GraphPropertyInfoModel
                     {
                         Name = propertyName,
-                        Type = fieldType,
+                        Type = (SupportedEsriFieldType)fieldType,
                         IsNewProperty = true
                     };
                     _relationshipTypeModels[relationship.Type.Name].Add(item4);
@@ -449,7 +449,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                     GraphPropertyInfoModel item5 = new GraphPropertyInfoModel
                     {
                         Name = propertyName,
-                        Type = fieldType,
+                        Type = (SupportedEsriFieldType)fieldType,
                         IsNewProperty = true
                     };
                     _relationshipTypeModels[_selectedRelationship.Type.Name].Add(item5);
@@ -461,7 +461,7 @@ public partial class LoadTableViewModel : Pane, IContentsProvider, IDisposable
                 GraphPropertyInfoModel item6 = new GraphPropertyInfoModel
                 {
                     Name = propertyName,
-                    Type = fieldType,
+                    Type = (SupportedEsriFieldType)fieldType,
                     IsNewProperty = true
                 };
                 _relationshipTypeModels[_selectedRelationship.Type.Name].Add(item6);

@@ -144,7 +144,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
             // FieldType must be set before the fixed value and the missing-data value are parsed,
             // because both are parsed by this type.
-            result.FieldType = configuredNonSpatialProperty.PropertyType;
+            result.FieldType = (SupportedEsriFieldType)configuredNonSpatialProperty.PropertyType;
             var fieldValue = configuredNonSpatialProperty.Value as CIMKnowledgeGraphFieldPropertyValue;
             if (fieldValue != null)
             {

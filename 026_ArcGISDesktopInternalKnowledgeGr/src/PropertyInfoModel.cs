@@ -368,7 +368,7 @@ public class PropertyInfoModel : ArcGIS.Desktop.Framework.Contracts.PropertyChan
             // a non-date type leaves its last date type in place.
             if (IsDateType)
             {
-                DateValueHelper.UpdateFieldType(_fieldType);
+                DateValueHelper.UpdateFieldType((esriFieldType)_fieldType);
             }
         }
     }
@@ -1109,12 +1109,12 @@ public class PropertyInfoModel : ArcGIS.Desktop.Framework.Contracts.PropertyChan
 
     private bool ValidateFieldValueAndFieldType()
     {
-        return Utilities.ConvertValue(_fieldType, _fieldValue, true) != null;
+        return Utilities.ConvertValue((esriFieldType)_fieldType, _fieldValue, true) != null;
     }
 
     private void CorrectFieldValueOnFieldType()
     {
-        object correctedFieldValue = Utilities.ConvertValue(_fieldType, _fieldValue, true);
+        object correctedFieldValue = Utilities.ConvertValue((esriFieldType)_fieldType, _fieldValue, true);
         if (correctedFieldValue != null)
         {
             _fieldValue = correctedFieldValue;

@@ -265,7 +265,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         public List<QueryResultValue_NamedObject> DistinctNamedObjectList()
         {
             // Returns an empty list, never null, when no sources are selected.
-            return ProvenanceSourceDetailsPage?.SelectedProvenanceSources?.Select(x => x.Provenance)?.ToList() ?? new List<QueryResultValue_NamedObject>();
+            return ProvenanceSourceDetailsPage?.SelectedProvenanceSources?.Select(x => x.Provenance)?.ToList<QueryResultValue_NamedObject>() ?? new List<QueryResultValue_NamedObject>();
         }
         public string GetDataModelProvenanceTypeName()
         {

@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				case SetLinkChartContentEditType.Set:
 					// For Set, an empty type list means the chart is cleared, so the clear
 					// captions are used instead of the set captions.
-					var hasTypes = _typeNames.Count() > 0;
+					var hasTypes = _typeNames.Count > 0;
 					_operationName = hasTypes ?
 						LinkChartRes.SetContentLinkChartTitle : LinkChartRes.ClearContentLinkChartTitle;
 					_operationProgressMessage = hasTypes ?
@@ -228,7 +228,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 					{
 						var kgLinkChartService = KnowledgeGraphModule.KnowledgeLinkChartService;
 						var linkChartRefStruct = _linkChart.ToLinkChartStruct();
-						kgLinkChartService.SelectFromOIDs(ref linkChartRefStruct, null);
+						kgLinkChartService.SelectFromOIDs(ref linkChartRefStruct, (long[])null);
 					}
 					else
 						SelectionSetInternal.Intersect(tempExistingSelectionInternal, setMapSelection).Set();

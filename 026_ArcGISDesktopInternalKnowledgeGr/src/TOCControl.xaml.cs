@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         // The suspension must stay paired around DoSelection. Without it, ClearCachedSelection
         // raised during DoSelection would discard the selection just cached.
         this.SuspendClearCachedSelectionChanges = true;
-        vm.DoSelection();
+        vm.DoSelection(true);
         this.SuspendClearCachedSelectionChanges = false;
 
         // report state changes to base/parent items

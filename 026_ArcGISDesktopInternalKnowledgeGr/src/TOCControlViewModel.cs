@@ -1082,7 +1082,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             }
                         }
                     }
-                    _ = EntityVM?.GetCountForTypes(entities);
+                    EntityVM?.GetCountForTypes(entities);
                 }
                 if (relationships is not null && relationships.Any())
                 {
@@ -1108,14 +1108,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                             }
                         }
                     }
-                    _ = RelationshipVM?.GetCountForTypes(relationships);
+                    RelationshipVM?.GetCountForTypes(relationships);
                 }
 
                 if (KnowledgeGraphViewVM.IsProvenanceSupported && metatypes is not null && metatypes.Any())
                 {
                     // Provenance groups are not keyed by type, so any meta type change recounts
                     // all of them (null is passed as the type set).
-                    _ = ProvenanceVM?.GetCountForTypes(null);
+                    ProvenanceVM?.GetCountForTypes(null);
                 }
 
                 return;
@@ -1297,7 +1297,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 //Clear the code behind cache
                 ClearCachedSelectionInCodeBehindEvent?.Invoke(this, EventArgs.Empty);
                 KnowledgeGraphViewVM.SelectedItemInTOC.Clear();
-                InvestigationTocSelectionClearedEvent.Publish(KnowledgeGraphViewVM.InstanceID);
+                InvestigationTocSelectionClearedEvent.Publish((uint)KnowledgeGraphViewVM.InstanceID);
                 // this should only be the specific selected items
                 foreach (TreeViewItemViewModel item in ItemSelection.SelectedItems)
                 {
@@ -1305,7 +1305,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 }
                 if (invokeEvent)
                 {
-                    InvokeInvestigationViewTocSelectionChangedEvent(KnowledgeGraphViewVM.SelectedItemInTOC, KnowledgeGraphViewVM.InstanceID);
+                    InvokeInvestigationViewTocSelectionChangedEvent(KnowledgeGraphViewVM.SelectedItemInTOC, (uint)KnowledgeGraphViewVM.InstanceID);
                 }
                 else
                 {

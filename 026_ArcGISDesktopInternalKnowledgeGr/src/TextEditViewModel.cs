@@ -1,4 +1,5 @@
 using System.Windows.Input;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 
 namespace ArcGIS.Desktop.Internal.KnowledgeGraph

@@ -397,7 +397,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         }
         public static void ClosePopup()
         {
-            PopupControlService.CloseAllPopups(PopupCloseReason.MouseNotOverAnyPopup);
+            PopupControlService.CloseAllPopups(PopupCloseReason.Unknown);
         }
 
         /// <summary>

@@ -123,7 +123,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 		internal static string GetInvestigationName(int iD, string source)
 		{
-			var allItems = ArcGIS.Desktop.Core.Project.Current.GetItems<ArcGIS.Desktop.KnowledgeGraph.KnowledgeGraphInvestigationProjectItem>();
+			var allItems = ArcGIS.Desktop.Core.Project.Current.GetItems<KnowledgeGraphInvestigationProjectItem>();
 			// No investigation items in the current project means there is no name to return.
 			if (allItems == null || allItems.Count() == 0) { return null; }
 
@@ -692,7 +692,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				var builderVM = new ArcGIS.Desktop.Internal.Mapping.Controls.TextExpressionBuilder.TextExpressionBuilderViewModel()
 				{ TextExpressionVM = vm };
 
-				return await builderVM.VerifyExpressionAsync();
+				return await builderVM.TextExpressionVM.VerifyExpression();
 			});
 		}
 
@@ -707,7 +707,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 			// Must be called off the UI thread. An expression with no fields gives an empty list,
 			// because empty entries are dropped.
 			ThreadHelper.EnsureWorkerThread();
-			string fieldsInExp = TextExpressionBuilderService.QueryFieldNamesInExpression(expression, ",", labelExpressionEngine);
+			string fieldsInExp = TextExpressionUtils.QueryFieldNamesInExpression(expression, ",", labelExpressionEngine);
 			var result = fieldsInExp.Split(',', StringSplitOptions.RemoveEmptyEntries).ToList();
 			return result;
 		}

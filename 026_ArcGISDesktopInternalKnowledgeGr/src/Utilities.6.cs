@@ -211,7 +211,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
           if (sampleValue is DateTimeOffset sampleValueAsDateTimeOffset)
           {
             if (hasNumberFormat)
-              sampleValueString = sampleValueAsDateTimeOffset.ToString(cfd.NumberFormat as CIMDateFormat);
+              sampleValueString = sampleValueAsDateTimeOffset.ToString((cfd.NumberFormat as CIMDateFormat).Format);
             else
             {
               sampleValueString = sampleValueAsDateTimeOffset.ToString(GetFormatStringForDateTimeOffset());
@@ -262,7 +262,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         // graph connection, then upgraded and deserialized. A result of another type becomes null
         // through the as cast.
         CIMKnowledgeGraphDataConnection cimKnowledgeGraphDataConnection = XmlUtil.UpgradeAndDeserializeCIMObject(KnowledgeGraphModule.KnowledgeGraphService.GetKnowledgeGraphDataConnectionFromWorkspaceConnection(XmlUtil.ToXml(dataConnection))) as CIMKnowledgeGraphDataConnection;
-        dict[PopupPropertySourceArcadeObject.DataConnection] = cimKnowledgeGraphDataConnection;
+        dict[PopupPropertySourceArcadeObject.KGGraphDataConnection] = cimKnowledgeGraphDataConnection;
       }
       return dict;
     }
@@ -326,7 +326,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         return null;
 
       // The preview is cropped to the requested size, which defaults to 16 by 16.
-      var previewBuffer = SymbolUtil.GenerateStyleItemPreviewBuffer(symbolReferenceXml, height: height, width: width, cropOutput: true, autoResizeFontSize: 0);
+      var previewBuffer = SymbolUtil.GenerateStyleItemPreviewBuffer(symbolReferenceXml, width, height, true);
 
       if (previewBuffer == null)
         return null;
@@ -583,7 +583,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       // Asks the expression builder which fields the trimmed Arcade expression references, as a
       // comma-separated list.
-      var fieldNamesStr = TextExpressionBuilderModule.TextExpressionBuilderService.QueryFieldNamesInExpression(expression, ",", LabelExpressionEngine.Arcade);
+      var fieldNamesStr = TextExpressionUtils.QueryFieldNamesInExpression(expression, ",", LabelExpressionEngine.Arcade);
       if (!string.IsNullOrEmpty(fieldNamesStr))
         fieldNames = fieldNamesStr.Split(',');
 

@@ -293,7 +293,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
         internal static object ParseTextOnFieldType(string sourceText, SupportedEsriFieldType fieldType)
         {
-            return ParseTextOnFieldType(sourceText, fieldType.GetCIMFieldType());
+            return ParseTextOnFieldType(sourceText, (ArcGIS.Core.CIM.esriFieldType)fieldType);
         }
 
         internal static object ParseTextOnFieldType(string sourceText, quaraRel.esriFieldType fieldType)

@@ -396,7 +396,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         NotifyOnValidationError = true
       };
 
-      factoryBigIntegerValue.SetBinding(QuaneniaSoftware.Windows.Controls.Editors.Primitives.PartEditBoxBase<long?>.ValueProperty, valueBinding);
+      factoryBigIntegerValue.SetBinding(QuaneniaSoftware.Windows.Controls.Editors.PartEditBoxBase<long>.ValueProperty, valueBinding);
 
       var (min, max) = CalculateMinMax(type);
 
@@ -405,7 +405,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       //This property is used to specify when a control should be allowed to commit its value.
       //Set this to Change, Hit Enter, Lost Focus
-      factoryBigIntegerValue.SetValue(QuaneniaSoftware.Windows.Controls.Editors.Primitives.PartEditBoxBase<long?>.CommitTriggersProperty, PartEditBoxCommitTriggers.Change | PartEditBoxCommitTriggers.EnterKey | PartEditBoxCommitTriggers.LostFocus);
+      factoryBigIntegerValue.SetValue(QuaneniaSoftware.Windows.Controls.Editors.PartEditBoxBase<long>.CommitTriggersProperty, PartEditBoxCommitTriggers.Change | PartEditBoxCommitTriggers.EnterKey | PartEditBoxCommitTriggers.LostFocus);
 
       DataTemplate template = new DataTemplate
       {
@@ -432,7 +432,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         Converter = new NullableSingleToDoubleConverter(),
         NotifyOnValidationError = true
       };
-      factoryDoubleValue.SetBinding(QuaneniaSoftware.Windows.Controls.Editors.Primitives.PartEditBoxBase<double?>.ValueProperty, valueBinding);
+      factoryDoubleValue.SetBinding(QuaneniaSoftware.Windows.Controls.Editors.PartEditBoxBase<double>.ValueProperty, valueBinding);
 
       var (minobj, maxobj) = CalculateMinMax(type);
       factoryDoubleValue.SetValue(DoubleEditBox.MinimumProperty, minobj);
@@ -440,7 +440,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       //This property is used to specify when a control should be allowed to commit its value.
       //Set this to Change, Hit Enter, Lost Focus
-      factoryDoubleValue.SetValue(QuaneniaSoftware.Windows.Controls.Editors.Primitives.PartEditBoxBase<double?>.CommitTriggersProperty, PartEditBoxCommitTriggers.Change | PartEditBoxCommitTriggers.EnterKey | PartEditBoxCommitTriggers.LostFocus);
+      factoryDoubleValue.SetValue(QuaneniaSoftware.Windows.Controls.Editors.PartEditBoxBase<double>.CommitTriggersProperty, PartEditBoxCommitTriggers.Change | PartEditBoxCommitTriggers.EnterKey | PartEditBoxCommitTriggers.LostFocus);
 
       DataTemplate template = new DataTemplate
       {
@@ -467,7 +467,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         Converter = new NullableInt16ToInt32Converter(),
         NotifyOnValidationError = true
       };
-      factoryIntegerValue.SetBinding(QuaneniaSoftware.Windows.Controls.Editors.Primitives.PartEditBoxBase<int?>.ValueProperty, valueBinding);
+      factoryIntegerValue.SetBinding(QuaneniaSoftware.Windows.Controls.Editors.PartEditBoxBase<int>.ValueProperty, valueBinding);
 
       var (minobj, maxobj) = CalculateMinMax(type);
       // Only esriFieldTypeInteger gets the int range. Every other field type passed here is
@@ -477,7 +477,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       //This property is used to specify when a control should be allowed to commit its value.
       //Set this to Change, Hit Enter, Lost Focus
-      factoryIntegerValue.SetValue(QuaneniaSoftware.Windows.Controls.Editors.Primitives.PartEditBoxBase<int?>.CommitTriggersProperty, PartEditBoxCommitTriggers.Change | PartEditBoxCommitTriggers.EnterKey | PartEditBoxCommitTriggers.LostFocus);
+      factoryIntegerValue.SetValue(QuaneniaSoftware.Windows.Controls.Editors.PartEditBoxBase<int>.CommitTriggersProperty, PartEditBoxCommitTriggers.Change | PartEditBoxCommitTriggers.EnterKey | PartEditBoxCommitTriggers.LostFocus);
 
       DataTemplate template = new DataTemplate
       {
@@ -504,7 +504,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         NotifyOnValidationError = true,
         Converter = new NullableStringToGuidConverter()
       };
-      factoryGuidValue.SetBinding(QuaneniaSoftware.Windows.Controls.Editors.Primitives.PartEditBoxBase<Guid?>.ValueProperty, valueBinding);
+      factoryGuidValue.SetBinding(QuaneniaSoftware.Windows.Controls.Editors.PartEditBoxBase<Guid>.ValueProperty, valueBinding);
 
       DataTemplate template = new DataTemplate
       {

@@ -207,7 +207,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
         });
       }
 
-      await QueuedTask.Run(() => { _entityCountsQuery.QueryHelper.GetAllEntityCount(); });
+      await QueuedTask.Run(() => { _entityCountsQuery.QueryHelper.GetAllEntityCount(false); });
     }
 
     /// <summary>

@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
     private readonly List<SupportedMitaDorType> _availableGeometryTypes = new List<SupportedMitaDorType>();
     private readonly ObservableCollection<SupportedEsriFieldType> _availableFieldTypes = new ObservableCollection<SupportedEsriFieldType>();
     private string _documentTypeName;
-    private bool _hasDocumentTypeName;
+    private string _hasDocumentTypeName;
 
     #endregion
 

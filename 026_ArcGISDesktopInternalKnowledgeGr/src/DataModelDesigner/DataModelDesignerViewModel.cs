@@ -229,12 +229,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
 				if (_hasPendingDataModelUpdate)
 				{
 					_hasPendingDataModelUpdate = false;
-					RefreshDataModelOnUserResponse(refreshComponent: 1000);
+					RefreshDataModelOnUserResponse(delayInMilliseconds: 1000);
 				}
 				if (_hasPendingConfigurationUpdate)
 				{
 					_hasPendingConfigurationUpdate = false;
-					RefreshConfigurationOnUserResponse(refreshComponent: 1000);
+					RefreshConfigurationOnUserResponse(delayInMilliseconds: 1000);
 				}
 				CheckToolbarStates();
 
@@ -319,7 +319,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
 									{
 										// reload configuration directly if the active pane is the current view
 										_hasPendingConfigurationUpdate = false;
-										RefreshConfigurationOnUserResponse(refreshComponent: 1000);
+										RefreshConfigurationOnUserResponse(delayInMilliseconds: 1000);
 									}
 									else
 									{

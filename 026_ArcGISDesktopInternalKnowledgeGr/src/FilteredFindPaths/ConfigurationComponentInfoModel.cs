@@ -313,7 +313,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.FilteredFindPaths
             List<System.Tuple<string, esriFieldType>> properties;
             lock (_propertySync)
             {
-                properties = _propertyInfos.Select(pi => new System.Tuple<string, esriFieldType>(pi.Name, pi.Type)).ToList();
+                properties = _propertyInfos.Select(pi => new System.Tuple<string, esriFieldType>(pi.Name, (esriFieldType)pi.Type)).ToList();
             }
             // Rebuild from saved text only when asked and text exists; otherwise the existing rows
             // are kept and just re-bound to the new properties.

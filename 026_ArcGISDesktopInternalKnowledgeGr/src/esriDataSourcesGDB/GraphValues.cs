@@ -87,6 +87,12 @@ namespace esriDataSourcesGDB {
     {
     }
 
+    /// <summary>The engine's primitive value, made by its class id, with the value a query binds.</summary>
+    public interface GraphPrimitiveValue : IGraphPrimitiveValue
+    {
+        object Value { get; set; }
+    }
+
     public interface IGraphArrayValue : IGraphValue
     {
         dynamic this[int index] { get; }
