@@ -280,7 +280,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             {
                 mapName = name;
                 MappingModule.Current.MapAuthoringService.UpdateMapProperty(ArcGIS.Desktop.Internal.Core.InternalProjectExtensions.GetID(ArcGIS.Desktop.Core.Project.Current),
-                    map.URI, MapProperty.Name, mapName);
+                    map.URI, MapProperty.Name, new object[] { mapName });
             }
 
             // Now create a new link chart internal based off the registered info, but for this new layer.

@@ -198,7 +198,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     else
                     {
                         // A null duration leaves the zoom animation at its default length.
-                        mapView.ExecuteZoomToGeometry(wantedEnvelope, default(System.TimeSpan?), true);
+                        mapView.ExecuteZoomToGeometry(wantedEnvelope);
                     }
                 }
             }
@@ -208,7 +208,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 {
                     if (mapView.Extent != null)
                     {
-                        Envelope currentEnvelope = ArcGIS.Core.Internal.CIM.CIMGeomertyHelper.ToCoreGeometry<Envelope>((ArcGIS.Core.Internal.CIM.Geometry)mapView.Extent);
+                        Envelope currentEnvelope = mapView.Extent;
                         // Make sure the viewport grows to hold the moved nodes.
                         var wantedEnvelope = extents.movedExtent.getEnvelope().Union(currentEnvelope);
                         // The union always contains the current view, so the view only ever grows.
@@ -242,7 +242,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 // zoom. Wanted area 400 gives a ratio of 0.25, so 1.25 s, capped
                                 // to 1 s.
                                 double durationInSeconds = Math.Min(1, 1.5 - areaRatio);
-                                mapView.ExecuteZoomToGeometry(wantedEnvelope, TimeSpan.FromSeconds(durationInSeconds), true);
+                                mapView.ExecuteZoomToGeometry(wantedEnvelope, TimeSpan.FromSeconds(durationInSeconds));
                             }
                         }
                     }

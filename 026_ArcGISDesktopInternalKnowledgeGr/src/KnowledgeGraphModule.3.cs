@@ -676,7 +676,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 var knowledgeGraphViewPanes = FrameworkApplication.Panes.OfType<KnowledgeGraphViewVM>().Where(knowledgeGraphPane => knowledgeGraphPane.GraphContent?.DataConnection?.AuthenticationMode == AuthenticationMode.DBMS && HasSameDataConnection(knowledgeGraphPane.DataConnection, dcFull));
 
                 foreach (var knowledgeGraphViewPane in knowledgeGraphViewPanes)
-                    knowledgeGraphViewPane.GraphContent?.DoRefreshQuery();
+                    knowledgeGraphViewPane.GraphContent?.DoRefreshQuery(null);
                 return refreshResult;
             }
         }

@@ -261,8 +261,18 @@ namespace esriDataSourcesGDB {
         esriAsyncStatusTypeExecuting
     }
 
+    /// <summary>One value of a client data fetch.</summary>
+    public interface IClientDataFetchResult
+    {
+        object Value { get; }
+    }
+
+    /// <summary>The values a client data fetch found for the keys it was given.</summary>
     public interface IClientDataFetchResults
     {
+        int ResultsCount { get; }
+
+        IClientDataFetchResult this[int index] { get; }
     }
 }
 
