@@ -428,7 +428,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             //Log to the log file
             try
             {
-                EventLog.Write(EventLog.EventType.error, msg, functionName, title);
+                EventLog.Write(EventLog.EventType.Error, msg, functionName, title);
             }
             catch { }
             //Log to the trace log
