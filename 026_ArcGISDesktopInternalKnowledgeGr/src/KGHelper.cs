@@ -74,5 +74,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         (entityTypes.ContainsKey(typeName) || relationshipTypes.ContainsKey(typeName) ? valid : invalid).Add(typeName);
       return (valid, invalid);
     }
+
+    /// <summary>The ID set's type names that the connection's data model has, and those it lacks.</summary>
+    internal static (List<string> validNamedTypes, List<string> invalidNamedTypes) ValidateNamedObjectTypes(
+      KnowledgeGraphLayerIDSet idSet, CIMKnowledgeGraphDataConnection dataConnection)
+    {
+      var (_, typeNames, _, invalid) = DecodeKGNamedTypeSet(
+        Utilities.DataConnectionHelper.GetWorkspaceConnectionFromKGDataConnection(dataConnection), idSet?.ToOIDDictionary());
+      return (typeNames.Distinct().ToList(), invalid);
+    }
   }
 }

@@ -259,7 +259,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 // Chaining onto the caller's operation makes the redraw undo and redo together
                 // with that operation as one step.
                 var op = chainWithOperation.CreateChainedOperation();
-                op.AddCallback(() =>
+                EditingModuleInternal.AddCallback(op, () =>
                 {
                     KnowledgeLinkChartService.RedrawRelationshipsBetweenEntities(ref linkChart, entityKGUID1, entityKGUID2);
                     return new Tuple<bool, string>(true, string.Empty);

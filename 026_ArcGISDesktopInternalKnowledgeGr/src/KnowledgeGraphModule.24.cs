@@ -312,7 +312,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 }, null, null);
 
 #if DEBUG
-                Trace.WriteLine($"{nameof(AddSelectedNodesAsync)}: Successfully executed the {linkChartOperation.Operation} with label \"{label}\" and display name property \"{displayNameProperty}\"");
+                Trace.WriteLine($"{nameof(AddSelectedNodesAsync)}: Successfully executed the {linkChartOperation} with label \"{label}\" and display name property \"{displayNameProperty}\"");
 #endif
                 LayoutExtents createLayoutExtents = LayoutExtents.MkEmpty();
                 var chained = operation.CreateChainedOperation();

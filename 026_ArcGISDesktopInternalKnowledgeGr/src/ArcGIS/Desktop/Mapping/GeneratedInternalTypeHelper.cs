@@ -69,8 +69,8 @@ namespace ArcGIS.Desktop.Mapping
             if (map.IsLinkChart == false) { throw new ArgumentException("Map is not a link chart"); }
             var linkChart = Internal.KnowledgeGraph.KnowledgeGraphModule.Current.GetLinkChartByMapPath(map.URI);
             if (linkChart == null) { throw  new ArgumentException("Link chart cannot be found"); }
-            // Only MaintainInformationFlow counts as shown; any other display mode reads as false.
-            return linkChart.NonspatialDataDisplay.Mode == ArcGIS.Core.CIM.KnowledgeNonspatialDataDisplayMode.MaintainInformationFlow;
+            // Only Visible counts as shown; any other display mode reads as false.
+            return linkChart.NonspatialDataDisplay.Mode == ArcGIS.Core.CIM.KnowledgeNonspatialDataDisplayMode.Visible;
         }
 
         /// <summary>
@@ -712,7 +712,7 @@ namespace ArcGIS.Desktop.Core
 
             var paneVM = Internal.Mapping.Utilities.RunOnUIThread(() =>
             {
-                return ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner.DataModelDesignerViewModel.CreatePane(investigation);
+                return ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner.DataModelDesignerViewModel.CreatePane(investigation.GraphName, investigation.DataConnection);
             });
             // Allow reactive UI initialization to complete on sta thread
             await Task.Delay(10); // 10ms provides time for reactive UI to initialize and respond
