@@ -87,6 +87,12 @@ namespace esriDataSourcesGDB {
     {
     }
 
+    /// <summary>The engine's primitive value, made by its class id, with the value a query binds.</summary>
+    public interface GraphPrimitiveValue : IGraphPrimitiveValue
+    {
+        object Value { get; set; }
+    }
+
     public interface IGraphArrayValue : IGraphValue
     {
         dynamic this[int index] { get; }
@@ -255,8 +261,18 @@ namespace esriDataSourcesGDB {
         esriAsyncStatusTypeExecuting
     }
 
+    /// <summary>One value of a client data fetch.</summary>
+    public interface IClientDataFetchResult
+    {
+        object Value { get; }
+    }
+
+    /// <summary>The values a client data fetch found for the keys it was given.</summary>
     public interface IClientDataFetchResults
     {
+        int ResultsCount { get; }
+
+        IClientDataFetchResult this[int index] { get; }
     }
 }
 
