@@ -5,7 +5,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using DragDropEffects = System.Windows.DragDropEffects;
-using ToolInfo = ArcGIS.Desktop.Core.Geoprocessing.ToolInfo;
+using ToolInfo = ArcGIS.Desktop.GeoProcessing.ToolInfo;
 
 namespace ArcGIS.Desktop.GeoProcessing {
 	/// <summary>
