@@ -47,6 +47,8 @@ using ControlsFileHelpLib = ArcGIS.Desktop.Framework.Controls.Help;
 using CoreHelpLib = ArcGIS.Desktop.Framework.Help;
 using ERR = ArcGIS.Desktop.Internal.Mapping.ErrorHandling;
 using Path = System.IO.Path;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
+using FiltersUtil = ArcGIS.Desktop.GeoProcessing.FiltersUtil;
 
 namespace Geoprocessing.Controls
 {
@@ -216,7 +218,7 @@ namespace Geoprocessing.Controls
       foreach (var map in ControlUtilities.MappingInternal.Maps)
       {
         //Listen to layers changed
-        map.Layers.CollectionChanged += LayersChanged;
+        ((INotifyCollectionChanged)map.Layers).CollectionChanged += LayersChanged;
       }
     }
 

@@ -74,5 +74,26 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
     /// <summary>A raster's histogram ("HistogramCounts", "HistogramBreaks") for its connection, bins and field in the set.</summary>
     INativePropertySet GetHistogramProperties([In] INativePropertySet props);
+
+    /// <summary>Whether the dataset (its data connection, XML) is a table and whether its values are integers (the weighted overlay's inputs).</summary>
+    void ValidateQueryDataset([In, MarshalAs(UnmanagedType.BStr)] string xmlDataConnection, out bool isTable, out bool isInteger);
+
+    /// <summary>The field type of a raster's attribute table field (the raster given by its CIM path or catalog path).</summary>
+    int GetRasterFieldType([In, MarshalAs(UnmanagedType.BStr)] string cimPath, [In, MarshalAs(UnmanagedType.BStr)] string catalogPath, [In, MarshalAs(UnmanagedType.BStr)] string fieldName);
+
+    /// <summary>The unique values of a raster's attribute table field.</summary>
+    object[] GetRasterFieldUniqueValues([In, MarshalAs(UnmanagedType.BStr)] string cimPath, [In, MarshalAs(UnmanagedType.BStr)] string catalogPath, [In, MarshalAs(UnmanagedType.BStr)] string fieldName);
+
+    /// <summary>The values of a weighted overlay evaluation scale (given as text).</summary>
+    object[] GetEvaluationScaleList([In, MarshalAs(UnmanagedType.BStr)] string scale);
+
+    /// <summary>The values transformed from one evaluation scale to another.</summary>
+    object[] TransformScaleValues([In, MarshalAs(UnmanagedType.BStr)] string oldScale, [In, MarshalAs(UnmanagedType.BStr)] string newScale, [In] string[] inValues);
+
+    /// <summary>A weighted overlay table read from its file ("OverlayLayers", "OverlayPaths", ...).</summary>
+    INativePropertySet LoadOverlayTableFromFile([In, MarshalAs(UnmanagedType.BStr)] string catalogPath);
+
+    /// <summary>Writes a weighted overlay table (its rows and "OverlayFile" in the set) to its file.</summary>
+    void SaveOverlayTableToFile([In] INativePropertySet props);
   }
 }
