@@ -6,3 +6,5 @@ namespace ArcGIS.Desktop.Internal.Framework.Sound { }
 namespace ArcGIS.Desktop.Internal.Framework.Dialogs { }
 // The locator geocoding options page imports 008's catalog property pages namespace (an upper part) and takes nothing from it.
 namespace ArcGIS.Desktop.Catalog.PropertyPages { }
+// The symbol level drawing switch of group layers imports 019's internal geoprocessing namespace (an upper part) and takes nothing from it.
+namespace ArcGIS.Desktop.Internal.GeoProcessing { }

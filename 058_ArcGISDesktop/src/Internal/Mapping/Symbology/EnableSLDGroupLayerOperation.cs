@@ -204,6 +204,30 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       });
     }
 
+    public void OnSldRefresh()
+    {
+    }
+
+    public void OnSldGroupNameChanged()
+    {
+    }
+
+    public void OnSldGroupMoved_Advanced()
+    {
+    }
+
+    public void OnSldGroupMoved_Basic(ISLDGroupInfoInterop[] groupInterops)
+    {
+    }
+
+    public void OnSldRowsMoved()
+    {
+    }
+
+    public void OnSldGroupDrawTypeChanged(ISLDGroupInfoInterop[] groupInterops)
+    {
+    }
+
     /// <summary>
     /// Rebuilds symbol level drawing groups on the pane of the named parent, only if it is a group
     /// layer in the same map whose pane content is loaded.

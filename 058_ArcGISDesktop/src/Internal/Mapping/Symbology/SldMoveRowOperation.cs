@@ -237,7 +237,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             if (symProvider == null)
                 return;
 
-            IContentProvider content = symProvider.GetLayerContent(new LayerContentIdentifier(_layer));
+            IDockPaneContentsProvider content = symProvider.GetLayerContent(new LayerContentIdentifier(_layer));
             LayerSymbologyContentProvider layerSymContentProvider = content as LayerSymbologyContentProvider;
             if (layerSymContentProvider == null)
                 return;
@@ -275,7 +275,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 if (symProvider == null)
                     return;
 
-                IContentProvider content = symProvider.GetLayerContent(new LayerContentIdentifier(_layer));
+                IDockPaneContentsProvider content = symProvider.GetLayerContent(new LayerContentIdentifier(_layer));
                 LayerSymbologyContentProvider layerSymContentProvider = content as LayerSymbologyContentProvider;
                 if (layerSymContentProvider == null)
                     return;
