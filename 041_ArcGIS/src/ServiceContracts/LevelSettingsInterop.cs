@@ -11,10 +11,11 @@ namespace seldaRex
     {
         /// <summary>The level's ITDAttributeConstraint objects, one a variable.</summary>
         braroZo.IArray AttributeConstraints { get; set; }
-        /// <summary>An ITDDistanceConstraints.</summary>
-        object DistanceConstraints { get; set; }
-        /// <summary>An ITDAdvancedOptions.</summary>
-        object AdvancedOptions { get; set; }
+        ITDDistanceConstraints DistanceConstraints { get; set; }
+        /// <summary>An ITDAdvancedOptions; its option values are variants, read as the callers take them.</summary>
+        dynamic AdvancedOptions { get; set; }
+        /// <summary>An ESRI.ArcGIS.TerritoryDesign.ITDPolyEdgesAdjacencyOptions.</summary>
+        object FeatureAdjacencyOptions { get; set; }
     }
 
     /// <summary>The distance constraints of a level, each a value with its units.</summary>
@@ -24,6 +25,43 @@ namespace seldaRex
         void GetBufferDistance(out double value, out ETDMeasureUnits units);
         void GetMaxRadius(out double value, out ETDMeasureUnits units);
         void GetCenterMinDistance(out double value, out ETDMeasureUnits units);
+        void SetBufferDistance(double value, ETDMeasureUnits units);
+        void SetMaxRadius(double value, ETDMeasureUnits units);
+        void SetCenterMinDistance(double value, ETDMeasureUnits units);
+    }
+
+    /// <summary>The solver a level measures distances with (the members of the class's ESRI.ArcGIS.TerritoryDesign interface).</summary>
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("E0611400-0000-4000-8000-000000000001")]
+    public interface ITDDistanceSolverSettings : ESRI.ArcGIS.TerritoryDesign.ITDDistanceSolverSettings
+    {
+        ETDDistanceSolvers SolverType { get; set; }
+    }
+
+    /// <summary>A network solver's network, travel mode and locator search tolerance.</summary>
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("E0611400-0000-4000-8000-000000000002")]
+    public interface ITDNetworkSolverSettings : ITDDistanceSolverSettings
+    {
+        string NetworkDatasetPath { get; set; }
+        quaraRel.INetworkTravelMode TravelMode { get; set; }
+        void GetLocatorMaxTolerance(out double value, out braroZo.esriUnits units);
+        void SetLocatorMaxTolerance(double value, braroZo.esriUnits units);
+    }
+
+    /// <summary>The network analyst solver's time of day (local or UTC) and network index use.</summary>
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("E0611400-0000-4000-8000-000000000003")]
+    public interface ITDNASolverSettings : ITDNetworkSolverSettings
+    {
+        esriTDTimeOfDayUsage TimeOfDayUsage { get; set; }
+        bool UseNetworkIndex { get; set; }
+        void GetTimeOfDay(out System.DateTime timeOfDay, out bool useUTC);
+        void SetTimeOfDay(System.DateTime timeOfDay, bool useUTC);
+    }
+
+    /// <summary>Whether the network solver uses a time of day; no file gives the engine's numbers.</summary>
+    public enum esriTDTimeOfDayUsage
+    {
+        esriTDTimeOfDayNotUsed = 1400,
+        esriTDTimeOfDayUseAsStartTime = 1401
     }
 
     /// <summary>The limits and balancing weight that a level puts on one variable (NaN: no limit).</summary>
@@ -46,8 +84,8 @@ namespace seldaRex
         string this[int index] { get; }
         /// <summary>The variables that rest on the given base level; null when none.</summary>
         ITDLevelVariables FindByBaseLevel(int baseLevel);
-        /// <summary>The expression (the related field's name) of the variable at the index.</summary>
-        void get_Expression(int index, out string expression);
+        /// <summary>The expression (the related field's name) of the variable at the index, and the statistic that sums it up.</summary>
+        ETDSummarizations get_Expression(int index, out string expression);
     }
 }
 

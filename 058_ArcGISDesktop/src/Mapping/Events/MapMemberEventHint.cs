@@ -253,5 +253,7 @@ namespace ArcGIS.Desktop.Mapping.Events
 		Theme = 520,
 		/// <summary>The member's time definition changed (the timelines drop the cached stops of its swimlanes).</summary>
 		TimeDefinition = 521,
+		/// <summary>The member's data connection was set again (its layer reads its schema anew).</summary>
+		DataConnection = 1400,
 	}
 }

@@ -4,3 +4,4 @@ namespace ArcGIS.Desktop.Internal.Controls { }
 namespace ArcGIS.Desktop.Internal.TerritoryDesign.Controls { }
 namespace ArcGIS.Desktop.TerritoryDesign.Models { }
 namespace ESRI.ArcGIS.esriSystem { }
+namespace ArcGIS.Desktop.Internal.Catalog.Templates { }

@@ -39,6 +39,15 @@ namespace ESRI.ArcGIS.TerritoryDesign
   {
   }
 
+  /// <summary>The buffer tolerance of a level's polygon edges adjacency (feature adjacency parameters).</summary>
+  [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  [Guid("E0611400-0000-4000-8000-000000000004")]
+  public interface ITDPolyEdgesAdjacencyOptions
+  {
+    void GetBufferTolerance(out double value, out braroZo.esriUnits units);
+    void SetBufferTolerance(double value, braroZo.esriUnits units);
+  }
+
   /// <summary>A level's variables, read from and written to the engine as JSON.</summary>
   [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
   [Guid("E1DD8588-CFA2-4B14-9B3D-080F2C4E97CF")]

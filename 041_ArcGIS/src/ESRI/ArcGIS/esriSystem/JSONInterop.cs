@@ -16,6 +16,26 @@ namespace braroZo
   {
   }
 
+  [ComImport, Guid("E0611400-0000-4000-8000-000000000005"), CoClass(typeof(ArrayClass))]
+  public interface Array : IArray
+  {
+  }
+
+  [ComImport, Guid("8F2B6061-AB00-11D2-87F4-0000F8751720"), ClassInterface(ClassInterfaceType.None)]
+  public class ArrayClass
+  {
+  }
+
+  [ComImport, Guid("E0611400-0000-4000-8000-000000000006"), CoClass(typeof(StrArrayClass))]
+  public interface StrArray : IStringArray
+  {
+  }
+
+  [ComImport, Guid("E0611400-0000-4000-8000-000000000007"), ClassInterface(ClassInterfaceType.None)]
+  public class StrArrayClass
+  {
+  }
+
   [ComImport, Guid("2F6193B6-132D-4340-A6D9-6CC4CC3D8A99"), CoClass(typeof(JSONArrayClass))]
   public interface JSONArray : IJSONArray
   {

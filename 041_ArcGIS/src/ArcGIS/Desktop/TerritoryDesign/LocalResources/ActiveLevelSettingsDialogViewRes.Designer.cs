@@ -344,6 +344,30 @@ namespace ArcGIS.Desktop.TerritoryDesign.LocalResources {
             }
         }
         
+        public static string BarriersPageTitle { 
+            get {
+                return GetResourceString("BarriersPageTitle");
+            }
+        }
+        
+        public static string BarriersPageLineBarrierCaption { 
+            get {
+                return GetResourceString("BarriersPageLineBarrierCaption");
+            }
+        }
+        
+        public static string BarriersPagePolygonBarrierCaption { 
+            get {
+                return GetResourceString("BarriersPagePolygonBarrierCaption");
+            }
+        }
+        
+        public static string BarriersPageRestrictedAreaCaption { 
+            get {
+                return GetResourceString("BarriersPageRestrictedAreaCaption");
+            }
+        }
+        
         public static string FeatureClassesPageTitle { 
             get {
                 return GetResourceString("FeatureClassesPageTitle");

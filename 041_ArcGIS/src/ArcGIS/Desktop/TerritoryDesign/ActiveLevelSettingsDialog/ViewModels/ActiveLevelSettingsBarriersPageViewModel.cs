@@ -169,7 +169,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             if (featureClass is null) 
                 return 0;
 
-            return featureClass.GetCount();
+            return (int)featureClass.GetCount();
         }
     }
 

@@ -202,7 +202,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             {
                 return _openHelpPageCommand ?? (_openHelpPageCommand = new RelayCommand(() =>
                     {
-                        var result = FrameworkApplication.ShowHelpTopic("67010003");
+                        FrameworkApplication.ShowHelpTopic("67010003");
                     }, () => true));
             }
         }

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using esriSystemUnits = esriSystem.esriUnits;
+using esriSystemUnits = braroZo.esriUnits;
 using esriTDUnits = seldaRex.ETDMeasureUnits;
 
 namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels

@@ -96,7 +96,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             }
             set => _bufferToleranceProp.SetValue(value);
         }
-        internal ESRI.ArcGIS.esriSystem.esriUnits ToleranceBufferUnits
+        internal braroZo.esriUnits ToleranceBufferUnits
         {
             get => _bufferToleranceProp.Unit.Unit;
             set => _bufferToleranceProp.SetUnits(value);
@@ -150,7 +150,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             var solution = _dialogVM.ActiveSolution;
             var levelIndex = _dialogVM.ActiveLevelID;
             var Basics = solution.GetLevelBasicOptions(levelIndex);
-            var advancedCompactness = Basics.AdvancedOptions.GetValue(ESRI.ArcGIS.TerritoryDesign.ETDAdvancedOptionCode.esriTDAOCompactness);
+            var advancedCompactness = Basics.AdvancedOptions.GetValue(seldaRex.ETDAdvancedOptionCode.esriTDAOCompactness);
             if (advancedCompactness != null)
             {
                 // Compactness is stored as a fraction and shown as a whole percentage, so 0.375
@@ -160,12 +160,12 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             }
             else
                 Compactness = null;
-            FillExtentAutomatically = Basics.AdvancedOptions.GetValue(ESRI.ArcGIS.TerritoryDesign.ETDAdvancedOptionCode.esriTDOFillExtentAutomatically) ?? false;
-            var randomSeed = Basics.AdvancedOptions.GetValue(ESRI.ArcGIS.TerritoryDesign.ETDAdvancedOptionCode.esriTDAORandomSeed);
+            FillExtentAutomatically = Basics.AdvancedOptions.GetValue(seldaRex.ETDAdvancedOptionCode.esriTDOFillExtentAutomatically) ?? false;
+            var randomSeed = Basics.AdvancedOptions.GetValue(seldaRex.ETDAdvancedOptionCode.esriTDAORandomSeed);
             RandomSeed = randomSeed?.ToString();
             //feature adjacency parameters
             var options = Basics.FeatureAdjacencyOptions as ESRI.ArcGIS.TerritoryDesign.ITDPolyEdgesAdjacencyOptions;
-            options.GetBufferTolerance(out double bufferVal, out ESRI.ArcGIS.esriSystem.esriUnits bufferUnits);
+            options.GetBufferTolerance(out double bufferVal, out braroZo.esriUnits bufferUnits);
             _bufferToleranceProp.SetValue(bufferVal);
             _bufferToleranceProp.SetUnits(bufferUnits);
             return Task.CompletedTask;
@@ -236,21 +236,21 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
                 // Text that does not parse is skipped silently, which leaves the stored
                 // compactness unchanged rather than clearing it.
                 if (int.TryParse(Compactness, out var value))
-                    Basics.AdvancedOptions.SetValue(ESRI.ArcGIS.TerritoryDesign.ETDAdvancedOptionCode.esriTDAOCompactness, (double)value / 100);
+                    Basics.AdvancedOptions.SetValue(seldaRex.ETDAdvancedOptionCode.esriTDAOCompactness, (double)value / 100);
             }
             else
-                Basics.AdvancedOptions.SetValue(ESRI.ArcGIS.TerritoryDesign.ETDAdvancedOptionCode.esriTDAOCompactness, null);
+                Basics.AdvancedOptions.SetValue(seldaRex.ETDAdvancedOptionCode.esriTDAOCompactness, null);
 
-            Basics.AdvancedOptions.SetValue(ESRI.ArcGIS.TerritoryDesign.ETDAdvancedOptionCode.esriTDOFillExtentAutomatically, FillExtentAutomatically);
+            Basics.AdvancedOptions.SetValue(seldaRex.ETDAdvancedOptionCode.esriTDOFillExtentAutomatically, FillExtentAutomatically);
             if (!string.IsNullOrEmpty(RandomSeed))
             {
                 // As with compactness, a seed that does not parse leaves the stored value
                 // untouched, while an empty box clears it to null.
                 if (int.TryParse(RandomSeed, out var value))
-                    Basics.AdvancedOptions.SetValue(ESRI.ArcGIS.TerritoryDesign.ETDAdvancedOptionCode.esriTDAORandomSeed, value);
+                    Basics.AdvancedOptions.SetValue(seldaRex.ETDAdvancedOptionCode.esriTDAORandomSeed, value);
             }
             else
-                Basics.AdvancedOptions.SetValue(ESRI.ArcGIS.TerritoryDesign.ETDAdvancedOptionCode.esriTDAORandomSeed, null);
+                Basics.AdvancedOptions.SetValue(seldaRex.ETDAdvancedOptionCode.esriTDAORandomSeed, null);
 
             //feature adjacency parameters
             var options = Basics.FeatureAdjacencyOptions as ESRI.ArcGIS.TerritoryDesign.ITDPolyEdgesAdjacencyOptions;

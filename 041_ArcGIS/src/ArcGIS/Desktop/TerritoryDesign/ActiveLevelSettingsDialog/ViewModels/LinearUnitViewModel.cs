@@ -1,5 +1,5 @@
 using System;
-using esriSystem = ESRI.ArcGIS.esriSystem;
+using esriSystem = braroZo;
 using ArcGIS.Desktop.TerritoryDesign.LocalResources;
 
 namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels

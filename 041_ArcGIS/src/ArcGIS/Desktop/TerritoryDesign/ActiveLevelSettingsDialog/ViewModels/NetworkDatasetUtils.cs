@@ -6,11 +6,10 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Core;
 using INativePropertySet = ArcGIS.Desktop.Internal.DesktopService.INativePropertySet;
-using quaraRel = ESRI.ArcGIS.Geodatabase;
-using esriSystem = ESRI.ArcGIS.esriSystem;
-
 namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
 {
+    using quaraRel = global::quaraRel;
+    using esriSystem = braroZo;
     internal static class PropertySetExtensions
     {
         public static PropertySet QueryDefault()
@@ -138,8 +137,8 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             tm.ImpedanceAttributeName = cimTM.ImpedanceAttributeName;
             tm.Name = cimTM.Name;
             tm.OutputGeometryPrecision = cimTM.OutputGeometryPrecision;
-            tm.OutputGeometryPrecisionUnits = cimTM.OutputGeometryPrecisionUnits;
-            tm.RestrictUTurns = cimTM.RestrictUTurns;
+            tm.OutputGeometryPrecisionUnits = (braroZo.esriUnits)cimTM.OutputGeometryPrecisionUnits;
+            tm.RestrictUTurns = (quaraRel.esriNetworkForwardStarBacktrack)cimTM.RestrictUTurns;
             tm.TimeAttributeName = cimTM.TimeAttributeName;
             tm.UseHierarchy = cimTM.UseHierarchy;
 
@@ -172,9 +171,9 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             tm.DistanceAttributeName = gdbTravelMode.DistanceAttributeName;
             tm.ImpedanceAttributeName = gdbTravelMode.ImpedanceAttributeName;
             tm.Name = gdbTravelMode.Name;
-            tm.OutputGeometryPrecision = gdbTravelMode.OutputGeometryPrecision;
-            tm.OutputGeometryPrecisionUnits = gdbTravelMode.OutputGeometryPrecisionUnits;
-            tm.RestrictUTurns = gdbTravelMode.RestrictUTurns;
+            tm.OutputGeometryPrecision = (double?)gdbTravelMode.OutputGeometryPrecision;
+            tm.OutputGeometryPrecisionUnits = (ArcGIS.Core.CIM.esriUnits)gdbTravelMode.OutputGeometryPrecisionUnits;
+            tm.RestrictUTurns = (ArcGIS.Core.CIM.esriNetworkForwardStarBacktrack)gdbTravelMode.RestrictUTurns;
             tm.TimeAttributeName = gdbTravelMode.TimeAttributeName;
             tm.UseHierarchy = gdbTravelMode.UseHierarchy;
             if (gdbTravelMode.RestrictionAttributeNames != null)
@@ -190,7 +189,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
                 tm.AttributeParameterValues = new NetworkTravelModeParameterValue[gdbTravelMode.AttributeParameterValues.Count];
                 for (var i = 0; i < gdbTravelMode.AttributeParameterValues.Count; i++)
                 {
-                    quaraRel.INetworkTravelModeParameterValue parameterValue = gdbTravelMode.AttributeParameterValues[i];
+                    quaraRel.INetworkTravelModeParameterValue parameterValue = (quaraRel.INetworkTravelModeParameterValue)gdbTravelMode.AttributeParameterValues[i];
                     tm.AttributeParameterValues[i] = new NetworkTravelModeParameterValue(parameterValue.AttributeName, parameterValue.ParameterName, parameterValue.Value);
                 }
             }

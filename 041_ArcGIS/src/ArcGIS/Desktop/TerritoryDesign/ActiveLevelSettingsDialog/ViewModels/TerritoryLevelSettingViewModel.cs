@@ -95,6 +95,11 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             return result;
         }
 
+        protected bool SetProperty<T>(ref T backingField, T value, System.Linq.Expressions.Expression<Func<T>> propertyExpression)
+        {
+            return SetProperty(ref backingField, value, ((System.Linq.Expressions.MemberExpression)propertyExpression.Body).Member.Name);
+        }
+
         protected virtual void NotifyPropertyChanged<T>(T oldValue, T newValue, [CallerMemberName]string name = "")
         {
             NotifyPropertyChanged(new PropertyChangedExtendedEventArgs<T>(name, oldValue, newValue));
