@@ -6,10 +6,12 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Internal.Core;
 using INativePropertySet = ArcGIS.Desktop.Internal.DesktopService.INativePropertySet;
+
 namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
 {
     using quaraRel = global::quaraRel;
     using esriSystem = braroZo;
+
     internal static class PropertySetExtensions
     {
         public static PropertySet QueryDefault()
