@@ -26,5 +26,22 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Georeferencing
     {
       return QueuedTask.Run(() => DataSourcesRasterModule.GeoreferencingService.GetRasterProperties(session.SessionId));
     }
+
+    /// <summary>Hands the options page's display settings (residual directions, symbols) to the engine, under their names.</summary>
+    internal Task UpdateSettingsAsync(GeoreferencingSettings settings)
+    {
+      return QueuedTask.Run(() =>
+      {
+        var props = DataSourcesRasterModule.RasterTypeService.CreateNativePropertySet();
+        props.SetValue(nameof(settings.Forward), settings.Forward);
+        props.SetValue(nameof(settings.Inverse), settings.Inverse);
+        props.SetValue(nameof(settings.ForwardInverse), settings.ForwardInverse);
+        props.SetValue(nameof(settings.FromPointSymbol), settings.FromPointSymbol);
+        props.SetValue(nameof(settings.FromPointIxMSymbol), settings.FromPointIxMSymbol);
+        props.SetValue(nameof(settings.ToPointSymbol), settings.ToPointSymbol);
+        props.SetValue(nameof(settings.LinkSymbol), settings.LinkSymbol);
+        DataSourcesRasterModule.GeoreferencingService.UpdateSymbolSettings(props);
+      });
+    }
   }
 }
