@@ -1,3 +1,4 @@
+// Stand-in (the native engine's parcel record edit): the queued edit fails with a message; see README.
 using System;
 using System.Collections.Generic;
 using System.Linq;
