@@ -8,3 +8,6 @@ namespace ArcGIS.Desktop.Internal.Framework.Dialogs { }
 namespace ArcGIS.Desktop.Catalog.PropertyPages { }
 // The symbol level drawing switch of group layers imports 019's internal geoprocessing namespace (an upper part) and takes nothing from it.
 namespace ArcGIS.Desktop.Internal.GeoProcessing { }
+// The scene layer package wizard's data setup page imports these two namespaces and takes nothing from them.
+namespace ArcGIS.Desktop.Internal.Mapping.FileGDB { }
+namespace ArcGIS.Desktop.DesignerAttribute.Customization { }

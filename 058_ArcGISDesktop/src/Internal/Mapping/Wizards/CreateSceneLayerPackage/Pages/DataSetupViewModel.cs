@@ -15,11 +15,9 @@ using ArcGIS.Desktop.Internal.Mapping.FileGDB;
 using ArcGIS.Desktop.Mapping.Events;
 using System.IO;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
-using ArcGIS.Desktop.Mapping.LasDataset;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.DesignerAttribute.Customization;
-using static ArcGIS.Desktop.Internal.Mapping.Utils;
 using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Wizards.CreateSceneLayerPackage.Pages
