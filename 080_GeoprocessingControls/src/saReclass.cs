@@ -485,7 +485,7 @@ namespace Geoprocessing.Controls
         {
             query_envs(this._host, out var envNames, out var envValues);
 
-            ClassifyLayerInfo class_layer_info = null;
+            ClassifyLayerInfo class_layer_info = default;
             saClassifyMethodViewModel vm = null;
 
             var fcLayerPath = _toolCimPath;

@@ -95,5 +95,23 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
     /// <summary>Writes a weighted overlay table (its rows and "OverlayFile" in the set) to its file.</summary>
     void SaveOverlayTableToFile([In] INativePropertySet props);
+
+    /// <summary>The unique values of a dataset's field as reclassification remap rows ("value new;...").</summary>
+    string GetUVRemap([In, MarshalAs(UnmanagedType.BStr)] string cimPath, [In, MarshalAs(UnmanagedType.BStr)] string catalogPath, [In, MarshalAs(UnmanagedType.BStr)] string fieldName, [In] string[] envNames, [In] string[] envValues);
+
+    /// <summary>Makes a temporary layer of the dataset classified by the remap (the histogram of the dataset, or a high resolution one); gives its map and layer paths.</summary>
+    void CreateTempClassifiedRasterLayer(int projectId, [In, MarshalAs(UnmanagedType.BStr)] string mapUri, [In, MarshalAs(UnmanagedType.BStr)] string layerPath, [In, MarshalAs(UnmanagedType.BStr)] string catalogPath, [In, MarshalAs(UnmanagedType.BStr)] string fieldName, [In, MarshalAs(UnmanagedType.BStr)] string remap, [In] string[] envNames, [In] string[] envValues, bool highResolution, [MarshalAs(UnmanagedType.BStr)] out string mapPath, [MarshalAs(UnmanagedType.BStr)] out string classLayerPath);
+
+    /// <summary>The temporary layer's classify colorizer as remap rows ("start end new;...").</summary>
+    string ClassifyColorizerToRemapTable(int projectId, [In, MarshalAs(UnmanagedType.BStr)] string mapPath, [In, MarshalAs(UnmanagedType.BStr)] string layerPath);
+
+    /// <summary>Removes a temporary classified layer from its map.</summary>
+    void DeleteTempClassifiedRasterLayer(int projectId, [In, MarshalAs(UnmanagedType.BStr)] string mapPath, [In, MarshalAs(UnmanagedType.BStr)] string layerPath);
+
+    /// <summary>A remap read from a table (its path and the catalog type of its container).</summary>
+    string LoadRemap([In, MarshalAs(UnmanagedType.BStr)] string fileName, [In, MarshalAs(UnmanagedType.BStr)] string typeId);
+
+    /// <summary>Writes a remap to a table (its path and the catalog type of its container).</summary>
+    void SaveRemap([In, MarshalAs(UnmanagedType.BStr)] string fileName, [In, MarshalAs(UnmanagedType.BStr)] string typeId, [In, MarshalAs(UnmanagedType.BStr)] string remap);
   }
 }

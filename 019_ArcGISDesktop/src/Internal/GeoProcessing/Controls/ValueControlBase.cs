@@ -99,6 +99,8 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing.Controls
     public bool IsOutput => _typeXml?.Attribute("direction")?.Value == "out";
     public bool Optional => _typeXml?.Attribute("type")?.Value == "Optional";
     public bool CanHandleMDElement => _canHandleMDElement;
+    /// <summary>Whether the value the host gave is in error (its value support holds the value in error).</summary>
+    public bool HasError => _valueXml?.Element("value-support")?.Element("error-value") != null;
     /// <summary>Whether the control is shown with its label: not where its host shows none (a composite or value table cell).</summary>
     public bool ShowLabel => _host == null || !_host.NoLabels();
 
