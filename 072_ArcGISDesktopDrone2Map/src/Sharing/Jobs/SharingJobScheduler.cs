@@ -1,10 +1,9 @@
-using ArcGIS.Desktop.Drone2Map.Events;
 using ArcGIS.Desktop.Drone2Map.Scheduling;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs
 {
     /// <summary>
-    /// The queue of the sharing jobs; it tells when sharing starts and stops (SharingStartStopEvent).
+    /// The list of the sharing jobs.
     /// </summary>
     internal class SharingJobScheduler : JobScheduler
     {
@@ -13,8 +12,5 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs
         private SharingJobScheduler()
         {
         }
-
-        protected override void OnRunningChanged(bool isRunning, bool wasCancelled) =>
-            SharingStartStopEvent.Publish(new SharingStartStopEventArgs(isRunning, wasCancelled));
     }
 }
