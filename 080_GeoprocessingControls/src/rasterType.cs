@@ -1,0 +1,12 @@
+using ArcGIS.Desktop.Internal.GeoProcessing.Controls;
+
+namespace Geoprocessing.Controls
+{
+  /// <summary>
+  /// The value control of a raster type parameter: its value is the raster type's name, which the raster input
+  /// control (rasterInput) that depends on it reads. No file gives its view.
+  /// </summary>
+  internal class rasterType : ValueControlBase
+  {
+  }
+}
