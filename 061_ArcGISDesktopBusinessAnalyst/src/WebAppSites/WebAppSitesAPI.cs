@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.WebAppSites
   {
     /// <summary>
     /// The sites browser window is not in this tree yet (its view models, SiteViewModel and
-    /// ContentItemViewModel, wait on it).
+    /// ContentItemViewModel's comparers, stand).
     /// </summary>
     public static void ShowWebAppSitesBrowser()
     {
