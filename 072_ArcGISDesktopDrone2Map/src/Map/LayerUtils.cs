@@ -102,5 +102,21 @@ namespace ArcGIS.Desktop.Drone2Map.Map
             definition.LabelVisibility = true;
             layer.SetDefinition(definition);
         }
+
+        /// <summary>
+        /// A project item's or map member's URI in the other of its two forms ("CIMPATH=map/map.xml"
+        /// and "CIMPATH=map/map.json"), for a URI saved before the project's form changed; any other
+        /// URI is given back as it is.
+        /// </summary>
+        internal string ToggleCIMUriFormat(string uri)
+        {
+            if (string.IsNullOrEmpty(uri))
+                return uri;
+            if (uri.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
+                return uri.Substring(0, uri.Length - 4) + ".json";
+            if (uri.EndsWith(".json", StringComparison.OrdinalIgnoreCase))
+                return uri.Substring(0, uri.Length - 5) + ".xml";
+            return uri;
+        }
     }
 }

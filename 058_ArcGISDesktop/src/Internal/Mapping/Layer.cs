@@ -516,6 +516,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		RasterLayer_ShowLegendClassVisibility = 262,
 		/// <summary>The workflow client discards a member's unsaved edits through it (no number is given in the code: the next free one).</summary>
 		DiscardEdits = 266,
+		/// <summary>A tag that the drone mapping extension sets on a layer it removes itself, and reads back (no number is given in the code).</summary>
+		ContainerState = 2400,
 	}
 
 	/// <summary>
