@@ -154,7 +154,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project
     GP,
     Project,
     Batch,
-    Inspection
+    Inspection,
+    /// <summary>Lines of the point cloud (LAS) work, which the batch project keeps out of its running job's log (no number is given in the code).</summary>
+    LIDAR = 2401
   }
   internal enum MapNotesType
   { 

@@ -25,6 +25,11 @@ namespace ArcGIS.Desktop.Drone2Map.Scheduling.Model
         public abstract Task<ISchedulerResult> RunAsync(CancellationToken token);
 
         /// <summary>
+        /// True while the job is being processed.
+        /// </summary>
+        public bool IsRunning => JobStatus == JobState.Processing;
+
+        /// <summary>
         /// True when the job is made from the same source as this one, so the two are not both
         /// scheduled.
         /// </summary>
