@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Drone2Map.Scheduling;
+using ArcGIS.Desktop.Drone2Map.Scheduling.Model;
 
 namespace ArcGIS.Desktop.Drone2Map.BatchProject.Jobs
 {
@@ -11,6 +12,16 @@ namespace ArcGIS.Desktop.Drone2Map.BatchProject.Jobs
 
         private BatchProjectJobScheduler()
         {
+        }
+
+        /// <summary>
+        /// Puts a job of the list at another place (a dragged entry dropped on another).
+        /// </summary>
+        internal void Move(Job job, int index)
+        {
+            int oldIndex = _jobs.IndexOf(job);
+            if (oldIndex >= 0 && index >= 0 && index < _jobs.Count)
+                _jobs.Move(oldIndex, index);
         }
     }
 }

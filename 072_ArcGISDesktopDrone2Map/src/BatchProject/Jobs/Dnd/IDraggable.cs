@@ -8,5 +8,8 @@ namespace ArcGIS.Desktop.Drone2Map.BatchProject.Jobs.Dnd
     internal interface IDraggable
     {
         Type DataType { get; }
+
+        /// <summary>The entry's place in its list.</summary>
+        int Index { get; }
     }
 }
