@@ -46,5 +46,11 @@ namespace ArcGIS.Desktop.Analyst3D
     {
       return QueuedTask.Run(() => SurfaceLayerService.UpdateSurfaceLayerSymbol(projectID, mapPath, layerPath, groupIndex, classIndex, symbolXml), progressor);
     }
+
+    /// <summary>The values of the layer's data that the unique value renderer (by its index and type name) lists in no class, as the engine finds them.</summary>
+    internal static Task<IUniqueValueClassInterop[]> InternalQuerySurfaceLayerUnlistedUniqueValues(int projectID, string layerPath, int rendererIndex, string rendererType, Progressor progressor)
+    {
+      return QueuedTask.Run(() => SurfaceLayerService.QuerySurfaceLayerUnlistedUniqueValues(projectID, layerPath, rendererIndex, rendererType), progressor);
+    }
   }
 }

@@ -24,5 +24,7 @@ public enum RendererTarget
 	/// <summary>The layer's own (Esri) renderer: the surface symbolizers' name of Default.</summary>
 	Esri = Default,
 	/// <summary>The map member's own renderer: the surface symbolizers' name of Default.</summary>
-	MapMember = Default
+	MapMember = Default,
+	/// <summary>The surface layer's own renderer: the surface unlisted values page's name of Default.</summary>
+	Point = Default
 }

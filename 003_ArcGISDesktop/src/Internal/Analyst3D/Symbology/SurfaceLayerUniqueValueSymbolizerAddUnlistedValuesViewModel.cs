@@ -780,7 +780,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 																   SymbolizerUtils.
 																	GetUniqueValuesFromUniqueValueInterop(uvc.GetValue()), 
 																   string.Empty, 0,
-																   BitmapUtil.CreateBitmapFromPatchHandle(symbolPatchBmp));
+																   BitmapUtil.CreateBitmapFromPatchHandle(symbolPatchBmp), null, false, true);
 						uvcContainer.SymbolReferenceXML = uvc.GetSymbolXML();
 						unlistedUVs.Add(uvcContainer);
 						// The interop is kept so that OK can hand it back for values that came
@@ -1026,7 +1026,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 
 				foreach (var valueContainer in SelectedUniqueValues)
 				{
-					var reference = await valueContainer.SymbolReferenceXML.DeserializeCIMObjectAsync<CIMSymbolReference>();
+					var reference = await Util.DeserializeCIMObjectAsync<CIMSymbolReference>(valueContainer.SymbolReferenceXML);
 					if (reference != null)
 					{
                         SymbolUtil.ApplySymbolColor(reference.Symbol, false, SelectedColor);
@@ -1089,7 +1089,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 				// the preceeding UV layer after pressing OK.
 				foreach (var valueContainer in _symbolUpdatedUniqueValues)
 				{
-					var reference = await symbolsXml[idx].DeserializeCIMObjectAsync<CIMSymbolReference>();
+					var reference = await Util.DeserializeCIMObjectAsync<CIMSymbolReference>(symbolsXml[idx]);
 					if (reference == null)
 					{
 						throw new Exception("ApplySymbols : DeserializeXMLEx failed");
