@@ -155,7 +155,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
                 return;
             }
 
-            bool ContainsLinkChart = obj.MapMembers.Any(x => x is LinkChart);
+            bool ContainsLinkChart = obj.MapMembers.Any(x => x is Internal.Mapping.LinkChart);
             if (!ContainsLinkChart)
             {
                 return;
@@ -205,7 +205,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
             {
                 // A reset refreshes only when the sender is a list of link charts holding at most
                 // one chart. Multi-chart selections are ignored.
-                if (sender is not IList<LinkChart> linkCharts || linkCharts.Count > 1)
+                if (sender is not IList<Internal.Mapping.LinkChart> linkCharts || linkCharts.Count > 1)
                     return;
 
                 ProHelper.NonAwaitCall(RefreshAsync);

@@ -186,7 +186,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (obj.EventHints is null)
         return;
 
-      if (!obj.MapMembers.Any(x => x is LinkChart))
+      if (!obj.MapMembers.Any(x => x is Internal.Mapping.LinkChart))
         return;
 
       if (obj.EventHints.Contains(MapMemberEventHint.AttributesChanged))
@@ -226,7 +226,7 @@ namespace ArcGIS.Desktop.Intelligence.Controls
       if (e.Action != NotifyCollectionChangedAction.Reset)
         return;
 
-      var list = sender as IList<LinkChart>;
+      var list = sender as IList<Internal.Mapping.LinkChart>;
 
       if (list is null || list.Count > 1)
         return;

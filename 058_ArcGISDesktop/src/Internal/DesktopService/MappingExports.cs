@@ -460,6 +460,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         LabelingInfo_FontStyleName = 16,
         LabelingInfo_FontType = 17,
         LabelingInfo_FontSize = 18,
+        /// <remarks>LabelFontName: the other version's name of the labels' font family name.</remarks>
+        LabelFontName = LabelingInfo_FontFamilyName,
         InvalidateSymbologyCache = 22,
         InvalidateNodeCache = 23
     }
@@ -571,6 +573,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         LabelingInfo_FontStyleName = 15,
         LabelingInfo_FontType = 16,
         LabelingInfo_FontSize = 17,
+        /// <remarks>LabelFontName: the other version's name of the labels' font family name.</remarks>
+        LabelFontName = LabelingInfo_FontFamilyName,
         LabelingInfo_LabelPlacement = 18,
         KeyType = 21,
         LabelingInfo_DefaultLabel = 20,
