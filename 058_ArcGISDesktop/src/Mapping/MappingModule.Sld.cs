@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping;
 
@@ -35,5 +36,17 @@ namespace ArcGIS.Desktop.Mapping
       bool advancedView, string viewModelRefreshID, ISldUIOperationCallback callback, Progressor progressor) =>
       QueuedTask.Run(() => Current.RendererService.SldMoveGroup(repositoryID, mapPath, layerPath, nameOfGroupToMove, insertIndex, advancedView,
         viewModelRefreshID, callback), progressor);
+
+    /// <summary>Sets the draw type of a feature layer's symbol level drawing group (at its index in the basic view).</summary>
+    internal static Task SldUpdateGroupDrawTypeFeatureLayer(int repositoryID, string mapPath, string layerPath, int groupIndex,
+      SldGroupDrawType updatedDrawType, string viewModelRefreshID, ISldUIOperationCallback callback = null, Progressor progressor = null) =>
+      QueuedTask.Run(() => Current.RendererService.SldUpdateGroupDrawTypeFeatureLayer(repositoryID, mapPath, layerPath, groupIndex, updatedDrawType,
+        viewModelRefreshID, callback), progressor ?? Progressor.None);
+
+    /// <summary>Sets the draw type of a group layer's symbol level drawing group (at its index in the basic view).</summary>
+    internal static Task SldUpdateGroupDrawTypeGroupLayer(int repositoryID, string mapPath, string layerPath, int groupIndex, MapType mapType,
+      SldGroupDrawType updatedDrawType, string viewModelRefreshID, ISldUIOperationCallback callback = null, Progressor progressor = null) =>
+      QueuedTask.Run(() => Current.RendererService.SldUpdateGroupDrawTypeGroupLayer(repositoryID, mapPath, layerPath, groupIndex, mapType,
+        updatedDrawType, viewModelRefreshID, callback), progressor ?? Progressor.None);
   }
 }

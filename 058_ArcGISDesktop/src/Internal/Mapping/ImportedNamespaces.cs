@@ -11,3 +11,9 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing { }
 // The scene layer package wizard's data setup page imports these two namespaces and takes nothing from them.
 namespace ArcGIS.Desktop.Internal.Mapping.FileGDB { }
 namespace ArcGIS.Desktop.DesignerAttribute.Customization { }
+// The symbol level drawing group imports these namespaces of upper parts (editing, layouts, extensions) and a
+// namespace under an alias, and takes nothing from them.
+namespace ArcGIS.Desktop.Internal.Editing.Events { }
+namespace ArcGIS.Desktop.Internal.Layouts.Utilities { }
+namespace ArcGIS.Desktop.Extensions { }
+namespace ArcGIS.Core.CIM.ModelData { }

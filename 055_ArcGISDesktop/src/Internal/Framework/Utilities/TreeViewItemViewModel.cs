@@ -106,7 +106,8 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
     protected static readonly TreeViewItemViewModel DummyChild = new TreeViewItemViewModel();
     /// <summary>The children; derived nodes change them under their own lock.</summary>
     protected ObservableCollection<TreeViewItemViewModel> _children;
-    private bool _isExpanded;
+    /// <summary>The expanded state; a node that loads its own children on expanding sets it directly.</summary>
+    protected bool _isExpanded;
     private bool _inEditMode;
     private bool _isSelected;
     private bool _isLoaded;

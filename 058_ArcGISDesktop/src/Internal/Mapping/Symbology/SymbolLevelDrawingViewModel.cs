@@ -14,7 +14,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     public SymbolLevelDrawingViewModel(Layer layer, RendererTarget rendererTarget)
       : base(layer, rendererTarget)
     {
+      SldGroups = new SymbolLevelPropertiesViewModel(this);
     }
+
+    /// <summary>The page's group tree.</summary>
+    internal SymbolLevelPropertiesViewModel SldGroups { get; }
 
     /// <summary>The view the page shows the drawing order in.</summary>
     public SldViewType SelectedSldViewType { get; set; } = SldViewType.Basic;
@@ -29,6 +33,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
       SelectedLayer = layer;
       _sldLayerInfo = layerInterop;
+      SldGroups.GenerateGroups(layerInterop);
       NotifyPropertyChanged(nameof(SelectedLayer));
     }
 
