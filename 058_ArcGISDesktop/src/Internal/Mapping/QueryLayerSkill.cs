@@ -15,6 +15,9 @@ using ArcGIS.Desktop.Internal.Mapping.DataSources;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Assistant.QueryLayer;
+// Table inside ArcGIS.Desktop.Internal.Mapping names the namespace of the table views; the schema's tables are the SQL generation ones.
+using SqlTable = ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.ChatRequest.SqlGeneration.Table;
+using FieldGeometryDef = ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.ChatRequest.QueryGenerationTypes.GeometryDef;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
@@ -60,7 +63,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
         else
         {
           context.Context = (RequestContext) await this._viewModel.GetSchema();
-          List <Table> tables = ((ArcgisRelationalSchema) ((SqlGenerationRequest) context.Context).SchemaInformation).Tables.ToList<Table>();
+          List <SqlTable> tables = ((ArcgisRelationalSchema) ((SqlGenerationRequest) context.Context).SchemaInformation).Tables.ToList<SqlTable>();
           try
           {
             // Storage type is checked first and returns early, so only that error is reported when
@@ -197,11 +200,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
       };
     }
 
-    private static bool HasDifferentSpatialTypes(List<Table> tables)
+    private static bool HasDifferentSpatialTypes(List<SqlTable> tables)
     {
       // Tables whose GeometryStorage is null are ignored. Only differing non-null values count,
       // and an empty list gives false.
-      return tables.Count > 0 && tables.Select<Table, mitaDorStorage?>((Func<Table, mitaDorStorage?>) (t => t.GeometryStorage)).ToList<mitaDorStorage?>().Where<mitaDorStorage?>((Func<mitaDorStorage?, bool>) (gs => gs.HasValue)).Distinct<mitaDorStorage?>().Count<mitaDorStorage?>() > 1;
+      return tables.Count > 0 && tables.Select<SqlTable, mitaDorStorage?>((Func<SqlTable, mitaDorStorage?>) (t => t.GeometryStorage)).ToList<mitaDorStorage?>().Where<mitaDorStorage?>((Func<mitaDorStorage?, bool>) (gs => gs.HasValue)).Distinct<mitaDorStorage?>().Count<mitaDorStorage?>() > 1;
     }
 
     /// <summary>
@@ -209,16 +212,16 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// example, 4326, 4326 and 3857 give two distinct values, so the result is true. A table with
     /// no such field is skipped.
     /// </summary>
-    private static bool HasDifferentSrids(List<Table> tables)
+    private static bool HasDifferentSrids(List<SqlTable> tables)
     {
-      List<Field[]> list = tables.Select<Table, Field[]>((Func<Table, Field[]>) (t => t.Fields)).ToList<Field[]>();
+      List<Field[]> list = tables.Select<SqlTable, Field[]>((Func<SqlTable, Field[]>) (t => t.Fields)).ToList<Field[]>();
       List<int?> nullableList = new List<int?>();
       foreach (IEnumerable<Field> source in list)
       {
         List<int?> nullList = source.ToList<Field>().Select<Field, int?>((Func<Field, int?>) (g =>
         {
           FieldGeometryDef geometryDef = g.GeometryDef;
-          return geometryDef != null ? new int?(geometryDef.SpatialReference.Wkid) : new int?();
+          return geometryDef != null ? geometryDef.SpatialReference.Wkid : new int?();
         })).Where<int?>((Func<int?, bool>) (wkid =>
         {
           int? nullable = wkid;

@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Input;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -23,6 +24,8 @@ using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Mapping.Assistant.QueryLayer;
+using QueryGenerationTypes = ArcGIS.Desktop.Internal.Core.Assistant.EnterpriseClient.ChatRequest.QueryGenerationTypes;
+using DesignViewUtil = ArcGIS.Desktop.Internal.Mapping.DesignViewUtil;
 
 namespace ArcGIS.Desktop.Mapping.Assistant.QueryLayer
 {

@@ -15,5 +15,14 @@ public enum esriConnectionDBMS
 	esriDBMS_Dameng = 11,
 	esriDBMS_BigQuery = 12,
 	esriDBMS_Redshift = 13,
-	esriDBMS_Snowflake = 14
+	esriDBMS_Snowflake = 14,
+	// The names of another version of this enum that the query layer assistant checks the workspace's platform
+	// against; no file gives their numbers.
+	esriDBMS_SQLIte = 2300,
+	esriDBMS_Postgre = 2301,
+	esriDBMS_InMemory = 2302,
+	esriDBMS_SAP_HANA = 2303,
+	esriDBMS_CP_DB2 = 2304,
+	esriDBMS_DataBrics = 2305,
+	esriDBMS_Kx_kdb = 2306
 }
