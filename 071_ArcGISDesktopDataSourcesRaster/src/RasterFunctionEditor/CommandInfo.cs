@@ -12,7 +12,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     /// <summary>
     /// Helper class used to encapsulate ButtonTool, ToggleTool (and split tools as these inherit from ButtonTools and ToggleTools)
     /// </summary>
-    internal class CommandInfo : PropertyChangedBase
+    internal partial class CommandInfo : PropertyChangedBase
     {
         /// <summary>A command with a caption only, as the wizards' buttons are made.</summary>
         public CommandInfo(ICommand command, string caption)
