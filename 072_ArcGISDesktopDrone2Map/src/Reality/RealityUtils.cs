@@ -13,6 +13,16 @@ namespace ArcGIS.Desktop.Drone2Map.Reality
         public static RealityUtils Instance { get; } = new RealityUtils();
 
         /// <summary>
+        /// Whether this machine can make Gaussian splats: it needs a CUDA graphics card.
+        /// </summary>
+        public bool IsGaussianSplatsSupported => Util.CudaUtils.GetGPUInfo().Count > 0;
+
+        /// <summary>
+        /// Why Gaussian splats can't be made here; null when they can.
+        /// </summary>
+        public string GaussianSplatsNotSupportedMessage => IsGaussianSplatsSupported ? null : Properties.Messages.RequireCUDAComputeVersionAndMinimumVram;
+
+        /// <summary>
         /// Deletes the results of the project's surface reconstructions (their products are in the
         /// project's product folders by then); the reconstruction project itself stays.
         /// </summary>

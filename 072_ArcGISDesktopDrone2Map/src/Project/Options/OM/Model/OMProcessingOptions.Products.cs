@@ -28,5 +28,11 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
         /// </summary>
         [JsonProperty("removeRasters")]
         public Processing.OM.Parameters.RemoveRastersParameters RemoveRastersParameters { get; set; } = new Processing.OM.Parameters.RemoveRastersParameters();
+
+        /// <summary>
+        /// The options of the integrated mesh; null until they are set.
+        /// </summary>
+        [JsonProperty("generateIntegratedMesh", NullValueHandling = NullValueHandling.Ignore)]
+        public GenerateIntegratedMeshParameters GenerateIntegratedMeshParameters { get; set; }
     }
 }
