@@ -6,7 +6,7 @@ using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
 namespace ArcGIS.Desktop.BusinessAnalyst.CountrySwitcher.Settings
 {
     /// <inheritdoc cref="ICountrySwitcherSettings"/>
-    internal class CountrySwitcherSettings : ICountrySwitcherSettings
+    internal partial class CountrySwitcherSettings : ICountrySwitcherSettings
     {
         /// <summary>
         /// Creates the <see cref="CountrySwitcherSettings"/> instance using the specified <paramref name="dataSource"/>.
