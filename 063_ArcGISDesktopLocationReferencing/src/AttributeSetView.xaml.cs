@@ -14,9 +14,13 @@ using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.LocationReferencing;
 using ArcGIS.Desktop.LocationReferencing.Controls;
 using ArcGIS.Desktop.LocationReferencing.Utilities;
+using ArcGIS.Desktop.Indoors;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {
+	using ComboBox = System.Windows.Controls.ComboBox;
+	using DragDrop = ArcGIS.Desktop.Framework.DragDrop.DragDrop;
+
 	/// <summary>
 	/// Interaction logic for AttributeSetView.xaml
 	/// </summary>

@@ -51,6 +51,9 @@ namespace ArcGIS.Desktop.LocationReferencing
 
     #region Public Properties
 
+    /// <summary>The centerline selection shared by the pane's views.</summary>
+    internal static CenterlineSelectionManager CenterlineSelectionManager { get; } = new CenterlineSelectionManager();
+
     public string DisplayName
     {
       get => _displayName;

@@ -364,7 +364,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
         /// Records a possible drag start. A press on a scroll bar or text box clears m_DragInfo, so
         /// moving the mouse afterwards cannot start a drag.
         /// </summary>
-        private static void DragSource_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        public static void DragSource_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (IsInvalidTarget(sender, e))
             {
@@ -406,7 +406,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
         /// After a drag, m_DragInfo is already null, so the deferred selection is dropped.
         /// Otherwise the deferred click is applied now, unless SkipSelection is set on the sender.
         /// </summary>
-        private static void DragSource_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        public static void DragSource_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             if (m_DragInfo != null)
             {
@@ -584,7 +584,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
         /// The drag starts only while the left button is held and the pointer has moved past the
         /// system minimum drag distance on either axis.
         /// </summary>
-        private static void DragSource_PreviewMouseMove(object sender, MouseEventArgs e)
+        public static void DragSource_PreviewMouseMove(object sender, MouseEventArgs e)
         {
             try
             {
@@ -661,7 +661,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
             DropTarget_PreviewDragOver(sender, e);
         }
 
-        private static void DropTarget_PreviewDragLeave(object sender, DragEventArgs e)
+        public static void DropTarget_PreviewDragLeave(object sender, DragEventArgs e)
         {
             (GetDropHandler(sender as UIElement) as ArcGIS.Desktop.Framework.Contracts.DropHandlerBase)?.OnDragLeave();
             DragAdorner = null;
@@ -672,7 +672,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
         /// A new DropInfo is built on every event. m_DragInfo is null when the drag comes from
         /// another application.
         /// </summary>
-        private static void DropTarget_PreviewDragOver(object sender, DragEventArgs e)
+        public static void DropTarget_PreviewDragOver(object sender, DragEventArgs e)
         {
             DropInfo dropInfo = new DropInfo(sender, e, m_DragInfo, m_Format.Name);
 
@@ -732,7 +732,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
             Scroll(sender as DependencyObject, e);
         }
 
-        private static void DropTarget_PreviewDrop(object sender, DragEventArgs e)
+        public static void DropTarget_PreviewDrop(object sender, DragEventArgs e)
         {
             DropInfo dropInfo = new DropInfo(sender, e, m_DragInfo, m_Format.Name);
 

@@ -30,6 +30,14 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
       CommitEdit(DataGridEditingUnit.Cell, true);
       CommitEdit(DataGridEditingUnit.Row, true);
     }
+
+    /// <summary>Marks a cell of the grid as editable now (a cell style sets it while the cell edits).</summary>
+    public static readonly DependencyProperty CanEditProperty =
+      DependencyProperty.RegisterAttached("CanEdit", typeof(bool), typeof(EditSafeDataGrid), new PropertyMetadata(true));
+
+    public static bool GetCanEdit(DependencyObject element) => (bool)element.GetValue(CanEditProperty);
+
+    public static void SetCanEdit(DependencyObject element, bool value) => element.SetValue(CanEditProperty, value);
   }
 
   /// <summary>A data grid of the framework's look.</summary>
