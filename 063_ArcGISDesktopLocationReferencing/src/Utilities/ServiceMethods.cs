@@ -100,6 +100,14 @@ namespace ArcGIS.Desktop.LocationReferencing
     internal static Task<string> GetAttributeSetAsync(int eventLayerId)
       => QueuedTask.Run(() => Service.GetAttributeSet(ProjectId, eventLayerId));
 
+    /// <summary>The LRS layer info of one layer of the map (null where the engine has none).</summary>
+    internal static Task<LrsLayerInfo> GetLayerInfoAsync(int mapId, int layerId)
+      => QueuedTask.Run(() => LrsLayerInfo.FromRows(Service.GetLrsLayerInfo(ProjectId, mapId, layerId)).FirstOrDefault());
+
+    /// <summary>The event behaviors of an event layer, as the engine's table gives them (activity and behavior a row).</summary>
+    internal static Task<int[,]> GetEventBehaviorsByLayer(int projectId, int layerId)
+      => QueuedTask.Run(() => Service.GetEventBehaviorsByLayer(projectId, layerId));
+
     /// <summary>The map's default attribute set of point or line events.</summary>
     internal static Task<string> GetAttributeSetDefaultAsync(bool isPoint)
       => QueuedTask.Run(() => Service.GetAttributeSetDefault(ProjectId, MapUtilities.ActiveMapId, isPoint));

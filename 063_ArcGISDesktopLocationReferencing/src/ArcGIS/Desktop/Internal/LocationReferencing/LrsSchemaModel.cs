@@ -69,8 +69,17 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     /// <summary>Whether the network's routes are measured in postmiles (its line rows then carry no line names of their own).</summary>
     internal bool Postmile { get; set; }
     internal bool IsPostmile() => Postmile;
-    /// <summary>How a gap along a route is measured: 0 for no measure across it, else the gap's length counts.</summary>
-    internal int GapCalibration { get; set; }
+    /// <summary>How a gap along a route is measured (0, none of the methods, while the schema does not tell it).</summary>
+    internal GapCalibrationType GapCalibration { get; set; }
+    /// <summary>The measure a gap adds (increment methods).</summary>
+    internal double GapCalibrationOffset { get; set; }
+    /// <summary>Whether a cartographic realignment updates the route's length.</summary>
+    internal bool UpdateRouteLengthInCartoRealignment { get; set; }
+    /// <summary>The network id of the network a derived network is derived from.</summary>
+    internal int DerivedFromNetwork { get; set; }
+    internal bool IsDerived => Type == NetworkType.DerivedNetwork;
+    /// <summary>The rules that decide which route dominates where routes overlap, in order.</summary>
+    internal System.Collections.Generic.List<RoutePriorityRule> RoutePriorityRules { get; set; } = new System.Collections.Generic.List<RoutePriorityRule>();
 
     /// <summary>Routes are named where the network makes their ids, else told by their id.</summary>
     internal ArcGIS.Desktop.LocationReferencing.Models.RouteIdType GetRouteIdType() =>
@@ -80,6 +89,25 @@ namespace ArcGIS.Desktop.Internal.LocationReferencing
     internal bool SupportsLines() => Type == NetworkType.LineNetwork;
     /// <summary>True when the network names its routes (it has a route name field).</summary>
     internal bool IsRouteNamePresent() => !string.IsNullOrEmpty(RouteNameFieldName);
+  }
+
+  internal enum GapCalibrationType
+  {
+    AddingEuclideanDistance = 2550,
+    AddingIncrement = 2551,
+    SteppingIncrement = 2552
+  }
+
+  /// <summary>A route priority (dominance) rule of a network: the table and fields it orders by, how, and its exceptions.</summary>
+  internal class RoutePriorityRule
+  {
+    internal string RuleName { get; set; }
+    internal string TableName { get; set; }
+    internal string FieldName { get; set; }
+    internal System.Collections.Generic.List<string> FieldNames { get; set; } = new System.Collections.Generic.List<string>();
+    internal string RelationalOperator { get; set; }
+    internal string OrderType { get; set; }
+    internal string Exceptions { get; set; }
   }
 
   /// <summary>One of the fields a multi-field route id is made of.</summary>
