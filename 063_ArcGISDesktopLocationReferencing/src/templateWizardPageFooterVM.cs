@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.LocationReferencing
     /// The documentation mode is read once, when this view model is created. Changing the setting
     /// later has no effect on an existing footer.
     /// </summary>
-    private string _lengthHelpContextId = (new ArcGIS.Desktop.LocationReferencing.Models.EditingSettings().DocumentationPreferenceMode == ArcGIS.Desktop.Framework.DocumentationPreferenceMode.FlatDocumentation) ? "120004971" : "120004972";
+    private string _lengthHelpContextId = (new ArcGIS.Desktop.LocationReferencing.Models.EditingSettings().DocumentationPreferenceMode == DocumentationPreferenceModeEnum.APR) ? "120004971" : "120004972";
 
     public string LengthHelpContextId
     {
@@ -124,7 +124,7 @@ namespace ArcGIS.Desktop.LocationReferencing
       }
     }
 
-    private string _routeLogHelpContextId = (new ArcGIS.Desktop.LocationReferencing.Models.EditingSettings().DocumentationPreferenceMode == ArcGIS.Desktop.Framework.DocumentationPreferenceMode.FlatDocumentation) ? "120005059" : "120005062";
+    private string _routeLogHelpContextId = (new ArcGIS.Desktop.LocationReferencing.Models.EditingSettings().DocumentationPreferenceMode == DocumentationPreferenceModeEnum.APR) ? "120005059" : "120005062";
 
     public string RouteLogHelpContextId
     {
@@ -144,7 +144,7 @@ namespace ArcGIS.Desktop.LocationReferencing
       }
     }
 
-    private string _featureCountHelpContextId = (new ArcGIS.Desktop.LocationReferencing.Models.EditingSettings().DocumentationPreferenceMode == ArcGIS.Desktop.Framework.DocumentationPreferenceMode.FlatDocumentation) ? "120005072" : "120005073";
+    private string _featureCountHelpContextId = (new ArcGIS.Desktop.LocationReferencing.Models.EditingSettings().DocumentationPreferenceMode == DocumentationPreferenceModeEnum.APR) ? "120005072" : "120005073";
 
     public string FeatureCountHelpContextId
     {
