@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Internal.Mapping.Symbology;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 {
