@@ -157,7 +157,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 // The control is built once per showing, and only after the model has initialized.
                 if (_usercontrol is null && PassedInitialization)
                 {
-                    _usercontrol = ArcGIS.Desktop.Internal.Framework.FrameworkApplication.GetWizardControl(KnowledgeGraphConstants.KnowledgeGraphCreateWizard, _wizardData, OnComplete, null);
+                    _usercontrol = ArcGIS.Desktop.Internal.Framework.FrameworkApplication.GetWizardControl(KnowledgeGraphConstants.KnowledgeGraphCreateWizard, _wizardData, OnComplete);
                 }
                 // The model gets a reference to the control that hosts it on every read.
                 if (_wizardData != null) { _wizardData.WizardContent = _usercontrol; }

@@ -183,23 +183,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     public ulong maxGapBetweenConsecutiveEventsMillis;
   }
 
-  [ComVisible(true)]
-  public struct FindPathsStatistics
-  {
-    /// <summary>
-    /// When countPaths is 0, this field says why. None = 0 also appears when paths were found.
-    /// </summary>
-    public FFPNoPathExplanation noPathExplanation;
-    public ulong countZeroLengthPaths;
-    public ulong countPathsRelationships;
-    public ulong countPaths;
-    public ulong countOriginExpansionQueries;
-    public ulong countDestinationExpansionQueries;
-    public ulong countWaypointsExpansionQueries;
-    public ulong countLocalGraphNodes;
-    public ulong countLocalGraphEdges;
-  }
-
   /// <summary>
   /// The first member is 0 and the rest count upward, so reordering the members changes what the
   /// receiving side reads.

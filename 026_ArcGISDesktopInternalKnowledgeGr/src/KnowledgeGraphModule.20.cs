@@ -187,20 +187,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         internal async static void CreateDataModelDesign()
         {
             string folder = string.Empty;
-            var configOpenFileDialog = new GxDialog
+            var configOpenFileDialog = new ArcGIS.Desktop.Catalog.OpenItemDialog
             {
                 Title = Properties.Resources.OpenConfigurationDialogTitle,
-                Filter = ArcGIS.Desktop.Catalog.GxFilterFactory.CreateGxFilter(ItemFilters.GetKGDataModelVisualizationConfigurations()), //Filter to only knowledge graph data model visualization configuration files
-                ShowAllFilter = false,
-                ShowClearButton = false,
-                ShowDropDown = false,
-                ShowNewFolderButton = false,
+                Filter = KnowledgeGraphConstants.KnowledgeGraphDataModelDesignFileBrowserFilter, //Filter to only knowledge graph data model visualization configuration files
             };
 
             CIMKGDataModelVisualization newDesign = null;
             if (configOpenFileDialog.ShowDialog() == true)
             {
-                string path = configOpenFileDialog.FilePath;
+                string path = configOpenFileDialog.Items.FirstOrDefault()?.Path;
 
                 try
                 {
@@ -208,7 +204,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     // open for writing.
                     using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
-                        newDesign = CIMKGDataModelVisualization.FromStreamWithoutType(fs, folder) as CIMKGDataModelVisualization;
+                        newDesign = CIMKGDataModelVisualization.FromJson(new StreamReader(fs).ReadToEnd(), (JsonDeserializationSettings)null) as CIMKGDataModelVisualization;
                     }
                 }
                 catch (Exception ex)

@@ -340,7 +340,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
       internal FindPathsStats(FindPathsStatistics stats)
       {
-        this.noPathExplanation = stats.noPathExplanation;
+        this.noPathExplanation = (FFPNoPathExplanation)stats.noPathExplanation;
         this.countNegativeRelationshipsCostsConvertedToPositiveCosts =
           stats.countNegativeRelationshipsCostsConvertedToPositiveCosts;
         this.countPathsRelationships = stats.countPathsRelationships;

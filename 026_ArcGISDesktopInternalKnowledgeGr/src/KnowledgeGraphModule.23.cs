@@ -498,7 +498,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 						KnowledgeLinkChartService.FindAllPathsFiltered(
 							linkChart?.ServiceURI ?? serviceURI,
 							progressKey,
-							SurfaceRendererUtilities.ToBinary(ffpConfig),
+							ffpConfig.ToBinary(),
 							out var findPathsStatistics,
 							out FindPathsErrors errors,
 							out foundPaths);

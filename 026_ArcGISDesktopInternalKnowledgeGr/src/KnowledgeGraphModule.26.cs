@@ -52,8 +52,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     {
       try
       {
-        CIMWorkspaceConnection dataConnection = DataModelHelper.GetDataConnectionFromInvestigationUri(investigationUri);
-        string serviceURI = Commands.KnowledgeGraphConnection.ServiceURI;
+        CIMWorkspaceConnection dataConnection = ArcGIS.Core.Internal.CIM.XmlUtil.FromXml<CIMWorkspaceConnection>(KnowledgeGraphService.GetDataConnection(Project.Current.ID, investigationUri));
+        string serviceURI = Utilities.DataConnectionHelper.GetServiceURIFromDataConnection(dataConnection);
         Project currentProject = Project.Current;
         // Create default data model visualization
         // Get all existing default data model visualization names in the project

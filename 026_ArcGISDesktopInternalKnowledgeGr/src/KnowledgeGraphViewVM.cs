@@ -42,7 +42,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   /// models, keeps saved-query selection and the tree in step, and tracks portal access, server
   /// compatibility and splitter layout.
   /// </summary>
-  public class KnowledgeGraphViewVM : ViewStatePane, IContentsProvider, IAddNewEntityViewModel, IKnowledgeGraphViewVM, ISavedQueryManagerHelper, IKnowledgeGraphInvestigationPane
+  public partial class KnowledgeGraphViewVM : ViewStatePane, IContentsProvider, IAddNewEntityViewModel, IKnowledgeGraphViewVM, ISavedQueryManagerHelper, IKnowledgeGraphInvestigationPane
   {
     #region private members
 

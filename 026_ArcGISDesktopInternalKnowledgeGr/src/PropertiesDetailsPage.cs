@@ -149,6 +149,19 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       OnQueryDone(queryID, false);
     }
 
+    private string _propertyNameFromProvenance;
+
+    /// <summary>The property of this name is selected when the properties are next shown (once).</summary>
+    internal void SetSelectedPropertiesFromProvenance(string propertyName)
+    {
+      lock (_propertiesLock)
+      {
+        _propertyNameFromProvenance = propertyName;
+        foreach (var property in Properties)
+          property.IsSelected = property.Name == propertyName;
+      }
+    }
+
     private void SetProperties(List<InstanceProperty> properties)
     {
       void set()
@@ -157,6 +170,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         {
           Properties.Clear();
           Properties.AddRange_FireReset(properties);
+          if (_propertyNameFromProvenance != null)
+            foreach (var property in properties)
+              property.IsSelected = property.Name == _propertyNameFromProvenance;
+          _propertyNameFromProvenance = null;
         }
       }
       var dispatcher = System.Windows.Application.Current?.Dispatcher;

@@ -553,7 +553,7 @@ public class SavedQueryManager : PropertyChangedBase, ISavedQueryInformationProv
 
     // gets the project item we're going to save to
     string investigationCimPath =
-      (browseEnv.CurrentItem as KnowledgeGraphBaseProjectItem)?.InvestigationCimPath ?? string.Empty;
+      (browseEnv.SelectedParent as KnowledgeGraphBaseProjectItem)?.InvestigationCimPath ?? string.Empty;
 
     var savedToDifferentInvestigation = !string.Equals(_investigationCimPath, investigationCimPath);
     // if we save to a different investigation, we need to set the has edits flag to true so we can reload the query

@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.DataModelDesigner
 			{
 				// Only events for this pane's service that flow from the contents panel to the
 				// graph are applied. All other events are ignored here.
-				if (_serviceURI == args.ServiceURI && args.SynchronizationDirection == DataModelVisualizationSynchronizationDirection.TOC_to_Graph)
+				if (_serviceURI == args.ServiceURI && args.SynchronizationDirection == SelectionSynchronizationDirection.ToView)
 				{
 					// This stays set while the contents panel selection is pushed onto the graph.
 					// It is cleared after EvaluateSelection.

@@ -314,6 +314,9 @@ namespace quaraRel {
     [Guid("67DF3B83-DC5C-4EF0-A4AC-0C896B007A20")]
     public interface IGraphProperty : IField
     {
+        /// <summary>Whether the property is a key (identifier) property of its type.</summary>
+        esriGraphPropertyDetailType PropertyDetailType { get; }
+
         /// <summary>
         /// Redeclared with the same DispId as IField.Name, so both views answer with one value. The
         /// new modifier only hides the inherited member in C#.
