@@ -894,7 +894,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             string name = _newEntityType.StartsWith("*") ? _newEntityType[1..] : _newEntityType;
             // The branch is taken when ValidateTypeName returns true, and that result sets the
             // not-valid message.
-            if (Utilities.ValidateTypeName(name, AttributedType.EntityType))
+            if (Utilities.ValidateTypeName(name))
             {
               _error = Resources.Ltp_TypeNameNotValidMessage;
             }

@@ -215,7 +215,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             // later checks expect. The order matters because each step can feed the next.
             if (vm is ContentsDockPaneViewModel contentsViewModel)
               vm = contentsViewModel.Contents?.ContentsViewModel;
-            if (vm is TOCControlViewModel tocViewModel)
+            if (vm is ArcGIS.Desktop.Internal.Mapping.TOC.TOCControlViewModel tocViewModel)
               vm = tocViewModel.TOCMapViewModel.MapView.ViewerPane;
 
             if (vm is TOCActiveMapViewProviderPane amvpp)

@@ -358,7 +358,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 }
                 // This is the fallback for unhandled types, nulls and exceptions. It is a text box
                 // bound to the Value member at Index.
-                return Utilities.changeMarkerToValue(TextBoxTemplate, nameof(UserControls.ValidateEditTextBox.ReadText), $"Values[{Index}].{nameof(ProvenanceProperty.Value)}");
+                return Utilities.changeMarkerToValue(TextBoxTemplate, "ReadText", $"Values[{Index}].{nameof(ProvenanceProperty.Value)}");
             }
 
             public string PropertyName { get; set; }
