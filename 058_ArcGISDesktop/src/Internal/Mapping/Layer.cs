@@ -552,7 +552,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
 		/// <summary>
 		/// A page finished its changes to the map definition's custom properties (the aviation map ID page).
 		/// </summary>
-		ShortcutPageComplete
+		ShortcutPageComplete,
+		/// <summary>The view is to draw the map definition anew (the link chart's layout). No file numbers it.</summary>
+		UpdateView = 2205,
+		/// <summary>The map definition's default extent changed (the link chart's layout). No file numbers it.</summary>
+		DefaultExtent = 2206
 	}
 
 	/// <summary>

@@ -28,5 +28,7 @@ public enum SelectionProperty
 	/// <summary>The geometries drawn for the selection set changed.</summary>
 	SelectionSetGeometries,
 	/// <summary>The lollipop points drawn between a link chart's nodes and their map locations changed.</summary>
-	LollipopPoints
+	LollipopPoints,
+	/// <summary>The options that set how selected features draw changed (the link chart's community pane redraws). No file numbers it.</summary>
+	FeatureRenderingOptions = 2208
 }

@@ -255,5 +255,7 @@ namespace ArcGIS.Desktop.Mapping.Events
 		TimeDefinition = 521,
 		/// <summary>The member's data connection was set again (its layer reads its schema anew).</summary>
 		DataConnection = 1400,
+		/// <summary>The properties of the member's connection changed (the link chart's community pane reruns on it). No file numbers it.</summary>
+		UpdateConnectionProperties = 2207,
 	}
 }
