@@ -110,5 +110,7 @@ namespace ServiceContracts
 		, Expression = 102
 		, ExtensionScript = 103
 		, ReportTemplateElementRelationship = 104
+		/// <summary>The knowledge graph type lookup's expressions, built on the fields of a data connection (no file numbers it).</summary>
+		, Annotation = 2209
 	}
 }
