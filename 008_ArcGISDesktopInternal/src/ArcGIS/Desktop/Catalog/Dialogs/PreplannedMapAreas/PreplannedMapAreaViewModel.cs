@@ -536,7 +536,7 @@ namespace ArcGIS.Desktop.Catalog.Dialogs.PreplannedMapAreas
 
 			// This may prompt the user for a location. A false result means the prompt was
 			// cancelled.
-			var result = LocationOptionsManager.GetOfflineMapsLocation(ref offlineMapsBaseLocation, isLocalGdb: true, isUserInitiated: true);
+			var result = LocationOptionsManager.GetOfflineMapsLocation(ref offlineMapsBaseLocation, allowAskLocation: true);
 			if (result == false)
 			{
 				return; // User canceled
@@ -664,7 +664,7 @@ namespace ArcGIS.Desktop.Catalog.Dialogs.PreplannedMapAreas
 					// Portal item creation and the data fetch run on the QueuedTask thread.
 					await QueuedTask.Run(async () =>
 					{
-						PortalItem basemapItem = (PortalItem)Item.CreatePortalItem(SelectedItem.BaseMapFileName);
+						PortalItem basemapItem = (PortalItem)ItemFactory.Instance.Create(SelectedItem.BaseMapFileName, ItemFactory.ItemType.PortalItem);
 						baseMapFilePath = Path.Combine(baseMapDownloadPath, basemapItem.Name);
 						await basemapItem.GetItemDataAsync(baseMapFilePath);
 					});

@@ -21,6 +21,8 @@ namespace ArcGIS.Desktop.Catalog.Dialogs.PreplannedMapAreas
 		public ObservableCollection<MapAreaInfo> MapAreaInfos { get; set; }
 
 		private Core.Item _currentItem;
+
+		private static IInternalCoreModule InternalCoreModule => ArcGIS.Desktop.Framework.FrameworkApplication.FindModule("esri_core_module") as IInternalCoreModule;
 		private bool _isMapAreaInfoListEmpty;
 
 		public bool IsMapAreaInfoListEmpty
@@ -79,9 +81,7 @@ namespace ArcGIS.Desktop.Catalog.Dialogs.PreplannedMapAreas
 							MessageBoxButton.OK,
 							MessageBoxImage.Exclamation,
 							MessageBoxResult.OK,
-							Resources.ViewOfflineMapAreasDialogHelpInfoText,
-							"120001437",
-							Resources.ViewOfflineMapAreasDialogHelpURLText);
+							"120001437");
 						return;
 					}
 				}
