@@ -1,5 +1,8 @@
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.NationalImagery.ImageUX;
 
 namespace ArcGIS.Desktop.NationalImagery
 {
@@ -12,5 +15,15 @@ namespace ArcGIS.Desktop.NationalImagery
 
     internal static NationalImageryModule Current =>
       _this ?? (_this = (NationalImageryModule)FrameworkApplication.FindModule("esri_nationalimagery_NationalImageryModule"));
+
+    /// <summary>
+    /// Opens a new image viewer pane. The item, map frame and image index are what the viewer shows; the
+    /// viewer (a stand-in) shows none of them, and null, null, -1 open an empty viewer.
+    /// </summary>
+    internal static Task<ImageViewerPaneViewModel> CreateImageViewerAsync(Item item, string mapFrameName, int imageIndex)
+    {
+      var pane = FrameworkApplication.Panes.Create(Constants.ImageViewerPaneID) as ImageViewerPaneViewModel;
+      return Task.FromResult(pane);
+    }
   }
 }
