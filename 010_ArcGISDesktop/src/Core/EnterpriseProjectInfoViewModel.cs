@@ -12,7 +12,6 @@ using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Controls;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
-using ArcGIS.Desktop.Internal.Catalog.Dialogs;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Core.Properties;
 using ArcGIS.Desktop.Internal.Framework;
@@ -62,7 +61,7 @@ namespace ArcGIS.Desktop.Core
 			_initialLocation = initialLocation;
 
 			_createProjectCommand = new RelayCommand(() => CreateProjectCommandExecute(),
-				() => CreateProjectCommandCanExecute(), updateOnCanExecuteChanged: true, autoDisableWhenExecuting: true);
+				() => CreateProjectCommandCanExecute(), useCommandManager: true);
 
 			_browseProjectLocationCommand = new RelayCommand(() => BrowseProjectLocationCommandExecute(), true);
 
@@ -243,7 +242,7 @@ namespace ArcGIS.Desktop.Core
 				if (_folderNameChangedCmd == null)
 				{
 					_folderNameChangedCmd = new RelayCommand(
-						() => UpdateOnFolderNameChanged(), updateOnCanExecuteChanged: true);
+						() => UpdateOnFolderNameChanged(), null, useCommandManager: true);
 				}
 				return _folderNameChangedCmd;
 			}
@@ -285,7 +284,7 @@ namespace ArcGIS.Desktop.Core
 				if (_folderNameSelectionChangedCmd == null)
 				{
 					_folderNameSelectionChangedCmd = new RelayCommand(
-						async p => await CheckFolderExistsOnPortal(p), () => true, updateOnCanExecuteChanged: true, autoDisableWhenExecuting: true);
+						async p => await CheckFolderExistsOnPortal(p), () => true, useCommandManager: true);
 				}
 				return _folderNameSelectionChangedCmd;
 			}
