@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Events;
@@ -57,6 +58,18 @@ namespace ArcGIS.Desktop.MotionImagery
     /// <summary>The open video player panes that play the video of the given URI.</summary>
     internal static IList<IVideoPlayerPane> GetVideoPlayerPanes(string videoURI) =>
       FrameworkApplication.Panes.OfType<IVideoPlayerPane>().Where(pane => pane.Player?.VideoURI == videoURI).ToList();
+
+    /// <summary>
+    /// Opens a video player pane on the video of the URI in the map of the URI; null when the map is not open or
+    /// holds no such video.
+    /// </summary>
+    internal Pane CreateVideoPlayerPane(string videoURI, string mapURI)
+    {
+      if ((InternalMappingModule?.FindMap(mapURI) as IInternalMap)?.FindStandaloneVideo(videoURI) is not { } video)
+        return null;
+      var view = new CIMGenericView { ViewType = VideoPlayerPaneViewModel.PaneID, ViewableObjectPath = videoURI };
+      return FrameworkApplication.Panes.Create(VideoPlayerPaneViewModel.PaneID, new VideoPlayerInternal(mapURI, video, view));
+    }
 
     /// <summary>What the video measure tools measure.</summary>
     internal static MeasureType MeasureType { get; set; } = MeasureType.Distance;

@@ -158,7 +158,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 		{
 			BrowseEnvironment browse = new BrowseEnvironment(ItemFilters.Videos)
 			{
-				Title = VideoSearch.AddVideos,
+				Title = LocalResources.VideoSearch.AddVideos,
 				IsSaveMode = false,
 				IsMultipleSelect = true
 			};
@@ -180,7 +180,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 		{
 			BrowseEnvironment browse = new BrowseEnvironment(ItemFilters.Folders)
 			{
-				Title = VideoSearch.AddFolders,
+				Title = LocalResources.VideoSearch.AddFolders,
 				IsSaveMode = false,
 				IsMultipleSelect = true
 			};
@@ -202,7 +202,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 		{
 			BrowseEnvironment browse = new BrowseEnvironment(ItemFilters.FeatureClasses_All)
 			{
-				Title = VideoSearch.AddFeatureClasses,
+				Title = LocalResources.VideoSearch.AddFeatureClasses,
 				IsSaveMode = false,
 				IsMultipleSelect = true
 			};
@@ -413,7 +413,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 			{
 				get
 				{
-					return VideoSearch.SelectedFeatures;
+					return LocalResources.VideoSearch.SelectedFeatures;
 				}
 			}
 		}
@@ -512,7 +512,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 		private async Task Cancel()
 		{
 			SearchState = SearchState.Canceling;
-			await BackgroundTask.Run(TaskPriority.high, service.Cancel);
+			await BackgroundTask.Run(TaskPriority.high, service.Cancel, BackgroundProgressor.None);
 		}
 
 
@@ -551,7 +551,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 
 					// The search runs on a background thread and reports each hit through
 					// ReceiveVideoSearchResult on this object.
-					await BackgroundTask.Run(() => service.Search(files, videoSearchGDB, coreGeometry.GetHandle(), this));
+					await BackgroundTask.Run(() => service.Search(files, videoSearchGDB, coreGeometry?.Handle ?? IntPtr.Zero, this));
 				}
 				finally
 				{
@@ -656,7 +656,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 						// Adding data has to run on the main CIM thread. Any failure here ends the
 						// request quietly, because there is no pane to seek.
 						var paths = await QueuedTask.Run(() => map.AddURIData(new[] { path }));
-						newURIs = paths.newURIs;
+						newURIs = paths.Item1;
 					}
 					catch
 					{
@@ -1014,7 +1014,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.VideoSearch
 			// system as the extent corners.
 			var unioned = GeometryEngine.Instance.Union(geometries);
 			var projected = GeometryEngine.Instance.Project(unioned, SpatialReferences.WGS84);
-			return projected.CreateCoreObjectsBaseFromGeometry();
+			return Interop.CreateCoreObjectsBaseFromGeometry(projected);
 		}
 
 		private static void AddGeometeriesToList(RowCursor cursor, ref List<Geometry> geometries)
