@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.DataSourcesRaster.Controls
 {
