@@ -9,6 +9,7 @@ using System.Windows.Shapes;
 using ArcGIS.Core.Hosting;
 using ArcGIS.Desktop.BusinessAnalyst.BenchmarkComparisons.ViewModels;
 using C1.WPF.Grid;
+using QuaneniaSoftware.Windows;
 
 
 namespace ArcGIS.Desktop.BusinessAnalyst.BenchmarkComparisons
