@@ -21,5 +21,13 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Common.Tools
           yield return item;
       }
     }
+
+    /// <summary>
+    /// The items at indexes 0 to count-1 in a list.
+    /// </summary>
+    public static List<T> MakeList<T>(long count, Func<long, T> getItem)
+    {
+      return DataCollection.Tools.EnumerableTools.MakeList(count, getItem);
+    }
   }
 }

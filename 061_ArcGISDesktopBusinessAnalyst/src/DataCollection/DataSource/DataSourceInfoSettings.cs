@@ -17,6 +17,11 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource
 
     public DataSourceInfo Info { get; }
 
+    /// <summary>
+    /// The country that an online source names (null for other sources).
+    /// </summary>
+    public DataSourceCountrySettings CountrySettings => SourceType == DataSourceType.Online ? new DataSourceCountrySettings(Info.countryID) : null;
+
     public DataSourceType SourceType { get; }
 
     public DatasetItem DatasetItem { get; }

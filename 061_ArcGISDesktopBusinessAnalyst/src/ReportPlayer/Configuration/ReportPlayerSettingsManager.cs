@@ -11,6 +11,7 @@ using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
 using ArcGIS.Desktop.BusinessAnalyst.GPControls.DataBrowser;
 using ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.Configuration.Models;
 using ArcGIS.Desktop.BusinessAnalyst.ReportPlayer.InfographicPlayerControl;
+using ArcGIS.Desktop.BusinessAnalyst.ReportEditor;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ServiceContracts;
 
