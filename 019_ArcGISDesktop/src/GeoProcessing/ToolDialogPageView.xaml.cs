@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Internal.GeoProcessing;
 using ArcGIS.Desktop.GeoProcessing;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Framework.Controls;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {

@@ -30,5 +30,15 @@ namespace ArcGIS.Desktop.GeoProcessing
       }
       return new Dictionary<string, string>();
     });
+
+    /// <summary>Called by the page's view when it is loaded; the page keeps no state of its own for its view yet.</summary>
+    internal void OnInitializeUI()
+    {
+    }
+
+    /// <summary>Called by the page's view when it is unloaded.</summary>
+    internal void OnUnInitializeUI()
+    {
+    }
   }
 }
