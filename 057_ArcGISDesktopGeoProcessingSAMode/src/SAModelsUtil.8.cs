@@ -94,6 +94,25 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         return SuitabilityPaneEnvironments._env_last;
       return null;
     }
+
+    /// <summary>
+    /// Hands the suitability pane's environment values (from its entry <paramref name="first"/> on; 0 for all) on to
+    /// the locate pane, where it holds an environment of the same name, so that locating runs with the environments
+    /// that the suitability model was made with. Nothing happens before either pane has read its environments.
+    /// </summary>
+    internal void PromoteSuitabilityEnvironments(int first)
+    {
+      var from = SuitabilityPaneEnvironments._env_last;
+      var to = LocatePaneEnvironments._env_last;
+      if (from == null || to == null)
+        return;
+      foreach (var env in from.Skip(first))
+      {
+        var index = to.FindIndex(it => it.Key == env.Key);
+        if (index >= 0)
+          to[index] = env;
+      }
+    }
     #endregion
   }
 }
