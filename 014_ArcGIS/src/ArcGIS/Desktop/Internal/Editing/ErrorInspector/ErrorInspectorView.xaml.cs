@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
+using ArcGIS.Desktop.Catalog.GraphicTooltips.TopologyRule;
 using ArcGIS.Desktop.Editing;
 using System.Windows.Controls;
 
@@ -40,9 +41,9 @@ namespace ArcGIS.Desktop.Internal.Editing.ErrorInspector
 					if (virtualItem.Data.Values.Length > 8)
 						code = code + "-" + virtualItem.Data.Values[8]?.ToString();
 				}
-				if (TopolologyRuleTooltips.Instance.ContainsKey(code))
+				if (TopologyRuleTooltips.Instance.ContainsKey(code))
 				{
-					return TopolologyRuleTooltips.Instance[code];
+					return TopologyRuleTooltips.Instance[code];
 				}
 			}
 
@@ -61,9 +62,9 @@ namespace ArcGIS.Desktop.Internal.Editing.ErrorInspector
 					{
 						code = code + "p";
 					}
-						if (TopolologyRuleTooltips.Instance.ContainsKey(code))
+						if (TopologyRuleTooltips.Instance.ContainsKey(code))
 					{
-						return TopolologyRuleTooltips.Instance[code];
+						return TopologyRuleTooltips.Instance[code];
 					}
 				}
 			}

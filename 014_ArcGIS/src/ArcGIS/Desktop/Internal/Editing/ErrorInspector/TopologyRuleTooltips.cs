@@ -1,4 +1,5 @@
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Catalog.GraphicTooltips.TopologyRule;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Mapping;
 using System;
@@ -80,8 +81,8 @@ namespace ArcGIS.Desktop.Internal.Editing.ErrorInspector
         }
 
         // Codes not in the tooltip table return null, so no tooltip is shown.
-        if (TopolologyRuleTooltips.Instance.ContainsKey(valueAsString))
-          return TopolologyRuleTooltips.Instance[valueAsString];
+        if (TopologyRuleTooltips.Instance.ContainsKey(valueAsString))
+          return TopologyRuleTooltips.Instance[valueAsString];
       }
       return null;
     }
