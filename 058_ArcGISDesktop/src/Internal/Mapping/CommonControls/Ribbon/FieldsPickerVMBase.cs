@@ -18,15 +18,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls.Ribbon
     /// <summary>Set while a value is being applied.</summary>
     protected bool _applying;
 
-    /// <param name="itemWidth">The width of the box on the ribbon.</param>
+    /// <param name="itemWidth">The width of the box on the ribbon (the ribbon lays the box out; nothing here reads it).</param>
     protected FieldsPickerVMBase(int itemWidth)
     {
-      ItemWidth = itemWidth;
       IsEditable = true;
     }
-
-    /// <summary>The width of the box on the ribbon.</summary>
-    public int ItemWidth { get; }
 
     /// <summary>The value the box shows.</summary>
     protected abstract Task<string> QueryAsync();
