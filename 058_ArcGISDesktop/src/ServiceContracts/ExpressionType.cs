@@ -112,5 +112,7 @@ namespace ServiceContracts
 		, ReportTemplateElementRelationship = 104
 		/// <summary>The knowledge graph type lookup's expressions, built on the fields of a data connection (no file numbers it).</summary>
 		, Annotation = 2209
+		/// <summary>The statistical data collection's script of a calculated variable, a plain expression of its variables (no file numbers it).</summary>
+		, Standard = 2940
 	}
 }
