@@ -246,6 +246,8 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeTab, "esri_layouts_mapFrameDesignTab"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_reports_reportSectionContextMenu"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_presentations_mapNavigaionContextMenu"),
+      // 061 (ArcGIS.Desktop.BusinessAnalyst)
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_businessAnalyst_targetMarketing_TargetMarketingDockPane"),
     };
 
     // The ids that the second program's code in the build looks up (072, 074): its configuration is the

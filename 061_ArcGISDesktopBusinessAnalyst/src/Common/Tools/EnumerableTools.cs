@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.Common.Tools
 {
@@ -28,6 +29,15 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Common.Tools
     public static List<T> MakeList<T>(long count, Func<long, T> getItem)
     {
       return DataCollection.Tools.EnumerableTools.MakeList(count, getItem);
+    }
+
+    /// <summary>
+    /// The items as a finished task, for callers that await items which are sometimes at hand
+    /// and sometimes loaded.
+    /// </summary>
+    public static Task<IEnumerable<T>> AsTask<T>(this IEnumerable<T> items)
+    {
+      return Task.FromResult(items);
     }
   }
 }
