@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ArcGIS.Desktop.LocationReferencing
 {

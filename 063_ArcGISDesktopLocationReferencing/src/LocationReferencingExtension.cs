@@ -82,6 +82,28 @@ namespace ArcGIS.Desktop.LocationReferencing
     /// <summary>The object ids of the centerlines chosen on the active map for a route edit.</summary>
     internal List<long> ActiveMapChosenCenterlines { get; } = new List<long>();
 
+    private readonly Dictionary<int, TranslateTrayViewModel> _translateViewModels = new Dictionary<int, TranslateTrayViewModel>();
+    private readonly Dictionary<int, LocateRoutesAndMeasuresTrayViewModel> _locateViewModels = new Dictionary<int, LocateRoutesAndMeasuresTrayViewModel>();
+
+    /// <summary>The translate tray's popup on the ribbon.</summary>
+    internal TranslateTray Translations { get; } = new TranslateTray();
+
+    /// <summary>The translate tray of the map (one a map, made on first use).</summary>
+    internal TranslateTrayViewModel GetTranslateViewModel(int mapId)
+    {
+      if (!_translateViewModels.TryGetValue(mapId, out var viewModel))
+        _translateViewModels[mapId] = viewModel = new TranslateTrayViewModel(this, mapId);
+      return viewModel;
+    }
+
+    /// <summary>The locate routes and measures tray of the map (one a map, made on first use).</summary>
+    internal LocateRoutesAndMeasuresTrayViewModel GetLocateRoutesAndMeasuresViewModel(int mapId)
+    {
+      if (!_locateViewModels.TryGetValue(mapId, out var viewModel))
+        _locateViewModels[mapId] = viewModel = new LocateRoutesAndMeasuresTrayViewModel(this, mapId);
+      return viewModel;
+    }
+
     /// <summary>
     /// Caches the LRS layer rows of the map from the engine (none when no map is active or no
     /// engine service is registered).
@@ -101,6 +123,8 @@ namespace ArcGIS.Desktop.LocationReferencing
       SelectedRouteStartDate = OperationTime = null;
       FromMeasurePoint = ToMeasurePoint = ToClickedMapPoint = null;
       ActiveMapChosenCenterlines.Clear();
+      _translateViewModels.Clear();
+      _locateViewModels.Clear();
     }
   }
 }
