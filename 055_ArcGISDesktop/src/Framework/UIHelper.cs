@@ -12,10 +12,10 @@ namespace ArcGIS.Desktop.Framework
     public static T FindChild<T>(DependencyObject parent) where T : DependencyObject => FindChild<T>(parent, null, false);
 
     /// <summary>The first descendant of the type; applyTemplates true builds the templates of controls not shown yet on the way.</summary>
-    public static T FindChild<T>(DependencyObject parent, bool applyTemplates) where T : DependencyObject => FindChild<T>(parent, null, applyTemplates);
+    public static T FindChild<T>(this DependencyObject parent, bool applyTemplates) where T : DependencyObject => FindChild<T>(parent, null, applyTemplates);
 
     /// <summary>The first descendant of the type (and of the name, when one is given), searched breadth first.</summary>
-    public static T FindChild<T>(DependencyObject parent, string childName, bool applyTemplates) where T : DependencyObject
+    public static T FindChild<T>(this DependencyObject parent, string childName, bool applyTemplates) where T : DependencyObject
     {
       if (parent == null)
         return null;

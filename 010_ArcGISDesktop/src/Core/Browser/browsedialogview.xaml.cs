@@ -236,7 +236,7 @@ namespace ArcGIS.Desktop.Core.Browser
                 {
                     _breadcrumbText = tb.Text;
 
-                    suggestionsPopup.TextChanged(tb.Text, (FileSuggestions.FilterResults)FileSuggestions.FilterForFolders);
+                    suggestionsPopup.TextChanged(tb.Text, ArcGIS.Desktop.Internal.Framework.Controls.FileSuggestions.FilterResults.FilterForFolders);
                 }
             }
         }
@@ -1039,7 +1039,7 @@ namespace ArcGIS.Desktop.Core.Browser
         /// </summary>
         private MenuItem CreateMenuItem(string damlCommandId)
         {
-            var wrapper = FrameworkApplication.GetCommandWrapper(damlCommandId, true, false, false, true, false);
+            var wrapper = FrameworkApplication.GetCommandWrapper(damlCommandId);
             if (wrapper == null)
                 return null;
 

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Framework.Wrappers
   /// state, images), its help topic and tooltip image from its configuration, and the shortcut
   /// tables that count while it is the active tool.
   /// </summary>
-  internal class CommandWrapper : IPlugInWrapper
+  internal class CommandWrapper : IPlugInWrapper, System.Windows.Input.ICommand
   {
     private readonly PlugIn _plugIn;
     private readonly Record _record;
@@ -73,6 +73,17 @@ namespace ArcGIS.Desktop.Framework.Wrappers
 
     /// <summary>The shortcut tables taken last (SetActiveShortcutTables).</summary>
     internal IEnumerable<string> GetCurrentShortcuts() => _activeShortcutTables ?? new List<string>();
+
+    /// <summary>As a command (a menu item's): runs the plug-in while it is enabled.</summary>
+    public event EventHandler CanExecuteChanged
+    {
+      add => System.Windows.Input.CommandManager.RequerySuggested += value;
+      remove => System.Windows.Input.CommandManager.RequerySuggested -= value;
+    }
+
+    public bool CanExecute(object parameter) => Enabled;
+
+    public void Execute(object parameter) => _plugIn?.Execute(parameter);
   }
 
   /// <summary>A palette: a command that shows one of its items (the default one) on the ribbon.</summary>
