@@ -6,5 +6,7 @@ namespace ArcGIS.Desktop.Editing
   /// </summary>
   internal class VirtualItem<T> where T : class
   {
+    /// <summary>The data item (null until its page is loaded).</summary>
+    internal T Data { get; set; }
   }
 }
