@@ -212,12 +212,10 @@ namespace ArcGIS.Desktop.LocationReferencing
     {
       if (CurrentRoute == null || !double.TryParse(measureText, NumberStyles.Float, CultureInfo.CurrentCulture, out _))
         return false;
-      LoadingMeasuresTextBoxes = true;
       if (measureProperty == nameof(LocatedRoute.MeasureOneText))
         CurrentRoute.MeasureOneText = measureText;
       else
         CurrentRoute.MeasureTwoText = measureText;
-      LoadingMeasuresTextBoxes = false;
       return true;
     }
 
@@ -232,8 +230,6 @@ namespace ArcGIS.Desktop.LocationReferencing
         route.MeasureOnePoint = point;
       else
         route.MeasureTwoPoint = point;
-      if (SkipToggleMeasureMarker == id)
-        SkipToggleMeasureMarker = -1;
       return point != null;
     }
 
