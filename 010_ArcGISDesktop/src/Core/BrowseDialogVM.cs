@@ -15,8 +15,7 @@ namespace ArcGIS.Desktop.Core
 {
   /// <summary>
   /// The catalog browse dialog: the places its environment's filter allows, the item chosen and
-  /// the action button. OK writes the choice into the environment, as the system dialogs of
-  /// <see cref="BrowseDialog"/> do.
+  /// the action button. OK writes the choice into the environment that <see cref="BrowseDialog"/> shows it on.
   /// </summary>
   internal class BrowseDialogVM : ViewModelBase, IProjectVM, IProjectWindow, IProjectWindowInternal, IProjectWindowCopyPaste
   {
