@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
@@ -61,8 +62,26 @@ namespace ArcGIS.Desktop.Internal.Core
       }
     }
 
-    /// <summary>The current project's map linear units (the application's defaults when no project sets them).</summary>
-    public IReadOnlyList<LinearDisplayUnit> MapLinearUnits => Synced(() => _mapLinearUnits);
+    /// <summary>
+    /// The current project's map linear units (the application's defaults when no project sets them), as one list that
+    /// tells of its changes: it is filled again when the project's units are built again.
+    /// </summary>
+    public ObservableCollection<LinearDisplayUnit> MapLinearUnits => Synced(() => Observed(_mapLinearUnits));
+
+    private readonly ObservableCollection<LinearDisplayUnit> _observableMapLinearUnits = new ObservableCollection<LinearDisplayUnit>();
+    private List<LinearDisplayUnit> _observedMapLinearUnits;
+
+    private ObservableCollection<LinearDisplayUnit> Observed(List<LinearDisplayUnit> units)
+    {
+      if (!ReferenceEquals(units, _observedMapLinearUnits))
+      {
+        _observedMapLinearUnits = units;
+        _observableMapLinearUnits.Clear();
+        foreach (var unit in units)
+          _observableMapLinearUnits.Add(unit);
+      }
+      return _observableMapLinearUnits;
+    }
 
     /// <summary>The current project's page units (linear units, by the project's page unit settings).</summary>
     public IReadOnlyList<LinearDisplayUnit> PageUnits => Synced(() => _pageUnits);
