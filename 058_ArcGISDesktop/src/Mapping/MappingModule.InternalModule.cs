@@ -390,6 +390,10 @@ namespace ArcGIS.Desktop.Mapping
     public Task<INumberFormatInterop> InternalGetNumberFormatInterop(CIMNumberFormat numberFormat, Progressor progressor) =>
       QueuedTask.Run(() => MapAuthoringService.GetNumberFormatInterop(numberFormat?.ToXml()), progressor);
 
+    /// <summary>The engine's number format of the CIM one, for the pages that call it through the module's name.</summary>
+    internal static Task<INumberFormatInterop> GetNumberFormatInterop(CIMNumberFormat numberFormat, Progressor progressor) =>
+      Current.InternalGetNumberFormatInterop(numberFormat, progressor);
+
     private static readonly string[] _fontStyleWords = { "Bold Italic", "Bold", "Italic", "Oblique", "Light", "Medium", "Black", "Regular" };
 
     /// <summary>The CIM form of a font: its family, its style (Regular unless the name ends in a style) and its variations (none for a named font).</summary>

@@ -17,3 +17,5 @@ namespace ArcGIS.Desktop.Internal.Editing.Events { }
 namespace ArcGIS.Desktop.Internal.Layouts.Utilities { }
 namespace ArcGIS.Desktop.Extensions { }
 namespace ArcGIS.Core.CIM.ModelData { }
+// The raster classify page imports a renderer namespace and takes nothing from it.
+namespace ArcGIS.Desktop.Internal.Mapping.Renderer { }

@@ -29,6 +29,10 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return Math.Sqrt(ground * ground + height * height);
     }
 
+    /// <summary>The straight distance in meters between two points, for callers that wait for it.</summary>
+    public static double CalcDistanceMeters3D(MapViewInternal mapView, WKSPointZ from, WKSPointZ to) =>
+      CalcDistanceMeters3DAsync(mapView, from, to).Result;
+
     /// <summary>
     /// The point moved the meters along the heading and pitch (negative meters: backwards), with the heading and pitch that
     /// go on along the way from there.

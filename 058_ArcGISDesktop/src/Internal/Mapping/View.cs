@@ -59,6 +59,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Whether the viewer has drawn for the first time.</summary>
     protected bool _initialDrawComplete;
 
+    /// <summary>The view's first draw is done (the simulation export waits for it).</summary>
+    public bool InitialDrawCompleted => _initialDrawComplete;
+
     /// <summary>Whether a map frame of the view is activated (the view works in the frame's map).</summary>
     protected bool _mapFrameActivated;
 

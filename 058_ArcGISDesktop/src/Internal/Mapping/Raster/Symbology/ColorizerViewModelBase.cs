@@ -28,6 +28,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
       {
         case RasterColorizerType.RGBColorizer:
           return new RGBColorizerViewModel(layer);
+        case RasterColorizerType.ClassifyColorizer:
+          return new ClassifyColorizerViewModel(layer);
         default:
           return null;
       }
