@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+
 namespace ArcGIS.Desktop.Sharing
 {
   /// <summary>
@@ -20,6 +22,20 @@ namespace ArcGIS.Desktop.Sharing
       IsAnalyzerMode = isAnalyzerMode;
       _manageDataStoresPaneVM = manageDataStoresPaneVM;
       IsDataStoreBusy = false;
+    }
+
+    /// <summary>
+    /// Readies the dialog before it shows (the analyzer's register solution awaits it): the kind of store its pages
+    /// and create command take, from the store type it was made for, and the federated servers' details.
+    /// </summary>
+    internal Task InitAsync()
+    {
+      IsDatabase = _dataStoreType == esriDataStoreType.esriDataStoreTypeDatabase;
+      IsFolder = _dataStoreType == esriDataStoreType.esriDataStoreTypeFolder;
+      IsCloudStore = _dataStoreType == esriDataStoreType.esriDataStoreTypeCloud;
+      IsNoSQL = _dataStoreType == esriDataStoreType.esriDataStoreTypeNoSQL;
+      UpdateFederatedServerInfo();
+      return Task.CompletedTask;
     }
   }
 }

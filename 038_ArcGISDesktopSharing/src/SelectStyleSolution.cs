@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.Sharing
                 return false;
             }
 
-            await container.SelectItemAsync(findStyleItem, expandPath: true, bringIntoView: false, currentNode: projectStyles);
+            await container.SelectItemAsync(findStyleItem, true, true, projectStyles);
 
             // Focus goes back to the sharing pane after selecting in the catalog, so the user
             // stays on the analyzer results.

@@ -66,6 +66,16 @@ namespace ArcGIS.Desktop.Mapping
       return orSelected ? window.Selection?.OfType<StyleProjectItem>().FirstOrDefault() : null;
     }
 
+    /// <summary>
+    /// Shows the style in the active project window (the sharing analyzer's select style solution): selects it there under
+    /// this container, expanding the path to it when asked; nothing without a project window.
+    /// </summary>
+    public void ShowStyleInCatalog(StyleProjectItem style, bool expand)
+    {
+      if (style != null)
+        _ = Project.GetActiveCatalogWindow()?.SelectItemAsync(style, true, expand, this);
+    }
+
     /// <summary>Makes the style item of the path and adds it to the container.</summary>
     public override Item CreateItem(string name, string path, string containerType, string data)
     {
