@@ -136,7 +136,22 @@ namespace ArcGIS.Desktop.Internal.Mapping
         SelectionSetURI,
         InvalidateTemporalItemCache
         /// <summary>The timeline's current time data, which a refresh clears (no CIM member holds it).</summary>
-        , CurrentTimeData = 604
+        , CurrentTimeData = 604,
+        // The summary chart's names of another version (TimelineSummaryViewModel's switches); no file numbers them.
+        None = 3000,
+        FilteredBy = 3001,
+        MapMembers = 3002,
+        MapMemberIds = 3003,
+        IsolateFeatures = 3004,
+        ShowCumulativeValuesOnCharts = 3005,
+        IsContinuous = 3006,
+        IsAutoPlayable = 3007,
+        TimePosition = 3008,
+        TimeInterval = 3009,
+        TimeIntervalUnit = 3010,
+        AutoPlaySecondsPerStep = 3011,
+        TemporalItemsType = 3012,
+        ChartType = 3013
     }
 
     

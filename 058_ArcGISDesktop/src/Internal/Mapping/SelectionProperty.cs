@@ -30,5 +30,7 @@ public enum SelectionProperty
 	/// <summary>The lollipop points drawn between a link chart's nodes and their map locations changed.</summary>
 	LollipopPoints,
 	/// <summary>The options that set how selected features draw changed (the link chart's community pane redraws). No file numbers it.</summary>
-	FeatureRenderingOptions = 2208
+	FeatureRenderingOptions = 2208,
+	/// <summary>The selection option that the timeline's summary chart follows. No file numbers it.</summary>
+	SelectionOption = 3000
 }

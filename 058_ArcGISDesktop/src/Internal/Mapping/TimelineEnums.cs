@@ -49,7 +49,24 @@ namespace ArcGIS.Desktop.Internal.Mapping
     DrawingInfo_TimespanSymbology_Transparency = 15,
     DrawingInfo_TimespanSymbology_TimespanSymbol = 16,
     /// <summary>The other version's name of <see cref="DrawingInfo_ViewType"/>.</summary>
-    View = DrawingInfo_ViewType
+    View = DrawingInfo_ViewType,
+    // The summary chart's names of another version (TimelineSummaryViewModel's switches); no file numbers them.
+    None = 3000,
+    FilteredBy = 3001,
+    Color = 3002,
+    SymbolColorMode = 3003,
+    NumberOfFeatures = 3004,
+    LastTimeAndCountFeature = 3005,
+    TotalTimeSpanString = 3006,
+    TotalTimeInMs = 3007,
+    TotalMaxTotalCount = 3008,
+    StartTime = 3009,
+    EndTime = 3010,
+    MinTotalCount = 3011,
+    AverageTotalCount = 3012,
+    ItemFieldMappingType = 3013,
+    ItemFieldMapping = 3014,
+    MaxTemporalItemCount = 3015
   }
 
   /// <summary>
@@ -79,6 +96,25 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The key of the swimlane's cached stops; a new value makes the cache rebuild (the timeline module sets it when a member's renderer, theme or time changes).</summary>
     , CacheKey = 522,
     /// <summary>The other version's name of <see cref="DrawingInfo_ViewType"/>.</summary>
-    View = DrawingInfo_ViewType
+    View = DrawingInfo_ViewType,
+    // The summary chart's names of another version (TimelineSummaryViewModel's switches); no file numbers them.
+    None = 3000,
+    SymbolColorMode = 3001,
+    MapMemberId = 3002,
+    MapMemberName = 3003,
+    MapMemberFieldName = 3004,
+    NumberOfFeatures = 3005,
+    MinTotalCount = 3006,
+    LastTimeAndCountFeature = 3007,
+    TotalTimeSpanString = 3008,
+    TotalTimeInMs = 3009,
+    TotalMaxTotalCount = 3010,
+    StartTime = 3011,
+    EndTime = 3012,
+    AverageTotalCount = 3013,
+    MinimumValue = 3014,
+    MaximumValue = 3015,
+    IsProportionallyCalculated = 3016,
+    IsSelected = 3017
   }
 }

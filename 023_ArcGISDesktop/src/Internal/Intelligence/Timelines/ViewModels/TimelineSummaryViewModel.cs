@@ -219,14 +219,14 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
       base.HookEvents(hook);
 
       //Timeline
-      _timelinePropertiesChangedEventToken = _timelinePropertiesChangedEventToken.UnsubscribeToken(TimelinePropertiesChangedEvent.Unsubscribe);
-      _timelineSwimlanesRemovedEventToken = _timelineSwimlanesRemovedEventToken.UnsubscribeToken(TimelineSwimlanesRemovedEvent.Unsubscribe);
-      _timelineSwimlanesAddedEventToken = _timelineSwimlanesAddedEventToken.UnsubscribeToken(TimelineSwimlanesAddedEvent.Unsubscribe);
+      _timelinePropertiesChangedEventToken = WPFHelper.UnsubscribeToken(_timelinePropertiesChangedEventToken, TimelinePropertiesChangedEvent.Unsubscribe);
+      _timelineSwimlanesRemovedEventToken = WPFHelper.UnsubscribeToken(_timelineSwimlanesRemovedEventToken, TimelineSwimlanesRemovedEvent.Unsubscribe);
+      _timelineSwimlanesAddedEventToken = WPFHelper.UnsubscribeToken(_timelineSwimlanesAddedEventToken, TimelineSwimlanesAddedEvent.Unsubscribe);
 
       //Map Member
-      _selectionSettingsChangedEventToken = _selectionSettingsChangedEventToken.UnsubscribeToken(SelectionSettingsChangedEvents.Unsubscribe);
-      _timelineLayerPropertiesChangedEventToken = _timelineLayerPropertiesChangedEventToken.UnsubscribeToken(TimelineLayerPropertiesChangedEvent.Unsubscribe);
-      _timelineSwimlanePropertiesChangedEventToken = _timelineSwimlanePropertiesChangedEventToken.UnsubscribeToken(TimelineSwimlanePropertiesChangedEvent.Unsubscribe);
+      _selectionSettingsChangedEventToken = WPFHelper.UnsubscribeToken(_selectionSettingsChangedEventToken, SelectionSettingsChangedEvents.Unsubscribe);
+      _timelineLayerPropertiesChangedEventToken = WPFHelper.UnsubscribeToken(_timelineLayerPropertiesChangedEventToken, TimelineLayerPropertiesChangedEvent.Unsubscribe);
+      _timelineSwimlanePropertiesChangedEventToken = WPFHelper.UnsubscribeToken(_timelineSwimlanePropertiesChangedEventToken, TimelineSwimlanePropertiesChangedEvent.Unsubscribe);
 
       if (!hook) return;
 
@@ -420,12 +420,11 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
       // Bursts of change events arrive together, so requests within the 500 ms delay are meant to
       // end in one refresh. ApplicationIdle priority lets pending UI work run first. The refresh
       // is not awaited; use afterwards for any follow-up, such as clearing IsLoading.
-      _refreshTemporalItemsNonAwaitCallDebouncer.Debounce(delay: 500,
+      _refreshTemporalItemsNonAwaitCallDebouncer.Debounce(disp: null, priority: DispatcherPriority.ApplicationIdle, delay: 500,
         action: () =>
         {
           ProHelper.NonAwaitCall(RefreshTemporalItemsAsync(), afterwards);
-        },
-        DispatcherPriority.ApplicationIdle, null);
+        });
     }
 
     internal async Task RefreshTemporalItemsAsync()
@@ -472,7 +471,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
       // With no time on the view nothing is cleared or counted.
       if (mapView?.Time is null) return;
       // There is no time set on the map view, so clear the filter
-      TimeRange? time = mapView.Time;
+      ArcGIS.Desktop.Mapping.TimeRange time = mapView.Time;
       // An open range on both ends clears the time filter instead of refreshing.
       if (time?.Start is null && time?.End is null)
         TemporalItemsSnapshot.ClearFilteredBy(TimelineFilteredByEnum.Time);
