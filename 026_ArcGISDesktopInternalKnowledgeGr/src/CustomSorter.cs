@@ -149,7 +149,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 }
             }
             else if (pathFilterX.FilterType == FindPathsFilterType.Exclude ||
-                     (pathFilterX.FilterType == FindPathsFilterType.Include &&
+                     (pathFilterX.FilterType == FindPathsFilterType.IncludeOnly &&
                       (pathFilterY.FilterType == FindPathsFilterType.MandatoryWaypoint ||
                        pathFilterY.FilterType == FindPathsFilterType.OptionalWaypoint)) ||
                      (pathFilterX.FilterType == FindPathsFilterType.OptionalWaypoint &&

@@ -145,6 +145,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     void TranslateFromLinkChartKGOIDsToMapOIDs(int projectID, string mapURI, string layerURI, string connectionXML, string[] types, string[] ids, out long[] mapOIDs);
 
+    /// <summary>The map selection (per member: its ID, the count, the object IDs) of the chart's members of the given link chart IDs.</summary>
+    long[] LinkChartSelectionArrayToMapSelectionArray(ref LinkChartRef linkChart, long[] linkChartIDs);
+
     void TranslateFromMapOIDsToKGOIDs(int projectID, string mapURI, string layerURI, string connectionXML, string[] types, long[] ids, out string[] linkChartTypes, out long[] linkChartIDs);
 
     /// <summary>Removes the chart's sub layers that no longer draw anything; says whether its knowledge graph layer and the map's drawing need an update.</summary>

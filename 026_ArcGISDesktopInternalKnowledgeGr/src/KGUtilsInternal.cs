@@ -131,7 +131,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
 			if (mapOIDs != null)
 			{
-				return MapMemberIDSetInternal.FromBuffer(kgLayer.Map, mapOIDs).ToDictionary();
+				return SelectionSetInternal.FromBuffer(kgLayer.Map, mapOIDs, null).ToDictionary();
 			}
 			return null;
 		}

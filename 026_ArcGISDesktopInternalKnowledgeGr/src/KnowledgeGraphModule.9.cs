@@ -262,7 +262,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 // deactivated.
                                 KnowledgeGraphService.GetAllNamesOIDsFromKGLayer(Project.Current.ID, kgl.URI,
                                     kgl.GetDataConnection().ToXml(),
-                                    includeEdgeSourceTargetOID: true,
+                                    selectedOIDsOnly: true,
                                     ref names, ref uuids, ref objClassIDs, ref rootObjIDs);
                             }
                             catch { }

@@ -112,7 +112,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				// Type names and OIDs are paired by the helper into a per-type dictionary, then
 				// mapped from link chart KG OIDs to map OIDs.
 				var encodedListsToDictionaryOfList = KGMappingUtils.EncodedListsToDictionaryOfList(_typeNames, _lOIDs);
-				var mapMemberRows = KGUtilsInternal.Instance.TranslateFromLinkChartKGOIDsToMapOIDs(
+				var mapMemberRows = ((KGUtilsInternal)KGUtilsInternal.Instance).TranslateFromLinkChartKGOIDsToMapOIDs(
 					_linkChartKGLayer, encodedListsToDictionaryOfList);
 				ContentAsMapMemberIDSetInternal = MapMemberIDSetInternal.FromDictionary(mapMemberRows);
 			}

@@ -193,7 +193,7 @@ namespace ArcGIS.Desktop.Mapping
             // Link chart OIDs are translated into per-map-member IDs so that the result can be
             // used in ordinary map selections.
             var mapIDs = conv.LinkChartSelectionArrayToMapSelectionArray(ref linkChartRef, rets);
-            return new ArcGIS.Desktop.Internal.Mapping.MapMemberIDSetBuilder(map, mapIDs).ToPublicMapMemberIDSet();
+            return new ArcGIS.Desktop.Internal.Mapping.MapMemberIDSetBuilder(ArcGIS.Desktop.Internal.Mapping.SelectionSetInternal.FromBuffer(map, mapIDs, null)).ToPublicMapMemberIDSet();
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace ArcGIS.Desktop.Mapping
                 if (lc != null)
                 {
                     var oids = ArcGIS.Desktop.Internal.KnowledgeGraph.KnowledgeGraphModule.Current.MapMemberIDSetToLinkChartMemberIDArray(rootNodes,
-                        ArcGIS.Core.CIM.KnowledgeNamedObjectType.Vertex | ArcGIS.Core.CIM.KnowledgeNamedObjectType.MeasuredPath);
+                        (long)(ArcGIS.Desktop.Internal.KnowledgeGraph.LinkChartIndividualsMask.NODES | ArcGIS.Desktop.Internal.KnowledgeGraph.LinkChartIndividualsMask.AGGRNODES));
                     // Only vertices and measured paths are converted, so any other members in
                     // rootNodes are dropped rather than rejected.
                     lc.SetRootNodes(oids);
