@@ -76,6 +76,13 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     void ComputeCommunities(long progressKey, ref LinkChartRef linkChart, CommunityDetectionAlgo algo, CentralityWithDocuments withDocuments,
       out long[] tableOids, out int[] typeIndices, out string[] typeIndexToTypeName, out long[] communities);
 
+    /// <summary>
+    /// The centrality scores of the chart's entities, with the options the chart's record carries,
+    /// as parallel arrays (table object IDs, type indices, scores).
+    /// </summary>
+    void ComputeCentrality(long progressKey, ref LinkChartRef linkChart,
+      out long[] tableOids, out int[] typeIndices, out string[] typeIndexToTypeName, out float[] centralities);
+
     void ComputeCommunitiesUsingLabelPropagation(long progressKey, ref LinkChartRef linkChart, int countSolutions, int countMaxIterations, int rngSeed,
       CentralityWithDocuments withDocuments, long[] startOids, long[] startTypes,
       out long[] tableOids, out int[] typeIndices, out string[] typeIndexToTypeName, out long[] communities);

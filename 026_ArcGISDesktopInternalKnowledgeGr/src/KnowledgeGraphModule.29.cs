@@ -252,20 +252,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
         }
 
-        /// <summary>
-        /// Only link chart views are acted on. Because this is async void, exceptions cannot be
-        /// observed by the event's publisher.
-        /// </summary>
-        private async void OnMapViewChanged(MapViewEventArgs obj)
-        {
-            if (obj?.MapView?.Map?.MapType == ArcGIS.Core.CIM.MapType.LinkChart)
-            {
-                // Passing true keeps a strong reference to the subscriber, so the lambda is not
-                // collected while the subscription exists.
-                await QueuedTask.Run(() => { ItemsClearedEvent.Subscribe(x => ModifyStandAlonePluginTableDatasetNamesPath(), true); });
-            }
-        }
-
         #endregion Asynchronous methods
     }
 }

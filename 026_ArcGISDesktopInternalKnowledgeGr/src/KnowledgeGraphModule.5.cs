@@ -252,46 +252,6 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       }
     }
 
-    internal static void OpenFilteredFindPathsFromConfiguration()
-    {
-      ArcGIS.Desktop.Core.ItemBaseVM itemToLoad = CoreModule.Current.GetSelectedItem(false, true);
-      if (itemToLoad == null)
-      {
-        return;
-      }
-
-      ArcGIS.Desktop.Core.ItemBaseVM investigationItem = FindInvestigationParent(itemToLoad);
-      if (investigationItem != null &&
-          investigationItem.ProjectItem is KnowledgeGraphInvestigationProjectItem investigation)
-      {
-        // An already open view of the same investigation, matched by investigation path, is
-        // reused. A new pane is created only when none matches.
-        var ivPane = FrameworkApplication.Panes.Find(KnowledgeGraphConstants.KnowledgeGraphViewID).Select(inv => inv as KnowledgeGraphViewVM).
-          FirstOrDefault(inv => inv.InvestigationCimPath == investigation.InvestigationCimPath);
-        if (ivPane == null)
-        {
-          // create a new pane with no query
-          ivPane = KnowledgeGraphViewVM.CreatePane(null, null, null, RunTOCQueryOnInitialization.Yes);
-        }
-
-        // Creating the pane can fail, in which case nothing is opened.
-        if (ivPane == null)
-          return;
-
-        ivPane.Activate();
-        var dockPane = FrameworkApplication.DockPaneManager.Find("esri_knowledgeGraph_filteredFindPathsPane");
-        if (dockPane != null)
-        {
-          if (dockPane is FilteredFindPathsPaneViewModel ffp)
-          {
-            dockPane.Activate();
-            // The configuration is requested by the selected item's name only.
-            ffp.RequestedConfigurationToLoad = itemToLoad.Name;
-          }
-        }
-      }
-    }
-
     /// <summary>
     /// Walks up the item tree from the selection, the item itself included, and checks at most 4
     /// levels. For example: configuration, then its folder, then the investigation, found on the
