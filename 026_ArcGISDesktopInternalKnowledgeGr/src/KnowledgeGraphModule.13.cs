@@ -165,16 +165,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             await QueuedTask.Run(async () =>
             {
                 // draw the KG
-                LinkChart newlinkChart = await CreateNewLinkChartAfterAsync(
-                    null, serviceURI, linkChartMapPathForStyle,
-                    async (linkChart, linkChartGraph, kgLayer, map) =>
+                (LinkChart newlinkChart, Map _) = await CreateNewLinkChart_Internal_ActualAsync(
+                    serviceURI, linkChartMapPathForStyle,
+                    async (linkChart, map) =>
                     {
+                        var kgLayer = MappingInternal.GetLayer(linkChart.URI) as KnowledgeGraphLayer;
                         linkChartMap = map;
 
                         // switch display to link chart tab
                         await FrameworkApplication.GetAfterIdle(DispatcherPriority.Normal);
 
-                        SwitchViewToLinkcChart(map, kgLayer, cps.Progressor, out LinkChartView lkView);
                         // Progress reaches 50 after switching to the view and 70 after the results
                         // are shown.
                         cps.Progressor.Value = 50;
@@ -183,17 +183,15 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         {
                             //visualize the oids by selection
                             await cps.Progressor.ShowAfterAsync(LinkChartRes.ShowingRootObj + "(" + OIDs.Length + ")");
-                            await lkView.Visualizer.ShowResultByOIDsAsync(kgLayer, typeNames, OIDs);
+                            AppendToLinkChartImpl(kgLayer, linkChart, addByType, typeNames.ToList(), OIDs.ToList(), cps.Progressor);
                         }
                         else // adding by type
                         {
                             //visualize the types
                             await cps.Progressor.ShowAfterAsync(LinkChartRes.ShowingRootObj + "(" + typeNames.Length + ")");
-                            await lkView.Visualizer.ShowResultByTypeNamesAsync(kgLayer, typeNames);
+                            AppendToLinkChartImpl(kgLayer, linkChart, addByType, typeNames.ToList(), OIDs.ToList(), cps.Progressor);
                         }
                         cps.Progressor.Value = 70;
-
-                        return 77;
                     });
             }, cps.Progressor);
 

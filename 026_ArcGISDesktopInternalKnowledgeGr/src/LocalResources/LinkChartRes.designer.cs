@@ -1100,6 +1100,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources {
             }
         }
         
+        public static string ShowingRootObj {
+            get {
+                return ResourceManager.GetString("ShowingRootObj", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Organic.
         /// </summary>
