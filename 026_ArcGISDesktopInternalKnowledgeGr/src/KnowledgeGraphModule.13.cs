@@ -172,7 +172,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         var kgLayer = MappingInternal.GetLayer(linkChart.URI) as KnowledgeGraphLayer;
                         linkChartMap = map;
 
-                        // switch display to link chart tab
+                        // the display switches to the link chart tab once the chart is made (OpenLinkChartMapViewAndResetDefaultExtentAsync below)
                         await FrameworkApplication.GetAfterIdle(DispatcherPriority.Normal);
 
                         // Progress reaches 50 after switching to the view and 70 after the results
