@@ -202,5 +202,7 @@ namespace ArcGIS.Desktop.Layouts
     EllipseParagraph = 29,
     RectangleParagraph = 27,
     PolygonParagraph = 26,
+    /// <summary>Text along a straight line (no file gives its number: taken from the free range).</summary>
+    LineText = 2880,
   }
 }
