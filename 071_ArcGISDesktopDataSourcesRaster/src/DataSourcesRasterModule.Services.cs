@@ -59,6 +59,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     {
       _this = this;
       SubscribeToPortalChange();
+      ImageSpace.ImageSpaceManager.Instance.Initialize();
       return true;
     }
 
@@ -69,6 +70,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     protected override void Uninitialize()
     {
       UnsubscribeFromPortalChange();
+      ImageSpace.ImageSpaceManager.Instance.Uninitialize();
       _this = null;
     }
 

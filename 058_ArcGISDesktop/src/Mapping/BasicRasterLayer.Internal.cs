@@ -162,6 +162,7 @@ namespace ArcGIS.Desktop.Mapping
         global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
         MappingModule.Current.RasterLayerService.SetLayerAsFocusImageLayer(ProjectID, Map?.URI, URI, value, false);
         _rasterPropertyValues[LayerProperty.IsFocused] = value;
+        ArcGIS.Desktop.Mapping.Events.FocusedImageLayerChangedEvent.Publish(new ArcGIS.Desktop.Mapping.Events.FocusedImageLayerChangedEventArgs(value ? this : null, value ? null : this));
       }
     }
 
