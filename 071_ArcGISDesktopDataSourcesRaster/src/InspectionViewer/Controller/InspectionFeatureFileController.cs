@@ -18,8 +18,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Controller
 
         /// <summary>
         /// Synchronizes the inspection features with the given image collection (null: the open project's).
-        /// The inspection model (InspectionController and its features) is not in this part's build yet, so
-        /// no inspection is ever open and there is nothing to bring in step; the call completes.
+        /// Nothing in this part's build opens an inspection yet (its features' store is not in), so no
+        /// inspection is ever open and there is nothing to bring in step; the call completes.
         /// </summary>
         public Task SynchronizeImageCollectionWithInspectionAsync(string imageCollectionPath)
         {
