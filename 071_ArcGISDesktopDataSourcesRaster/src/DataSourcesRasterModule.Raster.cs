@@ -86,6 +86,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     internal static Task UpdateMultidimensionalInfoAsync(int repositoryID, string dataConnectionXml, string updatedMdimInfoPropsJSON) =>
       QueuedTask.Run(() => RasterPropertiesService.UpdateMultidimensionalInfo(repositoryID, dataConnectionXml, updatedMdimInfoPropsJSON));
 
+    /// <summary>The dataset's multidimensional properties (the engine's JSON object: isMosaicDataset, multidimensionalInfo, ...).</summary>
+    internal static Task<IDictionary<string, object>> QueryMultidimensionalInfoAsync(string dataConnectionXml) =>
+      BackgroundTask.Run(() => RasterPropertiesService.QueryDatasetMultidimensionalInfo(dataConnectionXml) is string json && !string.IsNullOrWhiteSpace(json)
+                               ? (IDictionary<string, object>)RasterFunctionEditor.RFxEditorUtils.CreateJsSerializer().Deserialize<Dictionary<string, object>>(json) : null,
+                         BackgroundProgressor.None);
+
     internal static Task<string> UpdateMosaicDatasetMDInfoAsync(string dataConnectionXml) =>
       QueuedTask.Run(() => RasterPropertiesService.UpdateMosaicDatasetMDInfo(dataConnectionXml));
 

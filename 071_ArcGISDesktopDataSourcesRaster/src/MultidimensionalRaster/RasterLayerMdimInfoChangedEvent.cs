@@ -2,7 +2,7 @@ using System;
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Framework;
 
-namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster
+namespace ArcGIS.Desktop.DataSourcesRaster
 {
   /// <summary>A raster layer's multidimensional information changed.</summary>
   internal class RasterLayerMdimInfoChangedEventArgs : EventArgs

@@ -438,7 +438,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterDatasetPropertyPages
 
 			await defineClrMapVM.InitializeAsync(colormapParams);
 
-			var vmVM = new Utils.MetroDialogViewModel(RasterResources.Colormap, defineClrMapVM, true);
+			var vmVM = new MetroDialogViewModel(RasterResources.Colormap, defineClrMapVM, true);
 			DialogManager.ShowDialog(vmVM, null);
 
 			// Nothing to do unless the dialog was accepted

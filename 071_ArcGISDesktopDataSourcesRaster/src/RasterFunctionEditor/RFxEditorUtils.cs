@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     }
 
     /// <summary>The object as JSON text.</summary>
-    public static string SerializeJSONObject(object value) => JsonConvert.SerializeObject(value);
+    public static string SerializeJSONObject(this object value) => JsonConvert.SerializeObject(value);
 
     /// <summary>
     /// Shows the save dialog with the title, the browse filter id, the start location and the default
