@@ -393,5 +393,33 @@ namespace ArcGIS.Desktop.Drone2Map.Util
             var result = await project.ExecuteGPToolAsync(tool);
             return result?.Success == true;
         }
+
+        /// <summary>
+        /// What a field of an imported point dataset holds, guessed from its name (letters and
+        /// digits only, any case): lat/latitude/y/northing, lon/long/lng/longitude/x/easting,
+        /// alt/altitude/elev/elevation/height/z, the XY and Z accuracies under those names, and
+        /// label/name/gcp/gcpid/pointid/id; any other name is Unknown.
+        /// </summary>
+        public DatasetStringFieldType GuessFieldType(string fieldName)
+        {
+            string name = new string((fieldName ?? string.Empty).Where(char.IsLetterOrDigit).ToArray()).ToLowerInvariant();
+            switch (name)
+            {
+                case "lat": case "latitude": case "y": case "northing":
+                    return DatasetStringFieldType.Latitude;
+                case "lon": case "long": case "lng": case "longitude": case "x": case "easting":
+                    return DatasetStringFieldType.Longitude;
+                case "alt": case "altitude": case "elev": case "elevation": case "height": case "z":
+                    return DatasetStringFieldType.AltitudeElevation;
+                case "xyaccuracy": case "accuracyxy": case "horizontalaccuracy": case "accuracyhorizontal": case "hacc":
+                    return DatasetStringFieldType.AcccuracyXY;
+                case "zaccuracy": case "accuracyz": case "verticalaccuracy": case "accuracyvertical": case "vacc":
+                    return DatasetStringFieldType.AcccuracyZ;
+                case "label": case "name": case "gcp": case "gcpid": case "pointid": case "id":
+                    return DatasetStringFieldType.Label;
+                default:
+                    return DatasetStringFieldType.Unknown;
+            }
+        }
     }
 }
