@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Framework
   /// (HKEY_CURRENT_USER: read when made, again on ReadUserSettings(true), and written back).
   /// The start's own settings (security levels, configuration) are ArcGIS.Desktop.Core's.
   /// </summary>
-  internal class RegistrySettings
+  internal partial class RegistrySettings
   {
     private bool _userSettingsRead;
 
