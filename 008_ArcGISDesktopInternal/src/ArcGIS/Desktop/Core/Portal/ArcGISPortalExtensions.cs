@@ -46,5 +46,26 @@ namespace ArcGIS.Desktop.Core
         Results = response.Results.Select(r => r.CreateModel(OnlineItemType.ItemData, portalUrl, string.Empty, "search")).OfType<PortalItem>().ToList()
       };
     }
+
+    /// <summary>
+    /// The web maps of the portal's basemap gallery group (its vector basemap gallery group when the
+    /// portal uses vector basemaps); none when the portal names no such group.
+    /// </summary>
+    public static async Task<IEnumerable<PortalItem>> GetBasemapsAsync(this ArcGISPortal portal)
+    {
+      PortalInfo info = await portal.GetPortalInfoAsync();
+      string groupQuery = info.GroupQueries[info.UseVectorBasemaps ? "vectorBasemapGalleryGroupQuery" : "basemapGalleryGroupQuery"];
+      if (string.IsNullOrEmpty(groupQuery))
+        return Enumerable.Empty<PortalItem>();
+      string url = PortalRequestHelper.UrlAppend(portal, "sharing/rest/community/groups?f=json&q=" + Uri.EscapeDataString(groupQuery));
+      string json = await PortalRequestHelper.MakeRequestAndCheckResponse(url, url);
+      var groups = JsonConvert.DeserializeObject<OnlineResponse>(json) ?? new OnlineResponse();
+      string groupId = groups.Results.FirstOrDefault()?.ID;
+      if (string.IsNullOrEmpty(groupId))
+        return Enumerable.Empty<PortalItem>();
+      var query = PortalQueryParameters.CreateForItemsOfTypeInGroup(PortalItemType.WebMap, groupId);
+      query.Limit = 100;
+      return (await portal.SearchForContentAsync(query)).Results;
+    }
   }
 }
