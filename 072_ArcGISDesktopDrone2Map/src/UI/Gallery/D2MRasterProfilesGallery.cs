@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                 _elevationItem,
                 _spectralItem
                 };
-            RefillCollection(items);
+            CopyFrom(items);
 
             // Created charts are recorded here so the theme can be applied once their data series
             // are first generated.
@@ -105,7 +105,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
             });
 
             // With no processed products of either type, the gallery is left empty.
-            RefillCollection(items);
+            CopyFrom(items);
             }
 
         protected internal override async void OnClick(GalleryItem item)
@@ -166,7 +166,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Gallery
                             {
                             // The layer is selected again before the chart is created for it.
                             await ProfileChartUtils.Instance.SelectLayerAsync(Drone2MapModule.Instance.D2MService.CurrentD2MProject, galleryItem.Type);
-                            await ProfileChartUtils.Instance.CreateNewProfileChartAsync(Drone2MapModule.Instance.D2MService.CurrentD2MProject, layer, SeriesType.Line);
+                            await ProfileChartUtils.Instance.CreateNewProfileChartAsync(Drone2MapModule.Instance.D2MService.CurrentD2MProject, layer, SeriesType.enumSeriesType_Line);
                             var chart = ProfileChartUtils.Instance.GetChart(layer);
                             await ElevationProfileUtils.Instance.SetTitleAsync(layer, chart);
                             ProfileChartUtils.Instance.ActivateDockPane(@"esri_drone2map_elevationProfileDockPane");
