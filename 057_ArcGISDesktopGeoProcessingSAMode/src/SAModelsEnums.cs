@@ -88,4 +88,14 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         StatisticGeneral,
         StatisticFromMean
     }
+
+    /// <summary>
+    /// The chart that a validate statistic at point observations is drawn as.
+    /// </summary>
+    internal enum ePlotType
+    {
+        ScatterPlot = 2960,
+        BarChart = 2961,
+        BoxPlot = 2962
+    }
 }

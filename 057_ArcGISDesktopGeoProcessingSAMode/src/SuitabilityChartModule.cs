@@ -22,6 +22,14 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       return NewChart(title);
     }
 
+    /// <summary>A chart of the validate page's point observations with the one series given.</summary>
+    internal static CIMChart getValidatePointsChart(CIMChartSeries series, string title)
+    {
+      var chart = NewChart(title);
+      chart.Series = new[] { series };
+      return chart;
+    }
+
     private static CIMChart NewChart(string title)
     {
       return new CIMChart
