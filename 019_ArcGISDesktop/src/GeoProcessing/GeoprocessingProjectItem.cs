@@ -39,6 +39,17 @@ namespace ArcGIS.Desktop.GeoProcessing
       base.Fetch(concerns);
     }
 
+    /// <summary>Puts a tool newly written to the toolbox into the toolbox's tool information, in its toolset where the toolbox has it.</summary>
+    internal void InsertTool(ToolInfo tool)
+    {
+      var node = ToolInfo?.Node;
+      if (node == null || tool?.Node == null)
+        return;
+      var toolsetName = tool.Node.Parent?.Name == "toolset" ? (string)tool.Node.Parent.Attribute("name") : null;
+      var toolset = toolsetName == null ? null : node.Descendants("toolset").FirstOrDefault(it => (string)it.Attribute("name") == toolsetName);
+      (toolset ?? node).Add(new System.Xml.Linq.XElement(tool.Node));
+    }
+
     /// <summary>Selects the project's toolbox item with the path in the catalog pane (and shows it, where asked).</summary>
     internal static async Task make_selected(string path, bool expand)
     {
