@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     private void OnLinkChartValueUpdated(LinkChartValueUpdatedEventArgs obj)
     {
       // Only the ShowNonspatial property matters; other link chart value updates are ignored.
-      if (obj.LinkChartValueUpdated is LinkChartIntegerProperty.ShowNonspatial)
+      if (obj.LinkChartValueUpdated is LinkChartValueUpdated.NonspatialDataDisplay)
       {
         NotifyPropertyChanged(nameof(IsChecked));
       }

@@ -284,7 +284,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 // it with the single symbol.
                 await Utilities.ThreadHelper.RunOnUIThread(async () =>
                 {
-                    SymbolPickerContent ??= new SymbolPickerViewModel(true, null, null, RendererTarget.Unknown, null, null);
+                    SymbolPickerContent ??= new SymbolPickerViewModel(true, null, null, RendererTarget.Undefined, null, null);
                     await SymbolPickerContent.InitAsync(this, MapViewingMode.Map, symbolsXml, false);
                     await SymbolPickerContent.InitializeAsync(null);
                 });

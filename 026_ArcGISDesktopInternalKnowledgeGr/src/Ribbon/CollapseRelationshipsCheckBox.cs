@@ -59,8 +59,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Ribbon
 									EventLog.Write(
 										EventLog.EventType.Information,
 										string.Format("Project mismatch: {0} != {1}", currentProjectID, linkChart.ProjectID),
-										pluginType: "KnowledgeLinkChartModule",
-										component: "CollapseRelationshipsCheckBox");
+										func: "KnowledgeLinkChartModule",
+										code: "CollapseRelationshipsCheckBox");
 								}
 							}
 							catch (Exception)

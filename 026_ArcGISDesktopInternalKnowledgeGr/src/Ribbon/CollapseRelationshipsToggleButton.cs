@@ -49,8 +49,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Ribbon
 							EventLog.Write(
 								EventLog.EventType.Information,
 								string.Format("Project mismatch: {0} != {1}", currentProjectID, linkChart.ProjectID),
-								pluginType: "KnowledgeLinkChartModule",
-								component: nameof(CollapseRelationshipsToggleButton));
+								func: "KnowledgeLinkChartModule",
+								code: nameof(CollapseRelationshipsToggleButton));
 						}
 						catch (Exception)
 						{
