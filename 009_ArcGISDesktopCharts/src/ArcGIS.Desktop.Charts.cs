@@ -30,7 +30,8 @@ namespace ArcGIS.Desktop.Charts
         chartRefreshed = 2,
         chartSorted = 3,
         dataUpdated = 4,
-        mapSelectionChanged = 5
+        mapSelectionChanged = 5,
+        RegenerateDataSeries = 3060
     }
 
     /// <summary>

@@ -370,6 +370,9 @@ namespace ArcGIS.Desktop.Charts
 					case "HintChartSorted":
 						hintSet.Add(ChartPropertiesChangedHint.chartSorted);
 						break;
+					case "HintRegenerateDataSeries":
+						hintSet.Add(ChartPropertiesChangedHint.RegenerateDataSeries);
+						break;
 					case "MiniplotSelection":
 						miniplotSelectionChanged = true;
 						break;

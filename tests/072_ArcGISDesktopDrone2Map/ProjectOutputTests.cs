@@ -321,5 +321,35 @@ namespace Tests.Drone2Map
             Assert.Same(dsm, OutputProductUtils.Instance.ApplySourceDependencySetToOutput(dsm, tiles));
             Assert.Equal(new[] { ProjectProductTypeEnum.OrthomosaicTiles }, dsm.SourceDependencySet.Dependencies);
         }
+
+        // The profiles gallery offers elevation profiles once the open project has an elevation
+        // product, and spectral profiles once it has an orthomosaic.
+        [Fact]
+        public async Task ProfilesGalleryOffersProfilesOfTheProductsTheProjectHas()
+        {
+            var project = await NewProjectAsync(_folder, "Site P");
+            // The open project and its products are set directly: SetCurrentProjects and enabling
+            // product types tell the application's states and events (WPF).
+            var current = typeof(Drone2MapService).GetProperty(nameof(Drone2MapService.CurrentD2MProject));
+            var outputs = (List<IProjectOutput>)typeof(DroneProject).GetProperty("_projectOutputs", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(project);
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            current.SetValue(Drone2MapModule.Instance.D2MService, project);
+            try
+            {
+                outputs.Add(workspace.CreateOutput(ProjectProductTypeEnum.ElevationProfile));
+                Assert.False(await ProfileChartUtils.Instance.ProductsExist(ProfileTypeEnum.Elevation));
+
+                outputs.Add(workspace.CreateOutput(ProjectProductTypeEnum.Dsm));
+                Assert.True(await ProfileChartUtils.Instance.ProductsExist(ProfileTypeEnum.Elevation));
+                Assert.False(await ProfileChartUtils.Instance.ProductsExist(ProfileTypeEnum.Spectral));
+
+                outputs.Add(workspace.CreateOutput(ProjectProductTypeEnum.Orthomosaic));
+                Assert.True(await ProfileChartUtils.Instance.ProductsExist(ProfileTypeEnum.Spectral));
+            }
+            finally
+            {
+                current.SetValue(Drone2MapModule.Instance.D2MService, null);
+            }
+        }
     }
 }
