@@ -15,6 +15,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     private FeatureLayer _validateCriteriaObservations;
     private ValidateCriteriaStatInfo _validateCriteriaStatisticRow;
 
+    /// <summary>The layer that the page's left view shows.</summary>
+    public EvaluateViewLayer LeftView { get; set; } = new EvaluateViewLayer();
+
     /// <summary>The layer of the observations (points or areas) that the criteria are validated against.</summary>
     public FeatureLayer ValidateCriteriaObservations
     {

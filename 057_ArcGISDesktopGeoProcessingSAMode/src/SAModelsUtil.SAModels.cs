@@ -129,5 +129,81 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       props.AddKeyValue("Field", field ?? string.Empty);
       return srv.GetHistogramProperties(props);
     }
+  
+    /// <summary>
+    /// An evaluate page's group layer in the evaluate left map, by its container number: the evaluate tabs' numbers
+    /// (eEvaluateType) doubled (14: the validate suitability tab's, the validate page's group). Null without it.
+    /// </summary>
+    internal GroupLayer GetEvaluateContainer(int container)
+    {
+      string group;
+      switch ((eEvaluateType)(container / 2))
+      {
+        case eEvaluateType.OverviewExplore:
+        case eEvaluateType.OverviewChange: group = LocalResources.SaModelsResources.EvaluateOverview; break;
+        case eEvaluateType.CriteriaExplore:
+        case eEvaluateType.CriteriaInfluence: group = LocalResources.SaModelsResources.EvaluateCriteria; break;
+        case eEvaluateType.SummarizeCriteria:
+        case eEvaluateType.SummarizeSuitability: group = LocalResources.SaModelsResources.EvaluateSummarize; break;
+        case eEvaluateType.ValidateCriteria:
+        case eEvaluateType.ValidateSuitability: group = LocalResources.SaModelsResources.EvaluateValidate; break;
+        default: group = LocalResources.SaModelsResources.EvaluateLocate; break;
+      }
+      var map = GetSuitabilityPaneVM()?.EvaluateLeftMapView?.ViewMap;
+      return map?.Layers.OfType<GroupLayer>().FirstOrDefault(lyr => lyr.Name == group);
+    }
+
+    /// <summary>The layers of the map's group layer of the name; null when the map holds no such group.</summary>
+    internal IReadOnlyList<Layer> GetLayersFromEvaluateGroup(Map map, string groupName)
+    {
+      return map?.Layers.OfType<GroupLayer>().FirstOrDefault(lyr => lyr.Name == groupName)?.Layers;
+    }
+
+    /// <summary>
+    /// Adds the raster of the connection to the container as a layer of the name (isNew), or else points the
+    /// container's layer of the name at it; either way drawn with the colorizer. Null when neither is done.
+    /// </summary>
+    internal async Task<Layer> AddOrRefreshModelLayer(bool isNew, string layerName, string dataConnXml, GroupLayer container,
+      CIMRasterColorizer colorizer, bool expanded, bool visible)
+    {
+      BasicRasterLayer lyr;
+      if (isNew)
+        lyr = await CreateRasterLayer(null, dataConnXml, container, layerName);
+      else
+      {
+        lyr = container?.Layers.OfType<BasicRasterLayer>().FirstOrDefault(l => l.Name == layerName);
+        var dataConn = XmlUtil.DeserializeXMLEx<CIMDataConnection>(dataConnXml, false);
+        if (lyr != null && dataConn != null)
+          await QueuedTask.Run(() => lyr.SetDataConnection(dataConn, false));
+      }
+      if (lyr == null)
+        return null;
+      await QueuedTask.Run(() =>
+      {
+        if (colorizer != null)
+          lyr.SetColorizer(colorizer);
+        lyr.SetExpanded(expanded);
+        lyr.SetVisibility(visible);
+      });
+      return lyr;
+    }
+
+    /// <summary>
+    /// The values of the field in the raster's attribute table (a joined table's through the layer's join), as text;
+    /// the table's own connection where the layer gives none. Empty without the engine's service or values.
+    /// </summary>
+    internal System.Collections.ObjectModel.ObservableCollection<string> GetRasterFieldValuesFromTable(string lyrConnect, string tblConnect,
+      bool hasJoin, string fieldName, bool isInteger)
+    {
+      var values = new System.Collections.ObjectModel.ObservableCollection<string>();
+      var srv = GeoprocessingModule.SAService;
+      string connect = string.IsNullOrEmpty(lyrConnect) ? tblConnect : lyrConnect;
+      if (srv == null || string.IsNullOrEmpty(connect) || string.IsNullOrEmpty(fieldName))
+        return values;
+      var vals = srv.GetRasterFieldValues(connect, hasJoin, fieldName);
+      foreach (int val in vals ?? Array.Empty<int>())
+        values.Add(Convert.ToString(val));
+      return values;
+    }
   }
 }

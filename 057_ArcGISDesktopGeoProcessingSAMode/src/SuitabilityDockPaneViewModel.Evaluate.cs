@@ -11,5 +11,26 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         internal TabViewModel.TabType EvaluateCurrentTab =>
             EvaluatePane?.EvaluateLocate?.ActiveLocateSuitabilityTab is EvaluateLocateViewModel.header_locate_suit tab && tab.Text == SaModelsResources.EvaluateHistogramTab
                 ? TabViewModel.TabType.LocateSettlementHist : 0;
+
+        /// <summary>The evaluate left map's view (its map; none until the evaluate views are made).</summary>
+        internal EvaluateMapView EvaluateLeftMapView { get; set; }
+
+        /// <summary>The names of the evaluate maps' layers: the validate page's left layer is the one its left view shows.</summary>
+        internal EvaluateMapLayerNames EvaluateLayerNames => new EvaluateMapLayerNames
+        {
+            ValidateLeftMapLayerName = EvaluatePane?.EvaluateValidate?.LeftView?.LayerView?.Name
+        };
+    }
+
+    /// <summary>An evaluate map view: the map it shows.</summary>
+    internal class EvaluateMapView
+    {
+        public ArcGIS.Desktop.Mapping.Map ViewMap { get; set; }
+    }
+
+    /// <summary>The names of the evaluate maps' layers.</summary>
+    internal class EvaluateMapLayerNames
+    {
+        public string ValidateLeftMapLayerName { get; set; }
     }
 }

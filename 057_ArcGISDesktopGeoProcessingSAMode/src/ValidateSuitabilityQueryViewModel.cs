@@ -20,7 +20,7 @@ using ArcGIS.Desktop.Mapping;
 
 using ArcGIS.Core.CIM;
 using Item = ArcGIS.Desktop.Core.Item;
-using GeoprocessingModule;
+using static ArcGIS.Desktop.GeoProcessing.GeoprocessingModule;
 using ArcGIS.Desktop.GeoProcessing.SAModels.LocalResources;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
