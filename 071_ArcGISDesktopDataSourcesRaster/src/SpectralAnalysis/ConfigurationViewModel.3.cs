@@ -15,6 +15,7 @@ using System.Windows;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis
 {
+    using Utils = ArcGIS.Desktop.Internal.DataSourcesRaster.Utils;
     internal partial class ConfigurationViewModel : AnomalyDetectionContentsProviderBase
     {
         private object CreateBandSelRecord(string min = "", string max = "")
@@ -28,7 +29,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis
             return result;
         }
 
-        private async Task<(string, bool)> GetProcessingExtentInfoAsync()
+        private async Task<(string polygon, bool extent)> GetProcessingExtentInfoAsync()
         {
             var processingExtent = string.Empty;
             // Each extent kind gets its own text form; an unrecognized kind, or an item value with
