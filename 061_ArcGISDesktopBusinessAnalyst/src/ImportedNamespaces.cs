@@ -9,3 +9,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Controls.TargetGroupList { }
 namespace ArcGIS.Desktop.Foundation { }
 namespace ArcGIS.Desktop.Internal.Mapping.Utilities { }
 namespace ArcGIS.Desktop.BusinessAnalyst.ServiceContracts { }
+// Imported by the data browser's custom data pages (MyCustomDataPageViewModel, SharedCustomDataPageViewModel,
+// CustomDataSubCategoryPageViewModel), which use no type of them.
+namespace ArcGIS.Desktop.BusinessAnalyst.Common.MVVM.ViewModels.Commands { }
+namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common.DataCollection { }
+namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.DataCollection.Actions { }

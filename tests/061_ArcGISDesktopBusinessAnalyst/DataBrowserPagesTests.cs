@@ -55,5 +55,20 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
       Assert.Equal(new[] { "Population", "Income" }, pages.Select(page => page.DisplayName));
       Assert.All(pages, page => Assert.Same(categories, page.Parent));
     }
+
+    [Fact]
+    public async Task RefreshingMyCustomDataPageLoadsTheDataSourceModelAnew()
+    {
+      int loads = 0;
+      var root = new DataBrowserViewModel(() => { loads++; return new Model(); });
+      var first = await root.RootModel.ValueAsync;
+      var page = new MyCustomDataPageViewModel(new CategoriesPageViewModel(root, "Categories"), "My data");
+
+      Assert.True(page.CanRefresh);
+      Assert.True(await page.Refresh());
+
+      Assert.NotSame(first, await root.RootModel.ValueAsync);
+      Assert.Equal(2, loads);
+    }
   }
 }

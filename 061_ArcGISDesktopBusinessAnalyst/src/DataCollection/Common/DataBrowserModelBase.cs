@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common
     /// The non-generic interface reaches the typed provider through GetDataProvider.
     /// </summary>
     IDataProvider IDataBrowserModel.DataProvider => this.GetDataProvider();
-    public IDataCollectionProvider DataCollections => DataCollection.DataCollections.Instance;
+    public IDataCollectionProvider DataCollections => BusinessAnalyst.DataCollection.DataCollections.Instance;
     public Task<bool> IsPortalSignedOn()
     {
       // The sign-on check runs through the model's queued task runner.
