@@ -1860,5 +1860,14 @@ namespace ArcGIS.Core.CIM
   /// <summary>Values of the BAVariableListValueType member of the CIM schema.</summary>
   public enum BAVariableListValueType
   {
+    // The forms of a variable's values that the business analyst's variable lists keep (its
+    // presentation types); no file gives the schema's numbers, these are made.
+    Default = 3240,
+    Percent = 3241,
+    Average = 3242,
+    Index = 3243,
+    MarginOfError = 3244,
+    Reliability = 3245,
+    CoefficientOfVariation = 3246
   }
 }

@@ -2,6 +2,7 @@ using System.IO;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Tools.ElraVo;
+using ArcGIS.Desktop.BusinessAnalyst.DataBrowser;
 using ArcGIS.Desktop.BusinessAnalyst.LocalResources.AnalysisRibbon;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
@@ -51,6 +52,23 @@ namespace ArcGIS.Desktop.BusinessAnalyst.VariableList.Common
     internal static string NewVariableListJson(string name)
     {
       return new CIMBAVariableList { Name = name, Variables = new CIMBAVariableListVariable[0] }.ToJson();
+    }
+
+    /// <summary>
+    /// The variable list's value type of a form of a variable's values.
+    /// </summary>
+    internal static BAVariableListValueType ConvertToCIMValueType(PresentationType type)
+    {
+      switch (type)
+      {
+        case PresentationType.Percent: return BAVariableListValueType.Percent;
+        case PresentationType.Average: return BAVariableListValueType.Average;
+        case PresentationType.Index: return BAVariableListValueType.Index;
+        case PresentationType.MarginOfError: return BAVariableListValueType.MarginOfError;
+        case PresentationType.Reliability: return BAVariableListValueType.Reliability;
+        case PresentationType.CoefficientOfVariation: return BAVariableListValueType.CoefficientOfVariation;
+        default: return BAVariableListValueType.Default;
+      }
     }
   }
 }
