@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,29 +16,36 @@ namespace QuaneniaSoftware.Windows.Controls.Grids
 		Descending,
 	}
 
-	/// <summary>A tree whose items show in columns.</summary>
-	public class TreeListView : TreeView
+	/// <summary>A tree list box whose items show in columns.</summary>
+	public class TreeListView : TreeListBox
 	{
-		/// <summary>Initializes a new instance.</summary>
-		public TreeListView()
-		{
-			this.DefaultStyleKey = typeof(TreeListView);
-		}
-
 		/// <summary>Gets the columns.</summary>
 		public ObservableCollection<TreeListViewColumn> Columns { get; } = new ObservableCollection<TreeListViewColumn>();
 
-		/// <summary>Gets the selected items: the selected item, or none.</summary>
-		public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
+		/// <summary>Occurs when a column header is tapped.</summary>
+		public event EventHandler<TreeListViewColumnEventArgs> ColumnHeaderTapped;
 
-		/// <inheritdoc/>
-		protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+		/// <summary>Raises <see cref="ColumnHeaderTapped"/> for the column whose header was tapped.</summary>
+		protected virtual void OnColumnHeaderTapped(TreeListViewColumnEventArgs e)
 		{
-			base.OnSelectedItemChanged(e);
-			SelectedItems.Clear();
-			if (e.NewValue != null)
-				SelectedItems.Add(e.NewValue);
+			ColumnHeaderTapped?.Invoke(this, e);
 		}
+	}
+
+	/// <summary>The column that an event of a <see cref="TreeListView"/> concerns.</summary>
+	public class TreeListViewColumnEventArgs : EventArgs
+	{
+		/// <summary>Initializes a new instance.</summary>
+		public TreeListViewColumnEventArgs(TreeListViewColumn column)
+		{
+			Column = column;
+		}
+
+		/// <summary>Gets the column.</summary>
+		public TreeListViewColumn Column { get; }
+
+		/// <summary>Gets or sets whether the event was handled.</summary>
+		public bool Handled { get; set; }
 	}
 
 	/// <summary>A column of a <see cref="TreeListView"/>.</summary>
@@ -58,6 +66,12 @@ namespace QuaneniaSoftware.Windows.Controls.Grids
 		/// <summary>Identifies the <see cref="Width"/> dependency property.</summary>
 		public static readonly DependencyProperty WidthProperty = DependencyProperty.Register(nameof(Width), typeof(GridLength), typeof(TreeListViewColumn),
 			new PropertyMetadata(new GridLength(1, GridUnitType.Auto), OnWidthPropertyValueChanged));
+
+		/// <summary>Gets or sets the direction the column is sorted in, or null when it is not sorted.</summary>
+		public ColumnSortDirection? SortDirection { get; set; }
+
+		/// <summary>Gets or sets data kept with the column.</summary>
+		public object Tag { get; set; }
 
 		/// <summary>Gets or sets the width the column was last laid out with.</summary>
 		public double ActualWidth
