@@ -10,6 +10,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   {
     #region Values
     /// <summary>
+    /// No filter type chosen
+    /// </summary>
+    Undefined = 3145,
+    /// <summary>
     /// Filter by entities only
     /// </summary>
     [LocalizedCaption(Token = "Ffp_PreviewFilterTypeByEntity")] ByEntity = 0,
