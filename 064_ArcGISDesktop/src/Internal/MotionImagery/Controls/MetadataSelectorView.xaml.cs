@@ -1,5 +1,6 @@
 using QuaneniaSoftware.Windows.Controls.Grids;
 using ArcGIS.Desktop.MotionImagery;
+using ArcGIS.Desktop.Internal.MotionImagery.MetadataViewer;
 using System.Collections;
 using System.Windows;
 

@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.MetadataViewer
 	/// One key/value row of video metadata; the key is fixed after construction and the value
 	/// raises change notification.
 	/// </summary>
-	internal class MetadataRecord : PropertyChangedBase
+	internal partial class MetadataRecord : PropertyChangedBase
 	{
 		private string _value;
 
