@@ -298,13 +298,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       if (item == null)
         return Blank;
 
-      if (item is SummarizeSuitabilityAreaHistogramViewModel)
+      if (item is SummarizeSAHistogramViewModel)
         return SummarizeSuitabilityAreaHistogramTemplate;
 
-      if (item is SummarizeSuitabilityAreaStatisticsViewModel)
+      if (item is SummarizeSAStatisticsViewModel)
         return SummarizeSuitabilityAreaStatisticsTemplate;
 
-      if (item is SummarizeSuitabilityAreaQueryViewModel)
+      if (item is SummarizeSAQueryViewModel)
         return SummarizeSuitabilityAreaQueryTemplate;
 
       return Blank;
@@ -346,13 +346,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       if (item == null)
         return Blank;
 
-      if (item is SummarizeCriterionAreaHistogramViewModel)
+      if (item is SummarizeCAHistogramViewModel)
         return SummarizeCriterionAreaHistogramTemplate;
 
-      if (item is SummarizeCriterionAreaStatisticsViewModel)
+      if (item is SummarizeCAStatisticsViewModel)
         return SummarizeCriterionAreaStatisticsTemplate;
 
-      if (item is SummarizeCriterionAreaQueryViewModel)
+      if (item is SummarizeCAQueryViewModel)
         return SummarizeCriterionAreaQueryTemplate;
 
       return Blank;
