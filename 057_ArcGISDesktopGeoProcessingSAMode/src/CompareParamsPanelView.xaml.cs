@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Internal.Framework.Controls;
+using ComboBox = System.Windows.Controls.ComboBox;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {

@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             get
             {
                 // Save the pane Id with the view state
-                _cimView.InstanceID = (int)(_compareParamsCIMView != null ? (uint)_compareParamsCIMView.InstanceID : this.InstanceID);
+                _cimView.InstanceID = (int)(_compareParamsCIMView != null ? (uint)_compareParamsCIMView.InstanceID : (uint)this.InstanceID);
                 return _cimView;
             }
         }
@@ -228,7 +228,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             set
             {
                 // A value that is not a CompareParametersHeader is stored as null.
-                SetProperty(ref _compareParamsTab, value as CompareParametersHeader, () => CompareParamsTab);
+                SetProperty(ref _compareParamsTab, value as CompareParametersHeader, nameof(CompareParamsTab));
                 _compareParamsTab = value as CompareParametersHeader;
             }
         }
