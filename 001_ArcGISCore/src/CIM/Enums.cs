@@ -1837,7 +1837,7 @@ namespace ArcGIS.Core.CIM
     AlignLeft
   }
 
-  public enum Object3DRenderingMode { None, Wireframe }
+  public enum Object3DRenderingMode { None, Wireframe, Hidden = 3180, Model = 3181 }
 
   public enum OffsetCurveMethod { Square, Mitered, Bevelled, Rounded }
 

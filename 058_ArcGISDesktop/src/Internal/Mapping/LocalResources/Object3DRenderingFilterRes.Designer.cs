@@ -73,6 +73,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.LocalResources {
             }
         }
         
+        public static string FilterTypeFormat {
+            get {
+                return GetResourceString("FilterTypeFormat");
+            }
+        }
+        
         public static string LayerDoesNotSupportObject3DRenderingFilters {
             get {
                 return GetResourceString("LayerDoesNotSupportObject3DRenderingFilters");
