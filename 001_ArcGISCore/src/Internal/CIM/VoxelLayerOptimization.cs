@@ -6,6 +6,8 @@ namespace ArcGIS.Core.Internal.CIM
 	public enum VoxelLayerOptimization
 	{
 		Visualization,
-		Size
+		Size,
+		Performance = 3182,
+		Quality = 3183
 	}
 }

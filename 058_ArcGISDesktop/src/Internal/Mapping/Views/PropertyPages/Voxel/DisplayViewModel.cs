@@ -7,6 +7,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Voxel
   using ArcGIS.Desktop.Internal.Mapping.PropertyPages;
   using ArcGIS.Desktop.Internal.Mapping.Views.PropertyPage;
   using ArcGIS.Desktop.Mapping;
+  using VoxelLayerOptimization = ArcGIS.Core.Internal.CIM.VoxelLayerOptimization;
 
   /// <summary>
   /// Voxel display page. It switches a single voxel layer between performance and quality
