@@ -91,6 +91,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_mapping_locatorPropertySheet"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_mapping_locatorFileLocatorProperties"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_mapping_versionsPane"),
+      (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_mapping_timelineSwimlanePropertySheet"),
       // 068 (the OBVOZO.ElraVo add-in)
       (esriCustomizationRecordType.esriRecTypeModule, "JPDataCnv_Module"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "JPDataCnv_MOJ_DockPane"),

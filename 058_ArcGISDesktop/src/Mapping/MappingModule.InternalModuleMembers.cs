@@ -234,8 +234,15 @@ namespace ArcGIS.Desktop.Mapping
     public Task<bool> ShowTimelineLayerProperties(List<Timeline> timelines, List<TimelineLayer> timelineLayers, object[] customData = null, string pageID = "") =>
       ShowPropertySheet("esri_mapping_timelineLayerPropertySheet", pageID, timelines, Prepend(timelineLayers, customData));
 
-    public Task<bool> ShowTimelineSwimlaneProperties(List<Timeline> timelines, List<TimelineSwimlane> timelineSwimlanes, object[] customData = null, string pageID = "") =>
-      ShowPropertySheet("esri_mapping_timelineSwimlanePropertySheet", pageID, timelines, Prepend(timelineSwimlanes, customData));
+    /// <summary>The lane pages read the lanes at index 1 and find the lane manager among the data; its changes are written when the sheet is closed with OK.</summary>
+    public async Task<bool> ShowTimelineSwimlaneProperties(List<Timeline> timelines, List<TimelineSwimlane> timelineSwimlanes, object[] customData = null, string pageID = "")
+    {
+      var manager = new ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Timeline.TimelineSwimlanePropertyManager(timelines, timelineSwimlanes);
+      bool ok = await ShowPropertySheet("esri_mapping_timelineSwimlanePropertySheet", pageID, timelines, Prepend(timelineSwimlanes, (customData ?? new object[0]).Append(manager).ToArray()));
+      if (ok)
+        await manager.CommitAsync();
+      return ok;
+    }
 
     public Task<bool> ShowFindProviderProperties(string itemTypeID, List<FindProvider> findProviders, object[] customData = null, string pageID = "") =>
       ShowPropertySheet("esri_mapping_findProviderPropertySheet", pageID, findProviders, Prepend(itemTypeID, customData));
