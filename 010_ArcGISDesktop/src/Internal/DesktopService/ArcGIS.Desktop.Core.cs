@@ -305,12 +305,17 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         PublicServiceLocator = 15,
         BatchGeocodeHelper = 16,
         RoutingLocator = 17,
+        FeatureLayer = 3162,
+        AGSFeatureLayer = 3163,
+        StandaloneTable = 3164,
+        AGSStandaloneTable = 3165,
     }
     public enum MapFindResultType
     {
         CandidateLocations = 0,
         SearchSuggestions = 1,
         RematchCandidateLocations = 2,
+        Feature = 3160,
     }
     /// <summary>
     /// Sequential layout: on .NET, CharSet.Auto means Unicode, and every string field is forced to

@@ -38,5 +38,32 @@ namespace ArcGIS.Desktop.Internal.Catalog
         return null;
       return Tuple.Create(item.Path, item.Name);
     }
+
+    private static LocatorConfiguration _currentConfiguration;
+
+    /// <summary>
+    /// Makes the configuration of the name current and returns it; an empty name keeps (or starts) the
+    /// current one. A new configuration lists the project's locators with the settings their items keep.
+    /// </summary>
+    public static System.Threading.Tasks.Task<LocatorConfiguration> SetCurrentConfiguration(string name)
+    {
+      if (_currentConfiguration == null || (!string.IsNullOrEmpty(name) && name != _currentConfiguration.Name))
+      {
+        _currentConfiguration = new LocatorConfiguration(name);
+        var locators = (Project.Current as IInternalProject)?.GetProjectItemContainer("LocatorsConnection") as System.Collections.IEnumerable;
+        foreach (var item in locators?.OfType<Item>() ?? Enumerable.Empty<Item>())
+        {
+          string propertiesXml = (item as IItemInternal)?.PropertiesXml;
+          var findProvider = string.IsNullOrEmpty(propertiesXml) ? null : PropertySet2FindProvider(item.Path, item.Name, propertiesXml);
+          _currentConfiguration.Configuration.Add(new LocatorConfigurationEntry
+          {
+            Path = item.Path,
+            Enable = findProvider?.ProvidesCandidates ?? true,
+            Enable_suggestions = findProvider?.ProvidesSuggestions ?? false
+          });
+        }
+      }
+      return System.Threading.Tasks.Task.FromResult(_currentConfiguration);
+    }
   }
 }

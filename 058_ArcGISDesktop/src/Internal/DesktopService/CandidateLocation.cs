@@ -5,5 +5,7 @@ namespace ArcGIS.Desktop.Internal.DesktopService
   /// </summary>
   public class CandidateLocation
   {
+    /// <summary>The find provider (locator or searchable layer) that found the candidate.</summary>
+    public ArcGIS.Desktop.Internal.Catalog.FindProvider FindProvider { get; set; }
   }
 }

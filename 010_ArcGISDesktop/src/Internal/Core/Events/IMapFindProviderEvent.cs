@@ -212,7 +212,12 @@ namespace ArcGIS.Desktop.Internal.Core.Events
 		/// <summary>
 		/// Load collection completed
 		/// </summary>
-		OnLoadResults = 0
+		OnLoadResults = 0,
+
+		/// <summary>
+		/// The locate pane
+		/// </summary>
+		LocatePane = 3161
 	}
 
 }

@@ -1053,6 +1053,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.LocalResources {
             }
         }
         
+        public static string CaptionStartUp {
+            get {
+                return GetResourceString("CaptionStartUp");
+            }
+        }
+        
         public static string CaptionLocatorProperties {
             get {
                 return GetResourceString("CaptionLocatorProperties");

@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
 				return;
 
 			// all fields, that need an index and which do not have one
-			var indexedFldList = this.CurItem.MainFields.Where(fld => fld.IsIndexNeeded(this.CurItem.FindProvider)).ToList();
+			var indexedFldList = this.CurItem.MainFields.Where(fld => fld.IsIndexNeeded()).ToList();
 
 			// fields whose search settings have been changed
 			List<LocateLayerFieldViewModel> changedCfgFields = this.CurItem.MainFields.Where(fld => fld.IsSaveSettingsNeeded()).ToList();

@@ -232,7 +232,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate {
         #endregion
     }
     
-    internal class PaneSettings : PropertyChangedBase
+    internal partial class PaneSettings : PropertyChangedBase
     {
         public PaneSettings()
         {
