@@ -240,11 +240,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
 
 		#region members
 
-		/// <summary>The search text of a session, shown in the pane unless the user typed it there.</summary>
+		/// <summary>The search text of a session, shown in the pane.</summary>
 		private void LoadSearchText(string searchText)
 		{
-			if (IsFromUI())
-				return;
 			SearchText = searchText ?? string.Empty;
 		}
 
@@ -272,7 +270,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
 		{
 			lock (_suggestions)
 				_suggestions.Clear();
-			NotifyPropertyChanged("Suggestions");
 		}
 
 		/// <summary>Ends the current find session; with removeResults, the session is dropped.</summary>
