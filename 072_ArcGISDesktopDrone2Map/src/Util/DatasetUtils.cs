@@ -263,6 +263,20 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
+        /// A feature class name for a catalog dataset or its items: other characters than letters,
+        /// digits and underscores become <paramref name="replacement"/> and a leading digit gets an
+        /// underscore before it; an empty name stays empty. Both catalog path formats take the same
+        /// names.
+        /// </summary>
+        public string SanitizeFeatureClassName(string name, bool useUpdatedCatalogPathFormat = true, string replacement = "_")
+        {
+            if (string.IsNullOrEmpty(name))
+                return string.Empty;
+            var sanitized = string.Concat(name.Select(c => char.IsLetterOrDigit(c) || c == '_' ? c.ToString() : replacement));
+            return sanitized.Length > 0 && char.IsDigit(sanitized[0]) ? "_" + sanitized : sanitized;
+        }
+
+        /// <summary>
         /// The where clause that selects the rows whose field holds one of the values
         /// (<c>Field IN (1,2)</c>); text values are quoted where <paramref name="quoteValues"/> is
         /// set. No values select no row.

@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset
                 CoordinateSystemInfo.HorizontalCoordinateSystem = ArcGIS.Core.Geometry.SpatialReferenceBuilder.CreateSpatialReference(ArcGIS.Core.Geometry.SpatialReferences.WebMercator.Wkid, 5773);
             }
 
-            SharedStorageFolder = CatalogDatasetStorageService.Instance.DefaultSharedStorageFolder;
+            SharedStorageFolder = CatalogDatasetSettingsUtils.Instance.DefaultSharedStorageFolder;
 
             // Runs without awaiting so the constructor returns at once; CatalogNameValid is
             // settled later by the async check.

@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Framework.Controls;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
 
 using Newtonsoft.Json;
 
@@ -58,16 +59,16 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset
             {
                 GDBPath = _catalogDataset.GDBPath;
                 CatalogName = _catalogDataset.Name;
-                SharedStorageStatus = _catalogDataset.IsSharedStorageEnabled ? Model.CatalogableSharedStorageEnum.Enabled : Model.CatalogableSharedStorageEnum.Disabled;
+                SharedStorageStatus = _catalogDataset.IsSharedStorageEnabled ? CatalogableSharedStorageEnum.Enabled : CatalogableSharedStorageEnum.Disabled;
                 SharedStorageFolder = _catalogDataset.SharedStorageFolder;
-                CatalogType = _catalogDataset.CatalogType == Model.CatalogDatasetTypeEnum.Local ? CatalogDatasetStrings.Local : CatalogDatasetStrings.Web;
+                CatalogType = _catalogDataset.CatalogType == CatalogDatasetTypeEnum.Local ? CatalogDatasetStrings.Local : CatalogDatasetStrings.Web;
             }
 
             // An empty folder, including the one a disabled catalog carries, falls back to the
             // service default so enabling storage starts with a folder.
             if (string.IsNullOrEmpty(SharedStorageFolder))
             {
-                SharedStorageFolder = Service.CatalogDatasetStorageService.Instance.DefaultSharedStorageFolder;
+                SharedStorageFolder = Service.CatalogDatasetSettingsUtils.Instance.DefaultSharedStorageFolder;
             }
         }
 
@@ -88,7 +89,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset
         /// </summary>
         private async void HandleOk()
         {
-            if (SharedStorageStatus == Model.CatalogableSharedStorageEnum.Enabled)
+            if (SharedStorageStatus == CatalogableSharedStorageEnum.Enabled)
             {
                 await _catalogDataset.SetSharedStorageFolderAsync(SharedStorageFolder);
             }
@@ -100,7 +101,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset
 
             // Type is recovered by comparing against the localized strings; any value other than
             // Local maps to Web.
-            Model.CatalogDatasetTypeEnum selectedCatalogType = CatalogType == CatalogDatasetStrings.Local ? Model.CatalogDatasetTypeEnum.Local : Model.CatalogDatasetTypeEnum.Web;
+            Model.CatalogDatasetTypeEnum selectedCatalogType = CatalogType == CatalogDatasetStrings.Local ? CatalogDatasetTypeEnum.Local : CatalogDatasetTypeEnum.Web;
             await _catalogDataset.SetCatalogTypeAsync(selectedCatalogType);
 
             // Set before closing so the caller reads success once the window is gone.

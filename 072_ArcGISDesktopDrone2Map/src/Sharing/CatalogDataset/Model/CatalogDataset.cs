@@ -15,7 +15,7 @@ using System.Xml;
 namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
 {
     //use this model for recuring operations
-    internal class CatalogDataset
+    internal partial class CatalogDataset : ICatalogDataset
     {
         public ICatalogDatasetItemInterop[] CatalogItems
         {
