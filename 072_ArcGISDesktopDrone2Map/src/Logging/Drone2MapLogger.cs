@@ -34,6 +34,7 @@ namespace ArcGIS.Desktop.Drone2Map.Logging
         /// </summary>
         public static void Warn(Exception ex, object source) => Warn(ex, source?.GetType().Name ?? "");
         public static void Error(Exception ex, string className = "", string methodName = "", ApplicationLoggerType loggerType = ApplicationLoggerType.Main) => Log(LoggerLevel.Error, ex?.ToString(), className, methodName, loggerType);
+        public static void Error(Exception ex, object source) => Error(ex, source?.GetType().Name ?? "");
         public static void Error(Exception ex, object caller, string methodName, ApplicationLoggerType loggerType = ApplicationLoggerType.Main) => Log(LoggerLevel.Error, ex?.ToString(), caller?.GetType().Name, methodName, loggerType);
 
         /// <summary>The lowest level written: the one set in the settings, else the default.</summary>

@@ -263,6 +263,54 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
+        /// The extent of the feature class of the path; null when it can't be opened.
+        /// </summary>
+        public Task<ArcGIS.Core.Geometry.Envelope> GetFeatureClassExtentAsync(string featureClassPath)
+        {
+            return QueuedTask.Run(() =>
+            {
+                using (var featureClass = GetFeatureClass(featureClassPath, true))
+                    return featureClass?.GetExtent();
+            });
+        }
+
+        /// <summary>
+        /// When the data of the feature class of the path was last written (local time): the last
+        /// write of its geodatabase; now when there is none.
+        /// </summary>
+        public Task<DateTime> GetFeatureClassCreationDateAsync(string featureClassPath)
+        {
+            return Task.Run(() =>
+            {
+                var (gdbPath, _) = SplitDatasetPath(featureClassPath);
+                return gdbPath != null && Directory.Exists(gdbPath) ? Directory.GetLastWriteTime(gdbPath) : DateTime.Now;
+            });
+        }
+
+        /// <summary>
+        /// The extent of the raster file of the path; null when it can't be opened (logged).
+        /// </summary>
+        public Task<ArcGIS.Core.Geometry.Envelope> GetRasterExtentAsync(string rasterPath)
+        {
+            return QueuedTask.Run(() =>
+            {
+                if (string.IsNullOrWhiteSpace(rasterPath) || !File.Exists(rasterPath))
+                    return null;
+                try
+                {
+                    using (var store = new FileSystemDatastore(new FileSystemConnectionPath(new Uri(Path.GetDirectoryName(rasterPath)), FileSystemDatastoreType.Raster)))
+                    using (var raster = store.OpenDataset<ArcGIS.Core.Data.Raster.RasterDataset>(Path.GetFileName(rasterPath)))
+                        return raster.GetExtent();
+                }
+                catch (Exception ex)
+                {
+                    Drone2MapLogger.Error(ex, nameof(DatasetUtils), nameof(GetRasterExtentAsync));
+                    return null;
+                }
+            });
+        }
+
+        /// <summary>
         /// A feature class name for a catalog dataset or its items: other characters than letters,
         /// digits and underscores become <paramref name="replacement"/> and a leading digit gets an
         /// underscore before it; an empty name stays empty. Both catalog path formats take the same

@@ -19,7 +19,16 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Model
         /// </summary>
         public override string Id => string.Join(";", _outputs.Select(x => x.OutputPath));
 
-        public override string Label => GroupingLabel;
+        private string _label;
+
+        /// <summary>
+        /// The label an item was given, else the grouping label.
+        /// </summary>
+        public override string Label
+        {
+            get => _label ?? GroupingLabel;
+            protected set => _label = value;
+        }
 
         /// <summary>
         /// The label of the first output.

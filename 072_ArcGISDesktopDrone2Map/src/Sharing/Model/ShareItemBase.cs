@@ -15,7 +15,10 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Model
 
         public abstract string Id { get; }
 
-        public abstract string Label { get; }
+        /// <summary>
+        /// The item's name; items that name themselves override the getter.
+        /// </summary>
+        public virtual string Label { get; protected set; } = string.Empty;
 
         public string DisplayType { get; protected set; } = string.Empty;
 

@@ -14,6 +14,10 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
 {
     internal class CatalogableFeatureClassItem : CatalogableFGDBItem
     {
+        public CatalogableFeatureClassItem(IDroneProject project, System.Collections.Generic.IList<IProjectOutput> outputs) : base(project, outputs)
+        {
+        }
+
         private DateOnly? _itemDate = null;
 
         /// <summary>

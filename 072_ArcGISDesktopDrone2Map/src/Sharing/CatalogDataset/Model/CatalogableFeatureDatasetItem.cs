@@ -16,6 +16,8 @@ using CIM = ArcGIS.Core.CIM;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
 {
+    using Geometry = ArcGIS.Core.Geometry.Geometry;
+
     internal class CatalogableFeatureDatasetItem : CatalogableFGDBItem
     {
         public CatalogableFeatureDatasetItem(IDroneProject project, IList<IProjectOutput> outputs) : base(project, outputs)

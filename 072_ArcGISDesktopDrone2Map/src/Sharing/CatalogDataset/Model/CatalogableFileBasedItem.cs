@@ -10,6 +10,10 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
 {
     internal class CatalogableFileBasedItem : CatalogableProjectItem
     {
+        public CatalogableFileBasedItem(Project.IDroneProject project, System.Collections.Generic.IList<Product.IProjectOutput> outputs) : base(project, outputs)
+        {
+        }
+
         public override string RelativeSharedStoragePath
         {
             get

@@ -111,7 +111,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
                             return CatalogDatasetItemType.ELEVATION_LAYER;
                         else
                             return CatalogDatasetItemType.IMAGE_SERVICE;
-                    case PortalItemType.MapServer:
+                    case PortalItemType.MapService:
                         var displayType = _portalItem.DisplayType;
                         // Both branches return MAP_SERVICE, so tile layers and other map servers
                         // get the same catalog type.
@@ -122,11 +122,11 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model
                         return CatalogDatasetItemType.SCENE_SERVICE;
                     case PortalItemType.VectorTileService:
                         return CatalogDatasetItemType.VECTOR_TILE_SERVICE;
-                    case PortalItemType.WebMapService:
+                    case PortalItemType.WMS:
                         return CatalogDatasetItemType.WMS;
-                    case PortalItemType.WebFeatureService:
+                    case PortalItemType.WFS:
                         return CatalogDatasetItemType.WFS;
-                    case PortalItemType.WebMapTileService:
+                    case PortalItemType.WMTS:
                         return CatalogDatasetItemType.WMTS;
                     default:
                         return CatalogDatasetItemType.FEATURE_SERVICE;

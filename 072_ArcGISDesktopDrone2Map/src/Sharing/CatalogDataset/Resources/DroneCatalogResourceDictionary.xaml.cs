@@ -12,6 +12,8 @@ using ArcGIS.Desktop.Drone2Map.Util;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Resources
 {
+    using Image = System.Windows.Controls.Image;
+
     public partial class DroneCatalogResourceDictionary : ResourceDictionary
     {
         private void DataGrid_MouseUp(object sender, MouseButtonEventArgs e)

@@ -22,6 +22,11 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service
         }
 
         /// <summary>
+        /// The catalog dataset that items are shared to: the one the log service reports on.
+        /// </summary>
+        public Model.CatalogDataset CurrentCatalog => CatalogDatasetLogService.Instance.CurrentCatalog;
+
+        /// <summary>
         /// True when catalog items are named and placed in the updated form (a catalog item keeps its
         /// own name in "&lt;catalog&gt;.gdb"); a project saved by an older version keeps the older form
         /// (names with a project prefix under "&lt;project&gt;\&lt;project&gt;.gdb"). Without a project the

@@ -1,10 +1,13 @@
+using System;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model;
 using ArcGIS.Desktop.Internal.Mapping;
+using ServiceContracts;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service
 {
@@ -97,6 +100,67 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Service
                 default:
                     return DrawOrderOther;
             }
+        }
+
+        /// <summary>
+        /// The product type of a catalog item's output type (the product of the same name); Unknown
+        /// for the output types that are no product (flight data, measurements, map notes,
+        /// inspection features, portal items).
+        /// </summary>
+        public ProjectProductTypeEnum D2MOutputItemTypeToProductType(D2MOutputItemType type)
+        {
+            switch (type)
+            {
+                case D2MOutputItemType.Unknown:
+                case D2MOutputItemType.PortalItem:
+                    return ProjectProductTypeEnum.Unknown;
+            }
+            return Enum.TryParse(type.ToString(), out ProjectProductTypeEnum productType) ? productType : ProjectProductTypeEnum.Unknown;
+        }
+
+        /// <summary>
+        /// The type of a catalog item's output as the user reads it: the product's stored name
+        /// ("DSM Clip"), the project geodatabase's name of the dataset, or the type's own name.
+        /// </summary>
+        public string D2MOutputItemTypeToDisplayType(D2MOutputItemType type)
+        {
+            switch (type)
+            {
+                case D2MOutputItemType.FlightData:
+                    return Properties.OutputProjectGdbNames.FlightData;
+                case D2MOutputItemType.Measurements:
+                    return Properties.OutputProjectGdbNames.Measurements;
+                case D2MOutputItemType.MapNotes:
+                    return Properties.OutputProjectGdbNames.MapNotes;
+                case D2MOutputItemType.InspectionFeatures:
+                    return Properties.OutputProjectGdbNames.InspectionFeatures;
+            }
+            var productType = D2MOutputItemTypeToProductType(type);
+            if (productType == ProjectProductTypeEnum.Unknown)
+                return type.ToString();
+            return typeof(ProjectProductTypeEnum).GetField(productType.ToString())
+                       ?.GetCustomAttributes(typeof(EnumMemberAttribute), false).OfType<EnumMemberAttribute>().FirstOrDefault()?.Value
+                   ?? productType.ToString();
+        }
+
+        /// <summary>
+        /// The type of a portal item as the user reads it: the portal's own display type, else the
+        /// item type's name.
+        /// </summary>
+        public string PortalItemTypeToDisplayType(PortalItemType type, string displayType, string title)
+        {
+            if (!string.IsNullOrWhiteSpace(displayType))
+                return displayType;
+            return type == PortalItemType.Unknown ? title ?? string.Empty : type.ToString();
+        }
+
+        /// <summary>
+        /// The item source the catalog stores for an item at the path: a JSON object with the path,
+        /// as a portal item's source holds its id and portal.
+        /// </summary>
+        public string SerializeItemSourceFromPath(string path)
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(new System.Collections.Generic.Dictionary<string, string> { { "path", path } });
         }
 
         /// <summary>

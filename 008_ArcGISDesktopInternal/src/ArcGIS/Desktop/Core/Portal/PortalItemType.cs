@@ -119,6 +119,8 @@ namespace ArcGIS.Desktop.Core.Portal
 		WindowsMobilePackage,
 		WorkflowManagerPackage,
 		WorkflowManagerService,
-		WorkforceProject
+		WorkforceProject,
+		// A kind that the drone catalog names and no portal type string gives; numbered from its own range.
+		MobileMapLayer = 3220
 	}
 }

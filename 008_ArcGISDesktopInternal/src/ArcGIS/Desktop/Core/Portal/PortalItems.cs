@@ -676,6 +676,28 @@ namespace ArcGIS.Desktop.Core.Portal
 		}
 
 		/// <summary>
+		/// When created (the portal's "created" time stamp)
+		/// </summary>
+		public DateTime Created
+		{
+			get
+			{
+				return PortalHelper.ConvertPortalTimeStamp(CreatedInternal);
+			}
+		}
+
+		/// <summary>
+		/// The portal the item was read from, or null when it is not known.
+		/// </summary>
+		public Uri PortalUri
+		{
+			get
+			{
+				return PortalHelper.UrlToUri(BaseUrlInternal);
+			}
+		}
+
+		/// <summary>
 		/// When last updated
 		/// </summary>
 		public DateTime LastModified
