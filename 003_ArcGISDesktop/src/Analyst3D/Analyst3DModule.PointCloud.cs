@@ -1,6 +1,8 @@
 using System;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Analyst3D
@@ -43,6 +45,65 @@ namespace ArcGIS.Desktop.Analyst3D
     internal static Task InternalUpdatePointCloudLayerDefinition(int projectID, string mapPath, string layerPath, string layerDefXml, Progressor progressor)
     {
       return QueuedTask.Run(() => PointCloudLayerService.UpdatePointCloudLayerDefinition(projectID, mapPath, layerPath, layerDefXml), progressor);
+    }
+
+    /// <summary>A new renderer of the type on the field (with its transform) that the engine makes for the point cloud layer.</summary>
+    internal static Task<ArcGIS.Core.Internal.CIM.CIMPointCloudRenderer> InternalCreatePointCloudRendererAsync(int projectID, string mapPath, string layerPath,
+      PointCloudRendererType rendererType, string field, ArcGIS.Core.CIM.PointCloudFieldTransformType fieldTransformType, Progressor progressor)
+    {
+      return QueuedTask.Run(() =>
+      {
+        string xml = PointCloudLayerService.CreatePointCloudRenderer(projectID, mapPath, layerPath, rendererType, field, fieldTransformType)?.GetXMLString();
+        return string.IsNullOrEmpty(xml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<ArcGIS.Core.Internal.CIM.CIMPointCloudRenderer>(xml);
+      }, progressor);
+    }
+
+    /// <summary>Writes the point cloud layer's renderer (CIM XML) to the engine.</summary>
+    internal static Task UpdatePointCloudRendererAsync(int projectID, string mapPath, string layerPath, string rendererXml, Progressor progressor)
+    {
+      return QueuedTask.Run(() => PointCloudLayerService.UpdatePointCloudRenderer(projectID, mapPath, layerPath, MappingModule.MakePayloads(new[] { rendererXml })[0]), progressor);
+    }
+
+    /// <summary>The fields of the point cloud layer that a renderer of the type can draw by; null when it has none.</summary>
+    internal static Task<string[]> InternalQueryPointCloudRendererFields(int projectID, string layerPath, PointCloudRendererType rendererType, Progressor progressor)
+    {
+      return QueuedTask.Run(() =>
+      {
+        PointCloudLayerService.QueryPointCloudRendererFields(projectID, layerPath, rendererType, out string[] fieldNames);
+        return fieldNames;
+      }, progressor);
+    }
+
+    /// <summary>Shows a new renderer of the type on the field for the selected point cloud layer in its symbology pane.</summary>
+    internal static Task CreatePointCloudContentInSymbologyDockPane(PointCloudRendererType rendererType, string field, ArcGIS.Core.CIM.PointCloudFieldTransformType fieldTransformType)
+    {
+      var layer = MappingInternal.ActiveTOC.MostRecentlySelectedLayer as PointCloudLayer;
+      var contentProvider = layer == null ? null : Internal.Analyst3D.Symbology.PointCloudLayerRendererUtils.GetLayerSymbologyContentProvider(layer);
+      if (contentProvider == null)
+        return Task.CompletedTask;
+      return contentProvider.CreatePointCloudRendererInSymbologyPane(layer, rendererType, field, fieldTransformType);
+    }
+
+    /// <summary>
+    /// Shows the selected point cloud layer's symbology in the symbology pane (the layer's contents the pane keeps, or new
+    /// ones) and brings the pane up.
+    /// </summary>
+    internal static async Task OnClick_ShowAnalyst3DLayerSymbologyDockPane()
+    {
+      var pane = FrameworkApplication.DockPaneManager.Find("esri_mapping_symbologyDockPane") as SymbologyDockPaneContentProvider;
+      var layer = MappingInternal.ActiveTOC.MostRecentlySelectedLayer as PointCloudLayer;
+      if (pane == null || layer == null)
+        return;
+      var identifier = new LayerContentIdentifier(layer);
+      if (pane.GetLayerContent(identifier) is not Internal.Analyst3D.Symbology.PointCloudLayerSymbologyContentProvider contentProvider)
+      {
+        contentProvider = new Internal.Analyst3D.Symbology.PointCloudLayerSymbologyContentProvider(layer);
+        await contentProvider.SetRendererItemsVisibility();
+      }
+      pane.ShowLayerContent(identifier, contentProvider);
+      pane.Activate();
+      if (!contentProvider.Initialized)
+        await contentProvider.Initialize();
     }
   }
 }

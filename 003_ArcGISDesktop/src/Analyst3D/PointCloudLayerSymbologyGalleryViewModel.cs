@@ -19,6 +19,7 @@ using ArcGIS.Desktop.Internal.Mapping.Symbology;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Core.CIM;
+using PointCloudLayerRendererRes = ArcGIS.Desktop.Internal.Mapping.LocalResources.PointCloudLayerRendererRes;
 
 namespace ArcGIS.Desktop.Analyst3D
 {

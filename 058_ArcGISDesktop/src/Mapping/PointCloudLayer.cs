@@ -18,5 +18,26 @@ namespace ArcGIS.Desktop.Mapping
     {
       return QueuedTask.Run(() => (GetDefinition() as CIMPointCloudLayer)?.Filters?.FirstOrDefault(f => f?.Field == field));
     }
+
+    /// <summary>The kind of renderer the layer draws with, as the symbology pages last set it (unknown until they read it).</summary>
+    public PointCloudRendererType RendererType { get; set; }
+
+    /// <summary>The layer's renderer as its definition holds it; null when it has none.</summary>
+    public Task<ArcGIS.Core.Internal.CIM.CIMPointCloudRenderer> QueryRenderer()
+    {
+      return QueuedTask.Run(() =>
+      {
+        var renderer = (GetDefinition() as CIMPointCloudLayer)?.Renderer;
+        return renderer == null ? null
+          : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<ArcGIS.Core.Internal.CIM.CIMPointCloudRenderer>(ArcGIS.Core.Internal.CIM.XmlUtil.SerializeObject(renderer));
+      });
+    }
+
+    /// <summary>Hands the engine the layer's new renderer, which it redraws with.</summary>
+    public Task UpdateRenderer(ArcGIS.Core.Internal.CIM.CIMPointCloudRenderer renderer)
+    {
+      return QueuedTask.Run(() => MappingModule.Current.PointCloudLayerService.UpdatePointCloudRenderer(ProjectID, Map?.URI, URI,
+        MappingModule.MakePayloads(new[] { renderer.ToXml() })[0]));
+    }
   }
 }

@@ -60,7 +60,12 @@ namespace ArcGIS.Desktop.Mapping.Events
   {
     public LegendClassChangedEventArgs(Layer parentLayer) => ParentLayer = parentLayer;
 
+    public LegendClassChangedEventArgs(Layer parentLayer, LegendClass updatedLegend) : this(parentLayer) => UpdatedLegend = updatedLegend;
+
     public Layer ParentLayer { get; }
+
+    /// <summary>The legend class that changed, when the notice names one (null when the whole legend was read again).</summary>
+    public LegendClass UpdatedLegend { get; }
   }
 
   /// <summary>Raised when the legend classes of a layer change.</summary>

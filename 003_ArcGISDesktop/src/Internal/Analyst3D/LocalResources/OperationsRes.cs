@@ -16,5 +16,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.LocalResources
 
         /// <summary>The name of a surface layer renderer change ({0}: the layer's name).</summary>
         internal static string UndoRedoUpdateSurfaceLayerRenderer => GetResourceString("UndoRedoUpdateSurfaceLayerRenderer");
+
+        /// <summary>The name of a point cloud layer renderer change ({0}: the layer's name).</summary>
+        internal static string UndoRedoUpdatePointCloudLayerRenderer => GetResourceString("UndoRedoUpdatePointCloudLayerRenderer");
     }
 }

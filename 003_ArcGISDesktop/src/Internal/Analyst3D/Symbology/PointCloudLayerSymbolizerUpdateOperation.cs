@@ -17,11 +17,11 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
   /// </summary>
   internal class PointCloudLayerSymbolizerUpdateOperation : Operation
   {
-    private Desktop.Analyst3D.PointCloudLayer _layer = null;
+    private Desktop.Mapping.PointCloudLayer _layer = null;
     private PointCloudLayerSymbolizerUpdateItem _oldItem = null;
     private PointCloudLayerSymbolizerUpdateItem _newItem = null;
 
-    public PointCloudLayerSymbolizerUpdateOperation(Desktop.Analyst3D.PointCloudLayer layer, 
+    public PointCloudLayerSymbolizerUpdateOperation(Desktop.Mapping.PointCloudLayer layer, 
       PointCloudLayerSymbolizerUpdateItem oldItem, PointCloudLayerSymbolizerUpdateItem newItem)
     {
       _layer = layer;

@@ -23,6 +23,7 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.Rendering;
 using ArcGIS.Desktop.Mapping.Rendering.Symbolizers;
+using PointCloudLayerRendererRes = ArcGIS.Desktop.Internal.Mapping.LocalResources.PointCloudLayerRendererRes;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 {
@@ -284,7 +285,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 				//     When structure of the renderer changes, need to clear previous renderer page navigator
 				//     CreatePointCloudRendererInSymbologyPane event is invoked by : PCL renderer galleryItems or OnLayerDataConnectionChanged event
 				if (_selectedLayer == selectedPointCloudLayer)
-					_pageNavigator.ClearPages(RendererTarget.UnspecifiedRenderer);
+					_pageNavigator.ClearPages(RendererTarget.Undefined);
 				SymbolizerBase = PointCloudLayerUtils.CreateRendererViewModelFromRendererType(type, selectedPointCloudLayer);
 				if (SymbolizerBase == null)
 					throw new Exception("CreatePointCloudRendererInSymbologyPane failed : Unsupported renderer type");
@@ -297,8 +298,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 
 				// Note: The CreatePointCloudRendererInSymbologyPane event is invoked by two entities: PCL renderer galleryItems and OnLayerDataConnectionChanged event
 				//       This will cause the renderer cache fail to reset, so here forcibly clear renderer cache ui state
-				_pageNavigator.ClearPages(RendererTarget.UnspecifiedRenderer);
-				_pageNavigator.AddPage(RendererTarget.UnspecifiedRenderer, SymbolizerBase);
+				_pageNavigator.ClearPages(RendererTarget.Undefined);
+				_pageNavigator.AddPage(RendererTarget.Undefined, SymbolizerBase);
 			}
 			catch (Exception ex)
 			{
@@ -363,7 +364,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 				//     When structure of the renderer changes, need to clear previous renderer page navigator
 				//     CreatePointCloudRendererInSymbologyPane event is invoked by : PCL renderer galleryItems or OnLayerDataConnectionChanged event
 				if (_selectedLayer == selectedPointCloudLayer)
-					_pageNavigator.ClearPages(RendererTarget.UnspecifiedRenderer);
+					_pageNavigator.ClearPages(RendererTarget.Undefined);
 
 				SymbolizerBase = PointCloudLayerUtils.CreateRendererViewModelFromRendererType(selectedPointCloudLayer.RendererType, selectedPointCloudLayer);
 				if (SymbolizerBase == null)
@@ -372,7 +373,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 				_selectedLayer = selectedPointCloudLayer;
 				// The page is added before initialization. If InitializeAsync throws, the
 				// navigator still holds it as the active page.
-				_pageNavigator.AddPage(RendererTarget.UnspecifiedRenderer, SymbolizerBase);
+				_pageNavigator.AddPage(RendererTarget.Undefined, SymbolizerBase);
 
 				await SymbolizerBase.InitializeAsync(null);
 			}
@@ -403,11 +404,11 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 
 				// The parent of the active page is returned. The result is null when the active
 				// page is the root, and also on any error.
-				SymbolizerViewModelBase viewModel = _pageNavigator.GetActivePage(RendererTarget.UnspecifiedRenderer);
+				SymbolizerViewModelBase viewModel = _pageNavigator.GetActivePage(RendererTarget.Undefined);
 				if (viewModel == null)
 					return null;
 
-				SymbolizerViewModelBase parentViewModel = _pageNavigator.GetParentPage(RendererTarget.UnspecifiedRenderer, viewModel);
+				SymbolizerViewModelBase parentViewModel = _pageNavigator.GetParentPage(RendererTarget.Undefined, viewModel);
 				if (parentViewModel == null)
 					return null;
 
@@ -429,15 +430,15 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 				if (_selectedLayer == null || _pageNavigator == null)
 					throw new Exception("SymbologyDockPaneViewModel : ShowPreviousPane failed");
 
-				SymbolizerViewModelBase viewModel = _pageNavigator.GetActivePage(RendererTarget.UnspecifiedRenderer);
+				SymbolizerViewModelBase viewModel = _pageNavigator.GetActivePage(RendererTarget.Undefined);
 				if (viewModel == null)
 					throw new Exception("SymbologyDockPaneViewModel : ShowPreviousPane failed");
 
-				SymbolizerViewModelBase parentViewModel = _pageNavigator.GetParentPage(RendererTarget.UnspecifiedRenderer, viewModel);
+				SymbolizerViewModelBase parentViewModel = _pageNavigator.GetParentPage(RendererTarget.Undefined, viewModel);
 				if (parentViewModel == null)
 					throw new Exception("SymbologyDockPaneViewModel : ShowPreviousPane failed");
 
-				_pageNavigator.SetActivePage(RendererTarget.UnspecifiedRenderer, parentViewModel, false);
+				_pageNavigator.SetActivePage(RendererTarget.Undefined, parentViewModel, false);
 				SymbolizerBase = parentViewModel;
 
 				// A page reset by a data connection change is initialized again only when it
@@ -700,7 +701,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 		{
 			get { return false; }
 		}
-		public Task ShowSymbolPicker(Layer selectedLayer, LegendClass selectedLegendClass, int symbolIndex = -1, RendererTarget target = RendererTarget.UnspecifiedRenderer)
+		public Task ShowSymbolPicker(Layer selectedLayer, LegendClass selectedLegendClass, int symbolIndex = -1, RendererTarget target = RendererTarget.Undefined)
 		{
 			return Task.FromResult(0);
 		}

@@ -52,6 +52,11 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
     public PointCloudRendererType RendererType { get; set; }
 
     /// <summary>
+    /// Whether the item is the gallery's selected one
+    /// </summary>
+    public bool IsSelected { get; set; }
+
+    /// <summary>
     /// Field to use when creating renderer
     /// </summary>
     public string Field { get; set; }

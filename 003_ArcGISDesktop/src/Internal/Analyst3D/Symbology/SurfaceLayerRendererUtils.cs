@@ -15,6 +15,13 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
   /// <summary>The surface layer's ways to its symbology pane content and to its renderers.</summary>
   internal static class SurfaceLayerRendererUtils
   {
+    // The descriptions of the point renderers the point cloud symbology gallery offers.
+    public static string DescriptionElevationPoints => LocalResources.SurfaceLayerRendererRes.ElevationPointsSymbolizerDescription;
+    public static string DescriptionClassificationPoints => LocalResources.SurfaceLayerRendererRes.ClassificationPointsSymbolizerDescription;
+    public static string DescriptionReturnPoints => LocalResources.SurfaceLayerRendererRes.ReturnPointsSymbolizerDescription;
+    public static string DescriptionIntensityPoints => LocalResources.SurfaceLayerRendererRes.IntensityPointsSymbolizerDescription;
+    public static string DescriptionRGBPoints => ArcGIS.Desktop.Internal.Mapping.LocalResources.PointCloudLayerRendererRes.RGBSymbolizerDescription;
+
     /// <summary>
     /// The layer's symbology content, only when the symbology pane exists, is enabled and shows
     /// this layer; otherwise null (the change then goes to the layer without an undo step).
