@@ -47,6 +47,26 @@ namespace ArcGIS.Desktop.Analyst3D
       return QueuedTask.Run(() => PointCloudLayerService.UpdatePointCloudLayerDefinition(projectID, mapPath, layerPath, layerDefXml), progressor);
     }
 
+    /// <summary>The percents of the point cloud layer's points whose field is below the minimum and below the maximum.</summary>
+    internal static Task<Tuple<double, double>> InternalQueryPointCloudPercentileFromMinMax(int projectID, string layerPath, string field, double minValue, double maxValue)
+    {
+      return QueuedTask.Run(() =>
+      {
+        PointCloudLayerService.QueryPercentileFromMinMax(projectID, layerPath, field, minValue, maxValue, out double minPercentile, out double maxPercentile);
+        return Tuple.Create(minPercentile, maxPercentile);
+      });
+    }
+
+    /// <summary>The values of the point cloud layer's field at the percents of its points.</summary>
+    internal static Task<Tuple<double, double>> InternalQueryPointCloudMinMaxFromPercentile(int projectID, string layerPath, string field, double minPercentile, double maxPercentile)
+    {
+      return QueuedTask.Run(() =>
+      {
+        PointCloudLayerService.QueryMinMaxFromPercentile(projectID, layerPath, field, minPercentile, maxPercentile, out double minValue, out double maxValue);
+        return Tuple.Create(minValue, maxValue);
+      });
+    }
+
     /// <summary>A new renderer of the type on the field (with its transform) that the engine makes for the point cloud layer.</summary>
     internal static Task<ArcGIS.Core.Internal.CIM.CIMPointCloudRenderer> InternalCreatePointCloudRendererAsync(int projectID, string mapPath, string layerPath,
       PointCloudRendererType rendererType, string field, ArcGIS.Core.CIM.PointCloudFieldTransformType fieldTransformType, Progressor progressor)

@@ -10,6 +10,7 @@ using System.Windows.Input;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Analyst3D.LocalResources;
+using PointCloudLayerRendererRes = ArcGIS.Desktop.Internal.Mapping.LocalResources.PointCloudLayerRendererRes;
 using System.Diagnostics;
 
 namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology.PointCloudStretchItems
