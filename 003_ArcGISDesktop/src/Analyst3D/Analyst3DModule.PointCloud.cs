@@ -74,7 +74,7 @@ namespace ArcGIS.Desktop.Analyst3D
       return QueuedTask.Run(() =>
       {
         string xml = PointCloudLayerService.CreatePointCloudRenderer(projectID, mapPath, layerPath, rendererType, field, fieldTransformType)?.GetXMLString();
-        return string.IsNullOrEmpty(xml) ? null : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<ArcGIS.Core.Internal.CIM.CIMPointCloudRenderer>(xml);
+        return string.IsNullOrEmpty(xml) ? null : PointCloudLayer.ReadRenderer(xml);
       }, progressor);
     }
 

@@ -28,9 +28,18 @@ namespace ArcGIS.Desktop.Mapping
       return QueuedTask.Run(() =>
       {
         var renderer = (GetDefinition() as CIMPointCloudLayer)?.Renderer;
-        return renderer == null ? null
-          : ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<ArcGIS.Core.Internal.CIM.CIMPointCloudRenderer>(ArcGIS.Core.Internal.CIM.XmlUtil.SerializeObject(renderer));
+        return renderer == null ? null : ReadRenderer(ArcGIS.Core.Internal.CIM.XmlUtil.SerializeObject(renderer));
       });
+    }
+
+    /// <summary>
+    /// The renderer the XML holds, as the internal CIM class (a CIM document reads as the public class of its name, so
+    /// the internal one is read by its own class); null when its internal class is not built (only the stretch one is).
+    /// </summary>
+    internal static ArcGIS.Core.Internal.CIM.CIMPointCloudRenderer ReadRenderer(string xml)
+    {
+      return ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<CIMPointCloudRenderer>(xml) is CIMPointCloudStretchRenderer
+        ? ArcGIS.Core.Internal.CIM.CIMPointCloudStretchRenderer.FromXml(xml) : null;
     }
 
     /// <summary>Hands the engine the layer's new renderer, which it redraws with.</summary>
