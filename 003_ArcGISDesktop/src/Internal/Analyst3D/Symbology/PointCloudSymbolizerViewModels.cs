@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
       var layer = SelectedLayer as PointCloudLayer;
       if (!(await QueryStretchRenderer() is CIMPointCloudStretchRenderer oldRenderer))
         return;
-      var renderer = XmlUtil.DeserializeXMLEx<CIMPointCloudStretchRenderer>(oldRenderer.ToXml());
+      var renderer = CIMPointCloudStretchRenderer.FromXml(oldRenderer.ToXml());
       renderer.RangeMin = StretchSourceInputItem.MinValue;
       renderer.RangeMax = StretchSourceInputItem.MaxValue;
       if (StretchSourceInputItem.CurrentColorRamp?.ColorRamp != null)
