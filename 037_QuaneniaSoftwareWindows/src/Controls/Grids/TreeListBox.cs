@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -29,6 +30,9 @@ namespace QuaneniaSoftware.Windows.Controls.Grids
 		private readonly ObservableCollection<object> _visibleItems = new ObservableCollection<object>();
 		private readonly Dictionary<object, int> _depths = new Dictionary<object, int>();
 		private readonly Dictionary<object, List<object>> _children = new Dictionary<object, List<object>>();
+		private readonly List<object> _batchAddedItems = new List<object>();
+		private readonly List<object> _batchRemovedItems = new List<object>();
+		private int _selectionBatchDepth;
 
 		/// <summary>Initializes a new instance.</summary>
 		public TreeListBox()
@@ -61,6 +65,54 @@ namespace QuaneniaSoftware.Windows.Controls.Grids
 			else
 				ForgetChildren(item);
 			Refresh();
+		}
+
+		/// <summary>
+		/// Opens a batch of selection changes: until the returned object is disposed (the outermost
+		/// one, when batches nest) the changes are gathered and then told in one SelectionChanged.
+		/// </summary>
+		public IDisposable CreateSelectionBatch()
+		{
+			_selectionBatchDepth++;
+			return new SelectionBatch(this);
+		}
+
+		/// <inheritdoc/>
+		protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+		{
+			if (_selectionBatchDepth > 0)
+			{
+				_batchRemovedItems.AddRange(e.RemovedItems.Cast<object>());
+				_batchAddedItems.AddRange(e.AddedItems.Cast<object>());
+				return;
+			}
+			base.OnSelectionChanged(e);
+		}
+
+		private void EndSelectionBatch()
+		{
+			if (--_selectionBatchDepth > 0 || (_batchAddedItems.Count == 0 && _batchRemovedItems.Count == 0))
+				return;
+			var e = new SelectionChangedEventArgs(SelectionChangedEvent, _batchRemovedItems.ToList(), _batchAddedItems.ToList());
+			_batchRemovedItems.Clear();
+			_batchAddedItems.Clear();
+			base.OnSelectionChanged(e);
+		}
+
+		private sealed class SelectionBatch : IDisposable
+		{
+			private TreeListBox _owner;
+
+			public SelectionBatch(TreeListBox owner)
+			{
+				_owner = owner;
+			}
+
+			public void Dispose()
+			{
+				_owner?.EndSelectionBatch();
+				_owner = null;
+			}
 		}
 
 		/// <inheritdoc/>

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Windows.Controls;
 
 namespace QuaneniaSoftware.Windows.Controls.Grids
 {
@@ -80,6 +81,27 @@ namespace QuaneniaSoftware.Windows.Controls.Grids
 				_expandedItems.Add(item);
 			else
 				_expandedItems.Remove(item);
+		}
+
+		/// <summary>Selects the item in the control, or takes it out of the selection.</summary>
+		public virtual void SetIsSelected(TreeListBox ownerControl, object item, bool value)
+		{
+			if (ownerControl == null || item == null)
+				return;
+			if (ownerControl.SelectionMode == SelectionMode.Single)
+			{
+				if (value)
+					ownerControl.SelectedItem = item;
+				else if (Equals(ownerControl.SelectedItem, item))
+					ownerControl.SelectedItem = null;
+			}
+			else if (value)
+			{
+				if (!ownerControl.SelectedItems.Contains(item))
+					ownerControl.SelectedItems.Add(item);
+			}
+			else
+				ownerControl.SelectedItems.Remove(item);
 		}
 
 		private static object GetPathValue(object item, string path)

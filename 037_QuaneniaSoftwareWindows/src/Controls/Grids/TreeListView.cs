@@ -63,6 +63,10 @@ namespace QuaneniaSoftware.Windows.Controls.Grids
 		public static readonly DependencyProperty HeaderTemplateProperty = DependencyProperty.Register(nameof(HeaderTemplate), typeof(DataTemplate), typeof(TreeListViewColumn),
 			new PropertyMetadata(null));
 
+		/// <summary>Identifies the <see cref="IsVisible"/> dependency property.</summary>
+		public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register(nameof(IsVisible), typeof(bool), typeof(TreeListViewColumn),
+			new PropertyMetadata(true));
+
 		/// <summary>Identifies the <see cref="Width"/> dependency property.</summary>
 		public static readonly DependencyProperty WidthProperty = DependencyProperty.Register(nameof(Width), typeof(GridLength), typeof(TreeListViewColumn),
 			new PropertyMetadata(new GridLength(1, GridUnitType.Auto), OnWidthPropertyValueChanged));
@@ -92,6 +96,13 @@ namespace QuaneniaSoftware.Windows.Controls.Grids
 		{
 			get => (DataTemplate)GetValue(HeaderTemplateProperty);
 			set => SetValue(HeaderTemplateProperty, value);
+		}
+
+		/// <summary>Gets or sets whether the column is shown.</summary>
+		public bool IsVisible
+		{
+			get => (bool)GetValue(IsVisibleProperty);
+			set => SetValue(IsVisibleProperty, value);
 		}
 
 		/// <summary>Gets or sets the width.</summary>

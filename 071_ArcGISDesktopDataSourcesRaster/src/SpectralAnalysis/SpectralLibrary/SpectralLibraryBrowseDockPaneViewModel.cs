@@ -3,7 +3,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.SpectralLibrary
 {
   /// <summary>The spectral library browser's pane (esri_datasourcesraster_spectralLibraryBrowseDockPane).</summary>
-  internal class SpectralLibraryBrowseDockPaneViewModel : DockPane
+  internal class SpectralLibraryBrowseDockPaneViewModel : SpectralLibraryBrowseViewModel
   {
   }
 }
