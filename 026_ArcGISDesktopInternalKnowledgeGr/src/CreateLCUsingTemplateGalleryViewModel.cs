@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 				// only differ from one when several layers are selected on a map.
 				if (kgServiceURIs.Count == 1)
 				{
-					linkCharts = KnowledgeGraphModule.GetAssociatedLinkCharts(kgServiceURIs, false, ArcGIS.Desktop.Internal.Mapping.ItemState.Associated);
+					linkCharts = KnowledgeGraphModule.GetAssociatedLinkCharts(kgServiceURIs, false, ArcGIS.Desktop.Internal.Mapping.ItemState.Closed);
 				}
 				else
 				{
