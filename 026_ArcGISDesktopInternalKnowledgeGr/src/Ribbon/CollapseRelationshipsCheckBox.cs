@@ -54,7 +54,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Ribbon
 							try
 							{
 								// The mismatch is logged only in debug environments.
-								if (EnvironmentInfo.Debug)
+								if (ArcGIS.Desktop.Internal.Mapping.Utilities.AreDebugKeysEnabled)
 								{
 									EventLog.Write(
 										EventLog.EventType.Information,

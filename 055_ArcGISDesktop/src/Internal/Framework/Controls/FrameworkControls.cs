@@ -96,6 +96,11 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
   /// <summary>A combo box whose text can be typed and whose list opens on focus when editable.</summary>
   public class ExtendedComboBox : ComboBox
   {
+    public static readonly DependencyProperty PopupContentProperty = DependencyProperty.Register(nameof(PopupContent), typeof(object), typeof(ExtendedComboBox));
+
+    /// <summary>What the drop-down shows besides the list (a panel of the list and its buttons).</summary>
+    public object PopupContent { get => GetValue(PopupContentProperty); set => SetValue(PopupContentProperty, value); }
+
     protected override void OnGotKeyboardFocus(KeyboardFocusChangedEventArgs e)
     {
       base.OnGotKeyboardFocus(e);
