@@ -89,5 +89,42 @@ namespace ArcGIS.Desktop.Internal.Core
       foreach (var item in items.ToList())
         collection.RemoveEx(item);
     }
+
+    /// <summary>
+    /// Moves the items at the pairs' old indexes to their new indexes at once (both of the order before the move); the
+    /// other items keep their places where these are free and fill the rest in their order. Bound views are told once.
+    /// </summary>
+    public static void MoveEx<T>(this ThreadSafeObservableCollection<T> collection, IList<KeyValuePair<int, int>> moves)
+    {
+      if (moves.Count == 0)
+        return;
+      var items = collection.ToListEx();
+      var result = new T[items.Count];
+      var placed = new bool[items.Count];
+      var moved = new HashSet<int>();
+      foreach (var move in moves)
+      {
+        result[move.Value] = items[move.Key];
+        placed[move.Value] = true;
+        moved.Add(move.Key);
+      }
+      var left = new Queue<T>();
+      for (var i = 0; i < items.Count; i++)
+      {
+        if (moved.Contains(i))
+          continue;
+        if (placed[i])
+          left.Enqueue(items[i]);
+        else
+        {
+          result[i] = items[i];
+          placed[i] = true;
+        }
+      }
+      for (var i = 0; i < result.Length; i++)
+        if (!placed[i])
+          result[i] = left.Dequeue();
+      collection.AddEx(result, true);
+    }
   }
 }

@@ -22,7 +22,16 @@ namespace ArcGIS.Desktop.Internal.Mapping
     DisplayField = 4,
     CategoryField = 5,
     CategoryValueType = 6,
-    CategoryValue = 7
+    CategoryValue = 7,
+    // The lane view models' names of another version (TimelineLayerViewModel's switch); no file numbers them.
+    Swimlane = 3433,
+    TimelineLayer = 3434,
+    WeakReferenceMap = 3435,
+    ExcludedCategoryValues = 3436,
+    IsIncludeOthersData = 3437,
+    TemporalSelectableFields = 3438,
+    StartDateTimeField = 3439,
+    EndDateTimeField = 3440
   }
 
   /// <summary>
@@ -66,7 +75,23 @@ namespace ArcGIS.Desktop.Internal.Mapping
     AverageTotalCount = 3012,
     ItemFieldMappingType = 3013,
     ItemFieldMapping = 3014,
-    MaxTemporalItemCount = 3015
+    MaxTemporalItemCount = 3015,
+    // The lane view models' names of another version (TimelineLayerViewModel's switch); no file numbers them.
+    Timeline = 3400,
+    TimelineCombination = 3401,
+    IsVisible = 3402,
+    MinVisibleScale = 3403,
+    MaxVisibleScale = 3404,
+    TimelineLaneViewType = 3405,
+    QueryBasedSymbologyString = 3406,
+    QueryBasedSymbologyType = 3407,
+    QueryBasedSymbologyQueries = 3408,
+    QueryBasedSymbologyColorRamp = 3409,
+    QueryBasedSymbologyColors = 3410,
+    QueryBasedSymbologyTransparency = 3411,
+    QueryBasedSymbologyAuto = 3412,
+    Caption = 3413,
+    Visible = 3414
   }
 
   /// <summary>
@@ -115,6 +140,25 @@ namespace ArcGIS.Desktop.Internal.Mapping
     MinimumValue = 3014,
     MaximumValue = 3015,
     IsProportionallyCalculated = 3016,
-    IsSelected = 3017
+    IsSelected = 3017,
+    // The lane view models' names of another version (TimelineSwimlaneViewModel's switch); no file numbers them.
+    Level = 3415,
+    Height = 3416,
+    Gap = 3417,
+    DataSource = 3418,
+    Alias = 3419,
+    IsVisible = 3420,
+    IsExpanded = 3421,
+    IsSwimlaneExpanded = 3422,
+    Styling = 3423,
+    Color = 3424,
+    Outline = 3425,
+    Opacity = 3426,
+    Edges = 3427,
+    TimelineSwimlaneStylingField = 3428,
+    ColorizeTemporalItemsBy = 3429,
+    MaxHeightCascadeCollapsed = 3430,
+    MaxHeightCascadeExpanded = 3431,
+    TimelineLayers = 3432
   }
 }

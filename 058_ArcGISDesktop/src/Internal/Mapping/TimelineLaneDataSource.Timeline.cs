@@ -4,5 +4,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
   {
     /// <summary>The timeline the source's layer belongs to.</summary>
     public Timeline Timeline => TimelineLayer?.Timeline;
+
+    /// <summary>The swimlane the source's layer belongs to.</summary>
+    public TimelineSwimlane Swimlane => TimelineLayer?.Swimlane;
   }
 }

@@ -7,6 +7,10 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Enums
 		/// </summary>
 		Off,
 		Expanded,
-		Collapsed
+		Collapsed,
+		// The lane view models' names of another version; no file numbers them.
+		Cascade = 3441,
+		UnCascade = 3442,
+		None = 3443
 	}
 }

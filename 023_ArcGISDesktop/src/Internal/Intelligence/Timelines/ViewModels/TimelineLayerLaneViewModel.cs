@@ -271,11 +271,11 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
       // Existing tokens are always released first, so calling this twice neither double-subscribes
       // nor leaks a subscription. With hook=false it only unsubscribes.
       _timelineLayerPropertiesChangedEventToken =
-        _timelineLayerPropertiesChangedEventToken.UnsubscribeToken(
+        WPFHelper.UnsubscribeToken(_timelineLayerPropertiesChangedEventToken,
           TimelineLayerPropertiesChangedEvent.Unsubscribe);
 
       _timelineLaneDataSourcePropertyChangedEventToken =
-        _timelineLaneDataSourcePropertyChangedEventToken.UnsubscribeToken(
+        WPFHelper.UnsubscribeToken(_timelineLaneDataSourcePropertyChangedEventToken,
           TimelineLaneDataSourcePropertiesChangedEvent.Unsubscribe);
 
       if (!hook)
@@ -691,7 +691,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
     }
 
     internal bool AddDataSources(
-      IList<TimelineLaneDataSource>
+      IReadOnlyList<TimelineLaneDataSource>
         dataSources)
     {
       foreach (var tlds in dataSources)
