@@ -109,7 +109,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
         /// Always returns null so the caller can clear its field in one assignment, for example
         /// token = UnsubscribeToken(token, Unsubscribe).
         /// </summary>
-        public static SubscriptionToken UnsubscribeToken(SubscriptionToken subscriptionToken, Action<SubscriptionToken> unsubscribeMethod)
+        public static SubscriptionToken UnsubscribeToken(this SubscriptionToken subscriptionToken, Action<SubscriptionToken> unsubscribeMethod)
         {
             if (subscriptionToken != null)
             {

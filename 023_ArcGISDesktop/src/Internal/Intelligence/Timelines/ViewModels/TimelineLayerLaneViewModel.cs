@@ -271,11 +271,11 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
       // Existing tokens are always released first, so calling this twice neither double-subscribes
       // nor leaks a subscription. With hook=false it only unsubscribes.
       _timelineLayerPropertiesChangedEventToken =
-        WPFHelper.UnsubscribeToken(_timelineLayerPropertiesChangedEventToken,
+        _timelineLayerPropertiesChangedEventToken.UnsubscribeToken(
           TimelineLayerPropertiesChangedEvent.Unsubscribe);
 
       _timelineLaneDataSourcePropertyChangedEventToken =
-        WPFHelper.UnsubscribeToken(_timelineLaneDataSourcePropertyChangedEventToken,
+        _timelineLaneDataSourcePropertyChangedEventToken.UnsubscribeToken(
           TimelineLaneDataSourcePropertiesChangedEvent.Unsubscribe);
 
       if (!hook)

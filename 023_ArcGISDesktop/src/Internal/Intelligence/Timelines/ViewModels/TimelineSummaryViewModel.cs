@@ -219,14 +219,14 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
       base.HookEvents(hook);
 
       //Timeline
-      _timelinePropertiesChangedEventToken = WPFHelper.UnsubscribeToken(_timelinePropertiesChangedEventToken, TimelinePropertiesChangedEvent.Unsubscribe);
-      _timelineSwimlanesRemovedEventToken = WPFHelper.UnsubscribeToken(_timelineSwimlanesRemovedEventToken, TimelineSwimlanesRemovedEvent.Unsubscribe);
-      _timelineSwimlanesAddedEventToken = WPFHelper.UnsubscribeToken(_timelineSwimlanesAddedEventToken, TimelineSwimlanesAddedEvent.Unsubscribe);
+      _timelinePropertiesChangedEventToken = _timelinePropertiesChangedEventToken.UnsubscribeToken(TimelinePropertiesChangedEvent.Unsubscribe);
+      _timelineSwimlanesRemovedEventToken = _timelineSwimlanesRemovedEventToken.UnsubscribeToken(TimelineSwimlanesRemovedEvent.Unsubscribe);
+      _timelineSwimlanesAddedEventToken = _timelineSwimlanesAddedEventToken.UnsubscribeToken(TimelineSwimlanesAddedEvent.Unsubscribe);
 
       //Map Member
-      _selectionSettingsChangedEventToken = WPFHelper.UnsubscribeToken(_selectionSettingsChangedEventToken, SelectionSettingsChangedEvents.Unsubscribe);
-      _timelineLayerPropertiesChangedEventToken = WPFHelper.UnsubscribeToken(_timelineLayerPropertiesChangedEventToken, TimelineLayerPropertiesChangedEvent.Unsubscribe);
-      _timelineSwimlanePropertiesChangedEventToken = WPFHelper.UnsubscribeToken(_timelineSwimlanePropertiesChangedEventToken, TimelineSwimlanePropertiesChangedEvent.Unsubscribe);
+      _selectionSettingsChangedEventToken = _selectionSettingsChangedEventToken.UnsubscribeToken(SelectionSettingsChangedEvents.Unsubscribe);
+      _timelineLayerPropertiesChangedEventToken = _timelineLayerPropertiesChangedEventToken.UnsubscribeToken(TimelineLayerPropertiesChangedEvent.Unsubscribe);
+      _timelineSwimlanePropertiesChangedEventToken = _timelineSwimlanePropertiesChangedEventToken.UnsubscribeToken(TimelineSwimlanePropertiesChangedEvent.Unsubscribe);
 
       if (!hook) return;
 

@@ -207,11 +207,11 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
       base.HookEvents(hook);
       // Old tokens are always released first, so hooking twice never leaves duplicate
       // subscriptions. HookEvents(false) just unsubscribes.
-      _timelineSwimlanePropertiesChangedEventToken = WPFHelper.UnsubscribeToken(_timelineSwimlanePropertiesChangedEventToken, TimelineSwimlanePropertiesChangedEvent.Unsubscribe);
-      _timelineLayersRemovedEventToken = WPFHelper.UnsubscribeToken(_timelineLayersRemovedEventToken, TimelineLayersRemovedEvent.Unsubscribe);
-      _timelineLayersReplaceEventToken = WPFHelper.UnsubscribeToken(_timelineLayersReplaceEventToken, TimelineLayersReplaceEvent.Unsubscribe);
-      _timelineLayersReorderedEventToken = WPFHelper.UnsubscribeToken(_timelineLayersReorderedEventToken, TimelineLayersReorderedEvent.Unsubscribe);
-      _timelineLayersAddedEventToken = WPFHelper.UnsubscribeToken(_timelineLayersAddedEventToken, TimelineLayersAddedEvent.Unsubscribe);
+      _timelineSwimlanePropertiesChangedEventToken = _timelineSwimlanePropertiesChangedEventToken.UnsubscribeToken(TimelineSwimlanePropertiesChangedEvent.Unsubscribe);
+      _timelineLayersRemovedEventToken = _timelineLayersRemovedEventToken.UnsubscribeToken(TimelineLayersRemovedEvent.Unsubscribe);
+      _timelineLayersReplaceEventToken = _timelineLayersReplaceEventToken.UnsubscribeToken(TimelineLayersReplaceEvent.Unsubscribe);
+      _timelineLayersReorderedEventToken = _timelineLayersReorderedEventToken.UnsubscribeToken(TimelineLayersReorderedEvent.Unsubscribe);
+      _timelineLayersAddedEventToken = _timelineLayersAddedEventToken.UnsubscribeToken(TimelineLayersAddedEvent.Unsubscribe);
 
       if (TimelineLayers != null)
       {
