@@ -120,6 +120,10 @@ namespace ArcGIS.Desktop.Mapping
       });
     }
 
+    /// <summary>As above, with a progressor for the wait.</summary>
+    internal Task<CIMMap> QueryMapDefinitionAsync(int repositoryID, string mapPath, Progressor progressor) =>
+      QueuedTask.Run(() => QueryMapDefinition(repositoryID, mapPath), progressor);
+
     internal Task UpdateMapViewingModeAsync(int repositoryID, string mapPath, MapViewingMode viewingMode)
     {
       return QueuedTask.Run(() => MapAuthoringService.UpdateMapViewingMode(repositoryID, mapPath, viewingMode, null));

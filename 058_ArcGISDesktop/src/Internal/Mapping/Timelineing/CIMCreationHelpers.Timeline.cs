@@ -83,5 +83,30 @@ namespace ArcGIS.Desktop.Internal.Mapping.Timelineing
         }
       ],
     };
+
+    /// <summary>
+    /// A visible timeline layer named by the alias whose one data source is the map member of the URI; a category value
+    /// layer keeps the events of one value (its type given) of the category field, a leftover layer the events of no
+    /// category value layer.
+    /// </summary>
+    internal static CIMTimelineLayer GetCIMTimelineLayer(string mapMemberURI, TimelineLayerType layerType, string alias, string categoryField,
+      esriFieldType categoryValueType, object categoryValue) => new CIMTimelineLayer
+    {
+      ID = Guid.NewGuid().ToString(),
+      Alias = alias,
+      Visibility = true,
+      LayerType = layerType,
+      DataSources =
+      [
+        new CIMTimelineLaneMapMemberDataSource
+        {
+          ID = Guid.NewGuid().ToString(),
+          MapMemberURI = mapMemberURI,
+          CategoryField = categoryField,
+          CategoryValue = categoryValue,
+          CategoryValueType = categoryValueType,
+        }
+      ],
+    };
   }
 }

@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Timeline
       var firstTimeline = SwimlanePropertyManager.Timelines[0];
       // The map definition must load before the swimlanes are read. A null result stops
       // initialization with an exception.
-      if (await MappingModule.Current.QueryMapDefinitionAsync(firstTimeline.ProjectID, firstTimeline.Map.URI, Framework.Threading.Tasks.Progressor.None) == null)
+      if (await MappingModule.Current.QueryMapDefinitionAsync(firstTimeline.ProjectID, firstTimeline.Map.URI, ArcGIS.Desktop.Framework.Threading.Tasks.Progressor.None) == null)
         throw new Exception(@"TimelineSwimlaneCategoryDefinitionViewModel - Initialize failed");
 
       var cimSwimlanes = SwimlanePropertyManager.GetSwimlanesToModify();

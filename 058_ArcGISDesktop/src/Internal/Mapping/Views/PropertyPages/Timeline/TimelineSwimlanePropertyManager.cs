@@ -68,6 +68,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.Timeline
 
         if (original.DrawingInfo != null && current.DrawingInfo != null && original.DrawingInfo.MaxNumberOfCascadeRows != current.DrawingInfo.MaxNumberOfCascadeRows)
           Add(swimlane, TimelineSwimlaneProperty.DrawingInfo_MaxNumberOfCascadeRows, current.DrawingInfo.MaxNumberOfCascadeRows);
+
+        // The category page replaces the lane's layers (and sets the leftover layer's category field in place).
+        if (!(original.Layers ?? []).Select(l => l.ToXml()).SequenceEqual((current.Layers ?? []).Select(l => l.ToXml())))
+          Add(swimlane, TimelineSwimlaneProperty.Layers, current.Layers);
       }
 
       foreach (var keyValue in timelineToUpdateProps)
