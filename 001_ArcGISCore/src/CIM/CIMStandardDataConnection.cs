@@ -12,7 +12,7 @@ namespace ArcGIS.Core.CIM
   ///  <para> A standard data connection references a data source.  For example a shapefile, file or personal geodatabase, enterprise geodatabase rdbms, etc.</para>
   ///  <para>In all cases where a CIM data connection is used to define the supporting data source of a CIM data consuming object, the data connection provides enough information to effectively set the data source reference on the data consuming object. </para>
   /// </summary>
-  public class CIMStandardDataConnection : CIMDataConnection
+  public partial class CIMStandardDataConnection : CIMDataConnection
   {
     #region Xml constants
     private const string _xml_element_CustomParameters = "CustomParameters";

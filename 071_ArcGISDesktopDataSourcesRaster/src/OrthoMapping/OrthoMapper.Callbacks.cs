@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core.Geoprocessing;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
@@ -67,11 +68,18 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
     public void OnQueryOverlappingImagesAndTiePointsForGCP(string wksId, int gcpOID, int gcpPID, int imgOID, string imgName, int tpOID, int status, double[] residuals, double score) { }
 
-    public void OnQueryFiducialTemplates(string wksId, int[] oid, string[] camera, string[] loc, string[] path) { }
+    // The fiducial callbacks go to the editor that the fiducial editor pane shows, when it edits the named workspace's session.
+    private static FiducialEditorViewModel FiducialEditorOf(string wksId) =>
+      (FrameworkApplication.DockPaneManager.Find(c_FiducialEditorDockPaneID) as FiducialEditorDockPaneViewModel)?.FiducialEditorVM is FiducialEditorViewModel vm
+        && vm.SessionID == wksId ? vm : null;
+
+    public void OnQueryFiducialTemplates(string wksId, int[] oid, string[] camera, string[] loc, string[] path) =>
+      FiducialEditorOf(wksId)?.OnQueryFiducialTemplates(oid, camera, loc);
 
     public void OnUpdateFiducialTemplate(string wksId, int oid, string name, string path) { }
 
-    public void OnQueryFiducialPoints(string wksId, int[] oids, double[] imagex, double[] imagey, double[] filmx, double[] filmy, double[] scores, double[] residuals, double[] mapx, double[] mapy, int[] status, int[] locations, int fcs) { }
+    public void OnQueryFiducialPoints(string wksId, int[] oids, double[] imagex, double[] imagey, double[] filmx, double[] filmy, double[] scores, double[] residuals, double[] mapx, double[] mapy, int[] status, int[] locations, int fcs) =>
+      FiducialEditorOf(wksId)?.OnQueryFiducialPoints(oids, imagex, imagey, filmx, filmy, scores, residuals, mapx, mapy, status, locations, fcs);
 
     public void OnQueryPointsetProperties(string wksId, int pid, string res, string solutinPoint) { }
 

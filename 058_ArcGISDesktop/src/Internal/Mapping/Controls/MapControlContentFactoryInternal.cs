@@ -13,5 +13,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Controls
     /// <summary>The layers of the XML documents (empty ones are left out), opened at the extent.</summary>
     public static MapControlContent Create(IEnumerable<string> layerXMLs, Envelope extent) =>
       new MapControlContent(layerXMLs?.Select(XmlUtil.FromXml<CIMBaseLayer>).Where(l => l != null).ToArray(), extent);
+
+    /// <summary>A raster layer for each data connection (the fiducial editor's images), opened at the extent.</summary>
+    public static MapControlContent Create(IEnumerable<CIMDataConnection> dataConnections, Envelope extent) =>
+      new MapControlContent(dataConnections?.Select(dc => (CIMBaseLayer)new CIMRasterLayer { DataConnection = dc }).ToArray(), extent);
   }
 }
