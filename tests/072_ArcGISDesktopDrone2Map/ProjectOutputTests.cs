@@ -116,6 +116,22 @@ namespace Tests.Drone2Map
             Assert.IsAssignableFrom<ImageCentersOutput>(workspace.ParseProjectOutputJson(Newtonsoft.Json.Linq.JObject.Parse("{\"type\":\"Image Centers\"}"), serializer));
         }
 
+        // A saved project's inspection entries open again as the inspection viewer's outputs, each on
+        // the viewer's feature class of its geometry kind.
+        [Fact]
+        public void SavedInspectionEntriesOpenAgainOnTheViewersFeatureClasses()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var serializer = Newtonsoft.Json.JsonSerializer.Create(ArcGIS.Desktop.Drone2Map.Workspace.WorkspaceInterface.DefaultJsonSerializerSettings);
+
+            var points = Assert.IsType<InspectionViewerEntryPointsOutput>(workspace.ParseProjectOutputJson(Newtonsoft.Json.Linq.JObject.Parse("{\"type\":\"Inspection Points\"}"), serializer));
+            var areas = Assert.IsType<InspectionViewerEntryAOIsOutput>(workspace.ParseProjectOutputJson(Newtonsoft.Json.Linq.JObject.Parse("{\"type\":\"Inspection AOIS\"}"), serializer));
+
+            Assert.Equal(ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.InspectionFeatureClassController.GetFeatureClassName(points.GeometryType), points.FeatureClassName);
+            Assert.Equal(ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.InspectionFeatureClassController.GetFeatureClassName(areas.GeometryType), areas.FeatureClassName);
+            Assert.Equal(ArcGIS.Core.CIM.mitaDorType.mitaDorPolygon, areas.GeometryType);
+        }
+
         // The engine makes each product it knows as an output of that product's type, with the
         // kind of data the type is; a type it doesn't make gives no output.
         [Fact]

@@ -257,5 +257,11 @@ namespace ArcGIS.Desktop.Mapping.Events
 		DataConnection = 1400,
 		/// <summary>The properties of the member's connection changed (the link chart's community pane reruns on it). No file numbers it.</summary>
 		UpdateConnectionProperties = 2207,
+		/// <summary>The feature layer's display cache changed. No file numbers it.</summary>
+		FeatureDisplayCache = 3340,
+		/// <summary>The member's selection changed. No file numbers it.</summary>
+		Selection = 3341,
+		/// <summary>The member's attribute (field) settings changed. No file numbers it.</summary>
+		Attributes = 3342,
 	}
 }

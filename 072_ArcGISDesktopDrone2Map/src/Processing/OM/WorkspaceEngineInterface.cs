@@ -312,6 +312,9 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.ProjectArea: return new ProjectAreaOutput();
                 case ProjectProductTypeEnum.CorrectionFeature: return new CorrectionFeatureOutput();
                 case ProjectProductTypeEnum.MultipatchCorrectionFeature: return new MultipatchCorrectionFeatureOutput();
+                case ProjectProductTypeEnum.InspectionPoints: return new InspectionViewerEntryPointsOutput();
+                case ProjectProductTypeEnum.InspectionLines: return new InspectionViewerEntryLinesOutput();
+                case ProjectProductTypeEnum.InspectionAOIs: return new InspectionViewerEntryAOIsOutput();
                 case ProjectProductTypeEnum.Unknown: return new UnknownOutput();
                 default:
                     return null;

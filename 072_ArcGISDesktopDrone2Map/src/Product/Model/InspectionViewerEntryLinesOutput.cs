@@ -6,6 +6,7 @@ using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Drone2Map.Util;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.Model
 {

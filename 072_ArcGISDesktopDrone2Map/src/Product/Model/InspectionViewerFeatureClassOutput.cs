@@ -27,6 +27,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using IOPath = System.IO.Path;
 using ArcGIS.Desktop.Core.Sharing;
 using ArcGIS.Desktop.Framework.Events;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer;
 
 namespace ArcGIS.Desktop.Drone2Map.Product.Model
 {

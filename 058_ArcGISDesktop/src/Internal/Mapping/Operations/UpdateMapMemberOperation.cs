@@ -29,6 +29,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Operations
       _category = string.IsNullOrEmpty(category) ? LocalResources.OperationsRes.CategoryMapping : category;
     }
 
+    /// <summary>The property named by the hint, read as the map's UpdateMapMemberAsync reads a hint.</summary>
+    public UpdateMapMemberOperation(Map map, MapMember[] members, ArcGIS.Desktop.Mapping.Events.MapMemberEventHint hint, object[] values, string name, string category)
+      : this(map, members, System.Enum.TryParse(hint.ToString(), out LayerProperty property) ? property : LayerProperty.Any, values, name, category)
+    {
+    }
+
     public override string Name => _name;
 
     public override string Category => _category;
