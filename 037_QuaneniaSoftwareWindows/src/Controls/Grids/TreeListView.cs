@@ -30,6 +30,18 @@ namespace QuaneniaSoftware.Windows.Controls.Grids
 		{
 			ColumnHeaderTapped?.Invoke(this, e);
 		}
+
+		/// <inheritdoc/>
+		protected override DependencyObject GetContainerForItemOverride()
+		{
+			return new TreeListViewItem();
+		}
+
+		/// <inheritdoc/>
+		protected override bool IsItemItsOwnContainerOverride(object item)
+		{
+			return item is TreeListViewItem;
+		}
 	}
 
 	/// <summary>The column that an event of a <see cref="TreeListView"/> concerns.</summary>

@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Behaviors
         private static T FindVisualParent<T>(DependencyObject obj) where T : DependencyObject
         {
             var parent = VisualTreeHelper.GetParent(obj);
-            while (parent != null && parent.GetType() != typeof(T) && parent.GetType() != typeof(Controls.TimelinePanel.TimelinePanel))
+            while (parent != null && parent.GetType() != typeof(T) && parent.GetType() != typeof(TimelinePanel))
                 parent = VisualTreeHelper.GetParent(parent);
             return parent as T;
         }

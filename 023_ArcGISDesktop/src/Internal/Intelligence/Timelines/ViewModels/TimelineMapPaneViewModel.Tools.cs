@@ -1,3 +1,4 @@
+using System.Windows.Input;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Enums;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Events;
@@ -11,6 +12,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
     private bool _zoomToolEnabled;
     private TimelineMouseMode _mouseMode = TimelineMouseMode.Select;
     private RelayCommand _setToolTimelineCommand;
+    private Cursor _currentCursor;
 
     public bool SelectToolEnabled { get => _selectToolEnabled; set => SetProperty(ref _selectToolEnabled, value); }
 
@@ -20,6 +22,9 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
 
     /// <summary>What a drag in the timeline does (the timeline border follows it on each tool change).</summary>
     public TimelineMouseMode MouseMode { get => _mouseMode; set => SetProperty(ref _mouseMode, value); }
+
+    /// <summary>The cursor the timeline shows, as its mouse behaviors set it during a drag.</summary>
+    public Cursor CurrentCursor { get => _currentCursor; set => SetProperty(ref _currentCursor, value); }
 
     /// <summary>Sets the pane's tool by name ("Pan", "Zoom"; any other name is the select tool), as the ribbon's tool buttons pass it.</summary>
     public RelayCommand SetToolTimelineCommand => _setToolTimelineCommand ??= new RelayCommand(OnSetToolTimelineCommand, () => TimelineMapping != null);

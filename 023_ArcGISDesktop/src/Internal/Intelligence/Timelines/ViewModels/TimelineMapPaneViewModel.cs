@@ -58,6 +58,9 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
     /// <summary>The timeline the pane shows, looked up in its map each time (null once the timeline or map is gone).</summary>
     internal Timeline TimelineMapping => ((IInternalMap)MapView?.Map)?.FindTimeline(TimelineUri);
 
+    /// <summary>How the pane's timeline is shown (its swimlanes or its slider); the first value when the pane has no timeline.</summary>
+    internal TimelineViewType ViewType => TimelineMapping?.ViewType ?? default;
+
     /// <summary>
     /// Opens a timeline pane on the map's timeline: the map is the pane's viewable object and the
     /// timeline's URI its property; null when either has no URI or the framework makes no such pane.
