@@ -6,6 +6,7 @@ using Microsoft.Xaml.Behaviors;
 using QuaneniaSoftware.Windows.Controls.Grids;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Views;
 using ArcGIS.Desktop.Intelligence.Helpers;
+using ArcGIS.Desktop.Intelligence.Configuration.Helpers;
 using ArcGIS.Desktop.Internal.Intelligence.Timelines.Controls;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Behaviors
