@@ -14,11 +14,14 @@ using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
 
 using ArcGIS.Desktop.Intelligence.Interfaces;
+using static ArcGIS.Desktop.Intelligence.Configuration.Helpers.ExtensionsForModifierKeys;
+using SelectionManager = ArcGIS.Desktop.Intelligence.Configuration.Helpers.SelectionManager;
 
 namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Models
 {
@@ -138,8 +141,8 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Models
     {
      await QueuedTask.Run(() =>
      {
-      var selSet = Mapping.SelectionSet.FromDictionary(args.GetDictionaryWithMapMemberObjectAsKey());
-      return map.SetSelection(selSet, args.Keys.GetMapSelectionCombinationMethod());
+      var selSet = ArcGIS.Desktop.Mapping.SelectionSet.FromDictionary(args.GetDictionaryWithMapMemberObjectAsKey());
+      map.SetSelection(selSet, args.Keys.GetMapSelectionCombinationMethod());
      });
     }
     else
@@ -187,7 +190,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Models
     TimelineSummaryViewModel.ClearTimeRangeSelection();
     // With no summary view model, an empty range is used, so the time range dictionary is still
     // cleared and reset.
-    var origMapRange = TimelineSummaryViewModel?.OnMapSelectionChangedEventImpl(obj) ?? new();
+    var origMapRange = TimelineSummaryViewModel?.OnMapSelectionChangedEventImpl(obj) ?? new Dictionary<string, HashSet<TimeRange>>();
     _timelineMapPaneViewModel.UpdateTimeRangeDictionary(new(origMapRange), convert2GregCalAsNecessary: true, clearAndResetOriginalTimeRangeCache: true);
     await (_timelineMapPaneViewModel?.TriggerTimelineControlRefreshAsync() ?? Task.CompletedTask);
    }

@@ -21,7 +21,7 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
     /// <summary>Whether the pane or the project is closing (a closing that was canceled no longer counts).</summary>
     internal bool IsPaneClosingOrProjectClosing => _isPaneClosing || _isProjectClosing;
 
-    protected override Task InitializeAsync()
+    protected override async Task InitializeAsync()
     {
       _projectClosingEventToken = ProjectClosingEvent.Subscribe(args =>
       {
@@ -29,13 +29,15 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
         return Task.CompletedTask;
       }, false);
       _projectCloseCanceledEventToken = ProjectCloseCanceledEvent.Subscribe(args => _isProjectClosing = false, false);
-      return base.InitializeAsync();
+      await base.InitializeAsync();
+      await LoadTimelineAsync();
     }
 
     protected override Task UninitializeAsync()
     {
       _projectClosingEventToken = WPFHelper.UnsubscribeToken(_projectClosingEventToken, ProjectClosingEvent.Unsubscribe);
       _projectCloseCanceledEventToken = WPFHelper.UnsubscribeToken(_projectCloseCanceledEventToken, ProjectCloseCanceledEvent.Unsubscribe);
+      UnloadTimeline();
       return base.UninitializeAsync();
     }
 

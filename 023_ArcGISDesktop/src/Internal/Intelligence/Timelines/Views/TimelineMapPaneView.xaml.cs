@@ -47,6 +47,9 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.Views
             base.OnRenderSizeChanged(sizeInfo);
 
             ResizeStatusBarControls();
+            // The timeline's view spans the pane: its width sets how far a step to the next feature leaves room.
+            if (VM != null)
+                VM.TimelineControlWidth = ActualWidth;
         }
 
 
