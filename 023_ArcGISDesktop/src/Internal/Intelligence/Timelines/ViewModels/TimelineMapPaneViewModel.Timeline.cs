@@ -26,14 +26,14 @@ namespace ArcGIS.Desktop.Internal.Intelligence.Timelines.ViewModels
     private double _timelineControlWidth;
 
     /// <summary>The view model of the timeline's lanes and temporal items (null until the pane has found its timeline).</summary>
-    internal TimelineViewModel TimelineViewModel
+    public TimelineViewModel TimelineViewModel
     {
       get => _timelineViewModel;
       private set => SetProperty(ref _timelineViewModel, value);
     }
 
     /// <summary>The view model of the timeline's summary chart (null until the pane has found its timeline).</summary>
-    internal TimelineSummaryViewModel TimelineSummaryViewModel
+    public TimelineSummaryViewModel TimelineSummaryViewModel
     {
       get => _timelineSummaryViewModel;
       private set => SetProperty(ref _timelineSummaryViewModel, value);
