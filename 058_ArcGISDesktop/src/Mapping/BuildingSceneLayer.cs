@@ -2,7 +2,7 @@ namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>A scene layer that draws a building (a building scene service or scene layer package); its sublayers are
   /// the building's disciplines.</summary>
-  public sealed class BuildingSceneLayer : CompositeLayer
+  public sealed partial class BuildingSceneLayer : CompositeLayer
   {
     internal BuildingSceneLayer() { }
 

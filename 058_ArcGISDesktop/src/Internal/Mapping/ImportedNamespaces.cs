@@ -19,3 +19,8 @@ namespace ArcGIS.Desktop.Extensions { }
 namespace ArcGIS.Core.CIM.ModelData { }
 // The raster classify page imports a renderer namespace and takes nothing from it.
 namespace ArcGIS.Desktop.Internal.Mapping.Renderer { }
+// The 3D object filter's dock pane imports these two namespaces and takes nothing from them (Model, declared, hides
+// no alias: the files of Internal.Mapping that named FrameworkApplication Model do it inside their namespace block
+// or by its own name).
+namespace ArcGIS.Desktop.Internal.Mapping.Model { }
+namespace ArcGIS.Desktop.Internal.Mapping.Utils { }

@@ -1,7 +1,7 @@
 using System;
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.Mapping;
-using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
+using ArcGIS.Desktop.Internal.Framework;
 
 namespace ArcGIS.Desktop.Internal.Mapping
 {
@@ -20,12 +20,12 @@ namespace ArcGIS.Desktop.Internal.Mapping
   public sealed class StandaloneTableFieldDescriptionChangedEvents : CompositePresentationEvent<StandaloneTableFieldDescriptionChangedEventsArgs>
   {
     public static SubscriptionToken Subscribe(Action<StandaloneTableFieldDescriptionChangedEventsArgs> action, bool keepSubscriberAlive = false) =>
-      Model.EventAggregator.GetEvent<StandaloneTableFieldDescriptionChangedEvents>().Register(action, keepSubscriberAlive);
+      FrameworkApplication.EventAggregator.GetEvent<StandaloneTableFieldDescriptionChangedEvents>().Register(action, keepSubscriberAlive);
 
     public static void Unsubscribe(Action<StandaloneTableFieldDescriptionChangedEventsArgs> action) =>
-      Model.EventAggregator.GetEvent<StandaloneTableFieldDescriptionChangedEvents>().Unregister(action);
+      FrameworkApplication.EventAggregator.GetEvent<StandaloneTableFieldDescriptionChangedEvents>().Unregister(action);
 
     internal static void Publish(StandaloneTableFieldDescriptionChangedEventsArgs args) =>
-      Model.EventAggregator.GetEvent<StandaloneTableFieldDescriptionChangedEvents>().Broadcast(args);
+      FrameworkApplication.EventAggregator.GetEvent<StandaloneTableFieldDescriptionChangedEvents>().Broadcast(args);
   }
 }

@@ -1,10 +1,11 @@
 using System;
 using System.Threading.Tasks;
 using ArcGIS.Core.Events;
-using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Events
 {
+  using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
+
   /// <summary>The path (URI) of a map about to be removed from the project.</summary>
   public sealed class MapRemovingInternalEventArgs : EventArgs
   {
