@@ -11,6 +11,15 @@ namespace ArcGIS.Desktop.Mapping
   {
     internal SelectionSet(MapMemberIDSetInternal idSet) : base(idSet) { }
 
+    /// <summary>A copy of the selection: the same members and object IDs, changed apart from it.</summary>
+    public SelectionSet(SelectionSet selectionSet) : base(new MapMemberIDSetInternal(selectionSet.InternalIDSet.Map, selectionSet.InternalIDSet.ToDictionary())) { }
+
+    /// <summary>The members that have object IDs in the selection.</summary>
+    public IEnumerable<MapMember> MapMembers => InternalIDSet.MapMembers;
+
+    /// <summary>Takes the member and all its object IDs out of the selection.</summary>
+    public void RemoveAll(MapMember mapMember) => InternalIDSet.RemoveAll(mapMember);
+
     public static new SelectionSet FromDictionary<T>(Dictionary<T, IList<long>> dict) where T : MapMember =>
       new SelectionSet(MapMemberIDSetInternal.FromDictionary(dict));
 

@@ -11,5 +11,6 @@ namespace ArcGIS.Core.Internal.CIM
     esriPRTNone=0,
     esriPRTNonEmptyRecordId=3,
     esriPRTNonEmptyPolygonRecordId=4,
+    esriPRMustCoverBoundaryOfParcel=3640,
   }
 }

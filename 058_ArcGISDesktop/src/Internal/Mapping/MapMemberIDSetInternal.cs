@@ -198,6 +198,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// </summary>
     public IEnumerable<Layer> Layers => MapMembers.OfType<Layer>();
 
+    /// <summary>Drops the member and all its object IDs from the set.</summary>
+    internal void RemoveAll(MapMember member) => MapMemberIDSetDict.Remove(member);
+
     /// <summary>
     /// Determines if the mapMember is in this selection set.
     /// </summary>

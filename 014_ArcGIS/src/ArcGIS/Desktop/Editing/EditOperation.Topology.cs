@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.Editing
     }
 
     // The topology that a topology layer draws, or the topology of the parcel fabric that a parcel layer draws.
-    private static Topology OpenTopology(Layer layer)
+    internal static Topology OpenTopology(Layer layer)
     {
       if (layer is TopologyLayer topologyLayer)
         return topologyLayer.GetTopology();

@@ -21,7 +21,7 @@ using ArcGIS.Desktop.Internal.Core.Topology;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using ArcGIS.Desktop.Mapping.LocationServices;
-using ArcGIS.Desktop.Mapping.Snapping;
+using static ArcGIS.Desktop.Mapping.Snapping;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Internal.Editing;
 using Pro.Desktop.Internal.TopologyAPI;
@@ -52,7 +52,7 @@ namespace ArcGIS.Desktop.Editing
       if (selInvolvedLayers != null)
         filteredErrorSelSet.RemoveAll(selInvolvedLayers);
       // If only the ignored layer's errors were selected, nothing is left to fix.
-      if (filteredErrorSelSet.Count() == 0)
+      if (filteredErrorSelSet.Count == 0)
         return;
 
       var op = new EditOperation()
@@ -80,7 +80,7 @@ namespace ArcGIS.Desktop.Editing
           var topoRuleDetails = await EditingModule.GetTopoRuleDetails(ruleInfo.Rest.Item1);
           // A fix is only made when the topology rule is area covered by area and the parcel rule
           // is must cover boundary of parcel; other errors in the selection are left as they are.
-          if ((ruleType == esriTopologyRuleType.esriTRTAreaAreaCoveredBy) && (topoRuleDetails != null && topoRuleDetails.Item7 == esriParcelRuleType.esriPRMustCoverBoundaryOfParcel)) //PRT only
+          if ((ruleType == esriTopologyRuleType.esriTRTAreaCoveredByArea) && (topoRuleDetails != null && topoRuleDetails.Item7 == esriParcelRuleType.esriPRMustCoverBoundaryOfParcel)) //PRT only
           {
             //Planarize 
             var fLayer = EditingModule.GetLayer(ruleInfo.Item1[0]);
