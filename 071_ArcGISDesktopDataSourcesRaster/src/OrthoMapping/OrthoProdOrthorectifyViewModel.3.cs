@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       var validityResult = Applies;
       if (IsCustomProductsWizardMode && validityResult && string.IsNullOrWhiteSpace(Settings.OrthomosaicParams.CollectionOrthorectificationDEM))
       {
-        var custom = OWPWizardData.CustomizationParameters;
+        dynamic custom = OWPWizardData.CustomizationParameters;
 
         // In custom mode with no DEM chosen, the step is still valid if DEM processing is on or
         // any later mosaic step will run.
@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     {
       if (IsCustomProductsWizardMode)
       {
-        var result = OWPWizardData.CustomizationParameters;
+        dynamic result = OWPWizardData.CustomizationParameters;
         if (result.DEMProcessingIsEnabled == true)
         {
           return new Dictionary<object, string>()

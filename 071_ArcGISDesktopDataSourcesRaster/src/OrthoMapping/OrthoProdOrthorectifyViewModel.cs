@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
       if (IsCustomProductsWizardMode)
       {
-        var demData = OWPWizardData.CustomizationParameters;
+        dynamic demData = OWPWizardData.CustomizationParameters;
         _usingDEM = demData.DEMProcessingIsEnabled;
         if (_usingDEM)
           Settings.DEMMode = esriDEMMode.DEMProduct;
