@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
             // Runs last, after the handler is attached, so changes during base loading raise
             // OnSettingsChanged.
-            await base.OnLoad();
+            await base.InitializeAsync();
         }
         #endregion
     }
