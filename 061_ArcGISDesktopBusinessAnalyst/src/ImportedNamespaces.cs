@@ -14,3 +14,5 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ServiceContracts { }
 namespace ArcGIS.Desktop.BusinessAnalyst.Common.MVVM.ViewModels.Commands { }
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common.DataCollection { }
 namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.DataCollection.Actions { }
+// Imported by the site suitability view model, which uses no type of it.
+namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.SiteSuitability.ViewModels { }

@@ -200,6 +200,21 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels
 
 		}
 
+		/// <summary>
+		/// Takes the model in and makes the criteria's view models from its criteria.
+		/// </summary>
+		protected override void ModelInitialize(ISuitabilityModel model)
+		{
+			base.ModelInitialize(model);
+			ClearCriteria();
+			foreach (ICriterionModel criterionModel in model?.Criteria ?? Array.Empty<ICriterionModel>())
+			{
+				CriterionViewModel criterion = CreateCriteriaViewModel(criterionModel);
+				criterion.CriterionChanged += OnCriterionChanged;
+				this.Criteria.Add(criterion);
+			}
+		}
+
 		private void OnCriterionChanged(CriterionViewModel sender)
 		{
 			CriterionChanged();
@@ -269,7 +284,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels
 					   (_resetWeightsCommand =
 						   new RelayCommand(
 							   async () => await ResetWeights(),
-							   () => RootModel != null && Criteria.Any(), raiseCanExecuteChangedDependencies: true, raiseCanExecuteChangedOnExecutionBegin: true));
+							   () => RootModel != null && Criteria.Any(), useCommandManager: true));
 			}
 		}
 
@@ -326,7 +341,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels
 					   (_calculateScoreCommand =
 						   new RelayCommand(
 							   async () => await CalculateScore(),
-							   () => RootModel != null && Criteria.Any(), raiseCanExecuteChangedDependencies: true, raiseCanExecuteChangedOnExecutionBegin: true));
+							   () => RootModel != null && Criteria.Any(), useCommandManager: true));
 			}
 		}
 
@@ -389,7 +404,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels
 						// The active definition query is removed so every feature gets a score,
 						// then restored after the tool finishes.
 						if (defQuery != null)
-							await QueuedTask.Run(() => layer.RemoveActiveDefinitionQuery());
+							await QueuedTask.Run(() => layer.RemoveDefinitionQueries(new[] { defQuery.Name }));
 
 						var flags = GPExecuteToolFlags.AddOutputsToMap | GPExecuteToolFlags.RefreshProjectItems;
 						var parameters = new List<object>
