@@ -16,6 +16,10 @@ namespace ArcGIS.Desktop.NationalImagery
     internal static NationalImageryModule Current =>
       _this ?? (_this = (NationalImageryModule)FrameworkApplication.FindModule("esri_nationalimagery_NationalImageryModule"));
 
+    /// <summary>The mapping module's internal members (its active contents, ...).</summary>
+    internal static ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule MappingInternal =>
+      FrameworkApplication.FindModule("esri_mapping") as ArcGIS.Desktop.Internal.Mapping.IInternalMappingModule;
+
     /// <summary>
     /// Opens a new image viewer pane. The item, map frame and image index are what the viewer shows; the
     /// viewer (a stand-in) shows none of them, and null, null, -1 open an empty viewer.

@@ -434,7 +434,7 @@ namespace ArcGIS.Desktop.Internal.NationalImagery.ImageUX.TOC
 				var tocPane = NationalImageryModule.MappingInternal.ActiveTOC;
 				if (tocPane != null && ImageViewInternal.IsContentsCreated)
 				{
-					tocPane.TOC = _imageViewInternal.Contents.ContentsViewModel as IMultiSelectTreeViewModel;
+					((IInternalMapTOC)tocPane).TOC = _imageViewInternal.Contents.ContentsViewModel as IMultiSelectTreeViewModel;
 				}
 			}
 
