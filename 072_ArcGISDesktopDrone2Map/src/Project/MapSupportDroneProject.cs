@@ -126,6 +126,18 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         }
 
         /// <summary>
+        /// Redraws the views that show the project's 2D map or scene.
+        /// </summary>
+        public async Task RedrawAsync(bool clearCache)
+        {
+            var mapUris = new[] { MapViewLayersInfo?.MapUri, SceneViewLayersInfo?.MapUri }.Where(x => !string.IsNullOrWhiteSpace(x)).ToList();
+            var mapViews = ArcGIS.Desktop.Framework.FrameworkApplication.Panes.OfType<ArcGIS.Desktop.Mapping.IMapPane>().Select(x => x.MapView)
+                .Where(x => x?.Map != null && mapUris.Any(uri => string.Equals(x.Map.URI, uri, StringComparison.OrdinalIgnoreCase))).ToList();
+            foreach (var mapView in mapViews)
+                await mapView.RedrawAsync(clearCache);
+        }
+
+        /// <summary>
         /// The layers of the view's map whose data source is the output's path.
         /// </summary>
         private IReadOnlyList<ArcGIS.Desktop.Mapping.Layer> GetLayersForOutput(ProjectView view, IProjectOutput output)

@@ -12,6 +12,18 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters.Products
         /// </summary>
         [JsonProperty("mosaicOperation")]
         public MosaicOperationParameters MosaicOperationParameters { get; set; }
+
+        [JsonProperty("computeMosaicCandidates")]
+        public ComputeMosaicCandidateParameters ComputeMosaicCandidateParameters { get; set; } = new ComputeMosaicCandidateParameters();
+
+        [JsonProperty("buildPyramidsAndStatistics")]
+        public BuildPyramidsAndCalculateStatisticsParameters BuildPyramidsAndCalculateStatisticsParameters { get; set; } = new BuildPyramidsAndCalculateStatisticsParameters();
+
+        [JsonProperty("colorBalancing")]
+        public ColorBalancingParameters ColorBalancingParameters { get; set; } = new ColorBalancingParameters();
+
+        [JsonProperty("buildSeamlines")]
+        public BuildSeamlinesParameters BuildSeamlinesParameters { get; set; } = new BuildSeamlinesParameters();
     }
 
     /// <summary>
