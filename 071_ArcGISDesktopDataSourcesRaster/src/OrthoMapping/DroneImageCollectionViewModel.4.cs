@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
                         // Header columns must stay in the same order as the row fields below.
                         writer.WriteLine("image,lat,lon,alt,date,camera,file");
-                        foreach (var img in GetSortedImageCollection())
+                        foreach (dynamic img in GetSortedImageCollection())
                         {
                             // Numbers and dates use the invariant culture so a comma decimal
                             // separator cannot add extra columns.
