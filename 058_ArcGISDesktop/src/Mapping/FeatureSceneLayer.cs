@@ -8,6 +8,7 @@ namespace ArcGIS.Desktop.Mapping
     private FeatureSceneLayerType _featureSceneLayerType;
     private bool _hasAssociatedFeatureService;
     private bool _maskingEnabled;
+    private string _maskingLayerURI;
 
     internal FeatureSceneLayer() { }
 
@@ -20,6 +21,11 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The layer masks (hides) parts of the scene where its features are.</summary>
     public bool MaskingEnabled => _maskingEnabled;
 
+    /// <summary>The path of the layer that masks this one (its definition's ModificationLayerURI), empty when none does.</summary>
+    internal string MaskingLayerURI => _maskingLayerURI;
+
+    internal bool HasMaskingLayer => !string.IsNullOrEmpty(_maskingLayerURI);
+
     /// <summary>The descriptions of the layer's fields.</summary>
     public System.Collections.Generic.List<FieldDescription> GetFieldDescriptions() => GetFieldDescriptionsFromEngine(false);
 
@@ -29,6 +35,7 @@ namespace ArcGIS.Desktop.Mapping
       TrySetProperty(properties, LayerProperty.SceneServiceLayerProperty_Type, ref _featureSceneLayerType, false);
       TrySetProperty(properties, LayerProperty.SceneServiceLayerProperty_HasAssociatedFeatureService, ref _hasAssociatedFeatureService, false);
       TrySetProperty(properties, LayerProperty.FSL_MaskingEnabled, ref _maskingEnabled, !creating);
+      TrySetProperty(properties, LayerProperty.ModificationLayerURI, ref _maskingLayerURI, !creating);
     }
   }
 }

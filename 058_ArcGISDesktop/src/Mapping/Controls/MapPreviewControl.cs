@@ -67,6 +67,15 @@ namespace ArcGIS.Desktop.Mapping.Controls
 
     public void ShowBasemap(bool show) => _showBasemap = show;
 
+    private ArcGIS.Desktop.Internal.Mapping.Ribbon.BasemapGalleryItemViewModel _basemap;
+
+    /// <summary>The basemap chosen in the preview's basemap gallery; the preview shows a basemap again.</summary>
+    internal void SetBasemap(ArcGIS.Desktop.Internal.Mapping.Ribbon.BasemapGalleryItemViewModel basemap)
+    {
+      _basemap = basemap;
+      _showBasemap = true;
+    }
+
     private IViewer FindViewer() => _viewerID < 0 ? null : ServiceManager.Find<IViewerService>()?.FindViewer(_viewerID);
   }
 }
