@@ -10,12 +10,6 @@ namespace ArcGIS.Desktop.Internal.Presentations.Ribbon
         private Cursor _cursor => Cursor;
     }
 
-    internal partial class MonitorGallery
-    {
-        /// <summary>Clears the chosen monitor without choosing another (nothing is clicked).</summary>
-        private void ClearSelection() => SelectedItem = null;
-    }
-
     public partial class ExploreTool
     {
         /// <summary>Activates the tool (its navigation over the active view) or lets it go, as the framework does.</summary>
