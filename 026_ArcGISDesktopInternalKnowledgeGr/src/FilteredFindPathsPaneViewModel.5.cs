@@ -576,54 +576,55 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                     int instanceModeTargetEntitiesCount = targetEntities.Count(se => se.IsInInstanceMode);
                     targetTypes = new HashSet<string>(typeModeTargetEntities.Select(te => te.Type));
 
-                    LocalQuery query = new LocalQuery(_queryHelper.DataConnection, countQueryRowCallback: (queryID, row, qh) =>
+                    LocalQuery query = new LocalQuery(_queryHelper.DataConnection, (queryID, row, qh) =>
                     {
                         QueryObjectEntityCount queryObj = qh.GetQueryRefObj(queryID) as QueryObjectEntityCount;
                         if (queryObj == null)
                             return;
 
-                        // COUNT(*) is the only column, so index 0 holds the total.
-                        queryObj.totalCount = (long)row.GetInteger(0);
-                    }, resultQueryCanceledCallback: (queryID, wasCanceled, qh) =>
+                        // Each row is one type's labels and COUNT(*), so index 1 holds its count.
+                        queryObj.totalCount += (long)row[1];
+                    }, (queryID, wasCanceled, qh) =>
                     {
                         QueryObjectEntityCount queryObj = qh.GetQueryRefObj(queryID) as QueryObjectEntityCount;
+                        qh.PopQuery(queryID);
                         if (queryObj == null)
                             return;
 
                         // Runs whether or not the query was canceled, so waiting on the signals
                         // always ends.
                         queryObj.finishedTaskSignal.Start();
-                    }, weightQueryRowCallback: null, taskCanceledCallback: null);
+                    });
 
                     // Both counts run one after the other on QueuedTask. Each count is read only
                     // after its signals complete.
                     Task queryTask = QueuedTask.Run(async () =>
                     {
                         #region NumSourceEntities
-                        QueryObjectEntityCount queryObject = query.AddQueryObject();
-                        QueryDef qDef = new QueryDef();
-                        qDef.Tables = KGursConstants.PREFIXED_ENTITIES_VIEW_NAME;
-                        qDef.SubFields = "COUNT(*)";
+                        QueryObjectEntityCount queryObject = new QueryObjectEntityCount(true);
 
                         // Types no longer in the graph schema are removed before building the
-                        // where clause. This changes sourceTypes in place.
-                        sourceTypes.RemoveWhere(v => !_queryHelper.TypeInfos.Entities.TypeExists(v));
-                        qDef.WhereClause = _queryHelper.GetWhereClauseCountEntities(sourceTypes.ToList(), true);
-                        await query.AddQueryDefAsync(_queryHelper.DataConnection.Connector, QueryMode.Synchronous, queryObject.ID, qDef);
-                        await query.WaitAllSignals();
+                        // query. This changes sourceTypes in place.
+                        lock (_typeFilterLock)
+                            sourceTypes.RemoveWhere(v => !_validEntityTypeNames.Contains(v));
+                        if (sourceTypes.Count > 0)
+                        {
+                            query.QueryHelper.GetEntityCount(sourceTypes, queryObject);
+                            await queryObject.finishedTaskSignal;
+                        }
                         sourceEntitiesCount = queryObject.totalCount;
                         #endregion NumSourceEntities
 
                         #region NumTargetEntities
-                        queryObject = query.AddQueryObject();
-                        qDef = new QueryDef();
-                        qDef.Tables = KGursConstants.PREFIXED_ENTITIES_VIEW_NAME;
-                        qDef.SubFields = "COUNT(*)";
+                        queryObject = new QueryObjectEntityCount(false);
 
-                        targetTypes.RemoveWhere(v => !_queryHelper.TypeInfos.Entities.TypeExists(v));
-                        qDef.WhereClause = _queryHelper.GetWhereClauseCountEntities(targetTypes.ToList(), true);
-                        await query.AddQueryDefAsync(_queryHelper.DataConnection.Connector, QueryMode.Synchronous, queryObject.ID, qDef);
-                        await query.WaitAllSignals();
+                        lock (_typeFilterLock)
+                            targetTypes.RemoveWhere(v => !_validEntityTypeNames.Contains(v));
+                        if (targetTypes.Count > 0)
+                        {
+                            query.QueryHelper.GetEntityCount(targetTypes, queryObject);
+                            await queryObject.finishedTaskSignal;
+                        }
                         targetEntitiesCount = queryObject.totalCount;
 
                         #endregion NumTargetEntities

@@ -8,6 +8,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
         /// </summary>
         public System.Threading.Tasks.Task finishedTaskSignal = new System.Threading.Tasks.Task(() => { return; });
 
+        /// <summary>The entities counted so far, summed over the counted types.</summary>
+        public long totalCount;
+
         private bool _isSourceEntity;
 
         public QueryObjectEntityCount(bool isSourceEntity)

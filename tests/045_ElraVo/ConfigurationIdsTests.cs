@@ -230,6 +230,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_knowledgeGraph_linkChart_expandPane"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_knowledgeGraph_searchAndFilterPane"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_knowledgeGraph_createKnowledgeGraphWizardDockPane"),
+      (esriCustomizationRecordType.esriRecTypeDockPane, "esri_knowledgeGraph_filteredFindPathsPane"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_knowledgeGraph_knowledgeGraphView"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_knowledgeGraph_loadTableView"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_knowledgeGraph_dataModelDesignerView"),
