@@ -21,6 +21,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
   {
     private RelayCommand _refreshConfigurationSetNameCommand;
 
+    /// <summary>Once created, the pane takes the graph of the active pane and lists its configurations.</summary>
+    protected override async Task InitializeAsync()
+    {
+      await QueuedTask.Run(SetupFromCurrentPaneAsync);
+      await RefreshConfigurationInfosAsync(_serviceURI, true);
+      await base.InitializeAsync();
+    }
+
     /// <summary>The current configuration replaced by an empty one on the same graph.</summary>
     public ICommand ResetConfigurationCommand => _resetConfigurationCommand ??= new RelayCommand(ResetConfiguration);
 
