@@ -607,11 +607,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         // query. This changes sourceTypes in place.
                         lock (_typeFilterLock)
                             sourceTypes.RemoveWhere(v => !_validEntityTypeNames.Contains(v));
-                        if (sourceTypes.Count > 0)
-                        {
-                            query.QueryHelper.GetEntityCount(sourceTypes, queryObject);
-                            await queryObject.finishedTaskSignal;
-                        }
+                        query.QueryHelper.GetEntityCount(sourceTypes, queryObject);
+                        await queryObject.finishedTaskSignal;
                         sourceEntitiesCount = queryObject.totalCount;
                         #endregion NumSourceEntities
 
@@ -620,11 +617,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
                         lock (_typeFilterLock)
                             targetTypes.RemoveWhere(v => !_validEntityTypeNames.Contains(v));
-                        if (targetTypes.Count > 0)
-                        {
-                            query.QueryHelper.GetEntityCount(targetTypes, queryObject);
-                            await queryObject.finishedTaskSignal;
-                        }
+                        query.QueryHelper.GetEntityCount(targetTypes, queryObject);
+                        await queryObject.finishedTaskSignal;
                         targetEntitiesCount = queryObject.totalCount;
 
                         #endregion NumTargetEntities
