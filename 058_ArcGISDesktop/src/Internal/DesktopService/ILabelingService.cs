@@ -223,5 +223,16 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// Both values are returned through out BStrs rather than a return value.
         /// </summary>
         void QueryCurrentCIMVersion([MarshalAs(UnmanagedType.BStr)] out string cimVersion, [MarshalAs(UnmanagedType.BStr)] out string build);
+
+        // The annotation feature class creation that the create annotation class pane calls (MappingModule.Annotation).
+        bool IsExistingDataset([MarshalAs(UnmanagedType.BStr)] string name,
+            [MarshalAs(UnmanagedType.BStr)] string dataConnectionXml);
+
+        void ValidateTableName([MarshalAs(UnmanagedType.BStr)] string name,
+            [MarshalAs(UnmanagedType.BStr)] string dataConnectionXml,
+            out bool isValid,
+            [MarshalAs(UnmanagedType.BStr)] out string suggestedName);
+
+        void CreateAnnoFeatureClass(ref ESRI.ArcGIS.ItemIndex.ItemInfoValue itemInfo, ref CreateAnnoFeatureClassProps props);
     };
 }

@@ -13,6 +13,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation
   using ArcGIS.Core.Geometry;
   using ArcGIS.Core.Internal.CIM;
   using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
+  using Unit = ArcGIS.Core.Geometry.Unit;
+  using LabelEngine = ArcGIS.Desktop.Mapping.LabelEngine;
   using ArcGIS.Core.Licensing;
   using ArcGIS.Desktop.Core;
   using ArcGIS.Desktop.Core.Events;
@@ -26,7 +28,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation
   using ArcGIS.Desktop.Internal.Framework;
   using ArcGIS.Desktop.Internal.Mapping.Labeling;
   using ArcGIS.Desktop.Mapping;
-  using ArcGIS.Desktop.Mapping.CommonControls.CoordinateSystem;
+  using ArcGIS.Desktop.Internal.Mapping.CommonControls;
+  using ArcGIS.Desktop.Internal.Mapping.CommonControls.CoordinateSystem;
   using ArcGIS.Desktop.Mapping.Events;
   using ESRI.ArcGIS.ItemIndex;
 
@@ -246,7 +249,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation
     /// </summary>
     public bool IsFeatureLinkedEnabled
     {
-      get { return LicenseInformation.Level > esriLicenseLevel.esriLicenseLevelBasic; }
+      get { return LicenseInformation.Level > LicenseLevels.Basic; }
     }
 
     public string LinkedFeatureClassName

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using Util = ArcGIS.Desktop.Internal.Models.Utilities.Util;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
