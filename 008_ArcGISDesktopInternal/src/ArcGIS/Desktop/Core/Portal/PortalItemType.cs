@@ -121,6 +121,8 @@ namespace ArcGIS.Desktop.Core.Portal
 		WorkflowManagerService,
 		WorkforceProject,
 		// A kind that the drone catalog names and no portal type string gives; numbered from its own range.
-		MobileMapLayer = 3220
+		MobileMapLayer = 3220,
+		// Another kind that only the drone catalog's icons name; numbered from its own range.
+		VectorTileMap = 3760
 	}
 }
