@@ -320,7 +320,7 @@ namespace Tests.Drone2Map
 
             var ortho = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.Orthomosaic);
             Assert.Equal("OM", OutputProductUtils.Instance.GetEngineForOutput(ortho));
-            ortho.AddProperty(DroneProject.EngineJsonName, "SURE");
+            ortho.AddProperty(Constants.c_Engine, ServiceContracts.ProcessingEngineEnum.SURE);
             Assert.Equal("SURE", OutputProductUtils.Instance.GetEngineForOutput(ortho));
             Assert.Equal("True Ortho", ortho.OutputName);
         }

@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Converters
                 case PortalItemType.FeatureService:
                   return Application.Current.Resources?["FeatureWeblayer32"] as ImageSource;
 
-                case PortalItemType.ImageryService:
+                case PortalItemType.ImageService:
                   return Application.Current.Resources?["TiledImageryLayer32"] as ImageSource;
 
                 case PortalItemType.SceneService:
@@ -93,16 +93,16 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Converters
                   // 32-pixel icons used elsewhere.
                   return Application.Current.Resources?["Map16"] as ImageSource;
 
-                case PortalItemType.ServiceVectorTile:
+                case PortalItemType.VectorTileService:
                   return Application.Current.Resources?["PlatformVectorTile32"] as ImageSource;
 
-                case PortalItemType.ServiceWFS:
+                case PortalItemType.WFS:
                   return Application.Current.Resources?["ServiceWFSLayer32"] as ImageSource;
 
-                case PortalItemType.ServiceWMS:
+                case PortalItemType.WMS:
                   return Application.Current.Resources?["ServiceWMSLayer32"] as ImageSource;
 
-                case PortalItemType.ServiceWMTS:
+                case PortalItemType.WMTS:
                   return Application.Current.Resources?["ServiceWMTSLayer32"] as ImageSource;
 
                 // Any other service type, including unlisted enum values, shows the generic portal

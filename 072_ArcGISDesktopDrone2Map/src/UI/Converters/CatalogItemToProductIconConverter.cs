@@ -27,9 +27,9 @@ namespace ArcGIS.Desktop.Drone2Map.UI.Converters
     {
       if (value is CatalogDatasetItem catalogItem)
       {
-        // None marks an item that is not a project output, so only its dataset kind decides the
+        // Unknown marks an item that is not a project output, so only its dataset kind decides the
         // icon. A dataset kind not listed falls through to the blank image.
-        if (catalogItem.D2MOutputItemType == D2MOutputItemType.None)
+        if (catalogItem.D2MOutputItemType == D2MOutputItemType.Unknown)
         {
           switch (catalogItem.ItemType)
           {

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using ArcGIS.Desktop.Drone2Map.Product;
+using ArcGIS.Desktop.Drone2Map.Sharing.Model;
+
+namespace ArcGIS.Desktop.Drone2Map.Sharing.FeatureLayer.Model
+{
+    /// <summary>
+    /// The project's flight data (image centers and flight lines) shared as one hosted feature layer of
+    /// its outputs.
+    /// </summary>
+    internal class FlightDataShareItem : MultiOutputShareBaseItem
+    {
+        internal FlightDataShareItem(IEnumerable<IProjectOutput> outputs)
+        {
+            _outputs.AddRange(outputs);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using ArcGIS.Desktop.Drone2Map.Product;
+using ArcGIS.Desktop.Drone2Map.Sharing.Model;
+
+namespace ArcGIS.Desktop.Drone2Map.Sharing.FeatureLayer.Model
+{
+    /// <summary>
+    /// The project's measurements shared as one hosted feature layer of its outputs.
+    /// </summary>
+    internal class MensurationShareItem : MultiOutputShareBaseItem
+    {
+        internal MensurationShareItem(IEnumerable<IProjectOutput> outputs)
+        {
+            _outputs.AddRange(outputs);
+        }
+    }
+}
