@@ -24,6 +24,14 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Common.Tools
     }
 
     /// <summary>
+    /// The items at indexes 0 to count-1, read lazily (the data collection tools' sequence).
+    /// </summary>
+    public static IEnumerable<T> MakeSequence<T>(int count, Func<int, T> getItem)
+    {
+      return DataCollection.Tools.EnumerableTools.MakeSequence(count, getItem);
+    }
+
+    /// <summary>
     /// The items at indexes 0 to count-1 in a list.
     /// </summary>
     public static List<T> MakeList<T>(long count, Func<long, T> getItem)

@@ -53,6 +53,9 @@ namespace ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.Common
       });
     }
 
+    /// <summary>The number of the data source's segments read.</summary>
+    public int ClusterCount => _segments.Count;
+
     /// <summary>The ID of the index'th segment; throws where the data source has fewer segments.</summary>
     public string GetSegmentID(int index) => _segments[index].Id;
 

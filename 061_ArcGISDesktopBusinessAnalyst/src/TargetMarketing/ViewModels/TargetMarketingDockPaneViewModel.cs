@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Controls;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Wizard;
 using ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.Common;
+using ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.ViewModels.Common;
 using ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.Views;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -22,8 +23,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.ViewModels
         ? FrameworkApplication.DockPaneManager.Find(TargetMarketingUtilities.TargetMarketingDockPaneId) as TargetMarketingDockPaneViewModel
         : null;
 
-    public BaseWizardViewModel Wizard { get; } = new BaseWizardViewModel(new TargetMarketingWizardModel(),
-      new WizardPage[] { new CreateTargetsPageViewModel() });
+    public BaseWizardViewModel Wizard { get; } = new TargetMarketingViewModel(new TargetMarketingWizardModel(),
+      new WizardPage[] { new CreateTargetsPageViewModel(), new MappingPageViewModel() });
 
     /// <summary>The wizard's page of the type; null when it has none.</summary>
     public T FindPage<T>() where T : WizardPage
