@@ -7,7 +7,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser.CountriesMode.ViewModels;
 using ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.View;
-using ArcGIS.Desktop.BusinessAnalyst.MvvmUtils.MVVM.ViewModels;
+using ArcGIS.Desktop.BusinessAnalyst.Common.MVVM.ViewModels;
 using ArcGIS.Desktop.Framework.Controls;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser.CountriesMode
