@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Wizard;
 using ArcGIS.Desktop.Framework.Contracts;
 
@@ -20,6 +21,11 @@ namespace ArcGIS.Desktop.BusinessAnalyst.TargetMarketing.ViewModels.Common
 
     public bool IsCommonViewModelInitialized => MappingAndReportingPageViewModel != null;
 
-    public List<TargetViewModel> Targets { get; } = new List<TargetViewModel>();
+    /// <summary>
+    /// The targets that the create targets page has made (none before it has made them).
+    /// </summary>
+    public List<TargetViewModel> Targets =>
+      (Pages.OfType<CreateTargetsPageViewModel>().FirstOrDefault()?.PageModel.GetTargets() ?? new List<Models.Target>())
+        .Select(target => new TargetViewModel(target.Name)).ToList();
   }
 }
