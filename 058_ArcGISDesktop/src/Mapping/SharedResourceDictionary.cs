@@ -12,11 +12,14 @@ namespace ArcGIS.Desktop.Mapping
   {
     private static readonly Dictionary<Uri, ResourceDictionary> _shared = new Dictionary<Uri, ResourceDictionary>();
 
+    private Uri _source;
+
     public new Uri Source
     {
-      get => base.Source;
+      get => _source;
       set
       {
+        _source = value;
         if (!_shared.TryGetValue(value, out var dictionary))
         {
           dictionary = new ResourceDictionary() { Source = value };
