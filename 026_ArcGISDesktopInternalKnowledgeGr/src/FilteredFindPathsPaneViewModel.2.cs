@@ -193,6 +193,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       HasHelp = true;
       InitializeEvents(true);
       _queryHelper = new QueryHelper(this, null);
+      FindPathsOnCurrentLinkChartCommand = _findPathsOnCurrentLinkChartCommand = new RelayCommand(() => FindPathsOnLinkChartAsync(_currentLinkChart, false), () => _canFindPathsOnCurrentLinkChart, true);
+      FindPathsOnExistingLinkChartCommand = _findPathsOnExistingLinkChartCommand = new RelayCommand(p => FindPathsOnLinkChartAsync(p as LinkChart, false), () => _canFindPathsContainer, true);
+      FindPathsOnNewLinkChartCommand = _findPathsOnNewLinkChartCommand = new RelayCommand(p => FindPathsOnNewLinkChartAsync(p as string, false), () => _canFindPathsContainer, true);
+      AddPreviewToCurrentLinkChartCommand = _addPreviewToCurrentLinkChartCommand = new RelayCommand(() => FindPathsOnLinkChartAsync(_currentLinkChart, true), () => CanAddPreviewToLinkChart && _canFindPathsOnCurrentLinkChart, true);
+      AddPreviewToExistingLinkChartCommand = _addPreviewToExistingLinkChartCommand = new RelayCommand(p => FindPathsOnLinkChartAsync(p as LinkChart, true), () => CanAddPreviewToLinkChart, true);
+      AddPreviewToNewLinkChartCommand = _addPreviewToNewLinkChartCommand = new RelayCommand(p => FindPathsOnNewLinkChartAsync(p as string, true), () => CanAddPreviewToLinkChart, true);
 
       // WPF takes _typeFilterLock whenever it reads these bound collections. Any code that edits
       // them off the UI thread must hold this same object. The four type filter lists share one
