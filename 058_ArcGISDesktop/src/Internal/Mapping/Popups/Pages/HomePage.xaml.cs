@@ -474,7 +474,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 			}
 
 			var sourceData = (sender as FrameworkElement)?.DataContext as IPageItemViewModel;
-			var sourceRect = GetElementExtent(e, _popupGridSnapVM.SnapSource);
+			var sourceRect = GetElementExtent(e, sourceData);
 
 			if (sourceRect.Width < 1 || sourceRect.Height < 1)
 			{
@@ -486,7 +486,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 
 			_popupGridSnapVM.EndSnap();
 
-			_popupGridSnapVM.SouceEdgeIndex = sourceEdgeIndex;
+			_popupGridSnapVM.SourceEdgeIndex = sourceEdgeIndex;
 			_popupGridSnapVM.SnapSource = (sender as FrameworkElement)?.DataContext as IPageItemViewModel;
 			_popupGridSnapVM.SourceExtent = sourceRect;
 			_popupGridSnapVM.SourceEdgeType = sourceEdge;
