@@ -32,7 +32,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
       _popupData = popupData;
       _editPopupItemCmd = new RelayCommand(item => EditPopupItem(item as IPageItemViewModel),
         item => (item as IPageItemViewModel)?.IsEditable == true);
-      _grid.SetGrid(new ObservableCollection<IPageItemViewModel>(), popupData?.PopupInfo?.GridLayout);
+      // The pop-up's elements, each on the page of its kind (the kinds without a page stay in the pop-up info as they are).
+      var items = new ObservableCollection<IPageItemViewModel>();
+      foreach (var mediaInfo in popupData?.PopupInfo?.MediaInfos ?? Array.Empty<CIMMediaInfo>())
+      {
+        var element = CreateElement(ItemTypeOf(mediaInfo), mediaInfo, false);
+        if (element != null)
+          items.Add(element);
+      }
+      _grid.SetGrid(items, popupData?.PopupInfo?.GridLayout);
     }
 
     #region Grid
@@ -311,7 +319,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
     {
       if (_popupData?.PopupInfo == null)
         return;
-      var mediaInfos = PopupItems.Select(item => item.Data).OfType<CIMMediaInfo>().ToArray();
+      var paged = PopupItems.Select(item => item.Data).OfType<CIMMediaInfo>().ToList();
+      var mediaInfos = paged.Concat((_popupData.PopupInfo.MediaInfos ?? Array.Empty<CIMMediaInfo>())
+        .Where(info => ItemTypeOf(info) == PopupItemTypes.Generic && !paged.Contains(info))).ToArray();
       _popupData.PopupInfo.MediaInfos = mediaInfos.Length > 0 ? mediaInfos : null;
     }
 
@@ -329,7 +339,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
     #region Helpers
 
     /// <summary>A new element of a type that has a page; null for the types no page stands for.</summary>
-    private IPageItemViewModel CreateElement(PopupItemTypes itemType, object data)
+    private IPageItemViewModel CreateElement(PopupItemTypes itemType, object data, bool isNewItem = true)
     {
       IPageItemViewModel element = itemType switch
       {
@@ -343,10 +353,21 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
       if (element == null)
         return null;
 
-      element.IsNewItem = true;
+      element.IsNewItem = isNewItem;
       element.Initialize(data);
       return element;
     }
+
+    /// <summary>The kind of page of a pop-up element; Generic for the kinds that have none.</summary>
+    private static PopupItemTypes ItemTypeOf(CIMMediaInfo mediaInfo) => mediaInfo switch
+    {
+      CIMTextMediaInfo => PopupItemTypes.Text,
+      CIMTableMediaInfo => PopupItemTypes.Data,
+      CIMChartMediaInfo => PopupItemTypes.Chart,
+      CIMRelationshipMediaInfo => PopupItemTypes.RelatedRecords,
+      CIMExpressionMediaInfo => PopupItemTypes.TextExpression,
+      _ => PopupItemTypes.Generic
+    };
 
     private void InsertAtRow(IPageItemViewModel element, int row)
     {
