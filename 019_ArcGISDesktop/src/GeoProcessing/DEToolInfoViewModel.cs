@@ -9,6 +9,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Catalog.PropertyPages;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Internal.GeoProcessing.LocalResources;
 using System.Windows;
 
 namespace ArcGIS.Desktop.GeoProcessing

@@ -9,6 +9,12 @@ internal partial class ToolProgressViewModel
 {
   public ObservableCollection<ItemViewModel> Items { get; } = new ObservableCollection<ItemViewModel>();
 
+  /// <summary>The rows of the runs, as the data engineering function pane reads them.</summary>
+  internal ObservableCollection<ItemViewModel> running_list => Items;
+
+  /// <summary>Whether the progress view shows any row.</summary>
+  internal bool IsEnabled => Items.Count > 0;
+
   /// <summary>A run's row: its progress as the run's history record keeps it.</summary>
   internal sealed class ItemViewModel : PropertyChangedBase
   {
@@ -21,6 +27,9 @@ internal partial class ToolProgressViewModel
     }
 
     public progress_type Progress { get; }
+
+    /// <summary>Whether the row still shows progress: its run is running or waiting.</summary>
+    public bool ProgressOn => Progress.IsRunning || Progress.IsPending;
   }
 
   /// <summary>Takes away the rows of the runs that ended; those running or waiting stay.</summary>
