@@ -25,6 +25,7 @@ namespace Tests.DataSourcesRaster
         Assert.Equal(34.5, tags.Latitude, 6);
         Assert.Equal(-117.25, tags.Longitude, 6);
         Assert.Equal(120.5, tags.Altitude, 6);
+        Assert.Equal("117° 15' 0.00\" W", ExifUtils.ConvertToDMSString(tags.Longitude, false));
       }
       finally
       {

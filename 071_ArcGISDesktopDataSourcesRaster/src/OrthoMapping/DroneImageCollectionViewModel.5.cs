@@ -140,7 +140,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                                                                              nameof(ImportUAVGPSInfoViewModel),
                                                                              importGPSInfo ? OrthoMappingResources.ImportGeolocation : OrthoMappingResources.EditGPSRef,
                                                                              importGPSInfo ? _orientationParameters : _altRefParameters,
-                                                                              importGPSInfo ? esriOrientationMode.Input : esriOrientationMode.Output,
+                                                                              importGPSInfo ? esriOrientationMode.ImportGPS : esriOrientationMode.EditGPS,
                                                                              importGPSInfo ? new Func<Task>(UpdateImageCollectionInfoAsync) : new Func<Task>(UpdateGPSRefInfoAsync));
                 // With no parent or host, the null-conditional makes the awaited task null, and
                 // awaiting it throws a NullReferenceException, which the catch below handles.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using MetadataExtractor;
@@ -108,6 +109,18 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       {
         return null;
       }
+    }
+
+    /// <summary>Degrees, minutes and seconds with the hemisphere, as 34° 30' 0.00" N; empty for NaN.</summary>
+    public static string ConvertToDMSString(double value, bool isLatitude)
+    {
+      if (double.IsNaN(value))
+        return string.Empty;
+      string hemisphere = isLatitude ? (value < 0 ? "S" : "N") : (value < 0 ? "W" : "E");
+      double abs = Math.Abs(value);
+      int degrees = (int)abs;
+      double minutes = (abs - degrees) * 60;
+      return string.Format(CultureInfo.InvariantCulture, "{0}° {1}' {2:0.00}\" {3}", degrees, (int)minutes, (minutes - (int)minutes) * 60, hemisphere);
     }
 
     /// <summary>Fills the tags' capture date, pixel size and GPS position.</summary>
