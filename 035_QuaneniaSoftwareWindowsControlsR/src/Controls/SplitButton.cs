@@ -40,6 +40,24 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 		/// <summary>Identifies the <see cref="PopupCommand" /> dependency property.</summary>
 		public static readonly DependencyProperty PopupCommandProperty = DependencyProperty.Register("PopupCommand", typeof(ICommand), typeof(SplitButton), new FrameworkPropertyMetadata((PropertyChangedCallback)null));
 
+		/// <summary>Identifies the <see cref="PopupClosed" /> routed event.</summary>
+		public static readonly RoutedEvent PopupClosedEvent = PopupControlService.PopupClosedEvent.AddOwner(typeof(SplitButton));
+
+		/// <summary>Identifies the <see cref="PopupOpening" /> routed event.</summary>
+		public static readonly RoutedEvent PopupOpeningEvent = PopupControlService.PopupOpeningEvent.AddOwner(typeof(SplitButton));
+
+		/// <summary>Occurs when the popup has closed.</summary>
+		public event RoutedEventHandler PopupClosed {
+			add { this.AddHandler(PopupClosedEvent, value); }
+			remove { this.RemoveHandler(PopupClosedEvent, value); }
+		}
+
+		/// <summary>Occurs before the popup opens; cancelling it keeps the popup closed.</summary>
+		public event EventHandler<CancelRoutedEventArgs> PopupOpening {
+			add { this.AddHandler(PopupOpeningEvent, value); }
+			remove { this.RemoveHandler(PopupOpeningEvent, value); }
+		}
+
 		/// <summary>Initializes the type.</summary>
 		[SuppressMessage("Microsoft.Performance", "CA1810:InitializeReferenceTypeStaticFieldsInline")]
 		static SplitButton() {
