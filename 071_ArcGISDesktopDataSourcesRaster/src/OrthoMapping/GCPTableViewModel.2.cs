@@ -42,11 +42,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
         // on any other Name leaves it false.
         if (updated = row.Name == "XyAccuracy")
         {
-          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.esriGCPPropertyMapAccuracyThreshold, row.Value);
+          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.XYAccuracy, row.Value);
         }
         else if (updated = row.Name == "ZAccuracy")
         {
-          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.esriGCPPropertyElevationAccuracyThreshold, row.Value);
+          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.ZAccuracy, row.Value);
         }
       }
       else
@@ -54,22 +54,22 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
         if (updated = e.PropertyName == "X")
         {
           // update the individual gcp's X
-          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.esriGCPPropertyX, row.X);
+          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.X, row.X);
         }
         else if (updated = e.PropertyName == "Y")
         {
           // update the individual gcp's Y
-          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.esriGCPPropertyY, row.Y);
+          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.Y, row.Y);
         }
         else if (updated = e.PropertyName == "Z")
         {
           // update the individual gcp's Z
-          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.esriGCPPropertyZ, row.Z);
+          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.Z, row.Z);
         }
         else if (updated = e.PropertyName == "Label")
         {
           // update the individual gcp's label
-          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.esriGCPPropertyLabel, row.Label);
+          await this._sync.OnUpdateGCPPropertyAsync(oids, ArcGIS.Desktop.Internal.DesktopService.esriGCPProperty.Label, row.Label);
         }
       }
 
