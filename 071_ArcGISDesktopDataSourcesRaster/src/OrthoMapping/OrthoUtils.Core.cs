@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       }
     }
 
-    private static string GetLidarDataRefsInfoFile(IOrthoWorkspaceInfoInterop wksInfo) =>
+    internal static string GetLidarDataRefsInfoFile(IOrthoWorkspaceInfoInterop wksInfo) =>
       wksInfo.GetProperty(esriOrthoWksProperty.RealityMapping_LidarDataRefsInfoFile) as string;
 
     // Task values are written in the invariant culture, e.g. 0.5 as "0.5".

@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     }
 
     public bool IsDialogMode { get; private set; }
-    public object Properties { get; private set; }
+    public dynamic Properties { get; private set; }
 
     public NotificationInfo NotificationInfo { get; private set; }
 
