@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     private bool CanShowMetaProps() =>
       ScenarioType == Constants.c_RM_ScenarioType_Nadir || ScenarioType == Constants.c_RM_ScenarioType_Oblique;
 
-    // Satellite scenes are no flight lines, so the overlaps apply to every other scenario.
+    // Satellite scenes have no flight lines, so the overlaps apply to every other scenario.
     private bool CanShowOverlapParams() => ScenarioType != Constants.c_RM_ScenarioType_Satellite;
 
     /// <summary>
