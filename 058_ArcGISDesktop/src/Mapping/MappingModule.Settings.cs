@@ -498,7 +498,7 @@ namespace ArcGIS.Desktop.Mapping
 
     Task<Pane> IDesignViewItem.OpenVersionsViewFromItemAsync(object sourceItem) => OpenVersionsViewAsync(sourceItem);
 
-    Task<Pane> IDesignViewItem.OpenAttributeRulesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
+    Task<Pane> IDesignViewItem.OpenAttributeRulesViewFromItemAsync(object sourceItem) => OpenAttributeRulesViewAsync(sourceItem);
 
     Task<Pane> IDesignViewItem.OpenContingentValuesViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 

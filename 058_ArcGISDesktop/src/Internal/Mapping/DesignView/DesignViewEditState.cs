@@ -12,5 +12,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView
     Deleted,
     /// <summary>The name the field groups and rules views read for Unchanged.</summary>
     Unmodified = Unchanged,
+    /// <summary>The name the polygon sliver rule reads for Unchanged.</summary>
+    None = Unchanged,
   }
 }

@@ -40,5 +40,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
     {
       return QueuedTask.Run(() => MappingModule.Current.DesignViewService.CanConnectToWorkspace(XmlUtil.ToXml(workspaceConnection)));
     }
+
+    /// <summary>The engine's Arcade script of a reviewer check for rules of the type (asked on the worker thread).</summary>
+    internal static Task<string> GetReviewerArcadeScriptExpressionAsync(ReviewerRuleType reviewerRuleType, ArcGIS.Core.Data.AttributeRuleType attributeRuleType)
+    {
+      return QueuedTask.Run(() => MappingModule.Current.DesignViewService.GetReviewerArcadeScriptExpression(reviewerRuleType, attributeRuleType));
+    }
   }
 }

@@ -1,4 +1,5 @@
-using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.DesktopService;
+using AttributeRuleType = ArcGIS.Core.Data.AttributeRuleType;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 {
@@ -6,8 +7,42 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
   /// The base of the reviewer rules' view models. The dataset and field items a rule lists call
   /// <see cref="UpdateViewModelProperties"/> when they are checked or unchecked.
   /// </summary>
-  internal abstract class BaseReviewerAttributeRuleViewModel : ViewModelBase
+  internal abstract class BaseReviewerAttributeRuleViewModel : AttributeRuleViewModel
   {
+    /// <summary>A new rule whose type is not chosen yet.</summary>
+    protected BaseReviewerAttributeRuleViewModel(WorkspaceViewModel parentWorkspace, string key) : base(AttributeRuleType.Unknown, parentWorkspace, key)
+    {
+    }
+
+    protected BaseReviewerAttributeRuleViewModel(AttributeRuleType type, WorkspaceViewModel parentWorkspace, string key) : base(type, parentWorkspace, key)
+    {
+    }
+
+    /// <summary>A new rule, a check of the composite rule named when <paramref name="isCompositeRule"/>.</summary>
+    protected BaseReviewerAttributeRuleViewModel(AttributeRuleType type, bool isCompositeRule, string compositeRuleName, WorkspaceViewModel parentWorkspace, string key) : base(type, parentWorkspace, key)
+    {
+      IsCompositeRule = isCompositeRule;
+      CompositeRuleName = compositeRuleName;
+    }
+
+    protected BaseReviewerAttributeRuleViewModel(IAttributeRuleInterop interop, WorkspaceViewModel parentWorkspace, string key) : base(interop, parentWorkspace, key)
+    {
+      ReviewerRuleType = (ReviewerRuleType)interop.GetRevRuleType();
+    }
+
+    /// <summary>A kept rule; its check is the one its check parameters name.</summary>
+    protected BaseReviewerAttributeRuleViewModel(AttributeRule attributeRule, WorkspaceViewModel parentWorkspace, string key) : base(attributeRule, parentWorkspace, key)
+    {
+      if (CheckParameters.Parameters.TryGetValue("ReviewerRuleType", out object ruleType) && int.TryParse(ruleType?.ToString(), out int value))
+        ReviewerRuleType = (ReviewerRuleType)value;
+    }
+
+    public ReviewerRuleType ReviewerRuleType { get; set; }
+
+    public bool IsCompositeRule { get; }
+
+    public string CompositeRuleName { get; }
+
     /// <summary>An item of the rule changed; the rules that keep lists of items override this to take the change.</summary>
     public virtual void UpdateViewModelProperties(object obj)
     {

@@ -22,6 +22,7 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.DesignView.AttributeRules.UI;
 using ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.CustomExtensions;
+using AttributeRuleType = ArcGIS.Core.Data.AttributeRuleType;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 {

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using AttributeRuleType = ArcGIS.Core.Data.AttributeRuleType;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 {

@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.CustomExtensions
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Models.Utilities;
+using AttributeRuleType = ArcGIS.Core.Data.AttributeRuleType;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 {

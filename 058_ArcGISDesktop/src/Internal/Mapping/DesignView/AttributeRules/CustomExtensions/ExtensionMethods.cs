@@ -7,6 +7,7 @@ using System.Reflection;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.Ribbon;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
+using AttributeRuleType = ArcGIS.Core.Data.AttributeRuleType;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.CustomExtensions
 {

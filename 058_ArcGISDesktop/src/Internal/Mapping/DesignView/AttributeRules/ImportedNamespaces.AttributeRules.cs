@@ -1,0 +1,10 @@
+// The attribute rules' view models import these namespaces (first-commit using lines) and take nothing from them; declared
+// empty so that those using lines compile.
+namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.CustomComponents { }
+
+namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
+{
+  // The polygon sliver rule imports the static members of this class (a first-commit using static line) and takes none;
+  // no file holds the class, so it stands here empty for that line to compile.
+  internal static class ReviewerAttributeRulesViewModel { }
+}
