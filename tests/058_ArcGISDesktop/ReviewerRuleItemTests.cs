@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ArcGIS.Desktop.Internal.Mapping.DesignView;
 using ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules;
 using Xunit;
 
@@ -8,6 +9,7 @@ namespace Tests.ArcGISDesktopMapping
   {
     private sealed class Rule : BaseReviewerAttributeRuleViewModel
     {
+      public Rule() : base(new WorkspaceViewModel(), "Roads") { }
       public readonly List<object> Changed = new List<object>();
       public override void UpdateViewModelProperties(object obj) => Changed.Add(obj);
     }
