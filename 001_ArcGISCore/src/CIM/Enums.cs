@@ -1040,7 +1040,8 @@ namespace ArcGIS.Core.CIM
   {
     Point,
     Line,
-    Polygon
+    Polygon,
+    Unspecified = 3940
   }
 
   public enum LeaderLineStyle

@@ -33,6 +33,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Labeling
     }
 
     /// <summary>
+    /// The engine of the general placement properties: Maplex for Maplex properties, else (also with none) standard.
+    /// </summary>
+    internal static LabelEngine GetLabelEngine(CIMGeneralPlacementProperties placementProperties) =>
+      placementProperties is CIMMaplexGeneralPlacementProperties ? LabelEngine.Maplex : LabelEngine.Standard;
+
+    /// <summary>
     /// A visible label class of the expression with a black text symbol of the default size and the engine's default
     /// placement properties of the label engine for the feature type.
     /// </summary>

@@ -93,6 +93,18 @@ namespace ArcGIS.Desktop.Internal.Mapping.LocalResources {
             }
         }
 
+        internal static string UnappliedEditsHeader {
+            get {
+                return ResourceManager.GetString("UnappliedEditsHeader", resourceCulture);
+            }
+        }
+
+        internal static string UnappliedEditsMessage {
+            get {
+                return ResourceManager.GetString("UnappliedEditsMessage", resourceCulture);
+            }
+        }
+
         internal static string UnitsCentimeters {
             get {
                 return ResourceManager.GetString("UnitsCentimeters", resourceCulture);

@@ -24,6 +24,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using FrameworkDialogManager = ArcGIS.Desktop.Internal.Framework.DialogManager;
+using AnnoAndDimsUtil = ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass.AnnoAndDimsUtil;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
 {
@@ -317,7 +318,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
 
                 // Any placement properties that are not Maplex, including null, select the
                 // Standard engine.
-                var labelEngine = FeatureClassWizardContent.GeneralplacementProperties is CIMMaplexGeneralPlacementProperties ? LabelEngine.MapLex : LabelEngine.Standard;
+                var labelEngine = FeatureClassWizardContent.GeneralplacementProperties is CIMMaplexGeneralPlacementProperties ? LabelEngine.Maplex : LabelEngine.Standard;
 
                 var defaultClass = await QueuedTask.Run(() => Labeling.Util.CreateDefaultLabelClass(defaultExpression, labelEngine, labelFeatureType));
                 defaultClass.Name = CreateAnnotationFeatureClass.DefaultClassName;
@@ -715,7 +716,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
                 {
                     // Any placement properties that are not Standard count as Maplex. A mismatch
                     // discards every existing class and starts again from one default class.
-                    var engine = FeatureClassWizardContent.GeneralplacementProperties is CIMStandardGeneralPlacementProperties ? LabelEngine.Standard : LabelEngine.MapLex;
+                    var engine = FeatureClassWizardContent.GeneralplacementProperties is CIMStandardGeneralPlacementProperties ? LabelEngine.Standard : LabelEngine.Maplex;
                     if (!IsLabelEngineCorrect(engine))
                         await ResetAnnoClasses();
                 }

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
@@ -44,6 +45,61 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass
     {
       get { return _linkedFeatureClass; }
       set { SetProperty(ref _linkedFeatureClass, value, () => LinkedFeatureClass); }
+    }
+
+    private CIMLabelClass[] _annoClasses;
+    /// <summary>For annotation: the annotation classes (label classes) of the new class.</summary>
+    public CIMLabelClass[] AnnoClasses
+    {
+      get { return _annoClasses; }
+      set { SetProperty(ref _annoClasses, value, () => AnnoClasses); }
+    }
+
+    private CIMGeneralPlacementProperties _generalplacementProperties;
+    /// <summary>For annotation: the label engine's general placement properties (Maplex or standard) of the new class.</summary>
+    public CIMGeneralPlacementProperties GeneralplacementProperties
+    {
+      get { return _generalplacementProperties; }
+      set { SetProperty(ref _generalplacementProperties, value, () => GeneralplacementProperties); }
+    }
+
+    private double _referenceScale;
+    /// <summary>For annotation: the reference scale of the new class, in <see cref="RefScaleUnit"/>.</summary>
+    public double ReferenceScale
+    {
+      get { return _referenceScale; }
+      set { SetProperty(ref _referenceScale, value, () => ReferenceScale); }
+    }
+
+    private esriUnits _refScaleUnit;
+    public esriUnits RefScaleUnit
+    {
+      get { return _refScaleUnit; }
+      set { SetProperty(ref _refScaleUnit, value, () => RefScaleUnit); }
+    }
+
+    private bool _requireSymbolID;
+    /// <summary>For annotation: whether each feature must take its symbol from the class's symbol collection.</summary>
+    public bool RequireSymbolID
+    {
+      get { return _requireSymbolID; }
+      set { SetProperty(ref _requireSymbolID, value, () => RequireSymbolID); }
+    }
+
+    private bool _autoCreate;
+    /// <summary>For feature-linked annotation: whether annotation is created with new features.</summary>
+    public bool AutoCreate
+    {
+      get { return _autoCreate; }
+      set { SetProperty(ref _autoCreate, value, () => AutoCreate); }
+    }
+
+    private bool _updateOnShapeChange;
+    /// <summary>For feature-linked annotation: whether annotation moves with its feature's shape.</summary>
+    public bool UpdateOnShapeChange
+    {
+      get { return _updateOnShapeChange; }
+      set { SetProperty(ref _updateOnShapeChange, value, () => UpdateOnShapeChange); }
     }
 
     private string _name = string.Empty;
