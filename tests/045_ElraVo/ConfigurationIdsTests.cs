@@ -87,6 +87,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypePane, "esri_mapping_mapPane"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_mapping_SubtypesPaneViewModel"),
       (esriCustomizationRecordType.esriRecTypeWizard, "esri_mapping_createSceneLayerPackage_Wizard"),
+      (esriCustomizationRecordType.esriRecTypeWizard, "esri_geodatabase_createFeatureClassWizard"),
       (esriCustomizationRecordType.esriRecTypeCategory, "esri_mapping_fieldValueTemplate"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_mapping_locatorPropertySheet"),
       (esriCustomizationRecordType.esriRecTypeCommand, "esri_mapping_locatorFileLocatorProperties"),

@@ -19,12 +19,17 @@ namespace ArcGIS.Desktop.Framework.Contracts
     private bool _isCurrentPage;
     private string _caption = string.Empty;
     private string _description = string.Empty;
+    private object _data;
 
     /// <summary>The page's id in the configuration.</summary>
     public string ID { get; internal set; }
 
-    /// <summary>The data the pages of the wizard share.</summary>
-    public object Data { get; set; }
+    /// <summary>The data the pages of the wizard share (pages take it up when it changes).</summary>
+    public object Data
+    {
+      get => _data;
+      set => SetProperty(ref _data, value);
+    }
 
     public virtual bool IsValid
     {
