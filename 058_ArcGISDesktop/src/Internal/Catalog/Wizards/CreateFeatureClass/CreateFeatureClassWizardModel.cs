@@ -4,14 +4,15 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Core.CommonControls;
+using ArcGIS.Desktop.Internal.Catalog.Wizards.CreateTable;
 
 namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass
 {
   /// <summary>
-  /// The create feature class wizard's state that its pages share: the new class's name, type, fields and spatial
-  /// reference, for the workspace item that the wizard creates it in.
+  /// The create feature class wizard's state that its pages share (a table wizard's, with its current page): the new
+  /// class's name, type, fields and spatial reference, for the workspace item that the wizard creates it in.
   /// </summary>
-  public class CreateFeatureClassWizardModel : PropertyChangedBase, ICreateFeatureClassWizardModel
+  public class CreateFeatureClassWizardModel : CreateStandaloneTableWizardModel, ICreateFeatureClassWizardModel
   {
     public CreateFeatureClassWizardModel(Item projectItem)
     {

@@ -37,8 +37,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureClass.Pages
       CreateTableWizardPageViewModelBase viewModel = sender as CreateTableWizardPageViewModelBase;
       if (viewModel == null || e == null || string.IsNullOrEmpty(e.PropertyName)) return;
 
-      // Only the current page is recorded. This dereferences TableWizardContent, so on a page
-      // whose Data is a feature class model the cast gives null and this line throws.
+      // Only the current page is recorded, in the table model that both wizards' models are.
       if (e.PropertyName == Utilities.GetPropertyName<bool>(() => viewModel.IsCurrentPage))
         TableWizardContent.CurrentPage = this;
     }
