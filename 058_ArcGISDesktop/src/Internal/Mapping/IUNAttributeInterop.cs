@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   [EditorBrowsable(EditorBrowsableState.Never)]
   [Guid("D1F23E31-1F7E-4E49-AEF1-F501939623D8")]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  public interface IUNAttributeInterop
+  internal interface IUNAttributeInterop
   {
     #region public methods
 

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   [EditorBrowsable(EditorBrowsableState.Never)]
   [Guid("6565679F-1815-4B01-BF49-3867C2407FAF")]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  public interface IUNDomainNetworkInterop
+  internal interface IUNDomainNetworkInterop
   {
     #region public methods
 

@@ -13,7 +13,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   [EditorBrowsable(EditorBrowsableState.Never)]
   [Guid("309D661E-AE27-45CF-B5EC-38025106D8B5")]
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-  public interface IUNNetworkSourceInterop
+  internal interface IUNNetworkSourceInterop
   {
     #region public methods
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Internal.Catalog.PropertyPages.TraceNetwork;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Mapping.DataSources;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
