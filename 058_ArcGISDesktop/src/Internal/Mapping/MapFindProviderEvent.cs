@@ -11,6 +11,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
     Adding,
     Added,
     Removed,
-    PropertiesUpdated
+    PropertiesUpdated,
+    Changed = 4082,
+    Refreshed = 4083
   }
 }

@@ -265,6 +265,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Closes the pop-up windows the view opened.</summary>
     public void ClosePopups() => _identyfyWindowManager?.ClosePopups();
 
+    /// <summary>Closes the pop-up windows of the view that show any of the given contents.</summary>
+    public void ClosePopups(IEnumerable<PopupContent> popups) => _identyfyWindowManager?.ClosePopups(popups);
+
     /// <summary>The chip the select tool shows at a click over several features (null: none).</summary>
     internal Ribbon.SelectionChip SelectionChip => _selectionChip;
 

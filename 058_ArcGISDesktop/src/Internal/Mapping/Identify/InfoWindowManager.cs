@@ -43,6 +43,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
       window.Show();
     }
 
+    /// <summary>Closes the pop-up windows of the view that show any of the given contents.</summary>
+    public void ClosePopups(IEnumerable<PopupContent> popups)
+    {
+      var contents = new HashSet<PopupContent>(popups ?? Enumerable.Empty<PopupContent>());
+      foreach (var window in _windows.Where(w => (w.Content as FrameworkElement)?.DataContext is InfoWindowViewModel viewModel &&
+                                                 viewModel.Items.OfType<InfoWindowItemViewModel>().Any(item => contents.Contains(item.PopupContent))).ToList())
+        window.Close();
+    }
+
     /// <summary>Closes every pop-up window of the view.</summary>
     public void ClosePopups()
     {

@@ -246,7 +246,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
 			List<FindProvider> provider_list = new List<FindProvider>();
 			foreach (var loc in locators_container)
 			{
-				var properties_xml = loc.PropertiesXml;
+				var properties_xml = ((IItemInternal)loc).PropertiesXml;
 				if (String.IsNullOrEmpty(properties_xml))
 					continue;
 
