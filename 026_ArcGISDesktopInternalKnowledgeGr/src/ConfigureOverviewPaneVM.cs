@@ -273,7 +273,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 		private async Task OnInvestigationEvent(InvestigationEventArgs args)
 		{
 			KnowledgeGraphViewVM investigationViewVM = this._associatedInvestigationView;
-			if (investigationViewVM != null && investigationViewVM.InvestigationCimPath.Equals(args.InvestigationPath) && args.InvestigationEventAction == InvestigationEventActionType.Updated)
+			if (investigationViewVM != null && investigationViewVM.InvestigationCimPath.Equals(args.InvestigationPath) && args.InvestigationEventAction == InvestigationEventAction.Updated)
 			{
 				await this.SavePendingChanges();
 				await this.UpdateFromPane(this._associatedInvestigationView, false);

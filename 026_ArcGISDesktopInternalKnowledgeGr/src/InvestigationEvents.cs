@@ -30,7 +30,8 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     DisplayExpressionUpdated,
     UpdatePropertyInfos,
     PropertyInfosUpdated,
-    ShowDomainsUpdated
+    ShowDomainsUpdated,
+    Updated = 4020
   }
 
   /// <summary>

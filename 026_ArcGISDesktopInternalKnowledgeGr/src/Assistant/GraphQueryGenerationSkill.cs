@@ -76,7 +76,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Assistant
           serviceUrl = (string) null;
         }
         await this.DataContext.UpdateDataConnections(dataConnectionDataHolder, serviceUrl);
-      }), (string) null, nameof (CreateDataContextControl));
+      }), (System.Action) null, nameof (KGAssistant.IAIEnterpriseSkill.CreateDataContextControl));
       control.DataContext = (object) this.DataContext;
       return (System.Windows.FrameworkElement) control;
     }

@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
   /// The pop-up of a map member as its authoring pages edit it: its CIM pop-up info, its fields and
   /// expressions, and the relationships whose fields it may show. Call on the MCT.
   /// </summary>
-  public class PopupData
+  public partial class PopupData
   {
     private readonly bool _isFeatureReductionPopup;
 
@@ -101,6 +101,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
     /// <summary>Writes the pop-up info back to the map member; message names the edit.</summary>
     public System.Threading.Tasks.Task CommitPopupInfo(string message)
     {
+      if (_optionsSource != null)
+        return _optionsSource.Commit(message);
       var popupInfoXml = PopupInfo.ToXml();
       return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
         ServiceManager.Find<IPopupService>().UpdatePopupInfo(MapMember.ProjectID, ((IInternalMapMember)MapMember).ID, _isFeatureReductionPopup, popupInfoXml));
