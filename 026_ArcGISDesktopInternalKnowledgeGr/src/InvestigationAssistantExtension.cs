@@ -95,14 +95,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                 {
                     // Fallback for a map that exists in the project but is not among the available
                     // maps; its content is loaded to obtain a URI to add to.
-                    var map = ArcGIS.Desktop.Core.Project.Current.GetItems<Mapping.MapProjectItem>().FirstOrDefault(item => item.Name.Equals(mapName));
+                    var map = ArcGIS.Desktop.Core.Project.Current.GetItems<ArcGIS.Desktop.Mapping.MapProjectItem>().FirstOrDefault(item => item.Name.Equals(mapName));
                     if (map == null)
                     {
                         return new AIFunctionError(Internal.KnowledgeGraph.Properties.Resources.AI_ErrorMessage_NoMaps, "", false);
                     }
                     // GetMap is run through QueuedTask because loading map content from a project
                     // item is done on the worker thread.
-                    Mapping.Map mapContent = await QueuedTask.Run(map.GetMap);
+                    ArcGIS.Desktop.Mapping.Map mapContent = await QueuedTask.Run(map.GetMap);
                     if (mapContent == null)
                     {
                         return new AIFunctionError(Internal.KnowledgeGraph.Properties.Resources.AI_ErrorMessage_NoMaps, "", false);
