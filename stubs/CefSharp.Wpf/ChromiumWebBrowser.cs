@@ -87,6 +87,7 @@ namespace CefSharp
     public class FrameLoadStartEventArgs : EventArgs
     {
         public FrameLoadStartEventArgs(IBrowser browser, IFrame frame) { Browser = browser; Frame = frame; Url = frame?.Url; }
+        public TransitionType TransitionType { get; } = TransitionType.Explicit;
         public IBrowser Browser { get; }
         public IFrame Frame { get; }
         public string Url { get; }

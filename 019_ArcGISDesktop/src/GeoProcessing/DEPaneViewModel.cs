@@ -34,12 +34,13 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Linq;
-using TabControl = ArcGIS.Desktop.Framework.Controls.TabControl;
+using TabControl = ArcGIS.Desktop.Internal.Framework.Controls.PanelHeader;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 
 namespace ArcGIS.Desktop.GeoProcessing
@@ -735,7 +736,7 @@ namespace ArcGIS.Desktop.GeoProcessing
       uint instanceId;
       if (DEPanes.TryGetValue(path, out instanceId))
       {
-        var deVm = FrameworkApplication.Panes.FindPane(instanceId) as DEPaneViewModel;
+        var deVm = FrameworkApplication.Panes.FindPane((int)instanceId) as DEPaneViewModel;
         if (deVm != null)
         {
           return deVm;
@@ -1082,14 +1083,14 @@ namespace ArcGIS.Desktop.GeoProcessing
           if (dockpaneFunction != null)
           {
             // Points the function dock pane at this pane's InstanceID.
-            dockpaneFunction.DePaneID = this.InstanceID;
+            dockpaneFunction.DePaneID = (uint)this.InstanceID;
           }
         }
       }
 
       if (createdMap)
       {
-        var result = await FrameworkExtender.CreateMapPaneAsync(FrameworkApplication.Panes, inputMap);
+        var result = await MapFrameworkExtender.CreateMapPaneAsync(FrameworkApplication.Panes, inputMap);
       }
       await GetSymbology();
     }
@@ -1311,7 +1312,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 
               var boxRendererDef = new UniqueValueRendererDefinition()
               {
-                ValueFields = new string[] { fieldName },
+                ValueFields = new List<string> { fieldName },
                 ColorRamp = colorRamp.ColorRamp
               };
 
@@ -1636,7 +1637,7 @@ namespace ArcGIS.Desktop.GeoProcessing
       // The first pane registered for a path wins; later panes for the same path are not recorded.
       if (!DEPanes.ContainsKey(DataEngineringPath))
       {
-        DEPanes.Add(DataEngineringPath, base.InstanceID);
+        DEPanes.Add(DataEngineringPath, (uint)base.InstanceID);
       }
 
       await base.InitializeAsync();
@@ -2247,7 +2248,7 @@ namespace ArcGIS.Desktop.GeoProcessing
     protected override void OnActivate(bool isActive)
     {
       base.OnActivate(isActive);
-      uint instanceId = InstanceID;
+      uint instanceId = (uint)InstanceID;
       // Runs only after a source has been loaded, since InputPath is set in AddDataMapControl.
       if ((InputPath != "") & (isActive))
       {

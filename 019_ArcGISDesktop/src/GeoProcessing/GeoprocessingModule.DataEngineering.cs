@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 
 namespace ArcGIS.Desktop.GeoProcessing
 {
@@ -23,5 +25,18 @@ namespace ArcGIS.Desktop.GeoProcessing
       (FrameworkApplication.DockPaneManager.Find("esri_geoprocessing_dataEngineeringDockPaneFunction") as DEDockPaneFunctionViewModel)?
         .ShowToolPage(false, tool.GetPath(), tool.Title, values, environments, null, disabled);
     }
+
+    static IChartsModuleService _chartModuleService;
+    static IChartsService _chartService;
+    static IDisconnectedChartsService _disconnectChartService;
+
+    /// <summary>The engine's charts module service (it hands out the charts of a layer); null when the engine has none.</summary>
+    internal static IChartsModuleService getChartModuleService() => _chartModuleService ??= ServiceManager.Find<IChartsModuleService>();
+
+    /// <summary>The engine's charts service; null when the engine has none.</summary>
+    internal static IChartsService getChartService() => _chartService ??= ServiceManager.Find<IChartsService>();
+
+    /// <summary>The engine's service of charts not kept in a layer; null when the engine has none.</summary>
+    internal static IDisconnectedChartsService getDisconnectChartService() => _disconnectChartService ??= ServiceManager.Find<IDisconnectedChartsService>();
   }
 }

@@ -12,6 +12,8 @@ namespace ArcGIS.Desktop.Mapping
   /// </summary>
   public class UniqueValueRendererDefinition : RendererDefinition
   {
+    public UniqueValueRendererDefinition() { }
+
     public UniqueValueRendererDefinition(List<string> valueFields, CIMSymbolReference symbolTemplate = null)
     {
       ValueFields = valueFields;
@@ -22,6 +24,7 @@ namespace ArcGIS.Desktop.Mapping
     public CIMSymbolReference SymbolTemplate { get; set; }
     public CIMSymbolReference DefaultSymbol { get; set; }
     public bool UseDefaultSymbol { get; set; }
+    public CIMColorRamp ColorRamp { get; set; }
 
     internal override INativePropertySet GetProperties()
     {
@@ -33,6 +36,8 @@ namespace ArcGIS.Desktop.Mapping
         properties.AddKeyValue("ValueFields", ValueFields.ToArray());
       if (SymbolTemplate != null)
         properties.AddKeyValue("SymbolTemplate", XmlUtil.SerializeCartoXObject(SymbolTemplate));
+      if (ColorRamp != null)
+        properties.AddKeyValue("ColorRamp", XmlUtil.SerializeCartoXObject(ColorRamp));
       properties.AddKeyValue("UseDefaultSymbol", UseDefaultSymbol);
       if (UseDefaultSymbol && DefaultSymbol != null)
         properties.AddKeyValue("DefaultSymbol", XmlUtil.SerializeCartoXObject(DefaultSymbol));

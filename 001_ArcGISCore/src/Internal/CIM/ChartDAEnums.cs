@@ -80,6 +80,8 @@ namespace ArcGIS.Core.CIM
 		// The combination chart's data page (009) moves a chart of embedded data to selection handling.
 		EmbeddedData = 3,
 		Selection = 4,
+		// The data engineering pane's histogram (019) zooms the map to the features selected in the chart.
+		ZoomToSelection = 4040,
 	}
 
 	// Summary:

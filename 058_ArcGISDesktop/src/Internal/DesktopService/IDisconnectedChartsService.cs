@@ -30,5 +30,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     /// </summary>
     void SetChartXML(string xmlCIM);
     string GetChartXML();
+
+    /// <summary>
+    /// The chart's data and its series' metadata, as JSON (elements 0 and 1).
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)]
+    string[] QueryChartDataJSON();
   }
 }

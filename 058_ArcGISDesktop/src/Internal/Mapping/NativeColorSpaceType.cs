@@ -14,5 +14,7 @@ public enum NativeColorSpaceType
 	ColorSpaceTypeXYZ,
 	ColorSpaceTypeSpot,
 	/// <summary>The color as a CIMRGBColor: the RGB space under the name that the chart pages ask for.</summary>
-	NativeColorSpaceType_CIMRGBColor = ColorSpaceTypeRGB
+	NativeColorSpaceType_CIMRGBColor = ColorSpaceTypeRGB,
+	/// <summary>The RGB space under the name that the data engineering pane (019) asks for.</summary>
+	SRGB = ColorSpaceTypeRGB
 }
