@@ -23,6 +23,9 @@ namespace ArcGIS.Desktop.Editing
       Trace.TraceWarning("Editing: exception caught and not rethrown: {0}", e);
     }
 
+    /// <summary>Starts the function's task without awaiting it; a fault, thrown or of the task, is handled and not raised again.</summary>
+    internal static void BlindCatchNonAwait(Func<System.Threading.Tasks.Task> function) => NonAwaitCall(() => SafeCall(function));
+
     /// <summary>Reports a fault the editing code found and goes on (written to the trace listeners).</summary>
     internal static void MessageError(string message)
     {

@@ -8,6 +8,7 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Internal.Mapping.Table;
+using ArcGIS.Desktop.Internal.Framework.Controls;
 
 namespace ArcGIS.Desktop.Editing
 {
