@@ -168,7 +168,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
       public async Task LaunchTPEditorAsync(int[] imgOIDs)
       {
-        _tiePointEditorVM ??= new TiePointManagerViewModel(this);
+        _tiePointEditorVM ??= new TiePointManagerViewModel(this, ImageCollectionPath);
         await (TiePointEditorDockPane?.ActivateAsync(_tiePointEditorVM, imgOIDs) ?? Task.CompletedTask);
       }
 

@@ -91,7 +91,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                     // the viewer already showed an image.
                     if (oid < 0 && curExt != null && initialImgID > 0)
                     {
-                        imgExt = await QueuedTask.Run(() => new Envelope(curExt.XMin, curExt.YMin, curExt.XMax,
+                        imgExt = await QueuedTask.Run(() => EnvelopeBuilderEx.CreateEnvelope(curExt.XMin, curExt.YMin, curExt.XMax,
                             curExt.YMax, curExt.SpatialReference));
                     }
 
@@ -99,7 +99,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                     var extXml = await _blkGeorefSupport.QueryImageExtentAsync(imgID);
                     if (imgExt is null)
                     {
-                        imgExt =  await QueuedTask.Run(() => Envelope.FromJson(extXml));
+                        imgExt =  await QueuedTask.Run(() => EnvelopeBuilderEx.FromJson(extXml));
 
                         // The initial scale is set only once, from the first image extent read:
                         // 0.25% of its width, so a 40,000-unit-wide image gives 100.
@@ -123,7 +123,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                         if (layerDef is null)
                         {
                             _viewerInitialized[i] = false;
-                            await view.SetContentAsync(MapControlContentFactoryInternal.Create(new[] { dataConnection }));
+                            await view.SetContentAsync(MapControlContentFactoryInternal.Create(new[] { dataConnection }, null));
                         }
                         else
                         {
