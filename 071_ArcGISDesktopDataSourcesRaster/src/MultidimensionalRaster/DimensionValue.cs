@@ -62,6 +62,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.MultidimensionalRaster
 		/// </summary>
 		public bool HasInterval => Interval > 0 || string.Compare(Min, Max, StringComparison.Ordinal) != 0;
 
+		/// <summary>
+		/// The text a picker shows for the value (its string form).
+		/// </summary>
+		public string DisplayString => ToString();
+
 		public override string ToString()
 		{
 			if (Interval > 0)

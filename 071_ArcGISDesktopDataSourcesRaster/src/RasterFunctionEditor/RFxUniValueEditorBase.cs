@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
         public bool IsNestedChild { get; set; } = false;
         public bool IsDgCellEditor { get; set; } = false;
         public IRFxArgumentValueEditor ParentEditor { get; set; }
-        public IRFxArgumentsEditor Host { get; private set; }
+        public IRFxArgumentsEditor Host { get; protected set; }
         public Internal.DataSourcesRaster.RasterFunctionEditor.RFxArgumentInfo ArgumentInfo { get; private set; }
         public virtual object ArgumentValue
         {
