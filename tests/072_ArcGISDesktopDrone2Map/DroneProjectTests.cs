@@ -93,6 +93,27 @@ namespace Tests.Drone2Map
             Assert.Equal(2, workspace.GetDroneProjectDetails(opened.ProjectFilePath).ImageCount);
         }
 
+        // The job of opening a batch project: its file gives the engine's batch project with its name, its
+        // drone projects and its 2D map's layers (the map and its project areas layer), kept when it is
+        // saved and opened again.
+        [Fact]
+        public async Task BatchProjectOpensFromItsFileWithItsProjectsAndMapLayers()
+        {
+            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
+            var file = Path.Combine(_folder, "batch_project.json");
+            File.WriteAllText(file, "{ \"name\": \"Batch 1\", \"projects\": [ { \"name\": \"p1\", \"images\": 12 } ], "
+                + "\"mLInfo\": { \"map\": \"CIMPATH=map/map.json\", \"projectAreas\": \"CIMPATH=map/areas.json\" } }");
+
+            var batch = Assert.IsType<ArcGIS.Desktop.Drone2Map.BatchProject.OM.OMDroneBatchProject>(await workspace.LoadBatchProjectAsync(file));
+            Assert.Equal(("Batch 1", 12), (batch.Name, Assert.Single(batch.Projects).ImageCount));
+            Assert.Equal("CIMPATH=map/map.json", batch.GetMapViewLayersInfo().MapUri);
+
+            Assert.True(workspace.SaveBatchProject(file, batch));
+            var reopened = (ArcGIS.Desktop.Drone2Map.BatchProject.OM.OMDroneBatchProject)workspace.LoadDroneBatchProjectObject(file);
+            Assert.Equal("CIMPATH=map/areas.json", reopened.MapViewLayersInfo.ProjectAreasLayerUri);
+            Assert.Equal("p1", Assert.Single(reopened.Projects).Name);
+        }
+
         // The job of importing ground control from another project's export into a project: the points
         // are added, their links land on the project's images of the same file names (a link to an image
         // the project lacks is dropped), and both are there when the project opens again.

@@ -24,7 +24,7 @@ using System.Windows;
 using ArcGIS.Desktop.Core.Portal;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Core.Geoprocessing;
-using MultiPolygon = ArcGIS.Core.Geometry.MultiPolygon;
+using MultiPolygon = ArcGIS.Core.Geometry.Polygon;
 using Polygon = ArcGIS.Core.Geometry.Polygon;
 using System.Windows.Media;
 using ArcGIS.Desktop.Drone2Map.BatchProject.Jobs;
@@ -210,7 +210,7 @@ namespace ArcGIS.Desktop.Drone2Map.BatchProject
         {
             Drone2MapModule.EnsureWorkerThread();
 
-            if (viewMode == ProjectView.MapView)
+            if (viewMode == ProjectView.View2D)
             {
                 var layerManager = await GetMapViewLayerManagerAsync();
                 await layerManager.ZoomToProjectAreaLayerAsync();
@@ -425,6 +425,32 @@ namespace ArcGIS.Desktop.Drone2Map.BatchProject
                     ((UIElement)pane.Content).MouseDown += mapViewLayerManager.BatchProjectMouseDown;
                 }
             }
+        }
+
+        /// <summary>
+        /// The spatial reference of the batch project's 2D map; null until the map's layer manager
+        /// has a map.
+        /// </summary>
+        [JsonIgnore]
+        public SpatialReference ProjectSpatialReference => _mapViewLayerManager?.Map?.SpatialReference;
+
+        /// <summary>
+        /// Runs on the worker thread. The extent of the project areas layer of the 2D map; null
+        /// without the layer.
+        /// </summary>
+        public async Task<Envelope> GetProjectExtentAsync()
+        {
+            var layer = await GetProjectAreasMapLayerAsync();
+            return layer?.QueryExtent();
+        }
+
+        /// <summary>
+        /// Lets go of the views' layer managers; they are made again when asked for.
+        /// </summary>
+        public void Dispose()
+        {
+            _mapViewLayerManager = null;
+            _sceneViewLayerManager = null;
         }
     }
 }

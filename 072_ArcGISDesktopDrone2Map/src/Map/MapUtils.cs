@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Drone2Map.Base.Model;
+using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 
@@ -27,6 +29,31 @@ namespace ArcGIS.Desktop.Drone2Map.Map
                 var symbol = SymbolFactory.Instance.ConstructPointSymbol(marker);
                 imageCentersLayer.SetRenderer(new CIMSimpleRenderer { Symbol = symbol.MakeSymbolReference() });
             });
+        }
+
+        /// <summary>
+        /// Runs on the worker thread. Validates the project's 2D map and, for a scene enabled
+        /// project, its scene (each found by the URI its layers info keeps); a change in either is
+        /// a change.
+        /// </summary>
+        public async Task<ValidationResponse> ValidateMapDataAsync(IMapSupportDroneProject project)
+        {
+            Drone2MapModule.EnsureWorkerThread();
+
+            var response = new ValidationResponse();
+            var layersInfos = project.IsSceneEnabledProject
+                ? new[] { project.GetMapViewLayersInfo(), project.GetSceneViewLayersInfo() }
+                : new[] { project.GetMapViewLayersInfo() };
+            foreach (var layersInfo in layersInfos)
+            {
+                var mapUri = layersInfo?.MapUri;
+                var map = string.IsNullOrWhiteSpace(mapUri) ? null : Drone2MapModule.MappingInternal?.FindMap(mapUri);
+                if (map != null && (await project.ValidateMapAsync(map)).ChangesMade)
+                {
+                    response.ChangesMade = true;
+                }
+            }
+            return response;
         }
     }
 }

@@ -5,5 +5,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project
   /// </summary>
   internal interface IMapLayersInfo
   {
+    /// <summary>
+    /// The view's map.
+    /// </summary>
+    string MapUri { get; }
   }
 }

@@ -205,12 +205,33 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         #region Batch projects
 
         /// <summary>
-        /// Batch projects wait for the engine's batch project (not in the build yet): none is made.
+        /// No batch project is made here: nothing hands the engine's batch project its drone projects
+        /// (it only reads them from its file) and no file names a new batch project's folder.
         /// </summary>
         public override Task<IDroneBatchProject> CreateBatchProjectAsync(CreateDrone2MapBatchProjectParameters param, ArcGIS.Desktop.Core.Project proProject, ProgressorSource progSource) =>
             Task.FromResult<IDroneBatchProject>(null);
 
-        public override IDroneBatchProject LoadDroneBatchProjectObject(string filePath) => null;
+        /// <summary>
+        /// Reads the batch project file into the engine's batch project; null when there is no file
+        /// or it can't be read.
+        /// </summary>
+        public override IDroneBatchProject LoadDroneBatchProjectObject(string filePath)
+        {
+            try
+            {
+                if (string.IsNullOrWhiteSpace(filePath) || !File.Exists(filePath))
+                    return null;
+                var batchProject = new BatchProject.OM.OMDroneBatchProject();
+                Newtonsoft.Json.JsonConvert.PopulateObject(File.ReadAllText(filePath), batchProject, DefaultJsonSerializerSettings);
+                batchProject.ProjectFilePath = filePath;
+                return batchProject;
+            }
+            catch (Exception ex)
+            {
+                Drone2MapLogger.Error(ex, nameof(WorkspaceEngineInterface), nameof(LoadDroneBatchProjectObject));
+                return null;
+            }
+        }
 
         #endregion
 
