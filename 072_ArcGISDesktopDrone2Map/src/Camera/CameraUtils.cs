@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Drone2Map.Camera
     /// images are calibrated to radiance, reflectance or temperature, whose values balancing would change)
     /// and whether its cameras are of the Altum or RedEdge kind.
     /// </summary>
-    internal class CameraUtils
+    internal partial class CameraUtils
     {
         public static CameraUtils Instance { get; } = new CameraUtils();
 

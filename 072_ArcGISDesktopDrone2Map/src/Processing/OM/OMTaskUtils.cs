@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
     /// <summary>
     /// Helpers of the engine's processing tasks.
     /// </summary>
-    internal class OMTaskUtils
+    internal partial class OMTaskUtils
     {
         public static OMTaskUtils Instance { get; } = new OMTaskUtils();
 

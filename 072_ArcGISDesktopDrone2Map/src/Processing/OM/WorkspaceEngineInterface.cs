@@ -289,6 +289,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.RawPointCloud: return new OMRawPointCloudOutput();
                 case ProjectProductTypeEnum.ProcessingLasPointCloud3D: return new OMProcessing3DPointCloudOutput();
                 case ProjectProductTypeEnum.ProcessingLasPointCloudDSM: return new OMProcessingDSMPointCloudOutput();
+                case ProjectProductTypeEnum.DSMPointCloud: return new DSMPointCloudOutput();
 
                 // Meshes and other 3D products
                 case ProjectProductTypeEnum.SlpkMesh3D: return new OMSlpkMesh3D();

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core.Geoprocessing;
@@ -5,6 +7,8 @@ using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.MosaicDataset;
 using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Drone2Map.Util;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Drone2Map.Project.OM
 {
@@ -38,6 +42,50 @@ namespace ArcGIS.Desktop.Drone2Map.Project.OM
             if (parameters.ObjectIds == null || parameters.ObjectIds.Count == 0)
                 return true;
             return await RemoveRastersAsyncInternal(project, mdPath, parameters.ObjectIds);
+        }
+
+        /// <summary>
+        /// Gives each project image the object id of its item in the project's image collection
+        /// (the catalog item whose name is the image's file name without extension); an image
+        /// without an item keeps none. The project file is saved when an id changed.
+        /// </summary>
+        public Task SynchronizeMosaicIdsToProjectImagesAsync(IDroneProject project)
+        {
+            var mdPath = project?.ProjectOutputs?.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.OMWorkspaceMosaicDataset)?.OutputPath;
+            if (string.IsNullOrWhiteSpace(mdPath))
+                return Task.CompletedTask;
+            return QueuedTask.Run(() =>
+            {
+                var (gdbPath, name) = DatasetUtils.SplitDatasetPath(mdPath);
+                var itemIds = new System.Collections.Generic.Dictionary<string, long>(StringComparer.OrdinalIgnoreCase);
+                using (var gdb = DatasetUtils.Instance.GetFileGeodatabase(gdbPath))
+                using (var md = gdb.OpenDataset<ArcGIS.Core.Data.Raster.MosaicDataset>(name))
+                using (var catalog = md.GetCatalog())
+                using (var cursor = catalog.Search())
+                {
+                    while (cursor.MoveNext())
+                    {
+                        using (var row = cursor.Current)
+                        {
+                            var itemName = row["Name"]?.ToString();
+                            if (!string.IsNullOrWhiteSpace(itemName))
+                                itemIds.TryAdd(itemName, row.GetObjectID());
+                        }
+                    }
+                }
+                bool changed = false;
+                foreach (var image in project.ProjectImages.Where(x => !string.IsNullOrWhiteSpace(x.Path)))
+                {
+                    long? itemId = itemIds.TryGetValue(Path.GetFileNameWithoutExtension(image.Path), out var id) ? id : null;
+                    if (image.ItemId != itemId)
+                    {
+                        image.ItemId = itemId;
+                        changed = true;
+                    }
+                }
+                if (changed)
+                    project.SaveProjectFile();
+            });
         }
     }
 }

@@ -30,6 +30,12 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters
 
         public bool? RollingShutterMode { get; set; }
 
+        /// <summary>The largest residual, in pixels, that a tie point may keep (as the block adjustment's).</summary>
+        public double MaximumResidual { get; set; } = 5;
+
+        /// <summary>Drops the images that stand off the flight strips from the adjustment.</summary>
+        public bool RemoveOffStripImages { get; set; }
+
         /// <summary>Matches tie points by brute force; a developer setting of the same name turns it on.</summary>
         [JsonIgnore]
         public bool BruteForceMatching { get; set; }
