@@ -16,3 +16,10 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common.DataCollection { 
 namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.DataCollection.Actions { }
 // Imported by the site suitability view model, which uses no type of it.
 namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.SiteSuitability.ViewModels { }
+// Imported by the analysis gallery (BusinessAnalysisGalleryCtrl), which uses no type of them.
+namespace ArcGIS.Desktop.BusinessAnalyst.ImportWizard.Views { }
+namespace ArcGIS.Desktop.BusinessAnalyst.ReportDataShelper { }
+namespace ArcGIS.Desktop.BusinessAnalyst.Utilities { }
+namespace ArcGIS.Desktop.BusinessAnalyst.Solutions.TargetMarketing.Common { }
+namespace ArcGIS.Desktop.Internal.Core.LicenseProvider { }
+namespace ArcGIS.Desktop.Internal.Core.LicenseProviderConstants { }

@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.BusinessAnalyst.Services.Interfaces;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ServiceContracts;
 
@@ -25,5 +26,9 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
     public IStandardGeographiesService StandardGeographiesService => ServiceManager.Find<IStandardGeographiesService>();
 
     public ITargetMarketingService TargetMarketingService => ServiceManager.Find<ITargetMarketingService>();
+
+    public IColorCodedLayerService ColorCodedLayerService => ServiceManager.Find<IColorCodedLayerService>();
+
+    public IGPEnvironmentService GPEnvironmentService => ServiceManager.Find<IGPEnvironmentService>();
   }
 }

@@ -44,6 +44,7 @@ using ArcGIS.Desktop.Internal.Models.Utilities;
 namespace ArcGIS.Desktop.BusinessAnalyst.Controls.AnalysisRibbon
 {
   using ServiceContracts = global::ServiceContracts;
+  using DataSourceType = ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource.DataSourceType;
   /// <summary>
   /// Ribbon drop-down that opens the analysis tools and panes, lets the user switch the analysis
   /// data source and persists which tool groups are shown. Everything beyond the license check
