@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ArcGIS.Desktop.Framework;
@@ -19,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
   /// </summary>
   internal class PopupsDockPaneViewModel : DockPane, IPopupPageController
   {
-    private readonly List<PageViewModel> _pages = new List<PageViewModel>();
+    private readonly PopupPageStack _pages = new PopupPageStack();
     private readonly ICommand _navigateBackCmd;
     private MapMember _activeMapMember;
 
@@ -35,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
     }
 
     /// <summary>The page shown; null when no layer or table is selected.</summary>
-    public PageViewModel ActivePage => _pages.LastOrDefault();
+    public PageViewModel ActivePage => _pages.ActivePage;
 
     public MapMember ActiveMapMember => _activeMapMember;
 
@@ -51,30 +49,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
 
     public void NavigateForward(PageViewModel popupPage, bool allowSelf = false)
     {
-      var previous = ActivePage;
-      if (popupPage == null || (!allowSelf && popupPage == previous))
-        return;
-
-      _pages.Add(popupPage);
-      popupPage.InitializeForEditing();
-      previous?.OnNavigate(previous, popupPage, true);
-      popupPage.OnNavigate(previous, popupPage, true);
-      NotifyPropertyChanged(nameof(ActivePage));
+      if (_pages.NavigateForward(popupPage, allowSelf))
+        NotifyPropertyChanged(nameof(ActivePage));
     }
 
     public async Task NavigateBackward()
     {
-      if (_pages.Count < 2)
-        return;
-
-      var page = _pages[_pages.Count - 1];
-      await page.Commit();
-      page.UnInitializeFromEditing();
-      _pages.Remove(page);
-      var next = ActivePage;
-      page.OnNavigate(page, next, false);
-      next.OnNavigate(page, next, false);
-      NotifyPropertyChanged(nameof(ActivePage));
+      if (await _pages.NavigateBackward())
+        NotifyPropertyChanged(nameof(ActivePage));
     }
 
     /// <summary>Reads the active member's pop-up again onto a new home page.</summary>
@@ -90,18 +72,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
     {
     }
 
-    /// <summary>Shows a page of the stack again (the pages above it leave), or a new first page.</summary>
     public void SetActivePage(PageViewModel popupPage)
     {
-      int index = popupPage == null ? -1 : _pages.IndexOf(popupPage);
-      if (index >= 0)
-        _pages.RemoveRange(index + 1, _pages.Count - index - 1);
-      else
-      {
-        _pages.Clear();
-        if (popupPage != null)
-          _pages.Add(popupPage);
-      }
+      _pages.SetActivePage(popupPage);
       NotifyPropertyChanged(nameof(ActivePage));
     }
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ArcGIS.Desktop.Framework;
@@ -14,9 +13,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
   /// </summary>
   public class PopupsOptionsControlViewModel : ViewModelBase, IPopupPageController
   {
-    private readonly Stack<PageViewModel> _pages = new Stack<PageViewModel>();
+    private readonly PopupPageStack _pages = new PopupPageStack();
     private PopupOptionsPropertiesSource _propertiesSource;
-    private PageViewModel _activePage;
     private string _caption = string.Empty;
     private ICommand _navigateBackCmd;
 
@@ -26,17 +24,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
       set => SetProperty(ref _caption, value, () => Caption);
     }
 
-    public PageViewModel ActivePage
-    {
-      get => _activePage;
-      private set => SetProperty(ref _activePage, value, () => ActivePage);
-    }
+    public PageViewModel ActivePage => _pages.ActivePage;
 
     /// <summary>Opens the source's popup on its home page; the pages of an earlier source are let go.</summary>
     public Task Initialize(PopupOptionsPropertiesSource propertiesSource)
     {
       _propertiesSource = propertiesSource;
-      ClearPages();
+      SetActivePage(null);
       NavigateForward(new HomePageViewModel(this, new PopupData(propertiesSource)));
       return Task.CompletedTask;
     }
@@ -53,21 +47,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
 
     public void NavigateForward(PageViewModel popupPage, bool allowSelf = false)
     {
-      if (popupPage == null || (!allowSelf && popupPage == ActivePage))
-        return;
-      _pages.Push(popupPage);
-      SetActivePage(popupPage);
+      if (_pages.NavigateForward(popupPage, allowSelf))
+        NotifyPropertyChanged(nameof(ActivePage));
     }
 
     /// <summary>Commits the page left and goes back to the one below it; the home page stays.</summary>
     public async Task NavigateBackward()
     {
-      if (_pages.Count <= 1)
-        return;
-      var page = _pages.Pop();
-      await page.Commit("");
-      page.Uninitialize();
-      SetActivePage(_pages.Peek());
+      if (await _pages.NavigateBackward())
+        NotifyPropertyChanged(nameof(ActivePage));
     }
 
     public Task Reload() => _propertiesSource == null ? Task.CompletedTask : Initialize(_propertiesSource);
@@ -79,14 +67,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups
 
     public void SetActivePage(PageViewModel popupPage)
     {
-      ActivePage = popupPage;
-    }
-
-    private void ClearPages()
-    {
-      while (_pages.Count > 0)
-        _pages.Pop().Uninitialize();
-      ActivePage = null;
+      _pages.SetActivePage(popupPage);
+      NotifyPropertyChanged(nameof(ActivePage));
     }
   }
 }
