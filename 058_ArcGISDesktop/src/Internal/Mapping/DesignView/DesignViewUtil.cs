@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -45,6 +46,22 @@ namespace ArcGIS.Desktop.Internal.Mapping
     internal static Task<string> GetReviewerArcadeScriptExpressionAsync(ReviewerRuleType reviewerRuleType, ArcGIS.Core.Data.AttributeRuleType attributeRuleType)
     {
       return QueuedTask.Run(() => MappingModule.Current.DesignViewService.GetReviewerArcadeScriptExpression(reviewerRuleType, attributeRuleType));
+    }
+
+    /// <summary>The data connection XML of the dataset of the name in the workspace (asked on the worker thread).</summary>
+    internal static Task<string> GetDataConnectionFromWorkspaceByNameAsync(CIMWorkspaceConnection workspaceConnection, string name)
+    {
+      return QueuedTask.Run(() => MappingModule.Current.DesignViewService.GetDataConnectionFromWorkspaceByName(XmlUtil.ToXml(workspaceConnection), name));
+    }
+
+    /// <summary>The fields a SQL where clause names, with the types the engine reads for them (asked on the worker thread).</summary>
+    internal static Task<ArcGIS.Core.Internal.CIM.Field[]> CollectFieldsFromSqlExpressionAsync(string sqlWhereExpression)
+    {
+      return QueuedTask.Run(() =>
+      {
+        MappingModule.Current.DesignViewService.CollectFieldsFromSqlExpression(sqlWhereExpression, out string[] fieldNames, out int[] fieldTypes);
+        return (fieldNames ?? new string[0]).Select((fieldName, i) => new ArcGIS.Core.Internal.CIM.Field { Name = fieldName, Type = (esriFieldType)fieldTypes[i] }).ToArray();
+      });
     }
   }
 }

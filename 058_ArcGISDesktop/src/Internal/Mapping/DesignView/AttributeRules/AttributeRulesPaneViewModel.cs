@@ -2,6 +2,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
+using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Editing.AttributeRules;
 using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -18,6 +19,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
     internal const string PaneID = "esri_mapping_AttributeRulesPaneViewModel";
 
     public CIMDataConnection DataConnection { get; private set; }
+
+    /// <summary>The shown table's connection as XML.</summary>
+    public string DataConnectionXML => CartoXSerializer.SerializeObject(DataConnection);
 
     public WorkspaceViewModel ParentWorkspace { get; private set; }
 

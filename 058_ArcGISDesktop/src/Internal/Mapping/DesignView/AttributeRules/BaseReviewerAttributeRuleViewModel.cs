@@ -1,4 +1,9 @@
+using System;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Mapping.Controls.QueryBuilder;
+using ArcGIS.Desktop.Internal.Models.Utilities;
 using AttributeRuleType = ArcGIS.Core.Data.AttributeRuleType;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
@@ -46,6 +51,32 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
     /// <summary>An item of the rule changed; the rules that keep lists of items override this to take the change.</summary>
     public virtual void UpdateViewModelProperties(object obj)
     {
+    }
+
+    /// <summary>
+    /// A query builder action on a rule's expression: apply takes the builder's text, clear empties it, cancel sets the builder
+    /// back to the applied text (once the builder has been initialised).
+    /// </summary>
+    protected void ProcessQueryBuilderApplyAction(object action, QueryBuilderExpression expression, Func<Task> initExpressionBuilder,
+      Action<string> setExpressionText, bool expressionInitialized)
+    {
+      if (action is not QueryBuilderExpressionAction expAction)
+        return;
+      switch (expAction)
+      {
+        case QueryBuilderExpressionAction.ApplyExpression:
+        case QueryBuilderExpressionAction.UpdateTextFromExpression:
+          setExpressionText(expression?.Text);
+          break;
+        case QueryBuilderExpressionAction.ClearExpression:
+          setExpressionText("");
+          Util.NonAwaitCall(expression?.ApplyEdits(Progressor.None));
+          break;
+        case QueryBuilderExpressionAction.CancelExpression:
+          if (expressionInitialized)
+            Util.NonAwaitCall(initExpressionBuilder());
+          break;
+      }
     }
   }
 }
