@@ -26,6 +26,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     public int PreviewHeight { get; set; } = 96;
     public int PreviewWidth { get; set; } = 96;
 
+    /// <summary>The preview's view lets go of its image when it unloads.</summary>
+    public bool EnableForceUnload { get; set; }
+
     public ImageSource PreviewImage
     {
       get => _previewImage;
