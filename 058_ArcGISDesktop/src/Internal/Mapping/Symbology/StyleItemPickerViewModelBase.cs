@@ -4,7 +4,7 @@ using ArcGIS.Desktop.Mapping;
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
   /// <summary>
-  /// The base of the pickers of style items that stand as a page (the dimension style picker): the gallery or editor
+  /// The base of the pickers of style items that stand as a page (the symbol picker, the dimension style picker): the gallery or editor
   /// choice, the preview, read-only state and the display settings its host hands it, and the page stack it stands in.
   /// </summary>
   public abstract class StyleItemPickerViewModelBase : SymbolizerViewModelBase

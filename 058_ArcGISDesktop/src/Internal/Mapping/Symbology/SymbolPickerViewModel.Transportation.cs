@@ -9,16 +9,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   /// cloud's): made for the pane's renderer target, it takes the layer and where the picked symbols go when the pane
   /// shows it.
   /// </summary>
-  public partial class SymbolPickerViewModel : SymbolizerViewModelBase
+  public partial class SymbolPickerViewModel : StyleItemPickerViewModelBase
   {
     /// <summary>The gallery choice of the last picker of the session, which the next one shown starts with.</summary>
     private static bool? _sessionShowGallery;
 
     public SymbolPickerViewModel(bool showGallery, Layer selectedLayer, ISymbolApply symbolApply, RendererTarget rendererTarget,
       List<string> symbolsXml, StyleItemSearchViewModel symbolSearch)
-      : base(selectedLayer, rendererTarget)
+      : base(showGallery, selectedLayer, rendererTarget)
     {
-      ShowGallery = showGallery;
       SymbolApply = symbolApply;
       SymbolsXml = symbolsXml;
       SymbolSearch = symbolSearch;

@@ -11,9 +11,6 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   {
     public StyleItemSearchViewModel SymbolSearch { get; protected set; }
 
-    /// <summary>Whether the page shows the gallery of style symbols (else the symbol's editor).</summary>
-    public bool ShowGallery { get; set; }
-
     /// <summary>Where the picked symbols go back to, the viewing mode they are shown for, and the symbols (XML) the page starts with.</summary>
     public ISymbolApply SymbolApply { get; private set; }
     public ArcGIS.Core.CIM.MapViewingMode MapViewingMode { get; private set; }
