@@ -19,7 +19,7 @@ namespace ArcGIS.Core.CIM
   /// </summary>
   [XmlRootAttribute("CIMDimensionStyle")]
   [XmlTypeAttribute("CIMDimensionStyle", Namespace = XmlConstants.TypeNs, AnonymousType = false)]
-  [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+  [StructLayout(LayoutKind.Auto, CharSet = CharSet.Unicode)]
   [Guid("89955D4F-8258-487C-926E-8D88860C997B")]
   [UidAttribute("{89955D4F-8258-487C-926E-8D88860C997B}")]
   public class CIMDimensionStyle : CIMObject
