@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       {
         OnlineUserContent onlineContent = new OnlineUserContent();
         BrowseConcerns concern = BrowseConcerns.Create(BrowseViewName.MyContent,
-  BrowseViewDetail.Items, fetchGroups: false);
+  BrowseViewDetail.Items, filter: null);
         await ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => onlineContent.Fetch(concern));
         // Paging stops once a FetchMore call adds no children, so the loop ends even when
         // FetchMore throws.

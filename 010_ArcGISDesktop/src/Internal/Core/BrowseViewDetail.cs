@@ -12,5 +12,6 @@ namespace ArcGIS.Desktop.Internal.Core
         Results = 4,
         Min = 5,
         Tiles = 6,
+        Items = 4201,
     }
 }

@@ -13,5 +13,6 @@ namespace ArcGIS.Desktop.Internal.Core
         DefaultView = 5,
         Catalog = 6,
         FileSystem = 7,
+        MyContent = 4200,
     }
 }
