@@ -161,14 +161,12 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             for (int i = 0; i < _properties.Count; ++i)
             {
                 var prop = _properties[i];
-                _fields[i] = new ArcGIS.Desktop.Mapping.FieldDescription()
+                // The name is the CIM description's field name (the property's name).
+                _fields[i] = new ArcGIS.Desktop.Mapping.FieldDescription(CIMFieldDescription.GetDefaultDescription(Utilities.GetDatabaseField(prop)),
+                    Utilities.ConvertGeodatabaseTypeToDataFieldType(prop.Type))
                 {
-                    Name = prop.Name,
                     Alias = prop.AliasName,
                     IsVisible = true,
-                    DatabaseField = Utilities.GetDatabaseField(prop),
-                    CIMFieldDescription = CIMFieldDescription.GetDefaultDescription(Utilities.GetDatabaseField(prop)),
-                    Type = Utilities.ConvertGeodatabaseTypeToDataFieldType(prop.Type)
                 };
             }
             var fieldPickerProperties = new Mapping.CommonControls.FieldsPickerProperties(_fields)
@@ -308,7 +306,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             }
 
             vm.Fields = fields;
-            var popup = new Mapping.CommonControls.ExpressionBuilderPopupViewModel(vm);
+            var popup = new Mapping.Controls.TextExpressionBuilder.ExpressionBuilderPopupViewModel(vm);
             DialogManager.ShowDialog(popup);
             // A null DialogResult means the dialog was closed with Escape or the close button, so
             // the current expression stays as it is.

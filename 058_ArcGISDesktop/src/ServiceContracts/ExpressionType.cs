@@ -114,5 +114,7 @@ namespace ServiceContracts
 		, Annotation = 2209
 		/// <summary>The statistical data collection's script of a calculated variable, a plain expression of its variables (no file numbers it).</summary>
 		, Standard = 2940
+		/// <summary>A knowledge graph type's display expression, written in the basic expression builder (no file numbers it).</summary>
+		, Basic = 4202
 	}
 }

@@ -32,6 +32,17 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
     }
 
     /// <summary>
+    /// A picker of given fields (a knowledge graph type's properties), with no layer or table.
+    /// </summary>
+    public FieldsPickerProperties(FieldDescription[] fields)
+    {
+      Fields = fields;
+    }
+
+    /// <summary>The fields offered where they are given rather than read from the layer or table.</summary>
+    public FieldDescription[] Fields { get; }
+
+    /// <summary>
     /// The entry the picker shows for no field.
     /// </summary>
     public static string NoneString => LocalResources.CommonControls.None;

@@ -39,11 +39,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
       private set => SetProperty(ref _entries, value);
     }
 
-    /// <summary>Reads the fields of the properties' layer or table (on the worker thread) and lists them.</summary>
+    /// <summary>Reads the fields of the properties' layer or table (on the worker thread), or takes the fields they give, and lists them.</summary>
     public async Task InitializeAsync(FieldsPickerProperties properties)
     {
       Properties = properties;
-      FieldDescription[] all = properties?.LayerOrTable is IInternalMapMember member ? await member.GetFieldDescriptions() : null;
+      FieldDescription[] all = properties?.Fields ?? (properties?.LayerOrTable is IInternalMapMember member ? await member.GetFieldDescriptions() : null);
       var fields = (all ?? Array.Empty<FieldDescription>()).Where(field =>
         (properties.ShowHiddenFields || field.IsVisible)
         && (properties.FieldNamesToIgnore == null || !properties.FieldNamesToIgnore.Contains(field.Name))
