@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ArcGIS.Core.CIM;
-using ArcGIS.Desktop.Internal.KnowledgeGraph;
 using ArcGIS.Desktop.Internal.Mapping.CommonControls;
 using ArcGIS.Desktop.Mapping;
 using Xunit;
@@ -9,18 +8,19 @@ namespace Tests.ArcGISDesktopKnowledgeGraph
 {
   public class DisplayFieldPickerTests
   {
-    private static FieldDescription Property(string name, string alias, quaraRel.esriFieldType type) =>
-      new FieldDescription(CIMFieldDescription.GetDefaultDescription(new ArcGIS.Core.Internal.CIM.Field { Name = name, Type = Utilities.ConvertGeodatabaseTypeToCimType(type) }),
-        Utilities.ConvertGeodatabaseTypeToDataFieldType(type)) { Alias = alias, IsVisible = true };
+    // As the display page sets up a type's property (its Utilities need WPF, so the types are given here as they convert).
+    private static FieldDescription Property(string name, string alias, esriFieldType type) =>
+      new FieldDescription(CIMFieldDescription.GetDefaultDescription(new ArcGIS.Core.Internal.CIM.Field { Name = name, Type = type }),
+        (ArcGIS.Core.Data.FieldType)(int)type) { Alias = alias, IsVisible = true };
 
     [Fact]
     public async System.Threading.Tasks.Task TypePropertiesAreOfferedByAliasAfterTheExpressionTitle()
     {
       var fields = new[]
       {
-        Property("name", "Name", quaraRel.esriFieldType.esriFieldTypeString),
-        Property("photo", "Photo", quaraRel.esriFieldType.esriFieldTypeBlob),
-        Property("born", "Born", quaraRel.esriFieldType.esriFieldTypeDate),
+        Property("name", "Name", esriFieldType.esriFieldTypeString),
+        Property("photo", "Photo", esriFieldType.esriFieldTypeBlob),
+        Property("born", "Born", esriFieldType.esriFieldTypeDate),
       };
       var props = new FieldsPickerProperties(fields)
       {
