@@ -1,4 +1,5 @@
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing;
 
 namespace ArcGIS.Desktop.Internal.DataSourcesRaster.Controls
 {
@@ -7,5 +8,13 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.Controls
   /// </summary>
   public class RasterFunctionItemViewModel : PropertyChangedBase
   {
+    /// <summary>The entry's raster function (a system function or a template).</summary>
+    internal RasterFunctionItem RasterFunction { get; set; }
+
+    /// <summary>The function's ID in the raster functions registry.</summary>
+    internal string FunctionID => RasterFunction?.FunctionID;
+
+    /// <summary>The gallery that lists the entry.</summary>
+    public RasterFunctionsGalleryViewModel MainGalleryVM { get; set; }
   }
 }

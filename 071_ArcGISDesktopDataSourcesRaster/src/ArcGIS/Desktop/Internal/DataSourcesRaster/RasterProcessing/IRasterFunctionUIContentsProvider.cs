@@ -63,5 +63,10 @@ namespace ArcGIS.Desktop.Internal.DataSourcesRaster.RasterProcessing
         /// Gets or sets the <see cref="IRasterFunctionUIContentsProviderHost"/> hosting this contents provider.
         /// </summary>
         IRasterFunctionUIContentsProviderHost ContentsProviderParent { get; set; }
+
+        /// <summary>
+        /// Gets the contents shown on screen (made the first time they are asked for).
+        /// </summary>
+        Task<object> GetUIContentsAsync();
     }
 }
