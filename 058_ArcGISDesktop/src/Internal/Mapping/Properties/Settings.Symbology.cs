@@ -11,5 +11,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
       get => (string)this[nameof(GlyphPickerPlacement)];
       set => this[nameof(GlyphPickerPlacement)] = value;
     }
+
+    /// <summary>Where the import layers from symbol picker was last closed (its window placement text).</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string ImportLayersFromSymbolPickerPlacement
+    {
+      get => (string)this[nameof(ImportLayersFromSymbolPickerPlacement)];
+      set => this[nameof(ImportLayersFromSymbolPickerPlacement)] = value;
+    }
   }
 }

@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   /// </summary>
   public class StyleItemSearchViewModel : PropertyChangedBase, IStyleSync
   {
-    private readonly StyleItemType _itemType;
+    private StyleItemType _itemType;
     private readonly string _objectsFoundText;
     private readonly IStyleContentFilterInterop _contentFilter;
     private readonly object _itemsLock = new object();
@@ -63,6 +63,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     }
 
     protected virtual void OnNewSelection(StyleItemInternal item) { }
+
+    /// <summary>The kind of items the next search looks for.</summary>
+    protected void SetItemType(StyleItemType itemType) => _itemType = itemType;
 
     public Task InitializeAsync() => SearchAsync();
 

@@ -73,6 +73,10 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         symbolRef.Symbol.SetRealWorldUnits(useRealWorldSizes);
     }
 
+    /// <summary>The same conversion on the queued thread; with no setting (null) the sizes stay as they are.</summary>
+    public static Task ConvertSizesAsync(CIMSymbolReference symbolRef, bool? useRealWorldSizes, bool setUnits) =>
+      useRealWorldSizes.HasValue ? QueuedTask.Run(() => ConvertSizes(symbolRef, useRealWorldSizes.Value, setUnits)) : Task.CompletedTask;
+
     /// <summary>The 3D model marker of the style and size that the style engine makes; null when it makes none.</summary>
     public static Task<CIMObjectMarker3D> CreateMarker3DSymbolLayerAsync(int projectID, ArcGIS.Desktop.Mapping.Simple3DMarkerStyle style, double size) =>
       QueuedTask.Run(() => MappingModule.InternalCoreModule.CIMPayloadUtil.Deserialize<CIMObjectMarker3D>(
