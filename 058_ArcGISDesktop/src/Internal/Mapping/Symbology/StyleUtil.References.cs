@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core;
@@ -14,6 +16,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     /// <summary>The styles that come with the program (read on the worker thread); null without the style service.</summary>
     internal static Task<IStyleInterop[]> GetCoreStyles() => QueuedTask.Run(() => MappingModule.Current?.StyleService?.GetCoreStyles());
+
+    /// <summary>The program's styles by their group name (read on the worker thread); null without the style service.</summary>
+    internal static async Task<Dictionary<string, List<IStyleInterop>>> GetGroupedCoreStyles()
+    {
+      var styles = await GetCoreStyles();
+      return styles?.GroupBy(style => style.GetGroupName() ?? "").ToDictionary(group => group.Key, group => group.ToList());
+    }
 
     /// <summary>Adds the style to the current project's references or removes it.</summary>
     internal static void SetStyleReferenced(string styleName, bool referenced)
