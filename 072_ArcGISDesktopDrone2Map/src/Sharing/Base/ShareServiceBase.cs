@@ -364,7 +364,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
 
                     if (!string.IsNullOrWhiteSpace(waitMessage))
                     {
-                        ProjectWorkflowMessagingEvent.Publish(waitMessage);
+                        DroneProjectMessagingEvent.Info(waitMessage, MessagingIconTypeEnum.Publishing, ProjectWorkflowCategory.Sharing);
                     }
                 }
                 catch (Exception ex)
@@ -597,7 +597,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
             public string ServiceUrl;
 
             [JsonProperty(PropertyName = "serviceItemId")]
-            public string ItemId;
+            public string ServiceItemId;
 
             [JsonProperty(PropertyName = "encodedServiceURL")]
             public string EncodedServiceUrl;

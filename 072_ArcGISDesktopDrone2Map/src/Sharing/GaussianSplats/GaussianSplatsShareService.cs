@@ -68,7 +68,7 @@ internal class GaussianSplatsShareService : ShareServiceBase
             GPToolInfo ToolInfo = new(ArcGIS.Desktop.Drone2Map.Properties.GeoprocessingLabels.Generating3DTilesPackage, "management.Package3DTiles",
                 ProjectWorkflowCategory.Sharing, Gpargs, GPExecuteToolFlags.RefreshProjectItems);
 
-            GPToolResult GPResult = await ExecuteGpAsync(ToolInfo);
+            GeoprocessingResponse GPResult = await ExecuteGpAsync(ToolInfo);
             // A null tool result counts as failure.
             return GPResult?.Success ?? false;
         }

@@ -21,5 +21,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Model
         public string ItemUrl { get; set; }
 
         public string PortalItemName { get; set; }
+
+        public Base.ShareServiceBase.ServiceStub Service { get; set; }
     }
 }
