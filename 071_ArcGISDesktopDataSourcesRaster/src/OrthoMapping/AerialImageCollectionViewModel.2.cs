@@ -107,6 +107,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 
         // Starts at zero cameras, which agrees with the two aux property slots starting out null.
         Settings.NumCameras = 0;
+        Settings.AuxInputs = new RFxTabularData(null);
         // Both commands use the same folder icon; it is fetched from application resources with
         // "as", so the icon is null if the resource is missing or is not an ImageSource.
         Settings.AuxInputsExpanderPropInfo =
