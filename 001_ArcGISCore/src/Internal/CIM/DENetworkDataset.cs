@@ -39,5 +39,12 @@ namespace ArcGIS.Core.Internal.CIM
 
     /// <summary>The further properties of the network dataset.</summary>
     public PropertySet Properties { get; set; }
+
+    /// <summary>Whether the engine read all of the network dataset's properties (false: only part of them).</summary>
+    public bool FullPropsRetrieved { get; set; }
+
+    /// <summary>Whether the document gives <see cref="FullPropsRetrieved"/>.</summary>
+    [System.Xml.Serialization.XmlIgnore]
+    public bool FullPropsRetrievedSpecified { get; set; }
   }
 }

@@ -14,5 +14,9 @@ namespace ArcGIS.Core.Internal.CIM
     esriNAUTHierarchy,
     esriNAUT_Cost = esriNAUTCost,
     esriNAUT_Descriptor = esriNAUTDescriptor,
+    // the names that the network dataset layer's travel modes page reads the usage types under
+    Cost = esriNAUTCost,
+    Hierarchy = esriNAUTHierarchy,
+    RestrictionEvaluation = esriNAUTRestriction,
   }
 }

@@ -49,4 +49,13 @@ interface IMapTransportationNetworkService
 	/// </summary>
 	void GetAnalysisTravelModeIsModified(int repositoryID, string mapPath, string layerPath, string travelModeJSON, out string name, out bool isModified);
 	void GetTravelModeInteropsFromLayer(int repositoryID, string mapPath, string layerPath, bool synchronizeByBaseName, out int activeTMIndex, out int defaultTMIndex, out IMapTransportationNetworkAttributeInterop[] networkAttributes, out IMapTransportationNetworkTravelModeInterop[] travelModes);
+	// The network dataset layer's travel modes page's calls (no declaration gives them; added last so that
+	// the slots above keep their places): the layer's network dataset as its DENetworkDataset XML, the
+	// dataset's edit status ("IsReadOnly", "ReadOnlyMessage") and its travel modes ("TravelModes" as JSON
+	// strings, "DefaultTravelModeName") from its data connection XML, and the travel modes written back.
+	[return: MarshalAs(UnmanagedType.BStr)]
+	string GetDENetworkDatasetFromLayer(int projectID, [MarshalAs(UnmanagedType.BStr)] string mapPath, [MarshalAs(UnmanagedType.BStr)] string layerPath);
+	INativePropertySet GetNetworkDatasetEditStatusFromDataConnection([MarshalAs(UnmanagedType.BStr)] string dataConnectionXml);
+	INativePropertySet GetTravelModesFromDataConnection([MarshalAs(UnmanagedType.BStr)] string dataConnectionXml);
+	void UpdateTravelModesFromLayer(int projectID, [MarshalAs(UnmanagedType.BStr)] string mapPath, [MarshalAs(UnmanagedType.BStr)] string layerPath, INativePropertySet travelModes);
 }

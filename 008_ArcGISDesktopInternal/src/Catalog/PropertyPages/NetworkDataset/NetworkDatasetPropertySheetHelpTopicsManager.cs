@@ -18,8 +18,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		public static void ShowContextualHelp(Type contextualType, bool supportOverride)
 		{
-			if (contextualType != null && HelpUrisByType.TryGetValue(contextualType, out Uri helpUri))
-				FrameworkApplication.ShowHelpTopic(helpUri.OriginalString);
+			HelpTopicsManager.ShowContextualHelp(contextualType, supportOverride, HelpUrisByType);
 		}
 	}
 }

@@ -20,6 +20,10 @@ namespace ArcGIS.Desktop.Internal.Framework.Controls
         /// <summary>
         /// A notice that only informs.
         /// </summary>
-        Information
+        Information,
+        /// <summary>
+        /// A notice that only informs (the other name of Information).
+        /// </summary>
+        Info = Information
     }
 }

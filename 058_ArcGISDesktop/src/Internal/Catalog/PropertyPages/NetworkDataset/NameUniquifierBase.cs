@@ -42,12 +42,18 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
         public string GenerateUniqueName(string startName, IEnumerable<string> existingNames)
         {
+            return GenerateUniqueName(startName, existingNames, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>The same, with the rules and the uniqueness checked in the given culture.</summary>
+        public string GenerateUniqueName(string startName, IEnumerable<string> existingNames, CultureInfo cultureInfo)
+        {
             if (!string.IsNullOrEmpty(SystemRequiredName))
             {
                 return SystemRequiredName;
             }
 
-            var cultureInfo = CultureInfo.CurrentCulture;
+            cultureInfo ??= CultureInfo.CurrentCulture;
             startName = startName?.Trim() ?? string.Empty;
             if (!SupportsInternalWhiteSpace)
             {

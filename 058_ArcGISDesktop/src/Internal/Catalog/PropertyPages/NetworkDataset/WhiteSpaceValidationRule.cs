@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
     /// <summary>Refuses an empty name, a name with leading or trailing white space, and, where not supported, one with white space inside.</summary>
     public class WhiteSpaceValidationRule : ValidationRule
     {
-        public WhiteSpaceValidationRule(bool supportsInternalWhiteSpace)
+        public WhiteSpaceValidationRule(bool supportsInternalWhiteSpace = true)
         {
             SupportsInternalWhiteSpace = supportsInternalWhiteSpace;
         }

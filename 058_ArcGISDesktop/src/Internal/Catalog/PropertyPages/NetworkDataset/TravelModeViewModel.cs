@@ -28,6 +28,15 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 		private TravelModeNetworkAttributeViewModel _distanceCost;
 
 		public TravelModeViewModel(NetworkTravelMode travelMode, IEnumerable<NetworkAttribute> networkAttributeModels, string nameOfDefaultTravelMode)
+			: this(travelMode, networkAttributeModels, nameOfDefaultTravelMode, null)
+		{
+		}
+
+		/// <summary>
+		/// The form the network dataset layer's travel modes page calls, with its format provider; the names
+		/// are compared ordinally, so nothing here depends on it.
+		/// </summary>
+		public TravelModeViewModel(NetworkTravelMode travelMode, IEnumerable<NetworkAttribute> networkAttributeModels, string nameOfDefaultTravelMode, IFormatProvider formatProvider)
 		{
 			ModelTravelMode = travelMode ?? throw new ArgumentNullException(nameof(travelMode));
 			Model = travelMode;

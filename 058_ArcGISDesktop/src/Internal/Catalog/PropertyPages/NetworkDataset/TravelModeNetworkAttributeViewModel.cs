@@ -25,6 +25,9 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.NetworkDataset
 
 		public NetworkAttribute AttributeModel { get; }
 
+		/// <summary>The attribute's parameters, whose values a travel mode may override.</summary>
+		public NetworkAttributeParameter[] OverrideParameters => AttributeModel?.AttributeParameters ?? System.Array.Empty<NetworkAttributeParameter>();
+
 		public esriNetworkAttributeUsageType UsageType => AttributeModel?.UsageType ?? esriNetworkAttributeUsageType.esriNAUTCost;
 
 		public override string Name
