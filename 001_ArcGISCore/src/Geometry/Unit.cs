@@ -365,13 +365,13 @@ namespace ArcGIS.Core.Geometry
 			return (value * (this._unitProperties._conversionFactor / outUnit.UnitProperties._conversionFactor));
 		}
 
-		internal ArcGIS.Core.Geometry.Unit ToCIMUnit()
+		internal ArcGIS.Core.Internal.CIM.Unit ToCIMUnit()
 		{
 
 			// The CIM unit is built by round-tripping through XML, so ToXml must succeed for every
 			// supported type.
 			string xmlString = this.ToXml();
-			ArcGIS.Core.Geometry.Unit unit = null;
+			ArcGIS.Core.Internal.CIM.Unit unit = null;
 
 			switch (_unitProperties._unitType)
 			{
@@ -380,15 +380,15 @@ namespace ArcGIS.Core.Geometry
 					if (IsLatLong)
 						throw new NotImplementedException();
 
-					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Geometry.AngularUnit>(xmlString, false);
+					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Internal.CIM.Unit>(xmlString, false);
 					break;
 
 				case UnitType.Area:
-					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Geometry.AreaUnit>(xmlString, false);
+					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Internal.CIM.Unit>(xmlString, false);
 					break;
 
 				case UnitType.Linear:
-					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Geometry.LinearUnit>(xmlString, false);
+					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Internal.CIM.LinearUnit>(xmlString, false);
 					break;
 
 				default:

@@ -60,11 +60,16 @@ namespace ArcGIS.Desktop.Mapping
         MappingModule.MakePayloads(definition, CIMPayloadFormat.XML), new[] { updateHint });
     }
 
-    private CIMMap QueryDefinition()
+    internal CIMMap QueryDefinition()
     {
       ICIMPayload[] payloads = MappingModule.Current.MapAuthoringService.QueryMapDefinitions(Project.Current.GetID(), new[] { URI }, CIMPayloadFormat.XML);
       string xml = payloads?.FirstOrDefault()?.GetXMLString();
       return string.IsNullOrEmpty(xml) ? null : XmlUtil.DeserializeCIMObject(xml) as CIMMap;
     }
+
+    /// <summary>The base source of the ID among the definition's elevation surfaces; null when none has it.</summary>
+    internal static CIMElevationSource FindCIMElevationSource(CIMMap mapDefinition, string elevationSourceID) =>
+      mapDefinition?.ElevationSurfaces?.Where(surface => surface?.BaseSources != null).SelectMany(surface => surface.BaseSources)
+        .FirstOrDefault(source => source != null && source.ElevationSourceID == elevationSourceID);
   }
 }

@@ -8,8 +8,5 @@ namespace ArcGIS.Core.Internal.CIM
   {
     /// <summary>The unit's well-known text, e.g. UNIT["Inch",0.0254,AUTHORITY["ESRI",109008]].</summary>
     public string WKT { get; set; }
-
-    /// <summary>The meters in one unit.</summary>
-    public double StandardUnitsPerUnit { get; set; }
   }
 }

@@ -11,5 +11,8 @@ namespace ArcGIS.Core.Internal.CIM
 
     /// <summary>Whether the unit is given by a well-known ID (0 is none).</summary>
     public bool WKIDSpecified => WKID != 0;
+
+    /// <summary>The standard units (meters for a linear unit) in one unit.</summary>
+    public double StandardUnitsPerUnit { get; set; }
   }
 }

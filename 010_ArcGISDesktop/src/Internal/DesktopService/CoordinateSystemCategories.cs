@@ -19,6 +19,8 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         Geographic = GeographicCoordinateSystem,
         Projected = ProjectedCoordinateSystem,
         Vertical = VerticalCoordinateSystem,
-        Image = ImageCoordinateSystem
+        Image = ImageCoordinateSystem,
+        // The name the elevation surface source page reads the vertical category under.
+        CoordinateSystemCategoryVertical = VerticalCoordinateSystem
     }
 }

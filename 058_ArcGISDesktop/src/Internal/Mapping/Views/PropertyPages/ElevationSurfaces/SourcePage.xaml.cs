@@ -26,6 +26,8 @@ using ItemIndex = ESRI.ArcGIS.ItemIndex;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Views.PropertyPages.ElevationSurfaces
 {
+	using Map = ArcGIS.Desktop.Mapping.Map;
+
 	/// <summary>
 	/// View model for the source page of an elevation surface. It always works on the first entry
 	/// of ElevationPropertyManager.ElevationSources; the other entries are used only as the list
