@@ -24,3 +24,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Renderer { }
 // or by its own name).
 namespace ArcGIS.Desktop.Internal.Mapping.Model { }
 namespace ArcGIS.Desktop.Internal.Mapping.Utils { }
+// The raster unique value page imports these namespaces (of catalog, the patch shape page and the older symbology
+// windows) and takes nothing from them.
+namespace ArcGIS.Desktop.Catalog.Content { }
+namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.PatchShape { }
+namespace ArcGIS.Desktop.Internal.Mapping.Symbology.Windows { }
+namespace ArcGIS.Desktop.Internal.Mapping.Windows.CreateFeatures { }
+namespace ArcGIS.Desktop.Internal.Mapping.Windows.Utilities { }
+namespace ArcGIS.Desktop.Internal.Mapping.Windows.VectorLayer { }
+namespace ArcGIS.Desktop.Internal.Mapping.Windows.VectorLayer.UniqueValue { }

@@ -30,6 +30,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
           return new RGBColorizerViewModel(layer);
         case RasterColorizerType.ClassifyColorizer:
           return new ClassifyColorizerViewModel(layer);
+        case RasterColorizerType.UniqueValueColorizer:
+          return new UniqueValueColorizerViewModel(layer);
         default:
           return null;
       }
