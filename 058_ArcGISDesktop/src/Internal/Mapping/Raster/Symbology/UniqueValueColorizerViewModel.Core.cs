@@ -125,14 +125,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
       _dataGridSelectedItemsCmd = new RelayCommand(parameter => DataGridSelectedItems(parameter), () => ViewModelInitialized);
       _addValueFieldCmd = new RelayCommand(() => AddValueField(), () => ViewModelInitialized);
       _moveToExistingHeadingCmd = new RelayCommand(parameter => MoveSelectedToHeadingAsync(parameter as string), () => SelectedUniqueValues.Any(p => !p.IsDefault));
-      _moveToNewHeadingCmd = new RelayCommand(parameter => MoveSelectedToHeadingAsync(parameter as string ?? SymbolizerRes.UniqueValueSymbolizer),
-        () => SelectedUniqueValues.Any(p => !p.IsDefault));
+      _moveToNewHeadingCmd = new RelayCommand(parameter => MoveSelectedToHeadingAsync(parameter as string), () => SelectedUniqueValues.Any(p => !p.IsDefault));
       _advancedPropertiesCmd = new RelayCommand(() => ShowDescription = !ShowDescription, () => ViewModelInitialized);
       _flipSymbolCmd = new RelayCommand(() => FlipColorsAsync(), () => UniqueValuesCollection.Count(p => !p.IsDefault) > 1);
       _sortValuesCmd = new RelayCommand(() => SortAsync(true), () => UniqueValuesCollection.Count(p => !p.IsDefault) > 1);
       _sortLabelsCmd = new RelayCommand(() => SortAsync(false), () => UniqueValuesCollection.Count(p => !p.IsDefault) > 1);
       _generateCountCmd = new RelayCommand(() => RefreshUniqueValueCounts(), () => ViewModelInitialized);
       _dataGridRowEditingCmd = new RelayCommand(parameter => UpdateLabelsAndDescriptionsAsync(), () => ViewModelInitialized);
+      // Only its state counts: the move-to-heading drop-down is enabled while the selected rows can go to another heading.
       _moveToHeadingDropDownButtonStatusCmd = new RelayCommand(() => { }, () => HeadingsForMove.Count > 0 && SelectedUniqueValues.Any(p => !p.IsDefault));
       _updateDescriptionCmd = new RelayCommand(() => UpdateLabelsAndDescriptionsAsync(), () => ViewModelInitialized);
       _dragDropCmd = new RelayCommand(parameter => DragDrop(parameter), () => ViewModelInitialized);
