@@ -20,6 +20,7 @@ namespace Tests.ArcGISDesktopGeoProcessing
         "<param name='cellSize'><displayname>Cell Size</displayname><category>Raster Analysis</category><value>30</value></param>" +
         "<param name='scratchWorkspace'><displayname>Scratch Workspace</displayname><category>Workspace</category><value /></param></params>";
       public string QueryEnvironmentValue(string name) => null;
+      public void SetEnvironmentValue(string name, string value) { }
     }
 
     [Fact]

@@ -25,6 +25,7 @@ namespace Tests.ArcGISDesktopGeoProcessingSAModels
     {
       public string QueryEnvironmentsInfo() => null;
       public string QueryEnvironmentValue(string name) => name == "mask" ? "C:\\engine\\mask.tif" : "engine";
+      public void SetEnvironmentValue(string name, string value) { }
     }
 
     [Fact]

@@ -88,6 +88,9 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
         /// <summary>The dialog shows no parameters: the values it is opened with run the tool</summary>
         HideParameters = 0x200000,
 
+        /// <summary>The dialog shows the tool's help (the business analyst gallery's suitability and territory tools)</summary>
+        ShowHelp = 0x400000,
+
         /// <summary>
         /// GPPane | ShowEnv
         /// </summary>

@@ -95,6 +95,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
     [return: MarshalAs(UnmanagedType.BStr)]
     string QueryEnvironmentValue([In, MarshalAs(UnmanagedType.BStr)] string name);
+
+    /// <summary>Sets the environment's value (as the value element holds it).</summary>
+    void SetEnvironmentValue([In, MarshalAs(UnmanagedType.BStr)] string name, [In, MarshalAs(UnmanagedType.BStr)] string value);
   }
 
   /// <summary>Receives the geoprocessing service's notifications (XML events) on the engine thread.</summary>

@@ -46,6 +46,14 @@ namespace ArcGIS.Desktop.Internal.GeoProcessing
       }
     }
 
+    /// <summary>Sets the environment's value in the engine's environment service and here.</summary>
+    public Task SetValue(string name, string value) =>
+      QueuedTask.Run(() =>
+      {
+        _service?.SetEnvironmentValue(name, value);
+        _values[name] = value;
+      });
+
     /// <summary>One value control an environment, bound to the environments and showing its value.</summary>
     internal static List<IValueControl> CreateControls(Environments envs) =>
       envs._doc?.Root.Elements("param").Select(it =>
