@@ -23,3 +23,5 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Utilities { }
 namespace ArcGIS.Desktop.BusinessAnalyst.Solutions.TargetMarketing.Common { }
 namespace ArcGIS.Desktop.Internal.Core.LicenseProvider { }
 namespace ArcGIS.Desktop.Internal.Core.LicenseProviderConstants { }
+// Imported by the variable list edit button (EditVariableListButton), which uses no type of it.
+namespace ArcGIS.Desktop.BusinessAnalyst.Extensions { }
