@@ -36,6 +36,7 @@ namespace ArcGIS.Desktop.Editing
     protected override bool Initialize()
     {
       _editCompleted = EditCompletedEvent.Subscribe(OnEditCompleted, true);
+      SubscribeProjectState(true);
       Model.State.Activate(ModuleID);
       return true;
     }
@@ -45,6 +46,7 @@ namespace ArcGIS.Desktop.Editing
       if (_editCompleted != null)
         EditCompletedEvent.Unsubscribe(_editCompleted);
       _editCompleted = null;
+      SubscribeProjectState(false);
       Model.State.Deactivate(ModuleID);
     }
 

@@ -22,6 +22,9 @@ using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Internal.Framework;
 using ArcGIS.Desktop.Internal.Mapping;
 using QuaneniaSoftware.Windows.Controls.DataGrid;
+using FieldSortProperty = ArcGIS.Desktop.Internal.Framework.Controls.FieldSortProperty;
+using Orientation = System.Windows.Controls.Orientation;
+using Point = System.Windows.Point;
 
 namespace ArcGIS.Desktop.Editing
 {
@@ -1827,7 +1830,7 @@ namespace ArcGIS.Desktop.Editing
       ListSortDirection? prevSortDirection = column.SortDirection;
       // store sort direction until we know if it worked
       column.SortDirection = sortDirection;
-      FieldSortProperty sortType = (sortDirection == ListSortDirection.Ascending) ? FieldSortProperty.Ascending : FieldSortProperty.Descending;
+      FieldSortProperty sortType = (sortDirection == ListSortDirection.Ascending) ? FieldSortProperty.eAsc : FieldSortProperty.eDesc;
 
       // tell the controller to sort this field. If the controller has a privilege on the column
       // indicating it's not sortable, it will return false indicating that the sort order

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 
+using QuaneniaSoftware.Windows;
 using QuaneniaSoftware.Windows.Media;
 
 namespace ArcGIS.Desktop.Editing
@@ -128,7 +129,7 @@ namespace ArcGIS.Desktop.Editing
 							dataGridCell?.Focus();
 						}
 						else
-							tableDataGrid.SyncCurrentCell(dataGridColumn, true, startEditing: false);
+							tableDataGrid.SyncCurrentCell(dataGridColumn, true, IsForNewRow: true);
 						dataGrid.BeginEdit();
 						return true;
 					}

@@ -1,7 +1,12 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Media;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Internal.Editing;
 using ArcGIS.Desktop.Internal.Mapping.Table;
 using Field = ArcGIS.Core.Internal.CIM.Field;
 
@@ -57,6 +62,106 @@ namespace ArcGIS.Desktop.Editing
       if (isFindMatch)
         return Brushes.Yellow;
       return IsHighlight ? Brushes.LightCyan : null;
+    }
+
+    /// <summary>The index of the field's value in the rows' values.</summary>
+    public int ValueIndex { get; set; }
+
+    /// <summary>The field's place among the grid's columns.</summary>
+    public int DisplayIndex { get; set; }
+
+    /// <summary>The field's name; empty where there is no field.</summary>
+    public string SafeFieldName => Field?.Name ?? string.Empty;
+
+    /// <summary>The grid column made for the field (see CreateDataGridColumn).</summary>
+    public DataGridColumn GridColumn { get; private set; }
+
+    /// <summary>The table control that the field's column was made for.</summary>
+    public ITableController TableController { get; private set; }
+
+    /// <summary>Set when the column's width changes (the grid clears it once it has applied the change to the selected columns).</summary>
+    public bool WidthChanged { get; set; }
+
+    public double GetActualWidth() => GridColumn?.ActualWidth ?? 0.0;
+
+    /// <summary>
+    /// Makes the field's grid column: its header, the binding to the rows' value, sorting and read only
+    /// state, and the cell templates of the field's type where a grid (using templates) is given. With
+    /// initialVisibility the column starts with the field's visibility, else visible (the grid then
+    /// hears of a hidden field through its visibility field).
+    /// </summary>
+    public DataGridColumn CreateDataGridColumn(ITableController controller, TableDataGrid grid, bool initialVisibility = false)
+    {
+      TableController = controller;
+      var column = new TableDataGridTemplateColumn
+      {
+        Header = new TablePaneColumnHeader(this, controller),
+        Binding = new Binding($"Data.Values[{ValueIndex}]"),
+        SortMemberPath = SafeFieldName,
+        CanUserSort = CanUserSort,
+        IsReadOnly = FieldDescription?.ReadOnly ?? false,
+      };
+      if (initialVisibility && !(FieldDescription?.Visible ?? true))
+        column.Visibility = Visibility.Collapsed;
+      if (grid != null)
+      {
+        column.CellTemplate = grid.TryFindResource(GetReadOnlyTemplateKey()) as DataTemplate;
+        column.CellEditingTemplate = grid.TryFindResource(GetEditingTemplateKey()) as DataTemplate;
+      }
+      DependencyPropertyDescriptor.FromProperty(DataGridColumn.WidthProperty, typeof(DataGridColumn))
+        ?.AddValueChanged(column, (sender, args) => WidthChanged = true);
+      GridColumn = column;
+      return column;
+    }
+
+    private ResourceKey GetReadOnlyTemplateKey()
+    {
+      if (HasContingentValues)
+        return TableDataGridResourceKeys.ContingentValuesReadOnlyCellTemplateKey;
+      if (IsSubtypeField || Field?.Domain != null)
+        return TableDataGridResourceKeys.SubtypeDomainKey;
+      switch (Field?.Type)
+      {
+        case esriFieldType.esriFieldTypeSmallInteger:
+        case esriFieldType.esriFieldTypeInteger:
+        case esriFieldType.esriFieldTypeBigInteger:
+        case esriFieldType.esriFieldTypeSingle:
+        case esriFieldType.esriFieldTypeDouble:
+        case esriFieldType.esriFieldTypeOID:
+          return TableDataGridResourceKeys.NumericReadOnlyCellTemplateKey;
+        case esriFieldType.esriFieldTypeString:
+          return TableDataGridResourceKeys.StringReadOnlyTemplateKey;
+        default:
+          return TableDataGridResourceKeys.ReadOnlyCellTemplateKey;
+      }
+    }
+
+    private ResourceKey GetEditingTemplateKey()
+    {
+      if (IsSubtypeField || Field?.Domain != null)
+        return TableDataGridResourceKeys.SubtypeDomainKey;
+      switch (Field?.Type)
+      {
+        case esriFieldType.esriFieldTypeSmallInteger:
+          return TableDataGridResourceKeys.SmallIntegerTemplateKey;
+        case esriFieldType.esriFieldTypeInteger:
+          return TableDataGridResourceKeys.IntegerTemplateKey;
+        case esriFieldType.esriFieldTypeSingle:
+          return TableDataGridResourceKeys.SingleTemplateKey;
+        case esriFieldType.esriFieldTypeDouble:
+          return TableDataGridResourceKeys.DoubleTemplateKey;
+        case esriFieldType.esriFieldTypeString:
+          return TableDataGridResourceKeys.StringTemplateKey;
+        case esriFieldType.esriFieldTypeDate:
+          return TableDataGridResourceKeys.DateTemplateKey;
+        case esriFieldType.esriFieldTypeRaster:
+          return TableDataGridResourceKeys.RasterTemplateKey;
+        case esriFieldType.esriFieldTypeGUID:
+        case esriFieldType.esriFieldTypeGlobalID:
+          return TableDataGridResourceKeys.GUIDTemplateKey;
+        default:
+          return TableDataGridResourceKeys.GenericEditingCellTemplateKey;
+      }
     }
 
     public static string GetDisplayName(TablePaneField field, bool showAlias)
