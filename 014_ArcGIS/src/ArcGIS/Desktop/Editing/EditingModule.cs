@@ -36,7 +36,6 @@ namespace ArcGIS.Desktop.Editing
     protected override bool Initialize()
     {
       _editCompleted = EditCompletedEvent.Subscribe(OnEditCompleted, true);
-      SubscribeProjectState(true);
       Model.State.Activate(ModuleID);
       return true;
     }
@@ -46,7 +45,6 @@ namespace ArcGIS.Desktop.Editing
       if (_editCompleted != null)
         EditCompletedEvent.Unsubscribe(_editCompleted);
       _editCompleted = null;
-      SubscribeProjectState(false);
       Model.State.Deactivate(ModuleID);
     }
 
