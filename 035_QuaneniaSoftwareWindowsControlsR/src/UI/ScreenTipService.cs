@@ -72,7 +72,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.UI {
 		public static bool GetScreenTipIsEnabled(DependencyObject obj) => (bool)Get(obj, ScreenTipIsEnabledProperty);
 
 		/// <summary>Sets whether the element shows a screen tip.</summary>
-		public static void SetScreenTipIsEnabled(DependencyObject obj, bool value) => Set(obj, ScreenTipIsEnabledProperty, value);
+		public static void SetScreenTipIsEnabled(DependencyObject obj, bool isEnabled) => Set(obj, ScreenTipIsEnabledProperty, isEnabled);
 
 		/// <summary>Adds a handler of the ScreenTipOpening event to the element.</summary>
 		public static void AddScreenTipOpeningHandler(UIElement element, RoutedEventHandler handler) {

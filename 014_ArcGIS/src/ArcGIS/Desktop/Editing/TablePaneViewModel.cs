@@ -10,5 +10,11 @@ namespace ArcGIS.Desktop.Editing
   {
     /// <summary>The table control of the active table pane; null while no table is active.</summary>
     internal static ITableOperations ActiveTableControl { get; set; }
+
+    /// <summary>Whether the pane's view was shown once.</summary>
+    internal bool IsInitialized { get; private set; }
+
+    /// <summary>Marks the pane initialized when its view is first shown.</summary>
+    internal void MarkAsInitialized() => IsInitialized = true;
   }
 }
