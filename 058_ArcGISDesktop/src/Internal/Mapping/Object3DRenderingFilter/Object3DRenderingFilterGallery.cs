@@ -15,7 +15,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Mapping.LocalResources;
 using ArcGIS.Desktop.Internal.Mapping.Model;
 using ArcGIS.Desktop.Mapping;
-using FeatureClass = ArcGIS.Desktop.Mapping.FeatureClass;
+using FeatureClass = ArcGIS.Core.Data.FeatureClass;
 using RasterLayer = ArcGIS.Desktop.Mapping.RasterLayer;
 using StandaloneTable = ArcGIS.Desktop.Mapping.StandaloneTable;
 
