@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.Drone2Map.Util
     /// <summary>
     /// Facts of the installed application.
     /// </summary>
-    internal static class ApplicationUtils
+    internal static partial class ApplicationUtils
     {
         /// <summary>
         /// The application assembly's file version: major.minor.build, with the revision too when

@@ -135,5 +135,63 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils
                 }
             });
         }
+
+        /// <summary>
+        /// The fields of the detected control feature class: the id of the control point a link is
+        /// of and the image it is on (the feature's point is the position on the image).
+        /// </summary>
+        internal const string DetectedControlIdField = "ControlId";
+        internal const string DetectedImagePathField = "ImagePath";
+
+        /// <summary>
+        /// Adds the image links of the detected control feature class to the project's links: those
+        /// of the project's control points on the project's images (by file name); saves the links
+        /// and gives how many were added.
+        /// </summary>
+        public Task<int> ImportDetectedImageLinksAsync(string detectedControlPath, Project.IDroneProject project)
+        {
+            return QueuedTask.Run(() =>
+            {
+                if (project == null || string.IsNullOrWhiteSpace(detectedControlPath))
+                    return 0;
+                var controlIds = new HashSet<string>(project.ControlPointCollection.Points.Select(x => x.Id));
+                var links = new List<ImageLink>();
+                try
+                {
+                    using (var featureClass = DatasetUtils.Instance.GetFeatureClass(detectedControlPath))
+                    using (var cursor = featureClass?.Search())
+                    {
+                        while (cursor != null && cursor.MoveNext())
+                        {
+                            using (var row = cursor.Current)
+                            {
+                                var link = new ImageLink
+                                {
+                                    Id = Guid.NewGuid().ToString(),
+                                    ControlId = row[DetectedControlIdField]?.ToString(),
+                                    ImagePath = row[DetectedImagePathField]?.ToString()
+                                };
+                                var image = GcpImporterExporter.FindProjectImage(link, project);
+                                if (!((row as Feature)?.GetShape() is MapPoint point) || image == null || link.ControlId == null || !controlIds.Contains(link.ControlId))
+                                    continue;
+                                link.ImagePath = image.Path;
+                                link.X = point.X;
+                                link.Y = point.Y;
+                                links.Add(link);
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Drone2MapLogger.Error(ex, nameof(ControlPointFromGdbService), nameof(ImportDetectedImageLinksAsync));
+                }
+                foreach (var link in links)
+                    project.ImageLinksCollection.Add(link);
+                if (links.Count > 0)
+                    project.SaveImageLinks(ImageLinksType.Linked);
+                return links.Count;
+            });
+        }
     }
 }

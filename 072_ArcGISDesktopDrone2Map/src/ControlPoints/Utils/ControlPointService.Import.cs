@@ -15,6 +15,30 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints.Utils
     internal abstract partial class ControlPointService
     {
         /// <summary>
+        /// Brings the project's control points up to the image links the detection added: each
+        /// point's count of links, the control saved when it changed.
+        /// </summary>
+        internal static Task EstimateDetectedControlAsync(IDroneProject project)
+        {
+            if (project?.ControlPointCollection == null)
+                return Task.CompletedTask;
+            var linkCounts = project.ImageLinksCollection.ImagePoints.Where(x => x?.ControlId != null)
+                .GroupBy(x => x.ControlId).ToDictionary(x => x.Key, x => x.Count());
+            bool changed = false;
+            foreach (var point in project.ControlPointCollection.Points)
+            {
+                var count = linkCounts.TryGetValue(point.Id ?? string.Empty, out var n) ? n : 0;
+                if (point.ImageLinks == count)
+                    continue;
+                point.UpdateImageLinkCount(count);
+                changed = true;
+            }
+            if (changed)
+                project.SaveGroundControl();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
         /// The image of the project (the current one when none is given) that has the file name of
         /// the link's image; null when it has none.
         /// </summary>

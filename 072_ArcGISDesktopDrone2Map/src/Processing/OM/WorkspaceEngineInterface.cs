@@ -46,7 +46,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
             ProjectProductTypeEnum.AdjustmentReportContents, ProjectProductTypeEnum.CorrectionFeature, ProjectProductTypeEnum.Waterbody,
             ProjectProductTypeEnum.MapNotesText, ProjectProductTypeEnum.MapNotesPoint, ProjectProductTypeEnum.MapNotesPolygon,
             ProjectProductTypeEnum.MapNotesLine, ProjectProductTypeEnum.MensurationPoint, ProjectProductTypeEnum.MensurationPolygon,
-            ProjectProductTypeEnum.MensurationLine
+            ProjectProductTypeEnum.MensurationLine, ProjectProductTypeEnum.DetectedControl
         };
 
         #region Limits
@@ -327,6 +327,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.SolutionPointTable: return new OMSolutionPointTableOutput();
                 case ProjectProductTypeEnum.TiepointTable: return new OMTiepointTableOutput();
                 case ProjectProductTypeEnum.Gcp: return new OMControlOutput();
+                case ProjectProductTypeEnum.DetectedControl: return new DetectedControlOutput();
                 case ProjectProductTypeEnum.ImageCenters: return new OMImageCentersOutput();
                 case ProjectProductTypeEnum.FlightLines: return new FlightLinesOutput();
                 case ProjectProductTypeEnum.CatalogDataset: return new CatalogDatasetOutput();

@@ -28,6 +28,9 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
         [JsonProperty("computeBlockAdjustment")]
         public ComputeBlockAdjustmentParameters ComputeBlockAdjustmentParameters { get; set; } = new ComputeBlockAdjustmentParameters();
 
+        [JsonProperty("detectControl")]
+        public DetectControlParameters DetectControlParameters { get; set; } = new DetectControlParameters();
+
         [JsonProperty("rollingShutterImagesExport")]
         public RollingShutterImagesExportParameters RollingShutterImagesExportParameters { get; set; } = new RollingShutterImagesExportParameters();
 
