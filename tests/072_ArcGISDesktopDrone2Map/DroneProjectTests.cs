@@ -421,5 +421,22 @@ namespace Tests.Drone2Map
             Assert.Equal("ETM", reread.ProcessingOptions.GenerateLasPointCloudParameters.SparsePointCloudParameters.MatchingMethod);
             Assert.Equal(DenseMatchingQualityEnum.HIGH, reread.ProcessingOptions.PointCloudDensity);
         }
+
+        // The waterbody sync of a surface reconstruction project: with no waterbody output it runs only to
+        // clear the waterbody inputs that an earlier sync left.
+        [Fact]
+        public async Task The_waterbody_sync_runs_to_clear_the_inputs_of_a_removed_waterbody()
+        {
+            var project = new OMDroneProject() { Name = "w", ProjectFolder = Path.Combine(_folder, "w") };
+            var task = new SynchronizeWaterbodyTask();
+            Assert.False(await task.CanRunAsync(project, null));
+
+            Directory.CreateDirectory(project.SurfaceReconProjectDirectory);
+            File.WriteAllText(Path.Combine(project.SurfaceReconProjectDirectory, "w.sprj"), "");
+            Assert.False(await task.CanRunAsync(project, null));
+
+            Directory.CreateDirectory(Path.Combine(project.SurfaceReconProjectDirectory, "Inputs", "WB"));
+            Assert.True(await task.CanRunAsync(project, null));
+        }
     }
 }

@@ -48,5 +48,12 @@ namespace ServiceContracts
         /// This is the last slot in the vtable, so it must stay after every earlier member.
         /// </summary>
         CUDACapabilitiesEnum GetCUDAComputeCapability();
+
+        /// <summary>
+        /// Surface reconstruction's waterbody: sets the shapefile folder in the surface
+        /// reconstruction project of the folder given, or clears it.
+        /// </summary>
+        void ApplySUREWaterbody(string surfaceReconFolder, string waterbodyShpFolder);
+        void ClearSUREWaterbody(string surfaceReconFolder);
     }
 }

@@ -147,5 +147,17 @@ namespace ArcGIS.Desktop.Drone2Map.Services
                     return false;
                 }
             });
+
+        /// <summary>
+        /// Hands the waterbody shapefile of the folder to the project's surface reconstruction.
+        /// </summary>
+        public void ApplySUREWaterbody(Project.OM.IOMDroneProject project, string waterbodyShpFolder) =>
+            NativeService.ApplySUREWaterbody(project.SurfaceReconProjectDirectory, waterbodyShpFolder);
+
+        /// <summary>
+        /// Takes the waterbody off the project's surface reconstruction.
+        /// </summary>
+        public void ClearSUREWaterbody(Project.OM.IOMDroneProject project) =>
+            NativeService.ClearSUREWaterbody(project.SurfaceReconProjectDirectory);
     }
 }

@@ -334,6 +334,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.ClipArea: return new ClipAreaOutput();
                 case ProjectProductTypeEnum.ProjectArea: return new ProjectAreaOutput();
                 case ProjectProductTypeEnum.CorrectionFeature: return new CorrectionFeatureOutput();
+                case ProjectProductTypeEnum.Waterbody: return new WaterbodyOutput();
                 case ProjectProductTypeEnum.MultipatchCorrectionFeature: return new MultipatchCorrectionFeatureOutput();
                 case ProjectProductTypeEnum.InspectionPoints: return new InspectionViewerEntryPointsOutput();
                 case ProjectProductTypeEnum.InspectionLines: return new InspectionViewerEntryLinesOutput();

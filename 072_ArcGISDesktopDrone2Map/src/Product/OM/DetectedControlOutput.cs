@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
             var control = project?.ProjectOutputs?.FirstOrDefault(x => x.Type == ProjectProductTypeEnum.Gcp)?.OutputPath;
             if (!(project is IGeoprocessingProject gpProject) || string.IsNullOrWhiteSpace(mosaicDataset) || string.IsNullOrWhiteSpace(control))
                 return false;
-            var tool = new GPToolInfo(OMProcessingTasks.DetectingControl, Constants.c_DetectControl_analysis, ProjectWorkflowCategory.Processing,
+            var tool = new GPToolInfo(GeoprocessingLabels.DetectingControl, Constants.c_DetectControl_analysis, ProjectWorkflowCategory.Processing,
                 Geoprocessing.MakeValueArray(mosaicDataset, control, outputFile));
             var result = await gpProject.ExecuteGPToolAsync(tool);
             if (result?.Success != true)
