@@ -438,5 +438,20 @@ namespace Tests.Drone2Map
             Directory.CreateDirectory(Path.Combine(project.SurfaceReconProjectDirectory, "Inputs", "WB"));
             Assert.True(await task.CanRunAsync(project, null));
         }
+
+        // The correction features sync: once the correction features are removed, it runs to clear what an
+        // earlier sync handed to surface reconstruction.
+        [Fact]
+        public async Task The_correction_feature_sync_runs_to_clear_the_inputs_of_removed_correction_features()
+        {
+            var project = new OMDroneProject() { Name = "c", ProjectFolder = Path.Combine(_folder, "c") };
+            var task = new SynchronizeCorrectionFeatureTask();
+            Assert.False(await task.MustRunAsync(project, null));
+
+            Directory.CreateDirectory(Path.Combine(project.SurfaceReconProjectDirectory, "Inputs", "CF"));
+            File.WriteAllText(Path.Combine(project.SurfaceReconProjectDirectory, "c.sprj"), "");
+            Assert.True(await task.CanRunAsync(project, null));
+            Assert.True(await task.MustRunAsync(project, null));
+        }
     }
 }

@@ -50,10 +50,12 @@ namespace ServiceContracts
         CUDACapabilitiesEnum GetCUDAComputeCapability();
 
         /// <summary>
-        /// Surface reconstruction's waterbody: sets the shapefile folder in the surface
+        /// Surface reconstruction's waterbody and correction features: sets the shapefile folder in the surface
         /// reconstruction project of the folder given, or clears it.
         /// </summary>
         void ApplySUREWaterbody(string surfaceReconFolder, string waterbodyShpFolder);
         void ClearSUREWaterbody(string surfaceReconFolder);
+        void ApplySURECorrectionFeatures(string surfaceReconFolder, string correctionFeatureShpFolder);
+        void ClearSURECorrectionFeatures(string surfaceReconFolder);
     }
 }

@@ -159,5 +159,17 @@ namespace ArcGIS.Desktop.Drone2Map.Services
         /// </summary>
         public void ClearSUREWaterbody(Project.OM.IOMDroneProject project) =>
             NativeService.ClearSUREWaterbody(project.SurfaceReconProjectDirectory);
+
+        /// <summary>
+        /// Hands the correction features shapefile of the folder to the project's surface reconstruction.
+        /// </summary>
+        public void ApplySURECorrectionFeatures(Project.OM.IOMDroneProject project, string correctionFeatureShpFolder) =>
+            NativeService.ApplySURECorrectionFeatures(project.SurfaceReconProjectDirectory, correctionFeatureShpFolder);
+
+        /// <summary>
+        /// Takes the correction features off the project's surface reconstruction.
+        /// </summary>
+        public void ClearSURECorrectionFeatures(Project.OM.IOMDroneProject project) =>
+            NativeService.ClearSURECorrectionFeatures(project.SurfaceReconProjectDirectory);
     }
 }

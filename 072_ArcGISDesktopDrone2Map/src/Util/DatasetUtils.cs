@@ -443,6 +443,34 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
+        /// The geometry type of the feature class of the path; Unknown when it can't be opened.
+        /// </summary>
+        public ArcGIS.Core.Geometry.GeometryType GetFeatureClassGeometryType(string featureClassPath)
+        {
+            if (string.IsNullOrWhiteSpace(featureClassPath))
+                return ArcGIS.Core.Geometry.GeometryType.Unknown;
+            using (var featureClass = GetFeatureClass(featureClassPath, true))
+                return featureClass?.GetDefinition().GetShapeType() ?? ArcGIS.Core.Geometry.GeometryType.Unknown;
+        }
+
+        /// <summary>
+        /// Copies the features into a new feature class (the Copy Features tool), in the spatial
+        /// reference given (else in the input's); null when the project can't run geoprocessing.
+        /// </summary>
+        public async Task<GP.GeoprocessingResponse> CopyFeatureClassAsync(IDroneProject project, string inputFeatureClass, string outputFeatureClass,
+            ArcGIS.Core.Geometry.SpatialReference outputSpatialReference = null)
+        {
+            if (project is not Project.Interfaces.IGeoprocessingProject gpProject || string.IsNullOrWhiteSpace(inputFeatureClass) || string.IsNullOrWhiteSpace(outputFeatureClass))
+                return null;
+            var environments = outputSpatialReference == null ? null
+                : new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("outputCoordinateSystem", outputSpatialReference.Wkt) };
+            var tool = new GP.GPToolInfo(Properties.GeoprocessingLabels.CopyingFeatureClass, Constants.c_CopyFeatures_management, ProjectWorkflowCategory.Processing,
+                ArcGIS.Desktop.Core.Geoprocessing.Geoprocessing.MakeValueArray(inputFeatureClass, outputFeatureClass),
+                ArcGIS.Desktop.Core.Geoprocessing.GPExecuteToolFlags.RefreshProjectItems, environments);
+            return await gpProject.ExecuteGPToolAsync(tool);
+        }
+
+        /// <summary>
         /// Repairs the geometries of a feature class in place (the Repair Geometry tool), shown
         /// under the label given.
         /// </summary>

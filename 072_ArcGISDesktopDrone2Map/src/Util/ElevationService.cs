@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.Raster;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Project;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Drone2Map.Util
@@ -17,7 +19,8 @@ namespace ArcGIS.Desktop.Drone2Map.Util
     internal enum PopulateZSource
     {
         MapGround,
-        MapElevationSurfaces
+        MapElevationSurfaces,
+        Dsm
     }
 
     /// <summary>
@@ -33,6 +36,74 @@ namespace ArcGIS.Desktop.Drone2Map.Util
 
         private ElevationService()
         {
+        }
+
+        /// <summary>The project's surface model (DSM) only.</summary>
+        public static IReadOnlyList<PopulateZSource> DSMOnly { get; } = new[] { PopulateZSource.Dsm };
+
+        /// <summary>The map's ground (its online elevation) first, then its other elevation surfaces.</summary>
+        public static IReadOnlyList<PopulateZSource> OnlineElevationSourcesOrAnyMapSource => AllMapSources;
+
+        /// <summary>
+        /// Gives each feature of the feature class (those of the where clause) the Z beneath its
+        /// label point from the first of the sources that has one, on all its vertices; a feature
+        /// no source answers for keeps its Z.
+        /// </summary>
+        public async Task SynchronizeZValuesInFeatureClassAsync(IDroneProject project, string featureClassPath, IEnumerable<PopulateZSource> sources, string whereClause)
+        {
+            var dsm = project?.ProjectOutputs?.FirstOrDefault(x => x.Type == Product.ProjectProductTypeEnum.Dsm)?.OutputPath;
+            var shapes = await QueuedTask.Run(() =>
+            {
+                var read = new Dictionary<long, Multipart>();
+                using (var featureClass = DatasetUtils.Instance.GetFeatureClass(featureClassPath, true))
+                using (var cursor = featureClass?.Search(string.IsNullOrWhiteSpace(whereClause) ? null : new QueryFilter { WhereClause = whereClause }, false))
+                {
+                    while (cursor != null && cursor.MoveNext())
+                    {
+                        using (var feature = cursor.Current as Feature)
+                        {
+                            if (feature?.GetShape() is Multipart shape && !shape.IsEmpty)
+                                read[feature.GetObjectID()] = shape;
+                        }
+                    }
+                }
+                return read;
+            });
+            var zs = new Dictionary<long, double>();
+            foreach (var shape in shapes)
+            {
+                var point = await QueuedTask.Run(() => GeometryEngine.Instance.LabelPoint(shape.Value));
+                foreach (var source in sources ?? Enumerable.Empty<PopulateZSource>())
+                {
+                    var withZ = source == PopulateZSource.Dsm
+                        ? await QueuedTask.Run(() => PopulateZFromElevationSource(dsm, point)) as MapPoint
+                        : await PopulateZAsync(project as IMapSupportDroneProject, point, new[] { source }) as MapPoint;
+                    if (withZ != null)
+                    {
+                        zs[shape.Key] = withZ.Z;
+                        break;
+                    }
+                }
+            }
+            if (zs.Count == 0)
+                return;
+            await QueuedTask.Run(() =>
+            {
+                using (var featureClass = DatasetUtils.Instance.GetFeatureClass(featureClassPath, true))
+                using (var cursor = featureClass?.Search(null, false))
+                {
+                    while (cursor != null && cursor.MoveNext())
+                    {
+                        using (var feature = cursor.Current as Feature)
+                        {
+                            if (feature == null || !zs.TryGetValue(feature.GetObjectID(), out var z) || !shapes.TryGetValue(feature.GetObjectID(), out var shape))
+                                continue;
+                            feature.SetShape(GeometryEngine.Instance.SetConstantZ(shape, z));
+                            feature.Store();
+                        }
+                    }
+                }
+            });
         }
 
         /// <summary>

@@ -89,11 +89,21 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
 
             if (!response.IsError && !response.IsCancelled && !response.IsSkipped)
             {
+                foreach (var entry in response.Metadata)
+                    _metadata[entry.Key] = entry.Value;
                 await OnTaskRunSuccessfully(project, parms, response, token);
             }
 
             return response;
         }
+
+        private readonly Dictionary<string, object> _metadata = new Dictionary<string, object>();
+
+        /// <summary>
+        /// The metadata that the task's successful runs gave with their responses, by key; the
+        /// default where none gave it.
+        /// </summary>
+        protected T GetMetadata<T>(string key) => _metadata.TryGetValue(key, out var value) && value is T typed ? typed : default;
 
         protected virtual Task OnBeforeRunAsync(IOMDroneProject project, IOrthoMappingProcessingParameters procParams, string processingId, CancellationToken token)
         {
