@@ -48,5 +48,14 @@ namespace ServiceContracts
         /// This is the last slot in the vtable, so it must stay after every earlier member.
         /// </summary>
         CUDACapabilitiesEnum GetCUDAComputeCapability();
+
+        /// <summary>
+        /// Surface reconstruction's waterbody and correction features: sets the shapefile folder in the surface
+        /// reconstruction project of the folder given, or clears it.
+        /// </summary>
+        void ApplySUREWaterbody(string surfaceReconFolder, string waterbodyShpFolder);
+        void ClearSUREWaterbody(string surfaceReconFolder);
+        void ApplySURECorrectionFeatures(string surfaceReconFolder, string correctionFeatureShpFolder);
+        void ClearSURECorrectionFeatures(string surfaceReconFolder);
     }
 }

@@ -147,5 +147,29 @@ namespace ArcGIS.Desktop.Drone2Map.Services
                     return false;
                 }
             });
+
+        /// <summary>
+        /// Hands the waterbody shapefile of the folder to the project's surface reconstruction.
+        /// </summary>
+        public void ApplySUREWaterbody(Project.OM.IOMDroneProject project, string waterbodyShpFolder) =>
+            NativeService.ApplySUREWaterbody(project.SurfaceReconProjectDirectory, waterbodyShpFolder);
+
+        /// <summary>
+        /// Takes the waterbody off the project's surface reconstruction.
+        /// </summary>
+        public void ClearSUREWaterbody(Project.OM.IOMDroneProject project) =>
+            NativeService.ClearSUREWaterbody(project.SurfaceReconProjectDirectory);
+
+        /// <summary>
+        /// Hands the correction features shapefile of the folder to the project's surface reconstruction.
+        /// </summary>
+        public void ApplySURECorrectionFeatures(Project.OM.IOMDroneProject project, string correctionFeatureShpFolder) =>
+            NativeService.ApplySURECorrectionFeatures(project.SurfaceReconProjectDirectory, correctionFeatureShpFolder);
+
+        /// <summary>
+        /// Takes the correction features off the project's surface reconstruction.
+        /// </summary>
+        public void ClearSURECorrectionFeatures(Project.OM.IOMDroneProject project) =>
+            NativeService.ClearSURECorrectionFeatures(project.SurfaceReconProjectDirectory);
     }
 }

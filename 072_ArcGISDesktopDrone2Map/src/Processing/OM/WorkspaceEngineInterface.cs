@@ -46,7 +46,7 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
             ProjectProductTypeEnum.AdjustmentReportContents, ProjectProductTypeEnum.CorrectionFeature, ProjectProductTypeEnum.Waterbody,
             ProjectProductTypeEnum.MapNotesText, ProjectProductTypeEnum.MapNotesPoint, ProjectProductTypeEnum.MapNotesPolygon,
             ProjectProductTypeEnum.MapNotesLine, ProjectProductTypeEnum.MensurationPoint, ProjectProductTypeEnum.MensurationPolygon,
-            ProjectProductTypeEnum.MensurationLine
+            ProjectProductTypeEnum.MensurationLine, ProjectProductTypeEnum.DetectedControl
         };
 
         #region Limits
@@ -327,12 +327,14 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 case ProjectProductTypeEnum.SolutionPointTable: return new OMSolutionPointTableOutput();
                 case ProjectProductTypeEnum.TiepointTable: return new OMTiepointTableOutput();
                 case ProjectProductTypeEnum.Gcp: return new OMControlOutput();
+                case ProjectProductTypeEnum.DetectedControl: return new DetectedControlOutput();
                 case ProjectProductTypeEnum.ImageCenters: return new OMImageCentersOutput();
                 case ProjectProductTypeEnum.FlightLines: return new FlightLinesOutput();
                 case ProjectProductTypeEnum.CatalogDataset: return new CatalogDatasetOutput();
                 case ProjectProductTypeEnum.ClipArea: return new ClipAreaOutput();
                 case ProjectProductTypeEnum.ProjectArea: return new ProjectAreaOutput();
                 case ProjectProductTypeEnum.CorrectionFeature: return new CorrectionFeatureOutput();
+                case ProjectProductTypeEnum.Waterbody: return new WaterbodyOutput();
                 case ProjectProductTypeEnum.MultipatchCorrectionFeature: return new MultipatchCorrectionFeatureOutput();
                 case ProjectProductTypeEnum.InspectionPoints: return new InspectionViewerEntryPointsOutput();
                 case ProjectProductTypeEnum.InspectionLines: return new InspectionViewerEntryLinesOutput();
