@@ -19,7 +19,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
         /// Set only within this class; derived types can read it but not assign it.
         /// </summary>
         protected string TrainerRunLabel { get; private set; }
-        protected object TrainingParameters { get; private set; }
+        protected dynamic TrainingParameters { get; private set; }
 
         protected Dictionary<object, string> WzECDCache { get; set; }
         #region Training parameter getters

@@ -56,5 +56,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
     public static bool IsMosaicLayer(Layer layer) => layer is MosaicLayer;
 
     public static bool IsImageServiceLayer(Layer layer) => layer is ImageServiceLayer;
+
+    /// <summary>True for a raster layer whose data is segmented (not a preview made on the fly).</summary>
+    public static bool IsRealSegmentedRasterLayer(Layer layer) => layer is ArcGIS.Desktop.Internal.Mapping.IInternalBasicRasterLayer raster && raster.IsSegmented;
   }
 }
