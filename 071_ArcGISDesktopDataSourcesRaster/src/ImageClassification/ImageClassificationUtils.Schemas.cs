@@ -77,6 +77,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
     }
   }
 
+  /// <summary>The schema being edited, its classes found by value.</summary>
+  internal class ClassificationSchemaManager
+  {
+    public ClassificationSchemaManager(ClassificationSchema schema) => Schema = schema ?? new ClassificationSchema();
+
+    public ClassificationSchema Schema { get; }
+
+    public ClassificationSchemaClass FindClassByValue(int classValue) => Schema.Classes.Find(c => c.classVal == classValue);
+  }
+
   /// <summary>The schemas the wizard offers without a file.</summary>
   internal static class BuiltInSchemas
   {
