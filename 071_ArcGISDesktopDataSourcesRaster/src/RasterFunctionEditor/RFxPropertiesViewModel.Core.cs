@@ -52,6 +52,12 @@ namespace ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor
       Init(editor, container, false);
     }
 
+    /// <summary>The properties of the gallery's <paramref name="fxItemVM"/>; its function is opened when the contents are first asked for.</summary>
+    internal RFxPropertiesViewModel(RasterFunctionItemViewModel fxItemVM)
+    {
+      _fxItemVM = fxItemVM;
+    }
+
     /// <summary>Takes the function to edit; with <paramref name="createSnapshot"/> its state becomes the first undo step.</summary>
     private void Init(RFxEditorProxy editor, RFxContainerProxy container, bool createSnapshot)
     {
