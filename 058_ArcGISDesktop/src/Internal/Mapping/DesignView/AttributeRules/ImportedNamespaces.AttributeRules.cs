@@ -8,3 +8,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
   // no file holds the class, so it stands here empty for that line to compile.
   internal static class ReviewerAttributeRulesViewModel { }
 }
+
+// The feature on feature rule imports this namespace (a first-commit using line) and takes nothing from it; declared empty
+// so that the line compiles.
+namespace ArcGIS.Desktop.Internal.Reviewer.Common { }
