@@ -29,6 +29,28 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 
     public TableProperties SourceTableProperties { get; private set; }
 
+    /// <summary>The rules the view shows.</summary>
+    public AttributeRulesCollection CurrentRules { get; } = new AttributeRulesCollection();
+
+    /// <summary>
+    /// Adds a new check of the reviewer rule type to the composite rule named, as a rule of the type, and selects it; the checks
+    /// of the reviewer rules that are in are made (others add nothing).
+    /// </summary>
+    internal void AddCompositeCheck(ArcGIS.Core.Data.AttributeRuleType type, ReviewerRuleType reviewerRuleType, bool isCompositeRule, string compositeRuleName)
+    {
+      AttributeRuleViewModel rule = reviewerRuleType switch
+      {
+        ReviewerRuleType.PolygonSliverRule => new PolygonSliverRuleViewModel(type, reviewerRuleType, isCompositeRule, compositeRuleName, ParentWorkspace, Key),
+        ReviewerRuleType.PolylineOrPathClosesOnSelfRule => new PolylineOrPathClosesOnSelfRuleViewModel(type, reviewerRuleType, isCompositeRule, compositeRuleName, ParentWorkspace, Key),
+        ReviewerRuleType.UnnecessaryPolygonBoundariesRule => new UnnecessaryPolygonBoundariesRuleViewModel(type, reviewerRuleType, isCompositeRule, compositeRuleName, ParentWorkspace, Key),
+        _ => null,
+      };
+      if (rule == null)
+        return;
+      CurrentRules.Add(rule);
+      CurrentRules.SelectedRule = rule;
+    }
+
     /// <summary>Shows the rules of the data connection's table: reads the table's properties from its definition.</summary>
     internal async Task LoadAsync(CIMDataConnection dataConnection)
     {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
@@ -47,6 +48,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
     public bool IsCompositeRule { get; }
 
     public string CompositeRuleName { get; }
+
+    /// <summary>The composite rule this check belongs to, among the rules of its attribute rules view (null when none).</summary>
+    public CompositeAttributeRuleViewModel Composite => IsCompositeRule
+      ? RevUtils.GetRulesPaneViewModel(ParentWorkspace, Key)?.CurrentRules.OfType<CompositeAttributeRuleViewModel>().FirstOrDefault(rule => rule.Name == CompositeRuleName)
+      : null;
 
     /// <summary>An item of the rule changed; the rules that keep lists of items override this to take the change.</summary>
     public virtual void UpdateViewModelProperties(object obj)

@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules.Ribbon
                 await InitializeAsync();
                 // The pane id is stored only after initialization completes. _activeTab starts at
                 // 0, so the first active pane with a different id triggers initialization.
-                _activeTab = FrameworkApplication.Panes.ActivePane.InstanceID;
+                _activeTab = (uint)FrameworkApplication.Panes.ActivePane.InstanceID;
             }
         }
 
