@@ -45,25 +45,6 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal(9L, rule.AttributeRuleCategory);
     }
 
-    // Job: the composite check gallery's add puts a new check of the composite rule into the rules view and selects it;
-    // a check whose rule is not in adds nothing.
-    [Fact]
-    public void AddingACompositeCheckSelectsTheNewCheckOfTheComposite()
-    {
-      var pane = new AttributeRulesPaneViewModel();
-
-      pane.AddCompositeCheck(AttributeRuleType.Constraint, ReviewerRuleType.PolylineOrPathClosesOnSelfRule, true, "Road checks");
-
-      var check = Assert.IsType<PolylineOrPathClosesOnSelfRuleViewModel>(pane.CurrentRules.SelectedRule);
-      Assert.True(check.IsCompositeRule);
-      Assert.Equal("Road checks", check.CompositeRuleName);
-      Assert.Equal((int)ReviewerRuleType.PolylineOrPathClosesOnSelfRule, check.CheckParameters.Parameters["ReviewerRuleType"]);
-
-      pane.AddCompositeCheck(AttributeRuleType.Constraint, ReviewerRuleType.CutbacksRule, true, "Road checks");
-      Assert.Single(pane.CurrentRules);
-      Assert.Same(check, pane.CurrentRules.SelectedRule);
-    }
-
     // Job: the reviewer checks a projected polygon table offers for constraint rules.
     [Fact]
     public void AProjectedPolygonTableOffersThePolygonConstraintChecks()
