@@ -3,6 +3,7 @@ using com.esri.lib3d.buffers;
 using com.esri.lib3d.tesselator;
 using com.esri.math;
 using com.esri.util;
+using Matrix4x4f = org.renleza.math.Matrix4x4f;
 using Xunit;
 
 namespace Tests.ComEsri

@@ -1,7 +1,7 @@
 using System;
 namespace com.esri.lib3d.trans;
 
-using Matrix4x4f = com.esri.math.Matrix4x4f;
+using static com.esri.math.Matrix4x4fExtensions;
 using Vector3Df = com.esri.math.Vector3Df;
 using Editor3DState = com.esri.tool.Editor3DState;
 

@@ -2,7 +2,7 @@ namespace com.esri.lib3d.ui3d;
 using C3DCursor = com.esri.tool.C3DCursor;
 using Editor3DState = com.esri.tool.Editor3DState;
 using IViewportSupport = com.esri.tool.IViewportSupport;
-using Matrix4x4f = com.esri.math.Matrix4x4f;
+using static com.esri.math.Matrix4x4fExtensions;
 using SnapTypes = com.esri.lib3d.snapper.SnapTargets;
 using SnapType = com.esri.tool.SnapType;
 using ToolState = com.esri.tool.ToolState;
