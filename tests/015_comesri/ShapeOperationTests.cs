@@ -11,6 +11,7 @@ using Xunit;
 using ComPushPull = com.procedural.ceshape.PushPullState;
 using ComShape = com.procedural.ceshape.ToolShape;
 using ComVector = org.renleza.math.Vector3Df;
+using FastLoopExtractor = org.renleza.graph.utilities.FastLoopExtractor;
 
 namespace Tests.ComEsri
 {

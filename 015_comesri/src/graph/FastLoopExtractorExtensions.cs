@@ -1,19 +1,23 @@
 extern alias comlib;
 
+global using FastLoopExtractor = comlib::org.renleza.graph.utilities.FastLoopExtractor;
+
 using System.Collections.Generic;
 using com.esri.math;
-using ComExtractor = comlib::org.renleza.graph.utilities.FastLoopExtractor;
 using ComVector = comlib::org.renleza.math.Vector3Df;
 
 namespace com.esri.graph
 {
     /// <summary>
-    /// Finds the closed loops (faces) of a planar graph with com's (073) loop extraction, which
-    /// walks the graph's own nodes and edges: from a start edge node to node, at each node turning
-    /// onto the next edge in angular order around it, until it is back on the start edge.
+    /// com's (073) loop extraction in the call form this part's callers use. It finds the closed
+    /// loops (faces) of a planar graph walking the graph's own nodes and edges: from a start edge
+    /// node to node, at each node turning onto the next edge in angular order around it, until it
+    /// is back on the start edge.
     /// </summary>
-    internal static class FastLoopExtractor
+    internal static class FastLoopExtractorExtensions
     {
+      extension(FastLoopExtractor)
+      {
         /// <summary>
         /// The loops started from the edges of filter (all edges when null), each as its nodes in
         /// walking order. startRight picks the end a walk starts from, and so the turning side.
@@ -29,7 +33,7 @@ namespace com.esri.graph
             java.util.ArrayList starts = filter == null ? null : new java.util.ArrayList();
             foreach (GraphEdge e in filter ?? [])
                 starts.add(e);
-            java.util.ArrayList loops = ComExtractor.extract(all, starts, minArea, startRight, new Positions(), planeTrafo,
+            java.util.ArrayList loops = FastLoopExtractor.extract(all, starts, minArea, startRight, new Positions(), planeTrafo,
                 normal == null ? null : new ComVector(normal.c));
             var result = new List<List<GraphNode>>();
             for (int i = 0; i < loops.size(); i++)
@@ -42,11 +46,12 @@ namespace com.esri.graph
             }
             return result;
         }
+      }
 
         /// <summary>
         /// The positions of the nodes, as com's vectors.
         /// </summary>
-        private sealed class Positions : ComExtractor.INodePositionDelegate
+        private sealed class Positions : FastLoopExtractor.INodePositionDelegate
         {
             public ComVector getPosition(comlib::org.renleza.graph.IGMNode node) => new ComVector(((GraphNode)node).Position.c);
 
