@@ -1,14 +1,11 @@
-using ArcGIS.Core.Internal;
+using ArcGIS.Desktop.Sharing;
 
 namespace ShareOnline
 {
     /// <summary>
-    /// Writes a service manifest as XML of the GISClient.xsd schema.
+    /// Writes a service manifest as XML of the GISClient.xsd schema: the sharing part's serializer of that schema.
     /// </summary>
-    internal class ManifestXsdSerializer : XsdSerializer
+    internal class ManifestXsdSerializer : GISClientSerializer
     {
-        public ManifestXsdSerializer()
-            : base("GISClient.xsd")
-        { }
     }
 }
