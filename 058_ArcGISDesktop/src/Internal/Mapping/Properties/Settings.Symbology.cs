@@ -19,5 +19,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Properties
       get => (string)this[nameof(ImportLayersFromSymbolPickerPlacement)];
       set => this[nameof(ImportLayersFromSymbolPickerPlacement)] = value;
     }
+
+    /// <summary>Where the style references window was last closed (its window placement text).</summary>
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string StyleReferencesPlacement
+    {
+      get => (string)this[nameof(StyleReferencesPlacement)];
+      set => this[nameof(StyleReferencesPlacement)] = value;
+    }
   }
 }
