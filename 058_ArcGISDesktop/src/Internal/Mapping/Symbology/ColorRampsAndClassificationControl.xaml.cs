@@ -110,3 +110,13 @@ internal interface IColorClassificationAndHistogramCallback : IClassificationAnd
 
     PolygonSymbolColorTarget GetPolygonSymbolColorTarget();
 }
+
+/// <summary>
+/// Adds the symbol sizes that size-based classification starts from when none are set.
+/// </summary>
+internal interface ISizeClassificationAndHistogramCallback : IClassificationAndHistogramCallback
+{
+    double GetDefaultMinimumSymbolSize();
+
+    double GetDefaultMaximumSymbolSize();
+}
