@@ -94,7 +94,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 			double offset = 0;
 
 			// common along line properties
-			PlacementEndings endings = PlacementEndings.Unconstrained;
+			PlacementEndings endings = PlacementEndings.NoConstraint;
 			double customEndingOffset = 0;
 			double offsetAlongLine = 0;
 			// The default template is a single step of 12, used when the old placement has no
@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 					// Variable-size placements keep only two ending modes, so Marker maps to
 					// Marker and anything else becomes FullStep. CustomEndingOffset and
 					// OffsetAlongLine are not read here, so they stay 0.
-					endings = oldVariableSize.Endings == SimplePlacementEndings.Marker ? PlacementEndings.Marker : PlacementEndings.FullStep;
+					endings = oldVariableSize.Endings == SimplePlacementEndings.Marker ? PlacementEndings.WithMarkers : PlacementEndings.WithFullGap;
 					placementTemplate = oldVariableSize.PlacementTemplate;
 				}
 				else if ((oldExtremities = oldPlacement as CIMMarkerPlacementAtExtremities) != null)
@@ -201,7 +201,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 				// every other ending becomes Unconstrained. Converting a variable-size placement
 				// to same-size and back therefore goes Unconstrained, then FullStep, then
 				// Unconstrained.
-				var simpleEndings = endings == PlacementEndings.Marker ? SimplePlacementEndings.Marker : SimplePlacementEndings.Unconstrained;
+				var simpleEndings = endings == PlacementEndings.WithMarkers ? SimplePlacementEndings.Marker : SimplePlacementEndings.Unconstrained;
 				newPlacement = new CIMMarkerPlacementAlongLineVariableSize()
 				{
 					PlacePerPart = placePerPart,

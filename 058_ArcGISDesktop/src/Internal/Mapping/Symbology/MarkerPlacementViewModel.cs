@@ -1,6 +1,7 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
 using System.Collections.Generic;
+using ArcGIS.Desktop.Internal.Models.Utilities;
 using LocalRes = ArcGIS.Desktop.Internal.Mapping.LocalResources;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
@@ -108,7 +109,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 // Unconstrained, the offset is editable and the custom ending offset is greyed
                 // out.
                 GenericProperty<double>.GetProperty(Properties, Placement, "OffsetAlongLine")
-                    .SetIsEnabledProperty(Placement, "Endings", o => o.Equals(PlacementEndings.Custom) || o.Equals(PlacementEndings.Unconstrained));
+                    .SetIsEnabledProperty(Placement, "Endings", o => o.Equals(PlacementEndings.Custom) || o.Equals(PlacementEndings.NoConstraint));
                 GenericProperty<double>.GetProperty(Properties, Placement, "CustomEndingOffset")
                     .SetIsEnabledProperty(Placement, "Endings", o => o.Equals(PlacementEndings.Custom));
             }
@@ -136,7 +137,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
                 GenericProperty<bool>.GetProperty(Properties, Placement, "KeepUpright")
                     .SetIsEnabledProperty(_parentLayerVM, "Is3DContext", o => !_parentLayerVM.Is3DContext);
                 GenericProperty<double>.GetProperty(Properties, Placement, "OffsetAlongLine")
-                    .SetIsEnabledProperty(Placement, "Endings", o => o.Equals(PlacementEndings.Custom) || o.Equals(PlacementEndings.Unconstrained));
+                    .SetIsEnabledProperty(Placement, "Endings", o => o.Equals(PlacementEndings.Custom) || o.Equals(PlacementEndings.NoConstraint));
                 GenericProperty<double>.GetProperty(Properties, Placement, "CustomEndingOffset")
                     .SetIsEnabledProperty(Placement, "Endings", o => o.Equals(PlacementEndings.Custom));
             }

@@ -9,5 +9,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   public interface ISymbologyCalloutUpdated
   {
     Task CalloutUpdated();
+
+    /// <summary>The picker the callouts' symbols are chosen in; none unless the page holds one.</summary>
+    StyleItemPickerViewModelBase SymbolPicker => null;
   }
 }

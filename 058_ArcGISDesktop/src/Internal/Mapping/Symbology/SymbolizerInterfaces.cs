@@ -85,6 +85,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   public interface IUnitHandler
   {
     void UnitChanged();
+
+    /// <summary>Sizes are in real world units (3D), page units (2D), or null when the owner tells none.</summary>
+    bool? UseRealWorldForSizes() => null;
   }
 
   /// <summary>
