@@ -10,5 +10,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     /// <summary>The entry for an expression that has no title and reads more than one field.</summary>
     internal static string EXPRESSION => SymbolizerRes.Expression;
+
+    /// <summary>The entry for a random value per feature (a rotation between its minimum and maximum).</summary>
+    internal static string RANDOM => SymbolRes.Random;
   }
 }
