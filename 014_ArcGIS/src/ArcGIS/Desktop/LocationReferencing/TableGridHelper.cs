@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.LocationReferencing
     /// <summary>
     /// Visual and logical tree search helpers used by the table and toolbar helpers.
     /// </summary>
-    internal static class TableGridHelper
+    internal static partial class TableGridHelper
     {
         /// <summary>
         /// Searches the visual tree for the parent of the specified type.

@@ -1,22 +1,24 @@
+global using TableGridHelper = ArcGIS.Desktop.LocationReferencing.TableGridHelper;
+using ArcGIS.Desktop.Editing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 
-namespace ArcGIS.Desktop.Editing
+namespace ArcGIS.Desktop.LocationReferencing
 {
   /// <summary>
-  /// Visual tree searches and cell lookups of the table grid (the location referencing part keeps a
-  /// smaller helper of the same name for its own tables).
+  /// The table grid's forms of the tree searches and its cell lookups (the editing part's callers reach
+  /// the helper through the global alias above).
   /// </summary>
-  internal static class TableGridHelper
+  internal static partial class TableGridHelper
   {
     /// <summary>
     /// The element itself or its first visual ancestor of type T; with followLogicalParent an element
     /// out of the visual tree (a popup's content) goes on through its logical parent.
     /// </summary>
-    public static T FindVisualParent<T>(UIElement element, bool followLogicalParent = false) where T : UIElement
+    public static T FindVisualParent<T>(UIElement element, bool followLogicalParent) where T : UIElement
     {
       DependencyObject parent = element;
       while (parent != null)
@@ -32,49 +34,15 @@ namespace ArcGIS.Desktop.Editing
     }
 
     /// <summary>The first visual child of type T (depth first with recurse); includeSelf tests the element first.</summary>
-    public static T FindVisualChild<T>(UIElement element, bool recurse, bool includeSelf = false) where T : UIElement
+    public static T FindVisualChild<T>(UIElement element, bool recurse, bool includeSelf) where T : UIElement
     {
-      if (includeSelf && element is T self)
-        return self;
-      if (element != null)
-      {
-        int childrenCount = VisualTreeHelper.GetChildrenCount(element);
-        for (int i = 0; i < childrenCount; i++)
-        {
-          var child = VisualTreeHelper.GetChild(element, i);
-          if (child is T correctlyTyped)
-            return correctlyTyped;
-          if (recurse)
-          {
-            T found = FindVisualChild<T>(child as UIElement, true);
-            if (found != null)
-              return found;
-          }
-        }
-      }
-      return null;
+      return includeSelf && element is T self ? self : FindVisualChild<T>(element, recurse);
     }
 
-    /// <summary>The first visual child of type T with the name (the whole subtree unless recurse is false).</summary>
-    public static T FindVisualChild<T>(UIElement element, string name, bool recurse = true) where T : UIElement
+    /// <summary>The first visual child of type T with the name in the whole subtree.</summary>
+    public static T FindVisualChild<T>(UIElement element, string name) where T : UIElement
     {
-      if (element != null)
-      {
-        int childrenCount = VisualTreeHelper.GetChildrenCount(element);
-        for (int i = 0; i < childrenCount; i++)
-        {
-          var child = VisualTreeHelper.GetChild(element, i);
-          if (child is T correctlyTyped && (child as FrameworkElement)?.Name == name)
-            return correctlyTyped;
-          if (recurse)
-          {
-            T found = FindVisualChild<T>(child as UIElement, name, true);
-            if (found != null)
-              return found;
-          }
-        }
-      }
-      return null;
+      return FindVisualChild<T>(element, name, true);
     }
 
     /// <summary>The generator of the row's cells (the cells presenter's).</summary>
