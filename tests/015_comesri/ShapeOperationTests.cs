@@ -39,7 +39,7 @@ namespace Tests.ComEsri
         private static ComPushPull Pull(ComShape shape, int face, bool forceFaces, ComVector by)
         {
             var pull = new ComPushPull(ComShapes.Editor, shape, ComPushPull.ObjectType.FACE, face, 1, forceFaces,
-                ComPushPull.ObjectType.FACE, -1, new org.renleza.collections.IntList(), -1, false, true, false, null);
+                ComPushPull.ObjectType.FACE, -1, new IntList(), -1, false, true, false, null);
             pull.setReverseInitialFaces(true);
             pull.extrude(by);
             pull.dodo();

@@ -1,3 +1,4 @@
+using com.esri.collections;
 using com.esri.mesh;
 using org.renleza.collections;
 using org.renleza.lib3d2.buffers;

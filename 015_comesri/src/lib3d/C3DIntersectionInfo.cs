@@ -1,3 +1,5 @@
+extern alias comlib;
+
 namespace com.esri.lib3d
 {
     internal sealed class C3DIntersectionInfo
@@ -13,8 +15,8 @@ namespace com.esri.lib3d
             obj = null;
             distance = float.MaxValue;
         }
-        internal com.esri.math.Vector3Df pos;
-        internal com.esri.math.Vector3Df normal;
+        internal comlib::com.esri.math.Vector3Df pos;
+        internal comlib::com.esri.math.Vector3Df normal;
         internal IC3DObject obj;
         internal float distance = float.MaxValue;
     }

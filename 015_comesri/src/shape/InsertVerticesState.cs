@@ -16,7 +16,7 @@ namespace com.esri.shape
     {
         private readonly ToolShape shape;
         private readonly C3DGeometryData start;
-        private readonly comlib::org.renleza.collections.IntList faceIndex = new(), edgeIndex = new();
+        private readonly IntList faceIndex = new(), edgeIndex = new();
         private readonly java.util.ArrayList verticesToInsert = new(), reverse = new(), texcoords;
 
         internal InsertVerticesState(C3DBufferGeometry.Edge edge, List<Vector3Df> verticesToInsert)
@@ -40,8 +40,8 @@ namespace com.esri.shape
             start = new C3DGeometryData(shape, true);
             for (int i = 0; i < edges.Count; i++)
             {
-                faceIndex.add(edges[i].FaceIndex);
-                edgeIndex.add(edges[i].AbsoluteIndex);
+                faceIndex.Add(edges[i].FaceIndex);
+                edgeIndex.Add(edges[i].AbsoluteIndex);
                 this.reverse.add(java.lang.Boolean.valueOf(reverse != null && reverse[i]));
             }
             // Copies, so later changes by the caller do not alter a redo.

@@ -55,7 +55,7 @@ namespace com.esri.shape
             start = new C3DGeometryData(shape, true);
             copy = ComShapes.Copy(shape);
             state = new ComPushPullState(ComShapes.Editor, copy, type, objectIdx, treshholdDegree, shouldForceFaces, filterObjectType,
-                filterObjectIdx, new comlib::org.renleza.collections.IntList(selectedFaces.ToArray()), snapIdx, false, addCollinear,
+                filterObjectIdx, new IntList(selectedFaces.ToArray()), snapIdx, false, addCollinear,
                 onlyCalcPlanes, initialConnectivity?.connectivity);
         }
 

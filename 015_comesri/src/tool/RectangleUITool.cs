@@ -1,3 +1,5 @@
+extern alias comlib;
+
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +20,7 @@ namespace com.esri.tool
 	using SegmentPlane3DResult = com.esri.math.IntersectionUtilities.SegmentPlane3DResult;
 	using SegmentPlane3DResultType = com.esri.math.IntersectionUtilities.SegmentPlane3DResult.Type;
 	using Vector2Df = com.esri.math.Vector2Df;
-	using Vector3Df = com.esri.math.Vector3Df;
+	using Vector3Df = comlib::com.esri.math.Vector3Df;
 	using ClosePolygonAlignNormalsCombineState = com.esri.shape.ClosePolygonAlignNormalsCombineState;
 	using CreateShapeState = com.esri.shape.CreateShapeState;
 	using SetHoleState = com.esri.shape.SetHoleState;

@@ -1,3 +1,5 @@
+extern alias comlib;
+
 using System;
 using System.Collections.Generic;
 using com.esri.lib3d;
@@ -5,7 +7,7 @@ using com.esri.lib3d.buffers;
 using com.esri.math;
 using com.esri.shape;
 using static com.esri.tool.StyleUtils;
-using static com.esri.collections.CollectionUtilities;
+using static comlib::com.esri.collections.CollectionUtilities;
 
 namespace com.esri.tool
 {

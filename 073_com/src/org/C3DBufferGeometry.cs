@@ -374,7 +374,7 @@ namespace buffers
             [MethodImpl(MethodImplOptions.NoInlining)]
             public java.util.Set getHoles()
             {
-                org.renleza.collections.IntList l = owner.getHoleHelper().getHoles(faceIndex);
+                com.esri.collections.IntList l = owner.getHoleHelper().getHoles(faceIndex);
                 java.util.HashSet result = new java.util.HashSet();
                 if (l != null)
                 {

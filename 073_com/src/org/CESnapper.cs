@@ -165,9 +165,9 @@ namespace org
 					158, 191, 162, 103, 99, 100, 127, 7, 103, 104, 
 					111, 111, 105, 100, 106, 106, 103, 105, 137, 233, 
 					58, 233, 74})]
-					public static global::org.renleza.collections.IntList getFaceIdx(global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge edge, global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Vertex vertex)
+					public static global::com.esri.collections.IntList getFaceIdx(global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge edge, global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Vertex vertex)
 					{
-						global::org.renleza.collections.IntList intList = new global::org.renleza.collections.IntList();
+						global::com.esri.collections.IntList intList = new global::com.esri.collections.IntList();
 						global::org.renleza.lib3d2.buffers.C3DBufferGeometry c3DBufferGeometry = (global::org.renleza.lib3d2.buffers.C3DBufferGeometry)null;
 						if (edge != null)
 						{
@@ -215,7 +215,7 @@ namespace org
 					public static global::java.util.List findSnapresultCommonFaces(global::java.util.List sr1, global::java.util.List sr2)
 					{
 						global::java.util.List list = (global::java.util.List)new java.util.ArrayList();
-						global::org.renleza.collections.IntList intList = new global::org.renleza.collections.IntList();
+						global::com.esri.collections.IntList intList = new global::com.esri.collections.IntList();
 						java.util.Iterator iterator1 = sr1.iterator();
 						while (true)
 						{
@@ -228,7 +228,7 @@ namespace org
 								if (!iterator2.hasNext())
 									break;
 								global::org.renleza.lib3d2.snapper.SnapResult snapResult2 = (global::org.renleza.lib3d2.snapper.SnapResult)iterator2.next();
-								global::org.renleza.collections.IntList intList1 = global::org.renleza.lib3d2.snapper.PushPullSnapper.findCommonFaces(snapResult1.getSnapEdgeComponent(), snapResult1.getSnapVertexComponent(), snapResult1.getSnapFaceComponent(), snapResult2.getSnapEdgeComponent(), snapResult2.getSnapVertexComponent(), snapResult2.getSnapFaceComponent());
+								global::com.esri.collections.IntList intList1 = global::org.renleza.lib3d2.snapper.PushPullSnapper.findCommonFaces(snapResult1.getSnapEdgeComponent(), snapResult1.getSnapVertexComponent(), snapResult1.getSnapFaceComponent(), snapResult2.getSnapEdgeComponent(), snapResult2.getSnapVertexComponent(), snapResult2.getSnapFaceComponent());
 								int num = 0;
 								while (true)
 								{
@@ -266,7 +266,7 @@ namespace org
 					158, 197, 162, 105, 106, 139})]
 					public static int getFirstFaceIdx(global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge edge, global::org.renleza.lib3d2.buffers.C3DBufferGeometry.Vertex vertex)
 					{
-						global::org.renleza.collections.IntList faceIdx = global::org.renleza.lib3d2.snapper.CESnapper.getFaceIdx(edge, vertex);
+						global::com.esri.collections.IntList faceIdx = global::org.renleza.lib3d2.snapper.CESnapper.getFaceIdx(edge, vertex);
 						if (faceIdx.size() > 0)
 							return faceIdx.get(0);
 						// -1 means no face is connected to the given edge or vertex.

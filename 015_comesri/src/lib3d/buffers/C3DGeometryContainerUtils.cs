@@ -82,9 +82,9 @@ namespace com.esri.lib3d.buffers
             /// </summary>
             internal void RemoveFaces(BitSet faces)
             {
-                var list = new comlib::org.renleza.collections.IntList();
+                var list = new IntList();
                 for (int f = faces.NextSetBit(0); f >= 0; f = faces.NextSetBit(f + 1))
-                    list.add(f);
+                    list.Add(f);
                 removeFaces(list);
             }
 
@@ -277,7 +277,7 @@ namespace com.esri.lib3d.buffers
         /// </summary>
         internal static void RemoveEmptyFaces(IC3DGeometryContainer c, IntList removed)
         {
-            var faces = new comlib::org.renleza.collections.IntList();
+            var faces = new IntList();
             ComUtils.removeEmptyFaces(new ComView(c), faces);
             removed.AddRange(faces.toSimpleArray());
         }

@@ -1,8 +1,10 @@
+extern alias comlib;
+
 using System;
 namespace com.esri.lib3d.trans;
 
 using static com.esri.math.Matrix4x4fExtensions;
-using Vector3Df = com.esri.math.Vector3Df;
+using Vector3Df = comlib::com.esri.math.Vector3Df;
 using Editor3DState = com.esri.tool.Editor3DState;
 
 /// <summary>
@@ -183,6 +185,6 @@ internal class C3DUI3DTransform
     /// {@inheritDoc} </summary>
     public override string ToString()
     {
-        return "C3DUI3DTransform(" + com.esri.collections.CollectionUtilities.IdentityHashCode(this) + ")o=" + origin + ",t=" + trn + ",r=" + rot + ",s=" + scl;
+        return "C3DUI3DTransform(" + comlib::com.esri.collections.CollectionUtilities.IdentityHashCode(this) + ")o=" + origin + ",t=" + trn + ",r=" + rot + ",s=" + scl;
     }
 }

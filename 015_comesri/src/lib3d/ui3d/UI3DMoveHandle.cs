@@ -1,3 +1,5 @@
+extern alias comlib;
+
 namespace com.esri.lib3d.ui3d;
 using C3DCursor = com.esri.tool.C3DCursor;
 using Editor3DState = com.esri.tool.Editor3DState;
@@ -7,7 +9,7 @@ using SnapTypes = com.esri.lib3d.snapper.SnapTargets;
 using SnapType = com.esri.tool.SnapType;
 using ToolState = com.esri.tool.ToolState;
 using Style = com.esri.tool.Style;
-using Vector3Df = com.esri.math.Vector3Df;
+using Vector3Df = comlib::com.esri.math.Vector3Df;
 using AbstractSnapper = com.esri.lib3d.snapper.AbstractSnapper;
 using GeometryUtilities = com.esri.math.GeometryUtilities;
 using IntersectionUtilities = com.esri.math.IntersectionUtilities;

@@ -1,9 +1,11 @@
+extern alias comlib;
+
 using System;
 namespace com.esri.lib3d.ui3d;
 using System.Collections.Generic;
 
 using IdentityHashSet = com.esri.collections.IdentityHashSet<IC3DIntersectableObject>;
-using Vector3Df = com.esri.math.Vector3Df;
+using Vector3Df = comlib::com.esri.math.Vector3Df;
 using ICoordinateSystemMode = com.esri.lib3d.trans.IC3DBasisProvider.CoordinateSystemMode;
 using C3DUI3DTransform = com.esri.lib3d.trans.C3DUI3DTransform;
 using ISelectable = com.esri.tool.ISelectable;

@@ -1,3 +1,5 @@
+extern alias comlib;
+
 namespace com.esri.shape.algos
 {
 	using System.Linq;
@@ -10,13 +12,13 @@ namespace com.esri.shape.algos
 	using Utilities3D = com.esri.math.Utilities3D;
 	using Vector2D = com.esri.math.Vector2D;
 	using Vector2Df = com.esri.math.Vector2Df;
-	using Vector3D = com.esri.math.Vector3D;
-	using Vector3Df = com.esri.math.Vector3Df;
+	using Vector3D = comlib::com.esri.math.Vector3D;
+	using Vector3Df = comlib::com.esri.math.Vector3Df;
 	using IntersectionUtilities = com.esri.math.IntersectionUtilities;
 	using SegmentSegment3DResult = com.esri.math.IntersectionUtilities.SegmentSegment3DResult;
 	using LineLine2DResult = com.esri.math.IntersectionUtilities.LineLine2DResult;
-	using CollectionUtilities = com.esri.collections.CollectionUtilities;
-	using IntList = com.esri.collections.IntList;
+	using CollectionUtilities = comlib::com.esri.collections.CollectionUtilities;
+	using IntList = comlib::com.esri.collections.IntList;
 
 
 

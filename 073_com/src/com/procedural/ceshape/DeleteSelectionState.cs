@@ -13,7 +13,7 @@ namespace com.procedural.ceshape
 	using com.procedural.cemodel;
 	using java.util;
 	using IdentityHashSet = org.renleza.collections.IdentityHashSet;
-	using IntList = org.renleza.collections.IntList;
+	using IntList = com.esri.collections.IntList;
 	using SortedIntMap = org.renleza.collections.SortedIntMap;
 	using MathUtilities = org.renleza.math.MathUtilities;
 	using Utilities3D = org.renleza.math.Utilities3D;

@@ -1735,7 +1735,7 @@ namespace com.procedural.ceshape
 					var edgeVertex = currentFace.getGeometry().getVertex(currentFace.getIndex(), j);
 					ExtrudeFaceState.VertexClassification cv = (ExtrudeFaceState.VertexClassification)vertexClassification.get(
 							edgeVertex.getIndex());
-					IntList toProc = new IntList(cv.orthoEdgesD1Idx);
+					IntList toProc = new IntList(cv.orthoEdgesD1Idx.toSimpleArray());
 					toProc.addAll(cv.orthoEdgesD2Idx);
 					oldNewIdx.add(toProc);
 				}

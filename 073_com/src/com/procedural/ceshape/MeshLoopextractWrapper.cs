@@ -19,7 +19,7 @@ namespace com.procedural.ceshape
     using List = java.util.List;
 
     using IdentityHashSet = org.renleza.collections.IdentityHashSet;
-    using IntList = org.renleza.collections.IntList;
+    using IntList = com.esri.collections.IntList;
     using SortedIntMap = org.renleza.collections.SortedIntMap;
     using FastLoopExtractor = org.renleza.graph.utilities.FastLoopExtractor;
     using HashMap = java.util.HashMap;

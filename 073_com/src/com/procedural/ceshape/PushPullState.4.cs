@@ -222,7 +222,7 @@ namespace com.procedural.ceshape
 			104, 143, 116, 102, 234, 60, 233, 72, 153, 110,
 			110
 		})]
-		private void cleanupMesh(com.procedural.cemodel.IShape shape, bool cleanup, bool onlyCleanupMerge, bool onlySimpleMerge, PushPullState.RemappedFaces remappedFaces, org.renleza.collections.IntList affectedFaces)
+		private void cleanupMesh(com.procedural.cemodel.IShape shape, bool cleanup, bool onlyCleanupMerge, bool onlySimpleMerge, PushPullState.RemappedFaces remappedFaces, com.esri.collections.IntList affectedFaces)
 		{
 			// Without cleanup nothing is merged and the face mapping stays as rebuildMesh produced
 			// it.
@@ -240,7 +240,7 @@ namespace com.procedural.ceshape
 				else
 				{
 					com.procedural.ceshape.algos.ShapeCleanup shapeCleanup = new com.procedural.ceshape.algos.ShapeCleanup(est);
-					org.renleza.collections.IntList intList = new org.renleza.collections.IntList();
+					com.esri.collections.IntList intList = new com.esri.collections.IntList();
 					for (int i = 0; i < affectedFaces.size(); i++)
 					{
 						// affectedFaces holds indices from before the rebuild; they are translated
@@ -333,20 +333,20 @@ namespace com.procedural.ceshape
 			108, 108, 106, 106, 102, 104, 110, 127, 20, 16,
 			233, 69
 		})]
-		internal static bool findIntermFaces(com.procedural.cemodel.IShape shape, bool eDir, int eLeftIdx, int eRightIdx, org.renleza.collections.IntList edges, PushPullState.FaceFan vPlanes, org.renleza.collections.IntList faceFilter)
+		internal static bool findIntermFaces(com.procedural.cemodel.IShape shape, bool eDir, int eLeftIdx, int eRightIdx, com.esri.collections.IntList edges, PushPullState.FaceFan vPlanes, com.esri.collections.IntList faceFilter)
 		{
 			// findIntermFaces walks the faces fanned around the vertex shared by the left and
 			// right edges, going from eLeft across matching edges until eRight is reached. It
 			// returns true when the walk gets stuck; vPlanes is only filled on success.
 			int num = (eDir ? 1 : 0);
-			org.renleza.collections.IntList intList = new org.renleza.collections.IntList();
+			com.esri.collections.IntList intList = new com.esri.collections.IntList();
 			java.util.ArrayList arrayList = new java.util.ArrayList();
 			java.util.ArrayList arrayList2 = new java.util.ArrayList();
 			org.renleza.collections.BooleanList booleanList = new org.renleza.collections.BooleanList();
 			org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge edge = shape.getEdge(eLeftIdx);
 			org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge edge2 = null;
 			org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge edge3 = shape.getEdge(eRightIdx);
-			org.renleza.collections.IntList intList2 = new org.renleza.collections.IntList();
+			com.esri.collections.IntList intList2 = new com.esri.collections.IntList();
 			intList2.add(eLeftIdx);
 			intList2.add(eRightIdx);
 			bool flag = false;
@@ -439,7 +439,7 @@ namespace com.procedural.ceshape
 			array[0] = ((PushPullState.FacePlanes)planes.get(idxInt[0].intValue())).getP1();
 			array[1] = ((PushPullState.FacePlanes)planes.get(idxInt[1].intValue())).getP1();
 			array[2] = ((PushPullState.FacePlanes)planes.get(idxInt[2].intValue())).getP1();
-			org.renleza.collections.IntList intList = new org.renleza.collections.IntList();
+			com.esri.collections.IntList intList = new com.esri.collections.IntList();
 			for (int i = 0; i < 3; i++)
 			{
 				if (newFacePlanesRotationDesc.containsKey(idxInt[i].intValue()))
@@ -518,9 +518,9 @@ namespace com.procedural.ceshape
 			157, 227, 130, 103, 114, 111, 122, 232, 61, 231,
 			70
 		})]
-		internal static org.renleza.collections.IntList findColinearFaces(Planef p, org.renleza.collections.SortedIntMap newFacePlanes)
+		internal static com.esri.collections.IntList findColinearFaces(Planef p, org.renleza.collections.SortedIntMap newFacePlanes)
 		{
-			org.renleza.collections.IntList intList = new org.renleza.collections.IntList();
+			com.esri.collections.IntList intList = new com.esri.collections.IntList();
 			for (int i = 0; i < ((int[])newFacePlanes.keySet()).Length; i++)
 			{
 				int num = ((int[])newFacePlanes.keySet())[i];
@@ -573,7 +573,7 @@ namespace com.procedural.ceshape
 			157, 25, 98, 110, 104, 112, 106, 127, 0, 100,
 			100, 155, 107, 105, 236, 55, 234, 77
 		})]
-		private static void setPlaneToHoles(com.procedural.cemodel.IShape shape, int fOuterIdx, org.renleza.collections.SortedIntMap newFacePlanes, Planef np, org.renleza.collections.IntList holes, org.renleza.collections.SortedIntMap rotationDesc, PushPullState.PlaneTiltingDesc rDesc)
+		private static void setPlaneToHoles(com.procedural.cemodel.IShape shape, int fOuterIdx, org.renleza.collections.SortedIntMap newFacePlanes, Planef np, com.esri.collections.IntList holes, org.renleza.collections.SortedIntMap rotationDesc, PushPullState.PlaneTiltingDesc rDesc)
 		{
 			org.renleza.math.Vector3Df normal = shape.getFace(fOuterIdx).getNormal();
 			if (holes != null)
@@ -606,7 +606,7 @@ namespace com.procedural.ceshape
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Signature("(Lorg/renleza/lib3d2/buffers/C3DBufferGeometry$Face;Lorg/renleza/lib3d2/buffers/C3DBufferGeometry$Edge;Lorg/renleza/collections/IntList;Lcom/procedural/ceshape/PushPullState$Connectivity;)Ljava/util/ArrayList<Lorg/renleza/lib3d2/buffers/C3DBufferGeometry$Face;>;")]
-		internal static java.util.ArrayList findColinearFaces(org.renleza.lib3d2.buffers.C3DBufferGeometry.Face f, org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge eToIgnore, org.renleza.collections.IntList facesToIgnore, PushPullState.Connectivity conn)
+		internal static java.util.ArrayList findColinearFaces(org.renleza.lib3d2.buffers.C3DBufferGeometry.Face f, org.renleza.lib3d2.buffers.C3DBufferGeometry.Edge eToIgnore, com.esri.collections.IntList facesToIgnore, PushPullState.Connectivity conn)
 		{
 			java.util.ArrayList arrayList = new java.util.ArrayList();
 			org.renleza.math.Vector3Df normal = f.getNormal();

@@ -32,7 +32,7 @@ internal partial class PushPullState : global::com.procedural.ceshape.IPushPullS
     /// geometry sets on the shape. The filter type and index are stored only for the getters above.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public PushPullState(global::com.esri.tool.@internal.Editor3DState est, global::com.procedural.cemodel.IShape shape, global::com.procedural.ceshape.PushPullState.ObjectType type, int objectIdx, float treshholdDegree, bool shouldForceFaces, global::com.procedural.ceshape.PushPullState.ObjectType filterObjectType, int filterObjectIdx, global::org.renleza.collections.IntList selectedFaces, int snapIdx, bool onlyCleanupMerge, bool addCollinear, bool onlyCalcPlanes, global::com.procedural.ceshape.PushPullState.Connectivity initialConnectivity) {
+    public PushPullState(global::com.esri.tool.@internal.Editor3DState est, global::com.procedural.cemodel.IShape shape, global::com.procedural.ceshape.PushPullState.ObjectType type, int objectIdx, float treshholdDegree, bool shouldForceFaces, global::com.procedural.ceshape.PushPullState.ObjectType filterObjectType, int filterObjectIdx, global::com.esri.collections.IntList selectedFaces, int snapIdx, bool onlyCleanupMerge, bool addCollinear, bool onlyCalcPlanes, global::com.procedural.ceshape.PushPullState.Connectivity initialConnectivity) {
         bool shouldForceFaces1 = shouldForceFaces;
         this.reverseInitialFace = false;
         this.est = est;

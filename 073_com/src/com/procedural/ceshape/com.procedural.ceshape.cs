@@ -3,7 +3,7 @@ namespace com.procedural.ceshape
 {
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
-using IntList = org.renleza.collections.IntList;
+using IntList = com.esri.collections.IntList;
 using SortedIntMap = org.renleza.collections.SortedIntMap;
 using MathUtilities = org.renleza.math.MathUtilities;
 using Vector3Df = org.renleza.math.Vector3Df;

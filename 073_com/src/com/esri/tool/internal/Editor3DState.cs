@@ -2732,18 +2732,18 @@ gridBasis = org.renleza.math.BasisUtilities.createBasis(x.normalize(), y.normali
 		/// </summary>
 		internal class Highlights : java.lang.Object
 		{
-			internal org.renleza.collections.IntList faces;
+			internal com.esri.collections.IntList faces;
 
-			internal org.renleza.collections.IntList edges;
+			internal com.esri.collections.IntList edges;
 
-			internal org.renleza.collections.IntList vertices;
+			internal com.esri.collections.IntList vertices;
 
 			internal Highlights()
 			{
 {
-					this.faces = new org.renleza.collections.IntList();
-					this.edges = new org.renleza.collections.IntList();
-					this.vertices = new org.renleza.collections.IntList();
+					this.faces = new com.esri.collections.IntList();
+					this.edges = new com.esri.collections.IntList();
+					this.vertices = new com.esri.collections.IntList();
 				}
 			}
 

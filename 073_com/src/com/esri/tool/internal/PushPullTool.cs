@@ -48,7 +48,7 @@ namespace com.esri.tool.@internal
 	using GraphFactory = org.renleza.graph.utilities.GraphFactory;
 	using GraphNodeSpatial = org.renleza.graph.utilities.GraphNodeSpatial;
 	using GraphUtilities = org.renleza.graph.utilities.GraphUtilities;
-	using IntList = org.renleza.collections.IntList;
+	using IntList = com.esri.collections.IntList;
 
 	/// <summary>
 	/// A tool which handles push/pull operations on 3D shapes.

@@ -26,7 +26,7 @@ namespace com.procedural.ceshape.algos.cleanup
             this.vertices2edges = new java.util.ArrayList(numVertices);
             for (int z = 0; z < numVertices; z++)
             {
-                this.vertices2edges.add(new org.renleza.collections.IntList());
+                this.vertices2edges.add(new com.esri.collections.IntList());
             }
             java.util.HashMap edgesToId = new java.util.HashMap();
             int numFaces = numIndicesPerFace.Length;
@@ -50,11 +50,11 @@ namespace com.procedural.ceshape.algos.cleanup
                     else
                     {
                         edgesToId.put((java.lang.Object)e, (java.lang.Object)java.lang.Integer.valueOf(edgeId));
-                        edges2faces.add(new org.renleza.collections.IntList());
+                        edges2faces.add(new com.esri.collections.IntList());
                     }
-                    ((org.renleza.collections.IntList)edges2faces.get(edgeId)).addIfUnique(f);
-                    ((org.renleza.collections.IntList)vertices2edges.get(va)).addIfUnique(edgeId);
-                    ((org.renleza.collections.IntList)vertices2edges.get(vb)).addIfUnique(edgeId);
+                    ((com.esri.collections.IntList)edges2faces.get(edgeId)).addIfUnique(f);
+                    ((com.esri.collections.IntList)vertices2edges.get(va)).addIfUnique(edgeId);
+                    ((com.esri.collections.IntList)vertices2edges.get(vb)).addIfUnique(edgeId);
                 }
                 // Faces are stored back to back in one index array, so each face starts where the
                 // previous face's index count ends.
@@ -84,7 +84,7 @@ namespace com.procedural.ceshape.algos.cleanup
             {
                 return null;
             }
-            return (org.renleza.collections.IntList)edges2faces.get(edgeId);
+            return (com.esri.collections.IntList)edges2faces.get(edgeId);
         }
         public IntList getEdgesAdjacentToVertex(int vertId)
         {
@@ -92,7 +92,7 @@ namespace com.procedural.ceshape.algos.cleanup
             {
                 return null;
             }
-            return (org.renleza.collections.IntList)vertices2edges.get(vertId);
+            return (com.esri.collections.IntList)vertices2edges.get(vertId);
         }
         public int getNumEdges()
         {

@@ -16,7 +16,7 @@ using IC3DGeometryContainerUtils = org.renleza.lib3d2.buffers.IC3DGeometryContai
 
 using IC3DVertexAttr = org.renleza.lib3d2.buffers.IC3DVertexAttr;
 
-using IntList = org.renleza.collections.IntList;
+using IntList = com.esri.collections.IntList;
 
 using GeometryUtilities = org.renleza.math.GeometryUtilities;
 

@@ -5,7 +5,7 @@ namespace com.esri.collections
     /// <summary>
     /// Base for typed lists; the uniqueness checks use Contains, so they use value equality.
     /// </summary>
-    internal abstract class SimpleList<T> : List<T>
+    public abstract class SimpleList<T> : List<T>
     {
 
         protected SimpleList()

@@ -1,6 +1,6 @@
 namespace com.esri.collections
 {
-    internal sealed class IntList : SimpleList<int>
+    public sealed class IntList : SimpleList<int>
     {
         internal IntList() : base()
         {
