@@ -14,7 +14,9 @@ namespace com.esri.lib3d.buffers
     /// The derived data of a geometry container: face normals, bounding box, triangulation, hole
     /// relation and the face, edge and vertex components that can be picked and snapped to. The
     /// container's arrays are read, never copied; Refresh drops everything derived after they
-    /// changed.
+    /// changed. com's (073) org.renleza.lib3d2.buffers.C3DBufferGeometry holds the same in com's
+    /// types, but can't serve here: its components implement com's object interfaces, while this
+    /// part's picking, snapping and selection take them as its own (IC3DObject.GetFace, ray hits).
     /// </summary>
     internal sealed class C3DBufferGeometry
     {

@@ -9,7 +9,9 @@ namespace com.esri.lib3d.snapper
     /// <summary>
     /// The editor's snapper: picks what lies under the cursor within the snapping area (shapes at
     /// component level, edge centres, guide lines), ranks it by the snap targets and shows the
-    /// winner with its gizmos.
+    /// winner with its gizmos. com's (073) org.renleza.lib3d2.snapper.Snapper can't serve here: it is
+    /// the other version's abstract snapper (snapping by screen x and y with tool options, made from
+    /// com's editor state), while the editor state here makes this one and takes it as its AbstractSnapper.
     /// </summary>
     internal class Snapper : AbstractSnapper
     {

@@ -16,6 +16,8 @@ namespace com.procedural.ceshape
 	/// edge). A shape of one face becomes two shapes when separate faces are asked for; otherwise
 	/// the face is replaced by its two parts inside a new copy of the shape. Doing the state swaps
 	/// the source shape for the new shapes in the scene, undoing swaps back.
+	/// It repeats 015's com.esri.shape.SplitShapeState in com's types; that class can't move down here:
+	/// it is built on 015's own editor state, shape operation base and geometry components.
 	/// </summary>
 	public class SplitShapeState : IShapeOperationState
 	{

@@ -22,6 +22,8 @@ namespace com.procedural.ceshape.mouse
 	/// average; for a vertex, the three world axes), each drawn as a gizmo line; the drag picks the
 	/// axis nearest to the view ray and extrudes the component along it, snapping to the distances
 	/// at which the axis passes the shape's other vertices. The release commits the push-pull.
+	/// It repeats 015's com.esri.tool.PushPullHandle in com's types; that class can't move down here:
+	/// it is a WPF handle on 015's own handle base, editor state and geometry components.
 	/// </summary>
 	public class PushPullHandle : org.renleza.lib3d2.ui3d.UI3DAbstractHandle
 	{

@@ -10,6 +10,8 @@ namespace org.renleza.lib3d2.snapper
 	/// The snapper of the sketch and push-pull tools: snapping itself (to vertices, edges, faces,
 	/// guides, with its gizmos) is done by the editor's snapper, whose results this one hands on;
 	/// it adds the faces that two snap results have in common.
+	/// It repeats 015's com.esri.lib3d.snapper.PushPullSnapper in com's types; that class can't move
+	/// down here: it derives from 015's own snapper and works on 015's editor state and geometry.
 	/// </summary>
 	public class PushPullSnapper : Snapper
 	{
