@@ -57,5 +57,16 @@ namespace ServiceContracts
         void ClearSUREWaterbody(string surfaceReconFolder);
         void ApplySURECorrectionFeatures(string surfaceReconFolder, string correctionFeatureShpFolder);
         void ClearSURECorrectionFeatures(string surfaceReconFolder);
+
+        /// <summary>
+        /// Surface reconstruction's integrated mesh: written in the formats asked for; the callback
+        /// gets the name of each step of the run as it starts.
+        /// </summary>
+        ISureProcessingResult GenerateSUREIntegratedMesh(SureProcessingParameters processingParameters, SureMeshGenerationParameters meshParameters, IDrone2MapProcessingCallback callback);
+
+        /// <summary>
+        /// Classifies the points of the LAS files in the folder, in place, with the options given.
+        /// </summary>
+        void ClassifyPointCloud(string lasFolder, string classifyOptions);
     }
 }

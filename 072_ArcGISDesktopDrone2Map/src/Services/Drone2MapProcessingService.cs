@@ -171,5 +171,61 @@ namespace ArcGIS.Desktop.Drone2Map.Services
         /// </summary>
         public void ClearSURECorrectionFeatures(Project.OM.IOMDroneProject project) =>
             NativeService.ClearSURECorrectionFeatures(project.SurfaceReconProjectDirectory);
+
+        /// <summary>
+        /// Makes the integrated mesh of the point cloud in the formats asked for; a task that listens
+        /// for the reconstruction's steps hears of each as it starts. Null when the engine fails (logged).
+        /// </summary>
+        public ISureProcessingResult GenerateSUREIntegratedMesh(Processing.OM.Tasks.IOMProcessingTask task, SureProcessingParameters processingParameters, SureMeshGenerationParameters meshParameters)
+        {
+            try
+            {
+                return NativeService.GenerateSUREIntegratedMesh(processingParameters, meshParameters, new SureStepCallback(task as Processing.OM.Tasks.IListenForSUREStepChange));
+            }
+            catch (System.Exception ex)
+            {
+                Drone2MapLogger.Error(ex, nameof(Drone2MapProcessingService), nameof(GenerateSUREIntegratedMesh));
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Classifies the point cloud's points in place (by the engine, with the project's
+        /// classification options); the cloud is then marked classified and clean and the project
+        /// file saved. A failure is logged and leaves the cloud unclassified.
+        /// </summary>
+        public Task ClassifyPointCloudAsync(Project.OM.IOMDroneProject project, IProjectOutput pointCloud) =>
+            QueuedTask.Run(() =>
+            {
+                var lasFolder = string.IsNullOrWhiteSpace(pointCloud.OriginatingProductPath) ? pointCloud.OutputPath : pointCloud.OriginatingProductPath;
+                try
+                {
+                    NativeService.ClassifyPointCloud(lasFolder, Product.OM.DSMPointCloudOutput.BuildClassifyPropertyString(project));
+                }
+                catch (System.Exception ex)
+                {
+                    Drone2MapLogger.Error(ex, nameof(Drone2MapProcessingService), nameof(ClassifyPointCloudAsync));
+                    return;
+                }
+                pointCloud.AddProperty(Product.OM.OMLasOutput.Classified, true);
+                pointCloud.AddProperty(Product.OM.OMLasOutput.ClassificationDirty, false);
+                project.SaveProjectFile();
+            });
+
+        /// <summary>
+        /// Hands the steps that the engine reports to the task while it still listens.
+        /// </summary>
+        private sealed class SureStepCallback : IDrone2MapProcessingCallback
+        {
+            private readonly Processing.OM.Tasks.IListenForSUREStepChange _listener;
+
+            public SureStepCallback(Processing.OM.Tasks.IListenForSUREStepChange listener) => _listener = listener;
+
+            public void OnMessage(string message)
+            {
+                if (_listener?.ListenForStepChanges == true)
+                    _listener.OnStep(-1, message);
+            }
+        }
     }
 }

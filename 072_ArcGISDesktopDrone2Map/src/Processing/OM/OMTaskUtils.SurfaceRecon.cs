@@ -15,16 +15,27 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
     internal partial class OMTaskUtils
     {
         /// <summary>
-        /// The area of interest shapefile of the project's surface reconstruction (the project
-        /// area's "AreaShape" shapefile in its Inputs folder); null when it has none.
+        /// The area of interest shapefile of the project's surface reconstruction (see
+        /// RealityUtils.GetSurfaceReconAreaShape).
         /// </summary>
-        private static string GetSurfaceReconAOIShp(IOMDroneProject project)
-        {
-            var inputs = string.IsNullOrWhiteSpace(project?.SurfaceReconProjectDirectory) ? null : Path.Combine(project.SurfaceReconProjectDirectory, "Inputs");
-            return inputs != null && Directory.Exists(inputs) ? Directory.EnumerateFiles(inputs, "AreaShape*.shp").FirstOrDefault() : null;
-        }
+        private static string GetSurfaceReconAOIShp(IOMDroneProject project) => Reality.RealityUtils.Instance.GetSurfaceReconAreaShape(project);
 
         public bool HasSurfaceReconAOIShp(IOMDroneProject project) => GetSurfaceReconAOIShp(project) != null;
+
+        /// <summary>
+        /// The images' orientations file and the spatial reference file that the dense matching
+        /// wrote with the raw point cloud (kept as its oriPath and srsPath properties), for the runs
+        /// on the surface reconstruction; null before there is a raw point cloud.
+        /// </summary>
+        public Task<System.Tuple<string, string>> PrepareDenseMatchingTaskAsync(IOMDroneProject project)
+        {
+            var rawPointCloud = project?.ProjectOutputs?.FirstOrDefault(x => x.Type == Product.ProjectProductTypeEnum.RawPointCloud);
+            if (rawPointCloud?.Properties == null)
+                return Task.FromResult<System.Tuple<string, string>>(null);
+            rawPointCloud.Properties.TryGetValue(Product.OM.OMLasOutput.OrientationsPath, out var oriFile);
+            rawPointCloud.Properties.TryGetValue(Product.OM.OMLasOutput.SRSPath, out var srsFile);
+            return Task.FromResult(System.Tuple.Create(oriFile?.ToString() ?? string.Empty, srsFile?.ToString() ?? string.Empty));
+        }
 
         /// <summary>
         /// Clips the features to the surface reconstruction's area of interest into

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace ArcGIS.Desktop.Drone2Map.Product.Model
+namespace ArcGIS.Desktop.Drone2Map.Product
 {
     /// <summary>
     /// A textured mesh product: a file of the mesh's format (<see cref="MeshTypeName"/>) with its

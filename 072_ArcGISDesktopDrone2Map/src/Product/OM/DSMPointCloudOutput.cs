@@ -18,5 +18,12 @@ namespace ArcGIS.Desktop.Drone2Map.Product.OM
         /// as its Recreate property.
         /// </summary>
         public void SaveRecreateParameter(bool recreate) => AddProperty("Recreate", recreate);
+
+        /// <summary>
+        /// The options that the point cloud is classified with, as text (kept with the products made
+        /// of the classified cloud): the project's point cloud density; empty without a project.
+        /// </summary>
+        public static string BuildClassifyPropertyString(Project.OM.IOMDroneProject project) =>
+            project?.ProcessingOptions?.PointCloudDensity.ToString() ?? string.Empty;
     }
 }
