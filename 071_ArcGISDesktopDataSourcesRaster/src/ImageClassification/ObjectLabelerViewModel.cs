@@ -10,7 +10,7 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using System.Windows;
-using ImageClassificationToolsUtilities = ArcGIS.Desktop.DataSourcesRaster.ImageClassification.ImageClassificationToolsUtilities;
+using ImageClassificationToolsUtilities = ArcGIS.Desktop.DataSourcesRaster.ImageClassification.ImageClassificationUtils;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.ImageClassification
 {
