@@ -228,7 +228,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.SpectralViewer
                 // for one without.
                 var sampleOverlayIds = _spectralViewerCIMChartMetaData.series.Select((
                                             value, index) => new { value, index })
-                                            .Where((item) => sampletoRemoveIds.Contains(Guid.Parse(item.value.id)))
+                                            .Where((item) => sampletoRemoveIds.Contains(Guid.Parse(item.value.uid)))
                                             .Select((item) => item.value.GraphicId.Value).ToList();
                 RemoveOverlayGraphics(sampleOverlayIds);
                 await RemoveSpectralProfilesFromChartAsync(sampleIndices, true);

@@ -12,6 +12,8 @@ using ArcGIS.Desktop.Framework.Contracts;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Shared.Internal.CIM;
+using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.SpectralLibrary;
 using Newtonsoft.Json.Linq;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.SpectralViewer
@@ -474,7 +476,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.SpectralAnalysis.SpectralViewer
         return Task.CompletedTask;
 
       List<SpectralViewerChartSeriesData> spectralViewerChartSeriesData = [];
-      foreach ((var i, double wavelength) band in _sortedDisplayBands)
+      foreach ((int i, double wavelength) band in _sortedDisplayBands)
         spectralViewerChartSeriesData.Add(
           new SpectralViewerChartSeriesData()
           {
