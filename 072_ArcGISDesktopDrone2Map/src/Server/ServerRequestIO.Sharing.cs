@@ -57,6 +57,29 @@ namespace ArcGIS.Desktop.Drone2Map.Server
         /// <summary>
         /// Publishes an uploaded item of the given file type as a service.
         /// </summary>
+        /// <summary>
+        /// Adds an item whose content is the text given (a web map or web scene definition).
+        /// </summary>
+        public async Task<AddItemResponse> AddPortalTextItemAsync(ArcGISPortal portal, D2MSharingInfo itemDetails, string typeName, string text)
+        {
+            var folder = string.IsNullOrWhiteSpace(itemDetails.FolderId) ? string.Empty : itemDetails.FolderId + "/";
+            var url = $"{portal.PortalUri}sharing/rest/content/users/{portal.GetSignOnUsername()}/{folder}addItem";
+            var parameters = new List<KeyValuePair<string, string>>
+            {
+                new KeyValuePair<string, string>("f", "json"),
+                new KeyValuePair<string, string>("type", typeName),
+                new KeyValuePair<string, string>("title", itemDetails.Title ?? string.Empty),
+                new KeyValuePair<string, string>("tags", itemDetails.Tags ?? string.Empty),
+                new KeyValuePair<string, string>("snippet", itemDetails.Summary ?? string.Empty),
+                new KeyValuePair<string, string>("description", itemDetails.Description ?? string.Empty),
+                new KeyValuePair<string, string>("text", text ?? string.Empty)
+            };
+            PortalService.Instance.TryAddToken(parameters, portal);
+
+            using var client = D2MHttpClient.Create(new D2MHttpClientParams(portal));
+            return await client.PostAsync<AddItemResponse>(url, new FormUrlEncodedContent(parameters));
+        }
+
         public async Task<PublishServiceServerResponse> PublishServiceAsync(ArcGISPortal portal, string itemId, string fileType,
             IShareItemParameters shareParams, Dictionary<string, string> publishParams)
         {

@@ -19,6 +19,14 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         {
         }
 
+        /// <summary>
+        /// Logs that a sharing job runs, with the type it shares as.
+        /// </summary>
+        public void LogSharing(Sharing.Jobs.Model.SharingJob job)
+        {
+            Log(UserExperienceEventType.Workflow, "D2M_SHARING", job?.SharingType ?? string.Empty);
+        }
+
         public void Log(UserExperienceEventType eventType, params string[] values)
         {
             try

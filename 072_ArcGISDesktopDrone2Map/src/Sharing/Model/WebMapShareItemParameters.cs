@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using ArcGIS.Desktop.Drone2Map.Server.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Base;
 using ServiceContracts;
@@ -18,5 +19,10 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Model
         public override D2MServiceType ServiceType => D2MServiceType.Map;
 
         public override D2MUploadItemType UploadType => D2MUploadItemType.None;
+
+        /// <summary>
+        /// The services published for the map's layers, set before the map is published.
+        /// </summary>
+        public IList<WebMapServiceItem> OperationalServiceItems { get; set; } = new List<WebMapServiceItem>();
     }
 }
