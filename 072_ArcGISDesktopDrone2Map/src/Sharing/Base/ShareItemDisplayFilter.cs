@@ -35,4 +35,22 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
         public override bool IsShown(IProjectOutput output) =>
             output?.DataType is ProjectProductDataTypeEnum.Vector or ProjectProductDataTypeEnum.ClippedVector;
     }
+
+    /// <summary>
+    /// Lists the outputs of the data types given, except those of the product types excluded.
+    /// </summary>
+    internal class ShareByProductDataTypeDisplayFilter : ShareItemDisplayFilter
+    {
+        private readonly IReadOnlyList<ProjectProductDataTypeEnum> _dataTypes;
+        private readonly IReadOnlyList<ProjectProductTypeEnum> _excludedTypes;
+
+        public ShareByProductDataTypeDisplayFilter(IReadOnlyList<ProjectProductDataTypeEnum> dataTypes, IReadOnlyList<ProjectProductTypeEnum> excludedTypes)
+        {
+            _dataTypes = dataTypes ?? [];
+            _excludedTypes = excludedTypes ?? [];
+        }
+
+        public override bool IsShown(IProjectOutput output) =>
+            output != null && _dataTypes.Contains(output.DataType) && !_excludedTypes.Contains(output.Type);
+    }
 }

@@ -217,4 +217,11 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
     internal abstract class SharingVectorDockViewBase : SharingDockViewBase
     {
     }
+
+    /// <summary>
+    /// A sharing pane of tiled raster items (imagery layers).
+    /// </summary>
+    internal abstract class SharingTiledRasterDockViewBase : SharingDockViewBase
+    {
+    }
 }
