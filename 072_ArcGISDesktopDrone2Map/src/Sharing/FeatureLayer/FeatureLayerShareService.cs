@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.FeatureLayer
         /// <summary>
         /// The feature classes of a single or multi output item; outputs without a path are left out.
         /// </summary>
-        internal static IReadOnlyList<string> GetFeatureClassPaths(IShareItem shareItem)
+        private static IReadOnlyList<string> GetFeatureClassPaths(IShareItem shareItem)
         {
             IEnumerable<Product.IProjectOutput> outputs = shareItem switch
             {
@@ -95,7 +95,15 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.FeatureLayer
                 return response;
             }
 
-            string zipPath = await CreateFeatureGeodatabaseZipAsync(shareItem, shareItemParameters, featureClasses);
+            string zipPath = null;
+            try
+            {
+                zipPath = await CreateFeatureGeodatabaseZipAsync(shareItem, shareItemParameters, featureClasses);
+            }
+            catch (Exception ex)
+            {
+                Drone2MapLogger.Error(ex);
+            }
             if (token.IsCancellationRequested)
             {
                 response.WasCancelled = true;

@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.Drone2Map.Logging;
 using ArcGIS.Desktop.Drone2Map.Scheduling;
 using ArcGIS.Desktop.Drone2Map.Scheduling.Model;
 using ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model;
@@ -43,9 +45,18 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Jobs
                 while ((next = _jobs.OfType<SharingJob>().FirstOrDefault(x => x.JobStatus == JobState.Queued)) != null)
                 {
                     var job = next;
-                    var result = await QueuedTask.Run(() => job.RunAsync(CancellationToken.None)) as PublishServiceResult;
-                    if (job is not CompositeSharingJob && result is { IsError: false, WasCancelled: false })
-                        await job.ShareAsync(result.ItemId);
+                    try
+                    {
+                        var result = await QueuedTask.Run(() => job.RunAsync(CancellationToken.None)) as PublishServiceResult;
+                        if (job is not CompositeSharingJob && result is { IsError: false, WasCancelled: false })
+                            await job.ShareAsync(result.ItemId);
+                    }
+                    catch (Exception e)
+                    {
+                        // A job that throws fails alone; the jobs queued after it still run.
+                        Drone2MapLogger.Error(e, nameof(SharingJobScheduler), nameof(QueueAsync), ServiceContracts.ApplicationLoggerType.Main);
+                        job.JobStatus = JobState.Failed;
+                    }
                 }
             }
             finally
