@@ -54,6 +54,17 @@ namespace ArcGIS.Desktop.Internal.Framework.Utilities
         FireReset();
     }
 
+    /// <summary>
+    /// Adds the items as one change; with fireWhileSuspended the reset is told now even while the
+    /// notifications are suspended (a cleared and refilled list is seen as one reset).
+    /// </summary>
+    public void AddRange_FireReset(IEnumerable<T> items, bool fireWhileSuspended)
+    {
+      AddRange_FireReset(items);
+      if (fireWhileSuspended && _suspended)
+        ForceNotification();
+    }
+
     /// <summary>Adds the items as one change (one reset, as <see cref="AddRange_FireReset"/>).</summary>
     public void Add(IEnumerable<T> items) => AddRange_FireReset(items);
 
