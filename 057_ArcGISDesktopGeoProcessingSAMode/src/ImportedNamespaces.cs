@@ -8,3 +8,15 @@ namespace ArcGIS.Desktop.Internal.Mapping.MapPane { }
 // Imported by the compare parameters panel's tabs (ParametersComparisonViewModel.cs, held), which use no type of them.
 namespace ArcGIS.Desktop.GeoProcessing.SAModels.Translations.ObjectWrappers { }
 namespace ArcGIS.Desktop.GeoProcessing.SAModels.Translations.ObjectWrappers.Geoprocessing { }
+// Imported by SAModelsUtil's pieces and LocateParameters, which use no type of them.
+namespace ArcGIS.Desktop.Internal.Framework.Events { }
+namespace ArcGIS.Desktop.Internal.Layouts.Animations { }
+namespace ArcGIS.Desktop.Internal.Layouts.State { }
+namespace ArcGIS.Desktop.Internal.Mapping.Text { }
+namespace ArcGIS.Desktop.Internal.Catalog.Dataset { }
+namespace ArcGIS.Desktop.Internal.Mapping.Extensions.Metadata.Editor { }
+namespace ArcGIS.Desktop.Internal.Mapping.Geoprocessing { }
+namespace ArcGIS.Desktop.Internal.Mapping.Help { }
+namespace ArcGIS.Desktop.Internal.GeoProcessing.Utilities { }
+namespace ArcGIS.Desktop.Internal.Sharing.Utilities { }
+namespace WpfColorFontDialog { }

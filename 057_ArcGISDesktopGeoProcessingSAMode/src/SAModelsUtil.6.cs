@@ -49,7 +49,7 @@ using static ArcGIS.Desktop.GeoProcessing.SAModels.UniqueTransformViewModel;
 using static ArcGIS.Desktop.GeoProcessing.SAModels.RangeTransformViewModel;
 using WpfColorFontDialog;
 using static ArcGIS.Desktop.GeoProcessing.SAModels.SAInputRasterTypes;
-using ArcGIS.Desktop.Geoprocessing;
+using Geoprocessing = ArcGIS.Desktop.Core.Geoprocessing.Geoprocessing;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {

@@ -10,7 +10,8 @@ using Newtonsoft.Json.Linq;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {
-  internal partial class SAModelsUtil
+  /// <summary>The suitability modeler's helpers; the transformation names and curves are TransformUtil's.</summary>
+  internal partial class SAModelsUtil : TransformUtil
   {
     /// <summary>
     /// The suitability dock pane's panel of the name ("Control", "Suitability", "Transform", "Locate",
@@ -31,6 +32,46 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       if (tok == null || tok.Type != JTokenType.Boolean)
         return defaultValue;
       return (bool)tok;
+    }
+
+    /// <summary>The text stored under the key of a model file's object; null when it is missing.</summary>
+    internal string GetJObjectStringValue(JObject obj, string key)
+    {
+      var tok = obj?[key];
+      return tok == null || tok.Type == JTokenType.Null ? null : (string)tok;
+    }
+
+    /// <summary>The whole number stored under the key of a model file's object; 0 when it is missing.</summary>
+    internal int GetJObjectIntValue(JObject obj, string key)
+    {
+      var tok = obj?[key];
+      return tok == null || tok.Type == JTokenType.Null ? 0 : (int)tok;
+    }
+
+    /// <summary>The number stored under the key of a model file's object; 0 when it is missing.</summary>
+    internal double GetJObjectFloatValue(JObject obj, string key)
+    {
+      var tok = obj?[key];
+      return tok == null || tok.Type == JTokenType.Null ? 0 : (double)tok;
+    }
+
+    /// <summary>
+    /// The entry at the index of one of a model file's per-criterion arrays (read in parallel, one entry a
+    /// criterion); the type's default when the array is missing or shorter.
+    /// </summary>
+    internal string GetStringValueFromJArray(JArray arr, int index) => GetJArrayEntry(arr, index) is JToken t ? (string)t : null;
+
+    internal int GetIntValueFromJArray(JArray arr, int index) => GetJArrayEntry(arr, index) is JToken t ? (int)t : 0;
+
+    internal bool GetBoolValueFromJArray(JArray arr, int index) => GetJArrayEntry(arr, index) is JToken t && (bool)t;
+
+    internal double GetDoubleValueFromJArray(JArray arr, int index) => GetJArrayEntry(arr, index) is JToken t ? (double)t : 0;
+
+    private static JToken GetJArrayEntry(JArray arr, int index)
+    {
+      if (arr == null || index < 0 || index >= arr.Count || arr[index].Type == JTokenType.Null)
+        return null;
+      return arr[index];
     }
 
     /// <summary>
