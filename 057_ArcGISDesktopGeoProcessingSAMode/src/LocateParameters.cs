@@ -338,21 +338,21 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
                     cancelableProgressor.Status = SaModelsResources.WaitFor + _locateRegionsLayerName + SaModelsResources.ServiceToComp;
 
-                    esriOnlineSAMJobStatus status = esriOnlineSAMJobStatus.esriOnlineSAMJobStatusNew;
+                    esriOnlineSAMJobStatus status = esriOnlineSAMJobStatus.esriOnlineSAMJobNew;
                     // Polls until the job is Succeeded, TimedOut or Failed. Any other status, such
                     // as New or running, is polled again at once.
                     for (; ; )
                     {
                         status = await remapCalculate.Result.GetStatusAsync();
-                        if (status == esriOnlineSAMJobStatus.esriOnlineSAMJobStatusSucceeded ||
-                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobStatusTimedOut ||
-                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobStatusFailed)
+                        if (status == esriOnlineSAMJobStatus.esriOnlineSAMJobSucceeded ||
+                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobTimedOut ||
+                                  status == esriOnlineSAMJobStatus.esriOnlineSAMJobFailed)
                             break;
                     }
 
                     // TimedOut and Failed both end here in the error message box, and the status
                     // panel is not updated.
-                    if (status == esriOnlineSAMJobStatus.esriOnlineSAMJobStatusSucceeded)
+                    if (status == esriOnlineSAMJobStatus.esriOnlineSAMJobSucceeded)
                     {
                         cancelableProgressor.Status = SaModelsResources.UpdService + _locateRegionsLayerName;
 

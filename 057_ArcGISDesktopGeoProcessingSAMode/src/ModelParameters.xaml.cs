@@ -95,6 +95,22 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       set { SetProperty(ref _paramName, value, () => ParamName); }
     }
 
+    /// <summary>The transformation parameter the setting is, by its name (null for a name of no parameter).</summary>
+    internal SuitabilityParameters.XFormParameter? ParamType =>
+      _paramName != null && ParamTypes.TryGetValue(_paramName, out var type) ? type : null;
+
+    private static readonly System.Collections.Generic.Dictionary<string, SuitabilityParameters.XFormParameter> ParamTypes = new System.Collections.Generic.Dictionary<string, SuitabilityParameters.XFormParameter>
+    {
+      { "MidPoint", SuitabilityParameters.XFormParameter.MidPoint }, { "PointSpread", SuitabilityParameters.XFormParameter.PointSpread },
+      { "MeanMultiplier", SuitabilityParameters.XFormParameter.MSProperty1 }, { "StdvMultiplier", SuitabilityParameters.XFormParameter.MSProperty2 },
+      { "MinimumValue", SuitabilityParameters.XFormParameter.MinimumValue }, { "MaximumValue", SuitabilityParameters.XFormParameter.MaximumValue },
+      { "YInterceptPct", SuitabilityParameters.XFormParameter.YintPercent }, { "InputShift", SuitabilityParameters.XFormParameter.InputShift },
+      { "BaseFactor", SuitabilityParameters.XFormParameter.BaseFactor }, { "Factor", SuitabilityParameters.XFormParameter.Factor },
+      { "Exponent", SuitabilityParameters.XFormParameter.Exponent }, { "LowerThreshold", SuitabilityParameters.XFormParameter.LowerThreshold },
+      { "BelowThreshold", SuitabilityParameters.XFormParameter.BelowThreshold }, { "UpperThreshold", SuitabilityParameters.XFormParameter.UpperThreshold },
+      { "AboveThreshold", SuitabilityParameters.XFormParameter.AboveThreshold }, { "InvertFunction", SuitabilityParameters.XFormParameter.UseInvert }
+    };
+
     private string _paramLabel;
     public string ParamLabel
     {

@@ -20,7 +20,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       Logarithm,
       Power,
       Logistic_Growth,
-      Logistic_Decay
+      Logistic_Decay,
+      Binary = 4700
     }
   }
 }

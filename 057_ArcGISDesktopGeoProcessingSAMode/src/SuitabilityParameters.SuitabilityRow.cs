@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using ArcGIS.Desktop.Mapping;
 using static ArcGIS.Desktop.GeoProcessing.SAModels.RangeTransformViewModel;
@@ -94,10 +95,48 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       {
         FuncName = funcName;
         ParamContainer = parameters;
+        // The curve is the one whose name (English, without the enum's underscores) is the function's name or
+        // its alternate (the other language's) name.
+        string altName = new TransformUtil().GetAlternateTransformName(funcName ?? string.Empty);
+        foreach (XForm xform in Enum.GetValues(typeof(XForm)))
+        {
+          string name = xform.ToString().Replace("_", string.Empty);
+          if (name == funcName || name == altName)
+            FuncType = xform;
+        }
       }
 
       public string FuncName { get; set; }
+      public XForm FuncType { get; set; }
       public ObservableCollection<ParameterContainer> ParamContainer { get; set; }
+    }
+  }
+
+  internal partial class SuitabilityParameters
+  {
+    /// <summary>
+    /// The parameters of the continuous transformation functions (ParameterContainer.ParamType, by the parameter's
+    /// name): the curves' own (mid point and spread, the mean/standard deviation multipliers, the value range and
+    /// y-intercept, shift, base factor, factor, exponent), the thresholds and the invert flag.
+    /// </summary>
+    public enum XFormParameter
+    {
+      MidPoint = 4701,
+      PointSpread = 4702,
+      MSProperty1 = 4703,
+      MSProperty2 = 4704,
+      MinimumValue = 4705,
+      MaximumValue = 4706,
+      YintPercent = 4707,
+      InputShift = 4708,
+      BaseFactor = 4709,
+      Factor = 4710,
+      Exponent = 4711,
+      LowerThreshold = 4712,
+      BelowThreshold = 4713,
+      UpperThreshold = 4714,
+      AboveThreshold = 4715,
+      UseInvert = 4716
     }
   }
 
