@@ -96,5 +96,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     public ObservableCollection<string> MagnitudeFields { get; set; } = new ObservableCollection<string>();
     public string MagnitudeFieldItem { get; set; }
     public int MagnitudeFieldIndex { get; set; }
+
+    /// <summary>The panel lets go of its rows and of the suitability map's layer.</summary>
+    public void Dispose()
+    {
+      _suitRows.Clear();
+      _suitabilityMapLayer = null;
+    }
   }
 }
