@@ -48,11 +48,21 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       return tok == null || tok.Type == JTokenType.Null ? 0 : (int)tok;
     }
 
-    /// <summary>The number stored under the key of a model file's object; 0 when it is missing.</summary>
-    internal double GetJObjectFloatValue(JObject obj, string key)
+    /// <summary>
+    /// The text stored under the key of a model file's object, or the default value when it is missing, empty or the
+    /// default's display text.
+    /// </summary>
+    internal string GetJObjectStringValue(JObject obj, string key, string defaultText, string defaultValue)
+    {
+      string value = GetJObjectStringValue(obj, key);
+      return string.IsNullOrEmpty(value) || value == defaultText ? defaultValue : value;
+    }
+
+    /// <summary>The number stored under the key of a model file's object; the default (0) when it is missing.</summary>
+    internal double GetJObjectFloatValue(JObject obj, string key, double defaultValue = 0)
     {
       var tok = obj?[key];
-      return tok == null || tok.Type == JTokenType.Null ? 0 : (double)tok;
+      return tok == null || tok.Type == JTokenType.Null ? defaultValue : (double)tok;
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Framework;
+using FrameworkApplication = ArcGIS.Desktop.Framework.FrameworkApplication;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
