@@ -12,18 +12,41 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
   {
     private const int MaxClasses = 100;
 
+    private static readonly double[][] SuitabilityAnchors = { new[] { 215.0, 25, 28 }, new[] { 255.0, 255, 191 }, new[] { 26.0, 150, 65 } };
+    private static readonly double[][] EvaluateStatAnchors = { new[] { 255.0, 255, 204 }, new[] { 65.0, 182, 196 }, new[] { 37.0, 52, 148 } };
+
+    // After the anchors: static initializers run in the order they stand.
     public static SAMColors Instance { get; } = new SAMColors();
 
     public readonly Dictionary<int, CIMColor[]> colors = new Dictionary<int, CIMColor[]>();
     public readonly Dictionary<int, CIMColor[]> evaluate_stat_colors = new Dictionary<int, CIMColor[]>();
 
+    /// <summary>The suitability ramp and the evaluate statistics' ramp as continuous color ramps (through the same colors).</summary>
+    public CIMColorRamp ColorRamp { get; } = ContinuousRamp(SuitabilityAnchors);
+    public CIMColorRamp Evaluate_Stat_ColorRamp { get; } = ContinuousRamp(EvaluateStatAnchors);
+
     private SAMColors()
     {
       for (int n = 1; n <= MaxClasses; n++)
       {
-        colors[n] = Ramp(n, new[] { 215.0, 25, 28 }, new[] { 255.0, 255, 191 }, new[] { 26.0, 150, 65 });
-        evaluate_stat_colors[n] = Ramp(n, new[] { 255.0, 255, 204 }, new[] { 65.0, 182, 196 }, new[] { 37.0, 52, 148 });
+        colors[n] = Ramp(n, SuitabilityAnchors[0], SuitabilityAnchors[1], SuitabilityAnchors[2]);
+        evaluate_stat_colors[n] = Ramp(n, EvaluateStatAnchors[0], EvaluateStatAnchors[1], EvaluateStatAnchors[2]);
       }
+    }
+
+    /// <summary>A ramp in two equal parts: the first anchor to the middle one, the middle one to the last.</summary>
+    private static CIMColorRamp ContinuousRamp(double[][] anchors)
+    {
+      CIMColor Rgb(double[] c) => CIMColor.CreateRGBColor(c[0], c[1], c[2]);
+      return new CIMMultipartColorRamp
+      {
+        ColorRamps = new CIMColorRamp[]
+        {
+          new CIMLinearContinuousColorRamp { FromColor = Rgb(anchors[0]), ToColor = Rgb(anchors[1]) },
+          new CIMLinearContinuousColorRamp { FromColor = Rgb(anchors[1]), ToColor = Rgb(anchors[2]) },
+        },
+        Weights = new[] { 1.0, 1.0 },
+      };
     }
 
     /// <summary>n colors spread evenly from the first anchor through the middle one to the last.</summary>

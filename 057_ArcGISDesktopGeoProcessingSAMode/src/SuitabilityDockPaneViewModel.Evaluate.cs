@@ -15,6 +15,16 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         /// <summary>The evaluate left map's view (its map; none until the evaluate views are made).</summary>
         internal EvaluateMapView EvaluateLeftMapView { get; set; }
 
+        /// <summary>The evaluate right map's view (its map; none until the evaluate views are made).</summary>
+        internal EvaluateMapView EvaluateRightMapView { get; set; }
+
+        /// <summary>The URI of the layer each evaluate view zooms to, by the view's container group id.</summary>
+        internal System.Collections.Generic.Dictionary<int, string> LeftViewEvaluateURIs { get; } = new System.Collections.Generic.Dictionary<int, string>();
+        internal System.Collections.Generic.Dictionary<int, string> RightViewEvaluateURIs { get; } = new System.Collections.Generic.Dictionary<int, string>();
+
+        /// <summary>Set while the evaluate windows are being closed, so that they are not moved back meanwhile.</summary>
+        internal bool ClosingEvaluateWindows { get; set; }
+
         /// <summary>The names of the evaluate maps' layers: the validate page's left layer is the one its left view shows.</summary>
         internal EvaluateMapLayerNames EvaluateLayerNames => new EvaluateMapLayerNames
         {
@@ -26,6 +36,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     internal class EvaluateMapView
     {
         public ArcGIS.Desktop.Mapping.Map ViewMap { get; set; }
+
+        /// <summary>The view's name (its map's).</summary>
+        public string Name { get; set; }
+
+        /// <summary>The definitions (CIM XML) of the layers of the group the view keeps.</summary>
+        public System.Collections.Generic.List<string> LayerDefs { get; set; }
     }
 
     /// <summary>The names of the evaluate maps' layers.</summary>

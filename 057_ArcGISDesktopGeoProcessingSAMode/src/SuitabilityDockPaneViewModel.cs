@@ -20,6 +20,16 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             get { return _evaluatePane; }
             set { SetProperty(ref _evaluatePane, value, () => EvaluatePane); }
         }
+
+        /// <summary>Whether a portal is signed on to: only then can the model run as web imagery.</summary>
+        internal bool IsSignedOnToPortal => ArcGIS.Desktop.Core.ArcGISPortalManager.Current.GetActivePortal()?.IsSignedOn() == true;
+
+        /// <summary>Set while the modeler removes layers itself, so that the map's layer removal is not taken as the user's.</summary>
+        internal bool IgnoreRemove { get; set; }
+
+        /// <summary>The criteria whose layers could not be found or made when the model was opened.</summary>
+        internal System.Collections.ObjectModel.ObservableCollection<SuitabilityParameters.SuitabilityRow> BrokenCriteriaRows { get; } =
+            new System.Collections.ObjectModel.ObservableCollection<SuitabilityParameters.SuitabilityRow>();
     }
 
     /// <summary>The dock pane that shares a suitability model ("esri_geoprocessing_suitabilitySharePane").</summary>
