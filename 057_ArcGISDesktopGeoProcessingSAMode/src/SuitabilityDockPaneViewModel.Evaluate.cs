@@ -19,8 +19,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         internal EvaluateMapView EvaluateRightMapView { get; set; }
 
         /// <summary>The URI of the layer each evaluate view zooms to, by the view's container group id.</summary>
-        internal System.Collections.Generic.Dictionary<int, string> LeftViewEvaluateURIs { get; } = new System.Collections.Generic.Dictionary<int, string>();
-        internal System.Collections.Generic.Dictionary<int, string> RightViewEvaluateURIs { get; } = new System.Collections.Generic.Dictionary<int, string>();
+        internal System.Collections.Generic.Dictionary<int, string> LeftViewEvaluateURIs { get; set; } = new System.Collections.Generic.Dictionary<int, string>();
+        internal System.Collections.Generic.Dictionary<int, string> RightViewEvaluateURIs { get; set; } = new System.Collections.Generic.Dictionary<int, string>();
 
         /// <summary>Set while the evaluate windows are being closed, so that they are not moved back meanwhile.</summary>
         internal bool ClosingEvaluateWindows { get; set; }
