@@ -155,6 +155,37 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       return layers?.FirstOrDefault(lyr => string.Equals(GetLayerPath(lyr), layerPath, StringComparison.OrdinalIgnoreCase));
     }
 
+    /// <summary>The first of the layers with the name.</summary>
+    internal Layer FindMatchingLayerBasic(IEnumerable<Layer> layers, string name)
+    {
+      return layers?.FirstOrDefault(lyr => lyr.Name == name);
+    }
+
+    /// <summary>The layer with the URI where one is given and found, else the first with the name.</summary>
+    internal Layer FindMatchingLayerByNameOrURI(IEnumerable<Layer> layers, string name, string uri)
+    {
+      Layer found = string.IsNullOrEmpty(uri) ? null : layers?.FirstOrDefault(lyr => lyr.URI == uri);
+      return found ?? FindMatchingLayerBasic(layers, name);
+    }
+
+    /// <summary>The open model's group layer in the local map (the modeler's helpers are made anew each time, so it is kept here).</summary>
+    private static GroupLayer _suitabilityModelLayer;
+
+    internal GroupLayer GetSuitabilityModelLayer() => _suitabilityModelLayer;
+
+    internal void SetSuitabilityModelLayer(GroupLayer modelLayer)
+    {
+      _suitabilityModelLayer = modelLayer;
+    }
+
+    /// <summary>Whether the layer is an image service layer (the only kind the portal's raster analysis takes).</summary>
+    internal Task<bool> IsImageService(Layer layer)
+    {
+      if (layer == null)
+        return Task.FromResult(false);
+      return QueuedTask.Run(() => (layer as ArcGIS.Desktop.Internal.Mapping.IInternalLayer)?.LayerType == typeof(CIMImageServiceLayer).Name);
+    }
+
     private static string GetLayerPath(Layer lyr)
     {
       string path = lyr.Name;
