@@ -155,6 +155,16 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       return layers?.FirstOrDefault(lyr => string.Equals(GetLayerPath(lyr), layerPath, StringComparison.OrdinalIgnoreCase));
     }
 
+    /// <summary>The mapping module's internal side (the module's, SAModelsModule.MappingInternal).</summary>
+    private static Internal.Mapping.IInternalMappingModule MappingInternal => SAModelsModule.MappingInternal;
+
+    /// <summary>The active map view's viewer id; -1 without one (a 2D map needs no particular viewer).</summary>
+    internal int GetViewerID()
+    {
+      var mapView = MappingInternal?.ActiveMapView;
+      return mapView != null ? mapView.ViewerID : -1;
+    }
+
     /// <summary>The first of the layers with the name.</summary>
     internal Layer FindMatchingLayerBasic(IEnumerable<Layer> layers, string name)
     {
