@@ -10,7 +10,8 @@ using Newtonsoft.Json.Linq;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {
-  internal partial class SAModelsUtil
+  /// <summary>The suitability modeler's helpers; the transformation names and curves are TransformUtil's.</summary>
+  internal partial class SAModelsUtil : TransformUtil
   {
     /// <summary>
     /// The suitability dock pane's panel of the name ("Control", "Suitability", "Transform", "Locate",
@@ -31,6 +32,56 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       if (tok == null || tok.Type != JTokenType.Boolean)
         return defaultValue;
       return (bool)tok;
+    }
+
+    /// <summary>The text stored under the key of a model file's object; null when it is missing.</summary>
+    internal string GetJObjectStringValue(JObject obj, string key)
+    {
+      var tok = obj?[key];
+      return tok == null || tok.Type == JTokenType.Null ? null : (string)tok;
+    }
+
+    /// <summary>The whole number stored under the key of a model file's object; 0 when it is missing.</summary>
+    internal int GetJObjectIntValue(JObject obj, string key)
+    {
+      var tok = obj?[key];
+      return tok == null || tok.Type == JTokenType.Null ? 0 : (int)tok;
+    }
+
+    /// <summary>
+    /// The text stored under the key of a model file's object, or the default value when it is missing, empty or the
+    /// default's display text.
+    /// </summary>
+    internal string GetJObjectStringValue(JObject obj, string key, string defaultText, string defaultValue)
+    {
+      string value = GetJObjectStringValue(obj, key);
+      return string.IsNullOrEmpty(value) || value == defaultText ? defaultValue : value;
+    }
+
+    /// <summary>The number stored under the key of a model file's object; the default (0) when it is missing.</summary>
+    internal double GetJObjectFloatValue(JObject obj, string key, double defaultValue = 0)
+    {
+      var tok = obj?[key];
+      return tok == null || tok.Type == JTokenType.Null ? defaultValue : (double)tok;
+    }
+
+    /// <summary>
+    /// The entry at the index of one of a model file's per-criterion arrays (read in parallel, one entry a
+    /// criterion); the type's default when the array is missing or shorter.
+    /// </summary>
+    internal string GetStringValueFromJArray(JArray arr, int index) => GetJArrayEntry(arr, index) is JToken t ? (string)t : null;
+
+    internal int GetIntValueFromJArray(JArray arr, int index) => GetJArrayEntry(arr, index) is JToken t ? (int)t : 0;
+
+    internal bool GetBoolValueFromJArray(JArray arr, int index) => GetJArrayEntry(arr, index) is JToken t && (bool)t;
+
+    internal double GetDoubleValueFromJArray(JArray arr, int index) => GetJArrayEntry(arr, index) is JToken t ? (double)t : 0;
+
+    private static JToken GetJArrayEntry(JArray arr, int index)
+    {
+      if (arr == null || index < 0 || index >= arr.Count || arr[index].Type == JTokenType.Null)
+        return null;
+      return arr[index];
     }
 
     /// <summary>
@@ -102,6 +153,47 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     internal Layer FindMatchingLayer(IEnumerable<Layer> layers, string layerPath)
     {
       return layers?.FirstOrDefault(lyr => string.Equals(GetLayerPath(lyr), layerPath, StringComparison.OrdinalIgnoreCase));
+    }
+
+    /// <summary>The mapping module's internal side (the module's, SAModelsModule.MappingInternal).</summary>
+    private static Internal.Mapping.IInternalMappingModule MappingInternal => SAModelsModule.MappingInternal;
+
+    /// <summary>The active map view's viewer id; -1 without one (a 2D map needs no particular viewer).</summary>
+    internal int GetViewerID()
+    {
+      var mapView = MappingInternal?.ActiveMapView;
+      return mapView != null ? mapView.ViewerID : -1;
+    }
+
+    /// <summary>The first of the layers with the name.</summary>
+    internal Layer FindMatchingLayerBasic(IEnumerable<Layer> layers, string name)
+    {
+      return layers?.FirstOrDefault(lyr => lyr.Name == name);
+    }
+
+    /// <summary>The layer with the URI where one is given and found, else the first with the name.</summary>
+    internal Layer FindMatchingLayerByNameOrURI(IEnumerable<Layer> layers, string name, string uri)
+    {
+      Layer found = string.IsNullOrEmpty(uri) ? null : layers?.FirstOrDefault(lyr => lyr.URI == uri);
+      return found ?? FindMatchingLayerBasic(layers, name);
+    }
+
+    /// <summary>The open model's group layer in the local map (the modeler's helpers are made anew each time, so it is kept here).</summary>
+    private static GroupLayer _suitabilityModelLayer;
+
+    internal GroupLayer GetSuitabilityModelLayer() => _suitabilityModelLayer;
+
+    internal void SetSuitabilityModelLayer(GroupLayer modelLayer)
+    {
+      _suitabilityModelLayer = modelLayer;
+    }
+
+    /// <summary>Whether the layer is an image service layer (the only kind the portal's raster analysis takes).</summary>
+    internal Task<bool> IsImageService(Layer layer)
+    {
+      if (layer == null)
+        return Task.FromResult(false);
+      return QueuedTask.Run(() => (layer as ArcGIS.Desktop.Internal.Mapping.IInternalLayer)?.LayerType == typeof(CIMImageServiceLayer).Name);
     }
 
     private static string GetLayerPath(Layer lyr)
