@@ -100,31 +100,11 @@ namespace ArcGIS.Desktop.Mapping
     #region Adding data
 
     /// <summary>
-    /// Adds the items in the engine at the index of the container (the map itself for -1);
-    /// returns the URI of the first member added, empty when none was.
+    /// Adds the items through the map's add-data work horse at the index of the container (the map
+    /// itself for -1); returns the URI of the first member added, empty when none was.
     /// </summary>
-    Task<string> IInternalMap.AddItemInfosAsync(ItemInfoValue[] itemInfoValues, int insertIndex, int layerContainerID, SceneLayerType preferredSceneLayerType) =>
-      QueuedTask.Run(() =>
-      {
-        var args = new CreateLayerArgs { repositoryID = ProjectID, mapURI = URI, insertIndex = insertIndex };
-        if (layerContainerID != -1)
-          args.parentLayerURI = ((ILayerContainerInternal)this).FindLayer(layerContainerID, true)?.URI;
-        IAddDataResultInterop result = MappingModule.Current.MapAuthoringService.AddItemInfoData(ref args, itemInfoValues, itemInfoValues?.Length ?? 0, preferredSceneLayerType);
-        return result?.GetFirstAddedMapMemberPath() ?? string.Empty;
-      });
-
-    /// <summary>
-    /// Adds the items in the engine with the placement already built, at the index; returns the
-    /// URIs of the members added. (Map.Data.cs, held out, sorts out the query, network, parcel,
-    /// voxel, 3D tile and locator items first; this one goes when it comes in.)
-    /// </summary>
-    internal string[] AddItemInfos(ItemInfoValue[] itemInfoValues, int insertIndex, CreateLayerArgs args, SceneLayerType preferredSceneLayerType = SceneLayerType.SceneLayer2D)
-    {
-      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
-      args.insertIndex = insertIndex;
-      var result = MappingModule.Current.MapAuthoringService.AddItemInfoData(ref args, itemInfoValues, itemInfoValues?.Length ?? 0, preferredSceneLayerType);
-      return result?.GetMapMemberPaths() ?? new string[0];
-    }
+    async Task<string> IInternalMap.AddItemInfosAsync(ItemInfoValue[] itemInfoValues, int insertIndex, int layerContainerID, SceneLayerType preferredSceneLayerType) =>
+      await AddItemInfosAsync(itemInfoValues, insertIndex, layerContainerID, string.Empty, preferredSceneLayerType) ?? string.Empty;
 
     /// <summary>
     /// Adds the data at the URIs with the placement of the arguments; returns the URIs that were

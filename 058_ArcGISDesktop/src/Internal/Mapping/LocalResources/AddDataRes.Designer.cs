@@ -286,6 +286,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.LocalResources {
             }
         }
 
+        public static string AddCloudDataWarehouseQuestion {
+            get {
+                return GetResourceString("AddCloudDataWarehouseQuestion");
+            }
+        }
+
         public static string ParseOGCAPIFailed {
             get {
                 return GetResourceString("ParseOGCAPIFailed");
