@@ -13,6 +13,8 @@ namespace ArcGIS.Desktop.Mapping
     /// The table's field as the engine described it (its field XML): name, alias, type, length, precision, scale and
     /// whether it is nullable, required and editable; null for a description made without the field's XML.
     /// </summary>
+    public ArcGIS.Core.Internal.CIM.Field DatabaseField => GetDatabaseField();
+
     public ArcGIS.Core.Internal.CIM.Field GetDatabaseField()
     {
       if (string.IsNullOrEmpty(_fieldXml))

@@ -24,5 +24,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
       return new AIFunctionError(string.Format(LocalResources.AIAssistantRes.MappingSkills_InvalidLayerName, layerInfo.Name) + " " +
         string.Format(LocalResources.AIAssistantRes.MappingSkills_LayersOnActiveMap, MappingAssistantExtension.GetLayersAsBulletedListString(MappingAssistantExtension.GetFlattenedLayerInfos())));
     }
+
+    /// <summary>The layers as a bulleted list; the active map's layers for none.</summary>
+    public static string GetLayersAsBulletedListString(System.Collections.Generic.List<AILayerInformation> layers) =>
+      MappingAssistantExtension.GetLayersAsBulletedListString(layers ?? MappingAssistantExtension.GetFlattenedLayerInfos());
   }
 }

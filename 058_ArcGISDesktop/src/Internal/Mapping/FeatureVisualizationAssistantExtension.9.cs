@@ -356,11 +356,11 @@ namespace ArcGIS.Desktop.Internal.Mapping
                                         // only process breaks with valid index
                                         if (breakIndex >= 0 && (breakIndex <= dotDensityItems.Count-1))
                                         {
-                                            if (breakPropertiesDict.TryGetValue("symbol", out var updatedSymbol))
+                                            if (breakPropertiesDict.TryGetValue("symbol", out var updatedSymbolNode))
                                             {
                                                 // The true flag, unlike the renderer-level symbols,
                                                 // is used for individual dot items.
-                                                var cimSymbol = await GetCIMSymbolFromJsonNode(updatedSymbol, dotDensityItems[breakIndex].symbolRef?.Symbol, userRequest, layer, true);
+                                                var cimSymbol = await GetCIMSymbolFromJsonNode(updatedSymbolNode, dotDensityItems[breakIndex].symbolRef?.Symbol, userRequest, layer, true);
                                                 dotDensityItems[breakIndex].symbolRef ??= new CIMSymbolReference();
                                                 dotDensityItems[breakIndex].symbolRef.Symbol = cimSymbol;
                                             }

@@ -10,6 +10,8 @@ using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Labeling
 {
+  using LabelEngine = ArcGIS.Desktop.Mapping.LabelEngine;
+
   /// <summary>
   /// A label class page (the annotation pane's class page): the label class it edits, its text symbols and the
   /// text symbols picked since (which the picker page hands back), and the class placement saved to a style.

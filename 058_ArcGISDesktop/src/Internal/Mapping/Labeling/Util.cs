@@ -5,10 +5,11 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
-using LabelEngine = ArcGIS.Desktop.Mapping.LabelEngine;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Labeling
 {
+  using LabelEngine = ArcGIS.Desktop.Mapping.LabelEngine;
+
   /// <summary>
   /// The label classes that the annotation class panes start a new annotation class from.
   /// </summary>

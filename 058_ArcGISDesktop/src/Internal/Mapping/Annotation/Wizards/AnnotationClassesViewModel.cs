@@ -28,6 +28,8 @@ using AnnoAndDimsUtil = ArcGIS.Desktop.Internal.Catalog.Wizards.CreateFeatureCla
 
 namespace ArcGIS.Desktop.Internal.Mapping.Annotation.Wizards
 {
+    using LabelEngine = ArcGIS.Desktop.Mapping.LabelEngine;
+
     internal class AnnotationClassesViewModel : CreateTableWizardPageViewModelBase, IAnnotationApply
     {
         #region Fields

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ArcGIS.Core.CIM;
+
+namespace ArcGIS.Desktop.Internal.Mapping.Symbology
+{
+  /// <summary>Reads the primitive overrides (attribute-driven symbol properties) of a renderer's symbols.</summary>
+  internal static class PrimitiveOverrideUtil
+  {
+    /// <summary>
+    /// Whether any symbol of the renderer has a primitive override of the scope's property (Size; Rotation about Z,
+    /// RotationX, RotationY).
+    /// </summary>
+    internal static bool HasOverridenProperties(CIMRenderer renderer, LayerOverrideScope scope)
+    {
+      string propertyName = scope switch
+      {
+        LayerOverrideScope.Size => "Size",
+        LayerOverrideScope.RotationX => "RotationX",
+        LayerOverrideScope.RotationY => "RotationY",
+        _ => "Rotation",
+      };
+      return GetSymbolReferences(renderer).Any(symbolReference => symbolReference?.PrimitiveOverrides?.Any(primitiveOverride =>
+        string.Equals(primitiveOverride.PropertyName, propertyName, StringComparison.OrdinalIgnoreCase)) == true);
+    }
+
+    // The symbols a renderer draws with.
+    private static IEnumerable<CIMSymbolReference> GetSymbolReferences(CIMRenderer renderer) => renderer switch
+    {
+      CIMSimpleRenderer simple => [simple.Symbol],
+      CIMClassBreaksRenderer classBreaks => classBreaks.Breaks?.Select(classBreak => classBreak.Symbol) ?? [],
+      CIMUniqueValueRenderer uniqueValue => uniqueValue.Groups?.SelectMany(group => group.Classes ?? []).Select(uniqueValueClass => uniqueValueClass.Symbol) ?? [],
+      CIMProportionalRenderer proportional => [proportional.MinSymbol],
+      _ => [],
+    };
+  }
+}
