@@ -73,6 +73,30 @@ namespace Tests.Drone2Map
             Assert.True(await mesh3D.MustRunAsync(project, null));
         }
 
+        // The LAS point cloud tasks take their options from the project's processing options; the raw
+        // cloud is made when the project has none, the 3D and DSM processing clouds when their
+        // products are wanted, from the raw cloud that a run writes in the surface reconstruction.
+        [Fact]
+        public async Task The_las_point_cloud_tasks_run_for_the_products_that_need_them()
+        {
+            var raw = Assert.IsType<GenerateRawLasPointCloudTask>(OMTaskUtils.Instance.FromTaskId(OMProcessingTaskId.GenerateRawPointCloud));
+            var cloud3D = Assert.IsType<Generate3DProcessingLasPointCloudTask>(OMTaskUtils.Instance.FromTaskId(OMProcessingTaskId.Generate3DProcessingLasPointCloud));
+            var cloudDsm = Assert.IsType<GenerateDSMProcessingLasPointCloudTask>(OMTaskUtils.Instance.FromTaskId(OMProcessingTaskId.GenerateDSMProcessingLasPointCloud));
+            var options = JsonConvert.DeserializeObject<OMProcessingOptions>(JsonConvert.SerializeObject(new OMProcessingOptions()));
+            Assert.Same(options.GenerateRawPointCloudParameters, raw.GetParametersFromOptions(options));
+            Assert.Same(options.Generate3DPointCloudParameters, cloud3D.GetParametersFromOptions(options));
+            Assert.Same(options.GenerateDSMPointCloudParameters, cloudDsm.GetParametersFromOptions(options));
+            Assert.Equal(cloud3D.RequiredTasksForRunning, new[] { OMProcessingTaskId.GenerateRawPointCloud });
+
+            var project = NewProject();
+            Assert.True(await raw.MustRunAsync(project, null));
+            Assert.False(await cloud3D.MustRunAsync(project, null));
+            Assert.False(await cloudDsm.MustRunAsync(project, null));
+            Enable(project, ProjectProductTypeEnum.SlpkMesh3D);
+            Assert.True(await cloud3D.MustRunAsync(project, null));
+            Assert.False(await cloudDsm.MustRunAsync(project, null));
+        }
+
         // Without a project area output the DTM is masked by the surface reconstruction's area
         // shapefile, and it is interpolated with the options' dense DTM settings.
         [Fact]

@@ -2078,6 +2078,15 @@ namespace ArcGIS.Desktop.Drone2Map.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Preparing dense matching.
+        /// </summary>
+        public static string PreparingDenseMatching {
+            get {
+                return GetResourceString("PreparingDenseMatching");
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Preparing Images For Processing.
         /// </summary>
         public static string PreparingImagesForProcessing {

@@ -68,5 +68,12 @@ namespace ServiceContracts
         /// Classifies the points of the LAS files in the folder, in place, with the options given.
         /// </summary>
         void ClassifyPointCloud(string lasFolder, string classifyOptions);
+
+        /// <summary>
+        /// Surface reconstruction's point cloud of the parameters' cloud type (the raw cloud from the
+        /// adjusted images, the DSM and 3D clouds from the raw one); the callback gets the name of
+        /// each step of the run as it starts.
+        /// </summary>
+        ISureProcessingResult GenerateSUREPointCloud(SureProcessingParameters processingParameters, IDrone2MapProcessingCallback callback);
     }
 }

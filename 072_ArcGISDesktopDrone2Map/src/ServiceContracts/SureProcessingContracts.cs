@@ -11,7 +11,8 @@ namespace ServiceContracts
     internal enum SurePointCloudType
     {
         Dsm = 4680,
-        ThreeD = 4681
+        ThreeD = 4681,
+        Raw = 4800
     }
 
     /// <summary>
@@ -77,5 +78,9 @@ namespace ServiceContracts
         bool GetSuccess();
         string GetResponse();
         string GetOutputPath();
+        // The images' orientations file and the spatial reference file that a raw point cloud run
+        // wrote (the runs from the raw cloud read them).
+        string GetOrientationFile();
+        string GetSpatialReferenceFile();
     }
 }

@@ -190,6 +190,23 @@ namespace ArcGIS.Desktop.Drone2Map.Services
         }
 
         /// <summary>
+        /// Makes the point cloud of the parameters' cloud type; a task that listens for the
+        /// reconstruction's steps hears of each as it starts. Null when the engine fails (logged).
+        /// </summary>
+        public ISureProcessingResult GenerateSUREPointCloud(Processing.OM.Tasks.IOMProcessingTask task, SureProcessingParameters processingParameters)
+        {
+            try
+            {
+                return NativeService.GenerateSUREPointCloud(processingParameters, new SureStepCallback(task as Processing.OM.Tasks.IListenForSUREStepChange));
+            }
+            catch (System.Exception ex)
+            {
+                Drone2MapLogger.Error(ex, nameof(Drone2MapProcessingService), nameof(GenerateSUREPointCloud));
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Classifies the point cloud's points in place (by the engine, with the project's
         /// classification options); the cloud is then marked classified and clean and the project
         /// file saved. A failure is logged and leaves the cloud unclassified.

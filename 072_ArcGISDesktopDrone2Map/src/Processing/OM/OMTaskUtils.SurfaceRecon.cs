@@ -23,6 +23,24 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
         public bool HasSurfaceReconAOIShp(IOMDroneProject project) => GetSurfaceReconAOIShp(project) != null;
 
         /// <summary>
+        /// Whether the project's processing area reaches beyond the extent of the solution points
+        /// (what the block adjustment covers); false without either.
+        /// </summary>
+        public async Task<bool> DoesProjectAreaExistOutsideOfSolutionPoints(IOMDroneProject project)
+        {
+            var area = project?.ProcessingArea;
+            var solutionPoints = project?.ProjectOutputs?.FirstOrDefault(x => x.Type == Product.ProjectProductTypeEnum.SolutionPointTable);
+            if (area == null || area.IsEmpty || string.IsNullOrWhiteSpace(solutionPoints?.OutputPath))
+                return false;
+            var extent = await DatasetUtils.Instance.GetFeatureClassExtentAsync(solutionPoints.OutputPath);
+            if (extent == null || extent.IsEmpty)
+                return false;
+            if (extent.SpatialReference != null && area.SpatialReference != null && !extent.SpatialReference.IsEqual(area.SpatialReference))
+                area = (Polygon)GeometryEngine.Instance.Project(area, extent.SpatialReference);
+            return !GeometryEngine.Instance.Contains(extent, area);
+        }
+
+        /// <summary>
         /// The images' orientations file and the spatial reference file that the dense matching
         /// wrote with the raw point cloud (kept as its oriPath and srsPath properties), for the runs
         /// on the surface reconstruction; null before there is a raw point cloud.

@@ -34,5 +34,18 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model
         /// </summary>
         [JsonProperty("generateIntegratedMesh", NullValueHandling = NullValueHandling.Ignore)]
         public GenerateIntegratedMeshParameters GenerateIntegratedMeshParameters { get; set; }
+
+        /// <summary>
+        /// The options of the dense matching's raw point cloud and of the DSM and 3D processing point
+        /// clouds made from it.
+        /// </summary>
+        [JsonProperty("generateRawPointCloud")]
+        public Processing.OM.Parameters.Products.DenseMatching.GenerateProcessingLasPointCloudParameters GenerateRawPointCloudParameters { get; set; } = new();
+
+        [JsonProperty("generateDSMPointCloud")]
+        public Processing.OM.Parameters.Products.DenseMatching.GenerateProcessingLasPointCloudParameters GenerateDSMPointCloudParameters { get; set; } = new();
+
+        [JsonProperty("generate3DPointCloud")]
+        public Processing.OM.Parameters.Products.DenseMatching.GenerateProcessingLasPointCloudParameters Generate3DPointCloudParameters { get; set; } = new();
     }
 }

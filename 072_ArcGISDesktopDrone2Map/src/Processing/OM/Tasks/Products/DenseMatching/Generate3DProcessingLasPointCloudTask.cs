@@ -6,7 +6,6 @@ using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ServiceContracts = Maxar.Imagery.Orthorectification.Core.ServiceContracts;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -9,10 +9,10 @@ using ArcGIS.Desktop.Drone2Map.Product.Model;
 using ArcGIS.Desktop.Drone2Map.Product.OM;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
+using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
 using ArcGIS.Desktop.Drone2Map.Properties;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework;
-using LasDatasetAnalysis.Las;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -21,10 +21,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using ServiceContracts = Maxar.Imagery.Orthorectification.Core.ServiceContracts;
 using WorkspaceEngine = ArcGIS.Desktop.Drone2Map.Processing.OM.WorkspaceEngineInterface;
 using static ArcGIS.Desktop.Drone2Map.Product.OutputProductUtils;
-using static OSGeo.OGR.Net.ogr;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products.DenseMatching;
 
