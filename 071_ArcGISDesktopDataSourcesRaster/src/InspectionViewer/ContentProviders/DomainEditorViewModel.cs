@@ -76,8 +76,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders
             InspectionViewerFieldModifiedEvent.Subscribe(HandleInspectionViewerFieldModifiedEvent);
 
             ToggleSortCommand = new RelayCommand(ToggleSort);
-            OkCommand = new RelayCommand(OkAsync);
-            AddDomainEntryCommand = new RelayCommand(AddDomainEntryAsync);
+            OkCommand = new RelayCommand(OkAsync, null);
+            AddDomainEntryCommand = new RelayCommand(AddDomainEntryAsync, null);
             RemoveDomainEntryCommand = new DelegateCommand<DefineInspectionFieldDomainEntity>(RemoveDomainEntry);
             
             Init(selectedField);

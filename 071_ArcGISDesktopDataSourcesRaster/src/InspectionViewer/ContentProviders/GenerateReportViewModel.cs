@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.PropertyPage;
 using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 

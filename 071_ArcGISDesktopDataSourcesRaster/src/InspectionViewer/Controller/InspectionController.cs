@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer
     /// measurements (each made once and shared: callers clone before recolouring), their label text
     /// symbols, and whether the open workspace's image collection is adjusted.
     /// </summary>
-    internal sealed class InspectionController
+    internal sealed partial class InspectionController
     {
         private static readonly Lazy<InspectionController> _instance = new Lazy<InspectionController>(() => new InspectionController());
 
