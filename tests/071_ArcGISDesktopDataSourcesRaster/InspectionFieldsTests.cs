@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Configuration;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema;
 using Xunit;
 
@@ -10,8 +12,8 @@ namespace Tests.DataSourcesRaster
 {
   public class InspectionFieldsTests
   {
-    // Job: a configuration's fields become the inspection's schema; a required field's entry blocks
-    // creation until it has a value, and a date field's icon fills in the current time.
+    // Job: a configuration's fields become the inspection's schema and a new entry's fields; a required
+    // field's entry blocks creation until it has a value, and a date field's icon fills in the current time.
     [Fact]
     public void RequiredEntriesNeedAValueAndDateIconsFillInNow()
     {
@@ -22,13 +24,26 @@ namespace Tests.DataSourcesRaster
 
       Assert.Same(date, InspectionController.Instance.GetCurrentInspectionSchema().InspectionFields.Single());
 
-      var entry = new AddEntryFieldAndValueInfo(date);
+      var entry = CurrentInspectionState.Instance.EntryFields.Single();
+      Assert.Same(date, entry.Field);
       entry.PauseEvents();
       Assert.True(entry.IsInvalid);
       Assert.True(entry.FieldIconIsButton);
       entry.HandleIconClickCommand.Execute(null);
       Assert.False(entry.IsInvalid);
       Assert.IsType<DateTime>(entry.FieldValue.Value);
+    }
+
+    // Job: a sketched height measurement is measured (the rise between its ends) before it is drawn.
+    [Fact]
+    public async Task SketchedHeightMeasurementsAreMeasured()
+    {
+      var line = PolylineBuilderEx.CreatePolyline(new[] { MapPointBuilderEx.CreateMapPoint(3, 4, 17.5), MapPointBuilderEx.CreateMapPoint(3, 4, 5) });
+      var height = new InspectionHeightMeasurementFeatureImage(null, line, GeometrySource.User);
+
+      await InspectionController.Instance.CalculateMeasurementForInspectionGeometryAsync(null, height);
+
+      Assert.Equal(12.5, height.Measurement, 6);
     }
   }
 }

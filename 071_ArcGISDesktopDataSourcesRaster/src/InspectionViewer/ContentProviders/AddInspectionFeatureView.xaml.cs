@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Common;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Creation.Feature;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Events;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature;
 using ArcGIS.Desktop.Framework.Threading.Tasks;

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Common;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Creation.Feature;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders;

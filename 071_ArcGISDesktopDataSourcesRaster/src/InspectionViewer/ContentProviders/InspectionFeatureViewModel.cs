@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Events;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Common;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Creation.Feature;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Events;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature;
 using ArcGIS.Desktop.Framework;
@@ -77,11 +78,11 @@ internal abstract class InspectionFeatureViewModel : InspectionViewerConfigurati
 		_inspectionEventSubscriptionToken = InspectionViewerEvent.Subscribe(async delegate(InspectionViewerEventArgs args)
 		{
 			await HandleInspectionViewerEventAsync(args);
-		}, isThreadCaptured: false);
+		}, keepSubscriberAlive: false);
 		_inspectionSketchEventSubscriptionToken = InspectionViewerGeometrySketchedEvent.Subscribe(async delegate(InspectionViewerGeometrySketchedEventArgs args)
 		{
 			await HandleInspectionSketchedEventAsync(args);
-		}, isThreadCaptured: false);
+		}, keepSubscriberAlive: false);
 	}
 
 	private void ClearListeners()
@@ -180,7 +181,7 @@ internal abstract class InspectionFeatureViewModel : InspectionViewerConfigurati
 			CIMColor color = InspectionViewerMapPaneController.Instance.GetCurrentInspectionStateSymbolizedDomainColor();
 			await QueuedTask.Run(async () =>
 			{
-				await InspectionViewerMapPaneController.Instance.OverlayInspectionGeometryAsync(feature, await feature.SymbolAsync(color, isSelected: false));
+				await InspectionViewerMapPaneController.Instance.OverlayInspectionGeometryAsync(feature, await feature.SymbolAsync(color, highlighed: false));
 			});
 			CurrentInspectionState.Instance.CurrentInspectionEntryFeature = feature;
 			// Caching by image id lets the sketch be found again for that image.

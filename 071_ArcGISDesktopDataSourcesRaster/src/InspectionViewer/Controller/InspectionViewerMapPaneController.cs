@@ -1,10 +1,18 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Common;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Creation.Feature;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature;
+using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer
 {
     /// <summary>
-    /// The controller of the inspection viewer's map pane.
+    /// The controller of the inspection viewer's map pane: the image it shows, the inspection
+    /// geometries overlaid on it and the inspection sketch tools' cancelling.
     /// </summary>
     internal sealed class InspectionViewerMapPaneController
     {
@@ -13,9 +21,14 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer
 
         internal static InspectionViewerMapPaneController Instance => _instance.Value;
 
+        private readonly List<IDisposable> _overlays = new List<IDisposable>();
+
         private InspectionViewerMapPaneController()
         {
         }
+
+        /// <summary>The image the viewer shows; null while it shows none (no file holds the viewer's pane yet).</summary>
+        internal IImageSourceInfo CurrentInspectionViewerImage { get; set; }
 
         /// <summary>
         /// The colour the current inspection state's symbolized domain value gives its features. No
@@ -23,5 +36,29 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer
         /// null, and features keep their symbol's own colour.
         /// </summary>
         internal CIMColor GetCurrentInspectionStateSymbolizedDomainColor() => null;
+
+        internal Task ClearAllInspectionOverlaysAsync()
+        {
+            foreach (var overlay in _overlays)
+                overlay?.Dispose();
+            _overlays.Clear();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>Draws the feature's geometry over the active view (on the worker thread).</summary>
+        internal Task OverlayInspectionGeometryAsync(InspectionFeatureEntryGeometryInfo feature, CIMSymbolReference symbol)
+        {
+            if (feature?.Geometry != null && MapView.Active != null)
+                _overlays.Add(MapView.Active.AddOverlay(feature.Geometry, symbol));
+            return Task.CompletedTask;
+        }
+
+        /// <summary>Stops an inspection sketch in progress and clears what it drew.</summary>
+        internal async Task CancelSketchingForInspectionToolsAsync()
+        {
+            if (InspectionFeatureCreationInfo.FeatureCreationInfos.Any(x => x.ToolContextID == EventingSketchTool.ToolContextID))
+                await EventingSketchTool.TryForcedDeactivateAsync();
+            await ClearAllInspectionOverlaysAsync();
+        }
     }
 }

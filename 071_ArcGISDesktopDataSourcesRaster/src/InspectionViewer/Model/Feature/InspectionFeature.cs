@@ -3,10 +3,18 @@ using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Base;
 namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature
 {
     /// <summary>
-    /// An inspection feature (one inspection entry). So far the build only hands it on in the
-    /// viewer's events (the tables and panes that read it are not in yet).
+    /// An inspection feature (one inspection entry), with the entry it was made from.
     /// </summary>
     internal class InspectionFeature : InspectionEntityWithId
     {
+        internal InspectionFeatureEntry SourceEntity { get; set; }
+    }
+
+    /// <summary>
+    /// The entry an inspection feature was made from: its geometry on its image.
+    /// </summary>
+    internal class InspectionFeatureEntry : InspectionEntityWithId
+    {
+        internal InspectionFeatureEntryGeometryInfo GeometryInfo { get; set; }
     }
 }
