@@ -25,3 +25,5 @@ namespace ArcGIS.Desktop.Internal.Core.LicenseProvider { }
 namespace ArcGIS.Desktop.Internal.Core.LicenseProviderConstants { }
 // Imported by the variable list edit button (EditVariableListButton), which uses no type of it.
 namespace ArcGIS.Desktop.BusinessAnalyst.Extensions { }
+// Imported by the calculators' data source settings (DataSourceSettings), whose rows stand in its .Row namespace.
+namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.ViewModels.Settings { }
