@@ -27,8 +27,3 @@ namespace ArcGIS.Desktop.Internal.Core.LicenseProviderConstants { }
 namespace ArcGIS.Desktop.BusinessAnalyst.Extensions { }
 // Imported by the calculators' data source settings (DataSourceSettings), whose rows stand in its .Row namespace.
 namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.ViewModels.Settings { }
-// Imported by the colour-coded layer's symbology view model (BAColorCodedLayerSymbologyViewModel), which uses no type of them.
-namespace ArcGIS.Desktop.BusinessAnalyst.Common.Utils.Context.Util { }
-namespace ArcGIS.Desktop.BusinessAnalyst.Shared.Controls.GalleryControl { }
-namespace ArcGIS.Desktop.BusinessAnalyst.ReportGenerator.Shared.ReportGenerator.Controls { }
-namespace ArcGIS.Desktop.Internal.Mapping.Commands { }

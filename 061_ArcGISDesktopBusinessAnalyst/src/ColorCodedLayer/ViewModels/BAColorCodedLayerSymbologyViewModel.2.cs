@@ -26,7 +26,7 @@ using ArcGIS.Desktop.BusinessAnalyst.TargetMarketing;
 using ArcGIS.Desktop.BusinessAnalyst.Results.Common;
 using ArcGIS.Desktop.BusinessAnalyst.ReportGenerator.Shared.ReportGenerator.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Voxel.Symbology;
-using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.BusinessAnalyst.Mapping;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Utils.Context.Util;
 using ArcGIS.Desktop.BusinessAnalyst.Shared.Controls.GalleryControl;
 using ArcGIS.Core.Geometry;
