@@ -138,6 +138,14 @@ namespace ArcGIS.Desktop.Mapping
     }
 
     /// <summary>
+    /// Adds the data at the URIs under the parent layer at the index, with the name, kind and drawing given; returns the
+    /// URIs that were added.
+    /// </summary>
+    internal string[] AddURIData(string[] uris, string parentLayerURI, int insertIndex, string layerName, AddDataTypeEnforcement typeEnforcement,
+      LayerDrawingDefinition layerDrawingDefinition) =>
+      AddURIData(uris, MakeCreateLayerArgs(parentLayerURI, insertIndex, layerName, typeEnforcement, layerDrawingDefinition, null, false)).addedUrls;
+
+    /// <summary>
     /// Adds the data of each connection (its XML) with the placement of the arguments; returns the
     /// URIs of the members added and the connections of which nothing was added.
     /// </summary>

@@ -822,6 +822,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         /// </summary>
         void SetUpModificationLayer(int projectID, [MarshalAs(UnmanagedType.BStr)] string spatialRefInfo, [MarshalAs(UnmanagedType.BStr)] string vcsSpatialRefInfo, [MarshalAs(UnmanagedType.BStr)] string workspacePath, [MarshalAs(UnmanagedType.BStr)] string layerName, [MarshalAs(UnmanagedType.VariantBool)] bool import, [MarshalAs(UnmanagedType.VariantBool)] bool setUpForMasking, [MarshalAs(UnmanagedType.VariantBool)] out bool success, [MarshalAs(UnmanagedType.BStr)] out String fullFCName);
 
+        /// <summary>
+        /// The form the integrated mesh modification helper calls: the map's path in place of the spatial references.
+        /// </summary>
+        void SetUpModificationLayer(int projectID, [MarshalAs(UnmanagedType.BStr)] string mapURI, [MarshalAs(UnmanagedType.BStr)] string workspacePath, [MarshalAs(UnmanagedType.BStr)] string layerName, [MarshalAs(UnmanagedType.VariantBool)] bool import, [MarshalAs(UnmanagedType.VariantBool)] out bool success, [MarshalAs(UnmanagedType.BStr)] out String fullFCName);
+
         void SelectGraphics(int projectID, [MarshalAs(UnmanagedType.BStr)] string mapURI, string[] elementNames);
 
         void RemoveLinkCharts(int repositoryID, [MarshalAs(UnmanagedType.BStr)] string mapPath, string[] linkChartPaths, [MarshalAs(UnmanagedType.VariantBool)] bool prepareUndo = false);

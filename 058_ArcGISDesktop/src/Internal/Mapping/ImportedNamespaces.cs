@@ -33,3 +33,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Windows.CreateFeatures { }
 namespace ArcGIS.Desktop.Internal.Mapping.Windows.Utilities { }
 namespace ArcGIS.Desktop.Internal.Mapping.Windows.VectorLayer { }
 namespace ArcGIS.Desktop.Internal.Mapping.Windows.VectorLayer.UniqueValue { }
+// The integrated mesh modification helper imports these namespaces of upper parts (catalog, editing) and takes nothing from them.
+namespace ArcGIS.Desktop.Catalog.CatalogDocumentItems { }
+namespace ArcGIS.Desktop.Catalog.ContentsPanes { }
+namespace ArcGIS.Desktop.Editing.Properties { }

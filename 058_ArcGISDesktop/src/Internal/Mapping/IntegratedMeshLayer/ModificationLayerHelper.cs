@@ -26,6 +26,9 @@ using ArcGIS.Desktop.Mapping.Events;
 
 namespace ArcGIS.Desktop.Internal.Mapping.IntegratedMeshLayer
 {
+	using Geoprocessing = ArcGIS.Desktop.Core.Geoprocessing.Geoprocessing;
+	using ArcGIS.Desktop.Internal.Mapping.MaskingAndModification;
+
 	/// <summary>
 	/// Creates the modification feature class in the project's default geodatabase, registers it
 	/// for the mesh layer and adds it to the map, removing the created data again when a later step
@@ -149,7 +152,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.IntegratedMeshLayer
 			ArcGIS.Core.Geometry.SpatialReference spatialRef = _integratedMeshSceneLayer.GetSpatialReference();
 			// Output uses the mesh layer's spatial reference so imported polygons line up with the
 			// mesh.
-			var env = Geoprocessing.MakeEnvironmentArray(outputSR: spatialRef);
+			var env = Geoprocessing.MakeEnvironmentArray(outputCoordinateSystem: spatialRef);
 			var r = await Geoprocessing.ExecuteToolAsync("conversion.FeatureClassToFeatureClass", args.ToArray(), env,
 						prog.Progressor, GPExecuteToolFlags.Default);
 			if (r.IsFailed)
