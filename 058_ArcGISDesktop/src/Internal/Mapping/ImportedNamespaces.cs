@@ -37,3 +37,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Windows.VectorLayer.UniqueValue { }
 namespace ArcGIS.Desktop.Catalog.CatalogDocumentItems { }
 namespace ArcGIS.Desktop.Catalog.ContentsPanes { }
 namespace ArcGIS.Desktop.Editing.Properties { }
+// The identify window's flood element item imports these namespaces (pop-up and portal services, 008's control commands)
+// and takes nothing from them.
+namespace ArcGIS.Desktop.Internal.Mapping.PortalServices { }
+namespace ArcGIS.Desktop.Internal.Mapping.MapPopups { }
+namespace ArcGIS.Desktop.Internal.Catalog.ControlCommands { }

@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Catalog.ControlCommands;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Core.Geometry;
+using Geometry = ArcGIS.Core.Geometry.Geometry;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Core.Internal.CIM;

@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
 
     public InfoWindowTreeViewItemViewModel Parent { get; }
 
-    public string DisplayName { get; }
+    public virtual string DisplayName { get; }
 
     public ObservableCollectionFast<InfoWindowTreeViewItemViewModel> Children { get; } = new ObservableCollectionFast<InfoWindowTreeViewItemViewModel>();
   }
@@ -29,7 +29,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Identify
       PopupContent = popupContent;
     }
 
-    public PopupContent PopupContent { get; }
+    public PopupContent PopupContent { get; protected set; }
   }
 
   /// <summary>The identify window: its tree of results and the window's own settings.</summary>
