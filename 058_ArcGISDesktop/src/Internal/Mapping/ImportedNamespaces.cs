@@ -33,3 +33,12 @@ namespace ArcGIS.Desktop.Internal.Mapping.Windows.CreateFeatures { }
 namespace ArcGIS.Desktop.Internal.Mapping.Windows.Utilities { }
 namespace ArcGIS.Desktop.Internal.Mapping.Windows.VectorLayer { }
 namespace ArcGIS.Desktop.Internal.Mapping.Windows.VectorLayer.UniqueValue { }
+// The integrated mesh modification helper imports these namespaces of upper parts (catalog, editing) and takes nothing from them.
+namespace ArcGIS.Desktop.Catalog.CatalogDocumentItems { }
+namespace ArcGIS.Desktop.Catalog.ContentsPanes { }
+namespace ArcGIS.Desktop.Editing.Properties { }
+// The identify window's flood element item imports these namespaces (pop-up and portal services, 008's control commands)
+// and takes nothing from them.
+namespace ArcGIS.Desktop.Internal.Mapping.PortalServices { }
+namespace ArcGIS.Desktop.Internal.Mapping.MapPopups { }
+namespace ArcGIS.Desktop.Internal.Catalog.ControlCommands { }
