@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         internal System.Collections.Generic.Dictionary<int, string> LeftViewEvaluateURIs { get; set; } = new System.Collections.Generic.Dictionary<int, string>();
         internal System.Collections.Generic.Dictionary<int, string> RightViewEvaluateURIs { get; set; } = new System.Collections.Generic.Dictionary<int, string>();
 
+        /// <summary>The suitability environments' controls (the environments tab's items) whose values a run takes.</summary>
+        internal System.Collections.ObjectModel.ObservableCollection<SAEnvironments.SuitabilityPaneEnvironmentsViewModel.suitabilityFilteredItem> SuitEnvItems { get; set; }
+
         /// <summary>Set while the evaluate windows are being closed, so that they are not moved back meanwhile.</summary>
         internal bool ClosingEvaluateWindows { get; set; }
 
@@ -39,6 +42,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
         /// <summary>The view's name (its map's).</summary>
         public string Name { get; set; }
+
+        /// <summary>The docking window the view opened in; null until opened and once closed.</summary>
+        public QuaneniaSoftware.Windows.Controls.Docking.DocumentWindow ViewWindow { get; set; }
 
         /// <summary>The definitions (CIM XML) of the layers of the group the view keeps.</summary>
         public System.Collections.Generic.List<string> LayerDefs { get; set; }

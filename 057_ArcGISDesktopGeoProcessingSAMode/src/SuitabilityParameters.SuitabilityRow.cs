@@ -75,6 +75,11 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       public double CriterionMax { get; set; } = double.NaN;
       public double CriterionMean { get; set; } = double.NaN;
       public double CriterionStdv { get; set; } = double.NaN;
+
+      /// <summary>The criterion raster's colorizer colors (unique values by value, class breaks and the stretch ramp by index), with their labels; null until read.</summary>
+      public System.Collections.Generic.Dictionary<int, Tuple<string, ArcGIS.Core.CIM.CIMColor>> UniqueColors { get; set; }
+      public System.Collections.Generic.Dictionary<int, Tuple<string, ArcGIS.Core.CIM.CIMColor>> ClassifyColors { get; set; }
+      public System.Collections.Generic.Dictionary<int, Tuple<string, ArcGIS.Core.CIM.CIMColor>> StretchColors { get; set; }
       public double TransformMin { get; set; } = double.NaN;
       public double TransformMax { get; set; } = double.NaN;
       public double TransformMean { get; set; } = double.NaN;
