@@ -197,7 +197,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                                     Layer lyr = mapLayers.FirstOrDefault(x => x.Name == sp.SuitRows[i].RasterName);
                                     if (lyr != null)
                                     {
-                                        await QueuedTask.Run(() => { grpLayer.Remove(lyr); });
+                                        await QueuedTask.Run(() => { grpLayer.RemoveLayer(lyr); });
                                     }
                                 }
                             }
@@ -296,7 +296,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                                             // pane's layer-removed handling does not act on this
                                             // internal cleanup.
                                             pDPVM.IgnoreRemove = true;
-                                            await QueuedTask.Run(() => { grpLayer.Remove(badLayer); });
+                                            await QueuedTask.Run(() => { grpLayer.RemoveLayer(badLayer); });
                                             pDPVM.IgnoreRemove = false;
                                         }
                                     }
@@ -415,7 +415,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                                             {
                                                 //remove, and recreate by name
                                                 pDPVM.IgnoreRemove = true;
-                                                await QueuedTask.Run(() => { grpLayer.Remove(xfmLayer); });
+                                                await QueuedTask.Run(() => { grpLayer.RemoveLayer(xfmLayer); });
                                                 pDPVM.IgnoreRemove = false;
                                             }
                                         }
@@ -758,7 +758,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                     {
                         await QueuedTask.Run(() =>
                         {
-                            grpLayer.Remove(locLayer);
+                            grpLayer.RemoveLayer(locLayer);
                         });
                     }
                     await lp.CreateLocateRegionsResult();

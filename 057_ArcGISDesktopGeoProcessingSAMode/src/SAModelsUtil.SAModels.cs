@@ -144,9 +144,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     }
 
     /// <summary>Every layer of the local map, the layers of its groups included.</summary>
-    internal IReadOnlyList<Layer> GetAllLayersInContents()
+    internal List<Layer> GetAllLayersInContents()
     {
-      return GetLocalMap()?.GetLayersAsFlattenedList() ?? (IReadOnlyList<Layer>)Array.Empty<Layer>();
+      return GetLocalMap()?.GetLayersAsFlattenedList().ToList() ?? new List<Layer>();
     }
 
     /// <summary>The layer whose path in the contents (its groups' names and its own, joined as a path) is the one given.</summary>
