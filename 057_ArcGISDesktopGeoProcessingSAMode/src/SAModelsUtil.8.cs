@@ -86,6 +86,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       return saved.Value.Value.Trim();
     }
 
+    /// <summary>The environment values the pane of the kind ("Suitability", "Locate") last read, by name; none before it has read them.</summary>
+    internal List<KeyValuePair<string, string>> GetEnvironments(string paneType)
+    {
+      return GetPaneEnvironments(paneType + "Environments") ?? new List<KeyValuePair<string, string>>();
+    }
+
     private static List<KeyValuePair<string, string>> GetPaneEnvironments(string environmentsType)
     {
       if (string.Equals(environmentsType, "LocateEnvironments", StringComparison.Ordinal))
