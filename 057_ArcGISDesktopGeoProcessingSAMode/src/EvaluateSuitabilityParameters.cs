@@ -41,6 +41,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     public bool EvaluateQueryShowSpecialChar { get; set; }
     public string EvaluateQuerySpecialChar { get; set; } = string.Empty;
 
+    /// <summary>Lets go of the layers the evaluate queries read (when the evaluate environment is taken down).</summary>
+    internal void ForceDispose()
+    {
+      EvaluateLayers.Clear();
+      EvaluateQueryLayers.Clear();
+    }
+
     /// <summary>A layer the evaluate queries read: its connection (and a joined table's), its fields and their types.</summary>
     internal class LayerItemInfo
     {

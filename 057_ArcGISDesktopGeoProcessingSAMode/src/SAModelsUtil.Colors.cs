@@ -71,6 +71,34 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       }
     }
 
+    /// <summary>The ramp and the colors (by class value) of the layer's unique value colorizer; null when it has none.</summary>
+    internal async Task<Tuple<CIMColorRamp, Dictionary<int, CIMColor>>> GetUniqueColorRampAndColors(Layer layer)
+    {
+      if (!(await GetRasterColorizer(layer) is CIMRasterUniqueValueColorizer unique))
+        return null;
+      var colors = (await GetUniqueColorizerColors(layer, null, 0))?.ToDictionary(kv => kv.Key, kv => kv.Value.Item2);
+      return Tuple.Create(unique.ColorRamp, colors);
+    }
+
+    /// <summary>
+    /// The ramp of the layer's colorizer and its class colors: keyed by their count (as GetColorInfo keys the unique
+    /// classes' colors) and by class with their labels; null when the layer has neither a ramp nor classes.
+    /// </summary>
+    internal async Task<Tuple<CIMColorRamp, Dictionary<int, CIMColor[]>, Dictionary<int, Tuple<string, CIMColor>>>> GetColorRampAndColors(Layer layer)
+    {
+      var ramp = await GetColorRampFromLayer(layer);
+      var classColors = await GetClassifyColorizerColors(layer);
+      if (ramp == null && classColors == null)
+        return null;
+      Dictionary<int, CIMColor[]> colors = null;
+      if (classColors != null)
+      {
+        var colorList = classColors.OrderBy(kv => kv.Key).Select(kv => kv.Value.Item2).ToArray();
+        colors = new Dictionary<int, CIMColor[]> { { colorList.Length, colorList } };
+      }
+      return Tuple.Create(ramp, colors, classColors);
+    }
+
     private static Task<CIMRasterColorizer> GetRasterColorizer(Layer layer)
     {
       if (!(layer is BasicRasterLayer raster))
