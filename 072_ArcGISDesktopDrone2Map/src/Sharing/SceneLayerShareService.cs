@@ -28,6 +28,16 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing
         {
         }
 
+        /// <summary>
+        /// Gaussian splats are published as 3D tiles services, which only the arcgis.com portals
+        /// host: the active portal must be one of them.
+        /// </summary>
+        public bool CanShareGaussianSplatsToActivePortal()
+        {
+            var portalUri = ArcGISPortalManager.Current.GetActivePortal()?.PortalUri;
+            return portalUri != null && portalUri.Host.EndsWith("arcgis.com", StringComparison.OrdinalIgnoreCase);
+        }
+
         public override async Task<PublishServiceResult> PublishAsync(IShareItem shareItem, IShareItemParameters shareItemParameters, CancellationToken token)
         {
             Drone2MapModule.EnsureWorkerThread();

@@ -279,6 +279,9 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM
                 // Point clouds
                 case ProjectProductTypeEnum.LasPointCloud: return new OM3DLasPointCloudOutput();
                 case ProjectProductTypeEnum.ClippedLasPointCloud: return new OMClippedLasPointCloudOutput();
+                case ProjectProductTypeEnum.ClippedDSMPointCloud: return new ClippedLASDSMPointCloudOutput();
+                case ProjectProductTypeEnum.ClippedSlpkPointCloud: return new ClippedSlpkPointCloudOutput();
+                case ProjectProductTypeEnum.ClippedSlpkDSMPointCloud: return new ClippedSlpkDSMPointCloudOutput();
                 case ProjectProductTypeEnum.MergedLasPointCloud: return new OMMergedLasOutput();
                 case ProjectProductTypeEnum.MergedDSMLasPointCloud: return new OMMergedDSMLasOutput();
                 case ProjectProductTypeEnum.SlpkPointCloud: return new OMSlpkPointCloudOutput();

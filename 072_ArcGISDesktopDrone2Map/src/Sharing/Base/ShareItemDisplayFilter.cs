@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Drone2Map.Product;
+using ArcGIS.Desktop.Drone2Map.Product.Model;
+using ArcGIS.Desktop.Drone2Map.Workspace;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
 {
@@ -52,5 +54,49 @@ namespace ArcGIS.Desktop.Drone2Map.Sharing.Base
 
         public override bool IsShown(IProjectOutput output) =>
             output != null && _dataTypes.Contains(output.DataType) && !_excludedTypes.Contains(output.Type);
+    }
+
+    /// <summary>
+    /// Lists the raster outputs shared as tile layers (rasters, clipped rasters, virtual raster
+    /// layers and mosaic datasets).
+    /// </summary>
+    internal class TiledRasterShareDisplayFilter : ShareItemDisplayFilter
+    {
+        public override bool IsShown(IProjectOutput output) =>
+            output is RasterOutput or ClippedRasterOutput or VirtualRasterLayerOutput or MosaicDatasetOutput;
+    }
+
+    /// <summary>
+    /// Lists the outputs shared as scene layers: the point clouds (LAS and SLPK, clipped ones
+    /// too), the SLPK meshes and the Gaussian splats.
+    /// </summary>
+    internal class SceneLayerShareDisplayFilter : ShareItemDisplayFilter
+    {
+        private static readonly IReadOnlyList<ProjectProductTypeEnum> _pointCloudTypes =
+        [
+            ProjectProductTypeEnum.LasPointCloud,
+            ProjectProductTypeEnum.DSMPointCloud,
+            ProjectProductTypeEnum.ClippedLasPointCloud,
+            ProjectProductTypeEnum.ClippedDSMPointCloud,
+            ProjectProductTypeEnum.ThreeDTiles3DGaussianSplats
+        ];
+
+        public override bool IsShown(IProjectOutput output) =>
+            output != null && (_pointCloudTypes.Contains(output.Type) || WorkspaceInterface.SlpkTypes.Contains(output.Type));
+    }
+
+    /// <summary>
+    /// Lists the outputs that any of the filters given lists.
+    /// </summary>
+    internal class ShareByCompositeDisplayFilter : ShareItemDisplayFilter
+    {
+        private readonly IReadOnlyList<ShareItemDisplayFilter> _filters;
+
+        public ShareByCompositeDisplayFilter(IReadOnlyList<ShareItemDisplayFilter> filters)
+        {
+            _filters = filters ?? [];
+        }
+
+        public override bool IsShown(IProjectOutput output) => _filters.Any(x => x.IsShown(output));
     }
 }

@@ -16,6 +16,7 @@ using ArcGIS.Desktop.Drone2Map.Sharing.FeatureLayer;
 using ArcGIS.Desktop.Drone2Map.Sharing.Jobs.Model;
 using ArcGIS.Desktop.Drone2Map.Workspace;
 using ArcGIS.Desktop.Drone2Map.Sharing.GaussianSplats.Model;
+using ArcGIS.Desktop.Drone2Map.Sharing.TileLayer.Model;
 
 namespace ArcGIS.Desktop.Drone2Map.Sharing.WebScene
 {
