@@ -19,5 +19,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
     public bool Update { get; set; }
     public bool Delete { get; set; }
     public INativePropertySet CheckParameters { get; set; }
+
+    /// <summary>The check parameters kept as text (the XML of a property set), read when <see cref="CheckParameters"/> is not set.</summary>
+    public string CheckParametersAsString { get; set; }
   }
 }
