@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml;
+using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -19,6 +21,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
     private int _projectID;
     private int _viewerID = -1;
     private string _mapPath = string.Empty;
+    private readonly Dictionary<string, SpatialReference> _spatialReferences = new Dictionary<string, SpatialReference>();
 
     public LocatorPropertyManager(IEnumerable<FindProvider> findProviders)
     {
@@ -29,6 +32,33 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
 
     /// <summary>The properties of the locator shared by the pages.</summary>
     public LocProps LocatorProperties { get; set; } = new LocProps();
+
+    /// <summary>The name of the locator the sheet edits (its first find provider's).</summary>
+    public string FindProviderName => FindProviders.FirstOrDefault()?.Name;
+
+    /// <summary>The named locator's spatial reference: the one set on the sheet, else the one the find service gives.</summary>
+    public async Task<LocatorSpatialReference> GetFindProviderSpatialReference(string findProviderName)
+    {
+      if (findProviderName != null && _spatialReferences.TryGetValue(findProviderName, out SpatialReference spatialReference))
+        return new LocatorSpatialReference(spatialReference);
+      var provider = FindProviders.FirstOrDefault(p => p.Name == findProviderName);
+      var findManager = ServiceManager.Find<IInternalCatalogFindManager>();
+      if (provider == null || findManager == null)
+        return null;
+      return new LocatorSpatialReference(provider.Name, await findManager.QueryFindProviderSpatialReferenceAsync(_projectID, _viewerID, _mapPath, provider.Path, provider.Name));
+    }
+
+    /// <summary>Keeps the spatial reference chosen for the named locator (its property control writes it into the definition).</summary>
+    public Task SetFindProviderSpatialReference(string findProviderName, SpatialReference spatialReference)
+    {
+      if (findProviderName != null)
+        _spatialReferences[findProviderName] = spatialReference;
+      return Task.CompletedTask;
+    }
+
+    /// <summary>The coordinate systems the locators offer the picker: none, as the find service lists none.</summary>
+    public Task<List<System.Tuple<string, ICoordinateSystemInfoInterop>>> GetFindProviderSpatialReferenceInfos() =>
+      Task.FromResult(new List<System.Tuple<string, ICoordinateSystemInfoInterop>>());
 
     /// <summary>Reads each locator's definition from the find service (in the map and view given).</summary>
     public async Task LoadAsync(int projectID, int viewerID, string mapPath)
