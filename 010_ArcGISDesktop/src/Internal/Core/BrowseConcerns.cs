@@ -14,6 +14,9 @@ namespace ArcGIS.Desktop.Internal.Core
 
     public static BrowseConcerns Refresh => new BrowseConcerns { IsRefresh = true };
 
+    /// <summary>A refresh that reads all of a container's items (no filter).</summary>
+    public static BrowseConcerns All => new BrowseConcerns { IsRefresh = true };
+
     /// <summary>A refresh that also reads the details (dates, sizes) the details view shows.</summary>
     public static BrowseConcerns RefreshDetails => new BrowseConcerns { IsRefresh = true, ViewDetail = BrowseViewDetail.Details, RetrieveDate = true };
 

@@ -42,3 +42,5 @@ namespace ArcGIS.Desktop.Editing.Properties { }
 namespace ArcGIS.Desktop.Internal.Mapping.PortalServices { }
 namespace ArcGIS.Desktop.Internal.Mapping.MapPopups { }
 namespace ArcGIS.Desktop.Internal.Catalog.ControlCommands { }
+// The geocoding publishing utilities import core's geoprocessing services namespace and take nothing from it.
+namespace ArcGIS.Desktop.Internal.Core.GPServices { }

@@ -107,7 +107,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Locate
         /// </summary>
         public static async Task<bool> SearchPortalItemREST(String itemName, String itemType, String portalURL)
         {
-            var sanityViewMode = new Desktop.Internal.Catalog.OnlineUserContent();
+            var sanityViewMode = Internal.Core.ItemCacheFactory.Current.CreateCachedProjectItem(new ItemInfoValue { typeID = "esri_browsePlaces_Online_UserContent" }, false);
             // Fetch has to finish before GetItems can return the content. Both run on the
             // QueuedTask thread, and exceptions from either are swallowed.
             await QueuedTask.Run(() =>

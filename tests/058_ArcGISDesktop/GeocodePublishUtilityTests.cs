@@ -1,0 +1,19 @@
+using System;
+using ArcGIS.Desktop.Internal.Mapping.Locate;
+using Xunit;
+
+namespace Tests.ArcGISDesktopMapping
+{
+  public class GeocodePublishUtilityTests
+  {
+    // Job: the names made during one publishing run share the time stamp fixed at the run's start.
+    [Fact]
+    public void APublishingRunKeepsTheTimeStampFixedAtItsStart()
+    {
+      var stamp = gtPublishUtility.GetTimeStamp(true);
+
+      Assert.StartsWith("_" + DateTime.Now.Year + "_", stamp);
+      Assert.Equal(stamp, gtPublishUtility.GetTimeStamp());
+    }
+  }
+}
