@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     /// <summary>The statistics of the criteria's influence raster (as a summarized area's).</summary>
     internal class CriteriaInfluenceInfo : EvaluateSummarizeViewModel.AreaStatInfo { }
 
+    /// <summary>The statistics of an explored criterion's raster (as a summarized area's).</summary>
+    internal class CriteriaExploreInfo : EvaluateSummarizeViewModel.AreaStatInfo { }
+
     /// <summary>A statistic of the criteria's influence (by its name, as the lists show it).</summary>
     internal class CriteriaInfluence_StatisticItem
     {

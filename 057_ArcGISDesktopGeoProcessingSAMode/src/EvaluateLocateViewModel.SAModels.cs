@@ -22,6 +22,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     /// <summary>The statistics of a criterion in the located regions (as a summarized area's).</summary>
     internal class LocateCriteriaStatInfo : EvaluateSummarizeViewModel.AreaStatInfo { }
 
+    /// <summary>The statistics of the located regions' suitability (as a summarized area's); its raster is the locate output's connection.</summary>
+    internal class LocateSuitabilityStatInfo : EvaluateSummarizeViewModel.AreaStatInfo
+    {
+      public string OutputConnect { get; set; }
+    }
+
     /// <summary>A statistic of the criteria in the located regions (by its name, as the lists show it).</summary>
     internal class LocateCriteria_StatisticItem
     {

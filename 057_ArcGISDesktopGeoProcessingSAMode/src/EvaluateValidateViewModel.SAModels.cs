@@ -49,5 +49,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       public ePlotType PlotType { get; set; }
       public string[] Fields { get; set; }
     }
+
+    /// <summary>The statistics of the suitability at the observations (as a summarized area's).</summary>
+    internal class ValidateSuitabilityStatInfo : EvaluateSummarizeViewModel.AreaStatInfo { }
   }
 }
