@@ -350,7 +350,9 @@ namespace ArcGIS.Core.CIM
     FixedColors = Default,
     /// <summary>The square grid of a bivariate ramp, under the names the color ramp editor gives it.</summary>
     Quadratic = Bivariate,
-    BidirectionalColors = Bivariate
+    BidirectionalColors = Bivariate,
+    /// <summary>A unique arrangement of fixed colors (the color ramp editor offers no type for it). No file numbers it.</summary>
+    UniqueColorRamp = 4920
   }
 
   /// <summary>

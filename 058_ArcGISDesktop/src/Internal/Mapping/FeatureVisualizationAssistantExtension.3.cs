@@ -23,7 +23,7 @@ using static ArcGIS.Desktop.Internal.Mapping.LabelEngine.MaplexLabelEngineExtens
 using static ArcGIS.Desktop.Internal.Mapping.Symbology.EnumTable;
 using static ArcGIS.Desktop.Internal.Mapping.Symbology.SymbolizerUtils;
 using static ArcGIS.Desktop.Mapping.BasemapUIHelper;
-using static ArcGIS.Desktop.Mapping.Symbology;
+using ArcGIS.Desktop.Mapping.Symbology;
 using static ArcGIS.Desktop.Mapping.SymbologyUIHelper;
 
 namespace ArcGIS.Desktop.Internal.Mapping

@@ -17,10 +17,6 @@ namespace ArcGIS.Desktop.Mapping
   {
   }
 
-  internal static class Symbology
-  {
-  }
-
   internal static class SymbologyUIHelper
   {
   }

@@ -16,6 +16,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
+using Button = System.Windows.Controls.Button;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 {
@@ -75,7 +76,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
 			// The incoming XML is deserialized without validation, so a ramp the schema would
 			// reject still reaches the editor.
-			ColorRamp = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<CIMColorRamp>(xmlColorRamp, validate: false);
+			ColorRamp = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<CIMColorRamp>(xmlColorRamp, false);
 
 			// Must run after ColorRamp is set, because the type index is derived from the concrete
 			// ramp class.
