@@ -12,3 +12,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 // The feature on feature rule imports this namespace (a first-commit using line) and takes nothing from it; declared empty
 // so that the line compiles.
 namespace ArcGIS.Desktop.Internal.Reviewer.Common { }
+
+// The valency rule view's markup declares this namespace (its expression builder views, of an assembly no part builds) and
+// places nothing of it; the using line generated from that declaration needs it to stand, so it is declared empty here.
+namespace ArcGIS.Core.Hosting.Core.ExpressionBuilder.View { }
