@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Windows;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
 {
@@ -128,7 +127,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.DesignView.AttributeRules
     public string Right { get; set; }
     public string UnsearchedLeft { get; set; }
     public string UnsearchedRight { get; set; }
-    public Thickness Margin { get; set; }
+    /// <summary>The cells' margin, in the markup's thickness form (e.g. "10,0,0,0").</summary>
+    public string Margin { get; set; }
     public bool HasUI { get; set; }
     public bool HasAdd { get; set; }
     public bool HasRemove { get; set; }
