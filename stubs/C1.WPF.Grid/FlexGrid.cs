@@ -125,6 +125,9 @@ namespace C1.WPF.Grid
         public GridLength Height { get; set; } = GridLength.Auto;
         public bool IsVisible { get; set; } = true;
         public bool IsSelected => Grid?.Selection?.ContainsRow(Index) == true;
+
+        /// <summary>The brush the row is marked with (null: the grid's own).</summary>
+        public Brush Background { get; set; }
     }
 
     /// <summary>A column of a grid; its Binding names the property of the row's item that it shows.</summary>
@@ -369,6 +372,9 @@ namespace C1.WPF.Grid
         internal GridCellValues(FlexGrid grid) { _grid = grid; }
 
         public object this[int row, int column] => _grid[row, column];
+
+        /// <summary>The rows that hold the cells.</summary>
+        public GridRowCollection Rows => _grid.Rows;
     }
 
     /// <summary>

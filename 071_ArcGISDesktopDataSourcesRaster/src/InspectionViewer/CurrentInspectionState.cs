@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer
     /// The state of the inspection being worked on: the values a new entry gives the current schema's
     /// fields, the feature open for editing, the entry's sketch and the last sketch made on each image.
     /// </summary>
-    internal sealed class CurrentInspectionState
+    internal sealed partial class CurrentInspectionState
     {
         private static readonly Lazy<CurrentInspectionState> _instance = new Lazy<CurrentInspectionState>(() => new CurrentInspectionState());
 

@@ -92,7 +92,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders
             {
                 // The cell is read-only, so the value is passed back unchanged and a null never
                 // overwrites the source.
-                return value ?? Binding.DoNothing;
+                return value ?? System.Windows.Data.Binding.DoNothing;
             }
         }
     }
@@ -601,7 +601,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders
                     if (features != null)
                     {
                         // Reset Selection
-                        if (selectionOperation == ProFlexGridSelectionOperation.Select)
+                        if (selectionOperation == ProFlexGridSelectionOperation.NewSelection)
                         {
                             // A plain Select replaces the selection, so existing selections are
                             // cleared first; ClearSelection publishes a null selection and

@@ -9,12 +9,13 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders
     /// Base of the inspection viewer's content: it is handed the inspection configuration it works on,
     /// starts its listeners when made, and can be asked whether it can create and to cancel.
     /// </summary>
-    internal abstract class InspectionViewerConfigurationAwareViewModel : PropertyChangedBase, IDisposable
+    internal abstract partial class InspectionViewerConfigurationAwareViewModel : PropertyChangedBase, IDisposable
     {
         internal InspectionViewerConfiguration InspectionConfig { get; private set; }
 
         internal InspectionViewerConfigurationAwareViewModel()
         {
+            Register(this);
             InitListeners();
         }
 

@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature
     /// <summary>
     /// An inspection feature (one inspection entry), with the entry it was made from.
     /// </summary>
-    internal class InspectionFeature : InspectionEntityWithId
+    internal partial class InspectionFeature : InspectionEntityWithId
     {
         internal InspectionFeatureEntry SourceEntity { get; set; }
     }

@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema
     /// <summary>
     /// The field types an inspection schema offers.
     /// </summary>
-    internal static class InspectionSchemaUtil
+    internal static partial class InspectionSchemaUtil
     {
         internal static readonly InspectionFieldAttributeType FieldTypeText = new InspectionFieldAttributeType(FieldType.String);
         internal static readonly InspectionFieldAttributeType FieldTypeInteger = new InspectionFieldAttributeType(FieldType.Integer);
