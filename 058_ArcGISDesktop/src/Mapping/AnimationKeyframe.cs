@@ -7,7 +7,7 @@ namespace ArcGIS.Desktop.Mapping
   /// A keyframe of the map's animation track as the animation view model lists it: the CIM keyframe
   /// with the state of its thumbnail and of the time range filtering.
   /// </summary>
-  internal class AnimationKeyframe : PropertyChangedBase
+  internal partial class AnimationKeyframe : PropertyChangedBase
   {
     private CIMViewKeyframe _keyframe;
     private bool _thumbnailIsDirty = true;

@@ -40,7 +40,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>A CIM keyframe as the track lists it.</summary>
     internal AnimationKeyframe WrapKeyframe(CIMViewKeyframe keyframe)
     {
-      return new AnimationKeyframe(keyframe);
+      return new AnimationKeyframe(keyframe, _keyframes);
     }
 
     /// <summary>A keyframe of the track holds exploratory analyses (worked out again after ResetHasAnalyses).</summary>
