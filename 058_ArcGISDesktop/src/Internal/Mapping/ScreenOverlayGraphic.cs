@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
   /// A screen overlay graphic as the view edits it: its oriented bounding box in the view's native (device) units and
   /// the size of the view it is drawn in.
   /// </summary>
-  internal class ScreenOverlayGraphic
+  internal partial class ScreenOverlayGraphic
   {
     /// <summary>The oriented bounding box of the graphic, in native units.</summary>
     public OrientedBoundingBox OBB { get; } = new OrientedBoundingBox();
