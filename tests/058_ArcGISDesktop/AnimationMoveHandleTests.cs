@@ -32,6 +32,29 @@ namespace Tests.ArcGISDesktopMapping
       Assert.False(vm.MoveHandleMenuHitKey);
     }
 
+    // Job: the pane's next and previous move handle commands step the handle over the keyframes
+    // that hold a camera, going round at the ends, and move the current time to the keyframe.
+    [Fact]
+    public void NextAndPreviousStepOverKeyframesWithACameraAndGoRound()
+    {
+      var vm = new AnimationViewModel(null);
+      var noCamera = new CIMViewKeyframe { TrackTime = 2 };
+      vm.SetTracks(new[] { new CIMViewTrack { Name = "Track", Keyframes = new[] { Key(0, 0), noCamera, Key(4, 100) } } }, false);
+      vm.MoveHandleKeyIndex = 0;
+      Assert.True(vm.HasNextMovePoint());
+
+      vm.ShowNextMoveHandle(true, true);
+      Assert.Equal(2, vm.MoveHandleKeyIndex);
+      Assert.Equal(System.TimeSpan.FromSeconds(4), vm.CurrentTime);
+      Assert.True(vm.ShowMoveHandle);
+
+      vm.ShowNextMoveHandle(true, true);
+      Assert.Equal(0, vm.MoveHandleKeyIndex);
+      vm.ShowNextMoveHandle(false, false);
+      Assert.Equal(2, vm.MoveHandleKeyIndex);
+      Assert.Equal(System.TimeSpan.Zero, vm.CurrentTime);
+    }
+
     private static CIMViewKeyframe Key(double time, double x) =>
       new CIMViewKeyframe { TrackTime = time, Camera = new CIMKeyframeCamera { Camera = new CIMViewCamera { X = x } } };
   }
