@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ArcGIS.Core.CIM;
 
@@ -15,14 +16,19 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The graphic drawn; null when there is none.</summary>
     public CIMGraphic Graphic => ScreenGraphic?.Graphic;
 
+    /// <summary>Told when the overlay's alias changes (ScreenOverlayHelpers.CreateScreenOverlay sets it).</summary>
+    internal Action<ScreenOverlayGraphic> AliasChanged { get; set; }
+
     /// <summary>The name the pane lists the overlay by.</summary>
     public string Alias
     {
       get => ScreenGraphic?.Alias;
       set
       {
-        if (ScreenGraphic != null)
-          ScreenGraphic.Alias = value;
+        if (ScreenGraphic == null || ScreenGraphic.Alias == value)
+          return;
+        ScreenGraphic.Alias = value;
+        AliasChanged?.Invoke(this);
       }
     }
 
