@@ -4,6 +4,7 @@ using ArcGIS.Desktop.Drone2Map.Base.Model;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Mapping.Controls;
 
 namespace ArcGIS.Desktop.Drone2Map.Map
 {
@@ -54,6 +55,25 @@ namespace ArcGIS.Desktop.Drone2Map.Map
                 }
             }
             return response;
+        }
+
+        /// <summary>
+        /// Shows zoom in and zoom out buttons over the map control (once: a control that already
+        /// shows an overlay control keeps it).
+        /// </summary>
+        public void AddNavigationControlToMapControl(MapControl mapControl)
+        {
+            if (mapControl == null || mapControl.OverlayControl != null)
+                return;
+            var view = mapControl.GetMapControlView();
+            var panel = new System.Windows.Controls.StackPanel
+            {
+                HorizontalAlignment = System.Windows.HorizontalAlignment.Right,
+                VerticalAlignment = System.Windows.VerticalAlignment.Top
+            };
+            panel.Children.Add(new Controls.MapButtonControl { Command = new Framework.RelayCommand(() => view.ZoomInFixed()) });
+            panel.Children.Add(new Controls.MapButtonControl { Command = new Framework.RelayCommand(() => view.ZoomOutFixed()) });
+            mapControl.OverlayControl = panel;
         }
     }
 }

@@ -26,6 +26,9 @@ namespace ArcGIS.Desktop.Internal.Framework.Metro
     /// <summary>The window's help topic, which F1 opens; none unless the window names one.</summary>
     protected virtual string HelpContextID => null;
 
+    /// <summary>The window's identifier: the key of its kind's saved position; a window may name a fixed one.</summary>
+    protected internal virtual string InstanceID => GetType().FullName;
+
     /// <summary>
     /// When true the window opens where a window of its kind was last closed (for the rest of
     /// the session); a position set in code turns it off.
@@ -67,7 +70,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Metro
         Win32.UnsafeNativeMethods.SetWindowLong(hwnd, GWL_EXSTYLE, Win32.UnsafeNativeMethods.GetWindowLong(hwnd, GWL_EXSTYLE) | WS_EX_DLGMODALFRAME);
         Win32.UnsafeNativeMethods.SetWindowPos(hwnd, IntPtr.Zero, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE | SWP_NOZORDER | SWP_FRAMECHANGED);
       }
-      if (SaveWindowPosition && _savedPositions.TryGetValue(GetType().FullName, out Rect bounds))
+      if (SaveWindowPosition && _savedPositions.TryGetValue(InstanceID, out Rect bounds))
       {
         WindowStartupLocation = WindowStartupLocation.Manual;
         Left = bounds.Left;
@@ -84,7 +87,7 @@ namespace ArcGIS.Desktop.Internal.Framework.Metro
     {
       base.OnClosing(e);
       if (!e.Cancel && SaveWindowPosition)
-        _savedPositions[GetType().FullName] = new Rect(Left, Top, ActualWidth, ActualHeight);
+        _savedPositions[InstanceID] = new Rect(Left, Top, ActualWidth, ActualHeight);
     }
 
     /// <summary>
