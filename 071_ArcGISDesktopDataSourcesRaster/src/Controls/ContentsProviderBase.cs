@@ -166,7 +166,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.Controls
         /// Shows the message on the page's notification bar; with a time out (in milliseconds) the
         /// bar closes by itself unless another message has replaced this one.
         /// </summary>
-        public void ShowNotification(MessageType msgType, string msg, string errorInfo = "",
+        public virtual void ShowNotification(MessageType msgType, string msg, string errorInfo = "",
             int timeOut = -1, bool showHelp = false, string helpContextID = "")
         {
             NotificationInfo = DataSourcesRasterUtils.ShowNotification(NotificationInfo, msgType, msg, errorInfo);

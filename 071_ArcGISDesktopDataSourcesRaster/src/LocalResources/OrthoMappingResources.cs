@@ -272,5 +272,19 @@ namespace ArcGIS.Desktop.DataSourcesRaster.LocalResources
         public static string WorkspaceImageCollectionPageTitle => GetResourceString("WorkspaceImageCollectionPageTitle");
 
         public static string WorkspaceImageCollectionSubPage2Title => GetResourceString("WorkspaceImageCollectionSubPage2Title");
+
+        public static string SketchCalibArea => GetResourceString("SketchCalibArea");
+
+        public static string SketchCalibAreaDesc => GetResourceString("SketchCalibAreaDesc");
+
+        public static string CalibAreaDisabledTooltip => GetResourceString("CalibAreaDisabledTooltip");
+
+        public static string ResetCalibArea => GetResourceString("ResetCalibArea");
+
+        public static string ResetCalibAreaDesc => GetResourceString("ResetCalibAreaDesc");
+
+        public static string ZoomFull => GetResourceString("ZoomFull");
+
+        public static string ZoomFullTooltip => GetResourceString("ZoomFullTooltip");
     }
 }

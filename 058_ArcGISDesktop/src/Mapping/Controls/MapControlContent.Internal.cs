@@ -13,6 +13,12 @@ namespace ArcGIS.Desktop.Mapping.Controls
       LayerDefinitions = layerDefinitions;
     }
 
+    internal MapControlContent(CIMBaseLayer[] layerDefinitions, Envelope extent, Camera camera, MapViewingMode viewingMode)
+      : this(null, null, extent, camera, viewingMode)
+    {
+      LayerDefinitions = layerDefinitions;
+    }
+
     /// <summary>The definitions of the layers shown, when the content was made from layer XML; else null.</summary>
     public CIMBaseLayer[] LayerDefinitions { get; }
   }

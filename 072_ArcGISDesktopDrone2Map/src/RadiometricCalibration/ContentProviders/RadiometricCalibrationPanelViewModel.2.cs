@@ -75,7 +75,7 @@ namespace ArcGIS.Desktop.Drone2Map.RadiometricCalibration.ContentProviders
         {
             try
             {
-                ClearCalibrationArea(keepAreas: true);
+                ClearCalibrationArea(deleteArea: true);
                 // The capture tool acts as a toggle: if it is already active in the
                 // calibration-area context, it is turned off instead of being restarted.
                 if (EventingSketchTool.IsActive && EventingSketchTool.ToolContextID == c_CaptureCalibArea_ContextID)
@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Drone2Map.RadiometricCalibration.ContentProviders
                 // Settings.AreaForCalibration and AreaSymbol are assigned before this call,
                 // because keepAreas: false may reset them. The overlay is added only after the
                 // clear, so it is not cleared with the old one.
-                ClearCalibrationArea(keepAreas: false);
+                ClearCalibrationArea(deleteArea: false);
                 Settings.CalibrationAreaOverlay = await view.AddOverlayAsync(e.FinishedSketch, e.SketchSymbol);
             }
             catch (Exception exc)

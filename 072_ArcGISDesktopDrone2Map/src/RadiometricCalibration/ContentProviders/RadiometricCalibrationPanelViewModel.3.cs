@@ -15,6 +15,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using SketchCompletedEvent = ArcGIS.Desktop.Mapping.SketchCompletedEvent;
+using RasterFunctionEditor = ArcGIS.Desktop.DataSourcesRaster.RasterFunctionEditor;
 
 namespace ArcGIS.Desktop.Drone2Map.RadiometricCalibration.ContentProviders
 {

@@ -1,0 +1,5 @@
+// The namespace that the calibration panel's map piece names in a using line (RadiometricCalibrationPanelViewModel.2.cs).
+// What that piece calls stands in 058 (MapControlView.AddOverlayAsync, SketchToolBase.CreateCursor), so no type stands in it.
+namespace Drone2MapRadioCalibration.Map
+{
+}
