@@ -2,8 +2,6 @@
 // type: each is declared here, empty, so that those using lines compile (an empty namespace is not written into the
 // assembly). To be dropped when a part that owns a namespace declares a type in it.
 namespace ArcGIS.Desktop.Internal.Framework.Sound { }
-// The field groups dialog's view model imports the framework's dialogs namespace and takes nothing from it.
-namespace ArcGIS.Desktop.Internal.Framework.Dialogs { }
 // The locator geocoding options page imports 008's catalog property pages namespace (an upper part) and takes nothing from it.
 namespace ArcGIS.Desktop.Catalog.PropertyPages { }
 // The symbol level drawing switch of group layers imports 019's internal geoprocessing namespace (an upper part) and takes nothing from it.

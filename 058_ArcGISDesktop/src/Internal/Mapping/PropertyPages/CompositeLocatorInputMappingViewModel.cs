@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Core.Hosting;
 using ArcGIS.Desktop.Internal.Core;
+using ArcGIS.Desktop.Internal.Framework.Dialogs;
 using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using DialogResult = System.Windows.Forms.DialogResult;
@@ -19,6 +20,7 @@ using SaveFileDialog = ArcGIS.Desktop.Internal.Framework.Dialogs.SaveFileDialog;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
+using ArcGIS.Desktop.Internal.Mapping.Controls.MapFind;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages

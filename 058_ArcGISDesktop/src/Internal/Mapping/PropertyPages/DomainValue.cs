@@ -1,7 +1,7 @@
 namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
 {
   /// <summary>One choice of a locator property: the value the locator definition holds and the label shown for it.</summary>
-  internal class DomainValue
+  public class DomainValue
   {
     public DomainValue(string value, string label)
     {

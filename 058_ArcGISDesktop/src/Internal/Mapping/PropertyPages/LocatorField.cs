@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
   /// must be mapped, and its value. With a domain, Value is the label shown and RawValue the value the
   /// definition holds; ParsedValue is the value split at ';' (the alternative names of an input field).
   /// </summary>
-  internal class LocatorField : PropertyChangedBase
+  public class LocatorField : PropertyChangedBase
   {
     private string _value;
     private ObservableCollection<DomainValue> _rawDomain = new ObservableCollection<DomainValue>();
@@ -25,7 +25,22 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
         _parsedValue.Add(new row_item(part));
     }
 
+    /// <summary>A field of a participating locator mapped to a composite's input field: its size and always-expand name too.</summary>
+    public LocatorField(string name, string value, bool isRequired, string size, string alwaysExpandName)
+      : this(name, value, isRequired)
+    {
+      Size = size;
+      AlwaysExpandName = alwaysExpandName;
+    }
+
     public string Name { get; }
+
+    public string Size { get; }
+
+    public string AlwaysExpandName { get; }
+
+    /// <summary>True for a required field mapped to none of the composite's input fields.</summary>
+    public bool InvalidFieldMapping => IsRequired && (string.IsNullOrEmpty(RawValue) || RawValue == "<None>");
 
     public bool IsRequired { get; }
 
@@ -65,7 +80,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
     }
 
     /// <summary>One part of the value.</summary>
-    internal class row_item : PropertyChangedBase
+    public class row_item : PropertyChangedBase
     {
       private string _name;
 

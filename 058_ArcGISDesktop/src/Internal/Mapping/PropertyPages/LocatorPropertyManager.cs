@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml;
+using System.Xml.Linq;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -77,6 +78,21 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
     internal void SetLocatorDefinition(FindProvider provider, string definition)
     {
       _definitions[provider] = definition;
+      if (provider != FindProviders.FirstOrDefault())
+        return;
+      // The shared properties are read from the first locator's definition (a composite's participating locators with it).
+      XElement element = null;
+      try
+      {
+        element = string.IsNullOrEmpty(definition) ? null : XElement.Parse(definition);
+      }
+      catch (XmlException)
+      {
+      }
+      int index = 0;
+      var properties = new LocProps();
+      properties.Init(element, ref index);
+      LocatorProperties = properties;
     }
 
     /// <summary>The locator's definition with the changes made so far; null when none was read.</summary>

@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
   /// bounds as attributes, their choices in a domain element and their fields in a fields element) and
   /// writes the section back through the locator properties manager, which the sheet is opened with.
   /// </summary>
-  internal abstract class LocatorPropertyPage : Page, IControlParent
+  public abstract class LocatorPropertyPage : Page, IControlParent
   {
     private string _propertiesXml;
     private XmlDocument _document;
@@ -83,6 +83,20 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
         IsModified = true;
       string error = await ValidatePropertyAsync(propName);
       IsValid = string.IsNullOrEmpty(error);
+      HasError = !IsValid;
+    }
+
+    private readonly HashSet<string> _compositeErrors = new HashSet<string>();
+
+    /// <summary>
+    /// Records whether the part of a composite locator under the key is valid; when that changes, the page is valid while
+    /// none is invalid.
+    /// </summary>
+    protected void IsCompositeValid(bool isValid, string key)
+    {
+      if (!(isValid ? _compositeErrors.Remove(key) : _compositeErrors.Add(key)))
+        return;
+      IsValid = _compositeErrors.Count == 0;
       HasError = !IsValid;
     }
 

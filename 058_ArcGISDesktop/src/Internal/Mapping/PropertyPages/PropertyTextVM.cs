@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.PropertyPages
   /// definition gives it, and the property element it is written back as. A change tells the page, which
   /// then counts as modified.
   /// </summary>
-  internal class PropertyTextVM<T> : ControlVMBase
+  public class PropertyTextVM<T> : ControlVMBase
   {
     private T _value;
 
