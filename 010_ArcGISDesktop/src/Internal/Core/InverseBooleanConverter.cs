@@ -6,7 +6,7 @@ using System.Windows.Data;
 namespace ArcGIS.Desktop.Internal.Core
 {
 	[ValueConversion(typeof(bool), typeof(bool))]
-	class InverseBooleanConverter : IValueConverter
+	public class InverseBooleanConverter : IValueConverter
 	{
 		#region IValueConverter Members
 

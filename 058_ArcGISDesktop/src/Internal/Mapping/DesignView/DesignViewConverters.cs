@@ -4,14 +4,6 @@ using System.Windows.Data;
 
 namespace ArcGIS.Desktop.Internal.Mapping.DesignView
 {
-  /// <summary>The negation of a boolean.</summary>
-  internal class BoolToBoolNegationConverter : IValueConverter
-  {
-    public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value is bool b ? !b : value;
-
-    public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => value is bool b ? !b : value;
-  }
-
   /// <summary>The text of a reviewer operator.</summary>
   internal class OperatorToStringConverter : IValueConverter
   {
