@@ -314,7 +314,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.EvaluateSite.ViewModels
             }
             catch
             {
-                DialogManager.ShowMessageBox(EvaluateSiteCommonRes.InvalidDataSource, CommonRes.Error,
+                DialogManager.ShowMessageBox(EvaluateSiteCommonRes.InvalidDataSource, LocalResources.CommonRes.Error,
                     System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 IsValid = false;
             }
