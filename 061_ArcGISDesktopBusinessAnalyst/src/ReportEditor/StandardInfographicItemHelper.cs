@@ -1,4 +1,4 @@
-using ArcGIS.Desktop.BusinessAnalyst.ReportEditor.ServiceContracts;
+using ServiceContracts;
 using System;
 using System.Collections.Generic;
 using System.IO;
