@@ -79,7 +79,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.EvaluateSite.Models
     /// </summary>
     public async Task OnRunDataBrowserAsync()
     {
-      var picked = await DataBrowserCommonTools.RunMultiValueDataBrowser(DataSourceSettings, Items.Select(row => row.Item).ToList());
+      var picked = await DataBrowserCommonTools.RunMultiValueDataBrowser(DataSourceSettings, Items.Select(row => row.ResultItem).ToList());
       if (picked == null)
         return;
       Items.Clear();
@@ -89,7 +89,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.EvaluateSite.Models
     /// <summary>Saves the listed variables as the named variable list of the project.</summary>
     public Task SaveItems(string name)
     {
-      return DataBrowserApi.SaveVariableList(name, Items.Select(row => row.Item).ToList());
+      return DataBrowserApi.SaveVariableList(name, Items.Select(row => row.ResultItem).ToList());
     }
 
     public void DeleteItems(IEnumerable<ValueRow> rows)

@@ -17,7 +17,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.
   {
     private bool? _isVariableSelected = false;
 
-    public VariableViewModel(IItem item)
+    /// <summary>The forms chosen at first are the given ones (the variable's own value when none are given).</summary>
+    public VariableViewModel(IItem item, IEnumerable<PresentationType> selectedTypes = null)
     {
       Item = item;
       var field = (item.Data as DCField)?.FieldInfo;
@@ -34,7 +35,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.
         types.Add(PresentationType.MarginOfError);
       if (!string.IsNullOrEmpty(Field.ReliabilityField))
         types.Add(PresentationType.Reliability);
-      PresentationTypeManager = new PresentationTypeManagerViewModel(types, new[] { PresentationType.Default });
+      PresentationTypeManager = new PresentationTypeManagerViewModel(types, selectedTypes ?? new[] { PresentationType.Default });
       PresentationTypeManager.SelectedPresentationTypesChanged += () => IsPresentationTypeChanged?.Invoke(this);
       VariableSelectCommand = new RelayCommand(() => IsVariableSelected = IsVariableSelected != true);
     }
