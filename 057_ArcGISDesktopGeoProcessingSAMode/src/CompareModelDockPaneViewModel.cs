@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
@@ -26,6 +27,28 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             get { return _compareParams; }
             set { SetProperty(ref _compareParams, value, () => CompareParams); }
         }
+
+        /// <summary>The comparison's panel parameters by name (SACompareUtil.GetPanelParameters); "Grouped" is the comparison's.</summary>
+        internal readonly Dictionary<string, object> Panels = new Dictionary<string, object>() { { "Grouped", new GroupedComparisonParameters() } };
+
+        /// <summary>The comparison map (the compare map under the name the comparison file saves).</summary>
+        public Map ComparisonMapView => CompareMapView;
+
+        /// <summary>The group layer of the comparison map that holds the models' and statistics' layers.</summary>
+        public GroupLayer ComparisonModelLayer { get; set; }
+
+        internal StatisticDifferenceInSuitViewModel StatisticDifferenceInSuitVM { get; } = new StatisticDifferenceInSuitViewModel();
+        internal StatisticSimilarBetModelsViewModel StatisticSimilarBetModelsVM { get; } = new StatisticSimilarBetModelsViewModel();
+        internal StatisticSimilarVsDiffViewModel StatisticSimilarVsDiffVM { get; } = new StatisticSimilarVsDiffViewModel();
+        internal StatisticClusterOfDiffsViewModel StatisticClusterOfDiffsVM { get; } = new StatisticClusterOfDiffsViewModel();
+        internal StatisticSimWithHighSuitViewModel StatisticSimWithHighSuitVM { get; } = new StatisticSimWithHighSuitViewModel();
+        internal StatisticPctChangeInHighSuitViewModel StatisticPctChangeInHighSuitVM { get; } = new StatisticPctChangeInHighSuitViewModel();
+        internal StatisticSimAndDiffWithHighSuitViewModel StatisticSimAndDiffWithHighSuitVM { get; } = new StatisticSimAndDiffWithHighSuitViewModel();
+        internal StatisticSimWithLowSuitViewModel StatisticSimWithLowSuitVM { get; } = new StatisticSimWithLowSuitViewModel();
+        internal StatisticSpatialAssocViewModel StatisticSpatialAssocVM { get; } = new StatisticSpatialAssocViewModel();
+        internal StatisticChangeInSuitViewModel StatisticChangeInSuitVM { get; } = new StatisticChangeInSuitViewModel();
+        internal StatisticRegionOverlapWithSuitViewModel StatisticRegionOverlapWithSuitVM { get; } = new StatisticRegionOverlapWithSuitViewModel();
+        internal StatisticParametersInModelsViewModel StatisticParamsInModelsVM { get; } = new StatisticParametersInModelsViewModel();
     }
 
     /// <summary>The comparison's parameters: the models compared (ModelInfo) and the ribbon's compare parameters button.</summary>

@@ -190,7 +190,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                         {
                             // The comparison outputs are saved first, so that the saved connect
                             // strings read from ComparisonInfo below describe outputs that exist.
-                            await SaveComparisonOutputs();
+                            await SaveComparisonResultAsync();
                             var meanInfo = (JArray)jObj["SAComparisonModels"][name]["MeanInfo"];
                             // Each output section keeps at most one object, because it is cleared
                             // before its single entry is added.

@@ -378,7 +378,9 @@ namespace ArcGIS.Desktop.Mapping
         AutoArrange,
         AddToTop,
         AddToBottom,
-        Index
+        Index,
+        /// <summary>Below the member at the explicit index (placed at that index, as Index places it).</summary>
+        Below = 5120
     }
     internal enum MapProperty
     {

@@ -129,6 +129,7 @@ namespace ArcGIS.Desktop.Mapping
         case MapMemberPosition.AddToBottom:
           index = countainerCount;
           break;
+        case MapMemberPosition.Below:
         case MapMemberPosition.Index:
           // Int32.MinValue marks an unset custom index and falls back to auto-arrange. Any other
           // negative value appends at the bottom instead.
