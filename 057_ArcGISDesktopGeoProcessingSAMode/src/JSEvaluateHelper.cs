@@ -20,18 +20,24 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
   public class JSEvaluateHelper
   {
     private WeakReference<CoreWebView2> _webBrowser;
-    private WeakReference<SuitabilityEvaluateViewModel> _evaluateViewModel;
+    private WeakReference<object> _evaluateViewModel;
 
     JSParams _jsParams = new JSParams();
 
     internal JSEvaluateHelper(SuitabilityEvaluateViewModel evaluateViewModel, CoreWebView2 webBrowser)
+      : this((object)evaluateViewModel, webBrowser)
+    {
+    }
+
+    /// <summary>The helper of another panel's chart page (the comparison's: JSComparisonHelper, JSCompareMapsHelper).</summary>
+    private protected JSEvaluateHelper(object evaluateViewModel, CoreWebView2 webBrowser)
     {
       webBrowser.AddHostObjectToScript("externalDataHelper", _jsParams);
       webBrowser.AddHostObjectToScript("externalDotNet", this);
       webBrowser.NavigationStarting += OnLoadStarted;
       webBrowser.NavigationCompleted += OnLoadCompleted;
 
-      _evaluateViewModel = new WeakReference<SuitabilityEvaluateViewModel>(evaluateViewModel);
+      _evaluateViewModel = new WeakReference<object>(evaluateViewModel);
       _webBrowser = new WeakReference<CoreWebView2>(webBrowser);
     }
 
