@@ -47,6 +47,34 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             NotifyPropertyChanged(nameof(ExploreOverviewParam2SelectedItem));
         }
 
+        /// <summary>The chosen model layer's name and type (of its parameter choice).</summary>
+        internal string SelectedModelLayerName => _exploreOverviewParam1SelectedItem;
+
+        internal eCompareLayerType SelectedModelLayerType => GetSelectedParameterInfo()?.ComparisonType ?? eCompareLayerType.SuitabilityMap;
+
+        /// <summary>The output of the chosen model layer's parameter choice; null without one.</summary>
+        internal ParametersInModelsItem GetSelectedParameterInfo()
+        {
+            var gcp = new SACompareUtil().GetPanelParameters("Grouped") as GroupedComparisonParameters;
+            if (gcp == null || string.IsNullOrEmpty(_exploreOverviewParam1SelectedItem))
+                return null;
+            return gcp.ParameterChoices.TryGetValue(_exploreOverviewParam1SelectedItem, out var item) ? item : null;
+        }
+
+        /// <summary>Keeps the chart series drawn for the chosen parameter (a null series keeps the one it has).</summary>
+        internal void SetSelectedParameterInfo(object series, object seriesData, DiscreteChartSeries discreteSeries)
+        {
+            var item = GetSelectedParameterInfo();
+            if (item == null)
+                return;
+            if (series != null)
+                item.Series = series;
+            if (seriesData != null)
+                item.SeriesData = seriesData;
+            if (discreteSeries != null)
+                item.DiscreteSeries = discreteSeries;
+        }
+
         /// <summary>Shows the overview statistic of the parameters chosen (they are selected again).</summary>
         internal Task ShowExploreOverviewStatistic()
         {

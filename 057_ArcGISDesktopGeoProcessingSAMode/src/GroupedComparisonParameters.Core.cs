@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     internal class ParametersInModelsItem
     {
         public string ComparisonItem { get; set; }
-        public string ComparisonType { get; set; }
+        public eCompareLayerType ComparisonType { get; set; }
         public string Connect { get; set; }
         public string ColorizerXML { get; set; }
         public double Min { get; set; }
@@ -81,6 +81,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
         /// <summary>The explored parameters' outputs, by parameter choice.</summary>
         public Dictionary<string, ParametersInModelsItem> ParameterChoices { get; } = new Dictionary<string, ParametersInModelsItem>();
+
+        /// <summary>The models' transforms as the explore transform statistic draws them, one row a model.</summary>
+        public List<RunTransformRow> RunTransformRows { get; set; }
 
         public CompareStatisticGroup SelectedGroup { get; set; }
         public CompareStatisticItem SelectedStatistic { get; set; }
@@ -185,6 +188,25 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             public List<DiscreteChartSeries> DiscreteSeriesData { get; set; }
             public List<Dictionary<string, StatisticCategoryItem>> UniqueCategories { get; set; }
             public List<ZoneItem> ZoneCategories { get; set; }
+        }
+
+        /// <summary>A model's transforms: each criterion's transform and its chart series, one entry a criterion in every list.</summary>
+        internal class RunTransformRow
+        {
+            public string ModelName { get; set; }
+            public RunTransformData XFMData { get; set; }
+        }
+
+        internal class RunTransformData
+        {
+            public List<string> CriterionName { get; set; }
+            public List<int> TransformType { get; set; }
+            public List<string> StatisticConnect { get; set; }
+            public List<CompareTransformInfo> CriteriaXFormInfo { get; set; }
+            public List<object> Series { get; set; }
+            public List<object> SeriesData { get; set; }
+            public List<DiscreteChartSeries> DiscreteSeriesData { get; set; }
+            public List<ContinuousChartSeries> ContinuousSeriesData { get; set; }
         }
 
         /// <summary>A change-in-suitability result's zones: the model classes and each zone class.</summary>

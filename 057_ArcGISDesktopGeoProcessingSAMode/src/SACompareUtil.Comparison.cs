@@ -21,6 +21,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
             return pane.Panels.TryGetValue(panelName, out var panel) ? panel : null;
         }
 
+        /// <summary>The comparison map, null without the comparison dock pane or its map.</summary>
+        internal ArcGIS.Desktop.Mapping.Map GetComparisonMapView()
+        {
+            return GetCompareModelPaneVM()?.ComparisonMapView;
+        }
+
         /// <summary>The comparison's explore statistics panel, null while none is open.</summary>
         internal ExploreStatisticsPanelViewModel GetExploreStatisticsPaneVM()
         {

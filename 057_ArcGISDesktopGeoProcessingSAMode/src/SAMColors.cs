@@ -24,6 +24,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     /// <summary>The suitability ramp and the evaluate statistics' ramp as continuous color ramps (through the same colors).</summary>
     public CIMColorRamp ColorRamp { get; } = ContinuousRamp(SuitabilityAnchors);
     public CIMColorRamp Evaluate_Stat_ColorRamp { get; } = ContinuousRamp(EvaluateStatAnchors);
+    /// <summary>The comparison's statistics histograms' ramp (no file gives its colors: the evaluate statistics' anchors).</summary>
+    public CIMColorRamp Comparison_Stat_ColorRamp { get; } = ContinuousRamp(EvaluateStatAnchors);
 
     private SAMColors()
     {

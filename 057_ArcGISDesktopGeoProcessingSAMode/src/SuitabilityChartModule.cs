@@ -22,6 +22,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       return NewChart(title);
     }
 
+    /// <summary>The chart of a continuous transform's curve over its histogram (the comparison's transforms), its suitability
+    /// axis from the model's scale.</summary>
+    internal static CIMChart getContinuousTransformChart(string title, double fromScale)
+    {
+      return NewChart(title);
+    }
+
     /// <summary>A chart of the validate page's point observations with the one series given.</summary>
     internal static CIMChart getValidatePointsChart(CIMChartSeries series, string title)
     {

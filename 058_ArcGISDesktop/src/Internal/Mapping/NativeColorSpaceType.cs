@@ -16,5 +16,8 @@ public enum NativeColorSpaceType
 	/// <summary>The color as a CIMRGBColor: the RGB space under the name that the chart pages ask for.</summary>
 	NativeColorSpaceType_CIMRGBColor = ColorSpaceTypeRGB,
 	/// <summary>The RGB space under the name that the data engineering pane (019) asks for.</summary>
-	SRGB = ColorSpaceTypeRGB
+	SRGB = ColorSpaceTypeRGB,
+	/// <summary>The RGB space under the names that the suitability comparison's charts (057) ask for.</summary>
+	RGB = ColorSpaceTypeRGB,
+	enumColorSpaceSRGB = ColorSpaceTypeRGB
 }
