@@ -34,6 +34,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         /// <summary>The comparison map (the compare map under the name the comparison file saves).</summary>
         public Map ComparisonMapView => CompareMapView;
 
+        /// <summary>The compare maps' left and right views, and their layers' URIs by compare layer id.</summary>
+        internal EvaluateMapView CompareLeftMapView { get; set; }
+        internal EvaluateMapView CompareRightMapView { get; set; }
+        internal Dictionary<int, string> LeftViewCompareURIs { get; } = new Dictionary<int, string>();
+        internal Dictionary<int, string> RightViewCompareURIs { get; } = new Dictionary<int, string>();
+
         /// <summary>The group layer of the comparison map that holds the models' and statistics' layers.</summary>
         public GroupLayer ComparisonModelLayer { get; set; }
 

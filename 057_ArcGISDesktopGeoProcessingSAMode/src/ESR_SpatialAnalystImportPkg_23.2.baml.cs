@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Media;
 using Newtonsoft.Json;
+using ArcGIS.Desktop.Charts;
 using ArcGIS.Desktop.GeoProcessing.SAModels.LocalResources;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels;
@@ -159,7 +160,7 @@ internal partial class SACompareUtil
         cimChart.GeneralProperties.Title = SaModelsResources.HistoTitle1 + histTitle;
 
         sauti.UpdateCIMChartProperties(cimChart, 10, false);
-        ArcGIS.Desktop.Mapping.MouseModeType mouseModeType = ArcGIS.Desktop.Mapping.MouseModeType.MouseModeType_Select;
+        MouseModeType mouseModeType = MouseModeType.MouseModeType_Select;
 
         var settings = ArcGIS.Desktop.Internal.Mapping.Utilities.CreateColorSettingsArgsFromActiveView(true);
 

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Mapping;
 using Newtonsoft.Json.Linq;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
@@ -25,6 +28,25 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         internal ArcGIS.Desktop.Mapping.Map GetComparisonMapView()
         {
             return GetCompareModelPaneVM()?.ComparisonMapView;
+        }
+
+        /// <summary>The comparison's compare maps panel, null while none is open.</summary>
+        internal CompareMapsPanelViewModel GetCompareMapsPanelVM()
+        {
+            return Framework.FrameworkApplication.Panes.OfType<CompareMapsPanelViewModel>().FirstOrDefault();
+        }
+
+        /// <summary>The colors of a histogram's bins (one a bin): from the ramp of the layer's colorizer, else the
+        /// suitability ramp (and the comparison statistics' ramp for a layer of no suitability type).</summary>
+        internal Task<List<CIMColor>> GetColorsFromColorRamp(eSuitabilityLayerType suitType, int count, string colorizerXML)
+        {
+            return QueuedTask.Run(() =>
+            {
+                var colorizer = string.IsNullOrEmpty(colorizerXML) ? null : XmlUtil.DeserializeXMLEx<CIMRasterColorizer>(colorizerXML, false);
+                var ramp = (colorizer as CIMRasterStretchColorizer)?.ColorRamp ?? (colorizer as CIMRasterClassifyColorizer)?.ColorRamp
+                           ?? (suitType == eSuitabilityLayerType.Invalid ? SAMColors.Instance.Comparison_Stat_ColorRamp : SAMColors.Instance.ColorRamp);
+                return ColorFactory.Instance.GenerateColorsFromColorRamp(ramp, count);
+            });
         }
 
         /// <summary>The comparison's explore statistics panel, null while none is open.</summary>
