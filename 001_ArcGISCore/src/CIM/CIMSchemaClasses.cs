@@ -43,6 +43,15 @@ namespace ArcGIS.Core.CIM
 
     /// <summary>The extent the bookmark shows, where it is given as one instead of a camera.</summary>
     public ArcGIS.Core.Geometry.Envelope Location { get; set; }
+
+    /// <summary>How the bookmark's time extent relates to the data's times.</summary>
+    public esriTimeRelation TimeRelation { get; set; }
+
+    /// <summary>The range the bookmark shows (its current range and relation); null for none.</summary>
+    public CIMRangeDefinition RangeExtent { get; set; }
+
+    /// <summary>The ranges the bookmark shows for single layers; null for none.</summary>
+    public CIMLayerRange[] LayerRangeExtents { get; set; }
   }
 
   /// <summary>A datum transformation a map uses.</summary>

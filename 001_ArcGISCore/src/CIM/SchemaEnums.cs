@@ -92,7 +92,10 @@ namespace ArcGIS.Core.CIM
     Locked = 14,
     None = 15,
     Stepped = 16,
-    Unknown = 17
+    Unknown = 17,
+    // No file gives the numbers of these two; they are taken from a range kept for them.
+    Acceleration = 5080,
+    Sinusoidal = 5081
   }
 
   /// <summary>Values of the AttachmentDisplayType member of the CIM schema.</summary>
@@ -883,7 +886,12 @@ namespace ArcGIS.Core.CIM
   public enum RangeRelation
   {
     Intersects = 0,
-    None = 1
+    None = 1,
+    // The relations that leave out the range's minimum, its maximum or both (as the animation's
+    // range keyframes set them); no file gives their names or numbers.
+    ExcludeMin = 5082,
+    ExcludeMax = 5083,
+    ExcludeMinMax = 5084
   }
 
   /// <summary>Values of the RasterFootprintDrawMode member of the CIM schema.</summary>

@@ -68,12 +68,18 @@ namespace ArcGIS.Core.Internal.CIM {
     }
 }
 
-namespace ArcGIS.Core.Internal.CIM {
+namespace ArcGIS.Core.CIM {
     public class CIMCloudyWeatherEffect : CIMWeatherEffect {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
-    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMCloudyWeatherEffect");
+    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.CIM.CIMCloudyWeatherEffect");
 
         #region Properties
+        private const string _xml_element_CloudBaseElevation = "CloudBaseElevation";
+
+        private const string _xml_element_WindDirection = "WindDirection";
+
+        private const string _xml_element_WindSpeed = "WindSpeed";
+
         private const string _xml_element_CloudCover = "CloudCover";
 
         private double _cloudCover = 0.5;
@@ -84,6 +90,39 @@ namespace ArcGIS.Core.Internal.CIM {
             set {
                 _cloudCover = value;
                 RaisePropertyChanged(_xml_element_CloudCover);
+            }
+        }
+
+        private int _cloudBaseElevation;
+        public int CloudBaseElevation {
+            get {
+                return _cloudBaseElevation;
+            }
+            set {
+                _cloudBaseElevation = value;
+                RaisePropertyChanged(_xml_element_CloudBaseElevation);
+            }
+        }
+
+        private int _windDirection;
+        public int WindDirection {
+            get {
+                return _windDirection;
+            }
+            set {
+                _windDirection = value;
+                RaisePropertyChanged(_xml_element_WindDirection);
+            }
+        }
+
+        private int _windSpeed;
+        public int WindSpeed {
+            get {
+                return _windSpeed;
+            }
+            set {
+                _windSpeed = value;
+                RaisePropertyChanged(_xml_element_WindSpeed);
             }
         }
         #endregion Properties
@@ -98,6 +137,21 @@ namespace ArcGIS.Core.Internal.CIM {
                 this._cloudCover = reader.ReadBasicElement<double>();
                 return true;
             }
+            // 'CloudBaseElevation'
+            if (reader.Name == _xml_element_CloudBaseElevation) {
+                this._cloudBaseElevation = reader.ReadBasicElement<int>();
+                return true;
+            }
+            // 'WindDirection'
+            if (reader.Name == _xml_element_WindDirection) {
+                this._windDirection = reader.ReadBasicElement<int>();
+                return true;
+            }
+            // 'WindSpeed'
+            if (reader.Name == _xml_element_WindSpeed) {
+                this._windSpeed = reader.ReadBasicElement<int>();
+                return true;
+            }
             return false;
         }
 
@@ -105,22 +159,37 @@ namespace ArcGIS.Core.Internal.CIM {
             base.WriteXmlElements(writer);
 
             writer.WriteElement<double>(_xml_element_CloudCover, this._cloudCover, false);
+            writer.WriteElement<int>(_xml_element_CloudBaseElevation, this._cloudBaseElevation, false);
+            writer.WriteElement<int>(_xml_element_WindDirection, this._windDirection, false);
+            writer.WriteElement<int>(_xml_element_WindSpeed, this._windSpeed, false);
         }
         #endregion Member Serialization/Deserialization
 
         #region JSON Serialization/Deserialization
         private const string _json_property_cloudCover = "cloudCover";
 
+        private const string _json_property_cloudBaseElevation = "cloudBaseElevation";
+
+        private const string _json_property_windDirection = "windDirection";
+
+        private const string _json_property_windSpeed = "windSpeed";
+
         internal override void Serialize(JObject jObject, JsonSerializationSettings settings) {
             base.Serialize(jObject, settings);
 
             jObject.AddValueProperty(_json_property_cloudCover, this._cloudCover, 0.5);
+            jObject.AddValueProperty(_json_property_cloudBaseElevation, this._cloudBaseElevation, 0);
+            jObject.AddValueProperty(_json_property_windDirection, this._windDirection, 0);
+            jObject.AddValueProperty(_json_property_windSpeed, this._windSpeed, 0);
         }
 
         internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings) {
             base.Deserialize(jObject, settings);
 
             jObject.TrySetSimpleMember(_json_property_cloudCover, ref this._cloudCover);
+            jObject.TrySetSimpleMember(_json_property_cloudBaseElevation, ref this._cloudBaseElevation);
+            jObject.TrySetSimpleMember(_json_property_windDirection, ref this._windDirection);
+            jObject.TrySetSimpleMember(_json_property_windSpeed, ref this._windSpeed);
         }
 
         /// <summary>
@@ -235,12 +304,18 @@ namespace ArcGIS.Core.Internal.CIM {
     }
 }
 
-namespace ArcGIS.Core.Internal.CIM {
+namespace ArcGIS.Core.CIM {
     public class CIMRainyWeatherEffect : CIMWeatherEffect {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
-    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMRainyWeatherEffect");
+    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.CIM.CIMRainyWeatherEffect");
 
         #region Properties
+        private const string _xml_element_CloudBaseElevation = "CloudBaseElevation";
+
+        private const string _xml_element_WindDirection = "WindDirection";
+
+        private const string _xml_element_WindSpeed = "WindSpeed";
+
         private const string _xml_element_CloudCover = "CloudCover";
 
         private const string _xml_element_Precipitation = "Precipitation";
@@ -266,6 +341,39 @@ namespace ArcGIS.Core.Internal.CIM {
                 RaisePropertyChanged(_xml_element_Precipitation);
             }
         }
+
+        private int _cloudBaseElevation;
+        public int CloudBaseElevation {
+            get {
+                return _cloudBaseElevation;
+            }
+            set {
+                _cloudBaseElevation = value;
+                RaisePropertyChanged(_xml_element_CloudBaseElevation);
+            }
+        }
+
+        private int _windDirection;
+        public int WindDirection {
+            get {
+                return _windDirection;
+            }
+            set {
+                _windDirection = value;
+                RaisePropertyChanged(_xml_element_WindDirection);
+            }
+        }
+
+        private int _windSpeed;
+        public int WindSpeed {
+            get {
+                return _windSpeed;
+            }
+            set {
+                _windSpeed = value;
+                RaisePropertyChanged(_xml_element_WindSpeed);
+            }
+        }
         #endregion Properties
 
         #region Member Serialization/Deserialization
@@ -283,6 +391,21 @@ namespace ArcGIS.Core.Internal.CIM {
                 this._precipitation = reader.ReadBasicElement<double>();
                 return true;
             }
+            // 'CloudBaseElevation'
+            if (reader.Name == _xml_element_CloudBaseElevation) {
+                this._cloudBaseElevation = reader.ReadBasicElement<int>();
+                return true;
+            }
+            // 'WindDirection'
+            if (reader.Name == _xml_element_WindDirection) {
+                this._windDirection = reader.ReadBasicElement<int>();
+                return true;
+            }
+            // 'WindSpeed'
+            if (reader.Name == _xml_element_WindSpeed) {
+                this._windSpeed = reader.ReadBasicElement<int>();
+                return true;
+            }
             return false;
         }
 
@@ -291,6 +414,9 @@ namespace ArcGIS.Core.Internal.CIM {
 
             writer.WriteElement<double>(_xml_element_CloudCover, this._cloudCover, false);
             writer.WriteElement<double>(_xml_element_Precipitation, this._precipitation, false);
+            writer.WriteElement<int>(_xml_element_CloudBaseElevation, this._cloudBaseElevation, false);
+            writer.WriteElement<int>(_xml_element_WindDirection, this._windDirection, false);
+            writer.WriteElement<int>(_xml_element_WindSpeed, this._windSpeed, false);
         }
         #endregion Member Serialization/Deserialization
 
@@ -299,11 +425,20 @@ namespace ArcGIS.Core.Internal.CIM {
 
         private const string _json_property_precipitation = "precipitation";
 
+        private const string _json_property_cloudBaseElevation = "cloudBaseElevation";
+
+        private const string _json_property_windDirection = "windDirection";
+
+        private const string _json_property_windSpeed = "windSpeed";
+
         internal override void Serialize(JObject jObject, JsonSerializationSettings settings) {
             base.Serialize(jObject, settings);
 
             jObject.AddValueProperty(_json_property_cloudCover, this._cloudCover, 0.5);
             jObject.AddValueProperty(_json_property_precipitation, this._precipitation, 0.5);
+            jObject.AddValueProperty(_json_property_cloudBaseElevation, this._cloudBaseElevation, 0);
+            jObject.AddValueProperty(_json_property_windDirection, this._windDirection, 0);
+            jObject.AddValueProperty(_json_property_windSpeed, this._windSpeed, 0);
         }
 
         internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings) {
@@ -311,6 +446,9 @@ namespace ArcGIS.Core.Internal.CIM {
 
             jObject.TrySetSimpleMember(_json_property_cloudCover, ref this._cloudCover);
             jObject.TrySetSimpleMember(_json_property_precipitation, ref this._precipitation);
+            jObject.TrySetSimpleMember(_json_property_cloudBaseElevation, ref this._cloudBaseElevation);
+            jObject.TrySetSimpleMember(_json_property_windDirection, ref this._windDirection);
+            jObject.TrySetSimpleMember(_json_property_windSpeed, ref this._windSpeed);
         }
 
         /// <summary>
@@ -343,12 +481,18 @@ namespace ArcGIS.Core.Internal.CIM {
     }
 }
 
-namespace ArcGIS.Core.Internal.CIM {
+namespace ArcGIS.Core.CIM {
     public class CIMSnowyWeatherEffect : CIMWeatherEffect {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
-    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMSnowyWeatherEffect");
+    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.CIM.CIMSnowyWeatherEffect");
 
         #region Properties
+        private const string _xml_element_CloudBaseElevation = "CloudBaseElevation";
+
+        private const string _xml_element_WindDirection = "WindDirection";
+
+        private const string _xml_element_WindSpeed = "WindSpeed";
+
         private const string _xml_element_CloudCover = "CloudCover";
 
         private const string _xml_element_Precipitation = "Precipitation";
@@ -387,6 +531,39 @@ namespace ArcGIS.Core.Internal.CIM {
                 RaisePropertyChanged(_xml_element_SnowCover);
             }
         }
+
+        private int _cloudBaseElevation;
+        public int CloudBaseElevation {
+            get {
+                return _cloudBaseElevation;
+            }
+            set {
+                _cloudBaseElevation = value;
+                RaisePropertyChanged(_xml_element_CloudBaseElevation);
+            }
+        }
+
+        private int _windDirection;
+        public int WindDirection {
+            get {
+                return _windDirection;
+            }
+            set {
+                _windDirection = value;
+                RaisePropertyChanged(_xml_element_WindDirection);
+            }
+        }
+
+        private int _windSpeed;
+        public int WindSpeed {
+            get {
+                return _windSpeed;
+            }
+            set {
+                _windSpeed = value;
+                RaisePropertyChanged(_xml_element_WindSpeed);
+            }
+        }
         #endregion Properties
 
         #region Member Serialization/Deserialization
@@ -409,6 +586,21 @@ namespace ArcGIS.Core.Internal.CIM {
                 this._snowCover = reader.ReadBasicElement<bool>();
                 return true;
             }
+            // 'CloudBaseElevation'
+            if (reader.Name == _xml_element_CloudBaseElevation) {
+                this._cloudBaseElevation = reader.ReadBasicElement<int>();
+                return true;
+            }
+            // 'WindDirection'
+            if (reader.Name == _xml_element_WindDirection) {
+                this._windDirection = reader.ReadBasicElement<int>();
+                return true;
+            }
+            // 'WindSpeed'
+            if (reader.Name == _xml_element_WindSpeed) {
+                this._windSpeed = reader.ReadBasicElement<int>();
+                return true;
+            }
             return false;
         }
 
@@ -418,6 +610,9 @@ namespace ArcGIS.Core.Internal.CIM {
             writer.WriteElement<double>(_xml_element_CloudCover, this._cloudCover, false);
             writer.WriteElement<double>(_xml_element_Precipitation, this._precipitation, false);
             writer.WriteElement<bool>(_xml_element_SnowCover, this._snowCover, false);
+            writer.WriteElement<int>(_xml_element_CloudBaseElevation, this._cloudBaseElevation, false);
+            writer.WriteElement<int>(_xml_element_WindDirection, this._windDirection, false);
+            writer.WriteElement<int>(_xml_element_WindSpeed, this._windSpeed, false);
         }
         #endregion Member Serialization/Deserialization
 
@@ -428,12 +623,21 @@ namespace ArcGIS.Core.Internal.CIM {
 
         private const string _json_property_snowCover = "snowCover";
 
+        private const string _json_property_cloudBaseElevation = "cloudBaseElevation";
+
+        private const string _json_property_windDirection = "windDirection";
+
+        private const string _json_property_windSpeed = "windSpeed";
+
         internal override void Serialize(JObject jObject, JsonSerializationSettings settings) {
             base.Serialize(jObject, settings);
 
             jObject.AddValueProperty(_json_property_cloudCover, this._cloudCover, 0.5);
             jObject.AddValueProperty(_json_property_precipitation, this._precipitation, 0.5);
             jObject.AddValueProperty(_json_property_snowCover, this._snowCover, false);
+            jObject.AddValueProperty(_json_property_cloudBaseElevation, this._cloudBaseElevation, 0);
+            jObject.AddValueProperty(_json_property_windDirection, this._windDirection, 0);
+            jObject.AddValueProperty(_json_property_windSpeed, this._windSpeed, 0);
         }
 
         internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings) {
@@ -442,6 +646,9 @@ namespace ArcGIS.Core.Internal.CIM {
             jObject.TrySetSimpleMember(_json_property_cloudCover, ref this._cloudCover);
             jObject.TrySetSimpleMember(_json_property_precipitation, ref this._precipitation);
             jObject.TrySetSimpleMember(_json_property_snowCover, ref this._snowCover);
+            jObject.TrySetSimpleMember(_json_property_cloudBaseElevation, ref this._cloudBaseElevation);
+            jObject.TrySetSimpleMember(_json_property_windDirection, ref this._windDirection);
+            jObject.TrySetSimpleMember(_json_property_windSpeed, ref this._windSpeed);
         }
 
         /// <summary>
@@ -474,12 +681,18 @@ namespace ArcGIS.Core.Internal.CIM {
     }
 }
 
-namespace ArcGIS.Core.Internal.CIM {
+namespace ArcGIS.Core.CIM {
     public class CIMSunnyWeatherEffect : CIMWeatherEffect {
     // Placeholder class id (name-based): the native id of this class is not given in the code.
-    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.Internal.CIM.CIMSunnyWeatherEffect");
+    internal static System.Guid CLSID { get; } = ArcGIS.Core.Internal.PlaceholderGuid.For("ArcGIS.Core.CIM.CIMSunnyWeatherEffect");
 
         #region Properties
+        private const string _xml_element_CloudBaseElevation = "CloudBaseElevation";
+
+        private const string _xml_element_WindDirection = "WindDirection";
+
+        private const string _xml_element_WindSpeed = "WindSpeed";
+
         private const string _xml_element_CloudCover = "CloudCover";
 
         private double _cloudCover = 0.5;
@@ -490,6 +703,39 @@ namespace ArcGIS.Core.Internal.CIM {
             set {
                 _cloudCover = value;
                 RaisePropertyChanged(_xml_element_CloudCover);
+            }
+        }
+
+        private int _cloudBaseElevation;
+        public int CloudBaseElevation {
+            get {
+                return _cloudBaseElevation;
+            }
+            set {
+                _cloudBaseElevation = value;
+                RaisePropertyChanged(_xml_element_CloudBaseElevation);
+            }
+        }
+
+        private int _windDirection;
+        public int WindDirection {
+            get {
+                return _windDirection;
+            }
+            set {
+                _windDirection = value;
+                RaisePropertyChanged(_xml_element_WindDirection);
+            }
+        }
+
+        private int _windSpeed;
+        public int WindSpeed {
+            get {
+                return _windSpeed;
+            }
+            set {
+                _windSpeed = value;
+                RaisePropertyChanged(_xml_element_WindSpeed);
             }
         }
         #endregion Properties
@@ -504,6 +750,21 @@ namespace ArcGIS.Core.Internal.CIM {
                 this._cloudCover = reader.ReadBasicElement<double>();
                 return true;
             }
+            // 'CloudBaseElevation'
+            if (reader.Name == _xml_element_CloudBaseElevation) {
+                this._cloudBaseElevation = reader.ReadBasicElement<int>();
+                return true;
+            }
+            // 'WindDirection'
+            if (reader.Name == _xml_element_WindDirection) {
+                this._windDirection = reader.ReadBasicElement<int>();
+                return true;
+            }
+            // 'WindSpeed'
+            if (reader.Name == _xml_element_WindSpeed) {
+                this._windSpeed = reader.ReadBasicElement<int>();
+                return true;
+            }
             return false;
         }
 
@@ -511,22 +772,37 @@ namespace ArcGIS.Core.Internal.CIM {
             base.WriteXmlElements(writer);
 
             writer.WriteElement<double>(_xml_element_CloudCover, this._cloudCover, false);
+            writer.WriteElement<int>(_xml_element_CloudBaseElevation, this._cloudBaseElevation, false);
+            writer.WriteElement<int>(_xml_element_WindDirection, this._windDirection, false);
+            writer.WriteElement<int>(_xml_element_WindSpeed, this._windSpeed, false);
         }
         #endregion Member Serialization/Deserialization
 
         #region JSON Serialization/Deserialization
         private const string _json_property_cloudCover = "cloudCover";
 
+        private const string _json_property_cloudBaseElevation = "cloudBaseElevation";
+
+        private const string _json_property_windDirection = "windDirection";
+
+        private const string _json_property_windSpeed = "windSpeed";
+
         internal override void Serialize(JObject jObject, JsonSerializationSettings settings) {
             base.Serialize(jObject, settings);
 
             jObject.AddValueProperty(_json_property_cloudCover, this._cloudCover, 0.5);
+            jObject.AddValueProperty(_json_property_cloudBaseElevation, this._cloudBaseElevation, 0);
+            jObject.AddValueProperty(_json_property_windDirection, this._windDirection, 0);
+            jObject.AddValueProperty(_json_property_windSpeed, this._windSpeed, 0);
         }
 
         internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings) {
             base.Deserialize(jObject, settings);
 
             jObject.TrySetSimpleMember(_json_property_cloudCover, ref this._cloudCover);
+            jObject.TrySetSimpleMember(_json_property_cloudBaseElevation, ref this._cloudBaseElevation);
+            jObject.TrySetSimpleMember(_json_property_windDirection, ref this._windDirection);
+            jObject.TrySetSimpleMember(_json_property_windSpeed, ref this._windSpeed);
         }
 
         /// <summary>

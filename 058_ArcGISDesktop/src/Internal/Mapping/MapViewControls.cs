@@ -33,7 +33,6 @@ using ArcGIS.Desktop.Internal.Mapping.Ribbon;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
 using DD = ArcGIS.Core.Data.DDL;
-using CIMRainyWeatherEffect = ArcGIS.Core.Internal.CIM.CIMRainyWeatherEffect;
 using MapView = ArcGIS.Desktop.Mapping.MapView;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 using WKSPointZ = ArcGIS.Desktop.Internal.DesktopService.WKSPointZ;
