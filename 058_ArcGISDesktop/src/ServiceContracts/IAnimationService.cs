@@ -27,5 +27,8 @@ namespace ServiceContracts
       string tracksXML, string initialViewKeyXML, string filePath, string imageBaseName, int resolutionX, int resolutionY,
       int startFrame, int endFrame, double frameRate, int dataRate, double frameTime, bool draftMode, bool roundRangeValues,
       ExportFileType fileType, IExportEventsCallback callback);
+
+    /// <summary>The image file as a data URL, as a picture graphic of a screen overlay takes it.</summary>
+    string GetImageDataURL(string imageFile);
   }
 }
