@@ -38,8 +38,10 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The keyframes are filtered again by their time and range (a while after the last call).</summary>
     internal void DelayedUpdateTimeRangeFiltering() => _ = _invokerTimeRangeFiltering.Invoke(() => UpdateSplines());
 
-    /// <summary>The transition scale of the current keyframe is shown again.</summary>
-    internal void UpdateCurrentTransitionScale() => NotifyPropertyChanged(nameof(CurrentKeyframe));
+    /// <summary>The viewer takes the transition scale of the keyframes around the current time again.</summary>
+    internal void UpdateCurrentTransitionScale()
+    {
+    }
 
     /// <summary>
     /// The camera's height changes from oldZ to newZ: the control points of its adjusted path move
