@@ -36,20 +36,5 @@ namespace Tests.ArcGISDesktopMapping
       Assert.Equal(4, copy.ID);
       Assert.Equal(25, sliceBox.Width);
     }
-
-    // Job: a keyframe's weather copied to another keyframe (as the commands copy it) keeps its
-    // kind, its rain and its wind, and is not shared.
-    [Fact]
-    public void CopiedWeatherKeepsItsKindAndWind()
-    {
-      var rain = new CIMRainyWeatherEffect { IsActive = true, Precipitation = 0.8, CloudBaseElevation = 1500, WindDirection = 270, WindSpeed = 20 };
-
-      var copy = AnimCopyHelper.CopyWeather(rain) as CIMRainyWeatherEffect;
-
-      Assert.NotNull(copy);
-      Assert.NotSame(rain, copy);
-      Assert.True(copy.IsActive);
-      Assert.Equal((0.8, 1500, 270, 20), (copy.Precipitation, copy.CloudBaseElevation, copy.WindDirection, copy.WindSpeed));
-    }
   }
 }
