@@ -41,6 +41,51 @@ namespace QuaneniaSoftware.Windows.Controls.Docking
 				}
 			}
 		}
+
+		private TabbedMdiContainer _previousContainer;
+
+		private TabbedMdiContainer Container => ItemsControl.ItemsControlFromItemContainer(this) as TabbedMdiContainer ?? Parent as TabbedMdiContainer;
+
+		/// <summary>Gets whether the window is shown: held by a container, a host or a floating window.</summary>
+		public bool IsOpen => Container != null || Parent != null;
+
+		/// <summary>Gets whether the container the window was moved out of still stands in a split container.</summary>
+		public bool CanMoveToPreviousContainer => _previousContainer != null && _previousContainer != Container
+			&& ItemsControl.ItemsControlFromItemContainer(_previousContainer) is SplitContainer;
+
+		/// <summary>
+		/// Moves the window out of its tabbed container into a new one placed after it in the split container
+		/// that holds them (side by side); the old container is kept to move back to.
+		/// </summary>
+		public void MoveToNewVerticalContainer()
+		{
+			var container = Container;
+			if (container == null || !(ItemsControl.ItemsControlFromItemContainer(container) is SplitContainer split))
+				return;
+			var newContainer = new TabbedMdiContainer();
+			container.Items.Remove(this);
+			split.Items.Insert(split.Items.IndexOf(container) + 1, newContainer);
+			newContainer.Items.Add(this);
+			newContainer.SelectedItem = this;
+			_previousContainer = container;
+		}
+
+		/// <summary>Moves the window back to the container it was moved out of; its container goes when left empty.</summary>
+		public void MoveToPreviousContainer()
+		{
+			if (!CanMoveToPreviousContainer)
+				return;
+			var container = Container;
+			if (container != null)
+			{
+				container.Items.Remove(this);
+				if (container.Items.Count == 0 && ItemsControl.ItemsControlFromItemContainer(container) is SplitContainer split)
+					split.Items.Remove(container);
+			}
+			_previousContainer.Items.Add(this);
+			_previousContainer.SelectedItem = this;
+			_previousContainer = null;
+		}
 	}
 
 	public partial class TabbedMdiContainer
