@@ -14,6 +14,10 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
 
     private static readonly double[][] SuitabilityAnchors = { new[] { 215.0, 25, 28 }, new[] { 255.0, 255, 191 }, new[] { 26.0, 150, 65 } };
     private static readonly double[][] EvaluateStatAnchors = { new[] { 255.0, 255, 204 }, new[] { 65.0, 182, 196 }, new[] { 37.0, 52, 148 } };
+    // The ramps of statistics that run both ways (a difference from the mean, a comparison of two models): no file gives
+    // their colors; these run from blue through a light middle to red.
+    private static readonly double[][] FromMeanStatAnchors = { new[] { 44.0, 123, 182 }, new[] { 255.0, 255, 191 }, new[] { 215.0, 25, 28 } };
+    private static readonly double[][] ComparisonStatAnchors = { new[] { 5.0, 113, 176 }, new[] { 247.0, 247, 247 }, new[] { 202.0, 0, 32 } };
 
     // After the anchors: static initializers run in the order they stand.
     public static SAMColors Instance { get; } = new SAMColors();
@@ -24,6 +28,8 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     /// <summary>The suitability ramp and the evaluate statistics' ramp as continuous color ramps (through the same colors).</summary>
     public CIMColorRamp ColorRamp { get; } = ContinuousRamp(SuitabilityAnchors);
     public CIMColorRamp Evaluate_Stat_ColorRamp { get; } = ContinuousRamp(EvaluateStatAnchors);
+    public CIMColorRamp Evaluate_Stat_FromMean_ColorRamp { get; } = ContinuousRamp(FromMeanStatAnchors);
+    public CIMColorRamp Comparison_Stat_ColorRamp { get; } = ContinuousRamp(ComparisonStatAnchors);
 
     private SAMColors()
     {

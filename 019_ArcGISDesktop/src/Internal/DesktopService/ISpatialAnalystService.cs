@@ -113,5 +113,11 @@ namespace ArcGIS.Desktop.Internal.DesktopService
 
     /// <summary>Writes a remap to a table (its path and the catalog type of its container).</summary>
     void SaveRemap([In, MarshalAs(UnmanagedType.BStr)] string fileName, [In, MarshalAs(UnmanagedType.BStr)] string typeId, [In, MarshalAs(UnmanagedType.BStr)] string remap);
+
+    /// <summary>A raster's properties for its data connection (XML): its statistics ("StatsMin", "StatsMax", "StatsMean", "StatsStdv") and more.</summary>
+    INativePropertySet GetRasterProperties2([In, MarshalAs(UnmanagedType.BStr)] string xmlDataConnection);
+
+    /// <summary>A raster's properties for the arguments in the set (its "CellSizeDataPath" and "CellSizeOnly" give "CellSizeValue").</summary>
+    INativePropertySet GetRasterProperties([In] INativePropertySet props);
   }
 }

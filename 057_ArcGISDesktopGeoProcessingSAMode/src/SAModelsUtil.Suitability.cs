@@ -1,0 +1,189 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Mapping.Events;
+
+namespace ArcGIS.Desktop.GeoProcessing.SAModels
+{
+  /// <summary>
+  /// SAModelsUtil's suitability model helpers that the model's load, transform and run code call: the pane's states,
+  /// the suitability map's checks, the layer order of the model's group, the engine's raster properties, and letting go
+  /// of the evaluate panels' references.
+  /// </summary>
+  internal partial class SAModelsUtil
+  {
+    // The states the model's commands follow (no file gives their ids: made as the part's other state ids).
+    internal const string RunButtonState = "esri_geoprocessing_suitability_run_enable";
+    internal const string SuitabilityItemsState = "esri_geoprocessing_suitability_items_enable";
+    internal const string MapViewsState = "esri_geoprocessing_suitability_mapviews_enable";
+    internal const string ReportGenerationState = "esri_geoprocessing_suitability_report_enable";
+
+    private static void SetState(string stateId, bool active)
+    {
+      if (active)
+        FrameworkApplication.State.Activate(stateId);
+      else
+        FrameworkApplication.State.Deactivate(stateId);
+    }
+
+    /// <summary>The model can run once a criterion row holds its transform layer.</summary>
+    internal void SetRunButtonState()
+    {
+      var sp = GetPanelParameters(SAModelConstants.SUITABILITY) as SuitabilityParameters;
+      SetState(RunButtonState, sp?.SuitRows != null && sp.SuitRows.Any(x => x.TransformCategory >= 0 && x.TransformLayer != null));
+    }
+
+    /// <summary>The criteria's commands apply while the model holds rows.</summary>
+    internal void SetSuitabilityItemsState()
+    {
+      var sp = GetPanelParameters(SAModelConstants.SUITABILITY) as SuitabilityParameters;
+      SetState(SuitabilityItemsState, sp?.SuitRows != null && sp.SuitRows.Count > 0);
+    }
+
+    /// <summary>The map views' commands apply (when enabled) while the suitability map stands.</summary>
+    internal void SetMapViewsState(bool enable)
+    {
+      SetState(MapViewsState, enable && GetSuitabilityMapView() != null);
+    }
+
+    /// <summary>A report can be made once the model has its suitability map or its located regions.</summary>
+    internal void SetReportGenerationState()
+    {
+      var sp = GetPanelParameters(SAModelConstants.SUITABILITY) as SuitabilityParameters;
+      var lp = GetPanelParameters("Locate") as LocateParameters;
+      SetState(ReportGenerationState, (sp != null && sp.HasFinalSuitabilityMap && sp.SuitabilityMapLayer != null) || lp?.LocateRegionsLayer != null);
+    }
+
+    /// <summary>Whether the saved suitability map's data (its connection) is still there.</summary>
+    internal bool ValidateFullSuitabilityMapExists()
+    {
+      var sp = GetPanelParameters(SAModelConstants.SUITABILITY) as SuitabilityParameters;
+      return sp != null && !string.IsNullOrEmpty(sp.SuitabilityMapDataXML) && IsValidDBPath(sp.SuitabilityMapDataXML);
+    }
+
+    /// <summary>A saved suitability map whose connection no longer opens is dropped from the model.</summary>
+    internal void ValidateSuitabilityMapDataConnection()
+    {
+      var sp = GetPanelParameters(SAModelConstants.SUITABILITY) as SuitabilityParameters;
+      if (sp == null || string.IsNullOrEmpty(sp.SuitabilityMapDataXML) || IsValidDBPath(sp.SuitabilityMapDataXML))
+        return;
+      sp.HasFinalSuitabilityMap = false;
+      sp.SuitabilityMapDataXML = string.Empty;
+    }
+
+    /// <summary>
+    /// Whether the model's restricted areas apply: as the control panel says, or, for a model saved before the applied
+    /// restrictions were kept (a restricted map and no applied one), always.
+    /// </summary>
+    internal bool CheckRestrictedForOlderModels()
+    {
+      var cp = GetPanelParameters("Control") as ControlParameters;
+      if (cp == null)
+        return false;
+      return cp.UseRestrictedAreas || (!string.IsNullOrEmpty(cp.RestrictedMapConnect) && string.IsNullOrEmpty(cp.RestrictedAppliedMapConnect));
+    }
+
+    /// <summary>Makes the suitability map the active view's map (when asked to show it).</summary>
+    internal void InitMainSuitabilityMapView(bool activate)
+    {
+      var map = GetSuitabilityMapView();
+      if (activate && map != null)
+        SetActiveMapView(map);
+    }
+
+    /// <summary>Opens a map pane on the map and waits until its view has drawn.</summary>
+    internal async Task OpenMapviewAndWaitForDrawComplete(Map map)
+    {
+      if (map == null)
+        return;
+      var drawn = new TaskCompletionSource<bool>();
+      var token = DrawCompleteEvent.Subscribe(e => { if (e.MapView?.Map == map) drawn.TrySetResult(true); });
+      try
+      {
+        await FrameworkApplication.Panes.CreateMapPaneAsync(map);
+        await drawn.Task;
+      }
+      finally
+      {
+        DrawCompleteEvent.Unsubscribe(token);
+      }
+    }
+
+    /// <summary>
+    /// Puts the model's group in its order: the suitability map's layers on top, then each criterion row's transform
+    /// above its criterion, in the rows' order.
+    /// </summary>
+    internal async Task ApplySuitabilityOrderingRules()
+    {
+      var grp = GetSuitabilityModelLayer();
+      var sp = GetPanelParameters(SAModelConstants.SUITABILITY) as SuitabilityParameters;
+      if (grp == null || sp == null)
+        return;
+      await QueuedTask.Run(() =>
+      {
+        int position = 0;
+        foreach (var top in new[] { sp.SuitabilityMapLayer, sp.SuitabilityQueryLayer })
+        {
+          if (top != null && grp.Layers.Contains(top))
+            grp.MoveLayer(top, position++);
+        }
+        foreach (var row in sp.SuitRows.ToList())
+        {
+          foreach (var lyr in new[] { row.TransformLayer, row.CriterionLayer })
+          {
+            if (lyr != null && grp.Layers.Contains(lyr))
+              grp.MoveLayer(lyr, position++);
+          }
+        }
+      });
+    }
+
+    /// <summary>A raster's properties (statistics among them) for its data connection, from the engine.</summary>
+    internal INativePropertySet GetRasterProperties(string xmlDataConnection)
+    {
+      if (string.IsNullOrEmpty(xmlDataConnection))
+        return null;
+      return GeoprocessingModule.SAService?.GetRasterProperties2(xmlDataConnection);
+    }
+
+    /// <summary>A raster's properties for the arguments in the set, from the engine.</summary>
+    internal INativePropertySet GetRasterProperties(INativePropertySet props)
+    {
+      if (props == null)
+        return null;
+      return GeoprocessingModule.SAService?.GetRasterProperties(props);
+    }
+
+    /// <summary>Lets go of the layers and tables the evaluate panel's suitability pages still hold.</summary>
+    internal Task DisconnectEvaluateSuitabilityReferences()
+    {
+      (GetPanelParameters("EvaluateSuitability") as EvaluateSuitabilityParameters)?.ForceDispose();
+      return Task.CompletedTask;
+    }
+
+    /// <summary>Lets go of the layers and tables the evaluate panel's locate pages still hold.</summary>
+    internal Task DisconnectEvaluateLocateReferences()
+    {
+      (GetPanelParameters("EvaluateLocate") as EvaluateLocateParameters)?.ForceDispose();
+      return Task.CompletedTask;
+    }
+  }
+
+  /// <summary>The evaluate panel's locate settings ("EvaluateLocate" among the dock pane's panels): the layers its pages read.</summary>
+  internal class EvaluateLocateParameters : SuitabilityBase
+  {
+    public ObservableCollection<EvaluateSuitabilityParameters.LayerItemInfo> EvaluateLayers { get; set; } = new ObservableCollection<EvaluateSuitabilityParameters.LayerItemInfo>();
+
+    /// <summary>Lets go of the layers the locate pages read (when the evaluate environment is taken down).</summary>
+    internal void ForceDispose()
+    {
+      EvaluateLayers.Clear();
+    }
+  }
+}
