@@ -59,6 +59,9 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       return string.IsNullOrEmpty(value) ? defaultValue : value;
     }
 
+    /// <summary>The value of the locate regions tool's parameter of the name (as its control holds it); empty without one.</summary>
+    internal string GetLocateRegionsParameterValue(string paramName) => GetLocateChoiceParamValue(paramName, string.Empty);
+
     #region IValueEdit
     /// <summary>A control's value is the one it holds.</summary>
     public Task<string> GetValueAsync(IValueControl paramViewModel) => Task.FromResult(paramViewModel?.Value);

@@ -160,6 +160,26 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       return GeoprocessingModule.SAService?.GetRasterProperties(props);
     }
 
+    /// <summary>
+    /// Reads the suitability environments' mask (a layer of the local map by name, else a dataset path) into the
+    /// suitability panel's mask connection (XML); empty without a mask.
+    /// </summary>
+    internal async Task GetEnvironmentMaskConnection(eMaskType maskType)
+    {
+      var sp = GetPanelParameters(SAModelConstants.SUITABILITY) as SuitabilityParameters;
+      if (sp == null)
+        return;
+      var mask = GetEnvironments(SAModelConstants.SUITABILITY).FirstOrDefault(x => x.Key == "mask").Value;
+      if (string.IsNullOrEmpty(mask))
+      {
+        sp.EnvironmentMaskConnect = string.Empty;
+        return;
+      }
+      var map = GetLocalMap();
+      Layer matchLayer = map == null ? null : FindMatchingLayerBasic(map.GetLayersAsFlattenedList(), mask);
+      sp.EnvironmentMaskConnect = await GetDatasetConnectionFromLayerOrDatasetAsync(matchLayer, matchLayer == null ? mask : string.Empty);
+    }
+
     /// <summary>Lets go of the layers and tables the evaluate panel's suitability pages still hold.</summary>
     internal Task DisconnectEvaluateSuitabilityReferences()
     {
@@ -173,6 +193,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       (GetPanelParameters("EvaluateLocate") as EvaluateLocateParameters)?.ForceDispose();
       return Task.CompletedTask;
     }
+  }
+
+  /// <summary>Which mask environment is read (no file gives the values: from the part's range).</summary>
+  internal enum eMaskType
+  {
+    Output = 5110,
   }
 
   /// <summary>The evaluate panel's locate settings ("EvaluateLocate" among the dock pane's panels): the layers its pages read.</summary>

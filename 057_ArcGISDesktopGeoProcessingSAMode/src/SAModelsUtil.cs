@@ -630,7 +630,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
                             // after new input criterion has been added
                             //
                             newSuitLayerParams.OutGroupLayer = suitModelsArray;
-                            GPResult gp_result = await Geoprocessing.ExecuteToolAsync(SAModelConstants.SA_MAKE_RASTER_LAYER, Geoprocessing.MakeValueArray(newSuitLayerParams, true));
+                            IGPResult gp_result = await Geoprocessing.ExecuteToolAsync(SAModelConstants.SA_MAKE_RASTER_LAYER, Geoprocessing.MakeValueArray(newSuitLayerParams, true));
                             if (gp_result.IsCanceled || gp_result.IsFailed) { return; }
                             sp.SuitabilityMapLayer = FindMatchingLayerBasic(suitLayer.Layers, sp.SuitabilityMapLayerName);
                             if (sp.SuitabilityMapLayer != null)
