@@ -632,7 +632,7 @@ internal partial class SACompareUtil
         var colorizer = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<ArcGIS.Core.CIM.CIMRasterColorizer>(colorizerXML, false);
         //apply overview data and layer
         await sauti.SetRasterDataConnectionAndColorizerForLayer(outputLayer, connectXML, colorizer);
-        await sauti.UpdateMapMemberName(outputLayer, name);
+        await sauti.UpdateMapMemberProperty(outputLayer, name);
         return true;
     }
 }

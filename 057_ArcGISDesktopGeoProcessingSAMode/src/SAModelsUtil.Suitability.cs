@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -178,6 +179,40 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       var map = GetLocalMap();
       Layer matchLayer = map == null ? null : FindMatchingLayerBasic(map.GetLayersAsFlattenedList(), mask);
       sp.EnvironmentMaskConnect = await GetDatasetConnectionFromLayerOrDatasetAsync(matchLayer, matchLayer == null ? mask : string.Empty);
+    }
+
+    /// <summary>
+    /// Sets the text sizes of a chart's title, axes' titles and labels and legend to the size given, and shows its
+    /// legend or not.
+    /// </summary>
+    internal void UpdateCIMChartProperties(CIMChart chart, double fontSize, bool showLegend)
+    {
+      if (chart == null)
+        return;
+      void Size(CIMChartTextProperties text) { if (text != null) text.FontSize = fontSize; }
+      Size(chart.GeneralProperties?.TitleText);
+      foreach (var axis in chart.Axes ?? Array.Empty<CIMChartAxis>())
+      {
+        Size(axis?.TitleText);
+        Size(axis?.LabelText);
+      }
+      if (chart.Legend != null)
+      {
+        chart.Legend.Visible = showLegend;
+        Size(chart.Legend.LegendText);
+        Size(chart.Legend.LegendTitle);
+      }
+    }
+
+    /// <summary>Points the raster layer at the data connection (XML) and draws it with the colorizer.</summary>
+    internal async Task SetRasterDataConnectionAndColorizerForLayer(Layer layer, string dataConnectionXml, CIMRasterColorizer colorizer)
+    {
+      if (layer == null)
+        return;
+      if (!string.IsNullOrEmpty(dataConnectionXml))
+        await SetRasterDataConnectionForLayer(layer, dataConnectionXml);
+      if (colorizer != null)
+        await SetRasterColorizerForLayer(layer, colorizer);
     }
 
     /// <summary>Lets go of the layers and tables the evaluate panel's suitability pages still hold.</summary>

@@ -29,6 +29,12 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       private set => SetProperty(ref _isCurveChartLoaded, value, () => IsCurveChartLoaded);
     }
 
+    /// <summary>Whether the suitability chart has been drawn for the rows' transforms.</summary>
+    public bool HasSuitabilityPlot { get; set; }
+
+    /// <summary>Whether the rows' transforms are kept with the model when it is saved (set for a model loaded with them).</summary>
+    public bool SaveTransforms { get; set; }
+
     internal void OnLoadStarted()
     {
       IsLoading = true;
