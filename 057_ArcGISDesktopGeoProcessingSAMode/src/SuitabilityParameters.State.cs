@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
@@ -98,6 +99,16 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     public int MagnitudeFieldIndex { get; set; }
 
     /// <summary>The panel lets go of its rows and of the suitability map's layer.</summary>
+    /// <summary>
+    /// The fields of the regression locations' layer (the chosen one, else the first feature layer found), among which the
+    /// regression's seed (magnitude) field is picked; null without one. Called on the QueuedTask thread.
+    /// </summary>
+    internal List<FieldDescription> GetPossibleRegressionSeedFields()
+    {
+      var layer = RegressionLayers?.FirstOrDefault(x => x.Name == RegressionLocationItem) ?? RegressionLayers?.FirstOrDefault();
+      return (layer as BasicFeatureLayer)?.GetFieldDescriptions();
+    }
+
     public void Dispose()
     {
       _suitRows.Clear();
