@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -9,6 +10,8 @@ using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
+using ArcGIS.Desktop.GeoProcessing.SAModels.LocalResources;
+using Newtonsoft.Json.Linq;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {
@@ -213,6 +216,40 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         await SetRasterDataConnectionForLayer(layer, dataConnectionXml);
       if (colorizer != null)
         await SetRasterColorizerForLayer(layer, colorizer);
+    }
+
+    /// <summary>
+    /// Why the model of the name, as the model file at the path keeps it, cannot run on the portal; empty when it can. It
+    /// must stand in the file, hold criteria, one of them with a transform, and each criterion must be an image service
+    /// (a data connection to a server's ImageServer).
+    /// </summary>
+    internal Task<string> ValidateModelForSharing(string path, string name)
+    {
+      try
+      {
+        var suitabilityJson = JObject.Parse(File.ReadAllText(path))["SAModels"]?[name]?["Suitability"] as JObject;
+        if (suitabilityJson == null)
+          return Task.FromResult(SaModelsResources.ModelInvalidShareNoModel);
+        var criteriaNames = suitabilityJson["CriteriaNames"] as JArray;
+        if (criteriaNames == null || criteriaNames.Count == 0)
+          return Task.FromResult(SaModelsResources.ModelInvalidShareEmpty);
+        var categories = suitabilityJson["TransformCategory"] as JArray;
+        var dataConns = suitabilityJson["XmlDataConns"] as JArray;
+        bool hasTransform = false;
+        for (int j = 0; j < criteriaNames.Count; j++)
+        {
+          if (GetIntValueFromJArray(categories, j) >= 0)
+            hasTransform = true;
+          var conn = ArcGIS.Core.Internal.CIM.XmlUtil.DeserializeXMLEx<CIMDataConnection>(GetStringValueFromJArray(dataConns, j) ?? string.Empty, false) as CIMStandardDataConnection;
+          if (conn?.WorkspaceConnectionString == null || conn.WorkspaceConnectionString.IndexOf("/ImageServer", StringComparison.OrdinalIgnoreCase) < 0)
+            return Task.FromResult(SaModelsResources.ModelInvalidShareNoIS);
+        }
+        return Task.FromResult(hasTransform ? string.Empty : SaModelsResources.ModelInvalidShareNoCrit);
+      }
+      catch (Exception)
+      {
+        return Task.FromResult(SaModelsResources.ModelInvalidShareExcept);
+      }
     }
 
     /// <summary>Lets go of the layers and tables the evaluate panel's suitability pages still hold.</summary>
