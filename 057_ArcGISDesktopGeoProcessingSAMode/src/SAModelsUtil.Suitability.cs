@@ -252,6 +252,15 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       }
     }
 
+    /// <summary>The colorizer the raster layer of the name (anywhere in the contents) is drawn with; null without one.</summary>
+    internal async Task<CIMRasterColorizer> GetOriginalRasterColorizerForEvaluate(string layerName)
+    {
+      var layer = FindMatchingLayerBasic(GetAllLayersInContents(), layerName) as BasicRasterLayer;
+      if (layer == null)
+        return null;
+      return await QueuedTask.Run(() => layer.GetColorizer());
+    }
+
     /// <summary>Lets go of the layers and tables the evaluate panel's suitability pages still hold.</summary>
     internal Task DisconnectEvaluateSuitabilityReferences()
     {
