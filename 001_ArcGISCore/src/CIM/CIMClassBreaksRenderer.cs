@@ -6,7 +6,7 @@ namespace ArcGIS.Core.CIM
   /// <summary>
   /// Class Breaks Renderer based on specified class breaks
   /// </summary>
-  public class CIMClassBreaksRenderer : CIMClassBreaksRendererBase
+  public partial class CIMClassBreaksRenderer : CIMClassBreaksRendererBase
   {
     /// <summary>
     /// Field that will be used to normalize class break symbol values
