@@ -41,5 +41,8 @@ namespace ArcGIS.Desktop.Mapping
     public CIMColorRamp ColorRamp { get; set; }
 
     public override CIMObject GetObject() => ColorRamp;
+
+    /// <summary>The ramp's name (what the colour-coded layer matches default ramps by).</summary>
+    public override string ToString() => Name;
   }
 }

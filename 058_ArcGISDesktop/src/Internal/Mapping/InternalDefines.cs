@@ -1010,6 +1010,9 @@ public enum FeatureRendererType
 	ScaleDependent = 19,
 	// The territory list's name of the class breaks (graduated colors) renderer.
 	ClassBreaksRenderer = GraduatedColorsRenderer,
+	// The colour-coded layer symbology's graduated symbols and colour-only (gradient) renderers.
+	GradientSymbolSize = 5130,
+	TotalSymbolColor = 5131,
 }
 
 /// <summary>
