@@ -27,3 +27,7 @@ namespace ArcGIS.Desktop.Internal.Core.LicenseProviderConstants { }
 namespace ArcGIS.Desktop.BusinessAnalyst.Extensions { }
 // Imported by the calculators' data source settings (DataSourceSettings), whose rows stand in its .Row namespace.
 namespace ArcGIS.Desktop.BusinessAnalyst.StatisticalDataCollection.ViewModels.Settings { }
+// Imported by the colour-coded layer's symbology view model, which uses no type of them.
+namespace ArcGIS.Desktop.BusinessAnalyst.ReportGenerator.Shared.ReportGenerator.Controls { }
+// 058 declares it empty, which an assembly does not carry over.
+namespace ArcGIS.Desktop.Internal.Mapping.Commands { }

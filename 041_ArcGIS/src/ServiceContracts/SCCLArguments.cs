@@ -106,6 +106,20 @@ namespace ServiceContracts
         /// Paired with HistogramSubsetSelectionMethod, which decides how this number is read.
         /// </summary>
         public double HistogramSubsetSelectionValue;
+        /// <summary>
+        /// The primary variable's value (a segment): its id, name and title, and whether the
+        /// names of segments are shown with them; the colour ramp's name.
+        /// </summary>
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+        public string PrimaryValueID;
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+        public string PrimaryValueName;
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+        public string PrimaryValueTitle;
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.VariantBool)]
+        public bool IncludeSegmentNames;
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+        public string ColorRamp;
     }
 
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]

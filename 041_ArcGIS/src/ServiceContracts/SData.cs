@@ -6,7 +6,7 @@ namespace ServiceContracts
     /// Values are positional and are marshaled as U4 in DataSourceInfo.
     /// </summary>
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-    public enum CalcSource { Local, Online, CustomData}
+    public enum CalcSource { Local, Online, CustomData, Supplemental = 5132, BIGS = 5133 }
 
     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
     public struct CountryIdInfo

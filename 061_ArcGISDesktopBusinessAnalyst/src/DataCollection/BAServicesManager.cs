@@ -9,7 +9,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
   /// The analyst's services as the application's service manager finds them (the native engine's,
   /// or ones registered in the process); null where there is none.
   /// </summary>
-  internal sealed class BAServicesManager : IServicesManager
+  internal sealed partial class BAServicesManager : IServicesManager
   {
     public static BAServicesManager Instance { get; } = new BAServicesManager();
 

@@ -26,7 +26,7 @@ using ArcGIS.Desktop.BusinessAnalyst.TargetMarketing;
 using ArcGIS.Desktop.BusinessAnalyst.Results.Common;
 using ArcGIS.Desktop.BusinessAnalyst.ReportGenerator.Shared.ReportGenerator.Controls;
 using ArcGIS.Desktop.Internal.Mapping.Voxel.Symbology;
-using ArcGIS.Desktop.BusinessAnalyst.Mapping;
+using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Utils.Context.Util;
 using ArcGIS.Desktop.BusinessAnalyst.Shared.Controls.GalleryControl;
 using ArcGIS.Core.Geometry;
@@ -34,6 +34,7 @@ using ArcGIS.Core.Geometry;
 namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 {
   using ServiceContracts = global::ServiceContracts;
+  using DataSource = ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
     internal partial class BAColorCodedLayerSymbologyViewModel : DefaultViewModelBase, IResultsPaneSync
     {
 		#region initialization
@@ -104,7 +105,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
                         string colorRampXML = "";
                         string templateColorXML = "";
                         ClassificationMethod method = ClassificationMethod.NaturalBreaks;
-                        FeatureRendererType selectedRendererType = FeatureRendererType.Undefined;
+                        FeatureRendererType selectedRendererType = FeatureRendererType.UnknownRenderer;
                         var selectedgridSize = BivariateGridSizeOption.Medium;
                         var selectedOrientation = BivariateGridLegendOrientationType.Horizontal;
                         var selectedNumberOfClassBreaks = 0;
@@ -307,11 +308,11 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
                                 _allStyleItems = new List<EnabledRendererGalleryItem>()
                                 {
                                     EnabledRendererGalleryItem.CreateNew(FeatureRendererType.ClassBreaks, mitaDorType.mitaDorPolygon,
-                                        !IsBivariableEnabled && selectedRendererType != FeatureRendererType.HeatMap),
+                                        !IsBivariableEnabled && selectedRendererType != FeatureRendererType.Heatmap),
                                     EnabledRendererGalleryItem.CreateNew(FeatureRendererType.Bivariate, mitaDorType.mitaDorPolygon,
-                                        IsBivariableEnabled && selectedRendererType != FeatureRendererType.HeatMap),
+                                        IsBivariableEnabled && selectedRendererType != FeatureRendererType.Heatmap),
                                     EnabledRendererGalleryItem.CreateNew(FeatureRendererType.GradientSymbolSize, mitaDorType.mitaDorPolygon,
-                                        selectedRendererType != FeatureRendererType.HeatMap)
+                                        selectedRendererType != FeatureRendererType.Heatmap)
                                 };
 
                             }
@@ -320,9 +321,9 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
                                 _allStyleItems = new List<EnabledRendererGalleryItem>()
                                 {
                                     EnabledRendererGalleryItem.CreateNew(FeatureRendererType.ClassBreaks, mitaDorType.mitaDorPolygon,
-                                        !IsBivariableEnabled && selectedRendererType != FeatureRendererType.HeatMap),
+                                        !IsBivariableEnabled && selectedRendererType != FeatureRendererType.Heatmap),
                                     EnabledRendererGalleryItem.CreateNew(FeatureRendererType.GradientSymbolSize, mitaDorType.mitaDorPolygon,
-                                        selectedRendererType != FeatureRendererType.HeatMap)
+                                        selectedRendererType != FeatureRendererType.Heatmap)
                                 };
 
                             }
@@ -330,9 +331,9 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
                             // Heat map is not one of the regular choices. It is added, and is the
                             // only enabled item, only when the layer already uses it, so an
                             // existing heat map layer can still be shown as selected.
-                            if (selectedRendererType == FeatureRendererType.HeatMap)
+                            if (selectedRendererType == FeatureRendererType.Heatmap)
                             {
-                                _allStyleItems.Add(EnabledRendererGalleryItem.CreateNew(FeatureRendererType.HeatMap, mitaDorType.mitaDorPolygon, true));
+                                _allStyleItems.Add(EnabledRendererGalleryItem.CreateNew(FeatureRendererType.Heatmap, mitaDorType.mitaDorPolygon, true));
                             }
 
                             NotifyPropertyChanged(() => AllStyleItems);
@@ -418,7 +419,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 
                             // Color-only renderers and heat maps have no classification, so their
                             // method controls are hidden.
-                            ShowClassMethodParams = (selectedRendererType != FeatureRendererType.TotalSymbolColor && selectedRendererType != FeatureRendererType.HeatMap);
+                            ShowClassMethodParams = (selectedRendererType != FeatureRendererType.TotalSymbolColor && selectedRendererType != FeatureRendererType.Heatmap);
                             ShowBivarParams = (selectedRendererType == FeatureRendererType.Bivariate);
                             ShowGradSymbParams = (selectedRendererType == FeatureRendererType.GradientSymbolSize);
                             ShowTemplateColorParams = (ShowGradSymbParams && !IsBivariableEnabled);

@@ -15,6 +15,7 @@ using ArcGIS.Desktop.Mapping.Events;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 {
+	using DataSourceType = ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource.DataSourceType;
 	internal partial class BAColorCodedLayerSymbologyViewModel : DefaultViewModelBase, IResultsPaneSync
 	{
 		internal async Task UpdateSymbologyControlAsync()
@@ -60,11 +61,11 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 							bool context = false;
 							switch (_selectedStyleItem?.RendererType)
 							{
-							case FeatureRendererType.UniqueValue:
+							case FeatureRendererType.Unique:
 							{
-								ObservableCollection<ClassBreakItem> breaksToDisplayWithNullOrNa2 = GetBreaksToDisplayWithNullOrNa((SelectedClassificationMethod as UniqueValueClassificationMethod).GetBreaks());
+								ObservableCollection<ClassBreakContainer> breaksToDisplayWithNullOrNa2 = GetBreaksToDisplayWithNullOrNa((SelectedClassificationMethod as UniqueValueClassificationMethod).GetBreaks());
 								IEnumerable<ColorRampItem> source2 = _colorRampService.RetrieveColorRamps(context);
-								ColorRampItem selectedColorRamp2 = _selectedColorRamp;
+								ColorRampItem selectedColorRamp2 = _selectedColorRampItem;
 								// Keeps the user's ramp when it is still offered by the service,
 								// else falls back to the default ramp.
 								ColorRampItem colorRampItem = ((selectedColorRamp2 != null) ? source2.FirstOrDefault((ColorRampItem r) => r.Id == selectedColorRamp2.Id) : null) ?? source2.FirstOrDefault((ColorRampItem r) => r.IsDefault);
@@ -88,7 +89,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 							case FeatureRendererType.ClassBreaks:
 							{
 								IEnumerable<ColorRampItem> source = _colorRampService.RetrieveColorRamps(context);
-								ColorRampItem selectedColorRamp = _selectedColorRamp;
+								ColorRampItem selectedColorRamp = _selectedColorRampItem;
 								ColorRampItem colorRampItem = ((selectedColorRamp != null) ? source.FirstOrDefault((ColorRampItem r) => r.Id == selectedColorRamp.Id) : null) ?? source.FirstOrDefault((ColorRampItem r) => r.IsDefault);
 								if (_classBreaksToDisplayWithNullOrNa.Count > 0 && colorRampItem.UpdateColors(_classBreaksToDisplayWithNullOrNa.Count))
 								{

@@ -10,7 +10,7 @@ using ArcGIS.Desktop.Mapping.Events;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 {
-	internal class SelectedGroupLayerManager : ISelectedGroupLayerManager
+	internal partial class SelectedGroupLayerManager : ISelectedGroupLayerManager
 	{
 		private GroupLayer _selectedLayer;
 

@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.GPControls.DataBrowser
   /// <summary>
   /// A variable row of the geoprocessing data browser controls.
   /// </summary>
-  internal class ValueRow
+  internal partial class ValueRow
   {
     /// <summary>
     /// What a variable's id carries after it for each form of its values; the value itself has none.

@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.VariableList.Common
   /// <summary>
   /// Finds a variable list's variables in a data source.
   /// </summary>
-  internal static class VariableListFactory
+  internal static partial class VariableListFactory
   {
     /// <summary>
     /// The data source's variable of each list entry (the first of its names that the source
