@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.BusinessAnalyst.Common.Tools;
+using ArcGIS.Desktop.BusinessAnalyst.Common.Utils.Context.Util;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
@@ -381,7 +382,12 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
       set => SetProperty(ref _selectedTemplateColor, value);
     }
 
-    public System.Windows.Media.Color TemplateUIColor { get; set; }
+    /// <summary>The template colour as the colour picker shows it.</summary>
+    public System.Windows.Media.Color TemplateUIColor
+    {
+      get => _selectedTemplateColor.ToUIColor();
+      set => _selectedTemplateColor = new CIMRGBColor { R = value.R, G = value.G, B = value.B, Alpha = value.A * 100f / 255 };
+    }
 
     public ObservableCollection<ClassBreakClassificationMethod> ClassificationMethods { get; private set; } = new ObservableCollection<ClassBreakClassificationMethod>();
 
