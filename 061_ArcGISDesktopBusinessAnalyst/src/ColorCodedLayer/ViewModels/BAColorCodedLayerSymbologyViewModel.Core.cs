@@ -317,8 +317,6 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
       }
     }
 
-    public List<GridSizeItem> GridSizes => _gridSizes;
-
     public GridSizeItem SelectedGridSize
     {
       get => _selectedGridSize;
@@ -327,8 +325,6 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 
     /// <summary>Classes per variable of the bivariate grid.</summary>
     public int BivariateNumberOfClasses => 3;
-
-    public List<OrientationItem> Orientations => _orientations;
 
     public OrientationItem SelectedOrientation
     {
