@@ -8,7 +8,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.GPControls.DataBrowser
   /// A variable row of the geoprocessing data browser controls: a variable picked in the data
   /// browser, in the form picked there.
   /// </summary>
-  internal class ValueRow : VariableViewModel
+  internal partial class ValueRow : VariableViewModel
   {
     public ValueRow(IResultItem item)
       : base(item.Item, new[] { item.PresentationType })
