@@ -145,12 +145,12 @@ namespace ArcGIS.Desktop.Mapping
 
           double scaleFactor = 1;
 
-          // In any viewing mode other than Map or Globe, the typed number is taken as the camera
+          // In any viewing mode other than Map or MapStereo, the typed number is taken as the camera
           // Z, and the viewport and scale follow Z by the ratio of new to old. Example: Z 1000
           // changed to 2500 gives scaleFactor 2.5, so a 400 by 300 viewport becomes 1000 by 750.
           // When the old Z is 0 there is no ratio, scaleFactor stays 1 and the viewport is left
           // alone.
-          if (_vm.MapDefaultViewingMode != MapViewingMode.Map && _vm.MapDefaultViewingMode != MapViewingMode.Globe)
+          if (_vm.MapDefaultViewingMode != MapViewingMode.Map && _vm.MapDefaultViewingMode != MapViewingMode.MapStereo)
           {
             if (key.Keyframe.Camera.Camera.Z != 0)
             {
@@ -197,7 +197,7 @@ namespace ArcGIS.Desktop.Mapping
           }
           else
           {
-            // In Map and Globe modes the typed number is the scale. Values below 1, including 0
+            // In Map and MapStereo modes the typed number is the scale. Values below 1, including 0
             // and negatives, change nothing here, though the thumbnail is still marked dirty and
             // the move handle refreshed.
             if (value >= 1)
