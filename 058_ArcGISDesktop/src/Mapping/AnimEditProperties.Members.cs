@@ -54,14 +54,10 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>A keyframe of the track holds exploratory analyses.</summary>
     public bool HasAnalyses => _vm.HasAnalyses;
 
-    /// <summary>
-    /// The selection is shown anew: the timeline's keys and the thumbnail slider; with notify the
-    /// selection itself is announced.
-    /// </summary>
+    /// <summary>The selection is shown anew on the timeline's keys; with notify the selection itself is announced.</summary>
     void MarkSelection(bool notify)
     {
       UpdateTimelineKeys();
-      UpdateThumbnailTimeColumns(false);
       if (notify)
         NotifyPropertyChanged(() => SelectedKeyframes);
     }
@@ -197,19 +193,20 @@ namespace ArcGIS.Desktop.Mapping
     void NotifyTrackEditorLayerProps()
     {
       SelectedKeyframesLayersDirty = true;
-      SelectedKeyframesRangeLayersDirty = true;
-      NotifyPropertyChanged(() => SelectedKeyframesRangeLayers);
+      NotifyPropertyChanged(() => SelectedLayerProperties);
     }
 
     void NotifyTrackEditorSurfaceProps()
     {
       SelectedKeyframesSurfacesDirty = true;
+      NotifyPropertyChanged(() => SelectedSurfaceProperties);
       NotifyPropertyChanged(() => SelectedKeyframesSurfaceSource);
     }
 
     void NotifyTrackEditorAnalysisProps()
     {
       SelectedKeyframesAnalysesDirty = true;
+      NotifyPropertyChanged(() => SelectedAnalysisProperties);
       NotifyPropertyChanged(() => HasAnalyses);
       NotifyPropertyChanged(() => DisplayAnalyses);
     }
