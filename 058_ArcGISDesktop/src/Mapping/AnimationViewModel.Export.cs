@@ -26,11 +26,21 @@ namespace ArcGIS.Desktop.Mapping
     /// <summary>The commands of the animation (transport, keyframes, export).</summary>
     internal AnimationVMCommands Cmds => _cmds ??= new AnimationVMCommands(this);
 
-    /// <summary>
-    /// The animation's edit pane properties. The pane's own file (held out) makes them with the view
-    /// model; until then they are the pane's plain state.
-    /// </summary>
-    internal AnimEditProperties EditPaneProps { get; } = new AnimEditProperties();
+    private AnimEditProperties _editPaneProps;
+
+    /// <summary>The animation's edit pane properties, made with the view model on first use and following its events.</summary>
+    internal AnimEditProperties EditPaneProps
+    {
+      get
+      {
+        if (_editPaneProps == null)
+        {
+          _editPaneProps = new AnimEditProperties(this);
+          _editPaneProps.ConnectToEvents(true);
+        }
+        return _editPaneProps;
+      }
+    }
 
     /// <summary>Frames a second of playback and export: the active track's when it has one, else the last set (30 at first).</summary>
     public double FrameRate
