@@ -16,7 +16,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using ArcGIS.Desktop.Internal.DesktopService;
-using cimv3::ESRI.ArcGIS.Geodatabase;
 using System.Collections.ObjectModel;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Core;
@@ -27,6 +26,7 @@ using Newtonsoft.Json;
 
 namespace ArcGIS.Desktop.GeoProcessing.SAModels
 {
+    using cimv3::ESRI.ArcGIS.Geodatabase;
     internal partial class SAModelsUtil
     {
         /// <summary>

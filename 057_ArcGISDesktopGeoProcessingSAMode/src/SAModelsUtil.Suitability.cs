@@ -1,10 +1,12 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.DataSourcesRaster;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
@@ -291,6 +293,86 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     internal void ForceDispose()
     {
       EvaluateLayers.Clear();
+    }
+  }
+
+  internal partial class SAModelsUtil
+  {
+    // The image service of each output item made for a portal run (by item id): the locate regions job is given only the item.
+    private static readonly Dictionary<string, string> _outputServiceURLs = new Dictionary<string, string>();
+
+    internal static string GetOutputServiceURL(string itemId)
+    {
+      lock (_outputServiceURLs)
+        return itemId != null && _outputServiceURLs.TryGetValue(itemId, out string url) ? url : string.Empty;
+    }
+
+    /// <summary>
+    /// Makes the portal item (an image service) that a portal run writes its result to, from the output's web item info
+    /// (its URI as the name, tags, description, sharing); fills in the item's id and service URL. False when no item is made.
+    /// </summary>
+    internal async Task<bool> CreateOutputServiceItemAsync(dynamic outputWebItemInfo)
+    {
+      string portalURL = ArcGISPortalManager.Current.GetActivePortal()?.PortalUri?.ToString();
+      if (string.IsNullOrEmpty(portalURL))
+        return false;
+      IEnumerable<string> tags = outputWebItemInfo.Tags;
+      dynamic item = await DataSourcesRasterModule.CreateJobResultImageServiceItemAsync(portalURL, (string)outputWebItemInfo.URI,
+        (string)outputWebItemInfo.Description, string.Join(",", tags ?? Enumerable.Empty<string>()), string.Empty,
+        (string)outputWebItemInfo.SharingInfoJSON, tilesOnly: (bool)outputWebItemInfo.TilesOnly);
+      string itemId = item?["itemId"]?.ToString();
+      if (string.IsNullOrEmpty(itemId))
+        return false;
+      string serviceURL = item["encodedServiceURL"]?.ToString();
+      outputWebItemInfo.ItemID = itemId;
+      outputWebItemInfo.ImageServiceURL = serviceURL;
+      outputWebItemInfo.IsRegistered = true;
+      lock (_outputServiceURLs)
+        _outputServiceURLs[itemId] = serviceURL;
+      return true;
+    }
+
+    /// <summary>A portal run's state: its progress, the model's properties and the suitability job's parameters.</summary>
+    private sealed class SuitabilityRunContext
+    {
+      public ProgressDialog progDlg;
+      public INativePropertySet pProperties;
+      public dynamic outputWebItemInfo;
+      public dynamic outputWebItemInfo2;
+      public Dictionary<string, string> toolParams;
+      public string fxName;
+      public string fxCategoryID;
+
+      public string GenerateFunctionChainXml() => ArcGIS.Desktop.Internal.Core.GeoprocessingService.RunSuitability(pProperties);
+
+      public SAMJob SubmitSuitabilityJob() => SuitabilityBase.PerformToolExecute(progDlg, toolParams, fxName, fxCategoryID, outputWebItemInfo);
+    }
+
+    /// <summary>A portal run's suitability result: the image service its job made, read as the locate regions input.</summary>
+    private sealed class SuitabilityResultContext
+    {
+      public string suitabilityJobURL;
+
+      /// <summary>The data connection (XML) of the suitability job's image service (on the CIM thread); empty when it gives none.</summary>
+      public string GetLocateRegionsInputXml()
+      {
+        if (string.IsNullOrEmpty(suitabilityJobURL))
+          return string.Empty;
+        CIMDataConnection dataConn = GeoprocessingModule.MappingInternal?.GetDataConnectionForURI(new Uri(suitabilityJobURL, UriKind.RelativeOrAbsolute));
+        return dataConn == null ? string.Empty : ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(dataConn);
+      }
+    }
+
+    /// <summary>A portal run's locate regions job: its parameters (as values and as text) and template.</summary>
+    private sealed class LocateRegionsContext
+    {
+      public SuitabilityRunContext runContext;
+      public INativePropertySet toolParamsPS2;
+      public Dictionary<string, string> toolParams2;
+      public string fxName2;
+      public string fxCategoryID2;
+
+      public SAMJob SubmitLocateRegionsJob() => SuitabilityBase.SubmitLocateRegionsJob(toolParamsPS2, toolParams2, fxName2, fxCategoryID2);
     }
   }
 }

@@ -6,7 +6,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     /// Base of the suitability modeler's panels (parameters, locate, evaluate, environments): each
     /// panel names its tab through Title, which bound views follow through change notification.
     /// </summary>
-    internal abstract class SuitabilityBase : PropertyChangedBase
+    internal abstract partial class SuitabilityBase : PropertyChangedBase
     {
         private string _title;
 

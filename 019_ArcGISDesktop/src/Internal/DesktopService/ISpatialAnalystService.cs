@@ -57,6 +57,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     /// <summary>Creates the final suitability map and returns its data (XML).</summary>
     string CreateSuitabilityMap([In] INativePropertySet props);
 
+    /// <summary>The suitability model's raster function chain (its XML) for the model's properties in the set.</summary>
+    string RunSuitability([In] INativePropertySet props);
+
     /// <summary>Computes the suitability map; the result holds its statistics and "SuitabilityConnectXML".</summary>
     INativePropertySet GetSuitabilityMap([In] INativePropertySet props);
 
