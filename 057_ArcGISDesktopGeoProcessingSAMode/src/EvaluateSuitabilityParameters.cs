@@ -48,6 +48,22 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       EvaluateQueryLayers.Clear();
     }
 
+    /// <summary>
+    /// The model's criteria as the evaluate maps show them: their names (the criteria rows' rasters, in order) and one
+    /// color each from the suitability ramp; both null while the model has no criteria.
+    /// </summary>
+    internal void GetCriteriaMappings(out string[] cls, out ArcGIS.Core.CIM.CIMColor[] outColors)
+    {
+      cls = null;
+      outColors = null;
+      var sp = new SAModelsUtil().GetPanelParameters(SAModelConstants.SUITABILITY) as SuitabilityParameters;
+      if (sp?.SuitRows == null || sp.SuitRows.Count == 0)
+        return;
+      cls = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(sp.SuitRows, x => x.RasterName));
+      if (SAMColors.Instance.colors.TryGetValue(cls.Length, out var colors))
+        outColors = colors;
+    }
+
     /// <summary>A layer the evaluate queries read: its connection (and a joined table's), its fields and their types.</summary>
     internal class LayerItemInfo
     {

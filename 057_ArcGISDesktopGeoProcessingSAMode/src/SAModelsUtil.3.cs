@@ -312,12 +312,11 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       }
 
       //Close the associated pane
-      EvaluatePanelViewModel evalPane = FrameworkApplication.Panes.Find("esri_geoprocessing_suitabilityEvaluate").FirstOrDefault() as EvaluatePanelViewModel;
+      EvaluatePanelViewModel evalPane = GetSuitabilityEvaluatePaneVM();
       if (evalPane != null)
         evalPane.Close();
 
-      // Only the local reference is cleared here; the closed pane itself stays reachable through
-      // the framework.
+      // Only the local reference is cleared here; Close took the panel off the dock pane.
       evalPane = null;
 
       sdvm.LeftViewEvaluateURIs = null;
@@ -370,7 +369,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         return false;
 
       //Close the EvaluatePanel
-      EvaluatePanelViewModel evalPane = FrameworkApplication.Panes.Find("esri_geoprocessing_suitabilityEvaluate").FirstOrDefault() as EvaluatePanelViewModel;
+      EvaluatePanelViewModel evalPane = GetSuitabilityEvaluatePaneVM();
       if (evalPane != null)
         evalPane.Close();
 
@@ -463,7 +462,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       //Close the Suitability Evaluate Panel if opened
       if (sdvm.IsVisible)
       {
-        EvaluatePanelViewModel evalPane = FrameworkApplication.Panes.Find("esri_geoprocessing_suitabilityEvaluate").FirstOrDefault() as EvaluatePanelViewModel;
+        EvaluatePanelViewModel evalPane = GetSuitabilityEvaluatePaneVM();
         if (evalPane != null)
           evalPane.Close();
       }

@@ -47,5 +47,13 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
         internal EvaluateSummarizeViewModel EvaluateSummarize { get; set; }
         internal EvaluateValidateViewModel EvaluateValidate { get; set; }
         internal EvaluateLocateViewModel EvaluateLocate { get; set; }
+
+        /// <summary>Closes the panel: the suitability dock pane no longer shows it.</summary>
+        internal void Close()
+        {
+            var sdvm = new SAModelsUtil().GetSuitabilityPaneVM();
+            if (sdvm != null && sdvm.EvaluatePane == this)
+                sdvm.EvaluatePane = null;
+        }
     }
 }

@@ -114,6 +114,15 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
       public string FuncName { get; set; }
       public XForm FuncType { get; set; }
       public ObservableCollection<ParameterContainer> ParamContainer { get; set; }
+
+      /// <summary>The function's items whose on/off state goes with it to the engine (its EnableParameters), in order.</summary>
+      public ObservableCollection<EnableItem> EnableItems { get; set; } = new ObservableCollection<EnableItem>();
+    }
+
+    /// <summary>An item of a continuous function that can be switched on or off.</summary>
+    internal class EnableItem
+    {
+      public bool EnableUpdate { get; set; }
     }
   }
 
