@@ -5,7 +5,7 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
   /// (the transformation's chart and the curve's), which are drawn into only once loaded; the chart helper reports
   /// when a page starts and finishes loading.
   /// </summary>
-  internal class SuitabilityTransformPanelViewModel : SuitabilityBase
+  internal partial class SuitabilityTransformPanelViewModel : SuitabilityBase
   {
     private bool _isLoading;
     private bool _isTransformChartLoaded;
