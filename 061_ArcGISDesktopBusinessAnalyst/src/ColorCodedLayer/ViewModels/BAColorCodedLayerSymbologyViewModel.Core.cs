@@ -470,39 +470,6 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
         target.RemoveAt(target.Count - 1);
     }
 
-    /// <summary>
-    /// The upper bounds of the classes of the values: equal intervals between the smallest and the
-    /// largest value, equal counts (quantile), or intervals of the given size in standard deviations
-    /// about the mean; natural breaks and the other methods are taken as quantiles here.
-    /// </summary>
-    internal static double[] ComputeClassBreaks(IReadOnlyList<double> values, ClassificationMethod method, int count, double stdDevInterval = 1)
-    {
-      if (values == null || values.Count == 0 || count <= 0)
-        return new double[0];
-      var sorted = values.OrderBy(v => v).ToArray();
-      double min = sorted[0], max = sorted[sorted.Length - 1];
-      switch (method)
-      {
-        case ClassificationMethod.EqualInterval:
-          return Enumerable.Range(1, count).Select(i => i == count ? max : min + (max - min) * i / count).ToArray();
-        case ClassificationMethod.StandardDeviation:
-          {
-            double mean = sorted.Average();
-            double deviation = Math.Sqrt(sorted.Sum(v => (v - mean) * (v - mean)) / sorted.Length);
-            var bounds = new List<double>();
-            for (double bound = mean - deviation * stdDevInterval * (count / 2.0 - 1); bounds.Count < count - 1; bound += deviation * stdDevInterval)
-              if (bound > min && bound < max)
-                bounds.Add(bound);
-              else if (bound >= max || deviation == 0)
-                break;
-            bounds.Add(max);
-            return bounds.ToArray();
-          }
-        default:
-          return Enumerable.Range(1, count).Select(i => sorted[Math.Min(sorted.Length - 1, (int)Math.Ceiling((double)sorted.Length * i / count) - 1)]).Distinct().ToArray();
-      }
-    }
-
     #endregion
 
     #region Applying to the layer
@@ -543,7 +510,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
 
     /// <summary>
     /// Gives the layer's class breaks renderer the selected method, number of classes and symbol
-    /// sizes: the breaks are computed anew from the values of the layer's field. Runs on the worker thread.
+    /// sizes: the engine classes the layer's field anew into the breaks. Runs on the worker thread.
     /// </summary>
     private void UpdateSymbologyImpl_CIM()
     {
@@ -556,27 +523,17 @@ namespace ArcGIS.Desktop.BusinessAnalyst.ColorCodedLayer.ViewModels
       if (_stdDevIntervalInfo != null)
         renderer.ClassificationMethodDetails = _stdDevIntervalInfo.Interval;
       var field = SymbolizerUtils.GetFixedFieldName(renderer.Field);
-      if (field != null && renderer.Breaks != null && renderer.Breaks.Length > 0)
+      if (field != null && renderer.Breaks != null && renderer.Breaks.Length > 0
+        && _featureLayer.CreateRenderer(new GraduatedColorsRendererDefinition { ClassificationField = field, ClassificationMethod = method, BreakCount = _selectedNumberOfClassBreaks })
+          is CIMClassBreaksRenderer classed && classed.Breaks?.Length > 0)
       {
-        var values = new List<double>();
-        using (RowCursor cursor = _featureLayer.Search())
+        var template = renderer.Breaks[renderer.Breaks.Length - 1];
+        renderer.Breaks = classed.Breaks.Select((classBreak, i) => new CIMClassBreak
         {
-          while (cursor.MoveNext())
-            using (Row row = cursor.Current)
-              if (row[field] is IConvertible value && !(value is string) && !(value is DBNull))
-                values.Add(value.ToDouble(null));
-        }
-        var bounds = ComputeClassBreaks(values, method, _selectedNumberOfClassBreaks, _stdDevIntervalInfo?.Interval ?? 1);
-        if (bounds.Length > 0)
-        {
-          var template = renderer.Breaks[renderer.Breaks.Length - 1];
-          renderer.Breaks = bounds.Select((bound, i) => new CIMClassBreak
-          {
-            UpperBound = bound,
-            Label = bound.ToString("N2"),
-            Symbol = (i < renderer.Breaks.Length ? renderer.Breaks[i] : template).Symbol
-          }).ToArray();
-        }
+          UpperBound = classBreak.UpperBound,
+          Label = classBreak.Label,
+          Symbol = (i < renderer.Breaks.Length ? renderer.Breaks[i] : template).Symbol
+        }).ToArray();
       }
       _featureLayer.SetRenderer(renderer);
     }
