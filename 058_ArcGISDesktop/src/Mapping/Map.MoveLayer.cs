@@ -15,5 +15,20 @@ namespace ArcGIS.Desktop.Mapping
         throw new ArgumentNullException(nameof(layer));
       _layerContainer.MoveLayerImpl(layer, position, this, targetLayer, OperationManager);
     }
+
+    /// <summary>
+    /// Puts the layer at the top of the map: a layer of this map is moved there, any other is
+    /// copied there from its definition (see LayerFactory.CopyLayer).
+    /// </summary>
+    public void AddLayerToTop(Layer layer)
+    {
+      global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
+      if (layer == null)
+        throw new ArgumentNullException(nameof(layer));
+      if (FindLayer(layer.URI) != null)
+        MoveLayer(layer, null, 0);
+      else
+        LayerFactory.Instance.CopyLayer(layer, this, 0);
+    }
   }
 }

@@ -229,6 +229,15 @@ namespace ArcGIS.Desktop.Core.Geoprocessing
 		}
 
 		/// <summary>
+		/// Creates the tool values of a parameter object: with <paramref name="expand"/> each of its public properties is one
+		/// value, in the order they are declared (the tool's order); without it the object and the flag are the two values.
+		/// </summary>
+		public static IReadOnlyList<string> MakeValueArray(object paramObject, bool expand) =>
+			expand && paramObject != null
+				? MakeValueArray(paramObject.GetType().GetProperties().OrderBy(p => p.MetadataToken).Select(p => p.GetValue(paramObject)).ToArray())
+				: MakeValueArray(new object[] { paramObject, expand });
+
+		/// <summary>
 		/// Creates the value string.
 		/// </summary>
 		/// <param name="arg">The argument.</param>
