@@ -57,6 +57,9 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     /// <summary>Creates the final suitability map and returns its data (XML).</summary>
     string CreateSuitabilityMap([In] INativePropertySet props);
 
+    /// <summary>Transforms a criterion (its "DataConnection" and its transform's properties in the set) and returns the transformed raster's data (XML).</summary>
+    string CreateTransform([In] INativePropertySet props);
+
     /// <summary>The suitability model's raster function chain (its XML) for the model's properties in the set.</summary>
     string RunSuitability([In] INativePropertySet props);
 
