@@ -52,6 +52,18 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     public int LocateRunStatus => _locateRunStatus;
     public string LocateStatusMessage => _locateStatusMessage;
 
+    /// <summary>Shows a run's outcome (0 none: the status hidden, 1 succeeded, 2 failed) with its message.</summary>
+    internal void SetLocateRunStatus(int status, string message)
+    {
+      _showLRStatus = status != 0;
+      _showLocateOk = status == 1;
+      _showLocateError = status == 2;
+      _locateRunStatus = status;
+      _locateStatusMessage = message;
+      foreach (var name in new[] { "ShowLRStatus", "ShowLocateOk", "ShowLocateError", "LocateRunStatus", "LocateStatusMessage" })
+        NotifyPropertyChanged(name);
+    }
+
     /// <summary>The value of the choice parameter's control; the default when it has none.</summary>
     private string GetLocateChoiceParamValue(string paramName, string defaultValue)
     {

@@ -75,6 +75,18 @@ namespace ArcGIS.Desktop.GeoProcessing.SAModels
     public int SuitabilityRunStatus => _suitabilityRunStatus;
     public string SuitabilityStatusMessage => _suitabilityStatusMessage;
 
+    /// <summary>Shows a run's outcome (0 none: the status hidden, 1 succeeded, 2 failed) with its message.</summary>
+    internal void SetSuitabilityRunStatus(int status, string message)
+    {
+      _showSuitStatus = status != 0;
+      _showSuitOk = status == 1;
+      _showSuitError = status == 2;
+      _suitabilityRunStatus = status;
+      _suitabilityStatusMessage = message;
+      foreach (var name in new[] { "ShowSuitStatus", "ShowSuitOk", "ShowSuitError", "SuitabilityRunStatus", "SuitabilityStatusMessage" })
+        NotifyPropertyChanged(name);
+    }
+
     public bool DoEvaluateViewUpdate { get; set; }
     public bool EnableEvaluateLocate { get; set; }
     public bool NotInSelection { get; set; }
