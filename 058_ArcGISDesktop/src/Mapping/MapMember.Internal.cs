@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Mapping
       LayerProperty.ServiceSubLayer_SourceLayerType, LayerProperty.CurrentRepresentationClassName, LayerProperty.RepresentationClassNames,
       LayerProperty.TrackIdFieldName, LayerProperty.HasNonSpatialTracks,
       LayerProperty.LabelVisibility, LayerProperty.ShowPopups,
+      LayerProperty.HasTable, LayerProperty.MinDistance, LayerProperty.MaxDistance, LayerProperty.Capabilities, LayerProperty.SupportsDynamicLegends,
     };
 
     private readonly Dictionary<LayerProperty, object> _internalProperties = new Dictionary<LayerProperty, object>();
