@@ -1,0 +1,31 @@
+using ArcGIS.Desktop.Internal.Mapping;
+using ArcGIS.Desktop.Mapping;
+using ArcGIS.Desktop.Sharing;
+using Xunit;
+
+namespace Tests.ArcGISDesktopSharing
+{
+  public class FeatureServiceLayerTests
+  {
+    private static T Typed<T>(T layer, string type) where T : Layer
+    {
+      layer.SyncProperty(LayerProperty.Type, type);
+      return layer;
+    }
+
+    // Job: sharing a web feature layer takes the map's feature layers, their type read through the layer's internal
+    // interface; one inside a network analysis layer, or a layer of another type, is not taken.
+    [Fact]
+    public void FeatureServiceTakesFeatureLayers_NotANetworkAnalysisOnesOrOtherTypes()
+    {
+      var roads = Typed(new FeatureLayer(), "CIMFeatureLayer");
+      var stops = Typed(new FeatureLayer(), "CIMFeatureLayer");
+      var routes = new NetworkAnalystLayer();
+      routes.InternalLayers.Add(stops);
+
+      Assert.True(SharingUtilities.IsFeatureServiceSupportedLayer(0, "", roads));
+      Assert.False(SharingUtilities.IsFeatureServiceSupportedLayer(0, "", stops));
+      Assert.False(SharingUtilities.IsFeatureServiceSupportedLayer(0, "", Typed(new RasterLayer(), "CIMRasterLayer")));
+    }
+  }
+}
