@@ -22,6 +22,7 @@ namespace Tests.ArcGISDesktopSharing
       var stops = Typed(new FeatureLayer(), "CIMFeatureLayer");
       var routes = new NetworkAnalystLayer();
       routes.InternalLayers.Add(stops);
+      stops.Parent = routes;
 
       Assert.True(SharingUtilities.IsFeatureServiceSupportedLayer(0, "", roads));
       Assert.False(SharingUtilities.IsFeatureServiceSupportedLayer(0, "", stops));
