@@ -3,7 +3,7 @@ namespace ArcGIS.Desktop.Mapping
   /// <summary>
   /// A layer that draws a surface (a TIN, a terrain or a LAS dataset) with TIN renderers.
   /// </summary>
-  public abstract class SurfaceLayer : Layer
+  public abstract partial class SurfaceLayer : Layer
   {
     internal SurfaceLayer() { }
   }
