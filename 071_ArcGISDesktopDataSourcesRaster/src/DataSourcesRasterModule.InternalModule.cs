@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Catalog;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.DataSourcesRaster.LocalResources;
 using ArcGIS.Desktop.DataSourcesRaster.Mensuration;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
@@ -58,18 +59,27 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     Task<bool> IInternalArcGISRasterModule.OnOrthoMappingWorkflowMapLoadedAsync(int projectId, string mapPath) =>
       OrthoMapper.OnOrthoMappingWorkflowMapLoadedAsync(projectId, mapPath);
 
-    // No multidimensional loader dialog stands in the build.
-    Task<bool> IInternalArcGISRasterModule.ShowMultidimensionalLoaderDialog() => Task.FromResult(false);
+    // The picked raster or netCDF file is added to the active map; false where nothing is picked or no map is active.
+    Task<bool> IInternalArcGISRasterModule.ShowMultidimensionalLoaderDialog()
+    {
+      var filter = new BrowseProjectFilter("esri_browseDialogFilters_rasters");
+      filter.AddFilter(BrowseProjectFilter.GetFilter(Constants.c_BrowseDialogFilter_NetCDF));
+      var browser = new BrowseEnvironment(filter) { IsSaveMode = false };
+      if (MapView.Active?.Map is not { } map || BrowseDialog.ShowDialog(browser) != true || browser.SelectedItems?.FirstOrDefault()?.Path is not { } path)
+        return Task.FromResult(false);
+      return QueuedTask.Run(() => LayerFactory.Instance.CreateLayer(new Uri(path), map) != null);
+    }
 
     // Pyramids and statistics are built with the settings the engine proposes for the item; none: nothing to do.
+    // The item is added in either case (the map's drop drops it on false).
     Task<bool> IInternalArcGISRasterModule.OptimizeForDisplayIfRasterDataAsync(string uri) => QueuedTask.Run(() =>
     {
       if (ItemFactory.Instance.Create(uri) is not IItemInternal item)
-        return false;
+        return true;
       var iiv = item.ItemInfoValue;
       var settings = RasterService.QueryOptimizeForDisplaySettings(ref iiv);
       if (settings == null)
-        return false;
+        return true;
       RasterService.BuildPyramids(ref iiv, settings, null);
       RasterService.CalculateStatistics(ref iiv, settings, null);
       return true;
@@ -81,14 +91,29 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     // No dialog view takes the connection model here; a new connection has no file yet.
     Tuple<bool, string> IInternalArcGISRasterModule.ShowSTACConnectionDialog(bool isNew) => Tuple.Create(false, string.Empty);
 
-    Task<string> IInternalArcGISRasterModule.ShowCoordinateSystemPickerDialog(string spatialReferenceXML) => Task.FromResult(spatialReferenceXML);
-
-    // A time series renders where the engine reads the item's variable as multidimensional.
-    Task<bool> IInternalArcGISRasterModule.CheckTimeSeriesRender(ItemInfoValue itemInfoRaster, string defaulVar) => QueuedTask.Run(() =>
+    // The core part's coordinate system picker, opened on the given reference; the picked one's XML, null where cancelled.
+    async Task<string> IInternalArcGISRasterModule.ShowCoordinateSystemPickerDialog(string spatialReferenceXML)
     {
-      var info = RasterService.QueryMultidimensionalInfo(ProjectID, string.Empty, itemInfoRaster.catalogPath);
-      return info != null && !string.IsNullOrEmpty(defaulVar);
-    });
+      var props = new ArcGIS.Desktop.Internal.Core.CommonControls.CoordinateSystemPickerProperties();
+      if (!string.IsNullOrEmpty(spatialReferenceXML))
+        await props.SetSpatialReference(spatialReferenceXML);
+      var picked = await ArcGIS.Desktop.Internal.Core.CommonControls.CoreUtil.PickSpatialReference(ImageInformationResources.SpatialReference, props);
+      return picked == null ? null : await QueuedTask.Run(() => picked.ToXml());
+    }
+
+    // A multidimensional item asks whether it renders as a time series (the raster setting); cancel leaves it out of the map.
+    async Task<bool> IInternalArcGISRasterModule.CheckTimeSeriesRender(ItemInfoValue itemInfoRaster, string defaulVar)
+    {
+      var info = await QueuedTask.Run(() => RasterService.QueryMultidimensionalInfo(ProjectID, string.Empty, itemInfoRaster.catalogPath));
+      if (info == null)
+        return true;
+      var answer = ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(RasterResources.DialogMessageRenderTimeSeries, RasterResources.DialogCaptionRenderTimeSeries,
+        System.Windows.MessageBoxButton.YesNoCancel, System.Windows.MessageBoxImage.Question);
+      if (answer == System.Windows.MessageBoxResult.Cancel)
+        return false;
+      ((IRasterSettingsInternal)this).IsDatasetTiledForTimeSeries = answer == System.Windows.MessageBoxResult.Yes;
+      return true;
+    }
 
     void IInternalArcGISRasterModule.UpdateCurrentDisplaySliceUI(CIMRasterMultidimensionalDisplayDefinition displayDef) =>
       CurrentDisplaySliceChanged?.Invoke(displayDef);
