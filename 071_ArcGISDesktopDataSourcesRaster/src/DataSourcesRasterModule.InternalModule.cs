@@ -101,7 +101,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       return picked == null ? null : await QueuedTask.Run(() => picked.ToXml());
     }
 
-    // A multidimensional item asks whether it renders as a time series (the raster setting); cancel leaves it out of the map.
+    // A multidimensional item asks whether it renders as a time series; cancel leaves it out of the map.
     async Task<bool> IInternalArcGISRasterModule.CheckTimeSeriesRender(ItemInfoValue itemInfoRaster, string defaulVar)
     {
       var info = await QueuedTask.Run(() => RasterService.QueryMultidimensionalInfo(ProjectID, string.Empty, itemInfoRaster.catalogPath));
@@ -109,10 +109,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster
         return true;
       var answer = ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(RasterResources.DialogMessageRenderTimeSeries, RasterResources.DialogCaptionRenderTimeSeries,
         System.Windows.MessageBoxButton.YesNoCancel, System.Windows.MessageBoxImage.Question);
-      if (answer == System.Windows.MessageBoxResult.Cancel)
-        return false;
-      ((IRasterSettingsInternal)this).IsDatasetTiledForTimeSeries = answer == System.Windows.MessageBoxResult.Yes;
-      return true;
+      return answer != System.Windows.MessageBoxResult.Cancel;
     }
 
     void IInternalArcGISRasterModule.UpdateCurrentDisplaySliceUI(CIMRasterMultidimensionalDisplayDefinition displayDef) =>
