@@ -23,6 +23,8 @@ namespace ArcGIS.Desktop.Mapping
       LayerProperty.TrackIdFieldName, LayerProperty.HasNonSpatialTracks,
       LayerProperty.LabelVisibility, LayerProperty.ShowPopups,
       LayerProperty.HasTable, LayerProperty.MinDistance, LayerProperty.MaxDistance, LayerProperty.Capabilities, LayerProperty.SupportsDynamicLegends,
+      LayerProperty.FeatureCacheType, LayerProperty.FeatureCacheMgrSupported, LayerProperty.Selectability,
+      LayerProperty.SourceServiceHasCache, LayerProperty.SourceServiceIsTilesOnly, LayerProperty.IsRenderingRuleApplied,
     };
 
     private readonly Dictionary<LayerProperty, object> _internalProperties = new Dictionary<LayerProperty, object>();
