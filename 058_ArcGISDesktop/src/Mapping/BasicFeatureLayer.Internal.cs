@@ -5,6 +5,8 @@ using ArcGIS.Core.CIM;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
+using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Internal.Mapping;
 
 namespace ArcGIS.Desktop.Mapping
@@ -23,13 +25,9 @@ namespace ArcGIS.Desktop.Mapping
     Task<DEFeatureClass> IInternalBasicFeatureLayer.QueryFeatureClass() =>
       QueuedTask.Run(() => XmlUtil.DeserializeXMLEx<DETable>(MappingModule.Current.MapAuthoringService.GetFeatureClass(ProjectID, Map?.URI, URI), false) as DEFeatureClass);
 
-    /// <summary>Whether the layer's table stores attachments.</summary>
+    /// <summary>Whether the layer's features have attachments, as the engine's popup service answers it.</summary>
     Task<bool> IInternalBasicFeatureLayer.HasAttachmentsAsync() =>
-      QueuedTask.Run(() =>
-      {
-        using Table table = GetTable();
-        return table?.IsAttachmentEnabled() ?? false;
-      });
+      QueuedTask.Run(() => ServiceManager.Find<IPopupService>().HasAttachments(ProjectID, ID));
 
     /// <summary>The editor's answer for the layer; null when the editing module is not there.</summary>
     bool? IInternalBasicFeatureLayer.SupportsUndoRedo() => Editor.Current?.SupportsUndoRedo(this);
