@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.MotionImagery
   /// The motion imagery module ("esri_motionimagery"): the measure type of the video measure tools, the
   /// mapping module, the native motion imagery service, the licence check of the panes and the video cache.
   /// </summary>
-  internal partial class MotionImageryModule : Module
+  internal class MotionImageryModule : Module
   {
     internal const string ModuleID = "esri_motionimagery";
 
