@@ -507,7 +507,7 @@ namespace ArcGIS.Desktop.Aviation.Annotation
                     {
                         string sMessage = $"({_sWorkspaceDescription}, {countAssociatedCartos})";
                         string sTooltip = $"({_sWorkspaceDescription}), {countAssociatedCartos}, {sLinkedTableName}, {sCartoAbbrevFieldName}";
-                        this.Add(sMessage, isEnabled: false);
+                        this.Add(sMessage, "", sTooltip, sTooltip, null, false, false, false, null, null);
                     }
                     for (int i=0; i<sortedObjAbbrevPairs.Count(); i++)
                     {
@@ -528,7 +528,7 @@ namespace ArcGIS.Desktop.Aviation.Annotation
                         } else
                         {
                             var clickedItemInfo = new Tuple<string, object, string, string, string, string>(sLinkedTableName, item.Key, sCsvGuids, sCartoAbbrevFieldName, _sWorkspaceDescription, _sTableName);
-                            this.Add(item.Value, onClick: OnCalloutMenuItemClicked, args: clickedItemInfo);
+                            this.Add(item.Value, "", sCartoAbbrevFieldName, item.Value, isCheckEnabled: true, clickHandler: OnCalloutMenuItemClicked, optionalItemData: clickedItemInfo);
                         }
                     }
 
@@ -537,7 +537,7 @@ namespace ArcGIS.Desktop.Aviation.Annotation
             }
             // Shown whenever the cache entry is missing or GetAbbrevCachedInfo fails for the
             // current class and selection.
-            this.Add("No Abbreviations available", isEnabled: false);
+            this.Add("No Abbreviations available", "", "No Abbreviations available", "In order to use this capability an Abbreviate Annotation preference must be configured for this annotation feature class in Aviation Preferences.");
             return;
         }
 

@@ -337,10 +337,10 @@ namespace ArcGIS.Desktop.Framework.Contracts
     }
 
     /// <summary>Adds an item with a tooltip (heading and text).</summary>
-    public void Add(string caption, object image, string tooltipHeading, string tooltip, object tooltipImage, bool isChecked,
-      bool isEnabled, bool isDefault, Delegate onClick, params object[] args)
+    public void Add(string caption, object image, string tooltipHeading, string tooltip, object tooltipImage = null, bool isChecked = false,
+      bool isCheckEnabled = true, bool isDefault = false, Delegate clickHandler = null, params object[] optionalItemData)
     {
-      _items.Add(new DynamicMenuItem(caption, image, isChecked, isEnabled, isDefault, onClick, args, null, false) { TooltipHeading = tooltipHeading, Tooltip = tooltip });
+      _items.Add(new DynamicMenuItem(caption, image, isChecked, isCheckEnabled, isDefault, clickHandler, optionalItemData, null, false) { TooltipHeading = tooltipHeading, Tooltip = tooltip });
     }
 
     /// <summary>Shows the configured command with the given ID as an item.</summary>
