@@ -201,7 +201,7 @@ namespace ArcGIS.Desktop.Internal.Bathymetry
     {
       // Only data connection changes can alter whether a member is bathymetric. Other property
       // changes are ignored.
-      if (args.EventHints.Contains(MapMemberEventHint.DataSource))
+      if (args.EventHints.Contains(MapMemberEventHint.DataConnection))
       {
         QueuedTask.Run(() =>
         {
