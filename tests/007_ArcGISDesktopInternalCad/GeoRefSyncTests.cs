@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Xml.Linq;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Internal.Cad;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
@@ -31,7 +32,8 @@ namespace Tests.ArcGISDesktopInternalCad
     private static string RepositoryFolder([CallerFilePath] string testFile = "") =>
       Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", ".."));
 
-    // Job: when the CAD module starts, the engine's georeferencing service gets the sync it reports placement problems through.
+    // Job: when the CAD module starts, the engine's georeferencing service gets the sync it reports placement problems through;
+    // a world file that the engine fails to update comes out as an error in the notification list.
     [Fact]
     public void StartingTheModuleAdvisesTheServiceOfItsSync()
     {
@@ -43,7 +45,10 @@ namespace Tests.ArcGISDesktopInternalCad
       try
       {
         Assert.IsType<CadModule>(Model.FindModule("esri_cad_module"));
-        Assert.IsAssignableFrom<IGeoRefSync>(RegisteringGeoRefService.Advised);
+        var sync = Assert.IsAssignableFrom<IGeoRefSync>(RegisteringGeoRefService.Advised);
+
+        sync.FailedToUpdateWorldFile();
+        Assert.Contains(NotificationManager.Current.NotificationItems, item => item.Type == NotificationType.Error);
       }
       finally
       {
