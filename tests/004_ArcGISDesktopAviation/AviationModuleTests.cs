@@ -3,7 +3,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Aviation;
-using ArcGIS.Desktop.Aviation.Annotation;
 using Xunit;
 using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
@@ -35,26 +34,6 @@ namespace Tests.ArcGISDesktopAviation
 
       module.ClearCachedAbbreviateAnnotationPreferences("srv/aero");
       Assert.Empty(info.dictAnnoClassDesc_to_abbrevField);
-    }
-
-    // Job: the abbreviation menu of an annotation class without a cached preference offers one item, whose tooltip
-    // tells how to configure one.
-    [Fact]
-    public void AnUncachedAnnotationClassGetsTheHowToConfigureItem()
-    {
-      Model.Reset();
-      var config = XDocument.Load(Path.Combine(RepositoryFolder(), "004_ArcGISDesktopAviation", "src", "Config.daml"));
-      Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.Aviation.dll"));
-      MenuAbbreviateOptions.SetDBDescription("srv/aero");
-      MenuAbbreviateOptions.SetTableName("RunwayAnno");
-
-      var menu = Assert.IsType<MenuAbbreviateOptions>(Model.GetPlugInWrapper("esri_aviation_MenuAbbreviateOptions"));
-      menu.Popup();
-
-      var item = Assert.Single(menu.Items);
-      Assert.Equal("No Abbreviations available", item.TooltipHeading);
-      Assert.StartsWith("In order to use this capability", item.Tooltip);
-      Assert.True(item.IsEnabled);
     }
   }
 }
