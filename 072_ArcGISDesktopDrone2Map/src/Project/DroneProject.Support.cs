@@ -214,7 +214,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
 
         /// <summary>
         /// Sets the coordinate system of the source images (the default one when none is given);
-        /// true when it changed.
+        /// true when it changed. A project shown in maps makes its flight data again when
+        /// allowRecreateFlightData is set (MapSupportDroneProject).
         /// </summary>
         public virtual Task<bool> SetSourceImageCoordinateSystemAsync(SpatialReference sr = null, bool allowRecreateFlightData = true)
         {

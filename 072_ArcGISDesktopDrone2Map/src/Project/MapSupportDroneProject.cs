@@ -78,20 +78,129 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         }
 
         /// <summary>
-        /// The layers of the outputs are made in the project's group layers by the views' layer
-        /// managers; without one a view has no output layers and these answer no changes.
+        /// Runs on the worker thread. The layers of the image centers and flight lines are made again
+        /// on their data in each view that showed them.
         /// </summary>
-        public Task RecreateImageCentersLayersAsync() => Task.CompletedTask;
+        public Task RecreateImageCentersLayersAsync()
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(async () =>
+            {
+                var outputs = ProjectOutputs.Where(x => x.Type == ProjectProductTypeEnum.ImageCenters || x.Type == ProjectProductTypeEnum.FlightLines).ToList();
+                foreach (var output in outputs)
+                {
+                    foreach (var view in GetProjectViews())
+                    {
+                        if (RemoveLayersForOutput(view, output) && IsMapAddable(view, output))
+                            await GetLayerForOutputAsync(view, output, true);
+                    }
+                }
+            });
+        }
 
-        public Task<ValidationResponse> SyncVirtualRasterLayersAsync() => Task.FromResult(new ValidationResponse());
+        /// <summary>
+        /// Runs on the worker thread. Syncs the layers of the project's virtual raster outputs (and
+        /// their clipped ones) with the maps.
+        /// </summary>
+        public Task<ValidationResponse> SyncVirtualRasterLayersAsync() =>
+            SyncOutputsWithMapsAsync(ProjectProductDataTypeEnum.VirtualRaster, ProjectProductDataTypeEnum.ClippedVirtualRaster);
 
-        public Task<ValidationResponse> RemoveOutputFromMapsAsync(IProjectOutput output) => Task.FromResult(new ValidationResponse());
+        /// <summary>
+        /// Runs on the worker thread. Removes the output's layers from the project's maps; a change
+        /// when there were any.
+        /// </summary>
+        public Task<ValidationResponse> RemoveOutputFromMapsAsync(IProjectOutput output)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+            {
+                var response = new ValidationResponse();
+                foreach (var view in new[] { ProjectView.View2D, ProjectView.View3D })
+                {
+                    if (RemoveLayersForOutput(view, output))
+                        response.ChangesMade = true;
+                }
+                return response;
+            });
+        }
 
-        public Task<ValidationResponse> SyncOutputWithMapsAsync(IProjectOutput output) => Task.FromResult(new ValidationResponse());
+        /// <summary>
+        /// Runs on the worker thread. Follows the output's add-to-map setting in each view that can
+        /// show it: on, the output gets a layer where it has none; off, its layers are removed.
+        /// </summary>
+        public Task<ValidationResponse> SyncOutputWithMapsAsync(IProjectOutput output)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(async () =>
+            {
+                var response = new ValidationResponse();
+                var addToMap = GetAddToMapSettingForOutputProduct(output);
+                foreach (var view in GetProjectViews().Where(x => IsMapAddable(x, output)))
+                {
+                    if (addToMap)
+                    {
+                        if (GetLayersForOutput(view, output).Count == 0 && await GetLayerForOutputAsync(view, output, true) != null)
+                            response.ChangesMade = true;
+                    }
+                    else if (RemoveLayersForOutput(view, output))
+                    {
+                        response.ChangesMade = true;
+                    }
+                }
+                return response;
+            });
+        }
 
-        public Task<ValidationResponse> SyncPointCloudLayersAsync() => Task.FromResult(new ValidationResponse());
+        /// <summary>
+        /// Runs on the worker thread. Syncs the layers of the project's point cloud outputs (and
+        /// their clipped ones) with the maps.
+        /// </summary>
+        public Task<ValidationResponse> SyncPointCloudLayersAsync() =>
+            SyncOutputsWithMapsAsync(ProjectProductDataTypeEnum.PointCloud, ProjectProductDataTypeEnum.ClippedPointCloud);
 
-        public Task<Envelope> GetLayerExtentForOutputAsync(ProjectView view, IProjectOutput output) => Task.FromResult<Envelope>(null);
+        /// <summary>
+        /// Runs on the worker thread. The extent of the view's layer of the output; null without one.
+        /// </summary>
+        public Task<Envelope> GetLayerExtentForOutputAsync(ProjectView view, IProjectOutput output)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => GetLayersForOutput(view, output).FirstOrDefault()?.QueryExtent());
+        }
+
+        private async Task<ValidationResponse> SyncOutputsWithMapsAsync(params ProjectProductDataTypeEnum[] dataTypes)
+        {
+            var response = new ValidationResponse();
+            foreach (var output in ProjectOutputs.Where(x => x != null && dataTypes.Contains(x.DataType)).ToList())
+            {
+                if ((await SyncOutputWithMapsAsync(output)).ChangesMade)
+                    response.ChangesMade = true;
+            }
+            return response;
+        }
+
+        /// <summary>
+        /// The project's views: its 2D map, and its scene when it has one.
+        /// </summary>
+        private IEnumerable<ProjectView> GetProjectViews() =>
+            IsSceneEnabledProject ? new[] { ProjectView.View2D, ProjectView.View3D } : new[] { ProjectView.View2D };
+
+        /// <summary>
+        /// Whether the output may be shown in the view: not an output kept off the maps, and in a
+        /// scene only an output that a scene supports.
+        /// </summary>
+        private static bool IsMapAddable(ProjectView view, IProjectOutput output) =>
+            output != null && !output.HasFlag(ProjectOutputFlags.DoNotAddToMaps)
+            && !(view == ProjectView.View3D && output.HasFlag(ProjectOutputFlags.NoSceneSupport));
+
+        /// <summary>
+        /// Runs on the worker thread. Removes the output's layers from the view's map; true when it
+        /// had any.
+        /// </summary>
+        private bool RemoveLayersForOutput(ProjectView view, IProjectOutput output)
+        {
+            var map = GetProjectMap(view);
+            var layers = GetLayersForOutput(view, output);
+            if (map == null || layers.Count == 0)
+                return false;
+            map.RemoveLayers(layers);
+            return true;
+        }
 
         /// <summary>
         /// The project's map of the view (its scene for the 3D view); null when the project has none

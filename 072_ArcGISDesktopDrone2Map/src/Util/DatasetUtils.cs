@@ -275,16 +275,15 @@ namespace ArcGIS.Desktop.Drone2Map.Util
         }
 
         /// <summary>
-        /// When the data of the feature class of the path was last written (local time): the last
-        /// write of its geodatabase; now when there is none.
+        /// When the feature class of the path was made: the creation time of the open project's
+        /// output that it is; now for a feature class of no output.
         /// </summary>
         public Task<DateTime> GetFeatureClassCreationDateAsync(string featureClassPath)
         {
-            return Task.Run(() =>
-            {
-                var (gdbPath, _) = SplitDatasetPath(featureClassPath);
-                return gdbPath != null && Directory.Exists(gdbPath) ? Directory.GetLastWriteTime(gdbPath) : DateTime.Now;
-            });
+            var path = string.IsNullOrWhiteSpace(featureClassPath) ? null : FileSystem.FileUtils.Instance.NormalizePath(featureClassPath);
+            var output = path == null ? null : Drone2MapModule.Instance?.D2MService.CurrentD2MProject?.ProjectOutputs?.FirstOrDefault(x =>
+                !string.IsNullOrWhiteSpace(x?.OutputPath) && string.Equals(FileSystem.FileUtils.Instance.NormalizePath(x.OutputPath), path, StringComparison.OrdinalIgnoreCase));
+            return Task.FromResult(output?.CreatedTime ?? DateTime.Now);
         }
 
         /// <summary>
@@ -434,12 +433,17 @@ namespace ArcGIS.Desktop.Drone2Map.Util
             return result?.Success == true;
         }
         /// <summary>
-        /// The statistics skip factors for a product of the project's template: the wanted ones, at
-        /// least 1 (1 reads every pixel).
+        /// The statistics skip factors for a product of the project's template: the wanted ones count
+        /// the product's cells, so a product that the template's settings make at a multiple of the
+        /// images' GSD (its automatic resolution) skips that many times more pixels; at least 1 (1
+        /// reads every pixel).
         /// </summary>
         public (long xSkip, long ySkip) ComputeXYSkipForTemplate(IDroneProject project, Product.ProjectProductTypeEnum productType, long xSkipFactor, long ySkipFactor)
         {
-            return (System.Math.Max(1, xSkipFactor), System.Math.Max(1, ySkipFactor));
+            double multiple = 1;
+            if (project != null && project.GetOutputProductSetting<Product.ResolutionType>(productType, "resolutionType") == Product.ResolutionType.AutoResolution)
+                multiple = System.Math.Max(1, project.GetOutputProductSetting<double>(productType, "autoResolution"));
+            return ((long)System.Math.Max(1, System.Math.Round(xSkipFactor * multiple)), (long)System.Math.Max(1, System.Math.Round(ySkipFactor * multiple)));
         }
 
         /// <summary>

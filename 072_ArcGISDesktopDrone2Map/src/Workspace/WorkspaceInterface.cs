@@ -581,10 +581,14 @@ namespace ArcGIS.Desktop.Drone2Map.Workspace
         }
 
         /// <summary>
-        /// The camera of the id among the open project's cameras.
+        /// The camera of the id: the user's camera database's default profile of it, else the open
+        /// project's camera of the id.
         /// </summary>
         public virtual CameraModel CameraModelFromId(string cameraId, bool allowCache = true)
         {
+            var userCamera = Camera.UserCameraDatabase.Instance.FindDefaultCamera(cameraId);
+            if (userCamera != null)
+                return new CameraModel(userCamera, true);
             var parameters = Drone2MapModule.Instance?.D2MService.CurrentD2MProject?.CameraParameters?.FirstOrDefault(x => x.CameraID == cameraId);
             return parameters == null ? null : new CameraModel(parameters);
         }
@@ -598,9 +602,16 @@ namespace ArcGIS.Desktop.Drone2Map.Workspace
             return cameras.Where(x => x.Rows == height && x.Columns == width && x.LensType == lensType).Select(x => new CameraModel(x)).ToList();
         }
 
-        public bool IsCameraModelEditable(CameraModel cameraModel) => cameraModel?.IsUserCamera == true;
+        /// <summary>
+        /// A profile of the user's camera database (by its alias) may be edited.
+        /// </summary>
+        public bool IsCameraModelEditable(CameraModel cameraModel) =>
+            !string.IsNullOrEmpty(cameraModel?.Parameters?.Alias) && Camera.UserCameraDatabase.Instance.ContainsCameraAlias(cameraModel.Parameters.Alias);
 
-        public virtual bool RemoveUserCameraModel(CameraModel cameraModel) => false;
+        /// <summary>
+        /// Removes the profile (by its alias) from the user's camera database.
+        /// </summary>
+        public virtual bool RemoveUserCameraModel(CameraModel cameraModel) => Camera.UserCameraDatabase.Instance.RemoveCamera(cameraModel?.Parameters?.Alias);
 
         #endregion
 
