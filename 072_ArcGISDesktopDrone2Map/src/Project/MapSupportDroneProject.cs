@@ -163,6 +163,28 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => GetLayersForOutput(view, output).FirstOrDefault()?.QueryExtent());
         }
 
+        // A product that the project adds is shown in its maps, or not, as its add-to-map setting
+        // says ("added to the map when it is produced"); a removed product leaves them.
+        protected override Task RasterOutputProductAddedAsync(IProjectOutput output) => SyncOutputWithMapsAsync(output);
+
+        protected override Task VectorOutputProductAddedAsync(Product.Model.VectorOutput output) => SyncOutputWithMapsAsync(output);
+
+        protected override Task ClippedVectorOutputProductAddedAsync(IClippedVectorOutput output) => SyncOutputWithMapsAsync(output);
+
+        protected override Task MeshOutputProductAddedAsync(IProjectOutput output) => SyncOutputWithMapsAsync(output);
+
+        protected override Task PointCloudOutputProductAddedAsync(IProjectOutput output) => SyncOutputWithMapsAsync(output);
+
+        protected override Task GaussianSplatOutputProductAddedAsync(IProjectOutput output) => SyncOutputWithMapsAsync(output);
+
+        protected override Task MosaicDatasetOutputProductAddedAsync(Product.Model.MosaicDatasetOutput output) => SyncOutputWithMapsAsync(output);
+
+        protected override async Task<bool> OutputProductRemovedAsync(IProjectOutput output)
+        {
+            await RemoveOutputFromMapsAsync(output);
+            return await base.OutputProductRemovedAsync(output);
+        }
+
         private async Task<ValidationResponse> SyncOutputsWithMapsAsync(params ProjectProductDataTypeEnum[] dataTypes)
         {
             var response = new ValidationResponse();
@@ -247,7 +269,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         }
 
         /// <summary>
-        /// The layers of the view's map whose data source is the output's path.
+        /// The layers of the view's map whose data source is the output's path (or that are the
+        /// output, for a product that is a layer).
         /// </summary>
         private IReadOnlyList<ArcGIS.Desktop.Mapping.Layer> GetLayersForOutput(ProjectView view, IProjectOutput output)
         {
@@ -256,7 +279,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 return Array.Empty<ArcGIS.Desktop.Mapping.Layer>();
             var outputPath = FileSystem.FileUtils.Instance.NormalizePath(output.OutputPath);
             return map.GetLayersAsFlattenedList().Where(x => x is not ArcGIS.Desktop.Mapping.GroupLayer
-                && string.Equals(FileSystem.FileUtils.Instance.NormalizePath(x.GetPath()?.LocalPath), outputPath, StringComparison.OrdinalIgnoreCase)).ToList();
+                && (string.Equals(x.URI, output.OutputPath, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(FileSystem.FileUtils.Instance.NormalizePath(x.GetPath()?.LocalPath), outputPath, StringComparison.OrdinalIgnoreCase))).ToList();
         }
 
         /// <summary>
@@ -268,8 +292,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
             {
                 var layer = GetLayersForOutput(view, output).FirstOrDefault();
-                if (layer == null && createIfNoExists && !string.IsNullOrWhiteSpace(output?.OutputPath) && GetProjectMap(view) is { } map)
-                    layer = ArcGIS.Desktop.Mapping.LayerFactory.Instance.CreateLayer(new Uri(output.OutputPath), map);
+                if (layer == null && createIfNoExists && Uri.TryCreate(output?.OutputPath, UriKind.Absolute, out var dataUri) && GetProjectMap(view) is { } map)
+                    layer = ArcGIS.Desktop.Mapping.LayerFactory.Instance.CreateLayer(dataUri, map);
                 return layer;
             });
         }
