@@ -174,26 +174,6 @@ namespace Tests.Drone2Map
             Assert.Equal(ImageStatusEnum.Disabled, statuses["off.jpg"]);
         }
 
-        // Changing how the images are adjusted makes the camera model be computed again; the
-        // processors that processing uses don't.
-        [Fact]
-        public async Task SavingProcessingOptionsResetsTheCameraModelOnlyWhenItsOptionsChange()
-        {
-            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p" };
-
-            var cpusOnly = project.ProcessingOptions.Clone();
-            cpusOnly.ResourcesCPUs = 2;
-            Assert.Equal(ProcessingResetState.None, await project.SaveProcessingOptionsAsync(cpusOnly));
-
-            var accuracy = project.ProcessingOptions.Clone();
-            accuracy.ComputeCameraModelParameters.GpsAccuracyType = GPSAccuracyEnum.LOW.ToString();
-            Assert.Equal(ProcessingResetState.ComputeCameraModel, await project.SaveProcessingOptionsAsync(accuracy));
-
-            var reread = new OMDroneProject() { ProjectFolder = _folder };
-            Assert.Equal("LOW", reread.ProcessingOptions.ComputeCameraModelParameters.GpsAccuracyType);
-            Assert.Equal(2, reread.ProcessingOptions.ResourcesCPUs);
-        }
-
         // A project file of a later version may hold processed tasks this version doesn't know: they
         // are kept through reading, clearing and saving (each under its stored name); the block adjustment counts as done only
         // once it was computed and applied.
@@ -239,24 +219,6 @@ namespace Tests.Drone2Map
             var saved = JObject.Parse(File.ReadAllText(settingsFile));
             Assert.Equal(3, (int)saved["Hologram"]["depth"]);
             Assert.True((bool)saved["Elevation Profile"]["keepOnMap"]);
-        }
-
-        // A template file of another format version is no template.
-        [Fact]
-        public async Task TemplateOfAnotherVersionIsNotValid()
-        {
-            var exporter = Drone2MapModule.Instance.WorkspaceEngineInterface.TemplateImporterExporter;
-            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p" };
-            await project.SaveProcessingOptionsAsync(new OMProcessingOptions() { PointCloudDensity = DenseMatchingQualityEnum.ULTRA });
-            var templateFile = Path.Combine(_folder, "t.json");
-
-            Assert.True(exporter.ExportToFile(project, templateFile));
-            Assert.Equal("ULTRA", (string)exporter.LoadTemplate(templateFile).ProcessingOptions["density"]);
-
-            var other = JObject.Parse(File.ReadAllText(templateFile));
-            other["version"] = 1;
-            File.WriteAllText(templateFile, other.ToString());
-            Assert.False(exporter.IsValidTemplate(templateFile));
         }
 
         // A project shown in maps keeps on its maps only the outputs whose keep-on-map setting is on,

@@ -99,21 +99,30 @@ namespace Tests.Drone2Map
             return path;
         }
 
-        // A saved project's flight data (its image centers and flight lines) opens again as such, not as
-        // outputs of a type the engine doesn't know.
+        // The catalog dates the open project's flight data by when the project made its image
+        // centers (kept with the project), not by the geodatabase's file times.
         [Fact]
-        public void SavedImageCentersAndFlightLinesOpenAgainAsFlightData()
+        public async Task FlightDataIsDatedByWhenItsImageCentersWereMade()
         {
-            var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
-            var serializer = Newtonsoft.Json.JsonSerializer.Create(ArcGIS.Desktop.Drone2Map.Workspace.WorkspaceInterface.DefaultJsonSerializerSettings);
-            var flightLines = new FlightLinesOutput();
+            var project = await NewProjectAsync(_folder, "Site F");
+            var imageCenters = Drone2MapModule.Instance.WorkspaceEngineInterface.CreateOutput(ProjectProductTypeEnum.ImageCenters);
+            var path = Path.Combine(project.ProjectFolder, "data.gdb", "ImageCenters");
+            Newtonsoft.Json.JsonConvert.PopulateObject(Newtonsoft.Json.JsonConvert.SerializeObject(new { path, created = new DateTime(2023, 4, 5, 10, 0, 0) }), imageCenters);
+            var current = typeof(Drone2MapService).GetProperty(nameof(Drone2MapService.CurrentD2MProject));
+            var outputs = (List<IProjectOutput>)typeof(DroneProject).GetProperty("_projectOutputs", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(project);
+            outputs.Add(imageCenters);
+            current.SetValue(Drone2MapModule.Instance.D2MService, project);
+            try
+            {
+                var item = new ArcGIS.Desktop.Drone2Map.Sharing.CatalogDataset.Model.CatalogableFlightDataItem(project, new List<IProjectOutput> { imageCenters });
+                await item.SetDateAsync();
 
-            var saved = Newtonsoft.Json.Linq.JObject.FromObject(flightLines, serializer);
-            var opened = workspace.ParseProjectOutputJson(saved, serializer);
-
-            Assert.IsType<FlightLinesOutput>(opened);
-            Assert.Equal(ProjectProductTypeEnum.FlightLines, opened.Type);
-            Assert.IsAssignableFrom<ImageCentersOutput>(workspace.ParseProjectOutputJson(Newtonsoft.Json.Linq.JObject.Parse("{\"type\":\"Image Centers\"}"), serializer));
+                Assert.Equal(new DateOnly(2023, 4, 5), item.ItemDate);
+            }
+            finally
+            {
+                current.SetValue(Drone2MapModule.Instance.D2MService, null);
+            }
         }
 
         // A saved project's inspection entries open again as the inspection viewer's outputs, each on

@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
             OkCommand = new RelayCommand(async () => await HandleSetControlAccuracyAsync(), () => { return IsValidInput; }, true, true);
             // Cancel closes the dialog with DialogResult false.
             CancelCommand = new RelayCommand(() => { Close(false); }, false);
-            DefaultCommand = new RelayCommand(() => HandleSetControlAccuracyDefaultAsync(), true);
+            DefaultCommand = new RelayCommand(HandleSetControlAccuracyDefaultAsync, true);
         }
 
         ~SetControlAccuracyViewModel()

@@ -13,13 +13,13 @@ internal sealed class OutputProductSettingUpdatedEventArgs : EventArgs
 {
     public IDroneProject DroneProject { get; private set; }
 
-    public ProjectProductTypeEnum? ProductType { get; private set; }
+    public ProjectProductTypeEnum ProductType { get; private set; }
 
     public string Key { get; private set; }
 
     public object Value { get; private set; }
 
-    public OutputProductSettingUpdatedEventArgs(IDroneProject droneProject, ProjectProductTypeEnum? productType, string key, object value)
+    public OutputProductSettingUpdatedEventArgs(IDroneProject droneProject, ProjectProductTypeEnum productType, string key, object value)
     {
         DroneProject = droneProject;
         ProductType = productType;

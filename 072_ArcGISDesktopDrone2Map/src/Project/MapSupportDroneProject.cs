@@ -163,27 +163,30 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => GetLayersForOutput(view, output).FirstOrDefault()?.QueryExtent());
         }
 
-        // A product that the project adds is shown in its maps, or not, as its add-to-map setting
-        // says ("added to the map when it is produced"); a removed product leaves them.
-        protected override Task RasterOutputProductAddedAsync(IProjectOutput output) => SyncOutputWithMapsAsync(output);
+        // A product that the project adds is shown in its maps when its add-to-map setting is on
+        // ("added to the map when it is produced"); a removed product leaves them.
+        protected override Task RasterOutputProductAddedAsync(IProjectOutput output) => ShowAddedOutputAsync(output);
 
-        protected override Task VectorOutputProductAddedAsync(Product.Model.VectorOutput output) => SyncOutputWithMapsAsync(output);
+        protected override Task VectorOutputProductAddedAsync(Product.Model.VectorOutput output) => ShowAddedOutputAsync(output);
 
-        protected override Task ClippedVectorOutputProductAddedAsync(IClippedVectorOutput output) => SyncOutputWithMapsAsync(output);
+        protected override Task ClippedVectorOutputProductAddedAsync(IClippedVectorOutput output) => ShowAddedOutputAsync(output);
 
-        protected override Task MeshOutputProductAddedAsync(IProjectOutput output) => SyncOutputWithMapsAsync(output);
+        protected override Task MeshOutputProductAddedAsync(IProjectOutput output) => ShowAddedOutputAsync(output);
 
-        protected override Task PointCloudOutputProductAddedAsync(IProjectOutput output) => SyncOutputWithMapsAsync(output);
+        protected override Task PointCloudOutputProductAddedAsync(IProjectOutput output) => ShowAddedOutputAsync(output);
 
-        protected override Task GaussianSplatOutputProductAddedAsync(IProjectOutput output) => SyncOutputWithMapsAsync(output);
+        protected override Task GaussianSplatOutputProductAddedAsync(IProjectOutput output) => ShowAddedOutputAsync(output);
 
-        protected override Task MosaicDatasetOutputProductAddedAsync(Product.Model.MosaicDatasetOutput output) => SyncOutputWithMapsAsync(output);
+        protected override Task MosaicDatasetOutputProductAddedAsync(Product.Model.MosaicDatasetOutput output) => ShowAddedOutputAsync(output);
 
         protected override async Task<bool> OutputProductRemovedAsync(IProjectOutput output)
         {
             await RemoveOutputFromMapsAsync(output);
             return await base.OutputProductRemovedAsync(output);
         }
+
+        private Task ShowAddedOutputAsync(IProjectOutput output) =>
+            GetAddToMapSettingForOutputProduct(output) ? SyncOutputWithMapsAsync(output) : Task.CompletedTask;
 
         private async Task<ValidationResponse> SyncOutputsWithMapsAsync(params ProjectProductDataTypeEnum[] dataTypes)
         {

@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 _projectImages.Clear();
                 // Images with no capture time sort as the current time, which places them after
                 // older dated images.
-                _projectImages.AddRange_FireReset(newList);
+                _projectImages.AddRange_FireReset(newList, true);
 
                 // Resetting the flag lets later single changes notify the UI again.
                 _projectImages.IsNotificationSuspended = false;

@@ -99,7 +99,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Options.Base
       // Events from other projects, and events without a product type, are ignored.
       if (args == null || args.ProductType == null || Project != args.DroneProject) return;
 
-      HandleOutputProductSettingUpdated(args.ProductType.Value, args.Key, args.Value);
+      HandleOutputProductSettingUpdated(args.ProductType, args.Key, args.Value);
     }
 
     private async Task HandleEnabledOutputProductTypeAddedAsync(

@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.Drone2Map.Project.Management.Model.Product
 			if (string.IsNullOrWhiteSpace(args.Key) || args.Value == null || !Drone2MapModule.Instance.D2MService.IsCurrentOpenedProject(args.DroneProject))
 				return;
 
-			if (args.ProductType is ProjectProductTypeEnum productType && OutputsInProductModel.Contains(productType))
+			if (OutputsInProductModel.Contains(args.ProductType))
 			{
 				var setting = args.Key;
 				switch (args.Value)
