@@ -78,20 +78,154 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         }
 
         /// <summary>
-        /// The layers of the outputs are made in the project's group layers by the views' layer
-        /// managers; without one a view has no output layers and these answer no changes.
+        /// Runs on the worker thread. The layers of the image centers and flight lines are made again
+        /// on their data in each view that showed them.
         /// </summary>
-        public Task RecreateImageCentersLayersAsync() => Task.CompletedTask;
+        public Task RecreateImageCentersLayersAsync()
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(async () =>
+            {
+                var outputs = ProjectOutputs.Where(x => x.Type == ProjectProductTypeEnum.ImageCenters || x.Type == ProjectProductTypeEnum.FlightLines).ToList();
+                foreach (var output in outputs)
+                {
+                    foreach (var view in GetProjectViews())
+                    {
+                        if (RemoveLayersForOutput(view, output) && IsMapAddable(view, output))
+                            await GetLayerForOutputAsync(view, output, true);
+                    }
+                }
+            });
+        }
 
-        public Task<ValidationResponse> SyncVirtualRasterLayersAsync() => Task.FromResult(new ValidationResponse());
+        /// <summary>
+        /// Runs on the worker thread. Syncs the layers of the project's virtual raster outputs (and
+        /// their clipped ones) with the maps.
+        /// </summary>
+        public Task<ValidationResponse> SyncVirtualRasterLayersAsync() =>
+            SyncOutputsWithMapsAsync(ProjectProductDataTypeEnum.VirtualRaster, ProjectProductDataTypeEnum.ClippedVirtualRaster);
 
-        public Task<ValidationResponse> RemoveOutputFromMapsAsync(IProjectOutput output) => Task.FromResult(new ValidationResponse());
+        /// <summary>
+        /// Runs on the worker thread. Removes the output's layers from the project's maps; a change
+        /// when there were any.
+        /// </summary>
+        public Task<ValidationResponse> RemoveOutputFromMapsAsync(IProjectOutput output)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
+            {
+                var response = new ValidationResponse();
+                foreach (var view in new[] { ProjectView.View2D, ProjectView.View3D })
+                {
+                    if (RemoveLayersForOutput(view, output))
+                        response.ChangesMade = true;
+                }
+                return response;
+            });
+        }
 
-        public Task<ValidationResponse> SyncOutputWithMapsAsync(IProjectOutput output) => Task.FromResult(new ValidationResponse());
+        /// <summary>
+        /// Runs on the worker thread. Follows the output's add-to-map setting in each view that can
+        /// show it: on, the output gets a layer where it has none; off, its layers are removed.
+        /// </summary>
+        public Task<ValidationResponse> SyncOutputWithMapsAsync(IProjectOutput output)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(async () =>
+            {
+                var response = new ValidationResponse();
+                var addToMap = GetAddToMapSettingForOutputProduct(output);
+                foreach (var view in GetProjectViews().Where(x => IsMapAddable(x, output)))
+                {
+                    if (addToMap)
+                    {
+                        if (GetLayersForOutput(view, output).Count == 0 && await GetLayerForOutputAsync(view, output, true) != null)
+                            response.ChangesMade = true;
+                    }
+                    else if (RemoveLayersForOutput(view, output))
+                    {
+                        response.ChangesMade = true;
+                    }
+                }
+                return response;
+            });
+        }
 
-        public Task<ValidationResponse> SyncPointCloudLayersAsync() => Task.FromResult(new ValidationResponse());
+        /// <summary>
+        /// Runs on the worker thread. Syncs the layers of the project's point cloud outputs (and
+        /// their clipped ones) with the maps.
+        /// </summary>
+        public Task<ValidationResponse> SyncPointCloudLayersAsync() =>
+            SyncOutputsWithMapsAsync(ProjectProductDataTypeEnum.PointCloud, ProjectProductDataTypeEnum.ClippedPointCloud);
 
-        public Task<Envelope> GetLayerExtentForOutputAsync(ProjectView view, IProjectOutput output) => Task.FromResult<Envelope>(null);
+        /// <summary>
+        /// Runs on the worker thread. The extent of the view's layer of the output; null without one.
+        /// </summary>
+        public Task<Envelope> GetLayerExtentForOutputAsync(ProjectView view, IProjectOutput output)
+        {
+            return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() => GetLayersForOutput(view, output).FirstOrDefault()?.QueryExtent());
+        }
+
+        // A product that the project adds is shown in its maps when its add-to-map setting is on
+        // ("added to the map when it is produced"); a removed product leaves them.
+        protected override Task RasterOutputProductAddedAsync(IProjectOutput output) => ShowAddedOutputAsync(output);
+
+        protected override Task VectorOutputProductAddedAsync(Product.Model.VectorOutput output) => ShowAddedOutputAsync(output);
+
+        protected override Task ClippedVectorOutputProductAddedAsync(IClippedVectorOutput output) => ShowAddedOutputAsync(output);
+
+        protected override Task MeshOutputProductAddedAsync(IProjectOutput output) => ShowAddedOutputAsync(output);
+
+        protected override Task PointCloudOutputProductAddedAsync(IProjectOutput output) => ShowAddedOutputAsync(output);
+
+        protected override Task GaussianSplatOutputProductAddedAsync(IProjectOutput output) => ShowAddedOutputAsync(output);
+
+        protected override Task MosaicDatasetOutputProductAddedAsync(Product.Model.MosaicDatasetOutput output) => ShowAddedOutputAsync(output);
+
+        protected override async Task<bool> OutputProductRemovedAsync(IProjectOutput output)
+        {
+            await RemoveOutputFromMapsAsync(output);
+            return await base.OutputProductRemovedAsync(output);
+        }
+
+        private Task ShowAddedOutputAsync(IProjectOutput output) =>
+            GetAddToMapSettingForOutputProduct(output) ? SyncOutputWithMapsAsync(output) : Task.CompletedTask;
+
+        private async Task<ValidationResponse> SyncOutputsWithMapsAsync(params ProjectProductDataTypeEnum[] dataTypes)
+        {
+            var response = new ValidationResponse();
+            foreach (var output in ProjectOutputs.Where(x => x != null && dataTypes.Contains(x.DataType)).ToList())
+            {
+                if ((await SyncOutputWithMapsAsync(output)).ChangesMade)
+                    response.ChangesMade = true;
+            }
+            return response;
+        }
+
+        /// <summary>
+        /// The project's views: its 2D map, and its scene when it has one.
+        /// </summary>
+        private IEnumerable<ProjectView> GetProjectViews() =>
+            IsSceneEnabledProject ? new[] { ProjectView.View2D, ProjectView.View3D } : new[] { ProjectView.View2D };
+
+        /// <summary>
+        /// Whether the output may be shown in the view: not an output kept off the maps, and in a
+        /// scene only an output that a scene supports.
+        /// </summary>
+        private static bool IsMapAddable(ProjectView view, IProjectOutput output) =>
+            output != null && !output.HasFlag(ProjectOutputFlags.DoNotAddToMaps)
+            && !(view == ProjectView.View3D && output.HasFlag(ProjectOutputFlags.NoSceneSupport));
+
+        /// <summary>
+        /// Runs on the worker thread. Removes the output's layers from the view's map; true when it
+        /// had any.
+        /// </summary>
+        private bool RemoveLayersForOutput(ProjectView view, IProjectOutput output)
+        {
+            var map = GetProjectMap(view);
+            var layers = GetLayersForOutput(view, output);
+            if (map == null || layers.Count == 0)
+                return false;
+            map.RemoveLayers(layers);
+            return true;
+        }
 
         /// <summary>
         /// The project's map of the view (its scene for the 3D view); null when the project has none
@@ -138,7 +272,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
         }
 
         /// <summary>
-        /// The layers of the view's map whose data source is the output's path.
+        /// The layers of the view's map whose data source is the output's path (or that are the
+        /// output, for a product that is a layer).
         /// </summary>
         private IReadOnlyList<ArcGIS.Desktop.Mapping.Layer> GetLayersForOutput(ProjectView view, IProjectOutput output)
         {
@@ -147,7 +282,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
                 return Array.Empty<ArcGIS.Desktop.Mapping.Layer>();
             var outputPath = FileSystem.FileUtils.Instance.NormalizePath(output.OutputPath);
             return map.GetLayersAsFlattenedList().Where(x => x is not ArcGIS.Desktop.Mapping.GroupLayer
-                && string.Equals(FileSystem.FileUtils.Instance.NormalizePath(x.GetPath()?.LocalPath), outputPath, StringComparison.OrdinalIgnoreCase)).ToList();
+                && (string.Equals(x.URI, output.OutputPath, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(FileSystem.FileUtils.Instance.NormalizePath(x.GetPath()?.LocalPath), outputPath, StringComparison.OrdinalIgnoreCase))).ToList();
         }
 
         /// <summary>
@@ -159,8 +295,8 @@ namespace ArcGIS.Desktop.Drone2Map.Project
             return ArcGIS.Desktop.Framework.Threading.Tasks.QueuedTask.Run(() =>
             {
                 var layer = GetLayersForOutput(view, output).FirstOrDefault();
-                if (layer == null && createIfNoExists && !string.IsNullOrWhiteSpace(output?.OutputPath) && GetProjectMap(view) is { } map)
-                    layer = ArcGIS.Desktop.Mapping.LayerFactory.Instance.CreateLayer(new Uri(output.OutputPath), map);
+                if (layer == null && createIfNoExists && Uri.TryCreate(output?.OutputPath, UriKind.Absolute, out var dataUri) && GetProjectMap(view) is { } map)
+                    layer = ArcGIS.Desktop.Mapping.LayerFactory.Instance.CreateLayer(dataUri, map);
                 return layer;
             });
         }
