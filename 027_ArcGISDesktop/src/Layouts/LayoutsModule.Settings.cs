@@ -156,12 +156,25 @@ namespace ArcGIS.Desktop.Layouts
 
     #region IArcGISModuleMetadata
 
-    /// <summary>Layouts have no metadata of their own to view.</summary>
-    bool IArcGISModuleMetadata.GetCanViewMetadata() => false;
+    /// <summary>The active layout view's layout has metadata to view.</summary>
+    bool IArcGISModuleMetadata.GetCanViewMetadata() => LayoutView.Active?.Layout != null;
 
-    IList IArcGISModuleMetadata.GetSelectedItemAndAncestors() => new List<Item>();
+    /// <summary>The active layout's project item alone (a layout has no container item above it).</summary>
+    IList IArcGISModuleMetadata.GetSelectedItemAndAncestors()
+    {
+      var items = new List<Item>();
+      var item = ((IArcGISModuleMetadata)this).GetSelectedItem();
+      if (item != null)
+        items.Add(item);
+      return items;
+    }
 
-    Item IArcGISModuleMetadata.GetSelectedItem() => null;
+    /// <summary>The project item of the active layout view's layout, or null.</summary>
+    Item IArcGISModuleMetadata.GetSelectedItem()
+    {
+      var uri = LayoutView.Active?.Layout?.URI;
+      return uri == null ? null : Project.Current?.FindItem(uri);
+    }
 
     #endregion
 
