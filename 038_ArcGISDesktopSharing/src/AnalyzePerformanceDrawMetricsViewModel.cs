@@ -1157,7 +1157,7 @@ namespace ArcGIS.Desktop.Sharing
 					// Enabled only while a row is selected in the 2D table.
 					_clearTwoMetricsCmd = new RelayCommand((sender) => Clear2DDataGridContents(sender),
 						() => { return AreDrawingMetricsAvailable && TwoDMetricsAvailable && SelectedTwoDMetricRow is not null; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _clearTwoMetricsCmd;
 			}
@@ -1176,7 +1176,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_copyTwoDMetricsCmd = new RelayCommand((sender) => Copy2DDataGridContents(sender),
 						() => { return AreDrawingMetricsAvailable && TwoDMetricsAvailable; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _copyTwoDMetricsCmd;
 			}
@@ -1298,7 +1298,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_clearThreeMetricsCmd = new RelayCommand((sender) => Clear3DDataGridContents(sender),
 						() => { return AreDrawingMetricsAvailable && ThreeDMetricsAvailable && SelectedThreeDMetricRow is not null; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _clearThreeMetricsCmd;
 			}
@@ -1319,7 +1319,7 @@ namespace ArcGIS.Desktop.Sharing
 					// copies only the title and header lines.
 					_copyThreeDMetricsCmd = new RelayCommand((sender) => Copy3DDataGridContents(sender),
 						() => { return AreDrawingMetricsAvailable && IsScene; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _copyThreeDMetricsCmd;
 			}
@@ -1412,7 +1412,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_clearElevationSurfaceMetricsCmd = new RelayCommand((sender) => ClearElevationSurfaceDataGridContents(sender),
 						() => { return AreDrawingMetricsAvailable && ElevationSurfacesMetricsAvailable && SelectedElevationSurfaceMetricRow is not null; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _clearElevationSurfaceMetricsCmd;
 			}
@@ -1431,7 +1431,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_copyElevationSurfaceMetricsCmd = new RelayCommand((sender) => CopyElevationSurfaceDataGridContents(sender),
 						() => { return AreDrawingMetricsAvailable && IsScene; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _copyElevationSurfaceMetricsCmd;
 			}
@@ -1521,7 +1521,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_searchCmd = new RelayCommand((sender) => FilterByItem(sender),
 						() => { return AreDrawingMetricsAvailable; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _searchCmd;
 			}
@@ -1556,7 +1556,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_selectLayerInTOCCmd = new RelayCommand((sender) => SelectLayerInTOC(sender),
 						() => { return AreDrawingMetricsAvailable; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _selectLayerInTOCCmd;
 			}
@@ -1622,7 +1622,7 @@ namespace ArcGIS.Desktop.Sharing
 					// those rows include the totals row.
 					_twoDMetricsSortAscendingCmd = new RelayCommand((sender) => TwoDMetricsSortAscending(sender),
 						() => { return AreDrawingMetricsAvailable && TwoDMetrics.Count > 0; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _twoDMetricsSortAscendingCmd;
 			}
@@ -1826,7 +1826,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_twoDMetricsSortDescendingCmd = new RelayCommand((sender) => TwoDMetricsSortDescending(sender),
 						() => { return AreDrawingMetricsAvailable && TwoDMetrics.Count > 0; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _twoDMetricsSortDescendingCmd;
 			}
@@ -2027,7 +2027,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_threeDMetricsSortAscendingCmd = new RelayCommand((sender) => ThreeDMetricsSortAscending(sender),
 						() => { return AreDrawingMetricsAvailable && ThreeDMetrics.Count > 0; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _threeDMetricsSortAscendingCmd;
 			}
@@ -2145,7 +2145,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_threeDMetricsSortDescendingCmd = new RelayCommand((sender) => ThreeDMetricsSortDescending(sender),
 						() => { return AreDrawingMetricsAvailable && ThreeDMetrics.Count > 0; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _threeDMetricsSortDescendingCmd;
 			}
@@ -2257,7 +2257,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_elevationSurfacesMetricsSortAscendingCmd = new RelayCommand((sender) => ElevationSurfacesMetricsSortAscending(sender),
 						() => { return AreDrawingMetricsAvailable && ElevationSurfacesMetrics.Count > 0; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _elevationSurfacesMetricsSortAscendingCmd;
 			}
@@ -2358,7 +2358,7 @@ namespace ArcGIS.Desktop.Sharing
 				{
 					_elevationSurfacesMetricsSortDescendingCmd = new RelayCommand((sender) => ElevationSurfacesMetricsSortDescending(sender),
 						() => { return AreDrawingMetricsAvailable && ElevationSurfacesMetrics.Count > 0; },
-						useCommandManager: true);
+						autoRegisterWithCommandManager: true, raiseCanExecuteOnUIThread: true);
 				}
 				return _elevationSurfacesMetricsSortDescendingCmd;
 			}

@@ -16,5 +16,16 @@ namespace ArcGIS.Desktop.Framework
       : this(execute, canExecute, false)
     {
     }
+
+    // The form the sharing part's draw metrics pane calls by name: with autoRegisterWithCommandManager the
+    // command manager asks again; with raiseCanExecuteOnUIThread a raise from another thread is handed to the UI thread.
+    // The last flag is nullable so that no positional call of four arguments binds here instead of the bool form.
+    public RelayCommand(Action<object> execute, Func<bool> canExecute, bool autoRegisterWithCommandManager, bool? raiseCanExecuteOnUIThread)
+      : this(execute, canExecute, autoRegisterWithCommandManager)
+    {
+      _raiseCanExecuteOnUIThread = raiseCanExecuteOnUIThread ?? false;
+    }
+
+    private readonly bool _raiseCanExecuteOnUIThread;
   }
 }
