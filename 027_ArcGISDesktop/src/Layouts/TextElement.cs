@@ -180,4 +180,44 @@ namespace ArcGIS.Desktop.Layouts
     #endregion
   }
 
+#if TEXT_PROPERTIES_STRUCT
+  // Another version's read-only TextProperties struct; the class of TextProperties.cs is the one built.
+  #region Text Properties
+  /// <summary>
+  /// Properties of a text graphic
+  /// </summary>
+  public struct TextProperties
+  {
+    public TextProperties(string text, string font, double fontSize, string fontStyle)
+    {
+      Text = text;
+      Font = font;
+      FontSize = fontSize;
+      FontStyle = fontStyle;
+    }
+    #region Properties
+    /// <summary>
+    /// The text string of the text graphic
+    /// </summary>
+    public string Text { get; }
+
+    /// <summary>
+    /// Font of the text
+    /// </summary>
+    public string Font { get; }
+
+    /// <summary>
+    /// Font size of the text
+    /// </summary>
+    public double FontSize { get; }
+
+    /// <summary>
+    /// Font style of the text
+    /// </summary>
+    public string FontStyle { get; }
+
+    #endregion
+  }
+  #endregion
+#endif
 }

@@ -113,7 +113,7 @@ namespace ArcGIS.Desktop.Presentations
 
       // The project item is added before the lookup so the wrapper is created for a presentation
       // the project already lists.
-      return PresentationsModule.Current.GetPresentation(uri, load: true);
+      return PresentationsModule.Current.GetPresentation(uri, createIfNecessary: true);
     }
 
     /// <summary>

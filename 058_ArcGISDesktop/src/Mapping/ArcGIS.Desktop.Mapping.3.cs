@@ -812,10 +812,11 @@ namespace ArcGIS.Desktop.Mapping
         LayoutElement,
         Layout,
         ArrowHeadStyle,
-        MapGridSymbol,
         Attachment,
         ProfileFrame,
-        ProceduralSymbol
+        ProceduralSymbol,
+        /// <summary>The map grid style items (Grid) by the name the layout's map grid gallery and catalog style use.</summary>
+        MapGridSymbol = Grid
     }
     public enum SurfaceInterpolationMethod
     {
