@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
                      if (ids.Count > 0)
                          selection.Remove(ids);
                      selection.Add(new List<long>() { oidSelected });
-                     MapView.Active.Map.SetSelection(SelectionSet.FromDictionary(new Dictionary<BasicFeatureLayer, List<long>> { { (BasicFeatureLayer)currentSelection.Layer, new List<long>(selection.GetObjectIDs()) } }));
+                     ((BasicFeatureLayer)currentSelection.Layer).SetSelection(selection);
                  }
              });
 
@@ -108,7 +108,7 @@ namespace ArcGIS.Desktop.NeighborhoodExplorer
             // The auxiliary layer is hidden and its definition query dropped before the new
             // neighbors are drawn.
             if (toSelectInfo is FeatureLayer)
-                await QueuedTask.Run(() => { ((FeatureLayer)toSelectInfo).SetVisibility(false); ((FeatureLayer)toSelectInfo).RemoveDefinitionQueries(new[] { ((FeatureLayer)toSelectInfo).ActiveDefinitionQuery?.Name }); });
+                await QueuedTask.Run(() => { ((FeatureLayer)toSelectInfo).SetVisibility(false); ((FeatureLayer)toSelectInfo).RemoveActiveDefinitionQuery(); });
 
 
 

@@ -29,5 +29,8 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Removes the layer's filters of these names.</summary>
     public void RemoveDefinitionQueries(IEnumerable<string> queryNames) => MappingHelpers.RemoveDefinitionQueries(this, queryNames);
+
+    /// <summary>Removes the query in force from the layer's filters.</summary>
+    public void RemoveActiveDefinitionQuery() => RemoveDefinitionQueries(new[] { ActiveDefinitionQuery?.Name });
   }
 }

@@ -175,6 +175,9 @@ namespace ArcGIS.Desktop.Mapping
     public Selection Select(QueryFilter queryFilter = null, SelectionCombinationMethod method = SelectionCombinationMethod.New, TimeRange time = null, RangeExtent range = null, CIMFloorFilterSettings floor = null) =>
       SelectRows(SearchEx(queryFilter, time, range, floor, false), method);
 
+    /// <summary>Makes the selection's features the layer's selection in its map; the other layers' selections stay.</summary>
+    public void SetSelection(Selection selection) => SetSelectedIDsInEngine(selection == null ? null : System.Linq.Enumerable.ToArray(selection.GetObjectIDs()));
+
     /// <summary>The display field's value of each feature, in the order of the IDs.</summary>
     public System.Collections.Generic.List<string> GetDisplayExpressions(System.Collections.Generic.IEnumerable<long> oids) => GetDisplayValues(oids, DisplayField);
 
