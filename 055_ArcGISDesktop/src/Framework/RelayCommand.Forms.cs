@@ -27,5 +27,16 @@ namespace ArcGIS.Desktop.Framework
     }
 
     private readonly bool _raiseCanExecuteOnUIThread;
+
+    /// <summary>Hands the raise to the UI thread when it comes from another one; false when it is to be raised here.</summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private bool RaiseOnUIThread()
+    {
+      var dispatcher = System.Windows.Application.Current?.Dispatcher;
+      if (dispatcher == null || dispatcher.CheckAccess())
+        return false;
+      dispatcher.BeginInvoke(new Action(() => _canExecuteChanged?.Invoke(this, EventArgs.Empty)));
+      return true;
+    }
   }
 }

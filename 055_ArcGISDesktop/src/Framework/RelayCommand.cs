@@ -147,13 +147,9 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>Tells the command's listeners that its condition is to be asked again (not once it is detached).</summary>
     public void RaiseCanExecuteChanged()
     {
-      if (_disconnected)
+      if (_disconnected || (_raiseCanExecuteOnUIThread && RaiseOnUIThread()))
         return;
-      var dispatcher = _raiseCanExecuteOnUIThread ? System.Windows.Application.Current?.Dispatcher : null;
-      if (dispatcher != null && !dispatcher.CheckAccess())
-        dispatcher.BeginInvoke(new Action(() => _canExecuteChanged?.Invoke(this, EventArgs.Empty)));
-      else
-        _canExecuteChanged?.Invoke(this, EventArgs.Empty);
+      _canExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>Detaches the command: it no longer runs nor listens to the command manager.</summary>
