@@ -16,5 +16,27 @@ namespace ArcGIS.Desktop.Framework
       : this(execute, canExecute, false)
     {
     }
+
+    // The form the sharing part's draw metrics pane calls by name: with autoRegisterWithCommandManager the
+    // command manager asks again; with raiseCanExecuteOnUIThread a raise from another thread is handed to the UI thread.
+    // The last flag is nullable so that no positional call of four arguments binds here instead of the bool form.
+    public RelayCommand(Action<object> execute, Func<bool> canExecute, bool autoRegisterWithCommandManager, bool? raiseCanExecuteOnUIThread)
+      : this(execute, canExecute, autoRegisterWithCommandManager)
+    {
+      _raiseCanExecuteOnUIThread = raiseCanExecuteOnUIThread ?? false;
+    }
+
+    private readonly bool _raiseCanExecuteOnUIThread;
+
+    /// <summary>Hands the raise to the UI thread when it comes from another one; false when it is to be raised here.</summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private bool RaiseOnUIThread()
+    {
+      var dispatcher = System.Windows.Application.Current?.Dispatcher;
+      if (dispatcher == null || dispatcher.CheckAccess())
+        return false;
+      dispatcher.BeginInvoke(new Action(() => _canExecuteChanged?.Invoke(this, EventArgs.Empty)));
+      return true;
+    }
   }
 }

@@ -147,8 +147,9 @@ namespace ArcGIS.Desktop.Framework
     /// <summary>Tells the command's listeners that its condition is to be asked again (not once it is detached).</summary>
     public void RaiseCanExecuteChanged()
     {
-      if (!_disconnected)
-        _canExecuteChanged?.Invoke(this, EventArgs.Empty);
+      if (_disconnected || (_raiseCanExecuteOnUIThread && RaiseOnUIThread()))
+        return;
+      _canExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>Detaches the command: it no longer runs nor listens to the command manager.</summary>
