@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Framework
 {
@@ -25,6 +26,41 @@ namespace ArcGIS.Desktop.Framework
     {
       _raiseCanExecuteOnUIThread = raiseCanExecuteOnUIThread ?? false;
     }
+
+    // The form the maritime relationship manager calls by name. An exclusive command can't run again until the
+    // task of its last run has ended; canExecuteOnBusy asks for no more than the plain form does (a command runs while
+    // the worker thread is busy). The flags are nullable, and the two bool forms of a task's action below bind the
+    // positional calls, so that those keep the plain form's flags.
+    public RelayCommand(Func<object, Task> execute, Func<object, bool> canExecute, bool useCommandManager, bool acceptsMouseInvokeOnly)
+      : this(new Action<object>(p => execute(p)), canExecute, useCommandManager, acceptsMouseInvokeOnly)
+    {
+    }
+
+    public RelayCommand(Func<object, Task> execute, Func<bool> canExecute, bool useCommandManager, bool acceptsMouseInvokeOnly)
+      : this(new Action<object>(p => execute(p)), canExecute, useCommandManager, acceptsMouseInvokeOnly)
+    {
+    }
+
+    public RelayCommand(Func<object, Task> execute, Func<object, bool> canExecute, bool? canExecuteOnBusy, bool? isExclusive)
+      : this(new Action<object>(p => execute(p)), canExecute)
+    {
+      if (isExclusive != true)
+        return;
+      _execute = async p =>
+      {
+        _running = true;
+        try { await execute(p); }
+        finally { _running = false; RaiseCanExecuteChanged(); }
+      };
+      _canExecute = p => !_running && (canExecute == null || canExecute(p));
+    }
+
+    public RelayCommand(Func<object, Task> execute, Func<bool> canExecute, bool? canExecuteOnBusy, bool? isExclusive)
+      : this(execute, canExecute == null ? null : new Func<object, bool>(_ => canExecute()), canExecuteOnBusy, isExclusive)
+    {
+    }
+
+    private volatile bool _running;
 
     private readonly bool _raiseCanExecuteOnUIThread;
 

@@ -231,7 +231,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                     {
                         return true;
                     },
-                    true, true));
+                    canExecuteOnBusy: true, isExclusive: true));
             }
         }
 
@@ -260,7 +260,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             await RemoveRelationshipAsync(param);
                     },
                     () => { return true; },
-                    true, true));
+                    canExecuteOnBusy: true, isExclusive: true));
             }
         }
 
@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         }
                     },
                     obj => obj is S57Master && ((S57Master) obj).Slaves.Any(),
-                    true, true));
+                    canExecuteOnBusy: true, isExclusive: true));
             }
         }
 
@@ -421,7 +421,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                             ? m_mapSelection.Count > 0
                             : false;
                     },
-                    true, true));
+                    canExecuteOnBusy: true, isExclusive: true));
             }
         }
 
@@ -664,7 +664,7 @@ namespace ArcGIS.Desktop.Internal.Maritime.Controls
                         return m_mapSelection.Count > 1 ||
                                (m_mapSelection.Count == 1 && m_mapSelection.First().Value.Count() > 1);
                     },
-                    true, true));
+                    canExecuteOnBusy: true, isExclusive: true));
             }
         }
     }
