@@ -188,10 +188,9 @@ namespace ArcGIS.Desktop.Editing
       return datastores.ToArray();
     }
 
-    // The attribute tables and hyperlinks are the table pane's controls, which are not among the part's files in the build.
-    public IInternalTableControlAccess TableControlAccess => null;
+    public IInternalTableControlAccess TableControlAccess { get; } = new ArcGIS.Desktop.Internal.Editing.TableControlAccess();
 
-    public IInternalHyperlinkAccess HyperlinkAccess => null;
+    public IInternalHyperlinkAccess HyperlinkAccess { get; } = new ArcGIS.Desktop.Internal.Editing.HyperlinkAccess();
 
     /// <summary>Whether editing must be enabled on the edit tab before edits can be made (the administrator's setting at first).</summary>
     public bool IsEditingEnabledRequired { get; set; } = ArcGIS.Desktop.Internal.Framework.EditorSettings.RequireExplicitStartEditing?.GetValue() ?? false;

@@ -538,5 +538,41 @@ namespace ArcGIS.Desktop.Internal.Editing.Properties
       get => (bool)this[nameof(SplitWithoutSelection)];
       set => this[nameof(SplitWithoutSelection)] = value;
     }
+
+    /// <summary>The hyperlinks the security options allow: the schemes, the file types (lists separated by ';') and folders.</summary>
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool AreUriSchemesSupported
+    {
+      get => (bool)this[nameof(AreUriSchemesSupported)];
+      set => this[nameof(AreUriSchemesSupported)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string UriSchemesList
+    {
+      get => (string)this[nameof(UriSchemesList)];
+      set => this[nameof(UriSchemesList)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool AreUriFilesSupported
+    {
+      get => (bool)this[nameof(AreUriFilesSupported)];
+      set => this[nameof(AreUriFilesSupported)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("")]
+    public string UriFilesList
+    {
+      get => (string)this[nameof(UriFilesList)];
+      set => this[nameof(UriFilesList)] = value;
+    }
+
+    [UserScopedSetting, DefaultSettingValue("False")]
+    public bool AreUriFoldersSupported
+    {
+      get => (bool)this[nameof(AreUriFoldersSupported)];
+      set => this[nameof(AreUriFoldersSupported)] = value;
+    }
   }
 }
