@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using ArcGIS.Desktop.Core;
 using ArcGIS.Desktop.Internal.Core.Properties;
 using Microsoft.Win32;
 using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
@@ -11,13 +10,14 @@ namespace ArcGIS.Desktop.Internal.Core.Language
 {
   /// <summary>
   /// The user's choice of language for the program and for the online help, kept in the user's
-  /// settings in the registry, and the language packs installed beside the program (one folder a
-  /// culture, named by the culture).
+  /// registry key that the start (002's Host) and the help program (054) read, and the language
+  /// packs installed beside the program (one folder a culture, named by the culture).
   /// </summary>
   internal static class LanguageModel
   {
-    private const string UICultureValue = "UICulture";
-    private const string OnlineHelpCultureValue = "OnlineHelpCulture";
+    private const string LanguageKey = @"Software\ESRI";
+    private const string UICultureValue = "ELRAVO_UILANGID";
+    private const string OnlineHelpCultureValue = "ELRAVO_ONLINEHELPLANGID";
 
     /// <summary>The language of the system, used when the user chose none.</summary>
     internal static CultureInfo DefaultCulture => CultureInfo.InstalledUICulture;
@@ -80,19 +80,19 @@ namespace ArcGIS.Desktop.Internal.Core.Language
 
     private static string ReadValue(string name)
     {
-      using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistrySettings.SettingsPath))
+      using (RegistryKey key = Registry.CurrentUser.OpenSubKey(LanguageKey))
         return key?.GetValue(name) as string;
     }
 
     private static void WriteValue(string name, string value)
     {
-      using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RegistrySettings.SettingsPath))
+      using (RegistryKey key = Registry.CurrentUser.CreateSubKey(LanguageKey))
         key.SetValue(name, value);
     }
 
     private static void RemoveValue(string name)
     {
-      using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistrySettings.SettingsPath, true))
+      using (RegistryKey key = Registry.CurrentUser.OpenSubKey(LanguageKey, true))
         key?.DeleteValue(name, false);
     }
   }
