@@ -182,6 +182,7 @@ namespace ArcGIS.Desktop.Core
       _environment.SelectedViewModels = chosen;
       _environment.SelectedItems = items;
       _environment.SelectedParent = CurrentItem;
+      _environment.CurrentItem = CurrentItem;
       _environment.CurrentRootPath = CurrentItem?.Path;
       _environment.SelectedText = _environment.IsSaveMode && !string.IsNullOrEmpty(SelectedText)
         ? Path.Combine(CurrentItem?.Path ?? string.Empty, SelectedText)

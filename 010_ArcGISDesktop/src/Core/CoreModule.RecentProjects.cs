@@ -110,12 +110,9 @@ namespace ArcGIS.Desktop.Core
       ArcGIS.Desktop.Framework.Utilities.Broadcast.Publish(typeof(CoreModule).GUID, (int)BroadcastMessage.ClearRecentProjectsNotifyBackstage, string.Empty);
     }
 
-    internal void ClearRecentProjectTemplates(bool clearRecent = true, bool clearPinned = false)
+    internal void ClearRecentProjectTemplates()
     {
-      if (clearRecent)
-        Entries(true, false).Clear();
-      if (clearPinned)
-        Entries(true, true).Clear();
+      Entries(true, false).Clear();
       Save();
     }
 

@@ -469,7 +469,7 @@ namespace ArcGIS.Desktop.Core
 
     public static void ClearPinnedProjectTemplates()
     {
-      CoreModule.Current.ClearRecentProjectTemplates(false, true);
+      CoreModule.Current.ClearRecentProjectTemplates();
     }
 
     internal static IReadOnlyList<string> GetProjectOrTemplates(StringCollection pathStrings)
@@ -4422,7 +4422,7 @@ namespace ArcGIS.Desktop.Core
       // if selected a portal project, return early
       if (supportsProProjects)
       {
-        var selectedItem = be.SelectedParent;
+        var selectedItem = be.CurrentItem;
         // Choosing the online content root or a portal folder returns a portal save result with an
         // empty local location. The folder id is set only for a folder.
         bool isPortal = selectedItem.TypeID == @"esri_browsePlaces_Online_UserContent";

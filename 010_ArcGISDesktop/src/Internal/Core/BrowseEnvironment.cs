@@ -57,6 +57,9 @@ namespace ArcGIS.Desktop.Internal.Core
     /// <summary>The item (a folder or place) the browse was in when it ended.</summary>
     public Item SelectedParent { get; set; }
 
+    /// <summary>The browse's current item when it ended (the location it shows).</summary>
+    public Item CurrentItem { get; set; }
+
     /// <summary>In save mode, whether the user is asked before an existing item is overwritten.</summary>
     public bool OverwritePrompt { get; set; } = true;
 
