@@ -192,7 +192,7 @@ namespace ArcGIS.Desktop.Core {
 				}
 			}
 			
-			if (GraphItem?.CacheItem is IProjectItemSelected selectedItem) selectedItem.Selected();
+			if (Model is IProjectItemSelected) (Model as IProjectItemSelected)?.Selected();
 			base.ItemSelected();
 		}
 
@@ -214,7 +214,7 @@ namespace ArcGIS.Desktop.Core {
 				}
 			}
 			
-			if (GraphItem?.CacheItem is IProjectItemSelected unselectedItem) unselectedItem.Unselected();
+			if (Model is IProjectItemSelected) (Model as IProjectItemSelected)?.Unselected();
 			base.ItemUnSelected();
 		}
 
@@ -2306,9 +2306,6 @@ namespace ArcGIS.Desktop.Core {
 				return casted.HelpID;
 			}
 		}
-
-		/// <summary>The catalog item that the view model shows.</summary>
-		public new object Model { get => base.Model; set => base.Model = value; }
 
 		public void ReSortChildren(IComparer<Item> comparer) {
 			lock (_vmLock) {

@@ -335,7 +335,7 @@ namespace ArcGIS.Desktop.Core
 			// store the link on the VM to the graphItem
 			item_VM.GraphItem = graphItem;
 			// store the catalog cacheItem
-			item_VM.Model = graphItem.CacheItem;
+			((ViewModelBase)item_VM).Model = graphItem.CacheItem;
 
 			// add it to the ContentsVM item list
 			ContentRootVM rootVM = item_VM.RootVM as ContentRootVM;
