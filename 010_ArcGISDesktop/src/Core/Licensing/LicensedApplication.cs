@@ -1081,7 +1081,7 @@ namespace ArcGIS.Desktop.Core.Licensing
       {
         try
         {
-          FrameworkApplication.RegisterPortalProducts(ArcGISPortalManager.Current.GetActivePortal().IsSignedOn(),true);
+          FrameworkApplication.RegisterPortalProducts(SignOn.SignOnNativeService.IsSignedOn(),true);
         }
         catch
         { }
