@@ -338,22 +338,36 @@ namespace ArcGIS.Desktop.Framework
     internal static ArcGIS.Desktop.Framework.Wrappers.CommandWrapper ActiveToolWrapper =>
       Model.CurrentTool == null ? null : GetCommandWrapper(Model.CurrentTool.ID);
 
-    /// <summary>The wrapper of the configured command (one per command), or null when none is configured.</summary>
-    internal static ArcGIS.Desktop.Framework.Wrappers.CommandWrapper GetCommandWrapper(string id)
+    /// <summary>
+    /// The wrapper of the configured command, or null when none is configured. create: the plug-in is
+    /// made (its module loaded) when it wasn't yet, else only a made one is wrapped; searchSubcomponents:
+    /// the components of the categories count too; refresh: the plug-in's state is refreshed against its
+    /// condition first; cache: the one wrapper of the command is kept and handed out again; shortcuts:
+    /// the wrapper takes the command's shortcut tables whose conditions are true now.
+    /// </summary>
+    internal static ArcGIS.Desktop.Framework.Wrappers.CommandWrapper GetCommandWrapper(string id, bool create = true, bool searchSubcomponents = false,
+      bool refresh = false, bool cache = true, bool shortcuts = false)
     {
-      if (string.IsNullOrEmpty(id) || !(Model.GetPlugInWrapper(id) is Contracts.PlugIn plugIn))
+      if (string.IsNullOrEmpty(id) || (!create && !Model.Commands.IsMade(id)) || !(Model.GetPlugInWrapper(id, searchSubcomponents) is Contracts.PlugIn plugIn))
         return null;
+      if (refresh)
+        plugIn.Update(Model.IsConditionTrue);
       var app = _this;
-      if (app != null)
+      ArcGIS.Desktop.Framework.Wrappers.CommandWrapper wrapper = null;
+      if (app != null && cache)
       {
         app._commandWrappers ??= new System.Collections.Generic.Dictionary<string, ArcGIS.Desktop.Framework.Wrappers.CommandWrapper>();
-        if (app._commandWrappers.TryGetValue(id, out var known))
-          return known;
+        app._commandWrappers.TryGetValue(id, out wrapper);
       }
-      var wrapper = new ArcGIS.Desktop.Framework.Wrappers.CommandWrapper(plugIn,
-        Model.CustomizationRegistry.Find(Registry.esriCustomizationRecordType.esriRecTypeCommand, id));
-      if (app != null)
-        app._commandWrappers[id] = wrapper;
+      if (wrapper == null)
+      {
+        wrapper = new ArcGIS.Desktop.Framework.Wrappers.CommandWrapper(plugIn,
+          Model.CustomizationRegistry.Find(Registry.esriCustomizationRecordType.esriRecTypeCommand, id));
+        if (app != null && cache)
+          app._commandWrappers[id] = wrapper;
+      }
+      if (shortcuts)
+        wrapper.SetActiveShortcutTables();
       return wrapper;
     }
 

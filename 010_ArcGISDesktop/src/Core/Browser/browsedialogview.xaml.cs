@@ -1039,7 +1039,7 @@ namespace ArcGIS.Desktop.Core.Browser
         /// </summary>
         private MenuItem CreateMenuItem(string damlCommandId)
         {
-            var wrapper = FrameworkApplication.GetCommandWrapper(damlCommandId);
+            var wrapper = FrameworkApplication.GetCommandWrapper(damlCommandId, true, false, false, true, false);
             if (wrapper == null)
                 return null;
 

@@ -241,9 +241,9 @@ namespace ArcGIS.Desktop.Internal.Framework
 
     /// <summary>
     /// The plug-in of the configured command (made on first use) as a wrapper; null when no
-    /// command of the ID is configured.
+    /// command of the ID is configured (nor, with searchSubcomponents, a component of a category).
     /// </summary>
-    public static IPlugInWrapper GetPlugInWrapper(string id, bool searchSubcomponents = false) => _commands.GetPlugIn(id);
+    public static IPlugInWrapper GetPlugInWrapper(string id, bool searchSubcomponents = false) => _commands.GetPlugIn(id, searchSubcomponents);
 
     /// <summary>Refreshes every command made so far against its condition.</summary>
     internal static void UpdateCommands() => _commands.Update(IsConditionTrue);

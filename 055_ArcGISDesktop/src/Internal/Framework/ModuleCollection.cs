@@ -126,21 +126,27 @@ namespace ArcGIS.Desktop.Internal.Framework
     internal Dictionary<string, Record> GetRecords() => _registry.GetCustomizationRecords(esriCustomizationRecordType.esriRecTypeCommand);
 
     /// <summary>The plug-in of the command, made (with its module loaded first) on the first call (a button calling the static method its class name ends with, where it names one); null if none is configured or the command has no class.</summary>
-    internal PlugIn GetPlugIn(string id)
+    /// <remarks>With searchSubcomponents, an ID that no command has is looked for among the components of the categories.</remarks>
+    internal PlugIn GetPlugIn(string id, bool searchSubcomponents = false)
     {
       lock (_lock)
       {
         if (_plugIns.TryGetValue(id, out PlugIn plugIn))
           return plugIn;
       }
-      var record = _registry.Find(esriCustomizationRecordType.esriRecTypeCommand, id) as CommandRecord;
+      Record record = _registry.Find(esriCustomizationRecordType.esriRecTypeCommand, id) as CommandRecord;
+      // A component of a category that is a plug-in (searchSubcomponents) is made from its own record.
+      if (record == null && searchSubcomponents)
+        record = _registry.GetCustomizationRecords(esriCustomizationRecordType.esriRecTypeCategory).Values
+          .OfType<CategoryRecord>().SelectMany(c => c.GetComponentRecords()).FirstOrDefault(c => c.ID == id);
       // A menu or split button of the configuration only holds other commands: it has no plug-in.
       if (record == null || string.IsNullOrEmpty(record.ClassName))
         return null;
-      _modules.Find(record.ModuleID);
+      if (record is CommandRecord command)
+        _modules.Find(command.ModuleID);
       PlugIn created = MethodButton.Create(record.ClassName, record._containerType) ?? (PlugIn)CustomizationRegistry.CreateInstance(record);
       created.ID = id;
-      created.Condition = record.Condition;
+      created.Condition = record.ReadAttribute("condition");
       if (string.IsNullOrEmpty(created.Caption))
         created.Caption = record.Caption ?? string.Empty;
       created.Tooltip = string.IsNullOrEmpty(created.Tooltip) ? record.ReadAttribute("tooltip") ?? string.Empty : created.Tooltip;
@@ -151,6 +157,13 @@ namespace ArcGIS.Desktop.Internal.Framework
         _plugIns.Add(id, created);
       }
       return created;
+    }
+
+    /// <summary>Whether the plug-in of the ID was made.</summary>
+    internal bool IsMade(string id)
+    {
+      lock (_lock)
+        return _plugIns.ContainsKey(id);
     }
 
     /// <summary>Uninitializes and drops every plug-in made so far.</summary>
