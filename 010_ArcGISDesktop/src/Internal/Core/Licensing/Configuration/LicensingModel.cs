@@ -72,7 +72,7 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing.Configuration
 
     public ObservableCollection<LicenseItem> ExtensionItems { get; } = new ObservableCollection<LicenseItem>();
 
-    /// <summary>The extensions the Basic level disallows (queued for return when the level drops to Basic); this configuration declares none.</summary>
+    /// <summary>The extensions the Basic level disallows (queued for return when the level drops to Basic): the declared ones marked basicDisabled.</summary>
     public List<int> basicDisabledExt = new List<int>();
 
     /// <summary>Extensions switched on or off in the dialog: code, on, feature name.</summary>
@@ -80,8 +80,8 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing.Configuration
 
     private static ILicensingService Service => LicenseManager.LicensingService;
 
-    /// <summary>The extension products the configuration declares, by code.</summary>
-    private static IEnumerable<(int code, string caption)> DeclaredExtensions()
+    /// <summary>The extension products the configuration declares, by code, and whether the Basic level disallows them.</summary>
+    private static IEnumerable<(int code, string caption, bool basicDisabled)> DeclaredExtensions()
     {
       var records = FrameworkApplication.CustomizationRegistry?.GetCustomizationRecords(esriCustomizationRecordType.esriCustomizationRecordTypeMonetizedExtension);
       if (records == null)
@@ -89,7 +89,8 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing.Configuration
       foreach (var record in records.Values.OfType<ProductRecord>())
       {
         if (int.TryParse(record.Code, out int code))
-          yield return (code, string.IsNullOrEmpty(record.Caption) ? record.ID : record.Caption);
+          yield return (code, string.IsNullOrEmpty(record.Caption) ? record.ID : record.Caption,
+            string.Equals(record.ReadAttribute("basicDisabled"), "true", StringComparison.OrdinalIgnoreCase));
       }
     }
 
@@ -143,8 +144,11 @@ namespace ArcGIS.Desktop.Internal.Core.Licensing.Configuration
     public void GetExtensionItemsWithCoreProduct(LicenseType licenseType, int coreLevel, string licenseManager, bool noConnect, bool borrowed)
     {
       var items = new List<LicenseItem> { CreateCoreItem(licenseType, coreLevel, licenseManager, noConnect) };
-      foreach (var (code, caption) in DeclaredExtensions())
+      basicDisabledExt.Clear();
+      foreach (var (code, caption, basicDisabled) in DeclaredExtensions())
       {
+        if (basicDisabled)
+          basicDisabledExt.Add(code);
         var item = new LicenseItem { Code = code, Feature = caption };
         UpdateAvailability(item, licenseType, licenseManager, noConnect);
         item.IsChecked = Service.ExtensionManager_IsExtensionPersisted(code) || Service.ExtensionManager_IsExtensionCheckedOut(code)
