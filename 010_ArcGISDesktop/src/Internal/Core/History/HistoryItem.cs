@@ -39,8 +39,8 @@ namespace ArcGIS.Desktop.Internal.Core.History
 
     public string ID => _id;
 
-    /// <summary>History items stand at the root of their history.</summary>
-    public string ParentID => null;
+    /// <summary>The ID of the history control that holds the item.</summary>
+    public string ParentID => Parent?.ID;
 
     public string Name
     {
