@@ -555,7 +555,7 @@ namespace ArcGIS.Desktop.Core
         ProcessTheme(element);
 
         // Grab the add-in folders
-        ProcessAddIns(element, directory);
+        ProcessAddIns(element);
 
         // Clears only the local parameter; the caller still holds its reference.
         xmlDoc = null;
@@ -632,8 +632,7 @@ namespace ArcGIS.Desktop.Core
     /// Processes the add ins.
     /// </summary>
     /// <param name="root">The root.</param>
-    /// <param name="directory">The configuration's folder, which relative add-in folders are taken from.</param>
-    private void ProcessAddIns(XElement root, string directory)
+    private void ProcessAddIns(XElement root)
     {
       XElement element = root.Element(_ns + "AddIns");
 
@@ -657,7 +656,7 @@ namespace ArcGIS.Desktop.Core
       foreach (XElement folder in element.Elements(_ns + "AdditionalWellKnownFolder"))
       {
         // Entries are added in document order; duplicates collapse in the HashSet.
-        AddInFolders.Add(Path.Combine(directory, folder.Value));
+        AddInFolders.Add(folder.Value);
       }
     }
 

@@ -395,4 +395,196 @@ namespace ArcGIS.Desktop.Core
     #endregion
   }
 
+  /// <summary>
+  /// Reads the process command line once, at construction, into a start mode and an optional path
+  /// to open.
+  /// </summary>
+  internal class StartUpCommandLine
+  {
+    [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
+    private static extern int GetLongPathName(string path, StringBuilder longPath, int longPathLength);
+
+    public StartUpCommandLine()
+    {
+      ParseCommandLine();
+    }
+
+    public StartUpMode StartUpMode { get; private set; }
+    public string OpenPath { get; private set; }
+    public bool isPortalItem { get; private set; }
+
+    private void ParseCommandLine()
+    {
+      // With no usable arguments, the defaults are a new project and no portal item.
+      StartUpMode = StartUpMode.New;
+        isPortalItem = false;
+      string[] args = Environment.GetCommandLineArgs();
+      // args[0] is the executable path, so only later entries are examined.
+      if (args.Length <= 1) // Nothing, so return without changes
+        return;
+
+      for (int i = 1; i < args.Length; i++)
+      {
+        // "/u" is matched case-insensitively and selects an untitled start.
+        if (args[i].StartsWith("/") && string.Compare(args[i], "/u", true) == 0)
+        {
+          StartUpMode = StartUpMode.Untitled;
+        }
+        else if (args[i].StartsWith("http") || args[i].StartsWith("https"))
+        {
+          OpenPath = args[i];
+          StartUpMode = StartUpMode.Open;
+                isPortalItem = true;
+        }
+        else
+        {
+          // Arguments that are neither switches, URLs nor existing files are ignored.
+          if (File.Exists(args[i]))
+          {
+						var openPath = args[i];
+
+						// Converts short path to long path.
+
+						// To open project from file association..Make sure the path is fully resolved on open
+						if (openPath.Contains("~"))
+						{
+							StringBuilder longPath = new StringBuilder(1024);
+
+							if (GetLongPathName(openPath, longPath, longPath.Capacity) != 0)
+							{
+								openPath = longPath.ToString();
+							}
+						}
+
+						OpenPath = openPath;
+
+            // "/u" keeps the untitled mode even when a file is given, in either order, although
+            // OpenPath is still recorded.
+            if (StartUpMode != StartUpMode.Untitled)
+              StartUpMode = StartUpMode.Open;
+          }
+        }
+      }
+    }
+  }
+
+  public abstract class ProBasedApp : LicensedApplication
+  {
+		internal SignOnRoot _cachedSignOnRoot;
+
+		public abstract string ProjectFileExtension { get; }
+
+		internal abstract Task OpenProjectAsync(string projectUri);
+
+		// Convert CIM 'DocVersion' to whatever user visible project file version string should be displayed
+		public virtual string ProjectFileDisplayVersionFromCIMDocumentVersion(string docVersion)
+		{
+			return docVersion;
+		}
+
+		/// <summary>
+		/// The projects are C# application specific and the box builder may instantiate classes that are relevant
+		/// for Pro but useless for Pro C#. Override this virtual method to remove wasteful exceptions and logging.
+		/// </summary>
+		internal virtual XElement LoadSystemBrowseFiltersXML(string browseFiltersXmlFullPath)
+		{
+			// Returns null when the path is empty, the file is missing, or its text cannot be
+			// parsed as XML, so callers must handle null.
+			if (string.IsNullOrEmpty(browseFiltersXmlFullPath) || !File.Exists(browseFiltersXmlFullPath))
+				return null;
+			XDocument XBrowseFiltersDoc = null;
+			try
+			{
+				//Read the BrowseFilters.xml
+				XBrowseFiltersDoc = XDocument.Parse(File.ReadAllText(browseFiltersXmlFullPath));
+			}
+			catch (Exception)
+			{
+				return null;
+			}
+
+			if (XBrowseFiltersDoc == null)
+				return null;
+			return XBrowseFiltersDoc.Root;
+		}
+
+		/// <summary>
+		/// Returns the browse filter ID. ppkxOnly selects the template filters. Otherwise, when
+		/// projects on the portal are enabled and the portal supports them, the proprojects
+		/// variants are used. If they are enabled but the portal does not support them, the result
+		/// is always the local-and-online filter, whatever the browse target is.
+		/// </summary>
+		internal virtual string GetBrowseDialogFilterID (bool ppkxOnly, BrowseTarget browseType)
+		{
+			string id = null;
+			if (ppkxOnly)
+			{
+				if (browseType == BrowseTarget.Online)
+					id = "esri_browseDialogFilters_project_templates_allonline";
+				else if (browseType == BrowseTarget.All)
+					id = "esri_browseDialogFilters_project_templates_computerAndOnline";
+				else if (browseType == BrowseTarget.LocalAndOnline)
+					id = "esri_browseDialogFilters_projects_localAndOnline";
+				else
+					id = "esri_browseDialogFilters_project_templates";
+			}
+			else if (ArcGIS.Desktop.Internal.Models.Utilities.Util.EnableProProjects())
+			{
+				if (ArcGIS.Desktop.Internal.Models.Utilities.Util.PortalSupportsPortalProjects())
+				{
+					if (browseType == BrowseTarget.Online)
+						id = "esri_browseDialogFilters_projects_online_proprojects";
+					else if (browseType == BrowseTarget.All)
+						id = "esri_browseDialogFilters_projects_computerAndOnline_proprojects";
+					else if (browseType == BrowseTarget.LocalAndOnline)
+						id = "esri_browseDialogFilters_projects_localAndOnline_proprojects";
+					else
+						id = "esri_browseDialogFilters_projects";
+				}
+				else
+					id = "esri_browseDialogFilters_projects_localAndOnline";
+			}
+			else if (browseType == BrowseTarget.Online)
+				id = "esri_browseDialogFilters_projects_online";
+			else if (browseType == BrowseTarget.All)
+				id = "esri_browseDialogFilters_projects_computerAndOnline";
+			else if (browseType == BrowseTarget.LocalAndOnline)
+				id = "esri_browseDialogFilters_projects_localAndOnline";
+			else
+				id = "esri_browseDialogFilters_projects";
+			return id;
+		}
+
+		protected internal override void InitializeSignOn()
+		{
+			try
+			{
+				// Wait for the SignOn Dialog to be initialized before the AppHost can get started. The SignOn UI requires an event loop.
+				// so mark the ShutdownMode is set to OnExplicitShutDown until the SignOn Dialog is displayed.
+				ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown;
+				//Set the call back in Sign On for creating the dialog
+				SignOn.SetSignOnDlgCallback();
+				//make sure the signonmanager is initialized
+				SignOn.Init();
+			}
+			catch
+			{
+			}
+			finally
+			{
+				ShutdownMode = System.Windows.ShutdownMode.OnLastWindowClose;
+			}
+		}
+
+		protected internal override UIElement OnUpdateWindowControls()
+		{
+			// The sign-on root and its view model are built once and reused on later calls.
+			if (_cachedSignOnRoot == null)
+			{
+				var signOnStatusViewModel = new SignOnStatusViewModel(true);
+				_cachedSignOnRoot = new SignOnRoot() { DataContext = signOnStatusViewModel };
+			}
+			return _cachedSignOnRoot;
+		}
+	}
 }
