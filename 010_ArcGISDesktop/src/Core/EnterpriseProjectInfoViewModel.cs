@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Core
 			_initialLocation = initialLocation;
 
 			_createProjectCommand = new RelayCommand(() => CreateProjectCommandExecute(),
-				() => CreateProjectCommandCanExecute(), useCommandManager: true);
+				() => CreateProjectCommandCanExecute(), updateOnCanExecuteChanged: true, autoDisableWhenExecuting: true);
 
 			_browseProjectLocationCommand = new RelayCommand(() => BrowseProjectLocationCommandExecute(), true);
 
@@ -243,7 +243,7 @@ namespace ArcGIS.Desktop.Core
 				if (_folderNameChangedCmd == null)
 				{
 					_folderNameChangedCmd = new RelayCommand(
-						() => UpdateOnFolderNameChanged(), null, useCommandManager: true);
+						() => UpdateOnFolderNameChanged(), updateOnCanExecuteChanged: true);
 				}
 				return _folderNameChangedCmd;
 			}
@@ -285,7 +285,7 @@ namespace ArcGIS.Desktop.Core
 				if (_folderNameSelectionChangedCmd == null)
 				{
 					_folderNameSelectionChangedCmd = new RelayCommand(
-						async p => await CheckFolderExistsOnPortal(p), () => true, useCommandManager: true);
+						async p => await CheckFolderExistsOnPortal(p), () => true, updateOnCanExecuteChanged: true, autoDisableWhenExecuting: true);
 				}
 				return _folderNameSelectionChangedCmd;
 			}

@@ -100,7 +100,7 @@ namespace ArcGIS.Desktop.Core
                  {
                    OnHelp(p);
                  },
-                 _ => true,
+                 () => true,
                  false, false, false));
       }
     }

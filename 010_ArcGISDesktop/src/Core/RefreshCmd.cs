@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Core
 
 			var itemVM = CoreModule.Current.GetSelectedItem(true, true);
 			if (itemVM != null)
-				Util.NonAwaitCall(() => itemVM.RefreshAsync(), callerName: nameof(OnClick));
+				Util.NonAwaitCall(() => itemVM.RefreshAsync(), nameof(OnClick));
 		}
 
 		/// <summary>

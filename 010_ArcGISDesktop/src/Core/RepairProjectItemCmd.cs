@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Core
 				return;
 
 			var item = CoreModule.Current.GetSelectedItem(false, true);
-			Util.NonAwaitCall(() => proj.RepairProjectItem(item), callerName: nameof(OnClick));
+			Util.NonAwaitCall(() => proj.RepairProjectItem(item), nameof(OnClick));
 		}
 
 		protected internal override void OnUpdate()

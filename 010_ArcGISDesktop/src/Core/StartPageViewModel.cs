@@ -237,9 +237,9 @@ namespace ArcGIS.Desktop.Core
 		{
 			get
 			{
-				return new ArcGIS.Desktop.Framework.RelayCommand(new System.Action(async () =>
+				return new ArcGIS.Desktop.Framework.RelayCommand(new System.Func<System.Threading.Tasks.Task>(() =>
 				{
-					await OpenProjectAsync();
+					return OpenProjectAsync();
 				}), true);
 			}
 		}

@@ -24,8 +24,9 @@ namespace ArcGIS.Desktop.Framework
               ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID, "AdminSettings.xml");
       }
       ReadUserSettings(false);
-      // The scale the session runs with is the one stored when it started.
+      // The scale the session runs with is the one stored when it started; the screen tips are drawn at it.
       CurrentScaleFactor = ScaleFactor;
+      Controls.ProScreenTip.ScaleFactor = CurrentScaleFactor;
     }
 
     internal static string SettingsPath => $@"Software\ESRI\{ArcGIS.Desktop.Internal.Framework.FrameworkApplication.ProductID}\Settings";

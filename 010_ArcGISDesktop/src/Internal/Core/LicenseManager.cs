@@ -1265,7 +1265,7 @@ namespace ArcGIS.Desktop.Internal.Core
     private async void OnPortalAvailableStateEvent(EventArgs eventArgs)
     {
       string portalUrl = ((PortalAvailableStateEventArgs)eventArgs).PortalURL;
-      bool bAvailable = ((PortalAvailableStateEventArgs)eventArgs).IsAvailable;
+      bool bAvailable = ((PortalAvailableStateEventArgs)eventArgs).Available;
       await PerformHealthCheck(portalUrl, bAvailable);
     }
 

@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.Framework.Controls
     
     internal bool ShowDisabledText { get; set; }
 
-    internal static double ScaleFactor => FrameworkApplication.ScaleFactor;
+    internal static double ScaleFactor { get; set; }
 
     public Uri HelpUri
     {

@@ -250,12 +250,11 @@ namespace ArcGIS.Desktop.Framework.DragDrop
                     adornedElement = (UIElement)((ContentControl)Application.Current.MainWindow).Content;
                 }
 
-                // A drop handler may draw what is dragged itself.
-                UIElement dragAdornerContent = (GetDropHandler(dropInfo.VisualTarget) as ArcGIS.Desktop.Framework.Contracts.DropHandlerBase)?.CreateDragAdorner(dataTemplate);
+                UIElement dragAdornerContent = null;
                 // A collection is shown as a list with the template applied per item, and an empty
                 // collection gives no adorner. A string is shown as a single item even though it
                 // is IEnumerable.
-                if (dragAdornerContent == null && dropInfo.Data is IEnumerable && !(dropInfo.Data is string))
+                if (dropInfo.Data is IEnumerable && !(dropInfo.Data is string))
                 {
                     if (((IEnumerable)dropInfo.Data).Cast<object>().Count() > 0)
                     {
@@ -265,7 +264,7 @@ namespace ArcGIS.Desktop.Framework.DragDrop
                         dragAdornerContent = new Border() { Child = content };
                     }
                 }
-                else if (dragAdornerContent == null)
+                else
                 {
                     dragAdornerContent = new ContentPresenter
                     {
@@ -663,7 +662,6 @@ namespace ArcGIS.Desktop.Framework.DragDrop
 
         public static void DropTarget_PreviewDragLeave(object sender, DragEventArgs e)
         {
-            (GetDropHandler(sender as UIElement) as ArcGIS.Desktop.Framework.Contracts.DropHandlerBase)?.OnDragLeave();
             DragAdorner = null;
             DropTargetAdorner = null;
         }

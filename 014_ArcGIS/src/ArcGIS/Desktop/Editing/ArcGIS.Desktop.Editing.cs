@@ -584,6 +584,14 @@ namespace ArcGIS.Desktop.Editing
 		Task Await();
 		Task Await(Func<Task> f);
 	}
+	interface IMapSwitchingListener
+	{
+		string GetID();
+		MapSwitchingState Save(MapViewInternal outgoingMapView);
+		Task CleanUp();
+		Task OnMapViewSwitched(MapViewInternal incoming, MapViewInternal outgoing);
+		Task OnMapSwitched(MapViewInternal incoming, MapViewInternal outgoing, MapSwitchingState incomingState);
+	}
 	interface IDamlToolbarContext
 	{
 		IPlugInWrapper GetPlugInWrapper(string id);
