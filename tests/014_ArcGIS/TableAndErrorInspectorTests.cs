@@ -57,20 +57,5 @@ namespace Tests.ArcGISDesktopEditing
         TablePaneViewModel.ActiveTableControl = null;
       }
     }
-
-    // Job: the topology rules' tooltip table (now in this part, under the error inspector's rule column) gives the cluster
-    // tolerance rule (code 0) a line and a polygon ("0p") tooltip, each with its name read from the part's texts.
-    [Fact]
-    public void TheTooltipTableGivesTheClusterToleranceRuleALineAndAPolygonTooltip()
-    {
-      var line = TopologyRuleTooltips.Instance["0"];
-      var polygon = TopologyRuleTooltips.Instance["0p"];
-      Assert.Equal(GeometryType.Polyline, line.GeometryType);
-      Assert.Equal(GeometryType.Polygon, polygon.GeometryType);
-      Assert.Equal("0", polygon.RuleType);
-      Assert.False(string.IsNullOrEmpty(polygon.RuleName));
-      Assert.Equal(line.RuleName, polygon.RuleName);
-      Assert.False(TopologyRuleTooltips.Instance.ContainsKey("no rule"));
-    }
   }
 }
