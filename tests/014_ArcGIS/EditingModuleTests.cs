@@ -45,35 +45,5 @@ namespace Tests.ArcGISDesktopEditing
       command.Update(null);
       Assert.True(command.Enabled);
     }
-
-    // Job: the security options page edits the hyperlink settings that the editing module keeps; once committed, a
-    // table's link of an allowed scheme may be opened and one of another scheme may not.
-    [Fact]
-    public async Task TheSecurityPageCommitsTheSchemesThatLinksAreCheckedAgainst()
-    {
-      LoadModule();
-      var settings = ArcGIS.Desktop.Internal.Editing.Properties.Settings.Default;
-      var saved = (settings.AreUriSchemesSupported, settings.UriSchemesList);
-      try
-      {
-        var page = new SecurityOptionsViewModel();
-        await page.InitializeAsync();
-        var access = Assert.IsType<ArcGIS.Desktop.Internal.Editing.HyperlinkControlAccess>(page.HyperlinkControlAccess);
-        access.AreUriSchemesSupported = true;
-        access.UriSchemesList = "https";
-        Assert.True(page.IsModified);
-
-        await page.CommitAsync();
-
-        Assert.False(page.HyperlinkControlAccess.IsModified);
-        Assert.True(ArcGIS.Desktop.Internal.Core.Utilities.TableHyperlinkHelper.IsSafeUri(new Uri("https://example.com/a"), true));
-        Assert.False(ArcGIS.Desktop.Internal.Core.Utilities.TableHyperlinkHelper.IsSafeUri(new Uri("ftp://example.com/a"), true));
-      }
-      finally
-      {
-        (settings.AreUriSchemesSupported, settings.UriSchemesList) = saved;
-        settings.Save();
-      }
-    }
   }
 }

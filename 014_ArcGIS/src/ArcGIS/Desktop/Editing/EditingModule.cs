@@ -188,9 +188,12 @@ namespace ArcGIS.Desktop.Editing
       return datastores.ToArray();
     }
 
-    public IInternalTableControlAccess TableControlAccess { get; } = new ArcGIS.Desktop.Internal.Editing.TableControlAccess();
+    private IInternalTableControlAccess _tableControlAccess;
+    private IInternalHyperlinkAccess _hyperlinkAccess;
 
-    public IInternalHyperlinkAccess HyperlinkAccess { get; } = new ArcGIS.Desktop.Internal.Editing.HyperlinkAccess();
+    public IInternalTableControlAccess TableControlAccess => _tableControlAccess ??= new ArcGIS.Desktop.Internal.Editing.TableControlAccess();
+
+    public IInternalHyperlinkAccess HyperlinkAccess => _hyperlinkAccess ??= new ArcGIS.Desktop.Internal.Editing.HyperlinkAccess();
 
     /// <summary>Whether editing must be enabled on the edit tab before edits can be made (the administrator's setting at first).</summary>
     public bool IsEditingEnabledRequired { get; set; } = ArcGIS.Desktop.Internal.Framework.EditorSettings.RequireExplicitStartEditing?.GetValue() ?? false;
