@@ -431,7 +431,7 @@ namespace ArcGIS.Core.Geometry
       {
         // Segment handles are passed in enumeration order, so that order becomes the vertex order
         // of the new path. -1 appends the path; a value of 0 or more inserts it before that part.
-        ArcGIS.Core.Internal.Interop.Geometry.ConstructPathWithSegments(_handle, beforePartIndex, segmentHandles, segmentHandles.Length);
+        ArcGIS.Core.Internal.Interop.Geometry.ConstructPathWithSegments(_handle, beforePartIndex, segmentHandles);
       }
       catch (COMException comException)
       {

@@ -794,12 +794,12 @@ namespace ArcGIS.Core.Geometry
 
       // XY tolerance is compared before any kind check. Two unknown systems with different
       // tolerances are therefore unequal.
-      if (!Utilities.AlmostEqual(sr1.XYTolerance, sr2.XYTolerance, 0.0, 1e-12))
+      if (!Utilities.AlmostEqual(sr1.XYTolerance, sr2.XYTolerance))
         return false;
 
       // Resolution is compared only on request. If both scales are 0, both resolutions are NaN,
       // and the result depends on how AlmostEqual treats NaN.
-      if (checkResolution && !Utilities.AlmostEqual(sr1.XYResolution, sr2.XYResolution, 0.0, 1e-12))
+      if (checkResolution && !Utilities.AlmostEqual(sr1.XYResolution, sr2.XYResolution))
         return false;
 
       // Past the tolerance checks, two unknown systems are equal. When only one is unknown, the

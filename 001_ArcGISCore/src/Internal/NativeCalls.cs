@@ -421,7 +421,7 @@ namespace ArcGIS.Core.Internal
         void ConstructPathWithPoints(IntPtr handle, Int32 pathIndex, [MarshalAs(UnmanagedType.LPArray)] Coordinate[] pointArray, Int32 pointArraySize);
         void ConstructPathWithCoordinate2DArray(IntPtr handle, Int32 pathIndex, [MarshalAs(UnmanagedType.LPArray)] Coordinate2D[] pointArray, Int32 pointArraySize);
         void ConstructPathWithCoordinate3DArray(IntPtr handle, Int32 pathIndex, [MarshalAs(UnmanagedType.LPArray)] Coordinate3D[] pointArray, Int32 pointArraySize);
-        void ConstructPathWithSegments(IntPtr handle, Int32 pathIndex, IntPtr[] segmentHandles, Int32 segmentCount);
+        void ConstructPathWithSegments(IntPtr handle, Int32 pathIndex, IntPtr[] segmentHandles);
         /// <summary>
         /// startNewPart controls whether the segment starts a new part or is appended to the path
         /// at pathIndex.

@@ -1217,6 +1217,11 @@ namespace ArcGIS.Core.Internal
 	    // 1) The absolute difference is less or equal than some small epsilon
 	    // 2) The relative difference is less or equal than some epsilon times the larger value.
 
+	    internal static bool AlmostEqual(double a, double b)
+	    {
+		    return AlmostEqual(a, b, 0.0, 1e-12);
+	    }
+
 	    internal static bool AlmostEqual(double a, double b, double absEpsilon, double relEpsilon)
 	    {
 		    double d = Math.Abs(a - b);

@@ -810,11 +810,12 @@ namespace ArcGIS.Core.Internal.CIM
     /// <summary>
     /// Version of ReadSpatialReference for CIM managed SpatialReference objects.
     /// </summary>
-    internal static void ReadSpatialReference<T>(ref T spatialRef, BinaryReader reader) where T : class
+    internal static void ReadSpatialReference<T>(ref T spatialRef, BinaryReader reader) where T : SpatialReference
     {
-      // The cast gives null when the reference read is not a T; the stream has advanced
+      ArcGIS.Core.Geometry.SpatialReference coreSpatialReference = ReadSpatialReference(reader);
+      // The cast gives null when the converted reference is not a T; the stream has advanced
       // either way.
-      spatialRef = ReadSpatialReference(reader) as T;
+      spatialRef = CIMGeomertyHelper.ToCIMSpatialReference(coreSpatialReference) as T;
     }
 
     internal static DatumTransformation ReadDatumTransformation(this BinaryReader reader)
@@ -1419,13 +1420,11 @@ namespace ArcGIS.Core.Internal.CIM
     }
 
     /// <summary>
-    /// Writes a coordinate system held in its CIM XML form as the spatial reference it describes.
+    /// Version that wraps ArcGIS.Core.Geometry.SpatialReference's CIM version
     /// </summary>
-    internal static void WriteSpatialReference(this SpatialReference coordinateSystem, BinaryWriter writer)
+    internal static void WriteSpatialReference(this SpatialReference spatialRef, BinaryWriter writer)
     {
-      WriteSpatialReference(string.IsNullOrEmpty(coordinateSystem?.Xml)
-                              ? null
-                              : ArcGIS.Core.Geometry.SpatialReferenceBuilder.FromXml(coordinateSystem.Xml), writer);
+      WriteSpatialReference(CIMGeomertyHelper.ToCoreSpatialReference(spatialRef), writer);
     }
 
     internal static void WriteSpatialReference(this ArcGIS.Core.Geometry.SpatialReference spatialRef, BinaryWriter writer)
