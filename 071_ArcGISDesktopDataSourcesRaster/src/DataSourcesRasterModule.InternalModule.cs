@@ -85,11 +85,35 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       return true;
     });
 
-    // The cloud storage connection dialog has no model in the build: no connection is made.
-    Tuple<bool, string> IInternalArcGISRasterModule.ShowACSDialog(string file, Version enterpriseVersion, bool isStacMode) => Tuple.Create(false, file);
+    // No file holds the connection dialog's model: the cloud storage connection is picked as its connection file
+    // (from the given file's folder); the picked file, or the given one where cancelled.
+    Tuple<bool, string> IInternalArcGISRasterModule.ShowACSDialog(string file, Version enterpriseVersion, bool isStacMode)
+    {
+      var browser = new BrowseEnvironment(Constants.c_BrowseDialogFilter_ACS)
+      { Title = RasterResources.STACSelectACSTitle, IsSaveMode = false, InitialLocation = string.IsNullOrEmpty(file) ? null : System.IO.Path.GetDirectoryName(file) };
+      if (BrowseDialog.ShowDialog(browser) != true || browser.SelectedItems?.FirstOrDefault()?.Path is not { } path)
+        return Tuple.Create(false, file);
+      return Tuple.Create(true, path);
+    }
 
-    // No dialog view takes the connection model here; a new connection has no file yet.
-    Tuple<bool, string> IInternalArcGISRasterModule.ShowSTACConnectionDialog(bool isNew) => Tuple.Create(false, string.Empty);
+    // The connection dialog on a new connection file (named in the save dialog) or on a picked one; the file, saved on OK.
+    Tuple<bool, string> IInternalArcGISRasterModule.ShowSTACConnectionDialog(bool isNew)
+    {
+      Microsoft.Win32.FileDialog fileDialog = isNew
+        ? new Microsoft.Win32.SaveFileDialog { Title = RasterResources.SaveAsStacConnectionFile }
+        : new Microsoft.Win32.OpenFileDialog { Title = RasterResources.STACSelectSTACConnectionsFile };
+      fileDialog.Filter = "STAC (*.astac)|*.astac";
+      if (fileDialog.ShowDialog() != true)
+        return Tuple.Create(false, string.Empty);
+      var vm = new Utils.STAC.STACConnectionDialogViewModel();
+      vm.InitializeAsync(fileDialog.FileName).GetAwaiter().GetResult();
+      var view = new Utils.STAC.STACConnectionDialogView { DataContext = vm, Title = RasterResources.CreateSTACConnectionTitle, Owner = FrameworkApplication.Current?.MainWindow };
+      view.OkButton.Click += (s, e) => view.DialogResult = true;
+      if (view.ShowDialog() != true)
+        return Tuple.Create(false, string.Empty);
+      vm.OnOK();
+      return Tuple.Create(true, fileDialog.FileName);
+    }
 
     // The core part's coordinate system picker, opened on the given reference; the picked one's XML, null where cancelled.
     async Task<string> IInternalArcGISRasterModule.ShowCoordinateSystemPickerDialog(string spatialReferenceXML)
@@ -101,7 +125,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster
       return picked == null ? null : await QueuedTask.Run(() => picked.ToXml());
     }
 
-    // A multidimensional item asks whether it renders as a time series; cancel leaves it out of the map.
+    // A multidimensional item asks whether it renders as a time series: the answer goes to the raster setting that
+    // the engine reads as it makes the item's layer; cancel leaves it out of the map.
     async Task<bool> IInternalArcGISRasterModule.CheckTimeSeriesRender(ItemInfoValue itemInfoRaster, string defaulVar)
     {
       var info = await QueuedTask.Run(() => RasterService.QueryMultidimensionalInfo(ProjectID, string.Empty, itemInfoRaster.catalogPath));
@@ -109,27 +134,37 @@ namespace ArcGIS.Desktop.DataSourcesRaster
         return true;
       var answer = ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(RasterResources.DialogMessageRenderTimeSeries, RasterResources.DialogCaptionRenderTimeSeries,
         System.Windows.MessageBoxButton.YesNoCancel, System.Windows.MessageBoxImage.Question);
-      return answer != System.Windows.MessageBoxResult.Cancel;
+      if (answer == System.Windows.MessageBoxResult.Cancel)
+        return false;
+      ((IRasterSettingsInternal)this).IsDatasetTiledForTimeSeries = answer == System.Windows.MessageBoxResult.Yes;
+      return true;
     }
 
     void IInternalArcGISRasterModule.UpdateCurrentDisplaySliceUI(CIMRasterMultidimensionalDisplayDefinition displayDef) =>
       CurrentDisplaySliceChanged?.Invoke(displayDef);
 
-    // The PDF's options (no password) make its raster layer in the active map.
-    Task<bool?> IInternalArcGISRasterModule.ShowPDFOptions(string path) => QueuedTask.Run<bool?>(() =>
-    {
-      var map = ActiveMapURI;
-      if (map == null)
-        return null;
-      var options = RasterService.GetPDFOptions(path, string.Empty);
-      if (options == null)
-        return false;
-      RasterService.CreatePDFRasterLayer(ProjectID, map, options);
-      return true;
-    });
+    // No file holds the PDF options dialog: none is shown (false), and the map adds the PDF as it is.
+    Task<bool?> IInternalArcGISRasterModule.ShowPDFOptions(string path) => Task.FromResult<bool?>(false);
 
-    // The hyperspectral data dialog's view takes no model in the build.
-    Task<bool?> IInternalArcGISRasterModule.ShowHyperspectralDataDialog() => Task.FromResult<bool?>(null);
+    // The hyperspectral file is picked, then confirmed in the add hyperspectral data dialog; the engine makes its layer
+    // in the active map with all its bands. Null where cancelled; false where no layer was made.
+    async Task<bool?> IInternalArcGISRasterModule.ShowHyperspectralDataDialog()
+    {
+      var browser = new BrowseEnvironment("esri_browseDialogFilters_rasters") { Title = RasterResources.AddHyperspectralData, IsSaveMode = false };
+      if (BrowseDialog.ShowDialog(browser) != true || browser.SelectedItems?.FirstOrDefault()?.Path is not { } path)
+        return null;
+      var vm = new Utils.HyperSpectral.AddHyperspectralDataViewModel { InputImageFile = path, EnableOK = true };
+      var view = new Utils.HyperSpectral.AddHyperspectralDataView { DataContext = vm, Title = RasterResources.AddHyperspectralData, Owner = FrameworkApplication.Current?.MainWindow };
+      view.OkButton.Click += (s, e) => view.DialogResult = true;
+      if (view.ShowDialog() != true)
+        return null;
+      if (ActiveMapURI is not { } map)
+        return false;
+      var options = await CreatePropertySetAsync();
+      options.SetValue(nameof(vm.InputImageFile), vm.InputImageFile);
+      options.SetValue(nameof(vm.BandSelectionMethod), vm.BandSelectionMethod);
+      return await QueuedTask.Run(() => !string.IsNullOrEmpty(RasterService.CreateHyperspectralRasterLayer(ProjectID, map, options)));
+    }
 
     Task<bool> IInternalArcGISRasterModule.SetImageCollectionAsStereoMapSourceAsync(string mapURI, ItemInfoValue item) => QueuedTask.Run(() =>
     {

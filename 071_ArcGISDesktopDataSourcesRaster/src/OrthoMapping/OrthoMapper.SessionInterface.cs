@@ -178,8 +178,20 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
       // The tie points are adjusted again through a silent block adjustment.
       public Task<bool> RunAdjustTiePointsAsync() => RunBlockAdjustmentAsync(true);
 
-      // No page in the build shows the reality products' advanced properties.
-      public bool OpenRealityProdsAdvancedPropsPage() => false;
+      // The reality products' advanced settings of the workspace in their dialog; true where they were committed (OK).
+      // Only a reality mapping workspace has them.
+      public bool OpenRealityProdsAdvancedPropsPage()
+      {
+        if (!IsRealityMapping)
+          return false;
+        var vm = new RealityProdsAdvancedPropsViewModel(WorkspaceInfo, true);
+        vm.InitializeAsync();
+        var view = new RealityProdsAdvancedPropsDialogView { DataContext = vm, Owner = FrameworkApplication.Current?.MainWindow };
+        view.OkButton.Click += (s, e) => vm.OnOK();
+        view.ShowDialog();
+        vm.Uninitialize();
+        return vm.DialogResult == true;
+      }
 
       #endregion
 

@@ -1,10 +1,10 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Internal.DesktopService;
 
@@ -29,45 +29,22 @@ namespace ArcGIS.Desktop.FullMotionVideo.Local
       return builder.ToString();
     }
 
-    /// <summary>A WGS84 location (X longitude, Y latitude) as the map shows locations: decimal degrees.</summary>
-    internal static Task<string> FormatLocation(WKSPoint point, Map map) => FormatLocation(point, "DD");
+    /// <summary>
+    /// A WGS84 location (X longitude, Y latitude) in the map's location display format; null where the map names
+    /// none.
+    /// </summary>
+    internal static Task<string> FormatLocation(WKSPoint point, Map map) =>
+      QueuedTask.Run(() => map?.GetLocationUnitFormat()?.FormatLocation(point.X, point.Y, SpatialReferences.WGS84));
 
     /// <summary>
-    /// A WGS84 location (X longitude, Y latitude) in the named format: DD (decimal degrees), DDM
-    /// (degrees and decimal minutes) or DMS (degrees, minutes and seconds); null for another name.
+    /// A WGS84 location (X longitude, Y latitude) in the named notation (DD, DDM, DMS, MGRS, UTM, USNG, GARS,
+    /// GeoRef); null for another name.
     /// </summary>
     internal static Task<string> FormatLocation(WKSPoint point, string format)
     {
-      string text;
-      switch ((format ?? string.Empty).Trim().ToUpperInvariant())
-      {
-        case "DD":
-          text = string.Format(CultureInfo.InvariantCulture, "{0:0.000000}° {1} {2:0.000000}° {3}", Math.Abs(point.Y), point.Y < 0 ? 'S' : 'N', Math.Abs(point.X), point.X < 0 ? 'W' : 'E');
-          break;
-        case "DDM":
-          text = $"{Degrees(point.Y, 'N', 'S', false)} {Degrees(point.X, 'E', 'W', false)}";
-          break;
-        case "DMS":
-          text = $"{Degrees(point.Y, 'N', 'S', true)} {Degrees(point.X, 'E', 'W', true)}";
-          break;
-        default:
-          text = null;
-          break;
-      }
-      return Task.FromResult(text);
-    }
-
-    private static string Degrees(double value, char positive, char negative, bool withSeconds)
-    {
-      double abs = Math.Abs(value);
-      int degrees = (int)abs;
-      double minutes = (abs - degrees) * 60;
-      char hemisphere = value < 0 ? negative : positive;
-      if (!withSeconds)
-        return string.Format(CultureInfo.InvariantCulture, "{0}° {1:0.0000}' {2}", degrees, minutes, hemisphere);
-      int wholeMinutes = (int)minutes;
-      double seconds = (minutes - wholeMinutes) * 60;
-      return string.Format(CultureInfo.InvariantCulture, "{0}° {1}' {2:0.00}\" {3}", degrees, wholeMinutes, seconds, hemisphere);
+      if (!Enum.TryParse(format?.Trim(), true, out GeoCoordinateType type) || !Enum.IsDefined(type))
+        return Task.FromResult<string>(null);
+      return QueuedTask.Run(() => MapPointBuilderEx.CreateMapPoint(point.X, point.Y, SpatialReferences.WGS84).ToGeoCoordinateString(new ToGeoCoordinateParameter(type)));
     }
   }
 }

@@ -1,8 +1,11 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Common;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature;
+using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Panes;
+using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer
@@ -13,10 +16,16 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer
     internal sealed partial class InspectionController
     {
         /// <summary>
-        /// Shows the inspection viewer. No file holds the viewer's pane (nor its id), so there is
-        /// nothing to open yet: sketches go on the active view.
+        /// Shows the inspection viewer: its open pane is activated (or the pane is opened) and shows the current image.
         /// </summary>
-        internal Task ShowInspectionViewerAsync() => Task.CompletedTask;
+        internal Task ShowInspectionViewerAsync()
+        {
+            var pane = FrameworkApplication.Panes.Find(InspectionViewerPaneViewModel.PaneID).OfType<InspectionViewerPaneViewModel>().FirstOrDefault();
+            if (pane == null)
+                return (FrameworkApplication.Panes.Create(InspectionViewerPaneViewModel.PaneID) as InspectionViewerPaneViewModel)?.ShowCurrentImageAsync() ?? Task.CompletedTask;
+            pane.Activate();
+            return pane.ShowCurrentImageAsync();
+        }
 
         /// <summary>
         /// Measures the sketched geometry in its spatial reference's unit: a distance is the line's

@@ -31,11 +31,28 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer
         internal IImageSourceInfo CurrentInspectionViewerImage { get; set; }
 
         /// <summary>
-        /// The colour the current inspection state's symbolized domain value gives its features. No
-        /// inspection state is kept in the build yet (nothing opens an inspection), so there is none:
-        /// null, and features keep their symbol's own colour.
+        /// The colour of the current inspection state's value of the symbolized field (the schema's field whose coded
+        /// values colour the features): the open feature's value, else the value entered for a new entry. Null where
+        /// no field is symbolized or the value is none of its codes: features keep their symbol's own colour.
         /// </summary>
-        internal CIMColor GetCurrentInspectionStateSymbolizedDomainColor() => null;
+        internal CIMColor GetCurrentInspectionStateSymbolizedDomainColor()
+        {
+            var field = InspectionController.Instance.GetCurrentInspectionSchema()?.InspectionFields.FirstOrDefault(x => x.IsSymbolizedField);
+            if (field == null)
+                return null;
+            var state = CurrentInspectionState.Instance;
+            object value;
+            if (state.CurrentActiveInspectionFeature != null)
+            {
+                var attribute = state.CurrentActiveInspectionFeature.Details?.Values.FirstOrDefault(x => x.FieldId == field.Id);
+                value = attribute?.DomainValue ?? attribute?.Value;
+            }
+            else
+                value = state.EntryFields.FirstOrDefault(x => x.Field == field)?.FieldValue?.Value;
+            return value is IConvertible && int.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), out int code)
+                ? field.Domain.FirstOrDefault(x => x.Value == code)?.Color
+                : null;
+        }
 
         internal Task ClearAllInspectionOverlaysAsync()
         {
