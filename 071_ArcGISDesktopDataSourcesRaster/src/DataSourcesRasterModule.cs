@@ -400,6 +400,10 @@ namespace ArcGIS.Desktop.DataSourcesRaster
     #endregion
 
     #region Georeferencing
+    internal static GeoreferencingEditor GeoreferencingEditor
+    {
+      get { return GeoreferencingEditor.Instance; }
+    }
     #endregion
 
     #region RasterFunctionEditor
@@ -615,6 +619,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster
         Trace.WriteLine(ex.Message);
         Trace.WriteLine("---------- End: Process.Mosaic() ---------------");
       }
+    }
+
+    internal static PixelEditor PixelEditor
+    {
+      get { return PixelEditor.Instance; }
     }
 
     internal static void ShowImageInformationDockPane()

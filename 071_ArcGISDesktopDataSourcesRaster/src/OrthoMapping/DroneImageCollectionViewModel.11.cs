@@ -108,8 +108,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
                 if (columns > 0)
                     newInfo.SetValue("Columns", columns);
 
-                // The flag is set when the focal length is not valid.
-                camera.InvalidFocalLength = Settings.InvalidFocalLength = !IsFLenValid(OrthoUtils.MakeObservable(newInfo, ONPSWSyncMode.Implicit));
+                // The flag stores the result of IsFLenValid as it is.
+                camera.InvalidFocalLength = Settings.InvalidFocalLength = IsFLenValid(OrthoUtils.MakeObservable(newInfo, ONPSWSyncMode.Implicit));
                 camera.IsCameraModelNotInDatabase = Settings.IsCameraModelNotInDatabase = false;
                 return newInfo;
             }

@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 					// Tie points are computed only with more than one source image and
 					// GenerateTiePoints not turned off, or always when the sources are externally
 					// adjusted.
-					if (((OrthoUtils.GetSourceCollectionSize(WorkspaceInfo) > 1 && OrthoUtils.GetValue(blkAdjParams, "GenerateTiePoints", defaultValue: true)) ? true : false) || isExternallyAdjusted)
+					if (((OrthoUtils.GetSourceCollectionSize(WorkspaceInfo) > 1 && OrthoUtils.GetValue(blkAdjParams, "GenerateTiePoints", defaultVal: true)) ? true : false) || isExternallyAdjusted)
 					{
 						// With existing GCPs, tie points go to a temporary shapefile and text2
 						// receives its path; without GCPs they are written straight to the control
@@ -85,7 +85,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
 					}
 				}
 				// An empty text means no solution DSM is passed to the apply step.
-				mdlPst.Add(PrepareApplyBlockAdjustmentToolInfo("ADJUST", itemPaths[esriOrthoWksItemType.SolutionTable], text, itemPaths[esriOrthoWksItemType.ControlPoints], itemPaths[esriOrthoWksItemType.SolutionPoints], isApplyAttitude: false, "#", "#", OrthoUtils.GetValue(blkAdjParams, "AdjustTiePoints", defaultValue: false)));
+				mdlPst.Add(PrepareApplyBlockAdjustmentToolInfo("ADJUST", itemPaths[esriOrthoWksItemType.SolutionTable], text, itemPaths[esriOrthoWksItemType.ControlPoints], itemPaths[esriOrthoWksItemType.SolutionPoints], isApplyAttitude: false, "#", "#", OrthoUtils.GetValue(blkAdjParams, "AdjustTiePoints", defaultVal: false)));
 				dictionary = itemPaths;
 				// text2 stays empty when no temporary file was made.
 				return Tuple.Create(mdlPst, dictionary, text2);

@@ -57,11 +57,11 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
     /// The property set's value under the key as T, or the default value when the set is null,
     /// lacks the key, or its value doesn't convert.
     /// </summary>
-    public static T GetValue<T>(INativePropertySet propertySet, string key, T defaultValue = default)
+    public static T GetValue<T>(INativePropertySet propertySet, string key, T defaultVal = default)
     {
       if (propertySet == null || !propertySet.ContainsKey(key))
-        return defaultValue;
-      return RasterFunctionEditor.RFxEditorUtils.GetValue<T>(propertySet.GetValue(key), defaultValue);
+        return defaultVal;
+      return RasterFunctionEditor.RFxEditorUtils.GetValue<T>(propertySet.GetValue(key), defaultVal);
     }
 
     public static void ProcessException(string owner, string method, Exception ex)

@@ -142,7 +142,7 @@ namespace ArcGIS.Desktop.FullMotionVideo.Ribbon
 				if (_mvi == null)
 					return;
 
-				var handle = _mvi.GetWindowHandle(IntPtr.Zero);
+				var handle = _mvi.GetWindowHandle();
 				// The click position is read from the current cursor, not from the event, and
 				// converted to client coordinates of the map window.
 				_ = Win32Helper.GetCursorPos(out var pt);

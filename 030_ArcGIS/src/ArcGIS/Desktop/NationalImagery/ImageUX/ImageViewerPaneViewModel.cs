@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.NationalImagery.ImageUX
         /// <summary>The image view the pane shows.</summary>
         internal ImageViewInternal ImageViewInternal => _imageViewInternal ??= new ImageViewInternal(this);
 
-        public bool ContentsReady => true;
+        public bool ContentsReady => Contents != null;
 
         public Contents Contents => ImageViewInternal.Contents;
 
