@@ -121,6 +121,7 @@ namespace Tests.ElraVo
       (esriCustomizationRecordType.esriRecTypeModule, "esri_datasourcesraster"),
       (esriCustomizationRecordType.esriRecTypePropertySheet, "esri_datasourcesraster_STACConnectionPropertySheet"),
       (esriCustomizationRecordType.esriRecTypePane, "esri_datasourcesraster_RFxEditorPaneViewModel"),
+      (esriCustomizationRecordType.esriRecTypePane, "esri_datasourcesraster_inspectionViewerPane"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_orthoMappingGCPManager"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_orthoMappingImageInspector"),
       (esriCustomizationRecordType.esriRecTypeDockPane, "esri_datasourcesraster_measurementResults"),

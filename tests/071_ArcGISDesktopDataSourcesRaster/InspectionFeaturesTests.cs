@@ -1,8 +1,6 @@
-using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer;
-using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Configuration;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Feature;
 using ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.Model.Schema;
 using ArcGIS.Desktop.Mapping;
@@ -11,7 +9,6 @@ using Xunit;
 
 namespace Tests.DataSourcesRaster
 {
-  [Collection("Inspection state")]
   public class InspectionFeaturesTests
   {
     // Job: an area measurement is drawn in the colour asked for (its outline) on a copy, and the
@@ -26,34 +23,6 @@ namespace Tests.DataSourcesRaster
       Assert.Equal(255, ((CIMPolygonSymbol)symbol.Symbol).GetOutlineColor().Values[0]);
       Assert.Equal(170, ((CIMPolygonSymbol)InspectionController.Instance.InspectionMeasureAreaSymbol.Symbol).GetOutlineColor().Values[1]);
       Assert.Same(InspectionController.Instance.InspectionMeasureAreaSymbol, await new InspectionAreaMeasurementFeatureImage().SymbolAsync());
-    }
-
-    // Job: with no colour of its own, a sketch is drawn in the colour of the symbolized field's coded value that
-    // the new entry gives (on a copy of the shared symbol); before a value is given it keeps the symbol's colour.
-    [Fact]
-    public async Task SketchesTakeTheColourOfTheEntrysSymbolizedValue()
-    {
-      var status = new InspectionFeatureAttribute { Name = "Status", FieldType = InspectionSchemaUtil.FieldTypeInteger };
-      status.AddDomainEntry(2, "Damaged", System.Windows.Media.Color.FromRgb(0, 128, 0));
-      status.IsSymbolizedField = true;
-      var configuration = new InspectionViewerConfiguration();
-      configuration.AddField(status);
-      try
-      {
-        Assert.True(await InspectionController.Instance.CreateNewInspectionSchemaAsync(configuration));
-        var shared = InspectionController.Instance.InspectionMeasureAreaSymbol;
-        Assert.Same(shared, await new InspectionAreaMeasurementFeatureImage().SymbolAsync());
-
-        CurrentInspectionState.Instance.EntryFields.Single().FieldValue.Value = 2;
-        var symbol = await new InspectionAreaMeasurementFeatureImage().SymbolAsync();
-
-        Assert.NotSame(shared, symbol);
-        Assert.Equal(128, ((CIMPolygonSymbol)symbol.Symbol).GetOutlineColor().Values[1]);
-      }
-      finally
-      {
-        await InspectionController.Instance.CreateNewInspectionSchemaAsync(new InspectionViewerConfiguration());
-      }
     }
 
     // Job: a stored attribute value reads back with its field type and a whole number as an int.

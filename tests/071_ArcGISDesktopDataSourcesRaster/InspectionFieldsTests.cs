@@ -10,8 +10,6 @@ using Xunit;
 
 namespace Tests.DataSourcesRaster
 {
-  // The inspection state and schema are the viewer's singletons: their tests run one after another.
-  [Collection("Inspection state")]
   public class InspectionFieldsTests
   {
     // Job: a configuration's fields become the inspection's schema and a new entry's fields; a required
