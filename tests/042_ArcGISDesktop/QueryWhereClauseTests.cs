@@ -6,12 +6,13 @@ namespace Tests.Workflow
 {
   public class QueryWhereClauseTests
   {
-    // A job query over fields of other tables: each such table is joined to the jobs table by its join key
-    // (once, however many of its fields are picked), and the user's own clause is ANDed after the joins.
+    // A job query over fields of other tables: where the workflow database gives no join field (here no database is
+    // at hand), each such table is joined to the jobs table by its join key (once, however many of its fields are
+    // picked), and the user's own clause is ANDed after the joins.
     [Fact]
     public void AJobQueryJoinsEachPickedTableOnceAndAddsTheUsersClause()
     {
-      var walker = new SchemaXMLWalker();
+      var walker = new SchemaXMLWalker(() => null);
       SchemaField holdsJoin = new SchemaField { FieldFullName = "JTX_HOLDS.JOB_ID", JoinKey = "JTX_JOBS.JOB_ID" };
       SchemaField usersJoin = new SchemaField { FieldFullName = "JTX_USERS.USER_NAME", JoinKey = "JTX_JOBS.ASSIGNED_TO" };
       var joinMap = new Dictionary<SchemaField, SchemaField>
