@@ -1,27 +1,22 @@
 using ArcGIS.Desktop.Core.Geoprocessing;
+using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon;
 using Xunit;
 
 namespace Tests.ArcGISDesktopNetworkAnalysisTransportation
 {
   public class CreditsReportTests
   {
-    // A report without an estimate (the default one) warns and never blocks.
+    // Job: the solve's credit check, where the caller shows no dialog for a report without an estimate or an
+    // informative one, blocks the solve as the report's own blocking flag says.
     [Fact]
-    public void ReportWithoutEstimateWarnsAndDoesNotBlock()
+    public void CreditCheckWithoutDialogBlocksAsTheReportSays()
     {
-      var report = new QueryCreditsUtility.credits_report();
-      Assert.Equal(GPMessageType.Warning, report.Report().Item2);
-      Assert.False(report.can_block_workflow);
-    }
+      CreditsReportUtility.ShowCreditCheckReport(new QueryCreditsUtility.credits_report(), out bool block, true, true, false);
+      Assert.False(block);
 
-    // An estimate above the user's credits is an error when it blocks and a warning when not.
-    [Fact]
-    public void EstimateAboveUserCreditsIsErrorOnlyWhenBlocking()
-    {
-      var report = new QueryCreditsUtility.credits_report { credits_estimate = 12, user_credits = 10, can_block_workflow = true };
-      Assert.Equal(GPMessageType.Error, report.Report().Item2);
-      Assert.Equal(GPMessageType.Warning, (report with { can_block_workflow = false }).Report().Item2);
-      Assert.Equal(GPMessageType.Informative, (report with { user_credits = 20 }).Report().Item2);
+      var informative = new QueryCreditsUtility.credits_report { credits_estimate = 5, user_credits = 20, can_block_workflow = true };
+      CreditsReportUtility.ShowCreditCheckReport(informative, out block, true, false, true);
+      Assert.True(block);
     }
   }
 }

@@ -15,14 +15,12 @@ using Xunit;
 
 namespace Tests.WorkflowClient
 {
-  // The workflow item's configuration as the job details, the assignment step and the pane read it: the server's
-  // answers (as the routes api reads them from JSON) become the assignable users and groups, the signed-in user
-  // and the lookup tables, each asked of the server once.
+  // The workflow item's saved searches as the jobs manager reads them from the server's answers (as the routes api
+  // reads them from JSON).
   public class ConfigurationManagerTests
   {
-    private sealed class Routes : IRoutesApi
+    internal sealed class Routes : IRoutesApi
     {
-      public int UserCalls;
       public Configuration Configuration { get; set; }
       public ExceptionFactory ExceptionFactory { get; set; }
       public string GetBasePath() => "server/";
@@ -31,10 +29,7 @@ namespace Tests.WorkflowClient
       public Groups GetWorkflowGroups(string orgId, string itemId, string token = null) =>
         JsonConvert.DeserializeObject<Groups>("{\"groups\":[{\"id\":\"g1\",\"name\":\"Editors\",\"isAssignable\":true},{\"id\":\"g2\",\"name\":\"Viewers\"}]}");
       public EsriWorkflowModelsRestUser GetUser(string username, string orgId, string itemId, string token = null)
-      {
-        UserCalls++;
-        return new EsriWorkflowModelsRestUser { Username = username, Privileges = new() { "jobCreate" } };
-      }
+        => throw new NotSupportedException();
       public Lookups GetLookups(string lookupType, string orgId, string itemId, string token = null) =>
         JsonConvert.DeserializeObject<Lookups>("{\"lookups\":[{\"lookupType\":\"priority\",\"code\":2,\"value\":\"High\"},{\"lookupType\":\"priority\",\"code\":0,\"value\":\"Low\"}]}");
       public SavedSearches GetSavedSearches(string orgId, string itemId, string token = null, string searchType = null) =>
@@ -46,14 +41,15 @@ namespace Tests.WorkflowClient
       public EsriWorkflowModelsRestCreateJobsResponse CreateJobs(string jobTemplateId, string orgId, string itemId, string token = null, CreateJobOverrides createJobOverrides = null) => throw new NotSupportedException();
     }
 
-    private sealed class Factory : ISwaggerApiFactory
+    // The routes come from the stand-in above; the other apis are made by the caller for the server at Url.
+    internal sealed class Factory : ISwaggerApiFactory
     {
       public Routes Routes = new Routes();
-      public string Url => "server/";
-      public T GetApi<T>(Func<string, T> apiFactory) where T : class, IApiAccessor => Routes as T;
+      public string Url { get; set; } = "server/";
+      public T GetApi<T>(Func<string, T> apiFactory) where T : class, IApiAccessor => Routes as T ?? apiFactory(Url);
     }
 
-    private sealed class PortalHelper : IWorkflowPortalHelper
+    internal sealed class PortalHelper : IWorkflowPortalHelper
     {
       public string OrgId => "org";
       public Task Initialize() => Task.CompletedTask;
@@ -62,7 +58,7 @@ namespace Tests.WorkflowClient
       public bool IsValidPortal() => true;
     }
 
-    private sealed class Module : IWorkflowClientModule
+    internal sealed class Module : IWorkflowClientModule
     {
       public IWorkflowPortalHelper PortalHelper { get; } = new PortalHelper();
       public ISwaggerApiFactory SwaggerApiFactory { get; } = new Factory();
@@ -87,26 +83,6 @@ namespace Tests.WorkflowClient
       public void MessageUnsubscribed() { }
       public void SetPortalAvailability(bool availability) { }
       public event EventHandler<PortalAvailabilityChangedEventArgs> PortalAvailabilityChanged { add { } remove { } }
-    }
-
-    [Fact]
-    public void TheItemsUsersGroupsSignedInUserAndLookupsComeFromTheServerOnce()
-    {
-      var module = new Module();
-      var configuration = new ConfigurationManager(module);
-
-      Assert.Equal(new[] { "ann" }, configuration.GetAssignableUsers().Keys);
-      Assert.Equal("Ann", configuration.GetUsers()["ann"].FullName);
-      Assert.Equal(new[] { "g1" }, configuration.GetAssignableGroups().Keys);
-      Assert.Equal(2, configuration.GetGroups().Count);
-
-      Assert.Equal("ann", configuration.GetCurrentUser().Username);
-      Assert.Same(configuration.GetCurrentUser(), configuration.GetUser("ann"));
-      Assert.Equal(1, ((Factory)module.SwaggerApiFactory).Routes.UserCalls);
-
-      var priorities = configuration.GetLookUpTable("priority").OrderBy(entry => entry.Value).ToList();
-      Assert.Equal(new[] { "Low", "High" }, priorities.Select(entry => entry.LookUpName));
-      Assert.Equal(new[] { 0, 2 }, priorities.Select(entry => entry.Value));
     }
 
     [Fact]

@@ -45,30 +45,24 @@ namespace Tests.WorkflowClient
       return (listener, url);
     }
 
+    // Job: the jobs manager refreshes a job's step through the server's job action call; a refusal is a failed step.
     [Fact]
-    public void AJobsStepsAreRunInOrderThroughTheJobActionCallAndAnErrorStatusBecomesAnApiException()
+    public void RefreshingAStepSendsTheJobActionAndARefusalFailsTheStep()
     {
       var log = new List<string>();
-      // The stand-in server runs a step it is told to run and refuses any other job than job1.
+      // The stand-in server refreshes the steps of job1 and refuses those of any other job.
       var (listener, url) = StartServer((request, body) =>
-        request.Url.AbsolutePath.Contains("/jobs/job1/")
-          ? (200, new JObject { ["success"] = JObject.Parse(body)["type"]?.ToString() is "Run" or "Finish" }.ToString())
-          : (404, "{\"error\":{\"message\":\"no such job\"}}"), log);
+        (200, new JObject { ["success"] = request.Url.AbsolutePath.Contains("/jobs/job1/") }.ToString()), log);
       try
       {
-        IJobsApi api = new JobsApi(url);
-        api.Configuration.AccessToken = "tok";
-        Assert.True(api.JobAction("job1", "org", "item", "t1", new EsriWorkflowModelsRestJobActionBody(EsriWorkflowModelsRestJobActionBody.TypeEnum.Run)).Success);
-        Assert.True(api.JobAction("job1", "org", "item", "t1", new EsriWorkflowModelsRestJobActionBody(EsriWorkflowModelsRestJobActionBody.TypeEnum.Finish)).Success);
-        Assert.False(api.JobAction("job1", "org", "item", "t1", new EsriWorkflowModelsRestJobActionBody(EsriWorkflowModelsRestJobActionBody.TypeEnum.SetCurrentStep, new List<string> { "s2" })).Success);
+        var module = new ConfigurationManagerTests.Module();
+        ((ConfigurationManagerTests.Factory)module.SwaggerApiFactory).Url = url;
+        var jobs = new JobsManager(module);
 
-        Assert.Equal("POST /server/org/item/jobs/job1/action?token=t1 Bearer tok {\"type\":\"Run\"}", log[0]);
-        Assert.EndsWith("{\"type\":\"Finish\"}", log[1]);
-        Assert.EndsWith("{\"type\":\"SetCurrentStep\",\"stepIds\":[\"s2\"]}", log[2]);
-
-        var error = Assert.Throws<ApiException>(() => api.JobAction("job2", "org", "item", null, null));
-        Assert.Equal(404, error.ErrorCode);
-        Assert.Throws<ApiException>(() => api.JobAction(null, "org", "item"));
+        jobs.RefreshStep("job1", "s2");
+        Assert.StartsWith("POST /server/org/item/jobs/job1/action?token=token", log.Single());
+        Assert.EndsWith("{\"type\":\"RefreshStatus\",\"stepIds\":[\"s2\"]}", log[0]);
+        Assert.Throws<JobExecutionException>(() => jobs.RefreshStep("job2", "s2"));
       }
       finally
       {

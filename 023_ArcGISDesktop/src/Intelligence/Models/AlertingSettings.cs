@@ -1,5 +1,6 @@
 using System.Configuration;
 using ArcGIS.Desktop.Intelligence.Interfaces;
+using ArcGIS.Desktop.Intelligence.Configuration.Interfaces;
 
 namespace ArcGIS.Desktop.Intelligence.Models
 {
@@ -47,5 +48,10 @@ namespace ArcGIS.Desktop.Intelligence.Models
       set => SetProperty(ref _showFieldAlias, value);
     }
     #endregion Public Methods
+
+    /// <summary>The configuration's (025's) list view choices: this part shows no such list, and its settings file keeps none.</summary>
+    public int ListViewViewOption { get; set; }
+
+    public int ProjectCategorySort { get; set; }
   }
 }
