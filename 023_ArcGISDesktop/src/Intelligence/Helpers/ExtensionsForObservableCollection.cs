@@ -60,7 +60,7 @@ namespace ArcGIS.Desktop.Intelligence.Helpers
                 {
                     if (!oc.Contains(n0))
                     {
-                        oc.AddEx(n0);
+                        oc.AddEx(n0, true);
                     }
                 }
 

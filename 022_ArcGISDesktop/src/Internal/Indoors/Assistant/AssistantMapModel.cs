@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Core;
+using ArcGIS.Desktop.Framework;
+using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Mapping;
 
 #nullable enable
@@ -99,9 +101,10 @@ namespace ArcGIS.Desktop.Internal.Indoors.Assistant
             return (layer.GetDataConnection() as CIMStandardDataConnection)?.WorkspaceConnectionString?.IndexOf("VERSION=", StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
+        /// <summary>The organization signed in to on the active portal, as the sign-on service names it.</summary>
         public Task<string> GetPortalOrgName()
         {
-            return Task.FromResult(ArcGISPortalManager.Current.GetActivePortal()?.PortalUri?.Host ?? string.Empty);
+            return ((IInternalCoreModule)FrameworkApplication.FindModule("esri_core_module")).GetSignOn().GetSignedOnOrganizationNameAsync(ArcGISPortalManager.Current.GetActivePortal()?.PortalUri?.ToString());
         }
 
         /// <summary>A layer in a subtype group is judged by the group's feature table.</summary>
