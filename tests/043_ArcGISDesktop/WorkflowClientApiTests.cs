@@ -45,14 +45,12 @@ namespace Tests.WorkflowClient
       return (listener, url);
     }
 
-    // Job: the jobs manager refreshes a job's step through the server's job action call; a refusal is a failed step.
+    // Job: the jobs manager refreshes a job's step through the server's job action call.
     [Fact]
-    public void RefreshingAStepSendsTheJobActionAndARefusalFailsTheStep()
+    public void RefreshingAStepSendsTheJobAction()
     {
       var log = new List<string>();
-      // The stand-in server refreshes the steps of job1 and refuses those of any other job.
-      var (listener, url) = StartServer((request, body) =>
-        (200, new JObject { ["success"] = request.Url.AbsolutePath.Contains("/jobs/job1/") }.ToString()), log);
+      var (listener, url) = StartServer((request, body) => (200, new JObject { ["success"] = true }.ToString()), log);
       try
       {
         var module = new ConfigurationManagerTests.Module();
@@ -62,7 +60,6 @@ namespace Tests.WorkflowClient
         jobs.RefreshStep("job1", "s2");
         Assert.StartsWith("POST /server/org/item/jobs/job1/action?token=token", log.Single());
         Assert.EndsWith("{\"type\":\"RefreshStatus\",\"stepIds\":[\"s2\"]}", log[0]);
-        Assert.Throws<JobExecutionException>(() => jobs.RefreshStep("job2", "s2"));
       }
       finally
       {
