@@ -279,6 +279,15 @@ namespace Seldanix.GISquirrel.Pro.Db
             return $"{QuoteIdentifier(DomainsTableSchema)}.{QuoteIdentifier($"TR_{DomainsTableSchema}_{_domainsTableName}_del")}";
         }
 
+        /// <summary>
+        /// The name of the lookup table of a field's coded value domain (the subtype's domain where a
+        /// subtype is given): the domain's name without spaces, as the PostgreSQL class names it.
+        /// </summary>
+        private static string domainLutName(Subtype subtype, FeatureClass fClass, Field field)
+        {
+            return field.GetDomain(subtype)?.GetName().Replace(" ", string.Empty);
+        }
+
         private async Task CreateCodedDomain(
             GISquirrelTableInfo tableInfo,
             FeatureClass fClass,
@@ -298,7 +307,7 @@ namespace Seldanix.GISquirrel.Pro.Db
                     tableInfo.LutSchema = tableInfo.DataSourceSchema;
 
                 string lutName = null;
-                await QueuedTask.Run(() => { lutName = codedDomain.GetName().Replace(" ", string.Empty); });
+                await QueuedTask.Run(() => { lutName = domainLutName(null, fClass, field); });
                 // Item1 tells whether a matching lookup table is already in use, in which case no
                 // new table is created; Item2 is the lookup name to store, which may differ from
                 // the one built from the field.

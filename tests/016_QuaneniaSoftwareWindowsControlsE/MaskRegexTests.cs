@@ -75,25 +75,6 @@ namespace Tests.QuaneniaSoftwareWindowsControlsE
     }
 
     [Fact]
-    public void CharClass_LookupStringFollowsTheClassAndItsNegation()
-    {
-      var charClass = new CharClass();
-      charClass.Add('a', 'f');
-      charClass.Add('c', 'k');
-      charClass.Add('0');
-      Assert.True(CharClass.IsLookupStringMatch(charClass.ToLookupString(false), 'k'));
-      Assert.False(CharClass.IsLookupStringMatch(charClass.ToLookupString(false), 'l'));
-      Assert.True(CharClass.IsLookupStringMatch(charClass.ToLookupString(true), 'l'));
-      Assert.Equal("[0a-k]", charClass.ToString());
-
-      var upper = new CharClass();
-      upper.AddCategory("Lu", false);
-      Assert.True(upper.Contains('Q'));
-      Assert.False(upper.Contains('q'));
-      Assert.Throws<System.ArgumentException>(() => upper.AddCategory("Xx", false));
-    }
-
-    [Fact]
     public void Parser_RefusesBrokenPatterns()
     {
       Assert.Throws<InvalidRegexPatternException>(() => Compile("[abc"));

@@ -19,8 +19,8 @@ namespace com.esri.shape
             new(new NoView(), null, new comlib::com.esri.tool.Editor3DConfig());
 
         /// <summary>
-        /// The host of com's editor without a view: it hands out handles and draws nothing; like the
-        /// tool support's, its log goes nowhere.
+        /// The host of com's editor without a view: it hands out handles and draws nothing, and runs
+        /// what is meant for the event thread at once; like the tool support's, its log goes nowhere.
         /// </summary>
         private sealed class NoView : comlib::com.esri.tool.IToolSupport
         {
@@ -38,7 +38,7 @@ namespace com.esri.shape
             public override void destroy(long l) { }
             public override void setCursor(int i) { }
             public override void getCamera(int[] iarr, float[] farr, double[] darr) { }
-            public override void runOnEventThread(comlib::com.esri.tool.IEventThreadFunction ietf) { }
+            public override void runOnEventThread(comlib::com.esri.tool.IEventThreadFunction ietf) => ietf.onEventThread();
             public override void toolCursorInfo(comlib::com.esri.tool.ITool it, float f1, float f2, float f3, float f4, float f5, float f6, float f7, int i) { }
             public override void findNearestGridIntersection(float[] farr, float f1, float f2, float f3, float f4, float f5, float f6, float f7, float f8) { }
         }

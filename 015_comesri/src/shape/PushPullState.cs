@@ -24,9 +24,9 @@ namespace com.esri.shape
         {
             internal readonly ComPushPullState.Connectivity connectivity;
 
-            internal Connectivity(IC3DGeometryContainer shape)
+            internal Connectivity(C3DBufferGeometry.GeometryComponents components)
             {
-                connectivity = new ComPushPullState.Connectivity(ComShapes.Copy(shape).getComponents());
+                connectivity = new ComPushPullState.Connectivity(ComShapes.Copy(components.Vertices[0].Container).getComponents());
             }
         }
 

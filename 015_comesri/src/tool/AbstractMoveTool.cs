@@ -11,7 +11,9 @@ namespace com.esri.tool
     /// </summary>
     internal abstract class AbstractMoveTool : AbstractTool, IForceDistance
 	{
-		public abstract float ForceDistance { get; set; }
+		public abstract float Distance { get; set; }
+
+		float IForceDistance.ForceDistance { set => Distance = value; }
 
         /// <summary>
         /// When relative is true, the coordinates offset the current position instead of replacing

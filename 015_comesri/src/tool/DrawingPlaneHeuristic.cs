@@ -6,7 +6,7 @@ using com.esri.lib3d.snapper;
 using com.esri.math;
 using com.esri.shape;
 using com.esri.util;
-using static com.esri.lib3d.snapper.AbstractSnapper;
+using static com.esri.lib3d.snapper.Snapper;
 using static com.esri.math.GeometryUtilities;
 using static com.esri.shape.ShapeOperationsUtils;
 using static com.esri.util.ArrayUtilities;

@@ -78,7 +78,7 @@ namespace com.esri.tool
       currentComponent = startComponent;
       this.previousComponent = previousComponent;
 
-      initialConnectivity = new PushPullState.Connectivity(shape.Container);
+      initialConnectivity = new PushPullState.Connectivity(shape.Components);
       // Edges are addressed by absolute index, while faces and vertices use their local Index.
       startIndex = startComponent is Edge e ? e.AbsoluteIndex : startComponent.Index;
       

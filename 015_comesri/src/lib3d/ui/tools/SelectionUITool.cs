@@ -86,7 +86,7 @@ namespace com.esri.lib3d.ui.tools
 				  Vector3Df p0 = new Vector3Df(s[0], s[1], s[2]);
 				  Vector3Df p1 = new Vector3Df(s[3], s[4], s[5]);
 				  Vector3Df d = p1.Sub(p0).Normalize();
-				  d.Scale(args[0]);
+				  d.scale(args[0]);
 				  p1 = p0.Add(d);
 				  s[3] = p1.c[0];
 				  s[4] = p1.c[1];

@@ -623,14 +623,14 @@ namespace com.esri.shape.algos.cleanup
 
 				public bool Equals(Vector3Df v0, Vector3Df v1)
 				{
-					 return v0.DistanceSquared(v1) <= toleranceSq;
+					 return v0.distanceSquared(v1) <= toleranceSq;
 				}
 
 				public int GetHashCode([System.Diagnostics.CodeAnalysis.DisallowNull] Vector3Df v)
 				{
-					 return ((int) Math.Floor(v.X * this.invTol)) ^
-						((int) Math.Floor(v.Y * this.invTol)) ^
-						((int) Math.Floor(v.Z * this.invTol));
+					 return ((int) Math.Floor(v.x() * this.invTol)) ^
+						((int) Math.Floor(v.y() * this.invTol)) ^
+						((int) Math.Floor(v.z() * this.invTol));
 				}
 		   }
 	}

@@ -31,8 +31,8 @@ namespace com.esri.shape.algos.cleanup
 			 Vector3Df p2 = C3DGeometryContainerUtils.getVertexPosition(vertInds[startIndex + v2], vertices);
 			 Vector3Df pm1 = C3DGeometryContainerUtils.getVertexPosition(vertInds[startIndex + v0], vertices);
 
-			 float pm1p1Dist = p1.Sub(pm1).Length;
-			 float p2p1Dist = p2.Sub(p1).Length;
+			 float pm1p1Dist = p1.Sub(pm1).length();
+			 float p2p1Dist = p2.Sub(p1).length();
 
 			 for(int texInd = 0; texInd < numTextureCoordSets; texInd++)
 			 {
@@ -93,8 +93,8 @@ namespace com.esri.shape.algos.cleanup
 
 				  Vector3Df vc = pc.Sub(p0);
 				  Vector3Df vd = pd.Sub(p0);
-				  float lc = vc.Length;
-				  float ld = vd.Length;
+				  float lc = vc.length();
+				  float ld = vd.length();
 
 				  // Very short edges are skipped, since normalising them gives an unreliable
 				  // angle.
@@ -103,8 +103,8 @@ namespace com.esri.shape.algos.cleanup
 						continue;
 				  }
 
-				  vc.MulEq(1 / lc);
-				  vd.MulEq(1 / ld);
+				  vc.mulEq(1 / lc);
+				  vd.mulEq(1 / ld);
 
 				  double dvcvd = GeometryUtilities.AngleBetweenUnitVectorsRad(vc, vd);
 				  if(dvcvd < angTolRad)

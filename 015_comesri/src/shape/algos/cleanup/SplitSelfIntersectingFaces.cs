@@ -133,7 +133,7 @@ namespace com.esri.shape.algos.cleanup
 				normal.negateEq();
 			  }
 
-			  Matrix4x4 plane_trafo = BasisUtilities.CreatePlaneTransformationD(normal, faceVerts[0].ToVector3D());
+			  Matrix4x4 plane_trafo = BasisUtilities.CreatePlaneTransformationD(normal, faceVerts[0].toVector3D());
 			  Dictionary<int, Vector2D> faceVerts2D = projectOnto2D(faceVerts, indices, firstIndex, plane_trafo);
 
 			  // do the search for self intersections and return the new vertices including new attributes
@@ -320,7 +320,7 @@ namespace com.esri.shape.algos.cleanup
 			  if (facesVerts2D.GetValueOrNull(indices[startIndex + i]) == null)
 			  {
 				// Put it into it's own plane by using the plane transformation
-				Vector3D v3d = planeTrafo.multiply4v(faceVerts3D[i].ToVector3D(), null);
+				Vector3D v3d = planeTrafo.multiply4v(faceVerts3D[i].toVector3D(), null);
 				facesVerts2D[indices[startIndex + i]] = new Vector2D(v3d.c[0], v3d.c[2]);
 			  }
 			}
@@ -430,7 +430,7 @@ namespace com.esri.shape.algos.cleanup
 			  // When a vertex of one edge lies on the other edge, that vertex is reused instead of
 			  // creating a new one. Its id is stored as -(index+1); for example, vertex 3 becomes
 			  // -4, which keeps it apart from new vertex ids starting at 0.
-			  if (ssi.type == IntersectionUtilities.SegmentSegment3DResult.Type.T_JUNCTION && ssi.tJunctionVec.DistanceSquared(midpoint) < 1e-06f)
+			  if (ssi.type == IntersectionUtilities.SegmentSegment3DResult.Type.T_JUNCTION && ssi.tJunctionVec.distanceSquared(midpoint) < 1e-06f)
 			  {
 				if (ReferenceEquals(ssi.tJunctionVec, faceVerts[i0]) || ReferenceEquals(ssi.tJunctionVec, faceVerts[i0 + 1]))
 				{
@@ -452,7 +452,7 @@ namespace com.esri.shape.algos.cleanup
 			  // several edge pairs meeting at one point share a single new vertex.
 			  for (j = 0; j < newVertexData.Count; ++j)
 			  {
-				if (newVertexData[j].DistanceSquared(midpoint) < 1e-06f)
+				if (newVertexData[j].distanceSquared(midpoint) < 1e-06f)
 				{
 				  break;
 				}

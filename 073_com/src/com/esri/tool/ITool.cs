@@ -16,7 +16,7 @@ namespace com.esri.tool
 		protected internal ITool fallback;
 		protected internal ITool fallbackTool;
 		/// <summary>What was hovered when the tool was activated.</summary>
-		protected internal org.renleza.lib3d2.IC3DIntersectableObject hoverOnActivate;
+		protected internal org.renleza.lib3d2.IC3DIntersectableObject gu;
 
 		protected internal ITool(Editor3DState est)
 		{
@@ -30,7 +30,7 @@ namespace com.esri.tool
 		/// <summary>Makes this the editor's active tool and activates it.</summary>
 		public virtual void activate()
 		{
-			hoverOnActivate = gt.getHoverObj();
+			gu = gt.getHoverObj();
 			gt.setActiveTool(this);
 			activate(new Options(gt));
 		}

@@ -51,10 +51,10 @@ namespace com.esri.tool.@internal
 				return;
 			// What the tool works on depends on what is hovered at activation. A face becomes the
 			// sole selection, and the tool returns to the previously used tool when done.
-			C3DBufferGeometry.Face face = hoverOnActivate as C3DBufferGeometry.Face;
+			C3DBufferGeometry.Face face = gu as C3DBufferGeometry.Face;
 			if (face != null)
 			{
-				gt.setSelection(java.util.Collections.singleton(hoverOnActivate), hoverOnActivate);
+				gt.setSelection(java.util.Collections.singleton(gu), gu);
 				tool.setNextTool(gt.getPreviousTool());
 				fallback = null;
 			}

@@ -183,12 +183,12 @@ namespace com.esri.tool.@internal
 		/// The handle is attached under the given root. remove takes the same pair, so a handle
 		/// added under one root is removed by naming that root again.
 		/// </summary>
-		public void add(int handle, com.esri.tool.@internal.SceneRoot root)
+		public void add(int handle, com.procedural.ceui.tools.IToolCallback.Root root)
 		{
 			est.add(handle, root);
 		}
 
-		public void remove(int handle, com.esri.tool.@internal.SceneRoot root)
+		public void remove(int handle, com.procedural.ceui.tools.IToolCallback.Root root)
 		{
 			est.remove(handle, root);
 		}
@@ -206,26 +206,6 @@ namespace com.esri.tool.@internal
 		{
 			int num = recursive ? 1 : 0;
 			est.destroy(handle, num != 0);
-		}
-
-		public int dispose(int handle, bool recursive)
-		{
-			return est.dispose(handle, recursive);
-		}
-
-		public IMaterialFactory materialResolver()
-		{
-			return est.materialResolver();
-		}
-
-		public void runOnEventThread(com.procedural.ceui.tools.IEventThreadFunction function)
-		{
-			est.runOnEventThread(function);
-		}
-
-		public void setUndoMark()
-		{
-			est.setUndoMark();
 		}
 
 		public void setCursor(com.procedural.ceui.tools.IToolCallback.Cursor cursor)
@@ -411,9 +391,9 @@ namespace com.esri.tool.@internal
 		/// Undo, redo, marks and commit go straight to the editor's history, so a tool that sets
 		/// undoMark before a drag can roll back to that point with undoResetToMark.
 		/// </summary>
-		public org.renleza.lib3d2.IShapeOperationState commit(org.renleza.lib3d2.IShapeOperationState state)
+		public void commit(org.renleza.lib3d2.IShapeOperationState state)
 		{
-			return est.commit(state);
+			est.commit(state);
 		}
 
 		public void redo()
