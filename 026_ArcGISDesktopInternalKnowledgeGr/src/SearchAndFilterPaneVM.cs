@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
+using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using ArcGIS.Desktop.Mapping;
 
@@ -12,11 +15,17 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 {
   /// <summary>
   /// The search and filter dock pane (esri_knowledgeGraph_searchAndFilterPane): the records of the displayed
-  /// data set, its histograms, whose chosen bars filter the records (kept or left out, or by what they connect
-  /// to) or select them, and the saved queries of the investigation that shows the data set.
+  /// data set, its histograms (the counts per entity type, per relationship type and per property), whose
+  /// chosen bars filter the records and the counts (kept or left out, or by what they connect to) or select
+  /// them, and the saved queries of the investigation that shows the data set.
   /// </summary>
-  internal class SearchAndFilterPaneVM : DockPane, ISavedQueryManagerHelper
+  internal class SearchAndFilterPaneVM : DockPane, ISavedQueryManagerHelper, IKnowledgeGraphQueryCallback
   {
+    private QueryHelper _queryHelper;
+    private Dictionary<string, List<object>> _entityTypes;
+    private Dictionary<string, List<object>> _relationshipTypes;
+    private string _recordsQuery;
+
     public SearchAndFilterPaneVM()
     {
       DatasetManagement = new SearchAndFilterDatasetManagement(this);
@@ -29,22 +38,111 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     public SavedQueryManager SavedQueryManager { get; private set; }
 
-    public BulkObservableCollection<HistogramCategory> Histograms { get; } = new BulkObservableCollection<HistogramCategory>();
+    public BulkObservableCollection<IHistogramCategory> Histograms { get; } = new BulkObservableCollection<IHistogramCategory>();
 
-    /// <summary>The filters applied, in order, each with how it applies.</summary>
-    public List<(FilterParams Params, FilterOperator Operator)> Filters { get; } = new List<(FilterParams, FilterOperator)>();
+    /// <summary>The filters applied, in order; the records and the counts follow them.</summary>
+    public List<Filter> Filters { get; } = new List<Filter>();
 
-    /// <summary>The displayed data set changed: its records and saved queries are taken up, the filters dropped.</summary>
+    /// <summary>The displayed data set changed: its records, histograms and saved queries are taken up, the filters dropped.</summary>
     internal void OnDisplayDatasetChanged(SearchAndFilterDataset dataset)
     {
       Filters.Clear();
+      foreach (var histogram in Histograms)
+        histogram.CancelQuery();
       Histograms.Clear();
       QueryResultsMgr = dataset == null ? null
         : new QueryResultsManager(dataset.DataConnection, KnowledgeGraphConstants.KnowledgeGraphQueryResultItemMenuID, true, dataset.InvestigationCimPath, dataset.InstanceID, false);
       SavedQueryManager = dataset == null ? null : new SavedQueryManager(this, dataset.InvestigationCimPath, false);
+      _queryHelper = dataset == null ? null : new QueryHelper(this, dataset.DataConnection);
       NotifyPropertyChanged(nameof(QueryResultsMgr));
       NotifyPropertyChanged(nameof(SavedQueryManager));
+      if (dataset != null)
+        _ = LoadDatasetAsync(dataset);
     }
+
+    /// <summary>
+    /// The data set's entity and relationship types (each with all its records) make the universe of the
+    /// histograms and the records.
+    /// </summary>
+    private async Task LoadDatasetAsync(SearchAndFilterDataset dataset)
+    {
+      var histograms = await QueuedTask.Run(() =>
+      {
+        var dataModel = DataModelHelper.GetDataModel(dataset.DataConnection);
+        _entityTypes = dataModel?.GraphEntityTypes.Names.ToDictionary(name => name.ToString(), name => (List<object>)null) ?? new Dictionary<string, List<object>>();
+        _relationshipTypes = dataModel?.GraphRelationshipTypes.Names.ToDictionary(name => name.ToString(), name => (List<object>)null) ?? new Dictionary<string, List<object>>();
+        var kgDataConnection = XmlUtil.UpgradeAndDeserializeCIMObject(KnowledgeGraphModule.KnowledgeGraphService.GetKnowledgeGraphDataConnectionFromWorkspaceConnection(XmlUtil.ToXml(dataset.DataConnection))) as CIMKnowledgeGraphDataConnection;
+        return new IHistogramCategory[]
+        {
+          new HistogramCategoryQueryEntityTypeCounts(kgDataConnection) { Name = Properties.Resources.EntityTypes },
+          new HistogramCategoryQueryRelationshipTypeCounts(kgDataConnection) { Name = Properties.Resources.RelationshipTypes },
+          new HistogramPropertiesList(kgDataConnection) { Name = Properties.Resources.Properties }
+        };
+      });
+      if (DatasetManagement.SelectedDisplayDataset != dataset)
+        return;
+      Histograms.AddRange_FireReset(histograms);
+      await ApplyFiltersAsync(false);
+    }
+
+    /// <summary>
+    /// The histograms count the records that the filters keep, and the records are queried anew under them.
+    /// </summary>
+    private Task ApplyFiltersAsync(bool preserveDisplayedItemsCount)
+    {
+      var queryHelper = _queryHelper;
+      var results = QueryResultsMgr;
+      if (queryHelper == null || _entityTypes == null)
+        return Task.CompletedTask;
+      var filters = Filters.ToList();
+      return QueuedTask.Run(() =>
+      {
+        foreach (var histogram in Histograms)
+        {
+          if (histogram is HistogramCategoryQueryEntityTypeCounts entities)
+            entities.SetUniverse(_entityTypes, filters, preserveDisplayedItemsCount);
+          else if (histogram is HistogramCategoryQueryRelationshipTypeCounts relationships)
+            relationships.SetUniverse(_relationshipTypes, filters, preserveDisplayedItemsCount);
+          else if (histogram is HistogramListBase list)
+            list.SetUniverse(_entityTypes, _relationshipTypes, filters, preserveDisplayedItemsCount);
+        }
+        queryHelper.CancelAllQueries();
+        results.ClearResults();
+        var hasInclusion = Filter.FilterListContainsProvenanceInclusion(filters);
+        var hasExclusion = Filter.FilterListContainsProvenanceExclusion(filters);
+        var bindNames = new List<string>();
+        var bindParams = new List<esriDataSourcesGDB.IGraphValue>();
+        var sb = new StringBuilder();
+        foreach (var (types, kind) in new[] { (_entityTypes, ObjectTypeKind.Entity), (_relationshipTypes, ObjectTypeKind.Relationship) })
+        {
+          if (types.Count == 0)
+            continue;
+          var forbidden = Filter.GetAllObjectTypes(kind, filters, types.Keys);
+          var (whereMatch, whereMiss) = Filter.MakeWhereExpressionDictsForTypes(filters,
+            new Filter.WhereExpressionInput(kind, forbidden, "x", "p", queryHelper.DataConnection));
+          queryHelper.AppendQueryUsingTypeAndIDs(sb, types, kind == ObjectTypeKind.Entity, "x", "RETURN x", bindNames, bindParams,
+            null, null, whereMatch, hasInclusion ? "p" : null, hasExclusion ? whereMiss : null, hasExclusion ? "p" : null);
+        }
+        _recordsQuery = sb.ToString();
+        if (sb.Length > 0)
+          queryHelper.SendDirectQuery(_recordsQuery, null, true, bindNames, bindParams,
+            hasInclusion || hasExclusion ? esriDataSourcesGDB.esriProvenanceBehavior.esriProvenanceBehaviorIncludeProvenance : esriDataSourcesGDB.esriProvenanceBehavior.esriProvenanceExclude);
+      });
+    }
+
+    #region IKnowledgeGraphQueryCallback
+    public void OnQueryCallback(int queryID, esriDataSourcesGDB.IGraphRow graphRow)
+    {
+      if (QueryResultsMgr != null && !QueryResultsMgr.AddQueryResult(graphRow))
+        _queryHelper?.CancelQuery(queryID);
+    }
+
+    public void OnQueryDone(int queryID, bool wasCancelled) => QueryResultsMgr?.InvokeNewResultsAdded();
+
+    public void OnQueryResultsColumns(int queryID, string[] colNames) => QueryResultsMgr?.SetQueryResultsColumns(colNames);
+
+    public void OnQueryError(int queryID, long errorCode, string errorMessage) => QueryResultsMgr?.InvokeNewResultsAdded();
+    #endregion
 
     private List<FilterParams> SelectedFilterParams() => Histograms.SelectMany(h => h.GetAllSelectedFilterParams()).ToList();
 
@@ -60,8 +158,10 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
     /// <summary>The chosen bars become filters: their records kept (Equal) or left out (NotEqual).</summary>
     public void DoFilter(FilterOperator op)
     {
-      foreach (var filter in SelectedFilterParams().Where(p => p.CanFilter))
-        Filters.Add((filter.Clone(), op));
+      var chosen = SelectedFilterParams().Where(p => p.CanFilter).Select(p => p.Clone()).ToList();
+      if (chosen.Count == 0)
+        return;
+      Filters.Add(new Filter(chosen, op, QueryResultsMgr?.DataConnection));
       RefreshHistograms();
     }
 
@@ -72,15 +172,14 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       if (chosen.Count == 0)
         return;
       var connected = new FilterParams_Connected(true) { Name = chosen[0].Name, Value = chosen[0].Value, HasSelection = true };
-      Filters.Add((connected, FilterOperator.Equal));
+      Filters.Add(new Filter(new List<FilterParams> { connected }, FilterOperator.Equal, QueryResultsMgr?.DataConnection));
       RefreshHistograms();
     }
 
     private void RefreshHistograms()
     {
-      foreach (var histogram in Histograms)
-        histogram.Clear(true);
       NotifyPropertyChanged(nameof(Filters));
+      _ = ApplyFiltersAsync(true);
     }
 
     /// <summary>The records of the chosen bars, as a selection of the named objects by type.</summary>
@@ -150,9 +249,19 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
     public void QuerySaved(SavedQueryGroupItem query) => NotifyPropertyChanged(nameof(SavedQueryManager));
 
-    public ArcGIS.Desktop.KnowledgeGraph.InvestigationSearchMode? GetSearchMode() => null;
+    /// <summary>The pane's records come from a query (the one its filters make).</summary>
+    public ArcGIS.Desktop.KnowledgeGraph.InvestigationSearchMode? GetSearchMode() => ArcGIS.Desktop.KnowledgeGraph.InvestigationSearchMode.Query;
 
-    public CIMObject GetCurrentCIMSearchOrQueryDef() => null;
+    public CIMObject GetCurrentCIMSearchOrQueryDef()
+    {
+      return new CIMKnowledgeGraphQueryDefinition
+      {
+        Name = SavedQueryManager?.SelectedSavedQuery?.Name,
+        OpenCypherQuery = _recordsQuery,
+        ProvenanceBehavior = Filter.FilterListContainsProvenanceInclusion(Filters) || Filter.FilterListContainsProvenanceExclusion(Filters)
+          ? ProvenanceBehavior.UseProvenance : ProvenanceBehavior.UseNoProvenance
+      };
+    }
     #endregion
   }
 

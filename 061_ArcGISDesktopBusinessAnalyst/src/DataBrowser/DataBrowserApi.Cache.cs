@@ -7,12 +7,16 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser
   internal static partial class DataBrowserApi
   {
     /// <summary>
-    /// Reads the local dataset's entry anew from the data source service (its connection may have
-    /// changed since the source was chosen).
+    /// Has the data source service read its datasets anew (a local dataset's connection may have
+    /// changed since the source was chosen) and reads the dataset's entry again.
     /// </summary>
     public static Task UpdateCacheAsync(string datasetId)
     {
-      return QueuedTask.Run(() => DataCollections.Instance.GetLocalDatasetById(datasetId));
+      return QueuedTask.Run(() =>
+      {
+        BAServicesManager.Instance.DataSourceService.ResetCache();
+        DataCollections.Instance.GetLocalDatasetById(datasetId);
+      });
     }
   }
 }

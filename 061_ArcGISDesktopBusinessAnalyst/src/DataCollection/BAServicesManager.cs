@@ -27,6 +27,8 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
 
     public ITargetMarketingService TargetMarketingService => ServiceManager.Find<ITargetMarketingService>();
 
+    public ISurveyProfileService SurveyProfileService => ServiceManager.Find<ISurveyProfileService>();
+
     public IColorCodedLayerService ColorCodedLayerService => ServiceManager.Find<IColorCodedLayerService>();
 
     public IGPEnvironmentService GPEnvironmentService => ServiceManager.Find<IGPEnvironmentService>();

@@ -3,22 +3,22 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
   internal sealed partial class DataCollections
   {
     /// <summary>
-    /// Drops the data browser model of the custom data collections, so that the next read asks the
-    /// data source service again (after a sign-in change or a share).
+    /// Has the data collection service drop its custom data collections, so that the next model
+    /// reads them again (after a sign-in change or a share).
     /// </summary>
     public static void ClearCustomDCCache()
     {
-      Instance._customDataCollections = null;
+      BAServicesManager.Instance.DataCollectionService?.ClearCustomDCCache();
     }
 
     /// <summary>
-    /// Drops the geoenrichment countries' model; GECountries builds it anew on the next read.
+    /// Has the data collection service drop its geoenrichment collections and drops the countries'
+    /// model; GECountries builds it anew on the next read.
     /// </summary>
     public static void ClearGeoenrichmentDCCache()
     {
+      BAServicesManager.Instance.DataCollectionService?.ClearGeoenrichmentDCCache();
       Instance._geCountries = null;
     }
-
-    private IDataBrowserModel _customDataCollections;
   }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser;
+using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Countries;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.Tools;
@@ -43,12 +44,23 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection
     }
 
     /// <summary>
-    /// The data browser model of the variables or profiles of a data source. The models of the
-    /// statistical variables and of the segmentation profiles are not in this tree yet.
+    /// The data browser model of the variables or survey profiles of a data source: a local dataset's
+    /// standard collections, an online country's geoenrichment collections, each with the custom data
+    /// collections, as the data collection service gives them.
     /// </summary>
     public IDataBrowserModel GetDataCollections(IDataSourceSettings dataSourceSettings, ItemType itemType)
     {
-      throw new NotSupportedException("No data browser model for " + itemType + " of " + dataSourceSettings?.DisplayName);
+      DataSourceInfo? info = DataSourceSettingsTools.GetInfoFromSettings(dataSourceSettings);
+      if (itemType == ItemType.Profile)
+        return new DataCollectionsModel<ISurveyProfile>(new SurveyProfilesSource(info.GetValueOrDefault()));
+      IDataCollectionService service = BAServicesManager.Instance.DataCollectionService;
+      var collections = new List<IDataCollections>();
+      if (info.HasValue && info.Value.source == CalcSource.Online)
+        collections.Add(service.GetGeoenrichmentCollections(info.Value.countryID, info.Value.countryHierarchy));
+      else if (info.HasValue && info.Value.source == CalcSource.Local)
+        collections.Add(service.GetStandardCollections(info.Value.datasetID));
+      collections.Add(service.GetCustomCollections(info?.datasetID));
+      return new DataCollectionsModel<DCField>(new DataCollectionsSource(collections, info));
     }
 
     public bool IsStreetNetworkLicensed(string datasetId)

@@ -28,5 +28,26 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels
     {
       return items.Select(GetVariableViewModel).ToArray();
     }
+
+    /// <summary>
+    /// Marks a variable picked before, in the forms it was picked in.
+    /// </summary>
+    public void Select(IItem item, IEnumerable<PresentationType> types)
+    {
+      lock (_variables)
+        _variables[item.ID?.FullId ?? item.Alias] = new VariableViewModel(item, types) { IsVariableSelected = true };
+    }
+
+    /// <summary>
+    /// The picked variables, each in every form chosen for it.
+    /// </summary>
+    public IEnumerable<IResultItem> GetSelectedItems()
+    {
+      lock (_variables)
+        return _variables.Values.Where(variable => variable.IsVariableSelected == true)
+          .SelectMany(variable => variable.PresentationTypeManager.PresentationTypes.Where(type => type.IsSelected)
+            .Select(type => (IResultItem)new ResultItem(variable.Item, type.Model)))
+          .ToArray();
+    }
   }
 }

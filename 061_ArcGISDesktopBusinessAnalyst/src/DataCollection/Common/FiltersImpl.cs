@@ -21,6 +21,11 @@ namespace ArcGIS.Desktop.BusinessAnalyst.DataCollection.Common
       return new FiltersImpl(Enumerable.Empty<IFilter>());
     }
 
+    public static FiltersImpl Create(IEnumerable<IFilter> filters)
+    {
+      return new FiltersImpl(filters);
+    }
+
     public int Count => _filters.Count;
 
     public IEnumerable<IEnumerableFilter> EnumerableFilters => _filters.OfType<IEnumerableFilter>();
