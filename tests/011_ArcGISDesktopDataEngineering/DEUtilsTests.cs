@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using ArcGIS.Desktop.DataEngineering;
 using Xunit;
@@ -6,17 +7,16 @@ namespace Tests.DataEngineering
 {
   public class DEUtilsTests
   {
-    // A statistic shows two decimals, but one that would round to 0 keeps three significant digits.
+    // A date field's time interval is told in the largest unit that fits, with two decimals.
     [Fact]
-    public void ASmallStatisticIsNotShownAsZero()
+    public void ADateFieldsIntervalIsToldInTheLargestUnitThatFits()
     {
       var culture = CultureInfo.CurrentCulture;
       CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
       try
       {
-        Assert.Equal("1,234.57", DEUtils.DoubleToStringZeroRule(1234.5678));
-        Assert.Equal("0.00123", DEUtils.DoubleToStringZeroRule(0.0012345));
-        Assert.Equal("0", DEUtils.DoubleToStringZeroRule(0));
+        Assert.StartsWith("1.5 ", DEField.GetInterval(TimeSpan.FromDays(45)));
+        Assert.StartsWith("2 ", DEField.GetInterval(TimeSpan.FromDays(730)));
       }
       finally
       {

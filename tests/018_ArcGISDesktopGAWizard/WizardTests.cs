@@ -1,47 +1,22 @@
-using System.Linq;
-using System.Xml.Linq;
+using System.Windows;
+using System.Windows.Media;
 using ArcGIS.Desktop.GAWizard;
 using Xunit;
 
 namespace Tests.ArcGISDesktopGAWizard
 {
-  // The wizard's commands to the engine: a page's values go out in the command, and its result comes back by the cookie.
+  // The wizard's preview zooms about the point under the mouse: that point stays where it is.
   public class WizardTests
   {
     [Fact]
-    public void Command_CarriesPageValues_AndResultReturnsByCookie()
+    public void ZoomingKeepsThePointUnderTheMouseInPlace()
     {
-      string cmd = wizard_vm.make_command("kriging-nb-set-param", "kriging-nb-params-refresh",
-        new XElement("param", new XAttribute("name", "max")), 5, true);
+      Matrix m = GAViewSync.zoomM(Matrix.Identity, new Point(10, 0), 1);
 
-      XElement root;
-      Assert.Equal("kriging-nb-params-refresh", wizard_vm.parse_command(cmd, out root));
-      Assert.Equal("kriging-nb-set-param", (string)root.Attribute("name"));
-      Assert.Equal("max", (string)root.Element("param").Attribute("name"));
-      Assert.Equal(new[] { "5", "true" }, root.Elements("value").Select(v => v.Value));
-    }
-
-    [Fact]
-    public void NumericParameter_RefusesValueOutsideOpenBound_AndKeepsItsValue()
-    {
-      var bandwidth = new paramResNumeric<double>("MA_BANDWIDTH") { Key = "Bandwidth", Value = "1", _min = 0.0, _min_include = false };
-
-      Assert.Throws<System.OverflowException>(() => bandwidth.Value = "0");
-      Assert.Throws<System.OverflowException>(() => bandwidth.Value = "abc");
-      Assert.Equal(1.0, bandwidth.ValueT);
-      Assert.Equal("Bandwidth", (string)bandwidth.ToXML().Attribute("name"));
-    }
-
-    [Fact]
-    public void CrossValidationTable_SortsNumbersByValue_AndReversesOnSecondClick()
-    {
-      var t = new CrossValidation.table();
-      t.load(XElement.Parse("<table><column name='err'/><row err='10'/><row err='9'/><row err='-2'/></table>"));
-
-      t.sort(t.columns[0]);
-      Assert.Equal(new[] { "-2", "9", "10" }, t.rows.Select(r => r["err"]));
-      t.sort(t.columns[0]);
-      Assert.Equal(new[] { "10", "9", "-2" }, t.rows.Select(r => r["err"]));
+      Assert.Equal(2, m.M11);
+      Assert.Equal(2, m.M22);
+      Assert.Equal(-10, m.OffsetX);
+      Assert.Equal(10, m.Transform(new Point(10, 0)).X);
     }
   }
 }

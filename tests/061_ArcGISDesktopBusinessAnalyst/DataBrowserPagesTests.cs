@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
+using ArcGIS.Desktop.BusinessAnalyst.DataBrowser;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels;
 using ArcGIS.Desktop.BusinessAnalyst.DataBrowser.ViewModels.Pages.Variables.Categories;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection;
@@ -11,10 +13,13 @@ using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
 using ArcGIS.Desktop.BusinessAnalyst.DataCollection.SavedLists;
 using ArcGIS.Desktop.BusinessAnalyst.Services.StatisticalDataCollection;
 using ArcGIS.Desktop.BusinessAnalyst.Services.VariableList;
+using ArcGIS.Desktop.Internal.Framework.Utilities;
+using ServiceContracts;
 using Xunit;
 
 namespace Tests.ArcGISDesktopBusinessAnalyst
 {
+  [Collection("BA engine services")]
   public class DataBrowserPagesTests
   {
     /// <summary>A data source of two collections groups.</summary>
@@ -43,17 +48,79 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
       public override IListsManager<IDataItemID> SavedListsManager => null;
     }
 
-    [Fact]
-    public async Task TheCategoriesPageListsACategoryPageForEachCollectionsGroupOfTheDataSource()
+    /// <summary>An engine object whose answers the test gives by member name; others are empty.</summary>
+    public class Fake : DispatchProxy
     {
-      var root = new DataBrowserViewModel(() => new Model());
-      var categories = new CategoriesPageViewModel(root, "Categories");
+      internal Func<string, object[], object> Answer;
 
-      await categories.InitializeAsync();
+      internal static T Make<T>(Func<string, object[], object> answer)
+      {
+        T proxy = DispatchProxy.Create<T, Fake>();
+        ((Fake)(object)proxy).Answer = answer;
+        return proxy;
+      }
 
-      var pages = categories.ChildPages.Select(page => Assert.IsType<CategoryPageViewModel>(page)).ToArray();
-      Assert.Equal(new[] { "Population", "Income" }, pages.Select(page => page.DisplayName));
-      Assert.All(pages, page => Assert.Same(categories, page.Parent));
+      protected override object Invoke(MethodInfo method, object[] args)
+      {
+        return Answer(method.Name, args) ?? (method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null);
+      }
+    }
+
+    private static IDataCollection Collection(string id, string title, Category category, params (string name, string alias)[] fields)
+    {
+      return Fake.Make<IDataCollection>((member, args) => member switch
+      {
+        "get_Description" => new TDataCollection { id = id, title = title },
+        "get_Categories" => Fake.Make<ICategories>((m, a) => m == "get_Count" ? 1L : m == "GetCategory" ? category : null),
+        "get_Fields" => Fake.Make<IDCFields>((m, a) => m == "get_Count" ? (object)(long)fields.Length
+          : m == "GetField" ? Fake.Make<IDCField>((f, _) => f == "get_FieldInfo"
+            ? new DataCollectionField { name = fields[(int)(long)a[0]].name, alias = fields[(int)(long)a[0]].alias } : null) : null),
+        _ => null
+      });
+    }
+
+    [Fact]
+    public async Task TheDataBrowserListsTheCategoriesAndVariablesOfALocalDatasetsCollections()
+    {
+      var collections = new[]
+      {
+        Collection("Income", "Income", new Category { Id = "income", Alias = "Income", DisplayOrder = 2 }, ("MEDHINC", "Median Household Income")),
+        Collection("KeyFacts", "Key Facts", new Category { Id = "population", Alias = "Population", DisplayOrder = 1 }, ("TOTPOP", "Total Population"), ("TOTHH", "Households"))
+      };
+      string dataset = null;
+      IDataCollections Standard(string datasetID)
+      {
+        dataset = datasetID;
+        return Fake.Make<IDataCollections>((m, a) => m == "get_Count" ? (object)(long)collections.Length : m == "GetDataCollection" ? collections[(int)(long)a[0]] : null);
+      }
+      ServiceManager.Register<IDataCollectionService>(Fake.Make<IDataCollectionService>((member, args) => member switch
+      {
+        "GetStandardCollections" => Standard((string)args[0]),
+        "GetCustomCollections" => Fake.Make<IDataCollections>((m, a) => null),
+        "GetItemIdManager" => Fake.Make<IItemIdManager>((m, a) => m == "CreateStandardId" ? a[0] + "." + a[1] : null),
+        _ => null
+      }));
+      try
+      {
+        var settings = new DataSourceInfoSettings(new DataSourceInfo { source = CalcSource.Local, datasetID = "USA" });
+        var root = new DataBrowserViewModel(() => DataCollections.Instance.GetDataCollections(settings, ItemType.Variable));
+        var categories = new CategoriesPageViewModel(root, "USA");
+
+        await categories.InitializeAsync();
+
+        Assert.Equal(new[] { "Population", "Income" }, categories.ChildPages.Select(page => Assert.IsType<CategoryPageViewModel>(page).DisplayName));
+        Assert.Equal("USA", dataset);
+        var provider = (await root.RootModel.ValueAsync).DataProvider;
+        var header = provider.GetDataCollectionsHeaders(provider.GetGroups().First().GroupID).Single();
+        Assert.Equal("Key Facts", header.Alias);
+        var variables = provider.GetDataCollection(header.DataCollectionID).Variables;
+        Assert.Equal(new[] { "Total Population", "Households" }, variables.Select(variable => variable.Alias));
+        Assert.Equal(new[] { "TOTPOP", "TOTHH" }, variables.Select(variable => variable.ID.Value));
+      }
+      finally
+      {
+        ServiceManager.Register<IDataCollectionService>(null);
+      }
     }
 
     [Fact]
