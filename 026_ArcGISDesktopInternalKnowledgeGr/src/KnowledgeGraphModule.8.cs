@@ -137,7 +137,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
       // EventHints and MapMembers are read as parallel lists: hint i applies to member i.
       for (int i = 0; i < obj.EventHints.Count; i++)
       {
-        if (MapMemberEventHint.Connection == obj.EventHints[i])
+        if (MapMemberEventHint.DataConnection == obj.EventHints[i])
         {
           KnowledgeGraphLayer kglayer = obj.MapMembers[i] as KnowledgeGraphLayer;
           if (kglayer != null)
