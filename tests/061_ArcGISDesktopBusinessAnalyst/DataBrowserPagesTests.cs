@@ -66,11 +66,20 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
       }
     }
 
+    /// <summary>The collection's description (its type stands in two parts, so it is made from the contract's property).</summary>
+    private static object Description(string id, string title)
+    {
+      object description = Activator.CreateInstance(typeof(IDataCollection).GetProperty(nameof(IDataCollection.Description)).PropertyType);
+      description.GetType().GetField("id").SetValue(description, id);
+      description.GetType().GetField("title").SetValue(description, title);
+      return description;
+    }
+
     private static IDataCollection Collection(string id, string title, Category category, params (string name, string alias)[] fields)
     {
       return Fake.Make<IDataCollection>((member, args) => member switch
       {
-        "get_Description" => new TDataCollection { id = id, title = title },
+        "get_Description" => Description(id, title),
         "get_Categories" => Fake.Make<ICategories>((m, a) => m == "get_Count" ? 1L : m == "GetCategory" ? category : null),
         "get_Fields" => Fake.Make<IDCFields>((m, a) => m == "get_Count" ? (object)(long)fields.Length
           : m == "GetField" ? Fake.Make<IDCField>((f, _) => f == "get_FieldInfo"
