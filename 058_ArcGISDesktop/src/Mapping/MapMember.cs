@@ -137,7 +137,7 @@ namespace ArcGIS.Desktop.Mapping
     internal void ClearSelectionInEngine() =>
       RunInQuerySession((service, session) => service.ClearSelectionEx(session, ID));
 
-    private void RunInQuerySession(Action<INativeMapQueryService, int> action)
+    private protected void RunInQuerySession(Action<INativeMapQueryService, int> action)
     {
       global::ArcGIS.Core.Internal.Interop.ThrowOnWrongThread();
       INativeMapQueryService service = MappingModule.Current.MapQueryService;
