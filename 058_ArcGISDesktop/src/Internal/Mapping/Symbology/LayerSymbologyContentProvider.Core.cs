@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework;
 using ArcGIS.Desktop.Framework.Contracts;
+using ArcGIS.Desktop.Internal.Models.Utilities;
 using ArcGIS.Desktop.Mapping;
 
 namespace ArcGIS.Desktop.Internal.Mapping.Symbology
@@ -68,7 +70,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     public bool Initialized => SymbolizerBase != null && SymbolizerBase.ViewModelInitialized;
 
-    public bool CanShowSymbolPicker => false;
+    /// <summary>The pane shows the symbol picker (as a page of its own) for the layer it shows.</summary>
+    public bool CanShowSymbolPicker => _selectedLayer != null;
 
     public DataTemplate ContentPropertiesView => null;
 
@@ -79,12 +82,31 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
     public Task Refresh() => SymbolizerBase == null ? Task.CompletedTask : SymbolizerBase.Refresh(false);
 
-    public Task ShowSymbolPicker(Layer selectedLayer, LegendClass selectedLegendClass, int symbolIndex = -1, RendererTarget target = RendererTarget.Default) => Task.CompletedTask;
+    /// <summary>
+    /// Shows the symbol picker for the renderer target's page: the page takes the legend class (and symbol of it) that
+    /// the picked symbol goes to, then, unless it opened its own picker, the picker page starts on the symbols the page
+    /// edits and hands the picked ones back to it (ShowSymbolPickerPage).
+    /// </summary>
+    public async Task ShowSymbolPicker(Layer selectedLayer, LegendClass selectedLegendClass, int symbolIndex = -1, RendererTarget target = RendererTarget.Default)
+    {
+      SelectedRendererTarget = target;
+      var page = _pageNavigator.GetActivePage(target) ?? SymbolizerBase;
+      if (page == null || page is SymbolPickerViewModel)
+        return;
+      if (selectedLegendClass != null)
+        await page.ShowSymbolPickerAsync(selectedLegendClass, symbolIndex);
+      if (SymbolizerBase is SymbolPickerViewModel)
+        return;
+      var symbolsXml = page is ISymbolQuery query ? await query.QuerySelectedSymbolXMLs() : new List<string>();
+      var symbol = symbolsXml.Count > 0 ? await Util.DeserializeCIMObjectAsync<CIMSymbolReference>(symbolsXml[0]) : null;
+      await ShowSymbolPickerPage(page, SymbolizerUtils.GetStyleItemTypeFromSymbol(symbol), (selectedLayer ?? _selectedLayer)?.Map?.DefaultViewingMode ?? MapViewingMode.Map, symbolsXml);
+    }
 
-    public Task ShowSymbolPickerParentContent() => Task.CompletedTask;
+    /// <summary>Goes back from the symbol picker to the page it was shown for.</summary>
+    public Task ShowSymbolPickerParentContent() => ShowPreviousPage();
 
-    /// <summary>The symbol picker page shown; none, as this pane shows no symbol picker (CanShowSymbolPicker).</summary>
-    internal object GetSymbolPickerPageViewModel() => null;
+    /// <summary>The symbol picker page shown; null when the pane shows another page.</summary>
+    internal object GetSymbolPickerPageViewModel() => _pageNavigator.GetActivePage(SelectedRendererTarget) as SymbolPickerViewModel;
 
     public Task<CIMColorRamp> GetActiveColorRampInTOC(Layer selectedLayer, LegendClass selectedLegendClass) => Task.FromResult<CIMColorRamp>(null);
 

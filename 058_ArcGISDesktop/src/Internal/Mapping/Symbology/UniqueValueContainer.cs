@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
 using ArcGIS.Core.CIM;
@@ -13,7 +14,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
   public partial class UniqueValueContainer : UVCBContainerBase
   {
     private string _heading;
-    private long _count;
+    private string _count;
     private bool _isVisible;
     private IUniqueValueClassInterop _classInterop;
 
@@ -23,7 +24,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
       Values = values ?? new ObservableCollection<FieldValues>();
       _heading = heading;
-      _count = count;
+      _count = Convert.ToString(count);
       _isVisible = visible;
       IsDefault = Default;
     }
@@ -44,7 +45,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       set => SetProperty(ref _heading, value);
     }
 
-    public long Count
+    /// <summary>The row's count as text; "?" while it is being counted.</summary>
+    public string Count
     {
       get => _count;
       set => SetProperty(ref _count, value);
@@ -67,7 +69,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
         return;
       _classInterop = null;
       Label = classInterop.GetLabel();
-      Count = classInterop.GetCount();
+      Count = Convert.ToString(classInterop.GetCount());
       IsVisible = classInterop.GetIsVisible();
       SymbolReferenceXML = classInterop.GetSymbolXML();
       SymbolImage = BitmapUtil.CreateBitmapFromBuffer(classInterop.GetBuffer(), classInterop.GetBufferSize());
@@ -81,8 +83,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     public UniqueValueContainer Copy()
     {
       InitFromInterop();
-      return new UniqueValueContainer(Label, Description, Values, Heading, Count, SymbolImage, SelectedPatchShape, IsDefault, IsVisible, ParentViewModel)
+      return new UniqueValueContainer(Label, Description, Values, Heading, 0, SymbolImage, SelectedPatchShape, IsDefault, IsVisible, ParentViewModel)
       {
+        Count = Count,
         SymbolReferenceXML = SymbolReferenceXML,
         SymbolReference = SymbolReference
       };

@@ -543,7 +543,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
 
         //reset the counts
         foreach (var uvc in UniqueValuesCollection)
-          uvc.Count = 0;
+          uvc.Count = "?";
 
         var uvGroups = uVResultInt.GetGroups();
 
@@ -581,14 +581,14 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
               {
                 long count = 0;
                 countLookup.TryGetValue(item, out count);
-                //if val.Count is 0, no count has been added to the container yet
-                if (val.Count == 0)
-                  val.Count = count;
+                //if val.Count is "?", no count has been added to the container yet
+                if (val.Count == "?")
+                  val.Count = Convert.ToString(count);
                 else
                 {
                   long existingCount = Convert.ToInt64(val.Count);
                   existingCount += count;
-                  val.Count = existingCount;
+                  val.Count = Convert.ToString(existingCount);
                 }
 
                 // Each value is removed once it has been counted, so a value listed in two
@@ -609,7 +609,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Raster.Symbology
         // This relies on the default container being the last item in UniqueValuesCollection,
         // which SyncFromObject guarantees by adding it after every class.
         if (UseDefaultSymbol)
-          UniqueValuesCollection[UniqueValuesCollection.Count - 1].Count = sum;
+          UniqueValuesCollection[UniqueValuesCollection.Count - 1].Count = Convert.ToString(sum);
 
         UpdateAllOtherValuesCountText(Convert.ToString(sum));
 
