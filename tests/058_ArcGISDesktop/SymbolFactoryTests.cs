@@ -32,12 +32,12 @@ namespace Tests.ArcGISDesktopMapping
       var outline = SymbolFactory.Instance.ConstructStroke(ColorFactory.Instance.RedRGB);
       var crossed = SymbolFactory.Instance.ConstructPolygonSymbol(ColorFactory.Instance.GreenRGB, SimpleFillStyle.Cross, outline);
       Assert.Equal(new double[] { 0, 90 }, crossed.SymbolLayers.OfType<CIMHatchFill>().Select(h => h.Rotation));
-      Assert.Equal(ColorFactory.Instance.GreenRGB, crossed.GetColor());
+      Assert.Equal(ColorFactory.Instance.GreenRGB, crossed.SymbolLayers.OfType<CIMHatchFill>().First().LineSymbol.GetColor());
 
       var hollow = SymbolFactory.Instance.ConstructPolygonSymbol(ColorFactory.Instance.GreenRGB, SimpleFillStyle.Null, outline);
       Assert.Same(outline, Assert.Single(hollow.SymbolLayers));
       hollow.SetOutlineColor(ColorFactory.Instance.BlueRGB);
-      Assert.Equal(ColorFactory.Instance.BlueRGB, hollow.GetColor());
+      Assert.Equal(ColorFactory.Instance.BlueRGB, hollow.GetOutlineColor());
     }
   }
 }

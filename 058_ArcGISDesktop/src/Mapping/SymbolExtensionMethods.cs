@@ -1,92 +1,30 @@
 using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Internal.Mapping.Symbology;
 
 namespace ArcGIS.Desktop.Mapping
 {
   /// <summary>
-  /// Reads and changes the color and size of a CIM symbol through its layers: the fills of a
-  /// polygon symbol, the strokes of a line symbol, the markers of a point symbol (and the symbols
-  /// of their graphics or characters), and the fill of a text symbol. Layers whose color is locked
-  /// keep their color.
+  /// Reads and changes the color and size of a CIM symbol through its layers: the color as SymbolUtil
+  /// reads and sets it, the size of the markers of a point symbol, the strokes of another symbol and
+  /// the height of a text symbol.
   /// </summary>
   public static partial class SymbolExtensionMethods
   {
     /// <summary>A reference to the symbol, as renderers and graphics hold it.</summary>
     public static CIMSymbolReference MakeSymbolReference(this CIMSymbol symbol) => new CIMSymbolReference { Symbol = symbol };
 
-    /// <summary>Sets the color of every unlocked color-bearing layer of the symbol.</summary>
-    public static void SetColor(this CIMSymbol symbol, CIMColor color)
-    {
-      switch (symbol)
-      {
-        case CIMTextSymbol text:
-          text.Symbol?.SetColor(color);
-          break;
-        case CIMPointSymbol point:
-          foreach (var marker in Layers(point).OfType<CIMMarker>().Where(m => !m.ColorLocked))
-            SetMarkerColor(marker, color);
-          break;
-        case CIMLineSymbol line:
-          foreach (var stroke in Layers(line).OfType<CIMSolidStroke>().Where(s => !s.ColorLocked))
-            stroke.Color = color;
-          break;
-        case CIMPolygonSymbol polygon:
-          foreach (var layer in Layers(polygon).Where(l => !l.ColorLocked))
-          {
-            if (layer is CIMSolidFill fill) fill.Color = color;
-            else if (layer is CIMHatchFill hatch) hatch.LineSymbol?.SetColor(color);
-            else if (layer is CIMWaterFill water) water.Color = color;
-          }
-          break;
-      }
-    }
+    /// <summary>Sets the color of the symbol's fills (a line symbol's strokes, a text symbol's fill symbol's), as SymbolUtil.ApplySymbolColor sets it.</summary>
+    public static void SetColor(this CIMSymbol symbol, CIMColor color) => SymbolUtil.ApplySymbolColor(FillSymbol(symbol), false, color);
 
-    private static void SetMarkerColor(CIMMarker marker, CIMColor color)
-    {
-      if (marker is CIMCharacterMarker character)
-        character.Symbol?.SetColor(color);
-      else if (marker is CIMVectorMarker vector)
-        foreach (var graphic in vector.MarkerGraphics ?? new CIMMarkerGraphic[0])
-          graphic.Symbol?.SetColor(color);
-    }
-
-    /// <summary>The color of the symbol's first color-bearing layer; null if it has none.</summary>
-    public static CIMColor GetColor(this CIMSymbol symbol)
-    {
-      switch (symbol)
-      {
-        case CIMTextSymbol text:
-          return text.Symbol?.GetColor();
-        case CIMPointSymbol point:
-          foreach (var marker in Layers(point).OfType<CIMMarker>())
-          {
-            CIMColor c = marker is CIMCharacterMarker character ? character.Symbol?.GetColor()
-              : (marker as CIMVectorMarker)?.MarkerGraphics?.Select(g => g.Symbol?.GetColor()).FirstOrDefault(x => x != null);
-            if (c != null) return c;
-          }
-          return null;
-        case CIMLineSymbol line:
-          return Layers(line).OfType<CIMSolidStroke>().FirstOrDefault()?.Color;
-        case CIMPolygonSymbol polygon:
-          foreach (var layer in Layers(polygon))
-          {
-            if (layer is CIMSolidFill fill) return fill.Color;
-            if (layer is CIMHatchFill hatch) return hatch.LineSymbol?.GetColor();
-            if (layer is CIMWaterFill water) return water.Color;
-          }
-          // a symbol of outlines alone reads as the outline color
-          return Layers(polygon).OfType<CIMSolidStroke>().FirstOrDefault()?.Color;
-      }
-      return null;
-    }
+    /// <summary>The first color SetColor sets in the symbol (SymbolUtil.GetColor); null if it has none.</summary>
+    public static CIMColor GetColor(this CIMSymbol symbol) => SymbolUtil.GetColor(FillSymbol(symbol), false);
 
     /// <summary>Sets the color of the outlines (strokes) of a polygon symbol.</summary>
-    public static void SetOutlineColor(this CIMPolygonSymbol symbol, CIMColor color)
-    {
-      foreach (var stroke in Layers(symbol).OfType<CIMSolidStroke>())
-        stroke.Color = color;
-    }
+    public static void SetOutlineColor(this CIMPolygonSymbol symbol, CIMColor color) => SymbolUtil.ApplySymbolColor(symbol, true, color);
+
+    private static CIMSymbol FillSymbol(CIMSymbol symbol) => symbol is CIMTextSymbol text ? text.Symbol : symbol;
 
     /// <summary>
     /// Sets the size: the size of the markers of a point symbol, the width of the strokes of a line

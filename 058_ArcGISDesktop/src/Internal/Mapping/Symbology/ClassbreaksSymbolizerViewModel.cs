@@ -374,7 +374,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
               //The update size needs to place before the color update code in case the symbol row contains both symbol and color.
               await QueuedTask.Run(() =>
               {
-                updatedSymbolRef.Symbol.SetSize(currentSymbolSize);
+                SymbolUtil.ApplySymbolSize(updatedSymbolRef.Symbol, currentSymbolSize);
               });
 
               indexForCalculatingSymbolSize++;
@@ -388,7 +388,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
               var currentColor = GetSymbolColorBasedOnPolygonSymbolTarget(classBreak.Symbol.Symbol);
               await QueuedTask.Run(() =>
               {
-                updatedSymbolRef.Symbol.SetColor(currentColor);
+                SymbolUtil.ApplySymbolColor(updatedSymbolRef.Symbol, false, currentColor);
               });
             }
           }

@@ -308,7 +308,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           {
             //If the current minsymbol size range is not bounded - apply the minimum symbol size
             if (IsSizeUnbounded && (SelectedDataRepresentationType != DataRepresentationType.Height))
-              await QueuedTask.Run(() => updatedSymbolRef.Symbol.SetSize(MinimumSymbolSize));
+              await QueuedTask.Run(() => SymbolUtil.ApplySymbolSize(updatedSymbolRef.Symbol, MinimumSymbolSize));
 
             //Generate the Template symbol's preview image BEFORE the renderer gets applied. 
             //This will make sure that the symbol preview image accurately reflects any transparency taken from the old renderer.
@@ -526,7 +526,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
 
         try
         {
-          var backgroundColor = _backgroundSymbol.Symbol.GetColor();
+          var backgroundColor = SymbolUtil.GetColor(_backgroundSymbol.Symbol, false);
           if (backgroundColor == null)
             return;
 
@@ -620,7 +620,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           {
             // ApplySymbolColor changes the cached symbol in place, so the preview shows the new
             // colour before the layer update below.
-            _templateSymbol.Symbol.SetColor(colorPalette.SelectedColor);
+            SymbolUtil.ApplySymbolColor(_templateSymbol.Symbol, false, colorPalette.SelectedColor);
 
             IPreviewBufferInterop img = await MappingModule.GeneratePreviewBufferFromSymbol(_templateSymbol, new PatchShapeArgs(),
               rendererInfo.UsesRealWorldSymbolSizes, colorMgmtSettings, SelectedLayer.Transparency, Progressor.None);
@@ -644,7 +644,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             // changed here.
             CIMProportionalRenderer r = await GetProportionalRendererRenderer("SelectedColorChanged");
 
-            _defaultSymbolRef.Symbol.SetColor(colorPalette.SelectedColor);
+            SymbolUtil.ApplySymbolColor(_defaultSymbolRef.Symbol, false, colorPalette.SelectedColor);
 
             IPreviewBufferInterop img = await MappingModule.GeneratePreviewBufferFromSymbol(_defaultSymbolRef,
                 CreatePatchShapeArgs(rendererInfo, r.DefaultSymbolPatch, r.DefaultSymbolCustomPatch, 20, 16), rendererInfo.UsesRealWorldSymbolSizes,
@@ -662,7 +662,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
           {
             CIMProportionalRenderer r = await GetProportionalRendererRenderer("SelectedColorChanged");
 
-            _exclusionSymbol.Symbol.SetColor(colorPalette.SelectedColor);
+            SymbolUtil.ApplySymbolColor(_exclusionSymbol.Symbol, false, colorPalette.SelectedColor);
 
             IPreviewBufferInterop img = await MappingModule.GeneratePreviewBufferFromSymbol(_exclusionSymbol, 
               CreatePatchShapeArgs(rendererInfo, r.ExclusionSymbolPatch, r.ExclusionSymbolCustomPatch, 20, 16), rendererInfo.UsesRealWorldSymbolSizes, 
@@ -701,7 +701,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
             _backgroundSymbol == null)
             return;
 
-          _backgroundSymbol.Symbol.SetColor(colorPalette.SelectedColor);
+          SymbolUtil.ApplySymbolColor(_backgroundSymbol.Symbol, false, colorPalette.SelectedColor);
 
           IPreviewBufferInterop img = await MappingModule.GeneratePreviewBufferFromSymbol(_backgroundSymbol,
               new PatchShapeArgs(), false, colorMgmtSettings, SelectedLayer.Transparency, Progressor.None);
