@@ -484,9 +484,9 @@ namespace ArcGIS.Desktop.Mapping
 
     #region IDesignViewItem
 
-    // The program holds no design view panes (fields, domains, subtypes, attribute rules,
-    // contingent values): the view does not open, which the callers take from the null pane.
-    // The versions view and the field groups dialog open (MappingModule.Versions.cs, .FieldGroups.cs).
+    // No file holds the fields, domains or contingent values views: they do not open, which the
+    // callers take from the null pane (README). The subtypes, attribute rules and versions views and
+    // the field groups dialog open (MappingModule.Subtypes.cs, .AttributeRules.cs, .Versions.cs, .FieldGroups.cs).
 
     Task<Pane> IDesignViewItem.OpenDomainsViewFromItemAsync(object sourceItem) => Task.FromResult<Pane>(null);
 

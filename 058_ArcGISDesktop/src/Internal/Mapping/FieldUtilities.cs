@@ -10,7 +10,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
 {
   /// <summary>
   /// The fields of a map member or of a data connection as field descriptions (the reports list
-  /// them, group and sort on them and bind their tokens to them), and field names.
+  /// them, group and sort on them and bind their tokens to them), field names, and the member's fields view.
   /// </summary>
   internal static class FieldUtilities
   {
@@ -44,6 +44,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
 
     internal static Task<FieldDescription[]> GetFieldDescriptionsAsync(CIMDataConnection dataConnection) =>
       QueuedTask.Run(() => GetFieldDescriptions(dataConnection));
+
+    /// <summary>Opens the fields view of the member through the mapping module's design view (no file holds a fields view: none opens).</summary>
+    internal static Task OpenFieldsView(MapMember mapMember) => MappingModule.Current.OpenFieldsViewFromMapMemberAsync(mapMember);
 
     /// <summary>A field's name without the database, owner and table that qualify it.</summary>
     internal static string GetUnqualifiedFieldName(string fieldName)

@@ -114,7 +114,7 @@ class MappingAssistantExtension
         // dispatched, so a later failure inside OpenFieldsView is not caught here.
         await Application.Current.Dispatcher.BeginInvoke(async () =>
           {
-            await MappingModule.Current.OpenFieldsViewFromMapMemberAsync(currentLayer);
+            await FieldUtilities.OpenFieldsView(currentLayer);
           }
           );
         
