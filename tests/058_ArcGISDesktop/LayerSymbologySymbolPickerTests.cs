@@ -25,6 +25,7 @@ namespace Tests.ArcGISDesktopMapping
 
       var picker = Assert.IsType<SymbolPickerViewModel>(provider.SymbolizerBase);
       Assert.Same(picker, provider.GetSymbolPickerPageViewModel());
+      Assert.NotNull(picker.SymbolSearch);
       await provider.ShowSymbolPickerParentContent();
       Assert.Same(page, provider.SymbolizerBase);
       Assert.Null(provider.GetSymbolPickerPageViewModel());

@@ -24,7 +24,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     private string _searchText = "";
     private StyleItemInternal _selectedItem;
 
-    protected StyleItemSearchViewModel(StyleItemType itemType, string objectsFoundText, IStyleContentFilterInterop contentFilter)
+    public StyleItemSearchViewModel(StyleItemType itemType, string objectsFoundText, IStyleContentFilterInterop contentFilter)
     {
       _itemType = itemType;
       _objectsFoundText = objectsFoundText;
