@@ -106,6 +106,9 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>The undo stack of what the view shows.</summary>
     protected abstract OperationManager OperationManager { get; }
 
+    /// <summary>The undo stack of what the view shows, for the pane that shows it.</summary>
+    internal OperationManager GetOperationManager() => OperationManager;
+
     /// <summary>The pane that shows the view (set by the pane when it takes the view).</summary>
     public object ViewerPane
     {

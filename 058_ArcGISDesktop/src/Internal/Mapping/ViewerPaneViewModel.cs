@@ -158,7 +158,8 @@ namespace ArcGIS.Desktop.Internal.Mapping
     /// <summary>Whether the contents can be shown (the view is shown).</summary>
     public virtual bool ContentsReady => IsViewerPaneInitialized;
 
-    public override OperationManager OperationManager => null;
+    /// <summary>The undo stack of what the pane's view shows (its map's, its layout's).</summary>
+    public override OperationManager OperationManager => View?.GetOperationManager();
 
     #endregion
 

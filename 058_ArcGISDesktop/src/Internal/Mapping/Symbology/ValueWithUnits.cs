@@ -63,7 +63,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
       _unitPECode = unitPECode;
     }
 
-    public override string Units => string.Empty;
+    /// <summary>The abbreviation of the given unit.</summary>
+    public override string Units => DisplayUnitEnvironment.GetEnvironment.GetDisplayUnit(_unitPECode, DisplayUnitType.Linear)?.AbbreviationName ?? string.Empty;
 
     protected override double ToShown(double value) => GeodesyUtilities.GeodesyService.ConvertDistance(value, 109016, _unitPECode);
 
