@@ -98,7 +98,7 @@ namespace ArcGIS.Desktop.Internal.Mapping
     public IEnumerable<(MapMember MapMember, IEnumerable<long> Oids)> GetSelection() => ToEnumerableSet();
 
     /// <summary>Makes the set the selection of its map (on the worker thread).</summary>
-    public void Set() => Map?.SetSelection(SelectionSet.FromMapMemberIDSet(ToPublicMapMemberIDSet()), SelectionCombinationMethod.New);
+    public Task Set() => QueuedTask.Run(() => Map?.SetSelection(SelectionSet.FromMapMemberIDSet(ToPublicMapMemberIDSet()), SelectionCombinationMethod.New));
 
     private static IEnumerable<MapMember> AllMembers(Map map)
     {

@@ -255,7 +255,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 
 				// Handled before base runs, so ComboBox's own item selection never moves. With the
 				// list closed, the reached family is cached so that losing focus applies it.
-				var moveResult = (e.Key == Key.Up) ? TreeView.MovePrevious() : TreeView.MoveNext();
+				var moveResult = (e.Key == Key.Up) ? TreeView.MoveNext() : TreeView.MovePrevious();
 				var vm = GetFontViewModelFromSelected(moveResult);
 				if (vm != null)
 				{

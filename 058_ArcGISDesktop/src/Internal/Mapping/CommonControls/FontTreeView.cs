@@ -28,11 +28,11 @@ namespace ArcGIS.Desktop.Internal.Mapping.CommonControls
 			}
 		}
 
-		/// <summary>Highlights the row below the highlighted one (the first row when none is).</summary>
-		public ITreeViewItemProvider MoveNext() => Move(1);
+		/// <summary>Highlights the row above the highlighted one (the first row when none is): the font box's Up key moves next.</summary>
+		public ITreeViewItemProvider MoveNext() => Move(-1);
 
-		/// <summary>Highlights the row above the highlighted one (the first row when none is).</summary>
-		public ITreeViewItemProvider MovePrevious() => Move(-1);
+		/// <summary>Highlights the row below the highlighted one (the first row when none is): the font box's Down key.</summary>
+		public ITreeViewItemProvider MovePrevious() => Move(1);
 
 		private ITreeViewItemProvider Move(int step)
 		{

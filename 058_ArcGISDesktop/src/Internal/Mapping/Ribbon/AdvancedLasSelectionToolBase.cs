@@ -229,7 +229,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
       {
         var set = new SelectionSetInternal(e.Map);
 
-        await QueuedTask.Run(() => set.Set());
+        await set.Set();
       }
     }
 

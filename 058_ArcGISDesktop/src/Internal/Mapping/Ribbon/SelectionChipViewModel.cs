@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
       this.CurrentItemIndex = -1;
       this.CurrentPointSelection = pointSelection;
       this.CurrentMapSelection = mapSelection;
-      ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall((Func<Task>) (() => this.CreateItemsList()), null, nameof (SetSelectionSetOnChip));
+      ArcGIS.Desktop.Internal.Models.Utilities.Util.NonAwaitCall((Func<Task>) (() => this.CreateItemsList()), nameof (SetSelectionSetOnChip));
     }
 
     internal SelectionChip Parent { get; }
@@ -161,7 +161,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
     {
       get
       {
-        return this._selectNextFeatureCommand ?? (this._selectNextFeatureCommand = (ICommand) new RelayCommand((Action) (() => this.SelectNextItem()), (Func<bool>) (() => true), true, true));
+        return this._selectNextFeatureCommand ?? (this._selectNextFeatureCommand = (ICommand) new RelayCommand((Func<Task>) (() => this.SelectNextItem()), (Func<bool>) (() => true), true, true));
       }
     }
 

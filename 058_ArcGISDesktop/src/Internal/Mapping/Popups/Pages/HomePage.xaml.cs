@@ -486,7 +486,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 
 			_popupGridSnapVM.EndSnap();
 
-			_popupGridSnapVM.SourceEdgeIndex = sourceEdgeIndex;
+			_popupGridSnapVM.SouceEdgeIndex = sourceEdgeIndex;
 			_popupGridSnapVM.SnapSource = (sender as FrameworkElement)?.DataContext as IPageItemViewModel;
 			_popupGridSnapVM.SourceExtent = sourceRect;
 			_popupGridSnapVM.SourceEdgeType = sourceEdge;

@@ -32,6 +32,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 
     public IPageItemViewModel SnapSource { get; set; }
     public int SourceEdgeIndex { get; set; } = -1;
+    /// <summary>The source edge as the home page sets it (SourceEdgeIndex).</summary>
+    public int SouceEdgeIndex { get => SourceEdgeIndex; set => SourceEdgeIndex = value; }
     public EdgeType SourceEdgeType { get; set; }
     public Rect SourceExtent { get; set; }
 
