@@ -118,7 +118,7 @@ namespace ArcGIS.Desktop.Mapping
     /// <inheritdoc cref="IElementContainer.SelectElements(ArcGIS.Core.Geometry.Geometry,ArcGIS.Desktop.Mapping.SelectionCombinationMethod,bool)"/>
     void IElementContainer.SelectElements(Geometry geometry, SelectionCombinationMethod method, bool isWhollyWithin)
     {
-      MappingModule.ActiveMapView?.SelectElements(this, geometry, method, isWhollyWithin);
+      MappingModule.ActiveMapView?.SelectElements(geometry, method, isWhollyWithin);
     }
 
     /// <summary>

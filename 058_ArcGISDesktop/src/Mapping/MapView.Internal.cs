@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using System.ComponentModel;
 using System.Windows;
@@ -54,6 +55,13 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>Removes an element shown over the view; false when the view did not show it.</summary>
     public bool RemoveOverlayControl(UIElement element) => MapViewInternal?.RemoveOverlayControl(element) ?? false;
+
+    /// <summary>Selects the elements of the map's graphics layers that a geometry holds (or touches).</summary>
+    public void SelectElements(Geometry geometry, SelectionCombinationMethod method, bool isWhollyWithin)
+    {
+      foreach (var graphicsLayer in Map?.GetLayersAsFlattenedList().OfType<GraphicsLayer>() ?? Enumerable.Empty<GraphicsLayer>())
+        SelectElements(graphicsLayer, geometry, method, isWhollyWithin);
+    }
 
     /// <summary>Selects the elements of a graphics layer that a geometry holds (or touches).</summary>
     public void SelectElements(GraphicsLayer graphicsLayer, Geometry geometry, SelectionCombinationMethod method, bool isWhollyWithin)

@@ -45,9 +45,7 @@ namespace ArcGIS.Desktop.Mapping
           var groupId = linkChartFilterGroupIds[i];
           var linkChart = ((IInternalMap)map)?.FindLinkChart(linkChartPath);
           if (linkChart is null) continue;
-          var removed = linkChart.OnLinkChartFilterGroupsRemoved(linkChartFilterGroupIds).ToArray();
-          if (removed.Length > 0)
-            Utilities.RunOnUIThread(() => LinkChartFilterGroupsRemovedEvent.Publish(new LinkChartFilterGroupsRemovedEventArgs(Enumerable.Repeat(linkChart, removed.Length).ToArray(), removed)));
+          linkChart.OnLinkChartFilterGroupsRemoved(linkChartFilterGroupIds);
         }
       });
     }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.DesktopService;
+using ArcGIS.Desktop.Internal.Mapping.Events;
 using ArcGIS.Desktop.Internal.Mapping.LinkCharting;
 using ArcGIS.Desktop.Mapping;
 
@@ -251,9 +252,14 @@ namespace ArcGIS.Desktop.Internal.Mapping
     internal IReadOnlyList<LinkChartRelationship> OnLinkChartRelationshipsRemoved(IEnumerable<string> relationshipIds) =>
       RemoveByIds(_relationships, relationshipIds, relationship => relationship.ID);
 
-    /// <summary>Removes the filter groups with the IDs; IDs no group has are passed over.</summary>
-    internal IReadOnlyList<LinkChartFilterGroup> OnLinkChartFilterGroupsRemoved(IEnumerable<string> filterGroupIds) =>
-      RemoveByIds(_filterGroups, filterGroupIds, filterGroup => filterGroup.ID);
+    /// <summary>Removes the filter groups with the IDs (IDs no group has are passed over) and tells that they were removed.</summary>
+    internal IReadOnlyList<LinkChartFilterGroup> OnLinkChartFilterGroupsRemoved(IEnumerable<string> filterGroupIds)
+    {
+      var removed = RemoveByIds(_filterGroups, filterGroupIds, filterGroup => filterGroup.ID);
+      if (removed.Count > 0)
+        Utilities.RunOnUIThread(() => LinkChartFilterGroupsRemovedEvent.Publish(new LinkChartFilterGroupsRemovedEventArgs(Enumerable.Repeat(this, removed.Count).ToArray(), removed.ToArray())));
+      return removed;
+    }
 
     private static IReadOnlyList<T> RemoveByIds<T>(ObservableCollection<T> items, IEnumerable<string> ids, Func<T, string> idOf)
     {

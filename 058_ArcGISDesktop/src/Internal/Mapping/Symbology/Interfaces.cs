@@ -21,6 +21,15 @@ public interface IColorUpdate
     Task UpdateColor(CIMColor color);
 }
 
+/// <summary>
+/// Identifies what a dock pane is showing, so a caller can tell whether it already has the expected
+/// content.
+/// </summary>
+public interface IDockPaneContentsIdentifier
+{
+    string ID { get; }
+}
+
 public interface IBinningUpdateLodRefresh
 {
     System.Threading.Tasks.Task RefreshLodsGrid();

@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
         memberNode.ReloadChildren();
       else if (node is TOCMapViewModel mapNode)
         mapNode.ReloadChildren();
-      else if (node.Model is ILayerContainer container)
+      else if (((node as TOCGenericLayerContainerViewModel)?.LayerContainer ?? node.Model as ILayerContainer) is ILayerContainer container)
       {
         node.DisposeAndClearChildren();
         foreach (var layer in container.GetSnapshot())

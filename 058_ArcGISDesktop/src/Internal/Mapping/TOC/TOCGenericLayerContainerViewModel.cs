@@ -17,6 +17,9 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     #region Private members
 
     private ILayerContainer _layerContainer;
+
+    /// <summary>The container whose layers the node shows.</summary>
+    internal ILayerContainer LayerContainer => _layerContainer;
     protected string _name;
 
     #endregion
@@ -29,7 +32,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.TOC
     public TOCGenericLayerContainerViewModel(ILayerContainer layerContainer, string name, TOCControlViewModel control, ITreeViewRootNode root, TreeViewItemViewModel parent)
       : base(control, root, parent, false)
     {
-      Model = _layerContainer = layerContainer;
+      _layerContainer = layerContainer;
 
       ((layerContainer as ILayerContainerInternal).InternalLayers as System.Collections.ObjectModel.ObservableCollection<Layer>).CollectionChanged += Layers_CollectionChanged;
       _name = name;
