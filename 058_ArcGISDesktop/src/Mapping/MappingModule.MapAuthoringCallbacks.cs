@@ -115,7 +115,8 @@ namespace ArcGIS.Desktop.Mapping
 
     /// <summary>
     /// The member of the engine's property set: a table, video, link chart or timeline by the set's
-    /// member type; a layer of the class named as its CIM type (the CIM prefix left off), else a
+    /// member type; a layer of the class named as its CIM type (the CIM prefix left off; the module's own
+    /// or a loaded extension's, see FindLayerClass), else a
     /// group layer when it holds sublayers and a feature layer when it does not. Its sublayers and
     /// tables are made with it.
     /// </summary>
@@ -139,8 +140,7 @@ namespace ArcGIS.Desktop.Mapping
           break;
         default:
           string cimType = properties.GetValue(LayerProperty.Type) as string;
-          var layerType = string.IsNullOrEmpty(cimType) || !cimType.StartsWith("CIM") ? null
-            : typeof(Layer).Assembly.GetType(typeof(Layer).Namespace + "." + cimType.Substring(3));
+          var layerType = string.IsNullOrEmpty(cimType) || !cimType.StartsWith("CIM") ? null : FindLayerClass(cimType.Substring(3));
           var sublayers = properties.GetSublayers();
           if (layerType == null || layerType.IsAbstract || !typeof(Layer).IsAssignableFrom(layerType))
             layerType = properties.ContainsKey(LayerProperty.ServiceSubLayer_SourceLayerType) ? typeof(ServiceSubLayer)
@@ -158,6 +158,30 @@ namespace ArcGIS.Desktop.Mapping
           PlaceMapMember(map, composite, CreateMapMember(map, table), -1);
       }
       return member;
+    }
+
+    private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, Type> _layerClasses = new System.Collections.Concurrent.ConcurrentDictionary<string, Type>();
+
+    /// <summary>
+    /// The layer class of the name: the mapping module's own, else one that a loaded extension assembly holds (the
+    /// geostatistical layer of the geostatistics extension); null when none has it.
+    /// </summary>
+    private static Type FindLayerClass(string name)
+    {
+      var type = typeof(Layer).Assembly.GetType(typeof(Layer).Namespace + "." + name);
+      if (type != null || _layerClasses.TryGetValue(name, out type))
+        return type;
+      type = AppDomain.CurrentDomain.GetAssemblies()
+        .Where(assembly => !assembly.IsDynamic && assembly != typeof(Layer).Assembly)
+        .SelectMany(assembly =>
+        {
+          try { return assembly.GetTypes(); }
+          catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
+        })
+        .FirstOrDefault(t => t.Name == name && !t.IsAbstract && typeof(Layer).IsAssignableFrom(t));
+      if (type != null)
+        _layerClasses[name] = type;
+      return type;
     }
 
     /// <summary>
