@@ -6,6 +6,7 @@ using Newtonsoft.Json.Linq;
 using ArcGIS.Core.Internal.CIM;
 using ArcGIS.Shared.Internal.CIM;
 using ArcGIS.Core.Geometry;
+using AreaUnit = ArcGIS.Core.Geometry.AreaUnit;
 
 namespace ArcGIS.Core.CIM
 {

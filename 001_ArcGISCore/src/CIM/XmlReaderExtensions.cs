@@ -9,6 +9,8 @@ using System.Xml.Serialization;
 using System.Linq;
 using ArcGIS.Core.Internal.CIM;
 using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
+using AreaUnit = ArcGIS.Core.Geometry.AreaUnit;
+using AngularUnit = ArcGIS.Core.Geometry.AngularUnit;
 using ArcGIS.Core.Internal.Geometry;
 
 using EnvelopeBuilder = ArcGIS.Core.Geometry.EnvelopeBuilder;

@@ -380,11 +380,11 @@ namespace ArcGIS.Core.Geometry
 					if (IsLatLong)
 						throw new NotImplementedException();
 
-					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Internal.CIM.Unit>(xmlString, false);
+					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Internal.CIM.AngularUnit>(xmlString, false);
 					break;
 
 				case UnitType.Area:
-					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Internal.CIM.Unit>(xmlString, false);
+					unit = XmlUtil.DeserializeXML<ArcGIS.Core.Internal.CIM.AreaUnit>(xmlString, false);
 					break;
 
 				case UnitType.Linear:

@@ -1,6 +1,5 @@
 namespace ArcGIS.Desktop.Core
 {
-  using ArcGIS.Core.Geometry;
   using System;
   using System.ComponentModel;
   using System.Diagnostics;
@@ -362,12 +361,12 @@ namespace ArcGIS.Desktop.Core
     public AngularDisplayUnit(AngularUnit angularUnit)
     {
       //Adapted code that returns the first quoted string
-      var wkt = angularUnit.Wkt;
+      var wkt = angularUnit.WKT;
       var delimiters = new char[] { '"' };
       int index = wkt.IndexOf(delimiters[0]);
       int index2 = wkt.IndexOfAny(delimiters, index + 1);
       string unitName = wkt.Substring(index + 1, Math.Max(0, index2 - index - 1));
-      Define(unitName, unitName, "", angularUnit.FactoryCode);
+      Define(unitName, unitName, "", angularUnit.WKID);
       AngularUnit = angularUnit;
     }
 
@@ -411,7 +410,7 @@ namespace ArcGIS.Desktop.Core
       AngularUnit = XmlUtil.DeserializeXML<AngularUnit>(xml, false);
       string peName = GeodesyUtilities.GeodesyService.QueryUnitNameFromCode(peCode);
       Define(displayName, displayNamePlural, abbrevName, peName, peCode);
-      _conversionFactor = AngularUnit.ConversionFactor;
+      _conversionFactor = AngularUnit.StandardUnitsPerUnit;
       AngleFormat = DefineAngleFormat(peCode);
       if (peCode == 9102) //Degree
         AngleFormat.RoundingValue = 7;
@@ -588,7 +587,7 @@ namespace ArcGIS.Desktop.Core
       AreaUnit = XmlUtil.DeserializeXML<AreaUnit>(xml, false);
       string peName = GeodesyUtilities.GeodesyService.QueryUnitNameFromCode(peCode);
       Define(displayName, displayNamePlural, abbrevName, peName, peCode);
-      _squareMetersPerUnit = AreaUnit.ConversionFactor;
+      _squareMetersPerUnit = AreaUnit.StandardUnitsPerUnit;
       NumericFormat = new CIMNumericFormat();
     }
 

@@ -11,6 +11,7 @@ using ArcGIS.Core.Data.DDL;
 using ArcGIS.Core.Geometry;
 using ArcGIS.Core.Internal.CIM;
 using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
+using AngularUnit = ArcGIS.Core.Geometry.AngularUnit;
 using ArcGIS.Desktop.Core.Geoprocessing;
 using ArcGIS.Desktop.Editing;
 using ArcGIS.Desktop.Framework;

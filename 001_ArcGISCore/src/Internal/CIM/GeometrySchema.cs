@@ -319,16 +319,22 @@ namespace ArcGIS.Core.Internal.CIM
     }
 
     /// <summary>
-    /// The CIM form of a unit: a linear unit with its well-known text and meters per unit, any
-    /// other kind by its well-known ID; null for null.
+    /// The CIM form of a unit: a linear, angular or area unit with its well-known ID and text and
+    /// standard units per unit, any other kind by its well-known ID; null for null.
     /// </summary>
     public static Unit ToCIMUnit(this ArcGIS.Core.Geometry.Unit unit)
     {
       if (unit == null)
         return null;
-      if (unit is ArcGIS.Core.Geometry.LinearUnit)
-        return new LinearUnit { WKID = unit.FactoryCode, WKT = unit.Wkt, StandardUnitsPerUnit = unit.ConversionFactor };
-      return new Unit { WKID = unit.FactoryCode };
+      Unit cimUnit = unit is ArcGIS.Core.Geometry.LinearUnit ? new LinearUnit()
+        : unit is ArcGIS.Core.Geometry.AngularUnit ? new AngularUnit()
+        : unit is ArcGIS.Core.Geometry.AreaUnit ? new AreaUnit() : null;
+      if (cimUnit == null)
+        return new Unit { WKID = unit.FactoryCode };
+      cimUnit.WKID = unit.FactoryCode;
+      cimUnit.WKT = unit.Wkt;
+      cimUnit.StandardUnitsPerUnit = unit.ConversionFactor;
+      return cimUnit;
     }
 
     /// <summary>

@@ -6,7 +6,5 @@ namespace ArcGIS.Core.Internal.CIM
   /// </summary>
   public class LinearUnit : Unit
   {
-    /// <summary>The unit's well-known text, e.g. UNIT["Inch",0.0254,AUTHORITY["ESRI",109008]].</summary>
-    public string WKT { get; set; }
   }
 }

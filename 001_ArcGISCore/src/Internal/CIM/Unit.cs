@@ -14,5 +14,8 @@ namespace ArcGIS.Core.Internal.CIM
 
     /// <summary>The standard units (meters for a linear unit) in one unit.</summary>
     public double StandardUnitsPerUnit { get; set; }
+
+    /// <summary>The unit's well-known text, e.g. UNIT["Inch",0.0254,AUTHORITY["ESRI",109008]].</summary>
+    public string WKT { get; set; }
   }
 }

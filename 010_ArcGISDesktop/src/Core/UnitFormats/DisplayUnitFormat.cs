@@ -5,6 +5,8 @@ using System.Windows  ;
 using ArcGIS.Desktop.Core.Utilities;
 using ArcGIS.Core.Internal.CIM;
 using LinearUnit = ArcGIS.Core.Geometry.LinearUnit;
+using AngularUnit = ArcGIS.Core.Geometry.AngularUnit;
+using AreaUnit = ArcGIS.Core.Geometry.AreaUnit;
 using ArcGIS.Core.Geometry;
 using SpatialReference = ArcGIS.Core.Geometry.SpatialReference;
 using Unit = ArcGIS.Core.Geometry.Unit;

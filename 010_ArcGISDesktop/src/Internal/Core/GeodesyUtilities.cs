@@ -1,5 +1,5 @@
 using ArcGIS.Desktop.Core;
-using ArcGIS.Core.Geometry;using System;
+using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

@@ -1,4 +1,3 @@
-using ArcGIS.Core.Geometry;
 using System;
 using System.Linq;
 using System.Xml.Serialization;
@@ -126,7 +125,7 @@ namespace ArcGIS.Desktop.Internal.Core
           {
               string sXml = GeodesyService.QueryUnitXml(9102);
               AngularUnit unit = XmlUtil.DeserializeXML<AngularUnit>(sXml);
-              _squareMetersPerUnit = unit.ConversionFactor;
+              _squareMetersPerUnit = unit.StandardUnitsPerUnit;
           }
           break;
         case 9102:
@@ -152,7 +151,7 @@ namespace ArcGIS.Desktop.Internal.Core
               AngularUnit aUnit = SafeDeserializeXML<AngularUnit>(sXml);
               if (aUnit != null)
               {
-                _squareMetersPerUnit = aUnit.ConversionFactor;
+                _squareMetersPerUnit = aUnit.StandardUnitsPerUnit;
               }
             }
           }
@@ -264,7 +263,7 @@ namespace ArcGIS.Desktop.Internal.Core
       {
         string sXml = GeodesyService.QueryUnitXml(9102);
         AngularUnit unit = XmlUtil.DeserializeXML<AngularUnit>(sXml);
-        _squareMetersPerUnit = unit.ConversionFactor;
+        _squareMetersPerUnit = unit.StandardUnitsPerUnit;
       }
       else if (peCode < 909000 || peCode > 909002)
       {
@@ -279,7 +278,7 @@ namespace ArcGIS.Desktop.Internal.Core
           AngularUnit aUnit = SafeDeserializeXML<AngularUnit>(sXml);
           if (aUnit != null)
           {
-            _squareMetersPerUnit = aUnit.ConversionFactor;
+            _squareMetersPerUnit = aUnit.StandardUnitsPerUnit;
           }
         }
       }
