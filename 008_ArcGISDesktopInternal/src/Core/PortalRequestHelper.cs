@@ -97,7 +97,7 @@ namespace ArcGIS.Desktop.Internal.Core
     internal static async Task<string> SubmitArcgisOnlineRequest(string request, HttpContent content)
     {
       var httpClient= new EsriHttpClient();
-      EsriHttpResponseMessage response = httpClient.Post(request, content);
+      EsriHttpResponseMessage response = await httpClient.PostAsync(request, content);
       // Any non-2xx status becomes HttpRequestException, which MakeRequestAndCheckResponse catches
       // and wraps.
       if (!response.IsSuccessStatusCode)

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.Framework;
 
@@ -44,6 +45,12 @@ namespace ArcGIS.Desktop.Core
       var paramInfo = _param_info;
       SetRequestHeaders(ref paramInfo);
       return esriHttpManager.Post(paramInfo, GetEncodedURL(combinedUri), content);
+    }
+
+    /// <summary>Sends a POST request with the content (Post, run on the thread pool).</summary>
+    public new Task<EsriHttpResponseMessage> PostAsync(string requestUri, HttpContent content)
+    {
+      return Task.Run(() => Post(requestUri, content));
     }
 
     /// <summary>The request address, relative ones resolved against BaseAddress; empty for none.</summary>
