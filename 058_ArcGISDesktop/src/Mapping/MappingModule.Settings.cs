@@ -533,6 +533,8 @@ namespace ArcGIS.Desktop.Mapping
 
     Task<bool> IDesignViewItem.CreateVisualReviewRulesAsync(ItemInfoValue itemInfo, string key, (int, string)[] descriptions, bool isCustomDescriptions, CIMDataConnection dataConnection) => Task.FromResult(false);
 
+    Task<bool> IDesignViewItem.CreateVisualReviewRulesAsync(ItemInfoValue itemInfo, string key, CIMDataConnection dataConnection, string catalogPath) => Task.FromResult(false);
+
     Task<bool> IDesignViewItem.DeleteVisualReviewRulesAsync(ItemInfoValue itemInfo, string key, CIMDataConnection dataConnection) => Task.FromResult(false);
 
     Task<bool> IDesignViewItem.ModifyVisualReviewRulesAsync(ItemInfoValue itemInfo, string key, (int, string)[] descriptions, bool isCustomDescriptions, CIMDataConnection dataConnection) => Task.FromResult(false);

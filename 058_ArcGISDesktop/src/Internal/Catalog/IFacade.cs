@@ -40,6 +40,7 @@ namespace ArcGIS.Desktop.Internal.Catalog
     /// text.
     /// </summary>
     Task<bool> CreateVisualReviewRulesAsync(ESRI.ArcGIS.ItemIndex.ItemInfoValue itemInfo, string key, (int, string)[] descriptions, bool isCustomDescriptions, ArcGIS.Core.CIM.CIMDataConnection dataConnection);
+    Task<bool> CreateVisualReviewRulesAsync(ESRI.ArcGIS.ItemIndex.ItemInfoValue itemInfo, string key, ArcGIS.Core.CIM.CIMDataConnection dataConnection, string catalogPath);
     Task<bool> DeleteVisualReviewRulesAsync(ESRI.ArcGIS.ItemIndex.ItemInfoValue itemInfo, string key, ArcGIS.Core.CIM.CIMDataConnection dataConnection);
     Task<bool> ModifyVisualReviewRulesAsync(ESRI.ArcGIS.ItemIndex.ItemInfoValue itemInfo, string key, (int, string)[] descriptions, bool isCustomDescriptions, ArcGIS.Core.CIM.CIMDataConnection dataConnection);
     Task<(int, string)[]> GetVisualReviewRuleDescriptionsAsync(string dataConnection);

@@ -235,9 +235,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.FeatureClass
 
                 await module.CreateVisualReviewRulesAsync(gdbItemInfoValue,
                                                           _projectItem.Name,
-                                                          [],
-                                                          false,
-                                                          _cimDataConnection);
+                                                          _cimDataConnection,
+                                                          gdbItemInfoValue.catalogPath);
             }
             else if (HasVisualReviewRules && !IsVisualReviewEnabled) // need to remove visual review rule
             {

@@ -216,7 +216,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.FeatureDataset
             foreach (var createColl in createVRRules)
             {
                 await mapping.CreateVisualReviewRulesAsync(
-                    createColl.Item2, createColl.Item1, [], false, createColl.Item3);
+                    createColl.Item2, createColl.Item1, createColl.Item3, createColl.Item4);
             }
 
             foreach (var deleteColl in deleteVRRulesColl)
