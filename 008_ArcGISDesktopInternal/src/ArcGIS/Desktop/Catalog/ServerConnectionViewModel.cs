@@ -163,9 +163,6 @@ namespace ArcGIS.Desktop.Catalog
 			set { SetProperty(ref _addToFavorites, value, () => AddToFavorites); }
 		}
 
-		/// <summary>The kind of server that OK saves the connection as: an ArcGIS Server here.</summary>
-		protected virtual ServerType ConnectionServerType => ServerType.AGS;
-
 		/// <summary>
 		/// For a federated server, credentials are turned off. The address is replaced by the one
 		/// the service reports, unless that is empty or differs only in case.
@@ -202,7 +199,7 @@ namespace ArcGIS.Desktop.Catalog
 				// build CIMProjectServerConnection based on GIS server connection info
 				CIMProjectServerConnection srvrConn = this.ServerConnection;
 				srvrConn.URL = this.Url;
-				srvrConn.ServerType = ConnectionServerType;
+				srvrConn.ServerType = ServerType.AGS;
 				srvrConn.User = this.UserName;
 				srvrConn.Password = this.ServerConnectionManager.PasswordEncryptEncode(_password);
 				// An empty user name makes the connection anonymous. Turning off SaveCredential
