@@ -17,8 +17,8 @@ namespace ArcGIS.Core.CIM
   /// <summary>
   /// The 'universal' dimension style which can hold all dimension style options - provides properties of the dimension style.
   /// </summary>
-  [XmlRootAttribute("CIMDimensionStyle")]
-  [XmlTypeAttribute("CIMDimensionStyle", Namespace = XmlConstants.TypeNs, AnonymousType = false)]
+  [XmlRootAttribute(CIMObjectDefaults.XmlRootName)]
+  [XmlTypeAttribute(CIMObjectDefaults.NsXmlTypeName, AnonymousType = false)]
   [StructLayout(LayoutKind.Auto, CharSet = CharSet.Unicode)]
   [Guid("89955D4F-8258-487C-926E-8D88860C997B")]
   [UidAttribute("{89955D4F-8258-487C-926E-8D88860C997B}")]
