@@ -183,7 +183,7 @@ namespace ArcGIS.Desktop.GeoProcessing
                 string diagramXml = "";
                 DiagramViewSettings vs = new DiagramViewSettings();
 
-                if (vm.SelectedParent is GeoprocessingProjectItem pitem && pitem.HasLimit("create") )
+                if (vm.CurrentItem is GeoprocessingProjectItem pitem && pitem.HasLimit("create") )
                 {
                     DialogManager.ShowMessageBox(GpResources.ReadOnlyToolbox,
                          GpResources.ModelSaveAs, MessageBoxButton.OK, MessageBoxImage.Error);

@@ -26,7 +26,7 @@ namespace ArcGIS.Desktop.GeoProcessing
 			oref = null;
 			return e switch {
 				SelectionCombinationMethod.Add      => "ADD_TO_SELECTION",
-				SelectionCombinationMethod.Subtract => "REMOVE_FROM_SELECTION",
+				SelectionCombinationMethod.Remove   => "REMOVE_FROM_SELECTION",
 				SelectionCombinationMethod.And      => "SUBSET_SELECTION",
 					_                               => "NEW_SELECTION"
 			};
