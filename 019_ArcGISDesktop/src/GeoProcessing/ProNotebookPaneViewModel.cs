@@ -11,7 +11,7 @@ namespace ArcGIS.Desktop.GeoProcessing
   /// <summary>
   /// The pane of a notebook (esri_geoprocessing_proNotebookPane, its view ProNotebookPaneView): one pane a notebook file,
   /// the notebook's document (nbformat JSON) read when it opens and written back when it is saved, exported as a Python
-  /// script or as HTML beside it. The notebook's kernel is the engine's Python: without it there is none to interrupt.
+  /// script or as HTML beside it. The notebook's kernel is the engine's Python.
   /// </summary>
   internal class ProNotebookPaneViewModel : ViewStatePane
   {
@@ -67,8 +67,8 @@ namespace ArcGIS.Desktop.GeoProcessing
         File.WriteAllText(_path, _notebook.ToString(), new UTF8Encoding(true));
     }
 
-    /// <summary>Stops the cell that the kernel runs; without the engine's Python there is no kernel.</summary>
-    internal void InterruptKernel() { }
+    /// <summary>Stops the cell that the kernel runs (the engine's Python interpreter interrupts it).</summary>
+    internal void InterruptKernel() => PythonInterpreter.GetInterpreter().InterruptKernel();
 
     static string Source(JToken cell) =>
       cell["source"] is JArray lines ? string.Concat(lines.Select(it => (string)it)) : (string)cell["source"] ?? "";
