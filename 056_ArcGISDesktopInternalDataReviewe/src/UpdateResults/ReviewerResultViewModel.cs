@@ -69,7 +69,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
         {
             get
             {
-                var converter = new ReviewerTable.LifecycleStatusDescriptionConverter();
+                var converter = new LifecycleStatusConverter();
 
 
                 // The converter is called with the raw integer status and a string target type;

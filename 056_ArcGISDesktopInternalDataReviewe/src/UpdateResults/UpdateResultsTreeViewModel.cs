@@ -331,12 +331,10 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 					//check if the group exists
 					LifeCycleStatusGroupsViewModel targetGroup;
 
-					// The result's tree group (review, corrected, verified) follows from its new status.
-					UpdateGroupName(updatedResult);
-					targetGroup = ReviewerResultsTree.Where(i => i.GroupName == updatedResult.GroupName).FirstOrDefault();
+					targetGroup = ReviewerResultsTree.Where(i => i.GroupName == updatedResult.StatusName).FirstOrDefault();
 
 					// new group needs to be added
-                    targetGroup = new LifeCycleStatusGroupsViewModel(this, updatedResult.GroupName);
+                    targetGroup = new LifeCycleStatusGroupsViewModel(this, updatedResult.StatusName);
                     targetGroup.Children.Clear();
 
                     // Results sharing a status produce one new group, not one per result.
@@ -345,7 +343,7 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 						newgroups.Add(targetGroup);
 
 					//remove the child
-					strTargetGroupName = updatedResult.GroupName;
+					strTargetGroupName = updatedResult.StatusName;
 
 					//no need to move the child if the parent group is not changing
 					if (oldGroupName.ToUpper() == strTargetGroupName.ToUpper())
@@ -443,27 +441,12 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.UpdateResults
 		}
 
 		/// <summary>
-		/// Groups the result by its lifecycle status as the tree does when it loads (through the
-		/// status converter): verified and exception statuses map to verified, corrected to
-		/// corrected, error and unknown to review. The same instance is returned.
+		/// Puts the result in the tree group of its lifecycle status (its StatusName). The same
+		/// instance is returned.
 		/// </summary>
 		private ReviewerResultViewModel UpdateGroupName(ReviewerResultViewModel item)
 		{
-			var status = new StatusTooltipConverter().Convert(item.Status, typeof(string), null, null) as string;
-			if (status == PagedDataGridViewRes.VerifiedStatus ||
-				status == PagedDataGridViewRes.ExceptionStatus)
-			{
-				item.GroupName = UpdateResultsRes.TreeGroupVerfied;
-			}
-			else if (status == PagedDataGridViewRes.CorrectedStatus)
-			{
-				item.GroupName = UpdateResultsRes.TreeGroupCorrected;
-			}
-			else if (status == PagedDataGridViewRes.ErrorStatus ||
-				status == PagedDataGridViewRes.UnknownStatus)
-			{
-				item.GroupName = UpdateResultsRes.TreeGroupReview;
-			}
+			item.GroupName = item.StatusName;
 
 			return item;
 		}
