@@ -1,5 +1,13 @@
 namespace AlteZo
 {
+#if MEDIA_INTERFACES_FILE_TYPES
+public enum SnapShotFileType
+{
+	JPEG=0,
+	PNG=1
+};
+#endif
+
 /// <summary>
 /// Values are passed to the native library as plain integers, so each explicit number must stay as
 /// it is.
@@ -160,6 +168,12 @@ public enum MediaPixelFormat  {
   PIXELS_NV12=7,	// 2-channel plane + data, Y luma plane + packed uint8 U-V
   PIXELS_YUYV=8   	// Alternative format of PIXELS_YUV_422J
 };
+
+#if MEDIA_INTERFACES_FILE_TYPES
+public enum MediaFileType  {
+  MEDIATYPE_NATIVE=0
+};
+#endif
 
 public enum MediaAnnotationType {
   ANNOTYPE_CGM=0, 
