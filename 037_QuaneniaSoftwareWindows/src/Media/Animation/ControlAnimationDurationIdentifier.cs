@@ -26,8 +26,8 @@ namespace QuaneniaSoftware.Windows.Media.Animation {
 		Fastest,
 
 		/// <summary>
-		/// No duration: the change is applied at once.
+		/// No duration: the change is applied at once (another name of <see cref="None"/>).
 		/// </summary>
-		Immediate
+		Immediate = None
 	}
 }
