@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.Data;
 using ArcGIS.Desktop.Internal.Maritime.Controls;
+using ArcGIS.Desktop.Internal.Maritime.Properties;
 
 namespace ArcGIS.Desktop.Internal.Maritime
 {
@@ -19,11 +20,19 @@ namespace ArcGIS.Desktop.Internal.Maritime
     internal static AddObjectRelationshipPreferences AddObjectRelationshipPreferences => s_addObjectRelationshipPreferences;
   }
 
-  /// <summary>The workspace that holds the object relationship tables, and their checks.</summary>
+  /// <summary>The workspace that holds the object relationship tables (kept in the user's settings), and their checks.</summary>
   internal class ObjectRelationshipUserPreferences
   {
-    /// <summary>The workspace of the FREL and collection tables; none until the user names one.</summary>
-    public Geodatabase ObjectRelationshipWorkspace { get; set; }
+    /// <summary>The path of the FREL and collection tables' geodatabase (a file geodatabase or a database connection file); empty until the user names one.</summary>
+    public string ObjectRelationshipWorkspace
+    {
+      get => Settings.Default.ObjectRelationshipWorkspace;
+      set
+      {
+        Settings.Default.ObjectRelationshipWorkspace = value ?? string.Empty;
+        Settings.Default.Save();
+      }
+    }
 
     /// <summary>The FREL table of the workspace, or null without a workspace.</summary>
     public Table GetObjectRelationshipTable() => OpenTable(Constants.FRELTable);
@@ -33,11 +42,16 @@ namespace ArcGIS.Desktop.Internal.Maritime
 
     private Table OpenTable(string name)
     {
-      if (ObjectRelationshipWorkspace == null)
+      string path = ObjectRelationshipWorkspace;
+      if (string.IsNullOrEmpty(path))
         return null;
       try
       {
-        return ObjectRelationshipWorkspace.OpenDataset<Table>(name);
+        Uri uri = new Uri(path);
+        using Geodatabase geodatabase = path.EndsWith(".sde", StringComparison.OrdinalIgnoreCase)
+          ? new Geodatabase(new DatabaseConnectionFile(uri))
+          : new Geodatabase(new FileGeodatabaseConnectionPath(uri));
+        return geodatabase.OpenDataset<Table>(name);
       }
       catch (Exception ex)
       {

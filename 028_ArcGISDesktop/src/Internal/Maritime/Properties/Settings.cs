@@ -113,5 +113,25 @@ namespace ArcGIS.Desktop.Internal.Maritime.Properties
         this["AttributeGroupsExpandedState"] = value;
       }
     }
+
+    /// <summary>
+    /// Path of the geodatabase (a file geodatabase folder or a database connection file) that holds
+    /// the object relationship (FREL) and collection tables; empty until the user names one.
+    /// </summary>
+    [UserScopedSetting]
+    [DebuggerNonUserCode]
+    [DefaultSettingValue("")]
+    [SettingsManageability(SettingsManageability.Roaming)]
+    public string ObjectRelationshipWorkspace
+    {
+      get
+      {
+        return (string)this["ObjectRelationshipWorkspace"];
+      }
+      set
+      {
+        this["ObjectRelationshipWorkspace"] = value;
+      }
+    }
   }
 }
