@@ -116,11 +116,12 @@ namespace ArcGIS.Desktop.Internal.DesktopService
     {
         Binary,
         XML,
-        // The text form of a definition, read back as XML (BenCode still follows at 2).
+        // The text form of a definition, read back as XML.
         Text = XML,
-        // The binary encoding the property managers read definitions in, and JSON text.
-        BenCode,
-        JSON,
+        // The binary encoding the property managers read definitions in, and the text form they and the
+        // layouts write definitions in: the project service makes payloads of a stream or of text only.
+        BenCode = Binary,
+        JSON = XML,
         // The engine's default format (XML for the map calls) and gzipped XML.
         kDEFAULT,
         XMLGZIP,
