@@ -594,12 +594,21 @@ namespace ArcGIS.Desktop.Drone2Map.Workspace
         }
 
         /// <summary>
-        /// The open project's cameras of the image size and lens.
+        /// The cameras of the image size and lens: for each of the open project's cameras of them, the
+        /// user's camera database's profiles of its id (of the same size and lens), then the project's camera.
         /// </summary>
         public virtual IReadOnlyList<CameraModel> LoadCamerasForImageDimension(int height, int width, LensType lensType = LensType.Perspective)
         {
             var cameras = Drone2MapModule.Instance?.D2MService.CurrentD2MProject?.CameraParameters ?? new List<CameraParameters>();
-            return cameras.Where(x => x.Rows == height && x.Columns == width && x.LensType == lensType).Select(x => new CameraModel(x)).ToList();
+            var result = new List<CameraModel>();
+            foreach (var camera in cameras.Where(x => x.Rows == height && x.Columns == width && x.LensType == lensType))
+            {
+                result.AddRange(Camera.UserCameraDatabase.Instance.FindCameras(camera.CameraID)
+                    .Where(x => x.Rows == height && x.Columns == width && x.LensType == lensType)
+                    .Select(x => new CameraModel(x, true)));
+                result.Add(new CameraModel(camera));
+            }
+            return result;
         }
 
         /// <summary>
