@@ -183,52 +183,147 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
     }
 
     /// <summary>
-    /// Name warnings; parent is the task or palette, gParent the group or the palette's task.
+    /// Name warnings, then the warnings of the step's get attribute, copied and calculated attributes;
+    /// parent is the task or palette, gParent the group or the palette's task.
     /// </summary>
-    internal override Task Validate(List<ValidationItemViewModel> validationItems, List<string> validationSets, TaskAssistantXMLObject parent, TaskAssistantXMLObject gParent, List<ResourceItemViewModel> resources)
+    internal override async Task Validate(List<ValidationItemViewModel> validationItems, List<string> validationSets, TaskAssistantXMLObject parent, TaskAssistantXMLObject gParent, List<ResourceItemViewModel> resources)
     {
       if (string.IsNullOrEmpty(Name))
         validationItems.Add(new ValidationItemViewModel(ValidateResultsViewRes.StepMissingName, ValidationItemType.Warning, ValidateResultsViewRes.StepMissingName_Fix, this, parent, gParent));
       else if (Name == TaskAssistantTaskViewRes.NewStepName)
         validationItems.Add(new ValidationItemViewModel(ValidateResultsViewRes.StepDefaultName, ValidationItemType.Warning, ValidateResultsViewRes.StepDefaultName_Fix, this, parent, gParent));
-      return Task.CompletedTask;
+      if (GetAttribute != null)
+        await GetAttribute.Validate(validationItems, validationSets, this, parent, gParent);
+      foreach (var copy in PreCopyAttributes.Concat(ExecCopyAttributes).Concat(PostCopyAttributes).ToList())
+        await copy.Validate(validationItems, validationSets, this, parent, gParent);
+      foreach (var calc in PreCalcAttributes.Concat(ExecCalcAttributes).Concat(PostCalcAttributes).ToList())
+        await calc.Validate(validationItems, validationSets, this, parent, gParent);
     }
 
+    private IEnumerable<TaskAssistantSelection> AllSelections => PreSelections.Concat(ExecSelections).Concat(PostSelections);
+
+    /// <summary>The map member keys the step's actions and views name (symbol table keys).</summary>
+    private IEnumerable<string> MapMemberKeys =>
+      TaskUtil.Safe(GetAttribute?.Attributes).Select(a => a.MapMemberKey)
+        .Concat(AllSelections.SelectMany(s => TaskUtil.Safe(s.MapMembers)))
+        .Concat(PreCopyAttributes.Concat(ExecCopyAttributes).Concat(PostCopyAttributes).Select(a => a.MapMemberKey))
+        .Concat(PreCalcAttributes.Concat(ExecCalcAttributes).Concat(PostCalcAttributes).Select(a => a.MapMemberKey))
+        .Concat(ExecQA.Concat(PostQA).Select(a => a.MapMemberKey))
+        .Concat(_contents.SelectMany(c => c.Maps).SelectMany(m => TaskUtil.Safe(m.Layers)).SelectMany(l => l.MapMembers));
+
+    /// <summary>
+    /// The maps, layouts, layers, tables and tool the step uses, each once, as the symbol table gives them (a key
+    /// that the project no longer holds, or that the table lacks, is broken); a resource already found is reused.
+    /// </summary>
     internal override Task<List<ResourceItemViewModel>> GetResources(List<ResourceItemViewModel> foundResources)
     {
-      return Task.FromResult(new List<ResourceItemViewModel>());
+      var keys = _contents.SelectMany(c => c.Maps).Select(m => (m.Name, ParameterType.Map))
+        .Concat(MapMemberKeys.Select(k => (k, ParameterType.Layer)));
+      if (Command != null && Command.IsGPCommand)
+        keys = keys.Append((Command.ID, ParameterType.GPItem));
+      var symbols = TaskAssistantSymbolTable.CurrentSymbols;
+      var resources = new List<ResourceItemViewModel>();
+      foreach (var (key, type) in keys)
+      {
+        if (string.IsNullOrEmpty(key))
+          continue;
+        TaskAssistantParameter symbol = symbols != null && symbols.ContainsKey(key) ? symbols[key] : null;
+        ParameterType resourceType = symbol?.ParameterType ?? type;
+        string uri = symbol?.Path ?? key;
+        if (resources.Any(r => r.ResourceType == resourceType && r.Uri == uri))
+          continue;
+        var resource = TaskUtil.Safe(foundResources).FirstOrDefault(r => r.ResourceType == resourceType && r.Uri == uri) ?? new ResourceItemViewModel(resourceType, uri);
+        if (symbol == null || !symbol.IsInCurrentProject)
+          resource.IsBroken = true;
+        resources.Add(resource);
+      }
+      return Task.FromResult(resources);
     }
 
+    /// <summary>A map or layout renamed (the views' maps), or with layersTablesOnly a layer or table rekeyed wherever the step names it.</summary>
     internal override void ChangeResource(string oldKey, string newKey, bool layersTablesOnly)
     {
+      foreach (TaskAssistantMap map in _contents.SelectMany(c => c.Maps).ToList())
+        map.ChangeResource(oldKey, newKey, layersTablesOnly);
+      if (!layersTablesOnly)
+        return;
+      GetAttribute?.ChangeResource(oldKey, newKey);
+      foreach (var copy in PreCopyAttributes.Concat(ExecCopyAttributes).Concat(PostCopyAttributes))
+        copy.ChangeResource(oldKey, newKey);
+      foreach (var calc in PreCalcAttributes.Concat(ExecCalcAttributes).Concat(PostCalcAttributes))
+        calc.ChangeResource(oldKey, newKey);
+      foreach (var qa in ExecQA.Concat(PostQA).Where(qa => qa.MapMemberKey == oldKey))
+        qa.MapMemberKey = newKey;
+      foreach (var selection in AllSelections)
+        selection.MapMembers = TaskUtil.Safe(selection.MapMembers).Select(k => k == oldKey ? newKey : k).ToList();
     }
 
-    internal override Task ChangeGPResource(string oldKey, string oldToolName, string newKey, string newToolName, string newToolType)
+    /// <summary>The step's tool, when it is the old one, becomes the new tool (its parameters kept).</summary>
+    internal override async Task ChangeGPResource(string oldKey, string oldToolName, string newKey, string newToolName, string newToolType)
     {
-      return Task.CompletedTask;
+      if (Command == null || !Command.IsGPCommand || Command.ID != oldKey)
+        return;
+      var options = new XElement(Command.Options);
+      options.SetAttributeValue("gpCommand", newKey);
+      options.SetAttributeValue("name", newToolName);
+      options.SetAttributeValue("type", newToolType);
+      await ResetCommand(options);
     }
 
-    internal override Task RemoveResource(ResourceItemViewModel resource)
+    /// <summary>The step no longer names the resource: its map or layer entries, its get attribute's attributes and its tool go.</summary>
+    internal override async Task RemoveResource(ResourceItemViewModel resource)
     {
-      return Task.CompletedTask;
+      string key = resource.Key;
+      foreach (TaskAssistantMapContents contents in _contents.ToList())
+      {
+        contents.RemoveResource(key);
+        if (contents.IsEmpty())
+          _contents.Remove(contents);
+      }
+      GetAttribute?.RemoveResource(key);
+      foreach (var selection in AllSelections)
+        selection.MapMembers = TaskUtil.Safe(selection.MapMembers).Where(k => k != key).ToList();
+      if (resource.ResourceType == ParameterType.GPItem && Command != null && Command.IsGPCommand && Command.ID == key)
+        await ResetCommand((XElement)null);
     }
 
     internal override void ResetExecuteErrors()
     {
+      ClearErrors();
     }
 
+    /// <summary>The selection set named old is named new in each of the step's actions.</summary>
     internal override void ChangeNamedSelectionSet(string oldSelSet, string newSelSet)
     {
+      foreach (var selection in AllSelections)
+      {
+        if (selection.InputSet == oldSelSet)
+          selection.InputSet = newSelSet;
+        if (selection.OtherInputSet == oldSelSet)
+          selection.OtherInputSet = newSelSet;
+        if (selection.OutputSet == oldSelSet)
+          selection.OutputSet = newSelSet;
+      }
+      foreach (var copy in PreCopyAttributes.Concat(ExecCopyAttributes).Concat(PostCopyAttributes).Where(a => a.SelectionName == oldSelSet))
+        copy.SelectionName = newSelSet;
+      foreach (var calc in PreCalcAttributes.Concat(ExecCalcAttributes).Concat(PostCalcAttributes).Where(a => a.SelectionName == oldSelSet))
+        calc.SelectionName = newSelSet;
+      foreach (var qa in ExecQA.Concat(PostQA).Where(a => a.SelectionName == oldSelSet))
+        qa.SelectionName = newSelSet;
     }
 
+    /// <summary>The selection sets the step's selections make (their output sets), each once.</summary>
     internal override IList<string> GetNamedSelectionSets()
     {
-      return new List<string>();
+      return AllSelections.Select(s => s.OutputSet).Where(name => !string.IsNullOrEmpty(name)).Distinct().ToList();
     }
 
+    /// <summary>The attribute sets the step fills: those of its get attribute and of its copied attributes, each once.</summary>
     internal override IList<string> GetNamedAttributeSets()
     {
-      return new List<string>();
+      return TaskUtil.Safe(GetAttribute?.AttributeSetNames)
+        .Concat(PreCopyAttributes.Concat(ExecCopyAttributes).Concat(PostCopyAttributes).SelectMany(a => TaskUtil.Safe(a.Attributes)).Select(a => a.AttributeSetName))
+        .Where(name => !string.IsNullOrEmpty(name)).Distinct().ToList();
     }
   }
 }
