@@ -13,6 +13,11 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       _value = value;
     }
 
+    /// <summary>Whether the task file gives the value.</summary>
+    public bool HasValue => _value.HasValue;
+
+    public bool Value => _value.Value;
+
     public static implicit operator bool(StepVisibility visibility) => visibility._value ?? true;
 
     public static implicit operator StepVisibility(bool? value) => new StepVisibility(value);

@@ -229,8 +229,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
                 if (_item is TaskAssistantStepItem)
                 {
                     TaskAssistantStepItem stepItem = _item as TaskAssistantStepItem;
-                    // A step with no Visible value counts as visible.
-                    return stepItem.StepItem.Visible;
+                    // A step with no Visible value falls through and counts as visible.
+                    if (stepItem.StepItem.Visible.HasValue)
+                        return stepItem.StepItem.Visible.Value;
                 }
                 else if (_item is TaskAssistantTaskItem)
                 {
