@@ -192,7 +192,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         validationItems.Add(new ValidationItemViewModel(ValidateResultsViewRes.StepMissingName, ValidationItemType.Warning, ValidateResultsViewRes.StepMissingName_Fix, this, parent, gParent));
       else if (Name == TaskAssistantTaskViewRes.NewStepName)
         validationItems.Add(new ValidationItemViewModel(ValidateResultsViewRes.StepDefaultName, ValidationItemType.Warning, ValidateResultsViewRes.StepDefaultName_Fix, this, parent, gParent));
-      if (GetAttribute != null)
+      if (GetAttribute != null && GetAttribute.Attributes.Count > 0)
         await GetAttribute.Validate(validationItems, validationSets, this, parent, gParent);
       foreach (var copy in PreCopyAttributes.Concat(ExecCopyAttributes).Concat(PostCopyAttributes).ToList())
         await copy.Validate(validationItems, validationSets, this, parent, gParent);
