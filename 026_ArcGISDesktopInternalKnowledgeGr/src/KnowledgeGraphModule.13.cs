@@ -12,6 +12,7 @@ using ArcGIS.Desktop.Internal.Catalog;
 using ArcGIS.Desktop.Internal.Core;
 using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.KnowledgeGraph.LocalResources;
+using ArcGIS.Desktop.Internal.KnowledgeGraph.Views;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Mapping.Events;
@@ -165,16 +166,16 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
             await QueuedTask.Run(async () =>
             {
                 // draw the KG
-                (LinkChart newlinkChart, Map _) = await CreateNewLinkChart_Internal_ActualAsync(
-                    serviceURI, linkChartMapPathForStyle,
-                    async (linkChart, map) =>
+                LinkChart newlinkChart = await CreateNewLinkChartAfterAsync(
+                    null, serviceURI, linkChartMapPathForStyle,
+                    async (linkChart, linkChartGraph, kgLayer, map) =>
                     {
-                        var kgLayer = MappingInternal.GetLayer(linkChart.URI) as KnowledgeGraphLayer;
                         linkChartMap = map;
 
-                        // the display switches to the link chart tab once the chart is made (OpenLinkChartMapViewAndResetDefaultExtentAsync below)
+                        // switch display to link chart tab
                         await FrameworkApplication.GetAfterIdle(DispatcherPriority.Normal);
 
+                        SwitchViewToLinkcChart(map, kgLayer, cps.Progressor, out LinkChartView lkView);
                         // Progress reaches 50 after switching to the view and 70 after the results
                         // are shown.
                         cps.Progressor.Value = 50;
@@ -183,15 +184,17 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                         {
                             //visualize the oids by selection
                             await cps.Progressor.ShowAfterAsync(LinkChartRes.ShowingRootObj + "(" + OIDs.Length + ")");
-                            AppendToLinkChartImpl(kgLayer, linkChart, addByType, typeNames.ToList(), OIDs.ToList(), cps.Progressor);
+                            await lkView.Visualizer.ShowResultByOIDsAsync(kgLayer, typeNames, OIDs);
                         }
                         else // adding by type
                         {
                             //visualize the types
                             await cps.Progressor.ShowAfterAsync(LinkChartRes.ShowingRootObj + "(" + typeNames.Length + ")");
-                            AppendToLinkChartImpl(kgLayer, linkChart, addByType, typeNames.ToList(), OIDs.ToList(), cps.Progressor);
+                            await lkView.Visualizer.ShowResultByTypeNamesAsync(kgLayer, typeNames);
                         }
                         cps.Progressor.Value = 70;
+
+                        return 77;
                     });
             }, cps.Progressor);
 

@@ -22,6 +22,9 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Views
 			}
 		}
 
+		/// <summary>What shows results in the view's link chart.</summary>
+		internal LinkChartVisualizer Visualizer { get; } = new LinkChartVisualizer();
+
 		public LinkChartView(int projectID, Map map, CIMMapView cimMapView, bool isEmbedded = false)
 			: base(projectID, map, cimMapView, isEmbedded)
 		{
