@@ -311,7 +311,7 @@ namespace ArcGIS.Desktop.Charts
                     return null;
                 // With no color given, the new symbol takes the color of the source symbol.
                 if (color == null)
-                    color = symbol.GetColor();
+                    color = ArcGIS.Desktop.Internal.Mapping.Symbology.SymbolUtil.GetColor(symbol);
 
                 CIMSymbol symbolCopy = null;
                 // Exact type comparison, so subclasses of these symbol types get no new symbol. A

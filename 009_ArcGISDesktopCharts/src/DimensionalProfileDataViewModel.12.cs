@@ -341,7 +341,7 @@ namespace ArcGIS.Desktop.Charts
 
             // The backing field is written directly so the Color1 setter does not close the popup
             // and rebuild the symbol.
-            _color1 = SymbolUtil.GetColor(_colorItem1.Symbol.Symbol, false);
+            _color1 = SymbolUtil.GetColor(_colorItem1.Symbol.Symbol);
             NotifyPropertyChanged("Color1");
 
             ColorButton1 = obj[1] as UIElement;

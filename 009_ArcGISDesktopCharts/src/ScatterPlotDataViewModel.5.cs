@@ -336,7 +336,7 @@ namespace ArcGIS.Desktop.Charts
 
             // The ramp is replaced only when the lookup found the style item.
             if (styleItem != null)
-                DisplayColorRamp = new ColorRampItem(styleItem);
+                DisplayColorRamp = new ColorRampItem(styleItem, false);
         }
 
         public ObservableCollection<ValueInfoWithList> SeriesInfoCollection

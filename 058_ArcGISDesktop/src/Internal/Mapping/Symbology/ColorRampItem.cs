@@ -18,6 +18,13 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     {
     }
 
+    /// <summary>The ramp a style item holds, marked as the one offered when no other is chosen or not.</summary>
+    public ColorRampItem(StyleItemInternal colorRampStyleItem, bool isDefault)
+      : this(colorRampStyleItem)
+    {
+      IsDefault = isDefault;
+    }
+
     /// <summary>The color ramp.</summary>
     public CIMColorRamp ColorRamp { get; }
   }

@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     }
  
     /// <summary>The first color GetSymbolColor finds in the symbol, or null.</summary>
-    public static CIMColor GetColor(CIMSymbol symbol, bool outline)
+    public static CIMColor GetColor(CIMSymbol symbol, bool outline = false)
     {
       var colors = new List<CIMColor>();
       GetSymbolColor(symbol, outline, colors);
