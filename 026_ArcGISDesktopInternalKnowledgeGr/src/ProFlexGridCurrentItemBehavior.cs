@@ -123,7 +123,7 @@ public class ProFlexGridCurrentItemBehavior : Behavior<Fw.Controls.ProFlexGrid>
   {
     if (AssociatedObject.CellFactory is ISupportRowHeaderUpdate)
     {
-      var scrollViewer = Utilities.VisualLogicalTreeHelper.FindVisualChildByName<C1ScrollViewer>(AssociatedObject, "ScrollViewer", true);
+      var scrollViewer = Utilities.VisualLogicalTreeHelper.FindVisualChildByName<C1ScrollViewer>(AssociatedObject, "ScrollViewer");
       // Without a loaded grid the panel stays null and selection changes skip the header refresh,
       // though the handler is still attached.
       if (scrollViewer != null && (AssociatedObject?.IsLoaded == true))
