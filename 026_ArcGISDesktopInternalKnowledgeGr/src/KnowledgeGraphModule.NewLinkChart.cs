@@ -28,20 +28,21 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
 
         /// <summary>
         /// The link chart view of the map: the one open, else one made for the map (the map's pane opens once the
-        /// chart is made).
+        /// chart is made); its visualizer reports through the progressor.
         /// </summary>
         private void SwitchViewToLinkcChart(Map map, KnowledgeGraphLayer kgLayer, Progressor progressor, out LinkChartView lkView)
         {
             lkView = MappingInternal.GetMapViews(map)?.OfType<LinkChartView>().FirstOrDefault()
                      ?? new LinkChartView(Project.Current.GetID(), map, new CIMMapView { ViewableObjectPath = map.URI }, true);
+            lkView.Visualizer.Progressor = progressor as CancelableProgressor;
         }
 
         /// <summary>
         /// Appends objects to the layer's link chart: by type, or by the OIDs indexed by the type names.
         /// </summary>
-        internal void ShowResultInLinkChart(KnowledgeGraphLayer kgLayer, bool byType, string[] typeNames, long[] oids)
+        internal void ShowResultInLinkChart(KnowledgeGraphLayer kgLayer, bool byType, string[] typeNames, long[] oids, CancelableProgressor progressor)
         {
-            AppendToLinkChartImpl(kgLayer, GetLinkChart(kgLayer), byType, typeNames.ToList(), oids.ToList(), null);
+            AppendToLinkChartImpl(kgLayer, GetLinkChart(kgLayer), byType, typeNames.ToList(), oids.ToList(), progressor);
         }
     }
 }
