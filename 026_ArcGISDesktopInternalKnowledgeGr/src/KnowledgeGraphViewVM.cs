@@ -1761,7 +1761,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 {
                                   Trace.WriteLine("Failed to open query help link: " + ex.Message);
                                 }
-                              }, () => true);
+                              }, () => true, refreshOnUIThread: true, invokeTargetOnUIThread: true);
 
         return _showQueryHelpCommand;
       }
@@ -1781,7 +1781,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph
                                 {
                                   Trace.WriteLine("Failed to reset view layout: " + ex.Message);
                                 }
-                              }, () => true);
+                              }, () => true, refreshOnUIThread: true, invokeTargetOnUIThread: true);
 
         return _resetViewLayoutCommand;
       }

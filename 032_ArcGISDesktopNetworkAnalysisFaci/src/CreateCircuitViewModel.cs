@@ -590,7 +590,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
     #region Details tab
 
-    public System.Windows.Input.ICommand LoadStartStopLocationsCmd => _loadStartStopLocationsCmd ?? (_loadStartStopLocationsCmd = new RelayCommand(async obj => await LoadStartStopLocations(obj), () => true));
+    public System.Windows.Input.ICommand LoadStartStopLocationsCmd => _loadStartStopLocationsCmd ?? (_loadStartStopLocationsCmd = new RelayCommand(LoadStartStopLocations, () => true));
 
     private async Task LoadStartStopLocations(object obj)
     {
@@ -908,7 +908,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       }
     }
 
-    public System.Windows.Input.ICommand TraceSectionCmd => _traceSectionCmd ?? (_traceSectionCmd = new RelayCommand(async obj => await TraceSection(obj), () => UnacceptedCircuitSection != null && UnacceptedCircuitSection.CanTrace));
+    public System.Windows.Input.ICommand TraceSectionCmd => _traceSectionCmd ?? (_traceSectionCmd = new RelayCommand(TraceSection, () => UnacceptedCircuitSection != null && UnacceptedCircuitSection.CanTrace));
 
     private async Task TraceSection(object obj)
     {

@@ -379,7 +379,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 							IsDirty = true;
 						},
 						() => { return HasAnySelected(); },
-						useCommandManager: true);
+						canExecuteRequeryOnUI: true, requeryOnActivate: true);
 				}
 				return _deleteSelectedCmd;
 			}
@@ -402,7 +402,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 							IsDirty = true;
 						},
 						() => { return true; },
-						useCommandManager: true);
+						canExecuteRequeryOnUI: true, requeryOnActivate: true);
 				}
 				return _deleteLocationCmd;
 			}
@@ -421,7 +421,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 							(o as DataGrid).SelectAll();
 						},
 						() => { return true; },
-						useCommandManager: true);
+						canExecuteRequeryOnUI: true, requeryOnActivate: true);
 				}
 				return _selectAllCmd;
 			}
@@ -461,7 +461,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 							}
 						},
 						() => { return true; },
-						useCommandManager: true);
+						canExecuteRequeryOnUI: true, requeryOnActivate: true);
 				}
 				return _settingsCmd;
 			}

@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
            {
                // OK is always enabled.
                return true;
-           });
+           }, refreshOnUIThread: true);
 
 
         }

@@ -46,7 +46,7 @@ internal class ToolEnvironmentsViewModel : PropertyPageBase
                 vm.ShowGroupsRight = vm._group_right_cache = vm._showGroups;
                 vm.RefreshCollection();
             }
-        }, _ => true);
+        }, _ => true, canUseDuringExecution: false);
 
     static void delete_selected(object ctrl)
     {

@@ -222,7 +222,9 @@ namespace ArcGIS.Desktop.GeoProcessing.BDC.Pages
                             }
                     }
                 }),
-                () => true);
+                () => true,
+                commandExecuteOffUi: false,
+                commandCanExecuteOffUi: false);
             }
         }
         // Called when a row is double clicked - same behaviour as the Properties button

@@ -1130,7 +1130,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
           () =>
           {
             return true;
-          });
+          }, refreshOnUIThread: true);
         }
         return _removeHistoryItemCommand;
       }
@@ -1160,7 +1160,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
           () =>
           {
             return true;
-          });
+          }, refreshOnUIThread: true);
         }
         return _showPropertyPreviewCommand;
       }
@@ -1184,7 +1184,7 @@ namespace ArcGIS.Desktop.Internal.KnowledgeGraph.Search
           () =>
           {
             return true;
-          });
+          }, refreshOnUIThread: true);
         }
         return _hidePropertyPreviewCommand;
       }

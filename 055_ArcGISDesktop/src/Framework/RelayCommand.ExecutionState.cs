@@ -15,13 +15,13 @@ namespace ArcGIS.Desktop.Framework
     /// with autoDisableWhenExecuting it is disabled while its action runs (an async action: until its first await).
     /// </summary>
     public RelayCommand(Action execute, Func<bool> canExecute, bool? updateOnCanExecuteChanged, bool autoDisableWhenExecuting)
-      : this(_ => execute(), canExecute, updateOnCanExecuteChanged ?? false, autoDisableWhenExecuting, new RunState())
+      : this(_ => execute(), canExecute == null ? null : new Func<object, bool>(_ => canExecute()), updateOnCanExecuteChanged ?? false, autoDisableWhenExecuting, new RunState())
     {
     }
 
     /// <summary>As above, for an action that takes the command's parameter.</summary>
     public RelayCommand(Action<object> execute, Func<bool> canExecute, bool? updateOnCanExecuteChanged, bool autoDisableWhenExecuting)
-      : this(execute, canExecute, updateOnCanExecuteChanged ?? false, autoDisableWhenExecuting, new RunState())
+      : this(execute, canExecute == null ? null : new Func<object, bool>(_ => canExecute()), updateOnCanExecuteChanged ?? false, autoDisableWhenExecuting, new RunState())
     {
     }
 
@@ -31,7 +31,8 @@ namespace ArcGIS.Desktop.Framework
     {
     }
 
-    private RelayCommand(Action<object> execute, Func<bool> canExecute, bool useCommandManager, bool autoDisable, RunState state)
+    private RelayCommand(Action<object> execute, Func<object, bool> canExecute, bool useCommandManager, bool autoDisable, RunState state,
+                         bool execSync = true, bool canExecSync = true, bool showAsync = false)
       : this(p =>
              {
                if (!autoDisable)
@@ -49,8 +50,8 @@ namespace ArcGIS.Desktop.Framework
                  state.Running = false;
                }
              },
-             canExecute == null && !autoDisable ? null : new Func<object, bool>(_ => !state.Running && (canExecute?.Invoke() ?? true)),
-             useCommandManager)
+             canExecute == null && !autoDisable ? null : new Func<object, bool>(p => !state.Running && (canExecute?.Invoke(p) ?? true)),
+             useCommandManager, false, execSync, canExecSync, showAsync)
     {
     }
   }

@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.Framework
     {
     }
 
-    public RelayCommand(Func<object, Task> execute, Func<bool> canExecute, bool useCommandManager, bool acceptsMouseInvokeOnly)
+    public RelayCommand(Func<object, Task> execute, Func<bool> canExecute, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false)
       : this(new Action<object>(p => execute(p)), canExecute, useCommandManager, acceptsMouseInvokeOnly)
     {
     }

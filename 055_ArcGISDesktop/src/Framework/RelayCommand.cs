@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Framework
     }
 
     /// <summary>A command whose action returns the task it starts; the task is not waited for.</summary>
-    public RelayCommand(Func<Task> execute, Func<bool> canExecute, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false)
+    public RelayCommand(Func<Task> execute, Func<bool> canExecute = null, bool useCommandManager = false, bool acceptsMouseInvokeOnly = false)
       : this(execute == null ? null : new Action<object>(_ => execute()),
              canExecute == null ? null : new Func<object, bool>(_ => canExecute()),
              useCommandManager, acceptsMouseInvokeOnly)

@@ -72,7 +72,9 @@ namespace ArcGIS.Desktop.Internal.DataReviewer.ReviewerRules
 
 			SecondaryFilterActionCommand = new RelayCommand(action =>
 				ProcessQueryBuilderAction(action, SecondaryFilter, v => SecondaryFilterText = v, nameof(SecondaryFilter)),
-				_ => true, true, true
+				canExecute: _ => true,
+				useAsynchronousExecution: true,
+				useSemaphore: true
 			);
 
 			if (!CheckParameters.TryGetValue("comparefilters", out _secondaryFilterText))

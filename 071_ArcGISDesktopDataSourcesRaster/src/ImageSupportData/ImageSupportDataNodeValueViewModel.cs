@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
        {
          return true;
        },
-        useCommandManager: true);
+        enableCanExecuteEvent: true, dispatcherExecute: true);
 
       // save binary command
       this._saveBinaryCommand = new RelayCommand(
@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.ImageSupportData
         {
           return true;
         },
-        useCommandManager: true);
+        enableCanExecuteEvent: true, dispatcherExecute: true);
     }
 
     /// <summary>

@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Drone2Map.ControlPoints
         return !string.IsNullOrWhiteSpace(CurrentControlSwatch);
       });
 
-      AddControlPhotoCommand = new RelayCommand(AddControlPhotoAsync, null);
+      AddControlPhotoCommand = new RelayCommand(AddControlPhotoAsync);
 
       // Paging needs at least two swatches; with one the wrap-around would land on the same image.
       PreviousImageCommand = new RelayCommand(SetPreviousSwatch, () =>

@@ -95,7 +95,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
 
             IndoorsItems = new ObservableCollection<ExploreCategoryViewModel>();
             FeatureList = new ObservableCollection<LayerItemViewModel>();
-            _backCmd = new RelayCommand(async () => await Back(), () => { return true; }, useCommandManager: true);
+            _backCmd = new RelayCommand(async () => await Back(), () => { return true; }, checkIcon: true, queue: false);
             _dropHandler = new ExploreViewDropHandler(this);
 
             _selectedItems = new ObservableCollection<ExploreCategoryViewModel>();
@@ -120,36 +120,36 @@ namespace ArcGIS.Desktop.Internal.Indoors
             UpdateGroupEvent.Subscribe(RefreshAfterExternalChange, false);
 
             _openCategoryWizardCommand = new RelayCommand(() => ShowCategoryWizard(),
-                                                           true);
+                                                           checkIcon: true);
             _createGroupCommand = new RelayCommand(() => CreateNewCategoryGroup(),
-                                                    true);
+                                                    checkIcon: true);
             _removeCategoriesCmd = new RelayCommand(() => OnRemoveCategoriesCmd(),
-                                                     true);
+                                                     checkIcon: true);
             _renameGroupClauseCmd = new RelayCommand(() => OnRenameGroupCmd(),
                                              () => CanRenameGroupCmd(),
-                                             true);
+                                             checkIcon: true, queue: true);
             _copyCategoryCmd = new RelayCommand(() => OnCopyCategoryCmd(),
-                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
+                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
 
             _makeStandaloneCategoryCmd = new RelayCommand(() => OnMakeStandaloneCategoryCmd(),
-                () => CanMakeStandaloneCmd(), useCommandManager: true);
+                () => CanMakeStandaloneCmd(), checkIcon: true, queue: true);
             // This command does nothing when run. The move is carried out by the group submenu
             // items built in LoadItems, and this command only supplies the enabled state.
             _moveToGroupCmd = new RelayCommand(() => { return; },
-                () => CanMoveToGroupCmd(), useCommandManager: true);
+                () => CanMoveToGroupCmd(), checkIcon: true, queue: true);
             _editCategoryExpressionCommand = new RelayCommand(() => ShowEditCategoryExpressionPane(),
-                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
+                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
             _editCategoryFieldMappingsCommand = new RelayCommand(() => ShowEditCategoryFieldMappingsPane(),
-                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
+                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
             _editCategorySearchFieldsCommand = new RelayCommand(() => ShowEditCategorySearchFieldsPane(),
-                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
+                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
             _editCategorySuggestionTemplateCommand = new RelayCommand(() => ShowEditCategorySuggestionTemplatePane(),
-                () => CanEditCategoryPropertyCmd(), useCommandManager: true);
+                () => CanEditCategoryPropertyCmd(), checkIcon: true, queue: true);
             _editCategoryIconsCommand = new RelayCommand(() => ShowEditCategoryIconPane(),
-                () => CanEditIconsCmd(), useCommandManager: true);
+                () => CanEditIconsCmd(), checkIcon: true, queue: true);
 
             _openDefaultCategoryCommand = new RelayCommand(() => ShowDefaultCategory(),
-                                                            true);
+                                                            checkIcon: true);
             CreateContextMenus();
             // One-shot half-second delay between selecting a newly added group and putting it into
             // edit mode.
@@ -967,7 +967,7 @@ namespace ArcGIS.Desktop.Internal.Indoors
                         var group_menuitem = new MenuItem
                         {
                             Header = indoorGroup.Name,
-                            Command = new RelayCommand(async t => await OnMoveCategoryCommand(t), () => true, useCommandManager: true),
+                            Command = new RelayCommand(async t => await OnMoveCategoryCommand(t), () => true, checkIcon: true, queue: true),
                             CommandParameter = itemViewModel,
                         };
                         AutomationProperties.SetAutomationId(group_menuitem, indoorGroup.Name);

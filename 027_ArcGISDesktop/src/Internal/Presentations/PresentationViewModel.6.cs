@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action<object> execute = (save) => this.ExitMapNavigation(save);
           Func<bool> canExecute = () => this.CanExitMapNavigation;
-          _exitMapNavigationCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _exitMapNavigationCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _exitMapNavigationCmd;
       }
@@ -145,7 +145,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.NewMapPageFromCurrentExtent();
           Func<bool> canExecute = () => this.CanExitMapNavigation;
-          _newMapPageFromCurrentExtentCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _newMapPageFromCurrentExtentCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _newMapPageFromCurrentExtentCmd;
       }
@@ -163,7 +163,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.Play(reset: false);
           Func<bool> canExecute = () => this.CanPlay;
-          _playCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _playCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _playCmd;
       }
@@ -381,7 +381,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.Pause();
           Func<bool> canExecute = () => this.CanPause;
-          _pauseCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _pauseCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _pauseCmd;
       }
@@ -481,7 +481,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.TogglePlayPause();
           Func<bool> canExecute = () => this.CanPlay || this.CanPause;
-          _togglePlayPauseCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _togglePlayPauseCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _togglePlayPauseCmd;
       }
@@ -514,7 +514,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.ToggleMute();
           Func<bool> canExecute = () => this.CanToggleMute;
-          _toggleMuteCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _toggleMuteCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _toggleMuteCmd;
       }
@@ -569,7 +569,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.ZoomToFullPageExtentAsync();
           Func<bool> canExecute = () => this.IsInitialized;
-          _fulPageExtentCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _fulPageExtentCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _fulPageExtentCmd;
       }
@@ -583,7 +583,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.ToggleFullScreen();
           Func<bool> canExecute = () => (this.ViewController != null && ((this.HasActivePage && !this.IsInlineEditing) || this.IsPresenting));
-          _toggleFullScreenCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _toggleFullScreenCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _toggleFullScreenCmd;
       }
@@ -617,7 +617,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.ExitFullScreen();
           Func<bool> canExecute = () => (this.ViewController != null && this.HasActivePage && this.IsPresenting);
-          _exitFullScreenCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _exitFullScreenCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _exitFullScreenCmd;
       }
@@ -938,7 +938,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.PresentPreviousPage();
           Func<bool> canExecute = () => this.CanShowPreviousPage;
-          _presentPreviousPageCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _presentPreviousPageCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _presentPreviousPageCmd;
       }
@@ -987,7 +987,7 @@ namespace ArcGIS.Desktop.Internal.Presentations
         {
           Action execute = () => this.PresentNextPage();
           Func<bool> canExecute = () => this.CanPresentNextPage;
-          _presentNextPageCmd = new RelayCommand(execute, canExecute, useCommandManager: true);
+          _presentNextPageCmd = new RelayCommand(execute, canExecute, updateCommandStatus: true);
         }
         return _presentNextPageCmd;
       }

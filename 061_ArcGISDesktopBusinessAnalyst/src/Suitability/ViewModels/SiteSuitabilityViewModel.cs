@@ -284,7 +284,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels
 					   (_resetWeightsCommand =
 						   new RelayCommand(
 							   async () => await ResetWeights(),
-							   () => RootModel != null && Criteria.Any(), useCommandManager: true));
+							   () => RootModel != null && Criteria.Any(), raiseCanExecuteChangedDependencies: true, raiseCanExecuteChangedOnExecutionBegin: true));
 			}
 		}
 
@@ -341,7 +341,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels
 					   (_calculateScoreCommand =
 						   new RelayCommand(
 							   async () => await CalculateScore(),
-							   () => RootModel != null && Criteria.Any(), useCommandManager: true));
+							   () => RootModel != null && Criteria.Any(), raiseCanExecuteChangedDependencies: true, raiseCanExecuteChangedOnExecutionBegin: true));
 			}
 		}
 

@@ -39,7 +39,7 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders
 
         internal DefineInspectionFieldsViewModel()
         {
-            this.AddFieldCommand = new RelayCommand(AddFieldAsync, null);
+            this.AddFieldCommand = new RelayCommand(AddFieldAsync);
             this.RemoveFieldCommand = new DelegateCommand<InspectionFeatureAttribute>(RemoveField);
             this.ManageDomainsCommand = new DelegateCommand<InspectionFeatureAttribute>(ManageDomainAsync);
             // When a field becomes the symbolized field, every other field is cleared, so at most

@@ -76,8 +76,8 @@ namespace ArcGIS.Desktop.DataSourcesRaster.InspectionViewer.ContentProviders
             InspectionViewerFieldModifiedEvent.Subscribe(HandleInspectionViewerFieldModifiedEvent);
 
             ToggleSortCommand = new RelayCommand(ToggleSort);
-            OkCommand = new RelayCommand(OkAsync, null);
-            AddDomainEntryCommand = new RelayCommand(AddDomainEntryAsync, null);
+            OkCommand = new RelayCommand(OkAsync);
+            AddDomainEntryCommand = new RelayCommand(AddDomainEntryAsync);
             RemoveDomainEntryCommand = new DelegateCommand<DefineInspectionFieldDomainEntity>(RemoveDomainEntry);
             
             Init(selectedField);

@@ -77,7 +77,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DatabaseConnection
                 return new RelayCommand(() =>
                 {
                     OnOKInternal();
-                }, () => CanApply);
+                }, () => CanApply, resetCanExecuteOnExecuted: false);
             }
         }
 
@@ -88,7 +88,7 @@ namespace ArcGIS.Desktop.Internal.Catalog.PropertyPages.DatabaseConnection
                 return new RelayCommand(() =>
                 {
                     BrowseNewLicenseFile();
-                }, () => CanApply);
+                }, () => CanApply, resetCanExecuteOnExecuted: false);
             }
         }
 

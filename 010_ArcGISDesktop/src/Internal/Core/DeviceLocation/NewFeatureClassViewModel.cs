@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.Internal.Core.DeviceLocation
 			_browseDatabaseCmd = new RelayCommand(delegate
 			{
 				OnBrowseDatabaseCmd();
-			}, () => true, execSync: true, canExecSync: true);
+			}, () => true, refreshOnUIThread: true, canExecuteOnUIThread: true);
 		}
 
 		~NewFeatureClassViewModel()

@@ -200,7 +200,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 		{
 			get
 			{
-				return _newExpressionCmd ?? (_newExpressionCmd = new RelayCommand(() => OnNewExpression(), () => true));
+				return _newExpressionCmd ?? (_newExpressionCmd = new RelayCommand(() => OnNewExpression(), canExecute: true));
 			}
 		}
 
@@ -221,7 +221,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 		{
 			get
 			{
-				return _editSelectedCmd ?? (_editSelectedCmd = new RelayCommand(() => OnEditSelected(), () => true));
+				return _editSelectedCmd ?? (_editSelectedCmd = new RelayCommand(() => OnEditSelected(), canExecute: true));
 			}
 		}
 
@@ -241,7 +241,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 		{
 			get
 			{
-				return _removeSelectedCmd ?? (_removeSelectedCmd = new RelayCommand(() => OnRemoveSelected(), () => true));
+				return _removeSelectedCmd ?? (_removeSelectedCmd = new RelayCommand(() => OnRemoveSelected(), canExecute: true));
 			}
 		}
 
@@ -292,7 +292,7 @@ namespace ArcGIS.Desktop.Internal.Reports.PropertyPages
 				return _helpCmd ?? (_helpCmd = new RelayCommand(() =>
 				{
 					FrameworkApplication.ShowHelpTopic("120004891");
-				}, () => { return true; }, useCommandManager: false, execSync: true));
+				}, () => { return true; }, refreshOnPropChange: false, async: false));
 			}
 		}
 		#endregion

@@ -161,7 +161,7 @@ namespace ArcGIS.Desktop.Internal.Mapping.Ribbon
     {
       get
       {
-        return this._selectNextFeatureCommand ?? (this._selectNextFeatureCommand = (ICommand) new RelayCommand((Action) (() => this.SelectNextItem()), (Func<bool>) (() => true), true, true));
+        return this._selectNextFeatureCommand ?? (this._selectNextFeatureCommand = (ICommand) new RelayCommand((Func<Task>) (() => this.SelectNextItem()), (Func<bool>) (() => true), true, true));
       }
     }
 

@@ -76,7 +76,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 					_newExpressionCmd = new RelayCommand(
 				() => OnNewExpression(),
 				() => CanNewExpression(),
-				execSync: true);
+				isSingleUse: true,
+				isExecuteOnUIThread: true);
 				}
 
 				return _newExpressionCmd;
@@ -204,7 +205,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 					_editExpressionCmd = new RelayCommand(
 				() => OnEditExpression(),
 				() => CanEditExpression(),
-				execSync: true);
+				isSingleUse: true,
+				isExecuteOnUIThread: true);
 				}
 
 				return _editExpressionCmd;
@@ -236,7 +238,8 @@ namespace ArcGIS.Desktop.Internal.Mapping.Popups.Pages
 					_removeExpressionCmd = new RelayCommand(
 				() => OnRemoveExpression(),
 				() => CanRemoveExpression(),
-				execSync: true);
+				isSingleUse: true,
+				isExecuteOnUIThread: true);
 				}
 
 				return _removeExpressionCmd;

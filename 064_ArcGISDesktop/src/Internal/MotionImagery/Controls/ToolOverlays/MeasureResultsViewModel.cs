@@ -40,8 +40,8 @@ namespace ArcGIS.Desktop.Internal.MotionImagery.Controls.ToolOverlays
 			// so the setter does not block on the overlay update.
 			_updateLabel = updateLabelAsync;
 
-			CloseToolCmd = new RelayCommand(CloseToolAsync, null, true);
-			ClearResultsCmd = new RelayCommand(clearResultsAsync, null, true);
+			CloseToolCmd = new RelayCommand(CloseToolAsync, true);
+			ClearResultsCmd = new RelayCommand(clearResultsAsync, true);
 			// Copy is disabled while an error is shown, so the clipboard never receives the "-"
 			// placeholder.
 			CopyResultsCmd = new RelayCommand(CopyResults, () => !IsErrorMessageDisplayed, true, true);
