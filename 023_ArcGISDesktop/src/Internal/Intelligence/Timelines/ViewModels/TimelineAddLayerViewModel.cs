@@ -189,7 +189,7 @@ internal sealed class TimelineAddLayerViewModel : ViewModelBase, IDisposable
 
             // Warn about large row counts before anything is built; if the user declines, nothing
             // is added and the dialog stays open.
-            var shouldContinue = TimelineService.HandleWarnUserOfFeatureCount(await mapMember.GetRowCountAsync());
+            var shouldContinue = TimelineService.HandleWarnUserOfFeatureCount(await mapMember.GetRowCountAsync(true));
             if (!shouldContinue)
             {
                 _isBusy = false;
