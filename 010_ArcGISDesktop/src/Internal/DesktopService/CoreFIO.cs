@@ -122,9 +122,10 @@ namespace ArcGIS.Desktop.Internal.DesktopService
         // layouts write definitions in: the project service makes payloads of a stream or of text only.
         BenCode = Binary,
         JSON = XML,
-        // The engine's default format (XML for the map calls) and gzipped XML.
+        // The engine's default format (XML for the map calls).
         kDEFAULT,
-        XMLGZIP,
+        // Gzipped XML: the project service makes payloads of a stream or of text only, so it is the XML payload.
+        XMLGZIP = XML,
         // The reports' names of the payloads they serialize pages and elements in (no file gives their forms): the
         // serializer's default XML, the one form besides Binary that it writes and reads.
         Regular = XML,
