@@ -404,7 +404,7 @@ namespace ArcGIS.Desktop.BusinessAnalyst.Suitability.ViewModels
 						// The active definition query is removed so every feature gets a score,
 						// then restored after the tool finishes.
 						if (defQuery != null)
-							await QueuedTask.Run(() => layer.RemoveDefinitionQueries(new[] { defQuery.Name }));
+							await QueuedTask.Run(() => layer.RemoveActiveDefinitionQuery());
 
 						var flags = GPExecuteToolFlags.AddOutputsToMap | GPExecuteToolFlags.RefreshProjectItems;
 						var parameters = new List<object>
