@@ -1,4 +1,5 @@
-using System;
+using ArcGIS.Desktop.BusinessAnalyst.Common.Tools;
+using ArcGIS.Desktop.BusinessAnalyst.DataCollection.DataSource;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.AddData
 {
@@ -8,11 +9,15 @@ namespace ArcGIS.Desktop.BusinessAnalyst.AddData
   internal static class AddDataApi
   {
     /// <summary>
-    /// The Add Business Analyst Data dialog (its view and view model) is not in this tree yet.
+    /// Opens the Add Business Analyst Data dialog on the current data source; OK adds the data.
     /// </summary>
-    public static void OpenAddDataDialog()
+    public static async void OpenAddDataDialog()
     {
-      throw new NotSupportedException("No Add Business Analyst Data dialog");
+      var viewModel = new AddDataViewModel(await DataSourceSettingsTools.GetDatasourceSettings());
+      await viewModel.InitializeAsync();
+      var window = new AddDataWindow(viewModel) { Owner = WindowTools.GetActiveWindow() };
+      if (window.ShowDialog().GetValueOrDefault())
+        await viewModel.RunAsync();
     }
   }
 }
