@@ -2,9 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using ArcGIS.Desktop.BusinessAnalyst;
 using ArcGIS.Desktop.BusinessAnalyst.GeographyTreeControl.Model;
+using ArcGIS.Desktop.BusinessAnalyst.GeographyTreeControl.ViewModels;
 using ArcGIS.Desktop.Framework.Registry;
 using ServiceContracts;
 using Xunit;
@@ -40,6 +42,22 @@ namespace Tests.ArcGISDesktopBusinessAnalyst
       Assert.All(counties, c => Assert.IsType<GeographyUnitsModelLeaf>(c));
       Assert.False(state.IsNextLevelEmpty());
       Assert.Equal("US.States", state.GetPreviousLevelId());
+    }
+
+    // Job: in the area of interest search's dialog, opening a state lists its counties; the chosen county is
+    // given with the level it stands at, the chosen state with its own.
+    [Fact]
+    public async Task TheAreaOfInterestDialogGivesTheChosenUnitWithItsLevel()
+    {
+      var state = new GeographyUnitsModelNode(new Branch(), 1, "06", "California");
+      var viewModel = new GeographyTreeViewModel(default, new[] { "US.Counties" }) { SelectedUnit = state };
+      var stateUnit = viewModel.GetGeoUnit();
+      await viewModel.OpenAsync(state);
+      viewModel.SelectedUnit = viewModel.Units.First();
+      var county = viewModel.GetGeoUnit();
+
+      Assert.Equal(("US.States", "06"), (stateUnit.LevelId, stateUnit.Id));
+      Assert.Equal(("US.Counties", "06001", "Alameda"), (county.LevelId, county.Id, county.Name));
     }
 
   }
