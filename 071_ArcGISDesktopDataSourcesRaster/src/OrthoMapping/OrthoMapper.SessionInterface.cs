@@ -47,10 +47,15 @@ namespace ArcGIS.Desktop.DataSourcesRaster.OrthoMapping
         return null;
       });
 
-      // No options page stands for the adjustment: it runs on the workspace's parameters, reusing the
-      // control points once the block has been adjusted. (false, _) would cancel the run.
-      private Task<(bool?, bool?)> ShowBlockAdjustmentOptionsAsync() =>
-        Task.FromResult<(bool?, bool?)>((true, HasSomeAdjustmentDone));
+      // The adjustment runs on the workspace's parameters. Once the block has been adjusted the user chooses
+      // whether the run reuses its control points; cancel answers (false, _), which stops the run.
+      private Task<(bool?, bool?)> ShowBlockAdjustmentOptionsAsync()
+      {
+        if (!HasSomeAdjustmentDone)
+          return Task.FromResult<(bool?, bool?)>((true, false));
+        var answer = ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(Name, Name, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
+        return Task.FromResult<(bool?, bool?)>(answer == MessageBoxResult.Cancel ? (false, null) : (true, answer == MessageBoxResult.Yes));
+      }
 
       // A new adjustment replaces the one done; the workspace must allow that, and the user agrees.
       private Task<bool> CheckConfirmIfOkToResetForReAdjustmentAsync(bool confirm)
