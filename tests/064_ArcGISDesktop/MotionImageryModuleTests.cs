@@ -23,5 +23,23 @@ namespace Tests.MotionImagery
       Model.CustomizationRegistry.AddConfiguration(config, Path.Combine(AppContext.BaseDirectory, "ArcGIS.Desktop.MotionImagery.dll"));
       Assert.IsType<MotionImageryModule>(Model.FindModule("esri_motionimagery"));
     }
+
+    // Job: clearing the video cache (the cache options page) deletes the cache's files; its subfolders go only
+    // when asked.
+    [Fact]
+    public async System.Threading.Tasks.Task ClearingTheVideoCacheKeepsSubfoldersUnlessRecursive()
+    {
+      var cache = Directory.CreateTempSubdirectory("p064_cache").FullName;
+      File.WriteAllText(Path.Combine(cache, "a.frame"), "x");
+      Directory.CreateDirectory(Path.Combine(cache, "sub"));
+
+      await MotionImageryModule.ClearVideoCacheAsync(cache, false);
+      Assert.Empty(Directory.GetFiles(cache));
+      Assert.Single(Directory.GetDirectories(cache));
+
+      await MotionImageryModule.ClearVideoCacheAsync(cache, true);
+      Assert.Empty(Directory.GetDirectories(cache));
+      Directory.Delete(cache);
+    }
   }
 }

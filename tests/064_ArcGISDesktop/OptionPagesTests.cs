@@ -1,3 +1,5 @@
+using ArcGIS.Desktop.Internal.MotionImagery;
+using ArcGIS.Desktop.Internal.MotionImagery.Events;
 using ArcGIS.Desktop.Internal.MotionImagery.Properties;
 using ArcGIS.Desktop.Internal.MotionImagery.PropertyPages.FMV;
 using Xunit;
@@ -25,6 +27,19 @@ namespace Tests.MotionImagery
       {
         Settings.Default.CustomVideoSearchGeodatabase = before;
       }
+    }
+
+    // A workspace update answers only for its own map and key, and only with a value of the asked type.
+    [Fact]
+    public void WorkspaceUpdateAnswersOnlyForItsMapKeyAndType()
+    {
+      var e = new FMVWorkspaceUpdatedEventArgs("CIMPATH=map/map1.json", Constants.Key_TimeSyncUpdateFrequency, 5);
+
+      Assert.True(e.TryGetUpdatedValue("CIMPATH=map/map1.json", Constants.Key_TimeSyncUpdateFrequency, out int frequency));
+      Assert.Equal(5, frequency);
+      Assert.False(e.TryGetUpdatedValue("CIMPATH=map/map2.json", Constants.Key_TimeSyncUpdateFrequency, out int _));
+      Assert.False(e.TryGetUpdatedValue("CIMPATH=map/map1.json", Constants.Key_DateTimeFormat, out int _));
+      Assert.False(e.TryGetUpdatedValue("CIMPATH=map/map1.json", Constants.Key_TimeSyncUpdateFrequency, out bool _));
     }
   }
 }
