@@ -45,5 +45,46 @@ namespace Tests.Com
             }
             Assert.Equal(4, edges);
         }
+
+        private static C3DBufferGeometry Cube()
+        {
+            var indices = new IntList();
+            var counts = new int[CubeFaces.Length];
+            for (int f = 0; f < CubeFaces.Length; f++)
+            {
+                indices.addAll(CubeFaces[f]);
+                counts[f] = CubeFaces[f].Length;
+            }
+            var data = new C3DGeometryData((float[])CubePositions.Clone(), indices.toSimpleArray(), counts, null, null);
+            return new C3DBufferGeometry(data);
+        }
+
+        [Fact]
+        public void TwoSnapTargetsShareOnlyTheFacesThatHoldBoth()
+        {
+            C3DBufferGeometry cube = Cube();
+
+            // Corner 1 (x=1, y=0, z=0) and corner 6 (x=1, y=1, z=1) both lie only on the x = 1 face.
+            IntList common = PushPullSnapper.findCommonFaces(null, cube.getVertex(1), null, null, cube.getVertex(6), null);
+            Assert.Equal(new[] { 3 }, common.toSimpleArray());
+
+            // A snapped face and a vertex on it share that face; a vertex off it shares none.
+            Assert.Equal(new[] { 1 }, PushPullSnapper.findCommonFaces(null, null, cube.getFace(1), null, cube.getVertex(6), null).toSimpleArray());
+            Assert.Empty(PushPullSnapper.findCommonFaces(null, null, cube.getFace(1), null, cube.getVertex(0), null).toSimpleArray());
+        }
+
+        [Fact]
+        public void RemovingAFaceRenumbersMaterialRangesAndHoles()
+        {
+            // Three faces; material 1 starts at face 2; face 2 is a hole of face 0.
+            var data = new C3DGeometryData(new float[] { 0, 0, 0, 1, 0, 0, 1, 1, 0, 0, 1, 0 }, null, new[] { 0, 1, 2, 0, 2, 3, 1, 2, 3 }, null, new[] { 3, 3, 3 }, new[] { 0, 2, -1 }, new[] { 0, 2 }, new IC3DMaterial[2]);
+
+            IC3DGeometryContainerUtils.removeFace(1, data);
+
+            Assert.Equal(new[] { 3, 3 }, data.getFaces()[0]);
+            Assert.Equal(new[] { 0, 1, 2, 1, 2, 3 }, data.getIndices()[0]);
+            Assert.Equal(new[] { 0, 1 }, data.getFaces()[1]);
+            Assert.Equal(new[] { 0, 1, -1 }, data.getFaces()[2]);
+        }
     }
 }
