@@ -1,10 +1,41 @@
+using System.IO;
 using ArcGIS.Desktop.Internal.Core.Conda;
 using Xunit;
+using Environment = ArcGIS.Desktop.Internal.Core.Conda.Environment;
 
 namespace Tests.ArcGISDesktopCore
 {
   public class CondaTests
   {
+    // The package manager shows an environment's packages as its conda-meta folder records them; a record that
+    // names no package, or is no JSON, is passed over.
+    [Fact]
+    public void Environment_ReadsThePackagesItsMetaFolderRecords()
+    {
+      string folder = Path.Combine(Path.GetTempPath(), "conda-env-" + System.Guid.NewGuid().ToString("N"));
+      string meta = Path.Combine(folder, "conda-meta");
+      Directory.CreateDirectory(meta);
+      try
+      {
+        File.WriteAllText(Path.Combine(meta, "numpy-1.26.4-py311_0.json"),
+          "{\"name\":\"numpy\",\"version\":\"1.26.4\",\"build\":\"py311_0\",\"channel\":\"https://conda.example/main\",\"files\":[]}");
+        File.WriteAllText(Path.Combine(meta, "history.json"), "{\"files\":[]}");
+        File.WriteAllText(Path.Combine(meta, "broken.json"), "not json");
+        var environment = new Environment(folder + Path.DirectorySeparatorChar);
+
+        environment.ReadPackages();
+
+        Assert.Equal(folder, environment.EnvironmentLocation);
+        Package numpy = Assert.Single(environment.Packages.Values);
+        Assert.Equal(("numpy", "1.26.4", "py311_0"), (numpy.Name, numpy.Version, numpy.Build));
+        Assert.True(environment.EqualLocation(folder + Path.DirectorySeparatorChar));
+      }
+      finally
+      {
+        Directory.Delete(folder, true);
+      }
+    }
+
     // Versions order as Python's do: a pre-release below its release, a post release above it, an epoch first.
     [Fact]
     public void PyVersions_OrderPreAndPostReleasesAndEpochs()

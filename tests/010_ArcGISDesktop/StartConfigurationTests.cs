@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 using ArcGIS.Desktop.Framework.Registry;
+using ArcGIS.Desktop.Internal.Core.Language;
 using Xunit;
 using Model = ArcGIS.Desktop.Internal.Framework.FrameworkApplication;
 
@@ -26,6 +28,29 @@ namespace Tests.ArcGISDesktopCore
       var module = (ModuleRecord)Model.CustomizationRegistry.Find(esriCustomizationRecordType.esriRecTypeModule, "esri_core_module");
       Assert.Equal("ArcGIS.Desktop.Core.CoreModule", module.ClassName);
       Assert.True(module.AutoLoad);
+    }
+
+    // English is built in; another language runs only with its pack beside the program.
+    [Fact]
+    public void LanguagePack_IsNeededForALanguageOtherThanEnglish()
+    {
+      string pack = Path.Combine(LanguageModel.GetInstallDir(), "ca");
+      if (Directory.Exists(pack))
+        Directory.Delete(pack, true);
+
+      Assert.True(LanguageModel.AreResourcesAvailable(new CultureInfo("en-GB")));
+      Assert.False(LanguageModel.AreResourcesAvailable(new CultureInfo("ca-ES")));
+      Directory.CreateDirectory(pack);
+      try
+      {
+        Assert.True(LanguageModel.AreResourcesAvailable(new CultureInfo("ca-ES")));
+      }
+      finally
+      {
+        Directory.Delete(pack, true);
+      }
+      Assert.True(LanguageModel.DoesCultureExist("ca-ES"));
+      Assert.False(LanguageModel.DoesCultureExist("xx-Nowhere"));
     }
   }
 }
