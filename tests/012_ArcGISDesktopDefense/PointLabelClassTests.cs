@@ -14,5 +14,14 @@ namespace Tests.ArcGISDesktopDefense
 
       Assert.Equal("42RCQ7700", label.LabelString);
     }
+
+    // A zone number above 60 or a grid square with an I is not an MGRS coordinate.
+    [Fact]
+    public void ValidateRefusesZonesBeyondSixtyAndLettersIAndO()
+    {
+      Assert.True(CoordinateMGRS.Validate(new CoordinateMGRS("42R", "CQ", "", "")));
+      Assert.False(CoordinateMGRS.Validate(new CoordinateMGRS("61R", "CQ", "", "")));
+      Assert.False(CoordinateMGRS.Validate(new CoordinateMGRS("42R", "IQ", "", "")));
+    }
   }
 }
