@@ -15,12 +15,14 @@ using Xunit;
 
 namespace Tests.WorkflowClient
 {
-  // The workflow item's saved searches as the jobs manager reads them from the server's answers (as the routes api
-  // reads them from JSON).
+  // The workflow item's configuration as the job details, the assignment step and the pane read it: the server's
+  // answers (as the routes api reads them from JSON) become the assignable users and groups, the signed-in user
+  // and the lookup tables, each asked of the server once; and its saved searches as the jobs manager lists them.
   public class ConfigurationManagerTests
   {
     internal sealed class Routes : IRoutesApi
     {
+      public int UserCalls;
       public Configuration Configuration { get; set; }
       public ExceptionFactory ExceptionFactory { get; set; }
       public string GetBasePath() => "server/";
@@ -29,7 +31,10 @@ namespace Tests.WorkflowClient
       public Groups GetWorkflowGroups(string orgId, string itemId, string token = null) =>
         JsonConvert.DeserializeObject<Groups>("{\"groups\":[{\"id\":\"g1\",\"name\":\"Editors\",\"isAssignable\":true},{\"id\":\"g2\",\"name\":\"Viewers\"}]}");
       public EsriWorkflowModelsRestUser GetUser(string username, string orgId, string itemId, string token = null)
-        => throw new NotSupportedException();
+      {
+        UserCalls++;
+        return new EsriWorkflowModelsRestUser { Username = username, Privileges = new() { "jobCreate" } };
+      }
       public Lookups GetLookups(string lookupType, string orgId, string itemId, string token = null) =>
         JsonConvert.DeserializeObject<Lookups>("{\"lookups\":[{\"lookupType\":\"priority\",\"code\":2,\"value\":\"High\"},{\"lookupType\":\"priority\",\"code\":0,\"value\":\"Low\"}]}");
       public SavedSearches GetSavedSearches(string orgId, string itemId, string token = null, string searchType = null) =>
@@ -83,6 +88,26 @@ namespace Tests.WorkflowClient
       public void MessageUnsubscribed() { }
       public void SetPortalAvailability(bool availability) { }
       public event EventHandler<PortalAvailabilityChangedEventArgs> PortalAvailabilityChanged { add { } remove { } }
+    }
+
+    [Fact]
+    public void TheItemsUsersGroupsSignedInUserAndLookupsComeFromTheServerOnce()
+    {
+      var module = new Module();
+      var configuration = new ConfigurationManager(module);
+
+      Assert.Equal(new[] { "ann" }, configuration.GetAssignableUsers().Keys);
+      Assert.Equal("Ann", configuration.GetUsers()["ann"].FullName);
+      Assert.Equal(new[] { "g1" }, configuration.GetAssignableGroups().Keys);
+      Assert.Equal(2, configuration.GetGroups().Count);
+
+      Assert.Equal("ann", configuration.GetCurrentUser().Username);
+      Assert.Same(configuration.GetCurrentUser(), configuration.GetUser("ann"));
+      Assert.Equal(1, ((Factory)module.SwaggerApiFactory).Routes.UserCalls);
+
+      var priorities = configuration.GetLookUpTable("priority").OrderBy(entry => entry.Value).ToList();
+      Assert.Equal(new[] { "Low", "High" }, priorities.Select(entry => entry.LookUpName));
+      Assert.Equal(new[] { 0, 2 }, priorities.Select(entry => entry.Value));
     }
 
     [Fact]

@@ -67,6 +67,27 @@ namespace Tests.WorkflowClient
       }
     }
 
+    // The job action call that the jobs manager makes: an error status becomes an ApiException with that status, and a
+    // call without a job id is refused before it is sent.
+    [Fact]
+    public void AJobActionsErrorStatusBecomesAnApiException()
+    {
+      var log = new List<string>();
+      var (listener, url) = StartServer((request, body) => (404, "{\"error\":{\"message\":\"no such job\"}}"), log);
+      try
+      {
+        IJobsApi api = new JobsApi(url);
+        var error = Assert.Throws<ApiException>(() => api.JobAction("job2", "org", "item", null, null));
+        Assert.Equal(404, error.ErrorCode);
+        Assert.Throws<ApiException>(() => api.JobAction(null, "org", "item"));
+        Assert.Single(log);
+      }
+      finally
+      {
+        listener.Stop();
+      }
+    }
+
     [Fact]
     public void ASearchResultMapsEachRowsValuesToTheFieldsInOrderAndRefusesARowLongerThanTheFields()
     {
