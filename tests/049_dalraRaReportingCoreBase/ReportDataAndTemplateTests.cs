@@ -8,6 +8,61 @@ namespace Tests.dalraRaReportingCoreBase
 {
     public class ReportDataAndTemplateTests
     {
+        private static ReportDataSource MakeData()
+        {
+            var data = new ReportDataSource();
+            var stores = new ReportDataTable("stores");
+            stores.Columns.AddNew("ID", DataType.Integer);
+            stores.Columns.AddNew("NAME", DataType.String);
+            var areas = new ReportDataTable("areas");
+            areas.Columns.AddNew("STORE", DataType.Integer);
+            areas.Columns.AddNew("AREA", DataType.Double);
+            foreach (var (id, name) in new[] { (1, "North"), (2, "South"), (3, "East") })
+            {
+                var row = stores.NewRow();
+                row.SetValue("ID", id);
+                row.SetValue("NAME", name);
+                row.Store();
+            }
+            foreach (var (store, area) in new[] { (2, 20.5), (1, 10.5) })
+            {
+                var row = areas.NewRow();
+                row.SetValue("STORE", store);
+                row.SetValue("AREA", area);
+                row.Store();
+            }
+            data.Tables.Add(stores.Name, stores);
+            data.Tables.Add(areas.Name, areas);
+            return data;
+        }
+
+        [Fact]
+        public void QueryJoinsRowsByKeyAndStopsAtTheLimit()
+        {
+            var query = new ReportDataQuery { Table = "stores" };
+            query.Joins.Add(new DataJoin { Table = "areas" });
+            query.Joins[0].Key.Add("ID");
+            query.Joins[0].To.Add("STORE");
+
+            var records = MakeData().QueryData(query).ToArray();
+
+            Assert.Equal(new object[] { 10.5, 20.5, null }, records.Select(r => r.GetValue(FieldReference.Parse("areas.AREA"))));
+            Assert.Equal("East", records[2].GetValue(new FieldReference("NAME")));
+            Assert.False(records[2].HasColumn(FieldReference.Parse("areas.AREA")));
+
+            query.MaxRowCount = 2;
+            Assert.Equal(2, MakeData().QueryData(query).Count());
+        }
+
+        [Fact]
+        public void FieldReferencesParseTheirTable()
+        {
+            Assert.Equal(new FieldReference("stores", "NAME"), FieldReference.Parse("stores.NAME"));
+            Assert.Null(FieldReference.Parse("NAME").Table);
+            Assert.True(FieldReference.Parse("").IsEmpty);
+            Assert.Equal(FieldReference.Parse("Stores.name"), FieldReference.Parse("stores.NAME"));
+        }
+
         [Fact]
         public void SavedTemplateLoadsAgain()
         {
