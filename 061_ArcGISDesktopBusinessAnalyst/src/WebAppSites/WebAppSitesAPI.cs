@@ -1,4 +1,8 @@
-using System;
+using ArcGIS.Desktop.BusinessAnalyst.Common.Tools;
+using ArcGIS.Desktop.BusinessAnalyst.LocalResources.WebAppSites;
+using ArcGIS.Desktop.BusinessAnalyst.WebAppSites.ViewModels;
+using ArcGIS.Desktop.BusinessAnalyst.WebAppSites.Views;
+using MessageBox = ArcGIS.Desktop.Framework.Dialogs.MessageBox;
 
 namespace ArcGIS.Desktop.BusinessAnalyst.WebAppSites
 {
@@ -8,12 +12,21 @@ namespace ArcGIS.Desktop.BusinessAnalyst.WebAppSites
   internal static class WebAppSitesAPI
   {
     /// <summary>
-    /// The sites browser window is not in this tree yet (its view models, SiteViewModel and
-    /// ContentItemViewModel's comparers, stand).
+    /// Opens the sites browser on the active portal's projects; OK adds the checked sites to the
+    /// map. Where there is no project to list, says why instead.
     /// </summary>
-    public static void ShowWebAppSitesBrowser()
+    public static async void ShowWebAppSitesBrowser()
     {
-      throw new NotSupportedException("No Web App sites browser");
+      var viewModel = new WebAppSitesViewModel();
+      string message = await viewModel.LoadProjectsAsync();
+      if (message != null)
+      {
+        MessageBox.Show(message, WebAppSitesRes.Title);
+        return;
+      }
+      var window = new WebAppSitesWindow(viewModel) { Owner = WindowTools.GetActiveWindow() };
+      if (window.ShowDialog().GetValueOrDefault())
+        await viewModel.AddCheckedSitesAsync();
     }
   }
 }
