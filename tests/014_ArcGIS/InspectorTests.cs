@@ -14,6 +14,7 @@ using Attribute = ArcGIS.Desktop.Editing.Attributes.Attribute;
 
 namespace Tests.ArcGISDesktopEditing
 {
+  // Its edit operations publish the edit completed event that the editing module's test counts.
   [Collection("Framework model")]
   public class InspectorTests
   {
@@ -30,6 +31,37 @@ namespace Tests.ArcGISDesktopEditing
         new SubtypeAttribute("ROADCLASS", "", FieldType.Integer, true, 1, new object[] { 2, 2 }, RoadSubtypes),
       });
       return inspector;
+    }
+
+    // Job: an inspector loaded with rows' attributes is changed, and its edit operation queues the change.
+    [Fact]
+    public void AChangedInspectorIsModifiedByAnEditOperationAndCancelPutsBackTheLoadedValues()
+    {
+      var layer = new FeatureLayer();
+      var inspector = LoadTwoRoads(layer, "Main");
+      Assert.Equal(new long[] { 7, 9 }, inspector.OIDSet);
+      Assert.Equal("Main", inspector["name"]);
+      Assert.Equal("Street", inspector.SubtypeAttribute.CurrentSubtype.Name);
+      Assert.False(inspector.IsDirty);
+
+      var unchanged = new EditOperation();
+      unchanged.Modify(inspector);
+      Assert.True(unchanged.IsEmpty);
+
+      inspector["NAME"] = "High Street";
+      inspector.SubtypeAttribute.CurrentValue = 1;
+      Assert.True(inspector.IsDirty);
+      Assert.True(inspector.HasValidEdits);
+      Assert.Equal("Highway", inspector.SubtypeAttribute.CurrentSubtype.Name);
+      var op = new EditOperation { Name = "Rename" };
+      op.Modify(inspector);
+      Assert.False(op.IsEmpty);
+
+      inspector.Cancel();
+      Assert.False(inspector.IsDirty);
+      Assert.Equal("Main", inspector["NAME"]);
+      Assert.Equal(2, inspector.SubtypeAttribute.CurrentValue);
+      Assert.Throws<ArgumentException>(() => inspector["ROADNAME"] = "x");
     }
 
     [Fact]
@@ -51,6 +83,34 @@ namespace Tests.ArcGISDesktopEditing
 
       InspectorConfig.SetFilter(inspector, attribute => !attribute.IsSystemField);
       Assert.Equal(new[] { "NAME", "ROADCLASS" }, inspector.Select(attribute => attribute.FieldName));
+    }
+
+    // Job: an edit operation tells its subscribers when it starts, has run its edits, and has completed.
+    [Fact]
+    public async Task AnOperationTellsWhenItStartsRunsAndCompletes()
+    {
+      var heard = new List<string>();
+      var op = new EditOperation { Name = "Move" };
+      EditingModuleInternal.AddCallback(op, () => { heard.Add("edit"); return Tuple.Create(true, ""); }, new MapMember[0]);
+      Action<EditStartedEventArgs> started = args => { if (args.Operation == op) heard.Add("started"); };
+      Action<EditCompletingEventArgs> completing = args => { if (args.Operation == op) heard.Add("completing"); };
+      var completed = new TaskCompletionSource<EditCompletedType>();
+      Func<EditCompletedEventArgs, Task> onCompleted = args => { completed.TrySetResult(args.CompletedType); return Task.CompletedTask; };
+      SubscriptionToken startedToken = EditStartedEvent.Subscribe(started, true);
+      SubscriptionToken completingToken = EditCompletingEvent.Subscribe(completing, true);
+      SubscriptionToken completedToken = EditCompletedEvent.Subscribe(onCompleted, true);
+      try
+      {
+        Assert.True(await op);
+        Assert.Equal(EditCompletedType.Operation, await completed.Task);
+        Assert.Equal(new[] { "started", "edit", "completing" }, heard);
+      }
+      finally
+      {
+        EditStartedEvent.Unsubscribe(startedToken);
+        EditCompletingEvent.Unsubscribe(completingToken);
+        EditCompletedEvent.Unsubscribe(completedToken);
+      }
     }
   }
 }
