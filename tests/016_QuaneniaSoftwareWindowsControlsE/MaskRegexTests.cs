@@ -75,6 +75,25 @@ namespace Tests.QuaneniaSoftwareWindowsControlsE
     }
 
     [Fact]
+    public void CharClass_LookupStringFollowsTheClassAndItsNegation()
+    {
+      var charClass = new CharClass();
+      charClass.Add('a', 'f');
+      charClass.Add('c', 'k');
+      charClass.Add('0');
+      // The compiled mask holds the flag, then the merged intervals in order.
+      Assert.Equal("\u0000" + "00ak", charClass.ToLookupString(false));
+      Assert.True(CharClass.IsLookupStringMatch(charClass.ToLookupString(false), 'k'));
+      Assert.False(CharClass.IsLookupStringMatch(charClass.ToLookupString(false), 'l'));
+      Assert.True(CharClass.IsLookupStringMatch(charClass.ToLookupString(true), 'l'));
+
+      var upper = new CharClass();
+      upper.AddCategory("Lu", false);
+      Assert.True(upper.Contains('Q'));
+      Assert.False(upper.Contains('q'));
+    }
+
+    [Fact]
     public void Parser_RefusesBrokenPatterns()
     {
       Assert.Throws<InvalidRegexPatternException>(() => Compile("[abc"));
