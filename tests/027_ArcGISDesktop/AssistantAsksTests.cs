@@ -1,12 +1,14 @@
 using ArcGIS.Core.CIM;
+using ArcGIS.Desktop.Internal.Layouts.Utilities;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Internal.Desktop.Layouts.AIAssistant;
 using Xunit;
 
 namespace Tests.Layouts
 {
-  // The layout assistant's symbol asks in words, applied to a new element's symbols: font words to its text symbol,
-  // colour words to the fill and outline of its other symbols.
+  // The layout assistant's asks in words: a symbol ask applied to a new element's symbols (font words to its text symbol,
+  // colour words to the fill and outline of its other symbols), the export format of a request, the page functions' unit
+  // and orientation words.
   public class AssistantAsksTests
   {
     [Fact]
@@ -33,6 +35,24 @@ namespace Tests.Layouts
 
       Assert.Equal(255f, ((CIMRGBColor)polygon.GetColor()).B);
       Assert.Equal(255f, ((CIMRGBColor)polygon.GetOutlineColor()).R);
+    }
+
+    [Fact]
+    public void ExportTypeWithoutPresetMakesItsFormat()
+    {
+      var (isValid, format, presetUsed) = AIExportUtil.PrepareExportFormat(null, "svgz");
+      Assert.True(isValid);
+      Assert.False(presetUsed);
+      Assert.True(Assert.IsType<SVGFormat>(format).DoCompressToSVGZ);
+      Assert.False(AIExportUtil.PrepareExportFormat(null, "DOC").isValid);
+    }
+
+    [Fact]
+    public void PageWordsAreFoundInTheOrderTheCallersSwitchOn()
+    {
+      Assert.Equal(3, LayoutUtil.FindArgMatchIdx(typeof(LayoutAssistantExtension), "units", " MM ", "SetPageUnits"));
+      Assert.Equal(2, LayoutUtil.FindArgMatchIdx(typeof(LayoutAssistantExtension), "orientation", "landscape", "SetPageOrientation"));
+      Assert.Equal(-1, LayoutUtil.FindArgMatchIdx(typeof(LayoutAssistantExtension), "units", "furlongs", "SetPageUnits"));
     }
   }
 }
