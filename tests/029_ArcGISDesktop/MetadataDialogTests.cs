@@ -37,5 +37,21 @@ namespace Tests.ArcGISDesktopMetadata
         Model.AdministratorSettings.Initialize((XDocument)null);
       }
     }
+
+    // The export dialog, under the default style (an item description, which has no format of its own),
+    // offers the ArcGIS metadata first and no format finding; the content chosen says what the exported
+    // copy leaves out.
+    [Fact]
+    public void ExportDialog_OffersTheFormatsAndTheContentLeavesOutWhatWasChosen()
+    {
+      var dialog = new ExportMetadataDialogViewModel(null);
+
+      Assert.Equal(MetadataViews.ImportExportOptionArcGISMetadata, dialog.CurrentMetadataType);
+      Assert.DoesNotContain(MetadataViews.ImportExportOptionDiscoverForMe, dialog.MetadataTypes);
+      Assert.Equal(MDExportRemovalOption.esriExportExactCopy, dialog.RemovalOption);
+
+      dialog.CurrentContentType = MetadataViews.WithoutSensitiveInfoOption;
+      Assert.Equal(MDExportRemovalOption.esriExportRemoveAllSensitive, dialog.RemovalOption);
+    }
   }
 }
