@@ -1,4 +1,6 @@
+using System;
 using System.Threading;
+using System.Threading.Tasks;
 using ArcGIS.Desktop.Framework;
 using Xunit;
 
@@ -89,6 +91,31 @@ namespace Tests.ArcGISDesktop
       {
         SynchronizationContext.SetSynchronizationContext(previous);
       }
+    }
+
+    // The flag forms that the parts' view models call: isSingleUse (the pop-up expressions) disables the
+    // command while its action runs; isExclusive (the relationship manager) keeps it disabled until the task
+    // of its run ends, and tells its listeners then.
+    [Fact]
+    public async Task FlagForms_DisableTheCommandWhileItsRunIsUnderWay()
+    {
+      bool? enabledWhileRunning = null;
+      RelayCommand singleUse = null;
+      singleUse = new RelayCommand(() => enabledWhileRunning = singleUse.CanExecute(null), () => true,
+        isSingleUse: true, isExecuteOnUIThread: true);
+      singleUse.Execute(null);
+      Assert.False(enabledWhileRunning);
+      Assert.True(singleUse.CanExecute(null));
+
+      var release = new TaskCompletionSource<bool>();
+      var ended = new TaskCompletionSource<bool>();
+      RelayCommand exclusive = null;
+      exclusive = new RelayCommand(async obj => await release.Task, obj => true, canExecuteOnBusy: true, isExclusive: true);
+      exclusive.CanExecuteChanged += (s, e) => ended.TrySetResult(exclusive.CanExecute(null));
+      exclusive.Execute(null);
+      Assert.False(exclusive.CanExecute(null));
+      release.SetResult(true);
+      Assert.True(await ended.Task.WaitAsync(TimeSpan.FromSeconds(5)));
     }
   }
 }
