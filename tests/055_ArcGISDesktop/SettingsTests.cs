@@ -46,6 +46,20 @@ namespace Tests.ArcGISDesktop
     }
 
     [Fact]
+    public void AssemblySettings_AreConvertedToTheSettingsTypeAndLockedOnesCannotBeUpdated()
+    {
+      AdministratorSettings settings = Load();
+
+      AssemblySetting maxResults = settings.GetAdminSetting("ArcGIS.Desktop.Mapping", "MaxResults", typeof(int));
+
+      Assert.Equal(250, maxResults.Value);
+      Assert.False(settings.CanUpdateSetting("ArcGIS.Desktop.Mapping", "MaxResults"));
+      Assert.True(settings.CanUpdateSetting("ArcGIS.Desktop.Mapping", "ShowTips"));
+      Assert.True(settings.CanUpdateSetting("ArcGIS.Desktop.Editing", "MaxResults"));
+      Assert.Null(settings.GetAdminSetting("ArcGIS.Desktop.Mapping", "Other", typeof(int)));
+    }
+
+    [Fact]
     public void IsSettingEnabled_ALockedAdministratorValueWinsOverTheUsersValue()
     {
       var settingsWithBool = new AdministratorSettings();
