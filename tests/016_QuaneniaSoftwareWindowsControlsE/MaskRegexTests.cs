@@ -62,6 +62,11 @@ namespace Tests.QuaneniaSoftwareWindowsControlsE
       Assert.Equal("aB", Take("[a-z][A-Z]", "aB", CaseSensitivity.Insensitive));
       Assert.Equal("AB", Take("[A-Z]{2}", "ab", CaseSensitivity.AutoCorrect));
       Assert.Null(Take("[A-Z]{2}", "ab"));
+
+      // A Unicode category, alone or in a class, reads its one name.
+      Assert.Equal("Q", Take(@"\p{Lu}", "Q"));
+      Assert.Null(Take(@"\p{Lu}", "q"));
+      Assert.Equal("q", Take(@"[\P{Lu}]", "q"));
     }
 
     [Fact]

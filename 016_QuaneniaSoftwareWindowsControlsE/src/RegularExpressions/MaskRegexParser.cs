@@ -319,10 +319,9 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions
 						case 'p':
 							try
 							{
-								normalCharClass.AddCategory(this.ProcessUnicodeGeneralCategory(), false);
-								// Each call consumes a "{Name}" from the pattern, so the second
-								// call reads the text after the first one's closing brace.
-								negatedCharClass.AddCategory(this.ProcessUnicodeGeneralCategory(), false);
+								string category = this.ProcessUnicodeGeneralCategory();
+								normalCharClass.AddCategory(category, false);
+								negatedCharClass.AddCategory(category, false);
 							}
                             catch (ArgumentException)
 							{
@@ -348,8 +347,9 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions
 						case 'P':
 							try
 							{
-								normalCharClass.AddCategory(this.ProcessUnicodeGeneralCategory(), true);
-								negatedCharClass.AddCategory(this.ProcessUnicodeGeneralCategory(), true);
+								string category = this.ProcessUnicodeGeneralCategory();
+								normalCharClass.AddCategory(category, true);
+								negatedCharClass.AddCategory(category, true);
 							}
                             catch (ArgumentException)
 							{
@@ -462,8 +462,9 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions
 							CharClass invertedUnicodeCategory = new CharClass();
 							try
 							{
-								normalUnicodeCategory.AddCategory(this.ProcessUnicodeGeneralCategory(), false);
-								invertedUnicodeCategory.AddCategory(this.ProcessUnicodeGeneralCategory(), false);
+								string category = this.ProcessUnicodeGeneralCategory();
+								normalUnicodeCategory.AddCategory(category, false);
+								invertedUnicodeCategory.AddCategory(category, false);
 							}
                             catch (ArgumentException)
 							{
@@ -489,8 +490,9 @@ namespace QuaneniaSoftware.Windows.Controls.Editors.RegularExpressions
 							CharClass invertedUnicodeNonCategory = new CharClass();
 							try
 							{
-								normalUnicodeNonCategory.AddCategory(this.ProcessUnicodeGeneralCategory(), true);
-								invertedUnicodeNonCategory.AddCategory(this.ProcessUnicodeGeneralCategory(), true);
+								string category = this.ProcessUnicodeGeneralCategory();
+								normalUnicodeNonCategory.AddCategory(category, true);
+								invertedUnicodeNonCategory.AddCategory(category, true);
 							}
                             catch (ArgumentException)
 							{
