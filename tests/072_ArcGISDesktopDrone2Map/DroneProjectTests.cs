@@ -221,6 +221,24 @@ namespace Tests.Drone2Map
             Assert.True((bool)saved["Elevation Profile"]["keepOnMap"]);
         }
 
+        // A template file of another format version is no template.
+        [Fact]
+        public async Task TemplateOfAnotherVersionIsNotValid()
+        {
+            var exporter = Drone2MapModule.Instance.WorkspaceEngineInterface.TemplateImporterExporter;
+            var project = new OMDroneProject() { ProjectFolder = _folder, Name = "p" };
+            await project.SaveProcessingOptionsAsync(new OMProcessingOptions() { PointCloudDensity = DenseMatchingQualityEnum.ULTRA });
+            var templateFile = Path.Combine(_folder, "t.json");
+
+            Assert.True(exporter.ExportToFile(project, templateFile));
+            Assert.Equal("ULTRA", (string)exporter.LoadTemplate(templateFile).ProcessingOptions["density"]);
+
+            var other = JObject.Parse(File.ReadAllText(templateFile));
+            other["version"] = 1;
+            File.WriteAllText(templateFile, other.ToString());
+            Assert.False(exporter.IsValidTemplate(templateFile));
+        }
+
         // A project shown in maps keeps on its maps only the outputs whose keep-on-map setting is on,
         // and its maps' layer infos are saved with it.
         [Fact]

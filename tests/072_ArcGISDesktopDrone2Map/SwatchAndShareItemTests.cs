@@ -47,5 +47,21 @@ namespace Tests.Drone2Map
             window.SwatchPath = "b.jpg";
             Assert.Equal("b.jpg", window.ControlPointSwatchVm.CurrentControlSwatch);
         }
+
+        // A share item whose output has no data is turned off and unselected when it is refreshed.
+        [Fact]
+        public async Task ShareItemOfAnOutputWithoutDataIsDisabledAndUnselectedOnRefresh()
+        {
+            IProjectOutput output = new ProjectAreaOutput();
+            var item = new OutputProductShareItem(output) { IsSelectedForShare = true };
+            var enabledChanges = 0;
+            item.IsEnabledChanged += (s, e) => enabledChanges++;
+
+            await item.RefreshAsync();
+
+            Assert.False(item.IsEnabled);
+            Assert.False(item.IsSelectedForShare);
+            Assert.Equal(1, enabledChanges);
+        }
     }
 }
