@@ -75,11 +75,5 @@ namespace ServiceContracts
         /// each step of the run as it starts.
         /// </summary>
         ISureProcessingResult GenerateSUREPointCloud(SureProcessingParameters processingParameters, IDrone2MapProcessingCallback callback);
-
-        /// <summary>
-        /// Builds the mosaic dataset's stereo model: the pairs of its images within the limits given
-        /// (NaN where maximumDiffOP is left unset).
-        /// </summary>
-        void BuildStereoModel(string mdPath, double minimumAngle, double maximumAngle, double minimumAreaOverlap, double maximumDiffOP, double maximumDiffGSD, double maximumOmegaPhiDifference);
     }
 }

@@ -84,13 +84,6 @@ namespace ArcGIS.Desktop.Drone2Map.Services
             NativeService.GetProcessingGSDInfo(mosaicDatasetPath, solutionPointsPath);
 
         /// <summary>
-        /// Builds the mosaic dataset's stereo model with the parameters' limits.
-        /// </summary>
-        public Task BuildStereoModelAsync(IProjectOutput mosaicDatasetOutput, Processing.OM.Parameters.BuildStereoModelParameters parameters) =>
-            QueuedTask.Run(() => NativeService.BuildStereoModel(mosaicDatasetOutput.OutputPath, parameters.MinimumAngle, parameters.MaximumAngle,
-                parameters.MinimumAreaOverlap, parameters.MaximumADiffOp ?? double.NaN, parameters.MaximumDiffGsd, parameters.MaximumOmegaPhiDifference));
-
-        /// <summary>
         /// Whether the mosaic dataset has a stereo model (made by the build stereo model step);
         /// false for no path.
         /// </summary>

@@ -1,16 +1,16 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using ArcGIS.Desktop.Drone2Map.Logging;
+using ArcGIS.Desktop.Core.Geoprocessing;
+using ArcGIS.Desktop.Drone2Map.GP;
 using ArcGIS.Desktop.Drone2Map.Processing.OM.Parameters;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
 using ArcGIS.Desktop.Drone2Map.Project.Options.OM.Model;
 using ArcGIS.Desktop.Drone2Map.Properties;
-using ArcGIS.Desktop.Drone2Map.Services;
+using ArcGIS.Desktop.Framework.Threading.Tasks;
 
 namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
 {
@@ -49,24 +49,49 @@ namespace ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks
             IOrthoMappingProcessingParameters procParams, string processingId, CancellationToken token)
         {
             var response = new OMProcessingTaskResponse(ProcessingStep, ProductStep, TaskId);
-            var dependencyMap = GenerateDependencyMap(project);
-            if (dependencyMap.MissingDependencies.Any())
+
+            // Projects without GP and logging support, or without outputs, return an empty
+            // response, as the point cloud task does.
+            if (project is LoggingAndGpSupport lgp && project.ProjectOutputs != null)
             {
-                response.AddError(OMProcessingTasks.TaskIsMissingRequiredInputs);
-                response.AddError(string.Join(",", dependencyMap.MissingDependencies));
-                return response;
+                var depMap = GenerateDependencyMap(project);
+                if (depMap.MissingDependencies.Any())
+                {
+                    response.AddError(OMProcessingTasks.TaskIsMissingRequiredInputs);
+                    response.AddError(string.Join(",", depMap.MissingDependencies));
+                    return response;
+                }
+
+                var mdOutput = depMap.GetOutput(ProjectProductTypeEnum.OMWorkspaceMosaicDataset);
+                if (mdOutput == null)
+                {
+                    response.AddError(OMProcessingTasks.RequiredInputsAreMissingFromProject);
+                    return response;
+                }
+
+                // Arguments are positional: the mosaic dataset, then the limits in the order the
+                // parameters declare them (an unset MaximumADiffOp goes as an unset value).
+                var stereoParams = procParams as BuildStereoModelParameters ?? new BuildStereoModelParameters();
+                var gpParams = Geoprocessing.MakeValueArray(mdOutput.OutputPath,
+                    stereoParams.MinimumAngle, stereoParams.MaximumAngle, stereoParams.MinimumAreaOverlap,
+                    stereoParams.MaximumADiffOp, stereoParams.MaximumDiffGsd, stereoParams.MaximumOmegaPhiDifference);
+                var gpTool = new GPToolInfo(StartingMessage, Constants.c_BuildStereoModel_management,
+                    ProjectWorkflowCategory.Processing, gpParams, GPExecuteToolFlags.RefreshProjectItems);
+                var result = await QueuedTask.Run(() => lgp.ExecuteGPToolAsync(gpTool));
+                if (result?.Success != true)
+                {
+                    foreach (var error in result?.Errors ?? Enumerable.Empty<IGPMessage>())
+                    {
+                        response.AddError(error.Text);
+                    }
+                    // A tool that failed without error messages still fails the step.
+                    if (!response.IsError)
+                    {
+                        response.AddError(FailedMessage);
+                    }
+                }
             }
 
-            try
-            {
-                await Drone2MapProcessingService.Instance.BuildStereoModelAsync(dependencyMap.GetOutput(ProjectProductTypeEnum.OMWorkspaceMosaicDataset),
-                    procParams as BuildStereoModelParameters ?? new BuildStereoModelParameters());
-            }
-            catch (Exception e)
-            {
-                response.AddError(FailedMessage);
-                Drone2MapLogger.Error(e, nameof(BuildStereoModelTask), nameof(ExecuteAsync), ServiceContracts.ApplicationLoggerType.Main);
-            }
             return response;
         }
     }
