@@ -1,17 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Drone2Map;
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks;
+using ArcGIS.Desktop.Drone2Map.Processing.OM.Tasks.Products.DynamicMosaic;
 using ArcGIS.Desktop.Drone2Map.Product;
 using ArcGIS.Desktop.Drone2Map.Product.Service;
 using ArcGIS.Desktop.Drone2Map.Project;
 using ArcGIS.Desktop.Drone2Map.Project.OM;
-using ArcGIS.Desktop.Drone2Map.Services;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using Newtonsoft.Json;
 using ServiceContracts;
@@ -25,23 +25,16 @@ namespace Tests.Drone2Map
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "d2m-sparse-" + Guid.NewGuid().ToString("N"));
 
-        // The engine's drone services as far as the stereo model goes: each call is kept (its name
-        // and arguments); the mosaic dataset has no stereo model.
+        // The drone engine as far as the stereo model check goes.
         public class Engine : DispatchProxy
         {
-            internal List<(string Name, object[] Args)> Calls;
+            internal bool HasStereoModel;
 
-            protected override object Invoke(MethodInfo targetMethod, object[] args)
-            {
-                lock (Calls)
-                    Calls.Add((targetMethod.Name, args));
-                return targetMethod.ReturnType == typeof(bool) ? false : null;
-            }
+            protected override object Invoke(MethodInfo targetMethod, object[] args) =>
+                targetMethod.Name == nameof(IDrone2MapService.MosaicDatasetHasStereoModel) ? HasStereoModel : null;
         }
 
-        private static readonly FieldInfo ProcessingServiceField = typeof(Drone2MapProcessingService).GetField("_nativeService", BindingFlags.NonPublic | BindingFlags.Instance);
-
-        private readonly List<(string Name, object[] Args)> _calls = new();
+        private readonly Engine _engine;
 
         public ImageCollectionProcessorTests()
         {
@@ -53,43 +46,41 @@ namespace Tests.Drone2Map
             Model.CustomizationRegistry.AddConfiguration(database, null);
 
             var droneService = DispatchProxy.Create<IDrone2MapService, Engine>();
-            ((Engine)(object)droneService).Calls = _calls;
+            _engine = (Engine)(object)droneService;
             ServiceManager.Register(droneService);
-            var processingService = DispatchProxy.Create<IDrone2MapProcessingService, Engine>();
-            ((Engine)(object)processingService).Calls = _calls;
-            ServiceManager.Register(processingService);
-            ProcessingServiceField.SetValue(Drone2MapProcessingService.Instance, null);
         }
 
         public void Dispose()
         {
             ServiceManager.Register<IDrone2MapService>(null);
-            ServiceManager.Register<IDrone2MapProcessingService>(null);
-            ProcessingServiceField.SetValue(Drone2MapProcessingService.Instance, null);
+            Drone2MapModule.Instance.ClearTempFiles();
             try { Directory.Delete(_folder, true); } catch (IOException) { }
         }
 
-        // Orthorectifying by the sparse point cloud builds the stereo model of an adjusted mosaic
-        // dataset that has none; the cloud is then generated only from a mosaic dataset that has
-        // one, so where the engine made none the path stops there, without a cloud.
+        // Orthorectifying by the sparse point cloud reaches the build stereo model task where the
+        // adjusted mosaic dataset has no stereo model, and the point cloud task where it has one.
+        // Here each stops at its tool run: the core's Geoprocessing helpers (MakeValueArray,
+        // ExecuteToolAsync) find the geoprocessing module through the application class
+        // ArcGIS.Desktop.Framework.FrameworkApplication, a WPF Application, which can't load
+        // without PresentationFramework; so ApplyDSMAsync ends with that FileNotFoundException
+        // from inside the task. (The project's log and QueuedTask need no WPF.)
         [Fact]
-        public async Task SparsePointCloudPathBuildsTheStereoModelAndMakesTheCloudOnlyFromOne()
+        public async Task SparsePointCloudPathReachesTheStereoModelTaskThenThePointCloudTask()
         {
             var workspace = Drone2MapModule.Instance.WorkspaceEngineInterface;
             var project = new OMDroneProject() { Name = "p", ProjectFolder = Path.Combine(_folder, "p") };
             var mosaicDataset = workspace.CreateOutput(ProjectProductTypeEnum.OMWorkspaceMosaicDataset);
-            var mdPath = Path.Combine(project.ProjectFolder, "data.gdb", "Images");
-            JsonConvert.PopulateObject(JsonConvert.SerializeObject(new { path = mdPath }), mosaicDataset);
+            JsonConvert.PopulateObject(JsonConvert.SerializeObject(new { path = Path.Combine(project.ProjectFolder, "data.gdb", "Images") }), mosaicDataset);
             ((List<IProjectOutput>)typeof(DroneProject).GetProperty("_projectOutputs", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(project)).Add(mosaicDataset);
+            var processor = new ImageCollectionProcessor();
 
-            var applied = await new ImageCollectionProcessor().ApplyDSMAsync(project, OrthorectificationMethodEnum.SparsePointCloud, CancellationToken.None);
+            var e = await Assert.ThrowsAsync<FileNotFoundException>(() => processor.ApplyDSMAsync(project, OrthorectificationMethodEnum.SparsePointCloud, CancellationToken.None));
+            Assert.StartsWith("PresentationFramework,", e.FileName);
+            Assert.Contains(typeof(BuildStereoModelTask).FullName + ".ExecuteAsync", e.StackTrace);
 
-            Assert.False(applied);
-            Assert.Equal(new[] { nameof(IDrone2MapService.MosaicDatasetHasStereoModel), nameof(IDrone2MapProcessingService.BuildStereoModel), nameof(IDrone2MapService.MosaicDatasetHasStereoModel) },
-                _calls.Select(x => x.Name));
-            Assert.Equal(new object[] { mdPath, 5d, 70d, 0.5, 8d, 2d, 8d }, _calls[1].Args);
-            Assert.Equal(mdPath, _calls[2].Args[0]);
-            Assert.DoesNotContain(project.ProjectOutputs, x => x.Type == ProjectProductTypeEnum.SparsePointCloud);
+            _engine.HasStereoModel = true;
+            e = await Assert.ThrowsAsync<FileNotFoundException>(() => processor.ApplyDSMAsync(project, OrthorectificationMethodEnum.SparsePointCloud, CancellationToken.None));
+            Assert.Contains(typeof(GeneratePointCloudFromDynamicMosaicTask).FullName + ".ExecuteAsync", e.StackTrace);
         }
     }
 }
