@@ -74,8 +74,8 @@ namespace ArcGIS.Core.Arcade
 		}
 
 		/// <summary>
-		/// Parses the expression only to ask which engine version it needs; no evaluator wraps the
-		/// handle created here.
+		/// Parses the expression only to ask which engine version it needs; an evaluator wraps the
+		/// handle created here only so it is released afterwards.
 		/// </summary>
 		internal static string GetRequiredVersion(CIMExpressionInfo expressionInfo, ArcadeProfile profile)
 		{
@@ -84,14 +84,16 @@ namespace ArcGIS.Core.Arcade
 			ValidateThread();
 			string expressionAsCIM = ArcGIS.Core.Internal.CIM.XmlUtil.SerializeCartoXObject(expressionInfo);
 			IntPtr handle = Internal.Interop.Arcade.CreateScriptEngineHandle();
-			return Internal.Interop.Arcade.GetRequiredVersion(handle, expressionAsCIM, profile);
+			using (new ArcadeEvaluator(handle))
+				return Internal.Interop.Arcade.GetRequiredVersion(handle, expressionAsCIM, profile);
 		}
 
 		internal static string GetVersion()
 		{
 			ValidateThread();
 			IntPtr handle = Internal.Interop.Arcade.CreateScriptEngineHandle();
-			return Internal.Interop.Arcade.GetVersion(handle);
+			using (new ArcadeEvaluator(handle))
+				return Internal.Interop.Arcade.GetVersion(handle);
 		}
 		#endregion
 
