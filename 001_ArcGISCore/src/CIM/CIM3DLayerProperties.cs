@@ -17,8 +17,8 @@ namespace ArcGIS.Core.CIM
 			// notifications. The distances start at -1, while the fields below with no initializer
 			// start at 0.
 			VerticalExaggeration = 1d;
-			// -1 differs from the 0 that Serialize(JObject) passes as the default for minDistance
-			// and maxDistance, so a new object does not hold the JSON default for these two.
+			// -1 matches the default that Serialize(JObject) passes for minDistance and
+			// maxDistance, so a new object holds the JSON default for these two.
 			MinDistance = -1d;
 			MaxDistance = -1d;
 		}
@@ -667,11 +667,11 @@ namespace ArcGIS.Core.CIM
 			// a default value. Renaming an enum member changes the JSON and stops older JSON from
 			// reading back through TrySetEnumMember.
 			jObject[_json_property_layerFaceCulling] = _layerFaceCulling.ToString();
-			// The default passed here is 0, while the constructor starts minDistance and
-			// maxDistance at -1.
-			jObject.AddValueProperty(_json_property_maxDistance, _maxDistance, 0, settings);
+			// The default passed here is -1, matching the constructor's start value for
+			// minDistance and maxDistance.
+			jObject.AddValueProperty(_json_property_maxDistance, _maxDistance, -1d, settings);
 			jObject.AddValueProperty(_json_property_maxPreloadDistance, _maxPreloadDistance, 0, settings);
-			jObject.AddValueProperty(_json_property_minDistance, _minDistance, 0, settings);
+			jObject.AddValueProperty(_json_property_minDistance, _minDistance, -1d, settings);
 			jObject.AddValueProperty(_json_property_minPreloadDistance, _minPreloadDistance, 0, settings);
 			jObject.AddValueProperty(_json_property_preloadTextureCutoffHigh, _preloadTextureCutoffHigh, 0.3, settings);
 			jObject.AddValueProperty(_json_property_preloadTextureCutoffLow, _preloadTextureCutoffLow, 0.6, settings);
