@@ -916,7 +916,7 @@ namespace ArcGIS.Core.CIM
       RoundingOption = esriRoundingOptionEnum.esriRoundNumberOfDecimals;
       RoundingValue = 2;
       ShowPlusSign = false;
-      // The separator defaults to true here, while the JSON default value below is false.
+      // The separator defaults to true here, matching the JSON default value below.
       UseSeparator = true;
       ZeroPad = false;
     }
@@ -1078,8 +1078,8 @@ namespace ArcGIS.Core.CIM
       jObject[_json_property_roundingOption] = _roundingOption.ToString();
       jObject.AddValueProperty(_json_property_roundingValue, _roundingValue, defaultValue: 6, settings: settings);
       jObject.AddValueProperty(_json_property_showPlusSign, _showPlusSign, defaultValue: false, settings: settings);
-      // The separator passes false as its default, while the constructor sets it to true.
-      jObject.AddValueProperty(_json_property_useSeparator, _useSeparator, defaultValue: false, settings: settings);
+      // The separator passes true as its default, matching the constructor.
+      jObject.AddValueProperty(_json_property_useSeparator, _useSeparator, defaultValue: true, settings: settings);
       jObject.AddValueProperty(_json_property_zeroPad, _zeroPad, defaultValue: false, settings: settings);
     }
 
