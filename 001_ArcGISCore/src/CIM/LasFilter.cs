@@ -222,8 +222,8 @@ namespace ArcGIS.Core.CIM
         /// <exception cref="ArgumentOutOfRangeException"></exception>
         public void SetZRange(double zMinInMeters, double zMaxInMeters)
         {
-            if (!double.IsNaN(ZMinInMeters) && !double.IsNaN(ZMaxInMeters) && ZMaxInMeters < ZMinInMeters)
-                throw new ArgumentOutOfRangeException(_json_property_ZMaxInMeters, "The max value cannot be less than the min value.");
+            if (!double.IsNaN(zMinInMeters) && !double.IsNaN(zMaxInMeters) && zMaxInMeters < zMinInMeters)
+                throw new ArgumentOutOfRangeException(nameof(zMaxInMeters), "The max value cannot be less than the min value.");
 			// NaN arguments are stored as the open bound for that side. A caller passing NaN
 			// therefore clears that limit and does not store NaN.
 			ZMinInMeters = double.IsNaN(zMinInMeters) ? double.MinValue : zMinInMeters;
