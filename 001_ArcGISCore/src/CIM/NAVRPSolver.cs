@@ -279,7 +279,7 @@ namespace ArcGIS.Core.CIM
 
 			if (reader.Name == XmlElementNameDefaultDate)
 			{
-				_dateTimeDefaultDatePart = reader.ReadBasicElement<DateTime>();
+				_dateTimeDefaultDatePart = DateTime.SpecifyKind(reader.ReadBasicElement<DateTime>().Date, DateTimeKind.Unspecified);
 				return true;
 			}
 
