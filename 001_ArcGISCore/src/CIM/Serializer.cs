@@ -65,6 +65,8 @@ namespace ArcGIS.Core.CIM
         {
           // Only the root element is read; if it has no typens attribute, attr is null.
           attr = reader.GetAttribute("xmlns:typens");
+          if (attr == null)
+            throw new ArgumentException(@"Missing 'xmlns:typens' attribute in input xml.");
         }
         else
           throw new ArgumentException(@"Missing 'xmlns:typens' attribute in input xml.");
