@@ -222,7 +222,7 @@ namespace ArcGIS.Core.CIM
 							if (xsiType != null)
 							{
 								writer.WriteStartElement(name);
-								writer.WriteAttributeString(xsiType.Name, xsiType.Value);
+								writer.WriteAttributeString(xsiType.Prefix, xsiType.LocalName, xsiType.NamespaceURI, xsiType.Value);
 								// Only the content is copied; attributes other than xsi:type are
 								// not carried over to the written element.
 								outerXml.WriteContentTo(writer);
