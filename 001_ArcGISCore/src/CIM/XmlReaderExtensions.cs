@@ -422,11 +422,15 @@ namespace ArcGIS.Core.CIM
 				switch (reader.NodeType)
 				{
 					case XmlNodeType.Element:
-						// Child elements with a different name are neither read nor skipped here.
+						// Child elements with a different name are skipped whole here.
 						// ReadBasicElement only advances on the item elements.
 						if (reader.Name == ati.ItemTypeName)
 						{
 							items.Add(reader.ReadBasicElement<T>());
+						}
+						else
+						{
+							reader.Skip();
 						}
 						break;
 					case XmlNodeType.EndElement:
@@ -474,6 +478,10 @@ namespace ArcGIS.Core.CIM
 						{
 							// The array type itself, not an item type, is passed for each item.
 							items.Add(reader.ReadBasicElementByType(type));
+						}
+						else
+						{
+							reader.Skip();
 						}
 						break;
 					case XmlNodeType.EndElement:
@@ -528,6 +536,10 @@ namespace ArcGIS.Core.CIM
 							else if (ati.IsGeometry)
 								items.Add(reader.ReadGeometryElement<T>());
 						}
+						else
+						{
+							reader.Skip();
+						}
 						break;
 					case XmlNodeType.EndElement:
 						if (reader.Name == arrayName)
@@ -578,6 +590,10 @@ namespace ArcGIS.Core.CIM
 								var objType = reader.GetCIMTypeFromElement();
 								items.Add(reader.ReadCIMElementByType(objType));
 							}
+						}
+						else
+						{
+							reader.Skip();
 						}
 						break;
 					case XmlNodeType.EndElement:
