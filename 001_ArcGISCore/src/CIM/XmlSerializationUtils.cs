@@ -321,7 +321,7 @@ namespace ArcGIS.Core.CIM
 			{
 				return null;
 			}
-			return Assembly.GetExecutingAssembly().GetType(typeName, false, true);
+			return Assembly.GetExecutingAssembly().GetType(typeof(XmlSerializationUtils).Namespace + "." + typeName, false, true);
 		}
 		/// <summary>
 		/// Checks the innermost element type for arrays, so Foo[] counts if Foo implements
