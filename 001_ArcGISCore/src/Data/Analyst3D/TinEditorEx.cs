@@ -117,10 +117,18 @@ namespace ArcGIS.Core.Data.Analyst3D
 
 			ValidateThread();
 
-			// The editor is created before the features are added. If adding fails, the exception
-			// comes out of this method and the new editor is not returned to the caller.
+			// The editor is created before the features are added. If adding fails, the new editor
+			// is disposed and the exception comes out of this method.
 			var tinEditor = new TinEditor(fcDef.GetExtent());
-			tinEditor.AddFromFeatureClass_(featureClass, queryFilter, heightField, tagField, tinSurfaceType);
+			try
+			{
+				tinEditor.AddFromFeatureClass_(featureClass, queryFilter, heightField, tagField, tinSurfaceType);
+			}
+			catch
+			{
+				tinEditor.Dispose();
+				throw;
+			}
 			return tinEditor;
 		}
 
@@ -929,11 +937,13 @@ namespace ArcGIS.Core.Data.Analyst3D
 			var featureClassHandle = featureClass.Handle;
 
 			var internalQueryFilter = IntPtr.Zero;
+			InternalQueryFilter internalQueryFilterObject = null;
 			if (queryFilter is not null)
 			{
 				// The internal query filter wrapper exists only for this call, and only its handle
 				// is passed to the native side.
-				internalQueryFilter = new InternalQueryFilter(queryFilter, (string)null).Handle;
+				internalQueryFilterObject = new InternalQueryFilter(queryFilter, (string)null);
+				internalQueryFilter = internalQueryFilterObject.Handle;
 			}
 
             var heightFieldHandle = heightField != null ? heightField.Handle : IntPtr.Zero;
@@ -952,6 +962,10 @@ namespace ArcGIS.Core.Data.Analyst3D
 			catch (COMException comEx)
 			{
 				throw GeodatabaseExceptionUtil.TranslateException(comEx);
+			}
+			finally
+			{
+				internalQueryFilterObject?.Dispose();
 			}
 		}
 
