@@ -50,9 +50,9 @@ namespace ArcGIS.Core.Data.DDL
 			var root = document.FirstChild;
 
 			var annotationReferenceScaleXmlElement = document.CreateElement("reference_scale");
-			// double.ToString() uses the current culture, so a scale such as 100000.5 may be
-			// written with a comma decimal separator on some systems.
-			annotationReferenceScaleXmlElement.InnerText = annotationFeatureClassDescription.ReferenceScale.ToString();
+			// The scale is written with the invariant culture, so a scale such as 100000.5 always
+			// uses a period as its decimal separator.
+			annotationReferenceScaleXmlElement.InnerText = annotationFeatureClassDescription.ReferenceScale.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			root.AppendChild(annotationReferenceScaleXmlElement);
 
 			// map_units is written only when a unit is set. A null MapUnits simply omits the
