@@ -78,7 +78,7 @@ namespace ArcGIS.Core.Data.DDL
         }
 
         /// <summary>
-        /// Every name must match a field of the table, case-sensitively, and must not be the shape
+        /// Every name must match a field of the table, ignoring case, and must not be the shape
         /// field. The first name that fails throws before any state is set.
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -96,9 +96,9 @@ namespace ArcGIS.Core.Data.DDL
 
             foreach (string fieldName in fieldNames)
             {
-	            // This match is exact and case-sensitive, unlike the key lookups elsewhere, so
-	            // "NAME" does not match a field named "Name".
-	            FieldDescription field = tableFields.FirstOrDefault(fd => fd.Name.Equals(fieldName));
+	            // This match ignores case, like the key lookups elsewhere, so
+	            // "NAME" matches a field named "Name".
+	            FieldDescription field = tableFields.FirstOrDefault(fd => fd.Name.Equals(fieldName, StringComparison.OrdinalIgnoreCase));
 
                 if (field == null)
                 {
