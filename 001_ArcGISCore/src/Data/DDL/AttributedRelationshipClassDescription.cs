@@ -221,13 +221,16 @@ namespace ArcGIS.Core.Data.DDL
 
         /// <summary>
         /// The base class resolves the primary key names against the table descriptions. A
-        /// destination key that could not be resolved arrives here as null and is rejected, while
-        /// the origin key is stored without a check.
+        /// key that could not be resolved arrives here as null and is rejected.
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
         protected override void AssignKeyFieldDescriptionsVirtual(FieldDescription originPrimaryKeyFieldDescription,
                                                                   FieldDescription destinationPrimaryKeyFieldDescription)
         {
+            if (originPrimaryKeyFieldDescription == null)
+                throw new ArgumentException(
+                    @"The origin primary key must exist as a field name in the OriginClassDescription");
+
             if (destinationPrimaryKeyFieldDescription == null)
                 throw new ArgumentException(
                     @"The destination primary key must exist as a field name in the DestinationClassDescription");
