@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Xml;
 
 namespace ArcGIS.Core.Data.DDL
@@ -41,12 +42,12 @@ namespace ArcGIS.Core.Data.DDL
             splitPolicyElement.InnerText = rangeDomainDescription.SplitPolicy.ToString();
             root.AppendChild(splitPolicyElement);
             var minElement = xml.CreateElement("min_value");
-            // Min and max are written with ToString, so the text follows the value's type and, for
-            // numbers and dates, the current culture.
-            minElement.InnerText = rangeDomainDescription.MinValue.ToString();
+            // Min and max are written with the invariant culture, so the text follows the value's type
+            // and does not depend on the current culture.
+            minElement.InnerText = Convert.ToString(rangeDomainDescription.MinValue, CultureInfo.InvariantCulture);
             root.AppendChild(minElement);
             var maxElement = xml.CreateElement("max_value");
-            maxElement.InnerText = rangeDomainDescription.MaxValue.ToString();
+            maxElement.InnerText = Convert.ToString(rangeDomainDescription.MaxValue, CultureInfo.InvariantCulture);
             root.AppendChild(maxElement);
 
             OperationsXml = root.OuterXml;
