@@ -2669,8 +2669,8 @@ public sealed class SchemaBuilder
     {
       var name = attributeIndexDescription.TableDescription.FieldDescriptions
                                           .FirstOrDefault(fd => fd.FieldType == FieldType.OID).Name;
-      // The comparison is case-sensitive, unlike the name matches elsewhere in this class.
-      if (name.Equals(fields[0]))
+      // The comparison is case-insensitive, like the name matches elsewhere in this class.
+      if (name.Equals(fields[0], StringComparison.OrdinalIgnoreCase))
       {
         throw new ArgumentException("The FID index cannot be deleted.");
       }
