@@ -490,6 +490,8 @@ namespace ArcGIS.Core.Data.DDL
 			{
 				this._fieldDescriptions.Add(new FieldDescription(fieldDescription));
 			}
+
+			SubtypeFieldDescription = tableDescription.SubtypeFieldDescription;
 		}
 
 		/// <summary>
