@@ -25,9 +25,9 @@ namespace ArcGIS.Core.Data.Exceptions
     /// </summary>
     internal const int BEGIN_GENERAL_ERROR_CODE_2 = 0x00003051; // 12369;
     /// <summary>
-    /// General range 2 runs from 12369 to 12390, which is 22 codes.
+    /// General range 2 runs from 12369 to 12392, which is 24 codes.
     /// </summary>
-    internal const int END_GENERAL_ERROR_CODE_2 = 0x00003066; // 12390;
+    internal const int END_GENERAL_ERROR_CODE_2 = 0x00003068; // 12392;
     /// <summary>
     /// General range 3 holds only 16407 and 16408. Its END must move whenever a code is appended
     /// here, as the warning above says.
@@ -463,7 +463,7 @@ namespace ArcGIS.Core.Data.Exceptions
 
     // Index errors
     internal const int BEGIN_INDEX_ERROR_CODE = 0x00000751; //1873
-    internal const int END_INDEX_ERROR_CODE = 0x00000756; //1878
+    internal const int END_INDEX_ERROR_CODE = 0x00000757; //1879
 
     internal const int FDO_E_INDEX_WRONG_TYPE = 0x00000751; //1873
     internal const int FDO_E_INDEX_ALREADY_EXISTS = 0x00000752; //1874
