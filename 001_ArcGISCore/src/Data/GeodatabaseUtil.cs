@@ -290,9 +290,9 @@ namespace ArcGIS.Core.Data
         } 
         else if (data is DateTimeOffset dateTimeOffset)
         {
-          // The invariant culture keeps the text independent of the user's locale, so the native
-          // side can read it back.
-          Internal.Interop.Row.Row_PutTimestampOffset(rowHandle, fieldIndex, dateTimeOffset.ToString(CultureInfo.InvariantCulture));
+          // The invariant round-trip text keeps the fractional seconds and the offset and does not
+          // depend on the user's locale, so the native side can read the full value back.
+          Internal.Interop.Row.Row_PutTimestampOffset(rowHandle, fieldIndex, dateTimeOffset.ToString("o", CultureInfo.InvariantCulture));
         } 
         else
         {
