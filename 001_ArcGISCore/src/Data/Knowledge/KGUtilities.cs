@@ -119,7 +119,7 @@ internal static class KGUtilities
 		case DateTimeOffset:
 			var dto = (DateTimeOffset)value;
 			// The offset value is handed over as text from ToString.
-			IntPtr dto_hdl = Interop.KnowledgeGraphValue.KnowledgeGraphValue_VariantToTimeOffsetHandle(dto.ToString());
+			IntPtr dto_hdl = Interop.KnowledgeGraphValue.KnowledgeGraphValue_VariantToTimeOffsetHandle(dto.ToString("o", System.Globalization.CultureInfo.InvariantCulture));
 			return (null, dto_hdl, GraphVarTypeStatus.PrimitiveUnknownTimestampOffset);
 		case KnowledgeGraphValue:
 			var val = value as KnowledgeGraphValue;
