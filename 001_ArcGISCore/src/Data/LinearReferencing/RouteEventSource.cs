@@ -244,8 +244,8 @@ namespace ArcGIS.Core.Data.LinearReferencing
 		{
 			try
 			{
-				// The flags read back here are used exactly as the native call returns them. They
-				// are not inverted back the way CreateRouteEventSource inverts its inputs.
+				// The multipoint and offset side flags read back here are inverted back, the same
+				// way CreateRouteEventSource inverts its inputs.
 				ArcGIS.Core.Internal.Interop.LinearReferencing.LinearReferencing_GetRouteEventSourceProperties(Handle, out IntPtr routeFeatureClassHandle, out string routeIDFieldName, out IntPtr eventTableHandle, out string eventRouteIDFieldName, out string positionFieldName, out string endPositionFieldName, out bool asMultiPoint, out bool hasOffsetDirectionField, out bool offsetApproxNormal, out bool offsetApproxNormalComplement, out string offsetFieldName, out bool isOffsetPositiveRight);
 
 				var routeFeatureClass = new FeatureClass(routeFeatureClassHandle, GetDatastoreInternal());
@@ -270,16 +270,16 @@ namespace ArcGIS.Core.Data.LinearReferencing
 					{
 						pointEventSourceOptions = new PointEventSourceOptions();
 					}
-					pointEventSourceOptions.AsMultiPointFeature = asMultiPoint;
+					pointEventSourceOptions.AsMultiPointFeature = !asMultiPoint;
 					pointEventSourceOptions.ComplementAngle = offsetApproxNormalComplement;
-					pointEventSourceOptions.IsPositiveOffsetOnRight = isOffsetPositiveRight;
+					pointEventSourceOptions.IsPositiveOffsetOnRight = !isOffsetPositiveRight;
 					_routeEventSourceOptions = pointEventSourceOptions;
 				}
 				else
 				{
 					// This route event source has a LineEventInfo instance and  LineEventSourceOptions object
 					_eventInfo = new LineEventInfo(eventTable, eventRouteIDFieldName, positionFieldName, endPositionFieldName, offsetFieldName);
-					_routeEventSourceOptions = new LineEventSourceOptions {IsPositiveOffsetOnRight = isOffsetPositiveRight };
+					_routeEventSourceOptions = new LineEventSourceOptions {IsPositiveOffsetOnRight = !isOffsetPositiveRight };
 				}
 			}
 			catch (COMException comExc)
