@@ -169,7 +169,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         // Keys are written in a fixed order and values are not quoted. NumberOfDirections is cast
         // to its integer value, for example EightDirections gives "8".
         return ", \"iterations_number\", " + _numberOfIterations.ToString(culture) +
-          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
           ", \"number_of_directions\", " + ((int)_numberOfDirections).ToString(culture);
       }
     }
@@ -257,7 +257,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         // VertexRule is written as its integer value from 1 to 3, so renumbering the enum changes
         // what the engine receives.
         return ", \"grouping_distance\", " + _maxDistanceForGrouping.ToString(culture) +
-          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
           ", \"vertices_removal_rule\", " + ((int)_vertexRemovalRule).ToString(culture);
       }
     }
@@ -394,7 +394,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         // Freedom is written as 1 to 3 and EdgeType as 0 to 2, both as raw integer values, so the
         // enum numbering is part of the output format.
         return ", \"iterations_number\", " + _numberOfIterations.ToString(culture) +
-          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
           ", \"repel_factor\", " + _repelFactor.ToString(culture) +
           ", \"degree_freedom\", " + ((int)_degreeOfFreedom).ToString(culture) +
           ", \"edge_display_type\", " + ((int)_edgeType).ToString(culture) +
@@ -431,7 +431,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       internal override string GetLayoutParametersBody()
       {
         // This layout adds a single item after "is_active".
-        return ", \"restore_edges_geo_positions\", " + _restoreEdgesGeographicPositions.ToString(culture);
+        return ", \"restore_edges_geo_positions\", " + _restoreEdgesGeographicPositions.ToString(culture).ToLowerInvariant();
       }
     }
 
@@ -485,7 +485,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       internal override string GetLayoutParametersBody()
       {
         return ", \"cell_width\", " + _cellWidth.ToString(culture) + ", \"cell_height\", " +
-          _cellHeight.ToString(culture) + ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture);
+          _cellHeight.ToString(culture) + ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant();
       }
     }
 
@@ -629,15 +629,15 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       {
         // LeavesShift is written under the key "expand_shift", and Placement is written as its
         // integer value from 1 to 3.
-        return ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture) +
+        return ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture).ToLowerInvariant() +
           ", \"junction_placement_type\", " + ((int)_placement).ToString(culture) +
           ", \"minimum_shift\", " + _minimumShift.ToString(culture) +
           ", \"maximum_shift\", " + _maximumShift.ToString(culture) +
           ", \"expand_shift\", " + _leavesShift.ToString(culture) +
           ", \"iterations_number\", " + _numberOfIterations.ToString(culture) +
-          ", \"is_path_preserved\", " + _preservePath.ToString(culture) +
-          ", \"are_leaves_moved\", " + _moveLeaves.ToString(culture) +
-          ", \"are_leaves_expanded\", " + _expandLeaves.ToString(culture);
+          ", \"is_path_preserved\", " + _preservePath.ToString(culture).ToLowerInvariant() +
+          ", \"are_leaves_moved\", " + _moveLeaves.ToString(culture).ToLowerInvariant() +
+          ", \"are_leaves_expanded\", " + _expandLeaves.ToString(culture).ToLowerInvariant();
       }
     }
 
@@ -693,7 +693,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       {
         return ", \"offset\", " + _offset.ToString(culture) +
           ", \"buffer_width\", " + _bufferWidth.ToString(culture) +
-          ", \"optimize_edges\", " + _optimizeEdges.ToString(culture);
+          ", \"optimize_edges\", " + _optimizeEdges.ToString(culture).ToLowerInvariant();
       }
     }
 
@@ -747,7 +747,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       internal override string GetLayoutParametersBody()
       {
         return ", \"iterations_number\", " + _numberOfIterations.ToString(culture) +
-          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
           ", \"maximum_shift_factor\", " + _maximumShiftFactor.ToString(culture);
       }
     }
@@ -946,8 +946,8 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
         // Direction is written as 0 to 3, Placement as 0 to 2 and EdgeType as 0 to 2, all as raw
         // integers. The spacing values go under the short keys "perpendicular", "along" and
         // "disjoined_graph".
-        return ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture) +
-          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+        return ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture).ToLowerInvariant() +
+          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
           ", \"tree_direction\", " + ((int)_direction).ToString(culture) +
           ", \"branches_placement\", " + ((int)_placement).ToString(culture) +
           ", \"perpendicular\", " + _perpendicularSpacing.ToString(culture) +
@@ -1032,8 +1032,8 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 
       internal override string GetLayoutParametersBody()
       {
-        return ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture) +
-          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+        return ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture).ToLowerInvariant() +
+          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
           ", \"initial_radius\", " + _initialRadius.ToString(culture) +
           ", \"disjoined_graph\", " + _disjoinedGraphSpacing.ToString(culture) +
           ", \"radius_factor\", " + _radiusFactor.ToString(culture);
@@ -1290,8 +1290,8 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       {
         // EElementType and ESortingOrder are written as 0 or 1. This is the only body with a
         // string value.
-        return ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture) +
-          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+        return ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture).ToLowerInvariant() +
+          ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
           ", \"subtree\", " + _subtreeSpacing.ToString(culture) +
           ", \"tree_direction\", " + ((int)_direction).ToString(culture) +
           ", \"perpendicular\", " + _perpendicularSpacing.ToString(culture) +
@@ -1300,7 +1300,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
           ", \"edge_display_type\", " + ((int)_edgeType).ToString(culture) +
           ", \"breakpoint_position\", " + _breakPointPosition.ToString(culture) +
           ", \"offset\", " + _offset.ToString(culture) +
-          ", \"order_tree_branches\", " + OrderTreeBranches.ToString(culture) +
+          ", \"order_tree_branches\", " + OrderTreeBranches.ToString(culture).ToLowerInvariant() +
           ", \"attribute_availability\", " + ((int)_attributeAvailability).ToString(culture) +
           ", \"attribute_name\", " + System.Web.HttpUtility.JavaScriptStringEncode(_attributeName, true) +
           ", \"attribute_sort_order\", " + ((int)_attributeSortOrder).ToString(culture);
@@ -1356,9 +1356,9 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       internal override string GetLayoutParametersBody()
       {
         // RotateJunction is written under the key "rotation_junction", after the angle.
-        return ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+        return ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
           ", \"rotation_angle\", " + _rotationAngle.ToString(culture) +
-          ", \"rotation_junction\", " + _rotateJunction.ToString(culture);
+          ", \"rotation_junction\", " + _rotateJunction.ToString(culture).ToLowerInvariant();
       }
     }
 }
