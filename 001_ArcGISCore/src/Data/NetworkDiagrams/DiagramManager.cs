@@ -90,9 +90,9 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       Type typeOfNetwork = typeof(T);
       try
       {
-        // Always builds a UtilityNetwork with no datastore. The as-cast returns null, rather than
-        // throwing, when T is a Dataset type that UtilityNetwork is not.
-        return new UtilityNetwork.UtilityNetwork(DiagramDataset.DiagramDataset_GetNetwork(Handle), (Datastore)null) as T;
+        // Always builds a UtilityNetwork with no datastore. The cast throws InvalidCastException
+        // when T is a Dataset type that UtilityNetwork is not.
+        return (T)(Dataset)new UtilityNetwork.UtilityNetwork(DiagramDataset.DiagramDataset_GetNetwork(Handle), (Datastore)null);
       }
       catch (InvalidCastException)
       {
