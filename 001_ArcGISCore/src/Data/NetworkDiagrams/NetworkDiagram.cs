@@ -597,6 +597,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
 			// handle that the delete invalidates. Afterwards it is used to decide whether the
 			// version refresh is worthwhile.
 			bool callRefresh = GetDiagramInfo().IsStored;
+			var diagramManager = DiagramManager;
 
 
 			try
@@ -613,7 +614,6 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       {
         if (callRefresh) //Only call refreh in relevant cases (stored diagram)
         {
-          var diagramManager = DiagramManager;
           var geodatabase = diagramManager.GetDatastoreInternal() as Geodatabase;
           // The version is refreshed only for service geodatabases. Other geodatabase types skip
           // the refresh.
@@ -1992,9 +1992,9 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
           return new DiagramElementsAttributes(attributeNames, new List<DiagramElementAttributeValues>(0), false);
 
         var attributeValuesList = new List<DiagramElementAttributeValues>();
-        // n is the number of requested names. An empty array gives n=0, which makes every row an
-        // empty slice.
-        var numStringsPerAttributeSet = attributeNames.Count();
+        // n is the number of requested names. An empty array queries all attributes, so n is then
+        // taken from the row width of the returned values.
+        var numStringsPerAttributeSet = attributeNames.Count() > 0 ? attributeNames.Count() : values.Length / numDiagramElements;
         // The grouping below needs the native rows for one element to arrive next to each other.
         // Rows with the same ID that are split apart by another ID produce two separate result
         // entries for that ID.
@@ -2091,14 +2091,14 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
           return new DiagramElementsAttributes(attributeNames, new List<DiagramElementAttributeValues>(0), false);
 
         var attributeValuesList = new List<DiagramElementAttributeValues>();
-        var numStringsPerAttributeSet = attributeNames.Count();
+        var numStringsPerAttributeSet = attributeNames.Count() > 0 ? attributeNames.Count() : values.Length / numDiagramElements;
         // Same grouping as the filter overload. Rows sharing an element ID must be adjacent to
         // fold into one entry, and values is a flat array of numStringsPerAttributeSet entries per
         // row.
         int thisDiagramElementID = diagramElementIDs[0];
         object[] elementAttributeValues = null;
         List<object[]> aggregatedElementAttributeValue = new List<object[]>();
-        // Row 0 occupies values[0..n-1], where n is the number of attribute names.
+        // Row 0 occupies values[0..n-1], where n is the number of values per row.
         var thisAttributeValues = values.AsSpan(0, numStringsPerAttributeSet).ToArray();
         if (isParent[0] == 0)  // first value is the feature's own value
           elementAttributeValues = thisAttributeValues;
