@@ -87,9 +87,8 @@ namespace ArcGIS.Core.Data.Realtime
       }
       set
       {
-        // Null becomes empty and the value is trimmed, so a password with leading or trailing
-        // spaces is changed.
-        _password = value != null ? value.Trim() : string.Empty;
+        // Null becomes empty; any other value is stored exactly as given.
+        _password = value != null ? value : string.Empty;
       }
     }
 
