@@ -180,7 +180,7 @@ namespace ArcGIS.Core.Data
 						var offset = (DateTimeOffset)valueToPut;
 						// The invariant culture is used so the stored string does not depend on
 						// the thread's culture.
-						Internal.Interop.RowBuffer.RowBuffer_PutTimestampOffset(Handle, index, offset.ToString(CultureInfo.InvariantCulture));
+						Internal.Interop.RowBuffer.RowBuffer_PutTimestampOffset(Handle, index, offset.ToString("o", CultureInfo.InvariantCulture));
 					}
 					else
 					{
