@@ -205,6 +205,7 @@ public sealed class Selection : CoreObjectsBase
       // The sequence can be enumerated up to three times, so it must give the same items on each
       // pass.
       ValidateCall();
+      ThrowIfSelectionTypeIsNotObjectID();
 
       if (objectIDs == null)
         throw new ArgumentNullException(nameof(objectIDs));
@@ -373,8 +374,8 @@ public sealed class Selection : CoreObjectsBase
     }
 
     /// <summary>
-    /// This is the counterpart of the GlobalID guard. It is used by the ObjectID overload of Add
-    /// and by GetObjectIDs.
+    /// This is the counterpart of the GlobalID guard. It is used by the ObjectID overloads of Add
+    /// and Remove and by GetObjectIDs.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
     private void ThrowIfSelectionTypeIsNotObjectID()
