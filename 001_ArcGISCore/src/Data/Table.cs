@@ -1699,7 +1699,8 @@ namespace ArcGIS.Core.Data
                             {
                                 throw new InvalidOperationException("Calculation of statistics returned by geodatabase are not consistent field-wise.");
                             }
-                            if (statisticsResult.StandardDeviation != Double.NaN)
+                            long accumulatedCount = statisticsResult.Count;
+                            if (!Double.IsNaN(statisticsResult.StandardDeviation))
                             {
                                 // The deviation is merged before Count and Average are updated,
                                 // because it needs both chunks' counts and averages.
@@ -1709,21 +1710,21 @@ namespace ArcGIS.Core.Data
                             {
                                 statisticsResult.Count += priorStatisticsResult.Count;
                             }
-                            if (statisticsResult.Sum != double.NaN)
+                            if (!double.IsNaN(statisticsResult.Sum))
                             {
                                 statisticsResult.Sum += priorStatisticsResult.Sum;
                             }
-                            if (statisticsResult.Max != double.NaN)
+                            if (!double.IsNaN(statisticsResult.Max))
                             {
                                 // Make sure we are not comparing to default statistics value
-                                statisticsResult.Max = priorStatisticsResult.Count > 0 ? Math.Max(statisticsResult.Max, priorStatisticsResult.Max) : statisticsResult.Max;
+                                statisticsResult.Max = priorStatisticsResult.Count > 0 ? (accumulatedCount > 0 ? Math.Max(statisticsResult.Max, priorStatisticsResult.Max) : priorStatisticsResult.Max) : statisticsResult.Max;
                             }
-                            if (statisticsResult.Min != double.NaN)
+                            if (!double.IsNaN(statisticsResult.Min))
                             {
                                 // Make sure we are not comparing to default statistics value
-                                statisticsResult.Min = priorStatisticsResult.Count > 0 ? Math.Min(statisticsResult.Min, priorStatisticsResult.Min) : statisticsResult.Min;
+                                statisticsResult.Min = priorStatisticsResult.Count > 0 ? (accumulatedCount > 0 ? Math.Min(statisticsResult.Min, priorStatisticsResult.Min) : priorStatisticsResult.Min) : statisticsResult.Min;
                             }
-                            if (statisticsResult.Average != Double.NaN)
+                            if (!Double.IsNaN(statisticsResult.Average))
                             {
                                 // Set this last
                                 statisticsResult.Average = statisticsResult.Sum / statisticsResult.Count;
@@ -1781,7 +1782,7 @@ namespace ArcGIS.Core.Data
                 }
                 // Values are compared with object.Equals on the boxed values, so equal numbers of
                 // different types, such as int 1 and long 1, do not match.
-                if (!groupPair1.Value.Equals(groupPair2.Value))
+                if (!object.Equals(groupPair1.Value, groupPair2.Value))
                 {
                     return false;
                 }
@@ -2184,7 +2185,7 @@ namespace ArcGIS.Core.Data
                     int iSubtypeCode;
                     // With subtypes, the subtype code is read from the row buffer so the subtype's
                     // domain is used. A value that does not parse gives no coded descriptions.
-                    if (Int32.TryParse(rowBuffer[subtypeField].ToString(), out iSubtypeCode))
+                    if (Int32.TryParse(Convert.ToString(rowBuffer[subtypeField]), out iSubtypeCode))
                     {
                         Subtype subtype = Definition.GetSubtypeInternal(iSubtypeCode);
                         using (CodedValueDomain codedValueDomain = field.GetDomain(subtype) as CodedValueDomain)
