@@ -126,9 +126,8 @@ namespace ArcGIS.Core.Data.UtilityNetwork.NetworkDiagrams
         NetworkDiagramAggregationType aggregationType;
         Interop.DiagramAggregationEnum.DiagramAggregationEnum_Next(
           this.Handle, out DEID, out aggregationType, out associatedSourceID, out associatedGlobalID);
-        // The end of the sequence is detected by a DEID of 0 together with a non-zero aggregation
-        // type. A record with DEID 0 and type 0 is still returned as an item.
-        if (DEID == 0 && (int)aggregationType != 0) // No more elements
+        // The end of the sequence is detected by a DEID of 0, whatever the aggregation type.
+        if (DEID == 0) // No more elements
           return null;
         else
           return new DiagramAggregation(DEID, aggregationType, associatedSourceID, associatedGlobalID);
