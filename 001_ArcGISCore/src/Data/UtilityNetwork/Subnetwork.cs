@@ -601,9 +601,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork
     /// <returns>A hash code for the object.</returns>
     public override int GetHashCode()
     {
-      // Each name's hash is multiplied by 17 and the results are summed. Note that the comparison
-      // in Equals ignores case while GetHashCode does not.
-      return (Tier.DomainNetwork.Name.GetHashCode()) * 17 + (Tier.Name.GetHashCode()) * 17 + (Name.GetHashCode()) * 17;
+      // Each name's hash is multiplied by 17 and the results are summed. Like the comparison in
+      // Equals, the hashes ignore case.
+      return (StringComparer.OrdinalIgnoreCase.GetHashCode(Tier.DomainNetwork.Name)) * 17 + (StringComparer.OrdinalIgnoreCase.GetHashCode(Tier.Name)) * 17 + (StringComparer.OrdinalIgnoreCase.GetHashCode(Name)) * 17;
     }
 
     #region GetNetworkDiagrams
