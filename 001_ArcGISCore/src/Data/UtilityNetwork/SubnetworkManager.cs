@@ -260,15 +260,15 @@ namespace ArcGIS.Core.Data.UtilityNetwork
     {
       ValidateCall();
 
-      // A null or whitespace-only name is caught here, but the untrimmed name is used below for
+      // A null or whitespace-only name is caught here, and the trimmed name is used below for
       // both the query and the returned object.
       var subnetworkName = name?.Trim() ?? string.Empty;
       if (subnetworkName.Length < 1)
         throw new ArgumentException($"The 'name' argument cannot be null or an empty string.");
 
       var subnetworksSystemTable = GetSubnetworksTableInternal();
-      // The query uses the name as given, so leading or trailing spaces become part of the match.
-      var queryFilter = CreateQueryFilterForSubnetworkName(name);
+      // The query uses the trimmed name, so leading or trailing spaces do not become part of the match.
+      var queryFilter = CreateQueryFilterForSubnetworkName(subnetworkName);
       using (var cursor = ((IInternalTable)subnetworksSystemTable).Search(queryFilter, true))
       {
         while (cursor.MoveNext())
@@ -281,7 +281,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
             // with a known tier wins; if no row has a known tier, the method returns null.
             if (tier != null)
             {
-              return new Subnetwork(this, tier, name);
+              return new Subnetwork(this, tier, subnetworkName);
             }
           }
         }
@@ -407,9 +407,9 @@ namespace ArcGIS.Core.Data.UtilityNetwork
           device.NetworkSource.ID, device.GlobalID, device.TerminalID,
           innerControllerName, innerSubnetworkName, tier.Name, description, notes);
 
-        // The returned Subnetwork carries the caller's untrimmed subnetwork name, which can differ
-        // from the trimmed name that was stored.
-        return new Subnetwork(this, tier, subnetworkName);
+        // The returned Subnetwork carries the trimmed subnetwork name, which matches the name
+        // that was stored.
+        return new Subnetwork(this, tier, innerSubnetworkName);
       }
       catch (COMException comExc)
       {
