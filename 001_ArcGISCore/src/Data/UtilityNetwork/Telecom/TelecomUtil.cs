@@ -231,7 +231,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
 
       // Text that fails to parse comes back as DateTimeOffset.MinValue and does not throw.
       if (fieldType == FieldType.TimestampOffset)
-        return DateTimeOffset.TryParse(value.ToString(), out var timestamp) ? timestamp : DateTimeOffset.MinValue;
+        return DateTimeOffset.TryParse(value.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out var timestamp) ? timestamp : DateTimeOffset.MinValue;
 
       // Blob bytes are wrapped in a new MemoryStream, and a blob value that is not a byte array
       // becomes null.
@@ -274,9 +274,10 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Telecom
       if (value == null)
         return DBNull.Value;
 
-      // The invariant culture keeps the text parseable on read regardless of the thread culture.
+      // The invariant round-trip text keeps the fractional seconds and stays parseable on read
+      // regardless of the thread culture.
       if (value is DateTimeOffset dateTimeOffset)
-        return dateTimeOffset.ToString(CultureInfo.InvariantCulture);
+        return dateTimeOffset.ToString("o", CultureInfo.InvariantCulture);
 
       if (value is DateOnly || value is TimeOnly)
         return GeodatabaseUtil.GetDateTime(value);
