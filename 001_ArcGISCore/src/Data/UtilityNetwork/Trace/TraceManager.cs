@@ -363,8 +363,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
     {
       ValidateCall();
       UtilityNetwork.ValidateCall();
-      GeodatabaseUtil.EnsureBranchVersioningWorkspaceNotRunningInClientServerMode(
-        (Geodatabase)UtilityNetwork.GetDatastoreInternal());
+      ThrowIfOperationIsNotSupportedInClientServerMode();
 
       // traceOutput is declared outside the try so the finally block can release native references
       // even when the trace fails partway through.
@@ -472,8 +471,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork.Trace
     {
       ValidateCall();
       UtilityNetwork.ValidateCall();
-      GeodatabaseUtil.EnsureBranchVersioningWorkspaceNotRunningInClientServerMode(
-        (Geodatabase)UtilityNetwork.GetDatastoreInternal());
+      ThrowIfOperationIsNotSupportedInClientServerMode();
 
       try
       {
