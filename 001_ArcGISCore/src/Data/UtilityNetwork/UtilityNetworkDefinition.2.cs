@@ -749,7 +749,7 @@ namespace ArcGIS.Core.Data.UtilityNetwork
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		internal AssetGroup CreateAssetGroup(NetworkSource networkSource, int assetGroupCode)
 		{
-			return networkSource.GetAssetGroupInternal(assetGroupCode);
+			return networkSource?.GetAssetGroupInternal(assetGroupCode);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
