@@ -176,6 +176,7 @@ namespace ArcGIS.Core.Events
       // The delegates are copied under the lock and called outside it, so a subscriber may
       // register or unregister during the broadcast without deadlock.
       List<Func<TPayload, Task>> value;
+      bool flag = false;
       lock (this._subscriptions)
       {
         value = new List<Func<TPayload, Task>>(this._subscriptions.Count);
@@ -194,7 +195,11 @@ namespace ArcGIS.Core.Events
         // enumerated.
         foreach (EventSubscription<TPayload> subscription in eventSubscriptionList)
           this._subscriptions.Remove(subscription);
+        if (eventSubscriptionList.Count > 0 && this._subscriptions.Count == 0)
+          flag = true;
       }
+      if (flag)
+        OnLastUnregister();
       // All subscribers start at once and the task completes when every one does; with no
       // subscribers it completes at once. A subscriber that throws before returning a task throws
       // out of this call.
