@@ -580,7 +580,14 @@ public struct Coordinate2D : IEquatable<Coordinate2D>
             return Math.Min((this - lineSegment.StartCoordinate).Magnitude, (this - lineSegment.EndCoordinate).Magnitude);
         }
 
-        //IF this point doesn't project onto the lineSegment, then it's distance is the distance to the closest point on the
+        // When the perpendicular foot lies beyond an endpoint, the nearest point of the segment is that endpoint.
+        var projection = DotProduct(lineSegment.StartCoordinate, this, lineSegment.EndCoordinate);
+        if (projection < 0 || projection > (lineSegment.EndCoordinate - lineSegment.StartCoordinate).MagnitudeSquared)
+        {
+            return Math.Min((this - lineSegment.StartCoordinate).Magnitude, (this - lineSegment.EndCoordinate).Magnitude);
+        }
+
+        //Otherwise the perpendicular foot lies within the lineSegment, so the distance is the distance to the closest point on the
         //line. This point is also not on the lineSegment.
         var line = new InternalGeometryLine(lineSegment);
         return line.Distance(this);
@@ -688,9 +695,9 @@ public struct Coordinate2D : IEquatable<Coordinate2D>
         //Safety check to ensure that the distance is always positive. This is a possible situation if this point
         //projects onto the infinite line formed by the lineSegment but edge wise does not actually fall along
         //the lineSegment. We therefore change the sign of the distance before the division into the segment length is performed.
-        var directionsAreEqual = Math.Sign((this - lineSegment.StartCoordinate).Direction) == Math.Sign((lineSegment.EndCoordinate - lineSegment.StartCoordinate).Direction);
-        // The distance is negated when the sign of the direction from start to this point differs
-        // from the sign of the segment's direction.
+        var directionsAreEqual = DotProduct(lineSegment.StartCoordinate, this, lineSegment.EndCoordinate) >= 0;
+        // The distance is negated when the vector from start to this point points away from the
+        // segment's direction.
         if (!directionsAreEqual)
         {
             distance = -distance;
