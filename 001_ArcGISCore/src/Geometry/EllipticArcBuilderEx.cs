@@ -1833,7 +1833,7 @@ namespace ArcGIS.Core.Geometry
 				throw new ArgumentException(GeometryResources.DoubleArgumentIsNaN);
 			}
 
-			PutEllipticArcCoordsByAngle(centerPt, startAngle, centralAngle, rotationAngle, semiMajorAxis, semiMinorAxis);
+			PutEllipticArcCoordsByAngle(centerPt, startAngle, centralAngle, rotationAngle, semiMajorAxis, (semiMajorAxis == 0) ? 0 : (semiMinorAxis / semiMajorAxis));
 		}
 
 		/// <summary>
@@ -3285,7 +3285,7 @@ namespace ArcGIS.Core.Geometry
 
 		/// <summary>
 		/// Copies every defining field directly from the segment, with no re-derivation. The
-		/// spatial reference is the one passed in, even when it is null.
+		/// spatial reference is the one passed in, or the segment's when it is null.
 		/// </summary>
 		private void SetPropertiesFromEllipticArc(EllipticArcSegment ellipticArc, SpatialReference spatialReference)
 		{
@@ -3302,7 +3302,7 @@ namespace ArcGIS.Core.Geometry
 			_startPoint = ellipticArc.StartPoint;
 			_semiMajorAxis = ellipticArc.SemiMajorAxis;
 			_minorMajorRatio = ellipticArc.MinorMajorRatio;
-			this.SpatialReference = spatialReference;
+			this.SpatialReference = spatialReference ?? ellipticArc.SpatialReference;
 		}
 
 		private static Tuple<double, double> QueryFilletRadiusRangeLineLine(LineSegment segment1, LineSegment segment2, Coordinate2D hintPoint)
@@ -3773,10 +3773,10 @@ namespace ArcGIS.Core.Geometry
 				}
 			}
 
-			// Only the sentinel is reset here. A max still at MaxValue is returned as is.
-			if (min == double.MaxValue)
+			// A max still at MaxValue means nothing constrained it, so there is no fillet.
+			if (max == double.MaxValue)
 			{
-				min = -1;
+				return new Tuple<double, double>(-1, -1);
 			}
 			return new Tuple<double, double>(max, min);
 		}
