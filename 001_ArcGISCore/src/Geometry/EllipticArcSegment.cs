@@ -191,8 +191,7 @@ namespace ArcGIS.Core.Geometry
                 double angleOrParam2 = Internal.Geometry.ShapeBufferHelper.TranslateFromAVNaN(Internal.ByteBuffer.ReadDouble(_buffer, num1, Internal.ByteBuffer.ByteOrder.LittleEndian));
                 int num2 = num1 + 8;
                 int num3 = Internal.ByteBuffer.ReadInt32(_buffer, num2, Internal.ByteBuffer.ByteOrder.LittleEndian);
-                // Bit 1 marks the arc empty. Decoding still continues below, so the later flag
-                // bits and branches can overwrite these zeroed fields.
+                // Bit 1 marks the arc empty. Decoding stops there, so these zeroed fields are kept.
                 if ((num3 & 1) != 0)
                 {
                     _semiMajorAxis = 0.0;
@@ -202,6 +201,7 @@ namespace ArcGIS.Core.Geometry
                     _startAngle = 0.0;
                     _endAngle = 0.0;
                     _isMinor = true;
+                    return;
                 }
                 _isCCW = ((uint)num3 & 8U) > 0U;
                 _isMinor = ((uint)num3 & 16U) > 0U;
