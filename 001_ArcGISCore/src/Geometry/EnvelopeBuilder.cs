@@ -119,6 +119,7 @@ namespace ArcGIS.Core.Geometry
       EnvelopeBuilderEx.SetMinMax(minCoord.X, maxCoord.X, WhichCoordinate.X, ref _minCoord, ref _maxCoord);
       EnvelopeBuilderEx.SetMinMax(minCoord.Y, maxCoord.Y, WhichCoordinate.Y, ref _minCoord, ref _maxCoord);
       EnvelopeBuilderEx.SetMinMax(minCoord.Z, maxCoord.Z, WhichCoordinate.Z, ref _minCoord, ref _maxCoord);
+      _hasZ = true;
     }
 
     /// <summary>
@@ -144,6 +145,8 @@ namespace ArcGIS.Core.Geometry
       EnvelopeBuilderEx.SetMinMax(minPoint.Y, maxPoint.Y, WhichCoordinate.Y, ref _minCoord, ref _maxCoord);
       EnvelopeBuilderEx.SetMinMax(minPoint.Z, maxPoint.Z, WhichCoordinate.Z, ref _minCoord, ref _maxCoord);
       EnvelopeBuilderEx.SetMinMax(minPoint.M, maxPoint.M, WhichCoordinate.M, ref _minCoord, ref _maxCoord);
+      _hasZ = minPoint.HasZ || maxPoint.HasZ;
+      _hasM = minPoint.HasM || maxPoint.HasM;
     }
 
     /// <summary>
