@@ -1243,9 +1243,8 @@ namespace ArcGIS.Core.Geometry
 			maxCoord.X = Math.Min(maxCoord.X, envelope.XMax);
 			maxCoord.Y = Math.Min(maxCoord.Y, envelope.YMax);
 
-			// The Z and M conditions are grouped as written: a Z flag on the min coordinate alone
-			// is enough to enter the block, even when the input has no Z.
-			if (minCoord._hasz || (maxCoord._hasz && envelope.HasZ))
+			// Z and M are clipped only when this extent and the input both carry them.
+			if ((minCoord._hasz || maxCoord._hasz) && envelope.HasZ)
 			{
 				double minZ = minCoord.Z;
 				double maxZ = maxCoord.Z;
@@ -1254,7 +1253,7 @@ namespace ArcGIS.Core.Geometry
                 maxCoord.Z = maxZ;
                 minCoord._hasz = maxCoord._hasz = true;
 			}
-			if (minCoord._hasm || (maxCoord._hasm && envelope.HasM))
+			if ((minCoord._hasm || maxCoord._hasm) && envelope.HasM)
 			{
 				double minM = minCoord.M;
 				double maxM = maxCoord.M;
