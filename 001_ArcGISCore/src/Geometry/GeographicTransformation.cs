@@ -420,8 +420,8 @@ namespace ArcGIS.Core.Geometry
             {
                 string inWkt, inVcsWkt, outWkt, outVcsWkt;
 
-                SpatialReferenceTiny inSR = Utilities.GetSRTinyAndWkt(_inputSR, out inWkt, out inVcsWkt);
-                SpatialReferenceTiny outSR = Utilities.GetSRTinyAndWkt(_outputSR, out outWkt, out outVcsWkt);
+                SpatialReferenceTiny inSR = Utilities.GetSRTinyAndWkt(InputSpatialReference, out inWkt, out inVcsWkt);
+                SpatialReferenceTiny outSR = Utilities.GetSRTinyAndWkt(OutputSpatialReference, out outWkt, out outVcsWkt);
 
                 // Saved as a one-element list with the extra flag false, so LoadFromStream reads
                 // it back as a single GeographicTransformation.
