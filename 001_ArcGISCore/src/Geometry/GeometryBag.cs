@@ -34,8 +34,8 @@ namespace ArcGIS.Core.Geometry
         {
             get
             {
-                // The extent is cached after the first read; ResetForRecycling does not clear it
-                // here, so after a reset this can still return the extent of the earlier buffer.
+                // The extent is cached after the first read; ResetForRecycling clears it so the
+                // next read is built from the new buffer.
                 if (_extent is not null)
                     return _extent;
                 Envelope env = ShapeBufferHelper.GetExtentFromBuffer(_buffer, _sr);
@@ -95,8 +95,8 @@ namespace ArcGIS.Core.Geometry
         #region internal methods...
 
         /// <summary>
-        /// Leaves the buffer, counts and geometry list unset, so Geometries throws until a
-        /// constructor that sets up the lazy list is used.
+        /// Leaves the buffer, counts and geometry list unset, so Geometries throws until
+        /// ResetForRecycling sets up the lazy list.
         /// </summary>
         internal GeometryBag(bool isRecycling = false) : base(sr: null, knownSimple: false)
         {
@@ -121,9 +121,9 @@ namespace ArcGIS.Core.Geometry
         internal GeometryBag(IntPtr handle, SpatialReference sr = null) : base(sr, knownSimple: false)
         {
             // When no spatial reference is passed, the one read from the handle is used; otherwise
-            // the caller's wins. This path never sets _bufferSize, so FullCloneInternal allocates
-            // a zero-length array for a bag built this way.
+            // the caller's wins. The valid size is the full length of the buffer read from the handle.
             _buffer = sr is null ? Utilities.BufferFromHandle(handle, out _sr) : Utilities.BufferFromHandle(handle);
+            _bufferSize = _buffer.Length;
             DecodeBuffer();
 
             _geometries = new Lazy<List<Geometry>>(InitializeGeometryCollection,
@@ -152,14 +152,17 @@ namespace ArcGIS.Core.Geometry
 
         internal byte[] Buffer => _buffer;
 
-        internal override long BufferSize => _buffer.Length;
+        internal override long BufferSize => _bufferSize;
 
         internal override void ResetForRecycling(byte[] buffer, long bufferSize, SpatialReference sr)
         {
             ResetBaseForRecycling(buffer, bufferSize, sr);
             _buffer = buffer;
             _bufferSize = bufferSize;
+            _extent = null;
             DecodeBuffer();
+            _geometries = new Lazy<List<Geometry>>(InitializeGeometryCollection,
+                                                          LazyThreadSafetyMode.PublicationOnly);
         }
 
         internal override MitaDorType mitaDorType => MitaDorType.mitaDorBag;
