@@ -61,8 +61,9 @@ namespace ArcGIS.Core.Geometry
 				throw new ArgumentNullException(GeometryResources.RequiredParameterIsNull);
 
 			SpatialReference = spatialReference;
-			// Count() enumerates the sequence once here and the loop below enumerates it again, so
-			// a sequence that can be read only once reaches the loop empty.
+			// The sequence is read into a list once, so Count() and the loop below both see every
+			// item even when the sequence can be read only once.
+			geometries = geometries.ToList();
 			geometries_.Capacity = geometries.Count();
 
 			// Flags are the union over all members: one Z-aware geometry among plain ones makes
@@ -109,7 +110,9 @@ namespace ArcGIS.Core.Geometry
 				SetAttributes(attributeFlags);
 
 			// Unlike the flag-computing overload, members are not checked against the given flags,
-			// so a bag can claim Z without any Z-aware member, or the reverse.
+			// so a bag can claim Z without any Z-aware member, or the reverse. As there, the
+			// sequence is read into a list once, so a sequence that can be read only once is kept.
+			geometries = geometries.ToList();
 			geometries_.Capacity = geometries.Count();
 			foreach (Geometry geometry in geometries)
 			{
