@@ -506,10 +506,10 @@ namespace ArcGIS.Core.Geometry
 
 			try
 			{
-				// Unlike the other overlays, the agreed spatial reference is not passed in here;
-				// it is only attached to the result.
-				using (GeometryHandle aoGeom1 = GeometryHandle.CreateWithUnknownSR(g1))
-				using (GeometryHandle aoGeom2 = GeometryHandle.CreateWithUnknownSR(g2))
+				// As in the other overlays, the agreed spatial reference is passed in here and
+				// also attached to the result.
+				using (GeometryHandle aoGeom1 = GeometryHandle.CreateWithUnknownSR(g1, sr))
+				using (GeometryHandle aoGeom2 = GeometryHandle.CreateWithUnknownSR(g2, sr))
 				using (GeometryHandle handle = GeometryHandle.Create(ArcGIS.Core.Internal.Interop.GeometryEngine.GEIntersection(aoGeom1.GetIntPtr(), aoGeom2.GetIntPtr())))
 				{
 					return Geometry.GeometryFromAOHandle(handle.GetIntPtr(), sr);
