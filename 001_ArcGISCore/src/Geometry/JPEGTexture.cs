@@ -149,8 +149,8 @@ namespace ArcGIS.Core.Geometry
           }
           else if (position1 == 0xDD)
           {
-            // This marker is skipped as a fixed 4-byte block.
-            position += 4;
+            // This marker is skipped as a fixed 6-byte block.
+            position += 6;
           }
           else if ((position1 >= 0xD0) && (position1 <= 0xD7))
           {
