@@ -189,10 +189,11 @@ namespace ArcGIS.Core.Geometry
         // exception
         throw new System.ArgumentException();
       }
-      // Z takes part in the comparison, and it uses exact equality with no tolerance. A NaN Z
-      // compares unequal even to another NaN. So (1,2,NaN) and (1,2,NaN) are not flagged as a
-      // point, while (1,2,3) and (1,2,3) are.
-      bool ispoint = (startPoint.X == endPoint.X) && (startPoint.Y == endPoint.Y) && (startPoint.Z == endPoint.Z);
+      // Z takes part in the comparison, and it uses exact equality with no tolerance. Two NaN Z
+      // values are treated as equal. So (1,2,NaN) and (1,2,NaN) are flagged as a point, as are
+      // (1,2,3) and (1,2,3).
+      bool ispoint = (startPoint.X == endPoint.X) && (startPoint.Y == endPoint.Y) &&
+        ((startPoint.Z == endPoint.Z) || (double.IsNaN(startPoint.Z) && double.IsNaN(endPoint.Z)));
       return new LineSegment(startPoint.ToMapPoint(), endPoint.ToMapPoint(), spatialReference, ispoint);
     }
 
