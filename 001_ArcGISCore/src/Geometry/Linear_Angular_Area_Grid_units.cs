@@ -441,7 +441,7 @@ namespace ArcGIS.Core.Geometry
         /// <summary>
         /// Gets the acres area unit.
         /// </summary>
-        public static AreaUnit Acres => new AreaUnit(109403);
+        public static AreaUnit Acres => new AreaUnit(109402);
 
         /// <summary>
         /// Gets the ares area unit.
