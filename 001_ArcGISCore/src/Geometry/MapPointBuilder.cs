@@ -401,26 +401,21 @@ namespace ArcGIS.Core.Geometry
       int mode = 0;
       if (geoCoordType == GeoCoordinateType.MGRS)
       {
-        // For MGRS, the test confirms the MGRSOnlyGZD bit is set, so the XOR only clears that bit
-        // and passes the remaining bits of geoCoordMode on to the parser. When the bit is clear,
-        // mode stays 0 and no bit of geoCoordMode is passed on.
-        if ((geoCoordMode & FromGeoCoordinateMode.MGRSOnlyGZD) == FromGeoCoordinateMode.MGRSOnlyGZD)
-          mode = (int)(geoCoordMode ^ FromGeoCoordinateMode.MGRSOnlyGZD);
+        // For MGRS, the MGRSOnlyGZD bit is cleared and the remaining bits of geoCoordMode are
+        // passed on to the parser, whether or not that bit was set.
+        mode = (int)(geoCoordMode & ~FromGeoCoordinateMode.MGRSOnlyGZD);
       }
       else if (geoCoordType == GeoCoordinateType.UTM)
       {
-        // This is the same pattern for UTM with UTMOnlyOneZone. Because the bit is known to be
-        // set, the XOR removes just that bit and keeps the others. For example, UTMOnlyOneZone
-        // combined with one other flag yields only that other flag's value.
-        if ((geoCoordMode & FromGeoCoordinateMode.UTMOnlyOneZone) == FromGeoCoordinateMode.UTMOnlyOneZone)
-          mode = (int)(geoCoordMode ^ FromGeoCoordinateMode.UTMOnlyOneZone);
+        // This is the same for UTM with UTMOnlyOneZone. For example, UTMOnlyOneZone combined
+        // with one other flag yields only that other flag's value.
+        mode = (int)(geoCoordMode & ~FromGeoCoordinateMode.UTMOnlyOneZone);
       }
       else if (geoCoordType == GeoCoordinateType.GARS)
       {
-        // This is the same pattern for GARS with OnlyMinutePrecision. Any other coordinate type
-        // skips all three branches, so mode is 0 whatever geoCoordMode holds.
-        if ((geoCoordMode & FromGeoCoordinateMode.OnlyMinutePrecision) == FromGeoCoordinateMode.OnlyMinutePrecision)
-          mode = (int)(geoCoordMode ^ FromGeoCoordinateMode.OnlyMinutePrecision);
+        // This is the same for GARS with OnlyMinutePrecision. Any other coordinate type skips
+        // all three branches, so mode is 0 whatever geoCoordMode holds.
+        mode = (int)(geoCoordMode & ~FromGeoCoordinateMode.OnlyMinutePrecision);
       }
 
       Coordinate coordinate;
