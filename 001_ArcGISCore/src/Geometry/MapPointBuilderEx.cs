@@ -161,10 +161,16 @@ namespace ArcGIS.Core.Geometry
 			if (mapPointBuilderEx == null)
 				throw new ArgumentNullException();
 
-			// An empty source returns early, so the new builder keeps a null spatial reference and
-			// default values instead of the source's.
+			// An empty source returns early after copying its spatial reference and awareness
+			// flags, so the new builder keeps default values.
 			if (mapPointBuilderEx.IsEmpty)
+			{
+				this.SpatialReference = mapPointBuilderEx.SpatialReference;
+				HasZ = mapPointBuilderEx.HasZ;
+				HasM = mapPointBuilderEx.HasM;
+				HasID = mapPointBuilderEx.HasID;
 				return;
+			}
 
 			X = mapPointBuilderEx.X;
 			Y = mapPointBuilderEx.Y;
