@@ -34,9 +34,8 @@ namespace ArcGIS.Core.Geometry
 		public override bool IsEqual( Material obj )
 		{
 			NamedMaterial mat = obj as NamedMaterial;
-			// Throws when this instance's name is null and the other has a name, because Equals is
-			// called on the other's name.
-			return mat != null && mat.Name_.Equals( Name_ );
+			// A null name is equal only to another null name.
+			return mat != null && String.Equals( mat.Name_, Name_ );
 		}
 
 		internal override void CollectUniqueReference( Dictionary<ReferenceHelper, Object> helper )
