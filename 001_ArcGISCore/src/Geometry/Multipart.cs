@@ -438,7 +438,7 @@ namespace ArcGIS.Core.Geometry
 
           // The accelerator is created with the spatial reference's tiny form and the known-simple
           // flag. The bufferSize it reports out is stored in the handle.
-          IntPtr acceleratorIntPtr = Internal.Interop.CreateAccelerator(intPtr, _buffer.Length, SpatialReference.GetSRTiny(), IsKnownSimple,
+          IntPtr acceleratorIntPtr = Internal.Interop.CreateAccelerator(intPtr, (int)_bufferSize, SpatialReference.GetSRTiny(), IsKnownSimple,
             out bufferSize);
 
           _accelerator = new AcceleratorHandle(acceleratorIntPtr, bufferSize);
