@@ -381,6 +381,14 @@ namespace ArcGIS.Core.Geometry
         // translate the COM exception
         throw GeometryExceptionTranslator.TranslateException(comException);
       }
+      finally
+      {
+        foreach (MultipartBuilder<G> mb in builders)
+        {
+          if (mb != null)
+            mb.Dispose();
+        }
+      }
     }
 
     private void ConstructParts(int beforePartIndex, IEnumerable<IEnumerable<Segment>> parts, bool validateThread)
@@ -437,6 +445,14 @@ namespace ArcGIS.Core.Geometry
       {
         // translate the COM exception
         throw GeometryExceptionTranslator.TranslateException(comException);
+      }
+      finally
+      {
+        foreach (SegmentBuilder sb in sbArray)
+        {
+          if (sb != null)
+            sb.Dispose();
+        }
       }
     }
 
@@ -616,7 +632,7 @@ namespace ArcGIS.Core.Geometry
       // With 4 segments in the part, segment index 4 or more throws.
       if (segmentIndex >= segmentCount)
         throw new ArgumentOutOfRangeException(string.Format(
-          GeometryResources.SegmentIndexOutOfRange, segmentIndex, countToCheck, partIndex));
+          GeometryResources.SegmentIndexOutOfRange, segmentIndex, segmentCount, partIndex));
 
       return;
 
