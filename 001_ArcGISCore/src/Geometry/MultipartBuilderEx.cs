@@ -175,11 +175,11 @@ namespace ArcGIS.Core.Geometry
             if (multipartBuilderEx == null)
                 throw new ArgumentNullException();
 
-            // Copies only the outer list: each part's List<Segment> is shared with the source
-            // builder, so editing a part in one builder (AddSegments into an existing part,
-            // ReplaceSegment, RemoveSegment, ReverseOrientation) also changes the other. Adding or
-            // removing whole parts stays separate.
-            parts_ = new List<List<Segment>>(multipartBuilderEx.parts_.ToList());
+            // Copies the outer list and each part's List<Segment>, so editing a part in one
+            // builder (AddSegments into an existing part, ReplaceSegment, RemoveSegment,
+            // ReverseOrientation) does not change the other. Adding or removing whole parts stays
+            // separate.
+            parts_ = multipartBuilderEx.parts_.Select(p => new List<Segment>(p)).ToList();
             HasZ = multipartBuilderEx.HasZ;
             HasM = multipartBuilderEx.HasM;
             HasID = multipartBuilderEx.HasID;
@@ -908,9 +908,9 @@ namespace ArcGIS.Core.Geometry
                             {
                                 EllipticArcSegment elliptic = seg as EllipticArcSegment;
                                 EllipticArcBuilderEx elliptewBuilder = new EllipticArcBuilderEx(elliptic);
-                                // Only the arc's orientation flag is flipped. The builder keeps
-                                // the arc's start and end points, so fromPt and toPt are not
-                                // swapped for arcs here.
+                                // Only the orientation is set here: the Orientation setter also
+                                // swaps the builder's start and end points, so the same arc is
+                                // traversed backwards.
                                 elliptewBuilder.Orientation = elliptic.IsCounterClockwise ? ArcOrientation.ArcClockwise : ArcOrientation.ArcCounterClockwise;
                                 part[i] = elliptewBuilder.ToSegment();
                             }
@@ -1017,6 +1017,7 @@ namespace ArcGIS.Core.Geometry
             double distAlongCurrSeg = distance - accumulatedLength;
 
             bool bSplitSegment = true;
+            int currSegIdx = segIdx;
 
             // Within tolerance of the segment start, so the segment itself is not split. segIdx
             // moves back to the previous segment for a possible new part.
@@ -1049,9 +1050,9 @@ namespace ArcGIS.Core.Geometry
 
             // When the split was snapped to a vertex, the segment is still split at
             // distAlongCurrSeg, which is near 0 or near its length. segIdx may have moved to a
-            // neighbour by then, so ReplaceSegment and InsertSegment act on that neighbour's
-            // index.
-            SplitSegmentAtDistance(currSeg, distAlongCurrSeg, partIdx, segIdx, bFormNewPart, out segToSplit1, out segToSplit2);
+            // neighbour by then, so ReplaceSegment and InsertSegment use the current segment's
+            // own index.
+            SplitSegmentAtDistance(currSeg, distAlongCurrSeg, partIdx, currSegIdx, bFormNewPart, out segToSplit1, out segToSplit2);
 
             return splitSegIdx;
         }
