@@ -60,9 +60,9 @@ namespace ArcGIS.Core.Geometry
         _buffer = buffer.FixPartDescriptors();
       }
 
-      // The size is taken from the incoming buffer, not from _buffer. After decompression or
+      // The size is taken from _buffer, not from the incoming buffer. After decompression or
       // descriptor repair the two lengths can differ.
-      _bufferSize = buffer.Length;
+      _bufferSize = _buffer.Length;
 
       DecodeBuffer();
       _pointCollection = new ReadOnlyPointCollection(_buffer, _sr);
@@ -81,7 +81,7 @@ namespace ArcGIS.Core.Geometry
         _buffer = buffer.FixPartDescriptors();
       }
 
-      _bufferSize = buffer.Length;
+      _bufferSize = _buffer.Length;
 
       DecodeBuffer();
       _pointCollection = new ReadOnlyPointCollection(_buffer, _sr);
@@ -630,14 +630,15 @@ namespace ArcGIS.Core.Geometry
 
     /// <summary>
     /// Unlike the constructors, the recycled buffer is taken as it is, with no decompression or
-    /// descriptor repair. DecodeBuffer refreshes the part count and attribute counts, but the
-    /// cached _extent and _handle3DObject are kept.
+    /// descriptor repair. DecodeBuffer refreshes the part count and attribute counts, the
+    /// cached _extent is cleared and _handle3DObject is kept.
     /// </summary>
     internal override void ResetForRecycling(byte[] buffer, long bufferSize, SpatialReference sr)
     {
       ResetBaseForRecycling(buffer, bufferSize, sr);
       _buffer = buffer;
       _bufferSize = bufferSize;
+      _extent = null;
 
       DecodeBuffer();
       _pointCollection = new ReadOnlyPointCollection(_buffer, _sr);
@@ -762,10 +763,9 @@ namespace ArcGIS.Core.Geometry
     #region private methods
     private byte[] CloneBuffer()
     {
-      // The array is sized by _bufferSize but filled by _buffer.Length. If _buffer is the longer
-      // of the two, BlockCopy throws.
+      // The array is sized by _bufferSize and filled with no more bytes than both lengths allow.
       var cBuffer = new byte[_bufferSize];
-      System.Buffer.BlockCopy(_buffer, 0, cBuffer, 0, _buffer.Length);
+      System.Buffer.BlockCopy(_buffer, 0, cBuffer, 0, (int)Math.Min(_bufferSize, _buffer.Length));
 
       return cBuffer;
     }
@@ -913,7 +913,7 @@ namespace ArcGIS.Core.Geometry
 
           // Only patches that have texture vertices are compared by texture coordinate, and spidx
           // must stay within that patch's texture vertex count.
-          if (myPatchTextureVertexCount > 0)
+          if (spidx < myPatchTextureVertexCount)
           {
             Coordinate2D myTextCoord = GetPatchTextureCoordinate(pidx, spidx);
             if (multipatch.GetPatchTextureCoordinate(pidx, spidx) != myTextCoord)
