@@ -405,9 +405,15 @@ namespace ArcGIS.Core.Geometry
         throw new ArgumentNullException();
       if (!File.Exists(filePath))
         throw new FileNotFoundException(filePath);
-      // A file whose attributes include FileAttributes.Normal is rejected as not readable.
-      if ((File.GetAttributes(filePath) & FileAttributes.Normal) != 0)
+      // A file that cannot be opened for reading is rejected as not readable.
+      try
+      {
+        using (new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) { }
+      }
+      catch (UnauthorizedAccessException)
+      {
         throw new ArgumentException(GeometryResources.FileNotReadable, filePath);
+      }
 
       // Extensions are compared lower-case and without the leading dot, against the
       // comma-separated list from the native side.
