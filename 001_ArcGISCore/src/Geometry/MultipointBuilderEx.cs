@@ -523,9 +523,9 @@ namespace ArcGIS.Core.Geometry
                 index = count;
 
             coords_.Insert(index, new Coordinate2D(point));
-            // SetAttributes only writes the entry at index and does not shift later entries.
-            // Attributes of the points after an insert point therefore stay where they were, not
-            // with their coordinates.
+            // ShiftAttributes opens an entry at index in each attribute list, so the attributes of
+            // later points move with their coordinates. SetAttributes then writes the entry at index.
+            ShiftAttributes(index);
             SetAttributes(index, (point.HasZ ? point.Z : 0), (point.HasM ? point.M : double.NaN), (point.HasID ? point.ID : 0));
         }
 
@@ -546,7 +546,8 @@ namespace ArcGIS.Core.Geometry
 
             coords_.Insert(index, coordinate2D);
             // A 2D coordinate has no attributes, so the point gets z 0, m NaN and id 0 for
-            // whichever flags are on.
+            // whichever flags are on. As for a MapPoint, later attributes move with their points.
+            ShiftAttributes(index);
             SetAttributes(index, 0, double.NaN, 0);
         }
 
@@ -568,6 +569,7 @@ namespace ArcGIS.Core.Geometry
             coords_.Insert(index, new Coordinate2D(coordinate3D.X, coordinate3D.Y));
             // The coordinate's Z is stored only when the builder has Z. m and id take their
             // defaults.
+            ShiftAttributes(index);
             SetAttributes(index, coordinate3D.Z, double.NaN, 0);
         }
 
@@ -1013,6 +1015,17 @@ namespace ArcGIS.Core.Geometry
                 return 0;
         }
 
+        private void ShiftAttributes(int index)
+        {
+            var count = coords_.Count;
+            if (hasZ_ && zs_ != null && zs_.Count < count && index <= zs_.Count)
+                zs_.Insert(index, 0.0);
+            if (hasM_ && ms_ != null && ms_.Count < count && index <= ms_.Count)
+                ms_.Insert(index, double.NaN);
+            if (hasID_ && ids_ != null && ids_.Count < count && index <= ids_.Count)
+                ids_.Insert(index, 0);
+        }
+
         /// <summary>
         /// Keeps the z, m and id lists one entry per coordinate after a coordinate was inserted or
         /// replaced at index, then writes this point's values there. Only lists whose flag is on
@@ -1045,15 +1058,13 @@ namespace ArcGIS.Core.Geometry
         }
 
         /// <summary>
-        /// All attribute lists are padded to the final count before any point goes in. Each
-        /// InsertPoint then inserts one coordinate and overwrites the attribute entry at its index.
-        /// It does not shift the existing entries, so attributes of points after index are not
-        /// moved along with their coordinates.
+        /// Each InsertPoint inserts one coordinate and opens an attribute entry at its index, so
+        /// attributes of points after index move along with their coordinates.
         /// </summary>
         private void InsertRange(int index, IEnumerable<MapPoint> points)
         {
             // Count() enumerates the sequence once here, and the loop below enumerates it again. A
-            // sequence that yields different items on each pass can leave the lists sized for a
+            // sequence that yields different items on each pass can leave the capacity sized for a
             // different number of points.
             var newPointCount = points.Count();
             if (newPointCount == 0)
@@ -1063,21 +1074,9 @@ namespace ArcGIS.Core.Geometry
 
             var newCount = newPointCount + coords_.Count;
             // Setting Capacity to the final size avoids repeated regrowth during the per-point
-            // inserts. Null points are skipped later, so the capacity and attribute sizes can end
-            // up larger than the number actually added.
+            // inserts. Null points are skipped later, so the capacity can end up larger than the
+            // number actually added.
             coords_.Capacity = newCount;
-            if (hasZ_)
-            {
-                Utilities.SetListSize(ref zs_, newCount, 0, false);
-            }
-            if (hasM_)
-            {
-                Utilities.SetListSize(ref ms_, newCount, double.NaN, false);
-            }
-            if (hasID_)
-            {
-                Utilities.SetListSize(ref ids_, newCount, 0, false);
-            }
             foreach (MapPoint point in points)
             {
                 if (point != null)
@@ -1098,21 +1097,26 @@ namespace ArcGIS.Core.Geometry
             if (index < 0)
                 index = coords_.Count;
 
-            // List.InsertRange shifts the existing coordinates, but the attribute lists are only
-            // extended at their end. Points inserted before the end therefore get no attribute
-            // entries of their own, and later points pair with shifted attribute positions.
+            // List.InsertRange shifts the existing coordinates, and default entries are inserted
+            // at the same index in each attribute list, so later points keep their own values.
             coords_.InsertRange(index, coordinate2Ds);
             var newCount = coords_.Count;
             if (hasZ_)
             {
+                if (zs_ != null && index <= zs_.Count)
+                    zs_.InsertRange(index, Enumerable.Repeat(0.0, newPointCount));
                 Utilities.SetListSize(ref zs_, newCount, 0.0, false);
             }
             if (hasM_)
             {
+                if (ms_ != null && index <= ms_.Count)
+                    ms_.InsertRange(index, Enumerable.Repeat(double.NaN, newPointCount));
                 Utilities.SetListSize(ref ms_, newCount, double.NaN, false);
             }
             if (hasID_)
             {
+                if (ids_ != null && index <= ids_.Count)
+                    ids_.InsertRange(index, Enumerable.Repeat(0, newPointCount));
                 Utilities.SetListSize(ref ids_, newCount, 0, false);
             }
         }
@@ -1127,18 +1131,6 @@ namespace ArcGIS.Core.Geometry
 
             var newCount = newPointCount + coords_.Count;
             coords_.Capacity = newCount;
-            if (hasZ_)
-            {
-                Utilities.SetListSize(ref zs_, newCount, 0.0, false);
-            }
-            if (hasM_)
-            {
-                Utilities.SetListSize(ref ms_, newCount, double.NaN, false);
-            }
-            if (hasID_)
-            {
-                Utilities.SetListSize(ref ids_, newCount, 0, false);
-            }
             foreach (Coordinate3D coordinate3D in coordinate3Ds)
             {
                 InsertPoint(index, coordinate3D);
@@ -1148,9 +1140,8 @@ namespace ArcGIS.Core.Geometry
 
         private void InsertRange(int index, IEnumerable<Segment> segments)
         {
-            // Each segment contributes up to two points, its start and its end. Both the capacity
-            // and the attribute sizes are reserved for two per segment, e.g. 3 segments reserve 6
-            // extra slots.
+            // Each segment contributes up to two points, its start and its end. The capacity is
+            // reserved for two per segment, e.g. 3 segments reserve 6 extra slots.
             var newSegCount = segments.Count();
             if (newSegCount == 0)
                 return;
@@ -1162,18 +1153,6 @@ namespace ArcGIS.Core.Geometry
 
             var newCount = newSegCount + coords_.Count;
             coords_.Capacity = newCount;
-            if (hasZ_)
-            {
-                Utilities.SetListSize(ref zs_, newCount, 0.0, false);
-            }
-            if (hasM_)
-            {
-                Utilities.SetListSize(ref ms_, newCount, double.NaN, false);
-            }
-            if (hasID_)
-            {
-                Utilities.SetListSize(ref ids_, newCount, 0, false);
-            }
             foreach (Segment segment in segments)
             {
                 if (segment != null)
@@ -1230,13 +1209,13 @@ namespace ArcGIS.Core.Geometry
                     return false;
 
                 // The other builder's flags are not checked, so its Zs, Ms or IDs list is read at
-                // i whenever this builder has the flag. That read needs the list to exist and hold
-                // at least pointCount entries.
-                if (HasZ && !Utilities.DoublesAreEqualOrNaN(zs2[i], Zs[i]))
+                // i whenever this builder has the flag. A missing list or entry there makes the
+                // builders differ.
+                if (HasZ && (zs2 == null || i >= zs2.Count || !Utilities.DoublesAreEqualOrNaN(zs2[i], Zs[i])))
                     return false;
-                if (HasM && !Utilities.DoublesAreEqualOrNaN(ms2[i], Ms[i]))
+                if (HasM && (ms2 == null || i >= ms2.Count || !Utilities.DoublesAreEqualOrNaN(ms2[i], Ms[i])))
                     return false;
-                if (HasID && ids2[i] != ids1[i])
+                if (HasID && (ids2 == null || i >= ids2.Count || ids2[i] != ids1[i]))
                     return false;
             }
             return true;
