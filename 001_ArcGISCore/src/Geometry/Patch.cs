@@ -124,6 +124,7 @@ namespace ArcGIS.Core.Geometry
         // the last 2.
         int newPoolSize = patch.Coords.Count / 3 * 3;
         patch.Coords_.RemoveRange(newPoolSize, patch.Coords.Count - newPoolSize);
+        patch.SynchronizeAttributesListSize();
       }
       return true;
     }
@@ -310,7 +311,7 @@ namespace ArcGIS.Core.Geometry
         return false;
       if (!BuilderUtil.EqualsAll<int>(IDs, other.IDs, (p1, p2) => p1 == p2))
         return false;
-      if (!BuilderUtil.EqualsAll<double>(Ms, other.Ms, (p1, p2) => p1 == p2))
+      if (!BuilderUtil.EqualsAll<double>(Ms, other.Ms, (p1, p2) => equalDoubles(p1, p2)))
         return false;
       if (!BuilderUtil.EqualsAll<Coordinate3D>(Normals_, other.Normals_, (p1, p2) => p1.Equals(p2)))
         return false;
