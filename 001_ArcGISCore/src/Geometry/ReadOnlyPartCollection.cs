@@ -84,10 +84,9 @@ namespace ArcGIS.Core.Geometry
       this._buffer = buffer;
       this._partCount = ShapeBufferHelper.GetCountOfNonEmptyParts(buffer);
       this._sr = sr;
-      // With PublicationOnly, several threads may each run InitializePartCollection and one result
-      // is kept. The initializer must therefore be repeatable, and the buffer is still needed
-      // until a result is published.
-      this._parts = new Lazy<List<ReadOnlySegmentCollection>>(InitializePartCollection, System.Threading.LazyThreadSafetyMode.PublicationOnly);
+      // With ExecutionAndPublication, only one thread runs InitializePartCollection, so the buffer
+      // can be dropped once it has been parsed.
+      this._parts = new Lazy<List<ReadOnlySegmentCollection>>(InitializePartCollection, System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
     }
 
     #endregion
