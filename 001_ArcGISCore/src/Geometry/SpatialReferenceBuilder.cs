@@ -312,11 +312,8 @@ namespace ArcGIS.Core.Geometry
         string result;
         try
         {
-          string vcsWkt;
-          int vcsWkid, wkid;
-          // The first out value is returned as the WKT, taken from the same slot that the Name
-          // property also reads.
-          SpatialReferenceIOP.GetSpatialReferenceInfo(_handle, out result, out wkid, out vcsWkid, out vcsWkt);
+          // The WKT is read from an immutable spatial reference made from the current definition.
+          result = ToSpatialReference().Wkt;
         }
         catch (COMException ex)
         {
