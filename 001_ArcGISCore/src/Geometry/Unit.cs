@@ -222,9 +222,9 @@ namespace ArcGIS.Core.Geometry
 			}
 			catch (System.Runtime.InteropServices.COMException comEx)
 			{
-				// UnitType here is whatever the interop call wrote before failing, which may still
-				// be the default value.
-				HandleComException(comEx, UnitType);
+				// The given unit type selects the message, since the stored type may still be the
+				// default value.
+				HandleComException(comEx, unitType);
 			}
 		}
 		#endregion Internal Constructors
@@ -459,7 +459,7 @@ namespace ArcGIS.Core.Geometry
 				properties._wkid = code;
 				// The well-known text is rebuilt so it carries the display name instead of the
 				// degree name.
-				properties._wkt = $"UNIT[\"{properties._name}\",{properties._conversionFactor}]";
+				properties._wkt = string.Format(CultureInfo.InvariantCulture, "UNIT[\"{0}\",{1}]", properties._name, properties._conversionFactor);
 			}
 			return properties;
 		}
