@@ -314,7 +314,7 @@ namespace ArcGIS.Core.Internal
 				}
 				if (m_hasID)
 				{
-					size += 16 + (m_numPoints * 4);
+					size += m_numPoints * 4;
 				}
 				return size;
 			}
