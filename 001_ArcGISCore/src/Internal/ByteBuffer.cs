@@ -11,16 +11,16 @@ namespace ArcGIS.Core.Internal
 
         /// <summary>
         /// Reads 8 bytes starting at offset. The offset plus 8 must fit within the buffer, or
-        /// BitConverter throws.
+        /// an exception is thrown.
         /// </summary>
         public static double ReadDouble(byte[] buffer, int offset, ByteOrder order = ByteOrder.LittleEndian)
         {
-            return BitConverter.ToDouble(buffer, offset);
+            return BitConverter.ToDouble(ReadOrdered(buffer, offset, 8, order), 0);
         }
 
         public static void WriteDouble(byte[] buffer, int offset, double v, ByteOrder order = ByteOrder.LittleEndian)
         {
-            WriteBytes(buffer, offset, BitConverter.GetBytes(v));
+            WriteBytes(buffer, offset, Ordered(BitConverter.GetBytes(v), order));
         }
 
         /// <summary>
@@ -28,12 +28,12 @@ namespace ArcGIS.Core.Internal
         /// </summary>
         public static long ReadInt64(byte[] buffer, int offset, ByteOrder order = ByteOrder.LittleEndian)
         {
-            return BitConverter.ToInt64(buffer, offset);
+            return BitConverter.ToInt64(ReadOrdered(buffer, offset, 8, order), 0);
         }
 
         public static void WriteInt64(byte[] buffer, int offset, long v, ByteOrder order = ByteOrder.LittleEndian)
         {
-            WriteBytes(buffer, offset, BitConverter.GetBytes(v));
+            WriteBytes(buffer, offset, Ordered(BitConverter.GetBytes(v), order));
         }
 
         /// <summary>
@@ -41,12 +41,12 @@ namespace ArcGIS.Core.Internal
         /// </summary>
         public static int ReadInt32(byte[] buffer, int offset, ByteOrder order = ByteOrder.LittleEndian)
         {
-            return BitConverter.ToInt32(buffer, offset);
+            return BitConverter.ToInt32(ReadOrdered(buffer, offset, 4, order), 0);
         }
 
         public static void WriteInt32(byte[] buffer, int offset, int v, ByteOrder order = ByteOrder.LittleEndian)
         {
-            WriteBytes(buffer, offset, BitConverter.GetBytes(v));
+            WriteBytes(buffer, offset, Ordered(BitConverter.GetBytes(v), order));
         }
 
         /// <summary>
@@ -54,12 +54,12 @@ namespace ArcGIS.Core.Internal
         /// </summary>
         public static short ReadInt16(byte[] buffer, int offset, ByteOrder order = ByteOrder.LittleEndian)
         {
-            return BitConverter.ToInt16(buffer, offset);
+            return BitConverter.ToInt16(ReadOrdered(buffer, offset, 2, order), 0);
         }
 
         public static void WriteInt16(byte[] buffer, int offset, short v, ByteOrder order = ByteOrder.LittleEndian)
         {
-            WriteBytes(buffer, offset, BitConverter.GetBytes(v));
+            WriteBytes(buffer, offset, Ordered(BitConverter.GetBytes(v), order));
         }
 
         /// <summary>
@@ -67,12 +67,12 @@ namespace ArcGIS.Core.Internal
         /// </summary>
         public static float ReadFloat(byte[] buffer, int offset, ByteOrder order = ByteOrder.LittleEndian)
         {
-            return BitConverter.ToSingle(buffer, offset);
+            return BitConverter.ToSingle(ReadOrdered(buffer, offset, 4, order), 0);
         }
 
         public static void WriteFloat(byte[] buffer, int offset, float v, ByteOrder order = ByteOrder.LittleEndian)
         {
-            WriteBytes(buffer, offset, BitConverter.GetBytes(v));
+            WriteBytes(buffer, offset, Ordered(BitConverter.GetBytes(v), order));
         }
 
         /// <summary>
@@ -98,6 +98,20 @@ namespace ArcGIS.Core.Internal
             // The whole value is copied or nothing is. If fewer than bytes.Length positions remain
             // after offset, Array.Copy throws instead of writing a partial value.
             Array.Copy(bytes, 0, buffer, offset, bytes.Length);
+        }
+
+        private static byte[] Ordered(byte[] bytes, ByteOrder order)
+        {
+            if ((order == ByteOrder.LittleEndian) != BitConverter.IsLittleEndian)
+                Array.Reverse(bytes);
+            return bytes;
+        }
+
+        private static byte[] ReadOrdered(byte[] buffer, int offset, int count, ByteOrder order)
+        {
+            byte[] bytes = new byte[count];
+            Array.Copy(buffer, offset, bytes, 0, count);
+            return Ordered(bytes, order);
         }
 
     }
