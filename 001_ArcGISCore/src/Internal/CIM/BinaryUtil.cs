@@ -941,7 +941,7 @@ namespace ArcGIS.Core.Internal.CIM
           case NativeConstants.esriNativeDatasetType.esriDTTraceNetwork:
             return 39;
           case NativeConstants.esriNativeDatasetType.esriDTLinkChart:
-            return 1;
+            return (int)esriDatasetType.esriDTLinkChart;
           case NativeConstants.esriNativeDatasetType.esriDTTimeline:
             return 45;
           case NativeConstants.esriNativeDatasetType.esriDTKnowledgeGraph:
@@ -1579,7 +1579,7 @@ namespace ArcGIS.Core.Internal.CIM
           case esriDatasetType.esriDTTraceNetwork:
             return (int)NativeConstants.esriNativeDatasetType.esriDTTraceNetwork;
           case esriDatasetType.esriDTLinkChart:
-            return (int)NativeConstants.esriNativeDatasetType.esriDTContainer;
+            return (int)NativeConstants.esriNativeDatasetType.esriDTLinkChart;
           case esriDatasetType.esriDTTimeline:
             return (int)NativeConstants.esriNativeDatasetType.esriDTTimeline;
           case esriDatasetType.esriDTKnowledgeGraph:
