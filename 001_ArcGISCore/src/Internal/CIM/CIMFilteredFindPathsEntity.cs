@@ -115,6 +115,7 @@ namespace ArcGIS.Core.Internal.CIM
     internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
     {
       base.Serialize(jObject, settings);
+      jObject.AddObjectProperty(_json_property_iD, _iD);
       jObject.AddValueProperty(_json_property_entityTypeName, _entityTypeName, true);
       jObject.AddValueProperty(_json_property_propertyFilterPredicate, _propertyFilterPredicate, true);
     }
@@ -122,7 +123,7 @@ namespace ArcGIS.Core.Internal.CIM
     internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
     {
       base.Deserialize(jObject, settings);
-      jObject.TrySetSimpleMember(_json_property_iD, ref _iD);
+      jObject.TrySetObjectMember(_json_property_iD, ref _iD);
       jObject.TrySetSimpleMember(_json_property_entityTypeName, ref _entityTypeName);
       jObject.TrySetSimpleMember(_json_property_propertyFilterPredicate, ref _propertyFilterPredicate);
     }
