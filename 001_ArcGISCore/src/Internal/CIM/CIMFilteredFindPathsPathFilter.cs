@@ -172,6 +172,8 @@ namespace ArcGIS.Core.Internal.CIM
     internal override void Serialize(JObject jObject, JsonSerializationSettings settings)
     {
       base.Serialize(jObject, settings);
+      if (_iD != null)
+        jObject[_json_property_iD] = JToken.FromObject(_iD);
       jObject.AddValueProperty(_json_property_itemTypeName, _itemTypeName, true);
       jObject[_json_property_itemType] = _itemType.ToString();
       jObject[_json_property_filterType] = _filterType.ToString();
@@ -181,7 +183,7 @@ namespace ArcGIS.Core.Internal.CIM
     internal override void Deserialize(JObject jObject, JsonDeserializationSettings settings)
     {
       base.Deserialize(jObject, settings);
-      jObject.TrySetSimpleMember(_json_property_iD, ref _iD);
+      jObject.TrySetObjectMember(_json_property_iD, ref _iD);
       jObject.TrySetSimpleMember(_json_property_itemTypeName, ref _itemTypeName);
       jObject.TrySetEnumMember<KGPathFilterItemType>(_json_property_itemType, ref _itemType);
       jObject.TrySetEnumMember<KGPathFilterType>(_json_property_filterType, ref _filterType);
