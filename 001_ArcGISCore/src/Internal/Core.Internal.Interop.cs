@@ -1814,14 +1814,15 @@ namespace ArcGIS.Core.Internal
 
     #region Interop internal helper functions
     /// <summary>
-    /// Guards _releaseList and _sweepCounter. The two sweep counters are volatile, so
-    /// SweepReleaseList can compare them without taking the lock.
+    /// Guards _releaseList and _sweepCounter. The sweep counter is volatile and the last-sweep
+    /// mark is kept per thread, so SweepReleaseList can compare them without taking the lock.
     /// </summary>
     static private object _lock = new object();
     [EditorBrowsable(EditorBrowsableState.Never)]
     static private volatile uint _sweepCounter = 0;
     [EditorBrowsable(EditorBrowsableState.Never)]
-    static private volatile uint _sweepLast = 0;
+    [ThreadStatic]
+    static private uint _sweepLast;
     [EditorBrowsable(EditorBrowsableState.Never)]
     static uint _mainCIMThread = 0;
     [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1920,8 +1921,8 @@ namespace ArcGIS.Core.Internal
       if (_sweepLast == _sweepCounter)
         return;
 
-      // The mark advances even when this thread owns no entries. Entries queued for other threads
-      // then wait until a later addition changes the counter again.
+      // The mark belongs to the calling thread, so a sweep on one thread does not hide pending
+      // entries from the threads they are queued for.
       _sweepLast = _sweepCounter;
 
       uint tid = Interop.GetCurrentThreadId();
