@@ -127,8 +127,8 @@ namespace ArcGIS.Core.Internal.Data.Knowledge
 			}
 			else if (value is DateTimeOffset value_as_datetimeoffset)
 			{
-				// The offset is passed as its default string form and parsed by the native side.
-				IntPtr timeOffset = Interop.KnowledgeGraphValue.KnowledgeGraphValue_VariantToTimeOffsetHandle(value_as_datetimeoffset.ToString());
+				// The offset is passed as an ISO round-trip string and parsed by the native side.
+				IntPtr timeOffset = Interop.KnowledgeGraphValue.KnowledgeGraphValue_VariantToTimeOffsetHandle(value_as_datetimeoffset.ToString("o"));
 				return (null, timeOffset, GraphVarTypeStatus.PrimitiveUnknownTimestampOffset);
 			}
 			else if (value is KnowledgeGraphValue value_as_knowledge_graph_value)
