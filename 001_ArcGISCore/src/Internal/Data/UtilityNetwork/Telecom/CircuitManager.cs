@@ -308,7 +308,7 @@ namespace ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom
         {
           // If every key still has the default ID -1, Max gives -1, so the counter becomes 0 and
           // is raised to 1 below.
-          currSectionID = circuit.CircuitSections.Keys.Max(section => section.SectionID) + 1;
+          currSectionID = circuit.CircuitSections.Keys.Select(section => section.SectionID).DefaultIfEmpty(0).Max() + 1;
           if (currSectionID < 1)
             currSectionID = 1;
         }
@@ -571,6 +571,8 @@ namespace ArcGIS.Core.Internal.Data.UtilityNetwork.Telecom
       {
         if (circuit.StartLocation != null || circuit.StopLocation != null)
           throw new ArgumentException("Sectioned circuits cannot have a start or stop location.");
+        if (circuit.CircuitSections == null)
+          throw new ArgumentException("Sectioned circuits must have circuit sections.", nameof(circuit));
       }
       else
       {
