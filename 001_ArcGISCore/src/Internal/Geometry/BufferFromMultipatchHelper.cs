@@ -218,7 +218,7 @@ namespace ArcGIS.Core.Internal.Geometry
 				TextureResource textureResource = _materialList[i].TextureResource;
 				if (textureResource != null)
 				{
-					if (!textureResource.Texture.Validate())
+					if ((textureResource.Texture != null) && !textureResource.Texture.Validate())
 						throw new InvalidOperationException(GeometryResources.InvalidTextureBuffer);
 
 					if ((textureResource.Texture != null) && !_textureResourceOwningMaterialMap.ContainsKey(textureResource))
@@ -510,16 +510,8 @@ namespace ArcGIS.Core.Internal.Geometry
 			for (int material = 0; material < _materialCount; ++material)
 			{
 				BasicMaterial materialOfInterest = _materialList[material];
-				// An empty material is written as plain white so that its record is never
-				// zero-length.
-				if (materialOfInterest.IsEmptyInternal == true)
-				{
-					_shapeBuffer.Write((byte)1); // color
-					_shapeBuffer.Write((byte)0xff);
-					_shapeBuffer.Write((byte)0xff);
-					_shapeBuffer.Write((byte)0xff);
-				}
-				else
+				long materialStart = _memoryStream.Position;
+				if (materialOfInterest.IsEmptyInternal != true)
 				{
 					if (materialOfInterest.ColorSet == true)
 					{
@@ -586,6 +578,17 @@ namespace ArcGIS.Core.Internal.Geometry
 						_shapeBuffer.Write((byte)10); // edge width
 						_shapeBuffer.Write(materialOfInterest.EdgeWidth);
 					}
+				}
+
+				// A material that wrote nothing (an empty one, or one whose texture resource has no
+				// texture) is written as plain white, the placeholder WriteMaterialBlockSize counts,
+				// so that its record is never zero-length.
+				if (_memoryStream.Position == materialStart)
+				{
+					_shapeBuffer.Write((byte)1); // color
+					_shapeBuffer.Write((byte)0xff);
+					_shapeBuffer.Write((byte)0xff);
+					_shapeBuffer.Write((byte)0xff);
 				}
 			}
 		}
