@@ -132,6 +132,8 @@ namespace ArcGIS.Core.Internal.Geometry
             EnvelopeBuilderEx.SetMinMax(minPoint.Y, maxPoint.Y, WhichCoordinate.Y, ref _minCoord, ref _maxCoord);
             EnvelopeBuilderEx.SetMinMax(minPoint.Z, maxPoint.Z, WhichCoordinate.Z, ref _minCoord, ref _maxCoord);
             EnvelopeBuilderEx.SetMinMax(minPoint.M, maxPoint.M, WhichCoordinate.M, ref _minCoord, ref _maxCoord);
+            _hasZ = minPoint.HasZ || maxPoint.HasZ;
+            _hasM = minPoint.HasM || maxPoint.HasM;
         }
 
         /// <summary>
