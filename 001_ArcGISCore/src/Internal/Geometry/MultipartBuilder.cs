@@ -750,20 +750,27 @@ namespace ArcGIS.Core.Internal.Geometry
 
             SegmentBuilder[] segmentBuilders = new SegmentBuilder[count];
             int i = 0;
-            foreach (Segment seg in part)
-            {
-                SegmentBuilder segBldr = SegmentBuilder.ConstructSegmentBuilder(seg, validateThread);
-                segmentBuilders[i] = segBldr;
-                handles[i++] = segBldr.Handle;
-            }
-
             try
             {
+                foreach (Segment seg in part)
+                {
+                    SegmentBuilder segBldr = SegmentBuilder.ConstructSegmentBuilder(seg, validateThread);
+                    segmentBuilders[i] = segBldr;
+                    handles[i++] = segBldr.Handle;
+                }
+
                 Interop.Geometry.ConstructPathWithSegments(_handle, beforePartIndex, handles);
             }
             catch (System.Runtime.InteropServices.COMException comExc)
             {
                 throw GeometryExceptionTranslator.TranslateException(comExc);
+            }
+            finally
+            {
+                foreach (SegmentBuilder sb in segmentBuilders)
+                {
+                    if (sb != null) { sb.Dispose(); }
+                }
             }
         }
 
@@ -933,7 +940,7 @@ namespace ArcGIS.Core.Internal.Geometry
             if (segmentIndex >= sCount)
             {
                 throw new ArgumentOutOfRangeException(
-                    string.Format(GeometryResources.SegmentIndexOutOfRange, segmentIndex, pCount, partIndex));
+                    string.Format(GeometryResources.SegmentIndexOutOfRange, segmentIndex, sCount, partIndex));
             }
         }
 
@@ -967,34 +974,41 @@ namespace ArcGIS.Core.Internal.Geometry
 
             MultipartBuilder<G>[] multipartBuilders = new MultipartBuilder<G>[count];
             int i = 0;
-            foreach (var part in parts)
-            {
-                MultipartBuilder<G> multipartBuilder = null;
-                if (geometryType == GeometryType.Polyline)
-                {
-                    multipartBuilder = new PolylineBuilder((Polyline)part, validateThread) as MultipartBuilder<G>;
-                }
-                else if (geometryType == GeometryType.Polygon)
-                {
-                    multipartBuilder = new PolygonBuilder((Polygon)part, validateThread) as MultipartBuilder<G>;
-                }
-                else
-                {
-                    throw new ArgumentException(GeometryResources.GeometryWrongType);
-                }
-
-                multipartBuilders[i] = multipartBuilder;
-                handles[i++] = multipartBuilder.Handle;
-            }
-
             try
             {
+                foreach (var part in parts)
+                {
+                    MultipartBuilder<G> multipartBuilder = null;
+                    if (geometryType == GeometryType.Polyline)
+                    {
+                        multipartBuilder = new PolylineBuilder((Polyline)part, validateThread) as MultipartBuilder<G>;
+                    }
+                    else if (geometryType == GeometryType.Polygon)
+                    {
+                        multipartBuilder = new PolygonBuilder((Polygon)part, validateThread) as MultipartBuilder<G>;
+                    }
+                    else
+                    {
+                        throw new ArgumentException(GeometryResources.GeometryWrongType);
+                    }
+
+                    multipartBuilders[i] = multipartBuilder;
+                    handles[i++] = multipartBuilder.Handle;
+                }
+
                 // All part handles go to native code in a single call.
                 Interop.Geometry.ConstructPathsWithMultiparts(_handle, handles);
             }
             catch (System.Runtime.InteropServices.COMException comExc)
             {
                 throw GeometryExceptionTranslator.TranslateException(comExc);
+            }
+            finally
+            {
+                foreach (MultipartBuilder<G> mb in multipartBuilders)
+                {
+                    if (mb != null) { mb.Dispose(); }
+                }
             }
         }
 
