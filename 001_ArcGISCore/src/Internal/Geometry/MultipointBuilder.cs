@@ -1076,6 +1076,7 @@ namespace ArcGIS.Core.Internal.Geometry
       IntPtr handle, int beforePointIndex, IEnumerable<MapPoint> points)
     {
       ValidateGeometryCall(true);
+      CheckForEqualSpatialReference(Utilities.CheckForEqualSpatialReferences(points));
 
       // The points are converted and buffered once, so the count given to the engine always
       // matches the array length.
