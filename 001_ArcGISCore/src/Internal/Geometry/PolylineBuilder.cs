@@ -402,10 +402,9 @@ namespace ArcGIS.Core.Internal.Geometry
     {
       using (PolylineBuilder builder = new PolylineBuilder(parts, false, false))
       {
-        if (spatialReference == null)
-          Utilities.CheckForEqualSpatialReferences(parts);
+        SpatialReference sr = spatialReference ?? Utilities.CheckForEqualSpatialReferences(parts);
         builder.CheckSetZM(parts);
-        return builder.ToGeometry(spatialReference);
+        return builder.ToGeometry(sr);
       }
     }
 
