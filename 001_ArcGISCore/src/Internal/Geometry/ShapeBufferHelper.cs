@@ -949,8 +949,8 @@ namespace ArcGIS.Core.Internal.Geometry
 
               case MaterialType.materialName:
               case MaterialType.materialURLTexture:
-                int stringLen = ByteBuffer.ReadInt32(buffer, offset + 1);
-                offset += stringLen + 5;
+                int stringLen = ByteBuffer.ReadInt32(buffer, offset);
+                offset += stringLen + 4;
                 break;
             }
           }
@@ -1531,10 +1531,6 @@ namespace ArcGIS.Core.Internal.Geometry
         {
           var lowId = envelope.IDMin;
           var hiId = envelope.IDMax;
-          ByteBuffer.WriteInt32(buffer, offset, lowId);
-          offset += 4;
-          ByteBuffer.WriteInt32(buffer, offset, hiId);
-          offset += 4;
           var midId = (lowId + hiId) / 2;
           ByteBuffer.WriteInt32(buffer, offset, lowId);
           offset += 4;
@@ -2685,8 +2681,8 @@ namespace ArcGIS.Core.Internal.Geometry
         }
         else
         {
-          min = ShapeBufferHelper.GetNonNanMin(value, ByteBuffer.ReadDouble(buffer, minOffsetValue));
-          max = ShapeBufferHelper.GetNonNanMax(value, ByteBuffer.ReadDouble(buffer, minOffsetValue + 8));
+          min = value;
+          max = value;
         }
 
         // we write the min / max values
@@ -3809,8 +3805,8 @@ namespace ArcGIS.Core.Internal.Geometry
             int[] ids = new int[pointCount];
             Buffer.BlockCopy(buffer, offset, ids, 0, pointCount * 4);
 
-            int maxId = ids[0];
-            int minId = ids[0];
+            int maxId = pointCount > 0 ? ids[0] : maxCoord.ID;
+            int minId = pointCount > 0 ? ids[0] : minCoord.ID;
 
             for (int i = 1; i < pointCount; i++)
             {
