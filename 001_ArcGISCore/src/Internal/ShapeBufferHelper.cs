@@ -1693,8 +1693,8 @@ namespace ArcGIS.Core.Internal
             case MaterialType.materialName:
             case MaterialType.materialURLTexture:
               {
-                int dataSize = ByteBuffer.ReadInt32(buffer, startIdx + 1);
-                startIdx += dataSize + 5;
+                int dataSize = ByteBuffer.ReadInt32(buffer, startIdx);
+                startIdx += dataSize + 4;
                 break;
               }
             default:
@@ -2697,14 +2697,14 @@ namespace ArcGIS.Core.Internal
 
       int numPointsWritten = 0;
       int numCurvesWritten = 0;
-      // X, Y and M start as NaN, so the first real value replaces them. Z starts at 0.0.
+      // X, Y, Z and M start as NaN, so the first real value replaces them.
       Dictionary<int, double> minMaxValues = new Dictionary<int, double>();
       minMaxValues.Add(xMinKey, double.NaN);
       minMaxValues.Add(xMaxKey, double.NaN);
       minMaxValues.Add(yMinKey, double.NaN);
       minMaxValues.Add(yMaxKey, double.NaN);
-      minMaxValues.Add(zMinKey, 0.0);
-      minMaxValues.Add(zMaxKey, 0.0);
+      minMaxValues.Add(zMinKey, double.NaN);
+      minMaxValues.Add(zMaxKey, double.NaN);
       minMaxValues.Add(mMinKey, double.NaN);
       minMaxValues.Add(mMaxKey, double.NaN);
       EnvelopeBuilderEx curvesEnvelopeBuilder = null;
@@ -4451,8 +4451,8 @@ namespace ArcGIS.Core.Internal
           int[] ids = new int[pointCount];
           Buffer.BlockCopy( buffer, offset, ids, 0, pointCount * sizeof(int) );
 
-          int IDmin = ids[0];
-          int IDmax = ids[0];
+          int IDmin = pointCount > 0 ? ids[0] : 0;
+          int IDmax = pointCount > 0 ? ids[0] : 0;
 	        for(int i = 1; i < pointCount; i++)
 	        {
 	          int curVal = ids[i];
