@@ -134,7 +134,7 @@ namespace ArcGIS.Core.Internal
     /// caller allocates the buffer and count reports how many entries were filled.
     /// </summary>
     void TinTriangle_QueryElevationBand(IntPtr tinTriangleHandle, double minZ, double maxZ,
-       int inCoordinatesSize, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1), Out, In] ArcGIS.Core.Geometry.Coordinate3D[] coords,
+       int inCoordinatesSize, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 3), Out, In] ArcGIS.Core.Geometry.Coordinate3D[] coords,
        out int count);
   }
 }
