@@ -486,6 +486,7 @@ namespace ArcGIS.Core.Internal
 				return geomsRet; // this is legit
 
 			MitaDorType geometryType = MitaDorType.esriNull;
+			bool built = false;
 
 			IDisposable disp = null;
 
@@ -641,14 +642,15 @@ namespace ArcGIS.Core.Internal
 					default:
 						throw new ArgumentException(GeometryResources.UnsupportedGeometryType);
 				}
+				built = true;
 			}
 
 			finally
 			{
-				// References are added for every handle only if geometries were built. If
+				// References are added for every handle only if all geometries were built. If
 				// IncrementReference fails part-way, the handles processed earlier keep their
 				// added count.
-				if (addRef && geomsRet.Count > 0)
+				if (addRef && built && geomsRet.Count > 0)
 				{
 					try
 					{
@@ -1454,7 +1456,7 @@ namespace ArcGIS.Core.Internal
 				return true;
 
 			var count = buffer1.Length;
-		    if (buffer2.Length != count)
+		    if (buffer2 == null || buffer2.Length != count)
 			    return false;
 
 		    for (int i = 0; i < count; i++)
