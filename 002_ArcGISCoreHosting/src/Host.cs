@@ -157,8 +157,8 @@ namespace ArcGIS.Core.Hosting
         // gets a listed name.
         uiLang = new CultureInfo(customLocale);
       }
-      // The third argument is mode 0; the language passed is the culture's display name.
-      Host.InitializeAddInManagerEx(IntPtr.Zero, uiLang != null ? uiLang.DisplayName : "en-us", 0);
+      // The third argument is mode 0; the language passed is the culture's name.
+      Host.InitializeAddInManagerEx(IntPtr.Zero, uiLang != null ? uiLang.Name : "en-us", 0);
 
       // Marks the thread that ran Initialize as the core host thread in the native thread-local
       // store; the flag is set only after licensing and the add-in manager succeed.
