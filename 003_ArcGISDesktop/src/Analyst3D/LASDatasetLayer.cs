@@ -119,9 +119,9 @@ namespace ArcGIS.Desktop.Analyst3D
 
       if (prop == LayerProperty.EDLEnabled)
         this.EDLEnabled = (bool)value;
-      if (prop == LayerProperty.EDLStrength)
+      else if (prop == LayerProperty.EDLStrength)
         this.EDLStrength = (double)value;
-      if (prop == LayerProperty.EDLRadius)
+      else if (prop == LayerProperty.EDLRadius)
         this.EDLRadius = (double)value;
       else
         base.SyncProperty(prop, value);
@@ -172,6 +172,9 @@ namespace ArcGIS.Desktop.Analyst3D
         CIMLASDatasetLayer lasDatasetLayer = cimDef as CIMLASDatasetLayer;
         if (lasDatasetLayer == null)
           throw new Exception("Error querying renderer");
+
+        if (lasDatasetLayer.Renderers == null)
+          return null;
 
         // init renderer xmls for undo
         List<string> rendererXMLList = new List<string>();
