@@ -51,6 +51,9 @@ namespace ArcGIS.Desktop.Analyst3D
     // lock for display fields collections to avoid changing and refreshing the collections simultaneously
     private object _fieldsCollectionLock = new object();
 
+    // TOC selection collection that SelectedLayersChanged is currently attached to
+    private INotifyCollectionChanged _hookedSelectedLayers = null;
+
     /// <summary>
     /// Each subscription made here is undone in Uninitialize. Keep the two lists matched.
     /// </summary>
@@ -65,7 +68,8 @@ namespace ArcGIS.Desktop.Analyst3D
       MapClosedEvent.Subscribe(OnMapClosed, false);
 
       // subscribe to TOC selection changed event
-      Analyst3DModule.MappingInternal.ActiveTOC.SelectedLayers.CollectionChanged += SelectedLayersChanged;
+      HookSelectedLayers();
+      ActiveMapViewChangedEvent.Subscribe(OnActiveMapViewChanged, false);
 
       // subscribe to TOC layer removed event
       LayersRemovedEvent.Subscribe(OnTOCLayerRemoved, false);
@@ -226,7 +230,10 @@ namespace ArcGIS.Desktop.Analyst3D
       MapClosedEvent.Unsubscribe(OnMapClosed);
 
       // unsubscribe from TOC selection changed event
-      Analyst3DModule.MappingInternal.ActiveTOC.SelectedLayers.CollectionChanged -= SelectedLayersChanged;
+      ActiveMapViewChangedEvent.Unsubscribe(OnActiveMapViewChanged);
+      if (_hookedSelectedLayers != null)
+        _hookedSelectedLayers.CollectionChanged -= SelectedLayersChanged;
+      _hookedSelectedLayers = null;
 
       // unsubscribe from TOC layer removed event
       LayersRemovedEvent.Unsubscribe(OnTOCLayerRemoved);
@@ -497,6 +504,32 @@ namespace ArcGIS.Desktop.Analyst3D
       Clear();
 
       IsInitialized = false;
+    }
+
+    /// <summary>
+    /// Moves the selection handler to the selection collection of the current TOC.
+    /// </summary>
+    private void HookSelectedLayers()
+    {
+      var toc = Analyst3DModule.MappingInternal.ActiveTOC;
+      INotifyCollectionChanged layers = toc != null ? toc.SelectedLayers : null;
+      if (ReferenceEquals(_hookedSelectedLayers, layers))
+        return;
+      if (_hookedSelectedLayers != null)
+        _hookedSelectedLayers.CollectionChanged -= SelectedLayersChanged;
+      _hookedSelectedLayers = layers;
+      if (_hookedSelectedLayers != null)
+        _hookedSelectedLayers.CollectionChanged += SelectedLayersChanged;
+    }
+
+    /// <summary>
+    /// Follows the active view so selection changes of its TOC are observed.
+    /// </summary>
+    private void OnActiveMapViewChanged(ActiveMapViewChangedEventArgs obj)
+    {
+      HookSelectedLayers();
+      if (_hookedSelectedLayers != null)
+        SelectedLayersChanged(_hookedSelectedLayers, null);
     }
 
     /// <summary>
