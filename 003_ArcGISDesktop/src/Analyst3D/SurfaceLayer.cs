@@ -200,6 +200,10 @@ namespace ArcGIS.Desktop.Analyst3D
           SurfaceLayerRendererChangedEvents.Publish(new SurfaceLayerRendererChangedEventArgs(this));
         }));
       }
+      else
+      {
+        SurfaceLayerRendererChangedEvents.Publish(new SurfaceLayerRendererChangedEventArgs(this));
+      }
     }
 
     /// <summary>
