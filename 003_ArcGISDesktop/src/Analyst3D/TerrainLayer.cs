@@ -38,6 +38,9 @@ namespace ArcGIS.Desktop.Analyst3D
         if (terrainLayer == null)
           throw new Exception("Error querying renderer");
 
+        if (terrainLayer.Renderers == null)
+          return null;
+
         // init renderer xmls for undo
         List<string> rendererXMLList = new List<string>();
         foreach (var renderer in terrainLayer.Renderers)
