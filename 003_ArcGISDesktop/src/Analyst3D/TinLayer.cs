@@ -32,6 +32,9 @@ namespace ArcGIS.Desktop.Analyst3D
         if (tinLayer == null)
           throw new Exception("Error querying renderer");
 
+        if (tinLayer.Renderers == null)
+          return null;
+
         // init renderer xmls for undo
         List<string> rendererXMLList = new List<string>();
         foreach (var renderer in tinLayer.Renderers)
