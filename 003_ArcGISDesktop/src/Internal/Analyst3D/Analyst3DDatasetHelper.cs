@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D
 
           // create an Analyst3DDatasetHelper to register for service shut down
           IDesktopServiceRegisterSync service = _analyst3DDatasetService as IDesktopServiceRegisterSync;
-          if (_activeInstance == null)
+          if (_activeInstance == null || _activeInstance._disposed)
             _activeInstance = new Analyst3DDatasetHelper();
           // A service without IDesktopServiceRegisterSync gets no advise, so its cached reference
           // is kept for the rest of the process.
