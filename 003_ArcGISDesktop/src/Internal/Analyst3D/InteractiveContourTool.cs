@@ -76,20 +76,25 @@ namespace ArcGIS.Desktop.Internal.Analyst3D
                 return false;
 
             // The wait cursor stays on while the contour request runs; the crosshair is restored
-            // only after the await returns normally.
+            // once the await finishes, whether or not it succeeds.
             this.Cursor = Cursors.Wait;
-            // Only the clicked X and Y are sent; the third argument is passed as 0.
-            await InteractiveContourCreateClient.CreateContourAsync(Project.Current.GetID(),
-                ((ArcGIS.Desktop.Internal.Mapping.View)Analyst3DModule.MappingInternal.ActiveMapView).ViewerID,
-                map.URI.ToString(), activeLayer.URI.ToString(),
-                geom.X, geom.Y, 0);
+            try
+            {
+                // Only the clicked X and Y are sent; the third argument is passed as 0.
+                await InteractiveContourCreateClient.CreateContourAsync(Project.Current.GetID(),
+                    ((ArcGIS.Desktop.Internal.Mapping.View)Analyst3DModule.MappingInternal.ActiveMapView).ViewerID,
+                    map.URI.ToString(), activeLayer.URI.ToString(),
+                    geom.X, geom.Y, 0);
+            }
+            finally
+            {
+                // Clearing and then re-selecting the same layer keeps it as the selected surface for
+                // the next click.
+                Analyst3DModule.MappingInternal.ActiveTOC.ClearSelection();
+                Analyst3DModule.MappingInternal.ActiveTOC.SelectLayers(new List<Layer>() { activeLayer }, false);
 
-            // Clearing and then re-selecting the same layer keeps it as the selected surface for
-            // the next click.
-            Analyst3DModule.MappingInternal.ActiveTOC.ClearSelection();
-            Analyst3DModule.MappingInternal.ActiveTOC.SelectLayers(new List<Layer>() { activeLayer }, false);
-
-            this.Cursor = GetCursor("/ArcGIS.Desktop.Analyst3D;component/Cursors/crosshair.cur");
+                this.Cursor = GetCursor("/ArcGIS.Desktop.Analyst3D;component/Cursors/crosshair.cur");
+            }
             return true;
         }
     }
