@@ -66,6 +66,8 @@ internal class LasProfileEditorViewModel : DockPane
 
   private string _filePath = @"C:\ArcGIS\LasProfileJson.json";
 
+  private string _schemaName = "Hello";
+
   private ObservableCollection<ClassLabelVM> _classLabelVMs = [];
 
   private int _editClassCodeId;
@@ -128,7 +130,7 @@ internal class LasProfileEditorViewModel : DockPane
         var labelSet = ClassLabelVMs.Select(vm => vm.InitialLabel).ToImmutableList();
 
         // Create dto object
-        var updatedLasSchema = new LasSchema() { Name = "Hello", LabelSet = labelSet };
+        var updatedLasSchema = new LasSchema() { Name = _schemaName, LabelSet = labelSet };
 
         var operationResult = await LasSchemaService.Manager.GetSchemaProvider(FilePath).SaveSchemaAsync(updatedLasSchema);
 
@@ -180,6 +182,8 @@ internal class LasProfileEditorViewModel : DockPane
       
       return;
     }
+
+    _schemaName = lasSchema.Name;
 
     var labelSet = lasSchema.LabelSet ?? [];
 
