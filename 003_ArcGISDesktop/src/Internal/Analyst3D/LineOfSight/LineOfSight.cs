@@ -42,8 +42,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.LineOfSight
     // Graph Look/Feel
     private double _chartAxisMaximumX = 1.0;
     /// <summary>
-    /// The grid intervals raise PropertyChanged when set. The axis bounds below are written
-    /// straight to their fields during an update and raise none.
+    /// The grid intervals raise PropertyChanged when set. The axis bounds below are set during
+    /// an update and raise PropertyChanged as well.
     /// </summary>
     private double _chartGridIntervalX = 1.0;
     private double _chartGridIntervalY = 1.0;
@@ -397,9 +397,9 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.LineOfSight
         // runs from 100 to 164. A span under 5, including a flat line, gives 0.
         ChartGridIntervalY = Math.Floor(GridIntervalY);
 
-        _chartAxisMaximumX = Math.Ceiling(TargetX);
-        _chartAxisMinimumY = Math.Floor(minY);
-        _chartAxisMaximumY = Math.Ceiling(maxY);
+        SetProperty(ref _chartAxisMaximumX, Math.Ceiling(TargetX), () => ChartAxisMaximumX);
+        SetProperty(ref _chartAxisMinimumY, Math.Floor(minY), () => ChartAxisMinimumY);
+        SetProperty(ref _chartAxisMaximumY, Math.Ceiling(maxY), () => ChartAxisMaximumY);
       }, CancellationToken.None, TaskCreationOptions.AttachedToParent, QueuedTask.UIScheduler);
     }
   }
