@@ -29,6 +29,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
 		private bool _forceRecalculate;
 		private bool _enableForceRecalculate;
 		private string _statusNotes;
+		private bool _isUnsupportedDataType;
 
 		private object _returnsCollectionLock = new object();
 		private object _classCodesCollectionLock = new object();
@@ -164,7 +165,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
 				await CalculateProperties();
 
 				// success
-				ShowView = true;
+				if (!_isUnsupportedDataType)
+					ShowView = true;
 			}
 			catch (Exception ex)
 			{
@@ -269,9 +271,10 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
 			catch (Exception ex)
 			{
 				System.Diagnostics.Trace.WriteLine("--------> DatasetStatisticsViewModel : Initialize failed, exception while retrieving LAS dataset properties: \n" + ex);
-				return;
+				propertySet = null;
 			}
 
+			_isUnsupportedDataType = propertySet == null;
 			if (propertySet == null)
 			{
 				// the dataset stats should always be available... If unsupported by the datasource, then the data type is the problem
