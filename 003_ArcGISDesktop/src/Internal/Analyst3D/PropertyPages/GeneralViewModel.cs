@@ -64,6 +64,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
     public ObservableCollection<ExtentItem> ExtentCollection => _extentCollection;
 
     private bool _isCalculateUncompressedDataSizeEnabled = true;
+    private bool _isUnsupportedDataType;
 
     private GeneralViewModel()
     {
@@ -190,7 +191,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
 
         // The view is shown only when both tasks finished; any exception takes the catch branch
         // and leaves it hidden.
-        ShowView = true;
+        if (!_isUnsupportedDataType)
+          ShowView = true;
       }
       catch (Exception ex)
       {
@@ -296,9 +298,10 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
       catch (Exception ex)
       {
         System.Diagnostics.Trace.WriteLine("--------> GeneralViewModel : Initialize failed, exception while retrieving LAS dataset properties: \n" + ex);
-        return;
+        lasPropSet = null;
       }
 
+      _isUnsupportedDataType = lasPropSet == null;
       if (lasPropSet == null)
       {
         ShowView = false;
