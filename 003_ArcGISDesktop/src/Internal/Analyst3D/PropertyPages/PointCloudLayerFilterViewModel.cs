@@ -175,7 +175,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
                   // length. Otherwise raw codes are listed with their number as the description.
                   if (classCodesLabels.Item1 != null && classCodesLabels.Item2 != null && classCodesLabels.Item1.GetLength(0) > 0 && classCodesLabels.Item1.GetLength(0) == classCodesLabels.Item2.GetLength(0))
                   {                    
-                    lock (_classCodesCollection)
+                    lock (_classCodesCollectionLock)
                     {
                       // populate checkbox collection
                       for (int i = 0; i < classCodesLabels.Item1.GetLength(0); i++)
@@ -292,7 +292,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
                   Tuple<int[], string[]> classFlagsLabels = await Analyst3DModule.InternalQueryPointCloudAttributeLabels(Project.Current.GetID(), _layer.URI, PointCloudLayerUtils.PointCloudRendererFields.Flags, false, Progressor.None);
                   if (classFlagsLabels.Item1 != null && classFlagsLabels.Item2 != null && classFlagsLabels.Item1.GetLength(0) > 0 && classFlagsLabels.Item1.GetLength(0) == classFlagsLabels.Item2.GetLength(0))
                   {
-                    lock (_classFlagsCollection)
+                    lock (_classFlagsCollectionLock)
                     {
                       // populate checkbox collection
                       for (int i = 0; i < classFlagsLabels.Item1.GetLength(0); i++)
@@ -305,9 +305,9 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
                         {
                           // RequiredSetBits is tested first, so a bit listed in both arrays loads
                           // as checked.
-                          if (Array.Exists(flagsFilter.RequiredSetBits, bit => bit == classFlagsLabels.Item1[i]))
+                          if (flagsFilter.RequiredSetBits != null && Array.Exists(flagsFilter.RequiredSetBits, bit => bit == classFlagsLabels.Item1[i]))
                             filterAttrbItem.IsChecked = true;
-                          else if (Array.Exists(flagsFilter.RequiredClearBits, bit => bit == classFlagsLabels.Item1[i]))
+                          else if (flagsFilter.RequiredClearBits != null && Array.Exists(flagsFilter.RequiredClearBits, bit => bit == classFlagsLabels.Item1[i]))
                             filterAttrbItem.IsChecked = false;
                         }
 
@@ -331,9 +331,9 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.PropertyPages
                           filterAttrbItem.IsChecked = null; // default
                           if (flagsFilter != null)
                           {
-                            if (Array.Exists(flagsFilter.RequiredSetBits, bit => bit == flags[i]))
+                            if (flagsFilter.RequiredSetBits != null && Array.Exists(flagsFilter.RequiredSetBits, bit => bit == flags[i]))
                               filterAttrbItem.IsChecked = true;
-                            else if (Array.Exists(flagsFilter.RequiredClearBits, bit => bit == flags[i]))
+                            else if (flagsFilter.RequiredClearBits != null && Array.Exists(flagsFilter.RequiredClearBits, bit => bit == flags[i]))
                               filterAttrbItem.IsChecked = false;
                           }
 
