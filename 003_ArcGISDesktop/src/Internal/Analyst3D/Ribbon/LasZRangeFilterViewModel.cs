@@ -222,6 +222,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Ribbon
             // The old parameters are captured before the operation, so undo restores the state
             // this edit replaced.
             var oldFilterParams = _currentFilterParams;
+            _currentFilterParams = updatedFilterParams;
 
             // The layer is located again by URI when the operation runs. This lets undo and redo
             // work after the selection changes, and they do nothing if the layer has been removed.
