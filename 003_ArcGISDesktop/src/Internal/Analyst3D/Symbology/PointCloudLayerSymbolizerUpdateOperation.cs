@@ -66,12 +66,12 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
       await QueuedTask.Run(() =>
       {
         newPointCloudRenderer = XmlUtil.DeserializeXMLEx<CIMPointCloudRenderer>(_newItem.SymbolizerXML);
-        oldPointCloudRenderer = XmlUtil.DeserializeXMLEx<CIMPointCloudRenderer>(_oldItem.SymbolizerXML);
+        oldPointCloudRenderer = _oldItem == null ? null : XmlUtil.DeserializeXMLEx<CIMPointCloudRenderer>(_oldItem.SymbolizerXML);
       });
 
       // doOperation true stops UpdateDockPane once the renderer is applied. On the first run the
       // pane is left as it is; only Undo and Redo move it.
-      await UpdateDockPane(_newItem, _oldItem.RendererType != _newItem.RendererType,
+      await UpdateDockPane(_newItem, _oldItem?.RendererType != _newItem.RendererType,
         string.Compare(_newItem.SymbologyDockPaneViewModelType, "Advanced", true) == 0, doOperation: true);
       
     }
@@ -86,12 +86,12 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
       await QueuedTask.Run(() =>
       {
         newPointCloudRenderer = XmlUtil.DeserializeXMLEx<CIMPointCloudRenderer>(_newItem.SymbolizerXML);
-        oldPointCloudRenderer = XmlUtil.DeserializeXMLEx<CIMPointCloudRenderer>(_oldItem.SymbolizerXML);
+        oldPointCloudRenderer = _oldItem == null ? null : XmlUtil.DeserializeXMLEx<CIMPointCloudRenderer>(_oldItem.SymbolizerXML);
       });
 
       // The type-changed flag compares the old and new items in both directions, so Undo and Redo
       // rebuild the pane alike.
-      await UpdateDockPane(_newItem, _oldItem.RendererType != _newItem.RendererType,
+      await UpdateDockPane(_newItem, _oldItem?.RendererType != _newItem.RendererType,
         string.Compare(_newItem.SymbologyDockPaneViewModelType, "Advanced", true) == 0, doOperation: false);
     }
     public override bool CanRedo
@@ -186,7 +186,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
       {
         var previousPane = contentProvider.GetPreviousPageViewModel();
         var symbolPickerVM = contentProvider.SymbolizerBase as ArcGIS.Desktop.Internal.Mapping.Symbology.SymbolPickerViewModel;
-        if (item.SymbolsXML != null && item.SymbolsXML.Count > 0)
+        if (previousPane != null && item.SymbolsXML != null && item.SymbolsXML.Count > 0)
           await symbolPickerVM.InitAsync((ArcGIS.Desktop.Internal.Mapping.Symbology.ISymbolApply)previousPane, previousPane.SymbolViewingMode, item.SymbolsXML);
 
         if (previousPane != null)
