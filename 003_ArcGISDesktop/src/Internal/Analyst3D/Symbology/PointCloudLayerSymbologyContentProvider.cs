@@ -588,8 +588,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 				PointCloudRendererType.StretchRenderer,
 				PointCloudLayerUtils.PointCloudRendererFields.Elevation,
 				PointCloudFieldTransformType.NoTransformation);
-			// Nothing in this class sets an item back to Visible after this initialization. Once
-			// collapsed, an item stays hidden until InitializeRenderItems runs again.
+			// SetRendererItemsVisibility recomputes each item's visibility for the selected
+			// layer every time it runs.
 			item.Visible = Visibility.Visible;
 			_rendererItemsDict.TryAdd(PointCloudRendererType.StretchRenderer, item);
 
@@ -664,14 +664,10 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 			finally
 			{
 				// update
-				if (rgbFields == null)
-					_rendererItemsDict[PointCloudRendererType.RGBRenderer].Visible = Visibility.Collapsed;
-				if (stretchFields == null)
-					_rendererItemsDict[PointCloudRendererType.StretchRenderer].Visible = Visibility.Collapsed;
-				if (classBreaksFields == null)
-					_rendererItemsDict[PointCloudRendererType.ClassBreaksRenderer].Visible = Visibility.Collapsed;
-				if (uniqueValueFields == null)
-					_rendererItemsDict[PointCloudRendererType.UniqueValueRenderer].Visible = Visibility.Collapsed;
+				_rendererItemsDict[PointCloudRendererType.RGBRenderer].Visible = rgbFields == null ? Visibility.Collapsed : Visibility.Visible;
+				_rendererItemsDict[PointCloudRendererType.StretchRenderer].Visible = stretchFields == null ? Visibility.Collapsed : Visibility.Visible;
+				_rendererItemsDict[PointCloudRendererType.ClassBreaksRenderer].Visible = classBreaksFields == null ? Visibility.Collapsed : Visibility.Visible;
+				_rendererItemsDict[PointCloudRendererType.UniqueValueRenderer].Visible = uniqueValueFields == null ? Visibility.Collapsed : Visibility.Visible;
 
 				_rendererItems.Clear();
 				// A new list instance is assigned, so SetProperty sees a change and the gallery
