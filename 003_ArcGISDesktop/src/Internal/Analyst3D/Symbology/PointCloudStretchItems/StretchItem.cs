@@ -45,6 +45,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology.PointCloudStretchItems
 
     private bool _canEditStats = true;
     private bool _hasStats = false;
+    private int _minMaxQueryVersion = 0;
 
     #endregion
 
@@ -192,15 +193,19 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology.PointCloudStretchItems
 
     /// <summary>
     /// Derives the percents from the current value range. Stats editing is turned off while the
-    /// query runs and is restored in finally, even on failure. Errors are logged and shown on the
-    /// dock pane, not rethrown.
+    /// query runs and is restored in finally by the latest call, even on failure. Errors are logged
+    /// and shown on the dock pane, not rethrown.
     /// </summary>
     public async Task UpdateMinMax(bool updateRenderer)
     {
+      int version = ++_minMaxQueryVersion;
       try
       {
         CanEditStats = false;
         Tuple<int, int> percentile = await _stretchSymbolizerViewModel.QueryPercentMinMax(_minValue, _maxValue);
+
+        if (version != _minMaxQueryVersion)
+          return;
 
         // The percent fields are written directly so that computed percents do not raise
         // MinPercentChanged or MaxPercentChanged.
@@ -227,7 +232,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology.PointCloudStretchItems
       }
       finally
       {
-        CanEditStats = true;
+        if (version == _minMaxQueryVersion)
+          CanEditStats = true;
       }
     }
 
