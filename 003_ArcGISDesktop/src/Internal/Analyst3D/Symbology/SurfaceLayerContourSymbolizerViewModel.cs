@@ -375,8 +375,14 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 																this.SelectedLayer.Map.DefaultViewingMode, 
 																symbolsXML);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+				Trace.WriteLine("--- Symbology dock pane : begin ---");
+				Trace.WriteLine(e.Message);
+				Trace.WriteLine("--- Symbology dock pane : end ---");
+
+				this.DockPaneErrorState = true;
+				this.DockPaneErrorInfo = Internal.Analyst3D.LocalResources.SurfaceLayerRendererRes.RendererOperationFailed;
 			}
 
         }
@@ -393,9 +399,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
         ///</param>
         public override void Dispose(bool garbageCollector)
         {
-            // A view model that never finished initializing is not disposed at all, including its
-            // base.
-            if (Disposed || ViewModelInitialized == false)
+            // A view model that is already disposed is not disposed again.
+            if (Disposed)
                 return;
 
 			// A finalizer call passes true, so commands are disconnected and the collection is
