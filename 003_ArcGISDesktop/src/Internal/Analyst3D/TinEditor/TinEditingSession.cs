@@ -350,7 +350,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
           Analyst3DModule.Analyst3DDatasetService.TinDatasetSave(Project.Current.GetID(), _tinLayer.URI);
           _isDirty = false;
         }
-        catch { }
+        catch { throw; }
       }, TaskCreationOptions.None);
     }
 
@@ -397,7 +397,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
       // prompt.
       if (System.IO.Directory.Exists(tinPath))
       {
-        if (DialogManager.ShowMessageBox(TinDatasetRes.OverwriteConfirmation, TinDatasetRes.SetToConstrainedWarningTitle, Wpf.MessageBoxButton.YesNo, Wpf.MessageBoxImage.Question) == Wpf.MessageBoxResult.No)
+        if (DialogManager.ShowMessageBox(TinDatasetRes.OverwriteConfirmation, TinDatasetRes.SaveTinAs, Wpf.MessageBoxButton.YesNo, Wpf.MessageBoxImage.Question) == Wpf.MessageBoxResult.No)
           return Task.CompletedTask;
       }
 
