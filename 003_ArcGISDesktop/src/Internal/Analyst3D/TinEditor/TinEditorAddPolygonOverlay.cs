@@ -181,9 +181,9 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 		/// <summary>
 		/// Empty here; the subclasses declare their own titles.
 		/// </summary>
-		public string OpenedTitle { get => String.Empty; }
+		public virtual string OpenedTitle { get => String.Empty; }
 
-		public string ClosedTitle { get => String.Empty; }
+		public virtual string ClosedTitle { get => String.Empty; }
 
 		public void OnShowInformation()
 		{
@@ -202,12 +202,12 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 		}
 
 		/// <summary>
-		/// This hides the base member rather than overriding it, so access through the base type or
-		/// the interface gets the base value.
+		/// This overrides the base member, so access through the base type or the interface gets
+		/// the clip title.
 		/// </summary>
-		public string OpenedTitle { get => TinDatasetRes.AddClipPolygon; }
+		public override string OpenedTitle { get => TinDatasetRes.AddClipPolygon; }
 
-		public string ClosedTitle { get => TinDatasetRes.AddClipPolygon; }
+		public override string ClosedTitle { get => TinDatasetRes.AddClipPolygon; }
 
 	}
 	internal class TinEditorAddErasePolygonOverlayModel : TinEditorAddPolygonOverlayModel
@@ -218,12 +218,12 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 		}
 
 		/// <summary>
-		/// This hides the base member rather than overriding it, so access through the base type or
-		/// the interface gets the base value.
+		/// This overrides the base member, so access through the base type or the interface gets
+		/// the erase title.
 		/// </summary>
-		public string OpenedTitle { get => TinDatasetRes.AddErasePolygon; }
+		public override string OpenedTitle { get => TinDatasetRes.AddErasePolygon; }
 
-		public string ClosedTitle { get => TinDatasetRes.AddErasePolygon; }
+		public override string ClosedTitle { get => TinDatasetRes.AddErasePolygon; }
 
 	}
 }
