@@ -96,21 +96,22 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 				return;
 
 #pragma warning disable VSTHRD110
+			_inInterpolateZ = true;
 			QueuedTask.Run(async () =>
 			{
-				_inInterpolateZ = true;
 				double x = double.NaN;
 				double y = double.NaN;
 				double z = double.NaN;
 				// All three values start as NaN and are filled in by the session. z stays NaN when
 				// no node is near.
 				session.NeareastNodeHeight(ref x, ref y, ref z);
-				if (!double.IsNaN(z))
+				if (!double.IsNaN(z) && vm.TargetNode == null)
 				{
 					vm.Height = z;
 					// Update highlight
-					if (!double.IsNaN(x) && !double.IsNaN(_lastNodeX) && Math.Abs(x - _lastNodeX) > 1e-8 &&
-						!double.IsNaN(y) && !double.IsNaN(_lastNodeY) && Math.Abs(y - _lastNodeY) > 1e-8)
+					if (!double.IsNaN(x) && !double.IsNaN(y) &&
+						(double.IsNaN(_lastNodeX) || double.IsNaN(_lastNodeY) ||
+						 Math.Abs(x - _lastNodeX) > 1e-8 || Math.Abs(y - _lastNodeY) > 1e-8))
 					{
 						await session.HighlightTinElementAtMousePosition(esriTinElementType.esriTinNode);
 					}
