@@ -20,6 +20,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
 		public ObservableCollection<PyramidLevelVM> PyramidLevelVMs { get; }
 
 		private bool _hasUserEdits = false;
+		private int _resetVersion = 0;
 		private PyramidLevelVM _selectedPyramidLevelVM;
 
 		public PyramidLevelsDefinitionVM(TerrainWizardViewModel parent)
@@ -68,7 +69,12 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
 		public bool HasUserEdits
 		{
 			get => _hasUserEdits;
-			private set => SetProperty(ref _hasUserEdits, value, () => HasUserEdits);
+			private set
+			{
+				if (value)
+					_resetVersion++;
+				SetProperty(ref _hasUserEdits, value, () => HasUserEdits);
+			}
 		}
 
 		/// <summary>
@@ -206,8 +212,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
 			foreach (var vm in removingVMs)
 				PyramidLevelVMs.Remove(vm);
 
-			// Except also collapses duplicate levels that are still in the list.
-			PyramidLevels = PyramidLevels.Except(removingPyramidLevels).ToImmutableList();
+			// RemoveRange removes one matching copy per selected level, so duplicates that remain are kept.
+			PyramidLevels = PyramidLevels.RemoveRange(removingPyramidLevels);
 			// assigning PyramidLevels will trigger UpdateLevelVMs via its setter
 			HasUserEdits = true;
 			_parent.OnPyramidLevelVMsRemoved(removingVMs);
@@ -248,12 +254,15 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
 		/// </summary>
 		public async void ResetPyramidLevels()
 		{
+			var version = ++_resetVersion;
 			if (_parent.FeatureDataset != null && _parent.SelectedClasses.Count > 0)
 			{
 				double avgPointSpacing = _parent.AveragePointSpacing ?? 0;
 				if (_parent.AveragePointSpacing is not null)
 				{
 					var levels = await TerrainPyramidCalculator.CalculatePyramidLevels(_parent.FeatureDataset, _parent.SelectedClasses, avgPointSpacing, _parent.SelectedTerrainPyramidType);
+					if (version != _resetVersion)
+						return;
 					// An empty calculation result falls back to the single level (1, 1000).
 					PyramidLevels = levels.Count > 0 ? [.. levels] : [new PyramidLevel(1, 1000)];
 				}
