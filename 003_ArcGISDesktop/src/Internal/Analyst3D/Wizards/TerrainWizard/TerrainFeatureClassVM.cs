@@ -113,6 +113,7 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
                         GroupNumber = null;
 
                     NotifyPropertyChanged(nameof(IsResolutionBoundsEditable));
+                    RefreshGroupingErrors();
                     // Each surface type has its own default bounds, so defaults are reapplied
                     // unless the user has already picked levels.
                     ResetBoundsIfNotEditedByUser();
@@ -177,11 +178,22 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
             get => _groupNumber;
             internal set
             {
+                var previousGroupNumber = _groupNumber;
                 if (!SetProperty(ref _groupNumber, value, "GroupNumber"))
                     return;
 
                 NotifyPropertyChanged(nameof(IsGrouped));
                 RefreshGroupingErrors();
+
+                if (previousGroupNumber.HasValue)
+                {
+                    foreach (var classVM in Parent.SelectedClasses
+                                 .Where(classVM => classVM.GroupNumber == previousGroupNumber).ToList())
+                    {
+                        classVM.NotifyPropertyChanged(nameof(HasGroupError));
+                        classVM.NotifyPropertyChanged(nameof(GroupErrorDescription));
+                    }
+                }
             }
         }
 
@@ -230,9 +242,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
         /// </summary>
         private void RefreshGroupingErrors()
         {
-            // An ungrouped class has no group error to refresh, and an ungrouped class whose group
-            // was just cleared is handled here as well, so its former group mates are not
-            // notified.
+            // An ungrouped class has no group error to refresh; when a group is cleared, the
+            // GroupNumber setter notifies the former group mates.
             if (!IsGrouped)
                 return;
 
