@@ -136,11 +136,12 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Wizards.TerrainWizard
 
 			IReadOnlyList<PyramidLevel> defaultResult = [new PyramidLevel(1, 1000)];
 
-			FeatureDataset fd = ItemFactory.Instance.GetDataset(featureDataset) as FeatureDataset;
+			using FeatureDataset fd = ItemFactory.Instance.GetDataset(featureDataset) as FeatureDataset;
 			if (fd is null)
 				return defaultResult;
 
-			SpatialReference sn = fd.GetDefinition().GetSpatialReference();
+			using FeatureDatasetDefinition fdDefinition = fd.GetDefinition();
+			SpatialReference sn = fdDefinition.GetSpatialReference();
 
 			// must have linear units to calculate the pyramids.
 			if (sn.Unit.UnitType != UnitType.Linear)
