@@ -24,7 +24,7 @@ namespace ServiceContracts
             [In, MarshalAs(UnmanagedType.I4)] int projectID,
             [In, MarshalAs(UnmanagedType.BStr)] string mapPath,
             [In, MarshalAs(UnmanagedType.BStr)] string layerPath,
-            [In] [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.Struct, SizeParamIndex = 3)] ICIMPayload[] symbolizerPayloads,
+            [In] [MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.Struct)] ICIMPayload[] symbolizerPayloads,
             [In] [MarshalAs(UnmanagedType.VariantBool)] bool redrawMap, [In, MarshalAs(UnmanagedType.I4)] eLayerUpdateHint updateHint);
         void UpdateSurfaceLayerRendererColorScheme([In, MarshalAs(UnmanagedType.I4)] int projectID,[In, MarshalAs(UnmanagedType.BStr)] string mapPath,[In, MarshalAs(UnmanagedType.BStr)] string layerPath,[In, MarshalAs(UnmanagedType.BStr)] string colorRampXML,[In, MarshalAs(UnmanagedType.I4)] int rendererIndex);
         ICIMPayload CreateSurfaceLayerRenderer([In, MarshalAs(UnmanagedType.I4)] int projectID,[In, MarshalAs(UnmanagedType.BStr)]string mapPath,[In, MarshalAs(UnmanagedType.BStr)]string layerPath,[In, MarshalAs(UnmanagedType.BStr)]string rendererType);
