@@ -654,14 +654,16 @@ namespace ArcGIS.Desktop.Aviation.Annotation
                 if (TargetLinkedTable == null)
                     foreach (AnnotationLayer layer in MapView.Active.Map.GetLayersAsFlattenedList().OfType<AnnotationLayer>())
                     {
-                        Table table = layer?.GetTable();
-                        if (table != null)
+                        using (Table table = layer?.GetTable())
                         {
-                            using (Datastore datastore = table.GetDatastore())
+                            if (table != null)
                             {
-                                TargetLinkedTable = FindLinkedTableOn(sTargetWorkspaceDescription, sTargetLinkedCartoTable, datastore);
-                                if (TargetLinkedTable != null)
-                                    break;  // exit anno layers loop
+                                using (Datastore datastore = table.GetDatastore())
+                                {
+                                    TargetLinkedTable = FindLinkedTableOn(sTargetWorkspaceDescription, sTargetLinkedCartoTable, datastore);
+                                    if (TargetLinkedTable != null)
+                                        break;  // exit anno layers loop
+                                }
                             }
                         }
                     }
