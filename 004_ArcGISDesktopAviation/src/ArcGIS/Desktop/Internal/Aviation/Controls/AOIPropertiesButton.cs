@@ -27,7 +27,7 @@ namespace ArcGIS.Desktop.Internal.Aviation.Controls
         {
             // The map list holds just the active map, and the page is opened at the identification
             // page by its id.
-            if (AviationModule.MappingInternal.ActiveMapView.Map != null)
+            if (AviationModule.MappingInternal.ActiveMapView?.Map != null)
                 // show/hide map Map Properties page.
                 AviationModule.MappingInternal.ShowMapProperties(
                   new List<Map>() { AviationModule.MappingInternal.ActiveMapView.Map }, null, "esri_aviation_mapIDPage", true);
