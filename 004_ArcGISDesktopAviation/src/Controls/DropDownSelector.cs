@@ -187,6 +187,7 @@ namespace ArcGIS.Desktop.Aviation.Controls
             if (_selectedItemsList != null && _selectedItemsList.Where(x => String.Equals(x, item.Name, StringComparison.OrdinalIgnoreCase)).FirstOrDefault() != null)
             {
                 DisplayItemsList.Add(item.ToString());
+                item.IsChecked = true;
             }
             return toReturn;
         }
