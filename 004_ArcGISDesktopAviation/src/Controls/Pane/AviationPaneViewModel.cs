@@ -65,6 +65,7 @@ namespace ArcGIS.Desktop.Aviation.Controls.Pane
             }
             catch (Exception ex)
 			{
+				ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
 				Close();
 			}
 		}
