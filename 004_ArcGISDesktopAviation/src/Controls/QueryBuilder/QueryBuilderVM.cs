@@ -22,6 +22,7 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
         /// the same workspace skip deserialization.
         /// </summary>
         private static Dictionary<string, Dictionary<string, CIMDataConnection>> _cachedConnections = new();
+        private static readonly object _cacheLock = new object();
         private string _CIMWorkspaceConnectionString = "";
         private IQuery Query;
         private QueryBuilderMode _queryBuilderMode;
@@ -145,13 +146,13 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
 
             // Creates the inner table map for this workspace up front; GetSourceDataConnections
             // returns nothing when this entry is absent.
+            lock (_cacheLock)
             if (!_cachedConnections.ContainsKey(_CIMWorkspaceConnectionString))
             {
                 _cachedConnections[_CIMWorkspaceConnectionString] = new Dictionary<string, CIMDataConnection>();
             }
 
-            // Enabled and initialized state follow the expression's State; only this constructor
-            // subscribes, so the two-argument constructor never updates them from State changes.
+            // Enabled and initialized state follow the expression's State.
             QueryExpression.PropertyChanged += QueryExpression_PropertyChanged;
         }
 
@@ -178,10 +179,10 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
         }
 
         /// <summary>
-        /// Does not create the workspace cache entry, so unless another instance already created
-        /// it, loading connections yields an empty list and initialization stops early.
+        /// Creates the workspace cache entry and subscribes to State through the single-argument
+        /// constructor.
         /// </summary>
-        public QueryBuilderVM(string workspaceConnection, IQuery model)
+        public QueryBuilderVM(string workspaceConnection, IQuery model) : this(workspaceConnection)
         {
             _CIMWorkspaceConnectionString = workspaceConnection;
             Query = model;
@@ -201,6 +202,8 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
 
             try
             {
+                HasError = false;
+                ErrorMessage = string.Empty;
                 Query = model;
                 await InitializeQueryBuilder(model);
             }
@@ -218,9 +221,12 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
                 IsInitializing = true;
                 var SourceConnections = await GetSourceDataConnections(model);
                 // With no resolvable tables the expression is left untouched, and IsInitializing
-                // stays true because the reset below is skipped.
+                // is reset before returning.
                 if (SourceConnections.Count <= 0)
+                {
+                    IsInitializing = false;
                     return;
+                }
 
                 //Get a array of CIMDataConnection objects. This is needed in order to initialize the QueryBuilder
                 var connectionArray = SourceConnections.ToArray();
@@ -270,13 +276,20 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
                 //Performance bottleneck, lets convert the tables to DataConnection once.
                 await QueuedTask.Run(async () =>
                 {
-                    if (_cachedConnections.ContainsKey(_CIMWorkspaceConnectionString))
+                    Dictionary<string, CIMDataConnection> workspaceCache = null;
+                    lock (_cacheLock)
+                        _cachedConnections.TryGetValue(_CIMWorkspaceConnectionString, out workspaceCache);
+                    if (workspaceCache != null)
                     {
                         foreach (string name in sourceNames)
                         {
-                            if (_cachedConnections[_CIMWorkspaceConnectionString].ContainsKey(name))
+                            CIMDataConnection cachedConnection = null;
+                            bool isCached;
+                            lock (_cacheLock)
+                                isCached = workspaceCache.TryGetValue(name, out cachedConnection);
+                            if (isCached)
                             {
-                                SourceConnections.Add((_cachedConnections[_CIMWorkspaceConnectionString][name]));
+                                SourceConnections.Add(cachedConnection);
                             }
                             else
                             {
@@ -290,7 +303,8 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
                                 {
                                     // Only successful results are cached, so a name that failed is
                                     // retried on the next load.
-                                    _cachedConnections[_CIMWorkspaceConnectionString][name] = Connection;
+                                    lock (_cacheLock)
+                                        workspaceCache[name] = Connection;
                                     SourceConnections.Add(Connection);
                                 }
                             }
@@ -327,12 +341,14 @@ namespace ArcGIS.Desktop.Aviation.Controls.QueryBuilder
                     }
                 case (QueryBuilderExpressionAction.CancelExpression):
                 {
-                        // Cancel discards the edited expression and rebuilds it from the saved
-                        // query; because IsInitialized is usually still true, UpdateQuery may
-                        // return without rebuilding.
+                        // Cancel discards the edited expression and rebuilds a fresh one from the
+                        // saved query.
                         _queryExpression.Clear();
                         _queryExpression.Dispose();
-                        await UpdateQuery(Query);
+                        var freshExpression = new QueryBuilderExpression() { Mode = _queryBuilderMode };
+                        freshExpression.PropertyChanged += QueryExpression_PropertyChanged;
+                        SetProperty(ref _queryExpression, freshExpression, () => QueryExpression);
+                        await UpdateQuery(Query, true);
                         break;
                     }
 
