@@ -12,7 +12,7 @@ using System.Xml.Linq;
 namespace ArcGIS.Desktop.Aviation.Controls.Selectors
 {
     /// <summary>
-    /// Checklist view model that keeps _SelectedItems as item names, matched case-sensitively, and
+    /// Checklist view model that keeps _SelectedItems as item names, matched case-insensitively, and
     /// raises events when picks change.
     /// </summary>
     internal class SelectorViewModel : ViewModelBase
@@ -33,10 +33,10 @@ namespace ArcGIS.Desktop.Aviation.Controls.Selectors
             _Items = items;
             _SelectedItems = new ObservableCollection<string>();
             Selectables = new ObservableCollection<SelectableItem>();
-            // Items are built before CollectionChanged is hooked, so these first items get no item
-            // handler and their ticks do not update _SelectedItems.
-            GenerateSelectableItems(items);
+            // Items are built after CollectionChanged is hooked, so these first items get an item
+            // handler and their ticks update _SelectedItems.
             Selectables.CollectionChanged += Selectables_CollectionChanged;
+            GenerateSelectableItems(items);
             PropertyChanged += SelectorPropertyChanged;
         }
 
@@ -98,22 +98,22 @@ namespace ArcGIS.Desktop.Aviation.Controls.Selectors
 
                 if (item.IsChecked)
                 {
-                    // Contains is case-sensitive here, unlike the case-insensitive matching used
-                    // when generating items. The event text passed is "Un Selected" on a tick and
-                    // "Selected" on an untick.
-                    if (!_SelectedItems.Contains(item.Name))
+                    // Names are matched case-insensitively, as when generating items. The event
+                    // text passed is "Selected" on a tick and "Un Selected" on an untick.
+                    if (!_SelectedItems.Any(o => string.Equals(o, item.Name, StringComparison.OrdinalIgnoreCase)))
                     {
                         _SelectedItems.Add(item.Name);
-                        OnSelectionMade("Un Selected");
+                        OnSelectionMade("Selected");
                         OnItemChecked(item.Name);
                     }
                 }
                 else if (!item.IsChecked)
                 {
-                    if (_SelectedItems.Contains(item.Name))
+                    string match = _SelectedItems.FirstOrDefault(o => string.Equals(o, item.Name, StringComparison.OrdinalIgnoreCase));
+                    if (match != null)
                     {
-                        _SelectedItems.Remove(item.Name);
-                        OnSelectionMade("Selected");
+                        _SelectedItems.Remove(match);
+                        OnSelectionMade("Un Selected");
                         OnItemChecked(item.Name);
                     }
                 }
