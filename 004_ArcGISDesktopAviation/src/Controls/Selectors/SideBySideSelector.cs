@@ -366,7 +366,10 @@ namespace ArcGIS.Desktop.Aviation.Controls.Selectors
 				foreach (var item in items)
 				{
 					SelectedItems.Remove(item);
-					UnselectedItems.Add(item);
+					if (!UnselectedItems.Contains(item))
+					{
+						UnselectedItems.Add(item);
+					}
 				}
 			}
 			else if (SelectedItem != null && !UnselectedItems.Contains(SelectedItem))
