@@ -31,9 +31,10 @@ namespace ArcGIS.Desktop.Aviation
 			// active when the user types.
 			extractionQueryPane = FrameworkApplication.Panes.ActivePane as ExtractionQueryVM;
 			base.OnTextChange(base.Text);
-			// Assumes the active pane is an ExtractionQueryVM; any other active pane makes the
-			// cast yield null here.
-			extractionQueryPane.ExtQueries.TableNameFilter = base.Text;
+			// Any active pane other than an ExtractionQueryVM makes the cast yield null here,
+			// and then no filter is applied.
+			if (extractionQueryPane != null)
+				extractionQueryPane.ExtQueries.TableNameFilter = base.Text;
 		}
     }
 }
