@@ -87,10 +87,10 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _firstCylinderRadius, value, () => FirstCylinderRadius))
+                if (SetProperty(ref _firstCylinderRadius, value, () => FirstCylinderRadius) && _firstCylinderRadius.HasValue)
                 {
-                    // CNSMeasurement takes a plain double, so a changed value is copied with
-                    // .Value. The same pattern repeats in every numeric setter below.
+                    // CNSMeasurement takes a plain double, so a changed non-null value is copied
+                    // with .Value. The same pattern repeats in every numeric setter below.
                     _cnsMeasurement.FirstCylinderRadius = _firstCylinderRadius.Value;
                 }
 
@@ -105,7 +105,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _coneRadius, value, () => ConeRadius))
+                if (SetProperty(ref _coneRadius, value, () => ConeRadius) && _coneRadius.HasValue)
                 {
                     _cnsMeasurement.ConeRadius = _coneRadius.Value;
                 }
@@ -121,7 +121,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _coneAngle, value, () => ConeAngle))
+                if (SetProperty(ref _coneAngle, value, () => ConeAngle) && _coneAngle.HasValue)
                 {
                     _cnsMeasurement.ConeAngle = _coneAngle.Value;
                 }
@@ -139,7 +139,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _secondCylinderRadius, value, () => SecondCylinderRadius))
+                if (SetProperty(ref _secondCylinderRadius, value, () => SecondCylinderRadius) && _secondCylinderRadius.HasValue)
                 {
                     _cnsMeasurement.SecondCylinderRadius = _secondCylinderRadius.Value;
                 }
@@ -156,7 +156,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _secondCylinderHeight, value, () => SecondCylinderHeight))
+                if (SetProperty(ref _secondCylinderHeight, value, () => SecondCylinderHeight) && _secondCylinderHeight.HasValue)
                 {
                     _cnsMeasurement.SecondCylinderHeight = _secondCylinderHeight.Value;
                 }
@@ -177,7 +177,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _AValue, value, () => AValue))
+                if (SetProperty(ref _AValue, value, () => AValue) && _AValue.HasValue)
                 {
                     _cnsMeasurement.A = _AValue.Value;
                 }
@@ -196,7 +196,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _bValue, value, () => bValue))
+                if (SetProperty(ref _bValue, value, () => bValue) && _bValue.HasValue)
                 {
                     _cnsMeasurement.b = _bValue.Value;
                 }
@@ -216,7 +216,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _hDirectionalValue, value, () => hDirectionalValue))
+                if (SetProperty(ref _hDirectionalValue, value, () => hDirectionalValue) && _hDirectionalValue.HasValue)
                 {
                     _cnsMeasurement.hDirectional = _hDirectionalValue.Value;
                 }
@@ -238,7 +238,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _RValue, value, () => RValue))
+                if (SetProperty(ref _RValue, value, () => RValue) && _RValue.HasValue)
                 {
                     _cnsMeasurement.r = _RValue.Value;
                 }
@@ -254,7 +254,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _DValue, value, () => DValue))
+                if (SetProperty(ref _DValue, value, () => DValue) && _DValue.HasValue)
                 {
                     _cnsMeasurement.D = _DValue.Value;
                 }
@@ -270,7 +270,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _HDirectionalValue, value, () => HDirectionalValue))
+                if (SetProperty(ref _HDirectionalValue, value, () => HDirectionalValue) && _HDirectionalValue.HasValue)
                 {
                     _cnsMeasurement.HDirectional = _HDirectionalValue.Value;
                 }
@@ -286,7 +286,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _LValue, value, () => LValue))
+                if (SetProperty(ref _LValue, value, () => LValue) && _LValue.HasValue)
                 {
                     _cnsMeasurement.L = _LValue.Value;
                 }
@@ -302,7 +302,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _PhiValue, value, () => PhiValue))
+                if (SetProperty(ref _PhiValue, value, () => PhiValue) && _PhiValue.HasValue)
                 {
                     _cnsMeasurement.Phi = _PhiValue.Value;
                 }
@@ -317,7 +317,7 @@ namespace ArcGIS.Desktop.Aviation.Models
             }
             set
             {
-                if (SetProperty(ref _degreeInput, value, () => DegreeInput))
+                if (SetProperty(ref _degreeInput, value, () => DegreeInput) && _degreeInput.HasValue)
                 {
                     _cnsMeasurement.DegreeInput = _degreeInput.Value;
                 }
