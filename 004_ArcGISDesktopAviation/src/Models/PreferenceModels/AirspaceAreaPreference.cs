@@ -112,6 +112,8 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
             _OriginalUnits = JSONObj.Value<string>("units");
             if (JSONObj.TryGetValue("flightleveloverride", out airspaceAreaFLOverrideToken))
                 _OriginalairspaceAreaFLOverride = JSONObj.Value<string>("flightleveloverride");
+            else
+                _OriginalairspaceAreaFLOverride = airspaceAreaFLOverride;
             _OriginalTypes = new List<string>(Types);
         }
 
@@ -133,8 +135,7 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
         }
 
         /// <summary>
-        /// airspaceAreaFLOverride is not compared, so changing only the override leaves Modified
-        /// unchanged.
+        /// airspaceAreaFLOverride is compared too, so changing only the override sets Modified.
         /// </summary>
         private void CheckIfModified()
         {
@@ -142,6 +143,7 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
                 HighLevel != _OriginalHighLevel ||
                 LowLevel != _OriginalLowLevel ||
                 Units != _OriginalUnits ||
+                airspaceAreaFLOverride != _OriginalairspaceAreaFLOverride ||
                 TypesCollectionChanged())
                 _Modified = true;
             else
@@ -189,10 +191,9 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
 
         public void RemoveType(string value)
         {
-            // The match test ignores case but List.Remove is case-sensitive, so a value that
-            // differs only in case is not removed.
+            // The match ignores case, so a value that differs only in case is removed.
             if (Types.Any(f => f.Equals(value, StringComparison.OrdinalIgnoreCase)))
-                Types.Remove(value);
+                Types.Remove(Types.First(f => f.Equals(value, StringComparison.OrdinalIgnoreCase)));
             CheckIfModified();
         }
 
@@ -207,6 +208,7 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
             Units = _OriginalUnits;
             airspaceAreaFLOverride = _OriginalairspaceAreaFLOverride;
             Types = new List<string>(_OriginalTypes);
+            CheckIfModified();
         }
     }
 }
