@@ -42,12 +42,14 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
         }
 
         /// <summary>
-        /// This constructor sets no _Original values; without JSON the originals stay null.
+        /// This constructor sets no filter default; without JSON the filter and its original stay null.
         /// </summary>
         public AirspaceLinesPreference(string json, string description, int oid) : base(json, description, oid)
         {
             Types = new List<string>();
             Labels = new List<string>();
+            _OriginalTypes = new List<string>(Types);
+            _OriginalLabels = new List<string>(Labels);
 
             if (!string.IsNullOrWhiteSpace(json))
                 LoadFromJSON();
@@ -113,7 +115,7 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
         /// </summary>
         private void CheckIfModified()
         {
-            if (!Filter.Equals(_OriginalFilter, StringComparison.OrdinalIgnoreCase) ||
+            if (!string.Equals(Filter, _OriginalFilter, StringComparison.OrdinalIgnoreCase) ||
             ClusterTolerance != _OriginalClusterTolerance ||
             MeasurementType != _OriginalMeasurementType ||
             !Utils.CompareStringLists(Types, _OriginalTypes) ||
@@ -153,10 +155,9 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
 
         public void RemoveType(string value)
         {
-            // The match test ignores case but List.Remove is case-sensitive, so a value that
-            // differs only in case is not removed.
+            // The match test ignores case, and entries that differ only in case are removed.
             if (Types.Any(o => o.Equals(value, StringComparison.OrdinalIgnoreCase)))
-                Types.Remove(value);
+                Types.RemoveAll(o => o.Equals(value, StringComparison.OrdinalIgnoreCase));
 
             CheckIfModified();
         }
@@ -172,7 +173,7 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
         public void RemoveLabel(string value)
         {
             if (Labels.Any(o => o.Equals(value, StringComparison.OrdinalIgnoreCase)))
-                Labels.Remove(value);
+                Labels.RemoveAll(o => o.Equals(value, StringComparison.OrdinalIgnoreCase));
             CheckIfModified();
         }
 
