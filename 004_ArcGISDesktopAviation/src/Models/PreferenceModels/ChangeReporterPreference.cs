@@ -35,7 +35,7 @@ namespace ArcGIS.Desktop.Aviation.Models.PreferenceModels
             TableFields = new List<KeyListPair>();
             _OriginalTables = new List<KeyListPair>();
 
-            if (!string.IsNullOrWhiteSpace(json))
+            if (!string.IsNullOrWhiteSpace(json) && JSONObj != null)
                 LoadFromJSON();
         }
         #endregion
