@@ -237,6 +237,9 @@ namespace ArcGIS.Desktop.Aviation.Models.Preferences
 						preference.AcceptEdits();
 					}
 
+					// Rows deleted on the server leave the list so they are not sent again.
+					_preferences.RemoveAll(p => deletedPrefs.Contains(p));
+
 					// The cache is cleared and then refilled from every non-deleted abbreviation
 					// preference, not only from the edited ones.
 					AviationModule.This.ClearCachedAbbreviateAnnotationPreferences(_workspaceDescription);
