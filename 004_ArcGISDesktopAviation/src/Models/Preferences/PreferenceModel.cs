@@ -36,11 +36,14 @@ namespace ArcGIS.Desktop.Aviation.Models.Preferences
 		/// </summary>
 		public PreferenceModel(Preference preference)
 		{
+			_Tags = new List<string>();
 			if (preference != null)
 			{
 				OID = preference.ObjectID;
 				Name = preference.Name;
 				Description = preference.Description;
+				if (preference.Tags != null)
+					Tags = new List<string>(preference.Tags);
 				Type = preference.Type;
 			}
 			else
