@@ -14,8 +14,8 @@ namespace ArcGIS.Desktop.Aviation.Models.Preferences
     internal class SummaryTablePreference : PreferenceModel
     {
         /// <summary>
-        /// Leaves every field unset, so FieldMap and KeyFields must be assigned before
-        /// CheckIfComplete reads their counts.
+        /// Leaves every field unset; CheckIfComplete treats an unset FieldMap or KeyFields as
+        /// incomplete.
         /// </summary>
         public SummaryTablePreference()
         {
@@ -147,8 +147,8 @@ namespace ArcGIS.Desktop.Aviation.Models.Preferences
             if (base.CheckIfComplete() &&
                 !string.IsNullOrWhiteSpace(this.SourceTable) &&
                 !string.IsNullOrWhiteSpace(this.TargetTable) &&
-                (this.FieldMap.Count > 0) &&
-                (this.KeyFields.Count > 0))
+                (this.FieldMap?.Count > 0) &&
+                (this.KeyFields?.Count > 0))
             {
                 return true;
             }
