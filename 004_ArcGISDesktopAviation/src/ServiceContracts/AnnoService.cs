@@ -47,6 +47,7 @@ namespace ArcGIS.Desktop.Aviation.ServiceContracts
       catch (Exception ex)
       {
         var msg = ex.Message;
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(msg);
       }
     }
 
