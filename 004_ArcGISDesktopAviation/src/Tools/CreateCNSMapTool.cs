@@ -111,6 +111,10 @@ namespace ArcGIS.Desktop.Aviation.Tools
       if (EmbeddableControl != null)
       {
         ((EmbeddableControl as CreateCNSVM) as PropertyChangedBase).PropertyChanged += CreateCNSMapTool_PropertyChanged; ;
+        if (EmbeddableControl is CreateCNSVM activeVm)
+        {
+          _IsOmni = activeVm.OptionEnum == esriCNSMethod.OmniDirectional;
+        }
       }
       //Calls the base class after performing additional work. Identical to OnToolActivate except this method may be awaited. 
       await base.OnToolActivateAsync(hasMapViewChanged);
@@ -289,7 +293,7 @@ namespace ArcGIS.Desktop.Aviation.Tools
 
 
         op.Create(currentTemplate.Layer, attributes);
-        await QueuedTask.Run(async () => await op.ExecuteAsync());
+        return await QueuedTask.Run(async () => await op.ExecuteAsync());
       }
       return true;
     }
@@ -306,6 +310,7 @@ namespace ArcGIS.Desktop.Aviation.Tools
           (EmbeddableControl as CreateCNSVM).ShowMissingVCS = false;
           (EmbeddableControl as CreateCNSVM).ShowMapFrameNotPCS = false;
           (EmbeddableControl as CreateCNSVM).ShowLayerNotPCS = false;
+          (EmbeddableControl as CreateCNSVM).ShowDifferentCoordinateSystem = false;
 
           var multipt = geometry as Multipoint;
           var cnsInfo = CurrentCNSInfo.CNSMeasurement;
