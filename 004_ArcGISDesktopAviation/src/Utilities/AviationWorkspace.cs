@@ -16,7 +16,7 @@ namespace ArcGIS.Desktop.Aviation.Utilities
     {
         #region Private fields
         /// <summary>
-        /// Stays null until InitializeAsync finds a "DATASETS" entry.
+        /// Stays empty until InitializeAsync finds a "DATASETS" entry.
         /// </summary>
         private List<AviationDataset> _datasets; // all datasets in workspace, including tables, feature classes, annotation classes, and relationship classes
         private INativePropertySet _workspacePropertySet;
@@ -34,6 +34,7 @@ namespace ArcGIS.Desktop.Aviation.Utilities
             _workspacePropertySet = workspacePropertySet;
             // initialize list of expected datasets that are missing from the workspace
             _missingExpectedDatasets = new List<string>();
+            _datasets = new List<AviationDataset>();
         }
 
         /// <summary>
@@ -85,8 +86,8 @@ namespace ArcGIS.Desktop.Aviation.Utilities
                 }
 
                 var workspace = new AviationWorkspace(queryWorkspaceProperties.DataConnection, workspacePropSet);
-                // If the workspace reply has no "DATASETS" key, _datasets stays null. Every later
-                // query method then throws on first use, and no missing datasets are recorded.
+                // If the workspace reply has no "DATASETS" key, _datasets stays empty, and no
+                // missing datasets are recorded.
                 if (workspacePropSet.ContainsKey("DATASETS"))
                 {
                     var datasets = DatasetsFromPropertySet(workspacePropSet);
