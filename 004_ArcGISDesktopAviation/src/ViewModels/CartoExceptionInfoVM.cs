@@ -186,7 +186,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                         var qdef = (layer as ArcGIS.Desktop.Mapping.StandaloneTable)?.GetTable() ?? (layer as FeatureLayer)?.GetTable();
                         if (qdef == null)
                         {
-                            return;
+                            continue;
                         }
 
                         using (var consdstore = qdef.GetDatastore())
@@ -214,6 +214,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                             catch { }
                             if (tableDefinition == null)
                             {
+                                oTable?.Dispose();
                                 return;
                             }
                             var referenceFieldName = tableDefinition.GetFields().FirstOrDefault(x => x.Name.ToUpper().Equals("REFERENCECLASS_TXT"));
@@ -222,6 +223,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                             var typeFieldName = tableDefinition.GetFields().FirstOrDefault(x => x.Name.ToLower().Contains("type"));
                             if (referenceFieldName == null || typeFieldName == null)
                             {
+                                oTable?.Dispose();
                                 return;
                             }
                             // Counts rows per reference class and type, for the selected map only.
@@ -251,6 +253,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                                     _listexceptionInfos[exceptionInfo] = count;
                                 }
                             }
+                            oTable.Dispose();
                         }
                     }
                 });
@@ -273,7 +276,6 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
                             if (fcvm == null)
                             { //if this is the first featureclass
                                 fcvm = new ExceptionInfoTreeViewItemViewModel(null, fcname) { IsExpanded = true };
-                                Children.AddEx(fcvm);
                             }
                             else if (fcvm.FeatureClassName != fcname)
                             { //if this is not the current featureclass then change the name and add the prev vm back to the Children collection
@@ -348,13 +350,13 @@ namespace ArcGIS.Desktop.Aviation.ViewModels
 
                             case 1:
                                 UpdateInclusionExclusionStatistic(messagelist, AviationRes.CartoExceptions_Included, AviationRes.CartoExceptions_Exclusions,
-                                    fcvm, featureInclusionItemVM, featureExclusionItemVM, cartoExceptionstuple.Item5, cartoExceptionstuple.Item7, cartoExceptionstuple.Item6,
+                                    fcvm, featureInclusionItemVM, featureExclusionItemVM, cartoExceptionstuple.Item5, cartoExceptionstuple.Item6, cartoExceptionstuple.Item7,
                                     cartoExceptionstuple.Item1, cartoExceptionstuple.Item2);
                                 break;
 
                             case 0:
                                 UpdateInclusionExclusionStatistic(messagelist, AviationRes.CartoExceptions_Excluded, AviationRes.CartoExceptions_Inclusions,
-                                    fcvm, featureExclusionItemVM, featureInclusionItemVM, cartoExceptionstuple.Item5, cartoExceptionstuple.Item7, cartoExceptionstuple.Item6,
+                                    fcvm, featureExclusionItemVM, featureInclusionItemVM, cartoExceptionstuple.Item5, cartoExceptionstuple.Item6, cartoExceptionstuple.Item7,
                                     cartoExceptionstuple.Item1, cartoExceptionstuple.Item2);
                                 break;
                         }
