@@ -231,10 +231,11 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
                 }
                 else
                 {
-                    // Assumes the active pane is the change reporter pane; with any other pane the
-                    // cast yields null and the next line throws.
+                    // Only the change reporter pane holds sessions; with any other pane active the
+                    // cast yields null and nothing is removed.
                     var crPane = FrameworkApplication.Panes.ActivePane as ChangeReporterPaneViewModel;
-                    crPane.SelectedSession.Children2.RemoveEx(this);
+                    if (crPane != null)
+                        crPane.SelectedSession.Children2.RemoveEx(this);
                 }
             }
         }
