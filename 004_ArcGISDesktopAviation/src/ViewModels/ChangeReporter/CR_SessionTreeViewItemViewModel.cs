@@ -193,7 +193,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 
             // A branch left with no children removes itself from its own parent, and this can
             // repeat all the way up; a root that empties is taken out of the selected session in
-            // the active change reporter pane.
+            // each open change reporter pane.
             if (Children.Count() <= 0) // need to remove the node from tree
             {
                 if (Parent != null)
@@ -202,7 +202,10 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
                 }
                 else
                 {
-                    ((FrameworkApplication.Panes.ActivePane as ChangeReporterPaneViewModel)).SelectedSession.Children2.RemoveEx(this);
+                    foreach (var pane in FrameworkApplication.Panes.OfType<ChangeReporterPaneViewModel>())
+                    {
+                        pane.SelectedSession?.Children2.RemoveEx(this);
+                    }
                 }
             }
         }
