@@ -381,6 +381,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
                 if (!result)
                 {
                     MessageBox.Show("Failed to retrieved attributes", "Error", MessageBoxButton.OK);
+                    LoadingValues = false;
                     return;
                 }
                 else
@@ -720,7 +721,10 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
                 if (layer is GroupLayer)
                 {
                     // A group with no match inside continues the outer loop.
-                    LayerToZoomTo(GroupLayerLayers(layer as GroupLayer), map, oids);
+                    var groupLayers = GroupLayerLayers(layer as GroupLayer);
+                    LayerToZoomTo(groupLayers, map, oids);
+                    if (ContainsSourceLayer(groupLayers))
+                        return;
                     continue;
                 }
                 else
@@ -741,6 +745,18 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
         }
 
 
+
+        private bool ContainsSourceLayer(HashSet<Layer> layers)
+        {
+            foreach (var l in layers)
+            {
+                if (l is GroupLayer
+                    ? ContainsSourceLayer(GroupLayerLayers(l as GroupLayer))
+                    : SourceName.Equals(l.Name.Split(".".ToCharArray()).Last(), StringComparison.InvariantCultureIgnoreCase))
+                    return true;
+            }
+            return false;
+        }
 
         private HashSet<Layer> GroupLayerLayers(GroupLayer group)
         {
@@ -813,16 +829,17 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
             ChangeReporterPaneViewModel crPVM = (FrameworkApplication.Panes.ActivePane as ChangeReporterPaneViewModel);
 
             var index = -1;
-            crPVM.MapControls.LayerIndexesDict.TryGetValue(SourceName.ToLower(), out index);
-            // TryGetValue sets index to 0 on a miss, not -1, so a missing source name zooms using
-            // the first layer.
+            if (!crPVM.MapControls.LayerIndexesDict.TryGetValue(SourceName.ToLower(), out index))
+                return;
+            // A missing source name returns above, without zooming.
             if (index < 0)
                 return;
 
-            // The same left-map layer is passed to both views.
+            // Each view is given the layer at the same index in its own map.
             var layer = crPVM.MapControls.LeftMapView.Map?.GetLayersAsFlattenedList()[index];
+            var rightLayer = crPVM.MapControls.RightMapView.Map?.GetLayersAsFlattenedList()[index];
             crPVM.MapControls.LeftMapView.ZoomToFeature(layer, new int[] { SourceOID });
-            crPVM.MapControls.RightMapView.ZoomToFeature(layer, new int[] { SourceOID });
+            crPVM.MapControls.RightMapView.ZoomToFeature(rightLayer, new int[] { SourceOID });
 
 
         }
