@@ -71,6 +71,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
       }
       catch (Exception ex)
       {
+        System.Diagnostics.Trace.TraceError("Failed to retrieve children for status {0}: {1}", ChangeStatusString, ex);
       }
     }
 
