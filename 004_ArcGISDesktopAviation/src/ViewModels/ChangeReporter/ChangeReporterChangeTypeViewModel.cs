@@ -62,7 +62,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
       }
       catch (Exception ex)
       {
-
+        global::ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
       }
     }
 
