@@ -68,9 +68,14 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
         private async void InitializeAsync()
         {
             this._changeReporterPane = FrameworkApplication.Panes.ActivePane as ChangeReporterPaneViewModel;
+            if (this._changeReporterPane == null)
+                return;
 
             this._changeReporterPane.PropertyChanged += this._changeReporterPane_PropertyChanged;
             this._changeReporterPane.Sessions.CollectionChanged += this.Sessions_CollectionChanged;
+
+            foreach (var session in this._changeReporterPane.Sessions)
+                this.Add(new ChangeReporterComboBoxItem(session));
         }
 
         private void _changeReporterPane_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -109,6 +114,8 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
         /// </summary>
         protected override void OnSelectionChange(ComboBoxItem item)
         {
+            if (item == null || this._changeReporterPane == null)
+                return;
             this._changeReporterPane.SelectedSession = ((ChangeReporterComboBoxItem)item).Session;
         }
 
