@@ -763,13 +763,13 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
                 return;
             }
 
-            // The layer is taken from the left map and used for both views. This relies on both
+            // Each view zooms with the layer at the same index in its own map. This relies on both
             // maps holding the same layers in the same order.
             var layerToSelect = LeftMapView.Map.GetLayersAsFlattenedList()[layerIndex];
             if (layerToSelect != null)
             {
                 LeftMapView.ZoomToFeature(layerToSelect, new[] { OID });
-                RightMapView.ZoomToFeature(layerToSelect, new[] { OID });
+                RightMapView.ZoomToFeature(RightMapView.Map.GetLayersAsFlattenedList()[layerIndex], new[] { OID });
             }
         }
 
@@ -835,6 +835,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 
             MapsRefreshing = true;
             LayerIndexesDict.Clear();
+            SessionMapControls.Clear();
             var currentMapView = AviationModule.ActiveMapView;
             if (currentMapView != null)
             {
