@@ -41,6 +41,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
       }
       catch (Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
       }
     }
     private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
