@@ -72,6 +72,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
       }
       catch (Exception ex)
       {
+        MessageBox.Show($"Unable to load the records for {ClassName}: {ex.Message}");
       }
     }
 
