@@ -585,7 +585,8 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
                 break;
                 case "SelectedSession":
                 {
-                    ChangesHeader = Resources.ChangeReporterResources.ReportName + ": " + SelectedSession.SessionName;
+                    if (SelectedSession != null)
+                        ChangesHeader = Resources.ChangeReporterResources.ReportName + ": " + SelectedSession.SessionName;
                     SessionChanged();
                 }
                 break;
