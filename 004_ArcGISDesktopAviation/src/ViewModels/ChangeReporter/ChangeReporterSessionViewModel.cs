@@ -506,7 +506,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
         /// </summary>
         public void SetHierarchies(List<string> hierarchies)
         {
-            if (HierarchyList != null)
+            if (HierarchyList != null && !ReferenceEquals(HierarchyList, hierarchies))
             {
                 if(HierarchyList.Count() > 0)
                     HierarchyList.Clear();
