@@ -403,6 +403,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
       try
       {
         LoadingValues = true;
+        Fields.Clear();
 
         // The OID is narrowed to int for the service call, so an OID above int.MaxValue throws
         // inside the try.
@@ -410,6 +411,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
         if (!succeeded)
         {
           MessageBox.Show("Failed to retrieved attributes", "Error", MessageBoxButton.OK);
+          LoadingValues = false;
           return;
         }
         var count = attributes.Count();
@@ -454,7 +456,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
       {
         MessageBox.Show("Issue Getting Properties for Source", "error", MessageBoxButton.OK);
         // ValuesRetrieved stays false on failure, so the next selection retries the load. Rows
-        // already added are not cleared.
+        // already added are cleared when the load runs again.
         LoadingValues = false;
       }
     }
@@ -540,7 +542,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 
           // UpdateValues is not awaited, so on the first selection ValuesRetrieved is still false
           // at the next check. The maps then update from the ValuesRetrieved handler below.
-          if (!ValuesRetrieved)
+          if (!ValuesRetrieved && !LoadingValues)
             this.UpdateValues();
           
 
@@ -682,7 +684,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 
     private async void OnVerified()
     {
-      UpdateStatus(Models.CR_ChangeStatus.Verified);
+      await UpdateStatus(Models.CR_ChangeStatus.Verified);
     }
 
     private RelayCommand _selectFeatureInActiveMapCommand;
@@ -816,13 +818,17 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
       ChangeReporterPaneViewModel crPCM = FrameworkApplication.Panes.ActivePane as ChangeReporterPaneViewModel;
 
       int knownLayerIndex = -1;
-      crPCM.MapControls.LayerIndexesDict.TryGetValue(_source.ClassName.ToLower(), out knownLayerIndex);
+      if (!crPCM.MapControls.LayerIndexesDict.TryGetValue(_source.ClassName.ToLower(), out knownLayerIndex))
+        return;
 
       if (knownLayerIndex < 0)
         return;
 
-      // Uses the index without checking it against the layer count, unlike FindMatchingLayer.
-      Layer left = (crPCM.MapControls.LeftMapView as MapViewInternal).Map.GetLayersAsFlattenedList()[knownLayerIndex];
+      // Checks the index against the layer count, as FindMatchingLayer does.
+      IReadOnlyList<Layer> leftLayers = (crPCM.MapControls.LeftMapView as MapViewInternal).Map.GetLayersAsFlattenedList();
+      if (knownLayerIndex >= leftLayers.Count)
+        return;
+      Layer left = leftLayers[knownLayerIndex];
 
       (crPCM.MapControls.LeftMapView as MapViewInternal).ZoomToFeature(left, new int[] { (int)OID });
     }
