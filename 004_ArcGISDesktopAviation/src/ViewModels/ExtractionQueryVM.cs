@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
@@ -102,7 +103,7 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
     protected override void OnClosing(CancelRoutedEventArgs args)
     {
         // Only a pane with pending edits prompts. "Yes" saves through OnSave, which may refuse
-        // incomplete queries, yet the close goes on either way.
+        // incomplete queries; the close is then cancelled so the edits stay.
         if (HasEdits)
         {
             var ret = MessageBox.Show(
@@ -117,6 +118,11 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
             if (ret == MessageBoxResult.Yes)
             {
                 OnSave();
+                if (ExtQueries.Any(o => !o.Complete))
+                {
+                    args.Cancel = true;
+                    return;
+                }
             }
             base.OnClosing(args);
         }
@@ -152,14 +158,15 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
             PerformingTask = true;
 
             // The service call runs on the QueuedTask thread. The message shown on failure is
-            // empty, because errorMessage is never assigned.
+            // the exception's message, kept in errorMessage.
             await QueuedTask.Run(() =>
             {
                 queries = AviationModule.AviationChartingService.GetDataSetFields(_cimDataConnection.ToXml(), _DatasetFound, fields.ToArray(), null, null);
             });
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            errorMessage = ex.Message;
             PerformingTask = false;
             MessageBox.Show($"{errorMessage}", $"{ExtractionQuerySettings.Error}", MessageBoxButton.OK);
             _validWorkspace = false;
@@ -182,7 +189,10 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
         var qualName = await AviationChartingServices.QualifyDataSource(_cimDataConnection.ToXml(), _DatasetFound);
         var newQualName = qualName;
         // Cleared before the loop so a reload after a save does not duplicate rows.
-        ExtQueries.Clear();
+        lock (_collectionLock)
+        {
+            ExtQueries.Clear();
+        }
         await QueuedTask.Run(() =>
         {
             var totalProps = nativePropertySet.Count();
@@ -215,7 +225,10 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
                     }
                 }
 
-                AddExtractionQuery(eqVM);
+                lock (_collectionLock)
+                {
+                    AddExtractionQuery(eqVM);
+                }
             }
 
             RefreshPane();
@@ -271,9 +284,9 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
                     }
                     else //Table name directly before the '.' (no qualifier)
                     {
-                        // This prefixes every occurrence of the table name, including ones that
-                        // were already qualified or that sit inside longer names.
-                        WhereClause = WhereClause.Replace(frm, newQualName + frm);
+                        // This prefixes, in any letter case, each unqualified occurrence of the
+                        // table name that is directly followed by a '.'.
+                        WhereClause = Regex.Replace(WhereClause, @"(?<![\w.])" + Regex.Escape(frm) + @"(?=\.)", m => newQualName + m.Value, RegexOptions.IgnoreCase);
                     }
                 }
             }
@@ -314,8 +327,9 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
                 listOfRelationshipClassNames = AviationModule.AviationChartingService.GetGDBAttributeRelationshipClassNames(CIMWorkspaceConnectionString, false);
             });
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show($"{ex.Message}", $"{ExtractionQuerySettings.Error}", MessageBoxButton.OK);
         }
         finally
         {
@@ -518,9 +532,8 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
 
     private void RefreshPane()
     {
-        // With an empty grid the has-changes state is left as it was, even if the last row was
-        // just removed.
-        if (ExtQueries is not null && ExtQueries.Count > 0)
+        // An empty grid has nothing pending, so the has-changes state is cleared for it as well.
+        if (ExtQueries is not null)
         {
             if (HasEdits)
             {
@@ -563,7 +576,7 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
 
     private void ExtractionQuery_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-        if (e.PropertyName == "TableName")
+        if (e.PropertyName == "TableName" && sender == SelectedExtraction)
         {
             SelectedFeatureClassInput = (sender as ExtractionQueryViewModel).TableName;
         }
@@ -732,24 +745,32 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
             OIDs.Add(item.ObjectID);
         }
 
-        await QueuedTask.Run(() =>
+        try
         {
-            // call an existing function to delete queries by oid
-            AviationModule.AviationChartingService.DeleteQueries(_cimDataConnection.ToXml(), _DatasetFound, OIDs.ToArray());
-        });
-
-        List<ExtractionQueryStruct> newEqs = new();
-        // Only modified, complete and not-deleted rows are written. Pasted rows start out
-        // Modified, so they are written as well.
-        GetModifiedExtractions(ref newEqs);
-
-        if (newEqs.Count > 0)
-        {
-            var newEQsArray = newEqs.ToArray();
             await QueuedTask.Run(() =>
             {
-                AviationModule.AviationChartingService.CreateNewQueries(_cimDataConnection.ToXml(), _DatasetFound, newEQsArray, newEQsArray.Length);
+                // call an existing function to delete queries by oid
+                AviationModule.AviationChartingService.DeleteQueries(_cimDataConnection.ToXml(), _DatasetFound, OIDs.ToArray());
             });
+
+            List<ExtractionQueryStruct> newEqs = new();
+            // Only modified, complete and not-deleted rows are written. Pasted rows start out
+            // Modified, so they are written as well.
+            GetModifiedExtractions(ref newEqs);
+
+            if (newEqs.Count > 0)
+            {
+                var newEQsArray = newEqs.ToArray();
+                await QueuedTask.Run(() =>
+                {
+                    AviationModule.AviationChartingService.CreateNewQueries(_cimDataConnection.ToXml(), _DatasetFound, newEQsArray, newEQsArray.Length);
+                });
+            }
+        }
+        catch (Exception ex)
+        {
+            MessageBox.Show($"{ex.Message}", $"{ExtractionQuerySettings.Error}", MessageBoxButton.OK);
+            return;
         }
 
         // The reload replaces every row model with fresh ones from the database, which clears the
@@ -957,11 +978,9 @@ internal sealed class ExtractionQueryVM : AviationPaneViewModel
         var lines = clipboardExtractions.Split("\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).ToList();
         foreach (var line in lines)
         {
-            // Split on the character set "||" splits on every single '|', and RemoveEmptyEntries
-            // drops the blank parts between the two bars, so "a||b" gives ["a","b"]. A field that
-            // is itself empty vanishes too, which shifts later fields left and can drop the count
-            // below six.
-            var info = line.Split("||".ToCharArray(), StringSplitOptions.RemoveEmptyEntries).ToList();
+            // Split on the whole string "||" and keep empty parts, so an empty field or a single
+            // '|' inside a field stays in its place.
+            var info = line.Split(new[] { "||" }, StringSplitOptions.None).ToList();
             // One short line aborts the whole paste: an empty list is returned, not the lines
             // parsed so far.
             if (info.Count < 6)
