@@ -279,9 +279,9 @@ namespace ArcGIS.Core.Data.DDL
 
 			//The reference scale
 			var refScaleElem = xmlDoc.CreateElement("reference_scale");
-			// The scale is written with the current culture's formatting, so the decimal separator
-			// depends on the machine, for example "100000,5" instead of "100000.5".
-			refScaleElem.InnerText = dimensionFeatureClassDescription.ReferenceScale.ToString();
+			// The scale is written with the invariant culture, so a scale such as 100000.5 always
+			// uses a period as its decimal separator.
+			refScaleElem.InnerText = dimensionFeatureClassDescription.ReferenceScale.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			firstChildElem.AppendChild(refScaleElem);
 
 			//The map unit
