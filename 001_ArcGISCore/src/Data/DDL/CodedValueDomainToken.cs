@@ -96,9 +96,8 @@ namespace ArcGIS.Core.Data.DDL
                 {
                     XmlElement codedValuePair = xmlDoc.CreateElement("coded_value_pair");
                     XmlElement code = xmlDoc.CreateElement("code");
-                    // Codes are written with ToString, which uses the current culture, so 1.5 may
-                    // come out as "1,5" under some cultures.
-                    code.InnerText = pair.Key.ToString();
+                    // Codes are written with the invariant culture, so 1.5 always comes out as "1.5".
+                    code.InnerText = Convert.ToString(pair.Key, System.Globalization.CultureInfo.InvariantCulture);
                     codedValuePair.AppendChild(code);
 
                     XmlElement valueType = xmlDoc.CreateElement("value");
