@@ -220,8 +220,8 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
       // The body is a flat list of alternating quoted key names and values, each pair led by a
       // comma so it can be appended directly after whatever the base class writes first. Keys and
       // their order are what the layout reads, so renaming or reordering them changes the request.
-      string result = ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture) +
-                      ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+      string result = ", \"is_unit_absolute\", " + _absoluteUnit.ToString(culture).ToLowerInvariant() +
+                      ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
                       ", \"ring_width\", " + _ringWidth.ToString(culture) +
                       ", \"ring_height\", " + _ringHeight.ToString(culture) +
                       ", \"perpendicular\", " + _perpendicularSpacing.ToString(culture) +
