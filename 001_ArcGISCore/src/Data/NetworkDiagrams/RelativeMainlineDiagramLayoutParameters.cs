@@ -218,7 +218,7 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
                       ", \"mainline_values\", " + GetPropertyFromVector(_mainlineValues) +
                       ", \"branch_values\", " + GetPropertyFromVector(_branchValues) +
                       ", \"excluded_values\", " + GetPropertyFromVector(_excludedValues) +
-                      ", \"is_compressing\", " + _compressAlongDirection.ToString(culture) +
+                      ", \"is_compressing\", " + _compressAlongDirection.ToString(culture).ToLowerInvariant() +
                       ", \"compression_ratio\", " + _compressionRatio.ToString(culture) +
                       ", \"minimal_distance\", " + _minimalDistance.ToString(culture) +
                       ", \"alignment_attribute\", \"" + _alignmentAttributeName + "\"" +
