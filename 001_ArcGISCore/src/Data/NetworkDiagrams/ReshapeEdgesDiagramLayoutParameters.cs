@@ -210,9 +210,9 @@ namespace ArcGIS.Core.Data.NetworkDiagrams
     {
       // Same alternating key/value format as the other layouts, with every entry led by a comma.
       // Operation and MarkPosition go out as their integer values, which start at 1.
-      string result = ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture) +
+      string result = ", \"are_containers_preserved\", " + _preserveContainers.ToString(culture).ToLowerInvariant() +
                       ", \"reshape_type\", " + ((int)_operation).ToString(culture) +
-                      ", \"is_path_preserved\", " + _preservePath.ToString(culture) +
+                      ", \"is_path_preserved\", " + _preservePath.ToString(culture).ToLowerInvariant() +
                       ", \"angle_threshold\", " + _thresholdAngle.ToString(culture) +
                       ", \"shift_between_edge\", " + _edgeSpacing.ToString(culture) +
                       ", \"offset_between_segment\", " + _segmentSpacing.ToString(culture) +
