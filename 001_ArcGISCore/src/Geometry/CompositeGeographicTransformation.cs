@@ -259,9 +259,10 @@ namespace ArcGIS.Core.Geometry
       _transformations = new List<GeographicTransformation>() { geoTransformation };
 
       // A single-element composite simply takes over the element's own input and output
-      // references.
-      _inputSR = geoTransformation._inputSR;
-      _outputSR = geoTransformation._outputSR;
+      // references, read through the properties so that an element whose references are
+      // filled lazily has them filled first.
+      _inputSR = geoTransformation.InputSpatialReference;
+      _outputSR = geoTransformation.OutputSpatialReference;
       InitHandle();
     }
 
