@@ -280,7 +280,8 @@ namespace ArcGIS.Core.Internal.CIM.NAXSerialize
 						break;
 
 					case VarEnum.VT_DATE:
-						jObject.AddValueProperty(jsonName, (DateTime)value);
+						// Without the epoch override, ConvertValue gives the OLE Automation day number as a double.
+						jObject.AddValueProperty(jsonName, (double)value, settings: settings);
 						break;
 
 					case VarEnum.VT_BSTR:
@@ -455,7 +456,8 @@ namespace ArcGIS.Core.Internal.CIM.NAXSerialize
 		public static bool ConvertValue(object sourceValue, out object destinationValue, VarEnum varTypeEnumValue, VariantUsageType usageTypeEnumValue, VariantFormatType formatTypeEnumValue, VariantOverrideTypes overrideTypesEnumValue = VariantOverrideTypes.None)
 		{
 			// Converts sourceValue to the runtime type for a single (non-vector) variant type.
-			// Null-like input succeeds with a null result; vector types always fail. For VT_DATE,
+			// Null-like input succeeds with a null result; vector types become int, double or
+			// string arrays. For VT_DATE,
 			// usage, format and the epoch override together choose between DateTime, OLE
 			// Automation double and epoch milliseconds.
 			destinationValue = null;
@@ -471,11 +473,49 @@ namespace ArcGIS.Core.Internal.CIM.NAXSerialize
 			{
 				int varTypeEnumBaseValue = (int)varTypeEnumValue;
 				int vectorStrippedVarType = varTypeEnumBaseValue & ~(int)VarEnum.VT_VECTOR;
-				// Only single values are converted here; any type carrying the vector flag returns
-				// false.
+				// Types carrying the vector flag are converted element by element to the array
+				// types used by the readers and writers.
 				if (vectorStrippedVarType != varTypeEnumBaseValue)
 				{
-					return false;
+					if (!(sourceValue is Array sourceArray))
+					{
+						return false;
+					}
+					object[] sourceItems = new object[sourceArray.Length];
+					Array.Copy(sourceArray, sourceItems, sourceArray.Length);
+					switch ((VarEnum)vectorStrippedVarType)
+					{
+						case VarEnum.VT_I2:
+						case VarEnum.VT_I4:
+						case VarEnum.VT_BOOL:
+							if (TryPrimitiveArrayConvert<int>(sourceItems, out int[] intArray))
+							{
+								destinationValue = intArray;
+								return true;
+							}
+							return false;
+
+						case VarEnum.VT_R4:
+						case VarEnum.VT_R8:
+						case VarEnum.VT_DATE:
+							if (TryPrimitiveArrayConvert<double>(sourceItems, out double[] dblArray))
+							{
+								destinationValue = dblArray;
+								return true;
+							}
+							return false;
+
+						case VarEnum.VT_BSTR:
+							if (TryPrimitiveArrayConvert<string>(sourceItems, out string[] strArray))
+							{
+								destinationValue = strArray;
+								return true;
+							}
+							return false;
+
+						default:
+							return false;
+					}
 				}
 
 				// Note basic JS Conversions for supported types come for free using the Convert class
@@ -692,7 +732,7 @@ namespace ArcGIS.Core.Internal.CIM.NAXSerialize
 		}
 
 		/// <summary>
-		/// Example: 1970-01-01 12:00 gives OADate 25569.5. Floor 25569 minus the 25569-day offset
+		/// Example: 1970-01-01 12:00 gives OADate 25569.5. Whole day 25569 minus the 25569-day offset
 		/// is 0 days, plus 0.5 × 86400 = 43200 s, which is 43,200,000 ms.
 		/// </summary>
 		internal static long JavaScriptConvertDateTimeToEpochOffsetMilliseconds(DateTime dateTimeValue)
@@ -704,9 +744,9 @@ namespace ArcGIS.Core.Internal.CIM.NAXSerialize
 			// See VALUE(datetime) https://support.microsoft.com/en-us/office/value-function-df4f850a-91d8-406c-8ced-0f29ee57f124
 
 			double doubleValue = dateTimeValue.ToOADate();
-			double epochDaysFromPotentialFraction = Math.Floor(doubleValue);
-			// Dates after 1899-12-30 have a non-negative OADate, so the fraction after Floor is
-			// already the time of day.
+			double epochDaysFromPotentialFraction = Math.Truncate(doubleValue);
+			// The OADate whole part is the day and its unsigned fraction is the time of day, even
+			// for negative OADates before 1899-12-30, so truncation keeps the two apart.
 			double timeDaysFromPotentialFraction = Math.Abs(doubleValue - epochDaysFromPotentialFraction);
 			var secondsFromPotentialFraction = (timeDaysFromPotentialFraction * (double)SecondsPerDay);
 			var sourceEpochMillisecondsWithFractionalPart = (((double)(epochDaysFromPotentialFraction - EpochDaysFromOleAutToJSON) * (double)SecondsPerDay) + (double)secondsFromPotentialFraction) * (double)1e3;
@@ -736,7 +776,13 @@ namespace ArcGIS.Core.Internal.CIM.NAXSerialize
 			// Note: Very large doubles will overflow to Infinity and cause exception here. So passing years that are
 			// outside the century or so of Now probably won't precisely represent the expected datetime.
 
-			return DateTime.FromOADate(jsEpochOffsetMilliseconds / (double)MillisecondsPerDay + (double)EpochDaysFromOleAutToJSON);
+			double oleDays = jsEpochOffsetMilliseconds / (double)MillisecondsPerDay + (double)EpochDaysFromOleAutToJSON;
+			if (oleDays < 0.0)
+			{
+				double wholeDays = Math.Floor(oleDays);
+				oleDays = wholeDays - (oleDays - wholeDays);
+			}
+			return DateTime.FromOADate(oleDays);
 		}
 	}
 }
