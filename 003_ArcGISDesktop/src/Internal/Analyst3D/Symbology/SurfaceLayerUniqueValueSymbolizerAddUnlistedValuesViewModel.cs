@@ -874,13 +874,13 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.Symbology
 		}
 
 		/// <summary>
-		/// Nothing is released unless initialization has completed. The finalizer passes true,
+		/// A view model that is already disposed is not disposed again. The finalizer passes true,
 		/// which skips the managed cleanup, so commands and collections are only touched when
 		/// called with false.
 		/// </summary>
 		public override void Dispose(bool garbageCollector)
 		{
-			if (Disposed || !ViewModelInitialized)
+			if (Disposed)
 			{
 				return;
 			}
