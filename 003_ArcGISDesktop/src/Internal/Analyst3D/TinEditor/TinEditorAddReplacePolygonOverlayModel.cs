@@ -27,8 +27,8 @@ namespace ArcGIS.Desktop.Internal.Analyst3D.TinEditor
 		public override System.Windows.Visibility ReplaceOffsetVisibility => System.Windows.Visibility.Visible;
 
 
-		public string OpenedTitle => Analyst3D.LocalResources.TinDatasetRes.AddReplacePolygon;
+		public override string OpenedTitle => Analyst3D.LocalResources.TinDatasetRes.AddReplacePolygon;
 
-		public string ClosedTitle => Analyst3D.LocalResources.TinDatasetRes.AddReplacePolygon;
+		public override string ClosedTitle => Analyst3D.LocalResources.TinDatasetRes.AddReplacePolygon;
 	}
 }
