@@ -249,7 +249,7 @@ namespace ArcGIS.Desktop.Aviation.ViewModels.ChangeReporter
 
     public void SetHierarchies(List<string> hierarchies)
     {
-      if (HierarchyList != null && HierarchyList.Count() > 0)
+      if (HierarchyList != null && !ReferenceEquals(HierarchyList, hierarchies) && HierarchyList.Count() > 0)
       {
         HierarchyList.Clear();
       }
