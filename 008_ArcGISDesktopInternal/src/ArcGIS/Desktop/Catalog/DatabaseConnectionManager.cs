@@ -50,7 +50,7 @@ namespace ArcGIS.Desktop.Catalog
           _databaseConnectionService = ArcGIS.Desktop.Internal.Framework.Utilities.ServiceManager.Find<IDatabaseConnectionService>();
           var registerDB = _databaseConnectionService as ArcGIS.Desktop.Internal.Framework.Utilities.IDesktopServiceRegisterSync;
           // instantiate the manager
-          if (_activeInstance == null)
+          if (_activeInstance == null || _activeInstance._disposed)
           {
             _activeInstance = new DatabaseConnectionManager();
           }
@@ -650,7 +650,7 @@ namespace ArcGIS.Desktop.Catalog
           desktopSrv.Unadvise();
 
         // Clearing the static field makes the next DatabaseConnectionService access find the
-        // service again and re-advise the existing _activeInstance.
+        // service again and advise a new manager in place of this disposed one.
         _databaseConnectionService = null;
 
         if (disposing)
