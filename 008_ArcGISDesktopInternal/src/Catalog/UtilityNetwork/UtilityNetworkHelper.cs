@@ -33,8 +33,8 @@ namespace ArcGIS.Desktop.Internal.Catalog.UtilityNetwork
 					// other service is used without registration.
 					var syncService = _utilityNetworkItemInfoService as ArcGIS.Desktop.Internal.Framework.Utilities.IDesktopServiceRegisterSync;
 					// One shared helper instance is created on first lookup and passed to Advise.
-					// It is created at most once, even if the service is looked up again later.
-					if (_activeInstance == null)
+					// A disposed one is replaced, so a later shutdown unadvises again.
+					if (_activeInstance == null || _activeInstance._disposed)
 					{
 						_activeInstance = new UtilityNetworkHelper();
 					}
