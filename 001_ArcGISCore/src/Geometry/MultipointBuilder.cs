@@ -890,11 +890,10 @@ namespace ArcGIS.Core.Geometry
         private void ConstructPointsForMultipoint(IntPtr handle, int beforePointIndex, IEnumerable<MapPoint> points)
         {
             ValidateGeometryCall(true);
+            CheckForEqualSpatialReference(Utilities.CheckForEqualSpatialReferences(points));
 
             List<Internal.Geometry.Coordinate> coordList = new List<Internal.Geometry.Coordinate>();
 
-            // Each point's spatial reference is ignored here. Callers that need a check must do it
-            // before this call.
             foreach (var p in points)
             {
                 coordList.Add(p.Coordinate);
