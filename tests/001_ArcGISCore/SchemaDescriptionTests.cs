@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Data.DDL;
@@ -86,6 +87,47 @@ namespace Tests.ArcGISCore
       Assert.Equal("ParcelGUID", renamed.OriginForeignKeyFieldDescription.Name);
       Assert.Equal("owned by", renamed.ForwardPathLabel);
       Assert.Single(renamed.RelationshipRuleDescriptions);
+    }
+
+    // Geodatabase field names ignore case, so an index may name a field in another case.
+    [Fact]
+    public void AttributeIndexFindsItsFieldsIgnoringCase()
+    {
+      var index = new AttributeIndexDescription("OwnerParcel", Owners, new[] { "parcelguid" });
+
+      Assert.Equal(new[] { "parcelguid" }, index.FieldNames);
+    }
+
+    [Fact]
+    public void CopiedTableDescriptionKeepsItsSubtypes()
+    {
+      var poles = Table("Poles", FieldDescription.CreateObjectIDField(), new FieldDescription("Kind", FieldType.Integer));
+      poles.SubtypeFieldDescription = new SubtypeFieldDescription("Kind", new Dictionary<int, string> { [1] = "Wood", [2] = "Steel" });
+
+      var copy = new TableDescription(poles);
+
+      Assert.Equal("Steel", copy.SubtypeFieldDescription.Subtypes[2]);
+    }
+
+    // The request is read without regard to the user's culture, so a fractional bound keeps its
+    // period under a culture that writes decimals with a comma.
+    [Fact]
+    public void RangeDomainTokenWritesFractionalBoundsWhateverTheCulture()
+    {
+      var culture = CultureInfo.CurrentCulture;
+      CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+      try
+      {
+        var xml = new XmlDocument();
+        xml.LoadXml(new RangeDomainToken("CreateRangeDomain", new RangeDomainDescription("Depth", FieldType.Double, 0.5, 10.25)).OperationsXml);
+
+        Assert.Equal("0.5", xml.DocumentElement["min_value"].InnerText);
+        Assert.Equal("10.25", xml.DocumentElement["max_value"].InnerText);
+      }
+      finally
+      {
+        CultureInfo.CurrentCulture = culture;
+      }
     }
   }
 }
