@@ -1,5 +1,7 @@
 using System.Reflection;
 using ArcGIS.Desktop.Aviation;
+using ArcGIS.Desktop.Aviation.Utilities;
+using ArcGIS.Desktop.Internal.DesktopService;
 using ArcGIS.Desktop.Internal.Framework.Utilities;
 using Xunit;
 
@@ -36,6 +38,19 @@ namespace Tests.ArcGISDesktopAviation
       {
         ServiceManager.Register<ServiceContracts.IAviationChartingService>(null);
       }
+    }
+
+    // Job: a workspace whose reply lists no datasets (an empty geodatabase) answers its queries with empty lists.
+    [Fact]
+    public void WorkspaceWithoutDatasetsAnswersWithEmptyLists()
+    {
+      // InitializeAsync builds the workspace this way when the reply has no "DATASETS" entry.
+      var workspace = (AviationWorkspace)typeof(AviationWorkspace)
+        .GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, new[] { typeof(string), typeof(INativePropertySet) })
+        .Invoke(new object[] { "<conn/>", null });
+
+      Assert.Empty(workspace.GetDatasets());
+      Assert.Empty(workspace.MissingExpectedDatasets);
     }
   }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using ArcGIS.Desktop.Aviation.Controls.QueryBuilder;
 using ArcGIS.Desktop.Aviation.ViewModels;
 using Xunit;
@@ -25,6 +27,19 @@ namespace Tests.ArcGISDesktopAviation
       Assert.Equal("A;B;C", record.Tag);
       Assert.Equal("ID > 2", record.Filter);
       Assert.False(vm.Modified);
+    }
+
+    // Job: several queries copied as text, one with no tag and one whose filter holds a '|', paste back field for field.
+    [Fact]
+    public void CopiedQueriesPasteBackFieldForField()
+    {
+      var toModel = typeof(ExtractionQueryVM).GetMethod("ExtractionTextToModel", BindingFlags.NonPublic | BindingFlags.Static);
+      var pasted = (List<IExtractionQuery>)toModel.Invoke(null, new object[] {
+        "Runways||RUNWAY||ID > 1||RUNWAY||||SIMPLE_QUERY\nAprons||APRON||NAME = 'A|B'||APRON||A;B||SIMPLE_QUERY" });
+
+      Assert.Equal(2, pasted.Count);
+      Assert.Equal(("RUNWAY", "ID > 1", ""), (pasted[0].TableName, pasted[0].Filter, pasted[0].Tag));
+      Assert.Equal(("APRON", "NAME = 'A|B'", "A;B"), (pasted[1].TableName, pasted[1].Filter, pasted[1].Tag));
     }
   }
 }
