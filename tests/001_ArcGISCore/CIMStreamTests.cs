@@ -1,6 +1,7 @@
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using ArcGIS.Core.CIM;
 using ArcGIS.Core.Internal.CIM;
 using Xunit;
 
@@ -63,6 +64,24 @@ namespace Tests.ArcGISCore
 
       Assert.Equal(2, n);
       Assert.Equal(new byte[] { 0, 0, 9, 8 }, buffer);
+    }
+
+    // The dataset type crosses the binary form in the engine's numbers and comes back as the same
+    // member.
+    [Theory]
+    [InlineData(esriDatasetType.esriDTFeatureClass)]
+    [InlineData(esriDatasetType.esriDTTable)]
+    public void DataConnectionKeepsItsDatasetTypeThroughTheBinaryForm(esriDatasetType datasetType)
+    {
+      using var stream = new MemoryStream();
+      using (var writer = new BinaryWriter(stream, new UnicodeEncoding(), true))
+        new CIMKnowledgeGraphDataConnection { Dataset = "Person", DatasetType = datasetType }.WriteCIMStream(writer);
+
+      stream.Position = 0;
+      using var reader = new BinaryReader(stream, new UnicodeEncoding(), true);
+      var read = reader.ReadCIMStream<CIMKnowledgeGraphDataConnection>();
+      Assert.Equal(datasetType, read.DatasetType);
+      Assert.Equal("Person", read.Dataset);
     }
   }
 }
