@@ -1143,13 +1143,13 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             return;
           }
 
-          if (fromTotal > originalAssetTotal || fromTotal + _toFirstUnit > _originalFeature.firstUnit + originalAssetTotal)
+          if (fromTotal > originalAssetTotal || fromTotal + _fromFirstUnit > _originalFeature.firstUnit + originalAssetTotal)
           {
             ValidationError = ModifyAssociationsRes.ToSideAvailableUnitsError;
             return;
           }
           else if (toTotal > parentAssetTotal || toTotal > originalAssetTotal && !IsConnectorJunction
-            || fromTotal + _fromFirstUnit > _parentFeature.FirstUnit + parentAssetTotal)
+            || toTotal + _toFirstUnit > _parentFeature.FirstUnit + parentAssetTotal)
           {
             ValidationError = ModifyAssociationsRes.FromSideAvailableUnitsError;
             return;
@@ -1443,7 +1443,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
           if (JunctionEdgeAssociations.Count == 1 && JunctionEdgeAssociations.First().ToFromAssociationSelection.AssociationType ==
               child.ToFromAssociationSelection.AssociationType)
           {
-            child.ToFromAssociationSelection = child.ToFromAssociationTypes[1];
+            child.ToFromAssociationSelection = child.ToFromAssociationTypes.First(t => t.AssociationType != child.ToFromAssociationSelection.AssociationType);
           }
         }
         else if (_isJunction && child._isJunction && associationType == esriUtilityNetworkAssociationType.esriUNATContainment)
@@ -1675,32 +1675,32 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       var assetTotal = LastUnit - FirstUnit + 1;
 
       // 0 is not an available unit, and the entire list should not be marked available initially
-      var jjFromUnitAvailable = new bool[assetTotal + 1];
+      var jjFromUnitAvailable = new bool[LastUnit + 1];
       jjFromUnitAvailable[0] = false;
-      for (int i = 1; i < assetTotal; i++)
+      for (int i = Math.Max(FirstUnit, 1); i <= LastUnit; i++)
         jjFromUnitAvailable[i] = true;
 
-      var jeFromUnitAvailable = new bool[assetTotal + 1];
+      var jeFromUnitAvailable = new bool[LastUnit + 1];
       jeFromUnitAvailable[0] = false;
-      for (int i = 0; i < assetTotal; i++)
+      for (int i = Math.Max(FirstUnit, 1); i <= LastUnit; i++)
         jeFromUnitAvailable[i] = true;
 
-      var jeToUnitAvailable = new bool[assetTotal + 1];
+      var jeToUnitAvailable = new bool[LastUnit + 1];
       jeToUnitAvailable[0] = false;
-      for (int i = 0; i < assetTotal; i++)
+      for (int i = Math.Max(FirstUnit, 1); i <= LastUnit; i++)
         jeToUnitAvailable[i] = true;
 
       // loop through all jj assoc, remove arrays that are not available
       foreach (var assoc in JunctionJunctionAssociations)
       {
-        if (assoc != child && child.FromFirstUnit > 0)
+        if (assoc != child && assoc.FromFirstUnit > 0)
         {
           // remove only from units if child is not in collection already
-          for (int i = child.FromFirstUnit; i <= child.FromLastUnit; i++)
+          for (int i = assoc.FromFirstUnit; i <= assoc.FromLastUnit; i++)
           {
-            if (i > child.LastUnit)
+            if (i > LastUnit)
             {
-              // stop loop if at the end of child
+              // stop loop if past the parent's last unit
               break;
             }
             jjFromUnitAvailable[i] = false;
