@@ -307,10 +307,11 @@ internal sealed class CircuitAttribute : ViewModelBase
       return false;
 
     // Date-like ranges are checked in DateTimePickerHelper_PropertyChanged, where the values have
-    // their typed form.
+    // their typed form. TimestampOffset values are not range-checked.
     if (FieldType == esriFieldType.esriFieldTypeDate ||
         FieldType == esriFieldType.esriFieldTypeDateOnly ||
-        FieldType == esriFieldType.esriFieldTypeTimeOnly)
+        FieldType == esriFieldType.esriFieldTypeTimeOnly ||
+        FieldType == esriFieldType.esriFieldTypeTimestampOffset)
       return false;//Any attempts to set the value with raw datetime values will result in invalid cast -invalid value will be set
 
     bool isRangeViolation;
