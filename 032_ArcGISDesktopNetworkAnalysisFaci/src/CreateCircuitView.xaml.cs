@@ -268,6 +268,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 				_isCreatingEdge = false;
 				_fromSectionBorder = null;
 				_draggedLines.Clear();
+				_borderToConnectedEdgesLookup.Clear();
 				_isDragging = false;
 				SectionOrderCanvas.Cursor = Cursors.Arrow;
 
