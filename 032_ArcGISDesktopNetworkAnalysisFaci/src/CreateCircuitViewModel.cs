@@ -634,6 +634,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       catch (Exception ex)
       {
         Trace.WriteLine("CreateCircuitViewModel.LoadStartStopLocations failed: " + ex.Message);
+        DisplayErrorMessage(ex.Message);
       }
     }
 
@@ -1662,7 +1663,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
         CircuitTypeOptions.Remove(GenericRes.Physical);
         if (isPhysical)
-          SelectedCircuitType = GenericRes.Physical;
+          SelectedCircuitType = GenericRes.Virtual;
       }
     }
 
