@@ -302,11 +302,11 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                         // maps go through the module.
                         if (map.MapType == MapType.NetworkDiagram)
                         {
-                            _circuitNamesFromSelection = NetworkAnalysisFacilityModule.InternalNetworkDiagramsHelper.GetCircuitNamesFromObject(SelectedTelecomDomainNetworkName, value.TableUri, _activeRow.ObjectID, circuitQueryLocationType);
+                            _circuitNamesFromSelection = NetworkAnalysisFacilityModule.InternalNetworkDiagramsHelper.GetCircuitNamesFromObject(SelectedTelecomDomainNetworkName, value.TableUri, value.ObjectID, circuitQueryLocationType);
                         }
                         else
                         {
-                            _circuitNamesFromSelection = NetworkAnalysisFacilityModule.Singleton.GetCircuitNamesFromCircuitOption(map, SelectedTelecomDomainNetworkName, value.TableUri, _activeRow.ObjectID, circuitQueryLocationType);
+                            _circuitNamesFromSelection = NetworkAnalysisFacilityModule.Singleton.GetCircuitNamesFromCircuitOption(map, SelectedTelecomDomainNetworkName, value.TableUri, value.ObjectID, circuitQueryLocationType);
                         }
                         ClearMessageLabel();
                         Application.Current.Dispatcher.Invoke(() => _ = LoadCircuits());
@@ -470,6 +470,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             catch (Exception ex)
             {
                 System.Diagnostics.Trace.WriteLine($"Error selecting circuit: {ex.Message}");
+                DisplayErrorMessage(ex.Message);
             }
         }
 
@@ -1085,6 +1086,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             _selectedCircuitOption = CircuitOptions[0];
             NotifyPropertyChanged(() => SelectedCircuitOption);
             NotifyPropertyChanged(() => IsStartStopCircuitOption);
+            NotifyPropertyChanged(() => IsDeletedCircuitOption);
 
             SelectedRows.Clear();
         }
