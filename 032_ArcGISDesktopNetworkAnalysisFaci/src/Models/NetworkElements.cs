@@ -13,8 +13,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models
         /// </summary>
         public NetworkElements()
         {
-            // This local is discarded, so Items stays null until a caller assigns it.
+            // Items starts as an empty collection until a caller assigns another.
             var elements = new ObservableCollection<NetworkElement>();
+            Items = elements;
         }
 
         /// <summary>
