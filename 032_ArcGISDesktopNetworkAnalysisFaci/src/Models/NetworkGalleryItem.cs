@@ -124,7 +124,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models
             {
                 string projectPath = NAFacilityUtil.GetProjectPath();
                 if (string.IsNullOrEmpty(projectPath) || 
-                    !fullPath.StartsWith(projectPath, StringComparison.CurrentCultureIgnoreCase))
+                    !fullPath.StartsWith(projectPath, StringComparison.CurrentCultureIgnoreCase) ||
+                    (fullPath.Length > projectPath.Length &&
+                     fullPath[projectPath.Length] != '\\' && fullPath[projectPath.Length] != '/' &&
+                     !projectPath.EndsWith("\\") && !projectPath.EndsWith("/")))
                 {
                     return fullPath;
                 }
