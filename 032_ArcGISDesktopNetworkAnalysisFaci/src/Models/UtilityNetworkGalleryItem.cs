@@ -115,7 +115,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models
                 var projPath = NAFacilityUtil.GetProjectPath();
                 // Prefix match ignores case and culture casing, so a path under the project folder
                 // in different case still becomes relative.
-                if (string.IsNullOrEmpty(projPath) || !fullPath.StartsWith(projPath, StringComparison.CurrentCultureIgnoreCase))
+                if (string.IsNullOrEmpty(projPath) || !fullPath.StartsWith(projPath, StringComparison.CurrentCultureIgnoreCase)
+                    || (fullPath.Length > projPath.Length && !IsSeparator(fullPath[projPath.Length]) && !IsSeparator(projPath[projPath.Length - 1])))
                 {
                     return fullPath;
                 }
@@ -127,6 +128,11 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Models
             {
                 return fullPath;
             }
+        }
+
+        private static bool IsSeparator(char c)
+        {
+            return c == System.IO.Path.DirectorySeparatorChar || c == System.IO.Path.AltDirectorySeparatorChar;
         }
     }
 }
