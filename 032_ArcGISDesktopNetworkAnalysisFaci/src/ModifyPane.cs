@@ -29,9 +29,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 		{
 			base.OnActivate(isActive);
 
-			// Only fills the URI while it is empty, so reactivating the pane keeps the map
-			// recorded earlier rather than the one now active.
-			if (string.IsNullOrEmpty(_activeMapURI))
+			// Records the map now active each time the pane is activated, and also fills the URI
+			// while it is empty.
+			if (isActive || string.IsNullOrEmpty(_activeMapURI))
 			{
 				if (NetworkAnalysisFacilityModule.MappingInternal != null)
 				{
