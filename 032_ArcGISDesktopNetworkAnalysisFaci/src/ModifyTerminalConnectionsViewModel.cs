@@ -103,7 +103,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
     protected override void OnActivate(bool isActive)
     {
-      base.OnActivate(true);
+      base.OnActivate(isActive);
       // The line selection tool is restored only on activation and only when it was switched on.
       if (!SelectLineToolActive || !isActive)
         return;
