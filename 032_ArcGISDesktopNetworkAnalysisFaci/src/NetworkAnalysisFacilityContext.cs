@@ -189,7 +189,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                 var layers = args.MapMembers.OfType<Layer>();
                 // Containment mode is left before the listeners are rebuilt, because the rebuild
                 // subscribes to creates only while the mode is still enabled.
-                ExitContainmentMode(layers);
+                await ExitContainmentMode(layers);
 
                 await QueuedTask.Run(() =>
                     {
@@ -218,7 +218,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             {
                 // The same order as for a visibility change applies: exit the mode, rebuild the
                 // listeners, then reset the panes for the removed layers.
-                ExitContainmentMode(e.Layers);
+                await ExitContainmentMode(e.Layers);
 
                 await QueuedTask.Run(() =>
                     {
@@ -382,14 +382,23 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             if (eventArgs.Maps == null)
                 return;
 
-            foreach (var map in eventArgs.Maps)
+            try
             {
-                var mapViews = NetworkAnalysisFacilityModule.MappingInternal.GetMapViews(map);
-                foreach (var mapView in mapViews)
+                foreach (var map in eventArgs.Maps)
                 {
-                    // Every view showing the map is switched off in turn, one await after another.
-                    await NetworkAnalysisFacilityModule.Singleton.DisableViewAssociationsModeAsync(mapView, Progressor.None);
+                    var mapViews = NetworkAnalysisFacilityModule.MappingInternal.GetMapViews(map);
+                    foreach (var mapView in mapViews)
+                    {
+                        // Every view showing the map is switched off in turn, one await after another.
+                        await NetworkAnalysisFacilityModule.Singleton.DisableViewAssociationsModeAsync(mapView, Progressor.None);
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine("--- NetworkAnalysisFacilityContext.OnMapPropertiesChanged exception ---");
+                Trace.WriteLine(ex.Message);
+                Trace.WriteLine("--- NetworkAnalysisFacilityContext.OnMapPropertiesChanged exception ---");
             }
         }
 
@@ -420,15 +429,15 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             NetworkAnalysisFacilityModule.Singleton.ResetPanesUsingLayers(ids, true);
         }
 
-        private void ExitContainmentMode(IEnumerable<Layer> invalidLayers)
+        private async Task ExitContainmentMode(IEnumerable<Layer> invalidLayers)
         {
             using (var progressorSource = new ProgressorSource(Properties.Resources.ExitContainmentView, false))
             {
-                // Container editing is turned off for each returned map. These calls are started
-                // without being awaited, inside the progressor's scope.
+                // Container editing is turned off for each returned map. These calls are awaited
+                // one after another, inside the progressor's scope.
                 foreach (var invalidMap in NetworkAnalysisFacilityModule.Singleton.GetActiveContainerMapsForLayers(invalidLayers))
                 {
-                    NetworkAnalysisFacilityModule.Singleton.DisableContainerEditingMode(invalidMap, progressorSource.Progressor);
+                    await NetworkAnalysisFacilityModule.Singleton.DisableContainerEditingMode(invalidMap, progressorSource.Progressor);
                 }
             }               
         }
