@@ -75,7 +75,11 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     {
                         return;
                     }
-                    var UNLayer = GetUNLayer(map);
+                    var UNLayer = GetUNLayer(map) ?? FindUtilityNetworkLayer(map);
+                    if (UNLayer is null)
+                    {
+                        return;
+                    }
                     var circuitTableID = FacilityNetworkAnalystService.GetCircuitStandaloneTableID(Project.Current.GetID(), map.URI, UNLayer.URI, telecomDomainNetworkName);
                     // -1 means no circuit table was found for the domain network.
                     if (circuitTableID == -1)
