@@ -49,6 +49,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       // Falls back to searching the map when the primary lookup returns null.
       var unLayer = GetUNLayer(mapView.Map);
       unLayer ??= FindUtilityNetworkLayer(mapView.Map);
+      if (unLayer is null)
+        return;
 
       // A standalone table with this ID takes precedence over a feature layer.
       var emd = MappingInternal.GetStandaloneTable(sourceFeature.layerID);
@@ -133,6 +135,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
       var unLayer = GetUNLayer(mapView.Map);
       unLayer ??= FindUtilityNetworkLayer(mapView.Map);
+      if (unLayer is null)
+        return;
 
       var emd = MappingInternal.GetStandaloneTable(lineFeature.layerID);
       Collection<MapMember> mapMembers = new Collection<MapMember>();
@@ -195,7 +199,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         ShowModalMessageAfterFailure = false
       };
 
-      Map map = MappingInternal.ActiveMapView.Map;
+      Map map = MappingInternal.ActiveMapView?.Map;
+      if (map is null)
+        return;
 
       var unLayer = GetUNLayer(map) ?? FindUtilityNetworkLayer(map);
 
@@ -295,7 +301,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         ShowModalMessageAfterFailure = false
       };
 
-      Map map = MappingInternal.ActiveMapView.Map;
+      Map map = MappingInternal.ActiveMapView?.Map;
+      if (map is null)
+        return;
 
       var unLayer = GetUNLayer(map) ?? FindUtilityNetworkLayer(map);
 
