@@ -275,6 +275,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                     Trace.WriteLine("--- ClearAllTraceLocations failed ---");
                     Trace.WriteLine(exc.Message);
                     Trace.WriteLine("--- ClearAllTraceLocations failed ---");
+                    throw;
                 }
             });
         }
