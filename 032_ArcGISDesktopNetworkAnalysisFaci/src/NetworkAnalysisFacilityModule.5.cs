@@ -99,6 +99,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       {
         var mapView = MappingInternal.ActiveMapView;
         var utilityNetworkLayer = Singleton.GetUNLayer(mapView.Map);
+        if (utilityNetworkLayer == null)
+        {
+          utilityNetworkLayer = FindUtilityNetworkLayer(mapView.Map);
+        }
 
         return Singleton.FacilityNetworkAnalystService.PurgeSubnetworkFromSubnetworkPane(InternalProjectExtensions.GetID(Project.Current),
           mapView.Map.URI,
@@ -173,7 +177,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
       // The lambda captures the parameter itself, so layerID and OID written through ref by
       // FindSubnetworkLineFeature are visible here after the await.
-      MappingInternal.ActiveMapView.FlashFeature(subnetwork.layerID, subnetwork.OID);
+      if (success)
+      {
+        MappingInternal.ActiveMapView.FlashFeature(subnetwork.layerID, subnetwork.OID);
+      }
       return success;
     }
 
