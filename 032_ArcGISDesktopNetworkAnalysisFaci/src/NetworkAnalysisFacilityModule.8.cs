@@ -156,13 +156,13 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             {
               result = this.FacilityNetworkAnalystService.UpdateFacilityController(CurrentProjectID, layerName, layerID, sourceFeature.controllerSourceID,
                   sourceFeature.sourceType, sourceFeature.subtype, sourceFeature.controllerType,
-                  sourceFeature.globalID, oid, displayName, sourceFeature.terminalConfigurations.Length, terminalIds, oids, sourceIds);
+                  sourceFeature.globalID, oid, displayName, (oids == null ? 0 : oids.Length), terminalIds, oids, sourceIds);
             }
             else
             {
               result = this.FacilityNetworkAnalystService.AddFacilityController(CurrentProjectID, layerName, layerID, sourceFeature.controllerSourceID,
                   sourceFeature.sourceType, sourceFeature.subtype, sourceFeature.controllerType,
-                  sourceFeature.globalID, oid, displayName, sourceFeature.terminalConfigurations.Length, terminalIds, oids, sourceIds);
+                  sourceFeature.globalID, oid, displayName, (oids == null ? 0 : oids.Length), terminalIds, oids, sourceIds);
             }
 
             // A result of zero means the add or update did not take place, and null is returned.
@@ -696,6 +696,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
               var completeAttachmentSymbol = unLayer.UtilityNetworkSymbolReplacer.ReplaceStructuralAttachmentAssociationSymbol(attachmentSymbol);
               associationsViews.AttachmentsOverlayGraphicID = mapView.AddOverlayGraphic((envelope as ArcGIS.Core.Geometry.Geometry).ToCIMGeometry(), completeAttachmentSymbol);
               associationsViews.AttachmentGraphic = SymbolHelper.GetPictureFromSymbol(completeAttachmentSymbol, width, height, 96.0);
+
+              var enabledButton = FrameworkApplication.GetPlugInWrapper("esri_networkanalysis_utility_View_Associations_Mode_Btn", true);
+              if (enabledButton != null)
+                enabledButton.Checked = true;
             }
           }
         }
