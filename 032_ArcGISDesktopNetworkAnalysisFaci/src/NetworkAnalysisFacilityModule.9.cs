@@ -246,6 +246,11 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 						utilityNetworkLayer = FindUtilityNetworkLayer(map);
 					}
 
+					if (utilityNetworkLayer == null)
+					{
+						throw new NoUtilityNetworkLayerException("A utility network layer is needed for this operation.");
+					}
+
 					object[,] containerInfo = FacilityNetworkAnalystService.GetContainerInfoFromSelection(InternalProjectExtensions.GetID(Core.Project.Current), mapPath, utilityNetworkLayer.URI);
 					var containerFeatureLayerPairs = new List<Tuple<FeatureLayer, List<AssociatedMapFeature>>>();
 					if (containerInfo == null)
