@@ -235,6 +235,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
                 {
                     ClearTierDisplayNames();
                 }
+                _tiers = tiers;
                 return;
             }
 
@@ -785,8 +786,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
             {
                 FlagHasError(e1);
             }
-            catch (Exception)
+            catch (Exception e2)
             {
+                FlagHasError(e2);
             }
         }
 
