@@ -137,9 +137,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
       if (layer == null)
       {
         // The layer ID is matched against every layer in the active map view, including nested
-        // ones. First() throws if no layer there has this ID.
-        var featureLayer = mapView.Map.GetLayersAsFlattenedList().Where(item => ((IInternalMapMember)item).ID == feature.layerID).First();           
-        var groupLayer = featureLayer.Parent as SubtypeGroupLayer;       
+        // ones. If no layer there has this ID, the layer name stays null.
+        var featureLayer = mapView.Map.GetLayersAsFlattenedList().Where(item => ((IInternalMapMember)item).ID == feature.layerID).FirstOrDefault();           
+        var groupLayer = featureLayer?.Parent as SubtypeGroupLayer;       
         if (groupLayer != null)
         {
           // A layer inside a subtype group layer is shown as "Group : Layer", for example "Water
@@ -148,7 +148,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
         }
         else
         {
-          _layerName = featureLayer.Name;
+          _layerName = featureLayer?.Name;
         }
       }
       else
