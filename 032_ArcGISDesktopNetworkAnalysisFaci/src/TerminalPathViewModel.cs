@@ -61,7 +61,16 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      unchecked
+      {
+        int hash = 17;
+        hash = hash * 31 + (Name?.GetHashCode() ?? 0);
+        hash = hash * 31 + (Description?.GetHashCode() ?? 0);
+        hash = hash * 31 + (TerminalConfigurationName?.GetHashCode() ?? 0);
+        hash = hash * 31 + IsDefault.GetHashCode();
+        hash = hash * 31 + IsValid.GetHashCode();
+        return hash;
+      }
     }
 
     /// <summary>
