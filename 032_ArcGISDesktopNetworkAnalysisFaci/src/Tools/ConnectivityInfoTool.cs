@@ -167,8 +167,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
           BuildNetworkElementList(networkElementsCollection, networkElements, ((IInternalMap)map).ID, baseNetworkLayerPath);
           await viewModel.InitializeAsync(networkElementsCollection, map, baseNetworkLayerPath);
         }
-        catch
+        catch (Exception ex)
         {
+          System.Diagnostics.Trace.TraceError(ex.ToString());
         }
       }, false, null);
     }
