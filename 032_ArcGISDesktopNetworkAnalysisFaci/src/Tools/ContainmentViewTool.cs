@@ -102,7 +102,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
           foreach (var feature in elem.Item2)
           {
             if (!selSet.Contains((MapMember)elem.Item1, feature.OID))
-              selSet.Remove((MapMember)elem.Item1, feature.OID);
+              selSet.Add((MapMember)elem.Item1, feature.OID);
             numberOfFeatureSelected++;
           }
 
@@ -161,15 +161,17 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
         }
 
         await NetworkAnalysisFacilityModule.Singleton.ActivateContainerEditingModeAsync(mapView, selectedContainerFeature, progressor.Progressor);
+        _toastNotification.ImageSource = (Application.Current.Resources["Success_Toast48"]) as ImageSource;
         _toastNotification.Message = Resources.EnterContainmentToastMessageSuccess;
         FrameworkApplication.AddNotification(_toastNotification);
       }
       catch (Exception ex)
       {
-        // Errors here are only traced; the user sees no toast.
+        // Errors here are traced and passed on to the caller, which shows a toast.
         Trace.WriteLine($"--- ContainmentViewTool.OpenContainerEditModeAsync exception ---");
         Trace.WriteLine(ex.Message);
         Trace.WriteLine($"--- ContainmentViewTool.OpenContainerEditModeAsync exception ---");
+        throw;
       } 
     }
 
