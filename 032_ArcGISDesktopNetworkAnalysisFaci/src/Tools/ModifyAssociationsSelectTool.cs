@@ -193,6 +193,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
       }
       catch (Exception)
       {
+        selectionCount = 0;
+        await _associationsPane.Reset(true);
+        _associationsPane.FlagHasWarning(-1, false);
       }
       return selectionCount;
     }
