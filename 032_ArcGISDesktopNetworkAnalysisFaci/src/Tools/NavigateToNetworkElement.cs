@@ -78,10 +78,11 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
         // The pane is re-initialized with the element list even when that list is empty.
         await networkElement.InitializeAsync(networkElems, map ,baseNetworkLayerPath);
       }
-      catch (COMException)
+      catch (COMException ex)
       {
-        // COM failures are swapped for a generic exception and the original detail is lost.
-        throw new Exception("NetworkAnaysis_FacilityService::NavigateToNetworkElement Error");
+        // COM failures are reported to the user with the original detail.
+        new ErrorMessageDialog(Properties.Resources.Warning, ex.Message,
+          MessageType.Warning).ShowDialog();
       }
     }
   }
