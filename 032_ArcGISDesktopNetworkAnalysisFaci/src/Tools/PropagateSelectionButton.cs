@@ -26,6 +26,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
     protected string facilityNetworkLayerPath; //URI
 
     private bool _disposed = false;
+    private System.Collections.Specialized.INotifyCollectionChanged _selectedLayers;
+    private System.Collections.Specialized.INotifyCollectionChanged _selectedMaps;
 
     public PropagateSelectionButton()
     {
@@ -36,14 +38,16 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
       // built.
       facilityNetworkLayerPath = ((MapMember)utilityNetworkLayer).URI;
 
-      ((System.Collections.Specialized.INotifyCollectionChanged)NetworkAnalysisFacilityModule.MappingInternal.ActiveTOC.SelectedLayers).CollectionChanged +=
+      _selectedLayers = (System.Collections.Specialized.INotifyCollectionChanged)NetworkAnalysisFacilityModule.MappingInternal.ActiveTOC.SelectedLayers;
+      _selectedLayers.CollectionChanged +=
         SelectedLayersChanged;
-      ((System.Collections.Specialized.INotifyCollectionChanged)NetworkAnalysisFacilityModule.MappingInternal.ActiveTOC.SelectedMaps).CollectionChanged +=
+      _selectedMaps = (System.Collections.Specialized.INotifyCollectionChanged)NetworkAnalysisFacilityModule.MappingInternal.ActiveTOC.SelectedMaps;
+      _selectedMaps.CollectionChanged +=
         SelectedMapsChanged;
     }
 
     /// <summary>
-    /// Dispose only sets the flag. The event handlers stay attached to the table of contents.
+    /// Dispose sets the flag and detaches the event handlers from the table of contents.
     /// </summary>
     ~PropagateSelectionButton()
     {
@@ -53,6 +57,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
 
     public void Dispose()
     {
+      if (_selectedLayers != null)
+        _selectedLayers.CollectionChanged -= SelectedLayersChanged;
+      if (_selectedMaps != null)
+        _selectedMaps.CollectionChanged -= SelectedMapsChanged;
       _disposed = true;
     }
     protected override void OnClick()
