@@ -114,6 +114,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
         return;
       }
 
+      _isToolSelection = false;
+
       if (_terminalConnectionPane == null)
       {
         return;
