@@ -57,16 +57,16 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
 				Tuple<MapMember, string> mmAndVersion = await NetworkAnalysisFacilityModule.Singleton.ResolveLayerAsync(className, NetElementInfo.GUID, NetElementInfo.SubtypeCode);
 				// The resolved map member's internal ID is what the selection call takes, so it is
 				// wrapped in a one-item array.
-				int selectedLayerId = ((ArcGIS.Desktop.Internal.Mapping.IInternalMapMember)mmAndVersion.Item1).ID;
+				ArcGIS.Desktop.Internal.Mapping.IInternalMapMember selectedLayer = mmAndVersion?.Item1 as ArcGIS.Desktop.Internal.Mapping.IInternalMapMember;
 				// When no layer ID comes back, the user is warned that no layer matches instead of
 				// a selection being attempted.
-				if (!NAFacilityUtil.IsEmpty(new int[] { selectedLayerId }))
+				if (selectedLayer != null)
 				{
 					// The selection uses the combination method from the map's current selection
 					// settings, so it adds to, replaces or removes from the existing selection as
 					// the user has chosen.
 					await NetworkAnalysisFacilityModule.Singleton.SetSelectionAsync(geoMap,
-																					NetElementInfo.OID, new[] { selectedLayerId },
+																					NetElementInfo.OID, new[] { selectedLayer.ID },
 																					NetworkAnalysisFacilityModule.MappingInternal.SelectionSettings.CombinationMethod,
 																					false, Progressor.None);
 				}
@@ -79,9 +79,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
 			}
 			catch (COMException e)
 			{
-				// Only COM failures are caught here; they are rethrown as a general exception with
-				// a fixed message.
-				throw new Exception("NetworkAnaysis_FacilityService::SelectNetworkElement Error");
+				// Only COM failures are caught here; their message is shown to the user.
+				var comErrDialog = new ArcGIS.Desktop.Internal.Framework.Controls.ErrorMessageDialog(Properties.Resources.Warning,
+											e.Message, ArcGIS.Desktop.Internal.Framework.Controls.MessageType.Warning);
+				comErrDialog.ShowDialog();
 			}
 		}
 	}
