@@ -24,14 +24,15 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
   {
     protected ModifyStartingPointsAndBarriersViewModel _startingPointsAndBarriersPane;
     /// <summary>
-    /// The four _original* flags are captured only on activation; deactivation writes them back, so
-    /// activation must run first or defaults get restored.
+    /// The four _original* flags are captured only on activation; deactivation writes them back only
+    /// when they were captured.
     /// </summary>
     protected bool _originalSnapOn;
     protected bool _originalPointSnapOn;
     protected bool _originalEndSnapOn;
     protected bool _originalEdgeSnapOn;
     protected bool _isToolSelection;
+    private bool _originalsCaptured;
 
     public TracingSelectUNFeaturesTool()
     {
@@ -60,6 +61,12 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
     protected override async Tasks OnActivateAsync(bool active)
     {
       await base.OnActivateAsync(active);
+
+      if (!active)
+      {
+        LayersAddedEvent.Unsubscribe(OnLayerAddedOrDeletedEvent);
+        LayersRemovedEvent.Unsubscribe(OnLayerAddedOrDeletedEvent);
+      }
 
       var viewerPane = FrameworkApplication.Panes != null ? FrameworkApplication.Panes.ActivePane as ViewerPaneViewModel : null;
       if (viewerPane == null)
@@ -100,6 +107,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
         _originalPointSnapOn = Snapping.GetSnapMode(SnapMode.Point);
         _originalEndSnapOn = Snapping.GetSnapMode(SnapMode.End);
         _originalEdgeSnapOn = Snapping.GetSnapMode(SnapMode.Edge);
+        _originalsCaptured = true;
         Snapping.IsEnabled = true;
         Snapping.SetSnapMode(SnapMode.Point, true);
         Snapping.SetSnapMode(SnapMode.End, true);
@@ -112,22 +120,22 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
       }
       else
       {
-        // Cleanup runs only when a view exists; with no view, handlers stay subscribed and snap
-        // settings stay forced.
+        // Cleanup runs only when a view exists; with no view, snap settings stay forced.
         if (mapView != null)
         {
-          LayersAddedEvent.Unsubscribe(OnLayerAddedOrDeletedEvent);
-          LayersRemovedEvent.Unsubscribe(OnLayerAddedOrDeletedEvent);
-
           var mappingInternal = FrameworkApplication.State.Contains("esri_mapping") ? FrameworkApplication.FindModule("esri_mapping") as IInternalMappingModule : null;
 
           // An empty list clears the snapping layer restriction applied on activation.
           await ArcGIS.Desktop.Internal.Editing.EditingModuleInternal.SetSnappingLayers(mappingInternal?.ActiveMapView?.Map, new List<Layer>());
           mapView.SnapEnabled = false;
-          Snapping.IsEnabled = _originalSnapOn;
-          Snapping.SetSnapMode(SnapMode.Point, _originalPointSnapOn);
-          Snapping.SetSnapMode(SnapMode.End, _originalEndSnapOn);
-          Snapping.SetSnapMode(SnapMode.Edge, _originalEdgeSnapOn);
+          if (_originalsCaptured)
+          {
+            Snapping.IsEnabled = _originalSnapOn;
+            Snapping.SetSnapMode(SnapMode.Point, _originalPointSnapOn);
+            Snapping.SetSnapMode(SnapMode.End, _originalEndSnapOn);
+            Snapping.SetSnapMode(SnapMode.Edge, _originalEdgeSnapOn);
+            _originalsCaptured = false;
+          }
           mapView.ResetUserInputMode();
           mapView.Feedback = null;
         }
