@@ -16,6 +16,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
   {
     protected override async void OnClick()
     {
+      if (this.NetElementInfo == null)
+        return;
       // ClassID -1 means no layer matched the element, so the user is warned instead of zooming.
       if (this.NetElementInfo.ClassID == -1) // could not find layer
       {
@@ -38,9 +40,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
           flashNetworkElement.Execute(null);
         TerminateOnClick();
       }
-      catch (System.Runtime.InteropServices.COMException)
+      catch (System.Runtime.InteropServices.COMException ex)
       {
-        throw new Exception("NetworkAnaysis_FacilityService::ZoomToNetworkElement Error");
+        new ErrorMessageDialog(Resources.Warning, "NetworkAnaysis_FacilityService::ZoomToNetworkElement Error: " + ex.Message, ArcGIS.Desktop.Internal.Framework.Controls.MessageType.Warning).ShowDialog();
       }
     }
   }
