@@ -415,7 +415,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
 		public string ZeroUnitIdentifiablesFound { get { return "0 " + GenericRes.UnitIdentifiersFound; } }
 
-		public bool ZeroUnitIdentifiablesFoundVisibility { get { return UnitIdentifiableModels.Count() <= 0 && GapsFoundVisibility; } }
+		public bool ZeroUnitIdentifiablesFoundVisibility { get { return UnitIdentifiableModels.Count() <= 0 && UnitIdentifiablesVisibility; } }
 
 		/// <summary>
 		/// Validate the input parameters and determine whether the Apply button should be enabled.
