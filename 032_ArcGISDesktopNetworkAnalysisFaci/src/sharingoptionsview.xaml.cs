@@ -21,8 +21,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility
 
       // Matching is case-insensitive by upper-casing both sides. Empty text matches every name, so
       // clearing the box shows all configurations.
+      var searchText = textBox.Text.ToUpperInvariant();
       System.Windows.Data.CollectionViewSource.GetDefaultView(viewModel.TraceConfigurations).Filter =
-        o => ((TraceConfigurationViewModel)o).Name.ToUpperInvariant().Contains(textBox.Text.ToUpperInvariant());
+        o => ((TraceConfigurationViewModel)o).Name.ToUpperInvariant().Contains(searchText);
     }
 
     private void TextBox_GotFocus(object sender, System.Windows.RoutedEventArgs e)
