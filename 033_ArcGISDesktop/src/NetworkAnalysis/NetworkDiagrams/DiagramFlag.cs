@@ -111,10 +111,14 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 			{
 				return;
 			}
-			await mapView.RemoveOverlayGraphicAsync(_overlayID);
+			int overlayID = _overlayID;
+			await mapView.RemoveOverlayGraphicAsync(overlayID);
 			// Reset only after the removal finishes, so a Show during removal still sees the old
 			// identifier.
-			_overlayID = -1;
+			if (_overlayID == overlayID)
+			{
+				_overlayID = -1;
+			}
 		}
 	}
 }
