@@ -1053,7 +1053,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 
                     var layer = map?.FindLayer(info.diagramLayerPath, true);
                     if (!NetworkDiagramsUtil.IsDiagramLayer(layer))
-                        return;
+                        continue;
 
                     string networkIdentifier = info.connectionString;
                     // Same identifier format as AddDiagramsToContext and UpdateDiagramName. All
@@ -1533,7 +1533,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
         /// When its name and state are refreshed, the store state is recomputed. The handler waits
         /// on each query's result.
         /// </summary>
-        private void OnMapMemberChanged(MapMemberPropertiesChangedEventArgs e)
+        private async void OnMapMemberChanged(MapMemberPropertiesChangedEventArgs e)
         {
             if (e == null)
                 return;
@@ -1545,7 +1545,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
                 foreach (var layer in layers)
                 {
                     var task = UpdateDiagramName(layer.URI);
-                    if (task.Result)
+                    if (await task)
                         UpdateStoreState(layer);
                 }
             }
