@@ -141,7 +141,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 								var layerAsFeatureLayer = layer as FeatureLayer;
 								if (layerAsFeatureLayer != null && layerAsFeatureLayer.ShapeType == mitaDorType.mitaDorPolygon)
 								{
-									var selection = layerAsFeatureLayer.GetSelection();
+									using (var selection = layerAsFeatureLayer.GetSelection())
 									if (selection?.GetCount() > 0)
 									{
 										selectedContainersObjectIDs.AddRange(selection.GetObjectIDs());
@@ -281,7 +281,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 								// edge layers.
 								if (layerAsFeatureLayer != null && layerAsFeatureLayer.ShapeType == mitaDorType.mitaDorPolyline)
 								{
-									var selection = layerAsFeatureLayer.GetSelection();
+									using (var selection = layerAsFeatureLayer.GetSelection())
 									if (selection?.GetCount() > 0)
 									{
 										selectedEdgesObjectIDs.AddRange(selection.GetObjectIDs());
