@@ -511,8 +511,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 		internal static Exception TranslateException(Exception ex)
 		{
 			// Each known code is wrapped in a localized or typed exception that keeps the original
-			// as its inner exception. Any other code becomes a plain Exception with only the
-			// message, so the inner exception and the type are lost.
+			// as its inner exception. Any other code becomes a plain Exception with the original
+			// message, and it also keeps the original as its inner exception.
 			return ArcGIS.Core.ExceptionTranslator.Translate(ex, delegate (Int32 hr)
 			{
 				if (hr == unchecked((Int32)0x80004004))
@@ -553,7 +553,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 				}
 				else
 				{
-					return new System.Exception(ex.Message);
+					return new System.Exception(ex.Message, ex);
 				}
 			});
 		}
@@ -825,7 +825,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 							{
 								postProcess.Invoke(postProcessObject, new object[] { diagramTemplateName, diagramLayer });
 							}
-							catch { }
+							catch { throw; }
 						}
 					}
 				}, progSource.Progressor );
