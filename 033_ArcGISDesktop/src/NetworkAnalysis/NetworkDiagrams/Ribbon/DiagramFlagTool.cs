@@ -288,12 +288,12 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon {
 		/// circuit breaker and one other flag keeps only the other flag. When the local list is
 		/// empty, the service is not called.
 		/// </summary>
-		internal Task RemoveDiagramFlags(MapViewInternal mapView,DiagramLayer diagramLayer, NetworkDiagramFlagType flagType) {
+		internal async Task RemoveDiagramFlags(MapViewInternal mapView,DiagramLayer diagramLayer, NetworkDiagramFlagType flagType) {
 			if (mapView == null || diagramLayer == null || _diagramFlags == null || NetworkDiagramsUtil.IsEmpty(_diagramFlags)) {
-				return Task.CompletedTask;
+				return;
 			}
 			try {
-				return QueuedTask.Run(() => {
+				await QueuedTask.Run(() => {
 				NetworkDiagramsModule.RemoveDiagramFlags(diagramLayer, (int)flagType);
 				List<DiagramFlag> list = new List<DiagramFlag>();
 				switch (flagType) {
@@ -325,7 +325,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon {
 				Trace.WriteLine("--- removing diagram flag failed ---");
 				NetworkDiagramsUtil.DisplayError(ex.Message, Resources.ErrorTitle_RemoveDiagramFlag, ArcGIS.Desktop.Internal.Framework.Controls.MessageType.OK );
 			}
-			return Task.CompletedTask;
+			return;
 		}
 
 		/// <summary>
@@ -385,9 +385,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon {
 		/// ignored. If the local list already holds that EID the flag is removed, otherwise it is
 		/// added. The type comes from the located flag, not from _flagType.
 		/// </summary>
-		internal Task AddOrRemoveDiagramFlag(MapViewInternal mapView,DiagramLayer diagramLayer, SpatialReference spatialRef, ServiceContracts.DGFlag[] dgFlags) {
+		internal async Task AddOrRemoveDiagramFlag(MapViewInternal mapView,DiagramLayer diagramLayer, SpatialReference spatialRef, ServiceContracts.DGFlag[] dgFlags) {
 			if (mapView == null || diagramLayer == null || spatialRef == null || _diagramFlags == null || NetworkDiagramsUtil.IsEmpty(dgFlags)) {
-				return Task.CompletedTask;
+				return;
 			}
 			bool addFlag = false;
 			int EID = dgFlags[0].EID;
@@ -398,7 +398,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon {
 			NetworkDiagramFlagType flagType = (NetworkDiagramFlagType)dgFlags[0].flagType;
 
 			try {
-				return QueuedTask.Run(() => {
+				await QueuedTask.Run(() => {
 					NetworkDiagramsModule.EditDiagramFlag(diagramLayer, EID, (int)flagType, addFlag);
 					if (addFlag) {
 						diagramFlag = new DiagramFlag(dgFlags[0], spatialRef);
@@ -417,7 +417,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon {
 				Trace.WriteLine("--- editing diagram flag failed ---");
 				NetworkDiagramsUtil.DisplayError(e.Message, Resources.ErrorTitle_EditDiagramFlag, ArcGIS.Desktop.Internal.Framework.Controls.MessageType.OK);
 			}
-			return Task.CompletedTask;
+			return;
 		}
 
 		/// <summary>
