@@ -67,13 +67,15 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams.Ribbon {
 		#region Private Methods
 
 		private void SyncIcon() {
-			// An index outside the collection clears both the icon and the tooltip.
-			if ((SelectedIndex < 0) || ItemCollection.Count <= SelectedIndex) {
+			// The icon follows the current layout item. An index outside the collection clears
+			// both the icon and the tooltip.
+			int index = (_selectedItem == null) ? -1 : ItemCollection.IndexOf(_selectedItem);
+			if ((index < 0) || ItemCollection.Count <= index) {
 				LargeImage = SmallImage = null;
 				Tooltip = "";
 			} else {
-				SmallImage = LargeImage = (ItemCollection[SelectedIndex] as GalleryItem).Icon;
-				Tooltip = (ItemCollection[SelectedIndex] as GalleryItem).Tooltip;
+				SmallImage = LargeImage = (ItemCollection[index] as GalleryItem).Icon;
+				Tooltip = (ItemCollection[index] as GalleryItem).Tooltip;
 			}
 		}
 
