@@ -290,7 +290,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
 
       lock (_columnsLock)
       {
-        if (_orderedColumns.IndexOf(_selectedItem) == 0)
+        if (_orderedColumns.IndexOf(_selectedItem) <= 1)
           return false;
 
         if (_orderedColumns.Count < 2)
@@ -398,6 +398,9 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
         {
           int sourceIndex = _orderedColumns.IndexOf(source);
           int targetIndex = _orderedColumns.IndexOf(target);
+
+          if (targetIndex == 0)
+            return;
 
           if (sourceIndex < targetIndex)
           {
