@@ -245,13 +245,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
                 (string msg, bool isErr) newMsgErr = (errorMsg, isError);
                 // A property with no entry starts a one-item list, and a distinct new message is
                 // appended.
-                if (_validationErrors.ContainsKey(propertyName) && !_validationErrors[propertyName].Contains(newMsgErr))
-                {
-                    _validationErrors[propertyName].Add(newMsgErr);
-                }
-                else
+                if (!_validationErrors.ContainsKey(propertyName))
                 {
                     _validationErrors[propertyName] = new List<(string, bool)> { newMsgErr };
+                }
+                else if (!_validationErrors[propertyName].Contains(newMsgErr))
+                {
+                    _validationErrors[propertyName].Add(newMsgErr);
                 }
             }
 
@@ -434,6 +434,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
             {
                 // The validator's message is still shown when the path is locked, but it is stored
                 // as a non-error because isError is !IsValid.
+                RemoveValidationMessages(nameof(DefaultAnalysisNetworkDataSourcePath), false);
                 AddValidationMessage(nameof(DefaultAnalysisNetworkDataSourcePath), validationMessage, !IsValid);
             }
             else
@@ -483,6 +484,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
             new Func<bool>[]
             {
                 () => SymbologySettings?.IsModified ?? false,
+                () => DefaultAnalysisNetworkDataSourcePath != (BackStageOptionsArchiveManager.DefaultNewAnalysisNetworkDataSourcePath ?? string.Empty),
             }.Any(fn => fn());
 
         private void ComputeIsModified()
