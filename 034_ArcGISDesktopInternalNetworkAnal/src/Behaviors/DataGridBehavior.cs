@@ -50,8 +50,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Behaviors
 
         /// <summary>
         /// Unlike the others, this property has a change callback that only acts on a
-        /// ContentPresenter, yet its getter and setter only accept a DataGrid. Set through those
-        /// accessors, the callback returns without doing anything.
+        /// ContentPresenter, and its getter and setter accept any element. Set on any other
+        /// element, the callback returns without doing anything.
         /// </summary>
         public static readonly DependencyProperty UpdateTriggerProperty = DependencyProperty.RegisterAttached(
         "UpdateTrigger",
@@ -326,14 +326,12 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Behaviors
         /// </summary>
         public static object GetUpdateTrigger(DependencyObject depObj)
         {
-            var dataGrid = depObj as DataGrid;
-            return dataGrid?.GetValue(UpdateTriggerProperty);
+            return depObj?.GetValue(UpdateTriggerProperty);
         }
 
         public static void SetUpdateTrigger(DependencyObject depObj, object value)
         {
-            var dataGrid = depObj as DataGrid;
-            dataGrid?.SetValue(UpdateTriggerProperty, value);
+            depObj?.SetValue(UpdateTriggerProperty, value);
         }
 
         /// <summary>
