@@ -61,11 +61,15 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Behaviors
         /// <summary>
         /// Expects the template's root to be an InteractivityItems element. Each load creates new
         /// behavior and trigger instances, so one template can be shared by many elements. Items
-        /// are added to any that already exist. Setting the property to null would throw here.
+        /// are added to any that already exist. Setting the property to null does nothing here.
         /// </summary>
         static void OnTemplateChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             InteractivityTemplate dt = (InteractivityTemplate)e.NewValue;
+            if (dt == null)
+            {
+                return;
+            }
             // A template is sealed before use, so LoadContent can be called on it.
             dt.Seal();
             var ic = (InteractivityItems)dt.LoadContent();
