@@ -109,13 +109,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 		{
 			get
 			{
-				// Dataset layers take precedence over analyst layers. When both arrays are empty,
-				// the result is an empty string.
-				if (AssociatedNetworkDatasetLayersQualifiedNamePaths is { Length: > 0 })
-					return AssociatedNetworkDatasetLayersQualifiedNamePaths.First();
-				if (AssociatedNetworkAnalystLayersQualifiedNamePaths is { Length: > 0 })
-					return AssociatedNetworkAnalystLayersQualifiedNamePaths.First();
-				return string.Empty;
+				// The path of the layer that provided the connection. When there is no such
+				// layer, the result is an empty string.
+				return QueryAssociatedNetworkLayerPath();
 			}
 		}
 
@@ -518,7 +514,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 			if (haveV && haveCI)
 			{
 				// Version is Left to Right, so this strategy works for the symbol mark and for the whole descrption.
-				description = $"{v} {RTLMark}- {ci}";
+				description = $"{ci} {LTRMark}- {v}";
 			}
 			else if (haveCI)
 				description = ci;
