@@ -53,11 +53,11 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
                 foreach (var ndCIMTravelModeCtxt in ndCIMTravelModeCtxtsList)
                 {
                     string xml;
+                    bool SerializedTM_NullTmp = false;
+                    CIMNetworkTravelModeDefinition? sourceTM = null;
 
                     try
                     {
-                        bool SerializedTM_NullTmp;
-                        CIMNetworkTravelModeDefinition? sourceTM;
                         // Schema-sourced contexts are serialized without their travel mode
                         // definition: the definition is detached just for the serialize call and
                         // reattached after it. The flag only records whether it was detached, so a
@@ -81,6 +81,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
                         // ndCIMTravelModeCtxtsXmls keeps one entry per element of ndxcimtms and
                         // stays index-aligned with it in the mapping loop below.
                         xml = string.Empty;
+                        if (SerializedTM_NullTmp)
+                        {
+                            ndCIMTravelModeCtxt.TravelMode = sourceTM;
+                        }
                     }                    
                     ndCIMTravelModeCtxtsXmls.Add(xml);
                 }
@@ -146,8 +150,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 
             // This loop runs over the number of associated network analyst layers and indexes the
             // returned XML array by the same position, so the query result must hold one entry per
-            // layer, in layer order. If it returned fewer entries, this would index past the end.
-            for (int i = 0; i < tmFromLayerCount; i++)
+            // layer, in layer order. Layers past the end of a shorter returned array are skipped.
+            for (int i = 0; i < tmFromLayerCount && i < lyrCIMTravelModeCtxtsXmls.Length; i++)
             {
                 var lyrCIMTravelModeCtxtCIMObj = lyrCIMTravelModeCtxtsList[i];
                 var lyrCIMTravelModeCtxtXmlStr = lyrCIMTravelModeCtxtsXmls[i];
