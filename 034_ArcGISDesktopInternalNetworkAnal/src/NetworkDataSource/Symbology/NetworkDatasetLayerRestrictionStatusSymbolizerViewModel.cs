@@ -1084,8 +1084,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 
     public override void Dispose(bool garbageCollector)
     {
-      // Nothing is released if the view model was never initialized.
-      if (Disposed || !ViewModelInitialized)
+      // Nothing is released if the view model was already disposed.
+      if (Disposed)
         return;
       if (!garbageCollector)
       {
@@ -1420,6 +1420,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         System.Diagnostics.Trace.WriteLine("--- NetworkDatasetLayerRestrictionStatusSymbolizerViewModel" +
                                            "::Refresh ---");
         System.Diagnostics.Trace.WriteLine(ex.Message);
+
+        DockPaneErrorState = true;
+        DockPaneErrorInfo = NetworkDatasetLayerRendererRes.RendererOperationFailed + " [" + ex.Message + "]";
       }
       finally
       {
@@ -1543,7 +1546,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
           isAdorner = _selectedLegendClass.ClassIndex < RestrictionStatusValuesCollection.Count ? false : true;
 
           int listIndex = _selectedLegendClass.ClassIndex;
-          if (listIndex >= RestrictionStatusValuesCollection.Count)
+          if (listIndex >= base.SelectedLayer.LegendGroups[dynamicClassGroupIndex].LegendClasses.Count)
             throw new Exception("symbol count not in expected range");
 
           // update dynamic symbol image/patch
