@@ -109,9 +109,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
     #region Overrides
     public override void Dispose(bool garbageCollector)
     {
-      // Nothing is released for a panel that never finished initializing, or for one that is
-      // already disposed.
-      if (this.Disposed || !this.ViewModelInitialized)
+      // Nothing is released for a panel that is already disposed.
+      if (this.Disposed)
         return;
 
       // The commands are disconnected only on explicit disposal, because from the finalizer they
@@ -287,6 +286,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
       {
         Trace.WriteLine("--- NetworkDatasetLayerSimpleSymbolizerViewModel::Refresh ---");
         Trace.WriteLine(ex.Message);
+        this.DockPaneErrorState = true;
+        this.DockPaneErrorInfo = LocalResources.NetworkDatasetLayerRendererRes.RendererOperationFailed + " [" + ex.Message + "]";
       }
       finally
       {
@@ -586,8 +587,12 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         await ndsSymbologyContentProvider.ShowSymbolPickerPage(
           this, itemType, this.SelectedLayer.Map.DefaultViewingMode, symbolsXml);
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        Trace.WriteLine("--- NetworkDatasetLayerSimpleSymbolizerViewModel::SymbolImageClicked ---");
+        Trace.WriteLine(ex.Message);
+        this.DockPaneErrorState = true;
+        this.DockPaneErrorInfo = LocalResources.NetworkDatasetLayerRendererRes.RendererOperationFailed + " [" + ex.Message + "]";
       }
     }
 
