@@ -125,7 +125,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
 
       symbolizerViewModel = OptionsSymbolizer;
       if (symbolizerViewModel != null) {
-        OptionsSymbolizer = null;
+        this.SetProperty(ref _optionsSymbolizer, null, () => OptionsSymbolizer);
         symbolizerViewModel.Dispose(false);
       }
 
@@ -1141,11 +1141,12 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         // This is captured before the options page is replaced. The replacement changes
         // OptionsSymbolizer's identity, so the comparison must come first.
         bool isOptionsMode = ActiveSymbolizer != null && ActiveSymbolizer == OptionsSymbolizer;
-        // An existing options page is replaced with one bound to the layer just loaded. The target
-        // is also switched to the options pseudo value, so the options page stays selected.
+        // An existing options page is replaced with one bound to the layer just loaded. In options
+        // mode the target is also switched to the options pseudo value, so the options page stays selected.
         if (OptionsSymbolizer != null) {
           // invalidate any previous symbology options symbolizer
-          iActiveRendererTargetEnum = (int)NetworkDatasetLayerUtils.SymbologyOptionsPseudoEnum;
+          if (isOptionsMode)
+            iActiveRendererTargetEnum = (int)NetworkDatasetLayerUtils.SymbologyOptionsPseudoEnum;
           OptionsSymbolizer = new NetworkDatasetLayerSymbologyOptionsViewModel(selectedNetworkDatasetLayer);
         }
 
@@ -1310,8 +1311,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
       NetworkDatasetLayer selectedNetworkDatasetLayer = _selectedLayer as NetworkDatasetLayer;
       IInternalNetworkDatasetLayer internalSelectedNetworkDatasetLayer = selectedNetworkDatasetLayer;
 
-      // The cast gives null for a layer that is not a NetworkDatasetLayer. This method assumes the
-      // selected layer is one.
+      // The cast gives null for a layer that is not a NetworkDatasetLayer. Any failure below is
+      // only traced.
+      try {
       if (!internalSelectedNetworkDatasetLayer.AreRenderersInitialized) {
         await internalSelectedNetworkDatasetLayer.InitializeRenderers(QueryNextRendererTypeNames());
       }
@@ -1354,6 +1356,11 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
         // synchronize the symbolizer view model stack with the selected page
         if (!isOptionsMode)
           _pageNavigator.SetActivePage(ArcGIS.Desktop.Internal.Mapping.RendererTarget.CIM, ActiveSymbolizer, true);
+      }
+      }
+      catch (Exception exc) {
+        Trace.WriteLine("--- NetworkDatasetLayerSymbologyContentProvider::ActivateSymbolizerPage ---");
+        Trace.WriteLine(exc.Message);
       }
     }
 
