@@ -443,7 +443,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
           {
             // Searches only the named travel modes. If the name is no longer present,
             // activeNDXTravelMode stays null and the context is treated as having no source.
-            int idxActive = Array.FindIndex(standardCIMBasedTravelModes, (ndxcimtm) =>
+            int idxActive = Array.FindIndex(standardCIMBasedTravelModes ?? Array.Empty<NDXCIMBasedTravelMode>(), (ndxcimtm) =>
             {
               return tmActiveCtxt.Name.IsEquivalent(ndxcimtm.Key, StringComparison.OrdinalIgnoreCase, true);
             });
