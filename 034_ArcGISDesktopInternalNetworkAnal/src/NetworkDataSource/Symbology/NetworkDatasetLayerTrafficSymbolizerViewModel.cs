@@ -1106,10 +1106,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
     #region Overrides: SymbolizerViewModelBase
     public override void Dispose(bool garbageCollector)
     {
-      // Dispose does nothing after an earlier dispose, and also does nothing while the view model
-      // is not initialized. In that case the commands stay connected and the collections are not
-      // cleared.
-      if (Disposed || !ViewModelInitialized)
+      // Dispose does nothing after an earlier dispose.
+      if (Disposed)
         return;
 
       // Commands and collections are released only on an explicit dispose. The finalizer passes
@@ -1341,6 +1339,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.NetworkDataSour
       {
         Trace.WriteLine("--- NetworkDatasetLayerTrafficSymbolizerViewModel::Refresh ---");
         Trace.WriteLine(ex.Message);
+        DockPaneErrorState = true;
+        DockPaneErrorInfo = NetworkDatasetLayerRendererRes.RendererOperationFailed + $" [{ex.Message}]";
       }
       finally
       {
