@@ -203,6 +203,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
       EID = other.EID;
       OID = other.OID;
       SourceName = other.SourceName;
+      IsSystemManagedSource = other.IsSystemManagedSource;
       PosAlong = other.PosAlong;
       ToPosAlong = other.ToPosAlong;
       LogicalElevation = other.LogicalElevation;
