@@ -20,7 +20,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
       {
         try
         {
-          Enum.TryParse<FlowDirection>(value?.ToString(), out result);
+          if (!Enum.TryParse<FlowDirection>(value?.ToString(), out result))
+            return (object) DependencyProperty.UnsetValue;
         }
         catch
         {
