@@ -239,8 +239,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Convert
 
             NATaskItemViewModel vm = value[1] as NATaskItemViewModel;
             // The first block must be a Section whose Tag holds an int count; a newly created
-            // document has no blocks, so this would be null there.
+            // document has no blocks, so one is added there.
             Section parent = fd.Blocks.FirstBlock as Section;
+            if (parent == null)
+            {
+                parent = new Section() { Tag = 0 };
+                fd.Blocks.Add(parent);
+            }
 
             // Tag holds the number of messages already added
             for (int i_msg = (int)parent.Tag; i_msg < vm.Messages.Count; i_msg++)
