@@ -33,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
         return false;
       }
 
-      var isEquivalent = Math.Abs(a - b) <= absoluteEpsilon;
+      var isEquivalent = a == b || Math.Abs(a - b) <= absoluteEpsilon;
       return isEquivalent;
     }
 
