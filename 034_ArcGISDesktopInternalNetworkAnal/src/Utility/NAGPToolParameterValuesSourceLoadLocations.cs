@@ -97,18 +97,14 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
             }
 
             string loadsParam = gpParameterValuesAsText[2];
-            // LoadDataSource is used only to decide whether the error is reported; it is not
-            // written into slot 2.
-            if (NAGPToolParameterValuesSourceBase.IsEmptyParameterValueAsText(loadsParam)) { loadsParam = this.LoadDataSource; }
+            // LoadDataSource is used when slot 2 is empty and is written into slot 2.
+            if (NAGPToolParameterValuesSourceBase.IsEmptyParameterValueAsText(loadsParam)) { loadsParam = this.LoadDataSource; gpParameterValuesAsText[2] = loadsParam; }
             if (NAGPToolParameterValuesSourceBase.IsEmptyParameterValueAsText(loadsParam))
             {
                 messageText = InternalResources.Error_ParameterValue_LoadDataSource;
                 messageType = (areMissingRequiredParametersErrors == true) ? GPMessageType.Error : GPMessageType.Warning;
                 messages.Add(new NATaskMessage(messageText, messageType, -1));
             }
-
-            // This adds the last message again, or an empty message when nothing was reported.
-            messages.Add(new NATaskMessage(messageText, messageType, -1));
 
             if (ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility.Converters.NAEnumConverter.CompositeResultSeverityType(messages, NAResultSeverityType.Success) == NAResultSeverityType.Success)
             {
