@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
                 case NASolveType.OriginDestinationCostMatrix:
                     toolNameTemplate = "MakeODCostMatrixAnalysisLayer"; break;
                 case NASolveType.VehicleRoutingProblem:
-                    toolNameTemplate = "MakeVehicleRoutingProblemLayer"; break;
+                    toolNameTemplate = "MakeVehicleRoutingProblemAnalysisLayer"; break;
                 default:
                     toolNameTemplate = string.Empty; break;
             }
