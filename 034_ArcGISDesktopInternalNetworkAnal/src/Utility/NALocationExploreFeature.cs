@@ -181,11 +181,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 			var inputSR = inputPoint.SpatialReference;
 			var mapViewSR = mapViewInternal.SpatialReference;
 
-			// Projected or geographic input, points without Z, and ellipsoid interpretation need
-			// only a plain projection; the surface handling below is reserved for Z points in any
-			// other coordinate system.
-			if (inputSR!.IsProjected
-				|| inputSR.IsGeographic
+			// Input in an unknown coordinate system, points without Z, and ellipsoid interpretation
+			// need only a plain projection; the surface handling below is reserved for Z points in
+			// a projected or geographic coordinate system.
+			if (!(inputSR!.IsProjected || inputSR.IsGeographic)
 				|| !inputPoint.HasZ
 				|| elevTypeDefinition is EllipsoidInterpretation)
 			{
@@ -212,9 +211,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 					var relZResult = await mapViewInternal.GetZsFromSurfaceAsync(
 						new MapPoint[] { inputPoint }, elevTypeDefinition);
 
-					// A missing surface value leaves relZ null, and the Value access below then
-					// throws.
+					// A missing surface value leaves relZ null, and the point then gets only a
+					// plain projection.
 					var relZ = relZResult.Zs.TryGetValue(0, out var relZNullable) ? relZNullable : null;
+					if (relZ is null)
+					{
+						return GeometryEngine.Instance.Project(inputPoint, mapViewSR) as MapPoint;
+					}
 					var relMapPoint = MapPointBuilder.CreateMapPoint(
 						new Coordinate3D(inputPoint.X, inputPoint.Y, relZ!.Value), inputSR);
 
