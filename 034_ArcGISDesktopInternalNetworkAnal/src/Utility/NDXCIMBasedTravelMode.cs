@@ -152,7 +152,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
       {
         return identifier;
       }
-      return identifier.Trim(new[] { '<', '>', '!' });
+      return identifier.Trim(new[] { '<', '>', '!', '?' });
     }
 
     private static bool IsValidIdentifierName(string identifier)
