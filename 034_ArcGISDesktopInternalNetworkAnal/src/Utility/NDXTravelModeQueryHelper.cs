@@ -52,8 +52,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
       {
         var activeNDXTravelMode = activeNDXTravelModeNullable.Value;
         // Standard and unset modes are not added, since they are expected to be in the list
-        // already; the others are appended so the active selection still has an entry.
-        if (activeNDXTravelMode.RefType != default(NDTravelModeRefType) && activeNDXTravelMode.RefType != NDTravelModeRefType.Standard)
+        // already; the others are appended when missing so the active selection still has an entry.
+        if (activeNDXTravelMode.RefType != default(NDTravelModeRefType) && activeNDXTravelMode.RefType != NDTravelModeRefType.Standard
+            && !candidates.Any(candidate => NDXCIMBasedTravelMode.AreMatches(candidate, activeNDXTravelMode)))
         {
           candidates.Add(activeNDXTravelMode);
         }
