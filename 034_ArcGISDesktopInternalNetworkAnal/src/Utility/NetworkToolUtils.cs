@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
             // Bug172989. Measure out by 1 buffer distance above and below 
 		    // the zoom peek to make sure that the displayed polygon
 		    // has its edge at least 1 unit away from the picker tolerance.
-			buffEnvelope.Expand(pixelTolerance, pixelTolerance, false);
+			buffEnvelope = buffEnvelope.Expand(pixelTolerance, pixelTolerance, false);
 
             // The result is always a polygon, whatever the input geometry type.
             newGeometry = PolygonBuilder.CreatePolygon(buffEnvelope);
