@@ -66,7 +66,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 
         /// <summary>
         /// For each candidate sub-layer that is selectable and has the filter shape type, the
-        /// active class's selection becomes just addOID and the other candidates are cleared. A
+        /// active class's selection becomes just addOID and the other candidates are cleared unless
+        /// clearOtherCandidates is false. A
         /// negative addOID clears the active class too.
         /// </summary>
         internal static async Task UpdateAnalysisSelection(ArcGIS.Desktop.Mapping.Map map, 
@@ -95,7 +96,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility
 				{
 					if (candidateLocInputNAClassType == naClassTypeActive && addOID >= 0)
 						setBuilder.Update(fLayer, new[] { addOID });
-					else
+					else if (candidateLocInputNAClassType == naClassTypeActive || clearOtherCandidates)
 						setBuilder.RemoveAll(fLayer);
 				}
 			}
