@@ -68,10 +68,16 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
                 if (_printDialog.ShowDialog() == true)
                 {
                     var document = _RenderDocument(routes);
-                    _printDialog.PrintDocument(document.DocumentPaginator, "NA Directions");
-                    // Runs only when printing was confirmed; if the dialog is cancelled no
-                    // document or temp file is made.
-                    cleanup();
+                    try
+                    {
+                        _printDialog.PrintDocument(document.DocumentPaginator, "NA Directions");
+                    }
+                    finally
+                    {
+                        // Runs only when printing was confirmed; if the dialog is cancelled no
+                        // document or temp file is made.
+                        cleanup();
+                    }
                 }
             }
             catch (Exception e)
@@ -111,8 +117,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
         {
             //specify certain print capabilities (page height, width, margins)
             var capabilities =
-  LocalPrintServer.GetDefaultPrintQueue()
-    .GetPrintCapabilities();
+  _printDialog.PrintQueue
+    .GetPrintCapabilities(_printDialog.PrintTicket);
 
             //create a flow doc and set print capabilities from print dialog
             var flowDoc = new FlowDocument
