@@ -68,8 +68,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
                 documentViewer.Document = await _RenderDocument(routes);
                 printPreviewWindow.ShowDialog();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -90,8 +91,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
                     _printDialog.PrintDocument(document.DocumentPaginator, "NA Directions");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -120,9 +122,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
 
         private async System.Threading.Tasks.Task<FlowDocument> _GetFlowDocument(IReadOnlyList<NADirectionsRouteViewModel> routes)
         {
-            // The margins come from the default queue's imageable origin plus 25 on each side. For
+            // The margins come from the selected queue's imageable origin plus 25 on each side. For
             // example, an origin of 12 gives a padding of 37.
-            PrintCapabilities capabilities = LocalPrintServer.GetDefaultPrintQueue().GetPrintCapabilities();
+            PrintCapabilities capabilities = _printDialog.PrintQueue.GetPrintCapabilities(_printDialog.PrintTicket);
 
             var document = new FlowDocument
             {
