@@ -309,12 +309,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Dire
                 }
                 catch (Exception ex)
                 {
-                    // Outside a debugger the exception is swallowed, leaving the previous view
-                    // state in place.
+                    // The exception is rethrown so the returned task faults and the caller sees
+                    // that the update failed.
                     if (Debugger.IsAttached)
                     {
                         throw ex;
                     }
+                    throw;
                 }
             });
         }
