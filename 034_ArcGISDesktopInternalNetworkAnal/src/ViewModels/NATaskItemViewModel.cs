@@ -37,7 +37,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
             // provided every writer locks on _locks.
             BindingOperations.EnableCollectionSynchronization((System.Collections.IEnumerable)_messages, _locks);
 
-            _taskType = naTaskItem.TaskGroupDescriptor.TaskType;
+            _taskType = naTaskItem.TaskGroupDescriptor?.TaskType ?? default(NATaskType);
             ResultSeverityType = naTaskItem.ResultSeverityType;
 
             var layerIdentifier = naTaskItem.NALayerIdentifier;
