@@ -15,7 +15,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
 			// A blank or whitespace description falls back to the name.
 			Description = !string.IsNullOrWhiteSpace(description) ? description : name;
 
-			_children.CollectionChanged += (sender, e) =>
+			_childrenChanged = (sender, e) =>
 			                               {
 				                               if (e.Action == NotifyCollectionChangedAction.Add ||
 				                                   e.Action == NotifyCollectionChangedAction.Remove)
@@ -36,6 +36,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
 					                               }
 				                               }
 			                               };
+			_children.CollectionChanged += _childrenChanged;
 		}
 		public ContainerNetworkQueryViewModelBase(string name, string description) : this(null, name, description)
 		{
@@ -46,15 +47,19 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
 		public string Description { get; protected set; }
 		public int    ItemCount => QueryItemCount();
 
+		private NotifyCollectionChangedEventHandler _childrenChanged;
 		private ObservableCollection<NetworkQueryViewModelBase> _children = new ObservableCollection<NetworkQueryViewModelBase>();
 		public ObservableCollection<NetworkQueryViewModelBase> Children
 		{
 			get => _children;
 			set
 			{
-				// Replacing the collection does not move the CollectionChanged handler, so changes
-				// to the new collection do not raise ItemCount.
+				// Replacing the collection moves the CollectionChanged handler to the new collection.
+				if (_children != null)
+					_children.CollectionChanged -= _childrenChanged;
 				_children = value;
+				if (_children != null)
+					_children.CollectionChanged += _childrenChanged;
 				NotifyPropertyChanged(nameof(Children));
 			}
 		}
