@@ -1567,7 +1567,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
             {
                 return false;
             }
-            return false;
+            return true;
         }
 
         internal NetworkQueryByElementsDefinition GetActiveQueryByElementsDefinition(
@@ -1977,11 +1977,11 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
 
         internal NetworkQueryViewModelBase QueryPrimaryActiveNetworkElementQueryItem()
         {
-            // With no selection, the search starts at the root. It descends through first children
-            // until it reaches an item that is not a container, which may be null for an empty
-            // container.
+            // With no selection, or with a selection outside the current tree, the search starts at
+            // the root. It descends through first children until it reaches an item that is not a
+            // container, which may be null for an empty container.
             NetworkQueryViewModelBase activeOrFirstNetworkElementQueryItem = NetworkElementsRootItem;
-            if (PrimarySelectedGenericNetworkQueryItem != null)
+            if (PrimarySelectedGenericNetworkQueryItem != null && PrimarySelectedGenericNetworkQueryItem.Root == NetworkElementsRootItem)
             {
                 activeOrFirstNetworkElementQueryItem = PrimarySelectedGenericNetworkQueryItem;
             }
@@ -2023,6 +2023,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Netw
         #region Query
         internal async Task QueryTravelAttributeValuesAsync()
         {
+            if (NetworkElementsRootItem == null)
+            {
+                return;
+            }
             var vmPrimaryElts = QueryPrimaryNetworkDatasetElementItems();
             var eltsByEIDs = NetworkDatasetElement.SplitIntoEIDsByEltType(vmPrimaryElts.Select(vm => vm.NetworkDastasetElement));
 
