@@ -634,12 +634,18 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
         /// <summary>
         /// Descends through containers to their first child, so a selected folder or the root
         /// resolves to a leaf element. The result is null when a container along the way has no
-        /// children. With nothing selected, the search starts at the root.
+        /// children. With nothing selected, or with a selection outside the current tree, the
+        /// search starts at the root.
         /// </summary>
         internal NetworkQueryViewModelBase QueryPrimaryActiveNetworkElementQueryItem()
         {
             NetworkQueryViewModelBase defaultItem = NetworkElementsRootItem;
-            NetworkQueryViewModelBase target = SelectedPrimaryGenericNetworkQueryItem ?? defaultItem;
+            NetworkQueryViewModelBase selectedItem = SelectedPrimaryGenericNetworkQueryItem;
+            if ((selectedItem != null) && (selectedItem != defaultItem) && (selectedItem.Root != defaultItem))
+            {
+                selectedItem = null;
+            }
+            NetworkQueryViewModelBase target = selectedItem ?? defaultItem;
             while (target is ContainerNetworkQueryViewModelBase containerItem)
             {
                 target = containerItem.Children?.FirstOrDefault();
