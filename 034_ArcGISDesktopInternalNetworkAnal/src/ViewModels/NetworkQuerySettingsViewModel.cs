@@ -127,6 +127,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
       // Assigned before TimeReferenceUsage; UsesTimeReference reads this together with
       // IsTimeAware.
       CanUseTimeReference = canUseTimeReference;
+      NotifyPropertyChanged(nameof(UsesTimeReference));
       TimeReferenceUsage = networkQuerySettingsData.TimeReferenceUsage;
 
       // Travel mode candidates
@@ -256,9 +257,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
     public bool UsesDayOfWeek => (TimeUsage == NASynchronizeUsageType.DayOfWeek);
     public bool UsesCalendarDate => (TimeUsage == NASynchronizeUsageType.CustomDateAndTimeOfDay);
     /// <summary>
-    /// Time of day applies to a custom date and to Today. DayOfWeek and Now do not use it.
+    /// Time of day applies to a custom date, to a day of week and to Today. Now does not use it.
     /// </summary>
-    public bool UsesTimeOfDay => (UsesCalendarDate || (TimeUsage == NASynchronizeUsageType.Today));
+    public bool UsesTimeOfDay => (UsesDayOfWeek || UsesCalendarDate || (TimeUsage == NASynchronizeUsageType.Today));
     internal bool CanUseTimeReference { get; set; }
     /// <summary>
     /// The time reference is offered only when the settings are time-aware and the caller allowed
