@@ -45,7 +45,10 @@ public sealed class DropDownOfAccumulateAttributesViewModel : DropDownOfNamedTog
 			// The factory returns null for unnamed attributes; the candidates here are already
 			// filtered to Cost.
 			AccumulateAttributeItemViewModel item = AccumulateAttributeItemViewModel.AccumulateAttributeItemViewModelFactory(cost, null, isReadOnly: false);
-			list.Add(item);
+			if (item != null)
+			{
+				list.Add(item);
+			}
 		}
 		// Order by unit domain first, then by name ignoring case, so costs of one domain stay
 		// grouped.
@@ -72,7 +75,7 @@ public sealed class DropDownOfAccumulateAttributesViewModel : DropDownOfNamedTog
 			{
 				// Disabled unless the solver supports accumulation and the network has at least
 				// one cost attribute.
-				return activeNDXSchemaProperties.Attributes.Any((NDXAttribute a) => a.ItemType == NDAttributeItemType.Cost);
+				return activeNDXSchemaProperties.Attributes?.Any((NDXAttribute a) => a.ItemType == NDAttributeItemType.Cost) ?? false;
 			}
 			return false;
 		}
