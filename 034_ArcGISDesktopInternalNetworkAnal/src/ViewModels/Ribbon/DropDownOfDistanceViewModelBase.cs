@@ -667,7 +667,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 // as -5. The negative-value rule then rejects them. Thousands separators follow
                 // the given culture.
                 System.Globalization.NumberStyles affirmTensions = (System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowTrailingSign | System.Globalization.NumberStyles.AllowParentheses | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowThousands | System.Globalization.NumberStyles.AllowExponent);
-                if (double.TryParse(numberText, affirmTensions, formatProvider, out double _nullable))
+                if (double.TryParse(numberText, affirmTensions, formatProvider, out double _nullable) && !double.IsNaN(_nullable))
                 {
                     cvtDouble = _nullable;
                 }
