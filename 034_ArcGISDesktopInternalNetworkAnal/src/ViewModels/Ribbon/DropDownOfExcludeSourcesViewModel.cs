@@ -41,9 +41,10 @@ public sealed class DropDownOfExcludeSourcesViewModel : DropDownOfNamedToggleIte
         foreach (var ndxSrc in ndxSources)
         {
             // The factory returns null for unnamed or non-edge sources. The query keeps edges
-            // only, but an edge with an empty name would add a null to the list.
+            // only; an edge with an empty name gives null and is skipped.
             var vm = ExcludeFromPolygonsEdgeSourceItemViewModel.ExcludeFromPolygonsEdgeSourceItemViewModelFactory(ndxSrc, null, false);
-            list.Add(vm);
+            if (vm != null)
+                list.Add(vm);
         }
 
         //alphabetical sort names
@@ -75,7 +76,7 @@ public sealed class DropDownOfExcludeSourcesViewModel : DropDownOfNamedToggleIte
             {
                 // With one edge source or none, the list is shown only if the stored encoding
                 // already has added or removed ids, so those can still be undone.
-                if (props.Sources.Count(s => s.ElementType == NDElementType.Edge) <= 1)
+                if (QueryCandidateSources().Length <= 1)
                 {
                     NAStringExtensions.ToggleItemStateFlagUtility.Decode(context.PolygonExcludeEdgeSourcesEncodedNames, out _, out var addedIds, out var removedIds, out _);
                     show = addedIds.Length > 0 || removedIds.Length > 0;
