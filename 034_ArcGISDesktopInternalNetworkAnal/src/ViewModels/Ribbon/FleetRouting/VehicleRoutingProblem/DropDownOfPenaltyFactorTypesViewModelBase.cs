@@ -288,10 +288,14 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             CandidatePenaltyFactorTypes = null;
 
             if (applyChange) {
-                // Invalid converted values, and any write during a solver refresh, are dropped.
+                // Invalid converted values, and any write during a solver refresh, are dropped; the
+                // icon and list then return to the current type.
                 bool isValid = PenaltyFactorTypeHelper.QueryIsValidPenaltyFactorValue(penaltyFactor);
                 if (!NetworkAnalysisTransportationModule.AnalysisContext.RefreshingSolverProps && isValid) {
                     AnalysisContext.SetSolverPropertyNotify(PropertyType, penaltyFactor);
+                } else {
+                    OverlayStateImageManager.UpdateState(PenaltyFactorType);
+                    RefreshPenaltyFactor();
                 }
             } else {
                 // With no change, this restores the list and overlay from the solver, since the
