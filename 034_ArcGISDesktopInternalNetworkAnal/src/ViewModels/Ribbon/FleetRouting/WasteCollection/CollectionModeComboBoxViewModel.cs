@@ -90,9 +90,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
       switch (e.PropertyName)
       {
         case nameof(AnalysisContext.ActiveNDXSchemaProperties):
-          // A schema change rebuilds the items and leaves the selection cleared until the next
-          // waste collection properties change.
+          // A schema change rebuilds the items and then reselects the current collection mode.
           Refill();
+          RefreshProperties();
           break;
 
         case nameof(AnalysisContext.NAWasteCollectionProperties):
