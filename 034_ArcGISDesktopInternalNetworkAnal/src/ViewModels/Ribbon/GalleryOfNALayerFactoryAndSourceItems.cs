@@ -269,8 +269,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 }
 
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
+            }
         }
 
         protected override void OnClick(object vmItem)
@@ -324,9 +326,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
 
                 this.Fill(defaultNDDSSolveTypes);
             }
-            catch
+            catch (Exception ex)
             {
-
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
             }
             finally
             {
