@@ -90,10 +90,10 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
       // Case: source model changed
       switch (e.PropertyName)
       {
-        // A schema change rebuilds the list, which leaves nothing selected until a later
-        // location-allocation properties change selects the solver's value again.
+        // A schema change rebuilds the list, then selects the solver's current value again.
         case nameof(AnalysisContext.ActiveNDXSchemaProperties):
           Refill();
+          RefreshProperties();
           break;
       }
       // Case: solver Changed
