@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
     internal void Initialize()
     {
       // Init BaseTooltip w/ StaticTooltip
-      BaseTooltip = Tooltip;
+      BaseTooltip ??= Tooltip ?? string.Empty;
 
       Refill();
       RefreshProperties();
