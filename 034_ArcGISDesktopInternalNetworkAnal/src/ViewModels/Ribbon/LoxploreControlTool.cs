@@ -395,7 +395,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
     /// </summary>
     private Dictionary<KeyGesture, ICommand> QueryKeyGestureToCmdBindingsFromView()
     {
-      LoxploreView infoView = _toolMapViewOverlayControl.Control as LoxploreView;
+      LoxploreView infoView = _toolMapViewOverlayControl?.Control as LoxploreView;
       if (infoView != null)
         return infoView.QueryKeyGestureToCmdBindings();
       return null;
