@@ -84,8 +84,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
         nameof(OnClick));
 
       }
-      catch
+      catch (Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
       }
     }
   }
