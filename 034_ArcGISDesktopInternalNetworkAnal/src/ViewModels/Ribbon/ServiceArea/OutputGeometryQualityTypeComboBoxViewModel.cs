@@ -132,12 +132,12 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             switch (e.PropertyName)
             {
                 // A schema change can add or remove the Low choice, so the whole list is rebuilt.
-                // The rebuild leaves no selection, and the current value is put back only on the
-                // next service area properties change.
+                // The rebuild leaves no selection, so the current value is put back right after it.
                 case (nameof(NetworkAnalysisTransportationModule.AnalysisContext.ActiveNDXSchemaProperties)):
                 {
                     // The NDX solver schema property values changed, so refresh the quality type values accordingly...
                     Refill_QualityType();
+                    Refresh_QualityType_Properties();
 
                     break;
                 }
