@@ -126,12 +126,15 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             // Take appropriate action which triggered the event...
             switch (e.PropertyName)
             {
-                // Refill clears the selection, and it is put back only by the next service area
-                // properties change.
+                // Refill clears the selection, and it is put back from the current service area
+                // properties right after.
                 case (nameof(NetworkAnalysisTransportationModule.AnalysisContext.ActiveNDXSchemaProperties)):
                 {
                     // The topology types could be impacted by the NDX solver schema properties...
                     Refill_TopologyType();
+
+                    // Restore the selection from the current service area properties...
+                    Refresh_TopologyType_Properties();
 
                     break;
                 }
