@@ -209,7 +209,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
                 }
                 else
                 {
-                    timeOfDayFixedString = TimeOfDay.HasValue
+                    timeOfDayFixedString = timeOfDay.HasValue
                                                ? string.Empty
                                                : NAEnumConverter.GetSolveTimeOfDayString(genericProps);
                 }
