@@ -288,10 +288,16 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
 
             if (requiresRefresh)
             {
-                // An invalid converted value is not written; the icon was already updated above.
+                // An invalid converted value is not written; the icon and list then return to the
+                // current type.
                 var overrideValue = PenaltyFactorTypeHelper.QueryIsValidPenaltyFactorValue(currentCandidatePenaltyFactorValue);
                 if (!NetworkAnalysisTransportationModule.AnalysisContext.RefreshingSolverProps && overrideValue)
                     AnalysisContext.SetSolverPropertyNotify(this.PropertyType, currentCandidatePenaltyFactorValue);
+                else
+                {
+                    this.OverlayStateImageManager.UpdateState(this.PenaltyFactorType);
+                    this.RefreshPenaltyFactor();
+                }
             }
             else
             {
