@@ -31,6 +31,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views
 
     private readonly DispatcherTimer _mouseClickTimer;
 
+    private EventHandler _pendingClickHandlers;
+
     public NADirectionsRouteView()
     {
       this.InitializeComponent();
@@ -99,10 +101,12 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views
         // The handler removes itself so that later ticks do not pan again for a click already
         // served.
         _mouseClickTimer.Tick -= handler;
+        _pendingClickHandlers -= handler;
 
         Execute(sender, ActiveViewOperation.Pan);
       };
       _mouseClickTimer.Tick += handler;
+      _pendingClickHandlers += handler;
       _mouseClickTimer.Start();
     }
 
@@ -111,6 +115,8 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views
       // PreviewMouseDoubleClick may occur before timer tick. This would leave
       // Timer running with empty dataContext. Check to make sure that we have clean up
       _mouseClickTimer.Stop();
+      _mouseClickTimer.Tick -= _pendingClickHandlers;
+      _pendingClickHandlers = null;
 
       Execute(sender, ActiveViewOperation.PanAndZoom);
       e.Handled = true;
