@@ -30,9 +30,13 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views
         return;
       }
 
-      // Assumes DataContext is an NADirectionsViewModel when a non-null selection arrives; any
-      // other context throws here.
+      // Expects DataContext to be an NADirectionsViewModel when a non-null selection arrives; any
+      // other context is ignored here.
       NADirectionsViewModel vm = this.DataContext as NADirectionsViewModel;
+      if (vm == null)
+      {
+        return;
+      }
       vm.CurrentSelection = e.Selection;
       // Passes false to UpdateCurrentRouteItem after storing the new selection, so the selection
       // is in place before the update runs.
