@@ -46,6 +46,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.NetworkDa
     internal System.Windows.Controls.TreeView adjacenciesNetworkElementsTree;
     public static readonly System.Windows.RoutedEvent RefreshIndicatorAnimationRequestedRoutedEvent = System.Windows.EventManager.RegisterRoutedEvent("RefreshIndicatorAnimationRequested", System.Windows.RoutingStrategy.Bubble, typeof(System.Windows.RoutedEventHandler), typeof(ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.NetworkDataSource.NetworkElementsExploreDockPaneView));
     private bool _contentLoaded;
+    private System.Collections.Specialized.INotifyCollectionChanged _observedItemsSource;
 
     public event System.Windows.RoutedEventHandler RefreshIndicatorAnimationRequested
     {
@@ -87,9 +88,15 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.NetworkDa
 
     private void ItemsSourcePropertyChanged(object sender, System.EventArgs e)
     {
-      if (!(sender is System.Windows.Controls.ItemsControl itemsControl) || !(itemsControl.ItemsSource is System.Collections.Specialized.INotifyCollectionChanged itemsSource) || itemsControl != this.travelAttributesDataGrid)
+      if (!(sender is System.Windows.Controls.ItemsControl itemsControl) || itemsControl != this.travelAttributesDataGrid)
+        return;
+      if (this._observedItemsSource != null)
+        this._observedItemsSource.CollectionChanged -= new System.Collections.Specialized.NotifyCollectionChangedEventHandler(this.Notify_CollectionChanged);
+      this._observedItemsSource = null;
+      if (!(itemsControl.ItemsSource is System.Collections.Specialized.INotifyCollectionChanged itemsSource))
         return;
       itemsSource.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(this.Notify_CollectionChanged);
+      this._observedItemsSource = itemsSource;
     }
 
     private void Notify_CollectionChanged(
