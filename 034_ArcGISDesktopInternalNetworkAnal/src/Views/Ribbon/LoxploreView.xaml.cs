@@ -170,7 +170,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.Ribbon
 
 		/// <summary>
 		/// Null until loaded. Only KeyBinding entries with a KeyGesture are kept. Two key bindings
-		/// with the same command make ToDictionary throw.
+		/// with the same command keep the first one; bindings with no command are skipped.
 		/// </summary>
 		private Dictionary<ICommand, KeyGesture> QueryCmdToKeyGestureBindings()
 		{
@@ -181,9 +181,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.Ribbon
 			// always query.
 			KeyBinding[] keyBindings = InputBindings.OfType<KeyBinding>()?.ToArray() ?? [];
 			return keyBindings
-				.ToDictionary(kb => kb.Command, kb => kb.Gesture)
-				.Where(kvp => kvp.Value is KeyGesture)
-				.ToDictionary(kvp => kvp.Key, kvp => kvp.Value as KeyGesture);
+				.Where(kb => kb.Command != null && kb.Gesture is KeyGesture)
+				.GroupBy(kb => kb.Command)
+				.ToDictionary(g => g.Key, g => g.First().Gesture as KeyGesture);
 		}
 
 		/// <summary>
