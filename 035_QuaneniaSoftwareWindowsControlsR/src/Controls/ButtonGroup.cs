@@ -87,7 +87,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
 		/// Identifies the <see cref="AllowSeparator"/> dependency property.
 		/// </summary>
 		public static readonly DependencyProperty AllowSeparatorProperty = DependencyProperty.Register("AllowSeparator", typeof(bool), typeof(ButtonGroup),
-			new FrameworkPropertyMetadata(true));
+			new FrameworkPropertyMetadata(true, FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(OnAllowSeparatorPropertyValueChanged)));
 
 		/// <summary>
 		/// Identifies the <see cref="HasBorder"/> dependency property.
@@ -133,6 +133,18 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls
 
 			foreach (object item in buttonGroup.Items)
 				buttonGroup.SetInheritedVariantSize(item);
+		}
+
+		private static void OnAllowSeparatorPropertyValueChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+		{
+			ButtonGroup buttonGroup = (ButtonGroup) obj;
+
+			foreach (object item in buttonGroup.Items)
+			{
+				UIElement container = buttonGroup.ItemContainerGenerator.ContainerFromItem(item) as UIElement;
+				if (container != null)
+					container.InvalidateVisual();
+			}
 		}
 
 		private static void OnVariantSizePropertyValueChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
