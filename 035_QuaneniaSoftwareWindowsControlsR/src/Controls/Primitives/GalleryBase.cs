@@ -165,9 +165,9 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives {
 		/// </summary>
 		private static void OnIsSelectionHighlightVisiblePropertyValueChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e) {
 			GalleryBase galleryBase = (GalleryBase)obj;
-			// Only DependencyObject selections are looked up here; a plain data item keeps its
-			// current highlight.
-			GalleryItem lastSelected = galleryBase.SelectedItem is DependencyObject ? galleryBase.ItemContainerGenerator.ContainerFromItem(galleryBase.SelectedItem) as GalleryItem : null;
+			// The container of the current selection, if any, is looked up and its highlight
+			// updated.
+			GalleryItem lastSelected = galleryBase.SelectedItem != null ? galleryBase.ItemContainerGenerator.ContainerFromItem(galleryBase.SelectedItem) as GalleryItem : null;
 			if (lastSelected != null) {
 				if (true.Equals(e.NewValue))
 					(lastSelected).IsSelected = true;
@@ -304,15 +304,13 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives {
 				// PreviewValue follows the hovered item and Value the committed one; both are
 				// unwrapped from GalleryItem containers.
 				parameter.PreviewValue = ExtractDataItem(ActiveItem);
-				// Any exception from setting Value is stored on the parameter rather than thrown,
-				// and the assignment is tried once more after it is stored.
+				// Any exception from setting Value is stored on the parameter rather than thrown.
 				try {
 					parameter.ConversionException = null;
 					parameter.Value = ExtractDataItem(SelectedItem);
 				}
 				catch (Exception exception) {
 					parameter.ConversionException = exception;
-					parameter.Value = ExtractDataItem(SelectedItem);
 				}
 				// UpdatedValue starts equal to Value; a command handler may change it and set
 				// Handled so UpdateCanExecute can reselect the matching item.
