@@ -73,7 +73,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives {
 				Tab tab = (Tab)this.Items[i];
 				// Each tab is measured first so its ResizeMaxWidth and related values reflect its
 				// current content before they are read.
-				tab.Measure(new Size(1000 * i, double.PositiveInfinity));
+				tab.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
 				tab.UpdateLayout();
 				if (tab.IsContextualTab)
 					firstContextualTab = Math.Min(firstContextualTab, i);
