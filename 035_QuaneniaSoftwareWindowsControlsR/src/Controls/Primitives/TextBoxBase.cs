@@ -592,12 +592,10 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls.Primitives
 		/// <returns><c>True</c> if focus moved to the <see cref="IKeyTipTarget"/> or if the <see cref="IKeyTipTarget"/> was otherwise activated; otherwise, <c>false</c>.</returns>
 		protected virtual bool OnKeyTipAccessed(string keyTipAccessText)
 		{
-			// Focus is requested, but false is always returned, so the key tip system is never
-			// told that focus moved or that the box was activated. Overrides that return true take
+			// Focus is requested, and the result tells the key tip system whether focus moved.
+			// Overrides that return true take
 			// responsibility for the activation themselves.
-			Focus();
-
-			return false;
+			return Focus();
 		}
 
 		/// <summary>
