@@ -347,7 +347,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 		/// </summary>
 		private void OnRibbonIsApplicationMenuOpenChanged(object sender, BooleanPropertyChangedRoutedEventArgs e) {
 			Ribbon ribbon = sender as Ribbon;
-			bool isApplicationMenuOpen = ((ribbon != null) && (ribbon.IsBackstageOpen));
+			bool isApplicationMenuOpen = ((ribbon != null) && (ribbon.IsApplicationMenuOpen));
 			this.IsEnabled = !isApplicationMenuOpen;
 		}
 
