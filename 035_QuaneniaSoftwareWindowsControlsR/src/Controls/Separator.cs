@@ -47,7 +47,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 				// The separator counts as an item only when the parent's item container generator
 				// recognizes it as its own container. If the parent is not an ItemsControl, or the
 				// separator is not its container, both IsFirstItem and IsSubsequentItem are false.
-				return (itemsControl != null && itemsControl.Items.Count > 0 && itemsControl.ItemContainerGenerator.ItemFromContainer(this) != null && itemsControl.Items[0] == this);
+				return (itemsControl != null && itemsControl.Items.Count > 0 && itemsControl.ItemContainerGenerator.ItemFromContainer(this) != DependencyProperty.UnsetValue && itemsControl.Items[0] == this);
 			}
 		}
 
@@ -59,7 +59,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 				ItemsControl itemsControl = this.Parent as ItemsControl;
 				// This applies the same container check as IsFirstItem, so the two properties are
 				// never both true.
-				return (itemsControl != null && itemsControl.Items.Count > 0 && itemsControl.ItemContainerGenerator.ItemFromContainer(this) != null && itemsControl.Items[0] != this);
+				return (itemsControl != null && itemsControl.Items.Count > 0 && itemsControl.ItemContainerGenerator.ItemFromContainer(this) != DependencyProperty.UnsetValue && itemsControl.Items[0] != this);
 			}
 		}
 		/// <summary>
