@@ -217,7 +217,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 
 			// Alt+Down arrives as Key.System with the real key in SystemKey. It opens the popup
 			// only if base did not already handle the key.
-			if ((!e.Handled) && (e.Key == Key.System) && (e.SystemKey == Key.Down)) {
+			if ((!e.Handled) && (this.IsPopupButtonEnabled) && (e.Key == Key.System) && (e.SystemKey == Key.Down)) {
 				this.ShowPopup(false);
 				e.Handled = true;
 			}
@@ -233,7 +233,8 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Controls {
 			this.Focus();
 			
 			// Show the popup
-			this.ShowPopup(false);
+			if (this.IsPopupButtonEnabled)
+				this.ShowPopup(false);
 
 			// Returning false ends key tip access once the popup is shown.
 			return false;
