@@ -191,7 +191,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Customization
 
 		/// <summary>
 		/// Sets the <see cref="Ribbon.QuickAccessToolBarItems"/> collection to contain the items specified.
-		/// Any previous items in the collection are disposed.
+		/// Any previous items in the collection that are not in the new list are disposed.
 		/// </summary>
 		/// <param name="ribbon">The <see cref="Ribbon"/>.</param>
 		/// <param name="items">The collection of items to set in the <see cref="Ribbon.QuickAccessToolBarItems"/> collection.  This value may be null to remove all items.</param>
@@ -208,9 +208,21 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.Customization
 				// Removes from the end so that indexes of items not yet visited stay valid.
 				for (int index = ribbon.QuickAccessToolBarItems.Count - 1; index >= 0; index--)
 				{
-					// Every current toolbar item is disposed, including ones that also appear in
-					// the new list.
-					CloneService.DisposeClone(ribbon.QuickAccessToolBarItems[index]);
+					// Current toolbar items are disposed unless they also appear in the new list.
+					bool kept = false;
+					if (items != null)
+					{
+						foreach (RibbonControlReference item in items)
+						{
+							if (item.Control == ribbon.QuickAccessToolBarItems[index])
+							{
+								kept = true;
+								break;
+							}
+						}
+					}
+					if (!kept)
+						CloneService.DisposeClone(ribbon.QuickAccessToolBarItems[index]);
 					ribbon.QuickAccessToolBarItems.RemoveAt(index);
 				}
 
