@@ -1119,6 +1119,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon {
 					}
 				}
 
+				var customizeMenuItemAdded = showCustomizeQuickAccessToolBarMenuItem;
 				if (showCustomizeQuickAccessToolBarMenuItem) {
 					if (menuItems.Count > 1) {
 						menuItems.Add(new Controls.Separator());
@@ -1136,7 +1137,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon {
 				if (showQuickAccessToolBarLocationMenuItem) {
 					// When the customize entry was just added, no separator is put between it and
 					// the location entry, so the two stay grouped.
-					if (!showCustomizeQuickAccessToolBarMenuItem && menuItems.Count > 1) {
+					if (!customizeMenuItemAdded && menuItems.Count > 1) {
 						menuItems.Add(new Controls.Separator());
 					}
 
