@@ -169,6 +169,7 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.UI {
 			// Fire CloneCreated
 			eventArgs.RoutedEvent = CloneCreatedEvent;
 			eventArgs.Source = source;
+			eventArgs.Handled = false;
 			if (sourceElement != null) sourceElement.RaiseEvent(eventArgs);
 
 			// The source's shared reference is created on the first clone and reused for later
@@ -365,7 +366,8 @@ namespace QuaneniaSoftware.Windows.Controls.Ribbon.UI {
 
 					// Return clones
 					foreach (WeakReference clonedSourceObject in clonedSourceObjects) {
-						returnValue.Add((DependencyObject)clonedSourceObject.Target);
+						DependencyObject cloneTarget = clonedSourceObject.Target as DependencyObject;
+						if (cloneTarget != null) returnValue.Add(cloneTarget);
 					}
 				}
 			}
