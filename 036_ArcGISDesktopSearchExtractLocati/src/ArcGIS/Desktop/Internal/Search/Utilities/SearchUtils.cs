@@ -219,9 +219,10 @@ namespace ArcGIS.Desktop.Internal.Search.Utilities
                 }
             }
             catch
-            { }
-            // Any failure, including on the update call, is swallowed and reports whatever
-            // isModified had reached.
+            {
+                isModified = false;
+            }
+            // Any failure, including on the update call, is swallowed and reports false.
             return isModified;
         }
 
@@ -299,7 +300,7 @@ namespace ArcGIS.Desktop.Internal.Search.Utilities
             get
             {
                 // Unlike DefaultEndTime, this includes the K offset suffix.
-                return RoundUp(DateTime.Now, TimeSpan.FromMinutes(RoundOffMinutes)).ToString("yyyy-MM-ddTHH:mm:ssK", CultureInfo.CurrentCulture);
+                return RoundUp(DateTime.Now, TimeSpan.FromMinutes(RoundOffMinutes)).ToString("yyyy-MM-ddTHH:mm:ssK", CultureInfo.InvariantCulture);
             }
         }
 
@@ -311,7 +312,7 @@ namespace ArcGIS.Desktop.Internal.Search.Utilities
             get
             {
                 var futureYears = (RoundUp(DateTime.Now, TimeSpan.FromMinutes(RoundOffMinutes))).AddYears(10);
-                return futureYears.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.CurrentCulture);
+                return futureYears.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
             }
         }
 
@@ -443,7 +444,7 @@ namespace ArcGIS.Desktop.Internal.Search.Utilities
                     }
                     else
                     {
-                        _installPath = thisDir.Root.ToString().Split(Path.DirectorySeparatorChar)[2];
+                        _installPath = thisDir.Root.ToString().TrimEnd(Path.DirectorySeparatorChar);
                     }
                     // Cached after the first call; the path is resolved only once per process.
                     _installPath += @"\ArcGISIndexingServer.exe";
