@@ -48,10 +48,16 @@ namespace ArcGIS.Desktop.Search
       {
         if (_requestCount < _maxRequestCount)
         {
-          bool added = _queue.TryAdd(action);
-          if (added)
+          Interlocked.Increment(ref _requestCount);
+          bool added = false;
+          try
           {
-            Interlocked.Increment(ref _requestCount);
+            added = _queue.TryAdd(action);
+          }
+          finally
+          {
+            if (!added)
+              Interlocked.Decrement(ref _requestCount);
           }
           return added;
         }
@@ -75,7 +81,7 @@ namespace ArcGIS.Desktop.Search
         try
         {
           Action action;
-          if (_queue.TryTake(out action, Int32.MaxValue, _token.Token))
+          if (_queue.TryTake(out action, 0, _token.Token))
           {
             Interlocked.Decrement(ref _requestCount);
           }
@@ -97,7 +103,10 @@ namespace ArcGIS.Desktop.Search
             break;
           foreach (Process p in pr)
           {
-            p.Kill();
+            using (p)
+            {
+              p.Kill();
+            }
           }
           System.Threading.Thread.Sleep(3000);
         }
@@ -117,14 +126,19 @@ namespace ArcGIS.Desktop.Search
           Action action;
           if (_queue.TryTake(out action, Int32.MaxValue, _token.Token))
           {
-            // The count is decremented before the action runs, but the idle signal is set only
-            // after it finishes, so WaitForIdle cannot return while the last job is still running.
-            int request = Interlocked.Decrement(ref _requestCount);
-            // After shutdown, dequeued jobs are dropped but still counted.
-            if (!_shutdown)
-              ProcessMessage(action);
-            if (request == 0)
-              _queueEmptySignal.Set();
+            // The count is decremented and the idle signal is set only after the action
+            // finishes, so WaitForIdle cannot return while the last job is still running.
+            try
+            {
+              // After shutdown, dequeued jobs are dropped but still counted.
+              if (!_shutdown)
+                ProcessMessage(action);
+            }
+            finally
+            {
+              if (Interlocked.Decrement(ref _requestCount) == 0)
+                _queueEmptySignal.Set();
+            }
           }
         }
         catch (OperationCanceledException)
