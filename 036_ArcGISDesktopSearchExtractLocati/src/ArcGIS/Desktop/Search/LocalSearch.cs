@@ -255,6 +255,7 @@ namespace ArcGIS.Desktop.Search
       else
       {
         _timer.Interval = TimeSpan.FromSeconds(3);
+        _timer.Start();
       }
 
       // Only stored while indexing is pending; OnTimeTick repeats the search with this text.
@@ -1436,17 +1437,20 @@ namespace ArcGIS.Desktop.Search
           if (new Uri(adjustedPath).IsUnc)
           {
             string indexPath = string.Empty;
-            if (!_indexDict.ContainsKey(adjustedPath) && !_globalFolderDict.ContainsKey(adjustedPath))
+            lock (_indexDict)
             {
-              IndexingTargetInfo targetInfo = IndexingConfigurationService.GetIndexingTargetByPath(adjustedPath);
-              if (!string.IsNullOrEmpty(targetInfo.IndexPath))
+              if (!_indexDict.ContainsKey(adjustedPath) && !_globalFolderDict.ContainsKey(adjustedPath))
               {
-                indexPath = targetInfo.IndexPath;
-                _indexDict.Add(adjustedPath, indexPath);
+                IndexingTargetInfo targetInfo = IndexingConfigurationService.GetIndexingTargetByPath(adjustedPath);
+                if (!string.IsNullOrEmpty(targetInfo.IndexPath))
+                {
+                  indexPath = targetInfo.IndexPath;
+                  _indexDict.Add(adjustedPath, indexPath);
+                }
               }
+              else
+                indexPath = _indexDict[adjustedPath];
             }
-            else
-              indexPath = _indexDict[adjustedPath];
 
             if (!string.IsNullOrEmpty(indexPath) && !indexPaths.Contains(indexPath))
               indexPaths.Add(indexPath);
@@ -1479,13 +1483,16 @@ namespace ArcGIS.Desktop.Search
       if (root.EndsWith(":\\"))
       {
         string uncRoot = string.Empty;
-        if (!_driveDict.ContainsKey(root))
+        lock (_driveDict)
         {
-          uncRoot = SearchUtils.GetUNCPath(root);
-          _driveDict.Add(root, uncRoot);
+          if (!_driveDict.ContainsKey(root))
+          {
+            uncRoot = SearchUtils.GetUNCPath(root);
+            _driveDict.Add(root, uncRoot);
+          }
+          else
+            uncRoot = _driveDict[root];
         }
-        else
-          uncRoot = _driveDict[root];
 
         if (uncRoot != root)
         {
