@@ -10,6 +10,8 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
     {
         protected override string HelpContextID { get; } = "120001693";
 
+        private bool _closeConfirmed;
+
         public EditCustomAttributesView()
         {
             InitializeComponent();
@@ -45,10 +47,15 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
             Properties.Settings.Default.Save();
 
             var dataContext = this.DataContext as IWindowVM;
-            if (dataContext == null)
+            if (dataContext == null || _closeConfirmed)
                 return;
 
-            e.Cancel = await dataContext.CancelWindowClosingAsync();
+            e.Cancel = true;
+            if (!await dataContext.CancelWindowClosingAsync())
+            {
+                _closeConfirmed = true;
+                Dispatcher.BeginInvoke(new Action(Close));
+            }
         }
 
         private void MetroWindow_Closed(object sender, EventArgs e)
