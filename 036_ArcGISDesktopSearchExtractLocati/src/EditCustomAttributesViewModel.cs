@@ -229,6 +229,8 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 			}
 			catch (Exception)
 			{
+				if (f == _fileStream)
+					f           = null;
 				return -1;
 			}
 			finally
