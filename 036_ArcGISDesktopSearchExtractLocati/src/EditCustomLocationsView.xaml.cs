@@ -29,6 +29,8 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 
         #region Window event handlers
 
+        private bool _closeConfirmed;
+
         private async void MetroWindow_Closing(object sender, CancelEventArgs e)
         {
             IntPtr handle = new WindowInteropHelper(this).Handle;
@@ -39,10 +41,15 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
             Properties.Settings.Default.Save();
 
             var dataContext = this.DataContext as IWindowVM;
-            if (dataContext == null)
+            if (dataContext == null || _closeConfirmed)
                 return;
 
-            e.Cancel = await dataContext.CancelWindowClosingAsync();
+            e.Cancel = true;
+            if (!await dataContext.CancelWindowClosingAsync())
+            {
+                _closeConfirmed = true;
+                Dispatcher.BeginInvoke(new Action(Close));
+            }
         }
 
         private void MetroWindow_Closed(object sender, EventArgs e)
