@@ -296,7 +296,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 			}
 			finally
 			{
-				if (fs != null)
+				if (fs != null && fs != _fileStream)
 					fs.Dispose();
 			}
 		}
