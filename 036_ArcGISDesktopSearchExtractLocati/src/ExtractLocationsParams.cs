@@ -462,7 +462,7 @@ job();
         field = sb.ToString();
 
         // Handle the case where the last field is quoted and null.
-        if (-1 == c1)
+        if ((-1 == c1) || (-1 == _streamReader.Peek()))
         {
           // Last field with null value.
           return 1;
@@ -742,16 +742,19 @@ job();
           {
             string attributeName = fields[0];
             string gisAttributeName = fields[1];
-            // Each default is only a starting value: a failed TryParse sets the out value to 0 or
-            // the enum's default, not to the value shown here.
+            // A failed TryParse sets the out value to 0 or the enum's default, so the numbers
+            // are set back to the default shown here when their text does not parse.
             int gisAttributeLength = 254;
-            System.Int32.TryParse(fields[2], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out gisAttributeLength);
+            if (!System.Int32.TryParse(fields[2], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out gisAttributeLength))
+              gisAttributeLength = 254;
             SearchTargetEnum searchTarget = SearchTargetEnum.entire_document;
             System.Enum.TryParse<SearchTargetEnum>(fields[3], true, out searchTarget);
             int searchTargetBeforeProximity = 60;
-            System.Int32.TryParse(fields[4], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out searchTargetBeforeProximity);
+            if (!System.Int32.TryParse(fields[4], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out searchTargetBeforeProximity))
+              searchTargetBeforeProximity = 60;
             int searchTargetAfterProximity = 60;
-            System.Int32.TryParse(fields[5], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out searchTargetAfterProximity);
+            if (!System.Int32.TryParse(fields[5], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out searchTargetAfterProximity))
+              searchTargetAfterProximity = 60;
             ExtractionRetentionEnum extractionRetention = ExtractionRetentionEnum.keep_first;
             System.Enum.TryParse<ExtractionRetentionEnum>(fields[6], true, out extractionRetention);
 
@@ -774,7 +777,8 @@ job();
                 KeywordCaptureControlEnum keywordCaptureControl = KeywordCaptureControlEnum.keyword_itself;
                 System.Enum.TryParse<KeywordCaptureControlEnum>(fields[10], true, out keywordCaptureControl);
                 int keywordCaptureControlNumber = 1;
-                Int32.TryParse(fields[11], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out keywordCaptureControlNumber);
+                if (!Int32.TryParse(fields[11], System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out keywordCaptureControlNumber))
+                  keywordCaptureControlNumber = 1;
                 string keywordStop = fields[12];
                 bool includeStop = false; bool.TryParse(fields[13], out includeStop);
                 bool useCaseSensitiveStop = false; bool.TryParse(fields[14], out useCaseSensitiveStop);
