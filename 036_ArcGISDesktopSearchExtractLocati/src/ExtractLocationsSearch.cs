@@ -553,7 +553,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
               return false;
           }
           else
-            return true;
+            return false;
         }
         // If we are doing an export, then don't change anything about the currently open file, otherwise set the current open filename to the requested save name.
         if (!selectedItemsOnly)
@@ -565,8 +565,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
         }
         // If writeFileAsync is successful then finish save
         finishSave(o);
-        // A No answer to the retry prompt also returns true, so the caller proceeds as if saved
-        // even though nothing was written.
+        // Reached only after a successful write; a No answer to the retry prompt returns false.
         return true;
       }
       catch
