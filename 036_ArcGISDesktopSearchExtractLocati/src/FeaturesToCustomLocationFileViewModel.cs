@@ -95,6 +95,8 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
         SelectedFieldDesc = descToSelect;
       else if (0 < FieldDescColl.Count())
         SelectedFieldDesc = FieldDescColl[0];
+      else
+        SelectedFieldDesc = null;
     }
 
     private FieldDescription _selectedFieldDesc;
