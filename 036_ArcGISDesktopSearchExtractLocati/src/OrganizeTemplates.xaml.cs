@@ -476,12 +476,19 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
                             // Read moves onto the opening array token and the second onto the
                             // template object that Deserialize then consumes. A short-circuit &&
                             // would skip the second Read when the first returned false.
-                            if ((jsonReader.Read() & jsonReader.Read()))
-                                importedST = new SettingsTemplate(new JsonSerializer().Deserialize(jsonReader).ToString());
-                            if (jsonReader.Read())
-                                    importedCAf = new JsonSerializer().Deserialize<FileWrapper>(jsonReader);
-                            if (jsonReader.Read())
-                                    importedCLf = new JsonSerializer().Deserialize<FileWrapper>(jsonReader);
+                            try
+                            {
+                                if ((jsonReader.Read() & jsonReader.Read()))
+                                    importedST = new SettingsTemplate(new JsonSerializer().Deserialize(jsonReader).ToString());
+                                if (jsonReader.Read())
+                                        importedCAf = new JsonSerializer().Deserialize<FileWrapper>(jsonReader);
+                                if (jsonReader.Read())
+                                        importedCLf = new JsonSerializer().Deserialize<FileWrapper>(jsonReader);
+                            }
+                            catch (JsonException)
+                            {
+                                continue;
+                            }
 
                             if (null != importedST)
                             {
@@ -508,11 +515,11 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
                                     importedST.CustomAttributesActiveFile = null;
                                     if (importDlg.IncludeCAFile)
                                     {
-                                        // writeToFilename swallows write errors, so the template
-                                        // is pointed at CAFileName even when nothing was written
-                                        // there.
+                                        // writeToFilename swallows write errors and then leaves
+                                        // FullName null, so the template gets no file when
+                                        // nothing was written there.
                                         importedCAf.writeToFilename(importDlg.CAFileName, bufferSize);
-                                        importedST.CustomAttributesActiveFile = importDlg.CAFileName;
+                                        importedST.CustomAttributesActiveFile = importedCAf.FullName;
                                     }
                                 }
                                 if (hasLF)
@@ -521,7 +528,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
                                     if (importDlg.IncludeCLFile)
                                     {
                                         importedCLf.writeToFilename(importDlg.CLFileName, bufferSize);
-                                        importedST.CustomLocationsActiveFile = importDlg.CLFileName;
+                                        importedST.CustomLocationsActiveFile = importedCLf.FullName;
                                     }
                                 }
                                 importedST.updateValues();
