@@ -146,7 +146,8 @@ namespace ArcGIS.Desktop.Search.ExtractLocations {
 
         private void TextBlock_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
             // A new press cancels any pending rename.
-            _rename_mouseDownJustHappened = true;
+            ListBoxItem aListBoxItem = (sender as DependencyObject)?.FindAncestor<ListBoxItem>();
+            _rename_mouseDownJustHappened = e.ClickCount > 1 || aListBoxItem == null || !aListBoxItem.IsSelected;
             _renameTimer?.Stop();
             _renameTimer = null;
         }
