@@ -93,10 +93,12 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 		public override bool CanOnOK()
 		{
 			bool haveOne = false;
-			foreach(var u in UnitsColl) {
-				if(u.IsSelected) {
-					haveOne = true;
-					break;
+			lock(_unitsColl_LOCK) {
+				foreach(var u in UnitsColl) {
+					if(u.IsSelected) {
+						haveOne = true;
+						break;
+					}
 				}
 			}
 
