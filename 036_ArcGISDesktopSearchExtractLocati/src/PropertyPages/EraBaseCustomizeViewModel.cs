@@ -75,6 +75,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations.PropertyPages
           }
         }
       }
+      TermsColl.CollectionChanged -= TermsColl_CollectionChanged;
       base.Uninitialize();
     }
     protected override Task CommitAsync()
