@@ -64,6 +64,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations.PropertyPages
               TermsColl.RemoveAt(k);
           }
         });
+      TermsColl.CollectionChanged -= TermsColl_CollectionChanged;
       // Data[1] receives this page's ID only when the page is the selected one, which lets the
       // caller find out which page was last shown. A Data array with one element is left alone.
       if (IsSelected && Data != null && 1 < Data.Length)
