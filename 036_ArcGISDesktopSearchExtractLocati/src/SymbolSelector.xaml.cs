@@ -132,6 +132,7 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 		//set the color of the symbol
 		private async void setSymbolColor(CIMColor color)
 		{
+			try {
 			// The XML is read here on the UI thread; the QueuedTask body works only on this local
 			// copy.
 			var symbolRefXml = SymbolReferenceXML;
@@ -145,6 +146,10 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 				symbolRefXml = XmlUtil.SerializeCartoXObject(symbolRef);
 			});
 			await ApplySymbols(new List<string> { symbolRefXml });
+			}
+			catch {
+				//did not work for some reason
+			}
 		}
 
 		/// <summary>
