@@ -448,10 +448,22 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
 
             ConnectEvents(true);
             Loaded += OnLoaded;
+            Loaded += (s, e) =>
+            {
+                if (_hookedEvents)
+                    return;
+                ConnectEvents(true);
+                OnProjectOpened(null);
+                setupLayerNames();
+            };
             Unloaded += NewLayerExistingLayer_Unloaded;
         }
 
-        private void NewLayerExistingLayer_Unloaded(object sender, RoutedEventArgs e) => _browseCmd = null;
+        private void NewLayerExistingLayer_Unloaded(object sender, RoutedEventArgs e)
+        {
+            _browseCmd = null;
+            ConnectEvents(false);
+        }
 
         ~NewLayerExistingLayer()
         {
