@@ -98,7 +98,7 @@ namespace QuaneniaSoftware.Windows.Controls
 		/// </summary>
 		private void Hide() {
 			// The animation runs only when the template has the root part. Without it Visibility
-			// is not re-coerced here, but OnPropertyChanged still raises RenderPropertyChanged for
+			// is re-coerced at once, and OnPropertyChanged still raises RenderPropertyChanged for
 			// IsActive.
 			if (this.GetTemplateChild(RootContentPartName) is FrameworkElement rootContent) {
 				// Visibility is coerced only after the shrink and fade complete, so the badge
@@ -110,6 +110,8 @@ namespace QuaneniaSoftware.Windows.Controls
 					.Completed(() => this.CoerceValue(VisibilityProperty))
 					.BuildAndBeginStoryboard(this, HandoffBehavior.SnapshotAndReplace);
 			}
+			else
+				this.CoerceValue(VisibilityProperty);
 		}
 
 		/// <summary>
