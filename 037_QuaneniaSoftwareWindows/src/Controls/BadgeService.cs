@@ -113,11 +113,14 @@ namespace QuaneniaSoftware.Windows.Controls
 				// inactive badge is attached as it is.
 				if (value.IsActive) {
 					value.IsActive = false;
-					// The handler is never removed, so each later Loaded event sets IsActive back
+					// The handler removes itself, so only the first Loaded event sets IsActive back
 					// to true.
-					value.Loaded += (_, _) => {
+					RoutedEventHandler? onLoaded = null;
+					onLoaded = (_, _) => {
+						value.Loaded -= onLoaded;
 						value.IsActive = true;
 					};
+					value.Loaded += onLoaded;
 				}
 
 				obj.SetValue(BadgeProperty, value);
