@@ -632,11 +632,14 @@ namespace QuaneniaSoftware.Windows.Controls
         }
 
         /// <summary>
-        /// Thumbnail visibility is coerced here only. Header visibility, which also depends on it,
-        /// is recomputed from it when a header-related property changes or on the next full
-        /// coercion.
+        /// Thumbnail visibility is coerced first. Header visibility and the separation flags, which
+        /// also depend on it, are then recomputed from it.
         /// </summary>
-        private void InvalidateThumbnailProperties() => CoerceValue(IsThumbnailVisibleProperty);
+        private void InvalidateThumbnailProperties()
+        {
+	        CoerceValue(IsThumbnailVisibleProperty);
+	        InvalidateHeaderBodyFooterProperties();
+        }
 
         /// <summary>
         /// Re-coerces IsClickEnabled so it follows the Command being set or cleared.
