@@ -18,7 +18,7 @@ namespace QuaneniaSoftware.Windows.Controls.ColorSelection.Primitives {
 		/// <summary>
 		/// Identifies the Offset attached dependency property.
 		/// </summary>
-		public static readonly DependencyProperty OffsetProperty = DependencyProperty.RegisterAttached("Offset", typeof(double), typeof(GradientBrushThumbPanel), new FrameworkPropertyMetadata(0.0d, FrameworkPropertyMetadataOptions.AffectsArrange));
+		public static readonly DependencyProperty OffsetProperty = DependencyProperty.RegisterAttached("Offset", typeof(double), typeof(GradientBrushThumbPanel), new FrameworkPropertyMetadata(0.0d, FrameworkPropertyMetadataOptions.AffectsParentArrange));
 		/// <summary>
 		/// Identifies the Orientation dependency property.
 		/// </summary>
