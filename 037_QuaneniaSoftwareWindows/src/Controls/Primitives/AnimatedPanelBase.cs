@@ -60,10 +60,10 @@ namespace QuaneniaSoftware.Windows.Controls.Primitives {
 			// A zero-length animation jumps straight to the target, so it gets no easing.
 			if (duration > 0)
 				animation.EasingFunction = new QuadraticEase() { EasingMode = EasingMode.EaseIn };
-			// With Stop, the property falls back to its base value, default(Rect), when the
-			// animation ends. This is why a change to default(Rect) is handled separately in the
-			// change callback.
-			animation.FillBehavior = FillBehavior.Stop;
+			// With HoldEnd, the property keeps the target value when the animation ends, so later
+			// changes animate from it. It falls back to default(Rect) only when the animation is
+			// removed, which is why that value is handled separately in the change callback.
+			animation.FillBehavior = FillBehavior.HoldEnd;
 			element.BeginAnimation(property, animation);
 		}
 
