@@ -35,12 +35,16 @@ namespace QuaneniaSoftware.Windows.Controls.Primitives {
 
 		/// <summary>
 		/// A control-type change raises a property-changed event carrying the old and new values,
-		/// so listening clients hear of it directly. It does not wait for the peer to be
-		/// invalidated.
+		/// so listening clients hear of it directly. The peer is also invalidated so it updates
+		/// on its next pass.
 		/// </summary>
 		private static void OnControlTypePropertyValueChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e) {
-			if (UIElementAutomationPeer.FromElement((AutomationDecorator)obj) is AutomationDecoratorAutomationPeer peer)
-				peer.RaisePropertyChangedEvent(AutomationElementIdentifiers.ControlTypeProperty, e.OldValue, e.NewValue);
+			if (UIElementAutomationPeer.FromElement((AutomationDecorator)obj) is AutomationDecoratorAutomationPeer peer) {
+				peer.RaisePropertyChangedEvent(AutomationElementIdentifiers.ControlTypeProperty,
+					global::System.Windows.Automation.ControlType.Button.Id + (int)(AutomationControlType)e.OldValue,
+					global::System.Windows.Automation.ControlType.Button.Id + (int)(AutomationControlType)e.NewValue);
+				peer.InvalidatePeer();
+			}
 		}
 
 		/// <summary>
