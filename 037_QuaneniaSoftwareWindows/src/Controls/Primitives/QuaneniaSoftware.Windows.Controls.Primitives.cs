@@ -25,6 +25,7 @@ namespace QuaneniaSoftware.Windows.Controls.Primitives {
 	[ToolboxItem(false)]
 	public class EmbeddedTextBox : TextBox {
 
+		[ThreadStatic]
 		private static ContextMenu contextMenuWithSelectAll;
 
 		/// <summary>
@@ -715,7 +716,7 @@ namespace QuaneniaSoftware.Windows.Controls.Primitives {
 			var realizedContainers = GetRealizedContainers();
 			if (realizedContainers != null) {
 				for (var i = 0; i < containerCount; i++) {
-					var tempIndex = index + i;
+					var tempIndex = index;
 					// A position outside the realized list raises ArgumentException.
 					if ((tempIndex >= 0) && (tempIndex < realizedContainers.Count))
 						RemoveItem(realizedContainers[tempIndex]);
