@@ -329,12 +329,7 @@ public sealed class UserPromptBuilder
 
     // Apply DefaultResult if configured
 
-    var defaultButton = buttonItems.FirstOrDefault(button => button.IsDefault);
-    if (defaultButton != null)
-    {
-      Instance.DefaultResult = UserPromptControl.GetButtonResult(defaultButton);
-    }
-    else if (this.DefaultResult != null)
+    if (this.DefaultResult != null)
     {
       // Handle explicitly overridden default result
       foreach (Button button in buttonItems)
@@ -344,6 +339,14 @@ public sealed class UserPromptBuilder
       }
 
       Instance.DefaultResult = this.DefaultResult.Value;
+    }
+    else
+    {
+      var defaultButton = buttonItems.FirstOrDefault(button => button.IsDefault);
+      if (defaultButton != null)
+      {
+        Instance.DefaultResult = UserPromptControl.GetButtonResult(defaultButton);
+      }
     }
 
     // If explicitly specified, add Help button
@@ -1940,15 +1943,15 @@ public sealed class UserPromptBuilder
       // work area and system DPI are used.
       if (interopHelper.Handle != nint.Zero && NativeMethodsHelper.GetNearestMonitorInfo(interopHelper.Handle, out _, out Rect monitorWorkArea, out Point monitorDpiMultiplier))
       {
-        windowSize = monitorWorkArea.Size;
+        windowSize = new Size(monitorWorkArea.Width * monitorDpiMultiplier.X, monitorWorkArea.Height * monitorDpiMultiplier.Y);
         dpiMultiplier = monitorDpiMultiplier;
       }
     }
 
     if (windowSize == null)
     {
-      windowSize = SystemParameters.WorkArea.Size;
       dpiMultiplier = NativeMethodsHelper.GetSystemDpiMultiplier();
+      windowSize = new Size(SystemParameters.WorkArea.Width * dpiMultiplier.X, SystemParameters.WorkArea.Height * dpiMultiplier.Y);
     }
 
     workArea = windowSize.Value;
