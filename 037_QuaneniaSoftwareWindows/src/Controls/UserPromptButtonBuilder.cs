@@ -163,7 +163,7 @@ public sealed class UserPromptButtonBuilder {
       // The style is created at most once per build and is reused for the content and clipboard
       // text setters.
       if (coercedStyle == null)
-        coercedStyle = Instance.Resources[typeof(Button)] as Style ?? new Style(typeof(Button));
+        coercedStyle = Instance.Resources[Instance.GetType()] as Style ?? new Style(typeof(Button));
       if (!coercedStyle.Setters.OfType<Setter>().Any(x => x?.Property == targetProperty))
         coercedStyle.Setters.Add(new Setter(targetProperty, value));
     }
@@ -233,8 +233,8 @@ public sealed class UserPromptButtonBuilder {
     }
 
     // Apply the coerced style if defined
-    if (coercedStyle != null && !Instance.Resources.Contains(typeof(Button)))
-      Instance.Resources.Add(typeof(Button), coercedStyle);
+    if (coercedStyle != null && !Instance.Resources.Contains(Instance.GetType()))
+      Instance.Resources.Add(Instance.GetType(), coercedStyle);
 
     // Null leaves the button's own IsCancel value, and a true value lets the Escape key trigger
     // the button.
