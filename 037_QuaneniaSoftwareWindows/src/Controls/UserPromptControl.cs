@@ -106,7 +106,7 @@ namespace QuaneniaSoftware.Windows.Controls
 		/// Identifies the <c>ButtonItems</c> dependency property.
 		/// </summary>
 		public static readonly DependencyProperty ButtonItemsProperty =
-			DependencyProperty.Register("ButtonItems", typeof(IEnumerable), typeof(UserPromptControl), new FrameworkPropertyMetadata(null, null, CoerceButtonItemsProperty));
+			DependencyProperty.Register("ButtonItems", typeof(IEnumerable), typeof(UserPromptControl), new FrameworkPropertyMetadata(null, OnButtonItemsPropertyValueChanged, CoerceButtonItemsProperty));
 
 		#endregion
 
