@@ -269,9 +269,9 @@ namespace QuaneniaSoftware.Windows.Media.Animation.Builders
 		/// </summary>
 		private static readonly KeySpline easingModeFastOutSlowInKeySpline = new KeySpline(0.0, 0.0, 0.0, 1.0);
 		/// <summary>
-		/// The y values outside 0 to 1 make the value dip below the start (-0.6) and overshoot past
-		/// the target (1.8) before settling. Animating 0 to 100 briefly goes below 0 and above 100.
+		/// The y values sit at the ends of the 0 to 1 range that a key spline allows, giving a held
+		/// start and a sharp rise to the target. Animating 0 to 100 stays within 0 and 100.
 		/// </summary>
-		private static readonly KeySpline easingModePopKeySpline = new KeySpline(0.75, -0.6, 0.33, 1.8);
+		private static readonly KeySpline easingModePopKeySpline = new KeySpline(0.75, 0.0, 0.33, 1.0);
 	}
 }
