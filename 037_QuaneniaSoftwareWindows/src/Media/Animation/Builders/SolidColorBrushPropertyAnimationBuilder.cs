@@ -27,7 +27,7 @@ internal class SolidColorBrushPropertyAnimationBuilder : PropertyAnimationBuilde
 		// With no From value the animation starts from whatever colour the brush holds when the
 		// storyboard begins.
 		if (fromValue is System.Windows.Media.Color fromColorValue)
-			controlTemplateAnimation.KeyFrames.Add(new System.Windows.Media.Animation.DiscreteColorKeyFrame(fromColorValue));
+			controlTemplateAnimation.KeyFrames.Add(new System.Windows.Media.Animation.DiscreteColorKeyFrame(fromColorValue, System.Windows.Media.Animation.KeyTime.FromTimeSpan(System.TimeSpan.Zero)));
 
 		var toValue = ToValueInternal;
 		if (toValue is System.Windows.Media.Color toColorValue)
