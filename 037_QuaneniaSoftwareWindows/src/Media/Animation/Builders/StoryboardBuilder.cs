@@ -22,6 +22,8 @@ internal class StoryboardBuilder
 	/// </summary>
 	private System.Action? CompletedCallback { get; set; } = () => { };
 
+	private bool completedHandlerAttached;
+
 	/// <summary>
 	/// One Storyboard per builder; every BuildStoryboard call returns this same instance.
 	/// </summary>
@@ -102,16 +104,20 @@ internal class StoryboardBuilder
 	}
 
 	/// <summary>
-	/// Each call attaches another Completed handler, so building the same builder twice runs the
-	/// callbacks twice per completion.
+	/// The Completed handler is attached only on the first call, so building the same builder
+	/// again runs the callbacks once per completion.
 	/// </summary>
 	public System.Windows.Media.Animation.Storyboard BuildStoryboard()
 	{
 		// Configure a completion callback
-		this.Storyboard.Completed += (_, _) =>
+		if (!this.completedHandlerAttached)
 		{
-			this.CompletedCallback?.Invoke(); // Invoke the callback if it exists
-		};
+			this.completedHandlerAttached = true;
+			this.Storyboard.Completed += (_, _) =>
+			{
+				this.CompletedCallback?.Invoke(); // Invoke the callback if it exists
+			};
+		}
 
 		return this.Storyboard;
 	}
