@@ -20,7 +20,7 @@ internal class VisibilityPropertyAnimationBuilder : PropertyAnimationBuilder<Sys
 
 		var fromValue = FromValueInternal;
 		if (fromValue is System.Windows.Visibility fromVisibilityValue)
-			animation.KeyFrames.Add(new System.Windows.Media.Animation.DiscreteObjectKeyFrame(fromVisibilityValue));
+			animation.KeyFrames.Add(new System.Windows.Media.Animation.DiscreteObjectKeyFrame(fromVisibilityValue, System.Windows.Media.Animation.KeyTime.FromTimeSpan(System.TimeSpan.Zero)));
 
 		var toValue = ToValueInternal;
 		if (toValue is System.Windows.Visibility toVisibilityValue)
