@@ -28,6 +28,7 @@ namespace QuaneniaSoftware.Products.Logging
 
 			// Return a C#-style string that is quoted and has special characters escaped
 			return "\"" + value
+				.Replace("\\", @"\\")
 				.Replace("\t", @"\t")
 				.Replace("\n", @"\n")
 				.Replace("\r", @"\r")
