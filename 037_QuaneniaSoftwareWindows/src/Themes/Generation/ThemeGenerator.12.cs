@@ -11,8 +11,8 @@ internal partial class ThemeGenerator {
 	/// Fills the toolbar entries of the generated theme. Corner radii, thicknesses and the fully
 	/// transparent brushes are added first for every intent. After that exactly one brush set is
 	/// added: system colours for high contrast (which then returns early), otherwise grayscale plus
-	/// either accent or grayscale state backgrounds. The high contrast branch adds no
-	/// ToolBarGalleryItem keys; those are only added by the accent and grayscale branches. A key
+	/// either accent or grayscale state backgrounds. The high contrast branch adds its own
+	/// ToolBarGalleryItem keys, as do the accent and grayscale branches. A key
 	/// added in one branch but not its sibling branch exists only for themes of that kind.
 	/// </summary>
 	private static void ConfigureToolBarResources(ThemeGeneratorData data) {
@@ -133,6 +133,12 @@ internal partial class ThemeGenerator {
 			// They are not in the shared transparent block above.
 			AddBrushResource(data, AssetResourceKeys.ToolBarGalleryButtonInnerBorderDisabledBrushKey, Media.Colors.Transparent);
 			AddBrushResource(data, AssetResourceKeys.ToolBarGalleryButtonInnerBorderNormalBrushKey, Media.Colors.Transparent);
+			AddBrushResource(data, AssetResourceKeys.ToolBarGalleryItemBackgroundHoverBrushKey, SystemColors.HighlightColor);
+			AddBrushResource(data, AssetResourceKeys.ToolBarGalleryItemBackgroundSelectedBrushKey, SystemColors.HighlightColor);
+			AddBrushResource(data, AssetResourceKeys.ToolBarGalleryItemBackgroundPressedBrushKey, SystemColors.HighlightColor);
+			AddBrushResource(data, AssetResourceKeys.ToolBarGalleryItemBorderHoverBrushKey, SystemColors.HighlightTextColor);
+			AddBrushResource(data, AssetResourceKeys.ToolBarGalleryItemBorderSelectedBrushKey, SystemColors.HighlightColor);
+			AddBrushResource(data, AssetResourceKeys.ToolBarGalleryItemBorderPressedBrushKey, SystemColors.HighlightColor);
 			AddBrushResource(data, AssetResourceKeys.ToolBarGripperForegroundNormalBrushKey, SystemColors.ControlTextColor);
 			AddBrushResource(data, AssetResourceKeys.ToolBarHorizontalBackgroundNormalBrushKey, SystemColors.ControlColor);
 			AddBrushResource(data, AssetResourceKeys.ToolBarHorizontalBorderNormalBrushKey, SystemColors.ControlTextColor);
