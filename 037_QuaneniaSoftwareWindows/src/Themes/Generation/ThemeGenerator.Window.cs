@@ -17,7 +17,7 @@ namespace QuaneniaSoftware.Windows.Themes.Generation
 		private static void ConfigureToolTipResources(ThemeGeneratorData data)
 		{
 			var isDarkTheme = data.Definition.IsDarkTheme;
-			var isLightTheme = data.Definition.IsDarkTheme;
+			var isLightTheme = !data.Definition.IsDarkTheme;
 			//Spacing
 			AddCornerRadiusResource(data, AssetResourceKeys.KeyTipBorderNormalCornerRadiusKey, new CornerRadius(0d));
 			AddThicknessResource(data, AssetResourceKeys.KeyTipBorderNormalThicknessKey, new Thickness(1d));
