@@ -89,14 +89,13 @@ namespace QuaneniaSoftware.Windows.Themes {
             if (dictionaryReferences != null) {
                 foreach (ThemedResourceDictionaryReference reference in dictionaryReferences) {
                     IEnumerable<string> themes = reference.Themes;
-                    // A reference with null Themes, or any reference when the requested theme is
-                    // null, is always yielded without filtering.
-                    if ((themes != null) && (theme != null)) {
+                    // A reference with null or empty Themes, or any reference when the requested
+                    // theme is null, is always yielded without filtering.
+                    if ((themes != null) && themes.Any() && (theme != null)) {
                         // A reference is skipped when matching the theme equals
                         // AreThemesExclusive. For example, with Themes {"Dark"} and theme "dark"
                         // (case is ignored), an inclusive reference is yielded and an exclusive
-                        // one is skipped. A non-null but empty Themes list never matches, so it is
-                        // skipped when inclusive and yielded when exclusive.
+                        // one is skipped.
                         if (themes.Any(t => String.Equals(t, theme, StringComparison.OrdinalIgnoreCase)) == reference.AreThemesExclusive)
                             continue;
                     }
