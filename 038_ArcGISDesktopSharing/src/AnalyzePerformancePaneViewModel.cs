@@ -134,9 +134,9 @@ namespace ArcGIS.Desktop.Sharing
         return;
 
       var mv = args.IncomingView as IMapViewInternal;
-      if (mv is null)
+      if (mv is null || args.IncomingView.Map is null)
       {
-        // The view is not yet available as an internal map view, so the pane shows a loading
+        // The view or its map is not yet available, so the pane shows a loading
         // message instead of results.
         UnsupportedViewMessage = SharingPaneViewRes.Loading;
         DoesActiveViewSupportAnalysis = false;
@@ -372,17 +372,25 @@ namespace ArcGIS.Desktop.Sharing
       SharingModule.ActiveProgressSource = progressorSource;
       progressDialog.Show();
 
+      var analyzerResults = ActiveMapAnalyzeInfo.AnalyzerResults;
       try
       {
         ActiveMapAnalyzeInfo.AnalyzerResults.IsAnalyzing = true;
         int activeProject = Project.Current.GetID();
         await ActiveMapAnalyzeInfo.AnalyzerResults.PerformanceAnalyzerSession.StartAnalysisDrawingPerformance(activeProject, ActiveMapAnalyzeInfo.MapURI, progressorSource.Progressor);
-        // IsAnalyzing is reset only when the run completes normally. The catch below does not
-        // reset it.
-        ActiveMapAnalyzeInfo.AnalyzerResults.IsAnalyzing = false;
+        // IsAnalyzing is reset when the run ends, whether it completes or fails.
       }
-      catch
+      catch (Exception ex)
       {
+        ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
+      }
+      finally
+      {
+        analyzerResults.IsAnalyzing = false;
+        progressDialog.Hide();
+        progressDialog.Dispose();
+        if (SharingModule.ActiveProgressSource == progressorSource)
+          SharingModule.ActiveProgressSource = null;
       }
     }
 
