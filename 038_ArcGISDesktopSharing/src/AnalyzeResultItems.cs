@@ -564,7 +564,7 @@ namespace ArcGIS.Desktop.Sharing
             // item in the table of contents instead.
             if ((HasSolution == false) || (Status == Properties.Resources.ReAnalyze) ||
                 (ResultItem.nDefaultSolution < 0) ||
-                (ResultItem.nDefaultSolution > ResultItem.solutionIndexes.Count()))
+                (ResultItem.nDefaultSolution >= ResultItem.solutionIndexes.Count()))
             {
                 if (ResultItem.nDefaultSolution == -2)
                 {
