@@ -314,9 +314,8 @@ namespace ArcGIS.Desktop.Sharing
                 return false;
 
             WebMapViewModel webMapVM = sharingPane.CurrentViewModel as WebMapViewModel;
-            // The web map branch needs ServiceConfigVM because it sets its tabs after the service
-            // item is shown.
-            if (webMapVM != null && webMapVM.ServiceConfigVM != null)
+            // The web map branch sets the ServiceConfigVM tabs after the service item is shown.
+            if (webMapVM != null)
             {
                 if (webMapVM.ShowConfig == false)
                 {
@@ -329,6 +328,9 @@ namespace ArcGIS.Desktop.Sharing
                         await webMapVM.ShowWebLayerConfigForServiceItem(serviceItemVM);
                     }
                 }
+
+                if (webMapVM.ServiceConfigVM == null)
+                    return false;
 
                 webMapVM.ServiceConfigVM.SelectedIndex = 1; // switch to service config
                 // Scene services keep feature properties on tab 1 of their own tab control; other
