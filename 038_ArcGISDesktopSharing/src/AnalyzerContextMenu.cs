@@ -77,11 +77,11 @@ namespace ArcGIS.Desktop.Sharing
 
       //Launch Help
       var isDefaultLaunchHelp = false;
-      // Help becomes the default when nDefaultSolution is -1, when it is greater than the solution
+      // Help becomes the default when nDefaultSolution is -1, when it is not below the solution
       // count, or when the result awaits re-analysis, unless the default is -2. -2 makes the
       // select-layer entry the default instead.
       if (item.ResultItem.nDefaultSolution == -1 ||
-        (item.ResultItem.solutionIndexes != null && item.ResultItem.nDefaultSolution > item.ResultItem.solutionIndexes.Count()) ||
+        (item.ResultItem.solutionIndexes != null && item.ResultItem.nDefaultSolution >= item.ResultItem.solutionIndexes.Count()) ||
         (item.ResultItem.resultStatus == enumAnalyzerResultStatus.analyzerResultStatusReAnalyze && item.ResultItem.nDefaultSolution != -2))
       {
         isDefaultLaunchHelp = true;
@@ -203,7 +203,15 @@ namespace ArcGIS.Desktop.Sharing
       foreach (var item in items.Children)
       {
         var solution = new SetFieldsReadOnlySolution(item);
-        var success = await RunSolution(solution);
+        var success = false;
+        try
+        {
+          success = await RunSolution(solution);
+        }
+        catch (Exception ex)
+        {
+          Trace.WriteLine(ex);
+        }
         allSucceeded = success && allSucceeded;
       }
 
