@@ -118,9 +118,9 @@ namespace ArcGIS.Desktop.Sharing
                 }
                 else
                 {
-                    // Unlike the performance branch, this branch does not call ResetAnalyzeResult,
-                    // so rows already in the panel stay until a reset.
-                    _analyzeSession.AnalyzerResultsCollection.Clear();                    
+                    // Like the performance branch, this branch calls ResetAnalyzeResult, so rows
+                    // already in the panel are cleared before the session's results are loaded.
+                    ResetAnalyzeResult();
                     _analyzeSession.AnalyzerResultsCollection.CollectionChanged += OnAnalyzeSessionCollectionChanged;
                     for (int i = 0; i < _analyzeSession.AnalyzerResultsCollection.Count; i++)
                     {
