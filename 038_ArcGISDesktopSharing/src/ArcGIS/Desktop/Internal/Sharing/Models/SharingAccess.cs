@@ -55,9 +55,16 @@ namespace ArcGIS.Desktop.Internal.Sharing.Models
 			// Disabling the resolver keeps external entities and DTDs from being fetched while the
 			// file is read.
 			reader.XmlResolver = null;
-			SVCManifest manifest = (SVCManifest)serializer.Deserialize(reader);
-			// The reader is not disposed if Deserialize throws.
-			reader.Close();
+			SVCManifest manifest;
+			try
+			{
+				manifest = (SVCManifest)serializer.Deserialize(reader);
+			}
+			finally
+			{
+				// The reader is closed whether or not Deserialize throws.
+				reader.Close();
+			}
 			if (manifest == null)
 				return;
 
