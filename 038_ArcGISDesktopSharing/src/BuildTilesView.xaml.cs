@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Sharing
         private string _totalEstimateTilesText;
         private string _estimateCacheStatusMessage;
 
-        private static System.Timers.Timer _timer;
+        private System.Timers.Timer _timer;
         private bool _runningCalculation;
 
         private readonly object _locks = new object();
@@ -60,8 +60,8 @@ namespace ArcGIS.Desktop.Sharing
 
             CalculationSuccess = false;
 
-            // The timer is static, so a second instance replaces the shared timer; stopping it
-            // from an older dialog would stop the newer one's polling.
+            // Each instance owns its timer, so stopping it from one dialog does not affect
+            // another dialog's polling.
             _timer = new System.Timers.Timer(500); // check estimate cache every half second
             _timer.Elapsed += CheckCacheEstimateStatus;
             _timer.AutoReset = true;
