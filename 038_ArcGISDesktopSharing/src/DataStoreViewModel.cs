@@ -109,7 +109,7 @@ namespace ArcGIS.Desktop.Sharing
           tgs = _dataStoreItem.tags.Split(',');
         }
 
-        // This writes the backing field directly, so no change notification is raised for Tags.
+        // This writes the backing field directly and then raises the change notification for Tags.
         // When tags are empty or null, the previous value is also left in place.
         _tags = string.Empty;
         // The tags are joined again with commas and no spaces. Empty entries add no separator, so
@@ -120,6 +120,7 @@ namespace ArcGIS.Desktop.Sharing
             _tags += ",";
           _tags += tg;
         }
+        NotifyPropertyChanged(nameof(Tags));
       }
 
       // TypeToolTip is computed from the type flags and has no setter, so it has to be announced
