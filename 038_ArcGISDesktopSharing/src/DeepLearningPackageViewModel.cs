@@ -301,7 +301,16 @@ namespace ArcGIS.Desktop.Sharing
           DockPaneVM.AnalyzerResultsVM.IsAnalyzing = false;
         }
       }
-      catch { }
+      catch (Exception ex)
+      {
+        DockPaneVM.AnalyzerResultsVM.IsAnalyzing = false;
+        ErrorMessage = ex.Message;
+        ShowError = Visibility.Visible;
+      }
+      finally
+      {
+        pd.Hide();
+      }
 
       if (!_isPackaging)
         IsBusy = false;
@@ -372,6 +381,13 @@ namespace ArcGIS.Desktop.Sharing
       // since Share has already set the sharing info.
       _isPackaging = true;
       await Analyze();
+
+      if (ShowError == Visibility.Visible)
+      {
+        _isPackaging = false;
+        IsBusy = false;
+        return;
+      }
 
       // Sharing stops if analysis reported any result at all, not just errors, because the results
       // collection count is checked too.
@@ -833,7 +849,7 @@ namespace ArcGIS.Desktop.Sharing
           string file = GetFilename(pair.Value as string);
 
           // could just be a value and not a file
-          if (!File.Exists(Path.Combine(folder, file)))
+          if (!String.IsNullOrEmpty(file) && !File.Exists(Path.Combine(folder, file)))
             continue;
 
           //  These could be string or dictionary
@@ -858,9 +874,10 @@ namespace ArcGIS.Desktop.Sharing
           else
           {
             // uh oh, it is a dictionary
-            if (pair.Value is Dictionary<string, object>)
+            var nested = pair.Value is Newtonsoft.Json.Linq.JObject jObject ? jObject.ToObject<Dictionary<string, object>>() : pair.Value as Dictionary<string, object>;
+            if (nested != null)
             {
-              foreach (KeyValuePair<string, object> d in pair.Value as Dictionary<string, object>)
+              foreach (KeyValuePair<string, object> d in nested)
               {
                 file = GetFilename(d.Value as string);
                 if (!String.IsNullOrEmpty(file))
@@ -1011,11 +1028,13 @@ namespace ArcGIS.Desktop.Sharing
       InputsList = new ObservableDictionary<string, string>(InputsList);
       if (added)
       {
-        InputsList.Add(key1, key1);
+        if (!InputsList.ContainsKey(key1))
+          InputsList.Add(key1, key1);
       }
       else
       {
-        InputsList.Add(Path.GetFileName(key1), key1);
+        if (!InputsList.ContainsKey(Path.GetFileName(key1)))
+          InputsList.Add(Path.GetFileName(key1), key1);
       }
 
       NotifyPropertyChanged(() => InputsList);
