@@ -110,6 +110,8 @@ namespace ArcGIS.Desktop.Sharing
 			// The name is written to the configuration, the manifest and the item info, so all
 			// three agree after this call. If there is no configuration, the method returns before
 			// touching any of them.
+			if (_SVCManifest.ItemInfo == null)
+				_SVCManifest.ItemInfo = new ItemInfo();
 			config.Name = newName;
 			//update both the configuration name and the manifest name
 			_SVCManifest.Name = newName;
@@ -399,7 +401,9 @@ namespace ArcGIS.Desktop.Sharing
 				return false;
 
 			//copy the array to the dest
-			PropertySetProperty[] tempPropArray = (sPropSet.PropertyArray.Clone() as PropertySetProperty[]);
+			PropertySetProperty[] tempPropArray = sPropSet.PropertyArray
+				.Select(p => p == null ? null : new PropertySetProperty { Key = p.Key, Value = p.Value })
+				.ToArray();
 			if (tempPropArray == null)
 				return false;
 
@@ -886,11 +890,13 @@ namespace ArcGIS.Desktop.Sharing
 			
 			//store the file out as utf8 - utf8 is not inherited from the
 			// servicemanifest.xml template.xml...
-			var manifestXml = new XmlTextWriter(sdDraftFilePath, Encoding.UTF8);
-			manifestXml.WriteRaw(result);
-			// The file is created or overwritten at the given path. A failing write throws rather
-			// than returning false.
-			manifestXml.Close();
+			using (var manifestXml = new XmlTextWriter(sdDraftFilePath, Encoding.UTF8))
+			{
+				manifestXml.WriteRaw(result);
+				// The file is created or overwritten at the given path. A failing write throws rather
+				// than returning false.
+				manifestXml.Close();
+			}
 			
 			return true;
 		}
@@ -1173,7 +1179,8 @@ namespace ArcGIS.Desktop.Sharing
 		{
 			if (propertySet == null)
 				return null;
-			
+			if (propertySet.PropertyArray == null)
+				return null;
 
 			//find the property with that name in the property set array
 			foreach (GISClient.PropertySetProperty property in propertySet.PropertyArray)
@@ -1191,6 +1198,8 @@ namespace ArcGIS.Desktop.Sharing
 		{
 			if (propertySet == null)
 				return false;
+			if (propertySet.PropertyArray == null)
+				propertySet.PropertyArray = new PropertySetProperty[0];
 
 			//find the property with that name in the property set array
 			int count = 0;
@@ -1227,6 +1236,8 @@ namespace ArcGIS.Desktop.Sharing
         {
             if (propertySet == null)
                 return false;
+            if (propertySet.PropertyArray == null)
+                return true;
             //The properties in the PropertySet are in an array, so rebuild that array
             //without the item we're removing.
 
