@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Sharing
                 Enabled = (String.IsNullOrEmpty(toolType) || (toolType == "server")) || (invalidToolbox) ? false : cm.Status == esriHistoryItemStatus.esriHistoryItemStatusSuccess
                                    || cm.Status == esriHistoryItemStatus.esriHistoryItemStatusWarning;
             }
-            catch { } //not a valid log, ignore.
+            catch { Enabled = false; } //not a valid log, disable.
         }
     }
 
