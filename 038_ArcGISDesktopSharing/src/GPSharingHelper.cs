@@ -62,9 +62,11 @@ namespace ArcGIS.Desktop.Sharing
                 return false;
             }
             var strLog = item.Data?.ToString();
-            // XDocument.Parse throws on a null or malformed log, and that exception propagates to
-            // the caller.
-            var log = XDocument.Parse(strLog);
+            // XDocument.Parse throws on a null or malformed log; such an entry is rejected without
+            // a message.
+            XDocument log;
+            try { log = XDocument.Parse(strLog); }
+            catch { return false; }
             if (log == null)
                 return false;
             
