@@ -75,9 +75,9 @@ namespace ArcGIS.Desktop.Sharing
 			{
 				_targetServerUrl = iivBasic.m_url;
 			}
-			// The root folder is built from the caller's targetServerUrl argument, not the
-			// fallback stored in _targetServerUrl, so it can be empty when the caller gave none.
-			_rootFolderItem =new ServiceFolderItemViewModel(null, null, true, targetServerUrl);
+			// The root folder is built from _targetServerUrl, which holds the fallback when the
+			// caller gave none.
+			_rootFolderItem =new ServiceFolderItemViewModel(null, null, true, _targetServerUrl);
 			_rootFolderItem.ItemType = ServiceItemType.ServiceItemTypeStandaloneServer;
 			this.DockPaneVM.IsSignedIn = true;
 			this.DockPaneVM.IsPortal = false;
@@ -122,9 +122,9 @@ namespace ArcGIS.Desktop.Sharing
 			if (!success)
 				return false;
 			
-			// The PKI check uses the caller's targetServerUrl argument, not the fallback in
-			// _targetServerUrl.
-			bool pki = await SharingUtilities.IsPKIServer(targetServerUrl);
+			// The PKI check uses _targetServerUrl, which holds the fallback when the caller gave
+			// none.
+			bool pki = await SharingUtilities.IsPKIServer(_targetServerUrl);
 			this.PKIStandaloneServer = pki;
 			
 			// Runs after base initialization, which may have changed state these checks read.
@@ -403,10 +403,9 @@ namespace ArcGIS.Desktop.Sharing
 				}
 			}
 			NotifyPropertyChanged("Folders");
-			// After loading, the selection is reset to -1 in every case except when the index is
-			// -1 and a folder name is set.
-			if (this.ServerFolderSelectedIndex != -1 || string.IsNullOrWhiteSpace(this.ServerFolder))
-				this.ServerFolderSelectedIndex = -1;
+			// After loading, the root folder is selected by default when nothing is chosen.
+			if (this.ServerFolderSelectedIndex == -1 && string.IsNullOrWhiteSpace(this.ServerFolder))
+				this.ServerFolderSelectedIndex = 0;
 		}
 	}
 }
