@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.Sharing
 
             await GetServerFolders(_selectedFederatedServer);
             // -1 marks that no server is selected.
-            _serverConnectionID = SelectedFederatedServer != null ? SelectedFederatedServer.Index : -1;
+            _serverConnectionID = SelectedFederatedServer != null ? SelectedFederatedServer.Index : (OfflineServiceDefinition ? _serverConnectionID : -1);
             UpdateValidFederateServerInfo("GeodataServer");
             NotifyPropertyChanged("SelectedFederatedServer");
 
