@@ -86,7 +86,7 @@ namespace ArcGIS.Desktop.Sharing
                 null,
                 null,
                 true,
-                targetServerUrl);
+                _targetServerUrl);
             _rootFolderItem.ItemType = ServiceItemType.ServiceItemTypeStandaloneServer;
             // A standalone server needs no portal sign-in, so the pane is put in a signed-in,
             // non-portal state. PortalVersion then holds the server's REST API version.
@@ -362,8 +362,8 @@ namespace ArcGIS.Desktop.Sharing
             }
             NotifyPropertyChanged("Folders");
 
-            if (ServerFolderSelectedIndex != -1 || string.IsNullOrWhiteSpace(ServerFolder))
-                ServerFolderSelectedIndex = -1;
+            if (ServerFolderSelectedIndex == -1 && string.IsNullOrWhiteSpace(ServerFolder))
+                ServerFolderSelectedIndex = 0;
         }
         #endregion
     }
