@@ -176,10 +176,11 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
             MessageType.Warning).ShowDialog();
         }
       }
-      catch (COMException)
+      catch (COMException ex)
       {
-        // COM failures are swapped for a generic exception without the original detail.
-        throw new Exception("NetworkAnaysis_FacilityService::FlashNetworkElement Error");
+        // COM failures are reported to the user with the original detail.
+        new ErrorMessageDialog(Properties.Resources.Warning, ex.Message,
+          MessageType.Warning).ShowDialog();
       }
     }
   }

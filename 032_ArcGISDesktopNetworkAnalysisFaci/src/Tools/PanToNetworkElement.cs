@@ -11,6 +11,8 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
   {
     protected override async void OnClick()
     {
+      if (NetElementInfo == null)
+        return;
       // A class ID of -1 means the element was never resolved to a class, so there is no layer to
       // pan to.
       if (NetElementInfo.ClassID == -1)
@@ -22,8 +24,6 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
 
       var mapView = NetworkAnalysisFacilityModule.MappingInternal.ActiveMapView;
       var map = NetElementInfo.GetGeoMap();
-      // NetElementInfo has already been dereferenced above, so this null check never prevents an
-      // earlier failure.
       if (NetElementInfo == null || !NetElementInfo.IsValid() || map == null)
         return;
 
@@ -41,9 +41,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
         }
         TerminateOnClick();
       }
-      catch (COMException)
+      catch (COMException ex)
       {
-        throw new Exception("NetworkAnaysis_FacilityService::PanToNetworkElement Error");
+        new ErrorMessageDialog(Properties.Resources.Warning, ex.Message,
+          MessageType.Warning).ShowDialog();
       }
     }
   }

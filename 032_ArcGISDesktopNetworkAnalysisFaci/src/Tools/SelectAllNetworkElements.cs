@@ -45,9 +45,10 @@ namespace ArcGIS.Desktop.NetworkAnalysis.Facility.Tools
           firstElement = false;
         }
       }
-      catch (COMException)
+      catch (COMException ex)
       {
-        throw new Exception("NetworkAnaysis_FacilityService::SelectNetworkElement Error");
+        new ErrorMessageDialog(Properties.Resources.Warning, ex.Message,
+          MessageType.Warning).ShowDialog();
       }
     }
   }
