@@ -403,7 +403,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
                                 {
                                     if (layer is FeatureLayer fLayer)
                                     {
-                                        var selection = fLayer.GetSelection();
+                                        using var selection = fLayer.GetSelection();
                                         //if user has made selections
                                         if (selection?.GetCount() > 0)
                                         {
@@ -423,7 +423,7 @@ namespace ArcGIS.Desktop.NetworkAnalysis.NetworkDiagrams
                                 {
                                     if (layer is FeatureLayer fLayer)
                                     {
-                                        var selection = fLayer.GetSelection();
+                                        using var selection = fLayer.GetSelection();
                                         //if user has made selections
                                         if (selection?.GetCount() > 0)
                                         {
