@@ -173,7 +173,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation
 		/// <summary>
 		/// whether the time of day is used
 		/// </summary>
-		public bool UsesTimeOfDay { get { return UsesCalendarDate || TimeUsage == NASynchronizeUsageType.Today; } }
+		public bool UsesTimeOfDay { get { return UsesDayOfWeek || UsesCalendarDate || TimeUsage == NASynchronizeUsageType.Today; } }
 		#endregion
 	}
 }

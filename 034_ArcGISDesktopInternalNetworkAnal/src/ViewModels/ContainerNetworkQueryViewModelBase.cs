@@ -12,6 +12,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
     public abstract class ContainerNetworkQueryViewModelBase : NetworkQueryViewModelBase
     {
         ObservableCollection<NetworkQueryViewModelBase> _children = new ObservableCollection<NetworkQueryViewModelBase>();
+        NotifyCollectionChangedEventHandler _childrenChanged;
 
         /// <summary>
         /// Descriptive name for this item; often the same as Name, but could be different
@@ -32,7 +33,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
             // A null, empty or whitespace description falls back to the name.
             this.Description = (!string.IsNullOrWhiteSpace(description)) ? description : name;
 
-            this._children.CollectionChanged += (sender, e) =>
+            this._childrenChanged = (sender, e) =>
             {
                 // Only Add and Remove refresh counts; Replace, Move and Reset raise no ItemCount
                 // change.
@@ -51,6 +52,7 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
                     while (nextAncestor != null);
                 }
             };
+            this._children.CollectionChanged += this._childrenChanged;
         }
         /// <summary>
         /// Builds a parentless item.
@@ -71,9 +73,14 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels
         public ObservableCollection<NetworkQueryViewModelBase> Children
         {
             get { return this._children; }
-            // The change handler belongs to the original collection, so a collection set here
-            // gives no ItemCount notices when its items are added or removed.
-            set { this._children = value; NotifyPropertyChanged("Children"); }
+            // The change handler moves from the old collection to the one set here.
+            set
+            {
+                if (this._children != null) { this._children.CollectionChanged -= this._childrenChanged; }
+                this._children = value;
+                if (this._children != null) { this._children.CollectionChanged += this._childrenChanged; }
+                NotifyPropertyChanged("Children");
+            }
         }
 
         /// <summary>

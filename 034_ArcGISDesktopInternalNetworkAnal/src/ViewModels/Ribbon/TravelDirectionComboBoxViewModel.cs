@@ -66,10 +66,11 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
 
             switch (e.PropertyName)
             {
-                // A schema change rebuilds the item list; a property change only moves the
-                // selection.
+                // A schema change rebuilds the item list and reselects the current direction; a
+                // property change only moves the selection.
                 case nameof(AnalysisContext.ActiveNDXSchemaProperties):
                     Refill();
+                    RefreshProperties();
                     break;
                 case nameof(AnalysisContext.NAGenericProperties):
                     RefreshProperties();

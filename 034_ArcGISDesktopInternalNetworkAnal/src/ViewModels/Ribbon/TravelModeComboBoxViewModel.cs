@@ -96,11 +96,12 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribb
             switch (e.PropertyName)
             {
                 #region schema definition properties
-                // A schema change only rebuilds the item list. Refill ends with no selection, and
-                // that stays until the next solver property change calls RefreshProperties.
+                // A schema change rebuilds the item list. Refill ends with no selection, so
+                // RefreshProperties then reselects the applied travel mode.
                 case nameof(AnalysisContext.ActiveNDXSchemaProperties): //aka network dataset schema (and the tool is operating against a solve result, meaning it has an associated network dataset active and opened)
                 {
                     Refill();
+                    RefreshProperties();
                     break;
                 }
                 #endregion

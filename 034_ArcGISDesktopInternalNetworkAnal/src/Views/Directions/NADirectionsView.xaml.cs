@@ -40,8 +40,9 @@ namespace ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Views.Direction
     {
       // A null selection leaves the current route item as it was.
       if (e.Selection == null) return;
-      // Unlike the print handlers, this assumes the DataContext is an NADirectionsViewModel.
+      // Like the print handlers, this does nothing without an NADirectionsViewModel DataContext.
       var nav = this.DataContext as NADirectionsViewModel;
+      if (nav == null) return;
       nav.CurrentSelection = e.Selection.ToDictionary();
       nav.UpdateCurrentRouteItem(false);
     }
