@@ -64,10 +64,11 @@ namespace ArcGIS.Desktop.Search.ExtractLocations
                         bool.TryParse(csvLine[5], out caseSensitive);
                         ushort errorsAllowed = 0;
                         ushort.TryParse(csvLine[6], NumberStyles.Integer, CultureInfo.InvariantCulture, out errorsAllowed);
-                        // Defaults to true, but bool.TryParse sets the out value to false when
-                        // parsing fails, so unreadable text yields false.
+                        // Defaults to true; bool.TryParse sets the out value to false when
+                        // parsing fails, so unreadable text is set back to true.
                         bool errorsFromErrorLevel = true;
-                        bool.TryParse(csvLine[7], out errorsFromErrorLevel);
+                        if (!bool.TryParse(csvLine[7], out errorsFromErrorLevel))
+                            errorsFromErrorLevel = true;
 
                         
                         // Only the first data row carries the spatial reference as a ninth field;
