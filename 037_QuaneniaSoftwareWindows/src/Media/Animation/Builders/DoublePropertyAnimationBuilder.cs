@@ -29,7 +29,7 @@ namespace QuaneniaSoftware.Windows.Media.Animation.Builders
 			// The pattern test fails on null, so an unset From or To adds no frame; with neither
 			// set, the animation has no key frames at all.
 			if (this.FromValueInternal is Double fromValue)
-				animation.KeyFrames.Add(new DiscreteDoubleKeyFrame(fromValue));
+				animation.KeyFrames.Add(new DiscreteDoubleKeyFrame(fromValue, KeyTime.FromTimeSpan(TimeSpan.Zero)));
 			// Duration is read after ApplyTimelineDefaultConfiguration has set it, so the target
 			// frame lands at the end of the span; a 300 ms span puts it at 300 ms.
 			// Duration.TimeSpan throws if the resolved duration has no time span.

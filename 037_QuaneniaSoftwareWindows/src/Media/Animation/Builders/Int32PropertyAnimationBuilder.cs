@@ -30,7 +30,7 @@ namespace QuaneniaSoftware.Windows.Media.Animation.Builders
 			// start is a discrete jump, leaving the segment toward To as the only interpolated
 			// one.
 			if (this.FromValueInternal is Int32 fromValue)
-				animation.KeyFrames.Add(new DiscreteInt32KeyFrame(fromValue));
+				animation.KeyFrames.Add(new DiscreteInt32KeyFrame(fromValue, KeyTime.FromTimeSpan(TimeSpan.Zero)));
 			// As in the decimal builder, the end frame sits at the resolved duration, which must
 			// carry a time span.
 			if (this.ToValueInternal is Int32 toValue)
