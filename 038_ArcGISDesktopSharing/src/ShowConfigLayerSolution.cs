@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Sharing
 
             var webMapVM = pane.CurrentViewModel as WebMapViewModel;
             
-            if (webMapVM != null && webMapVM.ServiceConfigVM != null) //WebMap
+            if (webMapVM != null) //WebMap
             {
                 // Outside configuration mode, opens the configuration for the service whose name
                 // matches the selected result's service group. A missing match passes null.
@@ -47,6 +47,8 @@ namespace ArcGIS.Desktop.Sharing
                         await webMapVM.ShowWebLayerConfigForServiceItem(serviceItem);
                     }
                 }
+                if (webMapVM.ServiceConfigVM == null)
+                    return false;
                 webMapVM.ServiceConfigVM.SelectedIndex = 1;
                 // Turns off the service property view so the Properties tab shows layer
                 // capabilities.

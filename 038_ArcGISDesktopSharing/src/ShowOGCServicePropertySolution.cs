@@ -59,7 +59,7 @@ namespace ArcGIS.Desktop.Sharing
             }
 
             var webMapVM = pane.CurrentViewModel as WebMapViewModel;
-            if (webMapVM != null && webMapVM.ServiceConfigVM != null) //WebMap
+            if (webMapVM != null) //WebMap
             {
                 // When the web map pane is not yet showing configuration, it first opens the
                 // configuration of the service whose name matches the selected result's service
@@ -76,6 +76,8 @@ namespace ArcGIS.Desktop.Sharing
                         await webMapVM.ShowWebLayerConfigForServiceItem(serviceItem);
                     }
                 }
+                if (webMapVM.ServiceConfigVM == null)
+                    return false;
                 webMapVM.ServiceConfigVM.SelectedIndex = 1;
             }
             else

@@ -32,7 +32,7 @@ namespace ArcGIS.Desktop.Sharing
             }
 
             var webMapVM = pane.CurrentViewModel as WebMapViewModel;
-            if (webMapVM != null && webMapVM.ServiceConfigVM != null) //WebMap
+            if (webMapVM != null) //WebMap
             {
                 // A web map that is not yet in configuration mode first shows the configuration of
                 // the service named by the selected result.
@@ -47,6 +47,8 @@ namespace ArcGIS.Desktop.Sharing
                         await webMapVM.ShowWebLayerConfigForServiceItem(serviceItem);
                     }
                 }
+                if (webMapVM.ServiceConfigVM == null)
+                    return false;
                 // The page index is set before the tab index so the tab applies to the
                 // configuration page.
                 webMapVM.ServiceConfigVM.SelectedIndex = 1;

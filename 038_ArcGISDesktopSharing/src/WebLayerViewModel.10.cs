@@ -678,6 +678,7 @@ namespace ArcGIS.Desktop.Sharing
 			}
 			catch (Exception)
 			{
+				DockPaneVM.AnalyzerResultsVM.IsAnalyzing = false;
 				progDlg.Hide();
 				return false;
 			}
