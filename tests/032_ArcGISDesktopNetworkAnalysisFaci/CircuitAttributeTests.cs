@@ -37,5 +37,18 @@ namespace Tests.ArcGISDesktopNetworkAnalysisFacility
       Assert.Equal(attribute.DateTimePickerHelper.DisplayValue, attribute.Value);
       Assert.NotEqual(before, attribute.Value);
     }
+
+    // A date with its offset picked on a range-domain timestamp-offset field becomes the field's
+    // value.
+    [Fact]
+    public void ADatePickedOnARangeTimestampOffsetFieldIsTaken()
+    {
+      var attribute = CircuitAttribute.CreateRangeCircuitAttribute("Telecom", "Placed", "Placed", esriFieldType.esriFieldTypeTimestampOffset,
+        null, new DateTimeOffset(2020, 1, 1, 0, 0, 0, TimeSpan.Zero), new DateTimeOffset(2020, 12, 31, 0, 0, 0, TimeSpan.Zero));
+
+      attribute.DateTimePickerHelper.Date = new DateTime(2020, 7, 1);
+      Assert.NotNull(attribute.Value);
+      Assert.Equal(attribute.DateTimePickerHelper.DisplayValue, attribute.Value);
+    }
   }
 }
