@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -73,6 +74,38 @@ namespace Tests.ArcGISDesktopNetworkDiagrams
 
       diagram.Dynamic = true;
       Assert.False(diagram.Dynamic);
+    }
+
+    // Job: the sort column chooser keeps its fixed first column first: a column dropped onto it is not
+    // put in front of it, and Move Up is off for the column just below it.
+    [Fact]
+    public void FixedFirstColumnStaysFirst()
+    {
+      var name = new SortedDataGridColumnItem(new DataGridColumnItem("Name", "Name", 0, true, null), 0);
+      var a = new SortedDataGridColumnItem(new DataGridColumnItem("A", "A", 1, true, null), 1);
+      var b = new SortedDataGridColumnItem(new DataGridColumnItem("B", "B", 2, true, null), 2);
+      var columns = new ObservableCollection<SortedDataGridColumnItem> { name, a, b };
+      var chooser = new SortColumnChooserViewModel { Columns = columns };
+
+      chooser.MoveTo(b, name);
+      chooser.OnApply();
+      Assert.Equal(new[] { name, a, b }, columns);
+
+      chooser.SelectedItem = a;
+      Assert.False(chooser.MoveUpCmd.CanExecute(null));
+    }
+
+    // Job: the module's error translation: a code it does not know becomes a plain exception that
+    // keeps the original as its inner exception, as the known codes do.
+    [Fact]
+    public void UnknownErrorCodeKeepsTheOriginalException()
+    {
+      var original = new System.Runtime.InteropServices.COMException("failed", unchecked((int)0x80070057));
+
+      var translated = NetworkDiagramsModule.TranslateException(original);
+
+      Assert.Equal("failed", translated.Message);
+      Assert.Same(original, translated.InnerException);
     }
   }
 }
