@@ -1,5 +1,6 @@
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.Utility;
+using ArcGIS.Desktop.Internal.NetworkAnalysis.Transportation.ViewModels.Ribbon;
 using Xunit;
 
 namespace Tests.ArcGISDesktopNetworkAnalysisTransportation
@@ -17,6 +18,16 @@ namespace Tests.ArcGISDesktopNetworkAnalysisTransportation
       Assert.Equal(esriUnits.esriNauticalMiles, units);
       Assert.EndsWith(" Nautical Miles", NAStringExtensions.DistanceValuesUtility.Describe(2.5, units));
       Assert.Equal("3", NAStringExtensions.DistanceValuesUtility.Describe(3, esriUnits.esriUnknownUnits));
+    }
+
+    // A typed distance of "NaN" is refused like any other text that is not a number.
+    [Fact]
+    public void TypedDistanceNaNIsRefused()
+    {
+      var trimDistance = new DropDownOfPolygonTrimDistanceViewModel { EditMagnitudeText = "NaN" };
+      Assert.NotEqual(string.Empty, trimDistance[nameof(trimDistance.EditMagnitudeText)]);
+      trimDistance.EditMagnitudeText = "2";
+      Assert.Equal(string.Empty, trimDistance[nameof(trimDistance.EditMagnitudeText)]);
     }
   }
 }

@@ -35,5 +35,26 @@ namespace Tests.ArcGISDesktopNetworkAnalysisTransportation
       Assert.Equal(new[] { "Driving Time", "Rural Driving", "Walking Time", "Trucking Time" }, order.Take(4));
       Assert.Equal(new[] { "Bicycle", "Wheelchair" }, order.Skip(4).OrderBy(key => key));
     }
+
+    // Job: the active custom travel mode that the list already holds (read again from the layer) is listed once.
+    [Fact]
+    public void ActiveCustomTravelModeInTheListIsListedOnce()
+    {
+      NDXCIMBasedTravelMode Custom() => new NDXCIMBasedTravelMode
+      {
+        Key = "Delivery Van",
+        RefType = NDTravelModeRefType.Custom,
+        CIMTMDef = new CIMNetworkTravelModeDefinition { ModeType = "TRUCK" }
+      };
+      var helper = new NDXTravelModeQueryHelper
+      {
+        KeysToCIMTMDefs = new Dictionary<string, CIMNetworkTravelModeDefinition>(),
+        NDXCIMBasedTravelModes = new[] { Mode("Driving Time", "AUTOMOBILE"), Custom() }
+      };
+
+      var keys = helper.QueryCandidates(Custom()).Select(mode => mode.Key).ToArray();
+
+      Assert.Equal(new[] { "Driving Time", "Delivery Van" }, keys);
+    }
   }
 }
