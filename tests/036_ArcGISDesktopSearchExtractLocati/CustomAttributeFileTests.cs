@@ -34,5 +34,37 @@ namespace Tests.ArcGISDesktopSearchExtractLocations
       Assert.Equal("END", operation.KeywordCaptureColl[1].StopString);
       Assert.Equal(new[] { "Unit" }, list[2].KeywordCaptureColl.Select(capture => capture.Keyword));
     }
+
+    // A file whose last row ends in a quoted field with no line break after it still gives that
+    // row's attribute.
+    [Fact]
+    public void ALastQuotedRowWithoutALineBreakIsRead()
+    {
+      string csv =
+        "Attribute,GIS name,Length,Target,Before,After,Retention,Keyword,Include,Case,Control,Number,Stop,Include stop,Case stop\r\n" +
+        "\"Unit\",\"UNIT\",\"20\",\"near_locations\",\"10\",\"30\",\"keep_all\",\"Unit\",\"false\",\"false\",\"keyword_itself\",\"1\",\"\",\"false\",\"false\"";
+      var list = new List<CustomAttribute>();
+
+      int result = CustomAttribute.SetCustomAttributeCollFromStream(new MemoryStream(Encoding.UTF8.GetBytes(csv)), 1024, false, list);
+
+      Assert.Equal(0, result);
+      Assert.Equal(new[] { "UNIT" }, list.Select(attribute => attribute.GisAttributeName));
+    }
+
+    // Empty length and distance fields take the defaults: a length of 254 and 60 before and after.
+    [Fact]
+    public void EmptyLengthAndDistancesTakeTheirDefaults()
+    {
+      string csv =
+        "Attribute,GIS name,Length,Target,Before,After,Retention,Keyword,Include,Case,Control,Number,Stop,Include stop,Case stop\r\n" +
+        "Unit,UNIT,,near_locations,,,keep_all,Unit,false,false,keyword_itself,1,,false,false\r\n";
+      var list = new List<CustomAttribute>();
+
+      CustomAttribute.SetCustomAttributeCollFromStream(new MemoryStream(Encoding.UTF8.GetBytes(csv)), 1024, false, list);
+
+      Assert.Equal(254, list[0].GisAttributeLength);
+      Assert.Equal(60, list[0].SearchTargetBeforeProximity);
+      Assert.Equal(60, list[0].SearchTargetAfterProximity);
+    }
   }
 }

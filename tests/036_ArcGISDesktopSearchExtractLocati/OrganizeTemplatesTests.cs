@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using ArcGIS.Desktop.Search.ExtractLocations;
 using Xunit;
 
@@ -25,6 +26,25 @@ namespace Tests.ArcGISDesktopSearchExtractLocations
       Assert.Equal("Coast", templates[1].Name);
       Assert.Equal("c:\\places.lxtgaz", templates[1].CustomLocationsActiveFile);
       Assert.False(templates[1].IsDirty);
+    }
+
+    // A dropped file that is not a template is skipped, and the template files after it are
+    // still added.
+    [Fact]
+    public void AFileThatIsNotATemplateIsSkipped()
+    {
+      var broken = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lxttmpl");
+      var good = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lxttmpl");
+      File.WriteAllText(broken, "not a template");
+      File.WriteAllText(good, "[{\"Name\":\"Coast\"},{},{}]");
+      var templates = new ObservableCollection<SettingsTemplate>();
+      try
+      {
+        new OrganizeTemplatesViewModel(templates).filesDropped(new[] { broken, good });
+      }
+      finally { File.Delete(broken); File.Delete(good); }
+
+      Assert.Equal(new[] { "Coast" }, templates.Select(template => template.Name));
     }
   }
 }
