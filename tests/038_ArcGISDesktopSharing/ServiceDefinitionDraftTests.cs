@@ -87,5 +87,35 @@ namespace Tests.ArcGISDesktopSharing
       Assert.Contains("KeepExistingMapCache", kept);
       Assert.DoesNotContain("KeepExistingMapCache", notKept);
     }
+
+    // A draft's staging settings copied into another draft (as an overwrite takes the old settings): a later change
+    // to the copy leaves the source draft as it was.
+    [Fact]
+    public void CopiedStagingSettings_ChangedInTheCopy_LeaveTheSourceAlone()
+    {
+      var source = new FacadeManifest();
+      source.Initialize(new SVCManifest { StagingSettings = new PropertySet { PropertyArray = new[] { new PropertySetProperty { Key = "PackageLayerList", Value = "0;1" } } } });
+      var copy = new FacadeManifest();
+      copy.Initialize(new SVCManifest { StagingSettings = new PropertySet() });
+
+      Assert.True(copy.CopyAllProperties(source, ePropertySet.ePropertySetStagingSettings));
+      copy.SetProperty("PackageLayerList", ePropertySet.ePropertySetStagingSettings, "2");
+
+      Assert.Equal("0;1", source.GetProperty("PackageLayerList", ePropertySet.ePropertySetStagingSettings));
+      Assert.Equal("2", copy.GetProperty("PackageLayerList", ePropertySet.ePropertySetStagingSettings));
+    }
+
+    // A draft whose staging settings hold no entries yet (as SharingAccess.UpdateManifest meets it): a setting
+    // reads as absent, and setting it adds it.
+    [Fact]
+    public void EmptyStagingSettings_ReadAsAbsent_AndTakeANewSetting()
+    {
+      var manifest = new FacadeManifest();
+      manifest.Initialize(new SVCManifest { StagingSettings = new PropertySet() });
+
+      Assert.Null(manifest.GetProperty("PackageTableList", ePropertySet.ePropertySetStagingSettings));
+      Assert.True(manifest.SetProperty("PackageTableList", ePropertySet.ePropertySetStagingSettings, "3"));
+      Assert.Equal("3", manifest.GetProperty("PackageTableList", ePropertySet.ePropertySetStagingSettings));
+    }
   }
 }
