@@ -164,9 +164,9 @@ namespace ArcGIS.Desktop.Sharing
                 }
             });
 
-            // This assumes at least one layer was collected. The workspace name of the first layer
-            // names the service.
-            FeatureServiceName = (LayerItems[0].Layer as IInternalMapMember).WorkspaceName;
+            // The workspace name of the first layer, or of the first table when no layer was
+            // collected, names the service.
+            FeatureServiceName = ((LayerItems.Count > 0 ? (object)LayerItems[0].Layer : TableItems.FirstOrDefault()?.Table) as IInternalMapMember)?.WorkspaceName;
             Title = string.Format(Properties.Resources.PublishHDSTitleFormat, FeatureServiceName);
             // A single layer gives its name, summary and tags to the item. With several layers
             // those fields are left as they are.
@@ -208,7 +208,7 @@ namespace ArcGIS.Desktop.Sharing
 
             // The original portal folder is saved as OrigPortalFolderName before the UI shows it,
             // so a later folder change can be compared against it.
-            object fnObj = manifest.GetProperty("PortalFolderName", ePropertySet.ePropertySetStagingSettings);
+            object fnObj = manifest?.GetProperty("PortalFolderName", ePropertySet.ePropertySetStagingSettings);
             if (fnObj != null)
             {
                 manifest.SetProperty("OrigPortalFolderName", ePropertySet.ePropertySetStagingSettings, fnObj);
