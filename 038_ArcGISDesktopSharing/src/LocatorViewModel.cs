@@ -47,6 +47,7 @@ namespace ArcGIS.Desktop.Sharing
         private string _locatorErrorMessage;
         private bool _isValidated = false;
         private string _lastValidatedPath;
+        private int _validationVersion;
 
 
         public LocatorViewModel(MobileMapPackageViewModel parentViewModel, Visibility isFirstLocatorVisibility = Visibility.Visible)
@@ -88,6 +89,7 @@ namespace ArcGIS.Desktop.Sharing
                     // The key is set to the typed text as well, so validation treats that text as
                     // the path.
                     LocatorSelectedItem.KeyValue = value;
+                    SetLocator(LocatorSelectedItem);
                 }
                 else
                 {
@@ -197,9 +199,23 @@ namespace ArcGIS.Desktop.Sharing
         public async Task SetLocator(SelectionItemViewMode value)
         {
             SetProperty(ref _locatorSelectedItem, value, ()=> LocatorSelectedItem);
+            int version = ++_validationVersion;
             
             //Validate Path
-            await ValidateLocator();
+            try
+            {
+                await ValidateLocator();
+            }
+            catch
+            {
+                if (version == _validationVersion)
+                {
+                    _isValidated = false;
+                    _lastValidatedPath = string.Empty;
+                    LocatorErrorMessage = SharingPaneViewRes.InvalidLocatorPathMessage;
+                    ValidLocator = Visibility.Visible;
+                }
+            }
 
             NotifyPropertyChanged("IsLocatorEmpty");
             _parentVM.UpdateLocatorsList();
@@ -207,6 +223,7 @@ namespace ArcGIS.Desktop.Sharing
 
         private async Task ValidateLocator()
         {
+            int version = _validationVersion;
             if (LocatorSelectedItem == null)
                 return;
 
@@ -249,6 +266,8 @@ namespace ArcGIS.Desktop.Sharing
                 string locatorName = Path.GetFileNameWithoutExtension(localPath);
 
                 var result = await GeoDatabaseModule.Current.CatalogFindManager.VerifyLocatorAsync(localPath, locatorName);
+                if (version != _validationVersion)
+                    return;
                 if (!result._isValid)
                 {
                     // Browsed locator is invalid.
@@ -278,6 +297,7 @@ namespace ArcGIS.Desktop.Sharing
                 }
                 catch
                 {
+                    hasError = true;
                     ValidLocator = Visibility.Visible;
                     if (string.IsNullOrWhiteSpace(errorDescription))
                     {
@@ -289,6 +309,8 @@ namespace ArcGIS.Desktop.Sharing
                     }
                 }
             });
+            if (version != _validationVersion)
+                return;
 
             // An empty path never reaches the service, so hasError stays false and "" counts as
             // validated, which is the no-locator option.
