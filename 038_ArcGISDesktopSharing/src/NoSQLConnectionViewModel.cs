@@ -142,11 +142,12 @@ namespace ArcGIS.Desktop.Sharing
             {
                 ConnProperties.Provider = value.KeyValue;
 
-                // The Show*UI properties derive from the provider, so they must be raised along
-                // with it; CreateEnabled is not raised here.
+                // The Show*UI properties and CreateEnabled derive from the provider, so they must
+                // be raised along with it.
                 NotifyPropertyChanged("SelectedProvider");
                 NotifyPropertyChanged("ShowArangoDBUI");
                 NotifyPropertyChanged("ShowNeo4JUI");
+                NotifyPropertyChanged("CreateEnabled");
             }
         }
 
@@ -244,7 +245,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 // An empty string becomes a one-element list holding "", which later joins back to
                 // "" and so still counts as empty.
-                ConnProperties.Hosts = value.Split(',').ToList();
+                ConnProperties.Hosts = value.Split(',').Select(h => h.Trim()).ToList();
 
                 NotifyPropertyChanged("Hosts");
                 NotifyPropertyChanged("EmptyHosts");
@@ -425,8 +426,8 @@ namespace ArcGIS.Desktop.Sharing
 
         /// <summary>
         /// The JSON is passed on as a create when not in edit mode, as an update otherwise; the
-        /// service may rewrite _connectionString by ref. Errors are swallowed and the dialog still
-        /// closes with true.
+        /// service may rewrite _connectionString by ref. Errors are shown and the dialog stays
+        /// open.
         /// </summary>
         public void OnCreate()
         {
@@ -437,9 +438,10 @@ namespace ArcGIS.Desktop.Sharing
 
                 SharingModule.DataStoreManagerSubService.UpdateNoSQLConnectionInfo(!IsEditMode, propsStr, ref _connectionString);
             }
-            catch
+            catch (Exception ex)
             {
-                // ignored
+                MessageBox.Show(ex.Message);
+                return;
             }
             DialogResult = true;
         }
