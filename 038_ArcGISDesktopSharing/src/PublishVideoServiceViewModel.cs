@@ -223,7 +223,7 @@ namespace ArcGIS.Desktop.Sharing
     public override bool IsValidToShare()
     {
       // Sharing needs a portal, at least one video server, sign-in and both privilege bits.
-      if (!DockPaneVM.IsPortal || DockPaneVM.PortalVersion < new Version("2024.1") || ValidFederatedServerInfos.Count == 0)
+      if (!DockPaneVM.IsPortal || DockPaneVM.PortalVersion < new Version("2025.2") || ValidFederatedServerInfos.Count == 0)
         return false;
       if (!DockPaneVM.IsSignedIn)
         return false;
