@@ -1561,11 +1561,9 @@ namespace ArcGIS.Desktop.Sharing
                         // refreshed after the dialog closes.
                         _newlyAddedorEditedItem.isManaged = false;
                         _newlyAddedorEditedItem.dataStoreValidation = esriDataStoreValidation.esriDataStoreValidationValid;
-                        if (!IsSamePublisherDatabaseConnection)
-                            _newlyAddedorEditedItem.connectionClientString = _serverDatabaseConnectionString;
-                        _newlyAddedorEditedItem.connectionString = _publisherDatabaseConnectionString;
-                        _newlyAddedorEditedItem.displayName = DatabaseName;
-                        _newlyAddedorEditedItem.name = _enterpriseDatabasesPathOnServer + DatabaseName;
+                        _newlyAddedorEditedItem.connectionString = _cloudStoreConnectionString;
+                        _newlyAddedorEditedItem.displayName = CloudStoreName;
+                        _newlyAddedorEditedItem.name = _cloudStorePathOnServer + CloudStoreName;
 
                         AddItemToPane();
                         DialogResult = true;
@@ -1573,9 +1571,8 @@ namespace ArcGIS.Desktop.Sharing
                     }
                     catch (Exception ex)
                     {
-                        // The exception path sets DialogResult to true, which the other Create
-                        // methods do not do on an exception.
-                        DialogResult = true;
+                        // The exception path leaves DialogResult unset, like the other Create
+                        // methods do on an exception.
                         return new Tuple<bool, string>(false, "Register cloud store failed with an exception: " + ex.Message);
                     }
                 }, progSource.Progressor);
