@@ -108,9 +108,10 @@ namespace ArcGIS.Desktop.Sharing
 						{
 							registeringCloudStore = true;
 							registeringDatabase = false;
-							// If "RasterDataset = " is absent IndexOf is -1, so start becomes the
-							// marker length minus one rather than 0.
-							var start = connStr.IndexOf("RasterDataset = ") + "RasterDataset = ".Length;
+							// If "RasterDataset = " is absent IndexOf is -1, so start is 0 and the
+							// path is taken from the beginning of the entry.
+							var start = connStr.IndexOf("RasterDataset = ");
+							start = start < 0 ? 0 : start + "RasterDataset = ".Length;
 							var end = connStr.IndexOf(".acs/") + ".acs".Length;
 							cloudStoreACSPath = connStr.Substring(start, end - start);
 							IsFile = true;
