@@ -31,10 +31,10 @@ namespace ArcGIS.Desktop.Sharing
       }
     }
 
-    public static Task ApplyAsync(ArcGIS.Desktop.Layouts.Layout layout)
+    public static async Task ApplyAsync(ArcGIS.Desktop.Layouts.Layout layout)
     {
       // A completed task is returned for a null layout so callers can always await the result.
-      if (layout == null) return Task.FromResult(0);
+      if (layout == null) return;
 
       var shareInfo = new LayerShareInfo();
 
@@ -48,7 +48,7 @@ namespace ArcGIS.Desktop.Sharing
           "esri_browseDialogFilters_local_layouts_pagx", "pagx", true);
       // A null file name means the browse dialog was cancelled.
       if (fileName == null)
-        return Task.FromResult(0);
+        return;
 
       shareInfo.name = Path.GetFileName(fileName);
       shareInfo.onPremisePath = Path.GetDirectoryName(fileName);
@@ -64,9 +64,9 @@ namespace ArcGIS.Desktop.Sharing
 
       using (ProgressorSource progSource = new ProgressorSource(new ProgressDialog(Properties.Resources.SavingAsLayoutFile, false)))
       {
-        // The task is returned from inside the using block, so the progressor source is disposed
-        // when this method returns rather than when the save ends.
-        return QueuedTask.Run(() =>
+        // The task is awaited inside the using block, so the progressor source is disposed
+        // when the save ends.
+        await QueuedTask.Run(() =>
         {
           try
           {
