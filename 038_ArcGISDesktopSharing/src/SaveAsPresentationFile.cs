@@ -26,14 +26,14 @@ namespace ArcGIS.Desktop.Sharing
       await ApplyAsync();
     }
 
-    public static Task ApplyAsync()
+    public static async Task ApplyAsync()
     {
       // Item1 holds the presentation name used for the default file name and Item2 its path; an
       // empty path means no presentation is selected.
       var selectedPresentation = PresentationHelper.SelectedPresentationPath;
       string selectedPresentationPath = selectedPresentation.Item2;
       if (string.IsNullOrEmpty(selectedPresentationPath))
-        return Task.FromResult(0);
+        return;
 
       LayerShareInfo shareInfo = new LayerShareInfo();
 
@@ -47,7 +47,7 @@ namespace ArcGIS.Desktop.Sharing
           "esri_browseDialogFilters_local_presentations_prsx", "prsx", true);
 
       if (fileName == null)
-        return Task.FromResult(0);
+        return;
 
       shareInfo.name = Path.GetFileName(fileName);
       shareInfo.onPremisePath = Path.GetDirectoryName(fileName);
@@ -61,9 +61,9 @@ namespace ArcGIS.Desktop.Sharing
 
       using (ProgressorSource progSource = new ProgressorSource(new ProgressDialog(PresentationHelper.SaveAsFileTitle, false)))
       {
-        // The task is returned from inside the using block, so the progressor source is disposed
-        // before the save finishes.
-        return QueuedTask.Run(() =>
+        // The task is awaited inside the using block, so the progressor source stays alive
+        // until the save finishes.
+        await QueuedTask.Run(() =>
         {
           try
           {
