@@ -328,7 +328,14 @@ namespace ArcGIS.Desktop.Sharing
       if (!string.IsNullOrEmpty(ExternalSessionID))
         SharingPaneStatusEvent.Publish(new SharingPaneStatusEventArgs(ExternalSessionID, SharingPaneStatus.Start, CurrentJobID));
 
-      await CheckCurrentProcess(CurrentJobID, false);
+      if (!await CheckCurrentProcess(CurrentJobID, false))
+      {
+        ErrorMessage = Resources.FailedCheckProcessMsg;
+        this.NotifyPropertyChanged(() => ErrorMessage);
+        ShowError = Visibility.Visible;
+        FailedToShare = true;
+        FailedToShareMessage = ErrorMessage;
+      }
 
       _isSharing = false;
       IsBusy = false;
