@@ -71,7 +71,7 @@ namespace ArcGIS.Desktop.Sharing
 						SharingUtilities.SetPropertyValue(manifest, _extension, PropertyName, value);
 					}
 				}
-				NotifyPropertyChanged("PropertyName");
+				NotifyPropertyChanged("PropertyValue");
 			}
 		}
 	}
