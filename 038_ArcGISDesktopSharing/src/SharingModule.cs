@@ -51,6 +51,7 @@ namespace ArcGIS.Desktop.Sharing
         private static bool _startedExternalProcess = false;
 		private static List<int> _inProcessJobs = new List<int>();
 		private static DateTime _lastRead = DateTime.MinValue;
+		private static readonly SemaphoreSlim _checkSucceededJobLock = new SemaphoreSlim(1, 1);
         private static eOverallProcessingStatus _processingStatus = eOverallProcessingStatus.overallProcessingStatusUnknown;
         private static bool? _hasIndoorsOrganizationExt = null;
 
@@ -166,7 +167,7 @@ namespace ArcGIS.Desktop.Sharing
 				// default of running externally.
 				if (_initSharingProcessFlag == false)
 				{
-                    RegistryKey pKey = Registry.CurrentUser.OpenSubKey(@"Software\ESRI\" + Internal.Framework.FrameworkApplication.ProductID + @"\Sharing");
+                    using (RegistryKey pKey = Registry.CurrentUser.OpenSubKey(@"Software\ESRI\" + Internal.Framework.FrameworkApplication.ProductID + @"\Sharing"))
 					if (pKey != null)
 						if (Convert.ToInt32(pKey.GetValue("RunningInternalSharingProcess")) > 0)
 							_runningExternalProcess = false;
@@ -324,6 +325,7 @@ namespace ArcGIS.Desktop.Sharing
                                                             // Prop_Changed re-runs the status check with a null
                                                             // argument, so a property change never attaches a
                                                             // second handler.
+                                                            System.Windows.WeakEventManager<ArcGIS.Desktop.Framework.Contracts.PropertyChangedBase, System.ComponentModel.PropertyChangedEventArgs>.RemoveHandler(it.Data as ArcGIS.Desktop.Framework.Contracts.PropertyChangedBase, "PropertyChanged", Prop_Changed);
                                                             System.Windows.WeakEventManager<ArcGIS.Desktop.Framework.Contracts.PropertyChangedBase, System.ComponentModel.PropertyChangedEventArgs>.AddHandler(it.Data as ArcGIS.Desktop.Framework.Contracts.PropertyChangedBase, "PropertyChanged", Prop_Changed);
                                                             return 1;
                                                         });
@@ -360,6 +362,14 @@ namespace ArcGIS.Desktop.Sharing
             if (_timer != null)
                 _timer.Dispose();
             _timer = null;
+
+            if (_logFileWatcher != null)
+            {
+                _logFileWatcher.EnableRaisingEvents = false;
+                _logFileWatcher.Changed -= OnSharingResultChanged;
+                _logFileWatcher.Dispose();
+            }
+            _logFileWatcher = null;
 
             _activeSharingSession = null;
             _sharingService = null;
@@ -469,6 +479,9 @@ namespace ArcGIS.Desktop.Sharing
 
 		internal static async void CheckSucceededJob()
 		{
+			await _checkSucceededJobLock.WaitAsync();
+			try
+			{
 			// Check File Exists 
 			if (File.Exists(_sharingMainLogPath) == false)
 			{
@@ -505,8 +518,15 @@ namespace ArcGIS.Desktop.Sharing
 					// it for writing. A stricter share mode would fail on every attempt during an
 					// active job.
 					var fs = new FileStream(_sharingMainLogPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-					var loadFile = xmlSerializer.Deserialize(fs) as SharingProcessJobs;
-					fs.Close();
+					SharingProcessJobs loadFile;
+					try
+					{
+						loadFile = xmlSerializer.Deserialize(fs) as SharingProcessJobs;
+					}
+					finally
+					{
+						fs.Close();
+					}
 					if ((loadFile.Items == null) || ((fs != null) && (loadFile.Items.Count() == 0)))
 					{
 						_inProcessJobs.Clear();
@@ -567,6 +587,11 @@ namespace ArcGIS.Desktop.Sharing
                     if (readCount >= 5)
                         break;
 				}
+			}
+			}
+			finally
+			{
+				_checkSucceededJobLock.Release();
 			}
 		}
 
@@ -1149,6 +1174,9 @@ namespace ArcGIS.Desktop.Sharing
                 return false;
             }
 
+			if (String.IsNullOrEmpty(sdDraftFilePath))
+				return false;
+
 			_activeSharingSession = new SharingSession();
 			await _activeSharingSession.Initialize(sdDraftFilePath);
 			return true;
@@ -1175,6 +1203,7 @@ namespace ArcGIS.Desktop.Sharing
 			// Somehow a cached sharing session breaks share as packages (shows a map + its layer (layer part is not desired. Neither is is in the new packaging behavior)
 			if (_activeSharingSession != null)
             {
+                _activeSharingSession.Reset();
                 _activeSharingSession = null;
             }
             _activeSharingSession = new SharingSession();
