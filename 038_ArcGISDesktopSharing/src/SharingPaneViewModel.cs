@@ -235,6 +235,8 @@ namespace ArcGIS.Desktop.Sharing
         CurrentViewModel = null;
 #pragma warning restore CA2000 // Dispose objects before losing scope
 
+      _historyItem = historyItem;
+
       switch (sharingType)
       {
         // Relies on slot 0 of _viewModels holding a WebMapViewModel. Any other object there makes
