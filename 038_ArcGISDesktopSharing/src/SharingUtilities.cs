@@ -646,9 +646,9 @@ namespace ArcGIS.Desktop.Sharing
 			foreach (string folder in foldersAndIDs)
 			{
 				string[] nameAndID = folder.Split('>');
-				// Only entries that split into three or more parts are compared here, so a plain
-				// "name>id" entry with two parts is skipped.
-				if (nameAndID.Count() > 2)
+				// Only entries that split into two or more parts are compared here, so an entry
+				// with no '>' is skipped.
+				if (nameAndID.Count() >= 2)
 				{
 					if (folderID.ToLower() == nameAndID[1].ToLower())
 						return nameAndID[0];
@@ -782,9 +782,8 @@ namespace ArcGIS.Desktop.Sharing
 
 			sharingInfo.map20CIMPath = mv.MapURI;
 			string[] pathList = sharingInfo.manifestPaths;
-			// manifestPathList is null when the session has no manifest paths; AddLayerToList
-			// would then throw on the first layer.
-			List<string> manifestPathList = pathList?.ToList();
+			// manifestPathList starts empty when the session has no manifest paths.
+			List<string> manifestPathList = pathList?.ToList() ?? new List<string>();
 			foreach (var layer in mv.Map.Layers)
 			{
 				string layerURI = layer.URI;
@@ -1962,8 +1961,8 @@ namespace ArcGIS.Desktop.Sharing
 		internal static Boolean IsFileLocationWritable(string filePath, bool showError = true)
 		{
 			FileInfo file = new FileInfo(filePath);
-			// Calls IsFolderWritable without passing showError, so errors are always shown here.
-			return IsFolderWritable(file.Directory.FullName);
+			// Passes showError on to IsFolderWritable.
+			return IsFolderWritable(file.Directory.FullName, showError);
 		}
 
 		internal static bool ExtractServiceNameFromURL(string serviceURL, out string serviceName, out string serviceFolder, out string serviceType)
@@ -2029,7 +2028,7 @@ namespace ArcGIS.Desktop.Sharing
 		{
 			if (layer is GroupLayer groupLayer)
 			{
-				foreach (Layer subLayer in groupLayer.GetLayersAsFlattenedList())
+				foreach (Layer subLayer in groupLayer.Layers)
 				{
 					CheckTablesFromGroupLayer(subLayer, ref tables);
 				}
