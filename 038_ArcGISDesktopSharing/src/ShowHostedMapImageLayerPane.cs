@@ -56,7 +56,7 @@ namespace ArcGIS.Desktop.Sharing
             // A selected layer takes precedence over a selected data source; only the first layer
             // or the first member of the data source is used.
             string path = string.Empty;
-            if (SharingModule.MappingInternal.ActiveTOC.SelectedLayers.Count > 0)
+            if (SharingModule.MappingInternal?.ActiveTOC?.SelectedLayers?.Count > 0)
                 path = SharingModule.MappingInternal.ActiveTOC.SelectedLayers[0].URI;
             else if (SharingModule.MappingInternal?.ActiveTOC?.SelectedDataSource != null)
                 path = SharingModule.MappingInternal.ActiveTOC.SelectedDataSource?.GetMembers()?.ElementAt(0)?.URI;
