@@ -92,9 +92,9 @@ namespace ArcGIS.Desktop.Sharing
 			{
 				var xml = _serverConnectionService.GetCIMServerConnection(item.PhysicalPath);
 				deserializeServerConnection = XmlUtil.DeserializeXML<CIMProjectServerConnection>(xml);
-				// Only hosted or federated server connections can take an overwrite; every other
+				// Only admin and non-admin server connections can take an overwrite; every other
 				// connection mode stops here.
-				if (deserializeServerConnection == null || (deserializeServerConnection.ConnectionMode != ConnectionMode.AGSHosted && deserializeServerConnection.ConnectionMode != ConnectionMode.AGSServer))
+				if (deserializeServerConnection == null || (deserializeServerConnection.ConnectionMode != ConnectionMode.AGS4Admin && deserializeServerConnection.ConnectionMode != ConnectionMode.AGS4NonAdmin))
 					return;
 			}
 			catch
@@ -161,9 +161,11 @@ namespace ArcGIS.Desktop.Sharing
 			if (result == null || !result.Value)
 				return false;
 
-			// The selected item is cast and dereferenced without a null check, so an accepted
-			// dialog with no selection fails here.
+			// The selected item is cast; an accepted dialog with no usable selection ends the
+			// browse without a locator.
 			var item = openItemDialog.SelectedItems.FirstOrDefault() as IItemInternal;
+			if (item == null)
+				return false;
 
 			iiv = item.ItemInfoValue;
 
