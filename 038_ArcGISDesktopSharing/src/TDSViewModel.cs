@@ -237,6 +237,8 @@ namespace ArcGIS.Desktop.Sharing
 
       // A selected sub-layer resolves here to its enclosing solution layer.
       selectedSolutionLayer = _GetSolutionFromLayer(mapLayer, true);
+      if (selectedSolutionLayer == null)
+        return false;
 
       var rootItem = new ServiceItemViewModel(_rootFolderItem, _rootFolderItem,
         true, selectedSolutionLayer.Name, ServiceItemType.ServiceItemTypeWebFeatureLayer, "", "", "");
@@ -307,7 +309,7 @@ namespace ArcGIS.Desktop.Sharing
       {
         if (layersMetadata == null)
           return false;
-        var levelsMetadata = layersMetadata.Find(l => (ETDTerritoryLayerType)l[LayerType] == ETDTerritoryLayerType.esriTDLevelsLayer);
+        var levelsMetadata = layersMetadata.Find(l => _GetLayerType(l[LayerType]) == ETDTerritoryLayerType.esriTDLevelsLayer);
         return levelsMetadata != null;
       }
     }
