@@ -171,8 +171,8 @@ namespace ArcGIS.Desktop.Sharing
         if (value != _doEmptyAllValues)
         {
           SetProperty(ref _doEmptyAllValues, value, () => DoEmptyAllValues);
-          // Throws when Parameters is null, which happens if the tool XML had no Description.
-          foreach (var tp in Parameters)
+          // Parameters is null when the tool XML had no Description; then there is nothing to update.
+          foreach (var tp in Parameters ?? Enumerable.Empty<TaskParameter>())
           {
             if(tp.EnableDoEmptyValue)
               tp.DoEmptyValue = _doEmptyAllValues;
