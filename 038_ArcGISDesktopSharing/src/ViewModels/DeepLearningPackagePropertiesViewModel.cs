@@ -29,12 +29,18 @@ namespace ArcGIS.Desktop.Sharing.ViewModels
 
             // get properties data
             if (((object[])Data)[0] is not ArcGIS.Desktop.Core.Item item)
+            {
+                SetInitError();
                 return;
+            }
 
             string dataPath = ((object[])Data)[1] as string;
             // error
             if (string.IsNullOrEmpty(dataPath))
+            {
+                SetInitError();
                 return;
+            }
 
             // create and init dlpkVM
             DlpkVM = new DeepLearningPackageViewModel() { IsInPropertiesMode = true };
@@ -282,14 +288,28 @@ namespace ArcGIS.Desktop.Sharing.ViewModels
             try
             {
                 // Writes the edited emdJSON over the model definition file so the shared package
-                // carries the new summary and description. Write failures are swallowed and
-                // sharing still proceeds.
+                // carries the new summary and description. Write failures are shown in the
+                // message label and sharing still proceeds.
                 File.WriteAllText(DlpkVM.ModelDefinition, JsonConvert.SerializeObject(DlpkVM.emdJSON, Formatting.Indented));
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                Trace.WriteLine($"Failed to write {DlpkVM.ModelDefinition}: {ex.Message}");
+                MessageLabelText = ex.Message;
+                NotifyPropertyChanged("MessageLabelText");
+                IsMessageLabelVisible = true;
+                NotifyPropertyChanged("IsMessageLabelVisible");
+            }
 
             return;
+        }
+
+        private void SetInitError()
+        {
+            ShowProgressBar = false;
+            NotifyPropertyChanged("ShowProgressBar");
+            IsError = true;
+            NotifyPropertyChanged("IsError");
         }
 
         private void ShowErrorMessageBox()
@@ -307,11 +327,11 @@ namespace ArcGIS.Desktop.Sharing.ViewModels
         {
             try
             {
-                if (Directory.Exists(DlpkVM.UnpackLocation))
+                if (Directory.Exists(DlpkVM?.UnpackLocation))
                     Directory.Delete(DlpkVM.UnpackLocation, true);
             }
 
-            catch { Trace.WriteLine($"Failed to delete {DlpkVM.UnpackLocation}"); }
+            catch { Trace.WriteLine($"Failed to delete {DlpkVM?.UnpackLocation}"); }
         }
 
         private void DlpkVM_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
