@@ -174,6 +174,7 @@ namespace ArcGIS.Desktop.Sharing.ViewModels
   /// </summary>
   internal class LocatorGalleryViewModel : Gallery
   {
+    private int _initGeneration = 0;
     /// <summary>
     /// The list is rebuilt every time the drop-down opens, so locators added or removed since the
     /// last opening are reflected.
@@ -295,6 +296,7 @@ namespace ArcGIS.Desktop.Sharing.ViewModels
     {
       // Clearing first keeps entries from an earlier opening from being shown twice.
       base.Clear();
+      int generation = ++_initGeneration;
       Project proj = Project.Current;
 
       // only add locator from the locator container in project. 
@@ -315,6 +317,8 @@ namespace ArcGIS.Desktop.Sharing.ViewModels
               typeId = loc.TypeID;
             }
             catch { }
+            if (generation != _initGeneration)
+              return;
             base.Add(new LocatorItem(loc.Path, loc.Name, typeId));
           }
         }
