@@ -15,11 +15,15 @@ namespace ArcGIS.Desktop.Sharing.Views
         // last job went, step back one: removing index 3 of 4 selects index 2.
         var selectedIndex = e.OldStartingIndex < Items.Count ? e.OldStartingIndex : e.OldStartingIndex - 1;
         if (selectedIndex < 0 || selectedIndex >= Items.Count)
+        {
+          base.OnItemsChanged(e);
           return;
+        }
         var newSelection = Items.GetItemAt(selectedIndex) as SharingJob;
         if (newSelection != null)
           newSelection.IsSelected = true;
       }
+      base.OnItemsChanged(e);
     }
   }
 }
