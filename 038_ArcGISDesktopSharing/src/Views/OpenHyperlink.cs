@@ -36,11 +36,14 @@ namespace ArcGIS.Desktop.Sharing.Views
       XmlDocument source = new XmlDocument();
       source.Load(catalogPath);
 
-      XmlReader transform = XmlReader.Create(Assembly.GetExecutingAssembly().GetManifestResourceStream("ArcGIS.Desktop.Sharing.AnalyzeErrorLog.xslt"));
       XmlUrlResolver resolver = new XmlUrlResolver();
       XslCompiledTransform xslTransform = new XslCompiledTransform();
       XsltSettings settings = new XsltSettings(false, true); // disable document(), enable script
-      xslTransform.Load(transform, settings, resolver);
+      using (System.IO.Stream xsltStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("ArcGIS.Desktop.Sharing.AnalyzeErrorLog.xslt"))
+      using (XmlReader transform = XmlReader.Create(xsltStream))
+      {
+        xslTransform.Load(transform, settings, resolver);
+      }
       XmlDocument output = new XmlDocument();
       XsltArgumentList args = new XsltArgumentList();
       args.AddExtensionObject("http://www.esri.com/metadata/", new ArcGIS.Desktop.Internal.Metadata.XsltExtFunctions());
