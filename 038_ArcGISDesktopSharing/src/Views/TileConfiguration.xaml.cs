@@ -18,6 +18,7 @@ namespace ArcGIS.Desktop.Sharing.Views
     {
         private WebLayerViewModel webLayerVM = null;
         private bool _initialized;
+        private static bool _comboBoxItemHandlerRegistered;
 
         public TileConfiguration()
         {
@@ -40,11 +41,15 @@ namespace ArcGIS.Desktop.Sharing.Views
             }
 
             // register a "physical clicked" for all comboboxitem in pane
-            EventManager.RegisterClassHandler(typeof(ComboBoxItem), UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(ComboBoxSelfSelection), true);
+            if (!_comboBoxItemHandlerRegistered)
+            {
+                _comboBoxItemHandlerRegistered = true;
+                EventManager.RegisterClassHandler(typeof(ComboBoxItem), UIElement.PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(ComboBoxSelfSelection), true);
+            }
         }
 
 
-        private void ComboBoxSelfSelection(object sender, MouseButtonEventArgs e)
+        private static void ComboBoxSelfSelection(object sender, MouseButtonEventArgs e)
         {
 
             e.Handled = true;
