@@ -206,9 +206,15 @@ namespace ArcGIS.Desktop.Sharing.Views
             {
                 // Subscribe to the SelectComboboxTextEvent event of the view model. Raised by the “Name:” because the baseName is discovered and set when the full path is set.
                 if (AssociatedObject.DataContext is PackageViewModelBase)
+                {
+                    (AssociatedObject.DataContext as PackageViewModelBase).SelectComboboxTextEvent -= SelectComboboxText;
                     (AssociatedObject.DataContext as PackageViewModelBase).SelectComboboxTextEvent += SelectComboboxText;
+                }
                 else if (AssociatedObject.DataContext is RegisterPortalDataStoreViewModel)
+                {
+                    (AssociatedObject.DataContext as RegisterPortalDataStoreViewModel).SelectComboboxTextEvent -= SelectComboboxText;
                     (AssociatedObject.DataContext as RegisterPortalDataStoreViewModel).SelectComboboxTextEvent += SelectComboboxText;
+                }
 
                 // Hidden, focused or non-empty boxes get no hint at load.
                 if (!AssociatedObject.IsVisible)
