@@ -242,6 +242,7 @@ namespace ArcGIS.Desktop.Sharing
               {
                 DialogManager.ShowMessageBox(Resources.CannotOverwritePortalItemDoesNotExist, Resources.OverwriteWebLayerCaption, MessageBoxButton.OK, MessageBoxImage.Error);
               }
+              IsBusy = false;
               FailedToShare = true;
               FailedToShareMessage = Resources.CannotOverwritePortalItemDoesNotExist;
               return;
@@ -256,6 +257,7 @@ namespace ArcGIS.Desktop.Sharing
               {
                 DialogManager.ShowMessageBox(Resources.CannotOverwritePortalItemDoesNotExist, Resources.OverwriteWebLayerCaption, MessageBoxButton.OK, MessageBoxImage.Error);
               }
+              IsBusy = false;
               FailedToShare = true;
               FailedToShareMessage = Resources.CannotOverwritePortalItemDoesNotExist;
               return;
@@ -554,9 +556,15 @@ namespace ArcGIS.Desktop.Sharing
       {
         SharingPaneStatusEvent.Publish(new SharingPaneStatusEventArgs(ExternalSessionID, SharingPaneStatus.InitializationComplete, CurrentJobID));
       }
-      // Unlike the external-process path, a failed process check here does not mark the share as
-      // failed.
-      await CheckCurrentProcess(CurrentJobID, false);
+      // As on the external-process path, a failed process check marks the share as failed.
+      if (!await CheckCurrentProcess(CurrentJobID, false))
+      {
+        ErrorMessage = Resources.FailedCheckProcessMsg;
+        NotifyPropertyChanged("ErrorMessage");
+        ShowError = Visibility.Visible;
+        FailedToShare = true;
+        FailedToShareMessage = ErrorMessage;
+      }
 
       _isSharing = false;
       IsBusy = false;
