@@ -522,8 +522,9 @@ namespace ArcGIS.Desktop.Sharing
 
                 await UpdateLayerConfigItemsAsync(true);
             }
-            catch
+            catch (Exception ex)
             {
+                ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(ex.Message);
             }
 
             // These refresh steps run whether or not the manifest update succeeded, so messages,
