@@ -339,7 +339,7 @@ namespace ArcGIS.Desktop.Sharing
 
         public async Task UpdateViewingMode()
         {
-            if (DockPaneVM.CurrentMapView.MapViewingMode == MapViewingMode.SceneGlobal)
+            if (DockPaneVM.CurrentMapView.MapViewingMode == MapViewingMode.SceneLocal)
                 IsLocalScene = true;
             else
                 IsLocalScene = false;
