@@ -147,7 +147,7 @@ namespace ArcGIS.Desktop.Sharing
                         // Measured on the server's display name, not the localized one, across
                         // every reported store, new or existing. The winner is padded with nine
                         // spaces, so "Store A" (7 chars) gives a 16-char value.
-                        if (cacheDirsDisplayNames[i].Length > LongestCacheDirectory.Length)
+                        if ((cacheDirsDisplayNames[i] + "         ").Length > LongestCacheDirectory.Length)
                             LongestCacheDirectory = cacheDirsDisplayNames[i] + "         ";
                     }
             }
