@@ -352,7 +352,7 @@ namespace ArcGIS.Desktop.Sharing
       {
         // Data that is referenced or mapped lives on a full server and needs its connection ID.
         // Everything else is registered as online with connection 0.
-        bool IsMappedData = DynamicMapService || SceneServiceByRef || ImageService || VectorTileServiceByRef || SDSFeatureService;
+        bool IsMappedData = DynamicMapService || SceneServiceByRef || ImageService || ElevationService || VectorTileServiceByRef || SDSFeatureService;
         // The configuration is registered under the underlying service type, matching the type
         // used when it was fetched in GetManifest.
         if (VectorTileService)
