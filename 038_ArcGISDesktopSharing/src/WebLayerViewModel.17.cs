@@ -336,6 +336,8 @@ namespace ArcGIS.Desktop.Sharing
       if (!_updatingLayers)
         _updatingLayers = true;
 
+      try
+      {
       lock (_locks)
       {
         _validLayerList!.Clear();
@@ -430,9 +432,12 @@ namespace ArcGIS.Desktop.Sharing
         InsertDependentTablesToList();
       }
 
-      // This flag is cleared only at the end; an exception in the scan above leaves it set and
-      // later calls then give up after the wait.
-      _updatingLayers = false;
+      }
+      finally
+      {
+        // This flag is cleared when the scan ends, whether it completes or throws.
+        _updatingLayers = false;
+      }
     }
 
     /// <summary>
