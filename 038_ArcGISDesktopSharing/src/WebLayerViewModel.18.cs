@@ -610,6 +610,7 @@ namespace ArcGIS.Desktop.Sharing
             if (autoTilingScheme != null && autoTilingScheme.ToString() == "true")
             {
                 _selectedTilingSchema = TilingSchemaList.Where(x => x.KeyName == TilingSchemaViewModel.TilingSchemeAutoSuggest).FirstOrDefault();
+                _previousSelectedTilingScheme = _selectedTilingSchema;
             }
             else
             {
