@@ -1061,9 +1061,8 @@ namespace ArcGIS.Desktop.Sharing
         }
         else
         {
-          // With no manifest, this returns latitude, longitude, while SWAPWFS100 returns
-          // longitude, latitude in the same case.
-          return Resources.AxisOrderLatitudeLongitude;
+          // With no manifest, this returns longitude, latitude, the same as SWAPWFS100.
+          return Resources.AxisOrderLongitudeLatitude;
         }
       }
       set
