@@ -467,7 +467,7 @@ namespace ArcGIS.Desktop.Sharing
                     endPointUrl = UpdateOGCNamespaceServiceName(endPointUrl);
                     // The feature server online resource is rewritten to point at the WFS endpoint
                     // for the schema namespace.
-                    var appSchemaUrl = endPointUrl.Replace("FeatureServer/FeatureServer", "FeatureServer/WFSServer");
+                    var appSchemaUrl = endPointUrl?.Replace("FeatureServer/FeatureServer", "FeatureServer/WFSServer");
                     HostWFSProps["appSchemaURI"] = appSchemaUrl;
                     NotifyPropertyChanged(() => WFSNamespace);
                 }
@@ -577,6 +577,8 @@ namespace ArcGIS.Desktop.Sharing
         private string UpdateOGCNamespaceServiceName(string url)
         {
             string serviceName = string.Empty;
+            if (string.IsNullOrEmpty(url))
+                return url;
             // Takes the path segment right before /FeatureServer/ or /MapServer/ and swaps it for
             // the generated prefix; a URL with neither is returned unchanged.
             if (url.Contains("/FeatureServer/"))
