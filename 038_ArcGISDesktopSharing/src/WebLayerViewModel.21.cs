@@ -36,6 +36,8 @@ namespace ArcGIS.Desktop.Sharing
 {
     internal partial class WebLayerViewModel : PackageViewModelBase, IMultiSelectTreeViewModel
     {
+        private bool _webLayerManifestInitFailed;
+
         #region partial methods
 
         private async Task SetConfigService()
@@ -512,7 +514,13 @@ namespace ArcGIS.Desktop.Sharing
             InitAOIVisibility();
             await GetAreaOfInterestList();
 
+            _webLayerManifestInitFailed = false;
             await InitWebLayerManifest(overwriteIIV, serviceType, defaultToMapImage, is3DLayerSupportByRef);
+
+            if (_webLayerManifestInitFailed)
+            {
+                return false;
+            }
 
             // Overwrite reconciliation is skipped in test mode, as is the browsing step above.
             if (Overwrite && !FrameworkApplication.TestMode)
@@ -633,7 +641,11 @@ namespace ArcGIS.Desktop.Sharing
             else if (serviceType == eSVCServiceType.ImageServer)
             {
                 InitializeDefaultToImageService();
-                await InitImageService(false, overwriteIIV);
+                if (!await InitImageService(false, overwriteIIV))
+                {
+                    _webLayerManifestInitFailed = true;
+                    return;
+                }
 
                 if (!Overwrite)
                 {
