@@ -444,33 +444,38 @@ namespace ArcGIS.Desktop.Sharing
 
             IsBusy = true;
 
-            if (_selectedFederatedServer != null)
+            try
             {
-                await SharingUtilities.CheckFedratedServerInfo(_selectedFederatedServer, "");
-
-                await ChangeFederatedServerAsync();
-
-                await GetServerFolders(_selectedFederatedServer);
-
-                ShowNonHostingSnapshotWarning = Visibility.Collapsed;
-
-                // A snapshot is only kept for a hosted federated server. On a non-hosted server it
-                // is turned off, the layer falls back to the materialized view or base table, and
-                // a warning is shown.
-                if (!_selectedFederatedServer.IsHosted && CreateASnapshotForBDAW)
+                if (_selectedFederatedServer != null)
                 {
-                    //Turn off the snapshot if the user selects a non-hosted enterprise service
-                    CreateASnapshotForBDAW = false;
-                    UsesMVOrBaseTable = true;
-                    ShowNonHostingSnapshotWarning = Visibility.Visible;
+                    await SharingUtilities.CheckFedratedServerInfo(_selectedFederatedServer, "");
+
+                    await ChangeFederatedServerAsync();
+
+                    await GetServerFolders(_selectedFederatedServer);
+
+                    ShowNonHostingSnapshotWarning = Visibility.Collapsed;
+
+                    // A snapshot is only kept for a hosted federated server. On a non-hosted server it
+                    // is turned off, the layer falls back to the materialized view or base table, and
+                    // a warning is shown.
+                    if (!_selectedFederatedServer.IsHosted && CreateASnapshotForBDAW)
+                    {
+                        //Turn off the snapshot if the user selects a non-hosted enterprise service
+                        CreateASnapshotForBDAW = false;
+                        UsesMVOrBaseTable = true;
+                        ShowNonHostingSnapshotWarning = Visibility.Visible;
+                    }
                 }
             }
+            finally
+            {
+                UpdateBuildCacheOption();
+                UpdateSharingPaneMessage();
 
-            UpdateBuildCacheOption();
-            UpdateSharingPaneMessage();
-
-            IsBusy = false;
-            IsModified = true;
+                IsBusy = false;
+                IsModified = true;
+            }
         }
 
         public override string FederatedServerTooltip
