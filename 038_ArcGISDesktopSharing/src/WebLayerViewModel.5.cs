@@ -722,7 +722,7 @@ namespace ArcGIS.Desktop.Sharing
             {
                 // ConfigOnly with a global scene view gets the local scene tooltip before the
                 // service type is considered.
-                if (ConfigOnly && DockPaneVM.CurrentMapView.MapViewingMode == MapViewingMode.SceneGlobal)
+                if (ConfigOnly && DockPaneVM.CurrentMapView != null && DockPaneVM.CurrentMapView.MapViewingMode == MapViewingMode.SceneGlobal)
                     return Resources.TilingSchemeLocalSceneTooltip;
                 if (VectorTileService)
                     return Resources.VectorTileTilingSchemeTooltip;
