@@ -1107,6 +1107,7 @@ namespace ArcGIS.Desktop.Sharing
 
 				UpdateUnsupportShareInstance(value);
 				SetProperty(ref _versionManagementEnabled, value, () => VersionManagementEnabled);
+				IsModified = true;
 			}
 		}
 
