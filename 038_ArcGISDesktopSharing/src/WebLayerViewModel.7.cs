@@ -266,7 +266,7 @@ namespace ArcGIS.Desktop.Sharing
         {
             get
             {
-                if (this.ImageService)
+                if (this.ImageService && !this.ShowLayerImageService)
                     return SharingPaneViewRes.LoadDatasetMetadataOptionToolTip;
                 return !this.PublishToStandaloneServer ? (!this._tableOnly ? SharingPaneViewRes.LoadMapOrLayerMetadataTooltip : SharingPaneViewRes.LoadMapOrStandaloneTableMetadataTooltip) : SharingPaneViewRes.LoadMapMetadataForServiceToolTip;
             }
