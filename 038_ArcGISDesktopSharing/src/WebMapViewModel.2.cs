@@ -637,7 +637,7 @@ namespace ArcGIS.Desktop.Sharing
         _isSharing = false;
         IsBusy = false;
         FailedToShare = true;
-        FailedToShareMessage = Resources.FailedToCreateFolder;
+        FailedToShareMessage = string.Format(Resources.FailedToCreateFolder, Folder);
         return false;
       }
       return true;
