@@ -238,7 +238,7 @@ namespace ArcGIS.Desktop.Sharing
             // Only the first child decides whether the whole service is treated as 3D.
             ServiceLayerItemViewModel layerItem = item.Children[0] as ServiceLayerItemViewModel;
             //check if it's a 3D layer
-            if (layerItem != null && layerItem.layer.SceneLayerType == SceneLayerType.Layer3D)
+            if (layerItem != null && layerItem.layer?.SceneLayerType == SceneLayerType.Layer3D)
                 return true;
             return false;
         }
