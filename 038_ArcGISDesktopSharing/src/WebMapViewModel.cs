@@ -34,12 +34,12 @@ namespace ArcGIS.Desktop.Sharing
 
             int count = 0;
             // Waits up to about 1.5 seconds (5 tries of 300 ms) for another run to finish
-            // generating. It blocks the calling thread while it waits, and after the fifth try it
+            // generating. It yields the calling thread while it waits, and after the fifth try it
             // carries on even if the flag is still set.
             while (_generatingServiceMap && count < 5)
             {
                 count++;
-                System.Threading.Thread.Sleep(300);
+                await Task.Delay(300);
             }
 
             // Marks generation as in progress. Every exit path below must clear this flag, or the
@@ -317,10 +317,11 @@ namespace ArcGIS.Desktop.Sharing
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 _generatingServiceMap = false;
                 IsBusy = false;
+                Framework.Dialogs.MessageBox.Show(ex.Message);
                 return;
             }
 
@@ -721,6 +722,16 @@ namespace ArcGIS.Desktop.Sharing
                                 subType = "ImageServiceLERC";
                                 serverType = this.DockPaneVM.IsPortal ? GISClient.esriSVCServerType.esriSVCServerType_LightweightOnPremise : GISClient.esriSVCServerType.esriSVCServerType_LightweightOnline;
                             }
+                            else if (this.ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemType3DTilesService)
+                            {
+                                serviceType = eSVCServiceType.FeatureServer;
+                                subType = GetSubServiceType(ServiceItemsVM[i - 1]);
+                            }
+                            else if (this.ServiceItemsVM[i - 1].ItemType == ServiceItemType.ServiceItemTypeVideoService)
+                            {
+                                serviceType = eSVCServiceType.ImageServer;
+                                serverType = GISClient.esriSVCServerType.esriSVCServerType_FullServer;
+                            }
                             sharingSession.RemoveServiceConfig(ServiceItemsVM[i - 1].ManifestPath, serverType, serviceType, subType);
                         }
 
@@ -728,8 +739,9 @@ namespace ArcGIS.Desktop.Sharing
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Framework.Dialogs.MessageBox.Show(ex.Message);
             }
 
             // Update layers' service type within current mode
