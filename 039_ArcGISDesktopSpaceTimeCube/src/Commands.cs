@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
 
 
             IChartsModuleService iCharService = SpaceTimeCubeModule.GetChartServiceModule();
-            if (iCharService == null)
+            if (iCharService == null || vm == null)
             {
                 return;
             }
