@@ -223,6 +223,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                     if (SpatialFilterLayer != null)
                     {
                         vm.SpatialExtentURI = AOIPickerVM.TextInput;
+                        vm.CurrentSpatialExtentOption = SpatialExtentOption.AreaOfInterest;
                     }
                 }
             }
