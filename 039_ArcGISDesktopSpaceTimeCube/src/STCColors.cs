@@ -451,12 +451,16 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                         break;
                     }
                 }
+                if (searched1 == null)
+                    return;
                 foreach (var color in colors)
                 {
                     // The lookup is by the palette's exact name within the chosen style. The
                     // result is expected to be a multipart ramp made of linear continuous
                     // segments, and is read that way below.
                     var search2 = StyleHelper.LookupItem(searched1, StyleItemType.ColorRamp, color) as ColorRampStyleItem;
+                    if (search2 == null)
+                        continue;
                     var ramp = search2.ColorRamp as CIMMultipartColorRamp;
                     string colorPart = "";
                     // Every segment of the ramp is written, in order, with its start colour
