@@ -367,7 +367,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
       { return; }
       var stcVM = SpaceTimeCubeModule.GetModule().FindCachedSpaceTimeCubeVM(feaLayer.URI);
 
-      if (item == null)
+      if (item == null || stcVM == null)
         return;
 
       var t = (GenericItem)item;
