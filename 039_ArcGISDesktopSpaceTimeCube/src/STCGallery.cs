@@ -227,9 +227,9 @@ namespace ArcGIS.Desktop.SpaceTimeCube
           var glist = _stcVM.GetGalleryItems(fieldDescriptions);
           STCGalleryItem selectItem = null;
 
-          // Old items are cleared only when there are new items and a selected variable. Otherwise
+          // Old items are cleared only when there are new items. Otherwise
           // the current items stay.
-          if (glist.Count > 0 && _stcVM.SelectedVariable != null)
+          if (glist.Count > 0)
           {
             Clear();
           }
