@@ -239,7 +239,13 @@ namespace ArcGIS.Desktop.SpaceTimeCube
             var files = Directory.EnumerateFiles(Path.GetTempPath()).Where(x => { return regex.IsMatch(x.Split(Path.DirectorySeparatorChar).Last()); });
             foreach (var f in files)
             {
-                File.Delete(f);
+                try
+                {
+                    File.Delete(f);
+                }
+                catch (IOException)
+                {
+                }
             }
         }
 
