@@ -75,7 +75,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
 
             if (!DateTime.TryParse(s_left, culture.DateTimeFormat, out var curr_left) ||
                 !DateTime.TryParse(s_right, culture.DateTimeFormat, out var curr_right) ||
-                !double.TryParse(s_timeStep, out var time_step) ||
+                !double.TryParse(s_timeStep, NumberStyles.Float, culture, out var time_step) ||
                 !long.TryParse(s_timeStepCount, out var time_step_count))
                 return (_timeStartStrings, _timeEndStrings, SelectedStartIndex, SelectedEndIndex, EndEnabled);
 
@@ -275,11 +275,12 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                             bool isSqlite = false;
                             if (path == null)//path is null for both sqlite and CSV, but does not seem possible to distinguish
                                 isSqlite = true;
-                            var rowCur = table.Search();
+                            var rowCur = ((BasicFeatureLayer)SelectedCubeAnalysisLayer).Search();
                             while (rowCur.MoveNext())
                             {
                                 nrows++;
                             }
+                            rowCur.Dispose();
                             double[] values = new double[nrows];
 
                             rowCur = ((BasicFeatureLayer)SelectedCubeAnalysisLayer).Search();
@@ -296,16 +297,17 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                                     val = rowCur.Current.GetOriginalValue(rowCur.FindField(varName));
                                 }
                                 if (!(val is DBNull))
-                                    values[i] = Convert.ToDouble(val); i++;
+                                    values[i++] = Convert.ToDouble(val);
                             }
+                            rowCur.Dispose();
                             table.Dispose();
 
                             // With no rows, min and max stay at 0.0, so the range written below is
                             // 0 to 0.
-                            if (values.Count() > 0)
+                            if (i > 0)
                             {
-                                min = values.Min();
-                                max = values.Max();
+                                min = values.Take(i).Min();
+                                max = values.Take(i).Max();
 
                             }
                         }
@@ -399,7 +401,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
             {
                 await QueuedTask.Run(() =>
                 {
-                    var renderer = SelectedCubeAnalysisLayer.GetRenderer();
+                    var renderer = SelectedCubeAnalysisLayer?.GetRenderer();
                     if (renderer != null)
                     {
                         var result = IsRealSizeUsed(renderer);
