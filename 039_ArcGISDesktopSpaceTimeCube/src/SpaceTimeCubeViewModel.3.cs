@@ -36,7 +36,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
             {
                 SelectedCubeAnalysisLayer = mapToc.MostRecentlySelectedLayer as FeatureLayer;
                 string uriString = mapToc.MostRecentlySelectedLayer.URI.ToString();
-                activeDefinitionQuery = SelectedCubeAnalysisLayer.DefinitionQuery;
+                activeDefinitionQuery = SelectedCubeAnalysisLayer?.DefinitionQuery ?? "";
             }
 
             // The table is opened only to confirm the layer's data source resolves. When it does
@@ -64,7 +64,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
 
             // In a scene, the ground elevation surface is removed from the map definition, so the
             // elevation values set below are not placed relative to terrain.
-            if (MapView.Active.Map.IsScene)
+            if (MapView.Active?.Map?.IsScene == true)
             {
                 var m = MapView.Active.Map;
                 await QueuedTask.Run(() =>
@@ -78,8 +78,12 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                });
             }
 
-            // If no feature layer is selected, SelectedCubeAnalysisLayer is still null at this
-            // point and this dereference throws.
+            // If no feature layer is selected (SelectedCubeAnalysisLayer is still null at this
+            // point) or no map view is active, rendering stops.
+            if (SelectedCubeAnalysisLayer == null || MapView.Active == null)
+            {
+                return;
+            }
             mitaDorType shapeType = SelectedCubeAnalysisLayer.ShapeType;
             GenerateTheme helper = new GenerateTheme(this);
 
@@ -147,15 +151,23 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                 await helper.SetLayerElevation(SelectedCubeAnalysisLayer, elevationInfo);
 
                 //2D & 3D Map: Star or End time align non revelant 
-                SetTimeProperties(helper, SelectedCubeAnalysisLayer, false, isEndTimeAlignment);
+                TimeRange shapeTimeRange = await helper.SetTimePropertiesNew(SelectedCubeAnalysisLayer, false, "START_DATE", "END_DATE", GetMetadataValue("left_start_time"), GetMetadataValue("right_end_time"), GetMetadataValue("right_start_time"), GetMetadataValue("time_step"), GetMetadataValue("time_units"), isEndTimeAlignment);
+                if (MapView.Active != null)
+                {
+                    try
+                    {
+                        await Task.Delay(500);
+                        MapView.Active.Time = shapeTimeRange;
+                    }
+                    catch { }
+                }
 
                 // The start of the view time is cleared so that only the end instant remains,
                 // which gives the single-clock display this mode needs.
                 if (MapView.Active.Time != null)
                 {
-                    // This runs right after SetTimeProperties is called. That call is not awaited
-                    // and its view-time assignment comes later, so the order between the two is
-                    // not fixed.
+                    // This runs after the view time has been assigned above, so the cleared
+                    // start is kept.
                     MapView.Active.Time.Start = null;
                 }
             }
@@ -219,11 +231,11 @@ namespace ArcGIS.Desktop.SpaceTimeCube
             {
                 await helper.ExcludeNulls(SelectedCubeAnalysisLayer, fieldName);
                 symbolClasses = new UVSymbolClass[]{
-                         new UVSymbolClass(-2.58, new int[] {5,48,97}, " < 2.58", false),
+                         new UVSymbolClass(-2.58, new int[] {5,48,97}, " < -2.58", false),
                          new UVSymbolClass(-1.96, new int[] {48,121,182}, "-2.58 -  -1.96", false),
                          new UVSymbolClass(-1.645, new int[] {135,190,218}, "-1.96 - -1.645", false),
                          new UVSymbolClass(0, new int[] {220, 234, 242}, "-1.645 - 0", false),
-                         new UVSymbolClass(1.65, new int[] {251, 227, 213}, "0 - 1.645", false),
+                         new UVSymbolClass(1.645, new int[] {251, 227, 213}, "0 - 1.645", false),
                          new UVSymbolClass(1.96, new int[] {240, 155, 122}, "1.645 - 1.96", false),
                          new UVSymbolClass(2.58, new int[] {193, 55,58}, "1.96 -  2.58", false),
                          new UVSymbolClass(10000000, new int[] {103,0,31}, "> 2.58", false),
@@ -295,11 +307,11 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                     SelectedCubeAnalysisLayer.SetDefinition(basicLayer);
                 }));
                 symbolClasses = new UVSymbolClass[]{
-                         new UVSymbolClass(-2.58, new int[] {5,48,97}, " < 2.58", false),
+                         new UVSymbolClass(-2.58, new int[] {5,48,97}, " < -2.58", false),
                          new UVSymbolClass(-1.96, new int[] {48,121,182}, "-2.58 -  -1.96", false),
                          new UVSymbolClass(-1.645, new int[] {135,190,218}, "-1.96 - -1.645", false),
                          new UVSymbolClass(0, new int[] {220, 234, 242}, "-1.645 - 0", false),
-                         new UVSymbolClass(1.65, new int[] {251, 227, 213}, "0 - 1.645", false),
+                         new UVSymbolClass(1.645, new int[] {251, 227, 213}, "0 - 1.645", false),
                          new UVSymbolClass(1.96, new int[] {240, 155, 122}, "1.645 - 1.96", false),
                          new UVSymbolClass(2.58, new int[] {193, 55, 58}, "1.96 -  2.58", false),
                          new UVSymbolClass(10000000, new int[] {103,0,31}, "> 2.58", false),
@@ -476,9 +488,9 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                 string uriString = mapToc.MostRecentlySelectedLayer.URI.ToString();
             }
             string forcastBin = GetBeginForecastBin();
-            // If there is no forecast start bin, nothing changes and any existing highlight stays
-            // in place.
-            if (!string.IsNullOrEmpty(forcastBin))
+            // If there is no forecast start bin or no feature layer is selected, nothing changes
+            // and any existing highlight stays in place.
+            if (!string.IsNullOrEmpty(forcastBin) && SelectedCubeAnalysisLayer != null)
             {
                 await (QueuedTask.Run(() =>
                 {
@@ -497,8 +509,8 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                     trans.DataValues = new double[] { 0.5, 1 };
                     trans.ValueExpressionInfo = exprInfo;
 
-                    // SelectedCubeAnalysisLayer is null when no feature layer is selected, and
-                    // this call then throws inside the queued task.
+                    // SelectedCubeAnalysisLayer is not null here, because the check above skips
+                    // this task when no feature layer is selected.
                     CIMRenderer renderer = SelectedCubeAnalysisLayer.GetRenderer();
                     if (renderer is CIMClassBreaksRenderer)
                     {
