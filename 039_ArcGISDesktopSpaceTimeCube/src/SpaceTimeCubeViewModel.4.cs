@@ -72,10 +72,10 @@ namespace ArcGIS.Desktop.SpaceTimeCube
 			string lang = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
 			if (lang == "ar")
 				lang = "ar-AE";
-			else if (lang == "zh")
-				lang = "zh-HK";
 			else if (CultureInfo.CurrentUICulture.Name == "zh-TW")
 				lang = "zh-TW";
+			else if (lang == "zh")
+				lang = "zh-HK";
 
 			string basePath = System.AppDomain.CurrentDomain.BaseDirectory
 								.Replace("bin\\", "Resources\\")
@@ -280,8 +280,8 @@ namespace ArcGIS.Desktop.SpaceTimeCube
 							// If reading the bounds fails, they stay empty and the chart gets no
 							// confidence band.
 							List<double[]> ValueList = await GetValuesByDimIndex (GetCubePath (), SelectedVariable.Text, element_index, getForecast: true, hasOutliers: false);
-							HValues = ValueList [2];
-							LValues = ValueList [3];
+							HValues = ValueList [3];
+							LValues = ValueList [2];
 						} catch (Exception) {
 						}
 					}
