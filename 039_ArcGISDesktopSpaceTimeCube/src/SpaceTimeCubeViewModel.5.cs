@@ -282,7 +282,7 @@ function execute() {
                 x: signalTimeSteps[cpStartId],
                 y: a + b * cpStartId
             });
-            bounds.push(a + b * (lastSegIdx));
+            bounds.push(a + b * (cpStartId));
             slopeValueBundle.push({
                 x: signalTimeSteps[lastSegIdx],
                 y: a + b * lastSegIdx
@@ -574,7 +574,7 @@ function execute() {
         var d0 = signalTimeSteps[0];
         var d1 = signalTimeSteps[signalTimeSteps.length-1];
         var allTimeStepsSameDay = false;
-        if(d0.getFullYear()==d1.getFullYear() && d0.getMonth()==d1.getMonth() && d0.getDate()==d1.getDate()){
+        if(d0 instanceof Date && d1 instanceof Date && d0.getFullYear()==d1.getFullYear() && d0.getMonth()==d1.getMonth() && d0.getDate()==d1.getDate()){
             allTimeStepsSameDay = true;
         }
         var toolTipVisibleRegion = {
@@ -589,6 +589,7 @@ function execute() {
         };
         
         var lineMarkerSize = 1.2;
+        var hostListenersAdded = false;
         var meanLineWidth = ""1.5"";
         if(signalTimeSteps.length >= 200)
         {
@@ -772,6 +773,8 @@ function execute() {
                 toolTipVisibleRegion.xMaxCoord = pltChart.axisX.convert(toolTipVisibleRegion.xMax) + 5 + offsetX;
                 toolTipVisibleRegion.yMinCoord = pltChart.axisY.convert(toolTipVisibleRegion.yMax) + offsetY;
                 toolTipVisibleRegion.yMaxCoord = pltChart.axisY.convert(toolTipVisibleRegion.yMin) + offsetY;
+                if(!hostListenersAdded){
+                hostListenersAdded = true;
                 pltChart.addEventListener(pltChart.hostElement, 'mousemove', function (e) {
                     var eX = e.x + window.pageXOffset;
                     var eY = e.y + window.pageYOffset;
@@ -796,6 +799,7 @@ function execute() {
                     lm.isVisible = false;
                     annotationFocus.items.clear();
                 });
+                }
 
                 // scroll to bottom right
                 $('html, body').scrollTop($(document).height());
