@@ -556,7 +556,7 @@ function execute() {
         var d0 = signalTimeSteps[0];
         var d1 = signalTimeSteps[signalTimeSteps.length-1];
         var allTimeStepsSameDay = false;
-        if(d0.getFullYear()==d1.getFullYear() && d0.getMonth()==d1.getMonth() && d0.getDate()==d1.getDate()){
+        if(d0 instanceof Date && d1 instanceof Date && d0.getFullYear()==d1.getFullYear() && d0.getMonth()==d1.getMonth() && d0.getDate()==d1.getDate()){
             allTimeStepsSameDay = true;
         }
         var showYRangeToggle = false;
@@ -912,6 +912,7 @@ function execute() {
             toolTipVisibleRegion.yMax = result.axYLineOpt[1];
         }
         var hh = true;
+        var hoverListenersAdded = false;
         pltChart = new chart.FlexChart('#timeseries_html_chart', {
             chartType: chart.ChartType.LineSymbols,
             axisY: {
@@ -1061,6 +1062,8 @@ function execute() {
                     toolTipVisibleRegion.xMaxCoord = pltChart.axisX.convert(toolTipVisibleRegion.xMax) + 5 + offsetX;
                     toolTipVisibleRegion.yMinCoord = pltChart.axisY.convert(toolTipVisibleRegion.yMax) + offsetY;
                     toolTipVisibleRegion.yMaxCoord = pltChart.axisY.convert(toolTipVisibleRegion.yMin) + offsetY;
+                    if(!hoverListenersAdded){
+                    hoverListenersAdded = true;
                     pltChart.addEventListener(pltChart.hostElement, 'mousemove', function (e) {
                         var eX = e.x + window.pageXOffset;
                         var eY = e.y + window.pageYOffset;
@@ -1085,6 +1088,7 @@ function execute() {
                         lm.isVisible = false;
                         annotationFocus.items.clear();
                     });
+                    }
                 }
 
                 // scroll to bottom
