@@ -74,9 +74,9 @@ namespace ArcGIS.Desktop.SpaceTimeCube
             set
             {
                 _offset = value;
-                // Stored with the current culture, the same culture InitRibbonParameters uses to
+                // Stored with the neutral culture, the same culture InitRibbonParameters uses to
                 // parse it back.
-                _metadata["Offset"] = _offset.ToString();
+                _metadata["Offset"] = _offset.ToString(en);
                 OnPropertyChanged("Offset");
             }
         }
@@ -87,7 +87,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
             set
             {
                 _verticalScale = value;
-                _metadata["VerticalScale"] = _verticalScale.ToString();
+                _metadata["VerticalScale"] = _verticalScale.ToString(en);
                 OnPropertyChanged("VerticalScale");
             }
         }
@@ -298,12 +298,12 @@ namespace ArcGIS.Desktop.SpaceTimeCube
             if (metadata.ContainsKey("SymboSizeSelectedIndex") && int.TryParse(metadata["SymboSizeSelectedIndex"], out int symbolSize))
                 _symboSizeSelectedIndex = symbolSize;
 
-            // The value is parsed with the current culture, which matches how the Offset setter
-            // stores it with ToString().
-            if (metadata.ContainsKey("Offset") && double.TryParse(metadata["Offset"], out double offset))
+            // The value is parsed with the neutral culture, which matches how the Offset setter
+            // stores it; values stored earlier with the current culture are still accepted.
+            if (metadata.ContainsKey("Offset") && (double.TryParse(metadata["Offset"], NumberStyles.Float, en, out double offset) || double.TryParse(metadata["Offset"], out offset)))
                 _offset = offset;
 
-            if (metadata.ContainsKey("VerticalScale") && double.TryParse(metadata["VerticalScale"], out double verticalScale))
+            if (metadata.ContainsKey("VerticalScale") && (double.TryParse(metadata["VerticalScale"], NumberStyles.Float, en, out double verticalScale) || double.TryParse(metadata["VerticalScale"], out verticalScale)))
                 _verticalScale = verticalScale;
         }
 
@@ -583,7 +583,7 @@ namespace ArcGIS.Desktop.SpaceTimeCube
             _fieldDescriptions.Clear();
         }
 
-        public void UpdateThemeBasedOnRendererField(CIMRenderer render)
+        public async void UpdateThemeBasedOnRendererField(CIMRenderer render)
         {
             string fldName = string.Empty;
             // Only a unique-value renderer with exactly one field, or a class-breaks renderer,
@@ -597,9 +597,9 @@ namespace ArcGIS.Desktop.SpaceTimeCube
 
             List<VariableItem> variables = GetVariables();
             List<DisplayThemeGal> themes = SpaceTimeCubeThemes.GetThemes();
-            // This call is not awaited, so on the first call the field list may still be empty. In
-            // that case a match updates the variable but not the theme.
-            _ = UpdateFieldDescriptions();
+            // The field list is loaded before the lookup, so a match can update both the variable
+            // and the theme.
+            await UpdateFieldDescriptions();
 
             // The loop does not stop at a match. If several variable and theme pairs produce the
             // same field name, the last pair in the loop wins.
