@@ -1,5 +1,6 @@
 using ArcGIS.Core.Data;
 using ArcGIS.Core.Geometry;
+using ArcGIS.Desktop.Framework.Dialogs;
 using ArcGIS.Desktop.Framework.Threading.Tasks;
 using ArcGIS.Desktop.Internal.Editing.MapTool;
 using MapTool = ArcGIS.Desktop.Internal.Editing.MapTool.MapTool;
@@ -49,11 +50,11 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                             SpaceTimeCubeModule.GetModule().CacheSpaceTimeCubeVM(flyr.URI, stcVM);
                         }
                     }
-                    // A layer with no cube view model stops the loop, so layers later in the
-                    // dictionary are not processed even if they are cubes.
+                    // A layer with no cube view model is skipped, and layers later in the
+                    // dictionary are still processed.
                     if (stcVM == null)
                     {
-                        break;
+                        continue;
                     }
                  
                     try
@@ -82,17 +83,22 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                                 SubFields = "LOCATION, ELEMENT"
                             };
 
-                            var cursor = fLayer.Search(queryFilter);
-                            // If a feature cannot be found again, the method returns at once with
-                            // the popups gathered so far, and the flash step below is skipped.
-                            if (!cursor.MoveNext())
+                            long location_id, element_id;
+                            using (var cursor = fLayer.Search(queryFilter))
                             {
-                                return list;
+                                // If a feature cannot be found again, it is skipped and the
+                                // remaining features are still processed.
+                                if (!cursor.MoveNext())
+                                {
+                                    continue;
+                                }
+                                using (var current = cursor.Current)
+                                {
+                                    var locId = current["LOCATION"];
+                                    location_id = System.Convert.ToInt64(locId);
+                                    element_id = System.Convert.ToInt64(current["ELEMENT"]);
+                                }
                             }
-                            var current = cursor.Current;
-                            var locId = current["LOCATION"];
-                            var location_id = System.Convert.ToInt64(locId);
-                            var element_id = System.Convert.ToInt64(current["ELEMENT"]);
                             var htmlContent = await stcVM.GetPopupData(location_id, element_id);
 
                             // The file name is "temp_" plus the layer name plus the location, for
@@ -106,8 +112,9 @@ namespace ArcGIS.Desktop.SpaceTimeCube
                             list.Add(new PopupContent(new System.Uri(htmlPath), fLayer.Name + " " + location_id.ToString()));
                         }
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
+                        ArcGIS.Desktop.Internal.Mapping.Utilities.RunOnUIThread(() => MessageBox.Show(ex.Message));
                         // This name has no location part, so it matches only a file written
                         // without one; the per-location files written above are left for the
                         // project-close cleanup.
