@@ -379,9 +379,9 @@ namespace ArcGIS.Desktop.SpaceTimeCube
 			if (canPasteExtent(virtualClipboardText, _splittedClipboardText))
 			{
 				// The clipboard order is xmin ymin xmax ymax, the same order copy writes.
-				String xMax = _splittedClipboardText[3];
+				String xMax = _splittedClipboardText[2];
 				String xMin = _splittedClipboardText[0];
-				String yMax = _splittedClipboardText[2];
+				String yMax = _splittedClipboardText[3];
 				String yMin = _splittedClipboardText[1];
 
 				String wkt = string.Empty;
@@ -636,6 +636,8 @@ namespace ArcGIS.Desktop.SpaceTimeCube
 
 			// The first element of the tuple is the unprojected baseEnv. The projected envelope
 			// appears only through its XML.
+			if (newGeomEnv == null)
+				return null;
 			return new Tuple<EnvelopeN, string>(baseEnv, newGeomEnv.ToXml());
 		}
 
