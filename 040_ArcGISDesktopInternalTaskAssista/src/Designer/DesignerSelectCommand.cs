@@ -87,11 +87,12 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
         {
             get { return _searchText; }
             // Every change of the search text starts a new tool search; the results arrive later
-            // and replace the list when each search finishes.
+            // and replace the list when the latest search finishes.
             set { SetProperty(ref _searchText, value, () => SearchText); get_list(_searchText); }
         }
 
         private List<object>? _tool_list = null;
+        private int _searchVersion = 0;
         public List<object> search_result
         {
             get
@@ -108,7 +109,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
         /// <summary>
         /// async void is used so the property setter and getter can start a search without awaiting
         /// it. If a search throws, the exception is not seen by either caller. Overlapping searches
-        /// can finish in any order, and the last one to finish wins.
+        /// can finish in any order, and only the most recently started one updates the list.
         /// </summary>
         private async void get_list(string s)
         {
@@ -118,7 +119,10 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
             {
                 s = "*";
             }
+            int version = ++_searchVersion;
             IEnumerable<IGPItemInfo> ie = await SearchTools.SearchAsync(s);
+            if (version != _searchVersion)
+                return;
             _tool_list = ie.Cast<object>().ToList();
             // The name is passed as a string because the property name does not follow the usual
             // casing; it must match the search_result property exactly.
@@ -195,14 +199,13 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
             _hasErrorValid = false;
             if (_action != null)
             {
-                _action.PropertyChanged += _action_PropertyChanged;
+                PropertyChangedEventManager.AddHandler(_action, _action_PropertyChanged, string.Empty);
             }
         }
 
         /// <summary>
-        /// The finalizer unhooks from the action's PropertyChanged. While the subscription exists,
-        /// the action holds a reference to this wrapper, so this code only runs once the action
-        /// itself can no longer be reached.
+        /// The finalizer unhooks from the action's PropertyChanged. The subscription is weak, so
+        /// the action does not keep this wrapper alive.
         /// </summary>
         ~StepAction()
         {
@@ -505,8 +508,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
         private void _action_PropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
             // An expression validation failure reported by a calculation marks the action as in
-            // error at once, without rerunning the full check. The flag is only ever set here,
-            // never cleared.
+            // error at once, without rerunning the full check. When the error clears, the next
+            // read of HasError reruns the full check.
             if (e.PropertyName == "ExpressionValidationError")
             {
                 TaskAssistantCalctAttribute? calc_action = _action as TaskAssistantCalctAttribute;
@@ -514,6 +517,11 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
                 {
                     _hasError = true;
                     _hasErrorValid = true;
+                    NotifyPropertyChanged(() => HasError);
+                }
+                else
+                {
+                    _hasErrorValid = false;
                     NotifyPropertyChanged(() => HasError);
                 }
             }
