@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
             InitializeComponent();
 
             // The DataContext can be set after construction, so the view subscribes again whenever
-            // it changes. The old view model is not unsubscribed.
+            // it changes. The old view model is unsubscribed.
             DataContextChanged += DesignerView_DataContextChanged;
 
             if (this.ViewModel != null)
@@ -28,8 +28,13 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
 
         private void DesignerView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            var oldVm = e.OldValue as DesignerViewModel;
+            if (oldVm != null)
+                oldVm.PropertyChanged -= vm_PropertyChanged;
+
             if (this.ViewModel != null)
             {
+                this.ViewModel.PropertyChanged -= vm_PropertyChanged;
                 this.ViewModel.PropertyChanged += vm_PropertyChanged;
             }
         }
