@@ -123,6 +123,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
             // The parent link is cleared before the item is added at the top level, where it has
             // no parent.
             _items[i].MakeOrphan();
+            projItem.MakeOrphan();
             _tasks.Insert(_newIndex + i, _items[i]); //Inserts the TaskAssistantTreeViewItemViewModel
             _projectItems.Insert(_newIndex + i, projItem);
             // Panel indices include the groups ahead of the tasks, so the group count is
