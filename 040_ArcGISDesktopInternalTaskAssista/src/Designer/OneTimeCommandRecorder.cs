@@ -73,6 +73,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
             {
                 _timer.Stop();
                 _timer.Elapsed -= _timer_Elapsed;
+                _timer.Dispose();
                 _timer = null;
             }
         }
@@ -81,6 +82,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
         {
             // A one-shot timer, since AutoReset is false. Elapsed runs on a thread-pool thread,
             // not the UI thread.
+            StopTimer();
             _timer = new System.Timers.Timer(500);
             _timer.AutoReset = false;
             _timer.Elapsed += _timer_Elapsed;
