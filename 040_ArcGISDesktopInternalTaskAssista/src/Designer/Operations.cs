@@ -509,34 +509,45 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
         {
           return UpdateTaskItemMetadata(_newValue); 
         }
-        protected override Task RedoAsync()
+        protected override async Task RedoAsync()
         {
-            // FixUI is started before the flag is cleared but not awaited. Any part of it that
-            // runs after its first await sees the flag already false.
+            // FixUI is started before the flag is cleared but awaited only after. Any part of it
+            // that runs after its first await sees the flag already false.
             DesignerManager.InUndoRedoOperation = true;
-            SetProperty(_newValue);
-            var t = FixUI();
-            DesignerManager.InUndoRedoOperation = false;
-            return t;
+            Task t;
+            try
+            {
+                await SetProperty(_newValue);
+                t = FixUI();
+            }
+            finally
+            {
+                DesignerManager.InUndoRedoOperation = false;
+            }
+            await t;
         }
 
-        protected override Task UndoAsync()
+        protected override async Task UndoAsync()
         {
             DesignerManager.InUndoRedoOperation = true;
-            SetProperty(_oldValue);
-            var t = FixUI();
-            DesignerManager.InUndoRedoOperation = false;
-            return t;
+            Task t;
+            try
+            {
+                await SetProperty(_oldValue);
+                t = FixUI();
+            }
+            finally
+            {
+                DesignerManager.InUndoRedoOperation = false;
+            }
+            await t;
         }
 
         private Task SetProperty(object value)
         {
             if (_item == null)
                 return Task.FromResult(0);
-            // A null value is skipped completely, so undoing a change from null does not clear the
-            // property.
-            if (value == null)
-                return Task.FromResult(0);
+            // A null value is written as well, so undoing a change from null clears the property.
             PropertyInfo prop = _item.GetProperty(_prop);
             if (prop != null)
                 prop.SetValue(_item, value);
@@ -588,6 +599,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
         ResourceItemViewModel _resource;
         string _oldFixedResourceKey;
         string _newResourceKey;
+        Dictionary<ResourceItemViewModel, string> _oldDependentKeys = new Dictionary<ResourceItemViewModel, string>();
 
         string _origToolType;
         string _origToolName;
@@ -691,10 +703,11 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
 				foreach (ResourceItemViewModel restoredGPToolResource in restoredGPToolResources)
                 {
                     // Only resources with an entry in the current symbol table get their fix-up
-                    // key put back, and that key is the same old key this map resource had.
+                    // key put back, and that key is the one each resource had before Do.
                     TaskAssistantParameter stageParam = TaskAssistantSymbolTable.CurrentSymbols[restoredGPToolResource.Key];
-                    if (stageParam != null)
-                        restoredGPToolResource.FixParamKey = _oldFixedResourceKey;
+                    string oldDependentKey;
+                    if (stageParam != null && _oldDependentKeys.TryGetValue(restoredGPToolResource, out oldDependentKey))
+                        restoredGPToolResource.FixParamKey = oldDependentKey;
                 }
                 _vm.RefreshResources(false); // Gp Resources may appear or disappear based on current ReferenceMap
             }
@@ -765,6 +778,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
                         TaskAssistantParameter stageSymbol = TaskAssistantSymbolTable.CurrentSymbols[stageResource.Key];
                         if (stageSymbol != null)
                         {
+                            _oldDependentKeys[stageResource] = stageResource.FixParamKey;
                             if (!string.IsNullOrEmpty(newMapDir))
                             {
                                 // A dependent is repointed to a symbol in the new map with the
