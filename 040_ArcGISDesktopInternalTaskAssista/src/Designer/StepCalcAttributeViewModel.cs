@@ -270,7 +270,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
                     if (_inputFieldName != null)
                     {
                         InitExpressionBuilder(mapMember, _inputFieldName.Tag.ToString(), 
-                            _calcAttribute.Expression, _calcAttribute.CodeBlock, 
+                            _textExpressionVM != null ? _textExpressionVM.Expression : _calcAttribute.Expression,
+                            _textExpressionVM != null ? _textExpressionVM.CodeBlock : _calcAttribute.CodeBlock, 
                             (LabelExpressionEngine)_inputExpressionType.Tag);
                     }
                 }
@@ -349,7 +350,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
                     if (_inputFieldName != null && _inputExpressionType != null)
                     {
                         InitExpressionBuilder(mapMember, _inputFieldName.Tag.ToString(),
-                            _calcAttribute.Expression, _calcAttribute.CodeBlock,
+                            _textExpressionVM != null ? _textExpressionVM.Expression : _calcAttribute.Expression,
+                            _textExpressionVM != null ? _textExpressionVM.CodeBlock : _calcAttribute.CodeBlock,
                             (LabelExpressionEngine)_inputExpressionType.Tag);
                     }
 
@@ -382,7 +384,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
                     if (_inputFieldName != null)
                     {
                         InitExpressionBuilder(mapMember, _inputFieldName.Tag.ToString(), 
-                            _calcAttribute.Expression, _calcAttribute.CodeBlock,
+                            _textExpressionVM != null ? _textExpressionVM.Expression : _calcAttribute.Expression,
+                            _textExpressionVM != null ? _textExpressionVM.CodeBlock : _calcAttribute.CodeBlock,
                             (LabelExpressionEngine)_inputExpressionType.Tag);
                     }
                 }
