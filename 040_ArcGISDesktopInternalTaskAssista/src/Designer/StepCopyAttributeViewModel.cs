@@ -368,7 +368,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
     {
       // When editing, the popup is held open until the 500 ms timer clears PopupStaysOpen. This
       // stops the click that opened it from also closing it.
-      PopupStaysOpen = false;
+      PopupStaysOpen = true;
       EditAttributeImpl(param);
     }
     internal void EditAttributeImpl(object param)
