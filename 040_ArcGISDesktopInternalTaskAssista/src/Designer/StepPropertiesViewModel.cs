@@ -128,6 +128,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
                     break;
 
                 case "StepAutomatic":
+                    NotifyPropertyChanged("IsOptionalEnabled");
                     if (StepAutomatic)
                     {
                         if (!DesignerManager.InUndoRedoOperation)
