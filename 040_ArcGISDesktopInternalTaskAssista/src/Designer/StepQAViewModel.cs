@@ -411,14 +411,11 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
                 else if (IsExpressionTypeSQL)
                 {
                     HasSqlExpression = false;
-                    // The SQL builder is initialized on the CIM worker thread through
-                    // QueuedTask.Run, and the call is not awaited, so the setter returns before
-                    // the builder is ready. HasSqlExpression is cleared first, so the UI does not
-                    // act on an expression carried over from the previous table.
-                    QueuedTask.Run(async () =>
-                    {
-                        await InitSqlExpressionBuilder(mapMember, "");
-                    });
+                    // The SQL builder is created on this thread and initialized asynchronously,
+                    // and the call is not awaited, so the setter returns before the builder is
+                    // ready. HasSqlExpression is cleared first, so the UI does not act on an
+                    // expression carried over from the previous table.
+                    _ = InitSqlExpressionBuilder(mapMember, "");
                 }
             }
         }
