@@ -116,9 +116,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant.Designer
                     if (tac == null)
                         return;
 
-                    // First throws on an empty map list, so the null check after it only catches a
-                    // null first entry.
-                    TaskAssistantMap tam = tac.Maps.First();
+                    // FirstOrDefault yields null on an empty map list, so the null check after it
+                    // covers both an empty list and a null first entry.
+                    TaskAssistantMap tam = tac.Maps.FirstOrDefault();
                     if (tam == null)
                         return;
 
