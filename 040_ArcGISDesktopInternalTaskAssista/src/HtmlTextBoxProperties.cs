@@ -56,15 +56,18 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
 				if(string.IsNullOrEmpty(xaml))
 					return;
 
-				// Each block of the parsed Section is treated as a Paragraph, and its inlines are
-				// flattened into the single TextBlock.
+				// Each Paragraph block of the parsed Section has its inlines flattened into the
+				// single TextBlock; other blocks are skipped.
 				Section section = XamlReader.Parse(xaml) as Section;
 
 				wb.Inlines.Clear();
 
 				for(var block = section.Blocks.FirstBlock; block != null; block = block.NextBlock)
 				{
-					InlineCollection paragraphInlines = (block as Paragraph).Inlines;
+					Paragraph paragraph = block as Paragraph;
+					if(paragraph == null)
+						continue;
+					InlineCollection paragraphInlines = paragraph.Inlines;
 
 					// The inlines are copied first because adding an inline to the TextBlock
 					// detaches it from the paragraph, which would change the collection while it
