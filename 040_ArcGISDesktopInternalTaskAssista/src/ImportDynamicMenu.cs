@@ -78,7 +78,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
                     AddSeparator();
                 // add the first UP TO MAXDIRS subfolders from the localeName folder 
                 // to the menu
-                for(var i = 0; i < MAXDIRS; i++)
+                for(var i = 0; i < MAXDIRS && i < folderCount; i++)
                 {
                     var folderPath = folders[i];
                     var leafName = Path.GetFileName(folderPath);
