@@ -28,13 +28,13 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
             if (value != null)
             {
                 ValidationResult msg = null;
-                // The continuation runs asynchronously, so msg is normally still null when checked
-                // below and the rule returns success before the existence check completes.
+                // Wait for the continuation so msg reflects the existence check before it is
+                // checked below.
                 TaskHistory.GDBExists(value.ToString()).ContinueWith(task =>
                 {
                     if (!task.Result)
                         msg = new ValidationResult(false, string.Format(ProjectSettingsViewRes.GDBDoesNotExistMsg, value.ToString()));
-                });
+                }).Wait();
                 if (msg != null)
                     return msg;
             }
