@@ -260,6 +260,11 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
             // map and layout is cleared, not only this session's.
             session._ops.Clear();
             session._redoOps.Clear();
+            if (_taskOperationManager != null)
+            {
+                _taskOperationManager.ClearUndoCategory(OperationsRes.CategoryTasks);
+                _taskOperationManager.ClearRedoCategory(OperationsRes.CategoryTasks);
+            }
             foreach (var o in TaskUtil.Safe(session.Objects))
             {
                 if (o is Map)
@@ -402,7 +407,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         /// <returns></returns>
         internal async Task<bool> RedoOp(TaskExecutionOperation op)
         {
-            var opLast = CurrentSession?._redoOps.LastOrDefault();
+            var opLast = CurrentSession?._redoOps.FirstOrDefault();
             if (opLast == null) return false;
             // Only the most recently undone step can be redone.
             if ((op.ID == -1) || (opLast.Item1 != op.ID)) return false;
