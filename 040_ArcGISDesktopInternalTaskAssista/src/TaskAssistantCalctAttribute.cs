@@ -397,9 +397,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
             }
             textEVM = null;
 
-            // False here means only that verification was started. The actual expression result is
-            // in ExpressionValidationError.
-            return false;
+            // The result of verification is in ExpressionValidationError, set during the verify
+            // command.
+            return _expressionError;
         }
 
         private void vm_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
