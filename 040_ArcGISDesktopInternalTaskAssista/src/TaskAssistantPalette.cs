@@ -170,6 +170,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         _items = null;
         _items = new ObservableCollectionEx<TaskAssistantStep>(p.Elements("step").Select(element => new TaskAssistantStep(element)));
         _items.CollectionChanged += _items_CollectionChanged;
+        NotifyPropertyChanged("Items");
       }
       else
       {
