@@ -650,9 +650,10 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
                 else
                 {
                     string key = gpToolOrSet.Path;
-                    if (symbols.ContainsKey(key))
+                    TaskAssistantParameter tool = symbols.Values.FirstOrDefault(t => t.Path == key);
+                    if (tool != null)
                     {
-                        symbols[key].IsInCurrentProject = false;
+                        tool.IsInCurrentProject = false;
                     }
                 }
             }
