@@ -27,6 +27,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
 
         private void TaskAssistantTaskView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (e.OldValue is TaskAssistantTaskViewModel oldViewModel)
+                oldViewModel.PropertyChanged -= vm_PropertyChanged;
             if (ViewModel != null)
                 ViewModel.PropertyChanged += vm_PropertyChanged;
         }
@@ -43,7 +45,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
             TaskUtil.RunOnUIThread(() =>
             {
                 // Palette changes are only reflected in the tree while the designer is enabled.
-                if (!ViewModel.IsDesignerEnabled)
+                if (ViewModel == null || !ViewModel.IsDesignerEnabled)
                     return;
                 if (e.PropertyName == nameof(TaskAssistantTaskViewModel.TotalSteps))
                 {
@@ -114,6 +116,7 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
                 // The Selected event bubbles through the ancestor items too, so only the item
                 // whose view model is actually selected drives navigation.
                 if (!tvivm.IsSelected) return;
+                e.Handled = true;
 
                 // select step in view model
                 TaskAssistantTreeViewItemViewModel parent = tvivm.Parent;
