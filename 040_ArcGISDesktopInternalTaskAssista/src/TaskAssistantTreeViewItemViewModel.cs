@@ -378,6 +378,8 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         {
             if (draggedObjects == null || draggedObjects.Count == 0)
                 return;
+            if (!(draggedObjects[0] is TaskAssistantTreeViewItemViewModel))
+                return;
 
             // The first dragged item decides whether the whole set is moved as steps or as tasks.
             TaskAssistantXMLObject xmlItem = ((draggedObjects[0] as TaskAssistantTreeViewItemViewModel).Model as TaskAssistantTreeViewItem).Item;
