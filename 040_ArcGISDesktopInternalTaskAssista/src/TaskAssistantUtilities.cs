@@ -182,9 +182,9 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
       if (SkipCommand(ID))
         return true;
 
-      // A repeat of the last command within the time window returns false and is not recorded.
+      // A repeat of the last command within the time window still runs but is not recorded.
       if (IsCommandSameAsLast(ID))
-        return false;
+        return true;
 
       _parentRecorder.SetCommand(false, ID);
       return true;
