@@ -110,7 +110,14 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
                 return false;
             }
 
-            _xConfigDoc = ReadConfigFile(_zipFile);
+            try
+            {
+                _xConfigDoc = ReadConfigFile(_zipFile);
+            }
+            catch (InvalidDataException)
+            {
+                _xConfigDoc = null;
+            }
             if (_xConfigDoc == null)
             {
                 _errorMessage = string.Format(TaskAssistantRes.Msg_OpenFailed, _zipFile);
@@ -181,16 +188,26 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
                     }
                     catch
                     {
-                        // A failed download returns false without setting ErrorMessage. Callers
-                        // may get an empty message in this case.
+                        // A failed download returns false with ErrorMessage naming the URL.
                         isValid = false;
                     }
                 }
             }
 
-            if (!isValid) return false;
+            if (!isValid)
+            {
+                _errorMessage = string.Format(TaskAssistantRes.Msg_OpenFailed, _zipFile);
+                return false;
+            }
 
-            _xConfigDoc = ReadConfigFile(_zipFile);
+            try
+            {
+                _xConfigDoc = ReadConfigFile(_zipFile);
+            }
+            catch (InvalidDataException)
+            {
+                _xConfigDoc = null;
+            }
             if (_xConfigDoc == null)
             {
                 _errorMessage = string.Format(TaskAssistantRes.Msg_OpenFailed, _zipFile);
