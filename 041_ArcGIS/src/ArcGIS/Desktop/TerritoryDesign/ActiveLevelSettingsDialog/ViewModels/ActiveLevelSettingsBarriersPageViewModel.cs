@@ -104,8 +104,8 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
         public ICommand SelectedBarriersCommand =>
             _selectedBarriersCommand ??= new RelayCommand((object selectionObj) =>
             {
-                // An empty or non-list selection leaves the current IsSelected flags untouched.
-                if (selectionObj is not IList<object> selection || selection.Count == 0)
+                // A non-list selection leaves the current IsSelected flags untouched.
+                if (selectionObj is not IList<object> selection)
                     return;
 
                 // Assumes every selected item is a BarrierViewModel; another item type makes the
@@ -165,7 +165,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             if (lbLayer is not FeatureLayer featureLayer)
                 return 0;
 
-            FeatureClass featureClass = featureLayer.GetFeatureClass();
+            using FeatureClass featureClass = featureLayer.GetFeatureClass();
             if (featureClass is null) 
                 return 0;
 
