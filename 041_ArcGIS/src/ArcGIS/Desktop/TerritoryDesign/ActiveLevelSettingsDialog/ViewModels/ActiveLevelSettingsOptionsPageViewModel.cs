@@ -153,9 +153,9 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             var advancedCompactness = Basics.AdvancedOptions.GetValue(seldaRex.ETDAdvancedOptionCode.esriTDAOCompactness);
             if (advancedCompactness != null)
             {
-                // Compactness is stored as a fraction and shown as a whole percentage, so 0.375
-                // becomes 37; the cast truncates rather than rounds.
-                var compactness = (int)(advancedCompactness * 100);
+                // Compactness is stored as a fraction and shown as a whole percentage, so 0.29
+                // becomes 29; the value is rounded rather than truncated.
+                var compactness = (int)Math.Round((double)(advancedCompactness * 100));
                 Compactness = compactness.ToString();
             }
             else
