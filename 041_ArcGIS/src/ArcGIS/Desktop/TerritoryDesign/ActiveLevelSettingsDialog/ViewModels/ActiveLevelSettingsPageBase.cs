@@ -80,20 +80,22 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
         #region CHANGE
         #region COLLECTION CHANGE
         private List<ICollection> _trackedCollections = new List<ICollection>();
+        private readonly HashSet<INotifyDataErrorInfo> _subscribedItems = new HashSet<INotifyDataErrorInfo>();
         internal void RegisterCollection<T>(ObservableCollection<T> collection)
         {
             _trackedCollections.Add(collection);
             foreach (var notifyItem in collection.OfType<INotifyDataErrorInfo>())
             {
                 notifyItem.ErrorsChanged += Item_ErrorsChanged;
+                _subscribedItems.Add(notifyItem);
             }
 
             collection.CollectionChanged += Collection_CollectionChanged;
         }
 
         /// <summary>
-        /// Adding and removing items only attaches or detaches handlers. Error state is not
-        /// recalculated until an item raises ErrorsChanged.
+        /// Adding and removing items attaches or detaches handlers, and error state is
+        /// recalculated after every change.
         /// </summary>
         private void Collection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -102,6 +104,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
                 foreach (var notifyItem in e.NewItems.OfType<INotifyDataErrorInfo>())
                 {
                     notifyItem.ErrorsChanged += Item_ErrorsChanged;
+                    _subscribedItems.Add(notifyItem);
                 }
             }
 
@@ -110,8 +113,20 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
                 foreach (var notifyItem in e.OldItems.OfType<INotifyDataErrorInfo>())
                 {
                     notifyItem.ErrorsChanged -= Item_ErrorsChanged;
+                    _subscribedItems.Remove(notifyItem);
                 }
             }
+
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (var notifyItem in _subscribedItems.Where(i => !_trackedCollections.Any(c => c.OfType<INotifyDataErrorInfo>().Contains(i))).ToList())
+                {
+                    notifyItem.ErrorsChanged -= Item_ErrorsChanged;
+                    _subscribedItems.Remove(notifyItem);
+                }
+            }
+
+            Item_ErrorsChanged(sender, null);
         }
 
         /// <summary>
