@@ -170,9 +170,9 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
                 return _selectedVariablesCommand ?? (_selectedVariablesCommand = new RelayCommand((selectionObj) =>
                 {
                     var selectedItems = selectionObj as IList<object>;
-                    // An empty or missing selection returns early and leaves the earlier selection
-                    // flags as they were.
-                    if (selectedItems == null || selectedItems.Count == 0) return;
+                    // A missing selection returns early and leaves the earlier selection flags as
+                    // they were; an empty selection clears every row.
+                    if (selectedItems == null) return;
 
                     // The grid passes its selected items; rows are matched by field name so every
                     // row's IsSelected follows the grid.
@@ -203,7 +203,9 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             {
                 throw new Exception(Desktop.Internal.Mapping.LocalResources.MapFindRes.DataSourceConnectionBroken);
             }
-            var layerFields = layer?.GetFeatureClass()?.GetDefinition()?.GetFields();
+            using var featureClass = layer?.GetFeatureClass();
+            using var featureClassDefinition = featureClass?.GetDefinition();
+            var layerFields = featureClassDefinition?.GetFields();
 
             List<VariableViewModel> varsVMs = new List<VariableViewModel>();
             var vars = solution.GetLevelVariables(levelID);
@@ -532,6 +534,10 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             // after the list is rebuilt from a new network.
             return other != null && Name.Equals(other.Name);
         }
+
+        public override bool Equals(object obj) => Equals(obj as DistanceTypeItem);
+
+        public override int GetHashCode() => Name?.GetHashCode() ?? 0;
 
         public override string ToString()
         {
