@@ -135,12 +135,22 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
         public esriSystem.esriUnits Unit { get; }
 
         /// <summary>
-        /// GetHashCode and Equals(object) are not overridden, so hash-based collections and
-        /// non-generic comparisons still use reference identity.
+        /// GetHashCode and Equals(object) are overridden to match, so hash-based collections and
+        /// non-generic comparisons also compare by unit.
         /// </summary>
         public bool Equals(EsriUnitItem other)
         {
             return other != null && Unit == other.Unit;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as EsriUnitItem);
+        }
+
+        public override int GetHashCode()
+        {
+            return Unit.GetHashCode();
         }
 
         public override string ToString()
