@@ -112,9 +112,9 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
         public ICommand SelectedFeatureClassesCommand => _selectedFeatureClassesCommand ?? (_selectedFeatureClassesCommand = new RelayCommand((selectionObj) =>
         {
             var selectedItems = selectionObj as IList<object>;
-            // An empty or missing selection returns early, so the IsSelected flags from the
-            // previous call stay as they were.
-            if (selectedItems == null || selectedItems.Count == 0)
+            // A missing selection returns early and leaves the flags as they were; an empty
+            // selection clears every IsSelected flag.
+            if (selectedItems == null)
                 return;
 
             #region select layers
