@@ -294,7 +294,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
                     }
                     else
                     {
-                        this.NotifyCollectionChanged();
+                        this.FilterUpdated();
                     }
                 }
             }
@@ -374,7 +374,10 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
             }
             set
             {
-                ((IList)this._filteredRows)[index] = value;
+                lock (this._collectionLockObject)
+                {
+                    ((IList)this._filteredRows)[index] = value;
+                }
             }
         }
 
