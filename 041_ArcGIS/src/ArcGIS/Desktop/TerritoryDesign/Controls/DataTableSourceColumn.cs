@@ -115,7 +115,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
             ValidValuesCount = src.ValidValuesCount;
             SumValue = src.SumValue;
             MaxValue = src.MaxValue;
-            MaxChartValueStatic = src.MaxChartValue;
+            MaxChartValueStatic = src.MaxChartValueStatic;
             MaxForecastValue = src.MaxForecastValue;
         }
         #endregion
