@@ -70,7 +70,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
             if (CellTemplate == null)
             {
                 // Compared against the old copy, which is only replaced at the end of this method.
-                if (!dscolumn.RowBinding.Equals(_dscolumn.RowBinding))  // Has binding changed
+                if (DisplayMemberBinding == null || !dscolumn.RowBinding.Equals(_dscolumn.RowBinding))  // No binding yet, or binding changed
                 {
                     DisplayMemberBinding = new Binding(string.Format(_cellBbindingFormat, dscolumn.RowBinding));
                 }
