@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
                     {
                         DataTableSourceColumns newColumns = e.NewValue as DataTableSourceColumns;
                         // An empty new set removes every column.
-                        if (newColumns.Count == 0)
+                        if (newColumns == null || newColumns.Count == 0)
                         {
                             gridView.Columns.Clear();
                         }
@@ -168,7 +168,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
         /// </summary>
         public static bool GetIsAutoUpdatingColumnWidths(ListView listView)
         {
-            return (bool)listView.GetValue(IsAutoUpdatingColumnWidthsProperty);
+            return (int)listView.GetValue(IsAutoUpdatingColumnWidthsProperty) > 0;
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
         /// </summary>
         public static void SetIsAutoUpdatingColumnWidths(ListView listView, bool value)
         {
-            listView.SetValue(IsAutoUpdatingColumnWidthsProperty, value);
+            listView.SetValue(IsAutoUpdatingColumnWidthsProperty, value ? 1 : 0);
         }
         #region DataTableSource Property
 
