@@ -18,9 +18,9 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
         /// <summary>
         /// Get ScrollToSelectedItem
         /// </summary>
-        public static bool GetScrollToSelectedItem(DependencyObject obj)
+        public static object GetScrollToSelectedItem(DependencyObject obj)
         {
-            return (bool)obj.GetValue(ScrollToSelectedItemProperty);
+            return obj.GetValue(ScrollToSelectedItemProperty);
         }
 
         /// <summary>
