@@ -187,7 +187,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.Controls
             {
                 GridViewColumnEx gvSortCol = headerClicked.Column as GridViewColumnEx;
                 // Columns without a DataPropertyName are not sortable.
-                if (!string.IsNullOrEmpty(gvSortCol.SortInfo.DataPropertyName))
+                if (gvSortCol != null && !string.IsNullOrEmpty(gvSortCol.SortInfo.DataPropertyName))
                 {
                     ListView listView = ControlHelpers.GetAncestor<ListView>(headerClicked);
                     if (listView != null)
