@@ -56,6 +56,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
                         if (mapModule != null && mapModule.ActiveMapView != null)
                         {
                             var solutionCompositeLayer = mapModule.GetLayer(_activeSolution.ID) as CompositeLayer;
+                            if (solutionCompositeLayer != null)
                             {
                                 foreach (var l in solutionCompositeLayer.Layers)
                                 {
