@@ -100,7 +100,9 @@ namespace ArcGIS.Desktop.TerritoryDesign
             {
                 dialog.Show();
 
-                TerritoryDesignModel.HandlePermissionError(() =>
+                // The permission handler sees every exception (and reports an access error);
+                // Helpers.WrapTDSolutionOperation then swallows it, as in Do.
+                Helpers.WrapTDSolutionOperation(() =>
                 {
                     try
                     {
@@ -117,7 +119,7 @@ namespace ArcGIS.Desktop.TerritoryDesign
                         // change success.
                         success = true;
                         _activeSolution.UpdateMapLayersAsync(_activeLevel, true).Wait();
-                    } catch { }
+                    } catch { throw; }
                 });
             }
             return success;
