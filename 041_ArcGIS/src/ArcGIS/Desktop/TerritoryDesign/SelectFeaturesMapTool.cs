@@ -24,15 +24,13 @@ namespace ArcGIS.Desktop.TerritoryDesign
     {      
       // Configure the map tool
       SetupTool();
-
-      TerritoryDesignModule.Model.ActiveSolutionChanged += ActiveSolutionChangedHandlerAsync;
     }
 
     // Destructor
     ~SelectFeaturesMapTool()
     {
-      // The subscription is on the shared module model, so until this finalizer runs the model
-      // keeps receiving solution changes for this instance.
+      // The subscription is on the shared module model and is otherwise removed when the tool
+      // deactivates.
       TerritoryDesignModule.Model.ActiveSolutionChanged -= ActiveSolutionChangedHandlerAsync;
     }
 
@@ -40,6 +38,11 @@ namespace ArcGIS.Desktop.TerritoryDesign
 
     protected override void OnUpdate()
     {
+      // The framework updates a tool just before making it current, so the tool current then is
+      // the one a cleared solution hands control back to.
+      if (FrameworkApplication.CurrentTool != "esri_territorydesign_SelectFeatures_MapTool")
+        _previousTool = FrameworkApplication.CurrentTool;
+
       // Update it's enabled status based on the availability of the TD Extension
       Enabled = LicensingUtils.HasTerritoryDesignExtensionLicense();
       if (!Enabled)
@@ -71,9 +74,19 @@ namespace ArcGIS.Desktop.TerritoryDesign
       // Setup tool
       SetupTool();
 
-      // Remembered so a cleared solution can hand control back to whatever tool was active before.
-      _previousTool = FrameworkApplication.CurrentTool;
+      // Also called when the tool moves to another map view, so any earlier subscription is
+      // removed first.
+      TerritoryDesignModule.Model.ActiveSolutionChanged -= ActiveSolutionChangedHandlerAsync;
+      TerritoryDesignModule.Model.ActiveSolutionChanged += ActiveSolutionChangedHandlerAsync;
       return base.OnToolActivateAsync(active);
+    }
+
+    protected override Task OnToolDeactivateAsync(bool hasMapViewChanged)
+    {
+      // The tool stays current when it only leaves a map view, and keeps its subscription then.
+      if (!hasMapViewChanged)
+        TerritoryDesignModule.Model.ActiveSolutionChanged -= ActiveSolutionChangedHandlerAsync;
+      return base.OnToolDeactivateAsync(hasMapViewChanged);
     }
 
     protected override Task<bool> OnSketchCompleteAsync(Geometry geometry)
