@@ -87,6 +87,8 @@ namespace ArcGIS.Desktop.TerritoryDesign
         /// same unit are equal even if the resource text changed in between.
         /// </summary>
         public bool Equals(TDUnitItem other) => other != null && other.Unit == Unit;
+        public override bool Equals(object obj) => Equals(obj as TDUnitItem);
+        public override int GetHashCode() => Unit.GetHashCode();
         /// <summary>
         /// ToString returns the localized name so bound lists show it without a display template.
         /// </summary>
