@@ -364,6 +364,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
             // Switching off all filters at one place instead of duplicating code for each command like drilling to Selection or Territory
             FilterText = string.Empty;
             ExtentFilterEnabled = false;
+            AdjacentFilterEnabled = false;
 
             DrillLevel++;
             // Drilling shows the next lower level, e.g. active level 2 at drill 0 becomes active
@@ -700,11 +701,11 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
                 {
                     using (FeatureClassDefinition definition = fClass.GetDefinition())
                     {
-                        string oidField = fClass.GetDefinition().GetObjectIDField();
+                        string oidField = definition.GetObjectIDField();
                         int oidFieldIndex = definition.FindField(oidField);
                         // The view extent is projected into the feature class spatial reference
                         // before it is used as the query geometry.
-                        extent = GeometryEngine.Instance.Project(extent, fClass.GetDefinition().GetSpatialReference());
+                        extent = GeometryEngine.Instance.Project(extent, definition.GetSpatialReference());
                         SpatialQueryFilter filter = new SpatialQueryFilter()
                         {
                             FilterGeometry = extent,
@@ -728,9 +729,9 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
             }
             catch (Exception)
             {
+                return null;
             }
-            // On any failure the IDs collected so far are returned, possibly none, and the extent
-            // filter then shows only those.
+            // On any failure null is returned, so the extent filter lets every territory pass.
             return oids;
         }
 
@@ -831,6 +832,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
                             }
                             catch
                             {
+                                _BuildIndexProgressDelayedInvoker.Cancel();
                             }
                             // Busy state and the dialog are reset only when they were actually
                             // shown.
@@ -900,7 +902,18 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
                 // Busy is cleared in a continuation, so it resets whether the operation succeeds
                 // or fails.
                 await new ReassignOperation().Execute(this.ActiveSolution, terrID, oids)
-                    .ContinueWith((t) => { SetBusy(false); });
+                    .ContinueWith((t) =>
+                    {
+                        SetBusy(false);
+                        // Any other exception is reported; a RecoverableException is the operation's
+                        // own quiet failure (it has shown any access error), as the operation
+                        // manager treats it.
+                        Exception ex = t.Exception?.InnerException ?? t.Exception;
+                        if (t.IsFaulted && !(ex is Operation.RecoverableException))
+                        {
+                            Utilities.RunOnUIThread(() => MessageBox.Show(String.Format(ModifyTerritoriesViewRes.ReassignTerritoriesFailMessage, ex.Message), "Territory Design"));
+                        }
+                    });
             }
         }
 
