@@ -212,6 +212,10 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
                     // TerritoryIDToSelect is applied below only when nothing was selected.
                     object terr = _selectedRow?.TerritoryID;
                     var lyrfields = this.GetFieldDescriptions(_activeLayer);
+                    if (lyrfields == null)
+                    {
+                        return;
+                    }
                     var fields = _CollectDataFields(_activeLevel);
                     _UpdateColumns(TerritoriesData, lyrfields, fields, false);
                     // The advanced table gets forecast columns only above level 0.
@@ -499,6 +503,8 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
             }
             catch(Exception)
             {
+                terrsData = new DataTableSource();
+                terrsDataAdv = new DataTableSource();
             }
 
             TerritoriesData = terrsData;
