@@ -129,7 +129,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
                             {
                                 var dsRows = _CopyRows(_CurrentDatasource);
                                 // Only one unsaved row without an ID is expected; First throws if
-                                // none exists, and that exception is swallowed below.
+                                // none exists, and that exception is reported below.
                                 var row = dsRows.First(r => r.TerritoryID == null);
                                 // The selection is cleared before the row is removed so
                                 // SelectedRow never points at a row that is gone.
@@ -160,8 +160,9 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
                             territory.Name = originalName;
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    DialogManager.ShowMessageBox(ex.Message, territory.ID == null ? ModifyTerritoriesViewRes.CreateTerritoryToolTipHeader : ModifyTerritoriesViewRes.RenameTerritoryToolTipHeader, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 }
             }, Progressor.None, TaskCreationOptions.None);
         }
@@ -242,8 +243,9 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
                 NotifyPropertyChanged("InfoMessage");
                 _UpdateColumnsWidth();
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                DialogManager.ShowMessageBox(ex.Message, ModifyTerritoriesViewRes.CreateTerritoryToolTipHeader, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             }
         }
 
@@ -256,11 +258,10 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
             if (t != null && t.IsInEditMode)
             {
                 t.IgnoreFocusLost = true;
-                QueuedTask.Run(() =>
+                Task.Delay(1000).ContinueWith(_ =>
                 {
-                    System.Threading.Thread.Sleep(1000);
                     t.IgnoreFocusLost = false;
-                }, Progressor.None, TaskCreationOptions.None);
+                });
             }
         }
 
