@@ -79,8 +79,8 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
 					}
 					else
 					{
-						// A missing value counts as no violation; HasViolations keeps whatever it
-						// was before.
+						// A missing value counts as no violation, so HasViolations is cleared.
+						v.HasViolations = false;
 						value = 0;
 					}
 
@@ -128,6 +128,10 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
 					if (v.Value != null)
 					{
 						double value = Convert.ToDouble(v.Value);
+						if (double.IsNaN(value))
+						{
+							value = 0;
+						}
 						if (showingCharts)
 						{
 							v.BarChartWidth = (value / maxChartValue) * BarChartWidth;
@@ -381,7 +385,7 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
 					{
 						// The ObjectID field comes first in SubFields, and each data field found
 						// in the table is appended after it with a comma.
-						string orderBy = _nonVersionGDb.GetDefinition()?.GetObjectIDField();
+						string orderBy = tableDef?.GetObjectIDField();
 						if (orderBy == null)
 							return;
 
