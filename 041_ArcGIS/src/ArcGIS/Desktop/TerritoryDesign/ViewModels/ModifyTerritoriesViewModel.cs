@@ -343,10 +343,11 @@ namespace ArcGIS.Desktop.TerritoryDesign.ViewModels
 
         private void _selectTerritoryToSelect()
         {
-            _SelectTerrDelayedInvoker.Invoke(() =>
+            _SelectTerrDelayedInvoker.Invoke(async () =>
             {
                 // Yield to allow UI control binding to complete.  Seems to help with selecting newly created territories.
-                System.Windows.Threading.Dispatcher.Yield();
+                // The invoker runs this on the queued worker, so the yield goes to the UI dispatcher.
+                await Utilities.StartOnUIThread(() => { }, DispatcherPriority.Background, true);
 
                 QueuedTask.Run(() =>
                 {
