@@ -123,12 +123,12 @@ namespace ArcGIS.Desktop.Internal.Workflow.Configuration
 					// A failed lookup leaves selectedUserDetails null. The else branch below then
 					// unticks every group and disables editing, so stale ticks from the previous
 					// user are never shown.
-					this.selectedUserDetails = await ConfigurationManager.GetUserAsync(this.SelectedUser.AssignedTo);
+					this.selectedUserDetails = this.SelectedUser == null ? null : await ConfigurationManager.GetUserAsync(this.SelectedUser.AssignedTo);
 				}
 				catch (Exception ex)
 				{
 					this.selectedUserDetails = null;
-					Logger.Log(() => String.Format("Unable to retrieve user {0} : {1}", this.SelectedUser.AssignedTo, ex.Message));
+					Logger.Log(() => String.Format("Unable to retrieve user {0} : {1}", this.SelectedUser?.AssignedTo, ex.Message));
 				}
 
 				if (this.selectedUserDetails != null)
