@@ -251,7 +251,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
 					}
 
 					// Validate the entered string is a valid URL
-					if (AttachmentType == JobAttachmentType.Url)
+					if (AttachmentType == JobAttachmentType.Url && AttachmentPath != null)
 					{
 						try
 						{
