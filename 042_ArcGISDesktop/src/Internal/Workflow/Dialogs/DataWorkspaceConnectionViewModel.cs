@@ -350,10 +350,11 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
 						else
 						{
 							DialogHelper.ShowDialog(Resources.ConnectionFailed, Resources.BadLogin, MessageType.Error);
+							return;
 						}
 
-						// Runs even after a failed test, so the dialog closes without saving the
-						// login.
+						// Runs only after a passed test and a saved login, so a failed test keeps
+						// the dialog open.
 						DialogResult = true;
 					}
 					catch (Exception e)
