@@ -166,9 +166,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
             if (result.HasValue && result.Value == false) return;
             if (result.HasValue && result.Value == true)
             {
-                // Unlike the folder and file pickers, this does not run LostFocusCommand, so the
-                // new value is neither checked for errors nor recorded in the change set here.
+                // Like the folder and file pickers, this runs LostFocusCommand, so the new value is
+                // checked for errors and recorded in the change set.
                 recValue.PropValue = browseEnvironment.SelectedItems.First().Path;
+                LostFocusCommand.Execute(auxRecId);
             }
         }
 
@@ -189,6 +190,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
             // the linked or extended property privilege, matching the kind of property being
             // edited.
             CanUpdateExtendedProperties = (user != null && (!enforcePrivs || (isLinkedProp ? (user.HasPrivilege("ManageLinkedProperties")) : (user.HasPrivilege("ManageExtendedProperties")))));
+            foreach (AuxRecord oldRec in ExtPropSets)
+                oldRec.PropertyChanged -= new PropertyChangedEventHandler(ci_PropertyChanged);
             ExtPropSets.Clear();
             curPropSets.Clear();
             recFieldValueMap.Clear();
@@ -282,8 +285,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
 
         #region  INotifyPropertyChanged 
         /// <summary>
-        /// Only Add is handled, so records that are removed keep their PropertyChanged
-        /// subscription.
+        /// Only Add is handled here; BindExtProp removes the old records' PropertyChanged
+        /// subscription before it clears the collection.
         /// </summary>
         protected void recSets_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
