@@ -19,10 +19,12 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
         {
             get
             {
-                // Builds a new read-only wrapper on every read, all over the same underlying list.
-                return new ReadOnlyObservableCollection<KeyValuePair<object, string>>(this.fieldItems); 
+                // Builds the read-only wrapper once, over the underlying list, and reuses it.
+                return this.readOnlyFieldItems ?? (this.readOnlyFieldItems = new ReadOnlyObservableCollection<KeyValuePair<object, string>>(this.fieldItems)); 
             }
         }
+
+        private ReadOnlyObservableCollection<KeyValuePair<object, string>> readOnlyFieldItems;
 
         private ObservableCollection<KeyValuePair<object, string>> fieldItems = new ObservableCollection<KeyValuePair<object, string>>();
 
