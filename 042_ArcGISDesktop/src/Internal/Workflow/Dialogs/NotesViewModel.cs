@@ -160,9 +160,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
                 {
                     Logger.Log(() => "Failed to save job notes: " + e.Message, LogLevel.Error);
                     DialogHelper.ShowDialog(Resources.Error, Resources.FailedToSaveJobNotes, MessageType.Error);
+                    return;
                 }
-                // The window closes whether or not the save succeeded; the error dialog is the
-                // only feedback.
+                // The window closes only after a successful save; on failure it stays open with
+                // the edited notes.
                 OnClose.Execute(null);
             }, () => NotesUpdated);
 
