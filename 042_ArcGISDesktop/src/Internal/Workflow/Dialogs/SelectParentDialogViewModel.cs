@@ -111,9 +111,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.Dialogs
                         return;
                     }
 
-                    // Values[2] follows the query's field order, where JOB_ID appears twice, so
-                    // index 2 corresponds to JOB_TYPE_NAME.
-                    ParentJob = new Tuple<string, string>(row.JobID, row.Values[2].ToString());
+                    // Values[3] follows the query's field order, where JOB_ID appears twice, so
+                    // index 3 corresponds to JOB_NAME.
+                    ParentJob = new Tuple<string, string>(row.JobID, row.Values[3].ToString());
                     DialogResult = true;
                 }
                 else if (JobSelectionType == JobSelectionType.None)
