@@ -569,7 +569,7 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 
         if (AssignedItem != null)
         {
-          if (!_job.AssignedTo.Equals(AssignedItem.AssignedTo, StringComparison.CurrentCultureIgnoreCase) || _job.AssignedType != AssignedItem.AssignmentType)
+          if (!string.Equals(_job.AssignedTo, AssignedItem.AssignedTo, StringComparison.CurrentCultureIgnoreCase) || _job.AssignedType != AssignedItem.AssignmentType)
           {
             assignmentChanged = true;
             _job.AssignedTo = AssignedItem.AssignedTo;

@@ -493,7 +493,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 		public async Task SetJobAsync(Job job, bool bForceRefresh = false)
 		{
 			//If the provided job is the same instance as current, nothing to update.
-			if (_job == job)
+			if (_job == job && !bForceRefresh)
 				return;
 
 			// Raising the flag keeps the reads below from marking the panel dirty for a newly
@@ -541,7 +541,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 				{
 					// Names are compared case-insensitively. A change in either the name or the
 					// assignment type counts as reassignment.
-					if (!_job.AssignedTo.Equals(AssignedItem.AssignedTo, StringComparison.CurrentCultureIgnoreCase) ||
+					if (!string.Equals(_job.AssignedTo, AssignedItem.AssignedTo, StringComparison.CurrentCultureIgnoreCase) ||
 					_job.AssignedType != AssignedItem.AssignmentType)
 					{
 						assignmentChanged = true;
@@ -594,24 +594,32 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 
 		private async void OpenSelectParentDialogAsync()
 		{
-			using (SelectParentDialogViewModel vm = new SelectParentDialogViewModel())
+			try
 			{
-				await vm.InitializeAsync(_job.ID);
-
-				// The dialog is shown modally on the UI thread. DialogResult is read only after it
-				// closes.
-				System.Windows.Application.Current.Dispatcher.Invoke(
-					() => DialogManager.ShowDialog(vm));
-
-				if (vm.DialogResult.HasValue && vm.DialogResult.Value)
+				using (SelectParentDialogViewModel vm = new SelectParentDialogViewModel())
 				{
-					var item = vm.ParentJob;
-					// Item1 is stored as the ID and Item2 is shown. SetDirty is called explicitly
-					// so that a different ID with the same name still counts as an edit.
-					_parentJobID = item.Item1;
-					ParentJob = item.Item2;
-					SetDirty();
+					await vm.InitializeAsync(_job.ID);
+
+					// The dialog is shown modally on the UI thread. DialogResult is read only after it
+					// closes.
+					System.Windows.Application.Current.Dispatcher.Invoke(
+						() => DialogManager.ShowDialog(vm));
+
+					if (vm.DialogResult.HasValue && vm.DialogResult.Value)
+					{
+						var item = vm.ParentJob;
+						// Item1 is stored as the ID and Item2 is shown. SetDirty is called explicitly
+						// so that a different ID with the same name still counts as an edit.
+						_parentJobID = item.Item1;
+						ParentJob = item.Item2;
+						SetDirty();
+					}
 				}
+			}
+			catch (Exception ex)
+			{
+				Logger.Log(() => $"Error initializing select parent dialog: {ex.Message}", LogLevel.Critical);
+				DialogHelper.ShowDialog(Resources.Error, ex.Message, Framework.Controls.MessageType.OK);
 			}
 		}
 
