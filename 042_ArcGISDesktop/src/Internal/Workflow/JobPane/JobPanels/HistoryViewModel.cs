@@ -125,8 +125,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 
 		public async Task SetJobAsync(Job job, bool bForceRefresh)
 		{
-			//Nothing to do if refreshing the same job.
-			if (_job == job)
+			//Nothing to do if refreshing the same job, unless a refresh is forced.
+			if (_job == job && !bForceRefresh)
 			{
 				return;
 			}
