@@ -348,9 +348,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 
 		private bool CanAdd()
 		{
-			// The Add button needs either an existing type or a non-null typed name. For a
+			// The Add button needs either an existing type or a non-empty typed name. For a
 			// dependency it needs both a status and a non-empty job ID.
-			var addHoldType = SelectedHoldType != null || (HoldTypeName != null && !HoldTypeName.Equals(parentViewModel.Path));
+			var addHoldType = SelectedHoldType != null || (!string.IsNullOrEmpty(HoldTypeName) && !HoldTypeName.Equals(parentViewModel.Path));
 			var addDependency = SelectedStatus != null && !string.IsNullOrEmpty(SelectedJobID);
 
 			if (AddHold)
@@ -363,12 +363,13 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 
 		public async Task SetJobAsync(Job job, bool bForceRefresh)
 		{
-			// A repeat call with the same instance returns early, so bForceRefresh never forces a
-			// reload here.
-			if (ReferenceEquals(_job, job))
+			// A repeat call with the same instance returns early unless bForceRefresh asks for a
+			// reload.
+			if (ReferenceEquals(_job, job) && !bForceRefresh)
 				return; // don't even update if the job hasn't changed.
 
 			_job = job;
+			_updateHoldTypes |= bForceRefresh;
 			IsJobClosed = job.IsJobClosed();
 			// The parent must be a JobViewModel. Any other IJobViewModel makes this line throw a
 			// NullReferenceException.
