@@ -294,9 +294,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 
         public async Task SetJobAsync(Job inJob, bool bForceRefresh)
         {
-            // Setting the same job again does nothing and does not reload its tables, even when
+            // Setting the same job again does nothing and does not reload its tables, unless
             // bForceRefresh is true.
-            if (this.job == inJob)
+            if (this.job == inJob && !bForceRefresh)
                 return;
 
             job = inJob;
@@ -472,15 +472,21 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
                 {
 		            AuxRecordFieldValueText auxPropValue = recFieldValueMap[auxChangedIdx];
                     isTrackingChanges = false;
-                    auxPropValue.PropValue = curPropSets[auxChangedIdx];
-                    if (auxPropValue is AuxRecordFieldValueList)
+                    try
                     {
-                        // List fields keep their own selection state, which needs its own revert
-                        // beyond resetting PropValue.
-                        await ((AuxRecordFieldValueList)auxPropValue).Revert();
+                        auxPropValue.PropValue = curPropSets[auxChangedIdx];
+                        if (auxPropValue is AuxRecordFieldValueList)
+                        {
+                            // List fields keep their own selection state, which needs its own revert
+                            // beyond resetting PropValue.
+                            await ((AuxRecordFieldValueList)auxPropValue).Revert();
+                        }
+                        errorCheck_PropertyChanged(auxChangedIdx);
                     }
-                    errorCheck_PropertyChanged(auxChangedIdx);
-                    isTrackingChanges = true;
+                    finally
+                    {
+                        isTrackingChanges = true;
+                    }
                 }
                 // The set is replaced after the loop, not cleared inside it, because it is being
                 // enumerated.
