@@ -45,7 +45,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
 		{
 			if (path == null)
 			{
-				path = jobView.Path;
+				path = jobView != null ? jobView.Path : WorkflowModule.Path;
 			}
 			var jobsManager = WorkflowModule.GetManager<ArcGIS.Desktop.Workflow.Models.JobsManager>(path);
 			jobsManager.JobUpdated += (s, e) =>
