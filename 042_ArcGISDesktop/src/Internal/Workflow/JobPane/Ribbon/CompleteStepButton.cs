@@ -95,7 +95,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
 				else
 				{
 					// The user is fetched but not used in the decision.
-					var username = WorkflowModule.GetUser(job_pane.Path).UserName;
+					var username = WorkflowModule.GetUser(job_pane.Path)?.UserName;
 					if (job_pane.IsOffline)
 					{
 						reason = new Tuple<bool, string>(false, Resources.JobCurrentlyOffline);
