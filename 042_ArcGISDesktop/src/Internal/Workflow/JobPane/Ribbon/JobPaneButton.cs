@@ -34,8 +34,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
                 UpdateButtonState();
             }
 
-            // This reads jobView.Path when no path is given, so building the button needs a job
-            // view to be active.
+            // This reads jobView.Path when no path is given, or WorkflowModule.Path when no job
+            // view is active.
             ListenToJobChanges();
 			WorkflowModule.Current.ConnectionChanged += (s, e) =>
 			{
@@ -49,7 +49,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
 		{
 			if (path == null)
 			{
-				path = jobView.Path;
+				path = jobView != null ? jobView.Path : WorkflowModule.Path;
 			}
 			var jobsManager = WorkflowModule.GetManager<ArcGIS.Desktop.Workflow.Models.JobsManager>(path);
             jobsManager.JobUpdated += (s, e) =>
