@@ -740,17 +740,20 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
             // AND if we just selected more than one feature
             if (lastCreatedFeature != null && selection?.Count() == 1)
             {
-                if (selection.Keys.FirstOrDefault() is FeatureLayer layer && layer.GetSelection() != null)
+                if (selection.Keys.FirstOrDefault() is FeatureLayer layer)
                 {
-                    var rc = layer.GetSelection().Search();
-                    Feature selectedFeature = (rc.MoveNext()) ? rc.Current as Feature : null;
-
-                    if (selectedFeature != null && selectedFeature.GetObjectID() == lastCreatedFeature.Item1
-                        && selectedFeature.GetTable().GetName() == lastCreatedFeature.Item2)
+                    using (Selection layerSelection = layer.GetSelection())
+                    using (var rc = layerSelection?.Search())
                     {
-                        // If we get here, the layer with that name has a feature with the ID of the last feature
-                        // created. It's safe enough to assume this is the feature we just created.
-                        return true;
+                        Feature selectedFeature = (rc != null && rc.MoveNext()) ? rc.Current as Feature : null;
+
+                        if (selectedFeature != null && selectedFeature.GetObjectID() == lastCreatedFeature.Item1
+                            && selectedFeature.GetTable().GetName() == lastCreatedFeature.Item2)
+                        {
+                            // If we get here, the layer with that name has a feature with the ID of the last feature
+                            // created. It's safe enough to assume this is the feature we just created.
+                            return true;
+                        }
                     }
                 }
                 return false;
@@ -789,9 +792,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
                                         // Report to the user once per selection change
                                         var msg = Resources.SelectedFeatures;
                                         // The question is asked once per selection change. Yes
-                                        // keeps the user's full selection unchanged; No narrows
-                                        // the selection to the out-of-area features collected so
-                                        // far and those that follow.
+                                        // keeps the user's full selection unchanged; No removes
+                                        // the out-of-area features from the selection.
                                         if (MessageBox.Show(Properties.Resources.SelectedFeatureOutsideAOI_Warning,
                                             msg, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                                         {
@@ -850,9 +852,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
                 // refine the selection set
                 if (performSelection && filteredSelections.Count > 0)
                 {
-                    // The new selection is applied as a replacement, which raises another
-                    // selection change; there the same features are checked again.
-                    map.SetSelection(SelectionSet.FromDictionary(filteredSelections), SelectionCombinationMethod.New);
+                    // The out-of-area features are removed from the selection, which raises another
+                    // selection change; there only features inside the AOI are left.
+                    map.SetSelection(SelectionSet.FromDictionary(filteredSelections), SelectionCombinationMethod.Subtract);
 
                     WorkflowModule.Current.ShowNotification(Resources.JobAOI, Resources.SelectedFeatureOutsideAOI_NoSelect, "Map32");
                 }
