@@ -79,6 +79,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
       if (sr != null)
       {
         sr.Dispose();
+        sr = null;
       }
     }
   }
