@@ -98,8 +98,6 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
           Logger.Log(()=>{return "Suspend current step";});
           await job.FinishSplitExecutionStepAsync(currentSteps[0], new string[] { });
         }
-        // Only reached on success; if any step throws, the map stays locked.
-        mapLocker.UnlockMap(mapURI);
       }
       catch(Exception e)
       {
@@ -113,6 +111,12 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
         }
         // Rethrow keeps the original stack trace for the caller after logging.
         throw;
+      }
+      finally
+      {
+        // Released whether the step action succeeded or threw.
+        if (mapLock != null)
+          mapLocker.UnlockMap(mapURI);
       }
     }
 
