@@ -95,9 +95,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
 
 			removingLayoutToken = ProjectItemRemovingEvent.Subscribe(e =>
 		   {
-			   // Items with no info produce a null path. ContainsKey on a ConcurrentDictionary
-			   // throws for a null key, and that exception is not caught here.
-			   var removingItems = e?.ProjectItems?.OfType<IProjectItem>()?.Select(i => i.GetInfo()?.Path);
+			   // Items with no info produce a null path. Those are skipped, since ContainsKey on a
+			   // ConcurrentDictionary throws for a null key.
+			   var removingItems = e?.ProjectItems?.OfType<IProjectItem>()?.Select(i => i.GetInfo()?.Path).Where(p => p != null);
 
 			   if ((removingItems != null) && removingItems.Any())
 			   {
@@ -372,17 +372,17 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
 						// again once the close handling finishes.
 						mapTAsk.ContinueWith((t) =>
 						{
-							ActionComplete(jobID);
+							ActionComplete();
 							Dialogs.DialogHelper.ShowDialog(Properties.Resources.Error, t.Exception.GetFirstExecption().Message);
 						}, TaskContinuationOptions.OnlyOnFaulted);
 						mapTAsk.ContinueWith((t) =>
 						{
-							ActionComplete(jobID);
+							ActionComplete();
 						}, TaskContinuationOptions.NotOnFaulted);
 					}
 					else
 					{
-						ActionComplete(jobID);
+						ActionComplete();
 					}
 
 					return result;
