@@ -70,6 +70,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
 		/// </summary>
 		internal static async Task AddWorkflowAsync(Guid taskGUID, string name)
 		{
+			string taskFilePath = null;
 			try
 			{
 				if (taskGUID == Guid.Empty)
@@ -85,7 +86,6 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
 
 				Logger.Log(() => $"Adding task file to Workflow Manager repository ({name}, {taskGUID})", Category.Debug, nameof(AddWorkflowAsync));
 
-				string taskFilePath;
 				try
 				{
 					// Exports into the temp folder under a generated file name. The name passed in
@@ -132,6 +132,20 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
 			catch (Exception ex)
 			{
 				Dialogs.DialogHelper.ShowDialog(Resources.Error, ex.Message);
+			}
+			finally
+			{
+				try
+				{
+					if (taskFilePath != null && File.Exists(taskFilePath))
+						File.Delete(taskFilePath);
+				}
+				catch (IOException)
+				{
+				}
+				catch (UnauthorizedAccessException)
+				{
+				}
 			}
 		}
 
@@ -205,9 +219,12 @@ namespace ArcGIS.Desktop.Internal.Workflow.Models.SupportClasses
 		/// </summary>
 		public bool HasDependency(string taskID)
 		{
-			// Reads the dictionary without taking lockObj.
-			List<string> dependendMapURIs;
-			return lockedTasks.TryGetValue(taskID, out dependendMapURIs) && dependendMapURIs.Count > 0;
+			// Reads the dictionary under lockObj.
+			lock (lockObj)
+			{
+				List<string> dependendMapURIs;
+				return lockedTasks.TryGetValue(taskID, out dependendMapURIs) && dependendMapURIs.Count > 0;
+			}
 		}
 
 		/// <summary>
