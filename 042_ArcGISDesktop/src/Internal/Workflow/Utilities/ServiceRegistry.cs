@@ -74,13 +74,18 @@ namespace ArcGIS.Desktop.Internal.Workflow.Utilities
             // those two must already pass a normalized path to reach the same entry.
             path = WorkflowModule.NormalizePath(path);
 
-            // The static connections dictionary is used here without a lock, and a registry is
+            // The static connections dictionary is used here under a lock, and a registry is
             // created on first use for each path.
-            if (!connections.ContainsKey(path))
+            ServiceRegistry registry;
+            lock (connections)
             {
-                connections[path] = new ServiceRegistry(path);
+                if (!connections.ContainsKey(path))
+                {
+                    connections[path] = new ServiceRegistry(path);
+                }
+                registry = connections[path];
             }
-            return connections[path].Find<T>();
+            return registry.Find<T>();
         }
 
         internal static void SetService<T>(string path, Func<T> serviceFactoryMethod)
