@@ -99,7 +99,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkerPane
                 }
             }
         }
-        public static void SetFilterText(DependencyObject element, System.Collections.ObjectModel.ReadOnlyObservableCollection<DataGridColumn> value)
+        public static void SetFilterText(DependencyObject element, string value)
         {
             element.SetValue(FilterProperty, value);
         }
