@@ -93,8 +93,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkerPane
 
         /// <summary>
         /// Returns true when the job belongs to either list, whichever tab is showing. When it
-        /// belongs only to the other list, that tab is selected without re-running the query,
-        /// unless a job is executing.
+        /// belongs only to the other list, that tab is selected, unless a job is executing.
         /// </summary>
         public bool AssignedToCurrentUser(Job job)
         {
@@ -114,8 +113,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkerPane
                     {
                         jobToSelect = job.ID;
                         // SelectTab sets the backing field directly, so the SelectedTab setter's
-                        // refresh is bypassed here and the grid is not reloaded twice.
+                        // refresh is bypassed here and the grid is reloaded once, selecting the job.
                         SelectTab(WorkerPanePanelItem.GroupJobs);
+                        RefreshGrid(jobToSelect);
                     }
                     jobNotFoundFormat = Resources.WorkerPaneJobNotAssignedUser;
                     break;
@@ -125,6 +125,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkerPane
                     {
                         jobToSelect = job.ID;
                         SelectTab(WorkerPanePanelItem.MyJobs);
+                        RefreshGrid(jobToSelect);
                     }
                     jobNotFoundFormat = Resources.WorkerPaneJobNotAssignedGroup;
                     break;
