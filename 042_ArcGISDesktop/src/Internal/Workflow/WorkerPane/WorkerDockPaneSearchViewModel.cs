@@ -380,7 +380,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkerPane
 				DialogHelper.ShowDialog(Properties.Resources.Error, exc.Message, Framework.Controls.MessageType.Error);
 				// On a failed search the grid gets an empty collection rather than null, and the
 				// buttons are recalculated.
-				this.Parent.QueryRows = new ReadOnlyObservableCollection<WorkerPaneItem>(null);
+				this.Parent.QueryRows = new ReadOnlyObservableCollection<WorkerPaneItem>(new ObservableCollection<WorkerPaneItem>());
 				await this.Parent.UpdateButtonsAsync();
 				return;
 			}
