@@ -33,6 +33,8 @@ namespace ArcGIS.Desktop.Internal.Workflow
         //stores job type favorites from the project item
         private ISet<string> favoriteJobTypes;
         private bool favsLoaded;
+        //ids removed during the session before the favorites were loaded from file
+        private readonly ISet<string> removedFavoriteJobTypes = new HashSet<string>();
         //true if the favorites were updated after loading the favorites from file
         private bool favsUpdated;
         //true if the default query was set after loading the project item
@@ -245,12 +247,15 @@ namespace ArcGIS.Desktop.Internal.Workflow
         {
             // The set ignores duplicate ids, but the flag and project dirty state are set anyway.
             favoriteJobTypes.Add(id);
+            removedFavoriteJobTypes.Remove(id);
             Project.Current.SetDirty(true);//to trigger saving prior to reopening the project
             favsUpdated = true;
         }
         internal void RemoveFavorite(string id)
         {
             favoriteJobTypes.Remove(id);
+            if (!favsLoaded)
+                removedFavoriteJobTypes.Add(id);
             Project.Current.SetDirty(true);//to trigger saving prior to reopening the project
             favsUpdated = true;
         }
@@ -268,9 +273,9 @@ namespace ArcGIS.Desktop.Internal.Workflow
             if (!favsLoaded)
             {
                 string xml = (Project.Current as IInternalGISProjectItem).GetProjectItemData(TypeID, this.Path);
-                // Stored favourites are merged into the session set, not swapped in. Because of
-                // that, an id removed in this session before the first load comes back from disk.
-                favoriteJobTypes.UnionWith(GetJobTypeFavoritesFromString(xml));
+                // Stored favourites are merged into the session set, not swapped in. Ids removed
+                // in this session before the first load are left out of the merge.
+                favoriteJobTypes.UnionWith(GetJobTypeFavoritesFromString(xml).Except(removedFavoriteJobTypes));
                 favsLoaded = true;
             }
             //favoriteJobTypes ought to now contain any favorites stored on disk and anything that was added or removed during the session
@@ -282,7 +287,7 @@ namespace ArcGIS.Desktop.Internal.Workflow
             if (!favsLoaded)
             {
                 string xml = await (Project.Current as IInternalGISProjectItem).GetProjectItemDataAsync(TypeID, this.Path);
-                favoriteJobTypes.UnionWith(GetJobTypeFavoritesFromString(xml));
+                favoriteJobTypes.UnionWith(GetJobTypeFavoritesFromString(xml).Except(removedFavoriteJobTypes));
                 favsLoaded = true;
             }
             return favoriteJobTypes;
