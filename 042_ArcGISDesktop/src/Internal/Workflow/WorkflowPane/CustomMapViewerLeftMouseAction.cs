@@ -113,6 +113,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane
                 foreach (var result in results)
                 {
                     FeatureLayer featureLayer = result.Key as FeatureLayer;
+                    // A BasicFeatureLayer that is not a FeatureLayer is skipped.
+                    if (featureLayer == null)
+                        continue;
                     var ids = string.Join(",", result.Value.ToArray());
                     QueryFilter qf = new QueryFilter();
                     // The ObjectIDs come from the layer's own results, so the IN list holds only
@@ -136,9 +139,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane
                                 var objectID = (int)row[objectIdIndex];
                                 var jobid = row[id_index].ToString();
 
-                                // Add throws on a duplicate JOB_ID, such as the same job appearing
-                                // in two layers, which ends the pop-up with a logged error.
-                                jobFeatures.Add(jobid, new System.Tuple<long, FeatureLayer>(objectID, featureLayer));
+                                // A duplicate JOB_ID, such as the same job appearing in two
+                                // layers, keeps the first feature found for that job.
+                                if (!jobFeatures.ContainsKey(jobid))
+                                    jobFeatures.Add(jobid, new System.Tuple<long, FeatureLayer>(objectID, featureLayer));
                             }
                         }
                     }
