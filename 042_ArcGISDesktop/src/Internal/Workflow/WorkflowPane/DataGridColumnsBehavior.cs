@@ -14,12 +14,19 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane
         /// </summary>
         public static readonly DependencyProperty BindableColumnsProperty = DependencyProperty.RegisterAttached("BindableColumns", typeof(ReadOnlyObservableCollection<DataGridColumn>), typeof(DataGridColumnsBehavior), new UIPropertyMetadata(BindableColumnsPropertyChanged));
 
+        private static readonly DependencyProperty ColumnsChangedHandlerProperty = DependencyProperty.RegisterAttached("ColumnsChangedHandler", typeof(NotifyCollectionChangedEventHandler), typeof(DataGridColumnsBehavior));
+
         private static void BindableColumnsPropertyChanged(DependencyObject source, DependencyPropertyChangedEventArgs e)
         {
             if (!(source is DataGrid dataGrid)) return;
 
             // Columns from the previous collection are removed first so a new collection fully
             // replaces them, and setting null leaves the grid empty.
+            if (e.OldValue is INotifyCollectionChanged oldColumns && dataGrid.GetValue(ColumnsChangedHandlerProperty) is NotifyCollectionChangedEventHandler oldHandler)
+            {
+                oldColumns.CollectionChanged -= oldHandler;
+            }
+            dataGrid.ClearValue(ColumnsChangedHandlerProperty);
             dataGrid.Columns.Clear();
             if (!(e.NewValue is ReadOnlyObservableCollection<DataGridColumn> columns)) return;
 
@@ -27,7 +34,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane
             {
                 dataGrid.Columns.Add(dataGridColumn);
             }
-            ((INotifyCollectionChanged)columns).CollectionChanged += (sender, e2) => HandleCollectionChanged(dataGrid, e2);
+            NotifyCollectionChangedEventHandler handler = (sender, e2) => HandleCollectionChanged(dataGrid, e2);
+            dataGrid.SetValue(ColumnsChangedHandlerProperty, handler);
+            ((INotifyCollectionChanged)columns).CollectionChanged += handler;
 
         }
 
