@@ -216,7 +216,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane
       if (workflowPane != incomingPane)
       {
         UninitializeInternal();
-        await InitializeAsync();
+        await InitializeInternalAsync();
       }
 
       HasWarning = false;
