@@ -17,7 +17,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder
         #region public methods
         /// <summary>
         /// Formats as MM-dd-yyyy HH:mm:ss, e.g. 1 February 2020 13:05 gives 02-01-2020 13:05:00;
-        /// the colon is the culture's time separator. With no DBMS the value's own ToString text
+        /// the colon is always a colon, whatever the culture. With no DBMS the value's own ToString text
         /// comes back unquoted.
         /// </summary>
         public static string GenerateDBMSDate(int connectionType, DateTime dtValue)
@@ -28,7 +28,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder
 
 
             String strDateString = dtValue.ToString("MM-dd-yyyy");
-            String strTimeString = dtValue.ToString("HH:mm:ss");
+            String strTimeString = dtValue.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
 
             return GenerateDBMSDate(connectionType, strDateString + " " + strTimeString);
 
