@@ -21,6 +21,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder
     {
         private QueryFilterHelper queryFilterHelper;
         private QueryFilterArgs queryFilterArgs;
+        // Incremented by each value list load; only the most recent load fills the list.
+        private int fieldValuesLoadVersion;
         
         public QueryFilterViewModel(QueryTable jobsTable, QueryFilterHelper helper)
         {
@@ -294,6 +296,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder
             // IS_PAPER_JOB from JTX_JOBS.IS_PAPER_JOB, or the whole name when there is no dot.
             try
             {
+                int loadVersion = ++fieldValuesLoadVersion;
                 // Remove the table name from the table.field name 
                 int index = tableFieldName.LastIndexOf('.');
                 string fieldName = tableFieldName.Substring(index + 1);
@@ -312,6 +315,11 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder
                 {
                     // Get Jobs field values from db. We will go through the jobs table - so the field name is JTX_JOBS.field name.
                     List<string> jobsValues = (await WorkflowModule.GetManager<JobsManager>(WorkflowModule.Path).GetJobsTableValuesAsync(fieldName)).ToList();
+                    if (loadVersion != fieldValuesLoadVersion)
+                    {
+                        // a newer load has started for another selection - its values win
+                        return;
+                    }
                     // Fields whose names end in date keep the returned order; others are sorted as
                     // text, so 10 comes before 9.
                     if (!fieldName.EndsWith("date", StringComparison.CurrentCultureIgnoreCase)){
