@@ -89,7 +89,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.QueryBuilder
                     {
                         string strExpression = catchesField.JoinKey + "=" + catchesField.FieldFullName;
                         // Skip the expression if it is already part of the clause
-                        if(!strSysWhereClause.Contains(strExpression))
+                        if(!strSysWhereClause.Split(new[] { " AND " }, StringSplitOptions.None).Contains(strExpression))
                         {
                             if (!string.IsNullOrEmpty(strSysWhereClause))
                                 strSysWhereClause = strSysWhereClause + " AND ";
