@@ -150,10 +150,15 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.Ribbon
                     Enabled = false;
                     DisabledTooltip = Resources.NoConfiguredJobTemplates;
                 }
+                else
+                {
+                    Enabled = true;
+                }
 
                 // Favourites may be null because the connection item is missing or returned no
                 // set. Both cases are treated as an empty set.
-                ISet<string> favs = await WorkflowModule.GetConnectionItem(Path)?.GetStoredFavoriteJobTypesAsync();
+                var connectionItem = WorkflowModule.GetConnectionItem(Path);
+                ISet<string> favs = connectionItem == null ? null : await connectionItem.GetStoredFavoriteJobTypesAsync();
                 favs = favs ?? new HashSet<string>();
                 ObservableCollection<object> viewModels = new ObservableCollection<object>();
 
@@ -319,7 +324,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.Ribbon
                 int currentHandledJobs = 0;
                 List<string> jobIDs = new List<string>();
                 bool mergeJobsResults = FrameworkApplication.State.Contains("esri_workflow_mapPaneMergeState");
-                currentHandledJobs = GetSelectedFeatures(activeMap);
+                currentHandledJobs = await Task.Run(() => GetSelectedFeatures(activeMap));
 
                 // When jobs are not merged and there are more than 10, the user must confirm
                 // before they are created.
@@ -341,9 +346,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane.Ribbon
                 }
 
 
-                // Shows an error when fewer jobs came back than features were selected without
+                // Shows an error when fewer jobs came back than area features were selected without
                 // merging, or when a selection produced no jobs at all.
-                if (activeMap.SelectionCount > jobIDs.Count && !mergeJobsResults || activeMap.SelectionCount >= 1 && jobIDs.Count == 0)
+                if (currentHandledJobs > jobIDs.Count && !mergeJobsResults || currentHandledJobs >= 1 && jobIDs.Count == 0)
                 {
                     WorkflowModule.Current.ShowNotification(Resources.CreatedJobsTitle, Resources.ErrorCreatingJobs, cancelNotification);
                 }
