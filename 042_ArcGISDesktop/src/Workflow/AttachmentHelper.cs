@@ -55,6 +55,7 @@ namespace ArcGIS.Desktop.Workflow
           JobAttachment newAtt = await AttachmentHelper.RenewLinkedAttachmentAsync(job, fileName, strFullName, id);
           if (newAtt != null)
           {
+            strFullName = Path.Combine(newAtt.Path, newAtt.Name);
             // refresh the linked attachments in the UI
             AttachmentsDockPaneViewModel dockpane = FrameworkApplication.DockPaneManager.Find("esri_workflow_attachmentsDockPane") as AttachmentsDockPaneViewModel;
             if (dockpane == null)
@@ -110,8 +111,9 @@ namespace ArcGIS.Desktop.Workflow
           {
             Process.Start(proc);
           }
-          catch (Exception)
+          catch (Exception err)
           {
+            MessageBox.Show(err.Message, Properties.Resources.Error, MessageBoxButton.OK, MessageBoxImage.Error);
           }
         }
       }
