@@ -164,14 +164,15 @@ namespace ArcGIS.Desktop.Workflow
       }
       if (_job != null)
       {
-        // The filter only narrows. When the new text is empty or shorter than the current one (for
-        // example "abc" then "ab"), items hidden by the longer text may match again, so the list
-        // is reloaded from the job. Otherwise (for example "ab" then "abc") the groups already
-        // shown are filtered again in place.
-        if (searchTxt.Length == 0 || _searchText.Length > searchTxt.Length)
+        // The filter only narrows. When the new text is empty, shorter than the current one (for
+        // example "abc" then "ab") or does not contain it, items hidden by the old text may match
+        // again, so the list is reloaded from the job. Otherwise (for example "ab" then "abc") the
+        // groups already shown are filtered again in place.
+        if (searchTxt.Length == 0 || _searchText.Length > searchTxt.Length
+            || searchTxt.IndexOf(_searchText, StringComparison.CurrentCultureIgnoreCase) < 0)
         {
           this.SearchText = string.IsNullOrEmpty(searchTxt) ? String.Empty : searchTxt;
-          // The stored search is cleared only when the new text is empty. A shorter, non-empty
+          // The stored search is cleared only when the new text is empty. Any other non-empty
           // text is kept so the reload reapplies it in LoadAttachmentsHelper.
           LoadAttachmentsAsync(_job, String.IsNullOrEmpty(searchTxt));
           return;
@@ -431,7 +432,15 @@ namespace ArcGIS.Desktop.Workflow
       // Nothing is deleted unless the user answers Yes.
       if (ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(strPormpt, strTitle, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
       {
-        await _job.DeleteAttachmentAsync(oneAtt.ID, oneAtt.Name);
+        try
+        {
+          await _job.DeleteAttachmentAsync(oneAtt.ID, oneAtt.Name);
+        }
+        catch (Exception delEx)
+        {
+          ArcGIS.Desktop.Framework.Dialogs.MessageBox.Show(delEx.Message, Resources.AttachmentError, MessageBoxButton.OK, MessageBoxImage.Warning);
+          return;
+        }
         // The job is updated first. The pane then drops the matching record, matched by the same
         // attachment instance within the group for its storage type.
         foreach (var attTypes in AttachmentRecs)
