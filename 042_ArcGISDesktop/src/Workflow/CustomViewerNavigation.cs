@@ -127,9 +127,11 @@ namespace ArcGIS.Desktop.Workflow
 			{
 				foreach (KeyValuePair<BasicFeatureLayer, List<long>> pair in results)
 				{
-					// A BasicFeatureLayer that is not a FeatureLayer becomes null here, and the
-					// Search call below then throws.
+					// A BasicFeatureLayer that is not a FeatureLayer becomes null here and is
+					// skipped.
 					FeatureLayer featureLayer = pair.Key as FeatureLayer;
+					if (featureLayer == null)
+						continue;
 					string oidsJoined = string.Join(",", pair.Value.ToArray());
 
 					var queryFilter = new ArcGIS.Core.Data.QueryFilter();
@@ -155,10 +157,9 @@ namespace ArcGIS.Desktop.Workflow
 								// field value of another boxed type makes this cast throw.
 								int oid = (int)row[fid_oidFieldIndex];
 								string jobID = row[fid_jobIDFieldIndex].ToString();
-								// Add throws on a duplicate job ID, so two hit features carrying
-								// the same JOB_ID make the whole popup fail and get logged by
-								// ShowFeatures.
-								jobFeatures.Add(jobID, new Tuple<long, FeatureLayer>(oid, featureLayer));
+								// A duplicate job ID keeps the last hit feature carrying that
+								// JOB_ID.
+								jobFeatures[jobID] = new Tuple<long, FeatureLayer>(oid, featureLayer);
 							}
 						}
 					}
