@@ -293,9 +293,10 @@ namespace ArcGIS.Desktop.Workflow.Dialogs
             if (result == true)
             {
                 var item = browseEnv.SelectedItems.First();
-                // Unlike the folder and file pickers, this path does not run LostFocusCommand, so
-                // the change and error sets are not updated here.
+                // As with the folder and file pickers, this path runs LostFocusCommand, so
+                // the change and error sets are updated here.
                 recSelected.PropValue = item.Path;
+                LostFocusCommand.Execute(fieldIdx);
             }
         }
 
