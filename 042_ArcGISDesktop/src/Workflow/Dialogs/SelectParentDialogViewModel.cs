@@ -201,9 +201,9 @@ namespace ArcGIS.Desktop.Workflow.Dialogs
 						return;
 					}
 
-					// Column 2 matches JOB_TYPE_NAME in the query field list, so a change to the
+					// Column 3 matches JOB_NAME in the query field list, so a change to the
 					// field order must change this index.
-					this.ParentJob = new Tuple<string, string>(item.JobID, item.Values[2].ToString());
+					this.ParentJob = new Tuple<string, string>(item.JobID, item.Values[3].ToString());
 					DialogResult = true;
 				}
 				else if (JobSelectionType == Desktop.Workflow.Dialogs.JobSelectionType.ClearJob)
