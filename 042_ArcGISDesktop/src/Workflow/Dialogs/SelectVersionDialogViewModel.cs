@@ -293,9 +293,9 @@ namespace ArcGIS.Desktop.Workflow.Dialogs
 					return;
 				}
 
-				// Matches on name alone, so when two owners share a name the first version is
-				// used.
-				var item = jobVersions.FirstOrDefault(item2 => item2.Name == SelectedItem.Name);
+				// Matches on name and owner, so versions that share a name under different owners
+				// stay apart.
+				var item = jobVersions.FirstOrDefault(item2 => item2.Name == SelectedItem.Name && item2.Owner == SelectedItem.Owner);
 
 				// Gives "owner.name", e.g. "sde.edit1".
 				JobVersion = $"{item.Owner}.{item.Name}";
