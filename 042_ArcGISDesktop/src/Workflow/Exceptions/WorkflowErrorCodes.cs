@@ -34,7 +34,7 @@ namespace ArcGIS.Desktop.Workflow.Exceptions
         internal static int E_EXT_PROP_NOT_FOUND = GetErrorCode(0xB2B);                  //cant find external property
         internal static int E_TASK_ALREADY_EXISTS = GetErrorCode(0xB2C);                  //Task name already exists
         internal static int E_INVALID_TASK_FILE_PATH = GetErrorCode(0xB2D);
-        internal static int E_TASK_DOES_NOT_EXIST = GetErrorCode(0xB2C);
+        internal static int E_TASK_DOES_NOT_EXIST = GetErrorCode(0xB2E);
         internal static int E_MAP_ALREADY_EXISTS = GetErrorCode(0xB2F);
         internal static int E_CANCELLED_JOB_CREATE = GetErrorCode(0xB30);
 
