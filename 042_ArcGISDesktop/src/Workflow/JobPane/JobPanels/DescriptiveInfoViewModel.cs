@@ -515,9 +515,9 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
     /// </summary>
     public async Task SetJobAsync(Job job, bool bForceRefresh = false)
     {
-      // Setting the same job again does nothing, so unsaved edits are kept; the force flag is not
-      // consulted.
-      if (_job == job)
+      // Setting the same job again does nothing, so unsaved edits are kept, unless a refresh is
+      // forced.
+      if (_job == job && !bForceRefresh)
         return;
 
       // The initializing flag stays set during the whole read so the property setters it triggers
@@ -561,8 +561,8 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
         bool assignmentChanged = false;
         bool ownerChanged = false;
 
-        // The parent ID is copied even when no new parent was chosen, so it holds whatever the
-        // dialog last set.
+        // The parent ID is copied even when no new parent was chosen, so it holds the job's parent
+        // unless the dialog set a new one.
         _job.ParentJobID = _parentJobID;
         _job.Name = JobName;
         _job.Description = JobDescription;
@@ -615,6 +615,8 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
     #region Update status methods
     private async void OpenSelectParentDialogAsync()
     {
+      try
+      {
       using (var vm = new SelectParentDialogViewModel())
       {
         await vm.InitializeAsync(_job.ID);
@@ -630,6 +632,12 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
             ParentJob = dlgResult.Item2;
             SetDirty();
           }
+      }
+      }
+      catch (Exception ex)
+      {
+        Logger.Log(() => $"Error initializing select parent dialog: {ex.Message}", LogLevel.Critical);
+        DialogHelper.ShowDialog(Resources.Error, ex.Message);
       }
     }
 
@@ -698,6 +706,7 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
       JobName = _job.Name;
       JobDescription = _job.Description;
       ParentJob = null;
+      _parentJobID = _job.ParentJobID;
 
       if (!string.IsNullOrEmpty(_job.ParentJobID2))
       {
