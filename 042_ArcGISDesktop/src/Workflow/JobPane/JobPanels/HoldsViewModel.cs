@@ -374,13 +374,13 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 		}
 
 		/// <summary>
-		/// A hold needs a selected type or a typed name; a dependency needs a selected status. Both
-		/// also need the matching privilege and an open, online job.
+		/// A hold needs a selected type or a non-empty typed name; a dependency needs a selected
+		/// status and a job ID. Both also need the matching privilege and an open, online job.
 		/// </summary>
 		private bool CanAdd()
 		{
-			bool hasType = (SelectedHoldType != null || (HoldTypeName != null && !HoldTypeName.Equals(parentViewModel.Path)));
-			bool hasStatus = (SelectedStatus != null && SelectedStatus != null);
+			bool hasType = (SelectedHoldType != null || (!string.IsNullOrEmpty(HoldTypeName) && !HoldTypeName.Equals(parentViewModel.Path)));
+			bool hasStatus = (SelectedStatus != null && !string.IsNullOrEmpty(SelectedJobID));
 
 			if (AddHold) //check Hold requirements
 				return CanManageHold() && hasType;//user has permissions and job is open
