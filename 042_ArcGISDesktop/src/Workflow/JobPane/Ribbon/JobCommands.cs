@@ -46,9 +46,9 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
 
 		void ListenToJobChanges()
 		{
-			// Uses the path of the current jobView, so this throws if no job pane was active when
-			// the button was built.
-			Models.JobsManager manager = WorkflowModule.GetManager<Models.JobsManager>(jobView.Path);
+			// Uses the path of the current jobView, or the module's path if no job pane was active
+			// when the button was built.
+			Models.JobsManager manager = WorkflowModule.GetManager<Models.JobsManager>(jobView?.Path ?? WorkflowModule.Path);
 			manager.JobUpdated += (s, e) =>
 			{
 				// Events arrive for every job the manager tracks, so only those for the job in the
@@ -242,7 +242,7 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
 
 		void ListenToJobChanges(string path = null)
 		{
-			if (path == null) path = jobView.Path;
+			if (path == null) path = jobView?.Path ?? WorkflowModule.Path;
 
 			Models.JobsManager manager = WorkflowModule.GetManager<Models.JobsManager>(path);
 			manager.JobUpdated += (s, e) =>
@@ -590,7 +590,7 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
 
 		void ListenToJobChanges(string path = null)
 		{
-			if (path == null) path = jobView.Path;
+			if (path == null) path = jobView?.Path ?? WorkflowModule.Path;
 
 			Models.JobsManager manager = WorkflowModule.GetManager<Models.JobsManager>(path);
 			manager.JobUpdated += (s, e) =>
