@@ -48,12 +48,12 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
         }
 
         /// <summary>
-        /// With no path, this reads jobView.Path, so a job pane must already be tracked.
+        /// With no path, this reads jobView.Path, or the module's current path if no job pane is tracked.
         /// </summary>
         private void ListenToJobChanges(string path = null)
         {
             if (path == null)
-                path = jobView.Path;
+                path = jobView?.Path ?? WorkflowModule.Path;
             var manager = WorkflowModule.GetManager<JobsManager>(path);
             manager.JobUpdated += (s, e) =>
             {
