@@ -47,8 +47,8 @@ namespace ArcGIS.Desktop.Workflow.JobPane.Ribbon
 
         private void ListenToJobChanges()
         {
-            // Requires jobView to be set; with no active job pane at construction this throws.
-            var manager = WorkflowModule.GetManager<JobsManager>(jobView.Path);
+            // Uses the tracked pane's path, or the module's path until a job pane is tracked.
+            var manager = WorkflowModule.GetManager<JobsManager>(jobView?.Path ?? WorkflowModule.Path);
             manager.JobUpdated += (s, e) =>
             {
                 if (jobView != null && jobView.JobID == e.JobID)
