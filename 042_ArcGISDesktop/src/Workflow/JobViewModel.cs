@@ -217,31 +217,7 @@ namespace ArcGIS.Desktop.Workflow
       jobsManager.JobExecutionStatusChanged += jobExecutionStatusChanged;
       // Refreshes only the workflow-derived fields instead of rereading the whole job; failures
       // are logged, not shown.
-      jobsManager.WorkflowUpdated += async (sender, newJob) =>
-      {
-        if (JobID == newJob.ID)
-        {
-          try
-          {
-            Job.InvalidateWorkflow();
-            Job.CurrentStepInfo = newJob.CurrentStepInfo;
-            IReadOnlyList<string> steps = Job.GetCurrentStepNames();
-            PercentComplete = newJob.PercentageComplete;
-            CurrentStepLabel = String.Join(",", steps);
-            // The step percentage comes from the first current step, and is null when there is
-            // none.
-            StepPercentComplete = newJob.CurrentStepInfo != null && newJob.CurrentStepInfo.Count > 0 ?
-                PercentageUtilities.GetLocalizedPercentage(newJob.CurrentStepInfo[0].PercentComplete) :
-                null;
-            foreach (IJobPanelViewModel vm in TabVMs)
-              await vm.WorkflowUpdatedAsync();
-          }
-          catch (Exception ex)
-          {
-            Logger.Log(() => String.Format("Unable to refresh job {0} : {1}", this.jobID2, ex.Message));
-          }
-        }
-      };
+      jobsManager.WorkflowUpdated += OnWorkflowUpdated;
 
       ShowJobNotesCommand = new RelayCommand(() =>
       {
@@ -314,6 +290,7 @@ namespace ArcGIS.Desktop.Workflow
       JobsManager jobsManager = WorkflowModule.GetManager<JobsManager>(Path);
       jobsManager.JobExecutionStatusChanged -= jobExecutionStatusChanged;
       jobsManager.JobUpdated -= jobUpdated;
+      jobsManager.WorkflowUpdated -= OnWorkflowUpdated;
       ProjectClosingEvent.Unsubscribe(OnProjectClosingAsync);
       ActivePaneChangedEvent.Unsubscribe(OnPaneChanged);
     }
@@ -362,6 +339,32 @@ namespace ArcGIS.Desktop.Workflow
     private async void OnSignOn(AGOLSignOnEventArgs e)
     {
       await UpdateLoginState(e.SignOn, e.PortalURL);
+    }
+
+    private async void OnWorkflowUpdated(object sender, Job newJob)
+    {
+      if (JobID == newJob.ID)
+      {
+        try
+        {
+          Job.InvalidateWorkflow();
+          Job.CurrentStepInfo = newJob.CurrentStepInfo;
+          IReadOnlyList<string> steps = Job.GetCurrentStepNames();
+          PercentComplete = newJob.PercentageComplete;
+          CurrentStepLabel = String.Join(",", steps);
+          // The step percentage comes from the first current step, and is null when there is
+          // none.
+          StepPercentComplete = newJob.CurrentStepInfo != null && newJob.CurrentStepInfo.Count > 0 ?
+              PercentageUtilities.GetLocalizedPercentage(newJob.CurrentStepInfo[0].PercentComplete) :
+              null;
+          foreach (IJobPanelViewModel vm in TabVMs)
+            await vm.WorkflowUpdatedAsync();
+        }
+        catch (Exception ex)
+        {
+          Logger.Log(() => String.Format("Unable to refresh job {0} : {1}", this.jobID2, ex.Message));
+        }
+      }
     }
 
     private async Task UpdateLoginState(SignOn signOn, string URL)
@@ -485,7 +488,7 @@ namespace ArcGIS.Desktop.Workflow
     {
       UserDetails user = WorkflowModule.GetUser(Path);
       // Nothing to do when the job is already assigned to this user, compared case-insensitively.
-      if (Job == null || Job.AssignedTo.Equals(user.UserName, StringComparison.CurrentCultureIgnoreCase))
+      if (Job == null || string.Equals(Job.AssignedTo, user.UserName, StringComparison.CurrentCultureIgnoreCase))
         return;
       if (Job.CanUserAssignJob(user))
       {
@@ -510,6 +513,11 @@ namespace ArcGIS.Desktop.Workflow
     /// stops the rest and shows one error.
     /// </summary>
     internal async void SaveJobPropertiesAsync()
+    {
+      await SaveJobPropertiesTaskAsync();
+    }
+
+    private async Task SaveJobPropertiesTaskAsync()
     {
       try
       {
@@ -546,7 +554,7 @@ namespace ArcGIS.Desktop.Workflow
     /// The job is not reread here. The refresh is raised through the JobsManager by ID2 and comes
     /// back through its JobUpdated event.
     /// </summary>
-    internal void RefreshJob(bool promptUserToSave = true, bool bForceRefresh = false)
+    internal async void RefreshJob(bool promptUserToSave = true, bool bForceRefresh = false)
     {
       if (Job == null)
         return;
@@ -554,7 +562,7 @@ namespace ArcGIS.Desktop.Workflow
       {
         var result = GetUserSaveResponse(true);
         if (result == MessageBoxResult.Yes)
-          SaveJobPropertiesAsync();
+          await SaveJobPropertiesTaskAsync();
         else if (result == MessageBoxResult.Cancel)
           return;
       }
