@@ -51,7 +51,7 @@ namespace ArcGIS.Desktop.Workflow.Models.Exceptions
 
         internal static int E_INVALID_TASK_FILE_PATH = GetErrorCode(0xB2D); //2861
 
-        internal static int E_TASK_DOES_NOT_EXIST = GetErrorCode(0xB2C); //2860
+        internal static int E_TASK_DOES_NOT_EXIST = GetErrorCode(0xB2E); //2862
 
         internal static int E_MAP_ALREADY_EXISTS = GetErrorCode(0xB2F); //2863
 
