@@ -45,10 +45,11 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
           // Indexes level 0 directly, so at least one display field must have been set.
           DisplayFields[0].SelectedField = null;
           int fieldCount = DisplayFields.Count;
-          if (fieldCount == 1)
-            return;
-          for (int index = 1; index < fieldCount; index++)
-            DisplayFields[index].ClearFieldItems();
+          if (fieldCount > 1)
+          {
+            for (int index = 1; index < fieldCount; index++)
+              DisplayFields[index].ClearFieldItems();
+          }
         }
         PropertyChangeHelper(nameof (DisplayValue));
       }
