@@ -558,9 +558,9 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
         return new Tuple<bool, string>(false, reason);
       }
 
-      // A user passes when they are either the assignee or the owner. A null AssignedTo or OwnedBy
+      // A user passes when they are either the assignee or the owner. A null OwnedBy
       // throws here.
-      if (!AssignedTo.Equals(user.UserName, StringComparison.CurrentCultureIgnoreCase) &&
+      if (!string.Equals(AssignedTo, user.UserName, StringComparison.CurrentCultureIgnoreCase) &&
           !OwnedBy.Equals(user.UserName, StringComparison.CurrentCultureIgnoreCase))
       {
         reason = Resources.UserCantEditJob;
@@ -596,7 +596,7 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
 
       // Unlike creation, deletion on a held job has no privilege override, and closed or offline
       // jobs are not checked.
-      if (!AssignedTo.Equals(user.UserName, StringComparison.CurrentCultureIgnoreCase) &&
+      if (!string.Equals(AssignedTo, user.UserName, StringComparison.CurrentCultureIgnoreCase) &&
           !OwnedBy.Equals(user.UserName, StringComparison.CurrentCultureIgnoreCase))
         return result;
 
@@ -1038,7 +1038,7 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
       // step that is not already current.
       var allSteps = new List<string>(allCurrentSteps);
       var isCurrentStep = allSteps.Contains(stepID);
-      var assignedToUser = AssignedTo.Equals(username, StringComparison.CurrentCultureIgnoreCase);
+      var assignedToUser = string.Equals(AssignedTo, username, StringComparison.CurrentCultureIgnoreCase);
       var canSetStep = user.HasPrivilege("CanSetStep");
 
       return assignedToUser && !isCurrentStep && canSetStep;
