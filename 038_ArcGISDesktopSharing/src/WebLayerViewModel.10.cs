@@ -586,6 +586,7 @@ namespace ArcGIS.Desktop.Sharing
 					{
 					}
 				}
+				regKey.Close();
 			}
 
 			_avoidWriteCIMSymbolsToWebLayer = OfflineServiceDefinition || (DockPaneVM.IsPortal && DockPaneVM.PortalVersion < new Version("10.3")); // set 10.2 on-premise default property
