@@ -181,9 +181,10 @@ namespace ArcGIS.Desktop.Sharing
 
       await InitForOfflineSD();
       await GetServerFolders(this._selectedFederatedServer);
-      // Set after GetServerFolders. Without a federated server it keeps the standalone connection
-      // that InitForOfflineSD stored for an offline definition, and is -1 otherwise.
-      _serverConnectionID = (SelectedFederatedServer == null ? (OfflineServiceDefinition ? _serverConnectionID : -1) : SelectedFederatedServer.Index);
+      // Set after GetServerFolders, except offline, which keeps the standalone connection that
+      // InitForOfflineSD stored. It is -1 when no federated server exists.
+      if (!OfflineServiceDefinition)
+        _serverConnectionID = (SelectedFederatedServer == null ? -1 : SelectedFederatedServer.Index);
       UpdateValidFederateServerInfo("GeocodeServer");
       NotifyPropertyChanged(() => SelectedFederatedServer);
       string[] folders = await GetAllPortalFolders();
