@@ -219,8 +219,10 @@ namespace ArcGIS.Desktop.Sharing
             await this.InitForOfflineSD();
 
             await GetServerFolders(_selectedFederatedServer);
-            // -1 marks that no server is selected.
-            _serverConnectionID = SelectedFederatedServer != null ? SelectedFederatedServer.Index : (OfflineServiceDefinition ? _serverConnectionID : -1);
+            // -1 marks that no server is selected. Offline keeps the standalone connection that
+            // InitForOfflineSD stored.
+            if (!OfflineServiceDefinition)
+                _serverConnectionID = SelectedFederatedServer != null ? SelectedFederatedServer.Index : -1;
             UpdateValidFederateServerInfo("GeodataServer");
             NotifyPropertyChanged("SelectedFederatedServer");
 
