@@ -23,13 +23,16 @@ namespace ArcGIS.Desktop.Internal.TaskAssistant
         public TaskAssistantView()
         {
             this.InitializeComponent();
-            // The view attaches to each new view model and registers itself as that model's View.
+            // The view attaches to each new view model (and detaches from the old one) and registers
+            // itself as that model's View.
             // A null context or one that is not a TaskAssistantViewModel is ignored.
             this.DataContextChanged += this.TaskAssistantView_DataContextChanged;
         }
 
         private void TaskAssistantView_DataContextChanged(Object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (e.OldValue is TaskAssistantViewModel oldViewModel)
+                oldViewModel.PropertyChanged -= this.vm_PropertyChanged;
             if (this.ViewModel != null)
             {
                 this.ViewModel.PropertyChanged += this.vm_PropertyChanged;
