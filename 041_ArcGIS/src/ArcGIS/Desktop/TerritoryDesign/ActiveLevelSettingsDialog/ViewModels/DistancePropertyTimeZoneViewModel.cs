@@ -28,6 +28,13 @@ namespace ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels
             return Title;
         }
 
+        /// <summary>
+        /// Items compare by IsUTC, so the item SetIsUTC builds matches the combo box's own item.
+        /// </summary>
+        public override bool Equals(object obj) => obj is TimeZoneItem other && other.IsUTC == IsUTC;
+
+        public override int GetHashCode() => IsUTC.GetHashCode();
+
         public bool IsUTC { get; private set; }
     }
 
