@@ -13,11 +13,12 @@ namespace ArcGIS.Desktop.Workflow.Dialogs
     internal class MLTFieldViewModel : PropertyChangedBase, System.ComponentModel.IDataErrorInfo
     {
         private ObservableCollection<KeyValuePair<object,String>> fieldItems = new ObservableCollection<KeyValuePair<object, String>>();
+        private ReadOnlyObservableCollection<KeyValuePair<object, String>> readOnlyFieldItems;
         /// <summary>
-        /// Each read wraps the live list in a new read-only view, so callers see later changes but
+        /// Wraps the live list once in a read-only view and reuses it, so callers see later changes but
         /// cannot edit it.
         /// </summary>
-        public System.Collections.ObjectModel.ReadOnlyObservableCollection<KeyValuePair<object, String>> FieldItems => new ReadOnlyObservableCollection<KeyValuePair<object, String>>(fieldItems);
+        public System.Collections.ObjectModel.ReadOnlyObservableCollection<KeyValuePair<object, String>> FieldItems => readOnlyFieldItems ?? (readOnlyFieldItems = new ReadOnlyObservableCollection<KeyValuePair<object, String>>(fieldItems));
 
         public MLTFieldViewModel() : base()
         {

@@ -101,14 +101,19 @@ namespace ArcGIS.Desktop.Workflow.Utilities
             // Paths are normalised here but not in the static SetService or Clear, so callers of
             // those must pass an already normalised path.
             path = WorkflowModule.NormalizePath(path);
-            // The static dictionary is not locked; a registry is created lazily with the default
+            // The static dictionary is locked here; a registry is created lazily with the default
             // wrappers on first lookup for a path.
-            if (!connections.ContainsKey(path))
+            ServiceRegistry registry;
+            lock (connections)
             {
-                connections[path] = new ServiceRegistry(path);
+                if (!connections.ContainsKey(path))
+                {
+                    connections[path] = new ServiceRegistry(path);
+                }
+                registry = connections[path];
             }
 
-            return connections[path].Find<T>();
+            return registry.Find<T>();
         }
 
         internal static void SetService<T>(string path, Func<T> serviceFactoryMethod)

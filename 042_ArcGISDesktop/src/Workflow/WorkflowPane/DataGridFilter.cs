@@ -61,7 +61,7 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane
             }
         }
 
-        public static void SetFilterText(DependencyObject element, ReadOnlyObservableCollection<DataGridColumn> value)
+        public static void SetFilterText(DependencyObject element, string value)
         {
             element.SetValue(FilterProperty, value);
         }

@@ -681,7 +681,7 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane
                 {
                     // The new one has changed, then initialize
                     UninitializeInternal();
-                    await InitializeAsync();
+                    await InitializeInternalAsync();
                 }
 
                 HasWarning = false;

@@ -30,7 +30,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkerPane
                     bool proceed = vm.ProceedToNext;
                     // The job must be assigned to the signed-in workflow user before its step can
                     // be finished or completed; the name compare ignores case.
-                    if (!job.AssignedTo.Equals(WorkflowModule.GetWorkflowUsername(vm.Path), StringComparison.CurrentCultureIgnoreCase))
+                    if (!string.Equals(job.AssignedTo, WorkflowModule.GetWorkflowUsername(vm.Path), StringComparison.CurrentCultureIgnoreCase))
                     {
                         await AssignToCurrentUser(job.ID, vm);
                     }

@@ -25,7 +25,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkerPane
                 var job = vm?.CurJob;
                 if (IsEnabled && job != null)
                 {
-                    if (!job.AssignedTo.Equals(WorkflowModule.GetWorkflowUsername(vm.Path), StringComparison.CurrentCultureIgnoreCase))
+                    if (!string.Equals(job.AssignedTo, WorkflowModule.GetWorkflowUsername(vm.Path), StringComparison.CurrentCultureIgnoreCase))
                     {
                         await AssignToCurrentUser(job.ID, vm);
                     }

@@ -46,7 +46,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.WorkflowPane
             }
         }
 
-        public static void SetFilterText(DependencyObject element, ReadOnlyObservableCollection<DataGridColumn> value)
+        public static void SetFilterText(DependencyObject element, string value)
         {
             element.SetValue(FilterProperty, value);
         }

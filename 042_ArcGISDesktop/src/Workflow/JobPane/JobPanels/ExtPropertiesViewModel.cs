@@ -163,9 +163,9 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 
 		public async Task SetJobAsync(Job inJob, bool bForceRefresh)
 		{
-			// Reference comparison; the same job object skips reloading even when a forced refresh
+			// Reference comparison; the same job object skips reloading unless a forced refresh
 			// is requested.
-			if (job == inJob) //No need to reload extended properties as the job object hasn't changed
+			if (job == inJob && !bForceRefresh) //No need to reload extended properties as the job object hasn't changed
 				return;
 
 			job = inJob;
@@ -287,11 +287,17 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 					// Change tracking is paused while each value is restored so the restore is not
 					// recorded as a new edit; errors are still rechecked.
 					isTrackingChanges = false;
-					curSetToRevert.PropValue = curPropSets[changedIdx];
-					if(curSetToRevert is AuxRecordFieldValueList curListSetToRevert)
-						await curListSetToRevert.Revert();
-					errorCheck_PropertyChanged(changedIdx);
-					isTrackingChanges = true;
+					try
+					{
+						curSetToRevert.PropValue = curPropSets[changedIdx];
+						if(curSetToRevert is AuxRecordFieldValueList curListSetToRevert)
+							await curListSetToRevert.Revert();
+						errorCheck_PropertyChanged(changedIdx);
+					}
+					finally
+					{
+						isTrackingChanges = true;
+					}
 				}
 
 				// Replaced after the loop rather than cleared inside it, since the set is being

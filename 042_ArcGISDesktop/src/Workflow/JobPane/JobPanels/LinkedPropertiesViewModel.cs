@@ -273,9 +273,9 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
 
         public async Task SetJobAsync(Job inJob, bool bForceRefresh)
         {
-            // Setting the same job again does nothing, so a forced refresh of the same job object
-            // is skipped as well.
-            if (job == inJob) return;
+            // Setting the same job again does nothing, unless a forced refresh of the same job
+            // object is asked for.
+            if (job == inJob && !bForceRefresh) return;
 
             job = inJob;
 
@@ -472,11 +472,17 @@ namespace ArcGIS.Desktop.Workflow.JobPane.JobPanels
                 {
                     var recordFieldValue = recFieldValueMap[auxChangedIdx];
                     isTrackingChanges = false;
-                    recordFieldValue.PropValue = curPropSets[auxChangedIdx];
-                    if (recordFieldValue is AuxRecordFieldValueList)
-                        await ((AuxRecordFieldValueList)recordFieldValue).Revert();
-                    errorCheck_PropertyChanged(auxChangedIdx);
-                    isTrackingChanges = true;
+                    try
+                    {
+                        recordFieldValue.PropValue = curPropSets[auxChangedIdx];
+                        if (recordFieldValue is AuxRecordFieldValueList)
+                            await ((AuxRecordFieldValueList)recordFieldValue).Revert();
+                        errorCheck_PropertyChanged(auxChangedIdx);
+                    }
+                    finally
+                    {
+                        isTrackingChanges = true;
+                    }
                 }
 
                 // A new set replaces the old one because it was being iterated.

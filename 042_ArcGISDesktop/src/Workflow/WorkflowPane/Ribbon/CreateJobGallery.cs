@@ -126,10 +126,14 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
                     this.Enabled = false;
                     this.DisabledTooltip = Properties.Resources.NoConfiguredJobTemplates;
                 }
+                else
+                {
+                    this.Enabled = true;
+                }
 
-                // The null-conditional only guards the call, not the await: if no connection item
-                // exists the awaited task is null and this throws, ending in the catch below.
-                ISet<string> favs = await WorkflowModule.GetConnectionItem(Path)?.GetStoredFavoriteJobTypesAsync();
+                // With no connection item there are no favorites.
+                var connectionItem = WorkflowModule.GetConnectionItem(Path);
+                ISet<string> favs = connectionItem == null ? null : await connectionItem.GetStoredFavoriteJobTypesAsync();
                 if (favs == null)
                 {
                     favs = new HashSet<string>();
@@ -307,7 +311,7 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
                 var jobIDs = new List<string>();
 
                 bool merge = FrameworkApplication.State.Contains("esri_workflow_mapPaneMergeState");
-                int selCount = GetSelectedFeatures(activeMap);
+                int selCount = await Task.Run(() => GetSelectedFeatures(activeMap));
                 // Merging produces a single job, so the many-jobs confirmation only applies when
                 // each selected feature may become its own job.
                 if (!merge && selCount > CREATE_JOB_UPPER_BOUND)
@@ -338,11 +342,11 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
                     jobIDs = new List<string>(jobs);
                 }
 
-                // Reports a failure when fewer jobs came back than features are selected
-                // (unmerged), or when a selection produced no jobs at all; note this uses the
-                // map's full selection count, not the filtered count.
-                if ((activeMap.SelectionCount > jobIDs.Count && !merge) ||
-                    (activeMap.SelectionCount >= 1 && jobIDs.Count == 0))
+                // Reports a failure when fewer jobs came back than counted features are selected
+                // (unmerged), or when a selection produced no jobs at all; this uses the filtered
+                // count, not the map's full selection count.
+                if ((selCount > jobIDs.Count && !merge) ||
+                    (selCount >= 1 && jobIDs.Count == 0))
                 {
                     FrameworkApplication.AddNotification(new Framework.Notification
                     {

@@ -200,9 +200,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 
 		public async Task SetJobAsync(Job inJob, bool bForceRefresh)
 		{
-			// Passing the same job again does nothing, so a refresh with the same instance keeps
-			// unsaved edits even when bForceRefresh is set.
-			if (job == inJob)
+			// Passing the same job again does nothing unless bForceRefresh asks for a reload.
+			if (job == inJob && !bForceRefresh)
 			{
 				return;
 			}
@@ -361,14 +360,20 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.JobPanels
 					var aux = recFieldValueMap[auxChangedIdx];
 
 					isTrackingChanges = false;
-					aux.PropValue = curPropSets[auxChangedIdx];
-
-					if (aux is AuxRecordFieldValueList)
+					try
 					{
-						await ((AuxRecordFieldValueList) aux).Revert();
+						aux.PropValue = curPropSets[auxChangedIdx];
+
+						if (aux is AuxRecordFieldValueList)
+						{
+							await ((AuxRecordFieldValueList) aux).Revert();
+						}
+						errorCheck_PropertyChanged(auxChangedIdx);
 					}
-					errorCheck_PropertyChanged(auxChangedIdx);
-					isTrackingChanges = true;
+					finally
+					{
+						isTrackingChanges = true;
+					}
 				}
 				// This is replaced after the loop, because changing the set while enumerating it
 				// would throw.

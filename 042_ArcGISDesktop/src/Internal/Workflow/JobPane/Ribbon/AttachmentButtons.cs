@@ -31,8 +31,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
                 UpdateButtonState();
             }
 
-            // Subscriptions go to the jobs manager for the job view's path, so this call reads
-            // jobView.Path and needs a job view to be active when the button is built.
+            // Subscriptions go to the jobs manager for the job view's path, or for the module's
+            // path when no job view is active.
             ListenToJobChanges();
             // A new connection brings a different jobs manager, so handlers are attached again.
             // Handlers on earlier managers are not removed.
@@ -44,7 +44,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
 
         private void ListenToJobChanges()
         {
-            var jobsManager = WorkflowModule.GetManager<ArcGIS.Desktop.Workflow.Models.JobsManager>(jobView.Path);
+            var jobsManager = WorkflowModule.GetManager<ArcGIS.Desktop.Workflow.Models.JobsManager>(jobView != null ? jobView.Path : WorkflowModule.Path);
             jobsManager.JobUpdated += (s, e) =>
             {
                 // Managers raise events for every job; only events for the job shown in the
@@ -163,7 +163,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
 
         private void ListenToJobChanges()
         {
-            var jobsManager = WorkflowModule.GetManager<ArcGIS.Desktop.Workflow.Models.JobsManager>(jobView.Path);
+            var jobsManager = WorkflowModule.GetManager<ArcGIS.Desktop.Workflow.Models.JobsManager>(jobView != null ? jobView.Path : WorkflowModule.Path);
             jobsManager.JobUpdated += (s, e) =>
             {
                 if (this.jobView != null && this.jobView.JobID == e.JobID)

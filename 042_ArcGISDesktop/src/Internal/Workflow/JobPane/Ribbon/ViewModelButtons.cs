@@ -66,7 +66,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
             }
 
             // Runs after the active-pane check so jobView may be set; with no job pane active,
-            // jobView is null and reading its Path throws here.
+            // the module's path is used.
             ListenToJobChanges();
 
             // After a connection change, subscribes to the jobs manager for the new path. Handlers
@@ -81,7 +81,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.JobPane.Ribbon
         {
             if( path == null )
             {
-                path = jobView.Path;
+                path = jobView != null ? jobView.Path : WorkflowModule.Path;
             }
 
             JobsManager manager = ArcGIS.Desktop.Workflow.WorkflowModule.GetManager<JobsManager>( path );
