@@ -58,8 +58,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
 
                 removingLayoutToken = ProjectItemRemovingEvent.Subscribe(e => {
                     // Each removed item is checked by its project path, which is the key a layout
-                    // lock is stored under.
-                    var layouts = e?.ProjectItems?.OfType<IProjectItem>()?.Select(i => i.GetInfo()?.Path);
+                    // lock is stored under. Items with no info have no path and are skipped.
+                    var layouts = e?.ProjectItems?.OfType<IProjectItem>()?.Select(i => i.GetInfo()?.Path).Where(p => p != null);
                     if (layouts != null && layouts.Any())
                     {
                         foreach (var layout in layouts)
