@@ -39,15 +39,20 @@ namespace ArcGIS.Desktop.Internal.Mapping.Symbology
     /// </summary>
     internal static IToolUpdateColorCallback ToolUpdateColorCallback { get; set; }
 
+    protected override void OnUpdate()
+    {
+      // The framework updates a tool just before making it current, so the tool current then is
+      // the one ResetPreviousToolAsync restores.
+      if (FrameworkApplication.CurrentTool != EyedropperToolId)
+        _previousTool = FrameworkApplication.CurrentTool;
+      base.OnUpdate();
+    }
+
     protected override Task OnActivateAsync(bool active)
     {      
       base.OnActivateAsync(active);
       if (active)
       {
-        // Recorded before any early return, so ResetPreviousToolAsync can restore it even when the
-        // view is not ready.
-        _previousTool = FrameworkApplication.CurrentTool;
-
         //get the active map view.
         if (!(FrameworkApplication.Panes.ActivePane is ViewerPaneViewModel viewPane))
           return Task.CompletedTask;
