@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ArcGIS.Desktop.Internal.Mapping;
 using ArcGIS.Desktop.Mapping;
 using ArcGIS.Desktop.Sharing;
@@ -27,6 +28,24 @@ namespace Tests.ArcGISDesktopSharing
       Assert.True(SharingUtilities.IsFeatureServiceSupportedLayer(0, "", roads));
       Assert.False(SharingUtilities.IsFeatureServiceSupportedLayer(0, "", stops));
       Assert.False(SharingUtilities.IsFeatureServiceSupportedLayer(0, "", Typed(new RasterLayer(), "CIMRasterLayer")));
+    }
+
+    // Job: the standalone tables that sharing takes from a group layer: a table in a group nested two deep is taken once.
+    [Fact]
+    public void GroupLayerTables_AreTakenOnceFromNestedGroups()
+    {
+      var top = new GroupLayer();
+      var middle = new GroupLayer();
+      var inner = new GroupLayer();
+      var stops = new StandaloneTable();
+      inner.InternalStandaloneTables.Add(stops);
+      middle.InternalLayers.Add(inner);
+      top.InternalLayers.Add(middle);
+
+      var tables = new List<StandaloneTable>();
+      SharingUtilities.CheckTablesFromGroupLayer(top, ref tables);
+
+      Assert.Equal(new[] { stops }, tables);
     }
   }
 }
