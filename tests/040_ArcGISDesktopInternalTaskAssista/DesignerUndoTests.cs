@@ -27,5 +27,22 @@ namespace Tests.ArcGISDesktopTaskAssistant
       Assert.Empty(a.PostQA);
       Assert.Equal("B", b.Name);
     }
+
+    // Undoing puts a palette's steps back as a new list, and the palette tells its views so.
+    [Fact]
+    public void UndoingAPaletteChangeTellsThePalettesViews()
+    {
+      var file = new TaskAssistantFile(null, XDocument.Parse("<tasks><task name=\"T\"><palette name=\"P\" tooltip=\"\"><step name=\"A\"/></palette></task></tasks>"));
+      var copy = (TaskAssistantFile)file.Clone();
+      var palette = (TaskAssistantPalette)file.Tasks[0].Items[0];
+      palette.Items.Add(new TaskAssistantStep("B"));
+      var changed = new System.Collections.Generic.List<string>();
+      palette.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+      file.RestoreSteps(copy);
+
+      Assert.Equal("A", Assert.Single(palette.Items).Name);
+      Assert.Contains("Items", changed);
+    }
   }
 }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using ArcGIS.Desktop.Internal.TaskAssistant;
 using Xunit;
@@ -58,6 +59,33 @@ namespace Tests.ArcGISDesktopTaskAssistant
       Assert.Null(read.Item2);
       Assert.NotEmpty(read.Item4);
       Directory.Delete(dir, true);
+    }
+
+    // Error path: the reader itself refuses a damaged archive (and a download) with false and a message, not an exception.
+    [Fact]
+    public async Task TheReaderRefusesADamagedArchiveWithAMessage()
+    {
+      string dir = Directory.CreateTempSubdirectory().FullName;
+      string fileName = Path.Combine(dir, "broken" + TaskConstants.TaskFileExtWithDot);
+      File.WriteAllText(fileName, "no archive");
+
+      var helper = new TaskFileHelper(fileName);
+      Assert.False(helper.ReadLocalTaskFile());
+      Assert.NotEmpty(helper.ErrorMessage);
+      var online = new TaskFileHelper(fileName);
+      Assert.False(await online.ReadLocalOrOnlineTaskFile());
+      Assert.NotEmpty(online.ErrorMessage);
+      Directory.Delete(dir, true);
+    }
+
+    // Error path: a path that is neither a file nor an address is refused with a message.
+    [Fact]
+    public async Task AMissingTaskFileIsRefusedWithAMessage()
+    {
+      var helper = new TaskFileHelper(Path.Combine(Directory.CreateTempSubdirectory().FullName, "missing" + TaskConstants.TaskFileExtWithDot));
+
+      Assert.False(await helper.ReadLocalOrOnlineTaskFile());
+      Assert.NotEmpty(helper.ErrorMessage);
     }
   }
 }
