@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using ArcGIS.Core.CIM;
 using ArcGIS.Desktop.TerritoryDesign.ActiveLevelSettingsDialog.ViewModels;
@@ -35,6 +36,20 @@ namespace Tests.TerritoryDesign
             Assert.False(string.IsNullOrEmpty(driving.TravelModeJson));
             Assert.Equal(driving, new DistanceTypeItem(new NetworkTravelMode { Name = "Driving Time", ImpedanceAttributeName = "Miles", TimeAttributeName = "Minutes" }));
             Assert.NotEqual(straight, driving);
+        }
+
+        // A new item for the same unit, as a stored setting gives it (the unit enums are embedded
+        // interop types, so they are passed on by reflection).
+        private static object BuiltAgain(object item) => System.Activator.CreateInstance(item.GetType(), item.GetType().GetProperty("Unit").GetValue(item));
+
+        [Fact]
+        public void UnitListsFindAnItemBuiltAgainForTheSameUnit()
+        {
+            // A combo box finds its selected item in its list by object equality.
+            var searchUnits = new List<object>(ActiveLevelSettingsDistanceParametersPageViewModel.EsriUnitItems);
+            Assert.True(searchUnits.Contains(BuiltAgain(searchUnits[^1])));
+            var measureUnits = new List<object>(DistancePropertyDistanceTypeViewModel.DistanceUnits);
+            Assert.True(measureUnits.Contains(BuiltAgain(measureUnits[^1])));
         }
     }
 }
