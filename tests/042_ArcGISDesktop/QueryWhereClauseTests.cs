@@ -29,5 +29,37 @@ namespace Tests.Workflow
       Assert.Equal("JTX_JOBS.JOB_ID=JTX_HOLDS.JOB_ID AND JTX_JOBS.ASSIGNED_TO=JTX_USERS.USER_NAME AND JTX_HOLDS.HOLD_TYPE=2", where);
       Assert.Equal("JTX_JOBS.JOB_NAME LIKE 'A%'", QueryUtilities.GetStandardWhereClause("", "JTX_JOBS.JOB_NAME LIKE 'A%'"));
     }
+
+    // A join whose text lies inside a longer join already in the clause is still a join of its own and is kept.
+    [Fact]
+    public void AJoinInsideALongerJoinIsKept()
+    {
+      var walker = new SchemaXMLWalker(() => null);
+      var joinMap = new Dictionary<SchemaField, SchemaField>
+      {
+        { new SchemaField { FieldFullName = "PARCELS.OWNER" }, new SchemaField { FieldFullName = "PARCELS.JOB_ID_OLD", JoinKey = "JTX_JOBS.JOB_ID" } },
+        { new SchemaField { FieldFullName = "PARCELS.AREA" }, new SchemaField { FieldFullName = "PARCELS.JOB_ID", JoinKey = "JTX_JOBS.JOB_ID" } },
+      };
+
+      Assert.Equal("JTX_JOBS.JOB_ID=PARCELS.JOB_ID_OLD AND JTX_JOBS.JOB_ID=PARCELS.JOB_ID", QueryUtilities.GetStandardSystemWhereClause(walker, joinMap));
+    }
+
+    // A date literal for a query keeps colons in its time whatever the culture's time separator, so the DBMS reads it.
+    [Fact]
+    public void ADateLiteralUsesColonsInItsTimeUnderAnyCulture()
+    {
+      var culture = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+      culture.DateTimeFormat.TimeSeparator = ".";
+      var saved = System.Globalization.CultureInfo.CurrentCulture;
+      System.Globalization.CultureInfo.CurrentCulture = culture;
+      try
+      {
+        Assert.Equal("TO_DATE('02-01-2020 13:05:00', 'MM-DD-YYYY HH24:MI:SS')", JTXUtilities.GenerateDBMSDate(1, new System.DateTime(2020, 2, 1, 13, 5, 0)));
+      }
+      finally
+      {
+        System.Globalization.CultureInfo.CurrentCulture = saved;
+      }
+    }
   }
 }
