@@ -158,9 +158,9 @@ namespace ArcGIS.Desktop.Sharing
 		private RelayCommand _browseAOIFeatureClassCmd;
 		private RelayCommand _buildTilesCmd;
 		private RelayCommand _estimateCacheSizeCmd;
-		private ObservableCollection<ArcGIS.Desktop.Mapping.Layer> _validLayerList;
-		private ObservableCollection<ArcGIS.Desktop.Mapping.StandaloneTable> _validTableList;
-		private ObservableCollection<object> _additionalFSItemList;
+		private ObservableCollection<ArcGIS.Desktop.Mapping.Layer> _validLayerList = new ObservableCollection<ArcGIS.Desktop.Mapping.Layer>();
+		private ObservableCollection<ArcGIS.Desktop.Mapping.StandaloneTable> _validTableList = new ObservableCollection<ArcGIS.Desktop.Mapping.StandaloneTable>();
+		private ObservableCollection<object> _additionalFSItemList = new ObservableCollection<object>();
 		private ServiceItemViewModel _additionalFeatureService;
 		private ObservableCollection<LayerItem> _layerItems;
 		private ObservableCollection<TableItem> _tableItems;
