@@ -138,14 +138,16 @@ namespace ArcGIS.Desktop.Workflow.Models.JobModels
             {
                 cursor.MoveNext();
 
-                ArcGIS.Core.Data.Row row = cursor.Current;
-                if (row == null)
+                using (ArcGIS.Core.Data.Row row = cursor.Current)
                 {
-                    Logger.Log(() => "Unable to find multi-level table list with store field using " + whereClause);
-                    return null;
-                }
+                    if (row == null)
+                    {
+                        Logger.Log(() => "Unable to find multi-level table list with store field using " + whereClause);
+                        return null;
+                    }
 
-                return displayFields.Select(x => row[x].ToString()).ToList();
+                    return displayFields.Select(x => row[x]?.ToString()).ToList();
+                }
             }
         }
     }
