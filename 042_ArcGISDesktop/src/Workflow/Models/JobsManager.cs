@@ -529,7 +529,7 @@ namespace ArcGIS.Desktop.Workflow.Models
 					JobModels.Job job = await GetJobAsync(jobIDs[i]);
 					// Jobs that are already closed or unavailable are skipped and returned to the
 					// caller. The service receives only the rest, which may be an empty array.
-					if (job.Stage == JobStage.Closed || job.IsUnavailable)
+					if (job == null || job.Stage == JobStage.Closed || job.IsUnavailable)
 					{
 						jobIDsCanNotCloseList.Add(jobIDs[i]);
 					}
@@ -568,7 +568,7 @@ namespace ArcGIS.Desktop.Workflow.Models
 					JobModels.Job job = await GetJobAsync(jobIDs[i]);
 					// Only closed, available jobs are reopened. Everything else is returned as not
 					// reopened.
-					if (job.Stage != JobStage.Closed || job.IsUnavailable)
+					if (job == null || job.Stage != JobStage.Closed || job.IsUnavailable)
 					{
 						jobIDsCanNotReopenList.Add(jobIDs[i]);
 					}
@@ -1183,6 +1183,7 @@ namespace ArcGIS.Desktop.Workflow.Models
 								TableDefinition listTblDef = activeTable.GetDefinition();
 								int displayIndex = listTblDef.FindField((oneAuxField as AuxRecordFieldValueList).DisplayField);
 								int storeIndex = listTblDef.FindField((oneAuxField as AuxRecordFieldValueList).StoreField);
+								listTblDef.Dispose();
 
 								if (displayIndex >= 0 && storeIndex >= 0)
 								{
@@ -1522,6 +1523,7 @@ namespace ArcGIS.Desktop.Workflow.Models
 									TableDefinition listTblDef = activeTable.GetDefinition();
 									int displayIndex = listTblDef.FindField((oneAuxField as AuxRecordFieldValueList).DisplayField);
 									int storeIndex = listTblDef.FindField((oneAuxField as AuxRecordFieldValueList).StoreField);
+									listTblDef.Dispose();
 
 									if (displayIndex >= 0 && storeIndex >= 0)
 									{
