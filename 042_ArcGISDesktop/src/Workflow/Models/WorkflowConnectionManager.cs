@@ -69,8 +69,7 @@ namespace ArcGIS.Desktop.Workflow.Models
       }
 
       (this as IInternalWorkflowManager).Path = path;
-      if (WorkflowModule.IsServerPath(path))
-        this.isServerConnection = true;
+      this.isServerConnection = WorkflowModule.IsServerPath(path);
 
       // if we are still in the process of disconnected then we can't connect
       if (this.disconnectionTask != null)
@@ -138,9 +137,15 @@ namespace ArcGIS.Desktop.Workflow.Models
       }
       finally
       {
-        // Cleared on success and failure alike so the next connect after a failure starts a new
-        // task instead of rethrowing the old result.
-        this.connectionTask = null;
+        // Cleared by the master on success and failure alike so the next connect after a failure
+        // starts a new task instead of rethrowing the old result.
+        if (isMasterConnectionTask)
+        {
+          lock (this.connectionLockObj)
+          {
+            this.connectionTask = null;
+          }
+        }
       }
     }
 
@@ -386,6 +391,7 @@ namespace ArcGIS.Desktop.Workflow.Models
       // The state is reset whether or not a disconnect actually ran.
       this.disconnectionTask = null;
       this.isConnected = false;
+      this.isOfflineMode = false;
       (this as IInternalWorkflowManager).Path = null;
       this.IsInitialized = false;
     }
