@@ -43,6 +43,9 @@ namespace ArcGIS.Desktop.Workflow.Utilities
         [DllImport("gdi32")]
         private static extern int DeleteObject(IntPtr o);
 
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         private class Win32
         {
             public const uint SHGFI_ICON = 0x000000100; // get icon
@@ -86,7 +89,7 @@ namespace ArcGIS.Desktop.Workflow.Utilities
             finally
             {
                 //Delete the Icon to prevent memory leaks!
-                DeleteObject(shfi.hIcon);
+                DestroyIcon(shfi.hIcon);
             }
         }
 
