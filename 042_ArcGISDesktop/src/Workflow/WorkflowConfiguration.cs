@@ -43,7 +43,7 @@ namespace ArcGIS.Desktop.Workflow
 			{
 				Internal.Workflow.Models.SupportClasses.Logger.Log(() =>
 				{
-					return string.Format("Unable to refresh users and groups", ex.Message);
+					return string.Format("Unable to refresh users and groups: {0}", ex.Message);
 				}, Logger.Priority.HIGH);
 			}
 		}
@@ -220,7 +220,7 @@ namespace ArcGIS.Desktop.Workflow
 
 			Dictionary<string, bool> currentUserGroupsDic = new Dictionary<string, bool>(StringComparer.CurrentCultureIgnoreCase);
 			if (!CurrentUser.HasPrivilege("AssignAnyJob"))
-				currentUserGroupsDic = CurrentUser.Groups.ToDictionary(i => i, i => true);
+				foreach (var g in CurrentUser.Groups) currentUserGroupsDic[g] = true;
 
 			foreach (var grp in Groups)
 			{
@@ -250,7 +250,7 @@ namespace ArcGIS.Desktop.Workflow
 
 				var userInfo = await WorkflowModule.GetManager<ConfigurationManager>(initializedPath).GetUserAsync(username);
 				if (userInfo != null)
-					return user.FullName;
+					return userInfo.FullName;
 
 				// The user no longer exists
 				return username;
