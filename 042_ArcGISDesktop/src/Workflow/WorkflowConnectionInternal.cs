@@ -128,7 +128,7 @@ namespace ArcGIS.Desktop.Workflow
 			get
 			{
 				WorkflowPaneViewModel val = null;
-				workflowPane.TryGetTarget(out val);
+				workflowPane?.TryGetTarget(out val);
 				return val;
 			}
 			set
@@ -310,7 +310,7 @@ namespace ArcGIS.Desktop.Workflow
 		/// </summary>
 		internal void JobViewActivated(string jobID, JobViewModel pane)
 		{
-			if (jobsToExecute.TryGetValue(jobID, out var actionToExecute))
+			if (jobsToExecute.TryRemove(jobID, out var actionToExecute))
 			{
 				try
 				{
