@@ -899,6 +899,10 @@ namespace ArcGIS.Desktop.Workflow
           {
             pathTask.SetResult(this.GetJTCPath(newFile));
           }
+          else if (gvm.IsInitialized)
+          {
+            pathTask.SetResult(this.GetJTCPath(newFile));
+          }
           else
           {
             PropertyChangedEventHandler onPropertyChanged = null;
