@@ -178,6 +178,8 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
     /// </summary>
     class TakeJobsOfflineButton : Button
     {
+        private ConfigurationManager _subscribedManager;
+
         public TakeJobsOfflineButton()
         {
             // During construction the module or pane may not be ready yet, so a failed first
@@ -196,16 +198,21 @@ namespace ArcGIS.Desktop.Workflow.WorkflowPane.Ribbon
             {
                 Update();
 
-                // Each connection change adds another UserUpdated handler, and nothing removes
-                // earlier ones.
-                WorkflowModule.GetManager<ConfigurationManager>(WorkflowModule.Path).UserUpdated += (s2, e2) => { Update(); };
+                // A UserUpdated handler is added only once per configuration manager.
+                var manager = WorkflowModule.GetManager<ConfigurationManager>(WorkflowModule.Path);
+                if (manager != _subscribedManager)
+                {
+                    manager.UserUpdated += (s2, e2) => { Update(); };
+                    _subscribedManager = manager;
+                }
             };
 
             // If a connection already exists at construction, no ConnectionChanged will fire for
             // it, so subscribe now.
             if (WorkflowModule.IsConnected)
             {
-                WorkflowModule.GetManager<ConfigurationManager>(WorkflowModule.Path).UserUpdated += (s, e) => { Update(); };
+                _subscribedManager = WorkflowModule.GetManager<ConfigurationManager>(WorkflowModule.Path);
+                _subscribedManager.UserUpdated += (s, e) => { Update(); };
             }
         }
 
