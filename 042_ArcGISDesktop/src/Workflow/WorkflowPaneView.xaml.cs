@@ -248,7 +248,7 @@ namespace ArcGIS.Desktop.Workflow
           view.ClearSelection();
           view.IdentifyWindowManager.ClosePopups();
         }
-        IEnumerable<JobQueryRow> selectedrows = dg.SelectedItems.Cast<JobQueryRow>();
+        IEnumerable<JobQueryRow> selectedrows = dg.SelectedItems.Cast<JobQueryRow>().ToList();
         if (selectedrows != null && selectedrows.Count() > 0)
         {
           string whereClause = null;
