@@ -382,12 +382,14 @@ namespace ArcGIS.Desktop.Workflow
             WorkflowModule.GetManager<ConfigurationManager>(Path).UserUpdated += (s, e) =>
             {
                 UserDetails user = e.User;
-                currentUser = user;
                 if (user != null && user.UserName != null && user.UserName.Equals(username, System.StringComparison.InvariantCultureIgnoreCase))
+                {
+                    currentUser = user;
                     ConnectionInfo = string.Format(
                         Resources.UserConnectedToRepository,
                         currentUser.FullName,
                         Caption, QueryRows.Count);
+                }
             };
         }
         else
@@ -398,7 +400,7 @@ namespace ArcGIS.Desktop.Workflow
         WorkflowModule.GetManager<ConfigurationManager>(Path).RepositoryNameUpdated += (s, e) =>
             ConnectionInfo = string.Format(
                     Resources.UserConnectedToRepository,
-                    currentUser.FullName,
+                    currentUser?.FullName ?? Resources.UnknownUser,
                     Caption, QueryRows.Count);
 
         ActivePaneInitializedEvent.Publish(
@@ -995,7 +997,7 @@ namespace ArcGIS.Desktop.Workflow
       //Set Connection Info based on the query result count
       ConnectionInfo = string.Format(
           Resources.UserConnectedToRepository,
-          currentUser.FullName,
+          currentUser?.FullName ?? Resources.UnknownUser,
           Caption, QueryRows.Count);
     }
 
@@ -1236,10 +1238,8 @@ namespace ArcGIS.Desktop.Workflow
 
         foreach (JobQueryRow row in toDelete)
         {
-          // This indexes jobsDeleted by the loop position, on the assumption that matching rows
-          // come back in the same order as jobsDeleted. The job view that gets closed is whichever
-          // one sits at that position.
-          var view = WorkflowModule.Current.FindJobView(Path, jobsDeleted[rowCount]);
+          // The job view that gets closed is the one for this row's job.
+          var view = WorkflowModule.Current.FindJobView(Path, row.JobID);
           if (view != null)
           {
             view.Close();

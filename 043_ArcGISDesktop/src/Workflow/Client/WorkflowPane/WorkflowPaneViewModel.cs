@@ -776,12 +776,12 @@ namespace ArcGIS.Desktop.Workflow.Client.WorkflowPane
 
                     if (user == null) return;
 
-                    RetrieveCounts(user);
-
-                    // Errors are cleared only after the counts step has run, and before the jobs
-                    // are loaded. A failure while loading jobs can still set a new error.
+                    // Errors are cleared before the counts and jobs are loaded, so a failure in
+                    // either can set a new error.
                     PortalError = null;
                     ServerError = null;
+
+                    RetrieveCounts(user);
 
                     RetrieveJobs(user, 0, autoExecuteOnStart, autoExecutedJobId);
                 }
