@@ -56,10 +56,16 @@ namespace ArcGIS.Desktop.Workflow
             // Must run after the privilege loop, since it tests the states that loop just
             // activated.
             if (FrameworkApplication.State.Contains("esri_workflow_workflowCloseJobUserPrivilegeState"))
+            {
+                stateStrings.Add("esri_workflow_CloseJobEnabledState");
                 FrameworkApplication.State.Activate("esri_workflow_CloseJobEnabledState");
+            }
 
             if (FrameworkApplication.State.Contains("esri_workflow_workflowCanReopenClosedJobsUserPrivilegeState"))
+            {
+                stateStrings.Add("esri_workflow_ReopenJobEnabledState");
                 FrameworkApplication.State.Activate("esri_workflow_ReopenJobEnabledState");
+            }
         }
 
 
