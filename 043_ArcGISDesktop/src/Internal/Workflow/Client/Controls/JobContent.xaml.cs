@@ -55,8 +55,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Controls
 
         public string StepIcon
         {
-            get { return (string)GetValue(StepIconProperty); }
-            set { SetValue(StepIconProperty, value); }
+            get { return GetValue(StepIconProperty)?.ToString(); }
+            set { SetValue(StepIconProperty, string.IsNullOrEmpty(value) ? null : (ImageSource)new ImageSourceConverter().ConvertFromString(value)); }
         }
 
         public string JobName
