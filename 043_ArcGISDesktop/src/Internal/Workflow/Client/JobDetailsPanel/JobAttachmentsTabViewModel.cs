@@ -177,7 +177,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
                     ObservableCollection<FolderWithAttachments> attachmentFolders = new ObservableCollection<FolderWithAttachments>();
                     // Attachments with no folder are put under "General" so they group together
                     // with explicitly named General items.
-                    attachments.ForEach(attachment => attachment.Folder = string.IsNullOrEmpty(attachment.Folder) ? "General" : attachment.Folder);
+                    attachments?.ForEach(attachment => attachment.Folder = string.IsNullOrEmpty(attachment.Folder) ? "General" : attachment.Folder);
 
                     if (attachments != null)
                     {
@@ -436,7 +436,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
                         try
                         {
                             alias = inputAlias;
-                            if (!Uri.IsWellFormedUriString(inputUrl, UriKind.Absolute))
+                            if (isUrlAttachment && !Uri.IsWellFormedUriString(inputUrl, UriKind.Absolute))
                             {
                                 inputUrl = "http://" + inputUrl;
                             }
@@ -555,14 +555,15 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
                                 type = AttachmentDetailsViewModel.AttachmentType.Url;
                             }
 
-                            var attachmentItem = new PanelAttachmentDetailsViewModel(SelectedJob.Id, attachment.Id, attachment.Alias, attachment.LastModified.GetValueOrDefault(), type, attachment.Folder, attachment.LastModifiedBy)
+                            var folderName = string.IsNullOrEmpty(attachment.Folder) ? "General" : attachment.Folder;
+                            var attachmentItem = new PanelAttachmentDetailsViewModel(SelectedJob.Id, attachment.Id, attachment.Alias, attachment.LastModified.GetValueOrDefault(), type, folderName, attachment.LastModifiedBy)
                             {
                                 Uri = attachment.Url,
                                 IsAttachmentInSearch = true,
                                 CanUpdateAttachments = currentUser.HasPrivilege("jobUpdateAttachments")
                             };
 
-                            var folder = JobAttachments.Where(sa => sa.FolderName.Equals(attachment.Folder)).FirstOrDefault();
+                            var folder = JobAttachments.Where(sa => sa.FolderName.Equals(folderName)).FirstOrDefault();
                             if (folder != null)
                             {
                                 // A row whose id is already present is skipped, because the add or
@@ -581,7 +582,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
                             {
                                 // An unknown folder is appended at the end, not in sorted
                                 // position; the next full retrieval restores the order.
-                                JobAttachments.Add(new FolderWithAttachments { FolderName = attachment.Folder, HasAttachmentsInSearch = true, Attachments = new List<PanelAttachmentDetailsViewModel> { attachmentItem } });
+                                JobAttachments.Add(new FolderWithAttachments { FolderName = folderName, HasAttachmentsInSearch = true, Attachments = new List<PanelAttachmentDetailsViewModel> { attachmentItem } });
                             }
                         }
                     }
@@ -603,7 +604,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
                         {
                             // Only the alias is updated, and only for a row in the first folder
                             // whose name matches.
-                            var row = JobAttachments?.Where(sa => sa.FolderName.Equals(attachment.Folder))?.ToList()?[0]?.Attachments?.Where(a => a.AttachmentId == attachment.Id)?.FirstOrDefault();
+                            var row = JobAttachments?.Where(sa => sa.FolderName.Equals(attachment.Folder))?.FirstOrDefault()?.Attachments?.Where(a => a.AttachmentId == attachment.Id)?.FirstOrDefault();
                             if (row != null)
                             {
                                 row.Alias = attachment.Alias;
@@ -629,7 +630,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
             // The token is cleared after unsubscribing, so a second call to Dispose does nothing.
             if (jobAttachmentUpdatedToken != null)
             {
-                JobStateMessageEvent.Unsubscribe(jobAttachmentUpdatedToken);
+                JobAttachmentUpdatedMessageEvent.Unsubscribe(jobAttachmentUpdatedToken);
                 jobAttachmentUpdatedToken = null;
             }
         }
