@@ -269,7 +269,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
           {
             // currentDate starts at the default DateTime, so the first comment always opens a
             // group, and a group is only flushed when it holds comments.
-            if (comment.LastModified.GetValueOrDefault().Date != currentDate)
+            if (comment.LastModified.GetValueOrDefault().ToLocalTime().Date != currentDate)
             {
               if (sortedCommentByDate.Count > 0)
               {
@@ -281,7 +281,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel
                     HasCommentsInSearch = sortedCommentByDate.Any(c => c.IsCommentInSearch)
                   });
               }
-              currentDate = comment.LastModified.GetValueOrDefault().Date;
+              currentDate = comment.LastModified.GetValueOrDefault().ToLocalTime().Date;
               sortedCommentByDate = new List<JobCommentDetails>();
             }
 
