@@ -315,7 +315,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel.SupportClasses
           var numberOfControlPoints = link.ControlPoints.Count;
           // These passes run after UpdateLayout, so the endpoints are snapped to the node borders
           // using the laid-out node bounds.
-          using (var origin = link.Origin)
+          var origin = link.Origin;
           {
             link.ControlPoints[0] = origin.GetNearestBorderPoint(link.ControlPoints[0]);
             var destination = link.Destination;
@@ -505,7 +505,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel.SupportClasses
         }
 
         // Now adjust the link so it starts and ends at nodes
-        using (var nodeDestination = nodeMap[destinationId])
+        var nodeDestination = nodeMap[destinationId];
         {
           var nodeDestinationCenter = nodeDestination.GetCenter();
           diagramLink.ControlPoints[whichIndex] = nodeDestinationCenter; // Always set the last element after you insert new ones
@@ -535,8 +535,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel.SupportClasses
 
     private void MarkCurrentStepInternal(List<string> currentSteps, bool loadDiagramBeforeMark = false, JobDiagram diagram = null)
     {
-      // cancelSubsequentReloads is set below and never cleared in this class, so only the first
-      // call with a non-null list has any effect. Every later call returns here.
+      // cancelSubsequentReloads is set below while a call is in progress, so a nested call made
+      // during that time returns here.
       if (currentSteps is null || cancelSubsequentReloads)
       {
         return;
@@ -565,6 +565,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel.SupportClasses
           previousReachable.Clear();
         }
 
+        cancelSubsequentReloads = false;
         return;
       }
 
@@ -640,6 +641,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.JobDetailsPanel.SupportClasses
       }
 
       #endregion // Zoom to current steps
+      cancelSubsequentReloads = false;
     }
 
     /// <summary>
