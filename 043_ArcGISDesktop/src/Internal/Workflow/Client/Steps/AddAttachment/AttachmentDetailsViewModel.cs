@@ -333,9 +333,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps.AddAttachment
 					// SavingEdits keeps Download disabled while the update is running.
 					State = AttachmentState.SavingEdits;
 
+					var savedAlias = this.modifiedAlias;
 					var success = await WorkflowBackgroundTask.Run(() =>
 					{
-						return WorkflowClientModule.JobsManagerInternal.UpdateAttachment(this.JobId, this.attachmentId, this.modifiedAlias, this.Folder);
+						return WorkflowClientModule.JobsManagerInternal.UpdateAttachment(this.JobId, this.attachmentId, savedAlias, this.Folder);
 					});
 
 					if (!success)
@@ -347,7 +348,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps.AddAttachment
 					{
 						// Alias is updated only after the server reports success. On failure the
 						// old Alias stays, so a later edit will try again.
-						Alias = ModifiedAlias;
+						Alias = savedAlias;
 					}
 				}
 			}
