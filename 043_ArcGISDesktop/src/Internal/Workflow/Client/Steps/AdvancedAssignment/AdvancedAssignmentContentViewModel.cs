@@ -54,7 +54,17 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps.AdvancedAssignment
                         // notification for the view.
                         WorkflowBackgroundTask.Run(async () =>
                         {
-                            UsersInGroup = await GetUsersFromGroup(userDefinedAssignmentOptions.GroupId);
+                            try
+                            {
+                                UsersInGroup = await GetUsersFromGroup(userDefinedAssignmentOptions.GroupId);
+                            }
+                            catch (Exception ex)
+                            {
+                                // There may have been problems getting users.
+                                Logger.Log(() => "Failed to get users from group: " + ex.ToString(), Logger.Severity.Error, ".ctor");
+                                projectHelper.ShowNotification(Properties.Resources.Error, Properties.Resources.UnableToGetUsersInGroup, "GenericErrorStop32");
+                                UnableToGetGroupError = string.Format(Properties.Resources.GroupAssignmentError, userDefinedAssignmentOptions.GroupId);
+                            }
                         });
                     }
                     catch (Exception e)
