@@ -121,7 +121,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
                             continue;
                         }
                     }
-                    using (var cursor = layer.GetSelection().Search())
+                    using (var selection = layer.GetSelection())
+                    using (var cursor = selection.Search())
                     {
                         while (cursor.MoveNext())
                         {
@@ -158,7 +159,11 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
                                     }
                                 }
                             }
-                            catch { }
+                            catch (Exception ex)
+                            {
+                                Utilities.Logger.Log(() => $"Unable to read feature from location layer {descriptor.LocationLayerURI}: {ex.Message}",
+                                    Utilities.Logger.LogLevel.Debug, "SaveLocation");
+                            }
                         }
                     }
                 }
