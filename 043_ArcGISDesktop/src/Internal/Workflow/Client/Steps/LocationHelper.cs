@@ -77,6 +77,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 				DialogHelper.ShowDialog(Resources.FailedToFinishStep, message, MessageType.OK);
 				WorkflowClientModule.WorkflowPane.HandleServerError(true);
 				WorkflowClientModule.WorkflowPane.HandleStepExecutionMode(jobId);
+				return;
 			}
 			catch (SchemaUpgradeRequiredException)
 			{
@@ -84,14 +85,15 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 				DialogHelper.ShowDialog(Resources.FailedToFinishStep, message, MessageType.OK);
 				WorkflowClientModule.WorkflowPane.HandleUpgradeError();
 				WorkflowClientModule.WorkflowPane.HandleStepExecutionMode(jobId);
+				return;
 			}
 			catch (Exception ex)
 			{
 				Logger.Log(() => $@"Unable to remove location from job: {ex}", ArcGIS.Core.Diagnostics.Category.Exception);
 			}
 
-			// Removal goes ahead even when the status check threw, because the catch blocks fall
-			// through; only a false status result stops it.
+			// Removal goes ahead when the status check threw an unexpected exception, because that
+			// catch block falls through; a false status result or a connection or upgrade failure stops it.
 			ReadOnlyObservableCollection<Bookmark>? bookmarks = await QueuedTask.Run(() => map.GetBookmarks());
 			Bookmark? bookmark = bookmarks.FirstOrDefault(b => b.Name == bookmarkName);
 			Layer? layer = map.FindLayer(locationURI);
@@ -486,7 +488,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 		}
 
 		/// <summary>
-		/// Returns false when there is no map or the map holds no location lock descriptor;
+		/// Returns false when there is no map, no location lock descriptor or no location layer;
 		/// otherwise the result of deleting every feature in the location layer.
 		/// </summary>
 		public async Task<bool> ClearLocation(Map? map)
@@ -498,6 +500,11 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
 				if (mltm.GetMapLockDescriptor(map.URI) is ArcGIS.Desktop.Workflow.Client.Models.SupportClasses.LocationMapLockDescriptor ltd)
 				{
 					BasicFeatureLayer? layer = map.FindLayer(ltd.LocationLayerURI, true) as BasicFeatureLayer;
+
+					if (layer == null)
+					{
+						return false;
+					}
 
 					List<long> delFeatures = [];
 
