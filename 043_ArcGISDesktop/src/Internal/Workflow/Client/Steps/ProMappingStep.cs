@@ -116,10 +116,11 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Steps
             RunStatus mpStepStatus = await RunStepInternal(mapArgs);
             string jobId = mapArgs.JobId;
             string stepId = mapArgs.StepId;
-            // Any result other than Success releases map locks held by this job and step, so a
-            // failed or cancelled run leaves no maps locked.
+            // Any result other than Success releases the project lock and map locks held by this
+            // job and step, so a failed or cancelled run leaves nothing locked.
             if (mpStepStatus != RunStatus.Success)
             {
+                WorkflowClientModule.ProjectLocker.ReleaseLock(jobId, stepId);
                 UnlockProjectItems(jobId, stepId);
             }
 
