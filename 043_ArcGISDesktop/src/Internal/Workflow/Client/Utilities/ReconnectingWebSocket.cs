@@ -155,6 +155,9 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
 
         public void Open()
         {
+            lock (lockObj)
+                reconnectionCount = 0;
+            isDisconnecting = false;
             streamingConn.Open();
         }
 
@@ -296,9 +299,13 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
         {
             if (disposing)
             {
-                // This ends the reconnect loop at its next check, after the pending delay and one
-                // more attempt.
+                // This ends the reconnect loop at its next check, after the pending delay, and
+                // closes the connection.
                 reconnected = true;
+                isDisconnecting = true;
+                webSocketClient.Closed -= ReconnectingWebSocket_Closed;
+                webSocketClient.Opened -= ReconnectingWebSocket_Opened;
+                streamingConn?.Close();
             }
         }
 
