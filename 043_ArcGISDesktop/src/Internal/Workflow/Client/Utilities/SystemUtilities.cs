@@ -67,7 +67,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
             }
             finally
             {
-                DeleteObject(fi.hIcon);
+                DestroyIcon(fi.hIcon);
             }
         }
 
@@ -124,5 +124,8 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.Utilities
 
         [DllImport("gdi32")]
         private static extern int DeleteObject(IntPtr o);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
     }
 }
