@@ -131,10 +131,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 		}
 
 		/// <summary>
-		/// Reads Value directly, so this getter needs ScheduledHoldRelease to hold a time; the
+		/// Returns an empty string when ScheduledHoldRelease holds no time; the
 		/// stored time is turned into local time for display.
 		/// </summary>
-		public string ScheduleHoldReleaseTooltip => string.Format(Resources.ScheduledHoldMessage, ScheduledHoldRelease.Value.ToLocalTime());
+		public string ScheduleHoldReleaseTooltip => ScheduledHoldRelease.HasValue ? string.Format(Resources.ScheduledHoldMessage, ScheduledHoldRelease.Value.ToLocalTime()) : string.Empty;
 
 		public ExecutionViewModel ExecVM
 		{
