@@ -840,6 +840,10 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
         {
             WorkflowConnectionChangedEvent.Unsubscribe(WorkflowModule_ConnectionChanged);
             JobStateMessageEvent.Unsubscribe(OnJobStateMessage);
+            WorkflowClientModule.PortalAvailabilityChanged -= WorkflowModule_PortalAvailabilityChanged;
+            ItemSelectVM.PaneModeChanged -= ItemSelectVM_PaneModeChanged;
+            PortalAvailableStateEvent.Unsubscribe(OnPortalStateChange);
+            AGOLSignOnEvent.Unsubscribe(OnAGOLSignOn);
 
             return base.UninitializeAsync();
         }
@@ -859,7 +863,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
 
                 // After loading, the pane goes to Configure when the signed-in user differs from
                 // the last user who signed on.
-                WorkflowPaneMode = HasUserChangedFromLastSignIn() ? PaneMode.Configure : PaneMode.Normal;
+                WorkflowPaneMode = !string.IsNullOrEmpty(Error) ? PaneMode.Error : HasUserChangedFromLastSignIn() ? PaneMode.Configure : PaneMode.Normal;
             }
             else
             {
@@ -1114,21 +1118,27 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
         internal async Task InitializeAsyncInternal(bool isProjectConnect = false)
         {
             // These handlers are added on every call.
+            WorkflowConnectionChangedEvent.Unsubscribe(WorkflowModule_ConnectionChanged);
             WorkflowConnectionChangedEvent.Subscribe(WorkflowModule_ConnectionChanged, false);
+            WorkflowClientModule.PortalAvailabilityChanged -= WorkflowModule_PortalAvailabilityChanged;
             WorkflowClientModule.PortalAvailabilityChanged += WorkflowModule_PortalAvailabilityChanged;
 
             // Awaited, so the subscription exists before connecting.
             await WorkflowBackgroundTask.Run(() =>
             {
                 // The job-state subscription is made from a background task.
+                JobStateMessageEvent.Unsubscribe(OnJobStateMessage);
                 return JobStateMessageEvent.Subscribe(OnJobStateMessage, false);
             });
 
+            ItemSelectVM.PaneModeChanged -= ItemSelectVM_PaneModeChanged;
             ItemSelectVM.PaneModeChanged += ItemSelectVM_PaneModeChanged;
 
             if (!ArcGIS.Desktop.Framework.FrameworkApplication.TestMode)
             {
+                PortalAvailableStateEvent.Unsubscribe(OnPortalStateChange);
                 PortalAvailableStateEvent.Subscribe(OnPortalStateChange, false);
+                AGOLSignOnEvent.Unsubscribe(OnAGOLSignOn);
                 AGOLSignOnEvent.Subscribe(OnAGOLSignOn, false);
             }
 
@@ -1242,13 +1252,13 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
                     return;
                 }
 
-                // The counts are read first. Both errors are then cleared, so the pane leaves
-                // Error mode before the jobs are fetched, and a failure in RetrieveJobs sets a
+                // Both errors are cleared first, so the pane leaves Error mode before the counts
+                // and jobs are fetched, and a failure in RetrieveCounts or RetrieveJobs sets a
                 // fresh error.
-                RetrieveCounts(user);
-
                 PortalError = null;
                 ServerError = null;
+
+                RetrieveCounts(user);
 
                 RetrieveJobs(user, autoExecuteOnStart: autoExecuteOnStart, autoExecutedJobId: autoExecutedJobId, autoExecutedStepId: autoExectuedStepId);
             }
@@ -2063,7 +2073,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
                               HandleServerError();
                           }
                       }
-                  });
+                  }).Unwrap();
             }
             catch (WorkflowManagerConnectionException ex)
             {
@@ -2080,6 +2090,7 @@ namespace ArcGIS.Desktop.Internal.Workflow.Client.WorkflowPane
             catch (Exception ex)
             {
                 Logger.Log(() => $"Unable to create job for job template {jobTemplate.JobTemplateName}: {ex.Message}", TraceMessageKind.Warning);
+                WorkflowPaneMode = PaneMode.Normal;
             }
 
             // Any path that produced no job, including a failure, shows the failure notification.
