@@ -38,7 +38,7 @@ namespace ArcGIS.Desktop.Internal.Workflow
     private const string WorkflowConnectionCategoryID = "WorkflowConnection";
 
     /// <summary>
-    /// Holds the token from the latest subscription so the handler can unsubscribe itself. A later
+    /// Holds the token from the latest subscription. A later
     /// CreateItem call overwrites it.
     /// </summary>
     private ArcGIS.Core.Events.SubscriptionToken t;
@@ -71,7 +71,8 @@ namespace ArcGIS.Desktop.Internal.Workflow
       {
         // Removal waits until the project has opened, because this method runs inside a project
         // operation.
-        t = ArcGIS.Desktop.Core.Events.ProjectOpenedAsyncEvent.Subscribe(async (args) =>
+        ArcGIS.Core.Events.SubscriptionToken token = null;
+        token = ArcGIS.Desktop.Core.Events.ProjectOpenedAsyncEvent.Subscribe(async (args) =>
         {
           // Any failure is swallowed so that opening the project never throws from here.
           try
@@ -99,14 +100,15 @@ namespace ArcGIS.Desktop.Internal.Workflow
           }
           finally
           {
-            // The handler reads the field only when it runs, after Subscribe has returned and
+            // The handler reads the token only when it runs, after Subscribe has returned and
             // assigned it.
-            if (t != null)
+            if (token != null)
             {
-              ArcGIS.Desktop.Core.Events.ProjectOpenedEvent.Unsubscribe(t);
+              ArcGIS.Desktop.Core.Events.ProjectOpenedAsyncEvent.Unsubscribe(token);
             }
           }
         });
+        t = token;
       }
 
       // This method always throws, so it never returns an item. Removal of the stored connection
