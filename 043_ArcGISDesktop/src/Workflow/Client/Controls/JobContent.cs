@@ -55,11 +55,11 @@ namespace ArcGIS.Desktop.Workflow.Client.Controls
         {
             get
             {
-                return (string)GetValue(StepIconProperty);
+                return GetValue(StepIconProperty)?.ToString();
             }
             set
             {
-                SetValue(StepIconProperty, value);
+                SetValue(StepIconProperty, value == null ? null : new ImageSourceConverter().ConvertFromString(value));
             }
         }
 
