@@ -327,9 +327,9 @@ namespace ArcGIS.Desktop.Workflow.Client.Dialogs
 				// A non-double value, a missing or unparsable divider all fall to 0; a divider of
 				// "0" gives infinity, not an error, e.g. 300 / 0.
 				double width = (double)value;
-				// This parse uses the current culture, unlike WidthConverter, so "2.5" may fail
-				// where the comma is the decimal mark.
-				double divider = double.Parse((string)parameter);
+				// This parse uses the invariant culture, like WidthConverter, so "2.5" works in
+				// any locale.
+				double divider = double.Parse((string)parameter, CultureInfo.InvariantCulture);
 				var result = width / divider;
 				// Clamps negative results to 0 so the width stays valid for layout, e.g. -100 / 2
 				// gives 0.
