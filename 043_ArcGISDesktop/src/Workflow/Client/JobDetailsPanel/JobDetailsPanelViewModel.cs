@@ -410,7 +410,7 @@ namespace ArcGIS.Desktop.Workflow.Client.JobDetailsPanel
                 SetProperty(ref selectedPriority, value, () => SelectedPriority);
                 // The placeholder mirrors the selected entry's name. SaveBasicProperties compares
                 // this text against the loaded priority.
-                PlaceholderPriority = value.LookUpName;
+                PlaceholderPriority = value?.LookUpName;
             }
         }
 
@@ -581,7 +581,7 @@ namespace ArcGIS.Desktop.Workflow.Client.JobDetailsPanel
             string filter = PropertiesSearchText.Trim().ToLower();
             // Three states are possible: a non-empty filter that matches the step name, an empty
             // filter (no search), or a non-empty filter with no step match.
-            if (!string.IsNullOrEmpty(filter) && SelectedCurrentStepProperty.StepName.IndexOf(filter, StringComparison.CurrentCultureIgnoreCase) >= 0)
+            if (!string.IsNullOrEmpty(filter) && SelectedCurrentStepProperty.StepName?.IndexOf(filter, StringComparison.CurrentCultureIgnoreCase) >= 0)
             {
                 NoActiveSearch = false;
                 CurrentStepIsInSearch = true;
@@ -780,7 +780,7 @@ namespace ArcGIS.Desktop.Workflow.Client.JobDetailsPanel
 
                 // If the job card's selected step is no longer current, an empty step object is
                 // used so the setter and SetBasicJobProperties have a non-null step to read.
-                var selected = CurrentStepProperties.Where(s => s.StepId == SelectedJob.SelectedStep.StepId).FirstOrDefault();
+                var selected = CurrentStepProperties.Where(s => s.StepId == SelectedJob.SelectedStep?.StepId).FirstOrDefault();
 
                 SelectedCurrentStepProperty = selected != null ? selected : new CurrentStepProperties();
 
@@ -925,7 +925,7 @@ namespace ArcGIS.Desktop.Workflow.Client.JobDetailsPanel
             }
             // Status and priority are compared by display name against the values loaded in
             // RetrieveJobInformation.
-            if (statusValue != PlaceholderStatus)
+            if ((statusValue ?? "") != PlaceholderStatus)
             {
                 props.Add("jobStatus", PlaceholderStatus);
             }
@@ -952,11 +952,11 @@ namespace ArcGIS.Desktop.Workflow.Client.JobDetailsPanel
                         $"{Internal.Workflow.Client.Properties.Resources.UpdateJobPropertiesFailed}: {ex.Message}", GENERIC_ERROR_ICON);
                 }
             }
-            // The owner is sent whenever the selected owner's full name differs from the current
-            // user's full name.
-            if (WorkflowClientModule.ConfigurationManager.GetCurrentUser().FullName != SelectedOwner.FullName)
+            // The owner is sent whenever a selected owner's username differs from the job's
+            // current owner.
+            if (SelectedOwner != null && OwnedBy != SelectedOwner.UserName)
             {
-                props.Add("ownedBy", SelectedOwner.FullName);
+                props.Add("ownedBy", SelectedOwner.UserName);
             }
 
             if (SelectedCurrentStepProperty.AssignedTo != SelectedAssignee.UserName)
