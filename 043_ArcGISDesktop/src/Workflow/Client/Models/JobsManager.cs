@@ -225,8 +225,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
         {
             ThreadUtilities.EnsureBackgroundThread();
 
-            // This check tests MessageHandler, while the call below uses SwaggerApiFactory.
-            if (!WorkflowModuleInstance.IsConnectedInternal || WorkflowModuleInstance.MessageHandler == null)
+            // This check tests SwaggerApiFactory, which the call below uses.
+            if (!WorkflowModuleInstance.IsConnectedInternal || WorkflowModuleInstance.SwaggerApiFactory == null)
             {
                 throw new NotConnectedException();
             }
@@ -791,12 +791,12 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
 
                     SavedSearch newSavedSearch = new SavedSearch(
                         savedSearch.Name,
-                        savedSearch.Definition.Q,
+                        savedSearch.Definition?.Q,
                         savedSearch.Folder,
                         savedSearch.SearchId,
                         savedSearch.SortIndex,
-                        savedSearch.Definition.DisplayNames, 
-                        savedSearch.Definition.Fields,
+                        savedSearch.Definition?.DisplayNames, 
+                        savedSearch.Definition?.Fields,
                         sortFields.ToList(), SavedSearchItemType.Search);
 
                     result.Add(newSavedSearch);
