@@ -114,7 +114,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
       if (!WorkflowModuleInstance.IsConnectedInternal ||  WorkflowModuleInstance.MessageHandler == null)
         throw new NotConnectedException();
 
-      // Clears subscriptions at the handler only; the local set is left as it is.
+      // Clears subscriptions locally and at the handler.
+      subscribedJobIds.Clear();
       WorkflowModuleInstance.MessageHandler.UnsubscribeAll();
     }
 
