@@ -273,8 +273,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
           try
           {
             var datastoreConnectionProp = new ServiceConnectionProperties(new Uri(portalItemUrl, UriKind.Absolute));
-            var datastore = new Geodatabase(datastoreConnectionProp);
-            var table = datastore.OpenDataset<Table>(fsp.LayerId);
+            using var datastore = new Geodatabase(datastoreConnectionProp);
+            using var table = datastore.OpenDataset<Table>(fsp.LayerId);
 
             var tableDef = table.GetDefinition();
 
@@ -398,7 +398,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
 
     private PortalItemType GetPortalItemType(string portalItemType)
     {
-      switch (portalItemType.ToUpper())
+      switch (portalItemType.ToUpperInvariant())
       {
         case "PRO MAP":
           return PortalItemType.Map;
@@ -444,6 +444,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
       {
         var pI = await GetPortalInfo(portalPath);
         IsPortal = pI.IsPortal;
+        RawJson = pI.RawJson;
       }
 
       return IsPortal.Value;
@@ -588,12 +589,12 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
 
     private async Task<string> GetRequest(string queryURL)
     {
-      var client = CreateHttpClient();
+      using var client = CreateHttpClient();
       // Adds "f=json" to every request so the REST API returns JSON.
       queryURL += queryURL.Contains("?") ? "&" : "?"; // if not already present add "?" as first delimiter otherwise add "&" as next delimiter
       queryURL += "f=json";
       // This is a synchronous Get. Only reading the body is awaited.
-      var response = client.Get(queryURL);
+      using var response = client.Get(queryURL);
       // A null response returns null, and JToken.Parse in the callers will then throw.
       if (response == null)
       {
