@@ -44,9 +44,8 @@ namespace ArcGIS.Desktop.Workflow.Client.Models
 
         internal static string UserClause(string username)
         {
-            // The username is inserted between quotes as given, so a quote inside it is not
-            // escaped.
-            return $" {FieldNames.AssignedType}='{AssignedType.User}' AND {FieldNames.AssignedTo}='{username}'";
+            // The username is inserted between quotes, with any quote inside it doubled.
+            return $" {FieldNames.AssignedType}='{AssignedType.User}' AND {FieldNames.AssignedTo}='{username?.Replace("'", "''")}'";
         }
     }
 
