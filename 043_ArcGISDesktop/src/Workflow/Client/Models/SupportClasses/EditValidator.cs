@@ -55,6 +55,10 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
         /// through, so cancelling cannot loop and undo the same row again and again.
         /// </summary>
         private Guid currentEditID = Guid.Empty;
+        /// <summary>
+        /// Counts area requests, so only the latest one may set the current map and area.
+        /// </summary>
+        private int cacheRequestID = 0;
         private Tuple<long, string> lastCreatedFeature = null;
         /// <summary>
         /// Dictionary by project item path, containing dictionaries by OID, containing table names.
@@ -295,6 +299,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
         /// <param name="map"></param>
         private void UpdateJobLocation(Map map)
         {
+            cacheRequestID++;
             if (map == null || string.IsNullOrEmpty(map.URI))
             {
                 ClearJobLocation();
@@ -330,6 +335,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
         /// <param name="map"></param>
         private async void CacheJobLocation(Map map)
         {
+            int requestID = ++cacheRequestID;
             //check null
             if (map == null || string.IsNullOrEmpty(map.URI))
             {
@@ -412,6 +418,13 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
                         jobLocationGeometry = GeometryEngine.Instance.Project(jobLocationGeometry, mapSpatialReference);
                     }
                 }
+            }
+
+            if (requestID != cacheRequestID)
+            {
+                //another map is current now, so only cache for lookup
+                cachedMapJobLocations[map.URI] = jobLocationGeometry;
+                return;
             }
 
             mapURI = map.URI;
@@ -516,6 +529,7 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
                                     else
                                         selectedFeatures.Add(oid, new List<string>() { feature.GetTable().GetName() });
                                 }
+                                feature?.Dispose();
                             }
                         }
                     }
