@@ -25,41 +25,48 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
             {
                 try
                 {
-                    // If the class already exists, all its rows are deleted. Each call therefore
-                    // leaves at most one feature in it.
-                    targetJobLocationFeatureClass = projectWorkspace.OpenDataset<FeatureClass>(tableName);
-
-                    var deleteQf = new QueryFilter();
-
-                    targetJobLocationFeatureClass.DeleteRows(deleteQf);
-                }
-                catch (Exception ex)
-                {
-                    //it doesn't exist
-                    var parameters = Geoprocessing.MakeValueArray(ProjectPath(), tableName, geometryType.ToString(), null, null, null, spatialReference);
-
-                    var result = await Geoprocessing.ExecuteToolAsync("management.CreateFeatureClass", parameters);
-
-                    if (result.IsFailed)
+                    try
                     {
-                        Utilities.Logger.Log(() => $"Create Feature Class Failed", SystemMessageType.Debug, "CreateFeatureClass");
-                        return null;
+                        // If the class already exists, all its rows are deleted. Each call therefore
+                        // leaves at most one feature in it.
+                        targetJobLocationFeatureClass = projectWorkspace.OpenDataset<FeatureClass>(tableName);
+
+                        var deleteQf = new QueryFilter();
+
+                        targetJobLocationFeatureClass.DeleteRows(deleteQf);
+                    }
+                    catch (Exception ex) when (targetJobLocationFeatureClass == null)
+                    {
+                        //it doesn't exist
+                        var parameters = Geoprocessing.MakeValueArray(ProjectPath(), tableName, geometryType.ToString(), null, null, null, spatialReference);
+
+                        var result = await Geoprocessing.ExecuteToolAsync("management.CreateFeatureClass", parameters);
+
+                        if (result.IsFailed)
+                        {
+                            Utilities.Logger.Log(() => $"Create Feature Class Failed", SystemMessageType.Debug, "CreateFeatureClass");
+                            return null;
+                        }
+
+                        targetJobLocationFeatureClass = projectWorkspace.OpenDataset<FeatureClass>(tableName);
                     }
 
-                    targetJobLocationFeatureClass = projectWorkspace.OpenDataset<FeatureClass>(tableName);
-                }
-
-                //insert job location feature / if we have one
-                if (location != null)
-                {
-                    var definition = targetJobLocationFeatureClass.GetDefinition();
-
-                    using (var rowBuffer = targetJobLocationFeatureClass.CreateRowBuffer())
+                    //insert job location feature / if we have one
+                    if (location != null)
                     {
-                        rowBuffer[definition.GetShapeField()] = location;
+                        var definition = targetJobLocationFeatureClass.GetDefinition();
 
-                        targetJobLocationFeatureClass.CreateRow(rowBuffer);
+                        using (var rowBuffer = targetJobLocationFeatureClass.CreateRowBuffer())
+                        {
+                            rowBuffer[definition.GetShapeField()] = location;
+
+                            targetJobLocationFeatureClass.CreateRow(rowBuffer);
+                        }
                     }
+                }
+                finally
+                {
+                    targetJobLocationFeatureClass?.Dispose();
                 }
             }
 
