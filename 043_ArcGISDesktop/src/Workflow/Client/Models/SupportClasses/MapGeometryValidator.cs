@@ -93,23 +93,26 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
 
                                     while (cursor.MoveNext())
                                     {
-                                        feature = cursor.Current as Feature;
-                                        //skip empty shape selections
-                                        if (feature != null && feature.GetShape() != null && !feature.GetShape().IsEmpty)
+                                        using (var row = cursor.Current)
                                         {
-                                            // Only Multipart shapes, which are polylines and
-                                            // polygons, can report curves. Points pass.
-                                            if (feature.GetShape() is Multipart mp && mp.HasCurves)//we got a live one!
+                                            feature = row as Feature;
+                                            //skip empty shape selections
+                                            if (feature != null && feature.GetShape() != null && !feature.GetShape().IsEmpty)
                                             {
-                                                //remove this feature from the selection
-                                                Dictionary<MapMember, List<long>> foundSelections = new Dictionary<MapMember, List<long>>() { { fLayer, new List<long>() { feature.GetObjectID() } } };
-                                                // Each curved feature is removed and warned about on
-                                                // its own, so n curved features show n dialogs. The
-                                                // removal raises a new selection event, which checks
-                                                // the rest again.
-                                                args.Map.SetSelection(SelectionSet.FromDictionary(foundSelections), SelectionCombinationMethod.Remove);
+                                                // Only Multipart shapes, which are polylines and
+                                                // polygons, can report curves. Points pass.
+                                                if (feature.GetShape() is Multipart mp && mp.HasCurves)//we got a live one!
+                                                {
+                                                    //remove this feature from the selection
+                                                    Dictionary<MapMember, List<long>> foundSelections = new Dictionary<MapMember, List<long>>() { { fLayer, new List<long>() { feature.GetObjectID() } } };
+                                                    // Each curved feature is removed and warned about on
+                                                    // its own, so n curved features show n dialogs. The
+                                                    // removal raises a new selection event, which checks
+                                                    // the rest again.
+                                                    args.Map.SetSelection(SelectionSet.FromDictionary(foundSelections), SelectionCombinationMethod.Remove);
 
-                                                DialogHelper.ShowDialog(Resources.Warning, Resources.InvalidCurvyLocationSelected, ArcGIS.Desktop.Internal.Framework.Controls.MessageType.Warning);
+                                                    DialogHelper.ShowDialog(Resources.Warning, Resources.InvalidCurvyLocationSelected, ArcGIS.Desktop.Internal.Framework.Controls.MessageType.Warning);
+                                                }
                                             }
                                         }
                                     }
