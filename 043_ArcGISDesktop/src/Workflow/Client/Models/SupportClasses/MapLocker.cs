@@ -105,9 +105,10 @@ namespace ArcGIS.Desktop.Workflow.Client.Models.SupportClasses
 
         public void Dispose()
         {
-            // mapClosingToken is not unsubscribed here, so the map-closing handler stays
-            // subscribed after Dispose.
+            // Every handler subscribed in the constructor, including map closing, is unsubscribed
+            // here.
             if (!FrameworkApplication.TestMode) {
+                ArcGISMapClosingEvents.Unsubscribe(mapClosingToken);
                 ProjectItemRemovingEvent.Unsubscribe(removingLayoutToken);
                 MapRemovingEvent.Unsubscribe(removingMapToken);
 
