@@ -52,9 +52,10 @@ namespace ArcGIS.Desktop.Workflow.Client.Steps.AddAttachment
       {
         SetProperty(ref newLinkName, value, () => NewLinkName);
         // Runs after IsUrlValid has set validateError, so an empty name's message replaces the
-        // link's message and a filled-in name clears it.
+        // link's message and a filled-in name restores the link's own result.
         HasAliasError = string.IsNullOrEmpty(newLinkName);
-        validateError = HasAliasError ? Resources.ErrorInputRequired : null;
+        if (HasAliasError) validateError = Resources.ErrorInputRequired;
+        else IsUrlValid(newLink);
       }
     }
     public string JobId { get; set; }
